@@ -1,0 +1,34 @@
+using System;
+using Melmedex.Core.DataModel;
+using Melmedex.Core.DataModel.ProjectSystem;
+
+namespace Melmedex.MELMEDEX.Core.DataTransfer
+{
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("Melmedex.Core.CodeGeneration", "0.0")]
+    public class MELMEDEXDatabaseTransferHandlerEntityReader
+    {
+        /// <summary>Entity Type as string, useful for getting the dataIdentifier.</summary>
+        public const string TypeString = "MELMEDEXDatabaseTransferHandler";
+
+        /// <summary>Readonly reference to this entity. All properties are evaluated on this reference.</summary>
+        protected readonly DataReference _entity;
+
+        /// <summary>readonly reference to the project this entity is part of.</summary>
+        private readonly IReadDataModel _project;
+
+        /// <summary>Constructor which sets the _entity and _project.</summary>
+        public MELMEDEXDatabaseTransferHandlerEntityReader(DataReference entityReference, IReadDataModel project)
+        {
+            if (entityReference.Type != TypeString)
+            {
+                throw new ArgumentException("entityReference", "Expected entity of type MELMEDEXDatabaseTransferHandler, got " + entityReference.DataIdentifier);
+            }
+
+            _entity = entityReference;
+            _project = project;
+        }
+        
+        #region Properties
+        #endregion
+    }
+}

@@ -1,0 +1,59 @@
+using System.Collections.Generic;
+using Melmedex.AQWA.RemoteItf;
+using Melmedex.AQWA.RemoteItf.ComponentState;
+using Melmedex.AQWA.RemoteItf.DataTransfer;
+using Melmedex.Core.Commands;
+using Melmedex.Core.DataModel;
+using Melmedex.Core.ProgressMonitoring;
+using Melmedex.ProjectSchematic;
+using Melmedex.ProjectSchematic.Queries;
+using Melmedex.Units;
+using Melmedex.AQWA.Commands.HelperClasses;
+
+using DT = Melmedex.AQWA.RemoteItf.DataTransfer;
+using Melmedex.Core.CodeGeneration;
+using Melmedex.Core.CommandDoc;
+using Melmedex.Core.DataModel.ProjectSystem;
+using Melmedex.Core.Common;
+using Melmedex.Utilities.Diagnostics;
+
+namespace Melmedex.AQWA.Commands
+{
+    /// <summary>
+    /// Get the current state of the Solution component
+    /// </summary>
+    [CommandDocAttribute(EntryId = 2424)]
+    [Query("GetAnalysisState", Namespace = "AQWA")]
+    
+    public class GetAnalysisState : IQuery
+    {
+        [Parameter]
+        public DataContainerReference Container;
+
+        /// <summary>Solution state.</summary>
+        [Parameter(IsOptional = true, IsReturnValue = true)]
+        public Output<ComponentState> State;
+
+        [Parameter(IsOptional = true)]
+        public Dictionary<string, object> DefaultState;
+
+        public void Execute(IQueryContext context)
+        {
+            // DefaultState is marked optional but is indexed here without a check, so a call that
+            // omits it, or a dictionary without a "State" key, fails before any lookup; the value
+            // must be a State.
+            State defState = (State)DefaultState["State"];
+            DataReference dr = ContainerHelper.GetAnalysisObjectDataReference(context, Container);
+            // The state is only computed when the caller asked for the return value, which saves
+            // the lookup work otherwise.
+            if (State != null)
+            {
+                var compState = StateHelper.ComputeComponentState(context,dr, defState);
+                // The quick-help topic is chosen from the container's base name together with the
+                // computed state.
+                string quickHelpId = CoreAddin.SystemHandler.GetQuickHelpId(Container.BaseName, compState);
+                State.SetIfNotNull(new ComponentState(compState, quickHelpId));
+            }
+        }
+    }
+}

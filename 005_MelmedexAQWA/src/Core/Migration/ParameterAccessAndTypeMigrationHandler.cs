@@ -1,0 +1,108 @@
+using Melmedex.AQWA.RemoteItf;
+using Melmedex.Core.DataModel.ProjectSystem;
+using Melmedex.Core.Persistence;
+using Melmedex.Core.Persistence.Migration;
+using Melmedex.Utilities;
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace Melmedex.AQWA.Core.Migration
+{
+	/// <summary>
+	/// Rewrites "type-spec" strings of parameter adapter objects so older assembly and type names
+	/// resolve to the current ones.
+	/// </summary>
+	internal class ParameterAccessAndTypeMigrationHandler : MigrationHandlerBase
+	{
+		private List<string> targetContainerTypes;
+
+		public ParameterAccessAndTypeMigrationHandler(string name, PersistenceScope scope, IEnumerable<string> targetContainerTypes, Version version, Version fwversion) : base(name, scope)
+		{
+			base.TargetPersistableModelVersion = version;
+			base.TargetFrameworkVersion = fwversion;
+			this.targetContainerTypes = new List<string>(targetContainerTypes);
+		}
+
+		/// <summary>
+		/// A return of true means the children of the visited storage object are visited too.
+		/// </summary>
+		public override bool Visit(IStorageObjectWriter xmlStorage, XmlStorageVisitorContext context)
+		{
+			bool result;
+			if (xmlStorage.Name == "Containers")
+			{
+				// The root list is always entered so individual containers can be tested.
+				result = true;
+			}
+			else
+			{
+				if (xmlStorage.Name == "Container")
+				{
+					MethodResult<string> methodResult = xmlStorage.TryReadString("container-type");
+					if (methodResult.Success)
+					{
+						string item = methodResult.ResultObject;
+						// Containers of any other type, or without a readable "container-type",
+						// fall through and get default processing.
+						if (targetContainerTypes.Contains(item))
+						{
+							return true;
+						}
+					}
+				}
+				if (xmlStorage.Name == "Object")
+				{
+					// Objects are matched by a substring of SubName, so any name containing
+					// "ParameterAdapter" qualifies.
+					if (xmlStorage.SubName.Contains("ParameterAdapter"))
+					{
+						MethodResult<string> methodResult2 = xmlStorage.TryReadString("type-spec");
+						if (methodResult2.Success)
+						{
+							string text = methodResult2.ResultObject;
+							// Order matters: the specific type names are replaced before the bare
+							// namespace, or the namespace rule would rewrite them to the wrong
+							// target first.
+							if (text.Contains("Melviren.AQWA.RemoteItf.AQWAParameterAccess"))
+							{
+								text = text.Replace("Melviren.AQWA.RemoteItf.AQWAParameterAccess", "Melmedex.AQWA.DataModel.Parameters.ParameterAccess");
+							}
+							if (text.Contains("Melviren.AQWA.RemoteItf.AQWAParameterType"))
+							{
+								text = text.Replace("Melviren.AQWA.RemoteItf.AQWAParameterType", "Melmedex.AQWA.DataModel.Parameters.ParameterType");
+							}
+							if (text.Contains("Melmedex.AQWA.RemoteItf.AQWAParameterAccess"))
+							{
+								text = text.Replace("Melmedex.AQWA.RemoteItf.AQWAParameterAccess", "Melmedex.AQWA.DataModel.Parameters.ParameterAccess");
+							}
+							if (text.Contains("Melmedex.AQWA.RemoteItf.AQWAParameterType"))
+							{
+								text = text.Replace("Melmedex.AQWA.RemoteItf.AQWAParameterType", "Melmedex.AQWA.DataModel.Parameters.ParameterType");
+							}
+							// Any other type left in the old namespace is moved to
+							// "Melviren.AQWA.Core", for both prefixes.
+							if (text.Contains("Melviren.AQWA.RemoteItf"))
+							{
+								text = text.Replace("Melviren.AQWA.RemoteItf", "Melviren.AQWA.Core");
+							}
+							if (text.Contains("Melmedex.AQWA.RemoteItf"))
+							{
+								text = text.Replace("Melmedex.AQWA.RemoteItf", "Melviren.AQWA.Core");
+							}
+							// Written back even when no replacement was made.
+							xmlStorage.WriteString("type-spec", text);
+						}
+					}
+					// Object children are never visited, whether or not the type-spec changed.
+					result = false;
+				}
+				else
+				{
+					result = base.Visit(xmlStorage, context);
+				}
+			}
+			return result;
+		}
+	}
+}

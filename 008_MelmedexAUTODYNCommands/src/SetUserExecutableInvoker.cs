@@ -1,0 +1,51 @@
+using Melmedex.Core.Commands;
+using Melmedex.AUTODYN.DataModel;
+using Melmedex.Core.DataModel;
+using Melmedex.Core.DataModel.ProjectSystem;
+using System.CodeDom.Compiler;
+
+namespace Melmedex.AUTODYN.Commands
+{
+    [GeneratedCode("Melmedex.Core.CodeGeneration", "0.0")]
+    public class SetUserExecutableInvoker
+    {
+        public static Melmedex.Core.Commands.CommandAsyncResult InvokeAsync(IProtectedContext context, Melmedex.Core.DataModel.ProjectSystem.DataContainerReference Container, string ExecutablePath)
+        {
+            SetUserExecutableInvoker invoker = new SetUserExecutableInvoker();
+            invoker.SetContainer(Container);
+            invoker.SetExecutablePath(ExecutablePath);
+            return context.InvokeAsync(Name, invoker._args);
+        }
+        public static void InvokeAndWait(IProtectedContext context, Melmedex.Core.DataModel.ProjectSystem.DataContainerReference Container, string ExecutablePath)
+        {
+            SetUserExecutableInvoker invoker = new SetUserExecutableInvoker();
+            invoker.SetContainer(Container);
+            invoker.SetExecutablePath(ExecutablePath);
+            context.InvokeAsync(Name, invoker._args).Wait();
+        }
+        public static SetUserExecutableInvoker Create()
+        {
+            return new SetUserExecutableInvoker();
+        }
+        public SetUserExecutableInvoker SetContainer(Melmedex.Core.DataModel.ProjectSystem.DataContainerReference Container)
+        {
+            _args["Container"] = Container;
+            return this;
+        }
+        public SetUserExecutableInvoker SetExecutablePath(string ExecutablePath)
+        {
+            _args["ExecutablePath"] = ExecutablePath;
+            return this;
+        }
+        private Melmedex.Core.Commands.ArgumentDictionary _args = new Melmedex.Core.Commands.ArgumentDictionary();
+        public void InvokeAndWait(IProtectedContext context)
+        {
+            context.InvokeAsync(Name, _args).Wait();
+        }
+        public Melmedex.Core.Commands.CommandAsyncResult InvokeAsync(IProtectedContext context)
+        {
+            return context.InvokeAsync(Name, _args);
+        }
+        public static string Name = "SetUserExecutable";
+    }
+}

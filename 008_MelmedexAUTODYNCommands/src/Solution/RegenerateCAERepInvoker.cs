@@ -1,0 +1,51 @@
+using Melmedex.Core.Commands;
+using Melmedex.AUTODYN.DataModel;
+using Melmedex.Core.DataModel;
+using Melmedex.Core.DataModel.ProjectSystem;
+using System.CodeDom.Compiler;
+
+namespace Melmedex.AUTODYN.Commands.Solution
+{
+    [GeneratedCode("Melmedex.Core.CodeGeneration", "0.0")]
+    public class RegenerateCAERepInvoker
+    {
+        public static Melmedex.Core.Commands.CommandAsyncResult InvokeAsync(IProtectedContext context, Melmedex.Core.DataModel.ProjectSystem.DataContainerReference Container, bool bSetForced)
+        {
+            RegenerateCAERepInvoker invoker = new RegenerateCAERepInvoker();
+            invoker.SetContainer(Container);
+            invoker.SetbSetForced(bSetForced);
+            return context.InvokeAsync(Name, invoker._args);
+        }
+        public static void InvokeAndWait(IProtectedContext context, Melmedex.Core.DataModel.ProjectSystem.DataContainerReference Container, bool bSetForced)
+        {
+            RegenerateCAERepInvoker invoker = new RegenerateCAERepInvoker();
+            invoker.SetContainer(Container);
+            invoker.SetbSetForced(bSetForced);
+            context.InvokeAsync(Name, invoker._args).Wait();
+        }
+        public static RegenerateCAERepInvoker Create()
+        {
+            return new RegenerateCAERepInvoker();
+        }
+        public RegenerateCAERepInvoker SetContainer(Melmedex.Core.DataModel.ProjectSystem.DataContainerReference Container)
+        {
+            _args["Container"] = Container;
+            return this;
+        }
+        public RegenerateCAERepInvoker SetbSetForced(bool bSetForced)
+        {
+            _args["bSetForced"] = bSetForced;
+            return this;
+        }
+        private Melmedex.Core.Commands.ArgumentDictionary _args = new Melmedex.Core.Commands.ArgumentDictionary();
+        public void InvokeAndWait(IProtectedContext context)
+        {
+            context.InvokeAsync(Name, _args).Wait();
+        }
+        public Melmedex.Core.Commands.CommandAsyncResult InvokeAsync(IProtectedContext context)
+        {
+            return context.InvokeAsync(Name, _args);
+        }
+        public static string Name = "RegenerateCAERep";
+    }
+}

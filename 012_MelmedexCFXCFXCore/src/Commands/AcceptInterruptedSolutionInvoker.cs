@@ -1,0 +1,65 @@
+namespace Melmedex.CFX.CFXCore.Commands
+{
+    using Melmedex.Core;
+    using Melmedex.Core.Commands;
+    using Melmedex.CFX.CFXCore;
+    using Melmedex.Core.Annotations;
+    using Melmedex.Core.CodeGeneration;
+    using Melmedex.Core.DataModel;
+    using Melmedex.Core.DataModel.ProjectSystem;
+    using Melmedex.Core.Reflection;
+    
+    
+    [System.CodeDom.Compiler.GeneratedCode("Melmedex.Core.CodeGeneration", "0.0")]
+    public class AcceptInterruptedSolutionInvoker
+    {
+        public static Melmedex.Core.Commands.CommandAsyncResult InvokeAsync(Melmedex.Core.Commands.IProtectedContext context, Melmedex.Core.DataModel.ProjectSystem.DataContainerReference Container)
+        {
+            AcceptInterruptedSolutionInvoker invokerInstance = new AcceptInterruptedSolutionInvoker();
+            invokerInstance.SetContainer(Container);
+            return context.InvokeAsync(Name, invokerInstance._args);
+        }
+        
+        public static void InvokeAndWait(Melmedex.Core.Commands.IProtectedContext context, Melmedex.Core.DataModel.ProjectSystem.DataContainerReference Container)
+        {
+            AcceptInterruptedSolutionInvoker invokerInstance = new AcceptInterruptedSolutionInvoker();
+            invokerInstance.SetContainer(Container);
+            context.InvokeAsync(Name, invokerInstance._args).Wait();
+        }
+        
+        public static AcceptInterruptedSolutionInvoker Create()
+        {
+            return new AcceptInterruptedSolutionInvoker();
+        }
+        
+        public AcceptInterruptedSolutionInvoker SetContainer(Melmedex.Core.DataModel.ProjectSystem.DataContainerReference Container)
+        {
+            _args["Container"] = Container;
+            return this;
+        }
+        #region non-static methods
+        public void InvokeAndWait(Melmedex.Core.Commands.IProtectedContext context)
+        {
+            context.InvokeAsync(Name, _args).Wait();
+        }
+        
+        public Melmedex.Core.Commands.CommandAsyncResult InvokeAsync(Melmedex.Core.Commands.IProtectedContext context)
+        {
+            return context.InvokeAsync(Name, _args);
+        }
+        #endregion
+        private Melmedex.Core.Commands.ArgumentDictionary _args = new Melmedex.Core.Commands.ArgumentDictionary();
+        
+        /// <summary>
+        /// Instantiate an AcceptInterruptedSolutionInvoker for the command named AcceptInterruptedSolution.
+        /// </summary>
+        public AcceptInterruptedSolutionInvoker()
+        {
+        }
+        
+        /// <summary>
+        /// A string constant for the command named AcceptInterruptedSolution.
+        /// </summary>
+        public static string Name = "AcceptInterruptedSolution";
+    }
+}

@@ -1,0 +1,65 @@
+namespace Melmedex.CFX.CFXCore.Commands
+{
+    using Melmedex.Core;
+    using Melmedex.Core.Commands;
+    using Melmedex.CFX.Foundation;
+    using Melmedex.Core.Annotations;
+    using Melmedex.Core.CodeGeneration;
+    using Melmedex.Core.DataModel;
+    using Melmedex.Core.DataModel.ProjectSystem;
+    using Melmedex.Core.Reflection;
+    
+    
+    [System.CodeDom.Compiler.GeneratedCode("Melmedex.Core.CodeGeneration", "0.0")]
+    public class ClearSolverSettingsInvoker
+    {
+        public static Melmedex.Core.Commands.CommandAsyncResult InvokeAsync(Melmedex.Core.Commands.IProtectedContext context, Melmedex.Core.DataModel.ProjectSystem.DataContainerReference Solution)
+        {
+            ClearSolverSettingsInvoker invokerInstance = new ClearSolverSettingsInvoker();
+            invokerInstance.SetSolution(Solution);
+            return context.InvokeAsync(Name, invokerInstance._args);
+        }
+        
+        public static void InvokeAndWait(Melmedex.Core.Commands.IProtectedContext context, Melmedex.Core.DataModel.ProjectSystem.DataContainerReference Solution)
+        {
+            ClearSolverSettingsInvoker invokerInstance = new ClearSolverSettingsInvoker();
+            invokerInstance.SetSolution(Solution);
+            context.InvokeAsync(Name, invokerInstance._args).Wait();
+        }
+        
+        public static ClearSolverSettingsInvoker Create()
+        {
+            return new ClearSolverSettingsInvoker();
+        }
+        
+        public ClearSolverSettingsInvoker SetSolution(Melmedex.Core.DataModel.ProjectSystem.DataContainerReference Solution)
+        {
+            _args["Solution"] = Solution;
+            return this;
+        }
+        #region non-static methods
+        public void InvokeAndWait(Melmedex.Core.Commands.IProtectedContext context)
+        {
+            context.InvokeAsync(Name, _args).Wait();
+        }
+        
+        public Melmedex.Core.Commands.CommandAsyncResult InvokeAsync(Melmedex.Core.Commands.IProtectedContext context)
+        {
+            return context.InvokeAsync(Name, _args);
+        }
+        #endregion
+        private Melmedex.Core.Commands.ArgumentDictionary _args = new Melmedex.Core.Commands.ArgumentDictionary();
+        
+        /// <summary>
+        /// Instantiate an ClearSolverSettingsInvoker for the command named ClearSolverSettings.
+        /// </summary>
+        public ClearSolverSettingsInvoker()
+        {
+        }
+        
+        /// <summary>
+        /// A string constant for the command named ClearSolverSettings.
+        /// </summary>
+        public static string Name = "ClearSolverSettings";
+    }
+}

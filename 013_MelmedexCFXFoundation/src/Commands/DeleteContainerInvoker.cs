@@ -1,0 +1,93 @@
+using System.Runtime.CompilerServices;
+using System.CodeDom.Compiler;
+using Melmedex.Core.Commands;
+using Melmedex.Core.DataModel.ProjectSystem;
+using Melmedex.Core.DataModel;
+using Melmedex.Core.Server;
+using Melmedex.Core.Units;
+using Melmedex.Utilities;
+using Melmedex.Variables;
+using Melmedex.ProjectSchematic.Queries;
+
+namespace Melmedex.CFX.Foundation.Commands
+{
+    ///<summary>
+    /// Provides static methods to invoke the MELMEDEX.CFX.Foundation.DeleteContainer Protected command.
+    ///</summary>
+    [GeneratedCode("Melmedex.Core.CodeGeneration", "0.0")]
+    public class DeleteContainerInvoker
+    {
+        ///<summary>
+        /// Command name.
+        ///</summary>
+        public static string Name = "DeleteContainer";
+
+        readonly ArgumentDictionary _args = new ArgumentDictionary();
+
+        ///<summary>
+        /// Initializes an instance of the DeleteContainer command invoker class.
+        ///</summary>
+        public DeleteContainerInvoker()
+        {
+        }
+        
+        ///<summary>
+        /// Static method to invoke the DeleteContainer command asynchronously.
+        ///</summary>
+        ///<returns>Output data to be returned when command has completed execution.</returns>
+        public static CommandAsyncResult InvokeAsync(
+            IProtectedContext context,
+            DataContainerReference Container)
+        {
+            DeleteContainerInvoker invoker = new DeleteContainerInvoker();
+            invoker.SetContainer(Container);
+
+
+            return context.InvokeAsync(Name, invoker._args);
+
+        }
+        
+        ///<summary>
+        /// Static method to invoke the DeleteContainer command and wait for return.
+        ///</summary>
+        ///<returns>Output data to be returned when command has completed execution.</returns>
+        public static void InvokeAndWait(
+            IProtectedContext context,
+            DataContainerReference Container)
+        {
+            DeleteContainerInvoker invoker = new DeleteContainerInvoker();
+            invoker.SetContainer(Container);
+            context.InvokeAsync(Name, invoker._args).Wait();
+        }
+        
+        ///<summary>
+        /// Method to return a new instance of DeleteContainer command invoker class.
+        ///</summary>
+        public static DeleteContainerInvoker Create()
+        {
+            return new DeleteContainerInvoker();
+        }
+        
+        ///<summary>
+        /// Sets the Container argument.
+        ///</summary>
+        public DeleteContainerInvoker SetContainer(DataContainerReference Container) {
+            _args["Container"] = Container;
+            return this;
+        }
+        
+        ///<summary>
+        /// Invoke the command and wait for return.
+        ///</summary>
+        public void InvokeAndWait(IProtectedContext context) {
+            context.InvokeAsync(Name, _args).Wait();
+        }
+        
+        ///<summary>
+        /// Invoke the command asynchronously.
+        ///</summary>
+        public CommandAsyncResult InvokeAsync(IProtectedContext context) {
+            return context.InvokeAsync(Name, _args);
+        }
+    }
+}

@@ -1,0 +1,33 @@
+using Melmedex.Core.Commands;
+using Melmedex.Core.DataModel;
+using Melmedex.Core.DataModel.ProjectSystem;
+using Melmedex.Addins.Infrastructure;
+using Melmedex.Addins.Infrastructure.StaticHelpers;
+using Melmedex.Addins.Infrastructure.ProjectSchematic;
+using Melmedex.DesignModeler.Core.DataModel;
+using Melmedex.Core.DataModel.DataObjects;
+using Melmedex.Core.Events;
+using Melmedex.DesignModeler.Core.Components;
+using Melmedex.DesignModeler.RemoteItf;
+using Melmedex.RemoteItf.DesignModeler;
+using Melmedex.Addins.Infrastructure.Helpers;
+
+namespace Melmedex.DesignModeler.Core.Commands
+{
+    /// <summary>
+    /// Class to handle the blade geometry transfers
+    /// </summary>
+    class BladeProfileGeometryTransferDataFactory : BladeGeometryTransferDataFactory
+    {
+        /// <summary>
+        /// All behaviour comes from BladeGeometryTransferDataFactory; only the transfer type
+        /// differs.
+        /// </summary>
+        public BladeProfileGeometryTransferDataFactory(IFullContext context, DataContainerReference container)
+            : base(context, container)
+        {
+            // Blade profile transfers are told apart from through-flow ones by this string alone.
+            _transferType = "BladeProfileGeometry";
+        }
+    }
+}

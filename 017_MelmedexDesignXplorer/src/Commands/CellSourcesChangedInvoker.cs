@@ -1,0 +1,59 @@
+using System.CodeDom.Compiler;
+
+using Melmedex.Core.Commands;
+using Melmedex.Core.DataModel;
+using Melmedex.Core.DataModel.ProjectSystem;
+using Melmedex.ACT.Interfaces.Commands;
+
+namespace Melmedex.DesignXplorer.Commands
+{
+    [GeneratedCode("Melmedex.Core.CodeGeneration", "0.0")]
+    public class CellSourcesChangedInvoker
+    {
+        public static Melmedex.Core.Commands.CommandAsyncResult InvokeAsync(Melmedex.Core.Commands.IProtectedContext context, Melmedex.Core.DataModel.ProjectSystem.DataContainerReference Container, object SourceContainers)
+        { 
+            var cmd = new CellSourcesChangedInvoker();
+            cmd.SetContainer(Container);
+            cmd.SetSourceContainers(SourceContainers);
+            return context.InvokeAsync(Name, cmd._args);
+        }
+
+        public static void InvokeAndWait(Melmedex.Core.Commands.IProtectedContext context, Melmedex.Core.DataModel.ProjectSystem.DataContainerReference Container, object SourceContainers)
+        { 
+            var cmd = new CellSourcesChangedInvoker();
+            cmd.SetContainer(Container);
+            cmd.SetSourceContainers(SourceContainers);
+            context.InvokeAsync(Name, cmd._args).Wait();
+        }
+
+        public static CellSourcesChangedInvoker Create()
+        {
+            return new CellSourcesChangedInvoker();
+        }
+
+        public CellSourcesChangedInvoker SetContainer(Melmedex.Core.DataModel.ProjectSystem.DataContainerReference Container)
+        { 
+            _args["Container"] = Container;
+            return this;
+        }
+
+        public CellSourcesChangedInvoker SetSourceContainers(object SourceContainers)
+        { 
+            _args["SourceContainers"] = SourceContainers;
+            return this;
+        }
+
+        public void InvokeAndWait(Melmedex.Core.Commands.IProtectedContext context)
+        { 
+            context.InvokeAsync(Name, _args).Wait();
+        }
+
+        public Melmedex.Core.Commands.CommandAsyncResult InvokeAsync(Melmedex.Core.Commands.IProtectedContext context) 
+        { 
+            return context.InvokeAsync(Name, _args);
+        }
+
+        public static string Name = "CellSourcesChanged";
+        private Melmedex.Core.Commands.ArgumentDictionary _args = new Melmedex.Core.Commands.ArgumentDictionary();
+    }
+}

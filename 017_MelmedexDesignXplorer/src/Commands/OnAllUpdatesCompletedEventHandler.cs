@@ -1,0 +1,7 @@
+namespace Melmedex.DesignXplorer.Commands
+{
+    ///<summary>
+    /// OnAllUpdatesCompletedEventHandler delegate.
+    ///</summary>
+    public delegate void OnAllUpdatesCompletedEventHandler();
+}

@@ -1,0 +1,33 @@
+using System.CodeDom.Compiler;
+
+using Melmedex.Core.Commands;
+using Melmedex.Core.DataModel;
+using Melmedex.Core.DataModel.ProjectSystem;
+using Melmedex.ACT.Interfaces.Commands;
+
+namespace Melmedex.DesignXplorer.Commands
+{
+    [GeneratedCode("Melmedex.Core.CodeGeneration", "0.0")]
+    public class UpdateAllSelectableFieldContextStateInvoker
+    {
+        public static Melmedex.Core.Commands.CommandAsyncResult InvokeAsync(Melmedex.Core.Commands.IProtectedContext context)
+        { 
+            var cmd = new UpdateAllSelectableFieldContextStateInvoker();
+            return context.InvokeAsync(Name, cmd._args);
+        }
+
+        public static void InvokeAndWait(Melmedex.Core.Commands.IProtectedContext context)
+        { 
+            var cmd = new UpdateAllSelectableFieldContextStateInvoker();
+            context.InvokeAsync(Name, cmd._args).Wait();
+        }
+
+        public static UpdateAllSelectableFieldContextStateInvoker Create()
+        {
+            return new UpdateAllSelectableFieldContextStateInvoker();
+        }
+
+        public static string Name = "UpdateAllSelectableFieldContextState";
+        private Melmedex.Core.Commands.ArgumentDictionary _args = new Melmedex.Core.Commands.ArgumentDictionary();
+    }
+}

@@ -1,0 +1,26 @@
+namespace Melmedex.DesignXplorer.Commands
+{
+    /// <summary>
+    /// Different types of points tracked
+    /// </summary>
+    public enum enumPointTypes
+    {
+        /// <summary>
+        /// Implicit values run from 0 in declaration order, so reordering changes each member's
+        /// number.
+        /// </summary>
+        DesignPoint,
+
+        ResponsePoint,
+
+        RefinementPoint,
+
+        VerificationPoint,
+
+        CandidatePoint,
+
+        VerifiedCandidatePoint,
+
+        CustomCandidatePoint
+    }
+}

@@ -1,0 +1,18 @@
+namespace Melmedex.DesignXplorer.DataModel 
+{
+        using Melmedex.Core.Dynamic;
+        using Melmedex.Core.DataModel;
+        using Melmedex.Core.DataModel.ProjectSystem;
+        using Melmedex.ACT.Automation.Interop;
+    
+        [System.CodeDom.Compiler.GeneratedCodeAttribute("Melmedex.Core.CodeGeneration", "0.0")]
+        public class BaseDOEMethodDataObjectEntityWriter : BaseDOEMethodDataObjectEntityReader
+        {
+            private readonly Melmedex.Core.DataModel.ProjectSystem.Project _project;
+            
+            public BaseDOEMethodDataObjectEntityWriter(Melmedex.Core.DataModel.DataReference entityReference, Melmedex.Core.DataModel.ProjectSystem.Project project) : base(entityReference, project)
+            {
+                _project = project;
+            }
+        }
+}

@@ -1,0 +1,20 @@
+namespace Melmedex.DesignXplorer.DataModel
+{
+	using Melmedex.Core.InteropExchange;
+	using Melmedex.DesignXplorer.Interfaces;
+	using Melmedex.Utility.CallbackInterfaces;
+	using Melmedex.Utility.Diagnostics;
+	using Melmedex.Core.UI.ExposedObject;
+	using Melmedex.DesignXplorer.Interop;
+
+
+	/// <summary>
+	/// ActualValue is zero, so a value of this type left unset is treated as ActualValue rather
+	/// than a variation.
+	/// </summary>
+	public enum ParameterValueType
+	{
+		ActualValue = 0, /// <summary>ActualValue</summary>
+		VariationToReference = 1 /// <summary>VariationToReference</summary>
+	}
+}

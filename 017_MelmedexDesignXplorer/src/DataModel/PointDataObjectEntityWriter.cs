@@ -1,0 +1,26 @@
+using System.Collections.Generic;
+using Melmedex.Core.DataModel.ProjectSystem;
+using Melmedex.Core.DataModel;
+using DesignXplorer.Interop;
+
+namespace Melmedex.DesignXplorer.DataModel
+{
+    [System.CodeDom.Compiler.GeneratedCode("Melmedex.Core.CodeGeneration", "0.0")]
+    public class PointDataObjectEntityWriter : PointDataObjectEntityReader
+    {
+        private readonly Project _project;
+
+        public PointDataObjectEntityWriter(DataReference entityReference, Project project)
+            : base(entityReference, project)
+        {
+            _project = project;
+        }
+
+        public string TimeStamp
+        {
+            get { return base.TimeStamp; }
+            set
+            { _project.SetProperties(_entity, new Dictionary<string, object> { {"TimeStamp", value}}); }
+        }
+    }
+}

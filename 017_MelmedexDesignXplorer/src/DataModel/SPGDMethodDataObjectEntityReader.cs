@@ -1,0 +1,38 @@
+using System;
+using System.CodeDom.Compiler;
+
+using Melmedex.Core.FileProcessing;
+using Melmedex.Core.DataModel.ProjectSystem;
+using Melmedex.Core.DataModel;
+using Melmedex.Core.DataModel.Core;
+using Melmedex.Core.Util;
+using Melmedex.Core.Logic;
+
+
+using DM.DOE;
+
+namespace Melmedex.DesignXplorer.DataModel
+{
+    [GeneratedCode("Melmedex.Core.CodeGeneration", "0.0")]
+	public class SPGDMethodDataObjectEntityReader
+    {
+		public const string TypeString = @"SPGDMethodDataObject";
+		protected readonly DataReference _entity;
+		
+		private readonly IReadDataModel _project;
+
+        public SPGDMethodDataObjectEntityReader(DataReference entityReference,
+			IReadDataModel project)
+		{
+            if (entityReference.Type != TypeString)
+            {
+				throw new ArgumentException("Expected entity of type " + TypeString + ", got " + entityReference.DataIdentifier, "entityReference");
+			}
+			
+			_entity = entityReference;
+			_project = project;
+		
+		}		
+		
+	}
+}

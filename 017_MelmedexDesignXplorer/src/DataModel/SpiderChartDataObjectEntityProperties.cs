@@ -1,0 +1,16 @@
+namespace Melmedex.DesignXplorer.DataModel
+{
+	using Melmedex.Core.InteropExchange;
+	using Melmedex.DesignXplorer.Interop;
+
+
+	[System.CodeDom.Compiler.GeneratedCode("Melmedex.Core.CodeGeneration", "0.0")]
+	public static class SpiderChartDataObjectEntityProperties
+	{
+		public const string Labels = "Labels";
+
+		public const string DataVariables = "DataVariables";
+
+		public const string Variables = "Variables";
+	}
+}

@@ -1,0 +1,25 @@
+using Melmedex.Core.Commands;
+
+namespace Melmedex.EKM.Commands
+{
+	[System.CodeDom.Compiler.GeneratedCode("Melmedex.Core.CodeGeneration","0.0")]
+	public class RunServerScriptInvoker
+	{
+		public static Melmedex.Core.Commands.CommandAsyncResult InvokeAsync(Melmedex.Core.Commands.IProtectedContext context)
+		{
+			var invoker = new Melmedex.EKM.Commands.RunServerScriptInvoker();
+			return context.InvokeAsync(Melmedex.EKM.Commands.RunServerScriptInvoker.Name, invoker._args);
+		}
+		public static void InvokeAndWait(Melmedex.Core.Commands.IProtectedContext context)
+		{
+			var invoker = new Melmedex.EKM.Commands.RunServerScriptInvoker();
+			context.InvokeAsync(Melmedex.EKM.Commands.RunServerScriptInvoker.Name, invoker._args).Wait();
+		}
+		public static Melmedex.EKM.Commands.RunServerScriptInvoker Create()
+		{
+			return new Melmedex.EKM.Commands.RunServerScriptInvoker();
+		}
+		private Melmedex.Core.Commands.ArgumentDictionary _args = new Melmedex.Core.Commands.ArgumentDictionary();
+		public static string Name = "RunServerScript";
+	}
+}

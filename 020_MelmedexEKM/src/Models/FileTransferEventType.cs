@@ -1,0 +1,14 @@
+namespace Melmedex.EKM.Models
+{
+    /// <summary>
+    /// Disabled is 0, so an unset field means Disabled, not Default.
+    /// </summary>
+    public enum FileTransferEventType
+    {
+        Disabled,
+        Default,
+        DownloadFiles,
+        UploadFiles,
+        UploadProject,
+    }
+}

@@ -1,0 +1,7 @@
+namespace Melmedex.EKM.Dialogs
+{
+    /// <summary>
+    /// Delegate with no arguments or return values.
+    /// </summary>
+    public delegate void SimpleDelegate();
+}

@@ -1,0 +1,13 @@
+namespace Melmedex.EngineeringData.DataProvider
+{
+    /// <summary>
+    /// Slot the import GUI is shown in; None means no slot.
+    /// </summary>
+    public enum DPMImportGuiSlot
+    {
+        None,
+        Slot1,
+        Slot2,
+        Slot3
+    }
+}

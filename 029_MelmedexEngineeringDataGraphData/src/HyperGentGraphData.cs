@@ -1,0 +1,39 @@
+namespace Melmedex.EngineeringData.GraphDataGenerator
+{
+    using Melmedex.Core.Commands;
+    using Melmedex.EngineeringData.Commands;
+    using Melmedex.EngineeringData.Commands.Attributes;
+    using Melmedex.EngineeringData.Material;
+    using Melmedex.TabularData.Interop;
+
+    /// <summary>
+    /// Generating Hyper Gent Graph Data
+    /// </summary>
+    [ImportGraphData("Gent")]
+    public class HyperGentGraphData : HyperElasticityGraphData
+    {
+        /// <summary>
+        /// HyperGentGraphData Constructor
+        /// </summary>
+        public HyperGentGraphData()
+            : base()
+        {
+        }
+
+        /// <summary>
+        /// Reuses the shared hyperelastic table and then stamps the model name onto it.
+        /// </summary>
+        public override ITabularData UpdateGraphData(IFullContext context, SourceKey sourceKey)
+        {
+            var property = base.UpdateGraphData(context, sourceKey);
+            // A null result from the base means there is no table, so the name is not set.
+            if (property != null)
+            {
+                (property as IMaterialProperty).TypeName = "Gent";
+            }
+
+            // Returns the same object, now carrying the Gent type name.
+            return property;
+        }
+    }
+}

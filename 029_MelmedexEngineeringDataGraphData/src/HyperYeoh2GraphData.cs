@@ -1,0 +1,41 @@
+namespace Melmedex.EngineeringData.GraphDataGenerator
+{
+    using Melmedex.Core.Commands;
+    using Melmedex.EngineeringData.Commands;
+    using Melmedex.EngineeringData.Commands.Attributes;
+    using Melmedex.EngineeringData.Material;
+    using Melmedex.TabularData.Interop;
+
+    /// <summary>
+    /// Generating Hyper Yeoh Graph Data
+    /// </summary>
+    [ImportGraphData("Yeoh", "2nd Order", "")]
+    public class HyperYeoh2GraphData : HyperElasticityGraphData
+    {
+        /// <summary>
+        /// HyperYeoh2GraphData Constructor
+        /// </summary>
+        public HyperYeoh2GraphData()
+            : base()
+        {
+        }
+
+        /// <summary>
+        /// Reuses the shared hyperelastic table, then sets the model name and the order it was
+        /// registered under.
+        /// </summary>
+        public override ITabularData UpdateGraphData(IFullContext context, SourceKey sourceKey)
+        {
+            var property = base.UpdateGraphData(context, sourceKey);
+            // A null result from the base means there is no table, so nothing is labelled.
+            if (property != null)
+            {
+                (property as IMaterialProperty).TypeName = "Yeoh";
+                (property as IMaterialProperty).DefinitionMethod = "2nd Order";
+            }
+
+            // The definition method must match the registration attribute's second argument.
+            return property;
+        }
+    }
+}

@@ -1,0 +1,14 @@
+using Melviren.EngineeringData.Core.Native;
+
+namespace Melmedex.EngineeringData.LayeredSection.Base
+{
+    /// <summary>
+    /// How a layer sequence is mirrored about the midplane.
+    /// </summary>
+    public enum Symmetry
+    {
+        None,
+        Even,
+        Odd
+    }
+}

@@ -1,0 +1,42 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Xml.Serialization;
+using Melmedex.Core.Commands;
+using Melmedex.Core.DataModel;
+using Melmedex.Core.ProgressMonitoring;
+using Melmedex.Core.Units;
+using Melmedex.Core.Utilities;
+using Melmedex.Units.Commands;
+
+namespace Melmedex.ExternalConnectionAddin.CustomSystems.Commands.DataTransfer
+{
+    /// <summary>
+    /// Removes ConnectionKey from the entity's "Guids" list, writing the list back under a write
+    /// lock. A key not in the list leaves it unchanged.
+    /// </summary>
+    [Command("ReleaseGenericTransferDataConnection")]
+    public class ReleaseGenericTransferDataConnectionCommand : ICommand
+    {
+        [Parameter]
+        public DataReference Entity;
+
+        [Parameter]
+        public System.Guid ConnectionKey;
+
+        #region Implementation of ICommand
+        public void Execute(IFullContext context)
+        {
+            List<Guid> guidInfo;
+            using (context.ContainerReadLock(Entity.Container))
+                guidInfo = (List<Guid>)context.Project.GetProperty(Entity, "Guids");
+            // Only the first occurrence is removed, so a duplicated key stays registered.
+            if (guidInfo.Contains(ConnectionKey))
+                guidInfo.Remove(ConnectionKey);
+
+            using (context.ContainerWriteLock(Entity.Container))
+                context.Project.SetProperty(Entity, "Guids", guidInfo);
+        }
+        #endregion
+    }
+}

@@ -1,0 +1,38 @@
+using Melmedex.Addins.Infrastructure.Interfaces;
+using Melmedex.Core.Commands;
+using Melmedex.Core.DataModel;
+using Melmedex.Core.DataModel.Base;
+
+namespace Melmedex.FEModeler.Core.Commands
+{
+    /// <summary>
+    /// ITransferDataArgs implementation for FEM setup data transfer.
+    /// </summary>
+    public class FEMSetupTransferDataArgs : ITransferDataArgs
+    {
+        /// <summary>
+        /// DataType is a free-form string kept separately from the typed setup kind; neither field
+        /// is validated or defaulted here.
+        /// </summary>
+        private string dataType;
+        /// <summary>
+        /// Defaults to the enum's zero value until set, so an unset args object still reports a
+        /// setup kind.
+        /// </summary>
+        private FEMSetupTransferDataType femDataType;
+
+        /// <summary>
+        /// Gets or sets the type of the data.
+        /// </summary>
+        /// <value>The type of the data.</value>
+        public string DataType
+        { get { return dataType; } set { dataType = value; } }
+
+        /// <summary>
+        /// Gets or sets the type of the FEM data.
+        /// </summary>
+        /// <value>The type of the FEM data.</value>
+        public FEMSetupTransferDataType FEMDataType
+        { get { return femDataType; } set { femDataType = value; } }
+    }
+}

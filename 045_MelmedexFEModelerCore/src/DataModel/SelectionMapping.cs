@@ -1,0 +1,3 @@
+namespace Melmedex.FEModeler.Core.DataModel
+{
+}

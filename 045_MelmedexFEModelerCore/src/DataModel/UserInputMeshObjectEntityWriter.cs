@@ -1,0 +1,25 @@
+using Melmedex.Core;
+using Melmedex.Core.IO;
+using Melmedex.Core.DataModel;
+using Melmedex.Core.DataModel.ProjectSystem;
+using Melmedex.Core.DataModel.Entities;
+using Melmedex.ProjectSchematic.API;
+using Melmedex.Core.Commands;
+using Entities = Melmedex.Core.DataModel.Entities;
+using Path = System.IO.Path;
+
+namespace Melmedex.FEModeler.Core.DataModel
+{
+    [System.CodeDom.Compiler.GeneratedCode("Melmedex.Core.CodeGeneration", "0.0")]
+    public class UserInputMeshObjectEntityWriter : UserInputMeshObjectEntityReader
+    {
+        readonly Project _project;
+
+        #region Constructors
+        public UserInputMeshObjectEntityWriter(DataReference entityReference, Project project) : base(entityReference, project)
+        {
+            _project = project;
+        }
+        #endregion
+    }
+}

@@ -1,0 +1,43 @@
+using Melmedex.Core.Commands;
+using Melmedex.Core.Math;
+using Melmedex.Core.DataModel.ProjectSystem;
+using System.CodeDom.Compiler;
+
+namespace Melmedex.ICEngine.Commands
+{
+    [GeneratedCode("Melmedex.Core.CodeGeneration", "0.0")]
+    public class ICESaveBCSettingFileInvoker
+    {
+        ArgumentDictionary _args = new ArgumentDictionary();
+		public static string Name = "ICESaveBCSettingFile";
+        public static CommandAsyncResult InvokeAsync(IProtectedContext context, Melmedex.Core.DataModel.ProjectSystem.DataContainerReference contRef)
+        {
+            var invoker = new ICESaveBCSettingFileInvoker();
+            invoker.SetcontRef(contRef);
+            return context.InvokeAsync(Name, invoker._args); 
+        }
+        public static void InvokeAndWait(IProtectedContext context, Melmedex.Core.DataModel.ProjectSystem.DataContainerReference contRef)
+        {
+            var invoker = new ICESaveBCSettingFileInvoker();
+            invoker.SetcontRef(contRef);
+            context.InvokeAsync(Name, invoker._args).Wait(); 
+        }
+        public static ICESaveBCSettingFileInvoker Create()
+        {
+            return new ICESaveBCSettingFileInvoker();			
+        }
+        public ICESaveBCSettingFileInvoker SetcontRef(Melmedex.Core.DataModel.ProjectSystem.DataContainerReference contRef)
+        {
+            _args["contRef"] = contRef;
+            return this;
+        }
+        public void InvokeAndWait(IProtectedContext context)
+        {
+            context.InvokeAsync(Name, _args).Wait();
+        }
+        public CommandAsyncResult InvokeAsync(IProtectedContext context)
+        {
+            return context.InvokeAsync(Name, _args); 
+        }
+  }
+}

@@ -1,0 +1,52 @@
+using Melmedex.Core.Commands;
+using Melmedex.Core.DataModel.ProjectSystem;
+using Melmedex.Core.Units;
+using Melmedex.Core.Units.Commands;
+
+namespace Melmedex.ICEngine.Commands
+{
+using System.Collections.Generic;
+using System.CodeDom.Compiler;
+
+[GeneratedCode("Melmedex.Core.CodeGeneration", "0.0")]
+public class UpdateICEComponentInvoker
+{
+    public static string Name = "UpdateICEComponent";
+
+    ArgumentDictionary _args = new ArgumentDictionary();
+
+    public static CommandAsyncResult InvokeAsync(IProtectedContext context, DataContainerReference Container)
+    {
+        var createMelviren = new UpdateICEComponentInvoker();
+        createMelviren.SetContainer(Container);
+        return ((IQueryContext)context).InvokeAsync(UpdateICEComponentInvoker.Name, createMelviren._args);
+    }
+    
+    public static void InvokeAndWait(IProtectedContext context, DataContainerReference Container)
+    {
+        var createMelviren = new UpdateICEComponentInvoker();
+        createMelviren.SetContainer(Container);
+        ((IQueryContext)context).InvokeAsync(UpdateICEComponentInvoker.Name, createMelviren._args).Wait();
+    }
+    
+    public static UpdateICEComponentInvoker Create()
+    {
+        return new UpdateICEComponentInvoker();
+    }
+    public UpdateICEComponentInvoker SetContainer(DataContainerReference Container)
+    {
+        ((Dictionary<string, object>)_args)["Container"] = Container;
+        return this;
+    }
+
+    public void InvokeAndWait(IProtectedContext context)
+    {
+        ((IQueryContext)context).InvokeAsync(UpdateICEComponentInvoker.Name, _args).Wait();
+    }
+
+    public CommandAsyncResult InvokeAsync(IProtectedContext context)
+    {
+        return ((IQueryContext)context).InvokeAsync(UpdateICEComponentInvoker.Name, _args);
+    }
+}
+}

@@ -1,0 +1,18 @@
+using System.Diagnostics.CodeAnalysis;
+
+using Melmedex.Core.DataModel;
+using Melmedex.Core.DataModel.ProjectSystem;
+using Melmedex.Core.DataModel.Authoring;
+using Melmedex.ProjectSchematic;
+
+namespace Melmedex.IcePak.DataModel
+{
+    [System.CodeDom.Compiler.GeneratedCode("Melmedex.Core.CodeGeneration", "0.0")]
+    [SuppressMessage("Microsoft.Maintainability", "CA1506:AvoidExcessiveClassCoupling")]
+    public static class DMGeometryDataObjectEntityProperties
+    {
+        public const string GeometryContainer = "GeometryContainer";
+        public const string Key = "Key";
+        public const string Data = "Data";
+    }
+}

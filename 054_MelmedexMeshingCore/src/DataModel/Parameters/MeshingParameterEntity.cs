@@ -1,0 +1,41 @@
+namespace Melmedex.Meshing.Core.DataModel.Parameters
+{
+    using Melmedex.Core.DataModel;
+    using Melmedex.Core.DataModel.ProjectSystem;
+    using System.CodeDom.Compiler;
+
+    [GeneratedCode("Melmedex.Core.CodeGeneration", "0.0")]
+    public class DynamicParameterObjectEntityReader
+    {
+        public const string TypeString = "DynamicParameterObject";
+
+        /// <summary>
+        /// The entity data reference.
+        /// </summary>
+        protected readonly DataReference _entity;
+
+        private readonly IReadDataModel _project;
+
+        public DynamicParameterObjectEntityReader(DataReference entityReference, IReadDataModel project)
+        {
+            if (entityReference.Type != TypeString)
+            {
+                throw new System.ArgumentException("Expected entity of type DynamicParameterObject, got " + entityReference.DataIdentifier, "entityReference");
+            }
+
+            _entity = entityReference;
+            _project = project;
+        }
+    }
+
+    [GeneratedCode("Melmedex.Core.CodeGeneration", "0.0")]
+    public class DynamicParameterObjectEntityWriter : DynamicParameterObjectEntityReader
+    {
+        private readonly Project _project;
+        public DynamicParameterObjectEntityWriter(DataReference entityReference, Project project) :
+            base(entityReference, project)
+        {
+            _project = project;
+        }
+    }
+}

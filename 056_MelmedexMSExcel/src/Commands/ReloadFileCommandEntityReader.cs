@@ -1,0 +1,21 @@
+using Melmedex.Core.Commands;
+using Melmedex.Core.DataModel;
+using Melmedex.Core.DataModel.ProjectSystem;
+using Melmedex.Utilities.MelmedexID;
+using System.CodeDom.Compiler;
+namespace Melmedex.MSExcel.Commands
+{
+    [GeneratedCode("Melmedex.Core.CodeGeneration", "0.0")]
+    public class ReloadFileCommandEntityReader
+    {
+        public const string TypeString = "ReloadFileCommand";
+        protected readonly DataReference _entity;
+        private readonly IReadDataModel _project;
+        public ReloadFileCommandEntityReader(DataReference entityReference, IReadDataModel project)
+        {
+            if (entityReference.Type != TypeString) throw new System.ArgumentException(string.Format("Expected entity of type ReloadFileCommand, got {0}", entityReference.DataIdentifier), nameof(entityReference));
+            _entity = entityReference;
+            _project = project;
+        }
+    }
+}

@@ -1,0 +1,17 @@
+using Melmedex.Core.Commands;
+using Melmedex.Core.DataModel;
+using Melmedex.Core.DataModel.ProjectSystem;
+using Melmedex.Utilities.MelmedexID;
+using System.CodeDom.Compiler;
+namespace Melmedex.MSExcel.Commands
+{
+    [GeneratedCode("Melmedex.Core.CodeGeneration", "0.0")]
+    public class ReloadFileCommandEntityWriter : ReloadFileCommandEntityReader
+    {
+        private readonly Project _project;
+        public ReloadFileCommandEntityWriter(DataReference entityReference, Project project) : base(entityReference, project)
+        {
+            _project = project;
+        }
+    }
+}

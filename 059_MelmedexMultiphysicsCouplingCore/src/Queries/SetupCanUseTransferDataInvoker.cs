@@ -1,0 +1,96 @@
+#pragma warning disable 1591
+namespace Melmedex.MultiphysicsCoupling.Core.Queries
+{
+	using Melmedex.Core.Commands;
+	using Melmedex.Core.Commands.Internal;
+	using Melmedex.Core.CoreServices;
+	using Melmedex.Core.DataModel;
+	using Melmedex.Core.Graphics;
+	using System.CodeDom.Compiler;
+	using System.Collections.Generic;
+	[GeneratedCodeAttribute("Melmedex.Core.CodeGeneration", "0.0")]
+	public class SetupCanUseTransferDataInvoker
+	{
+		public static string Name = "SetupCanUseTransferData";
+		private ArgumentDictionary _args = new ArgumentDictionary();
+		public SetupCanUseTransferDataInvoker()
+		{
+		}
+		public static Output<List<string>> InvokeAsync(IQueryContext context, DataReference SourceComponentTemplate, DataReference TargetComponentTemplate, string TransferName, object SourceSystemProperties, object TargetSystemProperties, object TransferDataTypes)
+		{
+			var invoker = new SetupCanUseTransferDataInvoker();
+			invoker.SetSourceComponentTemplate(SourceComponentTemplate);
+			invoker.SetTargetComponentTemplate(TargetComponentTemplate);
+			invoker.SetTransferName(TransferName);
+			invoker.SetSourceSystemProperties(SourceSystemProperties);
+			invoker.SetTargetSystemProperties(TargetSystemProperties);
+			invoker.SetTransferDataTypes(TransferDataTypes);
+			var CanUseDataTypes = new Output<List<string>>();
+			invoker.SetCanUseDataTypes(CanUseDataTypes);
+			context.InvokeAsync(Name, invoker._args);
+			return CanUseDataTypes;
+		}
+		public static List<string> InvokeAndWait(IQueryContext context, DataReference SourceComponentTemplate, DataReference TargetComponentTemplate, string TransferName, object SourceSystemProperties, object TargetSystemProperties, object TransferDataTypes)
+		{
+			var invoker = new SetupCanUseTransferDataInvoker();
+			invoker.SetSourceComponentTemplate(SourceComponentTemplate);
+			invoker.SetTargetComponentTemplate(TargetComponentTemplate);
+			invoker.SetTransferName(TransferName);
+			invoker.SetSourceSystemProperties(SourceSystemProperties);
+			invoker.SetTargetSystemProperties(TargetSystemProperties);
+			invoker.SetTransferDataTypes(TransferDataTypes);
+			var CanUseDataTypes = new Output<List<string>>();
+			invoker.SetCanUseDataTypes(CanUseDataTypes);
+			context.InvokeAsync(Name, invoker._args).Wait();
+			return CanUseDataTypes.Get();
+		}
+		public static SetupCanUseTransferDataInvoker Create()
+		{
+			return new SetupCanUseTransferDataInvoker();
+		}
+		public SetupCanUseTransferDataInvoker SetSourceComponentTemplate(DataReference SourceComponentTemplate)
+		{
+			_args["SourceComponentTemplate"] = SourceComponentTemplate;
+			return this;
+		}
+		public SetupCanUseTransferDataInvoker SetTargetComponentTemplate(DataReference TargetComponentTemplate)
+		{
+			_args["TargetComponentTemplate"] = TargetComponentTemplate;
+			return this;
+		}
+		public SetupCanUseTransferDataInvoker SetTransferName(string TransferName)
+		{
+			_args["TransferName"] = TransferName;
+			return this;
+		}
+		public SetupCanUseTransferDataInvoker SetSourceSystemProperties(object SourceSystemProperties)
+		{
+			_args["SourceSystemProperties"] = SourceSystemProperties;
+			return this;
+		}
+		public SetupCanUseTransferDataInvoker SetTargetSystemProperties(object TargetSystemProperties)
+		{
+			_args["TargetSystemProperties"] = TargetSystemProperties;
+			return this;
+		}
+		public SetupCanUseTransferDataInvoker SetTransferDataTypes(object TransferDataTypes)
+		{
+			_args["TransferDataTypes"] = TransferDataTypes;
+			return this;
+		}
+		public SetupCanUseTransferDataInvoker SetCanUseDataTypes(Output<List<string>> CanUseDataTypes)
+		{
+			_args["CanUseDataTypes"] = CanUseDataTypes;
+			return this;
+		}
+		public void InvokeAndWait(IQueryContext context)
+		{
+			context.InvokeAsync(Name, _args).Wait();
+		}
+		public CommandAsyncResult InvokeAsync(IQueryContext context)
+		{
+			return context.InvokeAsync(Name, _args);
+		}
+	}
+}
+#pragma warning restore 1591

@@ -1,0 +1,51 @@
+using Melmedex.Core.Commands;
+using Melmedex.Core.DataModel;
+using System.CodeDom.Compiler;
+using Melmedex.Core.Units;
+using Melmedex.Core.Hosting;
+
+namespace Melmedex.Simulation.Core.Commands
+{
+    [GeneratedCode("Melmedex.Core.CodeGeneration", "0.0")]
+    public class AbandonSolutionInvoker
+    {
+        private ArgumentDictionary _args = new ArgumentDictionary();
+
+        public static string Name = "AbandonSolution";
+
+        public static CommandAsyncResult InvokeAsync(IProtectedContext context, DataReference Entity)
+        {
+            AbandonSolutionInvoker invoker = new AbandonSolutionInvoker();
+            invoker.SetEntity(Entity);
+            return context.InvokeAsync(Name, invoker._args);
+        }
+
+        public static void InvokeAndWait(IProtectedContext context, DataReference Entity)
+        {
+            AbandonSolutionInvoker invoker = new AbandonSolutionInvoker();
+            invoker.SetEntity(Entity);
+            context.InvokeAsync(Name, invoker._args).Wait();
+        }
+
+        public static AbandonSolutionInvoker Create()
+        {
+            return new AbandonSolutionInvoker();
+        }
+                
+        public AbandonSolutionInvoker SetEntity(DataReference Entity)
+        {
+            _args["Entity"] = Entity;
+            return this;
+        }
+        
+        public void InvokeAndWait(IProtectedContext context)
+        {
+            context.InvokeAsync(Name, _args).Wait();
+        }
+        
+        public CommandAsyncResult InvokeAsync(IProtectedContext context)
+        {
+            return context.InvokeAsync(Name, _args);
+        }
+    }
+}

@@ -1,0 +1,98 @@
+using System.Collections.Generic;
+using Melmedex.Core.Commands;
+using Melmedex.Core.DataModel.ProjectSystem;
+
+namespace Melmedex.Simulation.Core.Commands
+{
+[System.CodeDom.Compiler.GeneratedCode("Melmedex.Core.CodeGeneration", "0.0")]
+public class DuplicateEnhancedModelInvoker
+{
+    public static string Name = "DuplicateEnhancedModel";
+
+    private ArgumentDictionary _args = new ArgumentDictionary();
+
+    public DuplicateEnhancedModelInvoker()
+    {
+    }
+
+    public static Output<DataContainerReference> InvokeAsync(IProtectedContext context, string Name, DataContainerReference Container, Dictionary<DataContainerReference, DataContainerReference> UpstreamContainerMap, bool CanDestroySourceData, object AllSystemProperties)
+    {
+        Output<DataContainerReference> createdContainer = new Output<DataContainerReference>();
+        DuplicateEnhancedModelInvoker invoker = Create()
+            .SetName(Name)
+            .SetContainer(Container)
+            .SetUpstreamContainerMap(UpstreamContainerMap)
+            .SetCanDestroySourceData(CanDestroySourceData)
+            .SetCreatedContainer(createdContainer)
+            .SetAllSystemProperties(AllSystemProperties);
+        invoker.InvokeAsync(context);
+        return createdContainer;
+    }
+
+    public static DataContainerReference InvokeAndWait(IProtectedContext context, string Name, DataContainerReference Container, Dictionary<DataContainerReference, DataContainerReference> UpstreamContainerMap, bool CanDestroySourceData, object AllSystemProperties)
+    {
+        Output<DataContainerReference> createdContainer = new Output<DataContainerReference>();
+        DuplicateEnhancedModelInvoker invoker = Create()
+            .SetName(Name)
+            .SetContainer(Container)
+            .SetUpstreamContainerMap(UpstreamContainerMap)
+            .SetCanDestroySourceData(CanDestroySourceData)
+            .SetCreatedContainer(createdContainer)
+            .SetAllSystemProperties(AllSystemProperties);
+        invoker.InvokeAndWait(context);
+        return createdContainer.Get();
+    }
+
+    public static DuplicateEnhancedModelInvoker Create()
+    {
+        return new DuplicateEnhancedModelInvoker();
+    }
+
+    public DuplicateEnhancedModelInvoker SetName(string Name)
+    {
+        _args["Name"] = Name;
+        return this;
+    }
+
+    public DuplicateEnhancedModelInvoker SetContainer(DataContainerReference Container)
+    {
+        _args["Container"] = Container;
+        return this;
+    }
+
+    public DuplicateEnhancedModelInvoker SetUpstreamContainerMap(Dictionary<DataContainerReference, DataContainerReference> UpstreamContainerMap)
+    {
+        _args["UpstreamContainerMap"] = UpstreamContainerMap;
+        return this;
+    }
+
+    public DuplicateEnhancedModelInvoker SetCanDestroySourceData(bool CanDestroySourceData)
+    {
+        _args["CanDestroySourceData"] = CanDestroySourceData;
+        return this;
+    }
+
+    public DuplicateEnhancedModelInvoker SetCreatedContainer(Output<DataContainerReference> CreatedContainer)
+    {
+        _args["CreatedContainer"] = CreatedContainer;
+        return this;
+    }
+
+    public DuplicateEnhancedModelInvoker SetAllSystemProperties(object AllSystemProperties)
+    {
+        _args["AllSystemProperties"] = AllSystemProperties;
+        return this;
+    }
+
+    public void InvokeAndWait(IProtectedContext context)
+    {
+        context.InvokeAsync(Name, _args).Wait();
+    }
+
+    public CommandAsyncResult InvokeAsync(IProtectedContext context)
+    {
+        return context.InvokeAsync(Name, _args);
+    }
+}
+
+}

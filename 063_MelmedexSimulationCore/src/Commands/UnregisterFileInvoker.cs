@@ -1,0 +1,33 @@
+namespace Melmedex.Simulation.Core.Commands {
+    using Melmedex.Core.Commands;
+    using Melmedex.Core.DataModel;
+    using Melmedex.Core.DataModel.ProjectSystem;
+    [System.CodeDom.Compiler.GeneratedCode("Melmedex.Core.CodeGeneration", "0.0")]
+    public class UnregisterFileInvoker {
+        public static CommandAsyncResult InvokeAsync(IProtectedContext context, DataContainerReference Container) {
+            var invoker = new UnregisterFileInvoker();
+            invoker.SetContainer(Container);
+            return context.InvokeAsync(Name, invoker._args);
+        }
+        public static void InvokeAndWait(IProtectedContext context, DataContainerReference Container) {
+            var invoker = new UnregisterFileInvoker();
+            invoker.SetContainer(Container);
+            context.InvokeAsync(Name, invoker._args).Wait();
+        }
+        public static UnregisterFileInvoker Create() {
+            return new UnregisterFileInvoker();
+        }
+        public UnregisterFileInvoker SetContainer(DataContainerReference Container) {
+            _args["Container"] = Container;
+            return this;
+        }
+        public void InvokeAndWait(IProtectedContext context) {
+            context.InvokeAsync(Name, _args).Wait();
+        }
+        public CommandAsyncResult InvokeAsync(IProtectedContext context) {
+            return context.InvokeAsync(Name, _args);
+        }
+        public static string Name = @"UnregisterFile";
+        private ArgumentDictionary _args = new ArgumentDictionary();
+    }
+}

@@ -1,0 +1,67 @@
+using Melmedex.Core.Commands;
+using Melmedex.Core.DataModel.ProjectSystem;
+using System.CodeDom.Compiler;
+using Melmedex.Core.Units;
+using Melmedex.Core.Hosting;
+
+namespace Melmedex.Simulation.Core.Commands
+{
+    [GeneratedCode("Melmedex.Core.CodeGeneration", "0.0")]
+    public class UpdateModelInvoker
+    {
+        private ArgumentDictionary _args = new ArgumentDictionary();
+
+        public static string Name = "UpdateModel";
+
+        public static CommandAsyncResult InvokeAsync(IProtectedContext context, DataContainerReference Container, object RemainingDownstreamContainers, object UpdateOptions)
+        {
+            UpdateModelInvoker invoker = new UpdateModelInvoker();
+            invoker.SetContainer(Container);
+            invoker.SetRemainingDownstreamContainers(RemainingDownstreamContainers);
+            invoker.SetUpdateOptions(UpdateOptions);
+            return context.InvokeAsync(Name, invoker._args);
+        }
+
+        public static void InvokeAndWait(IProtectedContext context, DataContainerReference Container, object RemainingDownstreamContainers, object UpdateOptions)
+        {
+            UpdateModelInvoker invoker = new UpdateModelInvoker();
+            invoker.SetContainer(Container);
+            invoker.SetRemainingDownstreamContainers(RemainingDownstreamContainers);
+            invoker.SetUpdateOptions(UpdateOptions);
+            context.InvokeAsync(Name, invoker._args).Wait();
+        }
+
+        public static UpdateModelInvoker Create()
+        {
+            return new UpdateModelInvoker();
+        }
+                
+        public UpdateModelInvoker SetContainer(DataContainerReference Container)
+        {
+            _args["Container"] = Container;
+            return this;
+        }
+        
+        public UpdateModelInvoker SetRemainingDownstreamContainers(object RemainingDownstreamContainers)
+        {
+            _args["RemainingDownstreamContainers"] = RemainingDownstreamContainers;
+            return this;
+        }
+        
+        public UpdateModelInvoker SetUpdateOptions(object UpdateOptions)
+        {
+            _args["UpdateOptions"] = UpdateOptions;
+            return this;
+        }
+        
+        public void InvokeAndWait(IProtectedContext context)
+        {
+            context.InvokeAsync(Name, _args).Wait();
+        }
+        
+        public CommandAsyncResult InvokeAsync(IProtectedContext context)
+        {
+            return context.InvokeAsync(Name, _args);
+        }
+    }
+}

@@ -1,0 +1,67 @@
+using Melmedex.Core.Commands;
+using Melmedex.Core.DataModel.ProjectSystem;
+using System.CodeDom.Compiler;
+using Melmedex.Core.Units;
+using Melmedex.Core.Hosting;
+
+namespace Melmedex.Simulation.Core.Commands
+{
+    [GeneratedCode("Melmedex.Core.CodeGeneration", "0.0")]
+    public class UpdateSetupInvoker
+    {
+        private ArgumentDictionary _args = new ArgumentDictionary();
+
+        public static string Name = "UpdateSetup";
+
+        public static CommandAsyncResult InvokeAsync(IProtectedContext context, DataContainerReference Container, object RemainingDownstreamContainers, object UpdateOptions)
+        {
+            UpdateSetupInvoker invoker = new UpdateSetupInvoker();
+            invoker.SetContainer(Container);
+            invoker.SetRemainingDownstreamContainers(RemainingDownstreamContainers);
+            invoker.SetUpdateOptions(UpdateOptions);
+            return context.InvokeAsync(Name, invoker._args);
+        }
+
+        public static void InvokeAndWait(IProtectedContext context, DataContainerReference Container, object RemainingDownstreamContainers, object UpdateOptions)
+        {
+            UpdateSetupInvoker invoker = new UpdateSetupInvoker();
+            invoker.SetContainer(Container);
+            invoker.SetRemainingDownstreamContainers(RemainingDownstreamContainers);
+            invoker.SetUpdateOptions(UpdateOptions);
+            context.InvokeAsync(Name, invoker._args).Wait();
+        }
+
+        public static UpdateSetupInvoker Create()
+        {
+            return new UpdateSetupInvoker();
+        }
+                
+        public UpdateSetupInvoker SetContainer(DataContainerReference Container)
+        {
+            _args["Container"] = Container;
+            return this;
+        }
+        
+        public UpdateSetupInvoker SetRemainingDownstreamContainers(object RemainingDownstreamContainers)
+        {
+            _args["RemainingDownstreamContainers"] = RemainingDownstreamContainers;
+            return this;
+        }
+        
+        public UpdateSetupInvoker SetUpdateOptions(object UpdateOptions)
+        {
+            _args["UpdateOptions"] = UpdateOptions;
+            return this;
+        }
+        
+        public void InvokeAndWait(IProtectedContext context)
+        {
+            context.InvokeAsync(Name, _args).Wait();
+        }
+        
+        public CommandAsyncResult InvokeAsync(IProtectedContext context)
+        {
+            return context.InvokeAsync(Name, _args);
+        }
+    }
+}

@@ -1,0 +1,54 @@
+using Melmedex.Core.Commands;
+using Melmedex.Core.DataModel;
+using Melmedex.Core.DataModel.ProjectSystem;
+using System.CodeDom.Compiler;
+
+namespace Melmedex.Simulation.Core
+{
+    [GeneratedCode("Melmedex.Core.CodeGeneration", "0.0")]
+    public class GetMechanicalMeshFileInvoker
+    {
+        public static string Name = "GetMechanicalMeshFile";
+        public static Output<DataReference> InvokeAsync(IQueryContext context, DataContainerReference Container)
+        {
+            GetMechanicalMeshFileInvoker inv = new GetMechanicalMeshFileInvoker();
+            inv.SetContainer(Container);
+            Output<DataReference> _o = new Output<DataReference>();
+            inv.SetDataEntity(_o);
+            context.InvokeAsync(Name, inv._args);
+            return _o;
+        }
+        public static DataReference InvokeAndWait(IQueryContext context, DataContainerReference Container)
+        {
+            GetMechanicalMeshFileInvoker inv = new GetMechanicalMeshFileInvoker();
+            inv.SetContainer(Container);
+            Output<DataReference> _o = new Output<DataReference>();
+            inv.SetDataEntity(_o);
+            context.InvokeAsync(Name, inv._args).Wait();
+            return _o.Get();
+        }
+        public GetMechanicalMeshFileInvoker SetContainer(DataContainerReference Container)
+        {
+            _args["Container"] = Container;
+            return this;
+        }
+        public GetMechanicalMeshFileInvoker SetDataEntity(Output<DataReference> DataEntity)
+        {
+            _args["DataEntity"] = DataEntity;
+            return this;
+        }
+        private ArgumentDictionary _args = new ArgumentDictionary();
+        public void InvokeAndWait(IQueryContext context)
+        {
+            context.InvokeAsync(Name, _args).Wait();
+        }
+        public CommandAsyncResult InvokeAsync(IQueryContext context)
+        {
+            return context.InvokeAsync(Name, _args);
+        }
+        public static GetMechanicalMeshFileInvoker Create()
+        {
+            return new GetMechanicalMeshFileInvoker();
+        }
+    }
+}

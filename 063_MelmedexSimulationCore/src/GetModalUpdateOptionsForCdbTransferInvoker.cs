@@ -1,0 +1,61 @@
+using Melmedex.Core.Commands;
+using Melmedex.Core.DataModel;
+using Melmedex.Core.DataModel.ProjectSystem;
+using System.CodeDom.Compiler;
+
+namespace Melmedex.Simulation.Core
+{
+    [GeneratedCode("Melmedex.Core.CodeGeneration", "0.0")]
+    public class GetModalUpdateOptionsForCdbTransferInvoker
+    {
+        public static string Name = "GetModalUpdateOptionsForCdbTransfer";
+        public static Output<DataReference> InvokeAsync(IQueryContext context, DataContainerReference Container, string Name)
+        {
+            GetModalUpdateOptionsForCdbTransferInvoker inv = new GetModalUpdateOptionsForCdbTransferInvoker();
+            inv.SetContainer(Container);
+            inv.SetName(Name);
+            Output<DataReference> _o = new Output<DataReference>();
+            inv.SetDataEntity(_o);
+            context.InvokeAsync(GetModalUpdateOptionsForCdbTransferInvoker.Name, inv._args);
+            return _o;
+        }
+        public static DataReference InvokeAndWait(IQueryContext context, DataContainerReference Container, string Name)
+        {
+            GetModalUpdateOptionsForCdbTransferInvoker inv = new GetModalUpdateOptionsForCdbTransferInvoker();
+            inv.SetContainer(Container);
+            inv.SetName(Name);
+            Output<DataReference> _o = new Output<DataReference>();
+            inv.SetDataEntity(_o);
+            context.InvokeAsync(GetModalUpdateOptionsForCdbTransferInvoker.Name, inv._args).Wait();
+            return _o.Get();
+        }
+        public GetModalUpdateOptionsForCdbTransferInvoker SetContainer(DataContainerReference Container)
+        {
+            _args["Container"] = Container;
+            return this;
+        }
+        public GetModalUpdateOptionsForCdbTransferInvoker SetName(string Name)
+        {
+            _args["Name"] = Name;
+            return this;
+        }
+        public GetModalUpdateOptionsForCdbTransferInvoker SetDataEntity(Output<DataReference> DataEntity)
+        {
+            _args["DataEntity"] = DataEntity;
+            return this;
+        }
+        private ArgumentDictionary _args = new ArgumentDictionary();
+        public void InvokeAndWait(IQueryContext context)
+        {
+            context.InvokeAsync(Name, _args).Wait();
+        }
+        public CommandAsyncResult InvokeAsync(IQueryContext context)
+        {
+            return context.InvokeAsync(Name, _args);
+        }
+        public static GetModalUpdateOptionsForCdbTransferInvoker Create()
+        {
+            return new GetModalUpdateOptionsForCdbTransferInvoker();
+        }
+    }
+}

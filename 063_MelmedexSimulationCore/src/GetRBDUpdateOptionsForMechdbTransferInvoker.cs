@@ -1,0 +1,61 @@
+using Melmedex.Core.Commands;
+using Melmedex.Core.DataModel;
+using Melmedex.Core.DataModel.ProjectSystem;
+using System.CodeDom.Compiler;
+
+namespace Melmedex.Simulation.Core
+{
+    [GeneratedCode("Melmedex.Core.CodeGeneration", "0.0")]
+    public class GetRBDUpdateOptionsForMechdbTransferInvoker
+    {
+        public static string Name = "GetRBDUpdateOptionsForMechdbTransfer";
+        public static Output<DataReference> InvokeAsync(IQueryContext context, DataContainerReference Container, string Name)
+        {
+            GetRBDUpdateOptionsForMechdbTransferInvoker inv = new GetRBDUpdateOptionsForMechdbTransferInvoker();
+            inv.SetContainer(Container);
+            inv.SetName(Name);
+            Output<DataReference> _o = new Output<DataReference>();
+            inv.SetDataEntity(_o);
+            context.InvokeAsync(GetRBDUpdateOptionsForMechdbTransferInvoker.Name, inv._args);
+            return _o;
+        }
+        public static DataReference InvokeAndWait(IQueryContext context, DataContainerReference Container, string Name)
+        {
+            GetRBDUpdateOptionsForMechdbTransferInvoker inv = new GetRBDUpdateOptionsForMechdbTransferInvoker();
+            inv.SetContainer(Container);
+            inv.SetName(Name);
+            Output<DataReference> _o = new Output<DataReference>();
+            inv.SetDataEntity(_o);
+            context.InvokeAsync(GetRBDUpdateOptionsForMechdbTransferInvoker.Name, inv._args).Wait();
+            return _o.Get();
+        }
+        public GetRBDUpdateOptionsForMechdbTransferInvoker SetContainer(DataContainerReference Container)
+        {
+            _args["Container"] = Container;
+            return this;
+        }
+        public GetRBDUpdateOptionsForMechdbTransferInvoker SetName(string Name)
+        {
+            _args["Name"] = Name;
+            return this;
+        }
+        public GetRBDUpdateOptionsForMechdbTransferInvoker SetDataEntity(Output<DataReference> DataEntity)
+        {
+            _args["DataEntity"] = DataEntity;
+            return this;
+        }
+        private ArgumentDictionary _args = new ArgumentDictionary();
+        public void InvokeAndWait(IQueryContext context)
+        {
+            context.InvokeAsync(Name, _args).Wait();
+        }
+        public CommandAsyncResult InvokeAsync(IQueryContext context)
+        {
+            return context.InvokeAsync(Name, _args);
+        }
+        public static GetRBDUpdateOptionsForMechdbTransferInvoker Create()
+        {
+            return new GetRBDUpdateOptionsForMechdbTransferInvoker();
+        }
+    }
+}

@@ -1,0 +1,28 @@
+#pragma warning disable 1591
+
+namespace Melmedex.VistaTF.DataModel.Data
+{
+    /// <summary>
+    /// This is a contract class for the entity RetrieveRestartDataCommand
+    /// that is generated from the JSON metadata
+    /// </summary>
+    [System.CodeDom.Compiler.GeneratedCode("Melmedex.Core.CodeGeneration", "0.0")]
+    public class RetrieveRestartDataCommandEntityReader
+    {
+        /// <summary>
+        /// Constructor
+        /// </summary>
+        public RetrieveRestartDataCommandEntityReader(Melmedex.Core.DataModel.DataReference entityReference, Melmedex.Core.DataModel.ProjectSystem.IReadDataModel project)
+        {
+            if (entityReference.Type != TypeString) {
+                throw new System.ArgumentException("entityReference", "Expected entity of type RetrieveRestartDataCommand, got " + entityReference.DataIdentifier);
+            }
+            _entity = entityReference;
+            _project = project;
+        }
+
+        public const string TypeString = "RetrieveRestartDataCommand";
+        protected readonly Melmedex.Core.DataModel.DataReference _entity;
+        private readonly Melmedex.Core.DataModel.ProjectSystem.IReadDataModel _project;
+    }
+}

@@ -1,0 +1,18 @@
+using Melmedex.Core.Commands;
+using Melmedex.Core.DataModel;
+using Melmedex.Core.DataModel.ProjectSystem;
+using Melmedex.Utilities.Geometry;
+
+namespace Melmedex.VistaTF.DataModel.Data
+{
+    [System.CodeDom.Compiler.GeneratedCode("Melmedex.Core.CodeGeneration", "0.0")]
+    public class RetrieveSetupDataCommandEntityWriter : RetrieveSetupDataCommandEntityReader
+    {
+        private readonly Project _project;
+        
+        public RetrieveSetupDataCommandEntityWriter(DataReference entityReference, Project project) : base(entityReference, project)
+        {
+            _project = project;
+        }
+    }
+}

@@ -1,0 +1,13 @@
+namespace Melmedex.ACT.Core.Application
+{
+	public enum ApplicationUIType
+	{
+		WinMFC,
+		LinuxMainWin,
+		Qt,
+		/// <summary>
+		/// Unknown is last, not zero, so an unassigned value reads as WinMFC.
+		/// </summary>
+		Unknown
+	}
+}

@@ -1,0 +1,7 @@
+namespace Melmedex.ACT.Core.UI
+{
+	/// <summary>
+	/// Carries KeyUpDownEventArgs to handlers.
+	/// </summary>
+	public delegate void KeyUpDownEventHandler(object sender, KeyUpDownEventArgs args);
+}

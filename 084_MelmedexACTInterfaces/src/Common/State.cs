@@ -1,0 +1,40 @@
+using Melmedex.Utilities.Sdk;
+
+namespace Melmedex.ACT.Interfaces.Common
+{
+    /// <summary>
+    /// Enum defining possible states
+    /// </summary>
+    [Published]
+    public enum State
+    {
+        /// <summary>
+        /// Values are implicit, from UpToDate = 0 through Unknown = 11. Inserting or reordering a
+        /// member renumbers every member after it.
+        /// </summary>
+        [Published]
+        UpToDate,
+        [Published]
+        RefreshRequired,
+        [Published]
+        OutOfDate,
+        [Published]
+        UpdateRequired,
+        [Published]
+        Modified,
+        [Published]
+        Unfulfilled,
+        [Published]
+        Disabled,
+        [Published]
+        Error,
+        [Published]
+        EditRequired,
+        [Published]
+        Interrupted,
+        [Published]
+        UpstreamChangesPending,
+        [Published]
+        Unknown
+    }
+}

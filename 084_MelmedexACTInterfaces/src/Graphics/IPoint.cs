@@ -1,0 +1,34 @@
+using Melmedex.ACT.Interfaces.System;
+using Melmedex.Utilities.Sdk;
+using System;
+
+namespace Melmedex.ACT.Interfaces.Graphics
+{
+    /// <ACTtracking ProductName="Mechanical" Since="17.2"/>
+    /// <ACTtracking ProductName="DesignModeler" Since="17.2"/>
+    [Published]
+    [PublishedApplication("Mechanical")]
+    [PublishedApplication("DesignModeler")]
+    public interface IPoint
+    {
+        /// <ACTtracking ProductName="Mechanical" Since="17.2"/>
+        /// <ACTtracking ProductName="DesignModeler" Since="17.2"/>
+        [Published]
+        event EventHandler Changed;
+
+        /// <ACTtracking ProductName="Mechanical" Since="17.2"/>
+        /// <ACTtracking ProductName="DesignModeler" Since="17.2"/>
+        [Published]
+        IWorldPoint ToWorldPoint();
+        
+        /// <ACTtracking ProductName="Mechanical" Since="17.2"/>
+        /// <ACTtracking ProductName="DesignModeler" Since="17.2"/>
+        [Published]
+        IPixelPoint ToPixelPoint();
+        
+        /// <ACTtracking ProductName="Mechanical" Since="17.2"/>
+        /// <ACTtracking ProductName="DesignModeler" Since="17.2"/>
+        [Published]
+        IPoint Clone();
+    }
+}

@@ -1,0 +1,246 @@
+using System.CodeDom.Compiler;
+using Melmedex.Utilities;
+using Melmedex.Core.Commands;
+using Melmedex.Core.DataModel;
+using Melmedex.Core.Extensibility;
+using Melmedex.Core.ProgressMonitoring;
+using Melmedex.Core.ServiceLocation;
+using Melmedex.Core.Units;
+using Melmedex.Core.Undo;
+using Melmedex.Core.Utilities;
+using Melmedex.Core.Commands.QueryTools;
+using Melmedex.Core.Reporting;
+using Melmedex.ACT.Core.ComponentSystem.Undo;
+using Melmedex.ACT.Core.ComponentSystem.JournalRecord;
+using Melmedex.ACT.Core.DataModel;
+using Melmedex.ACT.WorkBench.Schematic.Commands;
+using System;
+using System.Collections.Generic;
+using Melmedex.ACT.WorkBench;
+
+namespace Melmedex.ACT.WorkBench.Schematic.Commands
+{
+    #region SetTransferDataDictionaryCommand
+
+    [global::Melmedex.Core.Commands.CommandAttribute("SetTransferDataDictionary", Namespace="ACT")]
+    public class SetTransferDataDictionaryCommand: ICommand
+    {
+        #region Static Members
+
+        [GeneratedCode("Melmedex.Core.CodeGeneration", "0.0")]
+        public static CommandAsyncResult InvokeAsync(IProtectedContext context, global::Melmedex.Core.DataModel.DataReference Entity, global::System.Collections.Generic.Dictionary<string, global::System.Object> Value)
+        {
+            var command = new SetTransferDataDictionaryCommand();
+            command.SetEntity(Entity);
+            command.SetValue(Value);
+            return context.InvokeAsync(command);
+        }
+
+        [GeneratedCode("Melmedex.Core.CodeGeneration", "0.0")]
+        public static void InvokeAndWait(IProtectedContext context, global::Melmedex.Core.DataModel.DataReference Entity, global::System.Collections.Generic.Dictionary<string, global::System.Object> Value)
+        {
+            var command = new SetTransferDataDictionaryCommand();
+            command.SetEntity(Entity);
+            command.SetValue(Value);
+            context.InvokeAsync(new InvokeConfiguration() { WillBeWaitedFor = true }, command).Wait();
+        }
+        
+        [GeneratedCode("Melmedex.Core.CodeGeneration", "0.0")]
+        public static CommandAsyncResult InvokeAsync(IProtectedContext context, IProgressMonitor progressMonitor, global::Melmedex.Core.DataModel.DataReference Entity, global::System.Collections.Generic.Dictionary<string, global::System.Object> Value)
+        {
+            var command = new SetTransferDataDictionaryCommand();
+            command.SetEntity(Entity);
+            command.SetValue(Value);
+            return context.InvokeAsync(progressMonitor, command);
+        }
+
+        [GeneratedCode("Melmedex.Core.CodeGeneration", "0.0")]
+        public static void InvokeAndWait(IProtectedContext context, IProgressMonitor progressMonitor, global::Melmedex.Core.DataModel.DataReference Entity, global::System.Collections.Generic.Dictionary<string, global::System.Object> Value)
+        {
+            var command = new SetTransferDataDictionaryCommand();
+            command.SetEntity(Entity);
+            command.SetValue(Value);
+            context.InvokeAsync(new InvokeConfiguration() { WillBeWaitedFor = true, ProgressMonitor = progressMonitor }, command).Wait();
+        }
+        
+        [GeneratedCode("Melmedex.Core.CodeGeneration", "0.0")]
+        public static CommandAsyncResult InvokeAsync(IProtectedContext context, InvokeConfiguration invokeConfiguration, global::Melmedex.Core.DataModel.DataReference Entity, global::System.Collections.Generic.Dictionary<string, global::System.Object> Value)
+        {
+            var command = new SetTransferDataDictionaryCommand();
+            command.SetEntity(Entity);
+            command.SetValue(Value);
+            return context.InvokeAsync(invokeConfiguration, command);
+        }
+
+        [GeneratedCode("Melmedex.Core.CodeGeneration", "0.0")]
+        public static void InvokeAndWait(IProtectedContext context, InvokeConfiguration invokeConfiguration, global::Melmedex.Core.DataModel.DataReference Entity, global::System.Collections.Generic.Dictionary<string, global::System.Object> Value)
+        {
+            var command = new SetTransferDataDictionaryCommand();
+            command.SetEntity(Entity);
+            command.SetValue(Value);
+            var configGeneric = invokeConfiguration.Clone();
+            configGeneric.WillBeWaitedFor = true;
+
+            context.InvokeAsync(configGeneric, command).Wait();
+        }
+
+        [GeneratedCode("Melmedex.Core.CodeGeneration", "0.0")]
+        public static CommandAsyncResult InvokeAsync(global::Melmedex.Core.DataModel.DataReference Entity, global::System.Collections.Generic.Dictionary<string, global::System.Object> Value)
+        {
+            var command = new SetTransferDataDictionaryCommand();
+            command.SetEntity(Entity);
+            command.SetValue(Value);
+            return CurrentContext.AsCommandContext.InvokeAsync(command);
+        }
+
+        [GeneratedCode("Melmedex.Core.CodeGeneration", "0.0")]
+        public static void InvokeAndWait(global::Melmedex.Core.DataModel.DataReference Entity, global::System.Collections.Generic.Dictionary<string, global::System.Object> Value)
+        {
+            var command = new SetTransferDataDictionaryCommand();
+            command.SetEntity(Entity);
+            command.SetValue(Value);
+            CurrentContext.AsCommandContext.InvokeAsync(new InvokeConfiguration() { WillBeWaitedFor = true }, command).Wait();
+        }
+        
+        [GeneratedCode("Melmedex.Core.CodeGeneration", "0.0")]
+        public static CommandAsyncResult InvokeAsync(InvokeConfiguration invokeConfiguration, global::Melmedex.Core.DataModel.DataReference Entity, global::System.Collections.Generic.Dictionary<string, global::System.Object> Value)
+        {
+            var command = new SetTransferDataDictionaryCommand();
+            command.SetEntity(Entity);
+            command.SetValue(Value);
+            return CurrentContext.AsCommandContext.InvokeAsync(invokeConfiguration, command);
+        }
+
+        [GeneratedCode("Melmedex.Core.CodeGeneration", "0.0")]
+        public static void InvokeAndWait(InvokeConfiguration invokeConfiguration, global::Melmedex.Core.DataModel.DataReference Entity, global::System.Collections.Generic.Dictionary<string, global::System.Object> Value)
+        {
+            var command = new SetTransferDataDictionaryCommand();
+            command.SetEntity(Entity);
+            command.SetValue(Value);
+            var configGeneric = invokeConfiguration.Clone();
+            configGeneric.WillBeWaitedFor = true;
+
+            CurrentContext.AsCommandContext.InvokeAsync(configGeneric, command).Wait();
+        }
+
+        [GeneratedCode("Melmedex.Core.CodeGeneration", "0.0")]
+        public static SetTransferDataDictionaryCommand Create()
+        {
+            return new SetTransferDataDictionaryCommand();
+        }
+
+        [GeneratedCode("Melmedex.Core.CodeGeneration", "0.0")]
+        public static SetTransferDataDictionaryCommand Create(global::Melmedex.Core.DataModel.DataReference Entity, global::System.Collections.Generic.Dictionary<string, global::System.Object> Value)
+        {
+            var command = new SetTransferDataDictionaryCommand();
+            command.SetEntity(Entity);
+            command.SetValue(Value);
+            return command;
+        }
+        #endregion
+
+        #region Execution
+
+        public void Execute(IFullContext context)
+        {
+            using (context.ContainerWriteLock(Entity.Container))
+            {
+                context.Project.SetProperty(Entity, "TransferData", Value);
+            }
+        }
+
+        #endregion
+
+        #region Setters
+
+        [GeneratedCode("Melmedex.Core.CodeGeneration", "0.0")]
+        public SetTransferDataDictionaryCommand SetEntity(global::Melmedex.Core.DataModel.DataReference new_Entity)
+        {
+            Entity = new_Entity;
+            _arguments_.Add("Entity");
+            return this;
+        }
+
+        [GeneratedCode("Melmedex.Core.CodeGeneration", "0.0")]
+        public SetTransferDataDictionaryCommand SetValue(global::System.Collections.Generic.Dictionary<string, global::System.Object> new_Value)
+        {
+            Value = new_Value;
+            _arguments_.Add("Value");
+            return this;
+        }
+
+        #endregion
+
+        #region Command Parameters
+
+        [ParameterAttribute]
+        public global::Melmedex.Core.DataModel.DataReference Entity;
+
+        [ParameterAttribute]
+        public global::System.Collections.Generic.Dictionary<string, global::System.Object> Value;
+
+        [GeneratedCode("Melmedex.Core.CodeGeneration", "0.0")]
+        public bool _IsArgListProcessed_;
+
+        [GeneratedCode("Melmedex.Core.CodeGeneration", "0.0")]
+        public void InvokeAndWait(IProtectedContext context)
+        {
+            context.InvokeAsync(this).Wait();
+        }
+
+        [GeneratedCode("Melmedex.Core.CodeGeneration", "0.0")]
+        public CommandAsyncResult InvokeAsync(IProtectedContext context)
+        {
+            return context.InvokeAsync(this);
+        }
+
+        [GeneratedCode("Melmedex.Core.CodeGeneration", "0.0")]
+        public void InvokeAndWait(IProgressMonitor progressMonitor, IProtectedContext context)
+        {
+            context.InvokeAsync(progressMonitor, this).Wait();
+        }
+
+        [GeneratedCode("Melmedex.Core.CodeGeneration", "0.0")]
+        public CommandAsyncResult InvokeAsync(IProgressMonitor progressMonitor, IProtectedContext context)
+        {
+            return context.InvokeAsync(progressMonitor, this);
+        }
+
+        [GeneratedCode("Melmedex.Core.CodeGeneration", "0.0")]
+        public System.Collections.Generic.IEnumerable<string> _SpecifiedArguments_
+        {
+            get { return _argumentsList_; }
+            set { _argumentsList_ = new System.Collections.Generic.List<string>(value); }
+        }
+
+        [GeneratedCode("Melmedex.Core.CodeGeneration", "0.0")]
+        public static string _GetDocumentation_(string paramName)
+        {
+            if (paramName.Length == 0)
+                return @"<summary>
+ This command sets the data transfer data dictionary for a given entity.
+ </summary>";
+            if (paramName == "Entity")
+                return @"The reference to the entity.";
+            if (paramName == "Value")
+                return @"The new dictionary value.";
+            return null;
+        }
+        
+        [GeneratedCode("Melmedex.Core.CodeGeneration", "0.0")]
+        private System.Collections.Generic.List<string> _argumentsList_;
+
+        [GeneratedCode("Melmedex.Core.CodeGeneration", "0.0")]
+        private System.Collections.Generic.List<string> _arguments_
+        {
+            get {
+                if (_argumentsList_ == null) _argumentsList_ = new System.Collections.Generic.List<string>();
+                return _argumentsList_;
+            }
+        }
+
+        #endregion
+    }
+
+    #endregion
+}

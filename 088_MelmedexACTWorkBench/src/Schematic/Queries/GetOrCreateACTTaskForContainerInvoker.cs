@@ -1,0 +1,86 @@
+using System;
+using Melmedex.Core.Math;
+using Melmedex.Core.Commands;
+using Melmedex.Core.DataModel;
+using Melmedex.Core.DataModel.ProjectSystem;
+using Microsoft.Scripting.Hosting;
+using System.CodeDom.Compiler;
+ 
+namespace Melmedex.ACT.WorkBench.Schematic.Queries
+{
+	[GeneratedCode("Melmedex.Core.CodeGeneration","0.0")]
+	public class GetOrCreateACTTaskForContainerInvoker
+	{
+		private ArgumentDictionary _args = new ArgumentDictionary();
+
+		public GetOrCreateACTTaskForContainerInvoker()
+		{
+		}
+	
+        public static string Name = "GetOrCreateACTTaskForContainer";
+
+		public static Output<Object> InvokeAsync(IQueryContext context, DataContainerReference Container, Object MasterTask)
+		{
+			GetOrCreateACTTaskForContainerInvoker inv = new GetOrCreateACTTaskForContainerInvoker();
+
+			inv.SetContainer(Container);
+			inv.SetMasterTask(MasterTask);
+
+			Output<Object> Task = new Output<Object>();
+			inv.SetTask(Task);
+
+			context.InvokeAsync(Name, inv._args);
+			return Task;
+		}
+		
+		public static Object InvokeAndWait(IQueryContext context, DataContainerReference Container, Object MasterTask)
+		{
+			GetOrCreateACTTaskForContainerInvoker inv = new GetOrCreateACTTaskForContainerInvoker();
+
+			inv.SetContainer(Container);
+			inv.SetMasterTask(MasterTask);
+
+			Output<Object> Task = new Output<Object>();
+			inv.SetTask(Task);
+
+			context.InvokeAsync(Name, inv._args).Wait();
+			return Task.Get();
+		}
+
+		public static GetOrCreateACTTaskForContainerInvoker Create()
+		{
+			return new GetOrCreateACTTaskForContainerInvoker();
+		}
+
+		public GetOrCreateACTTaskForContainerInvoker SetContainer(DataContainerReference Container)
+		{
+			_args["Container"] = Container;
+			return this;
+		}
+
+		public GetOrCreateACTTaskForContainerInvoker SetMasterTask(Object MasterTask)
+		{
+			_args["MasterTask"] = MasterTask;
+			return this;
+		}
+
+		public GetOrCreateACTTaskForContainerInvoker SetTask(Output<Object> Task)
+		{
+			_args["Task"] = Task;
+			return this;
+		}
+
+		public void InvokeAndWait(IQueryContext context)
+		{
+			context.InvokeAsync(Name, _args).Wait();
+		}
+
+		public CommandAsyncResult InvokeAsync(IQueryContext context)
+		{
+			CommandAsyncResult asyncResult = context.InvokeAsync(Name, _args);
+			return asyncResult;
+		}
+
+
+	}
+}

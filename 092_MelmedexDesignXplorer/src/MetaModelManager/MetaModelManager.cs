@@ -1,0 +1,254 @@
+namespace Melmedex.DesignXplorer.MetaModelManager {
+    using System.Runtime.CompilerServices;
+    using System.Runtime.InteropServices;
+    using System.Runtime.InteropServices.CustomMarshalers;
+    
+    
+    /// <summary>
+    /// Runtime-callable wrapper for the native manager coclass. The members have no managed bodies;
+    /// every call goes through COM, so signatures and member order must match the native interface
+    /// exactly.
+    /// </summary>
+    [ComImportAttribute()]
+    [GuidAttribute("6ae3874e-c28b-47c7-9917-69de1e3e5ed0")]
+    [ClassInterfaceAttribute(ClassInterfaceType.None)]
+    [TypeLibTypeAttribute(((short)(2)))]
+    public class _DXMetaModelMgrClass : IDXMetaModelMgr {
+        
+        public virtual extern IDXMetaModelCollection MetaModels {
+            [MethodImplAttribute(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)]
+            [return: MarshalAsAttribute(UnmanagedType.Interface)]
+            get;
+        }
+        
+        /// <summary>
+        /// Index0BasedOrID is marshalled as a VARIANT, so either a zero-based integer index or an
+        /// ID value can be passed.
+        /// </summary>
+        [MethodImplAttribute(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)]
+        [return: MarshalAsAttribute(UnmanagedType.Interface)]
+        public virtual extern IDXMetaModel get_MetaModel([InAttribute()] [MarshalAsAttribute(UnmanagedType.Struct)] object Index0BasedOrID);
+        
+        [MethodImplAttribute(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)]
+        public virtual extern void Clear();
+        
+        [MethodImplAttribute(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)]
+        [return: MarshalAsAttribute(UnmanagedType.Interface)]
+        public virtual extern IDXMetaModel Add([InAttribute()] enumMetaModelNature enature, [InAttribute()] [MarshalAsAttribute(UnmanagedType.IUnknown)] object pDXContext);
+        
+        /// <summary>
+        /// Lets callers check whether a model can be run before running it.
+        /// </summary>
+        [MethodImplAttribute(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)]
+        public virtual extern bool CanRun([InAttribute()] [MarshalAsAttribute(UnmanagedType.Interface)] IDXMetaModel pMetaModel);
+        
+        /// <summary>
+        /// Lets callers check whether a model of the given nature can be placed under pParent.
+        /// </summary>
+        [MethodImplAttribute(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)]
+        public virtual extern bool CanInsert([InAttribute()] enumMetaModelNature eNatureOfChild, [InAttribute()] [MarshalAsAttribute(UnmanagedType.Interface)] IDXMetaModel pParent);
+        
+        /// <summary>
+        /// Counts only the models whose nature matches the argument.
+        /// </summary>
+        [MethodImplAttribute(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)]
+        public virtual extern int get_Count([InAttribute()] enumMetaModelNature enature);
+        
+        public virtual extern object SampleSetCollection {
+            [MethodImplAttribute(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)]
+            [return: MarshalAsAttribute(UnmanagedType.IUnknown)]
+            get;
+        }
+        
+        /// <summary>
+        /// Models are removed by their string ID; the BStr marshalling converts the managed string
+        /// on each call.
+        /// </summary>
+        [MethodImplAttribute(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)]
+        public virtual extern void Remove([InAttribute()] [MarshalAsAttribute(UnmanagedType.BStr)] string bsMetaModelId);
+        
+        /// <summary>
+        /// The children come back as an untyped IUnknown and have to be cast to a known interface
+        /// before use.
+        /// </summary>
+        [MethodImplAttribute(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)]
+        [return: MarshalAsAttribute(UnmanagedType.IUnknown)]
+        public virtual extern object get_Children([InAttribute()] [MarshalAsAttribute(UnmanagedType.Interface)] IDXMetaModel pMetaModel);
+        
+        public virtual extern Melmedex.DesignXplorer.Utils.IDXSettings Catalogue {
+            [MethodImplAttribute(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)]
+            [return: MarshalAsAttribute(UnmanagedType.Interface)]
+            get;
+        }
+        
+        /// <summary>
+        /// Tells the manager that the parameter set behind this model has changed.
+        /// </summary>
+        [MethodImplAttribute(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)]
+        public virtual extern void OnParameterSetChange([InAttribute()] [MarshalAsAttribute(UnmanagedType.Interface)] IDXMetaModel pMetaModel);
+        
+        public virtual extern bool UnitTestMode {
+            [MethodImplAttribute(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)]
+            get;
+            [MethodImplAttribute(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)]
+            [param: InAttribute()]
+            set;
+        }
+    }
+    
+    public enum enumAdaptKrigObjFuncType {
+        eAK_MSE = 0,
+        eAK_SUM = 1,
+        eAK_PROD = 2,
+    }
+    
+    public enum enumAdaptKrigOutType {
+        eAK_MAXOUT = 0,
+        eAK_ALLOUT = 1,
+        eAK_SUMOUT = 2,
+    }
+    
+    public enum enumChartType {
+        eChartUnknown = 0,
+        eChartResponse = 1,
+        eChartTradeoff = 2,
+        eChartSamples = 3,
+        eChartDistributions = 4,
+        eChartCorrelation = 5,
+        eChartSpiderResponses = 6,
+        eChartLocalSensitivity = 7,
+        eChartSensitivities = 8,
+        eChartStatistics = 9,
+        eChartCorrelationScatter = 10,
+        eChartDesignPointsParallel = 11,
+        eChartDesignPointsCurves = 12,
+        eChartDetermination = 13,
+        eChartPredictedvsObserved = 14,
+        eChartDeterminationHistogram = 15,
+        eChartConvergence = 16,
+        eChartLocalSensitivityCurves = 17,
+        eChartCustom = 18,
+        eChartCandidates = 19,
+        eChartHistory = 20,
+        eChartConvergenceCriteria = 21,
+        eChartParameterRelationship = 22,
+    }
+    
+    public enum enumCorrFuncType {
+        eCORR_FUNC_NONE = 0,
+        eCORR_FUNC_EXP = 1,
+        eCORR_FUNC_GAUSS = 2,
+        eCORR_FUNC_LIN = 3,
+        eCORR_FUNC_SPHERICAL = 4,
+        eCORR_FUNC_CUBIC = 5,
+        eCORR_FUNC_MULTIQUADRIC = 6,
+        eCORR_FUNC_THINPLATESPLINE = 7,
+    }
+    
+    public enum enumGARefinementOutType {
+        eGA_MAXOUT = 0,
+        eGA_ALLOUT = 1,
+    }
+    
+    public enum enumGARefinementStatusType {
+        /// <summary>
+        /// eCS_UNKNOWN is 0, so a status that has never been set reads as unknown rather than as
+        /// any refinement result.
+        /// </summary>
+        eCS_UNKNOWN = 0,
+        eCS_NOTCONVERGED = 1,
+        eCS_MAXPTS = 2,
+        eCS_STOPPED = 3,
+        eCS_CONVERGED = 4,
+    }
+    
+    public enum enumInputPropertyChange {
+        eIPC_None = 0,
+        eIPC_Enable = 1,
+        eIPC_Type = 2,
+        /// <summary>
+        /// eIPC_* values are bit flags, so several changes can be combined in one value; eIPC_All
+        /// (63) is the OR of the six flags 1, 2, 4, 8, 16 and 32.
+        /// </summary>
+        eIPC_Nature = 4,
+        eIPC_Range = 8,
+        eIPC_DistributionType = 16,
+        eIPC_DistributionAttribute = 32,
+        eIPC_All = 63,
+    }
+    
+    public enum enumInterpolType {
+        eINTERPOL_TYPE_GAUSSIAN_KRIGING = 0,
+        eINTERPOL_TYPE_GAUSSIAN_RBF = 1,
+        /// <summary>
+        /// eINTERPOL_NONE is -1 rather than the next value, so 0 stays the Gaussian kriging choice;
+        /// code that treats 0 as "none" would be wrong here.
+        /// </summary>
+        eINTERPOL_NONE = -1,
+    }
+    
+    public enum enumLevelDisplayType {
+        eLD_Off = 0,
+        eLD_Final = 1,
+        eLD_FinalWithDetails = 2,
+        eLD_Iterative = 3,
+        eLD_IterativeWithDetails = 4,
+    }
+    
+    public enum enumLinCorrType {
+        eLinCorrNone = 0,
+        eLinCorrSpearman = 1,
+        eLinCorrPearson = 2,
+    }
+    
+    public enum enumMMSolveStatus {
+        /// <summary>
+        /// eMMNOT_SOLVED is 0, so a default value means not yet solved.
+        /// </summary>
+        eMMNOT_SOLVED = 0,
+        eMMSOLVE_OK = 1,
+        eMMSOLVE_ERROR = 2,
+        eMMSOLVE_PREVIEWED = 3,
+        eMMSOLVE_POINTS_SUBMITTED = 4,
+    }
+    
+    public enum enumMetaModelNature {
+        eNatureUnknown = 0,
+        /// <summary>
+        /// eNature_EnumMinValue and eNature_EnumMaxValue bound the real natures: valid values lie
+        /// strictly between 5000 and 5021. A new nature must fall inside that range, or the upper
+        /// bound must move with it.
+        /// </summary>
+        eNature_EnumMinValue = 5000,
+        /// <summary>
+        /// The numbers are not contiguous (5005 to 5012 and 5014 are absent). They cross into
+        /// native code as plain integers, so existing values must not be renumbered.
+        /// </summary>
+        eNatureDOE = 5001,
+        eNatureFitting = 5002,
+        eNatureSampleGen = 5003,
+        eNatureOptimization = 5004,
+        eNatureReliability = 5013,
+        eNatureSampleGenSixSigma = 5015,
+        eNatureSampleGenRobustDesign = 5016,
+        eNatureOptimizationRobustDesign = 5017,
+        eNatureCorrelationMatrix = 5018,
+        eNatureReducedOrderModel = 5019,
+        eNature_RomBuilder = 5020,
+        eNature_EnumMaxValue = 5021,
+    }
+    
+    public enum enumPolynomType {
+        ePOLYNOM_NONE = 0,
+        ePOLYNOM_CONST = 1,
+        ePOLYNOM_LINEAR = 2,
+        ePOLYNOM_PURE_QUAD = 3,
+        ePOLYNOM_CROSS_QUAD = 4,
+        ePOLYNOM_USER_DEFINED = 5,
+    }
+    
+    public enum enumSampleGenType {
+        eSAMPLE_GEN_LHS = 0,
+        eSAMPLE_GEN_WLHS = 1,
+    }
+}

@@ -1,0 +1,162 @@
+using System;
+
+namespace Melmedex.DesignXplorer.Utils
+{
+    /// <summary>
+    /// Values are shared with native code, so each member keeps its explicit number; renumbering or
+    /// inserting mid-list changes what the other side reads.
+    /// </summary>
+    public enum enumDOEType
+    {
+        eDOETYPE_NONE        = 0,
+        eDOETYPE_CCD         = 1,
+        eDOETYPE_OSFD        = 2,
+        eDOETYPE_BBD         = 3,
+        eDOETYPE_HAMM        = 4,
+        eDOETYPE_USER        = 5,
+        eDOETYPE_CUSTOM_OSFD = 6,
+        eDOETYPE_SPARSEGRID  = 7,
+        eDOETYPE_LHS         = 8,
+        eDOETYPE_ExtSamp     = 9,
+    }
+
+    /// <summary>
+    /// Members are single bits and may be combined; eDGTAll sets all eight low bits, e.g. Hard|Soft
+    /// is 0x03 and is contained in 0xFF.
+    /// </summary>
+    [Flags]
+    public enum enumDesignGroupType
+    {
+        eDGTNone      = 0x00,
+        eDGTHard      = 0x01,
+        eDGTSoft      = 0x02,
+        eDGTReference = 0x04,
+        eDGTDiscrete  = 0x08,
+        eDGTCustom    = 0x10,
+        eDGTTemp      = 0x20,
+        eDGTAll       = 0xFF
+    }
+
+    public enum enumFittingType 
+    {
+        eFITTINGTYPE_SRS         = 0,
+        eFITTINGTYPE_KRIGING     = 1,
+        eFITTINGTYPE_MARS        = 2,
+        eFITTINGTYPE_NN          = 3,
+        eFITTINGTYPE_SPARSEGRID  = 4,
+	    eFITTINGTYPE_GRS         = 5
+    }
+    
+    public enum enumNumSampType
+    {
+        eSFD_CCD       = 0,
+        eSFD_LINEAR    = 1,
+        eSFD_PUREQUAD  = 2,
+        eSFD_CROSSQUAD = 3,
+        eSFD_USER      = 4,
+    }
+    
+    /// <summary>
+    /// Each filter is a separate bit and filters combine by OR, e.g.
+    /// ePFRestrictToInput|ePFIgnoreDisabled is 0x102; ePFAll is its own bit rather than a union of
+    /// the others.
+    /// </summary>
+    [Flags]
+    public enum enumParamFilter
+    {
+        ePFNone = 0x00,
+        ePFAll = 0x01,
+        ePFRestrictToInput = 0x02,
+        ePFIgnoreInput = 0x04,
+        ePFRestrictToOutput = 0x08,
+        ePFIgnoreOutput = 0x10,
+        ePFRestrictToEnabled = 0x20,
+        ePFIgnoreEnabled = 0x40,
+        ePFRestrictToDisabled = 0x80,
+        ePFIgnoreDisabled = 0x100,
+        ePFRestrictToDerived = 0x200,
+        ePFIgnoreDerived = 0x400,
+
+        ePFRestrictToPDSOutput = 0x800,
+        ePFIgnorePDSOutput = 0x1000,
+
+        ePFRestrictToContinuousUsingLevels = 0x2000,
+        ePFIgnoreContinuousUsingLevels = 0x4000,
+
+        ePFRestrictToDiscrete = 0x8000,
+        ePFIgnoreDiscrete = 0x10000,
+
+        ePFRestrictToBoolean = 0x20000,
+        ePFIgnoreBoolean = 0x40000,
+
+        ePFRestrictToContinuous = 0x80000,
+        ePFIgnoreContinuous = 0x100000,
+
+        ePFRestrictToRandomVariable = 0x200000,
+        ePFIgnoreRandomVariable = 0x400000, 
+
+        ePFRestrictToDesignVariable = 0x800000,
+        ePFIgnoreDesignVariable = 0x1000000
+    }
+
+    public enum enumRefinementType
+    {
+        eREFINEMENT_NONE        =0,
+        eREFINEMENT_INTERACTIVE =1,
+        eREFINEMENT_AUTO        =2,
+        eREFINEMENT_MANUAL      =3
+    }
+
+    public enum enumSEEDType
+    {
+        eSEEDTYPE_NONE    =0,
+        eSEEDTYPE_TIME    =1,
+        eSEEDTYPE_DEFAULT =2,
+        eSEEDTYPE_USER    =3
+    }
+    
+    public enum enumSFDType
+    {
+        eSFDTYPE_NONE =0,
+        eSFDTYPE_MDIST=1,
+        eSFDTYPE_CL2  =2,
+        eSFDTYPE_MAXENT=3
+    }
+
+    public enum enumSPGType
+    {
+        eSPGTYPE_NONE = 0,
+        eSPGTYPE_CLENSHAW_CURTIS = 1,
+    }
+
+
+     /// <summary>
+     /// Numbering starts at 2, so a zero value is not a named level.
+     /// </summary>
+     public enum enumStatErrorLevel
+    {
+        eSEL_Warning = 2,
+        eSEL_Error   = 3,
+        eSEL_Fatal   = 4
+    }
+    
+    /// <summary>
+    /// There is no zero member, so a default-initialised value names no tag type.
+    /// </summary>
+    public enum enumTagType
+    {
+        eHardTag      =1,
+        eUserTag      =2,
+        eMetaModelTag =3
+    }
+
+    /// <summary>
+    /// Not marked Flags, yet values are single bits and can be OR-ed, e.g. both options give 0x03.
+    /// </summary>
+    public enum enumValidateOptions
+    {
+        eNone                          = 0x0,
+        eIgnoreParameterSpaceValidation= 0x01,
+        ePullFromCache                 = 0x02
+    }
+}

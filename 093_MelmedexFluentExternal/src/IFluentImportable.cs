@@ -1,0 +1,20 @@
+using Melmedex.Core.Data;
+using Melmedex.Core.Document;
+using Melmedex.Core.Meshing;
+using Melmedex.Core.Project;
+using Melmedex.Core.Units;
+using Melmedex.Core.Util;
+
+namespace Melmedex.Fluent.External
+{
+    /// <summary>
+    /// A "fluent importable" design, which has a write external data to a fluent case.
+    /// </summary>
+    public interface IFluentImportable
+    {
+        /// <summary>
+        /// The dimension of export. 2 is 2D, 3 is 3D
+        /// </summary>
+        int Dimension { get; }
+    }
+}

@@ -1,0 +1,14 @@
+namespace LSDYNAReader
+{
+    /// <summary>
+    /// ENull stands for no element type.
+    /// </summary>
+    public enum ElementType
+    {
+        ENull,
+        ESolid,
+        EThickShell,
+        EShell,
+        EBeam
+    }
+}

@@ -1,0 +1,19 @@
+using Melmedex.ACT.Interfaces.Analysis;
+
+namespace LSDynaSolverExtension
+{
+    using System;
+    
+
+    internal static class DataObjectExtension
+    {
+        /// <summary>
+        /// The comparison is case-sensitive; any state other than exactly "valid", including null,
+        /// gives false.
+        /// </summary>
+        public static Boolean Active(this IDataObject obj)
+        {
+            return (String)obj.PropertyValue("State") == "valid";
+        }
+    }
+}

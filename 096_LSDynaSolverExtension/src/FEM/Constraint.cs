@@ -1,0 +1,9 @@
+namespace LSDynaSolverExtension.FEM
+{
+    /// <summary>
+    /// Common base type for constraint keywords; it adds nothing to DatabaseEntity.
+    /// </summary>
+    public abstract class Constraint : LSDynaSolverExtension.DatabaseEntity
+    {
+    }
+}

@@ -1,0 +1,12 @@
+namespace LSDynaSolverExtension.KeyWords.Database
+{
+    using LSDynaSolverExtension.FEM;
+
+    /// <summary>
+    /// Class that represents the *DATABASE_BINARY_D3DUMP keyword
+    /// </summary>
+    class DatabaseBinaryD3Dump:DatabaseBinary
+    {
+        
+    }
+}

@@ -1,0 +1,12 @@
+namespace LSDynaSolverExtension.KeyWords.Database
+{
+    using LSDynaSolverExtension.FEM;
+
+    /// <summary>
+    /// Class that represents the *DATABASE_BINARY_RUNRSF keyword
+    /// </summary>
+    class DatabaseBinaryRunrsf : DatabaseBinary
+    {
+      
+    }
+}

@@ -1,0 +1,7 @@
+namespace LSDynaSolverExtension
+{
+    /// <summary>
+    /// Completion callback that carries only the sender.
+    /// </summary>
+    public delegate void CompletedEventHandler(object sender);
+}

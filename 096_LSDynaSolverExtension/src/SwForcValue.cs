@@ -1,0 +1,84 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+
+namespace LSDynaSolverExtension
+{
+    public struct SwForcValue : INodalValue
+    {
+        public double _axialforce;
+        public double _shearforce;
+        public long Id;
+        public double _failure;
+        private double _rsltmoment;
+        private double _length;
+        private double _torsion;
+        public double _time;
+        public bool _failed;
+
+        public double GetValue(string valueString)
+        {
+            if (valueString == LSDynaSolverExtension.ID_Axial_Force) return _axialforce;
+            if (valueString == LSDynaSolverExtension.ID_Shear_Force) return _shearforce;
+            if (valueString == LSDynaSolverExtension.ID_Failure) return _failure;
+            if (valueString == LSDynaSolverExtension.ID_Resultant_Moment) return _rsltmoment;
+            if (valueString == LSDynaSolverExtension.ID_Spotweld_Length) return _length;
+            if (valueString == LSDynaSolverExtension.ID_Torsion) return _torsion;
+            return 0.0;
+        }
+
+        /// <summary>
+        /// Columns are axial force, shear force, time, failure value, then a type word that decides
+        /// where the id is.
+        /// </summary>
+        public void Init(List<string> strings)
+        {
+            var info = CultureInfo.InvariantCulture;
+            _axialforce = (Convert.ToDouble(strings[1], info));
+            _shearforce = (Convert.ToDouble(strings[2], info));
+            _time = (Convert.ToDouble(strings[3], info));
+            var str = strings[4];
+            // The failure column can carry an exponent without its E, so "1.5-03" becomes
+            // "1.5E-03" before parsing.
+            int index = str.IndexOf('+');
+            if (index != -1)
+            {
+                str = str.Replace("+", "E+");
+            }
+            // Every '-' is rewritten, so a leading minus sign would also become "E-" and fail to
+            // parse.
+            int index2 = str.IndexOf('-');
+            if (index2 != -1)
+            {
+                str = str.Replace("-", "E-");
+            }
+            // The literal word "failure" marks a failed weld and is stored as 1.0.
+            if (str == "failure")
+            {
+                _failure = 1.0;
+                _failed = true;
+            }
+            else
+            {
+                _failure = Convert.ToDouble(str, info);
+            }
+            var str1 = strings[5];
+
+            // The id sits at index 7 for "constraint/weld" and at index 8 for "spotweld"; any
+            // other type word leaves Id at its previous value.
+            if (str1 == "constraint/weld")
+            {
+                Id = Convert.ToInt32(strings[7], info);
+                return;
+            }
+            
+            if(str1 == "spotweld")
+            {
+                Id = Convert.ToInt32(strings[8], info);
+                return;
+            }
+        }
+    }
+
+    
+}

@@ -1,0 +1,302 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading.Tasks;
+using Melmedex.ACT.Core.Utilities;
+using Melmedex.ACT.Interfaces.Analysis;
+using Melmedex.ACT.Interfaces.Common;
+using Melmedex.ACT.Mechanical;
+using Melmedex.Core.Units;
+using Wrappers = Melmedex.ACT.Automation.Mechanical;
+using Melmedex.ACT.Mechanical.Utilities;
+using Melmedex.Common.Interop.MelvirenMaterial;
+using Melmedex.Common.Interop.MelvirenStdObjects;
+using Melmedex.Common.Interop.DSObjects;
+using Melmedex.Common.Interop.DSObjectsAuto;
+using Melmedex.Common.Interop.DSObjectTypes;
+using Melmedex.Common.Interop.WBUnitTypes;
+
+namespace MechanicalTools
+{
+
+    /// <summary>
+    /// External Load Data Wrapper
+    /// </summary>
+    public class ExternalLoadWrapper : DataObjectWrapper, IExternalLoad
+    {
+        /// <summary>
+        /// All three stay null if the internal object is not an external load, and every member
+        /// below then throws.
+        /// </summary>
+        private readonly IDSExternalLoadAuto _externalloadObj;
+        private readonly MechanicalExtensionAPI _main;
+        private readonly IMelvirenBC _loadObj;
+        private readonly IMelvirenShellThicknessInformation _melvirenShellThicknessInformation;
+
+
+        /// <summary>
+        /// Create a external load wrapper. The external load object comes from workbench.
+        /// </summary>
+        public ExternalLoadWrapper(MechanicalExtensionAPI main, object internalObj) : base(main, internalObj)
+        {
+            _externalloadObj = internalObj as IDSExternalLoadAuto;
+            object externalloadobj;
+            (_externalloadObj as IDSBCInformation).getMelvirenBC(out externalloadobj);
+            _main = main;
+            _loadObj = externalloadobj as IMelvirenBC;
+            _melvirenShellThicknessInformation = _externalloadObj as IMelvirenShellThicknessInformation;
+        }
+
+     
+
+        /// <summary>
+        /// Indicate the load type of this external load
+        /// </summary>
+        public BoundaryLoadTypeEnum BoundaryLoadType
+        {
+            get
+            {
+                if (_loadObj.Type == MelvirenBCType.Pressure)
+                {
+                    return BoundaryLoadTypeEnum.StructuralPressure;
+                }
+                if (_loadObj.Type == MelvirenBCType.Convection)
+                {
+                    return BoundaryLoadTypeEnum.StructuralConvection;
+                }
+                if (_loadObj.Type == MelvirenBCType.Temperature)
+                {
+                    return BoundaryLoadTypeEnum.StructuralTemperature;
+                }
+                if (_loadObj.Type == MelvirenBCType.BT_UNKNOWN)
+                {
+                    return BoundaryLoadTypeEnum.Unknown;
+                }
+                // Any other type is passed through by its numeric value, so the two enums must
+                // share that numbering.
+                return (BoundaryLoadTypeEnum)_loadObj.Type;
+            }
+        }
+
+        /// <summary>
+        /// Return the geometry selection associated with this external load
+        /// </summary>
+        public ISelectionInfo GeometrySelection
+        {
+            get
+            {
+                var definetype = _externalloadObj.GeometryDefineBy;
+                switch (definetype)
+                {
+                    case DSGeometryDefineByType.Selection:
+                        // Direct picks give a plain id list; scoping by component gives a named
+                        // selection.
+                        return GetGeometrySelection(); 
+                    case DSGeometryDefineByType.Component:
+                        var compid = _externalloadObj.ComponentSelection;
+                        var namedSel = new NamedSelection(_main, compid);
+                        return namedSel;
+                    default:
+                        // Any other scoping gives an empty geometry selection.
+                        return new SelectionInfo(SelectionTypeEnum.GeometryEntities);
+                }
+            }
+        }
+
+        /// <summary>
+        /// Return the geometry type associated with this external load
+        /// </summary>
+        public Melmedex.ACT.Interfaces.Geometry.GeoCellTypeEnum GeometryType
+        {
+            get { return Melmedex.ACT.Interfaces.Geometry.GeoCellTypeEnum.GeoFace; }
+        }
+
+        /// <summary>
+        /// Return the coordinate system used by this external load
+        /// </summary>
+        public ICoordinateSystem CoordinateSystem
+        {
+            get { return null; }
+        }
+
+        /// <summary>
+        /// Return the geometry selection (without the named selection object) associated with this external load
+        /// </summary>
+        public SelectionInfo GetGeometrySelection()
+        {
+            var selectioninfo = new SelectionInfo(SelectionTypeEnum.GeometryEntities);
+            var attached = _externalloadObj as IDSAttached;
+            if (attached != null)
+            {
+                var refcoll = attached.GetReferences((int)GeometryFilterType.AllEntities, false);
+                var geomids = new int[refcoll.Count];
+                // The reference collection is 1-based, while the id array is 0-based.
+                for (uint i = 1; i <= refcoll.Count; i++)
+                {
+                    var geoRef = refcoll[i];
+                    geomids[i - 1] = (int)geoRef.GeomReferenceId;
+                }
+                selectioninfo.Ids = geomids;
+            }
+            return selectioninfo;
+        }
+
+        /// <summary>
+        /// Return whether this external load is suppressed
+        /// </summary>
+        public bool Suppressed
+        {
+            get { return _externalloadObj.Suppressed; }
+        }
+
+        /// <summary>
+        /// Return the shell face type of the external load.
+        /// The possible options are Top, Bottom or All
+        /// </summary>
+        public Melmedex.ACT.Automation.Mechanical.ShellFaceTypeEnum ShellFace
+        {
+            get
+            {
+                return _externalloadObj.ShellFaceEnum;
+            }
+        }
+
+        private ILoadVariation GetLoadVariation()
+        {
+            if (_loadObj != null)
+            {
+                var loadVariation1 = _loadObj.get_LoadVariation(MelvirenBCLVType.Magnitude);
+                return loadVariation1 as ILoadVariation;
+            }
+            return null;
+        }
+
+        private string GetUnitString(WBUnitSystemType unitSystemType)
+        {
+            return _loadObj.get_DependentUnitString(MelvirenBCLVType.Magnitude, (uint)unitSystemType);
+        }
+
+        /// <summary>
+        /// Return all the values of the external load. For Tabular external loads.
+        /// </summary>
+        public Dictionary<double, Dictionary<long, Quantity>> GetVariableData()
+        {
+            var numseq = _externalloadObj.NumSequenceEntries;
+         
+            // Empty when there is no magnitude load variation or no Time and Real Value columns.
+            var all = new Dictionary<double, Dictionary<long, Quantity>>();
+            var loadvar = GetLoadVariation();
+            // Filled but never returned.
+            var ids = new List<int>();
+            if (loadvar == null) return all;
+
+
+            var numofvariables = loadvar.Variables.Count;
+
+            var timeindex = -1;
+            var valueindex = -1;
+            var idindex = -1;
+            for (uint i = 1; i <= numofvariables; i++)
+            {
+                switch (loadvar.Variables[i].Name)
+                {
+                    case "Time":
+                        timeindex = (int)i;
+                        break;
+                    case "Real Value":
+                        valueindex = (int)i;
+                        break;
+                    case "Entity Id":
+                        idindex = (int)i;
+                        break;
+                }
+            }
+            if (timeindex != -1 && valueindex != -1)
+            {
+                var cdata = loadvar.NumData;
+                var loadnums = (int)numseq;
+                // The data is a flat table of time steps, each with the same number of rows; e.g.
+                // 300 rows over 3 steps gives 100 ids per step, and a remainder is dropped.
+                var numofids = cdata / loadnums;
+                for (var i = 0; i < loadnums; i++)
+                {
+                    object sync = new object();
+                    var result = new Dictionary<long, Quantity>();
+                    // Assumes an "Entity Id" column; without it the index is -1 and the cast wraps
+                    // to a huge unsigned index.
+                    var idvariable = loadvar.Variables[(uint)idindex];
+                    var valuevariable = loadvar.Variables[(uint)valueindex];
+                    var timevariable = loadvar.Variables[(uint)timeindex];
+                    var nodecoll = loadvar.getVariableData(idvariable, null, true);
+                    var realcoll = loadvar.getVariableData(valuevariable, null, true);
+                    var timecoll = loadvar.getVariableData(timevariable, null, true);
+
+                    var unitSystemType = loadvar.UnitSystem;
+                    var valunit = GetUnitString((WBUnitSystemType)unitSystemType);
+                    // All list and dictionary writes happen under the lock, because List and
+                    // Dictionary are not thread-safe.
+                    Parallel.For(0, numofids, (j) =>
+                    {
+                        // Row index is 1-based: step 1, id 5 with 100 ids per step gives row 106.
+                        var index = (uint)(i * numofids + j + 1);
+                        lock (sync)
+                        {
+                            var nid = (int)nodecoll[index];
+                            ids.Add(nid);
+                            var val = realcoll[index];
+                            var valQuantity = new Quantity(val, valunit);
+                            // For a duplicate node id within a step, the first row to take the
+                            // lock wins, and with parallel order that row is not fixed.
+                            if (!result.ContainsKey(nid))
+                            {
+                                result.Add(nid, valQuantity);
+                            }
+                        }
+                    });
+                    // The time of a step is read from its last row, e.g. row 200 for the second of
+                    // 100-row steps.
+                    var timeval = timecoll[(uint)((i + 1) * numofids)];
+                    // Steps sharing a time value overwrite each other.
+                    all[timeval] = result;
+
+                }
+            }
+            return all;
+        }
+
+        /// <summary>
+        /// Return the offset type for this external load. This is availabe for shell only.
+        /// </summary>
+        public ShellSectionOffsetTypeEnum OffsetType
+        {
+            get {
+                DSShellOffsetType offsetType = DSShellOffsetType.dsSOTMid;
+                if (_melvirenShellThicknessInformation != null)
+                {
+                    // Only the offset of the first entry (index 0) is read.
+                    _melvirenShellThicknessInformation.getOffsetType(0, ref offsetType);
+                    return (ShellSectionOffsetTypeEnum)offsetType;
+                }
+                return ShellSectionOffsetTypeEnum.Mid;
+            }
+        }
+
+        public ExternalLoadTypeEnum ExternalLoadType { get { return _externalloadObj.ExternalLoadType; }}
+        public ExternalLoadSteppingTypeEnum TabularLoading { get { return _externalloadObj.ExternalLoadSteppingType; } }
+        public ExternalLoadScopingType ScopingType
+        {
+            get {
+                if (_externalloadObj.ExternalLoadScopingType == DSExternalLoadScopingType.dsLSElementType)
+                {
+                    return ExternalLoadScopingType.Element;
+                }
+                if (_externalloadObj.ExternalLoadScopingType == DSExternalLoadScopingType.dsLSNodeType)
+                {
+                    return ExternalLoadScopingType.Node;
+                }
+                // Any unrecognised scoping type is treated as element scoping.
+                return ExternalLoadScopingType.Element;
+            }
+        }
+    }
+}

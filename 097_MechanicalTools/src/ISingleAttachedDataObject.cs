@@ -1,0 +1,39 @@
+using Melmedex.ACT.Core.Data;
+using Melmedex.ACT.Core.DataObjects;
+using Melmedex.ACT.Core.Math;
+
+using Melmedex.ACT.Core.Internal.Mechanical;
+
+using Melmedex.ACT.Interfaces.Analysis;
+using Melmedex.ACT.Interfaces.Common;
+using Melmedex.ACT.Interfaces.Geometry;
+using Melmedex.ACT.Interfaces.Mesh;
+using Melmedex.ACT.Interfaces.UserObject;
+
+using Melmedex.ACT.Core;
+using Melmedex.ACT.Core.Analysis;
+using Melmedex.ACT.Core.Geometry;
+
+using Melmedex.ACT.Common;
+using Melmedex.ACT.Common.Graphics;
+using Melmedex.ACT.Math;
+
+using Melmedex.ACT.Automation.Interfaces.Mechanical;
+
+using Melmedex.Core.Units;
+
+namespace MechanicalTools
+{
+    /// <summary>
+    /// Gives the kind of geometry a data object is attached to, such as vertex, edge, face or body,
+    /// so callers can branch on it without inspecting the selection.
+    /// </summary>
+    public interface ISingleAttachedDataObject
+    {
+        /// <summary>
+        /// Geometry attachment type:
+        /// Vertex, Edge, Face, Body or Multiple
+        /// </summary>
+        AttachmentTypeEnum GeometryAttachment { get; }
+    }
+}

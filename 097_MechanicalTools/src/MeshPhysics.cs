@@ -1,0 +1,16 @@
+using Melmedex.ACT.Core.Internal.Mechanical;
+
+namespace MechanicalTools
+{
+    public enum MeshPhysics
+    {        
+        /// <summary>
+        /// Zero means unknown; the others count up in the order listed.
+        /// </summary>
+        Unknown = 0,
+        Mechanical,
+        Electromagnetics,
+        CFD,
+        Explicit
+    }
+}

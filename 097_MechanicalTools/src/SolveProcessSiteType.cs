@@ -1,0 +1,14 @@
+namespace MechanicalTools
+{
+    /// <summary>
+    /// SolveOnLocalMachine is 0, which makes it the default value.
+    /// </summary>
+    public enum SolveProcessSiteType
+    {
+        SolveOnLocalMachine,
+        SolveOnLsfCluster,
+        SolveOnUnixServer,
+        SolveOnCe,
+        SolveOnRsm
+    }
+}

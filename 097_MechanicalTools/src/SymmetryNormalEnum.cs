@@ -1,0 +1,12 @@
+namespace MechanicalTools
+{
+    public enum SymmetryNormalEnum
+    {
+        /// <summary>
+        /// XAxis is 0, so an unset field reads as the X axis.
+        /// </summary>
+        XAxis,
+        YAxis,
+        ZAxis
+    }
+}
