@@ -3,7 +3,6 @@ using Melmedex.ACT.FieldEngine.InputDefinitions;
 using Melmedex.ACT.FieldEngine.SelectableEntities;
 using Melmedex.ACT.Language.Core;
 using Melmedex.ACT.Language.InputDefinitions;
-using Melmedex.ACT.Language.OutputDefinitions;
 using System;
 using System.Collections;
 using System.IO;
@@ -65,7 +64,7 @@ namespace Melmedex.ACT.FieldEngine.Actions
                     file.WriteLine("SelectionSet: " + selectionSet.GetType().Name);
                     file.WriteLine("   Return: " + selectionSet.ReturnType.Name);
 
-                    int col = 1;
+                    int col = 0;
                     foreach (object o in coll)
                     {
                         file.WriteLine(String.Format("{0}: Id = {1: 0}", col + 1, (object)o));

@@ -18,10 +18,10 @@ namespace Melmedex.ACT.FieldEngine.Core
 
         public StorageType StorageType { get; protected set; }
 
-        public FieldDescriptor(Category category, Type operatorInstanceType, string name, string description, Type outputType, SelectableEntityType locationType, IEnumerable<string> components = null, StorageType st = StorageType.ByEntities)
-                     : base(category, operatorInstanceType, name, description, outputType)
+        public FieldDescriptor(Category category, Type operatorInstanceType, string name, string description, Type baseType, SelectableEntityType type, IEnumerable<string> components = null, StorageType storageType = StorageType.ByEntities)
+                     : base(category, operatorInstanceType, name, description, baseType)
         {
-            LocationType = locationType;
+            LocationType = type;
             // A null component list becomes a single "Scalar" component, so Components is never
             // null after this constructor.
             if (components == null)
@@ -34,7 +34,7 @@ namespace Melmedex.ACT.FieldEngine.Core
                 // the descriptor.
                 Components = components.ToList();
             }
-            StorageType = st;
+            StorageType = storageType;
         }
 
         #region Serialization

@@ -2,8 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using Melmedex.ACT.Language.Core;
-using Melmedex.ACT.FieldEngine.Basics;
-using Melmedex.ACT.FieldEngine.Logging;
 
 namespace Melmedex.ACT.FieldEngine.Core
 {

@@ -12,7 +12,7 @@ namespace Melmedex.ACT.FieldEngine.Core
     {
         public SelectableEntityType Type { get; protected set; }
 
-        public SelectionSetDescriptor( Category category, Type operatorInstanceType, string name, string description, Type outputType, SelectableEntityType type) : base(category, operatorInstanceType, name, description, outputType)
+        public SelectionSetDescriptor( Category category, Type operatorInstanceType, string name, string description, Type baseType, SelectableEntityType type) : base(category, operatorInstanceType, name, description, baseType)
         {
             Type = type;
         }

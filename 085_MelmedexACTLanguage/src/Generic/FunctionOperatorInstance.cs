@@ -19,9 +19,8 @@ namespace Melmedex.ACT.Language.Generic
 		
 		public override object InternalGetValue()
 		{
-			// The first input value is skipped; the remaining values are passed in order as the
-			// method arguments.
-			return MethodInfo.Invoke(Object, GetInputValues().Skip(1).ToArray());
+			// The input values are passed in order as the method arguments.
+			return MethodInfo.Invoke(Object, GetInputValues().ToArray());
 		}
 	}
 }
