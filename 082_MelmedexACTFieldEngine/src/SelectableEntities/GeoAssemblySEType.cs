@@ -8,8 +8,7 @@ namespace Melmedex.ACT.FieldEngine.SelectableEntities
     {
         public GeoAssemblySEType()
         {
-            // The same Name as the base geometry type; only the description differs.
-            Name           = "Geometry";
+            Name           = "GeometryAssembly";
             Description    = "Geometry assembly entity.";
         }
     }
