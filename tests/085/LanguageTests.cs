@@ -15,9 +15,10 @@ namespace Melmedex.Tests.P085
         public List<object> Received = new List<object>();
 
         [ActionDefinition("Receive", Description = "Keeps a value.")]
-        public void Receive(object value)
+        public int Receive(object value)
         {
             Received.Add(value);
+            return Received.Count;
         }
 
         [OperatorDefinition("Add", typeof(double), Description = "Sum of two values.")]
@@ -176,6 +177,7 @@ namespace Melmedex.Tests.P085
             action.SetInputValue("value", "hello");
             action.Execute();
             Assert.Equal(new object[] { "hello" }, calculator.Received);
+            Assert.Equal(1, action.GetOutputValue("Return"));
 
             Helpers.UnRegisterMethods("P085Calc", calculator);
             Assert.Null(_repository.FindAction("P085Calc.Receive"));

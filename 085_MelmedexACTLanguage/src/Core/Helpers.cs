@@ -16,7 +16,8 @@ namespace Melmedex.ACT.Language.Core
             foreach (Type type in assembly.GetTypes())
             {
                 var getDefinition = type.GetMethod("GetDefinition", BindingFlags.Public | BindingFlags.Static | BindingFlags.DeclaredOnly, null, Type.EmptyTypes, null);
-                if (getDefinition == null || type.IsGenericTypeDefinition)
+                bool isElement = typeof(ActionInstance).IsAssignableFrom(type) || typeof(OperatorInstance).IsAssignableFrom(type);
+                if (getDefinition == null || !isElement || type.IsGenericTypeDefinition)
                     continue;
 
                 var definition = getDefinition.Invoke(null, null);

@@ -19,8 +19,8 @@ namespace Melmedex.ACT.Language.Generic
 
 		protected override void InternalExecute()
 		{
-			// Execute action here
-			MethodInfo.Invoke(Object, GetInputValues().ToArray());
+			// Execute action here; the method's result is the output "Return".
+			SetOutputValue("Return", MethodInfo.Invoke(Object, GetInputValues().ToArray()));
 		}
 	}
 }
