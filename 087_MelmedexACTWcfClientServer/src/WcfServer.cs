@@ -36,7 +36,7 @@ namespace Melmedex.ACT.Wcf.ClientServer
                 wcfServiceOptions = new WcfServiceOptions
                 {
                     MakeServicesPublic = true,
-                    UsePort = port,
+                    UsePort = port > 0 ? port : (int?)null,
                 };
             }
             else

@@ -30,7 +30,7 @@ namespace Melmedex.DesignXplorer.RomApi.DataModel
                 // The field caption is removed from each component caption. For example,
                 // "Deformation" and "Deformation X" give "X". If Caption is still null or empty
                 // here, Replace throws.
-                text = text.Replace(Caption, "").TrimEnd();
+                text = text.Replace(Caption, "").Trim();
                 _componentCaptions.Add(text);
             }
             _meshSupportSize = Wrapper.GetFieldMeshSupportSize(InternalPtr);

@@ -170,9 +170,9 @@ namespace Melmedex.DesignXplorer.RomApi.DataModel
             }
             // Only a component above zero selects a single component. Zero or -1 evaluates the
             // whole field.
-            Values = _evaluatedComponent > 0
+            Values = new List<double>(_evaluatedComponent > 0
                 ? Wrapper.GetFieldComponentValues(_evaluatedField.InternalPtr, InternalPtr, _evaluatedComponent)
-                : Wrapper.GetFieldValues(_evaluatedField.InternalPtr, InternalPtr);
+                : Wrapper.GetFieldValues(_evaluatedField.InternalPtr, InternalPtr));
         }
 
         #endregion
