@@ -1,0 +1,113 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.ServiceModel;
+using Melmedex.ACT.Wcf.ClientServer;
+using Melmedex.ACT.Wcf.ClientServer.Core;
+using Melmedex.ACT.Wcf.ClientServer.Core.Exceptions;
+using Melmedex.ACT.Wcf.ClientServer.Core.Network;
+using ProtoBuf;
+using ProtoBuf.ServiceModel;
+using Xunit;
+
+namespace Melmedex.Tests.P087
+{
+    [ServiceContract]
+    [ProtoContract]
+    public interface IMeshQueryService : IServiceContract
+    {
+        [OperationContract]
+        [ProtoBehavior]
+        ArrayDouble Results(ArrayInt nodeIds, ListInt components);
+
+        [OperationContract]
+        [ProtoBehavior]
+        ListString Names(ListString prefixes);
+    }
+
+    public class MeshQueryService : IMeshQueryService
+    {
+        public IDescribeServiceFeatures ServiceFeatures { get; } = new ServiceFeatures { ProtoBufEnabled = true };
+        public int AvailableCalls;
+        // Not available at first, so that the client has to retry.
+        public bool Available() => ++AvailableCalls > 2;
+        public ArrayDouble Results(ArrayInt nodeIds, ListInt components) =>
+            new ArrayDouble(nodeIds.Values.SelectMany(n => components.Values.Select(c => n + c / 10.0)).ToArray());
+        public ListString Names(ListString prefixes) => new ListString { Values = prefixes.Values.Select(p => p + "1").ToList() };
+    }
+
+    public class WcfClientServerTests
+    {
+        [Fact]
+        public void ServerHostsOnTcpAndClientCallsWithProtobufData()
+        {
+            var server = new WcfServer();
+            var service = new MeshQueryService();
+            server.Init(new List<IServiceContract> { service });
+            server.Start(true);
+            var client = new WcfClient<IMeshQueryService>();
+            try
+            {
+                Assert.StartsWith($"net.tcp://{Environment.MachineName}:", server.BaseAddress);
+                int port = new Uri(server.BaseAddress).Port;
+                Assert.InRange(port, PortRange.DefaultLowPort, PortRange.DefaultHighPort);
+
+                // A client elsewhere builds the address from the machine, process and port.
+                string address = ServiceBaseAddressCreator.CreateBaseAddress("TCP", Environment.MachineName, Process.GetCurrentProcess().Id, port);
+                Assert.Equal(server.BaseAddress, address);
+                client.ConnectToService(address, nameof(MeshQueryService));
+                Assert.Equal(4, service.AvailableCalls); // two refusals, then the loop's check and the final one
+
+                var values = client.Service.Results(new ArrayInt(new[] { 3, 7 }), new ListInt(new[] { 1, 2 }));
+                Assert.Equal(new[] { 3.1, 3.2, 7.1, 7.2 }, values.Values);
+                var names = client.Service.Names(new ListString { Values = new List<string> { "a", "b" } });
+                Assert.Equal(new[] { "a1", "b1" }, names.Values);
+            }
+            finally
+            {
+                server.Stop();
+            }
+            Assert.False(client.IsActive());
+        }
+
+        [Fact]
+        public void PortScanSkipsPortsInUseAndReportsNoFreePort()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            try
+            {
+                int used = ((IPEndPoint)listener.LocalEndpoint).Port;
+                int port = new AvailableTcpPortScanner().GetAvailablePort(used, used + 5);
+                Assert.InRange(port, used + 1, used + 4);
+
+                var manager = new ServiceManager();
+                var full = new WcfServiceOptions { MakeServicesPublic = true, UsePortRange = new PortRange { LowPort = used, HighPort = used + 1 } };
+                Assert.Throws<NoAvailablePortsException>(() => manager.Start(full));
+                var reversed = new WcfServiceOptions { MakeServicesPublic = true, UsePortRange = new PortRange { LowPort = 60000, HighPort = 50000 } };
+                Assert.Throws<ArgumentException>(() => manager.Start(reversed));
+            }
+            finally
+            {
+                listener.Stop();
+            }
+        }
+
+        [Fact]
+        public void ClientFailsWithoutServiceOrWithUnknownScheme()
+        {
+            var client = new WcfClient<IMeshQueryService>();
+            var noScheme = Assert.Throws<Exception>(() => client.ConnectToService("http://localhost/x/", "S"));
+            Assert.Contains("Failed to open the channel", noScheme.Message);
+
+            // Mono's net.tcp channel connects as it is created, so a refused connection fails at
+            // once ("Failed to open the channel"); elsewhere the retries run out ("not available").
+            int port = new AvailableTcpPortScanner().GetAvailablePort(PortRange.DefaultLowPort, PortRange.DefaultHighPort);
+            Assert.Throws<Exception>(() => client.ConnectToService($"net.tcp://localhost:{port}/none/", "S"));
+            Assert.False(client.IsActive());
+        }
+    }
+}
