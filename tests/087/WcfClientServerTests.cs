@@ -42,7 +42,7 @@ namespace Melmedex.Tests.P087
     public class WcfClientServerTests
     {
         [Fact]
-        public void ServerHostsOnTcpAndClientCallsWithProtobufData()
+        public void ServerHostsOnTcpAndClientCallsWithContractData()
         {
             var server = new WcfServer();
             var service = new MeshQueryService();
@@ -71,6 +71,17 @@ namespace Melmedex.Tests.P087
                 server.Stop();
             }
             Assert.False(client.IsActive());
+        }
+
+        [Fact]
+        public void DataTypesRoundTripThroughProtobuf()
+        {
+            // Mono's WCF leaves the protobuf behaviours out (its operations keep the DataContract
+            // serializer), so the wire format is checked here with protobuf-net itself.
+            Assert.Equal(new[] { "a", "b" }, Serializer.DeepClone(new ListString { Values = new List<string> { "a", "b" } }).Values);
+            Assert.Equal(new[] { 1, -2 }, Serializer.DeepClone(new ArrayInt(new[] { 1, -2 })).Values);
+            Assert.Equal(new[] { 3, 4 }, Serializer.DeepClone(new ListInt(new[] { 3, 4 })).Values);
+            Assert.Equal(new[] { 0.5, 1e300 }, Serializer.DeepClone(new ArrayDouble(new[] { 0.5, 1e300 })).Values);
         }
 
         [Fact]
