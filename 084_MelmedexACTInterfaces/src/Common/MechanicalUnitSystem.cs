@@ -1,0 +1,9 @@
+namespace Melmedex.ACT.Interfaces.Common
+{
+    /// <summary>
+    /// A unit system of the Mechanical host.
+    /// </summary>
+    public class MechanicalUnitSystem
+    {
+    }
+}

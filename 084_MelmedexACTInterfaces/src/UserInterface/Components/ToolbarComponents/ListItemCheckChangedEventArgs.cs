@@ -1,0 +1,11 @@
+using System;
+
+namespace Melmedex.ACT.Interfaces.UserInterface.Components.ToolbarComponents
+{
+    /// <summary>
+    /// Arguments of an entry checked or unchecked in a toolbar check list.
+    /// </summary>
+    public class ListItemCheckChangedEventArgs : EventArgs
+    {
+    }
+}
