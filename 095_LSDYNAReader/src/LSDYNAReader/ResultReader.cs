@@ -15,7 +15,7 @@ namespace LSDYNAReader
     /// that, every result request re-opens the file at the recorded position of the requested
     /// state.
     /// </summary>
-    public class ResultReader : ICustomFieldsResultReader
+    public class ResultReader : ICustomFieldsResultReader, Melmedex.ACTLSDYNA.Interfaces.IDynaResultReader
     {
         /// <summary>
         /// The solver writes this value in the time slot to end the states of a file. The whole

@@ -74,11 +74,11 @@ namespace LSDYNAReader
 
             switch (location)
             {
-                case ResultLocationEnum.NodeResult:
+                case ResultLocationEnum.Node:
                     return "node";
-                case ResultLocationEnum.NodeOnElementResult:
+                case ResultLocationEnum.ElementNode:
                     return "elemnode";
-                case ResultLocationEnum.ElementResult:
+                case ResultLocationEnum.Element:
                     return "element";
             }
             // Any location not matched falls back to a node result.
