@@ -8,7 +8,7 @@ namespace ACTLSDynaReader
     /// Close only calls BinoutClose, while Dispose destroys the native reader and then frees its
     /// memory.
     /// </summary>
-    public class BinoutReaderWrapper : Melmedex.ACTLSDYNA.Interfaces.IBinoutReader, IDisposable
+    public partial class BinoutReaderWrapper : Melmedex.ACTLSDYNA.Interfaces.IBinoutReader, IDisposable
     {
         unsafe lspost.reader.BinoutReader* _reader;
 

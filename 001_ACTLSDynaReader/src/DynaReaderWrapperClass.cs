@@ -173,25 +173,25 @@ namespace ACTLSDynaReader
         /// </summary>
         public virtual ResultLocationEnum GetResultLocation(string resultName)
         {
-            ResultLocationEnum resloc = ResultLocationEnum.NodeBased;
+            ResultLocationEnum resloc = ResultLocationEnum.Node;
             switch (resultName)
             {
                 case "U":
                 case "V":
                 case "A":
-                    resloc = ResultLocationEnum.NodeBased;
+                    resloc = ResultLocationEnum.Node;
                     break;
                 case "S":
                 case "EPTO":
                 case "EPEL":
                 case "EPPL":
-                    resloc = ResultLocationEnum.ElementNodeBased;
+                    resloc = ResultLocationEnum.ElementNode;
                     break;
                 case "EPS":
-                    resloc = ResultLocationEnum.ElementNodeBased;
+                    resloc = ResultLocationEnum.ElementNode;
                     break;
                 case "TEMP":
-                    resloc = ResultLocationEnum.NodeBased;
+                    resloc = ResultLocationEnum.Node;
                     break;
                 case "BEAM_AXIAL_FX":
                 case "BEAM_BENDING_MY" :
@@ -199,13 +199,13 @@ namespace ACTLSDynaReader
                 case "BEAM_TORSION_MX":
 				case "BEAM_SHEAR_FY":
                 case "BEAM_SHEAR_FZ":
-                    resloc = ResultLocationEnum.ElementNodeBased;
+                    resloc = ResultLocationEnum.ElementNode;
                     break;
                 case "EROSION":
-                    resloc = ResultLocationEnum.ElementBased;
+                    resloc = ResultLocationEnum.Element;
                     break;
                 case "EROSION_N":
-                    resloc = ResultLocationEnum.NodeBased;
+                    resloc = ResultLocationEnum.Node;
                     break;
             }
             return resloc;
