@@ -4,6 +4,7 @@ using System.Linq;
 using LSDYNAReader;
 using Melmedex.ACT.Interfaces.Post;
 using Melmedex.ACTLSDYNA.Interfaces;
+using Melmedex.ACT.Interfaces.UserObject;
 using Xunit;
 
 namespace Melmedex.Tests.P095
@@ -129,6 +130,35 @@ namespace Melmedex.Tests.P095
             reader.SetCurrentStep(Step.BySet(3));
             reader.GetValues("Shear Pressure", collector);
             Assert.Equal(1e6, collector.ById[201][0], 3);
+        }
+        [Fact]
+        public void HandsOtherResultsToTheDisplacementReaderOfTheExtension()
+        {
+            // The solver and its extension as the host hands them over: script objects whose
+            // scope names the displacement reader class.
+            var engine = IronPython.Hosting.Python.CreateEngine();
+            engine.Runtime.LoadAssembly(typeof(IUserSolver).Assembly);
+            engine.Runtime.LoadAssembly(typeof(ACTLSDynaReader.DynaReaderWrapperClass).Assembly);
+            var scope = engine.CreateScope();
+            scope.SetVariable("engine", engine);
+            scope.SetVariable("scope", scope);
+            engine.Execute(@"
+from ACTLSDynaReader import DynaReaderWrapperClass
+from Melmedex.ACT.Interfaces.Common import IExtension
+from Melmedex.ACT.Interfaces.UserObject import IUserSolver
+class Extension(IExtension):
+    ScriptEngine = property(lambda self: engine)
+    ScriptScope = property(lambda self: scope)
+class Solver(IUserSolver):
+    Extension = property(lambda self: Extension())
+solver = Solver()", scope);
+            var dir = D3plotWriter.WriteIntfor(NewDir(), 4);
+            D3plotWriter.WriteD3plot(dir, 4);
+            var reader = new InterfaceResultReader(dir, "DynaReaderWrapperClass", (IUserSolver)scope.GetVariable("solver"));
+            reader.SetCurrentStep(Step.BySet(3));
+            var collector = new Collector(108);
+            reader.GetValues("U", collector);
+            Assert.Equal(1.6e-3, collector.ById[108][0], 9);
         }
     }
 
