@@ -12,6 +12,8 @@ using Xunit;
 
 namespace Melmedex.Tests.P001
 {
+    // The readers keep the word size of the file last opened in one static, so they run one at a time.
+    [Collection("d3plot")]
     public class DynaReaderWrapperTests
     {
         private static string NewD3plot(int wordSize, string units = null)

@@ -9,6 +9,8 @@ using Xunit;
 
 namespace Melmedex.Tests.P095
 {
+    // The readers keep the word size of the file last opened in one static, so they run one at a time.
+    [Collection("d3plot")]
     public class LSDYNAReaderTests
     {
         private static string NewDir()
