@@ -7,15 +7,16 @@ namespace Melmedex.Tests.P095
     /// <summary>
     /// Writes a small d3plot family and an input.intfor file in the layout the reader parses,
     /// with 4- or 8-byte words. The model: nodes 101..108 of one hex (solid 11) with one shell
-    /// (21) on its top face. The state at time t moves node 100 + i by (0.1 * t * i, 0, 0), gives the
-    /// solid the stresses (100t, 2, 3, 4, 5, 6) and the shell integration points 1, 2, 3 the
-    /// x-stress 10t + point. The last state goes to the continuation file d3plot01.
+    /// (21) on its top face and one beam (31) along its first edge. The state at time t moves node
+    /// 100 + i by (0.1 * t * i, 0, 0), gives the solid the stresses (100t, 2, 3, 4, 5, 6), the
+    /// shell integration points 1, 2, 3 the x-stress 10t + point and the beam the forces and
+    /// moments (1000t, 1, 2, 3, 4, 5). The last state goes to the continuation file d3plot01.
     /// </summary>
     public sealed class D3plotWriter
     {
         public static readonly double[] Times = { 0.0, 1.0, 2.0 };
         public static readonly int[] NodeIds = { 101, 102, 103, 104, 105, 106, 107, 108 };
-        public const int SolidId = 11, ShellId = 21;
+        public const int SolidId = 11, ShellId = 21, BeamId = 31;
 
         private readonly BinaryWriter _w;
         private readonly int _ws;
@@ -53,20 +54,21 @@ namespace Melmedex.Tests.P095
         {
             Directory.CreateDirectory(dir);
             var w = new D3plotWriter(Path.Combine(dir, "d3plot"), wordSize);
-            // ndim 4, 8 nodes, 19 globals (7 + 6 per material), displacements and velocities,
-            // 1 solid with 7 values, 1 shell with 21 values (3 points of 6 stresses + plastic
-            // strain), 3 integration points, additional storage for the id section.
-            w.Header(960, 4, 8, 0, 19, 0, 1, 1, 0, 1, 1, 0, 0, 7, 0, 0, 0, 1, 1, 21, 0, 0, 3, 0, 0, 1, 0, 0, 0,
+            // ndim 4, 8 nodes, 25 globals (7 + 6 per material), displacements and velocities,
+            // 1 solid with 7 values, 1 beam with 6, 1 shell with 21 (3 points of 6 stresses and
+            // plastic strain), 3 integration points, additional storage for the id section.
+            w.Header(960, 4, 8, 0, 25, 0, 1, 1, 0, 1, 1, 0, 0, 7, 1, 1, 6, 1, 1, 21, 0, 0, 3, 0, 0, 1, 0, 0, 0,
                 1000, 1000, 0, 0);
             w.Zeros(10 + 7);
             w.Coordinates(0);
             w.Words(1, 2, 3, 4, 5, 6, 7, 8, 1);      // solid: 8 nodes, material
+            w.Words(1, 2, 3, 0, 0, 3);               // beam: 2 nodes, orientation node, material
             w.Words(5, 6, 7, 8, 2);                  // shell: 4 nodes, material
             w.Words(0, 0, 0, 0, 0, 8, 1, 0, 1, 0);   // id section
             w.Zeros(6);
             foreach (var id in NodeIds) w.I(id);
-            w.Words(SolidId, ShellId);
-            w.Words(1, 2, 1, 1, 1, 2);               // material ids, types, numbers
+            w.Words(SolidId, BeamId, ShellId);
+            w.Words(1, 2, 3, 1, 1, 1, 1, 2, 3);      // material ids, types, numbers
             for (int k = 0; k < Times.Length; k++)
             {
                 if (k == Times.Length - 1)
@@ -77,10 +79,11 @@ namespace Melmedex.Tests.P095
                 }
                 double t = Times[k];
                 w.F(t);
-                for (int g = 0; g < 19; g++) w.F(0);
+                for (int g = 0; g < 25; g++) w.F(0);
                 w.Coordinates(t);
                 for (int n = 0; n < 24; n++) w.F(t);   // velocities
                 foreach (var s in new[] { 100 * t, 2, 3, 4, 5, 6, 0.5 * t }) w.F(s);
+                foreach (var s in new[] { 1000 * t, 1, 2, 3, 4, 5 }) w.F(s);
                 for (int p = 1; p <= 3; p++)
                     foreach (var s in new[] { 10 * t + p, 0, 0, 0, 0, 0, 0.01 * p }) w.F(s);
             }

@@ -42,6 +42,7 @@ namespace Melmedex.Tests.P095
             Assert.Equal(8u, reader.NumberOfNodes);
             Assert.Equal(1u, reader.NumberOfSolidElements);
             Assert.Equal(1u, reader.NumberOfShellElements);
+            Assert.Equal(1u, reader.NumberOfBeamElements);
             Assert.Equal(8, reader.NodeCount);
             reader.SetCurrentStep(Step.BySet(1));
             // The element type found for an id decides the layout: 8 corners of 6 stresses for
@@ -75,6 +76,8 @@ namespace Melmedex.Tests.P095
             var shell = reader.GetValues("S", D3plotWriter.ShellId).ToArray();
             // Layers come out as second, third, then first integration point.
             Assert.Equal(new[] { 12e6, 13e6, 11e6 }, new[] { shell[0], shell[24], shell[48] }, new Tol());
+            Assert.Equal(new[] { 1000.0, 1000, 1000 }, reader.GetValues("BEAM_AXIAL_FX", D3plotWriter.BeamId), new Tol());
+            Assert.Equal(3e-3, reader.GetValues("BEAM_BENDING_MY", D3plotWriter.BeamId).First(), 9);
         }
 
         [Fact]

@@ -2331,7 +2331,7 @@ namespace LSDYNAReader
         {
             uint count = NumberOfBeamElements;
             uint valuesPerElement = NumberOfResultForBeam;
-            if (resultName == "")
+            if (resultName.StartsWith("BEAM_"))
             {
                 results["BEAMS"] = breader.ReadTensor(count, valuesPerElement);
                 return;
