@@ -1,0 +1,77 @@
+// Stand-in of the host framework (see README): plain working replacement, written from its callers.
+using System;
+using System.Reflection;
+using System.Runtime.CompilerServices;
+using Melmedex.Core.DataModel.ProjectSystem;
+using Melmedex.Core.Framework;
+using Melmedex.Core.ProgressMonitoring;
+
+namespace Melmedex.Core.Commands
+{
+    /// <summary>The one context kind of the stand-in: commands and queries run at once, on the caller's thread.</summary>
+    public partial class CommandContext : IFullContext
+    {
+        public CommandContext(Session session, IProgressMonitor progressMonitor = null)
+        {
+            Session = session;
+            ProgressMonitor = progressMonitor ?? new ProgressMonitor();
+        }
+
+        public Session Session { get; private set; }
+        public Project Project { get { return Session.Project; } }
+        public IProgressMonitor ProgressMonitor { get; private set; }
+
+        public IFullContext CreateCallbackContext() { return new CommandContext(Session); }
+
+        public ContainerReadLock ContainerReadLock(DataContainerReference container) { return new ContainerReadLock(Project, container); }
+
+        public ContainerWriteLock ContainerWriteLock(DataContainerReference container) { return new ContainerWriteLock(Project, container); }
+
+        public CommandAsyncResult InvokeAsync(ICommandBase command) { return Run(command, this); }
+
+        public CommandAsyncResult InvokeAsync(InvokeConfiguration invokeConfiguration, ICommandBase command)
+        {
+            return Run(command, invokeConfiguration.ProgressMonitor == null ? this : new CommandContext(Session, invokeConfiguration.ProgressMonitor));
+        }
+
+        public CommandAsyncResult InvokeAsync(IProgressMonitor progressMonitor, ICommandBase command)
+        {
+            return Run(command, new CommandContext(Session, progressMonitor));
+        }
+
+        /// <summary>Finds the registered command by its name (bare, Namespace.Name or deprecated alias), fills its parameters and runs it.</summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public CommandAsyncResult InvokeAsync(string name, ArgumentDictionary arguments)
+        {
+            ICommandBase command;
+            try
+            {
+                command = Session.CommandManager.Create(name, arguments, Assembly.GetCallingAssembly());
+            }
+            catch (Exception e)
+            {
+                return new CommandAsyncResult(e);
+            }
+            return Run(command, this);
+        }
+
+        private static CommandAsyncResult Run(ICommandBase command, CommandContext context)
+        {
+            try
+            {
+                if (command is ICommand) ((ICommand)command).Execute(context);
+                else if (command is IQuery) ((IQuery)command).Execute(context);
+                else throw new ArgumentException("Neither a command nor a query: " + command.GetType().FullName);
+                return new CommandAsyncResult(null);
+            }
+            catch (TargetInvocationException e)
+            {
+                return new CommandAsyncResult(e.InnerException);
+            }
+            catch (Exception e)
+            {
+                return new CommandAsyncResult(e);
+            }
+        }
+    }
+}

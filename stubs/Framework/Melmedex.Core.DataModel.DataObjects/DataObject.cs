@@ -1,0 +1,40 @@
+// Stand-in of the host framework (see README): plain working replacement, written from its callers.
+using System;
+using System.Collections.Generic;
+using Melmedex.Core.Commands;
+using Melmedex.Core.DataSpecs;
+using Melmedex.Utilities.Collections;
+
+namespace Melmedex.Core.DataModel.DataObjects
+{
+    /// <summary>
+    /// A data object of the project. Its entity type is the name in its class's [DataEntity]; its
+    /// [Spec] members are the properties the project reads and writes.
+    /// </summary>
+    public abstract partial class DataObject
+    {
+        protected DataObject(string name, DataObjectContainer container) : this(name, container, false) { }
+
+        protected DataObject(string name, DataObjectContainer container, bool isPrimary)
+        {
+            BaseName = name;
+            Container = container;
+            DataEntityAttribute entity = (DataEntityAttribute)Attribute.GetCustomAttribute(GetType(), typeof(DataEntityAttribute));
+            EntityType = entity != null ? entity.Name : GetType().Name;
+            Name = container.Add(this);
+        }
+
+        public string Name { get; private set; }
+        public string BaseName { get; private set; }
+        public string EntityType { get; private set; }
+        public DataObjectContainer Container { get; private set; }
+
+        public DataReference GetDataReference() { return new DataReference(Container.ContainerReference, Name, EntityType, BaseName); }
+
+        /// <summary>Adds the object's own data to what is saved with the project.</summary>
+        public virtual void AugmentPersistedData(IDictionary<string, object> dataPairs, IProtectedContext context) { }
+
+        /// <summary>Takes the object's own data back from what was saved with the project.</summary>
+        public virtual void ProcessAugmentedPersistedData(ReadOnlyDictionary<string, object> dataPairs, IProtectedContext context) { }
+    }
+}

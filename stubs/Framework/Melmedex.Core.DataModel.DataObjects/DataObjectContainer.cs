@@ -1,0 +1,57 @@
+// Stand-in of the host framework (see README): plain working replacement, written from its callers.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading;
+using Melmedex.Core.DataModel.ProjectSystem;
+
+namespace Melmedex.Core.DataModel.DataObjects
+{
+    /// <summary>A container of data objects; a data object joins the container it is constructed with.</summary>
+    public partial class DataObjectContainer : IDataContainer
+    {
+        private readonly List<DataObject> objects = new List<DataObject>();
+
+        public DataObjectContainer(string type) { Type = type; }
+
+        public string Type { get; private set; }
+        public DataContainerReference ContainerReference { get; set; }
+
+        public event EventHandler Updated;
+        public event EventHandler Refreshed;
+        public event EventHandler OutputsGenerated;
+
+        internal string Add(DataObject data)
+        {
+            lock (objects)
+            {
+                string name = data.BaseName ?? data.EntityType;
+                for (int i = 2; objects.Any(o => o.Name == name); i++) name = (data.BaseName ?? data.EntityType) + ":" + i;
+                objects.Add(data);
+                return name;
+            }
+        }
+
+        public IEnumerable<DataObject> GetAllDataObjects()
+        {
+            lock (objects) return objects.ToList();
+        }
+
+        public IEnumerable<T> GetDataObjectsByType<T>() where T : DataObject { return GetAllDataObjects().OfType<T>(); }
+
+        public IDisposable LockForReads() { return new ContainerLock(this); }
+
+        public IDisposable LockForWrites() { return new ContainerLock(this); }
+
+        public void SignalUpdated() { if (Updated != null) Updated(this, EventArgs.Empty); }
+        public void SignalRefreshed() { if (Refreshed != null) Refreshed(this, EventArgs.Empty); }
+        public void SignalOutputsGenerated() { if (OutputsGenerated != null) OutputsGenerated(this, EventArgs.Empty); }
+
+        private sealed class ContainerLock : IDisposable
+        {
+            private readonly object held;
+            public ContainerLock(object held) { this.held = held; Monitor.Enter(held); }
+            public void Dispose() { Monitor.Exit(held); }
+        }
+    }
+}

@@ -1,0 +1,136 @@
+// Stand-in of the host framework (see README): plain working replacement, written from its callers.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using Melmedex.Core.DataModel;
+using Melmedex.Core.DataModel.DataObjects;
+using Melmedex.Core.DataSpecs;
+
+namespace Melmedex.Core.DataModel.ProjectSystem
+{
+    /// <summary>
+    /// The in-memory project: containers by reference, the data objects in them, and their [Spec]
+    /// members read and written by name.
+    /// </summary>
+    public partial class Project : IReadDataModel
+    {
+        private readonly List<KeyValuePair<DataContainerReference, IDataContainer>> containers = new List<KeyValuePair<DataContainerReference, IDataContainer>>();
+        private readonly Dictionary<DataContainerReference, string> names = new Dictionary<DataContainerReference, string>();
+        private int nextId;
+
+        public DataContainerReference AddContainer(IDataContainer container, string name, string reason)
+        {
+            lock (containers)
+            {
+                DataContainerReference reference = new DataContainerReference((name ?? "Container") + "#" + (++nextId));
+                container.ContainerReference = reference;
+                containers.Add(new KeyValuePair<DataContainerReference, IDataContainer>(reference, container));
+                names[reference] = name;
+                return reference;
+            }
+        }
+
+        public void RemoveContainer(DataContainerReference reference)
+        {
+            lock (containers) containers.RemoveAll(p => p.Key.Equals(reference));
+        }
+
+        public void Clear()
+        {
+            lock (containers) containers.Clear();
+        }
+
+        internal IDataContainer FindContainer(DataContainerReference reference)
+        {
+            lock (containers) return containers.Where(p => p.Key.Equals(reference)).Select(p => p.Value).FirstOrDefault();
+        }
+
+        private IDataContainer Existing(DataContainerReference reference)
+        {
+            IDataContainer container = reference == null ? null : FindContainer(reference);
+            if (container == null) throw new KeyNotFoundException("The project has no container " + reference + ".");
+            return container;
+        }
+
+        public IDataContainer GetContainerObject(DataContainerReference container, string reason) { return FindContainer(container); }
+
+        public string GetContainerType(DataContainerReference container) { return Existing(container).Type; }
+
+        public string GetContainerName(DataContainerReference container) { return names[container]; }
+
+        public IEnumerable<DataContainerReference> GetContainers()
+        {
+            lock (containers) return containers.Select(p => p.Key).ToList();
+        }
+
+        public IEnumerable<DataContainerReference> GetContainersByType(string type)
+        {
+            lock (containers) return containers.Where(p => p.Value.Type == type).Select(p => p.Key).ToList();
+        }
+
+        private IEnumerable<DataObject> Objects(DataContainerReference container)
+        {
+            DataObjectContainer objects = Existing(container) as DataObjectContainer;
+            return objects == null ? Enumerable.Empty<DataObject>() : objects.GetAllDataObjects();
+        }
+
+        public IEnumerable<DataReference> GetAllDataReferences(DataContainerReference container)
+        {
+            return Objects(container).Select(o => o.GetDataReference()).ToList();
+        }
+
+        public IEnumerable<DataReference> GetDataReferencesByType(DataContainerReference container, string type)
+        {
+            return Objects(container).Where(o => o.EntityType == type).Select(o => o.GetDataReference()).ToList();
+        }
+
+        /// <summary>The data object a reference points at.</summary>
+        public DataObject GetDataObject(DataReference reference)
+        {
+            if (reference == null) throw new ArgumentNullException("reference");
+            DataObject found = Objects(reference.Container).FirstOrDefault(o => o.Name == reference.Name);
+            if (found == null) throw new KeyNotFoundException("The project has no data object " + reference + ".");
+            return found;
+        }
+
+        public bool Implements<T>(DataReference reference) where T : class { return GetDataObject(reference) is T; }
+
+        public T Bind<T>(DataReference reference) where T : class
+        {
+            T bound = GetDataObject(reference) as T;
+            if (bound == null) throw new InvalidCastException(reference + " does not implement " + typeof(T).Name + ".");
+            return bound;
+        }
+
+        public TypeSpec GetTypeSpec(DataReference reference)
+        {
+            DataObject data = GetDataObject(reference);
+            return new TypeSpec(data.GetType(), data.EntityType);
+        }
+
+        private static MemberInfo SpecMember(DataObject data, string property)
+        {
+            MemberInfo member = TypeSpec.GetSpecMembers(data.GetType()).FirstOrDefault(m => m.Name == property);
+            if (member == null) throw new MissingMemberException(data.EntityType, property);
+            return member;
+        }
+
+        /// <summary>Reads the [Spec] member of that name.</summary>
+        public object GetProperty(DataReference reference, string property)
+        {
+            DataObject data = GetDataObject(reference);
+            MemberInfo member = SpecMember(data, property);
+            return member is FieldInfo ? ((FieldInfo)member).GetValue(data) : ((PropertyInfo)member).GetValue(data, null);
+        }
+
+        /// <summary>Writes the [Spec] member of that name.</summary>
+        public void SetProperty(DataReference reference, string property, object value)
+        {
+            DataObject data = GetDataObject(reference);
+            MemberInfo member = SpecMember(data, property);
+            if (member is FieldInfo) ((FieldInfo)member).SetValue(data, value);
+            else ((PropertyInfo)member).SetValue(data, value, null);
+        }
+    }
+}

@@ -1,0 +1,17 @@
+// Stand-in of the host framework (see README): plain working replacement, written from its callers.
+using System;
+
+namespace Melmedex.Core.DataSpecs
+{
+    /// <summary>Marks a DataObject member as a property of the data model: the project reads and writes it by name.</summary>
+    [AttributeUsage(AttributeTargets.Field | AttributeTargets.Property)]
+    public partial class SpecAttribute : Attribute
+    {
+        public SpecAccess Access { get; set; }
+        public ExposureLevel Exposure { get; set; }
+        public bool IsPersistent { get; set; }
+        public bool IsParameterizable { get; set; }
+        public SpecUsage Usage { get; set; }
+        public Type SpecType { get; set; }
+    }
+}

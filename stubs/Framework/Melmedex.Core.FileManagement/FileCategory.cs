@@ -1,0 +1,13 @@
+// Stand-in of the host framework (see README): plain working replacement, written from its callers.
+using System;
+
+namespace Melmedex.Core.FileManagement
+{
+    [Flags]
+    public enum FileCategory
+    {
+        None = 0,
+        EntityData = 1,
+        All = -1
+    }
+}

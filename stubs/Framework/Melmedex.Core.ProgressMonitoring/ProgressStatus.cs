@@ -1,0 +1,11 @@
+// Stand-in of the host framework (see README): plain working replacement, written from its callers.
+namespace Melmedex.Core.ProgressMonitoring
+{
+    public enum ProgressStatus
+    {
+        NotStarted,
+        Running,
+        Cancelled,
+        Finished
+    }
+}
