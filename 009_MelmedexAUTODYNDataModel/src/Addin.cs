@@ -1,8 +1,5 @@
 using Melmedex.Core;
 using Melmedex.Core.Commands;
-using Melmedex.Core.Reporting;
-using Melmedex.Core.ProjectSchematic;
-using Melmedex.Utilities.Expressions;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataSpecs;
 using Melmedex.Core.DataModel.ProjectSystem;
@@ -12,10 +9,8 @@ using Melmedex.Core.Persistence.Migration;
 using System;
 using System.Collections.Generic;
 using System.IO;
-using Melmedex.Utilities.Resources;
 using Melmedex.Core.Addins;
 
-using Melmedex.FEModeler.Core.DataModel;
 
 namespace Melmedex.AUTODYN.DataModel
 {

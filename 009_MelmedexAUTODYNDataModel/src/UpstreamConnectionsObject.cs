@@ -2,10 +2,8 @@ using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.DataObjects;
 using Melmedex.Core.DataModel.ProjectSystem;
-using Melmedex.FEModeler.Core.DataModel;
 using System;
 using System.Collections.Generic;
-using Melmedex.Utilities.Resources;
 using Melmedex.Utilities.Collections;
 
 using Melmedex.Core.DataSpecs;

@@ -8,8 +8,9 @@ namespace Melmedex.Core.Commands
     [AttributeUsage(AttributeTargets.Class, Inherited = false)]
     public partial class CommandAttribute : Attribute
     {
+        public CommandAttribute() { }
         public CommandAttribute(string name) { Name = name; }
-        public string Name { get; private set; }
+        public string Name { get; set; }
         public string Namespace { get; set; }
         public string DeprecatedAlias { get; set; }
         public ExposureLevel Exposure { get; set; }

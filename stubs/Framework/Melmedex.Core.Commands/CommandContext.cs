@@ -1,7 +1,10 @@
 // Stand-in of the host framework (see README): plain working replacement, written from its callers.
 using System;
+using System.Linq;
 using System.Reflection;
+using System.Runtime.ExceptionServices;
 using System.Runtime.CompilerServices;
+using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Core.Framework;
 using Melmedex.Core.ProgressMonitoring;
@@ -28,6 +31,22 @@ namespace Melmedex.Core.Commands
         public ContainerWriteLock ContainerWriteLock(DataContainerReference container) { return new ContainerWriteLock(Project, container); }
 
         public CommandAsyncResult InvokeAsync(ICommandBase command) { return Run(command, this); }
+
+        public void InvokeMethodAndWait(DataReference reference, string method, ArgumentDictionary arguments)
+        {
+            object target = Project.GetDataObject(reference);
+            MethodInfo info = target.GetType().GetMethod(method);
+            if (info == null) throw new MissingMethodException(target.GetType().Name, method);
+            object[] values = info.GetParameters().Select(p => arguments.ContainsKey(p.Name) ? arguments[p.Name] : p.ParameterType == typeof(IFullContext) || p.ParameterType.IsAssignableFrom(GetType()) ? this : Type.Missing).ToArray();
+            try
+            {
+                info.Invoke(target, values);
+            }
+            catch (TargetInvocationException e)
+            {
+                ExceptionDispatchInfo.Capture(e.InnerException).Throw();
+            }
+        }
 
         public CommandAsyncResult InvokeAsync(InvokeConfiguration invokeConfiguration, ICommandBase command)
         {

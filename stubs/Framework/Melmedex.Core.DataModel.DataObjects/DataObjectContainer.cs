@@ -32,6 +32,11 @@ namespace Melmedex.Core.DataModel.DataObjects
             }
         }
 
+        public void Remove(DataObject data)
+        {
+            lock (objects) objects.Remove(data);
+        }
+
         public IEnumerable<DataObject> GetAllDataObjects()
         {
             lock (objects) return objects.ToList();

@@ -6,6 +6,7 @@ using System.Reflection;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.DataObjects;
 using Melmedex.Core.DataSpecs;
+using Melmedex.Core.FileManagement;
 
 namespace Melmedex.Core.DataModel.ProjectSystem
 {
@@ -16,17 +17,26 @@ namespace Melmedex.Core.DataModel.ProjectSystem
     public partial class Project : IReadDataModel
     {
         private readonly List<KeyValuePair<DataContainerReference, IDataContainer>> containers = new List<KeyValuePair<DataContainerReference, IDataContainer>>();
-        private readonly Dictionary<DataContainerReference, string> names = new Dictionary<DataContainerReference, string>();
+        private readonly Dictionary<string, DataContainerReference> staticContainers = new Dictionary<string, DataContainerReference>();
+        private readonly HashSet<DataContainerReference> modified = new HashSet<DataContainerReference>();
+        private readonly HashSet<DataContainerReference> significant = new HashSet<DataContainerReference>();
         private int nextId;
+
+        public Project()
+        {
+            FileManager = new FileManager(this);
+        }
+
+        /// <summary>The project's files and directories.</summary>
+        public FileManager FileManager { get; private set; }
 
         public DataContainerReference AddContainer(IDataContainer container, string name, string reason)
         {
             lock (containers)
             {
-                DataContainerReference reference = new DataContainerReference((name ?? "Container") + "#" + (++nextId));
+                DataContainerReference reference = new DataContainerReference((name ?? container.Type) + "#" + (++nextId), name);
                 container.ContainerReference = reference;
                 containers.Add(new KeyValuePair<DataContainerReference, IDataContainer>(reference, container));
-                names[reference] = name;
                 return reference;
             }
         }
@@ -38,7 +48,55 @@ namespace Melmedex.Core.DataModel.ProjectSystem
 
         public void Clear()
         {
-            lock (containers) containers.Clear();
+            lock (containers)
+            {
+                containers.Clear();
+                staticContainers.Clear();
+                modified.Clear();
+                significant.Clear();
+            }
+        }
+
+        /// <summary>The container an add-in keeps under a fixed id; the first request creates it.</summary>
+        public DataContainerReference GetStaticContainer(string id)
+        {
+            lock (containers)
+            {
+                DataContainerReference reference;
+                if (!staticContainers.TryGetValue(id, out reference))
+                    staticContainers[id] = reference = AddContainer(new DataObjectContainer(id), id, "static");
+                return reference;
+            }
+        }
+
+        /// <summary>Marks the container's data changed, for the cells downstream of it.</summary>
+        public void SignalModified(DataContainerReference container)
+        {
+            lock (containers) modified.Add(container);
+        }
+
+        /// <summary>Marks the container's data as taken up again.</summary>
+        public void SignalRefreshed(DataContainerReference container)
+        {
+            lock (containers) modified.Remove(container);
+            DataObjectContainer objects = FindContainer(container) as DataObjectContainer;
+            if (objects != null) objects.SignalRefreshed();
+        }
+
+        public bool IsModified(DataContainerReference container)
+        {
+            lock (containers) return modified.Contains(container);
+        }
+
+        /// <summary>Marks the container as holding data the user made, which a save keeps.</summary>
+        public void SetContainsSignificantData(DataContainerReference container)
+        {
+            lock (containers) significant.Add(container);
+        }
+
+        public bool ContainsSignificantData(DataContainerReference container)
+        {
+            lock (containers) return significant.Contains(container);
         }
 
         internal IDataContainer FindContainer(DataContainerReference reference)
@@ -56,8 +114,6 @@ namespace Melmedex.Core.DataModel.ProjectSystem
         public IDataContainer GetContainerObject(DataContainerReference container, string reason) { return FindContainer(container); }
 
         public string GetContainerType(DataContainerReference container) { return Existing(container).Type; }
-
-        public string GetContainerName(DataContainerReference container) { return names[container]; }
 
         public IEnumerable<DataContainerReference> GetContainers()
         {

@@ -15,7 +15,7 @@ namespace Melmedex.Core.Persistence
         {
             IDataContainer container = Project.GetContainerObject(reference, reason);
             Project.RemoveContainer(reference);
-            return Project.AddContainer(container, Project.GetContainerName(reference), reason);
+            return Project.AddContainer(container, reference.BaseName, reason);
         }
     }
 }

@@ -1,0 +1,111 @@
+// Stand-in of the host framework (see README): plain working replacement, written from its callers.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using Melmedex.Core.DataModel;
+using Melmedex.Core.DataModel.DataObjects;
+using Melmedex.Core.DataModel.ProjectSystem;
+using Melmedex.Core.FileManagement.DataObjects;
+
+namespace Melmedex.Core.FileManagement
+{
+    /// <summary>
+    /// The project's files: a directory on disk (MELMEDEX_PROJECT_DIR, else a new one under the
+    /// temp directory) and a container of the files registered with the project.
+    /// </summary>
+    public partial class FileManager
+    {
+        private readonly Project project;
+        private readonly DataObjectContainer files = new DataObjectContainer("FileManager");
+        private string rootDirectory;
+
+        public FileManager(Project project)
+        {
+            this.project = project;
+        }
+
+        public string RootDirectory
+        {
+            get
+            {
+                if (rootDirectory == null)
+                {
+                    rootDirectory = Environment.GetEnvironmentVariable("MELMEDEX_PROJECT_DIR");
+                    if (string.IsNullOrEmpty(rootDirectory)) rootDirectory = Path.Combine(Path.GetTempPath(), "MelmedexProject-" + Guid.NewGuid().ToString("N"));
+                    Directory.CreateDirectory(rootDirectory);
+                }
+                return rootDirectory;
+            }
+        }
+
+        /// <summary>The design point's working directory under the project directory.</summary>
+        public string DesignPointWorkDirectoryName { get { return "dp0"; } }
+
+        /// <summary>The container of the registered files; it joins the project when first used.</summary>
+        public DataContainerReference ContainerReference
+        {
+            get
+            {
+                if (files.ContainerReference == null) project.AddContainer(files, "FileManager", "files");
+                return files.ContainerReference;
+            }
+        }
+
+        public IEnumerable<DataReference> CurrentFiles
+        {
+            get { return files.GetAllDataObjects().Select(f => f.GetDataReference()).ToList(); }
+        }
+
+        /// <summary>The directory of one add-in in one system (created on request).</summary>
+        public string GetActiveAddinDirectoryPath(string systemDirectoryName, string addinDirectoryName)
+        {
+            string path = Path.Combine(RootDirectory, DesignPointWorkDirectoryName, systemDirectoryName, addinDirectoryName);
+            Directory.CreateDirectory(path);
+            return path;
+        }
+
+        public DataReference RegisterFile(string path, DataReference owner)
+        {
+            DataContainerReference unused = ContainerReference;
+            FileReference existing = files.GetDataObjectsByType<FileReference>().FirstOrDefault(f => f.Location == Path.GetFullPath(path));
+            FileReference file = existing ?? new FileReference(Path.GetFullPath(path), files);
+            if (owner != null && !file.Owners.Contains(owner)) file.Owners.Add(owner);
+            return file.GetDataReference();
+        }
+
+        public void UnregisterFile(DataReference reference, bool deleteFile)
+        {
+            FileReference file = (FileReference)project.GetDataObject(reference);
+            files.Remove(file);
+            if (deleteFile && File.Exists(file.Location)) File.Delete(file.Location);
+        }
+
+        /// <summary>True when a registered file is no longer on disk.</summary>
+        public bool HasFilesToRepair()
+        {
+            return files.GetDataObjectsByType<FileReference>().Any(f => !File.Exists(f.Location));
+        }
+
+        /// <summary>Copies the file into the project's backup directory, keeping it in place.</summary>
+        public void BackupFile(string path)
+        {
+            if (File.Exists(path)) File.Copy(path, BackupPath(path), true);
+        }
+
+        /// <summary>Moves the file into the project's backup directory.</summary>
+        public void MoveFileToBackup(string path)
+        {
+            string backup = BackupPath(path);
+            if (File.Exists(backup)) File.Delete(backup);
+            File.Move(path, backup);
+        }
+
+        private string BackupPath(string path)
+        {
+            string directory = Path.Combine(RootDirectory, "backup");
+            Directory.CreateDirectory(directory);
+            return Path.Combine(directory, Path.GetFileName(path));
+        }
+    }
+}
