@@ -15,19 +15,15 @@ using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.DataObjects;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Core.Events;
-using Melmedex.Core.Events.EventArgObjects;
 using Melmedex.Core.FileManagement.Commands;
 using Melmedex.Core.Framework;
 using Melmedex.Core.Locale;
 using Melmedex.Core.Messaging;
-using Melmedex.Core.ModelEntities;
-using Melmedex.Core.ModelEntities.Adapters;
 using Melmedex.Core.Persistence.Commands;
 using Melmedex.Core.ProgressMonitoring;
 using Melmedex.Core.ServiceProviders;
 using Melmedex.Addins.Infrastructure.StaticHelpers;
 using Melmedex.ProjectSchematic;
-using Melmedex.SolverManager.SolverLocalization;
 using Melmedex.UI;
 using Melmedex.UI.Standard;
 using Melmedex.UI.Toolkit;
@@ -285,7 +281,7 @@ namespace Melmedex.AUTODYN.Commands
                         ipc._mreRunComplete.Set();
                     }
                     CloseSetup closesetup = new CloseSetup();
-                    closesetup.SetSolutionDataContainer(ipc.GetSolutionDCR());
+                    closesetup.SolutionDataContainer = ipc.GetSolutionDCR();
                     IProtectedContext pContext = context;
                     try
                     {
@@ -487,7 +483,7 @@ namespace Melmedex.AUTODYN.Commands
                                     // refresh can tell it was started by the solver. It is not
                                     // cleared here.
                                     ipc.bRefreshing = true;
-                                    RefreshSolution.InvokeAndWait(context, dcrproj);
+                                    RefreshSetupInvoker.InvokeAndWait(context, dcrproj);
                                     AUTODYNSolutionDataObject solProj = Utilities.GetSolutionDataObjectFromContainerRef(context.Project, ipc.GetSolutionDCR());
                                     DataReference dataRef = solProj.CAERepReference;
                                     string caeFile = DataModelHelper.GetProperty<String>(context, dataRef, "Location");

@@ -1,10 +1,8 @@
 using System.IO;
 using System.Collections;
-using Melmedex.Core.DataModel.FieldData;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Core.DataModel.DataObjects;
 using Melmedex.Core.Commands;
-using Melmedex.Core.Journaling;
 using Melmedex.Core.DataSpecs;
 using Melmedex.ProjectSchematic;
 using Melmedex.ProjectSchematic.Queries;

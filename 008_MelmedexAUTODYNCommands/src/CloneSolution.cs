@@ -56,7 +56,7 @@ namespace Melmedex.AUTODYN.Commands
         {
             // The destination container is created and added to the project before the source is
             // read. If the source lookup fails, the empty container has already been added.
-            _containerDestination = Addin.CreateDataContainer("Melmedex.AUTODYN.DataModel.Addin:AUTODYN_Solution");
+            _containerDestination = DataModel.Addin.CreateDataContainer("Melmedex.AUTODYN.DataModel.Addin:AUTODYN_Solution");
             DataContainerReference destinationContainer = context.Project.AddContainer(_containerDestination, this.Name, typeof(AUTODYN_Solution).Name);
             
             DataContainerReference sourceContainer = Container;

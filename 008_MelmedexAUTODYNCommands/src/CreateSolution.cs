@@ -1,5 +1,4 @@
 using Melmedex.Core.Commands;
-using Melmedex.Core.Exceptions;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.DataObjects;
 using Melmedex.Core.DataModel.ProjectSystem;

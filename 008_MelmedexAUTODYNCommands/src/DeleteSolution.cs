@@ -1,7 +1,6 @@
 using System.CodeDom.Compiler;
 using System.Collections.Generic;
 using Melmedex.Core.Commands;
-using Melmedex.Core.Commands.Native;
 using System.ComponentModel;
 using System.Runtime.CompilerServices;
 using Melmedex.Core.DataModel.ProjectSystem;

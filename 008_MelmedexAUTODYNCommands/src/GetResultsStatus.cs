@@ -4,7 +4,6 @@ using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Core.ProgressMonitoring;
 using Melmedex.ProjectSchematic.Queries;
-using Melmedex.ProjectSchematic.PropertyContainer;
 using Melmedex.ProjectSchematic;
 using Melmedex.Utilities;
 using Melmedex.AUTODYN.DataModel;

@@ -9,7 +9,6 @@ using Melmedex.ProjectSchematic.Commands;
 using Melmedex.ProjectSchematic.Data;
 using System.IO;
 using System.Collections;
-using Melmedex.Addins.AUTODYNDataModel;
 using Melmedex.Core.Messaging;
 using Melmedex.Core.Locale;
 
@@ -105,7 +104,7 @@ namespace Melmedex.AUTODYN.Commands
 
                 // Related files are copied only after the setup file has been opened into the
                 // container.
-                ProcessLegacyData.InvokeAndWait(context, autodynContainer, fpath);
+                ProcessLegacyDataInvoker.InvokeAndWait(context, autodynContainer, fpath);
 
                 // An output holder passed in by the caller is reused; a new one is created only
                 // when none was given.

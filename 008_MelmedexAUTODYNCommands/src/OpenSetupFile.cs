@@ -12,7 +12,6 @@ using Melmedex.Core.FileManagement.Commands;
 using Melmedex.Core.ProgressMonitoring;
 using Melmedex.ProjectSchematic;
 using Melmedex.ProjectSchematic.Queries;
-using Melmedex.SolverManager;
 using Melmedex.Utilities;
 
 using Melmedex.AUTODYN.DataModel;

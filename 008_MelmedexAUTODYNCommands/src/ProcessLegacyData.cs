@@ -6,7 +6,6 @@ using Melmedex.ProjectSchematic.Queries;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Core.DataSpecs;
-using Melmedex.Addins.AUTODYNDataModel;
 using Melmedex.ProjectSchematic.Data;
 
 namespace Melmedex.AUTODYN.Commands

@@ -9,7 +9,6 @@ namespace Melmedex.AUTODYN.Commands
     using Melmedex.Core.DataModel.ProjectSystem;
 
     using Melmedex.Core.Locale;
-    using Melmedex.Core.Logging;
     using Melmedex.Utilities.Collections;
     using Melmedex.Utilities;
     using Melmedex.Core.DataModel;
@@ -17,7 +16,6 @@ namespace Melmedex.AUTODYN.Commands
     using Melmedex.AUTODYN.DataModel;
     using Melmedex.ProjectSchematic;
     using Melmedex.Addins.Infrastructure.StaticHelpers;
-    using Melmedex.AUTODYN.DataModel.SolutionData;
 
     /// <summary>
     /// When the AUTODYN system is connected to a Mesh system or an
@@ -109,7 +107,7 @@ namespace Melmedex.AUTODYN.Commands
 
                 // With no open solver session the file cannot be reloaded now. The setup is
                 // flagged so that the next update forces a reload instead.
-                IPCBase.AUTODYNIPC ipc = Addin.GetIPCForReference(context, aDataReference);
+                AUTODYNIPC ipc = Addin.GetIPCForReference(context, aDataReference);
                 if (ipc.IsIPCOpen() == false)
                 {
                     DataModelHelper.SetProperty<bool>(context, aDataReference, "bForceUpdate", true);

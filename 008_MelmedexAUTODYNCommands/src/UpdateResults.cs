@@ -5,14 +5,12 @@ using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Core.DataSpecs;
 using Melmedex.Core.Locale;
 using Melmedex.ProjectSchematic;
-using Melmedex.ProjectSchematic.Queries.Impl;
 using Melmedex.Core.DataModel.DataObjects;
 using System.Collections.ObjectModel;
 using Melmedex.AUTODYN.Commands.Solution;
 using System.Threading;
 using Melmedex.Core.ProgressMonitoring;
 using System;
-using Melmedex.Core.Commands.Impl;
 
 namespace Melmedex.AUTODYN.Commands
 {
@@ -53,7 +51,7 @@ namespace Melmedex.AUTODYN.Commands
 
             DataContainerReference adSolutionContainerRef = null;
             DataObjectContainer caeDC = context.Project.GetContainerObject(Container, "AUTODYN internal string constant") as DataObjectContainer;
-            Melmedex.AUTODYN.DataModel.AUTODYN_ResultsDataObject resDO = Utilities.GetResultsDataObjectFromContainerRef(context.Project, Container);
+            Melmedex.AUTODYN.DataModel.AUTODYNResultsDataObject resDO = Utilities.GetResultsDataObjectFromContainerRef(context.Project, Container);
 
             // Without a matching solution cell there is nowhere to run. The command returns before
             // any state is set or any signal is raised.
@@ -82,18 +80,18 @@ namespace Melmedex.AUTODYN.Commands
                     {
                         // Any modified upstream container forces the input data to be regenerated,
                         // replacing what the model held before.
-                        RegenerateCAERep.InvokeAndWait(context, adSolutionContainerRef, true);
+                        RegenerateCAERepInvoker.InvokeAndWait(context, adSolutionContainerRef, true);
                     }
                     //No file
                     else if (solnDO.CAERepReference == null && solnDO.FileName == "")
                     {
                         ////Create the AUTODYN editor and send the .cae file - aligning the direct tieding with the Finite Element mesh
-                        RegenerateCAERep.InvokeAndWait(context, adSolutionContainerRef, true);
+                        RegenerateCAERepInvoker.InvokeAndWait(context, adSolutionContainerRef, true);
                     }
                 }
                 
                 //AUTODYN Editor
-                EditSetup.InvokeAndWait(context, adSolutionContainerRef);
+                EditInvoker.InvokeAndWait(context, adSolutionContainerRef);
             }
 
             // at this point in the function if the IPC is not open either we have failed to open it!
@@ -219,7 +217,7 @@ namespace Melmedex.AUTODYN.Commands
 
             //Get the attached solution container and then get its sources
             DataObjectContainer adDO = context.Project.GetContainerObject(Container, "AUTODYN internal string constant") as DataObjectContainer;
-            Melmedex.AUTODYN.DataModel.AUTODYN_ResultsDataObject resDO = Utilities.GetResultsDataObjectFromContainerRef(context.Project, Container);
+            Melmedex.AUTODYN.DataModel.AUTODYNResultsDataObject resDO = Utilities.GetResultsDataObjectFromContainerRef(context.Project, Container);
 
             adSolutionDCR = Utilities.GetMatchingSolutionCell(context, Container);
             if (adSolutionDCR == null)

@@ -4,7 +4,6 @@ using System.Linq;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel.DataObjects;
 using Melmedex.Core.DataModel.ProjectSystem;
-using Melmedex.Core.Diagnostics;
 using Melmedex.Core.ProgressMonitoring;
 using Melmedex.Utilities;
 using Melmedex.AUTODYN.DataModel;
@@ -72,26 +71,26 @@ namespace Melmedex.AUTODYN.Commands
                     // refresh upstream data if it is modified
                     if (upstreamModifiedContainers.Count > 0)
                     {
-                        RegenerateCAERep.InvokeAndWait(context, Container, true);
+                        RegenerateCAERepInvoker.InvokeAndWait(context, Container, true);
                         
-                        EditSetup.InvokeAndWait(context, Container);
+                        EditInvoker.InvokeAndWait(context, Container);
                     }
                     else
                     {
                         if (solutionDataObj.CAERepReference == null && solutionDataObj.FileName == "")
                         {
-                            RegenerateCAERep.InvokeAndWait(context, Container, true);
+                            RegenerateCAERepInvoker.InvokeAndWait(context, Container, true);
                         }
                         else
                         {
                             ipc.MonitorNewCAERepEvent.Set();
                         }
-                        EditSetup.InvokeAndWait(context, Container);
+                        EditInvoker.InvokeAndWait(context, Container);
                     }
                 }
                 else
                 {
-                    EditSetup.InvokeAndWait(context, Container);
+                    EditInvoker.InvokeAndWait(context, Container);
                     ipc.MonitorNewCAERepEvent.Set();
                 }
 

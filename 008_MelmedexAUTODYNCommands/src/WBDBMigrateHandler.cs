@@ -19,7 +19,7 @@ namespace Melmedex.AUTODYN.Commands
                 if(files.Count == 1 && files[0].MigrationInformation.IsMigrated == false)
                 {
                     string path = files[0].Path;
-                    ImportLegacyDatabase.InvokeAndWait(commandContext, path);
+                    ImportLegacyDatabaseInvoker.InvokeAndWait(commandContext, path);
                     // The file and the item are marked as migrated only after the import returns,
                     // so a failed import leaves both unmarked.
                     files[0].MigrationInformation.IsMigrated = true;

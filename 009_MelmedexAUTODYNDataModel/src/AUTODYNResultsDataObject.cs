@@ -22,6 +22,11 @@ namespace Melmedex.AUTODYN.DataModel
 	public class AUTODYNResultsDataObject : DataObject
 	{
 		/// <summary>
+		/// The type of the container that holds the results object.
+		/// </summary>
+		public const string ContainerTypeName = "Melmedex.AUTODYN.DataModel.Addin:AUTODYN_Results";
+
+		/// <summary>
 		/// Starts at -1 before any run is read back, and is saved with the project.
 		/// </summary>
 		[

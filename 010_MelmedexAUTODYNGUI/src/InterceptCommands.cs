@@ -109,7 +109,7 @@ namespace Melmedex.AUTODYN.GUI
         }
         else
         {
-          EditSetup.InvokeAndWait(context.CommandContext, activeContainerRef);
+          EditInvoker.InvokeAndWait(context.CommandContext, activeContainerRef);
         }
       }
     }
@@ -239,7 +239,7 @@ namespace Melmedex.AUTODYN.GUI
               , MessageBoxButtons.YesNo);
 
             if (res == DialogResult.Yes)
-              ProcessLegacyData.InvokeAndWait(CurrentContext.AsCommandContext, dataContainerRef, filename);
+              ProcessLegacyDataInvoker.InvokeAndWait(CurrentContext.AsCommandContext, dataContainerRef, filename);
           }
         }
       }
@@ -322,14 +322,14 @@ namespace Melmedex.AUTODYN.GUI
           if (solnDataObj.bIsRunning == true)
             throw new ApplicationBusyException();
 
-          SetUserExecutable.InvokeAndWait(context.CommandContext, dataRef.Container, filename);
+          SetUserExecutableInvoker.InvokeAndWait(context.CommandContext, dataRef.Container, filename);
         }
       }
       else
       {
         // Setting an empty path removes the user executable; this branch has no running-solve
         // check.
-        SetUserExecutable.InvokeAndWait(context.CommandContext, dataRef.Container, "");
+        SetUserExecutableInvoker.InvokeAndWait(context.CommandContext, dataRef.Container, "");
       }
     }
 

@@ -9,14 +9,12 @@ namespace Melmedex.AUTODYN.Commands.Solution
     using Melmedex.Core.DataModel.ProjectSystem;
 
     using Melmedex.Core.Locale;
-    using Melmedex.Core.Logging;
     using Melmedex.Utilities.Collections;
     using Melmedex.Utilities;
     using Melmedex.Core.DataModel;
     using Melmedex.Addins.Infrastructure.DataTransfer;
     using Melmedex.ProjectSchematic;
     using Melmedex.Addins.Infrastructure.StaticHelpers;
-    using Melmedex.AUTODYN.DataModel.SolutionData;
 
     /// <summary>
     /// Asks the mechanical system to generate a new CAERep and

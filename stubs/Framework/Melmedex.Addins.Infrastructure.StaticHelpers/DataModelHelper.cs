@@ -23,6 +23,11 @@ namespace Melmedex.Addins.Infrastructure.StaticHelpers
             }
         }
 
+        public static void SetProperty<T>(IProtectedContext context, DataReference reference, string property, T value)
+        {
+            SetProperty(context, reference, property, (object)value);
+        }
+
         /// <summary>The data object bound to the interface, or null where it does not implement it.</summary>
         public static T TryBind<T>(IQueryContext context, DataReference reference) where T : class
         {

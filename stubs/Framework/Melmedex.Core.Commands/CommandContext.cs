@@ -26,6 +26,10 @@ namespace Melmedex.Core.Commands
 
         public IFullContext CreateCallbackContext() { return new CommandContext(Session); }
 
+        public IProtectedContext ParentContext { get { return null; } }
+
+        public void PretendToInvoke(ICommandBase command) { Session.Journal.Add(command.GetType().FullName); }
+
         public ContainerReadLock ContainerReadLock(DataContainerReference container) { return new ContainerReadLock(Project, container); }
 
         public ContainerWriteLock ContainerWriteLock(DataContainerReference container) { return new ContainerWriteLock(Project, container); }

@@ -8,5 +8,11 @@ namespace Melmedex.Core.Commands
     {
         /// <summary>Calls the named method of the data object, its parameters filled from the arguments by name.</summary>
         void InvokeMethodAndWait(DataReference reference, string method, ArgumentDictionary arguments);
+
+        /// <summary>The context this one was made from; null for a root context.</summary>
+        IProtectedContext ParentContext { get; }
+
+        /// <summary>Records the command in the session's journal as run, without running it (what it does has already happened).</summary>
+        void PretendToInvoke(ICommandBase command);
     }
 }

@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
 using Melmedex.Core.DataModel.ProjectSystem;
+using Melmedex.Core.DataSpecs;
 
 namespace Melmedex.Core.DataModel.DataObjects
 {
@@ -47,6 +48,11 @@ namespace Melmedex.Core.DataModel.DataObjects
         public IDisposable LockForReads() { return new ContainerLock(this); }
 
         public IDisposable LockForWrites() { return new ContainerLock(this); }
+
+        public event EventHandler<ModifiedEventArgs> Modified;
+
+        /// <summary>Marks the container's data of one usage (input, output) changed.</summary>
+        public void SignalModified(SpecUsage usage) { if (Modified != null) Modified(this, new ModifiedEventArgs(usage)); }
 
         public void SignalUpdated() { if (Updated != null) Updated(this, EventArgs.Empty); }
         public void SignalRefreshed() { if (Refreshed != null) Refreshed(this, EventArgs.Empty); }

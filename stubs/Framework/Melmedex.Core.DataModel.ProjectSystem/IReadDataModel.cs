@@ -1,5 +1,6 @@
 // Stand-in of the host framework (see README): plain working replacement, written from its callers.
 using System.Collections.Generic;
+using System.Collections.ObjectModel;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataSpecs;
 
@@ -11,9 +12,9 @@ namespace Melmedex.Core.DataModel.ProjectSystem
         IDataContainer GetContainerObject(DataContainerReference container, string reason);
         string GetContainerType(DataContainerReference container);
         IEnumerable<DataContainerReference> GetContainers();
-        IEnumerable<DataContainerReference> GetContainersByType(string type);
+        ReadOnlyCollection<DataContainerReference> GetContainersByType(string type);
         IEnumerable<DataReference> GetAllDataReferences(DataContainerReference container);
-        IEnumerable<DataReference> GetDataReferencesByType(DataContainerReference container, string type);
+        DataReferenceSet GetDataReferencesByType(DataContainerReference container, string type);
         bool Implements<T>(DataReference reference) where T : class;
         T Bind<T>(DataReference reference) where T : class;
         TypeSpec GetTypeSpec(DataReference reference);

@@ -1,6 +1,7 @@
 // Stand-in of the host framework (see README): plain working replacement, written from its callers.
 using System;
 using System.Collections.Generic;
+using System.Collections.ObjectModel;
 using System.Linq;
 using System.Reflection;
 using Melmedex.Core.DataModel;
@@ -120,9 +121,9 @@ namespace Melmedex.Core.DataModel.ProjectSystem
             lock (containers) return containers.Select(p => p.Key).ToList();
         }
 
-        public IEnumerable<DataContainerReference> GetContainersByType(string type)
+        public ReadOnlyCollection<DataContainerReference> GetContainersByType(string type)
         {
-            lock (containers) return containers.Where(p => p.Value.Type == type).Select(p => p.Key).ToList();
+            lock (containers) return containers.Where(p => p.Value.Type == type).Select(p => p.Key).ToList().AsReadOnly();
         }
 
         private IEnumerable<DataObject> Objects(DataContainerReference container)
@@ -136,9 +137,9 @@ namespace Melmedex.Core.DataModel.ProjectSystem
             return Objects(container).Select(o => o.GetDataReference()).ToList();
         }
 
-        public IEnumerable<DataReference> GetDataReferencesByType(DataContainerReference container, string type)
+        public DataReferenceSet GetDataReferencesByType(DataContainerReference container, string type)
         {
-            return Objects(container).Where(o => o.EntityType == type).Select(o => o.GetDataReference()).ToList();
+            return new DataReferenceSet(Objects(container).Where(o => o.EntityType == type).Select(o => o.GetDataReference()));
         }
 
         /// <summary>The data object a reference points at.</summary>

@@ -1,6 +1,7 @@
 // Stand-in of the host framework (see README): plain working replacement, written from its callers.
 using System;
 using System.Collections.Generic;
+using System.Collections.ObjectModel;
 using System.IO;
 using System.Linq;
 using Melmedex.Core.DataModel;
@@ -52,9 +53,9 @@ namespace Melmedex.Core.FileManagement
             }
         }
 
-        public IEnumerable<DataReference> CurrentFiles
+        public ReadOnlyCollection<DataReference> CurrentFiles
         {
-            get { return files.GetAllDataObjects().Select(f => f.GetDataReference()).ToList(); }
+            get { return files.GetAllDataObjects().Select(f => f.GetDataReference()).ToList().AsReadOnly(); }
         }
 
         /// <summary>The directory of one add-in in one system (created on request).</summary>

@@ -21,6 +21,7 @@ namespace Melmedex.Core.Framework
             TemplateRepository = new TemplateRepository();
             MigrationManager = new MigrationManager();
             Addins = new List<AddinBase>();
+            Journal = new List<string>();
         }
 
         /// <summary>The session of this process; the first use creates it.</summary>
@@ -36,5 +37,8 @@ namespace Melmedex.Core.Framework
         public TemplateRepository TemplateRepository { get; private set; }
         public MigrationManager MigrationManager { get; private set; }
         public List<AddinBase> Addins { get; private set; }
+
+        /// <summary>The commands recorded as run without being run (PretendToInvoke).</summary>
+        public List<string> Journal { get; private set; }
     }
 }

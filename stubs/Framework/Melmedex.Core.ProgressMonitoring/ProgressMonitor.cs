@@ -6,6 +6,10 @@ namespace Melmedex.Core.ProgressMonitoring
     {
         private double total;
 
+        public ProgressMonitor() : this(false) { }
+
+        public ProgressMonitor(bool canInterrupt) { CanInterrupt = canInterrupt; }
+
         public bool CanInterrupt { get; set; }
         public string TaskStatus { get; set; }
         public string TaskDetails { get; set; }

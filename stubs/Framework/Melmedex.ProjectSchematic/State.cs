@@ -21,6 +21,7 @@ namespace Melmedex.ProjectSchematic
         RefreshRequired,
         Unfulfilled,
         UpToDate,
+        Result,
         UpdateRequired,
         Solved,
         Refreshed,

@@ -1,0 +1,31 @@
+// Stand-in of the host framework (see README): plain working replacement, written from its callers.
+using System;
+using Melmedex.Core.Commands;
+
+namespace Melmedex.Core.Preference.Queries
+{
+    /// <summary>Reads a user preference: the environment variable MELMEDEX_PREF_&lt;Name&gt;, else the preference's default (false for flags).</summary>
+    [Query("GetPreferenceValue", Namespace = "Preferences")]
+    public partial class GetPreferenceValueQuery : IQuery
+    {
+        [Parameter]
+        public string Name;
+
+        [Parameter(IsOptional = true, IsReturnValue = true)]
+        public Output<object> Value;
+
+        public void Execute(IQueryContext context)
+        {
+            string value = Environment.GetEnvironmentVariable("MELMEDEX_PREF_" + Name);
+            bool flag;
+            Output.SetIfNotNull(Value, value == null ? (object)false : bool.TryParse(value, out flag) ? (object)flag : value);
+        }
+
+        public static object InvokeAndWait(IQueryContext context, string Name)
+        {
+            GetPreferenceValueQuery query = new GetPreferenceValueQuery { Name = Name, Value = new Output<object>() };
+            context.InvokeAsync(query).Wait();
+            return query.Value.Get();
+        }
+    }
+}

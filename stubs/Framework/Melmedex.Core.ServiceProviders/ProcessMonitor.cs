@@ -1,0 +1,26 @@
+// Stand-in of the host framework (see README): plain working replacement, written from its callers.
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.Linq;
+
+namespace Melmedex.Core.ServiceProviders
+{
+    /// <summary>Keeps the external programs the add-ins start, so the session can end them when it closes.</summary>
+    public partial class ProcessMonitor
+    {
+        private readonly List<Process> processes = new List<Process>();
+
+        public IEnumerable<Process> Processes { get { lock (processes) return processes.ToList(); } }
+
+        public void RegisterExternalProcess(Process process)
+        {
+            lock (processes) processes.Add(process);
+        }
+
+        public void KillAll()
+        {
+            foreach (Process process in Processes)
+                if (!process.HasExited) process.Kill();
+        }
+    }
+}

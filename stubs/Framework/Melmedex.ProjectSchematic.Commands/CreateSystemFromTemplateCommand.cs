@@ -1,0 +1,62 @@
+// Stand-in of the host framework (see README): plain working replacement, written from its callers.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Melmedex.Core.Addins;
+using Melmedex.Core.Commands;
+using Melmedex.Core.DataModel;
+using Melmedex.Core.DataModel.DataObjects;
+using Melmedex.Core.DataModel.ProjectSystem;
+using Melmedex.ProjectSchematic.Data;
+
+namespace Melmedex.ProjectSchematic.Commands
+{
+    /// <summary>
+    /// Creates a system from a system template (registered by a GUI add-in): one cell a component
+    /// template, each container made by the template's creating command.
+    /// </summary>
+    [Command("CreateSystemFromTemplate", Namespace = "Schematic")]
+    public partial class CreateSystemFromTemplateCommand : ICommand
+    {
+        [Parameter]
+        public string Template;
+
+        [Parameter(IsOptional = true)]
+        public string Name;
+
+        [Parameter(IsOptional = true, IsReturnValue = true)]
+        public Output<DataReference> System;
+
+        public void Execute(IFullContext context)
+        {
+            SystemTemplateRecord template;
+            if (!context.Session.TemplateRepository.SystemTemplates.TryGetValue(Template, out template))
+                throw new CommandArgumentException("No system template named '" + Template + "'.");
+            DataObjectContainer schematic = Schematic.StaticContainer(context.Project);
+            int count = schematic.GetDataObjectsByType<SystemEntity>().Count();
+            SystemEntity system = new SystemEntity(Name ?? template.DefaultSystemName ?? Template, "SYS" + (count == 0 ? "" : "-" + count), schematic);
+            system.Properties["SystemType"] = new List<string> { template.SystemType };
+            system.Properties["AnalysisType"] = new List<string>(template.Physics ?? new string[0]);
+            foreach (string componentName in template.ComponentGroups.SelectMany(g => g.Value))
+            {
+                ComponentTemplateRecord component = context.Session.TemplateRepository.ComponentTemplates[componentName];
+                Output<DataContainerReference> created = new Output<DataContainerReference>();
+                ICommandBase create = (ICommandBase)Activator.CreateInstance(component.CreatingCommand);
+                component.CreatingCommand.GetField("Name").SetValue(create, componentName);
+                component.CreatingCommand.GetField("CreatedContainer").SetValue(create, created);
+                context.InvokeAsync(create).Wait();
+                system.ContainsContainers.Add(created.Get());
+                ComponentEntity cell = new ComponentEntity(componentName, created.Get(), schematic);
+                cell.System = system.GetDataReference();
+            }
+            Output.SetIfNotNull(System, system.GetDataReference());
+        }
+
+        public static DataReference InvokeAndWait(IFullContext context, DataReference template, string name)
+        {
+            CreateSystemFromTemplateCommand command = new CreateSystemFromTemplateCommand { Template = template.BaseName, Name = name, System = new Output<DataReference>() };
+            context.InvokeAsync(command).Wait();
+            return command.System.Get();
+        }
+    }
+}

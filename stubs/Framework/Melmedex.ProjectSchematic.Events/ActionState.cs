@@ -1,0 +1,9 @@
+// Stand-in of the host framework (see README): plain working replacement, written from its callers.
+namespace Melmedex.ProjectSchematic.Events
+{
+    public enum ActionState
+    {
+        Before,
+        After
+    }
+}

@@ -1,0 +1,18 @@
+// Stand-in of the host framework (see README): plain working replacement, written from its callers.
+using System.Collections.Generic;
+
+namespace Melmedex.ProjectSchematic.View
+{
+    /// <summary>The schematic's view, with its status bar.</summary>
+    public partial class ProjectSchematicView : Melmedex.UI.Views.View
+    {
+        public ProjectSchematicView()
+        {
+            Workspace = new Workspace();
+            Images = new Dictionary<string, string> { { "busy", "busy" } };
+        }
+
+        public Workspace Workspace { get; private set; }
+        public Dictionary<string, string> Images { get; private set; }
+    }
+}
