@@ -1,5 +1,27 @@
-// Stand-in of the host program's start: see README. Loads the add-ins and runs a journal.
+// Stand-in of the host program's start (see README): creates the session, loads the add-ins of the
+// parts built next to it and runs a journal.
+//
+// Journal format, one line a step ('#' starts a comment line, blank lines are skipped):
+//
+//   Autodyn.CreateSetup Name=Setup -> setup
+//       runs the command registered under that name (Namespace.Name, bare name or deprecated
+//       alias) with named arguments, prints its outputs and keeps them under the name after "->".
+//   Autodyn.GetSetupStatus Container=$setup DefaultState={State: State.UpToDate}
+//       $setup is the kept line's main output (its return value, or its only output);
+//       $setup.CreatedContainer is one named output of it.
+//   gui "Import Model..." select=$setup file=/path/model.ad answer=No
+//       runs a GUI add-in's operation by its menu text (or class name) the way the host's menus
+//       do: select= sets the view's selection (repeatable), and each file= or answer= is the
+//       answer of the next dialog the operation opens (a file picker's file, or a message box's
+//       Yes/No/OK/Cancel), in order.
+//
+// Values: $name / $name.Output, "quoted text", {Key: Value, ...} for dictionaries, and for a
+// parameter of type object an enum member as EnumType.Member, a number, true/false or text.
+// Other values are converted to the parameter's type (numbers, booleans, enum members by name).
+// An error is printed with its line number and line; the run goes on, and the exit code is the
+// number of failed lines.
 using System;
+using System.IO;
 
 namespace Melmedex.Host
 {
@@ -7,8 +29,16 @@ namespace Melmedex.Host
     {
         public static int Main(string[] args)
         {
-            Console.WriteLine("Host: no journal runner yet");
-            return 0;
+            if (args.Length != 1)
+            {
+                Console.Error.WriteLine("usage: Host.exe <journal>");
+                return 2;
+            }
+            JournalRunner runner = new JournalRunner(Console.Out);
+            runner.LoadAddins(Path.GetDirectoryName(typeof(Program).Assembly.Location));
+            int failed = runner.Run(File.ReadAllLines(args[0]));
+            runner.Exit();
+            return failed;
         }
     }
 }

@@ -1,0 +1,384 @@
+// Stand-in of the host program's start (see README): loads the add-ins and runs journal lines
+// (the format is described in Program.cs).
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Text;
+using Melmedex.Addins.Infrastructure.Events;
+using Melmedex.Core.Addins;
+using Melmedex.Core.Commands;
+using Melmedex.Core.Events;
+using Melmedex.Core.Framework;
+using Melmedex.ParameterManager;
+using Melmedex.ProjectSchematic;
+using Melmedex.UI;
+using Melmedex.UI.Interfaces;
+using Melmedex.UI.Toolkit;
+
+namespace Melmedex.Host
+{
+    public class JournalRunner
+    {
+        /// <summary>What one journal line produced: its outputs by name and its main output.</summary>
+        private sealed class LineResult
+        {
+            public readonly Dictionary<string, object> Outputs = new Dictionary<string, object>();
+            public object Main;
+        }
+
+        private readonly TextWriter output;
+        private readonly Dictionary<string, LineResult> kept = new Dictionary<string, LineResult>();
+
+        public JournalRunner(TextWriter output)
+        {
+            this.output = output;
+            Session = new Session();
+            Session.Current = Session;
+        }
+
+        public Session Session { get; private set; }
+
+        /// <summary>Loads the host's own add-ins, then every add-in class of the part assemblies in the directory, referenced assemblies first.</summary>
+        public void LoadAddins(string directory)
+        {
+            Load(new ProjectSchematicAddin());
+            Load(new ParameterManagerAddin());
+            string framework = typeof(AddinBase).Assembly.GetName().Name;
+            List<Assembly> parts = new List<Assembly>();
+            foreach (string file in Directory.GetFiles(directory, "*.dll").OrderBy(f => f))
+            {
+                Assembly assembly;
+                try
+                {
+                    assembly = Assembly.LoadFrom(file);
+                }
+                catch (BadImageFormatException)
+                {
+                    continue;
+                }
+                if (assembly.GetReferencedAssemblies().Any(a => a.Name == framework)) parts.Add(assembly);
+            }
+            List<Assembly> ordered = new List<Assembly>();
+            foreach (Assembly assembly in parts) AddInOrder(assembly, parts, ordered);
+            foreach (Assembly assembly in ordered)
+                foreach (Type type in LoadableTypes(assembly).Where(IsAddin).OrderBy(t => t.FullName))
+                    Load((AddinBase)Activator.CreateInstance(type));
+        }
+
+        private static void AddInOrder(Assembly assembly, List<Assembly> parts, List<Assembly> ordered)
+        {
+            if (ordered.Contains(assembly)) return;
+            foreach (AssemblyName reference in assembly.GetReferencedAssemblies())
+            {
+                Assembly dependency = parts.FirstOrDefault(p => p.GetName().Name == reference.Name);
+                if (dependency != null) AddInOrder(dependency, parts, ordered);
+            }
+            ordered.Add(assembly);
+        }
+
+        private static IEnumerable<Type> LoadableTypes(Assembly assembly)
+        {
+            try
+            {
+                return assembly.GetTypes();
+            }
+            catch (ReflectionTypeLoadException e)
+            {
+                return e.Types.Where(t => t != null);
+            }
+        }
+
+        private static bool IsAddin(Type type)
+        {
+            return typeof(AddinBase).IsAssignableFrom(type) && !type.IsAbstract && type.GetConstructor(Type.EmptyTypes) != null;
+        }
+
+        private void Load(AddinBase addin)
+        {
+            string name = addin.GetType().FullName;
+            try
+            {
+                AddinManager.LoadAddinObject(addin);
+                IDefineGui gui = addin as IDefineGui;
+                if (gui != null) gui.Load(new GuiDefineContext(UIManager.Instance));
+                output.WriteLine("loaded add-in " + name);
+            }
+            catch (Exception e)
+            {
+                output.WriteLine("error loading add-in " + name + ": " + Describe(e));
+            }
+        }
+
+        /// <summary>Runs the lines; returns the number of lines that failed.</summary>
+        public int Run(IEnumerable<string> lines)
+        {
+            int number = 0, failed = 0;
+            foreach (string line in lines)
+            {
+                number++;
+                string text = line.Trim();
+                if (text.Length == 0 || text.StartsWith("#")) continue;
+                output.WriteLine("> " + text);
+                try
+                {
+                    RunLine(text);
+                }
+                catch (Exception e)
+                {
+                    failed++;
+                    output.WriteLine("error at line " + number + ": " + text);
+                    output.WriteLine("  " + Describe(e));
+                }
+            }
+            return failed;
+        }
+
+        /// <summary>Tells the add-ins that the session ends.</summary>
+        public void Exit()
+        {
+            FrameworkEvents.Instance.OnSessionExiting(new FrameworkEventArgs(Session.CommandManager.RootContext, new StandardEvent()));
+        }
+
+        private static string Describe(Exception e)
+        {
+            while (e is TargetInvocationException && e.InnerException != null) e = e.InnerException;
+            return e.GetType().Name + ": " + e.Message;
+        }
+
+        private void RunLine(string text)
+        {
+            List<string> tokens = Tokenize(text);
+            string keep = null;
+            int arrow = tokens.IndexOf("->");
+            if (arrow >= 0)
+            {
+                if (arrow != tokens.Count - 2) throw new FormatException("'->' must be followed by one name at the end of the line.");
+                keep = tokens[arrow + 1];
+                tokens.RemoveRange(arrow, 2);
+            }
+            LineResult result = tokens[0] == "gui" ? RunGuiOperation(tokens) : RunCommand(tokens);
+            if (keep != null) kept[keep] = result;
+        }
+
+        private LineResult RunCommand(List<string> tokens)
+        {
+            string name = tokens[0];
+            Type type = Session.CommandManager.FindCommandType(name);
+            Dictionary<string, MemberInfo> parameters = new Dictionary<string, MemberInfo>();
+            foreach (MemberInfo member in CommandManager.GetParameters(type))
+            {
+                ParameterAttribute attribute = (ParameterAttribute)Attribute.GetCustomAttribute(member, typeof(ParameterAttribute));
+                parameters[attribute.Name ?? member.Name] = member;
+                if (!string.IsNullOrEmpty(attribute.DeprecatedAlias)) parameters[attribute.DeprecatedAlias] = member;
+            }
+            ArgumentDictionary arguments = new ArgumentDictionary();
+            foreach (string token in tokens.Skip(1))
+            {
+                KeyValuePair<string, string> pair = SplitArgument(token);
+                MemberInfo member;
+                if (!parameters.TryGetValue(pair.Key, out member)) throw new ArgumentException(name + " has no parameter '" + pair.Key + "'.");
+                arguments[pair.Key] = Convert(pair.Value, MemberType(member));
+            }
+            LineResult result = new LineResult();
+            IOutput returnValue = null;
+            foreach (MemberInfo member in parameters.Values.Distinct())
+            {
+                Type memberType = MemberType(member);
+                if (!memberType.IsGenericType || memberType.GetGenericTypeDefinition() != typeof(Output<>)) continue;
+                IOutput holder = (IOutput)arguments.Where(a => parameters[a.Key] == member).Select(a => a.Value).FirstOrDefault();
+                if (holder == null)
+                {
+                    holder = (IOutput)Activator.CreateInstance(memberType);
+                    arguments[member.Name] = holder;
+                }
+                result.Outputs[member.Name] = holder;
+                if (((ParameterAttribute)Attribute.GetCustomAttribute(member, typeof(ParameterAttribute))).IsReturnValue) returnValue = holder;
+            }
+            Session.CommandManager.RootContext.InvokeAsync(name, arguments).Wait();
+            if (returnValue == null && result.Outputs.Count == 1) returnValue = (IOutput)result.Outputs.Values.Single();
+            if (returnValue != null) result.Main = returnValue.Value;
+            foreach (KeyValuePair<string, object> pair in result.Outputs.ToList())
+            {
+                IOutput holder = (IOutput)pair.Value;
+                result.Outputs[pair.Key] = holder.Value;
+                if (holder.IsSet) output.WriteLine("  " + pair.Key + " = " + Format(holder.Value));
+            }
+            return result;
+        }
+
+        private LineResult RunGuiOperation(List<string> tokens)
+        {
+            if (tokens.Count < 2) throw new FormatException("gui needs the name of an operation.");
+            UIManager manager = UIManager.Instance;
+            Type operation = manager.FindOperation(Unquote(tokens[1]));
+            manager.View.Selected.Clear();
+            DialogAnswers.Clear();
+            foreach (string token in tokens.Skip(2))
+            {
+                KeyValuePair<string, string> pair = SplitArgument(token);
+                switch (pair.Key)
+                {
+                    case "select":
+                        manager.View.Selected.Add(Convert(pair.Value, typeof(object)));
+                        break;
+                    case "file":
+                    case "answer":
+                        DialogAnswers.Add(Unquote(pair.Value));
+                        break;
+                    default:
+                        throw new ArgumentException("A gui line takes select=, file= and answer=, not '" + pair.Key + "'.");
+                }
+            }
+            if (!manager.CanInvoke(operation)) throw new InvalidOperationException("The operation '" + tokens[1] + "' is not available for this selection.");
+            manager.InvokeOperation(operation);
+            output.WriteLine("  done");
+            return new LineResult();
+        }
+
+        private static Type MemberType(MemberInfo member)
+        {
+            return member is FieldInfo ? ((FieldInfo)member).FieldType : ((PropertyInfo)member).PropertyType;
+        }
+
+        private static KeyValuePair<string, string> SplitArgument(string token)
+        {
+            int equals = token.IndexOf('=');
+            if (equals <= 0) throw new FormatException("Arguments are Name=Value, not '" + token + "'.");
+            return new KeyValuePair<string, string>(token.Substring(0, equals), token.Substring(equals + 1));
+        }
+
+        /// <summary>Splits at blanks outside quotes and braces.</summary>
+        private static List<string> Tokenize(string text)
+        {
+            List<string> tokens = new List<string>();
+            StringBuilder current = new StringBuilder();
+            bool quoted = false;
+            int depth = 0;
+            foreach (char c in text)
+            {
+                if (c == '"') quoted = !quoted;
+                else if (!quoted && c == '{') depth++;
+                else if (!quoted && c == '}') depth--;
+                if (char.IsWhiteSpace(c) && !quoted && depth == 0)
+                {
+                    if (current.Length > 0) tokens.Add(current.ToString());
+                    current.Clear();
+                }
+                else current.Append(c);
+            }
+            if (quoted || depth != 0) throw new FormatException("Unclosed quote or brace.");
+            if (current.Length > 0) tokens.Add(current.ToString());
+            return tokens;
+        }
+
+        /// <summary>Splits a dictionary's body at commas outside quotes and braces.</summary>
+        private static IEnumerable<string> SplitEntries(string body)
+        {
+            StringBuilder current = new StringBuilder();
+            bool quoted = false;
+            int depth = 0;
+            foreach (char c in body)
+            {
+                if (c == '"') quoted = !quoted;
+                else if (!quoted && c == '{') depth++;
+                else if (!quoted && c == '}') depth--;
+                if (c == ',' && !quoted && depth == 0)
+                {
+                    yield return current.ToString().Trim();
+                    current.Clear();
+                }
+                else current.Append(c);
+            }
+            if (current.ToString().Trim().Length > 0) yield return current.ToString().Trim();
+        }
+
+        private static bool IsQuoted(string raw) { return raw.Length >= 2 && raw[0] == '"' && raw[raw.Length - 1] == '"'; }
+
+        private static string Unquote(string raw) { return IsQuoted(raw) ? raw.Substring(1, raw.Length - 2) : raw; }
+
+        private object Convert(string raw, Type target)
+        {
+            if (raw.StartsWith("$"))
+            {
+                object value = Resolve(raw);
+                if (value == null || target.IsInstanceOfType(value)) return value;
+                return TypeDescriptor.GetConverter(target).ConvertFromInvariantString(Format(value));
+            }
+            if (raw.StartsWith("{"))
+            {
+                Type dictionary = target.GetInterfaces().Concat(new[] { target }).FirstOrDefault(i => i.IsGenericType && i.GetGenericTypeDefinition() == typeof(IDictionary<,>));
+                if (dictionary == null || !raw.EndsWith("}")) throw new FormatException(raw + " is not a value of " + target.Name + ".");
+                Type[] kinds = dictionary.GetGenericArguments();
+                IDictionary entries = (IDictionary)Activator.CreateInstance(target.IsInterface ? typeof(Dictionary<,>).MakeGenericType(kinds) : target);
+                foreach (string entry in SplitEntries(raw.Substring(1, raw.Length - 2)))
+                {
+                    int colon = entry.IndexOf(':');
+                    if (colon <= 0) throw new FormatException("Dictionary entries are Key: Value, not '" + entry + "'.");
+                    entries[Convert(entry.Substring(0, colon).Trim(), kinds[0])] = Convert(entry.Substring(colon + 1).Trim(), kinds[1]);
+                }
+                return entries;
+            }
+            string text = Unquote(raw);
+            if (target == typeof(string)) return text;
+            if (target == typeof(object)) return IsQuoted(raw) ? text : Loose(text);
+            if (target.IsEnum) return Enum.Parse(target, text, true);
+            return TypeDescriptor.GetConverter(target).ConvertFromInvariantString(text);
+        }
+
+        /// <summary>A value with no declared type: an enum member of the framework or a part (EnumType.Member), a number, a boolean or text.</summary>
+        private static object Loose(string text)
+        {
+            int dot = text.LastIndexOf('.');
+            if (dot > 0)
+            {
+                string typeName = text.Substring(0, dot);
+                Assembly framework = typeof(AddinBase).Assembly;
+                List<Type> enums = AppDomain.CurrentDomain.GetAssemblies()
+                    .Where(a => a == framework || a.GetReferencedAssemblies().Any(r => r.Name == framework.GetName().Name))
+                    .SelectMany(LoadableTypes).Where(t => t.IsEnum && (t.FullName == typeName || t.Name == typeName)).ToList();
+                if (enums.Count > 1) throw new AmbiguousMatchException("Several enums are named " + typeName + "; write the full name.");
+                if (enums.Count == 1) return Enum.Parse(enums[0], text.Substring(dot + 1), true);
+            }
+            int number;
+            double real;
+            bool flag;
+            if (int.TryParse(text, System.Globalization.NumberStyles.Integer, System.Globalization.CultureInfo.InvariantCulture, out number)) return number;
+            if (double.TryParse(text, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out real)) return real;
+            if (bool.TryParse(text, out flag)) return flag;
+            return text;
+        }
+
+        /// <summary>$name is the kept line's main output, $name.Output one of its outputs.</summary>
+        private object Resolve(string raw)
+        {
+            string[] parts = raw.Substring(1).Split(new[] { '.' }, 2);
+            LineResult result;
+            if (!kept.TryGetValue(parts[0], out result)) throw new KeyNotFoundException("Nothing is kept as $" + parts[0] + ".");
+            if (parts.Length == 1)
+            {
+                if (result.Outputs.Count > 1 && result.Main == null) throw new ArgumentException("$" + parts[0] + " has several outputs; name one ($" + parts[0] + ".Output).");
+                return result.Main;
+            }
+            object value;
+            if (!result.Outputs.TryGetValue(parts[1], out value)) throw new KeyNotFoundException("$" + parts[0] + " has no output " + parts[1] + ".");
+            return value;
+        }
+
+        /// <summary>How the start prints a value.</summary>
+        public static string Format(object value)
+        {
+            if (value == null) return "null";
+            if (value is string) return (string)value;
+            IDictionary dictionary = value as IDictionary;
+            if (dictionary != null)
+                return "{" + string.Join(", ", dictionary.Keys.Cast<object>().Select(k => Format(k) + ": " + Format(dictionary[k]))) + "}";
+            IEnumerable items = value as IEnumerable;
+            if (items != null) return "[" + string.Join(", ", items.Cast<object>().Select(Format)) + "]";
+            return value.ToString();
+        }
+    }
+}
