@@ -54,7 +54,9 @@ namespace Melmedex.Host
                 Assembly assembly;
                 try
                 {
-                    assembly = Assembly.LoadFrom(file);
+                    // An assembly already loaded (as by a test runner's copy) is used, not loaded twice.
+                    string name = AssemblyName.GetAssemblyName(file).Name;
+                    assembly = AppDomain.CurrentDomain.GetAssemblies().FirstOrDefault(a => a.GetName().Name == name) ?? Assembly.LoadFrom(file);
                 }
                 catch (BadImageFormatException)
                 {

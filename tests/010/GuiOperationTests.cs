@@ -1,0 +1,49 @@
+using System.IO;
+using System.Linq;
+using Melmedex.AUTODYN.DataModel;
+using Melmedex.Core.DataModel.DataObjects;
+using Melmedex.Host;
+using Melmedex.Tests.Host;
+using Xunit;
+
+namespace Melmedex.Tests.P010
+{
+    public class GuiOperationTests
+    {
+        [Fact]
+        public void SelectUserExecutableSetsItFromTheFilePickerAndASecondRunRemovesIt()
+        {
+            StringWriter output = new StringWriter();
+            JournalRunner runner = HostRun.Start(output);
+            AUTODYNSolutionDataObject setup = null;
+            int failed = runner.Run(new[]
+            {
+                "Autodyn.CreateSetup Name=Setup -> setup",
+                "gui \"Select user executable...\" select=$setup file=/opt/solver/mysolver.exe",
+            });
+            setup = ((DataObjectContainer)runner.Session.Project.GetContainerObject(runner.Session.Project.GetContainers().Last(), "test"))
+                .GetDataObjectsByType<AUTODYNSolutionDataObject>().Single();
+            Assert.Equal(0, failed);
+            Assert.Equal("/opt/solver/mysolver.exe", setup.strUserExecutable);
+
+            failed = runner.Run(new[] { "gui \"Select user executable...\" select=$setup" });
+
+            Assert.Equal(0, failed);
+            Assert.Equal("", setup.strUserExecutable);
+        }
+
+        [Fact]
+        public void AnOperationIsNotAvailableWithoutASetupSelected()
+        {
+            StringWriter output = new StringWriter();
+            int failed = HostRun.Start(output).Run(new[]
+            {
+                "Autodyn.CreateAnalysis Name=Analysis -> analysis",
+                "gui \"Select user executable...\" select=$analysis file=/opt/solver/mysolver.exe",
+            });
+
+            Assert.Equal(1, failed);
+            Assert.Contains("is not available for this selection", output.ToString());
+        }
+    }
+}
