@@ -7,7 +7,7 @@ using System.Text;
 namespace Melviren.IPCBase
 {
     /// <summary>A TCP connection; each message is the tag and the text, each written as a length-prefixed UTF-8 string.</summary>
-    public class ConnectionImpl : IIpcConnectionInterop
+    public partial class ConnectionImpl : IIpcConnectionInterop
     {
         private readonly TcpClient client;
         private readonly BinaryReader reader;

@@ -2,7 +2,7 @@
 namespace Melviren.IPCBase
 {
     /// <summary>One connection: messages are a tag and a text.</summary>
-    public interface IIpcConnectionInterop
+    public partial interface IIpcConnectionInterop
     {
         void SendString(string tag, string message);
         void ReadStringTO(ref string tag, ref string message, int timeoutSeconds);

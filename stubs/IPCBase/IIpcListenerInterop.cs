@@ -2,7 +2,7 @@
 namespace Melviren.IPCBase
 {
     /// <summary>Listens on a local port until the other program connects.</summary>
-    public interface IIpcListenerInterop
+    public partial interface IIpcListenerInterop
     {
         void SetIpcPort(string port);
         void GetIpcPort(out string port);

@@ -6,7 +6,7 @@ using System.Net.Sockets;
 namespace Melviren.IPCBase
 {
     /// <summary>A TCP listener on the loopback address.</summary>
-    public class ListenerImpl : IIpcListenerInterop
+    public partial class ListenerImpl : IIpcListenerInterop
     {
         private int port;
         private TcpListener listener;

@@ -1,7 +1,7 @@
 // Stand-in of the host framework (see README): plain working replacement, written from its callers.
 namespace Melmedex.Core.Commands
 {
-    public interface ICommand : ICommandBase
+    public partial interface ICommand : ICommandBase
     {
         void Execute(IFullContext context);
     }

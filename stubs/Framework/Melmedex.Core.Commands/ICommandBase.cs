@@ -2,7 +2,7 @@
 namespace Melmedex.Core.Commands
 {
     /// <summary>Anything a context can invoke: a command or a query.</summary>
-    public interface ICommandBase
+    public partial interface ICommandBase
     {
     }
 }

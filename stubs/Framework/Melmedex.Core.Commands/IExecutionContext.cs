@@ -3,7 +3,7 @@ using Melmedex.Core.DataModel.ProjectSystem;
 
 namespace Melmedex.Core.Commands
 {
-    public interface IExecutionContext
+    public partial interface IExecutionContext
     {
         Project Project { get; }
     }

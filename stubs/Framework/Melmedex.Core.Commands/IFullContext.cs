@@ -3,7 +3,7 @@ using Melmedex.Core.Framework;
 
 namespace Melmedex.Core.Commands
 {
-    public interface IFullContext : IProtectedContext
+    public partial interface IFullContext : IProtectedContext
     {
         Session Session { get; }
         IFullContext CreateCallbackContext();

@@ -4,7 +4,7 @@ using System;
 namespace Melmedex.Core.Commands
 {
     /// <summary>Untyped view of an Output&lt;T&gt;, used by the invoker and by the journal runner.</summary>
-    public interface IOutput
+    public partial interface IOutput
     {
         Type ValueType { get; }
         bool IsSet { get; }

@@ -4,7 +4,7 @@ using Melmedex.Core.ProgressMonitoring;
 namespace Melmedex.Core.Commands
 {
     /// <summary>What a query may do: read the project and invoke commands or queries.</summary>
-    public interface IQueryContext : IExecutionContext, IReadLockContainer
+    public partial interface IQueryContext : IExecutionContext, IReadLockContainer
     {
         IProgressMonitor ProgressMonitor { get; }
         CommandAsyncResult InvokeAsync(ICommandBase command);

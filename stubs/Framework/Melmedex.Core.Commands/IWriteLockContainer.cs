@@ -3,7 +3,7 @@ using Melmedex.Core.DataModel.ProjectSystem;
 
 namespace Melmedex.Core.Commands
 {
-    public interface IWriteLockContainer
+    public partial interface IWriteLockContainer
     {
         ContainerWriteLock ContainerWriteLock(DataContainerReference container);
     }

@@ -2,7 +2,7 @@
 namespace Melmedex.Core.DataModel.ProjectSystem
 {
     /// <summary>A container of the project; the project sets its reference when it is added.</summary>
-    public interface IDataContainer
+    public partial interface IDataContainer
     {
         string Type { get; }
         DataContainerReference ContainerReference { get; set; }

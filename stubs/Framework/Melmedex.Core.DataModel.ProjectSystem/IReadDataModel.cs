@@ -7,7 +7,7 @@ using Melmedex.Core.DataSpecs;
 namespace Melmedex.Core.DataModel.ProjectSystem
 {
     /// <summary>Read access to the project's containers and data objects.</summary>
-    public interface IReadDataModel
+    public partial interface IReadDataModel
     {
         IDataContainer GetContainerObject(DataContainerReference container, string reason);
         string GetContainerType(DataContainerReference container);

@@ -1,7 +1,7 @@
 // Stand-in of the host framework (see README): plain working replacement, written from its callers.
 namespace Melmedex.Core.Persistence
 {
-    public interface IStorageObjectReader
+    public partial interface IStorageObjectReader
     {
     }
 }

@@ -1,7 +1,7 @@
 // Stand-in of the host framework (see README): plain working replacement, written from its callers.
 namespace Melmedex.Core.ProgressMonitoring
 {
-    public interface IProgressMonitor
+    public partial interface IProgressMonitor
     {
         bool CanInterrupt { get; set; }
         string TaskStatus { get; set; }

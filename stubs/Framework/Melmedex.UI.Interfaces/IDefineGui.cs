@@ -2,7 +2,7 @@
 namespace Melmedex.UI.Interfaces
 {
     /// <summary>An add-in with a GUI part: the host calls this Load once its GUI is up.</summary>
-    public interface IDefineGui
+    public partial interface IDefineGui
     {
         void Load(GuiDefineContext context);
     }

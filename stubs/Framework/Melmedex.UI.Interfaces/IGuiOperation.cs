@@ -2,7 +2,7 @@
 namespace Melmedex.UI.Interfaces
 {
     /// <summary>An operation the user starts from a menu.</summary>
-    public interface IGuiOperation
+    public partial interface IGuiOperation
     {
         void Invoke(GuiOperationContext context);
     }

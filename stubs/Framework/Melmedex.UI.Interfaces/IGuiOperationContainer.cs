@@ -2,7 +2,7 @@
 namespace Melmedex.UI.Interfaces
 {
     /// <summary>An operation that sets up its menu item (text, visible, enabled) before the menu shows.</summary>
-    public interface IGuiOperationContainer
+    public partial interface IGuiOperationContainer
     {
         void GuiItemCallBack(GuiInformationContext context);
     }

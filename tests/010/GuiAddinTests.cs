@@ -2,13 +2,16 @@ using System.IO;
 using System.Linq;
 using Melmedex.AUTODYN.DataModel;
 using Melmedex.Core.DataModel.DataObjects;
+using Melmedex.Core.DataModel.ProjectSystem;
+using Melmedex.ProjectSchematic;
+using Melmedex.ProjectSchematic.Data;
 using Melmedex.Host;
 using Melmedex.Tests.Host;
 using Xunit;
 
 namespace Melmedex.Tests.P010
 {
-    public class GuiOperationTests
+    public class GuiAddinTests
     {
         [Fact]
         public void SelectUserExecutableSetsItFromTheFilePickerAndASecondRunRemovesIt()
@@ -30,6 +33,20 @@ namespace Melmedex.Tests.P010
 
             Assert.Equal(0, failed);
             Assert.Equal("", setup.strUserExecutable);
+        }
+
+        [Fact]
+        public void TheRegisteredSystemTemplateMakesASetupAndAnAnalysisCell()
+        {
+            JournalRunner runner = HostRun.Start(new StringWriter());
+            int failed = runner.Run(new[] { "Schematic.CreateSystemFromTemplate Template=AUTODYN -> system" });
+
+            Assert.Equal(0, failed);
+            Project project = runner.Session.Project;
+            SystemEntity system = Schematic.StaticContainer(project).GetDataObjectsByType<SystemEntity>().Single();
+            Assert.Equal(new[] { "Melmedex.AUTODYN.DataModel.Addin:AUTODYN_Solution", "Melmedex.AUTODYN.DataModel.Addin:AUTODYN_Results" },
+                system.ContainsContainers.Select(project.GetContainerType));
+            Assert.Equal("Autodyn", system.Properties["SystemType"].Single());
         }
 
         [Fact]
