@@ -13,11 +13,13 @@ using Melmedex.Core.Addins;
 using Melmedex.Core.Commands;
 using Melmedex.Core.Events;
 using Melmedex.Core.Framework;
+using Melmedex.Core.ServiceProviders;
 using Melmedex.ParameterManager;
 using Melmedex.ProjectSchematic;
 using Melmedex.UI;
 using Melmedex.UI.Interfaces;
 using Melmedex.UI.Toolkit;
+using Melmedex.Utilities;
 
 namespace Melmedex.Host
 {
@@ -139,10 +141,11 @@ namespace Melmedex.Host
             return failed;
         }
 
-        /// <summary>Tells the add-ins that the session ends.</summary>
+        /// <summary>Tells the add-ins that the session ends, then ends the programs they started and left running.</summary>
         public void Exit()
         {
             FrameworkEvents.Instance.OnSessionExiting(new FrameworkEventArgs(Session.CommandManager.RootContext, new StandardEvent()));
+            Singleton<ProcessMonitor>.Instance.KillAll();
         }
 
         private static string Describe(Exception e)

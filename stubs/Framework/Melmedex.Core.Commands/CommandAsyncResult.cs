@@ -10,7 +10,6 @@ namespace Melmedex.Core.Commands
         public CommandAsyncResult(Exception error) { Error = error; }
 
         public Exception Error { get; private set; }
-        public bool IsCompleted { get { return true; } }
 
         public void Wait()
         {

@@ -47,8 +47,6 @@ namespace Melmedex.Core.DataModel.DataObjects
 
         public IDisposable LockForReads() { return new ContainerLock(this); }
 
-        public IDisposable LockForWrites() { return new ContainerLock(this); }
-
         public event EventHandler<ModifiedEventArgs> Modified;
 
         /// <summary>Marks the container's data of one usage (input, output) changed.</summary>

@@ -95,11 +95,6 @@ namespace Melmedex.Core.DataModel.ProjectSystem
             lock (containers) significant.Add(container);
         }
 
-        public bool ContainsSignificantData(DataContainerReference container)
-        {
-            lock (containers) return significant.Contains(container);
-        }
-
         internal IDataContainer FindContainer(DataContainerReference reference)
         {
             lock (containers) return containers.Where(p => p.Key.Equals(reference)).Select(p => p.Value).FirstOrDefault();

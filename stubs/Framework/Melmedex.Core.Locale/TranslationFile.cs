@@ -8,8 +8,6 @@ namespace Melmedex.Core.Locale
     {
         private static readonly List<string> loaded = new List<string>();
 
-        public static IEnumerable<string> Loaded { get { return loaded; } }
-
         public static void LoadTranslation(string name)
         {
             if (!loaded.Contains(name)) loaded.Add(name);

@@ -39,12 +39,6 @@ namespace Melmedex.Core.ProgressMonitoring
             ProgressStatus = ProgressStatus.Finished;
         }
 
-        public void Cancel()
-        {
-            ProgressStatus = ProgressStatus.Cancelled;
-            if (ProgressCancelled != null) ProgressCancelled(this);
-        }
-
         public IProgressMonitor CreateSubProgressMonitor(double workUnits) { return new ProgressMonitor(); }
     }
 }

@@ -10,8 +10,6 @@ namespace Melmedex.Core.ServiceProviders
     {
         private readonly List<Process> processes = new List<Process>();
 
-        public IEnumerable<Process> Processes { get { lock (processes) return processes.ToList(); } }
-
         public void RegisterExternalProcess(Process process)
         {
             lock (processes) processes.Add(process);
@@ -19,7 +17,9 @@ namespace Melmedex.Core.ServiceProviders
 
         public void KillAll()
         {
-            foreach (Process process in Processes)
+            List<Process> started;
+            lock (processes) started = processes.ToList();
+            foreach (Process process in started)
                 if (!process.HasExited) process.Kill();
         }
     }

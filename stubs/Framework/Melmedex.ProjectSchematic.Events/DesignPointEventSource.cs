@@ -10,10 +10,5 @@ namespace Melmedex.ProjectSchematic.Events
         public static DesignPointEventSource GetEventSource() { return source; }
 
         public event EventHandler<UpdateEventArgs> Update;
-
-        public void OnUpdate(UpdateEventArgs e)
-        {
-            if (Update != null) Update(this, e);
-        }
     }
 }
