@@ -1,0 +1,188 @@
+// Stand-in of the host framework (see README): plain working replacement, written from its callers.
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Linq;
+using System.Reflection;
+using Melmedex.Core.DataModel;
+using Melmedex.Core.DataModel.DataObjects;
+using Melmedex.Core.DataSpecs;
+using Melmedex.Core.FileManagement;
+
+namespace Melmedex.Core.DataModel.ProjectSystem
+{
+    /// <summary>
+    /// The in-memory project: containers by reference, the data objects in them, and their [Spec]
+    /// members read and written by name.
+    /// </summary>
+    public partial class Project : IReadDataModel
+    {
+        private readonly List<KeyValuePair<DataContainerReference, IDataContainer>> containers = new List<KeyValuePair<DataContainerReference, IDataContainer>>();
+        private readonly Dictionary<string, DataContainerReference> staticContainers = new Dictionary<string, DataContainerReference>();
+        private readonly HashSet<DataContainerReference> modified = new HashSet<DataContainerReference>();
+        private readonly HashSet<DataContainerReference> significant = new HashSet<DataContainerReference>();
+        private int nextId;
+
+        public Project()
+        {
+            FileManager = new FileManager(this);
+        }
+
+        /// <summary>The project's files and directories.</summary>
+        public FileManager FileManager { get; private set; }
+
+        public DataContainerReference AddContainer(IDataContainer container, string name, string reason)
+        {
+            lock (containers)
+            {
+                DataContainerReference reference = new DataContainerReference((name ?? container.Type) + "#" + (++nextId), name);
+                container.ContainerReference = reference;
+                containers.Add(new KeyValuePair<DataContainerReference, IDataContainer>(reference, container));
+                return reference;
+            }
+        }
+
+        public void RemoveContainer(DataContainerReference reference)
+        {
+            lock (containers) containers.RemoveAll(p => p.Key.Equals(reference));
+        }
+
+        public void Clear()
+        {
+            lock (containers)
+            {
+                containers.Clear();
+                staticContainers.Clear();
+                modified.Clear();
+                significant.Clear();
+            }
+        }
+
+        /// <summary>The container an add-in keeps under a fixed id; the first request creates it.</summary>
+        public DataContainerReference GetStaticContainer(string id)
+        {
+            lock (containers)
+            {
+                DataContainerReference reference;
+                if (!staticContainers.TryGetValue(id, out reference))
+                    staticContainers[id] = reference = AddContainer(new DataObjectContainer(id), id, "static");
+                return reference;
+            }
+        }
+
+        /// <summary>Marks the container's data changed, for the cells downstream of it.</summary>
+        public void SignalModified(DataContainerReference container)
+        {
+            lock (containers) modified.Add(container);
+        }
+
+        /// <summary>Marks the container's data as taken up again.</summary>
+        public void SignalRefreshed(DataContainerReference container)
+        {
+            lock (containers) modified.Remove(container);
+            DataObjectContainer objects = FindContainer(container) as DataObjectContainer;
+            if (objects != null) objects.SignalRefreshed();
+        }
+
+        public bool IsModified(DataContainerReference container)
+        {
+            lock (containers) return modified.Contains(container);
+        }
+
+        /// <summary>Marks the container as holding data the user made, which a save keeps.</summary>
+        public void SetContainsSignificantData(DataContainerReference container)
+        {
+            lock (containers) significant.Add(container);
+        }
+
+        internal IDataContainer FindContainer(DataContainerReference reference)
+        {
+            lock (containers) return containers.Where(p => p.Key.Equals(reference)).Select(p => p.Value).FirstOrDefault();
+        }
+
+        private IDataContainer Existing(DataContainerReference reference)
+        {
+            IDataContainer container = reference == null ? null : FindContainer(reference);
+            if (container == null) throw new KeyNotFoundException("The project has no container " + reference + ".");
+            return container;
+        }
+
+        public IDataContainer GetContainerObject(DataContainerReference container, string reason) { return FindContainer(container); }
+
+        public string GetContainerType(DataContainerReference container) { return Existing(container).Type; }
+
+        public IEnumerable<DataContainerReference> GetContainers()
+        {
+            lock (containers) return containers.Select(p => p.Key).ToList();
+        }
+
+        public ReadOnlyCollection<DataContainerReference> GetContainersByType(string type)
+        {
+            lock (containers) return containers.Where(p => p.Value.Type == type).Select(p => p.Key).ToList().AsReadOnly();
+        }
+
+        private IEnumerable<DataObject> Objects(DataContainerReference container)
+        {
+            DataObjectContainer objects = Existing(container) as DataObjectContainer;
+            return objects == null ? Enumerable.Empty<DataObject>() : objects.GetAllDataObjects();
+        }
+
+        public IEnumerable<DataReference> GetAllDataReferences(DataContainerReference container)
+        {
+            return Objects(container).Select(o => o.GetDataReference()).ToList();
+        }
+
+        public DataReferenceSet GetDataReferencesByType(DataContainerReference container, string type)
+        {
+            return new DataReferenceSet(Objects(container).Where(o => o.EntityType == type).Select(o => o.GetDataReference()));
+        }
+
+        /// <summary>The data object a reference points at.</summary>
+        public DataObject GetDataObject(DataReference reference)
+        {
+            if (reference == null) throw new ArgumentNullException("reference");
+            DataObject found = Objects(reference.Container).FirstOrDefault(o => o.Name == reference.Name);
+            if (found == null) throw new KeyNotFoundException("The project has no data object " + reference + ".");
+            return found;
+        }
+
+        public bool Implements<T>(DataReference reference) where T : class { return GetDataObject(reference) is T; }
+
+        public T Bind<T>(DataReference reference) where T : class
+        {
+            T bound = GetDataObject(reference) as T;
+            if (bound == null) throw new InvalidCastException(reference + " does not implement " + typeof(T).Name + ".");
+            return bound;
+        }
+
+        public TypeSpec GetTypeSpec(DataReference reference)
+        {
+            DataObject data = GetDataObject(reference);
+            return new TypeSpec(data.GetType(), data.EntityType);
+        }
+
+        private static MemberInfo SpecMember(DataObject data, string property)
+        {
+            MemberInfo member = TypeSpec.GetSpecMembers(data.GetType()).FirstOrDefault(m => m.Name == property);
+            if (member == null) throw new MissingMemberException(data.EntityType, property);
+            return member;
+        }
+
+        /// <summary>Reads the [Spec] member of that name.</summary>
+        public object GetProperty(DataReference reference, string property)
+        {
+            DataObject data = GetDataObject(reference);
+            MemberInfo member = SpecMember(data, property);
+            return member is FieldInfo ? ((FieldInfo)member).GetValue(data) : ((PropertyInfo)member).GetValue(data, null);
+        }
+
+        /// <summary>Writes the [Spec] member of that name.</summary>
+        public void SetProperty(DataReference reference, string property, object value)
+        {
+            DataObject data = GetDataObject(reference);
+            MemberInfo member = SpecMember(data, property);
+            if (member is FieldInfo) ((FieldInfo)member).SetValue(data, value);
+            else ((PropertyInfo)member).SetValue(data, value, null);
+        }
+    }
+}
