@@ -345,6 +345,7 @@ namespace Melmedex.Host
                 List<Type> enums = AppDomain.CurrentDomain.GetAssemblies()
                     .Where(a => a == framework || a.GetReferencedAssemblies().Any(r => r.Name == framework.GetName().Name))
                     .SelectMany(LoadableTypes).Where(t => t.IsEnum && (t.FullName == typeName || t.Name == typeName)).ToList();
+                if (enums.Count > 1 && enums.Count(t => t.Assembly == framework) == 1) enums = enums.Where(t => t.Assembly == framework).ToList();
                 if (enums.Count > 1) throw new AmbiguousMatchException("Several enums are named " + typeName + "; write the full name.");
                 if (enums.Count == 1) return Enum.Parse(enums[0], text.Substring(dot + 1), true);
             }
