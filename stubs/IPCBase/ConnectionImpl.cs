@@ -39,15 +39,17 @@ namespace Melviren.IPCBase
         /// <summary>Reads the next message; throws when none comes within the timeout or the other side closed.</summary>
         public void ReadStringTO(ref string tag, ref string message, int timeoutSeconds)
         {
-            client.ReceiveTimeout = timeoutSeconds * 1000;
+            // Waits for the message to begin, then reads it whole, so a timeout never splits one.
+            if (!client.Client.Poll((int)Math.Min(timeoutSeconds * 1000000L, int.MaxValue), SelectMode.SelectRead))
+                throw new IOException("No message within " + timeoutSeconds + " s.") { Source = "Melviren.IPCBase" };
             try
             {
                 tag = reader.ReadString();
                 message = reader.ReadString();
             }
-            catch (IOException e)
+            catch (Exception e) when (e is IOException || e is ObjectDisposedException)
             {
-                throw new IOException("No message within " + timeoutSeconds + " s.", e) { Source = "Melviren.IPCBase" };
+                throw new IOException("The other side closed the connection.", e) { Source = "Melviren.IPCBase" };
             }
         }
 

@@ -11,7 +11,8 @@ namespace Melviren.IPCBase
         private int port;
         private TcpListener listener;
 
-        public void SetIpcPort(string port) { this.port = Convert.ToInt32(port); }
+        /// <summary>The port as the add-in writes it, ":60000" or "60000".</summary>
+        public void SetIpcPort(string port) { this.port = Convert.ToInt32(port.TrimStart(':')); }
 
         public void GetIpcPort(out string port) { port = this.port.ToString(); }
 
