@@ -8,4 +8,6 @@ export MONO_IOMAP=all
 # them at its stand-in, built next to Host.exe.
 export AUTODYN_DEBUG_LOCATION="${AUTODYN_DEBUG_LOCATION:-$PWD/stubs/Host/bin/Debug/autodyn.exe}"
 export MELMEDEX_SYSDIR="${MELMEDEX_SYSDIR:-linx64}"
+# The installation the add-in reads its default settings from: $AWP_ROOT/aisol/AUTODYN/$MELMEDEX_SYSDIR.
+export AWP_ROOT="${AWP_ROOT:-$PWD/stubs/Host/bin/Debug}"
 exec mono stubs/Host/bin/Debug/Host.exe "$@"

@@ -66,7 +66,17 @@ namespace Melmedex.AutodynStandIn
             }
         }
 
-        private static void Send(string tag, string message) { link.SendString(tag, message); }
+        /// <summary>Sends a message; the add-in may already have closed its side (it does so right after asking the program to exit).</summary>
+        private static void Send(string tag, string message)
+        {
+            try
+            {
+                link.SendString(tag, message);
+            }
+            catch (IOException)
+            {
+            }
+        }
 
         /// <summary>Handles one message; false when the program is to exit.</summary>
         private static bool Answer(string tag, string message)

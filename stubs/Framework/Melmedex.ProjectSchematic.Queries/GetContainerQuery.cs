@@ -1,0 +1,31 @@
+// Stand-in of the host framework (see README): plain working replacement, written from its callers.
+using System.Linq;
+using Melmedex.Core.Commands;
+using Melmedex.Core.DataModel.ProjectSystem;
+using Melmedex.ProjectSchematic.Data;
+
+namespace Melmedex.ProjectSchematic.Queries
+{
+    /// <summary>The container of one cell of a system, as a journal reaches it: the system by its name or directory name, the cell by its component name.</summary>
+    [Query("GetContainer", Namespace = "Schematic")]
+    public partial class GetContainerQuery : IQuery
+    {
+        [Parameter]
+        public string System;
+
+        [Parameter]
+        public string ComponentName;
+
+        [Parameter(IsOptional = true, IsReturnValue = true)]
+        public Output<DataContainerReference> Container;
+
+        public void Execute(IQueryContext context)
+        {
+            SystemEntity system = Schematic.StaticContainer(context.Project).GetDataObjectsByType<SystemEntity>().LastOrDefault(s => s.BaseName == System || s.DirectoryName == System);
+            if (system == null) throw new CommandArgumentException("No system is named '" + System + "'.");
+            ComponentEntity cell = Schematic.Components(context.Project).FirstOrDefault(c => c.BaseName == ComponentName && system.ContainsContainers.Contains(c.DataContainer));
+            if (cell == null) throw new CommandArgumentException("The system '" + System + "' has no component '" + ComponentName + "'.");
+            Output.SetIfNotNull(Container, cell.DataContainer);
+        }
+    }
+}
