@@ -63,8 +63,9 @@ namespace Melmedex.AUTODYN.DataModel
         [Spec(IsPersistent = true)]
         public double dProgress;
 
+        /// <summary>The system's display name (empty until the system is named); the editor names a new model after it.</summary>
         [Spec(IsPersistent = true)]
-        public string SystemName;
+        public string SystemName = "";
 
         /// <summary>1 once the editor has been opened for this setup.</summary>
         [Spec(IsPersistent = true)]

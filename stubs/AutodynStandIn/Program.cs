@@ -101,11 +101,11 @@ namespace Melmedex.AutodynStandIn
                     Send("STAT", "eSolutionState-UpToDate");
                     break;
                 case "NAME":
-                    // {system name}{working directory}0000...
+                    // {system name}{working directory}0000...; a system without a name keeps "model".
                     string[] parts = message.Split('{', '}');
                     if (parts.Length > 3)
                     {
-                        name = parts[1];
+                        if (parts[1] != "") name = parts[1];
                         cwd = parts[3];
                     }
                     break;

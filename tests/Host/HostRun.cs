@@ -14,6 +14,8 @@ namespace Melmedex.Tests.Host
             // The AUTODYN add-ins register their commands only where the AUTODYN program is found.
             Environment.SetEnvironmentVariable("AUTODYN_DEBUG_LOCATION", Path.Combine(directory, "autodyn.exe"));
             Environment.SetEnvironmentVariable("MELMEDEX_SYSDIR", "linx64");
+            // The installation the add-in reads the program's default settings from (aisol/AUTODYN/linx64 there).
+            Environment.SetEnvironmentVariable("AWP_ROOT", directory);
             JournalRunner runner = new JournalRunner(output);
             runner.LoadAddins(directory);
             return runner;

@@ -1,8 +1,5 @@
 // Stand-in of the host framework (see README): plain working replacement, written from its callers.
 using System.Collections.Generic;
-using Melmedex.Core.Framework;
-using Melmedex.ProjectSchematic;
-using Melmedex.ProjectSchematic.Data;
 
 namespace Melmedex.Core.Addins
 {
@@ -29,8 +26,6 @@ namespace Melmedex.Core.Addins
         {
             SystemTemplateRecord record = new SystemTemplateRecord(name);
             SystemTemplates.Add(name, record);
-            // The schematic lists the system templates in its static container.
-            new TemplateEntity(name, Schematic.StaticContainer(Session.Current.Project));
             return record;
         }
     }

@@ -8,6 +8,9 @@ using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.DataObjects;
 using Melmedex.Core.DataSpecs;
 using Melmedex.Core.FileManagement;
+using Melmedex.Core.Framework;
+using Melmedex.ProjectSchematic.Commands;
+using Melmedex.ProjectSchematic.Data;
 
 namespace Melmedex.Core.DataModel.ProjectSystem
 {
@@ -65,7 +68,13 @@ namespace Melmedex.Core.DataModel.ProjectSystem
             {
                 DataContainerReference reference;
                 if (!staticContainers.TryGetValue(id, out reference))
-                    staticContainers[id] = reference = AddContainer(new DataObjectContainer(id), id, "static");
+                {
+                    DataObjectContainer container = new DataObjectContainer(id);
+                    staticContainers[id] = reference = AddContainer(container, id, "static");
+                    // The schematic lists the session's system templates.
+                    if (id == CreateSchematicCommand.StaticID)
+                        foreach (string template in Session.Current.TemplateRepository.SystemTemplates.Keys) new TemplateEntity(template, container);
+                }
                 return reference;
             }
         }
