@@ -23,6 +23,10 @@ namespace Melmedex.AUTODYN.Commands
         public void MonitorDirectory(string dir)
         {
             watcher_directories.Add(dir);
+            FileSystemWatcher watcher = new FileSystemWatcher(dir);
+            watcher.Created += OnNewFileFound;
+            watcher.EnableRaisingEvents = true;
+            fsw_list.Add(watcher);
         }
 
         public void KillWatcher()

@@ -135,6 +135,10 @@ namespace Melmedex.Tests.P008
 
             Run("Autodyn.SaveSetup Container=$setup");
             Assert.Equal(new[] { "AUTODYN stand-in model", "name=plate_1", "cycles=7" }, File.ReadAllLines(Setup.FileName));
+            // What appears in the working directory while the program runs joins the project.
+            File.WriteAllText(Path.Combine(WorkingDirectory, "plate_1.adc"), "command log");
+            for (int wait = 0; wait < 100 && !RegisteredFiles.Contains("plate_1.adc"); wait++) System.Threading.Thread.Sleep(50);
+            Assert.Contains("plate_1.adc", RegisteredFiles);
 
             Run("Autodyn.Exit SolutionDataContainer=$setup");
             Assert.True(link.AUTODYNProcess.WaitForExit(10000));

@@ -69,10 +69,14 @@ namespace Melmedex.Core.FileManagement
         public DataReference RegisterFile(string path, DataReference owner)
         {
             DataContainerReference unused = ContainerReference;
-            FileReference existing = files.GetDataObjectsByType<FileReference>().FirstOrDefault(f => f.Location == Path.GetFullPath(path));
-            FileReference file = existing ?? new FileReference(Path.GetFullPath(path), files);
-            if (owner != null && !file.Owners.Contains(owner)) file.Owners.Add(owner);
-            return file.GetDataReference();
+            // Add-ins register from their own threads too (a folder watcher, a program's messages).
+            lock (files)
+            {
+                FileReference existing = files.GetDataObjectsByType<FileReference>().FirstOrDefault(f => f.Location == Path.GetFullPath(path));
+                FileReference file = existing ?? new FileReference(Path.GetFullPath(path), files);
+                if (owner != null && !file.Owners.Contains(owner)) file.Owners.Add(owner);
+                return file.GetDataReference();
+            }
         }
 
         public void UnregisterFile(DataReference reference, bool deleteFile)
