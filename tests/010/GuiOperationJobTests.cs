@@ -1,10 +1,12 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
 using Melmedex.AUTODYN.DataModel;
 using Melmedex.Core.Addins;
 using Melmedex.Core.Commands;
+using Melmedex.Core.DataModel.DataObjects;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Host;
 using Melmedex.ProjectSchematic;
@@ -104,6 +106,20 @@ namespace Melmedex.Tests.P010
             // Updated: the analysis's results are out of date.
             Assert.Equal(State.Obsolete, CommandUtilities.GetResultsDataObjectFromContainerRef(Project, Cell("AUTODYN_Results"))._resultsState.State);
             Run("Autodyn.Exit SolutionDataContainer=$setup");
+        }
+
+        [Fact]
+        public void EditModelWaitsForAStaleUpstreamCellOfALinkedSetup()
+        {
+            DataObjectContainer mesh = new DataObjectContainer("Mesh");
+            DataContainerReference meshContainer = Project.AddContainer(mesh, "Mesh", "test");
+            new ComponentEntity("Mesh", meshContainer, Schematic.StaticContainer(Project)).State.State = State.UpdateRequired;
+            Schematic.ComponentsOf(Project, Cell("AUTODYN_Solution")).Single().Sources["SimulationGeneratedMesh"] = new List<DataContainerReference> { meshContainer };
+            Setup.bLinked = true;
+
+            Run("gui \"Edit Model...\" select=$setup");
+
+            Assert.False(Melmedex.AUTODYN.Commands.Addin.GetIPCForReference(runner.Session.CommandManager.RootContext, Setup.GetDataReference()).IsIPCOpen());
         }
 
         [Fact]
