@@ -1,10 +1,3 @@
-using Melmedex.Core.Data;
-using Melmedex.Core.Document;
-using Melmedex.Core.Meshing;
-using Melmedex.Core.Project;
-using Melmedex.Core.Units;
-using Melmedex.Core.Util;
-
 namespace Melmedex.Fluent.External
 {
     /// <summary>
