@@ -15,7 +15,6 @@ using Melmedex.Core.DataModel.DataObjects;
 using Melmedex.Core.Events;
 using Melmedex.Core.Locale;
 using Melmedex.Core.Messaging;
-using Melmedex.Addins.Infrastructure.Threading.Base;
 using Melmedex.Fluent.Common;
 using Melmedex.Utilities;
 
@@ -476,7 +475,7 @@ namespace Melmedex.Fluent.Cortex
 				{
 					sb.Append(" --forced_edit");
 				}
-				else if(editMode == LauncherEditMode.ShowEditorIfEditmoderequestedByuser) 
+				else if(editMode == LauncherEditMode.ShowEditorIfRequired) 
 				{
 					sb.Append(" --edit");
 				}

@@ -1,6 +1,5 @@
 using System;
 using System.Text;
-using Melmedex.Core;
 
 
 namespace Melmedex.Fluent.Cortex
