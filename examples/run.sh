@@ -8,4 +8,6 @@ export MONO_IOMAP=all
 # them at its stand-in, built next to Host.exe.
 export AUTODYN_DEBUG_LOCATION="${AUTODYN_DEBUG_LOCATION:-$PWD/stubs/Host/bin/Debug/autodyn.exe}"
 export MELMEDEX_SYSDIR="${MELMEDEX_SYSDIR:-linx64}"
+# The Fluent add-in launches FLUENT_WB_ROOT/bin/fluent: the stand-in solver's launcher, built next to Host.exe.
+export FLUENT_WB_ROOT="${FLUENT_WB_ROOT:-$PWD/stubs/Host/bin/Debug}"
 exec mono stubs/Host/bin/Debug/Host.exe "$@"
