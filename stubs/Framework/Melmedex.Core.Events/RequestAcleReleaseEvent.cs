@@ -4,7 +4,7 @@ namespace Melmedex.Core.Events
     /// <summary>Asks the other add-ins to release the licence the requester needs.</summary>
     public partial class RequestAcleReleaseEvent : StandardEvent
     {
-        public RequestAcleReleaseEvent(string requester) { Requester = requester; }
+        public RequestAcleReleaseEvent(string requester) { Requester = requester; Source = requester; }
 
         public string Requester { get; private set; }
     }
