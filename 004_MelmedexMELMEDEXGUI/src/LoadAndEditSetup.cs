@@ -19,7 +19,6 @@ using Melmedex.ProjectSchematic.Queries;
 using Melmedex.Utilities;
 using Melmedex.UI.Standard;
 using System.Collections.ObjectModel;
-using Melmedex.MELMEDEX.DataModel.SetupDataObject;
 using Melmedex.Core.Preference.Queries;
 using Melmedex.Core.Components.Validation;
 using System.Collections.Generic;

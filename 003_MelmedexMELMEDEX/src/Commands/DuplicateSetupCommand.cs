@@ -2,8 +2,6 @@ using System;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.DataObjects;
-using Melmedex.MELMEDEX.Core.Commands.APDLScripting;
-using Melmedex.MELMEDEX.Core.CustomEntities;
 using Melmedex.MELMEDEX.Core.DataTransfer;
 using Melmedex.Core.DataModel.Queries;
 using Melmedex.Core.DataModel.ProjectSystem;
@@ -17,9 +15,7 @@ using Melmedex.ParameterManager.Commands;
 using Melmedex.ParameterManager.Data;
 using Melmedex.ParameterManager.Queries;
 
-using Melmedex.MELMEDEX.Commands.Mechanical.DataModelNative;
 using Melmedex.Utilities;
-using Melmedex.MELMEDEX.StaticHelpers.ExtensionMethods;
 using CodeDom = System.CodeDom;
 
 namespace Melmedex.MELMEDEX.Commands

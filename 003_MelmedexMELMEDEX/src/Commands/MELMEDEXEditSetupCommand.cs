@@ -68,13 +68,13 @@ namespace Melmedex.MELMEDEX.Commands
                     LoadInputFiles = true;
                 }
 
-                Connection connection = ConnectionHelper.RetrieveConnection(context, Interactive ? UIMode.Interactive : UIMode.Noninteractive, ConnectionMode.Server, LoadInputFiles, setup);
+                Connection connection = ConnectionHelper.RetrieveConnection(context, Interactive ? UIMode.GUI : UIMode.Batch, ConnectionMode.Server, LoadInputFiles, setup);
 
                 // handle when application was closed
                 connection.ConnectionTerminated += Connection_ConnectionTerminated;
 
                 cachedCommandContext = context;
-                connection.RunMELMEDEX();
+                connection.RunMELMEDEX(null, null);
 
                 if (LoadInputFiles)
                 {

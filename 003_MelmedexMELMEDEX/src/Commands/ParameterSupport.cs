@@ -5,7 +5,6 @@ using System.Linq;
 using System.Xml;
 using Melmedex.MELMEDEX.Core;
 using Melmedex.MELMEDEX.DataModel;
-using Melmedex.MELMEDEX.Utilities;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.ProjectSystem;

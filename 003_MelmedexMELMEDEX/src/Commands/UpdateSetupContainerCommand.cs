@@ -81,7 +81,7 @@ namespace Melmedex.MELMEDEX.Commands
 
             // The backup runs before the refresh, so the pre-update state is saved even if the
             // refresh or the solve fails.
-            Core.Utils.ContainerHelpers.Backup(context, Container);
+            ContainerHelpers.Backup(context, Container);
             // Interruption is allowed only from this point on, after the busy check and the backup
             // have completed.
             context.ProgressMonitor.CanInterrupt = true;

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using Melmedex.MELMEDEX.DataModel;
-using Melmedex.MELMEDEX.DataModel.Queries;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.FileManagement.Commands;
