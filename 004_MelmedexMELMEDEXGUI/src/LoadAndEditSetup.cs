@@ -523,7 +523,7 @@ namespace Melmedex.MELMEDEX.GUI
                             // because AMD is not in the option list then.
                             selectedGPUAcceleratorString = showBetaOptions ? Melmedex.Core.Locale.Message.Format( "AMD" ) : Melmedex.Core.Locale.Message.Format( "None" );
                             break;
-                        case GPUAcceleratorEnum.Nvidia:
+                        case GPUAcceleratorEnum.NVIDIA:
                             selectedGPUAcceleratorString = Melmedex.Core.Locale.Message.Format( "NVIDIA" );
                             break;
                         case GPUAcceleratorEnum.Intel:

@@ -165,7 +165,7 @@ namespace Melmedex.MELMEDEX.GUI
                 return false;
             }
 
-            return obj.GPUAccelerator == SetupDataObject.GPUAcceleratorEnum.On;
+            return obj.GPUAccelerator != SetupDataObject.GPUAcceleratorEnum.None;
         }
     }
 }

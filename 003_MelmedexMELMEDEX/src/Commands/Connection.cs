@@ -306,7 +306,7 @@ namespace Melmedex.MELMEDEX.Commands
                 {
                     // OpenMPI needs no flag. An enum value not listed below still writes "-mpi"
                     // with an empty vendor name.
-                    if (this.MPIType != Melmedex.MELMEDEX.DataModel.SetupDataObject.MPITypeEnum.OpenMPI) // OppenMPI is default so nothing to add
+                    if (this.MPIType != Melmedex.MELMEDEX.DataModel.SetupDataObject.MPITypeEnum.Undefined) // OppenMPI is default so nothing to add
                     {
                         string mpiVendor = String.Empty;
                         switch (this.MPIType)

@@ -75,7 +75,7 @@ namespace Melmedex.MELMEDEX.Commands
                     break;
                 case "AMD":     // AMD
                     //If beta is not available, use AMD GPU 1
-                    setupObj.GPUAccelerator = showBetaOptions ? SetupDataObject.GPUAcceleratorEnum.AMD : SetupDataObject.GPUAcceleratorEnum.AMDGPU1;
+                    setupObj.GPUAccelerator = showBetaOptions ? SetupDataObject.GPUAcceleratorEnum.Amd : SetupDataObject.GPUAcceleratorEnum.Amd;
                     break;
                 case "NVIDIA":  // NVIDIA
                     setupObj.GPUAccelerator = SetupDataObject.GPUAcceleratorEnum.NVIDIA;

@@ -103,7 +103,7 @@ namespace Melmedex.MELMEDEX.Commands
             {
                 connectionArgs.AppendFormat(CultureInfo.InvariantCulture, " -cli localhost -ser {0} ", ((IPEndPoint)(listener.LocalEndpoint)).Port);
             }
-            if (GPUAccelerator != SetupDataObject.GPUAcceleratorEnum.Off)
+            if (GPUAccelerator != SetupDataObject.GPUAcceleratorEnum.None)
             {
                 string gpuAccelerator = string.Empty;
                 switch (GPUAccelerator)
