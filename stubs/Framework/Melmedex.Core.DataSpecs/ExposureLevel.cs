@@ -17,6 +17,22 @@ namespace Melmedex.Core.DataSpecs
         Internal,
         Private,
         Undocumented,
-        Unsafe
+        Unsafe,
+        Client,
+        Compatibility,
+        Development,
+        Disallowed,
+        Framework,
+        Get,
+        Help,
+        Hidden,
+        Interface,
+        Job,
+        None,
+        PublicDocumented,
+        ReadOnlyPA,
+        Restricted,
+        Stable,
+        TearOff
     }
 }

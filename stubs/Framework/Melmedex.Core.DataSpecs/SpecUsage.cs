@@ -6,6 +6,8 @@ namespace Melmedex.Core.DataSpecs
         Input,
         Output,
         OutputSpec,
-        Internal
+        Internal,
+        Advanced,
+        ConsumedOrProduced
     }
 }

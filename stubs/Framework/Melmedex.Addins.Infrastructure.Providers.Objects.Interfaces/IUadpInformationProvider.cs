@@ -1,0 +1,9 @@
+// Stand-in of the host framework (see README): plain working replacement, written from its callers.
+namespace Melmedex.Addins.Infrastructure.Providers.Objects.Interfaces
+{
+    /// <summary>Whether the run belongs to a design point update through the remote solve manager.</summary>
+    public interface IUadpInformationProvider
+    {
+        bool IsRsmUadpUpdate { get; }
+    }
+}

@@ -1,0 +1,70 @@
+// Stand-in of the host framework (see README): plain working replacement, written from its callers.
+using System;
+using System.Diagnostics;
+using System.Linq;
+using System.Text;
+using Melmedex.Addins.Infrastructure.Providers.Objects.Interfaces;
+using Melmedex.Addins.Infrastructure.Solving.Data;
+using Melmedex.Addins.Infrastructure.Solving.Interfaces;
+using Melmedex.Addins.Infrastructure.Solving.Sec;
+using Melmedex.Core.Commands;
+using Melmedex.JobManager.Data;
+using Melmedex.ProjectSchematic;
+using Melmedex.ProjectSchematic.Update;
+
+namespace Melmedex.Addins.Infrastructure.Solving.SolverTaskObjects
+{
+    /// <summary>
+    /// Runs a component's solver here, in the foreground: the add-in's starter prepares the process,
+    /// the solver runs to its end, and the solvable data object takes the results back.
+    /// </summary>
+    public partial class SolverTaskUpdateStarter
+    {
+        private readonly SolverTaskCreator creator;
+
+        public SolverTaskUpdateStarter(SolverTaskCreator creator) { this.creator = creator; }
+
+        public UpdateState StartUpdate(ICanStartSolverTask starter, ComponentSolveSettingsEntity componentSolveSettingsEntity, UpdateOptions updateOptions)
+        {
+            SolverTask task = creator.CreateForegroundTask();
+            var startTag = new SolverTaskStartTag(updateOptions);
+            starter.BeforeStartSolverTask(task, startTag);
+
+            ProcessStartInfo psi = starter.CreateProcessStartInfo(task, startTag, null);
+            var arguments = new StringBuilder(psi.Arguments);
+            var rsmStarter = starter as ICanStartSolverRsmTask;
+            if (rsmStarter != null && rsmStarter.UseDirectArgumentWriting)
+                rsmStarter.WriteArguments(task, startTag, false, a => arguments.Append(a));
+            var secInput = new AddinSecInputWriter();
+            var secCustomizer = starter as ICustomizeSecInput;
+            if (secCustomizer != null)
+                secCustomizer.AddAdditionalSecInputs(task, startTag, secInput, null, null, new LocalRun());
+            string custom;
+            if (string.IsNullOrEmpty(psi.FileName))
+                psi.FileName = secInput.InputData.TryGetValue(creator.SolverTag + "CustomExecutable", out custom)
+                    ? custom : SecPluginExecutables.GetExecutable(creator.SecPluginNames.First());
+            psi.Arguments = arguments.ToString();
+            psi.UseShellExecute = false;
+
+            task.Process = Process.Start(psi);
+            starter.AfterStartSolverTask(task, startTag, task);
+            task.Process.WaitForExit();
+            int exitCode = task.Process.ExitCode;
+
+            var errors = task.Solvable as ISolverErrorProvider;
+            if (exitCode != 0 && (errors == null || !errors.ShouldIgnoreNonzeroExitCode(new SolverErrorProviderShouldIgnoreData(exitCode, CommandCancellationStatus.NotCancelled))))
+            {
+                if (errors != null) errors.ThrowDescriptiveErrorForExitCode(exitCode);
+                throw new InvalidOperationException("The solver ended with exit code " + exitCode + ".");
+            }
+            ReconnectResults results = task.Solvable.OnTaskReconnect(task, CommandCancellationStatus.NotCancelled);
+            task.Solvable.OnSuccessfulUpdate(task, CommandCancellationStatus.NotCancelled);
+            return new UpdateState { State = results.Succeeded ? UpdateState.StateCode.Succeeded : UpdateState.StateCode.Failed };
+        }
+
+        private sealed class LocalRun : IUadpInformationProvider
+        {
+            public bool IsRsmUadpUpdate { get { return false; } }
+        }
+    }
+}

@@ -1,0 +1,10 @@
+// Stand-in of the host framework (see README): plain working replacement, written from its callers.
+namespace Melmedex.ParameterManager.Data
+{
+    public enum ParameterUsage
+    {
+        Input,
+        Output,
+        Reserved
+    }
+}
