@@ -1,8 +1,6 @@
 using System.CodeDom.Compiler;
 using System.Collections.Generic;
 using Melmedex.Core.Commands;
-using Melmedex.Core.Hosting;
-using Melmedex.Core.Lib;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Core.DataSpecs;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.Locale;
-using Melmedex.Core.SchematicAPI.SystemSemantics;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Addins.Infrastructure.StaticHelpers;
 using Melmedex.ProjectSchematic.Queries;

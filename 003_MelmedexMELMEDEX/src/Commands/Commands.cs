@@ -3,7 +3,6 @@ namespace Melmedex.MELMEDEX.Commands {
     using System.Collections.Generic;
     using Melmedex.Core.Commands;
     using Melmedex.Core.Locale;
-    using Melmedex.Core.Types;
     
     
     [Melmedex.Core.Commands.CommandAttribute("ReleaseSetupDataConnection", Namespace="MAPDL", Exposure=Melmedex.Core.DataSpecs.ExposureLevel.Internal)]

@@ -9,7 +9,6 @@ using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Core.DataSpecs;
 using Melmedex.Core.Locale;
 using Melmedex.Core.ProgressMonitoring;
-using Melmedex.Core.Util.Hosting;
 using Melmedex.ProjectSchematic;
 
 namespace Melmedex.MELMEDEX.Commands

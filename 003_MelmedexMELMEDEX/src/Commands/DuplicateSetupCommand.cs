@@ -3,7 +3,6 @@ using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.DataObjects;
 using Melmedex.MELMEDEX.Core.DataTransfer;
-using Melmedex.Core.DataModel.Queries;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Core.ProgressMonitoring;
 using Melmedex.ProjectSchematic;
@@ -66,7 +65,7 @@ namespace Melmedex.MELMEDEX.Commands
         {
             // Call CreateSetup
             Output<DataContainerReference> outputRef1 = new Output<DataContainerReference>();
-            CreateSetupContainerCommand.InvokeAndWait(context, Name, outputRef1);
+            context.InvokeAsync(new CreateSetupContainerCommand { Name = Name, CreatedContainer = outputRef1 }).Wait();
             DataContainerReference outputRef = outputRef1.Get();
             if (outputRef1 != null)
                 CreatedContainer.Set(outputRef);

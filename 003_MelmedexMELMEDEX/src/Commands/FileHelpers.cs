@@ -6,6 +6,7 @@ namespace Melmedex.MELMEDEX.Commands
     using System.Text.RegularExpressions;
     using Melmedex.Core.Commands;
     using Melmedex.Core.DataModel;
+    using Melmedex.Core.DataModel.ProjectSystem;
     using Melmedex.MELMEDEX.Core;
     using Melmedex.MELMEDEX.DataModel;
     using Melmedex.ParameterManager.Queries;

@@ -3,7 +3,6 @@ using System;
 using System.Collections.Generic;
 using System.CodeDom.Compiler;
 using Melmedex.Core.DataModel;
-using Melmedex.Core.DataModel.Commands;
 using Melmedex.Core.ProgressMonitoring;
 using Melmedex.MELMEDEX.Core;
 

@@ -4,7 +4,6 @@ using System.CodeDom.Compiler;
 using System.Globalization;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
-using Melmedex.Core.DataModel.Commands;
 using Melmedex.Core.ProgressMonitoring;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Core.DataSpecs;
@@ -81,7 +80,7 @@ namespace Melmedex.MELMEDEX.Commands
                 "Input file name '{0}' argument is not valid.", this.FilePath));
         DataReference sref = Addin.GetMelmedexDataReferenceFromContainerByType("MapdlSetup", this.SetupContainer);
 
-        var setupDir = Queries.GetUniqueSystemDirectoryNameForContainerQuery.InvokeAndWait(context, sref.Container);
+        var setupDir = ProjectSchematic.Queries.GetUniqueSystemDirectoryNameForContainerQuery.InvokeAndWait(context, sref.Container);
         var setupDirPath = context.Project.FileManager.GetActiveAddinDirectoryPath(setupDir, "MELMEDEX");
         if (!System.IO.Directory.Exists(setupDirPath))
             System.IO.Directory.CreateDirectory(setupDirPath);

@@ -5,7 +5,6 @@ namespace Melmedex.MELMEDEX.Commands
 	using Melmedex.Core.ProgressMonitoring;
 	using Melmedex.Core.DataModel;
 	using System.Diagnostics.CodeAnalysis;
-	using Melmedex.Core.DataModel.Exceptions;
 	using System.Globalization;
 	using Melmedex.MELMEDEX.Core;
 	using Melmedex.MELMEDEX.DataModel;

@@ -1,7 +1,6 @@
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.ProjectSystem;
-using Melmedex.Core.DataModel.UndoRedo;
 using Melmedex.Core.ProgressMonitoring;
 using Melmedex.MELMEDEX.DataModel;
 using Melmedex.MELMEDEX.Core;

@@ -8,24 +8,18 @@ using Melmedex.MELMEDEX.DataModel;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.ProjectSystem;
-using Melmedex.Core.Data;
 using Melmedex.Core.DataSpecs;
 using Melmedex.Core.Locale;
 using Melmedex.Core.ProgressMonitoring;
-using Melmedex.Core.Support;
-using Melmedex.Core.Utilities;
 using Melmedex.Core.Units;
 
 using System.Linq;
 using Melmedex.Addins.Infrastructure.StaticHelpers;
-using Melmedex.Core.Applets;
 using Melmedex.JobManager;
 using Melmedex.ParameterManager;
 using Melmedex.ParameterManager.Data;
 using Melmedex.ParameterManager.Queries;
 using Melmedex.Utilities.Collections;
-using Melmedex.Utilities.Validation;
-using Melmedex.JobManager.Utilities;
 
 namespace Melmedex.MELMEDEX.Commands
 {

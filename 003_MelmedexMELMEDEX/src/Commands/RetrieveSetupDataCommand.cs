@@ -5,10 +5,8 @@ using System.Linq;
 using Melmedex.Addins.Infrastructure.Interfaces;
 using Melmedex.Addins.Infrastructure.StaticHelpers;
 using Melmedex.Core.Commands;
-using Melmedex.Core.Commands.Attributes;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataSpecs;
-using Melmedex.Core.DataSpecs.Attributes;
 using Melmedex.Core.ProgressMonitoring;
 
 namespace Melmedex.MELMEDEX.Commands

@@ -4,11 +4,9 @@ using System.CodeDom.Compiler;
 using Melmedex.MELMEDEX.Core;
 using Melmedex.MELMEDEX.DataModel;
 using Melmedex.Core.Commands;
-using Melmedex.Core.Commands.Attributes;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Core.DataSpecs;
-using Melmedex.Core.DataSpecs.Attributes;
 using Melmedex.Core.ProgressMonitoring;
 
 namespace Melmedex.MELMEDEX.Commands

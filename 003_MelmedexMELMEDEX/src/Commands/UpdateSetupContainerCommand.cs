@@ -1,23 +1,16 @@
 using Melmedex.Core.Commands;
+using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.ProjectSystem;
-using Melmedex.Core.DataModel.Queries;
 using Melmedex.MELMEDEX.DataModel;
 using Melmedex.ProjectSchematic;
 using Melmedex.ProjectSchematic.Update;
 using Melmedex.Core.Locale;
 using Melmedex.Core.DataModel.DataObjects;
 using Melmedex.MELMEDEX.Core;
-using Melmedex.Core.Utils;
 using Melmedex.Addins.Infrastructure;
 using Melmedex.Addins.Infrastructure.Solving.Updating.InformationProviders;
-using Melmedex.Addins.Infrastructure.Solving.CommandHandlers;
 using Melmedex.Addins.Infrastructure.Solving.Queries;
 using Melmedex.Core;
-using Melmedex.Core.Authentication;
-using Melmedex.Core.DataModel.Plugins;
-using Melmedex.Core.Titles;
-using Melmedex.Core.Utils.Delegates;
-using Melmedex.Core.Client;
 using Melmedex.JobManager.Data;
 
 namespace Melmedex.MELMEDEX.Commands
@@ -86,7 +79,7 @@ namespace Melmedex.MELMEDEX.Commands
             // have completed.
             context.ProgressMonitor.CanInterrupt = true;
 
-            RefreshSetupCommand.InvokeAndWait(context, Container);
+            RefreshSetupInvoker.InvokeAndWait(context, Container);
 
             ComponentSolveSettingsEntity solveSettingsEntity = null;
             // The solve settings are read after the refresh so that they reflect the refreshed

@@ -7,12 +7,14 @@ namespace Melmedex.MELMEDEX.Core
     using Melmedex.Core.Commands;
     using Melmedex.Core.DataModel;
     using Melmedex.Core.DataModel.ProjectSystem;
-    using Melmedex.Core.Events;
+    using Melmedex.Core.FileManagement.Queries;
+    using Melmedex.Addins.Infrastructure.Events;
     using Melmedex.Core.Locale;
     using Melmedex.MELMEDEX.Commands;
     using Melmedex.MELMEDEX.DataModel;
     using Melmedex.ParameterManager.Commands;
     using Melmedex.ParameterManager.Queries;
+    using Melmedex.ProjectSchematic.Data;
     using Melmedex.ProjectSchematic.Queries;
 
     /// <summary>
@@ -52,9 +54,9 @@ namespace Melmedex.MELMEDEX.Core
         {
             context.CommandManager.RegisterAllFromExecutingAssembly();
             context.FileTypeRepository.RegisterFileTypeTemplate(MelmedexFileTypes.MelmedexInputFiles, null,
-                Message.Format("MELMEDEX Input File"), null, null, "inp");
+                Message.Format("MELMEDEX Input File"), null, null, new[] { "inp" });
             context.FileTypeRepository.RegisterFileTypeTemplate(MelmedexFileTypes.MELMEDEXFileType, null,
-                Message.Format("MELMEDEX File"), null, null, null);
+                Message.Format("MELMEDEX File"), null, null, new string[0]);
             InitializeAddinCommand.InvokeAndWait(context.CommandManager.RootContext);
             FrameworkEvents.Instance.DesignPointChanged += DesignPointChangedEventHandler.DesignPointChanged;
         }

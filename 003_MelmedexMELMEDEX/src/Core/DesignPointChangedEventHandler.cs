@@ -2,7 +2,7 @@ namespace Melmedex.MELMEDEX.Core
 {
     using System;
     using System.Collections.Generic;
-    using Melmedex.Core.Events;
+    using Melmedex.Addins.Infrastructure.Events;
     using Melmedex.MELMEDEX.Commands;
 
     /// <summary>

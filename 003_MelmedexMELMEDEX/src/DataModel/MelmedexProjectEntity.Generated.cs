@@ -1,4 +1,3 @@
-using Melviren.Utilities;
 using System.ComponentModel;
 
 namespace Melmedex.MELMEDEX.DataModel

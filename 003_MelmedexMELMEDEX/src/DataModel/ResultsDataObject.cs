@@ -7,7 +7,6 @@ namespace Melmedex.MELMEDEX.DataModel
     using Melmedex.Core.DataModel.DataObjects;
     using Melmedex.Core.DataModel.ProjectSystem;
     using Melmedex.Core.DataSpecs;
-    using Melmedex.Core.ObjectModel;
     using Melmedex.Addins.Infrastructure.Interfaces;
     using System;
 

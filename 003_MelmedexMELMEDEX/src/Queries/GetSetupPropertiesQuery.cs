@@ -8,7 +8,6 @@ using Melmedex.Core.DataModel.DataObjects;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Core.DataSpecs;
 using Melmedex.Core.ProgressMonitoring;
-using Melmedex.Core.Util;
 using Melmedex.Addins.Infrastructure.Solving.Queries;
 
 #pragma warning disable 1591

@@ -25,6 +25,9 @@ namespace Melmedex.Addins.Infrastructure.Solving.Data
         public bool IsRunningAsPartOfDesignPointUpdateViaRsm { get; set; }
         public Process Process { get; set; }
 
+        /// <summary>Set while the run goes on without the update waiting for it.</summary>
+        public bool RunInBackground { get; set; }
+
         public bool IsRunning()
         {
             return Process != null && !Process.HasExited;

@@ -47,19 +47,39 @@ namespace Melmedex.Addins.Infrastructure.Solving.SolverTaskObjects
             psi.UseShellExecute = false;
 
             task.Process = Process.Start(psi);
+            task.Process.EnableRaisingEvents = true;
             starter.AfterStartSolverTask(task, startTag, task);
-            task.Process.WaitForExit();
-            int exitCode = task.Process.ExitCode;
-
-            var errors = task.Solvable as ISolverErrorProvider;
-            if (exitCode != 0 && (errors == null || !errors.ShouldIgnoreNonzeroExitCode(new SolverErrorProviderShouldIgnoreData(exitCode, CommandCancellationStatus.NotCancelled))))
+            while (!task.Process.WaitForExit(100))
             {
-                if (errors != null) errors.ThrowDescriptiveErrorForExitCode(exitCode);
-                throw new InvalidOperationException("The solver ended with exit code " + exitCode + ".");
+                if (task.RunInBackground)
+                {
+                    task.Process.Exited += (sender, e) => Finish(task);
+                    return new UpdateState { State = UpdateState.StateCode.RunningInBackground };
+                }
             }
-            ReconnectResults results = task.Solvable.OnTaskReconnect(task, CommandCancellationStatus.NotCancelled);
-            task.Solvable.OnSuccessfulUpdate(task, CommandCancellationStatus.NotCancelled);
-            return new UpdateState { State = results.Succeeded ? UpdateState.StateCode.Succeeded : UpdateState.StateCode.Failed };
+            return Finish(task);
+        }
+
+        /// <summary>Checks the solver's exit code and lets the solvable data object take the results back.</summary>
+        private static UpdateState Finish(SolverTask task)
+        {
+            try
+            {
+                int exitCode = task.Process.ExitCode;
+                var errors = task.Solvable as ISolverErrorProvider;
+                if (exitCode != 0 && (errors == null || !errors.ShouldIgnoreNonzeroExitCode(new SolverErrorProviderShouldIgnoreData(exitCode, CommandCancellationStatus.NotCancelled))))
+                {
+                    if (errors != null) errors.ThrowDescriptiveErrorForExitCode(exitCode);
+                    throw new InvalidOperationException("The solver ended with exit code " + exitCode + ".");
+                }
+                ReconnectResults results = task.Solvable.OnTaskReconnect(task, CommandCancellationStatus.NotCancelled);
+                task.Solvable.OnSuccessfulUpdate(task, CommandCancellationStatus.NotCancelled);
+                return new UpdateState { State = results.Succeeded ? UpdateState.StateCode.Succeeded : UpdateState.StateCode.Failed };
+            }
+            finally
+            {
+                task.Container.Remove(task);
+            }
         }
 
         private sealed class LocalRun : IUadpInformationProvider

@@ -32,19 +32,22 @@ namespace Melmedex.Core.Commands
 
         public CommandAsyncResult InvokeAsync(ICommandBase command) { return Run(command, this); }
 
-        public void InvokeMethodAndWait(DataReference reference, string method, ArgumentDictionary arguments)
+        public object InvokeMethodAndWait(DataReference reference, string method, ArgumentDictionary arguments)
         {
             object target = Project.GetDataObject(reference);
+            DataEntityMethodAttribute entityMethod = ((DataEntityMethodAttribute[])target.GetType().GetCustomAttributes(typeof(DataEntityMethodAttribute), true)).FirstOrDefault(a => a.MethodName == method);
+            if (entityMethod != null) return InvokeEntityMethod(entityMethod.CommandType, reference, arguments);
             MethodInfo info = target.GetType().GetMethod(method);
             if (info == null) throw new MissingMethodException(target.GetType().Name, method);
             object[] values = info.GetParameters().Select(p => arguments.ContainsKey(p.Name) ? arguments[p.Name] : p.ParameterType == typeof(IFullContext) || p.ParameterType.IsAssignableFrom(GetType()) ? this : Type.Missing).ToArray();
             try
             {
-                info.Invoke(target, values);
+                return info.Invoke(target, values);
             }
             catch (TargetInvocationException e)
             {
                 ExceptionDispatchInfo.Capture(e.InnerException).Throw();
+                return null;
             }
         }
 

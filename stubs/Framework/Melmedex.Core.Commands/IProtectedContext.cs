@@ -6,7 +6,7 @@ namespace Melmedex.Core.Commands
     /// <summary>What a command may do beyond a query: take write locks.</summary>
     public interface IProtectedContext : IQueryContext, IWriteLockContainer
     {
-        /// <summary>Calls the named method of the data object, its parameters filled from the arguments by name.</summary>
-        void InvokeMethodAndWait(DataReference reference, string method, ArgumentDictionary arguments);
+        /// <summary>Calls the named method of the data object, its parameters filled from the arguments by name, and gives its result.</summary>
+        object InvokeMethodAndWait(DataReference reference, string method, ArgumentDictionary arguments);
     }
 }

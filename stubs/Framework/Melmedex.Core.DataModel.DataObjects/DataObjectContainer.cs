@@ -42,7 +42,7 @@ namespace Melmedex.Core.DataModel.DataObjects
             lock (objects) return objects.ToList();
         }
 
-        public IEnumerable<T> GetDataObjectsByType<T>() where T : DataObject { return GetAllDataObjects().OfType<T>(); }
+        public IList<T> GetDataObjectsByType<T>() where T : DataObject { return GetAllDataObjects().OfType<T>().ToList(); }
 
         public IDisposable LockForReads() { return new ContainerLock(this); }
 

@@ -13,7 +13,7 @@ namespace Melmedex.Core.DataModel.ProjectSystem
         IEnumerable<DataContainerReference> GetContainers();
         IEnumerable<DataContainerReference> GetContainersByType(string type);
         IEnumerable<DataReference> GetAllDataReferences(DataContainerReference container);
-        IEnumerable<DataReference> GetDataReferencesByType(DataContainerReference container, string type);
+        IList<DataReference> GetDataReferencesByType(DataContainerReference container, string type);
         bool Implements<T>(DataReference reference) where T : class;
         T Bind<T>(DataReference reference) where T : class;
         TypeSpec GetTypeSpec(DataReference reference);

@@ -136,7 +136,7 @@ namespace Melmedex.Core.DataModel.ProjectSystem
             return Objects(container).Select(o => o.GetDataReference()).ToList();
         }
 
-        public IEnumerable<DataReference> GetDataReferencesByType(DataContainerReference container, string type)
+        public IList<DataReference> GetDataReferencesByType(DataContainerReference container, string type)
         {
             return Objects(container).Where(o => o.EntityType == type).Select(o => o.GetDataReference()).ToList();
         }

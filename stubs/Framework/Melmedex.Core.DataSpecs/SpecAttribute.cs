@@ -4,7 +4,7 @@ using System;
 namespace Melmedex.Core.DataSpecs
 {
     /// <summary>Marks a DataObject member as a property of the data model: the project reads and writes it by name.</summary>
-    [AttributeUsage(AttributeTargets.Field | AttributeTargets.Property)]
+    [AttributeUsage(AttributeTargets.Field | AttributeTargets.Property | AttributeTargets.Enum)]
     public partial class SpecAttribute : Attribute
     {
         public SpecAccess Access { get; set; }

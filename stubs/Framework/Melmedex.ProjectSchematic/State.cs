@@ -25,6 +25,8 @@ namespace Melmedex.ProjectSchematic
         Solved,
         Refreshed,
         Updated,
-        eMissing
+        eMissing,
+        UpToDateWithErrors,
+        SolvedWithErrors
     }
 }

@@ -7,7 +7,6 @@ using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Core.DataModel.DataObjects;
-using Melmedex.Core.DataModel.Journaling.ObjectComparing;
 using Melmedex.Core.DataSpecs;
 using Melmedex.Core.ProgressMonitoring;
 

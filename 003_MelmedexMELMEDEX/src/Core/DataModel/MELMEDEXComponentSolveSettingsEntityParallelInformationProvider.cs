@@ -1,11 +1,8 @@
 using Melmedex.Addins.Infrastructure;
 using Melmedex.Addins.Infrastructure.Solving;
 using Melmedex.Addins.Infrastructure.Solving.Updating.InformationProviders;
-using Melmedex.Addins.Infrastructure.Solving.Validation;
-using Melmedex.Addins.Infrastructure.Solving.Validation.CapabilityChecks;
 using Melmedex.Core.Commands;
 using Melmedex.Core.Locale;
-using Melmedex.Core.Progress;
 using Melmedex.JobManager.Data;
 
 

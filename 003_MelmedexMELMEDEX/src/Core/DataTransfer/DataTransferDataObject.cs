@@ -8,7 +8,6 @@ namespace Melmedex.MELMEDEX.Core.DataTransfer
     using Melmedex.Core.DataModel.DataObjects;
     using Melmedex.Core.DataModel.ProjectSystem;
     using Melmedex.Core.DataSpecs;
-    using Melmedex.Core.ObjectModel;
     using System;
     using System.IO;
     using Melmedex.Addins.Infrastructure.StaticHelpers;

@@ -2,8 +2,8 @@ using System.Collections.Generic;
 using Melmedex.Addins.Infrastructure;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
+using Melmedex.Core.DataModel.DataObjects;
 using Melmedex.Core.DataSpecs;
-using Melmedex.Core.Util;
 using Melmedex.MELMEDEX.DataModel;
 namespace Melmedex.MELMEDEX.Core.DataTransfer
 {
@@ -91,7 +91,7 @@ namespace Melmedex.MELMEDEX.Core.DataTransfer
             }
             else
             {
-                DataReferenceSet auxFiles = StaticHelpers.DataModelHelper.GetProperty<DataReferenceSet>(
+                DataReferenceSet auxFiles = Addins.Infrastructure.StaticHelpers.DataModelHelper.GetProperty<DataReferenceSet>(
                     context, dr, "AuxiliaryFiles");
                 foreach (DataReference auxFile in auxFiles)
                 {

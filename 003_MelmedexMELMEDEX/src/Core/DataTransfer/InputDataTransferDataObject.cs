@@ -7,7 +7,6 @@ using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.DataObjects;
 using Melmedex.Core.DataSpecs;
-using Melmedex.Core.Util;
 
 namespace Melmedex.MELMEDEX.Core.DataTransfer
 {
@@ -71,7 +70,7 @@ namespace Melmedex.MELMEDEX.Core.DataTransfer
                 // none.
                 DataReference upstreamDataRef = Melmedex.ProjectSchematic.Queries.GetComponentsForContainerQuery.
                     InvokeAndWait(context, Data.Container, false).First();
-                return StaticHelpers.DataModelHelper.GetProperty<string>(context, upstreamDataRef, "DisplayText");
+                return Addins.Infrastructure.StaticHelpers.DataModelHelper.GetProperty<string>(context, upstreamDataRef, "DisplayText");
             }
             // Without bound data or a container the name is empty, not null.
             return string.Empty;

@@ -5,7 +5,6 @@ using Melmedex.MELMEDEX.DataModel;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.FileManagement.Commands;
-using Melmedex.Core.Util;
 
 namespace Melmedex.MELMEDEX.Core.DataTransfer
 {

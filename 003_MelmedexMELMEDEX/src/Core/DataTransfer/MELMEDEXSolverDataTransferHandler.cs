@@ -3,7 +3,6 @@ using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.DataObjects;
 using Melmedex.Core.DataSpecs;
-using Melmedex.Core.Util;
 using Melmedex.MELMEDEX.DataModel;
 namespace Melmedex.MELMEDEX.Core.DataTransfer
 {

@@ -2,8 +2,8 @@ using System.Collections.Generic;
 using Melmedex.Addins.Infrastructure;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
+using Melmedex.Core.DataModel.DataObjects;
 using Melmedex.Core.DataSpecs;
-using Melmedex.Core.Util;
 using Melmedex.MELMEDEX.DataModel;
 namespace Melmedex.MELMEDEX.Core.DataTransfer
 {
@@ -85,7 +85,7 @@ namespace Melmedex.MELMEDEX.Core.DataTransfer
         {
             //Copy the Parent File DataReferences first.
             RetrieveData(context, dr, workingDir, true);
-            DataReferenceSet auxFiles = StaticHelpers.DataModelHelper.GetProperty<DataReferenceSet>(
+            DataReferenceSet auxFiles = Addins.Infrastructure.StaticHelpers.DataModelHelper.GetProperty<DataReferenceSet>(
                 context, dr, "AuxiliaryFiles");
             // Only the auxiliary copies are recorded here; files copied by the base call do not
             // appear in FileNames.

@@ -4,7 +4,6 @@ using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.DataObjects;
 using Melmedex.Core.DataSpecs;
-using Melmedex.Core.Util;
 using Melmedex.MELMEDEX.DataModel;
 namespace Melmedex.MELMEDEX.Core.DataTransfer
 {
@@ -83,7 +82,7 @@ namespace Melmedex.MELMEDEX.Core.DataTransfer
         /// <param name="workingDir"></param>
         public override void RetrieveData(IFullContext context, DataReference dr, string workingDir)
         {
-            DataReferenceSet auxFiles = StaticHelpers.DataModelHelper.GetProperty<DataReferenceSet>(
+            DataReferenceSet auxFiles = Addins.Infrastructure.StaticHelpers.DataModelHelper.GetProperty<DataReferenceSet>(
                 context, dr, "AuxiliaryFiles");
             // The name list is replaced on each retrieval; old copies are not deleted here.
             fileNames = new List<string>(auxFiles.Count);

@@ -7,7 +7,6 @@ using Melmedex.Core.DataModel.DataObjects;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Core.DataSpecs;
 using Melmedex.Core.ProgressMonitoring;
-using Melmedex.Core.Util;
 using Melmedex.MELMEDEX.DataModel;
 using Melmedex.MELMEDEX.Core;
 using Melmedex.Utilities;

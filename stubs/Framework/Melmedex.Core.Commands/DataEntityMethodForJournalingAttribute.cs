@@ -3,17 +3,19 @@ using System;
 
 namespace Melmedex.Core.Commands
 {
-    /// <summary>Names the command as a method of a container type in journals (container type, method name).</summary>
+    /// <summary>Names the command as a method of an entity type of a container type in journals.</summary>
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
-    public partial class DataContainerMethodForJournalingAttribute : Attribute
+    public partial class DataEntityMethodForJournalingAttribute : Attribute
     {
-        public DataContainerMethodForJournalingAttribute(string containerType, string methodName)
+        public DataEntityMethodForJournalingAttribute(string containerType, string entityType, string methodName)
         {
             ContainerType = containerType;
+            EntityType = entityType;
             MethodName = methodName;
         }
 
         public string ContainerType { get; private set; }
+        public string EntityType { get; private set; }
         public string MethodName { get; private set; }
     }
 }

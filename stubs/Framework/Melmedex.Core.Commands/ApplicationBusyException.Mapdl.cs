@@ -1,10 +1,8 @@
 // Stand-in of the host framework (see README): plain working replacement, written from its callers.
-using Melmedex.Core.DataModel.ProjectSystem;
-
 namespace Melmedex.Core.Commands
 {
-    public interface IExecutionContext
+    public partial class ApplicationBusyException
     {
-        Project Project { get; }
+        public ApplicationBusyException(string message) : base(message) { }
     }
 }

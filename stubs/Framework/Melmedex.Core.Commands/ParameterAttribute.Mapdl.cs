@@ -1,0 +1,10 @@
+// Stand-in of the host framework (see README): plain working replacement, written from its callers.
+namespace Melmedex.Core.Commands
+{
+    public partial class ParameterAttribute
+    {
+        public string ContainerType { get; set; }
+        public string EntityType { get; set; }
+        public object Default { get; set; }
+    }
+}
