@@ -99,6 +99,7 @@ namespace Melmedex.Core.Commands
                 if (member is FieldInfo) ((FieldInfo)member).SetValue(command, argument.Value);
                 else ((PropertyInfo)member).SetValue(command, argument.Value, null);
             }
+            FillMissingOutputs(command, parameters.Values);
             return command;
         }
     }
