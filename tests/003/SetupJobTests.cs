@@ -97,6 +97,44 @@ namespace Melmedex.Tests.P003
         }
 
         [Fact]
+        public void DataSourcesChangedTurnsAnUpstreamSolutionIntoAReferenceFile()
+        {
+            using (var session = new MapdlSession())
+            {
+                DataContainerReference upstream = session.CreateSetup();
+                DataContainerReference downstream = session.Invoke<DataContainerReference>("MAPDL.CreateSetupContainer", "CreatedContainer", "Name", "Downstream");
+                var sources = new Melmedex.ProjectSchematic.SourceContainerDictionary
+                {
+                    { "MAPDLSolution", new System.Collections.Generic.List<DataContainerReference> { upstream } }
+                };
+
+                session.Invoke("MAPDL.DataSourcesChanged", "Container", downstream, "SourceContainers", sources);
+
+                var transfer = session.Project.Bind<Melmedex.MELMEDEX.Core.DataTransfer.DataTransferDataObject>(session.Setup(downstream).ReferenceFiles.Single());
+                Assert.Equal("MAPDLSolution", transfer.TransferType);
+                Assert.Equal(upstream, transfer.UpstreamContainer);
+                Assert.NotEqual(System.Guid.Empty, transfer.Key);
+            }
+        }
+
+        [Fact]
+        public void CleanSetupRemovesRunFilesAndKeepsInputs()
+        {
+            using (var session = new MapdlSession())
+            {
+                DataContainerReference container = session.CreateSetup();
+                session.Invoke("MAPDL.AddInputFile", "SetupContainer", container, "FilePath", session.WriteFile("beam.inp", Model));
+                string workingDirectory = session.WorkingDirectory(container);
+                File.WriteAllText(Path.Combine(workingDirectory, "file.rst"), "results");
+
+                session.Invoke("MAPDL.CleanSetup", "Container", container);
+
+                Assert.False(File.Exists(Path.Combine(workingDirectory, "file.rst")));
+                Assert.True(File.Exists(Path.Combine(workingDirectory, "beam.inp")));
+            }
+        }
+
+        [Fact]
         public void ResetSetupStartsOverWithANewSetup()
         {
             using (var session = new MapdlSession())

@@ -7,7 +7,7 @@ using Melmedex.Addins.Infrastructure.Interfaces;
 namespace Melmedex.MELMEDEX.Commands
 {
 	[Command("AcquireSetupDataConnectionCommand", Namespace = "MAPDL", Exposure = Melmedex.Core.DataSpecs.ExposureLevel.Interface)]
-	public partial class AcquireSetupDataConnectionCommand
+	public partial class AcquireSetupDataConnectionCommand : ICommand
 	{
 		private DataReference entity;	
 		private string dataType;	

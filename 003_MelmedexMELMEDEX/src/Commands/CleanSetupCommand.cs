@@ -13,7 +13,7 @@ using System.IO;
 namespace Melmedex.MELMEDEX.Commands
 {
     [Command("CleanSetup", Namespace = "MAPDL", Exposure = Melmedex.Core.DataSpecs.ExposureLevel.Interface)]
-	public partial class CleanSetupCommand
+	public partial class CleanSetupCommand : ICommand
 	{
 		private DataContainerReference container;	
 

@@ -22,6 +22,7 @@ namespace Melmedex.Core.DataModel.DataObjects
             DataEntityAttribute entity = (DataEntityAttribute)Attribute.GetCustomAttribute(GetType(), typeof(DataEntityAttribute));
             EntityType = entity != null ? entity.Name : GetType().Name;
             Name = container.Add(this);
+            CreateEmptyCollections();
         }
 
         public string Name { get; private set; }
