@@ -7,9 +7,6 @@ namespace Melmedex.Core.Commands
 {
     public partial class CommandContext
     {
-        /// <summary>The session's own context, above the commands running now.</summary>
-        public IFullContext ParentContext { get { return Session.CommandManager.RootContext; } }
-
         /// <summary>
         /// Runs the command an entity type names for a method ([DataEntityMethod]): its Entity
         /// parameter gets the entity, the others the arguments of the same name, and the value of

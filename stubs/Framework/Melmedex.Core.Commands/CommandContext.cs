@@ -26,6 +26,10 @@ namespace Melmedex.Core.Commands
 
         public IFullContext CreateCallbackContext() { return new CommandContext(Session); }
 
+        public IProtectedContext ParentContext { get { return Session.CommandManager.RootContext; } }
+
+        public CommandAsyncResult PretendToInvoke(ICommandBase command) { Session.Journal.Add(command.GetType().FullName); return new CommandAsyncResult(null); }
+
         public ContainerReadLock ContainerReadLock(DataContainerReference container) { return new ContainerReadLock(Project, container); }
 
         public ContainerWriteLock ContainerWriteLock(DataContainerReference container) { return new ContainerWriteLock(Project, container); }

@@ -50,12 +50,6 @@ namespace Melmedex.Core.Commands
             return new ReadOnlyDictionary<string, List<DataContainerReference>>(modified.Get());
         }
 
-        /// <summary>Records the command as run without running it (the stand-in keeps no journal of it).</summary>
-        public static CommandAsyncResult PretendToInvoke(this IFullContext context, ICommandBase command)
-        {
-            return new CommandAsyncResult(null);
-        }
-
         private sealed class SuspendedLock : IDisposable
         {
             private readonly object held;

@@ -7,6 +7,5 @@ namespace Melmedex.Core.Commands
     {
         Session Session { get; }
         IFullContext CreateCallbackContext();
-        IFullContext ParentContext { get; }
     }
 }

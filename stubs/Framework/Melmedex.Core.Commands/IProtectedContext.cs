@@ -8,5 +8,10 @@ namespace Melmedex.Core.Commands
     {
         /// <summary>Calls the named method of the data object, its parameters filled from the arguments by name, and gives its result.</summary>
         object InvokeMethodAndWait(DataReference reference, string method, ArgumentDictionary arguments);
+        /// <summary>The context this one was made from: the session's root context, which is its own parent.</summary>
+        IProtectedContext ParentContext { get; }
+
+        /// <summary>Records the command in the session's journal as run, without running it (what it does has already happened).</summary>
+        CommandAsyncResult PretendToInvoke(ICommandBase command);
     }
 }

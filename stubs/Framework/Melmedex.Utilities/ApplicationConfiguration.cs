@@ -1,26 +1,28 @@
 // Stand-in of the host framework (see README): plain working replacement, written from its callers.
 using System;
+using System.IO;
 
 namespace Melmedex.Utilities
 {
-    /// <summary>The running installation: its version and platform.</summary>
+    /// <summary>Where the installation and the user's data are, read from the environment.</summary>
     public partial class ApplicationConfiguration
     {
-        public static ApplicationConfiguration DefaultConfiguration { get; } = new ApplicationConfiguration();
+        private static readonly ApplicationConfiguration defaultConfiguration = new ApplicationConfiguration();
 
-        /// <summary>The installation's version; installed programs and their AWP_ROOT&lt;version&gt; setting carry its VersionString.</summary>
-        public VersionInfo VersionInfo { get; } = new VersionInfo("181");
+        public ApplicationConfiguration() { PathExpander = new PathExpander(); }
 
-        public bool IsUnix
+        public static ApplicationConfiguration DefaultConfiguration { get { return defaultConfiguration; } }
+
+        public PathExpander PathExpander { get; private set; }
+
+        /// <summary>The installation's root directory (AWP_ROOT).</summary>
+        public string AwpRootEnvironmentVariableValue { get { return Environment.GetEnvironmentVariable("AWP_ROOT") ?? ""; } }
+
+        public string MelmedexApplicationDataDirectoryPath
         {
-            get { return Environment.OSVersion.Platform == PlatformID.Unix || Environment.OSVersion.Platform == PlatformID.MacOSX; }
+            get { return Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "Melmedex"); }
         }
-    }
 
-    public partial class VersionInfo
-    {
-        public VersionInfo(string versionString) { VersionString = versionString; }
-
-        public string VersionString { get; private set; }
+        public string GetTempPath() { return Path.GetTempPath(); }
     }
 }

@@ -2,9 +2,9 @@
 using System.Collections.Generic;
 using Melmedex.Core.DataModel;
 
-namespace Melmedex.ParameterManager.Data
+namespace Melmedex.ParameterManager
 {
-    /// <summary>The entity properties a parameter is bound to: entity, and the names of its properties.</summary>
+    /// <summary>The entities a parameter is defined on, each with its property definitions.</summary>
     public partial class ParameterizedEntityPropertiesCollection : Dictionary<DataReference, List<string>>
     {
     }

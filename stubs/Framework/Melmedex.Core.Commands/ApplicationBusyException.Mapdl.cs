@@ -1,8 +1,0 @@
-// Stand-in of the host framework (see README): plain working replacement, written from its callers.
-namespace Melmedex.Core.Commands
-{
-    public partial class ApplicationBusyException
-    {
-        public ApplicationBusyException(string message) : base(message) { }
-    }
-}
