@@ -8,4 +8,6 @@ export MONO_IOMAP=all
 # them at its stand-in, built next to Host.exe.
 export AUTODYN_DEBUG_LOCATION="${AUTODYN_DEBUG_LOCATION:-$PWD/stubs/Host/bin/Debug/autodyn.exe}"
 export MELMEDEX_SYSDIR="${MELMEDEX_SYSDIR:-linx64}"
+# The MELMEDEX solver program is found under AWP_ROOT<version>: point it at its stand-in.
+export AWP_ROOT181="${AWP_ROOT181:-$PWD/stubs/MelmedexSolver/bin/Debug}"
 exec mono stubs/Host/bin/Debug/Host.exe "$@"
