@@ -19,8 +19,8 @@ using Melmedex.ProjectSchematic.Queries;
 using Melmedex.Utilities;
 using Melmedex.UI.Standard;
 using System.Collections.ObjectModel;
+using static Melmedex.MELMEDEX.DataModel.SetupDataObject;
 using Melmedex.Core.Preference.Queries;
-using Melmedex.Core.Components.Validation;
 using System.Collections.Generic;
 using Melmedex.Core.FileManagement;
 using Melmedex.UI.Toolkit;
@@ -354,7 +354,7 @@ namespace Melmedex.MELMEDEX.GUI
                 // before the next starts.
                 foreach( string path in paths )
                 {
-                    LoadResultFileCommand.InvokeAndWait( context.CommandContext, dataContainerReference, path);
+                    AddFileInvoker.InvokeAndWait( context.CommandContext, dataContainerReference, path);
                 }
             }
         }
@@ -799,7 +799,7 @@ namespace Melmedex.MELMEDEX.GUI
                 dataContainerReference = Core.Addin.GetMelmedexDataContainerReferenceByContainerType( AddinConstants.ContainerDataReferenceMelmedexSetup, context.CommandContext, systemReference );
             }
             // A single file is loaded per recent entry, unlike the multi-select Browse operation.
-            LoadResultFileCommand.InvokeAndWait( context.CommandContext, dataContainerReference, path );
+            AddFileInvoker.InvokeAndWait( context.CommandContext, dataContainerReference, path );
         }
 
         /// <summary>

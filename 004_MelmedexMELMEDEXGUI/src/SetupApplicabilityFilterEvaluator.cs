@@ -8,7 +8,6 @@ using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.DataObjects;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Core.DataSpecs;
-using Melmedex.Core.Logging.Debug;
 using Melmedex.JobManager.Data;
 using Melmedex.ParameterManager;
 using Melmedex.Utilities;
@@ -26,7 +25,7 @@ namespace Melmedex.MELMEDEX.GUI
     {
         protected override ContainerKey ContainerKey
         {
-            get { return Addin.MelmedexMagicKey; }
+            get { return Core.Addin.MelmedexMagicKey; }
         }
 
         protected override IEnumerable<ApplicabilityFilter> RegisterApplicabilityFilters()

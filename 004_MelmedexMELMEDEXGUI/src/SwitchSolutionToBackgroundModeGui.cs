@@ -6,7 +6,6 @@ using Melmedex.Addins.Infrastructure.StaticHelpers;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.UI.Attributes;
-using Melmedex.UI.Views.Nav;
 
 namespace Melmedex.MELMEDEX.GUI
 {
@@ -25,7 +24,7 @@ namespace Melmedex.MELMEDEX.GUI
         /// </summary>
         protected override ContainerKey ContainerKey
         {
-            get { return Addin.MelmedexMagicKey; }
+            get { return Core.Addin.MelmedexMagicKey; }
         }
 
         /// <summary>

@@ -1,8 +1,6 @@
 using Melmedex.MELMEDEX.Commands;
 using Melmedex.MELMEDEX.DataModel;
-using Melmedex.Application.Interfaces.Framework;
 using Melmedex.Core.DataModel;
-using Melmedex.Core.Services.Selections;
 using Melmedex.UI.Views;
 using Melmedex.Core.Commands;
 using Melmedex.Core.Events;
@@ -18,10 +16,8 @@ using System.Linq;
 using Melmedex.ParameterManager.Data;
 using Melmedex.Addins.Infrastructure.StaticHelpers;
 using Melmedex.Core.Units;
-using Melmedex.Utilities.Table;
 using TableModel = Melmedex.UI.Views.TableModel;
 using Melmedex.Addins.Infrastructure.Events;
-using Melmedex.Application.Interfaces.SelectionInformation;
 using Melmedex.Core.DataModel.ProjectSystem;
 
 namespace Melmedex.MELMEDEX.GUI
@@ -226,7 +222,7 @@ namespace Melmedex.MELMEDEX.GUI
                     // The value must parse as "True" or "False"; any other text makes bool.Parse
                     // throw.
                     if (bool.Parse(value))
-                        PublishMapdlParameterCommand.InvokeAndWait(CurrentContext.AsCommandContext, currentRef, parameter.BaseName, false);
+                        PublishMapdlParameterInvoker.InvokeAndWait(CurrentContext.AsCommandContext, currentRef, parameter.BaseName, false);
 
                     return true;
                 }
@@ -237,7 +233,7 @@ namespace Melmedex.MELMEDEX.GUI
                         UnpublishMapdlParameterCommand.InvokeAndWait(CurrentContext.AsCommandContext, currentRef, parameter.BaseName);
 
                     if (bool.Parse(value))
-                        PublishMapdlParameterCommand.InvokeAndWait(CurrentContext.AsCommandContext, currentRef, parameter.BaseName, true);
+                        PublishMapdlParameterInvoker.InvokeAndWait(CurrentContext.AsCommandContext, currentRef, parameter.BaseName, true);
 
                     return true;
                 }

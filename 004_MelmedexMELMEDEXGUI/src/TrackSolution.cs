@@ -1,5 +1,4 @@
 using Melmedex.Addins.Infrastructure.StaticHelpers;
-using Melmedex.Application.Interfaces.SelectionInformation;
 using Melmedex.MELMEDEX.Queries;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel.ProjectSystem;
@@ -11,9 +10,6 @@ using System.Diagnostics;
 using System.IO;
 using System.Security.Permissions;
 using Melmedex.Utilities;
-using Melmedex.Core.AddinSystem.Attributes;
-using Melmedex.Core.AddinSystem;
-using Melmedex.Core.Services.Selections;
 
 namespace Melmedex.MELMEDEX.GUI
 {

@@ -5,6 +5,12 @@ namespace Melmedex.Addins.Infrastructure.Events
 {
     public partial class FrameworkEvents
     {
+        public event EventHandler<FrameworkEventArgs> EntitiesCreated;
+        public event EventHandler<FrameworkEventArgs> EntitiesDeleted;
+
+        /// <summary>The GUI's own framework events.</summary>
+        public UIFrameworkEvents UIEvents { get; } = new UIFrameworkEvents();
+
         /// <summary>Raised when the project's current design point has changed.</summary>
         public event EventHandler<FrameworkEventArgs> DesignPointChanged;
 
@@ -16,6 +22,16 @@ namespace Melmedex.Addins.Infrastructure.Events
         public void OnEntityModified(FrameworkEventArgs e)
         {
             if (EntityModified != null) EntityModified(this, e);
+        }
+    }
+
+    public partial class UIFrameworkEvents
+    {
+        public event EventHandler<FrameworkEventArgs> ViewCoordinateMapChanged;
+
+        public void OnViewCoordinateMapChanged(FrameworkEventArgs e)
+        {
+            if (ViewCoordinateMapChanged != null) ViewCoordinateMapChanged(this, e);
         }
     }
 }

@@ -5,6 +5,9 @@ namespace Melmedex.Core.DataModel
 {
     public partial class DataReference
     {
+        /// <summary>True while the project still holds the data object.</summary>
+        public bool IsAlive { get { return Melmedex.Core.Framework.Session.Current.Project.TryBind<object>(this) != null; } }
+
         public T GetProperty<T>(IQueryContext context, string property)
         {
             return context.GetProperty<T>(this, property);

@@ -5,6 +5,7 @@ namespace Melmedex.ParameterManager.Data
     {
         Input,
         Output,
+        AssignAndOutput,
         Reserved
     }
 }

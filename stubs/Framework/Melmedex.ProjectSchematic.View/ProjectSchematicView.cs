@@ -8,11 +8,9 @@ namespace Melmedex.ProjectSchematic.View
     {
         public ProjectSchematicView()
         {
-            Workspace = new Workspace();
             Images = new Dictionary<string, string> { { "busy", "busy" } };
         }
 
-        public Workspace Workspace { get; private set; }
         public Dictionary<string, string> Images { get; private set; }
     }
 }

@@ -9,6 +9,18 @@ namespace Melmedex.UI.Attributes
     {
         None = 0,
         WorkbenchProject = 1,
-        WorkbenchTreeSelection = 2
+        WorkbenchTreeSelection = 2,
+        SingleWorkspaceSelection = 4,
+        SchematicView = 8,
+        ProjectExist = 16,
+        TargetRequired = 32,
+        View3d = 64,
+        ToolbarButton = 128,
+        SystemSchematicSelected = 256,
+        RibbonButton = 512,
+        NonmodalWindow = 1024,
+        MenuItem = 2048,
+        InSchematicView = 4096,
+        InAnySchematicView = 8192
     }
 }

@@ -60,6 +60,7 @@ namespace Melmedex.UI
 
         public void InvokeOperation(Type operation)
         {
+            Validator.CheckOperation(operation);
             IGuiOperation instance = (IGuiOperation)Activator.CreateInstance(operation);
             instance.Invoke(new GuiOperationContext(View, Session.Current.CommandManager.RootContext));
         }

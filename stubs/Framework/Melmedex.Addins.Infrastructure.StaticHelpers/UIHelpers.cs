@@ -2,9 +2,10 @@
 using System.Collections.Generic;
 using System.Linq;
 using Melmedex.Core.DataModel.ProjectSystem;
+using Melmedex.UI;
 using Melmedex.UI.Toolkit;
 
-namespace Melmedex.UI
+namespace Melmedex.Addins.Infrastructure.StaticHelpers
 {
     public static partial class UIHelpers
     {

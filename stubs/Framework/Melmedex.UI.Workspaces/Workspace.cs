@@ -2,9 +2,9 @@
 using System;
 using System.Collections.Generic;
 
-namespace Melmedex.ProjectSchematic.View
+namespace Melmedex.UI.Workspaces
 {
-    /// <summary>The status bar: one message per key, printed as it changes.</summary>
+    /// <summary>The workspace's status bar: one message per key, printed as it changes.</summary>
     public partial class Workspace
     {
         private readonly Dictionary<string, string> status = new Dictionary<string, string>();

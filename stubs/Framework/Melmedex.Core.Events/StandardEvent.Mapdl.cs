@@ -1,0 +1,9 @@
+// Stand-in of the host framework (see README): plain working replacement, written from its callers.
+namespace Melmedex.Core.Events
+{
+    public partial class StandardEvent : IEvent
+    {
+        public string Topic { get; set; }
+        public string Name { get; set; }
+    }
+}

@@ -1,0 +1,68 @@
+// Stand-in of the host framework (see README): plain working replacement, written from its callers.
+using System.Collections.Generic;
+
+namespace Melmedex.UI.Views
+{
+    /// <summary>The model of a table view: its rows, columns and cells.</summary>
+    public abstract partial class TableModel : ViewModel
+    {
+        public abstract List<Row> GetRows();
+
+        public abstract List<Column> GetColumns();
+
+        public abstract TableCellInfo GetCellData(Row row, Column column);
+
+        public virtual bool SetCellValue(Row row, Column column, string value) { return false; }
+
+        protected static TableCellInfo CreateEmptyReadOnlyCell() { return new TableCellInfo(string.Empty, true); }
+    }
+
+    public partial class Row
+    {
+        public enum RowStyle { NORMAL, READ_ONLY }
+
+        public Row(string label, int index) : this(label, index, RowStyle.NORMAL) { }
+
+        public Row(string label, int index, RowStyle style)
+        {
+            Label = label;
+            Index = index;
+            Style = style;
+        }
+
+        public string Label { get; private set; }
+        public int Index { get; private set; }
+        public RowStyle Style { get; private set; }
+    }
+
+    public partial class Column
+    {
+        public enum ColumnSortingMethod { Case_Sensitive, Case_Insensitive }
+
+        public Column(string label, int index)
+        {
+            Label = label;
+            Index = index;
+        }
+
+        public string Label { get; private set; }
+        public int Index { get; private set; }
+        public ColumnSortingMethod SortingMethod { get; set; }
+        public bool IsSortable { get; set; }
+    }
+
+    /// <summary>A cell's value and whether it is read-only.</summary>
+    public partial class TableCellInfo
+    {
+        public TableCellInfo(object value) : this(value, false) { }
+
+        public TableCellInfo(object value, bool isReadOnly)
+        {
+            Value = value;
+            IsReadOnly = isReadOnly;
+        }
+
+        public object Value { get; private set; }
+        public bool IsReadOnly { get; private set; }
+    }
+}

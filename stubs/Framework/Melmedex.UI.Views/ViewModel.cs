@@ -1,0 +1,39 @@
+// Stand-in of the host framework (see README): plain working replacement, written from its callers.
+using System;
+using System.Collections.Generic;
+using Melmedex.Core.Events;
+
+namespace Melmedex.UI.Views
+{
+    public enum ViewModelEvent
+    {
+        UPDATE
+    }
+
+    /// <summary>What a view shows; the views that show it follow its notifications.</summary>
+    public abstract partial class ViewModel : IEventObserver
+    {
+        public event EventHandler<ViewModelEventArgs> Changed;
+
+        public string Label { get; set; }
+
+        /// <summary>Events of the GUI the model subscribed to (none are handled by default).</summary>
+        public virtual void Receive(IEvent eventInformation) { }
+
+        public void NotifyObservers(ViewModelEvent modelEvent)
+        {
+            if (Changed != null) Changed(this, new ViewModelEventArgs(modelEvent));
+        }
+
+        protected virtual void SaveForContext(View view, IDictionary<string, object> dict) { }
+
+        protected virtual void RestoreContext(View view, IDictionary<string, object> dict) { }
+    }
+
+    public partial class ViewModelEventArgs : EventArgs
+    {
+        public ViewModelEventArgs(ViewModelEvent modelEvent) { Event = modelEvent; }
+
+        public ViewModelEvent Event { get; private set; }
+    }
+}

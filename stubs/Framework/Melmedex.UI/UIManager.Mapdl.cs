@@ -1,0 +1,19 @@
+// Stand-in of the host framework (see README): plain working replacement, written from its callers.
+using System.Collections.Generic;
+using Melmedex.Core.Events;
+using Melmedex.UI.Workspaces;
+
+namespace Melmedex.UI
+{
+    public partial class UIManager
+    {
+        /// <summary>The GUI's events (selection, layout, tabs), for the observers the add-ins subscribe.</summary>
+        public EventManager EventManager { get; } = new EventManager();
+
+        public object ActiveWindow { get { return MainWindow; } }
+
+        public IEnumerable<Workspace> AllWorkspaces { get { return new[] { Workspace.Default }; } }
+
+        public Workspace GetActiveWorkspace() { return Workspace.Default; }
+    }
+}
