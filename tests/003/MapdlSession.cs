@@ -23,6 +23,7 @@ namespace Melmedex.Tests.P003
             System.IO.Directory.CreateDirectory(Directory);
             Environment.SetEnvironmentVariable("MELMEDEX_PROJECT_DIR", Path.Combine(Directory, "project"));
             Session.Current = new Session();
+            AddinManager.LoadAddinObject(new Melmedex.ProjectSchematic.ProjectSchematicAddin());
             AddinManager.LoadAddinObject(addin);
             Context = Session.Current.CommandManager.RootContext;
         }

@@ -57,6 +57,20 @@ namespace Melmedex.MELMEDEX.Core
                 Message.Format("MELMEDEX Input File"), null, null, new[] { "inp" });
             context.FileTypeRepository.RegisterFileTypeTemplate(MelmedexFileTypes.MELMEDEXFileType, null,
                 Message.Format("MELMEDEX File"), null, null, new string[0]);
+            context.TemplateRepository.AddComponentTemplate("MELMEDEXSetupCellTemplate")
+                .SetCreatingCommand(typeof(CreateSetupContainerCommand))
+                .SetUpdateCommand(typeof(UpdateSetupContainerCommand))
+                .SetRefreshCommand(typeof(RefreshSetupCommand))
+                .SetCleanCommand(typeof(CleanSetupCommand))
+                .SetDuplicateContainerCommand(typeof(DuplicateSetupCommand))
+                .SetDeletingCommand(typeof(DeletingSetupCommand))
+                .SetDataSourceListChangedCommand(typeof(DataSourcesChangedCommand))
+                .SetCanUseTransferDataQuery(typeof(Melmedex.MELMEDEX.Queries.CanUseTransferData))
+                .SetComponentStatusQuery(typeof(Melmedex.MELMEDEX.Queries.GetSetupState))
+                .SetComponentPropertyDataQuery(typeof(Melmedex.MELMEDEX.Queries.GetSetupPropertiesQuery));
+            // The GUI add-in knows the system by its name "APDL".
+            context.TemplateRepository.AddSystemTemplate("APDL").SetSystemType("MELMEDEX")
+                .AddComponentGroup(new[] { Message.Format("Setup") }, new[] { "MELMEDEXSetupCellTemplate" });
             InitializeAddinCommand.InvokeAndWait(context.CommandManager.RootContext);
             FrameworkEvents.Instance.DesignPointChanged += DesignPointChangedEventHandler.DesignPointChanged;
         }

@@ -42,8 +42,8 @@ namespace Melmedex.ProjectSchematic.Commands
                 ComponentTemplateRecord component = context.Session.TemplateRepository.ComponentTemplates[componentName];
                 Output<DataContainerReference> created = new Output<DataContainerReference>();
                 ICommandBase create = (ICommandBase)Activator.CreateInstance(component.CreatingCommand);
-                component.CreatingCommand.GetField("Name").SetValue(create, componentName);
-                component.CreatingCommand.GetField("CreatedContainer").SetValue(create, created);
+                SetParameter(create, "Name", componentName);
+                SetParameter(create, "CreatedContainer", created);
                 context.InvokeAsync(create).Wait();
                 system.ContainsContainers.Add(created.Get());
                 ComponentEntity cell = new ComponentEntity(componentName, created.Get(), schematic);
@@ -57,6 +57,14 @@ namespace Melmedex.ProjectSchematic.Commands
             CreateSystemFromTemplateCommand command = new CreateSystemFromTemplateCommand { Template = template.BaseName, Name = name, System = new Output<DataReference>() };
             context.InvokeAsync(command).Wait();
             return command.System.Get();
+        }
+
+        /// <summary>Sets the creating command's parameter, a field or a property.</summary>
+        private static void SetParameter(ICommandBase command, string name, object value)
+        {
+            var field = command.GetType().GetField(name);
+            if (field != null) field.SetValue(command, value);
+            else command.GetType().GetProperty(name).SetValue(command, value, null);
         }
     }
 }
