@@ -47,7 +47,7 @@ namespace Melmedex.Addins.Infrastructure.Solving.Queries
         public void Execute(IQueryContext context)
         {
             var container = (DataObjectContainer)context.Project.GetContainerObject(Container, "query");
-            Output.SetIfNotNull(Settings, GetComponentSettingsForRsmDpUpdateDataReference(context, container, "ComponentSettingsForRsmDpUpdate"));
+            Output.SetIfNotNull(Settings, GetComponentSettingsForRsmDpUpdateDataReference(context, container, "ExtendedComponentSettingsForRsmDpUpdate"));
         }
 
         public static DataReference GetComponentSettingsForRsmDpUpdateDataReference(IQueryContext context, DataObjectContainer container, string entityType)

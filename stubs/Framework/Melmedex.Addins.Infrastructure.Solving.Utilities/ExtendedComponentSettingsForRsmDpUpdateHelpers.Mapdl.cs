@@ -10,7 +10,7 @@ namespace Melmedex.Addins.Infrastructure.Solving.Utilities
         /// <summary>The settings for design point updates through the remote solve manager are hidden unless such an update runs (never in the stand-in).</summary>
         public static ApplicabilityFilter CreateHideExtendedComponentSettingsForRsmDpUpdateWhenNotDesignPointUpdateViaRsm()
         {
-            return new ApplicabilityFilter("ComponentSettingsForRsmDpUpdate", o => true, (key, entity, state) => entity,
+            return new ApplicabilityFilter("ExtendedComponentSettingsForRsmDpUpdate", o => true, (key, entity, state) => entity,
                 s => s.Exposure = ExposureLevel.Hidden, new List<string>());
         }
     }

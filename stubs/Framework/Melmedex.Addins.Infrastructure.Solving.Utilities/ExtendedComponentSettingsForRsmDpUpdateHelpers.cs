@@ -7,15 +7,15 @@ namespace Melmedex.Addins.Infrastructure.Solving.Utilities
     /// <summary>Creates the entity holding a component's settings for design point updates through the remote solve manager.</summary>
     public static partial class ExtendedComponentSettingsForRsmDpUpdateHelpers
     {
-        public static ComponentSettingsForRsmDpUpdate CreateNewInstance(DataObjectContainer container)
+        public static ExtendedComponentSettingsForRsmDpUpdate CreateNewInstance(DataObjectContainer container)
         {
-            return new ComponentSettingsForRsmDpUpdate("ComponentSettingsForRsmDpUpdate", container);
+            return new ExtendedComponentSettingsForRsmDpUpdate("ExtendedComponentSettingsForRsmDpUpdate", container);
         }
     }
 
-    [DataEntity("ComponentSettingsForRsmDpUpdate")]
-    public partial class ComponentSettingsForRsmDpUpdate : DataObject
+    [DataEntity("ExtendedComponentSettingsForRsmDpUpdate")]
+    public partial class ExtendedComponentSettingsForRsmDpUpdate : DataObject
     {
-        public ComponentSettingsForRsmDpUpdate(string name, DataObjectContainer container) : base(name, container) { }
+        public ExtendedComponentSettingsForRsmDpUpdate(string name, DataObjectContainer container) : base(name, container) { }
     }
 }
