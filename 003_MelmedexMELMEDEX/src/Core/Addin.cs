@@ -71,6 +71,7 @@ namespace Melmedex.MELMEDEX.Core
             // The GUI add-in knows the system by its name "APDL".
             context.TemplateRepository.AddSystemTemplate("APDL").SetSystemType("MELMEDEX")
                 .AddComponentGroup(new[] { Message.Format("Setup") }, new[] { "MELMEDEXSetupCellTemplate" });
+            new Migration.QuaveVelMigrator().RegisterMigrationHandlers(context);
             InitializeAddinCommand.InvokeAndWait(context.CommandManager.RootContext);
             FrameworkEvents.Instance.DesignPointChanged += DesignPointChangedEventHandler.DesignPointChanged;
         }

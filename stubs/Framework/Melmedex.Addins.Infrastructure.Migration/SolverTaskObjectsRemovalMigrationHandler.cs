@@ -1,0 +1,28 @@
+// Stand-in of the host framework (see README): plain working replacement, written from its callers.
+using System.Linq;
+using Melmedex.Addins.Infrastructure.Solving.Data;
+using Melmedex.Addins.Infrastructure.Solving.Utilities;
+using Melmedex.Core.Addins;
+using Melmedex.Core.DataModel.DataObjects;
+using Melmedex.Core.DataModel.ProjectSystem;
+using Melmedex.Core.Persistence;
+
+namespace Melmedex.Addins.Infrastructure.Migration
+{
+    /// <summary>Removes the solver task objects saved in containers of the type; a loaded project runs no task.</summary>
+    public partial class SolverTaskObjectsRemovalMigrationHandler : IPostMigrationStep
+    {
+        public SolverTaskObjectsRemovalMigrationHandler(string containerType) { ContainerType = containerType; }
+
+        public string ContainerType { get; private set; }
+
+        public void Migrate(PersistenceContext context, PersistenceScope scope, PersistableAddinBase persistableAddin, ContainerKey containerKey)
+        {
+            foreach (DataContainerReference reference in context.Project.GetContainersByType(ContainerType))
+            {
+                DataObjectContainer container = context.Project.GetContainerObject(reference, containerKey);
+                container.DeleteDataObjects(container.GetDataObjectsByType<SolverTask>().Cast<DataObject>());
+            }
+        }
+    }
+}

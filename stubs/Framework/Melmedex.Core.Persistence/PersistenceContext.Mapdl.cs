@@ -1,0 +1,11 @@
+// Stand-in of the host framework (see README): plain working replacement, written from its callers.
+using Melmedex.Core.Commands;
+using Melmedex.Core.Framework;
+
+namespace Melmedex.Core.Persistence
+{
+    public partial class PersistenceContext
+    {
+        public IFullContext CommandContext { get { return Session.Current.CommandManager.RootContext; } }
+    }
+}
