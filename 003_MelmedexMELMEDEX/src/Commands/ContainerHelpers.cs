@@ -74,8 +74,7 @@ namespace Melmedex.MELMEDEX.Commands
                     setupObj.GPUAccelerator = SetupDataObject.GPUAcceleratorEnum.None;
                     break;
                 case "AMD":     // AMD
-                    //If beta is not available, use AMD GPU 1
-                    setupObj.GPUAccelerator = showBetaOptions ? SetupDataObject.GPUAcceleratorEnum.Amd : SetupDataObject.GPUAcceleratorEnum.Amd;
+                    setupObj.GPUAccelerator = SetupDataObject.GPUAcceleratorEnum.Amd;
                     break;
                 case "NVIDIA":  // NVIDIA
                     setupObj.GPUAccelerator = SetupDataObject.GPUAcceleratorEnum.NVIDIA;
