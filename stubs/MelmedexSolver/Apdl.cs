@@ -1,8 +1,8 @@
 // Stand-in of the MELMEDEX solver program: the part of its command language that the add-in's
 // generated scripts and plain input files use. Parameters (NAME = expression, *SET, LPVAR locks a
 // value given by the driver), *GET of the routine level and interactive flag, *IF/*ELSEIF/*ELSE/*ENDIF,
-// /INPUT of further files, /OUTPUT redirection, *VWRITE with Fortran formats, /CLEAR. Other commands
-// are accepted and echoed.
+// /INPUT of further files, /OUTPUT redirection, *VWRITE with Fortran formats, /CLEAR, /WAIT (seconds).
+// Other commands are accepted and echoed.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -165,6 +165,9 @@ namespace Melmedex.Stubs.Solver
                 case "/CLEAR":
                     parameters.Clear();
                     locked.Clear();
+                    break;
+                case "/WAIT":
+                    System.Threading.Thread.Sleep((int)(Evaluate(fields[1]) * 1000));
                     break;
             }
             output.WriteLine(" {0}", text);

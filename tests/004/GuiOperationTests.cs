@@ -107,6 +107,33 @@ namespace Melmedex.Tests.P004
         }
 
         [Fact]
+        public void SwitchToBackgroundModeLetsTheUpdateReturnWhileTheSolverRunsAndAbortStopsIt()
+        {
+            DataContainerReference container;
+            DataReference input;
+            using (var session = Start(out container, out input))
+            {
+                session.Invoke("MAPDL.AddInputFile", "SetupContainer", container, "FilePath", session.WriteFile("slow.inp", "/WAIT,30\n"));
+                var update = System.Threading.Tasks.Task.Run(() =>
+                    session.Invoke<Melmedex.ProjectSchematic.UpdateState>("MAPDL.UpdateSetup_", "UpdateState", "Container", container));
+                for (int i = 0; i < 100 && !session.Invoke<bool>("MAPDL.IsMelmedexRunning", "IsRunning", "Container", container); i++)
+                    System.Threading.Thread.Sleep(100);
+
+                session.Invoke("MAPDL.SwitchToBackgroundMode", "Container", container);
+                Assert.Equal(Melmedex.ProjectSchematic.UpdateState.StateCode.RunningInBackground, update.Result.State);
+                Assert.True(session.Invoke<bool>("MAPDL.IsMelmedexRunning", "IsRunning", "Container", container));
+
+                // The setup cell's "Abort Update", as the host's menu runs it.
+                Melmedex.UI.UIManager.Instance.View.Selected.Clear();
+                Melmedex.UI.UIManager.Instance.View.Selected.Add(container);
+                Melmedex.UI.UIManager.Instance.InvokeOperation(Melmedex.UI.UIManager.Instance.FindOperation("Abort Update"));
+                Melmedex.UI.UIManager.Instance.View.Selected.Clear();
+
+                Assert.False(session.Invoke<bool>("MAPDL.IsMelmedexRunning", "IsRunning", "Container", container));
+            }
+        }
+
+        [Fact]
         public void AbortAndTrackSolutionShowOnlyWhileASolveRuns()
         {
             DataContainerReference setup;

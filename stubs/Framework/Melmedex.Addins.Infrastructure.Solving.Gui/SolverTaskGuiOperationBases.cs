@@ -44,6 +44,7 @@ namespace Melmedex.Addins.Infrastructure.Solving.Gui
             if (task == null) return;
             task.Solvable.OnTaskAborted(context.CommandContext, task, task);
             task.Process.Kill();
+            task.Process.WaitForExit();
         }
     }
 

@@ -8,6 +8,8 @@ using Melmedex.Addins.Infrastructure.Solving.Data;
 using Melmedex.Addins.Infrastructure.Solving.Interfaces;
 using Melmedex.Addins.Infrastructure.Solving.Sec;
 using Melmedex.Core.Commands;
+using Melmedex.Core.Events;
+using Melmedex.Core.Messaging;
 using Melmedex.JobManager.Data;
 using Melmedex.ProjectSchematic;
 using Melmedex.ProjectSchematic.Update;
@@ -53,11 +55,24 @@ namespace Melmedex.Addins.Infrastructure.Solving.SolverTaskObjects
             {
                 if (task.RunInBackground)
                 {
-                    task.Process.Exited += (sender, e) => Finish(task);
+                    task.Process.Exited += (sender, e) => FinishInBackground(task);
                     return new UpdateState { State = UpdateState.StateCode.RunningInBackground };
                 }
             }
             return Finish(task);
+        }
+
+        /// <summary>Finishes a run that went on in the background; its failure becomes a message for the user.</summary>
+        private static void FinishInBackground(SolverTask task)
+        {
+            try
+            {
+                Finish(task);
+            }
+            catch (Exception e)
+            {
+                EventManager.FrameworkInstance.PublishAndWait(new StandardMessageEvent(MessageType.Error, e.Message, "Solver", string.Empty, null));
+            }
         }
 
         /// <summary>Checks the solver's exit code and lets the solvable data object take the results back.</summary>
