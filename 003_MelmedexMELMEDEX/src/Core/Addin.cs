@@ -1,7 +1,5 @@
 namespace Melmedex.MELMEDEX.Core
 {
-    using System;
-    using System.Collections.Generic;
     using System.Linq;
     using Melmedex.Core.Addins;
     using Melmedex.Core.Commands;
@@ -18,8 +16,9 @@ namespace Melmedex.MELMEDEX.Core
     using Melmedex.ProjectSchematic.Queries;
 
     /// <summary>
-    /// Entry point of the MELMEDEX core add-in: registers its commands and file types, and holds the
-    /// helpers its commands share to find the setup of a container and the container of a system.
+    /// Entry point of the MELMEDEX core add-in: registers its commands, file types, the setup cell
+    /// and APDL system templates and its migration handlers, and holds the helpers its commands share
+    /// to find the setup of a container and the container of a system.
     /// </summary>
     public class Addin : AddinBase
     {
