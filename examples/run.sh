@@ -12,4 +12,6 @@ export MELMEDEX_SYSDIR="${MELMEDEX_SYSDIR:-linx64}"
 export AWP_ROOT="${AWP_ROOT:-$PWD/stubs/Host/bin/Debug}"
 # The Fluent add-in launches FLUENT_WB_ROOT/bin/fluent: the stand-in solver's launcher, built next to Host.exe.
 export FLUENT_WB_ROOT="${FLUENT_WB_ROOT:-$PWD/stubs/Host/bin/Debug}"
+# The MELMEDEX solver program is found under AWP_ROOT<version>: point it at its stand-in.
+export AWP_ROOT181="${AWP_ROOT181:-$PWD/stubs/MelmedexSolver/bin/Debug}"
 exec mono stubs/Host/bin/Debug/Host.exe "$@"

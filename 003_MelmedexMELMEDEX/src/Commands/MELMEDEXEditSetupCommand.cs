@@ -1,7 +1,6 @@
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.ProjectSystem;
-using Melmedex.Core.DataModel.UndoRedo;
 using Melmedex.Core.ProgressMonitoring;
 using Melmedex.MELMEDEX.DataModel;
 using Melmedex.MELMEDEX.Core;
@@ -68,13 +67,13 @@ namespace Melmedex.MELMEDEX.Commands
                     LoadInputFiles = true;
                 }
 
-                Connection connection = ConnectionHelper.RetrieveConnection(context, Interactive ? UIMode.Interactive : UIMode.Noninteractive, ConnectionMode.Server, LoadInputFiles, setup);
+                Connection connection = ConnectionHelper.RetrieveConnection(context, Interactive ? UIMode.GUI : UIMode.Batch, ConnectionMode.Server, LoadInputFiles, setup);
 
                 // handle when application was closed
                 connection.ConnectionTerminated += Connection_ConnectionTerminated;
 
                 cachedCommandContext = context;
-                connection.RunMELMEDEX();
+                connection.RunMELMEDEX(null, null);
 
                 if (LoadInputFiles)
                 {

@@ -1,23 +1,16 @@
 using Melmedex.Core.Commands;
+using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.ProjectSystem;
-using Melmedex.Core.DataModel.Queries;
 using Melmedex.MELMEDEX.DataModel;
 using Melmedex.ProjectSchematic;
 using Melmedex.ProjectSchematic.Update;
 using Melmedex.Core.Locale;
 using Melmedex.Core.DataModel.DataObjects;
 using Melmedex.MELMEDEX.Core;
-using Melmedex.Core.Utils;
 using Melmedex.Addins.Infrastructure;
 using Melmedex.Addins.Infrastructure.Solving.Updating.InformationProviders;
-using Melmedex.Addins.Infrastructure.Solving.CommandHandlers;
 using Melmedex.Addins.Infrastructure.Solving.Queries;
 using Melmedex.Core;
-using Melmedex.Core.Authentication;
-using Melmedex.Core.DataModel.Plugins;
-using Melmedex.Core.Titles;
-using Melmedex.Core.Utils.Delegates;
-using Melmedex.Core.Client;
 using Melmedex.JobManager.Data;
 
 namespace Melmedex.MELMEDEX.Commands
@@ -81,12 +74,12 @@ namespace Melmedex.MELMEDEX.Commands
 
             // The backup runs before the refresh, so the pre-update state is saved even if the
             // refresh or the solve fails.
-            Core.Utils.ContainerHelpers.Backup(context, Container);
+            ContainerHelpers.Backup(context, Container);
             // Interruption is allowed only from this point on, after the busy check and the backup
             // have completed.
             context.ProgressMonitor.CanInterrupt = true;
 
-            RefreshSetupCommand.InvokeAndWait(context, Container);
+            RefreshSetupInvoker.InvokeAndWait(context, Container);
 
             ComponentSolveSettingsEntity solveSettingsEntity = null;
             // The solve settings are read after the refresh so that they reflect the refreshed

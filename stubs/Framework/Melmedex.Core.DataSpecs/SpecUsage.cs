@@ -7,6 +7,8 @@ namespace Melmedex.Core.DataSpecs
         Output,
         OutputSpec,
         Internal,
-        Local
+        Local,
+        Advanced,
+        ConsumedOrProduced
     }
 }

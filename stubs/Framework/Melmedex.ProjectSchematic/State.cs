@@ -26,6 +26,8 @@ namespace Melmedex.ProjectSchematic
         Solved,
         Refreshed,
         Updated,
-        eMissing
+        eMissing,
+        UpToDateWithErrors,
+        SolvedWithErrors
     }
 }
