@@ -4,6 +4,7 @@ using IronPython.Compiler;
 using Microsoft.Scripting;
 using Microsoft.Scripting.Hosting;
 using Microsoft.Scripting.Hosting.Providers;
+using TokenKind = IronPython.Compiler.TokenKind;
 
 namespace Melmedex.ACT.Console.Intellisense
 {

@@ -1,6 +1,6 @@
 using IronPython.Runtime;
 using IronPython.Runtime.Exceptions;
-using IronPython.Runtime.Exceptions.PythonExceptions;
+using static IronPython.Runtime.Exceptions.PythonExceptions;
 using System.IO;
 using Melmedex.ACT.Interfaces.Common;
 

@@ -1,6 +1,5 @@
 using System;
 
-using Melmedex.ACT.Interfaces.Variable;
 
 namespace Melmedex.ACT.Console.Intellisense.SymbolDescriptors
 {
