@@ -24,6 +24,12 @@ namespace Melmedex.ACT.Console.Intellisense.SymbolDescriptors
             _pythonValue = pythonModule;
         }
 
+        public PythonDescriptor(string name, object pythonValue)
+            : base(name, pythonValue.GetType())
+        {
+            _pythonValue = pythonValue;
+        }
+
         public override SymbolCategory Category
 		{
 			get { return SymbolCategory.Python; }
