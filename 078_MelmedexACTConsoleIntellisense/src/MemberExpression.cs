@@ -19,11 +19,6 @@ namespace Melmedex.ACT.Console.Intellisense
             _symbols = symbols;
         }
 
-        public Atom Atom
-        {
-            get { return _atom; }
-        }
-
         /// <summary>
         /// The symbols this link stands for, e.g. every overload of a method.
         /// </summary>
