@@ -27,6 +27,16 @@ namespace Melmedex.MSExcel.ExcelDriver
 
         #endregion
 
+        /// <summary>
+        /// Watches the application's workbook activate event.
+        /// </summary>
+        public ApplicationWorkbookActivate(Application excel)
+        {
+            this._excel = excel;
+            this._handlerWorkbookActivate = this.WorkbookActivateDelegate;
+            this._excel.WorkbookActivate += this._handlerWorkbookActivate;
+        }
+
         #region Public Events
 
         /// <summary>

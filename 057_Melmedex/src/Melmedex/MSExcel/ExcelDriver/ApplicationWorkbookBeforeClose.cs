@@ -32,6 +32,18 @@ namespace Melmedex.MSExcel.ExcelDriver
 
         #endregion
 
+        /// <summary>
+        /// Watches the application's workbook before-close event. When userCanClose is false,
+        /// every close is cancelled.
+        /// </summary>
+        public ApplicationWorkbookBeforeClose(Application excel, bool userCanClose)
+        {
+            this._excel = excel;
+            this._userCanClose = userCanClose;
+            this._handlerBeforeClose = this.WorkbookBeforeCloseDelegate;
+            this._excel.WorkbookBeforeClose += this._handlerBeforeClose;
+        }
+
         #region Public Events
 
         /// <summary>

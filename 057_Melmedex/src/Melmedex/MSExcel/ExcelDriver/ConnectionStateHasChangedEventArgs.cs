@@ -1,6 +1,7 @@
 namespace Melmedex.MSExcel.ExcelDriver
 {
     using System;
+    using Melmedex.MSExcel.Generic;
 
     /// <summary>
     /// The connection state has changed event args.

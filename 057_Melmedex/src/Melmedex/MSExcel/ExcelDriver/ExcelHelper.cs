@@ -7,6 +7,7 @@ using System.Runtime.InteropServices;
 using System.Text;
 using System.Threading;
 using Melmedex.MSExcel.Generic;
+using Melviren.MSExcel.ExcelDriver;
 using Microsoft.Office.Interop.Excel;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;

@@ -10,6 +10,8 @@ namespace Melmedex.MSExcel.ExcelDriver
     using System.Windows.Forms;
     using System.Web.UI;
     using System.Text;
+    using Melmedex.MSExcel.Generic;
+    using Melviren.MSExcel.ExcelDriver;
 
     /// <summary>
     /// The class to work with ranges.

@@ -2,6 +2,7 @@ namespace Melmedex.MSExcel.ExcelDriver
 {
     using Microsoft.Office.Interop.Excel;
     using System;
+    using Melmedex.MSExcel.Generic;
 
     /// <summary>
     /// A class to run a Excel selection process.

@@ -2,6 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Runtime.InteropServices;
+using Melmedex.MSExcel.Generic;
+using Melviren.MSExcel.ExcelDriver;
 using Ex=Microsoft.Office.Interop.Excel;
 using Vbe=Microsoft.Vbe.Interop;
 using Core=Microsoft.Office.Core;
@@ -88,6 +90,30 @@ namespace Melmedex.MSExcel.ExcelDriver
                     base.Dispose(disposing);
                 }
             }
+        }
+
+        /// <summary>
+        /// Opens the file in the application and activates the named sheet (the first one if the
+        /// name is empty). A workbook without worksheets is kept, so that the caller can close it.
+        /// </summary>
+        public void Initialize(string filename, string sheetName, Ex.Application excel)
+        {
+            _filename = filename;
+            _wbook = excel.Workbooks.Open(filename);
+            if (_wbook.Worksheets.Count == 0)
+            {
+                throw new WorkbookHasNoWorksheetDefinedException("The Workbook " + filename + " does not have any Worksheet defined.", filename);
+            }
+            var names = new List<string>();
+            foreach (ExcelWorksheet ws in _wbook.Worksheets)
+            {
+                names.Add(ws.Name);
+            }
+            SheetsNames = new ReadOnlyCollection<string>(names);
+            ActivateSheet(sheetName);
+            _sheetActivateEventHandler = WorkbookSheetActivate;
+            _wbook.SheetActivate += _sheetActivateEventHandler;
+            UserControlLocked = false;
         }
 
         public string Filename

@@ -1,3 +1,4 @@
+using Melmedex.MSExcel.Generic;
 using Excel = Microsoft.Office.Interop.Excel;
 
 namespace Melmedex.MSExcel.ExcelDriver

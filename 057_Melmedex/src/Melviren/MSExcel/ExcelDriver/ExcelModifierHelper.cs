@@ -1,6 +1,7 @@
 using System;
 using System.Runtime.InteropServices;
 using System.Threading;
+using Melmedex.MSExcel.ExcelDriver;
 
 namespace Melviren.MSExcel.ExcelDriver
 {

@@ -1,0 +1,16 @@
+namespace Melmedex.MSExcel.Generic
+{
+    /// <summary>
+    /// The shape of range a mouse selection is turned into.
+    /// </summary>
+    public enum enumExcelSelectionType
+    {
+        eAnyRange,
+        eSingleCell,
+        eSingleRow,
+        eSingleColumn,
+        eSingleRowOrColumn,
+        eAllCells,
+        AllCells = eAllCells
+    }
+}
