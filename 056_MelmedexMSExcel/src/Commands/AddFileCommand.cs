@@ -5,7 +5,6 @@ using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.DataObjects;
 using Melmedex.Core.DataSpecs;
-using Melmedex.Core.DataSpecs.StandardSpecs;
 using Melmedex.Core.Events;
 using Melmedex.Core.FileManagement;
 using Melmedex.Core.FileManagement.Commands;
@@ -15,6 +14,7 @@ using Melmedex.Core.ProgressMonitoring;
 using Melmedex.MSExcel.Core;
 using Melmedex.MSExcel.DataModel;
 using Melmedex.MSExcel.ExcelDriver;
+using Melviren.MSExcel.ExcelDriver;
 using Melmedex.MSExcel.Queries;
 using Melmedex.ProjectSchematic.Queries;
 using Melmedex.Utilities;
@@ -44,7 +44,7 @@ namespace Melmedex.MSExcel.Commands
     /// </code>
     /// </example>
     [Command("AddFile", Namespace = "MSExcel", Exposure = Melmedex.Core.DataSpecs.ExposureLevel.Standard)]
-    [Melmedex.Core.DataModel.DataEntityMethodForJournaling("Melmedex.MSExcel.Core.Addin:Analysis", "MSExcelSetup", "AddFile")]
+    [Melmedex.Core.Commands.DataEntityMethodForJournaling("Melmedex.MSExcel.Core.Addin:Analysis", "MSExcelSetup", "AddFile")]
     public partial class AddFileCommand : ICommand
     {
         /// <summary>
@@ -97,7 +97,7 @@ namespace Melmedex.MSExcel.Commands
             // Only one workbook is allowed per setup, so any file that is already attached stops
             // the command before anything is copied or registered. The caller must reset the setup
             // first.
-            if (GetFileQuery.InvokeAndWait(context, this.Setup, String.Empty) != null)
+            if (GetFileInvoker.InvokeAndWait(context, this.Setup, String.Empty) != null)
             {
                 // Check if a file exists before copying, otherwise cancel the operation.
                 throw new InvalidOperationException(Message.Format("A file has already been added. The Setup must be reset before to add a new file."));

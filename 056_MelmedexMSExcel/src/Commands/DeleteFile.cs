@@ -2,12 +2,7 @@ using System;
 using System.CodeDom.Compiler;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
-using Melmedex.Core.DataModel.Units;
-using Melmedex.Core.DataModel.Units.DataContainers;
-using Melmedex.Core.Common;
 using Melmedex.Core.ProgressMonitoring;
-using Melmedex.Core.SchemaTypes;
-using Units = Melmedex.Units.Commands.Units;
 
 namespace Melmedex.MSExcel.Commands
 {

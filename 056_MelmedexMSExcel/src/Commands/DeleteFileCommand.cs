@@ -3,7 +3,6 @@ using System.Linq;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.DataObjects;
-using Melmedex.Core.DataModel.References.Queries;
 using Melmedex.Core.DataSpecs;
 using Melmedex.Core.ProgressMonitoring;
 using Melmedex.MSExcel.DataModel;
@@ -14,7 +13,6 @@ using Melmedex.Units.Commands;
 using Melmedex.Units.Queries;
 using Melmedex.MSExcel.ExcelDriver;
 using Melmedex.ParameterManager.Commands;
-using Melmedex.ParameterManager.DataModel;
 using Melmedex.Core.FileManagement;
 using Melmedex.Core.FileManagement.Commands;
 using Melmedex.Core.FileManagement.Queries;
@@ -103,7 +101,7 @@ namespace Melmedex.MSExcel.Commands
 		    // deleted, because unpublishing needs the range entities to still exist.
 		    foreach (var rg in ranges_list)
 			{
-			    UnpublishParameterCommand.InvokeAndWait(context,File,rg);
+			    UnpublishParameterInvoker.InvokeAndWait(context,File,rg);
 			}
 
 

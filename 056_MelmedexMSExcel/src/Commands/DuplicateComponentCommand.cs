@@ -70,7 +70,7 @@ namespace Melmedex.MSExcel.Commands
 
                 // This collection is kept so that the loop over copied files below can repoint the
                 // new objects' file references.
-                excelFiles = containerObj.GetDataObjectsByType<MSExcelFileDataObject>();
+                excelFiles = containerObj.GetDataObjectsByType<MSExcelFileDataObject>().AsReadOnly();
                 foreach (var excelFile in excelFiles)
                     excelFile.ConnectToSetupEvents(newSetupObj);
             }

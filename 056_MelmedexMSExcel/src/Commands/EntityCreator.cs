@@ -16,6 +16,7 @@ using Melmedex.ParameterManager.Data;
 using Melmedex.Utilities;
 using Melmedex.Utilities.Collections;
 using Melmedex.MSExcel.ExcelDriver;
+using Melviren.MSExcel.ExcelDriver;
 using Melmedex.MSExcel.Queries;
 using Melmedex.Core.Commands.Standard;
 using Melmedex.Core.ProgressMonitoring;
@@ -171,14 +172,14 @@ namespace Melmedex.MSExcel.Commands
 					// parameter has changed type; create new one
 					using (container.SuspendLock())
 					{
-						UnpublishParameterCommand.InvokeAndWait(context, file, range.GetDataReference());
+						UnpublishParameterInvoker.InvokeAndWait(context, file, range.GetDataReference());
 					}
 					properties.Add("Value", quantity);
 					range.Value = null; // don't save this value until it's published
 					range.SetProperties(properties);
 					using (container.SuspendLock())
 					{
-						PublishParameterCommand.InvokeAndWait(context, file, range.GetDataReference(), isOutput);
+						PublishParameterInvoker.InvokeAndWait(context, file, range.GetDataReference(), isOutput);
 					}
 					continue;
 				}
@@ -191,7 +192,7 @@ namespace Melmedex.MSExcel.Commands
 					{
 						using (container.SuspendLock())
 						{
-							DataReference parameterRef = GetParameterQuery.InvokeAndWait(context, range.GetDataReference());
+							DataReference parameterRef = GetParameterInvoker.InvokeAndWait(context, range.GetDataReference());
 							// Parameters whose expression is ExcelReferenced are skipped; only
 							// parameters with their own expression receive the spreadsheet value.
 							bool isRealParameter = (ExpressionType)GetEntityPropertyQuery.InvokeAndWait(context, parameterRef, "ExpressionType") != ExpressionType.ExcelReferenced;							

@@ -4,14 +4,12 @@ using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.DataObjects;
 using Melmedex.Core.DataModel.ProjectSystem;
-using Melmedex.Core.DataModel.Descriptor;
 using Melmedex.Core.DataSpecs;
 using Melmedex.Core.Preference.Queries;
 using Melmedex.MSExcel.Core;
 using Melmedex.MSExcel.DataModel;
 using Melmedex.Utilities;
 using Melmedex.Core.Units;
-using Melmedex.Core.Metadata.Constraints;
 
 namespace Melmedex.MSExcel.Commands
 {
@@ -47,7 +45,7 @@ namespace Melmedex.MSExcel.Commands
                 // The setup object is stored under the type "MSExcelSetup" and name "Setup";
                 // deletion finds it by exactly this pair.
                 MSExcelSetupDataObject setup = new MSExcelSetupDataObject("Setup", container);
-                setup.ExcelStatus = Singleton<ExcelConnection>.Instance.ExcelStatus;
+                setup.ExcelStatus = (MSExcelSetupDataObject.ExcelConnectionState)Singleton<ExcelConnection>.Instance.ExcelStatus;
                 setup.ExcelVersion = Singleton<ExcelConnection>.Instance.ExcelVersion;
                 setup.NamedRangeKey = NamedRangeKey;
 
@@ -102,7 +100,7 @@ namespace Melmedex.MSExcel.Commands
             // separate command that may itself need access to this container.
             foreach (var pair in publishedParameters)
             {
-                UnpublishParameterCommand.InvokeAndWait(context, pair.First, pair.Second);
+                UnpublishParameterInvoker.InvokeAndWait(context, pair.First, pair.Second);
             }
 
             // disconnect from setup

@@ -4,6 +4,7 @@ using Melmedex.Core.Commands;
 using Melmedex.Core.Commands.Standard;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.ProjectSystem;
+using ProjectSystem = Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Core.Events;
 using Melmedex.Core.Messaging;
 using Melmedex.Core.ProgressMonitoring;
@@ -39,7 +40,7 @@ namespace Melmedex.MSExcel.Commands
 			_container = container;
 
             DataReference excelSetup = GetExcelSetupQuery.InvokeAndWait(context, _container);
-			DataReference file = GetFileQuery.InvokeAndWait(context, excelSetup);
+			DataReference file = GetFileInvoker.InvokeAndWait(context, excelSetup);
 			_macroName = null;
             using (context.ContainerReadLock(file.Container))
 			{

@@ -1,8 +1,10 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.ProjectSystem;
+using ProjectSystem = Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Core.Events;
 using Melmedex.Core.ProgressMonitoring;
 using Melmedex.Core.Units;
@@ -108,7 +110,7 @@ namespace Melmedex.MSExcel.Commands
 					{
 						//there are changes in the Workbench tree, we need to save...
 						var mngtRef = GetExcelSetupQuery.InvokeAndWait(context, container);
-						var fileRef = GetFileQuery.InvokeAndWait(context, mngtRef);
+						var fileRef = GetFileInvoker.InvokeAndWait(context, mngtRef);
 						ExcelConnection.Instance.ActivateWorkbook(context, fileRef);
 						foreach (var parameterRef in parameterRefs)
 						{

@@ -1,5 +1,4 @@
 using System;
-using System.ArgumentsValidation;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.Locale;
@@ -82,7 +81,7 @@ namespace Melmedex.MSExcel.Commands
             bool isPublishedBeforeCommand = (bool)properties["IsPublished"];
             bool initialIsOutput = (bool)properties["IsOutput"];
             if (isPublishedBeforeCommand && initialIsOutput == this.IsOutput &&
-                null != GetParameterQuery.InvokeAndWait(context, this.ExcelRange))
+                null != GetParameterInvoker.InvokeAndWait(context, this.ExcelRange))
             {
                 // Already published the same way; nothing to re-publish.
                 return;

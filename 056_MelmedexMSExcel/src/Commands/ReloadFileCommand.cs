@@ -10,6 +10,7 @@ using Melmedex.Core.Events;
 using Melmedex.Core.ProgressMonitoring;
 using Melmedex.MSExcel.Core;
 using Melmedex.MSExcel.ExcelDriver;
+using Melviren.MSExcel.ExcelDriver;
 using Melmedex.MSExcel.Queries;
 using Melmedex.Utilities;
 using Melmedex.MSExcel.DataModel;
@@ -82,7 +83,7 @@ namespace Melmedex.MSExcel.Commands
             }
             foreach (DataReference temporaryRange in temporaryRanges)
             {
-                UnpublishParameterCommand.InvokeAndWait(context, File, temporaryRange);
+                UnpublishParameterInvoker.InvokeAndWait(context, File, temporaryRange);
             }
 
             // Update Entities

@@ -52,7 +52,7 @@ namespace Melmedex.MSExcel.Commands
             {
                 // Runs outside any lock, because the unpublish command takes its own write lock on
                 // the range's container and deletes parameters.
-                UnpublishParameterCommand.InvokeAndWait( context, fileRange.First, fileRange.Second );
+                UnpublishParameterInvoker.InvokeAndWait( context, fileRange.First, fileRange.Second );
             }
                   
             // Prepare the deleting of Excel files from the component

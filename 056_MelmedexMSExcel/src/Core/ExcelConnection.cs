@@ -12,6 +12,8 @@ using Melmedex.Core.Messaging;
 using Melmedex.Core.Units;
 
 using Melmedex.MSExcel.ExcelDriver;
+using Melmedex.MSExcel.Generic;
+using Melviren.MSExcel.ExcelDriver;
 using Melmedex.MSExcel.DataModel;
 
 using Melmedex.Utilities;

@@ -57,7 +57,7 @@ namespace Melmedex.MSExcel.Core
                         return;
                     }
 
-                    foreach (Melmedex.Core.DataModel.ProjectSystem.DataContainerReference container in context.Project.GetContainersByType(AnalysisDataContainer.EntityType))
+                    foreach (Melmedex.Core.DataModel.ProjectSystem.DataContainerReference container in context.Project.GetContainersByType(Constants.szMSExcelAnalysisContainerType))
                     {
 
                         // A read lock is enough here because the container's object list is only
@@ -65,7 +65,7 @@ namespace Melmedex.MSExcel.Core
                         // the container's structure.
                         using (context.ContainerReadLock(container))
                         {
-                            DataObjectContainer analysisContainer = (DataObjectContainer)context.Project.GetContainerObject(container, AnalysisDataContainer.MagicKey);
+                            DataObjectContainer analysisContainer = (DataObjectContainer)context.Project.GetContainerObject(container, Constants.szMagicKey);
 
                             foreach (MSExcelFileDataObject msExcelFile in analysisContainer.GetDataObjectsByType<MSExcelFileDataObject>())
                             {
@@ -95,11 +95,11 @@ namespace Melmedex.MSExcel.Core
                         return;
                     }
 
-                    foreach (Melmedex.Core.DataModel.ProjectSystem.DataContainerReference container in context.Project.GetContainersByType(AnalysisDataContainer.EntityType))
+                    foreach (Melmedex.Core.DataModel.ProjectSystem.DataContainerReference container in context.Project.GetContainersByType(Constants.szMSExcelAnalysisContainerType))
                     {
                         using (context.ContainerReadLock(container))
                         {
-                            DataObjectContainer analysisContainer = (DataObjectContainer)context.Project.GetContainerObject(container, AnalysisDataContainer.MagicKey);
+                            DataObjectContainer analysisContainer = (DataObjectContainer)context.Project.GetContainerObject(container, Constants.szMagicKey);
 
                             foreach (MSExcelSetupDataObject msExcelSetup in analysisContainer.GetDataObjectsByType<MSExcelSetupDataObject>())
                             {
@@ -141,13 +141,13 @@ namespace Melmedex.MSExcel.Core
                 }
                 bool excelAnalysisFound = false;
 
-                foreach (Melmedex.Core.DataModel.ProjectSystem.DataContainerReference container in context.Project.GetContainersByType(AnalysisDataContainer.EntityType))
+                foreach (Melmedex.Core.DataModel.ProjectSystem.DataContainerReference container in context.Project.GetContainersByType(Constants.szMSExcelAnalysisContainerType))
                 {
                     // A write lock is taken because ConnectToSetupEvents changes subscriptions on
                     // objects in the container.
                     using (context.ContainerWriteLock(container))
                     {
-                        DataObjectContainer analysisContainer = (DataObjectContainer)context.Project.GetContainerObject(container, AnalysisDataContainer.MagicKey);
+                        DataObjectContainer analysisContainer = (DataObjectContainer)context.Project.GetContainerObject(container, Constants.szMagicKey);
                         foreach (MSExcelSetupDataObject msExcelSetup in analysisContainer.GetDataObjectsByType<MSExcelSetupDataObject>())
                         {
                             foreach (MSExcelFileDataObject msExcelFile in analysisContainer.GetDataObjectsByType<MSExcelFileDataObject>())
@@ -206,7 +206,7 @@ namespace Melmedex.MSExcel.Core
                     {
                         foreach (DataContainerReference container in updateContainers)
                         {
-                            if (context.Project.GetContainerType(container) == AnalysisDataContainer.EntityType)
+                            if (context.Project.GetContainerType(container) == Constants.szMSExcelAnalysisContainerType)
                             {
                                 // Throwing from the observer is what cancels the requested update.
                                 // The message is the same one shown when a restored project has
@@ -215,7 +215,7 @@ namespace Melmedex.MSExcel.Core
                             }
                         }
                     }
-                    else if(context.Project.GetContainersByType(AnalysisDataContainer.EntityType).Count > 0)
+                    else if(context.Project.GetContainersByType(Constants.szMSExcelAnalysisContainerType).Count > 0)
                     {
                         throw new ApplicationException(_excelIsNotInstalledMessage);
                     }

@@ -1,6 +1,5 @@
 using Melmedex.Utilities;
 using Melmedex.Core.Commands;
-using Melmedex.Core.Toolbox;
 using Melmedex.Core.Units;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.ProjectSystem;

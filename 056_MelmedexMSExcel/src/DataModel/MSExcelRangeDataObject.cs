@@ -1,11 +1,9 @@
 using System;
 using Melmedex.Utilities;
 using Melmedex.Utilities.Collections;
-using Melmedex.Core.DataModel.DataEntities;
 using Melmedex.Core.DataModel.DataObjects;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Core.DataSpecs;
-using Melmedex.Core.RefelectionBasedJournaling;
 using Melmedex.Core.Units;
 using Melmedex.MSExcel.Core;
 using Melmedex.MSExcel.ExcelDriver;
@@ -19,7 +17,7 @@ namespace Melmedex.MSExcel.DataModel
     /// <summary>
     /// Class that defines the MSExcelRange data entity.
     /// </summary>
-    [DataEntity("MSExcelRange", ContainerTypes = AnalysisDataContainer.EntityType,
+    [DataEntity("MSExcelRange", ContainerTypes = Melmedex.MSExcel.Core.Constants.szMSExcelAnalysisContainerType,
         JournalVariableName = "xlsrange", Exposure = ExposureLevel.Basic)]
     public class MSExcelRangeDataObject : DataObject
     {

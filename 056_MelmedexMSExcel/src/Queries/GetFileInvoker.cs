@@ -29,7 +29,7 @@ namespace Melmedex.MSExcel.Queries
         /// <summary>
         /// Invokes the query and waits.
         /// </summary>
-        public static DataReference InvokeAndWait(IQueryContext context, DataReference Setup, string Name)
+        public static DataReference InvokeAndWait(IQueryContext context, DataReference Setup, string Name = null)
         {
             var inv = new GetFileInvoker();
             inv.SetSetup(Setup);

@@ -24,7 +24,7 @@ namespace Melmedex.MSExcel.Queries
     /// </code>
     /// </example>
     [QueryAttribute("GetParameter", Namespace = "MSExcel", Exposure = ExposureLevel.Internal)]
-    [Melmedex.Core.DataModel.DataEntityMethodForJournaling("Melmedex.MSExcel.Core.Addin:Analysis", "MSExcelRange", "GetParameter")]
+    [Melmedex.Core.Commands.DataEntityMethodForJournaling("Melmedex.MSExcel.Core.Addin:Analysis", "MSExcelRange", "GetParameter")]
     public class GetParameterQuery : IQuery
     {
         /// <summary>

@@ -26,7 +26,7 @@ namespace Melmedex.MSExcel.Queries
     ///     write range1.Value
     /// </code>
     /// </example>
-    [Melmedex.Core.DataModel.DataEntityMethodForJournaling("Melmedex.MSExcel.Core.Addin:Analysis", "MSExcelFile", "GetRange")]
+    [Melmedex.Core.Commands.DataEntityMethodForJournaling("Melmedex.MSExcel.Core.Addin:Analysis", "MSExcelFile", "GetRange")]
     [Melmedex.Core.Commands.Query("GetRange", Namespace = "MSExcel")]
     public class GetRangeQuery : Melmedex.Core.Commands.IQuery
     {

@@ -1,7 +1,6 @@
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.ProgressMonitoring;
-using Melmedex.Core.SchemaTypes;
 using System;
 using System.CodeDom.Compiler;
 using System.Collections.Generic;
@@ -28,7 +27,7 @@ namespace Melmedex.MSExcel.Queries
         "GetRanges",
         Namespace = "MSExcel",
         Exposure = ExposureLevel.Public)]
-    [Melmedex.Core.DataModel.DataEntityMethodForJournalingAttribute("Melmedex.MSExcel.Core.Addin:Analysis", "MSExcelFile", "GetRanges")]
+    [Melmedex.Core.Commands.DataEntityMethodForJournalingAttribute("Melmedex.MSExcel.Core.Addin:Analysis", "MSExcelFile", "GetRanges")]
     public class GetRangesQuery : IQuery
     {
         /// <summary>The MSEccelFile.</summary>

@@ -18,6 +18,7 @@ namespace Melmedex.Core.Commands
         {
             Session = session;
             ProgressMonitor = progressMonitor ?? new ProgressMonitor();
+            if (ProgressMonitor is ProgressMonitor monitor && monitor.CommandContext == null) monitor.CommandContext = this;
         }
 
         public Session Session { get; private set; }

@@ -33,6 +33,12 @@ namespace Melmedex.Core.DataSpecs
         ReadOnlyPA,
         Restricted,
         Stable,
-        TearOff
+        TearOff,
+        Basic,
+        Standard,
+        Visible,
+        MelmedexGroup_R_D,
+        Custom,
+        Automation
     }
 }

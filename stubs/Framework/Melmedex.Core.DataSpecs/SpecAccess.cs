@@ -6,6 +6,8 @@ namespace Melmedex.Core.DataSpecs
         ReadWrite,
         Read,
         ReadOnly,
-        Write
+        Write,
+        ReadOnlyExclusive,
+        DisplayOnly
     }
 }

@@ -9,6 +9,9 @@ namespace Melmedex.Core.DataSpecs
         Internal,
         Local,
         Advanced,
-        ConsumedOrProduced
+        ConsumedOrProduced,
+        Restricted,
+        Link,
+        InitialValue
     }
 }

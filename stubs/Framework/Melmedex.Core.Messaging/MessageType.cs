@@ -4,6 +4,8 @@ namespace Melmedex.Core.Messaging
     public enum MessageType
     {
         Information,
+        Info,
+        Hidden,
         Warning,
         Error
     }

@@ -4,6 +4,8 @@ namespace Melmedex.Core.Persistence
     public enum PersistenceScope
     {
         Project,
+        None,
+        Archive,
         User,
         NonUser,
         DataSources,

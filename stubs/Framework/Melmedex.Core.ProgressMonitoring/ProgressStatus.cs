@@ -6,6 +6,7 @@ namespace Melmedex.Core.ProgressMonitoring
         NotStarted,
         Running,
         Cancelled,
+        Interrupted,
         Finished
     }
 }

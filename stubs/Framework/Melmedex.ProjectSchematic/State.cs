@@ -5,6 +5,9 @@ namespace Melmedex.ProjectSchematic
     public enum State
     {
         Unknown,
+        NotInstalled,
+        ActionRequired,
+        Pending,
         Attention,
         NeedsAttention,
         Error,

@@ -452,7 +452,7 @@ namespace Melmedex.MSExcel.ExcelDriver
         /// <param name="sheetName">The sheet to activate. If the file does not contain the sheetname,
         /// the first existing sheet will be active.</param>
         /// <returns>The opened Worksheet Id.</returns>
-        public Guid OpenReadWrite(string filename, string sheetName)
+        public Guid OpenReadWrite(string filename, string sheetName = null)
         {
             return Open(filename, sheetName, true);
         }
@@ -756,7 +756,7 @@ namespace Melmedex.MSExcel.ExcelDriver
         /// Returns an empty list if no workbook is active or no results are found.
         /// </returns>
         // ReSharper disable once AnnotateCanBeNullParameter
-        public IEnumerable<ExcelNamedRange> GetNamedRanges(string key, bool limitToFilledRange, int? cellCountLimit, bool returnMatchesOnly)
+        public IEnumerable<ExcelNamedRange> GetNamedRanges(string key, bool limitToFilledRange, int? cellCountLimit = null, bool returnMatchesOnly = false)
         {
             if (ActiveWorkbook != null)
             {

@@ -1,0 +1,16 @@
+// Stand-in of the host framework (see README): plain working replacement, written from its callers.
+using System;
+
+namespace Melmedex.Core.Addins
+{
+    public partial class ComponentTemplateRecord
+    {
+        public string DisplayName { get; private set; }
+        public Type ResetCommand { get; private set; }
+        public string[] RequiredInputTypeNames { get; private set; }
+
+        public ComponentTemplateRecord SetDisplayName(string value) { DisplayName = value; return this; }
+        public ComponentTemplateRecord SetResetCommand(Type value) { ResetCommand = value; return this; }
+        public ComponentTemplateRecord SetRequiredInputTypes(string[] value) { RequiredInputTypeNames = value; return this; }
+    }
+}

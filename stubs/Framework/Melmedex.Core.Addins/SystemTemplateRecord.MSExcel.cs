@@ -1,0 +1,13 @@
+// Stand-in of the host framework (see README): plain working replacement, written from its callers.
+namespace Melmedex.Core.Addins
+{
+    public partial class SystemTemplateRecord
+    {
+        public string ToolTipText { get; private set; }
+
+        /// <summary>Whether the toolbox shows the system; a hidden one still lets projects resolve its types.</summary>
+        public bool Visible { get; set; } = true;
+
+        public SystemTemplateRecord SetToolTipText(string value) { ToolTipText = value; return this; }
+    }
+}

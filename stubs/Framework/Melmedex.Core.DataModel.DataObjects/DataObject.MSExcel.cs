@@ -1,0 +1,69 @@
+// Stand-in of the host framework (see README): plain working replacement, written from its callers.
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using Melmedex.Core.DataSpecs;
+using Melmedex.Utilities.Collections;
+
+namespace Melmedex.Core.DataModel.DataObjects
+{
+    public partial class DataObject
+    {
+        private DataSpec typeSpec;
+
+        /// <summary>Raised after properties of the object were set, with their names.</summary>
+        public event PropertiesModifiedHandler PropertiesModified;
+
+        /// <summary>The name the views show for the object.</summary>
+        public string DisplayText { get; set; }
+
+        /// <summary>The spec of this object's type, one member spec per [Spec] member; an object may change its own copy.</summary>
+        public DataSpec TypeSpec
+        {
+            get
+            {
+                if (typeSpec == null)
+                {
+                    typeSpec = new DataSpec(EntityType);
+                    foreach (MemberInfo member in Melmedex.Core.DataSpecs.TypeSpec.GetSpecMembers(GetType()))
+                    {
+                        System.Type type = member is FieldInfo f ? f.FieldType : ((PropertyInfo)member).PropertyType;
+                        SpecAttribute spec = (SpecAttribute)System.Attribute.GetCustomAttribute(member, typeof(SpecAttribute));
+                        DataSpec memberSpec = type == typeof(Melmedex.Core.Units.Quantity) ? new QuantitySpec(member.Name) : new DataSpec(member.Name);
+                        memberSpec.Label = spec.Label;
+                        memberSpec.Exposure = spec.Exposure;
+                        memberSpec.Usage = spec.Usage;
+                        memberSpec.Default = spec.Default;
+                        typeSpec.SetMemberSpec(member.Name, memberSpec);
+                    }
+                }
+                return typeSpec;
+            }
+        }
+
+        /// <summary>Writes the [Spec] member of that name, then lets the object and its listeners react to the change.</summary>
+        public void SetProperty(string property, object value)
+        {
+            SetProperties(new Dictionary<string, object> { { property, value } });
+        }
+
+        /// <summary>Writes the [Spec] members named in the dictionary, then lets the object and its listeners react.</summary>
+        public void SetProperties(IDictionary<string, object> properties)
+        {
+            var members = Melmedex.Core.DataSpecs.TypeSpec.GetSpecMembers(GetType()).ToList();
+            foreach (KeyValuePair<string, object> pair in properties)
+            {
+                MemberInfo member = members.FirstOrDefault(m => m.Name == pair.Key);
+                if (member == null) throw new System.MissingMemberException(EntityType, pair.Key);
+                if (member is FieldInfo field) field.SetValue(this, pair.Value);
+                else ((PropertyInfo)member).SetValue(this, pair.Value, null);
+            }
+            HandlePropertyChanges(new ReadOnlyDictionary<string, object>(new Dictionary<string, object>(properties)));
+            string[] names = properties.Keys.ToArray();
+            PropertiesModified?.Invoke(this, names, names, names.ToDictionary(n => n, n => SpecUsage.Input), new Dictionary<string, SpecUsage>(), true);
+        }
+
+        /// <summary>Called after properties of the object changed, with their new values.</summary>
+        protected virtual void HandlePropertyChanges(ReadOnlyDictionary<string, object> propertyChanges) { }
+    }
+}

@@ -1,0 +1,15 @@
+// Stand-in of the host framework (see README): plain working replacement, written from its callers.
+using Melmedex.Core.Commands;
+
+namespace Melmedex.Core.ProgressMonitoring
+{
+    public partial interface IProgressMonitor
+    {
+        bool CanAbort { get; set; }
+
+        /// <summary>The context of the command the monitor follows.</summary>
+        IFullContext CommandContext { get; }
+
+        event ProgressInterruptedHandler ProgressInterrupted;
+    }
+}

@@ -1,0 +1,5 @@
+// Stand-in of the host framework (see README): plain working replacement, written from its callers.
+namespace Melmedex.Core.ProgressMonitoring
+{
+    public delegate void ProgressInterruptedHandler(IProgressMonitor progressMonitor);
+}

@@ -1,0 +1,15 @@
+// Stand-in of the host framework (see README): plain working replacement, written from its callers.
+using Melmedex.Core.Commands;
+using Melmedex.Core.DataModel;
+using Melmedex.ParameterManager.Data;
+
+namespace Melmedex.ParameterManager.Commands
+{
+    public static partial class SetParameterQuantityNameCommand
+    {
+        public static void InvokeAndWait(IProtectedContext context, DataReference parameter, string quantityName)
+        {
+            context.Project.Bind<ParameterEntity>(parameter).QuantityName = quantityName;
+        }
+    }
+}

@@ -1,0 +1,11 @@
+// Stand-in of the host framework (see README): plain working replacement, written from its callers.
+using System.Collections.Generic;
+using System.Linq;
+
+namespace Melmedex.Utilities
+{
+    public static partial class ListOperations
+    {
+        public static bool Contains<T>(T item, IEnumerable<T> items) { return items != null && items.Contains(item); }
+    }
+}
