@@ -18,6 +18,8 @@ namespace Melmedex.Core.FileManagement.Commands
 
         public void Execute(IFullContext context)
         {
+            // An unregistered file has no associations left to give up.
+            if (!context.Project.FileManager.CurrentFiles.Contains(File)) return;
             FileReference file = (FileReference)context.Project.GetDataObject(File);
             file.Containers.Remove(Container);
         }

@@ -17,6 +17,7 @@ namespace Melmedex.Core.Preference.Queries
         public void Execute(IQueryContext context)
         {
             string value = Environment.GetEnvironmentVariable("MELMEDEX_PREF_" + Name);
+            if (value == null) Defaults.TryGetValue(Name, out value);
             bool flag;
             Output.SetIfNotNull(Value, value == null ? (object)false : bool.TryParse(value, out flag) ? (object)flag : value);
         }
