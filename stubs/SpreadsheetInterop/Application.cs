@@ -141,8 +141,6 @@ namespace Microsoft.Office.Interop.Excel
     {
         private readonly List<RecentFile> _files = new List<RecentFile>();
 
-        public int Count => _files.Count;
-
         internal void Add(string path)
         {
             _files.RemoveAll(f => f.Path == path);

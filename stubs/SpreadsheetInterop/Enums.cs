@@ -2,21 +2,21 @@
 // and event delegates the driver (part 057) uses, written from its calls.
 namespace Microsoft.Office.Interop.Excel
 {
-    public enum XlApplicationInternational { xlDecimalSeparator = 3, xlThousandsSeparator = 4 }
+    public enum XlApplicationInternational { xlDecimalSeparator = 3 }
 
     public enum XlDirection { xlDown = -4121, xlToRight = -4161 }
 
     public enum XlErrorChecks { xlEvaluateToError = 1, xlEmptyCellReferences = 7 }
 
-    public enum XlFileFormat { xlCSV = 6, xlOpenXMLWorkbook = 51 }
+    public enum XlFileFormat { xlCSV = 6 }
 
     public enum XlRangeValueDataType { xlRangeValueDefault = 10 }
 
-    public enum XlRunAutoMacro { xlAutoOpen = 1, xlAutoClose = 2, xlAutoActivate = 3 }
+    public enum XlRunAutoMacro { xlAutoClose = 2, xlAutoActivate = 3 }
 
     public enum XlSaveAsAccessMode { xlNoChange = 1 }
 
-    public enum XlWindowState { xlMaximized = -4137, xlMinimized = -4140, xlNormal = -4143 }
+    public enum XlWindowState { xlMinimized = -4140, xlNormal = -4143 }
 
     public delegate void AppEvents_WorkbookBeforeCloseEventHandler(Workbook Wb, ref bool Cancel);
 
@@ -41,5 +41,5 @@ namespace Microsoft.Office.Interop.Excel
 
 namespace Microsoft.Office.Core
 {
-    public enum MsoAutomationSecurity { msoAutomationSecurityLow = 1, msoAutomationSecurityByUI = 2, msoAutomationSecurityForceDisable = 3 }
+    public enum MsoAutomationSecurity { msoAutomationSecurityLow = 1, msoAutomationSecurityByUI = 2 }
 }

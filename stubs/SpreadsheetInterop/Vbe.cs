@@ -49,8 +49,6 @@ namespace Microsoft.Vbe.Interop
     {
         private readonly List<VBComponent> _components = new List<VBComponent>();
 
-        public int Count => _components.Count;
-
         internal VBComponent Add(string name)
         {
             var component = new VBComponent(name);

@@ -26,8 +26,6 @@ namespace Microsoft.Office.Interop.Excel
             _application = application;
         }
 
-        public int Count => _workbooks.Count;
-
         public Workbook Open(string Filename)
         {
             string path = Path.GetFullPath(Filename);
@@ -101,10 +99,10 @@ namespace Microsoft.Office.Interop.Excel
             Application.RaiseActivate(this);
         }
 
-        /// <summary>Runs the named auto macros (Auto_Open, Auto_Close, Auto_Activate) where the workbook has them.</summary>
+        /// <summary>Runs the named auto macro (Auto_Close, Auto_Activate) where the workbook has it.</summary>
         public void RunAutoMacros(XlRunAutoMacro Which)
         {
-            string name = Which == XlRunAutoMacro.xlAutoOpen ? "Auto_Open" : Which == XlRunAutoMacro.xlAutoClose ? "Auto_Close" : "Auto_Activate";
+            string name = Which == XlRunAutoMacro.xlAutoClose ? "Auto_Close" : "Auto_Activate";
             VBProject.RunMacro(this, name);
         }
 
@@ -163,13 +161,6 @@ namespace Microsoft.Office.Interop.Excel
         {
             ActiveSheet = sheet;
             SheetActivate?.Invoke(sheet);
-        }
-
-        internal void Selected(_Worksheet sheet, Range target)
-        {
-            Application.Selection = target;
-            SheetSelectionChange?.Invoke(sheet, target);
-            (sheet as Worksheet)?.RaiseSelectionChange(target);
         }
 
         internal static Workbook Read(Application application, string path)
@@ -359,8 +350,6 @@ namespace Microsoft.Office.Interop.Excel
         {
             _workbook = workbook;
         }
-
-        public int Count => _names.Count;
 
         public Name Add(string Name, object RefersTo)
         {

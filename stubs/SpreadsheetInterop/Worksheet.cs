@@ -59,12 +59,6 @@ namespace Microsoft.Office.Interop.Excel
         {
         }
 
-        /// <summary>Selects a range of this sheet, as a user's mouse does.</summary>
-        public void Select(string address)
-        {
-            Workbook.Selected(this, CellRange.Resolve(Workbook, this, address));
-        }
-
         internal Range GetRange(object cell1, object cell2)
         {
             var first = cell1 as CellRange ?? CellRange.Resolve(Workbook, this, Convert.ToString(cell1, CultureInfo.InvariantCulture));
@@ -134,11 +128,6 @@ namespace Microsoft.Office.Interop.Excel
         internal void RaiseChange(Range target)
         {
             Change?.Invoke(target);
-        }
-
-        internal void RaiseSelectionChange(Range target)
-        {
-            SelectionChange?.Invoke(target);
         }
     }
 }

@@ -5,7 +5,6 @@ namespace Melmedex.MSExcel.Generic
     /// </summary>
     public enum enumExcelSelectionType
     {
-        eAnyRange,
         eSingleCell,
         eSingleRow,
         eSingleColumn,

@@ -12,7 +12,6 @@ namespace Melviren.MSExcel.ExcelDriver
         MicrosoftOffice2010 = 14,
         MicrosoftOffice2013 = 15,
         MicrosoftOffice2016 = 16,
-        OfficeExcel2003 = MicrosoftOffice2003,
         OfficeExcel2007 = MicrosoftOffice2007,
         OfficeExcel2010 = MicrosoftOffice2010,
         OfficeExcel2013 = MicrosoftOffice2013,
