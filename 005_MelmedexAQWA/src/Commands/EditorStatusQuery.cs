@@ -13,7 +13,7 @@ using Melmedex.ACT.Internal.IPC.Connection.Interface;
 using Melmedex.ACT.Internal.IPC.Connection.Interface.GenericPipeConnection;
 using Melmedex.Addins.Infrastructure.StaticHelpers;
 using Melmedex.AQWA.RemoteItf.Serialization.Catalogs;
-using Melmedex.AQWA.RemoteItf;
+using Melviren.AQWA.RemoteItf;
 
 namespace Melmedex.AQWA.Commands
 {

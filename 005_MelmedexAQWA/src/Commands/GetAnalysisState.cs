@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using Melmedex.AQWA.RemoteItf;
+using Melviren.AQWA.RemoteItf;
 using Melmedex.AQWA.RemoteItf.ComponentState;
 using Melmedex.AQWA.RemoteItf.DataTransfer;
 using Melmedex.Core.Commands;

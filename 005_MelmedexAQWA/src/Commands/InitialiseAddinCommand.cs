@@ -6,7 +6,7 @@ using Melmedex.Core.Dialogs;
 using Melmedex.Core.Locale;
 using Melmedex.Core.Units;
 using Melmedex.AQWA.DataModel;
-using Melmedex.AQWA.RemoteItf;
+using Melviren.AQWA.RemoteItf;
 using Melmedex.Addins.Infrastructure.Contract;
 using Melmedex.Addins.Infrastructure.Dialogs;
 using Melmedex.Addins.Infrastructure;

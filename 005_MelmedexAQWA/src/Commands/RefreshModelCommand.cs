@@ -21,7 +21,7 @@ using Melmedex.AQWA.Services;
 using Melmedex.ProjectSchematic;
 using Melmedex.ProjectSchematic.AddinInfrastructure.Utilities;
 using Melmedex.Utilities;
-using Melmedex.AQWA.RemoteItf;
+using Melviren.AQWA.RemoteItf;
 using Melmedex.AQWA.DataModel;
 
 namespace Melmedex.AQWA.Commands

@@ -1,4 +1,4 @@
-using Melmedex.AQWA.RemoteItf;
+using Melviren.AQWA.RemoteItf;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Core.Persistence;
 using Melmedex.Core.Persistence.Migration;

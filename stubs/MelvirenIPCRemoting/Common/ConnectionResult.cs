@@ -1,0 +1,11 @@
+// Stand-in of Melviren.IPC.Remoting (outside code): the outcome of opening a connection.
+namespace Melviren.IPC.Remoting.Common
+{
+    public enum ConnectionResult
+    {
+        Success,
+        NotConnected,
+        ClientFailedToStart,
+        TimedOut
+    }
+}

@@ -1,0 +1,89 @@
+// Stand-in of Melviren.IPC.Remoting (outside code): one TCP remoting channel a connection, on 127.0.0.1.
+using System;
+using System.Collections;
+using System.Net;
+using System.Net.Sockets;
+using System.Runtime.Remoting;
+using System.Runtime.Remoting.Channels;
+using System.Runtime.Remoting.Channels.Tcp;
+using System.Runtime.Serialization.Formatters;
+
+namespace Melviren.IPC.Remoting.Common
+{
+    /// <summary>
+    /// A listening channel on a free loopback port. Objects are published under "port/TypeFullName",
+    /// so the other side finds them by the port and the interface type alone.
+    /// </summary>
+    public sealed class RemotingChannel : IDisposable
+    {
+        private readonly TcpChannel _channel;
+
+        public int Port { get; private set; }
+
+        public RemotingChannel()
+        {
+            var probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            Port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+
+            IDictionary props = new Hashtable();
+            props["name"] = "melviren-ipc-" + Port;
+            props["port"] = Port;
+            props["bindTo"] = "127.0.0.1";
+            props["machineName"] = "127.0.0.1";
+            var server = new BinaryServerFormatterSinkProvider { TypeFilterLevel = TypeFilterLevel.Full };
+            _channel = new TcpChannel(props, new BinaryClientFormatterSinkProvider(), server);
+            ChannelServices.RegisterChannel(_channel, false);
+        }
+
+        public static string ObjectUri(int port, Type type)
+        {
+            return port + "/" + type.FullName;
+        }
+
+        public static object GetObject(int port, Type type)
+        {
+            return Activator.GetObject(type, "tcp://127.0.0.1:" + port + "/" + ObjectUri(port, type));
+        }
+
+        public ObjRef Publish(MarshalByRefObject obj, Type type)
+        {
+            return RemotingServices.Marshal(obj, ObjectUri(Port, type), type);
+        }
+
+        public void Dispose()
+        {
+            ChannelServices.UnregisterChannel(_channel);
+        }
+    }
+
+    /// <summary>Published by the server: the client announces the port it listens on.</summary>
+    public class ConnectionBroker : MarshalByRefObject
+    {
+        private readonly System.Threading.ManualResetEvent _registered = new System.Threading.ManualResetEvent(false);
+
+        public int ClientPort { get; private set; }
+
+        public void RegisterClient(int clientPort)
+        {
+            ClientPort = clientPort;
+            _registered.Set();
+        }
+
+        public bool Ping()
+        {
+            return true;
+        }
+
+        public bool WaitForClient(TimeSpan timeout)
+        {
+            return _registered.WaitOne(timeout);
+        }
+
+        public override object InitializeLifetimeService()
+        {
+            return null;
+        }
+    }
+}
