@@ -1,0 +1,30 @@
+// Stand-in of the host framework (see README): plain working replacement, written from its callers.
+using System.Collections.Generic;
+using Melmedex.Core.Commands;
+using Melmedex.Core.DataModel;
+using Melmedex.Core.DataModel.ProjectSystem;
+using Melmedex.ProjectSchematic;
+using Melmedex.ProjectSchematic.Queries;
+
+namespace Melmedex.Addins.Infrastructure.StaticHelpers
+{
+    public static partial class ProjectSchematicHelper
+    {
+        /// <summary>The container's entities of the type, read under its lock.</summary>
+        public static IEnumerable<DataReference> GetDataReferencesByType(IQueryContext context, DataContainerReference container, string type)
+        {
+            using (context.ContainerReadLock(container))
+            {
+                return new List<DataReference>(context.Project.GetDataReferencesByType(container, type));
+            }
+        }
+
+        /// <summary>The cell's upstream containers modified since their last refresh, by data type.</summary>
+        public static SourceContainerDictionary GetModifiedUpstreamContainers(IQueryContext context, DataContainerReference container)
+        {
+            var modified = new Output<SourceContainerDictionary>();
+            GetModifiedUpstreamContainersQuery.InvokeAndWait(context, container, modified);
+            return modified.Get();
+        }
+    }
+}
