@@ -17,6 +17,24 @@ namespace Melmedex.Core.DataSpecs
         Internal,
         Private,
         Undocumented,
-        Unsafe
+        Unsafe,
+        Hidden,
+        Transparent,
+        API,
+        FriendlyName,
+        Interface,
+        System,
+        ServiceProvider,
+        Object,
+        Journal,
+        Secret,
+        MelmedexInternal,
+        ForDebugAndTesting,
+        ScriptingOnly,
+        Stable,
+        WorkflowPublic,
+        Default,
+        Extension,
+        Guibus
     }
 }

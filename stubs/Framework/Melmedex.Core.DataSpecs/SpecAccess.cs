@@ -5,6 +5,8 @@ namespace Melmedex.Core.DataSpecs
     {
         ReadWrite,
         Read,
-        Write
+        Write,
+        Advanced,
+        Basic
     }
 }

@@ -6,6 +6,7 @@ namespace Melmedex.Core.DataSpecs
         Input,
         Output,
         OutputSpec,
-        Internal
+        Internal,
+        Serializable
     }
 }
