@@ -5,6 +5,7 @@ using Melmedex.AQWA.Commands;
 using Melmedex.AQWA.Commands.HelperClasses;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
+using Melmedex.Core.DataSpecs;
 using Melmedex.Core.DataModel.DataObjects;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.ParameterManager;

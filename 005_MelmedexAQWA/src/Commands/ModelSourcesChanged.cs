@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
+using Melmedex.Core.DataSpecs;
 using Melmedex.Utilities;
 using Melmedex.Utilities.Collections;
 using Melmedex.ProjectSchematic;

@@ -4,7 +4,7 @@ namespace Melmedex.AQWA.Commands
     /// Refresh upstream data for the AQWA Model.
     /// </summary>
     [global::Melmedex.Core.Commands.Command("RefreshResults", Namespace="AQWA", Exposure=global::Melmedex.Core.DataSpecs.ExposureLevel.Hidden)]
-    [global::Melmedex.Core.DataModel.ProjectSystem.DataContainerMethodForJournaling(@"Melmedex.AQWA.CoreAddin:AqwaResults", @"Refresh")]
+    [global::Melmedex.Core.Commands.DataContainerMethodForJournaling(@"Melmedex.AQWA.CoreAddin:AqwaResults", @"Refresh")]
     public class RefreshResultsCommand : global::Melmedex.Core.Commands.ICommand, global::Melmedex.Core.Commands.ICommandBase
     {
         /// <summary>

@@ -4,7 +4,7 @@ namespace Melmedex.AQWA.Commands
     /// Refresh upstream data for the AQWA Setup.
     /// </summary>
     [global::Melmedex.Core.Commands.Command("RefreshSetup", Namespace="AQWA", Exposure=global::Melmedex.Core.DataSpecs.ExposureLevel.Hidden)]
-    [global::Melmedex.Core.DataModel.ProjectSystem.DataContainerMethodForJournaling(@"Melmedex.AQWA.CoreAddin:AqwaSetup", @"Refresh")]
+    [global::Melmedex.Core.Commands.DataContainerMethodForJournaling(@"Melmedex.AQWA.CoreAddin:AqwaSetup", @"Refresh")]
     public class RefreshSetupCommand : global::Melmedex.Core.Commands.ICommand, global::Melmedex.Core.Commands.ICommandBase
     {
         /// <summary>

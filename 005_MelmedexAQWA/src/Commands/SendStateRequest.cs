@@ -19,7 +19,7 @@ using System.ComponentModel;
 namespace Melmedex.AQWA.Commands
 {
     [Melmedex.Core.Commands.CommandAttribute("SendStateRequest", Namespace = "AQWA", Exposure = Melmedex.Core.DataSpecs.ExposureLevel.API)]
-    [Melmedex.Core.DataModel.ProjectSystem.DataContainerMethodForJournaling("Melmedex.AQWA.CoreAddin:AqwaModel", "SendStateRequest")]
+    [Melmedex.Core.Commands.DataContainerMethodForJournaling("Melmedex.AQWA.CoreAddin:AqwaModel", "SendStateRequest")]
     public class SendStateRequest : ICommand, ICommandBase
     {
         [Melmedex.Core.Commands.ParameterAttribute()]

@@ -5,7 +5,7 @@ using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Core.DataSpecs;
 using Melmedex.Core.ProgressMonitoring;
-using Melmedex.AQWA.CoreAddin;
+using static Melmedex.AQWA.CoreAddin;
 using System.Collections.Generic;
 using Melmedex.ProjectSchematic;
 using Melmedex.AQWA.Commands.HelperClasses;

@@ -7,7 +7,7 @@ using Melmedex.AQWA.Commands.HelperClasses;
 using Melmedex.ProjectSchematic.Queries;
 using Melmedex.ProjectSchematic;
 using Melmedex.Utilities.Collections;
-using CoreAddin;
+using static Melmedex.AQWA.CoreAddin;
 using Melmedex.Core.DataModel;
 using Melmedex.Addins.Infrastructure.StaticHelpers;
 

@@ -9,7 +9,7 @@ namespace Melmedex.AQWA.Commands
     /// Command to update AQWA solution.
     /// </summary>
     [Melmedex.Core.Commands.Command("UpdateSolution", Namespace = "AQWA", Exposure = Melmedex.Core.DataSpecs.ExposureLevel.Guibus)]
-    [Melmedex.Core.DataModel.ProjectSystem.DataContainerMethodForJournaling("Melmedex.AQWA.CoreAddin:AqwaSolution", "Update")]
+    [Melmedex.Core.Commands.DataContainerMethodForJournaling("Melmedex.AQWA.CoreAddin:AqwaSolution", "Update")]
     public class UpdateSolution : Melmedex.Core.Commands.ICommand
     {
         /// <summary>

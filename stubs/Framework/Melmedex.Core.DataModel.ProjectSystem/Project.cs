@@ -167,7 +167,8 @@ namespace Melmedex.Core.DataModel.ProjectSystem
 
         private static MemberInfo SpecMember(DataObject data, string property)
         {
-            MemberInfo member = TypeSpec.GetSpecMembers(data.GetType()).FirstOrDefault(m => m.Name == property);
+            MemberInfo member = TypeSpec.GetSpecMembers(data.GetType()).FirstOrDefault(m => m.Name == property)
+                ?? data.GetType().GetMember(property, BindingFlags.Public | BindingFlags.Instance).FirstOrDefault(m => m is FieldInfo || m is PropertyInfo);
             if (member == null) throw new MissingMemberException(data.EntityType, property);
             return member;
         }
@@ -176,6 +177,8 @@ namespace Melmedex.Core.DataModel.ProjectSystem
         public object GetProperty(DataReference reference, string property)
         {
             DataObject data = GetDataObject(reference);
+            DynamicDataObject dynamic = data as DynamicDataObject;
+            if (dynamic != null && dynamic.HasDynamicProperty(property)) return dynamic.GetDynamicProperty(property);
             MemberInfo member = SpecMember(data, property);
             return member is FieldInfo ? ((FieldInfo)member).GetValue(data) : ((PropertyInfo)member).GetValue(data, null);
         }
@@ -184,6 +187,8 @@ namespace Melmedex.Core.DataModel.ProjectSystem
         public void SetProperty(DataReference reference, string property, object value)
         {
             DataObject data = GetDataObject(reference);
+            DynamicDataObject dynamic = data as DynamicDataObject;
+            if (dynamic != null && dynamic.HasDynamicProperty(property)) { dynamic.SetDynamicProperty(property, value); return; }
             MemberInfo member = SpecMember(data, property);
             if (member is FieldInfo) ((FieldInfo)member).SetValue(data, value);
             else ((PropertyInfo)member).SetValue(data, value, null);

@@ -6,7 +6,7 @@ using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.ProjectSchematic;
 using Melmedex.UI.Toolkit.Forms;
-using CoreAddin;
+using static Melmedex.AQWA.CoreAddin;
 using Melmedex.Core.DataModel;
 
 namespace Melmedex.AQWA.Commands.HelperClasses

@@ -1,0 +1,36 @@
+// Stand-in of the host framework (see README): plain working replacement, written from its callers.
+using System.Collections.Generic;
+using Melmedex.Core.DataSpecs;
+
+namespace Melmedex.Core.DataModel.DataObjects
+{
+    /// <summary>A data object whose properties come from a spec made at run time; each starts at its default.</summary>
+    public abstract partial class DynamicDataObject : DataObject
+    {
+        private readonly Dictionary<string, object> _values = new Dictionary<string, object>();
+
+        protected DynamicDataObject(DataEntitySpec spec, string name, DataObjectContainer container) : base(name, container)
+        {
+            Spec = spec;
+            foreach (KeyValuePair<string, DataSpec> member in spec.Members)
+                _values[member.Key] = member.Value.Default;
+        }
+
+        public DataEntitySpec Spec { get; private set; }
+
+        public bool HasDynamicProperty(string name)
+        {
+            return Spec.Members.ContainsKey(name);
+        }
+
+        public object GetDynamicProperty(string name)
+        {
+            return _values[name];
+        }
+
+        public void SetDynamicProperty(string name, object value)
+        {
+            _values[name] = value;
+        }
+    }
+}
