@@ -12,7 +12,6 @@ using Melmedex.Core.Commands;
 
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.ProjectSystem;
-using Melmedex.Core.DataModel.Types;
 using Melmedex.Core.FileManagement;
 
 using Melmedex.ProjectSchematic;

@@ -2,7 +2,6 @@ using Melmedex.AQWA.Commands.HelperClasses;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Core.Commands;
-using Melmedex.AQWA.Core.GraphicsData;
 
 namespace Melmedex.AQWA.Commands
 {

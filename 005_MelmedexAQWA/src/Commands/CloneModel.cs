@@ -7,19 +7,13 @@ using Melmedex.ParameterManager.Queries;
 using Melmedex.ParameterManager.Commands;
 using Melmedex.Core.Commands;
 using Melmedex.AQWA.DataModel;
-using Melmedex.Core.DataModel.Plugins;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.DataObjects;
-using Melmedex.Core.DataModel.DataObjects.Blobs;
 using Melmedex.Addins.Infrastructure;
 using Melmedex.Addins.Infrastructure.StaticHelpers;
-using Melmedex.Core.Commands.BuiltIn;
 using Melmedex.Core.ProgressMonitoring;
-using Melmedex.Core.Commands.Extensions;
 using Melmedex.Utilities;
 using Melmedex.Utilities.Collections;
-using Melmedex.Core.DataModel.Extensions;
-using Melmedex.AQWA.RemoteItf.Interface;
 
 namespace Melmedex.AQWA.Commands
 {

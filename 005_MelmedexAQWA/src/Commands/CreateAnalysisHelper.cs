@@ -8,7 +8,6 @@ using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.DataObjects;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Core;
-using Melmedex.Core.Services;
 using Melmedex.ParameterManager.Commands;
 using Melmedex.ParameterManager.Queries;
 using Melmedex.Addins.Infrastructure.StaticHelpers;

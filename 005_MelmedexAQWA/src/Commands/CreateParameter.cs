@@ -10,12 +10,10 @@ using Melmedex.Addins.Infrastructure.StaticHelpers;
 using System.Reflection;
 using Melmedex.Core.DataModel;
 using Melmedex.Utilities.Collections;
-using Melmedex.WBDBMigrate.Commands;
 using Melmedex.AQWA.DataModel.Parameters;
 using Melmedex.Core.Units;
 using Melmedex.AQWA.Commands.HelperClasses;
 using Melmedex.Addins.Infrastructure.Utilities;
-using Melmedex.Units.Commands;
 
 
 namespace Melmedex.AQWA.Commands

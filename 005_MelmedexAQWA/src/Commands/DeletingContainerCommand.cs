@@ -15,7 +15,6 @@ using Melmedex.Core.FileManagement.Commands;
 using System.IO;
 using Melmedex.Core.FileManagement;
 using Melmedex.Core.FileManagement.Queries;
-using Melmedex.AQWA.Common.AqwaModel;
 
 namespace Melmedex.AQWA.Commands
 {

@@ -8,11 +8,7 @@ using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Core.DataSpecs;
 using Melmedex.Core.ProgressMonitoring;
-using Melmedex.Core.PluginSupport;
-using Melmedex.ACT.Internal.IPC.Connection.Interface;
-using Melmedex.ACT.Internal.IPC.Connection.Interface.GenericPipeConnection;
 using Melmedex.Addins.Infrastructure.StaticHelpers;
-using Melmedex.AQWA.RemoteItf.Serialization.Catalogs;
 using Melviren.AQWA.RemoteItf;
 
 namespace Melmedex.AQWA.Commands

@@ -8,14 +8,9 @@ using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Core.DataSpecs;
 using Melmedex.Core.ProgressMonitoring;
-using Melmedex.Core.PluginSupport;
-using Melmedex.Core.Exceptions;
 using Melmedex.Addins.Infrastructure.StaticHelpers;
 using Melmedex.AQWA.Commands.HelperClasses;
-using Melmedex.ACT.Internal.IPC.Connection.Interface.GenericPipeConnection;
 using System.Diagnostics;
-using Melmedex.ACT.Internal.IPC.Connection.Interface;
-using Melmedex.AQWA.WBDataModel;
 
 namespace Melmedex.AQWA.Commands
 {

@@ -5,8 +5,6 @@ using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Core.ProgressMonitoring;
-using Melmedex.Core.Util.Attributes;
-using MessagingTypes = Melmedex.Core.Messaging.Bus.MessagingTypes;
 using Melmedex.Addins.Infrastructure.StaticHelpers;
 using Melmedex.Core.DataSpecs;
 using Melmedex.ProjectSchematic;

@@ -3,7 +3,6 @@ using System.IO;
 using System.Linq;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
-using Melmedex.Addins.Infrastructure.Errors;
 using Melmedex.Addins.Infrastructure.Events;
 using Melmedex.Addins.Infrastructure.StaticHelpers;
 using Melmedex.AQWA.Commands.HelperClasses;

@@ -1,21 +1,14 @@
 using System.Collections.Generic;
 using Melviren.AQWA.RemoteItf;
-using Melmedex.AQWA.RemoteItf.ComponentState;
-using Melmedex.AQWA.RemoteItf.DataTransfer;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.ProgressMonitoring;
 using Melmedex.ProjectSchematic;
 using Melmedex.ProjectSchematic.Queries;
-using Melmedex.Units;
 using Melmedex.AQWA.Commands.HelperClasses;
 
-using DT = Melmedex.AQWA.RemoteItf.DataTransfer;
-using Melmedex.Core.CodeGeneration;
 using Melmedex.Core.CommandDoc;
 using Melmedex.Core.DataModel.ProjectSystem;
-using Melmedex.Core.Common;
-using Melmedex.Utilities.Diagnostics;
 
 namespace Melmedex.AQWA.Commands
 {

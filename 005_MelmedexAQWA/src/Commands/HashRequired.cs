@@ -1,33 +1,20 @@
 using System.Collections.Generic;
 using System.Xml.Serialization;
 using Melmedex.Core.Addins;
-using Melmedex.Core.BlobStorage;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.ProjectSystem;
-using Melmedex.Core.DataModel.Versioning;
 using Melmedex.Core.DataSpecs;
-using Melmedex.Core.Licensing;
 using Melmedex.Core.Persistence;
 using Melmedex.Core.ProgressMonitoring;
-using Melmedex.Core.ProjectSystem;
 using Melmedex.Core.UI;
-using Melmedex.Core.UI.Database;
-using Melmedex.Core.UI.ToolWindows;
 using Melmedex.Core.Utilities;
-using Melmedex.Core.Utilities.ProcessManagement;
-using Melmedex.Core.Utilities.TemporaryFiles;
-using Melmedex.Simulation.DataModel;
-using Melmedex.Addins.Infrastructure.Attributes;
-using Melmedex.Addins.Infrastructure.DataModel;
 using Melmedex.Addins.Infrastructure.Remoting;
 using Melmedex.Addins.Infrastructure.StaticHelpers;
-using Melmedex.Core.Math.Numerics;
 using Melmedex.AQWA.Commands.HelperClasses;
 
 namespace Melmedex.AQWA.Commands
 {
-    using Melmedex.Simulation.DataModel;
 
     /// <summary>
     /// New connected system creation (usually request from editor).  

@@ -2,15 +2,11 @@ using Melmedex.Core.Commands;
 using System.ComponentModel.Design;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataSpecs;
-using Melmedex.Core.Dialogs;
 using Melmedex.Core.Locale;
 using Melmedex.Core.Units;
 using Melmedex.AQWA.DataModel;
 using Melviren.AQWA.RemoteItf;
-using Melmedex.Addins.Infrastructure.Contract;
-using Melmedex.Addins.Infrastructure.Dialogs;
 using Melmedex.Addins.Infrastructure;
-using Melmedex.Addins.Infrastructure.Services;
 
 namespace Melmedex.AQWA.Commands
 {

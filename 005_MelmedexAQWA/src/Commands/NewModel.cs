@@ -12,11 +12,7 @@ namespace Melmedex.AQWA.Commands
     using Melmedex.Core.Commands;
     using Melmedex.Core.DataModel;
     using Melmedex.Core.DataModel.ProjectSystem;
-    using Melmedex.Core.DataModel.ProjectSystem.ClassVersions;
-    using Melmedex.Core.DataModel.Utility;
     using Melmedex.Core.ProgressMonitoring;
-    using Melmedex.Core.Utilities.UI;
-    using Melmedex.AQWA.DataModel.Results;
     
     /// <summary>
     /// Resets the component by removing all user input and result data.

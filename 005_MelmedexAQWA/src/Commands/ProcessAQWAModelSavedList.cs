@@ -14,11 +14,7 @@ namespace Melmedex.AQWA.Commands
     using Melmedex.Core.DataModel;
     using Melmedex.Core.DataModel.DataObjects;
     using Melmedex.Core.DataModel.ProjectSystem;
-    using Melmedex.Core.DataModel.ProjectSystem.ClassVersions;
-    using Melmedex.Core.DataModel.Utility;
     using Melmedex.Core.ProgressMonitoring;
-    using Melmedex.Core.Utilities.UI;
-    using Melmedex.AQWA.DataModel.Results;
     using Melmedex.Utilities;
     
     /// <summary>

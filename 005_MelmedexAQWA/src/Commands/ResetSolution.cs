@@ -9,7 +9,6 @@ using Melmedex.AQWA.Commands.HelperClasses;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Core.ProgressMonitoring;
-using Melmedex.AQWA.Addins.Infrastructure.InteropRapi;
 using Melmedex.Addins.Infrastructure.Interfaces;
 using Melmedex.Utilities;
 

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using Melmedex.Addins.Infrastructure;
-using Melmedex.Addins.Infrastructure.Commands.PersistenceHelpers;
 using Melmedex.Addins.Infrastructure.StaticHelpers;
 using Melmedex.AQWA.Commands.HelperClasses;
 using Melmedex.Core.Commands;

@@ -1,13 +1,12 @@
 using Melmedex.Core.Commands;
 using Melmedex.UI;
-using Melmedex.UI.Standard;
 
 namespace Melmedex.AQWA.Commands
 {
     /// <summary>
     ///  Save trigger from AQWA editor.  Publishes Workbench save event in order to save all Workbench Schematic objects.
     /// </summary>
-    [Command("SaveCallBack", Namespace = "AQWA", Exposure = Core.DataSpecs.ExposureLevel.Private)]
+    [Command("SaveCallBack", Namespace = "AQWA", Exposure = Melmedex.Core.DataSpecs.ExposureLevel.Private)]
     public partial class SaveCallBack : ICommand
     {
         /// <summary>

@@ -1,20 +1,13 @@
 using System.Collections.Generic;
 using System.CodeDom.Compiler;
 using Melmedex.Core.Commands;
-using Melmedex.Core.Workspace;
 using Melmedex.Core.Util;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Core.ProgressMonitoring;
 using Melmedex.Core.Utilities;
-using Melmedex.Utility;
-using Melmedex.AQWA.Utilities;
-using Melviren.UI.Toolkit;
-using Melviren.UI.Toolkit.Base;
-using Melviren.UI.Toolkit.Dialogs;
 using Melmedex.AQWA.Core;
 using Melmedex.Addins.Infrastructure.StaticHelpers;
-using Melviren.Core.UnitSystem;
 using System.ComponentModel;
 namespace Melmedex.AQWA.Commands
 {

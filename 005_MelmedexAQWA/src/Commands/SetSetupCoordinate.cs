@@ -1,5 +1,4 @@
 using Melmedex.Addins.Infrastructure.StaticHelpers;
-using Melmedex.Core.CommonServices;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.ProjectSystem;

@@ -10,7 +10,6 @@ using Melmedex.Core.DataSpecs;
 using Melmedex.Core.Utilities;
 using Melmedex.ProjectSchematic;
 using Melmedex.ProjectSchematic.Queries;
-using Melmedex.AQWA.RemoteAPI;
 using Melmedex.AQWA.Commands.HelperClasses;
 using Melmedex.UI.Toolkit;
 using RemotingEvent = Melmedex.Addins.Infrastructure.Remoting.FrameworkEventHandler;

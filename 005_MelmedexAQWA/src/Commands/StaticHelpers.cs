@@ -4,7 +4,6 @@ using Melmedex.AQWA.DataModel.StringConstants;
 using Melmedex.Core.Events;
 using Melmedex.Core.Util;
 using Melmedex.Core.Commands;
-using Melmedex.Core.EntitySpecs;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.DataObjects;
 using Melmedex.Core.DataModel.ProjectSystem;

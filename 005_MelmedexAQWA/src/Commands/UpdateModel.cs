@@ -1,7 +1,6 @@
 using System;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel.ProjectSystem;
-using Melmedex.Core.DataSpecs.Attributes;
 using Melmedex.Core.ProgressMonitoring;
 using Melmedex.AQWA.Commands.HelperClasses;
 using Melmedex.ProjectSchematic.Queries;

@@ -1,5 +1,3 @@
-using Melmedex.AQWA.Remoting;
-using Melmedex.AQWA.Remoting.DataContainers;
 using System;
 using System.Collections.Generic;
 

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.ProjectSystem;
 using System.CodeDom.Compiler;
-using Melmedex.Core.DataModel.ProjectSchematic;
 
 namespace Melmedex.AQWA.DataModel
 {

@@ -36,6 +36,7 @@ namespace Melmedex.Addins.Infrastructure.Xml.TemplatesLoader
                     .SetComponentPropertyDataQuery(CommandType(c, "ComponentPropertyDataQuery"))
                     .SetDeletingCommand(CommandType(c, "DeletingCommand"))
                     .SetCanUseTransferDataQuery(CommandType(c, "CanUseTransferDataQuery"))
+                    .SetCleanCommand(CommandType(c, "CleanCommand"))
                     .SetComponentTypeAbbreviation((string)c.Attribute("Abbreviation"))
                     .SetRequiredInputTypes(new[] { c.Elements("Input").Select(i => new RequiredInput((string)i.Attribute("Type"), (int?)i.Attribute("Count") ?? 1)).ToArray() })
                     .SetOutputTypes(((string)c.Attribute("OutputTypes") ?? "").Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries));

@@ -16,7 +16,7 @@ using Melmedex.Addins.Infrastructure.ExternalDataDataTransfer;
 
 namespace Melmedex.AQWA.Commands.DataTransfer
 {
-    [Melmedex.Core.DataModel.DataEntity("ExternalDataSetupForAqwa", Usage = SpecUsage.Serializable, Exposure = ExposureLevel.Public)]
+    [Melmedex.Core.DataSpecs.DataEntity("ExternalDataSetupForAqwa", Usage = SpecUsage.Serializable, Exposure = ExposureLevel.Public)]
     public sealed class ExternalDataSetupForAqwaTransferProvider : DataTransferProvider, ICopyableToContainer
     {
 

@@ -2,8 +2,6 @@ using Melmedex.Addins.Infrastructure;
 using Melmedex.Addins.Infrastructure.Interfaces;
 using Melmedex.Addins.Infrastructure.Migration;
 using Melmedex.AQWA.DataModel;
-using Melmedex.AQWA.DataModel.Analysis;
-using Melmedex.AQWA.DataModel.Setup;
 using Melmedex.Core.Addins;
 using Melmedex.Core.Commands;
 using Melmedex.Core.Commands.Standard;
@@ -13,8 +11,6 @@ using Melmedex.Core.FileManagement.Commands;
 using Melmedex.Core.Persistence;
 using Melmedex.Core.Persistence.Migration;
 using Melmedex.ProjectSchematic;
-using Melmedex.ProjectSchematic.Storage;
-using Melmedex.ProjectSchematic.Storage.VisualObjects;
 using Melmedex.Utilities;
 using System;
 namespace Melmedex.AQWA.Core.Migration

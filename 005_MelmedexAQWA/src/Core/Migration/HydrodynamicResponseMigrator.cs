@@ -1,5 +1,4 @@
 using Melmedex.Addins.Infrastructure;
-using Melmedex.AQWA.DataModel.Analysis;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Core.Persistence;
 using Melmedex.Core.Persistence.Migration;

@@ -2,7 +2,6 @@ using Melmedex.Addins.Infrastructure;
 using Melmedex.Addins.Infrastructure.Interfaces;
 using Melmedex.AQWA.Commands;
 using Melmedex.AQWA.DataModel;
-using Melmedex.AQWA.DataModel.Analysis;
 using Melmedex.Core.Addins;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;

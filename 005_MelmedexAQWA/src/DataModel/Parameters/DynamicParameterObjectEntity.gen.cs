@@ -1,7 +1,6 @@
 using System;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.ProjectSystem;
-using Melmedex.Core.DataModel.Collections.Sets;
 
 namespace Melmedex.AQWA.DataModel.Parameters
 {
