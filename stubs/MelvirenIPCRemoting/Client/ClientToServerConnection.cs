@@ -35,6 +35,12 @@ namespace Melviren.IPC.Remoting.Client
             return RemotingChannel.GetObject(_serverPort, type);
         }
 
+        /// <summary>A proxy for another interface of the object the server published for publishedAs.</summary>
+        public object Connect(Type type, Type publishedAs)
+        {
+            return RemotingChannel.GetObject(_serverPort, type, publishedAs);
+        }
+
         /// <summary>Blocks until the server stops answering or the event is set.</summary>
         public void WaitWhileServerAlive(WaitHandle stop)
         {

@@ -44,12 +44,18 @@ namespace Melviren.IPC.Remoting.Common
 
         public static object GetObject(int port, Type type)
         {
-            return Activator.GetObject(type, "tcp://127.0.0.1:" + port + "/" + ObjectUri(port, type));
+            return GetObject(port, type, type);
+        }
+
+        /// <summary>A proxy for another interface of the object published under publishedAs.</summary>
+        public static object GetObject(int port, Type type, Type publishedAs)
+        {
+            return Activator.GetObject(type, "tcp://127.0.0.1:" + port + "/" + ObjectUri(port, publishedAs));
         }
 
         public ObjRef Publish(MarshalByRefObject obj, Type type)
         {
-            return RemotingServices.Marshal(obj, ObjectUri(Port, type), type);
+            return RemotingServices.Marshal(obj, ObjectUri(Port, type));
         }
 
         public void Dispose()
