@@ -7,11 +7,6 @@ namespace Melmedex.Addins.Infrastructure.StaticHelpers
 {
     public static partial class DataModelHelper
     {
-        public static void SetProperty<T>(IProtectedContext context, DataReference reference, string property, T value)
-        {
-            SetProperty(context, reference, property, (object)value);
-        }
-
         /// <summary>A value saved with the object, or the default where it was not saved.</summary>
         public static T ResumeProperty<T>(IDictionary<string, object> dataPairs, string name, T defaultValue)
         {

@@ -3,11 +3,9 @@ using System;
 
 namespace Melmedex.Core.Commands
 {
-    /// <summary>A command failure whose message is meant for the user.</summary>
+    /// <summary>A failure whose message is meant for the user.</summary>
     public partial class UserReadableFailureException : Exception
     {
         public UserReadableFailureException(string message) : base(message) { }
-
-        public UserReadableFailureException(string message, Exception inner) : base(message, inner) { }
     }
 }

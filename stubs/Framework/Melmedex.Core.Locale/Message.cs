@@ -1,12 +1,12 @@
 // Stand-in of the host framework (see README): plain working replacement, written from its callers.
 namespace Melmedex.Core.Locale
 {
-    /// <summary>Builds user messages; the stand-in holds no translations, so the text is its own key.</summary>
+    /// <summary>Formats user messages; the stand-in has one language, so the text is the key itself.</summary>
     public static partial class Message
     {
-        public static string Format(string text, params object[] args)
+        public static string Format(string format, params object[] arguments)
         {
-            return args == null || args.Length == 0 ? text : string.Format(text, args);
+            return arguments == null || arguments.Length == 0 ? format : string.Format(format, arguments);
         }
     }
 }

@@ -3,15 +3,16 @@ using System.Collections.Generic;
 
 namespace Melmedex.Core.Locale
 {
-    /// <summary>The modules whose translations were asked for; the stand-in ships none, so messages stay as written.</summary>
+    /// <summary>Keeps the names of the translation files the add-ins load; the stand-in has one language.</summary>
     public static partial class TranslationFile
     {
-        public static readonly List<string> LoadedModules = new List<string>();
+        private static readonly List<string> loaded = new List<string>();
 
-        public static void LoadTranslation(string moduleName)
+        public static IEnumerable<string> Loaded { get { return loaded; } }
+
+        public static void LoadTranslation(string name)
         {
-            if (!LoadedModules.Contains(moduleName))
-                LoadedModules.Add(moduleName);
+            if (!loaded.Contains(name)) loaded.Add(name);
         }
     }
 }

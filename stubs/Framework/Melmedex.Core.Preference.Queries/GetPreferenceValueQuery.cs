@@ -1,37 +1,31 @@
 // Stand-in of the host framework (see README): plain working replacement, written from its callers.
-using System.Collections.Generic;
+using System;
 using Melmedex.Core.Commands;
 
 namespace Melmedex.Core.Preference.Queries
 {
-    /// <summary>The value of a host preference; the host's own settings are the defaults, null for an unknown name.</summary>
-    [Query("GetPreferenceValue", Namespace = "Preference")]
+    /// <summary>Reads a user preference: the environment variable MELMEDEX_PREF_&lt;Name&gt;, else the preference's default (false for flags).</summary>
+    [Query("GetPreferenceValue", Namespace = "Preferences")]
     public partial class GetPreferenceValueQuery : IQuery
     {
-        /// <summary>The host's preferences by name.</summary>
-        public static readonly Dictionary<string, object> Preferences = new Dictionary<string, object>
-        {
-            { "ShowBetaOptions", false }
-        };
-
         [Parameter]
         public string Name;
 
-        [Parameter]
+        [Parameter(IsOptional = true, IsReturnValue = true)]
         public Output<object> Value;
 
         public void Execute(IQueryContext context)
         {
-            object value;
-            Preferences.TryGetValue(Name, out value);
-            Value.Set(value);
+            string value = Environment.GetEnvironmentVariable("MELMEDEX_PREF_" + Name);
+            bool flag;
+            Output.SetIfNotNull(Value, value == null ? (object)false : bool.TryParse(value, out flag) ? (object)flag : value);
         }
 
-        public static object InvokeAndWait(IQueryContext context, string name)
+        public static object InvokeAndWait(IQueryContext context, string Name)
         {
-            var value = new Output<object>();
-            context.InvokeAsync(new GetPreferenceValueQuery { Name = name, Value = value }).Wait();
-            return value.Get();
+            GetPreferenceValueQuery query = new GetPreferenceValueQuery { Name = Name, Value = new Output<object>() };
+            context.InvokeAsync(query).Wait();
+            return query.Value.Get();
         }
     }
 }

@@ -4,19 +4,25 @@ using System.IO;
 
 namespace Melmedex.Utilities
 {
-    /// <summary>Where the host's modules lie: a module root is a folder below the host program's folder.</summary>
+    /// <summary>Where the installation and the user's data are, read from the environment.</summary>
     public partial class ApplicationConfiguration
     {
         private static readonly ApplicationConfiguration defaultConfiguration = new ApplicationConfiguration();
 
-        public static ApplicationConfiguration DefaultConfiguration
+        public ApplicationConfiguration() { PathExpander = new PathExpander(); }
+
+        public static ApplicationConfiguration DefaultConfiguration { get { return defaultConfiguration; } }
+
+        public PathExpander PathExpander { get; private set; }
+
+        /// <summary>The installation's root directory (AWP_ROOT).</summary>
+        public string AwpRootEnvironmentVariableValue { get { return Environment.GetEnvironmentVariable("AWP_ROOT") ?? ""; } }
+
+        public string MelmedexApplicationDataDirectoryPath
         {
-            get { return defaultConfiguration; }
+            get { return Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "Melmedex"); }
         }
 
-        public string GetModuleRoot(string moduleName)
-        {
-            return Path.Combine(AppDomain.CurrentDomain.BaseDirectory, moduleName);
-        }
+        public string GetTempPath() { return Path.GetTempPath(); }
     }
 }
