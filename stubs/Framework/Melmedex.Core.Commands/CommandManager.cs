@@ -45,7 +45,7 @@ namespace Melmedex.Core.Commands
 
         private void Register(Type type, CommandAttribute attribute)
         {
-            foreach (string name in new[] { attribute.Name, attribute.DeprecatedAlias })
+            foreach (string name in new[] { attribute.Name ?? type.Name, attribute.DeprecatedAlias })
             {
                 if (string.IsNullOrEmpty(name)) continue;
                 Add(name, type);
