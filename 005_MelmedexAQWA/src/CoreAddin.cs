@@ -151,7 +151,7 @@ namespace Melmedex.AQWA
             _systemHandler = TemplatesProcessor.LoadAndRegisterTemplatesFromFileWithoutSchemaValidation(context, Path.Combine(ApplicationConfiguration.DefaultConfiguration.GetModuleRoot("Addins/AQWA"), "Xml/SystemTemplates.xml"));
 
             //Initialize the addin command
-            InitialiseAddinCommand.InvokeAndWait(context.CommandManager.RootContext);
+            InitializeAddinInvoker.InvokeAndWait(context.CommandManager.RootContext);
 			
 			// Migration handlers are registered only after the templates and the addin command are
 			// in place, since migration steps run against those registrations.
@@ -285,8 +285,8 @@ namespace Melmedex.AQWA
                 {
                     // The save directory must be set before saving the external project, or the
                     // files would be written to the previous location.
-                    SetSaveDirectory.InvokeAndWait(context.CommandContext, dcr);
-                    SaveAqwaExternalProject.InvokeAndWait(context.CommandContext, dcr); 
+                    SetSaveDirectoryInvoker.InvokeAndWait(context.CommandContext, dcr);
+                    SaveAqwaExternalProjectInvoker.InvokeAndWait(context.CommandContext, dcr); 
                 }
             }
         }

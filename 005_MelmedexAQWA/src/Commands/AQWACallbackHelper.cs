@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Melmedex.Core.Units;
 using Melmedex.Core.Messaging;
 using Melmedex.Core.Events;
 

@@ -34,7 +34,7 @@ namespace Melmedex.AQWA.Commands
                 ContainerHelper.GetAQWADataContainerReferenceByContainerType("Melmedex.AQWA.CoreAddin:AqwaSetup",
                                                                              context, system);
             // This call waits for the editor to return before the command completes.
-            EditSetup.InvokeAndWait(context, solutionContainer);
+            EditSetupInvoker.InvokeAndWait(context, solutionContainer);
         }
     }
 }

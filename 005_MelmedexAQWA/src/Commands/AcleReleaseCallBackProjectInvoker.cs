@@ -1,5 +1,4 @@
 using Melmedex.Core.Commands;
-using Melmedex.Core.Commands.Standard;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Utilities;
 using System.CodeDom.Compiler;

@@ -35,7 +35,7 @@ namespace Melmedex.AQWA.Commands
         public void Execute(IFullContext context)
         {
             Output < DataContainerReference > outputContainer = new Output<DataContainerReference>();
-            CreateModelCell.InvokeAndWait(context, Name, outputContainer);
+            CreateModelCellInvoker.InvokeAndWait(context, Name, outputContainer);
 
             if (outputContainer != null)
             {

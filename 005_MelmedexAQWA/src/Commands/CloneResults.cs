@@ -37,7 +37,7 @@ namespace Melmedex.AQWA.Commands
 		public void Execute(IFullContext context)
 		{
 			Output<DataContainerReference> output = new Output<DataContainerReference>();
-			CreateResultsCell.InvokeAndWait(context, Name, output);
+			CreateResultsCellInvoker.InvokeAndWait(context, Name, output);
 			if (output != null)
 			{
 				CreatedContainer.Set(output.Get());

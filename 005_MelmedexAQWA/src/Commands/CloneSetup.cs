@@ -40,7 +40,7 @@ namespace Melmedex.AQWA.Commands
 
             //Create new Setup container
             Output<DataContainerReference> output = new Output<DataContainerReference>();
-            CreateSetupCell.InvokeAndWait(context, Name, output);
+            CreateSetupCellInvoker.InvokeAndWait(context, Name, output);
             if (output != null)
             {
                 // CreatedContainer is optional, yet Set is called on it whenever output exists, so

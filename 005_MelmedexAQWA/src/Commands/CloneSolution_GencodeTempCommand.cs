@@ -25,7 +25,7 @@ namespace Melmedex.AQWA.Commands {
       Output<DataContainerReference> createdContainerOutput = new Output<DataContainerReference>();
       // The new cell must exist before its data container can be looked up and filled by the
       // replicator below.
-      Melmedex.AQWA.Commands.CreateAnalysisCell.InvokeAndWait(context, Name, createdContainerOutput);
+      Melmedex.AQWA.Commands.CreateAnalysisCellInvoker.InvokeAndWait(context, Name, createdContainerOutput);
       if (createdContainerOutput != null && CreatedContainer != null)
         CreatedContainer.Set(createdContainerOutput.Get());
 

@@ -11,9 +11,7 @@ using System.Reflection;
 using Melmedex.Core.DataModel;
 using Melmedex.Utilities.Collections;
 using Melmedex.AQWA.DataModel.Parameters;
-using Melmedex.Core.Units;
 using Melmedex.AQWA.Commands.HelperClasses;
-using Melmedex.Addins.Infrastructure.Utilities;
 
 
 namespace Melmedex.AQWA.Commands

@@ -4,7 +4,6 @@ using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.DataObjects;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Addins.Infrastructure.CommandUtilities;
-using Melmedex.Addins.Infrastructure.Exceptions;
 using Melmedex.AQWA.DataModel;
 using Melmedex.AQWA.Core;
 using Melmedex.UI.Toolkit;
@@ -14,7 +13,6 @@ using Melmedex.Utilities;
 using Melmedex.Core.FileManagement.Commands;
 using System.IO;
 using Melmedex.Core.FileManagement;
-using Melmedex.Core.FileManagement.Queries;
 
 namespace Melmedex.AQWA.Commands
 {

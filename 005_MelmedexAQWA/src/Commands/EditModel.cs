@@ -2,9 +2,7 @@ using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Core.DataSpecs;
-using Melmedex.Core.Units;
 using System.Windows;
-using Melmedex.Core.UI;
 using Melmedex.AQWA.Commands.HelperClasses;
 
 namespace Melmedex.AQWA.Commands
@@ -33,7 +31,7 @@ namespace Melmedex.AQWA.Commands
             DataContainerReference SetUpDataContainer = ContainerHelper.GetAQWADataContainerReferenceByContainerType("Melmedex.AQWA.CoreAddin:AqwaSetup", context, ContainerHelper.GetSystemReferenceFromAQWAContainerReference(context, Container));
 
 			// Blocks until the setup edit command returns.
-			EditSetup.InvokeAndWait(context, SetUpDataContainer);
+			EditSetupInvoker.InvokeAndWait(context, SetUpDataContainer);
 		}
 	}
 }

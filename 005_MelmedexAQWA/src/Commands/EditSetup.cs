@@ -2,9 +2,7 @@ using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Core.DataSpecs;
-using Melmedex.Core.Units;
 using System.Windows;
-using Melmedex.Core.UI;
 using Melmedex.AQWA.Commands.HelperClasses;
 
 namespace Melmedex.AQWA.Commands
@@ -30,7 +28,7 @@ namespace Melmedex.AQWA.Commands
 		{
 			DataContainerReference newReference = Container;
 			// Starts the editor on the given container and waits for it, whether setup or results.
-			SmartEditorStart.InvokeAndWait(context, newReference);
+			SmartEditorStartInvoker.InvokeAndWait(context, newReference);
 		}
 	}
 }

@@ -14,7 +14,6 @@ using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Core.DataSpecs;
 using Melmedex.Core.Events;
 using Melmedex.Core.FileManagement.Commands;
-using Melmedex.Core.FileManagement.Queries;
 using Melmedex.Core.Locale;
 using Melmedex.ParameterManager.Queries;
 using Melmedex.ProjectSchematic.Commands;
@@ -161,7 +160,7 @@ namespace Melmedex.AQWA.Commands
                         {
                             // Gives the new setup container its initial state before its upstream
                             // sources are read.
-                            NewSetup.InvokeAndWait(commandContext, containerRef);
+                            NewSetupInvoker.InvokeAndWait(commandContext, containerRef);
 
                             SourceContainerDictionary
                                 sources = GetSourcesForContainerQuery.InvokeAndWait(e.Context,
@@ -540,7 +539,7 @@ namespace Melmedex.AQWA.Commands
                             if (commandContext.Project.GetContainerType(containerRef) ==
                                 "Melmedex.AQWA.CoreAddin:AqwaSetup")
                             {
-                                NewSetup.InvokeAndWait(commandContext, containerRef);
+                                NewSetupInvoker.InvokeAndWait(commandContext, containerRef);
                             }
                         }
                     }
@@ -787,7 +786,7 @@ namespace Melmedex.AQWA.Commands
                     // name.
                     if (OutputContainerHasFile.Get())
                     {
-                        SetSaveDirectory.InvokeAndWait(e.Context, modelReference.Container);
+                        SetSaveDirectoryInvoker.InvokeAndWait(e.Context, modelReference.Container);
                     }
                 }
             }
@@ -867,7 +866,7 @@ namespace Melmedex.AQWA.Commands
             foreach (DataContainerReference containerRef in
                  e.Context.Project.GetContainersByType("Melmedex.AQWA.CoreAddin:AqwaModel"))
             {
-                BackupAQWAProject
+                BackupAQWAProjectInvoker
                     .InvokeAndWait(e.Context, containerRef);
             }
         }
@@ -933,7 +932,7 @@ namespace Melmedex.AQWA.Commands
                     DataContainerReference setupContainerRef = ContainerHelper.GetAQWADataContainerReferenceByContainerType("Melmedex.AQWA.CoreAddin:AqwaSetup", e.Context, systemRef);
                     if (CoreAddin.IsAqwaEditorRunning(e.Context, aqwaContainerRef))
                     {
-                        SmartEditorStart.InvokeAndWait(e.Context, setupContainerRef);
+                        SmartEditorStartInvoker.InvokeAndWait(e.Context, setupContainerRef);
                     }
                 }
                 // Containers with no snapshot entry, for example ones created during the update,
@@ -1002,7 +1001,7 @@ namespace Melmedex.AQWA.Commands
                 {
                     DataReference systemRef = ContainerHelper.GetSystemReferenceFromAQWAContainerReference(e.Context, modelRef.Container);
                     DataContainerReference setupContainerRef = ContainerHelper.GetAQWADataContainerReferenceByContainerType("Melmedex.AQWA.CoreAddin:AqwaSetup", e.Context, systemRef);
-                    SmartEditorStart.InvokeAndWait(e.Context, setupContainerRef);
+                    SmartEditorStartInvoker.InvokeAndWait(e.Context, setupContainerRef);
                     String targetFilePath = CoreAddin.GetAQWAFilePath(e.Context, modelRef.Container, null);
                     String targetDir = Path.GetDirectoryName(targetFilePath);
                     String ModelHash = DataModelHelper.GetProperty<string>(e.Context, modelRef, "ModelHash");

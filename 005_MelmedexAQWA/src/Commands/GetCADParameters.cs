@@ -67,8 +67,8 @@ namespace Melmedex.AQWA.Commands
                             context, dataRef);
                         // The setup editor is restarted and waited on before the refresh, so the
                         // model refresh runs only after the setup editor has restarted.
-                        SmartEditorStart.InvokeAndWait(context, containerReferenceSetup);
-                        RefreshModelCommand.InvokeAndWait(context, containerReference);
+                        SmartEditorStartInvoker.InvokeAndWait(context, containerReferenceSetup);
+                        RefreshModelInvoker.InvokeAndWait(context, containerReference);
 
                         return;
                     }

@@ -7,8 +7,6 @@ using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Core.DataSpecs;
 using Melmedex.Core.Persistence;
 using Melmedex.Core.ProgressMonitoring;
-using Melmedex.Core.UI;
-using Melmedex.Core.Utilities;
 using Melmedex.Addins.Infrastructure.Remoting;
 using Melmedex.Addins.Infrastructure.StaticHelpers;
 using Melmedex.AQWA.Commands.HelperClasses;

@@ -308,7 +308,7 @@ namespace Melmedex.AQWA.Commands
 						if (bIsAQWAEditorBusy.Get() == true)
 						{
 							DataModelHelper.SetProperty<bool>(context, modelObject, "GeometryAttached", true);
-							EditSetup.InvokeAndWait(context, modelObject.Container);
+							EditSetupInvoker.InvokeAndWait(context, modelObject.Container);
 						}
 						else
 						{
@@ -316,13 +316,13 @@ namespace Melmedex.AQWA.Commands
 							int numObjs = conMgr._melvirenHelper.WB2AddOrphans();
 							for (int i = 0; i < numObjs; i++)
 							{
-								HashRequired.InvokeAndWait(context, "HydroDiffractionRadiation", strStableHash);
+								HashRequiredInvoker.InvokeAndWait(context, "HydroDiffractionRadiation", strStableHash);
 							}
 
 							int numtimeobjs = conMgr._melvirenHelper.WB2AddTHOrphans();
 							for (int i = 0; i < numtimeobjs; i++)
 							{
-								HashRequired.InvokeAndWait(context, "HydroTimeHistory", strModelHash);
+								HashRequiredInvoker.InvokeAndWait(context, "HydroTimeHistory", strModelHash);
 							}
 						}
 						HelperClasses.StateHelper.SignalOutputsGeneratedOnInternalTypes(context, sysSetupDsc);
@@ -331,7 +331,7 @@ namespace Melmedex.AQWA.Commands
 						HelperClasses.StateHelper.SignalOutputsGeneratedOnInternalTypes(context, sysSolDsc);
 
 						SendStateRequest.InvokeAndWait(context, modelObject.Container);
-						SetSaveDirectory.InvokeAndWait(context, modelObject.Container);
+						SetSaveDirectoryInvoker.InvokeAndWait(context, modelObject.Container);
 
 						System.Diagnostics.Process p = conMgr._AQWAConnection.ClientProcess;
 						UI.Toolkit.Application.ActivateWindow(p);

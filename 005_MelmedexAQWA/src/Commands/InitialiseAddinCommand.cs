@@ -3,7 +3,6 @@ using System.ComponentModel.Design;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataSpecs;
 using Melmedex.Core.Locale;
-using Melmedex.Core.Units;
 using Melmedex.AQWA.DataModel;
 using Melviren.AQWA.RemoteItf;
 using Melmedex.Addins.Infrastructure;

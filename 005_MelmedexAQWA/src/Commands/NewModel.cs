@@ -40,7 +40,7 @@ namespace Melmedex.AQWA.Commands
             DataContainerReference modelContainer = ContainerHelper.GetAQWADataContainerReferenceByContainerType("Melmedex.AQWA.CoreAddin:AqwaModel", context, system);
 
             //back up the database
-            BackupAQWAProject.InvokeAndWait(context, modelContainer);
+            BackupAQWAProjectInvoker.InvokeAndWait(context, modelContainer);
             //Clear the database
             CoreAddin.ClearAllAQWAFiles(context, modelContainer);
 
@@ -59,7 +59,7 @@ namespace Melmedex.AQWA.Commands
             if (isClientUpNRunning)
             {
                 addinConMgr._melvirenHelper.WB2NewProject();
-                RefreshModelCommand.InvokeAndWait(context, modelContainer);
+                RefreshModelInvoker.InvokeAndWait(context, modelContainer);
             }    
         }
         

@@ -275,7 +275,7 @@ namespace Melmedex.AQWA.Commands
                 cManager._melvirenHelper.WB2PutModelHash(currentHash);
 
                 int position = 1;
-                SetModelCoordinate.InvokeAndWait(context, modelReference.Container, position, location);
+                SetModelCoordinateInvoker.InvokeAndWait(context, modelReference.Container, position, location);
 
                 // Next Part ensures all analyses have corrected hashes for updating after NEW import and a coordinate. Used for model containers and Tranfer containers.
                 List<DataContainerReference> downContainers = ContainerHelper.GetDownstreamReferencingAQWAContainers(context, modelReference.Container, setupContainer);

@@ -8,12 +8,9 @@ using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Core.DataSpecs;
 using Melmedex.Core.FileManagement;
 using Melmedex.Core.FileManagement.Commands;
-using Melmedex.Core.FileManagement.Queries;
 using Melmedex.Core.Locale;
-using Melmedex.Core.Units;
 using Melmedex.Addins.Infrastructure.DataTransfer;
 using Melmedex.Addins.Infrastructure.StaticHelpers;
-using Melmedex.Addins.Infrastructure.Utilities;
 using Melmedex.AQWA.Commands.HelperClasses;
 using Melmedex.ProjectSchematic;
 using Melmedex.Utilities;
@@ -209,7 +206,7 @@ namespace Melmedex.AQWA.Commands
             DataContainerReference setupContainer = ContainerHelper.GetAQWADataContainerReferenceByContainerType("Melmedex.AQWA.CoreAddin:AqwaSetup", context, AQWASystemReference);
             // The setup editor has to be running before the connection to the engine is made and
             // geometry is attached.
-            SmartEditorStart.InvokeAndWait(context, setupContainer);
+            SmartEditorStartInvoker.InvokeAndWait(context, setupContainer);
             CoreAddin.AddinConnectionManager addinConnectionManager = CoreAddin.StartAndConnectToAQWA(context, Container);
 
             // Analyses are created only on the first attach. On later updates the existing
@@ -379,7 +376,7 @@ namespace Melmedex.AQWA.Commands
             bool isEditorAlreadyRunning = CoreAddin.IsAqwaEditorRunning(context, Container);
             // Editor start and connection must come before any attach call, because every later
             // step goes through the connection manager.
-            SmartEditorStart.InvokeAndWait(context, setupContainer);
+            SmartEditorStartInvoker.InvokeAndWait(context, setupContainer);
             CoreAddin.AddinConnectionManager addinConnectionManager = CoreAddin.StartAndConnectToAQWA(context, Container);
 
             // Same rule as for generated meshes: the initial analysis setup runs only when nothing
@@ -412,7 +409,7 @@ namespace Melmedex.AQWA.Commands
 
             var modelCorrdinateX = 1;
             var modelCoordinateString = DataModelHelper.GetProperty<string>(context, modelCellDataEntity, "coordinate");
-            SetModelCoordinate.InvokeAndWait(context, modelCellDataEntity.Container, modelCorrdinateX, modelCoordinateString);
+            SetModelCoordinateInvoker.InvokeAndWait(context, modelCellDataEntity.Container, modelCorrdinateX, modelCoordinateString);
 
             // Create the analysis for every setup cell downstream of the model cell
             var downstreamSetupContainers = ContainerHelper.GetDownstreamReferencingAQWAContainers(context, modelCellDataEntity.Container,

@@ -41,7 +41,7 @@ namespace Melmedex.AQWA.Commands
             
             // The editor is started and waited for before the solver connection is opened. Later
             // steps assume it is running.
-            SmartEditorStart.InvokeAndWait(context, Container);
+            SmartEditorStartInvoker.InvokeAndWait(context, Container);
             // Connects through the model container rather than Container, so every command targets
             // the same solver session.
             CoreAddin.StartAndConnectToAQWA(context, modelItem);

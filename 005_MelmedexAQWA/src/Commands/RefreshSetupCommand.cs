@@ -41,7 +41,7 @@ namespace Melmedex.AQWA.Commands
             global::Melmedex.Core.DataModel.ProjectSystem.DataContainerReference solutionItem = Commands.HelperClasses.ContainerHelper.GetAQWADataContainerReferenceByContainerType("Melmedex.AQWA.CoreAddin:AqwaSolution", context, systemReference);
             global::Melmedex.Core.DataModel.ProjectSystem.DataContainerReference resultsItem = Commands.HelperClasses.ContainerHelper.GetAQWADataContainerReferenceByContainerType("Melmedex.AQWA.CoreAddin:AqwaResults", context, systemReference);
             // The editor is started and waited for before the solver connection is opened.
-            SmartEditorStart.InvokeAndWait(context, Container);
+            SmartEditorStartInvoker.InvokeAndWait(context, Container);
             // Connects through the model container, as the results refresh does, so both commands
             // reach the same solver session.
             CoreAddin.StartAndConnectToAQWA(context, modelItem);

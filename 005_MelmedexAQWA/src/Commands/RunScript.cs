@@ -160,7 +160,7 @@ namespace Melmedex.AQWA.Commands
 
                 // This waits until the setup editor has been opened, before any command is sent to
                 // it.
-                EditSetup.InvokeAndWait(context, setupRef);
+                EditSetupInvoker.InvokeAndWait(context, setupRef);
 
                 string strResult = conMgr._melvirenHelper.SendCommand(FilePath);
                 if (null != XMLResult)

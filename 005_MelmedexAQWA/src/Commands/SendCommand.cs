@@ -97,7 +97,7 @@ namespace Melmedex.AQWA.Commands
                 var setupRef = Melmedex.AQWA.Commands.HelperClasses.ContainerHelper.GetAQWADataContainerReferenceByContainerType("Melmedex.AQWA.CoreAddin:AqwaSetup", context, systemRef);
                 // An editor opened only for this command is closed again after the script, so the
                 // caller sees the same editor state as before. Call Edit first to keep it open.
-                EditSetup.InvokeAndWait(context, setupRef);
+                EditSetupInvoker.InvokeAndWait(context, setupRef);
                 if(File.Exists(jsFile))
                     (ACM._melvirenHelper).SendCommand(jsFile);
                 (ACM._melvirenHelper).WB2CloseAQWAWB();

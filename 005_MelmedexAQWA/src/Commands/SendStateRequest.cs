@@ -1,11 +1,9 @@
 using System.Collections.Generic;
 using System.CodeDom.Compiler;
 using Melmedex.Core.Commands;
-using Melmedex.Core.Util;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Core.ProgressMonitoring;
-using Melmedex.Core.Utilities;
 using Melmedex.AQWA.Core;
 using Melmedex.Addins.Infrastructure.StaticHelpers;
 using System.ComponentModel;

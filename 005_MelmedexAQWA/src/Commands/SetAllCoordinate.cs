@@ -37,7 +37,7 @@ namespace Melmedex.AQWA.Commands
 
                 // Order is model, setup, solution. coordinateSub is reread from each container
                 // just before its own setter runs.
-                SetModelCoordinate.InvokeAndWait(context, aqwaModel, 1, coordinateSub);
+                SetModelCoordinateInvoker.InvokeAndWait(context, aqwaModel, 1, coordinateSub);
                 coordinateSub = DataModelHelper.GetProperty<string>(context, setupModel, "coordinate");
                 SetSetupCoordinate.InvokeAndWait(context, aqwaSetup, 1, coordinateSub);
                 coordinateSub = DataModelHelper.GetProperty<string>(context, solutionModel, "coordinate");

@@ -1,8 +1,6 @@
 using Melmedex.Core.Commands;
-using Melmedex.Core.Commands.Queries;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.ProjectSystem;
-using Melmedex.Core.DataModel.ProjectSystem.Queries;
 using Melmedex.Core.ProgressMonitoring;
 using Melmedex.Core.DataSpecs;
 using Melmedex.Addins.Infrastructure.StaticHelpers;

@@ -1,13 +1,10 @@
 using System;
 using System.Collections.Generic;
 using Melmedex.Core.Commands;
-using Melmedex.Core.Commands.Queries;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.ProjectSystem;
-using Melmedex.Core.DataModel.ProjectSystem.Queries;
 using Melmedex.Core.ProgressMonitoring;
 using Melmedex.Core.DataSpecs;
-using Melmedex.Core.Utilities;
 using Melmedex.ProjectSchematic;
 using Melmedex.ProjectSchematic.Queries;
 using Melmedex.AQWA.Commands.HelperClasses;
@@ -137,7 +134,7 @@ namespace Melmedex.AQWA.Commands
                 }));
                 // Invoked after StartAndConnectToAQWA, so SetSaveDirectory normally finds a
                 // connected client and sends the directory, project name and model name.
-                SetSaveDirectory.InvokeAndWait(context, drModel.Container);
+                SetSaveDirectoryInvoker.InvokeAndWait(context, drModel.Container);
                 {
                     System.Diagnostics.Process process = addinConMgr._AQWAConnection.ClientProcess;
                     // Brings the editor's process window forward as the last step, after the file

@@ -4,7 +4,6 @@ using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Core.DataModel;
 using System.ComponentModel;
 using Melmedex.Core.Commands;
-using Melmedex.Core.Application;
 using Melmedex.Core.ProgressMonitoring;
 using System.Windows.Threading;
 using Melmedex.AQWA.Commands.HelperClasses;

@@ -2,7 +2,6 @@ using System;
 using System.Security.Cryptography;
 using Melmedex.AQWA.DataModel.StringConstants;
 using Melmedex.Core.Events;
-using Melmedex.Core.Util;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.DataObjects;

@@ -184,7 +184,7 @@ namespace Melmedex.AQWA.Commands
             {
                 // The model is refreshed before the solve state is read, so that state reflects
                 // the updated model.
-                RefreshModelCommand.InvokeAndWait(context, Container);
+                RefreshModelInvoker.InvokeAndWait(context, Container);
                                 
                 AddinConnectionManager addinConnectionManager = eh.AddinConnectionManager;
 

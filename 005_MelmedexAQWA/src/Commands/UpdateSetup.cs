@@ -38,7 +38,7 @@ namespace Melmedex.AQWA.Commands
             object vagueContainerObject = context.Project.GetContainerObject(Container, AQWACommandsStringConstants.MagicKey);
             // The solution update must finish before the state request, because InvokeAndWait
             // blocks until it completes.
-            UpdateSolution.InvokeAndWait(context, containerReference, RemainingDownstreamContainers);
+            UpdateSolutionInvoker.InvokeAndWait(context, containerReference, RemainingDownstreamContainers);
             // State is requested for the solution container, not for the setup container this
             // command received.
             SendStateRequest.InvokeAndWait(context, containerReference);

@@ -80,7 +80,7 @@ namespace Melmedex.AQWA.Commands
                         // The StaticOnly flag from the setup entity is passed to the solver so it
                         // follows the setup's static-only choice.
                         bool isStaticOnly = Melmedex.Addins.Infrastructure.StaticHelpers.DataModelHelper.GetProperty<bool>(context, setup, "StaticOnly");
-                        SolveAQWA.InvokeAndWait(context, Container, connEditorContainerReference, isStaticOnly);
+                        SolveAQWAInvoker.InvokeAndWait(context, Container, connEditorContainerReference, isStaticOnly);
                         string analysisPath = Melmedex.AQWA.Commands.HelperClasses.ContainerHelper.GetAddinWorkingDirectory(context, Container);
                         // Load output registration uses the add-in working directory, so it must
                         // run after the solve has written its files there.

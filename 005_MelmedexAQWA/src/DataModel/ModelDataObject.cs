@@ -6,7 +6,6 @@ using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.DataObjects;
 using Melmedex.Core.DataSpecs;
-using Melmedex.Core.FileManagement.Queries;
 using Melmedex.Core.Locale;
 using Melmedex.ProjectSchematic;
 using Melmedex.Utilities.Collections;

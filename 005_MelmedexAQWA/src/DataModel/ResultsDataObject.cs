@@ -3,7 +3,6 @@ using System.Runtime.Remoting.Lifetime;
 using Melmedex.AQWA.Commands.HelperClasses;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel.DataObjects;
-using Melmedex.Core.FileManagement.Queries;
 using Melmedex.Core.Locale;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataSpecs;

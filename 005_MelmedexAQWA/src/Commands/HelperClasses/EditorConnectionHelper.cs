@@ -5,7 +5,6 @@ using System.Collections.ObjectModel;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.ProjectSchematic;
-using Melmedex.UI.Toolkit.Forms;
 using static Melmedex.AQWA.CoreAddin;
 using Melmedex.Core.DataModel;
 
@@ -58,7 +57,7 @@ namespace Melmedex.AQWA.Commands.HelperClasses
             // using block lifts the block even if InvokeAndWait throws.
             using (new AddinConnectionManager.BlockCellStateEventsHelper(context, modelContainer))
             {
-                SmartEditorStart.InvokeAndWait(context, aqwaSetupContainer);
+                SmartEditorStartInvoker.InvokeAndWait(context, aqwaSetupContainer);
             }
         }
 

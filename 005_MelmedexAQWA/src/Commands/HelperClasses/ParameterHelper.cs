@@ -4,7 +4,6 @@ using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.DataObjects;
 using Melmedex.Core.DataModel.ProjectSystem;
-using Melmedex.Core.Units;
 using Melmedex.Utilities;
 using System;
 using System.Collections;
@@ -384,7 +383,7 @@ namespace Melmedex.AQWA.Commands.HelperClasses
                     foreach (DataReference paramRef in dataRefs)
                     {
                         // Each removal is invoked against the adapter's own container.
-                        Melmedex.AQWA.Commands.RemoveParameter.InvokeAndWait(context, DataModelHelper.GetProperty<string>(context, paramRef, "WorkbenchParameterId"), connectionRef, paramRef.Container);
+                        Melmedex.AQWA.Commands.RemoveParameterInvoker.InvokeAndWait(context, DataModelHelper.GetProperty<string>(context, paramRef, "WorkbenchParameterId"), connectionRef, paramRef.Container);
                     }
                 }
             }
@@ -414,7 +413,7 @@ namespace Melmedex.AQWA.Commands.HelperClasses
 
             Output<DataReference> output = new Output<DataReference>();
 
-            CreateParameter.InvokeAndWait
+            CreateParameterInvoker.InvokeAndWait
                 (context,
                         createParamArgs.Name, 
                         createParamArgs.id,

@@ -3,7 +3,6 @@ using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.DataObjects;
 using Melmedex.Core.DataSpecs;
 using Melmedex.Core.Locale;
-using Melmedex.Core.Units;
 using Melmedex.AQWA.Commands.HelperClasses;
 using Melmedex.AQWA.DataModel.Parameters;
 using Melmedex.Addins.Infrastructure.CommandUtilities;

@@ -4,7 +4,6 @@ using Melmedex.Addins.Infrastructure.Migration;
 using Melmedex.AQWA.DataModel;
 using Melmedex.Core.Addins;
 using Melmedex.Core.Commands;
-using Melmedex.Core.Commands.Standard;
 using Melmedex.Core.DataModel.DataObjects;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Core.FileManagement.Commands;
