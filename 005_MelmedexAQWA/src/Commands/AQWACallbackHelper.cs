@@ -5,6 +5,7 @@ using Melmedex.Core.Messaging;
 using Melmedex.Core.Events;
 
 using Melmedex.Addins.Infrastructure.Remoting;
+using RemotingEvent = Melmedex.Addins.Infrastructure.Remoting.FrameworkEventHandler;
 using Melmedex.Addins.Infrastructure.StaticHelpers;
 
 using Melmedex.Core.Commands;
@@ -162,7 +163,7 @@ namespace Melmedex.AQWA.Commands
                 return;
             }
 
-            var fevh = new FrameworkEventHandler(() =>
+            var fevh = new RemotingEvent(() =>
             {
                 CreateParameterArgs CR = args as CreateParameterArgs;
 
@@ -189,7 +190,7 @@ namespace Melmedex.AQWA.Commands
 
             // Output changes are always queued asynchronously, unlike create, remove and CAD
             // changes, which let IsCallOccurring choose.
-            RemotingEventHelper.FrameworkAsynchronousEvent(new FrameworkEventHandler(() =>
+            RemotingEventHelper.FrameworkAsynchronousEvent(new RemotingEvent(() =>
             {
                 CreateParameterArgs Cp = args as CreateParameterArgs;
                 // A null Unit becomes an empty string, so SetOutputParameter never receives null
@@ -224,10 +225,10 @@ namespace Melmedex.AQWA.Commands
                 return;
             }
 
-            var fevh = new FrameworkEventHandler(() =>
+            var fevh = new RemotingEvent(() =>
             {
                 CreateParameterArgs Cp = args as CreateParameterArgs;
-                RemoveParameter.InvokeAndWait(_commandContext, Cp.id, foundModelRef, null);
+                RemoveParameterInvoker.InvokeAndWait(_commandContext, Cp.id, foundModelRef, null);
             });
 
             // We decide whether events for parameter definitions have to be fired syncroneously or asyncroneously in caller
@@ -247,10 +248,10 @@ namespace Melmedex.AQWA.Commands
                 return;
             }
 
-            var fevh = new FrameworkEventHandler(() =>
+            var fevh = new RemotingEvent(() =>
             {
                 CreateParameterArgs CR = args as CreateParameterArgs;
-                Melmedex.AQWA.Commands.Parameters.SetCADParameter.InvokeAndWait(_commandContext, CR.id, CR.Value, foundModelRef);
+                Melmedex.AQWA.Commands.Parameters.SetCADParameterInvoker.InvokeAndWait(_commandContext, CR.id, CR.Value, foundModelRef);
             });
 
             // We decide whether events for parameter definitions have to be fired syncroneously or asyncroneously in caller
@@ -266,7 +267,7 @@ namespace Melmedex.AQWA.Commands
         public void onCloseAqwawb()
         {
 
-            var fevh = new FrameworkEventHandler(() =>
+            var fevh = new RemotingEvent(() =>
             {
                 var dsHelper = new DataSourceHelper(_commandContext);
                 DataReference foundModelRef = null;
@@ -280,7 +281,7 @@ namespace Melmedex.AQWA.Commands
                 }
 
                 // The backup is taken before any file reference is unregistered or replaced.
-                BackupAQWAProject.InvokeAndWait(_commandContext, foundModelRef.Container);
+                BackupAQWAProjectInvoker.InvokeAndWait(_commandContext, foundModelRef.Container);
 
                 String FullFileName = CoreAddin.GetAQWAFilePath(_commandContext, foundModelRef.Container, null);
                 String FullFileNameMesh = CoreAddin.GetAQWAMeshFilePath(_commandContext, foundModelRef.Container, null);
@@ -372,7 +373,7 @@ namespace Melmedex.AQWA.Commands
         public void onProgression(double percentage, string TitleMain, String TitleSub, String foundModelHash)
         {
 
-            var fevh = new FrameworkEventHandler(() =>
+            var fevh = new RemotingEvent(() =>
             {
                 if (_isProgressStarted == true)
                 {
@@ -405,7 +406,7 @@ namespace Melmedex.AQWA.Commands
             foundModelHash = "";
             DataReference foundModelRef = null;
 
-            var fevh = new FrameworkEventHandler(() =>
+            var fevh = new RemotingEvent(() =>
             {
                 AQWACommand.AttachProgression(CoreAddin.Context, foundModelRef, Title);
                 _isProgressStarted = true;
@@ -437,7 +438,7 @@ namespace Melmedex.AQWA.Commands
         public void onMessage(String Message, int mtype)
         {
 
-            var fevh = new FrameworkEventHandler(() =>
+            var fevh = new RemotingEvent(() =>
             {
                 DataReference foundModelRef = null;
                 String cHash = "";
@@ -490,7 +491,7 @@ namespace Melmedex.AQWA.Commands
         /// </summary>
         public void onDuplicate(String hash)
         {
-            var fevh = new FrameworkEventHandler(() =>
+            var fevh = new RemotingEvent(() =>
             {
 
                 string TypeFilter = "Melmedex.AQWA.CoreAddin:AqwaSetup";
@@ -542,7 +543,7 @@ namespace Melmedex.AQWA.Commands
         public void onExportGeometry(String FileName)
         {
 
-            var fevh = new FrameworkEventHandler(() =>
+            var fevh = new RemotingEvent(() =>
             {
 
                 DataReference foundModelRef = null;
@@ -586,7 +587,7 @@ namespace Melmedex.AQWA.Commands
             if (process)
             {
 
-                var fevh = new FrameworkEventHandler(() =>
+                var fevh = new RemotingEvent(() =>
                 {
 
                     DataReference foundModelRef = null;
@@ -632,7 +633,7 @@ namespace Melmedex.AQWA.Commands
                             // solution state is set.
                             if (stateValue == 4) // hard coded - if its a design point save project file
                             {
-                                BackupAQWAProject.InvokeAndWait(_commandContext, foundModelRef.Container);
+                                BackupAQWAProjectInvoker.InvokeAndWait(_commandContext, foundModelRef.Container);
                             }
 
                             TypeFilter = "Melmedex.AQWA.CoreAddin:AqwaSolution";
@@ -673,13 +674,13 @@ namespace Melmedex.AQWA.Commands
         public void onSaveProject(int saveAs)
         {
 
-            var fevh = new FrameworkEventHandler(() =>
+            var fevh = new RemotingEvent(() =>
             {
                 if (saveAs < 0)
                 {
                     _addConMgr.IsAboutToDie = true;
                 }
-                SaveCallBack.InvokeAsync(_commandContext, saveAs);
+                SaveCallBackInvoker.InvokeAsync(_commandContext, saveAs);
             });
 
 
@@ -688,11 +689,11 @@ namespace Melmedex.AQWA.Commands
 
         public void onReleaseAcleRequest()
         {
-            var fevh = new FrameworkEventHandler(() =>
+            var fevh = new RemotingEvent(() =>
             {
                 // The release request carries the connection manager's model hash at the time the
                 // handler runs.
-                AcleReleaseCallBackProject.InvokeAsync(_commandContext, _addConMgr._modelHash);
+                AcleReleaseCallBackProjectInvoker.InvokeAsync(_commandContext, _addConMgr._modelHash);
             });
 
 
@@ -707,7 +708,7 @@ namespace Melmedex.AQWA.Commands
         public void onUserFile(String FileName)
         {
 
-            var fevh = new FrameworkEventHandler(() =>
+            var fevh = new RemotingEvent(() =>
             {
                 DataReference foundModelRef = null;
                 String foundModelHash = "";

@@ -7,5 +7,6 @@ namespace Melmedex.Core.Commands
     {
         Session Session { get; }
         IFullContext CreateCallbackContext();
+        Melmedex.Core.Events.EventManager EventManager { get; }
     }
 }

@@ -1,5 +1,10 @@
 // Stand-in of the host framework (see README): plain working replacement, written from its callers.
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.DataObjects;
+using Melmedex.Core.DataSpecs;
 
 namespace Melmedex.Core.DataModel.ProjectSystem
 {
@@ -13,6 +18,71 @@ namespace Melmedex.Core.DataModel.ProjectSystem
         public IDataContainer GetContainerObject(DataContainerReference container, ContainerKey key)
         {
             return GetContainerObject(container, key.ToString());
+        }
+
+        public void SetProperties(DataReference reference, IDictionary<string, object> values)
+        {
+            foreach (KeyValuePair<string, object> value in values)
+                SetProperty(reference, value.Key, value.Value);
+        }
+
+        /// <summary>The object's properties by name: its [Spec] members, or its dynamic properties.</summary>
+        public Melmedex.Utilities.Collections.ReadOnlyDictionary<string, object> GetProperties(DataReference reference)
+        {
+            DataObject data = GetDataObject(reference);
+            var values = new Dictionary<string, object>();
+            DynamicDataObject dynamic = data as DynamicDataObject;
+            if (dynamic != null)
+                foreach (string name in dynamic.Spec.Members.Keys)
+                    values[name] = dynamic.GetDynamicProperty(name);
+            foreach (MemberInfo member in TypeSpec.GetSpecMembers(data.GetType()))
+                values[member.Name] = GetProperty(reference, member.Name);
+            return new Melmedex.Utilities.Collections.ReadOnlyDictionary<string, object>(values);
+        }
+
+        public T TryBind<T>(DataReference reference) where T : class
+        {
+            return reference == null ? null : GetDataObject(reference) as T;
+        }
+
+        public bool HasContainer(DataContainerReference container)
+        {
+            return container != null && FindContainer(container) != null;
+        }
+
+        /// <summary>The id under which a saved project finds the object again: its container and name.</summary>
+        public PersistentDataId GetPersistentId(DataReference reference)
+        {
+            return new PersistentDataId(reference.Container.Name + "|" + reference.Name);
+        }
+
+        public DataReference GetPersistedDataReference(PersistentDataId id)
+        {
+            string[] parts = id.Id.Split('|');
+            DataContainerReference container = GetContainers().First(c => c.Name == parts[0]);
+            return GetDataObject(new DataReference(container, parts[1], null, null)).GetDataReference();
+        }
+
+        /// <summary>When the container's data last changed, in ticks; its creation until it changes.</summary>
+        public long GetLastModificationTime(DataContainerReference container)
+        {
+            long time;
+            lock (modificationTimes)
+                return modificationTimes.TryGetValue(container, out time) ? time : 0;
+        }
+
+        private readonly Dictionary<DataContainerReference, long> modificationTimes = new Dictionary<DataContainerReference, long>();
+
+        /// <summary>Outputs of some data types are new; the container's observers are told as for all outputs.</summary>
+        public void SignalOutputsPartiallyGenerated(DataContainerReference container, IEnumerable<string> dataTypes)
+        {
+            SignalOutputsGenerated(container);
+        }
+
+        /// <summary>The directory name of the system that holds the container.</summary>
+        public string GetUniqueSystemDirectoryName(DataContainerReference container)
+        {
+            return Melmedex.ProjectSchematic.Queries.GetUniqueSystemDirectoryNameForContainerQuery.InvokeAndWait(Melmedex.Core.Framework.Session.Current.CommandManager.RootContext, container);
         }
 
         /// <summary>Tells the container's observers that it has new outputs.</summary>

@@ -7,6 +7,7 @@ namespace Melmedex.Core.DataSpecs
         Output,
         OutputSpec,
         Internal,
-        Serializable
+        Serializable,
+        Hidden
     }
 }

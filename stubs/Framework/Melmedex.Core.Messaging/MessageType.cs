@@ -5,6 +5,10 @@ namespace Melmedex.Core.Messaging
     {
         Information,
         Warning,
-        Error
+        Error,
+        Info,
+        Empty,
+        Debug,
+        MTWarning
     }
 }

@@ -1,7 +1,8 @@
 // Stand-in of the host framework (see README): plain working replacement, written from its callers.
 namespace Melmedex.Core.Persistence
 {
-    public interface IStorageObjectWriter
+    public interface IStorageObjectWriter : IStorageObjectReader
     {
+        void WriteString(string key, string value);
     }
 }

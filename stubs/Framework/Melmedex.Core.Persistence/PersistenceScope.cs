@@ -5,6 +5,8 @@ namespace Melmedex.Core.Persistence
     {
         Project,
         User,
-        NonUser
+        NonUser,
+        Global,
+        Unspecified
     }
 }

@@ -4,6 +4,7 @@ namespace Melmedex.Core.ProgressMonitoring
     public interface IProgressMonitor
     {
         bool CanInterrupt { get; set; }
+        bool CanAbort { get; set; }
         string TaskStatus { get; set; }
         string TaskDetails { get; set; }
         double CompletedWorkUnits { get; }

@@ -26,6 +26,17 @@ namespace Melmedex.ProjectSchematic
         Solved,
         Refreshed,
         Updated,
-        eMissing
+        eMissing,
+        UpstreamPending,
+        EngineeringDataModified,
+        NotStarted,
+        NeedsVerify,
+        Modified,
+        Failed,
+        Expired,
+        Empty,
+        Cleared,
+        Changed,
+        AboutToChange
     }
 }

@@ -7,7 +7,7 @@ namespace Melmedex.Utilities
     public static partial class ListOperations
     {
         /// <summary>The first item, or the default when there is none.</summary>
-        public static T TryFirst<T>(IEnumerable<T> items)
+        public static T TryFirst<T>(this IEnumerable<T> items)
         {
             return items == null ? default(T) : items.FirstOrDefault();
         }

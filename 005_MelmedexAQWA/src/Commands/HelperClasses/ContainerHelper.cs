@@ -505,7 +505,7 @@ namespace Melmedex.AQWA.Commands.HelperClasses
         /// <summary>
         /// Returns the reference of a cell data structure
         /// </summary>
-        internal static DataReference GetCellReference(IQueryContext context, DataContainerReference dcref, string entityType)
+        internal static DataReference GetCellReference(IQueryContext context, DataContainerReference dcref, string entityType = null)
         {
             DataReference cellRef = null;
             DataSourceHelper mHelper = new DataSourceHelper(context);

@@ -1,0 +1,48 @@
+// Stand-in of the host framework (see README): plain working replacement, written from its callers.
+using System.IO;
+
+namespace Melmedex.Core.FileManagement
+{
+    public partial class FileManager
+    {
+        /// <summary>The project file, once the project was saved; the stand-in's project is never saved to one.</summary>
+        public string ProjectFile { get; set; }
+
+        public string GetProjectFile()
+        {
+            return ProjectFile;
+        }
+
+        /// <summary>The base design point's directory name and name.</summary>
+        public string BaseDesignPointDirectoryName
+        {
+            get { return DesignPointWorkDirectoryName; }
+        }
+
+        public string BaseDesignPointName
+        {
+            get { return "DP0"; }
+        }
+
+        public string ProjectFilesBackupDirectoryPath
+        {
+            get { return Path.Combine(RootDirectory, "backup"); }
+        }
+
+        /// <summary>An add-in's directory shared by all its systems (created on request).</summary>
+        public string GetGlobalAddinWorkDirectoryPath(string addinDirectoryName)
+        {
+            string path = Path.Combine(RootDirectory, DesignPointWorkDirectoryName, "global", addinDirectoryName);
+            Directory.CreateDirectory(path);
+            return path;
+        }
+
+        public string GetDesignPointDirectoryPath(string designPointDirectoryName, bool create)
+        {
+            string path = Path.Combine(RootDirectory, designPointDirectoryName);
+            if (create)
+                Directory.CreateDirectory(path);
+            return path;
+        }
+    }
+}
