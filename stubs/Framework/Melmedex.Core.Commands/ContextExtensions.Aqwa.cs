@@ -15,7 +15,7 @@ namespace Melmedex.Core.Commands
             return DataModelHelper.GetProperty<T>(context, reference, property);
         }
 
-        public static void SetProperty(this IProtectedContext context, DataReference reference, string property, object value)
+        public static void SetProperty<T>(this IProtectedContext context, DataReference reference, string property, T value)
         {
             DataModelHelper.SetProperty(context, reference, property, value);
         }
