@@ -3,10 +3,9 @@ using Melmedex.Core.Framework;
 
 namespace Melmedex.Core.Commands
 {
-    public interface IFullContext : IProtectedContext
+    public partial interface IFullContext : IProtectedContext
     {
         Session Session { get; }
         IFullContext CreateCallbackContext();
-        Melmedex.Core.Events.EventManager EventManager { get; }
     }
 }

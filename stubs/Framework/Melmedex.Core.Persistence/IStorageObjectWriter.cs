@@ -1,8 +1,7 @@
 // Stand-in of the host framework (see README): plain working replacement, written from its callers.
 namespace Melmedex.Core.Persistence
 {
-    public interface IStorageObjectWriter : IStorageObjectReader
+    public partial interface IStorageObjectWriter
     {
-        void WriteString(string key, string value);
     }
 }

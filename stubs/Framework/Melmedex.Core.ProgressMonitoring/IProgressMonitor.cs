@@ -1,10 +1,9 @@
 // Stand-in of the host framework (see README): plain working replacement, written from its callers.
 namespace Melmedex.Core.ProgressMonitoring
 {
-    public interface IProgressMonitor
+    public partial interface IProgressMonitor
     {
         bool CanInterrupt { get; set; }
-        bool CanAbort { get; set; }
         string TaskStatus { get; set; }
         string TaskDetails { get; set; }
         double CompletedWorkUnits { get; }
