@@ -57,7 +57,7 @@ namespace Melmedex.AQWA
         /// <param name="container"></param>
         /// <param name="systemId"></param>
         /// <returns></returns>
-        public static string GetAQWAFilePath(IFullContext context, DataContainerReference container, string systemId)
+        public static string GetAQWAFilePath(IFullContext context, DataContainerReference container, string systemId = null)
         {
             return GetUniqueFileName(context, container, systemId, ".aqdb");
         }

@@ -23,6 +23,7 @@ using Melmedex.ParameterManager.Commands;
 using Melmedex.AQWA.Commands;
 using Melmedex.AQWA.Commands.Parameters;
 using Melmedex.AQWA.Commands.HelperClasses;
+using Melmedex.Core.Units;
 
 namespace Melmedex.AQWA.Commands
 {

@@ -2,6 +2,7 @@ using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Utilities;
 using System.CodeDom.Compiler;
+using Melmedex.Core.Commands.Standard;
 
 namespace Melmedex.AQWA.Commands
 {

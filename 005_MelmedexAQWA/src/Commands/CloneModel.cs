@@ -5,6 +5,7 @@ using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.ParameterManager.Queries;
 
 using Melmedex.ParameterManager.Commands;
+using Melmedex.ParameterManager;
 using Melmedex.Core.Commands;
 using Melmedex.AQWA.DataModel;
 using Melmedex.Core.DataModel;

@@ -12,6 +12,10 @@ using Melmedex.Core.DataModel;
 using Melmedex.Utilities.Collections;
 using Melmedex.AQWA.DataModel.Parameters;
 using Melmedex.AQWA.Commands.HelperClasses;
+using Melmedex.Core.Units;
+using Melmedex.Addins.Infrastructure.Utilities;
+using Melmedex.Units.Commands;
+using Melmedex.ParameterManager.Commands;
 
 
 namespace Melmedex.AQWA.Commands

@@ -13,6 +13,8 @@ using Melmedex.Utilities;
 using Melmedex.Core.FileManagement.Commands;
 using System.IO;
 using Melmedex.Core.FileManagement;
+using Melmedex.Addins.Infrastructure.Exceptions;
+using Melmedex.Core.FileManagement.Queries;
 
 namespace Melmedex.AQWA.Commands
 {

@@ -4,6 +4,7 @@ using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Core.DataSpecs;
 using System.Windows;
 using Melmedex.AQWA.Commands.HelperClasses;
+using Melmedex.Core.Units;
 
 namespace Melmedex.AQWA.Commands
 {

@@ -21,6 +21,7 @@ using Melmedex.ProjectSchematic.Queries;
 using Melmedex.ProjectSchematic.Data;
 using Melmedex.ProjectSchematic;
 using Melmedex.Utilities;
+using Melmedex.Core.FileManagement.Queries;
 
 namespace Melmedex.AQWA.Commands
 {
@@ -647,7 +648,7 @@ namespace Melmedex.AQWA.Commands
                         // Only user-defined parameters are handled; parameters with any other
                         // access leave the cell state unchanged.
                         if (DataModelHelper.GetProperty<ParameterAccess>(e.Context, paramEntityRef, "Access") ==
-                        ParameterAccess.UserDefined)
+                        ParameterAccess.eAQWAParameterInput)
                         {
                             DataModelHelper.SetProperty<Boolean>(e.Context, paramEntityRef, "IsParameterValueModified", true);
                             DataReference reference = null;

@@ -9,6 +9,7 @@ using Melmedex.AQWA.Commands.HelperClasses;
 
 using Melmedex.Core.CommandDoc;
 using Melmedex.Core.DataModel.ProjectSystem;
+using Melmedex.Units;
 
 namespace Melmedex.AQWA.Commands
 {

@@ -6,6 +6,7 @@ using Melmedex.Core.Locale;
 using Melmedex.AQWA.DataModel;
 using Melviren.AQWA.RemoteItf;
 using Melmedex.Addins.Infrastructure;
+using Melmedex.Core.Units;
 
 namespace Melmedex.AQWA.Commands
 {

@@ -16,6 +16,9 @@ using Melmedex.ProjectSchematic;
 using Melmedex.Utilities;
 using Melviren.AQWA.RemoteItf;
 using Melmedex.AQWA.DataModel;
+using Melmedex.Core.FileManagement.Queries;
+using Melmedex.Core.Units;
+using Melmedex.Addins.Infrastructure.Utilities;
 
 namespace Melmedex.AQWA.Commands
 {

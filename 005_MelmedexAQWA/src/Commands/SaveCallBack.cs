@@ -1,5 +1,6 @@
 using Melmedex.Core.Commands;
 using Melmedex.UI;
+using Melmedex.UI.Standard;
 
 namespace Melmedex.AQWA.Commands
 {
@@ -31,7 +32,7 @@ namespace Melmedex.AQWA.Commands
                 {
                     // With no interactive UI there is no save-as dialog, so this falls back to a
                     // forced save of the whole project in place.
-                    Core.Persistence.Commands.SaveCommand.InvokeAndWait( context, containerToBeSaved:null, forceSaveEvenWhenDirty:true);
+                    Melmedex.Core.Persistence.Commands.SaveCommand.InvokeAndWait( context, containerToBeSaved:null, forceSaveEvenWhenDirty:true);
                 }
             }
             else
@@ -42,7 +43,7 @@ namespace Melmedex.AQWA.Commands
                 }
                 else
                 {
-                    Core.Persistence.Commands.SaveCommand.InvokeAndWait( context, containerToBeSaved:null, forceSaveEvenWhenDirty:true);
+                    Melmedex.Core.Persistence.Commands.SaveCommand.InvokeAndWait( context, containerToBeSaved:null, forceSaveEvenWhenDirty:true);
                 }
             }
         }

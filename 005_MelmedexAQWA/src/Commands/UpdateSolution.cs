@@ -35,7 +35,7 @@ namespace Melmedex.AQWA.Commands
 
             Melmedex.Core.DataModel.ProjectSystem.DataContainerReference connEditorContainerReference = helper.GetSourceContainer(Container, "Melmedex.AQWA.CoreAddin:AqwaModel");
 
-            AQWADataContainerReference resultsContainer = Melmedex.AQWA.Commands.HelperClasses.ContainerHelper.GetAQWADataContainerReferenceByContainerType("Melmedex.AQWA.CoreAddin:AqwaResults", context, systemContainerReference);
+            Melmedex.Core.DataModel.ProjectSystem.DataContainerReference resultsContainer = Melmedex.AQWA.Commands.HelperClasses.ContainerHelper.GetAQWADataContainerReferenceByContainerType("Melmedex.AQWA.CoreAddin:AqwaResults", context, systemContainerReference);
 
 
             var editorRunCoreObject = context.Project.GetContainerObject(Container, AQWACommandsStringConstants.MagicKey);

@@ -4,6 +4,7 @@ using Melmedex.Core.DataSpecs;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Core.DataModel.DataObjects;
 using Melmedex.Utilities;
+using Melmedex.AQWA.Commands;
 using Melmedex.Core;
 
 namespace Melmedex.AQWA.DataModel

@@ -9,6 +9,7 @@ using Melmedex.Core.DataSpecs;
 using Melmedex.Core.Locale;
 using Melmedex.ProjectSchematic;
 using Melmedex.Utilities.Collections;
+using Melmedex.Core.FileManagement.Queries;
 
 namespace Melmedex.AQWA.DataModel
 {

@@ -8,6 +8,7 @@ using Melmedex.Core.DataModel;
 using Melmedex.Core.DataSpecs;
 using Melmedex.ProjectSchematic;
 using Melmedex.Utilities.Collections;
+using Melmedex.Core.FileManagement.Queries;
 
 namespace Melmedex.AQWA.DataModel
 {

@@ -18,6 +18,11 @@ namespace Melmedex.Core.DataModel.DataObjects
 
         public DataEntitySpec Spec { get; private set; }
 
+        public DataEntitySpec TypeSpec
+        {
+            get { return Spec; }
+        }
+
         public bool HasDynamicProperty(string name)
         {
             return Spec.Members.ContainsKey(name);

@@ -18,5 +18,16 @@ namespace Melmedex.Core.DataModel
         {
             Members[name] = spec;
         }
+
+        /// <summary>Sets a property (Default, Usage, Min, Max...) of the spec of the "Value" member.</summary>
+        public void SetValueSpecProperty(string property, object value)
+        {
+            DataSpec spec = Members["Value"];
+            System.Reflection.PropertyInfo known = typeof(DataSpec).GetProperty(property);
+            if (known != null)
+                known.SetValue(spec, value, null);
+            else
+                spec.Properties[property] = value;
+        }
     }
 }

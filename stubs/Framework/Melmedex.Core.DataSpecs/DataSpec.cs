@@ -9,7 +9,11 @@ namespace Melmedex.Core.DataSpecs
         public DataSpec(Type valueType)
         {
             ValueType = valueType;
+            Properties = new System.Collections.Generic.Dictionary<string, object>();
         }
+
+        /// <summary>Further properties of the spec, such as Min and Max.</summary>
+        public System.Collections.Generic.Dictionary<string, object> Properties { get; private set; }
 
         public Type ValueType { get; private set; }
         public object Default { get; set; }

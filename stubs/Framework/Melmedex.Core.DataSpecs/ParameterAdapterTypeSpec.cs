@@ -12,12 +12,5 @@ namespace Melmedex.Core.DataSpecs
         {
             AddMember("Value", new DataSpec(valueType));
         }
-
-        /// <summary>Sets a property (Default, Usage) of the Value's spec.</summary>
-        public void SetValueSpecProperty(string property, object value)
-        {
-            DataSpec spec = Members["Value"];
-            typeof(DataSpec).GetProperty(property).SetValue(spec, value, null);
-        }
     }
 }

@@ -23,9 +23,9 @@ namespace Melmedex.Core.FileManagement.Commands
                 file.Containers.Add(Container);
         }
 
-        public static void InvokeAndWait(IProtectedContext context, DataReference FileReference, DataContainerReference Container)
+        public static void InvokeAndWait(IProtectedContext context, DataReference fileReference, DataContainerReference container)
         {
-            context.InvokeAsync(new AssociateFileWithContainerCommand { FileReference = FileReference, Container = Container }).Wait();
+            context.InvokeAsync(new AssociateFileWithContainerCommand { FileReference = fileReference, Container = container }).Wait();
         }
     }
 }

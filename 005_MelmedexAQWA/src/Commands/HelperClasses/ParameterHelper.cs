@@ -11,6 +11,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Melviren.AQWA.RemoteItf;
 using Melmedex.Core.Locale;
+using Melmedex.Core.Units;
 
 namespace Melmedex.AQWA.Commands.HelperClasses
 {

@@ -9,6 +9,7 @@ using Melmedex.Addins.Infrastructure.CommandUtilities;
 using Melmedex.Addins.Infrastructure.StaticHelpers;
 using Melmedex.ParameterManager.Commands;
 using System;
+using Melmedex.Core.Units;
 
 namespace Melmedex.AQWA.Commands.Parameters
 {
@@ -50,7 +51,7 @@ namespace Melmedex.AQWA.Commands.Parameters
             }
 
             ParameterAccess access = DataModelHelper.GetProperty<ParameterAccess>( context, param.GetDataReference(), "Access" );
-            if ( access != ParameterAccess.eParameterAccessInput )
+            if ( access != ParameterAccess.eAQWAParameterInput )
             {
                 throw new InvalidOperationException( Message.Format( "Error in SetCADParameter, Parameter for ParameterId is not an input parameter." ) );
             }

@@ -15,6 +15,8 @@ using Melmedex.Addins.Infrastructure.CommandUtilities;
 using Melmedex.Addins.Infrastructure.StaticHelpers;
 using Melmedex.AQWA.DataModel.Parameters;
 using Melmedex.AQWA.Commands.HelperClasses;
+using Melmedex.Core.Units;
+using Melmedex.Math;
 
 namespace Melmedex.AQWA.Commands.Parameters
 {
@@ -306,7 +308,7 @@ namespace Melmedex.AQWA.Commands.Parameters
             {
                 context.SetProperty<object>(parameter.GetDataReference(), "Value", this.Value);
             }
-            else if (type == ParameterType.eAQWAParameterNumber &&
+            else if (type == ParameterType.eAQWAParameterDouble &&
                 !Melmedex.Math.Compare.EqualRelative(((Quantity)oldValue).Value, (double)Value))
             {
                 DataReference p = parameter.GetDataReference();

@@ -12,6 +12,7 @@ using Melmedex.Core.Persistence.Migration;
 using Melmedex.ProjectSchematic;
 using Melmedex.Utilities;
 using System;
+using Melmedex.Core.Commands.Standard;
 namespace Melmedex.AQWA.Core.Migration
 {
 	/// <summary>

@@ -1,0 +1,11 @@
+// Stand-in of the host framework (see README): plain working replacement, written from its callers.
+using System;
+
+namespace Melmedex.Core.Commands
+{
+    /// <summary>The framework is busy with another command and cannot run this one now.</summary>
+    public partial class FrameworkBusyException : Exception
+    {
+        public FrameworkBusyException(string message) : base(message) { }
+    }
+}
