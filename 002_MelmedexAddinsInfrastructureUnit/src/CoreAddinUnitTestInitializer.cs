@@ -16,7 +16,7 @@ namespace Melmedex.Addins.Infrastructure.UnitTestUtilities
             // Global parameter functionality is at a UI level.
             // When looking for parameter manager GUI addin preferences when it is not available, an assertion occurs.
             // We are overriding the asserts to display as errors instead in this unit test initializer.
-            Utilities.AllowPrefLoadFailures = true;
+            Melmedex.Addins.Utilities.AllowPrefLoadFailures = true;
             // Set on the command type itself, so the flag stays set for later tests in the same
             // process.
             CreateSchematicCommand.AllowPrefLoadFailures = true;
