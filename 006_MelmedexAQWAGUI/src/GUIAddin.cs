@@ -6,16 +6,13 @@ using System.Reflection;
 using Melmedex.AQWA.Commands;
 using Melmedex.AQWA.Commands.HelperClasses;
 using Melmedex.AQWA.Core;
-using Melmedex.AQWA.Core.DataModel;
 using Melmedex.Addins.Infrastructure;
 using Melmedex.Addins.Infrastructure.Events;
-using Melmedex.AQWA.Core.Exceptions;
 using Melmedex.Core.Addins;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Core.Events;
-using Melmedex.Core.Interfaces;
 using Melmedex.Core.Locale;
 using Melmedex.ProjectSchematic;
 using Melmedex.ProjectSchematic.View;
@@ -385,7 +382,7 @@ namespace Melmedex.AQWA.GUI
                     if (view.Project.GetContainerType(container) == "Melmedex.AQWA.CoreAddin:AqwaModel")
                     {
                         string idstr = ContainerHelper.GetSystemCoordForContainer(view, container);
-                        SetModelCoordinate.InvokeAndWait(context, container, 0, idstr);
+                        SetModelCoordinateInvoker.InvokeAndWait(context, container, 0, idstr);
                        
                     }
                 }
@@ -399,7 +396,7 @@ namespace Melmedex.AQWA.GUI
                         {
                             // Runs asynchronously, so the setup updates may finish after this
                             // method returns.
-                            SetAllCoordinate.InvokeAsync(context, container);   
+                            SetAllCoordinateInvoker.InvokeAsync(context, container);   
                         }
                        
                     }
@@ -430,7 +427,7 @@ namespace Melmedex.AQWA.GUI
             {
                 if (model != null)
                 {
-                    SetModelGeometryStuff.InvokeAndWait(context, model);
+                    SetModelGeometryStuffInvoker.InvokeAndWait(context, model);
                 }                            
             }
             

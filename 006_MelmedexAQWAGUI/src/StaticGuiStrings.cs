@@ -6,7 +6,6 @@ using Melmedex.Core.DataModel;
 using Melmedex.Core.Locale;
 using Melmedex.AQWA.Commands;
 using Melmedex.UI;
-using Melmedex.UI.Extensions;
 using Melmedex.UI.Interfaces;
 using Melmedex.UI.Toolkit;
 using Melmedex.UI.Views;

@@ -6,15 +6,14 @@ using Melmedex.Addins.Infrastructure.Remoting;
 using Melmedex.AQWA.Commands;
 using Melmedex.AQWA.Commands.HelperClasses;
 using Melmedex.Core.DataModel;
+using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Addins.Infrastructure.Events;
 using Melmedex.Core.Commands;
 using Melmedex.Addins.Infrastructure.StaticHelpers;
 using Melmedex.ProjectSchematic.View;
 using Melmedex.UI;
 using Melmedex.Core.Events;
-using Melmedex.Core.Interfaces;
 using Melmedex.Core.Locale;
-using Melmedex.AQWA.Core.Exceptions;
 
 namespace Melmedex.AQWA.GUI
 {

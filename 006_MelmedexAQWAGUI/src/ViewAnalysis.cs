@@ -118,7 +118,7 @@ namespace Melmedex.AQWA.GUI
 
         // The editor opens in every path that passes the geometry check, whether or not a refresh
         // ran.
-        EditSolution.InvokeAndWait(context.CommandContext, analysisRef);
+        EditSolutionInvoker.InvokeAndWait(context.CommandContext, analysisRef);
     }
     //************************************************************************
     // GuiItemCallBack will determine whether the ViewAnalysis.Invoke command

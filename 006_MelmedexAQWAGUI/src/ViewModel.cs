@@ -136,7 +136,7 @@ namespace Melmedex.AQWA.GUI
             }
             
 
-        EditModel.InvokeAndWait(context.CommandContext, resultsRef);
+        EditModelInvoker.InvokeAndWait(context.CommandContext, resultsRef);
     }
     //************************************************************************
     // GuiItemCallBack will determine whether the ViewModel.Invoke command

@@ -101,7 +101,7 @@ namespace Melmedex.AQWA.GUI
             }
         }
         
-        EditSetup.InvokeAndWait(context.CommandContext, resultsRef);
+        EditSetupInvoker.InvokeAndWait(context.CommandContext, resultsRef);
     }
     //************************************************************************
     // GuiItemCallBack will determine whether the ViewResults.Invoke command

@@ -122,7 +122,7 @@ namespace Melmedex.AQWA.GUI
 
         // The editor opens in every path that passes the geometry check, whether or not a refresh
         // ran.
-        EditSetup.InvokeAndWait(context.CommandContext, setupRef);
+        EditSetupInvoker.InvokeAndWait(context.CommandContext, setupRef);
     }
     //************************************************************************
     // GuiItemCallBack will determine whether the ViewSetup.Invoke command

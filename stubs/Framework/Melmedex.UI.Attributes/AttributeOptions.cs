@@ -9,6 +9,7 @@ namespace Melmedex.UI.Attributes
     {
         None = 0,
         WorkbenchProject = 1,
-        WorkbenchTreeSelection = 2
+        WorkbenchTreeSelection = 2,
+        Container = 4
     }
 }

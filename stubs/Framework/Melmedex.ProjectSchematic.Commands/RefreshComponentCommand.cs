@@ -1,0 +1,33 @@
+// Stand-in of the host framework (see README): plain working replacement, written from its callers.
+using System;
+using Melmedex.Core.Addins;
+using Melmedex.Core.Commands;
+using Melmedex.Core.DataModel;
+using Melmedex.ProjectSchematic.Data;
+
+namespace Melmedex.ProjectSchematic.Commands
+{
+    /// <summary>Runs the refresh command of the cell's component template on the cell's container; a cell without one has nothing to refresh.</summary>
+    [Command("RefreshComponent", Namespace = "Schematic")]
+    public partial class RefreshComponentCommand : ICommand
+    {
+        [Parameter]
+        public DataReference Component;
+
+        public void Execute(IFullContext context)
+        {
+            ComponentEntity cell = context.Project.Bind<ComponentEntity>(Component);
+            ComponentTemplateRecord template;
+            if (!context.Session.TemplateRepository.ComponentTemplates.TryGetValue(cell.BaseName, out template) || template.RefreshCommand == null)
+                return;
+            ICommandBase refresh = (ICommandBase)Activator.CreateInstance(template.RefreshCommand);
+            template.RefreshCommand.GetField("Container").SetValue(refresh, cell.DataContainer);
+            context.InvokeAsync(refresh).Wait();
+        }
+
+        public static void InvokeAndWait(IProtectedContext context, DataReference Component)
+        {
+            context.InvokeAsync(new RefreshComponentCommand { Component = Component }).Wait();
+        }
+    }
+}

@@ -1,0 +1,20 @@
+// Stand-in of the host framework (see README): plain working replacement, written from its callers.
+using Melmedex.Core.Events;
+using Melmedex.UI.Views;
+
+namespace Melmedex.UI
+{
+    /// <summary>A view was drawn anew.</summary>
+    public partial class ViewRefreshedEvent : StandardEvent
+    {
+        public ViewRefreshedEvent(View view) { View = view; Name = "ViewRefreshed"; }
+        public View View { get; private set; }
+    }
+
+    /// <summary>The cells of a view moved: their coordinates changed.</summary>
+    public partial class ViewCoordinateMapChangedEvent : StandardEvent
+    {
+        public ViewCoordinateMapChangedEvent(View view) { View = view; Name = "ViewCoordinateMapChanged"; }
+        public View View { get; private set; }
+    }
+}
