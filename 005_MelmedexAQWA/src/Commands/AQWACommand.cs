@@ -38,7 +38,7 @@ namespace Melmedex.AQWA.Commands
             // when a UI is running.
             if (ipm is NullProgressMonitor && Melmedex.UI.UIManager.IsRunningInteractively)
             {
-                ipm = new Melmedex.UI.ProgressMonitor(true); //enforce a progress bar - in interactive mode only
+                ipm = new Melmedex.Core.ProgressMonitoring.ProgressMonitor(true); //enforce a progress bar - in interactive mode only
             }
 
             m_dTaskSize = 100;

@@ -334,7 +334,7 @@ namespace Melmedex.AQWA.Commands
 						SetSaveDirectoryInvoker.InvokeAndWait(context, modelObject.Container);
 
 						System.Diagnostics.Process p = conMgr._AQWAConnection.ClientProcess;
-						UI.Toolkit.Application.ActivateWindow(p);
+						UI.Application.ActivateWindow(p);
 
 						//update geo data
 						if (bIsAQWAEditorBusy.Get())

@@ -142,7 +142,7 @@ namespace Melmedex.AQWA.Commands
                     System.Diagnostics.Process process = addinConMgr._AQWAConnection.ClientProcess;
                     // Brings the editor window back to the front once the analysis and state
                     // request have been sent.
-                    Melmedex.UI.Toolkit.Application.ActivateWindow(process);
+                    Melmedex.UI.Application.ActivateWindow(process);
                 }
             }
         }

@@ -60,7 +60,7 @@ namespace Melmedex.AQWA.Commands
                     if (geometryEntered)
                     {
                         Process process = addinConMgr._AQWAConnection.ClientProcess;
-                        Melmedex.UI.Toolkit.Application.ActivateWindow(process);
+                        Melmedex.UI.Application.ActivateWindow(process);
                     }
                 }
 	}

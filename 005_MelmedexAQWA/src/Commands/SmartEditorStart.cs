@@ -139,7 +139,7 @@ namespace Melmedex.AQWA.Commands
                     System.Diagnostics.Process process = addinConMgr._AQWAConnection.ClientProcess;
                     // Brings the editor's process window forward as the last step, after the file
                     // is opened and the save settings are sent.
-                    Application.ActivateWindow(process);
+                    Melmedex.UI.Application.ActivateWindow(process);
                 }
             }
             return;

@@ -73,7 +73,7 @@ namespace Melmedex.AQWA.Commands
                         {
                             // A missing point mass only produces a warning; the solve still goes
                             // ahead.
-                            aqwaConnectionManager._melvirenCBHelper.onMessage("No Point Mass defined!", Melmedex.Utilities.MessageType.MTWarning);
+                            aqwaConnectionManager._melvirenCBHelper.onMessage("No Point Mass defined!", (int)Melmedex.Core.Messaging.MessageType.MTWarning);
                         }
 
                         Melmedex.Core.DataModel.DataReference setup = helper.GetEntity(Container, "AqwaSetup");
@@ -95,7 +95,7 @@ namespace Melmedex.AQWA.Commands
                     }
                     else
                     {
-                        aqwaConnectionManager._melvirenCBHelper.onMessage("Cannot solve", Melmedex.Utilities.MessageType.MTWarning);
+                        aqwaConnectionManager._melvirenCBHelper.onMessage("Cannot solve", (int)Melmedex.Core.Messaging.MessageType.MTWarning);
                     }
                 }
                 

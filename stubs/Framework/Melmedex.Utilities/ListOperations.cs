@@ -8,7 +8,7 @@ namespace Melmedex.Utilities
     {
         public static bool IsEmpty<T>(this IEnumerable<T> items) { return !items.Any(); }
 
-        public static T First<T>(this IEnumerable<T> items) { return items.First(); }
+        public static T First<T>(IEnumerable<T> items) { return items.First(); }
 
         /// <summary>The one item of the list; throws where there are none or several.</summary>
         public static T GetSingleItem<T>(this IEnumerable<T> items) { return items.Single(); }

@@ -1,5 +1,6 @@
 namespace Melmedex.AQWA.Commands.HelperClasses
 {
+    using System.Linq;
     using Melmedex.AQWA.Commands;
     using Melmedex.Addins.Infrastructure;
     using Melmedex.Addins.Infrastructure.StaticHelpers;
