@@ -110,13 +110,13 @@ namespace Melmedex.AQWA.DataModel
             Exposure=ExposureLevel.Hidden,
             Default="",
             Usage=SpecUsage.Input)]
-        public List<String> RemoveList;
+        public List<String> RemoveList = new List<String>();
 
         [SpecAttribute(
             Exposure=ExposureLevel.Hidden,
             Default="",
             Usage=SpecUsage.Input)]
-        public List<string> LivestateProcessedRemoveList;
+        public List<string> LivestateProcessedRemoveList = new List<string>();
 
         [SpecAttribute(
             Default=null,

@@ -1,6 +1,7 @@
 // Stand-in of the host framework (see README): plain working replacement, written from its callers.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace Melmedex.Core.FileManagement
 {
@@ -13,8 +14,10 @@ namespace Melmedex.Core.FileManagement
 
         public void RegisterFileTypeTemplate(string name, Type openCommand, string description, string category, Type importCommand, string[] extensions)
         {
-            if (Templates.ContainsKey(name)) throw new ArgumentException("The file type '" + name + "' is already registered.");
-            Templates.Add(name, new FileTypeTemplate(name, openCommand, description, category, importCommand, extensions));
+            // A name registered again keeps its extensions and takes on the new ones.
+            FileTypeTemplate existing;
+            if (Templates.TryGetValue(name, out existing)) extensions = existing.Extensions.Concat(extensions).ToArray();
+            Templates[name] = new FileTypeTemplate(name, openCommand, description, category, importCommand, extensions);
         }
     }
 }
