@@ -20,7 +20,7 @@ namespace Melmedex.AQWA.Commands
 	/// cell's data into it, then gives the copy fresh hashes and carries over result state.
 	/// </summary>
 	[CommandAttribute("CloneResults", Namespace="AQWA", Exposure=ExposureLevel.Public)]
-	public class CloneResults
+	public class CloneResults : ICommand
 	{
 		[Melmedex.Core.Commands.Parameter]
 		public string Name;

@@ -21,7 +21,7 @@ namespace Melmedex.AQWA.Commands
     /// </summary>
     [Command("CloneSetup", Namespace = "AQWA",
         Exposure = ExposureLevel.Private)]
-    public partial class CloneSetup
+    public partial class CloneSetup : ICommand
     {
         [Parameter]
         public string Name;

@@ -19,7 +19,7 @@ namespace Melmedex.AQWA.Commands
     /// This will send back a Setup stable hash to the editor so it can use or add it.
     /// </summary>
     [Command("HashRequired", Exposure = ExposureLevel.MelmedexInternal, Namespace = "AQWA")]
-    public partial class HashRequired
+    public partial class HashRequired : ICommand
     {
         /// <summary>Analysis type required.</summary>
         [Parameter]

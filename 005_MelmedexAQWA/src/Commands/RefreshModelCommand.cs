@@ -27,7 +27,7 @@ namespace Melmedex.AQWA.Commands
     /// </summary>
     [DataContainerMethodForJournaling("Melmedex.AQWA.CoreAddin:AqwaModel", "Refresh")]
     [Command("RefreshModel", Namespace = "AQWA", Exposure = ExposureLevel.Internal)]
-    public partial class RefreshModelCommand
+    public partial class RefreshModelCommand : ICommand
     {
         /// <summary>
         /// Model container to refresh.

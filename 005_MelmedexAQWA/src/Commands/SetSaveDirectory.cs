@@ -9,7 +9,7 @@ namespace Melmedex.AQWA.Commands
 {
 	[Command("SetSaveDirectory", Exposure = ExposureLevel.Internal, Namespace = "AQWA")]
 	[DataContainerMethodForJournaling("Melmedex.AQWA.CoreAddin:AqwaModel", "SetSaveDirectory")]
-	public partial class SetSaveDirectory
+	public partial class SetSaveDirectory : ICommand
 	{
 		/// <summary>
 		/// Target container for the command; the attribute contract requires an AqwaModel

@@ -20,7 +20,7 @@ namespace Melmedex.AQWA.Commands
 {
     [Command("SmartEditorStart", Exposure = ExposureLevel.Public, Namespace = "AQWA")]
     [DataContainerMethodForJournaling("Melmedex.AQWA.CoreAddin:AqwaSetup", "SmartEditorStart")]
-    public partial class SmartEditorStart
+    public partial class SmartEditorStart : ICommand
     {
         [Parameter]
         public DataContainerReference Container = null;

@@ -20,7 +20,7 @@ namespace Melmedex.AQWA.Commands
     /// Release the ACLE for use by another sharing editor or process
     /// </summary>
     [CommandAttribute(Namespace = "AQWA", Exposure = Melmedex.Core.DataSpecs.ExposureLevel.WorkflowPublic)]
-    public class AcleReleaseCallBackProject
+    public class AcleReleaseCallBackProject : ICommand
     {
         /// <summary>
         /// Full HASH code identifier for the Model component
@@ -52,7 +52,7 @@ namespace Melmedex.AQWA.Commands
     /// </summary>
     [CommandAttribute(Exposure = Melmedex.Core.DataSpecs.ExposureLevel.Internal, Namespace = "AQWA")]
     [DataContainerMethodForJournalingAttribute("Melmedex.AQWA.CoreAddin:" + DataEntityExposed.AQWAModel, "BackupAQWAProject")]
-    public class BackupAQWAProject
+    public class BackupAQWAProject : ICommand
     {
         /// <summary>
         /// Model container to find which Model we are acting on

@@ -37,6 +37,7 @@ namespace Melmedex.ProjectSchematic.Commands
             SystemEntity system = new SystemEntity(Name ?? template.DefaultSystemName ?? Template, "SYS" + (count == 0 ? "" : "-" + count), schematic);
             system.Properties["SystemType"] = new List<string> { template.SystemType };
             system.Properties["AnalysisType"] = new List<string>(template.Physics ?? new string[0]);
+            var made = new List<KeyValuePair<ComponentEntity, ComponentTemplateRecord>>();
             foreach (string componentName in template.ComponentGroups.SelectMany(g => g.Value))
             {
                 ComponentTemplateRecord component = context.Session.TemplateRepository.ComponentTemplates[componentName];
@@ -48,6 +49,13 @@ namespace Melmedex.ProjectSchematic.Commands
                 system.ContainsContainers.Add(created.Get());
                 ComponentEntity cell = new ComponentEntity(componentName, created.Get(), schematic);
                 cell.System = system.GetDataReference();
+                // Each input type the cell needs comes from the nearest cell before it that gives that type.
+                foreach (RequiredInput input in (component.RequiredInputTypes ?? new RequiredInput[0][]).SelectMany(i => i))
+                {
+                    KeyValuePair<ComponentEntity, ComponentTemplateRecord> source = made.LastOrDefault(m => m.Value.OutputTypes != null && m.Value.OutputTypes.Contains(input.Type));
+                    if (source.Key != null) cell.Sources[input.Type] = new List<DataContainerReference> { source.Key.DataContainer };
+                }
+                made.Add(new KeyValuePair<ComponentEntity, ComponentTemplateRecord>(cell, component));
             }
             Output.SetIfNotNull(System, system.GetDataReference());
         }
