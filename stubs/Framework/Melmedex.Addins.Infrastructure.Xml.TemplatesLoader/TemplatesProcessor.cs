@@ -3,6 +3,8 @@ using System;
 using System.Linq;
 using System.Xml.Linq;
 using Melmedex.Core.Addins;
+using Melmedex.Core.DataModel.DataObjects;
+using Melmedex.ProjectSchematic.Data;
 
 namespace Melmedex.Addins.Infrastructure.Xml.TemplatesLoader
 {
@@ -51,6 +53,8 @@ namespace Melmedex.Addins.Infrastructure.Xml.TemplatesLoader
                 XElement[] components = s.Elements("Component").ToArray();
                 record.AddComponentGroup(components.Select(x => (string)x.Attribute("Name")).ToArray(), components.Select(x => (string)x.Attribute("Template")).ToArray());
                 data.Systems.Add(record);
+                var listed = (DataObjectContainer)context.Session.Project.GetContainerObject(context.Session.Project.GetStaticContainer("Schematic"), "templates");
+                new TemplateEntity(record.Name, listed);
             }
             return data;
         }
