@@ -1,0 +1,38 @@
+using System.IO;
+using System.Linq;
+using Melmedex.Core.DataModel.ProjectSystem;
+using Melmedex.Host;
+using Xunit;
+
+namespace Melmedex.Tests.P005
+{
+    public class CellTests
+    {
+        [Fact]
+        public void SystemCellsAreCreatedLinkedAndQueried()
+        {
+            var output = new StringWriter();
+            JournalRunner runner = AqwaHost.Start(output);
+            int failed = runner.Run(AqwaHost.DiffractionSystem.Concat(new[]
+            {
+                "AQWA.GetSetupQuery Container=$setup",
+                "AQWA.GetSolution Container=$solution",
+                "AQWA.GetResultsQuery Container=$results",
+                "AQWA.GetSetupState Container=$setup DefaultState={State: State.UpToDate}",
+                "AQWA.GetAnalysisState Container=$solution DefaultState={State: State.UpToDate}",
+                "AQWA.GetResultsState Container=$results DefaultState={State: State.UpToDate}",
+                "GetModelProperties Container=$model",
+            }));
+
+            Assert.True(failed == 0, output.ToString());
+            Project project = runner.Session.Project;
+            string text = output.ToString();
+            Assert.Contains("ScriptEntity = AqwaSetup:", text);
+            Assert.Contains("ScriptEntity = AqwaSolution:", text);
+            Assert.Contains("PropertiesEntity = AqwaModel:", text);
+            // The setup cell reaches the model entity of its own system through its source.
+            DataContainerReference setup = project.GetContainersByType("Melmedex.AQWA.CoreAddin:AqwaSetup").First();
+            Assert.Equal("Hydrodynamic Diffraction", AqwaHost.Property(project, setup, "AqwaSetup", "ResultType"));
+        }
+    }
+}
