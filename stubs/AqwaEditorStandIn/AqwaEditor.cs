@@ -323,12 +323,12 @@ namespace Melmedex.AqwaEditorStandIn
 
             public void Out(object text, bool show) { Output.AppendLine(Convert.ToString(text)); }
 
-            /// <summary>Defines a parameter and tells the add-in; an output one reports its value as changed too.</summary>
+            /// <summary>Defines a parameter of the model and tells the add-in; an output one reports its value as changed too.</summary>
             public void Parameter(string id, string name, double value, string unit, bool output)
             {
                 var p = new CreateParameterArgs
                 {
-                    id = id, Name = name, Value = value, Unit = unit ?? "", QuantityName = "",
+                    id = id, Name = name, Value = value, Unit = unit ?? "", QuantityName = "", folderDSId = _editor._modelHash,
                     access = output ? AQWAParameterAccess.eAQWAParameterOutput : AQWAParameterAccess.eAQWAParameterInput,
                     type = AQWAParameterType.eAQWAParameterDouble
                 };

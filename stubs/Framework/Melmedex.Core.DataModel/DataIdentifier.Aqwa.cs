@@ -1,0 +1,28 @@
+// Stand-in of the host framework (see README): plain working replacement, written from its callers.
+namespace Melmedex.Core.DataModel
+{
+    /// <summary>Identifiers are equal by their name.</summary>
+    public partial class DataIdentifier
+    {
+        public override bool Equals(object obj)
+        {
+            DataIdentifier other = obj as DataIdentifier;
+            return other != null && other.Name == Name;
+        }
+
+        public override int GetHashCode()
+        {
+            return Name == null ? 0 : Name.GetHashCode();
+        }
+
+        public static bool operator ==(DataIdentifier a, DataIdentifier b)
+        {
+            return ReferenceEquals(a, null) ? ReferenceEquals(b, null) : a.Equals(b);
+        }
+
+        public static bool operator !=(DataIdentifier a, DataIdentifier b)
+        {
+            return !(a == b);
+        }
+    }
+}

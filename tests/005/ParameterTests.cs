@@ -1,0 +1,42 @@
+using System.IO;
+using System.Linq;
+using Melmedex.Core.DataModel.ProjectSystem;
+using Melmedex.Host;
+using Melmedex.ParameterManager.Data;
+using Xunit;
+
+namespace Melmedex.Tests.P005
+{
+    public class ParameterTests
+    {
+        [Fact]
+        public void EditorParametersAreCreatedSetAndRemoved()
+        {
+            string directory = Path.Combine(Path.GetTempPath(), "aqwa-parameters-" + System.Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(directory);
+            string database = Path.Combine(directory, "ship.aqdb");
+            File.WriteAllLines(database, new[] { "model=OLD", "geometry=hull", "meshed=False" });
+            File.WriteAllText(Path.Combine(directory, "create.js"), "WBScript.Parameter('P1', 'Draft', 3.5, 'm', true);");
+            File.WriteAllText(Path.Combine(directory, "remove.js"), "WBScript.RemoveParameter('P1');");
+
+            var output = new StringWriter();
+            JournalRunner runner = AqwaHost.Start(output);
+            int failed = runner.Run(new[]
+            {
+                "AQWA.ImportAqwaDatabase FilePath=\"" + database + "\"",
+                "AQWA.RunScript FilePath=\"" + Path.Combine(directory, "create.js") + "\"",
+            });
+            Assert.True(failed == 0, output.ToString());
+            Project project = runner.Session.Project;
+            ParameterEntity parameter = ParameterEntity.Parameters(project).GetDataObjectsByType<ParameterEntity>().Single();
+            Assert.True(parameter.IsOutput);
+            Assert.Equal("Draft", parameter.Description);
+            // The editor reported the output's value: it stands on the model's parameter object.
+            Assert.Equal("3.5 [m]", project.GetProperty(parameter.Entity, "Value").ToString());
+
+            Assert.Equal(0, runner.Run(new[] { "AQWA.RunScript FilePath=\"" + Path.Combine(directory, "remove.js") + "\"" }));
+            Assert.Empty(ParameterEntity.Parameters(project).GetDataObjectsByType<ParameterEntity>());
+            runner.Exit();
+        }
+    }
+}
