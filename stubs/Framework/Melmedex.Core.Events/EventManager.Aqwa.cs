@@ -3,10 +3,15 @@ namespace Melmedex.Core.Events
 {
     public partial class EventManager
     {
-        /// <summary>The observer receives every event published from now on.</summary>
+        /// <summary>The observer receives the events published from now on: those it matches, where it is its own filter.</summary>
         public void Subscribe(IEventObserver observer)
         {
-            Published += (sender, e) => observer.Receive(e.Event);
+            IEventFilter filter = observer as IEventFilter;
+            Published += (sender, e) =>
+            {
+                if (filter == null || filter.IsMatch(e.Event))
+                    observer.Receive(e.Event);
+            };
         }
     }
 }
