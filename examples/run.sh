@@ -8,4 +8,6 @@ export MONO_IOMAP=all
 # them at its stand-in, built next to Host.exe.
 export AUTODYN_DEBUG_LOCATION="${AUTODYN_DEBUG_LOCATION:-$PWD/stubs/Host/bin/Debug/autodyn.exe}"
 export MELMEDEX_SYSDIR="${MELMEDEX_SYSDIR:-linx64}"
+# The AQWA add-in starts its external editor from this folder: the editor's stand-in, built with the part.
+export MELMEDEX_WB_BIN_DIR="${MELMEDEX_WB_BIN_DIR:-$PWD/stubs/AqwaEditorStandIn/bin/Debug}"
 exec mono stubs/Host/bin/Debug/Host.exe "$@"

@@ -28,6 +28,7 @@ namespace Melmedex.AqwaEditorStandIn
             editor.Attach((IAQWACallbackHelper)connection.Connect(typeof(IAQWACallbackHelper)),
                 (IAQWAParameterEventHandlers)connection.Connect(typeof(IAQWAParameterEventHandlers), typeof(IAQWACallbackHelper)));
             connection.WaitWhileServerAlive(editor.Closed);
+            connection.Close();
             // Lets the reply to WB2CloseAQWAWB reach the add-in before the process ends.
             Thread.Sleep(200);
             return 0;

@@ -161,6 +161,7 @@ namespace Melmedex.AQWA.Commands
                 // This waits until the setup editor has been opened, before any command is sent to
                 // it.
                 EditSetupInvoker.InvokeAndWait(context, setupRef);
+                CoreAddin._addinConMgrDic.TryGetValue(hash, out conMgr);
 
                 string strResult = conMgr._melvirenHelper.SendCommand(FilePath);
                 if (null != XMLResult)

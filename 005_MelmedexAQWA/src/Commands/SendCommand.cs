@@ -98,6 +98,7 @@ namespace Melmedex.AQWA.Commands
                 // An editor opened only for this command is closed again after the script, so the
                 // caller sees the same editor state as before. Call Edit first to keep it open.
                 EditSetupInvoker.InvokeAndWait(context, setupRef);
+                CoreAddin._addinConMgrDic.TryGetValue(hash, out ACM);
                 if(File.Exists(jsFile))
                     (ACM._melvirenHelper).SendCommand(jsFile);
                 (ACM._melvirenHelper).WB2CloseAQWAWB();

@@ -53,8 +53,8 @@ namespace Melmedex.Addins.Infrastructure.Xml.TemplatesLoader
                 XElement[] components = s.Elements("Component").ToArray();
                 record.AddComponentGroup(components.Select(x => (string)x.Attribute("Name")).ToArray(), components.Select(x => (string)x.Attribute("Template")).ToArray());
                 data.Systems.Add(record);
-                var listed = (DataObjectContainer)context.Session.Project.GetContainerObject(context.Session.Project.GetStaticContainer("Schematic"), "templates");
-                new TemplateEntity(record.Name, listed);
+                // The project lists the template in its "Schematic" container once that is asked for.
+                context.Session.Project.StaticContainerCreated += (id, listed) => { if (id == "Schematic") new TemplateEntity(record.Name, listed); };
             }
             return data;
         }

@@ -85,6 +85,15 @@ namespace Melmedex.Core.DataModel.ProjectSystem
             return Melmedex.ProjectSchematic.Queries.GetUniqueSystemDirectoryNameForContainerQuery.InvokeAndWait(Melmedex.Core.Framework.Session.Current.CommandManager.RootContext, container);
         }
 
+        /// <summary>Raised when a static container is first asked for: its id and the new container.</summary>
+        public event System.Action<string, DataObjectContainer> StaticContainerCreated;
+
+        private void OnStaticContainerCreated(string id, DataContainerReference reference)
+        {
+            if (StaticContainerCreated != null)
+                StaticContainerCreated(id, (DataObjectContainer)FindContainer(reference));
+        }
+
         /// <summary>Tells the container's observers that it has new outputs.</summary>
         public void SignalOutputsGenerated(DataContainerReference container)
         {

@@ -65,7 +65,10 @@ namespace Melmedex.Core.DataModel.ProjectSystem
             {
                 DataContainerReference reference;
                 if (!staticContainers.TryGetValue(id, out reference))
+                {
                     staticContainers[id] = reference = AddContainer(new DataObjectContainer(id), id, "static");
+                    OnStaticContainerCreated(id, reference);
+                }
                 return reference;
             }
         }

@@ -10,6 +10,7 @@ namespace Melviren.IPC.Remoting.Client
         private readonly RemotingChannel _channel = new RemotingChannel();
         private readonly int _serverPort;
         private ConnectionBroker _broker;
+        private readonly ConnectionBroker _ownBroker = new ConnectionBroker();
 
         public ClientToServerConnection(int serverPort)
         {
@@ -22,9 +23,10 @@ namespace Melviren.IPC.Remoting.Client
             _channel.Publish(obj, type);
         }
 
-        /// <summary>Tells the server this client's port.</summary>
+        /// <summary>Tells the server this client's port; the server pings the client's own broker to see it is there.</summary>
         public void Connect()
         {
+            _channel.Publish(_ownBroker, typeof(ConnectionBroker));
             _broker = (ConnectionBroker)RemotingChannel.GetObject(_serverPort, typeof(ConnectionBroker));
             _broker.RegisterClient(_channel.Port);
         }
@@ -39,6 +41,12 @@ namespace Melviren.IPC.Remoting.Client
         public object Connect(Type type, Type publishedAs)
         {
             return RemotingChannel.GetObject(_serverPort, type, publishedAs);
+        }
+
+        /// <summary>Stops answering the server's pings: the client is going.</summary>
+        public void Close()
+        {
+            System.Runtime.Remoting.RemotingServices.Disconnect(_ownBroker);
         }
 
         /// <summary>Blocks until the server stops answering or the event is set.</summary>

@@ -58,9 +58,19 @@ namespace Melviren.IPC.Remoting.Server
             return ConnectionResult.Success;
         }
 
+        /// <summary>The client process runs and answers a ping.</summary>
         public bool IsClientRunningAndConnected()
         {
-            return _channel != null && _clientPort != 0 && ClientProcess != null && !ClientProcess.HasExited;
+            if (_channel == null || _clientPort == 0 || ClientProcess == null || ClientProcess.HasExited)
+                return false;
+            try
+            {
+                return ((ConnectionBroker)RemotingChannel.GetObject(_clientPort, typeof(ConnectionBroker))).Ping();
+            }
+            catch (Exception)
+            {
+                return false;
+            }
         }
 
         public object Connect(Type type)
