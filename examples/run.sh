@@ -14,4 +14,6 @@ export AWP_ROOT="${AWP_ROOT:-$PWD/stubs/Host/bin/Debug}"
 export FLUENT_WB_ROOT="${FLUENT_WB_ROOT:-$PWD/stubs/Host/bin/Debug}"
 # The MELMEDEX solver program is found under AWP_ROOT<version>: point it at its stand-in.
 export AWP_ROOT181="${AWP_ROOT181:-$PWD/stubs/MelmedexSolver/bin/Debug}"
+# The AQWA add-in starts its external editor from this folder: the editor's stand-in, built with the part.
+export MELMEDEX_WB_BIN_DIR="${MELMEDEX_WB_BIN_DIR:-$PWD/stubs/AqwaEditorStandIn/bin/Debug}"
 exec mono stubs/Host/bin/Debug/Host.exe "$@"

@@ -143,12 +143,12 @@ namespace Melmedex.Tests.P082
 
             var principal = Create("TensorPrincipal", "TensorField", tensor);
             var values = Values(principal);
-            Assert.Equal(new double[] { 3, 2, 1, 1, 0, -1 }, values.Select(v => Math.Round(v, 9)));
+            Assert.Equal(new double[] { 3, 2, 1, 1, 0, -1 }, values.Select(v => System.Math.Round(v, 9)));
             Assert.Equal(new[] { "1", "2", "3" }, ((Field)principal).Components);
 
             var eqv = Values(Create("TensorEqv", "TensorPrincipal", principal));
-            Assert.Equal(Math.Sqrt(3), eqv[0], 9);
-            Assert.Equal(Math.Sqrt(3), eqv[1], 9);
+            Assert.Equal(System.Math.Sqrt(3), eqv[0], 9);
+            Assert.Equal(System.Math.Sqrt(3), eqv[1], 9);
         }
 
         [Fact]

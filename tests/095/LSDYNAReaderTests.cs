@@ -169,7 +169,7 @@ solver = Solver()", scope);
 
     internal sealed class Tol : System.Collections.Generic.IEqualityComparer<double>
     {
-        public bool Equals(double a, double b) { return Math.Abs(a - b) <= 1e-6 * Math.Max(1, Math.Abs(a)); }
+        public bool Equals(double a, double b) { return System.Math.Abs(a - b) <= 1e-6 * System.Math.Max(1, System.Math.Abs(a)); }
         public int GetHashCode(double d) { return 0; }
     }
 }

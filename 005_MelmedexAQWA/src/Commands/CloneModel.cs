@@ -5,21 +5,16 @@ using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.ParameterManager.Queries;
 
 using Melmedex.ParameterManager.Commands;
+using Melmedex.ParameterManager;
 using Melmedex.Core.Commands;
 using Melmedex.AQWA.DataModel;
-using Melmedex.Core.DataModel.Plugins;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.DataObjects;
-using Melmedex.Core.DataModel.DataObjects.Blobs;
 using Melmedex.Addins.Infrastructure;
 using Melmedex.Addins.Infrastructure.StaticHelpers;
-using Melmedex.Core.Commands.BuiltIn;
 using Melmedex.Core.ProgressMonitoring;
-using Melmedex.Core.Commands.Extensions;
 using Melmedex.Utilities;
 using Melmedex.Utilities.Collections;
-using Melmedex.Core.DataModel.Extensions;
-using Melmedex.AQWA.RemoteItf.Interface;
 
 namespace Melmedex.AQWA.Commands
 {
@@ -41,7 +36,7 @@ namespace Melmedex.AQWA.Commands
         public void Execute(IFullContext context)
         {
             Output < DataContainerReference > outputContainer = new Output<DataContainerReference>();
-            CreateModelCell.InvokeAndWait(context, Name, outputContainer);
+            CreateModelCellInvoker.InvokeAndWait(context, Name, outputContainer);
 
             if (outputContainer != null)
             {

@@ -5,6 +5,7 @@ using Melmedex.AQWA.Commands;
 using Melmedex.AQWA.Commands.HelperClasses;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
+using Melmedex.Core.DataSpecs;
 using Melmedex.Core.DataModel.DataObjects;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.ParameterManager;
@@ -19,7 +20,7 @@ namespace Melmedex.AQWA.Commands
 	/// cell's data into it, then gives the copy fresh hashes and carries over result state.
 	/// </summary>
 	[CommandAttribute("CloneResults", Namespace="AQWA", Exposure=ExposureLevel.Public)]
-	public class CloneResults
+	public class CloneResults : ICommand
 	{
 		[Melmedex.Core.Commands.Parameter]
 		public string Name;
@@ -36,7 +37,7 @@ namespace Melmedex.AQWA.Commands
 		public void Execute(IFullContext context)
 		{
 			Output<DataContainerReference> output = new Output<DataContainerReference>();
-			CreateResultsCell.InvokeAndWait(context, Name, output);
+			CreateResultsCellInvoker.InvokeAndWait(context, Name, output);
 			if (output != null)
 			{
 				CreatedContainer.Set(output.Get());

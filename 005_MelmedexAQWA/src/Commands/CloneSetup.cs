@@ -3,9 +3,7 @@ using System.Collections.Generic;
 using System.Reflection;
 using Melmedex.Addins.Infrastructure.StaticHelpers;
 using Melmedex.ProjectSchematic;
-using Melmedex.ProjectSchematic.API.DataModel;
 using Melmedex.Core.Commands;
-using Melmedex.Core.Commands.Descriptors;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.DataObjects;
 using Melmedex.Core.DataModel.ProjectSystem;
@@ -23,7 +21,7 @@ namespace Melmedex.AQWA.Commands
     /// </summary>
     [Command("CloneSetup", Namespace = "AQWA",
         Exposure = ExposureLevel.Private)]
-    public partial class CloneSetup
+    public partial class CloneSetup : ICommand
     {
         [Parameter]
         public string Name;
@@ -42,7 +40,7 @@ namespace Melmedex.AQWA.Commands
 
             //Create new Setup container
             Output<DataContainerReference> output = new Output<DataContainerReference>();
-            CreateSetupCell.InvokeAndWait(context, Name, output);
+            CreateSetupCellInvoker.InvokeAndWait(context, Name, output);
             if (output != null)
             {
                 // CreatedContainer is optional, yet Set is called on it whenever output exists, so

@@ -10,12 +10,12 @@ using Melmedex.Addins.Infrastructure.StaticHelpers;
 using System.Reflection;
 using Melmedex.Core.DataModel;
 using Melmedex.Utilities.Collections;
-using Melmedex.WBDBMigrate.Commands;
 using Melmedex.AQWA.DataModel.Parameters;
-using Melmedex.Core.Units;
 using Melmedex.AQWA.Commands.HelperClasses;
+using Melmedex.Core.Units;
 using Melmedex.Addins.Infrastructure.Utilities;
 using Melmedex.Units.Commands;
+using Melmedex.ParameterManager.Commands;
 
 
 namespace Melmedex.AQWA.Commands

@@ -12,11 +12,7 @@ namespace Melmedex.AQWA.Commands
     using Melmedex.Core.Commands;
     using Melmedex.Core.DataModel;
     using Melmedex.Core.DataModel.ProjectSystem;
-    using Melmedex.Core.DataModel.ProjectSystem.ClassVersions;
-    using Melmedex.Core.DataModel.Utility;
     using Melmedex.Core.ProgressMonitoring;
-    using Melmedex.Core.Utilities.UI;
-    using Melmedex.AQWA.DataModel.Results;
     
     /// <summary>
     /// Resets the component by removing all user input and result data.
@@ -44,7 +40,7 @@ namespace Melmedex.AQWA.Commands
             DataContainerReference modelContainer = ContainerHelper.GetAQWADataContainerReferenceByContainerType("Melmedex.AQWA.CoreAddin:AqwaModel", context, system);
 
             //back up the database
-            BackupAQWAProject.InvokeAndWait(context, modelContainer);
+            BackupAQWAProjectInvoker.InvokeAndWait(context, modelContainer);
             //Clear the database
             CoreAddin.ClearAllAQWAFiles(context, modelContainer);
 
@@ -63,7 +59,7 @@ namespace Melmedex.AQWA.Commands
             if (isClientUpNRunning)
             {
                 addinConMgr._melvirenHelper.WB2NewProject();
-                RefreshModelCommand.InvokeAndWait(context, modelContainer);
+                RefreshModelInvoker.InvokeAndWait(context, modelContainer);
             }    
         }
         

@@ -11,5 +11,15 @@ namespace Melmedex.Addins.Infrastructure.StaticHelpers
         {
             EventManager.FrameworkInstance.PublishAndWait(new StandardMessageEvent(MessageType.Information, message, "Add-in", string.Empty, null));
         }
+
+        public static void PublishErrorMessage(string message)
+        {
+            EventManager.FrameworkInstance.PublishAndWait(new StandardMessageEvent(MessageType.Error, message, "Addin", message, null));
+        }
+
+        public static void PublishWarningMessage(string message)
+        {
+            EventManager.FrameworkInstance.PublishAndWait(new StandardMessageEvent(MessageType.Warning, message, "Addin", message, null));
+        }
     }
 }

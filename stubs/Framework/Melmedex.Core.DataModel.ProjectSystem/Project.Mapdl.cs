@@ -6,11 +6,6 @@ namespace Melmedex.Core.DataModel.ProjectSystem
 {
     public partial class Project
     {
-        public DataContainerReference AddContainer(IDataContainer container, string name, ContainerKey key)
-        {
-            return AddContainer(container, name, key.ToString());
-        }
-
         /// <summary>The data object container the add-in holding the key added.</summary>
         public DataObjectContainer GetContainerObject(DataContainerReference container, ContainerKey key)
         {
@@ -23,10 +18,5 @@ namespace Melmedex.Core.DataModel.ProjectSystem
             return reference != null && Implements<T>(reference) ? Bind<T>(reference) : null;
         }
 
-        /// <summary>Writes several [Spec] members of the data object.</summary>
-        public void SetProperties(DataReference reference, IDictionary<string, object> properties)
-        {
-            foreach (KeyValuePair<string, object> property in properties) SetProperty(reference, property.Key, property.Value);
-        }
     }
 }

@@ -33,6 +33,21 @@ namespace Melmedex.Core.DataSpecs
         ReadOnlyPA,
         Restricted,
         Stable,
-        TearOff
+        TearOff,
+        Transparent,
+        API,
+        FriendlyName,
+        System,
+        ServiceProvider,
+        Object,
+        Journal,
+        Secret,
+        MelmedexInternal,
+        ForDebugAndTesting,
+        ScriptingOnly,
+        WorkflowPublic,
+        Default,
+        Extension,
+        Guibus
     }
 }

@@ -9,6 +9,8 @@ namespace Melmedex.Core.DataSpecs
         Internal,
         Local,
         Advanced,
-        ConsumedOrProduced
+        ConsumedOrProduced,
+        Serializable,
+        Hidden
     }
 }

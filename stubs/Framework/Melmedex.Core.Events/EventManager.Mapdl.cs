@@ -3,11 +3,11 @@ namespace Melmedex.Core.Events
 {
     public partial class EventManager
     {
-        /// <summary>Subscribes an observer to every event.</summary>
+        /// <summary>Subscribes an observer to the events it matches, where it is its own filter, else to every event.</summary>
         public void Subscribe(IEventObserver observer)
         {
             lock (observers) if (IsObserverSubscribed(observer)) return;
-            Subscribe(observer, null);
+            Subscribe(observer, observer as IEventFilter);
         }
 
         public bool IsObserverSubscribed(IEventObserver observer)

@@ -6,6 +6,5 @@ namespace Melmedex.Core.Persistence
 {
     public partial class PersistenceContext
     {
-        public IFullContext CommandContext { get { return Session.Current.CommandManager.RootContext; } }
     }
 }

@@ -4,6 +4,7 @@ using System.Globalization;
 namespace Melmedex.Core.Units
 {
     /// <summary>A value with its unit.</summary>
+    [System.Serializable]
     public partial class Quantity
     {
         public Quantity(double value) : this(value, (string)null) { }

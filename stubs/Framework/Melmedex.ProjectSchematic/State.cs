@@ -28,6 +28,17 @@ namespace Melmedex.ProjectSchematic
         Updated,
         eMissing,
         UpToDateWithErrors,
-        SolvedWithErrors
+        SolvedWithErrors,
+        UpstreamPending,
+        EngineeringDataModified,
+        NotStarted,
+        NeedsVerify,
+        Modified,
+        Failed,
+        Expired,
+        Empty,
+        Cleared,
+        Changed,
+        AboutToChange
     }
 }

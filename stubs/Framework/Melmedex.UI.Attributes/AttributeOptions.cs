@@ -21,6 +21,7 @@ namespace Melmedex.UI.Attributes
         NonmodalWindow = 1024,
         MenuItem = 2048,
         InSchematicView = 4096,
-        InAnySchematicView = 8192
+        InAnySchematicView = 8192,
+        Container = 16384
     }
 }

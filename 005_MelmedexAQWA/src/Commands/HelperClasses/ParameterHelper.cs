@@ -4,7 +4,6 @@ using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.DataObjects;
 using Melmedex.Core.DataModel.ProjectSystem;
-using Melmedex.Core.Units;
 using Melmedex.Utilities;
 using System;
 using System.Collections;
@@ -12,6 +11,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Melviren.AQWA.RemoteItf;
 using Melmedex.Core.Locale;
+using Melmedex.Core.Units;
 
 namespace Melmedex.AQWA.Commands.HelperClasses
 {
@@ -384,7 +384,7 @@ namespace Melmedex.AQWA.Commands.HelperClasses
                     foreach (DataReference paramRef in dataRefs)
                     {
                         // Each removal is invoked against the adapter's own container.
-                        Melmedex.AQWA.Commands.RemoveParameter.InvokeAndWait(context, DataModelHelper.GetProperty<string>(context, paramRef, "WorkbenchParameterId"), connectionRef, paramRef.Container);
+                        Melmedex.AQWA.Commands.RemoveParameterInvoker.InvokeAndWait(context, DataModelHelper.GetProperty<string>(context, paramRef, "WorkbenchParameterId"), connectionRef, paramRef.Container);
                     }
                 }
             }
@@ -414,7 +414,7 @@ namespace Melmedex.AQWA.Commands.HelperClasses
 
             Output<DataReference> output = new Output<DataReference>();
 
-            CreateParameter.InvokeAndWait
+            CreateParameterInvoker.InvokeAndWait
                 (context,
                         createParamArgs.Name, 
                         createParamArgs.id,

@@ -3,10 +3,10 @@ using Melmedex.Core.Addins;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Core.Persistence;
 
-namespace Melmedex.Addins.Infrastructure.Migration
+namespace Melmedex.Addins.Infrastructure.Interfaces
 {
-    /// <summary>A step an add-in runs on its containers once an older project has been loaded.</summary>
-    public partial interface IPostMigrationStep
+    /// <summary>A migration step that runs after an older project's containers are loaded.</summary>
+    public interface IPostMigrationStep
     {
         void Migrate(PersistenceContext context, PersistenceScope scope, PersistableAddinBase persistableAddin, ContainerKey containerKey);
     }
