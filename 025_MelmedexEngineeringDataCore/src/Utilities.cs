@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Melviren.TabularData;
-using Melviren.Data.Arrays;
 using System.Diagnostics;
 using System.Xml;
 using System.Collections;
@@ -11,9 +10,7 @@ using AU = Melmedex.Utilities;
 using System.IO;
 using System.Reflection;
 using Melmedex.Core.Units;
-using Melmedex.Core.Hosting;
 using stdio = System.IO;
-using Melviren.TabularData.Commands;
 using edio = Melmedex.Units.Core;
 using System.Collections.ObjectModel;
 

@@ -265,7 +265,7 @@ namespace Melmedex.EngineeringData.Core
 		}
         #region Variable Members
 
-        public Melviren.TabularData.IVariableTable Owner
+        public IVariableTable Owner
         {
             get
             {
@@ -480,7 +480,7 @@ namespace Melmedex.EngineeringData.Core
             }
         }
 
-        public Melviren.TabularData.IDatumColl DatumColl
+        public IDatumColl DatumColl
         {
             get
             {
@@ -497,8 +497,8 @@ namespace Melmedex.EngineeringData.Core
                 }
                 for (int i = value.Count, j = 0; j < i; ++j)
                 {
-                    Melviren.TabularData.IDatum source = value.Get(j);
-                    Melviren.TabularData.IDatum destination = _datumColl.AddNew();
+                    IDatum source = value.Get(j);
+                    IDatum destination = _datumColl.AddNew();
                     destination.SetValue(source.Value, source.Unit);
                 }
             }
@@ -768,7 +768,7 @@ namespace Melmedex.EngineeringData.Core
                     return double.MaxValue;
 
                 double max = double.MinValue;
-                foreach (Melviren.TabularData.IDatum d in _datumColl)
+                foreach (IDatum d in _datumColl)
                 {
                     if (max < d.Value)
                         max = d.Value;
@@ -784,7 +784,7 @@ namespace Melmedex.EngineeringData.Core
                     return double.MinValue;
 
                 double min = double.MaxValue;
-                foreach (Melviren.TabularData.IDatum d in _datumColl)
+                foreach (IDatum d in _datumColl)
                 {
                     if (min > d.Value)
                         min = d.Value;
@@ -797,7 +797,7 @@ namespace Melmedex.EngineeringData.Core
         {
             if (_datumColl == null || _datumColl.Count == 0)
                 return false;
-            foreach (Melviren.TabularData.IDatum d in _datumColl)
+            foreach (IDatum d in _datumColl)
             {
                 if (Util.DBL_Equal(d.GetConvertedDatum(unit, QuantityType).Value, value))
                     return true;
@@ -824,7 +824,7 @@ namespace Melmedex.EngineeringData.Core
             if (_datumColl == null || _datumColl.Count == 0)
                 return false;
             bool found = false;
-            foreach (Melviren.TabularData.IDatum d in _datumColl)
+            foreach (IDatum d in _datumColl)
             {
                 bool same = Util.DBL_Equal(d.GetConvertedDatum(unit, QuantityType).Value, value);
                 if (same)
@@ -846,7 +846,7 @@ namespace Melmedex.EngineeringData.Core
         /// </summary>
         public void MultEqual(double value, string unit)
         {
-            foreach (Melviren.TabularData.IDatum d in _datumColl)
+            foreach (IDatum d in _datumColl)
             {
                 double val = d.GetConvertedDatum(unit, QuantityType).Value * value;
                 d.SetValue(val, unit);
@@ -855,7 +855,7 @@ namespace Melmedex.EngineeringData.Core
 
         public void PlusEqual(double value, string unit)
         {
-            foreach (Melviren.TabularData.IDatum d in _datumColl)
+            foreach (IDatum d in _datumColl)
             {
                 double val = d.GetConvertedDatum(unit, QuantityType).Value + value;
                 d.SetValue(val, unit);
@@ -1067,7 +1067,7 @@ namespace Melmedex.EngineeringData.Core
                     if (_offset != null && Melmedex.Math.Compare.EqualRelative(0, _offset.Value))    // check the offset is not redefined by user
                         this._offset.SetValue(0, value);
 
-                    foreach (Melviren.TabularData.IDatum d in _datumColl)
+                    foreach (IDatum d in _datumColl)
                         if (d.Unit == Constants.UndefUnitStr)
                             d.SetValue(d.Value, _defaultUnit);
                 }
@@ -1456,20 +1456,20 @@ namespace Melmedex.EngineeringData.Core
 
         public void SetDoubleData(uint index, double data)
         {
-            Melviren.TabularData.IDatum d = GetDatum(index, false);
+            IDatum d = GetDatum(index, false);
             SetDatum(index, data, d.Unit, false);
         }
 
 
         public void SetFloatData(uint index, float data)
         {
-            Melviren.TabularData.IDatum d = GetDatum(index, false);
+            IDatum d = GetDatum(index, false);
             SetDatum(index, data, d.Unit, false);
         }
 
         public void SetIntegerData(uint index, int data)
         {
-            Melviren.TabularData.IDatum d = GetDatum(index, false);
+            IDatum d = GetDatum(index, false);
             SetDatum(index, data, d.Unit, false);
         }
 
@@ -1485,7 +1485,7 @@ namespace Melmedex.EngineeringData.Core
         public void SetStringData(uint index, string data)
         {
             double value = 0;
-            Melviren.TabularData.IDatum d = GetDatum(index, false);
+            IDatum d = GetDatum(index, false);
             if (double.TryParse(data,
                                 NumberStyles.AllowLeadingWhite |
                                 NumberStyles.AllowTrailingWhite |
@@ -1537,7 +1537,7 @@ namespace Melmedex.EngineeringData.Core
 
         public void SetUnsignedIntegerData(uint index, uint data)
         {
-            Melviren.TabularData.IDatum d = GetDatum(index, false);
+            IDatum d = GetDatum(index, false);
             SetDatum(index, data, d.Unit, false);
         }
 

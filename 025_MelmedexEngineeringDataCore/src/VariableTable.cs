@@ -5,7 +5,6 @@ using System.Linq;
 using System.Text;
 using System.Text.RegularExpressions;
 
-using Melviren.Core;
 using Melviren.ComponentSystem;
 using Melviren.TabularData;
 using Melmedex.Core.Locale;

@@ -1,0 +1,110 @@
+// Missing from the first commit: the base of every Engineering Data object, written from its callers.
+using System;
+using System.Collections.Generic;
+
+namespace Melmedex.EngineeringData.Core
+{
+    [Serializable]
+    public abstract partial class EDBaseClass : Melviren.ComponentSystem.IEDBase, IDisposable
+    {
+        public delegate void DataModifiedHandler(object sender, DataModifiedEventArgs args);
+
+        [field: NonSerialized]
+        public event DataModifiedHandler DataModified;
+
+        private bool _suspendUpdateSignal;
+
+        protected EDBaseClass()
+        {
+            CounterConstruct();
+        }
+
+        public uint ID { get; set; }
+
+        protected virtual void CounterConstruct()
+        {
+        }
+
+        /// <summary>While true, OnDataModified raises no event.</summary>
+        public virtual bool SuspendUpdateSignal
+        {
+            get { return _suspendUpdateSignal; }
+            set { _suspendUpdateSignal = value; }
+        }
+
+        /// <summary>Turns on or off the passing on of the children's changes; the derived classes say which children.</summary>
+        public virtual bool WatchChildren { get; set; }
+
+        public virtual void OnDataModified(DataModifiedEventArgs args)
+        {
+            if (_suspendUpdateSignal)
+                return;
+            if (_batchDepth > 0)
+            {
+                // Deferred: EndBatchUpdate raises one event for the whole batch.
+                _batchPending = args;
+                return;
+            }
+            DataModified?.Invoke(this, args);
+        }
+
+        [NonSerialized]
+        private int _batchDepth;
+        [NonSerialized]
+        private DataModifiedEventArgs _batchPending;
+
+        /// <summary>True between BeginBatchUpdate and the matching EndBatchUpdate.</summary>
+        public bool InBatchUpdateMode
+        {
+            get { return _batchDepth > 0; }
+        }
+
+        /// <summary>Holds back change events until the matching EndBatchUpdate; batches nest.</summary>
+        public void BeginBatchUpdate()
+        {
+            _batchDepth++;
+        }
+
+        /// <summary>Ends a batch; the outermost end raises the last change held back, if any.</summary>
+        public void EndBatchUpdate()
+        {
+            if (_batchDepth == 0 || --_batchDepth > 0)
+                return;
+            DataModifiedEventArgs pending = _batchPending;
+            _batchPending = null;
+            if (pending != null)
+                OnDataModified(pending);
+        }
+
+        protected virtual void ChildDataMemberModified(object sender, DataModifiedEventArgs args)
+        {
+            OnDataModified(new DataModifiedEventArgs(sender, args));
+        }
+
+        protected void AddChildDataMemberToWatch(object child)
+        {
+            EDBaseClass ed = child as EDBaseClass;
+            if (ed == null)
+                return;
+            ed.DataModified -= ChildDataMemberModified;
+            ed.DataModified += ChildDataMemberModified;
+        }
+
+        protected void RemoveChildDataMemberFromWatchList(object child)
+        {
+            EDBaseClass ed = child as EDBaseClass;
+            if (ed != null)
+                ed.DataModified -= ChildDataMemberModified;
+        }
+
+        public void Dispose()
+        {
+            Dispose(true);
+            GC.SuppressFinalize(this);
+        }
+
+        protected virtual void Dispose(bool disposing)
+        {
+        }
+    }
+}

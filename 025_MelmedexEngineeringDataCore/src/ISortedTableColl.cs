@@ -1,0 +1,18 @@
+// Missing from the first commit: members written from the classes that implement it and their callers.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Text.RegularExpressions;
+using Melviren.ComponentSystem;
+using Melviren.TabularData;
+using Melmedex.EngineeringData.Core;
+
+namespace Melmedex.EngineeringData.Core
+{
+    public partial interface ISortedTableColl
+    {
+        ISortedVariableTable Get(int index);
+        int Count { get; }
+        Melviren.ComponentSystem.IEnumeratorCpp GetEnumerator();
+    }
+}

@@ -1,0 +1,109 @@
+// Stand-in of the host framework's units service (see README), written from its callers: a small table of
+// quantities, their units (factor and offset to the SI unit) and the unit systems. Enough to convert the
+// quantities the example libraries use; unknown units are reported as such.
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Linq;
+
+namespace Melmedex.Core.Units
+{
+    public static partial class UnitsManager
+    {
+        private class UnitDef
+        {
+            public string Quantity; public string Name; public double Factor; public double Offset;
+        }
+
+        private static readonly List<UnitDef> _units = new List<UnitDef>();
+        // unit system -> quantity -> unit
+        private static readonly Dictionary<string, Dictionary<string, string>> _systems =
+            new Dictionary<string, Dictionary<string, string>>(StringComparer.OrdinalIgnoreCase);
+
+        static UnitsManager()
+        {
+            Add("Temperature", "K", 1, 0); Add("Temperature", "C", 1, 273.15); Add("Temperature", "F", 5.0 / 9, 459.67 * 5.0 / 9);
+            Add("Length", "m", 1, 0); Add("Length", "mm", 1e-3, 0); Add("Length", "cm", 1e-2, 0); Add("Length", "in", 0.0254, 0);
+            Add("Mass", "kg", 1, 0); Add("Mass", "g", 1e-3, 0); Add("Mass", "t", 1e3, 0);
+            Add("Time", "s", 1, 0);
+            Add("Density", "kg m^-3", 1, 0); Add("Density", "g cm^-3", 1e3, 0); Add("Density", "tonne mm^-3", 1e12, 0);
+            Add("Stress", "Pa", 1, 0); Add("Stress", "MPa", 1e6, 0); Add("Stress", "GPa", 1e9, 0); Add("Stress", "psi", 6894.757293168, 0);
+            Add("Pressure", "Pa", 1, 0); Add("Pressure", "MPa", 1e6, 0); Add("Pressure", "GPa", 1e9, 0);
+            Add("Velocity", "m s^-1", 1, 0); Add("Velocity", "mm s^-1", 1e-3, 0);
+            Add("Strain", "m m^-1", 1, 0);
+            Add("Thermal Expansion", "C^-1", 1, 0); Add("Thermal Expansion", "K^-1", 1, 0);
+            Add("Thermal Conductivity", "W m^-1 C^-1", 1, 0);
+            Add("Specific Heat", "J kg^-1 C^-1", 1, 0);
+            System("SI", "Temperature:K", "Length:m", "Mass:kg", "Time:s", "Density:kg m^-3", "Stress:Pa", "Pressure:Pa", "Velocity:m s^-1",
+                "Strain:m m^-1", "Thermal Expansion:K^-1", "Thermal Conductivity:W m^-1 C^-1", "Specific Heat:J kg^-1 C^-1");
+            System("NMM", "Temperature:C", "Length:mm", "Mass:t", "Time:s", "Density:tonne mm^-3", "Stress:MPa", "Pressure:MPa",
+                "Velocity:mm s^-1", "Strain:m m^-1", "Thermal Expansion:C^-1");
+        }
+
+        private static void Add(string quantity, string name, double factor, double offset)
+        {
+            _units.Add(new UnitDef { Quantity = quantity, Name = name, Factor = factor, Offset = offset });
+        }
+
+        private static void System(string name, params string[] entries)
+        {
+            _systems[name] = entries.Select(e => e.Split(':')).ToDictionary(p => p[0], p => p[1]);
+        }
+
+        private static UnitDef Find(string unit, string quantity)
+        {
+            return _units.FirstOrDefault(u => u.Name == unit && (string.IsNullOrEmpty(quantity) || u.Quantity == quantity))
+                ?? _units.FirstOrDefault(u => u.Name == unit);
+        }
+
+        public static ReadOnlyCollection<string> GetQuantityNames()
+        {
+            return _units.Select(u => u.Quantity).Distinct().ToList().AsReadOnly();
+        }
+
+        public static ReadOnlyCollection<string> GetQuantityNamesForUnit(string unit)
+        {
+            return _units.Where(u => u.Name == unit).Select(u => u.Quantity).Distinct().ToList().AsReadOnly();
+        }
+
+        public static bool IsValidQuantityName(string quantityName)
+        {
+            return _units.Any(u => u.Quantity == quantityName);
+        }
+
+        public static bool IsValidQuantityUnit(string quantityName, string unit)
+        {
+            return _units.Any(u => u.Quantity == quantityName && u.Name == unit);
+        }
+
+        public static ReadOnlyCollection<string> GetQuantityUnits(string quantityName)
+        {
+            return _units.Where(u => u.Quantity == quantityName).Select(u => u.Name).ToList().AsReadOnly();
+        }
+
+        public static ReadOnlyCollection<string> GetUnitSystemNames()
+        {
+            return _systems.Keys.ToList().AsReadOnly();
+        }
+
+        public static string GetQuantityUnitForUnitSystem(string unitSystem, string quantityName)
+        {
+            Dictionary<string, string> system;
+            string unit;
+            if (_systems.TryGetValue(unitSystem ?? string.Empty, out system) && system.TryGetValue(quantityName ?? string.Empty, out unit))
+                return unit;
+            throw new ArgumentException(string.Format("No unit for quantity [{0}] in unit system [{1}]", quantityName, unitSystem));
+        }
+
+        public static double ConvertUnit(double value, string fromUnit, string toUnit, string quantityType)
+        {
+            if (fromUnit == toUnit)
+                return value;
+            UnitDef from = Find(fromUnit, quantityType), to = Find(toUnit, quantityType);
+            if (from == null || to == null || from.Quantity != to.Quantity)
+                throw new ArgumentException(string.Format("Cannot convert from [{0}] to [{1}]", fromUnit, toUnit));
+            return (value * from.Factor + from.Offset - to.Offset) / to.Factor;
+        }
+
+    }
+}

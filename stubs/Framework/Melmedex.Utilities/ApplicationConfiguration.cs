@@ -1,0 +1,24 @@
+// Stand-in of the host framework (see README): where the application keeps its files, written from its
+// callers. The user data directory is MELMEDEX_USERDATA, else a folder under the user's application data.
+using System;
+using System.IO;
+
+namespace Melmedex.Utilities
+{
+    public partial class ApplicationConfiguration
+    {
+        public static ApplicationConfiguration DefaultConfiguration { get; } = new ApplicationConfiguration();
+
+        public string UserDataDirectoryPath
+        {
+            get
+            {
+                string dir = Environment.GetEnvironmentVariable("MELMEDEX_USERDATA");
+                if (string.IsNullOrEmpty(dir))
+                    dir = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "Melmedex");
+                Directory.CreateDirectory(dir);
+                return dir;
+            }
+        }
+    }
+}

@@ -1,0 +1,5 @@
+// Stand-in of the host's Melviren.ComponentSystem interop type (not in the code base); written from its callers.
+namespace Melviren.ComponentSystem
+{
+    public enum EnumState { OK, Intact, Complete, Warning, UpdateRequired }
+}

@@ -1,0 +1,96 @@
+// Stand-in of the host's Melviren.TabularData.Data.Implementation.TabularData (not in the code base), written
+// from its callers: plain in-memory tabular data, a list of sheets each holding named columns of values.
+using System.Collections.Generic;
+using System.Linq;
+
+namespace Melviren.TabularData.Data.Implementation
+{
+    public partial class TabularData : ITabularData
+    {
+        protected readonly List<Sheet> _sheets = new List<Sheet>();
+
+        public string Name { get; set; }
+
+        public ISheetInfoIter GetSheetInfoIter()
+        {
+            return new Iter<ISheetInfo>(_sheets.Cast<ISheetInfo>().ToList());
+        }
+
+        public IVariableDataIter GetVariableDataIter(ISheetInfo p_sheet, IVariableInfo p_var)
+        {
+            Sheet sheet = Find(p_sheet);
+            Column column = sheet?.Columns.FirstOrDefault(c => c.Name == p_var.Name);
+            return column == null ? null : new Iter<string>(column.Values);
+        }
+
+        public IVariableInfoIter GetVariableInfoIter(ISheetInfo p_sheet)
+        {
+            Sheet sheet = Find(p_sheet);
+            return sheet == null ? null : new Iter<IVariableInfo>(sheet.Columns.Cast<IVariableInfo>().ToList());
+        }
+
+        public ISheet AddSheet(string name, IQualifierIter p_qualifiers)
+        {
+            Sheet sheet = new Sheet { Name = name };
+            _sheets.Add(sheet);
+            return sheet;
+        }
+
+        public ISheet GetSheet(ISheetInfo p_sheetinfo)
+        {
+            return Find(p_sheetinfo);
+        }
+
+        public void RemoveSheet(ISheetInfo p_sheetinfo)
+        {
+            _sheets.Remove(Find(p_sheetinfo));
+        }
+
+        public IVariableInfo GetPrimaryVariableInfo(ISheetInfo p_sheetinfo)
+        {
+            return Find(p_sheetinfo)?.Columns.FirstOrDefault();
+        }
+
+        protected Sheet Find(ISheetInfo info)
+        {
+            return info == null ? null : (info as Sheet) ?? _sheets.FirstOrDefault(s => s.Name == info.Name);
+        }
+
+        /// <summary>A sheet: named columns of values kept as text.</summary>
+        public class Sheet : ISheet
+        {
+            public string Name { get; set; }
+            public IQualifierIter QualifierList { get { return null; } }
+            public readonly List<Column> Columns = new List<Column>();
+        }
+
+        public class Column : IVariableInfo
+        {
+            public string Name { get; set; }
+            public IQualifierIter QualifierList { get { return null; } }
+            public readonly List<string> Values = new List<string>();
+        }
+
+        /// <summary>Iterates a list: sheets, columns or the values of a column.</summary>
+        internal class Iter<T> : ISheetInfoIter, IVariableInfoIter, IVariableDataIter
+        {
+            private readonly List<T> _items;
+            private int _pos = -1;
+            internal Iter(List<T> items) { _items = items; }
+            public bool MoveNext() { return ++_pos < _items.Count; }
+            public void Reset() { _pos = -1; }
+            object IVariableDataIter.Current { get { return _items[_pos]; } }
+            ISheetInfo ISheetInfoIter.Current { get { return (ISheetInfo)_items[_pos]; } }
+            IVariableInfo IVariableInfoIter.Current { get { return (IVariableInfo)_items[_pos]; } }
+            public string GetAsString() { return _items[_pos] as string; }
+            public double GetAsDouble() { return double.Parse(GetAsString(), System.Globalization.CultureInfo.InvariantCulture); }
+            public float GetAsFloat() { return (float)GetAsDouble(); }
+            public bool GetAsBoolean() { return bool.Parse(GetAsString()); }
+            public int GetAsInteger() { return (int)GetAsDouble(); }
+            public uint GetAsUnsignedInteger() { return (uint)GetAsDouble(); }
+            public bool IsUndefinedValue() { return string.IsNullOrEmpty(GetAsString()); }
+            public string GetUnit() { return string.Empty; }
+            public void GetAsRowIter(out IVariableDataRowIter p_iter) { p_iter = null; }
+        }
+    }
+}

@@ -1,0 +1,16 @@
+// Stand-in of the host's Melviren.TabularData interop type (not in the code base); written from its callers.
+using Melviren.ComponentSystem;
+
+namespace Melviren.TabularData
+{
+    public enum DatamType
+    {
+        Void,
+        Integer,
+        UnsignedInteger,
+        Boolean,
+        String,
+        Double,
+        QuantityType
+    }
+}

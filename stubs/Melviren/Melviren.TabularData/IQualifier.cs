@@ -1,0 +1,20 @@
+// Stand-in of the host's interop type (not in the code base); members written from the classes that implement it and their callers.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Text.RegularExpressions;
+using Melviren.ComponentSystem;
+using Melviren.TabularData;
+using Melmedex.EngineeringData.Core;
+
+namespace Melviren.TabularData
+{
+    public partial interface IQualifier
+    {
+        string Name { get; set; }
+        bool Equals2(object obj);
+        void Clone(IQualifier anotherQualifier);
+        string Qualification { get; set; }
+        IListCpp QualificationOptions { get; }
+    }
+}

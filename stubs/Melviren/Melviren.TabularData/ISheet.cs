@@ -1,0 +1,10 @@
+// Stand-in of the host's Melviren.TabularData interop type (not in the code base); written from its callers.
+using Melviren.ComponentSystem;
+
+namespace Melviren.TabularData
+{
+    /// <summary>A sheet of tabular data.</summary>
+    public partial interface ISheet : ISheetInfo
+    {
+    }
+}
