@@ -49,6 +49,14 @@ namespace Melmedex.EngineeringData.Core
         }
 
         /// <summary>
+        /// A direct change of the member named, with no original source.
+        /// </summary>
+        public DataModifiedEventArgs(string sourceMember)
+            : this(sourceMember, (object)null, false)
+        {
+        }
+
+        /// <summary>
         /// Initializes a new instance of the <see cref="DataModifiedEventArgs"/> class.
         /// </summary>
         /// <param name="originalSource">The original source.</param>

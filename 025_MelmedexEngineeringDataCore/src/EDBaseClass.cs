@@ -39,6 +39,8 @@ namespace Melmedex.EngineeringData.Core
         {
             if (_suspendUpdateSignal)
                 return;
+            if (_underlyingChange > 0)
+                args.IsUnderlyingDataModified = true;
             if (_batchDepth > 0)
             {
                 // Deferred: EndBatchUpdate raises one event for the whole batch.
@@ -46,6 +48,30 @@ namespace Melmedex.EngineeringData.Core
                 return;
             }
             DataModified?.Invoke(this, args);
+        }
+
+        [ThreadStatic]
+        private static int _underlyingChange;
+
+        /// <summary>Until the result is disposed, the changes made on this thread are marked as underlying
+        /// (derived) data changes.</summary>
+        public static IDisposable IsUnderlyingChange()
+        {
+            _underlyingChange++;
+            return new UnderlyingChangeScope();
+        }
+
+        private sealed class UnderlyingChangeScope : IDisposable
+        {
+            private bool _done;
+
+            public void Dispose()
+            {
+                if (_done)
+                    return;
+                _done = true;
+                _underlyingChange--;
+            }
         }
 
         [NonSerialized]

@@ -9,7 +9,7 @@ using Melmedex.EngineeringData.Core;
 
 namespace Melmedex.EngineeringData.Core
 {
-    public partial interface IDataVariable
+    public partial interface IDataVariable : IVariable
     {
         uint ID { get; }
         int InitialOccurrences { get; set; }
@@ -32,8 +32,8 @@ namespace Melmedex.EngineeringData.Core
         int MaxEntries { get; set; }
         IDatum AddDatum();
         void InsertDatum(int index, IDatum value);
-        IDatum GetDatum(uint index, bool sortedIndex);
-        void SetDatum(uint index, double value, string unit, bool sortedIndex);
+        IDatum GetDatum(uint index, bool sortedIndex = false);
+        void SetDatum(uint index, double value, string unit = null, bool sortedIndex = false);
         double MaxValue { get; }
         double MinValue { get; }
         bool HasValue(double value, string unit);
@@ -53,7 +53,7 @@ namespace Melmedex.EngineeringData.Core
         Melviren.TabularData.IVariableDataIter Iterator { get; }
         IQualifierColl QualifierColl { get; set; }
         IQualifierColl HiddenQualifierColl { get; set; }
-        IDatum GetConvertedDatum(uint index, string unitOrSystem, bool useOffsetAndScale);
+        IDatum GetConvertedDatum(uint index, string unitOrSystem, bool useOffsetAndScale = true);
         uint Count();
         IQualifier GetQualifierByName(string nameOfQualifier);
         string GetQualifierActiveOptionByName(string nameOfQualifier);

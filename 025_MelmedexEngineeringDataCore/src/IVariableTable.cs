@@ -9,7 +9,7 @@ using Melmedex.EngineeringData.Core;
 
 namespace Melmedex.EngineeringData.Core
 {
-    public partial interface IVariableTable
+    public partial interface IVariableTable : ISheet, ISheetIndexedInfo
     {
         IDataVariable CreateVariable(string name = null, IEnumerable<string> qualifiers = null, Type type = null);
         bool EqualsTo(IVariableTable VariableTableObj);

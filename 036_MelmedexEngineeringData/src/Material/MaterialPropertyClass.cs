@@ -2,8 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Runtime.InteropServices;
 using Melmedex.EngineeringData.Core;
-using Melviren.Core.Base;
-using Melviren.Utilities;
+using Melviren.TabularData.Data.Implementation;
 using Melviren.TabularData;
 using Melviren.ComponentSystem;
 
@@ -946,7 +945,7 @@ namespace Melmedex.EngineeringData.Material
                             // A table already found under the computed name gets the metadata and
                             // that name. Otherwise the template table is cloned in.
                             IMaterialPropertyData existingDest = (target.MaterialPropertyDatas as MaterialPropertyDataCollClass).GetByQualifier(name, sourceTable.QualifierColl as QualifierCollClass,
-                                true, true);
+                                true, true) as IMaterialPropertyData;
                             if (existingDest != null)
                             {
                                 VariableTable.SetExtraMetaData(sourceTable, existingDest);

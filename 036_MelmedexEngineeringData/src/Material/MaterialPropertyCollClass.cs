@@ -4,6 +4,7 @@ using System.Linq;
 using System.Runtime.InteropServices;
 
 using Melmedex.EngineeringData.Core;
+using Melviren.TabularData;
 using Melmedex.EngineeringData.Material;
 
 namespace Melmedex.EngineeringData.Material

@@ -5,6 +5,7 @@ using System.Collections;
 using System.Text;
 using System.Runtime.InteropServices;
 using Melmedex.EngineeringData.Core;
+using Melviren.TabularData;
 using Melmedex.Core.Units;
 using System.Linq;
 #endregion

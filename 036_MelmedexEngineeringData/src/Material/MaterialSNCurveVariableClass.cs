@@ -122,14 +122,14 @@ namespace Melmedex.EngineeringData.Material
                     //    derive:
                     //  Sq=(A/C)^(1/(m-r))  (Unit about Pa)
                     //  Nq=A/Sq^m  (Unit about Cycles)
-                    double val_Sq = Math.Pow((datumA.Value / datumC.Value), 1.0 / (datumm.Value - datumr.Value));
+                    double val_Sq = System.Math.Pow((datumA.Value / datumC.Value), 1.0 / (datumm.Value - datumr.Value));
                     // Sq is computed in Pa from SI inputs and then converted to the unit Sq
                     // already holds, so the user's display unit is kept.
                     var cvtedSq = ((BaseDatumClass<double>)new DatumClass(val_Sq, "Pa")).GetConvertedDatum(refSq.Unit, (string)null);
                     (varSq as MaterialSNCurveVariableClass).SetDatumByPass(index, cvtedSq.Value, cvtedSq.Unit, false);
                     // Worked example: A=1e12, m=3, C=1e10, r=2 gives Sq=(100)^(1/1)=100 Pa and
                     // Nq=1e12/100^3=1e6 cycles. When m equals r the exponent divides by zero.
-                    double val_Nq = datumA.Value / Math.Pow(val_Sq, datumm.Value);
+                    double val_Nq = datumA.Value / System.Math.Pow(val_Sq, datumm.Value);
                     var cvtedNq = ((BaseDatumClass<double>)new DatumClass(val_Nq, "")).GetConvertedDatum(refNq.Unit, (string)null);
                     (varNq as MaterialSNCurveVariableClass).SetDatumByPass(index, cvtedNq.Value, cvtedNq.Unit, false);
                     #endregion
@@ -180,10 +180,10 @@ namespace Melmedex.EngineeringData.Material
 
                     // Worked example: Nq=1e6, Sq=100, m=3, r=2 gives A=1e12 and C=1e10, matching
                     // the example above.
-                    double val_A = datumNq.Value * Math.Pow(datumSq.Value, datumm.Value);
+                    double val_A = datumNq.Value * System.Math.Pow(datumSq.Value, datumm.Value);
                     var cvtedA = ((BaseDatumClass<double>)new DatumClass(val_A, "")).GetConvertedDatum(datumA.Unit, (string)null);
                     (varA as MaterialSNCurveVariableClass).SetDatumByPass(index, cvtedA.Value, cvtedA.Unit, false);
-                    double val_C = datumNq.Value * Math.Pow(datumSq.Value, datumr.Value);
+                    double val_C = datumNq.Value * System.Math.Pow(datumSq.Value, datumr.Value);
                     var cvtedC = ((BaseDatumClass<double>)new DatumClass(val_C, "")).GetConvertedDatum(datumC.Unit, (string)null);
                     (varC as MaterialSNCurveVariableClass).SetDatumByPass(index, cvtedC.Value, cvtedC.Unit, false);
                     #endregion

@@ -1,13 +1,22 @@
 // Stand-in of the host framework (see README): a colour as packed RGBA, written from its callers.
 namespace Melmedex.Utilities
 {
-    public partial struct Color
+    public partial class Color
     {
         public Color(uint rgba)
         {
             Rgba = rgba;
         }
 
+        /// <summary>Components from 0 to 255.</summary>
+        public Color(float red, float green, float blue)
+            : this(((uint)red << 24) | ((uint)green << 16) | ((uint)blue << 8))
+        {
+        }
+
         public uint Rgba { get; }
+        public byte Red { get { return (byte)(Rgba >> 24); } }
+        public byte Green { get { return (byte)(Rgba >> 16); } }
+        public byte Blue { get { return (byte)(Rgba >> 8); } }
     }
 }

@@ -62,6 +62,13 @@ namespace Melviren.TabularData.Data.Implementation
             public string Name { get; set; }
             public IQualifierIter QualifierList { get { return null; } }
             public readonly List<Column> Columns = new List<Column>();
+
+            /// <summary>Inserts an empty row at index, or appends it where index is negative.</summary>
+            public void AddRow(int index)
+            {
+                foreach (Column column in Columns)
+                    column.Values.Insert(index < 0 || index > column.Values.Count ? column.Values.Count : index, null);
+            }
         }
 
         public class Column : IVariableInfo

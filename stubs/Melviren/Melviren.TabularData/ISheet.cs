@@ -6,5 +6,6 @@ namespace Melviren.TabularData
     /// <summary>A sheet of tabular data.</summary>
     public partial interface ISheet : ISheetInfo
     {
+        void AddRow(int index);
     }
 }
