@@ -6,6 +6,7 @@ namespace Melmedex.EngineeringData.Utilities {
     using System.Xml;
     using Melmedex.Utilities;
     using Melmedex.EngineeringData.Core;
+    using Melviren.TabularData;
     using Melviren.ComponentSystem;
     using Melmedex.Utilities.Collections;
     using Melmedex.EngineeringData.Material;

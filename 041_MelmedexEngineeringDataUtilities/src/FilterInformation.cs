@@ -4,6 +4,7 @@ using System.Linq;
 using System.Text;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.EngineeringData.Core;
+using Melviren.TabularData;
 using Melmedex.EngineeringData.Material;
 using Melmedex.SolverManager.ServerLib;
 using Melmedex.SolverManager.ServerLib.ClientApi;

@@ -2,7 +2,6 @@ using System;
 using Melmedex.EngineeringData.Core;
 using Melmedex.EngineeringData.Material;
 using Melviren.TabularData;
-using Melviren.Utilities;
 
 namespace Melmedex.EngineeringData.Utilities
 {

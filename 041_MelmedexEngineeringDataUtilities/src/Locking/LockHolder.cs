@@ -27,7 +27,7 @@ namespace Melmedex.EngineeringData.Utilities.Locking
         }
 
         internal LockHolder(LockHelper.ContextContainer context, List<LockState> lockStateList, int stackKey,
-            LockHelper.PopEDALockHolderDelegate popDelegate)
+            LockHelper.PopEDALockHolderDelegate popDelegate = null)
         {
             _stackKey = stackKey;
             _popDelegate = popDelegate;

@@ -3,7 +3,7 @@ using Melmedex.Core.DataModel.ProjectSystem;
 
 namespace Melmedex.Core.Commands
 {
-    public interface IReadLockContainer
+    public partial interface IReadLockContainer
     {
         ContainerReadLock ContainerReadLock(DataContainerReference container);
     }

@@ -9,6 +9,9 @@ namespace Melmedex.Utilities
     {
         public static ApplicationConfiguration DefaultConfiguration { get; } = new ApplicationConfiguration();
 
+        /// <summary>The release this build is: the newest file version the Engineering Data migrations know.</summary>
+        public VersionInfo VersionInfo { get; } = new VersionInfo(18, 2, 0);
+
         public string UserDataDirectoryPath
         {
             get

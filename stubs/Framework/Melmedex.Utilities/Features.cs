@@ -12,17 +12,19 @@ namespace Melmedex.Utilities
         public FeatureState GetFeatureState(string name)
         {
             string list = Environment.GetEnvironmentVariable("MELMEDEX_FEATURES") ?? string.Empty;
-            return new FeatureState(list.Split(',').Select(s => s.Trim()).Contains(name));
+            return new FeatureState(list.Split(',').Select(s => s.Trim()).Contains(name), FeatureLevel.Release);
         }
     }
 
     public partial class FeatureState
     {
-        public FeatureState(bool isEnabled)
+        public FeatureState(bool isEnabled, FeatureLevel level)
         {
             IsEnabled = isEnabled;
+            Level = level;
         }
 
         public bool IsEnabled { get; }
+        public FeatureLevel Level { get; }
     }
 }

@@ -63,6 +63,11 @@ namespace Melviren.TabularData.Data.Implementation
             public IQualifierIter QualifierList { get { return null; } }
             public readonly List<Column> Columns = new List<Column>();
 
+            public IVariable GetVariable(IVariableInfo p_variableinfo)
+            {
+                return null;
+            }
+
             /// <summary>Inserts an empty row at index, or appends it where index is negative.</summary>
             public void AddRow(int index)
             {

@@ -7,5 +7,6 @@ namespace Melviren.TabularData
     public partial interface ISheet : ISheetInfo
     {
         void AddRow(int index);
+        IVariable GetVariable(IVariableInfo p_variableinfo);
     }
 }

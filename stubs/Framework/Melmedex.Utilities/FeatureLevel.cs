@@ -1,0 +1,11 @@
+// Stand-in of the host framework (see README): how far a feature is released.
+namespace Melmedex.Utilities
+{
+    public enum FeatureLevel
+    {
+        Release,
+        Beta,
+        Preview,
+        Development
+    }
+}
