@@ -6,6 +6,7 @@ namespace Melmedex.EngineeringData.DataProvider
     public enum DPMImportGuiSlot
     {
         None,
+        NotSet = None,
         Slot1,
         Slot2,
         Slot3

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Melmedex.EngineeringData.DataProvider.Attributes;
 using Melmedex.EngineeringData.DataProvider.Interfaces;
 using Melmedex.Utilities;
-using Melmedex.EngineeringData.DataProvider.Serialization;
 
 namespace Melmedex.EngineeringData.DataProvider
 {

@@ -113,7 +113,7 @@ namespace Melmedex.EngineeringData.Utilities
         /// Builds a new material from a clone of masterMaterial and adds whatever otherMaster has
         /// that the clone lacks, so masterMaterial itself is left unchanged.
         /// </summary>
-        public static IMaterial MergeMasterMaterials(IMaterial masterMaterial, IMaterial otherMaster, Dictionary<string, string> metaGloss)
+        public static IMaterial MergeMasterMaterials(IMaterial masterMaterial, IMaterial otherMaster, Dictionary<string, string> metaGloss = null)
         {
             IMaterial newMasterMaterial = new MaterialClass();
             newMasterMaterial.Clone(masterMaterial);

@@ -4,7 +4,6 @@ using Melmedex.EngineeringData.Core;
 using Melmedex.EngineeringData.DataProvider.Attributes;
 using Melmedex.EngineeringData.DataProvider.Interfaces;
 using Melmedex.EngineeringData.Material;
-using Melmedex.EngineeringData.Core.EventInProcess;
 
 namespace Melmedex.EngineeringData.DataProvider.Migration
 {

@@ -1,12 +1,10 @@
 using System.Collections.Generic;
 using Melviren.TabularData;
 using Melmedex.Core.Events;
-using Melmedex.Core.Logging;
 using Melmedex.EngineeringData.Core;
 using Melmedex.EngineeringData.DataProvider.Attributes;
 using Melmedex.EngineeringData.DataProvider.Interfaces;
 using Melmedex.EngineeringData.Material;
-using Melmedex.EngineeringData.Core.EventInProcess;
 
 namespace Melmedex.EngineeringData.DataProvider.Migration
 {

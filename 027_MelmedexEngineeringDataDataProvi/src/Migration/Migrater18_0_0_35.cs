@@ -5,6 +5,7 @@ namespace Melmedex.EngineeringData.DataProvider.Migration
     using Melmedex.EngineeringData.DataProvider.Attributes;
     using Melmedex.EngineeringData.DataProvider.Interfaces;
     using Melmedex.EngineeringData.Material;
+    using Melviren.TabularData;
 
     /// <summary>
     /// Makes the Field Variable Compatible qualifier select Temperature.

@@ -13,7 +13,14 @@ namespace Melmedex.Core.Events
             Details = details;
         }
 
+        public StandardMessageEvent(MessageType type, string summary, string source, string details, object context)
+            : this(type, summary, source, details)
+        {
+            Context = context;
+        }
+
         public MessageType Type { get; }
+        public object Context { get; }
         public string Summary { get; }
         public string Source { get; }
         public string Details { get; }

@@ -12,6 +12,13 @@ namespace Melmedex.Utilities
         /// <summary>The release this build is: the newest file version the Engineering Data migrations know.</summary>
         public VersionInfo VersionInfo { get; } = new VersionInfo(18, 2, 0);
 
+        /// <summary>The user interface language: MELMEDEX_LOCALE, else the culture of the process.</summary>
+        public static string GetMelmedexLocaleEnvironment()
+        {
+            string locale = Environment.GetEnvironmentVariable("MELMEDEX_LOCALE");
+            return string.IsNullOrEmpty(locale) ? System.Globalization.CultureInfo.CurrentUICulture.Name : locale;
+        }
+
         public string UserDataDirectoryPath
         {
             get
