@@ -8,5 +8,11 @@ namespace Melmedex.EngineeringData.Core
         {
             return datum.GetConvertedDatum(requestedUnitOrSystem, null);
         }
+
+        /// <summary>Sets a value in the unit the datum at index already has (the variable's unit for a new one).</summary>
+        public static void SetDatum(this IDataVariable variable, uint index, double value)
+        {
+            variable.SetDatum(index, value, null, false);
+        }
     }
 }

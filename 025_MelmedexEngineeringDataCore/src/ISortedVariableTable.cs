@@ -13,7 +13,7 @@ namespace Melmedex.EngineeringData.Core
     {
         int Count { get; }
         IDatumColl GetRow(int index);
-        IDatum GetDatum(int index, string variableName, string unitOrSystem);
+        IDatum GetDatum(int index, string variableName, string unitOrSystem = null);
         Melviren.TabularData.IVariableDataIter GetIterator(string variableName);
         ISortedTableColl UniqueSet { get; }
         string OrderBy { get; set; }

@@ -14,7 +14,7 @@ namespace Melmedex.EngineeringData.Core
         IVariableTable Owner { get; set; }
         bool EqualsTo(IVariableColl VariableCollObj);
         bool GetLastState(out EnumEDChangedType Status, out string StatusText);
-        IDataVariable AddNew(string name, bool IsDependent, string quantityType);
+        IDataVariable AddNew(string name, bool IsDependent, string quantityType = null);
         IDataVariable AddNew();
         IDataVariable GetByType(string type);
         IDataVariable GetByType(string type, IQualifierColl qualifierColl);

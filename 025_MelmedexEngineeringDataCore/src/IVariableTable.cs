@@ -47,12 +47,12 @@ namespace Melmedex.EngineeringData.Core
         void Remove(uint index);
         void RemoveVariable(IDataVariable variable);
         void RemoveAll();
-        IDatumColl GetRow(uint index, bool sortedIndex);
+        IDatumColl GetRow(uint index, bool sortedIndex = false);
         void AddRow(IDatumColl datumColl);
         void InsertRow(int index, IDatumColl datumColl);
         bool IsComplete { get; set; }
         void AddRows(uint rowCount);
-        void RemoveRows(uint begin, uint end, bool sortedIndex);
+        void RemoveRows(uint begin, uint end, bool sortedIndex = false);
         void RemoveRow(IDatumColl independentValues);
         void Sort(string name);
         void BeingDetached();

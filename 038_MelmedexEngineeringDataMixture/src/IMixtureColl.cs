@@ -13,5 +13,7 @@ namespace Melmedex.EngineeringData.Mixture
    [CLSCompliant(false)]
    public interface IMixtureColl : ICollectionCpp, IEnumerCpp
    {
+      void Add(IMixture item);
+      IMixture Get(int index);
    }
 }

@@ -13,7 +13,7 @@ namespace Melmedex.EngineeringData.Material
     public partial interface IMaterialPropertyData : IVariableTable
     {
         IDataVariable CreateVariable(string name = null, IEnumerable<string> qualifiers = null, Type type = null);
-        void RemoveRows(uint begin, uint end, bool sortedIndex);
+        void RemoveRows(uint begin, uint end, bool sortedIndex = false);
         void AddVariable(IDataVariable variable, bool isDependent);
         void Clone(IVariableTable anotherVarTable);
         IMaterialVariable GetMaterialVariableByType(string type);

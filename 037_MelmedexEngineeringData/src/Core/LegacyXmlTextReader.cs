@@ -7,7 +7,6 @@ using System.Xml;
 
 using Melviren.ComponentSystem;
 using Melviren.TabularData;
-using Melviren.Core;
 
 using Melmedex.EngineeringData;
 using Melmedex.EngineeringData.DataProvider;

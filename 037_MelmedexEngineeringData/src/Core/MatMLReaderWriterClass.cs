@@ -1037,7 +1037,7 @@ namespace Melmedex.EngineeringData.Core
             {
                 WriteVariableTableDetails(sUniqueXMLvarableTableID, threadData, pPrimary, pVariableTable);
 
-                DatumCollClass pDatumParamCol = pPrimary.DatumColl;
+                DatumCollClass pDatumParamCol = pPrimary.DatumColl as DatumCollClass;
 
                 string sdata = "";
                 for (int i = 0; i < fullySortedTable.Count; ++i)
@@ -1247,14 +1247,14 @@ namespace Melmedex.EngineeringData.Core
             else
             {
                 string pVaraID, pVaraName;
+                string sUniqueXMLvarableID;
+                bool bInitializeVariableTagID = false;
 
                 // Options variables share one "Options Variable" parameter. Its data is the
                 // variable's TypeName as a string, not numeric values.
                 if (pVariable is OptionsVariableClass)
                 {
                     pVaraName = "Options Variable";
-                    string sUniqueXMLvarableID;
-                    bool bInitializeVariableTagID = false;
                     lock (threadData.SharedData.VariablesLock)
                     {
                         if (threadData.SharedData.VariablesContains(pVaraName) == false)
@@ -1285,8 +1285,6 @@ namespace Melmedex.EngineeringData.Core
                 }
 
                 string XMLvarableTableID;
-                string sUniqueXMLvarableID;
-                bool bInitializeVariableTagID = false;
                 // The variable key is TypeName followed by DefaultUnits. Variables with the same
                 // type but different default units therefore get separate "pa" ids and separate
                 // ParameterDetails.
@@ -1310,7 +1308,7 @@ namespace Melmedex.EngineeringData.Core
                     WriteVariableDetails(sUniqueXMLvarableID, threadData, pVariable, false);
                 }
 
-                DatumCollClass pVaraDatumCol = pVariable.DatumColl;
+                DatumCollClass pVaraDatumCol = pVariable.DatumColl as DatumCollClass;
 
                 string sData = "";
                 for (int i = 0; i < fullySortedTable.Count; ++i)
@@ -1435,7 +1433,7 @@ namespace Melmedex.EngineeringData.Core
                     indepVar = pTable.GetVariableByType(pTable.TypeName);
                     if (indepVar != null)
                     {
-                        dataCount = Math.Max(indepVar.Count(), (uint) 1);
+                        dataCount = System.Math.Max(indepVar.Count(), (uint) 1);
                     }
                 }
             }
@@ -1443,7 +1441,7 @@ namespace Melmedex.EngineeringData.Core
             {
                 IDataVariable dataVar = qualifierHolder as IDataVariable;
                 qualColl = dataVar.QualifierColl;
-                dataCount = Math.Max(dataVar.Count(), (uint) 1);
+                dataCount = System.Math.Max(dataVar.Count(), (uint) 1);
                 indepVar = dataVar;
 
                 if (!(qualifierHolder is OptionsVariableClass))
@@ -1715,8 +1713,8 @@ namespace Melmedex.EngineeringData.Core
                 // 10 becomes 5..15, and 0, which cannot be widened that way, becomes -0.5..0.5.
                 if (Util.DBL_Equal(maxValue, minValue))
                 {
-                    maxValue = minValue + (0.5*Math.Abs(minValue));
-                    minValue = minValue - (0.5*Math.Abs(minValue));
+                    maxValue = minValue + (0.5*System.Math.Abs(minValue));
+                    minValue = minValue - (0.5*System.Math.Abs(minValue));
                     if (Util.DBL_Equal(maxValue, minValue))
                     {
                         maxValue = 0.5;

@@ -17,7 +17,6 @@ using Melmedex.EngineeringData.Utilities;
 #pragma warning restore 618
 using Melviren.ComponentSystem;
 using Melviren.TabularData;
-using Melviren.TabularData.Interop;
 using Melmedex.Core.Units;
 
 namespace Melmedex.EngineeringData.Core

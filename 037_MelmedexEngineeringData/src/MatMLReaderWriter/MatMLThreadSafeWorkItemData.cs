@@ -1,10 +1,7 @@
 using System;
 using System.Xml;
 using Melmedex.EngineeringData.Core;
-using Melmedex.EngineeringData.DataProvider.Enums;
-using Melmedex.EngineeringData.DataProvider.Framework;
 using Melmedex.EngineeringData.Material;
-using Melmedex.EngineeringData.MatMLReaderWriter.Constants;
 using Melmedex.EngineeringData.Utilities;
 using Melmedex.Addins.Infrastructure.Threading;
 

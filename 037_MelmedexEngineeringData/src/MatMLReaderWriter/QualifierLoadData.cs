@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Melmedex.EngineeringData.Core;
 using Melmedex.EngineeringData.DataProvider;
-using Melviren.Core;
 using Melviren.TabularData;
 
 namespace Melmedex.EngineeringData.MatMLReaderWriter

@@ -63,6 +63,10 @@ namespace Melviren.TabularData.Data.Implementation
             public IQualifierIter QualifierList { get { return null; } }
             public readonly List<Column> Columns = new List<Column>();
 
+            public void ChangeQualifier(string p_qname, string p_newQualification)
+            {
+            }
+
             public IVariable GetVariable(IVariableInfo p_variableinfo)
             {
                 return null;
