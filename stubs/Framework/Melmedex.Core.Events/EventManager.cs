@@ -1,16 +1,21 @@
-// Stand-in of the host framework's event service (see README), written from its callers: the host has no
-// message window, so a published event is written to the console.
+// Stand-in of the host framework (see README): plain working replacement, written from its callers.
 using System;
 
 namespace Melmedex.Core.Events
 {
+    /// <summary>Publishes framework events to their subscribers; messages also go to the console.</summary>
     public partial class EventManager
     {
-        public static EventManager FrameworkInstance { get; } = new EventManager();
+        private static readonly EventManager framework = new EventManager();
 
-        public void PublishAndWait(IEvent evt)
+        public static EventManager FrameworkInstance { get { return framework; } }
+
+        public event EventHandler<EventPublishedArgs> Published;
+
+        public void PublishAndWait(StandardEvent published)
         {
-            Console.WriteLine(evt);
+            if (published is StandardMessageEvent) Console.WriteLine(published);
+            if (Published != null) Published(this, new EventPublishedArgs(published));
         }
     }
 }

@@ -1,33 +1,26 @@
-// Stand-in of the host framework (see README): a message for the user, written from its callers.
+// Stand-in of the host framework (see README): plain working replacement, written from its callers.
 using Melmedex.Core.Messaging;
 
 namespace Melmedex.Core.Events
 {
-    public partial class StandardMessageEvent : IEvent
+    /// <summary>A message for the user (the start prints it).</summary>
+    public partial class StandardMessageEvent : StandardEvent
     {
-        public StandardMessageEvent(MessageType type, string summary, string source, string details)
+        public StandardMessageEvent(MessageType type, string summary, string source, string details, object data)
         {
             Type = type;
             Summary = summary;
             Source = source;
             Details = details;
+            Data = data;
         }
 
-        public StandardMessageEvent(MessageType type, string summary, string source, string details, object context)
-            : this(type, summary, source, details)
-        {
-            Context = context;
-        }
+        public MessageType Type { get; private set; }
+        public string Summary { get; private set; }
+        public string Source { get; private set; }
+        public string Details { get; private set; }
+        public object Data { get; private set; }
 
-        public MessageType Type { get; }
-        public object Context { get; }
-        public string Summary { get; }
-        public string Source { get; }
-        public string Details { get; }
-
-        public override string ToString()
-        {
-            return Type + " (" + Source + "): " + Summary + " " + Details;
-        }
+        public override string ToString() { return Type + " [" + Source + "] " + Summary + ": " + Details; }
     }
 }

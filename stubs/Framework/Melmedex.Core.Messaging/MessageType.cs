@@ -1,12 +1,11 @@
-// Stand-in of the host framework (see README): kinds of user messages, written from their callers.
+// Stand-in of the host framework (see README): plain working replacement, written from its callers.
 namespace Melmedex.Core.Messaging
 {
     public enum MessageType
     {
-        Info,
         Information,
         Warning,
         Error,
-        Question
+        Info
     }
 }

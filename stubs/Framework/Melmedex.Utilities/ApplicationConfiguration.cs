@@ -1,34 +1,28 @@
-// Stand-in of the host framework (see README): where the application keeps its files, written from its
-// callers. The user data directory is MELMEDEX_USERDATA, else a folder under the user's application data.
+// Stand-in of the host framework (see README): plain working replacement, written from its callers.
 using System;
 using System.IO;
 
 namespace Melmedex.Utilities
 {
+    /// <summary>Where the installation and the user's data are, read from the environment.</summary>
     public partial class ApplicationConfiguration
     {
-        public static ApplicationConfiguration DefaultConfiguration { get; } = new ApplicationConfiguration();
+        private static readonly ApplicationConfiguration defaultConfiguration = new ApplicationConfiguration();
 
-        /// <summary>The release this build is: the newest file version the Engineering Data migrations know.</summary>
-        public VersionInfo VersionInfo { get; } = new VersionInfo(18, 2, 0);
+        public ApplicationConfiguration() { PathExpander = new PathExpander(); }
 
-        /// <summary>The user interface language: MELMEDEX_LOCALE, else the culture of the process.</summary>
-        public static string GetMelmedexLocaleEnvironment()
+        public static ApplicationConfiguration DefaultConfiguration { get { return defaultConfiguration; } }
+
+        public PathExpander PathExpander { get; private set; }
+
+        /// <summary>The installation's root directory (AWP_ROOT).</summary>
+        public string AwpRootEnvironmentVariableValue { get { return Environment.GetEnvironmentVariable("AWP_ROOT") ?? ""; } }
+
+        public string MelmedexApplicationDataDirectoryPath
         {
-            string locale = Environment.GetEnvironmentVariable("MELMEDEX_LOCALE");
-            return string.IsNullOrEmpty(locale) ? System.Globalization.CultureInfo.CurrentUICulture.Name : locale;
+            get { return Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "Melmedex"); }
         }
 
-        public string UserDataDirectoryPath
-        {
-            get
-            {
-                string dir = Environment.GetEnvironmentVariable("MELMEDEX_USERDATA");
-                if (string.IsNullOrEmpty(dir))
-                    dir = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "Melmedex");
-                Directory.CreateDirectory(dir);
-                return dir;
-            }
-        }
+        public string GetTempPath() { return Path.GetTempPath(); }
     }
 }
