@@ -1,0 +1,39 @@
+// Runs the EngineeringData library jobs the way the EngineeringData add-in calls them.
+//   EngineeringDataExample matml <library.xml> <copy.xml>   reads a MatML library through the Disk provider, writes it out
+using System;
+using Melmedex.EngineeringData.Core;
+using Melmedex.EngineeringData.DataProvider;
+using Melmedex.EngineeringData.Material;
+
+namespace Melmedex.EngineeringData.Example
+{
+    public static class Program
+    {
+        public static int Main(string[] args)
+        {
+            switch (args.Length > 0 ? args[0] : "")
+            {
+                case "matml":
+                    IMaterialColl materials = ReadLibrary(args[1]);
+                    foreach (IMaterial material in materials)
+                        Console.WriteLine(material.DisplayName + ": " + material.MaterialProperties.Count + " properties");
+                    new MatMLReaderWriterClass().Save(materials, args[2], false, true, false, null);
+                    Console.WriteLine("written " + args[2]);
+                    return 0;
+                default:
+                    Console.Error.WriteLine("usage: EngineeringDataExample matml <library.xml> <copy.xml>");
+                    return 2;
+            }
+        }
+
+        /// <summary>Reads a library file through the DataProviderManager and its Disk provider.</summary>
+        public static IMaterialColl ReadLibrary(string path)
+        {
+            DataProviderManager.Initialize("en-us", true);
+            string source = DataProviderManager.DiskUtil.CreateSourceStringForLocalFile(path, true);
+            IMaterialColl materials = new MaterialCollClass();
+            DataProviderManager.GetDataSourceReader().Load(source, materials, null, false, null);
+            return materials;
+        }
+    }
+}
