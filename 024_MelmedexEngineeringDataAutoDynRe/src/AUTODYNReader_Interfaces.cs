@@ -23,10 +23,12 @@ namespace Melmedex.EngineeringData.AutoDynReader
         T Create(K key);
     }
 
+#if IFACTORYITEM_IN_INTERFACES // IFactoryItem also stands in Factory.cs beside FactoryItem; that copy is built.
     internal interface IFactoryItem
     {
         AUTODYNModel New();
     }
+#endif
 
     #endregion
 }

@@ -3,7 +3,7 @@ using System.Collections;
 
 namespace Melviren.ComponentSystem
 {
-    public partial interface IEnumeratorCpp : IEnumerator
+    public partial interface IEnumeratorCpp : IEnumerator, System.IDisposable
     {
     }
 }
