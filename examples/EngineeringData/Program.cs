@@ -11,6 +11,8 @@ namespace Melmedex.EngineeringData.Example
     {
         public static int Main(string[] args)
         {
+            // The add-in starts the manager once: it loads the reader plug-ins found beside it.
+            DataProviderManager.Initialize("en-us", true);
             switch (args.Length > 0 ? args[0] : "")
             {
                 case "matml":
@@ -19,6 +21,13 @@ namespace Melmedex.EngineeringData.Example
                         Console.WriteLine(material.DisplayName + ": " + material.MaterialProperties.Count + " properties");
                     new MatMLReaderWriterClass().Save(materials, args[2], false, true, false, null);
                     Console.WriteLine("written " + args[2]);
+                    return 0;
+                case "autodyn":
+                    IMaterialColl read = new MaterialCollClass();
+                    new AutoDynReaderClass().Load(args[1], read, null, false, new MaterialClass());
+                    foreach (IMaterial material in read)
+                        foreach (IMaterialProperty property in material.MaterialProperties)
+                            Console.WriteLine(material.DisplayName + ": " + property.TypeName);
                     return 0;
                 default:
                     Console.Error.WriteLine("usage: EngineeringDataExample matml <library.xml> <copy.xml>");
@@ -29,7 +38,6 @@ namespace Melmedex.EngineeringData.Example
         /// <summary>Reads a library file through the DataProviderManager and its Disk provider.</summary>
         public static IMaterialColl ReadLibrary(string path)
         {
-            DataProviderManager.Initialize("en-us", true);
             string source = DataProviderManager.DiskUtil.CreateSourceStringForLocalFile(path, true);
             IMaterialColl materials = new MaterialCollClass();
             DataProviderManager.GetDataSourceReader().Load(source, materials, null, false, null);
