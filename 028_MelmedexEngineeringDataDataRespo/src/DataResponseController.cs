@@ -7,7 +7,6 @@ using System.Reflection;
 using Melviren.TabularData;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
-using Melmedex.Core.EventLib;
 
 using Melmedex.EngineeringData.DataResponder.Attributes;
 using Melmedex.EngineeringData.DataResponder.Interfaces;
