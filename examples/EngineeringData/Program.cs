@@ -4,6 +4,7 @@ using System;
 using Melmedex.EngineeringData.Core;
 using Melmedex.EngineeringData.DataProvider;
 using Melmedex.EngineeringData.Material;
+using Melmedex.EngineeringData.Mixture;
 
 namespace Melmedex.EngineeringData.Example
 {
@@ -28,6 +29,13 @@ namespace Melmedex.EngineeringData.Example
                     foreach (IMaterial material in read)
                         foreach (IMaterialProperty property in material.MaterialProperties)
                             Console.WriteLine(material.DisplayName + ": " + property.TypeName);
+                    return 0;
+                case "mixture":
+                    IMixtureColl mixtures = new MixtureCollClass();
+                    string mixtureSource = DataProviderManager.DiskUtil.CreateSourceStringForLocalFile(args[1], true);
+                    DataProviderManager.GetDataSourceReader().Load(mixtureSource, mixtures, null, false, null);
+                    foreach (IMixture mixture in mixtures)
+                        Console.WriteLine(mixture.DisplayName + ": " + mixture.MaterialList.Count + " materials");
                     return 0;
                 default:
                     Console.Error.WriteLine("usage: EngineeringDataExample matml <library.xml> <copy.xml>");
