@@ -13,11 +13,13 @@ using Melmedex.Core.Addins;
 using Melmedex.Core.Commands;
 using Melmedex.Core.Events;
 using Melmedex.Core.Framework;
+using Melmedex.Core.ServiceProviders;
 using Melmedex.ParameterManager;
 using Melmedex.ProjectSchematic;
 using Melmedex.UI;
 using Melmedex.UI.Interfaces;
 using Melmedex.UI.Toolkit;
+using Melmedex.Utilities;
 
 namespace Melmedex.Host
 {
@@ -54,7 +56,9 @@ namespace Melmedex.Host
                 Assembly assembly;
                 try
                 {
-                    assembly = Assembly.LoadFrom(file);
+                    // An assembly already loaded (as by a test runner's copy) is used, not loaded twice.
+                    string name = AssemblyName.GetAssemblyName(file).Name;
+                    assembly = AppDomain.CurrentDomain.GetAssemblies().FirstOrDefault(a => a.GetName().Name == name) ?? Assembly.LoadFrom(file);
                 }
                 catch (BadImageFormatException)
                 {
@@ -137,10 +141,11 @@ namespace Melmedex.Host
             return failed;
         }
 
-        /// <summary>Tells the add-ins that the session ends.</summary>
+        /// <summary>Tells the add-ins that the session ends, then ends the programs they started and left running.</summary>
         public void Exit()
         {
             FrameworkEvents.Instance.OnSessionExiting(new FrameworkEventArgs(Session.CommandManager.RootContext, new StandardEvent()));
+            Singleton<ProcessMonitor>.Instance.KillAll();
         }
 
         private static string Describe(Exception e)
