@@ -1,8 +1,6 @@
 using System;
-using Melviren.EngineeringData.Core.Native;
 using Melmedex.EngineeringData.LayeredSection.Base;
 using Melmedex.EngineeringData.LayeredSection.Interfaces;
-using Melmedex.EngineeringData.LayeredSection.Native;
 
 namespace Melmedex.EngineeringData.LayeredSection
 {

@@ -1,9 +1,7 @@
 using System;
 using System.Collections.Generic;
-using Melviren.EngineeringData.Core.Native;
 using Melmedex.EngineeringData.LayeredSection.Base;
 using Melmedex.EngineeringData.LayeredSection.Interfaces;
-using Melmedex.EngineeringData.LayeredSection.Native;
 
 namespace Melmedex.EngineeringData.LayeredSection
 {

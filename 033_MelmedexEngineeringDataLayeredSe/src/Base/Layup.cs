@@ -1,4 +1,3 @@
-using Melviren.EngineeringData.Core.Native;
 
 namespace Melmedex.EngineeringData.LayeredSection.Base
 {

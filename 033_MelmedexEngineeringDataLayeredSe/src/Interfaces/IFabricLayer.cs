@@ -1,4 +1,3 @@
-using Melmedex.EngineeringData.LayeredSection.Native;
 
 namespace Melmedex.EngineeringData.LayeredSection.Interfaces
 {

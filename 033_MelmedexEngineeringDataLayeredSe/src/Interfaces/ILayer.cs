@@ -1,5 +1,4 @@
-using Melviren.EngineeringData.Core.Native;
-using Melmedex.EngineeringData.LayeredSection.Native;
+using Melmedex.EngineeringData.Core;
 
 namespace Melmedex.EngineeringData.LayeredSection.Interfaces
 {

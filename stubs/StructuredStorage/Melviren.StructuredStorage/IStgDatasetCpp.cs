@@ -1,0 +1,11 @@
+// Stand-in of the host's structured storage interop (see README), written from its callers: groups, datasets
+// and attributes held in memory.
+using System;
+
+namespace Melviren.StructuredStorage
+{
+    public partial interface IStgDatasetCpp : IStgAttributesCpp, IStgAttrCpp
+    {
+        ulong GetAddress();
+    }
+}
