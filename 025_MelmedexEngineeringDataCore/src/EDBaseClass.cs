@@ -107,6 +107,8 @@ namespace Melmedex.EngineeringData.Core
             OnDataModified(new DataModifiedEventArgs(sender, args));
         }
 
+        /// <summary>Passes the child's changes on, and has the child watch its own children (one more watcher:
+        /// the derived classes count them).</summary>
         protected void AddChildDataMemberToWatch(object child)
         {
             EDBaseClass ed = child as EDBaseClass;
@@ -114,13 +116,16 @@ namespace Melmedex.EngineeringData.Core
                 return;
             ed.DataModified -= ChildDataMemberModified;
             ed.DataModified += ChildDataMemberModified;
+            ed.WatchChildren = true;
         }
 
         protected void RemoveChildDataMemberFromWatchList(object child)
         {
             EDBaseClass ed = child as EDBaseClass;
-            if (ed != null)
-                ed.DataModified -= ChildDataMemberModified;
+            if (ed == null)
+                return;
+            ed.DataModified -= ChildDataMemberModified;
+            ed.WatchChildren = false;
         }
 
         public void Dispose()

@@ -1,0 +1,68 @@
+using Melmedex.EngineeringData.Core;
+using Melmedex.EngineeringData.Material;
+using Xunit;
+
+namespace Melmedex.Tests.P025
+{
+    /// <summary>Rules of the tabular data model the readers and writers rest on: units, interpolation, change events.</summary>
+    public class DataModelRuleTests
+    {
+        [Fact]
+        public void DatumConvertsToUnitSystemAndConvertsDifferencesWithoutOffset()
+        {
+            DatumClass celsius = new DatumClass(20, "C");
+            IDatum kelvin = celsius.GetConvertedDatum("SI", "Temperature");
+            Assert.Equal(293.15, kelvin.Value, 6);
+            Assert.Equal("K", kelvin.Unit);
+            Assert.Equal(20, celsius.Value);
+
+            // A step of 10 degC is a step of 18 degF: the offset of the scales cancels.
+            IDatum step = new DatumClass(10, "C").GetConvertedOffsetDatum("F", "Temperature");
+            Assert.Equal(18, step.Value, 6);
+            // An undefined unit is copied as it is.
+            Assert.Equal(5, new DatumClass(5, "[undefval]").GetConvertedDatum("SI", "Temperature").Value);
+        }
+
+        private static IVariableTable ModulusOverTemperature()
+        {
+            IMaterialProperty property = new MaterialPropertyClass();
+            IVariableTable table = property.MaterialPropertyDatas.AddNew();
+            table.TypeName = "Elasticity";
+            IDataVariable temperature = table.Variables.AddNew("Temperature", false, "Temperature");
+            IDataVariable modulus = table.Variables.AddNew("Young's Modulus", true, "Stress");
+            table.AddRows(2);
+            temperature.SetDatum(0, 20, "C");
+            temperature.SetDatum(1, 120, "C");
+            modulus.SetDatum(0, 200, "GPa");
+            modulus.SetDatum(1, 180, "GPa");
+            return table;
+        }
+
+        [Fact]
+        public void TableInterpolatesDependentAtPrimaryValue()
+        {
+            IVariableTable table = ModulusOverTemperature();
+            IDatum middle = table.GetInterpolatedDatum(70, "C", "Young's Modulus", "GPa");
+            Assert.Equal(190, middle.Value, 6);
+            // The primary value is converted first: 343.15 K is 70 C.
+            Assert.Equal(190, table.GetInterpolatedDatum(343.15, "K", "Young's Modulus", "GPa").Value, 6);
+        }
+
+        [Fact]
+        public void BatchUpdateRaisesOneChangeAtItsEnd()
+        {
+            IVariableTable table = ModulusOverTemperature();
+            EDBaseClass observed = (EDBaseClass)table;
+            observed.WatchChildren = true;
+            int changes = 0;
+            observed.DataModified += (sender, args) => changes++;
+
+            observed.BeginBatchUpdate();
+            table.GetVariableByType("Young's Modulus").SetDatum(0, 210, "GPa");
+            table.GetVariableByType("Young's Modulus").SetDatum(1, 190, "GPa");
+            Assert.Equal(0, changes);
+            observed.EndBatchUpdate();
+            Assert.Equal(1, changes);
+        }
+    }
+}
