@@ -21,7 +21,7 @@ namespace Melmedex.Tests.P037
           <Name>Test Steel</Name>
           <PropertyData property=""pr0"">
             <Data format=""string"">-</Data>
-            <Qualifier name=""Definition"">Young's Modulus and Poisson's Ratio</Qualifier>
+            <Qualifier name=""Derive from"">Young's Modulus and Poisson's Ratio</Qualifier>
             <Qualifier name=""Behavior"">Isotropic</Qualifier>
             <ParameterValue parameter=""pa0"" format=""float"">
               <Data>200000000000,190000000000</Data>
