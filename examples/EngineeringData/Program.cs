@@ -1,7 +1,15 @@
 // Runs the EngineeringData library jobs the way the EngineeringData add-in calls them.
 //   EngineeringDataExample matml <library.xml> <copy.xml>   reads a MatML library through the Disk provider, writes it out
+//   EngineeringDataExample mixture <mixtures.xml>             reads a mixture file through the Disk provider
+//   EngineeringDataExample autodyn <materials.xml>            reads an AUTODYN material file
+//   EngineeringDataExample layers                             builds a laminate, saves it to storage and loads it back
 using System;
+using System.Collections.Generic;
+using System.Linq;
 using Melmedex.EngineeringData.Core;
+using Melmedex.EngineeringData.LayeredSection;
+using Melmedex.EngineeringData.LayeredSection.Base;
+using Melmedex.EngineeringData.LayeredSection.Interfaces;
 using Melmedex.EngineeringData.DataProvider;
 using Melmedex.EngineeringData.Material;
 using Melmedex.EngineeringData.Mixture;
@@ -37,8 +45,21 @@ namespace Melmedex.EngineeringData.Example
                     foreach (IMixture mixture in mixtures)
                         Console.WriteLine(mixture.DisplayName + ": " + mixture.MaterialList.Count + " materials");
                     return 0;
+                case "layers":
+                    var manager = new LayeredSectionObjectsManager();
+                    Fabric fabric = manager.AddFabric(Guid.NewGuid(), new DatumClass(0.25, "mm"));
+                    FabricLayer ply0 = manager.AddLayer(fabric, new DatumClass(0, "degree"));
+                    FabricLayer ply90 = manager.AddLayer(fabric, new DatumClass(90, "degree"));
+                    manager.AddLaminate(new List<IStackupLayer> { ply0, ply90 }, Symmetry.Even, Layup.TopDown);
+                    var storage = new Melviren.StructuredStorage.StgGroupCppImpl();
+                    manager.Save(storage);
+                    var loaded = new LayeredSectionObjectsManager();
+                    loaded.Load(storage);
+                    foreach (IStackupLayer layer in ((Laminate)loaded.GetRoot()).Layers)
+                        Console.WriteLine("layer at " + layer.Angle.Value + " " + layer.Angle.Unit);
+                    return 0;
                 default:
-                    Console.Error.WriteLine("usage: EngineeringDataExample matml <library.xml> <copy.xml>");
+                    Console.Error.WriteLine("usage: EngineeringDataExample matml|mixture|autodyn|layers ...");
                     return 2;
             }
         }
