@@ -6,7 +6,7 @@ using Xunit;
 
 namespace Melmedex.Tests.P037
 {
-    /// <summary>Job (b): a mixture file read through the Disk provider; the version rule of the MatML reader.</summary>
+    /// <summary>Job (b): legacy and mixture files read through the Disk provider; the version rule of the MatML reader.</summary>
     public class MixtureAndVersionTests
     {
         private const string Mixtures = @"<?xml version=""1.0"" encoding=""UTF-8""?>
@@ -35,6 +35,40 @@ namespace Melmedex.Tests.P037
             Assert.Equal("Bronze Mix", bronze.DisplayName);
             Assert.Equal(2, bronze.MaterialList.Count);
             Assert.Equal("MELMEDEX::Disk::tin.xml", bronze.MaterialList.GetByName("Tin").Source);
+        }
+
+        private const string Legacy = @"<?xml version=""1.0"" encoding=""UTF-8""?>
+<MELMEDEX_EnggData version=""12.0"">
+  <MaterialData>
+    <Material>
+      <BulkDetails>
+        <Name>Legacy Steel</Name>
+        <PropertyData property=""pr0"">
+          <Qualifier name=""Behavior"">Isotropic</Qualifier>
+          <ParameterValue parameter=""pa0"">200000000000,190000000000</ParameterValue>
+          <ParameterValue parameter=""pa1"">0.3,0.31</ParameterValue>
+          <ParameterValue parameter=""pa2"">20,200</ParameterValue>
+        </PropertyData>
+      </BulkDetails>
+      <Metadata>
+        <ParameterDetails id=""pa0""><Name>Young's Modulus</Name><Units><Unit><Name>Pa</Name></Unit></Units></ParameterDetails>
+        <ParameterDetails id=""pa1""><Name>Poisson's Ratio</Name><Unitless /></ParameterDetails>
+        <ParameterDetails id=""pa2""><Name>Temperature</Name><Units><Unit><Name>C</Name></Unit></Units></ParameterDetails>
+        <PropertyDetails id=""pr0""><Name>Elasticity</Name></PropertyDetails>
+      </Metadata>
+    </Material>
+  </MaterialData>
+</MELMEDEX_EnggData>";
+
+        [Fact]
+        public void ReadsLegacyEngineeringDataFile()
+        {
+            IMaterialColl materials = MatMLLibraryTests.ReadThroughDiskProvider(MatMLLibraryTests.WriteTemp(Legacy, "legacy.xml"));
+            IMaterial steel = materials.GetByName("Legacy Steel");
+            Melmedex.EngineeringData.Core.IVariableTable data = steel.GetPropertyByType("Elasticity").MaterialPropertyDatas.Get(0);
+            Assert.Equal(1.9e11, data.GetVariableByType("Young's Modulus").GetDatum(1).Value);
+            Assert.Equal(0.31, data.GetVariableByType("Poisson's Ratio").GetDatum(1).Value);
+            Assert.Equal(200, data.GetVariableByType("Temperature").GetDatum(1).Value);
         }
 
         [Fact]
