@@ -13,7 +13,7 @@ export AWP_ROOT="${AWP_ROOT:-$PWD/stubs/Host/bin/Debug}"
 # The Fluent add-in launches FLUENT_WB_ROOT/bin/fluent: the stand-in solver's launcher, built next to Host.exe.
 export FLUENT_WB_ROOT="${FLUENT_WB_ROOT:-$PWD/stubs/Host/bin/Debug}"
 # The MELMEDEX solver program is found under AWP_ROOT<version>: point it at its stand-in.
-export AWP_ROOT181="${AWP_ROOT181:-$PWD/stubs/MelmedexSolver/bin/Debug}"
+export AWP_ROOT182="${AWP_ROOT182:-$PWD/stubs/MelmedexSolver/bin/Debug}"
 # The AQWA add-in starts its external editor from this folder: the editor's stand-in, built with the part.
 export MELMEDEX_WB_BIN_DIR="${MELMEDEX_WB_BIN_DIR:-$PWD/stubs/AqwaEditorStandIn/bin/Debug}"
 exec mono stubs/Host/bin/Debug/Host.exe "$@"

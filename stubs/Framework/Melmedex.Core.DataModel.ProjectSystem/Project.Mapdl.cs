@@ -12,11 +12,5 @@ namespace Melmedex.Core.DataModel.ProjectSystem
             return GetContainerObject(container, key.ToString()) as DataObjectContainer;
         }
 
-        /// <summary>The data object bound to the type, or null where it is not one.</summary>
-        public T TryBind<T>(DataReference reference) where T : class
-        {
-            return reference != null && Implements<T>(reference) ? Bind<T>(reference) : null;
-        }
-
     }
 }

@@ -1,4 +1,4 @@
-// Stand-in of the host framework (see README): plain working replacement, written from its callers.
+// Stand-in of the host framework (see README): a set of distinct items, written from its callers.
 using System.Collections.Generic;
 using System.Linq;
 
@@ -10,6 +10,16 @@ namespace Melmedex.Utilities.Collections
         public Set() { }
 
         public Set(IEnumerable<T> items) : base(items) { }
+
+        public Set(T item)
+        {
+            Add(item);
+        }
+
+        public void AddMany(IEnumerable<T> items)
+        {
+            UnionWith(items);
+        }
 
         /// <summary>The items of this set that the other lacks.</summary>
         public Set<T> Difference(Set<T> other)
