@@ -15,7 +15,6 @@ using Melmedex.Core.Addins;
 using Melmedex.Core.FileManagement.Commands;
 using Melmedex.Addins.Infrastructure.DesignPoints;
 using Melmedex.Addins.Infrastructure.Xml;
-using Melmedex.Addins.Infrastructure.Xml.XmlDom;
 using Melmedex.Addins.Infrastructure.Xml.TemplatesLoader;
 using Melmedex.Addins.Infrastructure;
 using Melmedex.AQWA.Core.Migration;
@@ -24,7 +23,6 @@ using Melmedex.AQWA.DataModel;
 using Melmedex.AQWA.Commands;
 using Melmedex.Addins.Infrastructure.StaticHelpers;
 using Melmedex.Addins.Infrastructure.Preferences;
-using Melmedex.Core.DataAccess;
 using Melmedex.AQWA.Commands.HelperClasses;
 using Melmedex.ProjectSchematic;
 using Melmedex.ProjectSchematic.Queries;
@@ -59,7 +57,7 @@ namespace Melmedex.AQWA
         /// <param name="container"></param>
         /// <param name="systemId"></param>
         /// <returns></returns>
-        public static string GetAQWAFilePath(IFullContext context, DataContainerReference container, string systemId)
+        public static string GetAQWAFilePath(IFullContext context, DataContainerReference container, string systemId = null)
         {
             return GetUniqueFileName(context, container, systemId, ".aqdb");
         }

@@ -15,6 +15,7 @@ namespace Melmedex.Tests.P056
             public string Name { get; private set; }
             public string SubName { get { return Name; } }
             public IEnumerable<IStorageObjectWriter> Objects { get; private set; }
+            IEnumerable<IStorageObjectReader> IStorageObjectReader.Objects { get { return Objects; } }
             public Dictionary<string, string> Values { get; } = new Dictionary<string, string>();
             public string ReadString(string name) { return Values[name]; }
             public MethodResult<string> TryReadString(string name) { string v; return new MethodResult<string>(Values.TryGetValue(name, out v), v); }
@@ -39,9 +40,9 @@ namespace Melmedex.Tests.P056
             const string old = "OriginalFilePath=\"GetAbsoluteUserPathName(&quot;5_files/dp0/SYS/x.xls&quot;)\" FileName=\"x.xls\"";
             Saved spreadsheet = Container("Melmedex.MSExcel.Core.Addin:Analysis", old), other = Container("Other:Analysis", old);
 
-            Assert.True(handler.Visit(new Saved("Containers"), new XmlStorageVisitorContext(PersistenceScope.Archive)));
-            Assert.False(handler.Visit(spreadsheet, new XmlStorageVisitorContext(PersistenceScope.Archive)));
-            handler.Visit(other, new XmlStorageVisitorContext(PersistenceScope.Archive));
+            Assert.True(handler.Visit(new Saved("Containers"), new XmlStorageVisitorContext(null)));
+            Assert.False(handler.Visit(spreadsheet, new XmlStorageVisitorContext(null)));
+            handler.Visit(other, new XmlStorageVisitorContext(null));
 
             IDictionary<string, string> members = ProjectPersistDataHelper.GetDataObjectMembers(First(spreadsheet));
             Assert.Equal("5_files/dp0/SYS/x.xls", members["OriginalFilePath"]);

@@ -2,7 +2,6 @@ using Melmedex.AQWA.Commands.HelperClasses;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Core.Commands;
-using Melmedex.AQWA.Core.GraphicsData;
 
 namespace Melmedex.AQWA.Commands
 {
@@ -35,7 +34,7 @@ namespace Melmedex.AQWA.Commands
                 ContainerHelper.GetAQWADataContainerReferenceByContainerType("Melmedex.AQWA.CoreAddin:AqwaSetup",
                                                                              context, system);
             // This call waits for the editor to return before the command completes.
-            EditSetup.InvokeAndWait(context, solutionContainer);
+            EditSetupInvoker.InvokeAndWait(context, solutionContainer);
         }
     }
 }

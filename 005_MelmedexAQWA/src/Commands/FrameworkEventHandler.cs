@@ -3,7 +3,6 @@ using System.IO;
 using System.Linq;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
-using Melmedex.Addins.Infrastructure.Errors;
 using Melmedex.Addins.Infrastructure.Events;
 using Melmedex.Addins.Infrastructure.StaticHelpers;
 using Melmedex.AQWA.Commands.HelperClasses;
@@ -15,7 +14,6 @@ using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Core.DataSpecs;
 using Melmedex.Core.Events;
 using Melmedex.Core.FileManagement.Commands;
-using Melmedex.Core.FileManagement.Queries;
 using Melmedex.Core.Locale;
 using Melmedex.ParameterManager.Queries;
 using Melmedex.ProjectSchematic.Commands;
@@ -23,6 +21,7 @@ using Melmedex.ProjectSchematic.Queries;
 using Melmedex.ProjectSchematic.Data;
 using Melmedex.ProjectSchematic;
 using Melmedex.Utilities;
+using Melmedex.Core.FileManagement.Queries;
 
 namespace Melmedex.AQWA.Commands
 {
@@ -162,7 +161,7 @@ namespace Melmedex.AQWA.Commands
                         {
                             // Gives the new setup container its initial state before its upstream
                             // sources are read.
-                            NewSetup.InvokeAndWait(commandContext, containerRef);
+                            NewSetupInvoker.InvokeAndWait(commandContext, containerRef);
 
                             SourceContainerDictionary
                                 sources = GetSourcesForContainerQuery.InvokeAndWait(e.Context,
@@ -541,7 +540,7 @@ namespace Melmedex.AQWA.Commands
                             if (commandContext.Project.GetContainerType(containerRef) ==
                                 "Melmedex.AQWA.CoreAddin:AqwaSetup")
                             {
-                                NewSetup.InvokeAndWait(commandContext, containerRef);
+                                NewSetupInvoker.InvokeAndWait(commandContext, containerRef);
                             }
                         }
                     }
@@ -649,7 +648,7 @@ namespace Melmedex.AQWA.Commands
                         // Only user-defined parameters are handled; parameters with any other
                         // access leave the cell state unchanged.
                         if (DataModelHelper.GetProperty<ParameterAccess>(e.Context, paramEntityRef, "Access") ==
-                        ParameterAccess.UserDefined)
+                        ParameterAccess.eAQWAParameterInput)
                         {
                             DataModelHelper.SetProperty<Boolean>(e.Context, paramEntityRef, "IsParameterValueModified", true);
                             DataReference reference = null;
@@ -788,7 +787,7 @@ namespace Melmedex.AQWA.Commands
                     // name.
                     if (OutputContainerHasFile.Get())
                     {
-                        SetSaveDirectory.InvokeAndWait(e.Context, modelReference.Container);
+                        SetSaveDirectoryInvoker.InvokeAndWait(e.Context, modelReference.Container);
                     }
                 }
             }
@@ -868,7 +867,7 @@ namespace Melmedex.AQWA.Commands
             foreach (DataContainerReference containerRef in
                  e.Context.Project.GetContainersByType("Melmedex.AQWA.CoreAddin:AqwaModel"))
             {
-                BackupAQWAProject
+                BackupAQWAProjectInvoker
                     .InvokeAndWait(e.Context, containerRef);
             }
         }
@@ -934,7 +933,7 @@ namespace Melmedex.AQWA.Commands
                     DataContainerReference setupContainerRef = ContainerHelper.GetAQWADataContainerReferenceByContainerType("Melmedex.AQWA.CoreAddin:AqwaSetup", e.Context, systemRef);
                     if (CoreAddin.IsAqwaEditorRunning(e.Context, aqwaContainerRef))
                     {
-                        SmartEditorStart.InvokeAndWait(e.Context, setupContainerRef);
+                        SmartEditorStartInvoker.InvokeAndWait(e.Context, setupContainerRef);
                     }
                 }
                 // Containers with no snapshot entry, for example ones created during the update,
@@ -1003,7 +1002,7 @@ namespace Melmedex.AQWA.Commands
                 {
                     DataReference systemRef = ContainerHelper.GetSystemReferenceFromAQWAContainerReference(e.Context, modelRef.Container);
                     DataContainerReference setupContainerRef = ContainerHelper.GetAQWADataContainerReferenceByContainerType("Melmedex.AQWA.CoreAddin:AqwaSetup", e.Context, systemRef);
-                    SmartEditorStart.InvokeAndWait(e.Context, setupContainerRef);
+                    SmartEditorStartInvoker.InvokeAndWait(e.Context, setupContainerRef);
                     String targetFilePath = CoreAddin.GetAQWAFilePath(e.Context, modelRef.Container, null);
                     String targetDir = Path.GetDirectoryName(targetFilePath);
                     String ModelHash = DataModelHelper.GetProperty<string>(e.Context, modelRef, "ModelHash");

@@ -7,7 +7,7 @@ namespace Melmedex.AQWA.Commands
     /// <summary>
     ///  Save trigger from AQWA editor.  Publishes Workbench save event in order to save all Workbench Schematic objects.
     /// </summary>
-    [Command("SaveCallBack", Namespace = "AQWA", Exposure = Core.DataSpecs.ExposureLevel.Private)]
+    [Command("SaveCallBack", Namespace = "AQWA", Exposure = Melmedex.Core.DataSpecs.ExposureLevel.Private)]
     public partial class SaveCallBack : ICommand
     {
         /// <summary>
@@ -32,7 +32,7 @@ namespace Melmedex.AQWA.Commands
                 {
                     // With no interactive UI there is no save-as dialog, so this falls back to a
                     // forced save of the whole project in place.
-                    Core.Persistence.Commands.SaveCommand.InvokeAndWait( context, containerToBeSaved:null, forceSaveEvenWhenDirty:true);
+                    Melmedex.Core.Persistence.Commands.SaveCommand.InvokeAndWait( context, containerToBeSaved:null, forceSaveEvenWhenDirty:true);
                 }
             }
             else
@@ -43,7 +43,7 @@ namespace Melmedex.AQWA.Commands
                 }
                 else
                 {
-                    Core.Persistence.Commands.SaveCommand.InvokeAndWait( context, containerToBeSaved:null, forceSaveEvenWhenDirty:true);
+                    Melmedex.Core.Persistence.Commands.SaveCommand.InvokeAndWait( context, containerToBeSaved:null, forceSaveEvenWhenDirty:true);
                 }
             }
         }

@@ -1,8 +1,6 @@
 using Melmedex.Core.Commands;
-using Melmedex.Core.Commands.Queries;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.ProjectSystem;
-using Melmedex.Core.DataModel.ProjectSystem.Queries;
 using Melmedex.Core.ProgressMonitoring;
 using Melmedex.Core.DataSpecs;
 using Melmedex.Addins.Infrastructure.StaticHelpers;
@@ -11,7 +9,7 @@ namespace Melmedex.AQWA.Commands
 {
 	[Command("SetSaveDirectory", Exposure = ExposureLevel.Internal, Namespace = "AQWA")]
 	[DataContainerMethodForJournaling("Melmedex.AQWA.CoreAddin:AqwaModel", "SetSaveDirectory")]
-	public partial class SetSaveDirectory
+	public partial class SetSaveDirectory : ICommand
 	{
 		/// <summary>
 		/// Target container for the command; the attribute contract requires an AqwaModel

@@ -1,11 +1,10 @@
 using Melmedex.Addins.Infrastructure.StaticHelpers;
-using Melmedex.Core.CommonServices;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Core.DataSpecs;
 using Melmedex.Core.ProgressMonitoring;
-using Melmedex.AQWA.CoreAddin;
+using static Melmedex.AQWA.CoreAddin;
 using System.Collections.Generic;
 using Melmedex.ProjectSchematic;
 using Melmedex.AQWA.Commands.HelperClasses;

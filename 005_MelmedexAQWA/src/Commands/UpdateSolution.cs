@@ -1,5 +1,3 @@
-using Melmedex.AQWA.Remoting;
-using Melmedex.AQWA.Remoting.DataContainers;
 using System;
 using System.Collections.Generic;
 
@@ -37,7 +35,7 @@ namespace Melmedex.AQWA.Commands
 
             Melmedex.Core.DataModel.ProjectSystem.DataContainerReference connEditorContainerReference = helper.GetSourceContainer(Container, "Melmedex.AQWA.CoreAddin:AqwaModel");
 
-            AQWADataContainerReference resultsContainer = Melmedex.AQWA.Commands.HelperClasses.ContainerHelper.GetAQWADataContainerReferenceByContainerType("Melmedex.AQWA.CoreAddin:AqwaResults", context, systemContainerReference);
+            Melmedex.Core.DataModel.ProjectSystem.DataContainerReference resultsContainer = Melmedex.AQWA.Commands.HelperClasses.ContainerHelper.GetAQWADataContainerReferenceByContainerType("Melmedex.AQWA.CoreAddin:AqwaResults", context, systemContainerReference);
 
 
             var editorRunCoreObject = context.Project.GetContainerObject(Container, AQWACommandsStringConstants.MagicKey);
@@ -75,14 +73,14 @@ namespace Melmedex.AQWA.Commands
                         {
                             // A missing point mass only produces a warning; the solve still goes
                             // ahead.
-                            aqwaConnectionManager._melvirenCBHelper.onMessage("No Point Mass defined!", Melmedex.Utilities.MessageType.MTWarning);
+                            aqwaConnectionManager._melvirenCBHelper.onMessage("No Point Mass defined!", (int)Melmedex.Core.Messaging.MessageType.MTWarning);
                         }
 
                         Melmedex.Core.DataModel.DataReference setup = helper.GetEntity(Container, "AqwaSetup");
                         // The StaticOnly flag from the setup entity is passed to the solver so it
                         // follows the setup's static-only choice.
                         bool isStaticOnly = Melmedex.Addins.Infrastructure.StaticHelpers.DataModelHelper.GetProperty<bool>(context, setup, "StaticOnly");
-                        SolveAQWA.InvokeAndWait(context, Container, connEditorContainerReference, isStaticOnly);
+                        SolveAQWAInvoker.InvokeAndWait(context, Container, connEditorContainerReference, isStaticOnly);
                         string analysisPath = Melmedex.AQWA.Commands.HelperClasses.ContainerHelper.GetAddinWorkingDirectory(context, Container);
                         // Load output registration uses the add-in working directory, so it must
                         // run after the solve has written its files there.
@@ -97,7 +95,7 @@ namespace Melmedex.AQWA.Commands
                     }
                     else
                     {
-                        aqwaConnectionManager._melvirenCBHelper.onMessage("Cannot solve", Melmedex.Utilities.MessageType.MTWarning);
+                        aqwaConnectionManager._melvirenCBHelper.onMessage("Cannot solve", (int)Melmedex.Core.Messaging.MessageType.MTWarning);
                     }
                 }
                 

@@ -6,10 +6,10 @@ using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.DataObjects;
 using Melmedex.Core.DataSpecs;
-using Melmedex.Core.FileManagement.Queries;
 using Melmedex.Core.Locale;
 using Melmedex.ProjectSchematic;
 using Melmedex.Utilities.Collections;
+using Melmedex.Core.FileManagement.Queries;
 
 namespace Melmedex.AQWA.DataModel
 {
@@ -110,13 +110,13 @@ namespace Melmedex.AQWA.DataModel
             Exposure=ExposureLevel.Hidden,
             Default="",
             Usage=SpecUsage.Input)]
-        public List<String> RemoveList;
+        public List<String> RemoveList = new List<String>();
 
         [SpecAttribute(
             Exposure=ExposureLevel.Hidden,
             Default="",
             Usage=SpecUsage.Input)]
-        public List<string> LivestateProcessedRemoveList;
+        public List<string> LivestateProcessedRemoveList = new List<string>();
 
         [SpecAttribute(
             Default=null,

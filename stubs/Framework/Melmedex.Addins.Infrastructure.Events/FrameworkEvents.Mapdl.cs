@@ -8,8 +8,6 @@ namespace Melmedex.Addins.Infrastructure.Events
         public event EventHandler<FrameworkEventArgs> EntitiesCreated;
         public event EventHandler<FrameworkEventArgs> EntitiesDeleted;
 
-        /// <summary>The GUI's own framework events.</summary>
-        public UIFrameworkEvents UIEvents { get; } = new UIFrameworkEvents();
 
         /// <summary>Raised when the project's current design point has changed.</summary>
         public event EventHandler<FrameworkEventArgs> DesignPointChanged;
@@ -25,13 +23,4 @@ namespace Melmedex.Addins.Infrastructure.Events
         }
     }
 
-    public partial class UIFrameworkEvents
-    {
-        public event EventHandler<FrameworkEventArgs> ViewCoordinateMapChanged;
-
-        public void OnViewCoordinateMapChanged(FrameworkEventArgs e)
-        {
-            if (ViewCoordinateMapChanged != null) ViewCoordinateMapChanged(this, e);
-        }
-    }
 }

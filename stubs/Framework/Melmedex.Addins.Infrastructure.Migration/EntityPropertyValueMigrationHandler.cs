@@ -1,20 +1,27 @@
 // Stand-in of the host framework (see README): plain working replacement, written from its callers.
-using System;
 using System.Collections.Generic;
 using Melmedex.Core.Persistence;
 using Melmedex.Core.Persistence.Migration;
 
 namespace Melmedex.Addins.Infrastructure.Migration
 {
-    /// <summary>Changes a saved property value of an entity type (e.g. an enum member renamed). Registered for projects saved by older versions.</summary>
+    /// <summary>Replaces one value of an entity property in the named container types of an older project (e.g. an enum member renamed).</summary>
     public partial class EntityPropertyValueMigrationHandler : MigrationHandler
     {
-        public EntityPropertyValueMigrationHandler(string name, PersistenceScope scope, List<string> containerTypes, string entityType, string propertyName, string oldValue, string newValue)
+        public EntityPropertyValueMigrationHandler(string name, PersistenceScope scope, IEnumerable<string> containerTypes, string entityType,
+            string propertyName, object oldValue, object newValue)
+            : this(name, scope, containerTypes, entityType, null, propertyName, oldValue, newValue)
+        {
+        }
+
+        public EntityPropertyValueMigrationHandler(string name, PersistenceScope scope, IEnumerable<string> containerTypes, string entityType,
+            string entityName, string propertyName, object oldValue, object newValue)
             : base(name)
         {
             Scope = scope;
-            ContainerTypes = containerTypes;
+            ContainerTypes = new List<string>(containerTypes);
             EntityType = entityType;
+            EntityName = entityName;
             PropertyName = propertyName;
             OldValue = oldValue;
             NewValue = newValue;
@@ -23,8 +30,9 @@ namespace Melmedex.Addins.Infrastructure.Migration
         public PersistenceScope Scope { get; private set; }
         public List<string> ContainerTypes { get; private set; }
         public string EntityType { get; private set; }
+        public string EntityName { get; private set; }
         public string PropertyName { get; private set; }
-        public string OldValue { get; private set; }
-        public string NewValue { get; private set; }
+        public object OldValue { get; private set; }
+        public object NewValue { get; private set; }
     }
 }

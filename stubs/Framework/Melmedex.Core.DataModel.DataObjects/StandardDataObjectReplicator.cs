@@ -15,20 +15,21 @@ namespace Melmedex.Core.DataModel.DataObjects
     /// the same types, names and [Spec] values. References into the source container are pointed at
     /// the copies; references to containers in the map are pointed at the mapped containers.
     /// </summary>
-    public partial class StandardDataObjectReplicator
+    public partial class StandardDataObjectReplicator : DataObjectReplicator
     {
         private readonly DataObjectContainer source;
         private readonly DataObjectContainer target;
         private readonly Project project;
 
         public StandardDataObjectReplicator(DataObjectContainer source, DataObjectContainer target, Project project)
+            : base(source, target, project)
         {
             this.source = source;
             this.target = target;
             this.project = project;
         }
 
-        public void LockAndReplicateAll(IFullContext context, IDictionary<DataContainerReference, DataContainerReference> containerMap)
+        public override void LockAndReplicateAll(IFullContext context, IDictionary<DataContainerReference, DataContainerReference> containerMap)
         {
             using (context.ContainerReadLock(source.ContainerReference))
             using (context.ContainerWriteLock(target.ContainerReference))

@@ -7,8 +7,6 @@ namespace Melmedex.Core.DataSpecs
     {
         private readonly Dictionary<string, DataSpec> members = new Dictionary<string, DataSpec>();
 
-        public object Default { get; set; }
-
         /// <summary>A copy of the spec of the named member.</summary>
         public DataSpec GetMember(string name) { return (DataSpec)members[name].MemberwiseClone(); }
 

@@ -39,6 +39,21 @@ namespace Melmedex.Core.DataSpecs
         Visible,
         MelmedexGroup_R_D,
         Custom,
-        Automation
+        Automation,
+        Transparent,
+        API,
+        FriendlyName,
+        System,
+        ServiceProvider,
+        Object,
+        Journal,
+        Secret,
+        MelmedexInternal,
+        ForDebugAndTesting,
+        ScriptingOnly,
+        WorkflowPublic,
+        Default,
+        Extension,
+        Guibus
     }
 }

@@ -18,6 +18,5 @@ namespace Melmedex.Core.DataSpecs
         public string Name { get; private set; }
         public string Label { get; set; }
         public ExposureLevel Exposure { get; set; }
-        public SpecUsage Usage { get; set; }
     }
 }

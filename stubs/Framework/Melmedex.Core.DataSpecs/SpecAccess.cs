@@ -8,6 +8,8 @@ namespace Melmedex.Core.DataSpecs
         ReadOnly,
         Write,
         ReadOnlyExclusive,
-        DisplayOnly
+        DisplayOnly,
+        Advanced,
+        Basic
     }
 }

@@ -12,6 +12,8 @@ namespace Melmedex.Core.DataSpecs
         ConsumedOrProduced,
         Restricted,
         Link,
-        InitialValue
+        InitialValue,
+        Serializable,
+        Hidden
     }
 }

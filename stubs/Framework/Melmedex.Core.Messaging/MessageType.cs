@@ -4,9 +4,12 @@ namespace Melmedex.Core.Messaging
     public enum MessageType
     {
         Information,
-        Info,
         Hidden,
         Warning,
-        Error
+        Error,
+        Info,
+        Empty,
+        Debug,
+        MTWarning
     }
 }

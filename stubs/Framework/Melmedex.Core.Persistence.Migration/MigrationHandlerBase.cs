@@ -3,14 +3,12 @@ using Melmedex.Core.Persistence;
 
 namespace Melmedex.Core.Persistence.Migration
 {
-    /// <summary>
-    /// A migration handler that visits the saved objects one by one: Visit returns true to go on
-    /// into an object's children.
-    /// </summary>
+    /// <summary>A migration handler that visits an older project's stored objects and rewrites them.</summary>
     public abstract partial class MigrationHandlerBase : MigrationHandler
     {
-        protected MigrationHandlerBase(string name, string description, PersistenceScope scope)
-            : base(name)
+        protected MigrationHandlerBase(string name, PersistenceScope scope) : this(name, null, scope) { }
+
+        protected MigrationHandlerBase(string name, string description, PersistenceScope scope) : base(name)
         {
             Description = description;
             Scope = scope;
@@ -18,11 +16,11 @@ namespace Melmedex.Core.Persistence.Migration
 
         public string Description { get; private set; }
         public PersistenceScope Scope { get; private set; }
-        public string FullyQualifiedHandlerName { get { return Name; } }
 
+        /// <summary>Returns whether the visitor goes on into the object's children.</summary>
         public virtual bool Visit(IStorageObjectWriter storage, XmlStorageVisitorContext context)
         {
-            return true;
+            return false;
         }
     }
 }

@@ -5,11 +5,8 @@ namespace Melmedex.Core.Persistence
 {
     public partial interface IStorageObjectWriter
     {
-        /// <summary>The element name of the saved object ("Container", "Object", ...).</summary>
-        string Name { get; }
-
-        /// <summary>The saved objects inside this one.</summary>
-        IEnumerable<IStorageObjectWriter> Objects { get; }
+        /// <summary>The saved objects inside this one, to be written to.</summary>
+        new IEnumerable<IStorageObjectWriter> Objects { get; }
 
         string ReadString(string name);
     }

@@ -9,6 +9,8 @@ namespace Melmedex.Core.Persistence
         User,
         NonUser,
         DataSources,
-        Parameters
+        Parameters,
+        Global,
+        Unspecified
     }
 }

@@ -5,8 +5,6 @@ namespace Melmedex.Core.ProgressMonitoring
 {
     public partial interface IProgressMonitor
     {
-        bool CanAbort { get; set; }
-
         /// <summary>The context of the command the monitor follows.</summary>
         IFullContext CommandContext { get; }
 

@@ -5,8 +5,6 @@ namespace Melmedex.Core.ProgressMonitoring
 {
     public partial class ProgressMonitor
     {
-        public bool CanAbort { get; set; }
-
         public IFullContext CommandContext { get; internal set; }
 
         public event ProgressInterruptedHandler ProgressInterrupted;

@@ -6,7 +6,7 @@ namespace Melmedex.Core.Units
         /// <summary>The same quantity in another unit of the named quantity.</summary>
         public Quantity ConvertUnit(string unit, string quantityName)
         {
-            return new Quantity(UnitsManager.Convert(Value, Unit, unit), unit);
+            return new Quantity(string.IsNullOrEmpty(Unit) || string.IsNullOrEmpty(unit) ? Value : UnitsManager.ConvertUnit(Value, Unit, unit, quantityName), unit);
         }
     }
 }

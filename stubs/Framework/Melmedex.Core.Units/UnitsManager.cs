@@ -1,58 +1,120 @@
-// Stand-in of the host framework (see README): plain working replacement, written from its callers.
+// Stand-in of the host framework's units service (see README), written from its callers: a small table of
+// quantities, their units (factor and offset to the SI unit) and the unit systems. Enough to convert the
+// quantities the example libraries use; unknown units are reported as such.
 using System;
 using System.Collections.Generic;
+using System.Collections.ObjectModel;
 using System.Linq;
 
 namespace Melmedex.Core.Units
 {
-    /// <summary>
-    /// The units the stand-in knows: each with its quantity name and its factor to the SI unit of
-    /// that quantity. A unit it does not know throws UnitsManagerException.
-    /// </summary>
     public static partial class UnitsManager
     {
-        private static readonly Dictionary<string, KeyValuePair<string, double>> units = new Dictionary<string, KeyValuePair<string, double>>
+        private class UnitDef
         {
-            { "m", Unit("Length", 1) }, { "cm", Unit("Length", 0.01) }, { "mm", Unit("Length", 0.001) }, { "in", Unit("Length", 0.0254) }, { "ft", Unit("Length", 0.3048) },
-            { "m^2", Unit("Area", 1) }, { "mm^2", Unit("Area", 1e-6) }, { "m^3", Unit("Volume", 1) },
-            { "kg", Unit("Mass", 1) }, { "g", Unit("Mass", 0.001) }, { "lbm", Unit("Mass", 0.45359237) },
-            { "s", Unit("Time", 1) }, { "min", Unit("Time", 60) }, { "h", Unit("Time", 3600) },
-            { "N", Unit("Force", 1) }, { "kN", Unit("Force", 1000) }, { "lbf", Unit("Force", 4.4482216152605) },
-            { "Pa", Unit("Pressure", 1) }, { "kPa", Unit("Pressure", 1000) }, { "MPa", Unit("Pressure", 1e6) }, { "psi", Unit("Pressure", 6894.757293168) },
-            { "kg m^-3", Unit("Density", 1) }, { "J", Unit("Energy", 1) }, { "W", Unit("Power", 1) },
-        };
-
-        private static KeyValuePair<string, double> Unit(string quantity, double factor) { return new KeyValuePair<string, double>(quantity, factor); }
-
-        /// <summary>The quantity names a unit can be of; empty for no unit (a dimensionless value).</summary>
-        public static List<string> GetQuantityNamesForUnit(string unit)
-        {
-            if (string.IsNullOrWhiteSpace(unit)) return new List<string>();
-            return new List<string> { Find(unit).Key };
+            public string Quantity; public string Name; public double Factor; public double Offset;
         }
 
-        /// <summary>The unit to show for the quantity in the unit system; the unit itself once it is known.</summary>
-        public static string ReduceUnitStringForUnitSystem(string unit, string quantityName, string unitSystem)
+        private static readonly List<UnitDef> _units = new List<UnitDef>();
+        // unit system -> quantity -> unit
+        private static readonly Dictionary<string, Dictionary<string, string>> _systems =
+            new Dictionary<string, Dictionary<string, string>>(StringComparer.OrdinalIgnoreCase);
+
+        static UnitsManager()
         {
-            Find(unit);
-            return unit;
+            Add("Temperature", "K", 1, 0); Add("Temperature", "C", 1, 273.15); Add("Temperature", "F", 5.0 / 9, 459.67 * 5.0 / 9);
+            Add("Length", "m", 1, 0); Add("Length", "mm", 1e-3, 0); Add("Length", "cm", 1e-2, 0); Add("Length", "in", 0.0254, 0);
+            Add("Mass", "kg", 1, 0); Add("Mass", "g", 1e-3, 0); Add("Mass", "t", 1e3, 0);
+            Add("Time", "s", 1, 0);
+            Add("Density", "kg m^-3", 1, 0); Add("Density", "g cm^-3", 1e3, 0); Add("Density", "tonne mm^-3", 1e12, 0);
+            Add("Stress", "Pa", 1, 0); Add("Stress", "MPa", 1e6, 0); Add("Stress", "GPa", 1e9, 0); Add("Stress", "psi", 6894.757293168, 0);
+            Add("Pressure", "Pa", 1, 0); Add("Pressure", "MPa", 1e6, 0); Add("Pressure", "GPa", 1e9, 0);
+            Add("Velocity", "m s^-1", 1, 0); Add("Velocity", "mm s^-1", 1e-3, 0);
+            Add("Strain", "m m^-1", 1, 0);
+            Add("Thermal Expansion", "C^-1", 1, 0); Add("Thermal Expansion", "K^-1", 1, 0);
+            Add("Thermal Conductivity", "W m^-1 C^-1", 1, 0);
+            Add("Specific Heat", "J kg^-1 C^-1", 1, 0);
+            System("SI", "Temperature:K", "Length:m", "Mass:kg", "Time:s", "Density:kg m^-3", "Stress:Pa", "Pressure:Pa", "Velocity:m s^-1",
+                "Strain:m m^-1", "Thermal Expansion:K^-1", "Thermal Conductivity:W m^-1 C^-1", "Specific Heat:J kg^-1 C^-1");
+            System("NMM", "Temperature:C", "Length:mm", "Mass:t", "Time:s", "Density:tonne mm^-3", "Stress:MPa", "Pressure:MPa",
+                "Velocity:mm s^-1", "Strain:m m^-1", "Thermal Expansion:C^-1");
         }
 
-        /// <summary>A value in one unit given in another unit of the same quantity.</summary>
-        public static double Convert(double value, string fromUnit, string toUnit)
+        private static void Add(string quantity, string name, double factor, double offset)
         {
-            if (string.IsNullOrWhiteSpace(fromUnit) || string.IsNullOrWhiteSpace(toUnit) || fromUnit == toUnit) return value;
-            var from = Find(fromUnit);
-            var to = Find(toUnit);
-            if (from.Key != to.Key) throw new UnitsManagerException("The units " + fromUnit + " and " + toUnit + " are not of the same quantity.");
-            return value * from.Value / to.Value;
+            _units.Add(new UnitDef { Quantity = quantity, Name = name, Factor = factor, Offset = offset });
         }
 
-        private static KeyValuePair<string, double> Find(string unit)
+        private static void System(string name, params string[] entries)
         {
-            KeyValuePair<string, double> found;
-            if (!units.TryGetValue(unit.Trim(), out found)) throw new UnitsManagerException("The unit " + unit + " is unknown.");
-            return found;
+            _systems[name] = entries.Select(e => e.Split(':')).ToDictionary(p => p[0], p => p[1]);
+        }
+
+        private static UnitDef Find(string unit, string quantity)
+        {
+            return _units.FirstOrDefault(u => u.Name == unit && (string.IsNullOrEmpty(quantity) || u.Quantity == quantity))
+                ?? _units.FirstOrDefault(u => u.Name == unit);
+        }
+
+        public static ReadOnlyCollection<string> GetQuantityNames()
+        {
+            return _units.Select(u => u.Quantity).Distinct().ToList().AsReadOnly();
+        }
+
+        public static ReadOnlyCollection<string> GetQuantityNamesForUnit(string unit)
+        {
+            return _units.Where(u => u.Name == unit).Select(u => u.Quantity).Distinct().ToList().AsReadOnly();
+        }
+
+        public static bool IsValidQuantityName(string quantityName)
+        {
+            return _units.Any(u => u.Quantity == quantityName);
+        }
+
+        public static bool IsValidQuantityUnit(string quantityName, string unit)
+        {
+            return _units.Any(u => u.Quantity == quantityName && u.Name == unit);
+        }
+
+        public static ReadOnlyCollection<string> GetQuantityUnits(string quantityName)
+        {
+            return _units.Where(u => u.Quantity == quantityName).Select(u => u.Name).ToList().AsReadOnly();
+        }
+
+        public static ReadOnlyCollection<string> GetUnitSystemNames()
+        {
+            return _systems.Keys.ToList().AsReadOnly();
+        }
+
+        public static string GetQuantityUnitForUnitSystem(string unitSystem, string quantityName)
+        {
+            Dictionary<string, string> system;
+            string unit;
+            if (_systems.TryGetValue(unitSystem ?? string.Empty, out system) && system.TryGetValue(quantityName ?? string.Empty, out unit))
+                return unit;
+            throw new ArgumentException(string.Format("No unit for quantity [{0}] in unit system [{1}]", quantityName, unitSystem));
+        }
+
+        public static double ConvertUnit(double value, string fromUnit, string toUnit, string quantityType)
+        {
+            if (fromUnit == toUnit)
+                return value;
+            UnitDef from = Find(fromUnit, quantityType), to = Find(toUnit, quantityType);
+            if (from == null || to == null || from.Quantity != to.Quantity)
+                throw new ArgumentException(string.Format("Cannot convert from [{0}] to [{1}]", fromUnit, toUnit));
+            return (value * from.Factor + from.Offset - to.Offset) / to.Factor;
+        }
+
+        public static void AddUnitSystem(string name)
+        {
+            if (!_systems.ContainsKey(name))
+                _systems[name] = new Dictionary<string, string>();
+        }
+
+        /// <summary>The unit string as the unit system writes it: the stand-in keeps units as written.</summary>
+        public static string ReduceUnitStringForUnitSystem(string units, string quantityName, string unitSystemName)
+        {
+            return units;
         }
     }
 }

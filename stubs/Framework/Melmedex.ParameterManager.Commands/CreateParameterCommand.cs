@@ -15,22 +15,4 @@ namespace Melmedex.ParameterManager.Commands
             return parameter.GetDataReference();
         }
     }
-
-    /// <summary>Unbinds a parameter from the entity property it exposes.</summary>
-    public static partial class DisassociateParameterCommand
-    {
-        public static void InvokeAndWait(IProtectedContext context, DataReference parameter, DataReference entity, string propertyName)
-        {
-            ParameterEntity bound = context.Project.Bind<ParameterEntity>(parameter);
-            if (entity.Equals(bound.Entity) && bound.Property == propertyName) bound.Entity = null;
-        }
-    }
-
-    public static partial class DeleteParameterCommand
-    {
-        public static void InvokeAndWait(IProtectedContext context, DataReference parameter)
-        {
-            ParameterEntity.Parameters(context.Project).Remove(context.Project.Bind<ParameterEntity>(parameter));
-        }
-    }
 }

@@ -1,25 +1,39 @@
 // Stand-in of the host framework (see README): plain working replacement, written from its callers.
+using System;
 using System.Globalization;
-using System.Text.RegularExpressions;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
-using Melmedex.Core.Units;
 using Melmedex.ParameterManager.Data;
 
 namespace Melmedex.ParameterManager.Commands
 {
-    /// <summary>Sets an input parameter's value from its expression: a number with an optional unit, "2.5 [m]"; other text is kept as text.</summary>
-    public static partial class SetParameterCommand
+    /// <summary>Gives an input parameter a new expression and writes its value into the entity's property.</summary>
+    [Command("SetParameter", Namespace = "Parameters")]
+    public partial class SetParameterCommand : ICommand
     {
-        public static void InvokeAndWait(IProtectedContext context, DataReference parameter, string expression)
+        [Parameter]
+        public DataReference Parameter;
+
+        [Parameter]
+        public string Expression;
+
+        public void Execute(IFullContext context)
         {
-            ParameterEntity bound = context.Project.Bind<ParameterEntity>(parameter);
-            Match m = Regex.Match(expression ?? string.Empty, @"^\s*([-+0-9.eE]+)\s*(?:\[(.*)\])?\s*$");
+            ParameterEntity parameter = context.Project.Bind<ParameterEntity>(Parameter);
+            if (parameter.IsOutput)
+                throw new CommandArgumentException("An output parameter's value is set by its entity, not by an expression.");
+            parameter.Expression = Expression;
+            object current = context.Project.GetProperty(parameter.Entity, parameter.Property);
+            object value = Expression;
             double number;
-            bound.Value = m.Success && double.TryParse(m.Groups[1].Value, NumberStyles.Float, CultureInfo.InvariantCulture, out number)
-                ? (object)new Quantity(number, m.Groups[2].Success && m.Groups[2].Value.Length > 0 ? m.Groups[2].Value : null)
-                : expression;
-            bound.ExpressionType = ExpressionType.Constant;
+            if (!(current is string) && double.TryParse(Expression, NumberStyles.Float, CultureInfo.InvariantCulture, out number))
+                value = current == null || current is double ? (object)number : Convert.ChangeType(number, current.GetType(), CultureInfo.InvariantCulture);
+            context.Project.SetProperty(parameter.Entity, parameter.Property, value);
+        }
+
+        public static void InvokeAndWait(IProtectedContext context, DataReference Parameter, string Expression)
+        {
+            context.InvokeAsync(new SetParameterCommand { Parameter = Parameter, Expression = Expression }).Wait();
         }
     }
 }

@@ -31,6 +31,17 @@ namespace Melmedex.ProjectSchematic
         Updated,
         eMissing,
         UpToDateWithErrors,
-        SolvedWithErrors
+        SolvedWithErrors,
+        UpstreamPending,
+        EngineeringDataModified,
+        NotStarted,
+        NeedsVerify,
+        Modified,
+        Failed,
+        Expired,
+        Empty,
+        Cleared,
+        Changed,
+        AboutToChange
     }
 }

@@ -1,0 +1,20 @@
+// Stand-in of the host framework (see README): plain working replacement, written from its callers.
+using System.Collections.Generic;
+using System.Linq;
+
+namespace Melmedex.Utilities
+{
+    public static partial class ListOperations
+    {
+        /// <summary>The first item, or the default when there is none.</summary>
+        public static T TryFirst<T>(this IEnumerable<T> items)
+        {
+            return items == null ? default(T) : items.FirstOrDefault();
+        }
+
+        public static List<T> Create<T>(params T[] items)
+        {
+            return new List<T>(items);
+        }
+    }
+}
