@@ -1,11 +1,8 @@
 using System;
 using System.Linq;
 using System.Windows.Forms;
-using Melmedex.Core.Windows;
 using System.Globalization;
-using Melmedex.TurboSystem.Context;
-using Melmedex.TurboSystem.RTD;
-using Melmedex.TurboSystem.VistaCommonTools; using Melmedex.Core.Commands; using Melmedex.Core.Project; using Melmedex.Core.Services; using Melmedex.Core.Units; 
+using Melmedex.TurboSystem.VistaCommonTools; using Melmedex.Core.Commands; using Melmedex.Core.Units; 
 
 namespace Melmedex.TurboSystem.RTDGUI
 {
@@ -159,17 +156,17 @@ namespace Melmedex.TurboSystem.RTDGUI
 						context.Project.SetProperty(wbOperations.GetDataReference(), "EtaOption", VistaRTDOptionTypes.EtaType.Correlation);
 					}
 
-					// The list index maps to the enum by position: 0 is Smith, 1 is KackerOkapuu.
+					// The list index maps to the enum by position: 0 is Suhrmann, 1 is Baines.
 					// Reordering the list items changes which correlation is stored. A
 					// SelectedIndex of -1 (nothing selected) falls to the default branch and
 					// throws.
 					switch (this.etaCorrelList.SelectedIndex)
 					{
 						case 0:
-							context.Project.SetProperty(wbOperations.GetDataReference(), "CorrelationOption", VistaRTDOptionTypes.EtaCorrelType.Smith);
+							context.Project.SetProperty(wbOperations.GetDataReference(), "CorrelationOption", VistaRTDOptionTypes.EtaCorrelType.Suhrmann);
 							break;
 						case 1:
-							context.Project.SetProperty(wbOperations.GetDataReference(), "CorrelationOption", VistaRTDOptionTypes.EtaCorrelType.KackerOkapuu);
+							context.Project.SetProperty(wbOperations.GetDataReference(), "CorrelationOption", VistaRTDOptionTypes.EtaCorrelType.Baines);
 							break;
 						default:
 							throw new ApplicationException("Unrecognised stage efficiency correlation." +
@@ -219,7 +216,7 @@ namespace Melmedex.TurboSystem.RTDGUI
 					}
 					if (radioAFR.Checked)
 					{
-						context.Project.SetProperty(wbOperations.GetDataReference(), "GasProps", VistaRTDOptionTypes.GasPropType.StoichAFR);
+						context.Project.SetProperty(wbOperations.GetDataReference(), "GasProps", VistaRTDOptionTypes.GasPropType.AFR);
 					}
 					this.entry = this.txtAFR;
 					double afr;
@@ -235,7 +232,7 @@ namespace Melmedex.TurboSystem.RTDGUI
 
 					if (radioFixed.Checked)
 					{
-						context.Project.SetProperty(wbOperations.GetDataReference(), "GasProps", VistaRTDOptionTypes.GasPropType.UserGas);
+						context.Project.SetProperty(wbOperations.GetDataReference(), "GasProps", VistaRTDOptionTypes.GasPropType.Fixed);
 					}
 					this.entry = this.txtCpUser;
 					double specificHeat;
@@ -415,7 +412,7 @@ namespace Melmedex.TurboSystem.RTDGUI
 					}
 					else
 					{
-						context.Project.SetProperty(wbOperations.GetDataReference(), "ClearanceOption", VistaCommonTypes.ClearanceType.Correlation);
+						context.Project.SetProperty(wbOperations.GetDataReference(), "ClearanceOption", VistaCommonTypes.ClearanceType.Ratio);
 					}
 					this.entry = this.txtClearRatioUser;
 					double userClearRatio;
@@ -461,15 +458,15 @@ namespace Melmedex.TurboSystem.RTDGUI
 					}
 					context.Project.SetProperty(wbOperations.GetDataReference(), "ClearUser", quant);
 
-					// Position 0 maps to Hub and 1 to Tip, so the list order must match these
+					// Position 0 maps to Cast and 1 to Machined, as PopulateGUI reads them, so the list order must match these
 					// cases.
 					switch (this.roughList.SelectedIndex)
 					{
 						case 0:
-							context.Project.SetProperty(wbOperations.GetDataReference(), "SurfaceFinish", VistaCommonTypes.RoughnessType.Hub);
+							context.Project.SetProperty(wbOperations.GetDataReference(), "SurfaceFinish", VistaCommonTypes.RoughnessType.Cast);
 							break;
 						case 1:
-							context.Project.SetProperty(wbOperations.GetDataReference(), "SurfaceFinish", VistaCommonTypes.RoughnessType.Tip);
+							context.Project.SetProperty(wbOperations.GetDataReference(), "SurfaceFinish", VistaCommonTypes.RoughnessType.Machined);
 							break;
 						default:
 							throw new ApplicationException("Unknown vane roughness type.\n\nPlease check the selection and try again.");
@@ -505,7 +502,7 @@ namespace Melmedex.TurboSystem.RTDGUI
 					}
 					else
 					{
-						context.Project.SetProperty(wbOperations.GetDataReference(), "ImpellerLengthOption", VistaCommonTypes.ImpellerLengthType.NonDimAnnulus);
+						context.Project.SetProperty(wbOperations.GetDataReference(), "ImpellerLengthOption", VistaCommonTypes.ImpellerLengthType.Automatic);
 					}
 
 					this.entry = this.txtImpellerLengthUser;
@@ -522,15 +519,15 @@ namespace Melmedex.TurboSystem.RTDGUI
 					}
 					context.Project.SetProperty(wbOperations.GetDataReference(), "ImpellerLengthUser", (impellerLengthUser / 100.0));
 
-					// Position 0 maps to EqualMassFlow and 1 to EqualArea; with nothing selected
+					// Position 0 maps to General and 1 to Radial; with nothing selected
 					// (-1) this throws.
 					switch (this.spanwiseDistributionList.SelectedIndex)
 					{
 						case 0:
-							context.Project.SetProperty(wbOperations.GetDataReference(), "SpanwiseDistributionOption", VistaRTDOptionTypes.SpanwiseDistributionType.EqualMassFlow);
+							context.Project.SetProperty(wbOperations.GetDataReference(), "SpanwiseDistributionOption", VistaRTDOptionTypes.SpanwiseDistributionType.General);
 							break;
 						case 1:
-							context.Project.SetProperty(wbOperations.GetDataReference(), "SpanwiseDistributionOption", VistaRTDOptionTypes.SpanwiseDistributionType.EqualArea);
+							context.Project.SetProperty(wbOperations.GetDataReference(), "SpanwiseDistributionOption", VistaRTDOptionTypes.SpanwiseDistributionType.Radial);
 							break;
 						default:
 							throw new ApplicationException("Unrecognised spanwise distribution type." +

@@ -1,22 +1,5 @@
 using System;
 using System.Drawing;
-using Melmedex.Utility.Mathematics;
-using Melmedex.Utility.Numerics;
-using Melmedex.Utility.IO.Vista;
-using Melmedex.Core;
-using Melmedex.Core.CAD;
-using Melmedex.Core.Math;
-using Melmedex.Core.Misc;
-using Melmedex.Core.CFX;
-using Melmedex.Core.CFXNativeServer;
-using Melmedex.Core.Labelmap;
-using Melmedex.Core.Reports;
-using Melmedex.Core.Reports.Graphs;
-using Melmedex.Core.Variables;
-using Melmedex.Data.Common;
-using Melmedex.Core.Turbo;
-using Melmedex.Core.Turbo.Compressor;
-using Melmedex.Core.Turbo.Compressor.DefineGeom;
 
 namespace Melmedex.TurboSystem.VistaCommonTools
 {

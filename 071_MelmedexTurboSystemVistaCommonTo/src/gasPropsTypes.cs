@@ -1,17 +1,3 @@
-using Melmedex.Core;
-using Melmedex.Core.CAD;
-using Melmedex.Core.Math;
-using Melmedex.Core.Misc;
-using Melmedex.Core.CFX;
-using Melmedex.Core.CFXNativeServer;
-using Melmedex.Core.Labelmap;
-using Melmedex.Core.Reports;
-using Melmedex.Core.Reports.Graphs;
-using Melmedex.Core.Variables;
-using Melmedex.Data.Common;
-using Melmedex.Core.Turbo;
-using Melmedex.Core.Turbo.Compressor;
-using Melmedex.Core.Turbo.Compressor.DefineGeom;
 using Melmedex.Core.DataSpecs;
 
 namespace Melmedex.TurboSystem.VistaCommonTools

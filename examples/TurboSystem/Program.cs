@@ -1,0 +1,47 @@
+// Example: the host's part for a turbomachinery design tool. Usage:
+//   mono TurboSystem.exe rtd [ControlName=text ...]
+// opens the tool's form on a new design entity, types each text into the named control (a check box or
+// radio button takes true/false, a list its item index), presses Calculate and prints the result labels.
+using System;
+using System.IO;
+using System.Windows.Forms;
+using Melmedex.Core.DataModel.ProjectSystem;
+using Melmedex.TurboSystem.Host;
+
+namespace Melmedex.TurboSystem.Example
+{
+    public static class Program
+    {
+        [STAThread]
+        public static int Main(string[] args)
+        {
+            Project project = new Project(Path.Combine(Path.GetTempPath(), "TurboSystemExample"));
+            TurboContext context = new TurboContext(project);
+            Form form;
+            string prefix;
+            switch (args.Length > 0 ? args[0] : "")
+            {
+                case "rtd":
+                    RTDBladeDesign design = new RTDBladeDesign(project, "RTD");
+                    form = new Melmedex.TurboSystem.RTDGUI.GUIForm(design, context);
+                    prefix = "lbl";
+                    break;
+                default:
+                    Console.Error.WriteLine("usage: TurboSystem.exe rtd [Control=text ...]");
+                    return 2;
+            }
+            form.Show();
+            Application.DoEvents();
+            FormDriver.Activate(form);
+            for (int i = 1; i < args.Length; i++)
+            {
+                string[] pair = args[i].Split(new[] { '=' }, 2);
+                FormDriver.Enter(form, pair[0], pair[1]);
+            }
+            FormDriver.Click(form, "btnCalculate");
+            FormDriver.PrintLabels(form, prefix, Console.Out);
+            form.Close();
+            return 0;
+        }
+    }
+}
