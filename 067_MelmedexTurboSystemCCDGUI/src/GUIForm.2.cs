@@ -3,7 +3,6 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using Melmedex.Core.Commands;
 using Melmedex.Core.Units;
-using Melmedex.Core.Project;
 using System.Globalization;
 using System.Threading;
 using System.ComponentModel.Design;
@@ -124,25 +123,25 @@ namespace Melmedex.TurboSystem.CCDGUI
                             // The list index maps directly to the preswirl type, so the order of
                             // the list items must match these cases.
                             case 0:
-                                context.Project.SetProperty(wbOperations.GetDataReference(), "PreswirlOption", Melmedex.TurboSystem.VistaCommonTools.VistaCCDOptionTypes.PreswirlType.CCDALG_PRE_RATIO);
+                                context.Project.SetProperty(wbOperations.GetDataReference(), "PreswirlOption", Melmedex.TurboSystem.VistaCommonTools.VistaCCDOptionTypes.PreswirlType.constant);
                                 break;
 
                             case 1:
-                                context.Project.SetProperty(wbOperations.GetDataReference(), "PreswirlOption", Melmedex.TurboSystem.VistaCommonTools.VistaCCDOptionTypes.PreswirlType.CCDALG_PRE_RATIO_DIST);
+                                context.Project.SetProperty(wbOperations.GetDataReference(), "PreswirlOption", Melmedex.TurboSystem.VistaCommonTools.VistaCCDOptionTypes.PreswirlType.free);
                                 break;
 
                             case 2:
-                                context.Project.SetProperty(wbOperations.GetDataReference(), "PreswirlOption", Melmedex.TurboSystem.VistaCommonTools.VistaCCDOptionTypes.PreswirlType.CCDALG_PRE_VELOCITY);
+                                context.Project.SetProperty(wbOperations.GetDataReference(), "PreswirlOption", Melmedex.TurboSystem.VistaCommonTools.VistaCCDOptionTypes.PreswirlType.forced);
                                 break;
 
                             case 3:
-                                context.Project.SetProperty(wbOperations.GetDataReference(), "PreswirlOption", Melmedex.TurboSystem.VistaCommonTools.VistaCCDOptionTypes.PreswirlType.CCDALG_PRE_ANGLE);
+                                context.Project.SetProperty(wbOperations.GetDataReference(), "PreswirlOption", Melmedex.TurboSystem.VistaCommonTools.VistaCCDOptionTypes.PreswirlType.linear);
                                 break;
 
                             // Any other index, including -1 when nothing is selected, falls back
                             // to the same type as index 0 rather than failing.
                             default:
-                                context.Project.SetProperty(wbOperations.GetDataReference(), "PreswirlOption", Melmedex.TurboSystem.VistaCommonTools.VistaCCDOptionTypes.PreswirlType.CCDALG_PRE_RATIO);
+                                context.Project.SetProperty(wbOperations.GetDataReference(), "PreswirlOption", Melmedex.TurboSystem.VistaCommonTools.VistaCCDOptionTypes.PreswirlType.constant);
                                 break;
                         }
 
@@ -197,23 +196,23 @@ namespace Melmedex.TurboSystem.CCDGUI
 
 						// Efficiency Options
 						if (radioEtaCorrel.Checked) {
-                            context.Project.SetProperty(wbOperations.GetDataReference(), "EfficiencyOption", Melmedex.TurboSystem.VistaCommonTools.VistaCCDOptionTypes.EtaType.CCDALG_LOSS_MODEL);
+                            context.Project.SetProperty(wbOperations.GetDataReference(), "EfficiencyOption", Melmedex.TurboSystem.VistaCommonTools.VistaCCDOptionTypes.EtaType.Correlation);
 						} else {
-                            context.Project.SetProperty(wbOperations.GetDataReference(), "EfficiencyOption", Melmedex.TurboSystem.VistaCommonTools.VistaCCDOptionTypes.EtaType.CCDALG_DESIGN_PARAM);
+                            context.Project.SetProperty(wbOperations.GetDataReference(), "EfficiencyOption", Melmedex.TurboSystem.VistaCommonTools.VistaCCDOptionTypes.EtaType.User);
 						}
 
 						// Efficiency Correlation
 						switch (etaCorrelList.SelectedIndex) {
 							case 0:
-								context.Project.SetProperty(wbOperations.GetDataReference(), "CorrelationOption", Melmedex.TurboSystem.VistaCommonTools.VistaCCDOptionTypes.EtaCorrelType.CCDALG_ETA_ALGORITHM1);
+								context.Project.SetProperty(wbOperations.GetDataReference(), "CorrelationOption", Melmedex.TurboSystem.VistaCommonTools.VistaCCDOptionTypes.EtaCorrelType.CaseyRobinson);
 								break;
 
 							case 1:
-								context.Project.SetProperty(wbOperations.GetDataReference(), "CorrelationOption", Melmedex.TurboSystem.VistaCommonTools.VistaCCDOptionTypes.EtaCorrelType.CCDALG_ETA_ALGORITHM2);
+								context.Project.SetProperty(wbOperations.GetDataReference(), "CorrelationOption", Melmedex.TurboSystem.VistaCommonTools.VistaCCDOptionTypes.EtaCorrelType.CaseyMarty);
 								break;
 
 							case 2:
-								context.Project.SetProperty(wbOperations.GetDataReference(), "CorrelationOption", Melmedex.TurboSystem.VistaCommonTools.VistaCCDOptionTypes.EtaCorrelType.CCDALG_ETA_ALGORITHM3);
+								context.Project.SetProperty(wbOperations.GetDataReference(), "CorrelationOption", Melmedex.TurboSystem.VistaCommonTools.VistaCCDOptionTypes.EtaCorrelType.Rodgers);
 								break;
 
 							default:
@@ -248,9 +247,9 @@ namespace Melmedex.TurboSystem.CCDGUI
 
 						// Efficiency Buttons
 						if (radioEtaPoly.Checked) {                            
-							context.Project.SetProperty(wbOperations.GetDataReference(), "UserEfficiencyOption", Melmedex.TurboSystem.VistaCommonTools.VistaCCDOptionTypes.EtaUserType.CCDALG_ETA_POLY);
+							context.Project.SetProperty(wbOperations.GetDataReference(), "UserEfficiencyOption", Melmedex.TurboSystem.VistaCommonTools.VistaCCDOptionTypes.EtaUserType.Polytropic);
 						} else {
-							context.Project.SetProperty(wbOperations.GetDataReference(), "UserEfficiencyOption", Melmedex.TurboSystem.VistaCommonTools.VistaCCDOptionTypes.EtaUserType.CCDALG_ETA_ISEN);
+							context.Project.SetProperty(wbOperations.GetDataReference(), "UserEfficiencyOption", Melmedex.TurboSystem.VistaCommonTools.VistaCCDOptionTypes.EtaUserType.Isentropic);
 						}
 
 						// User Stage Polytropic Efficiency
@@ -271,9 +270,9 @@ namespace Melmedex.TurboSystem.CCDGUI
 
 						// Impeller Efficiency Buttons
 						if (radioEtaIsenImpUser.Checked) {
-                            context.Project.SetProperty(wbOperations.GetDataReference(), "ImpellerEfficiencyOption", Melmedex.TurboSystem.VistaCommonTools.VistaCCDOptionTypes.EtaImpType.CCDALG_ETA_IMP_ISEN);
+                            context.Project.SetProperty(wbOperations.GetDataReference(), "ImpellerEfficiencyOption", Melmedex.TurboSystem.VistaCommonTools.VistaCCDOptionTypes.EtaImpType.User);
 						} else {
-							context.Project.SetProperty(wbOperations.GetDataReference(), "ImpellerEfficiencyOption", Melmedex.TurboSystem.VistaCommonTools.VistaCCDOptionTypes.EtaImpType.CCDALG_ETA_STAGE);
+							context.Project.SetProperty(wbOperations.GetDataReference(), "ImpellerEfficiencyOption", Melmedex.TurboSystem.VistaCommonTools.VistaCCDOptionTypes.EtaImpType.LinkToStage);
 						}
 
 						// Impeller Isentropic Efficiency
@@ -294,9 +293,9 @@ namespace Melmedex.TurboSystem.CCDGUI
 
 						// Power Input Factor Buttons
 						if (radioPIFUser.Checked) {
-                            context.Project.SetProperty(wbOperations.GetDataReference(), "PIFOption", Melmedex.TurboSystem.VistaCommonTools.VistaCCDOptionTypes.PIFType.CCDALG_USER_PIF);
+                            context.Project.SetProperty(wbOperations.GetDataReference(), "PIFOption", Melmedex.TurboSystem.VistaCommonTools.VistaCCDOptionTypes.PIFType.User);
 						} else {
-							context.Project.SetProperty(wbOperations.GetDataReference(), "PIFOption", Melmedex.TurboSystem.VistaCommonTools.VistaCCDOptionTypes.PIFType.CCDALG_EULER_PIF);
+							context.Project.SetProperty(wbOperations.GetDataReference(), "PIFOption", Melmedex.TurboSystem.VistaCommonTools.VistaCCDOptionTypes.PIFType.Correlation);
 						}
 
 						// User Power Input Factor
@@ -315,9 +314,9 @@ namespace Melmedex.TurboSystem.CCDGUI
 
 						// Incidence Options
 						if (radioChokeUser.Checked) {
-                            context.Project.SetProperty(wbOperations.GetDataReference(), "IncidenceOption", Melmedex.TurboSystem.VistaCommonTools.VistaCCDOptionTypes.IncidenceType.CCDALG_CHOKE);
+                            context.Project.SetProperty(wbOperations.GetDataReference(), "IncidenceOption", Melmedex.TurboSystem.VistaCommonTools.VistaCCDOptionTypes.IncidenceType.choke);
 						} else {
-                            context.Project.SetProperty(wbOperations.GetDataReference(), "IncidenceOption", Melmedex.TurboSystem.VistaCommonTools.VistaCCDOptionTypes.IncidenceType.CCDALG_STALL);
+                            context.Project.SetProperty(wbOperations.GetDataReference(), "IncidenceOption", Melmedex.TurboSystem.VistaCommonTools.VistaCCDOptionTypes.IncidenceType.incidence);
 						}
 
 						// User Choke Margin
@@ -355,16 +354,16 @@ namespace Melmedex.TurboSystem.CCDGUI
 
 						// Stage Settings
 						if (radioVaneless.Checked) {
-                            context.Project.SetProperty(wbOperations.GetDataReference(), "Diffuser", Melmedex.TurboSystem.VistaCommonTools.VistaCCDOptionTypes.DiffuserType.CCDALG_VANELESS);
+                            context.Project.SetProperty(wbOperations.GetDataReference(), "Diffuser", Melmedex.TurboSystem.VistaCommonTools.VistaCCDOptionTypes.DiffuserType.Vaneless);
 						} else {
-                            context.Project.SetProperty(wbOperations.GetDataReference(), "Diffuser", Melmedex.TurboSystem.VistaCommonTools.VistaCCDOptionTypes.DiffuserType.CCDALG_VANED);
+                            context.Project.SetProperty(wbOperations.GetDataReference(), "Diffuser", Melmedex.TurboSystem.VistaCommonTools.VistaCCDOptionTypes.DiffuserType.Vaned);
 						}
 
 						// Compressor Setting
 						if (radioShrouded.Checked) {
-							context.Project.SetProperty(wbOperations.GetDataReference(), "Impeller", Melmedex.TurboSystem.VistaCommonTools.VistaCommonTypes.ImpellerType.CCDALG_CENTRIFUGAL_SHROUDED);
+							context.Project.SetProperty(wbOperations.GetDataReference(), "Impeller", Melmedex.TurboSystem.VistaCommonTools.VistaCommonTypes.ImpellerType.Shrouded);
 						} else {
-							context.Project.SetProperty(wbOperations.GetDataReference(), "Impeller", Melmedex.TurboSystem.VistaCommonTools.VistaCommonTypes.ImpellerType.CCDALG_CENTRIFUGAL_UNSHROUDED);
+							context.Project.SetProperty(wbOperations.GetDataReference(), "Impeller", Melmedex.TurboSystem.VistaCommonTools.VistaCommonTypes.ImpellerType.Unshrouded);
 						}
 					}
 
@@ -375,16 +374,16 @@ namespace Melmedex.TurboSystem.CCDGUI
 					switch (gasPropsList.SelectedIndex) {
 						// Ideal Gas
 						case 0:
-							context.Project.SetProperty(wbOperations.GetDataReference(), "GasModelOption", Melmedex.TurboSystem.VistaCommonTools.GasPropsTypes.GasModelType.PERFECT_GAS);
+							context.Project.SetProperty(wbOperations.GetDataReference(), "GasModelOption", Melmedex.TurboSystem.VistaCommonTools.GasPropsTypes.GasModelType.Ideal);
 							break;
 
 						// Fluids
 						case 1:
-							context.Project.SetProperty(wbOperations.GetDataReference(), "GasModelOption", Melmedex.TurboSystem.VistaCommonTools.GasPropsTypes.GasModelType.FUNC_OF_COMPONENT);
+							context.Project.SetProperty(wbOperations.GetDataReference(), "GasModelOption", Melmedex.TurboSystem.VistaCommonTools.GasPropsTypes.GasModelType.Real);
 							break;
 
                         default:
-                            context.Project.SetProperty(wbOperations.GetDataReference(), "GasModelOption", Melmedex.TurboSystem.VistaCommonTools.GasPropsTypes.GasModelType.PERFECT_GAS);
+                            context.Project.SetProperty(wbOperations.GetDataReference(), "GasModelOption", Melmedex.TurboSystem.VistaCommonTools.GasPropsTypes.GasModelType.Ideal);
                             break;
 					}
 					
@@ -418,15 +417,15 @@ namespace Melmedex.TurboSystem.CCDGUI
 					// Viscosity Option
 					switch (viscosityOptionList.SelectedIndex) {
 						case 0:
-                            context.Project.SetProperty(wbOperations.GetDataReference(), "ViscosityOption", Melmedex.TurboSystem.VistaCommonTools.GasPropsTypes.ViscosityType.KINEMATIC);
+                            context.Project.SetProperty(wbOperations.GetDataReference(), "ViscosityOption", Melmedex.TurboSystem.VistaCommonTools.GasPropsTypes.ViscosityType.Kinematic);
 							break;
 
 						case 1:
-                            context.Project.SetProperty(wbOperations.GetDataReference(), "ViscosityOption", Melmedex.TurboSystem.VistaCommonTools.GasPropsTypes.ViscosityType.DYNAMIC);
+                            context.Project.SetProperty(wbOperations.GetDataReference(), "ViscosityOption", Melmedex.TurboSystem.VistaCommonTools.GasPropsTypes.ViscosityType.Dynamic);
 							break;
 
 						case 2:
-                            context.Project.SetProperty(wbOperations.GetDataReference(), "ViscosityOption", Melmedex.TurboSystem.VistaCommonTools.GasPropsTypes.ViscosityType.CALC_FROM_COMPONENTS);
+                            context.Project.SetProperty(wbOperations.GetDataReference(), "ViscosityOption", Melmedex.TurboSystem.VistaCommonTools.GasPropsTypes.ViscosityType.Sutherland);
 							break;
 
 						default:
@@ -695,75 +694,75 @@ namespace Melmedex.TurboSystem.CCDGUI
 
 					// Material Properties Buttons
 					if (radioUserMaterial.Checked) {
-                        context.Project.SetProperty(wbOperations.GetDataReference(), "MaterialPropsOption", Melmedex.TurboSystem.VistaCommonTools.GasPropsTypes.MaterialPropsType.SPECIFY_RHO_SIGMA);
+                        context.Project.SetProperty(wbOperations.GetDataReference(), "MaterialPropsOption", Melmedex.TurboSystem.VistaCommonTools.GasPropsTypes.MaterialPropsType.User);
 					} else {
-                        context.Project.SetProperty(wbOperations.GetDataReference(), "MaterialPropsOption", Melmedex.TurboSystem.VistaCommonTools.GasPropsTypes.MaterialPropsType.SELECT_MATERIAL_NAME);
+                        context.Project.SetProperty(wbOperations.GetDataReference(), "MaterialPropsOption", Melmedex.TurboSystem.VistaCommonTools.GasPropsTypes.MaterialPropsType.Database);
 					}
 
 					// Material Settings
 					switch (materialList.SelectedIndex) {
 						case 0:
-							context.Project.SetProperty(wbOperations.GetDataReference(), "MaterialNameSelection", Melmedex.TurboSystem.VistaCommonTools.GasPropsTypes.MaterialNamesList.AISI_4130);
+							context.Project.SetProperty(wbOperations.GetDataReference(), "MaterialNameSelection", Melmedex.TurboSystem.VistaCommonTools.GasPropsTypes.MaterialNamesList.Air);
 							break;
 
 						case 1:
-							context.Project.SetProperty(wbOperations.GetDataReference(), "MaterialNameSelection", Melmedex.TurboSystem.VistaCommonTools.GasPropsTypes.MaterialNamesList.AISI_1010);
+							context.Project.SetProperty(wbOperations.GetDataReference(), "MaterialNameSelection", Melmedex.TurboSystem.VistaCommonTools.GasPropsTypes.MaterialNamesList.CarbonDioxide);
 							break;
 
 						case 2:
-							context.Project.SetProperty(wbOperations.GetDataReference(), "MaterialNameSelection", Melmedex.TurboSystem.VistaCommonTools.GasPropsTypes.MaterialNamesList.EN19);
+							context.Project.SetProperty(wbOperations.GetDataReference(), "MaterialNameSelection", Melmedex.TurboSystem.VistaCommonTools.GasPropsTypes.MaterialNamesList.Hydrogen);
 							break;
 
 						case 3:
-							context.Project.SetProperty(wbOperations.GetDataReference(), "MaterialNameSelection", Melmedex.TurboSystem.VistaCommonTools.GasPropsTypes.MaterialNamesList.CA6NM);
+							context.Project.SetProperty(wbOperations.GetDataReference(), "MaterialNameSelection", Melmedex.TurboSystem.VistaCommonTools.GasPropsTypes.MaterialNamesList.Methane);
 							break;
 
 						case 4:
-							context.Project.SetProperty(wbOperations.GetDataReference(), "MaterialNameSelection", Melmedex.TurboSystem.VistaCommonTools.GasPropsTypes.MaterialNamesList.EVO_15_5_PH);
+							context.Project.SetProperty(wbOperations.GetDataReference(), "MaterialNameSelection", Melmedex.TurboSystem.VistaCommonTools.GasPropsTypes.MaterialNamesList.Nitrogen);
 							break;
 
 						case 5:
-							context.Project.SetProperty(wbOperations.GetDataReference(), "MaterialNameSelection", Melmedex.TurboSystem.VistaCommonTools.GasPropsTypes.MaterialNamesList.TI_6_4);
+							context.Project.SetProperty(wbOperations.GetDataReference(), "MaterialNameSelection", Melmedex.TurboSystem.VistaCommonTools.GasPropsTypes.MaterialNamesList.Oxygen);
 							break;
 
 						case 6:
-							context.Project.SetProperty(wbOperations.GetDataReference(), "MaterialNameSelection", Melmedex.TurboSystem.VistaCommonTools.GasPropsTypes.MaterialNamesList.INCONEL_713);
+							context.Project.SetProperty(wbOperations.GetDataReference(), "MaterialNameSelection", Melmedex.TurboSystem.VistaCommonTools.GasPropsTypes.MaterialNamesList.Parahydrogen);
 							break;
 
 						case 7:
-							context.Project.SetProperty(wbOperations.GetDataReference(), "MaterialNameSelection", Melmedex.TurboSystem.VistaCommonTools.GasPropsTypes.MaterialNamesList.SUPERFORM_357);
+							context.Project.SetProperty(wbOperations.GetDataReference(), "MaterialNameSelection", Melmedex.TurboSystem.VistaCommonTools.GasPropsTypes.MaterialNamesList.Propylene);
 							break;
 
 						case 8:
-							context.Project.SetProperty(wbOperations.GetDataReference(), "MaterialNameSelection", Melmedex.TurboSystem.VistaCommonTools.GasPropsTypes.MaterialNamesList.AL_2014_T6);
+							context.Project.SetProperty(wbOperations.GetDataReference(), "MaterialNameSelection", Melmedex.TurboSystem.VistaCommonTools.GasPropsTypes.MaterialNamesList.R123);
 							break;
 
 						case 9:
-							context.Project.SetProperty(wbOperations.GetDataReference(), "MaterialNameSelection", Melmedex.TurboSystem.VistaCommonTools.GasPropsTypes.MaterialNamesList.AL_2618);
+							context.Project.SetProperty(wbOperations.GetDataReference(), "MaterialNameSelection", Melmedex.TurboSystem.VistaCommonTools.GasPropsTypes.MaterialNamesList.R125);
 							break;
 
 						case 10:
-							context.Project.SetProperty(wbOperations.GetDataReference(), "MaterialNameSelection", Melmedex.TurboSystem.VistaCommonTools.GasPropsTypes.MaterialNamesList.AL_AIR_TUFF);
+							context.Project.SetProperty(wbOperations.GetDataReference(), "MaterialNameSelection", Melmedex.TurboSystem.VistaCommonTools.GasPropsTypes.MaterialNamesList.R134a);
 							break;
 
 						case 11:
-							context.Project.SetProperty(wbOperations.GetDataReference(), "MaterialNameSelection", Melmedex.TurboSystem.VistaCommonTools.GasPropsTypes.MaterialNamesList.AL_2141_T6);
+							context.Project.SetProperty(wbOperations.GetDataReference(), "MaterialNameSelection", Melmedex.TurboSystem.VistaCommonTools.GasPropsTypes.MaterialNamesList.R141b);
 							break;
 
 						case 12:
-							context.Project.SetProperty(wbOperations.GetDataReference(), "MaterialNameSelection", Melmedex.TurboSystem.VistaCommonTools.GasPropsTypes.MaterialNamesList.AL_6061);
+							context.Project.SetProperty(wbOperations.GetDataReference(), "MaterialNameSelection", Melmedex.TurboSystem.VistaCommonTools.GasPropsTypes.MaterialNamesList.R142b);
 							break;
 
 						case 13:
-							context.Project.SetProperty(wbOperations.GetDataReference(), "MaterialNameSelection", Melmedex.TurboSystem.VistaCommonTools.GasPropsTypes.MaterialNamesList.CU_CDA_510_AT);
+							context.Project.SetProperty(wbOperations.GetDataReference(), "MaterialNameSelection", Melmedex.TurboSystem.VistaCommonTools.GasPropsTypes.MaterialNamesList.R245fa);
 							break;
 
 						case 14:
-							context.Project.SetProperty(wbOperations.GetDataReference(), "MaterialNameSelection", Melmedex.TurboSystem.VistaCommonTools.GasPropsTypes.MaterialNamesList.CU_CDA_655);
+							context.Project.SetProperty(wbOperations.GetDataReference(), "MaterialNameSelection", Melmedex.TurboSystem.VistaCommonTools.GasPropsTypes.MaterialNamesList.Water);
 							break;
 
 						default:
-							context.Project.SetProperty(wbOperations.GetDataReference(), "MaterialNameSelection", Melmedex.TurboSystem.VistaCommonTools.GasPropsTypes.MaterialNamesList.AISI_4130);
+							context.Project.SetProperty(wbOperations.GetDataReference(), "MaterialNameSelection", Melmedex.TurboSystem.VistaCommonTools.GasPropsTypes.MaterialNamesList.Air);
 							break;
 					}
 
@@ -786,21 +785,21 @@ namespace Melmedex.TurboSystem.CCDGUI
 					// Stacking Method
                     switch ((chkBetaBlade3Hub.Checked) ? (radioBladeBeta3HubTan.Checked) ? 1 : 2 : 0) {
 						case 0:
-							context.Project.SetProperty(wbOperations.GetDataReference(), "StackingOption", Melmedex.TurboSystem.VistaCommonTools.VistaCCDOptionTypes.StackingType.CCDALG_BLADE_BASIC_CONTROL);
+							context.Project.SetProperty(wbOperations.GetDataReference(), "StackingOption", Melmedex.TurboSystem.VistaCommonTools.VistaCCDOptionTypes.StackingType.Radial);
 							break;
 
 						case 1:
-							context.Project.SetProperty(wbOperations.GetDataReference(), "StackingOption", Melmedex.TurboSystem.VistaCommonTools.VistaCCDOptionTypes.StackingType.CCDALG_BLADE_TAN_CONTROL);
+							context.Project.SetProperty(wbOperations.GetDataReference(), "StackingOption", Melmedex.TurboSystem.VistaCommonTools.VistaCCDOptionTypes.StackingType.Tan);
 							break;
 
 						case 2:
-							context.Project.SetProperty(wbOperations.GetDataReference(), "StackingOption", Melmedex.TurboSystem.VistaCommonTools.VistaCCDOptionTypes.StackingType.CCDALG_BLADE_PERP_CONTROL);
+							context.Project.SetProperty(wbOperations.GetDataReference(), "StackingOption", Melmedex.TurboSystem.VistaCommonTools.VistaCCDOptionTypes.StackingType.Sin);
 							break;
 
 						default:
 							// The expression above can only produce 0, 1 or 2, so this default
 							// never runs with the current expression.
-							context.Project.SetProperty(wbOperations.GetDataReference(), "StackingOption", Melmedex.TurboSystem.VistaCommonTools.VistaCCDOptionTypes.StackingType.CCDALG_BLADE_BASIC_CONTROL);
+							context.Project.SetProperty(wbOperations.GetDataReference(), "StackingOption", Melmedex.TurboSystem.VistaCommonTools.VistaCCDOptionTypes.StackingType.Radial);
 							break;
 					}
                     // The same 0/1/2 code is stored again as a raw integer. This line must stay in
@@ -839,15 +838,15 @@ namespace Melmedex.TurboSystem.CCDGUI
 					// Inducer Shroud Diameter Option
 					switch (d3List.SelectedIndex) {
 						case 0:
-							context.Project.SetProperty(wbOperations.GetDataReference(), "ShroudDiameterOption", Melmedex.TurboSystem.VistaCommonTools.VistaCCDOptionTypes.ShroudDiameterType.CCDALG_SHROUD_DIAMETER_INTERPOLATED);
+							context.Project.SetProperty(wbOperations.GetDataReference(), "ShroudDiameterOption", Melmedex.TurboSystem.VistaCommonTools.VistaCCDOptionTypes.ShroudDiameterType.Diameter);
 							break;
 
 						case 1:
-							context.Project.SetProperty(wbOperations.GetDataReference(), "ShroudDiameterOption", Melmedex.TurboSystem.VistaCommonTools.VistaCCDOptionTypes.ShroudDiameterType.CCDALG_SHROUD_DIAMETER_INDUCER_INLET);
+							context.Project.SetProperty(wbOperations.GetDataReference(), "ShroudDiameterOption", Melmedex.TurboSystem.VistaCommonTools.VistaCCDOptionTypes.ShroudDiameterType.Angle);
 							break;
 
 						case 2:
-							context.Project.SetProperty(wbOperations.GetDataReference(), "ShroudDiameterOption", Melmedex.TurboSystem.VistaCommonTools.VistaCCDOptionTypes.ShroudDiameterType.CCDALG_SHROUD_DIAMETER_USER_INPUT);
+							context.Project.SetProperty(wbOperations.GetDataReference(), "ShroudDiameterOption", Melmedex.TurboSystem.VistaCommonTools.VistaCCDOptionTypes.ShroudDiameterType.Optimum);
 							break;
 
 						default:
@@ -978,9 +977,9 @@ namespace Melmedex.TurboSystem.CCDGUI
 
 					// Clearance Option
 					if (radioClearUser.Checked) {
-						context.Project.SetProperty(wbOperations.GetDataReference(), "ClearanceOption", Melmedex.TurboSystem.VistaCommonTools.VistaCommonTypes.ClearanceType.CCDALG_USER_CLEAR);
+						context.Project.SetProperty(wbOperations.GetDataReference(), "ClearanceOption", Melmedex.TurboSystem.VistaCommonTools.VistaCommonTypes.ClearanceType.User);
 					} else {
-						context.Project.SetProperty(wbOperations.GetDataReference(), "ClearanceOption", Melmedex.TurboSystem.VistaCommonTools.VistaCommonTypes.ClearanceType.CCDALG_RATIO_CLEAR);
+						context.Project.SetProperty(wbOperations.GetDataReference(), "ClearanceOption", Melmedex.TurboSystem.VistaCommonTools.VistaCommonTypes.ClearanceType.Ratio);
 					}
 
 					// Clearance Ratio
@@ -1017,11 +1016,11 @@ namespace Melmedex.TurboSystem.CCDGUI
 					// Vane Surface Finish
 					switch (roughList.SelectedIndex) {
 						case 0:
-							context.Project.SetProperty(wbOperations.GetDataReference(), "SurfaceFinish", Melmedex.TurboSystem.VistaCommonTools.VistaCommonTypes.RoughnessType.CCDALG_ROUGH_SMOOTH_BLADES);
+							context.Project.SetProperty(wbOperations.GetDataReference(), "SurfaceFinish", Melmedex.TurboSystem.VistaCommonTools.VistaCommonTypes.RoughnessType.Machined);
 							break;
 
 						case 1:
-							context.Project.SetProperty(wbOperations.GetDataReference(), "SurfaceFinish", Melmedex.TurboSystem.VistaCommonTools.VistaCommonTypes.RoughnessType.CCDALG_ROUGH_ROUGH_BLADES);
+							context.Project.SetProperty(wbOperations.GetDataReference(), "SurfaceFinish", Melmedex.TurboSystem.VistaCommonTools.VistaCommonTypes.RoughnessType.Cast);
 							break;
 
 						default:
@@ -1030,9 +1029,9 @@ namespace Melmedex.TurboSystem.CCDGUI
 
 					// Impeller Length Option
 					if (radioAxialLengthUser.Checked) {
-						context.Project.SetProperty(wbOperations.GetDataReference(), "ImpellerLengthOption", Melmedex.TurboSystem.VistaCommonTools.VistaCommonTypes.ImpellerLengthType.CCDALG_IMPELLER_USER_AXIAL_LENGTH);
+						context.Project.SetProperty(wbOperations.GetDataReference(), "ImpellerLengthOption", Melmedex.TurboSystem.VistaCommonTools.VistaCommonTypes.ImpellerLengthType.User);
 					} else {
-						context.Project.SetProperty(wbOperations.GetDataReference(), "ImpellerLengthOption", Melmedex.TurboSystem.VistaCommonTools.VistaCommonTypes.ImpellerLengthType.CCDALG_IMPELLER_AUTO_AXIAL_LENGTH);
+						context.Project.SetProperty(wbOperations.GetDataReference(), "ImpellerLengthOption", Melmedex.TurboSystem.VistaCommonTools.VistaCommonTypes.ImpellerLengthType.Automatic);
 					}
 
 					// User Axial Length

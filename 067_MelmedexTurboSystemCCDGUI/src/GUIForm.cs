@@ -1,12 +1,8 @@
 using System;
 using System.Windows.Forms;
-using Melmedex.Core.Graph;
 using Melmedex.Core.Commands;
-using Melmedex.Core.Data;
-using Melmedex.Core.Plugins;
 using Melmedex.Core.Units;
 using System.Xml.XPath;
-using Melmedex.Core.Util;
 using Melmedex.TurboSystem.CCDGUI;
 using Melmedex.TurboSystem.CCDInterface;
 using Melmedex.TurboSystem.VistaCommonTools;

@@ -1,5 +1,5 @@
 // Example: the host's part for a turbomachinery design tool. Usage:
-//   mono TurboSystem.exe rtd [ControlName=text ...]
+//   mono TurboSystem.exe rtd|ccd [ControlName=text ...]
 // opens the tool's form on a new design entity, types each text into the named control (a check box or
 // radio button takes true/false, a list its item index), presses Calculate and prints the result labels.
 using System;
@@ -26,8 +26,13 @@ namespace Melmedex.TurboSystem.Example
                     form = new Melmedex.TurboSystem.RTDGUI.GUIForm(design, context);
                     prefix = "lbl";
                     break;
+                case "ccd":
+                    CCDBladeDesign compressor = new CCDBladeDesign(project, "CCD");
+                    form = new Melmedex.TurboSystem.CCDGUI.GUIForm(compressor, context);
+                    prefix = "lbl";
+                    break;
                 default:
-                    Console.Error.WriteLine("usage: TurboSystem.exe rtd [Control=text ...]");
+                    Console.Error.WriteLine("usage: TurboSystem.exe rtd|ccd [Control=text ...]");
                     return 2;
             }
             form.Show();
