@@ -824,7 +824,7 @@ namespace Melmedex.TurboSystem.AFDCore
             sc90.StartInfo.UseShellExecute = false;
             sc90.StartInfo.CreateNoWindow = true;
             sc90.StartInfo.WorkingDirectory = dirname;
-            sc90.StartInfo.FileName = appPath + "\\sc90cv6_8.exe";
+            sc90.StartInfo.FileName = Path.Combine(appPath, "sc90cv6_8.exe");
             sc90.Start();
             sc90.WaitForExit();
         }

@@ -1,7 +1,8 @@
 // Example: the host's part for a turbomachinery design tool. Usage:
-//   mono TurboSystem.exe rtd|ccd [ControlName=text ...]
+//   mono TurboSystem.exe rtd|ccd [ControlName=text ...]   or   mono TurboSystem.exe afd [Property=value ...]
 // opens the tool's form on a new design entity, types each text into the named control (a check box or
 // radio button takes true/false, a list its item index), presses Calculate and prints the result labels.
+// The axial fan tool has no form: its inputs are set as properties of its design entity.
 using System;
 using System.IO;
 using System.Windows.Forms;
@@ -31,8 +32,20 @@ namespace Melmedex.TurboSystem.Example
                     form = new Melmedex.TurboSystem.CCDGUI.GUIForm(compressor, context);
                     prefix = "lbl";
                     break;
+                case "afd":
+                    // No form: the inputs are set on the design entity and its update is run, as the host does.
+                    AFDFanDesign fan = new AFDFanDesign(project, "AFD");
+                    for (int i = 1; i < args.Length; i++)
+                    {
+                        string[] pair = args[i].Split(new[] { '=' }, 2);
+                        fan.SetProperty(context, pair[0], pair[1]);
+                    }
+                    fan.UpdateBladeDesign(context, fan.GetDataReference().Container);
+                    foreach (string result in new[] { "Power", "Torque", "PressureRatio", "EtaTT", "EtaTS", "EtaTSPipe", "FlowCoefficient", "Loading" })
+                        Console.WriteLine(result + " = " + project.GetProperty(fan.GetDataReference(), result));
+                    return 0;
                 default:
-                    Console.Error.WriteLine("usage: TurboSystem.exe rtd|ccd [Control=text ...]");
+                    Console.Error.WriteLine("usage: TurboSystem.exe rtd|ccd [Control=text ...] | afd [Property=value ...]");
                     return 2;
             }
             form.Show();
