@@ -1,12 +1,12 @@
 using System.Collections.Generic;
-using Melmedex.VistaTF.DataModel.Data.Setup;
+using static Melmedex.VistaTF.DataModel.Data.Setup;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.Units;
 using Melmedex.TurboSystem.VistaCommonTools;
-using Melmedex.TurboSystem.VistaCommonTools.GasPropsTypes;
-using Melmedex.TurboSystem.VistaCommonTools.TurboSetupTypes;
-using Melmedex.TurboSystem.VistaCommonTools.VistaCommonTypes;
+using static Melmedex.TurboSystem.VistaCommonTools.GasPropsTypes;
+using static Melmedex.TurboSystem.VistaCommonTools.TurboSetupTypes;
+using static Melmedex.TurboSystem.VistaCommonTools.VistaCommonTypes;
 using Melmedex.TurboSystem.VistaGuiTools;
 using System.Windows.Forms;
 using Bussiness = Melmedex.VistaTF.DataModel.Data.Setup;
@@ -28,12 +28,14 @@ namespace Melmedex.TurboSystem.TurboSetupGUI
         /// </summary>
         private readonly bool _beta;
 
-        private readonly List<DataReference> _tffSystems;
+        private List<DataReference> _tffSystems;
+
+        private DataReference _maxIterParam;
 
         /// <summary>
         /// The outer key and each inner key are both DataReference values.
         /// </summary>
-        private readonly Dictionary<DataReference, Dictionary<DataReference, string>> _resultsNames;
+        private Dictionary<DataReference, Dictionary<DataReference, string>> _resultsNames;
 
         /// <summary>
         /// Default X chart field.
@@ -46,7 +48,7 @@ namespace Melmedex.TurboSystem.TurboSetupGUI
         private string _yFieldDefault;
 
 
-        private List<DataReference> _baseDutyPoint;
+        private DataReference _baseDutyPoint;
         private List<List<DataReference>> _operatingPts;
         /// <summary>
         /// Under each DataReference key this has the same list-of-lists shape as _operatingPts,

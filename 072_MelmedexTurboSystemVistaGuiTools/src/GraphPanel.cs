@@ -426,8 +426,11 @@ namespace Melmedex.TurboSystem.VistaGuiTools
                             g.DrawLine(blackPen, point.X - 0.5f * PointScale, point.Y - 0.5f * PointScale, point.X + 0.5f * PointScale, point.Y + 0.5f * PointScale);
                             g.DrawLine(blackPen, point.X - 0.5f * PointScale, point.Y + 0.5f * PointScale, point.X + 0.5f * PointScale, point.Y - 0.5f * PointScale);
                             break;
+                        case (GraphPoint.PointStyles.Circle):
+                            g.DrawEllipse(blackPen, point.X - 0.5f * PointScale, point.Y - 0.5f * PointScale, PointScale, PointScale);
+                            break;
                         default:
-                            // Any style value outside the three enum members aborts the whole
+                            // Any style value outside the enum members aborts the whole
                             // paint.
                             throw new ApplicationException("GraphPanel: Unrecognised point style for plotting");
                     }
@@ -797,7 +800,8 @@ namespace Melmedex.TurboSystem.VistaGuiTools
         {
             Square,
             FilledSquare,
-            Cross
+            Cross,
+            Circle
         };
     }
 
