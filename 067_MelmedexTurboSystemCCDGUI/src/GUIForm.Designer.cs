@@ -1710,6 +1710,7 @@ namespace Melmedex.TurboSystem.CCDGUI
             this.Text = "Centrifugal Compressor Designer";
             this.btnCalculate.Click += new EventHandler(this.btnCalculate_Click);
             this.btnOK.Click += new EventHandler(this.btnOK_Click);
+            this.radioSI.CheckedChanged += new EventHandler(this.radioSI_CheckedChanged);
             this.ResumeLayout(false);
             this.PerformLayout();
         }

@@ -18,7 +18,7 @@ namespace Melmedex.TurboSystem.Host
         public AFDFanDesign(Project project, string name) : base(project, name) { }
 
         /// <summary>Folder of the throughflow program.</summary>
-        public string AppPath { get; set; } = Path.GetDirectoryName(typeof(AFDFanDesign).Assembly.Location);
+        public string AppPath { get; set; } = Path.GetDirectoryName(new Uri(typeof(AFDFanDesign).Assembly.CodeBase).LocalPath);
 
         public double MassFlow { get; set; } = 10;
         public double Omega { get; set; } = 1450;

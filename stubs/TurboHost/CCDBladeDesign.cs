@@ -19,7 +19,7 @@ namespace Melmedex.TurboSystem.Host
         public CCDBladeDesign(Project project, string name) : base(project, name) { }
 
         /// <summary>The materials database, shipped beside the common tools.</summary>
-        public string MaterialsFile { get; set; } = Path.Combine(Path.GetDirectoryName(typeof(gasProps).Assembly.Location), "materials.xml");
+        public string MaterialsFile { get; set; } = Path.Combine(Path.GetDirectoryName(new System.Uri(typeof(gasProps).Assembly.CodeBase).LocalPath), "materials.xml");
 
         public bool SIunits { get; set; } = true;
         public double PressureRatio { get; set; } = 2.5;
