@@ -647,8 +647,8 @@ namespace Melmedex.TurboSystem.CCDGUI
             this.lblDLEshr.Text = "DLEshr";
             this.lblDLEshr.Size = new Size(150, 20);
             this.lblErrorMsg.Name = "lblErrorMsg";
-            this.lblErrorMsg.Text = "Error Msg";
-            this.lblErrorMsg.Size = new Size(150, 20);
+            this.lblErrorMsg.Text = "";
+            this.lblErrorMsg.Size = new Size(400, 40);
             this.lblGasConst.Name = "lblGasConst";
             this.lblGasConst.Text = "Gas Const";
             this.lblGasConst.Size = new Size(150, 20);
@@ -1153,13 +1153,13 @@ namespace Melmedex.TurboSystem.CCDGUI
             this.resultsBox.Size = new Size(964, 338);
             this.buttonsBox.Name = "buttonsBox";
             this.buttonsBox.Text = "buttons";
-            this.buttonsBox.Size = new Size(418, 90);
+            this.buttonsBox.Size = new Size(668, 104);
             this.calculationBox.Name = "calculationBox";
             this.calculationBox.Text = "calculation";
             this.calculationBox.Size = new Size(114, 58);
             this.errorBox.Name = "errorBox";
             this.errorBox.Text = "error";
-            this.errorBox.Size = new Size(272, 58);
+            this.errorBox.Size = new Size(522, 72);
             this.tabControl1.Name = "tabControl1";
             this.tabPageMain.Name = "tabPageMain";
             this.tabPageMain.Text = "Main";
@@ -1693,7 +1693,7 @@ namespace Melmedex.TurboSystem.CCDGUI
             this.calculationBox.Controls.Add(this.btnCalculate);
             this.lblErrorMsg.Location = new Point(8, 20);
             this.errorBox.Controls.Add(this.lblErrorMsg);
-            this.btnOK.Location = new Point(166, 20);
+            this.btnOK.Location = new Point(416, 20);
             this.errorBox.Controls.Add(this.btnOK);
             this.tabControl1.Controls.Add(this.tabPageMain);
             this.tabControl1.Controls.Add(this.tabPageGas);
@@ -1705,7 +1705,7 @@ namespace Melmedex.TurboSystem.CCDGUI
             this.buttonsBox.Location = new Point(8, 644);
             this.Controls.Add(this.buttonsBox);
             this.AutoScroll = true;
-            this.ClientSize = new Size(1000, 748);
+            this.ClientSize = new Size(1000, 760);
             this.Name = "GUIForm";
             this.Text = "Centrifugal Compressor Designer";
             this.btnCalculate.Click += new EventHandler(this.btnCalculate_Click);

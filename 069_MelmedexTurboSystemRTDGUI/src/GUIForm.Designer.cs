@@ -480,7 +480,7 @@ namespace Melmedex.TurboSystem.RTDGUI
             this.txtImpellerNumber.Size = new Size(100, 20);
             this.buttonsBox.Name = "buttonsBox";
             this.buttonsBox.Text = "buttons";
-            this.buttonsBox.Size = new Size(516, 90);
+            this.buttonsBox.Size = new Size(766, 104);
             this.btnCalculate.Name = "btnCalculate";
             this.btnCalculate.Text = "Calculate";
             this.btnCalculate.Size = new Size(90, 26);
@@ -1086,10 +1086,10 @@ namespace Melmedex.TurboSystem.RTDGUI
             this.calculationBox.Size = new Size(212, 58);
             this.errorBox.Name = "errorBox";
             this.errorBox.Text = "error";
-            this.errorBox.Size = new Size(272, 58);
+            this.errorBox.Size = new Size(522, 72);
             this.lblErrorMsg.Name = "lblErrorMsg";
-            this.lblErrorMsg.Text = "Error Msg";
-            this.lblErrorMsg.Size = new Size(150, 20);
+            this.lblErrorMsg.Text = "";
+            this.lblErrorMsg.Size = new Size(400, 40);
             this.btnOK.Name = "btnOK";
             this.btnOK.Text = "OK";
             this.btnOK.Size = new Size(90, 26);
@@ -1745,7 +1745,7 @@ namespace Melmedex.TurboSystem.RTDGUI
             this.calculationBox.Controls.Add(this.btnCancel);
             this.lblErrorMsg.Location = new Point(8, 20);
             this.errorBox.Controls.Add(this.lblErrorMsg);
-            this.btnOK.Location = new Point(166, 20);
+            this.btnOK.Location = new Point(416, 20);
             this.errorBox.Controls.Add(this.btnOK);
             this.MainMenu.Items.AddRange(new ToolStripItem[] { this.fileToolStripMenuItem, this.helpToolStripMenuItem });
             this.fileToolStripMenuItem.DropDownItems.AddRange(new ToolStripItem[] { this.newToolStripMenuItem, this.openToolStripMenuItem, this.saveToolStripMenuItem, this.caseToolStripMenuItem, this.summaryToolStripMenuItem, this.bladeModelerToolStripMenuItem, this.toolStripSeparator1, this.exitToolStripMenuItem });
