@@ -7,6 +7,7 @@ using Xunit;
 namespace Melmedex.Tests.P065
 {
     /// <summary>The fan throughflow as the host runs it: inputs on the design entity, then its update, which runs the throughflow program.</summary>
+    [Collection("TurboSystem")]
     public class ThroughflowTests
     {
         private static AFDFanDesign Fan(out TurboContext context)

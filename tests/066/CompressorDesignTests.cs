@@ -8,6 +8,7 @@ using Xunit;
 namespace Melmedex.Tests.P066
 {
     /// <summary>The compressor design as the designer form runs it: inputs on the design entity, then its update.</summary>
+    [Collection("TurboSystem")]
     public class CompressorDesignTests
     {
         private static CCDBladeDesign Run(System.Action<CCDBladeDesign> inputs)

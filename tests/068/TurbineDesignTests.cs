@@ -8,6 +8,7 @@ using Xunit;
 namespace Melmedex.Tests.P068
 {
     /// <summary>The turbine design as the designer form runs it: inputs on the design entity, then its update.</summary>
+    [Collection("TurboSystem")]
     public class TurbineDesignTests
     {
         private static RTDBladeDesign Design(out TurboContext context)

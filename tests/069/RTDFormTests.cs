@@ -8,6 +8,7 @@ using Xunit;
 
 namespace Melmedex.Tests.P069
 {
+    [Collection("TurboSystem")]
     public class RTDFormTests
     {
         private static T Find<T>(Form form, string name) where T : Control
@@ -28,37 +29,43 @@ namespace Melmedex.Tests.P069
         [Fact]
         public void CalculateDesignsTheTurbineFromTheEnteredDutyAndShowsItsPower()
         {
-            RTDBladeDesign design;
-            using (GUIForm form = Open(out design))
+            UiThread.Run(() =>
             {
-                Find<TextBox>(form, "txtMassFlow").Text = "0.3";
-                Find<RadioButton>(form, "radioCorrelationEff").Checked = true;
-                Find<ComboBox>(form, "etaCorrelList").SelectedIndex = 1;
-                Find<Button>(form, "btnCalculate").PerformClick();
+                RTDBladeDesign design;
+                using (GUIForm form = Open(out design))
+                {
+                    Find<TextBox>(form, "txtMassFlow").Text = "0.3";
+                    Find<RadioButton>(form, "radioCorrelationEff").Checked = true;
+                    Find<ComboBox>(form, "etaCorrelList").SelectedIndex = 1;
+                    Find<Button>(form, "btnCalculate").PerformClick();
 
-                Assert.Equal(0.3, design.MassFlow.GetConvertedValue("kg s^-1"), 6);
-                Assert.False(design.EtaUserOpt);
-                Assert.Equal(1, design.EtaCorrel);
-                double power = double.Parse(Find<Label>(form, "lblPower").Text, CultureInfo.CurrentCulture);
-                Assert.Equal(design.Power.GetConvertedValue("kW"), power, 2);
-                Assert.InRange(design.EtaStageTT, 0.5f, 1f);
-            }
+                    Assert.Equal(0.3, design.MassFlow.GetConvertedValue("kg s^-1"), 6);
+                    Assert.False(design.EtaUserOpt);
+                    Assert.Equal(1, design.EtaCorrel);
+                    double power = double.Parse(Find<Label>(form, "lblPower").Text, CultureInfo.CurrentCulture);
+                    Assert.Equal(design.Power.GetConvertedValue("kW"), power, 2);
+                    Assert.InRange(design.EtaStageTT, 0.5f, 1f);
+                }
+            });
         }
 
         [Fact]
         public void AnInvalidEntryStopsTheCalculationAndShowsTheError()
         {
-            RTDBladeDesign design;
-            using (GUIForm form = Open(out design))
+            UiThread.Run(() =>
             {
-                Find<TextBox>(form, "txtExpRatio").Text = "two";
-                Find<Button>(form, "btnCalculate").PerformClick();
+                RTDBladeDesign design;
+                using (GUIForm form = Open(out design))
+                {
+                    Find<TextBox>(form, "txtExpRatio").Text = "two";
+                    Find<Button>(form, "btnCalculate").PerformClick();
 
-                Assert.Contains("expansion ratio", Find<Label>(form, "lblErrorMsg").Text);
-                Assert.False(Find<GroupBox>(form, "calculationBox").Enabled);
-                Find<Button>(form, "btnOK").PerformClick();
-                Assert.True(Find<GroupBox>(form, "calculationBox").Enabled);
-            }
+                    Assert.Contains("expansion ratio", Find<Label>(form, "lblErrorMsg").Text);
+                    Assert.False(Find<GroupBox>(form, "calculationBox").Enabled);
+                    Find<Button>(form, "btnOK").PerformClick();
+                    Assert.True(Find<GroupBox>(form, "calculationBox").Enabled);
+                }
+            });
         }
     }
 }

@@ -6,6 +6,7 @@ using Xunit;
 
 namespace Melmedex.Tests.P071
 {
+    [Collection("TurboSystem")]
     public class GasPropsTests
     {
         private static string Materials

@@ -5,10 +5,12 @@ using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Core.Units;
 using Melmedex.TurboSystem.Host;
 using Melmedex.TurboSystem.VistaGuiTools;
+using Melmedex.Tests.P069;
 using Xunit;
 
 namespace Melmedex.Tests.P072
 {
+    [Collection("TurboSystem")]
     public class QtyInputWidgetTests
     {
         /// <summary>A form of the tool kind, which reports entry errors back to the test.</summary>
@@ -26,36 +28,39 @@ namespace Melmedex.Tests.P072
         [Fact]
         public void AnEntryIsCheckedAgainstItsLimitsInTheUnitsOnDisplayAndStoredWithThem()
         {
-            Project project = new Project(Path.GetTempPath());
-            TurboContext context = new TurboContext(project);
-            WorkbenchOperations operations = new WorkbenchOperations(project, "Tool");
-            project.SetProperty(operations.GetDataReference(), "Gap", new Quantity(20, "mm"));
-            using (ToolForm form = new ToolForm())
+            UiThread.Run(() =>
             {
-                TextBox box = new TextBox();
-                QtyInputWidget widget = new QtyInputWidget("Gap", box, context, operations, "Gap", "mm", "in", "{0:0.##}", "{0:0.###}", form, true, "10 [mm]", null, null);
-                form.AddWidgetToForm(widget);
+                Project project = new Project(Path.GetTempPath());
+                TurboContext context = new TurboContext(project);
+                WorkbenchOperations operations = new WorkbenchOperations(project, "Tool");
+                project.SetProperty(operations.GetDataReference(), "Gap", new Quantity(20, "mm"));
+                using (ToolForm form = new ToolForm())
+                {
+                    TextBox box = new TextBox();
+                    QtyInputWidget widget = new QtyInputWidget("Gap", box, context, operations, "Gap", "mm", "in", "{0:0.##}", "{0:0.###}", form, true, "10 [mm]", null, null);
+                    form.AddWidgetToForm(widget);
 
-                widget.PopulateGUI(false);
-                Assert.Equal("0.787", box.Text);
+                    widget.PopulateGUI(false);
+                    Assert.Equal("0.787", box.Text);
 
-                box.Text = "0.3";
-                widget.PopulateDataModel(false);
-                Assert.IsType<ArgumentException>(form.Error);
-                Assert.Equal(20, ((Quantity)project.GetProperty(operations.GetDataReference(), "Gap")).GetConvertedValue("mm"), 6);
+                    box.Text = "0.3";
+                    widget.PopulateDataModel(false);
+                    Assert.IsType<ArgumentException>(form.Error);
+                    Assert.Equal(20, ((Quantity)project.GetProperty(operations.GetDataReference(), "Gap")).GetConvertedValue("mm"), 6);
 
-                form.Error = null;
-                box.Text = "0.5";
-                widget.PopulateDataModel(false);
-                Assert.Null(form.Error);
-                Quantity stored = (Quantity)project.GetProperty(operations.GetDataReference(), "Gap");
-                Assert.Equal("in", stored.Unit);
-                Assert.Equal(12.7, stored.GetConvertedValue("mm"), 6);
+                    form.Error = null;
+                    box.Text = "0.5";
+                    widget.PopulateDataModel(false);
+                    Assert.Null(form.Error);
+                    Quantity stored = (Quantity)project.GetProperty(operations.GetDataReference(), "Gap");
+                    Assert.Equal("in", stored.Unit);
+                    Assert.Equal(12.7, stored.GetConvertedValue("mm"), 6);
 
-                box.Text = "wide";
-                widget.PopulateDataModel(false);
-                Assert.IsType<FormatException>(form.Error);
-            }
+                    box.Text = "wide";
+                    widget.PopulateDataModel(false);
+                    Assert.IsType<FormatException>(form.Error);
+                }
+            });
         }
     }
 }
