@@ -57,6 +57,9 @@ namespace Melmedex.TurboSystem.Example
                 FormDriver.Enter(form, pair[0], pair[1]);
             }
             FormDriver.Click(form, "btnCalculate");
+            string error = FormDriver.Find(form, "lblErrorMsg").Text;
+            if (error.Length > 0)
+                Console.WriteLine("error: " + error);
             FormDriver.PrintLabels(form, prefix, Console.Out);
             form.Close();
             return 0;
