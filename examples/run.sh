@@ -4,4 +4,16 @@ set -euo pipefail
 cd "$(dirname "$0")/.."
 dotnet build stubs/Host/Host.csproj -nologo -v q >/dev/null
 export MONO_IOMAP=all
+# The AUTODYN add-ins register their commands only where the AUTODYN program is installed: point
+# them at its stand-in, built next to Host.exe.
+export AUTODYN_DEBUG_LOCATION="${AUTODYN_DEBUG_LOCATION:-$PWD/stubs/Host/bin/Debug/autodyn.exe}"
+export MELMEDEX_SYSDIR="${MELMEDEX_SYSDIR:-linx64}"
+# The installation the add-in reads its default settings from: $AWP_ROOT/aisol/AUTODYN/$MELMEDEX_SYSDIR.
+export AWP_ROOT="${AWP_ROOT:-$PWD/stubs/Host/bin/Debug}"
+# The Fluent add-in launches FLUENT_WB_ROOT/bin/fluent: the stand-in solver's launcher, built next to Host.exe.
+export FLUENT_WB_ROOT="${FLUENT_WB_ROOT:-$PWD/stubs/Host/bin/Debug}"
+# The MELMEDEX solver program is found under AWP_ROOT<version>: point it at its stand-in.
+export AWP_ROOT182="${AWP_ROOT182:-$PWD/stubs/MelmedexSolver/bin/Debug}"
+# The AQWA add-in starts its external editor from this folder: the editor's stand-in, built with the part.
+export MELMEDEX_WB_BIN_DIR="${MELMEDEX_WB_BIN_DIR:-$PWD/stubs/AqwaEditorStandIn/bin/Debug}"
 exec mono stubs/Host/bin/Debug/Host.exe "$@"

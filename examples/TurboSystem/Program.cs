@@ -6,6 +6,8 @@
 using System;
 using System.IO;
 using System.Windows.Forms;
+using Melmedex.Core.Commands;
+using Melmedex.Core.Framework;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.TurboSystem.Host;
 
@@ -16,8 +18,9 @@ namespace Melmedex.TurboSystem.Example
         [STAThread]
         public static int Main(string[] args)
         {
-            Project project = new Project(Path.Combine(Path.GetTempPath(), "TurboSystemExample"));
-            TurboContext context = new TurboContext(project);
+            Session session = new Session();
+            Project project = session.Project;
+            IFullContext context = session.CommandManager.RootContext;
             Form form;
             string prefix;
             switch (args.Length > 0 ? args[0] : "")

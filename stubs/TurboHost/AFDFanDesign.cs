@@ -62,12 +62,12 @@ namespace Melmedex.TurboSystem.Host
             // pressure rise, Cw = dP / (rho eta U).
             float[,] rela = new float[3, 5];
             double rHub = OuterDiameter * HTROutlet / 2, rTip = OuterDiameter / 2;
-            double cax = MassFlow / (aero.Rho * Math.PI * (rTip * rTip - rHub * rHub));
+            double cax = MassFlow / (aero.Rho * System.Math.PI * (rTip * rTip - rHub * rHub));
             for (int i = 0; i < 5; i++)
             {
-                double u = Omega * 2 * Math.PI / 60 * (rHub + (rTip - rHub) * i / 4d);
+                double u = Omega * 2 * System.Math.PI / 60 * (rHub + (rTip - rHub) * i / 4d);
                 double cw = DeltaP / (aero.Rho * DesignEfficiency * u);
-                rela[IGV ? 1 : 0, i] = (float)(Math.Atan((u - cw) / cax) * 180 / Math.PI);
+                rela[IGV ? 1 : 0, i] = (float)(System.Math.Atan((u - cw) / cax) * 180 / System.Math.PI);
             }
             tf.AirRela = rela;
 

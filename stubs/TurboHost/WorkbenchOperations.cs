@@ -1,36 +1,39 @@
 // Stand-in of the host: the workbench operations a design tool's window is handed (IWorkbenchOperations),
-// done plainly over the in-memory project: the entity's properties, its parameterized properties, and a
-// parameter manager of design points holding parameter expressions. Each design entity derives from it
-// and does its own UpdateBladeDesign.
+// done plainly over the in-memory project: the entity is a data object in its own container of the project,
+// its properties read and written by the project; its parameterized properties, and a parameter manager of
+// design points holding parameter expressions. Each design entity derives from it and does its own UpdateBladeDesign.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
+using Melmedex.Core.DataModel.DataObjects;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.TurboSystem.VistaCommonTools;
 
 namespace Melmedex.TurboSystem.Host
 {
-    public class WorkbenchOperations : IWorkbenchOperations
+    public class WorkbenchOperations : DataObject, IWorkbenchOperations
     {
-        private readonly DataReference _entity;
         private readonly List<DataReference> _designPoints = new List<DataReference>();
         private readonly Dictionary<string, string> _expressions = new Dictionary<string, string>();
         private readonly Dictionary<string, string> _units = new Dictionary<string, string>();
         private int _nextDesignPoint;
 
-        public WorkbenchOperations(Project project, string name)
+        public WorkbenchOperations(Project project, string name) : base(name, NewContainer(project, name))
         {
-            Project = project;
-            _entity = new DataReference(new DataContainerReference(name), name);
-            project.Attach(_entity, this);
             Parameters = new DataReferenceSet();
             Parameterized = new HashSet<string>();
             DesignPoints = new DataReferenceSet();
         }
 
-        protected Project Project { get; }
+        /// <summary>The design entity's own container, added to the project.</summary>
+        private static DataObjectContainer NewContainer(Project project, string name)
+        {
+            DataObjectContainer container = new DataObjectContainer(name);
+            project.AddContainer(container, name, "design");
+            return container;
+        }
 
         /// <summary>Whether the last update ran on the current inputs.</summary>
         public bool UpToDate { get; protected set; }
@@ -44,8 +47,6 @@ namespace Melmedex.TurboSystem.Host
 
         public DataReferenceSet DesignPoints { get; }
 
-        public DataReference GetDataReference() { return _entity; }
-
         public virtual void UpdateBladeDesign(IFullContext context, DataContainerReference dcref) { UpToDate = true; }
 
         public void RefreshBladeDesign(IFullContext context, DataContainerReference dcref) { UpToDate = false; }
@@ -56,7 +57,7 @@ namespace Melmedex.TurboSystem.Host
 
         public void SetProperty(IFullContext context, string property, object value)
         {
-            context.Project.SetProperty(_entity, property, value);
+            context.Project.SetProperty(GetDataReference(), property, value);
             UpToDate = false;
         }
 
@@ -72,7 +73,7 @@ namespace Melmedex.TurboSystem.Host
 
         public DataContainerReference GetContainerForSystemComponent(IQueryContext context, DataReference System, string ComponentName)
         {
-            return new DataContainerReference(System.Name + "/" + ComponentName);
+            return new DataContainerReference(System.Name + "/" + ComponentName, ComponentName);
         }
 
         public DataReferenceSet GetResultsParameters(IQueryContext context, DataContainerReference ResultsContainer)
@@ -111,7 +112,7 @@ namespace Melmedex.TurboSystem.Host
 
         public DataReference CreateDesignPoint(IFullContext context, bool exported, bool retained)
         {
-            DataReference point = new DataReference(new DataContainerReference("DesignPoints"), "DP" + _nextDesignPoint++);
+            DataReference point = new DataReference(new DataContainerReference("DesignPoints", "DesignPoints"), "DP" + _nextDesignPoint, "DesignPoint", "DP" + _nextDesignPoint++);
             DesignPoints.Add(point);
             return point;
         }

@@ -1,5 +1,7 @@
 using System;
 using System.IO;
+using Melmedex.Core.Commands;
+using Melmedex.Core.Framework;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.TurboSystem.Host;
 using Xunit;
@@ -10,23 +12,24 @@ namespace Melmedex.Tests.P065
     [Collection("TurboSystem")]
     public class ThroughflowTests
     {
-        private static AFDFanDesign Fan(out TurboContext context)
+        private static AFDFanDesign Fan(out IFullContext context)
         {
-            Project project = new Project(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N")));
-            context = new TurboContext(project);
+            Session session = new Session();
+            Project project = session.Project;
+            context = session.CommandManager.RootContext;
             return new AFDFanDesign(project, "AFD");
         }
 
         [Fact]
         public void TheStageReachesItsPressureRiseAndItsFiguresOfMeritFollowFromThePlaneResults()
         {
-            TurboContext context;
+            IFullContext context;
             AFDFanDesign fan = Fan(out context);
             fan.UpdateBladeDesign(context, fan.GetDataReference().Container);
 
             Assert.InRange(fan.EtaTT, 0.8, 1.0);
             Assert.True(fan.EtaTS < fan.EtaTSPipe && fan.EtaTSPipe < fan.EtaTT);
-            Assert.Equal(fan.Power / (2 * Math.PI * 1450 / 60), fan.Torque, 3);
+            Assert.Equal(fan.Power / (2 * System.Math.PI * 1450 / 60), fan.Torque, 3);
             Assert.InRange(fan.PressureRatio, 1.005, 1.01);
             string dir = Path.Combine(context.Project.FileManager.GetUserFilesDirectoryPath(), "AFD");
             Assert.Equal(new[] { "fan.geo", "fan.con", "fan.air", "fan.out", "fan.hst", "fan.plt", "fan.aor" }, File.ReadAllLines(Path.Combine(dir, "fan.fil")));
@@ -38,7 +41,7 @@ namespace Melmedex.Tests.P065
             foreach (bool igv in new[] { false, true })
                 foreach (bool ogv in new[] { false, true })
                 {
-                    TurboContext context;
+                    IFullContext context;
                     AFDFanDesign fan = Fan(out context);
                     fan.IGV = igv;
                     fan.OGV = ogv;
@@ -51,7 +54,7 @@ namespace Melmedex.Tests.P065
         [Fact]
         public void WithoutTheThroughflowProgramTheRunFails()
         {
-            TurboContext context;
+            IFullContext context;
             AFDFanDesign fan = Fan(out context);
             fan.AppPath = Path.GetTempPath();
             Assert.ThrowsAny<Exception>(() => fan.UpdateBladeDesign(context, fan.GetDataReference().Container));

@@ -1,4 +1,6 @@
 using System.IO;
+using Melmedex.Core.Commands;
+using Melmedex.Core.Framework;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Core.Units;
 using Melmedex.TurboSystem.Host;
@@ -13,8 +15,9 @@ namespace Melmedex.Tests.P066
     {
         private static CCDBladeDesign Run(System.Action<CCDBladeDesign> inputs)
         {
-            Project project = new Project(Path.GetTempPath());
-            TurboContext context = new TurboContext(project);
+            Session session = new Session();
+            Project project = session.Project;
+            IFullContext context = session.CommandManager.RootContext;
             CCDBladeDesign design = new CCDBladeDesign(project, "CCD");
             inputs(design);
             design.UpdateBladeDesign(context, design.GetDataReference().Container);

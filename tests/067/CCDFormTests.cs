@@ -2,6 +2,8 @@ using System;
 using System.Globalization;
 using System.IO;
 using System.Windows.Forms;
+using Melmedex.Core.Commands;
+using Melmedex.Core.Framework;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.TurboSystem.CCDGUI;
 using Melmedex.TurboSystem.Host;
@@ -20,9 +22,10 @@ namespace Melmedex.Tests.P067
 
         private static GUIForm Open(out CCDBladeDesign design)
         {
-            Project project = new Project(Path.GetTempPath());
+            Session session = new Session();
+            Project project = session.Project;
             design = new CCDBladeDesign(project, "CCD");
-            GUIForm form = new GUIForm(design, new TurboContext(project));
+            GUIForm form = new GUIForm(design, session.CommandManager.RootContext);
             form.Show();
             return form;
         }

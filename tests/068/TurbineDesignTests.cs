@@ -1,5 +1,7 @@
 using System;
 using System.IO;
+using Melmedex.Core.Commands;
+using Melmedex.Core.Framework;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.TurboSystem.Host;
 using Melmedex.TurboSystem.VistaCommonTools;
@@ -11,23 +13,24 @@ namespace Melmedex.Tests.P068
     [Collection("TurboSystem")]
     public class TurbineDesignTests
     {
-        private static RTDBladeDesign Design(out TurboContext context)
+        private static RTDBladeDesign Design(out IFullContext context)
         {
-            Project project = new Project(Path.GetTempPath());
-            context = new TurboContext(project);
+            Session session = new Session();
+            Project project = session.Project;
+            context = session.CommandManager.RootContext;
             return new RTDBladeDesign(project, "RTD");
         }
 
         [Fact]
         public void TheMeanlineDesignBalancesWorkAndSizesTheRotorFromTheSpeed()
         {
-            TurboContext context;
+            IFullContext context;
             RTDBladeDesign design = Design(out context);
             design.UpdateBladeDesign(context, design.GetDataReference().Container);
 
             // Tip speed is the speed ratio of the isentropic spouting velocity, and the tip diameter follows from the speed.
             double u2 = design.U2.GetConvertedValue("m s^-1");
-            Assert.Equal(u2, Math.PI * design.D2.GetConvertedValue("m") * 90000 / 60, 0);
+            Assert.Equal(u2, System.Math.PI * design.D2.GetConvertedValue("m") * 90000 / 60, 0);
             // Power is the mass flow times the stagnation enthalpy drop.
             double dt0 = 873 - design.T03.GetConvertedValue("K");
             Assert.InRange(design.Power.GetConvertedValue("W") / (0.25 * dt0), 1050, 1200);
@@ -38,7 +41,7 @@ namespace Melmedex.Tests.P068
         [Fact]
         public void TheTwoLossModelsGiveDifferentEfficienciesFromTheirLosses()
         {
-            TurboContext context;
+            IFullContext context;
             RTDBladeDesign suhrmann = Design(out context);
             suhrmann.EtaOption = VistaRTDOptionTypes.EtaType.Correlation;
             suhrmann.CorrelationOption = VistaRTDOptionTypes.EtaCorrelType.Suhrmann;
@@ -60,7 +63,7 @@ namespace Melmedex.Tests.P068
         [Fact]
         public void AnAnnulusTooSmallForTheFlowFails()
         {
-            TurboContext context;
+            IFullContext context;
             RTDBladeDesign design = Design(out context);
             design.MassFlow = new Melmedex.Core.Units.Quantity(2, "kg s^-1");
             Assert.ThrowsAny<Exception>(() => design.UpdateBladeDesign(context, design.GetDataReference().Container));

@@ -1,6 +1,8 @@
 using System.Globalization;
 using System.IO;
 using System.Windows.Forms;
+using Melmedex.Core.Commands;
+using Melmedex.Core.Framework;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.TurboSystem.Host;
 using Melmedex.TurboSystem.RTDGUI;
@@ -18,9 +20,10 @@ namespace Melmedex.Tests.P069
 
         private static GUIForm Open(out RTDBladeDesign design)
         {
-            Project project = new Project(Path.GetTempPath());
+            Session session = new Session();
+            Project project = session.Project;
             design = new RTDBladeDesign(project, "RTD");
-            GUIForm form = new GUIForm(design, new TurboContext(project));
+            GUIForm form = new GUIForm(design, session.CommandManager.RootContext);
             form.Show();
             typeof(Form).GetMethod("OnActivated", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(form, new object[] { System.EventArgs.Empty });
             return form;

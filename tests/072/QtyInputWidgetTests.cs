@@ -1,6 +1,8 @@
 using System;
 using System.IO;
 using System.Windows.Forms;
+using Melmedex.Core.Commands;
+using Melmedex.Core.Framework;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Core.Units;
 using Melmedex.TurboSystem.Host;
@@ -30,14 +32,15 @@ namespace Melmedex.Tests.P072
         {
             UiThread.Run(() =>
             {
-                Project project = new Project(Path.GetTempPath());
-                TurboContext context = new TurboContext(project);
-                WorkbenchOperations operations = new WorkbenchOperations(project, "Tool");
-                project.SetProperty(operations.GetDataReference(), "Gap", new Quantity(20, "mm"));
+                Session session = new Session();
+                Project project = session.Project;
+                IFullContext context = session.CommandManager.RootContext;
+                CCDBladeDesign operations = new CCDBladeDesign(project, "Tool");
+                project.SetProperty(operations.GetDataReference(), "ClearUser", new Quantity(20, "mm"));
                 using (ToolForm form = new ToolForm())
                 {
                     TextBox box = new TextBox();
-                    QtyInputWidget widget = new QtyInputWidget("Gap", box, context, operations, "Gap", "mm", "in", "{0:0.##}", "{0:0.###}", form, true, "10 [mm]", null, null);
+                    QtyInputWidget widget = new QtyInputWidget("ClearUser", box, context, operations, "ClearUser", "mm", "in", "{0:0.##}", "{0:0.###}", form, true, "10 [mm]", null, null);
                     form.AddWidgetToForm(widget);
 
                     widget.PopulateGUI(false);
@@ -46,13 +49,13 @@ namespace Melmedex.Tests.P072
                     box.Text = "0.3";
                     widget.PopulateDataModel(false);
                     Assert.IsType<ArgumentException>(form.Error);
-                    Assert.Equal(20, ((Quantity)project.GetProperty(operations.GetDataReference(), "Gap")).GetConvertedValue("mm"), 6);
+                    Assert.Equal(20, ((Quantity)project.GetProperty(operations.GetDataReference(), "ClearUser")).GetConvertedValue("mm"), 6);
 
                     form.Error = null;
                     box.Text = "0.5";
                     widget.PopulateDataModel(false);
                     Assert.Null(form.Error);
-                    Quantity stored = (Quantity)project.GetProperty(operations.GetDataReference(), "Gap");
+                    Quantity stored = (Quantity)project.GetProperty(operations.GetDataReference(), "ClearUser");
                     Assert.Equal("in", stored.Unit);
                     Assert.Equal(12.7, stored.GetConvertedValue("mm"), 6);
 

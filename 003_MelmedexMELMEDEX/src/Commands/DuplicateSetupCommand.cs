@@ -2,10 +2,7 @@ using System;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.DataObjects;
-using Melmedex.MELMEDEX.Core.Commands.APDLScripting;
-using Melmedex.MELMEDEX.Core.CustomEntities;
 using Melmedex.MELMEDEX.Core.DataTransfer;
-using Melmedex.Core.DataModel.Queries;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Core.ProgressMonitoring;
 using Melmedex.ProjectSchematic;
@@ -17,9 +14,7 @@ using Melmedex.ParameterManager.Commands;
 using Melmedex.ParameterManager.Data;
 using Melmedex.ParameterManager.Queries;
 
-using Melmedex.MELMEDEX.Commands.Mechanical.DataModelNative;
 using Melmedex.Utilities;
-using Melmedex.MELMEDEX.StaticHelpers.ExtensionMethods;
 using CodeDom = System.CodeDom;
 
 namespace Melmedex.MELMEDEX.Commands
@@ -70,7 +65,7 @@ namespace Melmedex.MELMEDEX.Commands
         {
             // Call CreateSetup
             Output<DataContainerReference> outputRef1 = new Output<DataContainerReference>();
-            CreateSetupContainerCommand.InvokeAndWait(context, Name, outputRef1);
+            context.InvokeAsync(new CreateSetupContainerCommand { Name = Name, CreatedContainer = outputRef1 }).Wait();
             DataContainerReference outputRef = outputRef1.Get();
             if (outputRef1 != null)
                 CreatedContainer.Set(outputRef);

@@ -2,10 +2,9 @@ using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Core.DataSpecs;
-using Melmedex.Core.Units;
 using System.Windows;
-using Melmedex.Core.UI;
 using Melmedex.AQWA.Commands.HelperClasses;
+using Melmedex.Core.Units;
 
 namespace Melmedex.AQWA.Commands
 {
@@ -33,7 +32,7 @@ namespace Melmedex.AQWA.Commands
             DataContainerReference SetUpDataContainer = ContainerHelper.GetAQWADataContainerReferenceByContainerType("Melmedex.AQWA.CoreAddin:AqwaSetup", context, ContainerHelper.GetSystemReferenceFromAQWAContainerReference(context, Container));
 
 			// Blocks until the setup edit command returns.
-			EditSetup.InvokeAndWait(context, SetUpDataContainer);
+			EditSetupInvoker.InvokeAndWait(context, SetUpDataContainer);
 		}
 	}
 }

@@ -160,7 +160,8 @@ namespace Melmedex.AQWA.Commands
 
                 // This waits until the setup editor has been opened, before any command is sent to
                 // it.
-                EditSetup.InvokeAndWait(context, setupRef);
+                EditSetupInvoker.InvokeAndWait(context, setupRef);
+                CoreAddin._addinConMgrDic.TryGetValue(hash, out conMgr);
 
                 string strResult = conMgr._melvirenHelper.SendCommand(FilePath);
                 if (null != XMLResult)

@@ -1,7 +1,11 @@
-// Stand-in of the host framework: the context a command runs in; it may change project data.
+// Stand-in of the host framework (see README): plain working replacement, written from its callers.
+using Melmedex.Core.Framework;
+
 namespace Melmedex.Core.Commands
 {
-    public partial interface IFullContext : IQueryContext, IWriteLockContainer
+    public partial interface IFullContext : IProtectedContext
     {
+        Session Session { get; }
+        IFullContext CreateCallbackContext();
     }
 }

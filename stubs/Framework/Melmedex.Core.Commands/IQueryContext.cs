@@ -1,10 +1,15 @@
-// Stand-in of the host framework: the read-only context a query or a window is handed.
-using Melmedex.Core.DataModel.ProjectSystem;
+// Stand-in of the host framework (see README): plain working replacement, written from its callers.
+using Melmedex.Core.ProgressMonitoring;
 
 namespace Melmedex.Core.Commands
 {
-    public partial interface IQueryContext : IReadLockContainer
+    /// <summary>What a query may do: read the project and invoke commands or queries.</summary>
+    public partial interface IQueryContext : IExecutionContext, IReadLockContainer
     {
-        Project Project { get; }
+        IProgressMonitor ProgressMonitor { get; }
+        CommandAsyncResult InvokeAsync(ICommandBase command);
+        CommandAsyncResult InvokeAsync(InvokeConfiguration invokeConfiguration, ICommandBase command);
+        CommandAsyncResult InvokeAsync(IProgressMonitor progressMonitor, ICommandBase command);
+        CommandAsyncResult InvokeAsync(string name, ArgumentDictionary arguments);
     }
 }

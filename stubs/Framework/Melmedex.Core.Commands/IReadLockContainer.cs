@@ -1,11 +1,10 @@
-// Stand-in of the host framework: a context that can lock a data container for reading.
-using System;
+// Stand-in of the host framework (see README): plain working replacement, written from its callers.
 using Melmedex.Core.DataModel.ProjectSystem;
 
 namespace Melmedex.Core.Commands
 {
     public partial interface IReadLockContainer
     {
-        IDisposable ContainerReadLock(DataContainerReference container);
+        ContainerReadLock ContainerReadLock(DataContainerReference container);
     }
 }

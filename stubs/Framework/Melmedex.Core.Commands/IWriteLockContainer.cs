@@ -1,11 +1,10 @@
-// Stand-in of the host framework: a context that can lock a data container for writing.
-using System;
+// Stand-in of the host framework (see README): plain working replacement, written from its callers.
 using Melmedex.Core.DataModel.ProjectSystem;
 
 namespace Melmedex.Core.Commands
 {
     public partial interface IWriteLockContainer
     {
-        IDisposable ContainerWriteLock(DataContainerReference container);
+        ContainerWriteLock ContainerWriteLock(DataContainerReference container);
     }
 }

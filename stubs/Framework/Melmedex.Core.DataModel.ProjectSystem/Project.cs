@@ -1,69 +1,203 @@
-// Stand-in of the host framework: the open project, an in-memory store of each data entity's properties.
-// An entity object attached to a reference holds its own typed properties; they are read and written by
-// reflection, a value being converted to the property's type as the host does. Other names are kept as given.
+// Stand-in of the host framework (see README): plain working replacement, written from its callers.
 using System;
 using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Linq;
 using System.Reflection;
 using Melmedex.Core.DataModel;
+using Melmedex.Core.DataModel.DataObjects;
+using Melmedex.Core.DataSpecs;
+using Melmedex.Core.FileManagement;
+using Melmedex.Core.Framework;
+using Melmedex.ProjectSchematic.Commands;
+using Melmedex.ProjectSchematic.Data;
 
 namespace Melmedex.Core.DataModel.ProjectSystem
 {
-    public partial class Project
+    /// <summary>
+    /// The in-memory project: containers by reference, the data objects in them, and their [Spec]
+    /// members read and written by name.
+    /// </summary>
+    public partial class Project : IReadDataModel
     {
-        private readonly Dictionary<string, Dictionary<string, object>> _entities = new Dictionary<string, Dictionary<string, object>>();
-        private readonly Dictionary<string, object> _objects = new Dictionary<string, object>();
+        private readonly List<KeyValuePair<DataContainerReference, IDataContainer>> containers = new List<KeyValuePair<DataContainerReference, IDataContainer>>();
+        private readonly Dictionary<string, DataContainerReference> staticContainers = new Dictionary<string, DataContainerReference>();
+        private readonly HashSet<DataContainerReference> modified = new HashSet<DataContainerReference>();
+        private readonly HashSet<DataContainerReference> significant = new HashSet<DataContainerReference>();
+        private int nextId;
 
-        public Project(string directory)
+        public Project()
         {
-            FileManager = new ProjectFileManager(directory);
+            FileManager = new FileManager(this);
         }
 
-        public ProjectFileManager FileManager { get; }
+        /// <summary>The project's files and directories.</summary>
+        public FileManager FileManager { get; private set; }
 
-        public void Attach(DataReference entity, object entityObject)
+        public DataContainerReference AddContainer(IDataContainer container, string name, string reason)
         {
-            _objects[entity.ToString()] = entityObject;
-        }
-
-        public object GetProperty(DataReference entity, string name)
-        {
-            object value;
-            PropertyInfo typed = Typed(entity, name, out value);
-            if (typed != null)
-                return typed.GetValue(value);
-            if (!Properties(entity).TryGetValue(name, out value))
-                throw new ArgumentException("Entity " + entity + " has no property " + name);
-            return value;
-        }
-
-        public void SetProperty(DataReference entity, string name, object value)
-        {
-            object entityObject;
-            PropertyInfo typed = Typed(entity, name, out entityObject);
-            if (typed == null)
+            lock (containers)
             {
-                Properties(entity)[name] = value;
-                return;
+                DataContainerReference reference = new DataContainerReference((name ?? container.Type) + "#" + (++nextId), name);
+                container.ContainerReference = reference;
+                containers.Add(new KeyValuePair<DataContainerReference, IDataContainer>(reference, container));
+                return reference;
             }
-            Type type = typed.PropertyType;
-            if (value != null && !type.IsInstanceOfType(value))
-                value = type.IsEnum ? Enum.ToObject(type, value) : Convert.ChangeType(value, type);
-            typed.SetValue(entityObject, value);
         }
 
-        private PropertyInfo Typed(DataReference entity, string name, out object entityObject)
+        public void RemoveContainer(DataContainerReference reference)
         {
-            if (!_objects.TryGetValue(entity.ToString(), out entityObject))
-                return null;
-            return entityObject.GetType().GetProperty(name, BindingFlags.Public | BindingFlags.Instance);
+            lock (containers) containers.RemoveAll(p => p.Key.Equals(reference));
         }
 
-        private Dictionary<string, object> Properties(DataReference entity)
+        public void Clear()
         {
-            Dictionary<string, object> properties;
-            if (!_entities.TryGetValue(entity.ToString(), out properties))
-                _entities[entity.ToString()] = properties = new Dictionary<string, object>();
-            return properties;
+            lock (containers)
+            {
+                containers.Clear();
+                staticContainers.Clear();
+                modified.Clear();
+                significant.Clear();
+            }
+        }
+
+        /// <summary>The container an add-in keeps under a fixed id; the first request creates it.</summary>
+        public DataContainerReference GetStaticContainer(string id)
+        {
+            lock (containers)
+            {
+                DataContainerReference reference;
+                if (!staticContainers.TryGetValue(id, out reference))
+                {
+                    DataObjectContainer container = new DataObjectContainer(id);
+                    staticContainers[id] = reference = AddContainer(container, id, "static");
+                    // The schematic lists the session's system templates.
+                    if (id == CreateSchematicCommand.StaticID)
+                        foreach (string template in Session.Current.TemplateRepository.SystemTemplates.Keys) new TemplateEntity(template, container);
+                    OnStaticContainerCreated(id, reference);
+                }
+                return reference;
+            }
+        }
+
+        /// <summary>Marks the container's data changed, for the cells downstream of it.</summary>
+        public void SignalModified(DataContainerReference container)
+        {
+            lock (containers) modified.Add(container);
+        }
+
+        /// <summary>Marks the container's data as taken up again.</summary>
+        public void SignalRefreshed(DataContainerReference container)
+        {
+            lock (containers) modified.Remove(container);
+            DataObjectContainer objects = FindContainer(container) as DataObjectContainer;
+            if (objects != null) objects.SignalRefreshed();
+        }
+
+        public bool IsModified(DataContainerReference container)
+        {
+            lock (containers) return modified.Contains(container);
+        }
+
+        /// <summary>Marks the container as holding data the user made, which a save keeps.</summary>
+        public void SetContainsSignificantData(DataContainerReference container)
+        {
+            lock (containers) significant.Add(container);
+        }
+
+        internal IDataContainer FindContainer(DataContainerReference reference)
+        {
+            lock (containers) return containers.Where(p => p.Key.Equals(reference)).Select(p => p.Value).FirstOrDefault();
+        }
+
+        private IDataContainer Existing(DataContainerReference reference)
+        {
+            IDataContainer container = reference == null ? null : FindContainer(reference);
+            if (container == null) throw new KeyNotFoundException("The project has no container " + reference + ".");
+            return container;
+        }
+
+        public IDataContainer GetContainerObject(DataContainerReference container, string reason) { return FindContainer(container); }
+
+        public string GetContainerType(DataContainerReference container) { return Existing(container).Type; }
+
+        public IEnumerable<DataContainerReference> GetContainers()
+        {
+            lock (containers) return containers.Select(p => p.Key).ToList();
+        }
+
+        public ReadOnlyCollection<DataContainerReference> GetContainersByType(string type)
+        {
+            lock (containers) return containers.Where(p => p.Value.Type == type).Select(p => p.Key).ToList().AsReadOnly();
+        }
+
+        private IEnumerable<DataObject> Objects(DataContainerReference container)
+        {
+            DataObjectContainer objects = Existing(container) as DataObjectContainer;
+            return objects == null ? Enumerable.Empty<DataObject>() : objects.GetAllDataObjects();
+        }
+
+        public IEnumerable<DataReference> GetAllDataReferences(DataContainerReference container)
+        {
+            return Objects(container).Select(o => o.GetDataReference()).ToList();
+        }
+
+        public DataReferenceSet GetDataReferencesByType(DataContainerReference container, string type)
+        {
+            return new DataReferenceSet(Objects(container).Where(o => o.EntityType == type).Select(o => o.GetDataReference()));
+        }
+
+        /// <summary>The data object a reference points at.</summary>
+        public DataObject GetDataObject(DataReference reference)
+        {
+            if (reference == null) throw new ArgumentNullException("reference");
+            DataObject found = Objects(reference.Container).FirstOrDefault(o => o.Name == reference.Name);
+            if (found == null) throw new KeyNotFoundException("The project has no data object " + reference + ".");
+            return found;
+        }
+
+        public bool Implements<T>(DataReference reference) where T : class { return GetDataObject(reference) is T; }
+
+        public T Bind<T>(DataReference reference) where T : class
+        {
+            T bound = GetDataObject(reference) as T;
+            if (bound == null) throw new InvalidCastException(reference + " does not implement " + typeof(T).Name + ".");
+            return bound;
+        }
+
+        public TypeSpec GetTypeSpec(DataReference reference)
+        {
+            DataObject data = GetDataObject(reference);
+            return new TypeSpec(data.GetType(), data.EntityType);
+        }
+
+        private static MemberInfo SpecMember(DataObject data, string property)
+        {
+            MemberInfo member = TypeSpec.GetSpecMembers(data.GetType()).FirstOrDefault(m => m.Name == property)
+                ?? data.GetType().GetMember(property, BindingFlags.Public | BindingFlags.Instance).FirstOrDefault(m => m is FieldInfo || m is PropertyInfo);
+            if (member == null) throw new MissingMemberException(data.EntityType, property);
+            return member;
+        }
+
+        /// <summary>Reads the [Spec] member of that name.</summary>
+        public object GetProperty(DataReference reference, string property)
+        {
+            DataObject data = GetDataObject(reference);
+            DynamicDataObject dynamic = data as DynamicDataObject;
+            if (dynamic != null && dynamic.HasDynamicProperty(property)) return dynamic.GetDynamicProperty(property);
+            MemberInfo member = SpecMember(data, property);
+            return member is FieldInfo ? ((FieldInfo)member).GetValue(data) : ((PropertyInfo)member).GetValue(data, null);
+        }
+
+        /// <summary>Writes the [Spec] member of that name.</summary>
+        public void SetProperty(DataReference reference, string property, object value)
+        {
+            DataObject data = GetDataObject(reference);
+            DynamicDataObject dynamic = data as DynamicDataObject;
+            if (dynamic != null && dynamic.HasDynamicProperty(property)) { dynamic.SetDynamicProperty(property, value); return; }
+            MemberInfo member = SpecMember(data, property);
+            if (member is FieldInfo) ((FieldInfo)member).SetValue(data, SpecValue(value, ((FieldInfo)member).FieldType));
+            else ((PropertyInfo)member).SetValue(data, SpecValue(value, ((PropertyInfo)member).PropertyType), null);
         }
     }
 }

@@ -1,20 +1,33 @@
-// Stand-in of the host framework: names one data entity inside a data container.
+// Stand-in of the host framework (see README): plain working replacement, written from its callers.
+using System;
 using Melmedex.Core.DataModel.ProjectSystem;
 
 namespace Melmedex.Core.DataModel
 {
-    public partial class DataReference
+    /// <summary>Points at one data object: its container, its name there, and its entity type.</summary>
+    public partial class DataReference : IEquatable<DataReference>
     {
-        public DataReference(DataContainerReference container, string name)
+        public DataReference(DataContainerReference container, string name, string type, string baseName)
         {
             Container = container;
-            Name = name;
+            DataIdentifier = new DataIdentifier(name);
+            Type = type;
+            BaseName = baseName;
         }
 
-        public DataContainerReference Container { get; }
+        public DataContainerReference Container { get; private set; }
+        public DataIdentifier DataIdentifier { get; private set; }
+        public string Name { get { return DataIdentifier.Name; } }
+        public string BaseName { get; private set; }
+        public string Type { get; private set; }
 
-        public string Name { get; }
+        public bool Equals(DataReference other)
+        {
+            return other != null && Equals(Container, other.Container) && Name == other.Name;
+        }
 
-        public override string ToString() { return Container + "/" + Name; }
+        public override bool Equals(object obj) { return Equals(obj as DataReference); }
+        public override int GetHashCode() { return (Container == null ? 0 : Container.GetHashCode()) ^ Name.GetHashCode(); }
+        public override string ToString() { return Type + ":" + Container + "/" + Name; }
     }
 }

@@ -2,21 +2,17 @@ using Melmedex.Addins.Infrastructure;
 using Melmedex.Addins.Infrastructure.Interfaces;
 using Melmedex.Addins.Infrastructure.Migration;
 using Melmedex.AQWA.DataModel;
-using Melmedex.AQWA.DataModel.Analysis;
-using Melmedex.AQWA.DataModel.Setup;
 using Melmedex.Core.Addins;
 using Melmedex.Core.Commands;
-using Melmedex.Core.Commands.Standard;
 using Melmedex.Core.DataModel.DataObjects;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Core.FileManagement.Commands;
 using Melmedex.Core.Persistence;
 using Melmedex.Core.Persistence.Migration;
 using Melmedex.ProjectSchematic;
-using Melmedex.ProjectSchematic.Storage;
-using Melmedex.ProjectSchematic.Storage.VisualObjects;
 using Melmedex.Utilities;
 using System;
+using Melmedex.Core.Commands.Standard;
 namespace Melmedex.AQWA.Core.Migration
 {
 	/// <summary>

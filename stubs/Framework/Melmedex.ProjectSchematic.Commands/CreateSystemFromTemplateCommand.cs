@@ -1,0 +1,78 @@
+// Stand-in of the host framework (see README): plain working replacement, written from its callers.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Melmedex.Core.Addins;
+using Melmedex.Core.Commands;
+using Melmedex.Core.DataModel;
+using Melmedex.Core.DataModel.DataObjects;
+using Melmedex.Core.DataModel.ProjectSystem;
+using Melmedex.ProjectSchematic.Data;
+
+namespace Melmedex.ProjectSchematic.Commands
+{
+    /// <summary>
+    /// Creates a system from a system template (registered by a GUI add-in): one cell a component
+    /// template, each container made by the template's creating command.
+    /// </summary>
+    [Command("CreateSystemFromTemplate", Namespace = "Schematic")]
+    public partial class CreateSystemFromTemplateCommand : ICommand
+    {
+        [Parameter]
+        public string Template;
+
+        [Parameter(IsOptional = true)]
+        public string Name;
+
+        [Parameter(IsOptional = true, IsReturnValue = true)]
+        public Output<DataReference> System;
+
+        public void Execute(IFullContext context)
+        {
+            SystemTemplateRecord template;
+            if (!context.Session.TemplateRepository.SystemTemplates.TryGetValue(Template, out template))
+                throw new CommandArgumentException("No system template named '" + Template + "'.");
+            DataObjectContainer schematic = Schematic.StaticContainer(context.Project);
+            int count = schematic.GetDataObjectsByType<SystemEntity>().Count();
+            SystemEntity system = new SystemEntity(Name ?? template.DefaultSystemName ?? Template, "SYS" + (count == 0 ? "" : "-" + count), schematic);
+            system.Properties["SystemType"] = new List<string> { template.SystemType };
+            system.Properties["AnalysisType"] = new List<string>(template.Physics ?? new string[0]);
+            var made = new List<KeyValuePair<ComponentEntity, ComponentTemplateRecord>>();
+            foreach (string componentName in template.ComponentGroups.SelectMany(g => g.Value))
+            {
+                ComponentTemplateRecord component = context.Session.TemplateRepository.ComponentTemplates[componentName];
+                Output<DataContainerReference> created = new Output<DataContainerReference>();
+                ICommandBase create = (ICommandBase)Activator.CreateInstance(component.CreatingCommand);
+                SetParameter(create, "Name", componentName);
+                SetParameter(create, "CreatedContainer", created);
+                context.InvokeAsync(create).Wait();
+                system.ContainsContainers.Add(created.Get());
+                ComponentEntity cell = new ComponentEntity(componentName, created.Get(), schematic);
+                cell.System = system.GetDataReference();
+                // Each input type the cell needs comes from the nearest cell before it that gives that type.
+                foreach (RequiredInput input in (component.RequiredInputTypes ?? new RequiredInput[0][]).SelectMany(i => i))
+                {
+                    KeyValuePair<ComponentEntity, ComponentTemplateRecord> source = made.LastOrDefault(m => m.Value.OutputTypes != null && m.Value.OutputTypes.Contains(input.Type));
+                    if (source.Key != null) cell.Sources[input.Type] = new List<DataContainerReference> { source.Key.DataContainer };
+                }
+                made.Add(new KeyValuePair<ComponentEntity, ComponentTemplateRecord>(cell, component));
+            }
+            Output.SetIfNotNull(System, system.GetDataReference());
+        }
+
+        public static DataReference InvokeAndWait(IFullContext context, DataReference template, string name)
+        {
+            CreateSystemFromTemplateCommand command = new CreateSystemFromTemplateCommand { Template = template.BaseName, Name = name, System = new Output<DataReference>() };
+            context.InvokeAsync(command).Wait();
+            return command.System.Get();
+        }
+
+        /// <summary>Sets the creating command's parameter, a field or a property.</summary>
+        private static void SetParameter(ICommandBase command, string name, object value)
+        {
+            var field = command.GetType().GetField(name);
+            if (field != null) field.SetValue(command, value);
+            else command.GetType().GetProperty(name).SetValue(command, value, null);
+        }
+    }
+}
