@@ -4,7 +4,6 @@
 // radio button takes true/false, a list its item index), presses Calculate and prints the result labels.
 // The axial fan tool has no form: its inputs are set as properties of its design entity.
 using System;
-using System.IO;
 using System.Windows.Forms;
 using Melmedex.Core.Commands;
 using Melmedex.Core.Framework;
