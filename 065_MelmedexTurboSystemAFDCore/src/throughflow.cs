@@ -8,6 +8,8 @@ using System.Threading;
 
 namespace Melmedex.TurboSystem.AFDCore
 {
+    // The framework's Melmedex.Math namespace would hide System.Math here.
+    using Math = System.Math;
     /// <summary>
     /// Wraps one run of the external blade-row solver: it writes the geometry, file list and
     /// aerodynamic input files, runs the solver through its native library, then parses the plane
@@ -824,7 +826,7 @@ namespace Melmedex.TurboSystem.AFDCore
             sc90.StartInfo.UseShellExecute = false;
             sc90.StartInfo.CreateNoWindow = true;
             sc90.StartInfo.WorkingDirectory = dirname;
-            sc90.StartInfo.FileName = appPath + "\\sc90cv6_8.exe";
+            sc90.StartInfo.FileName = Path.Combine(appPath, "sc90cv6_8.exe");
             sc90.Start();
             sc90.WaitForExit();
         }

@@ -1,25 +1,10 @@
 using System;
 using System.Drawing;
-using Melmedex.Utility.Mathematics;
-using Melmedex.Utility.Numerics;
-using Melmedex.Utility.IO.Vista;
-using Melmedex.Core;
-using Melmedex.Core.CAD;
-using Melmedex.Core.Math;
-using Melmedex.Core.Misc;
-using Melmedex.Core.CFX;
-using Melmedex.Core.CFXNativeServer;
-using Melmedex.Core.Labelmap;
-using Melmedex.Core.Reports;
-using Melmedex.Core.Reports.Graphs;
-using Melmedex.Core.Variables;
-using Melmedex.Data.Common;
-using Melmedex.Core.Turbo;
-using Melmedex.Core.Turbo.Compressor;
-using Melmedex.Core.Turbo.Compressor.DefineGeom;
 
 namespace Melmedex.TurboSystem.VistaCommonTools
 {
+    // The framework's Melmedex.Math namespace would hide System.Math here.
+    using Math = System.Math;
     /// <summary>
     /// Represents a fitted Adef camber line and its properties
     /// </summary>

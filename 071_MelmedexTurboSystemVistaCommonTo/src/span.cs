@@ -2,6 +2,8 @@ using System;
 
 namespace Melmedex.TurboSystem.VistaCommonTools
 {
+    // The framework's Melmedex.Math namespace would hide System.Math here.
+    using Math = System.Math;
     /// <summary>
     /// Data structure that contains thermodynamic and kinematic fluid properties at a particular blade span.
     /// </summary>

@@ -6,6 +6,8 @@ using System.Windows.Forms;
 
 namespace Melmedex.TurboSystem.VistaGuiTools
 {
+    // The framework's Melmedex.Math namespace would hide System.Math here.
+    using Math = System.Math;
     /// <summary>
     ///   Wrapper for the graph panel, which contains the method used to draw the graph. A panel is used instead of a form
     ///   to allow easier integration of the panel into the GUI form.
@@ -426,8 +428,11 @@ namespace Melmedex.TurboSystem.VistaGuiTools
                             g.DrawLine(blackPen, point.X - 0.5f * PointScale, point.Y - 0.5f * PointScale, point.X + 0.5f * PointScale, point.Y + 0.5f * PointScale);
                             g.DrawLine(blackPen, point.X - 0.5f * PointScale, point.Y + 0.5f * PointScale, point.X + 0.5f * PointScale, point.Y - 0.5f * PointScale);
                             break;
+                        case (GraphPoint.PointStyles.Circle):
+                            g.DrawEllipse(blackPen, point.X - 0.5f * PointScale, point.Y - 0.5f * PointScale, PointScale, PointScale);
+                            break;
                         default:
-                            // Any style value outside the three enum members aborts the whole
+                            // Any style value outside the enum members aborts the whole
                             // paint.
                             throw new ApplicationException("GraphPanel: Unrecognised point style for plotting");
                     }
@@ -797,7 +802,8 @@ namespace Melmedex.TurboSystem.VistaGuiTools
         {
             Square,
             FilledSquare,
-            Cross
+            Cross,
+            Circle
         };
     }
 

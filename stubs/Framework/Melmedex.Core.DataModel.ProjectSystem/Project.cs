@@ -196,8 +196,8 @@ namespace Melmedex.Core.DataModel.ProjectSystem
             DynamicDataObject dynamic = data as DynamicDataObject;
             if (dynamic != null && dynamic.HasDynamicProperty(property)) { dynamic.SetDynamicProperty(property, value); return; }
             MemberInfo member = SpecMember(data, property);
-            if (member is FieldInfo) ((FieldInfo)member).SetValue(data, value);
-            else ((PropertyInfo)member).SetValue(data, value, null);
+            if (member is FieldInfo) ((FieldInfo)member).SetValue(data, SpecValue(value, ((FieldInfo)member).FieldType));
+            else ((PropertyInfo)member).SetValue(data, SpecValue(value, ((PropertyInfo)member).PropertyType), null);
         }
     }
 }

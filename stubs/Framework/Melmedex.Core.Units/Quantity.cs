@@ -15,12 +15,12 @@ namespace Melmedex.Core.Units
             Unit = unit;
         }
 
-        /// <summary>Parses "value unit", for example "273.15 K"; a bare number has no unit.</summary>
+        /// <summary>Parses "value unit", for example "273.15 K" or "273.15 [K]"; a bare number has no unit.</summary>
         public Quantity(string text)
         {
             string[] parts = (text ?? string.Empty).Trim().Split(new[] { ' ' }, 2);
             Value = double.Parse(parts[0], CultureInfo.InvariantCulture);
-            Unit = parts.Length > 1 ? parts[1].Trim() : string.Empty;
+            Unit = parts.Length > 1 ? parts[1].Trim().Trim('[', ']') : string.Empty;
         }
 
         public double Value { get; private set; }
