@@ -8,8 +8,6 @@ using System.Threading;
 
 namespace Melmedex.TurboSystem.AFDCore
 {
-    // The framework's Melmedex.Math namespace would hide System.Math here.
-    using Math = System.Math;
     /// <summary>
     /// Wraps one run of the external blade-row solver: it writes the geometry, file list and
     /// aerodynamic input files, runs the solver through its native library, then parses the plane

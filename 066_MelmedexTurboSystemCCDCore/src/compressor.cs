@@ -6,8 +6,6 @@ using Melmedex.Core.Locale;
 
 namespace Melmedex.TurboSystem.CCDCore
 {
-    // The framework's Melmedex.Math namespace would hide System.Math here.
-    using Math = System.Math;
     /// <summary>
     /// The main compressor calculation class.
     /// </summary>

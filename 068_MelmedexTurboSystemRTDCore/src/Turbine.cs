@@ -5,8 +5,6 @@ using System.IO;
 
 namespace Melmedex.TurboSystem.RTDCore
 {
-    // The framework's Melmedex.Math namespace would hide System.Math here.
-    using Math = System.Math;
     /// <summary>
     /// Encapsulates data for a centrifugal turbine (geometry and aerodynamics)
     /// </summary>

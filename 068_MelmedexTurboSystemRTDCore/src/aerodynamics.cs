@@ -2,8 +2,6 @@ using System;
 
 namespace Melmedex.TurboSystem.RTDCore
 {
-    // The framework's Melmedex.Math namespace would hide System.Math here.
-    using Math = System.Math;
     //aerodynamic input and output (point values without profile)
     internal class aerodynamics
     {

@@ -2,8 +2,6 @@ using System;
 
 namespace Melmedex.TurboSystem.VistaCommonTools
 {
-    // The framework's Melmedex.Math namespace would hide System.Math here.
-    using Math = System.Math;
     /// <summary>
     /// Calculates fluid properties using real gas equations of state.
     /// </summary>

@@ -3,8 +3,6 @@ using System.Drawing;
 
 namespace Melmedex.TurboSystem.VistaCommonTools
 {
-    // The framework's Melmedex.Math namespace would hide System.Math here.
-    using Math = System.Math;
     /// <summary>
     /// Represents a fitted Adef camber line and its properties
     /// </summary>

@@ -3,8 +3,6 @@ using System.Drawing;
 
 namespace Melmedex.TurboSystem.VistaCommonTools
 {
-    // The framework's Melmedex.Math namespace would hide System.Math here.
-    using Math = System.Math;
     /// <summary>
     /// Calculates the meridional length of a curve from defining points.
     /// </summary>

@@ -2,8 +2,6 @@ using System;
 
 namespace Melmedex.TurboSystem.VistaCommonTools
 {
-    // The framework's Melmedex.Math namespace would hide System.Math here.
-    using Math = System.Math;
     /// <summary>
     /// Data structure that contains thermodynamic and kinematic fluid properties at a particular blade span.
     /// </summary>

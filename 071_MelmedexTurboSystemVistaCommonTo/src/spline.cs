@@ -3,8 +3,6 @@ using System.Drawing;
 
 namespace Melmedex.TurboSystem.VistaCommonTools
 {
-    // The framework's Melmedex.Math namespace would hide System.Math here.
-    using Math = System.Math;
     /// <summary>
     /// This class manages splines.  It creates a set of spline points from a set of
     /// defining points.

@@ -6,8 +6,6 @@ using System.Windows.Forms;
 
 namespace Melmedex.TurboSystem.VistaGuiTools
 {
-    // The framework's Melmedex.Math namespace would hide System.Math here.
-    using Math = System.Math;
     /// <summary>
     ///   Wrapper for the graph panel, which contains the method used to draw the graph. A panel is used instead of a form
     ///   to allow easier integration of the panel into the GUI form.
