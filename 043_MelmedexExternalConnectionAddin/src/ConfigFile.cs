@@ -168,9 +168,10 @@ namespace Melmedex.ExternalConnectionAddin
                 XmlNode typeNode = GetRequiredAttribute(iNode, "Type");
                 switch (typeNode.Value.ToLower())
                 {
-                    // A "global" instruction keeps whatever default Type Instruction assigns; only
-                    // init and update set it here.
+                    // A "global" instruction names an executable that processing instructions of
+                    // the same name use.
                     case "global":
+                        inst.Type = Instruction.InstructionType.Global;
                         break;
                     case "init":
                         inst.Type = Instruction.InstructionType.Init;

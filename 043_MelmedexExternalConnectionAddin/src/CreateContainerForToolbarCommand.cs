@@ -1,5 +1,4 @@
 using Melmedex.Core.Commands;
-using Melmedex.Units;
 using Melmedex.Core.DataModel.DataObjects;
 
 namespace Melmedex.ExternalConnectionAddin

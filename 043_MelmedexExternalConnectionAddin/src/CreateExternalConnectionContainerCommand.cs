@@ -1,5 +1,3 @@
-using Melmedex.Core.Util;
-using Melmedex.Core.Logging;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Core.DataModel.DataObjects;

@@ -3,14 +3,12 @@ using System.Collections.Generic;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.ProjectSystem;
-using Melmedex.Core.IO;
 using Melmedex.Core.Locale;
 using Melmedex.UI;
 using Melmedex.UI.Attributes;
 using Melmedex.UI.Interfaces;
 using Melmedex.UI.Toolkit;
 using Melmedex.UI.Views;
-using Melmedex.UI.Workspaces;
 using Melmedex.Utilities;
 using Addin = Melmedex.ExternalConnectionAddin.Addin;
 using Melmedex.ProjectSchematic.View;
@@ -105,7 +103,7 @@ namespace Melmedex.ExternalConnectionAddin
 
             // Uses the first schematic coordinate label, so the container must have at least one
             // entry in the schematic coordinate map.
-            newDataView.TabText = Locale.Message.Format("Cell {0}: {1}", project_schematic_cell_label_alphabetic[0], displaytext);
+            newDataView.TabText = Message.Format("Cell {0}: {1}", project_schematic_cell_label_alphabetic[0], displaytext);
             #endregion
         }
         

@@ -4,7 +4,9 @@ using System.Linq;
 using System.Text;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
+using Melmedex.Core.DataModel.DataObjects;
 using Melmedex.Core.DataModel.ProjectSystem;
+using Melmedex.Core.DataSpecs;
 using Melmedex.Core.Persistence;
 using Melmedex.Core.Locale;
 using Melmedex.Utilities;
@@ -41,7 +43,7 @@ namespace Melmedex.ExternalConnectionAddin
 			DataContainerReference container = this.ContainerReference;
 			// The container object is fetched but not used below; the lock and property rewrites
 			// all go through the container reference.
-			DataObject containerObject = context.Project.GetContainerObject(container, Addin.ContainerKey);
+			IDataContainer containerObject = context.Project.GetContainerObject(container, Addin.ContainerKey);
 			string fileName = string.Empty;
 			using (context.CommandContext.ContainerWriteLock(container))
 			{
@@ -245,7 +247,7 @@ namespace Melmedex.ExternalConnectionAddin
     {
         public string Name;
 
-        public enum InstructionType { Init, Update};
+        public enum InstructionType { Init, Update, Global };
         public InstructionType Type;
 
         public string ExePath;

@@ -1,6 +1,7 @@
 namespace Melmedex.ExternalConnectionAddin
 {
     using Melmedex.Core.Commands;
+    using Melmedex.Core.DataModel;
     using Melmedex.Core.DataModel.ProjectSystem;
     using Melmedex.ProjectSchematic.Queries;
     using Melmedex.Utilities;

@@ -6,7 +6,6 @@ namespace Melmedex.ExternalConnectionAddin
 
 	using Melmedex.Core.DataModel;
 	using Melmedex.Core.DataModel.ProjectSystem;
-	using Melmedex.Core.DataModel.Entities;
 
 	/// <summary>External connection settings editor</summary>
 	[System.CodeDom.Compiler.GeneratedCode("Melmedex.Core.CodeGeneration", "0.0")]

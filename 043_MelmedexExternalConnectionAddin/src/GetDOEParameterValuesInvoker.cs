@@ -7,7 +7,6 @@ namespace Melmedex.ExternalConnectionAddin
 	using Melmedex.Core.Commands;
 	using Melmedex.Core.DataModel;
 	using Melmedex.Core.DataModel.ProjectSystem;
-	using Melmedex.Core.DataModel.Entities;
 
 	/// <summary>Query the values of a DOE parameter</summary>
 	[System.CodeDom.Compiler.GeneratedCode("Melmedex.Core.CodeGeneration", "0.0")]

@@ -5,7 +5,6 @@ namespace Melmedex.ExternalConnectionAddin
 	using Melmedex.Core.Commands;
 	using Melmedex.Core.DataModel;
 	using Melmedex.Core.DataModel.ProjectSystem;
-	using Melmedex.Core.DataModel.Entities;
 
 	/// <summary>Query a DataEntity for information about how to query specific nodes in the subtree under it.</summary>
 	[System.CodeDom.Compiler.GeneratedCode("Melmedex.Core.CodeGeneration", "0.0")]

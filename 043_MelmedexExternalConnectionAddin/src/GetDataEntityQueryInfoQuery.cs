@@ -1,4 +1,4 @@
-using Melmedex.Core.Data.UnitSystem;
+using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Core.ProgressMonitoring;
 using System;

@@ -5,7 +5,6 @@ namespace Melmedex.ExternalConnectionAddin
 	using Melmedex.Core.Commands;
 	using Melmedex.Core.DataModel;
 	using Melmedex.Core.DataModel.ProjectSystem;
-	using Melmedex.Core.DataModel.Entities;
 
 	/// <summary>Get a reference to the DataEntity whose type is ExternalConnectionProperties</summary>
 	[System.CodeDom.Compiler.GeneratedCode("Melmedex.Core.CodeGeneration", "0.0")]

@@ -1,7 +1,6 @@
 using System;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel.ProjectSystem;
-using Melmedex.Core.Logging;
 using Melmedex.ProjectSchematic.Queries;
 using Melmedex.Utilities;
 
@@ -12,7 +11,7 @@ namespace Melmedex.ExternalConnectionAddin
     /// per-system folder, and an empty string for the toolbar container.
     /// </summary>
     [Query("GetWorkingDirectory")]
-    public class GetWorkingDirectoryQuery : IQuery
+    public partial class GetWorkingDirectoryQuery : IQuery
     {
         [Parameter(IsOptional = true)]
         public DataContainerReference Container;

@@ -10,7 +10,6 @@ using Melmedex.UI;
 using Melmedex.UI.Attributes;
 using Melmedex.UI.Toolkit;
 using Melmedex.Core.Events;
-using Melmedex.Core.Scripting;
 using Melmedex.Core.DataModel.ProjectSystem;
 
 namespace Melmedex.ExternalConnectionAddin

@@ -7,9 +7,6 @@ using Melmedex.UI.Toolkit;
 using Melmedex.UI.Attributes;
 
 using Melmedex.Utilities;
-using Melmedex.Core.Data.Units;
-using Melmedex.Core.Data.DataStorage;
-using Melmedex.Core.Data.UnitSystem;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.UI.Standard;
 

@@ -9,7 +9,6 @@ using Melmedex.Core.FileManagement;
 using Melmedex.Core.Units;
 using Melmedex.ParameterManager.Commands;
 using Melmedex.ParameterManager.Queries;
-using Melmedex.ParameterManager.Services;
 using Melmedex.ProjectSchematic;
 using Melmedex.ProjectSchematic.Queries;
 using Melmedex.Utilities;
@@ -23,7 +22,7 @@ namespace Melmedex.ExternalConnectionAddin
     /// </summary>
     [CommandAttribute("ReadConfiguration", Exposure = ExposureLevel.Basic)]
     [DataContainerMethodForJournaling("Melmedex.ExternalConnectionAddin.Addin:ExternalConnectionContainer", "ReadConfiguration")]
-    public class ReadProcessConfigurationCommand : ICommand
+    public partial class ReadProcessConfigurationCommand : ICommand
     {
         /// <summary>
         /// Container for which the configuration is applied
@@ -112,9 +111,9 @@ namespace Melmedex.ExternalConnectionAddin
             //Execute the configuration instructions that are flagged to run on initialization
             foreach (Instruction i in configFile.InstructionList)
             {
-                // Only Configuration instructions that are flagged ExecuteOnInit run here. They
+                // Only Init instructions that are flagged ExecuteOnInit run here. They
                 // run in the order they appear in the file, before any parameter exists.
-                if (i.Type == Instruction.InstructionType.Configuration)
+                if (i.Type == Instruction.InstructionType.Init)
                 {
                     //Config Instruction
                     if (i.ExecuteOnInit)

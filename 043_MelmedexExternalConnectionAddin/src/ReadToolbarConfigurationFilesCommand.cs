@@ -10,7 +10,7 @@ namespace Melmedex.ExternalConnectionAddin
     /// and the installation directory
     /// </summary>
     [SessionCommand("ReadToolbarConfigurationFiles", Exposure = ExposureLevel.Hidden)]
-    public class ReadToolbarConfigurationFilesCommand : ICommand
+    public partial class ReadToolbarConfigurationFilesCommand : ICommand
     {
         /// <summary>
         /// Session container stores toolbar related information

@@ -9,7 +9,7 @@ namespace Melmedex.ExternalConnectionAddin
     /// Commmand to start a process
     /// </summary>
     [Command("StartProcess", Exposure = Melmedex.Core.DataSpecs.ExposureLevel.Hidden)]
-    public class StartProcessCommand : ICommand
+    public partial class StartProcessCommand : ICommand
     {
         /// <summary>
         /// Path to the file to be executed

@@ -13,7 +13,6 @@ using Melmedex.Core.FileManagement;
 using Melmedex.Core.Locale;
 using Melmedex.Core.Persistence.Migration;
 using Melmedex.Core.Persistence;
-using Melmedex.ExternalConnectionAddin.Commands;
 using Melmedex.UI;
 using Melmedex.UI.Interfaces;
 using Melmedex.Utilities;

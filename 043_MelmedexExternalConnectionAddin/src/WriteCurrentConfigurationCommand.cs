@@ -1,13 +1,9 @@
 using System.IO;
-using Melmedex.Core.Extensibility;
 using Melmedex.Core.Commands;
-using Melmedex.Core.UnitsFramework;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.UI.Toolkit;
 using Melmedex.Utilities;
-using Melmedex.Core.Units;
-using Melmedex.Core.Math;
 using Melmedex.Core.DataSpecs;
 
 namespace Melmedex.ExternalConnectionAddin

@@ -16,7 +16,7 @@ namespace Melmedex.ExternalConnectionAddin
     /// </summary>
     /// <category>Connections</category>
     [Command("WriteInputParameters", Exposure = ExposureLevel.Protected)]
-	public class WriteInputParametersCommand : ICommand
+	public partial class WriteInputParametersCommand : ICommand
 	{
         [Parameter]
         public DataContainerReference Container;

@@ -8,12 +8,12 @@ namespace Melmedex.Core.Addins
     {
         public TemplateRepository()
         {
-            ComponentTemplates = new Dictionary<string, ComponentTemplateRecord>();
-            SystemTemplates = new Dictionary<string, SystemTemplateRecord>();
+            ComponentTemplates = new TemplateRecords<ComponentTemplateRecord>();
+            SystemTemplates = new TemplateRecords<SystemTemplateRecord>();
         }
 
-        public Dictionary<string, ComponentTemplateRecord> ComponentTemplates { get; private set; }
-        public Dictionary<string, SystemTemplateRecord> SystemTemplates { get; private set; }
+        public TemplateRecords<ComponentTemplateRecord> ComponentTemplates { get; private set; }
+        public TemplateRecords<SystemTemplateRecord> SystemTemplates { get; private set; }
 
         public ComponentTemplateRecord AddComponentTemplate(string name)
         {

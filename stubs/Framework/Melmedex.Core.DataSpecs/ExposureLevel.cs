@@ -17,6 +17,14 @@ namespace Melmedex.Core.DataSpecs
         Internal,
         Private,
         Undocumented,
-        Unsafe
+        Unsafe,
+        Hidden,
+        Protected,
+        ExposedAsScripting,
+        Basic,
+        Detailed,
+        Summary,
+        Detail,
+        DebuggingUseOnly
     }
 }

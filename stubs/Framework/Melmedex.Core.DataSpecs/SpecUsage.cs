@@ -6,6 +6,10 @@ namespace Melmedex.Core.DataSpecs
         Input,
         Output,
         OutputSpec,
-        Internal
+        Internal,
+        ReadOnly,
+        Extrinsic,
+        Settable,
+        Read
     }
 }

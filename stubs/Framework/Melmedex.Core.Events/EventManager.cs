@@ -16,6 +16,7 @@ namespace Melmedex.Core.Events
         {
             if (published is StandardMessageEvent) Console.WriteLine(published);
             if (Published != null) Published(this, new EventPublishedArgs(published));
+            Notify(published);
         }
     }
 }

@@ -5,6 +5,7 @@ namespace Melmedex.Core.Persistence
     {
         Project,
         User,
-        NonUser
+        NonUser,
+        COMPONENT_SYSTEM
     }
 }

@@ -26,6 +26,19 @@ namespace Melmedex.ProjectSchematic
         Solved,
         Refreshed,
         Updated,
-        eMissing
+        eMissing,
+        Edit,
+        StaleDueToUpdate,
+        Stale,
+        RefreshedButNotAllOutputsGenerated,
+        Pending,
+        ParameterUpdatePending,
+        NeedsToBeSynced,
+        NeedsToBeRefreshed,
+        NeedsToBeFilled,
+        Modified,
+        Inactive,
+        Dirty,
+        Complete
     }
 }

@@ -9,6 +9,9 @@ namespace Melmedex.UI.Attributes
     {
         None = 0,
         WorkbenchProject = 1,
-        WorkbenchTreeSelection = 2
+        WorkbenchTreeSelection = 2,
+        InitialVisibilityOn = 4,
+        InitialEnablingOn = 8,
+        UseCallback = 16
     }
 }

@@ -9,7 +9,6 @@ using Melmedex.ExternalConnectionAddin.CustomSystems.Utilities;
 using System;
 using System.Collections.Generic;
 
-using Melmedex.Core.Services;
 using Melmedex.Utilities;
 using Melmedex.Utilities.Collections;
 

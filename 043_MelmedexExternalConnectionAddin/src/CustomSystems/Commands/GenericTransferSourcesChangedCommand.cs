@@ -13,7 +13,7 @@ namespace Melmedex.ExternalConnectionAddin.CustomSystems.Commands
 	/// have been created or modified.
 	/// </summary>
 	[Command("GenericTransferSourcesChanged")]
-	public class GenericTransferSourcesChangedCommand
+	public class GenericTransferSourcesChangedCommand : ICommand
 	{
 		/// <summary>
 		/// component's container reference.

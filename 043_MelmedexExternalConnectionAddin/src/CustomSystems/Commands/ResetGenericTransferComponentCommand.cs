@@ -5,7 +5,6 @@ using System.CodeDom.Compiler;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.ProjectSystem;
-using Melmedex.Metamodeling.Transfer;
 using Melmedex.Utilities;
 using Melmedex.ProjectSchematic;
 

@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using System.Xml.Serialization;
 
 using Melmedex.Core;
-using Melmedex.Core.UI;
-using Melmedex.Core.Automation;
 using Melmedex.ExternalConnectionAddin.CustomSystems.Commands;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;

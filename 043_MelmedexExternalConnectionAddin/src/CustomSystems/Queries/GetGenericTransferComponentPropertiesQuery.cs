@@ -2,15 +2,11 @@ using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Core.ProgressMonitoring;
-using Melmedex.Core.Utilities;
-using Melmedex.ProjectSchematic.UserActions.Configuration;
 using Melmedex.Utilities;
 using System;
 using System.Collections.Generic;
-using Melmedex.Units;
 using System.ComponentModel;
 using System.Linq;
-using Melmedex.Core.Units;
 
 namespace Melmedex.ExternalConnectionAddin.CustomSystems.Queries
 {

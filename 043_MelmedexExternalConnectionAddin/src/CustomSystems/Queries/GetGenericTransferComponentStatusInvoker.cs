@@ -5,7 +5,6 @@ namespace Melmedex.ExternalConnectionAddin.CustomSystems.Queries
 	using Melmedex.Core.Commands;
 	using Melmedex.Core.DataModel;
 	using Melmedex.Core.DataModel.ProjectSystem;
-	using Melmedex.Core.DataModel.Entities;
 
 	/// <summary>Get the state of the container</summary>
 	[System.CodeDom.Compiler.GeneratedCode("Melmedex.Core.CodeGeneration", "0.0")]

@@ -4,14 +4,10 @@ using System.Linq;
 using System.Collections.Generic;
 using System.Reflection;
 using System.Reflection.Emit;
-using Melmedex.Core.DescriptionModel;
 using Melmedex.Core.Commands;
 using Melmedex.Core.ProgressMonitoring;
-using Melmedex.Core.Helpers;
-using Melmedex.Core.Units;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.ProjectSystem;
-using Melmedex.Core.DataModel.Exceptions;
 using Melmedex.ProjectSchematic.Queries;
 using Melmedex.Utilities;
 

@@ -5,7 +5,6 @@ namespace Melmedex.ExternalConnectionAddin.CustomSystems.Queries
 	using Melmedex.Core.Commands;
 	using Melmedex.Core.DataModel;
 	using Melmedex.Core.DataModel.ProjectSystem;
-	using Melmedex.Core.DataModel.Entities;
 
 	/// <summary>Internal query to get the tracker of the upstream parameter system of the Generic Transfer component. Used by the component editor.</summary>
 	[System.CodeDom.Compiler.GeneratedCode("Melmedex.Core.CodeGeneration", "0.0")]

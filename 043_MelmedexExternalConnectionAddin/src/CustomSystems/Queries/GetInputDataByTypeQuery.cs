@@ -15,7 +15,7 @@ namespace Melmedex.ExternalConnectionAddin.CustomSystems.Queries
     /// <summary>
     ///  This query obtains the upstream-providing data based upon a specific input type.
     /// </summary>
-    public class GetInputDataByTypeQuery
+    public class GetInputDataByTypeQuery : IQuery
     {
         [Parameter()]
         /// <summary>

@@ -12,7 +12,7 @@ namespace Melmedex.ExternalConnectionAddin.CustomSystems.Queries
     /// </summary>
     [Query("GetInputDataTypeFromTemplate",
         Namespace="GenericTransfer")]
-    public class GetInputDataTypeFromTemplateQuery : IQuery
+    public partial class GetInputDataTypeFromTemplateQuery : IQuery
     {
         #region Query Arguments
         /// <summary>

@@ -177,7 +177,7 @@ namespace Melmedex.ExternalConnectionAddin.CustomSystems.Utilities
 
                                         if (! File.Exists(executionFile))
                                         {
-                                            Melmedex.Core.Session.PublishError(
+                                            Melmedex.Core.Framework.Session.PublishError(
                                                 null,
                                                 "External Connection System Registration",
                                                 "External Connection",

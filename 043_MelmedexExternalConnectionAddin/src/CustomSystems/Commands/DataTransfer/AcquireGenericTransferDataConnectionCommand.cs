@@ -4,11 +4,8 @@ using Melmedex.Core;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.ProjectSystem;
-using Melmedex.Core.ExtendedData;
 using Melmedex.Core.ProgressMonitoring;
-using Melmedex.Core.Units;
 using Melmedex.ProjectSchematic;
-using Melmedex.Units.Commands;
 using Melmedex.Utilities;
 
 using System.Collections.Generic;

@@ -5,10 +5,7 @@ using System.Xml.Serialization;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.ProgressMonitoring;
-using Melmedex.Core.Units;
-using Melmedex.Core.Utilities;
 using Melmedex.ExternalConnectionAddin.CustomSystems.Utilities;
-using Melmedex.Units.Commands;
 
 namespace Melmedex.ExternalConnectionAddin.CustomSystems.Commands.DataTransfer
 {

@@ -1,0 +1,37 @@
+// Stand-in of the host framework (see README): plain working replacement, written from its callers.
+using System.Collections.Generic;
+using System.Linq;
+using Melmedex.Core.Persistence;
+
+namespace Melmedex.Core.DataModel.DataObjects
+{
+    public partial class DataObjectContainer
+    {
+        /// <summary>A container whose type is set when the project binds it.</summary>
+        public DataObjectContainer() { }
+
+        public void AddDataObject(DataObject data) { data.Join(this, null); }
+
+        public void AddDataObject(DataObject data, string name) { data.Join(this, name); }
+
+        public IEnumerable<DataObject> GetDataObjectsByType(string entityType) { return GetAllDataObjects().Where(o => o.EntityType == entityType).ToList(); }
+
+        /// <summary>The object of that entity type and name.</summary>
+        public DataObject GetDataObject(TypeNamePair typeAndName)
+        {
+            DataObject found = GetAllDataObjects().FirstOrDefault(o => o.EntityType == typeAndName.Type && o.Name == typeAndName.Name);
+            if (found == null) throw new KeyNotFoundException("No " + typeAndName.Type + " named " + typeAndName.Name + ".");
+            return found;
+        }
+
+        public string GetTypeString() { return Type; }
+
+        public void DeleteAllDataObjects()
+        {
+            foreach (DataObject data in GetAllDataObjects()) Remove(data);
+        }
+
+        /// <summary>Called when the project is saved; the stand-in keeps its data in memory.</summary>
+        public virtual void Save(IStorageObjectWriter projectStorage, PersistenceContext context) { }
+    }
+}

@@ -1,0 +1,46 @@
+// Stand-in of the host framework (see README): plain working replacement, written from its callers.
+using System.Collections.Generic;
+using System.Linq;
+using Melmedex.Core.DataModel.DataObjects;
+using Melmedex.Core.DataSpecs;
+using Melmedex.Utilities.Collections;
+
+namespace Melmedex.Core.DataModel.ProjectSystem
+{
+    public partial class Project
+    {
+        /// <summary>The container object, fetched under an add-in's key object.</summary>
+        public IDataContainer GetContainerObject(DataContainerReference container, object key) { return FindContainer(container); }
+
+        /// <summary>True where the object has a property of that name.</summary>
+        public bool HasProperty(DataReference reference, string property)
+        {
+            DataObject data = GetDataObject(reference);
+            DynamicDataObject dynamic = data as DynamicDataObject;
+            return dynamic != null ? dynamic.HasProperty(property) : new TypeSpec(data.GetType(), data.EntityType).HasMember(property);
+        }
+    
+        /// <summary>Writes several properties of the object.</summary>
+        public void SetProperties(DataReference reference, IDictionary<string, object> values)
+        {
+            foreach (KeyValuePair<string, object> value in values) SetProperty(reference, value.Key, value.Value);
+        }
+
+        /// <summary>All properties of the object by name.</summary>
+        public ReadOnlyDictionary<string, object> GetProperties(DataReference reference)
+        {
+            DataObject data = GetDataObject(reference);
+            DynamicDataObject dynamic = data as DynamicDataObject;
+            IEnumerable<string> names = dynamic != null ? dynamic.PropertyNames : TypeSpec.GetSpecMembers(data.GetType()).Select(m => m.Name);
+            return new ReadOnlyDictionary<string, object>(names.ToDictionary(n => n, n => GetProperty(reference, n)));
+        }
+
+        public DataContainerReference AddContainer(IDataContainer container, string name, object key) { return AddContainer(container, name, "add-in key"); }
+
+        /// <summary>A container of the session, not saved with the project, under the id.</summary>
+        public DataContainerReference AddSessionContainer(string id, IDataContainer container, string name, object key)
+        {
+            return AddContainer(container, name, id);
+        }
+    }
+}

@@ -1,0 +1,10 @@
+// Stand-in of the host framework (see README): plain working replacement, written from its callers.
+using System.Collections.Generic;
+
+namespace Melmedex.Core.DataSpecs
+{
+    public partial class ListSpec<T> : DataSpec
+    {
+        public ListSpec() : base(typeof(List<T>)) { }
+    }
+}

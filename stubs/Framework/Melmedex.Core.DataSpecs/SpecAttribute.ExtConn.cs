@@ -1,0 +1,10 @@
+// Stand-in of the host framework (see README): plain working replacement, written from its callers.
+namespace Melmedex.Core.DataSpecs
+{
+    public partial class SpecAttribute
+    {
+        public string Label { get; set; }
+        public object Default { get; set; }
+        public string[] Options { get; set; }
+    }
+}

@@ -1,0 +1,9 @@
+// Stand-in of the host framework (see README): plain working replacement, written from its callers.
+namespace Melmedex.Core.Events
+{
+    /// <summary>Receives the events its filter lets through.</summary>
+    public partial interface IEventObserver
+    {
+        void Receive(IEvent eventinfo);
+    }
+}

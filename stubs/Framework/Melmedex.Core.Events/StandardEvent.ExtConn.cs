@@ -1,0 +1,8 @@
+// Stand-in of the host framework (see README): plain working replacement, written from its callers.
+namespace Melmedex.Core.Events
+{
+    public partial class StandardEvent : IEvent
+    {
+        public string Name { get; set; }
+    }
+}

@@ -1,0 +1,12 @@
+// Stand-in of the host framework (see README): plain working replacement, written from its callers.
+using Melmedex.Core.DataSpecs;
+
+namespace Melmedex.ProjectSchematic.Data
+{
+    public partial class SystemEntity
+    {
+        /// <summary>The system's name in the schematic.</summary>
+        [Spec]
+        public string DisplayText;
+    }
+}

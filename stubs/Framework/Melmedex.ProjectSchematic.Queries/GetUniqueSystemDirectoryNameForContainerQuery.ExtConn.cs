@@ -1,0 +1,11 @@
+// Stand-in of the host framework (see README): plain working replacement, written from its callers.
+using Melmedex.Core.Commands;
+using Melmedex.Core.DataModel.ProjectSystem;
+
+namespace Melmedex.ProjectSchematic.Queries
+{
+    public partial class GetUniqueSystemDirectoryNameForContainerQuery
+    {
+        public static string InvokeAndWait(DataContainerReference Container) { return InvokeAndWait(CurrentContext.AsQueryContext, Container); }
+    }
+}

@@ -1,0 +1,27 @@
+// Stand-in of the host framework (see README): plain working replacement, written from its callers.
+using System.Collections.Generic;
+using Melmedex.UI.Interfaces;
+
+namespace Melmedex.UI
+{
+    /// <summary>The context menu being shown: entries added while it shows.</summary>
+    public partial class ContextMenuManager
+    {
+        public sealed class Entity
+        {
+            public MenuEntityType Type;
+            public string Name;
+            public float Priority;
+            public IGuiOperation Operation;
+        }
+
+        public ContextMenuManager() { Entities = new List<Entity>(); }
+
+        public List<Entity> Entities { get; private set; }
+
+        public void AddDynamicEntity(MenuEntityType type, string name, bool singleton, string image, ImageLibrary library, float priority, List<string> location, IGuiOperation operation, bool visible, bool enabled)
+        {
+            if (visible) Entities.Add(new Entity { Type = type, Name = name, Priority = priority, Operation = operation });
+        }
+    }
+}

@@ -1,0 +1,17 @@
+// Stand-in of the host framework (see README): plain working replacement, written from its callers.
+using System.IO;
+
+namespace Melmedex.Utilities
+{
+    public static partial class FileSystem
+    {
+        /// <summary>Copies the directory with its files and subdirectories.</summary>
+        public static void CopyDirectory(string source, string target, bool overwrite)
+        {
+            Directory.CreateDirectory(target);
+            if (!Directory.Exists(source)) return;
+            foreach (string file in Directory.GetFiles(source)) File.Copy(file, Path.Combine(target, Path.GetFileName(file)), overwrite);
+            foreach (string directory in Directory.GetDirectories(source)) CopyDirectory(directory, Path.Combine(target, Path.GetFileName(directory)), overwrite);
+        }
+    }
+}

@@ -1,0 +1,16 @@
+// Stand-in of the host framework (see README): plain working replacement, written from its callers.
+namespace Melmedex.Utilities
+{
+    /// <summary>The result of a Try method: whether it succeeded, and what it got.</summary>
+    public partial class MethodResult<T>
+    {
+        public MethodResult(bool success, T resultObject)
+        {
+            Success = success;
+            ResultObject = resultObject;
+        }
+
+        public bool Success { get; private set; }
+        public T ResultObject { get; private set; }
+    }
+}
