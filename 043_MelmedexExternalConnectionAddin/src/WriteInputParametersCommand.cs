@@ -143,10 +143,9 @@ namespace Melmedex.ExternalConnectionAddin
                                     {
                                         if (substring[i] == ' ') // Its the end of a number value
                                         {
-                                            // Since idx only grows from zero, this test never
-                                            // holds; a space after value characters is appended to
-                                            // the builder and scanning goes on.
-                                            if (idx < 0) // choked already
+                                            // A space after value characters ends the old value;
+                                            // spaces before it are kept.
+                                            if (idx > 0) // the old value has ended
                                             {
                                                 idx = i;
                                                 break;
@@ -158,7 +157,7 @@ namespace Melmedex.ExternalConnectionAddin
                                         }
                                         else // Continuing the number value (valid characters: [0-9], minus, plus, decimal, exponent (e|e+|e-))
                                         {
-                                            idx++;
+                                            idx = i + 1;
                                         }
                                     }
                                     else // Value is of a Quantity type

@@ -34,6 +34,7 @@ namespace Melmedex.ParameterManager.Commands
         public void Execute(IFullContext context)
         {
             ParameterEntity parameter = new ParameterEntity(Description ?? PropertyName, Entity, PropertyName, IsOutput, ParameterEntity.Parameters(context.Project));
+            parameter.DisplayText = Description;
             if (Expression != null) ParameterValues.Set(context.Project, parameter, Expression);
             Output.SetIfNotNull(CreatedParameter, parameter.GetDataReference());
         }

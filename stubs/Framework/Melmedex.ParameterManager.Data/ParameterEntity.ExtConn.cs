@@ -1,0 +1,12 @@
+// Stand-in of the host framework (see README): plain working replacement, written from its callers.
+using Melmedex.Core.DataSpecs;
+
+namespace Melmedex.ParameterManager.Data
+{
+    public partial class ParameterEntity
+    {
+        /// <summary>The parameter's name as the user sees it.</summary>
+        [Spec]
+        public string DisplayText;
+    }
+}

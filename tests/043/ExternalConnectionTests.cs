@@ -1,0 +1,121 @@
+using System;
+using System.IO;
+using System.Linq;
+using Melmedex.Core.DataModel;
+using Melmedex.Core.DataModel.ProjectSystem;
+using Melmedex.ExternalConnectionAddin;
+using Melmedex.Host;
+using Melmedex.ParameterManager.Commands;
+using Melmedex.ParameterManager.Data;
+using Melmedex.ParameterManager.Queries;
+using Melmedex.Tests.Host;
+using Xunit;
+
+namespace Melmedex.Tests.P043
+{
+    /// <summary>
+    /// An external connection run through the start: a configuration file names an input file, an
+    /// output file and a shell script run by /bin/sh; the script squares the input.
+    /// </summary>
+    public class ExternalConnectionTests : IDisposable
+    {
+        private readonly string folder = Path.Combine(Path.GetTempPath(), "extconn-" + Guid.NewGuid().ToString("N"));
+        private readonly StringWriter output = new StringWriter();
+        private readonly JournalRunner runner;
+
+        public ExternalConnectionTests()
+        {
+            Directory.CreateDirectory(folder);
+            File.WriteAllText(Path.Combine(folder, "input.txt"), "title\nlength = 2.5 m\n");
+            File.WriteAllText(Path.Combine(folder, "output.txt"), "area = 0\n");
+            runner = HostRun.Start(output);
+        }
+
+        public void Dispose()
+        {
+            Directory.Delete(folder, true);
+        }
+
+        private string Write(string name, string text)
+        {
+            string path = Path.Combine(folder, name);
+            File.WriteAllText(path, text);
+            return path;
+        }
+
+        /// <summary>The configuration: Length read from input.txt, Area from output.txt, and the update instruction.</summary>
+        private string Configuration(string outputRules, string updateInstruction)
+        {
+            return Write("connection.xml",
+                "<Configuration><Instructions>" +
+                "<Instruction Type=\"Init\"><ParameterParsingRules>" +
+                "<Parameter Name=\"Length\" Type=\"Input\"><Rule Type=\"File\">" + Path.Combine(folder, "input.txt") + "</Rule><Rule Type=\"PreString\">length =</Rule></Parameter>" +
+                "<Parameter Name=\"Area\" Type=\"Output\"><Rule Type=\"File\">" + Path.Combine(folder, "output.txt") + "</Rule>" + outputRules + "</Parameter>" +
+                "</ParameterParsingRules></Instruction>" +
+                updateInstruction +
+                "</Instructions></Configuration>");
+        }
+
+        private string Script(string body)
+        {
+            return "<Instruction Type=\"Update\"><Name>Square</Name><ExePath>/bin/sh</ExePath><Args>" + Write("square.sh", body) + "</Args></Instruction>";
+        }
+
+        private const string Square = "awk '/length =/ { print \"area = \" $3 * $3 }' input.txt > output.txt\n";
+
+        private int Run(params string[] lines)
+        {
+            return runner.Run(new[] { "CreateExternalConnectionContainer Name=Connection -> ec" }.Concat(lines));
+        }
+
+        private Project Project { get { return runner.Session.Project; } }
+
+        private DataContainerReference Container
+        {
+            get { return Project.GetContainersByType("Melmedex.ExternalConnectionAddin.Addin:ExternalConnectionContainer").Single(); }
+        }
+
+        private DataReference Adapter(string name)
+        {
+            return Project.GetDataReferencesByType(Container, "ParameterAdapter").Single(a => (string)Project.GetProperty(a, "DisplayText") == name);
+        }
+
+        private string WorkingFile(string name)
+        {
+            return File.ReadAllText(Path.Combine(GetWorkingDirectoryQuery.InvokeAndWait(runner.Session.CommandManager.RootContext, Container), name));
+        }
+
+        [Fact]
+        public void ReadingTheConfigurationMakesParametersFromTheRulesAndTakesTheInputValue()
+        {
+            string configuration = Configuration("<Rule Type=\"PreString\">area =</Rule>", Script(Square));
+
+            Assert.Equal(0, Run("gui \"Read Configuration\" select=$ec file=" + configuration));
+
+            Assert.Equal(configuration, Project.GetProperty(Project.GetDataReferencesByType(Container, "ExternalConnectionProperties").Single(), "ConfigFile"));
+            Assert.Equal(2.5, Project.GetProperty(Adapter("Length"), "Value"));
+            Assert.False((bool)Project.GetProperty(Adapter("Length"), "IsOutputParameter"));
+            Assert.True((bool)Project.GetProperty(Adapter("Area"), "IsOutputParameter"));
+            DataReferenceSet parameters = GetParametersForContainerQuery.InvokeAndWait(runner.Session.CommandManager.RootContext, Container);
+            Assert.Equal(new[] { "Length", "Area" }, parameters.Select(p => Project.Bind<ParameterEntity>(p).DisplayText));
+            // The files the configuration names are copied into the system's directory.
+            Assert.Equal("area = 0\n", WorkingFile("output.txt"));
+        }
+
+        [Fact]
+        public void UpdateWritesTheInputRunsTheScriptAndReadsTheOutput()
+        {
+            Assert.Equal(0, Run("gui \"Read Configuration\" select=$ec file=" + Configuration("<Rule Type=\"PreString\">area =</Rule>", Script(Square))));
+            var context = runner.Session.CommandManager.RootContext;
+            DataReference length = GetParametersForEntityPropertyQuery.InvokeAndWait(context, Adapter("Length"), "Value").Single();
+            SetParameterInDesignPointCommand.InvokeAndWait(context, GetActiveDesignPointQuery.InvokeAndWait(context), length, "3");
+
+            Assert.Equal(0, runner.Run(new[] { "UpdateExternalConnection Container=$ec", "ExternalConnectionContainerStatus Container=$ec" }));
+
+            // Only the value after the prefix is replaced; the unit after it stays.
+            Assert.Equal("title\nlength = 3 m\n", WorkingFile("input.txt"));
+            Assert.Equal(9.0, Project.GetProperty(Adapter("Area"), "Value"));
+            Assert.Contains("State = UpToDate", output.ToString());
+        }
+    }
+}
