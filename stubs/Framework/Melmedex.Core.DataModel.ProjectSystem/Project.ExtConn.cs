@@ -37,10 +37,16 @@ namespace Melmedex.Core.DataModel.ProjectSystem
 
         public DataContainerReference AddContainer(IDataContainer container, string name, object key) { return AddContainer(container, name, "add-in key"); }
 
-        /// <summary>A container of the session, not saved with the project, under the id.</summary>
+        /// <summary>A container of the session, not saved with the project: its reference is the id (the project's containers are numbered apart).</summary>
         public DataContainerReference AddSessionContainer(string id, IDataContainer container, string name, object key)
         {
-            return AddContainer(container, name, id);
+            lock (containers)
+            {
+                DataContainerReference reference = new DataContainerReference(id, name);
+                container.ContainerReference = reference;
+                containers.Add(new KeyValuePair<DataContainerReference, IDataContainer>(reference, container));
+                return reference;
+            }
         }
     }
 }
