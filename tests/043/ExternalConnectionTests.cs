@@ -117,5 +117,52 @@ namespace Melmedex.Tests.P043
             Assert.Equal(9.0, Project.GetProperty(Adapter("Area"), "Value"));
             Assert.Contains("State = UpToDate", output.ToString());
         }
+
+        [Fact]
+        public void AParameterWithoutAPrefixRuleIsRejected()
+        {
+            string configuration = Configuration("", Script(Square));
+
+            Assert.Equal(1, Run("ReadConfiguration Container=$ec FilePath=" + configuration));
+
+            Assert.Contains("Not all the required rules for defining the parameter, Area have been defined", output.ToString());
+        }
+
+        [Fact]
+        public void OutputIsTakenFromTheStartLineAfterSkippedOccurrences()
+        {
+            string rules = "<Rule Type=\"PreString\">area =</Rule><Rule Type=\"StartLine\">2</Rule><Rule Type=\"SkipOccurrences\">2</Rule>";
+            Assert.Equal(0, Run("ReadConfiguration Container=$ec FilePath=" + Configuration(rules, Script("printf 'area = 1\\narea = 2\\nnote\\narea = 3 area = 4 area = 5\\n' > output.txt\n"))));
+
+            Assert.Equal(0, runner.Run(new[] { "UpdateExternalConnection Container=$ec" }));
+
+            Assert.Equal(4.0, Project.GetProperty(Adapter("Area"), "Value"));
+        }
+
+        [Fact]
+        public void AProgramThatExitsWithAnErrorFailsTheUpdate()
+        {
+            Assert.Equal(0, Run("ReadConfiguration Container=$ec FilePath=" + Configuration("<Rule Type=\"PreString\">area =</Rule>", Script("echo no licence for the solver >&2\nexit 3\n"))));
+
+            Assert.Equal(1, runner.Run(new[] { "UpdateExternalConnection Container=$ec" }));
+
+            Assert.Contains("Execution of application /bin/sh exited with an error", output.ToString());
+            Assert.Contains("no licence for the solver", output.ToString());
+            Assert.Equal(0.0, Project.GetProperty(Adapter("Area"), "Value"));
+        }
+
+        [Fact]
+        public void AScriptWhoseErrorFileHoldsTheMarkerFailsWithThoseLines()
+        {
+            string errors = Write("errors.txt", "");
+            string script = Write("solve.py", "from System.IO import File\nFile.WriteAllText(r'" + errors + "', 'ERROR: mesh failed\\nsolver started\\n')\n");
+            string update = "<Instruction Type=\"Update\"><Name>Solve</Name><Script>" + script + "</Script><ErrorFile>" + errors + "</ErrorFile><CheckOnError>ERROR:</CheckOnError></Instruction>";
+            Assert.Equal(0, Run("ReadConfiguration Container=$ec FilePath=" + Configuration("<Rule Type=\"PreString\">area =</Rule>", update)));
+
+            Assert.Equal(1, runner.Run(new[] { "UpdateExternalConnection Container=$ec" }));
+
+            Assert.Contains("UserReadableFailureException:  mesh failed", output.ToString());
+            Assert.DoesNotContain("solver started", output.ToString());
+        }
     }
 }
