@@ -334,7 +334,7 @@ namespace Melmedex.ExternalConnectionAddin
             compilerParams.GenerateInMemory = true;
 
             CompilerResults results = provider.CompileAssemblyFromDom(compilerParams, compileUnit);
-            if (results.Errors.Count > 0)
+            if (results.Errors.HasErrors)
             {
                 
                 // Compiler line numbers refer to the whole generated file, so the offset of the

@@ -164,5 +164,32 @@ namespace Melmedex.Tests.P043
             Assert.Contains("UserReadableFailureException:  mesh failed", output.ToString());
             Assert.DoesNotContain("solver started", output.ToString());
         }
+
+        [Fact]
+        public void TheUsersToolbarOperationsAreBuiltAtLoadAndRunTheirCodeOrScript()
+        {
+            string customization = Path.Combine(folder, "ExternalConnection", "Customization");
+            Directory.CreateDirectory(Path.Combine(customization, "Scripts"));
+            string stamps = Path.Combine(folder, "stamps.txt");
+            File.WriteAllText(Path.Combine(customization, "Scripts", "stamp.py"), "from System.IO import File\nFile.AppendAllText(r'" + stamps + "', 'python in ' + container + ';')\n");
+            File.WriteAllText(Path.Combine(customization, "CustomToolBarConfiguration.xml"),
+                "<Configuration><GuiOperations>" +
+                "<GuiOperation Name=\"Stamp Code\" Type=\"ToolbarButton\" SourceType=\"CSharp\">System.IO.File.AppendAllText(@\"" + stamps + "\", \"csharp;\");</GuiOperation>" +
+                "<GuiOperation Name=\"Stamp Script\" Type=\"ToolbarButton\" ScriptFile=\"stamp.py\" />" +
+                "</GuiOperations></Configuration>");
+            Environment.SetEnvironmentVariable("MELMEDEX_USER_DATA", folder);
+            try
+            {
+                JournalRunner customized = HostRun.Start(output);
+
+                Assert.Equal(0, customized.Run(new[] { "gui \"Stamp Code\"", "gui \"Stamp Script\"" }));
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("MELMEDEX_USER_DATA", null);
+            }
+
+            Assert.Equal("csharp;python in toolbarContainer;", File.ReadAllText(stamps));
+        }
     }
 }

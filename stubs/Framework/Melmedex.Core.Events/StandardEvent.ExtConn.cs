@@ -3,6 +3,13 @@ namespace Melmedex.Core.Events
 {
     public partial class StandardEvent : IEvent
     {
-        public string Name { get; set; }
+        private string name;
+
+        /// <summary>The event's name; by default its class name.</summary>
+        public string Name
+        {
+            get { return name ?? GetType().Name; }
+            set { name = value; }
+        }
     }
 }
