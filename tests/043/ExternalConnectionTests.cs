@@ -1,8 +1,11 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using Melmedex.Core.DataModel;
+using Melmedex.Core.DataModel.DataObjects;
 using Melmedex.Core.DataModel.ProjectSystem;
+using Melmedex.Core.DataSpecs;
 using Melmedex.ExternalConnectionAddin;
 using Melmedex.Host;
 using Melmedex.ParameterManager.Commands;
@@ -190,6 +193,22 @@ namespace Melmedex.Tests.P043
             }
 
             Assert.Equal("csharp;python in toolbarContainer;", File.ReadAllText(stamps));
+        }
+
+        [Fact]
+        public void TheDesignOfExperimentsValuesOfAParameterAreFoundInTheEvaluationContainers()
+        {
+            Assert.Equal(0, Run("ReadConfiguration Container=$ec FilePath=" + Configuration("<Rule Type=\"PreString\">area =</Rule>", Script(Square))));
+            // The design of experiments keeps its design points in an evaluation container, one
+            // object a parameter, named after the parameter.
+            DataObjectContainer evaluation = new DataObjectContainer("DesignExploration:Evaluate");
+            Project.AddContainer(evaluation, "Evaluate", "test");
+            DataEntitySpec points = new DataEntitySpec("DesignPoints");
+            points.AddMember("VariableData", new ListSpec<double>());
+            new DynamicDataObject(points, "DesignPointsParallel_Area", evaluation).SetProperty("VariableData", new List<double> { 1, 4 });
+            new DynamicDataObject(points, "DesignPointsParallel_Length", evaluation).SetProperty("VariableData", new List<double> { 1.5, 2.5 });
+
+            Assert.Equal(new[] { "1.5", "2.5" }, GetDOEParameterValuesInvoker.InvokeAndWait(runner.Session.CommandManager.RootContext, Adapter("Length")));
         }
     }
 }
