@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.DataObjects;
 using Melmedex.Core.DataModel.ProjectSystem;
@@ -24,7 +25,7 @@ namespace Melmedex.Tests.P043
     {
         private readonly string folder = Path.Combine(Path.GetTempPath(), "extconn-" + Guid.NewGuid().ToString("N"));
         private readonly StringWriter output = new StringWriter();
-        private readonly JournalRunner runner;
+        private JournalRunner runner;
 
         public ExternalConnectionTests()
         {
@@ -209,6 +210,39 @@ namespace Melmedex.Tests.P043
             new DynamicDataObject(points, "DesignPointsParallel_Length", evaluation).SetProperty("VariableData", new List<double> { 1.5, 2.5 });
 
             Assert.Equal(new[] { "1.5", "2.5" }, GetDOEParameterValuesInvoker.InvokeAndWait(runner.Session.CommandManager.RootContext, Adapter("Length")));
+        }
+
+        [Fact]
+        public void ACustomSystemOfTheUsersDefinitionsIsCreatedAndUpdatedAsAConnection()
+        {
+            string definitions = Path.Combine(folder, "ExternalConnection", "SystemDefinitions", "Square");
+            Directory.CreateDirectory(definitions);
+            File.WriteAllText(Path.Combine(definitions, "square.xml"),
+                "<System name=\"Square\" displayText=\"Square\" abbreviation=\"SQ\" toolboxGroup=\"Custom\"><Components>" +
+                "<Component name=\"Squarer\" displayText=\"Squarer\"><Outputs><Output>SquareResult</Output></Outputs></Component>" +
+                "</Components></System>");
+            Environment.SetEnvironmentVariable("MELMEDEX_USER_DATA", folder);
+            try
+            {
+                runner = HostRun.Start(output);
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("MELMEDEX_USER_DATA", null);
+            }
+            Assert.Equal(0, runner.Run(new[] { "Schematic.CreateSystemFromTemplate Template=SquareTemplate -> square" }));
+            var context = runner.Session.CommandManager.RootContext;
+            // As the cell's "Read Configuration" does.
+            ReadProcessConfigurationCommand.InvokeAndWait(context, Container, Configuration("<Rule Type=\"PreString\">area =</Rule>", Script(Square)));
+            ReadParameterValuesCommand.InvokeAndWait(context, Container, "input");
+            var arguments = new ArgumentDictionary { { "Container", Container } };
+
+            context.InvokeAsync("UpdateGenericTransferComponent", arguments).Wait();
+
+            Assert.Equal(6.25, Project.GetProperty(Adapter("Area"), "Value"));
+            var outputs = new Output<DataReferenceSet>();
+            context.InvokeAsync("GetGenericTransferComponentOutputObjects", new ArgumentDictionary { { "Container", Container }, { "Entities", outputs } }).Wait();
+            Assert.Equal(new[] { "SquareResult" }, outputs.Get().Select(r => r.Type));
         }
     }
 }

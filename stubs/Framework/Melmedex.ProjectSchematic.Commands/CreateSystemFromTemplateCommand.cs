@@ -44,10 +44,13 @@ namespace Melmedex.ProjectSchematic.Commands
                 ICommandBase create = (ICommandBase)Activator.CreateInstance(component.CreatingCommand);
                 component.CreatingCommand.GetField("Name").SetValue(create, componentName);
                 component.CreatingCommand.GetField("CreatedContainer").SetValue(create, created);
+                DataReference componentTemplate = ComponentTemplateEntity.For(schematic, component).GetDataReference();
+                if (component.CreatingCommand.GetField("FromTemplate") != null) component.CreatingCommand.GetField("FromTemplate").SetValue(create, componentTemplate);
                 context.InvokeAsync(create).Wait();
                 system.ContainsContainers.Add(created.Get());
                 ComponentEntity cell = new ComponentEntity(componentName, created.Get(), schematic);
                 cell.System = system.GetDataReference();
+                cell.Template = componentTemplate;
             }
             Output.SetIfNotNull(System, system.GetDataReference());
         }

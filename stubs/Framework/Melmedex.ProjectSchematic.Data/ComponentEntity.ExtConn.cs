@@ -1,4 +1,5 @@
 // Stand-in of the host framework (see README): plain working replacement, written from its callers.
+using Melmedex.Core.DataModel;
 using Melmedex.Core.DataSpecs;
 
 namespace Melmedex.ProjectSchematic.Data
@@ -8,5 +9,9 @@ namespace Melmedex.ProjectSchematic.Data
         /// <summary>The cell's text in the schematic.</summary>
         [Spec]
         public string DisplayText;
+
+        /// <summary>The component template the cell was made from.</summary>
+        [Spec]
+        public DataReference Template;
     }
 }
