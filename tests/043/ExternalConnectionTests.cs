@@ -244,5 +244,24 @@ namespace Melmedex.Tests.P043
             context.InvokeAsync("GetGenericTransferComponentOutputObjects", new ArgumentDictionary { { "Container", Container }, { "Entities", outputs } }).Wait();
             Assert.Equal(new[] { "SquareResult" }, outputs.Get().Select(r => r.Type));
         }
+
+        [Fact]
+        public void TheConfigurationsOperationsShowOnTheCellsContextMenuAndRunTheirScript()
+        {
+            string stamps = Path.Combine(folder, "stamps.txt");
+            string script = Write("report.py", "from System.IO import File\nFile.AppendAllText(r'" + stamps + "', 'report of ' + container)\n");
+            string configuration = Configuration("<Rule Type=\"PreString\">area =</Rule>", Script(Square));
+            File.WriteAllText(configuration, File.ReadAllText(configuration).Replace("</Instructions></Configuration>", "</Instructions><GuiOperations><GuiOperation Name=\"Write Report\" ScriptFile=\"" + script + "\" /></GuiOperations></Configuration>"));
+            Assert.Equal(0, Run("gui \"Read Configuration\" select=$ec file=" + configuration));
+
+            Melmedex.UI.UIManager manager = Melmedex.UI.UIManager.Instance;
+            manager.View.Selected.Clear();
+            manager.View.Selected.Add(Container);
+            // (Each start of the host in this process subscribed the add-in's menu mediator once.)
+            Melmedex.UI.ContextMenuManager.Entity entry = manager.ShowContextMenu(manager.View).Entities.First(e => e.Name == "Write Report");
+            entry.Operation.Invoke(new Melmedex.UI.GuiOperationContext(manager.View, runner.Session.CommandManager.RootContext));
+
+            Assert.Equal("report of " + Container.Name, File.ReadAllText(stamps));
+        }
     }
 }

@@ -43,12 +43,5 @@ namespace Melmedex.Core.Commands
             }
             InvokeAsync(command).Wait();
         }
-
-        /// <summary>The user interrupts (Cancelled) or stops (Aborting) the running command.</summary>
-        public void SetCancellationStatus(CommandCancellationStatus status)
-        {
-            EventHandler<CommandCancellationStatusChangedEventArgs> handlers = CommandCancellationStatusChanged;
-            if (handlers != null) handlers(this, new CommandCancellationStatusChangedEventArgs(this, status));
-        }
     }
 }

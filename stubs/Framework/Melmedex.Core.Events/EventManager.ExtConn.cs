@@ -13,11 +13,6 @@ namespace Melmedex.Core.Events
             lock (observers) observers.Add(new KeyValuePair<IEventObserver, IEventFilter>(observer, filter));
         }
 
-        public void Unsubscribe(IEventObserver observer)
-        {
-            lock (observers) observers.RemoveAll(p => p.Key == observer);
-        }
-
         /// <summary>Hands the event to each observer whose filter matches it, at once.</summary>
         public void PublishAndWait(IEvent published) { Notify(published); }
 

@@ -8,9 +8,6 @@ namespace Melmedex.Core.Persistence.Migration
     {
         private readonly Dictionary<DataReference, Dictionary<string, string>> renamedProperties = new Dictionary<DataReference, Dictionary<string, string>>();
 
-        /// <summary>The properties renamed while migrating, old name to new, by object.</summary>
-        public IDictionary<DataReference, Dictionary<string, string>> RenamedProperties { get { return renamedProperties; } }
-
         public void SignalPersistedEntityPropertiesRenamed(DataReference entity, Dictionary<string, string> renames)
         {
             Dictionary<string, string> known;

@@ -8,6 +8,5 @@ namespace Melmedex.Core.Scripting
         void Execute(string statements, object context);
         void ExecuteFile(string path);
         void DefineGlobal(string name, object value);
-        object GetGlobal(string name);
     }
 }

@@ -33,12 +33,6 @@ namespace Melmedex.Core.Scripting
             public void ExecuteFile(string path) { python.ExecuteFile(path, globals); }
 
             public void DefineGlobal(string name, object value) { globals.SetVariable(name, value); }
-
-            public object GetGlobal(string name)
-            {
-                object value;
-                return globals.TryGetVariable(name, out value) ? value : null;
-            }
         }
     }
 }

@@ -4,6 +4,5 @@ namespace Melmedex.UI
     /// <summary>A library of images (null: the default one).</summary>
     public partial class ImageLibrary
     {
-        public string Directory { get; set; }
     }
 }
