@@ -19,9 +19,8 @@ using Melmedex.ProjectSchematic.Queries;
 using Melmedex.Utilities;
 using Melmedex.UI.Standard;
 using System.Collections.ObjectModel;
-using Melmedex.MELMEDEX.DataModel.SetupDataObject;
+using static Melmedex.MELMEDEX.DataModel.SetupDataObject;
 using Melmedex.Core.Preference.Queries;
-using Melmedex.Core.Components.Validation;
 using System.Collections.Generic;
 using Melmedex.Core.FileManagement;
 using Melmedex.UI.Toolkit;
@@ -355,7 +354,7 @@ namespace Melmedex.MELMEDEX.GUI
                 // before the next starts.
                 foreach( string path in paths )
                 {
-                    LoadResultFileCommand.InvokeAndWait( context.CommandContext, dataContainerReference, path);
+                    AddFileInvoker.InvokeAndWait( context.CommandContext, dataContainerReference, path);
                 }
             }
         }
@@ -524,7 +523,7 @@ namespace Melmedex.MELMEDEX.GUI
                             // because AMD is not in the option list then.
                             selectedGPUAcceleratorString = showBetaOptions ? Melmedex.Core.Locale.Message.Format( "AMD" ) : Melmedex.Core.Locale.Message.Format( "None" );
                             break;
-                        case GPUAcceleratorEnum.Nvidia:
+                        case GPUAcceleratorEnum.NVIDIA:
                             selectedGPUAcceleratorString = Melmedex.Core.Locale.Message.Format( "NVIDIA" );
                             break;
                         case GPUAcceleratorEnum.Intel:
@@ -800,7 +799,7 @@ namespace Melmedex.MELMEDEX.GUI
                 dataContainerReference = Core.Addin.GetMelmedexDataContainerReferenceByContainerType( AddinConstants.ContainerDataReferenceMelmedexSetup, context.CommandContext, systemReference );
             }
             // A single file is loaded per recent entry, unlike the multi-select Browse operation.
-            LoadResultFileCommand.InvokeAndWait( context.CommandContext, dataContainerReference, path );
+            AddFileInvoker.InvokeAndWait( context.CommandContext, dataContainerReference, path );
         }
 
         /// <summary>

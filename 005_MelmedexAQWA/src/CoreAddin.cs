@@ -19,7 +19,6 @@ using Melmedex.Core.FileManagement.Commands;
 using Melmedex.Core.Persistence;
 using Melmedex.Addins.Infrastructure.DesignPoints;
 using Melmedex.Addins.Infrastructure.Xml;
-using Melmedex.Addins.Infrastructure.Xml.XmlDom;
 using Melmedex.Addins.Infrastructure.Xml.TemplatesLoader;
 using Melmedex.Addins.Infrastructure;
 using Melmedex.AQWA.Core.Migration;
@@ -28,7 +27,6 @@ using Melmedex.AQWA.DataModel;
 using Melmedex.AQWA.Commands;
 using Melmedex.Addins.Infrastructure.StaticHelpers;
 using Melmedex.Addins.Infrastructure.Preferences;
-using Melmedex.Core.DataAccess;
 using Melmedex.AQWA.Commands.HelperClasses;
 using Melmedex.ProjectSchematic;
 using Melmedex.ProjectSchematic.Queries;
@@ -153,7 +151,7 @@ namespace Melmedex.AQWA
             _systemHandler = TemplatesProcessor.LoadAndRegisterTemplatesFromFileWithoutSchemaValidation(context, Path.Combine(ApplicationConfiguration.DefaultConfiguration.GetModuleRoot("Addins/AQWA"), "Xml/SystemTemplates.xml"));
 
             //Initialize the addin command
-            InitialiseAddinCommand.InvokeAndWait(context.CommandManager.RootContext);
+            InitializeAddinInvoker.InvokeAndWait(context.CommandManager.RootContext);
 			
 			// Migration handlers are registered only after the templates and the addin command are
 			// in place, since migration steps run against those registrations.
@@ -287,8 +285,8 @@ namespace Melmedex.AQWA
                 {
                     // The save directory must be set before saving the external project, or the
                     // files would be written to the previous location.
-                    SetSaveDirectory.InvokeAndWait(context.CommandContext, dcr);
-                    SaveAqwaExternalProject.InvokeAndWait(context.CommandContext, dcr); 
+                    SetSaveDirectoryInvoker.InvokeAndWait(context.CommandContext, dcr);
+                    SaveAqwaExternalProjectInvoker.InvokeAndWait(context.CommandContext, dcr); 
                 }
             }
         }

@@ -9,6 +9,7 @@ using Melmedex.UI.Attributes;
 using Melmedex.UI.Interfaces;
 using Melmedex.UI.Toolkit;
 using Melmedex.UI.Views;
+using Melmedex.UI.Workspaces;
 using Melmedex.Utilities;
 using Addin = Melmedex.ExternalConnectionAddin.Addin;
 using Melmedex.ProjectSchematic.View;

@@ -181,7 +181,7 @@ namespace Melmedex.Tests.P043
                 "<GuiOperation Name=\"Stamp Code\" Type=\"ToolbarButton\" SourceType=\"CSharp\">System.IO.File.AppendAllText(@\"" + stamps + "\", \"csharp;\");</GuiOperation>" +
                 "<GuiOperation Name=\"Stamp Script\" Type=\"ToolbarButton\" ScriptFile=\"stamp.py\" />" +
                 "</GuiOperations></Configuration>");
-            Environment.SetEnvironmentVariable("MELMEDEX_USER_DATA", folder);
+            Environment.SetEnvironmentVariable("MELMEDEX_USERDATA", folder);
             try
             {
                 JournalRunner customized = HostRun.Start(output);
@@ -190,7 +190,7 @@ namespace Melmedex.Tests.P043
             }
             finally
             {
-                Environment.SetEnvironmentVariable("MELMEDEX_USER_DATA", null);
+                Environment.SetEnvironmentVariable("MELMEDEX_USERDATA", null);
             }
 
             Assert.Equal("csharp;python in toolbarContainer;", File.ReadAllText(stamps));
@@ -221,14 +221,14 @@ namespace Melmedex.Tests.P043
                 "<System name=\"Square\" displayText=\"Square\" abbreviation=\"SQ\" toolboxGroup=\"Custom\"><Components>" +
                 "<Component name=\"Squarer\" displayText=\"Squarer\"><Outputs><Output>SquareResult</Output></Outputs></Component>" +
                 "</Components></System>");
-            Environment.SetEnvironmentVariable("MELMEDEX_USER_DATA", folder);
+            Environment.SetEnvironmentVariable("MELMEDEX_USERDATA", folder);
             try
             {
                 runner = HostRun.Start(output);
             }
             finally
             {
-                Environment.SetEnvironmentVariable("MELMEDEX_USER_DATA", null);
+                Environment.SetEnvironmentVariable("MELMEDEX_USERDATA", null);
             }
             Assert.Equal(0, runner.Run(new[] { "Schematic.CreateSystemFromTemplate Template=SquareTemplate -> square" }));
             var context = runner.Session.CommandManager.RootContext;

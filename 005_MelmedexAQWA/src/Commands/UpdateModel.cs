@@ -1,13 +1,12 @@
 using System;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel.ProjectSystem;
-using Melmedex.Core.DataSpecs.Attributes;
 using Melmedex.Core.ProgressMonitoring;
 using Melmedex.AQWA.Commands.HelperClasses;
 using Melmedex.ProjectSchematic.Queries;
 using Melmedex.ProjectSchematic;
 using Melmedex.Utilities.Collections;
-using CoreAddin;
+using static Melmedex.AQWA.CoreAddin;
 using Melmedex.Core.DataModel;
 using Melmedex.Addins.Infrastructure.StaticHelpers;
 
@@ -185,7 +184,7 @@ namespace Melmedex.AQWA.Commands
             {
                 // The model is refreshed before the solve state is read, so that state reflects
                 // the updated model.
-                RefreshModelCommand.InvokeAndWait(context, Container);
+                RefreshModelInvoker.InvokeAndWait(context, Container);
                                 
                 AddinConnectionManager addinConnectionManager = eh.AddinConnectionManager;
 

@@ -5,10 +5,10 @@ using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.DataObjects;
 using Melmedex.Core.DataSpecs;
-using Melmedex.Core.FileManagement.Queries;
 using Melmedex.Core.Locale;
 using Melmedex.ProjectSchematic;
 using Melmedex.Utilities.Collections;
+using Melmedex.Core.FileManagement.Queries;
 
 namespace Melmedex.AQWA.DataModel
 {

@@ -3,8 +3,9 @@ namespace Melmedex.Core.Commands
 {
     public enum CommandCancellationStatus
     {
-        None,
+        NotCancelled,
         Cancelled,
+        Interrupted,
         Aborting
     }
 }

@@ -10,8 +10,6 @@ namespace Melmedex.Core.Commands
 {
     public partial class CommandContext
     {
-        public EventManager EventManager { get { return EventManager.FrameworkInstance; } }
-
         public event EventHandler<CommandCancellationStatusChangedEventArgs> CommandCancellationStatusChanged;
 
         /// <summary>

@@ -7,8 +7,6 @@ namespace Melmedex.Core.Commands
 {
     public partial interface IFullContext
     {
-        EventManager EventManager { get; }
-
         /// <summary>Calls the named method of a data object with those of the arguments it takes.</summary>
         void InvokeMethodWithValidArgsAndWait(DataReference reference, string method, ArgumentDictionary arguments);
 

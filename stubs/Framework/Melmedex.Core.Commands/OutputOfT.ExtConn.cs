@@ -3,8 +3,6 @@ namespace Melmedex.Core.Commands
 {
     public partial class Output<T>
     {
-        public void SetIfNotNull(T newValue) { Set(newValue); }
-
         /// <summary>Gives the value where one was set.</summary>
         public bool TryGet(ref T result)
         {

@@ -7,13 +7,8 @@ namespace Melmedex.Core.DataModel.DataObjects
         protected DataObject(string entityType) { EntityType = entityType; }
 
         /// <summary>Puts an object made without a container into one, under the name (else its entity type).</summary>
-        /// <summary>A copy of the object (its members copied as they are) in another container, under the same name.</summary>
-        internal virtual DataObject CopyInto(DataObjectContainer container)
-        {
-            DataObject copy = (DataObject)MemberwiseClone();
-            copy.Join(container, BaseName);
-            return copy;
-        }
+        /// <summary>The entity type of an object whose type is defined at run time.</summary>
+        protected void SetEntityType(string entityType) { EntityType = entityType; }
 
         internal void Join(DataObjectContainer container, string name)
         {

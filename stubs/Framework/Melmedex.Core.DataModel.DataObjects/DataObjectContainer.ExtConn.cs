@@ -16,14 +16,6 @@ namespace Melmedex.Core.DataModel.DataObjects
 
         public IEnumerable<DataObject> GetDataObjectsByType(string entityType) { return GetAllDataObjects().Where(o => o.EntityType == entityType).ToList(); }
 
-        /// <summary>The object of that entity type and name.</summary>
-        public DataObject GetDataObject(TypeNamePair typeAndName)
-        {
-            DataObject found = GetAllDataObjects().FirstOrDefault(o => o.EntityType == typeAndName.Type && o.Name == typeAndName.Name);
-            if (found == null) throw new KeyNotFoundException("No " + typeAndName.Type + " named " + typeAndName.Name + ".");
-            return found;
-        }
-
         public string GetTypeString() { return Type; }
 
         public void DeleteAllDataObjects()

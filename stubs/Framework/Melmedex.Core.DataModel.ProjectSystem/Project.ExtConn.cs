@@ -17,24 +17,9 @@ namespace Melmedex.Core.DataModel.ProjectSystem
         {
             DataObject data = GetDataObject(reference);
             DynamicDataObject dynamic = data as DynamicDataObject;
-            return dynamic != null ? dynamic.HasProperty(property) : new TypeSpec(data.GetType(), data.EntityType).HasMember(property);
+            return dynamic != null ? dynamic.HasDynamicProperty(property) : new TypeSpec(data.GetType(), data.EntityType).HasMember(property);
         }
     
-        /// <summary>Writes several properties of the object.</summary>
-        public void SetProperties(DataReference reference, IDictionary<string, object> values)
-        {
-            foreach (KeyValuePair<string, object> value in values) SetProperty(reference, value.Key, value.Value);
-        }
-
-        /// <summary>All properties of the object by name.</summary>
-        public ReadOnlyDictionary<string, object> GetProperties(DataReference reference)
-        {
-            DataObject data = GetDataObject(reference);
-            DynamicDataObject dynamic = data as DynamicDataObject;
-            IEnumerable<string> names = dynamic != null ? dynamic.PropertyNames : TypeSpec.GetSpecMembers(data.GetType()).Select(m => m.Name);
-            return new ReadOnlyDictionary<string, object>(names.ToDictionary(n => n, n => GetProperty(reference, n)));
-        }
-
         public DataContainerReference AddContainer(IDataContainer container, string name, object key) { return AddContainer(container, name, "add-in key"); }
 
         /// <summary>A container of the session, not saved with the project: its reference is the id (the project's containers are numbered apart).</summary>

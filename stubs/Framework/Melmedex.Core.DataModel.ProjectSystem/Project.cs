@@ -8,6 +8,9 @@ using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.DataObjects;
 using Melmedex.Core.DataSpecs;
 using Melmedex.Core.FileManagement;
+using Melmedex.Core.Framework;
+using Melmedex.ProjectSchematic.Commands;
+using Melmedex.ProjectSchematic.Data;
 
 namespace Melmedex.Core.DataModel.ProjectSystem
 {
@@ -65,7 +68,14 @@ namespace Melmedex.Core.DataModel.ProjectSystem
             {
                 DataContainerReference reference;
                 if (!staticContainers.TryGetValue(id, out reference))
-                    staticContainers[id] = reference = AddContainer(new DataObjectContainer(id), id, "static");
+                {
+                    DataObjectContainer container = new DataObjectContainer(id);
+                    staticContainers[id] = reference = AddContainer(container, id, "static");
+                    // The schematic lists the session's system templates.
+                    if (id == CreateSchematicCommand.StaticID)
+                        foreach (string template in Session.Current.TemplateRepository.SystemTemplates.Keys) new TemplateEntity(template, container);
+                    OnStaticContainerCreated(id, reference);
+                }
                 return reference;
             }
         }
@@ -163,7 +173,8 @@ namespace Melmedex.Core.DataModel.ProjectSystem
 
         private static MemberInfo SpecMember(DataObject data, string property)
         {
-            MemberInfo member = TypeSpec.GetSpecMembers(data.GetType()).FirstOrDefault(m => m.Name == property);
+            MemberInfo member = TypeSpec.GetSpecMembers(data.GetType()).FirstOrDefault(m => m.Name == property)
+                ?? data.GetType().GetMember(property, BindingFlags.Public | BindingFlags.Instance).FirstOrDefault(m => m is FieldInfo || m is PropertyInfo);
             if (member == null) throw new MissingMemberException(data.EntityType, property);
             return member;
         }
@@ -172,7 +183,8 @@ namespace Melmedex.Core.DataModel.ProjectSystem
         public object GetProperty(DataReference reference, string property)
         {
             DataObject data = GetDataObject(reference);
-            if (data is DynamicDataObject) return ((DynamicDataObject)data).GetProperty(property);
+            DynamicDataObject dynamic = data as DynamicDataObject;
+            if (dynamic != null && dynamic.HasDynamicProperty(property)) return dynamic.GetDynamicProperty(property);
             MemberInfo member = SpecMember(data, property);
             return member is FieldInfo ? ((FieldInfo)member).GetValue(data) : ((PropertyInfo)member).GetValue(data, null);
         }
@@ -181,11 +193,8 @@ namespace Melmedex.Core.DataModel.ProjectSystem
         public void SetProperty(DataReference reference, string property, object value)
         {
             DataObject data = GetDataObject(reference);
-            if (data is DynamicDataObject)
-            {
-                ((DynamicDataObject)data).SetProperty(property, value);
-                return;
-            }
+            DynamicDataObject dynamic = data as DynamicDataObject;
+            if (dynamic != null && dynamic.HasDynamicProperty(property)) { dynamic.SetDynamicProperty(property, value); return; }
             MemberInfo member = SpecMember(data, property);
             if (member is FieldInfo) ((FieldInfo)member).SetValue(data, value);
             else ((PropertyInfo)member).SetValue(data, value, null);

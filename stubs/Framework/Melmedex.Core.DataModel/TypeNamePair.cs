@@ -1,7 +1,7 @@
 // Stand-in of the host framework (see README): plain working replacement, written from its callers.
 namespace Melmedex.Core.DataModel
 {
-    /// <summary>An entity type and an object name.</summary>
+    /// <summary>A data object's entity type and name within its container.</summary>
     public partial class TypeNamePair
     {
         public TypeNamePair(string type, string name)

@@ -3,18 +3,20 @@ using System;
 
 namespace Melmedex.Core.DataSpecs
 {
-    /// <summary>Describes one member of an entity spec built at run time: its value type and how it is shown.</summary>
+    /// <summary>The description of one property of a dynamic data object: its value type, default and usage.</summary>
     public partial class DataSpec
     {
-        public DataSpec(Type valueType) { ValueType = valueType; }
+        public DataSpec(Type valueType)
+        {
+            ValueType = valueType;
+            Properties = new System.Collections.Generic.Dictionary<string, object>();
+        }
+
+        /// <summary>Further properties of the spec, such as Min and Max.</summary>
+        public System.Collections.Generic.Dictionary<string, object> Properties { get; private set; }
 
         public Type ValueType { get; private set; }
-        public string Label { get; set; }
-        public string Group { get; set; }
-        public SpecAccess Access { get; set; }
-        public SpecUsage Usage { get; set; }
-        public ExposureLevel Exposure { get; set; }
-        public bool IsParameterizable { get; set; }
         public object Default { get; set; }
+        public SpecUsage Usage { get; set; }
     }
 }

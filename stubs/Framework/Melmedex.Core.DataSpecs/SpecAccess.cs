@@ -5,7 +5,9 @@ namespace Melmedex.Core.DataSpecs
     {
         ReadWrite,
         Read,
+        ReadOnly,
         Write,
-        ReadOnly
+        Advanced,
+        Basic
     }
 }

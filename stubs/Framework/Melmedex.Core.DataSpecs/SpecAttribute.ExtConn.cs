@@ -3,8 +3,6 @@ namespace Melmedex.Core.DataSpecs
 {
     public partial class SpecAttribute
     {
-        public string Label { get; set; }
-        public object Default { get; set; }
         public string[] Options { get; set; }
     }
 }

@@ -5,10 +5,10 @@ namespace Melmedex.Core.DataSpecs
 {
     public partial class TypeSpecAttribute : Attribute
     {
-        /// <summary>The entity type of a data object class: the name in its [DataEntity], else the class name.</summary>
+        /// <summary>The entity type name of a data object class (its [DataEntity] name).</summary>
         public static string GetTypeString(Type type)
         {
-            DataEntityAttribute entity = (DataEntityAttribute)GetCustomAttribute(type, typeof(DataEntityAttribute));
+            var entity = (DataEntityAttribute)GetCustomAttribute(type, typeof(DataEntityAttribute));
             return entity != null ? entity.Name : type.Name;
         }
     }

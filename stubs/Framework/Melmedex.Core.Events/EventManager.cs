@@ -16,7 +16,6 @@ namespace Melmedex.Core.Events
         {
             if (published is StandardMessageEvent) Console.WriteLine(published);
             if (Published != null) Published(this, new EventPublishedArgs(published));
-            Notify(published);
         }
     }
 }

@@ -1,14 +1,21 @@
 // Stand-in of the host framework (see README): plain working replacement, written from its callers.
-using Melmedex.Core.Messaging;
-
 namespace Melmedex.Core.Events
 {
-    /// <summary>An error message for the user.</summary>
-    public partial class StandardErrorEvent : StandardMessageEvent
+    /// <summary>An error or warning for the user (the start prints it).</summary>
+    public partial class StandardErrorEvent : StandardEvent
     {
-        public StandardErrorEvent(string summary, string source, string description, object data, string details)
-            : base(MessageType.Error, summary, source, description + ": " + details, data)
+        public StandardErrorEvent(string severity, string source, string message, string details)
         {
+            Severity = severity;
+            Source = source;
+            Message = message;
+            Details = details;
         }
+
+        public string Severity { get; private set; }
+        public string Message { get; private set; }
+        public string Details { get; private set; }
+
+        public override string ToString() { return Severity + " [" + Source + "] " + Message + ": " + Details; }
     }
 }

@@ -6,8 +6,8 @@ using Melmedex.Core.FileManagement.DataObjects;
 
 namespace Melmedex.Core.FileManagement.Commands
 {
-    /// <summary>Makes a registered file one of a container's files.</summary>
-    [Command("AssociateFileWithContainer")]
+    /// <summary>Keeps the file with the container, so that it stays while the container uses it.</summary>
+    [Command("AssociateFileWithContainer", Namespace = "Files")]
     public partial class AssociateFileWithContainerCommand : ICommand
     {
         [Parameter]
@@ -22,9 +22,9 @@ namespace Melmedex.Core.FileManagement.Commands
             if (!file.Containers.Contains(Container)) file.Containers.Add(Container);
         }
 
-        public static void InvokeAndWait(IProtectedContext context, DataReference File, DataContainerReference Container)
+        public static void InvokeAndWait(IProtectedContext context, DataReference file, DataContainerReference container)
         {
-            context.InvokeAsync(new AssociateFileWithContainerCommand { File = File, Container = Container }).Wait();
+            context.InvokeAsync(new AssociateFileWithContainerCommand { File = file, Container = container }).Wait();
         }
     }
 }

@@ -3,9 +3,11 @@ using Melmedex.Core.Persistence;
 
 namespace Melmedex.Core.Persistence.Migration
 {
-    /// <summary>A migration handler that visits the stored objects of an older project, depth first.</summary>
+    /// <summary>A migration handler that visits an older project's stored objects and rewrites them.</summary>
     public abstract partial class MigrationHandlerBase : MigrationHandler
     {
+        protected MigrationHandlerBase(string name, PersistenceScope scope) : this(name, null, scope) { }
+
         protected MigrationHandlerBase(string name, string description, PersistenceScope scope) : base(name)
         {
             Description = description;
@@ -15,10 +17,10 @@ namespace Melmedex.Core.Persistence.Migration
         public string Description { get; private set; }
         public PersistenceScope Scope { get; private set; }
 
-        /// <summary>The manager the handler is registered with.</summary>
-        public MigrationManager MigrationManager { get; internal set; }
-
-        /// <summary>Visits the object; true to visit its children too.</summary>
-        public virtual bool Visit(IStorageObjectWriter storage, XmlStorageVisitorContext context) { return true; }
+        /// <summary>Returns whether the visitor goes on into the object's children.</summary>
+        public virtual bool Visit(IStorageObjectWriter storage, XmlStorageVisitorContext context)
+        {
+            return false;
+        }
     }
 }

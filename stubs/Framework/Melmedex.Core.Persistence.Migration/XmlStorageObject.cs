@@ -15,7 +15,7 @@ namespace Melmedex.Core.Persistence.Migration
         public string Name { get { return element.Name; } }
         public string SubName { get { return element.GetAttribute("sub-name"); } }
 
-        public IEnumerable<IStorageObjectWriter> Objects
+        public IEnumerable<IStorageObjectReader> Objects
         {
             get
             {

@@ -6,8 +6,6 @@ namespace Melmedex.Core.Persistence
 {
     public partial class PersistenceContext
     {
-        public IFullContext CommandContext { get { return Melmedex.Core.Commands.CurrentContext.AsCommandContext; } }
-
         /// <summary>Re-keys the container under a key object of the add-in.</summary>
         public DataContainerReference ReKeyContainer(DataContainerReference reference, object key)
         {

@@ -6,6 +6,10 @@ namespace Melmedex.Core.Persistence
         Project,
         User,
         NonUser,
+        DataSources,
+        Parameters,
+        Global,
+        Unspecified,
         COMPONENT_SYSTEM
     }
 }

@@ -3,8 +3,6 @@ namespace Melmedex.Core.ProgressMonitoring
 {
     public partial class ProgressMonitor
     {
-        public bool CanAbort { get; set; }
-
         public void BeginTask(string name, double totalWorkUnits) { BeginTask(name, totalWorkUnits, null); }
 
         public void UpdateTask(double workUnits) { UpdateTask(workUnits, null); }

@@ -5,7 +5,7 @@ using Melmedex.ParameterManager.Data;
 
 namespace Melmedex.ParameterManager.Commands
 {
-    /// <summary>Unlinks a parameter from the property of the entity it drives or reads.</summary>
+    /// <summary>Detaches a parameter from the entity property it stood for.</summary>
     [Command("DisassociateParameter", Namespace = "Parameters")]
     public partial class DisassociateParameterCommand : ICommand
     {
@@ -21,7 +21,8 @@ namespace Melmedex.ParameterManager.Commands
         public void Execute(IFullContext context)
         {
             ParameterEntity parameter = context.Project.Bind<ParameterEntity>(Parameter);
-            if (Entity.Equals(parameter.Entity) && parameter.Property == Property) parameter.Entity = null;
+            if (Equals(parameter.Entity, Entity) && parameter.Property == Property)
+                parameter.Entity = null;
         }
 
         public static void InvokeAndWait(IProtectedContext context, DataReference Parameter, DataReference Entity, string Property)

@@ -21,7 +21,7 @@ namespace Melmedex.ParameterManager.Commands
 
         public void Execute(IFullContext context)
         {
-            if (!DesignPoint.Equals(DesignPointEntity.Current(context.Project).GetDataReference()))
+            if (!DesignPoint.Equals(DesignPointEntity.Active(context.Project).GetDataReference()))
                 throw new ArgumentException(DesignPoint + " is not the current design point.");
             ParameterValues.Set(context.Project, context.Project.Bind<ParameterEntity>(Parameter), Expression);
         }

@@ -5,8 +5,12 @@ namespace Melmedex.ParameterManager.Data
 {
     public partial class ParameterEntity
     {
-        /// <summary>The parameter's name as the user sees it.</summary>
+        /// <summary>The parameter's name as the user sees it: its description.</summary>
         [Spec]
-        public string DisplayText;
+        public string DisplayText
+        {
+            get { return Description; }
+            set { Description = value; }
+        }
     }
 }

@@ -5,7 +5,6 @@ using Melmedex.ParameterManager.Data;
 
 namespace Melmedex.ParameterManager.Queries
 {
-    /// <summary>The current design point.</summary>
     [Query("GetActiveDesignPoint", Namespace = "Parameters")]
     public partial class GetActiveDesignPointQuery : IQuery
     {
@@ -14,12 +13,12 @@ namespace Melmedex.ParameterManager.Queries
 
         public void Execute(IQueryContext context)
         {
-            Output.SetIfNotNull(DesignPoint, DesignPointEntity.Current(context.Project).GetDataReference());
+            Output.SetIfNotNull(DesignPoint, DesignPointEntity.Active(context.Project).GetDataReference());
         }
 
         public static DataReference InvokeAndWait(IQueryContext context)
         {
-            GetActiveDesignPointQuery query = new GetActiveDesignPointQuery { DesignPoint = new Output<DataReference>() };
+            var query = new GetActiveDesignPointQuery { DesignPoint = new Output<DataReference>() };
             context.InvokeAsync(query).Wait();
             return query.DesignPoint.Get();
         }

@@ -2,34 +2,28 @@
 using System.Linq;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
+using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.ParameterManager.Data;
 
 namespace Melmedex.ParameterManager.Queries
 {
-    /// <summary>The parameters defined on one property of an entity.</summary>
-    [Query("GetParametersForEntityProperty", Namespace = "Parameters")]
-    public partial class GetParametersForEntityPropertyQuery : IQuery
+    /// <summary>The parameters that expose an entity property.</summary>
+    public static partial class GetParametersForEntityPropertyQuery
     {
-        [Parameter]
-        public DataReference Entity;
-
-        [Parameter]
-        public string Property;
-
-        [Parameter(IsOptional = true, IsReturnValue = true)]
-        public Output<DataReferenceSet> Parameters;
-
-        public void Execute(IQueryContext context)
+        public static DataReferenceSet InvokeAndWait(IQueryContext context, DataReference entity, string propertyName)
         {
-            Output.SetIfNotNull(Parameters, new DataReferenceSet(ParameterEntity.Parameters(context.Project).GetDataObjectsByType<ParameterEntity>()
-                .Where(p => Entity.Equals(p.Entity) && p.Property == Property).Select(p => p.GetDataReference())));
+            return new DataReferenceSet(ParameterEntity.Parameters(context.Project).GetDataObjectsByType<ParameterEntity>()
+                .Where(p => entity.Equals(p.Entity) && p.Property == propertyName)
+                .Select(p => p.GetDataReference()));
         }
+    }
 
-        public static DataReferenceSet InvokeAndWait(IQueryContext context, DataReference Entity, string Property)
+    /// <summary>The parameters defined on entities of a container.</summary>
+    public static partial class GetAllParametersForContainerQuery
+    {
+        public static DataReferenceSet InvokeAndWait(IQueryContext context, DataContainerReference container)
         {
-            GetParametersForEntityPropertyQuery query = new GetParametersForEntityPropertyQuery { Entity = Entity, Property = Property, Parameters = new Output<DataReferenceSet>() };
-            context.InvokeAsync(query).Wait();
-            return query.Parameters.Get();
+            return GetParametersForContainerQuery.InvokeAndWait(context, container);
         }
     }
 }

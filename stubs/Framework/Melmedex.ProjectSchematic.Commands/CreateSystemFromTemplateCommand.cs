@@ -37,20 +37,28 @@ namespace Melmedex.ProjectSchematic.Commands
             SystemEntity system = new SystemEntity(Name ?? template.DefaultSystemName ?? Template, "SYS" + (count == 0 ? "" : "-" + count), schematic);
             system.Properties["SystemType"] = new List<string> { template.SystemType };
             system.Properties["AnalysisType"] = new List<string>(template.Physics ?? new string[0]);
+            var made = new List<KeyValuePair<ComponentEntity, ComponentTemplateRecord>>();
             foreach (string componentName in template.ComponentGroups.SelectMany(g => g.Value))
             {
                 ComponentTemplateRecord component = context.Session.TemplateRepository.ComponentTemplates[componentName];
                 Output<DataContainerReference> created = new Output<DataContainerReference>();
                 ICommandBase create = (ICommandBase)Activator.CreateInstance(component.CreatingCommand);
-                component.CreatingCommand.GetField("Name").SetValue(create, componentName);
-                component.CreatingCommand.GetField("CreatedContainer").SetValue(create, created);
+                SetParameter(create, "Name", componentName);
+                SetParameter(create, "CreatedContainer", created);
                 DataReference componentTemplate = ComponentTemplateEntity.For(schematic, component).GetDataReference();
-                if (component.CreatingCommand.GetField("FromTemplate") != null) component.CreatingCommand.GetField("FromTemplate").SetValue(create, componentTemplate);
+                if (create.GetType().GetField("FromTemplate") != null) SetParameter(create, "FromTemplate", componentTemplate);
                 context.InvokeAsync(create).Wait();
                 system.ContainsContainers.Add(created.Get());
                 ComponentEntity cell = new ComponentEntity(componentName, created.Get(), schematic);
                 cell.System = system.GetDataReference();
                 cell.Template = componentTemplate;
+                // Each input type the cell needs comes from the nearest cell before it that gives that type.
+                foreach (RequiredInput input in (component.RequiredInputTypes ?? new RequiredInput[0][]).SelectMany(i => i))
+                {
+                    KeyValuePair<ComponentEntity, ComponentTemplateRecord> source = made.LastOrDefault(m => m.Value.OutputTypes != null && m.Value.OutputTypes.Contains(input.Type));
+                    if (source.Key != null) cell.Sources[input.Type] = new List<DataContainerReference> { source.Key.DataContainer };
+                }
+                made.Add(new KeyValuePair<ComponentEntity, ComponentTemplateRecord>(cell, component));
             }
             Output.SetIfNotNull(System, system.GetDataReference());
         }
@@ -60,6 +68,14 @@ namespace Melmedex.ProjectSchematic.Commands
             CreateSystemFromTemplateCommand command = new CreateSystemFromTemplateCommand { Template = template.BaseName, Name = name, System = new Output<DataReference>() };
             context.InvokeAsync(command).Wait();
             return command.System.Get();
+        }
+
+        /// <summary>Sets the creating command's parameter, a field or a property.</summary>
+        private static void SetParameter(ICommandBase command, string name, object value)
+        {
+            var field = command.GetType().GetField(name);
+            if (field != null) field.SetValue(command, value);
+            else command.GetType().GetProperty(name).SetValue(command, value, null);
         }
     }
 }

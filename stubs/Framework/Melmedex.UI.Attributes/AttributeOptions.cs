@@ -10,8 +10,21 @@ namespace Melmedex.UI.Attributes
         None = 0,
         WorkbenchProject = 1,
         WorkbenchTreeSelection = 2,
-        InitialVisibilityOn = 4,
-        InitialEnablingOn = 8,
-        UseCallback = 16
+        SingleWorkspaceSelection = 4,
+        SchematicView = 8,
+        ProjectExist = 16,
+        TargetRequired = 32,
+        View3d = 64,
+        ToolbarButton = 128,
+        SystemSchematicSelected = 256,
+        RibbonButton = 512,
+        NonmodalWindow = 1024,
+        MenuItem = 2048,
+        InSchematicView = 4096,
+        InAnySchematicView = 8192,
+        Container = 16384,
+        InitialVisibilityOn = 32768,
+        InitialEnablingOn = 65536,
+        UseCallback = 131072
     }
 }

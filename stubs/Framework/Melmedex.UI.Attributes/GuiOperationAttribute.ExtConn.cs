@@ -5,6 +5,5 @@ namespace Melmedex.UI.Attributes
     {
         /// <summary>The text of the menu entry: the operation's name.</summary>
         public string EntryName { get { return Name; } }
-        public bool AllowNestedOperations { get; set; }
     }
 }

@@ -1,19 +1,31 @@
 // Stand-in of the host framework (see README): plain working replacement, written from its callers.
 namespace Melmedex.UI.Views
 {
-    /// <summary>The table view of the entities' properties. The start shows no window: its control stays hidden.</summary>
+    /// <summary>The outline view of a workpage; it shows a tree (through its adapter).</summary>
     public partial class DataView : View
     {
-        /// <summary>The view's window (no real window in the start).</summary>
-        public sealed class ViewControl
+        public TreeTableAdapter Model { get; set; }
+
+        public void UnhookViewModel(ViewModel model)
         {
-            public bool Visible { get; set; }
+            if (ReferenceEquals(Model, model)) Model = null;
         }
+    }
 
-        public DataView() { Control = new ViewControl(); }
+    /// <summary>A view that shows a table model.</summary>
+    public partial class TableView : View
+    {
+        public TableModel TableModel { get; set; }
+        public bool ProcessGroups { get; set; }
 
-        public ViewControl Control { get; private set; }
-        public TreeTableAdapter TableModel { get; set; }
-        public string TabText { get; set; }
+        public void UnhookViewModel(ViewModel model)
+        {
+            if (ReferenceEquals(TableModel, model)) TableModel = null;
+        }
+    }
+
+    /// <summary>The properties view of a workpage.</summary>
+    public partial class PropertyView : TableView
+    {
     }
 }

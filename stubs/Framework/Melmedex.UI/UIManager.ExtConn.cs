@@ -8,11 +8,7 @@ namespace Melmedex.UI
 {
     public partial class UIManager
     {
-        private readonly EventManager eventManager = new EventManager();
         private readonly ContextMenuManager contextMenuManager = new ContextMenuManager();
-
-        /// <summary>The GUI's own events (the context menu's).</summary>
-        public EventManager EventManager { get { return eventManager; } }
 
         public ContextMenuManager ContextMenuManager { get { return contextMenuManager; } }
 
@@ -23,7 +19,7 @@ namespace Melmedex.UI
         public ContextMenuManager ShowContextMenu(View view)
         {
             contextMenuManager.Entities.Clear();
-            eventManager.PublishAndWait(new UIContextMenuManagerEvent("Context Menu Shown", view));
+            EventManager.PublishAndWait(new UIContextMenuManagerEvent("Context Menu Shown", view));
             return contextMenuManager;
         }
     }

@@ -43,9 +43,23 @@ namespace Melmedex.UI
         /// <summary>The operation registered under the name of its menu item or of its class.</summary>
         public Type FindOperation(string name)
         {
-            Type found = Operations.FirstOrDefault(t => t.Name == name || t.GetCustomAttributes(typeof(GuiOperationAttribute), false).Cast<GuiOperationAttribute>().Any(a => a.Name == name));
+            List<Type> named = Operations.Where(t => t.Name == name || t.GetCustomAttributes(typeof(GuiOperationAttribute), false).Cast<GuiOperationAttribute>().Any(a => a.Name == name)).ToList();
+            // Several add-ins name an operation alike (a cell's "Edit..."): the menu shows the one that applies to the selection.
+            Type found = named.Count > 1 ? named.FirstOrDefault(Applies) ?? named[0] : named.FirstOrDefault();
             if (found == null) throw new KeyNotFoundException("No GUI operation is registered as '" + name + "'.");
             return found;
+        }
+
+        private bool Applies(Type operation)
+        {
+            try
+            {
+                return CanInvoke(operation);
+            }
+            catch (Exception)
+            {
+                return false;
+            }
         }
 
         /// <summary>Sets up the operation's menu item; false where it would not be shown or enabled.</summary>
@@ -60,6 +74,7 @@ namespace Melmedex.UI
 
         public void InvokeOperation(Type operation)
         {
+            Validator.CheckOperation(operation);
             IGuiOperation instance = (IGuiOperation)Activator.CreateInstance(operation);
             instance.Invoke(new GuiOperationContext(View, Session.Current.CommandManager.RootContext));
         }

@@ -1,32 +1,16 @@
 // Stand-in of the host framework (see README): plain working replacement, written from its callers.
-using System.Linq;
 using Melmedex.Core.Commands;
-using Melmedex.Core.DataModel.DataObjects;
 using Melmedex.Core.DataModel.ProjectSystem;
+using Melmedex.Units.Queries;
 
 namespace Melmedex.Units.Commands
 {
-    /// <summary>Sets the unit system a container works in.</summary>
-    [Command("RegisterContainerUnitSystem", Namespace = "Units")]
-    public partial class RegisterContainerUnitSystemCommand : ICommand
+    /// <summary>Sets the unit system of a container.</summary>
+    public static partial class RegisterContainerUnitSystemCommand
     {
-        [Parameter]
-        public DataContainerReference Container;
-
-        [Parameter]
-        public string UnitSystemName;
-
-        public void Execute(IFullContext context)
+        public static void InvokeAndWait(IProtectedContext context, DataContainerReference container, string unitSystemName)
         {
-            DataObjectContainer units = ContainerUnitSystem.Units(context.Project);
-            ContainerUnitSystem existing = units.GetDataObjectsByType<ContainerUnitSystem>().FirstOrDefault(u => Container.Equals(u.Owner));
-            if (existing != null) existing.UnitSystemName = UnitSystemName;
-            else new ContainerUnitSystem(Container, UnitSystemName, units);
-        }
-
-        public static void InvokeAndWait(IProtectedContext context, DataContainerReference Container, string UnitSystemName)
-        {
-            context.InvokeAsync(new RegisterContainerUnitSystemCommand { Container = Container, UnitSystemName = UnitSystemName }).Wait();
+            ContainerUnitSystem.Of(context.Project, container).UnitSystemName = unitSystemName;
         }
     }
 }

@@ -2,31 +2,37 @@
 using System.Linq;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
+using Melmedex.Core.DataModel.DataObjects;
 using Melmedex.Core.DataModel.ProjectSystem;
+using Melmedex.Core.DataSpecs;
 
 namespace Melmedex.Units.Queries
 {
-    /// <summary>The unit system registered for a container (its "UnitSystemName"); null where none is.</summary>
-    [Query("GetContainerUnitSystem", Namespace = "Units")]
-    public partial class GetContainerUnitSystemQuery : IQuery
+    /// <summary>The unit system entity of a container (the first use creates it with the MKS system).</summary>
+    public static partial class GetContainerUnitSystemQuery
     {
-        [Parameter]
-        public DataContainerReference Container;
-
-        [Parameter(IsOptional = true, IsReturnValue = true)]
-        public Output<DataReference> UnitSystem;
-
-        public void Execute(IQueryContext context)
+        public static DataReference InvokeAndWait(IQueryContext context, DataContainerReference container)
         {
-            ContainerUnitSystem found = ContainerUnitSystem.Units(context.Project).GetDataObjectsByType<ContainerUnitSystem>().FirstOrDefault(u => Container.Equals(u.Owner));
-            Output.SetIfNotNull(UnitSystem, found == null ? null : found.GetDataReference());
+            return ContainerUnitSystem.Of(context.Project, container).GetDataReference();
         }
+    }
 
-        public static DataReference InvokeAndWait(IQueryContext context, DataContainerReference Container)
+    [DataEntity("ContainerUnitSystem")]
+    public partial class ContainerUnitSystem : DataObject
+    {
+        public ContainerUnitSystem(string name, DataObjectContainer container) : base(name, container) { }
+
+        [Spec]
+        public DataContainerReference Container { get; set; }
+
+        [Spec]
+        public string UnitSystemName { get; set; }
+
+        public static ContainerUnitSystem Of(Project project, DataContainerReference container)
         {
-            GetContainerUnitSystemQuery query = new GetContainerUnitSystemQuery { Container = Container, UnitSystem = new Output<DataReference>() };
-            context.InvokeAsync(query).Wait();
-            return query.UnitSystem.Get();
+            var systems = (DataObjectContainer)project.GetContainerObject(project.GetStaticContainer("UnitSystems"), "units");
+            return systems.GetDataObjectsByType<ContainerUnitSystem>().FirstOrDefault(u => container.Equals(u.Container))
+                ?? new ContainerUnitSystem("UnitSystem", systems) { Container = container, UnitSystemName = "DS_SOLV_MKS" };
         }
     }
 }

@@ -6,12 +6,6 @@ namespace Melmedex.Utilities
 {
     public partial class ApplicationConfiguration
     {
-        /// <summary>The user's data directory (MELMEDEX_USER_DATA, else the application data folder).</summary>
-        public string UserDataDirectoryPath
-        {
-            get { return Environment.GetEnvironmentVariable("MELMEDEX_USER_DATA") ?? MelmedexApplicationDataDirectoryPath; }
-        }
-
         /// <summary>The directory the program's assemblies are installed in (AWP_ROOT, else the start's directory).</summary>
         public string WorkbenchInstallRootDirectoryPath
         {

@@ -1,7 +1,7 @@
 // Stand-in of the host framework (see README): plain working replacement, written from its callers.
 namespace Melmedex.Utilities
 {
-    /// <summary>The result of a Try method: whether it succeeded, and what it got.</summary>
+    /// <summary>A result that may be missing: Success, and the value where it succeeded.</summary>
     public partial class MethodResult<T>
     {
         public MethodResult(bool success, T resultObject)

@@ -2,11 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using Melmedex.MELMEDEX.DataModel;
-using Melmedex.MELMEDEX.DataModel.Queries;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.FileManagement.Commands;
-using Melmedex.Core.Util;
 
 namespace Melmedex.MELMEDEX.Core.DataTransfer
 {

@@ -3,35 +3,20 @@ using System.CodeDom.Compiler;
 using System.Collections;
 using System.Collections.Generic;
 using Melmedex.Core.Commands;
-using Melmedex.Core.Data;
-using Melmedex.Core.Data.Util;
 using Melmedex.Core.DataModel.DataObjects;
-using Melmedex.Core.DataModel.DataSpecs;
-using Melmedex.Core.DataModel.DataEntities;
 using Melmedex.Core.DataSpecs;
 using Melmedex.Core.Locale;
-using Melmedex.Core.Math;
-using Melmedex.Core.Units;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.ProjectSystem;
-using Melmedex.Core.ModelerCommands;
 using Melmedex.Core.ProgressMonitoring;
-using Melmedex.Core.ProjectSchematic;
 using Melmedex.Utilities;
-using Melmedex.Utilities.CSV;
-using Melmedex.Utilities.Icons;
-using Melmedex.Utilities.Library;
-using Melmedex.Math;
-using Melmedex.Math.MathLinker.Writer;
-using Melmedex.Utilities.StringFormatInfo;
 using Melmedex.UI;
 using Melmedex.Addins.Infrastructure.CommandUtilities;
 using Melmedex.Addins.Infrastructure.StaticHelpers;
-using Melmedex.Addins.Infrastructure.CodeGenerationAttributes;
-using Melmedex.Addins.Infrastructure.IPC;
 using Melmedex.AQWA.DataModel.Parameters;
-using Melmedex.AQWA.RemoteItf.Client;
 using Melmedex.AQWA.Commands.HelperClasses;
+using Melmedex.Core.Units;
+using Melmedex.Math;
 
 namespace Melmedex.AQWA.Commands.Parameters
 {
@@ -323,7 +308,7 @@ namespace Melmedex.AQWA.Commands.Parameters
             {
                 context.SetProperty<object>(parameter.GetDataReference(), "Value", this.Value);
             }
-            else if (type == ParameterType.eAQWAParameterNumber &&
+            else if (type == ParameterType.eAQWAParameterDouble &&
                 !Melmedex.Math.Compare.EqualRelative(((Quantity)oldValue).Value, (double)Value))
             {
                 DataReference p = parameter.GetDataReference();
