@@ -565,7 +565,7 @@ namespace Melmedex.AUTODYN.Commands
                                     // 100 units, matching a percentage scale for PROG values.
                                     if (ipc._progMon == null)
                                     {
-                                        ipc._progMon = new Melmedex.UI.ProgressMonitor(true);
+                                        ipc._progMon = new Melmedex.Core.ProgressMonitoring.ProgressMonitor(true);
                                     }
                                     ipc._progMon.CanInterrupt = false;
                                     ipc._progMon.BeginTask(sss, 100.0, null);//makes progress dialog open
