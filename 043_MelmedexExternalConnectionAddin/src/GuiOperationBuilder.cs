@@ -10,7 +10,6 @@ using Melmedex.UI;
 using Melmedex.UI.Attributes;
 using Melmedex.UI.Toolkit;
 using Melmedex.Core.Events;
-using Melmedex.Core.Scripting;
 using Melmedex.Core.DataModel.ProjectSystem;
 
 namespace Melmedex.ExternalConnectionAddin
@@ -335,7 +334,7 @@ namespace Melmedex.ExternalConnectionAddin
             compilerParams.GenerateInMemory = true;
 
             CompilerResults results = provider.CompileAssemblyFromDom(compilerParams, compileUnit);
-            if (results.Errors.Count > 0)
+            if (results.Errors.HasErrors)
             {
                 
                 // Compiler line numbers refer to the whole generated file, so the offset of the

@@ -6,6 +6,7 @@ namespace Melmedex.Core.Commands
         NotCancelled,
         Cancelled,
         Interrupted,
-        Aborted
+        Aborted,
+        Aborting
     }
 }

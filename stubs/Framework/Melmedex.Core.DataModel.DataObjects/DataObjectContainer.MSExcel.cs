@@ -24,7 +24,6 @@ namespace Melmedex.Core.DataModel.DataObjects
         /// <summary>Lets go of this thread's hold on the container until disposed, so that other threads' commands may take it.</summary>
         public IDisposable SuspendLock() { return new Suspension(this); }
 
-        public void DeleteAllDataObjects() { DeleteDataObjects(GetAllDataObjects().ToList()); }
 
         public void SignalOutputsReset() { OutputsReset?.Invoke(this, EventArgs.Empty); }
 

@@ -5,13 +5,14 @@ using Melmedex.Core.DataSpecs;
 namespace Melmedex.Core.DataModel.DataObjects
 {
     /// <summary>A data object whose properties come from a spec made at run time; each starts at its default.</summary>
-    public abstract partial class DynamicDataObject : DataObject
+    public partial class DynamicDataObject : DataObject
     {
         private readonly Dictionary<string, object> _values = new Dictionary<string, object>();
 
-        protected DynamicDataObject(DataEntitySpec spec, string name, DataObjectContainer container) : base(name, container)
+        public DynamicDataObject(DataEntitySpec spec, string name, DataObjectContainer container) : base(name, container)
         {
             Spec = spec;
+            if (GetType() == typeof(DynamicDataObject)) SetEntityType(spec.TypeName);
             foreach (KeyValuePair<string, DataSpec> member in spec.Members)
                 _values[member.Key] = member.Value.Default;
         }
@@ -25,7 +26,7 @@ namespace Melmedex.Core.DataModel.DataObjects
 
         public bool HasDynamicProperty(string name)
         {
-            return Spec.Members.ContainsKey(name);
+            return Spec.Members.ContainsKey(name) || _values.ContainsKey(name);
         }
 
         public object GetDynamicProperty(string name)

@@ -54,6 +54,12 @@ namespace Melmedex.Core.DataSpecs
         WorkflowPublic,
         Default,
         Extension,
-        Guibus
+        Guibus,
+        Protected,
+        ExposedAsScripting,
+        Detailed,
+        Summary,
+        Detail,
+        DebuggingUseOnly
     }
 }

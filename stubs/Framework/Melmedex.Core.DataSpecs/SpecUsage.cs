@@ -14,6 +14,10 @@ namespace Melmedex.Core.DataSpecs
         Link,
         InitialValue,
         Serializable,
-        Hidden
+        Hidden,
+        ReadOnly,
+        Extrinsic,
+        Settable,
+        Read
     }
 }

@@ -1,17 +1,33 @@
 // Stand-in of the host framework (see README): plain working replacement, written from its callers.
-using System.Collections.Generic;
+using System.Linq;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.ProjectSystem;
+using Melmedex.Core.FileManagement.DataObjects;
 
 namespace Melmedex.Core.FileManagement.Queries
 {
-    /// <summary>The files registered with the project and associated with a container.</summary>
-    public static partial class GetFilesForContainerQuery
+    /// <summary>The registered files that belong to a container.</summary>
+    [Query("GetFilesForContainer")]
+    public partial class GetFilesForContainerQuery : IQuery
     {
-        public static List<DataReference> InvokeAndWait(IQueryContext context, DataContainerReference container)
+        [Parameter]
+        public DataContainerReference Container;
+
+        [Parameter(IsOptional = true, IsReturnValue = true)]
+        public Output<DataReferenceSet> Files;
+
+        public void Execute(IQueryContext context)
         {
-            return context.Project.FileManager.GetFilesForContainer(container);
+            Output.SetIfNotNull(Files, new DataReferenceSet(context.Project.FileManager.CurrentFiles
+                .Where(f => ((FileReference)context.Project.GetDataObject(f)).Containers.Contains(Container))));
+        }
+
+        public static DataReferenceSet InvokeAndWait(IQueryContext context, DataContainerReference Container)
+        {
+            GetFilesForContainerQuery query = new GetFilesForContainerQuery { Container = Container, Files = new Output<DataReferenceSet>() };
+            context.InvokeAsync(query).Wait();
+            return query.Files.Get();
         }
     }
 }

@@ -11,6 +11,7 @@ namespace Melmedex.Core.Persistence
         DataSources,
         Parameters,
         Global,
-        Unspecified
+        Unspecified,
+        COMPONENT_SYSTEM
     }
 }

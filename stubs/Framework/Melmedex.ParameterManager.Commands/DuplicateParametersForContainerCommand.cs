@@ -2,27 +2,41 @@
 using System.Linq;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
+using Melmedex.Core.DataModel.DataObjects;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.ParameterManager.Data;
 
 namespace Melmedex.ParameterManager.Commands
 {
-    /// <summary>Gives the copy of a container the parameters of the original: each exposes the same-named entity of the copy.</summary>
-    public static partial class DuplicateParametersForContainerCommand
+    /// <summary>Gives the entities of a duplicated container the parameters of the source's entities of the same name.</summary>
+    [Command("DuplicateParametersForContainer", Namespace = "Parameters")]
+    public partial class DuplicateParametersForContainerCommand : ICommand
     {
-        public static void InvokeAndWait(IProtectedContext context, DataContainerReference original, DataContainerReference copy)
+        [Parameter]
+        public DataContainerReference SourceContainer;
+
+        [Parameter]
+        public DataContainerReference TargetContainer;
+
+        public void Execute(IFullContext context)
         {
-            var parameters = ParameterEntity.Parameters(context.Project);
-            foreach (ParameterEntity p in parameters.GetDataObjectsByType<ParameterEntity>().Where(p => p.Entity != null && original.Equals(p.Entity.Container)).ToList())
+            DataObjectContainer parameters = ParameterEntity.Parameters(context.Project);
+            foreach (ParameterEntity source in parameters.GetDataObjectsByType<ParameterEntity>().Where(p => p.Entity != null && SourceContainer.Equals(p.Entity.Container)).ToList())
             {
-                var entity = new DataReference(copy, p.Entity.Name, p.Entity.Type, p.Entity.BaseName);
-                new ParameterEntity(p.Description, entity, p.Property, p.IsOutput, parameters)
-                {
-                    Value = p.IsOutput ? null : p.Value,
-                    ExpressionType = p.ExpressionType,
-                    QuantityName = p.QuantityName
-                };
+                DataReference target = context.Project.GetAllDataReferences(TargetContainer).FirstOrDefault(r => r.Name == source.Entity.Name);
+                if (target != null)
+                    new ParameterEntity(source.Description, target, source.Property, source.IsOutput, parameters)
+                    {
+                        Value = source.IsOutput ? null : source.Value,
+                        ExpressionType = source.ExpressionType,
+                        QuantityName = source.QuantityName
+                    };
             }
+        }
+
+        public static void InvokeAndWait(IProtectedContext context, DataContainerReference SourceContainer, DataContainerReference TargetContainer)
+        {
+            context.InvokeAsync(new DuplicateParametersForContainerCommand { SourceContainer = SourceContainer, TargetContainer = TargetContainer }).Wait();
         }
     }
 }

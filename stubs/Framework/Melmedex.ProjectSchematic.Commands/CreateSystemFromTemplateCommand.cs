@@ -45,10 +45,13 @@ namespace Melmedex.ProjectSchematic.Commands
                 ICommandBase create = (ICommandBase)Activator.CreateInstance(component.CreatingCommand);
                 SetParameter(create, "Name", componentName);
                 SetParameter(create, "CreatedContainer", created);
+                DataReference componentTemplate = ComponentTemplateEntity.For(schematic, component).GetDataReference();
+                if (create.GetType().GetField("FromTemplate") != null) SetParameter(create, "FromTemplate", componentTemplate);
                 context.InvokeAsync(create).Wait();
                 system.ContainsContainers.Add(created.Get());
                 ComponentEntity cell = new ComponentEntity(componentName, created.Get(), schematic);
                 cell.System = system.GetDataReference();
+                cell.Template = componentTemplate;
                 // Each input type the cell needs comes from the nearest cell before it that gives that type.
                 foreach (RequiredInput input in (component.RequiredInputTypes ?? new RequiredInput[0][]).SelectMany(i => i))
                 {

@@ -42,6 +42,17 @@ namespace Melmedex.ProjectSchematic
         Empty,
         Cleared,
         Changed,
-        AboutToChange
+        AboutToChange,
+        Edit,
+        StaleDueToUpdate,
+        Stale,
+        RefreshedButNotAllOutputsGenerated,
+        ParameterUpdatePending,
+        NeedsToBeSynced,
+        NeedsToBeRefreshed,
+        NeedsToBeFilled,
+        Inactive,
+        Dirty,
+        Complete
     }
 }
