@@ -13,7 +13,6 @@ using Melmedex.Core.FileManagement.Commands;
 using Path = System.IO.Path;
 using Melmedex.ProjectSchematic;
 using Melmedex.ProjectSchematic.Queries;
-using Melmedex.IPC.Addin;
 using System.Xml;
 
 namespace Melmedex.IceUtils

@@ -11,6 +11,7 @@ using Melmedex.Core.Events;
 using Melmedex.ParameterManager.Queries;
 using Melmedex.ParameterManager.Commands;
 using Melmedex.ProjectSchematic.Queries;
+using Melmedex.Core.ServiceProviders;
 using System;
 
 

@@ -28,6 +28,7 @@ namespace Melmedex.ProjectSchematic
         Updated,
         eMissing,
         UpToDateWithErrors,
-        SolvedWithErrors
+        SolvedWithErrors,
+        Modified
     }
 }

@@ -1,0 +1,24 @@
+// Stand-in of the host framework (see README): plain working replacement, written from its callers.
+using System;
+using System.Threading;
+
+namespace Melmedex.Core.Commands
+{
+    public partial class CommandContext
+    {
+        public void InvokeOperationAsync(string name, Operation operation)
+        {
+            ThreadPool.QueueUserWorkItem(state =>
+            {
+                try
+                {
+                    InvokeOperation(name, operation);
+                }
+                catch (Exception e)
+                {
+                    Console.Error.WriteLine("Operation '" + name + "' failed: " + e.Message);
+                }
+            });
+        }
+    }
+}

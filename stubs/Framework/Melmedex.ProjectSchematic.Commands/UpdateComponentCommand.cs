@@ -1,0 +1,34 @@
+// Stand-in of the host framework (see README): plain working replacement, written from its callers.
+using System;
+using System.Linq;
+using System.Reflection;
+using Melmedex.Core.Addins;
+using Melmedex.Core.Commands;
+using Melmedex.Core.DataModel;
+using Melmedex.Core.DataModel.ProjectSystem;
+using Melmedex.ProjectSchematic.Data;
+
+namespace Melmedex.ProjectSchematic.Commands
+{
+    /// <summary>Updates a component: runs the update command of its template on its container.</summary>
+    public static partial class UpdateComponentCommand
+    {
+        public static CommandAsyncResult InvokeAsync(IProtectedContext parent, DataReference component, bool updateUpstream, bool forceUpdate)
+        {
+            try
+            {
+                IFullContext context = (IFullContext)parent;
+                ComponentEntity cell = context.Project.Bind<ComponentEntity>(component);
+                ComponentTemplateRecord template = context.Session.TemplateRepository.ComponentTemplates[cell.BaseName];
+                ICommandBase update = (ICommandBase)Activator.CreateInstance(template.UpdateCommand);
+                FieldInfo container = update.GetType().GetFields().First(f => f.FieldType == typeof(DataContainerReference));
+                container.SetValue(update, cell.DataContainer);
+                return context.InvokeAsync(update);
+            }
+            catch (Exception e)
+            {
+                return new CommandAsyncResult(e);
+            }
+        }
+    }
+}

@@ -1,0 +1,8 @@
+// Stand-in of the host framework (see README): plain working replacement, written from its callers.
+namespace Melmedex.UI
+{
+    /// <summary>How a suspended command resumes: within a GUI operation. The stand-in's commands never suspend.</summary>
+    public partial class ResumeWithinGuiOperation
+    {
+    }
+}
