@@ -5,6 +5,7 @@ namespace Melmedex.Core.Commands
     {
         NotCancelled,
         Cancelled,
-        Interrupted
+        Interrupted,
+        Uncanceled
     }
 }

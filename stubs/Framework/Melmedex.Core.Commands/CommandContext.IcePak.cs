@@ -20,5 +20,14 @@ namespace Melmedex.Core.Commands
                 }
             });
         }
+
+        public event EventHandler<CommandCancellationStatusChangedEventArgs> CommandCancellationStatusChanged;
+
+        /// <summary>The user's cancel of the command running in this context (the progress dialog's Stop).</summary>
+        public void ChangeCancellationStatus(CommandCancellationStatus status)
+        {
+            EventHandler<CommandCancellationStatusChangedEventArgs> handler = CommandCancellationStatusChanged;
+            if (handler != null) handler(this, new CommandCancellationStatusChangedEventArgs(this, status));
+        }
     }
 }

@@ -1,9 +1,14 @@
 // Stand-in of the host framework (see README): plain working replacement, written from its callers.
+using System;
+
 namespace Melmedex.Core.Commands
 {
     public partial interface IFullContext
     {
         /// <summary>Queues the operation: it runs on another thread, under the framework's lock.</summary>
         void InvokeOperationAsync(string name, Operation operation);
+
+        /// <summary>Raised when the user cancels the command running in this context.</summary>
+        event EventHandler<CommandCancellationStatusChangedEventArgs> CommandCancellationStatusChanged;
     }
 }

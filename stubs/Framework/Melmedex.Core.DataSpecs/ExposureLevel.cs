@@ -33,6 +33,19 @@ namespace Melmedex.Core.DataSpecs
         ReadOnlyPA,
         Restricted,
         Stable,
-        TearOff
+        TearOff,
+        Api,
+        Application,
+        ClientProxy,
+        Developer,
+        Documented,
+        Editor,
+        Element,
+        PublicExperimental,
+        Published,
+        Recorded,
+        Session,
+        Testing,
+        UITreeview
     }
 }

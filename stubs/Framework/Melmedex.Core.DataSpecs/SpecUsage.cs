@@ -9,6 +9,10 @@ namespace Melmedex.Core.DataSpecs
         Internal,
         Local,
         Advanced,
-        ConsumedOrProduced
+        ConsumedOrProduced,
+        Parameter,
+        Read,
+        ReadOnly,
+        Specification
     }
 }

@@ -29,6 +29,10 @@ namespace Melmedex.ProjectSchematic
         eMissing,
         UpToDateWithErrors,
         SolvedWithErrors,
-        Modified
+        Modified,
+        Cancelled,
+        Consistent,
+        OutOfDate,
+        Updating
     }
 }

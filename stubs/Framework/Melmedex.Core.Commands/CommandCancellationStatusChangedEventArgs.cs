@@ -1,0 +1,18 @@
+// Stand-in of the host framework (see README): plain working replacement, written from its callers.
+using System;
+
+namespace Melmedex.Core.Commands
+{
+    /// <summary>The user asked to cancel (or took back the cancel of) the command running in Context.</summary>
+    public partial class CommandCancellationStatusChangedEventArgs : EventArgs
+    {
+        public CommandCancellationStatusChangedEventArgs(IFullContext context, CommandCancellationStatus status)
+        {
+            Context = context;
+            Status = status;
+        }
+
+        public IFullContext Context { get; private set; }
+        public CommandCancellationStatus Status { get; private set; }
+    }
+}

@@ -1,0 +1,9 @@
+// Stand-in of the host framework (see README): plain working replacement, written from its callers.
+namespace Melmedex.Core.Commands
+{
+    public partial class QueryAttribute
+    {
+        /// <summary>A query named by its Name property, or after its class.</summary>
+        public QueryAttribute() { }
+    }
+}
