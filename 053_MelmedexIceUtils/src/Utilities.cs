@@ -41,7 +41,7 @@ namespace Melmedex.IceUtils
                                           string taskDetails,
                                           bool beginTask, string beginMessage,
                                           bool updateTask, double workUnits,
-                                          bool endTask)
+                                          bool endTask = false)
         {
             // Without a progress monitor every update is silently skipped.
             IProgressMonitor monitor = context.ProgressMonitor;

@@ -3,7 +3,6 @@ using Melmedex.Utilities;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
-using Melmedex.Core.DataModel.Commands;
 
 namespace Melmedex.IcePak.Commands {
     [GeneratedCode("Melmedex.Core.CodeGeneration", "0.0")]

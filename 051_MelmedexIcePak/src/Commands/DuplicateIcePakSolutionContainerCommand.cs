@@ -64,7 +64,7 @@ namespace Melmedex.IcePak.Commands {
 		    ComponentState newContainerReferencesForComponent = GetComponentStateQuery.InvokeAndWait(context, newContainerRefForComponent[0]);
 
 			if (newContainerReferencesForComponent.State == State.Consistent) {
-                Utilities.SignalRefreshed(context, newContainerRef, Addin.IcepakContainerKey);
+                Melmedex.IceUtils.Utilities.SignalRefreshed(context, newContainerRef, Addin.IcepakContainerKey);
 			}
 
 			//create new results file

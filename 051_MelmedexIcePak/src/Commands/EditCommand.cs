@@ -4,13 +4,12 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using System.Text;
 using Melmedex.Core.Commands;
+using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.DataObjects;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.IcePak.DataModel;
 using Melmedex.IcePak.Core;
 using Melmedex.Core.Locale;
-using Melmedex.Core.Log.Queries;
-using Melmedex.Core.Log;
 using Melmedex.ProjectSchematic;
 using Melmedex.Core.Preference.Queries;
 using Melmedex.Utilities;
@@ -18,7 +17,6 @@ using Melmedex.Core.Preference;
 using Melmedex.ProjectSchematic.Update;
 using System.IO;
 using System.Globalization;
-using Melmedex.IcePak.DataModel.Queries;
 using Melmedex.IcePak.Queries;
 using Melmedex.IceUtils;
 using Melmedex.Core.Messaging;
@@ -26,7 +24,6 @@ using Melmedex.ProjectSchematic.Queries;
 using System.Xml.XPath;
 using System.Xml.Serialization;
 using System.Xml.Schema;
-using Melmedex.Core.DataModel.Queries;
 namespace Melmedex.IcePak.Commands
 {
     /// <summary>
@@ -57,6 +54,11 @@ namespace Melmedex.IcePak.Commands
         public string SystemCoordinate;
 
         // This method implements the behavior of this command.
+        public static void InvokeAndWait(DataContainerReference Container, bool Interactive = true, string SystemCoordinate = null)
+        {
+            CurrentContext.AsCommandContext.InvokeAsync(new EditCommand { Container = Container, Interactive = Interactive, SystemCoordinate = SystemCoordinate }).Wait();
+        }
+
         public void Execute(IFullContext context)
         {
 

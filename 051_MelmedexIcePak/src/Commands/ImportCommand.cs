@@ -78,11 +78,11 @@ namespace Melmedex.IcePak.Commands
                 throw new ArgumentNullException("FilePath", Message.Format("FilePath and Input Container cannot be null"));
             }
                 
-            if(Container.Type == ContainerInfo.SetupContainerType)
+            if(Container.Type == Melmedex.IcePak.Core.Addin.ContainerInfo.SetupContainerType)
             {
                 ImportIcepakProject(context, Container, FilePath);
             }
-            else if(Container.Type == ContainerInfo.SolutionContainerType)
+            else if(Container.Type == Melmedex.IcePak.Core.Addin.ContainerInfo.SolutionContainerType)
             {
                 ImportCaseFile(context, Container, FilePath);
             }
@@ -97,7 +97,7 @@ namespace Melmedex.IcePak.Commands
                 !cont.HasDataObject<IcePakProjectDataObject>("IcePakProject"))
                 return;
 
-            string workDir = Melmedex.IceUtils.Utilities.GetSystemWorkingDirectory(context, container, ContainerInfo.SystemName);
+            string workDir = Melmedex.IceUtils.Utilities.GetSystemWorkingDirectory(context, container, Melmedex.IcePak.Core.Addin.ContainerInfo.SystemName);
             string wd = workDir;
             workDir = Path.Combine(workDir, IcepakProjectName);
 

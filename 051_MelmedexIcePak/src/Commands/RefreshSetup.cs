@@ -9,6 +9,7 @@ using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Core.DataModel.DataObjects;
 using Melmedex.Core.Locale;
+using Melmedex.Core.ProgressMonitoring;
 using Melmedex.ProjectSchematic;
 using Melmedex.ProjectSchematic.Queries;
 using Melmedex.IceUtils;
@@ -24,7 +25,7 @@ namespace Melmedex.IcePak.Commands
     /// Updates the given IceCell system
     /// </summary>
     [Command(CommandExposureLevel.OnlyForMelmedex)]
-    public class RefreshSetup
+    public class RefreshSetup : ICommand
     {
         /// <summary>
         /// Container object reference
@@ -43,6 +44,11 @@ namespace Melmedex.IcePak.Commands
         /// </summary>
         [Parameter(IsOptional = true, Default = true)]
         public bool IsBatchMode;
+
+        public static void InvokeAndWait(IProtectedContext context, DataContainerReference Container)
+        {
+            context.InvokeAsync(new RefreshSetup { Container = Container, IsBatchMode = true }).Wait();
+        }
 
         /// <inheritdoc/>
         public void Execute(IFullContext context)

@@ -3,18 +3,13 @@ using System.Collections.ObjectModel;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.ProjectSystem;
-using Melmedex.Ember;
 using Melmedex.Core;
-using Melmedex.Core.Queries;
 using Melmedex.Core.Units;
 using Melmedex.Core.DataModel.DataObjects;
 using Melmedex.Core.Locale;
 using Melmedex.ParameterManager.Queries;
-using Melmedex.IceUtils.Exceptions;
 using Melmedex.Addins.Infrastructure.Exceptions;
-using Melmedex.Ember.General;
 using Melmedex.ParameterManager.Commands;
-using Melmedex.Ember.Graph;
 
 namespace Melmedex.IcePak.Commands
 {
@@ -40,6 +35,22 @@ namespace Melmedex.IcePak.Commands
         [Parameter(IsReturnValue=true)]
         public Output<string> Value;
      
+        /// <summary>The tasks: every named value (the connection point), delete one, one value, delete all.</summary>
+        public enum Choice { ConnectionPoint = 1, Delete = 2, Value = 3, DeleteAll = 4 }
+
+        public static string InvokeAndWait(IProtectedContext context, DataContainerReference Container, string Name, Choice Task = Choice.DeleteAll)
+        {
+            RetrieveParameterCommand command = new RetrieveParameterCommand { Container = Container, Name = Name, Task = (int)Task, Value = new Output<string>() };
+            context.InvokeAsync(command).Wait();
+            return command.Value.Get();
+        }
+
+        /// <summary>Removes the named parameter (the type is not looked at).</summary>
+        public static string InvokeAndWait(IProtectedContext context, DataContainerReference Container, string Name, Melmedex.Core.ProjectSchematic.Parameters.ParameterType type)
+        {
+            return InvokeAndWait(context, Container, Name, Choice.Delete);
+        }
+
         public void Execute(IFullContext context)
         {
             string parval = "";

@@ -1,8 +1,5 @@
 using Melmedex.Core.Commands;
 using OCommands = Melmedex.IcePak.Commands;
-using Melmedex.Core.Dialogs;
-using Melmedex.Core.Dialogs.Descriptor;
-using Melmedex.Core.DataModel.Environment;
 using Melmedex.Utilities;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.IcePak.DataModel;
@@ -15,8 +12,6 @@ using Melmedex.Core.FileManagement.Queries;
 using Melmedex.Core.FileManagement.Commands;
 using Addin = Melmedex.IcePak.Core.Addin;
 using Melmedex.Core.ProgressMonitoring;
-using Melmedex.Core.Scripting;
-using Melmedex.Core.Scripting.PythonNet;
 using Melmedex.Core.DataSpecs;
 using Melmedex.Core.Locale;
 using System.Text;

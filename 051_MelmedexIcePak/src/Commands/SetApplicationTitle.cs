@@ -1,8 +1,5 @@
 using Melmedex.Core.Commands;
 using Core = Melmedex.IcePak.Core;
-using Melmedex.Core.Dialogs;
-using Melmedex.Core.Dialogs.Descriptor;
-using Melmedex.Core.DataModel.Environment;
 using Melmedex.Utilities;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.IcePak.DataModel;
@@ -13,8 +10,6 @@ using Melmedex.Core.Locale;
 using Melmedex.Core.DataSpecs;
 using System.ComponentModel;
 using System;
-using Melmedex.Core.Scripting;
-using Melmedex.Core.Scripting.PythonNet;
 using System.Linq;
 using Melmedex.Core.FileManagement.Queries;
 

@@ -9,22 +9,14 @@ using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.DataObjects;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.IcePak;
-using Melmedex.IcePak.Core.Commands;
 using Melmedex.IcePak.DataModel;
 using Melmedex.Addins.Infrastructure.Solving;
 using Melmedex.Addins.Infrastructure.Solving.SolverTaskObjects;
-using Melmedex.IcePak.Core.Queries;
-using Melmedex.Core.Commands.EntityInterfaces;
-using Melmedex.Core.Entities;
 using Melmedex.IceUtils;
 using Melmedex.JobManager.Data;
 using Melmedex.ProjectSchematic;
-using Melmedex.ProjectSchematic.DataSpecs;
 using Melmedex.ProjectSchematic.Update;
 using Melmedex.Core.FileManagement.Queries;
-using Melmedex.Ice.Report;
-using Melmedex.Ioq.Commands;
-using Melmedex.Ioq.Queries;
 
 
 namespace Melmedex.IcePak.Commands
@@ -60,6 +52,13 @@ namespace Melmedex.IcePak.Commands
 	    #endregion
 
         #region command run
+
+        public static UpdateState InvokeAndWait(IProtectedContext context, DataContainerReference Container, UpdateOptions UpdateOptions)
+        {
+            UpdateSolutionContainerCommand command = new UpdateSolutionContainerCommand { Container = Container, UpdateOptions = UpdateOptions, UpdateState = new Output<UpdateState>() };
+            context.InvokeAsync(command).Wait();
+            return command.UpdateState.Get();
+        }
 
         public void Execute(IFullContext context)
         {

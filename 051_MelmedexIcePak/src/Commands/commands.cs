@@ -1,4 +1,5 @@
 namespace Melmedex.IcePak.Commands{
+    using Utilities = Melmedex.IceUtils.Utilities;
 	using Melmedex.Core.Commands;
 	using Melmedex.Core.DataModel;
 	using Melmedex.Core.Locale;

@@ -24,7 +24,6 @@ namespace Melmedex.IcePak.Core
     using Melmedex.IcePak.Commands;
     using Melmedex.Utilities;
     using Melmedex.Addins.Infrastructure.StaticHelpers;
-    using Melmedex.Addins.Infrastructure.Utilities;
     using Melmedex.Addins.Infrastructure.Migration;
     using Melmedex.JobManager.Data;
     using Melmedex.ProjectSchematic.Queries;

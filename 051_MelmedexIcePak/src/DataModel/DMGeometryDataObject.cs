@@ -2,7 +2,6 @@ using System;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.DataObjects;
 using Melmedex.Core.DataSpecs;
-using Melmedex.IceUtils.Logger;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Utilities;
 

@@ -2,7 +2,6 @@ using System.Diagnostics.CodeAnalysis;
 
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.ProjectSystem;
-using Melmedex.Core.DataModel.Authoring;
 using Melmedex.ProjectSchematic;
 
 namespace Melmedex.IcePak.DataModel

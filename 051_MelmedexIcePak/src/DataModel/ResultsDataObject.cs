@@ -381,7 +381,7 @@ namespace Melmedex.IcePak.DataModel
 
         #region ISolverErrorProvider Members
 
-        public bool ShouldIgnoreNonzeroExitCode(Melmedex.Addins.Infrastructure.Solving.Updating.SolverErrorProviderShouldIgnoreData data)
+        public bool ShouldIgnoreNonzeroExitCode(Melmedex.Addins.Infrastructure.Solving.Interfaces.SolverErrorProviderShouldIgnoreData data)
         {
             throw new NotImplementedException();
         }

@@ -3,9 +3,7 @@ namespace Melmedex.IcePak.Queries
   using Melmedex.Core.Commands;
   using Melmedex.Core.DataModel;
   using Melmedex.Core.DataSpecs;
-  using Melmedex.Core.JobManager;
   using Melmedex.Core.ProgressMonitoring;
-  using Melmedex.Core.Utilities;
   using Melmedex.IceUtils;
   using Melmedex.ProjectSchematic.Queries;
   using System;

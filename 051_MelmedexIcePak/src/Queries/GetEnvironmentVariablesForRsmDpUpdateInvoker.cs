@@ -1,7 +1,6 @@
 using System.Collections.ObjectModel;
 
 using Melmedex.Core.Commands;
-using Melmedex.Core.DataModel.Authoring;
 using Melmedex.Core.DataModel.ProjectSystem;
 
 namespace Melmedex.IcePak.Queries

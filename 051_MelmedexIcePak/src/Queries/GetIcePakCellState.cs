@@ -1,19 +1,16 @@
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
-using Melmedex.Core.DataModel.Features;
 using Melmedex.Core.DataModel.ProjectSystem;
-using Melmedex.Core.Licensing;
 using Melmedex.Core.Messaging;
 using Melmedex.Core.ProgressMonitoring;
-using Melmedex.Core.Utilities;
 using Melmedex.ParameterManager;
 using Melmedex.IceUtils;
 using Melmedex.Core.DataSpecs;
 using Melmedex.ProjectSchematic.Queries;
-using Melmedex.IcePak.Core.Addin;
 
 namespace Melmedex.IcePak.Queries
 {
+    using Utilities = Melmedex.IceUtils.Utilities;
     /// <summary>
     /// GetIcePakCellState command will query the IcePak application to get the state
     /// so that project cell can update its state
@@ -38,6 +35,13 @@ namespace Melmedex.IcePak.Queries
         /// <param name="context">
         /// Workspace context
         /// </param>
+        public static ComponentState InvokeAndWait(IQueryContext context, DataContainerReference Container)
+        {
+            GetIcePakCellState query = new GetIcePakCellState { Container = Container, State = new Output<ComponentState>() };
+            context.InvokeAsync(query).Wait();
+            return query.State.Get();
+        }
+
         public void Execute(IQueryContext context)
         {
             // Starts as a default state, which is what gets reported when the container holds no
@@ -61,7 +65,7 @@ namespace Melmedex.IcePak.Queries
 
             // The quick-help id is looked up per container and per final state, so it is computed
             // after the state is settled.
-            HelpIdHelper helpIdHelper = HelpIdHelper.Instance(ContainerInfo.SystemName);
+            HelpIdHelper helpIdHelper = HelpIdHelper.Instance(Melmedex.IcePak.Core.Addin.ContainerInfo.SystemName);
             // A new state object is built so the reported state and its help id always come from
             // the same value.
             State.Set(new ComponentState(icePakCellState.State, helpIdHelper.GetQuickHelpId(Container, icePakCellState.State)));

@@ -6,6 +6,7 @@ using Melmedex.IceUtils;
 
 namespace Melmedex.IcePak.Queries
 {
+    using Utilities = Melmedex.IceUtils.Utilities;
     [Query(Name = "GetIcepakResultSummary", Exposure = ExposureLevel.Editor)]
     [DataContainerMethodForJournaling(typeName: "Melmedex.IcePak.Core.Addin:SolutionContainer", propertyName: "GetIcepakResultSummary")]
     public class GetIcepakResultSummary : IQuery

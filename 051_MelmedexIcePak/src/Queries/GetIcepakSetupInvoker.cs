@@ -1,8 +1,5 @@
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
-using Melmedex.Core.DataModel.Authoring;
-using Melmedex.Core.DataModel.CommandPatterns;
-using Melmedex.Core.DataModel.EngineDatabase;
 using Melmedex.Core.DataModel.ProjectSystem;
 
 namespace Melmedex.IcePak.Queries

@@ -5,7 +5,6 @@ using Melmedex.IceUtils;
 using Melmedex.IcePak.DataModel;
 using System;
 using System.Linq.Expressions;
-using Melmedex.Core.NumericalUtilities;
 using Melmedex.IcePak.Commands;
 
 namespace Melmedex.IcePak.Queries

@@ -1,5 +1,4 @@
 using Melmedex.Core.Commands;
-using Melmedex.Core.DataModel.Authoring;
 using Melmedex.Core.DataModel.ProjectSystem;
 
 namespace Melmedex.Icepak.Queries

@@ -14,7 +14,7 @@ namespace Melmedex.Addins.Infrastructure.Solving.Sandboxing.TaskFiles
 
     public static partial class TaskInfoFactory
     {
-        public static TaskFileInfo CreateExclusionTaskFileInfo(SolverTask task, string fileName) { return new TaskFileInfo(fileName, "Exclusion"); }
+        public static ExclusionTaskFileInfo CreateExclusionTaskFileInfo(SolverTask task, string fileName) { return new ExclusionTaskFileInfo(fileName); }
         public static TaskFileInfo CreateSolverTranscriptTaskFileInfo(SolverTask task, string fileName) { return new TaskFileInfo(fileName, "Transcript"); }
         public static TaskFileInfo CreateInterruptTaskFileInfo(SolverTask task, string fileName) { return new TaskFileInfo(fileName, "Interrupt"); }
     }

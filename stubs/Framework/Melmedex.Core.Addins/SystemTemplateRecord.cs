@@ -36,9 +36,10 @@ namespace Melmedex.Core.Addins
         public SystemTemplateRecord SetSystemHelpId(string value) { SystemHelpId = value; return this; }
         public SystemTemplateRecord SetToolboxDisplayText(string value) { ToolboxDisplayText = value; return this; }
 
-        public void AddComponentGroup(string[] displayNames, string[] componentTemplates)
+        public ComponentGroup AddComponentGroup(string[] displayNames, string[] componentTemplates)
         {
             ComponentGroups.Add(new KeyValuePair<string[], string[]>(displayNames, componentTemplates));
+            return new ComponentGroup(displayNames, componentTemplates);
         }
     }
 }

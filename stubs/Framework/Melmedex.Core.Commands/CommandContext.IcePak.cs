@@ -23,6 +23,30 @@ namespace Melmedex.Core.Commands
 
         public event EventHandler<CommandCancellationStatusChangedEventArgs> CommandCancellationStatusChanged;
 
+        /// <summary>False while a DisableRecording scope is open: what runs then is not journaled.</summary>
+        public bool IsRecording { get { return recordingDisabled == 0; } }
+
+        private int recordingDisabled;
+
+        public IDisposable DisableRecording()
+        {
+            Interlocked.Increment(ref recordingDisabled);
+            return new RecordingScope(this);
+        }
+
+        private sealed class RecordingScope : IDisposable
+        {
+            private CommandContext context;
+
+            public RecordingScope(CommandContext context) { this.context = context; }
+
+            public void Dispose()
+            {
+                if (context != null) Interlocked.Decrement(ref context.recordingDisabled);
+                context = null;
+            }
+        }
+
         /// <summary>The user's cancel of the command running in this context (the progress dialog's Stop).</summary>
         public void ChangeCancellationStatus(CommandCancellationStatus status)
         {

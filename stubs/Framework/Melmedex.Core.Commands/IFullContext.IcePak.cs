@@ -10,5 +10,8 @@ namespace Melmedex.Core.Commands
 
         /// <summary>Raised when the user cancels the command running in this context.</summary>
         event EventHandler<CommandCancellationStatusChangedEventArgs> CommandCancellationStatusChanged;
+
+        /// <summary>Commands run until the result is disposed are not written to the journal.</summary>
+        IDisposable DisableRecording();
     }
 }

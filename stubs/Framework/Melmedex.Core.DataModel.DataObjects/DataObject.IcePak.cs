@@ -1,4 +1,10 @@
 // Stand-in of the host framework (see README): plain working replacement, written from its callers.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using Melmedex.Core.DataSpecs;
+
 namespace Melmedex.Core.DataModel.DataObjects
 {
     public abstract partial class DataObject
@@ -7,6 +13,21 @@ namespace Melmedex.Core.DataModel.DataObjects
         protected DataObject()
         {
             EntityType = GetType().Name;
+        }
+
+        /// <summary>Sets the [Spec] members named (by member name or label) in the dictionary; other names are left out.</summary>
+        public void SetProperties(IDictionary<string, object> values)
+        {
+            foreach (MemberInfo member in TypeSpec.GetSpecMembers(GetType()))
+            {
+                SpecAttribute spec = (SpecAttribute)Attribute.GetCustomAttribute(member, typeof(SpecAttribute));
+                object value;
+                if (!values.TryGetValue(member.Name, out value) && (spec.Label == null || !values.TryGetValue(spec.Label, out value))) continue;
+                Type type = member is FieldInfo ? ((FieldInfo)member).FieldType : ((PropertyInfo)member).PropertyType;
+                if (value != null && !type.IsInstanceOfType(value)) value = Convert.ChangeType(value, type, System.Globalization.CultureInfo.InvariantCulture);
+                if (member is FieldInfo) ((FieldInfo)member).SetValue(this, value);
+                else ((PropertyInfo)member).SetValue(this, value, null);
+            }
         }
     }
 }

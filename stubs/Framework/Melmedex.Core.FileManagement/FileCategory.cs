@@ -8,6 +8,7 @@ namespace Melmedex.Core.FileManagement
     {
         None = 0,
         EntityData = 1,
-        All = -1
+        All = -1,
+        Project = 2
     }
 }

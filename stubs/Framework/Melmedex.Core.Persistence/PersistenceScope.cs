@@ -7,6 +7,8 @@ namespace Melmedex.Core.Persistence
         User,
         NonUser,
         DataSources,
-        Parameters
+        Parameters,
+        Container,
+        None
     }
 }

@@ -12,5 +12,10 @@ namespace Melmedex.ParameterManager.Queries
         {
             return new DataReference(Schematic.StaticContainer(context.Project).ContainerReference, "DesignPoint:0", "DesignPoint", "0");
         }
+
+        public static DataReference InvokeAndWait()
+        {
+            return InvokeAndWait(CurrentContext.AsQueryContext);
+        }
     }
 }

@@ -2,9 +2,7 @@ using Melmedex.Addins.Infrastructure.Exceptions;
 using Melmedex.Addins.Infrastructure.Solving.Commands;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel.ProjectSystem;
-using Melmedex.Core.DataModel.ProjectSystemOM.SolverOM;
 using Melmedex.Core.Locale;
-using Melmedex.Ember;
 using Melmedex.IcePak.Core;
 
 namespace Melmedex.Icepak.Core.Commands
@@ -18,6 +16,11 @@ namespace Melmedex.Icepak.Core.Commands
         /// <summary>Reference to the SolverTask object.</summary>
         [Parameter]
         public DataContainerReference Container { get; set; }
+
+        public static void InvokeAndWait(DataContainerReference Container)
+        {
+            CurrentContext.AsCommandContext.InvokeAsync(new StartPollingCommand { Container = Container }).Wait();
+        }
 
         /// <summary>
         /// Ties the polling to the IcePak data container, so the base command looks up the solver

@@ -1,12 +1,6 @@
 using System;
-using Melmedex.Addins.Workbench.Commands;
-using Melmedex.Addins.Workbench.EventHandlers;
-using Melmedex.Addins.Workbench.UIRoutedCommands;
-using Melmedex.Addins.Workbench.ViewModels;
-using Melmedex.Addins.Infrastructure.Messaging;
 using Melmedex.Addins.Infrastructure.Events;
 using Melmedex.Core.Commands;
-using Melmedex.Core.Extra.PropertyDraw;
 using Melmedex.ProjectSchematic;
 using Melmedex.IceUtils;
 
@@ -62,10 +56,10 @@ namespace Melmedex.IcePak.Core.EventHandlers
             foreach (var container in eventArgs.Context.Project.GetContainersByType(Addin.ContainerInfo.SetupContainerType))
             {
                 var icepakContainer = (Melmedex.Core.DataModel.DataObjects.DataObjectContainer)eventArgs.Context.Project.GetContainerObject(container, Addin.IcepakContainerKey);
-                DataModel.SetupDataObject setup = null;
+                Melmedex.IcePak.DataModel.SetupDataObject setup = null;
                 using (eventArgs.Context.ContainerReadLock(container))
                 {
-                    setup = icepakContainer.GetDataObject<DataModel.SetupDataObject>("SetupDataObject");
+                    setup = icepakContainer.GetDataObject<Melmedex.IcePak.DataModel.SetupDataObject>("SetupDataObject");
                 }
                 System.Text.StringBuilder dir = new System.Text.StringBuilder();
                 dir.Append(Melmedex.IceUtils.Utilities.GetSystemWorkingDirectory(eventArgs.Context, setup.GetDataReference().Container, Addin.ContainerInfo.SystemName));

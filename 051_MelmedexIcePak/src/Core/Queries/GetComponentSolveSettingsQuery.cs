@@ -5,7 +5,6 @@ namespace Melmedex.Icepak.Core.Queries
   using Melmedex.Core.Commands;
   using Melmedex.Core.DataModel.ProjectSystem;
   using Melmedex.Core.DataSpecs;
-  using Melmedex.Core.JobManager;
   using Melmedex.Core.ProgressMonitoring;
 
   /// <summary>

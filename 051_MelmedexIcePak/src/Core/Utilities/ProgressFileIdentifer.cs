@@ -3,7 +3,6 @@ namespace Melmedex.Icepak.Core.Utilities
   using System.Collections.Generic;
   using System.Collections.ObjectModel;
   using Melmedex.Core.DataModel.DataObjects;
-  using Melmedex.IceUtils.RSM.Schema.Data;
 
   /// <summary>
   /// Implementations supply the progress file names for a solve, split into the fixed list and

@@ -2,15 +2,8 @@ using System;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel.DataObjects;
 using Melmedex.Core.DataModel;
-using Melmedex.Core.Logging;
-using Melmedex.Core.Messages;
-using Melmedex.Core.Runtime;
 using Melmedex.IcePak.DataModel;
-using Melmedex.IcePak.DataModel.Results;
-using Melmedex.IcePak.DataModel.Commands;
-using Melmedex.Core.Registry;
 using Melmedex.JobManager.Data;
-using Melmedex.IceUtils.Messages;
 
 namespace Melmedex.IceUtils
 {

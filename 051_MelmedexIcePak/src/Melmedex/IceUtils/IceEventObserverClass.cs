@@ -6,16 +6,11 @@ using System.Security.Cryptography;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.DataObjects;
+using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Core.DataSpecs;
-using Melmedex.Core.Registry;
 using Melmedex.Core.Events;
 using Melmedex.Core.FileManagement;
-using Melmedex.Core.EventFormatter;
-using Melmedex.Core.Logging;
-using Melmedex.Core.Extra.PropertyDraw;
-using Melmedex.IcePak.Core.Solver;
 using Melmedex.IcePak.DataModel;
-using Melmedex.IcePak.DataModel.Solver;
 
 namespace Melmedex.IceUtils
 {

@@ -1,0 +1,13 @@
+// Stand-in of the host framework (see README): plain working replacement, written from its callers.
+using Melmedex.Core.DataModel.ProjectSystem;
+
+namespace Melmedex.Core.Persistence
+{
+    public partial class PersistenceContext
+    {
+        public DataContainerReference ReKeyContainer(DataContainerReference reference, ContainerKey key)
+        {
+            return ReKeyContainer(reference, key.ToString());
+        }
+    }
+}

@@ -1,0 +1,10 @@
+// Stand-in of the host framework (see README): plain working replacement, written from its callers.
+namespace Melmedex.JobManager.Data
+{
+    /// <summary>The platform a job's command runs on.</summary>
+    public enum JobCommandPlatform
+    {
+        Windows,
+        Linux
+    }
+}

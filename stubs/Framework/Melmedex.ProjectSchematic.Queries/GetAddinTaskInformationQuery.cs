@@ -1,0 +1,20 @@
+// Stand-in of the host framework (see README): plain working replacement, written from its callers.
+using System.Collections.Generic;
+using Melmedex.Core.Commands;
+
+namespace Melmedex.ProjectSchematic.Queries
+{
+    /// <summary>
+    /// What an add-in left with a background update (UpdateState.AddinBackgroundTaskInfo), by the key
+    /// the schematic gave it. The stand-in's schematic runs no update in the background, so it holds none.
+    /// </summary>
+    public static partial class GetAddinTaskInformationQuery
+    {
+        private static readonly Dictionary<string, Dictionary<string, string>> information = new Dictionary<string, Dictionary<string, string>>();
+
+        public static Dictionary<string, string> InvokeAndWait(IQueryContext context, string key)
+        {
+            lock (information) return information[key];
+        }
+    }
+}
