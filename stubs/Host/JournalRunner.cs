@@ -11,6 +11,7 @@ using System.Text;
 using Melmedex.Addins.Infrastructure.Events;
 using Melmedex.Core.Addins;
 using Melmedex.Core.Commands;
+using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Core.Events;
 using Melmedex.Core.Framework;
 using Melmedex.Core.ServiceProviders;
@@ -169,10 +170,32 @@ namespace Melmedex.Host
             if (keep != null) kept[keep] = result;
         }
 
+        /// <summary>
+        /// The command of that name; a bare name several add-ins share (Edit, Exit) is the one
+        /// journaled as a method of the type of the container the line gives it.
+        /// </summary>
+        private Type FindCommandType(string name, List<string> tokens)
+        {
+            try
+            {
+                return Session.CommandManager.FindCommandType(name);
+            }
+            catch (AmbiguousMatchException)
+            {
+                ArgumentDictionary containers = new ArgumentDictionary();
+                foreach (KeyValuePair<string, string> pair in tokens.Skip(1).Select(SplitArgument).Where(p => p.Value.StartsWith("$")))
+                {
+                    object value = Convert(pair.Value, typeof(object));
+                    if (value is DataContainerReference) containers[pair.Key] = value;
+                }
+                return Session.CommandManager.FindCommandType(name, containers, null);
+            }
+        }
+
         private LineResult RunCommand(List<string> tokens)
         {
             string name = tokens[0];
-            Type type = Session.CommandManager.FindCommandType(name);
+            Type type = FindCommandType(name, tokens);
             Dictionary<string, MemberInfo> parameters = new Dictionary<string, MemberInfo>();
             foreach (MemberInfo member in CommandManager.GetParameters(type))
             {

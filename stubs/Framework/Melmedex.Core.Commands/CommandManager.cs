@@ -82,7 +82,7 @@ namespace Melmedex.Core.Commands
         /// <summary>Creates the command registered under the name with its [Parameter] members set from the arguments.</summary>
         public ICommandBase Create(string name, ArgumentDictionary arguments, Assembly preferred = null)
         {
-            Type type = FindCommandType(name, preferred);
+            Type type = FindCommandType(name, arguments, preferred);
             ICommandBase command = (ICommandBase)Activator.CreateInstance(type);
             var parameters = new Dictionary<string, MemberInfo>();
             foreach (MemberInfo m in GetParameters(type))
