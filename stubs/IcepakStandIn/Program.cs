@@ -7,8 +7,9 @@
 //                                    (REFRESH_INPUT_CANCELED where the file is missing)
 //   SAVE,...                         writes model, problem and <project>.ice.xml -> SAVE_DONE
 //   ARCHIVE,...                      -> ARCHIVE
-//   SOLVE,DO_NOT_START,...           writes job and launcher.txt (the batch command line) -> SOLUTION_DONE
-//   SOLVE[,arg]                      solves (below) -> SOLUTION_DONE, or SOLUTION_ERROR with no blocks
+//   SOLVE[,arg]                      saves, writes job and launcher.txt (the batch command line), solves
+//                                    (below; not with DO_NOT_START,...) -> "SOLUTION_DONE <project> <solution id>"
+//                                    (the project's name both), or SOLUTION_ERROR with no blocks
 //   STOP_ICEPAK                      -> SOLVE_CANCEL
 //   ICEPAK_BUSY                      -> "ICEPAK_BUSY 0"
 //   TITLE,"text"                     shows the title (printed)
@@ -111,17 +112,15 @@ namespace IcepakStandIn
                     Send("ARCHIVE");
                     break;
                 case "SOLVE":
-                    if (message.StartsWith("DO_NOT_START"))
-                    {
-                        Save();
-                        File.WriteAllText(Path.Combine(project, "job"), "solve " + Name + Environment.NewLine);
-                        File.WriteAllText(Path.Combine(project, "launcher.txt"), "-batch \"" + project + "\"" + Environment.NewLine);
-                        Send("SOLUTION_DONE");
-                    }
+                    // The job (its batch command line in launcher.txt) is written for every solve;
+                    // DO_NOT_START leaves the run to the solution cell.
+                    Save();
+                    File.WriteAllText(Path.Combine(project, "job"), "solve " + Name + Environment.NewLine);
+                    File.WriteAllText(Path.Combine(project, "launcher.txt"), "-batch \"" + project + "\"" + Environment.NewLine);
+                    if (message.StartsWith("DO_NOT_START") || Solve())
+                        Send("SOLUTION_DONE " + Name + " " + Name);
                     else
-                    {
-                        Send(Solve() ? "SOLUTION_DONE" : "SOLUTION_ERROR");
-                    }
+                        Send("SOLUTION_ERROR");
                     break;
                 case "STOP_ICEPAK":
                     Send("SOLVE_CANCEL");

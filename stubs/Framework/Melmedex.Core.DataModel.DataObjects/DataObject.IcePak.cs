@@ -15,6 +15,21 @@ namespace Melmedex.Core.DataModel.DataObjects
             EntityType = GetType().Name;
         }
 
+        /// <summary>A new object's [Spec] members start with their Default where one is given.</summary>
+        private void ApplySpecDefaults()
+        {
+            foreach (MemberInfo member in TypeSpec.GetSpecMembers(GetType()))
+            {
+                SpecAttribute spec = (SpecAttribute)Attribute.GetCustomAttribute(member, typeof(SpecAttribute));
+                var field = member as FieldInfo;
+                var property = member as PropertyInfo;
+                Type type = field != null ? field.FieldType : property.PropertyType;
+                if (spec.Default == null || !type.IsInstanceOfType(spec.Default)) continue;
+                if (field != null) field.SetValue(this, spec.Default);
+                else if (property.CanWrite) property.SetValue(this, spec.Default, null);
+            }
+        }
+
         /// <summary>Sets the [Spec] members named (by member name or label) in the dictionary; other names are left out.</summary>
         public void SetProperties(IDictionary<string, object> values)
         {

@@ -23,6 +23,7 @@ namespace Melmedex.Core.DataModel.DataObjects
             EntityType = entity != null ? entity.Name : GetType().Name;
             Name = container.Add(this);
             CreateEmptyCollections();
+            ApplySpecDefaults();
         }
 
         public string Name { get; private set; }

@@ -18,7 +18,9 @@ namespace Melmedex.Core.Preference.Queries
         {
             string value = Environment.GetEnvironmentVariable("MELMEDEX_PREF_" + Name);
             bool flag;
-            Output.SetIfNotNull(Value, value == null ? (object)false : bool.TryParse(value, out flag) ? (object)flag : value);
+            object typed;
+            if (value == null && TypedDefaults.TryGetValue(Name, out typed)) Output.SetIfNotNull(Value, typed);
+            else Output.SetIfNotNull(Value, value == null ? (object)false : bool.TryParse(value, out flag) ? (object)flag : value);
         }
 
         public static object InvokeAndWait(IQueryContext context, string Name)

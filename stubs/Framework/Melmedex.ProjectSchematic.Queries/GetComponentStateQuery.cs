@@ -20,7 +20,7 @@ namespace Melmedex.ProjectSchematic.Queries
 
         public void Execute(IQueryContext context)
         {
-            Output.SetIfNotNull(State, context.Project.Bind<ComponentEntity>(Component).State);
+            Output.SetIfNotNull(State, StateOf(context, context.Project.Bind<ComponentEntity>(Component)));
         }
 
         public static ComponentState InvokeAndWait(IQueryContext context, DataReference Component)

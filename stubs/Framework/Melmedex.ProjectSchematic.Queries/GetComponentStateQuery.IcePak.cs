@@ -1,0 +1,32 @@
+// Stand-in of the host framework (see README): plain working replacement, written from its callers.
+using System;
+using System.Linq;
+using System.Reflection;
+using Melmedex.Core.Addins;
+using Melmedex.Core.Commands;
+using Melmedex.Core.DataModel.ProjectSystem;
+using Melmedex.ProjectSchematic.Data;
+
+namespace Melmedex.ProjectSchematic.Queries
+{
+    public partial class GetComponentStateQuery
+    {
+        /// <summary>
+        /// The state the schematic keeps for the cell; where it has none yet, the state the cell's
+        /// add-in reports through the status query of its component template.
+        /// </summary>
+        private static ComponentState StateOf(IQueryContext context, ComponentEntity cell)
+        {
+            ComponentTemplateRecord template;
+            if (cell.State.State != ProjectSchematic.State.Unknown || !Melmedex.Core.Framework.Session.Current.TemplateRepository.ComponentTemplates.TryGetValue(cell.BaseName, out template) || template.ComponentStatusQuery == null)
+                return cell.State;
+            IQuery query = (IQuery)Activator.CreateInstance(template.ComponentStatusQuery);
+            FieldInfo container = query.GetType().GetFields().First(f => f.FieldType == typeof(DataContainerReference));
+            FieldInfo state = query.GetType().GetFields().First(f => f.FieldType == typeof(Output<ComponentState>));
+            container.SetValue(query, cell.DataContainer);
+            state.SetValue(query, new Output<ComponentState>());
+            context.InvokeAsync(query).Wait();
+            return ((Output<ComponentState>)state.GetValue(query)).Get();
+        }
+    }
+}
