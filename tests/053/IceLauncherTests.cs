@@ -110,7 +110,7 @@ namespace Melmedex.Tests.P053
             Assert.Equal("SOLUTION_DONE", IceLauncher.GetState(cell.ConnectionGuid).Command);
             Assert.Equal(State.UpToDate, IceLauncher.GetState(cell.ConnectionGuid).SolutionState);
             Assert.Contains("chip 2", File.ReadAllText(Path.Combine(project, Path.GetFileName(project) + ".cfd.dat")));
-            lock (messages) Assert.Contains("SOLUTION_DONE", messages);
+            lock (messages) Assert.Contains(messages, m => m.StartsWith("SOLUTION_DONE "));
         }
 
         [Fact]

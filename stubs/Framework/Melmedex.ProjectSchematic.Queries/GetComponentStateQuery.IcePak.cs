@@ -1,5 +1,6 @@
 // Stand-in of the host framework (see README): plain working replacement, written from its callers.
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using Melmedex.Core.Addins;
@@ -21,12 +22,18 @@ namespace Melmedex.ProjectSchematic.Queries
             if (cell.State.State != ProjectSchematic.State.Unknown || !Melmedex.Core.Framework.Session.Current.TemplateRepository.ComponentTemplates.TryGetValue(cell.BaseName, out template) || template.ComponentStatusQuery == null)
                 return cell.State;
             IQuery query = (IQuery)Activator.CreateInstance(template.ComponentStatusQuery);
-            FieldInfo container = query.GetType().GetFields().First(f => f.FieldType == typeof(DataContainerReference));
-            FieldInfo state = query.GetType().GetFields().First(f => f.FieldType == typeof(Output<ComponentState>));
+            FieldInfo container = query.GetType().GetFields().FirstOrDefault(f => f.FieldType == typeof(DataContainerReference));
+            FieldInfo state = query.GetType().GetFields().FirstOrDefault(f => f.FieldType == typeof(Output<ComponentState>));
+            if (container == null || state == null)
+                return cell.State;
             container.SetValue(query, cell.DataContainer);
             state.SetValue(query, new Output<ComponentState>());
+            // A status query that takes the schematic's default state gets the kept one.
+            FieldInfo defaultState = query.GetType().GetField("DefaultState");
+            if (defaultState != null && defaultState.FieldType == typeof(Dictionary<string, object>))
+                defaultState.SetValue(query, new Dictionary<string, object> { { "State", cell.State.State } });
             context.InvokeAsync(query).Wait();
-            return ((Output<ComponentState>)state.GetValue(query)).Get();
+            return ((Output<ComponentState>)state.GetValue(query)).Get() ?? cell.State;
         }
     }
 }

@@ -1,0 +1,105 @@
+using System;
+using System.IO;
+using System.Linq;
+using Melmedex.Core.DataModel;
+using Melmedex.Core.DataModel.ProjectSystem;
+using Melmedex.Host;
+using Melmedex.IceUtils;
+using Melmedex.Tests.Host;
+using Xunit;
+
+namespace Melmedex.Tests.P051
+{
+    /// <summary>The Icepak jobs from the start, with the Icepak program (its stand-in, installed under AWP_ROOT/Icepak).</summary>
+    public class IcepakJobTests : IDisposable
+    {
+        private readonly string input = Path.Combine(Path.GetTempPath(), "icepak-051-" + Guid.NewGuid().ToString("N"));
+        private readonly StringWriter output = new StringWriter();
+        private readonly JournalRunner runner;
+
+        public IcepakJobTests()
+        {
+            Directory.CreateDirectory(input);
+            runner = HostRun.Start(output);
+        }
+
+        public void Dispose()
+        {
+            IceLauncher.Close();
+            runner.Exit();
+            Directory.Delete(input, true);
+        }
+
+        private void Run(params string[] lines)
+        {
+            int failed = runner.Run(lines);
+            Assert.True(failed == 0, output.ToString());
+        }
+
+        /// <summary>A new Icepak system with an Icepak project (a folder with a model of two blocks) imported into its setup.</summary>
+        private void ImportBoard()
+        {
+            string board = Path.Combine(input, "board");
+            Directory.CreateDirectory(board);
+            File.WriteAllText(Path.Combine(board, "model"), "chip 4\nregulator 2.5\n");
+            Run("Schematic.CreateSystemFromTemplate Template=Icepak",
+                "Schematic.GetContainer System=Icepak ComponentName=IcePakSetupCellTemplate -> setup",
+                "Schematic.GetContainer System=Icepak ComponentName=IcePakSolutionCellTemplate -> solution",
+                "Import Container=$setup FilePath=" + board);
+        }
+
+        private Project Project { get { return runner.Session.Project; } }
+
+        private DataContainerReference Setup { get { return Project.GetContainersByType("Melmedex.IcePak.Core.Addin:SetupContainer").Last(); } }
+
+        private Guid ConnectionGuid
+        {
+            get { return (Guid)Project.GetProperty(Project.GetDataReferencesByType(Setup, "IcePakSetup").First(), "ConnectionGuid"); }
+        }
+
+        /// <summary>The Icepak project of the setup, as the program has it.</summary>
+        private string ProjectDirectory
+        {
+            get { return Path.Combine(Melmedex.IceUtils.Utilities.GetSystemWorkingDirectory(runner.Session.CommandManager.RootContext, Setup, "Icepak"), "IcepakProj"); }
+        }
+
+        [Fact]
+        public void EditOpensTheImportedProjectInTheProgramAndExitClosesIt()
+        {
+            ImportBoard();
+
+            Run("Edit Container=$setup", "IsIcepakBusy Container=$setup");
+
+            IceConnector connector = IceLauncher.GetConnection(ConnectionGuid);
+            Assert.True(IceLauncher.IsIcepakRunning(ConnectionGuid));
+            Assert.Contains(ProjectDirectory, connector.RunningProcess.StartInfo.Arguments);
+            Assert.Equal(new[] { "chip 4", "regulator 2.5" }, File.ReadAllLines(Path.Combine(ProjectDirectory, "model")));
+            Assert.Contains("IcepakBusy = False", output.ToString());
+
+            Run("Exit Container=$setup");
+            Assert.True(connector.RunningProcess.WaitForExit(10000));
+            Assert.False(IceLauncher.IsIcepakRunning(ConnectionGuid));
+        }
+
+        [Fact]
+        public void UpdatingTheSetupSolvesInTheProgramAndTheSolutionRunsTheSolverJob()
+        {
+            ImportBoard();
+            Run("Edit Container=$setup", "GetIcePakCellState Container=$setup");
+            Assert.Contains("State = Cancelled", output.ToString());
+
+            Run("UpdateSetupContainer Container=$setup", "IsIcepakBusy Container=$setup");
+            Assert.Contains("UpdateState = Updating", output.ToString());
+            // The program solved and wrote the job the solution runs in batch.
+            Assert.Contains("chip 2", File.ReadAllText(Path.Combine(ProjectDirectory, "IcepakProj.cfd.dat")));
+            Assert.True(File.Exists(Path.Combine(ProjectDirectory, "launcher.txt")));
+
+            File.Delete(Path.Combine(ProjectDirectory, "IcepakProj.cfd.dat"));
+            Run("UpdateSolutionContainer Container=$solution", "GetIcePakCellState Container=$solution");
+            Assert.Contains("UpdateState = Succeeded", output.ToString());
+            Assert.Contains("State = UpToDate", output.ToString());
+            Assert.Equal(new[] { "chip 2", "regulator 1.25" }, File.ReadAllLines(Path.Combine(ProjectDirectory, "IcepakProj.cfd.dat")));
+            Run("Exit Container=$setup");
+        }
+    }
+}
