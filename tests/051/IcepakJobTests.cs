@@ -37,11 +37,11 @@ namespace Melmedex.Tests.P051
         }
 
         /// <summary>A new Icepak system with an Icepak project (a folder with a model of two blocks) imported into its setup.</summary>
-        private void ImportBoard()
+        private void ImportBoard(string model = "chip 4\nregulator 2.5\n")
         {
             string board = Path.Combine(input, "board");
             Directory.CreateDirectory(board);
-            File.WriteAllText(Path.Combine(board, "model"), "chip 4\nregulator 2.5\n");
+            File.WriteAllText(Path.Combine(board, "model"), model);
             Run("Schematic.CreateSystemFromTemplate Template=Icepak",
                 "Schematic.GetContainer System=Icepak ComponentName=IcePakSetupCellTemplate -> setup",
                 "Schematic.GetContainer System=Icepak ComponentName=IcePakSolutionCellTemplate -> solution",
@@ -99,6 +99,20 @@ namespace Melmedex.Tests.P051
             Assert.Contains("UpdateState = Succeeded", output.ToString());
             Assert.Contains("State = UpToDate", output.ToString());
             Assert.Equal(new[] { "chip 2", "regulator 1.25" }, File.ReadAllLines(Path.Combine(ProjectDirectory, "IcepakProj.cfd.dat")));
+            Run("Exit Container=$setup");
+        }
+    
+        [Fact]
+        public void ASolveTheProgramCannotDoLeavesTheCellsToBeUpdatedAndWritesNoResults()
+        {
+            ImportBoard("");
+            Run("Edit Container=$setup", "UpdateSetupContainer Container=$setup", "IsIcepakBusy Container=$setup");
+
+            IceState state = IceLauncher.GetState(ConnectionGuid);
+            Assert.Equal("SOLUTION_ERROR", state.Command);
+            Assert.Equal(Melmedex.ProjectSchematic.State.UpdateRequired, state.SetupState);
+            Assert.Equal(Melmedex.ProjectSchematic.State.UpdateRequired, state.SolutionState);
+            Assert.False(File.Exists(Path.Combine(ProjectDirectory, "IcepakProj.cfd.dat")));
             Run("Exit Container=$setup");
         }
     }
