@@ -9,6 +9,7 @@ export MONO_IOMAP=all
 export AUTODYN_DEBUG_LOCATION="${AUTODYN_DEBUG_LOCATION:-$PWD/stubs/Host/bin/Debug/autodyn.exe}"
 export MELMEDEX_SYSDIR="${MELMEDEX_SYSDIR:-linx64}"
 # The installation the add-in reads its default settings from: $AWP_ROOT/aisol/AUTODYN/$MELMEDEX_SYSDIR.
+# The Icepak add-ins start the Icepak program found there too: $AWP_ROOT/Icepak/bin/icepak (its stand-in).
 export AWP_ROOT="${AWP_ROOT:-$PWD/stubs/Host/bin/Debug}"
 # The Fluent add-in launches FLUENT_WB_ROOT/bin/fluent: the stand-in solver's launcher, built next to Host.exe.
 export FLUENT_WB_ROOT="${FLUENT_WB_ROOT:-$PWD/stubs/Host/bin/Debug}"
