@@ -8,5 +8,7 @@ namespace Melmedex.Addins.Infrastructure.Exceptions
     public partial class AddinUserException : UserReadableFailureException
     {
         public AddinUserException(string message, Exception inner) : base(message, inner) { }
+
+        public AddinUserException(string message) : base(message) { }
     }
 }

@@ -3,11 +3,9 @@ namespace Melmedex.Core.Addins
 {
     public partial class SystemTemplateRecord
     {
-        public string ToolTipText { get; private set; }
 
         /// <summary>Whether the toolbox shows the system; a hidden one still lets projects resolve its types.</summary>
         public bool Visible { get; set; } = true;
 
-        public SystemTemplateRecord SetToolTipText(string value) { ToolTipText = value; return this; }
     }
 }

@@ -7,6 +7,7 @@ namespace Melmedex.Core.Commands
         Cancelled,
         Interrupted,
         Aborted,
-        Aborting
+        Aborting,
+        Uncanceled
     }
 }

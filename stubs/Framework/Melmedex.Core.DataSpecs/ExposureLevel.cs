@@ -60,6 +60,19 @@ namespace Melmedex.Core.DataSpecs
         Detailed,
         Summary,
         Detail,
-        DebuggingUseOnly
+        DebuggingUseOnly,
+        Api,
+        Application,
+        ClientProxy,
+        Developer,
+        Documented,
+        Editor,
+        Element,
+        PublicExperimental,
+        Published,
+        Recorded,
+        Session,
+        Testing,
+        UITreeview
     }
 }

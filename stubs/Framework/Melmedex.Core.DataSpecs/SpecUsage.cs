@@ -18,6 +18,8 @@ namespace Melmedex.Core.DataSpecs
         ReadOnly,
         Extrinsic,
         Settable,
-        Read
+        Read,
+        Parameter,
+        Specification
     }
 }

@@ -12,6 +12,7 @@ namespace Melmedex.Core.Persistence
         Parameters,
         Global,
         Unspecified,
-        COMPONENT_SYSTEM
+        COMPONENT_SYSTEM,
+        Container
     }
 }

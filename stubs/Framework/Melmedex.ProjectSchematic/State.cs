@@ -53,6 +53,10 @@ namespace Melmedex.ProjectSchematic
         NeedsToBeFilled,
         Inactive,
         Dirty,
-        Complete
+        Complete,
+        Cancelled,
+        Consistent,
+        OutOfDate,
+        Updating
     }
 }

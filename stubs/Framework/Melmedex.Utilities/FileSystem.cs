@@ -15,5 +15,11 @@ namespace Melmedex.Utilities
             foreach (string file in Directory.GetFiles(source)) File.Copy(file, Path.Combine(target, Path.GetFileName(file)), overwrite);
             foreach (string directory in Directory.GetDirectories(source)) CopyDirectory(directory, Path.Combine(target, Path.GetFileName(directory)), overwrite);
         }
+
+        /// <summary>Makes the directories of the path (the path itself taken as a directory).</summary>
+        public static void EnsureDirectoriesExistInFilePath(string path)
+        {
+            Directory.CreateDirectory(path);
+        }
     }
 }

@@ -1,0 +1,9 @@
+// Stand-in of the host framework (see README): plain working replacement, written from its callers.
+using Melmedex.Core.DataModel.ProjectSystem;
+
+namespace Melmedex.Core.Persistence
+{
+    public partial class PersistenceContext
+    {
+    }
+}
