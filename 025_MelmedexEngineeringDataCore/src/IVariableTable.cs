@@ -11,6 +11,7 @@ namespace Melmedex.EngineeringData.Core
 {
     public partial interface IVariableTable : ISheet, ISheetIndexedInfo
     {
+        uint ID { get; }
         IDataVariable CreateVariable(string name = null, IEnumerable<string> qualifiers = null, Type type = null);
         bool EqualsTo(IVariableTable VariableTableObj);
         bool GetLastState(out EnumEDChangedType Status, out string StatusText);

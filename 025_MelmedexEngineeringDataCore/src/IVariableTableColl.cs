@@ -4,7 +4,7 @@ using Melviren.TabularData;
 
 namespace Melmedex.EngineeringData.Core
 {
-    public partial interface IVariableTableColl : ICollectionCpp
+    public partial interface IVariableTableColl : ICollectionCpp, TabularDataCollection
     {
         IVariableTable AddNew();
         IVariableTable GetByType(string typeName);

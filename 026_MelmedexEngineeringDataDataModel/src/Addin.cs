@@ -6,7 +6,6 @@ using Melmedex.Core.DataModel.DataObjects;
 using Melmedex.Core.Locale;
 
 using Melmedex.EngineeringData.Core;
-using Melmedex.EngineeringData.DataModel.Models.FieldVariables;
 using Melmedex.EngineeringData.Material;
 
 using Melmedex.Utilities.Collections;

@@ -6,7 +6,6 @@ using Melmedex.Core.DataSpecs;
 using Melmedex.EngineeringData.Core;
 using Melmedex.EngineeringData.Material;
 using Melmedex.EngineeringData.Utilities;
-using Melviren.Units.DataModel;
 using Melmedex.EngineeringData.DataProvider;
 
 namespace Melmedex.EngineeringData.DataModel

@@ -1,13 +1,13 @@
 namespace Melmedex.EngineeringData.DataModel
 {
     using Melmedex.EngineeringData.Core;
-    using Melmedex.EngineeringData.Core.Util;
     using Melmedex.Core.Commands;
     using Melmedex.Core.DataModel;
+    using Melmedex.Units.DataModel;
+    using static Melmedex.EngineeringData.Core.Util;
     using Melmedex.Core.DataModel.DataObjects;
     using Melmedex.Core.DataSpecs;
     using Melmedex.EngineeringData.DataProvider;
-    using Melmedex.Units.DataModel;
     using System;
     using System.Collections.Generic;
     using System.IO;

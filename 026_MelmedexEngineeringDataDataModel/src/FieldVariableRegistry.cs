@@ -12,7 +12,6 @@ using Melmedex.EngineeringData.Core;
 using Melmedex.EngineeringData.Material;
 using Melmedex.EngineeringData.Mixture;
 using Melmedex.EngineeringData.Utilities;
-using Melmedex.Units.DataModel.Implementation;
 
 namespace Melmedex.EngineeringData.DataModel
 {

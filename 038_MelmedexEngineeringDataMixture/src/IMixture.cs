@@ -40,6 +40,7 @@ namespace Melmedex.EngineeringData.Mixture
       }
       uint ID
       {
+         get;
          set;
       }
       /// <summary>

@@ -349,6 +349,7 @@ namespace Melmedex.EngineeringData.Mixture
         /// </summary>
         uint IMixture.ID
         {
+            get { return base.ID; }
             set
             {
                 base.ID = value;

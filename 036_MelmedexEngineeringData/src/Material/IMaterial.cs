@@ -12,7 +12,7 @@ namespace Melmedex.EngineeringData.Material
 {
     public partial interface IMaterial
     {
-        uint ID { set; }
+        uint ID { get; set; }
         bool RefTempAddedByReader { get; set; }
         String DisplayName { get; set; }
         String Glossary { get; set; }

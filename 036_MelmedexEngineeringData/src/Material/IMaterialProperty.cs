@@ -12,7 +12,7 @@ namespace Melmedex.EngineeringData.Material
 {
     public partial interface IMaterialProperty
     {
-        uint ID { set; }
+        uint ID { get; set; }
         string TypeName { get; set; }
         string Glossary { get; set; }
         string Description { get; set; }

@@ -1254,6 +1254,7 @@ namespace Melmedex.EngineeringData.Material
 
         uint IMaterial.ID
         {
+            get { return this.ID; }
             set
             {
                 this.ID = value;

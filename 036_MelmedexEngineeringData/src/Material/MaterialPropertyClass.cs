@@ -1046,6 +1046,7 @@ namespace Melmedex.EngineeringData.Material
 
         uint IMaterialProperty.ID
         {
+            get { return base.ID; }
             set { base.ID = value; }
         }
 

@@ -12,6 +12,6 @@ namespace Melmedex.Core.Commands
         /// <summary>Whether the report of the failure shows its call stack.</summary>
         public bool IncludeCallStack { get { return includeCallStack; } }
 
-        protected void SetIncludeCallStack(bool include) { includeCallStack = include; }
+        public void SetIncludeCallStack(bool include) { includeCallStack = include; }
     }
 }

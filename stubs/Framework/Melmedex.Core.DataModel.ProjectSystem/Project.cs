@@ -185,6 +185,8 @@ namespace Melmedex.Core.DataModel.ProjectSystem
             DataObject data = GetDataObject(reference);
             DynamicDataObject dynamic = data as DynamicDataObject;
             if (dynamic != null && dynamic.HasDynamicProperty(property)) return dynamic.GetDynamicProperty(property);
+            object looked;
+            if (data.DoPropertyLookup(property, out looked)) return looked;
             MemberInfo member = SpecMember(data, property);
             return member is FieldInfo ? ((FieldInfo)member).GetValue(data) : ((PropertyInfo)member).GetValue(data, null);
         }
@@ -195,6 +197,7 @@ namespace Melmedex.Core.DataModel.ProjectSystem
             DataObject data = GetDataObject(reference);
             DynamicDataObject dynamic = data as DynamicDataObject;
             if (dynamic != null && dynamic.HasDynamicProperty(property)) { dynamic.SetDynamicProperty(property, value); return; }
+            if (data.DoPropertyChange(property, value)) return;
             MemberInfo member = SpecMember(data, property);
             if (member is FieldInfo) ((FieldInfo)member).SetValue(data, value);
             else ((PropertyInfo)member).SetValue(data, value, null);

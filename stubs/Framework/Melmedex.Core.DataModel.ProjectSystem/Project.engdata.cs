@@ -1,7 +1,7 @@
 // Stand-in of the host framework (see README): binding a data reference to an interface, written from the
-// EngineeringData callers. The data object itself, or the object it adapts (its AdaptedObject), when that
-// implements the interface; else null.
+// EngineeringData callers: the data object's Bind.
 using Melmedex.Core.DataModel;
+using Melmedex.Core.DataModel.DataObjects;
 
 namespace Melmedex.Core.DataModel.ProjectSystem
 {
@@ -9,11 +9,8 @@ namespace Melmedex.Core.DataModel.ProjectSystem
     {
         public T TryBind<T>(DataReference reference) where T : class
         {
-            object obj = reference == null ? null : GetDataObject(reference);
-            if (obj is T)
-                return (T)obj;
-            System.Reflection.PropertyInfo adapted = obj?.GetType().GetProperty("AdaptedObject");
-            return adapted?.GetValue(obj) as T;
+            DataObject obj = reference == null ? null : GetDataObject(reference);
+            return obj == null ? null : obj.Bind<T>();
         }
     }
 }

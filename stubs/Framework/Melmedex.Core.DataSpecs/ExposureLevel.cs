@@ -48,6 +48,11 @@ namespace Melmedex.Core.DataSpecs
         WorkflowPublic,
         Default,
         Extension,
-        Guibus
+        Guibus,
+        Basic,
+        Always,
+        All,
+        NONE,
+        READ_ONLY
     }
 }

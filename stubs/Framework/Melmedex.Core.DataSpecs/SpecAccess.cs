@@ -8,6 +8,8 @@ namespace Melmedex.Core.DataSpecs
         ReadOnly,
         Write,
         Advanced,
-        Basic
+        Basic,
+        View,
+        READ_ONLY
     }
 }

@@ -11,6 +11,11 @@ namespace Melmedex.Core.DataSpecs
         Advanced,
         ConsumedOrProduced,
         Serializable,
-        Hidden
+        Hidden,
+        ReadOnly,
+        ReadWrite,
+        OUTPUT_ONLY,
+        Default,
+        AffectsCalculatedOutput
     }
 }
