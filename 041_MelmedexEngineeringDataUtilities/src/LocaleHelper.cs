@@ -46,7 +46,7 @@ namespace Melmedex.EngineeringData.Utilities
             }
         }
 
-        public static string GetFullDisplayNameForMaterialProperty(string typeName, string defMethod, string defAffix, string behavior, string behaviorAffix, bool displaySymbol = false)
+        public static string GetFullDisplayNameForMaterialProperty(string typeName, string defMethod, string defAffix, string behavior, string behaviorAffix = "prefix", bool displaySymbol = false)
         {
             // Null becomes empty so that later checks only need to test for empty.
             defMethod = String.IsNullOrEmpty(defMethod) ? String.Empty : defMethod;

@@ -649,6 +649,39 @@ namespace Melmedex.EngineeringData.Validation
             return true;
         }
 
+        /// <summary>
+        /// Builds the symmetric 6x6 stiffness matrix from the lower-triangle columns D[*,1]..D[*,6]
+        /// (column c holds rows c..6) and checks that it is positive definite. Missing from the
+        /// first commit: written from its call and the helpers beside it.
+        /// </summary>
+        private void IsMatrixPositiveDefinite(IVariableTable hostTable, object host, out ValidationResult validationResult)
+        {
+            validationResult = new ValidationResult(true, string.Empty, null);
+            const int size = 6;
+            double[,] fullMatrix = new double[size, size];
+            for (int column = 0; column < size; column++)
+            {
+                IDataVariable variable = hostTable.GetVariableByType("D[*," + (column + 1) + "]");
+                if (variable == null)
+                    return;
+                for (int row = column; row < size && row < variable.DatumColl.Count; row++)
+                {
+                    double value = variable.GetDatum((uint)row).Value;
+                    fullMatrix[row, column] = value;
+                    fullMatrix[column, row] = value;
+                }
+            }
+
+            int detLocation;
+            double detValue;
+            if (!chkMatrixDeterminateTriangularization(ref fullMatrix, size, out detLocation, out detValue))
+            {
+                string displayName = LocaleHelper.GetFullDisplayNameForMaterialProperty(hostTable.TypeName, hostTable.DefinitionMethod, hostTable.DefinitionAffix, hostTable.Behavior);
+                validationResult.IsValid = false;
+                validationResult.Message = Locale.AnisotropicNonPositivePivotTerm(displayName, detLocation, detValue);
+            }
+        }
+
         #region IVariableValidation Members
 
         /// <summary>

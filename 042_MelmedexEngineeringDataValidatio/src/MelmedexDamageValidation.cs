@@ -37,6 +37,85 @@ namespace Melmedex.EngineeringData.Validation
         }
 
         /// <summary>
+        /// Checks each variable's failure criteria option: with Continuum Damage Mechanics active only
+        /// Hashin is allowed, and an option that reads limits or constants needs that property in the
+        /// material. Missing from the first commit: written from the error types, Message and Fix.
+        /// </summary>
+        public void Validate(IVariableTable variableTable, object host, out ValidationResult validationResult)
+        {
+            CanFix = false;
+            validationResult = new ValidationResult(true, string.Empty, null);
+            Melmedex.EngineeringData.Material.IMaterial material = host as Melmedex.EngineeringData.Material.IMaterial;
+            if (material == null)
+                return;
+
+            _propData = variableTable;
+            _drPropData = Addin.GetPropertyDataDataReference(variableTable);
+            _drMat = Addin.GetMaterialDataReference(material);
+            bool continuumDamage = UsesContinuumDamageMechanics(material);
+            foreach (IDataVariable dataVar in variableTable.Variables)
+            {
+                IQualifier option = dataVar.GetQualifierByName("Failure Criteria Option");
+                if (option == null)
+                    continue;
+
+                if (continuumDamage && option.Qualification != "Hashin")
+                {
+                    _errorType = ErrorType.InvalidOption;
+                }
+                else
+                {
+                    switch (option.Qualification)
+                    {
+                        case "Maximum Stress":
+                            _errorType = ErrorType.MissingStress;
+                            _propertyError = "Stress Limits";
+                            break;
+                        case "Maximum Strain":
+                            _errorType = ErrorType.MissingStrain;
+                            _propertyError = "Strain Limits";
+                            break;
+                        case "Puck":
+                            _errorType = ErrorType.MissingPuck;
+                            _propertyError = "Puck Constants";
+                            break;
+                        case "LaRc03":
+                        case "LaRc04":
+                            _errorType = ErrorType.MissingLaRoc;
+                            _propertyError = "LaRc03/04 Constants";
+                            break;
+                        default:
+                            continue;
+                    }
+                    if (material.GetPropertyByType(_propertyError) != null)
+                        continue;
+                    _optionError = option.Qualification;
+                }
+
+                CanFix = true;
+                validationResult = new ValidationResult(false, Message, this);
+                return;
+            }
+        }
+
+        /// <summary>
+        /// True when a Damage Evolution Law table of the material has Continuum Damage Mechanics active.
+        /// </summary>
+        private static bool UsesContinuumDamageMechanics(Melmedex.EngineeringData.Material.IMaterial material)
+        {
+            Melmedex.EngineeringData.Material.IMaterialProperty law = material.GetPropertyByType("Damage Evolution Law");
+            if (law == null)
+                return false;
+            foreach (IVariableTable table in law.MaterialPropertyDatas)
+            {
+                IQualifier active = table.GetQualifierByName("Active Table");
+                if (active != null && active.Qualification == "Continuum Damage Mechanics")
+                    return true;
+            }
+            return false;
+        }
+
+        /// <summary>
         /// Message associated with Fix.
         /// </summary>
         public string Message

@@ -9,6 +9,9 @@ using System;
 
 namespace Melmedex.EngineeringData.Validation
 {
+    // The host's Melmedex.Math namespace would hide System.Math here.
+    using Math = System.Math;
+
     /// <summary>
     /// Checks if field variable table does not have variation in 2 or 3 field variables when linear multivariate interpolation type is set.
     /// </summary>

@@ -6,6 +6,9 @@ using Melmedex.EngineeringData.Utilities;
 
 namespace Melmedex.EngineeringData.Validation
 {
+    // The host's Melmedex.Math namespace would hide System.Math here.
+    using Math = System.Math;
+
     /// <summary>
     /// Class to validate Geomechanical variables in a tabular data.
     /// </summary>
