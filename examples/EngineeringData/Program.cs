@@ -3,16 +3,22 @@
 //   EngineeringDataExample mixture <mixtures.xml>             reads a mixture file through the Disk provider
 //   EngineeringDataExample autodyn <materials.xml>            reads an AUTODYN material file
 //   EngineeringDataExample layers                             builds a laminate, saves it to storage and loads it back
+//   EngineeringDataExample validate <library.xml>             validates each material of a library and prints what fails
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Melmedex.Core.Addins;
+using Melmedex.Core.DataModel.DataObjects;
+using Melmedex.Core.Framework;
 using Melmedex.EngineeringData.Core;
+using Melmedex.EngineeringData.DataModel;
 using Melmedex.EngineeringData.LayeredSection;
 using Melmedex.EngineeringData.LayeredSection.Base;
 using Melmedex.EngineeringData.LayeredSection.Interfaces;
 using Melmedex.EngineeringData.DataProvider;
 using Melmedex.EngineeringData.Material;
 using Melmedex.EngineeringData.Mixture;
+using Melmedex.EngineeringData.Validation;
 
 namespace Melmedex.EngineeringData.Example
 {
@@ -58,10 +64,40 @@ namespace Melmedex.EngineeringData.Example
                     foreach (IStackupLayer layer in ((Laminate)loaded.GetRoot()).Layers)
                         Console.WriteLine("layer at " + layer.Angle.Value + " " + layer.Angle.Unit);
                     return 0;
+                case "validate":
+                    int failed = 0;
+                    DataObjectContainer container = StartEngineeringData();
+                    foreach (IMaterial material in ReadLibrary(args[1]))
+                    {
+                        // The add-in wraps each material of its container; validation finds the
+                        // material's tables through the wrappers' data references.
+                        new MaterialDataObject(material, container);
+                        // As the material state check does: the material's result, then each failing table's.
+                        string message;
+                        IFixValidation fix;
+                        bool valid = ResultCache.GetValidation(material, out message, out fix);
+                        Console.WriteLine(material.DisplayName + ": " + (valid ? "valid" : "invalid: " + message));
+                        foreach (IMaterialProperty property in material.MaterialProperties)
+                            foreach (IVariableTable table in property.MaterialPropertyDatas)
+                                if (!ResultCache.GetValidation(table, material, out message, out fix))
+                                    Console.WriteLine("  " + table.TypeName + ": " + message);
+                        failed += valid ? 0 : 1;
+                    }
+                    return failed;
                 default:
-                    Console.Error.WriteLine("usage: EngineeringDataExample matml|mixture|autodyn|layers ...");
+                    Console.Error.WriteLine("usage: EngineeringDataExample matml|mixture|autodyn|layers|validate ...");
                     return 2;
             }
+        }
+
+        /// <summary>A session with the EngineeringData add-in loaded, and a container for its data objects.</summary>
+        public static DataObjectContainer StartEngineeringData()
+        {
+            Session.Current = new Session();
+            AddinManager.LoadAddinObject(new Melmedex.EngineeringData.DataModel.Addin());
+            var container = new DataObjectContainer("EngineeringData");
+            Session.Current.Project.AddContainer(container, "EngineeringData", "example");
+            return container;
         }
 
         /// <summary>Reads a library file through the DataProviderManager and its Disk provider.</summary>

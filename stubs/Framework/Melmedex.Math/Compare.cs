@@ -8,13 +8,13 @@ namespace Melmedex.Math
             return EqualRelative(a, b, 1e-12);
         }
 
-        /// <summary>True when a and b differ by at most tolerance relative to the larger magnitude (absolute near 0).</summary>
+        /// <summary>True when a and b differ by at most tolerance relative to the larger magnitude: only 0 equals 0.</summary>
         public static bool EqualRelative(double a, double b, double tolerance)
         {
             if (a == b)
                 return true;
             double scale = System.Math.Max(System.Math.Abs(a), System.Math.Abs(b));
-            return System.Math.Abs(a - b) <= tolerance * (scale < 1.0 ? 1.0 : scale);
+            return System.Math.Abs(a - b) <= tolerance * scale;
         }
     }
 }
