@@ -57,12 +57,12 @@ namespace Melmedex.EngineeringData.Core
         void RemoveRow(IDatumColl independentValues);
         void Sort(string name);
         void BeingDetached();
-        ISortedVariableTable GetSortedRowSet(string orderBy);
+        ISortedVariableTable GetSortedRowSet(string independentVar);
         IQualifierColl QualifierColl { get; set; }
         IQualifierColl HiddenQualifierColl { get; set; }
         IQualifier GetQualifierByName(string nameOfQualifier);
         IQualifierColl GetQualifierByRegex(Regex nameExpression);
-        string GetQualifierActiveOptionByName(string nameOfQualifier);
+        string GetQualifierActiveOptionByName(string name);
         void resizeTable(IDataVariable var);
         String Name { get; set; }
         IQualifierIter QualifierList { get; }

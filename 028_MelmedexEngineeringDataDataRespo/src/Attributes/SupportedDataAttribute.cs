@@ -21,9 +21,9 @@ namespace Melmedex.EngineeringData.DataResponder.Attributes
         /// <summary>
         /// A null or empty name makes registration throw for the decorated type.
         /// </summary>
-        public SupportedDataAttribute(string Name)
+        public SupportedDataAttribute(string type)
         {
-            _DataName       = Name;
+            _DataName       = type;
         }
     }
 }

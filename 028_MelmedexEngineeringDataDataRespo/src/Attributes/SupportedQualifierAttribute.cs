@@ -32,10 +32,10 @@ namespace Melmedex.EngineeringData.DataResponder.Attributes
         /// <summary>
         /// A null value means the qualifier must exist but may have any qualification.
         /// </summary>
-        public SupportedQualifierAttribute(String Name, String Value)
+        public SupportedQualifierAttribute(String name, String filter = null)
         {
-            _qualifierName = Name;
-            _qualifierValue = Value;
+            _qualifierName = name;
+            _qualifierValue = filter;
         }
     }
 }

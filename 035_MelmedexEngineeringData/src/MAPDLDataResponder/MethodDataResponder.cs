@@ -1,9 +1,11 @@
 using Melmedex.Core.DataModel;
+using Melviren.TabularData;
 using Melmedex.EngineeringData.Commands;
 using Melmedex.EngineeringData.Core;
 using Melmedex.EngineeringData.DataResponder.Interfaces;
 using Melmedex.EngineeringData.DataModel;
 using Melmedex.EngineeringData.Material;
+using Util = Melmedex.EngineeringData.Commands.Util;
 
 namespace Melmedex.EngineeringData.MAPDLDataResponder
 {

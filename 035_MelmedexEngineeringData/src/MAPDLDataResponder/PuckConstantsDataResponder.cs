@@ -10,6 +10,7 @@ using Melmedex.EngineeringData.Commands;
 using Melmedex.EngineeringData.Utilities.Locking;
 using Melviren.TabularData.Commands;
 using Melviren.TabularData;
+using Util = Melmedex.EngineeringData.Commands.Util;
 
 namespace Melmedex.EngineeringData.MAPDLDataResponder
 {

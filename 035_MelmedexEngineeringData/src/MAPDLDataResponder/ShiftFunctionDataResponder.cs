@@ -8,7 +8,6 @@ using Melmedex.EngineeringData.DataResponder.Attributes;
 using Melmedex.EngineeringData.DataResponder.Interfaces;
 using Melmedex.EngineeringData.Material;
 using Melviren.TabularData.Commands;
-using Melmedex.TabularData.Core;
 using System.Collections.Generic;
 
 namespace Melmedex.EngineeringData.MAPDLDataResponder

@@ -11,6 +11,7 @@ using Melmedex.EngineeringData.Utilities.Locking;
 using Melmedex.EngineeringData.Commands;
 using Melmedex.EngineeringData.Commands.CurveFitting;
 using Melviren.ComponentSystem;
+using Util = Melmedex.EngineeringData.Commands.Util;
 
 namespace Melmedex.EngineeringData.PronyDataResponder
 {

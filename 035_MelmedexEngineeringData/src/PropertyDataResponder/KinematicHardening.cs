@@ -10,6 +10,7 @@ using Melmedex.EngineeringData.Material;
 using Melmedex.EngineeringData.Commands;
 using Melmedex.EngineeringData.Commands.CurveFitting;
 using Melviren.ComponentSystem;
+using Util = Melmedex.EngineeringData.Commands.Util;
 
 namespace Melmedex.EngineeringData.PropertyDataResponder
 {

@@ -30,7 +30,7 @@ namespace Melmedex.Core.Units
                 return Value;
             KeyValuePair<string, double> from, to;
             if (!Units.TryGetValue(Unit, out from) || !Units.TryGetValue(unit, out to) || from.Key != to.Key)
-                throw new ArgumentException("Cannot convert [" + Unit + "] to [" + unit + "].");
+                throw new UnitsManagerException("Cannot convert [" + Unit + "] to [" + unit + "].");
             return Value * from.Value / to.Value;
         }
 

@@ -1,0 +1,40 @@
+// Missing from the first commit (the EngineeringData command assembly): written from the calls of 035, 022 and 040; built into 026, whose add-in registers the commands of its assembly.
+using Melmedex.Core.Commands;
+using Melmedex.Core.DataModel;
+using Melmedex.Core.DataModel.DataObjects;
+using Melmedex.EngineeringData.Core;
+using Melmedex.EngineeringData.DataModel;
+using Melmedex.EngineeringData.Material;
+
+namespace Melmedex.EngineeringData.Commands
+{
+    /// <summary>Adds a variable (a column) of the given type to a property data table, with its data object.</summary>
+    [Command("CreatePropertyDataVariable")]
+    public class CreatePropertyDataVariable : ICommand
+    {
+        [Parameter] public DataReference PropertyData;
+        [Parameter] public string VariableType;
+        [Parameter(IsOptional = true, IsReturnValue = true)] public Output<DataReference> Variable;
+
+        public void Execute(IFullContext context)
+        {
+            IVariableTable table = context.Project.TryBind<IVariableTable>(PropertyData);
+            IDataVariable variable = table.CreateVariable(VariableType);
+            variable.TypeName = VariableType;
+            table.AddVariable(variable, true);
+            if (table.RowsCount > variable.DatumColl.Count)
+                for (int i = variable.DatumColl.Count; i < table.RowsCount; i++) variable.AddDatum();
+            DataObjectContainer container = context.Project.GetDataObject(PropertyData).Container;
+            var dataObject = new MaterialVariableDataObject(variable as IMaterialVariable, container);
+            Addin.AddParentRelation(dataObject.GetDataReference(), PropertyData);
+            Output.SetIfNotNull(Variable, dataObject.GetDataReference());
+        }
+
+        public static DataReference InvokeAndWait(IProtectedContext context, DataReference propertyData, string variableType)
+        {
+            var command = new CreatePropertyDataVariable { PropertyData = propertyData, VariableType = variableType, Variable = new Output<DataReference>() };
+            context.InvokeAsync(command).Wait();
+            return command.Variable.Get();
+        }
+    }
+}

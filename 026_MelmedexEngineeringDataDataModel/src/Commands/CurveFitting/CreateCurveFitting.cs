@@ -1,0 +1,38 @@
+// Missing from the first commit (the EngineeringData command assembly): written from the calls of 035, 022 and 040; built into 026, whose add-in registers the commands of its assembly.
+using Melmedex.Core.Commands;
+using Melmedex.Core.DataModel;
+using Melmedex.Core.DataModel.DataObjects;
+using Melmedex.EngineeringData.DataModel;
+using Melmedex.EngineeringData.Material;
+
+namespace Melmedex.EngineeringData.Commands.CurveFitting
+{
+    /// <summary>Makes a curve fit for a property data table: an empty property of the fitted type holds its coefficients.</summary>
+    [Command("CreateCurveFitting")]
+    public class CreateCurveFitting : ICommand
+    {
+        [Parameter] public DataReference PropertyData;
+        [Parameter] public string TypeName;
+        [Parameter(IsOptional = true)] public string Definition;
+        [Parameter(IsOptional = true, IsReturnValue = true)] public Output<DataReference> CurveFit;
+
+        public void Execute(IFullContext context)
+        {
+            DataObjectContainer container = context.Project.GetDataObject(PropertyData).Container;
+            IMaterialProperty fitted = new MaterialPropertyClass();
+            fitted.TypeName = TypeName;
+            fitted.DefinitionMethod = Definition ?? "";
+            var fittedData = new MaterialPropertyDataObject(fitted, container);
+            var curveFit = new CurveFitDataObject(fittedData.GetDataReference(), (MaterialPropertyClass)fitted, container);
+            Addin.AddParentRelation(curveFit.GetDataReference(), PropertyData);
+            Output.SetIfNotNull(CurveFit, curveFit.GetDataReference());
+        }
+
+        public static DataReference InvokeAndWait(IProtectedContext context, DataReference propertyData, string typeName, string definition)
+        {
+            var command = new CreateCurveFitting { PropertyData = propertyData, TypeName = typeName, Definition = definition, CurveFit = new Output<DataReference>() };
+            context.InvokeAsync(command).Wait();
+            return command.CurveFit.Get();
+        }
+    }
+}

@@ -1,0 +1,18 @@
+// Missing from the first commit (the EngineeringData command assembly): written from the calls of 035, 022 and 040; built into 026, whose add-in registers the commands of its assembly.
+using Melmedex.Core.DataModel;
+using Melmedex.EngineeringData.Core;
+using Melmedex.EngineeringData.DataModel;
+using Melmedex.EngineeringData.Material;
+
+namespace Melmedex.EngineeringData.Commands
+{
+    /// <summary>The data references the add-in keeps for the objects of the material model.</summary>
+    public static class DataModelExtensions
+    {
+        public static DataReference GetVariableDataReference(this IDataVariable variable) { return Addin.GetVariableDataReference(variable); }
+
+        public static DataReference GetPropertyDataReference(this IMaterialProperty property) { return Addin.GetPropertyDataReference(property); }
+
+        public static DataReference GetParentRelation(this DataReference child) { return Addin.GetParentRelation(child); }
+    }
+}
