@@ -4,14 +4,18 @@
 //   EngineeringDataExample autodyn <materials.xml>            reads an AUTODYN material file
 //   EngineeringDataExample layers                             builds a laminate, saves it to storage and loads it back
 //   EngineeringDataExample validate <library.xml>             validates each material of a library and prints what fails
+//   EngineeringDataExample respond <terms>                    sets a Prony table's Number of Terms; a responder reshapes it
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using Melmedex.Core.Addins;
+using Melmedex.Core.Commands;
+using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.DataObjects;
 using Melmedex.Core.Framework;
 using Melmedex.EngineeringData.Core;
 using Melmedex.EngineeringData.DataModel;
+using Melmedex.EngineeringData.DataResponder;
 using Melmedex.EngineeringData.LayeredSection;
 using Melmedex.EngineeringData.LayeredSection.Base;
 using Melmedex.EngineeringData.LayeredSection.Interfaces;
@@ -19,6 +23,8 @@ using Melmedex.EngineeringData.DataProvider;
 using Melmedex.EngineeringData.Material;
 using Melmedex.EngineeringData.Mixture;
 using Melmedex.EngineeringData.Validation;
+using Melviren.TabularData;
+using Melviren.TabularData.Commands;
 
 namespace Melmedex.EngineeringData.Example
 {
@@ -84,8 +90,21 @@ namespace Melmedex.EngineeringData.Example
                         failed += valid ? 0 : 1;
                     }
                     return failed;
+                case "respond":
+                    IVariableTable prony = NewPronyTable(StartEngineeringData());
+                    DataReference pronyReference = Melmedex.EngineeringData.DataModel.Addin.GetPropertyDataDataReference(prony);
+                    IFullContext context = Session.Current.CommandManager.RootContext;
+                    Console.WriteLine("Prony table: " + prony.RowsCount + " rows");
+                    // As the GUI add-in does: the qualifier is set by its command, then the change is
+                    // handed to the responders 028 loads from beside its assembly.
+                    SetTabularDataQualifier.InvokeAndWait(context, pronyReference, null, null, null, null, "Number of Terms", args[1]);
+                    DataResponseController.ExecutePropertyData(context, pronyReference, false);
+                    IDataVariable index = prony.GetVariableByType("Index i");
+                    for (uint row = 0; row < prony.RowsCount; row++)
+                        Console.WriteLine("  Index i = " + index.GetDatum(row).Value);
+                    return 0;
                 default:
-                    Console.Error.WriteLine("usage: EngineeringDataExample matml|mixture|autodyn|layers|validate ...");
+                    Console.Error.WriteLine("usage: EngineeringDataExample matml|mixture|autodyn|layers|validate|respond ...");
                     return 2;
             }
         }
@@ -98,6 +117,35 @@ namespace Melmedex.EngineeringData.Example
             var container = new DataObjectContainer("EngineeringData");
             Session.Current.Project.AddContainer(container, "EngineeringData", "example");
             return container;
+        }
+
+        /// <summary>A material with a two-term Prony table at 20 C, wrapped in the container.</summary>
+        private static IVariableTable NewPronyTable(DataObjectContainer container)
+        {
+            IMaterial rubber = new MaterialClass();
+            rubber.DisplayName = "Rubber";
+            IMaterialProperty property = rubber.MaterialProperties.AddNew();
+            property.TypeName = "Prony";
+            IVariableTable table = property.MaterialPropertyDatas.AddNew();
+            table.TypeName = "Prony";
+            IQualifier terms = table.QualifierColl.AddNew();
+            terms.Name = "Number of Terms";
+            terms.Qualification = "2";
+            IDataVariable temperature = table.Variables.AddNew("Temperature", false, "Temperature");
+            IDataVariable index = table.Variables.AddNew("Index i", false);
+            IDataVariable moduli = table.Variables.AddNew("Relative Moduli", true);
+            temperature.Unit = "C";
+            index.Unit = moduli.Unit = "";
+            table.SetPrimaryIndependent("Index i");
+            table.AddRows(2);
+            for (uint row = 0; row < 2; row++)
+            {
+                temperature.SetDatum(row, 20, "C");
+                index.SetDatum(row, row + 1, "");
+                moduli.SetDatum(row, 0.4, "");
+            }
+            new MaterialDataObject(rubber, container);
+            return table;
         }
 
         /// <summary>Reads a library file through the DataProviderManager and its Disk provider.</summary>
