@@ -24,7 +24,7 @@ namespace Melmedex.Core.DataModel.DataObjects
         /// <summary>True while the object is in a container of the project.</summary>
         public bool IsLoaded { get { return Container != null; } }
 
-        internal void Rename(string name) { Name = name; }
+        internal void Rename(string baseName) { BaseName = baseName; }
 
         /// <summary>Tells the framework's listeners that another entity this object stands with changed.</summary>
         protected void SignalAffiliatedEntityChange(DataReference entity, SpecUsage usage)

@@ -13,15 +13,10 @@ namespace Melmedex.Core.DataModel.DataObjects
 
         public string GetTypeString() { return Type; }
 
-        /// <summary>Gives the object a new name, unique in the container.</summary>
+        /// <summary>Gives the object a new base (display) name; its references keep pointing at it.</summary>
         public void RenameDataObject(DataObject data, string newName)
         {
-            lock (objects)
-            {
-                string name = newName;
-                for (int i = 2; objects.Any(o => o != data && o.Name == name); i++) name = newName + ":" + i;
-                data.Rename(name);
-            }
+            data.Rename(newName);
         }
 
         public Project Project { get { return Melmedex.Core.Commands.CurrentContext.AsQueryContext.Project; } }
