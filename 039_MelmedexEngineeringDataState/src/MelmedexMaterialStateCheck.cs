@@ -5,6 +5,7 @@ using Melmedex.EngineeringData.Core;
 using Melmedex.EngineeringData.Material;
 using Melmedex.EngineeringData.Utilities;
 using Melmedex.EngineeringData.Validation;
+using Melviren.ComponentSystem;
 
 namespace Melmedex.EngineeringData.State
 {

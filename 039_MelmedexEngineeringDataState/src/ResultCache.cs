@@ -7,9 +7,11 @@ using Melmedex.EngineeringData.Utilities;
 using Melmedex.EngineeringData.DataModel;
 using Melmedex.EngineeringData.Material;
 using Melmedex.EngineeringData.Validation;
+using Melmedex.Core.DataModel;
 using Aa = Melmedex.Core;
 using Ab = Melmedex.Core.Commands;
 using Ac = Melmedex.Core.DataModel.ProjectSystem;
+using Melviren.ComponentSystem;
 
 namespace Melmedex.EngineeringData.State
 {

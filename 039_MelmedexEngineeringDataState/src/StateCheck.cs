@@ -10,6 +10,7 @@ using Melmedex.EngineeringData.Utilities;
 using Ac = Melmedex.Core;
 using Ah = Melmedex.Core.Commands;
 using Aa = Melmedex.Core.DataModel.ProjectSystem;
+using Melviren.ComponentSystem;
 
 
 namespace Melmedex.EngineeringData.State
