@@ -13,6 +13,20 @@ namespace Melmedex.EngineeringData.Commands
     /// <summary>Look-ups over the data model's parent relations, and table helpers of the commands.</summary>
     public static class Util
     {
+        /// <summary>The Engineering Data container a reference points at; null, or an error when required, if it is none.</summary>
+        public static EDContainer GetEDContainer(IQueryContext context, DataContainerReference container, bool throwIfNotFound)
+        {
+            return GetEDContainer(context.Project, container, throwIfNotFound);
+        }
+
+        public static EDContainer GetEDContainer(Project project, DataContainerReference container, bool throwIfNotFound)
+        {
+            var found = project.GetContainerObject(container, "EngineeringData") as EDContainer;
+            if (found == null && throwIfNotFound)
+                throw new System.ArgumentException(container + " is no Engineering Data container.", "container");
+            return found;
+        }
+
         /// <summary>The property that holds the property data of that ID.</summary>
         public static DataReference GetOwnerProperty(IQueryContext context, DataContainerReference container, uint propertyDataId)
         {
