@@ -9,10 +9,10 @@ namespace Melmedex.EngineeringData.Commands
     public interface ICurveFit
     {
         /// <summary>
-        /// Whether the property data can be fitted; gives the test-data property types it takes
-        /// (dependent), their independents and the dependent variable types.
+        /// Whether the table's sheet can be fitted; gives the test-data properties it depends on, their
+        /// types and definitions, and whether seed coefficients can be fixed.
         /// </summary>
-        bool CanFitData(IFullContext context, DataReference property, DataReference propertyData, out IListCpp dependent,
-            out IListCpp independent, out IListCpp dependentTypes, out bool hasDefinition);
+        bool CanFitData(IProtectedContext commandContext, DataReference tableDataRef, DataReference sheetDataRef, out IListCpp dependencies,
+            out IListCpp types, out IListCpp definitions, out bool canFixSeeds);
     }
 }
