@@ -11,6 +11,7 @@ namespace Melmedex.EngineeringData.Core
 {
     public partial interface IVariableTable : ISheet, ISheetIndexedInfo
     {
+        uint ID { get; }
         IDataVariable CreateVariable(string name = null, IEnumerable<string> qualifiers = null, Type type = null);
         bool EqualsTo(IVariableTable VariableTableObj);
         bool GetLastState(out EnumEDChangedType Status, out string StatusText);
@@ -56,12 +57,12 @@ namespace Melmedex.EngineeringData.Core
         void RemoveRow(IDatumColl independentValues);
         void Sort(string name);
         void BeingDetached();
-        ISortedVariableTable GetSortedRowSet(string orderBy);
+        ISortedVariableTable GetSortedRowSet(string independentVar);
         IQualifierColl QualifierColl { get; set; }
         IQualifierColl HiddenQualifierColl { get; set; }
         IQualifier GetQualifierByName(string nameOfQualifier);
         IQualifierColl GetQualifierByRegex(Regex nameExpression);
-        string GetQualifierActiveOptionByName(string nameOfQualifier);
+        string GetQualifierActiveOptionByName(string name);
         void resizeTable(IDataVariable var);
         String Name { get; set; }
         IQualifierIter QualifierList { get; }

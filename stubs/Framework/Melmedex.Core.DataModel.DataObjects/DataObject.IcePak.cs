@@ -9,11 +9,6 @@ namespace Melmedex.Core.DataModel.DataObjects
 {
     public abstract partial class DataObject
     {
-        /// <summary>An object not (yet) held by a container: it has no name and no reference.</summary>
-        protected DataObject()
-        {
-            EntityType = GetType().Name;
-        }
 
         /// <summary>A new object's [Spec] members start with their Default where one is given.</summary>
         private void ApplySpecDefaults()

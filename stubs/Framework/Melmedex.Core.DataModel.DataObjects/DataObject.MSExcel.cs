@@ -14,9 +14,6 @@ namespace Melmedex.Core.DataModel.DataObjects
         /// <summary>Raised after properties of the object were set, with their names.</summary>
         public event PropertiesModifiedHandler PropertiesModified;
 
-        /// <summary>The name the views show for the object.</summary>
-        public string DisplayText { get; set; }
-
         /// <summary>The spec of this object's type, one member spec per [Spec] member; an object may change its own copy.</summary>
         public DataSpec TypeSpec
         {

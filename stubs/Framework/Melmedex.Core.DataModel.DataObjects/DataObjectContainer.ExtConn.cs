@@ -16,8 +16,6 @@ namespace Melmedex.Core.DataModel.DataObjects
 
         public IEnumerable<DataObject> GetDataObjectsByType(string entityType) { return GetAllDataObjects().Where(o => o.EntityType == entityType).ToList(); }
 
-        public string GetTypeString() { return Type; }
-
         public void DeleteAllDataObjects()
         {
             foreach (DataObject data in GetAllDataObjects()) Remove(data);

@@ -6,12 +6,6 @@ namespace Melmedex.Core.DataModel.DataObjects
     public partial class DataObjectContainer
     {
 
-        /// <summary>The object of that name, or null.</summary>
-        public T GetDataObject<T>(string name) where T : DataObject
-        {
-            return GetAllDataObjects().OfType<T>().FirstOrDefault(o => o.Name == name);
-        }
-
         public bool HasDataObject<T>(string name) where T : DataObject
         {
             return GetAllDataObjects().OfType<T>().Any(o => o.Name == name);

@@ -11,7 +11,5 @@ namespace Melmedex.Core.DataSpecs
         /// <summary>The container types the entity lives in.</summary>
         public string ContainerTypes { get; set; }
 
-        /// <summary>Whether the entity is saved with the project.</summary>
-        public bool IsPersistent { get; set; }
     }
 }

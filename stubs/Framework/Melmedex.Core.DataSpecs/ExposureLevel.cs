@@ -73,6 +73,10 @@ namespace Melmedex.Core.DataSpecs
         Recorded,
         Session,
         Testing,
-        UITreeview
+        UITreeview,
+        Always,
+        All,
+        NONE,
+        READ_ONLY
     }
 }

@@ -10,6 +10,8 @@ namespace Melmedex.Core.DataSpecs
         ReadOnlyExclusive,
         DisplayOnly,
         Advanced,
-        Basic
+        Basic,
+        View,
+        READ_ONLY
     }
 }

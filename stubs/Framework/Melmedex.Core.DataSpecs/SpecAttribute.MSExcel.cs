@@ -3,7 +3,6 @@ namespace Melmedex.Core.DataSpecs
 {
     public partial class SpecAttribute
     {
-        public string DeprecatedAlias { get; set; }
 
         /// <summary>A condition on the other properties under which this one is shown, e.g. "State == 'Error'".</summary>
         public string Context { get; set; }

@@ -20,6 +20,10 @@ namespace Melmedex.Core.DataSpecs
         Settable,
         Read,
         Parameter,
-        Specification
+        Specification,
+        ReadWrite,
+        OUTPUT_ONLY,
+        Default,
+        AffectsCalculatedOutput
     }
 }

@@ -32,7 +32,7 @@ namespace Melmedex.Core.Units
             if (!Units.TryGetValue(Unit, out from) || !Units.TryGetValue(unit, out to))
                 return GetCompoundConvertedValue(unit);
             if (from.Key != to.Key)
-                throw new ArgumentException("Cannot convert [" + Unit + "] to [" + unit + "].");
+                throw new UnitsManagerException("Cannot convert [" + Unit + "] to [" + unit + "].");
             return Value * from.Value / to.Value;
         }
 

@@ -1,0 +1,18 @@
+// Missing from the first commit (the EngineeringData command assembly): written from the calls of 035, 022 and 040; built into 026, whose add-in registers the commands of its assembly.
+using Melmedex.Core.Commands;
+using Melmedex.Core.DataModel;
+using Melviren.ComponentSystem;
+
+namespace Melmedex.EngineeringData.Commands
+{
+    /// <summary>A curve-fit engine: fits a property's coefficients to experimental test data.</summary>
+    public interface ICurveFit
+    {
+        /// <summary>
+        /// Whether the table's sheet can be fitted; gives the test-data properties it depends on, their
+        /// types and definitions, and whether seed coefficients can be fixed.
+        /// </summary>
+        bool CanFitData(IProtectedContext commandContext, DataReference tableDataRef, DataReference sheetDataRef, out IListCpp dependencies,
+            out IListCpp types, out IListCpp definitions, out bool canFixSeeds);
+    }
+}

@@ -1,0 +1,24 @@
+// Stand-in of the host framework (see README): plain working replacement, written from the EngineeringData callers.
+using System.Linq;
+using Melmedex.Core.DataModel.ProjectSystem;
+
+namespace Melmedex.Core.DataModel.DataObjects
+{
+    public partial class DataObjectContainer
+    {
+        public T GetDataObject<T>(string name) where T : DataObject
+        {
+            return GetAllDataObjects().OfType<T>().FirstOrDefault(o => o.Name == name);
+        }
+
+        public string GetTypeString() { return Type; }
+
+        /// <summary>Gives the object a new base (display) name; its references keep pointing at it.</summary>
+        public void RenameDataObject(DataObject data, string newName)
+        {
+            data.Rename(newName);
+        }
+
+        public Project Project { get { return Melmedex.Core.Commands.CurrentContext.AsQueryContext.Project; } }
+    }
+}
