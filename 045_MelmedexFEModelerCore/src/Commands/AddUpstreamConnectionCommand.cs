@@ -4,14 +4,10 @@ namespace Melmedex.FEModeler.Core.Commands
 	using global::System.Collections.Generic;
 	using global::System.Linq;
 	using global::Melmedex.Core.Commands;
-	using global::Melmedex.Core.Data;
 	using global::Melmedex.Core.DataModel;
-	using global::Melmedex.Core.DataModel.AppData;
 	using global::Melmedex.Core.DataModel.DataObjects;
 	using global::Melmedex.Core.DataModel.ProjectSystem;
-	using global::Melmedex.Core.DataModel.ProjectSystem.Commands;
 	using global::Melmedex.Core.DataSpecs;
-	using global::Melmedex.Core.DataValuesSpecs;
 	using global::Melmedex.Core.Locale;
 	using global::Melmedex.Core.ProgressMonitoring;
 	using global::Melmedex.Core.Units;

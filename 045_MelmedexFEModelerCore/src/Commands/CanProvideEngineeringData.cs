@@ -1,7 +1,7 @@
 using System;
 using Melmedex.Core.Commands;
+using Melmedex.Core.DataSpecs;
 using Melmedex.Core.DataModel.ProjectSystem;
-using Melmedex.FEModeler.Core.Addin;
 using Melmedex.ProjectSchematic;
 using Melmedex.ProjectSchematic.Queries;
 using Melmedex.Utilities.Collections;

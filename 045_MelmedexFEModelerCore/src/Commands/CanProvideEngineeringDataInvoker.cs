@@ -1,22 +1,10 @@
 using System.Linq;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
-using Melmedex.Core.DataModel.FieldTypes;
-using Melmedex.Core.DataModel.ProjectSystem.Parameters;
-using Melmedex.Core.DataModel.ProjectSystem.PropertyEditors.PropertyEditorTypes;
-using Melmedex.Core.Extensibility;
-using Melmedex.Core.Utilities;
 using Melmedex.FEModeler.Core;
 using Melmedex.FEModeler.Core.Commands;
 using Melmedex.Units;
 using Melmedex.Utilities;
-using Date = Melmedex.Core.DataModel.FieldTypes.Date;
-using ParameterDefinition = Melmedex.Core.DataModel.ProjectSystem.Parameters.ParameterDefinition;
-using ParameterReferenceType = Melmedex.Core.DataModel.ProjectSystem.Parameters.ParameterReferenceType;
-using Pressure = Melmedex.Core.DataModel.FieldTypes.Pressure;
-using UnitString = Melmedex.Core.DataModel.FieldTypes.UnitString;
-using StringCollection = Melmedex.Core.DataModel.FieldTypes.StringCollection;
-using ParameterReference = Melmedex.FEModeler.Core.ParameterReference;
 using CommandAsyncResult = Melmedex.Core.Commands.CommandAsyncResult;
 
 namespace Melmedex.FEModeler.Core.Commands

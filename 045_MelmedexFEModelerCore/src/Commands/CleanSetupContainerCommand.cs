@@ -1,6 +1,5 @@
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel.ProjectSystem;
-using Melmedex.FEModeler.Core.Addin;
 using Melmedex.FEModeler.Core.DataModel;
 using System;
 using System.CodeDom.Compiler;

@@ -1,7 +1,6 @@
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel.DataObjects;
 using Melmedex.Core.DataModel.ProjectSystem;
-using Melmedex.FEModeler.Core.Addin;
 using Melmedex.FEModeler.Core.DataModel;
 using System.CodeDom.Compiler;
 

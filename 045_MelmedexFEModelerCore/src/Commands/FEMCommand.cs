@@ -1,9 +1,9 @@
 using System;
 
 using Melmedex.Core.DataModel;
+using Melmedex.Core.DataModel.ProjectSystem;
 
 using Melmedex.Core.Commands;
-using Melmedex.Core.Scripting;
 using Melmedex.Core.Locale;
 
 using Melmedex.Core.ProgressMonitoring;

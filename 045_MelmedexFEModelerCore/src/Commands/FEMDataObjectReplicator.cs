@@ -2,7 +2,6 @@ using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.DataObjects;
 using Melmedex.Core.DataModel.ProjectSystem;
-using Melmedex.Core.DataModel.ProjectSystem.PropertyValues;
 using Melmedex.Core.FileManagement.Commands;
 using Melmedex.FEModeler.Core.DataModel;
 using Melmedex.Utilities.Collections;

@@ -1,7 +1,6 @@
 using Melmedex.Addins.Infrastructure.Interfaces;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
-using Melmedex.Core.DataModel.Base;
 
 namespace Melmedex.FEModeler.Core.Commands
 {

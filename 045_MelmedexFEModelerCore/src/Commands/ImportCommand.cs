@@ -1,14 +1,10 @@
 using Melmedex.Core.Commands;
-using Melmedex.Core.DataDependency;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Core.DataSpecs;
 using Melmedex.Addins.Infrastructure.StaticHelpers;
 using Melmedex.Core.Locale;
-using Melmedex.Core.Math;
 using Melmedex.Core.ProgressMonitoring;
-using Melmedex.Core.Reflection.Community;
-using Melmedex.Core.Scheduling;
 using Melmedex.Core.Units;
 using Melmedex.FEModeler.Core.DataModel;
 using System;

@@ -5,7 +5,6 @@ namespace Melmedex.FEModeler.Core.Commands
     using Melmedex.Addins.Infrastructure.StaticHelpers;
     using Melmedex.Core.Commands;
     using Melmedex.Core.DataModel;
-    using Melmedex.Core.DataModel.ProjectSchematic;
     using Melmedex.Core.DataModel.ProjectSystem;
     using Melmedex.Core.DataSpecs;
     using Melmedex.Core.FileManagement.Commands;

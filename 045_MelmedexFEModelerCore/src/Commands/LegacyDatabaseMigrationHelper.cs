@@ -6,12 +6,10 @@ using Melmedex.Addins.Infrastructure.StaticHelpers;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.ProjectSystem;
-using Melmedex.Core.DataModel.VariationDataModel;
 using Melmedex.Core.Locale;
 using Melmedex.ProjectSchematic.Commands;
 using Melmedex.Utilities;
 using Melmedex.WBDBMigrate.DataModel;
-using Melmedex.WBDBMigrate.Parameters;
 namespace Melmedex.FEModeler.Core.Commands
 {
   /// <summary>

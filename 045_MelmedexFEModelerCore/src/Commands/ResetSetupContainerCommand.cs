@@ -1,9 +1,6 @@
 namespace Melmedex.FEModeler.Core.Commands
 {
     using Melmedex.Core.Commands;
-    using Melmedex.Core.Commands.Validation;
-    using Melmedex.Core.Commands.Executability;
-    using Melmedex.Core.EditingRuntimeEnvironment;
     using Melmedex.Core.ProgressMonitoring;
     using System.Collections.Generic;
     using System.CodeDom.Compiler;

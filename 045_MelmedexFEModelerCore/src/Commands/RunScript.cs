@@ -8,7 +8,6 @@ using Melmedex.FEModeler.Core.Queries;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.ProjectSystem;
-using Melmedex.Core.DataModel.SoftwareObjectModel;
 using Melmedex.Core.DataSpecs;
 using Melmedex.Core.Locale;
 using Melmedex.ProjectSchematic.Commands;

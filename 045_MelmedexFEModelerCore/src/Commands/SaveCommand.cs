@@ -4,13 +4,10 @@ using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Core.DataSpecs;
 using Melmedex.Core.Locale;
-using Melmedex.Core.Utilities;
-using Melmedex.Core.Properties;
 
 using Melmedex.Core.FileManagement.Commands;
 using Melmedex.Core.Persistence;
 using System.IO;
-using Melmedex.Core.DataModel.Types;
 
 using Melmedex.FEModeler.Core.DataModel;
 using Melmedex.Addins.Infrastructure.StaticHelpers;

@@ -3,11 +3,8 @@ using System.CodeDom.Compiler;
 using System.Collections.Generic;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel.ProjectSystem;
-using Melmedex.Core.DataModel.Search;
 using Melmedex.Core.Locale;
 using Melmedex.Core.ProgressMonitoring;
-using Melmedex.Core.ProjectSystem;
-using Melmedex.Core.Utilities;
 using System.IO;
 
 namespace Melmedex.FEModeler.Core.Commands

@@ -3,7 +3,6 @@ using System;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.ProjectSystem;
 using System.CodeDom.Compiler;
-using Melmedex.Core.DataModel.Controller;
 
 namespace Melmedex.FEModeler.Core.Commands
 {

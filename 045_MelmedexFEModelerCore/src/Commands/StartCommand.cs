@@ -1,7 +1,6 @@
 using Melmedex.Addins.Infrastructure;
 using Melmedex.Addins.Infrastructure.Exceptions;
 using Melmedex.Addins.Infrastructure.StaticHelpers;
-using Melmedex.Common.Interop.MelvirenHelper;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.DataObjects;

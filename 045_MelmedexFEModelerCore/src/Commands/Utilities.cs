@@ -3,7 +3,6 @@ using System.Windows.Forms;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
 using Melmedex.FEModeler.Core.DataModel;
-using Melmedex.Utilities.FileManagment;
 using Melmedex.Units.Queries;
 using Melmedex.Addins.Infrastructure.StaticHelpers;
 

@@ -12,7 +12,6 @@ using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.DataObjects;
 using Melmedex.Core.DataModel.ProjectSystem;
 
-using Melmedex.Core.DataModel.Internal;
 
 using Melmedex.Core.DataSpecs;
 

@@ -1,10 +1,7 @@
-using Melmedex.Core.Application;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.Persistence;
 using Melmedex.Core.DataModel.ProjectSystem;
-using Melmedex.Core.Logging;
-using Melmedex.Core.Utilities;
 using Melmedex.UI.Toolkit;
 using Melmedex.WBDBMigrate;
 using UI = Melmedex.UI.Toolkit;

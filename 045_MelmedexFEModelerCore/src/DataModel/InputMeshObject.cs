@@ -13,13 +13,9 @@ using Melmedex.FEModeler.Core.DataModel;
 using Melmedex.Core.Persistence;
 using Melviren.FEModeler.RemoteItf;
 using Melmedex.Addins.Infrastructure.StaticHelpers;
-using Melmedex.Addins.Infrastructure.Interfaces.DataTransfer;
 using Melmedex.UI;
 using Melmedex.UI.Toolkit;
 using Melmedex.Core.DataModel.ProjectSystem;
-using Melmedex.Core.DataModel.DataEntity;
-using Melmedex.Core.DataModel.DataStore;
-using Melmedex.Units.Core.Utils;
 using Melmedex.Core.Locale;
 using Melmedex.FEModeler.Core.Commands;
 

@@ -5,32 +5,18 @@ namespace Melmedex.FEModeler.Core.DataModel
     using  System.IO;    
 
     using Melmedex.Addins.Infrastructure;
-    using Melmedex.Addins.Infrastructure.Commands;
     using Melmedex.Addins.Infrastructure.Interfaces;
     using Melmedex.Addins.Infrastructure.StaticHelpers;
-    using Melmedex.Addins.Infrastructure.UI;
     using Melmedex.Core.Commands;
     using Melmedex.Core.DataModel;
     using Melmedex.Core.DataModel.DataObjects;
-    using Melmedex.Core.DataModel.Queries;
     using Melmedex.Core.DataSpecs;
     using Melmedex.Core.FileManagement.Commands;
     using Melmedex.Core.FileManagement.Queries;
-    using Melmedex.Core.ParameterManager;
-    using Melmedex.Core.ParameterManager.Attributes;
     using Melmedex.Core.Persistence;
-    using Melmedex.Core.UI;
-    using Melmedex.Core.Utilities;
-    using Melmedex.Core.Utilities.Events;
     using Melmedex.FEModeler.Core.Commands;
     using Melmedex.Units;
     using Melmedex.Utilities.Collections;
-    using ParameterBehaviorFlags = Melmedex.Core.ParameterManager.Attributes.BehaviorFlags;
-    using ParameterBehaviorException = Melmedex.Core.ParameterManager.Exceptions.BehaviorException;
-    using ParameterDataTypeException = Melmedex.Core.ParameterManager.Exceptions.DataTypeException;
-    using ParameterExposureException = Melmedex.Core.ParameterManager.Exceptions.ExposureException;
-    using ParameterMissingDataException = Melmedex.Core.ParameterManager.Exceptions.MissingDataException;
-    using ParameterOutOfRangeException = Melmedex.Core.ParameterManager.Exceptions.OutOfRangeException;
 
     /// <summary>
     /// Represents a top-level object for MECHANICAL data.

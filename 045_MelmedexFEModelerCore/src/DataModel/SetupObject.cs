@@ -9,15 +9,10 @@ using System.IO;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.DataObjects;
 using Melmedex.Core.Commands;
-using Melmedex.Core.DataModel.DataStructure;
 using Melmedex.Core.Persistence;
-using Melmedex.Core.Commands.Queries;
 using Melmedex.Core.DataSpecs;
 using Melmedex.Core.FileManagement.Queries;
 using Melmedex.Core.FileManagement.Commands;
-using Melmedex.Core.DataSpecs.Commands;
-using Melmedex.Core.Graphics.Picking.Queries;
-using Melmedex.Core.Commands.Validation;
 using Melmedex.Addins.Infrastructure.Interfaces;
 using Melmedex.FEModeler.Core.Commands;
 
@@ -26,8 +21,6 @@ using Melmedex.Utilities.Collections;
 using Melmedex.Addins.Infrastructure;
 using Melmedex.Addins.Infrastructure.StaticHelpers;
 
-using Melmedex.WB.DBMigrate;
-using Melmedex.WB.DBMigrate.Interface;
 #endregion
 
 namespace Melmedex.FEModeler.Core.DataModel

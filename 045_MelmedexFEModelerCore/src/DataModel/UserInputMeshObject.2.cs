@@ -1,15 +1,8 @@
 using Melmedex.Common.Interop;
-using Melmedex.Core.DataManagement;
-using Melmedex.Core.DataManagement.ObjectUsage;
 using Melmedex.Core.DataModel;
-using Melmedex.Core.DataModel.DataEntity;
 using Melmedex.Core.DataModel.DataObjects;
 using Melmedex.Core.DataSpecs;
-using Melmedex.Core.DocEntity;
-using Melmedex.Core.Undo;
-using Melmedex.Core.Undo.Executors;
 using Melmedex.Core.Units;
-using Melmedex.FEModeler.RemoteItf;
 using Melmedex.Utilities;
 
 namespace Melmedex.FEModeler.Core.DataModel

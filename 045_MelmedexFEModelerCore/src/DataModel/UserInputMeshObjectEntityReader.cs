@@ -2,7 +2,6 @@ using Melmedex.Core;
 using System;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.ProjectSystem;
-using Melmedex.Core.Utilities;
 
 namespace Melmedex.FEModeler.Core.DataModel
 { 

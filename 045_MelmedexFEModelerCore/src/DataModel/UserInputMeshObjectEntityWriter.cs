@@ -1,11 +1,7 @@
 using Melmedex.Core;
-using Melmedex.Core.IO;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.ProjectSystem;
-using Melmedex.Core.DataModel.Entities;
-using Melmedex.ProjectSchematic.API;
 using Melmedex.Core.Commands;
-using Entities = Melmedex.Core.DataModel.Entities;
 using Path = System.IO.Path;
 
 namespace Melmedex.FEModeler.Core.DataModel

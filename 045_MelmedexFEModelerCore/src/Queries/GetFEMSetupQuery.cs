@@ -2,7 +2,6 @@ using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataSpecs;
-using Melmedex.Core.Utilities;
 using Melmedex.FEModeler;
 
 namespace Melmedex.FEModeler.Core.Queries

@@ -1,7 +1,5 @@
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
-using Melmedex.Core.DynamicCode;
-using Melmedex.Core.Utilities;
 using System.CodeDom.Compiler;
 using Melmedex.Core.DataModel.ProjectSystem; // [Melmedex.FEModeler.Core.Queries.GetGeometry - Parameter]
 

@@ -1,11 +1,9 @@
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
-using Melmedex.Core.DataModel.HeartBeat;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Core.DataSpecs;
 using Melmedex.ProjectSchematic.Queries;
 using Melmedex.FEModeler.Core.DataModel;
-using Melmedex.FEModeler.Core.Utilities;
 using Melmedex.Addins.Infrastructure.StaticHelpers;
 using Melmedex.Core.ProgressMonitoring;
 using System.CodeDom.Compiler;

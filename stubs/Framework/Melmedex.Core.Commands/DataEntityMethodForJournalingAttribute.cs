@@ -16,6 +16,6 @@ namespace Melmedex.Core.Commands
 
         public string ContainerType { get; private set; }
         public string EntityType { get; private set; }
-        public string MethodName { get; private set; }
+        public string MethodName { get; set; }
     }
 }

@@ -48,6 +48,20 @@ namespace Melmedex.Core.DataSpecs
         WorkflowPublic,
         Default,
         Extension,
-        Guibus
+        Guibus,
+        UserInterface,
+        Full,
+        External,
+        Enduser,
+        Deep,
+        Programmable,
+        Local,
+        IdeLevel,
+        FullInternal,
+        ExternalReplayable,
+        Disabled,
+        Callback,
+        AllInternal,
+        Core
     }
 }

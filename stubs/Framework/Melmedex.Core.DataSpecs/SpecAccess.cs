@@ -8,6 +8,8 @@ namespace Melmedex.Core.DataSpecs
         ReadOnly,
         Write,
         Advanced,
-        Basic
+        Basic,
+        None,
+        Private
     }
 }

@@ -11,6 +11,9 @@ namespace Melmedex.Core.DataSpecs
         Advanced,
         ConsumedOrProduced,
         Serializable,
-        Hidden
+        Hidden,
+        Read,
+        Configurational,
+        ContainerInternal
     }
 }

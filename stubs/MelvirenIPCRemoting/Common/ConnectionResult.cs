@@ -6,6 +6,8 @@ namespace Melviren.IPC.Remoting.Common
         Success,
         NotConnected,
         ClientFailedToStart,
-        TimedOut
+        TimedOut,
+        OpenFailure,
+        OpenTimeout
     }
 }

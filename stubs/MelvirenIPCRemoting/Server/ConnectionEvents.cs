@@ -9,6 +9,8 @@ namespace Melviren.IPC.Remoting.Server
     {
         public int PortToConnectTo { get; private set; }
         public ProcessStartInfo ProcessStartInfo { get; private set; }
+        /// <summary>The client runs without a window (batch).</summary>
+        public bool BatchProcess { get; set; }
 
         public StartClientEventArgs(int port)
         {

@@ -4,7 +4,7 @@ using System.Diagnostics;
 
 namespace Melviren.IPC.Remoting.Server
 {
-    public interface IServerToClientConnection
+    public partial interface IServerToClientConnection
     {
         Process ClientProcess { get; }
 

@@ -7,7 +7,7 @@ using Melviren.IPC.Remoting.Common;
 
 namespace Melviren.IPC.Remoting.Server
 {
-    public class ServerToClientConnection : IServerToClientConnection
+    public partial class ServerToClientConnection : Connection, IServerToClientConnection
     {
         private RemotingChannel _channel;
         private ConnectionBroker _broker;
@@ -45,6 +45,7 @@ namespace Melviren.IPC.Remoting.Server
                 return ConnectionResult.ClientFailedToStart;
             }
             ClientProcess = Process.Start(psi);
+            ClientProcess.EnableRaisingEvents = true;
 
             if (!_broker.WaitForClient(timeout))
             {
@@ -73,7 +74,7 @@ namespace Melviren.IPC.Remoting.Server
             }
         }
 
-        public object Connect(Type type)
+        public override object Connect(Type type)
         {
             return RemotingChannel.GetObject(_clientPort, type);
         }

@@ -1,0 +1,10 @@
+// Stand-in of the host framework (see README): plain working replacement, written from its callers.
+using System;
+
+namespace Melmedex.Core.Commands
+{
+    /// <summary>Told to a running command when the user asks to cancel it.</summary>
+    public partial class CommandCancellationStatusChangedEventArgs : EventArgs
+    {
+    }
+}

@@ -1,0 +1,11 @@
+// Stand-in of the host framework (see README): plain working replacement, written from its callers.
+namespace Melmedex.Core.Commands
+{
+    public partial class DataEntityMethodForJournalingAttribute
+    {
+        public DataEntityMethodForJournalingAttribute() { }
+
+        public string ClassName { get; set; }
+        public string ScriptName { get; set; }
+    }
+}

@@ -1,0 +1,29 @@
+// Stand-in of the host framework (see README): plain working replacement, written from its callers.
+using System;
+using System.Reflection;
+using Melmedex.Core.DataSpecs;
+
+namespace Melmedex.Core.DataModel.DataObjects
+{
+    public partial class StandardDataObjectReplicator
+    {
+        /// <summary>A new data object of the source object's type in the container; null leaves it out of the copy.</summary>
+        public virtual DataObject CreateDataObject(DataObjectContainer inContainer, string type, string name, DataObject fromObject)
+        {
+            return (DataObject)Activator.CreateInstance(fromObject.GetType(), BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance,
+                null, new object[] { name, inContainer }, null);
+        }
+
+        /// <summary>Copies the [Spec] values of the source object onto its copy.</summary>
+        public virtual void UpdateDataObject(DataObject destObj, DataObject srcObj)
+        {
+            foreach (MemberInfo member in TypeSpec.GetSpecMembers(srcObj.GetType()))
+            {
+                var field = member as FieldInfo;
+                var property = member as PropertyInfo;
+                if (field != null) field.SetValue(destObj, field.GetValue(srcObj));
+                else if (property.CanRead && property.CanWrite) property.SetValue(destObj, property.GetValue(srcObj, null), null);
+            }
+        }
+    }
+}

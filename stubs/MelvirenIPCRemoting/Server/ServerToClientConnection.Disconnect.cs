@@ -1,0 +1,29 @@
+// Stand-in of Melviren.IPC.Remoting (outside code): ending a server's connection to its client.
+using System;
+
+namespace Melviren.IPC.Remoting.Server
+{
+    public partial class ServerToClientConnection
+    {
+        /// <summary>Raised by nothing in this stand-in: the caller sees the client go through ClientProcess.Exited.</summary>
+#pragma warning disable CS0067
+        public event DisconnectingEventHandler OnDisconnectingConnection;
+#pragma warning restore CS0067
+
+        /// <summary>
+        /// Stops listening (a client left without its server ends itself), then waits for the client
+        /// process and kills it when the timeout passes.
+        /// </summary>
+        public void CloseClientAndDisconnect(TimeSpan timeout)
+        {
+            Close();
+            if (ClientProcess != null && !ClientProcess.WaitForExit((int)timeout.TotalMilliseconds))
+                ClientProcess.Kill();
+        }
+
+        public void Dispose()
+        {
+            Close();
+        }
+    }
+}
