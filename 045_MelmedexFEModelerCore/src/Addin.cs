@@ -447,7 +447,7 @@ namespace Melmedex.FEModeler.Core
                  
                   // Save blocks until each container's database has been written, so the project
                   // is saved only after all model files are on disk.
-                  Melmedex.FEModeler.Core.Commands.SaveCommand.InvokeAndWait((IProtectedContext)context.CommandContext, i, fedbFilePath, rsxFilePath, null, null);
+                  Melmedex.FEModeler.Core.Commands.SaveInvoker.InvokeAndWait((IProtectedContext)context.CommandContext, i, fedbFilePath, rsxFilePath, null, null);
               }
               Console.WriteLine("FEM: Melmedex.FEModeler.Core.Addin.IPersistableAddin: Save Called");
            }
@@ -470,7 +470,7 @@ namespace Melmedex.FEModeler.Core
                 {
                     if (con.IsRunning)
                     {
-                        ExitCommand.InvokeAndWait(ctx, con.Container.ContainerReference, ExitCommand.ExitOptions.Kill);
+                        ExitInvoker.InvokeAndWait(ctx, con.Container.ContainerReference, ExitCommand.ExitOptions.Kill);
                     }
                 }
 
@@ -1147,8 +1147,8 @@ namespace Melmedex.FEModeler.Core
                     // The mesh file is added from the cached copy before the upstream mesh is
                     // removed, because removing the upstream mesh drops its file reference and the
                     // transfer file can no longer be relied on.
-                    AddMeshFileCommand.InvokeAndWait(context, container, destFilePath, upstreamInputMeshObject.FileFormat, false, true);
-                    RemoveInputMeshCommand.InvokeAndWait(context, upstreamInputMeshObject.GetDataReference(), false);
+                    AddMeshFileInvoker.InvokeAndWait(context, container, destFilePath, upstreamInputMeshObject.FileFormat, false, true);
+                    RemoveInputMeshInvoker.InvokeAndWait(context, upstreamInputMeshObject.GetDataReference(), false);
                 }
 
                 // This message is published once per connection key, even when every mesh of that
@@ -1240,7 +1240,7 @@ namespace Melmedex.FEModeler.Core
                     }
 
                     // Pass the message onwards.
-                    connection.CallEditorMember("UpdateGlobalPreferences", rstArgs);
+                    connection.CallEditorMember("UpdateGlobalPreferences", new object[] { rstArgs });
                 }
             }
         }

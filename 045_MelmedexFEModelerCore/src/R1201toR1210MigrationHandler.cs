@@ -259,7 +259,7 @@ namespace Melmedex.FEModeler.Core
 				var imported = commandContext.GetProperty<ImportationStatus>(intModel, @"UserFileImported");
 
 				// import file only if it was imported in 12.1
-				if (imported != ImportationStatus.NoFileImported || string.IsNullOrEmpty(item.Value.FilePath) == false || item.Value.ModelType != ModelType.Unknown)
+				if (imported != ImportationStatus.NotApplicable || string.IsNullOrEmpty(item.Value.FilePath) == false || item.Value.ModelType != ModelType.Unknown)
 				{
 					Guid connectionKey = Guid.Empty;
 					if (item.Value.InputDataType == InputDataType.ActiveUpstreamContainerFile)
@@ -277,7 +277,7 @@ namespace Melmedex.FEModeler.Core
 					}
 					else
 					{
-						AddMeshFileCommand.InvokeAndWait(commandContext, container, item.Value.FilePath, item.Value.ModelType, true /*overwrite file*/, false /*Unattached*/);
+						AddMeshFileInvoker.InvokeAndWait(commandContext, container, item.Value.FilePath, item.Value.ModelType, true /*overwrite file*/, false /*Unattached*/);
 					}
 
 					var model = Addin.GetFEMModel(commandContext, container);

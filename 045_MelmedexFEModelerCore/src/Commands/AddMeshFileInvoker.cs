@@ -26,7 +26,7 @@ namespace Melmedex.FEModeler.Core.Commands
         /// <param name="AllowGhostFile">Indicates the file should not be a 'ghost file'.</param>
         /// <param name="DeleteFileWhenRemoving">Indicates the file should be deleted when 'RemoveInputMesh' is executed.</param>
         /// <returns>The output that receives the DataReference of the uploaded mesh.</returns>
-        public static Output<Melmedex.Core.DataModel.DataReference> InvokeAsync(IProtectedContext context, Melmedex.Core.DataModel.ProjectSystem.DataContainerReference Container, string FilePath, object ModelType, System.Boolean AllowGhostFile, System.Boolean DeleteFileWhenRemoving)
+        public static Output<Melmedex.Core.DataModel.DataReference> InvokeAsync(IProtectedContext context, Melmedex.Core.DataModel.ProjectSystem.DataContainerReference Container, string FilePath, object ModelType, System.Boolean AllowGhostFile, System.Boolean DeleteFileWhenRemoving = false)
         {
             AddMeshFileInvoker invoker = new AddMeshFileInvoker();
             invoker.SetContainer(Container);
@@ -50,7 +50,7 @@ namespace Melmedex.FEModeler.Core.Commands
         /// <param name="AllowGhostFile">Indicates the file should not be a 'ghost file'.</param>
         /// <param name="DeleteFileWhenRemoving">Indicates the file should be deleted when 'RemoveInputMesh' is executed.</param>
         /// <returns>The data that was output.</returns>
-        public static Melmedex.Core.DataModel.DataReference InvokeAndWait(IProtectedContext context, Melmedex.Core.DataModel.ProjectSystem.DataContainerReference Container, string FilePath, object ModelType, System.Boolean AllowGhostFile, System.Boolean DeleteFileWhenRemoving)
+        public static Melmedex.Core.DataModel.DataReference InvokeAndWait(IProtectedContext context, Melmedex.Core.DataModel.ProjectSystem.DataContainerReference Container, string FilePath, object ModelType, System.Boolean AllowGhostFile, System.Boolean DeleteFileWhenRemoving = false)
         {
             AddMeshFileInvoker invoker = new AddMeshFileInvoker();
             invoker.SetContainer(Container);

@@ -139,7 +139,7 @@ namespace Melmedex.FEModeler.Core.Commands
         }
 
         [GeneratedCode("Melmedex.Core.CodeGeneration", "0.0")]
-        public static void InvokeAndWait(IProtectedContext context, DataContainerReference Container, Output<bool> OutputsGenerated)
+        public static void InvokeAndWait(IProtectedContext context, DataContainerReference Container, Output<bool> OutputsGenerated = null)
         {
             AutomaticUpdateSetupCommand command = new AutomaticUpdateSetupCommand();
             

@@ -27,7 +27,7 @@ namespace Melmedex.FEModeler.Core.Commands
             Output<bool> runResult = new Output<bool>();
             // The running state is written into runResult. The two trailing nulls are passed as
             // the query's remaining arguments.
-            EditorStatusQuery.InvokeAndWait(context, Container, runResult, null, null);
+            EditorStatusInvoker.InvokeAndWait(context, Container, runResult, null, null);
             // When the editor is not running, the command logs a message and returns without error
             // instead of throwing.
             if (!runResult.Get())

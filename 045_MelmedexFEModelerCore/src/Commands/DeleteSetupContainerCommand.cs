@@ -25,7 +25,7 @@ namespace Melmedex.FEModeler.Core.Commands
         {
             // The editor is closed without saving before anything is deleted, so no pending edits
             // are written back into objects that are about to be removed.
-            ExitCommand.InvokeAndWait(context, Container, ExitCommand.ExitOptions.ExitWithoutSaving);
+            ExitInvoker.InvokeAndWait(context, Container, ExitCommand.ExitOptions.ExitWithoutSaving);
 
             // Delete FEM data objects.
             var objRefList = Addin.GetFEMDataObjects(context, Container);

@@ -56,7 +56,7 @@ namespace Melmedex.FEModeler.Core.Commands
 			
 			if (!doesEdLnchExist)
 			{
-				BringEditorToFrontCommand.InvokeAndWait(context, Container);
+				BringEditorToFrontInvoker.InvokeAndWait(context, Container);
 				return;
 			}
 
@@ -126,7 +126,7 @@ namespace Melmedex.FEModeler.Core.Commands
 				} while (retry);
 
 				// Run the startup sequence
-				StartCommand.InvokeAndWait(context, Container, Interactive, null);
+				StartInvoker.InvokeAndWait(context, Container, Interactive, null);
 
 				// Refresh the service connection, which was previously invalid
 				connection = Addin.GetFEMEditorConnection(context, Container);

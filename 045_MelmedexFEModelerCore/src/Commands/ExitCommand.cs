@@ -38,6 +38,10 @@ namespace Melmedex.FEModeler.Core.Commands
 		/// </summary>
 		[Parameter(IsOptional = true, Default = ExitOptions.SaveAndExit, Exposure = Melmedex.Core.DataSpecs.ExposureLevel.Core)]
 		public ExitOptions Option;
+
+		public ExitCommand SetContainer(DataContainerReference container) { Container = container; return this; }
+
+		public ExitCommand SetOption(ExitOptions option) { Option = option; return this; }
 		
 		/// <summary>
 		/// <para>Optional argument when exiting the Editor.</para>

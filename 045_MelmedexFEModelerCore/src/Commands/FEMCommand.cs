@@ -55,7 +55,7 @@ namespace Melmedex.FEModeler.Core.Commands
         {
             Output<bool> hasActiveTasks = new Output<bool>();
             Output<bool> isModal = new Output<bool>();
-            EditorStatusQuery.InvokeAndWait(context, container, hasActiveTasks, isModal, null);
+            EditorStatusInvoker.InvokeAndWait(context, container, hasActiveTasks, isModal, null);
 
             // Busy means both flags are true: active tasks alone, or a modal editor with no active
             // tasks, lets the command run.
@@ -74,7 +74,7 @@ namespace Melmedex.FEModeler.Core.Commands
         {
             Output<bool> hasActiveTasks = new Output<bool>();
             Output<bool> isReadOnly = new Output<bool>();
-            EditorStatusQuery.InvokeAndWait(context, container, hasActiveTasks, null, isReadOnly);
+            EditorStatusInvoker.InvokeAndWait(context, container, hasActiveTasks, null, isReadOnly);
 
             // This reuses the status query but reads the read-only flag instead of the modal one,
             // and it reports the case as a missing license, not as a busy editor.

@@ -150,7 +150,7 @@ namespace Melmedex.FEModeler.Core.Commands
 
             Output<bool> isValid = new Output<bool>();
             Output<bool> isBusy = new Output<bool>();
-            EditorStatusQuery.InvokeAndWait(e.Context, container, isValid, isBusy, null);
+            EditorStatusInvoker.InvokeAndWait(e.Context, container, isValid, isBusy, null);
             // An invalid container has no editor to wait on, so only a valid and busy editor
             // blocks the delete. Throwing aborts it before the Overviewer is told.
             if (isValid.Get() && isBusy.Get())
@@ -174,14 +174,14 @@ namespace Melmedex.FEModeler.Core.Commands
             {
                 Output<bool> isValid = new Output<bool>();
                 Output<bool> isBusy = new Output<bool>();
-                EditorStatusQuery.InvokeAndWait(e.Context, container, isValid, isBusy, null);
+                EditorStatusInvoker.InvokeAndWait(e.Context, container, isValid, isBusy, null);
                 if (isValid.Get())
                 {
                     if (isBusy.Get())
                     {
                         throw new ApplicationBusyException("Workbench cannot close the FEModeler Editor because it's busy.");
                     }
-                    ExitCommand.InvokeAndWait(e.Context, container, ExitCommand.ExitOptions.ExitWithoutSaving);
+                    ExitInvoker.InvokeAndWait(e.Context, container, ExitCommand.ExitOptions.ExitWithoutSaving);
                 }
                 // The Overviewer is told about every FEMSetup container, even those with no valid
                 // editor, because they all leave with the old project.
@@ -201,7 +201,7 @@ namespace Melmedex.FEModeler.Core.Commands
             {
                 Output<bool> isValid = new Output<bool>();
                 Output<bool> isBusy = new Output<bool>();
-                EditorStatusQuery.InvokeAndWait(e.Context, container, isValid, isBusy, null);
+                EditorStatusInvoker.InvokeAndWait(e.Context, container, isValid, isBusy, null);
                 if (isValid.Get() && isBusy.Get())
                 {
                     throw new ApplicationBusyException("Workbench cannot save because the FEModeler Editor is busy.");
@@ -281,7 +281,7 @@ namespace Melmedex.FEModeler.Core.Commands
             {
                 Output<bool> isValidContainer = new Output<bool>();
                 Output<bool> isBusy = new Output<bool>();
-                EditorStatusQuery.InvokeAndWait(context, systemContainer, isValidContainer, isBusy, null);
+                EditorStatusInvoker.InvokeAndWait(context, systemContainer, isValidContainer, isBusy, null);
                 if (isValidContainer.Get())
                 {
                     // Session exit cannot be cancelled, so a busy editor only gets an error
@@ -292,7 +292,7 @@ namespace Melmedex.FEModeler.Core.Commands
                     }
                     else
                     {
-                        ExitCommand.InvokeAndWait(context, systemContainer, ExitCommand.ExitOptions.ExitWithoutSaving);
+                        ExitInvoker.InvokeAndWait(context, systemContainer, ExitCommand.ExitOptions.ExitWithoutSaving);
                     }
                 }
             }
@@ -348,13 +348,13 @@ namespace Melmedex.FEModeler.Core.Commands
             {
                 Output<bool> isValidContainer = new Output<bool>();
                 Output<bool> isBusy = new Output<bool>();
-                EditorStatusQuery.InvokeAndWait(context, systemContainer, isValidContainer, isBusy, null);
+                EditorStatusInvoker.InvokeAndWait(context, systemContainer, isValidContainer, isBusy, null);
                 if (isValidContainer.Get())
                 {
                     string femFilePathValue = Addin.GetFEMFilePath(context, systemContainer);
                     string rsxFilePathValue = Addin.GetRSXFilePath(context, systemContainer);
-                    SaveCommand.InvokeAndWait(context, systemContainer, femFilePathValue, rsxFilePathValue, null, null);
-                    ExitCommand.InvokeAndWait(context, systemContainer, ExitCommand.ExitOptions.SaveAndExit);
+                    SaveInvoker.InvokeAndWait(context, systemContainer, femFilePathValue, rsxFilePathValue, null, null);
+                    ExitInvoker.InvokeAndWait(context, systemContainer, ExitCommand.ExitOptions.SaveAndExit);
                 }
             }
         }
@@ -367,7 +367,7 @@ namespace Melmedex.FEModeler.Core.Commands
             {
                 Output<bool> isValidContainer = new Output<bool>();
                 Output<bool> isBusy = new Output<bool>();
-                EditorStatusQuery.InvokeAndWait(e.Context, systemContainer, isValidContainer, isBusy, null);
+                EditorStatusInvoker.InvokeAndWait(e.Context, systemContainer, isValidContainer, isBusy, null);
                 if (isValidContainer.Get())
                 {
                     if (isBusy.Get())
@@ -377,8 +377,8 @@ namespace Melmedex.FEModeler.Core.Commands
                     // Update the project before update all the design points
                     string femFilePathValue = Addin.GetFEMFilePath(e.Context, systemContainer);
                     string rsxFilePathValue = Addin.GetRSXFilePath(e.Context, systemContainer);
-                    SaveCommand.InvokeAndWait(e.Context, systemContainer, femFilePathValue, rsxFilePathValue, null, null);
-                    ExitCommand.InvokeAndWait(e.Context, systemContainer, ExitCommand.ExitOptions.SaveAndExit);
+                    SaveInvoker.InvokeAndWait(e.Context, systemContainer, femFilePathValue, rsxFilePathValue, null, null);
+                    ExitInvoker.InvokeAndWait(e.Context, systemContainer, ExitCommand.ExitOptions.SaveAndExit);
                 }
                 // Editor save and exit happen before the updated-systems check, so a problematic
                 // model found in the second loop still leaves those editors closed.
@@ -565,7 +565,7 @@ namespace Melmedex.FEModeler.Core.Commands
         {
             Output<bool> isValidContainer = new Output<bool>();
             Output<bool> isBusy = new Output<bool>();
-            EditorStatusQuery.InvokeAndWait(context, container, isValidContainer, isBusy, null);
+            EditorStatusInvoker.InvokeAndWait(context, container, isValidContainer, isBusy, null);
             if (isValidContainer.Get() && isBusy.Get())
                 return true;
             else

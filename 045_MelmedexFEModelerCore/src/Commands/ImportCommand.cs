@@ -141,7 +141,7 @@ namespace Melmedex.FEModeler.Core.Commands
             {
                 ErrorHelper.PublishErrorMessage(Message.Format("The unit system {0} is not defined. Please select another unit system.", unitSystemToUseForImport[0]), "Import", "FEModeler");
                
-                 ExitCommand.InvokeAndWait(context, Container, ExitCommand.ExitOptions.ExitWithoutSaving);
+                 ExitInvoker.InvokeAndWait(context, Container, ExitCommand.ExitOptions.ExitWithoutSaving);
                 return;
             }
             importInfo.UnitSystem = unitSystemToUseForImport[0];
@@ -157,7 +157,7 @@ namespace Melmedex.FEModeler.Core.Commands
          {
              ErrorHelper.PublishErrorMessage(Message.Format("The unit system {0} is not defined. Please select another unit system.", unitSystemToUse[0]), "Import", "FEModeler");
 
-             ExitCommand.InvokeAndWait(context, Container, ExitCommand.ExitOptions.ExitWithoutSaving);
+             ExitInvoker.InvokeAndWait(context, Container, ExitCommand.ExitOptions.ExitWithoutSaving);
              return;
          }
 
@@ -228,7 +228,7 @@ namespace Melmedex.FEModeler.Core.Commands
          DataModelHelper.SetProperty(m_Context, InternalModel, "UserFileImported", ImportationStatus.ErrorOccured);
          EditorConnection EditorConnection = Addin.GetFEMEditorConnection(m_Context, Container);
          EditorConnection.CallEditorMember("RemoveOverallBusyCounter");
-         ExitCommand.InvokeAndWait(m_Context, Container, ExitCommand.ExitOptions.Kill);
+         ExitInvoker.InvokeAndWait(m_Context, Container, ExitCommand.ExitOptions.Kill);
       }
 
       [GeneratedCode("Melmedex.Core.CodeGeneration", "0.0")]

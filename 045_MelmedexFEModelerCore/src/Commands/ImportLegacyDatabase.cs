@@ -74,7 +74,7 @@ namespace Melmedex.FEModeler.Core.Commands
             // The editor must be started on the new container before GetFEMEditorConnection is
             // called; when MELVIREN_FE_NOBATCHMODE is set to any value, even an empty one,
             // noBatchMode is true.
-            StartCommand.InvokeAndWait(context, this.Container, noBatchMode);
+            StartInvoker.InvokeAndWait(context, this.Container, noBatchMode);
 
             // Get the Editor connection object and check status
             EditorConnection editorConnection = Addin.GetFEMEditorConnection(context, this.Container);
@@ -140,7 +140,7 @@ namespace Melmedex.FEModeler.Core.Commands
             ConnectParameters(extractedLegacyFEDBData, context);
 
             // All went fine so we clearly exit the session without saving.
-            ExitCommand.InvokeAndWait(context, this.Container, ExitCommand.ExitOptions.ExitWithoutSaving);
+            ExitInvoker.InvokeAndWait(context, this.Container, ExitCommand.ExitOptions.ExitWithoutSaving);
 
             // Turn automatic update to On
             AutomaticUpdateSetupCommand.InvokeAndWait(context, this.Container);
@@ -243,28 +243,28 @@ namespace Melmedex.FEModeler.Core.Commands
                 switch (legacyFEDBData.InputFileType)
                 {
                     case "Abaqus":
-                        AddMeshFileCommand.InvokeAndWait(context, Container, legacyFEDBData.InputFileName, ModelType.Abaqus, true);
+                        AddMeshFileInvoker.InvokeAndWait(context, Container, legacyFEDBData.InputFileName, ModelType.Abaqus, true);
                         break;
                     case "MechAPDLCDB":
-                        AddMeshFileCommand.InvokeAndWait(context, Container, legacyFEDBData.InputFileName, ModelType.MechAPDLCDB, true);
+                        AddMeshFileInvoker.InvokeAndWait(context, Container, legacyFEDBData.InputFileName, ModelType.MechAPDLCDB, true);
                         break;
                     case "Nastran":
-                        AddMeshFileCommand.InvokeAndWait(context, Container, legacyFEDBData.InputFileName, ModelType.Nastran, true);
+                        AddMeshFileInvoker.InvokeAndWait(context, Container, legacyFEDBData.InputFileName, ModelType.Nastran, true);
                         break;
                     case "Simulation":
                         // The extension match is case-sensitive, so ".CMDB" is loaded as
                         // SimulationSetup.
                         if (System.IO.Path.GetExtension(legacyFEDBData.InputFileName) == ".cmdb")
                         {
-                            AddMeshFileCommand.InvokeAndWait(context, Container, legacyFEDBData.InputFileName, ModelType.CMDB, true);
+                            AddMeshFileInvoker.InvokeAndWait(context, Container, legacyFEDBData.InputFileName, ModelType.CMDB, true);
                         }
                         else
                         {
-                            AddMeshFileCommand.InvokeAndWait(context, Container, legacyFEDBData.InputFileName, ModelType.SimulationSetup, true);
+                            AddMeshFileInvoker.InvokeAndWait(context, Container, legacyFEDBData.InputFileName, ModelType.SimulationSetup, true);
                         }
                         break;
                     case "STL":
-                        AddMeshFileCommand.InvokeAndWait(context, Container, legacyFEDBData.InputFileName, ModelType.STL, true);
+                        AddMeshFileInvoker.InvokeAndWait(context, Container, legacyFEDBData.InputFileName, ModelType.STL, true);
                         break;
                     default:
                         throw new InvalidOperationException("We don't know the type of the Input File");
@@ -274,7 +274,7 @@ namespace Melmedex.FEModeler.Core.Commands
             {
                 // A ParentDSDB is used only when the database names no input file of its own, and
                 // it is always loaded as SimulationSetup.
-                AddMeshFileCommand.InvokeAndWait(context, Container, this.ParentDSDB, ModelType.SimulationSetup, true);
+                AddMeshFileInvoker.InvokeAndWait(context, Container, this.ParentDSDB, ModelType.SimulationSetup, true);
             }
             else
             {
@@ -332,7 +332,7 @@ namespace Melmedex.FEModeler.Core.Commands
             // Kill rather than ExitWithoutSaving, since the editor may be in an unknown state
             // after a failed import; it runs before the delete so the system is not removed while
             // its editor is still attached.
-            ExitCommand.InvokeAndWait(m_Context, this.Container, ExitCommand.ExitOptions.Kill);
+            ExitInvoker.InvokeAndWait(m_Context, this.Container, ExitCommand.ExitOptions.Kill);
 
             // Removes the system created at the start, so a failed import leaves nothing in the
             // Project Schematic.

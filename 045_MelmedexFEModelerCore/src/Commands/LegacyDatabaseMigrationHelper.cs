@@ -10,6 +10,7 @@ using Melmedex.Core.Locale;
 using Melmedex.ProjectSchematic.Commands;
 using Melmedex.Utilities;
 using Melmedex.WBDBMigrate.DataModel;
+using Melmedex.WBDBMigrate.Parameters;
 namespace Melmedex.FEModeler.Core.Commands
 {
   /// <summary>
@@ -284,15 +285,15 @@ namespace Melmedex.FEModeler.Core.Commands
       switch (item.AssociatedApplet)
       {
         case "ABAQUS_INPUT_FILE":
-          AddMeshFileCommand.InvokeAndWait(commandContext, femSetupContainer,
+          AddMeshFileInvoker.InvokeAndWait(commandContext, femSetupContainer,
                                            dbFilePath, ModelType.Abaqus, false, false);
           break;
         case "MELMEDEX_CDWRITE_FILE":
-          AddMeshFileCommand.InvokeAndWait(commandContext, femSetupContainer,
+          AddMeshFileInvoker.InvokeAndWait(commandContext, femSetupContainer,
                                            dbFilePath, ModelType.MechAPDLCDB, false, false);
           break;
         case "NASTRAN_BULK_DATA_FILE":
-          AddMeshFileCommand.InvokeAndWait(commandContext, femSetupContainer,
+          AddMeshFileInvoker.InvokeAndWait(commandContext, femSetupContainer,
                                            dbFilePath, ModelType.Nastran, false, false);
           break;
       }
@@ -362,7 +363,7 @@ namespace Melmedex.FEModeler.Core.Commands
                       dsFilePath = dsFile.Path;
                     }
                   }
-                  DataReference newSystem = ImportLegacyDatabase.InvokeAndWait(commandContext, feFilePath, m_Parameters, dsFilePath);                                
+                  DataReference newSystem = ImportLegacyDatabaseInvoker.InvokeAndWait(commandContext, feFilePath, m_Parameters, dsFilePath);                                
                   item.MigrationInformation.SystemsCreatedByAddin.Add(newSystem);
                 }
                 catch (Exception)

@@ -49,24 +49,24 @@ namespace Melmedex.FEModeler.Core.Commands
         {
             Output<bool> editorIsRunning = new Output<bool>();
             Output<bool> editorIsBusy = new Output<bool>();
-            Melmedex.FEModeler.Core.Queries.EditorStatusQuery.InvokeAndWait(context, this.Container, editorIsRunning, editorIsBusy, null);
+            Melmedex.FEModeler.Core.Queries.EditorStatusInvoker.InvokeAndWait(context, this.Container, editorIsRunning, editorIsBusy, null);
             if (editorIsRunning.Get() && editorIsBusy.Get())
             {
                 throw new Melmedex.Core.Commands.ApplicationBusyException(Melmedex.Core.Locale.Message.Format("The FEModeler editor is busy and cannot respond."));
             }
             if (!editorIsRunning.Get())
             {
-                EditCommand.InvokeAndWait(context, this.Container, this.Interactive);
+                EditInvoker.InvokeAndWait(context, this.Container, this.Interactive);
                 if (!LeaveEditorOpened)
                 {
-                    ExitCommand.InvokeAndWait(context, this.Container, ExitCommand.ExitOptions.SaveAndExit);
+                    ExitInvoker.InvokeAndWait(context, this.Container, ExitCommand.ExitOptions.SaveAndExit);
                 }
             }
             else 
             {
                 CheckForEditorReadOnlyMode(context, this.Container, Melmedex.Core.Locale.Message.Format("The FE Modeler Editor could not be refreshed"));
 
-                BringEditorToFrontCommand.InvokeAndWait(context, this.Container);
+                BringEditorToFrontInvoker.InvokeAndWait(context, this.Container);
                 
                 ImportCommand.InvokeAndWait(context, this.Container);
             }

@@ -73,7 +73,7 @@ namespace Melmedex.FEModeler.Core.Commands
             // This must be assigned before RetrieveData is called, because RetrieveData reads it.
             m_UpstreamConnections = Addin.GetUpstreamConnections(context, Container);
             SourceContainerDictionary sourceContainers =
-                StaticHelpers.ProjectSchematicHelper.GetModifiedUpstreamContainers(context, Container);
+                ProjectSchematicHelper.GetModifiedUpstreamContainers(context, Container);
             Dictionary<DataContainerReference, List<DataReference>> compositeEngineeringDataFilesPerContainer =
                 new Dictionary<DataContainerReference, List<DataReference>>();
             Dictionary<DataContainerReference, List<DataReference>> compositeDataFilesPerContainer =
@@ -276,9 +276,9 @@ namespace Melmedex.FEModeler.Core.Commands
                             // position in the order FindAllMeshObjects returns them.
                             for (int i = linkedFiles.Count; i < meshObjectList.Count; i++)
                             {
-                                RemoveInputMeshCommand.InvokeAndWait(context, meshObjectList[i].GetDataReference(), true);
+                                RemoveInputMeshInvoker.InvokeAndWait(context, meshObjectList[i].GetDataReference(), true);
                             }
-                            for (int i = 0; i < Math.Min(meshObjectList.Count, linkedFiles.Count); i++)
+                            for (int i = 0; i < System.Math.Min(meshObjectList.Count, linkedFiles.Count); i++)
                             {
                                 meshObjectList[i].UpdateFile(context, ModelType.MechAPDLCDB, linkedFiles[i], false);
                             }
@@ -449,10 +449,10 @@ namespace Melmedex.FEModeler.Core.Commands
         private UpstreamInputMeshObject DoWeAddOrUpdate(IFullContext context, Guid connectionKey)
         {
             DataReference femModel = Addin.GetFEMModel(context, Container);
-            List<DataReference> existingInMeshes = StaticHelpers.DataModelHelper.GetProperty<List<DataReference>>(context, femModel, "InputMeshes");
+            List<DataReference> existingInMeshes = DataModelHelper.GetProperty<List<DataReference>>(context, femModel, "InputMeshes");
             foreach (DataReference meshDataRef in existingInMeshes)
             {
-                UpstreamInputMeshObject data = StaticHelpers.DataModelHelper.TryBind<UpstreamInputMeshObject>(context, meshDataRef);
+                UpstreamInputMeshObject data = DataModelHelper.TryBind<UpstreamInputMeshObject>(context, meshDataRef);
                 if (data != null)
                 {
                     if (data.ConnectionKey == connectionKey)

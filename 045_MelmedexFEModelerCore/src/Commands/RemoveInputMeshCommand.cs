@@ -44,12 +44,12 @@ namespace Melmedex.FEModeler.Core.Commands
 			if (inputMeshes.Count == 1)
 			{
 				Output<bool> output = new Output<bool>();
-				EditorStatusQuery.InvokeAndWait(context, InputMesh.Container, output, null, null);
+				EditorStatusInvoker.InvokeAndWait(context, InputMesh.Container, output, null, null);
 				if (output.Get())
 				{
 					// The open editor is saved and exited before the last mesh goes, so it never
 					// stays open on a model with no input mesh.
-					ExitCommand.InvokeAndWait(context, InputMesh.Container, ExitCommand.ExitOptions.SaveAndExit);
+					ExitInvoker.InvokeAndWait(context, InputMesh.Container, ExitCommand.ExitOptions.SaveAndExit);
 				}
 			}
 			// With LooseRemoval an absent mesh is let through; the removal below then finds

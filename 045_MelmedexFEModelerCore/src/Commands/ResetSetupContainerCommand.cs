@@ -65,7 +65,7 @@ namespace Melmedex.FEModeler.Core.Commands
             CleanSetupContainerCommand.InvokeAndWait((IProtectedContext)context, Container);
             
             // Exit the setup without saving
-            ExitCommand.InvokeAndWait((IProtectedContext)context, Container, Melmedex.FEModeler.Core.Commands.ExitCommand.ExitOptions.ExitWithoutSaving);
+            ExitInvoker.InvokeAndWait((IProtectedContext)context, Container, Melmedex.FEModeler.Core.Commands.ExitCommand.ExitOptions.ExitWithoutSaving);
             
             // Get all data references in the Container
             List<DataReference> datareferences = new List<DataReference>(Melmedex.FEModeler.Core.Addin.GetFEMDataObjects(context, this.Container));

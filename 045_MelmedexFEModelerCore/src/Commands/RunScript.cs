@@ -103,11 +103,11 @@ namespace Melmedex.FEModeler.Core.Commands
             // There is also a slight performance advantage as well
             var alreadyExistsOutput = new Output<bool>();
             var secondStatusOutput = new Output<bool>();
-            EditorStatusQuery.InvokeAndWait(context, femContainer, alreadyExistsOutput, secondStatusOutput, null);
+            EditorStatusInvoker.InvokeAndWait(context, femContainer, alreadyExistsOutput, secondStatusOutput, null);
             // Captured before EditCommand runs, since after that call the editor always exists and
             // the flag could no longer tell who opened it.
             bool alreadyExists = alreadyExistsOutput.Get();
-            EditCommand.InvokeAndWait(context, femContainer, true);
+            EditInvoker.InvokeAndWait(context, femContainer, true);
 
             var femEditorConnection = Addin.GetFEMEditorConnection(context, femContainer);
             if (femEditorConnection == null)
@@ -120,7 +120,7 @@ namespace Melmedex.FEModeler.Core.Commands
            // The editor is closed only when this command opened it; an editor that was already
            // open before the call stays open and unsaved.
            if (!alreadyExists)
-                ExitCommand.InvokeAndWait(context, femContainer, ExitCommand.ExitOptions.SaveAndExit);
+                ExitInvoker.InvokeAndWait(context, femContainer, ExitCommand.ExitOptions.SaveAndExit);
         }
 
         public override void ValidateArguments(IFullContext context)

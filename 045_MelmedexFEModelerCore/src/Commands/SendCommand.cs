@@ -60,7 +60,7 @@ namespace Melmedex.FEModeler.Core.Commands
             var scriptFile = WriteScriptFile(context);
             try
             {
-                RunScript.InvokeAndWait(context, scriptFile, Container.Name);
+                RunScriptInvoker.InvokeAndWait(context, scriptFile, Container.Name);
             }
             finally
             {

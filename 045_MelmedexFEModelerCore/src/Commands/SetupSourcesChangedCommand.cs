@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using Melmedex.Addins.Infrastructure.StaticHelpers;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
@@ -195,7 +196,7 @@ namespace Melmedex.FEModeler.Core.Commands
                             // automatic ID handling. Meshes from other sources keep their default.
                             if (entityType == "SolidSectionData")
                             {
-                                List<UpstreamInputMeshObject> meshList = Addin.FindAllMeshObjects(context, Container, connectionKey);
+                                List<UpstreamInputMeshObject> meshList = Addin.FindAllMeshObjects(context, Container, connectionKey).ToList();
                                 foreach (UpstreamInputMeshObject mesh in meshList)
                                 {
                                     DataModelHelper.SetProperty<Melviren.FEModeler.RemoteItf.IDHandling>(context, mesh.GetDataReference(), "IDHandling", Melviren.FEModeler.RemoteItf.IDHandling.Automatic);
@@ -223,7 +224,7 @@ namespace Melmedex.FEModeler.Core.Commands
             // fetched again below so the emptiness check reflects the removals.
             List<DataReference> inputMeshes = DataModelHelper.GetProperty<List<DataReference>>(context, femModel, "InputMeshes");
 
-            Guid[] obsoleteConnections = m_UpstreamConnections.RemoveObsoleteConnections(context);
+            Guid[] obsoleteConnections = m_UpstreamConnections.RemoveObsoleteConnections(context).ToArray();
             foreach (Guid id in obsoleteConnections)
             {
                 foreach (DataReference meshReference in inputMeshes)
@@ -236,7 +237,7 @@ namespace Melmedex.FEModeler.Core.Commands
                         UpstreamInputMeshObject tmpMeshObject = inputMeshObject as UpstreamInputMeshObject;
                         if (tmpMeshObject.ConnectionKey == id)
                         {
-                            RemoveInputMeshCommand.InvokeAndWait(context, meshReference, true);
+                            RemoveInputMeshInvoker.InvokeAndWait(context, meshReference, true);
                         }
                     }
                 }

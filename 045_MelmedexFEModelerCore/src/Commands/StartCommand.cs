@@ -140,7 +140,7 @@ namespace Melmedex.FEModeler.Core.Commands
             // raised; interactive sessions stay open read-only.
             if (!Interactive && currentCon.IsReadOnlyMode)
             {
-                ExitCommand.InvokeAndWait(context, Container, ExitCommand.ExitOptions.Kill);
+                ExitInvoker.InvokeAndWait(context, Container, ExitCommand.ExitOptions.Kill);
                 throw new AddinUserException(Melmedex.Core.Locale.Message.Format("The FE Modeler Editor couldn't be opened because the appropriate license couldn't be retrieved."));
             }
         }

@@ -20,7 +20,7 @@ namespace Melmedex.FEModeler.Core.Commands
     /// <param name="Interactive">The input Interactive parameter.</param>
     /// <param name="ConnectionObject">The Output ConnectionObject parameter.</param>
     /// <returns>A CommandAsyncResult object that is marshaled in a dynamically typed system.</returns>
-    public static CommandAsyncResult InvokeAsync(IProtectedContext context, Melmedex.Core.DataModel.ProjectSystem.DataContainerReference Container, global::System.Boolean Interactive, Melmedex.Core.Commands.Output<global::System.Object> ConnectionObject)
+    public static CommandAsyncResult InvokeAsync(IProtectedContext context, Melmedex.Core.DataModel.ProjectSystem.DataContainerReference Container, global::System.Boolean Interactive, Melmedex.Core.Commands.Output<global::System.Object> ConnectionObject = null)
     {
       return ((IQueryContext)context).InvokeAsync(Name, new StartInvoker().SetContainer(Container).SetInteractive(Interactive).SetConnectionObject(ConnectionObject)._args);
     }
@@ -31,7 +31,7 @@ namespace Melmedex.FEModeler.Core.Commands
     /// <param name="Container">The input Container parameter.</param>
     /// <param name="Interactive">The input Interactive parameter.</param>
     /// <param name="ConnectionObject">The Output ConnectionObject parameter.</param>
-    public static void InvokeAndWait(IProtectedContext context, Melmedex.Core.DataModel.ProjectSystem.DataContainerReference Container, global::System.Boolean Interactive, Melmedex.Core.Commands.Output<global::System.Object> ConnectionObject)
+    public static void InvokeAndWait(IProtectedContext context, Melmedex.Core.DataModel.ProjectSystem.DataContainerReference Container, global::System.Boolean Interactive, Melmedex.Core.Commands.Output<global::System.Object> ConnectionObject = null)
     {
       ((IQueryContext)context).InvokeAsync(Name, new StartInvoker().SetContainer(Container).SetInteractive(Interactive).SetConnectionObject(ConnectionObject)._args).Wait();
     }

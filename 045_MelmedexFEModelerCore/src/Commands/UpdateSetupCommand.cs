@@ -224,13 +224,13 @@ namespace Melmedex.FEModeler.Core.Commands
                     {
                         try
                         {
-                            ExitCommand.InvokeAndWait(context, Container, ExitCommand.ExitOptions.SaveAndExit);
+                            ExitInvoker.InvokeAndWait(context, Container, ExitCommand.ExitOptions.SaveAndExit);
                         }
                         catch (Exception)
                         {
                             // If saving on exit fails, the Editor is killed so that no process is
                             // left behind.
-                            ExitCommand.InvokeAndWait(context, Container, ExitCommand.ExitOptions.Kill);
+                            ExitInvoker.InvokeAndWait(context, Container, ExitCommand.ExitOptions.Kill);
                         }
                     }
                 }
@@ -278,7 +278,7 @@ namespace Melmedex.FEModeler.Core.Commands
                 // before Abort so that the ThreadAbortException reaching ExecuteCommand is treated
                 // as a cancel and leads to RecoverFromAbort rather than being rethrown.
                 m_UpdateThread.Abort();
-                ExitCommand.InvokeAndWait(context, Container, ExitCommand.ExitOptions.Kill);
+                ExitInvoker.InvokeAndWait(context, Container, ExitCommand.ExitOptions.Kill);
 			}
         }
 
@@ -371,7 +371,7 @@ namespace Melmedex.FEModeler.Core.Commands
             BackupFilesForAbort(context);
 
             Output<Boolean> isEditorRunning = new Output<Boolean>();
-            EditorStatusQuery.InvokeAndWait(context, Container, isEditorRunning, null, null);
+            EditorStatusInvoker.InvokeAndWait(context, Container, isEditorRunning, null, null);
             // Recorded before EditCommand opens the Editor, so the worker's finally block knows
             // whether this command opened it.
             m_bIsEditorRunning = isEditorRunning.Get();
@@ -387,7 +387,7 @@ namespace Melmedex.FEModeler.Core.Commands
             if (obj.State.State != Melmedex.ProjectSchematic.State.UpToDate)
             {
                 EnterSubProgression(context, Container, 10, Message.Format("Refreshing the Setup cell"), false);
-            	RefreshSetupCommand.InvokeAndWait(context, Container, true, noBatchMode != null, true);
+            	RefreshSetupInvoker.InvokeAndWait(context, Container, true, noBatchMode != null, true);
 				LeaveSubProgression(context, Container);
             }
 
@@ -408,7 +408,7 @@ namespace Melmedex.FEModeler.Core.Commands
             }
 
 
-            EditCommand.InvokeAndWait(context, Container, noBatchMode != null);
+            EditInvoker.InvokeAndWait(context, Container, noBatchMode != null);
             // Stops the update if the Editor opened in read-only mode, before any write is
             // attempted.
             CheckForEditorReadOnlyMode(context, Container, Message.Format("The FE Modeler Editor could not be updated"));

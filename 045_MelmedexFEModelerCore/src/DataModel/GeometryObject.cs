@@ -75,7 +75,7 @@ namespace Melmedex.FEModeler.Core.DataModel
             if (args is FEMGeometryTransferDataArgs == false)
                 throw new System.ArgumentException("The given DataTransferArgs must be of type FEMGeometryTransferDataArgs", "args");
             FEMGeometryTransferDataArgs geometryArgs = (args as FEMGeometryTransferDataArgs);
-            if (geometryArgs.FEMDataType == FEMGeometryTransferDataType.None)
+            if (geometryArgs.FEMDataType == FEMGeometryTransferDataType.Unknown)
                 throw new InvalidOperationException("The given transfer type is unknown.");
             // A sibling that is not found leaves its half of the pair at its default value, and
             // the key is still issued.

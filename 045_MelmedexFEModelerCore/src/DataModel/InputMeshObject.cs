@@ -362,7 +362,7 @@ namespace Melmedex.FEModeler.Core.DataModel
         /// </summary>
         private void CloseEditorsAndReset ( DataContainerReference container )
         {
-            Commands.ExitCommand.InvokeAndWait ( Addin.Context
+            Commands.ExitInvoker.InvokeAndWait ( Addin.Context
                      , container, Commands.ExitCommand.ExitOptions.Kill );
 
             // This uses this object's own container, not the parameter, to look up the models;
@@ -608,7 +608,7 @@ namespace Melmedex.FEModeler.Core.DataModel
                 string deletedUnitSystem = m_UnitSystem[0];
                 m_UnitSystem [ 0 ] = "NMM_STANDARD";
 
-                Commands.ExitCommand.InvokeAndWait ( Addin.Context
+                Commands.ExitInvoker.InvokeAndWait ( Addin.Context
                                 , Container.ContainerReference, Commands.ExitCommand.ExitOptions.Kill );
 
                 DataReference docDataModelRef = Addin.GetFEMModel ( Addin.Context, Container.ContainerReference );

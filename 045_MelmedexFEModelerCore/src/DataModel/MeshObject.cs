@@ -141,7 +141,7 @@ namespace Melmedex.FEModeler.Core.DataModel
 
             FEMMeshTransferDataArgs searchInfo = args as FEMMeshTransferDataArgs;
             // None is rejected before any connection lookup happens.
-            if (searchInfo.FEMDataType == FEMMeshTransferDataType.None)
+            if (searchInfo.FEMDataType == FEMMeshTransferDataType.Unknown)
                 throw new InvalidOperationException("The given transfer type is unknown.");
 
             // The current FE Modeler Mesh DataObject's DataReference

@@ -264,7 +264,7 @@ namespace Melmedex.FEModeler.Core.DataModel
                             // On Yes the container is killed first, then this object and the
                             // internal model are reset, so no stale FEM or RSX data survives the
                             // new unit system.
-                            ExitCommand.InvokeAndWait(Addin.Context, obj.Container.ContainerReference, ExitCommand.ExitOptions.Kill);
+                            ExitInvoker.InvokeAndWait(Addin.Context, obj.Container.ContainerReference, ExitCommand.ExitOptions.Kill);
                             this.ResetDueToPropertyChange(Addin.Context);
                             DataReference modelRef = Addin.GetFEMInternalModel(Addin.Context, this.Container.ContainerReference);
                             InternalModelObject im = Addin.Context.Project.Bind<InternalModelObject>(modelRef);
@@ -450,7 +450,7 @@ namespace Melmedex.FEModeler.Core.DataModel
                 m_UnitSystem[0] = "NMM_STANDARD";
                 // The same kill-and-reset sequence as an accepted unit system change, run here
                 // without asking the user.
-                ExitCommand.InvokeAndWait(Addin.Context, Container.ContainerReference, ExitCommand.ExitOptions.Kill);
+                ExitInvoker.InvokeAndWait(Addin.Context, Container.ContainerReference, ExitCommand.ExitOptions.Kill);
                 this.ResetDueToPropertyChange(Addin.Context);
 
                 DataReference modelRef = Addin.GetFEMInternalModel(Addin.Context, this.Container.ContainerReference);

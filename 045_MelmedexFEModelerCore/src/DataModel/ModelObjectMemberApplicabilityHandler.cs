@@ -7,6 +7,7 @@ using Melmedex.Core.DataSpecs;
 using Melmedex.Core.Commands;
 using Melmedex.UI;
 using Melmedex.UI.Views;
+using Melmedex.UI.Workspaces;
 using Melmedex.Utilities;
 using Melmedex.Core.Preference.Queries;
 

@@ -5,6 +5,8 @@ namespace Melmedex.Core.Commands
     {
         NotCancelled,
         Cancelled,
-        Interrupted
+        Interrupted,
+        AbortAlwaysImpossible,
+        AbortPossible
     }
 }

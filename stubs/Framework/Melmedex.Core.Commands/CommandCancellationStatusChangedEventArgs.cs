@@ -6,5 +6,13 @@ namespace Melmedex.Core.Commands
     /// <summary>Told to a running command when the user asks to cancel it.</summary>
     public partial class CommandCancellationStatusChangedEventArgs : EventArgs
     {
+        public CommandCancellationStatusChangedEventArgs(IFullContext context, CommandCancellationStatus status)
+        {
+            Context = context;
+            Status = status;
+        }
+
+        public IFullContext Context { get; private set; }
+        public CommandCancellationStatus Status { get; private set; }
     }
 }

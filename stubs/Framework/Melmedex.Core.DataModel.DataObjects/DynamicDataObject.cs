@@ -5,11 +5,11 @@ using Melmedex.Core.DataSpecs;
 namespace Melmedex.Core.DataModel.DataObjects
 {
     /// <summary>A data object whose properties come from a spec made at run time; each starts at its default.</summary>
-    public abstract partial class DynamicDataObject : DataObject
+    public partial class DynamicDataObject : DataObject
     {
         private readonly Dictionary<string, object> _values = new Dictionary<string, object>();
 
-        protected DynamicDataObject(DataEntitySpec spec, string name, DataObjectContainer container) : base(name, container)
+        public DynamicDataObject(DataEntitySpec spec, string name, DataObjectContainer container) : base(name, container)
         {
             Spec = spec;
             foreach (KeyValuePair<string, DataSpec> member in spec.Members)

@@ -7,7 +7,6 @@ namespace Melmedex.Core.DataSpecs
         public string Label { get; set; }
         public string[] Options { get; set; }
         public string[] OptionLabels { get; set; }
-        public string[] Default { get; set; }
     }
 
     /// <summary>The spec of one member of an entity type as the views show it.</summary>

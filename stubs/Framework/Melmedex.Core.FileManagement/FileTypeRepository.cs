@@ -12,7 +12,7 @@ namespace Melmedex.Core.FileManagement
 
         public Dictionary<string, FileTypeTemplate> Templates { get; private set; }
 
-        public void RegisterFileTypeTemplate(string name, Type openCommand, string description, string category, Type importCommand, string[] extensions)
+        public void RegisterFileTypeTemplate(string name, Type openCommand, string description, string category, Type importCommand, params string[] extensions)
         {
             // A name registered again keeps its extensions and takes on the new ones.
             FileTypeTemplate existing;

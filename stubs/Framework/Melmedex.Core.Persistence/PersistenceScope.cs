@@ -9,6 +9,9 @@ namespace Melmedex.Core.Persistence
         DataSources,
         Parameters,
         Global,
-        Unspecified
+        Unspecified,
+        Nested,
+        All,
+        ContainerLevel
     }
 }

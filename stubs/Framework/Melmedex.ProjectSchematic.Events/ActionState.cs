@@ -4,6 +4,8 @@ namespace Melmedex.ProjectSchematic.Events
     public enum ActionState
     {
         Before,
-        After
+        After,
+        Pending,
+        Completed
     }
 }

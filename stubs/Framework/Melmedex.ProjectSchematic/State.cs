@@ -39,6 +39,8 @@ namespace Melmedex.ProjectSchematic
         Empty,
         Cleared,
         Changed,
-        AboutToChange
+        AboutToChange,
+        Refresh,
+        Unavailable
     }
 }

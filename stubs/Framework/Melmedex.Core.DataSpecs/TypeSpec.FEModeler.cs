@@ -1,0 +1,32 @@
+// Stand-in of the host framework (see README): plain working replacement, written from its callers.
+using System;
+using System.Collections.Concurrent;
+using System.Linq;
+using System.Reflection;
+
+namespace Melmedex.Core.DataSpecs
+{
+    public partial class TypeSpec : DataSpec
+    {
+        private static readonly ConcurrentDictionary<Type, TypeSpec> shared = new ConcurrentDictionary<Type, TypeSpec>();
+        private readonly ConcurrentDictionary<string, DataSpec> members = new ConcurrentDictionary<string, DataSpec>();
+
+        /// <summary>The type spec shared by the objects of the class.</summary>
+        public static TypeSpec Of(Type type)
+        {
+            return shared.GetOrAdd(type, t => new TypeSpec(t, t.Name));
+        }
+
+        /// <summary>The spec of the [Spec] member: an OptionSpec for a string[] member, else a DataSpec of its value type.</summary>
+        public override DataSpec GetMember(string name)
+        {
+            return members.GetOrAdd(name, n =>
+            {
+                MemberInfo member = GetSpecMembers(SystemType).FirstOrDefault(m => m.Name == n);
+                if (member == null) return null;
+                Type valueType = member is FieldInfo ? ((FieldInfo)member).FieldType : ((PropertyInfo)member).PropertyType;
+                return valueType == typeof(string[]) ? new OptionSpec() : new DataSpec(valueType);
+            });
+        }
+    }
+}

@@ -1,0 +1,14 @@
+// Stand-in of the host framework (see README): plain working replacement, written from its callers.
+namespace Melmedex.Core.Events
+{
+    public partial class StandardDataEvent
+    {
+        public StandardDataEvent() { }
+
+        public StandardDataEvent(string name, string topic)
+        {
+            Name = name;
+            Topic = topic;
+        }
+    }
+}

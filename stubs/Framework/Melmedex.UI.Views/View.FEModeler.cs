@@ -1,0 +1,9 @@
+// Stand-in of the host framework (see README): plain working replacement, written from its callers.
+namespace Melmedex.UI.Views
+{
+    public partial class View
+    {
+        /// <summary>What the view shows.</summary>
+        public ViewModel Model { get; set; }
+    }
+}
