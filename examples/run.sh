@@ -16,4 +16,6 @@ export FLUENT_WB_ROOT="${FLUENT_WB_ROOT:-$PWD/stubs/Host/bin/Debug}"
 export AWP_ROOT182="${AWP_ROOT182:-$PWD/stubs/MelmedexSolver/bin/Debug}"
 # The AQWA add-in starts its external editor from this folder: the editor's stand-in, built with the part.
 export MELMEDEX_WB_BIN_DIR="${MELMEDEX_WB_BIN_DIR:-$PWD/stubs/AqwaEditorStandIn/bin/Debug}"
+# The FE Modeler add-in starts its editor as <install>/aisol/.workbench: the editor's stand-in, built with the part.
+export MELMEDEX_INSTALL_DIR="${MELMEDEX_INSTALL_DIR:-$PWD/stubs/FEModelerStandIn/bin/Debug}"
 exec mono stubs/Host/bin/Debug/Host.exe "$@"

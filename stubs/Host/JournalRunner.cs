@@ -71,6 +71,8 @@ namespace Melmedex.Host
             foreach (Assembly assembly in ordered)
                 foreach (Type type in LoadableTypes(assembly).Where(IsAddin).OrderBy(t => t.FullName))
                     Load((AddinBase)Activator.CreateInstance(type));
+            // The new project is loaded: its entities exist.
+            FrameworkEvents.Instance.OnEntitiesCreated(new FrameworkEventArgs(Session.CommandManager.RootContext, new StandardEvent()));
         }
 
         private static void AddInOrder(Assembly assembly, List<Assembly> parts, List<Assembly> ordered)

@@ -9,6 +9,7 @@ using Melmedex.Core.DataSpecs;
 using Melmedex.FEModeler.Core.DataModel;
 using Melmedex.ProjectSchematic;
 using Melmedex.ProjectSchematic.Queries;
+using Melmedex.Core.ServiceProviders;
 using Melmedex.UI;
 using Melmedex.Utilities;
 using Melviren.FEModeler.RemoteItf;

@@ -14,6 +14,13 @@ namespace Melmedex.Addins.Infrastructure.Events
             if (handler != null) handler(this, e);
         }
 
+        /// <summary>Raised when data entities are created, and once when the project is loaded.</summary>
+        public void OnEntitiesCreated(FrameworkEventArgs e)
+        {
+            var handler = EntitiesCreated;
+            if (handler != null) handler(this, e);
+        }
+
         public void OnUnitSystemListChanged(FrameworkEventArgs e)
         {
             var handler = UnitSystemListChanged;

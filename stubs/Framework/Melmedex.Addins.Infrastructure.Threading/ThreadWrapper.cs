@@ -16,7 +16,14 @@ namespace Melmedex.Addins.Infrastructure.Threading
 
         protected ParameterizedThreadStart Method { get; private set; }
 
-        protected virtual void Run(object argument) { Method(argument); }
+        /// <summary>Runs the method; its exception is kept for JoinAndRethrow.</summary>
+        protected virtual void Run(object argument)
+        {
+            try { Method(argument); }
+            catch (System.Exception e) { Failure = System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(e); }
+        }
+
+        private System.Runtime.ExceptionServices.ExceptionDispatchInfo Failure { get; set; }
 
         public bool IsAlive { get { return thread.IsAlive; } }
 

@@ -4,9 +4,11 @@ namespace Melmedex.Addins.Infrastructure.Threading
 {
     public partial class ThreadWrapper
     {
+        /// <summary>Waits for the thread and throws the exception its method ended with.</summary>
         public void JoinAndRethrow()
         {
             thread.Join();
+            if (Failure != null) Failure.Throw();
         }
     }
 }

@@ -17,6 +17,8 @@ namespace Melmedex.Core.Preference.Queries
         public void Execute(IQueryContext context)
         {
             string value = Environment.GetEnvironmentVariable("MELMEDEX_PREF_" + Name);
+            object list;
+            if (TryList(Name, value, out list)) { Output.SetIfNotNull(Value, list); return; }
             bool flag;
             Output.SetIfNotNull(Value, value == null ? (object)false : bool.TryParse(value, out flag) ? (object)flag : value);
         }

@@ -38,6 +38,8 @@ namespace Melmedex.Core.Units
                 "Strain:m m^-1", "Thermal Expansion:K^-1", "Thermal Conductivity:W m^-1 C^-1", "Specific Heat:J kg^-1 C^-1");
             System("NMM", "Temperature:C", "Length:mm", "Mass:t", "Time:s", "Density:tonne mm^-3", "Stress:MPa", "Pressure:MPa",
                 "Velocity:mm s^-1", "Strain:m m^-1", "Thermal Expansion:C^-1");
+            // The named unit system of millimetres, tonnes and seconds that FE Modeler cells default to.
+            _systems["NMM_STANDARD"] = new Dictionary<string, string>(_systems["NMM"]);
         }
 
         private static void Add(string quantity, string name, double factor, double offset)

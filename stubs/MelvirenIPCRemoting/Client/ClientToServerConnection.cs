@@ -15,6 +15,7 @@ namespace Melviren.IPC.Remoting.Client
         public ClientToServerConnection(int serverPort)
         {
             _serverPort = serverPort;
+            AssemblyPath.ResolveFromServer();
         }
 
         /// <summary>Publishes an object for the server under the interface type; call before Connect.</summary>

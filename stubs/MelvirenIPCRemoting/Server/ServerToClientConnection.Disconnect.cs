@@ -1,5 +1,6 @@
 // Stand-in of Melviren.IPC.Remoting (outside code): ending a server's connection to its client.
 using System;
+using System.Diagnostics;
 
 namespace Melviren.IPC.Remoting.Server
 {
@@ -11,14 +12,19 @@ namespace Melviren.IPC.Remoting.Server
 #pragma warning restore CS0067
 
         /// <summary>
-        /// Stops listening (a client left without its server ends itself), then waits for the client
-        /// process and kills it when the timeout passes.
+        /// Stops listening (a client left without its server ends itself); the client process is killed
+        /// if it has not ended when the timeout passes.
         /// </summary>
         public void CloseClientAndDisconnect(TimeSpan timeout)
         {
             Close();
-            if (ClientProcess != null && !ClientProcess.WaitForExit((int)timeout.TotalMilliseconds))
-                ClientProcess.Kill();
+            Process client = ClientProcess;
+            if (client != null)
+                System.Threading.Tasks.Task.Run(() =>
+                {
+                    if (!client.WaitForExit((int)timeout.TotalMilliseconds))
+                        client.Kill();
+                });
         }
 
         public void Dispose()

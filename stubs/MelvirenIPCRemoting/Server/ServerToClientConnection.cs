@@ -44,6 +44,8 @@ namespace Melviren.IPC.Remoting.Server
                 Close();
                 return ConnectionResult.ClientFailedToStart;
             }
+            if (!psi.UseShellExecute)
+                psi.EnvironmentVariables[AssemblyPath.Variable] = AssemblyPath.OfThisProcess();
             ClientProcess = Process.Start(psi);
             ClientProcess.EnableRaisingEvents = true;
 
