@@ -11,7 +11,7 @@ namespace Melmedex.Addins.Infrastructure.StaticHelpers
         {
             using (context.ContainerReadLock(reference.Container))
             {
-                return (T)context.Project.GetProperty(reference, property);
+                return As<T>(context.Project.GetProperty(reference, property));
             }
         }
 
