@@ -113,12 +113,19 @@ namespace Melmedex.FEModelerStandIn
             {
                 if (!File.Exists(info.FileName))
                     throw Fail("The input file " + info.FileName + " does not exist");
-                if (info.ProgID.StartsWith("FEPlugin_ABAQUS."))
-                    read.Add(ReadAbaqus(info.FileName, info.ProgID));
-                else if (info.ProgID.StartsWith("FEPlugin_STL."))
-                    read.Add(ReadStl(info.FileName, info.ProgID));
-                else
-                    throw Fail("The input file " + info.FileName + " is of a format this editor does not read (" + info.ProgID + ")");
+                try
+                {
+                    if (info.ProgID.StartsWith("FEPlugin_ABAQUS."))
+                        read.Add(ReadAbaqus(info.FileName, info.ProgID));
+                    else if (info.ProgID.StartsWith("FEPlugin_STL."))
+                        read.Add(ReadStl(info.FileName, info.ProgID));
+                    else
+                        throw new InvalidDataException("The input file " + info.FileName + " is of a format this editor does not read (" + info.ProgID + ")");
+                }
+                catch (InvalidDataException e)
+                {
+                    throw Fail(e.Message);
+                }
             }
             _meshes.Clear();
             _meshes.AddRange(read);
