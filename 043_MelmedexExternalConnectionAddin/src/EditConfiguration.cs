@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.ProjectSystem;
-using Melmedex.Core.IO;
 using Melmedex.Core.Locale;
 using Melmedex.UI;
 using Melmedex.UI.Attributes;
@@ -105,7 +104,7 @@ namespace Melmedex.ExternalConnectionAddin
 
             // Uses the first schematic coordinate label, so the container must have at least one
             // entry in the schematic coordinate map.
-            newDataView.TabText = Locale.Message.Format("Cell {0}: {1}", project_schematic_cell_label_alphabetic[0], displaytext);
+            newDataView.TabText = Message.Format("Cell {0}: {1}", project_schematic_cell_label_alphabetic[0], displaytext);
             #endregion
         }
         

@@ -5,7 +5,6 @@ namespace Melmedex.Core.Addins
 {
     public partial class SystemTemplateRecord
     {
-        public string ToolTipText { get; private set; }
 
         /// <summary>Adds a component of the named template under its display name.</summary>
         public SystemTemplateRecord AddComponent(string displayName, string componentTemplate)
@@ -14,6 +13,5 @@ namespace Melmedex.Core.Addins
             return this;
         }
 
-        public SystemTemplateRecord SetToolTipText(string value) { ToolTipText = value; return this; }
     }
 }

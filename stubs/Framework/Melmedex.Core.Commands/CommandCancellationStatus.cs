@@ -6,6 +6,8 @@ namespace Melmedex.Core.Commands
         NotCancelled,
         Cancelled,
         Interrupted,
+        Aborted,
+        Aborting,
         AbortAlwaysImpossible,
         AbortPossible
     }

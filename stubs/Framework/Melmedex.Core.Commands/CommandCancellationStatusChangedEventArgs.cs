@@ -3,7 +3,7 @@ using System;
 
 namespace Melmedex.Core.Commands
 {
-    /// <summary>Told to a running command when the user asks to cancel it.</summary>
+    /// <summary>Tells that the user interrupted (Cancelled) or stopped (Aborting) the running command.</summary>
     public partial class CommandCancellationStatusChangedEventArgs : EventArgs
     {
         public CommandCancellationStatusChangedEventArgs(IFullContext context, CommandCancellationStatus status)

@@ -3,11 +3,10 @@ namespace Melmedex.Core.Commands
 {
     public partial class Output<T>
     {
-        /// <summary>Sets the value unless it is null.</summary>
+        /// <summary>Sets the value, null included (the output itself is there, as Output.SetIfNotNull checks); callers set null to say "none".</summary>
         public void SetIfNotNull(T newValue)
         {
-            if (newValue != null)
-                Set(newValue);
+            Set(newValue);
         }
     }
 }

@@ -4,6 +4,5 @@ namespace Melmedex.Core.Commands
     public partial class ParameterAttribute
     {
         public string Description { get; set; }
-        public string ReturnValueVariableName { get; set; }
     }
 }

@@ -7,8 +7,6 @@ namespace Melmedex.Core.DataModel.DataObjects
 {
     public abstract partial class DataObject : PropertyObject
     {
-        public event PropertiesModifiedHandler PropertiesModified;
-
         /// <summary>Tells the subscribers which properties were set (the project calls it after a write).</summary>
         public void SignalPropertiesModified(params string[] propNames)
         {

@@ -12,6 +12,7 @@ namespace Melmedex.Core.DataModel.DataObjects
         public DynamicDataObject(DataEntitySpec spec, string name, DataObjectContainer container) : base(name, container)
         {
             Spec = spec;
+            if (GetType() == typeof(DynamicDataObject)) SetEntityType(spec.TypeName);
             foreach (KeyValuePair<string, DataSpec> member in spec.Members)
                 _values[member.Key] = member.Value.Default;
         }
@@ -25,7 +26,7 @@ namespace Melmedex.Core.DataModel.DataObjects
 
         public bool HasDynamicProperty(string name)
         {
-            return Spec.Members.ContainsKey(name);
+            return Spec.Members.ContainsKey(name) || _values.ContainsKey(name);
         }
 
         public object GetDynamicProperty(string name)

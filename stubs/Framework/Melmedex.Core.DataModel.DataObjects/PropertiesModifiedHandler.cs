@@ -4,7 +4,7 @@ using Melmedex.Core.DataSpecs;
 
 namespace Melmedex.Core.DataModel.DataObjects
 {
-    /// <summary>Told which properties of the data object were set.</summary>
-    public delegate void PropertiesModifiedHandler(DataObject obj, string[] propNames, string[] memberPaths, Dictionary<string, SpecUsage> propChangeUsages,
-        Dictionary<string, SpecUsage> memberPathChangeUsages, bool isUnderlyingDataModified);
+    /// <summary>Tells that properties (and member paths) of a data object were modified.</summary>
+    public delegate void PropertiesModifiedHandler(DataObject obj, string[] propNames, string[] memberPaths,
+        Dictionary<string, SpecUsage> propChangeUsages, Dictionary<string, SpecUsage> memberPathChangeUsages, bool isUnderlyingDataModified);
 }

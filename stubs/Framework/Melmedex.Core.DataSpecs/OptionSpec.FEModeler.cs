@@ -11,11 +11,5 @@ namespace Melmedex.Core.DataSpecs
         {
             Properties = new System.Collections.Generic.Dictionary<string, object>();
         }
-
-        /// <summary>The spec of a member of a composed value; a plain value has none.</summary>
-        public virtual DataSpec GetMember(string name)
-        {
-            return null;
-        }
     }
 }

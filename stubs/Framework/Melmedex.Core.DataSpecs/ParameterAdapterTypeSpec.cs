@@ -8,7 +8,7 @@ namespace Melmedex.Core.DataSpecs
     /// <summary>The spec of an object that adapts a parameter: a "Value" of the parameter's type, and what is added.</summary>
     public partial class ParameterAdapterTypeSpec : DataEntitySpec
     {
-        public ParameterAdapterTypeSpec(Type valueType, DataObjectContainer container)
+        public ParameterAdapterTypeSpec(Type valueType, DataObjectContainer container) : base("ParameterAdapter")
         {
             AddMember("Value", new DataSpec(valueType));
         }

@@ -7,6 +7,8 @@ namespace Melmedex.Core.DataSpecs
         Read,
         ReadOnly,
         Write,
+        ReadOnlyExclusive,
+        DisplayOnly,
         Advanced,
         Basic,
         None,

@@ -11,15 +11,7 @@ namespace Melmedex.Core.FileManagement
             return Directory.CreateDirectory(Path.Combine(RootDirectory, DesignPointWorkDirectoryName)).FullName;
         }
 
-        public string GetUserFilesDirectoryPath()
-        {
-            return Directory.CreateDirectory(Path.Combine(RootDirectory, "user_files")).FullName;
-        }
 
-        public string GetProjectTemporaryDirectoryPath()
-        {
-            return Directory.CreateDirectory(Path.Combine(RootDirectory, "temp")).FullName;
-        }
 
         /// <summary>Copies every file of the add-in's folder of a system to the backup folder.</summary>
         public void BackupAddinFiles(string systemDirectoryName, string addinDirectoryName)

@@ -4,6 +4,7 @@ namespace Melmedex.Core.Messaging
     public enum MessageType
     {
         Information,
+        Hidden,
         Warning,
         Error,
         Info,

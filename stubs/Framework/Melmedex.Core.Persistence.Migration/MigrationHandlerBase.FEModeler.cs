@@ -11,8 +11,6 @@ namespace Melmedex.Core.Persistence.Migration
         /// <summary>The handlers ("Scope:Name") that must run before this one.</summary>
         public IEnumerable<string> DependsOn { get { return dependsOn; } }
 
-        public string FullyQualifiedHandlerName { get { return Scope + ":" + GetType().Name; } }
-
         protected void SetDependsOn(IEnumerable<string> handlers)
         {
             dependsOn.AddRange(handlers.Where(h => !dependsOn.Contains(h)));

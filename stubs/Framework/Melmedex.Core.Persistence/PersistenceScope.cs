@@ -4,12 +4,15 @@ namespace Melmedex.Core.Persistence
     public enum PersistenceScope
     {
         Project,
+        None,
+        Archive,
         User,
         NonUser,
         DataSources,
         Parameters,
         Global,
         Unspecified,
+        COMPONENT_SYSTEM,
         Nested,
         All,
         ContainerLevel

@@ -19,6 +19,7 @@ namespace Melmedex.Core.Preference.Queries
             string value = Environment.GetEnvironmentVariable("MELMEDEX_PREF_" + Name);
             object list;
             if (TryList(Name, value, out list)) { Output.SetIfNotNull(Value, list); return; }
+            if (value == null) Defaults.TryGetValue(Name, out value);
             bool flag;
             Output.SetIfNotNull(Value, value == null ? (object)false : bool.TryParse(value, out flag) ? (object)flag : value);
         }

@@ -29,7 +29,9 @@ namespace Melmedex.Core.Units
             if (string.IsNullOrEmpty(unit) || unit == Unit)
                 return Value;
             KeyValuePair<string, double> from, to;
-            if (!Units.TryGetValue(Unit, out from) || !Units.TryGetValue(unit, out to) || from.Key != to.Key)
+            if (!Units.TryGetValue(Unit, out from) || !Units.TryGetValue(unit, out to))
+                return GetCompoundConvertedValue(unit);
+            if (from.Key != to.Key)
                 throw new ArgumentException("Cannot convert [" + Unit + "] to [" + unit + "].");
             return Value * from.Value / to.Value;
         }

@@ -5,6 +5,9 @@ namespace Melmedex.ProjectSchematic
     public enum State
     {
         Unknown,
+        NotInstalled,
+        ActionRequired,
+        Pending,
         Attention,
         NeedsAttention,
         Error,
@@ -40,6 +43,17 @@ namespace Melmedex.ProjectSchematic
         Cleared,
         Changed,
         AboutToChange,
+        Edit,
+        StaleDueToUpdate,
+        Stale,
+        RefreshedButNotAllOutputsGenerated,
+        ParameterUpdatePending,
+        NeedsToBeSynced,
+        NeedsToBeRefreshed,
+        NeedsToBeFilled,
+        Inactive,
+        Dirty,
+        Complete,
         Refresh,
         Unavailable
     }

@@ -22,6 +22,9 @@ namespace Melmedex.UI.Attributes
         MenuItem = 2048,
         InSchematicView = 4096,
         InAnySchematicView = 8192,
-        Container = 16384
+        Container = 16384,
+        InitialVisibilityOn = 32768,
+        InitialEnablingOn = 65536,
+        UseCallback = 131072
     }
 }
