@@ -8,6 +8,7 @@ namespace Melmedex.Core.Commands
         Interrupted,
         Aborted,
         Aborting,
+        Uncanceled,
         AbortAlwaysImpossible,
         AbortPossible
     }

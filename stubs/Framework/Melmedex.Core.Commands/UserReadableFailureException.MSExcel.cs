@@ -14,5 +14,6 @@ namespace Melmedex.Core.Commands
         public UserReadableFailureException SetDetails(string details) { Details = details; return this; }
 
         public UserReadableFailureException OverrideVisibility(MessageType visibility) { Visibility = visibility; return this; }
+
     }
 }

@@ -47,22 +47,6 @@ namespace Melmedex.Core.DataModel.DataObjects
             SetProperties(new Dictionary<string, object> { { property, value } });
         }
 
-        /// <summary>Writes the [Spec] members named in the dictionary, then lets the object and its listeners react.</summary>
-        public void SetProperties(IDictionary<string, object> properties)
-        {
-            var members = Melmedex.Core.DataSpecs.TypeSpec.GetSpecMembers(GetType()).ToList();
-            foreach (KeyValuePair<string, object> pair in properties)
-            {
-                MemberInfo member = members.FirstOrDefault(m => m.Name == pair.Key);
-                if (member == null) throw new System.MissingMemberException(EntityType, pair.Key);
-                if (member is FieldInfo field) field.SetValue(this, pair.Value);
-                else ((PropertyInfo)member).SetValue(this, pair.Value, null);
-            }
-            HandlePropertyChanges(new ReadOnlyDictionary<string, object>(new Dictionary<string, object>(properties)));
-            string[] names = properties.Keys.ToArray();
-            PropertiesModified?.Invoke(this, names, names, names.ToDictionary(n => n, n => SpecUsage.Input), new Dictionary<string, SpecUsage>(), true);
-        }
-
         /// <summary>Called after properties of the object changed, with their new values.</summary>
         protected virtual void HandlePropertyChanges(ReadOnlyDictionary<string, object> propertyChanges) { }
     }

@@ -38,5 +38,8 @@ namespace Melmedex.Core.DataModel.DataObjects
         {
             _values[name] = value;
         }
+
+        /// <summary>A data object whose members are made at run time (a parameter adapter, for one), starting with none.</summary>
+        protected DynamicDataObject(string name, DataObjectContainer container) : this(new DataEntitySpec(), name, container) { }
     }
 }

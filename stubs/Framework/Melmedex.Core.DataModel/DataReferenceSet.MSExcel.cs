@@ -5,6 +5,5 @@ namespace Melmedex.Core.DataModel
 {
     public partial class DataReferenceSet
     {
-        public static implicit operator ReadOnlyCollection<DataReference>(DataReferenceSet set) { return set.AsReadOnly(); }
     }
 }

@@ -3,8 +3,6 @@ namespace Melmedex.Core.DataSpecs
 {
     public partial class DataEntityAttribute
     {
-        /// <summary>The container types the entity lives in ("Addin:Type").</summary>
-        public string ContainerTypes { get; set; }
         public string Label { get; set; }
     }
 }

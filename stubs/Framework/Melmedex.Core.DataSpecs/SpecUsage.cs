@@ -19,6 +19,8 @@ namespace Melmedex.Core.DataSpecs
         Extrinsic,
         Settable,
         Read,
+        Parameter,
+        Specification,
         Configurational,
         ContainerInternal
     }

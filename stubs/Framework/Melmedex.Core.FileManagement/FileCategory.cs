@@ -9,6 +9,7 @@ namespace Melmedex.Core.FileManagement
         None = 0,
         EntityData = 1,
         All = -1,
-        NonReproducible = 2
+        NonReproducible = 2,
+        Project = 2
     }
 }

@@ -13,6 +13,7 @@ namespace Melmedex.Core.Persistence
         Global,
         Unspecified,
         COMPONENT_SYSTEM,
+        Container,
         Nested,
         All,
         ContainerLevel

@@ -21,7 +21,9 @@ namespace Melmedex.Core.Preference.Queries
             if (TryList(Name, value, out list)) { Output.SetIfNotNull(Value, list); return; }
             if (value == null) Defaults.TryGetValue(Name, out value);
             bool flag;
-            Output.SetIfNotNull(Value, value == null ? (object)false : bool.TryParse(value, out flag) ? (object)flag : value);
+            object typed;
+            if (value == null && TypedDefaults.TryGetValue(Name, out typed)) Output.SetIfNotNull(Value, typed);
+            else Output.SetIfNotNull(Value, value == null ? (object)false : bool.TryParse(value, out flag) ? (object)flag : value);
         }
 
         public static object InvokeAndWait(IQueryContext context, string Name)

@@ -22,5 +22,10 @@ namespace Melmedex.ParameterManager.Queries
             context.InvokeAsync(query).Wait();
             return query.DesignPoint.Get();
         }
+
+        public static DataReference InvokeAndWait()
+        {
+            return InvokeAndWait(CurrentContext.AsQueryContext);
+        }
     }
 }

@@ -54,6 +54,10 @@ namespace Melmedex.ProjectSchematic
         Inactive,
         Dirty,
         Complete,
+        Cancelled,
+        Consistent,
+        OutOfDate,
+        Updating,
         Refresh,
         Unavailable
     }

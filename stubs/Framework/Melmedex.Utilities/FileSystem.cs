@@ -16,6 +16,12 @@ namespace Melmedex.Utilities
             foreach (string directory in Directory.GetDirectories(source)) CopyDirectory(directory, Path.Combine(target, Path.GetFileName(directory)), overwrite);
         }
 
+        /// <summary>Makes the directories of the path (the path itself taken as a directory).</summary>
+        public static void EnsureDirectoriesExistInFilePath(string path)
+        {
+            Directory.CreateDirectory(path);
+        }
+
         public static bool IsReadOnly(string path)
         {
             return (File.GetAttributes(path) & FileAttributes.ReadOnly) != 0;

@@ -3,7 +3,7 @@ namespace Melmedex.Core.Addins
 {
     public abstract partial class AddinBase
     {
-        /// <summary>The add-in's folder under Addins/, where its files are installed.</summary>
+        /// <summary>The folder of the add-in's files in each system's directory of the project.</summary>
         public string AddinDirectoryName { get; set; }
     }
 }

@@ -1,0 +1,48 @@
+// Stand-in of the host framework (see README): plain working replacement, written from its callers.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using Melmedex.Core.DataSpecs;
+
+namespace Melmedex.Core.DataModel.DataObjects
+{
+    public abstract partial class DataObject
+    {
+        /// <summary>An object not (yet) held by a container: it has no name and no reference.</summary>
+        protected DataObject()
+        {
+            EntityType = GetType().Name;
+        }
+
+        /// <summary>A new object's [Spec] members start with their Default where one is given.</summary>
+        private void ApplySpecDefaults()
+        {
+            foreach (MemberInfo member in Melmedex.Core.DataSpecs.TypeSpec.GetSpecMembers(GetType()))
+            {
+                SpecAttribute spec = (SpecAttribute)Attribute.GetCustomAttribute(member, typeof(SpecAttribute));
+                var field = member as FieldInfo;
+                var property = member as PropertyInfo;
+                Type type = field != null ? field.FieldType : property.PropertyType;
+                if (spec.Default == null || !type.IsInstanceOfType(spec.Default)) continue;
+                if (field != null) field.SetValue(this, spec.Default);
+                else if (property.CanWrite) property.SetValue(this, spec.Default, null);
+            }
+        }
+
+        /// <summary>Sets the [Spec] members named (by member name or label) in the dictionary; other names are left out.</summary>
+        public void SetProperties(IDictionary<string, object> values)
+        {
+            foreach (MemberInfo member in Melmedex.Core.DataSpecs.TypeSpec.GetSpecMembers(GetType()))
+            {
+                SpecAttribute spec = (SpecAttribute)Attribute.GetCustomAttribute(member, typeof(SpecAttribute));
+                object value;
+                if (!values.TryGetValue(member.Name, out value) && (spec.Label == null || !values.TryGetValue(spec.Label, out value))) continue;
+                Type type = member is FieldInfo ? ((FieldInfo)member).FieldType : ((PropertyInfo)member).PropertyType;
+                if (value != null && !type.IsInstanceOfType(value)) value = Convert.ChangeType(value, type, System.Globalization.CultureInfo.InvariantCulture);
+                if (member is FieldInfo) ((FieldInfo)member).SetValue(this, value);
+                else ((PropertyInfo)member).SetValue(this, value, null);
+            }
+        }
+    }
+}
