@@ -278,7 +278,7 @@ namespace Melmedex.FEModeler.Core.Commands
                             {
                                 RemoveInputMeshInvoker.InvokeAndWait(context, meshObjectList[i].GetDataReference(), true);
                             }
-                            for (int i = 0; i < System.Math.Min(meshObjectList.Count, linkedFiles.Count); i++)
+                            for (int i = 0; i < Math.Min(meshObjectList.Count, linkedFiles.Count); i++)
                             {
                                 meshObjectList[i].UpdateFile(context, ModelType.MechAPDLCDB, linkedFiles[i], false);
                             }
