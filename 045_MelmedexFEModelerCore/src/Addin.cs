@@ -11,7 +11,6 @@ using Melmedex.Addins.Infrastructure.Utilities;
 using Melmedex.Core;
 using Melmedex.Core.Addins;
 using Melmedex.Core.Commands;
-using Melmedex.Core.Common.Queries;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.DataObjects;
 using Melmedex.Core.DataModel.ProjectSystem;
@@ -19,8 +18,6 @@ using Melmedex.Core.FileManagement.Queries;
 using Melmedex.Core.Locale;
 using Melmedex.Core.Persistence;
 using Melmedex.Core.Persistence.Migration;
-using Melmedex.Core.PluginService;
-using Melmedex.Core.Registry;
 using Melmedex.FEModeler.Core.Commands;
 using Melmedex.FEModeler.Core.DataModel;
 using Melmedex.FEModeler.Core.Queries;
@@ -28,7 +25,6 @@ using Melmedex.ParameterManager.Queries;
 using Melmedex.ProjectSchematic;
 using Melmedex.ProjectSchematic.Data;
 using Melmedex.ProjectSchematic.Queries;
-using Melmedex.ProjectSchematic.Templates;
 using Melmedex.Utilities;
 using Melmedex.Utilities.Collections;
 
@@ -451,7 +447,7 @@ namespace Melmedex.FEModeler.Core
                  
                   // Save blocks until each container's database has been written, so the project
                   // is saved only after all model files are on disk.
-                  Melmedex.FEModeler.Core.Commands.SaveCommand.InvokeAndWait((IProtectedContext)context.CommandContext, i, fedbFilePath, rsxFilePath, null, null);
+                  Melmedex.FEModeler.Core.Commands.SaveInvoker.InvokeAndWait((IProtectedContext)context.CommandContext, i, fedbFilePath, rsxFilePath, null, null);
               }
               Console.WriteLine("FEM: Melmedex.FEModeler.Core.Addin.IPersistableAddin: Save Called");
            }
@@ -474,7 +470,7 @@ namespace Melmedex.FEModeler.Core
                 {
                     if (con.IsRunning)
                     {
-                        ExitCommand.InvokeAndWait(ctx, con.Container.ContainerReference, ExitCommand.ExitOptions.Kill);
+                        ExitInvoker.InvokeAndWait(ctx, con.Container.ContainerReference, ExitCommand.ExitOptions.Kill);
                     }
                 }
 
@@ -1151,8 +1147,8 @@ namespace Melmedex.FEModeler.Core
                     // The mesh file is added from the cached copy before the upstream mesh is
                     // removed, because removing the upstream mesh drops its file reference and the
                     // transfer file can no longer be relied on.
-                    AddMeshFileCommand.InvokeAndWait(context, container, destFilePath, upstreamInputMeshObject.FileFormat, false, true);
-                    RemoveInputMeshCommand.InvokeAndWait(context, upstreamInputMeshObject.GetDataReference(), false);
+                    AddMeshFileInvoker.InvokeAndWait(context, container, destFilePath, upstreamInputMeshObject.FileFormat, false, true);
+                    RemoveInputMeshInvoker.InvokeAndWait(context, upstreamInputMeshObject.GetDataReference(), false);
                 }
 
                 // This message is published once per connection key, even when every mesh of that
@@ -1244,7 +1240,7 @@ namespace Melmedex.FEModeler.Core
                     }
 
                     // Pass the message onwards.
-                    connection.CallEditorMember("UpdateGlobalPreferences", rstArgs);
+                    connection.CallEditorMember("UpdateGlobalPreferences", new object[] { rstArgs });
                 }
             }
         }

@@ -1,9 +1,6 @@
 namespace Melmedex.FEModeler.Core.Commands
 {
     using Melmedex.Core.Commands;
-    using Melmedex.Core.Commands.Validation;
-    using Melmedex.Core.Commands.Executability;
-    using Melmedex.Core.EditingRuntimeEnvironment;
     using Melmedex.Core.ProgressMonitoring;
     using System.Collections.Generic;
     using System.CodeDom.Compiler;
@@ -142,7 +139,7 @@ namespace Melmedex.FEModeler.Core.Commands
         }
 
         [GeneratedCode("Melmedex.Core.CodeGeneration", "0.0")]
-        public static void InvokeAndWait(IProtectedContext context, DataContainerReference Container, Output<bool> OutputsGenerated)
+        public static void InvokeAndWait(IProtectedContext context, DataContainerReference Container, Output<bool> OutputsGenerated = null)
         {
             AutomaticUpdateSetupCommand command = new AutomaticUpdateSetupCommand();
             

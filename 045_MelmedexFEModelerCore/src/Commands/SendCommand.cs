@@ -3,11 +3,8 @@ using System.CodeDom.Compiler;
 using System.Collections.Generic;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel.ProjectSystem;
-using Melmedex.Core.DataModel.Search;
 using Melmedex.Core.Locale;
 using Melmedex.Core.ProgressMonitoring;
-using Melmedex.Core.ProjectSystem;
-using Melmedex.Core.Utilities;
 using System.IO;
 
 namespace Melmedex.FEModeler.Core.Commands
@@ -63,7 +60,7 @@ namespace Melmedex.FEModeler.Core.Commands
             var scriptFile = WriteScriptFile(context);
             try
             {
-                RunScript.InvokeAndWait(context, scriptFile, Container.Name);
+                RunScriptInvoker.InvokeAndWait(context, scriptFile, Container.Name);
             }
             finally
             {

@@ -1,7 +1,6 @@
 using Melmedex.Addins.Infrastructure;
 using Melmedex.Addins.Infrastructure.Exceptions;
 using Melmedex.Addins.Infrastructure.StaticHelpers;
-using Melmedex.Common.Interop.MelvirenHelper;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.DataObjects;
@@ -10,6 +9,7 @@ using Melmedex.Core.DataSpecs;
 using Melmedex.FEModeler.Core.DataModel;
 using Melmedex.ProjectSchematic;
 using Melmedex.ProjectSchematic.Queries;
+using Melmedex.Core.ServiceProviders;
 using Melmedex.UI;
 using Melmedex.Utilities;
 using Melviren.FEModeler.RemoteItf;
@@ -141,7 +141,7 @@ namespace Melmedex.FEModeler.Core.Commands
             // raised; interactive sessions stay open read-only.
             if (!Interactive && currentCon.IsReadOnlyMode)
             {
-                ExitCommand.InvokeAndWait(context, Container, ExitCommand.ExitOptions.Kill);
+                ExitInvoker.InvokeAndWait(context, Container, ExitCommand.ExitOptions.Kill);
                 throw new AddinUserException(Melmedex.Core.Locale.Message.Format("The FE Modeler Editor couldn't be opened because the appropriate license couldn't be retrieved."));
             }
         }

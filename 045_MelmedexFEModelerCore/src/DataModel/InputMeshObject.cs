@@ -13,13 +13,9 @@ using Melmedex.FEModeler.Core.DataModel;
 using Melmedex.Core.Persistence;
 using Melviren.FEModeler.RemoteItf;
 using Melmedex.Addins.Infrastructure.StaticHelpers;
-using Melmedex.Addins.Infrastructure.Interfaces.DataTransfer;
 using Melmedex.UI;
 using Melmedex.UI.Toolkit;
 using Melmedex.Core.DataModel.ProjectSystem;
-using Melmedex.Core.DataModel.DataEntity;
-using Melmedex.Core.DataModel.DataStore;
-using Melmedex.Units.Core.Utils;
 using Melmedex.Core.Locale;
 using Melmedex.FEModeler.Core.Commands;
 
@@ -366,7 +362,7 @@ namespace Melmedex.FEModeler.Core.DataModel
         /// </summary>
         private void CloseEditorsAndReset ( DataContainerReference container )
         {
-            Commands.ExitCommand.InvokeAndWait ( Addin.Context
+            Commands.ExitInvoker.InvokeAndWait ( Addin.Context
                      , container, Commands.ExitCommand.ExitOptions.Kill );
 
             // This uses this object's own container, not the parameter, to look up the models;
@@ -612,7 +608,7 @@ namespace Melmedex.FEModeler.Core.DataModel
                 string deletedUnitSystem = m_UnitSystem[0];
                 m_UnitSystem [ 0 ] = "NMM_STANDARD";
 
-                Commands.ExitCommand.InvokeAndWait ( Addin.Context
+                Commands.ExitInvoker.InvokeAndWait ( Addin.Context
                                 , Container.ContainerReference, Commands.ExitCommand.ExitOptions.Kill );
 
                 DataReference docDataModelRef = Addin.GetFEMModel ( Addin.Context, Container.ContainerReference );

@@ -8,6 +8,8 @@ namespace Melmedex.Core.Commands
         Interrupted,
         Aborted,
         Aborting,
-        Uncanceled
+        Uncanceled,
+        AbortAlwaysImpossible,
+        AbortPossible
     }
 }

@@ -26,7 +26,7 @@ namespace Melmedex.Core.DataModel.DataObjects
                     {
                         System.Type type = member is FieldInfo f ? f.FieldType : ((PropertyInfo)member).PropertyType;
                         SpecAttribute spec = (SpecAttribute)System.Attribute.GetCustomAttribute(member, typeof(SpecAttribute));
-                        DataSpec memberSpec = type == typeof(Melmedex.Core.Units.Quantity) ? new QuantitySpec(member.Name) : new DataSpec(member.Name);
+                        DataSpec memberSpec = type == typeof(Melmedex.Core.Units.Quantity) ? new QuantitySpec(member.Name) : type == typeof(string[]) ? new OptionSpec() : new DataSpec(member.Name);
                         memberSpec.Label = spec.Label;
                         memberSpec.Exposure = spec.Exposure;
                         memberSpec.Usage = spec.Usage;

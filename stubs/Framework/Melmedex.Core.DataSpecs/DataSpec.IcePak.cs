@@ -20,7 +20,7 @@ namespace Melmedex.Core.DataSpecs
         }
 
         /// <summary>The spec of a member of the type (its usage, exposure, label).</summary>
-        public DataSpec GetMember(string name)
+        public virtual DataSpec GetMember(string name)
         {
             lock (members)
             {

@@ -77,6 +77,20 @@ namespace Melmedex.Core.DataSpecs
         Always,
         All,
         NONE,
-        READ_ONLY
+        READ_ONLY,
+        UserInterface,
+        Full,
+        External,
+        Enduser,
+        Deep,
+        Programmable,
+        Local,
+        IdeLevel,
+        FullInternal,
+        ExternalReplayable,
+        Disabled,
+        Callback,
+        AllInternal,
+        Core
     }
 }

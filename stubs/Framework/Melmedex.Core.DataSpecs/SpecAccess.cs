@@ -12,6 +12,8 @@ namespace Melmedex.Core.DataSpecs
         Advanced,
         Basic,
         View,
-        READ_ONLY
+        READ_ONLY,
+        None,
+        Private
     }
 }

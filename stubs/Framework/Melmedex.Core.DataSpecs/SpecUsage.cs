@@ -24,6 +24,8 @@ namespace Melmedex.Core.DataSpecs
         ReadWrite,
         OUTPUT_ONLY,
         Default,
-        AffectsCalculatedOutput
+        AffectsCalculatedOutput,
+        Configurational,
+        ContainerInternal
     }
 }

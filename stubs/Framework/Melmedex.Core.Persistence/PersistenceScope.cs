@@ -13,6 +13,9 @@ namespace Melmedex.Core.Persistence
         Global,
         Unspecified,
         COMPONENT_SYSTEM,
-        Container
+        Container,
+        Nested,
+        All,
+        ContainerLevel
     }
 }

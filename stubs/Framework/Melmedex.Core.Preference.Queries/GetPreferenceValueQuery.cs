@@ -17,6 +17,8 @@ namespace Melmedex.Core.Preference.Queries
         public void Execute(IQueryContext context)
         {
             string value = Environment.GetEnvironmentVariable("MELMEDEX_PREF_" + Name);
+            object list;
+            if (TryList(Name, value, out list)) { Output.SetIfNotNull(Value, list); return; }
             if (value == null) Defaults.TryGetValue(Name, out value);
             bool flag;
             object typed;

@@ -5,6 +5,8 @@ namespace Melmedex.ProjectSchematic.Events
     {
         Before,
         PerformingAction,
-        After
+        After,
+        Pending,
+        Completed
     }
 }

@@ -57,6 +57,8 @@ namespace Melmedex.ProjectSchematic
         Cancelled,
         Consistent,
         OutOfDate,
-        Updating
+        Updating,
+        Refresh,
+        Unavailable
     }
 }

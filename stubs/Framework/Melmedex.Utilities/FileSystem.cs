@@ -21,5 +21,16 @@ namespace Melmedex.Utilities
         {
             Directory.CreateDirectory(path);
         }
+
+        public static bool IsReadOnly(string path)
+        {
+            return (File.GetAttributes(path) & FileAttributes.ReadOnly) != 0;
+        }
+
+        /// <summary>The path with this platform's directory separator.</summary>
+        public static string ConvertPathSeparator(string path)
+        {
+            return path == null ? null : path.Replace('\\', Path.DirectorySeparatorChar).Replace('/', Path.DirectorySeparatorChar);
+        }
     }
 }
