@@ -1,7 +1,6 @@
 using System;
 
 using Melmedex.Core.Commands;
-using Melmedex.Core.Logging;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.ProjectSystem;
 

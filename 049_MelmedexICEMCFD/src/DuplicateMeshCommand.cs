@@ -2,22 +2,16 @@ using System;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.DataObjects;
-using Melmedex.Core.DataModel.FileObjects;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Core.FileManagement.Commands;
-using Melmedex.Core.FileManagement.FileMap;
 using Melmedex.Core.FileManagement.Queries;
-using Melmedex.Core.Preferences;
-using Melmedex.Core.Preferences.Commands;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.IO;
-using Melmedex.Core.Scripting;
 
 using Melmedex.ParameterManager.Commands;
 using Melmedex.ProjectSchematic.Queries;
 using Melmedex.ProjectSchematic;
-using Constants = Melmedex.ICEMCFD.ICEMCFDConstants;
 
 namespace Melmedex.ICEMCFD
 {

@@ -8,10 +8,7 @@ using Melmedex.Core.ProgressMonitoring;
 using Melmedex.UI.Attributes;
 using Melmedex.UI.Standard;
 
-using Melmedex.Core.Automation;
-using Melmedex.Core.Utilities;
 
-using Melmedex.ICEMCFD.Properties;
 
 namespace Melmedex.ICEMCFD
 {
@@ -43,7 +40,7 @@ namespace Melmedex.ICEMCFD
 
             // We are here because connection does not exist or process is not running.
 
-            OpenCommand.InvokeAndWait(context.CommandContext, container);
+            OpenInvoker.InvokeAndWait(context.CommandContext, container);
 
             // Reads port and pid again, since the open command may have stored new ones.
             GetConnectionValues(context.CommandContext, container, out port, out pid);
@@ -60,7 +57,7 @@ namespace Melmedex.ICEMCFD
 
             }
             // This command will update the state in this container of all connections which are up to date.
-            RefreshCommand.InvokeAndWait(context.CommandContext, container, false, null);
+            RefreshInvoker.InvokeAndWait(context.CommandContext, container, false, null);
         }
 
         // This defines whether the menu item appears when we right click the mesh object container.

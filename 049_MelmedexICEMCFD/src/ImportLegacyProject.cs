@@ -3,10 +3,8 @@ using System.Collections.Generic;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.ProjectSystem;
-using Melmedex.Core.Exceptions;
 using Melmedex.Core.Locale;
 using Melmedex.ParameterManager;
-using Melmedex.ParameterManager.Instructions;
 using Melmedex.Utilities;
 using Melmedex.Addins.Infrastructure.StaticHelpers;
 using Melmedex.ProjectSchematic.Commands;
@@ -15,7 +13,7 @@ using Melmedex.ProjectSchematic.Data;
 namespace Melmedex.ICEMCFD
 {
     [Command("ImportLegacyProject")]
-    public partial class ImportLegacyProject
+    public partial class ImportLegacyProject : ICommand
     {
         /// <summary>
         /// File name (e.g. "C:\Users\jdoe\Documents\pipe.prj")

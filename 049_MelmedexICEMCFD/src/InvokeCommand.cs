@@ -1,7 +1,5 @@
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel.ProjectSystem;
-using Melmedex.Core.EditorAPI.Common.Session;
-using Melmedex.Core.EditorAPI.Common.Session.Queries;
 using Melmedex.Core.ProgressMonitoring;
 using System;
 using System.CodeDom.Compiler;

@@ -4,7 +4,6 @@ using Melmedex.ProjectSchematic.Queries;
 using System;
 using System.Collections.Generic;
 
-using Melmedex.Core.Metamodels;
 using System.IO;
 using Melmedex.ProjectSchematic;
 

@@ -9,7 +9,6 @@ using Melmedex.Core.ProgressMonitoring;
 
 using Melmedex.ProjectSchematic.Queries;
 
-using Melmedex.ICEMCFD.Properties;
 
 namespace Melmedex.ICEMCFD
 {

@@ -1,5 +1,4 @@
 using Melmedex.Core.DataModel;
-using Melmedex.Core.DataModel.StructuredData;
 using Melmedex.Core.DataModel.DataObjects;
 using Melmedex.Core.DataSpecs;
 using Melmedex.Utilities;

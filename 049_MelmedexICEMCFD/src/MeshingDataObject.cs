@@ -6,6 +6,7 @@ using Melmedex.Core.DataSpecs;
 using System.Collections.Generic;
 using System;
 using Melmedex.Core.Commands;
+using Queries = Melmedex.ProjectSchematic.Queries;
 namespace Melmedex.ICEMCFD
 {
     /// <summary>
@@ -109,7 +110,7 @@ namespace Melmedex.ICEMCFD
                             IReadOnlyCollection<DataContainerReference> contRef = new System.Collections.ObjectModel.ReadOnlyCollection<DataContainerReference>(new List<DataContainerReference>(containerReference));
                             // refresh component
 
-                            RefreshCommand.InvokeAsync(obj.Container.ContainerReference, false, contRef);
+                            RefreshInvoker.InvokeAsync(CurrentContext.AsCommandContext, obj.Container.ContainerReference, false, contRef);
                         }
                     }
                 }

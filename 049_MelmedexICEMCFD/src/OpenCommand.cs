@@ -2,12 +2,11 @@ using System;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.ProjectSystem;
+using Melmedex.Core.ServiceProviders;
 using Melmedex.Utilities;
 using System.Dynamic;
-using Melmedex.Core.Exceptions;
 using Melmedex.Addins.Infrastructure.StaticHelpers;
 using Melmedex.Core.Locale;
-using Melmedex.Core.Journals;
 using System.Threading;
 using Melmedex.UI;
 
@@ -15,7 +14,7 @@ namespace Melmedex.ICEMCFD
 {
     [Command("Open")]
     [DataContainerMethodForJournaling("Melmedex.ICEMCFD.Addin:MeshingContainer", "Open")]
-    public partial class OpenCommand
+    public partial class OpenCommand : ICommand
     {
         [Parameter]
         public DataContainerReference Container;

@@ -10,7 +10,6 @@ using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Core.DataSpecs;
 using Melmedex.Core.ProgressMonitoring;
 
-using Melmedex.ICEMCFD.Properties;
 
 #endregion
 

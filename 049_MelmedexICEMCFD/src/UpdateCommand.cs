@@ -18,7 +18,7 @@ namespace Melmedex.ICEMCFD
         public void Execute(Melmedex.Core.Commands.IFullContext context)
         {
             // The refresh is run and waited on before this command returns.
-            RefreshCommand.InvokeAndWait(context, Container, true, null);
+            RefreshInvoker.InvokeAndWait(context, Container, true, null);
         }
     }
 }

@@ -12,7 +12,6 @@ using Melmedex.ProjectSchematic.Events;
 
 using Melmedex.Addins.Infrastructure.StaticHelpers;
 
-using Melmedex.ICEMCFD.Properties;
 
 namespace Melmedex.ICEMCFD.Events
 {
@@ -87,7 +86,7 @@ namespace Melmedex.ICEMCFD.Events
             foreach (DataContainerReference container in context.Project.GetContainersByType(Constants.ContainerType))
             {
                 // Waits for each exit, so every mesher editor is closed before the update goes on.
-                ExitCommand.InvokeAndWait(context, container, false);
+                ExitInvoker.InvokeAndWait(context, container, false);
             }
         }
     }

@@ -3,7 +3,7 @@ namespace Melmedex.Core.Commands
 {
     public static partial class Output
     {
-        public static void SetIfNotNull<T>(Output<T> output, T value)
+        public static void SetIfNotNull<T>(this Output<T> output, T value)
         {
             if (output != null) output.Set(value);
         }

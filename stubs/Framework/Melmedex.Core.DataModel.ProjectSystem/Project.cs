@@ -181,6 +181,7 @@ namespace Melmedex.Core.DataModel.ProjectSystem
         public object GetProperty(DataReference reference, string property)
         {
             DataObject data = GetDataObject(reference);
+            if (data is DynamicDataObject) return ((DynamicDataObject)data).GetValue(property);
             MemberInfo member = SpecMember(data, property);
             return member is FieldInfo ? ((FieldInfo)member).GetValue(data) : ((PropertyInfo)member).GetValue(data, null);
         }
@@ -189,6 +190,7 @@ namespace Melmedex.Core.DataModel.ProjectSystem
         public void SetProperty(DataReference reference, string property, object value)
         {
             DataObject data = GetDataObject(reference);
+            if (data is DynamicDataObject) { ((DynamicDataObject)data).SetValue(property, value); return; }
             MemberInfo member = SpecMember(data, property);
             if (member is FieldInfo) ((FieldInfo)member).SetValue(data, value);
             else ((PropertyInfo)member).SetValue(data, value, null);

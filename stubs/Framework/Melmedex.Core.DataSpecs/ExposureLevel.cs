@@ -17,6 +17,10 @@ namespace Melmedex.Core.DataSpecs
         Internal,
         Private,
         Undocumented,
-        Unsafe
+        Unsafe,
+        Hidden,
+        None,
+        none,
+        Minimal
     }
 }

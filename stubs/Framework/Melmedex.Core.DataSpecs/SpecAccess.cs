@@ -5,6 +5,7 @@ namespace Melmedex.Core.DataSpecs
     {
         ReadWrite,
         Read,
-        Write
+        Write,
+        ReadOnly
     }
 }

@@ -4,6 +4,7 @@ namespace Melmedex.ProjectSchematic.Events
     public enum ActionState
     {
         Before,
-        After
+        After,
+        Run_Started
     }
 }

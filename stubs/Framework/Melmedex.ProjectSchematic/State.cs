@@ -26,6 +26,11 @@ namespace Melmedex.ProjectSchematic
         Solved,
         Refreshed,
         Updated,
-        eMissing
+        eMissing,
+        WaitingForInput,
+        Limited,
+        LimitedWhileUpdating,
+        SolverInputChanged,
+        Saved
     }
 }

@@ -1,0 +1,15 @@
+// Stand-in of the host framework (see README): plain working replacement, written from its callers.
+using System;
+
+namespace Melmedex.Addins.Infrastructure.Events
+{
+    public partial class FrameworkEvents
+    {
+        public event EventHandler<FrameworkEventArgs> DesignPointChanged;
+
+        public void OnDesignPointChanged(FrameworkEventArgs e)
+        {
+            if (DesignPointChanged != null) DesignPointChanged(this, e);
+        }
+    }
+}

@@ -1,0 +1,37 @@
+// Stand-in of the host framework (see README): plain working replacement, written from its callers.
+using Melmedex.Core.DataSpecs;
+
+namespace Melmedex.Core.DataModel.DataObjects
+{
+    public partial class DataObject
+    {
+        /// <summary>A data object whose entity type is given, not read from its class.</summary>
+        protected DataObject(string name, DataObjectContainer container, string entityType)
+        {
+            BaseName = name;
+            Container = container;
+            EntityType = entityType;
+            Name = container.Add(this);
+        }
+
+        /// <summary>Raised when properties of this object are set through the data model.</summary>
+        public event PropertiesModifiedHandler PropertiesModified;
+
+        public virtual TypeSpec TypeSpec { get { return new TypeSpec(GetType(), EntityType); } }
+
+        /// <summary>A copy of this object (its members as they are) in another container.</summary>
+        internal DataObject ReplicateInto(DataObjectContainer target)
+        {
+            DataObject copy = (DataObject)MemberwiseClone();
+            copy.Container = target;
+            copy.Name = target.Add(copy);
+            return copy;
+        }
+
+        /// <summary>Sets a property the way the data model does.</summary>
+        public void SetProperty(string property, object value)
+        {
+            Melmedex.Core.Framework.Session.Current.Project.SetProperty(GetDataReference(), property, value);
+        }
+    }
+}

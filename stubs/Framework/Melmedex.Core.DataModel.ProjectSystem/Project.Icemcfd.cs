@@ -1,0 +1,14 @@
+// Stand-in of the host framework (see README): plain working replacement, written from its callers.
+using System.Collections.Generic;
+using Melmedex.Core.DataModel;
+
+namespace Melmedex.Core.DataModel.ProjectSystem
+{
+    public partial class Project
+    {
+        public void SetProperties(DataReference reference, Dictionary<string, object> properties)
+        {
+            foreach (KeyValuePair<string, object> property in properties) SetProperty(reference, property.Key, property.Value);
+        }
+    }
+}

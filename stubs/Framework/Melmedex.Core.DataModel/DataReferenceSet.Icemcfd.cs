@@ -1,0 +1,10 @@
+// Stand-in of the host framework (see README): plain working replacement, written from its callers.
+using System.Collections.ObjectModel;
+
+namespace Melmedex.Core.DataModel
+{
+    public partial class DataReferenceSet
+    {
+        public static implicit operator ReadOnlyCollection<DataReference>(DataReferenceSet set) { return set.AsReadOnly(); }
+    }
+}

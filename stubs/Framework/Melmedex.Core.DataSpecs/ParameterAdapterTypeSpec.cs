@@ -1,0 +1,38 @@
+// Stand-in of the host framework (see README): plain working replacement, written from its callers.
+using System;
+using System.Collections.Generic;
+using Melmedex.Core.DataModel.DataObjects;
+
+namespace Melmedex.Core.DataSpecs
+{
+    /// <summary>
+    /// The type of a parameter adapter: a dynamic data object (entity type "ParameterAdapter") whose
+    /// "Value" member holds the parameter's value, with further properties the add-in defines.
+    /// </summary>
+    public partial class ParameterAdapterTypeSpec : TypeSpec
+    {
+        private readonly Dictionary<string, DataSpec> members = new Dictionary<string, DataSpec>();
+
+        public ParameterAdapterTypeSpec(Type valueType, DataObjectContainer container) : base(typeof(DynamicDataObject), "ParameterAdapter")
+        {
+            Container = container;
+            members["Value"] = new DataSpec(valueType);
+        }
+
+        public DataObjectContainer Container { get; private set; }
+
+        public void DefineAdapterProperty(string name, DataSpec spec) { members[name] = spec; }
+
+        /// <summary>Sets a property of the value's spec, such as its quantity name.</summary>
+        public void SetValueSpecProperty(string name, object value) { members["Value"].Properties[name] = value; }
+
+        public override DataSpec GetMember(string name)
+        {
+            DataSpec spec;
+            if (!members.TryGetValue(name, out spec)) throw new KeyNotFoundException("ParameterAdapter has no member " + name + ".");
+            return spec;
+        }
+
+        public bool Defines(string name) { return members.ContainsKey(name); }
+    }
+}
