@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.Locale;
-using Melmedex.Core.SchematicAPI.SystemSemantics;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Addins.Infrastructure.StaticHelpers;
 using Melmedex.ProjectSchematic.Queries;
@@ -14,7 +13,7 @@ using System.IO;
 namespace Melmedex.MELMEDEX.Commands
 {
     [Command("CleanSetup", Namespace = "MAPDL", Exposure = Melmedex.Core.DataSpecs.ExposureLevel.Interface)]
-	public partial class CleanSetupCommand
+	public partial class CleanSetupCommand : ICommand
 	{
 		private DataContainerReference container;	
 

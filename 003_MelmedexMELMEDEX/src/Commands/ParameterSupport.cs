@@ -5,28 +5,21 @@ using System.Linq;
 using System.Xml;
 using Melmedex.MELMEDEX.Core;
 using Melmedex.MELMEDEX.DataModel;
-using Melmedex.MELMEDEX.Utilities;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.ProjectSystem;
-using Melmedex.Core.Data;
 using Melmedex.Core.DataSpecs;
 using Melmedex.Core.Locale;
 using Melmedex.Core.ProgressMonitoring;
-using Melmedex.Core.Support;
-using Melmedex.Core.Utilities;
 using Melmedex.Core.Units;
 
 using System.Linq;
 using Melmedex.Addins.Infrastructure.StaticHelpers;
-using Melmedex.Core.Applets;
 using Melmedex.JobManager;
 using Melmedex.ParameterManager;
 using Melmedex.ParameterManager.Data;
 using Melmedex.ParameterManager.Queries;
 using Melmedex.Utilities.Collections;
-using Melmedex.Utilities.Validation;
-using Melmedex.JobManager.Utilities;
 
 namespace Melmedex.MELMEDEX.Commands
 {

@@ -6,13 +6,12 @@ namespace Melmedex.Core.Commands
     /// <summary>What a command may do beyond a query: take write locks.</summary>
     public partial interface IProtectedContext : IQueryContext, IWriteLockContainer
     {
-        /// <summary>Calls the named method of the data object, its parameters filled from the arguments by name.</summary>
-        void InvokeMethodAndWait(DataReference reference, string method, ArgumentDictionary arguments);
-
-        /// <summary>The context this one was made from; null for a root context.</summary>
+        /// <summary>Calls the named method of the data object, its parameters filled from the arguments by name, and gives its result.</summary>
+        object InvokeMethodAndWait(DataReference reference, string method, ArgumentDictionary arguments);
+        /// <summary>The context this one was made from: the session's root context, which is its own parent.</summary>
         IProtectedContext ParentContext { get; }
 
         /// <summary>Records the command in the session's journal as run, without running it (what it does has already happened).</summary>
-        void PretendToInvoke(ICommandBase command);
+        CommandAsyncResult PretendToInvoke(ICommandBase command);
     }
 }

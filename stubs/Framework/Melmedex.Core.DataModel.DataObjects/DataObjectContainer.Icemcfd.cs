@@ -18,7 +18,6 @@ namespace Melmedex.Core.DataModel.DataObjects
             if (!GetAllDataObjects().Contains(data)) Add(data);
         }
 
-        public void DeleteDataObject(DataObject data) { Remove(data); }
 
         /// <summary>An input of the container changed.</summary>
         public void SignalModified() { SignalModified(SpecUsage.Input); }

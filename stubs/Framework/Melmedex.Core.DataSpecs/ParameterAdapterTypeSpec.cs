@@ -16,15 +16,21 @@ namespace Melmedex.Core.DataSpecs
         public ParameterAdapterTypeSpec(Type valueType, DataObjectContainer container) : base(typeof(DynamicDataObject), "ParameterAdapter")
         {
             Container = container;
-            members["Value"] = new DataSpec(valueType);
+            ValueType = valueType;
+            ValueSpecProperties = new Dictionary<string, object>();
+            members["Value"] = new DataSpec("Value");
         }
+
+        public Type ValueType { get; private set; }
+
+        /// <summary>Properties of the value's spec, such as its quantity name.</summary>
+        public Dictionary<string, object> ValueSpecProperties { get; private set; }
 
         public DataObjectContainer Container { get; private set; }
 
         public void DefineAdapterProperty(string name, DataSpec spec) { members[name] = spec; }
 
-        /// <summary>Sets a property of the value's spec, such as its quantity name.</summary>
-        public void SetValueSpecProperty(string name, object value) { members["Value"].Properties[name] = value; }
+        public void SetValueSpecProperty(string name, object value) { ValueSpecProperties[name] = value; }
 
         public override DataSpec GetMember(string name)
         {

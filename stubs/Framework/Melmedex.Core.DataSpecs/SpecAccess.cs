@@ -5,7 +5,7 @@ namespace Melmedex.Core.DataSpecs
     {
         ReadWrite,
         Read,
-        Write,
-        ReadOnly
+        ReadOnly,
+        Write
     }
 }

@@ -6,6 +6,9 @@ namespace Melmedex.Core.DataSpecs
         Input,
         Output,
         OutputSpec,
-        Internal
+        Internal,
+        Local,
+        Advanced,
+        ConsumedOrProduced
     }
 }

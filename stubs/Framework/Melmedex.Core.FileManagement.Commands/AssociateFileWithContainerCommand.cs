@@ -6,24 +6,25 @@ using Melmedex.Core.FileManagement.DataObjects;
 
 namespace Melmedex.Core.FileManagement.Commands
 {
+    /// <summary>Keeps the file with the container, so that it stays while the container uses it.</summary>
     [Command("AssociateFileWithContainer", Namespace = "Files")]
     public partial class AssociateFileWithContainerCommand : ICommand
     {
         [Parameter]
-        public DataReference FileReference;
+        public DataReference File;
 
         [Parameter]
         public DataContainerReference Container;
 
         public void Execute(IFullContext context)
         {
-            var containers = ((FileReference)context.Project.GetDataObject(FileReference)).Containers;
-            if (!containers.Contains(Container)) containers.Add(Container);
+            FileReference file = (FileReference)context.Project.GetDataObject(File);
+            if (!file.Containers.Contains(Container)) file.Containers.Add(Container);
         }
 
-        public static void InvokeAndWait(IProtectedContext context, DataReference FileReference, DataContainerReference Container)
+        public static void InvokeAndWait(IProtectedContext context, DataReference file, DataContainerReference container)
         {
-            context.InvokeAsync(new AssociateFileWithContainerCommand { FileReference = FileReference, Container = Container }).Wait();
+            context.InvokeAsync(new AssociateFileWithContainerCommand { File = file, Container = container }).Wait();
         }
     }
 }

@@ -6,24 +6,25 @@ using Melmedex.Core.FileManagement.DataObjects;
 
 namespace Melmedex.Core.FileManagement.Commands
 {
+    /// <summary>Lets the container give up the file it kept.</summary>
     [Command("DisassociateFileWithContainer", Namespace = "Files")]
     public partial class DisassociateFileWithContainerCommand : ICommand
     {
         [Parameter]
-        public DataReference FileReference;
+        public DataReference File;
 
         [Parameter]
         public DataContainerReference Container;
 
         public void Execute(IFullContext context)
         {
-            var containers = ((FileReference)context.Project.GetDataObject(FileReference)).Containers;
-            containers.Remove(Container);
+            FileReference file = (FileReference)context.Project.GetDataObject(File);
+            file.Containers.Remove(Container);
         }
 
-        public static void InvokeAndWait(IProtectedContext context, DataReference FileReference, DataContainerReference Container)
+        public static void InvokeAndWait(IProtectedContext context, DataReference file, DataContainerReference container)
         {
-            context.InvokeAsync(new DisassociateFileWithContainerCommand { FileReference = FileReference, Container = Container }).Wait();
+            context.InvokeAsync(new DisassociateFileWithContainerCommand { File = file, Container = container }).Wait();
         }
     }
 }

@@ -4,13 +4,14 @@ using System.Globalization;
 namespace Melmedex.Core.Units
 {
     /// <summary>A value with its unit.</summary>
-    [System.Serializable]
     public partial class Quantity
     {
+        public Quantity(double value) : this(value, (string)null) { }
+
         public Quantity(double value, string unit)
         {
             Value = value;
-            Unit = unit ?? "";
+            Unit = unit;
         }
 
         public double Value { get; private set; }
@@ -18,7 +19,7 @@ namespace Melmedex.Core.Units
 
         public override string ToString()
         {
-            return Unit.Length == 0 ? Value.ToString(CultureInfo.InvariantCulture) : Value.ToString(CultureInfo.InvariantCulture) + " [" + Unit + "]";
+            return Value.ToString(CultureInfo.InvariantCulture) + (string.IsNullOrEmpty(Unit) ? string.Empty : " [" + Unit + "]");
         }
     }
 }

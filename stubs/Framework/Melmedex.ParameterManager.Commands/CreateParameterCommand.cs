@@ -5,42 +5,32 @@ using Melmedex.ParameterManager.Data;
 
 namespace Melmedex.ParameterManager.Commands
 {
-    /// <summary>Exposes a property of an entity as an input or output parameter.</summary>
-    [Command("CreateParameter", Namespace = "Parameters")]
-    public partial class CreateParameterCommand : ICommand
+    /// <summary>Exposes a property of an entity as a parameter; an input starts with the property's value.</summary>
+    public static partial class CreateParameterCommand
     {
-        [Parameter]
-        public DataReference Entity;
-
-        [Parameter]
-        public string PropertyName;
-
-        [Parameter(IsOptional = true)]
-        public bool IsOutput;
-
-        [Parameter(IsOptional = true)]
-        public bool IsReadOnly;
-
-        [Parameter(IsOptional = true)]
-        public string Expression;
-
-        [Parameter(IsOptional = true)]
-        public string DisplayText;
-
-        [Parameter(IsOptional = true, IsReturnValue = true)]
-        public Output<DataReference> CreatedParameter;
-
-        public void Execute(IFullContext context)
+        public static DataReference InvokeAndWait(IProtectedContext context, DataReference entity, string propertyName, string expression, bool isOutput, string quantityName, string displayText)
         {
-            ParameterEntity parameter = new ParameterEntity(DisplayText ?? PropertyName, Entity, PropertyName, IsOutput, ParameterEntity.Parameters(context.Project));
-            Output.SetIfNotNull(CreatedParameter, parameter.GetDataReference());
+            var parameter = new ParameterEntity(displayText, entity, propertyName, isOutput, ParameterEntity.Parameters(context.Project));
+            if (!isOutput) parameter.Value = context.Project.GetProperty(entity, propertyName);
+            return parameter.GetDataReference();
         }
+    }
 
-        public static DataReference InvokeAndWait(IProtectedContext context, DataReference Entity, string PropertyName, bool IsOutput, bool IsReadOnly, string Expression, string DisplayText)
+    /// <summary>Unbinds a parameter from the entity property it exposes.</summary>
+    public static partial class DisassociateParameterCommand
+    {
+        public static void InvokeAndWait(IProtectedContext context, DataReference parameter, DataReference entity, string propertyName)
         {
-            var command = new CreateParameterCommand { Entity = Entity, PropertyName = PropertyName, IsOutput = IsOutput, IsReadOnly = IsReadOnly, Expression = Expression, DisplayText = DisplayText, CreatedParameter = new Output<DataReference>() };
-            context.InvokeAsync(command).Wait();
-            return command.CreatedParameter.Get();
+            ParameterEntity bound = context.Project.Bind<ParameterEntity>(parameter);
+            if (entity.Equals(bound.Entity) && bound.Property == propertyName) bound.Entity = null;
+        }
+    }
+
+    public static partial class DeleteParameterCommand
+    {
+        public static void InvokeAndWait(IProtectedContext context, DataReference parameter)
+        {
+            ParameterEntity.Parameters(context.Project).Remove(context.Project.Bind<ParameterEntity>(parameter));
         }
     }
 }

@@ -1,36 +1,29 @@
 // Stand-in of the host framework (see README): plain working replacement, written from its callers.
-using System.Collections.ObjectModel;
 using System.Linq;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
+using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.ParameterManager.Data;
 
 namespace Melmedex.ParameterManager.Queries
 {
-    /// <summary>The parameters that stand for one property of an entity.</summary>
-    [Query("GetParametersForEntityProperty", Namespace = "Parameters")]
-    public partial class GetParametersForEntityPropertyQuery : IQuery
+    /// <summary>The parameters that expose an entity property.</summary>
+    public static partial class GetParametersForEntityPropertyQuery
     {
-        [Parameter]
-        public DataReference Entity;
-
-        [Parameter]
-        public string Property;
-
-        [Parameter(IsOptional = true, IsReturnValue = true)]
-        public Output<ReadOnlyCollection<DataReference>> Parameters;
-
-        public void Execute(IQueryContext context)
+        public static DataReferenceSet InvokeAndWait(IQueryContext context, DataReference entity, string propertyName)
         {
-            Output.SetIfNotNull(Parameters, ParameterEntity.Parameters(context.Project).GetDataObjectsByType<ParameterEntity>()
-                .Where(p => Equals(p.Entity, Entity) && p.Property == Property).Select(p => p.GetDataReference()).ToList().AsReadOnly());
+            return new DataReferenceSet(ParameterEntity.Parameters(context.Project).GetDataObjectsByType<ParameterEntity>()
+                .Where(p => entity.Equals(p.Entity) && p.Property == propertyName)
+                .Select(p => p.GetDataReference()));
         }
+    }
 
-        public static ReadOnlyCollection<DataReference> InvokeAndWait(IQueryContext context, DataReference Entity, string Property)
+    /// <summary>The parameters defined on entities of a container.</summary>
+    public static partial class GetAllParametersForContainerQuery
+    {
+        public static DataReferenceSet InvokeAndWait(IQueryContext context, DataContainerReference container)
         {
-            var query = new GetParametersForEntityPropertyQuery { Entity = Entity, Property = Property, Parameters = new Output<ReadOnlyCollection<DataReference>>() };
-            context.InvokeAsync(query).Wait();
-            return query.Parameters.Get();
+            return GetParametersForContainerQuery.InvokeAndWait(context, container);
         }
     }
 }

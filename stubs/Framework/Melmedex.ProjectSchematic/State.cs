@@ -27,6 +27,8 @@ namespace Melmedex.ProjectSchematic
         Refreshed,
         Updated,
         eMissing,
+        UpToDateWithErrors,
+        SolvedWithErrors,
         WaitingForInput,
         Limited,
         LimitedWhileUpdating,
