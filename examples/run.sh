@@ -14,4 +14,5 @@ export AWP_ROOT="${AWP_ROOT:-$PWD/stubs/Host/bin/Debug}"
 export FLUENT_WB_ROOT="${FLUENT_WB_ROOT:-$PWD/stubs/Host/bin/Debug}"
 # The MELMEDEX solver program is found under AWP_ROOT<version>: point it at its stand-in.
 export AWP_ROOT181="${AWP_ROOT181:-$PWD/stubs/MelmedexSolver/bin/Debug}"
+export ICEM_ACN="${ICEM_ACN:-$PWD/stubs/Host/bin/Debug}"
 exec mono stubs/Host/bin/Debug/Host.exe "$@"

@@ -33,7 +33,7 @@ namespace Melmedex.ICEMCFD
             // Both checks are needed: a stored connection can remain after its process has exited.
             if (Addin.ConnectionList.TryGetValue(port, out mesh) && ic.ProcessIsRunning(pid, port))
             {
-                Melmedex.UI.Toolkit.Application.ActivateWindow(System.Diagnostics.Process.GetProcessById(pid));
+                Melmedex.UI.Application.ActivateWindow(System.Diagnostics.Process.GetProcessById(pid));
 
                 return;
             }

@@ -4,6 +4,7 @@ using System.Diagnostics;
 using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Net.NetworkInformation;
 using System.Text;
 using Melmedex.Addins.Infrastructure.Exceptions;
 using Melmedex.Core.Commands;
@@ -25,6 +26,9 @@ namespace Melmedex.ICEMCFD
     /// </summary>
     public class IC
     {
+        /// <summary>The port each interactive mesher was started on, by process id.</summary>
+        private static readonly Dictionary<int, int> Listening = new Dictionary<int, int>();
+
         /// <summary>The mesher program: icemcfd.exe in the installation ICEM_ACN names.</summary>
         public string Program
         {
@@ -48,6 +52,7 @@ namespace Melmedex.ICEMCFD
             if (guids != null && guids.Count > 0) arguments.AppendFormat(" -solvers \"{0}\"", ListToString(Solver(guids)));
             Process process = Start(arguments.ToString(), false);
             if (port == 0) process.WaitForExit();
+            else lock (Listening) Listening[process.Id] = port;
             return process;
         }
 
@@ -95,14 +100,19 @@ namespace Melmedex.ICEMCFD
             SendCommand(context, container, "ic_wb2_set_refresh_status " + changed, false);
         }
 
+        /// <summary>True while the mesher of the connection on the port runs and still holds the connection it was started for.</summary>
         public bool ProcessIsRunning(int pid, int port)
         {
+            int listening;
             if (pid <= 0 || port <= 0) return false;
             lock (Addin.ConnectionList)
                 if (!Addin.ConnectionList.ContainsKey(port)) return false;
+            lock (Listening)
+                if (!Listening.TryGetValue(pid, out listening)) return false;
             try
             {
-                return !Process.GetProcessById(pid).HasExited;
+                return !Process.GetProcessById(pid).HasExited && IPGlobalProperties.GetIPGlobalProperties().GetActiveTcpConnections()
+                    .Any(c => c.RemoteEndPoint.Port == listening && c.State == TcpState.Established);
             }
             catch (ArgumentException)
             {

@@ -91,6 +91,7 @@ namespace Melmedex.Core.Commands
                 parameters[attribute.Name ?? m.Name] = m;
                 if (!string.IsNullOrEmpty(attribute.DeprecatedAlias)) parameters[attribute.DeprecatedAlias] = m;
             }
+            FillDefaults(command, parameters.Values);
             foreach (KeyValuePair<string, object> argument in arguments ?? new ArgumentDictionary())
             {
                 MemberInfo member;
