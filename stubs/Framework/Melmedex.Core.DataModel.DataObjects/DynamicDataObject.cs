@@ -1,6 +1,7 @@
 // Stand-in of the host framework (see README): plain working replacement, written from its callers.
 using System.Collections.Generic;
 using Melmedex.Core.DataSpecs;
+using Melmedex.Core.Units;
 
 namespace Melmedex.Core.DataModel.DataObjects
 {
@@ -24,9 +25,11 @@ namespace Melmedex.Core.DataModel.DataObjects
             return values.TryGetValue(property, out value) ? value : null;
         }
 
+        /// <summary>Sets the member; a number set as the value of a quantity becomes a quantity without unit.</summary>
         internal void SetValue(string property, object value)
         {
             spec.GetMember(property);
+            if (property == "Value" && spec.ValueType == typeof(Quantity) && value is double) value = new Quantity((double)value, string.Empty);
             values[property] = value;
         }
     }
