@@ -207,6 +207,31 @@ namespace Melmedex.Tests.P049
         }
 
         [Fact]
+        public void DuplicatingTheCellCopiesItsProjectUnderTheNewSystemsName()
+        {
+            DataContainerReference mesh = Import();
+            Run("ICEMCFD.Update Container=$mesh", "ICEMCFD.CreateParameter Container=$mesh Name=mesh_size Value=2");
+            var duplicate = new DuplicateMeshCommand
+            {
+                Container = mesh, Name = "Copy", UpstreamContainerMap = new Dictionary<DataContainerReference, DataContainerReference>(),
+                AllSystemProperties = new SystemPropertyDictionary { { "UniqueSystemDirectoryName", new List<string> { "SYS-1" } } },
+                CreatedContainer = new Output<DataContainerReference>()
+            };
+            Context.InvokeAsync(duplicate).Wait();
+
+            DataContainerReference copy = duplicate.CreatedContainer.Get();
+            Assert.Equal(Constants.ContainerType, Project.GetContainerType(copy));
+            Assert.Equal("SYS-1", new IC().ProjectName(Context, copy));
+            // The files go to the new system's directory, renamed after it, and are registered with the copy.
+            string directory = Project.FileManager.GetActiveAddinDirectoryPath("SYS-1", "ICEMCFD");
+            Assert.Equal(new[] { "SYS-1.par", "SYS-1.prj", "SYS-1.tin", "SYS-1.uns" }, Directory.GetFiles(directory).Select(Path.GetFileName).OrderBy(n => n));
+            // The copy holds the same data objects, its parameter adapters with their values, and has parameters of its own.
+            Assert.Equal(Project.GetAllDataReferences(mesh).Select(r => r.Name), Project.GetAllDataReferences(copy).Select(r => r.Name));
+            Assert.Equal("{elements} {34} {mesh_size} {2}", RetrieveParameterCommand.InvokeAndWait(Context, copy, "", ParameterCommandMode.ReadAll));
+            Assert.Equal(2, ParameterEntity.Parameters(Project).GetDataObjectsByType<ParameterEntity>().Count(p => p.Entity != null && p.Entity.Container.Equals(copy)));
+        }
+
+        [Fact]
         public void TheCellsStateFollowsItsProjectFileAndDownstreamMeshes()
         {
             DataContainerReference mesh = Import();

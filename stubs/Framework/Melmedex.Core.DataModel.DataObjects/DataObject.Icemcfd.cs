@@ -19,15 +19,6 @@ namespace Melmedex.Core.DataModel.DataObjects
 
         public virtual TypeSpec TypeSpec { get { return new TypeSpec(GetType(), EntityType); } }
 
-        /// <summary>A copy of this object (its members as they are) in another container.</summary>
-        internal DataObject ReplicateInto(DataObjectContainer target)
-        {
-            DataObject copy = (DataObject)MemberwiseClone();
-            copy.Container = target;
-            copy.Name = target.Add(copy);
-            return copy;
-        }
-
         /// <summary>Sets a property the way the data model does.</summary>
         public void SetProperty(string property, object value)
         {

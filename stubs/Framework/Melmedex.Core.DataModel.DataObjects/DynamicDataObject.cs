@@ -16,6 +16,14 @@ namespace Melmedex.Core.DataModel.DataObjects
             this.spec = spec;
         }
 
+        /// <summary>A copy of this object, with its values, in another container.</summary>
+        internal DynamicDataObject CopyInto(DataObjectContainer target)
+        {
+            var copy = new DynamicDataObject(new ParameterAdapterTypeSpec(spec, target), BaseName);
+            foreach (KeyValuePair<string, object> value in values) copy.values[value.Key] = value.Value;
+            return copy;
+        }
+
         public override TypeSpec TypeSpec { get { return spec; } }
 
         internal object GetValue(string property)

@@ -34,7 +34,7 @@ namespace Melmedex.Core.DataModel.DataObjects
             using (context.ContainerWriteLock(target.ContainerReference))
             {
                 target.DeleteDataObjects(target.GetAllDataObjects());
-                var copies = source.GetAllDataObjects().Select(o => new KeyValuePair<DataObject, DataObject>(o,
+                var copies = source.GetAllDataObjects().Select(o => new KeyValuePair<DataObject, DataObject>(o, o is DynamicDataObject ? ((DynamicDataObject)o).CopyInto(target) :
                     (DataObject)Activator.CreateInstance(o.GetType(), BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance, null, new object[] { o.BaseName, target }, null))).ToList();
                 foreach (var copy in copies)
                 {

@@ -21,6 +21,13 @@ namespace Melmedex.Core.DataSpecs
             members["Value"] = new DataSpec("Value");
         }
 
+        /// <summary>The same type for dynamic objects of another container.</summary>
+        public ParameterAdapterTypeSpec(ParameterAdapterTypeSpec other, DataObjectContainer container) : this(other.ValueType, container)
+        {
+            foreach (KeyValuePair<string, DataSpec> member in other.members) members[member.Key] = member.Value;
+            foreach (KeyValuePair<string, object> property in other.ValueSpecProperties) ValueSpecProperties[property.Key] = property.Value;
+        }
+
         public Type ValueType { get; private set; }
 
         /// <summary>Properties of the value's spec, such as its quantity name.</summary>

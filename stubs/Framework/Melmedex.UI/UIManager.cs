@@ -43,7 +43,9 @@ namespace Melmedex.UI
         /// <summary>The operation registered under the name of its menu item or of its class.</summary>
         public Type FindOperation(string name)
         {
-            Type found = Operations.FirstOrDefault(t => t.Name == name || t.GetCustomAttributes(typeof(GuiOperationAttribute), false).Cast<GuiOperationAttribute>().Any(a => a.Name == name));
+            List<Type> named = Operations.Where(t => t.Name == name || t.GetCustomAttributes(typeof(GuiOperationAttribute), false).Cast<GuiOperationAttribute>().Any(a => a.Name == name)).ToList();
+            // Add-ins may name menu items alike: the one shown for the current selection is meant.
+            Type found = named.Count > 1 ? named.FirstOrDefault(CanInvoke) ?? named[0] : named.FirstOrDefault();
             if (found == null) throw new KeyNotFoundException("No GUI operation is registered as '" + name + "'.");
             return found;
         }
