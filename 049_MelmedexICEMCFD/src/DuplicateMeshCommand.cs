@@ -132,7 +132,7 @@ namespace Melmedex.ICEMCFD
                         }
 
                         // Clean directory
-                        flag = Math.Min(flag, IcObj.CleanUp(src_path, old_uniq_project_name));
+                        flag = System.Math.Min(flag, IcObj.CleanUp(src_path, old_uniq_project_name));
                     }
                 }
             }

@@ -18,7 +18,7 @@ namespace Melmedex.Tests.P003
         public MapdlSession()
         {
             string testDirectory = Path.GetDirectoryName(new Uri(typeof(MapdlSession).Assembly.CodeBase).LocalPath);
-            Environment.SetEnvironmentVariable("AWP_ROOT181", Path.GetFullPath(Path.Combine(testDirectory, "../../../stubs/MelmedexSolver/bin/Debug")));
+            Environment.SetEnvironmentVariable("AWP_ROOT182", Path.GetFullPath(Path.Combine(testDirectory, "../../../stubs/MelmedexSolver/bin/Debug")));
             Directory = Path.Combine(Path.GetTempPath(), "mapdl-test-" + Guid.NewGuid().ToString("N"));
             System.IO.Directory.CreateDirectory(Directory);
             Environment.SetEnvironmentVariable("MELMEDEX_PROJECT_DIR", Path.Combine(Directory, "project"));

@@ -1,18 +1,17 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Melmedex.Core.Units;
 using Melmedex.Core.Messaging;
 using Melmedex.Core.Events;
 
 using Melmedex.Addins.Infrastructure.Remoting;
+using RemotingEvent = Melmedex.Addins.Infrastructure.Remoting.FrameworkEventHandler;
 using Melmedex.Addins.Infrastructure.StaticHelpers;
 
 using Melmedex.Core.Commands;
 
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.ProjectSystem;
-using Melmedex.Core.DataModel.Types;
 using Melmedex.Core.FileManagement;
 
 using Melmedex.ProjectSchematic;
@@ -24,6 +23,7 @@ using Melmedex.ParameterManager.Commands;
 using Melmedex.AQWA.Commands;
 using Melmedex.AQWA.Commands.Parameters;
 using Melmedex.AQWA.Commands.HelperClasses;
+using Melmedex.Core.Units;
 
 namespace Melmedex.AQWA.Commands
 {
@@ -164,7 +164,7 @@ namespace Melmedex.AQWA.Commands
                 return;
             }
 
-            var fevh = new FrameworkEventHandler(() =>
+            var fevh = new RemotingEvent(() =>
             {
                 CreateParameterArgs CR = args as CreateParameterArgs;
 
@@ -191,7 +191,7 @@ namespace Melmedex.AQWA.Commands
 
             // Output changes are always queued asynchronously, unlike create, remove and CAD
             // changes, which let IsCallOccurring choose.
-            RemotingEventHelper.FrameworkAsynchronousEvent(new FrameworkEventHandler(() =>
+            RemotingEventHelper.FrameworkAsynchronousEvent(new RemotingEvent(() =>
             {
                 CreateParameterArgs Cp = args as CreateParameterArgs;
                 // A null Unit becomes an empty string, so SetOutputParameter never receives null
@@ -226,10 +226,10 @@ namespace Melmedex.AQWA.Commands
                 return;
             }
 
-            var fevh = new FrameworkEventHandler(() =>
+            var fevh = new RemotingEvent(() =>
             {
                 CreateParameterArgs Cp = args as CreateParameterArgs;
-                RemoveParameter.InvokeAndWait(_commandContext, Cp.id, foundModelRef, null);
+                RemoveParameterInvoker.InvokeAndWait(_commandContext, Cp.id, foundModelRef, null);
             });
 
             // We decide whether events for parameter definitions have to be fired syncroneously or asyncroneously in caller
@@ -249,10 +249,10 @@ namespace Melmedex.AQWA.Commands
                 return;
             }
 
-            var fevh = new FrameworkEventHandler(() =>
+            var fevh = new RemotingEvent(() =>
             {
                 CreateParameterArgs CR = args as CreateParameterArgs;
-                Melmedex.AQWA.Commands.Parameters.SetCADParameter.InvokeAndWait(_commandContext, CR.id, CR.Value, foundModelRef);
+                Melmedex.AQWA.Commands.Parameters.SetCADParameterInvoker.InvokeAndWait(_commandContext, CR.id, CR.Value, foundModelRef);
             });
 
             // We decide whether events for parameter definitions have to be fired syncroneously or asyncroneously in caller
@@ -268,7 +268,7 @@ namespace Melmedex.AQWA.Commands
         public void onCloseAqwawb()
         {
 
-            var fevh = new FrameworkEventHandler(() =>
+            var fevh = new RemotingEvent(() =>
             {
                 var dsHelper = new DataSourceHelper(_commandContext);
                 DataReference foundModelRef = null;
@@ -282,7 +282,7 @@ namespace Melmedex.AQWA.Commands
                 }
 
                 // The backup is taken before any file reference is unregistered or replaced.
-                BackupAQWAProject.InvokeAndWait(_commandContext, foundModelRef.Container);
+                BackupAQWAProjectInvoker.InvokeAndWait(_commandContext, foundModelRef.Container);
 
                 String FullFileName = CoreAddin.GetAQWAFilePath(_commandContext, foundModelRef.Container, null);
                 String FullFileNameMesh = CoreAddin.GetAQWAMeshFilePath(_commandContext, foundModelRef.Container, null);
@@ -374,7 +374,7 @@ namespace Melmedex.AQWA.Commands
         public void onProgression(double percentage, string TitleMain, String TitleSub, String foundModelHash)
         {
 
-            var fevh = new FrameworkEventHandler(() =>
+            var fevh = new RemotingEvent(() =>
             {
                 if (_isProgressStarted == true)
                 {
@@ -407,7 +407,7 @@ namespace Melmedex.AQWA.Commands
             foundModelHash = "";
             DataReference foundModelRef = null;
 
-            var fevh = new FrameworkEventHandler(() =>
+            var fevh = new RemotingEvent(() =>
             {
                 AQWACommand.AttachProgression(CoreAddin.Context, foundModelRef, Title);
                 _isProgressStarted = true;
@@ -439,7 +439,7 @@ namespace Melmedex.AQWA.Commands
         public void onMessage(String Message, int mtype)
         {
 
-            var fevh = new FrameworkEventHandler(() =>
+            var fevh = new RemotingEvent(() =>
             {
                 DataReference foundModelRef = null;
                 String cHash = "";
@@ -492,7 +492,7 @@ namespace Melmedex.AQWA.Commands
         /// </summary>
         public void onDuplicate(String hash)
         {
-            var fevh = new FrameworkEventHandler(() =>
+            var fevh = new RemotingEvent(() =>
             {
 
                 string TypeFilter = "Melmedex.AQWA.CoreAddin:AqwaSetup";
@@ -544,7 +544,7 @@ namespace Melmedex.AQWA.Commands
         public void onExportGeometry(String FileName)
         {
 
-            var fevh = new FrameworkEventHandler(() =>
+            var fevh = new RemotingEvent(() =>
             {
 
                 DataReference foundModelRef = null;
@@ -588,7 +588,7 @@ namespace Melmedex.AQWA.Commands
             if (process)
             {
 
-                var fevh = new FrameworkEventHandler(() =>
+                var fevh = new RemotingEvent(() =>
                 {
 
                     DataReference foundModelRef = null;
@@ -634,7 +634,7 @@ namespace Melmedex.AQWA.Commands
                             // solution state is set.
                             if (stateValue == 4) // hard coded - if its a design point save project file
                             {
-                                BackupAQWAProject.InvokeAndWait(_commandContext, foundModelRef.Container);
+                                BackupAQWAProjectInvoker.InvokeAndWait(_commandContext, foundModelRef.Container);
                             }
 
                             TypeFilter = "Melmedex.AQWA.CoreAddin:AqwaSolution";
@@ -675,13 +675,13 @@ namespace Melmedex.AQWA.Commands
         public void onSaveProject(int saveAs)
         {
 
-            var fevh = new FrameworkEventHandler(() =>
+            var fevh = new RemotingEvent(() =>
             {
                 if (saveAs < 0)
                 {
                     _addConMgr.IsAboutToDie = true;
                 }
-                SaveCallBack.InvokeAsync(_commandContext, saveAs);
+                SaveCallBackInvoker.InvokeAsync(_commandContext, saveAs);
             });
 
 
@@ -690,11 +690,11 @@ namespace Melmedex.AQWA.Commands
 
         public void onReleaseAcleRequest()
         {
-            var fevh = new FrameworkEventHandler(() =>
+            var fevh = new RemotingEvent(() =>
             {
                 // The release request carries the connection manager's model hash at the time the
                 // handler runs.
-                AcleReleaseCallBackProject.InvokeAsync(_commandContext, _addConMgr._modelHash);
+                AcleReleaseCallBackProjectInvoker.InvokeAsync(_commandContext, _addConMgr._modelHash);
             });
 
 
@@ -709,7 +709,7 @@ namespace Melmedex.AQWA.Commands
         public void onUserFile(String FileName)
         {
 
-            var fevh = new FrameworkEventHandler(() =>
+            var fevh = new RemotingEvent(() =>
             {
                 DataReference foundModelRef = null;
                 String foundModelHash = "";

@@ -3,17 +3,12 @@ using System.Collections.Generic;
 using System.CodeDom.Compiler;
 using Melmedex.Core.Commands;
 using Melmedex.Core.Locale;
-using Melmedex.Core.Utilities;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Core.DataSpecs;
 using Melmedex.Core.ProgressMonitoring;
-using Melmedex.Core.PluginSupport;
-using Melmedex.ACT.Internal.IPC.Connection.Interface;
-using Melmedex.ACT.Internal.IPC.Connection.Interface.GenericPipeConnection;
 using Melmedex.Addins.Infrastructure.StaticHelpers;
-using Melmedex.AQWA.RemoteItf.Serialization.Catalogs;
-using Melmedex.AQWA.RemoteItf;
+using Melviren.AQWA.RemoteItf;
 
 namespace Melmedex.AQWA.Commands
 {

@@ -8,21 +8,17 @@ using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Core.DataSpecs;
 using Melmedex.Core.FileManagement;
 using Melmedex.Core.FileManagement.Commands;
-using Melmedex.Core.FileManagement.Queries;
 using Melmedex.Core.Locale;
-using Melmedex.Core.Plugins;
-using Melmedex.Core.Units;
 using Melmedex.Addins.Infrastructure.DataTransfer;
 using Melmedex.Addins.Infrastructure.StaticHelpers;
-using Melmedex.Addins.Infrastructure.Utilities;
-using Melmedex.AQWA.AddinDataTransfer;
 using Melmedex.AQWA.Commands.HelperClasses;
-using Melmedex.AQWA.Services;
 using Melmedex.ProjectSchematic;
-using Melmedex.ProjectSchematic.AddinInfrastructure.Utilities;
 using Melmedex.Utilities;
-using Melmedex.AQWA.RemoteItf;
+using Melviren.AQWA.RemoteItf;
 using Melmedex.AQWA.DataModel;
+using Melmedex.Core.FileManagement.Queries;
+using Melmedex.Core.Units;
+using Melmedex.Addins.Infrastructure.Utilities;
 
 namespace Melmedex.AQWA.Commands
 {
@@ -31,7 +27,7 @@ namespace Melmedex.AQWA.Commands
     /// </summary>
     [DataContainerMethodForJournaling("Melmedex.AQWA.CoreAddin:AqwaModel", "Refresh")]
     [Command("RefreshModel", Namespace = "AQWA", Exposure = ExposureLevel.Internal)]
-    public partial class RefreshModelCommand
+    public partial class RefreshModelCommand : ICommand
     {
         /// <summary>
         /// Model container to refresh.
@@ -213,7 +209,7 @@ namespace Melmedex.AQWA.Commands
             DataContainerReference setupContainer = ContainerHelper.GetAQWADataContainerReferenceByContainerType("Melmedex.AQWA.CoreAddin:AqwaSetup", context, AQWASystemReference);
             // The setup editor has to be running before the connection to the engine is made and
             // geometry is attached.
-            SmartEditorStart.InvokeAndWait(context, setupContainer);
+            SmartEditorStartInvoker.InvokeAndWait(context, setupContainer);
             CoreAddin.AddinConnectionManager addinConnectionManager = CoreAddin.StartAndConnectToAQWA(context, Container);
 
             // Analyses are created only on the first attach. On later updates the existing
@@ -383,7 +379,7 @@ namespace Melmedex.AQWA.Commands
             bool isEditorAlreadyRunning = CoreAddin.IsAqwaEditorRunning(context, Container);
             // Editor start and connection must come before any attach call, because every later
             // step goes through the connection manager.
-            SmartEditorStart.InvokeAndWait(context, setupContainer);
+            SmartEditorStartInvoker.InvokeAndWait(context, setupContainer);
             CoreAddin.AddinConnectionManager addinConnectionManager = CoreAddin.StartAndConnectToAQWA(context, Container);
 
             // Same rule as for generated meshes: the initial analysis setup runs only when nothing
@@ -416,7 +412,7 @@ namespace Melmedex.AQWA.Commands
 
             var modelCorrdinateX = 1;
             var modelCoordinateString = DataModelHelper.GetProperty<string>(context, modelCellDataEntity, "coordinate");
-            SetModelCoordinate.InvokeAndWait(context, modelCellDataEntity.Container, modelCorrdinateX, modelCoordinateString);
+            SetModelCoordinateInvoker.InvokeAndWait(context, modelCellDataEntity.Container, modelCorrdinateX, modelCoordinateString);
 
             // Create the analysis for every setup cell downstream of the model cell
             var downstreamSetupContainers = ContainerHelper.GetDownstreamReferencingAQWAContainers(context, modelCellDataEntity.Container,

@@ -1,16 +1,12 @@
 using System;
 using System.Collections.Generic;
 using Melmedex.Core.Commands;
-using Melmedex.Core.Commands.Queries;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.ProjectSystem;
-using Melmedex.Core.DataModel.ProjectSystem.Queries;
 using Melmedex.Core.ProgressMonitoring;
 using Melmedex.Core.DataSpecs;
-using Melmedex.Core.Utilities;
 using Melmedex.ProjectSchematic;
 using Melmedex.ProjectSchematic.Queries;
-using Melmedex.AQWA.RemoteAPI;
 using Melmedex.AQWA.Commands.HelperClasses;
 using Melmedex.UI.Toolkit;
 using RemotingEvent = Melmedex.Addins.Infrastructure.Remoting.FrameworkEventHandler;
@@ -24,7 +20,7 @@ namespace Melmedex.AQWA.Commands
 {
     [Command("SmartEditorStart", Exposure = ExposureLevel.Public, Namespace = "AQWA")]
     [DataContainerMethodForJournaling("Melmedex.AQWA.CoreAddin:AqwaSetup", "SmartEditorStart")]
-    public partial class SmartEditorStart
+    public partial class SmartEditorStart : ICommand
     {
         [Parameter]
         public DataContainerReference Container = null;
@@ -138,12 +134,12 @@ namespace Melmedex.AQWA.Commands
                 }));
                 // Invoked after StartAndConnectToAQWA, so SetSaveDirectory normally finds a
                 // connected client and sends the directory, project name and model name.
-                SetSaveDirectory.InvokeAndWait(context, drModel.Container);
+                SetSaveDirectoryInvoker.InvokeAndWait(context, drModel.Container);
                 {
                     System.Diagnostics.Process process = addinConMgr._AQWAConnection.ClientProcess;
                     // Brings the editor's process window forward as the last step, after the file
                     // is opened and the save settings are sent.
-                    Application.ActivateWindow(process);
+                    Melmedex.UI.Application.ActivateWindow(process);
                 }
             }
             return;

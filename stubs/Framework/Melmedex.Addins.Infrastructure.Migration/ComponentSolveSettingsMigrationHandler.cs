@@ -1,4 +1,5 @@
 // Stand-in of the host framework (see README): plain working replacement, written from its callers.
+using Melmedex.Addins.Infrastructure.Interfaces;
 using System.Linq;
 using Melmedex.Addins.Infrastructure.Solving.Data;
 using Melmedex.Core.Addins;

@@ -17,7 +17,17 @@ namespace Melmedex.Core.DataModel.DataObjects
         /// <summary>Raised when properties of this object are set through the data model.</summary>
         public event PropertiesModifiedHandler PropertiesModified;
 
-        public virtual TypeSpec TypeSpec { get { return new TypeSpec(GetType(), EntityType); } }
+        /// <summary>The object's type; a dynamic object's members are those of its spec.</summary>
+        public TypeSpec TypeSpec
+        {
+            get
+            {
+                var spec = new TypeSpec(GetType(), EntityType);
+                var dynamic = this as DynamicDataObject;
+                if (dynamic != null) spec.DynamicMembers = dynamic.Spec.Members;
+                return spec;
+            }
+        }
 
         /// <summary>Sets a property the way the data model does.</summary>
         public void SetProperty(string property, object value)

@@ -5,40 +5,40 @@ using Melmedex.Core.Units;
 
 namespace Melmedex.Core.DataModel.DataObjects
 {
-    /// <summary>A data object whose members its type spec defines; the project reads and writes them by name.</summary>
+    /// <summary>A data object whose properties come from a spec made at run time; each starts at its default.</summary>
     public partial class DynamicDataObject : DataObject
     {
-        private readonly ParameterAdapterTypeSpec spec;
-        private readonly Dictionary<string, object> values = new Dictionary<string, object>();
+        private readonly Dictionary<string, object> _values = new Dictionary<string, object>();
 
-        public DynamicDataObject(ParameterAdapterTypeSpec spec, string name) : base(name, spec.Container, spec.AbstractTypeString)
+        protected DynamicDataObject(DataEntitySpec spec, string name, DataObjectContainer container) : base(name, container)
         {
-            this.spec = spec;
+            Spec = spec;
+            foreach (KeyValuePair<string, DataSpec> member in spec.Members)
+                _values[member.Key] = member.Value.Default;
         }
 
-        /// <summary>A copy of this object, with its values, in another container.</summary>
-        internal DynamicDataObject CopyInto(DataObjectContainer target)
+        public DataEntitySpec Spec { get; private set; }
+
+        public DataEntitySpec TypeSpec
         {
-            var copy = new DynamicDataObject(new ParameterAdapterTypeSpec(spec, target), BaseName);
-            foreach (KeyValuePair<string, object> value in values) copy.values[value.Key] = value.Value;
-            return copy;
+            get { return Spec; }
         }
 
-        public override TypeSpec TypeSpec { get { return spec; } }
-
-        internal object GetValue(string property)
+        public bool HasDynamicProperty(string name)
         {
-            spec.GetMember(property);
-            object value;
-            return values.TryGetValue(property, out value) ? value : null;
+            return Spec.Members.ContainsKey(name);
         }
 
-        /// <summary>Sets the member; a number set as the value of a quantity becomes a quantity without unit.</summary>
-        internal void SetValue(string property, object value)
+        public object GetDynamicProperty(string name)
         {
-            spec.GetMember(property);
-            if (property == "Value" && spec.ValueType == typeof(Quantity) && value is double) value = new Quantity((double)value, string.Empty);
-            values[property] = value;
+            return _values[name];
+        }
+
+        public void SetDynamicProperty(string name, object value)
+        {
+            // A number set as a quantity's value becomes a quantity without unit.
+            if (value is double && Spec.Members[name].ValueType == typeof(Quantity)) value = new Quantity((double)value, string.Empty);
+            _values[name] = value;
         }
     }
 }

@@ -15,26 +15,27 @@ namespace Melmedex.Core.DataModel.DataObjects
     /// the same types, names and [Spec] values. References into the source container are pointed at
     /// the copies; references to containers in the map are pointed at the mapped containers.
     /// </summary>
-    public partial class StandardDataObjectReplicator
+    public partial class StandardDataObjectReplicator : DataObjectReplicator
     {
         private readonly DataObjectContainer source;
         private readonly DataObjectContainer target;
         private readonly Project project;
 
         public StandardDataObjectReplicator(DataObjectContainer source, DataObjectContainer target, Project project)
+            : base(source, target, project)
         {
             this.source = source;
             this.target = target;
             this.project = project;
         }
 
-        public void LockAndReplicateAll(IFullContext context, IDictionary<DataContainerReference, DataContainerReference> containerMap)
+        public override void LockAndReplicateAll(IFullContext context, IDictionary<DataContainerReference, DataContainerReference> containerMap)
         {
             using (context.ContainerReadLock(source.ContainerReference))
             using (context.ContainerWriteLock(target.ContainerReference))
             {
                 target.DeleteDataObjects(target.GetAllDataObjects());
-                var copies = source.GetAllDataObjects().Select(o => new KeyValuePair<DataObject, DataObject>(o, o is DynamicDataObject ? ((DynamicDataObject)o).CopyInto(target) :
+                var copies = source.GetAllDataObjects().Select(o => new KeyValuePair<DataObject, DataObject>(o, o.GetType() == typeof(DynamicDataObject) ? ((DynamicDataObject)o).CopyInto(target) :
                     (DataObject)Activator.CreateInstance(o.GetType(), BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance, null, new object[] { o.BaseName, target }, null))).ToList();
                 foreach (var copy in copies)
                 {

@@ -3,6 +3,6 @@ namespace Melmedex.Core.DataSpecs
 {
     public partial class StringSpec : DataSpec
     {
-        public StringSpec() : base("String") { }
+        public StringSpec() : base(typeof(string)) { }
     }
 }

@@ -7,13 +7,18 @@ namespace Melmedex.Core.DataSpecs
 {
     public partial class TypeSpec
     {
-        /// <summary>The spec of one member: its name and usage.</summary>
-        public virtual DataSpec GetMember(string name)
+        /// <summary>The members of a dynamic object's spec, by name.</summary>
+        public Dictionary<string, DataSpec> DynamicMembers { get; set; }
+
+        /// <summary>The spec of one member: its value type and usage.</summary>
+        public DataSpec GetMember(string name)
         {
+            DataSpec dynamic;
+            if (DynamicMembers != null && DynamicMembers.TryGetValue(name, out dynamic)) return dynamic;
             MemberInfo member = GetSpecMembers(SystemType).FirstOrDefault(m => m.Name == name);
             if (member == null) throw new KeyNotFoundException(AbstractTypeString + " has no member " + name + ".");
             SpecAttribute spec = (SpecAttribute)System.Attribute.GetCustomAttribute(member, typeof(SpecAttribute));
-            return new DataSpec(name) { Usage = spec.Usage };
+            return new DataSpec(member is FieldInfo ? ((FieldInfo)member).FieldType : ((PropertyInfo)member).PropertyType) { Usage = spec.Usage };
         }
     }
 }

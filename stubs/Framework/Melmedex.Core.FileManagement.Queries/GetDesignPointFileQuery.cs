@@ -2,13 +2,12 @@
 using System.IO;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
-using Melmedex.Core.FileManagement.DataObjects;
 
 namespace Melmedex.Core.FileManagement.Queries
 {
     /// <summary>
-    /// A file's counterpart in a design point's directory: the same path below that directory instead of the
-    /// working design point's; the file itself for the working design point (no directory named).
+    /// A file's counterpart in a design point's directory: the same path below that directory instead of the base
+    /// design point's; the file itself for the base design point or no design point.
     /// </summary>
     [Query("GetDesignPointFile", Namespace = "Files")]
     public partial class GetDesignPointFileQuery : IQuery
@@ -25,14 +24,14 @@ namespace Melmedex.Core.FileManagement.Queries
         public void Execute(IQueryContext context)
         {
             FileManager files = context.Project.FileManager;
-            if (FileReference == null || DesignPointDirectoryName == null || DesignPointDirectoryName == files.DesignPointWorkDirectoryName)
+            if (FileReference == null || DesignPointDirectoryName == null || DesignPointDirectoryName == files.BaseDesignPointDirectoryName)
             {
                 Output.SetIfNotNull(DesignPointFile, FileReference);
                 return;
             }
-            string location = ((FileReference)context.Project.GetDataObject(FileReference)).Location;
-            string work = Path.Combine(files.RootDirectory, files.DesignPointWorkDirectoryName) + Path.DirectorySeparatorChar;
-            string relative = location.StartsWith(work) ? location.Substring(work.Length) : Path.GetFileName(location);
+            string location = (string)context.Project.GetProperty(FileReference, "Location");
+            string baseDirectory = Path.Combine(files.RootDirectory, files.BaseDesignPointDirectoryName) + Path.DirectorySeparatorChar;
+            string relative = location.StartsWith(baseDirectory) ? location.Substring(baseDirectory.Length) : Path.GetFileName(location);
             Output.SetIfNotNull(DesignPointFile, files.RegisterFile(Path.Combine(files.RootDirectory, DesignPointDirectoryName, relative), null));
         }
 
@@ -41,6 +40,11 @@ namespace Melmedex.Core.FileManagement.Queries
             var query = new GetDesignPointFileQuery { FileReference = FileReference, DesignPointDirectoryName = DesignPointDirectoryName, DesignPointFile = new Output<DataReference>() };
             context.InvokeAsync(query).Wait();
             return query.DesignPointFile.Get();
+        }
+
+        public static DataReference InvokeAndWait(DataReference FileReference, string DesignPointDirectoryName)
+        {
+            return InvokeAndWait(CurrentContext.AsQueryContext, FileReference, DesignPointDirectoryName);
         }
     }
 }

@@ -6,6 +6,5 @@ namespace Melmedex.Core.Persistence
     {
         string SubName { get; }
         Melmedex.Utilities.MethodResult<string> TryReadString(string name);
-        void WriteString(string name, string value);
     }
 }

@@ -7,8 +7,8 @@ using Melmedex.ProjectSchematic.Data;
 namespace Melmedex.ProjectSchematic.Commands
 {
     /// <summary>
-    /// Creates a system from a template; the listed cells of another system are shared, that is the
-    /// new system holds their containers too.
+    /// Creates a system from a template next to another; the listed cells of the other system are shared,
+    /// that is the new system holds their containers too.
     /// </summary>
     [Command("CreateSystem", Namespace = "Schematic")]
     public partial class CreateSystemCommand : ICommand
@@ -17,16 +17,14 @@ namespace Melmedex.ProjectSchematic.Commands
         [Parameter(IsOptional = true)] public string Name;
         [Parameter(IsOptional = true)] public DataReference RelativeTo;
         [Parameter(IsOptional = true)] public List<DataReference> ComponentsToShare;
-        [Parameter(IsOptional = true)] public object DataTransfers;
+        [Parameter(IsOptional = true)] public List<TransferDataToNewComponentSpec> DataTransfers;
         [Parameter(IsOptional = true)] public string Notes;
-        [Parameter(IsOptional = true)] public object Position;
+        [Parameter(IsOptional = true)] public PositionType Position;
         [Parameter(IsOptional = true)] public DataReference PositionTarget;
-        [Parameter(IsOptional = true)] public ComponentConnectionMode ConnectionMode;
         [Parameter(IsOptional = true, IsReturnValue = true)] public Output<DataReference> System;
 
         public void Execute(IFullContext context)
         {
-            if (Template == null) throw new CommandArgumentException("CreateSystem needs a template.");
             DataReference created = CreateSystemFromTemplateCommand.InvokeAndWait(context, Template, Name);
             SystemEntity system = context.Project.Bind<SystemEntity>(created);
             foreach (DataReference shared in ComponentsToShare ?? new List<DataReference>())
@@ -34,16 +32,14 @@ namespace Melmedex.ProjectSchematic.Commands
             Output.SetIfNotNull(System, created);
         }
 
-        public static DataReference InvokeAndWait(IFullContext context, DataReference Template, string Name, DataReference RelativeTo, List<DataReference> ComponentsToShare,
-            object DataTransfers, string Notes, object Position, DataReference PositionTarget, ComponentConnectionMode ConnectionMode)
+        public static CommandAsyncResult InvokeAsync(IProtectedContext context, DataReference Template, string Name, DataReference RelativeTo,
+            List<DataReference> ComponentsToShare, List<TransferDataToNewComponentSpec> DataTransfers, string Notes, PositionType Position, DataReference PositionTarget)
         {
-            var command = new CreateSystemCommand
+            return context.InvokeAsync(new CreateSystemCommand
             {
-                Template = Template, Name = Name, RelativeTo = RelativeTo, ComponentsToShare = ComponentsToShare, DataTransfers = DataTransfers,
-                Notes = Notes, Position = Position, PositionTarget = PositionTarget, ConnectionMode = ConnectionMode, System = new Output<DataReference>()
-            };
-            context.InvokeAsync(command).Wait();
-            return command.System.Get();
+                Template = Template, Name = Name, RelativeTo = RelativeTo, ComponentsToShare = ComponentsToShare,
+                DataTransfers = DataTransfers, Notes = Notes, Position = Position, PositionTarget = PositionTarget
+            });
         }
     }
 }

@@ -1,17 +1,21 @@
 // Stand-in of the host framework (see README): plain working replacement, written from its callers.
 using System.Linq;
 using Melmedex.Core.Commands;
+using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.ProjectSchematic.Data;
 
 namespace Melmedex.ProjectSchematic.Queries
 {
-    /// <summary>The container of one cell of a system, as a journal reaches it: the system by its name or directory name, the cell by its component name.</summary>
+    /// <summary>
+    /// The container of one cell of a system, as a journal reaches it: the system by its reference, its name or its
+    /// directory name, the cell by its component name.
+    /// </summary>
     [Query("GetContainer", Namespace = "Schematic")]
     public partial class GetContainerQuery : IQuery
     {
         [Parameter]
-        public string System;
+        public object System;
 
         [Parameter]
         public string ComponentName;
@@ -21,7 +25,9 @@ namespace Melmedex.ProjectSchematic.Queries
 
         public void Execute(IQueryContext context)
         {
-            SystemEntity system = Schematic.StaticContainer(context.Project).GetDataObjectsByType<SystemEntity>().LastOrDefault(s => s.BaseName == System || s.DirectoryName == System);
+            DataReference reference = System as DataReference;
+            SystemEntity system = reference != null ? context.Project.Bind<SystemEntity>(reference)
+                : Schematic.StaticContainer(context.Project).GetDataObjectsByType<SystemEntity>().LastOrDefault(s => s.BaseName == (string)System || s.DirectoryName == (string)System);
             if (system == null) throw new CommandArgumentException("No system is named '" + System + "'.");
             ComponentEntity cell = Schematic.Components(context.Project).FirstOrDefault(c => c.BaseName == ComponentName && system.ContainsContainers.Contains(c.DataContainer));
             if (cell == null) throw new CommandArgumentException("The system '" + System + "' has no component '" + ComponentName + "'.");

@@ -44,10 +44,22 @@ namespace Melmedex.UI
         public Type FindOperation(string name)
         {
             List<Type> named = Operations.Where(t => t.Name == name || t.GetCustomAttributes(typeof(GuiOperationAttribute), false).Cast<GuiOperationAttribute>().Any(a => a.Name == name)).ToList();
-            // Add-ins may name menu items alike: the one shown for the current selection is meant.
-            Type found = named.Count > 1 ? named.FirstOrDefault(CanInvoke) ?? named[0] : named.FirstOrDefault();
+            // Several add-ins name an operation alike (a cell's "Edit..."): the menu shows the one that applies to the selection.
+            Type found = named.Count > 1 ? named.FirstOrDefault(Applies) ?? named[0] : named.FirstOrDefault();
             if (found == null) throw new KeyNotFoundException("No GUI operation is registered as '" + name + "'.");
             return found;
+        }
+
+        private bool Applies(Type operation)
+        {
+            try
+            {
+                return CanInvoke(operation);
+            }
+            catch (Exception)
+            {
+                return false;
+            }
         }
 
         /// <summary>Sets up the operation's menu item; false where it would not be shown or enabled.</summary>

@@ -6,7 +6,7 @@ namespace Melmedex.Utilities
 {
     public static partial class ListOperations
     {
-        public static bool IsEmpty<T>(IEnumerable<T> items) { return !items.Any(); }
+        public static bool IsEmpty<T>(this IEnumerable<T> items) { return !items.Any(); }
 
         public static T First<T>(IEnumerable<T> items) { return items.First(); }
 

@@ -3,13 +3,13 @@ using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.DataObjects;
 using Melmedex.Core.DataSpecs;
 using Melmedex.Core.Locale;
-using Melmedex.Core.Units;
 using Melmedex.AQWA.Commands.HelperClasses;
 using Melmedex.AQWA.DataModel.Parameters;
 using Melmedex.Addins.Infrastructure.CommandUtilities;
 using Melmedex.Addins.Infrastructure.StaticHelpers;
 using Melmedex.ParameterManager.Commands;
 using System;
+using Melmedex.Core.Units;
 
 namespace Melmedex.AQWA.Commands.Parameters
 {
@@ -51,7 +51,7 @@ namespace Melmedex.AQWA.Commands.Parameters
             }
 
             ParameterAccess access = DataModelHelper.GetProperty<ParameterAccess>( context, param.GetDataReference(), "Access" );
-            if ( access != ParameterAccess.eParameterAccessInput )
+            if ( access != ParameterAccess.eAQWAParameterInput )
             {
                 throw new InvalidOperationException( Message.Format( "Error in SetCADParameter, Parameter for ParameterId is not an input parameter." ) );
             }
