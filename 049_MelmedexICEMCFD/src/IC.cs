@@ -100,7 +100,7 @@ namespace Melmedex.ICEMCFD
             SendCommand(context, container, "ic_wb2_set_refresh_status " + changed, false);
         }
 
-        /// <summary>True while the mesher of the connection on the port runs and still holds the connection it was started for.</summary>
+        /// <summary>True while the mesher of the connection on the port runs and still listens on the port it was started on (it stops when it leaves).</summary>
         public bool ProcessIsRunning(int pid, int port)
         {
             int listening;
@@ -112,7 +112,7 @@ namespace Melmedex.ICEMCFD
             try
             {
                 return !Process.GetProcessById(pid).HasExited && IPGlobalProperties.GetIPGlobalProperties().GetActiveTcpConnections()
-                    .Any(c => c.RemoteEndPoint.Port == listening && c.State == TcpState.Established);
+                    .Any(c => c.LocalEndPoint.Port == listening && c.State == TcpState.Listen);
             }
             catch (ArgumentException)
             {

@@ -76,10 +76,11 @@ namespace Melmedex.IcemcfdStandIn
         {
             var listener = new TcpListener(IPAddress.Loopback, port);
             listener.Start();
+            // The port stays taken while the session runs: no other mesher is started on it, and the add-in
+            // knows the session runs.
             using (TcpClient client = listener.AcceptTcpClient())
             using (var reader = new StreamReader(client.GetStream(), Encoding.ASCII))
             {
-                listener.Stop();
                 Stream stream = client.GetStream();
                 string line;
                 while (!exiting && (line = reader.ReadLine()) != null)
@@ -94,9 +95,12 @@ namespace Melmedex.IcemcfdStandIn
                         reply = "error: " + e.Message;
                     }
                     byte[] data = Encoding.ASCII.GetBytes(reply + "\n");
+                    // Leaving: the port is given up before the answer goes.
+                    if (exiting) listener.Stop();
                     stream.Write(data, 0, data.Length);
                 }
             }
+            listener.Stop();
             return 0;
         }
 
