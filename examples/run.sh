@@ -19,4 +19,6 @@ export AWP_ROOT182="${AWP_ROOT182:-$PWD/stubs/MelmedexSolver/bin/Debug}"
 export MELMEDEX_WB_BIN_DIR="${MELMEDEX_WB_BIN_DIR:-$PWD/stubs/AqwaEditorStandIn/bin/Debug}"
 # The FE Modeler add-in starts its editor as <install>/aisol/.workbench: the editor's stand-in, built with the part.
 export MELMEDEX_INSTALL_DIR="${MELMEDEX_INSTALL_DIR:-$PWD/stubs/FEModelerStandIn/bin/Debug}"
+# The ICEM CFD add-in starts the mesher $ICEM_ACN/icemcfd.exe: its stand-in, built next to Host.exe.
+export ICEM_ACN="${ICEM_ACN:-$PWD/stubs/Host/bin/Debug}"
 exec mono stubs/Host/bin/Debug/Host.exe "$@"

@@ -41,7 +41,9 @@ namespace Melmedex.Core.DataModel.DataObjects
         /// <summary>Writes the [Spec] member of that name, then lets the object and its listeners react to the change.</summary>
         public void SetProperty(string property, object value)
         {
-            SetProperties(new Dictionary<string, object> { { property, value } });
+            DynamicDataObject dynamic = this as DynamicDataObject;
+            if (dynamic != null && dynamic.HasDynamicProperty(property)) dynamic.SetDynamicProperty(property, value);
+            else SetProperties(new Dictionary<string, object> { { property, value } });
         }
 
         /// <summary>Called after properties of the object changed, with their new values.</summary>

@@ -8,7 +8,7 @@ namespace Melmedex.Core.DataModel.DataObjects
     {
         public T GetDataObject<T>(string name) where T : DataObject
         {
-            return GetAllDataObjects().OfType<T>().FirstOrDefault(o => o.Name == name);
+            return GetAllDataObjects().OfType<T>().FirstOrDefault(o => o.Name == name) ?? GetAllDataObjects().OfType<T>().FirstOrDefault(o => o.BaseName == name);
         }
 
         public string GetTypeString() { return Type; }

@@ -10,7 +10,11 @@ namespace Melmedex.Core.DataModel.DataObjects
         /// <summary>A container whose type is set when the project binds it.</summary>
         public DataObjectContainer() { }
 
-        public void AddDataObject(DataObject data) { data.Join(this, null); }
+        /// <summary>Keeps a data object made for this container; one that already joined it stays as it is.</summary>
+        public void AddDataObject(DataObject data)
+        {
+            if (!GetAllDataObjects().Contains(data)) data.Join(this, null);
+        }
 
         public void AddDataObject(DataObject data, string name) { data.Join(this, name); }
 

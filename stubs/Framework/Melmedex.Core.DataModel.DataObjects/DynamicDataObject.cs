@@ -1,6 +1,7 @@
 // Stand-in of the host framework (see README): plain working replacement, written from its callers.
 using System.Collections.Generic;
 using Melmedex.Core.DataSpecs;
+using Melmedex.Core.Units;
 
 namespace Melmedex.Core.DataModel.DataObjects
 {
@@ -36,6 +37,8 @@ namespace Melmedex.Core.DataModel.DataObjects
 
         public void SetDynamicProperty(string name, object value)
         {
+            // A number set as a quantity's value becomes a quantity without unit.
+            if (value is double && Spec.Members[name].ValueType == typeof(Quantity)) value = new Quantity((double)value, string.Empty);
             _values[name] = value;
         }
 

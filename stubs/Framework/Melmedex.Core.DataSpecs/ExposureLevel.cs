@@ -91,6 +91,8 @@ namespace Melmedex.Core.DataSpecs
         Disabled,
         Callback,
         AllInternal,
-        Core
+        Core,
+        none,
+        Minimal
     }
 }

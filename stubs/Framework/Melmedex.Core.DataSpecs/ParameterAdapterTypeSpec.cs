@@ -10,6 +10,7 @@ namespace Melmedex.Core.DataSpecs
     {
         public ParameterAdapterTypeSpec(Type valueType, DataObjectContainer container) : base("ParameterAdapter")
         {
+            Container = container;
             AddMember("Value", new DataSpec(valueType));
         }
     }

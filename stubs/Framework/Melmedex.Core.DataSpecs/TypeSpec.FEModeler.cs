@@ -20,6 +20,8 @@ namespace Melmedex.Core.DataSpecs
         /// <summary>The spec of the [Spec] member: an OptionSpec for a string[] member, else a DataSpec of its value type.</summary>
         public override DataSpec GetMember(string name)
         {
+            DataSpec dynamic;
+            if (DynamicMembers != null && DynamicMembers.TryGetValue(name, out dynamic)) return dynamic;
             return members.GetOrAdd(name, n =>
             {
                 MemberInfo member = GetSpecMembers(SystemType).FirstOrDefault(m => m.Name == n);

@@ -1,4 +1,5 @@
 // Stand-in of the host framework (see README): plain working replacement, written from its callers.
+using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.Linq;
@@ -20,7 +21,16 @@ namespace Melmedex.Core.ServiceProviders
             List<Process> started;
             lock (processes) started = processes.ToList();
             foreach (Process process in started)
-                if (!process.HasExited) process.Kill();
+            {
+                try
+                {
+                    if (!process.HasExited) process.Kill();
+                }
+                catch (InvalidOperationException)
+                {
+                    // It ended between the check and the kill.
+                }
+            }
         }
     }
 }

@@ -7,6 +7,7 @@ namespace Melmedex.ProjectSchematic.Events
         PerformingAction,
         After,
         Pending,
-        Completed
+        Completed,
+        Run_Started
     }
 }

@@ -59,6 +59,11 @@ namespace Melmedex.ProjectSchematic
         OutOfDate,
         Updating,
         Refresh,
-        Unavailable
+        Unavailable,
+        WaitingForInput,
+        Limited,
+        LimitedWhileUpdating,
+        SolverInputChanged,
+        Saved
     }
 }

@@ -1,0 +1,26 @@
+// Stand-in of the host framework (see README): plain working replacement, written from its callers.
+using System.Collections.Generic;
+using Melmedex.Core.DataSpecs;
+
+namespace Melmedex.Core.DataModel.DataObjects
+{
+    public partial class DynamicDataObject
+    {
+        /// <summary>A parameter adapter (entity type "ParameterAdapter") in the spec's container.</summary>
+        public DynamicDataObject(ParameterAdapterTypeSpec spec, string name) : base(name, spec.Container, "ParameterAdapter")
+        {
+            Spec = spec;
+            foreach (KeyValuePair<string, DataSpec> member in spec.Members) _values[member.Key] = member.Value.Default;
+        }
+
+        /// <summary>A copy of this adapter, with its values, in another container.</summary>
+        internal DynamicDataObject CopyInto(DataObjectContainer target)
+        {
+            var spec = new ParameterAdapterTypeSpec(((ParameterAdapterTypeSpec)Spec).Members["Value"].ValueType, target);
+            foreach (KeyValuePair<string, DataSpec> member in Spec.Members) spec.AddMember(member.Key, member.Value);
+            var copy = new DynamicDataObject(spec, BaseName);
+            foreach (KeyValuePair<string, object> value in _values) copy._values[value.Key] = value.Value;
+            return copy;
+        }
+    }
+}

@@ -1,0 +1,9 @@
+// Stand-in of the host framework (see README): plain working replacement, written from its callers.
+using System.Collections.ObjectModel;
+
+namespace Melmedex.Core.DataModel
+{
+    public partial class DataReferenceSet
+    {
+    }
+}
