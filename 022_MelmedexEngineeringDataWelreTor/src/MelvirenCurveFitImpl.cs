@@ -11,6 +11,7 @@ using Melmedex.EngineeringData.Commands;
 using Melmedex.EngineeringData.Core;
 using Melmedex.EngineeringData.Material;
 using Melmedex.EngineeringData.Utilities;
+using Util = Melmedex.EngineeringData.Core.Util;
 
 namespace Melmedex.EngineeringData.WelreTor
 {

@@ -4,6 +4,8 @@ using System.Linq;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
 using Melmedex.EngineeringData.Core;
+using Melmedex.EngineeringData.Utilities;
+using Melviren.TabularData;
 
 namespace Melmedex.EngineeringData.Commands
 {
@@ -28,6 +30,25 @@ namespace Melmedex.EngineeringData.Commands
                 return null;
             lock (_registry)
                 return _registry.FirstOrDefault(r => r.Option.Type == table.TypeName && (r.Option.Definition ?? "") == (table.DefinitionMethod ?? ""));
+        }
+
+        /// <summary>Whether the sheet is a kinematic hardening of the Chaboche definition.</summary>
+        public static bool IsChabocheKinematicHardening(ISheetInfo sheet)
+        {
+            IQualifier definition = sheet == null ? null : TabularDataHelper.GetQualifier(sheet.QualifierList, "Definition");
+            return sheet != null && sheet.Name == "Kinematic Hardening" && definition != null && definition.Qualification == "Chaboche";
+        }
+
+        /// <summary>Whether the sheet is a Prony series.</summary>
+        public static bool IsPronySeries(ISheetInfo sheet)
+        {
+            return sheet != null && sheet.Name == "Prony";
+        }
+
+        /// <summary>Whether the fit of the sheet starts from seed values: the forms whose seeds can be fixed.</summary>
+        public static bool IsSeedValueValid(ISheetInfo sheet)
+        {
+            return sheet != null && (sheet.Name == "Ogden" || sheet.Name == "Gent" || IsPronySeries(sheet) || IsChabocheKinematicHardening(sheet));
         }
     }
 }
