@@ -268,7 +268,7 @@ namespace Melviren.ComponentSystem
             return Failed;
         }
 
-        // The (I1 - 3)^i (I2 - 3)^j terms of the strain energy, each with its factor, or null for a form not linear
+        // The (I1 - 3)^i (I2 - 3)^j terms of the strain energy, each with the divisor of its coefficient, or null for a form not linear
         // in its coefficients. Neo-Hookean's coefficient is the shear modulus: W = mu / 2 (I1 - 3).
         private static int[][] Terms(Function f)
         {
@@ -280,20 +280,20 @@ namespace Melviren.ComponentSystem
             switch (opt)
             {
                 case "neo":
-                    return new[] { new[] { 1, 0, 1 } };
+                    return new[] { new[] { 1, 0, 2 } };
                 case "yeoh":
                     for (int i = 1; i <= order; ++i)
-                        terms.Add(new[] { i, 0, 2 });
+                        terms.Add(new[] { i, 0, 1 });
                     return terms.ToArray();
                 case "moon":
                     if (order == 3)
-                        return new[] { new[] { 1, 0, 2 }, new[] { 0, 1, 2 }, new[] { 1, 1, 2 } };
+                        return new[] { new[] { 1, 0, 1 }, new[] { 0, 1, 1 }, new[] { 1, 1, 1 } };
                     order = order == 2 ? 1 : order == 5 ? 2 : order == 9 ? 3 : 0;
                     goto case "poly";
                 case "poly":
                     for (int d = 1; d <= order; ++d)
                         for (int i = d; i >= 0; --i)
-                            terms.Add(new[] { i, d - i, 2 });
+                            terms.Add(new[] { i, d - i, 1 });
                     return terms.Count > 0 ? terms.ToArray() : null;
             }
             return null;
