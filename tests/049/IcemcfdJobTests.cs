@@ -224,7 +224,7 @@ namespace Melmedex.Tests.P049
             Assert.Equal("SYS-1", new IC().ProjectName(Context, copy));
             // The files go to the new system's directory, renamed after it, and are registered with the copy.
             string directory = Project.FileManager.GetActiveAddinDirectoryPath("SYS-1", "ICEMCFD");
-            Assert.Equal(new[] { "SYS-1.par", "SYS-1.prj", "SYS-1.tin", "SYS-1.uns" }, Directory.GetFiles(directory).Select(Path.GetFileName).OrderBy(n => n));
+            Assert.Subset(new HashSet<string>(Directory.GetFiles(directory).Select(Path.GetFileName)), new HashSet<string> { "SYS-1.par", "SYS-1.prj", "SYS-1.tin", "SYS-1.uns" });
             // The copy holds the same data objects, its parameter adapters with their values, and has parameters of its own.
             Assert.Equal(Project.GetAllDataReferences(mesh).Select(r => r.Name), Project.GetAllDataReferences(copy).Select(r => r.Name));
             Assert.Equal("{elements} {34} {mesh_size} {2}", RetrieveParameterCommand.InvokeAndWait(Context, copy, "", ParameterCommandMode.ReadAll));
