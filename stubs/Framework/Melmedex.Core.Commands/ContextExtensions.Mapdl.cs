@@ -2,11 +2,10 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Threading;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.ProjectSchematic;
-using Melmedex.ProjectSchematic.Queries;
+using Melmedex.Addins.Infrastructure.StaticHelpers;
 using Melmedex.Utilities.Collections;
 
 namespace Melmedex.Core.Commands
@@ -36,39 +35,10 @@ namespace Melmedex.Core.Commands
             }
         }
 
-        /// <summary>Lets go of this thread's locks on the container until disposed, then takes them again.</summary>
-        public static IDisposable SuspendContainerLock(this IReadLockContainer context, DataContainerReference container)
-        {
-            return new SuspendedLock(((IExecutionContext)context).Project.FindContainer(container));
-        }
-
         /// <summary>The modified upstream containers of the container, by data type.</summary>
         public static ReadOnlyDictionary<string, List<DataContainerReference>> GetModifiedUpstreamContainers(this IQueryContext context, DataContainerReference container)
         {
-            var modified = new Output<SourceContainerDictionary>();
-            GetModifiedUpstreamContainersQuery.InvokeAndWait(context, container, modified);
-            return new ReadOnlyDictionary<string, List<DataContainerReference>>(modified.Get());
-        }
-
-        private sealed class SuspendedLock : IDisposable
-        {
-            private readonly object held;
-            private readonly int count;
-
-            public SuspendedLock(object held)
-            {
-                this.held = held;
-                while (held != null && Monitor.IsEntered(held))
-                {
-                    Monitor.Exit(held);
-                    count++;
-                }
-            }
-
-            public void Dispose()
-            {
-                for (int i = 0; i < count; i++) Monitor.Enter(held);
-            }
+            return new ReadOnlyDictionary<string, List<DataContainerReference>>(ProjectSchematicHelper.GetModifiedUpstreamContainers(context, container));
         }
     }
 }

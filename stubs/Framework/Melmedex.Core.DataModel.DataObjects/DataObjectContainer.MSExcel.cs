@@ -1,8 +1,8 @@
 // Stand-in of the host framework (see README): plain working replacement, written from its callers.
 using System;
 using System.Linq;
-using System.Threading;
 using Melmedex.Core.Commands;
+using Melmedex.Core.DataModel.ProjectSystem;
 
 namespace Melmedex.Core.DataModel.DataObjects
 {
@@ -22,24 +22,8 @@ namespace Melmedex.Core.DataModel.DataObjects
         public IDisposable LockForWrites(IProtectedContext context) { return new ContainerLock(this); }
 
         /// <summary>Lets go of this thread's hold on the container until disposed, so that other threads' commands may take it.</summary>
-        public IDisposable SuspendLock() { return new Suspension(this); }
-
+        public IDisposable SuspendLock() { return new ContainerLockSuspension(this); }
 
         public void SignalOutputsReset() { OutputsReset?.Invoke(this, EventArgs.Empty); }
-
-        private sealed class Suspension : IDisposable
-        {
-            private readonly object held;
-            private readonly bool wasHeld;
-
-            public Suspension(object held)
-            {
-                this.held = held;
-                wasHeld = Monitor.IsEntered(held);
-                if (wasHeld) Monitor.Exit(held);
-            }
-
-            public void Dispose() { if (wasHeld) Monitor.Enter(held); }
-        }
     }
 }
