@@ -13,12 +13,12 @@ namespace Melmedex.DesignXplorer.EvaluationManager
         /// <summary>
         /// Design points that comprise the training dataset used in building this adaptive model
         /// </summary>
-        Melviren.DesignXplorer.Utils.IDXMatrix2D Points { [return: MarshalAs(UnmanagedType.Interface)]get; [param: In, MarshalAs(UnmanagedType.Interface)]set; }
+        Melmedex.DesignXplorer.Utils.IDXMatrix2D Points { [return: MarshalAs(UnmanagedType.Interface)]get; [param: In, MarshalAs(UnmanagedType.Interface)]set; }
 
         /// <summary>
         /// Design points that comprise the testing or goodness-of-fit dataset
         /// used to assess adaptive model quality
         /// </summary>
-        Melviren.DesignXplorer.Utils.IDXMatrix2D GOFPnts { [return: MarshalAs(UnmanagedType.Interface)]get; [param: In, MarshalAs(UnmanagedType.Interface)]set; }
+        Melmedex.DesignXplorer.Utils.IDXMatrix2D GOFPnts { [return: MarshalAs(UnmanagedType.Interface)]get; [param: In, MarshalAs(UnmanagedType.Interface)]set; }
     }
 }

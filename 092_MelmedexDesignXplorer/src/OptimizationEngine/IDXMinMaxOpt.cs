@@ -34,7 +34,7 @@ namespace Melmedex.DesignXplorer.OptimizationEngine
         void Stop();
 
         IDXMatrix2D InitialSamplesEvaluated { [MethodImpl(MethodImplOptions.InternalCall)] [return: MarshalAs(UnmanagedType.Interface)] get; }
-        ISimulationDataRepository SDR { [MethodImpl(MethodImplOptions.InternalCall)] [return: MarshalAs(UnmanagedType.Interface)] get; [MethodImpl(MethodImplOptions.InternalCall)] [param: In, MarshalAs(UnmanagedType.Interface)] set; }
+        EvaluationManager.ISimulationDataRepository SDR { [MethodImpl(MethodImplOptions.InternalCall)] [return: MarshalAs(UnmanagedType.Interface)] get; [MethodImpl(MethodImplOptions.InternalCall)] [param: In, MarshalAs(UnmanagedType.Interface)] set; }
         /// <summary>
         /// Strings cross as BSTRs, so the native side owns its own copy after the call.
         /// </summary>

@@ -2,7 +2,6 @@ namespace Melmedex.DesignXplorer.ParameterManager
 {
   using System;
   using System.Runtime.CompilerServices;
-  using Melmedex.ComponentSystem.Interop;
   using Melmedex.Utilities;
   using Melmedex.DesignXplorer;
   

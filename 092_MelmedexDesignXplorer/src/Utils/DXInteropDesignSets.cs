@@ -1,5 +1,4 @@
 using System;
-using Melviren.Utilities;
 using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
 

@@ -1,6 +1,5 @@
 namespace Melmedex.DesignXplorer.Utils
 {
-    using Melviren.Utilities;
     using Melviren.ComponentSystem;
 
     using System;

@@ -1,0 +1,204 @@
+// Interop declarations of the native engine that the rest of this assembly names and no file held: interfaces declared from the members of the coclass that implements them (their interface identifiers are not in the code base), and coclasses under the class identifier of the wrapper that derives from them.
+using System;
+using System.Runtime.CompilerServices;
+using System.Runtime.InteropServices;
+using Melviren.ComponentSystem;
+using Melmedex.DesignXplorer.ParameterManager;
+using Melmedex.DesignXplorer.Utils;
+
+namespace Melmedex.DesignXplorer.EvaluationManager
+{
+    /// <summary>The goodness of fit of a response surface. Its interface identifier is not in the code base.</summary>
+    public interface IDXGOF
+    {
+        string Text
+        {
+            [return: MarshalAs(UnmanagedType.BStr)]
+            [MethodImpl(MethodImplOptions.InternalCall)]
+            get;
+        }
+    }
+
+    /// <summary>A set of samples. Its members are not in the code base.</summary>
+    public interface ISampleSet
+    {
+    }
+
+    /// <summary>The evaluation manager of a context. Its members are not in the code base.</summary>
+    public interface IDXEvaluationMgr
+    {
+    }
+
+    /// <summary>The repository of simulation data. Its members are not in the code base.</summary>
+    public interface ISimulationDataRepository
+    {
+    }
+
+    /// <summary>What an evaluation computes. Its members are not in the code base.</summary>
+    public enum enumEvaluatorFlag
+    {
+    }
+
+    /// <summary>The kind of an evaluation. Its members are not in the code base.</summary>
+    public enum enumEvaluatorAddlFlag
+    {
+    }
+
+    /// <summary>What an evaluation returns. Its members are not in the code base.</summary>
+    public enum enumEvaluatorReturnType
+    {
+    }
+
+    /// <summary>The type of one item of evaluator initialisation data. Its members are not in the code base.</summary>
+    public enum enumDataType
+    {
+    }
+
+    [ComImport, Guid("7b2f6af6-0360-4a4b-9148-703d4705b458"), TypeLibType(TypeLibTypeFlags.FCanCreate), ClassInterface(ClassInterfaceType.None)]
+    public class _DXEvaluationMgrClass : IDXEvaluationMgr
+    {
+    }
+
+    [ComImport, Guid("da0fdf5b-c674-4f2e-80d7-39f8903e558c"), TypeLibType(TypeLibTypeFlags.FCanCreate), ClassInterface(ClassInterfaceType.None)]
+    public class _SimulationDataRepositoryClass : ISimulationDataRepository
+    {
+    }
+
+    [ComImport, Guid("441a8091-eafb-4cb1-b91a-5569e6b8b10f"), TypeLibType(TypeLibTypeFlags.FCanCreate), ClassInterface(ClassInterfaceType.None)]
+    public class _EvaluationMapClass
+    {
+    }
+
+    [ComImport, Guid("48068602-770a-49c4-b57a-5d0e879a7cb6"), TypeLibType(TypeLibTypeFlags.FCanCreate), ClassInterface(ClassInterfaceType.None)]
+    public class _EvaluationObjectClass : IEvaluationObject
+    {
+        public virtual extern IDXMatrix2D MatrixObject { [MethodImpl(MethodImplOptions.InternalCall)] [return: MarshalAs(UnmanagedType.Interface)] get; [MethodImpl(MethodImplOptions.InternalCall)] [param: In, MarshalAs(UnmanagedType.Interface)] set; }
+
+        public virtual extern IDesignSets DesignSets { [MethodImpl(MethodImplOptions.InternalCall)] [return: MarshalAs(UnmanagedType.Interface)] get; [MethodImpl(MethodImplOptions.InternalCall)] [param: In, MarshalAs(UnmanagedType.Interface)] set; }
+
+        public virtual extern IListCpp DesignSetList { [MethodImpl(MethodImplOptions.InternalCall)] [return: MarshalAs(UnmanagedType.Interface)] get; [MethodImpl(MethodImplOptions.InternalCall)] [param: In, MarshalAs(UnmanagedType.Interface)] set; }
+
+        public virtual extern IDesignSet DesignSet { [MethodImpl(MethodImplOptions.InternalCall)] [return: MarshalAs(UnmanagedType.Interface)] get; [MethodImpl(MethodImplOptions.InternalCall)] [param: In, MarshalAs(UnmanagedType.Interface)] set; }
+
+        public virtual extern IParameterSetItf ParameterSet { [MethodImpl(MethodImplOptions.InternalCall)] [return: MarshalAs(UnmanagedType.Interface)] get; [MethodImpl(MethodImplOptions.InternalCall)] [param: In, MarshalAs(UnmanagedType.Interface)] set; }
+
+        public virtual extern IDXSettings ParameterValues { [MethodImpl(MethodImplOptions.InternalCall)] [return: MarshalAs(UnmanagedType.Interface)] get; [MethodImpl(MethodImplOptions.InternalCall)] [param: In, MarshalAs(UnmanagedType.Interface)] set; }
+
+        [MethodImpl(MethodImplOptions.InternalCall)]
+        public virtual extern void UpdateDesignSet([In, MarshalAs(UnmanagedType.Interface)] IDesignSet pVal);
+
+        [MethodImpl(MethodImplOptions.InternalCall)]
+        public virtual extern void UpdateParameterValues([In, MarshalAs(UnmanagedType.Interface)] IDXSettings pValues);
+
+        public virtual extern enumEvaluatorFlag EvaluationFlag { [MethodImpl(MethodImplOptions.InternalCall)] get; [MethodImpl(MethodImplOptions.InternalCall)] [param: In] set; }
+
+        public virtual extern enumEvaluatorAddlFlag EvaluationType { [MethodImpl(MethodImplOptions.InternalCall)] get; [MethodImpl(MethodImplOptions.InternalCall)] [param: In] set; }
+
+        public virtual extern enumEvaluatorReturnType ReturnType { [MethodImpl(MethodImplOptions.InternalCall)] get; [MethodImpl(MethodImplOptions.InternalCall)] [param: In] set; }
+
+        public virtual extern string OutputParameterID { [MethodImpl(MethodImplOptions.InternalCall)] [return: MarshalAs(UnmanagedType.BStr)] get; [MethodImpl(MethodImplOptions.InternalCall)] [param: In, MarshalAs(UnmanagedType.BStr)] set; }
+
+        public virtual extern IDXDataTable DataTable { [MethodImpl(MethodImplOptions.InternalCall)] [return: MarshalAs(UnmanagedType.Interface)] get; [MethodImpl(MethodImplOptions.InternalCall)] [param: In, MarshalAs(UnmanagedType.Interface)] set; }
+
+        public virtual extern ISampleSet SampleSet { [MethodImpl(MethodImplOptions.InternalCall)] [return: MarshalAs(UnmanagedType.Interface)] get; [MethodImpl(MethodImplOptions.InternalCall)] [param: In, MarshalAs(UnmanagedType.Interface)] set; }
+
+        [MethodImpl(MethodImplOptions.InternalCall)]
+        public virtual extern void Clear();
+
+        public virtual extern IDXMatrix3D Matrix3DObject { [MethodImpl(MethodImplOptions.InternalCall)] [return: MarshalAs(UnmanagedType.Interface)] get; [MethodImpl(MethodImplOptions.InternalCall)] [param: In, MarshalAs(UnmanagedType.Interface)] set; }
+
+        public virtual extern IDXStatistics Statistics { [MethodImpl(MethodImplOptions.InternalCall)] [return: MarshalAs(UnmanagedType.Interface)] get; [MethodImpl(MethodImplOptions.InternalCall)] [param: In, MarshalAs(UnmanagedType.Interface)] set; }
+
+        [MethodImpl(MethodImplOptions.InternalCall)]
+        public virtual extern void GetMatrixObject([In, MarshalAs(UnmanagedType.Interface)] IDXMatrix2D pMatrixIn);
+
+        [MethodImpl(MethodImplOptions.InternalCall)]
+        public virtual extern void UpdateDesignSetList([In, MarshalAs(UnmanagedType.Interface)] IListCpp pList);
+
+        public virtual extern IDXSettings Settings { [MethodImpl(MethodImplOptions.InternalCall)] [return: MarshalAs(UnmanagedType.Interface)] get; [MethodImpl(MethodImplOptions.InternalCall)] [param: In, MarshalAs(UnmanagedType.Interface)] set; }
+    }
+
+    [ComImport, Guid("7988b748-63fd-45fa-8abe-2d7058d9108d"), TypeLibType(TypeLibTypeFlags.FCanCreate), ClassInterface(ClassInterfaceType.None)]
+    public class _DXSensitivityEvaluatorClass
+    {
+    }
+
+    [ComImport, Guid("1d939f8b-3dc1-42c9-93a5-05d3373dcae4"), TypeLibType(TypeLibTypeFlags.FCanCreate), ClassInterface(ClassInterfaceType.None)]
+    public class _SamplesCollectionClass
+    {
+    }
+
+    [ComImport, Guid("442137aa-a22b-464c-9cb0-580b99772961"), TypeLibType(TypeLibTypeFlags.FCanCreate), ClassInterface(ClassInterfaceType.None)]
+    public class _SampleSetClass : ISampleSet
+    {
+    }
+
+    [ComImport, Guid("1c86b894-72b4-42f0-9a6c-46523df1d705"), TypeLibType(TypeLibTypeFlags.FCanCreate), ClassInterface(ClassInterfaceType.None)]
+    public class _DXParetoSensitivityEvaluatorClass
+    {
+    }
+
+    [ComImport, Guid("28e20ff0-452e-48e2-a612-e159a3f827c7"), TypeLibType(TypeLibTypeFlags.FCanCreate), ClassInterface(ClassInterfaceType.None)]
+    public class _DXSingleParamSensitivityEvaluatorClass : IDXSingleParamSensitivityEvaluator
+    {
+        public virtual extern IParameterSetItf ParameterSet { [MethodImpl(MethodImplOptions.InternalCall)] [return: MarshalAs(UnmanagedType.Interface)] get; [MethodImpl(MethodImplOptions.InternalCall)] [param: In, MarshalAs(UnmanagedType.Interface)] set; }
+
+        public virtual extern IDXEvaluator Evaluator { [MethodImpl(MethodImplOptions.InternalCall)] [return: MarshalAs(UnmanagedType.Interface)] get; [MethodImpl(MethodImplOptions.InternalCall)] [param: In, MarshalAs(UnmanagedType.Interface)] set; }
+
+        public virtual extern bool EvaluateAllOutputs { [MethodImpl(MethodImplOptions.InternalCall)] get; [MethodImpl(MethodImplOptions.InternalCall)] [param: In] set; }
+
+        public virtual extern string OutputParameterName { [MethodImpl(MethodImplOptions.InternalCall)] [return: MarshalAs(UnmanagedType.BStr)] get; [MethodImpl(MethodImplOptions.InternalCall)] [param: In, MarshalAs(UnmanagedType.BStr)] set; }
+
+        [MethodImpl(MethodImplOptions.InternalCall)]
+        public virtual extern void Compute();
+
+        [MethodImpl(MethodImplOptions.InternalCall)]
+        public virtual extern bool get_SensitivityNormalized([In] int lIndex);
+
+        public virtual extern IDXMatrix2D SensitivityValues { [MethodImpl(MethodImplOptions.InternalCall)] [return: MarshalAs(UnmanagedType.Interface)] get; }
+
+        public virtual extern IDXMatrix2D NormalizedSensitivityValues { [MethodImpl(MethodImplOptions.InternalCall)] [return: MarshalAs(UnmanagedType.Interface)] get; }
+
+        public virtual extern IDXSettings CurrentParameterValues { [MethodImpl(MethodImplOptions.InternalCall)] [param: In, MarshalAs(UnmanagedType.Interface)] set; }
+
+        public virtual extern bool EvaluateSensitivityCurves { [MethodImpl(MethodImplOptions.InternalCall)] get; [MethodImpl(MethodImplOptions.InternalCall)] [param: In] set; }
+
+        public virtual extern int NumberOfPoints { [MethodImpl(MethodImplOptions.InternalCall)] get; [MethodImpl(MethodImplOptions.InternalCall)] [param: In] set; }
+
+        public virtual extern IDXMatrix2D SensitivityCurvesValues { [MethodImpl(MethodImplOptions.InternalCall)] [return: MarshalAs(UnmanagedType.Interface)] get; }
+    }
+
+    [ComImport, Guid("199a06a0-bea1-4af5-a5fb-9d73c8f19d96"), TypeLibType(TypeLibTypeFlags.FCanCreate), ClassInterface(ClassInterfaceType.None)]
+    public class _SampleGeneratorClass
+    {
+    }
+
+    [ComImport, Guid("08703430-3e3e-40fc-ad2f-72de480ca5ba"), TypeLibType(TypeLibTypeFlags.FCanCreate), ClassInterface(ClassInterfaceType.None)]
+    public class _EvaluatorInitDataClass : IEvaluatorInitData
+    {
+        [MethodImpl(MethodImplOptions.InternalCall)]
+        public virtual extern void Add([In] int ID, [In] enumDataType eType, [In, MarshalAs(UnmanagedType.Struct)] object vtData);
+
+        [MethodImpl(MethodImplOptions.InternalCall)]
+        public virtual extern void Remove([In] int ID);
+
+        [DispId(0)]
+        public virtual extern object this[[In] int index] { [MethodImpl(MethodImplOptions.InternalCall)] [DispId(0)] [return: MarshalAs(UnmanagedType.Struct)] get; }
+
+        [MethodImpl(MethodImplOptions.InternalCall)]
+        public virtual extern void Clear();
+
+        public virtual extern int Count { [MethodImpl(MethodImplOptions.InternalCall)] get; }
+
+        [MethodImpl(MethodImplOptions.InternalCall)]
+        public virtual extern int get_ItemId([In] int index);
+
+        [MethodImpl(MethodImplOptions.InternalCall)]
+        public virtual extern enumDataType get_ItemType([In] int ID);
+    }
+
+    [ComImport, Guid("4d246a10-3296-4bd9-ad00-139f953715de"), TypeLibType(TypeLibTypeFlags.FCanCreate), ClassInterface(ClassInterfaceType.None)]
+    public class _DXOutputSetting_RSClass
+    {
+    }
+}

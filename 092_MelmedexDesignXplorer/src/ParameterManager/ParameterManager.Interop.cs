@@ -1,0 +1,132 @@
+// Interop declarations of the native engine that the rest of this assembly names and no file held: interfaces declared from the members of the coclass that implements them (their interface identifiers are not in the code base), and coclasses under the class identifier of the wrapper that derives from them.
+using System;
+using System.Runtime.CompilerServices;
+using System.Runtime.InteropServices;
+
+namespace Melmedex.DesignXplorer.ParameterManager
+{
+    /// <summary>A collection of parameter attributes. Its interface identifier is not in the code base.</summary>
+    public interface IAttributeCollectionItf
+    {
+        [DispId(0)]
+        IAttributeItf this[[In, MarshalAs(UnmanagedType.Struct)] object vt_Idx0BasedOrID]
+        {
+          [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)]
+          [return: MarshalAs(UnmanagedType.Interface)]
+          [DispId(0)]
+          get; 
+        }
+
+        [DispId(1)]
+        int Count
+        {
+          [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)]
+          [DispId(1)]
+          get; 
+        }
+
+        [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)]
+        [return: MarshalAs(UnmanagedType.Interface)]
+        [DispId(2)]
+        IAttributeItf AddAttribute();
+
+        [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)]
+        [DispId(3)]
+        void Clear();
+
+        [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)]
+        [DispId(4)]
+        void Remove([In, MarshalAs(UnmanagedType.Struct)] object vt_Idx0BasedOrID);
+
+        [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)]
+        [return: MarshalAs(UnmanagedType.Interface)]
+        [DispId(5)]
+        IAttributeCollectionItf Filter([In] FilterFlags flags, [In, MarshalAs(UnmanagedType.BStr)] string bsSearchString, [In] bool vbInverse);
+    }
+
+    /// <summary>The distributions of uncertain parameters. Its interface identifier is not in the code base.</summary>
+    public interface IDistributionManagerItf
+    {
+        [return: MarshalAs(UnmanagedType.Interface)]
+        [DispId(1)]
+        [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)]
+        IDistributionItf AddDistribution();
+
+        [DispId(2)]
+        [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)]
+        void RemoveDistribution([In, MarshalAs(UnmanagedType.BStr)] string bsId);
+
+        [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)]
+        [DispId(3)]
+        void Clear();
+
+        [DispId(4)]
+        int Count
+        {
+          [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)]
+          [DispId(4)]
+          get; 
+        }
+
+        [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)]
+        [return: MarshalAs(UnmanagedType.Interface)]
+        [DispId(5)]
+        IDistributionItf get_Item([In, MarshalAs(UnmanagedType.Struct)] object vt_IdOr0BasedIdx);
+    }
+
+    /// <summary>The distribution of one uncertain parameter. Its members are not in the code base.</summary>
+    public interface IDistributionItf
+    {
+    }
+
+    /// <summary>An array value. Its members are not in the code base.</summary>
+    public interface IArrayItf
+    {
+    }
+
+    /// <summary>The value of an array-based input parameter. Its members are not in the code base.</summary>
+    public interface IArrayBasedItf
+    {
+    }
+
+    /// <summary>A discrete input parameter: a list of levels, one of them current. Members as the parameter helper calls them; its interface identifier is not in the code base.</summary>
+    public interface IDiscreteItf
+    {
+        int LowerBound { [MethodImpl(MethodImplOptions.InternalCall)] get; [MethodImpl(MethodImplOptions.InternalCall)] [param: In] set; }
+
+        int UpperBound { [MethodImpl(MethodImplOptions.InternalCall)] get; [MethodImpl(MethodImplOptions.InternalCall)] [param: In] set; }
+
+        int InitialValueIndex { [MethodImpl(MethodImplOptions.InternalCall)] get; [MethodImpl(MethodImplOptions.InternalCall)] [param: In] set; }
+
+        int CurrentLevelIndex { [MethodImpl(MethodImplOptions.InternalCall)] get; [MethodImpl(MethodImplOptions.InternalCall)] [param: In] set; }
+
+        [MethodImpl(MethodImplOptions.InternalCall)]
+        int get_IndexOfLevel([In, MarshalAs(UnmanagedType.Struct)] object vtLevel);
+
+        [MethodImpl(MethodImplOptions.InternalCall)]
+        [return: MarshalAs(UnmanagedType.Struct)]
+        object get_LevelByIndex([In] int lIndex, [In] bool bRepresentative);
+    }
+
+    /// <summary>
+    /// The parameter manager wrapper: like the other wrappers, it creates its native object through MiniCom.
+    /// </summary>
+    [Guid("275480e2-6bab-4e40-be1f-bdf101e8ba4a")]
+    public class ParameterManagerItf : _ParameterManagerItfClass
+    {
+        static ParameterManagerItf()
+        {
+            ExtensibleClassFactory.RegisterObjectCreationCallback(new ObjectCreationDelegate(ClassFactoryCreateObjectDelegate));
+        }
+
+        private static IntPtr ClassFactoryCreateObjectDelegate(IntPtr aggr)
+        {
+            return Melviren.ComponentSystem.Interop.MiniCom.MelvirenCoCreateInstance(typeof(ParameterManagerItf), IntPtr.Zero);
+        }
+    }
+
+    /// <summary>How an attribute collection is filtered. Its members are not in the code base.</summary>
+    public enum FilterFlags
+    {
+    }
+}

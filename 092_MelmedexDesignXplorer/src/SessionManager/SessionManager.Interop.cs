@@ -1,0 +1,105 @@
+// Interop declarations of the native engine that the rest of this assembly names and no file held: interfaces declared from the members of the coclass that implements them (their interface identifiers are not in the code base), and coclasses under the class identifier of the wrapper that derives from them.
+using System;
+using System.Runtime.CompilerServices;
+using System.Runtime.InteropServices;
+
+namespace Melmedex.DesignXplorer.SessionManager
+{
+    /// <summary>The session manager: its design exploration contexts, their persistence and the design-set cache. Its interface identifier is not in the code base.</summary>
+    public interface IDXSessionMgr
+    {
+        [MethodImpl(MethodImplOptions.InternalCall)]
+        void CreateMainObjects();
+
+        int Count
+        { [MethodImpl(MethodImplOptions.InternalCall)] get; }
+
+        [MethodImpl(MethodImplOptions.InternalCall)]
+        [return: MarshalAs(UnmanagedType.Interface)]
+        IDXContext Item([In, MarshalAs(UnmanagedType.Struct)] object Index0BasedOrID);
+
+        [MethodImpl(MethodImplOptions.InternalCall)]
+        [return: MarshalAs(UnmanagedType.Interface)]
+        IDXContext Add([In, MarshalAs(UnmanagedType.BStr)] string bsID);
+
+        [MethodImpl(MethodImplOptions.InternalCall)]
+        void Clear();
+
+        [MethodImpl(MethodImplOptions.InternalCall)]
+        void Save([In, MarshalAs(UnmanagedType.BStr)] string bsFileName);
+
+        [MethodImpl(MethodImplOptions.InternalCall)]
+        void Resume([In, MarshalAs(UnmanagedType.BStr)] string bsFileName);
+
+        [MethodImpl(MethodImplOptions.InternalCall)]
+        void Remove([In, MarshalAs(UnmanagedType.BStr)] string bsID);
+
+        Melmedex.DesignXplorer.EvaluationManager.IDerivedParameterEvaluatorHelper DerivedParameterEvaluatorHelper
+        { [MethodImpl(MethodImplOptions.InternalCall)][return: MarshalAs(UnmanagedType.Interface)] get; [MethodImpl(MethodImplOptions.InternalCall)][param: In, MarshalAs(UnmanagedType.Interface)] set; }
+
+        Melmedex.DesignXplorer.Utils.IDXSettings Preferences
+        { [MethodImpl(MethodImplOptions.InternalCall)][return: MarshalAs(UnmanagedType.Interface)] get; [MethodImpl(MethodImplOptions.InternalCall)][param: In, MarshalAs(UnmanagedType.Interface)] set; }
+
+        [MethodImpl(MethodImplOptions.InternalCall)]
+        void DumpDesignSetCacheToFile([In, MarshalAs(UnmanagedType.BStr)] string bsFilename);
+
+        string DumpDesignSetCache
+        { [MethodImpl(MethodImplOptions.InternalCall)][return: MarshalAs(UnmanagedType.BStr)] get; }
+
+        [MethodImpl(MethodImplOptions.InternalCall)]
+        void ClearDesignSetCache();
+
+        [MethodImpl(MethodImplOptions.InternalCall)]
+        void Push([In, MarshalAs(UnmanagedType.Interface)] Melmedex.DesignXplorer.ParameterManager.IParameterSetItf pParamSet, [In, MarshalAs(UnmanagedType.Interface)] Melmedex.DesignXplorer.Utils.IDesignSet pDesignSet);
+
+        [MethodImpl(MethodImplOptions.InternalCall)]
+        bool Pull([In, MarshalAs(UnmanagedType.Interface)] Melmedex.DesignXplorer.ParameterManager.IParameterSetItf pParamSet, [In, MarshalAs(UnmanagedType.Interface)] Melmedex.DesignXplorer.Utils.IDesignSet pDesignSet);
+
+        [MethodImpl(MethodImplOptions.InternalCall)]
+        bool CanPull([In, MarshalAs(UnmanagedType.Interface)] Melmedex.DesignXplorer.ParameterManager.IParameterSetItf pParamSet, [In, MarshalAs(UnmanagedType.Interface)] Melmedex.DesignXplorer.Utils.IDesignSet pDesignSet);
+
+        int DesignSetCacheCount
+        { [MethodImpl(MethodImplOptions.InternalCall)] get; }
+
+        [MethodImpl(MethodImplOptions.InternalCall)]
+        void SaveDesignSetCache([In, MarshalAs(UnmanagedType.BStr)] string bsFilename);
+
+        [MethodImpl(MethodImplOptions.InternalCall)]
+        void ResumeDesignSetCache([In, MarshalAs(UnmanagedType.BStr)] string bsFilename);
+
+        [MethodImpl(MethodImplOptions.InternalCall)]
+        void Export([In, MarshalAs(UnmanagedType.BStr)] string bsFileName, [In, MarshalAs(UnmanagedType.Interface)] Melmedex.DesignXplorer.MetaModelManager.IDXMetaModel pMetaModel);
+
+        [MethodImpl(MethodImplOptions.InternalCall)]
+        [return: MarshalAs(UnmanagedType.Interface)]
+        IDXContext Import([In, MarshalAs(UnmanagedType.BStr)] string bsFileName);
+
+        Melmedex.DesignXplorer.Utils.IUnitConverterHelper UnitConverterHelper
+        { [MethodImpl(MethodImplOptions.InternalCall)][return: MarshalAs(UnmanagedType.Interface)] get; [MethodImpl(MethodImplOptions.InternalCall)][param: In, MarshalAs(UnmanagedType.Interface)] set; }
+
+        Melmedex.DesignXplorer.Utils.IDXDesignSetCache DesignSetCache
+        { [MethodImpl(MethodImplOptions.InternalCall)][return: MarshalAs(UnmanagedType.Interface)] get; }
+
+        Melmedex.DesignXplorer.Utils.IDXOptimizerFactory OptimizerFactory
+        { [MethodImpl(MethodImplOptions.InternalCall)][return: MarshalAs(UnmanagedType.Interface)] get; [MethodImpl(MethodImplOptions.InternalCall)][param: In, MarshalAs(UnmanagedType.Interface)] set; }
+
+        Melmedex.DesignXplorer.Utils.IDXSamplingFactory SamplingFactory
+        { [MethodImpl(MethodImplOptions.InternalCall)][return: MarshalAs(UnmanagedType.Interface)] get; [MethodImpl(MethodImplOptions.InternalCall)][param: In, MarshalAs(UnmanagedType.Interface)] set; }
+
+        Melmedex.DesignXplorer.EvaluationManager.IParameterRelationshipEvaluatorHelper ParameterRelationshipEvaluatorHelper
+        { [MethodImpl(MethodImplOptions.InternalCall)][return: MarshalAs(UnmanagedType.Interface)] get; [MethodImpl(MethodImplOptions.InternalCall)][param: In, MarshalAs(UnmanagedType.Interface)] set; }
+
+        [MethodImpl(MethodImplOptions.InternalCall)]
+        void ConfigureDXCore();
+    }
+
+    /// <summary>One design exploration context of the session. Its members are not in the code base.</summary>
+    public interface IDXContext
+    {
+    }
+
+    [ComImport, Guid("a300a0c6-d2c8-400d-8745-6e022c831629"), TypeLibType(TypeLibTypeFlags.FCanCreate), ClassInterface(ClassInterfaceType.None)]
+    public class _DXContextClass : IDXContext
+    {
+    }
+}

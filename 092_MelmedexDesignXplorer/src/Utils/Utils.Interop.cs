@@ -1,0 +1,229 @@
+// Interop declarations of the native engine that the rest of this assembly names and no file held: interfaces declared from the members of the coclass that implements them (their interface identifiers are not in the code base), and coclasses under the class identifier of the wrapper that derives from them.
+using System;
+using System.Runtime.CompilerServices;
+using System.Runtime.InteropServices;
+using Melviren.ComponentSystem;
+
+namespace Melmedex.DesignXplorer.Utils
+{
+    /// <summary>One design point: parameter values and results. Its members are not in the code base.</summary>
+    public interface IDesignSet
+    {
+    }
+
+    /// <summary>Creates the sampling methods extensions provide. Its interface identifier is not in the code base.</summary>
+    public interface IDXSamplingFactory
+    {
+        [MethodImpl(MethodImplOptions.InternalCall)]
+        [return: MarshalAs(UnmanagedType.Interface)]
+        Melmedex.DesignXplorer.API.Sampling.ISamplingMethod CreateSamplingObject([In, MarshalAs(UnmanagedType.BStr)] string bsMethodName);
+    }
+
+    /// <summary>The cache of solved design sets. Its interface identifier is not in the code base.</summary>
+    public interface IDXDesignSetCache
+    {
+        [MethodImpl(MethodImplOptions.InternalCall)]
+        void Push([In, MarshalAs(UnmanagedType.Interface)] ParameterManager.IParameterSetItf pParamSet, 
+            [In, MarshalAs(UnmanagedType.Interface)] IDesignSet pDesignSet);
+
+        [MethodImpl(MethodImplOptions.InternalCall)]
+        bool Pull([In, MarshalAs(UnmanagedType.Interface)] ParameterManager.IParameterSetItf pParamSet, 
+            [In, MarshalAs(UnmanagedType.Interface)] IDesignSet pDesignSet);
+
+        [MethodImpl(MethodImplOptions.InternalCall)]
+        bool CanPull([In, MarshalAs(UnmanagedType.Interface)] ParameterManager.IParameterSetItf pParamSet, 
+            [In, MarshalAs(UnmanagedType.Interface)] IDesignSet pDesignSet);
+
+        [MethodImpl(MethodImplOptions.InternalCall)]
+        void Clear();
+
+        [MethodImpl(MethodImplOptions.InternalCall)]
+        void Save([In, MarshalAs(UnmanagedType.IUnknown)] object pUnk);
+
+        [MethodImpl(MethodImplOptions.InternalCall)]
+        void Resume([In, MarshalAs(UnmanagedType.IUnknown)] object pUnk);
+
+        bool WriteLog {
+            [MethodImpl(MethodImplOptions.InternalCall)] get;
+            [MethodImpl(MethodImplOptions.InternalCall)] [param: In] set;
+        }
+
+        string LogFilename {
+            [return: MarshalAs(UnmanagedType.BStr)]
+            [MethodImpl(MethodImplOptions.InternalCall)] get;
+            [MethodImpl(MethodImplOptions.InternalCall)] [param: In, MarshalAs(UnmanagedType.BStr)] set;
+        }
+
+        float CacheHitRatio {
+            [MethodImpl(MethodImplOptions.InternalCall)]
+            get;
+        }
+
+        [MethodImpl(MethodImplOptions.InternalCall)]
+        void DumpToFile([In, MarshalAs(UnmanagedType.BStr)] string bsFilename);
+
+        string Dump {
+            [return: MarshalAs(UnmanagedType.BStr)]
+            [MethodImpl(MethodImplOptions.InternalCall)]
+            get;
+        }
+
+        int Count {
+            [MethodImpl(MethodImplOptions.InternalCall)]
+            get;
+        }
+
+        IUnitConverterHelper UnitConverterHelper {
+            [return: MarshalAs(UnmanagedType.Interface)]
+            [MethodImpl(MethodImplOptions.InternalCall)]
+            get;
+            [MethodImpl(MethodImplOptions.InternalCall)]
+            [param: In, MarshalAs(UnmanagedType.Interface)]
+            set;
+        }
+
+        [MethodImpl(MethodImplOptions.InternalCall)]
+        bool HasParameter([In, MarshalAs(UnmanagedType.BStr)] string bsId);
+    }
+
+    /// <summary>A table of design values with named rows and columns. Its interface identifier is not in the code base.</summary>
+    public interface IDXDataTable
+    {
+        [MethodImpl(MethodImplOptions.InternalCall)]
+        void Init([MarshalAs(UnmanagedType.IUnknown), System.Runtime.InteropServices.In] object pData, [System.Runtime.InteropServices.In] int iFilter, [MarshalAs(UnmanagedType.Interface), System.Runtime.InteropServices.In] ParameterManager.IParameterSetItf pParameterSet);
+
+        int DimRow { [MethodImpl(MethodImplOptions.InternalCall)] get; }
+
+        int DimCol { [MethodImpl(MethodImplOptions.InternalCall)] get; }
+
+        [return: MarshalAs(UnmanagedType.BStr)]
+        [MethodImpl(MethodImplOptions.InternalCall)]
+        string get_NameRow([MarshalAs(UnmanagedType.Struct), System.Runtime.InteropServices.In] object lRowIndex0BasedOrId);
+
+        [MethodImpl(MethodImplOptions.InternalCall)]
+        void put_NameRow([MarshalAs(UnmanagedType.Struct), System.Runtime.InteropServices.In] object lRowIndex0BasedOrId, [MarshalAs(UnmanagedType.BStr), System.Runtime.InteropServices.In] string pVal);
+
+        [return: MarshalAs(UnmanagedType.BStr)]
+        [MethodImpl(MethodImplOptions.InternalCall)]
+        string get_NameCol([MarshalAs(UnmanagedType.Struct), System.Runtime.InteropServices.In] object lColIndex0BasedOrId);
+
+        [MethodImpl(MethodImplOptions.InternalCall)]
+        void put_NameCol([MarshalAs(UnmanagedType.Struct), System.Runtime.InteropServices.In] object lColIndex0BasedOrId, [MarshalAs(UnmanagedType.BStr), System.Runtime.InteropServices.In] string pVal);
+
+        [return: MarshalAs(UnmanagedType.Struct)]
+        [MethodImpl(MethodImplOptions.InternalCall)]
+        object get_Value([MarshalAs(UnmanagedType.Struct), System.Runtime.InteropServices.In] object lRowIndex0BasedOrId, [MarshalAs(UnmanagedType.Struct), System.Runtime.InteropServices.In] object lColIndex0BasedOrId);
+
+        [MethodImpl(MethodImplOptions.InternalCall)]
+        void put_Value([MarshalAs(UnmanagedType.Struct), System.Runtime.InteropServices.In] object lRowIndex0BasedOrId, [MarshalAs(UnmanagedType.Struct), System.Runtime.InteropServices. In] object lColIndex0BasedOrId, [MarshalAs(UnmanagedType.Struct), System.Runtime.InteropServices.In] object pVal);
+
+        string Name {
+            [return: MarshalAs(UnmanagedType.BStr)]
+            [MethodImpl(MethodImplOptions.InternalCall)]
+            get;
+            [MethodImpl(MethodImplOptions.InternalCall)]
+            [param: MarshalAs(UnmanagedType.BStr)]
+            [param: System.Runtime.InteropServices.In]
+            set;
+        }
+
+        object InitialObject {
+            [return: MarshalAs(UnmanagedType.IUnknown)]
+            [MethodImpl(MethodImplOptions.InternalCall)]
+            get;
+        }
+
+        [MethodImpl(MethodImplOptions.InternalCall)]
+        void AddRow([System.Runtime.InteropServices.In] bool bPullOutputsFromCache);
+
+        [MethodImpl(MethodImplOptions.InternalCall)]
+        void RemoveRow([System.Runtime.InteropServices.In] int lRowIndex);
+
+        bool IsReadOnly {
+            [MethodImpl(MethodImplOptions.InternalCall)]
+            get;
+            [MethodImpl(MethodImplOptions.InternalCall)]
+            [param: System.Runtime.InteropServices.In]
+            set;
+        }
+
+        [MethodImpl(MethodImplOptions.InternalCall)]
+        void Clear();
+
+        [MethodImpl(MethodImplOptions.InternalCall)]
+        void CopyTo([MarshalAs(UnmanagedType.Interface), System.Runtime.InteropServices.In] IDXDataTable pOther);
+
+        [return: MarshalAs(UnmanagedType.BStr)]
+        [MethodImpl(MethodImplOptions.InternalCall)]
+        string get_RowId([System.Runtime.InteropServices.In] int lRowIndex0Based);
+
+        [return: MarshalAs(UnmanagedType.BStr)]
+        [MethodImpl(MethodImplOptions.InternalCall)]
+        string get_ColumnId([System.Runtime.InteropServices.In] int lColIndex0Based);
+
+        [MethodImpl(MethodImplOptions.InternalCall)]
+        void Save([MarshalAs(UnmanagedType.IUnknown), System.Runtime.InteropServices.In] object pUnk);
+
+        [MethodImpl(MethodImplOptions.InternalCall)]
+        void Resume([MarshalAs(UnmanagedType.IUnknown), System.Runtime.InteropServices.In] object pUnk);
+    }
+
+    /// <summary>Converts values between unit systems for the engine. Its members are not in the code base.</summary>
+    public interface IUnitConverterHelper
+    {
+    }
+
+    /// <summary>One relationship between parameters. Its members are not in the code base.</summary>
+    public interface IParameterRelationship
+    {
+    }
+
+    [ComImport, Guid("6cc4c9cc-9c3c-436d-aae0-777ca32870c3"), TypeLibType(TypeLibTypeFlags.FCanCreate), ClassInterface(ClassInterfaceType.None)]
+    public class _DesignSetClass : IDesignSet
+    {
+    }
+
+    [ComImport, Guid("18134b9d-d019-414b-9bfb-7644b1aaca19"), TypeLibType(TypeLibTypeFlags.FCanCreate), ClassInterface(ClassInterfaceType.None)]
+    public class _DXDesignSetMgrClass
+    {
+    }
+
+    [ComImport, Guid("2e8ac369-bceb-49bc-a015-6de23768fd52"), TypeLibType(TypeLibTypeFlags.FCanCreate), ClassInterface(ClassInterfaceType.None)]
+    public class _TagMultiMapClass
+    {
+    }
+
+    [ComImport, Guid("17d5d6a0-8260-4268-beca-439761e9878c"), TypeLibType(TypeLibTypeFlags.FCanCreate), ClassInterface(ClassInterfaceType.None)]
+    public class _DXParameterRelationshipClass : IParameterRelationship
+    {
+    }
+
+    [ComImport, Guid("533d5ebb-12a2-4026-84a2-44f90e790931"), TypeLibType(TypeLibTypeFlags.FCanCreate), ClassInterface(ClassInterfaceType.None)]
+    public class _DXParameterRelationshipSetClass : IParameterRelationshipSet
+    {
+        [return: MarshalAs(UnmanagedType.Interface)]
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
+        public virtual extern IParameterRelationship AddParameterRelationship();
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
+        public virtual extern void Remove([MarshalAs(UnmanagedType.Struct), System.Runtime.InteropServices.In] object vnt0BasedIdxOrId);
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
+        public virtual extern void Clear();
+
+        public virtual extern int Count {
+            [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
+            get;
+        }
+
+        [return: MarshalAs(UnmanagedType.Interface)]
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
+        public virtual extern IParameterRelationship get_Item([MarshalAs(UnmanagedType.Struct), System.Runtime.InteropServices.In] object vt_IdOr0BasedIdx);
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
+        public virtual extern void Save([MarshalAs(UnmanagedType.IUnknown), System.Runtime.InteropServices.In] object pUnk);
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
+        public virtual extern void Resume([MarshalAs(UnmanagedType.IUnknown), System.Runtime.InteropServices.In] object pUnk);
+    }
+}
