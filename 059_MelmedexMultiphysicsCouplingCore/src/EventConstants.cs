@@ -1,7 +1,6 @@
 #pragma warning disable 1591
 namespace Melmedex.MultiphysicsCoupling.Core
 {
-    using Melmedex.Core.Graphics;
     
     /// <summary>
     /// Event names pair with the topic on the following line; publisher and subscriber must use the

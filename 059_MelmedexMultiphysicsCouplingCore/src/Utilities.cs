@@ -10,7 +10,6 @@ namespace Melmedex.MultiphysicsCoupling.Core
     using System.Reflection;
     using System.Text.RegularExpressions;
 
-    using Melmedex.Addins.Infrastructure.Extensions;
     using Melmedex.Addins.Infrastructure.StaticHelpers;
     using Melmedex.Addins.Infrastructure.SystemCouplingDataTransfer.Participants.BaseClasses;
     using Melmedex.Addins.Infrastructure.SystemCouplingDataTransfer.Participants.ConcreteClasses;
@@ -32,7 +31,6 @@ namespace Melmedex.MultiphysicsCoupling.Core
 
     using Microsoft.Win32;
 
-    using Variable = Melmedex.MultiphysicsCoupling.Core.DataModel.DataObjects.Variable;
 
     #endregion
 

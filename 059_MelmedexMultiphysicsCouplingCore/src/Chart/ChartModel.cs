@@ -2,7 +2,6 @@ using Melmedex.Core;
 using Melviren.SceneGraph.Nodes;
 using Melmedex.Addins.Infrastructure.Events;
 using Melmedex.Core.Commands;
-using Melmedex.Core.Data;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.DataObjects;
 using Melmedex.Core.DataModel.ProjectSystem;

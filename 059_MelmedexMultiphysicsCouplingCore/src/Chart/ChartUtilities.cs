@@ -1,6 +1,5 @@
 namespace Melmedex.MultiphysicsCoupling.Core.Chart
 {
-    using DataObjects = Melmedex.MultiphysicsCoupling.Core.Chart.DataObjects;
 
     /// <summary>
     /// This class contains the chart utilities.

@@ -5,7 +5,6 @@ namespace Melmedex.MultiphysicsCoupling.Core.Chart
     using Melmedex.Core.DataModel.DataObjects;
     using Melmedex.Core.DataModel.ProjectSystem;
     using Melmedex.Core.DataSpecs;
-    using Melmedex.MultiphysicsCoupling.Core.Orchestration;
     using Melmedex.Utilities;
 
     /// <summary>

@@ -1,4 +1,3 @@
-using Melviren.SceneGraph;
 using Melviren.SceneGraph.Components;
 using Melviren.SceneGraph.Nodes;
 using Melmedex.ProjectSchematic;
@@ -11,6 +10,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Runtime.CompilerServices;
 
+using Melviren.SceneGraph;
 namespace Melmedex.MultiphysicsCoupling.Core.Chart
 {
     /// <summary>

@@ -1,8 +1,8 @@
+using Melviren.SceneGraph.Properties;
+using Melmedex.Graphics.Model;
 using System;
 using System.Collections.Generic;
 using Melviren.SceneGraph.Nodes;
-using Melviren.SceneGraph.Properties;
-using Melmedex.Graphics.Model;
 using Melmedex.Utilities;
 using CoreDataModel = Melmedex.Core.DataModel;
 

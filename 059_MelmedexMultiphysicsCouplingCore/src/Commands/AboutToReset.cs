@@ -6,7 +6,6 @@ using System;
 using System.CodeDom.Compiler;
 using System.Collections.Generic;
 using Melmedex.MultiphysicsCoupling.Wrappers;
-using Melmedex.MultiphysicsCoupling.Core.ViewModels;
 
 namespace Melmedex.MultiphysicsCoupling.Core.Commands
 {

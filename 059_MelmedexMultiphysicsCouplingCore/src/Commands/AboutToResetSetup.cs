@@ -5,9 +5,7 @@ using Melmedex.Core.DataModel.DataObjects;
 using Melmedex.Core.ProgressMonitoring;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Core.DataModel;
-using Melmedex.MultiphysicsCoupling.Core.DataModel.Context;
 using Melmedex.MultiphysicsCoupling.Core.DataModel.DataObjects;
-using Melmedex.Core.Utilities;
 using Melmedex.Addins.Infrastructure.CommandUtilities;
 
 namespace Melmedex.MultiphysicsCoupling.Core.Commands

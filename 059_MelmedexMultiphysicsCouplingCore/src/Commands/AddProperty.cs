@@ -2,11 +2,9 @@ using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel.DataObjects;
 using Melmedex.Core.ProgressMonitoring;
 using Melmedex.Core.DataModel.ProjectSystem;
-using Melmedex.Core.DataModel.ProjectStructure;
 using Melmedex.Core.DataModel;
 
 using Melmedex.MultiphysicsCoupling.Core.DataModel.DataObjects;
-using Melmedex.MultiphysicsCoupling.Core.DataModel.Context;
 using Melmedex.MultiphysicsCoupling.Core.Commands;
 
 namespace Melmedex.MultiphysicsCoupling.Core.Commands

@@ -3,13 +3,11 @@ namespace Melmedex.MultiphysicsCoupling.Core.Commands
     using Melmedex.Addins.Infrastructure.CommandUtilities;
     using Melmedex.Addins.Infrastructure.DataTransfer;
     using Melmedex.Addins.Infrastructure.StaticHelpers;
-    using Melmedex.ComponentSystem;
     using Melmedex.Core.Commands;
     using Melmedex.Core.DataModel;
     using Melmedex.Core.DataModel.DataObjects;
     using Melmedex.Core.DataModel.ProjectSystem;
     using Melmedex.Core.Locale;
-    using Melmedex.Core.SchematicSystem;
     using Melmedex.MultiphysicsCoupling.Core;
     using Melmedex.MultiphysicsCoupling.Core.DataModel.DataObjects;
     using Melmedex.ProjectSchematic;

@@ -44,7 +44,7 @@ namespace Melmedex.MultiphysicsCoupling.Core.Commands
 	/// </para></code>
 	/// </example>
 	[CommandAttribute("CreateChartVariable", Namespace="MultiphysicsCoupling", Exposure=ExposureLevel.None)]
-	[Melmedex.Core.DataModel.DataEntityMethodForJournaling("Melmedex.MultiphysicsCoupling.Core.Addin:Solution", "ConvergenceChart", "CreateVariable")]
+	[Melmedex.Core.Commands.DataEntityMethodForJournaling("Melmedex.MultiphysicsCoupling.Core.Addin:Solution", "ConvergenceChart", "CreateVariable")]
 	public class CreateChartVariable: Melmedex.Addins.Infrastructure.CommandUtilities.CommandHelper
 	{
 		[ParameterAttribute]

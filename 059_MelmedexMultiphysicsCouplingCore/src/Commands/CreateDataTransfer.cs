@@ -50,7 +50,7 @@ namespace Melmedex.MultiphysicsCoupling.Core.Commands
     /// </example>
     
     [Command("CreateDataTransfer", Namespace = "MultiphysicsCoupling", Exposure = ExposureLevel.UserInteraction), DataContainerMethodForJournaling("Melmedex.MultiphysicsCoupling.Core.Addin:Setup", "CreateDataTransfer")]
-    public class CreateDataTransfer : CommandUtilities.CommandHelper
+    public class CreateDataTransfer : Melmedex.Addins.Infrastructure.CommandUtilities.CommandHelper
     {
         ///<summary> 
         /// <para>The container to operate on.</para> 

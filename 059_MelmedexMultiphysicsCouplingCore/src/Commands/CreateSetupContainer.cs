@@ -6,7 +6,6 @@ using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.MultiphysicsCoupling.Core.Core;
 using Melmedex.MultiphysicsCoupling.Core.DataModel.DataObjects;
 using Melmedex.MultiphysicsCoupling.Core.Rules;
-using Melmedex.MultiphysicsCoupling.Core.TypeProvider;
 using Melmedex.MultiphysicsCoupling.Wrappers;
 using Melmedex.ProjectSchematic;
 using System;

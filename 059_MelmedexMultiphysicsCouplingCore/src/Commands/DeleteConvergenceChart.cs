@@ -7,14 +7,13 @@ using Melmedex.Core.DataModel.DataObjects;
 using Melmedex.MultiphysicsCoupling.Core.DataModel;
 using Melmedex.MultiphysicsCoupling.Core.DataModel.DataObjects;
 using Melmedex.MultiphysicsCoupling.Core.Chart;
-using Melmedex.Core.UI;
 namespace Melmedex.MultiphysicsCoupling.Core.Commands
 {
     /// <summary>
     /// Deletes a specified convergence chart.
     /// </summary>
     [Command("DeleteConvergenceChart", Namespace = "MultiphysicsCoupling", Exposure = ExposureLevel.Isolated)]
-    [Melmedex.Core.DataModel.DataEntityMethodForJournaling("Melmedex.MultiphysicsCoupling.Core.Addin:Solution", "ConvergenceChart", "Delete")]
+    [Melmedex.Core.Commands.DataEntityMethodForJournaling("Melmedex.MultiphysicsCoupling.Core.Addin:Solution", "ConvergenceChart", "Delete")]
     public class DeleteConvergenceChart : CommandHelper
     {
         /// <summary>

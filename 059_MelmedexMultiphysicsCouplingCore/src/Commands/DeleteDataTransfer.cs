@@ -6,11 +6,8 @@ using System.Linq;
 using Melmedex.Addins.Infrastructure.CommandUtilities;
 using Melmedex.Addins.Infrastructure.SystemCouplingDataTransfer.Participants.BaseClasses;
 using Melmedex.Core.Commands;
-using Melmedex.Core.CommonGUI;
-using Melmedex.Core.Converters.UnitDefs;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.DataObjects;
-using Melmedex.Core.DataModel.Descriptors;
 using Melmedex.Core.DataSpecs;
 using Melmedex.MultiphysicsCoupling.Core.Chart;
 using Melmedex.MultiphysicsCoupling.Core.Core;
@@ -18,7 +15,6 @@ using Melmedex.MultiphysicsCoupling.Core.DataModel;
 using Melmedex.MultiphysicsCoupling.Core.DataModel.DataObjects;
 using Melmedex.MultiphysicsCoupling.Core.Rules;
 using Melmedex.MultiphysicsCoupling.Wrappers;
-using Melmedex.Utility;
 
 namespace Melmedex.MultiphysicsCoupling.Core.Commands
 {
@@ -26,7 +22,7 @@ namespace Melmedex.MultiphysicsCoupling.Core.Commands
     /// Command to delete a <see cref="DataTransferEntity"/>
     /// </summary>
     [Command("DeleteDataTransfer", Namespace = "MultiphysicsCoupling", Exposure = ExposureLevel.Isolated)]
-    [Melmedex.Core.DataModel.DataEntityMethodForJournaling("Melmedex.MultiphysicsCoupling.Core.Addin:Setup", "DataTransfer", "Delete")]
+    [Melmedex.Core.Commands.DataEntityMethodForJournaling("Melmedex.MultiphysicsCoupling.Core.Addin:Setup", "DataTransfer", "Delete")]
     public class DeleteDataTransfer : CommandHelper
     {
         /// <summary>

@@ -7,7 +7,6 @@ using Melmedex.Core.ProgressMonitoring;
 using Melmedex.Utilities;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Addins.Infrastructure.StaticHelpers;
-using Melmedex.Addins.Infrastructure.ToolkitExtensions;
 using Melmedex.MultiphysicsCoupling.Core.Core;
 using Melmedex.MultiphysicsCoupling.Core.DataModel.DataObjects;
 

@@ -14,7 +14,7 @@ namespace Melmedex.MultiphysicsCoupling.Core.Commands
     /// </summary>
     [Namespace("MultiphysicsCoupling")]
     [Command(Exposure = ExposureLevel.Public)]
-    [DataModel.DataEntityMethodForJournaling(typeof(SetupDataObject), "DataTransfer", "Duplicate")]
+    [DataEntityMethodForJournaling("Melmedex.MultiphysicsCoupling.Core.Addin:Setup", "DataTransfer", "Duplicate")]
     public partial class DuplicateDataTransfer : CommandHelper
     {
         /// <summary>

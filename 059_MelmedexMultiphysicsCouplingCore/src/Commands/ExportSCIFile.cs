@@ -4,7 +4,6 @@ using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel.DataObjects;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.ProjectSchematic;
-using Melmedex.ProjectSchematic.DataModel;
 using System;
 
 namespace Melmedex.MultiphysicsCoupling.Core.Commands

@@ -3,7 +3,6 @@ using Melmedex.Addins.Infrastructure.StaticHelpers;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Core.Events;
-using Melmedex.Core.Logging;
 using Melmedex.Core.ProgressMonitoring;
 using Melmedex.MultiphysicsCoupling.Core.Core;
 using Melmedex.ProjectSchematic;

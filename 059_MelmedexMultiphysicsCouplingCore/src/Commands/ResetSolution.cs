@@ -4,7 +4,6 @@ using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Core.DataSpecs;
 using Melmedex.Core.Events;
 using Melmedex.MultiphysicsCoupling.Core.Core;
-using Melmedex.MultiphysicsCoupling.Core.Utilities;
 using System;
 
 namespace Melmedex.MultiphysicsCoupling.Core.Commands

@@ -4,11 +4,8 @@ using Melmedex.Core;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.ProgressMonitoring;
-using Melmedex.Core.Internal.DataModel;
 using Melmedex.MultiphysicsCoupling.Core.DataModel.DataObjects;
 using Melmedex.MultiphysicsCoupling.Core.DataModel;
-using Melmedex.MultiphysicsCoupling.Core.Job;
-using Melmedex.MultiphysicsCoupling.Core.Solution;
 using Melmedex.Addins.Infrastructure.CommandUtilities;
 
 namespace Melmedex.MultiphysicsCoupling.Core.Commands

@@ -7,15 +7,9 @@ using Melmedex.Core.CodeGeneration;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.DataObjects;
-using Melmedex.Core.DataModel.ObjectOperations;
 using Melmedex.Core.DataSpecs;
-using Melmedex.Core.Licensing;
-using Melmedex.Core.Utilities;
 
-using Melmedex.MultiphysicsCoupling.Core.Addin.Commands;
-using Melmedex.MultiphysicsCoupling.Core.Addin.Utilities;
 using Melmedex.MultiphysicsCoupling.Core.DataModel.DataObjects;
-using Melmedex.MultiphysicsCoupling.Core.DataModel.Descriptors;
 
 namespace Melmedex.MultiphysicsCoupling.Core.Commands 
 {
@@ -23,7 +17,7 @@ namespace Melmedex.MultiphysicsCoupling.Core.Commands
   ///  Sets the value of a property in expert settings.
   /// </summary>
   [Melmedex.Core.Commands.Command("SetExpertSettingsProperty", Namespace = "MultiphysicsCoupling", Exposure = ExposureLevel.Internal)]
-  [Melmedex.Core.DataModel.DataEntityMethodForJournaling ("Melmedex.MultiphysicsCoupling.Core.Addin:Setup", "ExpertSettings", "SetProperty")]
+  [Melmedex.Core.Commands.DataEntityMethodForJournaling ("Melmedex.MultiphysicsCoupling.Core.Addin:Setup", "ExpertSettings", "SetProperty")]
   public class SetPropertyValue : Melmedex.Core.Commands.ICommand
   { 
     /// <summary>

@@ -1,23 +1,19 @@
 using System; 
 using System.Collections.Generic;
 using Melmedex.Core.Commands;
-using Melmedex.Core.Types;
 using Melmedex.Core.Units;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.ProjectSystem;
-using Melmedex.Core.JobMonitoring.ProjectsJobs;
 using Melmedex.Core.ProgressMonitoring;
 
 using Melmedex.Addins.Infrastructure.CommandUtilities; 
 using Melmedex.Utilities;
-using Melmedex.Core.Commands.Helpers; 
-using Melmedex.Ioff; 
     
 
 namespace Melmedex.MultiphysicsCoupling.Core.Commands
 {
     [CommandAttribute("SetSuppression", Namespace = "MultiphysicsCoupling", Exposure = default(Melmedex.Core.DataSpecs.ExposureLevel))]
-    [global::Melmedex.Core.DataModel.DataEntityMethodForJournalingAttribute("Melmedex.MultiphysicsCoupling.Core.Addin:Setup", "DataTransfer", "SetSuppression")]
+    [global::Melmedex.Core.Commands.DataEntityMethodForJournalingAttribute("Melmedex.MultiphysicsCoupling.Core.Addin:Setup", "DataTransfer", "SetSuppression")]
     public class SetSuppression : CommandHelper
     {
         [global::Melmedex.Core.Commands.ParameterAttribute()]

@@ -1,17 +1,13 @@
 using System; 
 using System.Collections.Generic;
 using Melmedex.Core.Commands;
-using Melmedex.Core.Types;
 using Melmedex.Core.Units;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.ProjectSystem;
-using Melmedex.Core.JobMonitoring.ProjectsJobs;
 using Melmedex.Core.ProgressMonitoring;
 
 using Melmedex.Addins.Infrastructure.CommandUtilities; 
 using Melmedex.Utilities;
-using Melmedex.Core.Commands.Helpers; 
-using Melmedex.Ioff; 
     
 using Melmedex.MultiphysicsCoupling.Core.Core;
 using Melmedex.MultiphysicsCoupling.Core;

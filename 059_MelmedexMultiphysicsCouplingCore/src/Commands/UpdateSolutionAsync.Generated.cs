@@ -2,8 +2,6 @@ using System.CodeDom.Compiler;
 using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;
 using Melmedex.Core.Commands;
-using Melmedex.Core.Commands.Implementation;
-using Melmedex.Core.Exceptions;
 using Melmedex.Core.ProgressMonitoring;
 using Melmedex.Core.Locale;
 using Melmedex.Core.DataModel.ProjectSystem;

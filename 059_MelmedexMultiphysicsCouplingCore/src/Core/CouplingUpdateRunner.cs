@@ -4,8 +4,6 @@ using System.Linq;
 using System.Runtime.Serialization;
 using System.Threading;
 using Melmedex.Addins.Infrastructure.Providers.Objects.Interfaces;
-using Melmedex.Addins.Infrastructure.Providers.Queries;
-using Melmedex.Addins.Infrastructure.Providers.Queries.Interfaces;
 using Melmedex.Addins.Infrastructure.Utilities;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;

@@ -2,7 +2,6 @@
 namespace Melmedex.MultiphysicsCoupling.Core.DataModel
 {
     using Melmedex.Core.DataModel;
-    using Melmedex.Core.DataModel.CustomDataTypes;
     using System.CodeDom.Compiler;
     
     internal static class DataContainerTypes

@@ -2,7 +2,6 @@
 namespace Melmedex.MultiphysicsCoupling.Core.DataModel
 {
     using Melmedex.Core.DataModel;
-    using Melmedex.Core.DataModel.CustomDataTypes;
     using System.CodeDom.Compiler;
     [GeneratedCodeAttribute("Melmedex.Core.CodeGeneration", "0.0")]
     public static class FileMonitorPropertyEntityProperties

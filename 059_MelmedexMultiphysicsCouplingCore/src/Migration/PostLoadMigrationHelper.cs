@@ -9,7 +9,6 @@ using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Core.DataSpecs;
 using Melmedex.Core.Locale;
 using Melmedex.Core.Persistence;
-using Melmedex.Graphics.Data;
 using Melmedex.MultiphysicsCoupling.Core.Chart;
 using Melmedex.MultiphysicsCoupling.Core.Commands;
 using Melmedex.MultiphysicsCoupling.Core.Core;

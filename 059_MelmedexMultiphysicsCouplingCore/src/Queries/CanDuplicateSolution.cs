@@ -1,9 +1,10 @@
 using System.Collections.Generic;
-using Commands = Melmedex.Core.Commands;
-using DataSpecs = Melmedex.Core.DataSpecs;
 
 namespace Melmedex.MultiphysicsCoupling.Core.Queries
 {
+    using Commands = Melmedex.Core.Commands;
+    using DataSpecs = Melmedex.Core.DataSpecs;
+
     /// <summary>
     /// This is the implementation of the CanDuplicateSolution query.
     /// </summary>

@@ -300,7 +300,7 @@ namespace Melmedex.MultiphysicsCoupling.Core.Queries
     [Melmedex.Core.Commands.Query("GetDataTransferSettings",
         Namespace = "MultiphysicsCoupling",
         Exposure = default(Melmedex.Core.DataSpecs.ExposureLevel))]
-    [Melmedex.Core.DataModel.DataEntityMethodForJournaling("Melmedex.MultiphysicsCoupling.Core.Addin:Setup", "DataTransfer", "GetSettings")]
+    [Melmedex.Core.Commands.DataEntityMethodForJournaling("Melmedex.MultiphysicsCoupling.Core.Addin:Setup", "DataTransfer", "GetSettings")]
     public class GetDataTransferSettings : Melmedex.Core.Commands.IQuery
     {
         #region Properties

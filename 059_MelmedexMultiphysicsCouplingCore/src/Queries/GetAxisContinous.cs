@@ -2,7 +2,6 @@ using System;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
 using Melmedex.MultiphysicsCoupling.Core.DataModel.DataObjects;
-using Melmedex.Core.SettingsManagement;
 using System.CodeDom;
 using Melmedex.MultiphysicsCoupling.Core.Chart.DataObjects;
 

@@ -4,13 +4,8 @@ using Melmedex.Core.Commands;
 using Melmedex.Core.ProgressMonitoring;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataSpecs;
-using Melmedex.Core.DataModel.Transactions;
-using Melmedex.Core.DataModel.Transactions.Operations;
 using Melmedex.Core.DataModel.ProjectSystem;
-using Melmedex.Core.DataRepository;
-using Melmedex.Core.DataRepository.JournalMode;
 using Melmedex.MultiphysicsCoupling.Core.DataModel.DataObjects;
-using Melmedex.MultiphysicsCoupling.Core.DataContainers;
 
 namespace Melmedex.MultiphysicsCoupling.Core.Queries
 {

@@ -1,14 +1,9 @@
 namespace Melmedex.MultiphysicsCoupling.Core.Queries
 {
   using System;
-  using Melmedex.MultiphysicsCoupling.Core.Services;
-  using Melmedex.MultiphysicsCoupling.Core.Descriptors;
-  using Melmedex.MultiphysicsCoupling.Core.Descriptors.Names;
   using Melmedex.Core.Commands;
-  using Melmedex.Core.Displaying;
   using Melmedex.Core.DataModel.ProjectSystem;
   using DataModel = Melmedex.Core.DataModel;
-  using Descriptor = Melmedex.Core.Descriptors;
   
   /// <summary>
   ///   This query provides all the data transfer references contained in a 

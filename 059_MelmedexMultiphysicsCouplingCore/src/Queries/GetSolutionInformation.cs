@@ -2,7 +2,6 @@ namespace Melmedex.MultiphysicsCoupling.Core.Queries
 {
     using System;
     using System.Collections.Generic;
-    using Melmedex.Core.Collections;
     using Melmedex.Core.Commands;
     using Melmedex.Core.DataModel;
     using Melmedex.Core.DataModel.ProjectSystem;

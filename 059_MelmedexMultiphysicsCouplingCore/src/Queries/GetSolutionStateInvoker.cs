@@ -2,16 +2,9 @@
 namespace Melmedex.MultiphysicsCoupling.Core.Queries
 {
 	using Melmedex.Core.Commands;
-	using Melmedex.Core.Commands.Internal;
-	using Melmedex.Core.CoreServices;
 	using Melmedex.Core.DataModel;
-	using Melmedex.Core.DataModel.CustomDataTypes;
 	using Melmedex.Core.DataModel.ProjectSystem;
-	using Melmedex.Core.Graphics;
-	using Melmedex.Core.Shell;
-	using Melmedex.Core.SolverManager;
 	using Melmedex.Core.Units;
-	using Melmedex.Core.Utilities;
 	using Melmedex.ProjectSchematic.Queries;
 	using System.CodeDom.Compiler;
 	using System.Collections.Generic;

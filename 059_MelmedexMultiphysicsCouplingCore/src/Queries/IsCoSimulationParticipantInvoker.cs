@@ -2,10 +2,7 @@
 namespace Melmedex.MultiphysicsCoupling.Core.Queries
 {
 	using Melmedex.Core.Commands;
-	using Melmedex.Core.Commands.Internal;
-	using Melmedex.Core.CoreServices;
 	using Melmedex.Core.DataModel;
-	using Melmedex.Core.Graphics;
 	using System.CodeDom.Compiler;
 	[GeneratedCodeAttribute("Melmedex.Core.CodeGeneration", "0.0")]
 	public class IsCoSimulationParticipantInvoker

@@ -4,20 +4,13 @@ using System.ComponentModel.Design;
 using System.Linq;
 using Melmedex.Addins.Infrastructure.SystemCouplingDataTransfer.Participants.BaseClasses;
 using Melmedex.Addins.Infrastructure.SystemCouplingDataTransfer.Participants.ConcreteClasses;
-using Melmedex.ComponentSystemInterfaces;
 using Melmedex.Core.Commands;
-using Melmedex.Core.Commands.CommandModel;
 using Melmedex.Core.DataModel;
-using Melmedex.Core.DataModel.Configuration;
 using Melmedex.Core.DataModel.DataObjects;
-using Melmedex.Core.DataModel.DataOperations;
-using Melmedex.Core.DataModel.Models;
 using Melmedex.Core.DataSpecs;
 using Melmedex.Core.Locale;
 using Melmedex.Core.Scripting;
 using Melmedex.Core.Scripting.Description;
-using Melmedex.Core.SystemParameters;
-using Melmedex.Core.WorkbenchContext;
 using Melmedex.MultiphysicsCoupling.Core.DataModel.DataObjects;
 
 namespace Melmedex.MultiphysicsCoupling.Core.Queries

@@ -3,17 +3,12 @@ using System.Collections.Generic;
 using Melmedex.Core;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.ProjectSystem;
-using Melmedex.ProjectSchematic.Querying;
-using Melmedex.ProjectSchematic.Querying.StaticHelpers;
 using Melmedex.Core.Commands;
 using Melmedex.Utilities;
 using Melmedex.Addins.Infrastructure.SystemCouplingDataTransfer.Participants.ConcreteClasses;
 using Melmedex.Core.DataModel.DataObjects;
-using Melmedex.Core.Topology;
-using Melmedex.ProjectSchematic.Exposed.States;
 using Melmedex.Addins.Infrastructure.StaticHelpers;
 using Melmedex.Addins.Infrastructure;
-using Melmedex.Core.UserInput.Validators;
 
 namespace Melmedex.MultiphysicsCoupling.Core.Queries
 {

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.ProgressMonitoring;
-using Melmedex.Core.Util;
 using Melmedex.ProjectSchematic;
 
 namespace Melmedex.MultiphysicsCoupling.Core.Queries

@@ -1,16 +1,11 @@
 using System;
 using Melmedex.Core;
 using Melmedex.Core.Commands;
-using Melmedex.Core.Commands.Authoring;
-using Melmedex.Core.Commands.Authoring.Metadata;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.DataObjects;
 using Melmedex.Core.Locale;
-using Melmedex.Core.Server.DataModel.Authoring.Metadata;
 using Melmedex.MultiphysicsCoupling.Core.Core;
 using Melmedex.MultiphysicsCoupling.Core.DataModel.DataObjects;
-using Melmedex.MultiphysicsCoupling.Core.DataModel.DataObjects.Data;
-using Melmedex.Addins.Infrastructure.SystemCouplingDataTransfer.CSharp;
 using Melmedex.Addins.Infrastructure.SystemCouplingDataTransfer.Participants;
 using Melmedex.Addins.Infrastructure.SystemCouplingDataTransfer.Participants.BaseClasses;
 using Melmedex.Addins.Infrastructure.SystemCouplingDataTransfer.Participants.ConcreteClasses;

@@ -5,9 +5,7 @@ using System.Linq;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.ProjectSystem;
-using Melmedex.Core.DataModel.Validation;
 using Melmedex.Core.Locale;
-using Melmedex.Core.Workbench;
 using Melmedex.Addins.Infrastructure.SystemCouplingDataTransfer.Participants.BaseClasses;
 using Melmedex.Addins.Infrastructure.SystemCouplingDataTransfer.Participants.ConcreteClasses;
 using Melmedex.MultiphysicsCoupling.Core.Core;
@@ -15,7 +13,6 @@ using Melmedex.MultiphysicsCoupling.Core.DataModel;
 using Melmedex.MultiphysicsCoupling.Core.DataModel.DataObjects;
 using Melmedex.MultiphysicsCoupling.Core.Chart;
 using Melmedex.MultiphysicsCoupling.Wrappers;
-using Melmedex.ProjectSchematic.Api.Serialization;
 using Melmedex.Utilities;
 using Melmedex.ProjectSchematic;
 

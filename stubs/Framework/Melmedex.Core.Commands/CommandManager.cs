@@ -45,11 +45,12 @@ namespace Melmedex.Core.Commands
 
         private void Register(Type type, CommandAttribute attribute)
         {
+            string ns = attribute.Namespace ?? NamespaceAttribute.Of(type);
             foreach (string name in new[] { attribute.Name ?? DocumentCommandAttribute.NameOf(type), attribute.DeprecatedAlias })
             {
                 if (string.IsNullOrEmpty(name)) continue;
                 Add(name, type);
-                if (!string.IsNullOrEmpty(attribute.Namespace)) Add(attribute.Namespace + "." + name, type);
+                if (!string.IsNullOrEmpty(ns)) Add(ns + "." + name, type);
             }
         }
 

@@ -26,6 +26,12 @@ namespace Melmedex.Core.DataSpecs
         Default,
         AffectsCalculatedOutput,
         Configurational,
-        ContainerInternal
+        ContainerInternal,
+        DesignPoint,
+        IntegralInternal,
+        Optional,
+        ReadOnlyOnCreate,
+        Required,
+        Status
     }
 }

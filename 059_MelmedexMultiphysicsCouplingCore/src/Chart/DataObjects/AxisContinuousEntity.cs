@@ -8,7 +8,6 @@ using Melmedex.Core.Commands;
 using Melmedex.Utilities.Collections;
 using Melmedex.MultiphysicsCoupling.Core.Rules;
 using Melmedex.MultiphysicsCoupling.Core.DataModel.DataObjects;
-using static Melmedex.MultiphysicsCoupling.Core.Chart.DataObjects.Utilities;
 
 namespace Melmedex.MultiphysicsCoupling.Core.Chart.DataObjects
 {

@@ -2,7 +2,6 @@
 namespace Melmedex.MultiphysicsCoupling.Core.Chart.DataObjects
 {
 	using Melmedex.Core.DataModel;
-	using Melmedex.Core.DataModel.CustomDataTypes;
 	using System.CodeDom.Compiler;
 	[GeneratedCodeAttribute("Melmedex.Core.CodeGeneration", "0.0")]
 	public static class AxisContinuousEntityProperties

@@ -8,14 +8,12 @@ using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.DataObjects;
 using Melmedex.Core.DataSpecs;
 using Melmedex.Core.Units;
-using Melmedex.Core.Utilities;
 using Melmedex.Addins.Infrastructure.StaticHelpers;
 using Melmedex.Addins.Infrastructure.SystemCouplingDataTransfer.Participants.BaseClasses;
 using Melmedex.Addins.Infrastructure.SystemCouplingDataTransfer.Participants.ConcreteClasses;
 using Melmedex.MultiphysicsCoupling.Core.Rules;
 using Melmedex.ProjectSchematic;
 using Melmedex.Utilities;
-using Melmedex.Utilities.Message;
 #endregion
 
 namespace Melmedex.MultiphysicsCoupling.Core.DataModel.DataObjects

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Runtime.CompilerServices;
-using Melviren.ProjectSchematic.Core;
 using Melmedex.MultiphysicsCoupling.Core.DataModel.DataObjects;
 using Melmedex.MultiphysicsCoupling.Core.Rules;
 using Melmedex.MultiphysicsCoupling.Core.Core;

@@ -15,11 +15,9 @@ using Melmedex.ProjectSchematic;
 using Melmedex.Utilities;
 using Melmedex.Utilities.Collections;
 
-using Melmedex.MultiphysicsCoupling.Core.Application;
 using Melmedex.MultiphysicsCoupling.Core.Chart;
 using Melmedex.MultiphysicsCoupling.Core.Chart.DataObjects;
 using Melmedex.MultiphysicsCoupling.Core.Core;
-using Melmedex.MultiphysicsCoupling.Core.Files;
 using Melmedex.MultiphysicsCoupling.Core.Rules;
 
 namespace Melmedex.MultiphysicsCoupling.Core.DataModel.DataObjects
@@ -132,7 +130,7 @@ namespace Melmedex.MultiphysicsCoupling.Core.DataModel.DataObjects
 		/// <param name="context">context</param>
 		/// <param name="prefix">prefix display name</param>
 		/// <returns>unique display name</returns>
-		public string BuildUniqueVariableDisplayName(IExecutionContext context, string prefix)
+		public string BuildUniqueVariableDisplayName(Melmedex.Core.IExecutionContext context, string prefix)
 		{
 			List<string> variablesDisplayNames = new List<string>();
 

@@ -1,0 +1,19 @@
+// Stand-in of the scene-graph rendering library (see README): plain in-memory nodes, nothing is drawn.
+using System.Collections.Generic;
+using Melmedex.Utilities;
+
+namespace Melviren.SceneGraph.Components
+{
+    public enum LogBase { None, Linear, Log10, Ln, Base10 = Log10, BaseE = Ln }
+    public enum Orientation { Horizontal, Vertical }
+    public enum AxisPair { BottomLeft, TopLeft, BottomRight, TopRight }
+    public enum VariableStyle { Line, Symbol, LineSymbol }
+    public enum LinePattern { Plain, Dashed, Dotted }
+    public enum FillPattern { None, Solid }
+    public enum PointPattern { None, SolidCircle, Circle, Square }
+
+    public partial class ColorMap { public List<Color> Colors { get; set; } }
+    public partial class LineStyle { public LinePattern Style { get; set; } public float Width { get; set; } }
+    public partial class FillStyle { public FillPattern Style { get; set; } }
+    public partial class SymbolStyle { public PointPattern Style { get; set; } public uint Size { get; set; } }
+}

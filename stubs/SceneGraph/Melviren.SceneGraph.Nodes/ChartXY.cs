@@ -1,0 +1,18 @@
+// Stand-in of the scene-graph rendering library (see README): plain in-memory nodes, nothing is drawn.
+using System.Collections.Generic;
+
+namespace Melviren.SceneGraph.Nodes
+{
+    /// <summary>An x-y chart: its axes and the curves plotted in it.</summary>
+    public partial class ChartXY : Node
+    {
+        private readonly NodeList<VariableXY> variables = new NodeList<VariableXY>();
+
+        public string Title { get; set; }
+        public Node AxisBottom { get; set; }
+        public Node AxisLeft { get; set; }
+        public Node AxisTop { get; set; }
+        public Node AxisRight { get; set; }
+        public NodeList<VariableXY> Variables { get { return variables; } }
+    }
+}
