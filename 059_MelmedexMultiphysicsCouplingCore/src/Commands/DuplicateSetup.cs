@@ -58,7 +58,15 @@ namespace Melmedex.MultiphysicsCoupling.Core.Commands
 			if ((object)this.AllSystemProperties == null)
 				throw new ArgumentException("AllSystemProperties cannot be null.");
 		}
-				
+
+
+		/// <summary>
+		/// The duplicate is a new setup cell of the same system made the way the schematic makes one.
+		/// </summary>
+		public override void ExecuteCommand(IFullContext context)
+		{
+			CreateSetupContainerInvoker.InvokeAndWait(context, this.Name, null, this.CreatedContainer, this.AllSystemProperties);
+		}
 	}			            
 }
 

@@ -49,6 +49,12 @@ namespace Melmedex.MultiphysicsCoupling.Core.Commands
       if (CreatedContainer == null) throw new System.ArgumentException("CreatedContainer cannot be null.");
       if (AllSystemProperties == null) throw new System.ArgumentException("AllSystemProperties cannot be null.");
     }
+
+    /// <summary>The duplicate is a new solution cell of the same system made the way the schematic makes one.</summary>
+    public override void ExecuteCommand(IFullContext context)
+    {
+      CreateSolutionContainerInvoker.InvokeAndWait(context, Name, null, CreatedContainer, AllSystemProperties);
+    }
     [GeneratedCode("Melmedex.Core.CodeGeneration", "0.0")]
     public static Output<DataContainerReference> InvokeAsync(IProtectedContext context, string Name, DataContainerReference Container, Dictionary<DataContainerReference, DataContainerReference> UpstreamContainerMap, bool CanDestroySourceData, SystemPropertyDictionary AllSystemProperties)
     {

@@ -105,6 +105,13 @@ namespace Melmedex.MultiphysicsCoupling.Core.Core
         }
 
         /// <summary>
+        /// The setup cell generates no files, so there is nothing to clean.
+        /// </summary>
+        internal override void Clean(IFullContext context)
+        {
+        }
+
+        /// <summary>
         /// IDisposable Dispose implementation
         /// </summary>
         /// <param name="disposing">Indicates whether the method is being called from the ObjectModel's Dispose or Finalize</param>
