@@ -103,7 +103,7 @@ namespace Melmedex.MultiphysicsCoupling.Core
             // enumerated after the lock is restored.
             using (CurrentContext.AsQueryContext.SuspendContainerLock(participantRef.Container))
             {
-                refs = Melmedex.MultiphysicsCoupling.Core.Queries.GetRegions.InvokeAndWait(Melmedex.Core.Commands.CurrentContext.AsQueryContext, participantRef);    
+                refs = Melmedex.MultiphysicsCoupling.Core.Queries.GetRegionsInvoker.InvokeAndWait(Melmedex.Core.Commands.CurrentContext.AsQueryContext, participantRef);    
             }
             
             // This method is an iterator, so the query above runs on the first MoveNext, not when

@@ -25,6 +25,12 @@ namespace Melmedex.MultiphysicsCoupling.Core
 	/// </summary>
 	static class InternalUtilities
 	{
+		/// <summary>The restart step that means "the last restart point the run wrote".</summary>
+		internal enum RestartStepOption
+		{
+			LastAutomatic = 0
+		}
+
 		/// <summary>
 		/// Check if the value specified in the environment variable MELMEDEX_SC_PCENGINE determines whether
 		/// new physics coupling engine should be used.

@@ -9,6 +9,25 @@ namespace Melmedex.MultiphysicsCoupling.Core
 {
     internal static class SCConstants
     {
+        /// <summary>The names of the two cells of a coupling system.</summary>
+        internal static class ViewType
+        {
+            internal const string Setup = "Setup";
+            internal const string Solution = "Solution";
+        }
+
+        /// <summary>The entity types of the coupling data model.</summary>
+        internal static class MultiphysicsCouplingEntityTypes
+        {
+            internal const string ChartVariable = "ChartVariable";
+            internal const string ConvergenceChart = "ConvergenceChart";
+        }
+
+        /// <summary>The commands the coupling runs on the participants' solution cells.</summary>
+        internal static class SystemCouplingClientCommands
+        {
+            internal const string InvalidateCoupledUpdate = "InvalidateCoupledUpdate";
+        }
 
         //
         // The names that appear on all commands that I register.  If two different

@@ -465,7 +465,7 @@ namespace Melmedex.MultiphysicsCoupling.Core
                 var upstreamComponent = GetComponentsForContainerQuery.InvokeAndWait(CurrentContext.AsQueryContext, upstreamContainer, false);
                 if (upstreamComponent != null && upstreamComponent.Count > 0)
                 {
-                    DataReference componentRef = upstreamComponent.First();
+                    DataReference componentRef = ListOperations.First(upstreamComponent);
                     if (componentRef != null)
                     {
                         var upstreamSystem = GetSystemForComponentQuery.InvokeAndWait(CurrentContext.AsQueryContext, componentRef);

@@ -5,7 +5,6 @@ using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.DataObjects;
 using Melmedex.Core.DataModel.ProjectSystem;
-using Melmedex.Graphics.Model;
 using Melmedex.MultiphysicsCoupling.Core.DataModel.DataObjects;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;

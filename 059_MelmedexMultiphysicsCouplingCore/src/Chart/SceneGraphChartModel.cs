@@ -1,5 +1,4 @@
 using Melviren.SceneGraph.Properties;
-using Melmedex.Graphics.Model;
 using System;
 using System.Collections.Generic;
 using Melviren.SceneGraph.Nodes;

@@ -61,7 +61,7 @@ namespace Melmedex.MultiphysicsCoupling.Core.Commands
                 if (par as SystemCouplingStaticDataParticipant != null)
                 {
                     // Remove the External data <-> SystemCoupling link
-                    ManageStaticTargetVariables.InvokeAndWait(dataObjContainer.ContainerReference, d.TargetParticipant, d.TargetRegion, null);
+                    ManageStaticTargetVariablesInvoker.InvokeAndWait(context, dataObjContainer.ContainerReference, d.TargetParticipant, d.TargetRegion, null);
                 }
             }
 

@@ -47,7 +47,7 @@ namespace Melmedex.MultiphysicsCoupling.Core.Commands
 
                 component.UpdateOptions = UpdateOptions;
 
-                RefreshSolution.InvokeAndWait(context, Container);
+                RefreshSolutionInvoker.InvokeAndWait(context, Container);
 
                 // First, make sure the upstream is up-to-date.
                 if (Addin.GetComponentState(this.Container) == USS.UpstreamUnprocessed)

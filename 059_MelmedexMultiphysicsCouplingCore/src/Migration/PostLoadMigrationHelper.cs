@@ -241,7 +241,7 @@ namespace Melmedex.MultiphysicsCoupling.Core.Migration
                     if (chartVariableEntity.ChartVariable != null)
                     {
                         var variableProperties = CurrentContext.AsWriteContext.Project
-                            .TryBind<VariableXY>(chartVariableEntity.ChartVariable);
+                            .TryBind<Melviren.SceneGraph.Nodes.VariableXY>(chartVariableEntity.ChartVariable);
 
                         using (context.CommandContext.ContainerWriteLock(chartVariableEntity.ChartVariable.Container))
                         {

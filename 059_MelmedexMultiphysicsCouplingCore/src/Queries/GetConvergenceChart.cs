@@ -66,7 +66,7 @@ namespace Melmedex.MultiphysicsCoupling.Core.Queries
             else if(display_name_matchedDRs.Count == 1) // no duplicate
                 matchingDR = display_name_matchedDRs[0];
             else if(display_name_matchedDRs.Count > 1) // duplicate charts by the same display names found
-                throw new System.ArgumentException(Locale.Message.Format("Found multiple charts with same display name. Please use name or internal name to get appropriate chart"));
+                throw new System.ArgumentException(Melmedex.Core.Locale.Message.Format("Found multiple charts with same display name. Please use name or internal name to get appropriate chart"));
 
             // When nothing matches, matchingDR stays null and the output is left unset; no error
             // is raised for a missing chart.

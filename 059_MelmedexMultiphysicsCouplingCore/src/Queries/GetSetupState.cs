@@ -67,7 +67,7 @@ namespace Melmedex.MultiphysicsCoupling.Core.Queries
             // failure details.
             if (iState == Melmedex.ProjectSchematic.State.NotUpdatable)
             {
-                string extraMessage = Locale.Message.Format("Edit the System Coupling Setup cell, then right-click on any ? in the Outline tree, and select \"Display Validation Failure\" for more details.");
+                string extraMessage = Melmedex.Core.Locale.Message.Format("Edit the System Coupling Setup cell, then right-click on any ? in the Outline tree, and select \"Display Validation Failure\" for more details.");
                 componentState.ExtraMessageForNotUpdatableError = extraMessage;
             }
             // Nothing is written when the caller did not request the optional State output.

@@ -41,7 +41,7 @@ namespace Melmedex.MultiphysicsCoupling.Core.Queries
                 var cont = (Melmedex.Core.DataModel.DataObjects.DataObjectContainer)context.Project.GetContainerObject(Container, SCConstants.MagicKey);
                 if (cont != null)
                 {
-                    var solutionState = Utilities.ListOperations.GetSingleItem(cont.GetDataObjectsByType<Core.DataModel.DataObjects.SolutionConnectionsDataObject>());
+                    var solutionState = Melmedex.Utilities.ListOperations.GetSingleItem(cont.GetDataObjectsByType<DataModel.DataObjects.SolutionConnectionsDataObject>());
                     if (solutionState != null)
                     {
                         if (solutionState.ShutdownCode == 0)

@@ -19,7 +19,7 @@ namespace Melmedex.MultiphysicsCoupling.Core.Rules
         */
         public static bool AnalysisSettingsValidateAnalysisType(AnalysisSettingsEntity analysisSettings)
         {
-            if (analysisSettings.AnalysisType != CoupledAnalysisType.Steady
+            if (analysisSettings.AnalysisType != CoupledAnalysisType.General
                 &&
                 analysisSettings.AnalysisType != CoupledAnalysisType.Transient)
             {
@@ -49,7 +49,7 @@ namespace Melmedex.MultiphysicsCoupling.Core.Rules
                     ||
                     item is Addins.Infrastructure.SystemCouplingDataTransfer.Participants.ConcreteClasses.SystemCouplingTransientStaticDataParticipant)
                 {
-                    if (analysisSettings.AnalysisType == CoupledAnalysisType.Steady)
+                    if (analysisSettings.AnalysisType == CoupledAnalysisType.General)
                     {
                         allAnalysisMatch = false;
                         break;
@@ -69,7 +69,7 @@ namespace Melmedex.MultiphysicsCoupling.Core.Rules
         */
         public static bool AnalysisSettingsValidateInitializationOption(AnalysisSettingsEntity analysisSettings)
         {
-            if (analysisSettings.Initialization != InitializationType.FaceValues
+            if (analysisSettings.Initialization != InitializationType.ProgramControlled
                 &&
                 analysisSettings.Initialization != InitializationType.RestartStepTime)
             {
@@ -106,9 +106,9 @@ namespace Melmedex.MultiphysicsCoupling.Core.Rules
                 &&
                 analysisSettings.DurationDefinedBy != DurationType.EndTime
                 ||
-                analysisSettings.AnalysisType == CoupledAnalysisType.Steady
+                analysisSettings.AnalysisType == CoupledAnalysisType.General
                 &&
-                analysisSettings.DurationDefinedBy != DurationType.Number)
+                analysisSettings.DurationDefinedBy != DurationType.NumberOfSteps)
             {
                 analysisSettings.Errors.Add("DurationDefinedBy", Message.Format("Invalid duration option ({0}) for the given analysis type ({1}).", analysisSettings.DurationDefinedBy, analysisSettings.AnalysisType));
                 return false;
@@ -171,7 +171,7 @@ namespace Melmedex.MultiphysicsCoupling.Core.Rules
 
             // Even when initializing from face values, the run is taken to start from the latest
             // stored restart time if one exists.
-            if (analysisSettings.Initialization == InitializationType.FaceValues)
+            if (analysisSettings.Initialization == InitializationType.ProgramControlled)
             {
                 if (analysisSettings.RestartStepTime == null || analysisSettings.RestartStepTime.Count == 0)
                 {
@@ -286,7 +286,7 @@ namespace Melmedex.MultiphysicsCoupling.Core.Rules
         public static bool AnalysisSettingsValidateGeneralSteps(AnalysisSettingsEntity analysisSettings)
         {
             // Transient runs are checked by AnalysisSettingsValidateTransientStepsTimes instead.
-            if (analysisSettings.AnalysisType != CoupledAnalysisType.Steady)
+            if (analysisSettings.AnalysisType != CoupledAnalysisType.General)
             {
                 return true;
             }
@@ -301,7 +301,7 @@ namespace Melmedex.MultiphysicsCoupling.Core.Rules
 
             // As in the transient check, face-value initialization still counts from the newest
             // stored restart step when there is one.
-            if (analysisSettings.Initialization == InitializationType.FaceValues)
+            if (analysisSettings.Initialization == InitializationType.ProgramControlled)
             {
                 if (analysisSettings.RestartStepTime == null || analysisSettings.RestartStepTime.Count == 0)
                 {
@@ -421,7 +421,7 @@ namespace Melmedex.MultiphysicsCoupling.Core.Rules
         /// </summary>
         public static bool AnalysisSettingsValidateParticipantRamping(AnalysisSettingsEntity analysisSettings)
         {
-            if (analysisSettings.AnalysisType == CoupledAnalysisType.Steady && analysisSettings.NumberOfSteps > 1)
+            if (analysisSettings.AnalysisType == CoupledAnalysisType.General && analysisSettings.NumberOfSteps > 1)
             {
                 var participants = analysisSettings.Container.GetDataObjectsByType<SystemCouplingParticipant>();
                 foreach (var item in participants)

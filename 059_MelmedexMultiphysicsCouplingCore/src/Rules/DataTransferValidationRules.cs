@@ -12,6 +12,7 @@ using Melmedex.Addins.Infrastructure.SystemCouplingDataTransfer.Participants.Con
 
 namespace Melmedex.MultiphysicsCoupling.Core.Rules
 {
+    using Commands = Melmedex.Core.Commands;
     /// <summary>
     /// Each public rule takes one data transfer, records problems in its Errors or Messages under
     /// fixed keys, and returns false only when it added an error. The keys are shared across rules,

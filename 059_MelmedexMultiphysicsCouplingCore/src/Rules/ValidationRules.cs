@@ -20,6 +20,7 @@ using Core = Melmedex.Core;
 
 namespace Melmedex.MultiphysicsCoupling.Core.Rules
 {
+    using Commands = Melmedex.Core.Commands;
 	/// <summary>
 	/// Validation rule implementations for SC extension.
 	/// </summary>
@@ -467,7 +468,7 @@ namespace Melmedex.MultiphysicsCoupling.Core.Rules
 			bool status = true;
 			// Only Undefined, EveryStep and StepInterval are accepted. Any other value is an
 			// error.
-			if (controls.OutputFrequency != OutputFrequencyType.Undefined && 
+			if (controls.OutputFrequency != OutputFrequencyType.None && 
 				controls.OutputFrequency != OutputFrequencyType.EveryStep &&
 				controls.OutputFrequency != OutputFrequencyType.StepInterval)
 			{
@@ -506,7 +507,7 @@ namespace Melmedex.MultiphysicsCoupling.Core.Rules
 		{
 			// If data output is enabled (EveryStep or StepInterval), 
 			// then if there is even a single participant that does not support restarts, then report restart limitation message.
-			if (controls.OutputFrequency != OutputFrequencyType.Undefined)
+			if (controls.OutputFrequency != OutputFrequencyType.None)
 			{
 				var participants = controls.Container.GetDataObjectsByType<SystemCouplingParticipant>();
 				foreach (SystemCouplingParticipant participant in participants)
@@ -544,7 +545,7 @@ namespace Melmedex.MultiphysicsCoupling.Core.Rules
 			{
 				step = 1;
 			}
-			else // OutputFrequencyType.Undefined
+			else // OutputFrequencyType.None
 			{
 				step = 0;
 			}

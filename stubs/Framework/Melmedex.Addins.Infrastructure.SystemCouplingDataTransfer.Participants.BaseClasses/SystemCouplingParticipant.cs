@@ -22,6 +22,7 @@ namespace Melmedex.Addins.Infrastructure.SystemCouplingDataTransfer.Participants
             Regions = regions;
             Variables = variables;
             VariableReferences = new DataReferenceSet(variables.Select(v => v.GetDataReference()));
+            RegionReferences = new DataReferenceSet(regions.Select(r => r.GetDataReference()));
             SupportsRestarts = true;
         }
 
@@ -32,6 +33,8 @@ namespace Melmedex.Addins.Infrastructure.SystemCouplingDataTransfer.Participants
         public List<SystemCouplingRegion> Regions { get; private set; }
         public List<SystemCouplingVariable> Variables { get; private set; }
         public DataReferenceSet VariableReferences { get; set; }
+        public DataReferenceSet RegionReferences { get; set; }
+        public string SolverName { get; set; }
         public bool SupportsRestarts { get; set; }
         public List<double> Times { get; set; }
         public List<int> Steps { get; set; }

@@ -19,6 +19,7 @@ namespace Melmedex.Addins.Infrastructure.SystemCouplingDataTransfer.Participants
         }
 
         public DataReference File { get; set; }
+        public DataReference ResultsFile { get { return File; } }
         public StaticDataTypeEnumeration StaticDataType { get; set; }
     }
 }

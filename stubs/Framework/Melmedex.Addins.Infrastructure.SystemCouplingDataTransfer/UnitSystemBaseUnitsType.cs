@@ -7,5 +7,14 @@ namespace Melmedex.Addins.Infrastructure.SystemCouplingDataTransfer
         public UnitSystemBaseUnitsType(UnitSystemType unitSystem) { UnitSystem = unitSystem; }
 
         public UnitSystemType UnitSystem { get; private set; }
+        public string Length { get; set; }
+        public string Time { get; set; }
+        public string Mass { get; set; }
+        public string Luminance { get; set; }
+        public string Angle { get; set; }
+        public string SolidAngle { get; set; }
+        public string Temperature { get; set; }
+        public string ChemicalAmount { get; set; }
+        public string Current { get; set; }
     }
 }

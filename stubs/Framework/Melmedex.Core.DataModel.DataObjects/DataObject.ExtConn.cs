@@ -10,9 +10,12 @@ namespace Melmedex.Core.DataModel.DataObjects
         /// <summary>The entity type of an object whose type is defined at run time.</summary>
         protected void SetEntityType(string entityType) { EntityType = entityType; }
 
+        /// <summary>The name the object takes when it joins a container without one.</summary>
+        protected string NameOnJoin { get; set; }
+
         internal void Join(DataObjectContainer container, string name)
         {
-            BaseName = name;
+            BaseName = name ?? NameOnJoin;
             Container = container;
             Name = container.Add(this);
         }

@@ -43,7 +43,7 @@ namespace Melmedex.Core.DataModel.DataObjects
             lock (objects) return objects.ToList();
         }
 
-        public List<T> GetDataObjectsByType<T>() where T : DataObject { return GetAllDataObjects().OfType<T>().ToList(); }
+        public DataObjectList<T> GetDataObjectsByType<T>() where T : DataObject { return new DataObjectList<T>(GetAllDataObjects().OfType<T>()); }
 
         public IDisposable LockForReads() { return new ContainerLock(this); }
 

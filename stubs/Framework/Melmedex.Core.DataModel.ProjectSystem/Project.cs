@@ -152,7 +152,7 @@ namespace Melmedex.Core.DataModel.ProjectSystem
         {
             if (reference == null) throw new ArgumentNullException("reference");
             DataObject found = Objects(reference.Container).FirstOrDefault(o => o.Name == reference.Name);
-            if (found == null) throw new KeyNotFoundException("The project has no data object " + reference + ".");
+            if (found == null) throw new DataEntityNotFoundException("The project has no data object " + reference + ".");
             return found;
         }
 

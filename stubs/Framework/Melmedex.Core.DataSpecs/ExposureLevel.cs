@@ -115,6 +115,7 @@ namespace Melmedex.Core.DataSpecs
         Test,
         Unspecified,
         UserInteraction,
-        WorkbenchOnly
+        WorkbenchOnly,
+        DebugOnly
     }
 }

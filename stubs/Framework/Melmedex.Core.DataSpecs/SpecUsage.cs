@@ -32,6 +32,9 @@ namespace Melmedex.Core.DataSpecs
         Optional,
         ReadOnlyOnCreate,
         Required,
-        Status
+        Status,
+        Definition,
+        Private,
+        Saved
     }
 }

@@ -10,6 +10,7 @@ namespace Melmedex.Core.FileManagement
         EntityData = 1,
         All = -1,
         NonReproducible = 2,
-        Project = 2
+        Project = 2,
+        Cache = 4
     }
 }

@@ -99,11 +99,12 @@ namespace Melmedex.Core.FileManagement
         }
 
         /// <summary>Moves the file into the project's backup directory.</summary>
-        public void MoveFileToBackup(string path)
+        public bool MoveFileToBackup(string path)
         {
             string backup = BackupPath(path);
             if (File.Exists(backup)) File.Delete(backup);
             File.Move(path, backup);
+            return true;
         }
 
         private string BackupPath(string path)

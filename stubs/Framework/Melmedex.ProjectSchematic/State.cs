@@ -64,6 +64,17 @@ namespace Melmedex.ProjectSchematic
         Limited,
         LimitedWhileUpdating,
         SolverInputChanged,
-        Saved
+        Saved,
+        DirtyNeedsInputs,
+        EditRequired,
+        Fine,
+        Invalid,
+        NotAvailable,
+        NotUpdatable,
+        Undefined,
+        UnfulfilledDependencies,
+        UpstreamUnprocessed,
+        Valid,
+        Warning
     }
 }

@@ -8,12 +8,13 @@ namespace Melviren.SceneGraph.Components
     public enum Orientation { Horizontal, Vertical }
     public enum AxisPair { BottomLeft, TopLeft, BottomRight, TopRight }
     public enum VariableStyle { Line, Symbol, LineSymbol }
-    public enum LinePattern { Plain, Dashed, Dotted }
+    public enum LinePattern { None, Plain, Solid, Dashed, Dotted }
     public enum FillPattern { None, Solid }
     public enum PointPattern { None, SolidCircle, Circle, Square }
 
-    public partial class ColorMap { public List<Color> Colors { get; set; } }
-    public partial class LineStyle { public LinePattern Style { get; set; } public float Width { get; set; } }
+    public partial class ColorMap { public IEnumerable<Color> Colors { get; set; } }
+    public partial class LineStyle { public LinePattern Style { get; set; } public float Width { get; set; } public bool AntiAlias { get; set; } }
+    public partial class GridStyle { public Color Color { get; set; } }
     public partial class FillStyle { public FillPattern Style { get; set; } }
     public partial class SymbolStyle { public PointPattern Style { get; set; } public uint Size { get; set; } }
 }

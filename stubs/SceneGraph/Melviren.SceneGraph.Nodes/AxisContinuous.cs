@@ -11,7 +11,9 @@ namespace Melviren.SceneGraph.Nodes
 
         public AxisContinuous() { Range = automatic; }
 
-        public string Label { get; set; }
+        private readonly GridStyle grid = new GridStyle();
+
+        public GridStyle Grid { get { return grid; } }
         public LogBase Logrithmic { get; set; }
         public Quantity<MinMax<double>> Range { get; set; }
 

@@ -4,7 +4,6 @@ namespace Melviren.SceneGraph.Nodes
     /// <summary>One entry of a legend: a label and the style of its curve.</summary>
     public partial class ChartLegendEntry : Node
     {
-        public string Label { get; set; }
         public VariableRenderStyle Style { get; set; }
     }
 }

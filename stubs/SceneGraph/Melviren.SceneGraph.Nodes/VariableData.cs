@@ -8,6 +8,6 @@ namespace Melviren.SceneGraph.Nodes
     {
         private List<double> data = new List<double>();
 
-        public IList<double> Data { get { return data; } set { data = new List<double>(value ?? new double[0]); } }
+        public IEnumerable<double> Data { get { return data; } set { data = new List<double>(value ?? new double[0]); } }
     }
 }

@@ -1,15 +1,18 @@
 // Stand-in of the scene-graph rendering library (see README): plain in-memory nodes, nothing is drawn.
+using Melmedex.Utilities;
+using Melviren.SceneGraph.Properties;
+
 namespace Melviren.SceneGraph.Nodes
 {
     /// <summary>A region of the view holding the nodes drawn in it.</summary>
     public partial class Viewport : Node
     {
-        private readonly NodeList<Node> children = new NodeList<Node>();
-
-        public NodeList<Node> Children { get { return children; } }
-
-        public void Attach(Node node) { children.Attach(node); }
-
-        public void Clear() { children.Clear(); }
+        public Color Border { get; set; }
+        public Color Background { get; set; }
+        public RelativeViewport Dimensions { get; set; }
+        public bool Movable { get; set; }
+        public bool Resizable { get; set; }
+        public bool AllowProjectionChange { get; set; }
+        public bool SnapToParent { get; set; }
     }
 }

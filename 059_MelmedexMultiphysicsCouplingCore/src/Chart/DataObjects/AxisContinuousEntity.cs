@@ -8,6 +8,7 @@ using Melmedex.Core.Commands;
 using Melmedex.Utilities.Collections;
 using Melmedex.MultiphysicsCoupling.Core.Rules;
 using Melmedex.MultiphysicsCoupling.Core.DataModel.DataObjects;
+using static Melmedex.MultiphysicsCoupling.Core.Utilities;
 
 namespace Melmedex.MultiphysicsCoupling.Core.Chart.DataObjects
 {

@@ -79,7 +79,7 @@ namespace Melmedex.MultiphysicsCoupling.Core.Chart.DataObjects
         public static void HandleCommonChartPropertyChanges(this AxisContinuousEntity axisContinuousEntity, ReadOnlyDictionary<string, object> propertyChanges)
         {
             //get the reference ConvergenceChartEntity
-            ReadOnlyCollection<DataReference> references = CurrentContext.AsQueryContext.Project.GetDataReferencesByType(axisContinuousEntity.Container.ContainerReference, "ConvergenceChart");
+            System.Collections.ObjectModel.ReadOnlyCollection<DataReference> references = CurrentContext.AsQueryContext.Project.GetDataReferencesByType(axisContinuousEntity.Container.ContainerReference, "ConvergenceChart");
             // Stays null when no ConvergenceChart in the axis's container uses this axis as its X
             // axis; then QuantityName changes do nothing.
             ConvergenceChartEntity convergenceChartEntity = null;

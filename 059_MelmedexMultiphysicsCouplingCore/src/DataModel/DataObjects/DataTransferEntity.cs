@@ -327,7 +327,7 @@ namespace Melmedex.MultiphysicsCoupling.Core.DataModel.DataObjects
 			// even if the message is already present.
 			if (Messages.ContainsKey("IncrDispAndURF") && propertyChanges.ContainsKey("SourceVariable"))
 			{
-				Session.PublishMessage(CurrentContext.AsCommandContext, Melmedex.Core.Messaging.MessageType.Message, string.Empty, string.Empty, Messages["IncrDispAndURF"], string.Empty, string.Empty, Melmedex.Core.Messaging.MessageType.Warning, CurrentContext.AsCommandContext);
+				Melmedex.Core.Messaging.Session.PublishMessage(CurrentContext.AsCommandContext, Melmedex.Core.Messaging.MessageType.Message, string.Empty, string.Empty, Messages["IncrDispAndURF"], string.Empty, string.Empty, Melmedex.Core.Messaging.MessageType.Warning, CurrentContext.AsCommandContext);
 			}
 
 			// Base handling runs last here. DataTransferSettingsEntity runs it first.

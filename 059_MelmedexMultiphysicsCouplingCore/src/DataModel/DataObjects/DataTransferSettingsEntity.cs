@@ -207,7 +207,7 @@ namespace Melmedex.MultiphysicsCoupling.Core.DataModel.DataObjects
 			// This warning appears only when UnderRelaxationFactor itself changed.
 			if (Messages.ContainsKey("IncrDispAndURF") && propertyChanges.ContainsKey("UnderRelaxationFactor"))
 			{
-				Session.PublishMessage(CurrentContext.AsCommandContext, Melmedex.Core.Messaging.MessageType.Message, string.Empty, string.Empty, Messages["IncrDispAndURF"], string.Empty, string.Empty, Melmedex.Core.Messaging.MessageType.Warning, CurrentContext.AsCommandContext);
+				Melmedex.Core.Messaging.Session.PublishMessage(CurrentContext.AsCommandContext, Melmedex.Core.Messaging.MessageType.Message, string.Empty, string.Empty, Messages["IncrDispAndURF"], string.Empty, string.Empty, Melmedex.Core.Messaging.MessageType.Warning, CurrentContext.AsCommandContext);
 			}
 		}
 

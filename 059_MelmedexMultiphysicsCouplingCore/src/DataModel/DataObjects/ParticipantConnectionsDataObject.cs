@@ -575,7 +575,7 @@ namespace Melmedex.MultiphysicsCoupling.Core.DataModel.DataObjects
             // Stop any pending design point updates, because the solutions are now invalid and can't be updated anymore.
             if (CurrentContext.AsCommandContext.Project.Status.IsUpdatingDesignPoints)
             {
-                CleanSolution.InvokeAndWait(
+                CleanSolutionInvoker.InvokeAndWait(
                     CurrentContext.AsCommandContext,
                     CommandUtilities.GetSolutionContainer(this));
             }
@@ -730,7 +730,7 @@ namespace Melmedex.MultiphysicsCoupling.Core.DataModel.DataObjects
                     var transferNode = this.Container.GetDataObjectsByType<CouplingSetupProvider>();
                     // More than one provider throws. Otherwise the first provider receives the new
                     // transfer data reference.
-                    if (transferNode.Count() > 1)
+                    if (transferNode.Count > 1)
                     {
                         throw new System.InvalidOperationException("Expected at most 1 CouplingSetupProvider");
                     }

@@ -284,7 +284,7 @@ namespace Melmedex.MultiphysicsCoupling.Core.DataModel.DataObjects
         /// <param name="setup">The currently connected setup container.</param>
         internal void UpdateDefaultLogEntities(IFullContext context, DataContainerReference setup)
         {
-            DataReferenceSet participants = GetParticipantsQuery.InvokeAndWait(context, setup);
+            DataReferenceSet participants = GetParticipantsQueryInvoker.InvokeAndWait(context, setup);
 
             IEnumerable<SolutionInformationEntity> solutionInformationEntities = this.Container.GetDataObjectsByType<SolutionInformationEntity>();
 
@@ -761,7 +761,7 @@ namespace Melmedex.MultiphysicsCoupling.Core.DataModel.DataObjects
             {
                 // Deleting charts while enumerating is safe only because GetDataObjectsByType
                 // returns a read-only collection, which is taken as a snapshot.
-                DeleteConvergenceChart.InvokeAndWait(context, chart.GetDataReference());
+                DeleteConvergenceChartInvoker.InvokeAndWait(context, chart.GetDataReference());
             }
         }
 
@@ -1241,7 +1241,7 @@ namespace Melmedex.MultiphysicsCoupling.Core.DataModel.DataObjects
                     DataReference variableRef;
                     using (context.SuspendContainerLock(Container.ContainerReference))
                     {
-                        variableRef = CreateChartVariable.InvokeAndWait(context, chart.GetDataReference(), replaceCharacters, variableDisplayName);
+                        variableRef = CreateChartVariable.InvokeAndWait(context, chart.GetDataReference(), replaceCharacters, variableDisplayName, null);
                     }
 
                     ChartVariableEntity variable = context.Project.TryBind<ChartVariableEntity>(variableRef);

@@ -1,5 +1,5 @@
-// Stand-in of the host framework (see README): plain working replacement, written from its callers.
-namespace Melmedex.Graphics.Model
+// Stand-in of the scene-graph rendering library (see README): plain in-memory nodes, nothing is drawn.
+namespace Melviren.SceneGraph.Nodes
 {
     /// <summary>Tells a view that a graphic model changed and must be drawn again.</summary>
     public delegate void GraphicModelSetDirtyDelegate();

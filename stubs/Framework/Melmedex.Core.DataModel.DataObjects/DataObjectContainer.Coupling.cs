@@ -1,0 +1,21 @@
+// Stand-in of the host framework (see README): plain working replacement, written from its callers.
+using System.Linq;
+
+namespace Melmedex.Core.DataModel.DataObjects
+{
+    public partial class DataObjectContainer
+    {
+        /// <summary>The name the container was added to the project under.</summary>
+        public string Name { get { return ContainerReference == null ? null : ContainerReference.BaseName; } }
+
+        public bool HasDataObject(DataReference reference)
+        {
+            return reference != null && GetAllDataObjects().Any(o => o.Name == reference.Name);
+        }
+
+        public void DeleteDataObjectsByType<T>() where T : DataObject
+        {
+            foreach (T data in GetDataObjectsByType<T>().ToList()) DeleteDataObject(data);
+        }
+    }
+}

@@ -1,0 +1,21 @@
+// Stand-in of the host framework (see README): plain working replacement, written from its callers.
+using Melmedex.Core.Addins;
+using Melmedex.Core.DataModel.ProjectSystem;
+using Melmedex.Core.Framework;
+using Melmedex.ProjectSchematic.Data;
+
+namespace Melmedex.ProjectSchematic
+{
+    public static partial class Schematic
+    {
+        /// <summary>True when the cell is named so in its system: by its own name or its template's abbreviation ("Setup", "Solution").</summary>
+        public static bool IsNamed(Project project, ComponentEntity cell, string name)
+        {
+            if (cell.BaseName == name) return true;
+            if (cell.Template == null) return false;
+            ComponentTemplateRecord record;
+            return Session.Current.TemplateRepository.ComponentTemplates.TryGetValue(cell.Template.BaseName, out record)
+                && record.ComponentTypeAbbreviation == name;
+        }
+    }
+}
