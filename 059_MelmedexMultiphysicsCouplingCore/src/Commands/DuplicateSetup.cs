@@ -65,7 +65,7 @@ namespace Melmedex.MultiphysicsCoupling.Core.Commands
 		/// </summary>
 		public override void ExecuteCommand(IFullContext context)
 		{
-			CreateSetupContainerInvoker.InvokeAndWait(context, this.Name, null, this.CreatedContainer, this.AllSystemProperties);
+			CreateSetupContainerInvoker.InvokeAndWait(context, this.Name, Melmedex.ProjectSchematic.Schematic.SystemOf(context.Project, this.Container).GetDataReference(), this.CreatedContainer, this.AllSystemProperties);
 		}
 	}			            
 }

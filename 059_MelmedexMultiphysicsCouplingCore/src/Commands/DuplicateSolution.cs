@@ -53,7 +53,7 @@ namespace Melmedex.MultiphysicsCoupling.Core.Commands
     /// <summary>The duplicate is a new solution cell of the same system made the way the schematic makes one.</summary>
     public override void ExecuteCommand(IFullContext context)
     {
-      CreateSolutionContainerInvoker.InvokeAndWait(context, Name, null, CreatedContainer, AllSystemProperties);
+      CreateSolutionContainerInvoker.InvokeAndWait(context, Name, Schematic.SystemOf(context.Project, Container).GetDataReference(), CreatedContainer, AllSystemProperties);
     }
     [GeneratedCode("Melmedex.Core.CodeGeneration", "0.0")]
     public static Output<DataContainerReference> InvokeAsync(IProtectedContext context, string Name, DataContainerReference Container, Dictionary<DataContainerReference, DataContainerReference> UpstreamContainerMap, bool CanDestroySourceData, SystemPropertyDictionary AllSystemProperties)

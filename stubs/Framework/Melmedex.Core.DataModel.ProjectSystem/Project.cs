@@ -144,7 +144,7 @@ namespace Melmedex.Core.DataModel.ProjectSystem
 
         public DataReferenceSet GetDataReferencesByType(DataContainerReference container, string type)
         {
-            return new DataReferenceSet(Objects(container).Where(o => o.EntityType == type).Select(o => o.GetDataReference()));
+            return new DataReferenceSet(Objects(container).Where(o => IsOfEntityType(o, type)).Select(o => o.GetDataReference()));
         }
 
         /// <summary>The data object a reference points at.</summary>

@@ -17,8 +17,10 @@ namespace Melmedex.ProjectSchematic.Commands
             List<Melmedex.Core.DataModel.ProjectSystem.DataContainerReference> list;
             if (!target.Sources.TryGetValue(type, out list))
                 target.Sources[type] = list = new List<Melmedex.Core.DataModel.ProjectSystem.DataContainerReference>();
-            if (!list.Contains(source.DataContainer))
-                list.Add(source.DataContainer);
+            if (list.Contains(source.DataContainer))
+                return;
+            list.Add(source.DataContainer);
+            Schematic.SignalSourcesChanged(context, target);
         }
     }
 }

@@ -47,6 +47,8 @@ namespace Melmedex.ProjectSchematic.Commands
                 SetParameter(create, "CreatedContainer", created);
                 DataReference componentTemplate = ComponentTemplateEntity.For(schematic, component).GetDataReference();
                 if (create.GetType().GetField("FromTemplate") != null) SetParameter(create, "FromTemplate", componentTemplate);
+                if (create.GetType().GetField("System") != null) SetParameter(create, "System", system.GetDataReference());
+                if (create.GetType().GetField("AllSystemProperties") != null) SetParameter(create, "AllSystemProperties", system.Properties);
                 context.InvokeAsync(create).Wait();
                 system.ContainsContainers.Add(created.Get());
                 ComponentEntity cell = new ComponentEntity(componentName, created.Get(), schematic);
@@ -60,6 +62,8 @@ namespace Melmedex.ProjectSchematic.Commands
                 }
                 made.Add(new KeyValuePair<ComponentEntity, ComponentTemplateRecord>(cell, component));
             }
+            foreach (ComponentEntity cell in made.Select(m => m.Key))
+                Schematic.SignalSourcesChanged(context, cell);
             Output.SetIfNotNull(System, system.GetDataReference());
         }
 

@@ -1,5 +1,7 @@
 // Stand-in of the host framework (see README): plain working replacement, written from its callers.
+using System;
 using Melmedex.Core.Addins;
+using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Core.Framework;
 using Melmedex.ProjectSchematic.Data;
@@ -16,6 +18,19 @@ namespace Melmedex.ProjectSchematic
             ComponentTemplateRecord record;
             return Session.Current.TemplateRepository.ComponentTemplates.TryGetValue(cell.Template.BaseName, out record)
                 && record.ComponentTypeAbbreviation == name;
+        }
+
+        /// <summary>Tells the cell's add-in that the cell's sources changed (its template's DataSourceListChangedCommand).</summary>
+        public static void SignalSourcesChanged(IProtectedContext context, ComponentEntity cell)
+        {
+            ComponentTemplateRecord record;
+            if (cell.Template == null || !Session.Current.TemplateRepository.ComponentTemplates.TryGetValue(cell.Template.BaseName, out record)
+                || record.DataSourceListChangedCommand == null)
+                return;
+            ICommandBase command = (ICommandBase)Activator.CreateInstance(record.DataSourceListChangedCommand);
+            command.GetType().GetField("Container").SetValue(command, cell.DataContainer);
+            command.GetType().GetField("SourceContainers").SetValue(command, cell.Sources);
+            context.InvokeAsync(command).Wait();
         }
     }
 }

@@ -1,0 +1,31 @@
+// Stand-in of the host framework (see README): plain working replacement, written from its callers.
+using System;
+using Melmedex.Core.Commands;
+using Melmedex.Core.DataModel;
+
+namespace Melmedex.Addins.Infrastructure.DataTransfer
+{
+    public abstract partial class DataTransferProvider
+    {
+        /// <summary>The key of the provider's connections: the same for every consumer, so they show the data alike.</summary>
+        public Guid ConnectionKey = Guid.NewGuid();
+
+        /// <summary>Grants a consumer a connection to the provider's data.</summary>
+        public void AcquireDataConnection(string DataType, Output<Guid> ConnectionKey)
+        {
+            Output.SetIfNotNull(ConnectionKey, this.ConnectionKey);
+        }
+
+        /// <summary>Hands the transferred data object to a consumer holding a connection.</summary>
+        public void RetrieveData(Guid ConnectionKey, Output<DataReference> TransferData)
+        {
+            if (ConnectionKey != this.ConnectionKey) throw new ArgumentException("The provider " + Name + " granted no connection " + ConnectionKey + ".");
+            Output.SetIfNotNull(TransferData, TransferDataObject);
+        }
+
+        /// <summary>Ends a consumer's connection; the provider keeps no per-consumer state.</summary>
+        public void ReleaseDataConnection(Guid ConnectionKey)
+        {
+        }
+    }
+}
