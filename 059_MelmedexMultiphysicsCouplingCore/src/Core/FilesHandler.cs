@@ -96,7 +96,7 @@ namespace Melmedex.MultiphysicsCoupling.Core.Core
                 {
                     // A missing UniqueSystemDir property keeps the last path resolved, so the
                     // value can lag behind a system whose directory was removed.
-                    var uniqueSCDir = DataModelHelper.GetProperty<string>(CurrentContext.AsQueryContext, this.System, "UniqueSystemDir");
+                    var uniqueSCDir = DataModelHelper.GetProperty<string>(CurrentContext.AsQueryContext, this.System, "UniqueSystemDirectoryName");
                     this.addinDirectory = uniqueSCDir != null
                         ? CurrentContext.AsQueryContext.Project.FileManager.GetActiveAddinDirectoryPath(uniqueSCDir, "SC")
                         : this.addinDirectory;
@@ -263,7 +263,7 @@ namespace Melmedex.MultiphysicsCoupling.Core.Core
         // Methods ============================================================
         public static string GetAddinDirectory(DataReference addinSystem, string addinDirectoryName)
         {
-            var uniqueSCDir = DataModelHelper.GetProperty<string>(CurrentContext.AsQueryContext, addinSystem, "UniqueSystemDir");
+            var uniqueSCDir = DataModelHelper.GetProperty<string>(CurrentContext.AsQueryContext, addinSystem, "UniqueSystemDirectoryName");
             return CurrentContext.AsQueryContext.Project.FileManager.GetActiveAddinDirectoryPath(uniqueSCDir, addinDirectoryName);
         }
         public String[] GetAllResultFiles()

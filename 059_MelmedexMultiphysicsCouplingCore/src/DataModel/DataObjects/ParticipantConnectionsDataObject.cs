@@ -606,7 +606,7 @@ namespace Melmedex.MultiphysicsCoupling.Core.DataModel.DataObjects
 
                 // Write CDI data to disc
                 string containerPath = CurrentContext.AsQueryContext.Project.FileManager.GetActiveAddinDirectoryPath(
-                         DataModelHelper.GetProperty<string>(CurrentContext.AsQueryContext, system, "UniqueSystemDir"), "SC");
+                         DataModelHelper.GetProperty<string>(CurrentContext.AsQueryContext, system, "UniqueSystemDirectoryName"), "SC");
 
                 this.WriteCdiObjectDataToFile(Path.Combine(containerPath, "CDIObjects.txt"));
             }
