@@ -62,8 +62,10 @@ namespace Melmedex.ProjectSchematic.Commands
                 }
                 made.Add(new KeyValuePair<ComponentEntity, ComponentTemplateRecord>(cell, component));
             }
-            foreach (ComponentEntity cell in made.Select(m => m.Key))
-                Schematic.SignalSourcesChanged(context, cell);
+            // Where the system's cells feed each other, each cell is told its sources, in the order they were made.
+            if (made.Any(m => m.Key.Sources.Count > 0))
+                foreach (ComponentEntity cell in made.Select(m => m.Key))
+                    Schematic.SignalSourcesChanged(context, cell);
             Output.SetIfNotNull(System, system.GetDataReference());
         }
 

@@ -20,16 +20,20 @@ namespace Melmedex.ProjectSchematic
                 && record.ComponentTypeAbbreviation == name;
         }
 
-        /// <summary>Tells the cell's add-in that the cell's sources changed (its template's DataSourceListChangedCommand).</summary>
+        /// <summary>Tells the cell's add-in that the cell's sources changed: its template's DataSourceListChangedCommand, where it takes the Container and SourceContainers.</summary>
         public static void SignalSourcesChanged(IProtectedContext context, ComponentEntity cell)
         {
             ComponentTemplateRecord record;
             if (cell.Template == null || !Session.Current.TemplateRepository.ComponentTemplates.TryGetValue(cell.Template.BaseName, out record)
                 || record.DataSourceListChangedCommand == null)
                 return;
+            var container = record.DataSourceListChangedCommand.GetField("Container");
+            var sources = record.DataSourceListChangedCommand.GetField("SourceContainers");
+            if (container == null || sources == null)
+                return;
             ICommandBase command = (ICommandBase)Activator.CreateInstance(record.DataSourceListChangedCommand);
-            command.GetType().GetField("Container").SetValue(command, cell.DataContainer);
-            command.GetType().GetField("SourceContainers").SetValue(command, cell.Sources);
+            container.SetValue(command, cell.DataContainer);
+            sources.SetValue(command, cell.Sources);
             context.InvokeAsync(command).Wait();
         }
     }

@@ -1,0 +1,157 @@
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using Melmedex.Addins.Infrastructure.SystemCouplingDataTransfer;
+using Melmedex.Addins.Infrastructure.SystemCouplingDataTransfer.Participants;
+using Melmedex.Addins.Infrastructure.SystemCouplingDataTransfer.Participants.BaseClasses;
+using Melmedex.Addins.Infrastructure.SystemCouplingDataTransfer.Participants.ConcreteClasses;
+using Melmedex.Core.Commands;
+using Melmedex.Core.DataModel;
+using Melmedex.Core.DataModel.DataObjects;
+using Melmedex.Core.DataModel.ProjectSystem;
+using Melmedex.Host;
+using Melmedex.Tests.Host;
+using Xunit;
+
+namespace Melmedex.Tests.P059
+{
+    public class CouplingJobTests
+    {
+        private static readonly string[] CouplingSystem =
+        {
+            "Schematic.CreateSystemFromTemplate Template=\"System Coupling\" -> sc",
+            "Schematic.GetContainer System=$sc ComponentName=CouplingSetupCellTemplate -> setup",
+            "Schematic.GetContainer System=$sc ComponentName=CouplingSolutionCellTemplate -> solution",
+        };
+
+        private static JournalRunner StartWithSystem(StringWriter output)
+        {
+            JournalRunner runner = HostRun.Start(output);
+            Assert.True(runner.Run(CouplingSystem) == 0, output.ToString());
+            return runner;
+        }
+
+        private static DataContainerReference Cell(JournalRunner runner, string type)
+        {
+            return runner.Session.Project.GetContainersByType("Melmedex.MultiphysicsCoupling.Core.Addin:" + type).Single();
+        }
+
+        /// <summary>What an upstream solver cell hands the setup: a participant with one region that sends and receives the given variables.</summary>
+        private static SystemCouplingParticipant AddParticipant(JournalRunner runner, string name, TopologyType topology, string sends, string receives)
+        {
+            var container = (DataObjectContainer)runner.Session.Project.GetContainerObject(Cell(runner, "Setup"), "test");
+            var output = new SystemCouplingVariable(name + "Out", sends, sends, DataTypeEnumeration.Extensive, container);
+            var input = new SystemCouplingVariable(name + "In", receives, receives, DataTypeEnumeration.Extensive, container);
+            var region = new SystemCouplingRegion(name + "Region", name + " wall", topology,
+                new List<SystemCouplingVariable> { output }, new List<SystemCouplingVariable> { input }, container);
+            return new SystemCouplingSteadyCoSimulationParticipant(name, name, UnitSystemType.MKSKelvin, new UnitSystemBaseUnitsType(UnitSystemType.MKSKelvin),
+                new List<SystemCouplingRegion> { region }, new List<SystemCouplingVariable> { output, input }, true, container);
+        }
+
+        private static DataReference CreateTransfer(JournalRunner runner, SystemCouplingParticipant source, SystemCouplingParticipant target)
+        {
+            var transfer = new Output<DataReference>();
+            runner.Session.CommandManager.RootContext.InvokeAsync("MultiphysicsCoupling.CreateDataTransfer", new ArgumentDictionary
+            {
+                { "Container", Cell(runner, "Setup") }, { "Name", "Data Transfer" },
+                { "SourceParticipant", source.GetDataReference() }, { "SourceRegion", source.Regions[0].GetDataReference() },
+                { "SourceVariable", source.Variables[0].GetDataReference() },
+                { "TargetParticipant", target.GetDataReference() }, { "TargetRegion", target.Regions[0].GetDataReference() },
+                { "TargetVariable", target.Variables[1].GetDataReference() }, { "DataTransfer", transfer },
+            }).Wait();
+            return transfer.Get();
+        }
+
+        [Fact]
+        public void TheCouplingSystemHasASetupAndASolutionCellThatReportTheirState()
+        {
+            var output = new StringWriter();
+            JournalRunner runner = StartWithSystem(output);
+
+            Assert.True(runner.Run(new[]
+            {
+                "MultiphysicsCoupling.GetSetupStatus Container=$setup DefaultState={State: State.UpToDate}",
+                "MultiphysicsCoupling.GetSolutionState Container=$solution DefaultState={State: State.UpToDate}",
+                "MultiphysicsCoupling.GetParticipantsQuery Container=$setup",
+                "MultiphysicsCoupling.GetAnalysisSettings Container=$setup",
+                "MultiphysicsCoupling.UpdateSetup Container=$setup",
+            }) == 0, output.ToString());
+            string text = output.ToString();
+            Assert.Contains("Participants = []", text);
+            Assert.Contains("AnalysisSetting = AnalysisSettings:", text);
+            // The solution cell is fed by the setup cell of its own system.
+            Project project = runner.Session.Project;
+            Assert.Equal(new[] { Cell(runner, "Setup") }, Melmedex.ProjectSchematic.Queries.GetSourcesForContainerQuery.InvokeAndWait(runner.Session.CommandManager.RootContext, Cell(runner, "Solution")).Values.Single());
+        }
+
+        [Fact]
+        public void ExpertSettingsAreAddedSetAndReadAndUnknownOnesAreRefused()
+        {
+            var output = new StringWriter();
+            JournalRunner runner = StartWithSystem(output);
+
+            int failed = runner.Run(new[]
+            {
+                "MultiphysicsCoupling.GetExpertSettings Container=$setup -> expert",
+                "MultiphysicsCoupling.AddExpertSettingsProperty ExpertSettings=$expert Property=DiagnosticLevel",
+                "MultiphysicsCoupling.SetExpertSettingsProperty ExpertSettings=$expert Property=DiagnosticLevel Value=2",
+                "MultiphysicsCoupling.GetExpertSettingsProperty ExpertSettings=$expert Property=DiagnosticLevel",
+                "MultiphysicsCoupling.SetExpertSettingsProperty ExpertSettings=$expert Property=NoSuchSetting Value=1",
+            });
+
+            Assert.Equal(1, failed);
+            Assert.Contains("Value = 2", output.ToString());
+            Assert.Contains("Unrecognized Property : NoSuchSetting", output.ToString());
+        }
+
+        [Fact]
+        public void ConvergenceChartsAreCreatedListedAndDeleted()
+        {
+            var output = new StringWriter();
+            JournalRunner runner = StartWithSystem(output);
+
+            Assert.True(runner.Run(new[]
+            {
+                "MultiphysicsCoupling.CreateConvergenceChart Container=$solution Name=Residuals -> chart",
+                "MultiphysicsCoupling.GetConvergenceChartsQuery Container=$solution",
+                "MultiphysicsCoupling.DeleteConvergenceChart Chart=$chart",
+            }) == 0, output.ToString());
+            Assert.Contains("ConvergenceCharts = [ConvergenceChart:", output.ToString());
+            Assert.Empty(runner.Session.Project.GetDataReferencesByType(Cell(runner, "Solution"), "ConvergenceChart"));
+        }
+
+        [Fact]
+        public void ADataTransferJoinsTwoParticipantsIsSuppressedAndDeleted()
+        {
+            var output = new StringWriter();
+            JournalRunner runner = StartWithSystem(output);
+            SystemCouplingParticipant fluid = AddParticipant(runner, "Fluid", TopologyType.Surface, "Force", "Incremental Displacement");
+            SystemCouplingParticipant solid = AddParticipant(runner, "Solid", TopologyType.Surface, "Incremental Displacement", "Force");
+            Project project = runner.Session.Project;
+
+            DataReference transfer = CreateTransfer(runner, fluid, solid);
+            IFullContext context = runner.Session.CommandManager.RootContext;
+            context.InvokeAsync("MultiphysicsCoupling.SetSuppression", new ArgumentDictionary { { "DataTransfer", transfer }, { "Suppressed", true } }).Wait();
+
+            Assert.Equal(true, project.GetProperty(transfer, "IsSuppressed"));
+            Assert.Single(project.GetDataReferencesByType(Cell(runner, "Setup"), "DataTransfer"));
+            context.InvokeAsync("MultiphysicsCoupling.DeleteDataTransfer", new ArgumentDictionary { { "DataTransfer", transfer } }).Wait();
+            Assert.Empty(project.GetDataReferencesByType(Cell(runner, "Setup"), "DataTransfer"));
+        }
+
+        [Fact]
+        public void ATransferFromAParticipantToItselfIsRefusedAndMismatchedTopologiesAreFlagged()
+        {
+            var output = new StringWriter();
+            JournalRunner runner = StartWithSystem(output);
+            SystemCouplingParticipant fluid = AddParticipant(runner, "Fluid", TopologyType.Surface, "Force", "Incremental Displacement");
+            SystemCouplingParticipant solid = AddParticipant(runner, "Solid", TopologyType.Volume, "Incremental Displacement", "Force");
+
+            var self = Assert.ThrowsAny<System.Exception>(() => CreateTransfer(runner, fluid, fluid));
+            Assert.Contains("should be different", self.Message);
+            DataReference transfer = CreateTransfer(runner, fluid, solid);
+            var errors = (Dictionary<string, string>)runner.Session.Project.GetProperty(transfer, "Errors");
+            Assert.True(errors.ContainsKey("Regions"), string.Join(", ", errors.Keys));
+        }
+    }
+}
