@@ -153,5 +153,24 @@ namespace Melmedex.Tests.P059
             var errors = (Dictionary<string, string>)runner.Session.Project.GetProperty(transfer, "Errors");
             Assert.True(errors.ContainsKey("Regions"), string.Join(", ", errors.Keys));
         }
+
+        [Fact]
+        public void TheCouplingInputFileNamesTheParticipantsAndTheirTransfer()
+        {
+            var output = new StringWriter();
+            JournalRunner runner = StartWithSystem(output);
+            SystemCouplingParticipant fluid = AddParticipant(runner, "Fluid", TopologyType.Surface, "Force", "Incremental Displacement");
+            SystemCouplingParticipant solid = AddParticipant(runner, "Solid", TopologyType.Surface, "Incremental Displacement", "Force");
+            CreateTransfer(runner, fluid, solid);
+            string file = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName() + ".sci");
+
+            // The input file is written once the setup is fine: its settings and transfers checked by the update.
+            Assert.True(runner.Run(new[] { "MultiphysicsCoupling.UpdateSetup Container=$setup", "MultiphysicsCoupling.ExportSCIFile Container=$setup Path=\"" + file + "\"" }) == 0 && File.Exists(file), output.ToString());
+
+            string text = File.ReadAllText(file);
+            Assert.Contains("Fluid", text);
+            Assert.Contains("Solid", text);
+            Assert.Contains("Data Transfer", text);
+        }
     }
 }

@@ -67,7 +67,6 @@ namespace Melmedex.ProjectSchematic
         Saved,
         DirtyNeedsInputs,
         EditRequired,
-        Fine,
         Invalid,
         NotAvailable,
         NotUpdatable,
@@ -75,6 +74,8 @@ namespace Melmedex.ProjectSchematic
         UnfulfilledDependencies,
         UpstreamUnprocessed,
         Valid,
-        Warning
+        Warning,
+        /// <summary>The state the validation rules call fully defined.</summary>
+        Fine = FullyDefined
     }
 }
