@@ -172,5 +172,22 @@ namespace Melmedex.Tests.P059
             Assert.Contains("Solid", text);
             Assert.Contains("Data Transfer", text);
         }
+    
+        [Fact]
+        public void SolutionInformationShowsTheTextOfTheLogItFollows()
+        {
+            var output = new StringWriter();
+            JournalRunner runner = StartWithSystem(output);
+            string log = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName() + ".scl");
+            File.WriteAllText(log, "Coupling iteration 1 converged\n");
+
+            Assert.True(runner.Run(new[]
+            {
+                "MultiphysicsCoupling.CreateSolutionInformation Container=$solution Name=Log SolutionInformationFilePath=\"" + log + "\" -> info",
+                "MultiphysicsCoupling.GetAllSolutionInformation Container=$solution",
+            }) == 0, output.ToString());
+            DataReference info = runner.Session.Project.GetDataReferencesByType(Cell(runner, "Solution"), "SolutionInformation").Single(r => r.BaseName == "Log");
+            Assert.Contains("Coupling iteration 1 converged", (string)runner.Session.Project.GetProperty(info, "Text"));
+        }
     }
 }
