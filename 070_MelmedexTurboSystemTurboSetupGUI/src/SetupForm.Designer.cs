@@ -1320,6 +1320,7 @@ namespace Melmedex.TurboSystem.TurboSetupGUI
             this.btnOK.Name = "btnOK";
             this.btnOK.Text = "OK";
             this.btnOK.Size = new Size(90, 26);
+            this.btnOK.Visible = false;
             this.btnReadOperPts.Name = "btnReadOperPts";
             this.btnReadOperPts.Text = "Read operating points";
             this.btnReadOperPts.Size = new Size(90, 26);
@@ -1386,6 +1387,8 @@ namespace Melmedex.TurboSystem.TurboSetupGUI
             this.chkTipClear.Size = new Size(180, 22);
             this.componentConfigList.Name = "componentConfigList";
             this.componentConfigList.Size = new Size(160, 21);
+            this.componentConfigList.DropDownStyle = ComboBoxStyle.DropDownList;
+            this.componentConfigList.Items.AddRange(new object[] { "Main blade only", "Main blade + 1 splitter", "Main blade + 2 splitters" });
             this.conditionsBox.Name = "conditionsBox";
             this.conditionsBox.Text = "conditions";
             this.conditionsBox.Size = new Size(524, 247);
@@ -1456,6 +1459,8 @@ namespace Melmedex.TurboSystem.TurboSetupGUI
             this.gasPropsBox.Size = new Size(342, 107);
             this.gasPropsList.Name = "gasPropsList";
             this.gasPropsList.Size = new Size(160, 21);
+            this.gasPropsList.DropDownStyle = ComboBoxStyle.DropDownList;
+            this.gasPropsList.Items.AddRange(new object[] { "Ideal gas", "Real gas" });
             this.graphPanel.Name = "graphPanel";
             this.graphPanel.Size = new Size(600, 400);
             this.graphPanelMax.Name = "graphPanelMax";
@@ -1475,7 +1480,7 @@ namespace Melmedex.TurboSystem.TurboSetupGUI
             this.lblCriticalVolUnits.Text = "Critical Vol Units";
             this.lblCriticalVolUnits.Size = new Size(150, 20);
             this.lblErrorMsg.Name = "lblErrorMsg";
-            this.lblErrorMsg.Text = "Error Msg";
+            this.lblErrorMsg.Text = "";
             this.lblErrorMsg.Size = new Size(150, 20);
             this.lblGammaUser.Name = "lblGammaUser";
             this.lblGammaUser.Text = "Gamma User";
@@ -1638,13 +1643,19 @@ namespace Melmedex.TurboSystem.TurboSetupGUI
             this.mainBox.Size = new Size(3598, 2446);
             this.materialList.Name = "materialList";
             this.materialList.Size = new Size(160, 21);
+            this.materialList.DropDownStyle = ComboBoxStyle.DropDownList;
+            this.materialList.Items.AddRange(new object[] { "Air", "CarbonDioxide", "Hydrogen", "Methane", "Nitrogen", "Oxygen", "Parahydrogen", "Propylene", "R123", "R125", "R134a", "R141b", "R142b", "R245fa", "Water" });
             this.materialOptList.Name = "materialOptList";
             this.materialOptList.Size = new Size(160, 21);
+            this.materialOptList.DropDownStyle = ComboBoxStyle.DropDownList;
+            this.materialOptList.Items.AddRange(new object[] { "Select material", "User specified" });
             this.materialsBox.Name = "materialsBox";
             this.materialsBox.Text = "materials";
             this.materialsBox.Size = new Size(488, 631);
             this.preswirlList.Name = "preswirlList";
             this.preswirlList.Size = new Size(160, 21);
+            this.preswirlList.DropDownStyle = ComboBoxStyle.DropDownList;
+            this.preswirlList.Items.AddRange(new object[] { "constant angle", "free vortex", "solid body rotation" });
             this.readDesignPoints.Name = "readDesignPoints";
             this.readDesignPoints.Text = "read Design Points";
             this.readDesignPointsMassFlow.Name = "readDesignPointsMassFlow";
@@ -1655,6 +1666,8 @@ namespace Melmedex.TurboSystem.TurboSetupGUI
             this.readDesignPointsSpeedline.Text = "read Design Points Speedline";
             this.rotationalDirectionList.Name = "rotationalDirectionList";
             this.rotationalDirectionList.Size = new Size(160, 21);
+            this.rotationalDirectionList.DropDownStyle = ComboBoxStyle.DropDownList;
+            this.rotationalDirectionList.Items.AddRange(new object[] { "Right-handed", "Left-handed" });
             this.rtbResultsTable.Name = "rtbResultsTable";
             this.rtbResultsTable.Size = new Size(600, 300);
             this.speedlineBox1.Name = "speedlineBox1";
@@ -1706,8 +1719,11 @@ namespace Melmedex.TurboSystem.TurboSetupGUI
             this.speedlinesPanel.Size = new Size(2104, 1546);
             this.tffSystemsList.Name = "tffSystemsList";
             this.tffSystemsList.Size = new Size(200, 120);
+            this.tffSystemsList.SelectionMode = SelectionMode.MultiExtended;
             this.tipConfigList.Name = "tipConfigList";
             this.tipConfigList.Size = new Size(160, 21);
+            this.tipConfigList.DropDownStyle = ComboBoxStyle.DropDownList;
+            this.tipConfigList.Items.AddRange(new object[] { "Unshrouded impeller", "Shrouded impeller" });
             this.txtAcentric.Name = "txtAcentric";
             this.txtAcentric.Size = new Size(100, 20);
             this.txtAlpha3.Name = "txtAlpha3";
@@ -2336,8 +2352,10 @@ namespace Melmedex.TurboSystem.TurboSetupGUI
             this.writeDesignPointsSpeedline.Text = "write Design Points Speedline";
             this.xCoordList.Name = "xCoordList";
             this.xCoordList.Size = new Size(160, 21);
+            this.xCoordList.DropDownStyle = ComboBoxStyle.DropDownList;
             this.yCoordList.Name = "yCoordList";
             this.yCoordList.Size = new Size(160, 21);
+            this.yCoordList.DropDownStyle = ComboBoxStyle.DropDownList;
             this.contextMenuMassFlow.Name = "contextMenuMassFlow";
             this.contextMenuSpeedline.Name = "contextMenuSpeedline";
             this.contextMenuRange.Name = "contextMenuRange";

@@ -33,6 +33,46 @@ namespace Melmedex.TurboSystem.Example
             Application.DoEvents();
         }
 
+        /// <summary>Types the text into the named box and leaves it, which enters it.</summary>
+        public static void Type(Form form, string name, string text)
+        {
+            Control control = Find(form, name);
+            control.Text = text;
+            typeof(Control).GetMethod("OnLostFocus", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(control, new object[] { EventArgs.Empty });
+            Application.DoEvents();
+        }
+
+        /// <summary>Presses a tool strip's button that opens a save dialog, and presses the dialog's Save, keeping the file name it offers.</summary>
+        public static void ClickSaving(Form form, string strip, string item)
+        {
+            Timer timer = new Timer { Interval = 200 };
+            timer.Tick += (sender, e) =>
+            {
+                foreach (Form open in Application.OpenForms)
+                {
+                    Button save = open == form ? null : FindButton(open, "Save");
+                    if (save == null) continue;
+                    timer.Stop();
+                    save.PerformClick();
+                    return;
+                }
+            };
+            timer.Start();
+            ((ToolStrip)Find(form, strip)).Items[item].PerformClick();
+            timer.Dispose();
+            Application.DoEvents();
+        }
+
+        private static Button FindButton(Control parent, string text)
+        {
+            foreach (Control control in parent.Controls)
+            {
+                Button found = control is Button && control.Visible && control.Text.Replace("&", "") == text ? (Button)control : FindButton(control, text);
+                if (found != null) return found;
+            }
+            return null;
+        }
+
         public static void Click(Form form, string name)
         {
             ((Button)Find(form, name)).PerformClick();

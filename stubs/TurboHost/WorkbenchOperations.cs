@@ -1,7 +1,9 @@
 // Stand-in of the host: the workbench operations a design tool's window is handed (IWorkbenchOperations),
 // done plainly over the in-memory project: the entity is a data object in its own container of the project,
-// its properties read and written by the project; its parameterized properties, and a parameter manager of
-// design points holding parameter expressions. Each design entity derives from it and does its own UpdateBladeDesign.
+// its properties read and written by the project; its parameterized properties, and the parameter manager's
+// parameters and design points (the framework's), each design point holding its own parameter expressions.
+// Each design entity derives from it and does its own UpdateBladeDesign; the turbomachinery setup does its own
+// operating points and performance map.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -9,22 +11,21 @@ using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.DataObjects;
 using Melmedex.Core.DataModel.ProjectSystem;
+using Melmedex.Core.Units;
+using Melmedex.ParameterManager.Data;
 using Melmedex.TurboSystem.VistaCommonTools;
 
 namespace Melmedex.TurboSystem.Host
 {
     public class WorkbenchOperations : DataObject, IWorkbenchOperations
     {
-        private readonly List<DataReference> _designPoints = new List<DataReference>();
         private readonly Dictionary<string, string> _expressions = new Dictionary<string, string>();
-        private readonly Dictionary<string, string> _units = new Dictionary<string, string>();
-        private int _nextDesignPoint;
+        /// <summary>Output values of a design point whose inputs have changed since they were set.</summary>
+        private readonly HashSet<string> _outOfDate = new HashSet<string>();
 
         public WorkbenchOperations(Project project, string name) : base(name, NewContainer(project, name))
         {
-            Parameters = new DataReferenceSet();
             Parameterized = new HashSet<string>();
-            DesignPoints = new DataReferenceSet();
         }
 
         /// <summary>The design entity's own container, added to the project.</summary>
@@ -42,10 +43,6 @@ namespace Melmedex.TurboSystem.Host
 
         /// <summary>Properties the user has made parameters; the form locks their inputs.</summary>
         public HashSet<string> Parameterized { get; }
-
-        public DataReferenceSet Parameters { get; }
-
-        public DataReferenceSet DesignPoints { get; }
 
         public virtual void UpdateBladeDesign(IFullContext context, DataContainerReference dcref) { UpToDate = true; }
 
@@ -73,22 +70,26 @@ namespace Melmedex.TurboSystem.Host
 
         public DataContainerReference GetContainerForSystemComponent(IQueryContext context, DataReference System, string ComponentName)
         {
-            return new DataContainerReference(System.Name + "/" + ComponentName, ComponentName);
+            return context.Project.Bind<FluidFlowSystem>(System).Components[ComponentName];
         }
 
+        /// <summary>The parameters that expose properties of the entities in the container.</summary>
         public DataReferenceSet GetResultsParameters(IQueryContext context, DataContainerReference ResultsContainer)
         {
-            return new DataReferenceSet(Parameters.FindAll(p => p.Container.Name == ResultsContainer.Name));
+            return new DataReferenceSet(ParameterEntity.Parameters(context.Project).GetDataObjectsByType<ParameterEntity>()
+                .FindAll(p => p.Entity != null && p.Entity.Container.Equals(ResultsContainer)).ConvertAll(p => p.GetDataReference()));
         }
 
-        public List<DataReference> ReadPerformanceMapResults(IFullContext context, DataContainerReference Container) { return new List<DataReference>(); }
+        public virtual List<DataReference> ReadPerformanceMapResults(IFullContext context, DataContainerReference Container) { return new List<DataReference>(); }
 
         public object GetEntityProperty(IQueryContext context, DataReference Entity, string Name) { return context.Project.GetProperty(Entity, Name); }
 
+        /// <summary>The unit of the parameter's value; a number has none.</summary>
         public string GetParameterUnit(IFullContext context, DataReference Parameter)
         {
-            string unit;
-            return _units.TryGetValue(Parameter.ToString(), out unit) ? unit : "";
+            ParameterEntity parameter = context.Project.Bind<ParameterEntity>(Parameter);
+            Quantity value = (parameter.Entity != null ? context.Project.GetProperty(parameter.Entity, parameter.Property) : parameter.Value) as Quantity;
+            return value == null ? "" : value.Unit;
         }
 
         /// <summary>A parameter's value in a design point: its expression there, as a number where it is one.</summary>
@@ -101,20 +102,26 @@ namespace Melmedex.TurboSystem.Host
             return double.TryParse(expression, NumberStyles.Float, CultureInfo.InvariantCulture, out number) ? (object)number : expression;
         }
 
-        public void WriteOperatingPointsToParameterManager(IFullContext context, DataContainerReference Container) { }
+        public virtual void WriteOperatingPointsToParameterManager(IFullContext context, DataContainerReference Container) { }
 
-        public void ReadOperatingPointsFromParameterManager(IFullContext context, DataContainerReference Container) { }
+        public virtual void ReadOperatingPointsFromParameterManager(IFullContext context, DataContainerReference Container) { }
 
+        /// <summary>Whether the design point holds a value of the parameter, and, for an output, one set after its inputs last changed.</summary>
         public bool IsParameterInDesignPointUpToDate(IFullContext context, DataReference parameter, DataReference designPoint)
         {
-            return _expressions.ContainsKey(designPoint + "|" + parameter);
+            string key = designPoint + "|" + parameter;
+            return _expressions.ContainsKey(key) && !_outOfDate.Contains(key);
         }
 
+        /// <summary>A new design point of the parameter manager, named by the first free number.</summary>
         public DataReference CreateDesignPoint(IFullContext context, bool exported, bool retained)
         {
-            DataReference point = new DataReference(new DataContainerReference("DesignPoints", "DesignPoints"), "DP" + _nextDesignPoint, "DesignPoint", "DP" + _nextDesignPoint++);
-            DesignPoints.Add(point);
-            return point;
+            DataObjectContainer parameters = ParameterEntity.Parameters(context.Project);
+            List<DesignPointEntity> points = parameters.GetDataObjectsByType<DesignPointEntity>();
+            int number = 0;
+            while (points.Exists(p => p.Name == number.ToString()))
+                number++;
+            return new DesignPointEntity(number.ToString(), parameters).GetDataReference();
         }
 
         public List<DataReference> CreateDesignPoints(IFullContext context, int nPoints)
@@ -125,30 +132,54 @@ namespace Melmedex.TurboSystem.Host
             return points;
         }
 
-        public void DeleteDesignPoint(IFullContext context, DataReference designPoint) { DesignPoints.Remove(designPoint); }
-
-        public void SetParameterInDesignPoint(IFullContext context, DataReference designPoint, DataReference parameter, string expression)
+        public void DeleteDesignPoint(IFullContext context, DataReference designPoint)
         {
-            _expressions[designPoint + "|" + parameter] = expression;
+            ParameterEntity.Parameters(context.Project).Remove(context.Project.GetDataObject(designPoint));
+            foreach (string key in new List<string>(_expressions.Keys))
+                if (key.StartsWith(designPoint + "|"))
+                {
+                    _expressions.Remove(key);
+                    _outOfDate.Remove(key);
+                }
         }
 
-        public DataReferenceSet GetAllDesignPoints(IFullContext context) { return new DataReferenceSet(DesignPoints); }
+        /// <summary>Sets the expression; a changed input puts the design point's output values out of date, a set output is up to date.</summary>
+        public void SetParameterInDesignPoint(IFullContext context, DataReference designPoint, DataReference parameter, string expression)
+        {
+            string key = designPoint + "|" + parameter, old;
+            if (context.Project.Bind<ParameterEntity>(parameter).IsOutput)
+                _outOfDate.Remove(key);
+            else if (_expressions.TryGetValue(key, out old) && old != expression)
+                foreach (DataReference output in GetAllParameters(context).FindAll(p => context.Project.Bind<ParameterEntity>(p).IsOutput))
+                    if (_expressions.ContainsKey(designPoint + "|" + output))
+                        _outOfDate.Add(designPoint + "|" + output);
+            _expressions[key] = expression;
+        }
 
-        public DataReferenceSet GetAllParameters(IFullContext context) { return new DataReferenceSet(Parameters); }
+        public DataReferenceSet GetAllDesignPoints(IFullContext context)
+        {
+            return new DataReferenceSet(ParameterEntity.Parameters(context.Project).GetDataObjectsByType<DesignPointEntity>().ConvertAll(p => p.GetDataReference()));
+        }
+
+        public DataReferenceSet GetAllParameters(IFullContext context)
+        {
+            return new DataReferenceSet(ParameterEntity.Parameters(context.Project).GetDataObjectsByType<ParameterEntity>().ConvertAll(p => p.GetDataReference()));
+        }
 
         public List<DataReference> GetCFXSystems(IFullContext context) { return new List<DataReference>(); }
 
         public List<DataReference> GetFluentSystems(IFullContext context) { return new List<DataReference>(); }
 
+        /// <summary>The input parameters of the entity's properties.</summary>
         public List<DataReference> GetInputParameters(IFullContext context, DataReference systemRef)
         {
-            return Parameters.FindAll(p => p.Container.Name == systemRef.Name);
+            return GetAllParameters(context).FindAll(p => { ParameterEntity e = context.Project.Bind<ParameterEntity>(p); return !e.IsOutput && systemRef.Equals(e.Entity); });
         }
 
         public void SetParameter(IFullContext context, DataReference parameter, string expression)
         {
-            foreach (DataReference point in DesignPoints)
-                _expressions[point + "|" + parameter] = expression;
+            foreach (DataReference point in GetAllDesignPoints(context))
+                SetParameterInDesignPoint(context, point, parameter, expression);
         }
 
         public string GetQuantityName(IFullContext context, DataReference parameter) { return parameter.Name; }
