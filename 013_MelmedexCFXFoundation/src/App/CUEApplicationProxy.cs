@@ -5,14 +5,12 @@ using System.Threading;
 using System.IO;
 
 using Melmedex.CFX.Foundation.CUEProtocol;
-using Melmedex.Addins.Infrastructure.ExceptionHandling;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.Events;
 
 using Melmedex.ProjectSchematic;
 using Melmedex.ProjectSchematic.Queries;
 using Melmedex.ProjectSchematic.Commands;
-using Melmedex.Core.Session;
 using System.Xml;
 using Melmedex.CFX.Foundation.Data;
 
@@ -33,6 +31,9 @@ namespace Melmedex.CFX.Foundation.App
 {
     public abstract class CUEApplicationProxy : ApplicationProxy
     {
+        // The data this proxy acquires is always a CUE source.
+        protected new CUESourceDataObject AcquiredData { get { return (CUESourceDataObject)base.AcquiredData; } }
+
         // This class handles the instance of the CUE application that we have started.
         #region packaging
         // Holds the run-time information about application, including the installation directory, data
@@ -426,8 +427,8 @@ namespace Melmedex.CFX.Foundation.App
                     System.Diagnostics.Process startUpProc = System.Diagnostics.Process.GetProcessById(startUpPID);
                     DebugComms("{0}: (Process name from PID: {1})", Name, startUpProc.ProcessName);
 
-                    if (Melmedex.Utilities.Singleton<Melmedex.UI.ProcessMonitor>.Instance != null)
-                        Melmedex.Utilities.Singleton<Melmedex.UI.ProcessMonitor>.Instance.RegisterExternalProcess(startUpProc);
+                    if (Melmedex.Utilities.Singleton<Melmedex.Core.ServiceProviders.ProcessMonitor>.Instance != null)
+                        Melmedex.Utilities.Singleton<Melmedex.Core.ServiceProviders.ProcessMonitor>.Instance.RegisterExternalProcess(startUpProc);
                     knownStartUpInfo = true;
                     _externalProcessID = startUpPID;
 
@@ -852,7 +853,7 @@ namespace Melmedex.CFX.Foundation.App
             try
             {
                 StartCommandBlock(-1);
-                ExitExternalAppCommand.InvokeAndWait(JournalContext, AcquiredData.Container.ContainerReference);
+                ExitExternalAppInvoker.InvokeAndWait(JournalContext, AcquiredData.Container.ContainerReference);
             }
             catch (Melmedex.Core.Commands.CommandFailedException ex)
             {

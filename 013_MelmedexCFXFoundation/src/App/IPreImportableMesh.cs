@@ -1,10 +1,7 @@
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.DataObjects;
-using Melmedex.Core.DataModel.ProjectSchematic;
 using Melmedex.Core.DataModel.ProjectSystem;
-using Melmedex.Core.DataModel.Attributes;
-using Melmedex.Core.DataModel.Parameters;
 using Melmedex.Core.Units;
 using Melmedex.CFX.Foundation.App;
 

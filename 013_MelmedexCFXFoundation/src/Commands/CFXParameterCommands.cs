@@ -293,7 +293,7 @@ namespace Melmedex.CFX.Foundation.Commands
                 }
 
 // STEP "WRKRND.2" //
-                var parameterAdapterTypeSpec = paramObject.TypeSpec as ParameterAdapterTypeSpec;
+                var parameterAdapterTypeSpec = ((DynamicDataObject)paramObject).TypeSpec as ParameterAdapterTypeSpec;
                 if (isScriptingOn)
                 {
                     // Clears the quantity name on the parameter and the type spec before the new

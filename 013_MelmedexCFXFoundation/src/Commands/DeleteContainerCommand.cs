@@ -2,19 +2,14 @@ using System;
 using System.ComponentModel;
 using System.Collections.Generic;
 
-using Melmedex.Core.Automation;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Core.DataSpecs;
 using Melmedex.Core.ProgressMonitoring;
-using Melmedex.Core.References;
 
-using Melmedex.Core.Annotations.ExtensionMethods;
-using Melmedex.Core.ContextActions;
 	
 
-using Melmedex.Core.Annotations;
 
 
 namespace Melmedex.CFX.Foundation.Commands

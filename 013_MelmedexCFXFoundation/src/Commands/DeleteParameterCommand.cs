@@ -5,10 +5,8 @@ using System.Resources;
 using System.ComponentModel;
 using Melmedex.Core.DataModel.DataObjects;
 using Melmedex.Core.DataSpecs;
-using Melmedex.Core.DataSpecs.DataConversion;
 using Melmedex.Core.DataModel;
 using Melmedex.CFX.Foundation.Data;
-using Op=Melmedex.Core.DataSpecs.Operation;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel.ProjectSystem;
 

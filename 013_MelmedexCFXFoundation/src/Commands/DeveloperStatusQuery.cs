@@ -6,12 +6,10 @@ using System.ComponentModel;
 using Melmedex.Core;
 using Melmedex.Core.DataModel.DataObjects;
 using Melmedex.Core.DataSpecs;
-using Melmedex.Core.DataSpecs.DataConversion;
 using Melmedex.Core.ProgressMonitoring;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.CFX.Foundation.Data;
-using Op=Melmedex.Core.DataSpecs.Operation;
 using Melmedex.Core.Commands;
 
 namespace Melmedex.CFX.Foundation.Commands

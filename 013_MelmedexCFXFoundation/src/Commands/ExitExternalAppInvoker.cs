@@ -3,10 +3,8 @@ using System.CodeDom.Compiler;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Core.DataModel;
-using Melmedex.Core.Server;
 using Melmedex.Core.Units;
 using Melmedex.Utilities;
-using Melmedex.Variables;
 using Melmedex.ProjectSchematic.Queries;
 
 namespace Melmedex.CFX.Foundation.Commands

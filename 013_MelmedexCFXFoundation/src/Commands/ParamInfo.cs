@@ -470,7 +470,7 @@ namespace Melmedex.CFX.Foundation.Commands
             return isInputType();
         }
 
-        public Dictionary<string, object> Properties(Dictionary<string, object> p_check)
+        public Dictionary<string, object> Properties(Dictionary<string, object> p_check = null)
         {
             Dictionary<string, object> results = new Dictionary<string, object>();
             // Returns only the entries that differ from p_check, or every entry when p_check is

@@ -1,16 +1,11 @@
 using System.Collections.Generic;
 using System.Linq;
 using System.Xml.Serialization;
-using Melmedex.Core.Ccl;
 using Melmedex.Core.Commands;
-using Melmedex.Core.Data;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.DataObjects;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Core.DataSpecs;
-using Melmedex.Core.IO;
-using Melmedex.Core.Utilities;
-using Melmedex.Core.Utilities.FileUtils;
 using Melmedex.ProjectSchematic;
 using Melmedex.Addins.Infrastructure.DataTransfer;
 using Melmedex.CFX.Foundation.Data;
@@ -132,7 +127,7 @@ namespace Melmedex.CFX.Foundation.Commands
         public void Execute(IFullContext context)
         {
             // Issue a reset first
-            ResetContainerCommand.InvokeAndWait(Container);
+            ResetContainerInvoker.InvokeAndWait(context, Container);
 
             Melmedex.Core.DataModel.DataReference sourceRef;
             using (((IWriteLockContainer)context).ContainerWriteLock(this.Container))

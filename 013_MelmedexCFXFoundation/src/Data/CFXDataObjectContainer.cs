@@ -1,9 +1,9 @@
 using System.Reflection;
 using Melmedex.Addins.Infrastructure.Solving.Data;
-using Melmedex.Addins.Infrastructure.SystemCouplingDataTransfer.SystemCouplingDataTransferProvider;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.DataObjects;
+using Melmedex.Addins.Infrastructure.SystemCouplingDataTransfer.SystemCouplingDataTransferProvider;
 using System.Collections.Generic;
 using System.Text;
 

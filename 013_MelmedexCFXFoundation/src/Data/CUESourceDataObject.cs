@@ -2,10 +2,8 @@ namespace Melmedex.CFX.Foundation.Data
 {
     using Melmedex.Core;
     using Melmedex.Core.Commands;
-    using Melmedex.Core.Data;
     using Melmedex.Core.DataModel;
     using Melmedex.Core.DataModel.DataObjects;
-    using Melmedex.Core.DataModel.ProjectSchematic;
     using Melmedex.Core.DataModel.ProjectSystem;
     using Melmedex.Core.DataSpecs;
     using Melmedex.Core.Events;
@@ -14,11 +12,7 @@ namespace Melmedex.CFX.Foundation.Data
     using Melmedex.Core.FileManagement.Queries;
     using Melmedex.Core.Locale;
     using Melmedex.Core.Messaging;
-    using Melmedex.Core.ParamManagement;
-    using Melmedex.Core.ParamManagement.Queries;
     using Melmedex.Core.Preference.Queries;
-    using Melmedex.Core.Project.Queries;
-    using Melmedex.Core.Services;
     using Melmedex.CFX.Foundation.App;
     using Melmedex.CFX.Foundation.Commands;
     using Melmedex.CFX.Foundation.DataTransfer;
@@ -633,7 +627,7 @@ namespace Melmedex.CFX.Foundation.Data
                 throw new ApplicationException("Parameter Change EventInfo did not provide a valid Entity.");
             }
 
-            ReadOnlyDictionary<string, object> properties;
+            Melmedex.Utilities.Collections.ReadOnlyDictionary<string, object> properties;
             using (context.ContainerReadLock(entity.Container)) {
                 properties = context.Project.GetProperties(entity);
             }
@@ -724,7 +718,7 @@ namespace Melmedex.CFX.Foundation.Data
             // EditorOpen reports false from this point on.
             var appProxy = this.Proxy;
             this.Proxy = null;
-            this.FoundationAddin.AppManager.ReturnProxy(appProxy);
+            FoundationAddin.AppManager.ReturnProxy(appProxy);
             RemoveEditorLifetimeObservers();
         }
 
@@ -740,7 +734,7 @@ namespace Melmedex.CFX.Foundation.Data
         }
 
         public void SaveAndQuit() {
-            ExitExternalAppCommand.InvokeAndWait(this.Proxy.JournalContext, this.Container.ContainerReference);
+            ExitExternalAppInvoker.InvokeAndWait(this.Proxy.JournalContext, this.Container.ContainerReference);
         }
 
         public override void ShutdownSourceDataObject() {
@@ -880,10 +874,10 @@ namespace Melmedex.CFX.Foundation.Data
             this.BackupFiles(context);
             if (!this.EditorOpen()) {
                 if (interactive) {
-                    this.Proxy = (CUEApplicationProxy)this.FoundationAddin.AppManager.GetProxy(this.ProxyName, "", this, context.CreateCallbackContext());
+                    this.Proxy = (CUEApplicationProxy)FoundationAddin.AppManager.GetProxy(this.ProxyName, "", this, context.CreateCallbackContext());
                 }
                 else {
-                    this.Proxy = (CUEApplicationProxy)this.FoundationAddin.AppManager.GetProxy(this.ProxyName, "nogui", this, context.CreateCallbackContext());
+                    this.Proxy = (CUEApplicationProxy)FoundationAddin.AppManager.GetProxy(this.ProxyName, "nogui", this, context.CreateCallbackContext());
                 }
                 // The editor is started in "nogui" mode when the session is not interactive. The
                 // journal context must be set before the application is loaded.

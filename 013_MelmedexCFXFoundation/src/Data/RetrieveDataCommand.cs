@@ -3,7 +3,6 @@ namespace Melmedex.CFX.Foundation.Data
 	using Melmedex.Core.Commands;
 	using Melmedex.Core.DataModel;
 	using Melmedex.Core.DataSpecs;
-	using Melmedex.UI.Toolkit.UIAddin;
 	using System;
 	using System.CodeDom.Compiler;
 

@@ -768,7 +768,7 @@ namespace Melmedex.CFX.Foundation.Data
               {
                 // As above, a failed delete is ignored so the loop continues with the next
                 // parameter.
-                DeleteParameterCommand.InvokeAndWait(context, item);
+                Melmedex.ParameterManager.Commands.DeleteParameterCommand.InvokeAndWait(context, item);
               }
               catch { }
             }

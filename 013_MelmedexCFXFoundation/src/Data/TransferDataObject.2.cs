@@ -4,10 +4,7 @@ using System.Reflection;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.DataObjects;
-using Melmedex.Core.DataModel.ProjectSchematic;
 using Melmedex.Core.DataModel.ProjectSystem;
-using Melmedex.Core.DataModel.Attributes;
-using Melmedex.Core.DataModel.Parameters;
 using Melmedex.Core.Units;
 using Melmedex.CFX.Foundation.Data;
 

@@ -1,15 +1,10 @@
 using System;
 using System.Collections.Generic;
-using Melmedex.Addins.ProjectSchematic.Serialization;
 using Melmedex.Core.Commands;
-using Melmedex.Core.Data;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.DataObjects;
 using Melmedex.Core.DataSpecs;
-using Melmedex.Core.FileSpec;
-using Melmedex.Core.UndoRedo;
 using Melmedex.UI.Toolkit;
-using Melmedex.UI.Toolkit.Dialogs;
 using Melmedex.Utilities;
 using Melmedex.Utilities.Collections;
 
@@ -18,8 +13,8 @@ namespace Melmedex.CFX.Foundation.DataTransfer
 	// A data link that transfers solution data between systems
 	// for supported solution types only.
 	[DataEntity(
-		Usage = SpecUsages.Display,
-		Exposure = ExposureLevels.ProjectGuiUndocumented
+		Usage = SpecUsage.Display,
+		Exposure = ExposureLevel.ProjectGuiUndocumented
 		)]
 	public class SolutionDataLink : DataLink
 	{

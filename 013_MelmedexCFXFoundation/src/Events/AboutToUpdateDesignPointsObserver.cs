@@ -32,7 +32,7 @@ namespace Melmedex.CFX.Foundation.Events
                 // shutdown; other updates run with the external application still open.
                 if (UpdateEventHelper.IsUpdateAllDesignPointsUpdate(e) || UpdateEventHelper.IsProjectUpdateViaRsm(e))
                 {
-                    ExitExternalAppCommand.InvokeAndWait(e.Context, _target.Container.ContainerReference);
+                    ExitExternalAppInvoker.InvokeAndWait(e.Context, _target.Container.ContainerReference);
                 }
             }
 		}        

@@ -10,7 +10,6 @@ using Melmedex.Utilities;
 using Melmedex.ProjectSchematic;
 using Melmedex.ProjectSchematic.View;
 using Melmedex.ProjectSchematic.Data;
-using Melmedex.ProjectSchematic.Services;
 using Melmedex.CFX.Foundation.Data;
 using Melmedex.Core.DataModel.ProjectSystem;
 

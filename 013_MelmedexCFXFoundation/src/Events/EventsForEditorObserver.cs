@@ -8,7 +8,7 @@ namespace Melmedex.CFX.Foundation.Events
     /// <summary>
     /// Event observer for editor events.  Forwards core events to a given IEventForEditorHandler.
     /// </summary>
-    public class EventsForEditorObserver : IEventObserver, Melmedex.Core.DataModel.ISourceDataLifetimeObserver
+    public class EventsForEditorObserver : IEventObserver, ISourceDataLifetimeObserver
     {
         /// <summary>
         /// Which event queue should we used.

@@ -8,7 +8,7 @@ namespace Melmedex.CFX.Foundation.Events
     /// <summary>
     /// Event observer for MELMEDEX File Management events.  Forwards core events to a given file management handler.
     /// </summary>
-    public class FileManagementEventsObserver : IEventObserver, Melmedex.Core.DataModel.ISourceDataLifetimeObserver
+    public class FileManagementEventsObserver : IEventObserver, ISourceDataLifetimeObserver
     {
         /// <summary>
         /// Which event queue should we used.

@@ -1,5 +1,4 @@
 using Melmedex.Core.Events;
-using Melmedex.Core.Events.Standard;
 using Melmedex.Core.DataModel;
 
 namespace Melmedex.CFX.Foundation.Events

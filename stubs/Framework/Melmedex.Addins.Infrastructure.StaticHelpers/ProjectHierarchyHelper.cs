@@ -5,7 +5,7 @@ using Melmedex.ProjectSchematic.Queries;
 
 namespace Melmedex.Addins.Infrastructure.StaticHelpers
 {
-    public static partial class ProjectHierarchyHelper
+    public partial class ProjectHierarchyHelper
     {
         /// <summary>The id (directory name) of the system that holds the container.</summary>
         public static string GetSystemIdForContainer(IQueryContext context, DataContainerReference container)

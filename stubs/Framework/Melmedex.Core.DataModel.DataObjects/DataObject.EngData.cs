@@ -18,7 +18,7 @@ namespace Melmedex.Core.DataModel.DataObjects
         protected DataObject()
         {
             DataEntityAttribute entity = (DataEntityAttribute)System.Attribute.GetCustomAttribute(GetType(), typeof(DataEntityAttribute));
-            EntityType = entity != null ? entity.Name : GetType().Name;
+            EntityType = entity != null && entity.Name != null ? entity.Name : GetType().Name;
         }
 
         /// <summary>True while the object is in a container of the project.</summary>
@@ -55,7 +55,7 @@ namespace Melmedex.Core.DataModel.DataObjects
         {
             if (Container == container) return;
             if (Container != null) Container.Remove(this);
-            Container = container;
+            this.container = container;
             if (container != null) Name = container.Add(this);
         }
 

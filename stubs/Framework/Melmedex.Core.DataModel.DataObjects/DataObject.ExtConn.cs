@@ -13,7 +13,7 @@ namespace Melmedex.Core.DataModel.DataObjects
         internal void Join(DataObjectContainer container, string name)
         {
             BaseName = name;
-            Container = container;
+            this.container = container;
             Name = container.Add(this);
         }
     }

@@ -9,7 +9,7 @@ namespace Melmedex.Core.DataModel.DataObjects
         protected DataObject(string name, DataObjectContainer container, string entityType)
         {
             BaseName = name;
-            Container = container;
+            this.container = container;
             EntityType = entityType;
             Name = container.Add(this);
         }

@@ -18,9 +18,9 @@ namespace Melmedex.Core.DataModel.DataObjects
         protected DataObject(string name, DataObjectContainer container, bool isPrimary)
         {
             BaseName = name;
-            Container = container;
+            this.container = container;
             DataEntityAttribute entity = (DataEntityAttribute)Attribute.GetCustomAttribute(GetType(), typeof(DataEntityAttribute));
-            EntityType = entity != null ? entity.Name : GetType().Name;
+            EntityType = entity != null && entity.Name != null ? entity.Name : GetType().Name;
             Name = container.Add(this);
             CreateEmptyCollections();
             ApplySpecDefaults();
@@ -29,7 +29,10 @@ namespace Melmedex.Core.DataModel.DataObjects
         public string Name { get; private set; }
         public string BaseName { get; private set; }
         public string EntityType { get; private set; }
-        public DataObjectContainer Container { get; private set; }
+        private DataObjectContainer container;
+
+        /// <summary>The container the object is in; setting it moves the object into another one.</summary>
+        public DataObjectContainer Container { get { return container; } set { SetContainerInternally(value); } }
 
         public DataReference GetDataReference() { return new DataReference(Container.ContainerReference, Name, EntityType, BaseName); }
 

@@ -13,7 +13,7 @@ namespace Melmedex.Core.DataModel.ProjectSystem
         string GetContainerType(DataContainerReference container);
         IEnumerable<DataContainerReference> GetContainers();
         ReadOnlyCollection<DataContainerReference> GetContainersByType(string type);
-        IEnumerable<DataReference> GetAllDataReferences(DataContainerReference container);
+        IList<DataReference> GetAllDataReferences(DataContainerReference container);
         DataReferenceSet GetDataReferencesByType(DataContainerReference container, string type);
         bool Implements<T>(DataReference reference) where T : class;
         T Bind<T>(DataReference reference) where T : class;

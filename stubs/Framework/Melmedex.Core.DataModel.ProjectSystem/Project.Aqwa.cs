@@ -87,6 +87,7 @@ namespace Melmedex.Core.DataModel.ProjectSystem
         /// <summary>Tells the container's observers that it has new outputs.</summary>
         public void SignalOutputsGenerated(DataContainerReference container)
         {
+            RecordOutputsGenerated(container);
             DataObjectContainer objects = FindContainer(container) as DataObjectContainer;
             if (objects != null) objects.SignalOutputsGenerated();
         }

@@ -47,7 +47,9 @@ namespace Melmedex.Core.DataModel.ProjectSystem
 
         public void RemoveContainer(DataContainerReference reference)
         {
+            DataObjectContainer objects = FindContainer(reference) as DataObjectContainer;
             lock (containers) containers.RemoveAll(p => p.Key.Equals(reference));
+            if (objects != null) objects.ShutdownContainer();
         }
 
         public void Clear()
@@ -137,7 +139,7 @@ namespace Melmedex.Core.DataModel.ProjectSystem
             return objects == null ? Enumerable.Empty<DataObject>() : objects.GetAllDataObjects();
         }
 
-        public IEnumerable<DataReference> GetAllDataReferences(DataContainerReference container)
+        public IList<DataReference> GetAllDataReferences(DataContainerReference container)
         {
             return Objects(container).Select(o => o.GetDataReference()).ToList();
         }

@@ -26,6 +26,7 @@ namespace Melmedex.Core.DataSpecs
         Default,
         AffectsCalculatedOutput,
         Configurational,
-        ContainerInternal
+        ContainerInternal,
+        Display
     }
 }

@@ -9,7 +9,7 @@ namespace Melmedex.Core.DataSpecs
         public static string GetTypeString(Type type)
         {
             var entity = (DataEntityAttribute)GetCustomAttribute(type, typeof(DataEntityAttribute));
-            return entity != null ? entity.Name : type.Name;
+            return entity != null && entity.Name != null ? entity.Name : type.Name;
         }
     }
 }

@@ -31,7 +31,7 @@ namespace Melmedex.Core.Events
         private void Deliver(IEvent published)
         {
             List<KeyValuePair<IEventObserver, IEventFilter>> matching;
-            lock (observers) matching = observers.Where(p => p.Value == null || p.Value.IsMatch(published)).ToList();
+            lock (observers) matching = observers.Where(p => (p.Value == null || p.Value.IsMatch(published)) && !IsSuspended(p.Key)).ToList();
             foreach (KeyValuePair<IEventObserver, IEventFilter> pair in matching) pair.Key.Receive(published);
         }
     }

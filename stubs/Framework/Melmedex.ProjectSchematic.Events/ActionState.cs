@@ -8,6 +8,7 @@ namespace Melmedex.ProjectSchematic.Events
         After,
         Pending,
         Completed,
-        Run_Started
+        Run_Started,
+        AboutToDo
     }
 }

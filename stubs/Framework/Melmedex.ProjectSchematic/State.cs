@@ -64,6 +64,24 @@ namespace Melmedex.ProjectSchematic
         Limited,
         LimitedWhileUpdating,
         SolverInputChanged,
-        Saved
+        Saved,
+        UnEditable,
+        RegenerationRequired,
+        Fresh,
+        Up2Date,
+        Plan,
+        ReadyToGenerate,
+        ReadyToRefresh,
+        OutputsUnknown,
+        ErrorNone,
+        WarningRefused,
+        WarningAborted,
+        ErrorFailure,
+        WarningIncomplete,
+        ErrorInvalidCP,
+        ErrorInterpolated,
+        ErrorUnrecoverable,
+        ErrorRefusedRA,
+        ErrorFromUpstreamFailure
     }
 }

@@ -1,6 +1,4 @@
 // Stand-in of the host framework (see README): plain working replacement, written from its callers.
-using System.Diagnostics;
-
 namespace Melmedex.Utilities
 {
     public static partial class ProcessHelper
@@ -8,7 +6,7 @@ namespace Melmedex.Utilities
         /// <summary>Kills the process (and, where the platform allows, its children).</summary>
         public static void KillProcessTreeById(int processId, bool waitForExit)
         {
-            Process process = Process.GetProcessById(processId);
+            System.Diagnostics.Process process = System.Diagnostics.Process.GetProcessById(processId);
             process.Kill();
             if (waitForExit) process.WaitForExit();
         }

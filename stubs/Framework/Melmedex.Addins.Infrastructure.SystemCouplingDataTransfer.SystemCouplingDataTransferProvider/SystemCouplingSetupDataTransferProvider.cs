@@ -1,0 +1,18 @@
+// Stand-in of the host framework (see README): plain working replacement, written from its callers.
+using Melmedex.Core.DataModel.DataObjects;
+using Melmedex.Core.DataSpecs;
+
+namespace Melmedex.Addins.Infrastructure.SystemCouplingDataTransfer.SystemCouplingDataTransferProvider
+{
+    /// <summary>Offers a setup cell's data to a coupling cell; a reset drops what it offered.</summary>
+    [DataEntity("SystemCouplingSetupDataTransferProvider")]
+    public partial class SystemCouplingSetupDataTransferProvider : DataObject
+    {
+        public SystemCouplingSetupDataTransferProvider(string name, DataObjectContainer container) : base(name, container) { }
+
+        [Spec]
+        public string TransferData;
+
+        public void Reset() { TransferData = null; }
+    }
+}
