@@ -3,7 +3,6 @@ namespace Melmedex.VistaTF.DataModel.Commands
     using Melmedex.Core.DataModel;
     using Melmedex.Core.DataModel.DataObjects;
     using Melmedex.Core.DataModel.ProjectSystem;
-    using Melmedex.Core.DataModel.Serialization;
     using Melmedex.Core.Commands;
     using Melmedex.VistaTF.DataModel.Data;
 	using System.Collections.Generic;

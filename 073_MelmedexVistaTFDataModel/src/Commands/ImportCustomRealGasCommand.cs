@@ -11,7 +11,6 @@ using Melmedex.Core.Units;
 using Melmedex.Utilities;
 using System.Collections.Generic;
 using System.Globalization;
-using Melmedex.Ui.Toolkit;
 
 using Melmedex.VistaTF.DataModel;
 using Melmedex.ProjectSchematic;

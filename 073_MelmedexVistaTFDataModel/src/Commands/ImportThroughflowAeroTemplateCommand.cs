@@ -44,7 +44,7 @@ namespace Melmedex.VistaTF.DataModel.Commands
         {
             // The cast assumes the full context also implements the protected context interface;
             // if it does not, the cast throws InvalidCastException.
-            ImportThroughflowTemplateCommand.InvokeAndWait((IProtectedContext)context, Container, FilePath, "AeroTemplate", ".aert");
+            ImportThroughflowTemplateInvoker.InvokeAndWait((IProtectedContext)context, Container, FilePath, "AeroTemplate", ".aert");
         }
         #endregion
     }

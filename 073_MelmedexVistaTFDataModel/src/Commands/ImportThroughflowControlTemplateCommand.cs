@@ -1,13 +1,8 @@
 using System.Linq;
 using Melmedex.Core.Commands;
-using Melmedex.Core.CodeGeneration;
-using Melmedex.Core.ComponentModel;
-using Melmedex.Core.ComponentModel.ParameterManager;
-using Melmedex.Core.Utilities;
 using Melmedex.Core.DataSpecs;
 using Melmedex.Core.ProgressMonitoring;
 using Melmedex.Core.DataModel;
-using Melmedex.Core.DataModel.NameValidation;
 using Melmedex.Core.DataModel.ProjectSystem;
 
 namespace Melmedex.VistaTF.DataModel.Commands
@@ -43,7 +38,7 @@ namespace Melmedex.VistaTF.DataModel.Commands
             // The template kind "ControlTemplate" and the ".cont" extension are passed together
             // and must stay matched; the correlations command uses its own pair for the same
             // shared routine.
-            ImportThroughflowTemplateCommand.InvokeAndWait(context, Container, FilePath, "ControlTemplate", ".cont");
+            ImportThroughflowTemplateInvoker.InvokeAndWait(context, Container, FilePath, "ControlTemplate", ".cont");
         }
         #endregion
     }

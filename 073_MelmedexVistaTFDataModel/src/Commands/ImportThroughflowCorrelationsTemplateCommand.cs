@@ -1,13 +1,8 @@
 using System.Linq;
 using Melmedex.Core.Commands;
-using Melmedex.Core.CodeGeneration;
-using Melmedex.Core.ComponentModel;
-using Melmedex.Core.ComponentModel.ParameterManager;
-using Melmedex.Core.Utilities;
 using Melmedex.Core.DataSpecs;
 using Melmedex.Core.ProgressMonitoring;
 using Melmedex.Core.DataModel;
-using Melmedex.Core.DataModel.NameValidation;
 using Melmedex.Core.DataModel.ProjectSystem;
 
 namespace Melmedex.VistaTF.DataModel.Commands
@@ -41,7 +36,7 @@ namespace Melmedex.VistaTF.DataModel.Commands
         {
             // "CorrelationsTemplate" goes with ".cort"; changing one without the other would pair
             // a template kind with the wrong file type in the shared routine.
-            ImportThroughflowTemplateCommand.InvokeAndWait(context, Container, FilePath, "CorrelationsTemplate", ".cort");
+            ImportThroughflowTemplateInvoker.InvokeAndWait(context, Container, FilePath, "CorrelationsTemplate", ".cort");
         }
         #endregion
     }

@@ -15,7 +15,7 @@ namespace Melmedex.VistaTF.DataModel.Commands
         Namespace = "Turbo",
         Exposure = Core.DataSpecs.ExposureLevel.Invisible
     )]
-    [DataContainerMethodForJournaling(containerKeyName: DataModelAddin.ContainerKey, mangledName: "Refresh")]
+    [DataContainerMethodForJournaling(DataModelAddin.VistaTFSetupContainerType, "Refresh")]
     public class RefreshThroughflowSetupCommand : ICommand
     {
         /// <summary>

@@ -5,15 +5,10 @@ namespace Melmedex.VistaTF.DataModel.Commands
     using Melmedex.Core.Commands;
     using Melmedex.Core.DataModel;
     using Melmedex.Core.DataModel.DataObjects;
-    using Melmedex.Core.DataModel.Framework;
     using Melmedex.Core.DataModel.ProjectSystem;
     using Melmedex.Core.DataSpecs;
-    using Melmedex.Core.DataSpecs.DataObjects;
     using Melmedex.Core.ProgressMonitoring;
-    using Melmedex.Core.UI.Messaging;
-    using Melmedex.Core.Utilities;
     using Melmedex.ProjectSchematic;
-    using Melmedex.VistaTF.DataModel.Control;
     using Melmedex.VistaTF.DataModel.Data;
     using Melmedex.CFX.Foundation.Commands;
 

@@ -8,7 +8,6 @@ namespace Melmedex.VistaTF.DataModel.Commands
     using Melmedex.VistaTF.DataModel.Data;
     using Melmedex.Core.ProgressMonitoring;
     using Melmedex.Core.DataModel.DataObjects;
-    using Melmedex.Core.Utilities;
     using Melmedex.Utilities;
     using Melmedex.CFX.Foundation.Commands;
 

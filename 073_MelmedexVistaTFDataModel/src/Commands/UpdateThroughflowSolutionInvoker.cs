@@ -3,21 +3,12 @@ namespace Melmedex.VistaTF.DataModel.Commands
     #region using...
 
     using Melmedex.Core.Commands;
-    using Melmedex.Core.Data;
     using Melmedex.Core.DataModel;
-    using Melmedex.Core.Diagnostics;
     using Melmedex.Core.Units;
-    using Melmedex.Core.Util;
     using Melmedex.Utilities;
     using Melmedex.VistaTF.DataModel;
-    using Melmedex.VistaTF.DataModel.Melmedex2ATAFConverter;
     using Melmedex.VistaTF.DataModel.Data;
-    using Melmedex.VistaTF.Diagnostics;
 
-    using common;
-    using common.Parsers;
-    using common.Units;
-    using Turbo;
 
     #endregion
 

@@ -1,8 +1,6 @@
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.ProjectSystem;
-using Melmedex.Core.SettingsInterfaces;
-using Melmedex.Utilities.CompilerServices;
 using System;
 using System.Collections.Generic;
 

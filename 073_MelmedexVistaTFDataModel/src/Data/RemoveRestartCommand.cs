@@ -2,7 +2,6 @@ using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Utilities;
-using Melmedex.Utilities.CompilerServices;
 using System;
 using System.Collections.Generic;
 

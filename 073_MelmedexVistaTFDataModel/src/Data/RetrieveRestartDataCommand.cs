@@ -2,7 +2,6 @@ using System;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataSpecs;
-using Melmedex.Core.Math;
 using Melmedex.Utilities;
 
 namespace Melmedex.VistaTF.DataModel.Data

@@ -5,10 +5,8 @@ namespace Melmedex.VistaTF.DataModel.Data
     using System.IO;
     using System.Collections.Generic;
     using System.Globalization;
-    using Melmedex.Core.Annotations;
     using Melmedex.Core.Commands;
     using Melmedex.Core.DataModel;
-    using Melmedex.Core.DataModel.Commands;
     using Melmedex.Core.DataModel.DataObjects;
     using Melmedex.Core.DataModel.ProjectSystem;
     using Melmedex.Core.DataSpecs;
@@ -18,11 +16,8 @@ namespace Melmedex.VistaTF.DataModel.Data
     using Melmedex.Core.Persistence;
     using Melmedex.Core.Units;
     using Melmedex.CFX.Foundation.Data;
-    using Melmedex.CFX.Foundation.QueryEngine;
     using Melmedex.CFX.Foundation.Utils;
-    using Melmedex.CFX.Foundation.Utils.AppData.Queries;
-    using Melmedex.CFX.Foundation.Utils.AppData.VistaTF;
-    using Melmedex.CFX.Foundation.Utils.DataModel.Queries;
+    using static Melmedex.CFX.Foundation.Utils.AppData.VistaTF;
     using Melmedex.ProjectSchematic;
     using Melmedex.ProjectSchematic.Commands;
     using Melmedex.ProjectSchematic.Queries;

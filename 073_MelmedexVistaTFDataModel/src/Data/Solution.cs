@@ -1,12 +1,11 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using Melmedex.Addins.Infrastructure;
 using Melmedex.Addins.Infrastructure.DesignPoints;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.Commands;
-using Melmedex.Core.Utilities;
-using Melmedex.Core.Generators;
 using Melmedex.Core.DataModel.DataObjects;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Core.FileManagement;
@@ -17,13 +16,9 @@ using Melmedex.ParameterManager.Commands;
 using Melmedex.ParameterManager.Queries;
 using Melmedex.ProjectSchematic;
 using Melmedex.CFX.Foundation.Data;
-using Melmedex.CFX.Foundation.Generators;
 using Melmedex.CFX.Foundation.Queries;
 using Melmedex.CFX.Foundation.Utils;
 using Melmedex.Core.Locale;
-using Melmedex.Core.ObjectSpecification;
-using Melmedex.CFX.Foundation.Shared;
-using Melmedex.Core.Logging;
 using Melmedex.Utilities;
 using Melmedex.Utilities.Collections;
 

@@ -1,15 +1,7 @@
 namespace Melmedex.VistaTF.DataModel.Data
 {
     using System.CodeDom.Compiler;
-    using Melmedex.Core.Windows;
     using Melmedex.Core.Units;
-    using Melmedex.Core.Data.Transactions;
-    using Melmedex.Core.Data.UI;
-    using Melmedex.Core.Data.DataModel;
-    using Melmedex.Core.Data.Monitorables;
-    using Melmedex.Core.Skinning;
-    using Melmedex.Core.Math;
-    using DataModel = Melmedex.Core.Data.DataModel;
     
     
     /// <summary>

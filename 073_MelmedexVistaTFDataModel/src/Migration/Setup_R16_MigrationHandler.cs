@@ -9,7 +9,6 @@ using Melmedex.Core.Persistence.Migration;
 using Melmedex.Core.Persistence.Queries;
 using Melmedex.ProjectSchematic;
 using Melmedex.Utilities;
-using Melmedex.UI.ProjectSchematic.Migration;
 using Melmedex.VistaTF.DataModel.Data;
 using System;
 using System.Collections.Generic;

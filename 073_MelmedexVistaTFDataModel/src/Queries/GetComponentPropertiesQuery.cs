@@ -2,12 +2,10 @@ using System;
 using System.Collections.Generic;
 
 using Melmedex.Core.Commands;
-using Melmedex.Core.Persistence.Deserializer;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Core.DataModel.DataObjects;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.Persistence;
-using Melmedex.Core.DataModel.Extensibility;
 using Melmedex.Core.ProgressMonitoring;
 
 #pragma warning disable 436
@@ -17,7 +15,7 @@ namespace Melmedex.VistaTF.DataModel.Queries
 	/// <summary>
 	/// Implementation class for commands GetComponentPropertiesQuery
 	/// </summary>
-	[Query("GetComponentPropertiesQuery", Namespace = "Turbo", Exposure = DataSpecs.ExposureLevel.Private)]
+	[Query("GetComponentPropertiesQuery", Namespace = "Turbo", Exposure = Core.DataSpecs.ExposureLevel.Private)]
 	public class GetComponentPropertiesQuery : IQuery
 	{
 		/// <summary>

@@ -22,7 +22,7 @@ namespace Melmedex.Addins.Infrastructure.Xml.TemplatesLoader
     /// </summary>
     public static partial class TemplatesProcessor
     {
-        public static TemplatesData LoadAndRegisterTemplatesFromFileWithoutSchemaValidation(AddinLoadContext context, string path)
+        public static TemplatesData LoadAndRegisterTemplatesFromFileWithoutSchemaValidation(AddinLoadContext context, string path, Func<SystemClass, bool> shouldSystemTemplateBeRegistered = null)
         {
             var data = new TemplatesData();
             XElement root = XDocument.Load(path).Root;
@@ -47,6 +47,9 @@ namespace Melmedex.Addins.Infrastructure.Xml.TemplatesLoader
             }
             foreach (XElement s in root.Elements("SystemTemplate"))
             {
+                // The add-in may leave out system templates whose optional tools are not installed.
+                if (shouldSystemTemplateBeRegistered != null && !shouldSystemTemplateBeRegistered(new SystemClass((string)s.Attribute("Name"))))
+                    continue;
                 SystemTemplateRecord record = context.TemplateRepository.AddSystemTemplate((string)s.Attribute("Name"))
                     .SetSystemTypeAbbreviation((string)s.Attribute("Abbreviation"))
                     .SetDefaultSystemName((string)s.Attribute("DefaultSystemName"));

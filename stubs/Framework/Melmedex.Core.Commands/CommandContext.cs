@@ -43,7 +43,13 @@ namespace Melmedex.Core.Commands
             DataEntityMethodAttribute entityMethod = ((DataEntityMethodAttribute[])target.GetType().GetCustomAttributes(typeof(DataEntityMethodAttribute), true)).FirstOrDefault(a => a.MethodName == method);
             if (entityMethod != null) return InvokeEntityMethod(entityMethod.CommandType, reference, arguments);
             MethodInfo info = target.GetType().GetMethod(method);
-            if (info == null) throw new MissingMethodException(target.GetType().Name, method);
+            if (info == null)
+            {
+                // The entity type's method may be a command journaled as that method.
+                Type journaled = JournaledEntityMethod(target, method);
+                if (journaled != null) return InvokeEntityMethod(journaled, reference, arguments);
+                throw new MissingMethodException(target.GetType().Name, method);
+            }
             object[] values = info.GetParameters().Select(p => arguments.ContainsKey(p.Name) ? arguments[p.Name] : p.ParameterType == typeof(IFullContext) || p.ParameterType.IsAssignableFrom(GetType()) ? this : Type.Missing).ToArray();
             try
             {

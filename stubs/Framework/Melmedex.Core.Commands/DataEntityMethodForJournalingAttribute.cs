@@ -7,10 +7,10 @@ namespace Melmedex.Core.Commands
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
     public partial class DataEntityMethodForJournalingAttribute : Attribute
     {
-        public DataEntityMethodForJournalingAttribute(string containerType, string entityType, string methodName)
+        public DataEntityMethodForJournalingAttribute(string namescape, string typeId, string methodName)
         {
-            ContainerType = containerType;
-            EntityType = entityType;
+            ContainerType = namescape;
+            EntityType = typeId;
             MethodName = methodName;
         }
 

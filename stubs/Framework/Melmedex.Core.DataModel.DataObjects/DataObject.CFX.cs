@@ -2,6 +2,7 @@
 using System;
 using System.Linq;
 using System.Reflection;
+using Melmedex.Core.Persistence;
 
 namespace Melmedex.Core.DataModel.DataObjects
 {
@@ -18,5 +19,8 @@ namespace Melmedex.Core.DataModel.DataObjects
             if (member == null) throw new MissingMemberException(EntityType, property);
             return member is FieldInfo ? ((FieldInfo)member).GetValue(this) : ((PropertyInfo)member).GetValue(this, null);
         }
+    
+        /// <summary>Called when a saved project with the object is opened; the stand-in opens no saved projects.</summary>
+        protected virtual void OnLoad(PersistenceContext context) { }
     }
 }

@@ -21,7 +21,7 @@ namespace Melmedex.Core.DataModel.DataObjects
             {
                 if (typeSpec == null)
                 {
-                    typeSpec = new DataSpec(EntityType) { ObjectType = GetType() };
+                    typeSpec = new Melmedex.Core.DataModel.DataEntitySpec(EntityType) { ObjectType = GetType() };
                     foreach (MemberInfo member in Melmedex.Core.DataSpecs.TypeSpec.GetSpecMembers(GetType()))
                     {
                         System.Type type = member is FieldInfo f ? f.FieldType : ((PropertyInfo)member).PropertyType;

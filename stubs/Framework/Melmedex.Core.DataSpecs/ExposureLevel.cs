@@ -97,6 +97,12 @@ namespace Melmedex.Core.DataSpecs
         Product,
         Read,
         ReadOnly,
-        ProjectGuiUndocumented
+        ProjectGuiUndocumented,
+        NotExposed,
+        Surfaced,
+        Informational,
+        Supported,
+        StandaloneExtension,
+        Unsupported
     }
 }

@@ -14,6 +14,9 @@ namespace Melmedex.Core.DataSpecs
         View,
         READ_ONLY,
         None,
-        Private
+        Private,
+        ReadOnlyExposed,
+        Modifiable,
+        ReadOnlyModifiable
     }
 }

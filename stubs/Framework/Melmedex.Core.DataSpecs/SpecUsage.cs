@@ -27,6 +27,8 @@ namespace Melmedex.Core.DataSpecs
         AffectsCalculatedOutput,
         Configurational,
         ContainerInternal,
-        Display
+        Display,
+        OutputParameter,
+        Optional
     }
 }

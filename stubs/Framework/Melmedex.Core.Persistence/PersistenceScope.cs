@@ -17,6 +17,7 @@ namespace Melmedex.Core.Persistence
         Nested,
         All,
         ContainerLevel,
-        Addin
+        Addin,
+        Step
     }
 }

@@ -82,6 +82,13 @@ namespace Melmedex.ProjectSchematic
         ErrorInterpolated,
         ErrorUnrecoverable,
         ErrorRefusedRA,
-        ErrorFromUpstreamFailure
+        ErrorFromUpstreamFailure,
+        DIRTY,
+        Undefined,
+        PendingUpdate,
+        Clean,
+        ToBeRefreshed,
+        CompletedWithIssues,
+        NotUpdated
     }
 }
