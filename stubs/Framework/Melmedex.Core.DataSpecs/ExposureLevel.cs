@@ -93,6 +93,16 @@ namespace Melmedex.Core.DataSpecs
         AllInternal,
         Core,
         none,
-        Minimal
+        Minimal,
+        Product,
+        Read,
+        ReadOnly,
+        ProjectGuiUndocumented,
+        NotExposed,
+        Surfaced,
+        Informational,
+        Supported,
+        StandaloneExtension,
+        Unsupported
     }
 }
