@@ -3,6 +3,7 @@
 // opens the tool's form on a new design entity, types each text into the named control (a check box or
 // radio button takes true/false, a list its item index), presses Calculate and prints the result labels.
 // The axial fan tool has no form: its inputs are set as properties of its design entity.
+// The turbomachinery setup: mono TurboSystem.exe setup ... (see SetupExample.cs).
 using System;
 using System.Windows.Forms;
 using Melmedex.Core.Commands;
@@ -46,8 +47,10 @@ namespace Melmedex.TurboSystem.Example
                     foreach (string result in new[] { "Power", "Torque", "PressureRatio", "EtaTT", "EtaTS", "EtaTSPipe", "FlowCoefficient", "Loading" })
                         Console.WriteLine(result + " = " + project.GetProperty(fan.GetDataReference(), result));
                     return 0;
+                case "setup":
+                    return SetupExample.Run(session, args);
                 default:
-                    Console.Error.WriteLine("usage: TurboSystem.exe rtd|ccd [Control=text ...] | afd [Property=value ...]");
+                    Console.Error.WriteLine("usage: TurboSystem.exe rtd|ccd [Control=text ...] | afd [Property=value ...] | setup [Control=text | Button | map=file ...]");
                     return 2;
             }
             form.Show();
