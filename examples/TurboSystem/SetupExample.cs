@@ -26,7 +26,7 @@ namespace Melmedex.TurboSystem.Example
             Project project = session.Project;
             IFullContext context = session.CommandManager.RootContext;
             TurboSetup setup = new TurboSetup(project, "Turbo Setup");
-            FluidFlowSystem system = new FluidFlowSystem(project, "Fluid Flow (CFX)", setup);
+            FluidFlowSystem system = new FluidFlowSystem(project, "Turbo Fluid Flow", setup);
             SetupForm form = new SetupForm(setup, context);
             form.Show();
             Application.DoEvents();
