@@ -1,14 +1,7 @@
 using System.CodeDom.Compiler;
-using com.melmedex.ingress.connector.attribute;
-using com.melmedex.ingress.connector.extension;
 using com.melmedex.ingress.connector.model;
-using com.melmedex.ingress.service.workspace.v1;
-using com.melmedex.ingress.service.workspace.v1.exception;
-using com.melmedex.ingress.service.workspace.v1.messages;
-using com.melmedex.ingress.service.workspace.v1.permissions;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataSpecs;
-using Melmedex.Core.Hidden.ExtensionMethods;
 using Melmedex.Core.ProgressMonitoring;
 using Melmedex.EKM.Models;
 using System.Collections.Generic;

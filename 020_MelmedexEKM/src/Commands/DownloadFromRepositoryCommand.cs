@@ -2,7 +2,6 @@ using Melmedex.Core.Commands;
 using Melmedex.Core.DataSpecs;
 using Melmedex.Core.Locale;
 using Melmedex.Core.ProgressMonitoring;
-using Melmedex.EKM.Interfaces;
 using Melmedex.EKM.Models;
 using Melmedex.Utilities;
 using com.melmedex.ingress.client.api;

@@ -1,4 +1,5 @@
 using Melmedex.Core.Commands;
+using Melmedex.Core.DataSpecs;
 using Melmedex.EKM.Models;
 
 

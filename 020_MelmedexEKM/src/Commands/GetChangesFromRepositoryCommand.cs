@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using Melmedex.Core.Commands;
+using Melmedex.Core.DataSpecs;
 using Melmedex.Core.FileManagement;
 using Melmedex.Core.Locale;
 using Melmedex.Core.Persistence.Commands;

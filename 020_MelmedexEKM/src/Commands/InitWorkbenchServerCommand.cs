@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using Melmedex.Core.Commands;
-using Melmedex.Core.DataMapping;
 using Melmedex.Core.Locale;
 using Melmedex.Core.Scripting;
 using Melmedex.Utilities;

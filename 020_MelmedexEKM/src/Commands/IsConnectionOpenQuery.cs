@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Melmedex.Core.Commands;
 using Melmedex.Core.Units;
 using Melmedex.Core.ProgressMonitoring;
-using Melmedex.Core.Util;
 using Melmedex.Core.DataSpecs;
 using Melmedex.Utilities;
 

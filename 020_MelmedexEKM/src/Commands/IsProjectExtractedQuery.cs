@@ -1,4 +1,3 @@
-using Melviren.UI.Toolkit.Services;
 using Melmedex.Core.Commands;
 using Melmedex.EKM.Models;
 

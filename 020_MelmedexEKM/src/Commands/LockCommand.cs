@@ -1,10 +1,6 @@
 using com.melmedex.ingress.connector.model;
 using Melmedex.Core.DataSpecs;
-using Melmedex.Core.NamedValueMaps;
-using Melmedex.Core.Util;
-using Melmedex.Core.Workbench.GlobalCommands;
 using Melmedex.EKM.Models;
-using Melmedex.Core.Commands.Formatting;
 using Melmedex.EKM.Commands;
 
 namespace Melmedex.EKM.Commands

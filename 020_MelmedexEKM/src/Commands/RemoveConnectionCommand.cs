@@ -1,11 +1,8 @@
-using Melmedex.Core.DataMapping;
 using Melmedex.Utilities;
 using Melmedex.Core.Commands;
 using Melmedex.Core;
 using Melmedex.Core.Locale;
-using Melmedex.WorkbenchServer.Json;
 using Melmedex.Core.ProgressMonitoring;
-using Melmedex.Core.Logging;
 using Melmedex.EKM.Models;
 
 namespace Melmedex.EKM.Commands

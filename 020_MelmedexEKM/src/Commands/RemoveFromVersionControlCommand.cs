@@ -3,11 +3,8 @@ using com;
 using com.melmedex.ingress.connector.model;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataSpecs;
-using Melmedex.Core.Diagnostic;
-using Melmedex.Core.Utilities;
 using Melmedex.EKM.Models;
 using Melmedex.UI.Toolkit;
-using Melmedex.UI.Toolkit.ApplicationServices;
 using Melmedex.Core.Units;
 
 namespace Melmedex.EKM.Commands

@@ -4,17 +4,10 @@ using Melmedex.Core.Commands;
 using com.melmedex.ingress.connector.model;
 using Melmedex.EKM.Models;
 using Melmedex.Core.Persistence;
-using Melmedex.Core.Exceptions;
 using System.Security.Cryptography;
 using System.IO;
-using Melmedex.EKM.Utils;
 using Melmedex.Core.Locale;
-using Melmedex.Core.Progress;
-using Melmedex.Core.Persistence.Queries;
-using Melmedex.Core.Workbench;
-using Melmedex.Core.Util;
 using Melmedex.Core.DataSpecs;
-using Melmedex.EKM.ProgressMonitoring;
 
 namespace Melmedex.EKM.Commands
 {

@@ -3,11 +3,8 @@ using System.Collections.Generic;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataSpecs;
 using Melmedex.Core.ProgressMonitoring;
-using Melmedex.Core.Util;
 using Melmedex.EKM.Models;
-using com.melmedex.ingress.connector;
 using com.melmedex.ingress.connector.model;
-using com.melmedex.ingress.connector.query;
 
 namespace Melmedex.EKM.Commands
 {

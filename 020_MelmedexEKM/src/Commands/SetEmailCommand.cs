@@ -3,9 +3,7 @@ using System.Collections.Generic;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataSpecs;
 using Melmedex.Core.ProgressMonitoring;
-using Melmedex.Core.Util;
 using Melmedex.EKM.Models;
-using com.melmedex.ingress.connector;
 using com.melmedex.ingress.connector.model;
 
 namespace Melmedex.EKM.Commands

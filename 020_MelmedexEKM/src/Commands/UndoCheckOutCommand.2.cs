@@ -1,15 +1,9 @@
 using System.Collections.Generic;
 using System.CodeDom.Compiler;
-using Melmedex.Core.Util;
 using Melmedex.Core.Commands;
 using Melmedex.Core.Units;
 using Melmedex.Core.DataSpecs;
 using Melmedex.Core.ProgressMonitoring;
-using Melmedex.Core.PostProcessing;
-using Melmedex.Core.CoordSystems;
-using Melmedex.Core.Geometry;
-using Melmedex.Core.Geometry.Transforms;
-using Melmedex.Core.Plugins;
 namespace Melmedex.EKM.Commands
 {
 	public partial class UndoCheckOutCommand : ICommand

@@ -1,7 +1,6 @@
 using Melmedex.Core.ProgressMonitoring;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataSpecs;
-using Melmedex.Core.Util;
 
 namespace Melmedex.EKM.Commands
 {

@@ -1,11 +1,8 @@
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataSpecs;
 using com.melmedex.ingress.connector.model;
-using Melmedex.EKM.Data;
-using Melmedex.EKM.Ingress;
 using Melmedex.EKM.Models;
 using Melmedex.Core.Locale;
-using Melmedex.Core.Packaging;
 using com.melmedex.ingress.client.api;
 
 namespace Melmedex.EKM.Commands

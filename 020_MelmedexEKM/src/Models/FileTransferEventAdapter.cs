@@ -8,10 +8,7 @@ using Melmedex.Core.DataModel;
 using Melmedex.Core.FileManagement;
 using Melmedex.Core.FileManagement.Commands;
 using Melmedex.Core.Messaging;
-using Melmedex.Core.ProgressMonitoring;
-using Melmedex.EntityManagement;
 using Melmedex.UI;
-using Melmedex.Core.FileManagement.FileLocking;
 using System.IO;
 using Melmedex.EKM.Commands;
 

@@ -3,26 +3,15 @@ using System.Diagnostics.CodeAnalysis;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
-using com.melmedex.ingress.model;
-using com.melmedex.ingress.client;
 using com.melmedex.ingress.client.api;
-using com.melmedex.ingress.connector.exception;
 using com.melmedex.ingress.connector.model;
-using com.melmedex.ingress.connector.support;
 using Melmedex.Core.DataModel;
-using Melmedex.Core.Deployment;
 using Melmedex.Core.FileManagement;
 using Melmedex.Core.FileManagement.Commands;
 using Melmedex.Core.FileManagement.Queries;
-using Melmedex.Core.FileManagement.Repository;
-using Melmedex.Core.FileManagement.Utils;
 using Melmedex.Core.Locale;
-using Melmedex.Core.Meta;
-using Melmedex.Core.SystemManagement.Commands;
 using Melmedex.Core.Units;
-using Melmedex.Core.Util;
 using Melmedex.Utilities.Sdk;
-using Melmedex.Core.Logging;
 
 namespace Melmedex.EKM.Models
 {

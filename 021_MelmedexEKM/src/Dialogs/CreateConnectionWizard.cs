@@ -1,6 +1,5 @@
 using System;
 using Melmedex.Core.Locale;
-using Melmedex.Help;
 using Melmedex.UI.Toolkit;
 using Melmedex.UI.Toolkit.Drawing;
 using Melmedex.Utilities;

@@ -4,7 +4,6 @@ using Melmedex.UI.Toolkit.Drawing;
 using Melmedex.UI.Toolkit;
 using Melmedex.Core.Locale;
 using Melmedex.EKM.Models;
-using Melmedex.Utility;
 using Melmedex.Core.Commands;
 
 namespace Melmedex.EKM.Dialogs

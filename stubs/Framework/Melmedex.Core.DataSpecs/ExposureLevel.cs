@@ -93,6 +93,10 @@ namespace Melmedex.Core.DataSpecs
         AllInternal,
         Core,
         none,
-        Minimal
+        Minimal,
+        RPC,
+        Batch,
+        Any,
+        UserLanguage
     }
 }

@@ -1,9 +1,7 @@
-using melmedex.workbench.pythonclient;
 
 using System;
 using System.IO;
 
-using Wbfm = com.melmedex.ingress.workbench.common;
 
 using Melmedex.EKM.Commands;
 using Melmedex.EKM.IO;
