@@ -101,7 +101,7 @@ namespace Melmedex.EKM.Commands
             else
 		    {
 		        // The reset only runs once any lock on the current project has been forced open.
-		        Melmedex.Core.DataModel.ProjectSystem.ResetCommand.InvokeAndWait(context);
+		        Melmedex.ProjectSchematic.Commands.ResetCommand.InvokeAndWait(context);
             }
             
             if (CheckOut)

@@ -399,7 +399,7 @@ namespace Melmedex.EKM.Commands
     internal bool DoesImportedRepositoryFilesDiffer(IFullContext context, string server, string workspace)
     {
       // Check RepositoryFileSource
-      DataReferenceSet importedFiles = Queries.GetRepositoryFilesQuery.InvokeAndWait(context);
+      DataReferenceSet importedFiles = Core.FileManagement.Queries.GetRepositoryFilesQuery.InvokeAndWait(context);
       foreach (DataReference dataRef in importedFiles)
       {
         RepositoryFileInfo info = RepositoryFileSourceEntity.GetRepositoryFileInfo(context, dataRef);

@@ -175,7 +175,7 @@ namespace Melmedex.EKM.Commands
             CommandHelper.ThrowIfRemote(root);
             CommandHelper.ThrowIfNoPermission(root);
 
-            User user = RepositoryModel.Instance.User;
+            string user = RepositoryModel.Instance.User;
             String owner = Repository.GetCheckedOutUserName(root);
             // Versioned projects must be checked out by the current user; unversioned ones must be
             // locked by that user instead. Only one of the two rules applies to a given root.

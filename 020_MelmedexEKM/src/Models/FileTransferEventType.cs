@@ -5,7 +5,7 @@ namespace Melmedex.EKM.Models
     /// </summary>
     public enum FileTransferEventType
     {
-        Disabled,
+        None,
         Default,
         DownloadFiles,
         UploadFiles,

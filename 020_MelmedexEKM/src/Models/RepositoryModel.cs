@@ -2,7 +2,6 @@ using System;
 using System.Diagnostics.CodeAnalysis;
 using System.IO;
 using System.Linq;
-using System.Windows.Forms;
 using com.melmedex.ingress.client.api;
 using com.melmedex.ingress.connector.model;
 using Melmedex.Core.DataModel;
@@ -285,11 +284,11 @@ namespace Melmedex.EKM.Models
         /// <summary>
         /// Gets the model object at the given path.
         /// </summary>
-        public ModelObject GetObject(string path, Boolean refresh)
+        public ModelObject GetObject(string path, Boolean downloadFromServer)
         {
             // When nothing is open, this returns null instead of throwing.
             if (this.Repository == null) return null;
-            return this.Repository.GetObject(path, refresh);
+            return this.Repository.GetObject(path, downloadFromServer);
         }
 
         /// <summary>

@@ -22,7 +22,9 @@ namespace Melmedex.Core.FileManagement.Commands
 
         public void Execute(IFullContext context)
         {
-            Output.SetIfNotNull(File, context.Project.FileManager.RegisterFile(FilePath, Owner));
+            // A file imported from a repository is registered by its RepositoryFileSource entity, given as its type.
+            string path = FilePath ?? ((RepositoryFileSourceEntity)context.Project.GetDataObject(FileType)).FilePath;
+            Output.SetIfNotNull(File, context.Project.FileManager.RegisterFile(path, Owner));
         }
 
         public static DataReference InvokeAndWait(IProtectedContext context, string FilePath, DataReference FileType, DataReference Owner)

@@ -11,6 +11,7 @@ namespace Melmedex.Core.FileManagement
 
         public static void AddFile(string path, string key)
         {
+            if (!AdditionsEnabled) return;
             if (!files.ContainsKey(key)) files[key] = new List<string>();
             files[key].Remove(path);
             files[key].Insert(0, path);

@@ -28,6 +28,7 @@ namespace Melmedex.Core.Persistence.Commands
                 foreach (DataReference data in context.Project.GetAllDataReferences(container)) lines.Add("  " + data);
             }
             File.WriteAllLines(path, lines);
+            if (FilePath != null) context.Project.FileManager.SavedAs(context, path);
         }
 
         public static void InvokeAndWait(IProtectedContext context, string FilePath, bool Overwrite)

@@ -32,6 +32,13 @@ namespace Melmedex.Core.Scripting
 
             public void ExecuteFile(string path) { python.ExecuteFile(path, globals); }
 
+            /// <summary>Runs the file with the command context defined as "context".</summary>
+            public void ExecuteFile(string path, object context)
+            {
+                globals.SetVariable("context", context);
+                python.ExecuteFile(path, globals);
+            }
+
             public void DefineGlobal(string name, object value) { globals.SetVariable(name, value); }
         }
     }

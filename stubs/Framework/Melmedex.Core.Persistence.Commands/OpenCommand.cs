@@ -1,0 +1,35 @@
+// Stand-in of the host framework (see README): plain working replacement, written from its callers.
+using System.IO;
+using Melmedex.Core.Commands;
+using Melmedex.Core.ProgressMonitoring;
+
+namespace Melmedex.Core.Persistence.Commands
+{
+    /// <summary>
+    /// Opens a project file (.wbpj) in place of the current project. The host's project content
+    /// is not rebuilt: the session's project is emptied and takes the file as its own.
+    /// </summary>
+    [Command("Open", Namespace = "Project")]
+    public partial class OpenCommand : ICommand
+    {
+        [Parameter]
+        public string FilePath;
+
+        public void Execute(IFullContext context)
+        {
+            if (!File.Exists(FilePath)) throw new FileNotFoundException("No project file " + FilePath + ".", FilePath);
+            context.Project.Clear();
+            context.Project.FileManager.Opened(context, FilePath);
+        }
+
+        public static void InvokeAndWait(IProtectedContext context, string FilePath)
+        {
+            context.InvokeAsync(new OpenCommand { FilePath = FilePath }).Wait();
+        }
+
+        public static void InvokeAndWait(IProtectedContext context, IProgressMonitor progressMonitor, string FilePath)
+        {
+            context.InvokeAsync(progressMonitor, new OpenCommand { FilePath = FilePath }).Wait();
+        }
+    }
+}

@@ -1,0 +1,28 @@
+// Stand-in of the host framework (see README): plain working replacement, written from its callers.
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using Melmedex.Core.Commands;
+using Melmedex.Core.DataModel;
+using Melmedex.Core.DataModel.ProjectSystem;
+
+namespace Melmedex.Core.Persistence
+{
+    /// <summary>True where the project differs from what its project file holds (or it has none yet).</summary>
+    public static partial class IsSaveNeededQuery
+    {
+        public static bool InvokeAndWait()
+        {
+            IQueryContext context = CurrentContext.AsQueryContext;
+            string projectFile = context.Project.FileManager.GetProjectFilePath();
+            if (!File.Exists(projectFile)) return true;
+            List<string> lines = new List<string>();
+            foreach (DataContainerReference container in context.Project.GetContainers())
+            {
+                lines.Add(container + " " + context.Project.GetContainerType(container));
+                foreach (DataReference data in context.Project.GetAllDataReferences(container)) lines.Add("  " + data);
+            }
+            return !File.ReadAllLines(projectFile).SequenceEqual(lines);
+        }
+    }
+}
