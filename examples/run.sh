@@ -21,4 +21,11 @@ export MELMEDEX_WB_BIN_DIR="${MELMEDEX_WB_BIN_DIR:-$PWD/stubs/AqwaEditorStandIn/
 export MELMEDEX_INSTALL_DIR="${MELMEDEX_INSTALL_DIR:-$PWD/stubs/FEModelerStandIn/bin/Debug}"
 # The ICEM CFD add-in starts the mesher $ICEM_ACN/icemcfd.exe: its stand-in, built next to Host.exe.
 export ICEM_ACN="${ICEM_ACN:-$PWD/stubs/Host/bin/Debug}"
+# The EKM add-ins' repository server is the connector's stand-in: its servers live in EKM_SERVER_ROOT,
+# a new folder each run holding the example's account, and the example's project goes beside Host.exe.
+if [ -z "${EKM_SERVER_ROOT:-}" ]; then
+  export EKM_SERVER_ROOT="$(mktemp -d)"
+  cp examples/ekm/users.txt "$EKM_SERVER_ROOT/"
+fi
+mkdir -p stubs/Host/bin/Debug/ekm-example
 exec mono stubs/Host/bin/Debug/Host.exe "$@"

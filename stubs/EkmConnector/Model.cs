@@ -22,11 +22,11 @@ namespace com.melmedex.ingress.connector.model
         public string Path { get; set; }
         public int ArchiveId { get; set; }
         public spec.ModelSpec Spec { get; set; }
-        public Dictionary<string, Variant> Properties { get; private set; }
+        public PropertyMap Properties { get; private set; }
 
         public ModelObject()
         {
-            Properties = new Dictionary<string, Variant>();
+            Properties = new PropertyMap();
         }
 
         /// <summary>The path shown to the user: the same as Path here.</summary>
@@ -81,6 +81,20 @@ namespace com.melmedex.ingress.connector.model
         }
 
         public bool HasChild(string name) { return GetChild(name) != null; }
+    }
+
+    /// <summary>An object's properties by name; a missing one reads as null.</summary>
+    public class PropertyMap : Dictionary<string, Variant>
+    {
+        public new Variant this[string name]
+        {
+            get
+            {
+                Variant value;
+                return TryGetValue(name, out value) ? value : null;
+            }
+            set { base[name] = value; }
+        }
     }
 
     public enum CheckinStatus

@@ -1,8 +1,8 @@
 // Stand-in of the EKM Server and of its connector client library (com.melmedex.ingress.*), which
-// can't be had: only the members the EKM add-in calls, written from its callers. A server is a
-// folder on this machine (EKM_SERVER_ROOT, else <temp>/ekm-server), one sub-folder a server URL:
-// users.txt holds the accounts ("name password" a line, written by the server's administrator),
-// data/ holds the repository's folders and files. Version control, check-out, lock, alert and
+// can't be had: only the members the EKM add-in calls, written from its callers. The servers are a
+// folder on this machine (EKM_SERVER_ROOT, else <temp>/ekm-server): its users.txt holds the
+// accounts ("name password" a line, written by the servers' administrator), and each server URL
+// has a sub-folder whose data/ holds the repository's folders and files. Version control, check-out, lock, alert and
 // property state is kept in memory for the life of the process.
 using System;
 using System.Collections.Generic;
@@ -18,6 +18,7 @@ namespace com.melmedex.ingress.client.api
         private static readonly Dictionary<string, Server> servers = new Dictionary<string, Server>();
 
         internal readonly Uri Location;
+        internal readonly string Root;
         internal readonly string Directory;
         internal readonly string DataDirectory;
         internal readonly Dictionary<string, ObjectState> States = new Dictionary<string, ObjectState>(StringComparer.Ordinal);
@@ -26,10 +27,10 @@ namespace com.melmedex.ingress.client.api
         private Server(Uri location)
         {
             Location = location;
-            string root = Environment.GetEnvironmentVariable("EKM_SERVER_ROOT");
-            if (string.IsNullOrEmpty(root)) root = Path.Combine(Path.GetTempPath(), "ekm-server");
+            Root = Environment.GetEnvironmentVariable("EKM_SERVER_ROOT");
+            if (string.IsNullOrEmpty(Root)) Root = Path.Combine(Path.GetTempPath(), "ekm-server");
             string name = (location.Host + "_" + location.Port + location.AbsolutePath).Replace('/', '_').Replace(':', '_').TrimEnd('_');
-            Directory = Path.Combine(root, name);
+            Directory = Path.Combine(Root, name);
             DataDirectory = Path.Combine(Directory, "data");
             foreach (string folder in new[] { "/Data/My Data", "/Data/Shared Data", "/System/User Accounts/Users" })
                 System.IO.Directory.CreateDirectory(ToLocal(folder));
@@ -37,7 +38,8 @@ namespace com.melmedex.ingress.client.api
 
         internal static Server Get(Uri location)
         {
-            string key = location.GetLeftPart(UriPartial.Path).TrimEnd('/');
+            // A server is known by its folder's root and its URL, so that another root is another set of servers.
+            string key = Environment.GetEnvironmentVariable("EKM_SERVER_ROOT") + "|" + location.GetLeftPart(UriPartial.Path).TrimEnd('/');
             lock (servers)
             {
                 Server server;
@@ -49,7 +51,7 @@ namespace com.melmedex.ingress.client.api
         /// <summary>Checks the user's password against the server's accounts; a user's own folders are made at the first sign-in.</summary>
         internal void Authenticate(string user, string password)
         {
-            string accounts = Path.Combine(Directory, "users.txt");
+            string accounts = Path.Combine(Root, "users.txt");
             bool ok = File.Exists(accounts) && File.ReadAllLines(accounts)
                 .Select(l => l.Trim().Split(new[] { ' ' }, 2))
                 .Any(p => p.Length == 2 && p[0] == user && p[1] == (password ?? string.Empty));

@@ -7,7 +7,7 @@ namespace Melmedex.EKM.Commands
     /// command.
     /// </summary>
     [Melmedex.Core.Commands.Command("CloseAllConnections", Exposure = Melmedex.Core.DataSpecs.ExposureLevel.Private)]
-    public class CloseAllConnectionsCommand
+    public partial class CloseAllConnectionsCommand
     {
         public void Execute(Melmedex.Core.Commands.IFullContext context)
         {

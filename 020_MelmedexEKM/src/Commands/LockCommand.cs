@@ -6,7 +6,7 @@ using Melmedex.EKM.Commands;
 namespace Melmedex.EKM.Commands
 {
     [Melmedex.Core.Commands.Command("Lock", Exposure = Melmedex.Core.DataSpecs.ExposureLevel.Private)]
-    public class LockCommand
+    public partial class LockCommand
     {
         [Melmedex.Core.Commands.Parameter(SpecType = typeof(FilePathSpec))]
         public string RepositoryPath;

@@ -1,0 +1,8 @@
+using Melmedex.Core.Commands;
+
+namespace Melmedex.EKM.Commands
+{
+	public partial class CloseAllConnectionsCommand : ICommand
+	{
+	}
+}
