@@ -1,4 +1,5 @@
 using System;
+using System.Diagnostics;
 using System.IO;
 using System.IO.Compression;
 using System.Linq;
@@ -76,6 +77,15 @@ namespace Melmedex.Tests.P020
 
             Run("RemoveConnection Name=Local");
             Assert.DoesNotContain("Local", com.melmedex.ingress.client.api.ConnectionFactory.GetConnectionNames());
+
+            // The web client opens in the browser at the server's /ekm page.
+            string browser = Path.Combine(root, "browser.sh"), opened = Path.Combine(root, "opened.txt");
+            File.WriteAllText(browser, "#!/bin/sh\necho \"$1\" > " + opened + "\n");
+            Process.Start("chmod", "+x " + browser).WaitForExit();
+            Environment.SetEnvironmentVariable("MELMEDEX_BROWSER", browser);
+            Run("LaunchWebUi ConnectionUrl=http://localhost:8080");
+            for (int i = 0; i < 100 && !File.Exists(opened); i++) Thread.Sleep(50);
+            Assert.Equal("http://localhost:8080/ekm", File.ReadAllText(opened).Trim());
         }
 
         [Fact]
@@ -179,6 +189,12 @@ namespace Melmedex.Tests.P020
             Assert.True(alerts.GetReceiveModifiedAlerts() && alerts.GetReceiveVersionControlAlerts());
             Assert.False(alerts.GetReceiveDownloadAlerts() || alerts.GetReceiveLifecycleAlerts());
             Assert.Equal("analyst@example.com", RepositoryModel.Instance.Repository.GetUserEmailAddress());
+
+            // The repository's preferences (when to check for and send changes) are exported for the user.
+            Run("EKM.GenerateRepositoryPreferences");
+            string preferences = File.ReadAllText(Path.Combine(Path.GetTempPath(), "RepositoryPreferences.xml"));
+            Assert.Contains("CheckRepositoryForProjectUpdate", preferences);
+            Assert.Contains("SendProjectChangesToRepository", preferences);
         }
 
         [Fact]
