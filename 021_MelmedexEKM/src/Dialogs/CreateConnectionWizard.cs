@@ -1,5 +1,6 @@
 using System;
 using Melmedex.Core.Locale;
+using Melmedex.Help;
 using Melmedex.UI.Toolkit;
 using Melmedex.UI.Toolkit.Drawing;
 using Melmedex.Utilities;

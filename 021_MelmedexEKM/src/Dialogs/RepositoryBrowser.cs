@@ -1,9 +1,13 @@
 using Melmedex.Core.DataModel;
+using Melmedex.Core.File;
+using Melmedex.Core.Ipc;
 using Melmedex.Core.Locale;
+using Melmedex.Core.Util;
 using Melmedex.EKM.Gui;
 using Melmedex.EKM.Models;
 using Melmedex.UI.Toolkit;
 using Melmedex.UI.Toolkit.Drawing;
+using Melmedex.Utility;
 
 namespace Melmedex.EKM.Dialogs
 {

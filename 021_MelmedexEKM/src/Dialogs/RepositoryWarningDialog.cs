@@ -4,6 +4,7 @@ using Melmedex.UI.Toolkit.Drawing;
 using Melmedex.UI.Toolkit;
 using Melmedex.Core.Locale;
 using Melmedex.EKM.Models;
+using Melmedex.Utility;
 using Melmedex.Core.Commands;
 
 namespace Melmedex.EKM.Dialogs

@@ -7,6 +7,7 @@ namespace Melmedex.EKM.Gui
     using Melmedex.Core.FileManagement;
     using Melmedex.Core.FileManagement.Queries;
     using Melmedex.Core.Messaging;
+    using Melmedex.Core.Persistence.Queries;
     using Melmedex.Core.Locale;
     using Melmedex.EKM;
     using Melmedex.EKM.Dialogs;

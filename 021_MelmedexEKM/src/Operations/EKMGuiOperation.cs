@@ -3,6 +3,7 @@ namespace Melmedex.EKM.Operations
     using System.IO;
     using Melmedex.Core.FileManagement;
     using Melmedex.Core.Messaging;
+    using Melmedex.Core.Persistence.Queries;
     using Melmedex.UI;
     using Melmedex.UI.Dialogs;
     using Melmedex.UI.Toolkit;

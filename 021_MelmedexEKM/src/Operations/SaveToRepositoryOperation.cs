@@ -8,6 +8,7 @@ using Melmedex.Core.FileManagement;
 using Melmedex.Core.Locale;
 using Melmedex.Core.Messaging;
 using Melmedex.Core.Persistence;
+using Melmedex.Core.Persistence.Queries;
 using Melmedex.EKM.Commands;
 using Melmedex.EKM.Dialogs;
 using Melmedex.EKM.Gui;

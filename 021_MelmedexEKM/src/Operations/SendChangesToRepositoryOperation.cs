@@ -6,6 +6,7 @@ using Melmedex.UI;
 using Melmedex.UI.Attributes;
 using Melmedex.UI.Dialogs;
 using Melmedex.Core.Locale;
+using Melmedex.Core.Persistence.Queries;
 using Melmedex.Core.FileManagement.Queries;
 using static Melmedex.Core.Locale.Message;
 
