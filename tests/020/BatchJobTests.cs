@@ -143,6 +143,11 @@ namespace Melmedex.Tests.P020
             Assert.Equal("Local", RepositorySetting.OpenXml(RepositorySetting.GetFileName(project)).Connection);
             Assert.Contains("has not changed", Fail("GetChangesFromRepository"));
 
+            // Opening the project again later takes up its repository settings again.
+            RepositoryModel.Instance.ResetSettings();
+            Run("Project.Open FilePath=" + project);
+            Assert.Equal("/My Data/Pump.wbpz", RepositoryModel.Instance.Setting.FilePath);
+
             // Someone uploads a newer copy of the project.
             Thread.Sleep(1100);
             string newer = Path.Combine(root, "Pump.wbpz");
