@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using Melmedex.Core.Commands;
+using Melmedex.Core.DataSpecs;
 using Melmedex.Core.FileManagement;
 using Melmedex.Core.Locale;
 using Melmedex.Core.Persistence.Commands;
@@ -100,7 +101,7 @@ namespace Melmedex.EKM.Commands
             else
 		    {
 		        // The reset only runs once any lock on the current project has been forced open.
-		        Melmedex.Core.DataModel.ProjectSystem.ResetCommand.InvokeAndWait(context);
+		        Melmedex.ProjectSchematic.Commands.ResetCommand.InvokeAndWait(context);
             }
             
             if (CheckOut)

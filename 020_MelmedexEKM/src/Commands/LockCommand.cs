@@ -1,16 +1,12 @@
 using com.melmedex.ingress.connector.model;
 using Melmedex.Core.DataSpecs;
-using Melmedex.Core.NamedValueMaps;
-using Melmedex.Core.Util;
-using Melmedex.Core.Workbench.GlobalCommands;
 using Melmedex.EKM.Models;
-using Melmedex.Core.Commands.Formatting;
 using Melmedex.EKM.Commands;
 
 namespace Melmedex.EKM.Commands
 {
     [Melmedex.Core.Commands.Command("Lock", Exposure = Melmedex.Core.DataSpecs.ExposureLevel.Private)]
-    public class LockCommand
+    public partial class LockCommand
     {
         [Melmedex.Core.Commands.Parameter(SpecType = typeof(FilePathSpec))]
         public string RepositoryPath;

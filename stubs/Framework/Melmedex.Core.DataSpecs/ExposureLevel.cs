@@ -103,6 +103,10 @@ namespace Melmedex.Core.DataSpecs
         Informational,
         Supported,
         StandaloneExtension,
-        Unsupported
+        Unsupported,
+        RPC,
+        Batch,
+        Any,
+        UserLanguage
     }
 }
