@@ -27,8 +27,5 @@ namespace Melmedex.Core.FileManagement
         {
             BackupFiles(files.Select(f => ((FileReference)project.GetDataObject(f)).Location).ToList());
         }
-    
-        /// <summary>The project's file: the one it was opened from or saved as, else project.txt in its directory.</summary>
-        public string GetProjectFilePath() { return ProjectFile ?? System.IO.Path.Combine(RootDirectory, "project.txt"); }
     }
 }

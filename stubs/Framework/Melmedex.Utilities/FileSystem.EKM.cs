@@ -42,7 +42,7 @@ namespace Melmedex.Utilities
         {
             string browser = System.Environment.GetEnvironmentVariable("MELMEDEX_BROWSER");
             if (string.IsNullOrEmpty(browser)) browser = System.Environment.OSVersion.Platform == System.PlatformID.Unix ? "xdg-open" : url;
-            Process.Start(browser == url ? new ProcessStartInfo(url) { UseShellExecute = true } : new ProcessStartInfo(browser, "\"" + url + "\"") { UseShellExecute = false });
+            System.Diagnostics.Process.Start(browser == url ? new ProcessStartInfo(url) { UseShellExecute = true } : new ProcessStartInfo(browser, "\"" + url + "\"") { UseShellExecute = false });
         }
     }
 }
