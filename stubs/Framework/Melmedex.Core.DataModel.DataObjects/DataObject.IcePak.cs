@@ -19,9 +19,11 @@ namespace Melmedex.Core.DataModel.DataObjects
                 var field = member as FieldInfo;
                 var property = member as PropertyInfo;
                 Type type = field != null ? field.FieldType : property.PropertyType;
-                if (spec.Default == null || !type.IsInstanceOfType(spec.Default)) continue;
-                if (field != null) field.SetValue(this, spec.Default);
-                else if (property.CanWrite) property.SetValue(this, spec.Default, null);
+                // A quantity's default is written as its text ("0.6 [kg s^-1]").
+                object value = spec.Default is string && type == typeof(Melmedex.Core.Units.Quantity) ? new Melmedex.Core.Units.Quantity((string)spec.Default) : spec.Default;
+                if (value == null || !type.IsInstanceOfType(value)) continue;
+                if (field != null) field.SetValue(this, value);
+                else if (property.CanWrite) property.SetValue(this, value, null);
             }
         }
 

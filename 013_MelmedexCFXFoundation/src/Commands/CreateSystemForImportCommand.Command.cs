@@ -1,0 +1,8 @@
+using Melmedex.Core.Commands;
+
+namespace Melmedex.CFX.Foundation.Commands
+{
+    public partial class CreateSystemForImportCommand : ICommand
+    {
+    }
+}

@@ -1,0 +1,131 @@
+using System;
+using System.IO;
+using System.Linq;
+using Melmedex.Core.DataModel;
+using Melmedex.Core.DataModel.DataObjects;
+using Melmedex.Core.DataModel.ProjectSystem;
+using Melmedex.Host;
+using Melmedex.Tests.Host;
+using Melmedex.VistaTF.DataModel.Data;
+using Xunit;
+
+namespace Melmedex.Tests.P073
+{
+    /// <summary>The Vista TF cells' jobs through the start: the setup writes the solver's files, the solution runs the solver's stand-in.</summary>
+    public class VistaTFJobTests : IDisposable
+    {
+        /// <summary>A small centrifugal compressor: inlet duct, two impeller QOs (type 3), diffuser QOs (type 1) and an outlet duct, in mm.</summary>
+        private const string Geometry =
+            "test compressor\nn_qo  scale\n8  0.001\nqo  r_hub  r_shroud  x_hub  x_shroud  n_blades  exit_angle  type  blockage  spare\n" +
+            "1 10 40 0 0 0 0 0 0 0\n2 10 40 10 10 0 0 0 0 0\n3 18 42 30 24 14 45 3 0.02 0\n4 44 45 50 44 14 30 3 0.02 0\n" +
+            "5 52 53 50 44 0 50 1 0 0\n6 62 63 50 44 14 40 1 0.03 0\n7 75 76 50 44 0 40 0 0 0\n8 80 81 50 44 0 40 0 0 0\n";
+
+        private readonly string input = Path.Combine(Path.GetTempPath(), "vistatf-input-" + Guid.NewGuid().ToString("N"));
+        private readonly StringWriter output = new StringWriter();
+        private readonly JournalRunner runner;
+
+        public VistaTFJobTests()
+        {
+            Directory.CreateDirectory(input);
+            // A project directory of the test's own.
+            Environment.SetEnvironmentVariable("MELMEDEX_PROJECT_DIR", Path.Combine(input, "project"));
+            runner = HostRun.Start(output);
+        }
+
+        public void Dispose()
+        {
+            runner.Exit();
+            Environment.SetEnvironmentVariable("MELMEDEX_PROJECT_DIR", null);
+            Directory.Delete(input, true);
+        }
+
+        private Project Project { get { return runner.Session.Project; } }
+
+        private void Run(params string[] lines)
+        {
+            Assert.True(runner.Run(lines) == 0, output.ToString());
+        }
+
+        /// <summary>Runs the line, which must fail; returns what the start printed for it.</summary>
+        private string Fail(string line)
+        {
+            int before = output.ToString().Length;
+            Assert.Equal(1, runner.Run(new[] { line }));
+            return output.ToString().Substring(before);
+        }
+
+        /// <summary>A Vista TF system ($setup, $solution), the solution taking the setup's data, the setup the geometry given.</summary>
+        private void CreateSystem(string geometry)
+        {
+            Run("Schematic.CreateSystemFromTemplate Template=\"Vista TF No Results\" -> sys",
+                "Schematic.GetContainer System=$sys ComponentName=VistaTFSetupCellTemplate -> setup",
+                "Schematic.GetContainer System=$sys ComponentName=VistaTFSolutionCellTemplate -> solution",
+                "Schematic.GetSourcesForContainer Container=$solution -> sources",
+                "Turbo.UpdateSolutionDataSources Container=$solution SourceContainers=$sources");
+            if (geometry == null) return;
+            string path = Path.Combine(input, "impeller.geo");
+            File.WriteAllText(path, geometry);
+            Run("Turbo.ImportThroughflowGeometry Container=$setup FilePath=" + path);
+        }
+
+        private T Data<T>(string type) where T : DataObject
+        {
+            DataContainerReference container = Project.GetContainersByType("Melmedex.VistaTF.DataModel.DataModelAddin:VistaTF " + type).Single();
+            return ((DataObjectContainer)Project.GetContainerObject(container, "test")).GetDataObjectsByType<T>().Single();
+        }
+
+        private string Location(DataReference file) { return (string)Project.GetProperty(file, "Location"); }
+
+        private string SolverFile(string name) { return Path.Combine(Project.FileManager.RootDirectory, "dp0", "SYS", "VTF", name); }
+
+        [Fact]
+        public void UpdatingTheSetupWritesTheSolverInputFromItsSettingsAndTheGeometry()
+        {
+            CreateSystem(Geometry);
+            Run("Turbo.UpdateThroughflowSetup Container=$setup");
+
+            Assert.Equal(Geometry, File.ReadAllText(SolverFile("SYS.geo")));
+            string aero = File.ReadAllText(SolverFile("SYS.aer"));
+            // Speed, mass flow and the reference diameter found from the last impeller QO (44 + 45 mm).
+            Assert.Contains("90000  0.6  0.089", aero);
+            Assert.Contains("101325  288.15  0", aero);
+            Assert.Contains("9  1000  0", File.ReadAllText(SolverFile("SYS.con")));
+        }
+
+        [Fact]
+        public void UpdatingTheSolutionRunsTheSolverRegistersItsResultsAndContinuesFromTheRestart()
+        {
+            CreateSystem(Geometry);
+            Run("Turbo.UpdateThroughflowSetup Container=$setup", "Turbo.UpdateThroughflowSolution Container=$solution");
+
+            Solution solution = Data<Solution>("Solution");
+            string[] results = File.ReadAllLines(Location(solution.ResultsFile));
+            Assert.Equal(1 + 8 * 9, results.Length);
+            Assert.True(File.Exists(Location(solution.RestartFile)));
+            Assert.Contains("Solution converged", File.ReadAllText(SolverFile("SYS.scn")));
+
+            Run("Turbo.UpdateThroughflowSolution Container=$solution");
+            Assert.Contains("Restarting from SYS.rst", File.ReadAllText(SolverFile("SYS.scn")));
+        }
+
+        [Fact]
+        public void AChokedGeometryGivesInvalidNumbersAndNoRestart()
+        {
+            // The diffuser's flow angle of 80 degrees leaves no static state at QO 5.
+            CreateSystem(Geometry.Replace("5 52 53 50 44 0 50 1", "5 52 53 50 44 0 80 1"));
+            Run("Turbo.UpdateThroughflowSetup Container=$setup");
+
+            Assert.Contains("The solution contains invalid numbers", Fail("Turbo.UpdateThroughflowSolution Container=$solution"));
+            Assert.Null(Data<Solution>("Solution").RestartFile);
+            Assert.False(Data<Solution>("Solution").Solving);
+        }
+
+        [Fact]
+        public void ASetupWithoutGeometryIsRefused()
+        {
+            CreateSystem(null);
+
+            Assert.Contains("No through flow geometry filename specified", Fail("Turbo.UpdateThroughflowSetup Container=$setup"));
+        }
+    }
+}
