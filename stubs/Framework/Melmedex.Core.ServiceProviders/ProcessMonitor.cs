@@ -26,9 +26,9 @@ namespace Melmedex.Core.ServiceProviders
                 {
                     if (!process.HasExited) process.Kill();
                 }
-                catch (InvalidOperationException)
+                catch (Exception e) when (e is InvalidOperationException || e is System.ComponentModel.Win32Exception)
                 {
-                    // It ended between the check and the kill.
+                    // It ended between the check and the kill (Mono reports that as a Win32Exception).
                 }
             }
         }
