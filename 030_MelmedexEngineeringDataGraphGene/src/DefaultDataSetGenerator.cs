@@ -17,7 +17,7 @@ using Melmedex.EngineeringData.DataModel;
 
 using Melmedex.Graphics.Data;
 using Melmedex.Graphics.Commands;
-using Melmedex.Graphics.Data.RenderStyle;
+using static Melmedex.Graphics.Data.RenderStyle;
 
 namespace Melmedex.EngineeringData.GraphGeneration
 {

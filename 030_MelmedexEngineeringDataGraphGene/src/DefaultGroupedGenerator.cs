@@ -8,6 +8,7 @@ using Melmedex.Core.Units;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.Commands;
 using Melmedex.EngineeringData.Core;
+using Util = Melmedex.EngineeringData.Commands.Util;
 using Melmedex.EngineeringData.Material;
 using Melmedex.EngineeringData.Utilities;
 using Melmedex.Utilities;

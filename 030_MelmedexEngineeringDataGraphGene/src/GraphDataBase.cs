@@ -7,6 +7,7 @@ using Melmedex.Core.DataModel;
 using Melmedex.Core.Units;
 using Melmedex.Core.Commands;
 using Melmedex.EngineeringData.Core;
+using Util = Melmedex.EngineeringData.Commands.Util;
 using Melmedex.EngineeringData.Material;
 using Melmedex.Utilities;
 using Melmedex.EngineeringData.Utilities;

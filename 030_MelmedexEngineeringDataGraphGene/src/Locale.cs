@@ -34,6 +34,12 @@ namespace Melmedex.EngineeringData.GraphGeneration
             }
         }
 
+        /// <summary>The name a variable is shown under.</summary>
+        internal static string GetDisplayVariableName(string name)
+        {
+            return Melmedex.EngineeringData.Utilities.Locale.GetDisplayVariableName(name);
+        }
+
         internal static string ChartTitle( string rowID )
         {
             // The row ID fills the {0} placeholder.

@@ -37,7 +37,7 @@ namespace Melmedex.EngineeringData.Commands
                 }
             DataObjectContainer container = context.Project.GetDataObject(Property).Container;
             var dataObject = new MaterialPropertyDataDataObject(table, container);
-            Addin.AddParentRelation(dataObject.GetDataReference(), Property);
+            DataModel.Addin.AddParentRelation(dataObject.GetDataReference(), Property);
             Output.SetIfNotNull(PropertyData, dataObject.GetDataReference());
         }
 

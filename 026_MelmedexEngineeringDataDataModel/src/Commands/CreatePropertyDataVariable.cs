@@ -26,7 +26,7 @@ namespace Melmedex.EngineeringData.Commands
                 for (int i = variable.DatumColl.Count; i < table.RowsCount; i++) variable.AddDatum();
             DataObjectContainer container = context.Project.GetDataObject(PropertyData).Container;
             var dataObject = new MaterialVariableDataObject(variable as IMaterialVariable, container);
-            Addin.AddParentRelation(dataObject.GetDataReference(), PropertyData);
+            DataModel.Addin.AddParentRelation(dataObject.GetDataReference(), PropertyData);
             Output.SetIfNotNull(Variable, dataObject.GetDataReference());
         }
 

@@ -32,6 +32,12 @@ namespace Melmedex.EngineeringData.Commands
                 return _registry.FirstOrDefault(r => r.Option.Type == table.TypeName && (r.Option.Definition ?? "") == (table.DefinitionMethod ?? ""));
         }
 
+        /// <summary>The property data a curve fit was made for.</summary>
+        public DataReference GetSourceDataFromCurveFit(DataReference curveFit)
+        {
+            return DataModel.Addin.GetParentRelation(curveFit);
+        }
+
         /// <summary>Whether the sheet is a kinematic hardening of the Chaboche definition.</summary>
         public static bool IsChabocheKinematicHardening(ISheetInfo sheet)
         {

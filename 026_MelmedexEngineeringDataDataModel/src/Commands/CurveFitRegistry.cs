@@ -10,6 +10,9 @@ namespace Melmedex.EngineeringData.Commands
         }
 
         public CurveFitOption Option { get; private set; }
+
+        /// <summary>The curve fit last made with the engine.</summary>
+        public Melmedex.Core.DataModel.DataReference CurveFittedDataReference { get; set; }
     }
 
     /// <summary>The property type and definition a curve-fit engine fits, and the engine.</summary>

@@ -9,10 +9,12 @@ namespace Melmedex.EngineeringData.Commands
     /// <summary>The data references the add-in keeps for the objects of the material model.</summary>
     public static class DataModelExtensions
     {
-        public static DataReference GetVariableDataReference(this IDataVariable variable) { return Addin.GetVariableDataReference(variable); }
+        public static DataReference GetVariableDataReference(this IDataVariable variable) { return DataModel.Addin.GetVariableDataReference(variable); }
 
-        public static DataReference GetPropertyDataReference(this IMaterialProperty property) { return Addin.GetPropertyDataReference(property); }
+        public static DataReference GetPropertyDataDataReference(this IVariableTable table) { return DataModel.Addin.GetPropertyDataDataReference(table); }
 
-        public static DataReference GetParentRelation(this DataReference child) { return Addin.GetParentRelation(child); }
+        public static DataReference GetPropertyDataReference(this IMaterialProperty property) { return DataModel.Addin.GetPropertyDataReference(property); }
+
+        public static DataReference GetParentRelation(this DataReference child) { return DataModel.Addin.GetParentRelation(child); }
     }
 }

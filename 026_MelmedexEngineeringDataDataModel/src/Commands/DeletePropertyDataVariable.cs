@@ -18,7 +18,7 @@ namespace Melmedex.EngineeringData.Commands
             IDataVariable variable = context.Project.TryBind<IDataVariable>(Variable);
             variable.Owner.RemoveVariable(variable);
             DataObject dataObject = context.Project.GetDataObject(Variable);
-            Addin.RemoveParentRelation(Variable);
+            DataModel.Addin.RemoveParentRelation(Variable);
             dataObject.ShutdownDataObject();
             dataObject.Container.DeleteDataObject(dataObject);
         }

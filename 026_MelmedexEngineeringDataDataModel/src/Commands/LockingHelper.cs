@@ -18,6 +18,12 @@ namespace Melmedex.EngineeringData.Commands
             return LockHelper.ContainerReadLockAndGC(context, container);
         }
 
+        /// <summary>The write lock of the container of the generated chart data.</summary>
+        public static IDisposable GraphingContainerWriteLock(IFullContext context)
+        {
+            return LockHelper.GraphingContainerWriteLock(context);
+        }
+
         public static IDisposable SuspendContainerLockAndGC(IReadLockContainer context, DataContainerReference container)
         {
             return LockHelper.SuspendContainerLockAndGC(context, container);

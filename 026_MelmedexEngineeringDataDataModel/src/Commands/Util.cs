@@ -11,7 +11,7 @@ using Melviren.TabularData;
 namespace Melmedex.EngineeringData.Commands
 {
     /// <summary>Look-ups over the data model's parent relations, and table helpers of the commands.</summary>
-    public static class Util
+    public static partial class Util
     {
         /// <summary>The Engineering Data container a reference points at; null, or an error when required, if it is none.</summary>
         public static EDContainer GetEDContainer(IQueryContext context, DataContainerReference container, bool throwIfNotFound)
@@ -30,18 +30,18 @@ namespace Melmedex.EngineeringData.Commands
         /// <summary>The property that holds the property data of that ID.</summary>
         public static DataReference GetOwnerProperty(IQueryContext context, DataContainerReference container, uint propertyDataId)
         {
-            return Addin.GetParentRelation(Addin.GetPropertyDataDataReference(propertyDataId));
+            return DataModel.Addin.GetParentRelation(DataModel.Addin.GetPropertyDataDataReference(propertyDataId));
         }
 
         public static DataReference GetOwnerProperty(IQueryContext context, DataReference propertyData)
         {
-            return Addin.GetParentRelation(propertyData);
+            return DataModel.Addin.GetParentRelation(propertyData);
         }
 
         /// <summary>The material that holds the property of that ID.</summary>
         public static DataReference GetOwnerMaterial(IQueryContext context, DataContainerReference container, uint propertyId)
         {
-            return Addin.GetParentRelation(Addin.GetPropertyDataReference(propertyId));
+            return DataModel.Addin.GetParentRelation(DataModel.Addin.GetPropertyDataReference(propertyId));
         }
 
         /// <summary>The sheet name of a table (its type) and its active qualifiers, as the tabular-data commands take them.</summary>

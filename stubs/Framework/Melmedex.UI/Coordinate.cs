@@ -10,8 +10,8 @@ namespace Melmedex.UI
             Row = row;
         }
 
-        public int Column { get; private set; }
-        public int Row { get; private set; }
+        public int Column { get; set; }
+        public int Row { get; set; }
     }
 
     public static partial class IDManager

@@ -84,6 +84,9 @@ namespace Melviren.TabularData.Data.Implementation
         {
             public string Name { get; set; }
             public IQualifierIter QualifierList { get { return null; } }
+            public bool Dependent { get { return false; } }
+            public string Unit { get { return null; } }
+            public string QuantityType { get { return null; } }
             public readonly List<string> Values = new List<string>();
         }
 

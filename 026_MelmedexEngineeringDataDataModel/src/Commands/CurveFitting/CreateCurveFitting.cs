@@ -24,7 +24,9 @@ namespace Melmedex.EngineeringData.Commands.CurveFitting
             fitted.DefinitionMethod = Definition ?? "";
             var fittedData = new MaterialPropertyDataObject(fitted, container);
             var curveFit = new CurveFitDataObject(fittedData.GetDataReference(), (MaterialPropertyClass)fitted, container);
-            Addin.AddParentRelation(curveFit.GetDataReference(), PropertyData);
+            DataModel.Addin.AddParentRelation(curveFit.GetDataReference(), PropertyData);
+            CurveFitRegistry registry = CurveFitManager.Instance.GetRegisteredCurveFitter(PropertyData);
+            if (registry != null) registry.CurveFittedDataReference = curveFit.GetDataReference();
             Output.SetIfNotNull(CurveFit, curveFit.GetDataReference());
         }
 

@@ -15,7 +15,7 @@ namespace Melmedex.EngineeringData.Commands.CurveFitting
         {
             var curveFit = (CurveFitDataObject)context.Project.GetDataObject(CurveFit);
             curveFit.PrepareForDeletion(curveFit.Container);
-            Addin.RemoveParentRelation(CurveFit);
+            DataModel.Addin.RemoveParentRelation(CurveFit);
             curveFit.Container.DeleteDataObject(curveFit);
         }
 

@@ -16,7 +16,7 @@ namespace Melmedex.EngineeringData.Commands.CurveFitting
         public void Execute(IQueryContext context)
         {
             CurveFitDataObject curveFit = context.Project.GetDataObject(PropertyData).Container.GetDataObjectsByType<CurveFitDataObject>()
-                .FirstOrDefault(fit => PropertyData.Equals(Addin.GetParentRelation(fit.GetDataReference())));
+                .FirstOrDefault(fit => PropertyData.Equals(DataModel.Addin.GetParentRelation(fit.GetDataReference())));
             Output.SetIfNotNull(CurveFit, curveFit == null ? null : curveFit.GetDataReference());
         }
 

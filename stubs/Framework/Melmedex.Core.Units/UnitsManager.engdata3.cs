@@ -1,0 +1,12 @@
+// Stand-in of the host framework (see README): written from the EngineeringData chart generators.
+namespace Melmedex.Core.Units
+{
+    public static partial class UnitsManager
+    {
+        /// <summary>Converts between two units of the same quantity, whichever quantity that is.</summary>
+        public static double ConvertUnit(double value, string fromUnit, string toUnit)
+        {
+            return ConvertUnit(value, fromUnit, toUnit, global::System.Linq.Enumerable.FirstOrDefault(GetQuantityNamesForUnit(fromUnit)));
+        }
+    }
+}

@@ -1,0 +1,17 @@
+// Stand-in of the host charting library (see README): the charting data model, written from the EngineeringData chart generators.
+using Melmedex.Core.DataModel;
+using Melmedex.Core.DataModel.DataObjects;
+using Melmedex.Core.DataSpecs;
+
+namespace Melmedex.Graphics.Data
+{
+    /// <summary>An XY chart with its two axes.</summary>
+    [DataEntity("ChartXY")]
+    public partial class ChartXY : ChartBase
+    {
+        public ChartXY(string name, DataObjectContainer container) : base(name, container) { }
+
+        [Spec] public DataReference XAxis { get; set; }
+        [Spec] public DataReference YAxis { get; set; }
+    }
+}
