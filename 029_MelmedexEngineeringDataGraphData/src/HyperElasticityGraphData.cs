@@ -12,7 +12,7 @@ using Melmedex.EngineeringData.DataModel;
 using Melmedex.EngineeringData.GraphGeneration;
 using Melmedex.EngineeringData.Material;
 using Melmedex.EngineeringData.Utilities;
-using Melmedex.Graphics.Data.RenderStyle;
+using static Melmedex.Graphics.Data.RenderStyle;
 using Melmedex.Units.DataModel;
 using Melmedex.Utilities;
 using Util = Melmedex.EngineeringData.Commands.Util;

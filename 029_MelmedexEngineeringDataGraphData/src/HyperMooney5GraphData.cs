@@ -4,7 +4,7 @@ namespace Melmedex.EngineeringData.GraphDataGenerator
     using Melmedex.EngineeringData.Commands;
     using Melmedex.EngineeringData.Commands.Attributes;
     using Melmedex.EngineeringData.Material;
-    using Melmedex.TabularData.Interop;
+    using Melviren.TabularData;
 
     /// <summary>
     /// Generating Hyper Mooney 5 Parameter Graph Data

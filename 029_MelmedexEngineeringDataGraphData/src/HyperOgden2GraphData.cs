@@ -4,7 +4,7 @@ using Melmedex.Core.Commands;
 using Melmedex.EngineeringData.Commands;
 using Melmedex.EngineeringData.Commands.Attributes;
 using Melmedex.EngineeringData.Material;
-using Melmedex.TabularData.Interop;
+using Melviren.TabularData;
 
 #endregion Using directives
 

@@ -8,7 +8,7 @@ using Melmedex.EngineeringData.Core;
 using Melmedex.EngineeringData.DataModel;
 using Melmedex.EngineeringData.GraphGeneration;
 using Melmedex.EngineeringData.Material;
-using Melmedex.TabularData.Interop;
+using Melviren.TabularData;
 
 namespace Melmedex.EngineeringData.GraphDataGenerator
 {

@@ -12,7 +12,7 @@ namespace Melmedex.EngineeringData.GraphDataGenerator
     using Melmedex.EngineeringData.GraphGeneration;
     using Melmedex.EngineeringData.Material;
     using Melmedex.EngineeringData.Utilities;
-    using Melmedex.TabularData.Interop;
+    using Melviren.TabularData;
     using Melmedex.Utilities;
 
     #endregion Using directives

@@ -5,10 +5,8 @@ using Melmedex.EngineeringData.Commands.Attributes;
 using Melmedex.EngineeringData.Core;
 using Melmedex.EngineeringData.GraphGeneration;
 using Melviren.TabularData;
-using Melmedex.EngineeringData.TabularExtensions;
 using Melmedex.Core.DataModel;
 using Melmedex.Utilities;
-using Melmedex.Graphics.Library;
 using Melmedex.EngineeringData.Utilities;
 
 namespace Melmedex.EngineeringData.GraphDataGenerator

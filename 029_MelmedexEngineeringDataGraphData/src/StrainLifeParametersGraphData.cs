@@ -8,7 +8,6 @@ using Melmedex.EngineeringData.Commands.Attributes;
 using Melmedex.EngineeringData.Core;
 using Melmedex.EngineeringData.GraphGeneration;
 using Melviren.TabularData;
-using Melmedex.EngineeringData.TabularExtensions;
 using Melmedex.Core.DataModel;
 using Melmedex.Utilities;
 using Melmedex.Graphics.Data;

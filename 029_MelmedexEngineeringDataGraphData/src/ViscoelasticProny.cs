@@ -7,15 +7,11 @@ using Melviren.TabularData;
 using Melmedex.EngineeringData.Commands;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
-using Melviren.UI;
-using Melviren.UI.Core;
 using Melmedex.EngineeringData.Material;
 using Melmedex.EngineeringData.Core;
 using Melviren.ComponentSystem;
 using Melmedex.EngineeringData.Utilities;
 using Melmedex.Utilities;
-using Melmedex.ComponentSystem.Interop;
-using Melviren.Utilities;
 
 using Melmedex.Units.Commands;
 using Melmedex.Units.DataModel;

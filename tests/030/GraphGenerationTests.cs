@@ -26,28 +26,34 @@ namespace Melmedex.Tests.P030
         {
             if (registered) return;
             registered = true;
+            GraphingManager.Instance.RegisterChartPlugin(new Melmedex.EngineeringData.GraphDataGenerator.MelmedexChartPlugin());
             GraphingManager.Instance.RegisterChartPlugin(new DefaultGenerator());
         }
 
-        /// <summary>A material holding one table of the property, its columns filled row by row, in a new session.</summary>
-        internal static IVariableTable Table(string type, string definition, string[] columns, bool[] dependent, double[][] rows, out DataReference reference)
+        /// <summary>A table of the material's property: columns "Name[unit]" (the first the primary independent, those
+        /// marked dependent after it), filled row by row.</summary>
+        internal static IVariableTable AddTable(IMaterial material, string type, string definition, string behavior, string[] columns, int firstDependent, double[][] rows)
         {
-            IMaterial material = new MaterialClass();
-            material.DisplayName = "Test";
-            IVariableTable table = Setup.AddTable(material, type);
+            IVariableTable table = Setup.AddTable(material, type, behavior);
             table.DefinitionMethod = definition;
             if (definition != "") Setup.AddQualifier(table.QualifierColl, "Definition", definition);
+            string[] names = columns.Select(c => c.Split('[')[0]).ToArray(), units = columns.Select(c => c.Contains("[") ? c.Split('[')[1].TrimEnd(']') : "").ToArray();
             for (int c = 0; c < columns.Length; c++)
-                table.Variables.AddNew(columns[c], dependent[c], columns[c]).Unit = "";
-            table.SetPrimaryIndependent(columns[0]);
+                table.Variables.AddNew(names[c], c >= firstDependent).Unit = units[c];
+            table.SetPrimaryIndependent(names[0]);
             table.AddRows((uint)rows.Length);
             for (uint r = 0; r < rows.Length; r++)
                 for (int c = 0; c < columns.Length; c++)
-                    table.GetVariableByType(columns[c]).SetDatum(r, rows[r][c], "");
+                    table.GetVariableByType(names[c]).SetDatum(r, rows[r][c], units[c]);
+            return table;
+        }
+
+        /// <summary>Puts the material into a new session's Engineering Data container, with the chart plug-ins registered.</summary>
+        internal static DataReference Load(IMaterial material, IVariableTable charted)
+        {
             new MaterialDataObject(material, Setup.StartEngineeringData());
             RegisterChartPlugins();
-            reference = Addin.GetPropertyDataDataReference(table);
-            return table;
+            return Addin.GetPropertyDataDataReference(charted);
         }
 
         /// <summary>The chart of the first source key of the data, made again as the chart controller does.</summary>
@@ -72,10 +78,11 @@ namespace Melmedex.Tests.P030
         [Fact]
         public void TableIsChartedAgainstItsPrimaryIndependentOnLogAxesAndScaledToItsData()
         {
-            DataReference reference;
-            IVariableTable table = Table("Density", "", new[] { "Temperature", "Density" }, new[] { false, true },
-                new[] { new[] { 20.0, 7850 }, new[] { 100.0, 7800 } }, out reference);
+            IMaterial material = new MaterialClass();
+            IVariableTable table = AddTable(material, "Density", "", "", new[] { "Temperature[C]", "Density[kg m^-3]" }, 1,
+                new[] { new[] { 20.0, 7850 }, new[] { 100.0, 7800 } });
             Setup.AddQualifier(table.QualifierColl, "Interpolation", "Log-Log");
+            DataReference reference = Load(material, table);
 
             GraphGeneratorRegistry registry;
             ChartXY chart = Chart(reference, out registry);

@@ -32,6 +32,13 @@ namespace Melmedex.EngineeringData.Commands
                 return _registry.FirstOrDefault(r => r.Option.Type == table.TypeName && (r.Option.Definition ?? "") == (table.DefinitionMethod ?? ""));
         }
 
+        /// <summary>The engine registered under that name and kind (such as "MELMEDEX", "hyper"), or null.</summary>
+        public ICurveFit GetCurveFit(string name, string kind)
+        {
+            lock (_registry)
+                return _registry.Where(r => r.Option.Type == name && r.Option.Definition == kind).Select(r => r.Option.CurveFit).FirstOrDefault();
+        }
+
         /// <summary>The property data a curve fit was made for.</summary>
         public DataReference GetSourceDataFromCurveFit(DataReference curveFit)
         {

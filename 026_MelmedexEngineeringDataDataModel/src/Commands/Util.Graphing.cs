@@ -2,7 +2,11 @@
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.ProjectSystem;
+using System.Collections.Generic;
 using Melmedex.Core.Events;
+using Melmedex.Core.Units;
+using Melmedex.EngineeringData.Core;
+using Melmedex.EngineeringData.Material;
 using Melmedex.Graphics.Commands;
 using Melmedex.Units.Queries;
 
@@ -37,6 +41,33 @@ namespace Melmedex.EngineeringData.Commands
         public static string GetDisplayUnitSystem(IQueryContext context)
         {
             return ContainerUnitSystem.Of(context.Project, context.Project.GetStaticContainer("UnitSystems")).UnitSystemName;
+        }
+
+        /// <summary>The source keys of a table: one for each temperature it holds, else one for the whole table.</summary>
+        public static List<SourceKey> GetAllSourceKeys(IMaterialPropertyData data)
+        {
+            DataReference reference = DataModel.Addin.GetPropertyDataDataReference(data);
+            List<SourceKey> keys = new List<SourceKey>();
+            IDataVariable temperature = data.GetVariableByType("Temperature");
+            for (int i = 0; temperature != null && i < temperature.UniqueData.Count; i++)
+            {
+                IDatum datum = temperature.UniqueData.Get(i);
+                keys.Add(new SourceKey(reference, true, new Dictionary<DataReference, Quantity> { { reference, new Quantity(datum.Value, datum.Unit) } }));
+            }
+            if (keys.Count == 0)
+                keys.Add(new SourceKey(reference, true));
+            return keys;
+        }
+
+        /// <summary>Whether the property or property data is suppressed (with its property, where includeOwner).</summary>
+        public static bool IsEntitySuppressed(IQueryContext context, DataReference entity, bool includeOwner)
+        {
+            IVariableTable table = context.Project.TryBind<IVariableTable>(entity);
+            IMaterialProperty property = table == null ? context.Project.TryBind<IMaterialProperty>(entity) : null;
+            if ((table != null && table.Suppressed) || (property != null && property.Suppressed))
+                return true;
+            DataReference owner = table != null && includeOwner ? DataModel.Addin.GetParentRelation(entity) : null;
+            return owner != null && IsEntitySuppressed(context, owner, false);
         }
     }
 }

@@ -10,7 +10,7 @@ using Melmedex.EngineeringData.Material;
 
 namespace Melmedex.EngineeringData.Material
 {
-    public partial interface IMaterialProperty
+    public partial interface IMaterialProperty : ITabularData
     {
         uint ID { get; set; }
         string TypeName { get; set; }

@@ -160,7 +160,7 @@ namespace Melmedex.Core.DataModel.ProjectSystem
 
         public T Bind<T>(DataReference reference) where T : class
         {
-            T bound = GetDataObject(reference) as T;
+            T bound = GetDataObject(reference).Bind<T>();
             if (bound == null) throw new InvalidCastException(reference + " does not implement " + typeof(T).Name + ".");
             return bound;
         }

@@ -8,5 +8,13 @@ namespace Melmedex.Core.Units
         {
             return ConvertUnit(value, fromUnit, toUnit, global::System.Linq.Enumerable.FirstOrDefault(GetQuantityNamesForUnit(fromUnit)));
         }
+
+        /// <summary>The unit system the user shows values in.</summary>
+        public static string GetUserUnitSystem()
+        {
+            return UserUnitSystem;
+        }
+
+        public static string UserUnitSystem = "SI";
     }
 }

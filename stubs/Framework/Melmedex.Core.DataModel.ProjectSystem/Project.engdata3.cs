@@ -1,0 +1,14 @@
+// Stand-in of the host framework (see README): written from the EngineeringData chart generators.
+using Melmedex.Core.DataModel;
+
+namespace Melmedex.Core.DataModel.ProjectSystem
+{
+    public partial class Project
+    {
+        /// <summary>The object a reference stands for (what its data object hands out), or null.</summary>
+        public object TryBind(DataReference reference)
+        {
+            return TryBind<object>(reference);
+        }
+    }
+}

@@ -1,0 +1,43 @@
+using Melmedex.Core.DataModel;
+using Melmedex.EngineeringData.Commands;
+using Melmedex.EngineeringData.Core;
+using Melmedex.EngineeringData.Material;
+using Melmedex.Graphics.Data;
+using Xunit;
+using Charts = Melmedex.Tests.P030.GraphGenerationTests;
+
+namespace Melmedex.Tests.P029
+{
+    /// <summary>Curves the graph data classes compute from a material's properties, charted through the chart plug-in.</summary>
+    [Collection("EngineeringData session")]
+    public class GraphDataTests
+    {
+        private static IMaterial Steel()
+        {
+            IMaterial material = new MaterialClass();
+            material.DisplayName = "Steel";
+            Charts.AddTable(material, "Elasticity", "", "Isotropic", new[] { "Temperature[C]", "Young's Modulus[Pa]", "Poisson's Ratio" }, 1,
+                new[] { new[] { 20.0, 200e9, 0.3 } });
+            return material;
+        }
+
+        [Fact]
+        public void BilinearHardeningRisesWithTheTangentModulusFromTheYieldPointToFiveTimesItsStrain()
+        {
+            IMaterial material = Steel();
+            IVariableTable hardening = Charts.AddTable(material, "Isotropic Hardening", "Bilinear", "", new[] { "Temperature[C]", "Yield Strength[Pa]", "Tangent Modulus[Pa]" }, 1,
+                new[] { new[] { 20.0, 250e6, 2e9 } });
+
+            GraphGeneratorRegistry registry;
+            ChartXY chart = Charts.Chart(Charts.Load(material, hardening), out registry);
+
+            // Yield at 250e6 / 200e9 = 1.25e-3; the curve ends at 5 x 1.25e-3 with 250e6 + 2e9 x 5e-3.
+            var points = Charts.Points(chart, 0);
+            Assert.Equal(new[] { 0.0, 0.0 }, points[0]);
+            Assert.Equal(1.25e-3, points[1][0], 12);
+            Assert.Equal(250e6, points[1][1], 3);
+            Assert.Equal(6.25e-3, points[2][0], 12);
+            Assert.Equal(260e6, points[2][1], 3);
+        }
+    }
+}
