@@ -39,5 +39,38 @@ namespace Melmedex.Tests.P029
             Assert.Equal(6.25e-3, points[2][0], 12);
             Assert.Equal(260e6, points[2][1], 3);
         }
+
+        [Fact]
+        public void LinearSNCurveRunsFromOneCycleToTenToTheTenOnLogAxes()
+        {
+            IMaterial material = new MaterialClass();
+            IVariableTable sn = Charts.AddTable(material, "S-N Curve", "Linear", "", new[] { "Temperature[C]", "Fatigue Strength Coefficient, A", "Fatigue Strength Exponent, m" }, 1,
+                new[] { new[] { 20.0, 1e12, 3 } });
+
+            GraphGeneratorRegistry registry;
+            ChartXY chart = Charts.Chart(Charts.Load(material, sn), out registry);
+
+            // N = A / S^m: S = A^(1/m) = 1e4 at one cycle, (1e12 / 1e10)^(1/3) at 1e10 cycles.
+            var points = Charts.Points(chart, 0);
+            Assert.Equal(1, points[0][0]);
+            Assert.Equal(1e4, points[0][1], 6);
+            Assert.Equal(1e10, points[1][0]);
+            Assert.Equal(System.Math.Pow(100, 1.0 / 3), points[1][1], 9);
+            var project = Melmedex.Core.Framework.Session.Current.Project;
+            Assert.True(project.Bind<AxisContinuous>(chart.XAxis).Logarithmic && project.Bind<AxisContinuous>(chart.YAxis).Logarithmic);
+        }
+
+        [Fact]
+        public void BHCurveStartsAtTheOriginWhereItsDataDoesNot()
+        {
+            IMaterial material = new MaterialClass();
+            IVariableTable bh = Charts.AddTable(material, "B-H Curve", "", "", new[] { "Magnetic Field Intensity[A m^-1]", "Magnetic Flux Density[T]" }, 1,
+                new[] { new[] { 100.0, 0.5 }, new[] { 200.0, 0.8 } });
+
+            GraphGeneratorRegistry registry;
+            ChartXY chart = Charts.Chart(Charts.Load(material, bh), out registry);
+
+            Assert.Equal(new[] { new[] { 0.0, 0 }, new[] { 100.0, 0.5 }, new[] { 200.0, 0.8 } }, Charts.Points(chart, 0));
+        }
     }
 }
