@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Melviren.TabularData;
-using Melviren.Utilities;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.Units;
 using Melmedex.Core.Commands;
@@ -10,7 +9,6 @@ using Melmedex.EngineeringData.DataModel;
 using Melmedex.EngineeringData.Utilities;
 using Melmedex.EngineeringData.Commands;
 using Melmedex.EngineeringData.Material;
-using Melmedex.EngineeringData.DataModel.Attributes;
 using Melmedex.EngineeringData.Commands.Attributes;
 using Melmedex.EngineeringData.GraphGeneration;
 using Melmedex.Graphics.Data;

@@ -10,7 +10,6 @@ using Melmedex.EngineeringData.Material;
 using Melmedex.EngineeringData.Commands;
 using Melmedex.EngineeringData.Utilities;
 using Melmedex.Graphics.Data;
-using Melmedex.Graphics.Data.RenderStyle;
 using Melmedex.EngineeringData.Utilities.Locking;
 using Melmedex.EngineeringData.GraphGeneration;
 

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Melviren.TabularData;
-using Melviren.Utilities;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.Commands;
 using Melmedex.EngineeringData.Core;

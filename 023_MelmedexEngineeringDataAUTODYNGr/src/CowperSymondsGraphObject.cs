@@ -2,7 +2,6 @@ using System;
 using Melmedex.Core.Commands;
 using Melmedex.EngineeringData.Commands;
 using Melmedex.EngineeringData.Commands.Attributes;
-using Melmedex.EngineeringData.Commands.GraphGeneratorWrapper;
 using Melmedex.EngineeringData.Core;
 using Melmedex.EngineeringData.DataModel;
 using Melmedex.EngineeringData.Material;

@@ -4,7 +4,6 @@ using Melmedex.Core.DataModel;
 using Melmedex.Core.Units;
 using Melmedex.EngineeringData.Commands;
 using Melmedex.EngineeringData.Commands.Attributes;
-using Melmedex.EngineeringData.Commands.GraphGeneratorWrapper;
 using Melmedex.EngineeringData.Core;
 using Melmedex.EngineeringData.DataModel;
 using Melmedex.EngineeringData.Material;

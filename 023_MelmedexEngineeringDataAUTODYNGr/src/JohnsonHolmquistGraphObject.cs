@@ -1,7 +1,6 @@
 using Melmedex.Core.Commands;
 using Melmedex.EngineeringData.Commands;
 using Melmedex.EngineeringData.Commands.Attributes;
-using Melmedex.EngineeringData.Commands.GraphGeneratorWrapper;
 using Melmedex.EngineeringData.Core;
 using Melmedex.EngineeringData.DataModel;
 using Melmedex.EngineeringData.Material;
@@ -17,7 +16,7 @@ namespace Melmedex.EngineeringData.AUTODYNGraphGenerator
     [DependsOnProperty("Shear Modulus")]
     [DependsOnProperty("Bulk Modulus")]
     [DependsOnProperty("Polynomial EOS")]
-    [DependsOnProperty("Elasticity", string.Empty, "Isotropic", string.Empty)]
+    [DependsOnProperty("Elasticity", "", "Isotropic", "")]
     public abstract class JohnsonHolmquistGraphObject : AUTODYNGraphObject2
     {
         public JohnsonHolmquistGraphObject()

@@ -6,7 +6,6 @@ using Melmedex.EngineeringData.Commands.Attributes;
 using Melmedex.EngineeringData.DataModel;
 using Melmedex.EngineeringData.Material;
 using Melmedex.Core.DataModel;
-using Melmedex.EngineeringData.Simple.Enums;
 
 namespace Melmedex.EngineeringData.AUTODYNGraphGenerator
 {

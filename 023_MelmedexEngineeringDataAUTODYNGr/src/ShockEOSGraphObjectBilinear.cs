@@ -4,7 +4,6 @@ using Melmedex.EngineeringData.Commands;
 using Melmedex.EngineeringData.Core;
 using Melmedex.EngineeringData.Material;
 using Melmedex.EngineeringData.Commands.Attributes;
-using Melmedex.EngineeringData.Simple.Enums;
 
 namespace Melmedex.EngineeringData.AUTODYNGraphGenerator
 {

@@ -3,11 +3,9 @@ using Melmedex.Core.Commands;
 using Melmedex.EngineeringData.Commands;
 using Melmedex.EngineeringData.Core;
 using Melmedex.EngineeringData.Material;
-using Melmedex.EngineeringData.Simple.Entities;
 using Melmedex.EngineeringData.DataModel;
 using Melmedex.Core.DataModel;
 using Melmedex.EngineeringData.Commands.Attributes;
-using Melmedex.EngineeringData.Simple.Enums;
 
 namespace Melmedex.EngineeringData.AUTODYNGraphGenerator
 {

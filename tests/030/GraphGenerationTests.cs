@@ -27,6 +27,7 @@ namespace Melmedex.Tests.P030
             if (registered) return;
             registered = true;
             GraphingManager.Instance.RegisterChartPlugin(new Melmedex.EngineeringData.GraphDataGenerator.MelmedexChartPlugin());
+            GraphingManager.Instance.RegisterChartPlugin(new Melmedex.EngineeringData.AUTODYNGraphGenerator.AutoDynChartPlugin());
             GraphingManager.Instance.RegisterChartPlugin(new DefaultGenerator());
         }
 
@@ -40,7 +41,7 @@ namespace Melmedex.Tests.P030
             string[] names = columns.Select(c => c.Split('[')[0]).ToArray(), units = columns.Select(c => c.Contains("[") ? c.Split('[')[1].TrimEnd(']') : "").ToArray();
             for (int c = 0; c < columns.Length; c++)
                 table.Variables.AddNew(names[c], c >= firstDependent).Unit = units[c];
-            table.SetPrimaryIndependent(names[0]);
+            if (firstDependent > 0) table.SetPrimaryIndependent(names[0]);
             table.AddRows((uint)rows.Length);
             for (uint r = 0; r < rows.Length; r++)
                 for (int c = 0; c < columns.Length; c++)

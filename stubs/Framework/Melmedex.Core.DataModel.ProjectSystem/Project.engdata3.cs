@@ -10,5 +10,11 @@ namespace Melmedex.Core.DataModel.ProjectSystem
         {
             return TryBind<object>(reference);
         }
+
+        /// <summary>The reference bound to the interface, or the fallback where it does not bind.</summary>
+        public T TryBind<T>(DataReference reference, T fallback) where T : class
+        {
+            return TryBind<T>(reference) ?? fallback;
+        }
     }
 }
