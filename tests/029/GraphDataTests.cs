@@ -72,5 +72,28 @@ namespace Melmedex.Tests.P029
 
             Assert.Equal(new[] { new[] { 0.0, 0 }, new[] { 100.0, 0.5 }, new[] { 200.0, 0.8 } }, Charts.Points(chart, 0));
         }
+
+        [Fact]
+        public void MooneyRivlinCurvesAreTheNominalStressesOfItsStrainEnergyUnderUniaxialBiaxialAndPlanarStretch()
+        {
+            IMaterial material = new MaterialClass();
+            IVariableTable mr = Charts.AddTable(material, "Mooney-Rivlin", "2 Parameter", "", new[] { "Temperature[C]", "Material Constant C10[Pa]",
+                "Material Constant C01[Pa]", "Incompressibility Parameter D1[Pa^-1]" }, 1, new[] { new[] { 22.0, 1e6, 2e5, 0 } });
+            if (CurveFitManager.Instance.GetCurveFit("MELMEDEX", "hyper") == null)
+                CurveFitManager.Instance.Register(new CurveFitRegistry("MELMEDEX", "hyper", new Melmedex.EngineeringData.WelreTor.MelvirenCurveFitImpl()));
+
+            GraphGeneratorRegistry registry;
+            ChartXY chart = Charts.Chart(Charts.Load(material, mr), out registry);
+
+            // Stretch l = 1.01: uniaxial 2(l - l^-2)(C10 + C01/l), equibiaxial 2(l - l^-5)(C10 + l^2 C01), planar 2(l - l^-3)(C10 + C01).
+            double l = 1.01, c10 = 1e6, c01 = 2e5;
+            double[] expected = { 2 * (l - 1 / (l * l)) * (c10 + c01 / l), 2 * (l - System.Math.Pow(l, -5)) * (c10 + l * l * c01), 2 * (l - System.Math.Pow(l, -3)) * (c10 + c01) };
+            for (int curve = 0; curve < 3; curve++)
+            {
+                double[] point = Charts.Points(chart, curve)[1];
+                Assert.Equal(0.01, point[0], 12);
+                Assert.Equal(expected[curve], point[1], 6);
+            }
+        }
     }
 }

@@ -43,16 +43,20 @@ namespace Melmedex.EngineeringData.Commands
             return ContainerUnitSystem.Of(context.Project, context.Project.GetStaticContainer("UnitSystems")).UnitSystemName;
         }
 
-        /// <summary>The source keys of a table: one for each temperature it holds, else one for the whole table.</summary>
+        /// <summary>The source keys of a table: one for each temperature it holds (keyed by the temperature variable), else one for the whole table.</summary>
         public static List<SourceKey> GetAllSourceKeys(IMaterialPropertyData data)
         {
             DataReference reference = DataModel.Addin.GetPropertyDataDataReference(data);
             List<SourceKey> keys = new List<SourceKey>();
             IDataVariable temperature = data.GetVariableByType("Temperature");
-            for (int i = 0; temperature != null && i < temperature.UniqueData.Count; i++)
+            List<double> seen = new List<double>();
+            for (int i = 0; temperature != null && i < temperature.DatumColl.Count; i++)
             {
-                IDatum datum = temperature.UniqueData.Get(i);
-                keys.Add(new SourceKey(reference, true, new Dictionary<DataReference, Quantity> { { reference, new Quantity(datum.Value, datum.Unit) } }));
+                IDatum datum = temperature.DatumColl.Get(i);
+                if (seen.Contains(datum.Value))
+                    continue;
+                seen.Add(datum.Value);
+                keys.Add(new SourceKey(reference, true, new Dictionary<DataReference, Quantity> { { DataModel.Addin.GetVariableDataReference(temperature), new Quantity(datum.Value, datum.Unit) } }));
             }
             if (keys.Count == 0)
                 keys.Add(new SourceKey(reference, true));
