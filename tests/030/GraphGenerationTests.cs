@@ -9,7 +9,12 @@ using Melmedex.EngineeringData.Core;
 using Melmedex.EngineeringData.DataModel;
 using Melmedex.EngineeringData.GraphGeneration;
 using Melmedex.EngineeringData.Material;
+using Melmedex.EngineeringData.Utilities;
 using Melmedex.Graphics.Data;
+using Melmedex.UI;
+using Melmedex.UI.Views;
+using Melmedex.UI.Workspaces;
+using Melmedex.Utilities;
 using Xunit;
 using Setup = Melmedex.Tests.P042.ValidationTests;
 
@@ -94,6 +99,73 @@ namespace Melmedex.Tests.P030
             AxisContinuous x = project.Bind<AxisContinuous>(chart.XAxis), y = project.Bind<AxisContinuous>(chart.YAxis);
             Assert.True(x.Logarithmic && y.Logarithmic);
             Assert.Equal(new[] { 20.0, 100, 7800, 7850 }, new[] { x.RangeMin, x.RangeMax, y.RangeMin, y.RangeMax });
+        }
+
+        [Fact]
+        public void SelectingATableRowShowsItsChartAndSelectingEmptySpaceClearsIt()
+        {
+            IMaterial material = new MaterialClass();
+            IVariableTable table = AddTable(material, "Density", "", "", new[] { "Temperature[C]", "Density[kg m^-3]" }, 1, new[] { new[] { 20.0, 7850 } });
+            DataReference reference = Load(material, table);
+            GraphGeneratorRegistry registry;
+            Chart(reference, out registry);
+            SourceKey key = GraphingManager.Instance.GetSourceKeysForSourceData(Session.Current.CommandManager.RootContext, reference, false).First();
+
+            Workspace workspace = new Workspace();
+            ChartView charts = new ChartView { Workspace = workspace };
+            PropertyView properties = new PropertyView { Workspace = workspace, TableModel = new TabularDataFilterTableModel() };
+            GraphingController controller = new GraphingController(charts);
+            properties.Selected.Add(new SelectionTag(Addin.GetParentRelation(reference), reference, SelectionTag.ESelectionType.MaterialPropertyData) { SourceKey = key });
+            controller.InternalEvents(new UISelectionEvent(properties, UISelectionChange.Replace));
+
+            Assert.Equal(registry.Chart, charts.Model.Scene(Session.Current.CommandManager.RootContext, 0, 0));
+            Assert.Null(charts.Model.Scene(Session.Current.CommandManager.RootContext, 0, 1));
+
+            properties.Selected.Clear();
+            controller.InternalEvents(new UISelectionEvent(properties, UISelectionChange.Clear));
+            Assert.Null(charts.Model);
+        }
+
+        [Fact]
+        public void GeneratorIsChosenByTheQualifierOptionItsPropertyHoldsAndOtherwiseByTheFirstOption()
+        {
+            GraphDataFactory factory = new GraphDataFactory(typeof(Melmedex.EngineeringData.AUTODYNGraphGenerator.AutoDynChartPlugin).Assembly);
+            string none = "Strain Rate Correction::None::First-Order,,None";
+            Assert.IsType<Melmedex.EngineeringData.AUTODYNGraphGenerator.JohnsonCookNoneGraphObject>(
+                factory.CreateGraphData(new MaterialPropertyKey("Johnson Cook Strength", "", "", none)));
+            Assert.IsType<Melmedex.EngineeringData.AUTODYNGraphGenerator.JohnsonCookFirstOrderGraphObject>(
+                factory.CreateGraphData(new MaterialPropertyKey("Johnson Cook Strength", "", "", "")));
+            Assert.False(factory.HasGenerator(new MaterialPropertyKey("Compaction EOS", "Tabulated", "", "")));
+        }
+
+        [Fact]
+        public void PropertiesWhoseChartsAreComputedFromAChangedPropertyAreItsDependents()
+        {
+            RegisterChartPlugins();
+            var dependents = GraphingManager.Instance.GetDependentProperties(new MaterialPropertyKey("Molecular Weight", "", "", ""));
+            Assert.Equal(new[] { "Density:Ideal Gas" }, dependents.Select(k => k.TypeName + ":" + k.DefinitionMethod));
+        }
+
+        [Fact]
+        public void CurvesAreRecomputedOverTheRangeTheUserSetsOnTheXAxis()
+        {
+            IMaterial material = new MaterialClass();
+            IVariableTable shock = AddTable(material, "Shock EOS", "Linear", "", new[] { "Parameter C1[m s^-1]", "Parameter S1", "Parameter Quadratic S2[s m^-1]" }, 0,
+                new[] { new[] { 4569.0, 1.49, 0 } });
+            DataReference reference = Load(material, shock);
+            GraphGeneratorRegistry registry;
+            ChartXY chart = Chart(reference, out registry);
+            AxisContinuous x = Session.Current.Project.Bind<AxisContinuous>(chart.XAxis);
+            x.AutoScale = false;
+            x.RangeMin = 1000;
+            x.RangeMax = 2000;
+
+            registry.CheckAndSetUserRanges(Session.Current.CommandManager.RootContext, chart);
+            CreateGraphCommand.DoCreateGraph(Session.Current.CommandManager.RootContext, GraphingManager.Instance.GetSourceKeysForSourceData(Session.Current.CommandManager.RootContext, reference, false).First());
+
+            var points = Points(chart, 0);
+            Assert.Equal(1000, points[0][0], 9);
+            Assert.Equal(1990, points[99][0], 9);
         }
     }
 }

@@ -37,7 +37,8 @@ namespace Melmedex.EngineeringData.Commands
             }
         }
 
-        /// <summary>The registry of the key; the first request creates it.</summary>
+        /// <summary>The registry of the key; the first request creates it, and so does a request after its chart or
+        /// chart data left the project (such as with the project it was made in).</summary>
         public GraphGeneratorRegistry GetRegistry(SourceKey sourceKey)
         {
             if (sourceKey == null)
@@ -45,7 +46,8 @@ namespace Melmedex.EngineeringData.Commands
             lock (_registries)
             {
                 GraphGeneratorRegistry registry;
-                if (!_registries.TryGetValue(sourceKey, out registry))
+                if (!_registries.TryGetValue(sourceKey, out registry) || (registry.Chart != null && !registry.Chart.IsAlive)
+                    || (registry.ChartableDataReference != null && !registry.ChartableDataReference.IsAlive))
                     _registries[sourceKey] = registry = new GraphGeneratorRegistry();
                 return registry;
             }
