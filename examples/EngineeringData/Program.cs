@@ -5,6 +5,7 @@
 //   EngineeringDataExample layers                             builds a laminate, saves it to storage and loads it back
 //   EngineeringDataExample validate <library.xml>             validates each material of a library and prints what fails
 //   EngineeringDataExample respond <terms>                    sets a Prony table's Number of Terms; a responder reshapes it
+//   EngineeringDataExample chart <library.xml> [autodyn]      charts each property table of a library (an AUTODYN file with autodyn)
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -13,6 +14,8 @@ using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.DataObjects;
 using Melmedex.Core.Framework;
+using Melmedex.EngineeringData.Commands;
+using Melmedex.EngineeringData.Commands.Addin.Graphing;
 using Melmedex.EngineeringData.Core;
 using Melmedex.EngineeringData.DataModel;
 using Melmedex.EngineeringData.DataResponder;
@@ -25,6 +28,7 @@ using Melmedex.EngineeringData.Mixture;
 using Melmedex.EngineeringData.Validation;
 using Melviren.TabularData;
 using Melviren.TabularData.Commands;
+using Melmedex.Graphics.Data;
 
 namespace Melmedex.EngineeringData.Example
 {
@@ -103,10 +107,68 @@ namespace Melmedex.EngineeringData.Example
                     for (uint row = 0; row < prony.RowsCount; row++)
                         Console.WriteLine("  Index i = " + index.GetDatum(row).Value);
                     return 0;
+                case "chart":
+                    return Chart(args[1], args.Length > 2 && args[2] == "autodyn");
                 default:
-                    Console.Error.WriteLine("usage: EngineeringDataExample matml|mixture|autodyn|layers|validate|respond ...");
+                    Console.Error.WriteLine("usage: EngineeringDataExample matml|mixture|autodyn|layers|validate|respond|chart ...");
                     return 2;
             }
+        }
+
+        /// <summary>
+        /// As the add-in's charts do: the chart plug-ins registered (the property-specific ones first, the default one
+        /// last) with the curve-fit engine of the hyperelastic charts, then each table's source keys and the chart of
+        /// its first key. Prints each curve: its points, first and last. Returns the number of tables that failed.
+        /// </summary>
+        private static int Chart(string path, bool autodyn)
+        {
+            GraphingManager.Instance.RegisterChartPlugin(new Melmedex.EngineeringData.GraphDataGenerator.MelmedexChartPlugin());
+            GraphingManager.Instance.RegisterChartPlugin(new Melmedex.EngineeringData.AUTODYNGraphGenerator.AutoDynChartPlugin());
+            GraphingManager.Instance.RegisterChartPlugin(new Melmedex.EngineeringData.GraphGeneration.DefaultGenerator());
+            CurveFitManager.Instance.Register(new CurveFitRegistry("MELMEDEX", "hyper", new Melmedex.EngineeringData.WelreTor.MelvirenCurveFitImpl()));
+            DataObjectContainer container = StartEngineeringData();
+            IMaterialColl materials = new MaterialCollClass();
+            if (autodyn)
+                new AutoDynReaderClass().Load(path, materials, null, false, new MaterialClass());
+            else
+                materials = ReadLibrary(path);
+            IFullContext context = Session.Current.CommandManager.RootContext;
+            int failed = 0;
+            foreach (IMaterial material in materials)
+            {
+                new MaterialDataObject(material, container);
+                foreach (IMaterialProperty property in material.MaterialProperties)
+                    foreach (IVariableTable table in property.MaterialPropertyDatas)
+                    {
+                        DataReference reference = Melmedex.EngineeringData.DataModel.Addin.GetPropertyDataDataReference(table);
+                        try
+                        {
+                            SourceKey key = GraphingManager.Instance.GetSourceKeysForSourceData(context, reference, true).FirstOrDefault();
+                            if (key == null)
+                                continue;
+                            CreateGraphCommand.DoCreateGraph(context, key);
+                            DataReference chartReference = GraphingManager.Instance.GetRegistry(key).Chart;
+                            if (chartReference == null)
+                                continue;
+                            ChartBase chart = context.Project.Bind<ChartBase>(chartReference);
+                            Console.WriteLine(material.DisplayName + " / " + table.TypeName + ": " + chart.Title);
+                            foreach (DataReference curveReference in chart.Variables)
+                            {
+                                VariableXY curve = context.Project.Bind<VariableXY>(curveReference);
+                                IDataVariable x = context.Project.TryBind<IDataVariable>(curve.XVariable), y = context.Project.TryBind<IDataVariable>(curve.YVariable);
+                                int count = Math.Min(x.DatumColl.Count, y.DatumColl.Count);
+                                Console.WriteLine("  " + curve.DisplayText + ": " + count + " points" + (count == 0 ? "" : ", (" + x.GetDatum(0).Value + ", "
+                                    + y.GetDatum(0).Value + ") .. (" + x.GetDatum((uint)count - 1).Value + ", " + y.GetDatum((uint)count - 1).Value + ")"));
+                            }
+                        }
+                        catch (Exception e)
+                        {
+                            Console.WriteLine(material.DisplayName + " / " + table.TypeName + ": " + e.Message);
+                            failed++;
+                        }
+                    }
+            }
+            return failed;
         }
 
         /// <summary>A session with the EngineeringData add-in loaded, and a container for its data objects.</summary>

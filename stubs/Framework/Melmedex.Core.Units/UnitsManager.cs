@@ -29,6 +29,7 @@ namespace Melmedex.Core.Units
             Add("Density", "kg m^-3", 1, 0); Add("Density", "g cm^-3", 1e3, 0); Add("Density", "tonne mm^-3", 1e12, 0);
             Add("Stress", "Pa", 1, 0); Add("Stress", "MPa", 1e6, 0); Add("Stress", "GPa", 1e9, 0); Add("Stress", "psi", 6894.757293168, 0);
             Add("Pressure", "Pa", 1, 0); Add("Pressure", "MPa", 1e6, 0); Add("Pressure", "GPa", 1e9, 0);
+            Add("Stress", "kPa", 1e3, 0); Add("Pressure", "kPa", 1e3, 0);
             Add("Velocity", "m s^-1", 1, 0); Add("Velocity", "mm s^-1", 1e-3, 0);
             Add("Strain", "m m^-1", 1, 0);
             Add("Thermal Expansion", "C^-1", 1, 0); Add("Thermal Expansion", "K^-1", 1, 0);
