@@ -1,7 +1,5 @@
 using System.Collections.Generic;
-using Melmedex.Debugger;
 using Melmedex.ACT.Interop;
-using Melmedex.ACT.Interfaces.Debugger;
 
 namespace Melmedex.ACT.Core
 {

@@ -7,7 +7,6 @@ using Melmedex.ACT.Interop;
 namespace Melmedex.ACT.Core
 {
     using Melmedex.ACT.Interfaces.Common;
-    using Melmedex.ACT.Interfaces.Extension;
 
     /// <summary>
     /// Gives an extension access to itself and to all extensions loaded in its application context.

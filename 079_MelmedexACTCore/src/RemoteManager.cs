@@ -8,7 +8,6 @@ namespace Melmedex.ACT.Core
     using System.Runtime.Serialization.Formatters.Binary;
 
     using Melmedex.ACT.Core.Messages;
-    using Melmedex.ACT.Core.XmlDataGeneration;
     using Melmedex.ACT.Interop;
     using Melmedex.Core.Locale;
 

@@ -8,7 +8,6 @@ namespace Melmedex.ACT.Core
     using System.Collections.Generic;
     using System.IO;
     using System.Xml;
-    using Melmedex.ACT.Core.XmlDataGeneration;
     using static Melmedex.ACT.Core.XmlDataGeneration.ExtensionXmlFileGenerator;
 
     /// <summary>

@@ -5,8 +5,6 @@ using System.Xml.Linq;
 using Melmedex.ACT.AppBuilder.Utils;
 using Melmedex.ACT.Core.Application;
 using Melmedex.ACT.Core.CallbackEditor.Journaling;
-using Melmedex.ACT.Core.Extensibility.Loading;
-using Melmedex.ACT.Core.Extensibility.Reload;
 using Melmedex.ACT.Core.Messages;
 using Melmedex.ACT.Core.Remoting;
 using Melmedex.ACT.Core.UI;

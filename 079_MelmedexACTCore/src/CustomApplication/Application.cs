@@ -8,7 +8,6 @@ using System.Runtime.Serialization.Formatters.Binary;
 using Melmedex.ACT.Core.Application;
 using Melmedex.ACT.Core.Attributes;
 using Melmedex.ACT.Core.Callbacks;
-using Melmedex.ACT.Core.CustomApplication.APIs;
 using Melmedex.ACT.Core.Language;
 using Melmedex.ACT.Core.Messages;
 using Melmedex.ACT.Core.Products;

@@ -1,4 +1,3 @@
-using Melmedex.ACT.Core.CustomApplication.APIs;
 using Melmedex.ACT.Interfaces.DataModel;
 using Melmedex.ACT.Interfaces.UserInterface;
 using Melmedex.ACT.Interfaces.UserObject;

@@ -1,5 +1,4 @@
 using Melmedex.ACT.Core.Messages;
-using Melmedex.ACT.Interop.Core.EKM;
 
 namespace Melmedex.ACT.Core.EKM
 {

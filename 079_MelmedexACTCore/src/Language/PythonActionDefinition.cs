@@ -4,7 +4,6 @@ using System.Xml.Serialization;
 using System.Runtime.Serialization;
 using Microsoft.Scripting.Hosting;
 
-using Melmedex.ACT.Language.Binding;
 using Melmedex.ACT.Language.Core;
 
 namespace Melmedex.ACT.Core.Language

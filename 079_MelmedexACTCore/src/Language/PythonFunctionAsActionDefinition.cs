@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel;
 using System.Xml.Serialization;
 using System.Runtime.Serialization;
-using Melmedex.ACT.Language.Binding;
 using Melmedex.ACT.Language.Core;
 using Microsoft.Scripting.Hosting;
 

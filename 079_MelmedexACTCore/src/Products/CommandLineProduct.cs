@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
-using Melmedex.Core.Runtime;
 using Melmedex.ACT.Interfaces.Common;
 using Melmedex.ACT.Core.RSM;
 

@@ -1,4 +1,3 @@
-using Melmedex.ACT.Common.Common;
 using Melmedex.ACT.Interfaces.UserObject;
 
 namespace Melmedex.ACT.Core.Products

@@ -2,7 +2,6 @@ using Melmedex.ACT.Core.Utilities;
 using System.Dynamic;
 using Newtonsoft.Json;
 using Melmedex.ACT.Core.Attributes;
-using Melmedex.ACT.Common.Attributes;
 using Melmedex.ACT.Interfaces.UserObject;
 using Melmedex.ACT.Core.SimData;
 

@@ -4,13 +4,11 @@ using Melmedex.ACT.Core.Remoting;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
-using Melmedex.Internal.Jupiter;
 using System.Security.Principal;
 using System.Reflection;
 using System.IO;
 using System.Threading;
 using Melmedex.Utilities;
-using Melmedex.ACT.Core.IronPython;
 using Melmedex.ACT.Core.Application;
 
 namespace Melmedex.ACT.Core.Products

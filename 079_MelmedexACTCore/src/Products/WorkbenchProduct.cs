@@ -1,6 +1,5 @@
 using Melmedex.ACT.Interfaces;
 using Melmedex.ACT.Interfaces.Common;
-using Melmedex.ACT.Core.IronPython;
 using Melmedex.ACT.Core.Remoting;
 using System;
 using System.Collections.Generic;

@@ -1,4 +1,3 @@
-using Melmedex.ACT.Core.Remoting.Services;
 using System;
 
 namespace Melmedex.ACT.Core.Remoting

@@ -1,5 +1,4 @@
 using Melmedex.ACT.Core.Attributes;
-using Melmedex.ACT.Automation.Base;
 
 using System;
 using System.Runtime.Serialization;

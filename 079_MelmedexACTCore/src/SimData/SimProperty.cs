@@ -3,7 +3,6 @@ using System.Collections;
 using System.IO;
 using Melmedex.ACT.Interfaces.UserObject;
 using Melmedex.ACT.Interfaces.Analysis;
-using Melmedex.ACT.Core.Analysis;
 using Melmedex.ACT.Core.Messages;
 using Melmedex.Utilities;
 using System.Linq;

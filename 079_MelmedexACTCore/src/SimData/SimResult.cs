@@ -11,7 +11,6 @@ using Melmedex.ACT.Core.Messages;
 using Melmedex.ACT.Core.UserObject;
 using Melmedex.ACT.Core.Utilities;
 using Melmedex.ACT.Interfaces.Post;
-using Melmedex.ACT.Interfaces.Result;
 using Melmedex.ACT.Interfaces.UserObject;
 using Melmedex.ACT.Interop;
 using Melmedex.Core.Units;

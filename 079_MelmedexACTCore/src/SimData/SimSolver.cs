@@ -17,7 +17,6 @@ using Melmedex.ACT.Core.Utilities;
 using Melmedex.ACT.Interfaces.UserObject;
 using Melmedex.ACT.Core.UserObject;
 using Melmedex.ACT.Core.Callbacks;
-using Melmedex.ACT.Core.Serialize;
 
 namespace Melmedex.ACT.Core.SimData
 {

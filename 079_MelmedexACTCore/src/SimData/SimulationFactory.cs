@@ -1,6 +1,5 @@
 using Melmedex.ACT.Core.Application;
 using Melmedex.ACT.Core.Application.Model;
-using Melmedex.ACT.Core.DataModel;
 using Melmedex.ACT.Interfaces.UserObject;
 using Melmedex.ACT.Interop;
 using System;

@@ -1,5 +1,4 @@
 using Melmedex.ACT.Core.Utilities;
-using Melmedex.ACT.Interfaces.Solutions;
 using Melmedex.ACT.Interop;
 using System;
 using System.Collections.Generic;

@@ -1,7 +1,6 @@
 using System;
 using System.Xml.Serialization;
 using Melmedex.Core;
-using Melmedex.Core.Util;
 using Melmedex.ACT.Core.UI.HTMLRenderer;
 using Melmedex.ACT.Core.XmlDataModel.UI;
 using IronPython.Runtime.Types;

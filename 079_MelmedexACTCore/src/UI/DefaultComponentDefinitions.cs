@@ -3,7 +3,6 @@ using System.Reflection;
 using Melmedex.ACT.Core.XmlDataModel.UI;
 using Melmedex.ACT.Core.UI;
 using Melmedex.ACT.Core.UI.HTMLRenderer;
-using Melmedex.ACT.Core.XmlDataModel.Project;
 
 namespace Melmedex.ACT.Core.UI
 {

@@ -8,11 +8,8 @@ namespace Melmedex.ACT.Core.Wizards
     using System.Runtime.Serialization.Formatters.Binary;
 
     using Melmedex.ACT.Core.Attributes;
-    using Melmedex.ACT.Core.Logger;
     using Melmedex.ACT.Core.Messages;
-    using Melmedex.ACT.Core.OptionsManagement;
     using Melmedex.ACT.Core.Utilities;
-    using Melmedex.ACT.Interfaces.Utilities;
 
     /// <summary>
     /// Manager for wizards

@@ -9,7 +9,6 @@ using Melmedex.ACT.Core.Attributes;
 using Melmedex.ACT.Core.XmlDataModel;
 using Melmedex.ACT.Core.XmlDataModel.UI;
 using Melmedex.ACT.Core.XmlDataModel.Language;
-using Melmedex.Core.Xml;
 using System.Collections;
 
 namespace Melmedex.ACT.Core.Xml

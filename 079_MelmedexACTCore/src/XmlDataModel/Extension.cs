@@ -3,7 +3,7 @@ namespace Melmedex.ACT.Core.XmlDataModel
     using System;
     using System.Linq;
     using System.Collections.Generic;
-    using Attributes;
+    using Melmedex.ACT.Core.Attributes;
     using Melmedex.ACT.Interfaces.System;
     using Melmedex.ACT.Core.XmlDataModel.Application;
     using Melmedex.ACT.Core.XmlDataModel.UI;

@@ -1,6 +1,6 @@
 namespace Melmedex.ACT.Core.XmlDataModel
 {
-    using Attributes;
+    using Melmedex.ACT.Core.Attributes;
     using Melmedex.ACT.Core.Callbacks;
     using Melmedex.ACT.Interfaces.System;
     using Melmedex.ACT.Interfaces.UserObject;

@@ -1,7 +1,7 @@
 namespace Melmedex.ACT.Core.XmlDataModel
 {
     using System.Collections.Generic;
-    using Attributes;
+    using Melmedex.ACT.Core.Attributes;
 
     /// <summary>
     /// A group may contain only plain Input children, because nested groups are not declared as

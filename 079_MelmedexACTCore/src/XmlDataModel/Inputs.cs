@@ -2,7 +2,7 @@ using System.Collections.Generic;
 
 namespace Melmedex.ACT.Core.XmlDataModel
 {
-    using Attributes;
+    using Melmedex.ACT.Core.Attributes;
     using Melmedex.ACT.Interfaces.System;
 
     /// <summary>

@@ -1,6 +1,6 @@
 namespace Melmedex.ACT.Core.XmlDataModel
 {
-    using Attributes;
+    using Melmedex.ACT.Core.Attributes;
     using Melmedex.ACT.Interfaces.System;
 
     /// <summary>

@@ -1,7 +1,7 @@
 namespace Melmedex.ACT.Core.XmlDataModel
 {
     using System.Collections.Generic;
-    using Attributes;
+    using Melmedex.ACT.Core.Attributes;
     using Melmedex.ACT.Interfaces.System;
 
     /// <summary>

@@ -2,7 +2,7 @@ namespace Melmedex.ACT.Core.XmlDataModel
 {
     using System.Collections.Generic;
     using Melmedex.ACT.Core.Callbacks;
-    using Attributes;
+    using Melmedex.ACT.Core.Attributes;
     using Melmedex.ACT.Interfaces.System;
     using Melmedex.ACT.Interfaces.UserObject;
 

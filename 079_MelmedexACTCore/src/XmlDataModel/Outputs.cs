@@ -1,7 +1,7 @@
 namespace Melmedex.ACT.Core.XmlDataModel
 {
     using System.Collections.Generic;
-    using Attributes;
+    using Melmedex.ACT.Core.Attributes;
 
     /// <summary>
     /// The outputs container accepts only Output child tags, and it has no grouping.

@@ -1,7 +1,6 @@
 using System.ComponentModel;
 using Melmedex.ACT.Core.Attributes;
 using Melmedex.ACT.Core.Callbacks;
-using Melmedex.ACT.Core.Extension;
 using Melmedex.ACT.Core.SimData;
 using Melmedex.ACT.Interfaces.System;
 

@@ -3,7 +3,6 @@ using Melmedex.ACT.Core.Xml;
 using Melmedex.ACT.Interfaces.System;
 using System;
 using System.Collections.Generic;
-using Melmedex.ACT.Core.Extension;
 using System.Linq;
 using System.Reflection;
 

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Melmedex.ACT.Core;
 using Melmedex.ACT.Core.UI;
 using Melmedex.Core.Locale;
-using Melmedex.Core.Rendering.HTML;
 using Melmedex.ACT.Interfaces.UserObject;
 using Melmedex.ACT.Interop;
 using XmlDataModel = Melmedex.ACT.Core.XmlDataModel;

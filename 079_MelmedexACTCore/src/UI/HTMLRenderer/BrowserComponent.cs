@@ -3,7 +3,6 @@ using System.Linq;
 using Melmedex.ACT.Core;
 using Melmedex.ACT.Core.UI;
 using Melmedex.Core.Locale;
-using Melmedex.Core.Rendering.HTML;
 using Newtonsoft.Json;
 
 namespace Melmedex.ACT.Core.UI.HTMLRenderer

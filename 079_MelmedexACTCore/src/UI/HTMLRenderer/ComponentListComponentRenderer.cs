@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Melmedex.ACT.Core.UI.Components;
 using Melmedex.ACT.Core.XmlDataModel.UI;
 using Melmedex.ACT.Interfaces.UserInterface;
 using Melmedex.ACT.Core.UI.Style;

@@ -10,7 +10,6 @@ using Melmedex.ACT.Core.Messages;
 using Melmedex.ACT.Core.XmlDataModel.UI;
 using Melmedex.ACT.Interfaces.UserInterface;
 using Melmedex.ACT.Interfaces.UserInterface.Components;
-using Melmedex.ACT.Interfaces.UserInterface.Events;
 using Melmedex.ACT.Core.Utilities;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;

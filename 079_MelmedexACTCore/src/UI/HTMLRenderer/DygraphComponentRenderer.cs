@@ -1,6 +1,3 @@
-using Melmedex.ACT.Core.Data;
-using Melmedex.ACT.Core.Monitors;
-using Melmedex.ACT.Core.UI.Events;
 using Melmedex.ACT.Interfaces.UserInterface;
 using Melmedex.ACT.Interfaces.UserInterface.Components;
 using Newtonsoft.Json;

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Melmedex.ACT.Interfaces.UserInterface.Components;
 using Melmedex.ACT.Console.Intellisense;
-using Melmedex.ACT.Interfaces.Log;
 using Melmedex.ACT.Console.Snippets;
 using Melmedex.ACT.Interfaces.Common;
 

@@ -7,11 +7,7 @@ using Melmedex.ACT.Core.XmlDataModel.UI;
 using Melmedex.ACT.Core.XmlDataModel;
 using Melmedex.ACT.Interfaces.Common;
 using Melmedex.ACT.Core.Attributes;
-using Melmedex.ACT.Interfaces.App;
-using Melmedex.ACT.Core.XmlDataModel.Apps;
-using Melmedex.ACT.Core.XmlDataModel.UI.Actions;
 using Melmedex.ACT.Interfaces.System;
-using Melmedex.ACT.Core.XmlDataModel.SystemApps;
 
 namespace Melmedex.ACT.Core.UI.HTMLRenderer
 {

@@ -4,7 +4,6 @@ using Melmedex.ACT.Console.History;
 using Melmedex.ACT.Core.XmlDataModel.UI;
 using Melmedex.ACT.Interfaces.Common;
 using Melmedex.ACT.Interfaces.UserInterface.Components;
-using Melmedex.ACT.Interfaces.UserInterface.Style;
 
 namespace Melmedex.ACT.Core.UI.HTMLRenderer
 {

@@ -2,7 +2,6 @@ using System;
 using Melmedex.ACT.Interfaces.UserInterface;
 using Newtonsoft.Json;
 using Melmedex.ACT.Interfaces.UserInterface.Components;
-using Melmedex.ACT.Interfaces.UserInterface.Style;
 
 namespace Melmedex.ACT.Core.UI.HTMLRenderer
 {

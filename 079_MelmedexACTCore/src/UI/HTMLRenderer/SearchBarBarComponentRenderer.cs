@@ -1,16 +1,7 @@
-using Melmedex.ACT.Core.Decorators;
 using Melmedex.ACT.Core.XmlDataModel;
 using Melmedex.ACT.Core.XmlDataModel.UI;
-using Melmedex.ACT.Interfaces.Decorators;
 using Melmedex.ACT.Interfaces.UserInterface.Components;
-using Melmedex.ACT.Interop.Core.UserInterface.Components;
-using Melmedex.ACT.Interop.Core.UserInterface.Containers;
-using Melmedex.ACT.Interop.Core.UserInterface.WebGen;
 using Melmedex.Core;
-using Melmedex.Core.Extensions;
-using Melmedex.Core.Hosting;
-using Melmedex.Core.Skinning;
-using Melmedex.Diagnostics;
 
 namespace Melmedex.ACT.Core.UI.HTMLRenderer
 {

@@ -4,7 +4,6 @@ using System.Linq;
 
 using Melmedex.ACT.Interfaces.UserInterface;
 using Melmedex.ACT.Interfaces.UserInterface.Components;
-using Melmedex.ACT.Interfaces.UserInterface.Layouts;
 using Melmedex.ACT.Interfaces.UserObject;
 using MelvirenDef = Melmedex.Core.Scripting.Definition;
 using MelvirenScope = Melmedex.Core.Scripting.Scope;
@@ -14,8 +13,6 @@ using Melmedex.ACT.Core.UI.Style;
 
 using Melmedex.Core.Locale;
 
-using Melmedex.ACT.Interfaces.Addon;
-using Melmedex.ACT.Common.UI;
 
 namespace Melmedex.ACT.Core.UI.HTMLRenderer
 {

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Melmedex.ACT.Interfaces.UserInterface.Components;
 using Melmedex.ACT.Interfaces.UserObject;
-using Melmedex.ACT.Core.Utils;
 using Melmedex.Core.Locale;
 using Newtonsoft.Json.Linq;
 

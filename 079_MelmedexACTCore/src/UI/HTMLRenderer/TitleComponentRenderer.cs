@@ -1,8 +1,6 @@
 using Melmedex.ACT.Interfaces.UserInterface.Components;
 
-using Melmedex.ACT.Core.HTMLRenderer;
 using Melmedex.ACT.Core.XmlDataModel.UI;
-using Melmedex.ACT.Core.XmlDataModel.UI.CustomComponents;
 
 namespace Melmedex.ACT.Core.UI.HTMLRenderer
 {

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Melmedex.ACT.Core.UI.HTMLRenderer.WebGL;
 using Melmedex.ACT.Core.XmlDataModel.UI;
 using Melmedex.ACT.Interfaces.Geometry;
 using Melmedex.ACT.Interfaces.Graphics;

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Melmedex.ACT.Automation;
 using Melmedex.ACT.Core.CustomApplication;
 
 using Melmedex.ACT.Core.XmlDataModel.UI;

@@ -1,5 +1,4 @@
 using Melmedex.ACT.Core.Math;
-using Melmedex.ACT.Core.UI.HTMLRenderer.Layout;
 using Melmedex.ACT.Core.Workflow;
 using Melmedex.ACT.Core.XmlDataModel.UI;
 using Melmedex.ACT.Interfaces.UserInterface;

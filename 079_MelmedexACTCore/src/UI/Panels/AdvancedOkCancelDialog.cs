@@ -1,10 +1,7 @@
 using System;
 using System.Windows;
-using Melmedex.ACT.Constants;
 using Melmedex.ACT.Core.UI.HTMLRenderer;
 using Melmedex.ACT.Core.XmlDataModel.UI;
-using Melmedex.ACT.Interfaces.QueryObjects;
-using Melmedex.ACT.Interfaces.UI;
 using Melmedex.ACT.Interfaces.UserInterface;
 using Melmedex.ACT.Interfaces.UserInterface.Components;
 using Melmedex.ACT.Interop;

@@ -3,10 +3,8 @@ namespace Melmedex.ACT.Core.UI.Panels
     using System;
     using System.Diagnostics;
     using Melmedex.ACT.Core.ConnectionServices;
-    using Melmedex.ACT.Interfaces.Managers;
     using Melmedex.ACT.Core;
     using Melmedex.ACT.Core.Application;
-    using Melmedex.ACT.Core.Extension;
     using Melmedex.ACT.Core.UI;
     using Melmedex.ACT.Core.UI.HTMLRenderer;
     using Melmedex.ACT.Core.XmlDataModel;

@@ -1,5 +1,4 @@
 using Melmedex.ACT.Core.CustomApplication;
-using Melmedex.ACT.Core.Utils;
 using Melmedex.ACT.Interfaces.Presentations;
 using Melmedex.ACT.Interfaces.UserInterface.Components;
 using XmlPresentation = Melmedex.ACT.Core.XmlDataModel.Application.Presentation;

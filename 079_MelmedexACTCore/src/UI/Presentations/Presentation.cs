@@ -2,7 +2,6 @@ using System;
 using Melmedex.ACT.Core.Attributes;
 using Melmedex.ACT.Core.Callbacks;
 using Melmedex.ACT.Core.CustomApplication;
-using Melmedex.ACT.Core.Utils;
 using Melmedex.ACT.Core.Xml;
 using Melmedex.ACT.Interfaces.Presentations;
 using Melmedex.ACT.Interfaces.UserInterface.Components;

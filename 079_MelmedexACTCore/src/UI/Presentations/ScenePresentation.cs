@@ -1,15 +1,9 @@
 using Melmedex.ACT.Core.CustomApplication;
 using Melmedex.ACT.Core.XmlDataModel.Application;
-using Melmedex.ACT.Grids;
 using Melmedex.ACT.Interfaces.Graphics.Entities;
-using Melmedex.ACT.Interfaces.Grids;
 using Melmedex.ACT.Interfaces.Graphics;
 using Melmedex.ACT.Interfaces.Presentations;
-using Melmedex.ACT.Core.Presentations;
-using Melmedex.ACT.Interfaces.Environment;
-using Melmedex.ACT.Interfaces.Fdl;
 using Melmedex.ACT.Interop;
-using Melmedex.ACT.Interop.Fdl;
 using System.Windows;
 using System;
 

@@ -1,5 +1,4 @@
 using Melmedex.ACT.Interfaces.Post;
-using Melmedex.ACT.Interfaces.Wizard.Converters;
 using System;
 
 namespace Melmedex.ACT.Core.Utilities.Converters

@@ -3,7 +3,6 @@ using Melmedex.ACT.Core.Application;
 using Melmedex.ACT.Core.UI;
 using Melmedex.ACT.Core.UI.HTMLRenderer;
 using Melmedex.ACT.Core.UI.UIPanels;
-using Melmedex.ACT.Interfaces.Application;
 using Melmedex.ACT.Interfaces.UserInterface;
 
 namespace Melmedex.ACT.Core.Wizards.Gui

@@ -1,6 +1,4 @@
 using Melmedex.ACT.Core.CustomApplication;
-using Melmedex.ACT.Core.Workflow.Binding;
-using Melmedex.ACT.Core.Workflow.Registry;
 
 namespace Melmedex.ACT.Core.Workflow.Executors
 {

@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
-using Melmedex.ACT.Automation.Core;
 using Melmedex.ACT.Core.Attributes;
 using Melmedex.ACT.Core.Callbacks;
 using Melmedex.ACT.Core.CustomApplication;

@@ -5,9 +5,7 @@ using System.Linq;
 using Melmedex.ACT.Core.XmlDataModel;
 using Melmedex.ACT.Interfaces;
 using Melmedex.ACT.Interfaces.System;
-using Melmedex.Core.Xml;
 using Melmedex.ACT.Core.Attributes;
-using Melmedex.ACT.Core.Files;
 using Microsoft.Scripting.Hosting;
 using IronPython.Hosting;
 

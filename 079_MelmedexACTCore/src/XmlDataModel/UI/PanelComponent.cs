@@ -1,7 +1,5 @@
 using System;
 using Melmedex.ACT.Core.Attributes;
-using Melmedex.ACT.Core.Files;
-using Melmedex.ACT.Interfaces.Utilities;
 
 namespace Melmedex.ACT.Core.XmlDataModel.UI
 {

@@ -1,5 +1,4 @@
 using System;
-using Melmedex.ACT.Skins;
 
 namespace Melmedex.ACT.AppBuilder.Utils
 {
