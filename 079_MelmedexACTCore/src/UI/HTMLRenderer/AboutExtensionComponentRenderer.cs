@@ -12,7 +12,7 @@ namespace Melmedex.ACT.Core.UI.HTMLRenderer
     [UIComponent("aboutExtensionComponent", true)]
     public class AboutExtensionComponentRenderer : ComponentRenderer
     {
-        public AboutExtensionComponentRenderer(UIRenderer.UIContainer container, PanelComponentRenderer parent, LayoutDefinition layoutDefinition, XmlDataModel.UI.ComponentDefinition definition, XmlDataModel.UI.Component component)
+        public AboutExtensionComponentRenderer(UIContainer container, PanelComponentRenderer parent, LayoutDefinition layoutDefinition, XmlDataModel.UI.ComponentDefinition definition, XmlDataModel.UI.Component component)
             : base(container, parent, layoutDefinition, definition, component)
         {
         }

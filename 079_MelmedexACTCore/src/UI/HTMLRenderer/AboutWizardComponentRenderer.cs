@@ -11,7 +11,7 @@ namespace Melmedex.ACT.Core.UI.HTMLRenderer
     [UIComponent("aboutWizardComponent", true)]
     public class AboutWizardComponentRenderer : ComponentRenderer
     {
-        public AboutWizardComponentRenderer(UIRenderer.UIContainer container, PanelComponentRenderer parent, LayoutDefinition layoutDefinition, XmlDataModel.UI.ComponentDefinition definition, XmlDataModel.UI.Component component)
+        public AboutWizardComponentRenderer(UIContainer container, PanelComponentRenderer parent, LayoutDefinition layoutDefinition, XmlDataModel.UI.ComponentDefinition definition, XmlDataModel.UI.Component component)
             : base(container, parent, layoutDefinition, definition, component)
         {
         }

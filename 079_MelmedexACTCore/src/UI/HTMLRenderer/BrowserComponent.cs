@@ -9,7 +9,7 @@ namespace Melmedex.ACT.Core.UI.HTMLRenderer
 {
     public class BrowserElementWebObject : WebObject
     {
-        public BrowserElementWebObject(UIRenderer.UIContainer container)
+        public BrowserElementWebObject(UIContainer container)
         {
             // The callback name is built from this object's Id, so each element gets its own
             // callback.
@@ -44,7 +44,7 @@ namespace Melmedex.ACT.Core.UI.HTMLRenderer
     [UIComponent("browserComponent", true)]
     public class BrowserComponentRenderer : ComponentRenderer
     {
-        public BrowserComponentRenderer(UIRenderer.UIContainer container, PanelComponentRenderer parent, LayoutDefinition layoutDefinition, XmlDataModel.UI.ComponentDefinition definition, XmlDataModel.UI.Component component)
+        public BrowserComponentRenderer(UIContainer container, PanelComponentRenderer parent, LayoutDefinition layoutDefinition, XmlDataModel.UI.ComponentDefinition definition, XmlDataModel.UI.Component component)
             : base(container, parent, layoutDefinition, definition, component)
         {
         }

@@ -1,0 +1,151 @@
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using Melmedex.ACT.Core.Application.DataModel;
+using Melmedex.ACT.Core.Application.Model;
+using Melmedex.ACT.Core.UI;
+using Melmedex.ACT.Interfaces.UserObject;
+
+namespace Melmedex.ACT.Core.Application
+{
+    /// <summary>
+    /// What ACT needs of the application it runs in. Each host (the launcher, a product add-in, a
+    /// custom application) derives it, names its context, and hands it to the manager and to its
+    /// application context.
+    /// </summary>
+    public abstract class ApplicationAPI
+    {
+        private readonly Dictionary<Extension, ExtensionAPI> _extensionApis = new Dictionary<Extension, ExtensionAPI>();
+        private ExtensionAPI _contextApi;
+
+        /// <summary>
+        /// Renderer of the host's user interface; null in batch.
+        /// </summary>
+        protected UIRenderer _uiRenderer;
+
+        /// <summary>
+        /// Name of the context the extensions are loaded in ("Project", "Mechanical", ...).
+        /// </summary>
+        public string ContextName { get; protected set; }
+
+        public virtual bool IsBatch { get; protected set; }
+
+        public abstract ApplicationContext ApplicationContext { get; }
+
+        /// <summary>
+        /// Controls of the XML property definitions that this application can show.
+        /// </summary>
+        public abstract ReadOnlyCollection<string> SupportedControls { get; }
+
+        public UIRenderer UIRenderer
+        {
+            get { return _uiRenderer; }
+        }
+
+        /// <summary>
+        /// Binds the extensions' simulation entities to the application's objects; an application
+        /// that manages objects implements IObjectManager itself.
+        /// </summary>
+        public virtual IObjectManager ObjectManager
+        {
+            get { return this as IObjectManager; }
+        }
+
+        /// <summary>
+        /// Raised by the application when its active object changes.
+        /// </summary>
+        public event EventHandler ActiveObjectChanged;
+
+        public event EventHandler BeforeCBCalled;
+
+        public event EventHandler AfterCBCalled;
+
+        protected void OnActiveObjectChanged()
+        {
+            EventHandler handler = ActiveObjectChanged;
+            if (handler != null)
+                handler(this, EventArgs.Empty);
+        }
+
+        protected abstract ExtensionAPI CreateExtensionApi(Extension extension);
+
+        /// <summary>
+        /// The ExtAPI given to an extension's scripts, created once an extension; a null extension
+        /// gets the context's own.
+        /// </summary>
+        public ExtensionAPI GetExtensionApi(Extension extension)
+        {
+            if (extension == null)
+                return _contextApi ?? (_contextApi = CreateExtensionApi(null));
+            ExtensionAPI api;
+            if (!_extensionApis.TryGetValue(extension, out api))
+            {
+                api = CreateExtensionApi(extension);
+                _extensionApis[extension] = api;
+            }
+            return api;
+        }
+
+        /// <summary>
+        /// Runs an action on the thread of the user interface.
+        /// </summary>
+        public virtual void UICallDelegate(Action action)
+        {
+            action();
+        }
+
+        /// <summary>
+        /// Runs an extension's callback; the debugger traces it between BeforeCBCalled and
+        /// AfterCBCalled.
+        /// </summary>
+        public virtual void CBCallDelegate(Action action)
+        {
+            EventHandler before = BeforeCBCalled;
+            if (before != null)
+                before(this, EventArgs.Empty);
+            try
+            {
+                action();
+            }
+            finally
+            {
+                EventHandler after = AfterCBCalled;
+                if (after != null)
+                    after(this, EventArgs.Empty);
+            }
+        }
+
+        /// <summary>
+        /// Adds the extension's toolbars and panels to the application's user interface.
+        /// </summary>
+        public virtual void InitUIForExtension(Extension extension)
+        {
+        }
+
+        /// <summary>
+        /// The object of the application that is active and matches the identifier; an
+        /// application without objects of its own has none.
+        /// </summary>
+        public virtual IApplicationObject GetActiveApplicationObject(Extension extension, ObjectIdentifier identifier, out ObjectLocationEnum location)
+        {
+            location = ObjectLocationEnum.MainObject;
+            return null;
+        }
+
+        public IApplicationObject GetActiveApplicationObject(Extension extension, ObjectIdentifier identifier)
+        {
+            ObjectLocationEnum location;
+            return GetActiveApplicationObject(extension, identifier, out location);
+        }
+
+        /// <summary>
+        /// The object of the application, found from <paramref name="parent"/>, that matches the
+        /// identifier.
+        /// </summary>
+        public virtual IApplicationObject GetApplicationObject(Extension extension, object parent, bool useActive, ObjectIdentifier identifier, out ObjectLocationEnum location)
+        {
+            location = ObjectLocationEnum.MainObject;
+            return parent as IApplicationObject;
+        }
+    }
+}
