@@ -8,7 +8,7 @@ namespace Melmedex.ACT.Core
     /// </summary>
     public class PropertyStateMessage
     {
-        public PropertyStateMessage(String msg, StateMessageTypes type = StateMessageTypes.Info)
+        public PropertyStateMessage(String msg, StateMessageTypes type = StateMessageTypes.Information)
         {
             Message = msg;
             MessageType = type;

@@ -31,7 +31,7 @@ namespace Melmedex.ACT.Core.Attributes
         /// Leaves the location unspecified.
         /// </summary>
         public TargetObjectAttribute(ObjectTypeEnum type)
-            : this(type, ObjectLocationEnum.Unspecified)
+            : this(type, ObjectLocationEnum.Default)
         {
         }
 

@@ -35,12 +35,12 @@ namespace Melmedex.ACT.Core.CallbackEditor
 		}
 
 		/// <summary>
-		/// Returns an Utilities.Collections.ReadOnlyDictionary containing all the FileCodeModifier in the ExtensionCodeModifier.
+		/// Returns an Melmedex.Utilities.Collections.ReadOnlyDictionary containing all the FileCodeModifier in the ExtensionCodeModifier.
 		/// </summary>
-		/// <returns>An Utilities.Collections.ReadOnlyDictionary containing all the FileCodeModifier in the ExtensionCodeModifier.</returns>
-		public Utilities.Collections.ReadOnlyDictionary<string , FileCodeModifier> GetFiles()
+		/// <returns>An Melmedex.Utilities.Collections.ReadOnlyDictionary containing all the FileCodeModifier in the ExtensionCodeModifier.</returns>
+		public Melmedex.Utilities.Collections.ReadOnlyDictionary<string , FileCodeModifier> GetFiles()
 		{
-			return new Utilities.Collections.ReadOnlyDictionary<string , FileCodeModifier>(_fileCodeModifiers);
+			return new Melmedex.Utilities.Collections.ReadOnlyDictionary<string , FileCodeModifier>(_fileCodeModifiers);
 		}
 
 		/// <summary>

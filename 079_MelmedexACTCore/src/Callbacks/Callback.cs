@@ -735,7 +735,7 @@ namespace Melmedex.ACT.Core.Callbacks
             IsValid = false;
             Type = cb.Type;
             Name = cb.Name;
-            ObjectIdentifier = (Type != ObjectTypeEnum.Undefined) ? new Core.Application.Model.ObjectIdentifier(Type, Name) : null;
+            ObjectIdentifier = (Type != ObjectTypeEnum.Unknown) ? new Core.Application.Model.ObjectIdentifier(Type, Name) : null;
             IsValid = true;
 
             base.ReadDataModel(dataModel);

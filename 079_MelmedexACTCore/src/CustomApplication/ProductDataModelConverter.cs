@@ -12,7 +12,6 @@ using Melmedex.ACT.Core.Callbacks;
 using Melmedex.ACT.Core.UserObject;
 using System.Linq;
 using Melmedex.ACT.Interfaces.DataModel;
-using ExecutionContext = Melmedex.ACT.Common.ExecutionContext;
 using RetVal = System.Int32;
 using Melmedex.ACT.Interfaces.Common;
 using Melmedex.ACT.Core.XmlDataModel.Application;

@@ -10,7 +10,6 @@ using Melmedex.ACT.Core.Xml;
 using Melmedex.ACT.Core.Callbacks;
 using Melmedex.ACT.Core.UserObject;
 using Melmedex.ACT.Interfaces.DataModel;
-using ExecutionContext = Melmedex.ACT.Common.ExecutionContext;
 using RetVal = System.Int32;
 using Melmedex.ACT.Interfaces.Common;
 using Melmedex.ACT.Interfaces.UserObject;

@@ -1,7 +1,7 @@
 namespace Melmedex.ACT.Core.Remoting
 {
     using System;
-    using Language.Core;
+    using Melmedex.ACT.Language.Core;
 
     /// <summary>
     /// Arguments of the event sent by the Services server when a client has been connected 

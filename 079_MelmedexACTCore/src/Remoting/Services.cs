@@ -9,7 +9,7 @@ namespace Melmedex.ACT.Core.Remoting
     using System.Runtime.Remoting.Channels;
     using System.Runtime.Remoting.Channels.Tcp;
 
-    using Language.Core;
+    using Melmedex.ACT.Language.Core;
 
     using global::Melmedex.ACT.Core.Utilities;
 

@@ -262,7 +262,7 @@ namespace Melmedex.ACT.Core.SimData
             {
                 if (_definition == null || _definition.Target == null)
                 {
-                    return ObjectLocationEnum.OL_Unknown;
+                    return ObjectLocationEnum.Unknown;
                 }
                 return _definition.Target.ObjectLocation;
             }

@@ -23,7 +23,7 @@ namespace Melmedex.ACT.Core.XmlDataModel
         /// <value>
         /// The location.
         /// </value>
-        [XmlAttribute("location", Mandatory = true, AllowedValues = new[] { "node", "element", "elemnode" }, MappedValues = new object[] { ResultLocationEnum.Nodal, ResultLocationEnum.ElementNodal, ResultLocationEnum.Element })]
+        [XmlAttribute("location", Mandatory = true, AllowedValues = new[] { "node", "element", "elemnode" }, MappedValues = new object[] { ResultLocationEnum.Node, ResultLocationEnum.ElementNode, ResultLocationEnum.Element })]
         public ResultLocationEnum Location { get; set; }
 
         /// <summary>

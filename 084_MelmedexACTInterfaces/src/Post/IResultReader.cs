@@ -208,7 +208,9 @@ namespace Melmedex.ACT.Interfaces.Post
         /// Nodal Mean
         /// </summary>
         [PublishedAttribute]
-        ElementalMean = 6
+        ElementalMean = 6,
+        None,
+        ProjectToVertices,
     };
 
     /// <summary>

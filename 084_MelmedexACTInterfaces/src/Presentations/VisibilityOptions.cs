@@ -17,5 +17,9 @@ namespace Melmedex.ACT.Interfaces.Presentations
         /// Visibility is left to the user's choice.
         /// </summary>
         UserDefined,
+        Shown,
+        Visible,
+        VisibleOnHighlight,
+        Undetermined,
     }
 }

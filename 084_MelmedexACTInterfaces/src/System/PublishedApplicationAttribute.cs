@@ -15,5 +15,21 @@ namespace Melmedex.ACT.Interfaces.System
         }
 
         public string Application { get; }
+
+        /// <summary>
+        /// Applications of which the published item is hidden although it is published to all.
+        /// </summary>
+        public string[] ExcludedApplications { get; set; }
+
+        /// <summary>
+        /// The application names given to the attribute.
+        /// </summary>
+        public static class Applications
+        {
+            public const string All = "All";
+            public const string Mechanical = "Mechanical";
+            public const string Project = "Project";
+            public const string Wizard = "Wizard";
+        }
     }
 }

@@ -32,6 +32,28 @@ namespace Melmedex.ACT.Interfaces.UserObject
         /// </summary>
 		[PublishedAttribute]
         DataModel,
+		[PublishedAttribute]
+        None,
+		[PublishedAttribute]
+        Application,
+		[PublishedAttribute]
+        System,
+		[PublishedAttribute]
+        UserDataType,
+		[PublishedAttribute]
+        Part,
+		[PublishedAttribute]
+        Body,
+		[PublishedAttribute]
+        Face,
+		[PublishedAttribute]
+        Edge,
+		[PublishedAttribute]
+        Post,
+		[PublishedAttribute]
+        Solver,
+		[PublishedAttribute]
+        OT_Loads,
     }
     /// <summary>
     /// Enumeration which describes the location (in the tree) of this object.
@@ -60,6 +82,28 @@ namespace Melmedex.ACT.Interfaces.UserObject
         /// </summary>
 		[PublishedAttribute]
         Post,
+		[PublishedAttribute]
+        MainObject,
+		[PublishedAttribute]
+        SubObject,
+		[PublishedAttribute]
+        Self,
+		[PublishedAttribute]
+        DataModel,
+		[PublishedAttribute]
+        ProjectTree,
+		[PublishedAttribute]
+        ApplicationChild,
+		[PublishedAttribute]
+        Input,
+		[PublishedAttribute]
+        Output,
+		[PublishedAttribute]
+        Result,
+		[PublishedAttribute]
+        System,
+		[PublishedAttribute]
+        Definition,
     }
     /// <summary>
     /// Enumeration which describes the arrangement (verticle/horizontal/grouped) of properties
@@ -97,6 +141,24 @@ namespace Melmedex.ACT.Interfaces.UserObject
         /// </summary>
 		[PublishedAttribute]
         Worksheet,
+		[PublishedAttribute]
+        Body,
+		[PublishedAttribute]
+        Header,
+		[PublishedAttribute]
+        Children,
+		[PublishedAttribute]
+        Expanded,
+		[PublishedAttribute]
+        Horizontal,
+		[PublishedAttribute]
+        MainPanel,
+		[PublishedAttribute]
+        NameAndBody,
+		[PublishedAttribute]
+        Never,
+		[PublishedAttribute]
+        OnlyActive,
     }
     /// <summary>
     /// Enumeration which describes the frequency in which an object should be set to

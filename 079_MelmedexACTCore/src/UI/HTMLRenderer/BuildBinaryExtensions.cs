@@ -243,7 +243,7 @@ namespace Melmedex.ACT.Core.UI.HTMLRenderer
                 message = Melmedex.Core.Locale.Message.Format("The extension does not have a unique identifier (GUID). You have to define a GUID before building the extension.\n\n");
                 this.UpdateProgress(message, 100, false, ProgressTypeMessage.Error);
                 message = Melmedex.Core.Locale.Message.Format("You could copy (Ctrl+C) and add the following auto-generated lines (including the comments) to the xml extension definition file.\n") + Melmedex.Core.Locale.Message.Format("The block must be added just under the <extension> tag: \n\n");
-                this.UpdateProgress(message, 100, false, ProgressTypeMessage.Info);
+                this.UpdateProgress(message, 100, false, ProgressTypeMessage.Information);
                 message = "<!--";
                 message += string.Format("This is the GUID for the {0} extension. It must remain the same independently of \nthe extension version or name. It is used to uniquely identify this extension. The shortId \nattribute is needed for compatibility with old projects, it is the name of the extension \nbefore adding this GUID.", _extension.Name);
                 message += "-->";
@@ -347,7 +347,7 @@ namespace Melmedex.ACT.Core.UI.HTMLRenderer
         {
             // Reset does not clear earlier messages. It adds an empty Info entry at 0 percent,
             // which also schedules a refresh.
-            this.UpdateProgress("", 0, false, ProgressTypeMessage.Info);
+            this.UpdateProgress("", 0, false, ProgressTypeMessage.Information);
         }
     }
 }

@@ -70,36 +70,36 @@ namespace Melmedex.ACT.Core.UI.HTMLRenderer
             //register webobject callbacks
 
             // handler to update the server side info's object (kind of a CallbackDataWebObject but works the other on, data -> js -> net -> js -> data)
-            _editorWebObject.OnUpdateIntellisenseInfo = new Melmedex.ACT.Core.UI.CallbackWebObject("OnUpdateIntellisenseInfo", Container);
+            _editorWebObject.OnUpdateIntellisenseInfo = new Melmedex.ACT.Core.UI.HTMLRenderer.CallbackWebObject("OnUpdateIntellisenseInfo", Container);
             _editorWebObject.OnUpdateIntellisenseInfo.Called += OnUpdateIntellisenseInfoCalled;
             _editorWebObject.OnUpdateIntellisenseInfo.LockOnCall = false;
             _editorWebObject.OnUpdateIntellisenseInfo.AutoUnlock = false;
             _editorWebObject.OnUpdateIntellisenseInfo.LockOnCall = false;
             //handlers for interactions with the user in the editor
             //when the editor predefines the command when pressing enter or ctrl enter (to run the command) we need to notify the server side
-            _editorWebObject.ExecuteCommand = new Melmedex.ACT.Core.UI.CallbackWebObject("ExecuteCommand", Container);
+            _editorWebObject.ExecuteCommand = new Melmedex.ACT.Core.UI.HTMLRenderer.CallbackWebObject("ExecuteCommand", Container);
             _editorWebObject.ExecuteCommand.Called += ExecuteCommandOnCalled;
 
             //notifies the server side if the user uses the up or down arrow keys
-            _editorWebObject.NavigateThroughHistory = new Melmedex.ACT.Core.UI.CallbackWebObject("NavigateThroughHistory", Container);
+            _editorWebObject.NavigateThroughHistory = new Melmedex.ACT.Core.UI.HTMLRenderer.CallbackWebObject("NavigateThroughHistory", Container);
             _editorWebObject.NavigateThroughHistory.Called += NavigateThroughHistoryOnCalled;
 
             //notifies the server side that an up or down arrow key is pressed w/r/t search history
-            _editorWebObject.OnHistorySearch = new Melmedex.ACT.Core.UI.CallbackWebObject("OnHistorySearch", Container);
+            _editorWebObject.OnHistorySearch = new Melmedex.ACT.Core.UI.HTMLRenderer.CallbackWebObject("OnHistorySearch", Container);
             _editorWebObject.OnHistorySearch.Called += OnHistorySearchCalled;
 
             //notifies the server side that the user pressed esc to quite the search history
-            _editorWebObject.OnResetHistorySearch = new Melmedex.ACT.Core.UI.CallbackWebObject("OnResetHistorySearch", Container);
+            _editorWebObject.OnResetHistorySearch = new Melmedex.ACT.Core.UI.HTMLRenderer.CallbackWebObject("OnResetHistorySearch", Container);
             _editorWebObject.OnResetHistorySearch.Called += OnResetHistorySearchCalled;
 
             //notifies the sever sideLostFocus event server-side, also providing the current content of the editor box
-            _editorWebObject.OnLostFocus = new Melmedex.ACT.Core.UI.CallbackWebObject("OnLostFocus", Container);
+            _editorWebObject.OnLostFocus = new Melmedex.ACT.Core.UI.HTMLRenderer.CallbackWebObject("OnLostFocus", Container);
             _editorWebObject.OnLostFocus.Called += OnLostFocusOnCalled;
             _editorWebObject.OnLostFocus.AutoUnlock = false;
             _editorWebObject.OnLostFocus.LockOnCall = false;
 
             //notification the server side when a user clicks on a line number in the gutter
-            _editorWebObject.OnGutterClicked = new Melmedex.ACT.Core.UI.CallbackWebObject("OnGutterClicked", Container);
+            _editorWebObject.OnGutterClicked = new Melmedex.ACT.Core.UI.HTMLRenderer.CallbackWebObject("OnGutterClicked", Container);
             _editorWebObject.OnGutterClicked.Called += OnGutterClicked;
 
             // These defaults are written to the data object only, with no message to the client,
@@ -340,7 +340,7 @@ namespace Melmedex.ACT.Core.UI.HTMLRenderer
         /// <param name="callbackWebObject">The calling <see cref="CallbackWebObject"/></param>
         /// <param name="callbackEventArgs">The event description containing the parameter passed by the client side call.</param>
         /// </summary>
-        private void OnUpdateIntellisenseInfoCalled(Melmedex.ACT.Core.UI.CallbackWebObject callbackWebObject, CallbackEventArgs callbackEventArgs)
+        private void OnUpdateIntellisenseInfoCalled(Melmedex.ACT.Core.UI.HTMLRenderer.CallbackWebObject callbackWebObject, CallbackEventArgs callbackEventArgs)
         {
             var expression = callbackEventArgs.WebObject.Args[0].ToString();
             // With no scope assigned there is no engine. The client still gets an answer, as empty
@@ -361,7 +361,7 @@ namespace Melmedex.ACT.Core.UI.HTMLRenderer
             }
         }
 
-        private void ExecuteCommandOnCalled(Melmedex.ACT.Core.UI.CallbackWebObject sender, CallbackEventArgs callbackEventArgs)
+        private void ExecuteCommandOnCalled(Melmedex.ACT.Core.UI.HTMLRenderer.CallbackWebObject sender, CallbackEventArgs callbackEventArgs)
         {
             // The client sends the command as a JSON array of lines, joined here with the platform
             // newline. For example, ["a=1","print a"] becomes "a=1" and "print a" on two lines.
@@ -379,7 +379,7 @@ namespace Melmedex.ACT.Core.UI.HTMLRenderer
             }
         }
 
-        private void NavigateThroughHistoryOnCalled(Melmedex.ACT.Core.UI.CallbackWebObject sender, CallbackEventArgs callbackEventArgs)
+        private void NavigateThroughHistoryOnCalled(Melmedex.ACT.Core.UI.HTMLRenderer.CallbackWebObject sender, CallbackEventArgs callbackEventArgs)
         {
             if (_historyCommands == null) return;
 
@@ -421,7 +421,7 @@ namespace Melmedex.ACT.Core.UI.HTMLRenderer
         }
 
         
-        private void OnLostFocusOnCalled(Melmedex.ACT.Core.UI.CallbackWebObject sender, CallbackEventArgs callbackEventArgs)
+        private void OnLostFocusOnCalled(Melmedex.ACT.Core.UI.HTMLRenderer.CallbackWebObject sender, CallbackEventArgs callbackEventArgs)
         {
             var content = callbackEventArgs.WebObject.Args[0].ToString();
             // Args[1] must be a boolean, or this cast throws before the content is stored.
@@ -435,7 +435,7 @@ namespace Melmedex.ACT.Core.UI.HTMLRenderer
             }
         }
 
-        private void OnGutterClicked(Melmedex.ACT.Core.UI.CallbackWebObject sender, CallbackEventArgs callbackEventArgs)
+        private void OnGutterClicked(Melmedex.ACT.Core.UI.HTMLRenderer.CallbackWebObject sender, CallbackEventArgs callbackEventArgs)
         {
             // The clicked row is taken as sent by the client and passed to GutterClicked
             // unchanged.
@@ -446,7 +446,7 @@ namespace Melmedex.ACT.Core.UI.HTMLRenderer
             }
         }
 
-        private void OnHistorySearchCalled(Melmedex.ACT.Core.UI.CallbackWebObject sender, CallbackEventArgs callbackEventArgs)
+        private void OnHistorySearchCalled(Melmedex.ACT.Core.UI.HTMLRenderer.CallbackWebObject sender, CallbackEventArgs callbackEventArgs)
         {
             if (_historyCommands == null) return;
             var command = (callbackEventArgs.WebObject.Args[0]).ToString();
@@ -464,7 +464,7 @@ namespace Melmedex.ACT.Core.UI.HTMLRenderer
             SendMessage(EditorWebObject.MessageType.SetHistorySearchMatch, match);
         }
 
-        private void OnResetHistorySearchCalled(Melmedex.ACT.Core.UI.CallbackWebObject sender, CallbackEventArgs callbackEventArgs)
+        private void OnResetHistorySearchCalled(Melmedex.ACT.Core.UI.HTMLRenderer.CallbackWebObject sender, CallbackEventArgs callbackEventArgs)
         {
             if (_historyCommands == null) return;
             _historyCommands.ResetLastSearchMatch();

@@ -12,7 +12,7 @@ namespace Melmedex.ACT.Core.UI.HTMLRenderer
         /// Registered as "extensionManagerInstallComponent" and marked as an action component;
         /// clicks from the view are reported through ButtonClicked.
         /// </summary>
-        public ExtensionManagerInstallComponentRenderer(UIContainer container, PanelComponentRenderer parent, XmlDataModel.UI.LayoutDefinition layoutDefinition, XmlDataModel.UI.ComponentDefinition definition, XmlDataModel.UI.Component component)
+        public ExtensionManagerInstallComponentRenderer(UIContainer container, PanelComponentRenderer parent, LayoutDefinition layoutDefinition, XmlDataModel.UI.ComponentDefinition definition, XmlDataModel.UI.Component component)
             : base(container, parent, layoutDefinition, definition, component) { }
 
         protected override DataWebObject InternalCreateData()

@@ -3,7 +3,7 @@ namespace Melmedex.ACT.Core.UI.HTMLRenderer
     [UIComponent("genericComponent")]
     public class GenericComponentRenderer : ComponentRenderer
     {
-        public GenericComponentRenderer(UIContainer container, PanelComponentRenderer parent, XmlDataModel.UI.LayoutDefinition layoutDefinition, XmlDataModel.UI.ComponentDefinition definition, XmlDataModel.UI.Component component)
+        public GenericComponentRenderer(UIContainer container, PanelComponentRenderer parent, LayoutDefinition layoutDefinition, XmlDataModel.UI.ComponentDefinition definition, XmlDataModel.UI.Component component)
             : base(container, parent, layoutDefinition, definition, component)
         { }
 

@@ -6,7 +6,7 @@ namespace Melmedex.ACT.Core.UI.HTMLRenderer
     /// </summary>
     public class GraphComponentRenderer : ComponentRenderer
     {
-        public GraphComponentRenderer(UIContainer container, PanelComponentRenderer parent, XmlDataModel.UI.LayoutDefinition layoutDefinition, XmlDataModel.UI.ComponentDefinition definition, XmlDataModel.UI.Component component)
+        public GraphComponentRenderer(UIContainer container, PanelComponentRenderer parent, LayoutDefinition layoutDefinition, XmlDataModel.UI.ComponentDefinition definition, XmlDataModel.UI.Component component)
             : base(container, parent, layoutDefinition, definition, component)
         { }
 

@@ -10,7 +10,7 @@ namespace Melmedex.ACT.Core.UI.HTMLRenderer
     {
         #region Constructor
 
-        public HelpContentComponentRenderer(UIContainer container, PanelComponentRenderer parent, XmlDataModel.UI.LayoutDefinition layoutDefinition, XmlDataModel.UI.ComponentDefinition definition, XmlDataModel.UI.Component component)
+        public HelpContentComponentRenderer(UIContainer container, PanelComponentRenderer parent, LayoutDefinition layoutDefinition, XmlDataModel.UI.ComponentDefinition definition, XmlDataModel.UI.Component component)
             : base(container, parent, layoutDefinition, definition, component)
         {
         }

@@ -30,57 +30,57 @@ namespace Melmedex.ACT.Core.UI.HTMLRenderer
         /// Style selectors for the panel parts. Each one narrows the previous one, so changing
         /// FiltersLine also changes every selector built on it.
         /// </summary>
-        public static Style.IFilter FiltersAll =
+        public static UI.Style.IFilter FiltersAll =
             new Style.Filter("propertiesComponent", Style.Filter.Prefix.Class, Style.Filter.Hierarchy.Children);
 
-        public static Style.IFilter FiltersLine =
+        public static UI.Style.IFilter FiltersLine =
             new Style.Filters(
                 FiltersAll,
                 new Style.Filter("div", Style.Filter.Prefix.Tag, Style.Filter.Hierarchy.Children),
                 new Style.Filter("propertyLine", Style.Filter.Prefix.Class, Style.Filter.Hierarchy.Same));
         
-        public static Style.IFilter FiltersControl =
+        public static UI.Style.IFilter FiltersControl =
             new Style.Filters(
                 FiltersLine,
                 new Style.Filter("control", Style.Filter.Prefix.Class, Style.Filter.Hierarchy.Children));
 
-        public static Style.IFilter FiltersInput =
+        public static UI.Style.IFilter FiltersInput =
             new Style.Filters(
                 FiltersLine,
                 new Style.Filter("input", Style.Filter.Prefix.Tag, Style.Filter.Hierarchy.Children));
 
-        public static Style.IFilter FiltersSelect =
+        public static UI.Style.IFilter FiltersSelect =
             new Style.Filters(
                 FiltersLine,
                 new Style.Filter("select", Style.Filter.Prefix.Class, Style.Filter.Hierarchy.Children));
 
-        public static Style.IFilter FiltersCheckbox =
+        public static UI.Style.IFilter FiltersCheckbox =
             new Style.Filters(
                 FiltersLine,
                 new Style.Filter("boolean-checkbox", Style.Filter.Prefix.Class, Style.Filter.Hierarchy.Children));
 
-        public static Style.IFilter FiltersMessage =
+        public static UI.Style.IFilter FiltersMessage =
             new Style.Filters(
                 FiltersLine,
                 new Style.Filter("div", Style.Filter.Prefix.Tag, Style.Filter.Hierarchy.Children),
                 new Style.Filter("message", Style.Filter.Prefix.Class, Style.Filter.Hierarchy.Same));
 
-        public static Style.IFilter FiltersMessageError =
+        public static UI.Style.IFilter FiltersMessageError =
             new Style.Filters(
                 FiltersMessage,
                 new Style.Filter("error", Style.Filter.Prefix.Class, Style.Filter.Hierarchy.Same));
 
-        public static Style.IFilter FiltersMessageWarning =
+        public static UI.Style.IFilter FiltersMessageWarning =
             new Style.Filters(
                 FiltersMessage,
                 new Style.Filter("warning", Style.Filter.Prefix.Class, Style.Filter.Hierarchy.Same));
 
-        public static Style.IFilter FiltersMessageInfo =
+        public static UI.Style.IFilter FiltersMessageInfo =
             new Style.Filters(
                 FiltersMessage,
                 new Style.Filter("information", Style.Filter.Prefix.Class, Style.Filter.Hierarchy.Same));
 
-        public static Style.IFilter FiltersButtons =
+        public static UI.Style.IFilter FiltersButtons =
             new Style.Filters(
                 FiltersLine,
                 new Style.Filter("buttons", Style.Filter.Prefix.Class, Style.Filter.Hierarchy.Children),
@@ -261,7 +261,7 @@ namespace Melmedex.ACT.Core.UI.HTMLRenderer
                 buttonMenu.ShowHeader = false;
                 buttonMenu.Resizable = false;
                 buttonMenu.CloseWhenClickOutside = true;
-                list.WidthType = list.HeightType = buttonMenu.WidthType = buttonMenu.HeightType = ComponentLengthType.Percent;
+                list.WidthType = list.HeightType = buttonMenu.WidthType = buttonMenu.HeightType = ComponentLengthType.Percentage;
                 list.Alignment = ComponentListAlignment.Vertical;
                 buttonMenu.MaxHeight = 300;
                 _buttonsMenus.Add(prop, buttonMenu);

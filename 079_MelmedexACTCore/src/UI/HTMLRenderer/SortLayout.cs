@@ -13,7 +13,7 @@ namespace Melmedex.ACT.Core.UI.HTMLRenderer
         /// <summary>
         /// Fixed at 200 points wide, with a 10 point gap before the ascending button.
         /// </summary>
-        [UILayoutComponent(Name = "sortBy", WidthType = ComponentLengthType.Points, WidthValue = 200,
+        [UILayoutComponent(Name = "sortBy", WidthType = ComponentLengthType.Fixed, WidthValue = 200,
                  HeightType = ComponentLengthType.Percentage, RightAttachment = "sortOrderASC", RightOffset = 10)]
         public PropertiesComponentRenderer SortBy { get; set; }
 

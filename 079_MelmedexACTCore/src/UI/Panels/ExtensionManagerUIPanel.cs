@@ -123,7 +123,7 @@ namespace Melmedex.ACT.Core.UI.Panels
             header.SetData(Message.Format("Extension Manager"), "images/extensions.png");
             extensionsListComponent.SetOffset(25f, 25f);
             extensionsListComponent.Alignment = ComponentListAlignment.Center;
-            extensionsListComponent.SetWidth(90f, ComponentLengthType.Percent); // 90% of the panel
+            extensionsListComponent.SetWidth(90f, ComponentLengthType.Percentage); // 90% of the panel
             extensionsListComponent.MaxColumnCount = 8;
 
             // This snapshot is the baseline that UpdateExtensionComponentList diffs against. It

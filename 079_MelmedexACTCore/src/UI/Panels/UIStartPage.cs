@@ -23,9 +23,9 @@ namespace Melmedex.ACT.Core.UI.Panels
         /// </summary>
         [UILayoutComponent(Name = "Header",
             BottomAttachment = "Buttons",
-            WidthType = ComponentLengthType.Percent,
+            WidthType = ComponentLengthType.Percentage,
             WidthValue = 100f,
-            HeightType = ComponentLengthType.Automatic,
+            HeightType = ComponentLengthType.FitToContent,
             HeightValue = 100f)]
         public StartPageHeaderComponentRenderer Header { get; set; }
 
@@ -33,16 +33,16 @@ namespace Melmedex.ACT.Core.UI.Panels
             TopAttachment = "Header",
             BottomAttachment = "List",
             BottomOffset = 10,
-            WidthType = ComponentLengthType.Percent,
+            WidthType = ComponentLengthType.Percentage,
             WidthValue = 100f,
-            HeightType = ComponentLengthType.Automatic)]
+            HeightType = ComponentLengthType.FitToContent)]
         public ComponentListComponentRenderer Buttons { get; set; }
 
         [UILayoutComponent(Name = "List",
             TopAttachment = "Buttons",
-            WidthType = ComponentLengthType.Percent,
+            WidthType = ComponentLengthType.Percentage,
             WidthValue = 100f,
-            HeightType = ComponentLengthType.Percent,
+            HeightType = ComponentLengthType.Percentage,
             HeightValue = 100f)]
         public ComponentListComponentRenderer List { get; set; }
     }

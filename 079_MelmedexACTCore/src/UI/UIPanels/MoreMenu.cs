@@ -8,7 +8,7 @@ namespace Melmedex.ACT.Core.UI.UIPanels
 {
     public class MoreMenuLayout : Layout
     {
-        [UILayoutComponent(Name = "buttons", WidthType = ComponentLengthType.Content, HeightType = ComponentLengthType.Content)]
+        [UILayoutComponent(Name = "buttons", WidthType = ComponentLengthType.FitToContent, HeightType = ComponentLengthType.FitToContent)]
         public ComponentListComponentRenderer Buttons { get; set; }
     }
 
@@ -52,8 +52,8 @@ namespace Melmedex.ACT.Core.UI.UIPanels
         public override void Initialize()
         {
             base.Initialize();
-            HeightType = ComponentLengthType.Content;
-            WidthType = ComponentLengthType.Content;
+            HeightType = ComponentLengthType.FitToContent;
+            WidthType = ComponentLengthType.FitToContent;
             ShowHeader = false;
             Modal = false;
             Resizable = false;

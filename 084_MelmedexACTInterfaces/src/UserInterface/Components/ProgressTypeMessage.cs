@@ -14,6 +14,11 @@ namespace Melmedex.ACT.Interfaces.UserInterface.Components
 		/// <summary>
 		/// Code is a message type alongside Error, Warning and Information.
 		/// </summary>
-		Code
+		Code,
+		Normal,
+		Log,
+		Waiting,
+		PctCountPct,
+		withTotal,
 	}
 }

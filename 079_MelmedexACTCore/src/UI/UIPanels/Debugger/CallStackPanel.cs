@@ -91,7 +91,7 @@ namespace Melmedex.ACT.Core.UI.UIPanels.Debugger
                 // call stack.
                 HtmlComponentRenderer listItem = _listComponent.AddComponent<HtmlComponentRenderer>("htmlComponent", "stackFrame" + i, -1);
 
-                listItem.WidthType = ComponentLengthType.Percent;
+                listItem.WidthType = ComponentLengthType.Percentage;
                 listItem.Width = 100f;
                 listItem.Tag = frame;
                 listItem.Clicked += OnStackFrameClicked;
