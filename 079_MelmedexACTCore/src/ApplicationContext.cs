@@ -22,6 +22,8 @@ using Melmedex.ACT.Interfaces.UserObject;
 using Melmedex.ACT.Interop;
 using Melmedex.Core.Locale;
 using Melmedex.Utilities.Collections;
+using Wizard = Melmedex.ACT.Core.Wizards.Wizard;
+using SimEntity = Melmedex.ACT.Core.SimData.SimEntity;
 
 namespace Melmedex.ACT.Core
 {

@@ -38,6 +38,8 @@ using Melmedex.ACT.Interfaces.Analysis;
 using UserObjectType = Melmedex.ACT.Core.SimData.SimDataExtension.UserObjectType;
 using System.Xml.Linq;
 using Melmedex.ACT.Interfaces.Post;
+using Guid = System.Guid;
+using SimEntity = Melmedex.ACT.Core.SimData.SimEntity;
 
 namespace Melmedex.ACT.Core
 {

@@ -207,7 +207,7 @@ namespace Melmedex.ACT.Core.Language
         /// <param name="repository">   Repository to read in </param>
         /// <param name="model">        Workflow definition created from XML</param>
         /// <returns>                   Main action instance</returns>
-        public static Melmedex.ACT.Language.Core.ActionInstance ReadFromXml(this Melmedex.ACT.Language.Core.Repository repository, Workflow model)
+        public static Melmedex.ACT.Language.Core.ActionInstance ReadFromXml(this Melmedex.ACT.Language.Core.Repository repository, XmlDataModel.Language.Workflow model)
         {
 
             // Marks the model as loaded before any instance is built.

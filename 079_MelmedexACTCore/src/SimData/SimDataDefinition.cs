@@ -66,7 +66,7 @@ namespace Melmedex.ACT.Core.SimData
         /// <summary>
         /// Gets or sets the associated data model.
         /// </summary>
-        public SimEntity DataModel { get; set; }
+        public XmlDataModel.SimEntity DataModel { get; set; }
 
         /// <summary>
         /// Gets or sets the object icon.
@@ -236,7 +236,7 @@ namespace Melmedex.ACT.Core.SimData
         /// Reads the data model.
         /// </summary>
         /// <param name="dataModel">The data model.</param>
-        public virtual void ReadDataModel(SimEntity dataModel)
+        public virtual void ReadDataModel(XmlDataModel.SimEntity dataModel)
         {
             DataModel = dataModel;
             Name = dataModel.Name;
@@ -283,7 +283,7 @@ namespace Melmedex.ACT.Core.SimData
             }
         }
 
-        private void ReadTarget(SimEntity dataModel)
+        private void ReadTarget(XmlDataModel.SimEntity dataModel)
         {
             var dataModelObject = dataModel as XmlDataModel.Object;
             var dataModelExtensionObject = dataModel as XmlDataModel.ExtensionObject;

@@ -13,8 +13,13 @@ namespace Melmedex.ACT.Core.UI
         /// </summary>
         /// <param name="name">Name of the Component</param>
         /// <param name="autocomplete">If true, generate default css/html/js file name</param>
-        public UIComponentAttribute(string name = null, bool autocomplete = false)
+        /// <param name="isActionComponent">If true, the component is an action component</param>
+        /// <param name="product">If true, the component belongs to a product</param>
+        public UIComponentAttribute(string name = null, bool autocomplete = false, bool isActionComponent = false, bool product = false)
         {
+            IsActionComponent = isActionComponent;
+            Product = product;
+
             // Name may stay null; a GUID is generated only when a definition is built from the
             // attribute.
             Name = name;
@@ -33,6 +38,10 @@ namespace Melmedex.ACT.Core.UI
         /// Name of the component. If not specify, a GUID is generated
         /// </summary>
         public string Name { get; set; }
+
+        public bool IsActionComponent { get; private set; }
+
+        public bool Product { get; private set; }
 
         /// <summary>
         /// HTML configuration file name

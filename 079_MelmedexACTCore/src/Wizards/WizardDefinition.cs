@@ -8,6 +8,7 @@ namespace Melmedex.ACT.Core.Wizards
     using Callbacks;
     using XmlDataModel;
     using XmlDataModel.Application;
+    using Extension = Melmedex.ACT.Core.Extension;
 
     /// <summary>
     /// Definition of a wizard with n steps

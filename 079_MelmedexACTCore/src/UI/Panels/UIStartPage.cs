@@ -54,7 +54,7 @@ namespace Melmedex.ACT.Core.UI.Panels
 
         public WizardStartPageUIPanel WizardStartPageUIPanel { get; private set; }
 
-        public StartPageUIPanel(UIContainer container, PanelComponentRenderer parent, LayoutDefinition layoutDefinition, ComponentDefinition definition, Component component) : base(container, parent, layoutDefinition, definition, component)
+        public StartPageUIPanel(UIContainer container, PanelComponentRenderer parent, LayoutDefinition layoutDefinition, XmlDataModel.UI.ComponentDefinition definition, Component component) : base(container, parent, layoutDefinition, definition, component)
         {
             // The application context is read from the container's renderer once, so the panel
             // must be built inside a UIRenderer container or this cast throws.

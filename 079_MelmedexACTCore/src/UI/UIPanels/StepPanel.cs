@@ -16,6 +16,7 @@ using Melmedex.ACT.Interfaces.Wizard;
 using Melmedex.ACT.Interfaces.Common;
 using Melmedex.Core.Locale;
 using System.IO;
+using Step = Melmedex.ACT.Core.Wizards.Step;
 
 namespace Melmedex.ACT.Core.UI.UIPanels
 {

@@ -76,7 +76,7 @@ namespace Melmedex.ACT.Core.Wizards.Gui
 
         #region wizardStartPage
         protected StartPageUIPanel _startPagePanel;
-        protected Panels.WizardStartPageUIPanel _wizardStartPagePanel;
+        protected UI.Panels.WizardStartPageUIPanel _wizardStartPagePanel;
         #endregion
 
 

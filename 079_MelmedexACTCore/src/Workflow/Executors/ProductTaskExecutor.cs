@@ -17,7 +17,7 @@ namespace Melmedex.ACT.Core.Workflow.Executors
         /// <summary>
         /// Custom constructor
         /// </summary>
-        public ProductTaskExecutor(Task task, Application application) : base(task, application)
+        public ProductTaskExecutor(Task task, CustomApplication.Application application) : base(task, application)
         {
         }
 

@@ -13,9 +13,9 @@ namespace Melmedex.ACT.Core.Workflow.Executors
         /// The task associated with this executor.
         /// </summary>
         protected Task _task;
-        protected Application _application;
+        protected CustomApplication.Application _application;
 
-        public TaskExecutor(Task task, Application application)
+        public TaskExecutor(Task task, CustomApplication.Application application)
         {
             _task = task;
             _application = application;

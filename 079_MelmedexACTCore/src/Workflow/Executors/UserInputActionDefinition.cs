@@ -20,6 +20,6 @@ namespace Melmedex.ACT.Core.Workflow.Executors
         {
         }
 
-        public Application Application { get; set; }
+        public CustomApplication.Application Application { get; set; }
     }
 }
