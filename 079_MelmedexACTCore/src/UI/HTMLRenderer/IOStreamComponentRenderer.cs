@@ -102,7 +102,7 @@ namespace Melmedex.ACT.Core.UI.HTMLRenderer
         public void WriteInput(string input)
         {
             // Each helper sends one stream with only one of Input, Output or Error set.
-            Write(new Melmedex.ACT.Console.History.IOStream(String.Empty, string.Empty, String.Empty) { Input = input });
+            Write(new Melmedex.ACT.Core.Messages.IOStream(String.Empty, string.Empty, String.Empty) { Input = input });
         }
 
         /// <summary>
@@ -111,7 +111,7 @@ namespace Melmedex.ACT.Core.UI.HTMLRenderer
         /// <param name="output">Output to be written.</param>
         public void WriteOutput(string output)
         {
-            Write(new Melmedex.ACT.Console.History.IOStream(String.Empty, string.Empty, String.Empty) { Output = output });
+            Write(new Melmedex.ACT.Core.Messages.IOStream(String.Empty, string.Empty, String.Empty) { Output = output });
         }
 
         /// <summary>
@@ -120,7 +120,7 @@ namespace Melmedex.ACT.Core.UI.HTMLRenderer
         /// <param name="error">Error to be written.</param>
         public void WriteError(string error)
         {
-            Write(new Melmedex.ACT.Console.History.IOStream(String.Empty, string.Empty, String.Empty) { Error = error });
+            Write(new Melmedex.ACT.Core.Messages.IOStream(String.Empty, string.Empty, String.Empty) { Error = error });
         }
 
         /// <summary>
