@@ -1,6 +1,7 @@
 using Melmedex.ACT.Core.Attributes;
 using Melmedex.ACT.Core.Messages;
 using Melmedex.Core.Locale;
+using Melmedex.ACT.Interfaces.System;
 
 namespace Melmedex.ACT.Core.XmlDataModel
 {
