@@ -35,7 +35,6 @@ using Wizard = Melmedex.ACT.Core.Wizards.Wizard;
 using FileSystem = Melmedex.Utilities.FileSystem;
 using Melmedex.ACT.Core.Xml;
 using Melmedex.ACT.Interfaces.Analysis;
-using UserObjectType = Melmedex.ACT.Core.SimData.SimDataExtension.UserObjectType;
 using System.Xml.Linq;
 using Melmedex.ACT.Interfaces.Post;
 using Guid = System.Guid;

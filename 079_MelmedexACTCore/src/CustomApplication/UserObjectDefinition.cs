@@ -2,7 +2,7 @@ using System;
 using Melmedex.ACT.Core.XmlDataModel.Application;
 using Melmedex.ACT.Core.SimData;
 using Melmedex.ACT.Core.XmlDataModel;
-using SimEntity = Melmedex.ACT.Core.SimData.SimEntity;
+using SimEntity = Melmedex.ACT.Core.XmlDataModel.SimEntity;
 
 namespace Melmedex.ACT.Core.CustomApplication
 {

@@ -5,8 +5,6 @@ using System.Linq;
 using Melmedex.ACT.Interfaces.UserInterface;
 using Melmedex.ACT.Interfaces.UserInterface.Components;
 using Melmedex.ACT.Interfaces.UserObject;
-using MelvirenDef = Melmedex.Core.Scripting.Definition;
-using MelvirenScope = Melmedex.Core.Scripting.Scope;
 
 using Melmedex.ACT.Core.XmlDataModel.UI;
 using Melmedex.ACT.Core.UI.Style;

@@ -1,0 +1,9 @@
+namespace Melmedex.ACT.Interop
+{
+    /// <summary>
+    /// A load of an extension, as the native side knows it.
+    /// </summary>
+    public interface IAAPLoad
+    {
+    }
+}
