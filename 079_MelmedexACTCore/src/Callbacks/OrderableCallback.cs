@@ -12,14 +12,4 @@ namespace Melmedex.ACT.Core.Callbacks
 
         public int Order { get; set; }
     }
-
-    public class OrderableCallback : OrderableCallback<Action>
-    {
-        public OrderableCallback(Core.Application.ApplicationAPI application) : base(application) { }
-
-        public void Invoke()
-        {
-            Invoke(new object[] { });
-        }
-    }
 }
