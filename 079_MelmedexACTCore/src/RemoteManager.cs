@@ -11,7 +11,6 @@ namespace Melmedex.ACT.Core
     using Melmedex.ACT.Interop;
     using Melmedex.Core.Locale;
 
-    using static Melmedex.ACT.Core.XmlDataGeneration.ExtensionXmlFileGenerator;
     using Log = Melmedex.ACT.Core.Messages.Log;
 
     public class RemoteManager : Manager, IAAPManager, IReloadExtensions, IIsInDebug

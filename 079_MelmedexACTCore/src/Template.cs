@@ -8,7 +8,6 @@ namespace Melmedex.ACT.Core
     using System.Collections.Generic;
     using System.IO;
     using System.Xml;
-    using static Melmedex.ACT.Core.XmlDataGeneration.ExtensionXmlFileGenerator;
 
     /// <summary>
     /// A control template read from a templates xml file.

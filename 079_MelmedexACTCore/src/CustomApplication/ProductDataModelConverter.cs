@@ -3,7 +3,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using AMD;
 using Melmedex.ACT.Core.Attributes;
 using Melmedex.ACT.Core.Messages;
 using Melmedex.ACT.Core.Utilities;

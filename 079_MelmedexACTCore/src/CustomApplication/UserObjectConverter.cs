@@ -2,7 +2,6 @@
 
 using System;
 using System.IO;
-using AMD;
 using Melmedex.ACT.Core.Attributes;
 using Melmedex.ACT.Core.Messages;
 using Melmedex.ACT.Core.Utilities;

@@ -38,7 +38,7 @@ namespace Melmedex.ACT.Core.UI.HTMLRenderer
         /// <summary>
         /// This reference lets the Selected handler get back to the element that was clicked.
         /// </summary>
-        public ElementFinderDialogX.IBrowserElement Element { get; set; }
+        public IBrowserElement Element { get; set; }
     }
 
     [UIComponent("browserComponent", true)]
@@ -66,11 +66,11 @@ namespace Melmedex.ACT.Core.UI.HTMLRenderer
         /// Lists only the direct children, not rootElement itself. It appends to Elements, so
         /// callers clear the list first to replace it.
         /// </summary>
-        public void SetRootElement(ElementFinderDialogX.IBrowserElement rootElement)
+        public void SetRootElement(IBrowserElement rootElement)
         {
             BrowserComponentWebObject browser = (_data as BrowserComponentWebObject);
 
-            foreach (ElementFinderDialogX.IBrowserElement element in rootElement.Children)
+            foreach (IBrowserElement element in rootElement.Children)
             {
                 string icon = "images/folder.png";
 
@@ -87,7 +87,7 @@ namespace Melmedex.ACT.Core.UI.HTMLRenderer
                 // children, a file or an empty folder, does nothing.
                 item.Selected += delegate(object sender, EventArgs args)
                 {
-                    ElementFinderDialogX.IBrowserElement fe = (sender as BrowserElementWebObject).Element;
+                    IBrowserElement fe = (sender as BrowserElementWebObject).Element;
                     if (fe.Children.Any() == true)
                     {
                         // Clearing first keeps the old entries out of the new list, and Refresh
