@@ -14,8 +14,6 @@ namespace Melmedex.ACT.Core
     using Melmedex.Utilities;
 
     using IExtensionDefinition = Melmedex.ACT.Interop.IExtensionDefinition;
-    using IExtensionEnumerator = Melmedex.ACT.Interop.IExtensionEnumerator;
-    using IExtensionManager = Melmedex.ACT.Interop.IExtensionManager;
     using IFormatter = System.Runtime.Serialization.IFormatter;
     using Log = Melmedex.ACT.Core.Messages.Log;
 

@@ -1,0 +1,24 @@
+namespace Melmedex.ACT.Interop
+{
+    /// <summary>
+    /// The extension definitions an extension manager knows, indexed from 1.
+    /// </summary>
+    public interface IExtensionDefinitionCollection
+    {
+        int Count { get; }
+
+        IExtensionDefinition Item(int index);
+
+        /// <summary>
+        /// The definition with the identifier, comparing the format and the version as asked.
+        /// </summary>
+        IExtensionDefinition Find(IDefinitionIdentifier identifier, bool matchFormat, bool matchVersion);
+
+        /// <summary>
+        /// The definition of the unique id and format, of the version or newer unless it must match.
+        /// </summary>
+        IExtensionDefinition Query(string uniqueId, string format, DefinitionVersion version, bool matchFormat, bool matchVersion);
+
+        void RemoveFromId(IDefinitionIdentifier identifier);
+    }
+}
