@@ -32,8 +32,8 @@ namespace Melmedex.ACT.Core
 
             this.ModuleContext = moduleContext;
 
-            // True division makes 1/2 give 0.5 instead of 0.
-            moduleContext.Features = ModuleOptions.TrueDivision | ModuleOptions.ShowClsMethods;
+            // The engine divides truly (1/2 gives 0.5) without a module option.
+            moduleContext.Features = ModuleOptions.ShowClsMethods;
             moduleContext.Globals["__builtins__"] = pythonContext.BuiltinModuleInstance;
 
             // Ensure that we define the following variables in the module context

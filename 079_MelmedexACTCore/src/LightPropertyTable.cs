@@ -28,8 +28,8 @@ namespace Melmedex.ACT.Core
             _activeRow = -1;
             RowCount = 0;
             AllowEmpty = false;
-            UpdateStateFreq = UpdateStateFreqEnum.OnDemand;
-            ValidState = ValidStateEnum.NotValidated;
+            UpdateStateFreq = UpdateStateFreqEnum.UpdateOnApply;
+            ValidState = ValidStateEnum.StateUnknown;
         }
 
         /// <summary>
@@ -197,7 +197,7 @@ namespace Melmedex.ACT.Core
                 StateMessage = null;
 
                 var valid = OnValidating();
-                if (ValidState == ValidStateEnum.NotValid)
+                if (ValidState == ValidStateEnum.StateInvalid)
                 {
                     valid = false;
                 }
@@ -205,7 +205,7 @@ namespace Melmedex.ACT.Core
                 // The full row scan runs only when UpdateStateFreq is Always or the table has not
                 // been validated yet. Otherwise OnValidating and the cached NotValid state decide,
                 // and the scan overwrites both results when it does run.
-                if ((UpdateStateFreq == UpdateStateFreqEnum.Always) || (ValidState == ValidStateEnum.NotValidated))
+                if ((UpdateStateFreq == UpdateStateFreqEnum.UpdateEachTime) || (ValidState == ValidStateEnum.StateUnknown))
                 {
                     // nothing defined yet
                     if ((RowCount == 0) && (!AllowEmpty))
@@ -249,7 +249,7 @@ namespace Melmedex.ACT.Core
                 }
 
                 // Caching the result lets later OnDemand reads skip the row scan.
-                ValidState = valid ? ValidStateEnum.Valid : ValidStateEnum.NotValid;
+                ValidState = valid ? ValidStateEnum.StateValid : ValidStateEnum.StateInvalid;
 
                 if (!valid && (StateMessage == null))
                 {

@@ -33,7 +33,7 @@ namespace Melmedex.ACT.Core.Products
             // The product is marked batch and not yet loaded until Start runs.
             IsBatch = true;
             _productSettings = new ProductSettings(this);
-            State = ApplicationState.NotLoaded;
+            State = ApplicationState.NotStarted;
         }
         /// <summary>
         /// Constructor
@@ -92,7 +92,7 @@ namespace Melmedex.ACT.Core.Products
                 // State becomes Loaded as soon as the process is started, not when the product is
                 // actually ready.
                 _process = Process.Start(_processInfo);
-                State = ApplicationState.Loaded;
+                State = ApplicationState.Started;
                 // EnableRaisingEvents is needed for Exited to fire; when the process ends the
                 // handler sets Shutdown.
                 _process.Exited += ProcessOnExited;
@@ -103,13 +103,13 @@ namespace Melmedex.ACT.Core.Products
                 // The remote launch uses RemoteCommandLine with the cluster and queue from the
                 // settings; State is set to Loaded without waiting for the job.
                 RSMService rsmService = new RSMService(Name, RemoteCommandLine, Arguments, _productSettings.RSMSettings.Cluster, _productSettings.RSMSettings.Queue);
-                State = ApplicationState.Loaded;
+                State = ApplicationState.Started;
             }
         }
 
         private void ProcessOnExited(object sender, EventArgs eventArgs)
         {
-            State = ApplicationState.Shutdown;
+            State = ApplicationState.Stopped;
             _process = null;
         }
 
@@ -121,7 +121,7 @@ namespace Melmedex.ACT.Core.Products
             // Only drops the reference and sets Shutdown; the started process itself is not
             // terminated here.
             _process = null;
-            State = ApplicationState.Shutdown;
+            State = ApplicationState.Stopped;
         }
 
         /// <summary>

@@ -67,7 +67,7 @@ namespace Melmedex.ACT.Core.Products
         {
             // Only a Running product is stopped, so derived Start and Stop must keep State
             // current. Overrides should call this base method to keep that behavior.
-            if (State == ApplicationState.Running)
+            if (State == ApplicationState.Started)
                 Stop();
         }
 

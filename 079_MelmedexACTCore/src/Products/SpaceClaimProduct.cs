@@ -73,7 +73,7 @@ namespace Melmedex.ACT.Core.Products
                 }
             }
             sw.Stop();
-            State = ApplicationState.Ready;
+            State = ApplicationState.Started;
         }
 
         /// <summary>

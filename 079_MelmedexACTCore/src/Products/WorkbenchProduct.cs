@@ -93,7 +93,7 @@ namespace Melmedex.ACT.Core.Products
                 // before the state is set to Failed.
                 if(sw.ElapsedMilliseconds > 1200000)
                 {
-                    State = ApplicationState.Failed;
+                    State = ApplicationState.Stopped;
                     throw new Exception("Can't start WorkBench.");
                 }
             }

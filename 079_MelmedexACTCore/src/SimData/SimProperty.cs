@@ -516,7 +516,7 @@ namespace Melmedex.ACT.Core.SimData
             }
             // A copied table is re-checked on the next IsValid instead of reusing the copied
             // state.
-            _validState = ValidStateEnum.NeedsCheck;
+            _validState = ValidStateEnum.StateUnknown;
 
         }
 
@@ -593,7 +593,7 @@ namespace Melmedex.ACT.Core.SimData
         /// </summary>
         public override void Apply()
         {
-            _validState = ValidStateEnum.NeedsCheck;
+            _validState = ValidStateEnum.StateUnknown;
             base.Apply();
         }
 
@@ -638,13 +638,13 @@ namespace Melmedex.ACT.Core.SimData
                 else
                 {
                     // explicit case
-                    if (_validState == ValidStateEnum.Invalid)
+                    if (_validState == ValidStateEnum.StateInvalid)
                     {
                         isValid = false;
                     }
 
                     // Apply or Implicit
-                    if (_updateStateFreq == UpdateStateFreqEnum.Auto || _validState == ValidStateEnum.NeedsCheck)
+                    if (_updateStateFreq == UpdateStateFreqEnum.UpdateEachTime || _validState == ValidStateEnum.StateUnknown)
                     {
                         // A table with no rows is invalid unless AllowEmpty is set. For example,
                         // RowCount 0 with AllowEmpty false gives false and the "Input required."
@@ -687,7 +687,7 @@ namespace Melmedex.ACT.Core.SimData
                     }
                 }
 
-                _validState = (isValid) ? ValidStateEnum.Valid : ValidStateEnum.Invalid;
+                _validState = (isValid) ? ValidStateEnum.StateValid : ValidStateEnum.StateInvalid;
 
                 // A generic error is given only when neither the callback nor a child set a
                 // message.
@@ -739,8 +739,8 @@ namespace Melmedex.ACT.Core.SimData
         protected SimPropertyTable(SerializationInfo info, StreamingContext context) : base(info, context)
         {
             // Values missing from older saves fall back to NeedsCheck and OnDemand.
-            _validState = info.GetValue("ValidState", ValidStateEnum.NeedsCheck);
-            _updateStateFreq = info.GetValue("UpdateStateFreq", UpdateStateFreqEnum.OnDemand);
+            _validState = info.GetValue("ValidState", ValidStateEnum.StateUnknown);
+            _updateStateFreq = info.GetValue("UpdateStateFreq", UpdateStateFreqEnum.UpdateOnApply);
         }
 
         public override void GetObjectData(SerializationInfo info, StreamingContext context)

@@ -147,7 +147,7 @@ namespace Melmedex.ACT.Core.UI
                 Browser.Resize(-1, -1);
                 ResizeContainer();
             }
-            else if (_application.GetUIType() == ApplicationUIType.Windows)
+            else if (_application.GetUIType() == ApplicationUIType.WinMFC)
             {
                 WinHelpers.SetParent((IntPtr)_child, (IntPtr)_parent);
                 Browser.Resize(-1, -1);
@@ -174,7 +174,7 @@ namespace Melmedex.ACT.Core.UI
             {
                 MainWinHelpers.GetClientRect((IntPtr) HWnd, out rcClient);
             }
-            else if (_application.GetUIType() == ApplicationUIType.Windows)
+            else if (_application.GetUIType() == ApplicationUIType.WinMFC)
             {
                 WinHelpers.GetClientRect((IntPtr) HWnd, out rcClient);
             }

@@ -140,7 +140,7 @@ namespace Melmedex.ACT.Core.UI
                 BottomOffset = 5,
                 WidthType = ComponentLengthType.Percentage,
                 WidthValue = 100,
-                HeightType = ComponentLengthType.Dynamic,
+                HeightType = ComponentLengthType.FitToContent,
                 HeightValue = 100,
                 ComponentType = "startPageHeaderComponent",
             };
@@ -156,7 +156,7 @@ namespace Melmedex.ACT.Core.UI
                 RightOffset = 5,
                 WidthType = ComponentLengthType.Percentage,
                 WidthValue = 100,
-                HeightType = ComponentLengthType.Dynamic,
+                HeightType = ComponentLengthType.FitToContent,
                 HeightValue = 100,
                 ComponentType = "toolbarComponent",
             };
@@ -216,7 +216,7 @@ namespace Melmedex.ACT.Core.UI
                 RightOffset = 5,
                 WidthType = ComponentLengthType.Percentage,
                 WidthValue = 100,
-                HeightType = ComponentLengthType.Dynamic,
+                HeightType = ComponentLengthType.FitToContent,
                 HeightValue = 100,
                 ComponentType = "buttonsComponent",
             };
@@ -280,7 +280,7 @@ namespace Melmedex.ACT.Core.UI
                 BottomAttachment = "Search",
                 WidthType = ComponentLengthType.Percentage,
                 WidthValue = 100,
-                HeightType = ComponentLengthType.Dynamic,
+                HeightType = ComponentLengthType.FitToContent,
                 HeightValue = 100,
                 ComponentType = "startPageHeaderComponent",
             };
@@ -295,7 +295,7 @@ namespace Melmedex.ACT.Core.UI
                 BottomOffset = 10,
                 WidthType = ComponentLengthType.Percentage,
                 WidthValue = 100,
-                HeightType = ComponentLengthType.Dynamic,
+                HeightType = ComponentLengthType.FitToContent,
                 HeightValue = 100,
                 ComponentType = "componentListComponent",
             };
@@ -308,7 +308,7 @@ namespace Melmedex.ACT.Core.UI
                 BottomOffset = 10,
                 WidthType = ComponentLengthType.Percentage,
                 WidthValue = 100,
-                HeightType = ComponentLengthType.Dynamic,
+                HeightType = ComponentLengthType.FitToContent,
                 HeightValue = 100,
                 ComponentType = "componentListComponent",
             };
@@ -323,7 +323,7 @@ namespace Melmedex.ACT.Core.UI
                 BottomAttachment = "List",
                 WidthType = ComponentLengthType.Percentage,
                 WidthValue = 100,
-                HeightType = ComponentLengthType.Dynamic,
+                HeightType = ComponentLengthType.FitToContent,
                 HeightValue = 100,
                 TopOffset = 60,
                 ComponentType = "searchBarComponent",
@@ -355,7 +355,7 @@ namespace Melmedex.ACT.Core.UI
                 BottomAttachment = "LeftButtons",
                 WidthType = ComponentLengthType.Percentage,
                 WidthValue = 100,
-                HeightType = ComponentLengthType.Dynamic,
+                HeightType = ComponentLengthType.FitToContent,
                 HeightValue = 100,
                 ComponentType = "startPageHeaderComponent",
             };
@@ -372,7 +372,7 @@ namespace Melmedex.ACT.Core.UI
                 BottomOffset = 10,
                 WidthType = ComponentLengthType.Percentage,
                 WidthValue = 50,
-                HeightType = ComponentLengthType.Dynamic,
+                HeightType = ComponentLengthType.FitToContent,
                 HeightValue = 100,
                 ComponentType = "componentListComponent",
             };
@@ -387,7 +387,7 @@ namespace Melmedex.ACT.Core.UI
                 BottomOffset = 10,
                 WidthType = ComponentLengthType.Percentage,
                 WidthValue = 50,
-                HeightType = ComponentLengthType.Dynamic,
+                HeightType = ComponentLengthType.FitToContent,
                 HeightValue = 100,
                 ComponentType = "componentListComponent",
             };
@@ -403,7 +403,7 @@ namespace Melmedex.ACT.Core.UI
                 TopOffset = 20,
                 WidthType = ComponentLengthType.Percentage,
                 WidthValue = 100,
-                HeightType = ComponentLengthType.Dynamic,
+                HeightType = ComponentLengthType.FitToContent,
                 HeightValue = 100,
                 ComponentType = "searchBarComponent",
             };
@@ -436,7 +436,7 @@ namespace Melmedex.ACT.Core.UI
                 LeftOffset = 10,
                 WidthType = ComponentLengthType.Percentage,
                 WidthValue = 100,
-                HeightType = ComponentLengthType.Dynamic,
+                HeightType = ComponentLengthType.FitToContent,
                 HeightValue = 100,
                 ComponentType = "buttonsComponent",
             };
@@ -483,7 +483,7 @@ namespace Melmedex.ACT.Core.UI
                 BottomAttachment = "Line1",
                 WidthType = ComponentLengthType.Percentage,
                 WidthValue = 100,
-                HeightType = ComponentLengthType.Dynamic,
+                HeightType = ComponentLengthType.FitToContent,
                 HeightValue = 200,
                 ComponentType = "startPageHeaderComponent",
             };
@@ -502,7 +502,7 @@ namespace Melmedex.ACT.Core.UI
                 BottomAttachment = "Main",
                 WidthType = ComponentLengthType.Percentage,
                 WidthValue = 100,
-                HeightType = ComponentLengthType.Dynamic,
+                HeightType = ComponentLengthType.FitToContent,
                 HeightValue = 100,
                 ComponentType = "lineComponent",
             };
@@ -544,7 +544,7 @@ namespace Melmedex.ACT.Core.UI
                 BottomOffset = 10,
                 WidthType = ComponentLengthType.Percentage,
                 WidthValue = 100,
-                HeightType = ComponentLengthType.Dynamic,
+                HeightType = ComponentLengthType.FitToContent,
                 HeightValue = 100,
                 ComponentType = "startPageHeaderComponent",
             };
@@ -618,7 +618,7 @@ namespace Melmedex.ACT.Core.UI
                 TopAttachment = "Help",
                 WidthType = ComponentLengthType.Percentage,
                 WidthValue = 100,
-                HeightType = ComponentLengthType.Dynamic,
+                HeightType = ComponentLengthType.FitToContent,
                 HeightValue = 100,
                 ComponentType = "buttonsComponent",
             };
@@ -643,7 +643,7 @@ namespace Melmedex.ACT.Core.UI
                 BottomOffset = 10,
                 WidthType = ComponentLengthType.Percentage,
                 WidthValue = 100,
-                HeightType = ComponentLengthType.Dynamic,
+                HeightType = ComponentLengthType.FitToContent,
                 HeightValue = 100,
                 ComponentType = "startPageHeaderComponent",
             };
@@ -735,7 +735,7 @@ namespace Melmedex.ACT.Core.UI
                 TopAttachment = "Help",
                 WidthType = ComponentLengthType.Percentage,
                 WidthValue = 100,
-                HeightType = ComponentLengthType.Dynamic,
+                HeightType = ComponentLengthType.FitToContent,
                 HeightValue = 100,
                 ComponentType = "buttonsComponent",
             };
@@ -802,7 +802,7 @@ namespace Melmedex.ACT.Core.UI
                 RightOffset = 0,
                 WidthType = ComponentLengthType.Percentage,
                 WidthValue = 80,
-                HeightType = ComponentLengthType.Dynamic,
+                HeightType = ComponentLengthType.FitToContent,
                 MinHeight = 50,
                 ComponentType = "htmlComponent"
             };
@@ -823,7 +823,7 @@ namespace Melmedex.ACT.Core.UI
                 RightOffset = 0,
                 WidthType = ComponentLengthType.Percentage,
                 WidthValue = 100,
-                HeightType = ComponentLengthType.Dynamic,
+                HeightType = ComponentLengthType.FitToContent,
                 ComponentType = "buttonsComponent"
             };
             layout.Components.Add(component);
@@ -843,7 +843,7 @@ namespace Melmedex.ACT.Core.UI
                 BottomAttachment = "Snippets",
                 WidthType = ComponentLengthType.Percentage,
                 WidthValue = 100,
-                HeightType = ComponentLengthType.Dynamic,
+                HeightType = ComponentLengthType.FitToContent,
                 ComponentType = "toolbarComponent"
             };
             layout.Components.Add(component);
@@ -910,7 +910,7 @@ namespace Melmedex.ACT.Core.UI
                 BottomAttachment = "",
                 WidthType = ComponentLengthType.Percentage,
                 WidthValue = 100,
-                HeightType = ComponentLengthType.Dynamic,
+                HeightType = ComponentLengthType.FitToContent,
                 ComponentType = "editorComponent"
             };
             layout.Components.Add(component);
@@ -933,7 +933,7 @@ namespace Melmedex.ACT.Core.UI
                 BottomAttachment = "SnippetCaption",
                 WidthType = ComponentLengthType.Percentage,
                 WidthValue = 100,
-                HeightType = ComponentLengthType.Dynamic,
+                HeightType = ComponentLengthType.FitToContent,
                 ComponentType = "htmlComponent",
                 TopOffset = 5,
                 LeftOffset = 5,
@@ -950,7 +950,7 @@ namespace Melmedex.ACT.Core.UI
                 BottomAttachment = "",
                 WidthType = ComponentLengthType.Percentage,
                 WidthValue = 100,
-                HeightType = ComponentLengthType.Dynamic,
+                HeightType = ComponentLengthType.FitToContent,
                 ComponentType = "propertiesComponent",
             };
             layout.Components.Add(component);
@@ -964,7 +964,7 @@ namespace Melmedex.ACT.Core.UI
                 BottomAttachment = "SnippetValue",
                 WidthType = ComponentLengthType.Percentage,
                 WidthValue = 100,
-                HeightType = ComponentLengthType.Dynamic,
+                HeightType = ComponentLengthType.FitToContent,
                 ComponentType = "htmlComponent",
                 LeftOffset = 5,
                 RightOffset = 5
@@ -999,7 +999,7 @@ namespace Melmedex.ACT.Core.UI
                 BottomAttachment = "",
                 WidthType = ComponentLengthType.Percentage,
                 WidthValue = 100,
-                HeightType = ComponentLengthType.Dynamic,
+                HeightType = ComponentLengthType.FitToContent,
                 ComponentType = "buttonsComponent",
             };
             layout.Components.Add(component);
@@ -1021,7 +1021,7 @@ namespace Melmedex.ACT.Core.UI
                 RightOffset = 10,
                 WidthType = ComponentLengthType.Percentage,
                 WidthValue = 100,
-                HeightType = ComponentLengthType.Dynamic,
+                HeightType = ComponentLengthType.FitToContent,
                 ComponentType = "htmlComponent"
             };
             layout.Components.Add(component);
@@ -1048,7 +1048,7 @@ namespace Melmedex.ACT.Core.UI
                 TopAttachment = "CodeEditor",
                 WidthType = ComponentLengthType.Percentage,
                 WidthValue = 100,
-                HeightType = ComponentLengthType.Dynamic,
+                HeightType = ComponentLengthType.FitToContent,
                 ComponentType = "buttonsComponent",
             };
             layout.Components.Add(component);
@@ -1067,7 +1067,7 @@ namespace Melmedex.ACT.Core.UI
                 BottomAttachment = "Buttons",
                 WidthType = ComponentLengthType.Percentage,
                 WidthValue = 100,
-                HeightType = ComponentLengthType.Dynamic,
+                HeightType = ComponentLengthType.FitToContent,
                 ComponentType = "propertiesComponent",
             };
             layout.Components.Add(component);
@@ -1078,7 +1078,7 @@ namespace Melmedex.ACT.Core.UI
                 TopAttachment = "Properties",
                 WidthType = ComponentLengthType.Percentage,
                 WidthValue = 100,
-                HeightType = ComponentLengthType.Dynamic,
+                HeightType = ComponentLengthType.FitToContent,
                 ComponentType = "buttonsComponent",
             };
             layout.Components.Add(component);
@@ -1148,7 +1148,7 @@ namespace Melmedex.ACT.Core.UI
                 BottomAttachment = "Properties",
                 WidthType = ComponentLengthType.Percentage,
                 WidthValue = 100,
-                HeightType = ComponentLengthType.Dynamic,
+                HeightType = ComponentLengthType.FitToContent,
                 ComponentType = "componentListComponent",
                 TopOffset = 5,
                 Visible = false
@@ -1232,7 +1232,7 @@ namespace Melmedex.ACT.Core.UI
                 Name = "buttons",
                 WidthType = ComponentLengthType.Percentage,
                 WidthValue = 100,
-                HeightType = ComponentLengthType.Dynamic,
+                HeightType = ComponentLengthType.FitToContent,
                 ComponentType = "componentListComponent",
                 BottomAttachment = "panels",
             };
@@ -1298,7 +1298,7 @@ namespace Melmedex.ACT.Core.UI
                 RightAttachment = "",
                 WidthType = ComponentLengthType.Percentage,
                 WidthValue = 100,
-                HeightType = ComponentLengthType.Dynamic,
+                HeightType = ComponentLengthType.FitToContent,
                 ComponentType = "toolbarComponent"
             };
             layout.Components.Add(component);

@@ -66,7 +66,7 @@ namespace Melmedex.ACT.Core.XmlDataModel
                 // Location is read at each access, so changing Location after Averaging has been
                 // set changes what this getter returns. With the default None and a nodal
                 // location, callers never see None.
-                return (this.Location == ResultLocationEnum.Nodal && _averaging == ResultAveragingEnum.None) ? ResultAveragingEnum.ProjectToVertices : _averaging;
+                return (this.Location == ResultLocationEnum.Node && _averaging == ResultAveragingEnum.None) ? ResultAveragingEnum.ProjectToVertices : _averaging;
             }
             set
             {

@@ -45,6 +45,7 @@ namespace Melmedex.ACT.Interfaces.Common
         /// Mechanical specific
         /// </summary>
         [Published]
-        WorksheetSpecific
+        WorksheetSpecific,
+        None,
     }
 }

@@ -162,8 +162,8 @@ namespace Melmedex.ACT.Core.UI.HTMLRenderer
             {
                 Name = componentName,
                 ComponentFullType = componentType,
-                WidthType = ComponentLengthType.Relative,
-                HeightType = ComponentLengthType.Relative,
+                WidthType = ComponentLengthType.Percentage,
+                HeightType = ComponentLengthType.Percentage,
             };
 
             return QKAddComponent<ComponentRenderer>(component);
@@ -180,8 +180,8 @@ namespace Melmedex.ACT.Core.UI.HTMLRenderer
             {
                 Name = componentName,
                 ComponentType = componentType,
-                WidthType = ComponentLengthType.Relative,
-                HeightType = ComponentLengthType.Relative,
+                WidthType = ComponentLengthType.Percentage,
+                HeightType = ComponentLengthType.Percentage,
             };
 
             return QKAddComponent<T>(component);
@@ -241,8 +241,8 @@ namespace Melmedex.ACT.Core.UI.HTMLRenderer
             {
                 Name = componentName,
                 ComponentFullType = componentType,
-                WidthType = ComponentLengthType.Relative,
-                HeightType = ComponentLengthType.Relative,
+                WidthType = ComponentLengthType.Percentage,
+                HeightType = ComponentLengthType.Percentage,
             };
 
             return AddComponent(component, index);
@@ -265,8 +265,8 @@ namespace Melmedex.ACT.Core.UI.HTMLRenderer
             {
                 Name = componentName,
                 ComponentType = componentType,
-                WidthType = ComponentLengthType.Relative,
-                HeightType = ComponentLengthType.Relative,
+                WidthType = ComponentLengthType.Percentage,
+                HeightType = ComponentLengthType.Percentage,
             };
 
             return AddComponent<T>(component, index);

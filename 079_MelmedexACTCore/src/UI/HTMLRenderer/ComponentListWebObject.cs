@@ -14,7 +14,7 @@ namespace Melmedex.ACT.Core.UI.HTMLRenderer
 			Datas = new List<ComponentWebObject>();
 			Alignment = ComponentListAlignment.TopLeft;
 			// Default width is 100 percent of the container.
-			WidthType = ComponentLengthType.Pourcentage;
+			WidthType = ComponentLengthType.Percentage;
 			WidthValue = 100;
 			VerticalOffset = 0;
 			HorizontalOffset = 0;

@@ -26,7 +26,7 @@ namespace Melmedex.ACT.Core.UI.HTMLRenderer
             KeepPosition = false;
             KeepDimension = false;
             Opacity = 1d;
-            Animation = DialogAnimation.NoAnimation;
+            Animation = DialogAnimation.None;
         }
 
         [JsonProperty]

@@ -18,7 +18,7 @@ namespace Melmedex.ACT.Core.UI.HTMLRenderer
             // Defaults: a single vertical column with no offsets or top margin, and an empty item
             // list.
             MaxColumnCount = 1;
-            Alignment = Interfaces.UserInterface.Components.ComponentListAlignment.Vertical;
+            Alignment = Interfaces.UserInterface.Components.ComponentListAlignment.VerticalLeft;
             Datas = new List<ComponentWebObject>();
             VerticalOffset = 0f;
             HorizontalOffset = 0f;

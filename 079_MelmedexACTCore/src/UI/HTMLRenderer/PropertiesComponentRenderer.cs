@@ -31,60 +31,60 @@ namespace Melmedex.ACT.Core.UI.HTMLRenderer
         /// FiltersLine also changes every selector built on it.
         /// </summary>
         public static UI.Style.IFilter FiltersAll =
-            new Style.Filter("propertiesComponent", Style.Filter.Prefix.Class, Style.Filter.Hierarchy.Children);
+            new UI.Style.Filter("propertiesComponent", UI.Style.Filter.Prefix.Class, UI.Style.Filter.Hierarchy.Children);
 
         public static UI.Style.IFilter FiltersLine =
-            new Style.Filters(
+            new UI.Style.Filters(
                 FiltersAll,
-                new Style.Filter("div", Style.Filter.Prefix.Tag, Style.Filter.Hierarchy.Children),
-                new Style.Filter("propertyLine", Style.Filter.Prefix.Class, Style.Filter.Hierarchy.Same));
+                new UI.Style.Filter("div", UI.Style.Filter.Prefix.Tag, UI.Style.Filter.Hierarchy.Children),
+                new UI.Style.Filter("propertyLine", UI.Style.Filter.Prefix.Class, UI.Style.Filter.Hierarchy.Same));
         
         public static UI.Style.IFilter FiltersControl =
-            new Style.Filters(
+            new UI.Style.Filters(
                 FiltersLine,
-                new Style.Filter("control", Style.Filter.Prefix.Class, Style.Filter.Hierarchy.Children));
+                new UI.Style.Filter("control", UI.Style.Filter.Prefix.Class, UI.Style.Filter.Hierarchy.Children));
 
         public static UI.Style.IFilter FiltersInput =
-            new Style.Filters(
+            new UI.Style.Filters(
                 FiltersLine,
-                new Style.Filter("input", Style.Filter.Prefix.Tag, Style.Filter.Hierarchy.Children));
+                new UI.Style.Filter("input", UI.Style.Filter.Prefix.Tag, UI.Style.Filter.Hierarchy.Children));
 
         public static UI.Style.IFilter FiltersSelect =
-            new Style.Filters(
+            new UI.Style.Filters(
                 FiltersLine,
-                new Style.Filter("select", Style.Filter.Prefix.Class, Style.Filter.Hierarchy.Children));
+                new UI.Style.Filter("select", UI.Style.Filter.Prefix.Class, UI.Style.Filter.Hierarchy.Children));
 
         public static UI.Style.IFilter FiltersCheckbox =
-            new Style.Filters(
+            new UI.Style.Filters(
                 FiltersLine,
-                new Style.Filter("boolean-checkbox", Style.Filter.Prefix.Class, Style.Filter.Hierarchy.Children));
+                new UI.Style.Filter("boolean-checkbox", UI.Style.Filter.Prefix.Class, UI.Style.Filter.Hierarchy.Children));
 
         public static UI.Style.IFilter FiltersMessage =
-            new Style.Filters(
+            new UI.Style.Filters(
                 FiltersLine,
-                new Style.Filter("div", Style.Filter.Prefix.Tag, Style.Filter.Hierarchy.Children),
-                new Style.Filter("message", Style.Filter.Prefix.Class, Style.Filter.Hierarchy.Same));
+                new UI.Style.Filter("div", UI.Style.Filter.Prefix.Tag, UI.Style.Filter.Hierarchy.Children),
+                new UI.Style.Filter("message", UI.Style.Filter.Prefix.Class, UI.Style.Filter.Hierarchy.Same));
 
         public static UI.Style.IFilter FiltersMessageError =
-            new Style.Filters(
+            new UI.Style.Filters(
                 FiltersMessage,
-                new Style.Filter("error", Style.Filter.Prefix.Class, Style.Filter.Hierarchy.Same));
+                new UI.Style.Filter("error", UI.Style.Filter.Prefix.Class, UI.Style.Filter.Hierarchy.Same));
 
         public static UI.Style.IFilter FiltersMessageWarning =
-            new Style.Filters(
+            new UI.Style.Filters(
                 FiltersMessage,
-                new Style.Filter("warning", Style.Filter.Prefix.Class, Style.Filter.Hierarchy.Same));
+                new UI.Style.Filter("warning", UI.Style.Filter.Prefix.Class, UI.Style.Filter.Hierarchy.Same));
 
         public static UI.Style.IFilter FiltersMessageInfo =
-            new Style.Filters(
+            new UI.Style.Filters(
                 FiltersMessage,
-                new Style.Filter("information", Style.Filter.Prefix.Class, Style.Filter.Hierarchy.Same));
+                new UI.Style.Filter("information", UI.Style.Filter.Prefix.Class, UI.Style.Filter.Hierarchy.Same));
 
         public static UI.Style.IFilter FiltersButtons =
-            new Style.Filters(
+            new UI.Style.Filters(
                 FiltersLine,
-                new Style.Filter("buttons", Style.Filter.Prefix.Class, Style.Filter.Hierarchy.Children),
-                new Style.Filter("button", Style.Filter.Prefix.Tag, Style.Filter.Hierarchy.Children));
+                new UI.Style.Filter("buttons", UI.Style.Filter.Prefix.Class, UI.Style.Filter.Hierarchy.Children),
+                new UI.Style.Filter("button", UI.Style.Filter.Prefix.Tag, UI.Style.Filter.Hierarchy.Children));
 
         #endregion
 
@@ -262,7 +262,7 @@ namespace Melmedex.ACT.Core.UI.HTMLRenderer
                 buttonMenu.Resizable = false;
                 buttonMenu.CloseWhenClickOutside = true;
                 list.WidthType = list.HeightType = buttonMenu.WidthType = buttonMenu.HeightType = ComponentLengthType.Percentage;
-                list.Alignment = ComponentListAlignment.Vertical;
+                list.Alignment = ComponentListAlignment.VerticalLeft;
                 buttonMenu.MaxHeight = 300;
                 _buttonsMenus.Add(prop, buttonMenu);
 

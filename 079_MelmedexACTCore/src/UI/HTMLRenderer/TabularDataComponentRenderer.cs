@@ -328,7 +328,7 @@ namespace Melmedex.ACT.Core.UI.HTMLRenderer
 		{
 			// The table is marked invalid first so that the IsValid read after the change
 			// recomputes validity.
-			_propertyTable.ValidState = ValidStateEnum.Invalid;
+			_propertyTable.ValidState = ValidStateEnum.StateInvalid;
 
 			_propertyTable.AddRow();
 			bool valid = _propertyTable.IsValid;
@@ -376,7 +376,7 @@ namespace Melmedex.ACT.Core.UI.HTMLRenderer
 
 		private void DeleteRowsOnCalled(CallbackWebObject sender, CallbackEventArgs callbackEventArgs)
 		{
-			_propertyTable.ValidState = ValidStateEnum.Invalid;
+			_propertyTable.ValidState = ValidStateEnum.StateInvalid;
 
 			var arr = (JArray)callbackEventArgs.WebObject.Args[0];
 			// Ids are deleted from highest to lowest so that earlier deletions do not shift the
@@ -547,7 +547,7 @@ namespace Melmedex.ACT.Core.UI.HTMLRenderer
 
 		private void ValueChangedOnCalled(CallbackWebObject sender, CallbackEventArgs callbackEventArgs)
 		{
-			_propertyTable.ValidState = ValidStateEnum.Invalid;
+			_propertyTable.ValidState = ValidStateEnum.StateInvalid;
 
 			// Args[0] is the row index and Args[1] the new value; select controls send the option
 			// index, other controls send text.
@@ -615,7 +615,7 @@ namespace Melmedex.ACT.Core.UI.HTMLRenderer
 		#region Button clicked
 		private void ButtonClickedOnCalled(CallbackWebObject sender, CallbackEventArgs callbackEventArgs)
 		{
-			_propertyTable.ValidState = ValidStateEnum.Invalid;
+			_propertyTable.ValidState = ValidStateEnum.StateInvalid;
 
 			int rowId = Convert.ToInt32(callbackEventArgs.WebObject.Args[0]);
 			_propertyTable.ActiveRow = rowId;

@@ -16,8 +16,8 @@ namespace Melmedex.ACT.Core.UI.HTMLRenderer
 			FillColor = "#333333";
 			StrokeColor = "#333333";
 			StrokeWidth = 1;
-			StartDirections = new Direction[] { Direction.right };
-			EndDirections = new Direction[] { Direction.left };
+			StartDirections = new Direction[] { Direction.Right };
+			EndDirections = new Direction[] { Direction.Left };
 			RouterType = RouterType.manhattan;
 		}
 

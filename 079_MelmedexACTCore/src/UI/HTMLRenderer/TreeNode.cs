@@ -200,11 +200,11 @@ namespace Melmedex.ACT.Core.UI.HTMLRenderer
             ITreeNode nP = null;
             switch (position)
             {
-                case DropPosition.InFrontOf:
+                case DropPosition.Before:
                     nP = dropNode.Parent;
                     break;
 
-                case DropPosition.Below:
+                case DropPosition.After:
                     nP = dropNode.Parent;
                     // Below means one past the drop node; when moving down within the same parent,
                     // removing this node shifts later items by one. Example: node at 1, drop node
@@ -214,7 +214,7 @@ namespace Melmedex.ACT.Core.UI.HTMLRenderer
                         dropIndex--;
                     break;
                
-                case DropPosition.As:
+                case DropPosition.Inside:
                     // Dropping a node onto itself does nothing.
                     if (Id == dropNode.Id)
                         return;

@@ -56,15 +56,15 @@ namespace Melmedex.ACT.Core.UI.HTMLRenderer
 			// either task.
 			var taskLinkStyleFree = new TaskLinkStyleWebObject
 			{
-				EndDirections = new Direction[] { Direction.bottom, Direction.left, Direction.right, Direction.top },
-				StartDirections = new Direction[] { Direction.bottom, Direction.left, Direction.right, Direction.top }
+				EndDirections = new Direction[] { Direction.Bottom, Direction.Left, Direction.Right, Direction.Top },
+				StartDirections = new Direction[] { Direction.Bottom, Direction.Left, Direction.Right, Direction.Top }
 			};
 
 			// Only the stroke differs from "Free"; fill keeps the default dark grey.
 			var taskLinkStyleFreeRed = new TaskLinkStyleWebObject
 			{
-				EndDirections = new Direction[] { Direction.bottom, Direction.left, Direction.right, Direction.top },
-				StartDirections = new Direction[] { Direction.bottom, Direction.left, Direction.right, Direction.top },
+				EndDirections = new Direction[] { Direction.Bottom, Direction.Left, Direction.Right, Direction.Top },
+				StartDirections = new Direction[] { Direction.Bottom, Direction.Left, Direction.Right, Direction.Top },
 				StrokeColor = "#ae5a21"
 			};
 

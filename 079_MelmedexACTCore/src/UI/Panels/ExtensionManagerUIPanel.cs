@@ -94,7 +94,7 @@ namespace Melmedex.ACT.Core.UI.Panels
                     // (100, 20) sized 32x32, the anchor is (132, 52).
                     int xDialog = componentArgs.X + componentArgs.Width;
                     int yDialog = componentArgs.Y + componentArgs.Height;
-                    extensionFolderDialog.SetPosition(xDialog, yDialog, DialogAlignement.TopEnough);
+                    extensionFolderDialog.SetPosition(xDialog, yDialog, DialogAlignement.TopLeft);
                     extensionFolderDialog.Show(true);
                 }; 
 
@@ -203,8 +203,8 @@ namespace Melmedex.ACT.Core.UI.Panels
             {
                 Name = nameComponent,
                 ComponentType = "extensionManagerComponent",
-                WidthType = ComponentLengthType.Content,
-                HeightType = ComponentLengthType.Content
+                WidthType = ComponentLengthType.FitToContent,
+                HeightType = ComponentLengthType.FitToContent
             };
 
             var ret = (ExtensionManagerComponentRenderer)((UIRenderer)_container.Renderer).CreateComponentRenderer(_container, this, null, component);
@@ -241,8 +241,8 @@ namespace Melmedex.ACT.Core.UI.Panels
             {
                 Name = _installComponentName,
                 ComponentType = "extensionManagerInstallComponent",
-                WidthType = ComponentLengthType.Content,
-                HeightType = ComponentLengthType.Content
+                WidthType = ComponentLengthType.FitToContent,
+                HeightType = ComponentLengthType.FitToContent
             };
 
             var ret = (ExtensionManagerInstallComponentRenderer)((UIRenderer)_container.Renderer).CreateComponentRenderer(_container, this, null, component);

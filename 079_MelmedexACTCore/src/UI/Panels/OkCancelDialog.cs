@@ -43,7 +43,7 @@ namespace Melmedex.ACT.Core.UI.Panels
             // content.
             if (height < 0)
             {
-                _dialog.HeightType = ComponentLengthType.Content;
+                _dialog.HeightType = ComponentLengthType.FitToContent;
             }
             LayoutDefinition layoutDefinition = UIFactories.GetLayoutDefinitionByName("DefaultOkCancelDialogLayout");
             _dialog.SetLayout(layoutDefinition);

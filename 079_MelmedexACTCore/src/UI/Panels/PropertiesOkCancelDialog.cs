@@ -20,7 +20,7 @@ namespace Melmedex.ACT.Core.UI.Panels
         public PropertiesOkCancelDialog(UIContainer container, PanelComponentRenderer parent, LayoutDefinition layoutDefinition, ComponentDefinition definition, XmlDataModel.UI.Component component)
             : base(container, parent, layoutDefinition, definition, component)
         {
-            HeightType = ComponentLengthType.Content;
+            HeightType = ComponentLengthType.FitToContent;
         }
 
         public override void Initialize()

@@ -81,7 +81,7 @@ namespace Melmedex.ACT.Core.UI.Panels
             // Buttons; Buttons holds the small platform tools at the right, under the header.
             var buttons = layout.List;
             buttons.SetOffset(25, 25);
-            buttons.Alignment = ComponentListAlignment.Middle;
+            buttons.Alignment = ComponentListAlignment.Center;
             buttons.SetWidth(90f);
 
             var wizardButton = buttons.AddComponent<ButtonComponentRenderer>("buttonWizard");

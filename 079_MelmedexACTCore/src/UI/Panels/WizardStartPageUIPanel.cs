@@ -74,7 +74,7 @@ namespace Melmedex.ACT.Core.UI.Panels
             header.SetData(Message.Format("Wizards"), "images/wizard.png");
 
             listComp.SetOffset(25f, 25f);
-            listComp.Alignment = ComponentListAlignment.LeftTop;
+            listComp.Alignment = ComponentListAlignment.Left;
             listComp.SetWidth(90f, ComponentLengthType.Percentage);
 
             UpdateListWizards(listComp);
@@ -252,8 +252,8 @@ namespace Melmedex.ACT.Core.UI.Panels
             {
                 Name = name,
                 ComponentType = "wizardDefinitionComponent",
-                WidthType = ComponentLengthType.Auto,
-                HeightType = ComponentLengthType.Auto
+                WidthType = ComponentLengthType.FitToContent,
+                HeightType = ComponentLengthType.FitToContent
             };
 
             WizardDefinitionComponentRenderer wdc = (WizardDefinitionComponentRenderer)((UIRenderer)_container.Renderer).CreateComponentRenderer(_container, this, null, component);

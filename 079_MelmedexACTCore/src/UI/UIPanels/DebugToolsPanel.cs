@@ -99,24 +99,24 @@ namespace Melmedex.ACT.Core.UI.UIPanels
 			ComponentListComponentRenderer packetSizeProfilingComp = tabs.AddTab<ComponentListComponentRenderer>("ProfilingPacketSize", "componentListComponent");
 			
 			_packetSizePerComp = packetSizeProfilingComp.AddComponent<ChartComponentRenderer>("chartComponent", "PacketPerComp");
-			_packetSizePerComp.WidthType = ComponentLengthType.Percents;
+			_packetSizePerComp.WidthType = ComponentLengthType.Percentage;
 			_packetSizePerComp.Width = 50.0f;
-			_packetSizePerComp.HeightType = ComponentLengthType.Percents;
+			_packetSizePerComp.HeightType = ComponentLengthType.Percentage;
 			_packetSizePerComp.Height = 50.0f;
 			// Charts start with empty data lists. Values are added later by OnMessageSent.
 			_packetSizePerComp.Bar(new IronPython.Runtime.List(), new IronPython.Runtime.List());
 
 			_packetSizePerCompPie = packetSizeProfilingComp.AddComponent<ChartComponentRenderer>("chartComponent", "PacketPerCompPie");
-			_packetSizePerCompPie.WidthType = ComponentLengthType.Percents;
+			_packetSizePerCompPie.WidthType = ComponentLengthType.Percentage;
 			_packetSizePerCompPie.Width = 50.0f;
-			_packetSizePerCompPie.HeightType = ComponentLengthType.Percents;
+			_packetSizePerCompPie.HeightType = ComponentLengthType.Percentage;
 			_packetSizePerCompPie.Height = 50.0f;
 			_packetSizePerCompPie.Pie(new IronPython.Runtime.List(), new IronPython.Runtime.List());
 
 			_packetSizeVariation = packetSizeProfilingComp.AddComponent<ChartComponentRenderer>("chartComponent", "PacketSizeVariationComp");
-			_packetSizeVariation.WidthType = ComponentLengthType.Percents;
+			_packetSizeVariation.WidthType = ComponentLengthType.Percentage;
 			_packetSizeVariation.Width = 100.0f;
-			_packetSizeVariation.HeightType = ComponentLengthType.Percents;
+			_packetSizeVariation.HeightType = ComponentLengthType.Percentage;
 			_packetSizeVariation.Height = 50.0f;
 			_packetSizeVariation.Plot(new IronPython.Runtime.List(), new IronPython.Runtime.List());
 
@@ -145,7 +145,7 @@ namespace Melmedex.ACT.Core.UI.UIPanels
 			#region Dialog
 			_propDlg = AddIndependantComponent("dialogComponent", "createEntityDialog") as DialogComponentRenderer;
 
-			_propDlg.HeightType = ComponentLengthType.Auto;
+			_propDlg.HeightType = ComponentLengthType.FitToContent;
 
 			_propDlg.AddCSSProperty("background-color", "#414042");
 			_propDlg.Title = "Edit...";
@@ -162,9 +162,9 @@ namespace Melmedex.ACT.Core.UI.UIPanels
 			_propDlg.Opacity = 0.9;
 
 			PropertiesComponentRenderer prop = (PropertiesComponentRenderer)_propDlg.GetComponent("Properties");
-			prop.WidthType = ComponentLengthType.Percents;
+			prop.WidthType = ComponentLengthType.Percentage;
 			prop.Width = 100f;
-			prop.HeightType = ComponentLengthType.Auto;
+			prop.HeightType = ComponentLengthType.FitToContent;
 
 			prop.AddCSSProperty("background-color", "transparent");
 			prop.LabelColor = "#FFF";
@@ -513,8 +513,8 @@ namespace Melmedex.ACT.Core.UI.UIPanels
 			}
 
 			var style = _workflow.AddTaskLinkStyle("Op", "Default");
-			style.StartDirections = new Melmedex.ACT.Interfaces.UserInterface.Components.Direction[] { Melmedex.ACT.Interfaces.UserInterface.Components.Direction.RIGHT, Melmedex.ACT.Interfaces.UserInterface.Components.Direction.LEFT }; 
-			style.EndDirections = new Melmedex.ACT.Interfaces.UserInterface.Components.Direction[] { Melmedex.ACT.Interfaces.UserInterface.Components.Direction.RIGHT, Melmedex.ACT.Interfaces.UserInterface.Components.Direction.LEFT };
+			style.StartDirections = new Melmedex.ACT.Interfaces.UserInterface.Components.Direction[] { Melmedex.ACT.Interfaces.UserInterface.Components.Direction.Right, Melmedex.ACT.Interfaces.UserInterface.Components.Direction.Left }; 
+			style.EndDirections = new Melmedex.ACT.Interfaces.UserInterface.Components.Direction[] { Melmedex.ACT.Interfaces.UserInterface.Components.Direction.Right, Melmedex.ACT.Interfaces.UserInterface.Components.Direction.Left };
 
 			foreach (Link link in links)
 			{
@@ -617,7 +617,7 @@ namespace Melmedex.ACT.Core.UI.UIPanels
 			_propDlg.GetComponent("Properties").Refresh();
 			
 			// The dialog opens at the last mouse position, aligned to the right.
-			_propDlg.SetPosition(_propDlg.Container.LastMouseX, _propDlg.Container.LastMouseY, DialogAlignement.Right);
+			_propDlg.SetPosition(_propDlg.Container.LastMouseX, _propDlg.Container.LastMouseY, DialogAlignement.TopRight);
 			_propDlg.Show();
 		}
 

@@ -34,11 +34,11 @@ namespace Melmedex.ACT.Core.UI.UIPanels
             // The layout is built in code: tree at 30% width on the left and properties at 70% on
             // the right, each attached to the other.
             LayoutDefinition layout = new LayoutDefinition { Layout = new Layout { Components = new List<Component>() } };
-            Component treeComponent = new Component("tree", "treeComponent", ComponentLengthType.percent, 30, ComponentLengthType.percent, 100)
+            Component treeComponent = new Component("tree", "treeComponent", ComponentLengthType.Percentage, 30, ComponentLengthType.Percentage, 100)
             {
                 RightAttachment = "properties"
             };
-            Component propertiesComponent = new Component("properties", "propertiesComponent", ComponentLengthType.percent, 70, ComponentLengthType.percent, 100)
+            Component propertiesComponent = new Component("properties", "propertiesComponent", ComponentLengthType.Percentage, 70, ComponentLengthType.Percentage, 100)
             {
                 LeftAttachment = "tree"
             };

@@ -133,7 +133,7 @@ namespace Melmedex.ACT.Core.Workflow.Executors
           // out of the scripting namespace.
           _settingsDialog.IsPrivate = true;
 
-          _settingsDialog.HeightType = ComponentLengthType.wrap_content;
+          _settingsDialog.HeightType = ComponentLengthType.FitToContent;
           _settingsDialog.AddCSSProperty("background-color", "#414042");
           _settingsDialog.Title = "Settings";
           _settingsDialog.Width = 200;
@@ -143,14 +143,14 @@ namespace Melmedex.ACT.Core.Workflow.Executors
           _settingsDialog.Modal = false;
           _settingsDialog.Resizable = false;
           _settingsDialog.Closable = true;
-          _settingsDialog.Animation = DialogAnimation.bounceDown;
+          _settingsDialog.Animation = DialogAnimation.Slide;
           _settingsDialog.Opacity = 0.9;
           // The OnlyPropertyLayout set above must supply a component named "Properties";
           // WorkflowComp_PopupMenuCalled also looks it up by that name.
           var value = _settingsDialog.GetComponent<PropertiesComponentRenderer>("Properties");
-          value.WidthType = ComponentLengthType.pixel;
+          value.WidthType = ComponentLengthType.Fixed;
           value.Width = 100;
-          value.HeightType = ComponentLengthType.wrap_content;
+          value.HeightType = ComponentLengthType.FitToContent;
           value.AddCSSProperty("background-color", "transparent");
           value.LabelColor = "#FFF";
           value.OneLineDisplay = false;
@@ -215,10 +215,10 @@ namespace Melmedex.ACT.Core.Workflow.Executors
             "DebugTools", "componentListComponent", "Debug Tools", 240, 40, out smallTools, 0, null);
           debugToolsDialog.IsPrivate = true;
           // Placed 250 pixels from the left at the bottom, inside the container.
-          debugToolsDialog.SetPosition(250, 0, DialogAlignement.bottomLeftIn);
+          debugToolsDialog.SetPosition(250, 0, DialogAlignement.BottomLeft);
           debugToolsDialog.Modal = false;
           debugToolsDialog.Collapsable = true;
-          smallTools.Alignment = ACT.Interfaces.UserInterface.Components.ComponentListAlignment.horizontal;
+          smallTools.Alignment = ACT.Interfaces.UserInterface.Components.ComponentListAlignment.OneLineLeft;
           smallTools.SetOffset(0, 0);
           smallTools.AddCSSProperty("background-color", "#c0ffc0");
 
@@ -428,7 +428,7 @@ namespace Melmedex.ACT.Core.Workflow.Executors
         PropertiesComponentRenderer body = this._settingsDialog.GetComponent<PropertiesComponentRenderer>("Properties");
         body.SetProperties(props.Properties);
         _settingsDialog.GetComponent("Properties").Refresh();
-        _settingsDialog.SetPosition(e.X, e.Y, DialogAlignement.bottomLeftIn);
+        _settingsDialog.SetPosition(e.X, e.Y, DialogAlignement.BottomLeft);
         _settingsDialog.Show(true);
       }
     }

@@ -134,7 +134,7 @@ namespace Melmedex.ACT.Core.Workflow.Executors
                     // dialogs are never exposed to scripts under the "UI." prefix.
                     _settingsDialog.IsPrivate = true;
 
-                    _settingsDialog.HeightType = ComponentLengthType.AutoFitToContents;
+                    _settingsDialog.HeightType = ComponentLengthType.FitToContent;
                     _settingsDialog.AddCSSProperty("background-color", "#414042");
                     _settingsDialog.Title = "Settings";
                     _settingsDialog.Width = 200;
@@ -144,14 +144,14 @@ namespace Melmedex.ACT.Core.Workflow.Executors
                     _settingsDialog.Modal = false;
                     _settingsDialog.Resizable = false;
                     _settingsDialog.Closable = true;
-                    _settingsDialog.Animation = DialogAnimation.Scale;
+                    _settingsDialog.Animation = DialogAnimation.Fade;
 
                     _settingsDialog.Opacity = 0.9;
 
                     var propCompRenderer = _settingsDialog.GetComponent<PropertiesComponentRenderer>("Properties");
-                    propCompRenderer.WidthType = ComponentLengthType.PixelsAmount;
+                    propCompRenderer.WidthType = ComponentLengthType.Fixed;
                     propCompRenderer.Width = 100;
-                    propCompRenderer.HeightType = ComponentLengthType.AutoFitToContents;
+                    propCompRenderer.HeightType = ComponentLengthType.FitToContent;
                     propCompRenderer.AddCSSProperty("background-color", "transparent");
                     propCompRenderer.LabelColor = "#FFF";
                     propCompRenderer.OneLineDisplay = false;
@@ -198,7 +198,7 @@ namespace Melmedex.ACT.Core.Workflow.Executors
                     dialogDebugTools.Modal = false;
                     dialogDebugTools.Collapsable = true;
 
-                    listRendererDebugTools.Alignment = ComponentListAlignment.Horizontal;
+                    listRendererDebugTools.Alignment = ComponentListAlignment.OneLineLeft;
                     listRendererDebugTools.SetOffset(0, 0);
                     listRendererDebugTools.AddCSSProperty("background-color", "#c0ffc0");
 

@@ -20,6 +20,9 @@ namespace Melmedex.ACT.Interfaces.UserInterface.Components
 		RightYCenter,
 		OneLineLeftYCenter,
 		VerticalCenter,
-		VerticalLeft
+		VerticalLeft,
+		Top,
+		Bottom,
+		Full,
 	}
 }

@@ -28,7 +28,7 @@ namespace Melmedex.ACT.Core.UI.UIPanels.Debugger
             base.Initialize();
 
             _listComponent = GetComponent<ComponentListComponentRenderer>("List");
-            _listComponent.Alignment = ComponentListAlignment.Block;
+            _listComponent.Alignment = ComponentListAlignment.VerticalLeft;
             _listComponent.Refresh();
         }
 

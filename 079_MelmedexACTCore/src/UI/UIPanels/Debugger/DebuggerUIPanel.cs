@@ -490,7 +490,7 @@ namespace Melmedex.ACT.Core.UI.UIPanels.Debugger
                 button.TotalWidth ="100%";
                 button.FixSize = true;
                 button.AllowTextBreak = false;
-                button.WidthType = ComponentLengthType.Automatic;        
+                button.WidthType = ComponentLengthType.FitToContent;        
                 button.Width = 25;  //Defines window left padding
                 button.MinWidth = 90; // Defines the min width given to Button depending on its size (may expand)
                 button.MaxWidth = 200;

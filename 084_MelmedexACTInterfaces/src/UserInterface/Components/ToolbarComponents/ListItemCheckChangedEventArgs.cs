@@ -7,5 +7,8 @@ namespace Melmedex.ACT.Interfaces.UserInterface.Components.ToolbarComponents
     /// </summary>
     public class ListItemCheckChangedEventArgs : EventArgs
     {
+        public int Index { get; set; }
+
+        public bool Checked { get; set; }
     }
 }
