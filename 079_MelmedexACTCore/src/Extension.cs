@@ -1021,7 +1021,7 @@ namespace Melmedex.ACT.Core
                 // User calls backs
                 if (Interface.SaveCallback != null)
                 {
-                    Interface.SaveCallback(writer);
+                    Interface.SaveCallback.Invoke(writer);
                 }
             }
             catch (SerializationException ex)
@@ -1164,7 +1164,7 @@ namespace Melmedex.ACT.Core
                         BinaryReader reader = new BinaryReader(memoryStream);
                         if (Interface.ResumeCallback != null)
                         {
-                            Interface.ResumeCallback(reader);
+                            Interface.ResumeCallback.Invoke(reader);
                         }
                     }
                 }
@@ -1261,7 +1261,7 @@ namespace Melmedex.ACT.Core
                 return;
             }
 
-            Interface.GetPreCommandsCallback(analysis, stream);
+            Interface.GetPreCommandsCallback.Invoke(analysis, stream);
         }
 
         public void GetSolveCommands(IAnalysis analysis, int step, StringWriter stream)
@@ -1278,11 +1278,11 @@ namespace Melmedex.ACT.Core
                     return;
                 }
 
-                Interface.GetSolveCommandsCallback(analysis, stream);
+                Interface.GetSolveCommandsCallback.Invoke(analysis, stream);
             }
             else
             {
-                Interface.GetSolveTimeDependentCommandsCallback(analysis, step, stream);
+                Interface.GetSolveTimeDependentCommandsCallback.Invoke(analysis, step, stream);
             }
         }
 
@@ -1293,14 +1293,14 @@ namespace Melmedex.ACT.Core
                 return;
             }
 
-            Interface.GetPostCommandsCallback(analysis, stream);
+            Interface.GetPostCommandsCallback.Invoke(analysis, stream);
         }
 
         public void RaiseOnReady()
         {
             if (Interface.OnReadyCallback != null)
             {
-                Interface.OnReadyCallback();
+                Interface.OnReadyCallback.Invoke();
             }
             foreach (var entity in AllCreatedSimEntities)
             {
@@ -1312,7 +1312,7 @@ namespace Melmedex.ACT.Core
         {
             if (Interface.OnUnitsChangedCallback != null)
             {
-                Interface.OnUnitsChangedCallback();
+                Interface.OnUnitsChangedCallback.Invoke();
             }
         }
 
@@ -1320,7 +1320,7 @@ namespace Melmedex.ACT.Core
         {
             if (Interface.OnBodySuppressStateChangeCallback != null)
             {
-                Interface.OnBodySuppressStateChangeCallback(refId, suppressed);
+                Interface.OnBodySuppressStateChangeCallback.Invoke(refId, suppressed);
             }
 
             foreach (var entity in AllCreatedSimEntities)
@@ -1333,7 +1333,7 @@ namespace Melmedex.ACT.Core
         {
             if (Interface.OnAfterGeometryUpdateCallback != null)
             {
-                Interface.OnAfterGeometryUpdateCallback();
+                Interface.OnAfterGeometryUpdateCallback.Invoke();
             }
 
             foreach (var entity in AllCreatedSimEntities)

@@ -922,7 +922,7 @@ namespace Melmedex.ACT.Core.SimData
                 // PreMigrate Callback
                 if (OnMigrateCallback != null)
                 {
-                    OnMigrateCallback(UserEntity, other.UserEntity);
+                    OnMigrateCallback.Invoke(UserEntity, other.UserEntity);
                 }
             }
         }
@@ -946,7 +946,7 @@ namespace Melmedex.ACT.Core.SimData
             if (CanRemoveCallback == null)
                 return true;
 
-            return CanRemoveCallback(UserEntity);
+            return CanRemoveCallback.Invoke(UserEntity);
         }
 
         private bool IsLocationValid(IApplicationObject target, ObjectLocationEnum location)
@@ -976,7 +976,7 @@ namespace Melmedex.ACT.Core.SimData
             if (IsValidCallback == null)
                 return true;
 
-            return IsValidCallback(UserEntity);
+            return IsValidCallback.Invoke(UserEntity);
         }
 
         /// <summary>
@@ -998,14 +998,14 @@ namespace Melmedex.ACT.Core.SimData
             if (CanAddCallback != null)
             {
                 if (CanDuplicateCallback == null)
-                    return CanAddCallback(target.DataModelObject, Name);
+                    return CanAddCallback.Invoke(target.DataModelObject, Name);
             }
 
             // Then check duplicate specific version
             if (CanDuplicateCallback == null)
                 return true;
 
-            return CanDuplicateCallback(UserEntity, target.DataModelObject);
+            return CanDuplicateCallback.Invoke(UserEntity, target.DataModelObject);
         }
 
         #region Callbacks registrations
@@ -1029,7 +1029,7 @@ namespace Melmedex.ACT.Core.SimData
 
             if (OnClearDataCallback != null)
             {
-                OnClearDataCallback(UserEntity);
+                OnClearDataCallback.Invoke(UserEntity);
             }
         }
 
@@ -1046,7 +1046,7 @@ namespace Melmedex.ACT.Core.SimData
         {
             if (OnGenerateDataCallback != null)
             {
-                OnGenerateDataCallback(UserEntity);
+                OnGenerateDataCallback.Invoke(UserEntity);
             }
         }
 
@@ -1064,7 +1064,7 @@ namespace Melmedex.ACT.Core.SimData
         {
             if (OnReadyCallback != null)
             {
-                OnReadyCallback();
+                OnReadyCallback.Invoke();
             }
         }
 
@@ -1087,7 +1087,7 @@ namespace Melmedex.ACT.Core.SimData
         {
             if (OnSuppressCallback != null)
             {
-                OnSuppressCallback(UserEntity);
+                OnSuppressCallback.Invoke(UserEntity);
             }
         }
 
@@ -1098,7 +1098,7 @@ namespace Melmedex.ACT.Core.SimData
         {
             if (OnUnsuppressCallback != null)
             {
-                OnUnsuppressCallback(UserEntity);
+                OnUnsuppressCallback.Invoke(UserEntity);
             }
         }
 
@@ -1123,7 +1123,7 @@ namespace Melmedex.ACT.Core.SimData
             // of any OnShow that arrived before initialization.
             if (OnInitCallback != null)
             {
-                OnInitCallback(UserEntity);
+                OnInitCallback.Invoke(UserEntity);
             }
 
             AllProperties.ForEach(o => o.OnInit());
@@ -1147,7 +1147,7 @@ namespace Melmedex.ACT.Core.SimData
         {
             if (OnAddCallback != null)
             {
-                OnAddCallback(UserEntity);
+                OnAddCallback.Invoke(UserEntity);
             }
 
             AllProperties.ForEach(o => o.OnAdd());
@@ -1166,7 +1166,7 @@ namespace Melmedex.ACT.Core.SimData
         {
             if (OnDuplicateCallback != null)
             {
-                OnDuplicateCallback(UserEntity);
+                OnDuplicateCallback.Invoke(UserEntity);
             }
 
             AllProperties.ForEach(o => o.OnDuplicate());
@@ -1187,7 +1187,7 @@ namespace Melmedex.ACT.Core.SimData
             // last.
             if (OnRemoveCallback != null)
             {
-                OnRemoveCallback(UserEntity);
+                OnRemoveCallback.Invoke(UserEntity);
             }
 
             AllProperties.ForEach(o => o.OnRemove());
@@ -1208,7 +1208,7 @@ namespace Melmedex.ACT.Core.SimData
         {
             if (OnBodySuppressStateChangeCallback != null)
             {
-                OnBodySuppressStateChangeCallback(refId, suppressed);
+                OnBodySuppressStateChangeCallback.Invoke(refId, suppressed);
             }
             AllProperties.ForEach(o => o.OnBodySuppressStateChange(refId, suppressed));
         }
@@ -1226,7 +1226,7 @@ namespace Melmedex.ACT.Core.SimData
         {
             if (OnAfterGeometryUpdateCallback != null)
             {
-                OnAfterGeometryUpdateCallback();
+                OnAfterGeometryUpdateCallback.Invoke();
             }
             AllProperties.ForEach(o => o.OnAfterGeometryUpdate());
         }
@@ -1270,7 +1270,7 @@ namespace Melmedex.ACT.Core.SimData
 
             if (OnShowCallback != null)
             {
-                OnShowCallback(UserEntity);
+                OnShowCallback.Invoke(UserEntity);
             }
 
             AllProperties.ForEach(o => o.OnShow());
@@ -1287,7 +1287,7 @@ namespace Melmedex.ACT.Core.SimData
             {
                 if (OnHideCallback != null)
                 {
-                    OnHideCallback(UserEntity);
+                    OnHideCallback.Invoke(UserEntity);
                 }
 
                 AllProperties.ForEach(o => o.OnHide());

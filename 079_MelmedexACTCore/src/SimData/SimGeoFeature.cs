@@ -106,7 +106,7 @@ namespace Melmedex.ACT.Core.SimData
 						// With no OnGenerate hook, generation counts as successful.
 						if (_onGenerateCallback != null)
 						{
-							result = _onGenerateCallback(UserEntity, null);
+							result = _onGenerateCallback.Invoke(UserEntity, null);
 						}
 					}
 
@@ -126,7 +126,7 @@ namespace Melmedex.ACT.Core.SimData
 					(UserEntity as UserGeoFeature).StartAfterGenerate();
 
 					if (_onAfterGenerateCallback != null)
-						_onAfterGenerateCallback(UserEntity);
+						_onAfterGenerateCallback.Invoke(UserEntity);
 				}
 
 				[DataModelCallbackMap("OnAfterGenerate")] private ActionCallback<IUserObject> _onAfterGenerateCallback;
@@ -137,7 +137,7 @@ namespace Melmedex.ACT.Core.SimData
 				public void OnEdit()
 				{
 					if (_onEditCallback != null)
-						_onEditCallback(UserEntity);
+						_onEditCallback.Invoke(UserEntity);
 				}
 
 				[DataModelCallbackMap("OnEdit")] private ActionCallback<IUserObject> _onEditCallback;

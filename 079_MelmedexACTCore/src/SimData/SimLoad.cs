@@ -169,7 +169,7 @@ namespace Melmedex.ACT.Core.SimData
             ProgressHelper helper = actApi.CreateProgressHelper();
             // The hook gets the progress helper's SetProgress, so it can report progress while it
             // generates.
-            return OnGenerateCallback(UserEntity, helper.SetProgress);
+            return OnGenerateCallback.Invoke(UserEntity, helper.SetProgress);
 		}
 
 		/// <summary>
@@ -178,7 +178,7 @@ namespace Melmedex.ACT.Core.SimData
 		public void OnAfterGenerate()
 		{
 			if (OnAfterGenerateCallback != null)
-				OnAfterGenerateCallback(UserEntity);
+				OnAfterGenerateCallback.Invoke(UserEntity);
 		}
 
 		#endregion
@@ -263,7 +263,7 @@ namespace Melmedex.ACT.Core.SimData
 			// A "\n" newline keeps the command text independent of the platform's line ending.
 			using (var writer = new StringWriter { NewLine = "\n" })
 			{
-				GetPreCommandsCallback(UserEntity, writer);
+				GetPreCommandsCallback.Invoke(UserEntity, writer);
 				return writer.ToString();
 			}
 		}
@@ -287,11 +287,11 @@ namespace Melmedex.ACT.Core.SimData
 					// string.
 					if (step != 1)
 						return "";
-					GetSolveCommandsCallback(UserEntity, writer);
+					GetSolveCommandsCallback.Invoke(UserEntity, writer);
 				}
 				else
 				{
-					GetSolveTimeDependentCommandsCallback(UserEntity, step, writer);
+					GetSolveTimeDependentCommandsCallback.Invoke(UserEntity, step, writer);
 				}
 
 				return writer.ToString();
@@ -309,7 +309,7 @@ namespace Melmedex.ACT.Core.SimData
 
 			using (var writer = new StringWriter { NewLine = "\n" })
 			{
-				GetPostCommandsCallback(UserEntity, writer);
+				GetPostCommandsCallback.Invoke(UserEntity, writer);
 				return writer.ToString();
 			}
 		}
@@ -344,7 +344,7 @@ namespace Melmedex.ACT.Core.SimData
 
 			try
 			{
-				var valuesresult = GetNodalValuesForDisplayCallback(UserEntity, nodeIds);
+				var valuesresult = GetNodalValuesForDisplayCallback.Invoke(UserEntity, nodeIds);
 				// The return value counts doubles copied, not nodes. The hook must not return more
 				// values than the native buffer can hold, because Marshal.Copy writes all of them.
 				if (valuesresult == null) return 0;

@@ -366,7 +366,7 @@ namespace Melmedex.ACT.Core.SimData
             // case apart from a real count of zero.
             if( GetFieldCountCallback == null )
                 return 0;
-            return GetFieldCountCallback(UserEntity, id);
+            return GetFieldCountCallback.Invoke(UserEntity, id);
         }
 
         /// <summary>
@@ -398,7 +398,7 @@ namespace Melmedex.ACT.Core.SimData
             }
             else if (GetValueCallback != null)
             {
-                res = GetValueCallback(UserEntity, meshId);
+                res = GetValueCallback.Invoke(UserEntity, meshId);
             }
 
             // Always returns a sequence: null from either source becomes an empty array.
@@ -449,7 +449,7 @@ namespace Melmedex.ACT.Core.SimData
             {
                 // A custom Evaluate callback fills the collector itself, including any imaginary
                 // part; the per-entity GetValue path is skipped.
-                EvaluateCallback(UserEntity, stepInfo, collector);
+                EvaluateCallback.Invoke(UserEntity, stepInfo, collector);
             }
             else
             {
@@ -492,7 +492,7 @@ namespace Melmedex.ACT.Core.SimData
             // Call OnStartPost callback
             if( !_postStarted && OnStartPostCallback != null )
             {
-                OnStartPostCallback(UserEntity);
+                OnStartPostCallback.Invoke(UserEntity);
             }
 
             _postStarted = true;
@@ -507,7 +507,7 @@ namespace Melmedex.ACT.Core.SimData
             // prior GetValues invokes no script.
             if( _postStarted && OnEndPostCallback != null )
             {
-                OnEndPostCallback(UserEntity);
+                OnEndPostCallback.Invoke(UserEntity);
             }
 
             _postStarted = false;
@@ -520,7 +520,7 @@ namespace Melmedex.ACT.Core.SimData
         {
             if( OnStartEvalCallback != null )
             {
-                OnStartEvalCallback(UserEntity, step);
+                OnStartEvalCallback.Invoke(UserEntity, step);
             }
         }
 
@@ -532,7 +532,7 @@ namespace Melmedex.ACT.Core.SimData
         {
             if( OnEndEvalCallback != null )
             {
-                OnEndEvalCallback(UserEntity, step);
+                OnEndEvalCallback.Invoke(UserEntity, step);
             }
         }
 

@@ -133,7 +133,7 @@ namespace Melmedex.ACT.Core.SimData
 			if (GetFilesCallback == null)
 				return String.Empty;
 
-			IEnumerable<string> result = GetFilesCallback(UserEntity);
+			IEnumerable<string> result = GetFilesCallback.Invoke(UserEntity);
 			// Paths are joined with ';', for example "a.rst;b.rst".
 			return result.Join(";");
 		}
@@ -148,7 +148,7 @@ namespace Melmedex.ACT.Core.SimData
 			{
 				// do the action
 				var progressHelper = this.Extension.ExtensionAPI.CreateProgressHelper();
-				result = OnSolveCallback(UserEntity, progressHelper.SetProgress);
+				result = OnSolveCallback.Invoke(UserEntity, progressHelper.SetProgress);
 				
 				// The default single step 1.0 stays when GetSteps is not mapped or the solve
 				// returned false.
@@ -157,7 +157,7 @@ namespace Melmedex.ACT.Core.SimData
 				{
 					if (result == true)
 					{
-						var steps = GetStepsCallback(UserEntity);
+						var steps = GetStepsCallback.Invoke(UserEntity);
 						// Only a successful solve replaces the default with the callback's steps.
 						_stepsList.Clear();
 						_stepsList.AddRange(steps);
@@ -169,7 +169,7 @@ namespace Melmedex.ACT.Core.SimData
 				{
 					if (result == true)
 					{
-						reader = GetReaderCallback(UserEntity);
+						reader = GetReaderCallback.Invoke(UserEntity);
 						// An empty reader sequence counts as no reader, so no header lines are
 						// written.
 						if ((reader != null) && (reader.Any() == false))
@@ -216,7 +216,7 @@ namespace Melmedex.ACT.Core.SimData
 		public void OnBeforeSolve()
 		{
 			if (OnBeforeSolveCallback != null)
-				OnBeforeSolveCallback(UserEntity);
+				OnBeforeSolveCallback.Invoke(UserEntity);
 		}
 		// ----------------------------------------
 		public bool OnWriteInputFile(string filename)
@@ -226,7 +226,7 @@ namespace Melmedex.ACT.Core.SimData
 				filename = null;
 
 			if (OnWriteInputFileCallback != null)
-				return OnWriteInputFileCallback(UserEntity, filename);
+				return OnWriteInputFileCallback.Invoke(UserEntity, filename);
 			else
 				return true;
 		}
@@ -234,7 +234,7 @@ namespace Melmedex.ACT.Core.SimData
 		public bool OnCheckResults()
 		{
 			if (OnCheckResultsCallback != null)
-				return OnCheckResultsCallback(UserEntity);
+				return OnCheckResultsCallback.Invoke(UserEntity);
 			else
 				return true;
 		}
@@ -242,7 +242,7 @@ namespace Melmedex.ACT.Core.SimData
 		public int IsAnalysisValid(bool firstCheck)
 		{
 			if (IsAnalysisValidCallback != null)
-				return IsAnalysisValidCallback(UserEntity, firstCheck);
+				return IsAnalysisValidCallback.Invoke(UserEntity, firstCheck);
 			else
 				return -1;
 		}

@@ -126,7 +126,7 @@ namespace Melmedex.ACT.Core.UI.HTMLRenderer
         /// <param name="layoutDefinition">The layout definition.</param>
         /// <param name="definition">The definition.</param>
         /// <param name="component">The component definition.</param>
-        public BuildBinaryExtensionComponentRenderer(UIContainer container, PanelComponentRenderer parent, LayoutDefinition layoutDefinition, ComponentDefinition definition, Component component)
+        public BuildBinaryExtensionComponentRenderer(UIContainer container, PanelComponentRenderer parent, LayoutDefinition layoutDefinition, XmlDataModel.UI.ComponentDefinition definition, Component component)
           : base(container, parent, layoutDefinition, definition, component)
         {
             // The panel refreshes at most once every 50 ms, however many progress messages arrive

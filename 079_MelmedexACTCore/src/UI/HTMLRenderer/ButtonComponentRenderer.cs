@@ -50,7 +50,7 @@ namespace Melmedex.ACT.Core.UI.HTMLRenderer
         /// <summary>
         /// Constructor for a ButtonComponentRenderer
         /// </summary>
-        public ButtonComponentRenderer(UIContainer container, PanelComponentRenderer parent, LayoutDefinition layoutDefinition, ComponentDefinition definition, Component component) : base(container, parent, layoutDefinition, definition, component)
+        public ButtonComponentRenderer(UIContainer container, PanelComponentRenderer parent, LayoutDefinition layoutDefinition, XmlDataModel.UI.ComponentDefinition definition, Component component) : base(container, parent, layoutDefinition, definition, component)
         {
         }
 

@@ -15,7 +15,7 @@ namespace Melmedex.ACT.Core.UI.HTMLRenderer
         public event ButtonClickedEventHandler MenuEntryClicked;
         public event ButtonClickedEventHandler MainClicked;
 
-        public ButtonWithMenuComponentRenderer(UIContainer container, PanelComponentRenderer parent, LayoutDefinition layoutDefinition, ComponentDefinition definition, Core.XmlDataModel.UI.Component component)
+        public ButtonWithMenuComponentRenderer(UIContainer container, PanelComponentRenderer parent, LayoutDefinition layoutDefinition, XmlDataModel.UI.ComponentDefinition definition, Core.XmlDataModel.UI.Component component)
             : base(container, parent, layoutDefinition, definition, component)
         {
 

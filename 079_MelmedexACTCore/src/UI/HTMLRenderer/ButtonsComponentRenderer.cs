@@ -20,7 +20,7 @@ namespace Melmedex.ACT.Core.UI.HTMLRenderer
         /// <summary>
         /// Create a buttons component
         /// </summary>
-        public ButtonsComponentRenderer(UIContainer container, PanelComponentRenderer parent, LayoutDefinition layoutDefinition, ComponentDefinition definition, Component component)
+        public ButtonsComponentRenderer(UIContainer container, PanelComponentRenderer parent, LayoutDefinition layoutDefinition, XmlDataModel.UI.ComponentDefinition definition, Component component)
             : base(container, parent, layoutDefinition, definition, component)
         {
         }

@@ -36,7 +36,7 @@ namespace Melmedex.ACT.Core.UI.HTMLRenderer
         private bool _automaticSort;
 
         public ComponentListComponentRenderer(UIContainer container, PanelComponentRenderer parent,
-            LayoutDefinition layoutDefinition, ComponentDefinition definition, Component component)
+            LayoutDefinition layoutDefinition, XmlDataModel.UI.ComponentDefinition definition, Component component)
             : base(container, parent, layoutDefinition, definition, component)
         {
             _components = new Dictionary<String, ComponentRenderer>();

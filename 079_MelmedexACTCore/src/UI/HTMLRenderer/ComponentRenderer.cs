@@ -37,7 +37,7 @@ namespace Melmedex.ACT.Core.UI.HTMLRenderer
         private readonly Queue<SendMessageWebObject> _waitingMessages = new Queue<SendMessageWebObject>();
         private readonly List<string> _groupNames;
 
-        public ComponentRenderer(UIContainer container, PanelComponentRenderer parent, LayoutDefinition layoutDefinition, ComponentDefinition definition, Component component)
+        public ComponentRenderer(UIContainer container, PanelComponentRenderer parent, LayoutDefinition layoutDefinition, XmlDataModel.UI.ComponentDefinition definition, Component component)
         {
             DataModel = component;
             Parent = parent;

@@ -21,7 +21,7 @@ namespace Melmedex.ACT.Core.UI.HTMLRenderer
         #endregion
 
         public DevExtensionComponentRenderer(UIContainer container, PanelComponentRenderer parent,
-            LayoutDefinition layoutDefinition, ComponentDefinition definition, Component component)
+            LayoutDefinition layoutDefinition, XmlDataModel.UI.ComponentDefinition definition, Component component)
             : base(container, parent, layoutDefinition, definition, component)
         {
             // The context is captured once, when the renderer is built.

@@ -9,7 +9,7 @@ namespace Melmedex.ACT.Core.UI.HTMLRenderer
     [UIComponent("dialogComponent", true)]
     public class DialogComponentRenderer : PanelComponentRenderer, IDialogComponent
     {
-        public DialogComponentRenderer(UIContainer container, PanelComponentRenderer parent, LayoutDefinition layoutDefinition, ComponentDefinition definition, Component component) 
+        public DialogComponentRenderer(UIContainer container, PanelComponentRenderer parent, LayoutDefinition layoutDefinition, XmlDataModel.UI.ComponentDefinition definition, Component component) 
         : base(container, parent, layoutDefinition, definition, component)
         {
 

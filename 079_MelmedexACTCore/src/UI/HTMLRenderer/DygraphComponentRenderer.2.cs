@@ -31,7 +31,7 @@ namespace Melmedex.ACT.Core.UI.HTMLRenderer
         /// <param name="layoutDefinition">The layout definition.</param>
         /// <param name="definition">The definition.</param>
         /// <param name="component">The component.</param>
-        public DygraphComponentRenderer(UIContainer container, PanelComponentRenderer parent, LayoutDefinition layoutDefinition, ComponentDefinition definition, XmlDataModel.UI.Component component)
+        public DygraphComponentRenderer(UIContainer container, PanelComponentRenderer parent, LayoutDefinition layoutDefinition, XmlDataModel.UI.ComponentDefinition definition, XmlDataModel.UI.Component component)
             : base(container, parent, layoutDefinition, definition, component)
         {
             // Runs in the constructor so Series is a non-null list before any AddSeries or

@@ -37,7 +37,7 @@ namespace Melmedex.ACT.Core.UI.HTMLRenderer
 
         #region constructors
 
-        public EditorComponentRenderer(UIContainer container, PanelComponentRenderer parent, LayoutDefinition layoutDefinition, ComponentDefinition definition, Component component) : base(container, parent, layoutDefinition, definition, component)
+        public EditorComponentRenderer(UIContainer container, PanelComponentRenderer parent, LayoutDefinition layoutDefinition, XmlDataModel.UI.ComponentDefinition definition, Component component) : base(container, parent, layoutDefinition, definition, component)
         {
             
         }

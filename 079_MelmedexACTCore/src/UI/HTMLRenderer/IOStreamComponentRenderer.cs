@@ -25,7 +25,7 @@ namespace Melmedex.ACT.Core.UI.HTMLRenderer
         /// </summary>
         private readonly Component popupMenuComponentDef = new Component { Name = "popupMenuComponent", ComponentType = "popupMenuComponent" };
 
-        public IOStreamComponentRenderer(UIContainer container, PanelComponentRenderer parent, LayoutDefinition layoutDefinition, ComponentDefinition definition, Component component)
+        public IOStreamComponentRenderer(UIContainer container, PanelComponentRenderer parent, LayoutDefinition layoutDefinition, XmlDataModel.UI.ComponentDefinition definition, Component component)
             : base(container, parent, layoutDefinition, definition, component)
         {
 

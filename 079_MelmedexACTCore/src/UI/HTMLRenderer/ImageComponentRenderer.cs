@@ -10,7 +10,7 @@ namespace Melmedex.ACT.Core.UI.HTMLRenderer
   public class ImageComponentRenderer : ComponentRenderer, IImageComponent
   {
     public ImageComponentRenderer(UIContainer container, PanelComponentRenderer parent, LayoutDefinition layoutDefinition,
-      ComponentDefinition definition, Component component) : base(container, parent, layoutDefinition, definition, component)
+      XmlDataModel.UI.ComponentDefinition definition, Component component) : base(container, parent, layoutDefinition, definition, component)
     {
     }
 

@@ -21,7 +21,7 @@ namespace Melmedex.ACT.Core.UI.HTMLRenderer
         /// </summary>
         private bool _started;
 
-        public LogComponentRenderer(UIContainer container, PanelComponentRenderer parent, LayoutDefinition layoutDefinition, ComponentDefinition definition, Component component)
+        public LogComponentRenderer(UIContainer container, PanelComponentRenderer parent, LayoutDefinition layoutDefinition, XmlDataModel.UI.ComponentDefinition definition, Component component)
             : base(container, parent, layoutDefinition, definition, component)
         {
             // Subscribed in the constructor, so log changes reach UpdateLogWithLastContent from

@@ -21,7 +21,7 @@ namespace Melmedex.ACT.Core.UI.HTMLRenderer
         ConcurrentDictionary<String, ComponentRenderer> _components = new ConcurrentDictionary<string, ComponentRenderer>();
 
         public PanelComponentRenderer(UIContainer container, PanelComponentRenderer parent,
-            LayoutDefinition layoutDefinition, ComponentDefinition definition, Component component)
+            LayoutDefinition layoutDefinition, XmlDataModel.UI.ComponentDefinition definition, Component component)
             : base(container, parent, layoutDefinition, definition, component)
         {
             // A "layout" attribute on the definition builds children at construction time. A name

@@ -10,7 +10,7 @@ namespace Melmedex.ACT.Core.UI.HTMLRenderer
   public class PathElementComponentRenderer : ComponentRenderer
   {
     public PathElementComponentRenderer(UIContainer container, PanelComponentRenderer parent, LayoutDefinition layoutDefinition,
-      ComponentDefinition definition, Component component)
+      XmlDataModel.UI.ComponentDefinition definition, Component component)
       : base(container, parent, layoutDefinition, definition, component)
     {
     }

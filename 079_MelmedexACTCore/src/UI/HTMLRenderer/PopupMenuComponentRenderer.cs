@@ -13,7 +13,7 @@ namespace Melmedex.ACT.Core.UI.HTMLRenderer
     private PopupMenuWebObject _popupWebObject;
 
     public PopupMenuComponentRenderer(UIContainer container, PanelComponentRenderer parent, LayoutDefinition layoutDefinition,
-      ComponentDefinition definition, Component component)
+      XmlDataModel.UI.ComponentDefinition definition, Component component)
       : base(container, parent, layoutDefinition, definition, component)
     {
     }

@@ -24,7 +24,7 @@ namespace Melmedex.ACT.Core.UI.HTMLRenderer
     public bool IsCancel { get; private set; }
 
     public ProgressComponentRenderer(UIContainer container, PanelComponentRenderer parent, LayoutDefinition layoutDefinition,
-      ComponentDefinition definition, Component component)
+      XmlDataModel.UI.ComponentDefinition definition, Component component)
       : base(container, parent, layoutDefinition, definition, component)
     {
     }

@@ -118,7 +118,7 @@ namespace Melmedex.ACT.Core.UI.HTMLRenderer
 
         #region Constructor
 
-        public PropertiesComponentRenderer(UIContainer container, PanelComponentRenderer parent, LayoutDefinition layoutDefinition, ComponentDefinition definition, Component component)
+        public PropertiesComponentRenderer(UIContainer container, PanelComponentRenderer parent, LayoutDefinition layoutDefinition, XmlDataModel.UI.ComponentDefinition definition, Component component)
             : base(container, parent, layoutDefinition, definition, component)
         {
             // ShowPropertiesNames is set through its setter, so construction already runs

@@ -26,7 +26,7 @@ namespace Melmedex.ACT.Core.UI.HTMLRenderer
         ///     The layout definition.
         /// </param>
         public ScrollButtonComponentRenderer(UIContainer container, PanelComponentRenderer parent, LayoutDefinition layoutDefinition,
-                                             ComponentDefinition definition, Component component) :
+                                             XmlDataModel.UI.ComponentDefinition definition, Component component) :
             base(container, parent, layoutDefinition, definition, component)
         {
         }

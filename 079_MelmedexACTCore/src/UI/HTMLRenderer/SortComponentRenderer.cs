@@ -51,7 +51,7 @@ namespace Melmedex.ACT.Core.UI.HTMLRenderer
     public static IFilter FiltersAscButton = new Filters(new[] { FiltersAll, new Filter("sortOrderASC", Filter.Prefix.Class, Filter.Hierarchy.Children), ButtonComponentRenderer.FiltersButtonDivOnly });
     public static IFilter FiltersDscButton = new Filters(new[] { FiltersAll, new Filter("sortOrderDSC", Filter.Prefix.Class, Filter.Hierarchy.Children), ButtonComponentRenderer.FiltersButtonDivOnly });
     #endregion
-    public SortComponentRenderer(UIContainer container, PanelComponentRenderer parent, LayoutDefinition layoutDefinition, ComponentDefinition definition, Component component)
+    public SortComponentRenderer(UIContainer container, PanelComponentRenderer parent, LayoutDefinition layoutDefinition, XmlDataModel.UI.ComponentDefinition definition, Component component)
       : base(container, parent, layoutDefinition, definition, component)
     {
       SetLayout(new SortLayout());

@@ -7,7 +7,7 @@ namespace Melmedex.ACT.Core.UI.HTMLRenderer
    [UIComponent("titleComponent", true)]
    public class TitleComponentRenderer : ComponentRenderer, ITitleComponent
    {
-      public TitleComponentRenderer(UIContainer container, PanelComponentRenderer parent, LayoutDefinition layoutDefinition, ComponentDefinition definition, Melmedex.ACT.Core.XmlDataModel.UI.Component component):base(container, parent, layoutDefinition, definition, component)
+      public TitleComponentRenderer(UIContainer container, PanelComponentRenderer parent, LayoutDefinition layoutDefinition, XmlDataModel.UI.ComponentDefinition definition, Melmedex.ACT.Core.XmlDataModel.UI.Component component):base(container, parent, layoutDefinition, definition, component)
       {
       }
 

@@ -23,7 +23,7 @@ namespace Melmedex.ACT.Core.UI.HTMLRenderer
 		/// <param name="layoutDefinition">The layout definition for the new tree component</param>
 		/// <param name="definition">The UI definition for the new tree component</param>
 		/// <param name="component">The component to use as a control pad</param>
-		public TreeComponentRenderer(UIContainer container, PanelComponentRenderer parent, LayoutDefinition layoutDefinition, ComponentDefinition definition, XmlDataModel.UI.Component component) : base(container, parent, layoutDefinition, definition, component)
+		public TreeComponentRenderer(UIContainer container, PanelComponentRenderer parent, LayoutDefinition layoutDefinition, XmlDataModel.UI.ComponentDefinition definition, XmlDataModel.UI.Component component) : base(container, parent, layoutDefinition, definition, component)
 		{
 		}
 

@@ -24,7 +24,7 @@ namespace Melmedex.ACT.Core.UI.HTMLRenderer
         /// </summary>
         public event EventHandler<TreeGridRowEventArgs> RowDoubleClicked;
 
-        public TreeGridComponentRenderer(UIContainer container, PanelComponentRenderer parent, LayoutDefinition layoutDefinition, ComponentDefinition definition, Component component) : base(container, parent, layoutDefinition, definition, component)
+        public TreeGridComponentRenderer(UIContainer container, PanelComponentRenderer parent, LayoutDefinition layoutDefinition, XmlDataModel.UI.ComponentDefinition definition, Component component) : base(container, parent, layoutDefinition, definition, component)
         {
         }
         protected override DataWebObject InternalCreateData()

@@ -21,7 +21,7 @@ namespace Melmedex.ACT.Core.UI.HTMLRenderer
     {
         private ApplicationContext _context;
 
-        public ExtensionFolderComponentRenderer(UIContainer container, PanelComponentRenderer parent, LayoutDefinition layoutDefinition, ComponentDefinition definition, Component component)
+        public ExtensionFolderComponentRenderer(UIContainer container, PanelComponentRenderer parent, LayoutDefinition layoutDefinition, XmlDataModel.UI.ComponentDefinition definition, Component component)
             : base(container, parent, layoutDefinition, definition, component)
         {
             UIRenderer uiRenderer = (UIRenderer)Container.Renderer;

@@ -36,7 +36,7 @@ namespace Melmedex.ACT.Core.UI.HTMLRenderer
         private AboutExtensionComponentRenderer _aboutComp;
         private BuildBinaryExtensionComponentRenderer _buildComp;
 
-        public ExtensionManagerComponentRenderer(UIContainer container, PanelComponentRenderer parent, LayoutDefinition layoutDefinition, ComponentDefinition definition, Component component)
+        public ExtensionManagerComponentRenderer(UIContainer container, PanelComponentRenderer parent, LayoutDefinition layoutDefinition, XmlDataModel.UI.ComponentDefinition definition, Component component)
             : base(container, parent, layoutDefinition, definition, component)
         {
             UIRenderer uiRenderer = (UIRenderer)Container.Renderer;

@@ -54,7 +54,7 @@ namespace Melmedex.ACT.Core.UI.HTMLRenderer
 
         #endregion
 
-        public WebGLComponentRenderer(UIContainer container, PanelComponentRenderer parent, LayoutDefinition layoutDefinition, ComponentDefinition definition, Component component)
+        public WebGLComponentRenderer(UIContainer container, PanelComponentRenderer parent, LayoutDefinition layoutDefinition, XmlDataModel.UI.ComponentDefinition definition, Component component)
             : base(container, parent, layoutDefinition, definition, component)
         {
             _scene = new Scene(this);

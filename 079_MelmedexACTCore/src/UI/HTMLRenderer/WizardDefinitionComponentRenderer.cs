@@ -34,7 +34,7 @@ namespace Melmedex.ACT.Core.UI.HTMLRenderer
         public event ButtonClickedEventHandler ButtonClicked;
         #endregion
 
-        public WizardDefinitionComponentRenderer(UIContainer container, PanelComponentRenderer parent, LayoutDefinition layoutDefinition, ComponentDefinition definition, Component component)
+        public WizardDefinitionComponentRenderer(UIContainer container, PanelComponentRenderer parent, LayoutDefinition layoutDefinition, XmlDataModel.UI.ComponentDefinition definition, Component component)
             : base(container, parent, layoutDefinition, definition, component)
         {
             // Assumes the container's renderer is a UIRenderer; any other renderer would throw

@@ -14,7 +14,7 @@ namespace Melmedex.ACT.Core.UI.HTMLRenderer
     public class WorkflowComponentRenderer : ComponentRenderer, IWorkflowComponent
     {
         protected Workflow.Workflow _workflow;
-        public WorkflowComponentRenderer(UIContainer container, PanelComponentRenderer parent, LayoutDefinition layoutDefinition, ComponentDefinition definition, Component component): base(container, parent, layoutDefinition, definition, component) 
+        public WorkflowComponentRenderer(UIContainer container, PanelComponentRenderer parent, LayoutDefinition layoutDefinition, XmlDataModel.UI.ComponentDefinition definition, Component component): base(container, parent, layoutDefinition, definition, component) 
         {
             this.HoveredTask = null;
         }

@@ -17,7 +17,7 @@ namespace Melmedex.ACT.Core.UI.Panels
         private EventHandler _onOkDelegate;
         private EventHandler _onCancelDelegate;
         public AdvancedOkCancelDialog(UIContainer container, PanelComponentRenderer parent, LayoutDefinition layoutDefinition,
-            ComponentDefinition definition, Component component) : base(container, parent, layoutDefinition, definition, component)
+            XmlDataModel.UI.ComponentDefinition definition, Component component) : base(container, parent, layoutDefinition, definition, component)
         {
             AutomaticHide = true;
         }

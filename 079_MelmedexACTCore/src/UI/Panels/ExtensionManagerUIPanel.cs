@@ -40,7 +40,7 @@ namespace Melmedex.ACT.Core.UI.Panels
             UIContainer container,
             PanelComponentRenderer parent,
             LayoutDefinition layoutDefinition,
-            ComponentDefinition definition,
+            XmlDataModel.UI.ComponentDefinition definition,
             XmlDataModel.UI.Component component)
             : base(container, parent, layoutDefinition, definition, component)
         {

@@ -17,7 +17,7 @@ namespace Melmedex.ACT.Core.UI.Panels
     {
         public PropertiesComponentRenderer PropertiesComponent { get; set; }
 
-        public PropertiesOkCancelDialog(UIContainer container, PanelComponentRenderer parent, LayoutDefinition layoutDefinition, ComponentDefinition definition, XmlDataModel.UI.Component component)
+        public PropertiesOkCancelDialog(UIContainer container, PanelComponentRenderer parent, LayoutDefinition layoutDefinition, XmlDataModel.UI.ComponentDefinition definition, XmlDataModel.UI.Component component)
             : base(container, parent, layoutDefinition, definition, component)
         {
             HeightType = ComponentLengthType.FitToContent;

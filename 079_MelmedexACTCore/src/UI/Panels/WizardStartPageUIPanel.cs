@@ -41,7 +41,7 @@ namespace Melmedex.ACT.Core.UI.Panels
         public event EventHandler WizardStartPageExited;
         #region public methods
 
-        public WizardStartPageUIPanel(UIContainer container, PanelComponentRenderer parent, LayoutDefinition layoutDefinition, ComponentDefinition definition, Component component) : base(container, parent, layoutDefinition, definition, component)
+        public WizardStartPageUIPanel(UIContainer container, PanelComponentRenderer parent, LayoutDefinition layoutDefinition, XmlDataModel.UI.ComponentDefinition definition, Component component) : base(container, parent, layoutDefinition, definition, component)
         {
             _context = ((UIRenderer)container.Renderer).ApplicationContext;
         }

@@ -22,7 +22,7 @@ namespace Melmedex.ACT.Core.UI.UIPanels
 
         private ComponentListComponentRenderer _buttons;
 
-        public MoreMenu(UIContainer container, PanelComponentRenderer parent, LayoutDefinition layoutDefinition, ComponentDefinition definition, XmlDataModel.UI.Component component) :
+        public MoreMenu(UIContainer container, PanelComponentRenderer parent, LayoutDefinition layoutDefinition, XmlDataModel.UI.ComponentDefinition definition, XmlDataModel.UI.Component component) :
             base(container, parent, layoutDefinition, definition, component)
         {
             SetLayout(new MoreMenuLayout());

@@ -44,7 +44,7 @@ namespace Melmedex.ACT.Core.UI.UIPanels
         /// <param name="layoutDefinition">Layout of the panel</param>
         /// <param name="definition">Panel definition</param>
         /// <param name="component">Component from container</param>
-        public StepPanel(UIContainer container, PanelComponentRenderer parent, LayoutDefinition layoutDefinition, ComponentDefinition definition, Melmedex.ACT.Core.XmlDataModel.UI.Component component)
+        public StepPanel(UIContainer container, PanelComponentRenderer parent, LayoutDefinition layoutDefinition, XmlDataModel.UI.ComponentDefinition definition, Melmedex.ACT.Core.XmlDataModel.UI.Component component)
             : base(container, parent, layoutDefinition, definition, component)
         {
         }

@@ -72,7 +72,7 @@ namespace Melmedex.ACT.Core.UI.UIPanels
 
         #region Constructor
         public TabsComponent(UIContainer container, PanelComponentRenderer parent, LayoutDefinition layoutDefinition,
-            ComponentDefinition definition, XmlDataModel.UI.Component component)
+            XmlDataModel.UI.ComponentDefinition definition, XmlDataModel.UI.Component component)
             : base(container, parent, layoutDefinition, definition, component)
         {
             _tabs = new Dictionary<string, TabComponent>();

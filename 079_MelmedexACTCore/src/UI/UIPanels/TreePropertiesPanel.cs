@@ -27,7 +27,7 @@ namespace Melmedex.ACT.Core.UI.UIPanels
         /// </summary>
         private readonly Dictionary<ITreeNode, IEnumerable<ISimProperty>> _propsPerNode;
 
-        public TreePropertiesPanel(UIContainer container, PanelComponentRenderer parent, LayoutDefinition layoutDefinition, ComponentDefinition definition, Component component)
+        public TreePropertiesPanel(UIContainer container, PanelComponentRenderer parent, LayoutDefinition layoutDefinition, XmlDataModel.UI.ComponentDefinition definition, Component component)
             : base(container, parent, layoutDefinition, definition, component)
         {
             _propsPerNode = new Dictionary<ITreeNode, IEnumerable<ISimProperty>>();

@@ -43,7 +43,7 @@ namespace Melmedex.ACT.Core.UI.UIPanels.Console
             UIContainer container,
             PanelComponentRenderer parent,
             LayoutDefinition layoutDefinition,
-            ComponentDefinition definition,
+            XmlDataModel.UI.ComponentDefinition definition,
             XmlDataModel.UI.Component component)
             : base(container, parent, layoutDefinition, definition, component)
         {

@@ -35,7 +35,7 @@ namespace Melmedex.ACT.Core.UI.UIPanels.Console
 
         public event EventHandler<SnippetSelectedEventArgs> SnippetSelected;
 
-        public SnippetTreePanel(UIContainer container, PanelComponentRenderer parent, LayoutDefinition layoutDefinition, ComponentDefinition definition, ACT.Core.XmlDataModel.UI.Component component)
+        public SnippetTreePanel(UIContainer container, PanelComponentRenderer parent, LayoutDefinition layoutDefinition, XmlDataModel.UI.ComponentDefinition definition, ACT.Core.XmlDataModel.UI.Component component)
             : base(container, parent, layoutDefinition, definition, component)
         {
         }

@@ -28,7 +28,7 @@ namespace Melmedex.ACT.Core.UI.UIPanels.Debugger
 		/// <param name="definition"></param>
 		/// <param name="component"></param>
 		public BreakpointPanel(UIContainer container, PanelComponentRenderer parent,
-			LayoutDefinition layoutDefinition, ComponentDefinition definition, Component component) :
+			LayoutDefinition layoutDefinition, XmlDataModel.UI.ComponentDefinition definition, Component component) :
 			base(container, parent, layoutDefinition, definition, component)
 		{
 			// The layout is set in the constructor, while its components are looked up later in

@@ -17,7 +17,7 @@ namespace Melmedex.ACT.Core.UI.UIPanels.Debugger
 
         public event EventHandler<StackFrameSelectedEventArgs> StackFrameSelected;
 
-        public CallStackPanel(UIContainer container, PanelComponentRenderer parent, LayoutDefinition layoutDefinition, ComponentDefinition definition, Component component)
+        public CallStackPanel(UIContainer container, PanelComponentRenderer parent, LayoutDefinition layoutDefinition, XmlDataModel.UI.ComponentDefinition definition, Component component)
             : base(container, parent, layoutDefinition, definition, component)
         {
             SetLayout("OnlyListLayout");

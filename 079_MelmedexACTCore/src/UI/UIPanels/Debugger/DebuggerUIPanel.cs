@@ -101,7 +101,7 @@ namespace Melmedex.ACT.Core.UI.UIPanels.Debugger
 
 
         public DebuggerUIPanel(UIContainer container, PanelComponentRenderer parent, LayoutDefinition layoutDefinition,
-            ComponentDefinition definition, Component component)
+            XmlDataModel.UI.ComponentDefinition definition, Component component)
             : base(container, parent, layoutDefinition, definition, component)
         {
         }

@@ -20,7 +20,7 @@ namespace Melmedex.ACT.Core.UI.UIPanels.Debugger
         private TreeGridModel _model;
 
         public LocalPanel(UIContainer container, PanelComponentRenderer parent, LayoutDefinition layoutDefinition,
-            ComponentDefinition definition, Component component)
+            XmlDataModel.UI.ComponentDefinition definition, Component component)
             : base(container, parent, layoutDefinition, definition, component)
         {
             SetLayout("OnlyTreeGridLayout");

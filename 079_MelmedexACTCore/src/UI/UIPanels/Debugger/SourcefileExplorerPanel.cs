@@ -23,7 +23,7 @@ namespace Melmedex.ACT.Core.UI.UIPanels.Debugger
 
         public event EventHandler<SourceFileSelectedEventArgs> SourceFileSelected;
 
-        public SourceFileExplorerPanel(UIContainer container, PanelComponentRenderer parent, LayoutDefinition layoutDefinition, ComponentDefinition definition, Component component) : 
+        public SourceFileExplorerPanel(UIContainer container, PanelComponentRenderer parent, LayoutDefinition layoutDefinition, XmlDataModel.UI.ComponentDefinition definition, Component component) : 
             base(container, parent, layoutDefinition, definition, component)
         {
             // Keys are matched with SourceFileComparer, so Select can find a file's node from any

@@ -40,7 +40,7 @@ namespace Melmedex.ACT.Core.UI.UIPanels.Debugger
         private Dictionary<int, Evaluation> _watchByRowID;
 
         public WatchPanel(UIContainer container, PanelComponentRenderer parent, LayoutDefinition layoutDefinition,
-            ComponentDefinition definition, Component component)
+            XmlDataModel.UI.ComponentDefinition definition, Component component)
             : base(container, parent, layoutDefinition, definition, component)
         {
             SetLayout("OnlyTreeGridLayout");
