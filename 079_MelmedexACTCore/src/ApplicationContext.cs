@@ -22,6 +22,8 @@ using Melmedex.ACT.Interfaces.UserObject;
 using Melmedex.ACT.Interop;
 using Melmedex.Core.Locale;
 using Melmedex.Utilities.Collections;
+using Guid = System.Guid;
+using File = System.IO.File;
 using Wizard = Melmedex.ACT.Core.Wizards.Wizard;
 using SimEntity = Melmedex.ACT.Core.SimData.SimEntity;
 
@@ -523,7 +525,7 @@ namespace Melmedex.ACT.Core
             DataModelUserObject entity = dataModel.CreateObject(definition);
             if (parentObject != null)
                 parentObject.AddChild(entity);
-            entity.BindWithApplication(new UserObject(entity), null); // data model object not defined
+            entity.BindWithApplication(new UserObject.UserEntity(entity), null); // data model object not defined
             // create a name for the object: caption is unique
             if (caption != null)
                 entity.Caption = caption;

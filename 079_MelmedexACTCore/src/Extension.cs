@@ -37,6 +37,7 @@ using Melmedex.ACT.Core.Xml;
 using Melmedex.ACT.Interfaces.Analysis;
 using System.Xml.Linq;
 using Melmedex.ACT.Interfaces.Post;
+using File = System.IO.File;
 using Guid = System.Guid;
 using SimEntity = Melmedex.ACT.Core.SimData.SimEntity;
 
@@ -840,7 +841,7 @@ namespace Melmedex.ACT.Core
                     Template template = Templates[control];
 
                     PropertyBase propertyBaseDataModel = template.NewProperty;
-                    List<Callbacks> callbacks = propertyDataModel.Callbacks;
+                    List<XmlDataModel.Callbacks> callbacks = propertyDataModel.Callbacks;
                     XmlDataModel.Attributes dataModelAttributes = propertyDataModel.Attributes;
 
                     PropertyBase newControl = XmlReaders.ReadXml<PropertyBase>(propertyBaseDataModel.Xml);
@@ -992,10 +993,10 @@ namespace Melmedex.ACT.Core
                 }
 
                 // Application data
-                Application app = null;
+                CustomApplication.Application app = null;
                 if (ApplicationContext is CustomApplicationContext)
                 {
-                    app = ApplicationContext.ApplicationAPI as Application;
+                    app = ApplicationContext.ApplicationAPI as CustomApplication.Application;
                 }
                 if (app == null || app.Extension != this)
                 {
@@ -1143,7 +1144,7 @@ namespace Melmedex.ACT.Core
                         {
                             if ((bool)binaryFormatter.Deserialize(memoryStream))
                             {
-                                var app = ApplicationContext.ApplicationAPI as Application;
+                                var app = ApplicationContext.ApplicationAPI as CustomApplication.Application;
                                 app.ResumeApplicationData(memoryStream);
                             }
                         }

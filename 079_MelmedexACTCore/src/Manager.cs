@@ -14,6 +14,7 @@ using System.IO;
 using Melmedex.Utilities;
 using Melmedex.Core.Locale;
 using Melmedex.ACT.Interfaces.Common;
+using Object = System.Object;
 
 namespace Melmedex.ACT.Core
 {

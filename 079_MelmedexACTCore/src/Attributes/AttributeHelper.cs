@@ -11,6 +11,7 @@ using Melmedex.ACT.Core.XmlDataModel;
 using Melmedex.Core.Locale;
 using Microsoft.Scripting.Hosting;
 using System;
+using Assembly = System.Reflection.Assembly;
 
 
 namespace Melmedex.ACT.Core.Attributes

@@ -337,7 +337,7 @@ namespace Melmedex.ACT.Core.CallbackEditor
                 //This allow us to only remove the tabulation level we want
                 int tabMax = line.Count();
                 if (tabMaxCount != -1)
-                    tabMax = Math.Min(tabMaxCount, line.Count());
+                    tabMax = System.Math.Min(tabMaxCount, line.Count());
 
                 int tabs;
                 for (tabs = 0; tabs < tabMax; tabs++)

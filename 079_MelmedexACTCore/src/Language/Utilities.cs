@@ -154,7 +154,7 @@ namespace Melmedex.ACT.Core.Language
         {
             // Only the name is set; MainAction is not filled in here, while ReadFromXml looks it
             // up at the end.
-            var workflow = new Workflow{Name = name};
+            var workflow = new XmlDataModel.Language.Workflow{Name = name};
             workflow.Actions = new System.Collections.Generic.List<Action>();
             workflow.Operators = new System.Collections.Generic.List<Operator>();
             var actions = repository.GetAllActions();
@@ -197,7 +197,7 @@ namespace Melmedex.ACT.Core.Language
         /// <returns>                   Main action instance</returns>
         public static Melmedex.ACT.Language.Core.ActionInstance ReadFromXml(this Melmedex.ACT.Language.Core.Repository repository, string content)
         {
-            var model = Core.Xml.XmlReaders.ReadXml<Workflow>(content);
+            var model = Core.Xml.XmlReaders.ReadXml<XmlDataModel.Language.Workflow>(content);
             return repository.ReadFromXml(model); 
         }
 

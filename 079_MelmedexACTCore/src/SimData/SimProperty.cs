@@ -15,6 +15,7 @@ using Melmedex.ACT.Core.XmlDataModel;
 using Melmedex.ACT.Core.Utilities;
 using Melmedex.ACT.Interfaces.Common;
 using System.Runtime.CompilerServices;
+using Object = System.Object;
 
 namespace Melmedex.ACT.Core.SimData
 {

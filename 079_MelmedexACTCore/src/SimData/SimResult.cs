@@ -433,7 +433,7 @@ namespace Melmedex.ACT.Core.SimData
                 double minDiff = Double.MaxValue;
                 for (int i = 0; i < times.Count; i++)
                 {
-                    double diff = Math.Abs(stepInfo.Time - times[i]);
+                    double diff = System.Math.Abs(stepInfo.Time - times[i]);
                     if (diff < minDiff)
                     {
                         minDiff = diff;

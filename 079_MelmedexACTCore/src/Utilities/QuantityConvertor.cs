@@ -272,7 +272,7 @@ namespace Melmedex.ACT.Core.Utilities
             if (Offset != 0d)
                 throw new NotSupportedException("Convert with power do not support offset.");
 
-            return value / Math.Pow(Factor, power);
+            return value / System.Math.Pow(Factor, power);
         }
 
         public double Convert(double value, int power)
@@ -280,7 +280,7 @@ namespace Melmedex.ACT.Core.Utilities
             if (Offset != 0d)
                 throw new NotSupportedException("Convert with power do not support offset.");
 
-            return value * Math.Pow(Factor, power);
+            return value * System.Math.Pow(Factor, power);
         }
 
         /// <summary>

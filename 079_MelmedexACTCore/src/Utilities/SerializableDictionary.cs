@@ -111,7 +111,7 @@ namespace Melmedex.ACT.Core.Utilities
             }
             catch (Exception exception)
             {
-                Console.WriteLine(exception.StackTrace); 
+                System.Console.WriteLine(exception.StackTrace); 
             }
         }
 

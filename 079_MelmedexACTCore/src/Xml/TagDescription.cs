@@ -10,6 +10,7 @@ using Melmedex.ACT.Core.XmlDataModel;
 using Melmedex.ACT.Core.XmlDataModel.UI;
 using Melmedex.ACT.Core.XmlDataModel.Language;
 using System.Collections;
+using Object = System.Object;
 
 namespace Melmedex.ACT.Core.Xml
 {

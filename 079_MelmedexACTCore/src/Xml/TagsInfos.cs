@@ -8,6 +8,7 @@ using static Melmedex.ACT.Core.Attributes.AttributeExtensions;
 using Melmedex.ACT.Core.Attributes;
 using Melmedex.ACT.Core.XmlDataModel;
 using Melmedex.ACT.DocumentationExtractor;
+using Assembly = System.Reflection.Assembly;
 
 namespace Melmedex.ACT.Core.Xml
 {

@@ -10,6 +10,7 @@ using System.Linq;
 using System.Xml.Linq;
 
 using Melmedex.ACT.Core.XmlDataModel;
+using File = System.IO.File;
 
 namespace Melmedex.ACT.Core.Xml
 {

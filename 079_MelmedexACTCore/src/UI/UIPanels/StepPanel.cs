@@ -16,6 +16,8 @@ using Melmedex.ACT.Interfaces.Wizard;
 using Melmedex.ACT.Interfaces.Common;
 using Melmedex.Core.Locale;
 using System.IO;
+using File = System.IO.File;
+using Wizard = Melmedex.ACT.Core.Wizards.Wizard;
 using Step = Melmedex.ACT.Core.Wizards.Step;
 
 namespace Melmedex.ACT.Core.UI.UIPanels

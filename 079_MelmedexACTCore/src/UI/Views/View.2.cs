@@ -257,7 +257,7 @@ namespace Melmedex.ACT.Core.UI.Views
       {
         // The context menu has been invocated while clicking on a node belonging to the data model.
         // Fill the menu depending on the possible childrens.
-        DataModelUserObject userObject = (node.Tag as UserObject).Entity as DataModelUserObject;
+        DataModelUserObject userObject = (node.Tag as CustomApplication.UserObject).Entity as DataModelUserObject;
 
         DataModelInstance dataModel = userObject.DataModel;
         // An object from another data model gets no menu.
@@ -286,7 +286,7 @@ namespace Melmedex.ACT.Core.UI.Views
             item.Tag = userObjectDefinition;
             // The parent is read again from the node's tag when the item is clicked, not when the
             // menu is built.
-            item.OnClick += (s, args) => dataModel.Application.ApplicationContext.CreateDataModelEntity(dataModel, ((node.Tag as UserObject).Entity as DataModelUserObject), (s as IMenuItem).Tag as UserObjectDefinition);
+            item.OnClick += (s, args) => dataModel.Application.ApplicationContext.CreateDataModelEntity(dataModel, ((node.Tag as CustomApplication.UserObject).Entity as DataModelUserObject), (s as IMenuItem).Tag as UserObjectDefinition);
           }
         }
       }
@@ -345,7 +345,7 @@ namespace Melmedex.ACT.Core.UI.Views
       // Associate each UserObject node to its parent.
       foreach (ITreeNode node in nodes.Values)
       {
-        DataModelUserObject userObject = (node.Tag as UserObject).Entity as DataModelUserObject;
+        DataModelUserObject userObject = (node.Tag as CustomApplication.UserObject).Entity as DataModelUserObject;
 
         if (userObject.ParentEntity != null)
         {
@@ -368,7 +368,7 @@ namespace Melmedex.ACT.Core.UI.Views
       // Unselection of the current selected object, the properties no more visible.
       DataModelUserObject objectToUnselect = null;
 
-      UserObject userObject = args.Node.Tag as UserObject;
+      CustomApplication.UserObject userObject = args.Node.Tag as CustomApplication.UserObject;
       if (userObject != null)
       {
         objectToUnselect = (userObject.Entity as DataModelUserObject);
@@ -379,9 +379,9 @@ namespace Melmedex.ACT.Core.UI.Views
         if (objectToUnselect != null && objectToUnselect.DataModel.Name == _dataModel.Name)
         {
           // An object with no properties leaves the panel showing the previous properties.
-          if ((((args.Node.Tag as UserObject).Entity as DataModelUserObject).Properties as PropertyCollection).AllDescendants.Any())
+          if ((((args.Node.Tag as CustomApplication.UserObject).Entity as DataModelUserObject).Properties as PropertyCollection).AllDescendants.Any())
           {
-            comp.SetProperties((((args.Node.Tag as UserObject).Entity as DataModelUserObject).Properties as PropertyCollection));
+            comp.SetProperties((((args.Node.Tag as CustomApplication.UserObject).Entity as DataModelUserObject).Properties as PropertyCollection));
             comp.Refresh();
           }
         }
