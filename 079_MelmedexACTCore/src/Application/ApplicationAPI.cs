@@ -1,10 +1,14 @@
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
+using System.Linq;
+using Microsoft.Scripting.Hosting;
 using Melmedex.ACT.Core.Application.DataModel;
 using Melmedex.ACT.Core.Application.Model;
 using Melmedex.ACT.Core.UI;
 using Melmedex.ACT.Interfaces.UserObject;
+using Melmedex.ACT.Core.Application.UI;
+using Melmedex.ACT.Interop;
 
 namespace Melmedex.ACT.Core.Application
 {
@@ -13,7 +17,7 @@ namespace Melmedex.ACT.Core.Application
     /// custom application) derives it, names its context, and hands it to the manager and to its
     /// application context.
     /// </summary>
-    public abstract class ApplicationAPI
+    public abstract class ApplicationAPI : IApplicationInterop
     {
         private readonly Dictionary<Extension, ExtensionAPI> _extensionApis = new Dictionary<Extension, ExtensionAPI>();
         private ExtensionAPI _contextApi;
@@ -28,9 +32,114 @@ namespace Melmedex.ACT.Core.Application
         /// </summary>
         public string ContextName { get; protected set; }
 
-        public virtual bool IsBatch { get; protected set; }
+        public virtual bool IsBatch { get; protected internal set; }
 
         public abstract ApplicationContext ApplicationContext { get; }
+
+        IApplicationContextInterop IApplicationInterop.ApplicationContext
+        {
+            get { return ApplicationContext; }
+        }
+
+        /// <summary>
+        /// The results of an application that reads them (one that implements IPostProviderInterop).
+        /// </summary>
+        IPostProviderInterop IApplicationInterop.PostProvider
+        {
+            get { return this as IPostProviderInterop; }
+        }
+
+        /// <summary>
+        /// The toolbars of the application; null for one that shows none.
+        /// </summary>
+        public virtual IApplicationToolbarManager ToolbarManager
+        {
+            get { return null; }
+        }
+
+        /// <summary>
+        /// Folder of the application's own Python modules; null for none.
+        /// </summary>
+        public virtual string ApplicationModuleDirectory
+        {
+            get { return null; }
+        }
+
+        /// <summary>
+        /// Language of the application's user interface; null to take the user's.
+        /// </summary>
+        public virtual string ApplicationLocale
+        {
+            get { return null; }
+        }
+
+        /// <summary>
+        /// Set to stop the wizard that runs.
+        /// </summary>
+        public bool HaveToStop { get; set; }
+
+        /// <summary>
+        /// Whether a wizard that mixes the application's own steps runs.
+        /// </summary>
+        public bool MixedWizardRunning { get; set; }
+
+        public virtual ApplicationUIType GetUIType()
+        {
+            return ApplicationUIType.Unknown;
+        }
+
+        public virtual bool IsInBeta()
+        {
+            return false;
+        }
+
+        /// <summary>
+        /// Whether the licence of the tools that need one is granted; an application that has
+        /// no licence check of its own grants none.
+        /// </summary>
+        public virtual bool CheckLicense()
+        {
+            return false;
+        }
+
+        /// <summary>
+        /// A script scope of the context's engine, kept under its name.
+        /// </summary>
+        public ScriptScope CreateScriptScope(string name, bool debug = false)
+        {
+            Manager manager = ApplicationContext.Manager;
+            return manager.CreateOrUseModule(manager.GetScriptEngine(debug), name).Scope;
+        }
+
+        /// <summary>
+        /// Adds to an extension's scope the functions the application gives its scripts.
+        /// </summary>
+        public virtual void InternalInitScope(ScriptScope scope)
+        {
+        }
+
+        /// <summary>
+        /// Runs a command of the application for an extension's script.
+        /// </summary>
+        public virtual void ExecuteCommand(string cmd, Dictionary<string, object> args, Dictionary<string, object> vars, bool record)
+        {
+            throw new NotSupportedException(Melmedex.Core.Locale.Message.Format("The application {0} runs no commands.", ContextName));
+        }
+
+        /// <summary>
+        /// Starts again the wizard a project saved as running.
+        /// </summary>
+        public virtual void InitializeLoadedWizard(Extension extension, Wizards.Wizard wizard)
+        {
+            Wizards.WizardDefinition definition = extension.WizardDefinitions.FirstOrDefault(d => d.DataModel.Name == wizard.Name);
+            if (definition != null)
+                ApplicationContext.WizardsManager.StartWizard(definition, wizard);
+        }
+
+        public void RemoveExtensionApi(Extension extension)
+        {
+            _extensionApis.Remove(extension);
+        }
 
         /// <summary>
         /// Controls of the XML property definitions that this application can show.

@@ -1,16 +1,34 @@
 using System;
+using System.Collections.Generic;
+using Melmedex.ACT.Core.Messages;
+using Melmedex.ACT.Core.UI.HTMLRenderer;
 using Melmedex.ACT.Interfaces.UserInterface;
 using Melmedex.ACT.Interfaces.UserInterface.Components;
 
 namespace Melmedex.ACT.Core.UI
 {
     /// <summary>
-    /// A window of the host (a panel or a dialog) that shows one panel of components at a time.
-    /// Each host derives it for its own windows.
+    /// Windows (virtual) key codes the containers report.
     /// </summary>
-    public abstract class UIContainer : IContainer, IDisposable
+    public enum VirtualKeys
     {
-        protected UIContainer(string name, UIRenderer renderer)
+        VK_SHIFT = 0x10,
+        VK_CONTROL = 0x11,
+        Q = 0x51
+    }
+
+    /// <summary>
+    /// A window of the host (a panel or a dialog) that shows one panel of components at a time.
+    /// Its page talks to the components through the container's web service; each host derives
+    /// it for its own windows.
+    /// </summary>
+    public class UIContainer : IContainer, IDisposable
+    {
+        private readonly Dictionary<string, string[]> _templates = new Dictionary<string, string[]>();
+        private readonly HashSet<int> _keysDown = new HashSet<int>();
+        private WebService _service;
+
+        public UIContainer(string name, UIRenderer renderer)
         {
             Name = name;
             Renderer = renderer;
@@ -33,11 +51,41 @@ namespace Melmedex.ACT.Core.UI
 
         public virtual string BackgroundColor { get; set; }
 
-        public int LastMouseX { get; protected set; }
+        public int LastMouseX { get; set; }
 
-        public int LastMouseY { get; protected set; }
+        public int LastMouseY { get; set; }
 
         public IPanelComponent CurrentPanel { get; protected set; }
+
+        /// <summary>
+        /// The style the components created from now on take; null for none.
+        /// </summary>
+        public string CurrentStyle { get; private set; }
+
+        /// <summary>
+        /// The web service of the container's page, on the web socket server of its context.
+        /// </summary>
+        public WebService Service
+        {
+            get
+            {
+                if (_service == null)
+                    _service = WSServer.GetServer(Renderer.ApplicationContext.Name).CreateAndRegisterService(Name);
+                return _service;
+            }
+        }
+
+        /// <summary>
+        /// The templates (folder, script, page and style files) of the component types shown.
+        /// </summary>
+        public IDictionary<string, string[]> Templates
+        {
+            get { return _templates; }
+        }
+
+        public event EventHandler Hiding;
+
+        public event EventHandler<KeyUpDownEventArgs> OnKeyDown;
 
         public virtual void Initialize()
         {
@@ -50,6 +98,9 @@ namespace Melmedex.ACT.Core.UI
 
         public virtual void Hide()
         {
+            EventHandler handler = Hiding;
+            if (handler != null)
+                handler(this, EventArgs.Empty);
         }
 
         public virtual void LocalToGlobal(int x, int y, out int xOut, out int yOut)
@@ -58,8 +109,94 @@ namespace Melmedex.ACT.Core.UI
             yOut = y;
         }
 
+        public void RegisterTemplate(string directory, string componentType, string jsFile, string htmlFile, string cssFile)
+        {
+            _templates[componentType] = new[] { directory, jsFile, htmlFile, cssFile };
+        }
+
+        /// <summary>
+        /// Creates the panel of a layout; shown in the container when asked.
+        /// </summary>
+        public PanelComponentRenderer CreatePanelComponentRenderer(string layoutName)
+        {
+            return CreatePanelComponentRenderer<PanelComponentRenderer>(layoutName);
+        }
+
+        public T CreatePanelComponentRenderer<T>(string layoutName, bool show = false) where T : PanelComponentRenderer
+        {
+            T panel = CreatePanel<T>(layoutName);
+            if (panel == null)
+                return null;
+            panel.SetLayout(layoutName);
+            if (show)
+                ShowPanel(panel);
+            return panel;
+        }
+
+        public T CreateNoLayoutPanel<T>() where T : PanelComponentRenderer
+        {
+            return CreatePanel<T>(typeof(T).Name);
+        }
+
+        private T CreatePanel<T>(string name) where T : PanelComponentRenderer
+        {
+            ComponentDefinition definition = UIFactories.GetComponentDefinitionOf(typeof(T));
+            if (definition == null)
+            {
+                Log.WriteError(Melmedex.Core.Locale.Message.Format("Can't find component type [{0}].", typeof(T).Name));
+                return null;
+            }
+            var component = new XmlDataModel.UI.PanelComponent { Name = name, ComponentType = definition.Definition.Name };
+            var panel = (T)Activator.CreateInstance(typeof(T), this, null, null, definition.Definition, component);
+            panel.Initialize();
+            return panel;
+        }
+
+        public void StartNewStyle(string styleName)
+        {
+            CurrentStyle = styleName;
+        }
+
+        public void EndStyle()
+        {
+            CurrentStyle = null;
+        }
+
+        /// <summary>
+        /// Tells the container a key went down or up (the host's window reports it).
+        /// </summary>
+        protected void ReportKey(int keyCode, bool down)
+        {
+            if (down)
+            {
+                _keysDown.Add(keyCode);
+                EventHandler<KeyUpDownEventArgs> handler = OnKeyDown;
+                if (handler != null)
+                    handler(this, new KeyUpDownEventArgs(keyCode));
+            }
+            else
+            {
+                _keysDown.Remove(keyCode);
+            }
+        }
+
+        public bool IsKeyDown(VirtualKeys key)
+        {
+            return _keysDown.Contains((int)key);
+        }
+
+        /// <summary>
+        /// Tells the user of an error a callback of the page raised.
+        /// </summary>
+        public virtual void SendErrorMessage(string message, string stackTrace)
+        {
+            Log.WriteError(message + Environment.NewLine + stackTrace);
+        }
+
         public virtual void Dispose()
         {
+            if (_service != null)
+                WSServer.GetServer(Renderer.ApplicationContext.Name).UnregisterService(Name);
         }
     }
 }

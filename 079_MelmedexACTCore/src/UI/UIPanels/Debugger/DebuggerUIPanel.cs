@@ -506,7 +506,7 @@ namespace Melmedex.ACT.Core.UI.UIPanels.Debugger
             // Every style rule defined up to EndStyle falls under "debuggerStyle". Each AddFilter
             // or AddFilterState must be closed by its own PopFilter, or later rules nest under the
             // wrong selector.
-            Container.StartNewStyle("debuggerStyle");
+            (Container as UIContainer).StartNewStyle("debuggerStyle");
 
             var primaryColor = new Style.ColorStyle(255, 255, 255);
             var secondaryColor = new Style.ColorStyle("#F5F5F5");
@@ -584,7 +584,7 @@ namespace Melmedex.ACT.Core.UI.UIPanels.Debugger
 
     
 
-            Container.EndStyle();
+            (Container as UIContainer).EndStyle();
         }
     }
 }
