@@ -46,7 +46,7 @@ namespace Melmedex.ACT.Core
     /// <summary>
     /// Object containing extension information and methods
     /// </summary>
-    public class Extension : IExtension, IExtensionInternal
+    public class Extension : IExtension, IExtensionInternal, Wizards.IWizardExtension
     {
         #region Enums
 

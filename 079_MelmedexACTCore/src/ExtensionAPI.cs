@@ -87,6 +87,24 @@ namespace Melmedex.ACT.Core
         /// <summary>
         /// Cleans up extension.
         /// </summary>
+        /// <summary>
+        /// The helper through which a long operation of the extension reports its progress; by
+        /// default the progress goes to the log and nothing asks to stop.
+        /// </summary>
+        public virtual ProgressHelper CreateProgressHelper()
+        {
+            return new LogProgressHelper();
+        }
+
+        private class LogProgressHelper : ProgressHelper
+        {
+            public override bool internalProgress(int pct, string message)
+            {
+                Messages.Log.WriteMessage(string.Format("{0}% {1}", pct, message));
+                return false;
+            }
+        }
+
         public abstract void CleanUp();
 
         /// <summary>

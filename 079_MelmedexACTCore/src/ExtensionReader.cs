@@ -78,7 +78,7 @@ namespace Melmedex.ACT.Core
                 // A copy is returned so that changes made in one context do not reach the original
                 // or any other context. A failed copy is logged and gives null, and that null is
                 // still cached by the caller.
-                return _originalDataModel.Copy();
+                return (XmlDataModel.Extension)_originalDataModel.Copy();
             }
             catch (System.Exception e)
             {

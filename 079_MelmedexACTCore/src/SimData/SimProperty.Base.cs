@@ -83,6 +83,33 @@ namespace Melmedex.ACT.Core.SimData
         [DataModelCallbackMap("OnInit")]
         protected OnInitProp OnInitCallback;
 
+        [DataModelCallbackMap("OnDuplicate")]
+        protected OnInitProp OnDuplicateCallback;
+
+        [DataModelCallbackMap("OnAdd")]
+        protected OnAddRemoveProperty OnAddCallback;
+
+        [DataModelCallbackMap("OnRemove")]
+        protected OnAddRemoveProperty OnRemoveCallback;
+
+        [DataModelCallbackMap("OnShow")]
+        protected OnShowHideProp OnShowCallback;
+
+        [DataModelCallbackMap("OnHide")]
+        protected OnShowHideProp OnHideCallback;
+
+        [DataModelCallbackMap("OnBodySuppressStateChange")]
+        protected OnBodySupressStateChange OnBodySuppressStateChangeCallback;
+
+        [DataModelCallbackMap("OnAfterGeometryUpdate")]
+        protected ActionCallback OnAfterGeometryUpdateCallback;
+
+        [DataModelCallbackMap("OnJournalRecording")]
+        protected OnJournalRecord OnJournalRecordingCallback;
+
+        [DataModelCallbackMap("OnJournalExecuting")]
+        protected OnJournalExecute OnJournalExecutingCallback;
+
         #region Constructors
 
         public SimProperty(ApplicationAPI application)
@@ -351,6 +378,7 @@ namespace Melmedex.ACT.Core.SimData
         /// </summary>
         public int OnActivateProperty(bool activate, int x, int y, int width, int height)
         {
+            Active = activate;
             if (activate && OnActivateCallback != null && OnActivateCallback.IsValid)
                 OnActivateCallback.Invoke(UserEntity, this);
             return 0;
@@ -381,7 +409,137 @@ namespace Melmedex.ACT.Core.SimData
 
         #endregion
 
+        #region Details view
+
+        /// <summary>
+        /// The value as the details view shows and edits it.
+        /// </summary>
+        public string DisplayString
+        {
+            get { return ValueString; }
+            set { ValueString = value; }
+        }
+
+        /// <summary>
+        /// The text shown for an option of a select control.
+        /// </summary>
+        public string GetOptionString(int index)
+        {
+            string option = Options[index];
+            if (Value2StringCallback != null && Value2StringCallback.IsValid)
+                return Value2StringCallback.Invoke(UserEntity, this, ParseValue(option));
+            return option;
+        }
+
+        /// <summary>
+        /// Whether the property is the one active in the details view.
+        /// </summary>
+        public bool Active { get; private set; }
+
+        /// <summary>
+        /// Checks the value just given; a valid one goes to the onvalidate callback.
+        /// </summary>
+        public bool Validate()
+        {
+            bool valid = IsValid;
+            if (valid && OnValidateCallback != null && OnValidateCallback.IsValid)
+                OnValidateCallback.Invoke(UserEntity, this);
+            return valid;
+        }
+
+        #endregion
+
+        #region Entity events
+
+        public void OnInit()
+        {
+            InvokeIfValid(OnInitCallback, cb => cb.Invoke(UserEntity, this));
+        }
+
+        public void OnDuplicate()
+        {
+            InvokeIfValid(OnDuplicateCallback, cb => cb.Invoke(UserEntity, this));
+        }
+
+        public void OnAdd()
+        {
+            InvokeIfValid(OnAddCallback, cb => cb.Invoke(UserEntity, this));
+        }
+
+        public void OnRemove()
+        {
+            InvokeIfValid(OnRemoveCallback, cb => cb.Invoke(UserEntity, this));
+        }
+
+        public void OnShow()
+        {
+            InvokeIfValid(OnShowCallback, cb => cb.Invoke(UserEntity, this));
+        }
+
+        public void OnHide()
+        {
+            InvokeIfValid(OnHideCallback, cb => cb.Invoke(UserEntity, this));
+        }
+
+        public void OnBodySuppressStateChange(uint refId, bool suppressed)
+        {
+            InvokeIfValid(OnBodySuppressStateChangeCallback, cb => cb.Invoke(refId, suppressed));
+        }
+
+        public void OnAfterGeometryUpdate()
+        {
+            InvokeIfValid(OnAfterGeometryUpdateCallback, cb => cb.Invoke());
+        }
+
+        /// <summary>
+        /// The values the extension records in the journal for an action on the property.
+        /// </summary>
+        public IDictionary<string, object> OnJournalRecording(string actionName)
+        {
+            if (OnJournalRecordingCallback == null || !OnJournalRecordingCallback.IsValid)
+                return null;
+            return OnJournalRecordingCallback.Invoke(actionName);
+        }
+
+        /// <summary>
+        /// Hands the extension the values a journal recorded for an action it runs again.
+        /// </summary>
+        public void OnJournalExecuting(string actionName, Dictionary<string, object> values)
+        {
+            InvokeIfValid(OnJournalExecutingCallback, cb => cb.Invoke(actionName, values));
+        }
+
+        /// <summary>
+        /// Binds the property to the object of the application its entity is bound to; a
+        /// property keeps its own value, so there is nothing more to bind.
+        /// </summary>
+        public virtual void BindWithApplication()
+        {
+        }
+
+        public virtual void UnbindWithApplication()
+        {
+        }
+
+        private static void InvokeIfValid<T>(T callback, Action<T> invoke) where T : class, ICallback
+        {
+            if (callback != null && callback.IsValid)
+                invoke(callback);
+        }
+
+        #endregion
+
         #region Life cycle
+
+        /// <summary>
+        /// The id of the group the property was in when it was saved (0 for the root).
+        /// </summary>
+        public int ParentPropertyId { get; private set; }
+
+        public void SetId(int id)
+        {
+            _id = id;
+        }
 
         protected void OnValueChanged(object oldValue, object newValue)
         {
@@ -505,6 +663,7 @@ namespace Melmedex.ACT.Core.SimData
             _value = info.GetValue("Value", typeof(object));
             _defaultValue = info.GetValue("DefaultValue", typeof(object));
             _attributes = (AttributeCollection)info.GetValue("Attributes", typeof(AttributeCollection));
+            ParentPropertyId = info.GetInt32("ParentPropertyId");
         }
 
         public virtual void GetObjectData(SerializationInfo info, StreamingContext context)
@@ -523,6 +682,8 @@ namespace Melmedex.ACT.Core.SimData
             info.AddValue("Value", _value);
             info.AddValue("DefaultValue", _defaultValue);
             info.AddValue("Attributes", _attributes);
+            var parent = _parentPropertyGroup as SimProperty;
+            info.AddValue("ParentPropertyId", parent == null ? 0 : parent.Id);
         }
 
         #endregion

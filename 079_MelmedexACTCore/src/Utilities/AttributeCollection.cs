@@ -12,8 +12,20 @@ namespace Melmedex.ACT.Core.Utilities
     [Serializable]
     public class AttributeCollection : IAttributeCollection
     {
-        private readonly Dictionary<string, object> _values = new Dictionary<string, object>();
-        private readonly HashSet<string> _staticNames = new HashSet<string>();
+        private Dictionary<string, object> _values = new Dictionary<string, object>();
+        private HashSet<string> _staticNames = new HashSet<string>();
+
+        /// <summary>
+        /// Completes a collection read from a saved project: one saved before it kept its static
+        /// names has them all taken as dynamic.
+        /// </summary>
+        public void PostDeserialization()
+        {
+            if (_values == null)
+                _values = new Dictionary<string, object>();
+            if (_staticNames == null)
+                _staticNames = new HashSet<string>();
+        }
 
         public object GetValue(string name, object defaultValue)
         {

@@ -12,6 +12,7 @@ namespace Melmedex.ACT.Core.Wizards
     using Melmedex.ACT.Core.Utilities;
     using Melmedex.ACT.Core.Xml;
     using Melmedex.ACT.Core.XmlDataModel;
+    using Extension = Melmedex.ACT.Core.Extension;
     using Melmedex.ACT.Interfaces.Common;
     using Melmedex.ACT.Interfaces.Wizard;
     using Melmedex.Utilities;

@@ -11,7 +11,7 @@ namespace Melmedex.ACT.Core.UI.HTMLRenderer
     /// This type has no JsonObject opt-in attribute, so Newtonsoft.Json serializes all of its
     /// public properties.
     /// </summary>
-    public class ComponentListWebObject : DataWebObject
+    public partial class ComponentListWebObject : DataWebObject
     {
         public ComponentListWebObject(String name) : base(name)
         {
