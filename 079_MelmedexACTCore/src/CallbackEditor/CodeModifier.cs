@@ -363,7 +363,7 @@ namespace Melmedex.ACT.Core.CallbackEditor
 			var languageContext = Microsoft.Scripting.Hosting.Providers.HostingHelpers.GetLanguageContext(engine);
 			var context = new Microsoft.Scripting.Runtime.CompilerContext(source, languageContext.GetCompilerOptions(), Microsoft.Scripting.ErrorSink.Default);
 
-			var parser = IronPython.Compiler.Parser.CreateParser(context, new IronPython.PythonOptions());
+			var parser = IronPython.Compiler.Parser.CreateParser(context, new IronPython.Runtime.PythonOptions());
 			var pythonAst = parser.ParseFile(true);
 
 			var walker = new MyPythonWalker();

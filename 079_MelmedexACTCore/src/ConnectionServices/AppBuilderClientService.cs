@@ -89,7 +89,7 @@ namespace Melmedex.ACT.Core.ConnectionServices
 
             // Publishes this instance under the type name so the remote tool can call back into
             // it.
-            RemotingServices.Marshal(this, GetType().Name, GetType());
+            System.Runtime.Remoting.RemotingServices.Marshal(this, GetType().Name, GetType());
         
             //We want to send log messages to AppBuilder logs when these messages are sended to the IDE's console.
             Log.NewMessageEventHandler newMessage = delegate(object sender, NewMessageEventArgs args)

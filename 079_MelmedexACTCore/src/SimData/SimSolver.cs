@@ -17,6 +17,7 @@ using Melmedex.ACT.Core.Utilities;
 using Melmedex.ACT.Interfaces.UserObject;
 using Melmedex.ACT.Core.UserObject;
 using Melmedex.ACT.Core.Callbacks;
+using Melmedex.ACT.Core.Messages;
 
 namespace Melmedex.ACT.Core.SimData
 {

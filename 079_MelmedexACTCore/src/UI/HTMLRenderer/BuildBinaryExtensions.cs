@@ -1,5 +1,6 @@
 using Melmedex.ACT.Core.UI;
 using Melmedex.ACT.Core.XmlDataModel.UI;
+using Melmedex.ACT.Interfaces.UserInterface;
 using Melmedex.ACT.Interfaces.UserInterface.Components;
 using Melmedex.ACT.Interop;
 using Newtonsoft.Json;

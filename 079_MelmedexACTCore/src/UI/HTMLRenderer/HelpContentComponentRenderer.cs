@@ -23,8 +23,8 @@ namespace Melmedex.ACT.Core.UI.HTMLRenderer
             webObject.TranslatedTexts = new Dictionary<string, string>();
             // The view looks these texts up by their keys "Title" and "EmptyContent", so renaming
             // a key breaks that lookup.
-            webObject.TranslatedTexts["Title"] = Locale.Message.Format("Help");
-            webObject.TranslatedTexts["EmptyContent"] = Locale.Message.Format("No wizard help is available");
+            webObject.TranslatedTexts["Title"] = Melmedex.Core.Locale.Message.Format("Help");
+            webObject.TranslatedTexts["EmptyContent"] = Melmedex.Core.Locale.Message.Format("No wizard help is available");
 
             return webObject;
         }

@@ -987,7 +987,7 @@ namespace Melmedex.ACT.Core.UI.HTMLRenderer
                     {
                         // Invalid path text makes GetDirectoryName throw. The folder then stays
                         // empty and the dialog still opens.
-                        defaultFolder = Path.GetDirectoryName(actStringValue);
+                        defaultFolder = System.IO.Path.GetDirectoryName(actStringValue);
                     }
                     catch (Exception)
                     { }

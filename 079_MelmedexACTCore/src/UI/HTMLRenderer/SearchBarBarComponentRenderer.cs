@@ -44,7 +44,7 @@ namespace Melmedex.ACT.Core.UI.HTMLRenderer
         {
             // The starting values are a width of 40 and the localized "Search" hint. They are kept
             // until WidthPC or HintText is set.
-            return new SearchBarWebObject(_componentWebObject.Name) {WidthPC = 40, HintText = Locale.Message.Format("Search")};
+            return new SearchBarWebObject(_componentWebObject.Name) {WidthPC = 40, HintText = Melmedex.Core.Locale.Message.Format("Search")};
         }
 
         /// <summary>

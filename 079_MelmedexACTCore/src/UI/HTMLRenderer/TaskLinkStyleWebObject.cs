@@ -18,7 +18,7 @@ namespace Melmedex.ACT.Core.UI.HTMLRenderer
 			StrokeWidth = 1;
 			StartDirections = new Direction[] { Direction.Right };
 			EndDirections = new Direction[] { Direction.Left };
-			RouterType = RouterType.manhattan;
+			RouterType = RouterType.Manhattan;
 		}
 
 		/// <summary>
@@ -34,7 +34,7 @@ namespace Melmedex.ACT.Core.UI.HTMLRenderer
 			StartDirections = copyFrom.StartDirections.ToArray();
 			EndDirections = copyFrom.EndDirections.ToArray();
 			// RouterType is always manhattan here and is not taken from copyFrom.
-			RouterType = RouterType.manhattan;
+			RouterType = RouterType.Manhattan;
 		}
 
 		[JsonProperty]

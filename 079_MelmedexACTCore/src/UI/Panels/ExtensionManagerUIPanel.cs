@@ -294,7 +294,7 @@ namespace Melmedex.ACT.Core.UI.Panels
                 IInstallUninstallExtensions installer = _context.Manager.GetInstallServices();
                 // Packages always go into the per-user extensions folder under the user data
                 // directory, never into a shared location.
-                string targetFolder = Path.Combine(ApplicationConfiguration.DefaultConfiguration.UserDataDirectoryPath, "ACT", "extensions");
+                string targetFolder = System.IO.Path.Combine(ApplicationConfiguration.DefaultConfiguration.UserDataDirectoryPath, "ACT", "extensions");
                 installer.InstallBinaryExtension(targetFolder, operation);
                 UpdateExtensionComponentList();
             }

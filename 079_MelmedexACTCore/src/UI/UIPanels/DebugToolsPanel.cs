@@ -71,8 +71,8 @@ namespace Melmedex.ACT.Core.UI.UIPanels
 			// switched on.
 			_refreshTimer.Dispose();
 
-			ACT.Core.WebServer.WebService.MessageReceived -= new EventHandler<SentMessageEventArgs>(OnMessageReceived);
-			ACT.Core.WebServer.WebService.MessageSent -= new EventHandler<SentMessageEventArgs>(OnMessageSent);
+			ACT.Core.UI.WebService.MessageReceived -= new EventHandler<SentMessageEventArgs>(OnMessageReceived);
+			ACT.Core.UI.WebService.MessageSent -= new EventHandler<SentMessageEventArgs>(OnMessageSent);
 		}
 
 		public override void Initialize()
@@ -104,21 +104,21 @@ namespace Melmedex.ACT.Core.UI.UIPanels
 			_packetSizePerComp.HeightType = ComponentLengthType.Percentage;
 			_packetSizePerComp.Height = 50.0f;
 			// Charts start with empty data lists. Values are added later by OnMessageSent.
-			_packetSizePerComp.Bar(new IronPython.Runtime.List(), new IronPython.Runtime.List());
+			_packetSizePerComp.Bar(new IronPython.Runtime.PythonList(), new IronPython.Runtime.PythonList());
 
 			_packetSizePerCompPie = packetSizeProfilingComp.AddComponent<ChartComponentRenderer>("chartComponent", "PacketPerCompPie");
 			_packetSizePerCompPie.WidthType = ComponentLengthType.Percentage;
 			_packetSizePerCompPie.Width = 50.0f;
 			_packetSizePerCompPie.HeightType = ComponentLengthType.Percentage;
 			_packetSizePerCompPie.Height = 50.0f;
-			_packetSizePerCompPie.Pie(new IronPython.Runtime.List(), new IronPython.Runtime.List());
+			_packetSizePerCompPie.Pie(new IronPython.Runtime.PythonList(), new IronPython.Runtime.PythonList());
 
 			_packetSizeVariation = packetSizeProfilingComp.AddComponent<ChartComponentRenderer>("chartComponent", "PacketSizeVariationComp");
 			_packetSizeVariation.WidthType = ComponentLengthType.Percentage;
 			_packetSizeVariation.Width = 100.0f;
 			_packetSizeVariation.HeightType = ComponentLengthType.Percentage;
 			_packetSizeVariation.Height = 50.0f;
-			_packetSizeVariation.Plot(new IronPython.Runtime.List(), new IronPython.Runtime.List());
+			_packetSizeVariation.Plot(new IronPython.Runtime.PythonList(), new IronPython.Runtime.PythonList());
 
 			// Suspend the webobject refreshing of the chart childrens in order to prevent huge amount of packets sent
 			// in the client when profiling is running. This will be valid until the first time we reload the list.
@@ -646,13 +646,13 @@ namespace Melmedex.ACT.Core.UI.UIPanels
 				// would invert the toggle.
 				if (btn.BackgroundColor == "#c0c0c0")
 				{
-					ACT.Core.WebServer.WebService.MessageReceived += new EventHandler<SentMessageEventArgs>(OnMessageReceived); 
+					ACT.Core.UI.WebService.MessageReceived += new EventHandler<SentMessageEventArgs>(OnMessageReceived); 
 					btn.BackgroundColor = "#FFB2AD";
 					Messages.Log.WriteMessage("Start to log WebSocket received messages.");
 				}
 				else
 				{
-					ACT.Core.WebServer.WebService.MessageReceived -= new EventHandler<SentMessageEventArgs>(OnMessageReceived); 
+					ACT.Core.UI.WebService.MessageReceived -= new EventHandler<SentMessageEventArgs>(OnMessageReceived); 
 					btn.BackgroundColor = "#c0c0c0";
 					Messages.Log.WriteMessage("Stop to log WebSocket received messages.");
 				}
@@ -677,13 +677,13 @@ namespace Melmedex.ACT.Core.UI.UIPanels
 				ButtonComponentRenderer btn = sender as ButtonComponentRenderer;
 				if (btn.BackgroundColor == "#c0c0c0")
 				{
-					ACT.Core.WebServer.WebService.MessageSent += new EventHandler<SentMessageEventArgs>(OnMessageSent);
+					ACT.Core.UI.WebService.MessageSent += new EventHandler<SentMessageEventArgs>(OnMessageSent);
 					btn.BackgroundColor = "#FFB2AD";
 					Messages.Log.WriteMessage("Start to log WebSocket sent messages.");
 				}
 				else
 				{
-					ACT.Core.WebServer.WebService.MessageSent -= new EventHandler<SentMessageEventArgs>(OnMessageSent);
+					ACT.Core.UI.WebService.MessageSent -= new EventHandler<SentMessageEventArgs>(OnMessageSent);
 					btn.BackgroundColor = "#c0c0c0";
 					Messages.Log.WriteMessage("Stop to log WebSocket sent messages.");
 				}

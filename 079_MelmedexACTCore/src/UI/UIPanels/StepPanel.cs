@@ -158,7 +158,7 @@ namespace Melmedex.ACT.Core.UI.UIPanels
             {
                 // The help file path is relative to the extension's install directory. A missing
                 // file leaves the help empty without any message.
-                string fileToDisplay = Path.Combine(step.Wizard.Extension.InstallDir, step.HelpFile);
+                string fileToDisplay = System.IO.Path.Combine(step.Wizard.Extension.InstallDir, step.HelpFile);
                 if (File.Exists(fileToDisplay))
                 {
                     help_component.SetHtmlContent(fileToDisplay);

@@ -74,10 +74,10 @@ namespace Melmedex.ACT.Core.UI.UIPanels.Console
             _context.ExtensionUnloaded += OnExtensionUnloaded;
 
             string preferencesPath =
-                Path.Combine(ApplicationConfiguration.DefaultConfiguration.UserDataDirectoryPath, "ACT", "preferences");
+                System.IO.Path.Combine(ApplicationConfiguration.DefaultConfiguration.UserDataDirectoryPath, "ACT", "preferences");
             // The history file is named after the context. For example, a context named "Foo" uses
             // CommandHistory_Foo.xml under <user data>/ACT/preferences.
-            string commandsPath = Path.Combine(preferencesPath, "CommandHistory_" + context.Name + ".xml");
+            string commandsPath = System.IO.Path.Combine(preferencesPath, "CommandHistory_" + context.Name + ".xml");
             _scriptExecutor =
                 ((UIRenderer) Container.Renderer).ApplicationContext.Manager.CreatePythonScriptExecutor(true,
                     commandsPath);

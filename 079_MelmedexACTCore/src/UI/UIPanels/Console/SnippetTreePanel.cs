@@ -53,11 +53,11 @@ namespace Melmedex.ACT.Core.UI.UIPanels.Console
             _snippetComponent.AddCSSProperty(new CSSProperty("background-color", "#F5F5F5"));
             _snippetPropertyDialog = new SnippetPropertyDialog(this);
 
-            _saveDirectory = Path.Combine(ApplicationConfiguration.DefaultConfiguration.UserDataDirectoryPath, "ACT", "preferences");
-            _snippetPath = Path.Combine(_saveDirectory, String.Format("Snippets_{0}.xml", context.Name));
+            _saveDirectory = System.IO.Path.Combine(ApplicationConfiguration.DefaultConfiguration.UserDataDirectoryPath, "ACT", "preferences");
+            _snippetPath = System.IO.Path.Combine(_saveDirectory, String.Format("Snippets_{0}.xml", context.Name));
 
-            string userPreferencePath = Path.Combine(_saveDirectory, String.Format("Snippets_{0}.xml", context.Name));
-            string actPreferencePath = Path.Combine(ACTAppConfiguration.ACTInstallFolder, "preferences", String.Format("Snippets_{0}.xml", context.Name));
+            string userPreferencePath = System.IO.Path.Combine(_saveDirectory, String.Format("Snippets_{0}.xml", context.Name));
+            string actPreferencePath = System.IO.Path.Combine(ACTAppConfiguration.ACTInstallFolder, "preferences", String.Format("Snippets_{0}.xml", context.Name));
 
             // Load order: the per-user file wins, then the file in the install folder, then the
             // built-in defaults. A user file that fails to parse is logged and replaced in memory
