@@ -640,10 +640,10 @@ namespace Melmedex.ACT.Core
                     catch (Exception ex)
                     {
                         Log.WriteError(ex);
-                        if(Commands.CurrentContext.AsCommandContext != null)
+                        if(Melmedex.Core.Commands.CurrentContext.AsCommandContext != null)
                         {
                             var evt = new StandardMessageEvent(Melmedex.Core.Messaging.MessageType.ProgressError, "ACT_Error", "ACT", ex.Message);
-                            Commands.CurrentContext.AsCommandContext.EventManager.PublishAndWait(evt);
+                            Melmedex.Core.Commands.CurrentContext.AsCommandContext.EventManager.PublishAndWait(evt);
                         }
                     }
                 }
