@@ -478,7 +478,7 @@ namespace Melmedex.ACT.Core
         /// <param name="parentObj"></param>
         /// <param name="ignoreCanAdd"></param>
         /// <returns></returns>
-        public SimEntity CreateEntity(SimDataDefinition definition, object parentObj, bool ignoreCanAdd = false)
+        public SimEntity CreateEntity(SimDataDefinition definition, object parentObj = null, bool ignoreCanAdd = false)
         {
             if (definition == null)
                 return null;
@@ -616,7 +616,7 @@ namespace Melmedex.ACT.Core
             _simEntities.Remove(entity.Id);
         }
 
-        public virtual void RemoveDataModelUserObject(SimEntity entity, bool callRemove)
+        public virtual void RemoveDataModelUserObject(SimEntity entity, bool callRemove = true)
         {
             entity.OnHide();
             if (callRemove)

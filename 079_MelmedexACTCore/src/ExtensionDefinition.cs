@@ -143,6 +143,15 @@ namespace Melmedex.ACT.Core
                 .FirstOrDefault();
         }
 
+        public IExtensionDefinition FindEqualOrNewer(IDefinitionIdentifier identifier, bool matchFormat)
+        {
+            return _definitions
+                .Where(definition => definition.Identifier.IsEqualOrNewer(identifier, matchFormat))
+                .OrderByDescending(definition => definition.Version.Major)
+                .ThenByDescending(definition => definition.Version.Minor)
+                .FirstOrDefault();
+        }
+
         public void RemoveFromId(IDefinitionIdentifier identifier)
         {
             _definitions.RemoveAll(definition => definition.Identifier.IsEqual(identifier, true, true));

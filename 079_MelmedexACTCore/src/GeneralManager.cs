@@ -1064,9 +1064,9 @@ namespace Melmedex.ACT.Core
                     throw new Exception(LastReaderError);
                 }
 
-                var messageString = Message.Format("Invalid extension file {0}. This can occur when an extension built with a newer version of MELMEDEX Workbench is installed.", filename);
-                Log.WriteError(messageString);
-                throw new Exception(messageString);
+                var invalidFileMessage = Message.Format("Invalid extension file {0}. This can occur when an extension built with a newer version of MELMEDEX Workbench is installed.", filename);
+                Log.WriteError(invalidFileMessage);
+                throw new Exception(invalidFileMessage);
             }
             var extensionVersion = String.IsNullOrEmpty(ext.WBVersion) ? new Version(14, 0) : new Version(ext.WBVersion);
             var currentWbVersion = new Version(GetWBVersion()); // The version is get since 14.0. For old build, the _wbVersion is 14.0.

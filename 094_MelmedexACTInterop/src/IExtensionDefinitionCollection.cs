@@ -19,6 +19,11 @@ namespace Melmedex.ACT.Interop
         /// </summary>
         IExtensionDefinition Query(string uniqueId, string format, DefinitionVersion version, bool matchFormat, bool matchVersion);
 
+        /// <summary>
+        /// The definition with the identifier, or of a newer version.
+        /// </summary>
+        IExtensionDefinition FindEqualOrNewer(IDefinitionIdentifier identifier, bool matchFormat);
+
         void RemoveFromId(IDefinitionIdentifier identifier);
     }
 }

@@ -53,6 +53,15 @@ namespace Melmedex.ACT.Core.Products
             }
         }
 
+        /// <summary>
+        /// Takes the ExtAPI the started Workbench hands back under this product's id.
+        /// </summary>
+        private void ServerOnClientConnected(object sender, ClientConnectedEventArgs e)
+        {
+            if (e.Name == Id.ToString())
+                ExtAPI = e.Service as IExtAPI;
+        }
+
         private bool IsBusy(int port)
         {
             var ipGlobal = System.Net.NetworkInformation.IPGlobalProperties.GetIPGlobalProperties();

@@ -623,7 +623,7 @@ namespace Melmedex.ACT.Core.SimData
             AllProperties = new List<SimProperty>();
         }
 
-        internal virtual void InitAfterLoad(SimDataManager simMgr)
+        internal virtual void InitAfterLoad(SimDataManager simMgr = null)
         {
             _simDataManager = simMgr;
             if (_simDataManager != null)
@@ -767,7 +767,7 @@ namespace Melmedex.ACT.Core.SimData
         /// <param name="userEntity">The user entity.</param>
         /// <param name="appEntity">Corresponding application entity.</param>
         /// <exception cref="System.Exception">Entity already bound.</exception>
-        public void BindWithApplication(IUserObject userEntity, IApplicationEntity appEntity)
+        public void BindWithApplication(IUserObject userEntity, IApplicationEntity appEntity = null)
         {
             // Binding twice is rejected. Call UnbindWithApplication first.
             if (BoundWithApplication)

@@ -504,9 +504,10 @@ namespace Melmedex.ACT.Core.SimData
         /// <summary>
         /// Hands the extension the values a journal recorded for an action it runs again.
         /// </summary>
-        public void OnJournalExecuting(string actionName, Dictionary<string, object> values)
+        public void OnJournalExecuting(string actionName, IDictionary<string, object> values)
         {
-            InvokeIfValid(OnJournalExecutingCallback, cb => cb.Invoke(actionName, values));
+            var dictionary = values as Dictionary<string, object> ?? (values == null ? null : new Dictionary<string, object>(values));
+            InvokeIfValid(OnJournalExecutingCallback, cb => cb.Invoke(actionName, dictionary));
         }
 
         /// <summary>

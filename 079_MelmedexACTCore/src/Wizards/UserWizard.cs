@@ -93,7 +93,7 @@ namespace Melmedex.ACT.Core.Wizards
         {
             get
             {
-                return this._wizard.Steps.ToDictionary(step => step.Name, step => step.UserStep);
+                return this._wizard.Steps.ToDictionary(step => step.Name, step => (IWizardStep)step.UserStep);
             }
         }
 

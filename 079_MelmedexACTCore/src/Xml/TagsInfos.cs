@@ -498,7 +498,7 @@ namespace Melmedex.ACT.Core.Xml
             {
                 GetChildType(childrenPropAttr, childrenProp, out Type childType, out bool isACollection);
 
-                var attributesTag = GetAttributes<XmlTagAttribute>(childType);
+                var attributesTag = childType.GetAttributes<XmlTagAttribute>();
                 l.AddRange(attributesTag.Select(childTagAttribute => childTagAttribute.Name.ToLower(CultureInfo.InvariantCulture)));
             }
 

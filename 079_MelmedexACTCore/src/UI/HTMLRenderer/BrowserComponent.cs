@@ -80,7 +80,7 @@ namespace Melmedex.ACT.Core.UI.HTMLRenderer
                     icon = "images/file.gif";
                 }
 
-                BrowserElementWebObject item = new BrowserElementWebObject(Container) { Caption = element.Caption, Icon = icon };
+                BrowserElementWebObject item = new BrowserElementWebObject(Container as UIContainer) { Caption = element.Caption, Icon = icon };
                 item.Element = element;
 
                 // Selecting an element that has children makes it the new root. An element with no

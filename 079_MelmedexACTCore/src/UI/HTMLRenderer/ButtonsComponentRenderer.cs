@@ -36,7 +36,7 @@ namespace Melmedex.ACT.Core.UI.HTMLRenderer
         }
 
         /// <inheritdoc />
-        public void AddButton(string name, string caption, ButtonPositionType position, bool enabled = true, bool isDefault = false)
+        public void AddButton(string name, string caption, ButtonPositionType position = ButtonPositionType.Right, bool enabled = true, bool isDefault = false)
         {
             // The callback takes the button name, which is how ButtonOnCalled later reports which
             // button fired.

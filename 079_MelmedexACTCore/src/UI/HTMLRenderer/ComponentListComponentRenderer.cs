@@ -59,7 +59,7 @@ namespace Melmedex.ACT.Core.UI.HTMLRenderer
             set { ((ComponentListWebObject)_data).MaxColumnCount = value; }
         }
 
-        public void SetWidth(float value, ComponentLengthType type)
+        public void SetWidth(float value, ComponentLengthType type = ComponentLengthType.Percentage)
         {
             var data = (ComponentListWebObject)_data;
             data.WidthValue = value;

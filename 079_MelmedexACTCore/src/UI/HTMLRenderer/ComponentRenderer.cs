@@ -411,7 +411,7 @@ namespace Melmedex.ACT.Core.UI.HTMLRenderer
             TreeNodeDropped(this, new TreeNodeDroppedEventArgs(dataId));
         }
 
-        public ComponentDefinition ComponentDefinition { get; private set; }
+        public XmlDataModel.UI.ComponentDefinition ComponentDefinition { get; private set; }
 
         private void OnPingBack(CallbackWebObject sender, CallbackEventArgs e)
         {

@@ -1,7 +1,7 @@
 using Melmedex.ACT.Interfaces.UserInterface;
 using System;
 using System.Collections.Generic;
-using ComponentWebObject = Melmedex.ACT.Core.UI.ComponentWebObject;
+using ComponentWebObject = Melmedex.ACT.Core.UI.WebObject;
 using Melmedex.ACT.Interfaces.UserObject;
 using Melmedex.ACT.Core.XmlDataModel.UI;
 using Melmedex.ACT.Core.XmlDataModel;

@@ -77,7 +77,7 @@ namespace Melmedex.ACT.Core.UI.HTMLRenderer
       _typeSortProperty.Caption = Message.Format("Sort by:");
 
       _typeSortProperty.ValueChanged += TypeSortChange;
-      _propertiesComponent.SetProperties(_typeSortProperty);
+      _propertiesComponent.SetProperties(new ISimProperty[] { _typeSortProperty });
 
       _ascButton = layout.SortOrderASC;
       _ascButton.Caption = Message.Format("Ascending");

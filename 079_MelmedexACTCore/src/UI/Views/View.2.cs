@@ -149,7 +149,7 @@ namespace Melmedex.ACT.Core.UI.Views
         // "Model" root.
         if (modelNode == null)
         {
-          modelNode = tree.CreateTreeNode("Model", "");
+          modelNode = (TreeNode)tree.CreateTreeNode("Model", "");
           modelNode.Tag = _dataModel;
           tree.SetTreeRoot(modelNode);
           tree.HideRootNode(true);

@@ -92,7 +92,7 @@ namespace Melmedex.ACT.Core.Wizards.Gui
                 // general start page, and _startPagePanel stays null in the remote case.
                 if(context.Manager is RemoteManager)
                 {
-                    _wizardStartPagePanel = _container.CreatePanelComponentRenderer<Panels.WizardStartPageUIPanel>("DefaultWizardPageLayout",true);
+                    _wizardStartPagePanel = _container.CreatePanelComponentRenderer<UI.Panels.WizardStartPageUIPanel>("DefaultWizardPageLayout",true);
                 }
                 else
                 {

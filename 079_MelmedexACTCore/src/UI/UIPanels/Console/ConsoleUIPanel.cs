@@ -232,7 +232,7 @@ namespace Melmedex.ACT.Core.UI.UIPanels.Console
             // The whole toolbar is cleared and rebuilt so the dropdown lists the new extension. No
             // name is passed, so the rebuilt list has no selection, while Scope keeps its current
             // value.
-            _extensions.Add(args.Extension);
+            _extensions.Add(args.Extension as Extension);
             _toolbarComponent.Clear();
             InitToolbar();
             _toolbarComponent.Refresh();
@@ -249,7 +249,7 @@ namespace Melmedex.ACT.Core.UI.UIPanels.Console
             {
                 // Same rebuild as on load, so a removed extension cannot be picked by index
                 // afterwards.
-                _extensions.Remove(args.Extension);
+                _extensions.Remove(args.Extension as Extension);
                 _toolbarComponent.Clear();
                 InitToolbar();
                 _toolbarComponent.Refresh();

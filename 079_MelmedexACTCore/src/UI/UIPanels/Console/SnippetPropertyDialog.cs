@@ -115,7 +115,7 @@ namespace Melmedex.ACT.Core.UI.UIPanels.Console
 		{
 			// Refresh stays suspended while visibility, size and contents change so the panel
 			// redraws once; an exception before AllowRefresh leaves it suspended.
-			_dialogComponent.Panel.SuspendRefresh();
+			(_dialogComponent.Panel as ComponentRenderer).SuspendRefresh();
 			_snippetNode = snippetNode;
 			_action = action;
 			// Hiding the value editor also shrinks the dialog height from 500 to 135 so only the
@@ -142,7 +142,7 @@ namespace Melmedex.ACT.Core.UI.UIPanels.Console
 			_valueContentComponent.Content = value;
 			_captionComponent.Refresh();
 			_dialogComponent.Show();
-			_dialogComponent.Panel.AllowRefresh();
+			(_dialogComponent.Panel as ComponentRenderer).AllowRefresh();
 		}
 
 		/// <summary>

@@ -139,6 +139,7 @@ namespace Melmedex.ACT.Core.UI.UIPanels.Debugger
 
             //Add the Breakpoints tab
             _breakpointPanel = _rightTabsComponent.AddTab<BreakpointPanel>(Message.Format("Breakpoints"), 0, true);
+            _breakpointPanel.SourceFileSelected += OnSourceFileSelected;
 
             //Add the callstack tab
             _callStackComponent = _rightTabsComponent.AddTab<CallStackPanel>(Message.Format("Call Stack"), 0, true);
