@@ -131,7 +131,7 @@ namespace Melmedex.ACT.Core.UI.HTMLRenderer
     /// Class which represent a Property control for the UI.
     /// </summary>
     [Newtonsoft.Json.JsonObject(Newtonsoft.Json.MemberSerialization.OptIn)]
-    public class PropertyWebObject : ComponentWebObject
+    public class PropertyWebObject : WebObject
     {
         #region Properties.
 

@@ -30,7 +30,7 @@ namespace Melmedex.ACT.Core.UI.Style
             int rgb;
             if (css == null || css.Length != 7 || css[0] != '#' || !int.TryParse(css.Substring(1), NumberStyles.HexNumber, CultureInfo.InvariantCulture, out rgb))
                 return css;
-            Func<int, int> channel = shift => Math.Max(0, Math.Min(255, (int)Math.Round(shade((rgb >> shift) & 0xFF))));
+            Func<int, int> channel = shift => System.Math.Max(0, System.Math.Min(255, (int)System.Math.Round(shade((rgb >> shift) & 0xFF))));
             return "#" + channel(16).ToString("X2") + channel(8).ToString("X2") + channel(0).ToString("X2");
         }
     }
