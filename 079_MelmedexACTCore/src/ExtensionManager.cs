@@ -261,11 +261,15 @@ namespace Melmedex.ACT.Core
         }
 
         /// <summary>
-        /// The extension, read by the manager, that a context loads.
+        /// The extension, read by the manager, that a context loads; it is initialized before it
+        /// is handed on.
         /// </summary>
         public IExtensionInternal CreateExtension(string context, IExtensionDefinition definition)
         {
-            return _manager.CreateExtension(context, definition);
+            IExtensionInternal extension = _manager.CreateExtension(context, definition);
+            if (extension != null)
+                extension.Init();
+            return extension;
         }
 
         /// <summary>
