@@ -52,8 +52,7 @@ namespace Melmedex.Tests.P079
             }
         }
 
-        [Fact]
-        public void AnExtensionFoundInAFolderIsReadFromItsXmlAndRunsItsScript()
+        private static string WriteDemoExtension()
         {
             string folder = Path.Combine(Path.GetTempPath(), "act079_" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(Path.Combine(folder, "Demo"));
@@ -64,14 +63,28 @@ namespace Melmedex.Tests.P079
                 "  <interface context=\"Project\" />\n" +
                 "</extension>\n");
             File.WriteAllText(Path.Combine(folder, "Demo", "main.py"), "answer = 6 * 7\n");
+            return folder;
+        }
+
+        /// <summary>Starts the manager as a host does and loads the extensions of the folder.</summary>
+        private static GeneralManager StartManager(string folder)
+        {
+            var application = new HostApplication();
+            var manager = new GeneralManager(application) { SearchExtensions = false };
+            application.Manager = manager;
+            manager.Initialize();
+            manager.AddExtensionFolders(new[] { folder });
+            manager.MainContext.StartApplication();
+            return manager;
+        }
+
+        [Fact]
+        public void AnExtensionFoundInAFolderIsReadFromItsXmlAndRunsItsScript()
+        {
+            string folder = WriteDemoExtension();
             try
             {
-                var application = new HostApplication();
-                var manager = new GeneralManager(application) { SearchExtensions = false };
-                application.Manager = manager;
-                manager.Initialize();
-                manager.AddExtensionFolders(new[] { folder });
-                manager.MainContext.StartApplication();
+                GeneralManager manager = StartManager(folder);
 
                 IExtensionDefinition definition = ExtensionHelper.ExtensionDefinitions(manager.ExtensionManager).Single();
                 Assert.Equal("Demo", definition.Name);
@@ -81,6 +94,29 @@ namespace Melmedex.Tests.P079
                 Extension extension = manager.MainContext.Extensions.Single();
                 Assert.True(definition.Loaded);
                 Assert.Equal(42, extension.ScriptScope.GetVariable<int>("answer"));
+            }
+            finally
+            {
+                Directory.Delete(folder, true);
+            }
+        }
+
+        [Fact]
+        public void AnExtensionSavedToABufferGetsItsStateBackFromIt()
+        {
+            string folder = WriteDemoExtension();
+            try
+            {
+                GeneralManager manager = StartManager(folder);
+                manager.LoadExtension(ExtensionHelper.ExtensionDefinitions(manager.ExtensionManager).Single());
+                Extension extension = manager.MainContext.Extensions.Single();
+
+                extension.Attributes.SetValue("mesh", "fine");
+                byte[] buffer = extension.SaveToBuffer();
+                extension.Attributes.SetValue("mesh", "coarse");
+                extension.LoadFromBuffer(buffer);
+
+                Assert.Equal("fine", extension.Attributes.GetStringValue("mesh"));
             }
             finally
             {
