@@ -8,7 +8,7 @@ namespace Melmedex.Utilities
     {
         public static bool IsAbsolutePath(string path)
         {
-            return !string.IsNullOrEmpty(path) && Path.IsPathRooted(path) && !path.StartsWith(Path.DirectorySeparatorChar == '\\' ? "\\" : "\0", StringComparison.Ordinal);
+            return !string.IsNullOrEmpty(path) && Path.IsPathRooted(path);
         }
 
         /// <summary>The path with this platform's directory separator; a full path when asked.</summary>

@@ -1,0 +1,2 @@
+import math
+answer = int(math.sqrt(1764))
