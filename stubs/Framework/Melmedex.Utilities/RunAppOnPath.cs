@@ -12,14 +12,14 @@ namespace Melmedex.Utilities
 
         public bool UseMono { get; set; }
 
-        public Process Run(string target, IEnumerable<string> args)
+        public System.Diagnostics.Process Run(string target, IEnumerable<string> args)
         {
             string arguments = string.Join(" ", (args ?? Enumerable.Empty<string>()).Select(Quote));
             var start = UseMono
                 ? new ProcessStartInfo("mono", Quote(target) + " " + arguments)
                 : new ProcessStartInfo(target, arguments);
             start.UseShellExecute = UseShellExecute;
-            return Process.Start(start);
+            return System.Diagnostics.Process.Start(start);
         }
 
         private static string Quote(string arg)
