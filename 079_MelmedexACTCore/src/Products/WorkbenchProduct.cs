@@ -1,6 +1,5 @@
 using Melmedex.ACT.Interfaces;
 using Melmedex.ACT.Interfaces.Common;
-using Melmedex.ACT.Core.IronPython;
 using Melmedex.ACT.Core.Remoting;
 using System;
 using System.Collections.Generic;
@@ -54,6 +53,15 @@ namespace Melmedex.ACT.Core.Products
             }
         }
 
+        /// <summary>
+        /// Takes the ExtAPI the started Workbench hands back under this product's id.
+        /// </summary>
+        private void ServerOnClientConnected(object sender, ClientConnectedEventArgs e)
+        {
+            if (e.Name == Id.ToString())
+                ExtAPI = e.Service as IExtAPI;
+        }
+
         private bool IsBusy(int port)
         {
             var ipGlobal = System.Net.NetworkInformation.IPGlobalProperties.GetIPGlobalProperties();
@@ -94,7 +102,7 @@ namespace Melmedex.ACT.Core.Products
                 // before the state is set to Failed.
                 if(sw.ElapsedMilliseconds > 1200000)
                 {
-                    State = ApplicationState.Failed;
+                    State = ApplicationState.Stopped;
                     throw new Exception("Can't start WorkBench.");
                 }
             }

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Melmedex.ACT.Core;
 using Melmedex.ACT.Core.UI;
 using Melmedex.Core.Locale;
-using Melmedex.Core.Rendering.HTML;
 using Melmedex.ACT.Core.CustomApplication;
 using Melmedex.ACT.Core.Wizards;
 
@@ -12,7 +11,7 @@ namespace Melmedex.ACT.Core.UI.HTMLRenderer
     [UIComponent("aboutWizardComponent", true)]
     public class AboutWizardComponentRenderer : ComponentRenderer
     {
-        public AboutWizardComponentRenderer(UIRenderer.UIContainer container, PanelComponentRenderer parent, LayoutDefinition layoutDefinition, XmlDataModel.UI.ComponentDefinition definition, XmlDataModel.UI.Component component)
+        public AboutWizardComponentRenderer(UIContainer container, PanelComponentRenderer parent, LayoutDefinition layoutDefinition, XmlDataModel.UI.ComponentDefinition definition, XmlDataModel.UI.Component component)
             : base(container, parent, layoutDefinition, definition, component)
         {
         }

@@ -3,14 +3,13 @@ using System.Linq;
 using Melmedex.ACT.Core;
 using Melmedex.ACT.Core.UI;
 using Melmedex.Core.Locale;
-using Melmedex.Core.Rendering.HTML;
 using Newtonsoft.Json;
 
 namespace Melmedex.ACT.Core.UI.HTMLRenderer
 {
     public class BrowserElementWebObject : WebObject
     {
-        public BrowserElementWebObject(UIRenderer.UIContainer container)
+        public BrowserElementWebObject(UIContainer container)
         {
             // The callback name is built from this object's Id, so each element gets its own
             // callback.
@@ -39,13 +38,13 @@ namespace Melmedex.ACT.Core.UI.HTMLRenderer
         /// <summary>
         /// This reference lets the Selected handler get back to the element that was clicked.
         /// </summary>
-        public ElementFinderDialogX.IBrowserElement Element { get; set; }
+        public IBrowserElement Element { get; set; }
     }
 
     [UIComponent("browserComponent", true)]
     public class BrowserComponentRenderer : ComponentRenderer
     {
-        public BrowserComponentRenderer(UIRenderer.UIContainer container, PanelComponentRenderer parent, LayoutDefinition layoutDefinition, XmlDataModel.UI.ComponentDefinition definition, XmlDataModel.UI.Component component)
+        public BrowserComponentRenderer(UIContainer container, PanelComponentRenderer parent, LayoutDefinition layoutDefinition, XmlDataModel.UI.ComponentDefinition definition, XmlDataModel.UI.Component component)
             : base(container, parent, layoutDefinition, definition, component)
         {
         }
@@ -67,11 +66,11 @@ namespace Melmedex.ACT.Core.UI.HTMLRenderer
         /// Lists only the direct children, not rootElement itself. It appends to Elements, so
         /// callers clear the list first to replace it.
         /// </summary>
-        public void SetRootElement(ElementFinderDialogX.IBrowserElement rootElement)
+        public void SetRootElement(IBrowserElement rootElement)
         {
             BrowserComponentWebObject browser = (_data as BrowserComponentWebObject);
 
-            foreach (ElementFinderDialogX.IBrowserElement element in rootElement.Children)
+            foreach (IBrowserElement element in rootElement.Children)
             {
                 string icon = "images/folder.png";
 
@@ -81,14 +80,14 @@ namespace Melmedex.ACT.Core.UI.HTMLRenderer
                     icon = "images/file.gif";
                 }
 
-                BrowserElementWebObject item = new BrowserElementWebObject(Container) { Caption = element.Caption, Icon = icon };
+                BrowserElementWebObject item = new BrowserElementWebObject(Container as UIContainer) { Caption = element.Caption, Icon = icon };
                 item.Element = element;
 
                 // Selecting an element that has children makes it the new root. An element with no
                 // children, a file or an empty folder, does nothing.
                 item.Selected += delegate(object sender, EventArgs args)
                 {
-                    ElementFinderDialogX.IBrowserElement fe = (sender as BrowserElementWebObject).Element;
+                    IBrowserElement fe = (sender as BrowserElementWebObject).Element;
                     if (fe.Children.Any() == true)
                     {
                         // Clearing first keeps the old entries out of the new list, and Refresh

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Melmedex.ACT.Core.UI.HTMLRenderer.WebGL;
 using Melmedex.ACT.Core.XmlDataModel.UI;
 using Melmedex.ACT.Interfaces.Geometry;
 using Melmedex.ACT.Interfaces.Graphics;
@@ -55,7 +54,7 @@ namespace Melmedex.ACT.Core.UI.HTMLRenderer
 
         #endregion
 
-        public WebGLComponentRenderer(UIContainer container, PanelComponentRenderer parent, LayoutDefinition layoutDefinition, ComponentDefinition definition, Component component)
+        public WebGLComponentRenderer(UIContainer container, PanelComponentRenderer parent, LayoutDefinition layoutDefinition, XmlDataModel.UI.ComponentDefinition definition, Component component)
             : base(container, parent, layoutDefinition, definition, component)
         {
             _scene = new Scene(this);

@@ -8,7 +8,7 @@ namespace Melmedex.ACT.Core.UI.UIPanels
 {
     public class MoreMenuLayout : Layout
     {
-        [UILayoutComponent(Name = "buttons", WidthType = ComponentLengthType.Content, HeightType = ComponentLengthType.Content)]
+        [UILayoutComponent(Name = "buttons", WidthType = ComponentLengthType.FitToContent, HeightType = ComponentLengthType.FitToContent)]
         public ComponentListComponentRenderer Buttons { get; set; }
     }
 
@@ -22,7 +22,7 @@ namespace Melmedex.ACT.Core.UI.UIPanels
 
         private ComponentListComponentRenderer _buttons;
 
-        public MoreMenu(UIContainer container, PanelComponentRenderer parent, LayoutDefinition layoutDefinition, ComponentDefinition definition, XmlDataModel.UI.Component component) :
+        public MoreMenu(UIContainer container, PanelComponentRenderer parent, LayoutDefinition layoutDefinition, XmlDataModel.UI.ComponentDefinition definition, XmlDataModel.UI.Component component) :
             base(container, parent, layoutDefinition, definition, component)
         {
             SetLayout(new MoreMenuLayout());
@@ -52,8 +52,8 @@ namespace Melmedex.ACT.Core.UI.UIPanels
         public override void Initialize()
         {
             base.Initialize();
-            HeightType = ComponentLengthType.Content;
-            WidthType = ComponentLengthType.Content;
+            HeightType = ComponentLengthType.FitToContent;
+            WidthType = ComponentLengthType.FitToContent;
             ShowHeader = false;
             Modal = false;
             Resizable = false;

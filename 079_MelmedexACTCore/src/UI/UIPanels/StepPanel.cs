@@ -16,6 +16,9 @@ using Melmedex.ACT.Interfaces.Wizard;
 using Melmedex.ACT.Interfaces.Common;
 using Melmedex.Core.Locale;
 using System.IO;
+using File = System.IO.File;
+using Wizard = Melmedex.ACT.Core.Wizards.Wizard;
+using Step = Melmedex.ACT.Core.Wizards.Step;
 
 namespace Melmedex.ACT.Core.UI.UIPanels
 {
@@ -43,7 +46,7 @@ namespace Melmedex.ACT.Core.UI.UIPanels
         /// <param name="layoutDefinition">Layout of the panel</param>
         /// <param name="definition">Panel definition</param>
         /// <param name="component">Component from container</param>
-        public StepPanel(UIContainer container, PanelComponentRenderer parent, LayoutDefinition layoutDefinition, ComponentDefinition definition, Melmedex.ACT.Core.XmlDataModel.UI.Component component)
+        public StepPanel(UIContainer container, PanelComponentRenderer parent, LayoutDefinition layoutDefinition, XmlDataModel.UI.ComponentDefinition definition, Melmedex.ACT.Core.XmlDataModel.UI.Component component)
             : base(container, parent, layoutDefinition, definition, component)
         {
         }
@@ -155,7 +158,7 @@ namespace Melmedex.ACT.Core.UI.UIPanels
             {
                 // The help file path is relative to the extension's install directory. A missing
                 // file leaves the help empty without any message.
-                string fileToDisplay = Path.Combine(step.Wizard.Extension.InstallDir, step.HelpFile);
+                string fileToDisplay = System.IO.Path.Combine(step.Wizard.Extension.InstallDir, step.HelpFile);
                 if (File.Exists(fileToDisplay))
                 {
                     help_component.SetHtmlContent(fileToDisplay);

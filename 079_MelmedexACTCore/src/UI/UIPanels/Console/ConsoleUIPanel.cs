@@ -43,7 +43,7 @@ namespace Melmedex.ACT.Core.UI.UIPanels.Console
             UIContainer container,
             PanelComponentRenderer parent,
             LayoutDefinition layoutDefinition,
-            ComponentDefinition definition,
+            XmlDataModel.UI.ComponentDefinition definition,
             XmlDataModel.UI.Component component)
             : base(container, parent, layoutDefinition, definition, component)
         {
@@ -74,10 +74,10 @@ namespace Melmedex.ACT.Core.UI.UIPanels.Console
             _context.ExtensionUnloaded += OnExtensionUnloaded;
 
             string preferencesPath =
-                Path.Combine(ApplicationConfiguration.DefaultConfiguration.UserDataDirectoryPath, "ACT", "preferences");
+                System.IO.Path.Combine(ApplicationConfiguration.DefaultConfiguration.UserDataDirectoryPath, "ACT", "preferences");
             // The history file is named after the context. For example, a context named "Foo" uses
             // CommandHistory_Foo.xml under <user data>/ACT/preferences.
-            string commandsPath = Path.Combine(preferencesPath, "CommandHistory_" + context.Name + ".xml");
+            string commandsPath = System.IO.Path.Combine(preferencesPath, "CommandHistory_" + context.Name + ".xml");
             _scriptExecutor =
                 ((UIRenderer) Container.Renderer).ApplicationContext.Manager.CreatePythonScriptExecutor(true,
                     commandsPath);
@@ -232,7 +232,7 @@ namespace Melmedex.ACT.Core.UI.UIPanels.Console
             // The whole toolbar is cleared and rebuilt so the dropdown lists the new extension. No
             // name is passed, so the rebuilt list has no selection, while Scope keeps its current
             // value.
-            _extensions.Add(args.Extension);
+            _extensions.Add(args.Extension as Extension);
             _toolbarComponent.Clear();
             InitToolbar();
             _toolbarComponent.Refresh();
@@ -249,7 +249,7 @@ namespace Melmedex.ACT.Core.UI.UIPanels.Console
             {
                 // Same rebuild as on load, so a removed extension cannot be picked by index
                 // afterwards.
-                _extensions.Remove(args.Extension);
+                _extensions.Remove(args.Extension as Extension);
                 _toolbarComponent.Clear();
                 InitToolbar();
                 _toolbarComponent.Refresh();

@@ -17,7 +17,7 @@ namespace Melmedex.ACT.Core.UI.UIPanels.Debugger
 
         public event EventHandler<StackFrameSelectedEventArgs> StackFrameSelected;
 
-        public CallStackPanel(UIContainer container, PanelComponentRenderer parent, LayoutDefinition layoutDefinition, ComponentDefinition definition, Component component)
+        public CallStackPanel(UIContainer container, PanelComponentRenderer parent, LayoutDefinition layoutDefinition, XmlDataModel.UI.ComponentDefinition definition, Component component)
             : base(container, parent, layoutDefinition, definition, component)
         {
             SetLayout("OnlyListLayout");
@@ -28,7 +28,7 @@ namespace Melmedex.ACT.Core.UI.UIPanels.Debugger
             base.Initialize();
 
             _listComponent = GetComponent<ComponentListComponentRenderer>("List");
-            _listComponent.Alignment = ComponentListAlignment.Block;
+            _listComponent.Alignment = ComponentListAlignment.VerticalLeft;
             _listComponent.Refresh();
         }
 
@@ -91,7 +91,7 @@ namespace Melmedex.ACT.Core.UI.UIPanels.Debugger
                 // call stack.
                 HtmlComponentRenderer listItem = _listComponent.AddComponent<HtmlComponentRenderer>("htmlComponent", "stackFrame" + i, -1);
 
-                listItem.WidthType = ComponentLengthType.Percent;
+                listItem.WidthType = ComponentLengthType.Percentage;
                 listItem.Width = 100f;
                 listItem.Tag = frame;
                 listItem.Clicked += OnStackFrameClicked;
