@@ -8,11 +8,9 @@ namespace Melmedex.ACT.Core
     using System.Runtime.Serialization.Formatters.Binary;
 
     using Melmedex.ACT.Core.Messages;
-    using Melmedex.ACT.Core.XmlDataGeneration;
     using Melmedex.ACT.Interop;
     using Melmedex.Core.Locale;
 
-    using static Melmedex.ACT.Core.XmlDataGeneration.ExtensionXmlFileGenerator;
     using Log = Melmedex.ACT.Core.Messages.Log;
 
     public class RemoteManager : Manager, IAAPManager, IReloadExtensions, IIsInDebug

@@ -5,8 +5,6 @@ using System.Xml.Linq;
 using Melmedex.ACT.AppBuilder.Utils;
 using Melmedex.ACT.Core.Application;
 using Melmedex.ACT.Core.CallbackEditor.Journaling;
-using Melmedex.ACT.Core.Extensibility.Loading;
-using Melmedex.ACT.Core.Extensibility.Reload;
 using Melmedex.ACT.Core.Messages;
 using Melmedex.ACT.Core.Remoting;
 using Melmedex.ACT.Core.UI;
@@ -91,7 +89,7 @@ namespace Melmedex.ACT.Core.ConnectionServices
 
             // Publishes this instance under the type name so the remote tool can call back into
             // it.
-            RemotingServices.Marshal(this, GetType().Name, GetType());
+            System.Runtime.Remoting.RemotingServices.Marshal(this, GetType().Name, GetType());
         
             //We want to send log messages to AppBuilder logs when these messages are sended to the IDE's console.
             Log.NewMessageEventHandler newMessage = delegate(object sender, NewMessageEventArgs args)

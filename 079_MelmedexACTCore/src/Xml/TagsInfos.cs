@@ -8,6 +8,7 @@ using static Melmedex.ACT.Core.Attributes.AttributeExtensions;
 using Melmedex.ACT.Core.Attributes;
 using Melmedex.ACT.Core.XmlDataModel;
 using Melmedex.ACT.DocumentationExtractor;
+using Assembly = System.Reflection.Assembly;
 
 namespace Melmedex.ACT.Core.Xml
 {
@@ -497,7 +498,7 @@ namespace Melmedex.ACT.Core.Xml
             {
                 GetChildType(childrenPropAttr, childrenProp, out Type childType, out bool isACollection);
 
-                var attributesTag = GetAttributes<XmlTagAttribute>(childType);
+                var attributesTag = childType.GetAttributes<XmlTagAttribute>();
                 l.AddRange(attributesTag.Select(childTagAttribute => childTagAttribute.Name.ToLower(CultureInfo.InvariantCulture)));
             }
 

@@ -16,7 +16,7 @@ namespace Melmedex.Core.DataModel.DataObjects
         internal void Join(DataObjectContainer container, string name)
         {
             BaseName = name ?? NameOnJoin;
-            Container = container;
+            this.container = container;
             Name = container.Add(this);
         }
     }

@@ -5,9 +5,6 @@ namespace Melmedex.Core.DataModel.DataObjects
 {
     public partial class DataObjectContainer
     {
-        /// <summary>The name the container was added to the project under.</summary>
-        public string Name { get { return ContainerReference == null ? null : ContainerReference.BaseName; } }
-
         public bool HasDataObject(DataReference reference)
         {
             return reference != null && GetAllDataObjects().Any(o => o.Name == reference.Name);

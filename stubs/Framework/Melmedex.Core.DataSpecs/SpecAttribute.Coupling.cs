@@ -4,6 +4,5 @@ namespace Melmedex.Core.DataSpecs
     public partial class SpecAttribute
     {
         public bool IsDesignPointInvariant { get; set; }
-        public string QuantityName { get; set; }
     }
 }

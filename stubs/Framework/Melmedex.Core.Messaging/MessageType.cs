@@ -11,6 +11,7 @@ namespace Melmedex.Core.Messaging
         Empty,
         Debug,
         MTWarning,
+        ProgressError,
         Message,
         Userfacing
     }

@@ -17,6 +17,8 @@ namespace Melmedex.Core.Persistence
         Nested,
         All,
         ContainerLevel,
+        Addin,
+        Step,
         File,
         ProjectLoad
     }

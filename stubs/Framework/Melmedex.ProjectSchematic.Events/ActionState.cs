@@ -9,6 +9,7 @@ namespace Melmedex.ProjectSchematic.Events
         Pending,
         Completed,
         Run_Started,
+        AboutToDo,
         Executing
     }
 }

@@ -2,11 +2,10 @@
 using System.Linq;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel.ProjectSystem;
-using Melmedex.ProjectSchematic.Data;
 
 namespace Melmedex.ProjectSchematic.Queries
 {
-    /// <summary>The coupling cell a solver cell runs with (GetCoupledClientContainers the other way round), or null.</summary>
+    /// <summary>The container a cell is coupled to (GetCoupledClientContainers the other way round), or null.</summary>
     [Query("GetCoupledServerContainer", Namespace = "Schematic")]
     public partial class GetCoupledServerContainerQuery : IQuery
     {
@@ -18,9 +17,9 @@ namespace Melmedex.ProjectSchematic.Queries
 
         public void Execute(IQueryContext context)
         {
-            ComponentEntity server = Schematic.Components(context.Project).ToList()
-                .FirstOrDefault(c => c.DataContainer != null && GetCoupledClientContainersQuery.ClientsOf(context, c.DataContainer).Contains(Container));
-            Output.SetIfNotNull(Server, server == null ? null : server.DataContainer);
+            Output.SetIfNotNull(Server, Schematic.ComponentsOf(context.Project, Container)
+                .SelectMany(c => c.Sources.Where(s => s.Key.Contains(GetCoupledClientContainersQuery.CouplingDataType)).SelectMany(s => s.Value))
+                .FirstOrDefault());
         }
 
         public static DataContainerReference InvokeAndWait(IQueryContext context, DataContainerReference Container)

@@ -114,7 +114,7 @@ namespace Melmedex.MultiphysicsCoupling.Core.Chart.DataObjects
                     return max;
             }
             // Names other than the two range bounds return the stored value without substitution.
-            return GetPropertyValue(name);
+            return GetProperty(name);
         }
 
         /// <summary>

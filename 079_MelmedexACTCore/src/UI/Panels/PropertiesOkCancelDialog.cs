@@ -17,10 +17,10 @@ namespace Melmedex.ACT.Core.UI.Panels
     {
         public PropertiesComponentRenderer PropertiesComponent { get; set; }
 
-        public PropertiesOkCancelDialog(UIContainer container, PanelComponentRenderer parent, LayoutDefinition layoutDefinition, ComponentDefinition definition, XmlDataModel.UI.Component component)
+        public PropertiesOkCancelDialog(UIContainer container, PanelComponentRenderer parent, LayoutDefinition layoutDefinition, XmlDataModel.UI.ComponentDefinition definition, XmlDataModel.UI.Component component)
             : base(container, parent, layoutDefinition, definition, component)
         {
-            HeightType = ComponentLengthType.Content;
+            HeightType = ComponentLengthType.FitToContent;
         }
 
         public override void Initialize()

@@ -3,7 +3,7 @@ namespace Melmedex.Addins.Infrastructure.DesignPoints
 {
     public partial class DesignPointFileRemapObserver
     {
-        /// <summary>Stops following design points; the stand-in follows none.</summary>
+        /// <summary>Ends the registration; the stand-in has no design points whose files it would follow.</summary>
         public void Unsubscribe() { }
     }
 }
