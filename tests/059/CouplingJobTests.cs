@@ -140,7 +140,7 @@ namespace Melmedex.Tests.P059
         }
 
         [Fact]
-        public void ATransferFromAParticipantToItselfIsRefusedAndMismatchedTopologiesAreFlagged()
+        public void TransfersFromAParticipantToItselfOrFromAnotherParticipantsRegionAreRefusedAndMismatchedTopologiesAreFlagged()
         {
             var output = new StringWriter();
             JournalRunner runner = StartWithSystem(output);
@@ -149,6 +149,13 @@ namespace Melmedex.Tests.P059
 
             var self = Assert.ThrowsAny<System.Exception>(() => CreateTransfer(runner, fluid, fluid));
             Assert.Contains("should be different", self.Message);
+            // A region is taken only from its own participant.
+            var foreign = Assert.ThrowsAny<System.Exception>(() => runner.Session.CommandManager.RootContext.InvokeAsync("MultiphysicsCoupling.CreateDataTransfer", new ArgumentDictionary
+            {
+                { "Container", Cell(runner, "Setup") }, { "Name", "Data Transfer" },
+                { "SourceParticipant", fluid.GetDataReference() }, { "SourceRegion", solid.Regions[0].GetDataReference() },
+            }).Wait());
+            Assert.Contains("does not belong to SOURCE participant Fluid", foreign.Message);
             DataReference transfer = CreateTransfer(runner, fluid, solid);
             var errors = (Dictionary<string, string>)runner.Session.Project.GetProperty(transfer, "Errors");
             Assert.True(errors.ContainsKey("Regions"), string.Join(", ", errors.Keys));
