@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.DataObjects;
 using Melmedex.Core.DataModel.ProjectSystem;
@@ -126,6 +127,63 @@ namespace Melmedex.Tests.P073
             CreateSystem(null);
 
             Assert.Contains("No through flow geometry filename specified", Fail("Turbo.UpdateThroughflowSetup Container=$setup"));
+        }
+
+        [Fact]
+        public void ResettingTheCellsRemovesTheSolverFilesResultsAndGeometry()
+        {
+            CreateSystem(Geometry);
+            Run("Turbo.UpdateThroughflowSetup Container=$setup", "Turbo.UpdateThroughflowSolution Container=$solution");
+            string results = Location(Data<Solution>("Solution").ResultsFile);
+
+            Run("VistaTF.ResetContainer Container=$solution", "VistaTF.ResetContainer Container=$setup");
+
+            Assert.Null(Data<Solution>("Solution").ResultsFile);
+            Assert.False(File.Exists(results));
+            Assert.False(File.Exists(SolverFile("SYS.aer")));
+            Assert.Null(Data<Setup>("Setup").ImportFilename);
+            Assert.Contains("No through flow geometry filename specified", Fail("Turbo.UpdateThroughflowSetup Container=$setup"));
+        }
+
+        [Fact]
+        public void AnImportedAeroTemplateIsTheOneTheSetupWrites()
+        {
+            CreateSystem(Geometry);
+            string template = Path.Combine(input, "mine.aert");
+            File.WriteAllText(template, "version 4.0\nmy template\nspeed_rpm  mass_flow  ref_diameter\n{0}  {1}  {2}\n" +
+                "viscosity  cp_cw  gamma_rho\n{4}  {5}  {6}\ninlet_pt  inlet_tt  inlet_swirl  wall_blockage\n{7}  {8}  {9}  {10}\nflow_value\n{3}\n");
+
+            Run("Turbo.ImportThroughflowAeroTemplate Container=$setup FilePath=" + template, "Turbo.UpdateThroughflowSetup Container=$setup");
+
+            Assert.StartsWith("my template", File.ReadAllText(SolverFile(Data<Setup>("Setup").AeroFilename)));
+        }
+
+        [Fact]
+        public void ADownstreamCellReadsTheRestartThroughItsConnectionUntilItReleasesIt()
+        {
+            CreateSystem(Geometry);
+            Run("Turbo.UpdateThroughflowSetup Container=$setup", "Turbo.UpdateThroughflowSolution Container=$solution");
+            IFullContext context = runner.Session.CommandManager.RootContext;
+            DataReference solution = Data<Solution>("Solution").GetDataReference();
+
+            Output<Guid> key = new Output<Guid>();
+            context.InvokeMethodAndWait(solution, "AcquireDataConnection", new ArgumentDictionary { { "ConnectionKey", key } });
+            Output<DataReference> data = new Output<DataReference>();
+            context.InvokeMethodAndWait(solution, "RetrieveData", new ArgumentDictionary { { "ConnectionKey", key.Get() }, { "Data", data } });
+            Assert.Equal(Data<Solution>("Solution").RestartFile, (DataReference)Project.GetProperty(data.Get(), "RestartFile"));
+
+            context.InvokeMethodAndWait(solution, "ReleaseDataConnection", new ArgumentDictionary { { "ConnectionKey", key.Get() } });
+            Assert.ThrowsAny<Exception>(() => context.InvokeMethodAndWait(solution, "RetrieveData", new ArgumentDictionary { { "ConnectionKey", key.Get() }, { "Data", new Output<DataReference>() } }));
+        }
+
+        [Fact]
+        public void DeletingTheSetupCellKeepsTheUsersGeometryFile()
+        {
+            CreateSystem(Geometry);
+
+            Run("CFX.DeleteContainer Container=$setup");
+
+            Assert.True(File.Exists(Path.Combine(input, "impeller.geo")));
         }
     }
 }

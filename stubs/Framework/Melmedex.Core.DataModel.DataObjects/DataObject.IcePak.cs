@@ -37,6 +37,9 @@ namespace Melmedex.Core.DataModel.DataObjects
                 if (!values.TryGetValue(member.Name, out value) && (spec.Label == null || !values.TryGetValue(spec.Label, out value))) continue;
                 Type type = member is FieldInfo ? ((FieldInfo)member).FieldType : ((PropertyInfo)member).PropertyType;
                 if (value != null && !type.IsInstanceOfType(value)) value = Convert.ChangeType(value, type, System.Globalization.CultureInfo.InvariantCulture);
+                // A collection member is never left null: set to nothing, it is empty.
+                if (value == null && (typeof(System.Collections.IList).IsAssignableFrom(type) || typeof(System.Collections.IDictionary).IsAssignableFrom(type)) && !type.IsArray && !type.IsAbstract && !type.IsInterface)
+                    value = Activator.CreateInstance(type);
                 if (member is FieldInfo) ((FieldInfo)member).SetValue(this, value);
                 else ((PropertyInfo)member).SetValue(this, value, null);
             }

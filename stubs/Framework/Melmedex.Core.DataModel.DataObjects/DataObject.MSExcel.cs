@@ -30,7 +30,7 @@ namespace Melmedex.Core.DataModel.DataObjects
                         memberSpec.Label = spec.Label;
                         memberSpec.Exposure = spec.Exposure;
                         memberSpec.Usage = spec.Usage;
-                        memberSpec.Default = spec.Default;
+                        memberSpec.Default = spec.Default is string && type == typeof(Melmedex.Core.Units.Quantity) ? new Melmedex.Core.Units.Quantity((string)spec.Default) : spec.Default;
                         typeSpec.SetMemberSpec(member.Name, memberSpec);
                     }
                 }

@@ -1,14 +1,14 @@
 // Stand-in of the host framework (see README): plain working replacement, written from its callers.
 namespace Melmedex.Core.FileManagement.Commands
 {
-    /// <summary>What becomes of a file on disk that is taken out of the project.</summary>
+    /// <summary>When a file's registration is taken out of the project.</summary>
     public enum DeleteIfNotUsed
     {
-        /// <summary>Deleted where no container keeps it any more.</summary>
+        /// <summary>Once no container keeps the file.</summary>
         Yes,
-        /// <summary>Taken out of the project only where no container keeps it; then deleted.</summary>
+        /// <summary>Only while no container keeps the file.</summary>
         RequireUnused,
-        /// <summary>Deleted at once.</summary>
+        /// <summary>At once, whoever keeps it.</summary>
         Now
     }
 }
