@@ -1,3 +1,4 @@
+using Melmedex.UI;
 using Melmedex.UI.Attributes;
 using Melmedex.UI.Interfaces;
 using Melmedex.UI.Toolkit;
@@ -34,7 +35,7 @@ namespace Melmedex.VistaTF.Gui.Gui
             // Import only runs for a confirmed dialog whose file still exists on disk.
             if (result == DialogResult.OK && File.Exists(fileName))
             {
-                ImportThroughflowAeroTemplateCommand.InvokeAndWait(operationContext.CommandContext, dataContainer, fileName);
+                ImportThroughflowAeroTemplateInvoker.InvokeAndWait(operationContext.CommandContext, dataContainer, fileName);
             }                       
         }
         /// <summary>

@@ -1,5 +1,6 @@
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.ProjectSchematic.Queries;
+using Melmedex.UI;
 using Melmedex.UI.Attributes;
 using Melmedex.UI.Interfaces;
 using Melmedex.Utilities;
@@ -39,7 +40,7 @@ namespace Melmedex.VistaTF.Gui.Gui
             {
                 // The file is recorded before import so the next dialog opens in its folder.
                 RecentlyUsedFilesManager.AddFile(fileName, this.GetType().ToString());
-                ImportThroughflowGeometryCommand.InvokeAndWait(operationContext.CommandContext, dataContainer, fileName);
+                ImportThroughflowGeometryInvoker.InvokeAndWait(operationContext.CommandContext, dataContainer, fileName);
             }
         }
         /// <summary>

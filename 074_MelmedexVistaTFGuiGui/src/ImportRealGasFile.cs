@@ -1,11 +1,12 @@
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.ProjectSystem;
+using Melmedex.UI;
 using Melmedex.UI.Attributes;
 using Melmedex.UI.Interfaces;
 using Melmedex.UI.Toolkit;
 using Melmedex.VistaTF.DataModel;
-using Melmedex.VistaTF.DataModel.Data.Setup;
 using Melmedex.VistaTF.DataModel.Queries;
+using static Melmedex.VistaTF.DataModel.Data.Setup;
 using Melmedex.Core.FileManagement;
 using Melmedex.VistaTF.DataModel.Commands;
 
@@ -37,7 +38,7 @@ namespace Melmedex.VistaTF.Gui.Gui
             {
                 // The file is recorded before import so the next dialog opens in its folder.
                 RecentlyUsedFilesManager.AddFile(fileName, GetType().ToString());
-                ImportCustomRealGasCommand.InvokeAndWait(operationContext.CommandContext, dataContainer, fileName);
+                ImportCustomRealGasInvoker.InvokeAndWait(operationContext.CommandContext, dataContainer, fileName);
             }
         }
         /// <summary>
@@ -53,7 +54,7 @@ namespace Melmedex.VistaTF.Gui.Gui
 
             if (dataContainer != null)
             {
-                RealGas realGas = GetRealGasOptionQuery.InvokeAndWait(dataContainer);
+                RealGas realGas = GetRealGasOptionInvoker.InvokeAndWait(context.QueryContext, dataContainer);
 
                 if (realGas == RealGas.Custom)
                 {

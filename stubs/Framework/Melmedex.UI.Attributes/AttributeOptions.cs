@@ -25,6 +25,9 @@ namespace Melmedex.UI.Attributes
         Container = 16384,
         InitialVisibilityOn = 32768,
         InitialEnablingOn = 65536,
-        UseCallback = 131072
+        UseCallback = 131072,
+        HiddenFromGui = 262144,
+        HiddenFromMultiSelection = 524288,
+        Default = 1048576
     }
 }

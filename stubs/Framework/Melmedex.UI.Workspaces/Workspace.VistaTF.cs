@@ -1,0 +1,19 @@
+// Stand-in of the host framework (see README): plain working replacement, written from its callers.
+namespace Melmedex.UI.Workspaces
+{
+    public partial class Workspace
+    {
+        private static string activeWorkspace, activeView;
+
+        /// <summary>The host's main window.</summary>
+        public FrameWindow FrameWindow { get { return (FrameWindow)UIManager.Instance.MainWindow; } }
+
+        /// <summary>The workspace (tab) shown, and the view in it that has the focus.</summary>
+        public static string ActiveWorkspaceName { get { return activeWorkspace; } }
+        public static string ActiveViewName { get { return activeView; } }
+
+        public static void ActivateWorkspace(string name) { activeWorkspace = name; }
+
+        public static void ActivateView(string name) { activeView = name; }
+    }
+}
