@@ -177,12 +177,27 @@ namespace VistaTF
                 if (efficiency <= 0) throw new InputException(5, "the polytropic efficiency must be positive");
             }
 
+            /// <summary>
+            /// The real gas file's gas constant (line "MW ... Gas_R") and specific heat polynomial (line "A1 ... A8",
+            /// cp = A1 + A2 T + ... + A8 T^7): the gas is taken as perfect with the specific heat of the inlet temperature.
+            /// </summary>
             private void ReadRealGas(string path)
             {
                 if (path == null) throw new InputException(1, "real gas run without a real gas file");
-                Dictionary<string, string> v = ReadNamed(path, File.ReadAllLines(path));
-                cp = Number(v, "cp", path);
-                gamma = Number(v, "gamma", path);
+                string[] lines = File.ReadAllLines(path);
+                double[] constants = ValuesAfter(lines, "MW", path), poly = ValuesAfter(lines, "A1", path);
+                if (constants.Length < 2 || poly.Length == 0) throw new InputException(1, path + ": no gas constant or specific heat coefficients");
+                double r = constants[1];
+                cp = poly.Select((a, i) => a * Math.Pow(tt0, i)).Sum();
+                if (cp <= r) throw new InputException(1, path + ": the specific heat at the inlet temperature is not above the gas constant");
+                gamma = cp / (cp - r);
+            }
+
+            private static double[] ValuesAfter(string[] lines, string header, string path)
+            {
+                int at = Array.FindIndex(lines, l => Tokens(l).FirstOrDefault() == header);
+                if (at < 0 || at + 1 >= lines.Length) throw new InputException(1, path + ": no " + header + " line");
+                return Tokens(lines[at + 1]).Select(t => double.Parse(t, En)).ToArray();
             }
 
             public int Solve()

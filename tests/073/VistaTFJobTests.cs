@@ -185,5 +185,22 @@ namespace Melmedex.Tests.P073
 
             Assert.True(File.Exists(Path.Combine(input, "impeller.geo")));
         }
+
+        [Fact]
+        public void AnImportedCustomRealGasIsTheGasTheSolverRunsWith()
+        {
+            CreateSystem(Geometry);
+            DataReference setup = Data<Setup>("Setup").GetDataReference();
+            Project.SetProperty(setup, "FluidOption", Setup.FluidType.RealGas);
+            Project.SetProperty(setup, "RealGasOption", Setup.RealGas.Custom);
+            // The installed air file with another gas constant.
+            string gas = Path.Combine(input, "mine.rgp");
+            File.WriteAllText(gas, File.ReadAllText(Path.Combine(Path.GetDirectoryName(typeof(Setup).Assembly.Location), "Addins", "VistaTF", "RealGas", "Air.rgp")).Replace("28.965\t\t287.058", "44.010\t\t188.920"));
+
+            Run("Turbo.ImportCustomRealGas Container=$setup FilePath=" + gas, "Turbo.UpdateThroughflowSetup Container=$setup", "Turbo.UpdateThroughflowSolution Container=$solution");
+
+            Assert.Contains("188.920", File.ReadAllText(SolverFile("Custom.rgp")));
+            Assert.Contains("Solution converged", File.ReadAllText(SolverFile("SYS.scn")));
+        }
     }
 }
