@@ -22,6 +22,10 @@ using Melmedex.ACT.Interfaces.UserObject;
 using Melmedex.ACT.Interop;
 using Melmedex.Core.Locale;
 using Melmedex.Utilities.Collections;
+using Guid = System.Guid;
+using File = System.IO.File;
+using Wizard = Melmedex.ACT.Core.Wizards.Wizard;
+using SimEntity = Melmedex.ACT.Core.SimData.SimEntity;
 
 namespace Melmedex.ACT.Core
 {
@@ -474,7 +478,7 @@ namespace Melmedex.ACT.Core
         /// <param name="parentObj"></param>
         /// <param name="ignoreCanAdd"></param>
         /// <returns></returns>
-        public SimEntity CreateEntity(SimDataDefinition definition, object parentObj, bool ignoreCanAdd = false)
+        public SimEntity CreateEntity(SimDataDefinition definition, object parentObj = null, bool ignoreCanAdd = false)
         {
             if (definition == null)
                 return null;
@@ -521,7 +525,7 @@ namespace Melmedex.ACT.Core
             DataModelUserObject entity = dataModel.CreateObject(definition);
             if (parentObject != null)
                 parentObject.AddChild(entity);
-            entity.BindWithApplication(new UserObject(entity), null); // data model object not defined
+            entity.BindWithApplication(new UserObject.UserEntity(entity), null); // data model object not defined
             // create a name for the object: caption is unique
             if (caption != null)
                 entity.Caption = caption;
@@ -612,7 +616,7 @@ namespace Melmedex.ACT.Core
             _simEntities.Remove(entity.Id);
         }
 
-        public virtual void RemoveDataModelUserObject(SimEntity entity, bool callRemove)
+        public virtual void RemoveDataModelUserObject(SimEntity entity, bool callRemove = true)
         {
             entity.OnHide();
             if (callRemove)

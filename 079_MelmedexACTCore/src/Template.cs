@@ -8,8 +8,6 @@ namespace Melmedex.ACT.Core
     using System.Collections.Generic;
     using System.IO;
     using System.Xml;
-    using Melmedex.ACT.Core.XmlDataGeneration;
-    using static Melmedex.ACT.Core.XmlDataGeneration.ExtensionXmlFileGenerator;
 
     /// <summary>
     /// A control template read from a templates xml file.

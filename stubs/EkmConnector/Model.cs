@@ -81,6 +81,32 @@ namespace com.melmedex.ingress.connector.model
         }
 
         public bool HasChild(string name) { return GetChild(name) != null; }
+
+        /// <summary>The objects of a folder, by name.</summary>
+        public IDictionary<string, ModelObject> Children
+        {
+            get
+            {
+                return Container && Owner != null
+                    ? Owner.GetListing(Path).ToDictionary(child => child.Name)
+                    : new Dictionary<string, ModelObject>();
+            }
+        }
+
+        public Reference.ReferenceType RefType
+        {
+            get { return Container ? Reference.ReferenceType.FOLDER : Reference.ReferenceType.FILE; }
+        }
+    }
+
+    /// <summary>What kind of object a path of the repository names.</summary>
+    public class Reference
+    {
+        public enum ReferenceType
+        {
+            FOLDER,
+            FILE
+        }
     }
 
     /// <summary>An object's properties by name; a missing one reads as null.</summary>

@@ -4,18 +4,13 @@ using System.Linq;
 
 using Melmedex.ACT.Interfaces.UserInterface;
 using Melmedex.ACT.Interfaces.UserInterface.Components;
-using Melmedex.ACT.Interfaces.UserInterface.Layouts;
 using Melmedex.ACT.Interfaces.UserObject;
-using MelvirenDef = Melmedex.Core.Scripting.Definition;
-using MelvirenScope = Melmedex.Core.Scripting.Scope;
 
 using Melmedex.ACT.Core.XmlDataModel.UI;
 using Melmedex.ACT.Core.UI.Style;
 
 using Melmedex.Core.Locale;
 
-using Melmedex.ACT.Interfaces.Addon;
-using Melmedex.ACT.Common.UI;
 
 namespace Melmedex.ACT.Core.UI.HTMLRenderer
 {
@@ -56,7 +51,7 @@ namespace Melmedex.ACT.Core.UI.HTMLRenderer
     public static IFilter FiltersAscButton = new Filters(new[] { FiltersAll, new Filter("sortOrderASC", Filter.Prefix.Class, Filter.Hierarchy.Children), ButtonComponentRenderer.FiltersButtonDivOnly });
     public static IFilter FiltersDscButton = new Filters(new[] { FiltersAll, new Filter("sortOrderDSC", Filter.Prefix.Class, Filter.Hierarchy.Children), ButtonComponentRenderer.FiltersButtonDivOnly });
     #endregion
-    public SortComponentRenderer(UIContainer container, PanelComponentRenderer parent, LayoutDefinition layoutDefinition, ComponentDefinition definition, Component component)
+    public SortComponentRenderer(UIContainer container, PanelComponentRenderer parent, LayoutDefinition layoutDefinition, XmlDataModel.UI.ComponentDefinition definition, Component component)
       : base(container, parent, layoutDefinition, definition, component)
     {
       SetLayout(new SortLayout());
@@ -82,7 +77,7 @@ namespace Melmedex.ACT.Core.UI.HTMLRenderer
       _typeSortProperty.Caption = Message.Format("Sort by:");
 
       _typeSortProperty.ValueChanged += TypeSortChange;
-      _propertiesComponent.SetProperties(_typeSortProperty);
+      _propertiesComponent.SetProperties(new ISimProperty[] { _typeSortProperty });
 
       _ascButton = layout.SortOrderASC;
       _ascButton.Caption = Message.Format("Ascending");
