@@ -9,7 +9,6 @@ using Melmedex.Meshing.Core.Commands;
 using Melmedex.Meshing.Core.DataModel;
 using Melmedex.Core.Addins;
 using Melmedex.Core.Commands;
-using Melmedex.Core.Components.Validation;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.DataObjects;
 using Melmedex.Core.DataModel.ProjectSystem;
@@ -41,7 +40,7 @@ using Melmedex.Addins.Infrastructure.ApplicationManager;
 using Melviren.Meshing.RemoteItf;
 
 using IApplicationClient = Melmedex.Addins.Infrastructure.ApplicationManager.IApplicationClient;
-using LoadTimeInitializer = Melmedex.Addins.Infrastructure.Utilities.LoadTimeInitializer;
+using LoadTimeInitializer = Melmedex.Core.Addins.LoadTimeInitializer;
 
 namespace Melmedex.Meshing.Core
 {

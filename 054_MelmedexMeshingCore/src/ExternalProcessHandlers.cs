@@ -7,13 +7,10 @@ using Melmedex.Addins.Infrastructure.ApplicationManager;
 using Melmedex.Addins.Infrastructure.Exceptions;
 using Melmedex.Addins.Infrastructure.StaticHelpers;
 using Melmedex.Core.Commands;
-using Melmedex.Core.Components;
 using Melmedex.Core.DataModel;
-using Melmedex.Core.DataModel.AttributeSystem;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Core.Locale;
 using Melmedex.Meshing.Core.Commands;
-using Melmedex.Meshing.Core.Commands.SimulationEventHandlers;
 using Melmedex.Meshing.Core.DataModel;
 using Melmedex.ParameterManager;
 using Melmedex.ParameterManager.Queries;
@@ -21,11 +18,9 @@ using Melmedex.ProjectSchematic;
 using Melmedex.ProjectSchematic.Queries;
 using Melmedex.Utilities;
 using Melmedex.WBDBMigrate;
-using Melmedex.Core.DataModel.ApplicationSystem;
 using Melviren.IPC.Remoting.Client;
 using Melviren.IPC.Remoting.Common;
 using System.IO;
-using Melmedex.Addins.Infrastructure.Tracing;
 
 
 namespace Melmedex.Meshing.Core

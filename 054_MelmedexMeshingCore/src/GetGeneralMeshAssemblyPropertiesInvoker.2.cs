@@ -3,7 +3,6 @@ using Melmedex.Core.Commands;
 
 namespace Melmedex.Meshing.Core
 {
-  [GeneratedCode("Melmedex.Core.CodeGeneration", "0.0")]
   public partial class GetGeneralMeshAssemblyPropertiesInvoker
   {
     public static string 				        Name = "GetGeneralMeshAssemblyProperties";

@@ -11,7 +11,6 @@ namespace Melmedex.Meshing.Core
     using Melmedex.Core.Locale;
     using Melmedex.Core.Units;
     using Melmedex.Meshing.Core.Commands;
-    using Melmedex.Meshing.Core.Commands.SimulationEventHandlers;
     using Melmedex.Meshing.Core.DataModel;
     using Melmedex.Meshing.Core.DataModel.Parameters;
     using Melmedex.Meshing.Core.DataModel.StringConstants;
@@ -20,7 +19,6 @@ namespace Melmedex.Meshing.Core
     using Melmedex.ParameterManager;
     using Melmedex.ParameterManager.Queries;
     using Melmedex.Utilities;
-    using Melmedex.Utilities.Collections.Extensions;
 
     /// <summary>
     /// Static helpers that locate, create, remove and push values of parameter adapters held in

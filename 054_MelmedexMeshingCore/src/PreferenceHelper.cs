@@ -6,13 +6,11 @@ namespace Melmedex.Meshing.Core
     using Melmedex.Core.Commands;
     using Melmedex.Core.DataModel;
     using Melmedex.Core.DataModel.ProjectSystem;
-    using Melmedex.Core.Units.CommandHandlers;
     using Melmedex.Meshing.Core.Commands;
     using Melmedex.Meshing.Core.DataModel;
     using Melmedex.Meshing.Core.Queries;
     using Melmedex.Utilities;
     using Melmedex.Utilities.Collections;
-    using Melmedex.Utilities.Collections.Extensions;
 
     /// <summary>
     /// Builds preference sets from workbench state and sends them to the meshing application,

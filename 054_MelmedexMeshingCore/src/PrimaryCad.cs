@@ -4,34 +4,18 @@ using System.ComponentModel;
 using System.IO;
 using System.Linq;
 
-using Melmedex.Addins.Infrastructure.DataModel.ParameterManager;
-using Melmedex.Addins.Infrastructure.StaticHelpers.DataModel;
-using Melmedex.Addins.Infrastructure.StaticHelpers.ParameterManager;
-using Melmedex.Addins.Infrastructure.StaticHelpers.ProjectSchematic;
 using Melmedex.Addins.Infrastructure.StaticHelpers;
 
-using Melmedex.MelmedexWorkbench.Services.ModelConversion.Client;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Core.DataModel.DataObjects;
 using Melmedex.Core.DataModel;
-using Melmedex.Core.DataModel.DataUnits;
-using Melmedex.Core.DataModel.Units;
-using Melmedex.Core.DataModel.ValueObjects;
-using Melmedex.Core.DataModel.ValueObjects.DataVariables;
-using Melmedex.Core.UI;
-using Melmedex.InAppLogging;
 using Melmedex.Meshing.Core.Commands;
 using Melmedex.Meshing.Core.DataModel;
-using Melmedex.Meshing.Core.Design;
-using Melmedex.Meshing.Core.Strings;
 using Melmedex.ParameterManager.Commands;
 using Melmedex.ProjectSchematic.Commands;
-using Melmedex.WBDBMigrate.Commands;
 
 using Melmedex.UI.Toolkit;
-using Melmedex.UI.Toolkit.Base;
-using Melmedex.UI.Toolkit.Primitives;
 using Melmedex.Utilities;
 
 namespace Melmedex.Meshing.Core

@@ -61,12 +61,12 @@ namespace Melmedex.Meshing.Core
             }
         }
 
-        public static bool ContainerRefreshRequested(Meshing.Core.DataModel.Connection c, ReadOnlyCollection<DataContainerReference> upstreamContainersToRefresh)
+        public static bool ContainerRefreshRequested(DataModel.Connection c, ReadOnlyCollection<DataContainerReference> upstreamContainersToRefresh)
         {
             // A null list means refresh everything, so every connection counts as requested.
             return upstreamContainersToRefresh == null || upstreamContainersToRefresh.Contains(c.container);
         }
-        public static bool ContainerInModifiedList(Meshing.Core.DataModel.Connection c, SourceContainerDictionary modifiedUpstreamContainers)
+        public static bool ContainerInModifiedList(DataModel.Connection c, SourceContainerDictionary modifiedUpstreamContainers)
         {
             // The dictionary is keyed by upstream entity type, so both the type and the container
             // must match.

@@ -9,7 +9,6 @@ using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Core.Locale;
 using Melmedex.Meshing.Core.Commands;
 using Melmedex.WBDBMigrate;
-using Melmedex.WBDBMigrate.Addin;
 using Melmedex.WBDBMigrate.DataModel;
 
 namespace Melmedex.Meshing.Core

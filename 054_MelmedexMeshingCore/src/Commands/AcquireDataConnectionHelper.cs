@@ -4,8 +4,6 @@ using System;
 using Melmedex.Core.Commands;
 using Melmedex.Meshing.Core.DataModel;
 using System.Collections.Generic;
-using Melmedex.Meshing.Core.AddinHelpers;
-using BaseUtil = Addin.Utilities.Core.BaseUtilities;
 using Melmedex.ProjectSchematic;
 using Melmedex.Addins.Infrastructure.StaticHelpers;
 using Melmedex.Core.FileManagement.Commands;

@@ -5,14 +5,12 @@ namespace Melmedex.Meshing.Core.Commands
     using System;
     using Melmedex.Addins.Infrastructure.CommandUtilities;
     using Melmedex.Core;
-    using Melmedex.Core.Internal;
     using Melmedex.Core.Commands;
     using Melmedex.Core.DataModel;
     using Melmedex.Core.DataModel.ProjectSystem;
     using Melmedex.Core.DataSpecs;
     using Melmedex.Core.Locale;
     using Melmedex.Utilities;
-    using Melmedex.Core.Debug;
     using System.Collections.Generic;
     using System.Collections.ObjectModel;
     using Melmedex.ProjectSchematic.Queries;

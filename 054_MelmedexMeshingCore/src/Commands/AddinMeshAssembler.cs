@@ -6,18 +6,13 @@ using System.Collections.Generic;
 using System.Linq;
 
 using Melmedex.Core;
-using Melmedex.Core.Analysis;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.ProjectSystem;
-using Melmedex.Core.DataModel.ProjectSystem.Events;
-using Melmedex.Core.DataModel.ProjectSystem.Queries;
 using Melmedex.Core.FileManagement.Commands;
 using Melmedex.Core.FileManagement.Queries;
 using Melmedex.Core.Units;
-using Melmedex.Core.Serialization.Remote;
 using Melmedex.Common.Interop;
-using Melmedex.Common.Interop.ModelAssembly;
 
 using Melmedex.ProjectSchematic;
 using Melmedex.Utilities;
@@ -27,7 +22,6 @@ using Melmedex.Addins.Infrastructure.Utilities;
 
 using Melmedex.Meshing.Core.Commands;
 using Melmedex.Meshing.Core.DataModel;
-using Melmedex.Meshing.Core.Extensions;
 
 using Melviren.ModelConverter.RemoteLib;
 using Melviren.ModelConverter.RemoteLib.AddinWorkflow;

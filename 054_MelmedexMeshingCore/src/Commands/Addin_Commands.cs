@@ -6,7 +6,6 @@ using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Addins.Infrastructure.CommandUtilities;
 using Melmedex.Core.Locale;
-using Melmedex.Core.Execution;
 
 namespace Melmedex.Meshing.Core.Commands
 {

@@ -9,11 +9,8 @@ using Melmedex.Addins.Infrastructure.CommandUtilities;
 using Melmedex.Addins.Infrastructure.StaticHelpers;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.DataObjects;
-using Melmedex.Core.UI;
 using Melmedex.Core.Locale;
-using Melmedex.Core.DataModel.ProjectSchematic;
 using Melmedex.Meshing.Core.DataModel.StringConstants;
-using Melmedex.Meshing.RemoteItf;
 using Melmedex.Meshing.Core.DataModel;
 
 namespace Melmedex.Meshing.Core.Commands

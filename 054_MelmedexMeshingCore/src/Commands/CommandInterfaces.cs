@@ -1,7 +1,5 @@
 using System;
 using Melmedex.Meshing.Core.DataModel;
-using Melmedex.Utility.ScriptLibrary.DataModel;
-using Melmedex.Utility.ScriptLibrary.DDM;
 
 namespace Melmedex.Meshing.Core.Commands
 {

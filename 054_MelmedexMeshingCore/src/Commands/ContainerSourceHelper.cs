@@ -10,7 +10,6 @@ namespace Melmedex.Meshing.Core.Commands
     using Melmedex.Core.DataModel;
     using Melmedex.Core.DataModel.ProjectSystem;
     using Melmedex.Core.Locale;
-    using Melmedex.Meshing.Core.DataTransfers;
     using Melmedex.ProjectSchematic;
     using Queries = Melmedex.ProjectSchematic.Queries;
 

@@ -7,7 +7,6 @@ using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.DataObjects;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Core.DataSpecs;
-using Melmedex.Core.IPC;
 using Melmedex.Core.Locale;
 using Melmedex.Core.ProgressMonitoring;
 using Melmedex.Addins.Infrastructure;
@@ -16,12 +15,11 @@ using Melmedex.Addins.Infrastructure.CommandUtilities;
 using Melmedex.Addins.Infrastructure.DataTransfer;
 using Melmedex.Addins.Infrastructure.StaticHelpers;
 using Melmedex.Addins.Infrastructure.Xml;
+using TemplatesLoader = Melmedex.Addins.Infrastructure.Xml.TemplatesLoader;
 using Melmedex.Meshing.Core.DataModel;
 using Melmedex.Meshing.Core;
 using Melmedex.Meshing.Core.DataModel.StringConstants;
 using Melmedex.ProjectSchematic;
-using Melmedex.Addins.Infrastructure.StaticHelpers.SDM;
-using Melmedex.Meshing.Core.DataModel.DataModelHelper;
 using Melmedex.Utilities;
 
 namespace Melmedex.Meshing.Core.Commands

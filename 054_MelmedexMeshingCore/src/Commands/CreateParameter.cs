@@ -9,14 +9,11 @@ using Melmedex.Core.Locale;
 using Melmedex.Core.Units;
 using Melmedex.Addins.Infrastructure.CommandUtilities;
 using Melmedex.Addins.Infrastructure.StaticHelpers;
-using Melmedex.Addins.Infrastructure.TraceTools;
 using Melmedex.Addins.Infrastructure.Utilities;
 using Melmedex.Meshing.Core.DataModel;
-using Melmedex.Meshing.Core.DataModel.DataSource;
 using Melmedex.Meshing.Core.DataModel.Parameters;
 using Melmedex.Meshing.Core.DataModel.StringConstants;
 using Melmedex.Utilities.Collections;
-using Melmedex.WBDBMigrate.Commands;
 using Melmedex.Units.Commands;
 
 namespace Melmedex.Meshing.Core.Commands

@@ -9,6 +9,7 @@ using Melmedex.Core.Commands;
 using Melmedex.Addins.Infrastructure;
 using Melmedex.Addins.Infrastructure.StaticHelpers;
 using Melmedex.Addins.Infrastructure.Xml;
+using TemplatesLoader = Melmedex.Addins.Infrastructure.Xml.TemplatesLoader;
 
 
 namespace Melmedex.Meshing.Core.Commands

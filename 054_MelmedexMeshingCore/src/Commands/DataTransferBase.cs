@@ -1,11 +1,7 @@
-using Addin.Constants.Mechanical;
-using Addin.Utilities.Core.FileExecutor;
 using System.Collections.Generic;
-using Melmedex.Core.SolverManager;
 using Melmedex.Core.DataModel.DataObjects;
 using Melmedex.Core.Commands;
 using System;
-using BaseUtil = Addin.Utilities.Core.BaseUtilities;
 using Melmedex.Meshing.Core.DataModel;
 
 namespace Melmedex.Meshing.Core.Commands

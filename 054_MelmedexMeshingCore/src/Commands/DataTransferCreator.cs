@@ -3,13 +3,8 @@ using Melmedex.Core.DataModel.DataObjects;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Meshing.Core.DataModel;
 using Melmedex.Core.Commands;
-using Melmedex.Meshing.Core.AddinHelpers;
-using BaseUtil = Addin.Utilities.Core.BaseUtilities;
-using Addin.Constants.Mechanical;
-using Addin.Utilities.Core.FormTemplate;
 using Melmedex.ProjectSchematic;
 using Melmedex.Meshing.Core.DataModel.StringConstants;
-using Melmedex.Meshing.Core.Commands.CellAddMeshingFileCommands;
 namespace Melmedex.Meshing.Core.Commands
 {
     /// <summary>

@@ -12,7 +12,6 @@ using Melmedex.Core.Locale;
 using Melmedex.Core.ProgressMonitoring;
 using Melmedex.Meshing.Core.DataModel;
 using Melmedex.Meshing.Core.DataModel.StringConstants;
-using Melmedex.Meshing.Core.External.ModelWriter;
 using Melmedex.Utilities;
 using Melmedex.WBDBMigrate;
 using Message = Melmedex.Core.Locale.Message;
@@ -25,7 +24,6 @@ namespace Melmedex.Meshing.Core.Commands
 	using Melmedex.Core.FileManagement;
 	using Melmedex.Core.FileManagement.Commands;
 	using Melmedex.Core.FileManagement.Queries;
-	using External.Solver;
 	using Utilities;
 
     // We are disabling the default exposures for this command. If the Parameter Manager exposures are needed the

@@ -1,14 +1,11 @@
+using System.ComponentModel;
 using System;
 using Melmedex.Addins.Infrastructure.CommandUtilities;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Meshing.Core.DataModel;
-using Melmedex.Core.Logging;
 using Melmedex.Core.Locale;
 using Melmedex.Core.DataSpecs;
-using Melmedex.Core.OS;
-using Melmedex.OS.FileSystem;
-using Melmedex.UI.Dialog;
 namespace Melmedex.Meshing.Core.Commands
 {
 	/// <summary>

@@ -13,10 +13,9 @@ using Melmedex.ProjectSchematic;
 using Melmedex.ProjectSchematic.Data;
 using Melmedex.ProjectSchematic.Commands;
 using Melmedex.Addins.Infrastructure.Xml;
+using TemplatesLoader = Melmedex.Addins.Infrastructure.Xml.TemplatesLoader;
 
-using Melmedex.ProjectSchematic.SimulationData;
 using Melmedex.Addins.Infrastructure.StaticHelpers;
-using Melmedex.Addins.Infrastructure.DataModel;
 #endregion
 
 namespace Melmedex.Meshing.Core.Commands

@@ -18,8 +18,6 @@ using System.IO;
 using Melmedex.Core.FileManagement;
 using Melmedex.Core.FileManagement.Commands;
 using Melmedex.Utilities;
-using Melmedex.Meshing.Core.Commands.CreationClasses;
-using Melmedex.Meshing.Core.DataModel.Icons;
 
 namespace Melmedex.Meshing.Core.Commands
 {

@@ -5,7 +5,6 @@ using System.IO;
 using Melmedex.Addins.Infrastructure;
 using Melviren.IPC.Remoting.Server;
 using Melviren.IPC.Remoting.Common;
-using Melmedex.Common.Interop.MelvirenHelper;
 using Melmedex.Meshing.Core.DataModel;
 using Melmedex.Utilities;
 using Melmedex.Addins.Infrastructure.StaticHelpers;

@@ -19,7 +19,6 @@ using Melmedex.Meshing.Core.DataModel.Parameters;
 using Melmedex.Meshing.Core.DataModel.StringConstants;
 using Melmedex.ProjectSchematic;
 using Melmedex.ProjectSchematic.Queries;
-using Melmedex.UI.MeshingWorkFlow.ModelSetupUI;
 using Melmedex.Utilities;
 using Melmedex.Addins.Infrastructure.AssemblyMeshing;
 

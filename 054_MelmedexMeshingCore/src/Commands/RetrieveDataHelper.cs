@@ -5,8 +5,6 @@ using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.Locale;
 using Melmedex.Meshing.Core.DataModel;
-using Melmedex.Core.CoreInterop;
-using Melmedex.Core.Util;
 using Melmedex.Meshing.Core.Commands;
 using Melmedex.Addins.Infrastructure.Exceptions;
 

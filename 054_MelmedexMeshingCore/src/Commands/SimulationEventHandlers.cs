@@ -26,7 +26,6 @@ using Melmedex.Addins.Infrastructure.DataTransfer;
 using Melmedex.UI;
 using Melmedex.UI.Standard;
 using Melmedex.UI.Workspaces;
-using Melmedex.Common.Interop.ModelAssembly;
 using Melmedex.Meshing.Core.Commands.Parameters;
 using Melmedex.Core.Locale;
 

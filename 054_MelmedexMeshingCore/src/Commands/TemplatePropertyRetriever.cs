@@ -6,7 +6,6 @@ using System.Linq;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Core.Commands;
-using Melmedex.Core.DataModel.ProjectSystem.Queries;
 using Melmedex.Addins.Infrastructure.Xml.TemplatesLoader;
 
 #endregion

@@ -5,7 +5,6 @@ namespace Melmedex.Meshing.Core.Commands
     using System.Dynamic;
     using System.Runtime.CompilerServices;
     using Melmedex.Core.Commands;
-    using Melmedex.Core.Commands.Code;
     using Melmedex.Core.DataModel.ProjectSystem;
     
     [System.CodeDom.Compiler.GeneratedCode("Melmedex.Core.CodeGeneration", "0.0")]

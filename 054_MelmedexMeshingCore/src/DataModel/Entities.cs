@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 
 using Melmedex.Core.DataModel;
-using Melmedex.Core.DataModel.Library;
 using Melmedex.Core.DataModel.ProjectSystem;
 
 namespace Melmedex.Meshing.Core.DataModel

@@ -2,7 +2,6 @@ using System.ComponentModel;
 using System.Collections.Generic;
 
 using Melmedex.Utilities;
-using Melmedex.Core.Util;
 using Melmedex.Core.DataSpecs;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.DataObjects;

@@ -7,7 +7,6 @@ using Melmedex.Core.DataModel.DataObjects;
 using Melmedex.Core.DataSpecs;
 
 using Melmedex.Addins.Infrastructure.Interfaces;
-using Melmedex.Core.Project;
 using Melmedex.Addins.Infrastructure.StaticHelpers;
 using Melmedex.Meshing.Core.Commands;
 using Melmedex.Addins.Infrastructure.Exceptions;

@@ -2,28 +2,16 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
 using Melmedex.Core.Commands;
-using Melmedex.Core.DataModel.ApplicationExecution;
-using Melmedex.Core.DataModel.StringConstants;
 using Melmedex.Core.DataSpecs;
-using Melmedex.Core.Diagnostics;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.ProjectSystem;
-using Melmedex.Core.UserInteraction;
 using Melmedex.ProjectSchematic;
 using Melmedex.ProjectSchematic.View;
 using Melmedex.UI;
-using Melmedex.UI.Controls;
 using Melmedex.UI.Views;
-using Melmedex.Core.UserInteraction.AttributeCollection;
-using Melmedex.Core.UserInteraction.JournallingAndMacros;
-using Melmedex.Core.UserInteraction.SystemCreation;
-using Melmedex.Core.UserInteraction.UpdateRelateActivities;
-using Melmedex.Core.Utilities;
-using Melmedex.Common.Diagnostics;
 using Melmedex.Core.DataModel.DataObjects;
 using Melmedex.UI.Toolkit;
 using Melmedex.ProjectSchematic.Queries;
-using Melmedex.Core.DataModel.SolverManagement;
 
 namespace Melmedex.Meshing.Core.DataModel
 {

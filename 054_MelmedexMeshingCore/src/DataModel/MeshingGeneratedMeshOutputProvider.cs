@@ -1,12 +1,8 @@
-using Melmedex.Core.Diagnostics;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.DataObjects;
-using Melmedex.Core.DataModel.Engines;
-using Melmedex.Core.DataModel.Engines.Descriptors;
 using Melmedex.Core.DataSpecs;
 using Melmedex.Core.Commands;
 using Melmedex.Addins.Infrastructure.DataTransfer;
-using Melmedex.Core.Utilities;
 
 
 namespace Melmedex.Meshing.Core.DataModel

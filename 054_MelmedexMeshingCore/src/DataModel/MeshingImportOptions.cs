@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Melmedex.Addins.Infrastructure.Interfaces;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.DataObjects;
-using Melmedex.Core.DataModel.MemberAccess;
 using Melmedex.Core.DataSpecs;
 using Melmedex.Core.Units;
 

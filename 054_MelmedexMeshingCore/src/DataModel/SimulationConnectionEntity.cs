@@ -1,10 +1,8 @@
 using Melmedex.Utilities;
-using Melmedex.Core.Application;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.ProjectSystem;
 using System;
 using System.Collections.Generic;
-using Melmedex.Core.DataModel.Library;
 
 //
 //The file is auto-generated.

@@ -4,7 +4,6 @@ using Melmedex.Core.Commands;
 
 namespace Melmedex.Meshing.Core.Queries
 {
-  [GeneratedCode("Melmedex.Core.CodeGeneration", "0.0")]
   public partial class GetEnvironmentVariablesForRsmDpUpdateInvoker
   {
     public static string 				        Name = "GetEnvironmentVariablesForRsmDpUpdate";

@@ -3,7 +3,6 @@ using Melmedex.Core.Commands;
 
 namespace Melmedex.Meshing.Core.Queries
 {
-  [GeneratedCode("Melmedex.Core.CodeGeneration", "0.0")]
   public partial class GetStateInvoker
   {
     public static string 				        Name = "GetState";

@@ -3,7 +3,6 @@ using Melmedex.Core.Commands;
 
 namespace Melmedex.Meshing.Core.Queries
 {
-  [GeneratedCode("Melmedex.Core.CodeGeneration", "0.0")]
   public partial class GetSystemTypeInvoker
   {
     public static string 				        Name = "GetSystemType";

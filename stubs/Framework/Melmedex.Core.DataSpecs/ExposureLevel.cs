@@ -93,6 +93,17 @@ namespace Melmedex.Core.DataSpecs
         AllInternal,
         Core,
         none,
-        Minimal
+        Minimal,
+        Topcaller,
+        Locked,
+        eExpert,
+        Windows,
+        ReadOnly,
+        Never,
+        NORMAL,
+        Isolated,
+        EditOnly,
+        Dormant,
+        Device
     }
 }

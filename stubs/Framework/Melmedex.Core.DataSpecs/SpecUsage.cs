@@ -26,6 +26,9 @@ namespace Melmedex.Core.DataSpecs
         Default,
         AffectsCalculatedOutput,
         Configurational,
-        ContainerInternal
+        ContainerInternal,
+        Private,
+        System,
+        Detail
     }
 }

@@ -5,7 +5,6 @@ using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.DataObjects;
 using Melmedex.Core.DataSpecs;
-using Melmedex.Core.ProjectSchematic.DataObjects;
 using Melmedex.Core.Units;
 using Melmedex.Meshing.Core.DataModel.Parameters;
 using Melmedex.ParameterManager.Commands;

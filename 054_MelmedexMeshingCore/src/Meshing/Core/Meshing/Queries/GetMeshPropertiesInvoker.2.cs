@@ -3,7 +3,6 @@ using Melmedex.Core.Commands;
 
 namespace Melmedex.Meshing.Core.Meshing.Core.Meshing.Queries
 {
-  [GeneratedCode("Melmedex.Core.CodeGeneration", "0.0")]
   public partial class GetMeshPropertiesInvoker
   {
     public static string 				        Name = "GetMeshProperties";

@@ -1,0 +1,9 @@
+// Stand-in of the host framework (see README): plain working replacement, written from its callers.
+namespace Melmedex.Core.DataSpecs
+{
+    public partial class TypeSpecAttribute
+    {
+        public string Label { get; set; }
+        public bool IsParameterizable { get; set; }
+    }
+}

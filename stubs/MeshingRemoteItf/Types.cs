@@ -1,0 +1,116 @@
+// Stand-in of the Meshing editor's remoting contract Melviren.Meshing.RemoteItf (outside code), written from its callers.
+using System;
+using System.Collections.Generic;
+
+namespace Melviren.Meshing.RemoteItf
+{
+    /// <summary>The kind of cell an editor object id is registered for.</summary>
+    public enum WB2CellType
+    {
+        DSCell,
+        Model,
+        Mesh
+    }
+
+    public enum WB2CellState
+    {
+        UpToDate,
+        RefreshRequired,
+        UpdateRequired,
+        Unfulfilled,
+        AttentionRequired
+    }
+
+    public enum CellUpdateStatus
+    {
+        ESS_UPDATE_SUCCEEDED,
+        ESS_UPDATE_FAILED
+    }
+
+    public enum MessageLevel
+    {
+        Info,
+        Warning,
+        Error
+    }
+
+    public enum SimulationParameterAccess
+    {
+        Input,
+        Output
+    }
+
+    public enum SimulationParameterType
+    {
+        Boolean,
+        Double,
+        Integer,
+        String
+    }
+
+    /// <summary>A parameter the editor publishes (sent with OnCreateParameter and kept by ExportDB).</summary>
+    [Serializable]
+    public class CreateParameterArgs : EventArgs, IComparable<CreateParameterArgs>
+    {
+        public string Name;
+        public string id;
+        public int folderDSId;
+        public SimulationParameterAccess access;
+        public SimulationParameterType type;
+        public object value;
+        public string Units;
+        public string QuantityName;
+        public string UnitSystemName;
+        public string ExpressionID;
+        public string Expression;
+
+        public int CompareTo(CreateParameterArgs other)
+        {
+            return string.CompareOrdinal(id, other == null ? null : other.id);
+        }
+    }
+
+    [Serializable]
+    public class GlobalPreferencesUpdateEventArgs : EventArgs
+    {
+        public Dictionary<string, object> Preferences = new Dictionary<string, object>();
+    }
+
+    [Serializable]
+    public class AnalysisFilteringEventArgs : EventArgs
+    {
+    }
+
+    [Serializable]
+    public class WB2ExportDBArgs
+    {
+        public WB2ExportDBArgs(string simFileName, string destModelDirectory, string destProjectDirectory, int dbFileType, bool meshOnly, bool volumeNames)
+        {
+            SimFileName = simFileName;
+            DestModelDirectory = destModelDirectory;
+            DestProjectDirectory = destProjectDirectory;
+            DBFileType = dbFileType;
+            MeshOnly = meshOnly;
+            VolumeNames = volumeNames;
+        }
+
+        public string SimFileName;
+        public string DestModelDirectory;
+        public string DestProjectDirectory;
+        public int DBFileType;
+        public bool MeshOnly;
+        public bool VolumeNames;
+    }
+
+    [Serializable]
+    public class WB2ExportDBResult
+    {
+        public List<CreateParameterArgs> ListCreateParameterArgs = new List<CreateParameterArgs>();
+    }
+
+    /// <summary>One analysis of a legacy database, as SplitDatabase returns it.</summary>
+    [Serializable]
+    public class LegacyDSDBData
+    {
+    }
+}

@@ -1,0 +1,74 @@
+// Stand-in of the outside model-assembly library Melviren.ModelConverter.RemoteLib, written from its callers.
+using System;
+using Melmedex.Core.Commands;
+
+namespace Melviren.ModelConverter.RemoteLib.AddinWorkflow
+{
+    /// <summary>
+    /// The steps of an add-in's model assembly, run in order by Assemble: open the connection, transfer the
+    /// upstream files, build the file options, and assemble when the sources changed.
+    /// </summary>
+    public abstract class AssemblyBase
+    {
+        private readonly IAssemblyOptionsProvider assemblyOptionsProvider;
+        private readonly IMeshToGeometryOptionsProvider meshToGeometryOptionsProvider;
+
+        protected AssemblyBase(IAssemblyOptionsProvider assemblyOptionsProvider, IMeshToGeometryOptionsProvider meshToGeometryOptionsProvider)
+        {
+            this.assemblyOptionsProvider = assemblyOptionsProvider;
+            this.meshToGeometryOptionsProvider = meshToGeometryOptionsProvider;
+        }
+
+        public AssemblyOutput Assemble(IFullContext context)
+        {
+            OpenConnection(context);
+            bool sourcesModified = TransferModelFiles(context);
+            ModelAssemblyFileOptions options = GenerateAssemblyFileOptions(context);
+            if (meshToGeometryOptionsProvider != null)
+                options = Convert(context, GenerateMeshToGeometryFileOptions(context), meshToGeometryOptionsProvider);
+            bool assembleGeometry, assembleMesh;
+            if (!ShouldAssemble(context, sourcesModified, options, out assembleGeometry, out assembleMesh))
+                return new AssemblyOutput { Success = false, ModelAssemblyFileOptions = options };
+            return Assemble(context, options, assemblyOptionsProvider);
+        }
+
+        protected abstract void OpenConnection(IFullContext context);
+        protected abstract bool TransferModelFiles(IFullContext context);
+        protected abstract ModelAssemblyFileOptions GenerateAssemblyFileOptions(IFullContext context);
+        protected abstract bool ShouldAssemble(IFullContext context, bool sourcesModified, ModelAssemblyFileOptions modelAssemblyFileOptions,
+            out bool bAssembleGeometry, out bool bAssembleMesh);
+        protected abstract MeshFileOptions GenerateMeshToGeometryFileOptions(IFullContext context);
+        protected abstract ModelAssemblyFileOptions Convert(IFullContext context, MeshFileOptions meshToGeometryFileOptions,
+            IMeshToGeometryOptionsProvider assemblyOptionProviderProvider);
+        protected abstract AssemblyOutput Assemble(IFullContext context, ModelAssemblyFileOptions modelAssemblyFileOptions,
+            IAssemblyOptionsProvider assemblyOptionProvider);
+    }
+
+    public interface IAssemblyOptionsProvider
+    {
+        string TargetUnitSystem { get; }
+        bool Preview { get; }
+        bool GroupObjectsBySource { get; }
+        string OutputPmdbFilePath { get; }
+        string OutputMeshFilePath { get; }
+        bool AssembleGeometry { get; }
+        bool AssembleMesh { get; }
+    }
+
+    public interface IMeshToGeometryOptionsProvider
+    {
+    }
+
+    [Serializable]
+    public class MeshFileOptions
+    {
+    }
+
+    public class AssemblyOutput
+    {
+        public bool Success { get; set; }
+        public ModelAssemblyOutput ModelAssemblyOutput { get; set; }
+        public ModelAssemblyFileOptions ModelAssemblyFileOptions { get; set; }
+        public AssemblyOptions AssemblyOptions { get; set; }
+    }
+}

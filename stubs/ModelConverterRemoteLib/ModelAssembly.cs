@@ -1,0 +1,55 @@
+// Stand-in of the outside model-assembly library Melviren.ModelConverter.RemoteLib, written from its callers.
+using System;
+using System.Collections.Generic;
+using Melviren.ModelConverter.RemoteLib.ModelConverter.Model_Assembly;
+
+namespace Melviren.ModelConverter.RemoteLib
+{
+    /// <summary>The files an assembly combines; crosses the editor's remoting boundary.</summary>
+    [Serializable]
+    public class ModelAssemblyFileOptions
+    {
+        public List<BaseModelAssemblyFile> AssemblyFileOptions { get; set; }
+    }
+
+    [Serializable]
+    public class AssemblyOptions
+    {
+        public string TargetUnitSystem { get; set; }
+        public bool Preview { get; set; }
+        public bool GroupObjectsBySource { get; set; }
+        public string OutputPmdbFilePath { get; set; }
+        public string OutputMeshFilePath { get; set; }
+        public bool AssembleGeometry { get; set; }
+        public bool AssembleMesh { get; set; }
+    }
+
+    [Serializable]
+    public class ModelAssemblyOutput
+    {
+        public List<string> Messages { get; set; } = new List<string>();
+    }
+
+    public enum ModelAssemblyInputSourceType
+    {
+        ACMO,
+        Mechdb
+    }
+}
+
+namespace Melviren.ModelConverter.RemoteLib.ModelConverter.Model_Assembly
+{
+    [Serializable]
+    public abstract class BaseModelAssemblyFile
+    {
+        protected BaseModelAssemblyFile(string name, string geometryHash)
+        {
+            Name = name;
+            GeometryHash = geometryHash;
+        }
+
+        public string Name { get; set; }
+        public string GeometryHash { get; set; }
+        public string TransferDirectory { get; set; }
+    }
+}
