@@ -33,6 +33,7 @@ using Melmedex.ProjectSchematic.Commands;
 using Melmedex.ProjectSchematic.Queries;
 using Melmedex.Addins.Infrastructure.Preferences;
 using Melmedex.Utilities;
+using Melmedex.Core.DataSpecs;
 using Melmedex.Utilities.Collections;
 using Melmedex.Addins.Infrastructure.DataTransfer;
 using Melmedex.WBDBMigrate;

@@ -11,6 +11,7 @@ using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Core.Locale;
 using Melmedex.Meshing.Core.Commands;
+using static Melmedex.Meshing.Core.Commands.SimulationEventHandlers;
 using Melmedex.Meshing.Core.DataModel;
 using Melmedex.ParameterManager;
 using Melmedex.ParameterManager.Queries;
@@ -467,7 +468,7 @@ namespace Melmedex.Meshing.Core
             // Name the file the least likely to conflict with another file.
             string extension = ".cmdb";
 
-            string systemId = Melmedex.ProjectSchematic.ProjectHierarchyHelpers.GetSystemIDForContainer(context, connectionRef.Container);
+            string systemId = ProjectHierarchyHelpers.GetSystemIDForContainer(context, connectionRef.Container);
             string activeModelDir = context.Project.FileManager.GetActiveAddinDirectoryPath(systemId, StringLiterals.MECH);
             string baseFilePath = Path.Combine(activeModelDir, systemId);
 

@@ -11,6 +11,7 @@ namespace Melmedex.Meshing.Core
     using Melmedex.Core.Locale;
     using Melmedex.Core.Units;
     using Melmedex.Meshing.Core.Commands;
+    using static Melmedex.Meshing.Core.Commands.SimulationEventHandlers;
     using Melmedex.Meshing.Core.DataModel;
     using Melmedex.Meshing.Core.DataModel.Parameters;
     using Melmedex.Meshing.Core.DataModel.StringConstants;

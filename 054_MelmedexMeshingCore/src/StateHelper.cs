@@ -13,6 +13,7 @@ using Melmedex.ProjectSchematic;
 using Melmedex.Addins.Infrastructure.DataTransfer;
 using Melmedex.Meshing.Core.Commands;
 using Melmedex.Meshing.Core.DataModel;
+using Melmedex.Common.Interop.DSObjectsAuto;
 using Melviren.Meshing.RemoteItf;
 
 namespace Melmedex.Meshing.Core

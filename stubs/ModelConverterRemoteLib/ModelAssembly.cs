@@ -53,3 +53,13 @@ namespace Melviren.ModelConverter.RemoteLib.ModelConverter.Model_Assembly
         public string TransferDirectory { get; set; }
     }
 }
+
+namespace Melviren.ModelConverter.RemoteLib
+{
+    /// <summary>How an assembled copy's node and element ids are kept apart from the others'.</summary>
+    public enum AddinMeshRenumberingType
+    {
+        IncreaseNodeAndElementIds,
+        RenumberMeshFromQuery
+    }
+}

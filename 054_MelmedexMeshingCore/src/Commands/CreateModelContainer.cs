@@ -142,10 +142,10 @@ namespace Melmedex.Meshing.Core.Commands
         public static void CreateGeneratedMeshOutputProviderMeshData(IFullContext context, DataContainerReference containerRef)
         {
             DataObjectContainer container = (DataObjectContainer)CurrentContext.AsQueryContext.Project.GetContainerObject(containerRef, MeshingStringConstants.szMagicKey);
-            Meshing.Core.DataModel.MeshingGeneratedMeshOutputProvider gmOutputProvider = Addin.GetDataObject<Meshing.Core.DataModel.MeshingGeneratedMeshOutputProvider>(container);
+            DataModel.MeshingGeneratedMeshOutputProvider gmOutputProvider = Addin.GetDataObject<DataModel.MeshingGeneratedMeshOutputProvider>(container);
             if (ReferenceEquals(gmOutputProvider, null))
             {
-                gmOutputProvider = SimDataModelHelper.CreateDataObject<Meshing.Core.DataModel.MeshingGeneratedMeshOutputProvider>(context, "MeshingGeneratedMeshOutputProvider", container);
+                gmOutputProvider = SimDataModelHelper.CreateDataObject<DataModel.MeshingGeneratedMeshOutputProvider>(context, "MeshingGeneratedMeshOutputProvider", container);
             }
         }
 

@@ -77,7 +77,7 @@ namespace Melmedex.Meshing.Core.Commands
 			// Batch mode processes are not registered with the process monitor.
 			if ( this.startMode != MeshingStartMode.BatchMode )
 			{
-				Singleton<Melmedex.UI.ProcessMonitor>.Instance.RegisterExternalProcess( serverToClientConnection.ClientProcess );
+				Singleton<Melmedex.Core.ServiceProviders.ProcessMonitor>.Instance.RegisterExternalProcess( serverToClientConnection.ClientProcess );
 			}
 
 			return SetupSimulationProcessConnection( serverToClientConnection, connectEvents );

@@ -125,7 +125,7 @@ namespace Melmedex.Meshing.Core.Commands
 		{
 			// Only standard data events carry the "Entity" and "Properties" entries checked below;
 			// any other event is rejected.
-			var data = eventInfo as Melmedex.Core.DataModel.StandardDataEvent;
+			var data = eventInfo as Melmedex.Core.Events.StandardDataEvent;
 			if (data == null)
 			{
 				return false;

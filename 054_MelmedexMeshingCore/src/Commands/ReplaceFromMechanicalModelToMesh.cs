@@ -18,8 +18,12 @@ using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.DataObjects;
 using Melmedex.Core.DataModel.ProjectSystem;
 
+using Melmedex.Core.DataModel.FileManagement;
 using Melmedex.Core.FileManagement.Commands;
+using Melmedex.Core.Licensing.Commands;
 using Melmedex.Addins.Infrastructure.StaticHelpers;
+using Melmedex.IPC.Remoting.Connection.Interfaces;
+using Melmedex.Math;
 using Melmedex.Meshing.Core.DataModel;
 using Melmedex.Meshing.Core.DataModel.Parameters;
 using Melmedex.Meshing.Core.DataModel.StringConstants;
