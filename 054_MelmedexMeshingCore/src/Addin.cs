@@ -9,6 +9,7 @@ using Melmedex.Meshing.Core.Commands;
 using Melmedex.Meshing.Core.DataModel;
 using Melmedex.Core.Addins;
 using Melmedex.Core.Commands;
+using Melmedex.Core.Components.Validation;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.DataObjects;
 using Melmedex.Core.DataModel.ProjectSystem;

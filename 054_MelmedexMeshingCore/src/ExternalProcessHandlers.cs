@@ -7,6 +7,7 @@ using Melmedex.Addins.Infrastructure.ApplicationManager;
 using Melmedex.Addins.Infrastructure.Exceptions;
 using Melmedex.Addins.Infrastructure.StaticHelpers;
 using Melmedex.Core.Commands;
+using Melmedex.Core.Components;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Core.Locale;
@@ -292,7 +293,7 @@ namespace Melmedex.Meshing.Core
 
             // Batch starts use the Shortcut mode and interactive starts use Default. The
             // capability list stays empty when checkRequiredLicenseCapabilities is false.
-            MeshingProcessStarter meshingStarter = new MeshingProcessStarter(bInBatch ? MeshingStartMode.Shortcut : MeshingStartMode.Default, requiredLicenseCapabilities);
+            MeshingProcessStarter meshingStarter = new MeshingProcessStarter(bInBatch ? MeshingStartMode.BatchMode : MeshingStartMode.Normal, requiredLicenseCapabilities);
             MeshingProcessConnection processConnection = meshingStarter.Start();
 
             SetupSimulationRemotingConnection(context.CreateCallbackContext(), connectionObject, processConnection, bInBatch);

@@ -69,7 +69,7 @@ namespace Melmedex.Meshing.Core
 
             if (systemRef != null)
             {
-                SystemPropertyDictionary systemPropertyInformation = Queries.GetSystemPropertiesForContainerQuery.InvokeAndWait(context, MeshDataContainerRef, null);
+                SystemPropertyDictionary systemPropertyInformation = ProjectSchematic.Queries.GetSystemPropertiesForContainerQuery.InvokeAndWait(context, MeshDataContainerRef, null);
                 var systemClass = TemplatePropertyRetriever.GetSystemClass(systemPropertyInformation);
                 // The filter comes from the system template's AnalysisType, PhysicsType and
                 // SolverType properties.

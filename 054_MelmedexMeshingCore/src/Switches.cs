@@ -116,12 +116,12 @@ namespace Melmedex.Meshing.Core
       protected override void SetSwitchLevel(int value)
       {
          if (value < 0) value = 0;
-         else if (value > (int)ExceptionTracingSwitchLevel.TraceExceptions) value = (int)ExceptionTracingSwitchLevel.TraceExceptions;
+         else if (value > (int)ExceptionTracingSwitchLevel.All) value = (int)ExceptionTracingSwitchLevel.All;
 
          _on = false;
          // Only the highest level turns exception tracing on. Every lower clamped level leaves it
          // off.
-         if (value == (int)ExceptionTracingSwitchLevel.TraceExceptions)
+         if (value == (int)ExceptionTracingSwitchLevel.All)
             _on = true;
 
          _exceptionLevel = (ExceptionTracingSwitchLevel)value;
@@ -154,17 +154,17 @@ namespace Melmedex.Meshing.Core
       protected override void SetSwitchLevel(int value)
       {
          if (value < 0) value = 0;
-         else if (value > (int)MethodTracingSwitchLevel.TraceEnterAndExit) value = (int)MethodTracingSwitchLevel.TraceEnterAndExit;
+         else if (value > (int)MethodTracingSwitchLevel.Both) value = (int)MethodTracingSwitchLevel.Both;
 
          _enter = false;
          _exit = false;
 
          // TraceEnterAndExit sets both flags, while TraceEnter and TraceExit each set one. Any
          // other clamped level leaves both off.
-         if ((value == (int)MethodTracingSwitchLevel.TraceEnterAndExit) || (value == (int)MethodTracingSwitchLevel.TraceEnter))
+         if ((value == (int)MethodTracingSwitchLevel.Both) || (value == (int)MethodTracingSwitchLevel.Entering))
             _enter = true;
 
-         if ((value == (int)MethodTracingSwitchLevel.TraceEnterAndExit) || (value == (int)MethodTracingSwitchLevel.TraceExit))
+         if ((value == (int)MethodTracingSwitchLevel.Both) || (value == (int)MethodTracingSwitchLevel.Exiting))
             _exit = true;
 
          _methodLevel = (MethodTracingSwitchLevel)value;

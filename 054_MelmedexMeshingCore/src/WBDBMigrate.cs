@@ -10,6 +10,7 @@ using Melmedex.Core.Locale;
 using Melmedex.Meshing.Core.Commands;
 using Melmedex.WBDBMigrate;
 using Melmedex.WBDBMigrate.DataModel;
+using static Melmedex.WBDBMigrate.Addin;
 
 namespace Melmedex.Meshing.Core
 {

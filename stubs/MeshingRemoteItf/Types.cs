@@ -9,7 +9,10 @@ namespace Melviren.Meshing.RemoteItf
     {
         DSCell,
         Model,
-        Mesh
+        Mesh,
+        UCT_INVALID,
+        GenerateMesh,
+        Unknown
     }
 
     public enum WB2CellState
@@ -18,7 +21,10 @@ namespace Melviren.Meshing.RemoteItf
         RefreshRequired,
         UpdateRequired,
         Unfulfilled,
-        AttentionRequired
+        AttentionRequired,
+        UpdatePending,
+        ProcessingGenerate,
+        NeedsAction
     }
 
     public enum CellUpdateStatus

@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using MelvirenDataModel = Melmedex.Core.DataModel;
 using Melmedex.Meshing.Core.DataModel;
+using Melmedex.Meshing.Core.DataModel.StringConstants;
 using Melmedex.Meshing.Core.Commands;
 using Melmedex.Core.FileManagement.Commands;
 using Melmedex.Core.ProjectSchematic;
@@ -108,7 +109,7 @@ namespace Melmedex.Meshing.Core.Commands
         internal static MeshingGeneratedMeshOutputProvider FindGeneratedMeshOutputProvider( IFullContext context,
                                                                                             DataContainerReference container )
         {
-            var outputProviderRefs = context.GetDataReferencesByType( container, MeshingGeneratedMeshOutputProvider.ReferenceType );
+            var outputProviderRefs = context.GetDataReferencesByType( container, MeshingGeneratedMeshOutputProviderEntityReader.TypeString );
             foreach ( var outputProviderRef in outputProviderRefs )
             {
                 // Returns the first provider found, or null when there is none.
@@ -119,8 +120,8 @@ namespace Melmedex.Meshing.Core.Commands
 
         internal static bool IsExternalConnectionWithImportedLoadInMechanical( string dataTransferType )
         {
-            if ( dataTransferType.Equals( SimulationDataTransferType.ExternalDataSetup ) ||
-                 dataTransferType.Equals( SimulationDataTransferType.ExternalTraceDataSetup ) )
+            if ( dataTransferType.Equals( ImportedLoads.DataTypeExternalDataSetup ) ||
+                 dataTransferType.Equals( ImportedLoads.DataTypeExternalDataTraceSetup ) )
             {
                 return true;
             }
@@ -189,7 +190,7 @@ namespace Melmedex.Meshing.Core.Commands
         internal static bool IsExternalConnectionWithImportedMesh( string dataTransferType )
         {
             // An ordinal, case-sensitive comparison against the provider reference type.
-            return dataTransferType.Equals( MeshingGeneratedMeshOutputProvider.ReferenceType );
+            return dataTransferType.Equals( MeshingGeneratedMeshOutputProviderEntityReader.TypeString );
         }
 
         internal static bool IsComponentAssembledMesh( IFullContext context, DataContainerReference modelReference )
@@ -228,14 +229,14 @@ namespace Melmedex.Meshing.Core.Commands
             // written, and the call goes straight to the lookup and registration steps below.
             if ( string.IsNullOrEmpty( fileName ) )
             {
-                var sim = sourceHelper.GetEntity( container, MechanicalModel.ReferenceType );
-                var simRef = sourceHelper.GetEntity( sim.Container, SimulationConnection.ReferenceType );
+                var sim = sourceHelper.GetEntity( container, "MechanicalModel" );
+                var simRef = sourceHelper.GetEntity( sim.Container, SimulationConnectionEntityReader.TypeString );
                 SimulationConnection simulationConnection = Addin.GetSimulationConnectionObject( context, simRef );
                 string exceptionMessage = null;
                 using ( var innerTrace = new ExternalProcessHandlers.StartAndInitializeSimulationBatchModeHelper(
                     context, container, true ) )
                 {
-                    if ( meshType == SimMeshFileOutputTypes.CMDBMesh )
+                    if ( meshType == MeshTypes.CMDBMesh )
                     {
                         if ( simulationConnection.MeshingApplicationApi.GetAssemblyMesh() )
                         {
@@ -243,7 +244,7 @@ namespace Melmedex.Meshing.Core.Commands
                             string transferDataFolderPathMech = context.Project.FileManager.
                                 GetActiveAddinDirectoryPath( systemID, "MECH" );
                             fileName = simulationConnection.MeshingApplicationApi.WriteMeshFile(
-                                            transferDataFolderPathMech, SimMeshFileOutputTypes.AssemblyFluentMesh, 0 );
+                                            transferDataFolderPathMech, MeshTypes.AssemblyFluentMesh, 0 );
                             // From here on, the object lookup, file-type query and output record
                             // use this Fluent name instead of the requested CMDB type. The
                             // "FileType" suffix is then skipped.
@@ -254,7 +255,7 @@ namespace Melmedex.Meshing.Core.Commands
                             fileName = ExternalProcessHandlers.SaveCMDBFile( context, simRef );
                         }
                     }
-                    else if ( meshType == SimMeshFileOutputTypes.CAERepresentation )
+                    else if ( meshType == MeshTypes.CAERepresentation )
                     {
                         string systemID = ProjectHierarchyHelpers.GetSystemIDForContainer( context, container );
                         string transferDataFolderPathMech = context.Project.FileManager.
@@ -349,7 +350,7 @@ namespace Melmedex.Meshing.Core.Commands
             {
                 throw new InvalidOperationException( Message.Format( "Unable to get file type reference for {0} file type.", meshType ) );
             }
-            var existingRef = context.GetProperty<DataReference>( dataRef, GeneralMesh.PropertyKey_TransferFile );
+            var existingRef = context.GetProperty<DataReference>( dataRef, "TransferFile" );
             if (existingRef != null)
             {
                 var existingFileName = context.GetProperty<string>(existingRef, FileDataReference.PropertyKey_Location);
@@ -373,13 +374,13 @@ namespace Melmedex.Meshing.Core.Commands
                     {
                         UnregisterFileCommand.InvokeAndWait(context, existingRef, true, true);
                     }
-                    context.SetProperty(dataRef, GeneralMesh.PropertyKey_TransferFile, null);
+                    context.SetProperty(dataRef, "TransferFile", null);
                 }
             }
 
             existingRef = RegisterFileCommand.InvokeAndWait( context, fileName, parentRef: null, fileType: fileType );
             AssociateFileWithContainerCommand.InvokeAndWait( context, existingRef, container );
-            context.SetProperty( dataRef, GeneralMesh.PropertyKey_TransferFile, existingRef );
+            context.SetProperty( dataRef, "TransferFile", existingRef );
             return dataRef;
         }
 
@@ -400,13 +401,13 @@ namespace Melmedex.Meshing.Core.Commands
             var backupMoveHelper = new BackupMoveHelper( context, container, null, null );
             // Files from an earlier run are backed up before the database is prepared and saved.
             backupMoveHelper.BackupFiles( new System.Collections.Generic.List<string>() { pmdbFilePath, acmoFilePath, xmlFilePath } );
-            var standardMeshFileType = SimulationFileType.StandardMeshFileType;
+            var standardMeshFileType = "StandardMeshFileType";
             var standardMeshFileReference = GetFileTypeQuery.InvokeAndWait( context, standardMeshFileType );
             if ( standardMeshFileReference == null )
             {
                 throw new InvalidOperationException( Message.Format( "Unable to get file type reference for {0} FileType", standardMeshFileType ) );
             }
-            var geometryFileType = SimulationFileType.GeometryFileType;
+            var geometryFileType = "GeometryFileType";
             var geometryFileReference = GetFileTypeQuery.InvokeAndWait( context, geometryFileType );
             if ( geometryFileReference == null )
             {
@@ -426,7 +427,7 @@ namespace Melmedex.Meshing.Core.Commands
             // When Save produces no new reference, the model's current file is used instead.
             if ( savedDataRef == null )
             {
-                savedDataRef = context.GetProperty<DataReference>( modelRef, SimulationMechanicalModel.PropertyKey_File );
+                savedDataRef = context.GetProperty<DataReference>( modelRef, ModelLevelDataObjectEntityProperties.File );
             }
 
             // A null provider from FindGeneratedMeshOutputProvider makes this line throw.
@@ -448,13 +449,13 @@ namespace Melmedex.Meshing.Core.Commands
             // leaves files on disk.
             connectionObject.MeshingApplicationApi.GenerateModelAssemblyOutput( pmdbFilePath, acmoFilePath );
 
-            var standardMeshFileType = SimulationFileType.StandardMeshFileType;
+            var standardMeshFileType = "StandardMeshFileType";
             var standardMeshFileReference = GetFileTypeQuery.InvokeAndWait( context, standardMeshFileType );
             if ( standardMeshFileReference == null )
             {
                 throw new InvalidOperationException( Message.Format( "Unable to get file type reference for {0} FileType", standardMeshFileType ) );
             }
-            var geometryFileType = SimulationFileType.GeometryFileType;
+            var geometryFileType = "GeometryFileType";
             var geometryFileReference = GetFileTypeQuery.InvokeAndWait( context, geometryFileType );
             if ( geometryFileReference == null )
             {

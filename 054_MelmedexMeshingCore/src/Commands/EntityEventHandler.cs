@@ -77,7 +77,7 @@ namespace Melmedex.Meshing.Core.Commands
             {
                 if (ParameterValueChanged(e, dref))
                 {
-                    if (dref != null && DataModelHelper.GetProperty<ParameterAccess>(e.Context, dref, "Access") == ParameterAccess.Input)
+                    if (dref != null && DataModelHelper.GetProperty<ParameterAccess>(e.Context, dref, "Access") == ParameterAccess.eSimulationParameterInput)
                     {
                         // Only input parameters are marked modified. The model object is flagged
                         // as well only when the parameter lives in a simulation-model container.

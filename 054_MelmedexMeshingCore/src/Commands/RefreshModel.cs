@@ -824,7 +824,7 @@ namespace Melmedex.Meshing.Core.Commands
         private bool GeometryAttachTypeChanged(IFullContext context, DataReference modelRef, GeometryAttachType currentAttachType)
         {
             GeometryAttachType attachType = GetProperty<GeometryAttachType>(context, modelRef, "AttachType");
-            if (attachType != GeometryAttachType.None)
+            if (attachType != GeometryAttachType.Unknown)
             {
                 if (attachType != currentAttachType)
                 {

@@ -17,6 +17,7 @@ using Melmedex.ParameterManager;
 using Melmedex.ParameterManager.Queries;
 using Melmedex.ProjectSchematic;
 using Melmedex.ProjectSchematic.Queries;
+using Melmedex.Math;
 
 using Melviren.Meshing.RemoteItf;
 using Melmedex.Core.Units;

@@ -47,7 +47,9 @@ namespace Melmedex.Meshing.Core.DataModel
             /// <summary>
             /// ObjectRenaming type is based User Input
             /// </summary>
-            BasedOnUserInput
+            BasedOnUserInput,
+
+            BasedOnNativeCAD
         }
         #endregion
 

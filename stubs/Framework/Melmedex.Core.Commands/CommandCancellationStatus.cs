@@ -10,6 +10,10 @@ namespace Melmedex.Core.Commands
         Aborting,
         Uncanceled,
         AbortAlwaysImpossible,
-        AbortPossible
+        AbortPossible,
+        UserCancelled,
+        ExceptionHappened,
+        Canceled,
+        Active
     }
 }

@@ -104,6 +104,7 @@ namespace Melmedex.Core.DataSpecs
         Isolated,
         EditOnly,
         Dormant,
-        Device
+        Device,
+        ReadWrite
     }
 }

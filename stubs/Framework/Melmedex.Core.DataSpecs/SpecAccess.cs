@@ -15,6 +15,8 @@ namespace Melmedex.Core.DataSpecs
         READ_ONLY,
         None,
         Private,
-        PropertyGrid
+        PropertyGrid,
+        ReadWriteUser,
+        ReadSystem
     }
 }

@@ -29,6 +29,7 @@ namespace Melmedex.Core.DataSpecs
         ContainerInternal,
         Private,
         System,
-        Detail
+        Detail,
+        AutomatedResetStateOnly
     }
 }

@@ -10,6 +10,7 @@ namespace Melmedex.Core.Messaging
         Info,
         Empty,
         Debug,
-        MTWarning
+        MTWarning,
+        AESMUserReadableInformation
     }
 }

@@ -16,6 +16,7 @@ namespace Melmedex.Core.Persistence
         Container,
         Nested,
         All,
-        ContainerLevel
+        ContainerLevel,
+        Document
     }
 }

@@ -5,6 +5,7 @@ namespace Melmedex.ProjectSchematic.Commands
     public enum ComponentConnectionMode
     {
         Automatic,
-        Manual
+        Manual,
+        Default
     }
 }

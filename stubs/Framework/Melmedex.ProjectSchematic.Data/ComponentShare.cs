@@ -5,7 +5,8 @@ namespace Melmedex.ProjectSchematic.Data
     public enum ComponentShare
     {
         Solo,
-        Shared
+        Shared,
+        NotShared
     }
 
     public partial class ComponentEntity

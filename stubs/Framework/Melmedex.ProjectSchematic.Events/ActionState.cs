@@ -8,6 +8,8 @@ namespace Melmedex.ProjectSchematic.Events
         After,
         Pending,
         Completed,
-        Run_Started
+        Run_Started,
+        Starting,
+        Ending
     }
 }

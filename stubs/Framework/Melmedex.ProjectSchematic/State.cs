@@ -64,6 +64,12 @@ namespace Melmedex.ProjectSchematic
         Limited,
         LimitedWhileUpdating,
         SolverInputChanged,
-        Saved
+        Saved,
+        AttentionRequired,
+        Upstream_Changed,
+        Upstream_Attention,
+        ProcessingCompletedWithWarnings,
+        GeometryModified,
+        GenerateExportData
     }
 }

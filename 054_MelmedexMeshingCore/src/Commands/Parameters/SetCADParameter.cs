@@ -60,7 +60,7 @@ namespace Melmedex.Meshing.Core.Commands.Parameters
                                                                                         "Access");
 
             // If the parameter is a simulation output parameter, the value cannot be set.
-            if (paramAccess != ParameterAccess.eSimulationInputParameter)
+            if (paramAccess != ParameterAccess.eSimulationParameterInput)
             {
                 // Only simulation input parameters can be set. Any other access kind stops the
                 // command before anything is read or written.

@@ -72,7 +72,7 @@ namespace Melmedex.Meshing.Core.Commands.Parameters
 				DataModelHelper.SetProperty<object>(context, parameter.GetDataReference(), "Value", Value);
 				return;
 			}
-			else if (type == ParameterType.eSimulationParameterReal)
+			else if (type == ParameterType.eSimulationParameterDouble)
 			{
 				// This compares only the numeric part, with a relative tolerance, so tiny
 				// floating-point differences do not cause a rewrite.

@@ -18,6 +18,7 @@ namespace Melmedex.Meshing.Core.DataModel.Parameters
         eSimulationParameterDouble = 0,
         eSimulationParameterInteger,
         eSimulationParameterString,
-        eSimulationParameterBool
+        eSimulationParameterBool,
+        eSimulationParameterQuantity
     }
 }

@@ -98,6 +98,8 @@ namespace Melmedex.Meshing.Core.DataModel.StringConstants
     {
         public const string CMDBMesh = "CMDBMesh";
 
+        public const string AssemblyFluentMesh = "AssemblyFluentMesh";
+
         public const string CAERepresentation = "CAERepresentation";
 
         public const string FluentMesh = "FluentMesh";

@@ -1,0 +1,24 @@
+using System;
+using Melmedex.Meshing.Core.DataModel;
+
+namespace Melmedex.Meshing.Core.Commands
+{
+    /// <summary>
+    /// Marks a connection's editor as being hidden for as long as the helper lives.
+    /// </summary>
+    internal sealed class HideInProgressHelper : IDisposable
+    {
+        private readonly SimulationConnection connection;
+
+        public HideInProgressHelper(SimulationConnection connection)
+        {
+            this.connection = connection;
+            connection.HideInProgress = true;
+        }
+
+        public void Dispose()
+        {
+            connection.HideInProgress = false;
+        }
+    }
+}

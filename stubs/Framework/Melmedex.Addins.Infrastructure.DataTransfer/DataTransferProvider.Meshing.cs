@@ -1,0 +1,8 @@
+// Stand-in of the host framework (see README): plain working replacement, written from its callers.
+namespace Melmedex.Addins.Infrastructure.DataTransfer
+{
+    public abstract partial class DataTransferProvider
+    {
+        public const string PropertyKey_TransferDataObject = "TransferDataObject";
+    }
+}

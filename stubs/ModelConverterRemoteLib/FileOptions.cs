@@ -1,0 +1,69 @@
+// Stand-in of the outside model-assembly library Melviren.ModelConverter.RemoteLib, written from its callers.
+using System;
+using System.Collections.Generic;
+using Melmedex.Core.DataModel.ProjectSystem;
+using Melviren.ModelConverter.RemoteLib.ModelConverter.Model_Assembly;
+
+namespace Melviren.ModelConverter.RemoteLib
+{
+    /// <summary>An upstream mesh given as one mechanical database file, with its copies' transform.</summary>
+    [Serializable]
+    public class MechdbFileOption : BaseModelAssemblyFile
+    {
+        public MechdbFileOption(string name, string geometryHash, string mechdbFilePath, string sourceName,
+            Dictionary<string, object> transformProperties, int numberOfCopies, bool transformOriginal,
+            AddinMeshRenumberingType renumberType, int offset) : base(name, geometryHash)
+        {
+            MechdbFilePath = mechdbFilePath;
+            SourceName = sourceName;
+            TransformProperties = transformProperties;
+            NumberOfCopies = numberOfCopies;
+            TransformOriginal = transformOriginal;
+            RenumberType = renumberType;
+            Offset = offset;
+        }
+
+        public string MechdbFilePath { get; set; }
+        public string SourceName { get; set; }
+        public Dictionary<string, object> TransformProperties { get; set; }
+        public int NumberOfCopies { get; set; }
+        public bool TransformOriginal { get; set; }
+        public AddinMeshRenumberingType RenumberType { get; set; }
+        public int Offset { get; set; }
+    }
+
+    /// <summary>An upstream mesh given (as older versions wrote it) as a geometry database and a mesh file.</summary>
+    [Serializable]
+    public class PmdbAcmoFileOption : BaseModelAssemblyFile
+    {
+        public PmdbAcmoFileOption(string name, string geometryHash, string pmdbFilePath, string acmoFilePath, string geometryName,
+            DataContainerReference sourceContainer, Dictionary<string, object> transformProperties, int numberOfCopies,
+            bool transformOriginal, AddinMeshRenumberingType renumberType, ModelAssemblyInputSourceType sourceType,
+            int nodeOffset, int elementOffset) : base(name, geometryHash)
+        {
+            PmdbFilePath = pmdbFilePath;
+            AcmoFilePath = acmoFilePath;
+            GeometryName = geometryName;
+            SourceContainerName = sourceContainer == null ? null : sourceContainer.Name;
+            TransformProperties = transformProperties;
+            NumberOfCopies = numberOfCopies;
+            TransformOriginal = transformOriginal;
+            RenumberType = renumberType;
+            SourceType = sourceType;
+            NodeOffset = nodeOffset;
+            ElementOffset = elementOffset;
+        }
+
+        public string PmdbFilePath { get; set; }
+        public string AcmoFilePath { get; set; }
+        public string GeometryName { get; set; }
+        public string SourceContainerName { get; set; }
+        public Dictionary<string, object> TransformProperties { get; set; }
+        public int NumberOfCopies { get; set; }
+        public bool TransformOriginal { get; set; }
+        public AddinMeshRenumberingType RenumberType { get; set; }
+        public ModelAssemblyInputSourceType SourceType { get; set; }
+        public int NodeOffset { get; set; }
+        public int ElementOffset { get; set; }
+    }
+}
