@@ -190,7 +190,7 @@ namespace Melmedex.Meshing.Core
         private List<string> _filesToKeep;
 
 
-        public BackupMoveHelper(IFullContext context, DataContainerReference modelContainer, string contactToolDirectoryName, List<string> filesToKeep)
+        public BackupMoveHelper(IFullContext context, DataContainerReference modelContainer, string contactToolDirectoryName = null, List<string> filesToKeep = null)
             : base(context, modelContainer, contactToolDirectoryName)
         {
             _filesToKeep = filesToKeep;

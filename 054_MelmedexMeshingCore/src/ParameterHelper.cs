@@ -394,7 +394,7 @@ namespace Melmedex.Meshing.Core
             }
             Output<DataReference> parameterReference = new Output<DataReference>();
 
-            Commands.CreateParameter.InvokeAndWait(context, createParamArgs.Name, createParamArgs.id, createParamArgs.folderDSId, ConvertSimulationParameterAccessToParameterAccess(createParamArgs.access),
+            Commands.CreateParameterInvoker.InvokeAndWait(context, createParamArgs.Name, createParamArgs.id, createParamArgs.folderDSId, ConvertSimulationParameterAccessToParameterAccess(createParamArgs.access),
                                                                     ConvertSimulationTypeAccessToParameterType(createParamArgs.type), createParamArgs.Value, createParamArgs.Unit, parameterReference,
                                                                     connectionRef, createParamArgs.QuantityName, createParamArgs.UnitSystemName, createParamArgs.ExpressionID, createParamArgs.Expression);
         }

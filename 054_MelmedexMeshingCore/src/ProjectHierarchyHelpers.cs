@@ -225,7 +225,7 @@ namespace Melmedex.Meshing.Core
         /// <summary>
         /// Get the main data entity from inside a simulation container.
         /// </summary>
-        internal static DataReference GetCellReference(IQueryContext context, DataContainerReference dcref, string entityType)
+        internal static DataReference GetCellReference(IQueryContext context, DataContainerReference dcref, string entityType = null)
         {
             // Null is returned when no branch finds an entity, including when entityType is empty
             // and the container is not a SimulationModel.

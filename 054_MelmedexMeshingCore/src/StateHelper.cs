@@ -370,7 +370,7 @@ namespace Melmedex.Meshing.Core
         /// <param name="context">Command context</param>
         /// <param name="dr">Container cell that needs to be set modified</param>
         /// <param name="onlyIfContainerHasDataTransfer">Flag to determine if data on the downstream container needs to be dependent on whether the downstream container takes in any data completed by the data transfer feature.</param>
-        public static void SetCellOutputsGenerated(IFullContext context, DataReference dr, bool onlyIfContainerHasDataTransfer, bool isContactToolOnlyChange, bool isParameterValueChange, List<uint> objectCLSIDs, List<uint> propertyDISPIDs)
+        public static void SetCellOutputsGenerated(IFullContext context, DataReference dr, bool onlyIfContainerHasDataTransfer, bool isContactToolOnlyChange = false, bool isParameterValueChange = false, List<uint> objectCLSIDs = null, List<uint> propertyDISPIDs = null)
         {
             if (dr != null)
             {

@@ -63,8 +63,8 @@ namespace Melviren.Meshing.RemoteItf
         public int folderDSId;
         public SimulationParameterAccess access;
         public SimulationParameterType type;
-        public object value;
-        public string Units;
+        public object Value;
+        public string Unit;
         public string QuantityName;
         public string UnitSystemName;
         public string ExpressionID;
@@ -85,6 +85,13 @@ namespace Melviren.Meshing.RemoteItf
     [Serializable]
     public class AnalysisFilteringEventArgs : EventArgs
     {
+        /// <summary>The analyses the editor's tree shows, by environment (0: all).</summary>
+        public List<string[]> Filters = new List<string[]>();
+
+        public void AddFilter(int environmentId, string analysisType, string physicsType, string solverType)
+        {
+            Filters.Add(new[] { environmentId.ToString(), analysisType, physicsType, solverType });
+        }
     }
 
     [Serializable]

@@ -29,7 +29,7 @@ namespace Melmedex.Meshing.Core.Commands
     /// </example>
     [DataContainerMethodForJournaling("Melmedex.Meshing.Core.Addin:SimulationModel", "SendCommand")]
     [Command("SendCommand", Namespace = "Meshing", Exposure = Melmedex.Core.DataSpecs.ExposureLevel.Public)]
-    public class SendCommand : CommandHelper
+    public partial class SendCommand : CommandHelper
     {
         #region Parameters
         [Parameter]
@@ -79,7 +79,7 @@ namespace Melmedex.Meshing.Core.Commands
             dataHelper.GetSourceContainer(Container, "Melmedex.Meshing.Core.Addin:SimulationModel");
 
             // Attempt to start and initialize the server
-            ExternalProcessHandlers.StartAndInitializeSimulation(context, Container, initializeSolution: true, isSync: true);
+            ExternalProcessHandlers.StartAndInitializeSimulation(context, Container, bIsBatchMode: true, bRequireLicense: true);
 
             DataReference meshContainer = dataHelper.GetEntity(Container, "MechanicalModel");
             DataReference connectionReference = dataHelper.GetEntity(meshContainer.Container, "SimulationConnection");

@@ -268,7 +268,7 @@ namespace Melmedex.Meshing.Core.Commands
 		/// <param name="modelContainerRef">Model Container.</param>
 		/// <param name="sources"> Set of sources to be updated, if null then all sources are updated </param>
 		/// <returns>True, if successful in updating all data sources names and ids</returns>
-		public static bool UpdateModelAssemblyDataSourcesIds(IProtectedContext context, DataContainerReference modelContainerRef, List<DataContainerReference> sources)
+		public static bool UpdateModelAssemblyDataSourcesIds(IProtectedContext context, DataContainerReference modelContainerRef, List<DataContainerReference> sources = null)
 		{
 			// Without a schematic view the cell id stays empty, but names and tags are still sent.
 			View view = CellUIDisplayHelper.PSView;

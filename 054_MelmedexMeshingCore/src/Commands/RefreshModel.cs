@@ -30,7 +30,7 @@ namespace Melmedex.Meshing.Core.Commands
 {
     [Command("RefreshModel", Exposure = ExposureLevel.Internal, Namespace = "Meshing")]
     [DataContainerMethodForJournaling("Melmedex.Meshing.Core.Addin:SimulationModel", "Refresh")]
-    public class RefreshModel : CommandHelper
+    public partial class RefreshModel : CommandHelper
     {
         #region Command Parameters
 

@@ -19,7 +19,7 @@ namespace Melmedex.Meshing.Core.Commands
     [Command("Save", Namespace = "Meshing",
         Exposure = ExposureLevel.Advanced)]
     [DataContainerMethodForJournaling("Melmedex.Meshing.Core.Addin:SimulationModel", "Save")]
-    public class Save : CommandHelper
+    public partial class Save : CommandHelper
     {
         [Parameter]
         public DataContainerReference Model;

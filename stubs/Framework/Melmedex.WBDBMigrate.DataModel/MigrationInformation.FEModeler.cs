@@ -9,6 +9,6 @@ namespace Melmedex.WBDBMigrate.DataModel
         public MigrationStatus Status { get; set; }
 
         /// <summary>The systems an add-in made from the item.</summary>
-        public List<DataReference> SystemsCreatedByAddin { get; } = new List<DataReference>();
+        public List<DataReference> SystemsCreatedByAddin { get; set; } = new List<DataReference>();
     }
 }
