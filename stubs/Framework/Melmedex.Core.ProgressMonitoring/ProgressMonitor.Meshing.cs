@@ -1,0 +1,10 @@
+// Stand-in of the host framework (see README): plain working replacement, written from its callers.
+namespace Melmedex.Core.ProgressMonitoring
+{
+    public partial class ProgressMonitor
+    {
+        public double TotalWorkUnits { get { return total; } }
+
+        public bool PropagateTaskDetails { get; set; }
+    }
+}

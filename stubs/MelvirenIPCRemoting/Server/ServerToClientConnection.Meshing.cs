@@ -1,0 +1,52 @@
+// Stand-in of Melviren.IPC.Remoting (outside code): the ways the Meshing add-in opens and closes its editor's connection.
+using System;
+using Melviren.IPC.Remoting.Common;
+
+namespace Melviren.IPC.Remoting.Server
+{
+    public partial class ServerToClientConnection
+    {
+        private readonly bool clientIsBatch;
+
+        public ServerToClientConnection()
+        {
+        }
+
+        /// <summary>A connection to a client that runs without its window (batch).</summary>
+        public ServerToClientConnection(bool clientIsBatch)
+        {
+            this.clientIsBatch = clientIsBatch;
+        }
+
+        public bool IsClientBatch()
+        {
+            return clientIsBatch;
+        }
+
+        /// <summary>
+        /// As OpenClientAndConnect(timeout); the flag asks that the client end with its server, which the
+        /// stand-in's clients always do.
+        /// </summary>
+        public ConnectionResult OpenClientAndConnect(TimeSpan timeout, bool endClientWithServer)
+        {
+            return OpenClientAndConnect(timeout);
+        }
+
+        public ConnectionResult OpenClientAndConnect(bool endClientWithServer)
+        {
+            return OpenClientAndConnect();
+        }
+
+        /// <summary>Closes and lets the client end by itself within a minute.</summary>
+        public void CloseClientAndDisconnect()
+        {
+            CloseClientAndDisconnect(TimeSpan.FromMinutes(1));
+        }
+
+        /// <summary>Closes and ends the client at once.</summary>
+        public void ForceCloseClientAndDisconnect()
+        {
+            CloseClientAndDisconnect(TimeSpan.Zero);
+        }
+    }
+}
