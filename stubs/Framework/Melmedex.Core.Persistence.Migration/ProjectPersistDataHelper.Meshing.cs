@@ -1,0 +1,35 @@
+// Stand-in of the host framework (see README): plain working replacement, written from its callers.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+using System.Security;
+using System.Text.RegularExpressions;
+
+namespace Melmedex.Core.Persistence.Migration
+{
+    public static partial class ProjectPersistDataHelper
+    {
+        /// <summary>Reads name="value" pairs (the values XML-escaped) into a dictionary.</summary>
+        public static Dictionary<string, string> ConvertStringToDictionary(string data)
+        {
+            var members = new Dictionary<string, string>();
+            foreach (Match m in Member.Matches(data ?? string.Empty))
+                members[m.Groups[1].Value] = Unescape(m.Groups[2].Value);
+            return members;
+        }
+
+        public static string ConvertDictionaryToString(IDictionary members)
+        {
+            return string.Join(" ", members.Keys.Cast<object>().Select(k =>
+                k + "=\"" + SecurityElement.Escape(ConvertObjectToString(members[k])) + "\""));
+        }
+
+        /// <summary>A value as saved: invariant text, booleans as True/False, null as empty.</summary>
+        public static string ConvertObjectToString(object value)
+        {
+            return value == null ? string.Empty : Convert.ToString(value, CultureInfo.InvariantCulture);
+        }
+    }
+}
