@@ -46,7 +46,7 @@ namespace Melmedex.Meshing.Core.Commands
                 // Some events carry no context directly and pass it in the event data under
                 // "CommandContext" instead.
                 if (context == null)
-                    context = (IProtectedContext)e.EventInformation.GetData("CommandContext");
+                    context = (IFullContext)e.EventInformation.GetData("CommandContext");
                 // Throws to cancel the pending operation while any mechanical editor is busy.
                 Addin.ThrowBusyExceptionIfAnyMechanicalEditorBusy(context);
             }

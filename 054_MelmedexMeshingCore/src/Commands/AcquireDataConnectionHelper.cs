@@ -72,7 +72,7 @@ namespace Melmedex.Meshing.Core.Commands
                             if (mechMdlDO != null)
                             {
                                 // Because we are modifying the graph we have to signal state for simulation model.
-                                var sigResults = StateSignaling.SignalModified(context, Entity.Container);
+                                StateSignaling.SignalModified(context, Entity.Container);
                             }
                         }
                         else

@@ -28,7 +28,22 @@ namespace Melmedex.Meshing.Core.Commands
         public static void InvokeAndWait(IProtectedContext context, DataContainerReference Model, string FilePath, bool Force,
             Output<DataReference> CreatedFile)
         {
-            context.InvokeAsync(new Save { Model = Model, FilePath = FilePath, Force = Force, CreatedFile = CreatedFile }).Wait();
+            InvokeAsync(context, Model, FilePath, Force, CreatedFile).Wait();
+        }
+
+        public static CommandAsyncResult InvokeAsync(IProtectedContext context, DataContainerReference Model, string FilePath, bool Force,
+            Output<DataReference> CreatedFile)
+        {
+            return context.InvokeAsync(new Save { Model = Model, FilePath = FilePath, Force = Force, CreatedFile = CreatedFile });
+        }
+    }
+
+    [GeneratedCode("Melmedex.Core.CodeGeneration", "0.0")]
+    public partial class PreviewGeometry
+    {
+        public static void InvokeAndWait(IProtectedContext context, DataContainerReference Container)
+        {
+            context.InvokeAsync(new PreviewGeometry { Container = Container }).Wait();
         }
     }
 
@@ -39,6 +54,27 @@ namespace Melmedex.Meshing.Core.Commands
         public static void InvokeAndWait(DataContainerReference Container, string Command, string Language)
         {
             CurrentContext.AsCommandContext.InvokeAsync(new SendCommand { Container = Container, Command = Command, Language = Language }).Wait();
+        }
+    }
+}
+
+namespace Melmedex.Meshing.Core.Commands.Parameters
+{
+    [GeneratedCode("Melmedex.Core.CodeGeneration", "0.0")]
+    public partial class SetOutputParameter
+    {
+        public static void InvokeAndWait(IProtectedContext context, string ParameterId, object Value, string Units, DataReference SimulationConnection)
+        {
+            context.InvokeAsync(new SetOutputParameter { ParameterId = ParameterId, Value = Value, Units = Units, SimulationConnection = SimulationConnection }).Wait();
+        }
+    }
+
+    [GeneratedCode("Melmedex.Core.CodeGeneration", "0.0")]
+    public partial class SetCADParameter
+    {
+        public static void InvokeAndWait(IProtectedContext context, string ParameterId, object Value, DataReference SimulationConnection)
+        {
+            context.InvokeAsync(new SetCADParameter { ParameterId = ParameterId, Value = Value, SimulationConnection = SimulationConnection }).Wait();
         }
     }
 }

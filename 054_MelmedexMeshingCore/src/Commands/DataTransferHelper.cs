@@ -334,7 +334,7 @@ namespace Melmedex.Meshing.Core.Commands
             if ( dataRef == null )
             {
                 var dataObjectContainer = context.Project.GetContainerObject( container,
-                                                                            StringConstants.MeshingStringConstants.szMagicKey ) as DataObjectContainer;
+                                                                            MeshingStringConstants.szMagicKey ) as DataObjectContainer;
                 var meshObject = SimDataModelHelper.CreateDataObject<GeneralMesh>( context, meshType, dataObjectContainer );
                 dataRef = meshObject.GetDataReference();
             }
@@ -378,7 +378,7 @@ namespace Melmedex.Meshing.Core.Commands
                 }
             }
 
-            existingRef = RegisterFileCommand.InvokeAndWait( context, fileName, parentRef: null, fileType: fileType );
+            existingRef = RegisterFileCommand.InvokeAndWait( context, fileName, fileType, null );
             AssociateFileWithContainerCommand.InvokeAndWait( context, existingRef, container );
             context.SetProperty( dataRef, "TransferFile", existingRef );
             return dataRef;
@@ -466,9 +466,9 @@ namespace Melmedex.Meshing.Core.Commands
             var provider = context.Project.TryBind<GeneratedMeshOutputForAQWAModelProvider>( context.GetDataReferencesByType( modelRef.Container, GeneratedMeshOutputForAQWAModelProvider.ReferenceType ).First() );
             // The pmdb file is registered as the geometry type and the acmo file as the standard
             // mesh type.
-            var newPmdbFileRef = RegisterFileCommand.InvokeAndWait( context, pmdbFilePath, parentRef: null, fileType: geometryFileReference );
+            var newPmdbFileRef = RegisterFileCommand.InvokeAndWait( context, pmdbFilePath, geometryFileReference, null );
             AssociateFileWithContainerCommand.InvokeAndWait( context, newPmdbFileRef, container );
-            var newAcmoFileRef = RegisterFileCommand.InvokeAndWait( context, acmoFilePath, parentRef: null, fileType: standardMeshFileReference );
+            var newAcmoFileRef = RegisterFileCommand.InvokeAndWait( context, acmoFilePath, standardMeshFileReference, null );
             AssociateFileWithContainerCommand.InvokeAndWait( context, newAcmoFileRef, container );
             context.SetProperty( provider.GetDataReference(), GeneratedMeshOutputForAQWAModelProvider.PropertyKey_PMDBFile, newPmdbFileRef );
             context.SetProperty( provider.GetDataReference(), GeneratedMeshOutputForAQWAModelProvider.PropertyKey_ACMOFile, newAcmoFileRef );

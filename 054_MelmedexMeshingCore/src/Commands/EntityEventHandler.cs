@@ -242,7 +242,7 @@ namespace Melmedex.Meshing.Core.Commands
                                 // the setting takes effect through other paths, not here.
                                 if (simCon.IsRunning())
                                 {
-                                    IDictionary<string, object> preferences = Addin.PreferenceHandler.GetWB1Preferences(e.Context);
+                                    Dictionary<string, object> preferences = Addin.PreferenceHandler.GetWB1Preferences(e.Context);
                                     PreferenceHelper.UpdatePreferences(e.Context, drSimCon, preferences);
                                 }
                             }

@@ -12,6 +12,7 @@ using Melmedex.Meshing.Core.DataModel.StringConstants;
 using Melmedex.Meshing.Core.DataModel;
 using Melmedex.ProjectSchematic.Commands;
 using System;
+using System.Linq;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.IO;

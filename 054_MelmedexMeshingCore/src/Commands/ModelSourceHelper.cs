@@ -169,7 +169,7 @@ namespace Melmedex.Meshing.Core.Commands
 			{
 				// The main file is unregistered as done by the node and waits for locks; auxiliary
 				// files below use the opposite flags.
-				UnregisterFileCommand.InvokeAndWait(context, modelReference, unregisteredByNode: true, waitForLocks: true);
+				UnregisterFileCommand.InvokeAndWait(context, modelReference, false, false);
 			}
 
 			// Manually locked depends on whether its from the calling class or cleaning data source
@@ -189,7 +189,7 @@ namespace Melmedex.Meshing.Core.Commands
 				// and deleted.
 				if (fileReference != null && fileReference.IsAlive)
 				{
-					UnregisterFileCommand.InvokeAndWait(context, fileReference, unregisteredByNode: false, waitForLocks: false);
+					UnregisterFileCommand.InvokeAndWait(context, fileReference, false, false);
 				}
 
 				context.Project.FileManager.MoveFileToBackup(file);

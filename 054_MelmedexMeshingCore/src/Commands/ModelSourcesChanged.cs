@@ -13,6 +13,7 @@ using Melmedex.ProjectSchematic;
 using Melmedex.Utilities;
 using Melmedex.Utilities.Collections;
 using System;
+using System.Linq;
 using System.Collections.Generic;
  
 namespace Melmedex.Meshing.Core.Commands

@@ -13,7 +13,7 @@ namespace Melmedex.Meshing.Core.Commands
 	     Namespace = "Meshing",
 	     Exposure = Melmedex.Core.DataSpecs.ExposureLevel.Isolated)]
 	[DataContainerMethodForJournaling("Melmedex.Meshing.Core.Addin:SimulationModel", "PreviewGeometry")]
-	public class PreviewGeometry : Melmedex.Addins.Infrastructure.CommandUtilities.CommandHelper
+	public partial class PreviewGeometry : Melmedex.Addins.Infrastructure.CommandUtilities.CommandHelper
     {
         [Parameter(IsOptional = false)]
         public DataContainerReference Container;

@@ -1,4 +1,5 @@
 using Melmedex.Addins.Infrastructure.Events;
+using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Meshing.Core.DataModel;

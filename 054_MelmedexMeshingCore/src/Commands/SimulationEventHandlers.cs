@@ -829,7 +829,7 @@ namespace Melmedex.Meshing.Core.Commands
                             // A property is only set when it differs by more than 1e-15 in the
                             // stored unit. This avoids a set command, and the state change it
                             // brings, for values that are equal apart from round-off.
-                            if (Math.Abs(quantitiesToSet[i].Value - currentQuantity.Value) > 1.0e-15)
+                            if (System.Math.Abs(quantitiesToSet[i].Value - currentQuantity.Value) > 1.0e-15)
                             {
                                 SetEntityPropertyCommand.InvokeAndWait(connectionObject.CallbackContext, meshImportOptionsRef, qualifiedNames[i], quantitiesToSet[i]);
                             }

@@ -4,5 +4,8 @@ namespace Melmedex.Addins.Infrastructure.DataTransfer
     public abstract partial class DataTransferProvider
     {
         public const string PropertyKey_TransferDataObject = "TransferDataObject";
+
+        /// <summary>The provider's entity type: the type of the data it transfers.</summary>
+        public string TypeString { get { return EntityType; } }
     }
 }

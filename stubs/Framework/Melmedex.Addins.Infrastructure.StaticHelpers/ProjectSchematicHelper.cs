@@ -11,11 +11,11 @@ namespace Melmedex.Addins.Infrastructure.StaticHelpers
     public static partial class ProjectSchematicHelper
     {
         /// <summary>The container's entities of the type, read under its lock.</summary>
-        public static IList<DataReference> GetDataReferencesByType(IQueryContext context, DataContainerReference container, string type)
+        public static IList<DataReference> GetDataReferencesByType(IQueryContext context, DataContainerReference containerReference, string typeName)
         {
-            using (context.ContainerReadLock(container))
+            using (context.ContainerReadLock(containerReference))
             {
-                return new List<DataReference>(context.Project.GetDataReferencesByType(container, type));
+                return new List<DataReference>(context.Project.GetDataReferencesByType(containerReference, typeName));
             }
         }
 

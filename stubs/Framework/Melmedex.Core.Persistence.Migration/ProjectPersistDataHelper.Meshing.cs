@@ -2,6 +2,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Collections.Specialized;
 using System.Globalization;
 using System.Linq;
 using System.Security;
@@ -11,10 +12,10 @@ namespace Melmedex.Core.Persistence.Migration
 {
     public static partial class ProjectPersistDataHelper
     {
-        /// <summary>Reads name="value" pairs (the values XML-escaped) into a dictionary.</summary>
-        public static Dictionary<string, string> ConvertStringToDictionary(string data)
+        /// <summary>Reads name="value" pairs (the values XML-escaped) into a dictionary that keeps their order.</summary>
+        public static OrderedDictionary ConvertStringToDictionary(string data)
         {
-            var members = new Dictionary<string, string>();
+            var members = new OrderedDictionary();
             foreach (Match m in Member.Matches(data ?? string.Empty))
                 members[m.Groups[1].Value] = Unescape(m.Groups[2].Value);
             return members;

@@ -16,7 +16,7 @@ namespace Melmedex.Meshing.Core.Commands.Parameters
     /// parameter's modified flags.
     /// </summary>
     [Command("SetCADParameter", Namespace = "Meshing", Exposure = ExposureLevel.Device)]
-    public class SetCADParameter : CommandHelper
+    public partial class SetCADParameter : CommandHelper
     {
         [Parameter]
         public String ParameterId;

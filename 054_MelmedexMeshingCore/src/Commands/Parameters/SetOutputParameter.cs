@@ -9,7 +9,7 @@ using Melmedex.Meshing.Core.DataModel.Parameters;
 namespace Melmedex.Meshing.Core.Commands.Parameters
 {
 	[Command("SetOutputParameter", Namespace = "Meshing", Exposure = Melmedex.Core.DataSpecs.ExposureLevel.eExpert)]
-	public class SetOutputParameter : CommandHelper
+	public partial class SetOutputParameter : CommandHelper
 	{
 		/// <summary>
 		/// The unique parameter identifier (camId).  This identifier should be in the simulation_parameters
