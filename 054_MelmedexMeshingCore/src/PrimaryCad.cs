@@ -464,7 +464,7 @@ namespace Melmedex.Meshing.Core
    
     #region SimDataModelHelper
 
-    public static class SimDataModelHelper
+    public static partial class SimDataModelHelper
     {
         public static ObjectType CreateDataObject<ObjectType>(IFullContext context, string name, DataObjectContainer container)
             where ObjectType : DataObject

@@ -10,6 +10,7 @@ namespace Melviren.Meshing.RemoteItf
         DSCell,
         Model,
         Mesh,
+        eModelType,
         UCT_INVALID,
         GenerateMesh,
         Unknown

@@ -131,17 +131,17 @@ namespace Melmedex.Meshing.Core.Commands
         {
           // Import options are the only objects given a value while being created: the Source
           // property is set here. The other objects are filled later by CopyDataObjects.
-          master = SimDataModelHelper.CreateDataObject<MeshingImportOptions>(_Context, StringConstants.MeshingSchemaConstants.szMeshingImportOptions, _containerDestination);
+          master = SimDataModelHelper.CreateDataObject<MeshingImportOptions>(_Context, DataModel.StringConstants.MeshingSchemaConstants.szMeshingImportOptions, _containerDestination);
           MeshingImportOptions option = item as MeshingImportOptions;
-          CurrentContext.AsWriteContext.SetProperty(master.GetDataReference(), StringConstants.MeshingSchemaConstants.szSource, option.Source);
+          CurrentContext.AsWriteContext.SetProperty(master.GetDataReference(), DataModel.StringConstants.MeshingSchemaConstants.szSource, option.Source);
         }
         else if (item is GeneralMeshAssemblyProperties)
         {
-          SimDataModelHelper.CreateDataObject<GeneralMeshAssemblyProperties>(_Context, StringConstants.MeshingSchemaConstants.szGeneralMeshAssemblyProperties, _containerDestination);
+          SimDataModelHelper.CreateDataObject<GeneralMeshAssemblyProperties>(_Context, DataModel.StringConstants.MeshingSchemaConstants.szGeneralMeshAssemblyProperties, _containerDestination);
         }
         else if(item is MeshProperties)
         {
-          SimDataModelHelper.CreateDataObject<MeshProperties>(_Context, StringConstants.MeshingSchemaConstants.szMeshProperties, _containerDestination);
+          SimDataModelHelper.CreateDataObject<MeshProperties>(_Context, DataModel.StringConstants.MeshingSchemaConstants.szMeshProperties, _containerDestination);
         }
         else
         {
@@ -345,11 +345,11 @@ namespace Melmedex.Meshing.Core.Commands
       List<DataReference> generatedMeshes = new List<DataReference>();
       foreach (KeyValuePair<string, List<DataContainerReference>> current in sourceContainerDictionary)
       {
-        if (current.Key.Equals(StringConstants.MeshingSchemaConstants.szMeshingGeneratedMeshOutputProvider))
+        if (current.Key.Equals(DataModel.StringConstants.MeshingSchemaConstants.szMeshingGeneratedMeshOutputProvider))
         {
           foreach (DataContainerReference current2 in current.Value)
           {
-            IEnumerable<DataReference> dataReferencesByType = ProjectSchematicHelper.GetDataReferencesByType(context, current2, StringConstants.MeshingSchemaConstants.szMeshingGeneratedMeshOutputProvider);
+            IEnumerable<DataReference> dataReferencesByType = ProjectSchematicHelper.GetDataReferencesByType(context, current2, DataModel.StringConstants.MeshingSchemaConstants.szMeshingGeneratedMeshOutputProvider);
             generatedMeshes.AddRange(dataReferencesByType);
           }
         }

@@ -1,5 +1,6 @@
 using System.Linq;
 using Melviren.Meshing.RemoteItf;
+using Melmedex.Meshing.Core.DataModel.StringConstants;
 using Melmedex.Addins.Infrastructure;
 using Melmedex.Addins.Infrastructure.StaticHelpers;
 using Melmedex.Core.Commands;
@@ -69,7 +70,7 @@ namespace Melmedex.Meshing.Core.Commands
       // with the destination container.
       DataReference fileType = Addin.GetSimFileRef(_Context);
       DataReference fileRef = RegisterFileCommand.InvokeAndWait(_Context, strSimFileRefFilename, null, fileType);
-      DataModelHelper.SetProperty<DataReference>(_Context, meshModel, StringConstants.MeshingSchemaConstants.szFile, fileRef);
+      DataModelHelper.SetProperty<DataReference>(_Context, meshModel, DataModel.StringConstants.MeshingSchemaConstants.szFile, fileRef);
       AssociateFileWithContainerCommand.InvokeAndWait(_Context, fileRef, _containerRefDestination);
 
       // Export all Mesh Part
@@ -83,7 +84,7 @@ namespace Melmedex.Meshing.Core.Commands
         {
           DataReference meshFileType = Addin.GetSimMeshFileRef(_Context);
           DataReference fileMeshRef = RegisterFileCommand.InvokeAndWait(_Context, strSimFileRefFilename + ".acmo", null, meshFileType);
-          DataModelHelper.SetProperty<DataReference>(_Context, meshModel, StringConstants.MeshingSchemaConstants.szMeshFile, fileMeshRef);
+          DataModelHelper.SetProperty<DataReference>(_Context, meshModel, DataModel.StringConstants.MeshingSchemaConstants.szMeshFile, fileMeshRef);
           AssociateFileWithContainerCommand.InvokeAndWait(_Context, fileMeshRef, _containerRefDestination);
         }
       }

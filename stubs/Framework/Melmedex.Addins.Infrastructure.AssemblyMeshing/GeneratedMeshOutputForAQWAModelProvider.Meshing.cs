@@ -6,6 +6,7 @@ namespace Melmedex.Addins.Infrastructure.AssemblyMeshing
     public partial class GeneratedMeshOutputForAQWAModelProvider
     {
         public const string ReferenceType = "GeneratedMeshOutputForAQWAModelProvider";
+        public const string szGeneratedMeshOutputForAQWAModelProvider = ReferenceType;
         public const string PropertyKey_PMDBFile = "PMDBFile";
         public const string PropertyKey_ACMOFile = "ACMOFile";
 

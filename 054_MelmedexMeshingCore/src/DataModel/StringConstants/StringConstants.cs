@@ -108,7 +108,7 @@ namespace Melmedex.Meshing.Core.DataModel.StringConstants
     }
 
     // General Meshing strings it is difficult to categorize
-    public class MeshingStringConstants
+    public partial class MeshingStringConstants
     {
         public const string AddinDirectoryName = "MECH";
         public const string AddinMesh = "MESH";
