@@ -14,6 +14,7 @@ using Melmedex.Meshing.Core.Commands;
 using Melmedex.Meshing.Core.DataModel;
 using Melmedex.ParameterManager.Commands;
 using Melmedex.ProjectSchematic.Commands;
+using Melmedex.WBDBMigrate.Commands;
 
 using Melmedex.UI.Toolkit;
 using Melmedex.Utilities;

@@ -126,5 +126,24 @@ namespace Melviren.Meshing.RemoteItf
     [Serializable]
     public class LegacyDSDBData
     {
+        public string ModelName;
+        public string AnalysisType;
+        public string PhysicsType;
+        public string SolverTarget;
+        public string ModelID;
+        public string PrototypeID;
+        public string MeshID;
+        public string EnvID;
+        public string EnvName;
+        public string AnswerSetName;
+        /// <summary>The analysis's own database, as the editor wrote it.</summary>
+        public string LegacyDSDBPath;
+        public string CadFilePath;
+        public List<string> LinkedEnvironments = new List<string>();
+        /// <summary>The cell states (WB2CellState numbers, as text) of the model and its mesh.</summary>
+        public List<string> ModelStates = new List<string>();
+        public List<CreateParameterArgs> ParameterListModel = new List<CreateParameterArgs>();
+        public List<CreateParameterArgs> ParameterListEnv = new List<CreateParameterArgs>();
+        public List<CreateParameterArgs> ParameterListDM = new List<CreateParameterArgs>();
     }
 }

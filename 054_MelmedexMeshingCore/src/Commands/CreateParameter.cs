@@ -15,6 +15,7 @@ using Melmedex.Meshing.Core.DataModel;
 using Melmedex.Meshing.Core.DataModel.Parameters;
 using Melmedex.Meshing.Core.DataModel.StringConstants;
 using Melmedex.Utilities.Collections;
+using Melmedex.WBDBMigrate.Commands;
 using Melmedex.Units.Commands;
 
 namespace Melmedex.Meshing.Core.Commands

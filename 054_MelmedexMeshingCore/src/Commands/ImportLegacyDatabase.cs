@@ -14,6 +14,7 @@ using Melmedex.Core.ProgressMonitoring;
 using Melmedex.Meshing.Core.DataModel;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melviren.Meshing.RemoteItf;
+using Melmedex.WBDBMigrate.Commands;
 using System.CodeDom.Compiler;
 using Melmedex.Utilities;
 using System.IO;

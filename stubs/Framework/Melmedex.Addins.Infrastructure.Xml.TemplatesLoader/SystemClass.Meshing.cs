@@ -8,5 +8,13 @@ namespace Melmedex.Addins.Infrastructure.Xml.TemplatesLoader
         {
             properties[name] = value;
         }
+
+        /// <summary>The system type of a template: its name as the id, its system type as the analysis type, its first physics.</summary>
+        public static explicit operator SystemClass(Melmedex.Core.Addins.SystemTemplateRecord record)
+        {
+            string physics = record.Physics != null && record.Physics.Length > 0 ? record.Physics[0] : null;
+            return new SystemClass(record.Name, record.DefaultSystemName ?? record.Name, record.SystemType, physics, null,
+                record.Name, record.Image, false, null, null);
+        }
     }
 }

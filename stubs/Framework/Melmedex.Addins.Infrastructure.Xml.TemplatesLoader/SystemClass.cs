@@ -8,14 +8,14 @@ namespace Melmedex.Addins.Infrastructure.Xml.TemplatesLoader
     {
         private readonly Dictionary<string, string> properties;
 
-        public SystemClass(string id, string caption, string analysisTypeString, string physicsType, string solvers,
+        public SystemClass(string id, string caption, string analysisTypeString, string physicsType, string[] solvers,
             string templateName, string image, bool isBeta, string description, Dictionary<string, string> properties)
         {
             Id = id;
             Caption = caption;
             AnalysisTypeString = analysisTypeString;
             PhysicsType = physicsType;
-            Solvers = solvers;
+            Solvers = solvers ?? new string[0];
             this.properties = properties ?? new Dictionary<string, string>();
         }
 
@@ -23,7 +23,7 @@ namespace Melmedex.Addins.Infrastructure.Xml.TemplatesLoader
         public string Caption { get; private set; }
         public string AnalysisTypeString { get; private set; }
         public string PhysicsType { get; private set; }
-        public string Solvers { get; private set; }
+        public string[] Solvers { get; private set; }
 
         /// <summary>The named property, null where the system type has none.</summary>
         public string Property(string name)
