@@ -21,6 +21,12 @@ namespace Melmedex.Core.Persistence.Migration
             return members;
         }
 
+        /// <summary>The generic form, picked for a Dictionary over the non-generic one.</summary>
+        public static string ConvertDictionaryToString(Dictionary<string, string> members)
+        {
+            return ConvertDictionaryToString((IDictionary<string, string>)members);
+        }
+
         public static string ConvertDictionaryToString(IDictionary members)
         {
             return string.Join(" ", members.Keys.Cast<object>().Select(k =>
