@@ -47,6 +47,9 @@ namespace Melmedex.ProjectSchematic.Commands
                 SetParameter(create, "CreatedContainer", created);
                 DataReference componentTemplate = ComponentTemplateEntity.For(schematic, component).GetDataReference();
                 if (create.GetType().GetField("FromTemplate") != null) SetParameter(create, "FromTemplate", componentTemplate);
+                // A creating command that takes the system and its properties gets them.
+                if (create.GetType().GetField("System") != null) SetParameter(create, "System", system.GetDataReference());
+                if (create.GetType().GetField("AllSystemProperties") != null) SetParameter(create, "AllSystemProperties", system.Properties);
                 context.InvokeAsync(create).Wait();
                 system.ContainsContainers.Add(created.Get());
                 ComponentEntity cell = new ComponentEntity(componentName, created.Get(), schematic);

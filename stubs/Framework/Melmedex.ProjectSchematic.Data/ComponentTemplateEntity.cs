@@ -16,6 +16,7 @@ namespace Melmedex.ProjectSchematic.Data
         {
             List<IList<string>> rows = (record.OutputTypes ?? new string[0]).Select(t => (IList<string>)new List<string> { t }).ToList();
             OutputTypes = new ReadOnlyDictionary<string, object>(new Dictionary<string, object> { { "OutputTypes", rows } });
+            ValidationCodes = record.ValidationCodes;
         }
 
         [Spec]
