@@ -96,6 +96,7 @@ namespace Melmedex.Meshing.Core.Commands
             systemTypeObject.SystemID = DataModelHelper.GetProperty<string>(context, this.System, "UniqueSystemDirectoryName");
 
             SimDataModelHelper.CreateDataObject<MeshingMeshDataObject>(context, "MeshingMeshDataObject", container);
+            SimDataModelHelper.CreateDataObject<GeneratedMeshDataObject>(context, "SimulationGeneratedMesh", container);
             SimDataModelHelper.CreateDataObject<MeshingGeneratedMeshOutputProvider>(context, "MeshingGeneratedMeshOutputProvider", container);
             SimDataModelHelper.CreateDataObject<GeneratedMeshOutputForAQWAModelProvider>(context, "GeneratedMeshOutputForAQWAModelProvider", container);
             SimDataModelHelper.CreateDataObject<OutputsGeneratedManager>(context, "OutputsGeneratedManagerObject", container);

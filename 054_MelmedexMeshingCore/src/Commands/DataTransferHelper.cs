@@ -378,7 +378,7 @@ namespace Melmedex.Meshing.Core.Commands
                 }
             }
 
-            existingRef = RegisterFileCommand.InvokeAndWait( context, fileName, fileType, null );
+            existingRef = RegisterFileCommand.InvokeAndWait( context, fileName, null, fileType );
             AssociateFileWithContainerCommand.InvokeAndWait( context, existingRef, container );
             context.SetProperty( dataRef, "TransferFile", existingRef );
             return dataRef;
@@ -466,9 +466,9 @@ namespace Melmedex.Meshing.Core.Commands
             var provider = context.Project.TryBind<GeneratedMeshOutputForAQWAModelProvider>( context.GetDataReferencesByType( modelRef.Container, GeneratedMeshOutputForAQWAModelProvider.ReferenceType ).First() );
             // The pmdb file is registered as the geometry type and the acmo file as the standard
             // mesh type.
-            var newPmdbFileRef = RegisterFileCommand.InvokeAndWait( context, pmdbFilePath, geometryFileReference, null );
+            var newPmdbFileRef = RegisterFileCommand.InvokeAndWait( context, pmdbFilePath, null, geometryFileReference );
             AssociateFileWithContainerCommand.InvokeAndWait( context, newPmdbFileRef, container );
-            var newAcmoFileRef = RegisterFileCommand.InvokeAndWait( context, acmoFilePath, standardMeshFileReference, null );
+            var newAcmoFileRef = RegisterFileCommand.InvokeAndWait( context, acmoFilePath, null, standardMeshFileReference );
             AssociateFileWithContainerCommand.InvokeAndWait( context, newAcmoFileRef, container );
             context.SetProperty( provider.GetDataReference(), GeneratedMeshOutputForAQWAModelProvider.PropertyKey_PMDBFile, newPmdbFileRef );
             context.SetProperty( provider.GetDataReference(), GeneratedMeshOutputForAQWAModelProvider.PropertyKey_ACMOFile, newAcmoFileRef );
