@@ -19,6 +19,11 @@ namespace Melmedex.Addins.Infrastructure.Xml.TemplatesLoader
             this.properties = properties ?? new Dictionary<string, string>();
         }
 
+        /// <summary>A system template as the templates file gives it, by its name.</summary>
+        public SystemClass(string id) : this(id, null, null, null, null, null, null, false, null, null)
+        {
+        }
+
         public string Id { get; private set; }
         public string Caption { get; private set; }
         public string AnalysisTypeString { get; private set; }

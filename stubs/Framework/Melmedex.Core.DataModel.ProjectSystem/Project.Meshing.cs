@@ -1,7 +1,6 @@
 // Stand-in of the host framework (see README): plain working replacement, written from its callers.
 using System.Collections.Generic;
 using Melmedex.Core.DataModel.DataObjects;
-using Melmedex.Core.DataSpecs;
 
 namespace Melmedex.Core.DataModel.ProjectSystem
 {
@@ -9,12 +8,6 @@ namespace Melmedex.Core.DataModel.ProjectSystem
     {
         private readonly HashSet<KeyValuePair<DataContainerReference, DataContainerReference>> takenOutputs =
             new HashSet<KeyValuePair<DataContainerReference, DataContainerReference>>();
-
-        /// <summary>Marks the container's data changed; the kind of change (a spec usage) is not told apart.</summary>
-        public void SignalModified(DataContainerReference container, SpecUsage changeType)
-        {
-            SignalModified(container);
-        }
 
         /// <summary>Marks the container refreshed, together with the upstream containers it took data from.</summary>
         public void SignalRefreshed(DataContainerReference container, IEnumerable<DataContainerReference> refreshedContainers)

@@ -15,6 +15,9 @@ namespace Melmedex.Core.DataSpecs
         READ_ONLY,
         None,
         Private,
+        ReadOnlyExposed,
+        Modifiable,
+        ReadOnlyModifiable,
         PropertyGrid,
         ReadWriteUser,
         ReadSystem

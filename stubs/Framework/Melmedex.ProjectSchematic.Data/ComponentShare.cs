@@ -6,6 +6,7 @@ namespace Melmedex.ProjectSchematic.Data
     {
         Solo,
         Shared,
+        Master,
         NotShared
     }
 

@@ -1,10 +1,11 @@
 // Stand-in of the host framework (see README): plain working replacement, written from its callers.
 namespace Melmedex.Utilities
 {
-    /// <summary>What a copy does where the target file is there already.</summary>
+    /// <summary>What a copy does with a file that is at the target already.</summary>
     public enum DuplicateFileResolvePolicy
     {
         Overwrite,
+        Skip,
         Ignore
     }
 }

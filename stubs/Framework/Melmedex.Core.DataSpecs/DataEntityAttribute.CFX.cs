@@ -1,8 +1,9 @@
 // Stand-in of the host framework (see README): plain working replacement, written from its callers.
 namespace Melmedex.Core.DataSpecs
 {
-    public partial class SpecAttribute
+    public partial class DataEntityAttribute
     {
-        public string QuantityName { get; set; }
+        /// <summary>An entity named as its class.</summary>
+        public DataEntityAttribute() { }
     }
 }
