@@ -6,10 +6,8 @@ using System.IO;
 using System.Linq;
 using Melmedex.ACT.Core.Application;
 using Melmedex.ACT.Core.Messages;
-using Melmedex.ACT.Core.Migration;
 using Melmedex.ACT.Core.Utilities;
 using Melmedex.ACT.Interfaces.UserInterface.Components;
-using Melmedex.ACT.Interfaces.UserInterface.Services;
 using Melmedex.ACT.Interop;
 using Melmedex.Core.Commands;
 using Melmedex.Core.FileManagement;
@@ -1066,9 +1064,9 @@ namespace Melmedex.ACT.Core
                     throw new Exception(LastReaderError);
                 }
 
-                var messageString = Message.Format("Invalid extension file {0}. This can occur when an extension built with a newer version of MELMEDEX Workbench is installed.", filename);
-                Log.WriteError(messageString);
-                throw new Exception(messageString);
+                var invalidFileMessage = Message.Format("Invalid extension file {0}. This can occur when an extension built with a newer version of MELMEDEX Workbench is installed.", filename);
+                Log.WriteError(invalidFileMessage);
+                throw new Exception(invalidFileMessage);
             }
             var extensionVersion = String.IsNullOrEmpty(ext.WBVersion) ? new Version(14, 0) : new Version(ext.WBVersion);
             var currentWbVersion = new Version(GetWBVersion()); // The version is get since 14.0. For old build, the _wbVersion is 14.0.

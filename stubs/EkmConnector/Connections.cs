@@ -28,6 +28,18 @@ namespace com.melmedex.ingress.client.api
             return connection;
         }
 
+        /// <summary>Signs in with a token to the workspace of the server at the URL.</summary>
+        public static Connection Connect(string url, string user, string token, string workspace)
+        {
+            return Open(url, user, token, workspace, false);
+        }
+
+        /// <summary>Signs in to the default workspace of the server at the URL.</summary>
+        public static Connection Open(string url, string user, string password)
+        {
+            return Open(url, user, password, "Default", false);
+        }
+
         /// <summary>Opens the saved connection with its saved credentials.</summary>
         public static Connection Load(string name, bool open)
         {

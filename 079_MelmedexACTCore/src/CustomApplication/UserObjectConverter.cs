@@ -2,24 +2,13 @@
 
 using System;
 using System.IO;
-using AMD;
-using Melmedex.ACT.Common;
 using Melmedex.ACT.Core.Attributes;
-using Melmedex.ACT.Core.DataModels;
-using Melmedex.ACT.Core.Enums;
-using Melmedex.ACT.Core.Interpreter;
 using Melmedex.ACT.Core.Messages;
-using Melmedex.ACT.Core.Models;
-using Melmedex.ACT.Core.ParameterInterop;
 using Melmedex.ACT.Core.Utilities;
 using Melmedex.ACT.Core.Xml;
-using Melmedex.ACT.Core.Xml.XSLT;
-using Melmedex.ACT.Globalization;
 using Melmedex.ACT.Core.Callbacks;
 using Melmedex.ACT.Core.UserObject;
-using CustomApplication.APIs;
 using Melmedex.ACT.Interfaces.DataModel;
-using ExecutionContext = Melmedex.ACT.Common.ExecutionContext;
 using RetVal = System.Int32;
 using Melmedex.ACT.Interfaces.Common;
 using Melmedex.ACT.Interfaces.UserObject;

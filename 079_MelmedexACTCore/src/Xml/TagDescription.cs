@@ -9,8 +9,8 @@ using Melmedex.ACT.Core.Attributes;
 using Melmedex.ACT.Core.XmlDataModel;
 using Melmedex.ACT.Core.XmlDataModel.UI;
 using Melmedex.ACT.Core.XmlDataModel.Language;
-using Melmedex.Core.Xml;
 using System.Collections;
+using Object = System.Object;
 
 namespace Melmedex.ACT.Core.Xml
 {

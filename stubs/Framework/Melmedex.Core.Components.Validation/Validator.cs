@@ -1,16 +1,12 @@
-// Stand-in of the host framework (see README): plain working replacement, written from its callers.
-using System;
-using System.IO;
-
+// Stand-in of the host framework's licence validator (see README): no licence server is here, so
+// it grants no capability.
 namespace Melmedex.Core.Components.Validation
 {
-    /// <summary>Where the host writes its licence checks' logs.</summary>
     public static partial class Validator
     {
-        /// <summary>The log folder under the user's application data.</summary>
-        public static string GetLogDirectoryPath()
+        public static bool Check(int capability)
         {
-            return Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "Melmedex", "Logs");
+            return false;
         }
     }
 }

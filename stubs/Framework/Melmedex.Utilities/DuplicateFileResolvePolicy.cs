@@ -6,6 +6,7 @@ namespace Melmedex.Utilities
     {
         Overwrite,
         Skip,
+        /// <summary>As Skip: the file at the target stays.</summary>
         Ignore
     }
 }

@@ -6,14 +6,6 @@ namespace Melmedex.Utilities
 {
     public static partial class FileSystem
     {
-        /// <summary>Copies the file; an existing target is replaced or kept as the policy says.</summary>
-        public static void CopyFile(string source, string target, DuplicateFileResolvePolicy policy)
-        {
-            if (File.Exists(target) && policy == DuplicateFileResolvePolicy.Ignore)
-                return;
-            File.Copy(source, target, true);
-        }
-
         /// <summary>Copies the directory's files (and its subdirectories' when recursive).</summary>
         public static void CopyDirectory(DirectoryInfo source, DirectoryInfo target, bool recursive, DuplicateFileResolvePolicy policy)
         {

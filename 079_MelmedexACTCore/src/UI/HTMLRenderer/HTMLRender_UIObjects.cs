@@ -1,17 +1,13 @@
 using Melmedex.ACT.Interfaces.UserInterface;
 using System;
 using System.Collections.Generic;
-using ComponentWebObject = Melmedex.ACT.Core.UI.HTMLRenderer.WebObject;
+using ComponentWebObject = Melmedex.ACT.Core.UI.WebObject;
 using Melmedex.ACT.Interfaces.UserObject;
 using Melmedex.ACT.Core.XmlDataModel.UI;
 using Melmedex.ACT.Core.XmlDataModel;
 using Melmedex.ACT.Interfaces.Common;
 using Melmedex.ACT.Core.Attributes;
-using Melmedex.ACT.Interfaces.App;
-using Melmedex.ACT.Core.XmlDataModel.Apps;
-using Melmedex.ACT.Core.XmlDataModel.UI.Actions;
 using Melmedex.ACT.Interfaces.System;
-using Melmedex.ACT.Core.XmlDataModel.SystemApps;
 
 namespace Melmedex.ACT.Core.UI.HTMLRenderer
 {
@@ -135,7 +131,7 @@ namespace Melmedex.ACT.Core.UI.HTMLRenderer
     /// Class which represent a Property control for the UI.
     /// </summary>
     [Newtonsoft.Json.JsonObject(Newtonsoft.Json.MemberSerialization.OptIn)]
-    public class PropertyWebObject : ComponentWebObject
+    public class PropertyWebObject : WebObject
     {
         #region Properties.
 

@@ -10,7 +10,7 @@ namespace Melmedex.ACT.Core.UI.HTMLRenderer
     {
         #region Constructor
 
-        public HelpContentComponentRenderer(UIContainer container, PanelComponentRenderer parent, XmlDataModel.UI.LayoutDefinition layoutDefinition, XmlDataModel.UI.ComponentDefinition definition, XmlDataModel.UI.Component component)
+        public HelpContentComponentRenderer(UIContainer container, PanelComponentRenderer parent, LayoutDefinition layoutDefinition, XmlDataModel.UI.ComponentDefinition definition, XmlDataModel.UI.Component component)
             : base(container, parent, layoutDefinition, definition, component)
         {
         }
@@ -23,8 +23,8 @@ namespace Melmedex.ACT.Core.UI.HTMLRenderer
             webObject.TranslatedTexts = new Dictionary<string, string>();
             // The view looks these texts up by their keys "Title" and "EmptyContent", so renaming
             // a key breaks that lookup.
-            webObject.TranslatedTexts["Title"] = Locale.Message.Format("Help");
-            webObject.TranslatedTexts["EmptyContent"] = Locale.Message.Format("No wizard help is available");
+            webObject.TranslatedTexts["Title"] = Melmedex.Core.Locale.Message.Format("Help");
+            webObject.TranslatedTexts["EmptyContent"] = Melmedex.Core.Locale.Message.Format("No wizard help is available");
 
             return webObject;
         }

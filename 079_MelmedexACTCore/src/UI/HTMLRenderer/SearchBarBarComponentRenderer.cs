@@ -1,16 +1,7 @@
-using Melmedex.ACT.Core.Decorators;
 using Melmedex.ACT.Core.XmlDataModel;
 using Melmedex.ACT.Core.XmlDataModel.UI;
-using Melmedex.ACT.Interfaces.Decorators;
 using Melmedex.ACT.Interfaces.UserInterface.Components;
-using Melmedex.ACT.Interop.Core.UserInterface.Components;
-using Melmedex.ACT.Interop.Core.UserInterface.Containers;
-using Melmedex.ACT.Interop.Core.UserInterface.WebGen;
 using Melmedex.Core;
-using Melmedex.Core.Extensions;
-using Melmedex.Core.Hosting;
-using Melmedex.Core.Skinning;
-using Melmedex.Diagnostics;
 
 namespace Melmedex.ACT.Core.UI.HTMLRenderer
 {
@@ -37,7 +28,7 @@ namespace Melmedex.ACT.Core.UI.HTMLRenderer
         ///     The layout definition.
         /// </param>
         public SearchBarBarComponentRenderer(UIContainer container, PanelComponentRenderer parent, LayoutDefinition layoutDefinition,
-                                             ComponentDefinition definition, Component component) :
+                                             XmlDataModel.UI.ComponentDefinition definition, Component component) :
             base(container, parent, layoutDefinition, definition, component)
         {
         }
@@ -53,7 +44,7 @@ namespace Melmedex.ACT.Core.UI.HTMLRenderer
         {
             // The starting values are a width of 40 and the localized "Search" hint. They are kept
             // until WidthPC or HintText is set.
-            return new SearchBarWebObject(_componentWebObject.Name) {WidthPC = 40, HintText = Locale.Message.Format("Search")};
+            return new SearchBarWebObject(_componentWebObject.Name) {WidthPC = 40, HintText = Melmedex.Core.Locale.Message.Format("Search")};
         }
 
         /// <summary>

@@ -1,15 +1,13 @@
 using Melmedex.ACT.Interfaces.UserInterface.Components;
 
-using Melmedex.ACT.Core.HTMLRenderer;
 using Melmedex.ACT.Core.XmlDataModel.UI;
-using Melmedex.ACT.Core.XmlDataModel.UI.CustomComponents;
 
 namespace Melmedex.ACT.Core.UI.HTMLRenderer
 {
    [UIComponent("titleComponent", true)]
    public class TitleComponentRenderer : ComponentRenderer, ITitleComponent
    {
-      public TitleComponentRenderer(UIContainer container, PanelComponentRenderer parent, LayoutDefinition layoutDefinition, ComponentDefinition definition, Melmedex.ACT.Core.XmlDataModel.UI.Component component):base(container, parent, layoutDefinition, definition, component)
+      public TitleComponentRenderer(UIContainer container, PanelComponentRenderer parent, LayoutDefinition layoutDefinition, XmlDataModel.UI.ComponentDefinition definition, Melmedex.ACT.Core.XmlDataModel.UI.Component component):base(container, parent, layoutDefinition, definition, component)
       {
       }
 

@@ -40,7 +40,7 @@ namespace Melmedex.ACT.Core.UI.Panels
             UIContainer container,
             PanelComponentRenderer parent,
             LayoutDefinition layoutDefinition,
-            ComponentDefinition definition,
+            XmlDataModel.UI.ComponentDefinition definition,
             XmlDataModel.UI.Component component)
             : base(container, parent, layoutDefinition, definition, component)
         {
@@ -94,7 +94,7 @@ namespace Melmedex.ACT.Core.UI.Panels
                     // (100, 20) sized 32x32, the anchor is (132, 52).
                     int xDialog = componentArgs.X + componentArgs.Width;
                     int yDialog = componentArgs.Y + componentArgs.Height;
-                    extensionFolderDialog.SetPosition(xDialog, yDialog, DialogAlignement.TopEnough);
+                    extensionFolderDialog.SetPosition(xDialog, yDialog, DialogAlignement.TopLeft);
                     extensionFolderDialog.Show(true);
                 }; 
 
@@ -123,7 +123,7 @@ namespace Melmedex.ACT.Core.UI.Panels
             header.SetData(Message.Format("Extension Manager"), "images/extensions.png");
             extensionsListComponent.SetOffset(25f, 25f);
             extensionsListComponent.Alignment = ComponentListAlignment.Center;
-            extensionsListComponent.SetWidth(90f, ComponentLengthType.Percent); // 90% of the panel
+            extensionsListComponent.SetWidth(90f, ComponentLengthType.Percentage); // 90% of the panel
             extensionsListComponent.MaxColumnCount = 8;
 
             // This snapshot is the baseline that UpdateExtensionComponentList diffs against. It
@@ -203,8 +203,8 @@ namespace Melmedex.ACT.Core.UI.Panels
             {
                 Name = nameComponent,
                 ComponentType = "extensionManagerComponent",
-                WidthType = ComponentLengthType.Content,
-                HeightType = ComponentLengthType.Content
+                WidthType = ComponentLengthType.FitToContent,
+                HeightType = ComponentLengthType.FitToContent
             };
 
             var ret = (ExtensionManagerComponentRenderer)((UIRenderer)_container.Renderer).CreateComponentRenderer(_container, this, null, component);
@@ -241,8 +241,8 @@ namespace Melmedex.ACT.Core.UI.Panels
             {
                 Name = _installComponentName,
                 ComponentType = "extensionManagerInstallComponent",
-                WidthType = ComponentLengthType.Content,
-                HeightType = ComponentLengthType.Content
+                WidthType = ComponentLengthType.FitToContent,
+                HeightType = ComponentLengthType.FitToContent
             };
 
             var ret = (ExtensionManagerInstallComponentRenderer)((UIRenderer)_container.Renderer).CreateComponentRenderer(_container, this, null, component);
@@ -294,7 +294,7 @@ namespace Melmedex.ACT.Core.UI.Panels
                 IInstallUninstallExtensions installer = _context.Manager.GetInstallServices();
                 // Packages always go into the per-user extensions folder under the user data
                 // directory, never into a shared location.
-                string targetFolder = Path.Combine(ApplicationConfiguration.DefaultConfiguration.UserDataDirectoryPath, "ACT", "extensions");
+                string targetFolder = System.IO.Path.Combine(ApplicationConfiguration.DefaultConfiguration.UserDataDirectoryPath, "ACT", "extensions");
                 installer.InstallBinaryExtension(targetFolder, operation);
                 UpdateExtensionComponentList();
             }

@@ -3,10 +3,8 @@ namespace Melmedex.ACT.Core.UI.Panels
     using System;
     using System.Diagnostics;
     using Melmedex.ACT.Core.ConnectionServices;
-    using Melmedex.ACT.Interfaces.Managers;
     using Melmedex.ACT.Core;
     using Melmedex.ACT.Core.Application;
-    using Melmedex.ACT.Core.Extension;
     using Melmedex.ACT.Core.UI;
     using Melmedex.ACT.Core.UI.HTMLRenderer;
     using Melmedex.ACT.Core.XmlDataModel;
@@ -25,9 +23,9 @@ namespace Melmedex.ACT.Core.UI.Panels
         /// </summary>
         [UILayoutComponent(Name = "Header",
             BottomAttachment = "Buttons",
-            WidthType = ComponentLengthType.Percent,
+            WidthType = ComponentLengthType.Percentage,
             WidthValue = 100f,
-            HeightType = ComponentLengthType.Automatic,
+            HeightType = ComponentLengthType.FitToContent,
             HeightValue = 100f)]
         public StartPageHeaderComponentRenderer Header { get; set; }
 
@@ -35,16 +33,16 @@ namespace Melmedex.ACT.Core.UI.Panels
             TopAttachment = "Header",
             BottomAttachment = "List",
             BottomOffset = 10,
-            WidthType = ComponentLengthType.Percent,
+            WidthType = ComponentLengthType.Percentage,
             WidthValue = 100f,
-            HeightType = ComponentLengthType.Automatic)]
+            HeightType = ComponentLengthType.FitToContent)]
         public ComponentListComponentRenderer Buttons { get; set; }
 
         [UILayoutComponent(Name = "List",
             TopAttachment = "Buttons",
-            WidthType = ComponentLengthType.Percent,
+            WidthType = ComponentLengthType.Percentage,
             WidthValue = 100f,
-            HeightType = ComponentLengthType.Percent,
+            HeightType = ComponentLengthType.Percentage,
             HeightValue = 100f)]
         public ComponentListComponentRenderer List { get; set; }
     }
@@ -56,7 +54,7 @@ namespace Melmedex.ACT.Core.UI.Panels
 
         public WizardStartPageUIPanel WizardStartPageUIPanel { get; private set; }
 
-        public StartPageUIPanel(UIContainer container, PanelComponentRenderer parent, LayoutDefinition layoutDefinition, ComponentDefinition definition, Component component) : base(container, parent, layoutDefinition, definition, component)
+        public StartPageUIPanel(UIContainer container, PanelComponentRenderer parent, LayoutDefinition layoutDefinition, XmlDataModel.UI.ComponentDefinition definition, Component component) : base(container, parent, layoutDefinition, definition, component)
         {
             // The application context is read from the container's renderer once, so the panel
             // must be built inside a UIRenderer container or this cast throws.
@@ -83,7 +81,7 @@ namespace Melmedex.ACT.Core.UI.Panels
             // Buttons; Buttons holds the small platform tools at the right, under the header.
             var buttons = layout.List;
             buttons.SetOffset(25, 25);
-            buttons.Alignment = ComponentListAlignment.Middle;
+            buttons.Alignment = ComponentListAlignment.Center;
             buttons.SetWidth(90f);
 
             var wizardButton = buttons.AddComponent<ButtonComponentRenderer>("buttonWizard");

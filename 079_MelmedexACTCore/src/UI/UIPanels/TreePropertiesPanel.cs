@@ -27,18 +27,18 @@ namespace Melmedex.ACT.Core.UI.UIPanels
         /// </summary>
         private readonly Dictionary<ITreeNode, IEnumerable<ISimProperty>> _propsPerNode;
 
-        public TreePropertiesPanel(UIContainer container, PanelComponentRenderer parent, LayoutDefinition layoutDefinition, ComponentDefinition definition, Component component)
+        public TreePropertiesPanel(UIContainer container, PanelComponentRenderer parent, LayoutDefinition layoutDefinition, XmlDataModel.UI.ComponentDefinition definition, Component component)
             : base(container, parent, layoutDefinition, definition, component)
         {
             _propsPerNode = new Dictionary<ITreeNode, IEnumerable<ISimProperty>>();
             // The layout is built in code: tree at 30% width on the left and properties at 70% on
             // the right, each attached to the other.
             LayoutDefinition layout = new LayoutDefinition { Layout = new Layout { Components = new List<Component>() } };
-            Component treeComponent = new Component("tree", "treeComponent", ComponentLengthType.percent, 30, ComponentLengthType.percent, 100)
+            Component treeComponent = new Component("tree", "treeComponent", ComponentLengthType.Percentage, 30, ComponentLengthType.Percentage, 100)
             {
                 RightAttachment = "properties"
             };
-            Component propertiesComponent = new Component("properties", "propertiesComponent", ComponentLengthType.percent, 70, ComponentLengthType.percent, 100)
+            Component propertiesComponent = new Component("properties", "propertiesComponent", ComponentLengthType.Percentage, 70, ComponentLengthType.Percentage, 100)
             {
                 LeftAttachment = "tree"
             };
