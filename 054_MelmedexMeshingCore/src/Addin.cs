@@ -34,6 +34,7 @@ using Melmedex.ProjectSchematic.Commands;
 using Melmedex.ProjectSchematic.Queries;
 using Melmedex.Addins.Infrastructure.Preferences;
 using Melmedex.Utilities;
+using Melmedex.Core.DataSpecs;
 using Melmedex.Utilities.Collections;
 using Melmedex.Addins.Infrastructure.DataTransfer;
 using Melmedex.WBDBMigrate;
@@ -41,7 +42,7 @@ using Melmedex.Addins.Infrastructure.ApplicationManager;
 using Melviren.Meshing.RemoteItf;
 
 using IApplicationClient = Melmedex.Addins.Infrastructure.ApplicationManager.IApplicationClient;
-using LoadTimeInitializer = Melmedex.Addins.Infrastructure.Utilities.LoadTimeInitializer;
+using LoadTimeInitializer = Melmedex.Core.Addins.LoadTimeInitializer;
 
 namespace Melmedex.Meshing.Core
 {

@@ -12,14 +12,13 @@ using Melmedex.Meshing.Core.DataModel.StringConstants;
 using Melmedex.Meshing.Core.DataModel;
 using Melmedex.ProjectSchematic.Commands;
 using System;
+using System.Linq;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.IO;
 using Melmedex.Core.FileManagement;
 using Melmedex.Core.FileManagement.Commands;
 using Melmedex.Utilities;
-using Melmedex.Meshing.Core.Commands.CreationClasses;
-using Melmedex.Meshing.Core.DataModel.Icons;
 
 namespace Melmedex.Meshing.Core.Commands
 {

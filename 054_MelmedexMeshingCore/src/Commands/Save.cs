@@ -1,9 +1,6 @@
 using System;
 using Melmedex.Utilities;
-using Melmedex.Core.Collections;
 using Melmedex.Core.Commands;
-using Melmedex.Core.Data;
-using Melmedex.Core.Data.Design;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Core.DataSpecs;
@@ -11,12 +8,8 @@ using Melmedex.Core.FileManagement;
 using Melmedex.Core.FileManagement.Commands;
 using Melmedex.Core.Locale;
 using Melmedex.Core.Scripting;
-using Melmedex.Core.UI;
-using Melmedex.SolverManager.Client;
 using Melmedex.Addins.Infrastructure.CommandUtilities;
-using Melmedex.Addins.Infrastructure.DataUtilities;
 using Melmedex.Addins.Infrastructure.StaticHelpers;
-using Melmedex.Core.DataModel.Framework;
 using Melmedex.Meshing.Core.DataModel;
 using System.IO;
 using Melmedex.Core;
@@ -26,7 +19,7 @@ namespace Melmedex.Meshing.Core.Commands
     [Command("Save", Namespace = "Meshing",
         Exposure = ExposureLevel.Advanced)]
     [DataContainerMethodForJournaling("Melmedex.Meshing.Core.Addin:SimulationModel", "Save")]
-    public class Save : CommandHelper
+    public partial class Save : CommandHelper
     {
         [Parameter]
         public DataContainerReference Model;

@@ -37,6 +37,9 @@ namespace Melmedex.Core.DataSpecs
         Status,
         Definition,
         Private,
-        Saved
+        Saved,
+        System,
+        Detail,
+        AutomatedResetStateOnly
     }
 }

@@ -20,6 +20,7 @@ namespace Melmedex.Core.Persistence
         Addin,
         Step,
         File,
-        ProjectLoad
+        ProjectLoad,
+        Document
     }
 }

@@ -100,6 +100,12 @@ namespace Melmedex.ProjectSchematic
         Valid,
         Warning,
         /// <summary>The state the validation rules call fully defined.</summary>
-        Fine = FullyDefined
+        Fine = FullyDefined,
+        AttentionRequired,
+        Upstream_Changed,
+        Upstream_Attention,
+        ProcessingCompletedWithWarnings,
+        GeometryModified,
+        GenerateExportData
     }
 }

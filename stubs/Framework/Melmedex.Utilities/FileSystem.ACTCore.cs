@@ -21,7 +21,7 @@ namespace Melmedex.Utilities
         /// <summary>Copies a file; an existing target is resolved by the policy.</summary>
         public static void CopyFile(string source, string target, DuplicateFileResolvePolicy policy)
         {
-            if (File.Exists(target) && policy == DuplicateFileResolvePolicy.Skip)
+            if (File.Exists(target) && (policy == DuplicateFileResolvePolicy.Skip || policy == DuplicateFileResolvePolicy.Ignore))
                 return;
             File.Copy(source, target, policy == DuplicateFileResolvePolicy.Overwrite);
         }
