@@ -10,6 +10,7 @@ namespace Melmedex.Core.Commands
         Aborting,
         Uncanceled,
         AbortAlwaysImpossible,
-        AbortPossible
+        AbortPossible,
+        Stopped
     }
 }

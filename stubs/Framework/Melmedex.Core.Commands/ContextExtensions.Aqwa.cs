@@ -31,14 +31,16 @@ namespace Melmedex.Core.Commands
         }
 
         /// <summary>Invokes the command with those of the arguments that it takes.</summary>
-        public static void InvokeWithValidArgs(this IQueryContext context, string name, ArgumentDictionary arguments)
+        public static CommandAsyncResult InvokeWithValidArgs(this IQueryContext context, string name, ArgumentDictionary arguments)
         {
             var valid = new ArgumentDictionary();
             var parameters = CommandManager.GetParameters(Melmedex.Core.Framework.Session.Current.CommandManager.FindCommandType(name)).Select(m => m.Name).ToList();
             foreach (KeyValuePair<string, object> argument in arguments)
                 if (parameters.Contains(argument.Key))
                     valid.Add(argument.Key, argument.Value);
-            context.InvokeAsync(name, valid).Wait();
+            CommandAsyncResult result = context.InvokeAsync(name, valid);
+            result.Wait();
+            return result;
         }
     }
 }

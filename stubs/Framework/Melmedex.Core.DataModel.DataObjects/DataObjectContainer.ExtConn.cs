@@ -18,7 +18,7 @@ namespace Melmedex.Core.DataModel.DataObjects
 
         public void AddDataObject(DataObject data, string name) { data.Join(this, name); }
 
-        public IEnumerable<DataObject> GetDataObjectsByType(string entityType) { return GetAllDataObjects().Where(o => o.EntityType == entityType).ToList(); }
+        public List<DataObject> GetDataObjectsByType(string entityType) { return GetAllDataObjects().Where(o => o.EntityType == entityType).ToList(); }
 
         public void DeleteAllDataObjects()
         {

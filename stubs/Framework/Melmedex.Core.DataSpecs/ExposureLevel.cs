@@ -97,6 +97,18 @@ namespace Melmedex.Core.DataSpecs
         RPC,
         Batch,
         Any,
-        UserLanguage
+        UserLanguage,
+        Release,
+        Obsolete,
+        Exposed,
+        ReadOnly,
+        Model,
+        Programming,
+        Experimental,
+        Auto,
+        PublicProtected,
+        General,
+        Deprecated,
+        Beginner
     }
 }

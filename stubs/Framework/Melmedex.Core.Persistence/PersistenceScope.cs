@@ -16,6 +16,8 @@ namespace Melmedex.Core.Persistence
         Container,
         Nested,
         All,
-        ContainerLevel
+        ContainerLevel,
+        DesignPoint,
+        File
     }
 }

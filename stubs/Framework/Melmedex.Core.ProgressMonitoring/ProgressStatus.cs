@@ -7,6 +7,7 @@ namespace Melmedex.Core.ProgressMonitoring
         Running,
         Cancelled,
         Interrupted,
-        Finished
+        Finished,
+        InProgress = Running
     }
 }

@@ -64,6 +64,7 @@ namespace Melmedex.ProjectSchematic
         Limited,
         LimitedWhileUpdating,
         SolverInputChanged,
-        Saved
+        Saved,
+        AttentionRequired = Attention
     }
 }

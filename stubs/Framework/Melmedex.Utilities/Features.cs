@@ -12,7 +12,7 @@ namespace Melmedex.Utilities
         public FeatureState GetFeatureState(string name)
         {
             string list = Environment.GetEnvironmentVariable("MELMEDEX_FEATURES") ?? string.Empty;
-            return new FeatureState(list.Split(',').Select(s => s.Trim()).Contains(name), FeatureLevel.Release);
+            return new FeatureState(list.Split(',').Select(s => s.Trim()).Contains(name) || IsEnabledByDefault(name), FeatureLevel.Release);
         }
     }
 

@@ -4,22 +4,18 @@ using Melmedex.Core;
 using Melmedex.Core.Addins;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
-using Melmedex.Core.DataModel.Property;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Core.Locale;
 using Melmedex.Core.Persistence;
 using Melmedex.ExternalLoad.Common;
 using Melmedex.ExternalLoad.Common.DataModel;
-using Melmedex.ExternalLoad.Data;
 using Melmedex.ProjectSchematic;
 using Melmedex.Utilities;
 using Melmedex.Addins.Infrastructure.Xml.TemplatesLoader;
 using Melmedex.Addins.Infrastructure.DesignPoints;
 using Melmedex.ExternalLoad.Core.DataModel;
 using Melmedex.ExternalModel.Core.DataModel.Migration;
-using Melmedex.Core.Commands.Base;
 using System.Reflection;
-using Melmedex.Utilities.Features;
 
 namespace Melmedex.ExternalLoad.Core
 {

@@ -6,6 +6,7 @@ using System.Threading;
 using Melmedex.Core;
 using Melmedex.Core.ProgressMonitoring;
 using Melmedex.Utilities;
+using Locale = Melmedex.Core.Locale;
 
 namespace Melmedex.ExternalLoad.Core
 {

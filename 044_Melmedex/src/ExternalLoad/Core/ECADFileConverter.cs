@@ -12,6 +12,7 @@ using Melmedex.Core.Commands;
 using Melmedex.Core.ProgressMonitoring;
 using Melmedex.ExternalLoad.Core.DataModel;
 using Melmedex.Utilities;
+using Locale = Melmedex.Core.Locale;
 
 namespace Melmedex.ExternalLoad.Core
 {

@@ -1,6 +1,6 @@
-using Melmedex.Core.Expressions;
 using Melmedex.ExternalLoad.Core.DataModel;
 using System;
+using Melmedex.Core.Expressions;
 using System.Collections.Generic;
 
 namespace Melmedex.ExternalLoad.Core

@@ -406,7 +406,7 @@ namespace Melmedex.ExternalLoad.Core
 
             string fileLocation = DataModelHelper.GetProperty<string>(CurrentContext.AsQueryContext, fileRef, "Location");
             FormatType formatType = DataModelHelper.GetProperty<FormatType>(CurrentContext.AsQueryContext, fileDataProperty, "FormatType");
-            if (formatType == FormatType.Custom)
+            if (formatType == FormatType.UserDefined)
             {
                 string customFormatString = DataModelHelper.GetProperty<string>(CurrentContext.AsQueryContext, fileDataProperty, "FormatString");
                 if (String.IsNullOrEmpty(customFormatString))

@@ -1,6 +1,5 @@
 using Melmedex.Addins.Infrastructure.Interfaces;
 using Melmedex.Addins.Infrastructure.StaticHelpers;
-using Melmedex.Addins.Infrastructure.Tracing;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.DataObjects;
@@ -10,11 +9,9 @@ using Melmedex.Core.FileManagement.Commands;
 using Melmedex.Core.FileManagement.Queries;
 using Melmedex.ExternalLoad.Common;
 using Melmedex.ExternalLoad.Common.DataModel;
-using Melmedex.ExternalLoad.Core.Common;
 using Melmedex.ExternalLoad.Core.Commands;
 using Melmedex.ExternalLoad.Core.Commands.Standard;
 using Melmedex.ExternalLoad.Core.DataModel;
-using Melmedex.ExternalLoad.Core.DataModel.Common;
 using Melmedex.ExternalLoad.Core.DataModel.DataObjects;
 using System;
 using System.Collections.Generic;

@@ -9,7 +9,6 @@ using Melmedex.Addins.Infrastructure.StaticHelpers;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.DataObjects;
-using Melmedex.Core.DataModel.DataObjects.StandardObjects;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Core.Locale;
 
@@ -29,8 +28,6 @@ using Melmedex.Core.FileManagement;
 using Melmedex.Core.FileManagement.Queries;
 
 using Melmedex.Utilities;
-using Melmedex.ProjectSchematic.API;
-using Melmedex.Core.Project;
 
 #endregion // Using Directives
 

@@ -9,7 +9,6 @@ using Melmedex.Addins.Infrastructure.StaticHelpers;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.DataObjects;
-using Melmedex.Core.DataModel.DataObjects.StandardObjects;
 using Melmedex.Core.DataModel.ProjectSystem;
 
 using Melmedex.ExternalLoad.Common;

@@ -3,7 +3,7 @@ namespace Melmedex.ExternalLoad.Common.DataModel
     /// <summary>
     /// A class holds common constants and helper methods for External Load
     /// </summary>
-    public class ExternalLoadConstants
+    public static partial class ExternalLoadConstants
     {
         /// <summary>
         /// External Load Magic Key

@@ -9,7 +9,7 @@ namespace Melmedex.ExternalLoad.Common.DataModel
     /// These are the different file types for input and ouput of data.
     /// Add these names to the Defines.xml file.
     /// </summary>
-    public static class ExternalLoadConstants
+    public static partial class ExternalLoadConstants
     {
         /// <summary>
         /// The load core command namespace
@@ -646,7 +646,7 @@ namespace Melmedex.ExternalLoad.Common.DataModel
         /// <summary>
         /// magic Key for data refs
         /// </summary>
-        internal static ContainerKey MagicKey = new ContainerKey();
+        internal static ContainerKey MagicContainerKey = new ContainerKey();
 
         #region Constants for File Source
         /// <summary>
@@ -679,5 +679,34 @@ namespace Melmedex.ExternalLoad.Common.DataModel
         /// </summary>
         internal static string ApplicationSourceLSDYNA = "LS-DYNA";
         #endregion Constants for File Source
+
+        #region Entity types and property names
+        /// <summary>
+        /// The entity types of the setup's data objects, by name.
+        /// </summary>
+        public const string ExternalLoadData = "ExternalLoadData";
+        public const string ExternalLoadFileDataProperty = "ExternalLoadFileDataProperty";
+        public const string ExternalLoadFileDataOutput = "ExternalLoadFileDataOutput";
+        public const string ExternalModelFileDataProperty = "ExternalModelFileDataProperty";
+        public const string ExternalDataSetup = "ExternalDataSetup";
+        public const string ExternalTraceDataSetup = "ExternalTraceDataSetup";
+        public const string ExternalMaterialFieldDataSetup = "ExternalMaterialFieldDataSetup";
+        public const string ExternalDataOutput = "ExternalDataOutput";
+        public const string ExternalDataTraceOutput = "ExternalDataTraceOutput";
+        public const string ExternalDataCdbOutput = "ExternalDataCdbOutput";
+        public const string ExternalDataCdbOutputProvider = "ExternalDataCdbOutputProvider";
+        public const string ExternalDataMaterialFieldDataOutput = "ExternalDataMaterialFieldDataOutput";
+
+        /// <summary>
+        /// The names of the data objects' properties.
+        /// </summary>
+        public const string P_LOCATION = "Location";
+        public const string P_FILES_DATA = "FilesData";
+        public const string P_FILE_DATA_PROPERTY = "FileDataProperty";
+        public const string P_COLUMNS_DATA = "ColumnsData";
+        public const string P_DATA_TYPE = "DataType";
+        public const string P_QUANTITY_TYPE = "QuantityType";
+        public const string P_TRANSFER_DATA_OBJECT = "TransferDataObject";
+        #endregion Entity types and property names
     }
 }

@@ -5,12 +5,8 @@ using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Core.DataSpecs;
-using Melmedex.Core.DataSpecs.Serialization;
-using Melmedex.Core.ErrorHandling;
-using Melmedex.Core.Execution;
 using Melmedex.Core.ProgressMonitoring;
 using Melmedex.Utilities;
-using Exposure = Melmedex.Core.Commands.ArgumentExposure;
 
 namespace Melmedex.ExternalLoad.Core.Commands
 {

@@ -2,7 +2,6 @@ using System;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.ProjectSystem;
-using Melmedex.Core.Units.Commands;
 
 namespace Melmedex.ExternalLoad.Core.Commands
 {

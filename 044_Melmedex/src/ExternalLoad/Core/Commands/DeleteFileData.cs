@@ -237,7 +237,7 @@ namespace Melmedex.ExternalLoad.Core.Commands
             }
 
             // Update the setup data object icon
-            ExternalDataHelper.UpdateSetupDataObjectIcon(context, this.FileData.Container);
+            ExternalDataHelper.UpdateSetupDataObjectIcon(context, this.FileData.Container, null);
         }
 
         public override void ValidateArguments(IFullContext context)

@@ -1,10 +1,8 @@
 using System.Collections.Generic;
 using System.CodeDom.Compiler;
 using Melmedex.Core.Commands;
-using Melmedex.Core.Threading;
 using Melmedex.Core.ProgressMonitoring;
 using Melmedex.Core.Locale;
-using Melmedex.Core.ExceptionHandling;
 using Melmedex.Core.DataSpecs;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.ProjectSystem;

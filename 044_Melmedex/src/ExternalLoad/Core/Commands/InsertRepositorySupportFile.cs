@@ -2,7 +2,6 @@ using System;
 using Melmedex.ExternalLoad.Core.DataModel;
 using Melmedex.Core.Commands;
 using Melmedex.Addins.Infrastructure.CommandUtilities;
-using Melmedex.Core.ADK;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.DataObjects;
 using Melmedex.Core.DataModel.ProjectSystem;
@@ -10,11 +9,9 @@ using Melmedex.Core.DataSpecs;
 using Melmedex.Core.Locale;
 using Melmedex.Core.ProgressMonitoring;
 using Melmedex.Addins.Infrastructure.StaticHelpers;
-using Melmedex.Core.TU.stdcom;
 using Melmedex.ExternalLoad.Common.DataModel;
 using System.Collections.Generic;
 using Melmedex.ExternalLoad.Common;
-using Melmedex.Addins.Infrastructure.API.Modules;
 
 namespace Melmedex.ExternalLoad.Core.Commands
 {

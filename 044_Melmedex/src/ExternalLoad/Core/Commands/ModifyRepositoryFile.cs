@@ -7,7 +7,6 @@ using Melmedex.Core.DataModel.DataObjects;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Core.DataSpecs;
 using Melmedex.Core.Locale;
-using Melmedex.Core.Parameters;
 using Melmedex.Core.Units;
 using Melmedex.ExternalLoad.Common;
 using Melmedex.ExternalLoad.Common.DataModel;

@@ -27,7 +27,7 @@ namespace Melmedex.ExternalLoad.Core.Commands
         /// </summary> 
 
         [ParameterAttribute()]
-        public ProjectSystem.DataContainerReference Container;
+        public Melmedex.Core.DataModel.ProjectSystem.DataContainerReference Container;
 
 
         /// <summary> 

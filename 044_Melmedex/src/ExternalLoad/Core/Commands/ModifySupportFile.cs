@@ -6,8 +6,6 @@ namespace Melmedex.ExternalLoad.Core.Commands
     using Melmedex.Core.Commands;
     using Melmedex.ExternalLoad.Core;
     using Melmedex.ExternalLoad.Core.DataModel;
-    using Melmedex.Core.DataModel.ProjectSystem.Attributes;
-    using Melmedex.Core.DataModel.PropertySystem;
     using System.IO;
     using Melmedex.Core.Locale;
     using Melmedex.Core.DataModel;
@@ -28,7 +26,7 @@ namespace Melmedex.ExternalLoad.Core.Commands
         /// </summary> 
 
         [ParameterAttribute()]
-        public ProjectSystem.DataContainerReference Container;
+        public Melmedex.Core.DataModel.ProjectSystem.DataContainerReference Container;
 
 
         /// <summary> 

@@ -3,14 +3,11 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using Melmedex.Addins.Infrastructure.StaticHelpers;
 using Melmedex.Core.Commands;
-using Melmedex.Core.Commands.BuiltInParameterTypes;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Core.DataSpecs;
 using Melmedex.Core.Locale;
 using Melmedex.ExternalLoad.Core;
-using Melmedex.ExternalLoad.Core.Engine.Setup;
-using Melmedex.ExternalLoad.Core.WorkflowUtilities;
 using Melmedex.Addins.Infrastructure.CommandUtilities;
 
 
@@ -71,5 +68,12 @@ namespace Melmedex.ExternalLoad.Core.Commands
                 throw new InvalidOperationException(Message.Format("Invalid Parameter Argument: The container type does not match the expected type."));
         }
         #endregion
+
+        /// <summary>Runs the RefreshSetup command and waits for it.</summary>
+        public static void InvokeAndWait(Melmedex.Core.Commands.IProtectedContext context, Melmedex.Core.DataModel.ProjectSystem.DataContainerReference Container, System.Collections.ObjectModel.ReadOnlyCollection<Melmedex.Core.DataModel.ProjectSystem.DataContainerReference> RemainingContainers, System.Collections.ObjectModel.ReadOnlyCollection<Melmedex.Core.DataModel.DataReference> RepositoryFilesToRefresh)
+        {
+            var command = new RefreshSetup { Container = Container, RemainingContainers = RemainingContainers, RepositoryFilesToRefresh = RepositoryFilesToRefresh };
+            context.InvokeAsync(new Melmedex.Core.Commands.InvokeConfiguration { WillBeWaitedFor = true }, command).Wait();
+        }
     }
 }

@@ -1,12 +1,9 @@
 using System;
 using Melmedex.Addins.Infrastructure.CommandUtilities;
 using Melmedex.Core.Commands;
-using Melmedex.Core.DataModel.MechanicalLib;
 using Melmedex.Core.DataModel.ProjectSystem;
 using System.ComponentModel;
-using Melmedex.Core.DataModel.Hierarchy;
 using Melmedex.ExternalLoad.Core;
-using Melmedex.ExternalLoad.Core.DataModelUtilities;
 
 namespace Melmedex.ExternalLoad.Core.Commands
 {

@@ -1,14 +1,11 @@
 using System;
 using Melmedex.Addins.Infrastructure.CommandUtilities;
 using Melmedex.Core.Commands;
-using Melmedex.Core.DataModel.MechanicalLib;
 using Melmedex.Core.DataModel.ProjectSystem;
 using System.ComponentModel;
-using Melmedex.ExternalLoad.Core.DataModelUtilities;
 using Melmedex.ExternalLoad.Core;
 using Melmedex.Core.ProgressMonitoring;
 using Melmedex.Core.DataSpecs;
-using Melmedex.Core.DataSpecs.Arguments;
 
 namespace Melmedex.ExternalLoad.Core.Commands
 {
@@ -57,6 +54,13 @@ namespace Melmedex.ExternalLoad.Core.Commands
             {
                 throw new InvalidOperationException(Melmedex.Core.Locale.Message.Format("Invalid Parameter Argument: The container type does not match the expected type."));
             }
+        }
+
+        /// <summary>Runs the ScanForFileChanges command and waits for it.</summary>
+        public static void InvokeAndWait(Melmedex.Core.Commands.IProtectedContext context, Melmedex.Core.DataModel.ProjectSystem.DataContainerReference Container)
+        {
+            var command = new ScanForFileChanges { Container = Container };
+            context.InvokeAsync(new Melmedex.Core.Commands.InvokeConfiguration { WillBeWaitedFor = true }, command).Wait();
         }
     }
 }

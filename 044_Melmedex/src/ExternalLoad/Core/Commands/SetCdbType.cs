@@ -1,20 +1,14 @@
 namespace Melmedex.ExternalLoad.Core.Commands
 {
     using Melmedex.Core.Commands;
-    using Melmedex.Core.Diagnostics.ExceptionReporting;
-    using Melmedex.Core.Globalization;
-    using Melmedex.Core.Plugins;
     using Melmedex.Core.ProgressMonitoring;
     using Melmedex.Core.DataModel;
     using Melmedex.Core.DataSpecs;
     
     using Melmedex.Addins.Infrastructure.StaticHelpers;
-    using Melmedex.Addins.Infrastructure.StaticHelpers.DataRepresentation;
     using Melmedex.Addins.Infrastructure.CommandUtilities;
     using Melmedex.Addins.Infrastructure;
     using Melmedex.ExternalLoad.Core.DataModel;
-    using Melmedex.Addins.Infrastructure.StaticHelpers.DataModelUtilities;
-    using Melmedex.Addins.Infrastructure.DataModelSchemaCodeChecks;
     using Melmedex.ExternalLoad.Core.Commands.Standard;
     
     
@@ -51,6 +45,13 @@ namespace Melmedex.ExternalLoad.Core.Commands
         /// </summary>
         public override void ValidateArguments(IFullContext context)
         {
+        }
+
+        /// <summary>Runs the SetCdbType command and waits for it.</summary>
+        public static void InvokeAndWait(Melmedex.Core.Commands.IProtectedContext context, Melmedex.Core.DataModel.DataReference FileDataProperty)
+        {
+            var command = new SetCdbType { FileDataProperty = FileDataProperty };
+            context.InvokeAsync(new Melmedex.Core.Commands.InvokeConfiguration { WillBeWaitedFor = true }, command).Wait();
         }
     }
 }

@@ -4,20 +4,14 @@ namespace Melmedex.ExternalLoad.Core.Commands
     using System.Reflection;
     
     using Melmedex.Core.Commands;
-    using Melmedex.Core.Diagnostics.ExceptionReporting;
-    using Melmedex.Core.Globalization;
-    using Melmedex.Core.Plugins;
     using Melmedex.Core.ProgressMonitoring;
     using Melmedex.Core.DataModel;
     using Melmedex.Core.DataSpecs;
     
     using Melmedex.Addins.Infrastructure.StaticHelpers;
-    using Melmedex.Addins.Infrastructure.StaticHelpers.DataRepresentation;
     using Melmedex.Addins.Infrastructure.CommandUtilities;
     using Melmedex.Addins.Infrastructure;
     using Melmedex.ExternalLoad.Core.DataModel;
-    using Melmedex.Addins.Infrastructure.StaticHelpers.DataModelUtilities;
-    using Melmedex.Addins.Infrastructure.DataModelSchemaCodeChecks;
     using System;
     using System.Globalization;
     using Melmedex.Core.Units;
@@ -274,6 +268,13 @@ namespace Melmedex.ExternalLoad.Core.Commands
                     break;
             }
             return null;
+        }
+
+        /// <summary>Runs the SetColumnDataType command and waits for it.</summary>
+        public static void InvokeAndWait(Melmedex.Core.Commands.IProtectedContext context, Melmedex.Core.DataModel.DataReference FileDataProperty, Melmedex.Core.DataModel.DataReference ColumnData, string DataType)
+        {
+            var command = new SetColumnDataType { FileDataProperty = FileDataProperty, ColumnData = ColumnData, DataType = DataType };
+            context.InvokeAsync(new Melmedex.Core.Commands.InvokeConfiguration { WillBeWaitedFor = true }, command).Wait();
         }
     }
 }

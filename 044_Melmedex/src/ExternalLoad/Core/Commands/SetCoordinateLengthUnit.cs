@@ -59,5 +59,12 @@ namespace Melmedex.ExternalLoad.Core.Commands
                 }
             }
         }
+
+        /// <summary>Runs the SetCoordinateLengthUnit command and waits for it.</summary>
+        public static void InvokeAndWait(Melmedex.Core.Commands.IProtectedContext context, Melmedex.Core.DataModel.DataReference FileDataProperty, string Unit, string Coordinate)
+        {
+            var command = new SetCoordinateLengthUnit { FileDataProperty = FileDataProperty, Unit = Unit, Coordinate = Coordinate };
+            context.InvokeAsync(new Melmedex.Core.Commands.InvokeConfiguration { WillBeWaitedFor = true }, command).Wait();
+        }
     }
 }

@@ -5,7 +5,6 @@ using Melmedex.Core.DataModel;
 using Melmedex.Addins.Infrastructure.CommandUtilities;
 using Melmedex.Addins.Infrastructure.StaticHelpers;
 using Melmedex.Core.DataSpecs;
-using Melmedex.ExternalLoad.Core.Addin;
 using Melmedex.Addins.Infrastructure;
 using  Melmedex.ExternalLoad.Core.DataModel;
 namespace  Melmedex.ExternalLoad.Core.Commands
@@ -54,9 +53,9 @@ namespace  Melmedex.ExternalLoad.Core.Commands
                 // below runs against the new dimensions.
                 DataModelHelper.SetProperty<DimensionsType>(context, FileDataProperty,
                                                                  "Dimensions", Dimensions);
-                // Only a switch to XYPlane alters columns; switching back to another type leaves a
+                // Only a switch to 2D alters columns; switching back to another type leaves a
                 // column set to Not Used as it is.
-                if (Dimensions == Melmedex.ExternalLoad.Core.DataModel.DimensionsType.XYPlane)
+                if (Dimensions == Melmedex.ExternalLoad.Core.DataModel.DimensionsType.Dimension2D)
                 {
                     // Change Z Coordinate to not Used
                     ChangeZCoordinateToNotUsed(context);

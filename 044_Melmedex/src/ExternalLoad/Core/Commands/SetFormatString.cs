@@ -5,10 +5,8 @@ using Melmedex.Core.DataModel;
 using Melmedex.Addins.Infrastructure.CommandUtilities;
 using Melmedex.Addins.Infrastructure.StaticHelpers;
 using Melmedex.Core.DataSpecs;
-using Melmedex.ExternalLoad.Core.Addin;
 using Melmedex.Addins.Infrastructure;
 using Melmedex.Core.Locale;
-using Melmedex.Core.Collections;
 
 namespace  Melmedex.ExternalLoad.Core.Commands
 {
@@ -69,6 +67,13 @@ namespace  Melmedex.ExternalLoad.Core.Commands
 
         public override void ValidateArguments(Melmedex.Core.Commands.IFullContext context)
         {
+        }
+
+        /// <summary>Runs the SetFormatString command and waits for it.</summary>
+        public static void InvokeAndWait(Melmedex.Core.Commands.IProtectedContext context, Melmedex.Core.DataModel.DataReference FileDataProperty, string Format)
+        {
+            var command = new SetFormatString { FileDataProperty = FileDataProperty, Format = Format };
+            context.InvokeAsync(new Melmedex.Core.Commands.InvokeConfiguration { WillBeWaitedFor = true }, command).Wait();
         }
     }
     #endregion

@@ -2,15 +2,9 @@ using System;
 using Melmedex.ExternalLoad.Core.DataModel;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
-using Melmedex.Addins.Infrastructure.RuntimeUtilities.ParameterWriting;
 using Melmedex.Addins.Infrastructure.CommandUtilities;
-using Melmedex.Addins.Infrastructure.DataModelTechnologyInterfaceHelpers;
 using Melmedex.Addins.Infrastructure.StaticHelpers;
 using Melmedex.ExternalLoad.Core.Commands.Standard;
-using Melmedex.ExternalLoad.Core.Details;
-using Melmedex.Addins.Infrastructure.DataSpecs.Commands.Standard;
-using Melmedex.Addins.Infrastructure.DataModelTechnologyInterfaces;
-using Melmedex.Core.StaticData;
 using Melmedex.Core.DataSpecs;
 using Melmedex.Core.ProgressMonitoring;
 
@@ -53,9 +47,9 @@ namespace Melmedex.ExternalLoad.Core.Commands
             ExternalDataHelper.SetFileDataDirtyFlag(context, FileData);
             // Each branch applies the defaults that belong to one format; a type not listed here
             // only gets the new FormatType and the dirty flag.
-            if (Type == FormatType.Plain)
+            if (Type == FormatType.UserDefined)
             {
-                // Plain files use no format string, so any string left over from an earlier format
+                // A user-defined format starts with no format string, so any string left over from an earlier format
                 // is cleared to empty.
                 SetFormatString.InvokeAndWait(context, FileDataProperty, string.Empty);
             }
@@ -67,7 +61,7 @@ namespace Melmedex.ExternalLoad.Core.Commands
             }
             else if (Type == FormatType.Cdb)
             {
-                Melmedex.ExternalLoad.Core.Commands.Standard.SetCdbType.InvokeAndWait(context, FileDataProperty);
+                SetCdbType.InvokeAndWait(context, FileDataProperty);
             }
             else if (Type == FormatType.Axdt)
             {
@@ -111,6 +105,13 @@ namespace Melmedex.ExternalLoad.Core.Commands
         /// <param name = "context">Command Context</param>
         public override void ValidateArguments(IFullContext context)
         {
+        }
+
+        /// <summary>Runs the SetFormatType command and waits for it.</summary>
+        public static void InvokeAndWait(Melmedex.Core.Commands.IProtectedContext context, Melmedex.Core.DataModel.DataReference FileData, Melmedex.Core.DataModel.DataReference FileDataProperty, Melmedex.ExternalLoad.Core.DataModel.FormatType Type)
+        {
+            var command = new SetFormatType { FileData = FileData, FileDataProperty = FileDataProperty, Type = Type };
+            context.InvokeAsync(new Melmedex.Core.Commands.InvokeConfiguration { WillBeWaitedFor = true }, command).Wait();
         }
     }
 }

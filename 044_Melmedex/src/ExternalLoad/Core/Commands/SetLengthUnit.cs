@@ -3,15 +3,9 @@ using System.Collections.Generic;
 using Melmedex.ExternalLoad.Core.DataModel;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
-using Melmedex.Addins.Infrastructure.RuntimeUtilities.ParameterWriting;
 using Melmedex.Addins.Infrastructure.CommandUtilities;
-using Melmedex.Addins.Infrastructure.DataModelTechnologyInterfaceHelpers;
 using Melmedex.Addins.Infrastructure.StaticHelpers;
-using Melmedex.ExternalLoad.Core.Details;
 using Melmedex.ExternalLoad.Core.Commands.Standard;
-using Melmedex.Addins.Infrastructure.DataSpecs.Commands.Standard;
-using Melmedex.Addins.Infrastructure.DataModelTechnologyInterfaces;
-using Melmedex.Core.StaticData;
 using Melmedex.Core.DataSpecs;
 using Melmedex.Core.ProgressMonitoring;
 

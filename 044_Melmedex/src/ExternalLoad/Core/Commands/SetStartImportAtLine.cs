@@ -2,7 +2,6 @@ using System;
 using Melmedex;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
-using Melmedex.Core.DataCommands;
 using Melmedex.Core.DataSpecs;
 
 namespace Melmedex.ExternalLoad.Core.Commands

@@ -4,6 +4,7 @@
 namespace Melmedex.ExternalLoad.Core.Commands
 {
     using System;
+    using Melmedex.Core.DataSpecs;
     using System.Collections.Generic;
     using System.Linq;
     using System.Xml;
@@ -11,7 +12,6 @@ namespace Melmedex.ExternalLoad.Core.Commands
     using Melmedex.ExternalLoad.Core.DataModel;
     using Melmedex.ExternalLoad.Core.Commands.Standard;
     using Melmedex.Core.Commands;
-    using Melmedex.Core.DataModel.Providers;
     using Melmedex.ExternalLoad.Core;
     using Melmedex.Core.ProgressMonitoring;
     using Melmedex.ExternalLoad.Common;
@@ -26,9 +26,9 @@ namespace Melmedex.ExternalLoad.Core.Commands
     using Melmedex.Core.FileManagement.Queries;
     using Melmedex.Core.DataModel;
     using Melmedex.Addins.Infrastructure.CommandUtilities;
-    using Melmedex.ExternalLoad.Common.DataObjects;
     using Melmedex.Core.DataModel.ProjectSystem;
     using Melmedex.ProjectSchematic;
+    using StaticHelpers = Melmedex.Addins.Infrastructure.StaticHelpers;
     
     /// <summary>
     ///  This is the implementation of the UpdateSetup command.

@@ -4,7 +4,6 @@ using Melmedex.Core.Addins;
 using Melmedex.Core.Persistence;
 using Melmedex.Core.Persistence.Migration;
 using Melmedex.ExternalLoad.Common.DataModel;
-using Melmedex.ExternalLoad.Core.Common;
 using Melmedex.Utilities;
 using System;
 

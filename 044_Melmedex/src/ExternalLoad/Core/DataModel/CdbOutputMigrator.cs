@@ -8,7 +8,6 @@ using Melmedex.Core.FileManagement.Commands;
 using Melmedex.Core.FileManagement.Queries;
 using Melmedex.Core.Persistence;
 using Melmedex.ExternalLoad.Common.DataModel;
-using Melmedex.ProjectSchematic.Addin.ExternalLoad;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;

@@ -15,8 +15,6 @@ using Melmedex.ExternalLoad.Common;
 using Melmedex.ExternalLoad.Core.DataModel.DataObjects;
 using Melmedex.Addins.Infrastructure.Interfaces;
 
-using Melmedex.ProjectSchematic.Actions;
-using Melmedex.ProjectSchematic.Graphics;
 
 namespace Melmedex.ExternalLoad.Core.DataModel
 {

@@ -1,8 +1,8 @@
+using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Core.DataModel.DataObjects;
 using Melmedex.Core.Commands;
 using Melmedex.Core.Persistence;
-using Melmedex.ProjectSchematic.Addin.ExternalLoad;
 using System;
 using System.Collections.Generic;
 using Melmedex.Addins.Infrastructure.StaticHelpers;

@@ -9,6 +9,8 @@ using Melmedex.Core.DataModel.DataObjects;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Core.DataSpecs;
 using Melmedex.Core.Persistence;
+using ProjectPersistDataHelper = Melmedex.Core.Persistence.Migration.ProjectPersistDataHelper;
+using Melmedex.Utilities;
 using Melmedex.ExternalLoad.Common.DataModel;
 using System;
 using System.Collections.Generic;

@@ -5,7 +5,6 @@ using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Core.Persistence;
 using Melmedex.ExternalLoad.Common.DataModel;
 using Melmedex.ExternalModel.Core.DataModel;
-using Melmedex.ProjectSchematic.Addin.ExternalLoad;
 using System;
 
 namespace Melmedex.ExternalLoad.Core.DataModel

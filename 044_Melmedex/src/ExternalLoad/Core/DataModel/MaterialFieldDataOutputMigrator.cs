@@ -6,7 +6,6 @@ using Melmedex.Core.DataModel.DataObjects;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Core.Persistence;
 using Melmedex.ExternalLoad.Common.DataModel;
-using Melmedex.ProjectSchematic.Addin.ExternalLoad;
 using System;
 using System.Collections.Generic;
 using Melmedex.ExternalLoad.Core.Commands;

@@ -1,13 +1,9 @@
 using System;
 using System.Collections.Generic;
-using Melmedex.Core.Annotations;
 using Melmedex.Core.Commands;
-using Melmedex.Core.Common;
-using Melmedex.Core.Common.BetaFeatures;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.DataObjects;
 using Melmedex.Core.DataModel.ProjectSystem;
-using Melmedex.Core.DataModel.Queries;
 using Melmedex.Core.Persistence;
 using Melmedex.Units.Commands;
 using Melmedex.Units.Queries;

@@ -5,11 +5,11 @@ namespace Melmedex.ExternalLoad.Core.Queries
     using Melmedex.Core.Commands;
     using Melmedex.Core.DataModel.ProjectSystem;
     using Melmedex.Core.DataSpecs;
-    using Melmedex.Core.Exceptions;
     using Melmedex.Core.ProgressMonitoring;
     using Melmedex.Addins.Infrastructure.StaticHelpers;
     using Melmedex.Core.DataModel;
     using ExternalLoad;
+    using Locale = Melmedex.Core.Locale;
 
 
     /// <summary>

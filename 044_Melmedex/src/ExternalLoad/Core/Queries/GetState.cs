@@ -137,7 +137,7 @@ namespace Melmedex.ExternalLoad.Core.Queries
 
         private bool IsValidExternalLoadSetupContainer(IQueryContext context)
         {
-            DataReference externalLoadData = Melmedex.ExternalLoad.Core.Queries.Addin.GetExternalLoadDataReferenceFromContainerByType("ExternalLoadData", context, this.Container);
+            DataReference externalLoadData = Melmedex.ExternalLoad.Core.Addin.GetExternalLoadDataReferenceFromContainerByType("ExternalLoadData", context, this.Container);
             var isValidExternalLoad = this.IsValidExternalLoad(context, externalLoadData);      
             
             return isValidExternalLoad;
@@ -229,7 +229,7 @@ namespace Melmedex.ExternalLoad.Core.Queries
 
             FormatType formatType = DataModelHelper.GetProperty<FormatType>(context, fileDataProperty, FileDataPropertyConstants.FormatTypePropertyName);
 
-            if (formatType == FormatType.Fluent)
+            if (formatType == FormatType.UserDefined)
             {
                 string formatString = DataModelHelper.GetProperty<string>(context, fileDataProperty, FileDataPropertyConstants.FormatStringPropertyName);
 

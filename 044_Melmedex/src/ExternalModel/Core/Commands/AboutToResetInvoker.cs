@@ -4,9 +4,6 @@ namespace Melmedex.ExternalModel.Core.Commands
 {
     using Melmedex.Core.Commands;
     using Melmedex.Core.DataModel.ProjectSystem;
-    using Melmedex.Core.Interop.v2;
-    using Melmedex.Core.Interop.v2.Extensions;
-    using Melmedex.Core.Python;
 
     [System.CodeDom.Compiler.GeneratedCode("Melmedex.Core.CodeGeneration", "0.0")]
     public class AboutToResetInvoker

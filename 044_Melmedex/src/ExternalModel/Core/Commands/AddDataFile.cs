@@ -17,7 +17,7 @@ namespace Melmedex.ExternalModel.Core.Commands
     [DataContainerMethodForJournaling(
         "Melmedex.ExternalLoad.Core.Addin:ExternalModelSetup",
         "AddDataFile")]
-    public class AddDataFile : CommandUtilities.CommandHelper
+    public class AddDataFile : Melmedex.Addins.Infrastructure.CommandUtilities.CommandHelper
     {
         /// <description>
         /// Reference to the Setup container

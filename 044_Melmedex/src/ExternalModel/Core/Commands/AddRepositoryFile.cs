@@ -6,7 +6,6 @@ namespace Melmedex.ExternalModel.Core.Commands
     using Melmedex.Core.DataModel;
     using Melmedex.Core.DataModel.DataObjects;
     using Melmedex.Core.DataModel.ProjectSystem;
-    using Melmedex.Core.DataModel.QueryUtilities;
     using Melmedex.Core.DataSpecs;
     using Melmedex.Core.Locale;
     using Melmedex.Core.ProgressMonitoring;

@@ -5,23 +5,16 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 
 using Melmedex.Utilities;
-using Melmedex.Addins.CommandBasedUI;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel.ProjectSystem;
-using Melmedex.Core.DocumentParser.DataTypes;
-using Melmedex.Addins.StudyPartSetup;
 using Melmedex.Core.Units;
 using Melmedex.Core.ProgressMonitoring;
 
 using Melmedex.Core.Locale;
 using Melmedex.Core.DataModel.DataObjects;
 using Melmedex.Addins.Infrastructure.CommandUtilities;
-using Melmedex.ExternalLoad.Eulerian.Common;
-using Melmedex.Addins.Infrastructure.DataTransferObjects;
 using Melmedex.Addins.Infrastructure;
 using Melmedex.Core.DataModel;
-using Melmedex.ExternalLoad.Lagrangian.Common;
-using Melmedex.Addins.Infrastructure.Common;
 using Melmedex.Addins.Infrastructure.Interfaces;
 
 using Melmedex.ExternalLoad.Core;
@@ -29,13 +22,6 @@ using Melmedex.ExternalLoad.Common.DataModel;
 using Melmedex.ExternalModel.Core.DataModel;
 using Melmedex.Addins.Infrastructure.StaticHelpers;
 using Melmedex.Addins.Infrastructure.ExternalDataDataTransfer;
-using Melmedex.ProjectSchematic.Schematic.DataModel;
-using Melmedex.ParameterSet.Core.DataModel;
-using Melmedex.ParameterSet.Common;
-using Melmedex.ExternalLoad.Core.UI.Model;
-using Melmedex.ExternalLoad.Common.DataTransfer;
-using Melmedex.ProjectSchematic.Schematic.DataTransfer;
-using Melmedex.Core.DocumentParser;
 using Melmedex.ProjectSchematic;
 using Melmedex.ProjectSchematic.Commands;
 #endregion

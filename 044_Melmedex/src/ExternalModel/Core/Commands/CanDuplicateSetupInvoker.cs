@@ -5,9 +5,6 @@ namespace Melmedex.ExternalModel.Core.Commands
     using System;
     using System.Collections.Generic;
     using Melmedex.Core.Commands;
-    using Melmedex.Core.Interop.v2;
-    using Melmedex.Core.Interop.v2.Extensions;
-    using Melmedex.Core.Python;
 
     [System.CodeDom.Compiler.GeneratedCode("Melmedex.Core.CodeGeneration", "0.0")]
     public class CanDuplicateSetupInvoker

@@ -6,9 +6,6 @@ namespace Melmedex.ExternalModel.Core.Commands
     using Melmedex.Core.Commands;
     using Melmedex.Core.DataModel;
     using Melmedex.Core.DataModel.ProjectSystem;
-    using Melmedex.Core.Interop.v2;
-    using Melmedex.Core.Interop.v2.Extensions;
-    using Melmedex.Core.Python;
 
     [System.CodeDom.Compiler.GeneratedCode("Melmedex.Core.CodeGeneration", "0.0")]
     public class CreateSetupContainerInvoker

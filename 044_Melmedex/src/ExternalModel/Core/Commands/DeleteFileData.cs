@@ -20,7 +20,7 @@ namespace Melmedex.ExternalModel.Core.Commands
         "Melmedex.ExternalLoad.Core.Addin:ExternalModelSetup",
         "ExternalModelData",
         "DeleteFileData")]
-    public class DeleteFileData : CommandUtilities.CommandHelper
+    public class DeleteFileData : Melmedex.Addins.Infrastructure.CommandUtilities.CommandHelper
     {
         /// <description>
         /// Reference to the LoadData
@@ -62,7 +62,7 @@ namespace Melmedex.ExternalModel.Core.Commands
                 dobject.DeleteDataObject(SeBinding);
                 context.Project.SignalModified(containerRef);
             }
-            ExternalModelHelper.UpdateSetupDataObjectIcon(context, dobject.ContainerReference);
+            ExternalModelHelper.UpdateSetupDataObjectIcon(context, dobject.ContainerReference, null);
         }
 
         /// <summary>

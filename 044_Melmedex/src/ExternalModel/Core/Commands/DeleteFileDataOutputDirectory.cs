@@ -76,5 +76,12 @@ namespace Melmedex.ExternalModel.Core.Commands
         public override void ValidateArguments(IFullContext context)
         {
         }
+
+        /// <summary>Runs the DeleteFileDataOutputDirectory command and waits for it.</summary>
+        public static void InvokeAndWait(Melmedex.Core.Commands.IProtectedContext context, string OutputDirectoryPath)
+        {
+            var command = new DeleteFileDataOutputDirectory { OutputDirectoryPath = OutputDirectoryPath };
+            context.InvokeAsync(new Melmedex.Core.Commands.InvokeConfiguration { WillBeWaitedFor = true }, command).Wait();
+        }
     }
 }

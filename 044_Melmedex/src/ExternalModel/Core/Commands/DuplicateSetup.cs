@@ -4,7 +4,6 @@ using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.DataObjects;
 using Melmedex.Core.DataModel.ProjectSystem;
-using Melmedex.Core.Plugin;
 using Melmedex.ExternalModel.Core.DataModel;
 using Melmedex.ExternalLoad.Common;
 using Melmedex.ExternalLoad.Common.DataModel;

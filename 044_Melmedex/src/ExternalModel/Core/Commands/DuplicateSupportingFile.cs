@@ -13,7 +13,7 @@ namespace Melmedex.ExternalModel.Core.Commands
     /// follows that enum's numbering.
     /// </summary>
     [Command("DuplicateSupportingFile", Namespace = "ExternalModel", Exposure = (ExposureLevel)3)]
-    [Melmedex.Core.DataModel.DataEntityMethodForJournaling("Melmedex.ExternalLoad.Core.Addin:ExternalModelSetup", "ExternalModelFileDataProperty", "DuplicateSupportingFile")]
+    [Melmedex.Core.Commands.DataEntityMethodForJournaling("Melmedex.ExternalLoad.Core.Addin:ExternalModelSetup", "ExternalModelFileDataProperty", "DuplicateSupportingFile")]
     public class DuplicateSupportingFile : CommandHelper
     {
         /// <summary>

@@ -1,7 +1,6 @@
 using Melmedex.ExternalModel.Core.DataModel.DataObjects;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
-using Melmedex.Core.DataModel.DataGroup;
 using Melmedex.Core.DataModel.ProjectSystem;
 using System;
 using Melmedex.Addins.Infrastructure.CommandUtilities;
@@ -105,6 +104,14 @@ namespace Melmedex.ExternalModel.Core.Commands
             {
                 throw new InvalidOperationException(Melmedex.Core.Locale.Message.Format("Invalid Parameter Argument: The container type does not match the expected type."));
             }
+        }
+
+        /// <summary>Runs the InsertDataFile command and waits for it.</summary>
+        public static Melmedex.Core.DataModel.DataReference InvokeAndWait(Melmedex.Core.Commands.IProtectedContext context, Melmedex.Core.DataModel.ProjectSystem.DataContainerReference Container, int Index, string FilePath)
+        {
+            var command = new InsertDataFile { Container = Container, Index = Index, FilePath = FilePath, FileData = new Melmedex.Core.Commands.Output<Melmedex.Core.DataModel.DataReference>() };
+            context.InvokeAsync(new Melmedex.Core.Commands.InvokeConfiguration { WillBeWaitedFor = true }, command).Wait();
+            return command.FileData.Get();
         }
     }
 }

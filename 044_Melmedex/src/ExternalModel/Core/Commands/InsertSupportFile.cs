@@ -4,15 +4,11 @@ using System.Linq;
 using Melmedex.ExternalLoad.Common;
 using Melmedex.Addins.Infrastructure.CommandUtilities;
 using Melmedex.Addins.Infrastructure.StaticHelpers;
-using Melmedex.ProjectSchematic.API.Interop;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
-using Melmedex.Core.DataModel.Operations;
-using Melmedex.Core.DataModel.Metadata;
 using Melmedex.Core.DataSpecs;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.ExternalModel.Core.DataModel;
-using Melmedex.Utility.Metadata;
 using Melmedex.Core.Locale;
 
 namespace Melmedex.ExternalModel.Core.Commands
@@ -82,5 +78,12 @@ namespace Melmedex.ExternalModel.Core.Commands
         }
 
         #endregion
+
+        /// <summary>Runs the InsertSupportFile command and waits for it.</summary>
+        public static void InvokeAndWait(Melmedex.Core.Commands.IProtectedContext context, Melmedex.Core.DataModel.ProjectSystem.DataContainerReference Container, Melmedex.Core.DataModel.DataReference FileData, string FilePath)
+        {
+            var command = new InsertSupportFile { Container = Container, FileData = FileData, FilePath = FilePath };
+            context.InvokeAsync(new Melmedex.Core.Commands.InvokeConfiguration { WillBeWaitedFor = true }, command).Wait();
+        }
     }
 }

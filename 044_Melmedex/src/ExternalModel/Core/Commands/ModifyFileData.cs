@@ -6,9 +6,7 @@ using Melmedex.Addins.Infrastructure.CommandUtilities;
 using Melmedex.Addins.Infrastructure.StaticHelpers;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
-using Melmedex.Core.DataModel.Operations;
 using Melmedex.Core.DataSpecs;
-using ProjectSchematic = Melmedex.ProjectSchematic.API.Interop;
 using Melmedex.ExternalModel.Core.DataModel;
 using Melmedex.Core.Locale;
 

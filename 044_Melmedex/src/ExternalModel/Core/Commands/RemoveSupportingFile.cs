@@ -1,30 +1,20 @@
 using System;
 using System.Collections.Generic;
 using Melmedex.Core.Commands;
-using Melmedex.Core.DataModel.DataSpecs;
 using Melmedex.Core.DataModel.ProjectSystem;
-using Melmedex.Core.DataModel.ProjectSystem.CustomEditing;
 using Melmedex.Core.DataSpecs;
 using Melmedex.Core.Commands;
 using Melmedex.Addins.Infrastructure.CommandUtilities;
 using Melmedex.Core.DataModel;
-using Melmedex.Core.DataModel.LinkedElements;
 using Melmedex.Core.DataModel.ProjectSystem;
-using Melmedex.Core.DataModel.ProjectSystem.CustomEditing;
-using Melmedex.Core.DataModel.State;
 using Melmedex.Core.DataSpecs;
-using Melmedex.Core.Document;
 using Melmedex.Core.FileManagement.Commands;
-using Melmedex.Core.FileManagement.DataSpecs;
 using Melmedex.Core.Locale;
-using Melmedex.Core.Utilities;
 using Melmedex.Addins.Infrastructure.CommandUtilities;
 using Melmedex.ExternalLoad.Common;
-using Melmedex.Core.Shared.Diagnostics;
 using Melmedex.Addins.Infrastructure.StaticHelpers;
 using Melmedex.ExternalModel.Core.DataModel;
 using System.IO;
-using Melmedex.Core.Document.CustomEditing;
 using Melmedex.Utilities;
 
 namespace Melmedex.ExternalModel.Core.Commands
@@ -110,6 +100,13 @@ namespace Melmedex.ExternalModel.Core.Commands
             {
                 throw new InvalidOperationException(Message.Format("Invalid Parameter Argument: The container type does not match the expected type."));
             }
+        }
+
+        /// <summary>Runs the RemoveSupportingFile command and waits for it.</summary>
+        public static void InvokeAndWait(Melmedex.Core.Commands.IProtectedContext context, Melmedex.Core.DataModel.DataReference FileDataProperty, string FileIdentifier)
+        {
+            var command = new RemoveSupportingFile { FileDataProperty = FileDataProperty, FileIdentifier = FileIdentifier };
+            context.InvokeAsync(new Melmedex.Core.Commands.InvokeConfiguration { WillBeWaitedFor = true }, command).Wait();
         }
     }
 }

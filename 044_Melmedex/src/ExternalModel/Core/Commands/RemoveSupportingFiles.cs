@@ -5,7 +5,6 @@ using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataSpecs;
 using Melmedex.Core.FileManagement.Commands;
-using Melmedex.Migratable.DataModel.ProjectSystem;
 using Melmedex.Utilities;
 using Melmedex.Core.ProgressMonitoring;
 using Melmedex.Addins.Infrastructure.StaticHelpers;
@@ -13,8 +12,6 @@ using Melmedex.Addins.Infrastructure.CommandUtilities;
 using System.IO;
 using Melmedex.ExternalModel.Core.Commands;
 using Melmedex.Core.DataModel.ProjectSystem;
-using Melmedex.Addins.Schematic.StaticHelpers;
-using Melmedex.ExternalModel.Core.DataSpecs;
 
 namespace Melmedex.ExternalModel.Core.Commands
 {

@@ -2,15 +2,12 @@ using System;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.FileManagement.Commands;
-using Melmedex.Migratable.DataModel.ProjectSystem;
 using Melmedex.Utilities;
 using Melmedex.Core.ProgressMonitoring;
 using Melmedex.Addins.Infrastructure.StaticHelpers;
 using Melmedex.Addins.Infrastructure.CommandUtilities;
 using Melmedex.ExternalModel.Core.Commands;
 using Melmedex.Core.DataModel.ProjectSystem;
-using Melmedex.Addins.Schematic.StaticHelpers;
-using Melmedex.ExternalModel.Core.DataSpecs;
 
 namespace Melmedex.ExternalModel.Core.Commands
 {

@@ -3,24 +3,12 @@ using System.Collections.Generic;
 using Melmedex.Core;
 using Melmedex.Core.Units;
 using Melmedex.Addins.Infrastructure.StaticHelpers;
-using Melmedex.Addins.Infrastructure.ViewContracts;
 using Melmedex.Addins.Infrastructure.CommandUtilities;
-using Melmedex.Addins.Infrastructure.ViewBase;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataSpecs;
 using Melmedex.Core.Commands;
-using Melmedex.Core.Automation.Services;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Core.ProgressMonitoring;
-using Melmedex.Core.DataModel.Extensions;
-using Melmedex.Core.DataModel.Extensions.Extensions;
-using Melmedex.Core.Units.Extensions;
-using Melmedex.Core.DataRepository;
-using Melmedex.Core.DataRepository.Extensions;
-using Melmedex.Core.ProgressMonitoring.Extensions;
-using Melmedex.Core.Commands.Extensions;
-using Melmedex.Core.Services;
-using Melmedex.Core.WindowsManager;
 using System.Windows;
 using Melmedex.ExternalModel.Core.Commands;
 using Melmedex.ExternalLoad.Core;
@@ -28,7 +16,7 @@ using Melmedex.ExternalLoad.Core;
 namespace Melmedex.ExternalModel.Core.Commands
 {
 	[Melmedex.Core.Commands.CommandAttribute("SetLengthUnit", Namespace = "ExternalModel", Exposure = ExposureLevel.Basic)]
-	[Melmedex.Core.DataModel.DataEntityMethodForJournalingAttribute("Melmedex.ExternalLoad.Core.Addin:ExternalModelSetup", "ExternalModelFileDataProperty", "SetLengthUnit")]
+	[Melmedex.Core.Commands.DataEntityMethodForJournalingAttribute("Melmedex.ExternalLoad.Core.Addin:ExternalModelSetup", "ExternalModelFileDataProperty", "SetLengthUnit")]
 	public class SetLengthUnit : CommandHelper
 	{
 		/// <summary>

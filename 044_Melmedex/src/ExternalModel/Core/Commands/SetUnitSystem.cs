@@ -3,7 +3,7 @@ namespace Melmedex.ExternalModel.Core.Commands
     /// <summary>
     /// Changes the Unit System on the FileDataProperty
     /// </summary>
-    [Melmedex.Core.DataModel.DataEntityMethodForJournalingAttribute("Melmedex.ExternalLoad.Core.Addin:ExternalModelSetup", "ExternalModelFileDataProperty", "SetUnitSystem")]
+    [Melmedex.Core.Commands.DataEntityMethodForJournalingAttribute("Melmedex.ExternalLoad.Core.Addin:ExternalModelSetup", "ExternalModelFileDataProperty", "SetUnitSystem")]
     [Melmedex.Core.Commands.CommandAttribute("SetUnitSystem", Namespace = "ExternalModel", Exposure = Melmedex.Core.DataSpecs.ExposureLevel.Release)]
     public  partial class SetUnitSystem: Melmedex.Addins.Infrastructure.CommandUtilities.CommandHelper
     {
@@ -65,6 +65,13 @@ namespace Melmedex.ExternalModel.Core.Commands
         public override void ValidateArguments(Melmedex.Core.Commands.IFullContext context)
         {
 
+        }
+
+        /// <summary>Runs the SetUnitSystem command and waits for it.</summary>
+        public static void InvokeAndWait(Melmedex.Core.Commands.IProtectedContext context, Melmedex.Core.DataModel.DataReference FileDataProperty, string System, bool SetLengthUnit)
+        {
+            var command = new SetUnitSystem { FileDataProperty = FileDataProperty, System = System, SetLengthUnit = SetLengthUnit };
+            context.InvokeAsync(new Melmedex.Core.Commands.InvokeConfiguration { WillBeWaitedFor = true }, command).Wait();
         }
     }
 }

@@ -8,12 +8,8 @@ using Melmedex.ProjectSchematic;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataSpecs;
-using Melmedex.Core.DataSpecs.Serialization;
-using Melmedex.Core.ErrorHandling;
-using Melmedex.Core.Execution;
 using Melmedex.Core.ProgressMonitoring;
 using Melmedex.Utilities;
-using Exposure = Melmedex.Core.Commands.ArgumentExposure;
 
 namespace Melmedex.ExternalModel.Core.Commands
 {

@@ -6,7 +6,6 @@ using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Core.FileManagement.Commands;
 using Melmedex.Core.Locale;
-using Melmedex.Core.Debug;
 using Melmedex.Core.ProgressMonitoring;
 using Melmedex.ExternalLoad.Common;
 using Melmedex.ExternalLoad.Common.DataModel;

@@ -3,52 +3,24 @@ namespace Melmedex.ExternalModel.Core.DataModel
     using System;
     using System.Collections.Generic;
     using Melmedex.Addins.Infrastructure;
-    using Melmedex.Addins.Infrastructure.Diagnostics;
     using Melmedex.Addins.Infrastructure.Interfaces;
-    using Melmedex.Addins.Infrastructure.Logging;
-    using Melmedex.Core.Cae.Lifecycle;
     using Melmedex.Core.Commands;
-    using Melmedex.Core.CustomUI;
-    using Melmedex.Core.CustomUI.Tasks;
-    using Melmedex.Core.CustomUI.UIData;
-    using Melmedex.Core.CustomUI.UIHints;
-    using Melmedex.Core.CustomUI.ViewModels;
     using Melmedex.Core.DataModel;
     using Melmedex.Core.DataModel.DataObjects;
     using Melmedex.Core.DataSpecs;
     using Melmedex.Core.FileManagement.Commands;
     using Melmedex.Core.FileManagement.Queries;
     using Melmedex.Core.Locale;
-    using Melmedex.Core.ProjectSchematic.Commands;
-    using Melmedex.Core.ProjectSchematic.Components;
-    using Melmedex.Core.ProjectSchematic.Queries;
-    using Melmedex.Core.ProjectSchematic.UIHints;
     using Melmedex.Core.Units;
-    using Melmedex.Ede.Base;
     using Melmedex.ExternalLoad.Common;
     using Melmedex.ExternalLoad.Common.DataModel;
     using Melmedex.ExternalLoad.Core;
-    using Melmedex.ExternalLoad.Core.View.Data;
-    using Melmedex.ExternalLoad.Core.ViewModel;
-    using Melmedex.Mechanical.DataModel.Commands;
-    using Melmedex.Mechanical.DataModel.Enums;
-    using Melmedex.Mechanical.DataModel.UIHints;
     using Melmedex.Utilities;
     using Melmedex.Utilities.Collections;
-    using PropertyAttribute = Melmedex.Addins.Infrastructure.ProperyAttribute;
     using System.Collections.ObjectModel;
     using System.Globalization;
     using System.Management;
-    using Melmedex.Core.Commands.ParameterTypes;
-    using Melmedex.Mechanical.DataModel;
-    using Melmedex.Mechanical.DataModel.DataObjects;
     using Melmedex.Core.ProgressMonitoring;
-    using Melmedex.Ede.Base.Core;
-    using Melmedex.Mechanical.Basic;
-    using Melmedex.Mechanical.Basic.Commands;
-    using Melmedex.Mechanical.Graphics;
-    using Melmedex.Utilities.Avm;
-    using Melmedex.Mechanical.Basic.DataModel;
     using System.Xml;
     using System.Security.AccessControl;
     using System.IO;
@@ -70,7 +42,7 @@ namespace Melmedex.ExternalModel.Core.DataModel
     /// </Properties>
     /// </ClassDoc>
     ///
-    [Melmedex.Core.DataModel.DataEntityAttribute("ExternalModelData", Exposure = Melmedex.Core.DataSpecs.ExposureLevel.Release)]
+    [Melmedex.Core.DataSpecs.DataEntityAttribute("ExternalModelData", Exposure = Melmedex.Core.DataSpecs.ExposureLevel.Release)]
     public sealed class ExternalModelData : Melmedex.Core.DataModel.DataObjects.DataObject, Melmedex.Addins.Infrastructure.Interfaces.IResettable, Melmedex.Addins.Infrastructure.Interfaces.IDeletable, Melmedex.Addins.Infrastructure.Interfaces.ICleanable, Melmedex.ExternalLoad.Common.DataModel.IDuplicate, Melmedex.ExternalLoad.Common.DataModel.IWrite
     {
         #region Fields.

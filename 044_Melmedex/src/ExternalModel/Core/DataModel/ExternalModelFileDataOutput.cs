@@ -136,9 +136,9 @@ namespace Melmedex.ExternalModel.Core.DataModel
             // container needs its own TranslationIdentifier, while a copy into another container
             // keeps the old one.
             IExecutionContext context = args.Context;
-            DataModelProject dataModelProject = context.Project;
+            var dataModelProject = context.Project;
 
-            DataObject dataObject = dataModelProject.GetContainerObject(args.ContainerReferenceDestination, ExternalLoadConstants.MagicKey);
+            var dataObject = dataModelProject.GetContainerObject(args.ContainerReferenceDestination, ExternalLoadConstants.MagicKey);
             DataObjectContainer destinationContainer = (dataObject) as DataObjectContainer;
 
             ExternalModelFileDataOutput objectCopy;

@@ -389,8 +389,8 @@ namespace Melmedex.ExternalModel.Core.DataModel
         object IDuplicate.DuplicateObject(DuplicateArgs args)
         {
             IExecutionContext context = args.Context;
-            DataModelProject dataModelProject = context.Project;
-            DataObject dataObject = dataModelProject.GetContainerObject(args.ContainerReferenceDestination, ExternalLoadConstants.MagicKey);
+            var dataModelProject = context.Project;
+            var dataObject = dataModelProject.GetContainerObject(args.ContainerReferenceDestination, ExternalLoadConstants.MagicKey);
             DataObjectContainer destinationContainer = (dataObject) as DataObjectContainer;
             ExternalModelFileDataProperty objectCopy;
 

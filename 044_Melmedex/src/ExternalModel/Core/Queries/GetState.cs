@@ -5,12 +5,6 @@ namespace Melmedex.ExternalModel.Core.Queries
 	using Melmedex.Core.DataModel;
 	using Melmedex.Core.DataModel.ProjectSystem;
 	using Melmedex.Core.DataSpecs;
-	using Melmedex.Core.DebugSupport;
-	using Melmedex.Core.DemandSupport;
-	using Melmedex.Core.Diagnostics;
-	using Melmedex.Core.MessageFramework;
-	using Melmedex.Core.ModelSupport;
-	using Melmedex.Core.Plugins;
 	using Melmedex.Core.ProgressMonitoring;
 	using Melmedex.ProjectSchematic;
 	using Melmedex.ProjectSchematic.Queries;
@@ -18,7 +12,6 @@ namespace Melmedex.ExternalModel.Core.Queries
 	using System.Collections.Generic;
 	using System.Text;
 	using Melmedex.ExternalLoad.Core;
-	using Melmedex.Addins.Infrastructure.ExtensionHelpers;
  using Melmedex.Addins.Infrastructure.StaticHelpers;
 
 	/// <summary>

@@ -77,5 +77,12 @@ namespace Melmedex.ExternalLoad.Core.Commands.Standard
                 throw new InvalidOperationException(Message.Format("Invalid Parameter Argument: The container type does not match the expected type."));
             }
         }
+
+        /// <summary>Runs the RemoveSupportingFiles command and waits for it.</summary>
+        public static void InvokeAndWait(Melmedex.Core.Commands.IProtectedContext context, Melmedex.Core.DataModel.DataReference FileDataProperty)
+        {
+            var command = new RemoveSupportingFiles { FileDataProperty = FileDataProperty };
+            context.InvokeAsync(new Melmedex.Core.Commands.InvokeConfiguration { WillBeWaitedFor = true }, command).Wait();
+        }
     }
 }

@@ -43,5 +43,12 @@ namespace Melmedex.ExternalLoad.Core.Commands.Standard
       [Parameter]
       public DataReference FileDataProperty;
 
+
+       /// <summary>Runs the SetANFType command and waits for it.</summary>
+       public static void InvokeAndWait(Melmedex.Core.Commands.IProtectedContext context, Melmedex.Core.DataModel.DataReference FileDataProperty)
+       {
+           var command = new SetANFType { FileDataProperty = FileDataProperty };
+           context.InvokeAsync(new Melmedex.Core.Commands.InvokeConfiguration { WillBeWaitedFor = true }, command).Wait();
+       }
    }
 }

@@ -6,7 +6,7 @@ namespace Melmedex.ExternalLoad.Core.Commands.Standard
     ///  Sets the changes for the BRD format type
     /// </summary>
     [Melmedex.Core.Commands.Command("SetBRDType", Namespace = "ExternalLoad", Exposure = Melmedex.Core.DataSpecs.ExposureLevel.API)]
-    [Melmedex.Core.DataModel.DataEntityMethodForJournalingAttribute("Melmedex.ExternalLoad.Core.Addin:ExternalLoadSetup", "ExternalLoadFileDataProperty", "SetBRDType")]
+    [Melmedex.Core.Commands.DataEntityMethodForJournalingAttribute("Melmedex.ExternalLoad.Core.Addin:ExternalLoadSetup", "ExternalLoadFileDataProperty", "SetBRDType")]
     public class SetBRDType : Melmedex.Addins.Infrastructure.CommandUtilities.CommandHelper
     {
         [Melmedex.Core.Commands.Parameter]

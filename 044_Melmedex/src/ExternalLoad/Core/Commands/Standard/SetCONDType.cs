@@ -3,7 +3,7 @@
 namespace Melmedex.ExternalLoad.Core.Commands.Standard
 {
     [Melmedex.Core.Commands.Command("SetCONDType", Namespace = "ExternalLoad", Exposure = Melmedex.Core.DataSpecs.ExposureLevel.API)]
-    [Melmedex.Core.DataModel.DataEntityMethodForJournalingAttribute("Melmedex.ExternalLoad.Core.Addin:ExternalLoadSetup", "ExternalLoadFileDataProperty", "SetCONDType")]
+    [Melmedex.Core.Commands.DataEntityMethodForJournalingAttribute("Melmedex.ExternalLoad.Core.Addin:ExternalLoadSetup", "ExternalLoadFileDataProperty", "SetCONDType")]
     public class SetCONDType : Melmedex.Addins.Infrastructure.CommandUtilities.CommandHelper
     {
 		[Melmedex.Core.Commands.Parameter]

@@ -3,10 +3,9 @@ namespace Melmedex.ExternalLoad.Core.Commands.Standard {
     using Melmedex.Core.Commands;
     using Melmedex.Core.ProgressMonitoring;
     using System.Collections.Generic;
-    using Melmedex.Utilities.Logging;
 
     [CommandAttribute("SetMCMType", Namespace = "ExternalLoad", Exposure = Melmedex.Core.DataSpecs.ExposureLevel.Internal)]
-    [Melmedex.Core.DataModel.DataEntityMethodForJournalingAttribute("Melmedex.ExternalLoad.Core.Addin:ExternalLoadSetup", "ExternalLoadFileDataProperty", "SetMCMType")]
+    [Melmedex.Core.Commands.DataEntityMethodForJournalingAttribute("Melmedex.ExternalLoad.Core.Addin:ExternalLoadSetup", "ExternalLoadFileDataProperty", "SetMCMType")]
     public class SetMCMType : CommandHelper {
         /// <summary>
         /// FileDataProperty that needs to be modified

@@ -3,9 +3,8 @@ namespace Melmedex.ExternalLoad.Core.Commands.Standard {
     using Melmedex.Core.Commands;
     using Melmedex.Core.ProgressMonitoring;
     using System.Collections.Generic;
-    using Melmedex.Utilities.Logging;
 
-    [Melmedex.Core.DataModel.DataEntityMethodForJournalingAttribute("Melmedex.ExternalLoad.Core.Addin:ExternalLoadSetup", "ExternalLoadFileDataProperty", "SetSIPType")][CommandAttribute("SetSIPType", Namespace = "ExternalLoad", Exposure = Melmedex.Core.DataSpecs.ExposureLevel.Internal)]
+    [Melmedex.Core.Commands.DataEntityMethodForJournalingAttribute("Melmedex.ExternalLoad.Core.Addin:ExternalLoadSetup", "ExternalLoadFileDataProperty", "SetSIPType")][CommandAttribute("SetSIPType", Namespace = "ExternalLoad", Exposure = Melmedex.Core.DataSpecs.ExposureLevel.Internal)]
     public class SetSIPType : CommandHelper {
         /// <summary>
         /// FileDataProperty that needs to be modified

@@ -1,28 +1,21 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using Melmedex.ExternalLoad.Common.Common;
 using Melmedex.ExternalLoad.Common.DataModel;
 using Melmedex.Addins.Infrastructure;
 using Melmedex.Addins.Infrastructure.DesignPoints;
 using Melmedex.Addins.Infrastructure.Interfaces;
 using Melmedex.Core;
 using Melmedex.Core.Commands;
-using Melmedex.Core.Consistency;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.DataObjects;
-using Melmedex.Core.DataModel.DataQuery;
-using Melmedex.Core.DataModel.DataTypes;
 using Melmedex.Core.DataSpecs;
 using Melmedex.Core.FileManagement.Commands;
 using Melmedex.Core.FileManagement.Queries;
 using Melmedex.Utilities.Collections;
 using Melmedex.ExternalLoad.Core.Commands;
-using Melmedex.ExternalLoad.Core.Common;
 using Melmedex.ExternalLoad.Core.Queries;
-using Melmedex.Core.DataModel.DataManager;
 using Melmedex.Addins.Infrastructure.StaticHelpers;
-using Melmedex.Addins.Infrastructure.SystemCoupling.Common;
 
 namespace Melmedex.ExternalLoad.Core.DataModel.DataObjects
 {

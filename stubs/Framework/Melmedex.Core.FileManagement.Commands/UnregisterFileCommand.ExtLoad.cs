@@ -1,0 +1,15 @@
+// Stand-in of the host framework (see README): plain working replacement, written from its callers.
+using Melmedex.Core.Commands;
+using Melmedex.Core.DataModel;
+
+namespace Melmedex.Core.FileManagement.Commands
+{
+    public partial class UnregisterFileCommand
+    {
+        /// <summary>Unregisters the file in the current command context.</summary>
+        public static void InvokeAndWait(DataReference reference, bool deleteFile, bool forceDelete)
+        {
+            InvokeAndWait(CurrentContext.AsCommandContext, reference, deleteFile, forceDelete);
+        }
+    }
+}
