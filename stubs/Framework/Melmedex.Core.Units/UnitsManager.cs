@@ -40,6 +40,8 @@ namespace Melmedex.Core.Units
                 "Velocity:mm s^-1", "Strain:m m^-1", "Thermal Expansion:C^-1");
             // The named unit system of millimetres, tonnes and seconds that FE Modeler cells default to.
             _systems["NMM_STANDARD"] = new Dictionary<string, string>(_systems["NMM"]);
+            // The metre-kilogram-second unit system a project starts with (GetContainerUnitSystemQuery).
+            _systems["DS_SOLV_MKS"] = new Dictionary<string, string>(_systems["SI"]);
         }
 
         private static void Add(string quantity, string name, double factor, double offset)
