@@ -26,6 +26,8 @@ namespace Melmedex.Core.Units
             Add("Length", "m", 1, 0); Add("Length", "mm", 1e-3, 0); Add("Length", "cm", 1e-2, 0); Add("Length", "in", 0.0254, 0);
             Add("Mass", "kg", 1, 0); Add("Mass", "g", 1e-3, 0); Add("Mass", "t", 1e3, 0);
             Add("Time", "s", 1, 0);
+            Add("Angle", "radian", 1, 0); Add("Angle", "degree", Math.PI / 180, 0);
+            Add("Frequency", "Hz", 1, 0);
             Add("Density", "kg m^-3", 1, 0); Add("Density", "g cm^-3", 1e3, 0); Add("Density", "tonne mm^-3", 1e12, 0);
             Add("Stress", "Pa", 1, 0); Add("Stress", "MPa", 1e6, 0); Add("Stress", "GPa", 1e9, 0); Add("Stress", "psi", 6894.757293168, 0);
             Add("Pressure", "Pa", 1, 0); Add("Pressure", "MPa", 1e6, 0); Add("Pressure", "GPa", 1e9, 0);
@@ -35,9 +37,9 @@ namespace Melmedex.Core.Units
             Add("Thermal Conductivity", "W m^-1 C^-1", 1, 0);
             Add("Specific Heat", "J kg^-1 C^-1", 1, 0);
             System("SI", "Temperature:K", "Length:m", "Mass:kg", "Time:s", "Density:kg m^-3", "Stress:Pa", "Pressure:Pa", "Velocity:m s^-1",
-                "Strain:m m^-1", "Thermal Expansion:K^-1", "Thermal Conductivity:W m^-1 C^-1", "Specific Heat:J kg^-1 C^-1");
+                "Strain:m m^-1", "Thermal Expansion:K^-1", "Thermal Conductivity:W m^-1 C^-1", "Specific Heat:J kg^-1 C^-1", "Angle:radian", "Frequency:Hz");
             System("NMM", "Temperature:C", "Length:mm", "Mass:t", "Time:s", "Density:tonne mm^-3", "Stress:MPa", "Pressure:MPa",
-                "Velocity:mm s^-1", "Strain:m m^-1", "Thermal Expansion:C^-1");
+                "Velocity:mm s^-1", "Strain:m m^-1", "Thermal Expansion:C^-1", "Angle:radian", "Frequency:Hz");
             // The named unit system of millimetres, tonnes and seconds that FE Modeler cells default to.
             _systems["NMM_STANDARD"] = new Dictionary<string, string>(_systems["NMM"]);
             // The metre-kilogram-second unit system a project starts with (GetContainerUnitSystemQuery).
