@@ -3,7 +3,7 @@ using System;
 
 namespace Melmedex.Addins.Infrastructure.DesignPoints
 {
-    /// <summary>Marks a file reference field that is kept per design point.</summary>
+    /// <summary>Marks a member that holds a file a design point has its own copy of; the stand-in has no design points.</summary>
     [AttributeUsage(AttributeTargets.Field | AttributeTargets.Property)]
     public partial class DesignPointFileAttribute : Attribute
     {

@@ -11,8 +11,5 @@ namespace Melmedex.Addins.Infrastructure.DesignPoints
         }
 
         public string ContainerType { get; private set; }
-        public bool IsSubscribed { get; private set; } = true;
-
-        public void Unsubscribe() { IsSubscribed = false; }
     }
 }
