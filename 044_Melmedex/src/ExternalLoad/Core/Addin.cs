@@ -187,8 +187,8 @@ namespace Melmedex.ExternalLoad.Core
                 // Commands have to be registered before anything below resolves or invokes them.
                 // This line has to stay first among the registration calls.
                 context.CommandManager.RegisterAllFromExecutingAssembly(); // must be at the beginning
-                Addins.Infrastructure.Utilities.LoadTimeInitializer.RegisterCommandsAndQueries(context);
-                Addins.Infrastructure.Utilities.LoadTimeInitializer.LoadTranslation();
+                Melmedex.Core.Addins.LoadTimeInitializer.RegisterCommandsAndQueries(context);
+                Melmedex.Core.Addins.LoadTimeInitializer.LoadTranslation();
 
                 migrator.RegisterMigrationHandlers(context);
 
