@@ -15,7 +15,6 @@ using Melmedex.Core;
 using Melmedex.Core.Locale;
 using Melmedex.ACT.Interfaces.Common;
 using Melmedex.ACT.Core.Attributes;
-using Melmedex.ACT.Core.Helpers;
 using Melmedex.ACT.Core.Utilities;
 using Melmedex.ACT.Core.XmlDataModel.Application;
 using Melmedex.Core.Events;
@@ -35,18 +34,19 @@ using Tag = Melmedex.ACT.Core.XmlDataModel.Tag;
 using Wizard = Melmedex.ACT.Core.Wizards.Wizard;
 using FileSystem = Melmedex.Utilities.FileSystem;
 using Melmedex.ACT.Core.Xml;
-using Melmedex.ACT.Core.SimData.SimDataExtension;
 using Melmedex.ACT.Interfaces.Analysis;
-using UserObjectType = Melmedex.ACT.Core.SimData.SimDataExtension.UserObjectType;
 using System.Xml.Linq;
 using Melmedex.ACT.Interfaces.Post;
+using File = System.IO.File;
+using Guid = System.Guid;
+using SimEntity = Melmedex.ACT.Core.SimData.SimEntity;
 
 namespace Melmedex.ACT.Core
 {
     /// <summary>
     /// Object containing extension information and methods
     /// </summary>
-    public class Extension : IExtension, IExtensionInternal
+    public class Extension : IExtension, IExtensionInternal, Wizards.IWizardExtension
     {
         #region Enums
 
@@ -640,10 +640,10 @@ namespace Melmedex.ACT.Core
                     catch (Exception ex)
                     {
                         Log.WriteError(ex);
-                        if(Commands.CurrentContext.AsCommandContext != null)
+                        if(Melmedex.Core.Commands.CurrentContext.AsCommandContext != null)
                         {
                             var evt = new StandardMessageEvent(Melmedex.Core.Messaging.MessageType.ProgressError, "ACT_Error", "ACT", ex.Message);
-                            Commands.CurrentContext.AsCommandContext.EventManager.PublishAndWait(evt);
+                            Melmedex.Core.Commands.CurrentContext.AsCommandContext.EventManager.PublishAndWait(evt);
                         }
                     }
                 }
@@ -841,7 +841,7 @@ namespace Melmedex.ACT.Core
                     Template template = Templates[control];
 
                     PropertyBase propertyBaseDataModel = template.NewProperty;
-                    List<Callbacks> callbacks = propertyDataModel.Callbacks;
+                    List<XmlDataModel.Callbacks> callbacks = propertyDataModel.Callbacks;
                     XmlDataModel.Attributes dataModelAttributes = propertyDataModel.Attributes;
 
                     PropertyBase newControl = XmlReaders.ReadXml<PropertyBase>(propertyBaseDataModel.Xml);
@@ -993,10 +993,10 @@ namespace Melmedex.ACT.Core
                 }
 
                 // Application data
-                Application app = null;
+                CustomApplication.Application app = null;
                 if (ApplicationContext is CustomApplicationContext)
                 {
-                    app = ApplicationContext.ApplicationAPI as Application;
+                    app = ApplicationContext.ApplicationAPI as CustomApplication.Application;
                 }
                 if (app == null || app.Extension != this)
                 {
@@ -1022,7 +1022,7 @@ namespace Melmedex.ACT.Core
                 // User calls backs
                 if (Interface.SaveCallback != null)
                 {
-                    Interface.SaveCallback(writer);
+                    Interface.SaveCallback.Invoke(writer);
                 }
             }
             catch (SerializationException ex)
@@ -1144,7 +1144,7 @@ namespace Melmedex.ACT.Core
                         {
                             if ((bool)binaryFormatter.Deserialize(memoryStream))
                             {
-                                var app = ApplicationContext.ApplicationAPI as Application;
+                                var app = ApplicationContext.ApplicationAPI as CustomApplication.Application;
                                 app.ResumeApplicationData(memoryStream);
                             }
                         }
@@ -1165,7 +1165,7 @@ namespace Melmedex.ACT.Core
                         BinaryReader reader = new BinaryReader(memoryStream);
                         if (Interface.ResumeCallback != null)
                         {
-                            Interface.ResumeCallback(reader);
+                            Interface.ResumeCallback.Invoke(reader);
                         }
                     }
                 }
@@ -1262,7 +1262,7 @@ namespace Melmedex.ACT.Core
                 return;
             }
 
-            Interface.GetPreCommandsCallback(analysis, stream);
+            Interface.GetPreCommandsCallback.Invoke(analysis, stream);
         }
 
         public void GetSolveCommands(IAnalysis analysis, int step, StringWriter stream)
@@ -1279,11 +1279,11 @@ namespace Melmedex.ACT.Core
                     return;
                 }
 
-                Interface.GetSolveCommandsCallback(analysis, stream);
+                Interface.GetSolveCommandsCallback.Invoke(analysis, stream);
             }
             else
             {
-                Interface.GetSolveTimeDependentCommandsCallback(analysis, step, stream);
+                Interface.GetSolveTimeDependentCommandsCallback.Invoke(analysis, step, stream);
             }
         }
 
@@ -1294,14 +1294,14 @@ namespace Melmedex.ACT.Core
                 return;
             }
 
-            Interface.GetPostCommandsCallback(analysis, stream);
+            Interface.GetPostCommandsCallback.Invoke(analysis, stream);
         }
 
         public void RaiseOnReady()
         {
             if (Interface.OnReadyCallback != null)
             {
-                Interface.OnReadyCallback();
+                Interface.OnReadyCallback.Invoke();
             }
             foreach (var entity in AllCreatedSimEntities)
             {
@@ -1313,7 +1313,7 @@ namespace Melmedex.ACT.Core
         {
             if (Interface.OnUnitsChangedCallback != null)
             {
-                Interface.OnUnitsChangedCallback();
+                Interface.OnUnitsChangedCallback.Invoke();
             }
         }
 
@@ -1321,7 +1321,7 @@ namespace Melmedex.ACT.Core
         {
             if (Interface.OnBodySuppressStateChangeCallback != null)
             {
-                Interface.OnBodySuppressStateChangeCallback(refId, suppressed);
+                Interface.OnBodySuppressStateChangeCallback.Invoke(refId, suppressed);
             }
 
             foreach (var entity in AllCreatedSimEntities)
@@ -1334,7 +1334,7 @@ namespace Melmedex.ACT.Core
         {
             if (Interface.OnAfterGeometryUpdateCallback != null)
             {
-                Interface.OnAfterGeometryUpdateCallback();
+                Interface.OnAfterGeometryUpdateCallback.Invoke();
             }
 
             foreach (var entity in AllCreatedSimEntities)

@@ -4,7 +4,6 @@ using Melmedex.ACT.Console.History;
 using Melmedex.ACT.Core.XmlDataModel.UI;
 using Melmedex.ACT.Interfaces.Common;
 using Melmedex.ACT.Interfaces.UserInterface.Components;
-using Melmedex.ACT.Interfaces.UserInterface.Style;
 
 namespace Melmedex.ACT.Core.UI.HTMLRenderer
 {
@@ -26,7 +25,7 @@ namespace Melmedex.ACT.Core.UI.HTMLRenderer
         /// </summary>
         private readonly Component popupMenuComponentDef = new Component { Name = "popupMenuComponent", ComponentType = "popupMenuComponent" };
 
-        public IOStreamComponentRenderer(UIContainer container, PanelComponentRenderer parent, LayoutDefinition layoutDefinition, ComponentDefinition definition, Component component)
+        public IOStreamComponentRenderer(UIContainer container, PanelComponentRenderer parent, LayoutDefinition layoutDefinition, XmlDataModel.UI.ComponentDefinition definition, Component component)
             : base(container, parent, layoutDefinition, definition, component)
         {
 
@@ -103,7 +102,7 @@ namespace Melmedex.ACT.Core.UI.HTMLRenderer
         public void WriteInput(string input)
         {
             // Each helper sends one stream with only one of Input, Output or Error set.
-            Write(new Melmedex.ACT.Console.History.IOStream(String.Empty, string.Empty, String.Empty) { Input = input });
+            Write(new Melmedex.ACT.Core.Messages.IOStream(String.Empty, string.Empty, String.Empty) { Input = input });
         }
 
         /// <summary>
@@ -112,7 +111,7 @@ namespace Melmedex.ACT.Core.UI.HTMLRenderer
         /// <param name="output">Output to be written.</param>
         public void WriteOutput(string output)
         {
-            Write(new Melmedex.ACT.Console.History.IOStream(String.Empty, string.Empty, String.Empty) { Output = output });
+            Write(new Melmedex.ACT.Core.Messages.IOStream(String.Empty, string.Empty, String.Empty) { Output = output });
         }
 
         /// <summary>
@@ -121,7 +120,7 @@ namespace Melmedex.ACT.Core.UI.HTMLRenderer
         /// <param name="error">Error to be written.</param>
         public void WriteError(string error)
         {
-            Write(new Melmedex.ACT.Console.History.IOStream(String.Empty, string.Empty, String.Empty) { Error = error });
+            Write(new Melmedex.ACT.Core.Messages.IOStream(String.Empty, string.Empty, String.Empty) { Error = error });
         }
 
         /// <summary>

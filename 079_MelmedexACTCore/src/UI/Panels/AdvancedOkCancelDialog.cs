@@ -1,10 +1,7 @@
 using System;
 using System.Windows;
-using Melmedex.ACT.Constants;
 using Melmedex.ACT.Core.UI.HTMLRenderer;
 using Melmedex.ACT.Core.XmlDataModel.UI;
-using Melmedex.ACT.Interfaces.QueryObjects;
-using Melmedex.ACT.Interfaces.UI;
 using Melmedex.ACT.Interfaces.UserInterface;
 using Melmedex.ACT.Interfaces.UserInterface.Components;
 using Melmedex.ACT.Interop;
@@ -20,7 +17,7 @@ namespace Melmedex.ACT.Core.UI.Panels
         private EventHandler _onOkDelegate;
         private EventHandler _onCancelDelegate;
         public AdvancedOkCancelDialog(UIContainer container, PanelComponentRenderer parent, LayoutDefinition layoutDefinition,
-            ComponentDefinition definition, Component component) : base(container, parent, layoutDefinition, definition, component)
+            XmlDataModel.UI.ComponentDefinition definition, Component component) : base(container, parent, layoutDefinition, definition, component)
         {
             AutomaticHide = true;
         }
