@@ -8,6 +8,7 @@ namespace Melmedex.Core.ProgressMonitoring
         Cancelled,
         Interrupted,
         Finished,
-        Stopped
+        Stopped,
+        InProgress = Running
     }
 }

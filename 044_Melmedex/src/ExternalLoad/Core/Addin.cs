@@ -4,22 +4,18 @@ using Melmedex.Core;
 using Melmedex.Core.Addins;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
-using Melmedex.Core.DataModel.Property;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Core.Locale;
 using Melmedex.Core.Persistence;
 using Melmedex.ExternalLoad.Common;
 using Melmedex.ExternalLoad.Common.DataModel;
-using Melmedex.ExternalLoad.Data;
 using Melmedex.ProjectSchematic;
 using Melmedex.Utilities;
 using Melmedex.Addins.Infrastructure.Xml.TemplatesLoader;
 using Melmedex.Addins.Infrastructure.DesignPoints;
 using Melmedex.ExternalLoad.Core.DataModel;
 using Melmedex.ExternalModel.Core.DataModel.Migration;
-using Melmedex.Core.Commands.Base;
 using System.Reflection;
-using Melmedex.Utilities.Features;
 
 namespace Melmedex.ExternalLoad.Core
 {
@@ -191,8 +187,8 @@ namespace Melmedex.ExternalLoad.Core
                 // Commands have to be registered before anything below resolves or invokes them.
                 // This line has to stay first among the registration calls.
                 context.CommandManager.RegisterAllFromExecutingAssembly(); // must be at the beginning
-                Addins.Infrastructure.Utilities.LoadTimeInitializer.RegisterCommandsAndQueries(context);
-                Addins.Infrastructure.Utilities.LoadTimeInitializer.LoadTranslation();
+                Melmedex.Core.Addins.LoadTimeInitializer.RegisterCommandsAndQueries(context);
+                Melmedex.Core.Addins.LoadTimeInitializer.LoadTranslation();
 
                 migrator.RegisterMigrationHandlers(context);
 
