@@ -146,7 +146,8 @@ namespace Melmedex.Core.DataModel.ProjectSystem
 
         public DataReferenceSet GetDataReferencesByType(DataContainerReference container, string type)
         {
-            return new DataReferenceSet(Objects(container).Where(o => IsOfEntityType(o, type)).Select(o => o.GetDataReference()));
+            // Objects of the type itself come before those of types derived from it.
+            return new DataReferenceSet(Objects(container).Where(o => IsOfEntityType(o, type)).OrderBy(o => o.EntityType == type ? 0 : 1).Select(o => o.GetDataReference()));
         }
 
         /// <summary>The data object a reference points at.</summary>
