@@ -19,7 +19,6 @@ namespace Melmedex.DesignModeler.Core
 	using Melmedex.Core.DataModel;
 	using Melmedex.Core.DataModel.DataObjects;
 	using Melmedex.Core.Addins;
-	using Melmedex.Core.Components;
 	using Melmedex.Core.Events;
 	using Melmedex.Core.FileManagement;
 	using Melmedex.Core.FileManagement.Queries;
@@ -29,38 +28,33 @@ namespace Melmedex.DesignModeler.Core
 	using Melmedex.Core.Units;
 	using Melmedex.Core.Preference.Commands;
 	using Melmedex.Core.DataModel.ProjectSystem;
-	using Melmedex.Common.Interop.MelvirenCoreObjects;
-	using Melmedex.Common.Interop.CAD;
-	using Melmedex.Common.Interop.DSPartMgr;
-	using Melviren.ComponentSystem.Interop;
 	using Melmedex.DesignModeler.Core.DataModel;
 	using Melmedex.DesignModeler.Core.Commands;
 	using Melmedex.DesignModeler.Core.Preferences;
-	using Melmedex.Package.Core.Execution;
 	using Melmedex.ParameterManager;
-	using Melmedex.ParameterManager.DataModel;
 	using Melmedex.ProjectSchematic;
 	using Melmedex.ProjectSchematic.Commands;
 	using Melmedex.ProjectSchematic.Data;
 	using Melmedex.ProjectSchematic.Queries;
-	using Melmedex.ProjectSchematic.Protected.Queries;
-	using Melmedex.Simulation.Core.Commands;
-	using Melmedex.Simulation.Core.Queries;
-	using Melmedex.DesignModeler.Core.DataModel.DataModelHelpers;
-	using Melmedex.DesignModeler.Core.Utilities;
-	using Melmedex.DesignModeler.RemoteItf;
 	using Melmedex.DesignModeler.Utilities.CAD;
-	using Melmedex.DesignModeler.Utilities.CAD.Util;
-	using Melmedex.DesignModeler.Utilities.Sequence;
 	using Melmedex.Addins.Infrastructure.StaticHelpers;
 	using Melmedex.Addins.Infrastructure.Preferences;
 	using Melmedex.Utilities;
 	using Melmedex.WBDBMigrate;
+	using Melmedex.Common.Interop.MelvirenCoreObjects;
+	using Melmedex.Common.Interop.DSPartMgr;
+	using Melviren.ComponentSystem.Interop;
+	using Melviren.DesignModeler.RemoteItf;
     
     
     public class Addin : PersistableAddinBase, ISponsor
     {
         private readonly Version _DesignModelerAddinVersion;
+
+        /// <summary>The add-in's identifier, the prefix of its container types, and the Geometry container type.</summary>
+        public const string AddIn_ID = "Melmedex.DesignModeler.Core.Addin";
+        public const string Identifier = AddIn_ID;
+        public const string ComponentType = AddIn_ID + ":Geometry";
 
 		#region Static Variables
 		internal WBDBAGDBMigrate _wbdbMigrateHandler;
@@ -885,7 +879,7 @@ namespace Melmedex.DesignModeler.Core
                 foreach (DataReference DPRef in geomDataObjRefSet)
                 {
                     if (!DP2agdbFileStatus_map.ContainsKey(DPRef))
-                        DP2agdbFileStatus_map.Add(DPRef, DPRef.Equals(activeDPRef) ? agdbStatus.upToDate : agdbStatus.notAvailable);
+                        DP2agdbFileStatus_map.Add(DPRef, DPRef.Equals(activeDPRef) ? agdbStatus.uptodate : agdbStatus.stale);
                     else if (!DPRef.Equals(activeDPRef))
                         DP2agdbFileStatus_map[DPRef] = agdbStatus.stale;
                 }
@@ -1714,13 +1708,21 @@ namespace Melmedex.DesignModeler.Core
         }
 
         /// <summary>
+        /// The container's parameters by name: the parameter query as journals name it on the container.
+        /// </summary>
+        public static Dictionary<string, DataReference> GetParameters(IQueryContext context, DataContainerReference container)
+        {
+            return Queries.DesignModelerParameterQueryInvoker.InvokeAndWait(context, container, null);
+        }
+
+        /// <summary>
         /// Sends every container parameter value to the running editor and then sets the cell state
         /// from the outcome.
         /// </summary>
         internal static ParameterUpdateResult PushParametersToGeometryEditor(IFullContext context, DataReference geometryDataObjectRef)
         {
             DataContainerReference container = geometryDataObjectRef.Container;
-            Dictionary<string, DataReference> parameters = Queries.GetParametersQuery.InvokeAndWait(context, container, null);
+            Dictionary<string, DataReference> parameters = Queries.DesignModelerParameterQueryInvoker.InvokeAndWait(context, container, null);
 
             Dictionary<string, double> paramsDictionary = new Dictionary<string, double>();
 			int i = 0;
@@ -1791,7 +1793,7 @@ namespace Melmedex.DesignModeler.Core
             //although item is already removed. Specific case is removing of options.
             Thread.Sleep(250);
 
-            RemoveAllParametersCommand.InvokeAndWait(context, geometryDataObjectRef);
+            RemoveAllParametersInvoker.InvokeAndWait(context, geometryDataObjectRef);
 
             //Without sleep operation, exception can occurr (trying to duplicate item in collection)
             //although item is already removed. Specific case is removing of derived parameters.
@@ -1920,7 +1922,7 @@ namespace Melmedex.DesignModeler.Core
         public static bool CompareGeometry(IProtectedContext context, DataContainerReference Container, string strGeometryFile)
         {
             // The comparison is exact and case-sensitive, with no path normalisation.
-            String strGeomFile = GetGeometryFile.InvokeAndWait(context, Container);
+            String strGeomFile = GetGeometryFileInvoker.InvokeAndWait(context, Container);
             if (strGeometryFile == strGeomFile)
                 return true;
 

@@ -6,12 +6,8 @@ using Melmedex.Core.ProgressMonitoring;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.ProjectSystem;
-using Melmedex.Core.DataModel.Events;
-using Melmedex.Core.Utilities;
-using Melmedex.Core.SystemIntegration;
 
 using Melmedex.DesignModeler.Core;
-using Melmedex.DesignModeler.RemoteItf;
 
 namespace Melmedex.DesignModeler.Core
 {
@@ -93,7 +89,7 @@ namespace Melmedex.DesignModeler.Core
                     // A running editor is always shut down here. Outside batch mode
                     // LeaveEditorOpen is set first, so that handleDPCompletion can reopen the
                     // editor once the updates are done.
-                    Melmedex.DesignModeler.Core.Commands.Exit.InvokeAndWait(context, dataContainerReference);
+                    Melmedex.DesignModeler.Core.Commands.ExitInvoker.InvokeAndWait(context, dataContainerReference);
                 }
                 this.UpdateBegan = System.DateTime.Now;
                 if (this.IsOptimized)
@@ -160,7 +156,7 @@ namespace Melmedex.DesignModeler.Core
                     // finished.
                     this.IsCurrentlyUpdatingDPs = (finished) ? false : true;
                     bool isSCInAddinMode = Addin.IsSCInAddinMode(context, dataContainerReference);
-                    Melmedex.DesignModeler.Core.Commands.Exit.InvokeAndWait(context, dataContainerReference);
+                    Melmedex.DesignModeler.Core.Commands.ExitInvoker.InvokeAndWait(context, dataContainerReference);
 
                     if (!finished || this.LeaveEditorOpen)
                     {

@@ -1,12 +1,12 @@
 namespace Melmedex.DesignModeler.Core
 {
 	using Melviren.DesignModeler.RemoteItf;
-	using Melviren.SpaceClaim.RemoteItf;
 	using Melviren.IPC.Remoting.Server;
 	using System.IO;
     using System.Collections.Generic;
 
 	using System;
+	using Melviren.SpaceClaim.RemoteItf;
 	/// <summary>
 	/// This class is used to create a Guid Map in the main DModeler.
 	/// </summary>

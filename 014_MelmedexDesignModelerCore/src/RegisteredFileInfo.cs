@@ -1,6 +1,5 @@
 using System;
 using Melmedex.Core.DataSpecs;
-using Melmedex.Utility.Core;
 using Melmedex.DesignModeler.Utilities.CAD;
 
 /// <summary>

@@ -12,30 +12,19 @@ namespace Melmedex.DesignModeler.Core
 
     #region Melmedex usings
     using Melmedex.Core.DataModel;
-    using Melmedex.Core.Results;
     using Melmedex.Core.Commands;
-    using Melmedex.CNB.WBDBMigrate.Common;
     using Melmedex.Utilities;
     using Melmedex.WBDBMigrate.DataModel;
     using Melmedex.DesignModeler.Core.DataModel;
-    using Melmedex.UI.Toolkit.Controls.Taskbar;
     using Melmedex.UI.Toolkit;
-    using Reason = Melmedex.Core.Events.StandardMessageEvent.MessageReason;
     using Manager = Melmedex.WBDBMigrate.Addin.Manager;
 
     using Melmedex.Core.DataModel.ProjectSystem;
-    using Melmedex.Core.Integration;
     using Melmedex.DesignModeler.Core.Commands;
     using Melmedex.Core.Commands.Standard;
     using Melmedex.Core.Events;
-    using Melmedex.ComponentSystem.Tracking;
     using Melmedex.Units.DataModel;
     using Melmedex.Units.Commands;
-    using Melmedex.DataModel.Element;
-    using Melmedex.Core.Registry;
-    using Melmedex.IUA.DataModel;
-    using Melmedex.ParameterManager.DataModel;
-    using Melmedex.Core.Logger;
 
     #endregion
 

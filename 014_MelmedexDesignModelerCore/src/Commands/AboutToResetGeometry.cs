@@ -3,7 +3,6 @@ using Melmedex.Core.ProgressMonitoring;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataSpecs;
 using Melmedex.Core.DataModel.ProjectSystem;
-using Melmedex.DesignModeler.RemoteItf;
 namespace Melmedex.DesignModeler.Core.Commands
 {
     /// <summary>

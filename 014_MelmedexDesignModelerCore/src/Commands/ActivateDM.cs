@@ -3,8 +3,6 @@ using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Core.DataSpecs;
-using Melmedex.Core.Utilities;
-using Melmedex.Addins.Infrastructure.Diagnostics;
 using Melmedex.Addins.Infrastructure.StaticHelpers;
 using Melmedex.DesignModeler.Core.DataModel;
 

@@ -4,7 +4,6 @@ using Melmedex.Core.Locale;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.DataObjects;
 using Melmedex.Core.DataModel.ProjectSystem;
-using Melmedex.Core.DataModel.Attributes;
 using Melmedex.Core.Events;
 using Melmedex.Core.Messaging;
 using System.Threading;

@@ -3,14 +3,9 @@ using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Addins.Infrastructure;
 using Melmedex.Addins.Infrastructure.StaticHelpers;
-using Melmedex.Addins.Infrastructure.ProjectSchematic;
 using Melmedex.DesignModeler.Core.DataModel;
 using Melmedex.Core.DataModel.DataObjects;
 using Melmedex.Core.Events;
-using Melmedex.DesignModeler.Core.Components;
-using Melmedex.DesignModeler.RemoteItf;
-using Melmedex.RemoteItf.DesignModeler;
-using Melmedex.Addins.Infrastructure.Helpers;
 
 namespace Melmedex.DesignModeler.Core.Commands
 {

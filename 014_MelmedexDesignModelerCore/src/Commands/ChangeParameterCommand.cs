@@ -6,8 +6,6 @@ namespace Melmedex.DesignModeler.Core.Commands
 
     using System;
     using System.Globalization;
-    using Melmedex.Addins.Infrastructure.Commands;
-    using Melmedex.Addins.Infrastructure.Interaction;
     using Melmedex.Addins.Infrastructure.StaticHelpers;
     using Melmedex.Core.Commands;
     using Melmedex.Core.DataModel;
@@ -130,7 +128,7 @@ namespace Melmedex.DesignModeler.Core.Commands
             }
             else // now revised to work only with the input parameters used by Geometry
             {
-                var paramContainerMap = GetParametersQuery
+                var paramContainerMap = DesignModelerParameterQueryInvoker
                     .InvokeAndWait(context, GeometryDataRef.Container, ParameterName);
 
                 // A missing name gives zero matches, and the command then does nothing. It also

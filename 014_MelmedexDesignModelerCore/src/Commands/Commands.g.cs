@@ -250,6 +250,10 @@ namespace Melmedex.DesignModeler.Core.Commands {
             context.InvokeAsync(Name, invoker._args).Wait();
             return GeometryFilePath.Get();
         }
+        public static string InvokeAndWait(IProtectedContext context, DataContainerReference Container)
+        {
+            return InvokeAndWait(context, Container, null);
+        }
         public static GetGeometryFileInvoker Create() {
             return new GetGeometryFileInvoker();
         }

@@ -58,3 +58,51 @@ namespace Melmedex.DesignModeler.Core.Commands
         public const string ModMeshGeometry = "Modeler";
     }
 }
+
+namespace Melmedex.DesignModeler.Core.Commands
+{
+    /// <summary>
+    /// Names of the Geometry cell's data: its properties and the types of data references it holds.
+    /// </summary>
+    public static class Constants
+    {
+        public static class Property
+        {
+            public const string Data = "Data";
+            public const string GeometryFilePath = "GeometryFilePath";
+            public const string IsDMRunningInBatchMode = "IsDMRunningInBatchMode";
+            public const string IsDataUpToDate = "IsDataUpToDate";
+            public const string IsGeomCellUpdating = "IsGeomCellUpdating";
+            public const string IsRunning = "IsRunning";
+            public const string NumDownstreamContainersRemainingForUpdate = "NumDownstreamContainersRemainingForUpdate";
+        }
+
+        public static class Common
+        {
+            public static class DataReferenceTypes
+            {
+                public const string TransferData = "TransferData";
+            }
+        }
+    }
+
+    /// <summary>
+    /// Names of the Geometry entity and its properties.
+    /// </summary>
+    public static class DesignModelerConstants
+    {
+        public static class Datanames
+        {
+            public const string AreParametersOutOfDate = "AreParametersOutOfDate";
+            public const string Geometry = "Geometry";
+            public const string GeometryFilePath = "GeometryFilePath";
+            public const string GeometryFileReference = "GeomFileReference";
+            public const string Guid = "Guid";
+            public const string IsRunning = "IsRunning";
+            public const string ObjectState = "ObjectState";
+            public const string ObjectStateAtLastSave = "ObjectStateAtLastSave";
+            public const string TemporaryPlugInName = "TemporaryPlugInName";
+            public const string downConnectionsRefreshedInCurrentSession = "downConnectionsRefreshedInCurrentSession";
+        }
+    }
+}

@@ -47,7 +47,7 @@ namespace Melmedex.DesignModeler.Core.Commands
 				string expression = (string) parameter.Value[3];
 				int nbrOfTemps = 3;
 				int selectedScenarioNumber = -1; // indicate Model file is loaded
-				CreateParameterCommand.InvokeAndWait(context, dataReference, parameter.Key, token, modelValue, nbrOfTemps, 
+				CreateParameterInvoker.InvokeAndWait(context, dataReference, parameter.Key, token, modelValue, nbrOfTemps, 
 				                selectedScenarioNumber, freeInputUnit, expressionID, expression);
 			}
 

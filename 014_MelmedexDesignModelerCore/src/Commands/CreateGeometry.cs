@@ -5,13 +5,13 @@ using Melmedex.Utilities;
 using Melmedex.Core.ProgressMonitoring;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.DataObjects;
-using Melmedex.Core.Commands.PredefinedQueries;
 using Melmedex.ProjectSchematic;
 using Melmedex.ProjectSchematic.Commands;
 using Melmedex.ProjectSchematic.Queries;
-using Melmedex.ProjectSchematic.CollaborationSupport;
 using Melmedex.DesignModeler.Core.DataModel;
 using System.ComponentModel;
+using Melmedex.Core.DataModel.ProjectSystem;
+using System.Linq;
 
 namespace Melmedex.DesignModeler.Core.Commands
 {

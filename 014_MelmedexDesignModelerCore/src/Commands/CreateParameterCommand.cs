@@ -6,9 +6,9 @@ namespace Melmedex.DesignModeler.Core.Commands
     using Melmedex.Core.DataSpecs;
     using Melmedex.Core.Units;
     using Melmedex.DesignModeler.Core.Queries;
-    using Melmedex.WBDBMigrate.Commands;
     using System;
     using System.Collections.Generic;
+    using Melmedex.ParameterManager.Commands;
 
     /// <summary>
     /// Journaled as Geometry.CreateParameter, so the parameter names and order below form the
@@ -65,7 +65,7 @@ namespace Melmedex.DesignModeler.Core.Commands
         public void Execute(IFullContext context)
         {
             Dictionary<string, DataReference> Params;
-            Params = GetParametersQuery.InvokeAndWait(context, GeometryDataRef.Container, Name);
+            Params = DesignModelerParameterQueryInvoker.InvokeAndWait(context, GeometryDataRef.Container, Name);
             // A name that already exists is skipped rather than duplicated: the return value is
             // set to null and nothing is added to the container.
             if (Params.ContainsKey(Name) == true)

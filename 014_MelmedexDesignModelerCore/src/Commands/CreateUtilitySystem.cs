@@ -6,26 +6,19 @@ using System.IO;
 
 using Melmedex.Core.DataModel;
 using Melmedex.Core.Commands;
-using Melmedex.Core.Commands.Infrastructure;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Utilities;
-using Melmedex.Core.MelvirenObj;
-using Melmedex.Core.Errors;
 using Melmedex.Core.DataSpecs;
-using Melmedex.Core.Hbm;
-using Melmedex.Core.Application;
 using Melmedex.Core.ProgressMonitoring;
 using Melmedex.Core.Locale;
 using Melmedex.Addins.Infrastructure.StaticHelpers;
 using Melmedex.ProjectSchematic.Commands;
-using Melmedex.DesignModeler.Core.Command;
 using Melmedex.DesignModeler.Core.DataModel;
 using Melmedex.Addins.Infrastructure;
 using Melmedex.Core.Preference.Queries;
-using Melmedex.Core.Window;
 using Melmedex.Core.FileManagement;
 using Melmedex.Core.Events;
-using Melmedex.Core.Events.QueryEvents;
+using StaticHelpers = Melmedex.Addins.Infrastructure.StaticHelpers;
 
 namespace Melmedex.DesignModeler.Core.Commands
 {
@@ -136,7 +129,7 @@ namespace Melmedex.DesignModeler.Core.Commands
 
                     Output<DataReference> refEditMode = new Output<DataReference>();
                     // refEditMode is passed as an output, but nothing here reads it afterwards.
-                    SetCADFile.InvokeAndWait(context, geometryContainer, FilePath, null, PlugInName, refEditMode);
+                    SetCADFileInvoker.InvokeAndWait(context, geometryContainer, FilePath, null, PlugInName, refEditMode);
                     // Only paths that exist on disk go into the recent-files list, so special or
                     // empty paths never do.
                     if (File.Exists(FilePath))

@@ -2,15 +2,11 @@ using System;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.Commands;
 using Melmedex.Addins.Infrastructure.Interfaces;
-using Melmedex.Addins.Infrastructure.Helpers;
 using Melmedex.Core.Events;
 using Melmedex.Addins.Infrastructure.StaticHelpers;
 
-using Melmedex.Persistence.Archive;
 using Melmedex.Core.DataModel.DataObjects;
 using Melmedex.DesignModeler.Core.DataModel;
-using Melmedex.RemoteItf.DesignModeler;
-using Melmedex.DesignModeler.RemoteItf;
 
 
 namespace Melmedex.DesignModeler.Core.Commands

@@ -239,14 +239,14 @@ namespace Melmedex.DesignModeler.Core.Commands
 
                             if (!isRunning)
                             {
-                                Exit.InvokeAndWait(context, this.Container);
+                                ExitInvoker.InvokeAndWait(context, this.Container);
                             }
                         }
                         else
                         {
                             // Geometry that is neither running nor add-in owned is pointed at the
                             // copied file as its CAD source.
-                            SetCADFile.InvokeAndWait(context, this.Container, newLocation, null, String.Empty, null);
+                            SetCADFileInvoker.InvokeAndWait(context, this.Container, newLocation, null, String.Empty, null);
                         }
                     }
                     else if (!isGeomDMDisconnected && context.Project.ContainsSignificantData(this.Container))

@@ -1,7 +1,5 @@
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
-using Melmedex.Core.DataModel.Units;
-using Melmedex.Core.Util;
 using System;
 
 namespace Melmedex.DesignModeler.Core.Commands

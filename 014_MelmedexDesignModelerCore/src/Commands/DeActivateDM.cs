@@ -3,30 +3,21 @@ using Melmedex.ProjectSchematic.Data;
 using Melmedex.Core;
 using Melmedex.Core.DataSpecs;
 using Melmedex.Core.Commands;
-using Melmedex.Core.Commands.CreateProjectElements;
 using Melmedex.Core.Commands.Standard;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Core.Locale;
 using Melmedex.Core.ProgressMonitoring;
-using Melmedex.Core.Window;
-using Melmedex.Core.MelvirenObj;
 using Melmedex.Core.FileManagement;
 
 using Melmedex.Addins.Infrastructure.StaticHelpers;
-using Melmedex.Core.Errors;
 using System.Collections.Generic;
-using Melmedex.WBDBMigrate.Core;
-using Melmedex.Core.Events.CoreEvents;
 using Melmedex.Core.Events;
 using Melmedex.Core.Preference.Queries;
-using Melmedex.Core.ParameterManager;
 using Melmedex.ProjectSchematic.Commands;
-using Melmedex.Core.MelvirenSysCommands;
-using Melmedex.Core.Commands.ACT;
 using Melmedex.DesignModeler.Core.DataModel;
 using Melmedex.Addins.Infrastructure;
 using Melmedex.Core.DataModel;
-using Melmedex.DesignModeler.Core.Command;
+using StaticHelpers = Melmedex.Addins.Infrastructure.StaticHelpers;
 
 
 
@@ -73,7 +64,7 @@ namespace Melmedex.DesignModeler.Core.Commands
             if (false == isActive)
             {
                 // This blocks until the editor session has exited.
-                Exit.InvokeAndWait(context, GeometryContainer);
+                ExitInvoker.InvokeAndWait(context, GeometryContainer);
             }
         }
 

@@ -5,8 +5,6 @@ using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Addins.Infrastructure.StaticHelpers;
-using Melmedex.Addins.Infrastructure.GeometrySystem;
-using Melmedex.Addins.Infrastructure.Extensibility;
 using Melmedex.Addins.Infrastructure.DataTransfer;
 
 namespace Melmedex.DesignModeler.Core.Commands

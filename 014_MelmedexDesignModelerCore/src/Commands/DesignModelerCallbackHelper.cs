@@ -275,11 +275,11 @@ namespace Melmedex.DesignModeler.Core.Commands
       // otherwise the stored context is used.
       if (isContextAvailable && isCommandContext)
       {
-        ParameterSetComment.InvokeAndWait(CurrentContext.AsCommandContext, geomRef, parameterName, comment);
+        ParameterSetCommentInvoker.InvokeAndWait(CurrentContext.AsCommandContext, geomRef, parameterName, comment);
       }
       else
       {
-        ParameterSetComment.InvokeAndWait(_commandContext, geomRef, parameterName, comment);
+        ParameterSetCommentInvoker.InvokeAndWait(_commandContext, geomRef, parameterName, comment);
       }
       DataModelHelper.SetProperty<bool>(_commandContext, geomRef, "AreParametersOutOfDate", false);
     }
@@ -291,7 +291,7 @@ namespace Melmedex.DesignModeler.Core.Commands
       string inputOrOutput = (nReadOnly == 1) ? _outputParamAccessType : _inputParamAccessType;
 
       // Get the reference to the newly created parameter
-      DataReference createdParamRef = CreateParameterCommand.InvokeAndWait(_commandContext, _geomRef, parameterName, inputOrOutput, parameterValue, unitType, unit, null, null, null);
+      DataReference createdParamRef = CreateParameterInvoker.InvokeAndWait(_commandContext, _geomRef, parameterName, inputOrOutput, parameterValue, unitType, unit, null, null, null);
       if (createdParamRef != null)
       {
         // Only parameters that were actually created are tracked for later removal.
@@ -308,7 +308,7 @@ namespace Melmedex.DesignModeler.Core.Commands
       String inputOrOutput = (nReadOnly == 1) ? "eGeometryParameterOutput" : "eGeometryParameterInput";
       DataReference geomRef = (DataReference)_geomRef;
 
-      ChangeParameterCommand.InvokeAndWait(_commandContext, geomRef, parameterName, parameterValue, unitType, unit, inputOrOutput);
+      ChangeParameterInvoker.InvokeAndWait(_commandContext, geomRef, parameterName, parameterValue, unitType, unit, inputOrOutput);
 
       DataModelHelper.SetProperty<bool>(_commandContext, geomRef, "AreParametersOutOfDate", false);
     }
@@ -338,7 +338,7 @@ namespace Melmedex.DesignModeler.Core.Commands
       // thread.
       Melmedex.Addins.Infrastructure.Remoting.RemotingEventHelper.FrameworkAutoEvent(false, delegate()
       {
-        RemoveParameterCommand.InvokeAndWait(_commandContext, _geomRef, parameterName);
+        RemoveParameterInvoker.InvokeAndWait(_commandContext, _geomRef, parameterName);
       });
     }
 
@@ -509,7 +509,7 @@ namespace Melmedex.DesignModeler.Core.Commands
 
     public void onRefreshInput()
     {
-      RefreshGeometry.InvokeAndWait(_commandContext, _geomRef.Container, null);
+      RefreshGeometryInvoker.InvokeAndWait(_commandContext, _geomRef.Container, null);
     }
 
     public bool DoesDMNeedRefresh()
@@ -644,7 +644,7 @@ namespace Melmedex.DesignModeler.Core.Commands
       try
       {
         Output<DataReference> outPutDRef = new Output<DataReference>();
-        SetCADFile.InvokeAndWait(_commandContext, _geomRef.Container, fileName, null, null, outPutDRef);
+        SetCADFileInvoker.InvokeAndWait(_commandContext, _geomRef.Container, fileName, null, null, outPutDRef);
       }
       catch (Exception)
       {

@@ -59,7 +59,7 @@ namespace Melmedex.DesignModeler.Core.Commands
             Output<DataContainerReference> o_CreatedContainerRef = new Output<DataContainerReference>();
             // The new container is created before any data is read, so a failure later leaves an
             // empty duplicate behind.
-            CreateGeometry.InvokeAndWait(context, this.Name, null, this.AllSystemProperties, o_CreatedContainerRef);
+            CreateGeometryInvoker.InvokeAndWait(context, this.Name, null, this.AllSystemProperties, o_CreatedContainerRef);
             if (o_CreatedContainerRef != null)
             {
                 this.CreatedContainer.Set(o_CreatedContainerRef.Get());
@@ -69,7 +69,7 @@ namespace Melmedex.DesignModeler.Core.Commands
             GeometryDataObject sourceGeometry = context.Project.Bind<GeometryDataObject>(duplicateGeometryDataObjectRef);
 
             // If the source model is running, save it so we duplicate the correct environment.
-            string sourceFilePath = GetGeometryFile.InvokeAndWait(context, this.Container, null);
+            string sourceFilePath = GetGeometryFileInvoker.InvokeAndWait(context, this.Container, null);
             // A running model may hold unsaved edits; saving returns the path that is actually
             // current, which replaces the queried one.
             bool sourceGeomIsRunning = DataModelHelper.GetProperty<bool>(context, duplicateGeometryDataObjectRef, "IsRunning");

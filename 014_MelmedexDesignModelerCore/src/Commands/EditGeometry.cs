@@ -127,7 +127,7 @@ namespace Melmedex.DesignModeler.Core.Commands
 
                 bool waitForConnection = !Interactive;
                 bool isGeometryPathNull = !String.IsNullOrEmpty(filePath) || Interactive == false;
-                int status = Start.InvokeAndWait(context, GeometryContainer, waitForConnection, isGeometryPathNull,
+                int status = StartInvoker.InvokeAndWait(context, GeometryContainer, waitForConnection, isGeometryPathNull,
                                                     null, IsSpaceClaimGeometry, StartupArguments);
                 if (status == 1)
                 {
@@ -228,7 +228,7 @@ namespace Melmedex.DesignModeler.Core.Commands
 
                         // assign the file to the container
                         Output<DataReference> geometryDataRef = new Output<DataReference>();
-                        SetCADFile.InvokeAndWait(context, GeometryContainer, tmpFilename, null, null, geometryDataRef);
+                        SetCADFileInvoker.InvokeAndWait(context, GeometryContainer, tmpFilename, null, null, geometryDataRef);
                     }
                 }
 

@@ -7,8 +7,6 @@ using Melmedex.Core.Events;
 using Melmedex.Core.Messaging;
 using Melmedex.Core.Locale;
 using Melmedex.DesignModeler.Core.DataModel;
-using Melmedex.DesignModeler.Core.DataModel.Service;
-using Melmedex.DesignModeler.RemoteItf;
 
 using Message = Melmedex.Core.Locale.Message;
 
@@ -43,8 +41,8 @@ namespace Melmedex.DesignModeler.Core.Commands
         public void Execute(IFullContext context)
         {
             DataReference geomDataReference = Addin.GetDataReferenceFromContainer(
-                                                given_container: GeometryContainer,
-                                                expectedObject:  "Geometry",
+                                                containerReference: GeometryContainer,
+                                                entityType:  "Geometry",
                                                 context:         context
                                                 );
 

@@ -8,10 +8,6 @@ using Melmedex.Core.Events;
 using Melmedex.Core.Messaging;
 using Melmedex.Core.Locale;
 using Melmedex.DesignModeler.Core.DataModel;
-using Melmedex.DesignModeler.Core.DataModel.Service;
-using Melmedex.DesignModeler.RemoteItf;
-using Melmedex.Common.Interop.SpaceClaimApp;
-using Melmedex.Common.Interop.DSGeometry;
 using Message = Melmedex.Core.Locale.Message;
 
 namespace Melmedex.DesignModeler.Core.Commands
@@ -110,8 +106,8 @@ namespace Melmedex.DesignModeler.Core.Commands
 
             // Get data Container
             DataReference geomDataReference = Addin.GetDataReferenceFromContainer(
-                                    given_container: GeometryContainer,
-                                    expectedObject: "Geometry",
+                                    containerReference: GeometryContainer,
+                                    entityType: "Geometry",
                                     context: context
                                     );
 
@@ -119,7 +115,7 @@ namespace Melmedex.DesignModeler.Core.Commands
             Output<string> outGeoFile = new Output<string>();
             // The stored geometry file's suffix shows whether editor geometry exists. Only "AGDB"
             // and "SCDOC" pass, compared exactly and case-sensitively.
-            string geomFileName = GetGeometryFile.InvokeAndWait(context, GeometryContainer, outGeoFile);
+            string geomFileName = GetGeometryFileInvoker.InvokeAndWait(context, GeometryContainer, outGeoFile);
             string suffix = Addin.GetFileSuffix(geomFileName);
             if( suffix != "AGDB" && suffix != "SCDOC")
             {
@@ -152,7 +148,7 @@ namespace Melmedex.DesignModeler.Core.Commands
             // Reached only when Export returns normally. If Export throws, a session started here
             // stays open.
             if (!editorWasRunning)
-                Exit.InvokeAndWait(context, GeometryContainer);
+                ExitInvoker.InvokeAndWait(context, GeometryContainer);
         }
 
         /// <summary>

@@ -5,10 +5,6 @@ using Melmedex.Addins.Infrastructure;
 using Melmedex.DesignModeler.Core.DataModel;
 using Melmedex.Addins.Infrastructure.StaticHelpers;
 using Melmedex.Core.DataModel.DataObjects;
-using Melmedex.DesignModeler.Core.Components;
-using Melmedex.RemoteItf.DesignModeler;
-using Melmedex.DesignModeler.RemoteItf;
-using Melmedex.Addins.Infrastructure.Helpers;
 using Melmedex.Core.Events;
 using System.Threading;
 
@@ -45,10 +41,10 @@ namespace Melmedex.DesignModeler.Core.Commands
             {
                 // Only a BGD geometry with the modeler closed is refused, because that file must
                 // be edited in the modeler before it can be used.
-                StandardMessageEvent evt = new StandardMessageEvent(Core.Messaging.MessageType.Information, 
+                StandardMessageEvent evt = new StandardMessageEvent(Melmedex.Core.Messaging.MessageType.Information, 
                     "NeedsEditingInDM", "DMAddin", 
-                    Core.Locale.Message.Format("EditNeededForExporting"), 
-                    Core.Locale.Message.Format("EditNeededForExportingDetail"));
+                    Melmedex.Core.Locale.Message.Format("EditNeededForExporting"), 
+                    Melmedex.Core.Locale.Message.Format("EditNeededForExportingDetail"));
                 // The pause must stay ahead of PublishAndWait, or the message is raised too early.
                 Thread.Sleep(100); // sleep is required, bug in framework fires the event too early without it.
                 EventManager.FrameworkInstance.PublishAndWait(evt);
@@ -66,10 +62,10 @@ namespace Melmedex.DesignModeler.Core.Commands
         public override DataReference CreateData()
         {
             //We will take the geometry's address currently
-            Generate.InvokeAndWait(_context, _container);
+            GenerateInvoker.InvokeAndWait(_context, _container);
             // The geometry is generated before the file is fetched, so the file reflects the
             // current model.
-            GetGeometryFile.InvokeAndWait(_context, _container);
+            GetGeometryFileInvoker.InvokeAndWait(_context, _container);
 
             // Returns the existing Geometry reference instead of a new object, which is why
             // DestroyData has nothing to release.
@@ -84,8 +80,8 @@ namespace Melmedex.DesignModeler.Core.Commands
         {
             // Update repeats the create steps but ignores exportDataRef, since the data lives on
             // the container's Geometry item.
-            Generate.InvokeAndWait(_context, _container);
-            GetGeometryFile.InvokeAndWait(_context, _container);
+            GenerateInvoker.InvokeAndWait(_context, _container);
+            GetGeometryFileInvoker.InvokeAndWait(_context, _container);
         }
 
         /// <summary>

@@ -6,11 +6,9 @@ using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.DataObjects;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Addins.Infrastructure;
-using Melmedex.Addins.Infrastructure.Helpers;
 using Melmedex.Core.Events;
 using Melmedex.DesignModeler.Core.DataModel;
 using Melmedex.Addins.Infrastructure.StaticHelpers;
-using Melmedex.RemoteItf.DesignModeler;
 
 namespace Melmedex.DesignModeler.Core.Commands
 {
@@ -64,10 +62,10 @@ namespace Melmedex.DesignModeler.Core.Commands
             {
                 // With the modeler closed, only AGDB, SCDOC, FEDB or a directly exportable suffix
                 // can be handled; anything else must be edited first.
-                StandardMessageEvent evt = new StandardMessageEvent(Core.Messaging.MessageType.Information, 
+                StandardMessageEvent evt = new StandardMessageEvent(Melmedex.Core.Messaging.MessageType.Information, 
                     "NeedsEditingInDM", "DMAddin", 
-                    Core.Locale.Message.Format("EditNeededForExporting"), 
-                    Core.Locale.Message.Format("EditNeededForExportingDetail"));
+                    Melmedex.Core.Locale.Message.Format("EditNeededForExporting"), 
+                    Melmedex.Core.Locale.Message.Format("EditNeededForExportingDetail"));
                 Thread.Sleep(100); // sleep is required, bug in framework fires the event too early without it.
                 EventManager.FrameworkInstance.PublishAndWait(evt);
                 return false;
@@ -76,9 +74,9 @@ namespace Melmedex.DesignModeler.Core.Commands
             // gets its own message.
             if ((!_bRunning) && (_geometryFileSuffix == "FEDB") && !canExport)
             {
-                StandardMessageEvent evt = new StandardMessageEvent(Core.Messaging.MessageType.Information,
+                StandardMessageEvent evt = new StandardMessageEvent(Melmedex.Core.Messaging.MessageType.Information,
                     "CannotTransferFEDB", "DMAddin",
-                    Core.Locale.Message.Format("CannotTransferFEDB"),
+                    Melmedex.Core.Locale.Message.Format("CannotTransferFEDB"),
                     null);
                 // Here the pause follows the publish, unlike the first branch.
                 EventManager.FrameworkInstance.PublishAndWait(evt);
@@ -110,7 +108,7 @@ namespace Melmedex.DesignModeler.Core.Commands
              {
                  string filePath = Addin.ResolveTargetFilePath(_context, _container, _transferType, null, null);
 
-                 Export.InvokeAndWait(_context, _container, filePath);
+                 ExportInvoker.InvokeAndWait(_context, _container, filePath);
 
                  geometryFile = Addin.RegisterGeometryFile(_context, _container, filePath); 
              }
@@ -160,7 +158,7 @@ namespace Melmedex.DesignModeler.Core.Commands
 
             //Get the current geometry file
             //
-            string targetFilePath = GetGeometryFile.InvokeAndWait(_context, _container);
+            string targetFilePath = GetGeometryFileInvoker.InvokeAndWait(_context, _container);
             // Only design point files are re-exported here; for other files, resetting the tracker
             // is enough.
             if ((Addin.IsDesignPointFile(_context, targetFilePath)))
@@ -176,7 +174,7 @@ namespace Melmedex.DesignModeler.Core.Commands
 
                 // The export runs even when the path matches, overwriting the old file with
                 // current geometry.
-                Export.InvokeAndWait(_context, _container, newFilePath);
+                ExportInvoker.InvokeAndWait(_context, _container, newFilePath);
 
                 // if the resolved file name did not change, then we do not need to register it
                 if (!resolvedFilesMatch)

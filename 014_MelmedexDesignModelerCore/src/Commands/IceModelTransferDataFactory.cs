@@ -33,10 +33,10 @@ namespace Melmedex.DesignModeler.Core.Commands
             if ( !_bRunning && (_geometryFileSuffix != "AGDB") && (_geometryFileSuffix != "SCDOC"))
             {
                 
-                StandardMessageEvent evt = new StandardMessageEvent(Core.Messaging.MessageType.Information, 
+                StandardMessageEvent evt = new StandardMessageEvent(Melmedex.Core.Messaging.MessageType.Information, 
                     "NeedsEditingInDM", "DMAddin", 
-                    Core.Locale.Message.Format("EditNeededForExporting"), 
-                    Core.Locale.Message.Format("EditNeededForExportingDetail"));
+                    Melmedex.Core.Locale.Message.Format("EditNeededForExporting"), 
+                    Melmedex.Core.Locale.Message.Format("EditNeededForExportingDetail"));
                  System.Threading.Thread.Sleep(100); // sleep is required, bug in framework fires the event too early without it.
                  EventManager.FrameworkInstance.PublishAndWait(evt);
                 

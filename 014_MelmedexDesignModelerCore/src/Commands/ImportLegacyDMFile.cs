@@ -4,15 +4,9 @@ using System.Collections;
 using System.Xml.Serialization;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
-using Melmedex.Core.DataModel.DesignLearning;
 using Melmedex.Core.DataModel.ProjectSystem;
-using Melmedex.Core.DataProviderServices;
 using Melmedex.Core.DataSpecs;
-using Melmedex.Core.Plumbing;
 using Melmedex.Core.ProgressMonitoring;
-using Melmedex.Core.Results;
-using Melmedex.Core.Utilities;
-using Melmedex.Core.Migration;
 using Melmedex.Addins.Infrastructure.StaticHelpers;
 
 
@@ -73,7 +67,7 @@ namespace Melmedex.DesignModeler.Core.Commands
 
                         string fileFilters = "";
                         Output<DataReference> res = new Output<DataReference>();
-                        SetCADFile.InvokeAndWait(context, containerReference, FilePath, null, fileFilters, res);
+                        SetCADFileInvoker.InvokeAndWait(context, containerReference, FilePath, null, fileFilters, res);
                         Melmedex.Core.FileManagement.RecentlyUsedFilesManager.AddFile(FilePath, "GeometryFileType");
                     }
                 }

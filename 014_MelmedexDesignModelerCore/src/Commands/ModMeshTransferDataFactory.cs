@@ -5,10 +5,8 @@ using Melmedex.Core.DataModel.DataObjects;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Core.Events;
 using Melmedex.DesignModeler.Core.DataModel;
-using Melmedex.RemoteItf.DesignModeler;
 using Melmedex.Addins.Infrastructure.StaticHelpers;
 using Melmedex.Addins.Infrastructure;
-using Melmedex.DesignModeler.Core.Components;
 
 namespace Melmedex.DesignModeler.Core.Commands
 {
@@ -49,10 +47,10 @@ namespace Melmedex.DesignModeler.Core.Commands
             // without any message.
             if ((!_isSCGeom) || (_geometryFileSuffix == "AGDB"))
             {
-                StandardMessageEvent evt = new StandardMessageEvent(Core.Messaging.MessageType.Information,
+                StandardMessageEvent evt = new StandardMessageEvent(Melmedex.Core.Messaging.MessageType.Information,
                 "DMNotSupportedForModMesh", "DMAddin",
-                Core.Locale.Message.Format("DMNotSupportedForModMesh"),
-                Core.Locale.Message.Format("EditNeededForExportingDetail"));
+                Melmedex.Core.Locale.Message.Format("DMNotSupportedForModMesh"),
+                Melmedex.Core.Locale.Message.Format("EditNeededForExportingDetail"));
                 System.Threading.Thread.Sleep(100); // sleep is required, bug in framework fires the event too early without it.
                 EventManager.FrameworkInstance.PublishAndWait(evt);
             }

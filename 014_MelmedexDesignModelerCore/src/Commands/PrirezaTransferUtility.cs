@@ -1,8 +1,5 @@
 using Melmedex.DesignModeler.Core.Commands;
 using Melmedex.DesignModeler.Core.DataModel;
-using Melmedex.DesignModeler.Core.Graphics.GraphicsData;
-using Melmedex.DesignModeler.Core.Graphics.GraphicsData.ReadBackTypes;
-using Melmedex.DesignModeler.Core.DataModel.Features;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -10,11 +7,11 @@ using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.ProgressMonitoring;
 using System.IO;
-using Melmedex.Addins.CommonResources;
-using Melmedex.DesignModeler.Core.UX.UIPlugin;
 using Melmedex.UI.Toolkit;
 using Melmedex.Core.Units;
 using Melmedex.Addins.Infrastructure.StaticHelpers;
+using Melmedex.Core.DataModel.ProjectSystem;
+using StaticHelpers = Melmedex.Addins.Infrastructure.StaticHelpers;
 
 namespace Melmedex.DesignModeler.Core.Commands
 {

@@ -44,7 +44,7 @@ namespace Melmedex.DesignModeler.Core.Commands
                 // bound geometry object.
                 EditGeometry.InvokeAndWait(context, Container, false, geoObj.IsSpaceClaimGeometry, "");
                 // shutdown the geometry 
-                Exit.InvokeAndWait(context, Container);
+                ExitInvoker.InvokeAndWait(context, Container);
             }
         }
     }

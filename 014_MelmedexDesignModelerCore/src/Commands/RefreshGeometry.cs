@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
-using Melmedex.Addins.Infrastructure.CoreProvider;
 using Melmedex.Addins.Infrastructure.DataTransfer;
 using Melmedex.Addins.Infrastructure.StaticHelpers;
 using Melmedex.Core.Commands;
@@ -13,13 +12,10 @@ using Melmedex.Core.Events;
 using Melmedex.Core.Locale;
 using Melmedex.Core.Messaging;
 using Melmedex.Core.Units;
-using Melmedex.DesignModeler.Core.ApplicationViewProvider;
 using Melmedex.DesignModeler.Core.DataModel;
-using Melmedex.DesignModeler.Core.Resources;
 using Melmedex.ProjectSchematic;
 using Melmedex.ProjectSchematic.Queries;
 using Melmedex.Utilities;
-using Entity = Melmedex.Core.DataModel.ProjectSystem.Entity;
 
 namespace Melmedex.DesignModeler.Core.Commands;
 
@@ -473,7 +469,7 @@ public class RefreshGeometry
             }
 
             // generate and run cells in DM
-            Generate.InvokeAndWait(context, Container);
+            GenerateInvoker.InvokeAndWait(context, Container);
 
             if (NewBGDs.Count > 0)
             {

@@ -4,7 +4,6 @@ using Melmedex.Core.DataModel;
 using Melmedex.Addins.Infrastructure.StaticHelpers;
 using Melmedex.Core.DataModel.DataObjects;
 using Melmedex.DesignModeler.Core.DataModel;
-using Melmedex.Core.Exceptions;
 using Melmedex.Utilities;
 
 namespace Melmedex.DesignModeler.Core.Commands
@@ -97,7 +96,7 @@ namespace Melmedex.DesignModeler.Core.Commands
                 {
                     // Reached only when the cell was not running at construction and the caller
                     // did not ask to keep it open.
-                    Exit.InvokeAndWait(_context, _geometryDataObjectRef.Container);
+                    ExitInvoker.InvokeAndWait(_context, _geometryDataObjectRef.Container);
                 }
                 else
                 {

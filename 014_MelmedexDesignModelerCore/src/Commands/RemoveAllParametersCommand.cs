@@ -20,13 +20,13 @@ namespace Melmedex.DesignModeler.Core.Commands
         public void Execute(IFullContext context)
         {
             // Passing a null name asks for every parameter; each one is then removed by its key.
-            var nameReferences = Queries.GetParametersQuery.InvokeAndWait(context, geomDataObjRef.Container, null);
+            var nameReferences = Queries.DesignModelerParameterQueryInvoker.InvokeAndWait(context, geomDataObjRef.Container, null);
             // Each removal queries the parameters again by name, so a name removed in the meantime
             // just returns.
             foreach (var kvp in nameReferences)
             {
                 // external event or by automation
-                RemoveParameterCommand.InvokeAndWait(context, geomDataObjRef, kvp.Key);            
+                RemoveParameterInvoker.InvokeAndWait(context, geomDataObjRef, kvp.Key);            
             }
         }
     }

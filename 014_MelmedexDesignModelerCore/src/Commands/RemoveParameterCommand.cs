@@ -3,10 +3,8 @@ using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.DataObjects;
 using Melmedex.ParameterManager.Commands;
 using Melmedex.ParameterManager.Queries;
-using Melmedex.ParameterManager.DataModel;
 using Melmedex.DesignModeler.Core.DataModel;
 using System.Threading;
-using Melmedex.Core.Exceptions;
 using Melmedex.Addins.Infrastructure.StaticHelpers;
 
 namespace Melmedex.DesignModeler.Core.Commands
@@ -31,7 +29,7 @@ namespace Melmedex.DesignModeler.Core.Commands
         public void Execute(IFullContext context)
         {
             // remove by name.
-            var nameReferences = Queries.GetParametersQuery.InvokeAndWait(context, geomDataObjRef.Container, Name);
+            var nameReferences = Queries.DesignModelerParameterQueryInvoker.InvokeAndWait(context, geomDataObjRef.Container, Name);
             // An unknown name is ignored without error.
             if (nameReferences.Count == 0)
             {

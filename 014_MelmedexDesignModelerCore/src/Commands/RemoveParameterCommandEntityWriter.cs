@@ -4,8 +4,6 @@ namespace Melmedex.DesignModeler.Core.Commands
     using Melmedex.Core.Commands;
     using Melmedex.Core.DataModel;
     using Melmedex.Core.DataModel.ProjectSystem;
-    using Melmedex.Core.Logging;
-    using Melmedex.Core.Persistence.Native;
     
     
     [GeneratedCodeAttribute("Melmedex.Core.CodeGeneration", "0.0")]

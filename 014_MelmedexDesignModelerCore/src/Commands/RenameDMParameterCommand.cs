@@ -1,20 +1,8 @@
-using Melmedex.Core.Ai;
-using Melmedex.Core.ApplicationStructure;
-using Melmedex.Core.Automation;
 using Melmedex.Core.Commands;
-using Melmedex.Core.ComponentFramework;
 using Melmedex.Core.DataModel;
-using Melmedex.Core.DataModel.Attributes;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Core.DataSpecs;
-using Melmedex.Core.Notifications;
 using Melmedex.Core.ProgressMonitoring;
-using Melmedex.Core.Queries;
-using Melmedex.Core.Reporting;
-using Melmedex.Core.Reporting.Templates;
-using Melmedex.Core.SegmentJournaling;
-using Melmedex.Core.Services;
-using Melmedex.Core.UI;
 using System;
 using System.CodeDom.Compiler;
 using System.Collections.Generic;
@@ -25,7 +13,6 @@ using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.ParameterManager;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.Commands.Standard;
-using Melmedex.ProjectSchematic.Commands.Standard;
 using Melmedex.Addins.Infrastructure.StaticHelpers;
 
 namespace Melmedex.DesignModeler.Core.Commands
@@ -34,7 +21,7 @@ namespace Melmedex.DesignModeler.Core.Commands
     /// The journaling attribute ties this command to the "Geometry" entity of the add-in, so a
     /// journal entry records it as a "RenameDMParameter" call on that entity.
     /// </summary>
-    [Melmedex.Core.DataModel.DataEntityMethodForJournalingAttribute("Melmedex.DesignModeler.Core.Addin:Geometry", "Geometry", "RenameDMParameter")]
+    [Melmedex.Core.Commands.DataEntityMethodForJournalingAttribute("Melmedex.DesignModeler.Core.Addin:Geometry", "Geometry", "RenameDMParameter")]
     [Melmedex.Core.Commands.Command("RenameDMParameter", Namespace = "DesignModeler", Exposure = (Melmedex.Core.DataSpecs.ExposureLevel)3)]
     public class RenameDMParameterCommand : global::Melmedex.Core.Commands.ICommand, Melmedex.Core.Commands.ICommandBase
     {

@@ -1,28 +1,13 @@
-using Melmedex.Core.Ai;
-using Melmedex.Core.ApplicationStructure;
-using Melmedex.Core.Automation;
 using Melmedex.Core.Commands;
-using Melmedex.Core.ComponentFramework;
 using Melmedex.Core.DataModel;
-using Melmedex.Core.DataModel.Attributes;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Core.DataSpecs;
-using Melmedex.Core.Notifications;
 using Melmedex.Core.ProgressMonitoring;
-using Melmedex.Core.Queries;
-using Melmedex.Core.Reporting;
-using Melmedex.Core.Reporting.Templates;
-using Melmedex.Core.SegmentJournaling;
-using Melmedex.Core.Services;
-using Melmedex.Core.UI;
 using System;
 using System.CodeDom.Compiler;
 using System.Collections.Generic;
-using Melmedex.Core.Ui;
-using Melmedex.DesignModeler.Ui;
 using Melmedex.Addins.Infrastructure.StaticHelpers;
 using Melmedex.ProjectSchematic.Commands;
-using Melmedex.ProjectSchematic.Commands.Standard;
 
 namespace Melmedex.DesignModeler.Core.Commands
 {

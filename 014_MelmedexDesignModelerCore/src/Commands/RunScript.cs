@@ -8,11 +8,9 @@ using Melmedex.DesignModeler.Core.DataModel;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.ProgressMonitoring;
-using Melviren.Strings;
 using System.IO;
 using System.Runtime;
 using Melmedex.Addins.Infrastructure.StaticHelpers;
-using SCSystem = Melmedex.SpaceClaim.DrawExchange.Application;
 
 namespace Melmedex.DesignModeler.Core.Commands
 {

@@ -6,17 +6,11 @@ using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Core.Persistence;
 using Melmedex.Core.Locale;
-using Melmedex.Core.IO;
-using Melmedex.Core.Data.Project;
 using Melmedex.Core.ProgressMonitoring;
 using System.CodeDom.Compiler;
 using System.IO;
-using Melmedex.Core.DataModel.Multitasking;
 
-using Melmedex.DesignModeler.Core.Journaling;
-using SCSystem = Melmedex.SpaceClaim.DrawExchange.Application;
 
-using Melviren.Strings;
 using Melmedex.Addins.Infrastructure.StaticHelpers;
 
 namespace Melmedex.DesignModeler.Core.Commands

@@ -2,12 +2,14 @@ using System;
 using Melmedex.Core.Commands;
 using Melmedex.Core;
 using Melmedex.DesignModeler.Utilities.CAD;
-using Melmedex.Common.Interop.DSPartMgr;
 using System.IO;
 using System.Diagnostics;
 using Melmedex.Core.Messaging;
 using Melmedex.Core.Locale;
 using Melmedex.Utilities;
+using Melmedex.Common.Interop.DSPartMgr;
+using Melmedex.Core.DataSpecs;
+using Melmedex.Core.Framework;
 
 namespace Melmedex.DesignModeler.Core.Commands
 {

@@ -86,7 +86,7 @@ namespace Melmedex.DesignModeler.Core.Commands
             // already-open editor is never closed.
             if (isRunning && _closeEditor)
             {
-                Exit.InvokeAndWait(_context, _geometryDataObjectRef.Container);
+                ExitInvoker.InvokeAndWait(_context, _geometryDataObjectRef.Container);
             }
         }
     }

@@ -13,7 +13,6 @@ using Melmedex.DesignModeler.Utilities;
 using Melmedex.Addins.Infrastructure.StaticHelpers;
 
 using Melmedex.Utilities;
-using Melmedex.DesignModeler.Service.Utilities;
 using Melmedex.DesignModeler.Utilities.CAD;
 
 using Melmedex.ProjectSchematic;

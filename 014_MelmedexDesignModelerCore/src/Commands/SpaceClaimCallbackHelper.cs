@@ -5,7 +5,6 @@ using System.IO;
 
 using Melmedex.Core;
 using Melmedex.Addins.Infrastructure;
-using Melmedex.Core.Environment.Queries;
 using Melmedex.Core.Locale;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.Events;
@@ -28,34 +27,22 @@ using Melmedex.ProjectSchematic.Commands;
 
 
 using Melmedex.UI;
-using Melmedex.UI.ProgressBar;
 
 using Melmedex.WBDBMigrate;
 
 using Melviren.DesignModeler.RemoteItf;
 
-using Melmedex.DesignModeler.Core.OperationLogger;
 
-using Melmedex.Addins.Infrastructure.Entities;
 
 using Melmedex.Addins.Infrastructure.Remoting;
 
 using Melmedex.Addins.Infrastructure.StaticHelpers;
-using Melmedex.Addins.Infrastructure.GeometryComponentHelpers;
-using Melmedex.Addins.Infrastructure.ParameterManager.Commands;
-using Melmedex.Addins.Infrastructure.ParameterManager.Queries;
-using Melmedex.Addins.Infrastructure.ComponentUpdate.Commands;
-using Melmedex.Addins.Infrastructure.ComponentUpdate.Queries;
-using Melmedex.Addins.Infrastructure.ProjectSchematic.Queries;
-using Melmedex.Addins.Infrastructure.ProjectSchematic.Commands;
 
-using Melmedex.Core.Units.Commands;
-using Melmedex.Core.Units.DataModel;
 
-using Melviren.SpaceClaim.RemoteItf;
 
 using System.Runtime.Remoting.Lifetime;
 using Melviren.IPC.Remoting.Common;
+using Melviren.SpaceClaim.RemoteItf;
 
 
 namespace Melmedex.DesignModeler.Core.Commands
@@ -323,7 +310,7 @@ namespace Melmedex.DesignModeler.Core.Commands
             int unitType = (int)UnitType.Length;
             int unit = -1;
 
-            var drParam = CreateParameterCommand.InvokeAndWait(_commandContext, _geomRef, parameterName,
+            var drParam = CreateParameterInvoker.InvokeAndWait(_commandContext, _geomRef, parameterName,
                 _inputParamAccessType, parameterValue,
                 unitType, unit, null, null, null);
 
@@ -339,7 +326,7 @@ namespace Melmedex.DesignModeler.Core.Commands
             int unit = -1;
             string access = "eGeometryParameterInput";
 
-            ChangeParameterCommand.InvokeAndWait(_commandContext, _geomRef, parameterName, parameterValue, unitType, unit, access);
+            ChangeParameterInvoker.InvokeAndWait(_commandContext, _geomRef, parameterName, parameterValue, unitType, unit, access);
 
             _geomRef.SetProperty(_commandContext, "AreParametersOutOfDate", false);
 
@@ -379,7 +366,7 @@ namespace Melmedex.DesignModeler.Core.Commands
         {
             string accessType = (nReadOnly == 1) ? _outputParamAccessType : _inputParamAccessType;
 
-            DataReference drParam = CreateParameterCommand.InvokeAndWait(_commandContext, _geomRef, parameterName,
+            DataReference drParam = CreateParameterInvoker.InvokeAndWait(_commandContext, _geomRef, parameterName,
                 accessType, parameterValue, unitType, unit, null, null, null);
 
             if (null != drParam)
@@ -392,7 +379,7 @@ namespace Melmedex.DesignModeler.Core.Commands
         public void onParameterChanged2(string parameterName, double parameterValue, int unitType, int unit, int nReadOnly)
         {
             string accessType = (nReadOnly == 1) ? _outputParamAccessType : _inputParamAccessType;
-            ChangeParameterCommand.InvokeAndWait(_commandContext, _geomRef, parameterName, parameterValue, unitType, unit, accessType);
+            ChangeParameterInvoker.InvokeAndWait(_commandContext, _geomRef, parameterName, parameterValue, unitType, unit, accessType);
             _geomRef.SetProperty(_commandContext, "AreParametersOutOfDate", false);
         }
 
@@ -405,7 +392,7 @@ namespace Melmedex.DesignModeler.Core.Commands
             RemotingEventHelper.FrameworkAutoEvent(false,
                  () =>
                  {
-                     RemoveParameterCommand.InvokeAndWait(_commandContext, _geomRef, parameterName);
+                     RemoveParameterInvoker.InvokeAndWait(_commandContext, _geomRef, parameterName);
                  }
                 );
             
@@ -533,7 +520,7 @@ namespace Melmedex.DesignModeler.Core.Commands
 
         public void onRefreshInput()
         {
-            RefreshGeometry.InvokeAndWait(_commandContext, _geomRef.Container, null);        
+            RefreshGeometryInvoker.InvokeAndWait(_commandContext, _geomRef.Container, null);        
         }
 
         /// <summary>

@@ -6,11 +6,8 @@ using Melmedex.Core.ProgressMonitoring;
 using Melmedex.Core.Messaging;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.ProjectSystem;
-using Melmedex.Core.DataModel.DataPersistence;
-using Melmedex.ProjectSchematic.DataModel;
 using Melmedex.ProjectSchematic.Commands;
 using Melmedex.ProjectSchematic.Queries;
-using Melmedex.DesignModeler.RemoteItf.Geometry;
 using Melmedex.DesignModeler.Core.DataModel;
 
 namespace Melmedex.DesignModeler.Core.Commands
@@ -133,7 +130,7 @@ namespace Melmedex.DesignModeler.Core.Commands
                 GeometryDataObject geo = context.Project.Bind<GeometryDataObject>(geoDataRef);
                 // The editor choice must be recorded on the data object before GeometryEditor is
                 // read below, since Start is called on that editor.
-                geo.RequestedGeometryEditor = (IsSpaceClaimGeometry ? GeometryDataObject.GeometryEditorType.SpaceClaim : GeometryDataObject.GeometryEditorType.DM);
+                geo.RequestedGeometryEditor = (IsSpaceClaimGeometry ? GeometryDataObject.GeometryEditorType.GeometryEditorSpaceClaim : GeometryDataObject.GeometryEditorType.GeometryEditorDesignModeler);
                 
                 if (startInBatchMode)
                 {

@@ -2,7 +2,6 @@ using System.CodeDom.Compiler;
 using System.Diagnostics.CodeAnalysis;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
-using Melmedex.Core.DataModel.Attributes;
 using Melmedex.Core.DataModel.ProjectSystem;
 namespace Melmedex.DesignModeler.Core.Commands
 {

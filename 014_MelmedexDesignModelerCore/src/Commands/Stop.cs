@@ -11,7 +11,6 @@ using Melviren.IPC.Remoting.Common;
 using Melmedex.Utilities;
 using Melmedex.ProjectSchematic;
 using Melmedex.ProjectSchematic.Commands;
-using Melmedex.DesignModeler.Core.Cell;
 using Melmedex.Core.Locale;
 using Melmedex.Core.ProgressMonitoring;
 

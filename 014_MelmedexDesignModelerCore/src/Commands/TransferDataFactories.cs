@@ -10,6 +10,7 @@ using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel.DataObjects;
 using Melmedex.DesignModeler.Core.DataModel;
 using Melmedex.Addins.Infrastructure.StaticHelpers;
+using StaticHelpers = Melmedex.Addins.Infrastructure.StaticHelpers;
 
 namespace Melmedex.DesignModeler.Core.Commands
 {

@@ -59,14 +59,14 @@ namespace Melmedex.DesignModeler.Core.Commands
                 // Set 'AreParametersOutOfDate' to false.
                 DataModelHelper.SetProperty<bool>(context, geometryDataRef, DesignModelerConstants.Datanames.AreParametersOutOfDate, false);
 
-                GetGeometryFile.InvokeAndWait(context, Container, new Output<string>());
+                GetGeometryFileInvoker.InvokeAndWait(context, Container, new Output<string>());
 
                 // Call to Update the time, cellstate & contentHashcode after updating the Geometry CAD file.
                 Addin.UpdateTransferData(context, Container);
 
                 // If the editor is not running before updating, shut down the editor.
                 if (isEditorRunning == false)
-                    Exit.InvokeAndWait(context, Container);
+                    ExitInvoker.InvokeAndWait(context, Container);
             }
         }
         #endregion

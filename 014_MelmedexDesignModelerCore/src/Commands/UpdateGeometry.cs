@@ -9,6 +9,7 @@ using Melmedex.DesignModeler.Core.Queries;
 using System.CodeDom.Compiler;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
+using StaticHelpers = Melmedex.Addins.Infrastructure.StaticHelpers;
 
 namespace Melmedex.DesignModeler.Core.Commands
 {
@@ -65,7 +66,7 @@ namespace Melmedex.DesignModeler.Core.Commands
 
                 bool dmWasOpen = isRunning;
                 RefreshGeometry refreshGeom = new RefreshGeometry();
-                refreshGeom.SetContainer(Container);
+                refreshGeom.Container = Container;
                 refreshGeom.RepositoryFilesToRefresh = RepositoryFilesToRefresh;
                 if (!dmWasOpen)
                 {
@@ -75,12 +76,12 @@ namespace Melmedex.DesignModeler.Core.Commands
 
                 isRunning = StaticHelpers.DataModelHelper.GetProperty<bool>(context, geomDataRef, Constants.Property.IsRunning);
                 Output<string> geometryFileOut = new Output<string>();
-                GetGeometryFile.InvokeAndWait(context, Container, geometryFileOut);
+                GetGeometryFileInvoker.InvokeAndWait(context, Container, geometryFileOut);
 
                 var transferDataContainers = StaticHelpers.ProjectSchematicHelper.GetDataReferencesByType(context, 
                     Container, Constants.Common.DataReferenceTypes.TransferData);
 
-                Generate.InvokeAndWait(context, Container);
+                GenerateInvoker.InvokeAndWait(context, Container);
 
                 bool noTransfer = false;
                 foreach (var transferDataContainer in transferDataContainers)

@@ -3,6 +3,7 @@ using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.DesignModeler.Core.DataModel;
+using StaticHelpers = Melmedex.Addins.Infrastructure.StaticHelpers;
 
 namespace Melmedex.DesignModeler.Core.Commands
 {
@@ -62,7 +63,7 @@ namespace Melmedex.DesignModeler.Core.Commands
                 // Interactive design-point updates also keep the editor open.
                 if (!(_leaveEditorOpen || Addin.GetDPUpdateMgr().IsInteractive))
                 {
-                    Exit.InvokeAndWait(_context, _geometryDataObjectRef.Container);
+                    ExitInvoker.InvokeAndWait(_context, _geometryDataObjectRef.Container);
                 }
                 else
                 {

@@ -1,16 +1,9 @@
-using Melmedex.DesignModeler.Core.DataModel.Features;
 using Melmedex.Core.Commands;
-using Melmedex.Core.Commands.CommandSpecs;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Core.ProgressMonitoring;
-using Melmedex.Core.TypeConversion;
-using Melmedex.Core.Undo;
 using Melmedex.DesignModeler.Core.DataModel;
 using System;
-using Melmedex.DesignModeler.Core.DataModel.Archive;
-using Melmedex.DesignModeler.DataModel;
-using Melmedex.DesignModeler.Core.ArchiveEdit;
 
 namespace Melmedex.DesignModeler.Core.Commands
 {

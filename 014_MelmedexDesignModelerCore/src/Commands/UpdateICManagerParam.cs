@@ -3,18 +3,7 @@ using System.Collections.Generic;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.ProjectSystem;
-using Melmedex.Core.Undo;
 using Melmedex.DesignModeler.Core.DataModel;
-using Melmedex.DesignModeler.Core.Graphics;
-using Melmedex.DesignModeler.Core.Graphics.GraphicsData;
-using Melmedex.DesignModeler.Core.Graphics.GraphicsData.ReadBackTypes;
-using Melmedex.DesignModeler.DataModel;
-using Melmedex.DesignModeler.RemoteItf;
-using Melmedex.DesignModeler.RemoteItf.SpaceClaim;
-using Melmedex.DesignModeler.Core.DataModel.Features;
-using Melmedex.Core.Commands.CommandSpecs;
-using Melmedex.Addins.CommonResources;
-using Melmedex.Core.Undo.UndoCommands.Operations;
 
 namespace Melmedex.DesignModeler.Core.Commands
 {

@@ -5,24 +5,16 @@ namespace Melmedex.DesignModeler.Core.DataModel
 
 	using Melmedex.Core.Commands;
 	using Melmedex.Core.DataModel;
-	using Melmedex.Core.DataModel.DataFeatures;
 	using Melmedex.Core.DataModel.ProjectSystem;
 	using Melmedex.Core.FileManagement;
 	using Melmedex.Core.FileManagement.Commands;
 	using Melmedex.Core.Locale;
-	using Melmedex.Core.PropertyManagement;
-	using Melmedex.Core.PropertyManagement.Commands;
 	using Melmedex.Core.Units;
 
 	using Melmedex.Addins.Infrastructure;
-	using Melmedex.Addins.Infrastructure.UseCases.SystemEditing;
 
-	using Melviren.Utilities.MarshalByRefProxies;
 
 	using Melmedex.DesignModeler.Core.Commands;
-	using Melmedex.DesignModeler.Core.DataModel.ComponentSystemExtension;
-	using Melmedex.DesignModeler.Core.DataModel.DataFeatures;
-	using Melmedex.DesignModeler.Core.Locale;
 
 	
 

@@ -158,7 +158,7 @@ namespace Melmedex.DesignModeler.Core.DataModel
 				{
 					// Runs before the file checks, so the editor is closed even when no file was
 					// written.
-					Exit.InvokeAndWait((IProtectedContext)context, geomRef.Container);
+					ExitInvoker.InvokeAndWait((IProtectedContext)context, geomRef.Container);
 				}
 				
 				// Update the transfer file

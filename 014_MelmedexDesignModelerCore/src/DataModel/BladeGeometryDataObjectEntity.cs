@@ -3,7 +3,6 @@ using System.CodeDom.Compiler;
 using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;
 using Melmedex.Core.DataModel;
-using Melmedex.Core.DataModel.Attributes;
 using Melmedex.Core.DataModel.ProjectSystem;
 namespace Melmedex.DesignModeler.Core.DataModel
 {

@@ -9,7 +9,6 @@ using Melviren.IPC.Remoting.Common;
 using Melviren.IPC.Remoting.Server;
 
 using Melmedex.Addins.Infrastructure.StaticHelpers;
-using Melmedex.Common.Interop.MelvirenHelper;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.ProjectSystem;
@@ -19,6 +18,7 @@ using Melmedex.Core.Messaging;
 using Melmedex.DesignModeler.Core.Commands;
 using Melmedex.UI;
 using Melmedex.Utilities;
+using Melmedex.Core.ServiceProviders;
 
 namespace Melmedex.DesignModeler.Core.DataModel
 {

@@ -7,6 +7,7 @@ using Melmedex.Core.DataSpecs;
 using Melmedex.Core.Commands;
 using Melmedex.Units;
 using Melmedex.Core.Units;
+using Melmedex.Core.DataModel.ProjectSystem;
 
 namespace Melmedex.DesignModeler.Core.DataModel
 {
@@ -94,7 +95,7 @@ namespace Melmedex.DesignModeler.Core.DataModel
                 applicable.Add("GeometryImportAnalysisType");
                 applicable.Add("GeometryImportComparePartsOnUpdate");
                 if ((enumComparePartsOnUpdateMethod) data["GeometryImportComparePartsOnUpdate"] !=
-                    enumComparePartsOnUpdateMethod.None)
+                    enumComparePartsOnUpdateMethod.eComparePartsMethod_None)
                 {
                     applicable.Add("GeometryImportComparePartsTolerance");
                 }
@@ -122,9 +123,9 @@ namespace Melmedex.DesignModeler.Core.DataModel
                     }
                 }
                 applicable.Add("GeometryImportParameters");
-                // A filter applies only to non-Direct parameter handling.
+                // A filter applies only where parameters are imported.
                 if ((eCADImportParameterType) data["GeometryImportParameters"] !=
-                    eCADImportParameterType.Direct)
+                    eCADImportParameterType.eCADImportParameterType_None)
                 {
                     applicable.Add("GeometryImportParametersFilter");
                 }
@@ -152,7 +153,7 @@ namespace Melmedex.DesignModeler.Core.DataModel
                 applicable.Add("GeometryImportSmartUpdate");
                 applicable.Add("GeometryImportComparePartsOnUpdate");
                 if ((enumComparePartsOnUpdateMethod)data["GeometryImportComparePartsOnUpdate"] !=
-                    enumComparePartsOnUpdateMethod.None)
+                    enumComparePartsOnUpdateMethod.eComparePartsMethod_None)
                 {
                     applicable.Add("GeometryImportComparePartsTolerance");
                 }

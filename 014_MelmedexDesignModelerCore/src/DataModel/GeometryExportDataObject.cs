@@ -2,12 +2,11 @@ using Melmedex.Addins.Infrastructure.StaticHelpers;
 using Melmedex.Core;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.DataObjects;
-using Melmedex.Core.DataModel.DataObjects.BaseDataSpecs;
 using Melmedex.Core.DataSpecs;
 using Melmedex.DesignModeler.Core.Commands;
-using Melmedex.Utility.Core;
 using System;
 using System.IO;
+using Melmedex.Core.Commands;
 
 namespace Melmedex.DesignModeler.Core.DataModel
 {
@@ -76,7 +75,7 @@ namespace Melmedex.DesignModeler.Core.DataModel
                     if (Addin.IsDesignPointFile(context, filePath))
                     {
                         context.Project.FileManager.MoveFileToBackup(filePath);
-                        Melmedex.DesignModeler.Core.Commands.Export.InvokeAndWait(context, Container.ContainerReference, filePath);
+                        Melmedex.DesignModeler.Core.Commands.ExportInvoker.InvokeAndWait(context, Container.ContainerReference, filePath);
                     }
                     // Set even when the file is not a design point file and nothing was exported,
                     // so such caches are only marked current.

@@ -1,7 +1,6 @@
 using System;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.DataObjects;
-using Melmedex.Core.DataModel.DataObjects.BaseDataSpecs;
 using Melmedex.Core.DataSpecs;
 
 namespace Melmedex.DesignModeler.Core.DataModel

@@ -2,8 +2,8 @@ using System;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.DataObjects;
 using Melmedex.Core.DataSpecs;
-using Melviren.SpaceClaim.RemoteItf;
 using Melmedex.DesignModeler.Core.Commands;
+using Melviren.SpaceClaim.RemoteItf;
 
 namespace Melmedex.DesignModeler.Core.DataModel
 {

@@ -1,36 +1,25 @@
 using System;
 using System.Collections.Generic;
-using Melmedex.Core.Guidelines;
-using Melmedex.Core.Data;
 using Melmedex.Core.Commands;
-using Melviren.DesignModeler.RemoteItf.GeometryData;
 using Melmedex.Addins.Infrastructure.StaticHelpers;
 using System.IO;
-using Melmedex.Core.Guidelines.Notifications;
-using Melmedex.Core.UndoRedo;
 using Melmedex.Core.Units;
 using System.Diagnostics.Contracts;
 using Melviren.DesignModeler.RemoteItf;
-using Melviren.Units;
 using Melmedex.Addins.Infrastructure;
 using Melmedex.DesignModeler.Core.Commands;
 using Melmedex.Core.Preference;
-using ACT.Core.DataObjects;
-using Melviren.DesignModeler.RemoteItf.Utilities;
-using Melviren.SpaceClaim.RemoteItf;
-using Melviren.Core;
-using Melmedex.Addins.Infrastructure.Helpers;
 using Melmedex.Utilities;
 using Melmedex.UI;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.DataObjects;
 using Melmedex.Core.DataModel.ProjectSystem;
-using Melviren.UI;
 using Melmedex.Core.DataSpecs;
-using ACT.Core;
 using System.Diagnostics;
 using Melmedex.Core.Preference.Commands;
-using Melmedex.Core.Guidelines.Aspects;
+using Melviren.SpaceClaim.RemoteItf;
+using StaticHelpers = Melmedex.Addins.Infrastructure.StaticHelpers;
+using Melmedex.Core.ServiceProviders;
 
 namespace Melmedex.DesignModeler.Core.DataModel
 {

@@ -227,7 +227,7 @@ namespace Melmedex.DesignModeler.Core.Queries
 	}
 }
 
-namespace Melmedex.DesignModeler.Core.Core.Queries
+namespace Melmedex.DesignModeler.Core.Queries
 {
 	using Commands = global::Melmedex.Core.Commands;
 

@@ -8,6 +8,7 @@ namespace Melmedex.DesignModeler.Core.Queries
     using Melmedex.ProjectSchematic;
     using Melmedex.Utilities;
     using System.CodeDom.Compiler;
+    using System.Linq;
 
     /// <summary>
     ///  CanUseTransferData command - Determines whether geometry cell can accept transfer

@@ -126,9 +126,9 @@ namespace Melmedex.Core.DataModel.ProjectSystem
             lock (containers) return containers.Select(p => p.Key).ToList();
         }
 
-        public ReadOnlyCollection<DataContainerReference> GetContainersByType(string type)
+        public ProjectSystemDataContainerCollection GetContainersByType(string type)
         {
-            lock (containers) return containers.Where(p => p.Value.Type == type).Select(p => p.Key).ToList().AsReadOnly();
+            lock (containers) return new ProjectSystemDataContainerCollection(containers.Where(p => p.Value.Type == type).Select(p => p.Key).ToList());
         }
 
         private IEnumerable<DataObject> Objects(DataContainerReference container)

@@ -93,6 +93,18 @@ namespace Melmedex.Core.DataSpecs
         AllInternal,
         Core,
         none,
-        Minimal
+        Minimal,
+        Regular,
+        IPC,
+        UserVisible,
+        UserLevelThree,
+        ScriptingExternal,
+        Remote,
+        Production,
+        Printable,
+        NormalUser,
+        NonUserScriptable,
+        Library,
+        ExperimentalAndNotDocumentedPublically
     }
 }

@@ -14,6 +14,7 @@ namespace Melmedex.Core.DataSpecs
         View,
         READ_ONLY,
         None,
-        Private
+        Private,
+        Internal
     }
 }

@@ -26,6 +26,11 @@ namespace Melmedex.Core.DataSpecs
         Default,
         AffectsCalculatedOutput,
         Configurational,
-        ContainerInternal
+        ContainerInternal,
+        Required,
+        System,
+        Mandatory,
+        Provided,
+        PlugIn
     }
 }

@@ -1,6 +1,8 @@
 // Stand-in of the host framework (see README): plain working replacement, written from its callers.
 using System.IO;
 
+using Melmedex.Core.DataModel;
+
 namespace Melmedex.Core.FileManagement
 {
     public partial class FileManager
@@ -8,9 +10,10 @@ namespace Melmedex.Core.FileManagement
         /// <summary>The project file, once the project was saved; the stand-in's project is never saved to one.</summary>
         public string ProjectFile { get; set; }
 
-        public string GetProjectFile()
+        /// <summary>The project file as a registered file; null while the project is unsaved.</summary>
+        public DataReference GetProjectFile()
         {
-            return ProjectFile;
+            return ProjectFile == null ? null : RegisterFile(ProjectFile, null);
         }
 
         /// <summary>The base design point's directory name and name.</summary>

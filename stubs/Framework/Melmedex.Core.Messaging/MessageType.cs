@@ -10,6 +10,8 @@ namespace Melmedex.Core.Messaging
         Info,
         Empty,
         Debug,
-        MTWarning
+        MTWarning,
+        ErrorMsg,
+        ExceptionMessage
     }
 }

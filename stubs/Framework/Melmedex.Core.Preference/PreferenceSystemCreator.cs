@@ -16,9 +16,9 @@ namespace Melmedex.Core.Preference
 
         public string Name { get; private set; }
 
-        public PreferenceCategory AddCategory(PreferenceCategory parent, string name, string label)
+        public PreferenceCategoryEntity AddCategory(PreferenceCategory parent, string name, string label)
         {
-            var category = new PreferenceCategory(parent, name, label);
+            var category = new PreferenceCategoryEntity(parent, name, label);
             _categories.Add(category);
             return category;
         }

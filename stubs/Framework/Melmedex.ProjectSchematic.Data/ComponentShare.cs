@@ -5,7 +5,8 @@ namespace Melmedex.ProjectSchematic.Data
     public enum ComponentShare
     {
         Solo,
-        Shared
+        Shared,
+        Cached
     }
 
     public partial class ComponentEntity

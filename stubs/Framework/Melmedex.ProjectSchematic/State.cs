@@ -64,6 +64,26 @@ namespace Melmedex.ProjectSchematic
         Limited,
         LimitedWhileUpdating,
         SolverInputChanged,
-        Saved
+        Saved,
+        Active,
+        AttentionRequired,
+        DownconstreamChanged,
+        MustRefresh,
+        NeedsUpgrade,
+        NotUpToDate,
+        Referenced,
+        Suppressed,
+        Synchronized,
+        Waiting,
+        // The Geometry cell's object states, in the order its object state numbers them (0 to 8).
+        eUpToDate,
+        eUpstreamDataChanged,
+        eAttentionRequired,
+        eRequiresUpdate,
+        eUpdateFailure,
+        eNeedsAttention,
+        ePending,
+        eStalePending,
+        eDesignPointRequiresUpdate
     }
 }

@@ -6,6 +6,9 @@ namespace Melmedex.WBDBMigrate.DataModel
         NotMigrated,
         Succeeded,
         RequestedFileNotFound,
-        UnknownFailure
+        UnknownFailure,
+        Migrated,
+        Failed,
+        Completed
     }
 }

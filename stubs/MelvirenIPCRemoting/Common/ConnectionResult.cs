@@ -8,6 +8,7 @@ namespace Melviren.IPC.Remoting.Common
         ClientFailedToStart,
         TimedOut,
         OpenFailure,
-        OpenTimeout
+        OpenTimeout,
+        AuthenticationFailed
     }
 }

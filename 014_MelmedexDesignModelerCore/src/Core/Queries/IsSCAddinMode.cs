@@ -3,7 +3,7 @@ using Melmedex.Core.DataModel.ProjectSystem;
 using System;
 using System.Collections.Generic;
 
-namespace Melmedex.DesignModeler.Core.Core.Queries
+namespace Melmedex.DesignModeler.Core.Queries
 {
     [Query("IsSCAddinMode", Namespace = "Geometry", Exposure = Melmedex.Core.DataSpecs.ExposureLevel.NonUserScriptable)]
     public partial class IsSCAddinMode : IQuery

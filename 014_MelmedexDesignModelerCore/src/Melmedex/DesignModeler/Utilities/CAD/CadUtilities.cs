@@ -1,11 +1,8 @@
 using System;
 using System.IO;
 using System.Text;
-using Melmedex.Core.Util;
-using Melmedex.IPC.Remoting.Connection;
 using Melmedex.Utilities;
 using Melmedex.DesignModeler.Core;
-using Melmedex.Utilities.FileOps;
 
 namespace Melmedex.DesignModeler.Utilities.CAD
 {

@@ -1,0 +1,12 @@
+// Stand-in of the host framework (see README): plain working replacement, written from its callers.
+namespace Melmedex.Core.Preference
+{
+    /// <summary>A category of a preference system as the add-ins hold it.</summary>
+    public partial class PreferenceCategoryEntity : PreferenceCategory
+    {
+        public PreferenceCategoryEntity(PreferenceCategory parent, string name, string label) : base(parent, name, label) { }
+
+        /// <summary>The number of columns the child categories are laid out in.</summary>
+        public int Columns { get; set; }
+    }
+}
