@@ -16,7 +16,7 @@ using System.Linq;
 namespace Melmedex.DesignModeler.Core.Commands
 {
     [Command("CreateGeometry", Namespace = "DesignModeler")]
-    public partial class CreateGeometry
+    public partial class CreateGeometry : ICommand
     {
         /// <summary>
         ///     CreateGeometry Command: Creates a Geometry Data Container

@@ -16,7 +16,7 @@ namespace Melmedex.DesignModeler.Core.Commands
     /// Command which receives notification when upstream cells are modified
     /// </summary>
     [Command("DataSourcesChanged", Namespace = "DesignModeler")]
-    public class DataSourcesChangedCommand
+    public class DataSourcesChangedCommand : ICommand
     {
         /// <param name="Container">The data container reference of our cell</param>
         [Parameter(IsOptional = true)]

@@ -28,7 +28,7 @@ namespace Melmedex.DesignModeler.Core.Commands;
 /// </summary>
 [Command("RefreshGeometry", Namespace = "DesignModeler")]
 [DataContainerMethodForJournaling("Melmedex.DesignModeler.Core.Addin:Geometry", "Refresh")]
-public class RefreshGeometry
+public class RefreshGeometry : ICommand
 {
     /// <summary>The Geometry Container data reference</summary>
     [Parameter]

@@ -7,7 +7,7 @@ using Melmedex.DesignModeler.Core.DataModel;
 
 namespace Melmedex.DesignModeler.Core.Commands
 {
-    public partial class UpdateICManagerParam
+    public partial class UpdateICManagerParam : ICommand
     {
         /// <summary>
         /// <para>Update IC Manager Param updates any of the exposed ICManager parameters
