@@ -17,8 +17,9 @@ export FLUENT_WB_ROOT="${FLUENT_WB_ROOT:-$PWD/stubs/Host/bin/Debug}"
 export AWP_ROOT182="${AWP_ROOT182:-$PWD/stubs/MelmedexSolver/bin/Debug}"
 # The AQWA add-in starts its external editor from this folder: the editor's stand-in, built with the part.
 export MELMEDEX_WB_BIN_DIR="${MELMEDEX_WB_BIN_DIR:-$PWD/stubs/AqwaEditorStandIn/bin/Debug}"
-# The FE Modeler add-in starts its editor as <install>/aisol/.workbench: the editor's stand-in, built with the part.
-export MELMEDEX_INSTALL_DIR="${MELMEDEX_INSTALL_DIR:-$PWD/stubs/FEModelerStandIn/bin/Debug}"
+# The FE Modeler and Geometry add-ins start their editors as <install>/aisol/.workbench: the DesignModeler stand-in, built
+# with part 014, is that launcher and starts the FE Modeler editor stand-in laid out beside it.
+export MELMEDEX_INSTALL_DIR="${MELMEDEX_INSTALL_DIR:-$PWD/stubs/DesignModelerStandIn/bin/Debug}"
 # The ICEM CFD add-in starts the mesher $ICEM_ACN/icemcfd.exe: its stand-in, built next to Host.exe.
 export ICEM_ACN="${ICEM_ACN:-$PWD/stubs/Host/bin/Debug}"
 exec mono stubs/Host/bin/Debug/Host.exe "$@"
