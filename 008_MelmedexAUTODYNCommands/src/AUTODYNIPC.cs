@@ -1165,7 +1165,7 @@ namespace Melmedex.AUTODYN.Commands
         /// Runs on a thread-pool thread. It only sets flags; the monitor thread does the cleanup on
         /// its next poll.
         /// </summary>
-        void _AUTODYNProcess_Exited(object sender, EventArgs e)
+        void _AUTODYNProcess_Exited(object sender, System.EventArgs e)
         {
             bDoExit = true;
             iDoExitId = ((Process)sender).Id;

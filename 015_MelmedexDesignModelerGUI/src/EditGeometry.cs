@@ -16,7 +16,6 @@ using Melmedex.Core.Events;
 using Melmedex.UI.Toolkit;
 using Melmedex.Core.Locale;
 using Melmedex.Core.Messaging;
-using Melmedex.Core.Events.Schematic;
 
 namespace Melmedex.DesignModeler.GUI
 {
@@ -178,7 +177,7 @@ namespace Melmedex.DesignModeler.GUI
                         || supplierIsFromMechanicalResults1)
                     {
                         // Marked as updated so the refresh after editing is not run a second time.
-                        RefreshGeometry.InvokeAndWait(context.CommandContext, container, null);
+                        RefreshGeometryInvoker.InvokeAndWait(context.CommandContext, container, null);
                         geometryDataWasUpdated = true;
                     }
                 }
@@ -194,7 +193,7 @@ namespace Melmedex.DesignModeler.GUI
                 if (!geometryDataWasUpdated)
                     if (generateGeometryData)
                         if (geometryOutOfDate)
-                            RefreshGeometry.InvokeAndWait(context.CommandContext, container, null);
+                            RefreshGeometryInvoker.InvokeAndWait(context.CommandContext, container, null);
 
                 // set systemid parameter of geometry after editing it
                 Melmedex.DesignModeler.Core.Addin.SetSystemID(context.CommandContext, container);

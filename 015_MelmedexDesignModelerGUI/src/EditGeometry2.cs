@@ -16,7 +16,6 @@ using Melmedex.Core.Events;
 using Melmedex.UI.Toolkit;
 using Melmedex.Core.Locale;
 using Melmedex.Core.Messaging;
-using Melmedex.Core.Events.Schematic;
 
 namespace Melmedex.DesignModeler.GUI
 {
@@ -168,7 +167,7 @@ namespace Melmedex.DesignModeler.GUI
                         || supplierIsifromRomModelPmdb1
                         || supplierIsFromMechanicalResults1)
                     {
-                        RefreshGeometry.InvokeAndWait(context.CommandContext, container, null);
+                        RefreshGeometryInvoker.InvokeAndWait(context.CommandContext, container, null);
                         // Stops the refresh after editing from running twice.
                         geometryDataWasUpdated = true;
                     }
@@ -184,7 +183,7 @@ namespace Melmedex.DesignModeler.GUI
                 if (!geometryDataWasUpdated)
                     if (generateGeometryData)
                         if (geometryOutOfDate)
-                            RefreshGeometry.InvokeAndWait(context.CommandContext, container, null);
+                            RefreshGeometryInvoker.InvokeAndWait(context.CommandContext, container, null);
 
                 // set systemid parameter of geometry after editing it
                 Melmedex.DesignModeler.Core.Addin.SetSystemID(context.CommandContext, container);

@@ -29,7 +29,7 @@ namespace Melmedex.DesignModeler.GUI
 		/// </summary>
 		private void UIEvents_ApplicationAboutToExit(object sender, FrameworkEventArgs e)
 		{
-			Addin.ThrowApplicationBusyExceptionIfAnyDMIsBusy();
+			Core.Addin.ThrowApplicationBusyExceptionIfAnyDMIsBusy();
 		}
 	}
 }

@@ -11,6 +11,7 @@ using Melmedex.DesignModeler.Core;
 using Melmedex.DesignModeler.Core.DataModel;
 using Melmedex.ProjectSchematic.View;
 using Melmedex.Core.Locale;
+using Melmedex.ProjectSchematic.Queries;
 
 namespace Melmedex.DesignModeler.GUI
 {

@@ -16,7 +16,6 @@ using Melmedex.DesignModeler.Core.Commands;
 using Melmedex.DesignModeler.Core.DataModel;
 using Melmedex.Core.Locale;
 using Melmedex.Core.Messaging;
-using Melmedex.Core.Services;
 using Melmedex.Utilities;
 
 namespace Melmedex.DesignModeler.GUI
@@ -48,7 +47,7 @@ namespace Melmedex.DesignModeler.GUI
             // modeler wording.
             if (NewGeometry2.eEditor != Melmedex.DesignModeler.Core.DataModel.enumModeler.DM)
             {
-                Boolean isSCModeler = Addin.IsModelerModeEnabled(context.CommandContext, Addin.GetGeometryDataContainer(context));
+                Boolean isSCModeler = Core.Addin.IsModelerModeEnabled(context.CommandContext, Core.Addin.GetGeometryDataContainer(context));
 
                 eStatus_text = (!isSCModeler)
                     ? Melmedex.Core.Locale.Message.Format("StartingSC")
@@ -77,18 +76,18 @@ namespace Melmedex.DesignModeler.GUI
             using (var statusHelper = new StatusBarHelper(view, this.ToString(), eStatus_text))
             {
                 // Get the Geometry Container that is the basis for the DM editor container.
-                geomContainer = Addin.GetGeometryDataContainer(context);
+                geomContainer = Core.Addin.GetGeometryDataContainer(context);
                 if (geomContainer == null) { return; }
 
                 // The context is stored before EditGeometry runs so that code called during the
                 // edit can reach it.
-                Addin.SetGuiOperationContext(context);
+                Core.Addin.SetGuiOperationContext(context);
 
                 // SetSystemID runs only after EditGeometry has returned, so it acts on the
                 // container as the edit left it.
-                EditGeometry.InvokeAndWait(context.CommandContext, geomContainer, true,reset,"");
+                Core.Commands.EditGeometry.InvokeAndWait(context.CommandContext, geomContainer, true,reset,"");
 
-                Addin.SetSystemID(context.CommandContext, geomContainer); 
+                Core.Addin.SetSystemID(context.CommandContext, geomContainer); 
             }
         }
 

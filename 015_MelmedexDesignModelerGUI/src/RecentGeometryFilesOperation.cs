@@ -10,7 +10,6 @@ using Melmedex.ProjectSchematic;
 using Melmedex.ProjectSchematic.Queries;
 using Melmedex.UI;
 using Melmedex.DesignModeler;
-using Melmedex.Core.Services;
 using Melmedex.Utilities;
 using Melmedex.Core.Locale;
 using Melmedex.Core.Messaging;
@@ -104,7 +103,7 @@ namespace Melmedex.DesignModeler.GUI
 
                 Melmedex.Core.Commands.Output<DataReference> CADFileRepo = new Melmedex.Core.Commands.Output<DataReference>();
                 // cadSource is still empty unless the source type was recognized as "MELMEDEX".
-                Melmedex.DesignModeler.Core.Commands.SetCADFile.InvokeAndWait(context.CommandContext, Addin.GetGeometryDataContainer(context), fileName, repoFile, cadSource,  CADFileRepo);
+                Melmedex.DesignModeler.Core.Commands.SetCADFileInvoker.InvokeAndWait(context.CommandContext, Core.Addin.GetGeometryDataContainer(context), fileName, repoFile, cadSource,  CADFileRepo);
 
                 //if file is not of geometry type, then no need to add that file in file history list
                 Melmedex.Core.FileManagement.RecentlyUsedFilesManager.AddFile(fileName, repoFile, "GeometryFileType");
@@ -120,7 +119,7 @@ namespace Melmedex.DesignModeler.GUI
         {
             // Passes true for every file, so the icon comes from the file name alone; fileType is
             // ignored.
-            return Addin.GetIconFromFileName(filePath, true);
+            return Core.Addin.GetIconFromFileName(filePath, true);
         }
 
         protected override string GetDisplayText(string filePath, string fileType, int fileIndex)
@@ -179,7 +178,7 @@ namespace Melmedex.DesignModeler.GUI
                     {
                         geometryContainerSelected = false;
                     }
-                    else if (Addin.IsTransferredToDownstreamGeometry(context.QueryContext, geomDataReference))
+                    else if (Core.Addin.IsTransferredToDownstreamGeometry(context.QueryContext, geomDataReference))
                     {
                         geometryContainerSelected = false;
                     }

@@ -15,7 +15,6 @@ using Melmedex.DesignModeler.Utilities.CAD;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.DesignModeler.Core;
 using Melmedex.Core.FileManagement;
-using Melmedex.Core.Services;
 
 namespace Melmedex.DesignModeler.GUI
 {
@@ -106,7 +105,7 @@ namespace Melmedex.DesignModeler.GUI
 
                 Melmedex.Core.Commands.Output<Melmedex.Core.DataModel.DataReference> GeomReplaceSetOutput = new Melmedex.Core.Commands.Output<Melmedex.Core.DataModel.DataReference>();
                 // A null repository argument marks the file as local, from the path alone.
-                Melmedex.DesignModeler.Core.Commands.SetCADFile.InvokeAndWait(context.CommandContext, geomContainer, file, null, cadsource, GeomReplaceSetOutput);
+                Melmedex.DesignModeler.Core.Commands.SetCADFileInvoker.InvokeAndWait(context.CommandContext, geomContainer, file, null, cadsource, GeomReplaceSetOutput);
 
 
                 //if file is not of geometry type, then no need to add that file in file history list

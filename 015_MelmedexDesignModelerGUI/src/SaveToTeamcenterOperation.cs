@@ -10,10 +10,10 @@ using Melmedex.Core.DataModel;
 using Melmedex.UI.Attributes;
 using Melmedex.UI.Standard;
 using Melmedex.Core.Persistence;
-using Melmedex.UI.Dialogs;
 using Melmedex.Core.Messaging;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Utilities;
+using Melmedex.UI.Dialogs;
 
 namespace Melmedex.DesignModeler.GUI
 {
@@ -88,7 +88,7 @@ namespace Melmedex.DesignModeler.GUI
         private void ShowTeamcenterDialog(GuiOperationContext context)
         {
             // Get teamcenter connections.
-            List<string> connections = GetTeamcenterConnectionsQuery.InvokeAndWait(context.CommandContext);
+            List<string> connections = GetAllTeamcenterConnectionsInvoker.InvokeAndWait(context.CommandContext);
 
             TeamcenterDialog td = new TeamcenterDialog(context, connections);
             // Show teamcenter dialog

@@ -1,12 +1,9 @@
 using System;
 using System.IO;
 
-using Melmedex.Common.Framework;
 
-using Melmedex.Core.Utility;
 using Melmedex.Core.Locale;
 using Melmedex.Core.DataModel.ProjectSystem;
-using Collection = Melmedex.Core.Generic.Collection;
 
 using Melmedex.Utilities;
 
@@ -19,32 +16,11 @@ using Window = Melmedex.UI.Toolkit.Window;
 using Button = Melmedex.UI.Toolkit.Button;
 using Melmedex.ProjectSchematic;
 using Melmedex.ProjectSchematic.View;
-using Melmedex.ProjectSchematic.Model;
-using Melmedex.ProjectSchematic.Utilities;
 
 using Melmedex.DesignModeler.Core;
 using Melmedex.DesignModeler.Core.Commands;
-using Melmedex.DesignModeler.Core.Commands.PickProvider;
-using Melmedex.DesignModeler.Core.Commands.VisualInspect;
-using Melmedex.DesignModeler.Core.Commands.File;
-using Melmedex.DesignModeler.Core.Commands.Export;
-using Melmedex.DesignModeler.Core.Commands.Modify;
-using Melmedex.DesignModeler.Core.Commands.General;
-using Melmedex.DesignModeler.Core.Commands.Help;
-using Melmedex.DesignModeler.Core.Model;
-using Melmedex.DesignModeler.Core.Model.Document;
-using Melmedex.DesignModeler.Core.Model.Commands;
-using Melmedex.DesignModeler.Core.Model.Components;
 
-using Melmedex.DModeler.UI.Views;
-using File = Melmedex.DesignModeler.Core.Commands.File.File;
 
-using Melmedex.UI.Toolkit.Base.Native;
-using Melmedex.UI.Toolkit.Common;
-using Melmedex.UI.Toolkit.Base;
-using Melmedex.UI.Toolkit.Framework;
-using Melmedex.UI.Toolkit.TreeViewClasses;
-using Melmedex.UI.Toolkit.SpreadSheet;
 
 
 namespace Melmedex.DesignModeler.GUI
@@ -147,7 +123,7 @@ namespace Melmedex.DesignModeler.GUI
     {
         public void Invoke(GuiOperationContext context)
         {
-            var container = Addin.GetGeometryDataContainer(context);
+            var container = Core.Addin.GetGeometryDataContainer(context);
             if (container == null)
             {
                 // No geometry container means nothing to stop; no status message is shown.
@@ -160,7 +136,7 @@ namespace Melmedex.DesignModeler.GUI
             {
                 // The context is stored before the stop call so that code running during the stop
                 // can reach it.
-                Addin.SetGuiOperationContext(context);
+                Core.Addin.SetGuiOperationContext(context);
                 // Blocks until the editor has stopped, so the status message stays up for the
                 // whole stop.
                 Melmedex.DesignModeler.Core.Commands.Stop.InvokeAndWait(context.CommandContext, container);

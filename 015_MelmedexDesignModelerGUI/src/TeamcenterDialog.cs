@@ -15,10 +15,11 @@ using Melmedex.Utilities;
 
 using Melmedex.UI;
 using Melmedex.UI.Toolkit;
-using Melmedex.UI.Dialogs;
 
 using Melmedex.DesignModeler.Core.Commands;
 using Melmedex.DesignModeler.Utilities.CAD;
+using Melmedex.UI.Dialogs;
+using Melmedex.Core.Framework;
 
 namespace Melmedex.DesignModeler.GUI
 {
@@ -1027,7 +1028,7 @@ namespace Melmedex.DesignModeler.GUI
             // catch re-enables it because no check-in will follow.
             DisableInterface();
 
-            using (IProgressMonitor progressMonitor = new ProgressMonitor())
+            using (IProgressMonitor progressMonitor = new Melmedex.UI.ProgressMonitor())
             {
                 try
                 {
@@ -1188,7 +1189,7 @@ namespace Melmedex.DesignModeler.GUI
                 return;
             }
 
-            IProgressMonitor progressMonitor = new ProgressMonitor();
+            IProgressMonitor progressMonitor = new Melmedex.UI.ProgressMonitor();
 
             // Reuses the project's existing archive unless a fresh archive is forced. Otherwise
             // ArchiveProject writes a new one in the temp directory and sets ArchiveFileName.

@@ -21,14 +21,14 @@ namespace Melmedex.DesignModeler.GUI
         {
             // No geometry container in the context means nothing to update, so the command
             // silently does nothing.
-            DataContainerReference gc = Addin.GetGeometryDataContainer( context );
+            DataContainerReference gc = Core.Addin.GetGeometryDataContainer( context );
             if ( gc == null )
             {
                 return;
             }
             // Stores the context before the core command runs, which then blocks until the update
             // finishes.
-            Addin.SetGuiOperationContext( context );
+            Core.Addin.SetGuiOperationContext( context );
             Melmedex.DesignModeler.Core.Commands.UpdateCAD.InvokeAndWait( context.CommandContext, gc ); 
         }
 
@@ -62,14 +62,14 @@ namespace Melmedex.DesignModeler.GUI
                 {
                     // A SCDOC file counts as AGDB only when SC runs in add-in mode; otherwise it
                     // is checked as a design point file.
-                    bool scInAddinMode = Addin.IsSCInAddinMode( context.QueryContext, Addin.GetGeometryDataContainer( context ) );
+                    bool scInAddinMode = Core.Addin.IsSCInAddinMode( context.QueryContext, Core.Addin.GetGeometryDataContainer( context ) );
                     // Support SC agdb and pmdb format, DM-19851
                     if ( Addin.IsGeometryFileAGDB( geomFile ) ||
                         Addin.IsGeometryFileSCDOC( geomFile ) && scInAddinMode )
                     {
                         agdbFile = true;
                     }
-                    else if ( Addin.IsDesignPointFile( context.QueryContext, geomFile ) )
+                    else if ( Core.Addin.IsDesignPointFile( context.QueryContext, geomFile ) )
                     {
                         designPointFile = true;
                     }

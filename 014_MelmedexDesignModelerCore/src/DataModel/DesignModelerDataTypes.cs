@@ -45,7 +45,20 @@ namespace Melmedex.DesignModeler.Core.DataModel
         /// <summary>
         /// Space Claim
         /// </summary>
-        eModeler_SpaceClaim = 2
+        eModeler_SpaceClaim = 2,
+
+        /// <summary>
+        /// The editor is chosen from the file type when the geometry is opened
+        /// </summary>
+        auto = 3,
+
+        // The names the GUI add-in gives the same editors.
+        None = eModeler_None,
+        NONE = eModeler_None,
+        DesignModeler = eModeler_DesignModeler,
+        DM = eModeler_DesignModeler,
+        SpaceClaim = eModeler_SpaceClaim,
+        SC = eModeler_SpaceClaim
     }
 
     /// <summary>

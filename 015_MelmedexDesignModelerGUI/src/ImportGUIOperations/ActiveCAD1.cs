@@ -1,7 +1,6 @@
 #region Using Directives
 using System;
 
-using Melmedex.Utility;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
 using Melmedex.UI.Interfaces;
@@ -9,9 +8,9 @@ using Melmedex.ProjectSchematic;
 using Melmedex.ProjectSchematic.View;
 using Melmedex.Core.FileManagement;
 using Melmedex.Core.Locale;
-using System.Windows.Forms;
 using Melmedex.UI.Attributes;
 using Melmedex.DesignModeler.Core.Commands;
+using Melmedex.UI;
 #endregion
 
 namespace Melmedex.DesignModeler.GUI.ImportGUIOperations
@@ -77,7 +76,7 @@ namespace Melmedex.DesignModeler.GUI.ImportGUIOperations
                 // If fetching or querying the manager throws, the method returns before the
                 // counter reset below. The collections from the previous refresh are then left in
                 // place.
-                _plugInMgr = Addin.GetPluginMgr();
+                _plugInMgr = Core.Addin.GetPluginMgr();
                 if (_plugInMgr != null)
                 {
                     // refresh
@@ -139,8 +138,8 @@ namespace Melmedex.DesignModeler.GUI.ImportGUIOperations
 
                     if (this.strCAD.Contains("SpaceClaim") && Addin.IsGeometryFileSCDOC(this.strFilePath))
                     {
-                       bool isSCInAddin = Addin.IsSCInAddinMode(context.QueryContext, 
-                                                                Addin.GetGeometryDataContainer(context));
+                       bool isSCInAddin = Core.Addin.IsSCInAddinMode(context.QueryContext, 
+                                                                Core.Addin.GetGeometryDataContainer(context));
                        // A SpaceClaim document already connected in add-in mode is still shown,
                        // but greyed out.
                        if (isSCInAddin && Addin.IsSCAlreadyConnected(context, this.strCAD, this.strFilePath))
@@ -225,7 +224,7 @@ namespace Melmedex.DesignModeler.GUI.ImportGUIOperations
             string strFileName = strFilePath.Substring(ipos1 + 1, len - ipos1 - 1);
             context.Text = strFileName;
 
-            bool isSpecialFilePath = Addin.IsFilePathSpecial(strFilePath);
+            bool isSpecialFilePath = Core.Addin.IsFilePathSpecial(strFilePath);
             bool doesFileExist = System.IO.File.Exists(strFilePath);
             // Paths the add-in treats as special are accepted without a file on disk. Any other
             // path must exist.
@@ -245,7 +244,7 @@ namespace Melmedex.DesignModeler.GUI.ImportGUIOperations
                 context.Enabled = false;
             }
 
-            context.Image = Addin.getImageName(strCAD);
+            context.Image = Core.Addin.getImageName(strCAD);
         }
 
 		/// <summary>
@@ -278,14 +277,14 @@ namespace Melmedex.DesignModeler.GUI.ImportGUIOperations
             Output<DataReference> dataRef = new Output<DataReference>();
             // The file is linked to the geometry cell first, so the SpaceClaim edit below works on
             // a cell that already refers to it.
-            SetCADFile.InvokeAndWait(context.CommandContext, 
-                                     Addin.GetGeometryDataContainer(context),
+            SetCADFileInvoker.InvokeAndWait(context.CommandContext, 
+                                     Core.Addin.GetGeometryDataContainer(context),
                                      strFilePath, null, strCAD, dataRef);
 
             if (Addin.IsGeometryFileSCDOC(strFilePath) && strCAD.Contains("SpaceClaim"))
             {
-                bool isSCInAddin = Addin.IsSCInAddinMode(context.CommandContext, 
-                                                         Addin.GetGeometryDataContainer(context));
+                bool isSCInAddin = Core.Addin.IsSCInAddinMode(context.CommandContext, 
+                                                         Core.Addin.GetGeometryDataContainer(context));
                 if (isSCInAddin)
                 {
                     // 'Kick if off'. This allows Edit Geometry in SpaceClaim to happen
@@ -293,8 +292,8 @@ namespace Melmedex.DesignModeler.GUI.ImportGUIOperations
                     Addin.SetTemporaryPlugInName(context, strCAD);
                     // This runs only for SpaceClaim documents in add-in mode. The plug-in name is
                     // set just before, for this call.
-                    EditGeometry.InvokeAndWait(context.CommandContext,
-                                               Addin.GetGeometryDataContainer(context), 
+                    Core.Commands.EditGeometry.InvokeAndWait(context.CommandContext,
+                                               Core.Addin.GetGeometryDataContainer(context), 
                                                true, true, "");
                 }
             }

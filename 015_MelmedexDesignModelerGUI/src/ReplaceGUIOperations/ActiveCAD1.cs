@@ -4,14 +4,13 @@ using System.IO;
 
 using Melmedex.UI.Interfaces;
 using Melmedex.UI.Attributes;
-using Melmedex.Utility;
 using Melmedex.Core.FileManagement;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.Locale;
-using System.Windows.Forms;
 using Melmedex.Core.Units;
 using Melmedex.DesignModeler.Core.Commands;
+using Melmedex.UI;
 #endregion
 namespace Melmedex.DesignModeler.GUI.ReplaceGUIOperations
 {
@@ -72,7 +71,7 @@ namespace Melmedex.DesignModeler.GUI.ReplaceGUIOperations
                 _plugInMgr = null;
                 // If this throws, the method returns before the counter reset, and the previous
                 // collections stay in use.
-                _plugInMgr = Addin.GetPluginMgr();
+                _plugInMgr = Core.Addin.GetPluginMgr();
                 if (_plugInMgr != null)
                 {
                     // refresh
@@ -129,8 +128,8 @@ namespace Melmedex.DesignModeler.GUI.ReplaceGUIOperations
 
                     if (this.strCAD.Contains("SpaceClaim") && Addin.IsGeometryFileSCDOC(this.strFilePath))
                     {
-                       bool isSCInAddin = Addin.IsSCInAddinMode(context.QueryContext, 
-                                                                Addin.GetGeometryDataContainer(context));
+                       bool isSCInAddin = Core.Addin.IsSCInAddinMode(context.QueryContext, 
+                                                                Core.Addin.GetGeometryDataContainer(context));
                        // An already connected SpaceClaim document in add-in mode is shown but
                        // disabled.
                        if (isSCInAddin && Addin.IsSCAlreadyConnected(context, this.strCAD, this.strFilePath))
@@ -211,7 +210,7 @@ namespace Melmedex.DesignModeler.GUI.ReplaceGUIOperations
             string strFileName = strFilePath.Substring(ipos1 + 1, len - ipos1 - 1);
             context.Text = strFileName;
 
-            bool isSpecialFilePath = Addin.IsFilePathSpecial(strFilePath);
+            bool isSpecialFilePath = Core.Addin.IsFilePathSpecial(strFilePath);
             bool doesFileExist = System.IO.File.Exists(strFilePath);
             // Special paths pass without existing on disk. Any other path must exist or the entry
             // is disabled.
@@ -230,7 +229,7 @@ namespace Melmedex.DesignModeler.GUI.ReplaceGUIOperations
                 context.Enabled = false;
             }
 
-            context.Image = Addin.getImageName(strCAD);
+            context.Image = Core.Addin.getImageName(strCAD);
 	    }
 
         /// <summary>
@@ -264,21 +263,21 @@ namespace Melmedex.DesignModeler.GUI.ReplaceGUIOperations
             Output<DataReference> dataRef = new Output<DataReference>();
             // Linking the file comes before the SpaceClaim edit, which depends on the cell already
             // holding it.
-            SetCADFile.InvokeAndWait(context.CommandContext, 
-                                     Addin.GetGeometryDataContainer(context),
+            SetCADFileInvoker.InvokeAndWait(context.CommandContext, 
+                                     Core.Addin.GetGeometryDataContainer(context),
                                      strFilePath, null, strCAD, dataRef);
             
             if (Addin.IsGeometryFileSCDOC(strFilePath) && strCAD.Contains("SpaceClaim"))
             {
-                bool isSCInAddin = Addin.IsSCInAddinMode(context.CommandContext, 
-                                                         Addin.GetGeometryDataContainer(context));
+                bool isSCInAddin = Core.Addin.IsSCInAddinMode(context.CommandContext, 
+                                                         Core.Addin.GetGeometryDataContainer(context));
                 if (isSCInAddin)
                 {
                     // 'Kick if off'. This allows Edit Geometry in SpaceClaim to happen
                     // BEFORE the SCDOC file has actually been opened via the plugin.
                     Addin.SetTemporaryPlugInName(context, strCAD);
-                    EditGeometry.InvokeAndWait(context.CommandContext,
-                                               Addin.GetGeometryDataContainer(context),
+                    Core.Commands.EditGeometry.InvokeAndWait(context.CommandContext,
+                                               Core.Addin.GetGeometryDataContainer(context),
                                                true, true, "");
                 }
             }

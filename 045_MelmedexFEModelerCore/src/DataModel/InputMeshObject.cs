@@ -630,7 +630,7 @@ namespace Melmedex.FEModeler.Core.DataModel
         #endregion
     }
 
-    public sealed class ConnectionsChangedEventArgs : EventArgs
+    public sealed class ConnectionsChangedEventArgs : System.EventArgs
     {
         /// <summary>
         /// Holds the connection count passed to the constructor.

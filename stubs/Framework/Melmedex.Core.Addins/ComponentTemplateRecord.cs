@@ -22,7 +22,7 @@ namespace Melmedex.Core.Addins
         public Type CanUseTransferDataQuery { get; private set; }
         public Type CleanCommand { get; private set; }
         public RequiredInput[][] RequiredInputTypes { get; private set; }
-        public string ComponentImageName { get; private set; }
+        public string ComponentImageName { get; set; }
         public string ComponentTypeAbbreviation { get; private set; }
         public string[] OutputTypes { get; private set; }
 

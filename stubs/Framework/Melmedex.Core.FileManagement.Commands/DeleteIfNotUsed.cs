@@ -5,6 +5,7 @@ namespace Melmedex.Core.FileManagement.Commands
     public enum DeleteIfNotUsed
     {
         False,
-        True
+        True,
+        DeleteIfNotUsedAndNotReferenced
     }
 }

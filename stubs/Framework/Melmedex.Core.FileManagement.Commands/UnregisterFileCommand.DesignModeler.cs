@@ -9,7 +9,7 @@ namespace Melmedex.Core.FileManagement.Commands
         /// <summary>Takes the file out of the project, deleting it where asked and nothing else uses it; forced, it is deleted anyway.</summary>
         public static CommandAsyncResult InvokeAsync(IProtectedContext context, DataReference reference, DeleteIfNotUsed deleteFile, bool forceDelete)
         {
-            return context.InvokeAsync(new UnregisterFileCommand { Reference = reference, DeleteFile = deleteFile == DeleteIfNotUsed.True, ForceDelete = forceDelete });
+            return context.InvokeAsync(new UnregisterFileCommand { Reference = reference, DeleteFile = deleteFile != DeleteIfNotUsed.False, ForceDelete = forceDelete });
         }
     }
 }

@@ -9,6 +9,9 @@ namespace Melmedex.Core.FileManagement
         /// <summary>The project's files directory (where the design points' directories are).</summary>
         public string ProjectFilesDirectoryPath { get { return RootDirectory; } }
 
+        /// <summary>Where the project's archive goes: beside the project file, named after it.</summary>
+        public string ProjectArchiveFilePath { get { return Path.ChangeExtension(GetProjectFilePath(), ".wbpz"); } }
+
         /// <summary>The project directory: the files directory's parent where the project has a file, else the files directory.</summary>
         public string GetProjectDirectoryPath()
         {

@@ -12,6 +12,7 @@ namespace Melmedex.Core.Messaging
         Debug,
         MTWarning,
         ErrorMsg,
-        ExceptionMessage
+        ExceptionMessage,
+        Question
     }
 }

@@ -28,6 +28,7 @@ namespace Melmedex.Core.Persistence.Commands
                 foreach (DataReference data in context.Project.GetAllDataReferences(container)) lines.Add("  " + data);
             }
             File.WriteAllLines(path, lines);
+            context.Project.EventSource.OnPersistenceStateChanged(context.Project, PersistenceActions.SaveCompleted);
         }
 
         public static void InvokeAndWait(IProtectedContext context, string FilePath, bool Overwrite)

@@ -25,6 +25,19 @@ namespace Melmedex.UI.Attributes
         Container = 16384,
         InitialVisibilityOn = 32768,
         InitialEnablingOn = 65536,
-        UseCallback = 131072
+        UseCallback = 131072,
+        Toolbar = 262144,
+        Menu = 524288,
+        Customization = 1048576,
+        ProjectTreeView = 2097152,
+        LocalComponentSelected = 4194304,
+        ComponentSelectionDefined = 8388608,
+        FileMenu = 16777216,
+        Visible = 33554432,
+        OnShapesView = 67108864,
+        OnCellView = 134217728,
+        IsVisibleOnMenuBar = 268435456,
+        IsVisibleOnContextMenu = 536870912,
+        IsVisibleOnCanvas = 1073741824
     }
 }

@@ -4,7 +4,7 @@ using System;
 namespace Melmedex.UI.Attributes
 {
     /// <summary>The licence requirements an operation needs; the host checks them before it runs the operation.</summary>
-    [AttributeUsage(AttributeTargets.Class)]
+    [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
     public partial class ValidationAttribute : Attribute
     {
         public ValidationAttribute(params int[] requirements) { Requirements = requirements; }

@@ -20,8 +20,8 @@ namespace Melmedex.UI.Attributes
 
         public static void CheckOperation(Type operation)
         {
-            var validation = (ValidationAttribute)Attribute.GetCustomAttribute(operation, typeof(ValidationAttribute));
-            if (validation != null && validation.Requirements.Any(r => GetRequirement(r).Count == 0))
+            var validations = (ValidationAttribute[])Attribute.GetCustomAttributes(operation, typeof(ValidationAttribute));
+            if (validations.Any(v => v.Requirements.Any(r => GetRequirement(r).Count == 0)))
                 throw new UnauthorizedAccessException("No licence meets the requirements of '" + operation.Name + "'.");
         }
     }

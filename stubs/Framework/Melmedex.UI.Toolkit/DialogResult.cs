@@ -7,6 +7,7 @@ namespace Melmedex.UI.Toolkit
         OK,
         Cancel,
         Yes,
-        No
+        No,
+        Ok = OK
     }
 }

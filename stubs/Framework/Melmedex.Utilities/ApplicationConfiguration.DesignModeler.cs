@@ -14,5 +14,8 @@ namespace Melmedex.Utilities
                 return !string.IsNullOrEmpty(sysdir) ? sysdir : IsUnix ? "linx64" : "winx64";
             }
         }
+
+        /// <summary>Whether the host runs as the simulation-only product: not here.</summary>
+        public bool IsASimMode { get { return false; } }
     }
 }

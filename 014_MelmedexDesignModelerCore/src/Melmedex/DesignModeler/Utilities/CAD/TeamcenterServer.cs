@@ -18,7 +18,7 @@ namespace Melmedex.DesignModeler.Utilities.CAD
         /// CheckValidity only while the value is -1.
         /// </summary>
         internal int IsValidServerInternal = -1; //undetermined
-        public enum TeamcenterServerType { IIOP, HTTP, HTTPS, TCTP, LOCAL, ADVANCED, INVALID };
+        public enum TeamcenterServerType { IIOP, HTTP, HTTPS, TCTP, LOCAL, ADVANCED, NoRAC, EAI, INVALID };
 
         public TeamcenterServer()
         {

@@ -1,0 +1,18 @@
+// Stand-in of the host framework (see README): plain working replacement, written from its callers.
+using System;
+
+namespace Melmedex.UI.Toolkit
+{
+    /// <summary>Keys of a shortcut, combined with a modifier.</summary>
+    [Flags]
+    public enum Keys
+    {
+        None = 0,
+        Return = 13,
+        Escape = 27,
+        E = 69,
+        N = 78,
+        T = 84,
+        Control = 0x20000
+    }
+}

@@ -1,0 +1,12 @@
+// Stand-in of the host framework (see README): plain working replacement, written from its callers.
+namespace Melmedex.UI
+{
+    public static partial class OptionsHelper
+    {
+        /// <summary>Whether options still in beta show: the host's ShowBetaOptions preference, off by default.</summary>
+        public static bool ShowBetaOptions { get; set; }
+
+        /// <summary>What a beta option's label ends with.</summary>
+        public static string BetaLabel { get { return " (Beta)"; } }
+    }
+}
