@@ -6,7 +6,8 @@
 //   sheet <name> <a> <b>               a surface body
 //   line <name> <a>                    a line body
 //   source <path> [<plug-in>]          (in a model file) a CAD file the model attaches and takes bodies and parameters from
-// A CAD file attached to the model is read the same way; a STEP file gives one solid per MANIFOLD_SOLID_BREP entity.
+// A CAD file attached to the model is read the same way; a STEP file gives one solid per MANIFOLD_SOLID_BREP entity,
+// and an export to STEP writes one such entity a solid.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -115,9 +116,18 @@ namespace Melmedex.DesignModelerStandIn
             File.WriteAllLines(path, lines);
         }
 
-        /// <summary>Writes the generated bodies as the geometry handed downstream: one line a body with its measure.</summary>
+        /// <summary>Writes the generated bodies as the geometry handed downstream: one line a body with its measure; a STEP
+        /// file (.stp, .step) holds one MANIFOLD_SOLID_BREP entity a solid, without its shape.</summary>
         public void Export(string path)
         {
+            if (Regex.IsMatch(path, @"\.st(e)?p$", RegexOptions.IgnoreCase))
+            {
+                var step = new List<string> { "ISO-10303-21;", "HEADER;", "FILE_NAME('" + Path.GetFileName(path) + "');", "ENDSEC;", "DATA;" };
+                step.AddRange(Bodies.Where(b => b.Kind == "solid").Select((b, i) => "#" + (i + 1) + "=MANIFOLD_SOLID_BREP('" + b.Name + "',$);"));
+                step.AddRange(new[] { "ENDSEC;", "END-ISO-10303-21;" });
+                File.WriteAllLines(path, step);
+                return;
+            }
             var lines = new List<string> { "# DesignModeler stand-in geometry", "length " + LengthUnit };
             lines.AddRange(Bodies.Select(b => "body " + b.Name + " " + b.Kind + " " + b.Measure.ToString("R", CultureInfo.InvariantCulture)));
             Directory.CreateDirectory(Path.GetDirectoryName(Path.GetFullPath(path)));

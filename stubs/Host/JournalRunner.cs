@@ -147,7 +147,8 @@ namespace Melmedex.Host
         /// <summary>Tells the add-ins that the session ends, then ends the programs they started and left running.</summary>
         public void Exit()
         {
-            FrameworkEvents.Instance.OnSessionExiting(new FrameworkEventArgs(Session.CommandManager.RootContext, new StandardEvent()));
+            FrameworkEvents.Instance.OnSessionExiting(new FrameworkEventArgs(Session.CommandManager.RootContext,
+                new StandardEvent().SetData(EventArgumentIds.CommandContext, Session.CommandManager.RootContext)));
             Singleton<ProcessMonitor>.Instance.KillAll();
         }
 

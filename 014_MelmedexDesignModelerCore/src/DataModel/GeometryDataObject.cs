@@ -284,6 +284,13 @@ namespace Melmedex.DesignModeler.Core.DataModel
         public bool GeometryImportSpaceClaimExplodeUnsharedComponents;
 
         [Spec(
+            SpecType = typeof(BooleanSpec),
+            Default = false,
+            Usage = SpecUsage.Required,
+            Exposure = ExposureLevel.Hidden)]
+        public bool GeometryImportDPUpdateOptimizeToggle;
+
+        [Spec(
             Default = null, 
             Access = SpecAccess.Internal, 
             Usage = SpecUsage.Required,

@@ -1,5 +1,9 @@
 // Stand-in of the host framework (see README): plain working replacement, written from its callers.
+using System;
 using System.Collections.Generic;
+using System.IO;
+using System.Xml.Linq;
+using Melmedex.Core.Preference.Queries;
 using Melmedex.Core.Commands;
 
 namespace Melmedex.Core.Preference.Commands
@@ -14,6 +18,23 @@ namespace Melmedex.Core.Preference.Commands
         public static void InvokeAndWait(IProtectedContext context, string preferenceSystem)
         {
             lock (loaded) loaded.Add(preferenceSystem);
+            // The preference system's file, where an add-in ships one (Addins/<add-in>/<name>.xml, as
+            // PreferenceSystemCreator writes it), gives the defaults of its preferences.
+            string addins = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Addins");
+            if (!Directory.Exists(addins)) return;
+            foreach (string file in Directory.GetFiles(addins, preferenceSystem + ".xml", SearchOption.AllDirectories))
+                foreach (XElement preference in XDocument.Load(file).Descendants("Preference"))
+                {
+                    string name = (string)preference.Attribute("name"), value = (string)preference.Attribute("default");
+                    lock (GetPreferenceValueQuery.Defaults)
+                    {
+                        if ((string)preference.Attribute("kind") == "option")
+                        {
+                            if (!GetPreferenceValueQuery.ListDefaults.ContainsKey(name)) GetPreferenceValueQuery.ListDefaults[name] = new[] { value };
+                        }
+                        else if (!GetPreferenceValueQuery.Defaults.ContainsKey(name)) GetPreferenceValueQuery.Defaults[name] = value;
+                    }
+                }
         }
     }
 }

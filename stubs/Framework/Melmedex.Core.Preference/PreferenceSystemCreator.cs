@@ -26,7 +26,8 @@ namespace Melmedex.Core.Preference
         public void AddPreference(PreferenceCategory category, string name, string label, DataSpec spec)
         {
             category.Preferences.Add(new XElement("Preference", new XAttribute("name", name), new XAttribute("label", label),
-                new XAttribute("default", Convert.ToString(spec.Default) ?? string.Empty)));
+                new XAttribute("default", Convert.ToString(spec.Default) ?? string.Empty),
+                new XAttribute("kind", spec is OptionSpec ? "option" : spec is BooleanSpec ? "flag" : "text")));
         }
 
         /// <summary>Writes &lt;Name&gt;.xml into the given folder.</summary>

@@ -16,13 +16,11 @@ namespace Melmedex.Core.Preference
             return new VisibilityContext(condition);
         }
 
-        /// <summary>The context written as an array: a leading entry (unused), then name and value pairs that all must hold.</summary>
+        /// <summary>The context written as an array: a leading entry (unused), a preference's name, then the values under which the preference applies.</summary>
         public static VisibilityContext FromPairs(string[] context)
         {
-            if (context == null) return null;
-            var conditions = new List<Context>();
-            for (int i = 1; i + 1 < context.Length; i += 2) conditions.Add(Context.ByValue(context[i], context[i + 1]));
-            return conditions.Count == 0 ? null : new VisibilityContext(conditions.Aggregate(Context.And));
+            if (context == null || context.Length < 3) return null;
+            return new VisibilityContext(context.Skip(2).Select(value => Context.ByValue(context[1], value)).Aggregate(Context.Or));
         }
 
         public bool Applies(IDictionary<string, object> values) { return Condition.Holds(values); }
@@ -47,6 +45,8 @@ namespace Melmedex.Core.Preference
         }
 
         public static Context And(Context a, Context b) { return new Context(v => a.Holds(v) && b.Holds(v), a + " and " + b); }
+
+        public static Context Or(Context a, Context b) { return new Context(v => a.Holds(v) || b.Holds(v), a + " or " + b); }
 
         public bool Holds(IDictionary<string, object> values) { return _holds(values); }
 

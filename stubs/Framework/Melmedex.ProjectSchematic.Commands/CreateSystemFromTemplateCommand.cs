@@ -37,6 +37,8 @@ namespace Melmedex.ProjectSchematic.Commands
             SystemEntity system = new SystemEntity(Name ?? template.DefaultSystemName ?? Template, "SYS" + (count == 0 ? "" : "-" + count), schematic);
             system.Properties["SystemType"] = new List<string> { template.SystemType };
             system.Properties["AnalysisType"] = new List<string>(template.Physics ?? new string[0]);
+            system.Properties["SystemTypeAbbreviation"] = new List<string> { template.SystemTypeAbbreviation };
+            system.Properties["UniqueSystemDirectoryName"] = new List<string> { system.DirectoryName };
             var made = new List<KeyValuePair<ComponentEntity, ComponentTemplateRecord>>();
             foreach (string componentName in template.ComponentGroups.SelectMany(g => g.Value))
             {
@@ -47,6 +49,9 @@ namespace Melmedex.ProjectSchematic.Commands
                 SetParameter(create, "CreatedContainer", created);
                 DataReference componentTemplate = ComponentTemplateEntity.For(schematic, component).GetDataReference();
                 if (create.GetType().GetField("FromTemplate") != null) SetParameter(create, "FromTemplate", componentTemplate);
+                // A cell's creating command may also take its system and the system's properties.
+                if (create.GetType().GetField("System") != null) SetParameter(create, "System", system.GetDataReference());
+                if (create.GetType().GetField("AllSystemProperties") != null) SetParameter(create, "AllSystemProperties", system.Properties);
                 context.InvokeAsync(create).Wait();
                 system.ContainsContainers.Add(created.Get());
                 ComponentEntity cell = new ComponentEntity(componentName, created.Get(), schematic);
