@@ -17,7 +17,7 @@ namespace Melmedex.DesignModelerStandIn
     {
         private readonly GeometryModel _model = new GeometryModel();
         private readonly ManualResetEvent _ready = new ManualResetEvent(false);
-        private readonly HashSet<string> _published = new HashSet<string>();
+        private readonly Dictionary<string, double> _published = new Dictionary<string, double>();
         private readonly Func<IDesignModelerCallbackHelper> _callbacks;
         private string _modelFile = "";
         private string _plugIn = "";
@@ -79,8 +79,14 @@ namespace Melmedex.DesignModelerStandIn
             string[] prefixes = _parameterFilter.Split(new[] { ';', ',', ' ' }, StringSplitOptions.RemoveEmptyEntries);
             if (!_publishParameters || !_callbacksAllowed) return;
             foreach (Parameter p in _model.Parameters.Where(p => prefixes.Length == 0 || prefixes.Any(x => p.Name.StartsWith(x))))
-                if (_published.Add(p.Name))
+            {
+                double published;
+                if (!_published.TryGetValue(p.Name, out published))
                     _callbacks().onParameterCreated(p.Name, p.Value, p.UnitType, p.UnitCode, 0);
+                else if (published != p.Value)
+                    _callbacks().onParameterChanged(p.Name, p.Value, p.UnitType, p.UnitCode, 0);
+                _published[p.Name] = p.Value;
+            }
         }
 
         public void UpdateGlobalPreferences(GlobalPreferencesUpdateEventArgs preferences)
@@ -171,7 +177,7 @@ namespace Melmedex.DesignModelerStandIn
 
         public int Export(string strFileName)
         {
-            _model.Export(strFileName);
+            _model.Export(Full(strFileName));
             return 0;
         }
 
@@ -184,6 +190,7 @@ namespace Melmedex.DesignModelerStandIn
         /// <summary>Runs a JavaScript file; it sees the model as DM: Parameter(name[, value]), Box(name, a, b, c), Generate(), Save(path), Out(text).</summary>
         public int RunScript(string strFileName, bool useAsMacro)
         {
+            strFileName = Full(strFileName);
             if (!File.Exists(strFileName)) return 1;
             var engine = new Engine();
             var output = new List<string>();
@@ -302,6 +309,12 @@ namespace Melmedex.DesignModelerStandIn
         {
             bool ok, modified;
             UpdateParameters(inputParameters, new int[inputParameters.Count], out ok, out modified);
+        }
+
+        /// <summary>A path relative to the directory the workbench runs in (the program is started in its own).</summary>
+        private static string Full(string path)
+        {
+            return Path.IsPathRooted(path) ? path : Path.Combine(Environment.GetEnvironmentVariable("PWD") ?? Directory.GetCurrentDirectory(), path);
         }
 
         private void Replace(string originalSource, string newSource)

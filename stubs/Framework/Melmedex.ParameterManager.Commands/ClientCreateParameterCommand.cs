@@ -37,6 +37,8 @@ namespace Melmedex.ParameterManager.Commands
                 Expression = Expression,
                 ExpressionId = ExpressionId
             };
+            // An input starts with the value of the property it exposes, as CreateParameterCommand's does.
+            if (!IsOutput) parameter.Value = context.Project.GetProperty(Entity, Property);
             Output.SetIfNotNull(CreatedParameter, parameter.GetDataReference());
         }
 
