@@ -7,7 +7,7 @@
 //   line <name> <a>                    a line body
 //   source <path> [<plug-in>]          (in a model file) a CAD file the model attaches and takes bodies and parameters from
 // A CAD file attached to the model is read the same way; a STEP file gives one solid per MANIFOLD_SOLID_BREP entity,
-// and an export to STEP writes one such entity a solid.
+// and an export to STEP writes one such entity a solid; an ASCII STL file gives one solid per "solid" block.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -58,6 +58,12 @@ namespace Melmedex.DesignModelerStandIn
             {
                 foreach (Match m in Regex.Matches(File.ReadAllText(path), @"MANIFOLD_SOLID_BREP\s*\(\s*'([^']*)'"))
                     Bodies.Add(new Body { Name = m.Groups[1].Value.Length > 0 ? m.Groups[1].Value : "Solid" + (Bodies.Count + 1), Kind = "solid", Edges = new string[0], Source = fromSource });
+                return;
+            }
+            if (Path.GetExtension(path).Equals(".stl", StringComparison.OrdinalIgnoreCase))
+            {
+                foreach (string line in File.ReadAllLines(path).Select(l => l.Trim()).Where(l => l.StartsWith("solid")))
+                    Bodies.Add(new Body { Name = line.Length > 6 ? line.Substring(6).Trim() : "Solid" + (Bodies.Count + 1), Kind = "solid", Edges = new string[0], Source = fromSource });
                 return;
             }
             foreach (string raw in File.ReadAllLines(path))
