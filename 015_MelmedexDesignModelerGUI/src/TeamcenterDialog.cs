@@ -19,7 +19,6 @@ using Melmedex.UI.Toolkit;
 using Melmedex.DesignModeler.Core.Commands;
 using Melmedex.DesignModeler.Utilities.CAD;
 using Melmedex.UI.Dialogs;
-using Melmedex.Core.Framework;
 
 namespace Melmedex.DesignModeler.GUI
 {

@@ -172,7 +172,7 @@ namespace Melmedex.DesignModeler.Core.Commands
                             try
                             {
                                 // Launch Post script
-                                Melmedex.Core.Commands.Standard.RunScriptCommand.InvokeAndWait(context, scriptName);
+                                Melmedex.Core.Scripting.RunScriptCommand.InvokeAndWait(context, scriptName);
                             }
                             catch (Exception e)
                             {

@@ -9,7 +9,6 @@ using Melmedex.Core.Locale;
 using Melmedex.Utilities;
 using Melmedex.Common.Interop.DSPartMgr;
 using Melmedex.Core.DataSpecs;
-using Melmedex.Core.Framework;
 
 namespace Melmedex.DesignModeler.Core.Commands
 {

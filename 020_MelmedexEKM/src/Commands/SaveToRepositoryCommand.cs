@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.IO;
 
-using Melmedex.Core.Math;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.ProgressMonitoring;
@@ -400,7 +399,7 @@ namespace Melmedex.EKM.Commands
     internal bool DoesImportedRepositoryFilesDiffer(IFullContext context, string server, string workspace)
     {
       // Check RepositoryFileSource
-      DataReferenceSet importedFiles = Queries.GetRepositoryFilesQuery.InvokeAndWait(context);
+      DataReferenceSet importedFiles = Core.FileManagement.Queries.GetRepositoryFilesQuery.InvokeAndWait(context);
       foreach (DataReference dataRef in importedFiles)
       {
         RepositoryFileInfo info = RepositoryFileSourceEntity.GetRepositoryFileInfo(context, dataRef);

@@ -105,6 +105,20 @@ namespace Melmedex.Core.DataSpecs
         NormalUser,
         NonUserScriptable,
         Library,
-        ExperimentalAndNotDocumentedPublically
+        ExperimentalAndNotDocumentedPublically,
+        Product,
+        Read,
+        ReadOnly,
+        ProjectGuiUndocumented,
+        NotExposed,
+        Surfaced,
+        Informational,
+        Supported,
+        StandaloneExtension,
+        Unsupported,
+        RPC,
+        Batch,
+        Any,
+        UserLanguage
     }
 }

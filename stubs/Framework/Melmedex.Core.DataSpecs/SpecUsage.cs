@@ -31,6 +31,9 @@ namespace Melmedex.Core.DataSpecs
         System,
         Mandatory,
         Provided,
-        PlugIn
+        PlugIn,
+        Display,
+        OutputParameter,
+        Optional
     }
 }

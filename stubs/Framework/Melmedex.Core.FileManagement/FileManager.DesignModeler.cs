@@ -10,18 +10,15 @@ namespace Melmedex.Core.FileManagement
         public string ProjectFilesDirectoryPath { get { return RootDirectory; } }
 
         /// <summary>Where the project's archive goes: beside the project file, named after it.</summary>
-        public string ProjectArchiveFilePath { get { return Path.ChangeExtension(GetProjectFilePath(), ".wbpz"); } }
-
-        /// <summary>The project directory: the files directory's parent where the project has a file, else the files directory.</summary>
-        public string GetProjectDirectoryPath()
+        public string ProjectArchiveFilePath
         {
-            return ProjectFile != null ? Path.GetDirectoryName(Path.GetFullPath(ProjectFile)) : RootDirectory;
+            get { return GetProjectFilePath().Length > 0 ? Path.ChangeExtension(GetProjectFilePath(), ".wbpz") : Path.Combine(RootDirectory, "project.wbpz"); }
         }
 
-        /// <summary>The project file's path; a project not yet saved has one named after its files directory.</summary>
-        public string GetProjectFilePath()
+        /// <summary>The project directory: the project file's where the project has one, else the files directory.</summary>
+        public string GetProjectDirectoryPath()
         {
-            return ProjectFile ?? Path.Combine(RootDirectory, Path.GetFileName(RootDirectory.TrimEnd(Path.DirectorySeparatorChar)) + ".wbpj");
+            return GetProjectFilePath().Length > 0 ? Path.GetDirectoryName(Path.GetFullPath(GetProjectFilePath())) : RootDirectory;
         }
 
         /// <summary>The design point whose directory (dp0, dp1, ...) holds the file, or null for a file outside the project's design points.</summary>

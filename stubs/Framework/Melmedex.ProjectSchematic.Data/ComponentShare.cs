@@ -6,7 +6,8 @@ namespace Melmedex.ProjectSchematic.Data
     {
         Solo,
         Shared,
-        Cached
+        Cached,
+        Master
     }
 
     public partial class ComponentEntity
