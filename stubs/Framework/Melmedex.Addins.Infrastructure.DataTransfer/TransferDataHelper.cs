@@ -12,8 +12,9 @@ namespace Melmedex.Addins.Infrastructure.DataTransfer
         public static DataReference RetrieveData(IProtectedContext context, DataReference source, Guid connectionKey)
         {
             Output<DataReference> data = new Output<DataReference>();
-            context.InvokeMethodAndWait(source, "RetrieveData", new ArgumentDictionary { { "ConnectionKey", connectionKey }, { "TransferData", data } });
-            return data.Value;
+            // The entity hands the data back as its result, or in the TransferData output.
+            object result = context.InvokeMethodAndWait(source, "RetrieveData", new ArgumentDictionary { { "ConnectionKey", connectionKey }, { "TransferData", data } });
+            return result as DataReference ?? data.Value;
         }
 
         /// <summary>Calls the entity's ReleaseDataConnection(ConnectionKey).</summary>

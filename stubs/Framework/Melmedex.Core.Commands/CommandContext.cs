@@ -50,7 +50,9 @@ namespace Melmedex.Core.Commands
                 if (journaled != null) return InvokeEntityMethod(journaled, reference, arguments);
                 throw new MissingMethodException(target.GetType().Name, method);
             }
-            object[] values = info.GetParameters().Select(p => arguments.ContainsKey(p.Name) ? arguments[p.Name] : p.ParameterType == typeof(IFullContext) || p.ParameterType.IsAssignableFrom(GetType()) ? this : Type.Missing).ToArray();
+            // The arguments are named as the method's parameters are, whatever the case of the first letter.
+            object[] values = info.GetParameters().Select(p => arguments.Keys.FirstOrDefault(k => string.Equals(k, p.Name, StringComparison.OrdinalIgnoreCase)))
+                .Zip(info.GetParameters(), (key, p) => key != null ? arguments[key] : p.ParameterType == typeof(IFullContext) || p.ParameterType.IsAssignableFrom(GetType()) ? this : Type.Missing).ToArray();
             try
             {
                 return info.Invoke(target, values);
