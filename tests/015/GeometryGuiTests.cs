@@ -66,6 +66,7 @@ namespace Melmedex.Tests.P015
             File.WriteAllLines(part, new[] { "solid Plate", "endsolid Plate" });
             var view = new ProjectSchematicView();
             view.Selected.Add(Cell);
+            DialogAnswers.Clear();
             DialogAnswers.Add(part);
             // Behind the licence check, as the host would run it with a licence.
             new SetGeometryFile().Invoke(new GuiOperationContext(view, runner.Session.CommandManager.RootContext));
