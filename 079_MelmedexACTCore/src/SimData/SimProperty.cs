@@ -3,7 +3,6 @@ using System.Collections;
 using System.IO;
 using Melmedex.ACT.Interfaces.UserObject;
 using Melmedex.ACT.Interfaces.Analysis;
-using Melmedex.ACT.Core.Analysis;
 using Melmedex.ACT.Core.Messages;
 using Melmedex.Utilities;
 using System.Linq;
@@ -16,6 +15,7 @@ using Melmedex.ACT.Core.XmlDataModel;
 using Melmedex.ACT.Core.Utilities;
 using Melmedex.ACT.Interfaces.Common;
 using System.Runtime.CompilerServices;
+using Object = System.Object;
 
 namespace Melmedex.ACT.Core.SimData
 {
@@ -517,7 +517,7 @@ namespace Melmedex.ACT.Core.SimData
             }
             // A copied table is re-checked on the next IsValid instead of reusing the copied
             // state.
-            _validState = ValidStateEnum.NeedsCheck;
+            _validState = ValidStateEnum.StateUnknown;
 
         }
 
@@ -594,7 +594,7 @@ namespace Melmedex.ACT.Core.SimData
         /// </summary>
         public override void Apply()
         {
-            _validState = ValidStateEnum.NeedsCheck;
+            _validState = ValidStateEnum.StateUnknown;
             base.Apply();
         }
 
@@ -639,13 +639,13 @@ namespace Melmedex.ACT.Core.SimData
                 else
                 {
                     // explicit case
-                    if (_validState == ValidStateEnum.Invalid)
+                    if (_validState == ValidStateEnum.StateInvalid)
                     {
                         isValid = false;
                     }
 
                     // Apply or Implicit
-                    if (_updateStateFreq == UpdateStateFreqEnum.Auto || _validState == ValidStateEnum.NeedsCheck)
+                    if (_updateStateFreq == UpdateStateFreqEnum.UpdateEachTime || _validState == ValidStateEnum.StateUnknown)
                     {
                         // A table with no rows is invalid unless AllowEmpty is set. For example,
                         // RowCount 0 with AllowEmpty false gives false and the "Input required."
@@ -688,7 +688,7 @@ namespace Melmedex.ACT.Core.SimData
                     }
                 }
 
-                _validState = (isValid) ? ValidStateEnum.Valid : ValidStateEnum.Invalid;
+                _validState = (isValid) ? ValidStateEnum.StateValid : ValidStateEnum.StateInvalid;
 
                 // A generic error is given only when neither the callback nor a child set a
                 // message.
@@ -740,8 +740,8 @@ namespace Melmedex.ACT.Core.SimData
         protected SimPropertyTable(SerializationInfo info, StreamingContext context) : base(info, context)
         {
             // Values missing from older saves fall back to NeedsCheck and OnDemand.
-            _validState = info.GetValue("ValidState", ValidStateEnum.NeedsCheck);
-            _updateStateFreq = info.GetValue("UpdateStateFreq", UpdateStateFreqEnum.OnDemand);
+            _validState = info.GetValue("ValidState", ValidStateEnum.StateUnknown);
+            _updateStateFreq = info.GetValue("UpdateStateFreq", UpdateStateFreqEnum.UpdateOnApply);
         }
 
         public override void GetObjectData(SerializationInfo info, StreamingContext context)

@@ -5,8 +5,6 @@ namespace Melmedex.Addins.Infrastructure.Events
 {
     public partial class FrameworkEvents
     {
-        public event EventHandler<FrameworkEventArgs> ProjectAboutToRevert;
-        public event EventHandler<FrameworkEventArgs> ProjectReplaced;
         public event EventHandler<FrameworkEventArgs> ProjectUnitSystemChanged;
         public event EventHandler<FrameworkEventArgs> FilesRelinked;
         public event EventHandler<FrameworkEventArgs> FilesRepaired;

@@ -1,12 +1,12 @@
-// Stand-in of the host framework (see README): plain working replacement, written from its callers.
+// Stand-in of the host framework's licence validator (see README): no licence server is here, so
+// it grants no capability.
 namespace Melmedex.Core.Components.Validation
 {
-    /// <summary>Licence checks by licence feature number. The stand-in's licence server always refuses.</summary>
     public static partial class Validator
     {
-        public static bool Check(int requirement)
+        public static bool Check(int capability)
         {
-            return Melmedex.UI.Attributes.Validator.GetRequirement(requirement).Count > 0;
+            return false;
         }
     }
 }

@@ -18,6 +18,7 @@ namespace Melmedex.Core.DataSpecs
         Internal,
         ReadOnlyExposed,
         Modifiable,
-        ReadOnlyModifiable
+        ReadOnlyModifiable,
+        Public
     }
 }

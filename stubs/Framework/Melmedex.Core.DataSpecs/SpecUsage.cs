@@ -34,6 +34,13 @@ namespace Melmedex.Core.DataSpecs
         PlugIn,
         Display,
         OutputParameter,
-        Optional
+        Optional,
+        DesignPoint,
+        IntegralInternal,
+        ReadOnlyOnCreate,
+        Status,
+        Definition,
+        Private,
+        Saved
     }
 }

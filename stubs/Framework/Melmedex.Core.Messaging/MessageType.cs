@@ -11,6 +11,9 @@ namespace Melmedex.Core.Messaging
         Empty,
         Debug,
         MTWarning,
+        ProgressError,
+        Message,
+        Userfacing,
         ErrorMsg,
         ExceptionMessage,
         Question

@@ -49,7 +49,6 @@ namespace Melmedex.ProjectSchematic.Commands
                 SetParameter(create, "CreatedContainer", created);
                 DataReference componentTemplate = ComponentTemplateEntity.For(schematic, component).GetDataReference();
                 if (create.GetType().GetField("FromTemplate") != null) SetParameter(create, "FromTemplate", componentTemplate);
-                // A cell's creating command may also take its system and the system's properties.
                 if (create.GetType().GetField("System") != null) SetParameter(create, "System", system.GetDataReference());
                 if (create.GetType().GetField("AllSystemProperties") != null) SetParameter(create, "AllSystemProperties", system.Properties);
                 context.InvokeAsync(create).Wait();
@@ -65,6 +64,10 @@ namespace Melmedex.ProjectSchematic.Commands
                 }
                 made.Add(new KeyValuePair<ComponentEntity, ComponentTemplateRecord>(cell, component));
             }
+            // Where the system's cells feed each other, each cell is told its sources, in the order they were made.
+            if (made.Any(m => m.Key.Sources.Count > 0))
+                foreach (ComponentEntity cell in made.Select(m => m.Key))
+                    Schematic.SignalSourcesChanged(context, cell);
             Output.SetIfNotNull(System, system.GetDataReference());
         }
 

@@ -5,7 +5,7 @@ namespace Melmedex.UI.Attributes
 {
     /// <summary>Where a GUI operation shows.</summary>
     [Flags]
-    public enum AttributeOptions
+    public enum AttributeOptions : long
     {
         None = 0,
         WorkbenchProject = 1,
@@ -26,18 +26,21 @@ namespace Melmedex.UI.Attributes
         InitialVisibilityOn = 32768,
         InitialEnablingOn = 65536,
         UseCallback = 131072,
-        Toolbar = 262144,
-        Menu = 524288,
-        Customization = 1048576,
-        ProjectTreeView = 2097152,
-        LocalComponentSelected = 4194304,
-        ComponentSelectionDefined = 8388608,
-        FileMenu = 16777216,
-        Visible = 33554432,
-        OnShapesView = 67108864,
-        OnCellView = 134217728,
-        IsVisibleOnMenuBar = 268435456,
-        IsVisibleOnContextMenu = 536870912,
-        IsVisibleOnCanvas = 1073741824
+        HiddenFromGui = 262144,
+        HiddenFromMultiSelection = 524288,
+        Default = 1048576,
+        Toolbar = 2097152L,
+        Menu = 4194304L,
+        Customization = 8388608L,
+        ProjectTreeView = 16777216L,
+        LocalComponentSelected = 33554432L,
+        ComponentSelectionDefined = 67108864L,
+        FileMenu = 134217728L,
+        Visible = 268435456L,
+        OnShapesView = 536870912L,
+        OnCellView = 1073741824L,
+        IsVisibleOnMenuBar = 2147483648L,
+        IsVisibleOnContextMenu = 4294967296L,
+        IsVisibleOnCanvas = 8589934592L
     }
 }

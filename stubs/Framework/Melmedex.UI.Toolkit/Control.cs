@@ -4,11 +4,26 @@ namespace Melmedex.UI.Toolkit
     /// <summary>A control of the host's GUI. The stand-in draws nothing: a control only remembers whether it was raised.</summary>
     public partial class Control
     {
+        private System.Windows.Forms.Form form;
+
         public bool IsInFront { get; private set; }
 
-        public void BringToFront() { IsInFront = true; }
+        /// <summary>The host's main window (a form) as a toolkit control.</summary>
+        public static explicit operator Control(System.Windows.Forms.Form form)
+        {
+            return form == null ? null : new Control { form = form };
+        }
 
-        /// <summary>Runs the delegate for the control's thread; the stand-in has no GUI thread and runs it on the caller's.</summary>
-        public object Invoke(System.Delegate method, params object[] arguments) { return method.DynamicInvoke(arguments); }
+        public void BringToFront()
+        {
+            IsInFront = true;
+            if (form != null) form.BringToFront();
+        }
+
+        /// <summary>Runs the delegate on the window's thread; a control without a window runs it on the caller's.</summary>
+        public object Invoke(System.Delegate method, params object[] arguments)
+        {
+            return form != null ? form.Invoke(method, arguments) : method.DynamicInvoke(arguments);
+        }
     }
 }

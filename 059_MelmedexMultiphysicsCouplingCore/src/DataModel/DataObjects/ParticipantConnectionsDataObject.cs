@@ -5,7 +5,6 @@ using System.Globalization;
 using System.IO;
 using System.Text;
 
-using Melmedex.Addins.Infrastructure.CommandsAndQueries;
 using Melmedex.Addins.Infrastructure.DataTransfer;
 using Melmedex.Addins.Infrastructure.Interfaces;
 using Melmedex.Addins.Infrastructure.StaticHelpers;
@@ -22,12 +21,9 @@ using Melmedex.Core.FileManagement.Commands;
 using Melmedex.Core.FileManagement.Queries;
 using Melmedex.Core.Locale;
 using Melmedex.Core.Messaging;
-using Melmedex.Core.Scripting.Data;
-using Melmedex.Core.Scripting.UI;
 using Melmedex.MultiphysicsCoupling.Core.Commands;
 using Melmedex.MultiphysicsCoupling.Core.Queries;
 using Melmedex.MultiphysicsCoupling.Core.Rules;
-using Melmedex.MultiphysicsCoupling.Core.UI.ExternalData;
 using Melmedex.MultiphysicsCoupling.Wrappers;
 using Melmedex.ProjectSchematic;
 using Melmedex.ProjectSchematic.Queries;
@@ -579,7 +575,7 @@ namespace Melmedex.MultiphysicsCoupling.Core.DataModel.DataObjects
             // Stop any pending design point updates, because the solutions are now invalid and can't be updated anymore.
             if (CurrentContext.AsCommandContext.Project.Status.IsUpdatingDesignPoints)
             {
-                CleanSolution.InvokeAndWait(
+                CleanSolutionInvoker.InvokeAndWait(
                     CurrentContext.AsCommandContext,
                     CommandUtilities.GetSolutionContainer(this));
             }
@@ -610,7 +606,7 @@ namespace Melmedex.MultiphysicsCoupling.Core.DataModel.DataObjects
 
                 // Write CDI data to disc
                 string containerPath = CurrentContext.AsQueryContext.Project.FileManager.GetActiveAddinDirectoryPath(
-                         DataModelHelper.GetProperty<string>(CurrentContext.AsQueryContext, system, "UniqueSystemDir"), "SC");
+                         DataModelHelper.GetProperty<string>(CurrentContext.AsQueryContext, system, "UniqueSystemDirectoryName"), "SC");
 
                 this.WriteCdiObjectDataToFile(Path.Combine(containerPath, "CDIObjects.txt"));
             }
@@ -734,7 +730,7 @@ namespace Melmedex.MultiphysicsCoupling.Core.DataModel.DataObjects
                     var transferNode = this.Container.GetDataObjectsByType<CouplingSetupProvider>();
                     // More than one provider throws. Otherwise the first provider receives the new
                     // transfer data reference.
-                    if (transferNode.Count() > 1)
+                    if (transferNode.Count > 1)
                     {
                         throw new System.InvalidOperationException("Expected at most 1 CouplingSetupProvider");
                     }

@@ -16,8 +16,6 @@ using Melmedex.Core.Commands;
 using Melmedex.Core.Commands.Standard;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.DataObjects;
-using Melmedex.Core.DataModel.Migration;
-using Melmedex.Core.DataModel.MigrationStates;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Core.DataSpecs;
 using Melmedex.Core.Events;
@@ -286,7 +284,7 @@ namespace Melmedex.MultiphysicsCoupling.Core.DataModel.DataObjects
         /// <param name="setup">The currently connected setup container.</param>
         internal void UpdateDefaultLogEntities(IFullContext context, DataContainerReference setup)
         {
-            DataReferenceSet participants = GetParticipantsQuery.InvokeAndWait(context, setup);
+            DataReferenceSet participants = GetParticipantsQueryInvoker.InvokeAndWait(context, setup);
 
             IEnumerable<SolutionInformationEntity> solutionInformationEntities = this.Container.GetDataObjectsByType<SolutionInformationEntity>();
 
@@ -763,7 +761,7 @@ namespace Melmedex.MultiphysicsCoupling.Core.DataModel.DataObjects
             {
                 // Deleting charts while enumerating is safe only because GetDataObjectsByType
                 // returns a read-only collection, which is taken as a snapshot.
-                DeleteConvergenceChart.InvokeAndWait(context, chart.GetDataReference());
+                DeleteConvergenceChartInvoker.InvokeAndWait(context, chart.GetDataReference());
             }
         }
 
@@ -1243,7 +1241,7 @@ namespace Melmedex.MultiphysicsCoupling.Core.DataModel.DataObjects
                     DataReference variableRef;
                     using (context.SuspendContainerLock(Container.ContainerReference))
                     {
-                        variableRef = CreateChartVariable.InvokeAndWait(context, chart.GetDataReference(), replaceCharacters, variableDisplayName);
+                        variableRef = CreateChartVariable.InvokeAndWait(context, chart.GetDataReference(), replaceCharacters, variableDisplayName, null);
                     }
 
                     ChartVariableEntity variable = context.Project.TryBind<ChartVariableEntity>(variableRef);

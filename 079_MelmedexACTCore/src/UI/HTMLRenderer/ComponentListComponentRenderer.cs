@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Melmedex.ACT.Core.UI.Components;
 using Melmedex.ACT.Core.XmlDataModel.UI;
 using Melmedex.ACT.Interfaces.UserInterface;
 using Melmedex.ACT.Core.UI.Style;
@@ -37,7 +36,7 @@ namespace Melmedex.ACT.Core.UI.HTMLRenderer
         private bool _automaticSort;
 
         public ComponentListComponentRenderer(UIContainer container, PanelComponentRenderer parent,
-            LayoutDefinition layoutDefinition, ComponentDefinition definition, Component component)
+            LayoutDefinition layoutDefinition, XmlDataModel.UI.ComponentDefinition definition, Component component)
             : base(container, parent, layoutDefinition, definition, component)
         {
             _components = new Dictionary<String, ComponentRenderer>();
@@ -60,7 +59,7 @@ namespace Melmedex.ACT.Core.UI.HTMLRenderer
             set { ((ComponentListWebObject)_data).MaxColumnCount = value; }
         }
 
-        public void SetWidth(float value, ComponentLengthType type)
+        public void SetWidth(float value, ComponentLengthType type = ComponentLengthType.Percentage)
         {
             var data = (ComponentListWebObject)_data;
             data.WidthValue = value;
@@ -163,8 +162,8 @@ namespace Melmedex.ACT.Core.UI.HTMLRenderer
             {
                 Name = componentName,
                 ComponentFullType = componentType,
-                WidthType = ComponentLengthType.Relative,
-                HeightType = ComponentLengthType.Relative,
+                WidthType = ComponentLengthType.Percentage,
+                HeightType = ComponentLengthType.Percentage,
             };
 
             return QKAddComponent<ComponentRenderer>(component);
@@ -181,8 +180,8 @@ namespace Melmedex.ACT.Core.UI.HTMLRenderer
             {
                 Name = componentName,
                 ComponentType = componentType,
-                WidthType = ComponentLengthType.Relative,
-                HeightType = ComponentLengthType.Relative,
+                WidthType = ComponentLengthType.Percentage,
+                HeightType = ComponentLengthType.Percentage,
             };
 
             return QKAddComponent<T>(component);
@@ -242,8 +241,8 @@ namespace Melmedex.ACT.Core.UI.HTMLRenderer
             {
                 Name = componentName,
                 ComponentFullType = componentType,
-                WidthType = ComponentLengthType.Relative,
-                HeightType = ComponentLengthType.Relative,
+                WidthType = ComponentLengthType.Percentage,
+                HeightType = ComponentLengthType.Percentage,
             };
 
             return AddComponent(component, index);
@@ -266,8 +265,8 @@ namespace Melmedex.ACT.Core.UI.HTMLRenderer
             {
                 Name = componentName,
                 ComponentType = componentType,
-                WidthType = ComponentLengthType.Relative,
-                HeightType = ComponentLengthType.Relative,
+                WidthType = ComponentLengthType.Percentage,
+                HeightType = ComponentLengthType.Percentage,
             };
 
             return AddComponent<T>(component, index);

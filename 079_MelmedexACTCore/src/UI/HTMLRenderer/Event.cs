@@ -11,14 +11,14 @@ namespace Melmedex.ACT.Core.UI.HTMLRenderer
     /// This type has no JsonObject opt-in attribute, so Newtonsoft.Json serializes all of its
     /// public properties.
     /// </summary>
-    public class ComponentListWebObject : DataWebObject
+    public partial class ComponentListWebObject : DataWebObject
     {
         public ComponentListWebObject(String name) : base(name)
         {
             // Defaults: a single vertical column with no offsets or top margin, and an empty item
             // list.
             MaxColumnCount = 1;
-            Alignment = Interfaces.UserInterface.Components.ComponentListAlignment.Vertical;
+            Alignment = Interfaces.UserInterface.Components.ComponentListAlignment.VerticalLeft;
             Datas = new List<ComponentWebObject>();
             VerticalOffset = 0f;
             HorizontalOffset = 0f;

@@ -30,61 +30,61 @@ namespace Melmedex.ACT.Core.UI.HTMLRenderer
         /// Style selectors for the panel parts. Each one narrows the previous one, so changing
         /// FiltersLine also changes every selector built on it.
         /// </summary>
-        public static Style.IFilter FiltersAll =
-            new Style.Filter("propertiesComponent", Style.Filter.Prefix.Class, Style.Filter.Hierarchy.Children);
+        public static UI.Style.IFilter FiltersAll =
+            new UI.Style.Filter("propertiesComponent", UI.Style.Filter.Prefix.Class, UI.Style.Filter.Hierarchy.Children);
 
-        public static Style.IFilter FiltersLine =
-            new Style.Filters(
+        public static UI.Style.IFilter FiltersLine =
+            new UI.Style.Filters(
                 FiltersAll,
-                new Style.Filter("div", Style.Filter.Prefix.Tag, Style.Filter.Hierarchy.Children),
-                new Style.Filter("propertyLine", Style.Filter.Prefix.Class, Style.Filter.Hierarchy.Same));
+                new UI.Style.Filter("div", UI.Style.Filter.Prefix.Tag, UI.Style.Filter.Hierarchy.Children),
+                new UI.Style.Filter("propertyLine", UI.Style.Filter.Prefix.Class, UI.Style.Filter.Hierarchy.Same));
         
-        public static Style.IFilter FiltersControl =
-            new Style.Filters(
+        public static UI.Style.IFilter FiltersControl =
+            new UI.Style.Filters(
                 FiltersLine,
-                new Style.Filter("control", Style.Filter.Prefix.Class, Style.Filter.Hierarchy.Children));
+                new UI.Style.Filter("control", UI.Style.Filter.Prefix.Class, UI.Style.Filter.Hierarchy.Children));
 
-        public static Style.IFilter FiltersInput =
-            new Style.Filters(
+        public static UI.Style.IFilter FiltersInput =
+            new UI.Style.Filters(
                 FiltersLine,
-                new Style.Filter("input", Style.Filter.Prefix.Tag, Style.Filter.Hierarchy.Children));
+                new UI.Style.Filter("input", UI.Style.Filter.Prefix.Tag, UI.Style.Filter.Hierarchy.Children));
 
-        public static Style.IFilter FiltersSelect =
-            new Style.Filters(
+        public static UI.Style.IFilter FiltersSelect =
+            new UI.Style.Filters(
                 FiltersLine,
-                new Style.Filter("select", Style.Filter.Prefix.Class, Style.Filter.Hierarchy.Children));
+                new UI.Style.Filter("select", UI.Style.Filter.Prefix.Class, UI.Style.Filter.Hierarchy.Children));
 
-        public static Style.IFilter FiltersCheckbox =
-            new Style.Filters(
+        public static UI.Style.IFilter FiltersCheckbox =
+            new UI.Style.Filters(
                 FiltersLine,
-                new Style.Filter("boolean-checkbox", Style.Filter.Prefix.Class, Style.Filter.Hierarchy.Children));
+                new UI.Style.Filter("boolean-checkbox", UI.Style.Filter.Prefix.Class, UI.Style.Filter.Hierarchy.Children));
 
-        public static Style.IFilter FiltersMessage =
-            new Style.Filters(
+        public static UI.Style.IFilter FiltersMessage =
+            new UI.Style.Filters(
                 FiltersLine,
-                new Style.Filter("div", Style.Filter.Prefix.Tag, Style.Filter.Hierarchy.Children),
-                new Style.Filter("message", Style.Filter.Prefix.Class, Style.Filter.Hierarchy.Same));
+                new UI.Style.Filter("div", UI.Style.Filter.Prefix.Tag, UI.Style.Filter.Hierarchy.Children),
+                new UI.Style.Filter("message", UI.Style.Filter.Prefix.Class, UI.Style.Filter.Hierarchy.Same));
 
-        public static Style.IFilter FiltersMessageError =
-            new Style.Filters(
+        public static UI.Style.IFilter FiltersMessageError =
+            new UI.Style.Filters(
                 FiltersMessage,
-                new Style.Filter("error", Style.Filter.Prefix.Class, Style.Filter.Hierarchy.Same));
+                new UI.Style.Filter("error", UI.Style.Filter.Prefix.Class, UI.Style.Filter.Hierarchy.Same));
 
-        public static Style.IFilter FiltersMessageWarning =
-            new Style.Filters(
+        public static UI.Style.IFilter FiltersMessageWarning =
+            new UI.Style.Filters(
                 FiltersMessage,
-                new Style.Filter("warning", Style.Filter.Prefix.Class, Style.Filter.Hierarchy.Same));
+                new UI.Style.Filter("warning", UI.Style.Filter.Prefix.Class, UI.Style.Filter.Hierarchy.Same));
 
-        public static Style.IFilter FiltersMessageInfo =
-            new Style.Filters(
+        public static UI.Style.IFilter FiltersMessageInfo =
+            new UI.Style.Filters(
                 FiltersMessage,
-                new Style.Filter("information", Style.Filter.Prefix.Class, Style.Filter.Hierarchy.Same));
+                new UI.Style.Filter("information", UI.Style.Filter.Prefix.Class, UI.Style.Filter.Hierarchy.Same));
 
-        public static Style.IFilter FiltersButtons =
-            new Style.Filters(
+        public static UI.Style.IFilter FiltersButtons =
+            new UI.Style.Filters(
                 FiltersLine,
-                new Style.Filter("buttons", Style.Filter.Prefix.Class, Style.Filter.Hierarchy.Children),
-                new Style.Filter("button", Style.Filter.Prefix.Tag, Style.Filter.Hierarchy.Children));
+                new UI.Style.Filter("buttons", UI.Style.Filter.Prefix.Class, UI.Style.Filter.Hierarchy.Children),
+                new UI.Style.Filter("button", UI.Style.Filter.Prefix.Tag, UI.Style.Filter.Hierarchy.Children));
 
         #endregion
 
@@ -118,7 +118,7 @@ namespace Melmedex.ACT.Core.UI.HTMLRenderer
 
         #region Constructor
 
-        public PropertiesComponentRenderer(UIContainer container, PanelComponentRenderer parent, LayoutDefinition layoutDefinition, ComponentDefinition definition, Component component)
+        public PropertiesComponentRenderer(UIContainer container, PanelComponentRenderer parent, LayoutDefinition layoutDefinition, XmlDataModel.UI.ComponentDefinition definition, Component component)
             : base(container, parent, layoutDefinition, definition, component)
         {
             // ShowPropertiesNames is set through its setter, so construction already runs
@@ -261,8 +261,8 @@ namespace Melmedex.ACT.Core.UI.HTMLRenderer
                 buttonMenu.ShowHeader = false;
                 buttonMenu.Resizable = false;
                 buttonMenu.CloseWhenClickOutside = true;
-                list.WidthType = list.HeightType = buttonMenu.WidthType = buttonMenu.HeightType = ComponentLengthType.Percent;
-                list.Alignment = ComponentListAlignment.Vertical;
+                list.WidthType = list.HeightType = buttonMenu.WidthType = buttonMenu.HeightType = ComponentLengthType.Percentage;
+                list.Alignment = ComponentListAlignment.VerticalLeft;
                 buttonMenu.MaxHeight = 300;
                 _buttonsMenus.Add(prop, buttonMenu);
 
@@ -987,7 +987,7 @@ namespace Melmedex.ACT.Core.UI.HTMLRenderer
                     {
                         // Invalid path text makes GetDirectoryName throw. The folder then stays
                         // empty and the dialog still opens.
-                        defaultFolder = Path.GetDirectoryName(actStringValue);
+                        defaultFolder = System.IO.Path.GetDirectoryName(actStringValue);
                     }
                     catch (Exception)
                     { }

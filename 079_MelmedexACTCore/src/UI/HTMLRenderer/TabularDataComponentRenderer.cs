@@ -1,9 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Melmedex.ACT.Interfaces.UserInterface;
 using Melmedex.ACT.Interfaces.UserInterface.Components;
 using Melmedex.ACT.Interfaces.UserObject;
-using Melmedex.ACT.Core.Utils;
 using Melmedex.Core.Locale;
 using Newtonsoft.Json.Linq;
 
@@ -329,7 +329,7 @@ namespace Melmedex.ACT.Core.UI.HTMLRenderer
 		{
 			// The table is marked invalid first so that the IsValid read after the change
 			// recomputes validity.
-			_propertyTable.ValidState = ValidStateEnum.Invalid;
+			_propertyTable.ValidState = ValidStateEnum.StateInvalid;
 
 			_propertyTable.AddRow();
 			bool valid = _propertyTable.IsValid;
@@ -377,7 +377,7 @@ namespace Melmedex.ACT.Core.UI.HTMLRenderer
 
 		private void DeleteRowsOnCalled(CallbackWebObject sender, CallbackEventArgs callbackEventArgs)
 		{
-			_propertyTable.ValidState = ValidStateEnum.Invalid;
+			_propertyTable.ValidState = ValidStateEnum.StateInvalid;
 
 			var arr = (JArray)callbackEventArgs.WebObject.Args[0];
 			// Ids are deleted from highest to lowest so that earlier deletions do not shift the
@@ -548,7 +548,7 @@ namespace Melmedex.ACT.Core.UI.HTMLRenderer
 
 		private void ValueChangedOnCalled(CallbackWebObject sender, CallbackEventArgs callbackEventArgs)
 		{
-			_propertyTable.ValidState = ValidStateEnum.Invalid;
+			_propertyTable.ValidState = ValidStateEnum.StateInvalid;
 
 			// Args[0] is the row index and Args[1] the new value; select controls send the option
 			// index, other controls send text.
@@ -616,7 +616,7 @@ namespace Melmedex.ACT.Core.UI.HTMLRenderer
 		#region Button clicked
 		private void ButtonClickedOnCalled(CallbackWebObject sender, CallbackEventArgs callbackEventArgs)
 		{
-			_propertyTable.ValidState = ValidStateEnum.Invalid;
+			_propertyTable.ValidState = ValidStateEnum.StateInvalid;
 
 			int rowId = Convert.ToInt32(callbackEventArgs.WebObject.Args[0]);
 			_propertyTable.ActiveRow = rowId;

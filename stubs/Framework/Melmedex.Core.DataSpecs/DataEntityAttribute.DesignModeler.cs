@@ -1,8 +1,0 @@
-// Stand-in of the host framework (see README): plain working replacement, written from its callers.
-namespace Melmedex.Core.DataSpecs
-{
-    public partial class DataEntityAttribute
-    {
-        public bool IsParameterizable { get; set; }
-    }
-}
