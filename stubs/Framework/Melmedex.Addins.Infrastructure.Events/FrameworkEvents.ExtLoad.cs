@@ -5,8 +5,6 @@ namespace Melmedex.Addins.Infrastructure.Events
 {
     public partial class FrameworkEvents
     {
-        public event EventHandler<FrameworkEventArgs> FilesRelinked;
-        public event EventHandler<FrameworkEventArgs> FilesRepaired;
 
         public void OnFilesRelinked(FrameworkEventArgs e) { var h = FilesRelinked; if (h != null) h(this, e); }
         public void OnFilesRepaired(FrameworkEventArgs e) { var h = FilesRepaired; if (h != null) h(this, e); }

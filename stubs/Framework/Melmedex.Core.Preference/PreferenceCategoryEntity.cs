@@ -5,5 +5,8 @@ namespace Melmedex.Core.Preference
     public partial class PreferenceCategoryEntity : PreferenceCategory
     {
         public PreferenceCategoryEntity(PreferenceCategory parent, string name, string label) : base(parent, name, label) { }
+
+        /// <summary>The number of columns the child categories are laid out in.</summary>
+        public int Columns { get; set; }
     }
 }

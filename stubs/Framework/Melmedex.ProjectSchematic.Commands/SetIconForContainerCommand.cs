@@ -1,18 +1,28 @@
 // Stand-in of the host framework (see README): plain working replacement, written from its callers.
-using System.Collections.Generic;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel.ProjectSystem;
+using Melmedex.ProjectSchematic.Data;
 
 namespace Melmedex.ProjectSchematic.Commands
 {
-    /// <summary>Sets the icon the schematic shows for a container's cell; the stand-in keeps the icon name.</summary>
-    public static partial class SetIconForContainerCommand
+    /// <summary>Sets the icon the schematic shows on the cells of a container.</summary>
+    [Command("SetIconForContainer", Namespace = "Schematic")]
+    public partial class SetIconForContainerCommand : ICommand
     {
-        public static readonly Dictionary<DataContainerReference, string> Icons = new Dictionary<DataContainerReference, string>();
+        [Parameter]
+        public DataContainerReference Container;
 
-        public static void InvokeAndWait(IProtectedContext context, DataContainerReference Container, string Icon)
+        [Parameter]
+        public string IconName;
+
+        public void Execute(IFullContext context)
         {
-            lock (Icons) Icons[Container] = Icon;
+            foreach (ComponentEntity component in Schematic.ComponentsOf(context.Project, Container)) component.IconName = IconName;
+        }
+
+        public static void InvokeAndWait(IProtectedContext context, DataContainerReference Container, string IconName)
+        {
+            context.InvokeAsync(new SetIconForContainerCommand { Container = Container, IconName = IconName }).Wait();
         }
     }
 }

@@ -5,7 +5,7 @@ namespace Melmedex.UI.Attributes
 {
     /// <summary>Where a GUI operation shows.</summary>
     [Flags]
-    public enum AttributeOptions
+    public enum AttributeOptions : long
     {
         None = 0,
         WorkbenchProject = 1,
@@ -28,6 +28,19 @@ namespace Melmedex.UI.Attributes
         UseCallback = 131072,
         HiddenFromGui = 262144,
         HiddenFromMultiSelection = 524288,
-        Default = 1048576
+        Default = 1048576,
+        Toolbar = 2097152L,
+        Menu = 4194304L,
+        Customization = 8388608L,
+        ProjectTreeView = 16777216L,
+        LocalComponentSelected = 33554432L,
+        ComponentSelectionDefined = 67108864L,
+        FileMenu = 134217728L,
+        Visible = 268435456L,
+        OnShapesView = 536870912L,
+        OnCellView = 1073741824L,
+        IsVisibleOnMenuBar = 2147483648L,
+        IsVisibleOnContextMenu = 4294967296L,
+        IsVisibleOnCanvas = 8589934592L
     }
 }

@@ -9,6 +9,7 @@ namespace Melviren.IPC.Remoting.Common
         TimedOut,
         OpenFailure,
         OpenTimeout,
-        UnknownError
+        UnknownError,
+        AuthenticationFailed
     }
 }

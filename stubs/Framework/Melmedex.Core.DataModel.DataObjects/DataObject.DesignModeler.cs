@@ -1,0 +1,9 @@
+// Stand-in of the host framework (see README): plain working replacement, written from its callers.
+namespace Melmedex.Core.DataModel.DataObjects
+{
+    public abstract partial class DataObject
+    {
+        /// <summary>The object's entity type.</summary>
+        public string TypeString { get { return EntityType; } }
+    }
+}
