@@ -179,6 +179,16 @@ namespace Melmedex.ACT.Core.Application
         protected abstract ExtensionAPI CreateExtensionApi(Extension extension);
 
         /// <summary>
+        /// Releases the extension APIs handed out, when the host application closes.
+        /// </summary>
+        public virtual void CleanUp()
+        {
+            foreach (ExtensionAPI api in _extensionApis.Values)
+                api.CleanUp();
+            _extensionApis.Clear();
+        }
+
+        /// <summary>
         /// The ExtAPI given to an extension's scripts, created once an extension; a null extension
         /// gets the context's own.
         /// </summary>

@@ -28,9 +28,16 @@ namespace Melmedex.ACT.Core.UI
         private readonly HashSet<int> _keysDown = new HashSet<int>();
         private WebService _service;
 
+        /// <summary>
+        /// The browser that shows the container's page, set by the host's container.
+        /// </summary>
+        protected IBrowser _browser;
+
+        protected readonly string _name;
+
         public UIContainer(string name, UIRenderer renderer)
         {
-            Name = name;
+            Name = _name = name;
             Renderer = renderer;
         }
 

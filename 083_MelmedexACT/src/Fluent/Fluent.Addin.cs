@@ -24,8 +24,17 @@ using System.Runtime.InteropServices;
 
 
 
+using Action = System.Action;
+using Extension = Melmedex.ACT.Core.Extension;
+using Wizard = Melmedex.ACT.Core.Wizards.Wizard;
+using Assembly = System.Reflection.Assembly;
+using Object = System.Object;
+
 namespace Melmedex.ACT.Fluent
 {
+    using Console = System.Console;
+    using File = System.IO.File;
+
     /// <summary>
     /// Probes directories in the order they were added. Nothing is ever removed, and a directory
     /// added twice is probed twice.

@@ -12,34 +12,27 @@ using Melmedex.ACT.Core;
 using Melmedex.ACT.Interfaces;
 using Melmedex.ACT.Interfaces.UserInterface;
 using Melmedex.ACT.Interfaces.Common;
-using Melmedex.ACT.Core.Extensible;
-using Melmedex.ACT.Core.Extensible.Native;
 using Melmedex.ACT.Core.XmlDataModel;
 using Melmedex.ACT.Core.XmlDataModel.Application;
-using Melmedex.ACT.Core.Server;
 using Melmedex.ACT.Core.Application.UI;
-using Melmedex.ACT.Core.Application.Handlers;
 using Melmedex.ACT.Core.Application.Model;
-using Melmedex.ACT.Core.Application.Model.Fluent;
-using Melmedex.ACT.Core.Application.Serialization;
-using Melmedex.ACT.Core.Addin;
 using Melmedex.ACT.Core.UI;
 using Melmedex.ACT.Core.Utilities;
 
 using Fluent = Melmedex.ACT.Fluent;
 using FluentGraphics = Melmedex.ACT.Fluent.Graphics;
-using Melmedex.ACT.Fluent.Application;
-using Melmedex.ACT.Fluent.Model;
-using Melmedex.ACT.Fluent.Model.ModelTree;
-using Melmedex.ACT.Fluent.FluentLib;
 
 using System.Globalization;
-using Melmedex.ACT.Fluent.Model.Solver;
-using Melmedex.ACT.Interfaces.Utilities;
 using Melmedex.ACT.Core.Application;
 using Melmedex.ACT.Interfaces.Fluent;
 
 
+
+using Action = System.Action;
+using Extension = Melmedex.ACT.Core.Extension;
+using Wizard = Melmedex.ACT.Core.Wizards.Wizard;
+using Assembly = System.Reflection.Assembly;
+using Object = System.Object;
 
 namespace Melmedex.ACT.Fluent
 {
