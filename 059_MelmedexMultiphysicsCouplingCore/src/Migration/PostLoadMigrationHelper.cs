@@ -9,7 +9,6 @@ using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Core.DataSpecs;
 using Melmedex.Core.Locale;
 using Melmedex.Core.Persistence;
-using Melmedex.Graphics.Data;
 using Melmedex.MultiphysicsCoupling.Core.Chart;
 using Melmedex.MultiphysicsCoupling.Core.Commands;
 using Melmedex.MultiphysicsCoupling.Core.Core;
@@ -242,7 +241,7 @@ namespace Melmedex.MultiphysicsCoupling.Core.Migration
                     if (chartVariableEntity.ChartVariable != null)
                     {
                         var variableProperties = CurrentContext.AsWriteContext.Project
-                            .TryBind<VariableXY>(chartVariableEntity.ChartVariable);
+                            .TryBind<Melviren.SceneGraph.Nodes.VariableXY>(chartVariableEntity.ChartVariable);
 
                         using (context.CommandContext.ContainerWriteLock(chartVariableEntity.ChartVariable.Container))
                         {

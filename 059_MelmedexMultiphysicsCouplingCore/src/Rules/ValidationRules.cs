@@ -5,9 +5,7 @@ using System.Linq;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.ProjectSystem;
-using Melmedex.Core.DataModel.Validation;
 using Melmedex.Core.Locale;
-using Melmedex.Core.Workbench;
 using Melmedex.Addins.Infrastructure.SystemCouplingDataTransfer.Participants.BaseClasses;
 using Melmedex.Addins.Infrastructure.SystemCouplingDataTransfer.Participants.ConcreteClasses;
 using Melmedex.MultiphysicsCoupling.Core.Core;
@@ -15,7 +13,6 @@ using Melmedex.MultiphysicsCoupling.Core.DataModel;
 using Melmedex.MultiphysicsCoupling.Core.DataModel.DataObjects;
 using Melmedex.MultiphysicsCoupling.Core.Chart;
 using Melmedex.MultiphysicsCoupling.Wrappers;
-using Melmedex.ProjectSchematic.Api.Serialization;
 using Melmedex.Utilities;
 using Melmedex.ProjectSchematic;
 
@@ -23,6 +20,7 @@ using Core = Melmedex.Core;
 
 namespace Melmedex.MultiphysicsCoupling.Core.Rules
 {
+    using Commands = Melmedex.Core.Commands;
 	/// <summary>
 	/// Validation rule implementations for SC extension.
 	/// </summary>
@@ -470,7 +468,7 @@ namespace Melmedex.MultiphysicsCoupling.Core.Rules
 			bool status = true;
 			// Only Undefined, EveryStep and StepInterval are accepted. Any other value is an
 			// error.
-			if (controls.OutputFrequency != OutputFrequencyType.Undefined && 
+			if (controls.OutputFrequency != OutputFrequencyType.None && 
 				controls.OutputFrequency != OutputFrequencyType.EveryStep &&
 				controls.OutputFrequency != OutputFrequencyType.StepInterval)
 			{
@@ -509,7 +507,7 @@ namespace Melmedex.MultiphysicsCoupling.Core.Rules
 		{
 			// If data output is enabled (EveryStep or StepInterval), 
 			// then if there is even a single participant that does not support restarts, then report restart limitation message.
-			if (controls.OutputFrequency != OutputFrequencyType.Undefined)
+			if (controls.OutputFrequency != OutputFrequencyType.None)
 			{
 				var participants = controls.Container.GetDataObjectsByType<SystemCouplingParticipant>();
 				foreach (SystemCouplingParticipant participant in participants)
@@ -547,7 +545,7 @@ namespace Melmedex.MultiphysicsCoupling.Core.Rules
 			{
 				step = 1;
 			}
-			else // OutputFrequencyType.Undefined
+			else // OutputFrequencyType.None
 			{
 				step = 0;
 			}

@@ -146,7 +146,7 @@ namespace Melmedex.Core.DataModel.ProjectSystem
 
         public DataReferenceSet GetDataReferencesByType(DataContainerReference container, string type)
         {
-            return new DataReferenceSet(Objects(container).Where(o => o.EntityType == type).Select(o => o.GetDataReference()));
+            return new DataReferenceSet(Objects(container).Where(o => IsOfEntityType(o, type)).Select(o => o.GetDataReference()));
         }
 
         /// <summary>The data object a reference points at.</summary>
@@ -154,7 +154,7 @@ namespace Melmedex.Core.DataModel.ProjectSystem
         {
             if (reference == null) throw new ArgumentNullException("reference");
             DataObject found = Objects(reference.Container).FirstOrDefault(o => o.Name == reference.Name);
-            if (found == null) throw new KeyNotFoundException("The project has no data object " + reference + ".");
+            if (found == null) throw new DataEntityNotFoundException("The project has no data object " + reference + ".");
             return found;
         }
 

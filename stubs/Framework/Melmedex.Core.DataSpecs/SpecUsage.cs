@@ -29,6 +29,14 @@ namespace Melmedex.Core.DataSpecs
         ContainerInternal,
         Display,
         OutputParameter,
-        Optional
+        Optional,
+        DesignPoint,
+        IntegralInternal,
+        ReadOnlyOnCreate,
+        Required,
+        Status,
+        Definition,
+        Private,
+        Saved
     }
 }

@@ -12,5 +12,7 @@ namespace Melmedex.Core.Messaging
         Debug,
         MTWarning,
         ProgressError,
+        Message,
+        Userfacing
     }
 }

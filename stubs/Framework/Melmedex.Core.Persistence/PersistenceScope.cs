@@ -18,6 +18,8 @@ namespace Melmedex.Core.Persistence
         All,
         ContainerLevel,
         Addin,
-        Step
+        Step,
+        File,
+        ProjectLoad
     }
 }
