@@ -9,8 +9,8 @@ using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Core.Locale;
 using Melmedex.Meshing.Core.Commands;
 using Melmedex.WBDBMigrate;
-using Melmedex.WBDBMigrate.Addin;
 using Melmedex.WBDBMigrate.DataModel;
+using static Melmedex.WBDBMigrate.Addin;
 
 namespace Melmedex.Meshing.Core
 {

@@ -4,8 +4,6 @@ using System;
 using Melmedex.Core.Commands;
 using Melmedex.Meshing.Core.DataModel;
 using System.Collections.Generic;
-using Melmedex.Meshing.Core.AddinHelpers;
-using BaseUtil = Addin.Utilities.Core.BaseUtilities;
 using Melmedex.ProjectSchematic;
 using Melmedex.Addins.Infrastructure.StaticHelpers;
 using Melmedex.Core.FileManagement.Commands;
@@ -74,7 +72,7 @@ namespace Melmedex.Meshing.Core.Commands
                             if (mechMdlDO != null)
                             {
                                 // Because we are modifying the graph we have to signal state for simulation model.
-                                var sigResults = StateSignaling.SignalModified(context, Entity.Container);
+                                StateSignaling.SignalModified(context, Entity.Container);
                             }
                         }
                         else

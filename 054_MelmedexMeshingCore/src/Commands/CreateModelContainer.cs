@@ -7,7 +7,6 @@ using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.DataObjects;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Core.DataSpecs;
-using Melmedex.Core.IPC;
 using Melmedex.Core.Locale;
 using Melmedex.Core.ProgressMonitoring;
 using Melmedex.Addins.Infrastructure;
@@ -16,12 +15,11 @@ using Melmedex.Addins.Infrastructure.CommandUtilities;
 using Melmedex.Addins.Infrastructure.DataTransfer;
 using Melmedex.Addins.Infrastructure.StaticHelpers;
 using Melmedex.Addins.Infrastructure.Xml;
+using TemplatesLoader = Melmedex.Addins.Infrastructure.Xml.TemplatesLoader;
 using Melmedex.Meshing.Core.DataModel;
 using Melmedex.Meshing.Core;
 using Melmedex.Meshing.Core.DataModel.StringConstants;
 using Melmedex.ProjectSchematic;
-using Melmedex.Addins.Infrastructure.StaticHelpers.SDM;
-using Melmedex.Meshing.Core.DataModel.DataModelHelper;
 using Melmedex.Utilities;
 
 namespace Melmedex.Meshing.Core.Commands
@@ -98,6 +96,7 @@ namespace Melmedex.Meshing.Core.Commands
             systemTypeObject.SystemID = DataModelHelper.GetProperty<string>(context, this.System, "UniqueSystemDirectoryName");
 
             SimDataModelHelper.CreateDataObject<MeshingMeshDataObject>(context, "MeshingMeshDataObject", container);
+            SimDataModelHelper.CreateDataObject<GeneratedMeshDataObject>(context, "SimulationGeneratedMesh", container);
             SimDataModelHelper.CreateDataObject<MeshingGeneratedMeshOutputProvider>(context, "MeshingGeneratedMeshOutputProvider", container);
             SimDataModelHelper.CreateDataObject<GeneratedMeshOutputForAQWAModelProvider>(context, "GeneratedMeshOutputForAQWAModelProvider", container);
             SimDataModelHelper.CreateDataObject<OutputsGeneratedManager>(context, "OutputsGeneratedManagerObject", container);
@@ -144,10 +143,10 @@ namespace Melmedex.Meshing.Core.Commands
         public static void CreateGeneratedMeshOutputProviderMeshData(IFullContext context, DataContainerReference containerRef)
         {
             DataObjectContainer container = (DataObjectContainer)CurrentContext.AsQueryContext.Project.GetContainerObject(containerRef, MeshingStringConstants.szMagicKey);
-            Meshing.Core.DataModel.MeshingGeneratedMeshOutputProvider gmOutputProvider = Addin.GetDataObject<Meshing.Core.DataModel.MeshingGeneratedMeshOutputProvider>(container);
+            DataModel.MeshingGeneratedMeshOutputProvider gmOutputProvider = Addin.GetDataObject<DataModel.MeshingGeneratedMeshOutputProvider>(container);
             if (ReferenceEquals(gmOutputProvider, null))
             {
-                gmOutputProvider = SimDataModelHelper.CreateDataObject<Meshing.Core.DataModel.MeshingGeneratedMeshOutputProvider>(context, "MeshingGeneratedMeshOutputProvider", container);
+                gmOutputProvider = SimDataModelHelper.CreateDataObject<DataModel.MeshingGeneratedMeshOutputProvider>(context, "MeshingGeneratedMeshOutputProvider", container);
             }
         }
 

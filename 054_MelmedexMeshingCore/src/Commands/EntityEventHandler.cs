@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Core.DataSpecs;
@@ -76,7 +77,7 @@ namespace Melmedex.Meshing.Core.Commands
             {
                 if (ParameterValueChanged(e, dref))
                 {
-                    if (dref != null && DataModelHelper.GetProperty<ParameterAccess>(e.Context, dref, "Access") == ParameterAccess.Input)
+                    if (dref != null && DataModelHelper.GetProperty<ParameterAccess>(e.Context, dref, "Access") == ParameterAccess.eSimulationParameterInput)
                     {
                         // Only input parameters are marked modified. The model object is flagged
                         // as well only when the parameter lives in a simulation-model container.
@@ -241,7 +242,7 @@ namespace Melmedex.Meshing.Core.Commands
                                 // the setting takes effect through other paths, not here.
                                 if (simCon.IsRunning())
                                 {
-                                    IDictionary<string, object> preferences = Addin.PreferenceHandler.GetWB1Preferences(e.Context);
+                                    Dictionary<string, object> preferences = Addin.PreferenceHandler.GetWB1Preferences(e.Context);
                                     PreferenceHelper.UpdatePreferences(e.Context, drSimCon, preferences);
                                 }
                             }

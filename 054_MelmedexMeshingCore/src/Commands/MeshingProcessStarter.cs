@@ -5,7 +5,6 @@ using System.IO;
 using Melmedex.Addins.Infrastructure;
 using Melviren.IPC.Remoting.Server;
 using Melviren.IPC.Remoting.Common;
-using Melmedex.Common.Interop.MelvirenHelper;
 using Melmedex.Meshing.Core.DataModel;
 using Melmedex.Utilities;
 using Melmedex.Addins.Infrastructure.StaticHelpers;
@@ -78,7 +77,7 @@ namespace Melmedex.Meshing.Core.Commands
 			// Batch mode processes are not registered with the process monitor.
 			if ( this.startMode != MeshingStartMode.BatchMode )
 			{
-				Singleton<Melmedex.UI.ProcessMonitor>.Instance.RegisterExternalProcess( serverToClientConnection.ClientProcess );
+				Singleton<Melmedex.Core.ServiceProviders.ProcessMonitor>.Instance.RegisterExternalProcess( serverToClientConnection.ClientProcess );
 			}
 
 			return SetupSimulationProcessConnection( serverToClientConnection, connectEvents );

@@ -30,7 +30,7 @@ namespace Melmedex.Meshing.Core.Commands
 {
     [Command("RefreshModel", Exposure = ExposureLevel.Internal, Namespace = "Meshing")]
     [DataContainerMethodForJournaling("Melmedex.Meshing.Core.Addin:SimulationModel", "Refresh")]
-    public class RefreshModel : CommandHelper
+    public partial class RefreshModel : CommandHelper
     {
         #region Command Parameters
 
@@ -824,7 +824,7 @@ namespace Melmedex.Meshing.Core.Commands
         private bool GeometryAttachTypeChanged(IFullContext context, DataReference modelRef, GeometryAttachType currentAttachType)
         {
             GeometryAttachType attachType = GetProperty<GeometryAttachType>(context, modelRef, "AttachType");
-            if (attachType != GeometryAttachType.None)
+            if (attachType != GeometryAttachType.Unknown)
             {
                 if (attachType != currentAttachType)
                 {

@@ -129,6 +129,16 @@ namespace Melmedex.Core.DataSpecs
         Unspecified,
         UserInteraction,
         WorkbenchOnly,
-        DebugOnly
+        DebugOnly,
+        Topcaller,
+        Locked,
+        eExpert,
+        Windows,
+        Never,
+        NORMAL,
+        EditOnly,
+        Dormant,
+        Device,
+        ReadWrite
     }
 }

@@ -18,6 +18,9 @@ namespace Melmedex.Core.DataSpecs
         ReadOnlyExposed,
         Modifiable,
         ReadOnlyModifiable,
-        Public
+        Public,
+        PropertyGrid,
+        ReadWriteUser,
+        ReadSystem
     }
 }

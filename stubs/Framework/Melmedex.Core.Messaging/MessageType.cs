@@ -13,6 +13,7 @@ namespace Melmedex.Core.Messaging
         MTWarning,
         ProgressError,
         Message,
-        Userfacing
+        Userfacing,
+        AESMUserReadableInformation
     }
 }

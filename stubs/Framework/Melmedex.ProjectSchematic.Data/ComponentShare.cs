@@ -6,7 +6,8 @@ namespace Melmedex.ProjectSchematic.Data
     {
         Solo,
         Shared,
-        Master
+        Master,
+        NotShared
     }
 
     public partial class ComponentEntity

@@ -10,6 +10,8 @@ namespace Melmedex.ProjectSchematic.Events
         Completed,
         Run_Started,
         AboutToDo,
-        Executing
+        Executing,
+        Starting,
+        Ending
     }
 }

@@ -5,6 +5,8 @@ namespace Melmedex.Utilities
     public enum DuplicateFileResolvePolicy
     {
         Overwrite,
-        Skip
+        Skip,
+        /// <summary>As Skip: the file at the target stays.</summary>
+        Ignore
     }
 }

@@ -5,7 +5,6 @@ using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.DataObjects;
 using Melmedex.Core.DataSpecs;
-using Melmedex.Core.ProjectSchematic.DataObjects;
 using Melmedex.Core.Units;
 using Melmedex.Meshing.Core.DataModel.Parameters;
 using Melmedex.ParameterManager.Commands;
@@ -17,7 +16,7 @@ namespace Melmedex.Meshing.Core.Commands.Parameters
     /// parameter's modified flags.
     /// </summary>
     [Command("SetCADParameter", Namespace = "Meshing", Exposure = ExposureLevel.Device)]
-    public class SetCADParameter : CommandHelper
+    public partial class SetCADParameter : CommandHelper
     {
         [Parameter]
         public String ParameterId;
@@ -61,7 +60,7 @@ namespace Melmedex.Meshing.Core.Commands.Parameters
                                                                                         "Access");
 
             // If the parameter is a simulation output parameter, the value cannot be set.
-            if (paramAccess != ParameterAccess.eSimulationInputParameter)
+            if (paramAccess != ParameterAccess.eSimulationParameterInput)
             {
                 // Only simulation input parameters can be set. Any other access kind stops the
                 // command before anything is read or written.
