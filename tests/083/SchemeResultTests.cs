@@ -17,7 +17,7 @@ namespace Melmedex.Tests.P083
 
         private IntPtr Object(int tag, byte[] payload, int payloadOffset)
         {
-            IntPtr obj = Marshal.AllocHGlobal(Math.Max(32, payloadOffset + payload.Length + 1));
+            IntPtr obj = Marshal.AllocHGlobal(System.Math.Max(32, payloadOffset + payload.Length + 1));
             _blocks.Add(obj);
             for (int i = 0; i < 32; i++) Marshal.WriteByte(obj, i, 0);
             Marshal.Copy(payload, 0, IntPtr.Add(obj, payloadOffset), payload.Length);
