@@ -139,6 +139,14 @@ namespace Melmedex.Core.DataSpecs
         EditOnly,
         Dormant,
         Device,
-        ReadWrite
+        ReadWrite,
+        Release,
+        Model,
+        Programming,
+        Experimental,
+        Auto,
+        PublicProtected,
+        General,
+        Deprecated
     }
 }

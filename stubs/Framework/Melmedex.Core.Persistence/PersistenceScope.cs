@@ -21,6 +21,7 @@ namespace Melmedex.Core.Persistence
         Step,
         File,
         ProjectLoad,
-        Document
+        Document,
+        DesignPoint
     }
 }

@@ -99,13 +99,14 @@ namespace Melmedex.ProjectSchematic
         UpstreamUnprocessed,
         Valid,
         Warning,
-        /// <summary>The state the validation rules call fully defined.</summary>
-        Fine = FullyDefined,
-        AttentionRequired,
         Upstream_Changed,
         Upstream_Attention,
         ProcessingCompletedWithWarnings,
         GeometryModified,
-        GenerateExportData
+        GenerateExportData,
+        // Other names of states above; last, so that they shift no value.
+        /// <summary>The state the validation rules call fully defined.</summary>
+        Fine = FullyDefined,
+        AttentionRequired = Attention
     }
 }
