@@ -159,6 +159,11 @@ namespace Melmedex.ACT.Interfaces.UserObject
         Never,
 		[PublishedAttribute]
         OnlyActive,
+        /// <summary>
+        /// Always shown (the ROM viewer's input, result and tool groups).
+        /// </summary>
+		[PublishedAttribute]
+        REQUIRED,
     }
     /// <summary>
     /// Enumeration which describes the frequency in which an object should be set to

@@ -5,7 +5,7 @@ using Melmedex.ACT.Interfaces.Graphics.Entities;
 using Melmedex.ACT.Interfaces.UserObject;
 using Melmedex.DesignXplorer.RomViewer.Core.UserObjectControllers;
 using Melmedex.DesignXplorer.RomViewer.Interfaces;
-using Melmedex.DesignXplorer.RomViewer.MainPanel.Toolbar;
+using Melmedex.DesignXplorer.RomViewer.UI;
 
 namespace Melmedex.DesignXplorer.RomViewer.History
 {

@@ -28,7 +28,7 @@ namespace Melmedex.DesignXplorer.RomViewer.Utils
         /// Keeps the text after the last ':'. Example: "a:b:Temp" gives "Temp". An id with no ':'
         /// is returned unchanged, and null or blank input is returned as is.
         /// </summary>
-        internal static string ConvertToShortId(string fullId)
+        internal static string ConvertToShortId(this string fullId)
         {
             return string.IsNullOrWhiteSpace(fullId) ? fullId : fullId.Split(Separator).LastOrDefault();
         }

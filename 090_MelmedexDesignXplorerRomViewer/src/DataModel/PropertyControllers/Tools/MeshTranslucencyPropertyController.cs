@@ -2,7 +2,6 @@ using Melmedex.ACT.Core.SimData;
 using Melmedex.ACT.Interfaces.Common;
 using Melmedex.ACT.Interfaces.UserObject;
 using Melmedex.DesignXplorer.RomViewer.Core.PropertyControllers;
-using Melmedex.DesignXplorer.RomViewer.DataModel.UserObjectControllers.Tools;
 
 namespace Melmedex.DesignXplorer.RomViewer.DataModel.PropertyControllers.Tools
 {

@@ -1,6 +1,5 @@
 using Melmedex.ACT.Core.SimData;
 using Melmedex.ACT.Interfaces.Common;
-using Melmedex.ACT.Interfaces.SM;
 using Melmedex.ACT.Interfaces.UserObject;
 using Melmedex.DesignXplorer.RomViewer.Core.PropertyControllers;
 using Melmedex.DesignXplorer.RomViewer.Utils;
