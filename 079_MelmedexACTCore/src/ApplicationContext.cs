@@ -525,7 +525,7 @@ namespace Melmedex.ACT.Core
             DataModelUserObject entity = dataModel.CreateObject(definition);
             if (parentObject != null)
                 parentObject.AddChild(entity);
-            entity.BindWithApplication(new UserObject.UserEntity(entity), null); // data model object not defined
+            entity.BindWithApplication(new CustomApplication.UserObject(entity), null); // data model object not defined
             // create a name for the object: caption is unique
             if (caption != null)
                 entity.Caption = caption;
