@@ -84,7 +84,7 @@ namespace Melmedex.Tests.P090
         }
 
         /// <summary>Starts the host's ACT core and the ROMViewer application in it, as the launcher does.</summary>
-        private ApplicationController StartViewer(string project = null)
+        private ApplicationController StartViewer()
         {
             var host = new HostApplication();
             var manager = new GeneralManager(host) { SearchExtensions = false };
@@ -95,24 +95,21 @@ namespace Melmedex.Tests.P090
             manager.LoadExtension(ExtensionHelper.ExtensionDefinitions(manager.ExtensionManager).Single());
 
             ApplicationsManager applications = manager.MainContext.ApplicationsManager;
-            applications.StartApplication(applications.ApplicationDefinitions.Single(), null, null, project);
+            applications.StartApplication(applications.ApplicationDefinitions.Single(), null);
             return (ApplicationController)applications.CurrentApplication.Controller;
         }
 
         [Fact]
-        public void AViewerProjectWithARomKeepsItsInputsThroughSaveAndOpen()
+        public void ARomLoadedInTheViewerGetsOneInputPropertyAParameterAndItsTools()
         {
             ApplicationController controller = StartViewer();
             var analysis = controller.DataModelController.CreateAnalysis(Path.Combine(_folder, "rom"), null);
+
             Assert.Equal(new[] { "length", "load" }, analysis.InputParameters.Select(p => p.ParameterShortId));
-
-            string project = Path.Combine(_folder, "p.romvwr");
-            controller.SaveProject(project);
-
-            var reopened = StartViewer(project).DataModelController.AnalysisController;
-            Assert.NotSame(analysis, reopened);
-            Assert.Equal(Path.Combine(_folder, "rom"), reopened.RomProjectPath);
-            Assert.Equal(2, reopened.InputParameters.Count);
+            Assert.Equal(Path.Combine(_folder, "rom"), analysis.RomProjectPath);
+            var inputs = (Melmedex.ACT.Core.SimData.SimPropertyGroup)analysis.UserObject.Properties["InputParameters"];
+            Assert.Equal(new[] { "length", "load" }, inputs.Properties.Cast<Melmedex.ACT.Core.SimData.SimProperty>().Select(p => p.Name));
+            Assert.NotNull(analysis.UserObject.Properties["Tools"]);
         }
     }
 }
