@@ -11,7 +11,7 @@ namespace Melmedex.Meshing.Core
     using Melmedex.Core.Locale;
     using Melmedex.Core.Units;
     using Melmedex.Meshing.Core.Commands;
-    using Melmedex.Meshing.Core.Commands.SimulationEventHandlers;
+    using static Melmedex.Meshing.Core.Commands.SimulationEventHandlers;
     using Melmedex.Meshing.Core.DataModel;
     using Melmedex.Meshing.Core.DataModel.Parameters;
     using Melmedex.Meshing.Core.DataModel.StringConstants;
@@ -20,7 +20,6 @@ namespace Melmedex.Meshing.Core
     using Melmedex.ParameterManager;
     using Melmedex.ParameterManager.Queries;
     using Melmedex.Utilities;
-    using Melmedex.Utilities.Collections.Extensions;
 
     /// <summary>
     /// Static helpers that locate, create, remove and push values of parameter adapters held in
@@ -395,7 +394,7 @@ namespace Melmedex.Meshing.Core
             }
             Output<DataReference> parameterReference = new Output<DataReference>();
 
-            Commands.CreateParameter.InvokeAndWait(context, createParamArgs.Name, createParamArgs.id, createParamArgs.folderDSId, ConvertSimulationParameterAccessToParameterAccess(createParamArgs.access),
+            Commands.CreateParameterInvoker.InvokeAndWait(context, createParamArgs.Name, createParamArgs.id, createParamArgs.folderDSId, ConvertSimulationParameterAccessToParameterAccess(createParamArgs.access),
                                                                     ConvertSimulationTypeAccessToParameterType(createParamArgs.type), createParamArgs.Value, createParamArgs.Unit, parameterReference,
                                                                     connectionRef, createParamArgs.QuantityName, createParamArgs.UnitSystemName, createParamArgs.ExpressionID, createParamArgs.Expression);
         }

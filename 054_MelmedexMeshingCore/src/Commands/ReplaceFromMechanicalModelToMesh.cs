@@ -10,19 +10,16 @@ using System.IO;
 using System.Linq;
 
 using Melviren.Meshing.RemoteItf;
-using Melviren.Meshing.RemoteItf.Interface;
 using Melmedex.Addins.Infrastructure.DataTransfer;
 using Melmedex.Addins.Infrastructure.Xml;
+using TemplatesLoader = Melmedex.Addins.Infrastructure.Xml.TemplatesLoader;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.DataObjects;
 using Melmedex.Core.DataModel.ProjectSystem;
 
-using Melmedex.Core.DataModel.FileManagement;
 using Melmedex.Core.FileManagement.Commands;
-using Melmedex.Core.Licensing.Commands;
 using Melmedex.Addins.Infrastructure.StaticHelpers;
-using Melmedex.IPC.Remoting.Connection.Interfaces;
 using Melmedex.Math;
 using Melmedex.Meshing.Core.DataModel;
 using Melmedex.Meshing.Core.DataModel.Parameters;

@@ -4,7 +4,6 @@ using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel.DataObjects;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.ProjectSchematic;
-using Melmedex.ProjectSchematic.DataModel;
 using System;
 
 namespace Melmedex.MultiphysicsCoupling.Core.Commands
@@ -32,9 +31,9 @@ namespace Melmedex.MultiphysicsCoupling.Core.Commands
         public override void ExecuteCommand(IFullContext context)
         {
             State state = Addin.GetComponentState(Container);
-            // Only the default component state runs the export; any other state returns without
+            // Only a fine (fully defined) setup runs the export; any other state returns without
             // writing a file and without signalling failure.
-            if (state != default(State))
+            if (state != State.Fine)
                 return;
             DataObjectContainer setupContainer = context.Project.GetContainerObject(Container, SCConstants.MagicKey) as DataObjectContainer;
             SCIWriter writer = new SCIWriter(setupContainer);

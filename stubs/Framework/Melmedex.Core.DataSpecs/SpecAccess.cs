@@ -17,6 +17,10 @@ namespace Melmedex.Core.DataSpecs
         Private,
         ReadOnlyExposed,
         Modifiable,
-        ReadOnlyModifiable
+        ReadOnlyModifiable,
+        Public,
+        PropertyGrid,
+        ReadWriteUser,
+        ReadSystem
     }
 }

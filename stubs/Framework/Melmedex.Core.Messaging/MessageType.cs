@@ -12,5 +12,8 @@ namespace Melmedex.Core.Messaging
         Debug,
         MTWarning,
         ProgressError,
+        Message,
+        Userfacing,
+        AESMUserReadableInformation
     }
 }

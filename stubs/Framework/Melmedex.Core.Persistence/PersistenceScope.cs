@@ -18,6 +18,9 @@ namespace Melmedex.Core.Persistence
         All,
         ContainerLevel,
         Addin,
-        Step
+        Step,
+        File,
+        ProjectLoad,
+        Document
     }
 }

@@ -9,6 +9,9 @@ namespace Melmedex.ProjectSchematic.Events
         Pending,
         Completed,
         Run_Started,
-        AboutToDo
+        AboutToDo,
+        Executing,
+        Starting,
+        Ending
     }
 }

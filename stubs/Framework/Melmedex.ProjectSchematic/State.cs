@@ -89,6 +89,23 @@ namespace Melmedex.ProjectSchematic
         Clean,
         ToBeRefreshed,
         CompletedWithIssues,
-        NotUpdated
+        NotUpdated,
+        DirtyNeedsInputs,
+        EditRequired,
+        Invalid,
+        NotAvailable,
+        NotUpdatable,
+        UnfulfilledDependencies,
+        UpstreamUnprocessed,
+        Valid,
+        Warning,
+        /// <summary>The state the validation rules call fully defined.</summary>
+        Fine = FullyDefined,
+        AttentionRequired,
+        Upstream_Changed,
+        Upstream_Attention,
+        ProcessingCompletedWithWarnings,
+        GeometryModified,
+        GenerateExportData
     }
 }

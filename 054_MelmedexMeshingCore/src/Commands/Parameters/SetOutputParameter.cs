@@ -9,7 +9,7 @@ using Melmedex.Meshing.Core.DataModel.Parameters;
 namespace Melmedex.Meshing.Core.Commands.Parameters
 {
 	[Command("SetOutputParameter", Namespace = "Meshing", Exposure = Melmedex.Core.DataSpecs.ExposureLevel.eExpert)]
-	public class SetOutputParameter : CommandHelper
+	public partial class SetOutputParameter : CommandHelper
 	{
 		/// <summary>
 		/// The unique parameter identifier (camId).  This identifier should be in the simulation_parameters
@@ -72,7 +72,7 @@ namespace Melmedex.Meshing.Core.Commands.Parameters
 				DataModelHelper.SetProperty<object>(context, parameter.GetDataReference(), "Value", Value);
 				return;
 			}
-			else if (type == ParameterType.eSimulationParameterReal)
+			else if (type == ParameterType.eSimulationParameterDouble)
 			{
 				// This compares only the numeric part, with a relative tolerance, so tiny
 				// floating-point differences do not cause a rewrite.
