@@ -14,6 +14,7 @@ namespace Melmedex.Core.Commands
         UserCancelled,
         ExceptionHappened,
         Canceled,
-        Active
+        Active,
+        Stopped
     }
 }
