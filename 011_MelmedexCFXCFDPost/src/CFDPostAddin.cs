@@ -17,22 +17,18 @@ using Melmedex.Addins.Infrastructure.Xml;
 using Melmedex.Addins.Infrastructure.Xml.TemplatesLoader;
 using Melmedex.Utilities;
 using Melmedex.Addins.Infrastructure.DesignPoints;
-using Melmedex.WBDBMigrate.Manager;
 using Melmedex.WBDBMigrate.DataModel;
 
 using Melmedex.CFX.Foundation;
 using Melmedex.CFX.Foundation.App;
 using Melmedex.CFX.Foundation.Utils;
 using Melmedex.CFX.Foundation.Data;
-using Melmedex.CFX.Foundation.Utils.AppData;
+using static Melmedex.CFX.Foundation.Utils.AppData;
 using Melmedex.Addins.Infrastructure.Interfaces;
 using Melmedex.Addins.Infrastructure.Utilities;
 using Melmedex.ProjectSchematic;
-using Melmedex.WBDBMigrate.ProjectSchematicUpdateStrategy;
 using Melmedex.CFX.CFDPost.Migration;
 using Melmedex.CFX.CFDPost.App;
-using Melmedex.Core.DataModel.Transactions;
-using Melmedex.CFX.Foundation.Roles.RoleExecution;
 
 namespace Melmedex.CFX.CFDPost
 {
@@ -68,13 +64,13 @@ namespace Melmedex.CFX.CFDPost
       // The load uses the schema and resolves the XIncludes that contain the partial templates
 
       if (Melmedex.WBDBMigrate.Addin.Manager != null)
-        Melmedex.WBDBMigrate.Addin.Manager.RegisterCallback(new ResumeWBDBDelegate(WBProjectItemImport));
+        Melmedex.WBDBMigrate.Addin.Manager.RegisterCallback(new Melmedex.WBDBMigrate.MigrationCallback(WBProjectItemImport));
 
       // Each system template is registered only if the viewer executable is found (see
       // PostInstalled).
       TemplatesProcessor.LoadAndRegisterTemplatesFromFileWithoutSchemaValidation(context,
     Path.Combine(Melmedex.Utilities.ApplicationConfiguration.DefaultConfiguration.GetModuleRoot("Addins/CFX/CFDPost/Xml"), "CFDPostAddinTemplates.xml"),
-          new SystemTemplateRegistrationPredicate(shouldSystemTemplateBeRegistered));
+          shouldSystemTemplateBeRegistered);
 
       // Register the CFD-Post application proxy
       FoundationAddin.AppManager.RegisterApplication("CFDPost", new CFDPostProxy.CFDPostConstructor());

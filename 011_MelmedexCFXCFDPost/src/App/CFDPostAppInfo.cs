@@ -1,5 +1,4 @@
 using Melmedex.Core.Preference;
-using Melmedex.Core.Threading;
 using Melmedex.CFX.Foundation.Utils;
 
 

@@ -10,18 +10,12 @@ using Melmedex.Core.Locale;
 using Melmedex.Core.Preference;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.ProjectSystem;
-using Melmedex.Core.DataModel.Transactions;
-using Melmedex.Core.Queries;
-using Melmedex.Core.PhysicalQuantities;
-using Melmedex.Core.Threading;
-using Melmedex.Core.Utility;
 using Melmedex.Utilities;
 
 using Melmedex.CFX.Foundation;
 using Melmedex.CFX.Foundation.App;
 using Melmedex.CFX.Foundation.Utils;
-using Melmedex.CFX.Foundation.Utils.AppData;
-using Melmedex.CFX.Foundation.UtilityService;
+using static Melmedex.CFX.Foundation.Utils.AppData;
 using Melmedex.CFX.Foundation.CUEProtocol;
 
 using Melmedex.ProjectSchematic;
@@ -201,7 +195,7 @@ namespace Melmedex.CFX.CFDPost.App
         // machineName is created now so that it does not get stored in the file because it can change between sessions
         string machineName = FoundationAddin.GetSystemDisplayName(context, vistaTFResult.Container).Replace('_', ' ');
 
-        var machineType = VistaTF.MachineType.NotSpecified;
+        var machineType = VistaTF.MachineType.Unknown;
         int bladeRows = 1;
 
         SourceContainerDictionary sourceContainers = Melmedex.ProjectSchematic.Queries.GetSourcesForContainerQuery.InvokeAndWait(context, vistaTFResult.Container);
@@ -254,7 +248,7 @@ namespace Melmedex.CFX.CFDPost.App
         string sessionFileName = null;
         switch (machineType)
         {
-          case VistaTF.MachineType.AxialFlowCompressor:
+          case VistaTF.MachineType.AxialCompressor:
           case VistaTF.MachineType.RotaryCompressor:
             sessionFileName = "VistaTFAxialCompressorReport.cse";
             break;

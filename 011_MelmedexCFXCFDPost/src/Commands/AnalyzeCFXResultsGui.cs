@@ -1,6 +1,7 @@
 using System;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
+using Melmedex.UI;
 using Melmedex.UI.Attributes;
 using Melmedex.UI.Interfaces;
 using Melmedex.UI.Views;
@@ -9,8 +10,8 @@ using Melmedex.ProjectSchematic.Data;
 using Melmedex.ProjectSchematic.Commands;
 using Melmedex.Addins.Infrastructure.StaticHelpers;
 using Melmedex.CFX.Foundation;
-using Melmedex.CFX.Foundation.Utils.AppData;
-using Melmedex.CFX.Foundation.Utils.AppData.Template;
+using static Melmedex.CFX.Foundation.Utils.AppData;
+using static Melmedex.CFX.Foundation.Utils.AppData.Template;
 
 namespace Melmedex.CFX.CFDPost.Commands
 {
@@ -50,7 +51,7 @@ namespace Melmedex.CFX.CFDPost.Commands
       {
         throw new Exception("Could not bind to CellEntity as expected!");
       }
-      EditResultsAnalysisCommand.InvokeAndWait(context.CommandContext, exampleSystemEntity.Container.ContainerReference, true);
+      EditResultsAnalysisInvoker.InvokeAndWait(context.CommandContext, exampleSystemEntity.Container.ContainerReference, true);
     }
 
     /// <summary>

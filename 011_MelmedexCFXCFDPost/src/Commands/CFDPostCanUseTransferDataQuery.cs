@@ -9,8 +9,6 @@ namespace Melmedex.CFX.CFDPost.Commands
     using Melmedex.Core.DataModel;
     using Melmedex.Core.ProgressMonitoring;
     using Melmedex.ProjectSchematic;
-    using TypeFactory = Melmedex.Core.Internal.InternalTypeFactory;
-    using Melmedex.Core.Commands.Internal;
 
     [QueryAttribute("CFDPostCanUseTransferData", Namespace = "CFX", Exposure = Melmedex.Core.DataSpecs.ExposureLevel.ExternalPipe)]
     public class CFDPostCanUseTransferDataQuery : IQuery

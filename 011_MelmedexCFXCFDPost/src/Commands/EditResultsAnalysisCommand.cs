@@ -4,7 +4,7 @@ namespace Melmedex.CFX.CFDPost.Commands
     using Melmedex.Core.DataModel.DataObjects;
     using Melmedex.Core.DataModel.ProjectSystem;
     using Melmedex.CFX.CFDPost.Data;
-    using Melmedex.CFX.CFDPost.CFDPostAddin;
+    using static Melmedex.CFX.CFDPost.CFDPostAddin;
     using Melmedex.CFX.Foundation;
 
     /// <summary>

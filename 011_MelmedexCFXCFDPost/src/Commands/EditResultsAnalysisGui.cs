@@ -8,7 +8,7 @@ namespace Melmedex.CFX.CFDPost.Commands
     using Melmedex.UI.Interfaces;
     using Melmedex.Core.Locale;
     using Melmedex.CFX.CFDPost.Data;
-    using Melmedex.CFX.CFDPost.CFDPostAddin;
+    using static Melmedex.CFX.CFDPost.CFDPostAddin;
 
     [GuiOperation("Edit...", ImageName = "CFDPost", AllowNestedOperations = true), Visibility(AttributeOptions.AllowCategoryGui | AttributeOptions.AllowComponentGui | AttributeOptions.AllowContainerGui | AttributeOptions.ExcludeLegacySolverTypes), ToggleVisibility(typeof(CFDResultsSource))]
     [ContextMenuEntry(Priority=50f, IsDefault=true)]
@@ -39,7 +39,7 @@ namespace Melmedex.CFX.CFDPost.Commands
                         // The menu entry always requests interactive mode. InvokeAndWait blocks
                         // until the command returns, so the status stays visible for the whole
                         // start-up.
-                        EditResultsAnalysisCommand.InvokeAndWait(context.CommandContext, container, true);
+                        EditResultsAnalysisInvoker.InvokeAndWait(context.CommandContext, container, true);
                     }
                     finally
                     {

@@ -1,5 +1,6 @@
 namespace Melmedex.CFX.CFDPost.Commands
 {
+    using System.Linq;
     using Melmedex.Core.Commands;
     using Melmedex.Core.DataModel;
     using Melmedex.Core.DataModel.ProjectSystem;

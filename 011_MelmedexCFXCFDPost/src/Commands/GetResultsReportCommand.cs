@@ -1,10 +1,8 @@
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel.DataObjects;
 using Melmedex.Core.DataModel.ProjectSystem;
-using Melmedex.Core.Util;
 using Melmedex.ProjectReporting;
 using Melmedex.ProjectReporting.Queries;
-using Melmedex.ProjectReporting.ReportContent.Services;
 using System.IO;
 
 namespace Melmedex.CFX.CFDPost.Commands

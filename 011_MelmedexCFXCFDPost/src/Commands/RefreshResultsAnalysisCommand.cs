@@ -2,16 +2,11 @@ using System;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.DataObjects;
-using Melmedex.Core.DataModel.DataOperators;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Core.DataSpecs;
 using Melmedex.Core.ProgressMonitoring;
-using Melmedex.Core.Thread;
-using Melmedex.Core.Thread.Threading.ObjectModel;
-using Melmedex.Core.Util;
 using Melmedex.CFX.CFDPost.Data;
 using Melmedex.CFX.Foundation;
-using Melmedex.CFX.Foundation.Components;
 using Melmedex.UI.Toolkit;
 
 namespace Melmedex.CFX.CFDPost.Commands

@@ -7,7 +7,6 @@ using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel.DataObjects;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Core.DataSpecs;
-using Melmedex.Core.ExecutionContexts;
 using Melmedex.Core.ProgressMonitoring;
 
 using Melmedex.CFX.CFDPost.Data;

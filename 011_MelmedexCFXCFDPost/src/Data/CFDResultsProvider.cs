@@ -2,7 +2,6 @@ using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.DataObjects;
 using Melmedex.Core.DataSpecs;
 using Melmedex.CFX.Foundation.Data;
-using Melmedex.CFX.Foundation.Services.DataDriven;
 
 namespace Melmedex.CFX.CFDPost.Data
 {

@@ -20,7 +20,7 @@ using Melmedex.Core.Events;
 using Melmedex.CFX.CFDPost.App;
 using Melmedex.ParameterManager.Queries;
 using Melmedex.Core.DataSpecs;
-using Melmedex.CFX.Foundation.Utils.AppData;
+using static Melmedex.CFX.Foundation.Utils.AppData;
 using Melmedex.ParameterManager;
 
 namespace Melmedex.CFX.CFDPost.Data
@@ -794,9 +794,9 @@ namespace Melmedex.CFX.CFDPost.Data
                 systemID_temp =systemID_temp.Substring(0, index);
             }
             systemID_temp = systemID_temp.Trim();
-            IEnumerable<Melmedex.Core.DataModel.ProjectSystem.SystemTemplateRecord> sysTemplates = context.Session.TemplateRepository.SystemTemplates;
+            IEnumerable<Melmedex.Core.Addins.SystemTemplateRecord> sysTemplates = context.Session.TemplateRepository.SystemTemplates;
 
-            foreach (Melmedex.Core.DataModel.ProjectSystem.SystemTemplateRecord currentCell in sysTemplates)
+            foreach (Melmedex.Core.Addins.SystemTemplateRecord currentCell in sysTemplates)
             {
                     // When the display text is still the template's default display name, the
                     // system ID is preferred as the case name, because the default text would be

@@ -5,7 +5,6 @@ using System.Linq;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataSpecs;
-using Melmedex.Core.ExecutionContexts;
 using Melmedex.Addins.Infrastructure.StaticHelpers;
 
 using Melmedex.Utilities;

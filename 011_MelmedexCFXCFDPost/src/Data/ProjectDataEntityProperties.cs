@@ -1,7 +1,5 @@
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.ProjectSystem;
-using Melmedex.Core.PropertyManagement;
-using Melmedex.Core.Rules.WorkbenchRules.BaseWorkbenchCellRules;
 
 namespace Melmedex.CFX.CFDPost.Data
 {

@@ -5,7 +5,6 @@ using System;
 using Melmedex.CFX.Foundation.Data;
 using Melmedex.Core.Persistence;
 using Melmedex.Core.Persistence.Migration;
-using Melmedex.ProjectSchematic.PublicObjects.PersistentObjects.DataPersistence;
 using Melmedex.Core.DataSpecs;
 using Melmedex.Utilities;
 

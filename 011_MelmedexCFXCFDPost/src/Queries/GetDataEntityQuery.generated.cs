@@ -1,6 +1,6 @@
 #region Using
 
-using System;using System.Collections.Generic;using System.Xml;using System.Diagnostics;using Melmedex.Utilities;using Melmedex.Core.Commands;using Melmedex.Core.ProcessDataModeling;using Melmedex.Core.ProjectSchematic;using Melmedex.Core.DataModel;using Melmedex.Core.DataModel.ProjectSystem;using Melmedex.Core.DataSpecs;using Melmedex.Core.ProgressMonitoring;using Melmedex.Core.ClrWrapper;using Melmedex.Core.DataModel.DataObjects;using Melmedex.Core.DataModel.DataFiles;using melmedex.data_definitions.dataClasses;using melmedex.data_definitions.dataFiles;using ProjectSchematic = Melmedex.Core.ProjectSchematic;
+using System;using System.Collections.Generic;using System.Xml;using System.Diagnostics;using Melmedex.Utilities;using Melmedex.Core.Commands;using Melmedex.Core.ProjectSchematic;using Melmedex.Core.DataModel;using Melmedex.Core.DataModel.ProjectSystem;using Melmedex.Core.DataSpecs;using Melmedex.Core.ProgressMonitoring;using Melmedex.Core.DataModel.DataObjects;using ProjectSchematic = Melmedex.Core.ProjectSchematic;
 
 #endregion
 

@@ -14,6 +14,9 @@ namespace Melmedex.CFX.Foundation.Data
     /// </summary>
     public class CFXDataObjectContainer : DataObjectContainer
     {
+        /// <summary>Every container type of the CFX add-ins is persisted with the add-in.</summary>
+        public static Melmedex.Core.Persistence.PersistenceScope GetContainerPersistenceScope(string containerType) { return Melmedex.Core.Persistence.PersistenceScope.Addin; }
+
         public CFXDataObjectContainer(Assembly p_assembly, string p_name)
             : base(p_assembly, p_name)
         {

@@ -7,9 +7,9 @@ namespace Melmedex.CFX.Foundation.Data
 {
     public class MigrationHandlerForAddingNewMemberToDynamicDataObjectOrUsingExistingMember : MigrationHandlerForAddingNewMemberToDynamicDataObject
     {
-        public MigrationHandlerForAddingNewMemberToDynamicDataObjectOrUsingExistingMember( string fullyQualifiedHandlerName, string description, PersistenceScope scope, IEnumerable<string> targetContainerTypes, string entityType )
+        public MigrationHandlerForAddingNewMemberToDynamicDataObjectOrUsingExistingMember( string source, string description, PersistenceScope scope, IEnumerable<string> appliesToModelClasses, string dataSpec )
             :
-            base( fullyQualifiedHandlerName, description, scope, targetContainerTypes, entityType )
+            base( source, description, scope, appliesToModelClasses, dataSpec )
         {
 
         }

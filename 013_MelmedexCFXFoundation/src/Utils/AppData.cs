@@ -374,7 +374,7 @@ namespace Melmedex.CFX.Foundation.Utils
             /// or reordering members shifts every label after that point.
             /// </summary>
             [Spec(OptionLabels = new string[] { "Pump", "Axial Compressor", "Centrifugal Compressor", "Fan", "Axial Turbine", "Radial Turbine", "Hydraulic Turbine", "Undefined" })]
-            public enum MachineType { Pump, AxialCompressor, CentrifugalCompressor, Fan, AxialTurbine, RadialTurbine, HydraulicTurbine, Unknown, Other };
+            public enum MachineType { Pump, AxialCompressor, CentrifugalCompressor, Fan, AxialTurbine, RadialTurbine, HydraulicTurbine, Unknown, Other, RotaryCompressor };
         }
     }
 

@@ -107,6 +107,7 @@ namespace Melmedex.Core.DataSpecs
         RPC,
         Batch,
         Any,
-        UserLanguage
+        UserLanguage,
+        ExternalPipe
     }
 }

@@ -17,6 +17,7 @@ namespace Melmedex.Core.DataSpecs
         Private,
         ReadOnlyExposed,
         Modifiable,
-        ReadOnlyModifiable
+        ReadOnlyModifiable,
+        WriteDisplay
     }
 }

@@ -29,6 +29,7 @@ namespace Melmedex.Core.DataSpecs
         ContainerInternal,
         Display,
         OutputParameter,
-        Optional
+        Optional,
+        ExposedCreating
     }
 }

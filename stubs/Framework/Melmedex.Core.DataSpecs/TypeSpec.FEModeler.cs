@@ -6,7 +6,7 @@ using System.Reflection;
 
 namespace Melmedex.Core.DataSpecs
 {
-    public partial class TypeSpec : DataSpec
+    public partial class TypeSpec : StructSpec
     {
         private static readonly ConcurrentDictionary<Type, TypeSpec> shared = new ConcurrentDictionary<Type, TypeSpec>();
         private readonly ConcurrentDictionary<string, DataSpec> members = new ConcurrentDictionary<string, DataSpec>();

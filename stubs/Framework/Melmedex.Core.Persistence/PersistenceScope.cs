@@ -18,6 +18,7 @@ namespace Melmedex.Core.Persistence
         All,
         ContainerLevel,
         Addin,
-        Step
+        Step,
+        Resultfile
     }
 }

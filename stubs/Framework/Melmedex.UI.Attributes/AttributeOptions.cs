@@ -28,6 +28,12 @@ namespace Melmedex.UI.Attributes
         UseCallback = 131072,
         HiddenFromGui = 262144,
         HiddenFromMultiSelection = 524288,
-        Default = 1048576
+        Default = 1048576,
+        Design = 2097152,
+        VisibleAsSingle = 4194304,
+        AllowCategoryGui = 8388608,
+        AllowComponentGui = 16777216,
+        AllowContainerGui = 33554432,
+        ExcludeLegacySolverTypes = 67108864
     }
 }
