@@ -14,6 +14,8 @@ namespace Melmedex.Core.Preference.Queries
         /// </summary>
         public static readonly Dictionary<string, string> Defaults = new Dictionary<string, string>
         {
+            // Where the user keeps projects: the home folder.
+            { "ProjectPermanentFilesFolder", System.Environment.GetFolderPath(System.Environment.SpecialFolder.Personal) },
             { "MELMEDEX_Setup_CommandLineOptions", "" },
             { "MELMEDEX_Setup_DatabaseMemory", "512" },
             { "MELMEDEX_Setup_WorkspaceMemory", "1024" },
