@@ -5,7 +5,8 @@
 // text). It holds no licence (ACLE): CCL sent as "Parse CCL" is refused; CCL sent as "Parse CCL no ACLE" is
 // kept: the results loaded (">wbload filename=..., id=..., case=..."), unloaded (">wbunload id=..."), the state
 // read (">readstate filename=...") or saved (">savestate filename=...", written as the CCL and loads it holds)
-// and the other CCL objects it was given. It also keeps the file map (XFMP). QUIT ends it.
+// and the other CCL objects it was given. It also keeps the file map (XFMP) and its file dialogs' folders
+// (FDPD, FDOD, FDSD). QUIT ends it.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -22,6 +23,7 @@ namespace CFDPostStandIn
         // What it was told: results by id, the state file read, the file map and the CCL objects.
         private static readonly SortedDictionary<string, string> loaded = new SortedDictionary<string, string>();
         private static readonly List<string> objects = new List<string>();
+        private static readonly Dictionary<string, string> directories = new Dictionary<string, string>();
         private static string fileMap = "";
         private static string state;
 
@@ -68,6 +70,12 @@ namespace CFDPostStandIn
                     return "ERROR: unknown task '" + task + "'.";
                 case "XFMP":
                     fileMap = data;
+                    return "";
+                case "FDPD":
+                case "FDOD":
+                case "FDSD":
+                    // The project, open and save folders of its file dialogs.
+                    directories[code] = data;
                     return "";
                 case "RELA":
                 case "SBLK":

@@ -11,7 +11,7 @@ namespace Melmedex.Core.DataModel.DataObjects
 {
     public partial class DataObject
     {
-        /// <summary>As the data model does for a new entity: [Spec] list members start as empty lists.</summary>
+        /// <summary>As the data model does for a new entity: [Spec] list and dictionary members start empty.</summary>
         private void CreateEmptyCollections()
         {
             foreach (MemberInfo member in Melmedex.Core.DataSpecs.TypeSpec.GetSpecMembers(GetType()))
@@ -19,7 +19,7 @@ namespace Melmedex.Core.DataModel.DataObjects
                 var property = member as PropertyInfo;
                 var field = member as FieldInfo;
                 Type type = property != null ? property.PropertyType : field.FieldType;
-                if (!typeof(IList).IsAssignableFrom(type) || type.IsArray || type.IsAbstract || type.IsInterface) continue;
+                if (!typeof(IList).IsAssignableFrom(type) && !typeof(IDictionary).IsAssignableFrom(type) || type.IsArray || type.IsAbstract || type.IsInterface || type.GetConstructor(Type.EmptyTypes) == null) continue;
                 if (property != null && property.CanRead && property.CanWrite && property.GetValue(this, null) == null)
                     property.SetValue(this, Activator.CreateInstance(type), null);
                 else if (field != null && field.GetValue(this) == null)
