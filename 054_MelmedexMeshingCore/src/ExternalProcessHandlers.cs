@@ -9,11 +9,10 @@ using Melmedex.Addins.Infrastructure.StaticHelpers;
 using Melmedex.Core.Commands;
 using Melmedex.Core.Components;
 using Melmedex.Core.DataModel;
-using Melmedex.Core.DataModel.AttributeSystem;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Core.Locale;
 using Melmedex.Meshing.Core.Commands;
-using Melmedex.Meshing.Core.Commands.SimulationEventHandlers;
+using static Melmedex.Meshing.Core.Commands.SimulationEventHandlers;
 using Melmedex.Meshing.Core.DataModel;
 using Melmedex.ParameterManager;
 using Melmedex.ParameterManager.Queries;
@@ -21,11 +20,9 @@ using Melmedex.ProjectSchematic;
 using Melmedex.ProjectSchematic.Queries;
 using Melmedex.Utilities;
 using Melmedex.WBDBMigrate;
-using Melmedex.Core.DataModel.ApplicationSystem;
 using Melviren.IPC.Remoting.Client;
 using Melviren.IPC.Remoting.Common;
 using System.IO;
-using Melmedex.Addins.Infrastructure.Tracing;
 
 
 namespace Melmedex.Meshing.Core
@@ -296,7 +293,7 @@ namespace Melmedex.Meshing.Core
 
             // Batch starts use the Shortcut mode and interactive starts use Default. The
             // capability list stays empty when checkRequiredLicenseCapabilities is false.
-            MeshingProcessStarter meshingStarter = new MeshingProcessStarter(bInBatch ? MeshingStartMode.Shortcut : MeshingStartMode.Default, requiredLicenseCapabilities);
+            MeshingProcessStarter meshingStarter = new MeshingProcessStarter(bInBatch ? MeshingStartMode.BatchMode : MeshingStartMode.Normal, requiredLicenseCapabilities);
             MeshingProcessConnection processConnection = meshingStarter.Start();
 
             SetupSimulationRemotingConnection(context.CreateCallbackContext(), connectionObject, processConnection, bInBatch);
@@ -472,7 +469,7 @@ namespace Melmedex.Meshing.Core
             // Name the file the least likely to conflict with another file.
             string extension = ".cmdb";
 
-            string systemId = Melmedex.ProjectSchematic.ProjectHierarchyHelpers.GetSystemIDForContainer(context, connectionRef.Container);
+            string systemId = ProjectHierarchyHelpers.GetSystemIDForContainer(context, connectionRef.Container);
             string activeModelDir = context.Project.FileManager.GetActiveAddinDirectoryPath(systemId, StringLiterals.MECH);
             string baseFilePath = Path.Combine(activeModelDir, systemId);
 

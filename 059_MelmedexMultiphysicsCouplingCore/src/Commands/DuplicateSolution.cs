@@ -2,10 +2,7 @@ using Melmedex.Addins.Infrastructure.CommandUtilities;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Core.DataSpecs;
-using Melmedex.Core.DataTypes;
 using Melmedex.Core.ProgressMonitoring;
-using Melmedex.Core.Utilities;
-using Melmedex.MultiphysicsCoupling.Core.Commands.Common;
 using Melmedex.ProjectSchematic;
 using System.CodeDom.Compiler;
 using System.Collections.Generic;
@@ -51,6 +48,12 @@ namespace Melmedex.MultiphysicsCoupling.Core.Commands
       if (UpstreamContainerMap == null) throw new System.ArgumentException("UpstreamContainerMap cannot be null.");
       if (CreatedContainer == null) throw new System.ArgumentException("CreatedContainer cannot be null.");
       if (AllSystemProperties == null) throw new System.ArgumentException("AllSystemProperties cannot be null.");
+    }
+
+    /// <summary>The duplicate is a new solution cell of the same system made the way the schematic makes one.</summary>
+    public override void ExecuteCommand(IFullContext context)
+    {
+      CreateSolutionContainerInvoker.InvokeAndWait(context, Name, Schematic.SystemOf(context.Project, Container).GetDataReference(), CreatedContainer, AllSystemProperties);
     }
     [GeneratedCode("Melmedex.Core.CodeGeneration", "0.0")]
     public static Output<DataContainerReference> InvokeAsync(IProtectedContext context, string Name, DataContainerReference Container, Dictionary<DataContainerReference, DataContainerReference> UpstreamContainerMap, bool CanDestroySourceData, SystemPropertyDictionary AllSystemProperties)

@@ -1,22 +1,18 @@
 using System;
 using Melmedex.Core;
 using Melmedex.Core.Commands;
-using Melmedex.Core.Commands.Authoring;
-using Melmedex.Core.Commands.Authoring.Metadata;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.DataObjects;
 using Melmedex.Core.Locale;
-using Melmedex.Core.Server.DataModel.Authoring.Metadata;
 using Melmedex.MultiphysicsCoupling.Core.Core;
 using Melmedex.MultiphysicsCoupling.Core.DataModel.DataObjects;
-using Melmedex.MultiphysicsCoupling.Core.DataModel.DataObjects.Data;
-using Melmedex.Addins.Infrastructure.SystemCouplingDataTransfer.CSharp;
 using Melmedex.Addins.Infrastructure.SystemCouplingDataTransfer.Participants;
 using Melmedex.Addins.Infrastructure.SystemCouplingDataTransfer.Participants.BaseClasses;
 using Melmedex.Addins.Infrastructure.SystemCouplingDataTransfer.Participants.ConcreteClasses;
 
 namespace Melmedex.MultiphysicsCoupling.Core.Rules
 {
+    using Commands = Melmedex.Core.Commands;
     /// <summary>
     /// Each public rule takes one data transfer, records problems in its Errors or Messages under
     /// fixed keys, and returns false only when it added an error. The keys are shared across rules,

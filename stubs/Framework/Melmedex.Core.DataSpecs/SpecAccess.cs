@@ -18,6 +18,10 @@ namespace Melmedex.Core.DataSpecs
         ReadOnlyExposed,
         Modifiable,
         ReadOnlyModifiable,
+        Public,
+        PropertyGrid,
+        ReadWriteUser,
+        ReadSystem,
         WriteDisplay
     }
 }

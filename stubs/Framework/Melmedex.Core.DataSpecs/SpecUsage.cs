@@ -30,6 +30,17 @@ namespace Melmedex.Core.DataSpecs
         Display,
         OutputParameter,
         Optional,
+        DesignPoint,
+        IntegralInternal,
+        ReadOnlyOnCreate,
+        Required,
+        Status,
+        Definition,
+        Private,
+        Saved,
+        System,
+        Detail,
+        AutomatedResetStateOnly,
         ExposedCreating
     }
 }

@@ -10,6 +10,10 @@ namespace Melmedex.Core.Messaging
         Info,
         Empty,
         Debug,
-        MTWarning
+        MTWarning,
+        ProgressError,
+        Message,
+        Userfacing,
+        AESMUserReadableInformation
     }
 }

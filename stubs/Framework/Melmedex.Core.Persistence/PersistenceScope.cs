@@ -19,6 +19,9 @@ namespace Melmedex.Core.Persistence
         ContainerLevel,
         Addin,
         Step,
+        File,
+        ProjectLoad,
+        Document,
         Resultfile
     }
 }

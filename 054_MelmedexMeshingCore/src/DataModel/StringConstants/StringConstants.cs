@@ -98,6 +98,8 @@ namespace Melmedex.Meshing.Core.DataModel.StringConstants
     {
         public const string CMDBMesh = "CMDBMesh";
 
+        public const string AssemblyFluentMesh = "AssemblyFluentMesh";
+
         public const string CAERepresentation = "CAERepresentation";
 
         public const string FluentMesh = "FluentMesh";
@@ -106,7 +108,7 @@ namespace Melmedex.Meshing.Core.DataModel.StringConstants
     }
 
     // General Meshing strings it is difficult to categorize
-    public class MeshingStringConstants
+    public partial class MeshingStringConstants
     {
         public const string AddinDirectoryName = "MECH";
         public const string AddinMesh = "MESH";

@@ -8,7 +8,7 @@ using Melmedex.Core.Commands;
 using Melmedex.Utilities.Collections;
 using Melmedex.MultiphysicsCoupling.Core.Rules;
 using Melmedex.MultiphysicsCoupling.Core.DataModel.DataObjects;
-using static Melmedex.MultiphysicsCoupling.Core.Chart.DataObjects.Utilities;
+using static Melmedex.MultiphysicsCoupling.Core.Utilities;
 
 namespace Melmedex.MultiphysicsCoupling.Core.Chart.DataObjects
 {
@@ -114,7 +114,7 @@ namespace Melmedex.MultiphysicsCoupling.Core.Chart.DataObjects
                     return max;
             }
             // Names other than the two range bounds return the stored value without substitution.
-            return GetPropertyValue(name);
+            return GetProperty(name);
         }
 
         /// <summary>

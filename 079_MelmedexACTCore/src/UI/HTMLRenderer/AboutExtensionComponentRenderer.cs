@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Melmedex.ACT.Core;
 using Melmedex.ACT.Core.UI;
 using Melmedex.Core.Locale;
-using Melmedex.Core.Rendering.HTML;
 using Melmedex.ACT.Interfaces.UserObject;
 using Melmedex.ACT.Interop;
 using XmlDataModel = Melmedex.ACT.Core.XmlDataModel;
@@ -13,7 +12,7 @@ namespace Melmedex.ACT.Core.UI.HTMLRenderer
     [UIComponent("aboutExtensionComponent", true)]
     public class AboutExtensionComponentRenderer : ComponentRenderer
     {
-        public AboutExtensionComponentRenderer(UIRenderer.UIContainer container, PanelComponentRenderer parent, LayoutDefinition layoutDefinition, XmlDataModel.UI.ComponentDefinition definition, XmlDataModel.UI.Component component)
+        public AboutExtensionComponentRenderer(UIContainer container, PanelComponentRenderer parent, LayoutDefinition layoutDefinition, XmlDataModel.UI.ComponentDefinition definition, XmlDataModel.UI.Component component)
             : base(container, parent, layoutDefinition, definition, component)
         {
         }

@@ -1,5 +1,6 @@
 using Melmedex.ACT.Core.UI;
 using Melmedex.ACT.Core.XmlDataModel.UI;
+using Melmedex.ACT.Interfaces.UserInterface;
 using Melmedex.ACT.Interfaces.UserInterface.Components;
 using Melmedex.ACT.Interop;
 using Newtonsoft.Json;
@@ -126,7 +127,7 @@ namespace Melmedex.ACT.Core.UI.HTMLRenderer
         /// <param name="layoutDefinition">The layout definition.</param>
         /// <param name="definition">The definition.</param>
         /// <param name="component">The component definition.</param>
-        public BuildBinaryExtensionComponentRenderer(UIContainer container, PanelComponentRenderer parent, LayoutDefinition layoutDefinition, ComponentDefinition definition, Component component)
+        public BuildBinaryExtensionComponentRenderer(UIContainer container, PanelComponentRenderer parent, LayoutDefinition layoutDefinition, XmlDataModel.UI.ComponentDefinition definition, Component component)
           : base(container, parent, layoutDefinition, definition, component)
         {
             // The panel refreshes at most once every 50 ms, however many progress messages arrive
@@ -243,7 +244,7 @@ namespace Melmedex.ACT.Core.UI.HTMLRenderer
                 message = Melmedex.Core.Locale.Message.Format("The extension does not have a unique identifier (GUID). You have to define a GUID before building the extension.\n\n");
                 this.UpdateProgress(message, 100, false, ProgressTypeMessage.Error);
                 message = Melmedex.Core.Locale.Message.Format("You could copy (Ctrl+C) and add the following auto-generated lines (including the comments) to the xml extension definition file.\n") + Melmedex.Core.Locale.Message.Format("The block must be added just under the <extension> tag: \n\n");
-                this.UpdateProgress(message, 100, false, ProgressTypeMessage.Info);
+                this.UpdateProgress(message, 100, false, ProgressTypeMessage.Information);
                 message = "<!--";
                 message += string.Format("This is the GUID for the {0} extension. It must remain the same independently of \nthe extension version or name. It is used to uniquely identify this extension. The shortId \nattribute is needed for compatibility with old projects, it is the name of the extension \nbefore adding this GUID.", _extension.Name);
                 message += "-->";
@@ -347,7 +348,7 @@ namespace Melmedex.ACT.Core.UI.HTMLRenderer
         {
             // Reset does not clear earlier messages. It adds an empty Info entry at 0 percent,
             // which also schedules a refresh.
-            this.UpdateProgress("", 0, false, ProgressTypeMessage.Info);
+            this.UpdateProgress("", 0, false, ProgressTypeMessage.Information);
         }
     }
 }

@@ -10,7 +10,6 @@ using Melmedex.ACT.Core.Messages;
 using Melmedex.ACT.Core.XmlDataModel.UI;
 using Melmedex.ACT.Interfaces.UserInterface;
 using Melmedex.ACT.Interfaces.UserInterface.Components;
-using Melmedex.ACT.Interfaces.UserInterface.Events;
 using Melmedex.ACT.Core.Utilities;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
@@ -38,7 +37,7 @@ namespace Melmedex.ACT.Core.UI.HTMLRenderer
         private readonly Queue<SendMessageWebObject> _waitingMessages = new Queue<SendMessageWebObject>();
         private readonly List<string> _groupNames;
 
-        public ComponentRenderer(UIContainer container, PanelComponentRenderer parent, LayoutDefinition layoutDefinition, ComponentDefinition definition, Component component)
+        public ComponentRenderer(UIContainer container, PanelComponentRenderer parent, LayoutDefinition layoutDefinition, XmlDataModel.UI.ComponentDefinition definition, Component component)
         {
             DataModel = component;
             Parent = parent;
@@ -412,7 +411,7 @@ namespace Melmedex.ACT.Core.UI.HTMLRenderer
             TreeNodeDropped(this, new TreeNodeDroppedEventArgs(dataId));
         }
 
-        public ComponentDefinition ComponentDefinition { get; private set; }
+        public XmlDataModel.UI.ComponentDefinition ComponentDefinition { get; private set; }
 
         private void OnPingBack(CallbackWebObject sender, CallbackEventArgs e)
         {

@@ -41,7 +41,7 @@ namespace Melmedex.ACT.Core.UI.Panels
         public event EventHandler WizardStartPageExited;
         #region public methods
 
-        public WizardStartPageUIPanel(UIContainer container, PanelComponentRenderer parent, LayoutDefinition layoutDefinition, ComponentDefinition definition, Component component) : base(container, parent, layoutDefinition, definition, component)
+        public WizardStartPageUIPanel(UIContainer container, PanelComponentRenderer parent, LayoutDefinition layoutDefinition, XmlDataModel.UI.ComponentDefinition definition, Component component) : base(container, parent, layoutDefinition, definition, component)
         {
             _context = ((UIRenderer)container.Renderer).ApplicationContext;
         }
@@ -74,7 +74,7 @@ namespace Melmedex.ACT.Core.UI.Panels
             header.SetData(Message.Format("Wizards"), "images/wizard.png");
 
             listComp.SetOffset(25f, 25f);
-            listComp.Alignment = ComponentListAlignment.LeftTop;
+            listComp.Alignment = ComponentListAlignment.Left;
             listComp.SetWidth(90f, ComponentLengthType.Percentage);
 
             UpdateListWizards(listComp);
@@ -252,8 +252,8 @@ namespace Melmedex.ACT.Core.UI.Panels
             {
                 Name = name,
                 ComponentType = "wizardDefinitionComponent",
-                WidthType = ComponentLengthType.Auto,
-                HeightType = ComponentLengthType.Auto
+                WidthType = ComponentLengthType.FitToContent,
+                HeightType = ComponentLengthType.FitToContent
             };
 
             WizardDefinitionComponentRenderer wdc = (WizardDefinitionComponentRenderer)((UIRenderer)_container.Renderer).CreateComponentRenderer(_container, this, null, component);

@@ -101,7 +101,7 @@ namespace Melmedex.ACT.Core.UI.UIPanels.Debugger
 
 
         public DebuggerUIPanel(UIContainer container, PanelComponentRenderer parent, LayoutDefinition layoutDefinition,
-            ComponentDefinition definition, Component component)
+            XmlDataModel.UI.ComponentDefinition definition, Component component)
             : base(container, parent, layoutDefinition, definition, component)
         {
         }
@@ -139,6 +139,7 @@ namespace Melmedex.ACT.Core.UI.UIPanels.Debugger
 
             //Add the Breakpoints tab
             _breakpointPanel = _rightTabsComponent.AddTab<BreakpointPanel>(Message.Format("Breakpoints"), 0, true);
+            _breakpointPanel.SourceFileSelected += OnSourceFileSelected;
 
             //Add the callstack tab
             _callStackComponent = _rightTabsComponent.AddTab<CallStackPanel>(Message.Format("Call Stack"), 0, true);
@@ -490,7 +491,7 @@ namespace Melmedex.ACT.Core.UI.UIPanels.Debugger
                 button.TotalWidth ="100%";
                 button.FixSize = true;
                 button.AllowTextBreak = false;
-                button.WidthType = ComponentLengthType.Automatic;        
+                button.WidthType = ComponentLengthType.FitToContent;        
                 button.Width = 25;  //Defines window left padding
                 button.MinWidth = 90; // Defines the min width given to Button depending on its size (may expand)
                 button.MaxWidth = 200;
@@ -506,7 +507,7 @@ namespace Melmedex.ACT.Core.UI.UIPanels.Debugger
             // Every style rule defined up to EndStyle falls under "debuggerStyle". Each AddFilter
             // or AddFilterState must be closed by its own PopFilter, or later rules nest under the
             // wrong selector.
-            Container.StartNewStyle("debuggerStyle");
+            (Container as UIContainer).StartNewStyle("debuggerStyle");
 
             var primaryColor = new Style.ColorStyle(255, 255, 255);
             var secondaryColor = new Style.ColorStyle("#F5F5F5");
@@ -584,7 +585,7 @@ namespace Melmedex.ACT.Core.UI.UIPanels.Debugger
 
     
 
-            Container.EndStyle();
+            (Container as UIContainer).EndStyle();
         }
     }
 }
