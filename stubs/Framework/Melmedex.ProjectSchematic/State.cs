@@ -53,9 +53,6 @@ namespace Melmedex.ProjectSchematic
         NeedsToBeFilled,
         Inactive,
         Dirty,
-        DirtyWithWarnings,
-        Outputs,
-        Outdated,
         Complete,
         Cancelled,
         Consistent,
@@ -109,6 +106,9 @@ namespace Melmedex.ProjectSchematic
         Upstream_Attention,
         ProcessingCompletedWithWarnings,
         GeometryModified,
-        GenerateExportData
+        GenerateExportData,
+        DirtyWithWarnings,
+        Outputs,
+        Outdated
     }
 }
