@@ -19,12 +19,6 @@ namespace Melmedex.Core.DataModel.ProjectSystem
                         takenOutputs.Add(new KeyValuePair<DataContainerReference, DataContainerReference>(container, source));
         }
 
-        /// <summary>Marks the container's files as taken up again.</summary>
-        public void SignalFilesRefreshed(DataContainerReference container)
-        {
-            SignalRefreshed(container);
-        }
-
         /// <summary>Whether the container took the source's outputs since they were last forgotten.</summary>
         public bool HasTakenOutputsOf(DataContainerReference container, DataContainerReference source)
         {

@@ -140,6 +140,14 @@ namespace Melmedex.Core.DataSpecs
         Dormant,
         Device,
         ReadWrite,
+        Release,
+        Model,
+        Programming,
+        Experimental,
+        Auto,
+        PublicProtected,
+        General,
+        Deprecated,
         ExternalPipe
     }
 }

@@ -99,9 +99,6 @@ namespace Melmedex.ProjectSchematic
         UpstreamUnprocessed,
         Valid,
         Warning,
-        /// <summary>The state the validation rules call fully defined.</summary>
-        Fine = FullyDefined,
-        AttentionRequired,
         Upstream_Changed,
         Upstream_Attention,
         ProcessingCompletedWithWarnings,
@@ -109,6 +106,10 @@ namespace Melmedex.ProjectSchematic
         GenerateExportData,
         DirtyWithWarnings,
         Outputs,
-        Outdated
+        Outdated,
+        // Other names of states above; last, so that they shift no value.
+        /// <summary>The state the validation rules call fully defined.</summary>
+        Fine = FullyDefined,
+        AttentionRequired = Attention
     }
 }
