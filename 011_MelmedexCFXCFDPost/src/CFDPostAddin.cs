@@ -17,6 +17,7 @@ using Melmedex.Addins.Infrastructure.Xml;
 using Melmedex.Addins.Infrastructure.Xml.TemplatesLoader;
 using Melmedex.Utilities;
 using Melmedex.Addins.Infrastructure.DesignPoints;
+using Melmedex.WBDBMigrate.Manager;
 using Melmedex.WBDBMigrate.DataModel;
 
 using Melmedex.CFX.Foundation;
@@ -63,8 +64,8 @@ namespace Melmedex.CFX.CFDPost
       // The following files has the Xml to register a custom container as well as files that contain partial system file templates
       // The load uses the schema and resolves the XIncludes that contain the partial templates
 
-      if (Melmedex.WBDBMigrate.Addin.Manager != null)
-        Melmedex.WBDBMigrate.Addin.Manager.RegisterCallback(new Melmedex.WBDBMigrate.MigrationCallback(WBProjectItemImport));
+      if (Melmedex.WBDBMigrate.Addin.Manager.Instance != null)
+        Melmedex.WBDBMigrate.Addin.Manager.RegisterCallback(new ResumeWBDBDelegate(WBProjectItemImport));
 
       // Each system template is registered only if the viewer executable is found (see
       // PostInstalled).

@@ -5,18 +5,18 @@ using Melmedex.Utilities;
 using Melmedex.Core.ProgressMonitoring;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.DataObjects;
-using Melmedex.Core.Commands.PredefinedQueries;
 using Melmedex.ProjectSchematic;
 using Melmedex.ProjectSchematic.Commands;
 using Melmedex.ProjectSchematic.Queries;
-using Melmedex.ProjectSchematic.CollaborationSupport;
 using Melmedex.DesignModeler.Core.DataModel;
 using System.ComponentModel;
+using Melmedex.Core.DataModel.ProjectSystem;
+using System.Linq;
 
 namespace Melmedex.DesignModeler.Core.Commands
 {
     [Command("CreateGeometry", Namespace = "DesignModeler")]
-    public partial class CreateGeometry
+    public partial class CreateGeometry : ICommand
     {
         /// <summary>
         ///     CreateGeometry Command: Creates a Geometry Data Container

@@ -2,12 +2,13 @@ using System;
 using Melmedex.Core.Commands;
 using Melmedex.Core;
 using Melmedex.DesignModeler.Utilities.CAD;
-using Melmedex.Common.Interop.DSPartMgr;
 using System.IO;
 using System.Diagnostics;
 using Melmedex.Core.Messaging;
 using Melmedex.Core.Locale;
 using Melmedex.Utilities;
+using Melmedex.Common.Interop.DSPartMgr;
+using Melmedex.Core.DataSpecs;
 
 namespace Melmedex.DesignModeler.Core.Commands
 {

@@ -2,18 +2,10 @@ using Melviren.IPC.Remoting.Server;
 using Melmedex.Addins.Infrastructure.Interfaces;
 using Melmedex.Addins.Infrastructure.StaticHelpers;
 using Melmedex.Core.Commands;
-using Melmedex.Core.DataMigrate;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.DataObjects;
 using Melmedex.Core.DataSpecs;
 using Melmedex.DesignModeler.Core.Commands;
-using Melmedex.DesignModeler.Core.Infrastructure;
-using Melmedex.DesignModeler.Core.Infrastructure.StaticHelpers;
-using Melmedex.DesignModeler.Framework.Engine;
-using Melmedex.DesignModeler.RemoteItf.Client;
-using Melmedex.DesignModeler.RemoteItf.Common.Constants;
-using Melmedex.DesignModeler.Resources;
-using SpaceClaim.RemoteItf.Client;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -290,6 +282,13 @@ namespace Melmedex.DesignModeler.Core.DataModel
             Usage = SpecUsage.Required,
             Exposure = ExposureLevel.Regular)]
         public bool GeometryImportSpaceClaimExplodeUnsharedComponents;
+
+        [Spec(
+            SpecType = typeof(BooleanSpec),
+            Default = false,
+            Usage = SpecUsage.Required,
+            Exposure = ExposureLevel.Hidden)]
+        public bool GeometryImportDPUpdateOptimizeToggle;
 
         [Spec(
             Default = null, 

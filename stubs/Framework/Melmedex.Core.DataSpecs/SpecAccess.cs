@@ -15,6 +15,7 @@ namespace Melmedex.Core.DataSpecs
         READ_ONLY,
         None,
         Private,
+        Internal,
         ReadOnlyExposed,
         Modifiable,
         ReadOnlyModifiable,

@@ -9,6 +9,9 @@ namespace Melmedex.Core.FileManagement.Commands
         /// <summary>Only while no container keeps the file.</summary>
         RequireUnused,
         /// <summary>At once, whoever keeps it.</summary>
-        Now
+        Now,
+        // The names the Geometry add-ins give the same choices.
+        True = Yes,
+        DeleteIfNotUsedAndNotReferenced = RequireUnused
     }
 }

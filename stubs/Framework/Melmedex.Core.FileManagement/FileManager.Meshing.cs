@@ -6,12 +6,6 @@ namespace Melmedex.Core.FileManagement
 {
     public partial class FileManager
     {
-        /// <summary>The project's folder.</summary>
-        public string GetProjectDirectoryPath()
-        {
-            return RootDirectory;
-        }
-
         /// <summary>The add-in's folder of the active design point's global files (created on request).</summary>
         public string GetActiveGlobalAddinDirectoryPath(string addinDirectoryName)
         {

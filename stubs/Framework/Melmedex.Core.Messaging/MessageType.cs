@@ -14,6 +14,9 @@ namespace Melmedex.Core.Messaging
         ProgressError,
         Message,
         Userfacing,
-        AESMUserReadableInformation
+        AESMUserReadableInformation,
+        ErrorMsg,
+        ExceptionMessage,
+        Question
     }
 }

@@ -29,6 +29,7 @@ namespace Melmedex.Core.Persistence.Commands
             }
             File.WriteAllLines(path, lines);
             if (FilePath != null) context.Project.FileManager.SavedAs(context, path);
+            context.Project.EventSource.OnPersistenceStateChanged(context.Project, PersistenceActions.SaveCompleted);
         }
 
         public static void InvokeAndWait(IProtectedContext context, string FilePath, bool Overwrite)

@@ -37,6 +37,8 @@ namespace Melmedex.ProjectSchematic.Commands
             SystemEntity system = new SystemEntity(Name ?? template.DefaultSystemName ?? Template, "SYS" + (count == 0 ? "" : "-" + count), schematic);
             system.Properties["SystemType"] = new List<string> { template.SystemType };
             system.Properties["AnalysisType"] = new List<string>(template.Physics ?? new string[0]);
+            system.Properties["SystemTypeAbbreviation"] = new List<string> { template.SystemTypeAbbreviation };
+            system.Properties["UniqueSystemDirectoryName"] = new List<string> { system.DirectoryName };
             var made = new List<KeyValuePair<ComponentEntity, ComponentTemplateRecord>>();
             foreach (string componentName in template.ComponentGroups.SelectMany(g => g.Value))
             {

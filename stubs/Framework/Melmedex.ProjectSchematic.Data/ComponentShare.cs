@@ -7,7 +7,8 @@ namespace Melmedex.ProjectSchematic.Data
         Solo,
         Shared,
         Master,
-        NotShared
+        NotShared,
+        Cached
     }
 
     public partial class ComponentEntity

@@ -1,15 +1,14 @@
 // Stand-in of the host framework (see README): plain working replacement, written from its callers.
-using Melmedex.Core.DataModel;
+using Melmedex.Core.DataModel.ProjectSystem;
 
 namespace Melmedex.ProjectSchematic
 {
-    /// <summary>A component (cell) selected in the project schematic.</summary>
+    /// <summary>A schematic cell the user selected.</summary>
     public partial interface IComponentSelection
     {
-        /// <summary>The component's entity in the schematic.</summary>
-        DataReference Entity { get; }
+        DataContainerReference Container { get; }
 
-        /// <summary>Whether the component uses the data of another system's component.</summary>
+        /// <summary>Whether the cell shows a container that another system's cell owns.</summary>
         bool IsSharingSlave();
     }
 }

@@ -65,6 +65,26 @@ namespace Melmedex.ProjectSchematic
         LimitedWhileUpdating,
         SolverInputChanged,
         Saved,
+        Active,
+        AttentionRequired,
+        DownconstreamChanged,
+        MustRefresh,
+        NeedsUpgrade,
+        NotUpToDate,
+        Referenced,
+        Suppressed,
+        Synchronized,
+        Waiting,
+        // The Geometry cell's object states, in the order its object state numbers them (0 to 8).
+        eUpToDate,
+        eUpstreamDataChanged,
+        eAttentionRequired,
+        eRequiresUpdate,
+        eUpdateFailure,
+        eNeedsAttention,
+        ePending,
+        eStalePending,
+        eDesignPointRequiresUpdate,
         UnEditable,
         RegenerationRequired,
         Fresh,
@@ -107,9 +127,8 @@ namespace Melmedex.ProjectSchematic
         DirtyWithWarnings,
         Outputs,
         Outdated,
-        // Other names of states above; last, so that they shift no value.
+        // Another name of a state above; last, so that it shifts no value.
         /// <summary>The state the validation rules call fully defined.</summary>
-        Fine = FullyDefined,
-        AttentionRequired = Attention
+        Fine = FullyDefined
     }
 }

@@ -5,7 +5,7 @@ namespace Melmedex.UI.Attributes
 {
     /// <summary>Where a GUI operation shows.</summary>
     [Flags]
-    public enum AttributeOptions
+    public enum AttributeOptions : long
     {
         None = 0,
         WorkbenchProject = 1,
@@ -29,11 +29,24 @@ namespace Melmedex.UI.Attributes
         HiddenFromGui = 262144,
         HiddenFromMultiSelection = 524288,
         Default = 1048576,
-        Design = 2097152,
-        VisibleAsSingle = 4194304,
-        AllowCategoryGui = 8388608,
-        AllowComponentGui = 16777216,
-        AllowContainerGui = 33554432,
-        ExcludeLegacySolverTypes = 67108864
+        Toolbar = 2097152L,
+        Menu = 4194304L,
+        Customization = 8388608L,
+        ProjectTreeView = 16777216L,
+        LocalComponentSelected = 33554432L,
+        ComponentSelectionDefined = 67108864L,
+        FileMenu = 134217728L,
+        Visible = 268435456L,
+        OnShapesView = 536870912L,
+        OnCellView = 1073741824L,
+        IsVisibleOnMenuBar = 2147483648L,
+        IsVisibleOnContextMenu = 4294967296L,
+        IsVisibleOnCanvas = 8589934592L,
+        Design = 17179869184L,
+        VisibleAsSingle = 34359738368L,
+        AllowCategoryGui = 68719476736L,
+        AllowComponentGui = 137438953472L,
+        AllowContainerGui = 274877906944L,
+        ExcludeLegacySolverTypes = 549755813888L
     }
 }

@@ -3,12 +3,12 @@ using System;
 
 namespace Melmedex.UI.Attributes
 {
-    /// <summary>The operation is shown where an object of the type is selected.</summary>
-    [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
+    /// <summary>Shows the operation only while the selection holds an object of the type.</summary>
+    [AttributeUsage(AttributeTargets.Class)]
     public partial class ToggleVisibilityAttribute : Attribute
     {
-        public ToggleVisibilityAttribute(Type type) { Type = type; }
+        public ToggleVisibilityAttribute(Type selectionType) { SelectionType = selectionType; }
 
-        public Type Type { get; private set; }
+        public Type SelectionType { get; private set; }
     }
 }

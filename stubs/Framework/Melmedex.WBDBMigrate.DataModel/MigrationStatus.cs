@@ -9,6 +9,9 @@ namespace Melmedex.WBDBMigrate.DataModel
         UnknownFailure,
         Success,
         Error,
-        CannotMigrateFile
+        CannotMigrateFile,
+        Migrated,
+        Failed,
+        Completed
     }
 }

@@ -18,18 +18,10 @@ namespace Melviren.IPC.Remoting.Server
             this.clientIsBatch = clientIsBatch;
         }
 
+        /// <summary>Whether the client runs without its window: as the connection was made, or as it was started.</summary>
         public bool IsClientBatch()
         {
-            return clientIsBatch;
-        }
-
-        /// <summary>
-        /// As OpenClientAndConnect(timeout); the flag asks that the client end with its server, which the
-        /// stand-in's clients always do.
-        /// </summary>
-        public ConnectionResult OpenClientAndConnect(TimeSpan timeout, bool endClientWithServer)
-        {
-            return OpenClientAndConnect(timeout);
+            return clientIsBatch || _batch;
         }
 
         public ConnectionResult OpenClientAndConnect(bool endClientWithServer)
