@@ -24,15 +24,12 @@ using Melmedex.CFX.Foundation;
 using Melmedex.CFX.Foundation.App;
 using Melmedex.CFX.Foundation.Utils;
 using Melmedex.CFX.Foundation.Data;
-using Melmedex.CFX.Foundation.Utils.AppData;
+using static Melmedex.CFX.Foundation.Utils.AppData;
 using Melmedex.Addins.Infrastructure.Interfaces;
 using Melmedex.Addins.Infrastructure.Utilities;
 using Melmedex.ProjectSchematic;
-using Melmedex.WBDBMigrate.ProjectSchematicUpdateStrategy;
 using Melmedex.CFX.CFDPost.Migration;
 using Melmedex.CFX.CFDPost.App;
-using Melmedex.Core.DataModel.Transactions;
-using Melmedex.CFX.Foundation.Roles.RoleExecution;
 
 namespace Melmedex.CFX.CFDPost
 {
@@ -67,14 +64,14 @@ namespace Melmedex.CFX.CFDPost
       // The following files has the Xml to register a custom container as well as files that contain partial system file templates
       // The load uses the schema and resolves the XIncludes that contain the partial templates
 
-      if (Melmedex.WBDBMigrate.Addin.Manager != null)
+      if (Melmedex.WBDBMigrate.Addin.Manager.Instance != null)
         Melmedex.WBDBMigrate.Addin.Manager.RegisterCallback(new ResumeWBDBDelegate(WBProjectItemImport));
 
       // Each system template is registered only if the viewer executable is found (see
       // PostInstalled).
       TemplatesProcessor.LoadAndRegisterTemplatesFromFileWithoutSchemaValidation(context,
     Path.Combine(Melmedex.Utilities.ApplicationConfiguration.DefaultConfiguration.GetModuleRoot("Addins/CFX/CFDPost/Xml"), "CFDPostAddinTemplates.xml"),
-          new SystemTemplateRegistrationPredicate(shouldSystemTemplateBeRegistered));
+          shouldSystemTemplateBeRegistered);
 
       // Register the CFD-Post application proxy
       FoundationAddin.AppManager.RegisterApplication("CFDPost", new CFDPostProxy.CFDPostConstructor());

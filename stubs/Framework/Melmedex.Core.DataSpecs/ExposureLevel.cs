@@ -159,6 +159,7 @@ namespace Melmedex.Core.DataSpecs
         Auto,
         PublicProtected,
         General,
-        Deprecated
+        Deprecated,
+        ExternalPipe
     }
 }

@@ -22,6 +22,7 @@ namespace Melmedex.Core.DataSpecs
         Public,
         PropertyGrid,
         ReadWriteUser,
-        ReadSystem
+        ReadSystem,
+        WriteDisplay
     }
 }

@@ -43,6 +43,7 @@ namespace Melmedex.Core.DataSpecs
         Private,
         Saved,
         Detail,
-        AutomatedResetStateOnly
+        AutomatedResetStateOnly,
+        ExposedCreating
     }
 }

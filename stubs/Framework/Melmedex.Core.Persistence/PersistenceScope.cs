@@ -22,6 +22,7 @@ namespace Melmedex.Core.Persistence
         File,
         ProjectLoad,
         Document,
-        DesignPoint
+        DesignPoint,
+        Resultfile
     }
 }

@@ -124,6 +124,9 @@ namespace Melmedex.ProjectSchematic
         ProcessingCompletedWithWarnings,
         GeometryModified,
         GenerateExportData,
+        DirtyWithWarnings,
+        Outputs,
+        Outdated,
         // Another name of a state above; last, so that it shifts no value.
         /// <summary>The state the validation rules call fully defined.</summary>
         Fine = FullyDefined

@@ -41,6 +41,12 @@ namespace Melmedex.UI.Attributes
         OnCellView = 1073741824L,
         IsVisibleOnMenuBar = 2147483648L,
         IsVisibleOnContextMenu = 4294967296L,
-        IsVisibleOnCanvas = 8589934592L
+        IsVisibleOnCanvas = 8589934592L,
+        Design = 17179869184L,
+        VisibleAsSingle = 34359738368L,
+        AllowCategoryGui = 68719476736L,
+        AllowComponentGui = 137438953472L,
+        AllowContainerGui = 274877906944L,
+        ExcludeLegacySolverTypes = 549755813888L
     }
 }
