@@ -32,11 +32,7 @@ namespace Melmedex.Utilities
         /// </summary>
         public static void MoveOrCopyDirectory(DirectoryInfo source, DirectoryInfo target, bool deleteSource, DuplicateFileResolvePolicy policy)
         {
-            Directory.CreateDirectory(target.FullName);
-            foreach (FileInfo file in source.GetFiles())
-                CopyFile(file.FullName, Path.Combine(target.FullName, file.Name), policy);
-            foreach (DirectoryInfo directory in source.GetDirectories())
-                MoveOrCopyDirectory(directory, new DirectoryInfo(Path.Combine(target.FullName, directory.Name)), false, policy);
+            CopyDirectory(source, target, true, policy);
             if (deleteSource)
                 source.Delete(true);
         }

@@ -9,15 +9,7 @@ namespace Melmedex.Utilities
         /// <summary>Copies a folder (its sub-folders too if asked); a file at the target already is kept or replaced by the policy.</summary>
         public static void CopyDirectory(string source, string target, bool recursive, DuplicateFileResolvePolicy policy)
         {
-            Directory.CreateDirectory(target);
-            foreach (string file in Directory.GetFiles(source))
-            {
-                string copy = Path.Combine(target, Path.GetFileName(file));
-                if (!File.Exists(copy) || policy == DuplicateFileResolvePolicy.Overwrite) File.Copy(file, copy, true);
-            }
-            if (!recursive) return;
-            foreach (string folder in Directory.GetDirectories(source))
-                CopyDirectory(folder, Path.Combine(target, Path.GetFileName(folder)), true, policy);
+            CopyDirectory(new DirectoryInfo(source), new DirectoryInfo(target), recursive, policy);
         }
 
         /// <summary>Makes the folder where it is missing; true where a file can be written in it.</summary>
