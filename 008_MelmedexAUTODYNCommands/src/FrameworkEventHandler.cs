@@ -399,7 +399,7 @@ namespace Melmedex.AUTODYN.Commands
             {
                 // The name checks apply only to this add-in's systems. Renames of other systems
                 // are ignored once the type is read under a read lock.
-                if ((string)e.Context.Project.GetProperty(changedEntity, "SystemType") != "AUTODYN")
+                if ((string)e.Context.Project.GetProperty(changedEntity, "SystemType") != "Autodyn")
                 {
                     return;
                 }

@@ -233,10 +233,11 @@ namespace Melmedex.AUTODYN.Commands
             // obsolete-connection sweep that runs after all sources are handled.
             foreach (DataContainerReference sourceContainer in containers)
             {
-                // Determine whether we are already connected to this container.
+                // Determine whether a connection of this type is already recorded under this
+                // component's container, as AddConnection records it.
 
                 bool bAlreadyConnected = m_UpstreamConnections.FindConnection(entityType,
-                    sourceContainer);
+                    Container);
 
                 if (!bAlreadyConnected)
                 {
@@ -295,7 +296,7 @@ namespace Melmedex.AUTODYN.Commands
                     // Mark the connection as being processed.
 
                     m_UpstreamConnections.MarkConnectionAsProcessed(entityType,
-                            sourceContainer);
+                            Container);
                 }
 
             }

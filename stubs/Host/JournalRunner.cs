@@ -144,13 +144,20 @@ namespace Melmedex.Host
             return failed;
         }
 
-        /// <summary>Tells the add-ins that the session ends, then ends the programs they started and left running.</summary>
+        /// <summary>
+        /// Tells the add-ins that the session ends, then ends the programs they started and left running and waits
+        /// until they are gone. A session ends once.
+        /// </summary>
         public void Exit()
         {
+            if (exited) return;
+            exited = true;
             FrameworkEvents.Instance.OnSessionExiting(new FrameworkEventArgs(Session.CommandManager.RootContext,
                 new StandardEvent().SetData(EventArgumentIds.CommandContext, Session.CommandManager.RootContext)));
             Singleton<ProcessMonitor>.Instance.KillAll();
         }
+
+        private bool exited;
 
         private static string Describe(Exception e)
         {

@@ -3,8 +3,7 @@
 //           nocheckoverlap sliver <sliver> is_pkg 0 for_mech
 // (fileType 0 Cadence board, 1 ANF, 2 EDB, 3 ODB++), and reads back three files in targetDir:
 // <name>.import_log, which it polls while the translator runs ("NN% complete:<step>" lines, and
-// "Import Error:<message>" lines; the add-in reads a line once the next one follows, so the log
-// always ends with a closing line), and the results <name>.bool and <name>.info.
+// "Import Error:<message>" lines), and the results <name>.bool and <name>.info.
 // The stand-in's .bool is plain text: one "trace <n> <text>" record a non-empty line of the input,
 // after a header naming the input and the sliver tolerance; the .info file counts what was read.
 // A missing or empty input is reported as an import error and gives no .bool.
@@ -39,13 +38,11 @@ namespace Melmedex.IceEcadStandIn
                 catch (Exception e)
                 {
                     log.WriteLine("Import Error:" + e.Message);
-                    log.WriteLine("Import stopped");
                     return 1;
                 }
                 if (lines.Length == 0)
                 {
                     log.WriteLine("Import Error:" + Path.GetFileName(input) + " holds no traces.");
-                    log.WriteLine("Import stopped");
                     return 1;
                 }
                 log.WriteLine(" 50% complete:Writing traces");

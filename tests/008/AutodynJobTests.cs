@@ -50,5 +50,22 @@ namespace Melmedex.Tests.P008
             Assert.Equal(source.Precision, copy.Precision);
             Assert.Single(project.GetAllDataReferences(setups[1]), r => r.Type == "MelvirenAUTODYNDataModelConnectionsUpstreamConnections");
         }
+
+        [Fact]
+        public void ASystemRenamedWithCharactersAFolderCannotHoldIsNamedAutodynForTheProgram()
+        {
+            StringWriter output = new StringWriter();
+            JournalRunner runner = HostRun.Start(output);
+            int failed = runner.Run(new[]
+            {
+                "Schematic.CreateSystemFromTemplate Template=AUTODYN -> sys",
+                "Schematic.RenameSystem System=$sys NewName=\"Blast/1\"",
+            });
+
+            Assert.True(failed == 0, output.ToString());
+            Project project = runner.Session.Project;
+            DataContainerReference setup = project.GetContainersByType("Melmedex.AUTODYN.DataModel.Addin:AUTODYN_Solution").Single();
+            Assert.Equal("AUTODYN", Setup(project, setup).SystemName);
+        }
     }
 }

@@ -147,5 +147,24 @@ namespace Melmedex.Tests.P008
             Assert.False(setup.bLinked);
             Assert.Null(setup.CAERepReference);
         }
+
+        [Fact]
+        public void ASetupKeepsItsConnectionToAnUpstreamMeshThatIsStillLinked()
+        {
+            Run("Schematic.CreateSystemFromTemplate Template=AUTODYN");
+            Project project = runner.Session.Project;
+            DataContainerReference setupContainer = project.GetContainersByType("Melmedex.AUTODYN.DataModel.Addin:AUTODYN_Solution").Single(), meshContainer;
+            UpstreamMesh mesh = MakeMeshSystem(project, out meshContainer);
+            SourceContainerDictionary sources = new SourceContainerDictionary();
+            sources["SimulationGeneratedMesh"] = new List<DataContainerReference> { meshContainer };
+
+            SourcesChanged(setupContainer, sources);
+            Guid granted = mesh.Granted;
+            SourcesChanged(setupContainer, sources);
+
+            // The same source is found connected: no new connection is asked for, none handed back.
+            Assert.Equal(granted, mesh.Granted);
+            Assert.Empty(mesh.Released);
+        }
     }
 }

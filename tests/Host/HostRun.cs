@@ -1,12 +1,17 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Reflection;
 using Melmedex.Host;
+using Xunit.Sdk;
 
 namespace Melmedex.Tests.Host
 {
     /// <summary>Starts the host as Host.exe does: a new session with the add-ins of the parts built next to it.</summary>
     public static class HostRun
     {
+        private static readonly List<JournalRunner> started = new List<JournalRunner>(), finished = new List<JournalRunner>();
+
         public static JournalRunner Start(TextWriter output)
         {
             // The build directory, not a test runner's shadow copy.
@@ -16,9 +21,38 @@ namespace Melmedex.Tests.Host
             Environment.SetEnvironmentVariable("MELMEDEX_SYSDIR", "linx64");
             // The installation the add-in reads the program's default settings from (aisol/AUTODYN/linx64 there).
             Environment.SetEnvironmentVariable("AWP_ROOT", directory);
+            // The sessions of the tests that ran before end first, as the host ends before it starts again.
+            JournalRunner[] ended;
+            lock (started)
+            {
+                ended = finished.ToArray();
+                finished.Clear();
+            }
+            foreach (JournalRunner earlier in ended) earlier.Exit();
             JournalRunner runner = new JournalRunner(output);
+            lock (started) started.Add(runner);
             runner.LoadAddins(directory);
             return runner;
         }
+
+        /// <summary>The sessions started so far belong to a test that has run: the next session to start ends them.</summary>
+        public static void TestEnded()
+        {
+            lock (started)
+            {
+                finished.AddRange(started);
+                started.Clear();
+            }
+        }
+    }
+
+    /// <summary>
+    /// After each test of the assembly, the sessions it started are left to end when the next one starts, so that
+    /// no program or add-in of one test is still at work in the next (its class may still use them when disposed).
+    /// </summary>
+    [AttributeUsage(AttributeTargets.Assembly)]
+    public sealed class EndSessionsAfterEachTestAttribute : BeforeAfterTestAttribute
+    {
+        public override void After(MethodInfo methodUnderTest) { HostRun.TestEnded(); }
     }
 }

@@ -31,9 +31,9 @@ namespace Melmedex.MultiphysicsCoupling.Core.Commands
         public override void ExecuteCommand(IFullContext context)
         {
             State state = Addin.GetComponentState(Container);
-            // Only a fine (fully defined) setup runs the export; any other state returns without
+            // Only the default component state runs the export; any other state returns without
             // writing a file and without signalling failure.
-            if (state != State.Fine)
+            if (state != default(State))
                 return;
             DataObjectContainer setupContainer = context.Project.GetContainerObject(Container, SCConstants.MagicKey) as DataObjectContainer;
             SCIWriter writer = new SCIWriter(setupContainer);

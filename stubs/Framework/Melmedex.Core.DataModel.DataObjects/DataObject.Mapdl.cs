@@ -30,7 +30,7 @@ namespace Melmedex.Core.DataModel.DataObjects
         /// <summary>Tells the framework's listeners that the named properties of this object changed.</summary>
         public void SignalPropertyChanges(params string[] propertyNames)
         {
-            StandardEvent changed = new StandardEvent()
+            StandardEvent changed = new StandardDataEvent()
                 .SetData("Entity", GetDataReference())
                 .SetData("Properties", new ReadOnlyCollection<string>(propertyNames));
             FrameworkEvents.Instance.OnEntityModified(new FrameworkEventArgs(CurrentContext.AsCommandContext, changed));

@@ -16,15 +16,21 @@ namespace Melmedex.Core.ServiceProviders
             lock (processes) processes.Add(process);
         }
 
+        /// <summary>Ends the programs still running and waits until they are gone.</summary>
         public void KillAll()
         {
             List<Process> started;
-            lock (processes) started = processes.ToList();
+            lock (processes)
+            {
+                started = processes.ToList();
+                processes.Clear();
+            }
             foreach (Process process in started)
             {
                 try
                 {
                     if (!process.HasExited) process.Kill();
+                    process.WaitForExit(10000);
                 }
                 catch (Exception e) when (e is InvalidOperationException || e is System.ComponentModel.Win32Exception)
                 {

@@ -17,7 +17,9 @@ namespace Melmedex.ProjectSchematic.Commands
 
         public void Execute(IFullContext context)
         {
-            context.Project.Bind<SystemEntity>(System).DisplayText = NewName;
+            SystemEntity system = context.Project.Bind<SystemEntity>(System);
+            system.DisplayText = NewName;
+            system.SignalPropertyChanges("DisplayText");
         }
 
         public static void InvokeAndWait(IProtectedContext context, DataReference System, string NewName)

@@ -9,9 +9,19 @@ namespace Melmedex.ProjectSchematic.Data
 {
     public partial class SystemEntity
     {
-        /// <summary>The system's name as the schematic shows it.</summary>
+        private string displayText;
+
+        /// <summary>The system's name as the schematic shows it: its own name until it is renamed.</summary>
         [Spec]
-        public string DisplayText { get { return BaseName; } set { } }
+        public string DisplayText { get { return displayText ?? BaseName; } set { displayText = value; } }
+
+        /// <summary>The type of system its template made.</summary>
+        [Spec]
+        public string SystemType
+        {
+            get { List<string> types; return Properties.TryGetValue("SystemType", out types) ? types.FirstOrDefault() : null; }
+            set { }
+        }
 
         /// <summary>The directory of the system's files in the project.</summary>
         [Spec]

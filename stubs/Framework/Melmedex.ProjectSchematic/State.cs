@@ -1,9 +1,10 @@
 // Stand-in of the host framework (see README): plain working replacement, written from its callers.
 namespace Melmedex.ProjectSchematic
 {
-    /// <summary>The state of a schematic cell.</summary>
+    /// <summary>The state of a schematic cell; the default (0) is up to date, the state the parts take as the default one.</summary>
     public enum State
     {
+        UpToDate,
         Unknown,
         NotInstalled,
         ActionRequired,
@@ -23,7 +24,6 @@ namespace Melmedex.ProjectSchematic
         Ready,
         RefreshRequired,
         Unfulfilled,
-        UpToDate,
         Result,
         UpdateRequired,
         Solved,

@@ -146,10 +146,10 @@ namespace Melmedex.ExternalLoad.Core
 
                 if (atEnd)
                 {
-                    // Drops the read-ahead buffer and moves the raw stream on by two bytes, then
-                    // reads one character to see whether the last line ended with a line break.
+                    // Drops the read-ahead buffer and moves the raw stream to the file's last byte,
+                    // then reads it to see whether the last line ended with a line break.
                     this.progressStream.DiscardBufferedData();
-                    this.progressStream.BaseStream.Seek(2, SeekOrigin.Current);
+                    this.progressStream.BaseStream.Seek(-1, SeekOrigin.End);
 
                     switch ((char)this.progressStream.Read())
                     {
