@@ -473,6 +473,86 @@ namespace Melmedex.EngineeringData.AUTODYNGraphGenerator
             variable = chartVarTable.Variables.AddNew("P (Total)", true, "Pressure");
             variable.DefaultUnits = _pressureSystemUnit;
         }
+        // Missing from the first commit, written like its neighbours' curve steps: with the relative volume
+        // V = rho0 * v, P1 = A (1 - W / (R1 V)) e^(-R1 V), P2 = B (1 - W / (R2 V)) e^(-R2 V), P3 = W rho0 e / V
+        // (e the C-J energy per unit mass), and their total.
+        protected override void UpdateChartedProperty(IFullContext context, SourceKey sourceKey, IMaterialProperty chartedProperty)
+        {
+            IMaterialPropertyData mpSourceData = context.Project.TryBind<IMaterialPropertyData>(sourceKey.SourceData, null);
+            if (mpSourceData == null)
+            {
+                return;
+            }
+            IVariableTable chartVarTable = chartedProperty.MaterialPropertyDatas.Get(0);
+            if (chartVarTable == null)
+            {
+                return;
+            }
+            IDataVariable specificVolumeVariable = chartVarTable.GetVariableByType("1/Density");
+            IDataVariable p1Variable = chartVarTable.GetVariableByType("P1");
+            IDataVariable p2Variable = chartVarTable.GetVariableByType("P2");
+            IDataVariable p3Variable = chartVarTable.GetVariableByType("P3");
+            IDataVariable totalVariable = chartVarTable.GetVariableByType("P (Total)");
+            double A, B, R1, R2, W, E;
+            try
+            {
+                A = GetVariableValue(mpSourceData, "Parameter A", _unitSystem);
+                B = GetVariableValue(mpSourceData, "Parameter B", _unitSystem);
+                R1 = GetVariableValue(mpSourceData, "Parameter R1", _unitSystem);
+                R2 = GetVariableValue(mpSourceData, "Parameter R2", _unitSystem);
+                W = GetVariableValue(mpSourceData, "Parameter W", _unitSystem);
+                E = GetVariableValue(mpSourceData, "C-J Energy / unit mass", _unitSystem);
+            }
+            catch (System.Exception) { return; }
+            // The linked Density is the unreacted explosive's density rho0; without it there is no relative volume.
+            double rho0 = 0;
+            IVariableTable dependencyVarTable = AUTODYNUtils.GetDependencyVariableTable(context, mpSourceData, "Density", "Density", "", string.Empty);
+            if (dependencyVarTable != null)
+            {
+                DataReference dr = Addin.GetPropertyDataDataReference(dependencyVarTable);
+                if (dr != null && !Util.IsEntitySuppressed(context, dr, true))
+                {
+                    IDataVariable densityVariable = dependencyVarTable.GetVariableByType("Density");
+                    if (densityVariable != null && densityVariable.Count() >= 1)
+                    {
+                        IDatum densityDatum = densityVariable.GetConvertedDatum(0, _unitSystem, true);
+                        if (densityDatum != null)
+                        {
+                            rho0 = densityDatum.Value;
+                        }
+                    }
+                }
+            }
+            if (rho0 == 0)
+            {
+                return;
+            }
+            // By default the specific volume sweeps 0.5 to 10 times 1/rho0; a user x range (specific volume) replaces both ends.
+            double vMin = 0.5 / rho0;
+            double vMax = 10.0 / rho0;
+            GraphGeneratorRegistry reg = GraphingManager.Instance.GetRegistry(sourceKey);
+            if (!reg.UserRanges.HasDefaultXRanges)
+            {
+                vMin = reg.UserRanges.xMin;
+                vMax = reg.UserRanges.xMax;
+            }
+            const uint RowCount = 100;
+            double vStride = (vMax - vMin) / (RowCount - 1);
+            chartVarTable.AddRows(RowCount);
+            for (uint i = 0; i < RowCount; ++i)
+            {
+                double v = vMin + i * vStride;
+                double V = rho0 * v;
+                double p1 = A * (1 - W / (R1 * V)) * Math.Exp(-R1 * V);
+                double p2 = B * (1 - W / (R2 * V)) * Math.Exp(-R2 * V);
+                double p3 = W * rho0 * E / V;
+                specificVolumeVariable.SetDatum(i, v, _specificVolumeUnit, false);
+                p1Variable.SetDatum(i, p1, _pressureSystemUnit, false);
+                p2Variable.SetDatum(i, p2, _pressureSystemUnit, false);
+                p3Variable.SetDatum(i, p3, _pressureSystemUnit, false);
+                totalVariable.SetDatum(i, p1 + p2 + p3, _pressureSystemUnit, false);
+            }
+        }
     }
 
     /// <summary>

@@ -407,6 +407,34 @@ namespace Melmedex.EngineeringData.DataModel
             // Commands are registered before translations load.
             context.CommandManager.RegisterAllFromExecutingAssembly();
             TranslationFile.LoadTranslation("Addins/EngineeringData");
+            RegisterCurveFitters();
+        }
+
+        /// <summary>
+        /// Registers the curve-fit engines that EngineeringData.config (beside this assembly) lists under CurveFit, by
+        /// assembly file and class name, for the property type and definition of each entry (once a process).
+        /// </summary>
+        private static void RegisterCurveFitters()
+        {
+            string directory = System.IO.Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().Location);
+            string configFile = System.IO.Path.Combine(directory, "EngineeringData.config");
+            if (!System.IO.File.Exists(configFile))
+                return;
+            System.Xml.XmlDocument doc = new System.Xml.XmlDocument();
+            doc.XmlResolver = null;
+            doc.Load(configFile);
+            System.Xml.XmlNodeList nodes = doc.SelectNodes("/EngineeringData/CurveFit/CurveFitter[@enabled=\"true\"]");
+            foreach (System.Xml.XmlNode node in nodes)
+            {
+                string type = node.Attributes["type"].Value;
+                string definition = node.Attributes["definition"] != null ? node.Attributes["definition"].Value : string.Empty;
+                if (Commands.CurveFitManager.Instance.GetCurveFit(type, definition) != null)
+                    continue;
+                System.Reflection.Assembly assembly = System.Reflection.Assembly.LoadFrom(System.IO.Path.Combine(directory, node.Attributes["assembly"].Value));
+                Commands.ICurveFit curveFit = assembly.CreateInstance(node.Attributes["class"].Value) as Commands.ICurveFit;
+                if (curveFit != null)
+                    Commands.CurveFitManager.Instance.Register(new Commands.CurveFitRegistry(type, definition, curveFit));
+            }
         }
 
         public override void Unload(AddinUnloadContext context)

@@ -1,4 +1,5 @@
 using Melmedex.Core.DataModel;
+using Melmedex.Core.DataModel.DataObjects;
 using Melmedex.Core.Framework;
 using Melmedex.EngineeringData.Commands;
 using Melmedex.EngineeringData.Core;
@@ -6,6 +7,8 @@ using Melmedex.EngineeringData.DataModel;
 using Melmedex.EngineeringData.Material;
 using Melmedex.EngineeringData.WelreTor;
 using Melviren.ComponentSystem;
+using Melmedex.EngineeringData.Commands.CurveFitting;
+using Melmedex.Tests.Host;
 using Xunit;
 using Setup = Melmedex.Tests.P042.ValidationTests;
 
@@ -37,6 +40,26 @@ namespace Melmedex.Tests.P022
                 new[] { dependencies[0], dependencies[1], dependencies[2], dependencies[3] });
             Assert.Equal("1st Order", definitions[0]);
             Assert.True(canFixSeeds);
+        }
+
+        [Fact]
+        public void TheStartRegistersTheAdapterSoThatACurveFitMadeThereReachesIt()
+        {
+            HostRun.Start(System.IO.TextWriter.Null);
+            var container = new DataObjectContainer("EngineeringData");
+            Session.Current.Project.AddContainer(container, "EngineeringData", "test");
+            IMaterial material = new MaterialClass();
+            IVariableTable mooney = Setup.AddTable(material, "Mooney-Rivlin");
+            mooney.DefinitionMethod = "5 Parameter";
+            Setup.AddQualifier(mooney.QualifierColl, "Definition", "5 Parameter");
+            new MaterialDataObject(material, container);
+            DataReference table = Addin.GetPropertyDataDataReference(mooney);
+
+            DataReference curveFit = CreateCurveFitting.InvokeAndWait(Session.Current.CommandManager.RootContext, table, "Mooney-Rivlin", "5 Parameter");
+
+            CurveFitRegistry registry = CurveFitManager.Instance.GetRegisteredCurveFitter(table);
+            Assert.IsType<MelvirenCurveFitImpl>(registry.Option.CurveFit);
+            Assert.Equal(curveFit, registry.CurveFittedDataReference);
         }
     }
 }

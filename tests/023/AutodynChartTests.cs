@@ -49,6 +49,25 @@ namespace Melmedex.Tests.P023
         }
 
         [Fact]
+        public void JWLPressureTermsAndTheirTotalFollowTheRelativeVolume()
+        {
+            IMaterial material = new MaterialClass();
+            Charts.AddTable(material, "Density", "", "", new[] { "Density[kg m^-3]" }, 0, new[] { new[] { 1630.0 } });
+            IVariableTable jwl = Charts.AddTable(material, "Explosive JWL", "", "", new[] { "Parameter A[Pa]", "Parameter B[Pa]", "Parameter R1",
+                "Parameter R2", "Parameter W", "C-J Energy / unit mass[J kg^-1]" }, 0, new[] { new[] { 3.7377e11, 3.7471e9, 4.15, 0.9, 0.35, 3.681e6 } });
+            GraphGeneratorRegistry registry;
+            ChartXY chart = Charts.Chart(Charts.Load(material, jwl), out registry);
+
+            // At twice the unreacted specific volume (V = 2): P1 = A (1 - W / 2 R1) e^(-2 R1), P3 = W rho0 e / 2.
+            var p1 = Charts.Points(chart, 0);
+            var row = p1.Select((p, i) => i).First(i => System.Math.Abs(p1[i][0] * 1630 - 2) < 0.05);
+            double V = p1[row][0] * 1630;
+            Assert.Equal(3.7377e11 * (1 - 0.35 / (4.15 * V)) * System.Math.Exp(-4.15 * V), p1[row][1], 0);
+            Assert.Equal(0.35 * 1630 * 3.681e6 / V, Charts.Points(chart, 2)[row][1], 0);
+            Assert.Equal(p1[row][1] + Charts.Points(chart, 1)[row][1] + Charts.Points(chart, 2)[row][1], Charts.Points(chart, 3)[row][1], 0);
+        }
+
+        [Fact]
         public void StochasticFailureFractionIsOneAtHalfProbability()
         {
             ChartXY chart = Chart("Stochastic Failure", "", new[] { "Stochastic Variance \u03B3", "Minimum Failure Fraction" }, new[] { 16.0, 0 },

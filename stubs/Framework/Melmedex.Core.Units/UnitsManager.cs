@@ -37,8 +37,10 @@ namespace Melmedex.Core.Units
             Add("Thermal Expansion", "C^-1", 1, 0); Add("Thermal Expansion", "K^-1", 1, 0);
             Add("Thermal Conductivity", "W m^-1 C^-1", 1, 0);
             Add("Specific Heat", "J kg^-1 C^-1", 1, 0);
+            Add("Specific Volume", "m^3 kg^-1", 1, 0); Add("Specific Energy", "J kg^-1", 1, 0);
             System("SI", "Temperature:K", "Length:m", "Mass:kg", "Time:s", "Density:kg m^-3", "Stress:Pa", "Pressure:Pa", "Velocity:m s^-1",
-                "Strain:m m^-1", "Thermal Expansion:K^-1", "Thermal Conductivity:W m^-1 C^-1", "Specific Heat:J kg^-1 C^-1", "Angle:radian", "Frequency:Hz");
+                "Strain:m m^-1", "Thermal Expansion:K^-1", "Thermal Conductivity:W m^-1 C^-1", "Specific Heat:J kg^-1 C^-1", "Angle:radian", "Frequency:Hz",
+                "Specific Volume:m^3 kg^-1", "Specific Energy:J kg^-1");
             System("NMM", "Temperature:C", "Length:mm", "Mass:t", "Time:s", "Density:tonne mm^-3", "Stress:MPa", "Pressure:MPa",
                 "Velocity:mm s^-1", "Strain:m m^-1", "Thermal Expansion:C^-1", "Angle:radian", "Frequency:Hz");
             // The named unit system of millimetres, tonnes and seconds that FE Modeler cells default to.
