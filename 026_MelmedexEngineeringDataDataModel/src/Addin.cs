@@ -430,7 +430,10 @@ namespace Melmedex.EngineeringData.DataModel
                 string definition = node.Attributes["definition"] != null ? node.Attributes["definition"].Value : string.Empty;
                 if (Commands.CurveFitManager.Instance.GetCurveFit(type, definition) != null)
                     continue;
-                System.Reflection.Assembly assembly = System.Reflection.Assembly.LoadFrom(System.IO.Path.Combine(directory, node.Attributes["assembly"].Value));
+                string assemblyFile = System.IO.Path.Combine(directory, node.Attributes["assembly"].Value);
+                if (!System.IO.File.Exists(assemblyFile))
+                    continue;
+                System.Reflection.Assembly assembly = System.Reflection.Assembly.LoadFrom(assemblyFile);
                 Commands.ICurveFit curveFit = assembly.CreateInstance(node.Attributes["class"].Value) as Commands.ICurveFit;
                 if (curveFit != null)
                     Commands.CurveFitManager.Instance.Register(new Commands.CurveFitRegistry(type, definition, curveFit));

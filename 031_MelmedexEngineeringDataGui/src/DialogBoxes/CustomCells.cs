@@ -8,6 +8,9 @@ using Melmedex.UI.Views;
 
 namespace Melmedex.EngineeringData.GUI.DialogBoxes
 {
+    // IUniqueCell, IValidatableCell and ICustomCell are built once, from CellFactory.cs (the same members, and
+    // IUniqueCell there also gives RowUnique and ColumnUnique, which the cells below implement).
+#if CUSTOMCELLS_OWN_INTERFACES
     #region Interfaces
     /// <summary>
     /// Contract for cells that take part in row or column duplicate checks; the grid sets the
@@ -43,6 +46,7 @@ namespace Melmedex.EngineeringData.GUI.DialogBoxes
         void ColumnChanged(GridViewCell cell);
     }
     #endregion
+#endif
 
     #region Cells
     /// <summary>
