@@ -407,14 +407,18 @@ namespace Melmedex.EngineeringData.DataModel
             // Commands are registered before translations load.
             context.CommandManager.RegisterAllFromExecutingAssembly();
             TranslationFile.LoadTranslation("Addins/EngineeringData");
-            RegisterCurveFitters();
+            RegisterPlugins();
         }
 
+        /// <summary>Whether the chart plug-ins are registered: the graphing manager is one a process.</summary>
+        private static bool chartPluginsRegistered;
+
         /// <summary>
-        /// Registers the curve-fit engines that EngineeringData.config (beside this assembly) lists under CurveFit, by
-        /// assembly file and class name, for the property type and definition of each entry (once a process).
+        /// Registers the plug-ins that EngineeringData.config (beside this assembly) lists, by assembly file and class
+        /// name: the curve-fit engines under CurveFit, for the property type and definition of each entry, and the chart
+        /// plug-ins under Graphing, asked in that order (each once a process).
         /// </summary>
-        private static void RegisterCurveFitters()
+        private static void RegisterPlugins()
         {
             string directory = System.IO.Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().Location);
             string configFile = System.IO.Path.Combine(directory, "EngineeringData.config");
@@ -423,21 +427,34 @@ namespace Melmedex.EngineeringData.DataModel
             System.Xml.XmlDocument doc = new System.Xml.XmlDocument();
             doc.XmlResolver = null;
             doc.Load(configFile);
-            System.Xml.XmlNodeList nodes = doc.SelectNodes("/EngineeringData/CurveFit/CurveFitter[@enabled=\"true\"]");
-            foreach (System.Xml.XmlNode node in nodes)
+            foreach (System.Xml.XmlNode node in doc.SelectNodes("/EngineeringData/CurveFit/CurveFitter[@enabled=\"true\"]"))
             {
                 string type = node.Attributes["type"].Value;
                 string definition = node.Attributes["definition"] != null ? node.Attributes["definition"].Value : string.Empty;
                 if (Commands.CurveFitManager.Instance.GetCurveFit(type, definition) != null)
                     continue;
-                string assemblyFile = System.IO.Path.Combine(directory, node.Attributes["assembly"].Value);
-                if (!System.IO.File.Exists(assemblyFile))
-                    continue;
-                System.Reflection.Assembly assembly = System.Reflection.Assembly.LoadFrom(assemblyFile);
-                Commands.ICurveFit curveFit = assembly.CreateInstance(node.Attributes["class"].Value) as Commands.ICurveFit;
+                Commands.ICurveFit curveFit = CreatePlugin(directory, node) as Commands.ICurveFit;
                 if (curveFit != null)
                     Commands.CurveFitManager.Instance.Register(new Commands.CurveFitRegistry(type, definition, curveFit));
             }
+            if (chartPluginsRegistered)
+                return;
+            chartPluginsRegistered = true;
+            foreach (System.Xml.XmlNode node in doc.SelectNodes("/EngineeringData/Graphing/ChartPlugin[@enabled=\"true\"]"))
+            {
+                Commands.IChartPlugin plugin = CreatePlugin(directory, node) as Commands.IChartPlugin;
+                if (plugin != null)
+                    Commands.GraphingManager.Instance.RegisterChartPlugin(plugin);
+            }
+        }
+
+        /// <summary>An object of the entry's class from the entry's assembly file in the directory, or null where the file is absent.</summary>
+        private static object CreatePlugin(string directory, System.Xml.XmlNode node)
+        {
+            string assemblyFile = System.IO.Path.Combine(directory, node.Attributes["assembly"].Value);
+            if (!System.IO.File.Exists(assemblyFile))
+                return null;
+            return System.Reflection.Assembly.LoadFrom(assemblyFile).CreateInstance(node.Attributes["class"].Value);
         }
 
         public override void Unload(AddinUnloadContext context)

@@ -116,16 +116,12 @@ namespace Melmedex.EngineeringData.Example
         }
 
         /// <summary>
-        /// As the add-in's charts do: the chart plug-ins registered (the property-specific ones first, the default one
-        /// last) with the curve-fit engine of the hyperelastic charts, then each table's source keys and the chart of
-        /// its first key. Prints each curve: its points, first and last. Returns the number of tables that failed.
+        /// As the add-in's charts do: the Engineering Data add-in started (it registers the chart plug-ins and the
+        /// curve-fit engine from EngineeringData.config), then each table's source keys and the chart of its first key.
+        /// Prints each curve: its points, first and last. Returns the number of tables that failed.
         /// </summary>
         private static int Chart(string path, bool autodyn)
         {
-            GraphingManager.Instance.RegisterChartPlugin(new Melmedex.EngineeringData.GraphDataGenerator.MelmedexChartPlugin());
-            GraphingManager.Instance.RegisterChartPlugin(new Melmedex.EngineeringData.AUTODYNGraphGenerator.AutoDynChartPlugin());
-            GraphingManager.Instance.RegisterChartPlugin(new Melmedex.EngineeringData.GraphGeneration.DefaultGenerator());
-            CurveFitManager.Instance.Register(new CurveFitRegistry("MELMEDEX", "hyper", new Melmedex.EngineeringData.WelreTor.MelvirenCurveFitImpl()));
             DataObjectContainer container = StartEngineeringData();
             IMaterialColl materials = new MaterialCollClass();
             if (autodyn)

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
+using Melmedex.Core.DataModel.DataObjects;
 using Melmedex.Core.Framework;
 using Melmedex.EngineeringData.Commands;
 using Melmedex.EngineeringData.Commands.Addin.Graphing;
@@ -11,6 +12,7 @@ using Melmedex.EngineeringData.GraphGeneration;
 using Melmedex.EngineeringData.Material;
 using Melmedex.EngineeringData.Utilities;
 using Melmedex.Graphics.Data;
+using Melmedex.Tests.Host;
 using Melmedex.UI;
 using Melmedex.UI.Views;
 using Melmedex.UI.Workspaces;
@@ -24,18 +26,6 @@ namespace Melmedex.Tests.P030
     [Collection("EngineeringData session")]
     public class GraphGenerationTests
     {
-        private static bool registered;
-
-        /// <summary>The chart plug-ins in the order the add-in registers them: property-specific ones first, the default last.</summary>
-        internal static void RegisterChartPlugins()
-        {
-            if (registered) return;
-            registered = true;
-            GraphingManager.Instance.RegisterChartPlugin(new Melmedex.EngineeringData.GraphDataGenerator.MelmedexChartPlugin());
-            GraphingManager.Instance.RegisterChartPlugin(new Melmedex.EngineeringData.AUTODYNGraphGenerator.AutoDynChartPlugin());
-            GraphingManager.Instance.RegisterChartPlugin(new DefaultGenerator());
-        }
-
         /// <summary>A table of the material's property: columns "Name[unit]" (the first the primary independent, those
         /// marked dependent after it), filled row by row.</summary>
         internal static IVariableTable AddTable(IMaterial material, string type, string definition, string behavior, string[] columns, int firstDependent, double[][] rows)
@@ -54,11 +44,10 @@ namespace Melmedex.Tests.P030
             return table;
         }
 
-        /// <summary>Puts the material into a new session's Engineering Data container, with the chart plug-ins registered.</summary>
+        /// <summary>Puts the material into a new session's Engineering Data container (its add-in registers the chart plug-ins).</summary>
         internal static DataReference Load(IMaterial material, IVariableTable charted)
         {
             new MaterialDataObject(material, Setup.StartEngineeringData());
-            RegisterChartPlugins();
             return Addin.GetPropertyDataDataReference(charted);
         }
 
@@ -79,6 +68,22 @@ namespace Melmedex.Tests.P030
             VariableXY xy = project.Bind<VariableXY>(chart.Variables[curve]);
             IDataVariable x = project.TryBind<IDataVariable>(xy.XVariable), y = project.TryBind<IDataVariable>(xy.YVariable);
             return Enumerable.Range(0, x.DatumColl.Count).Select(i => new[] { x.GetDatum((uint)i).Value, y.GetDatum((uint)i).Value }).ToList();
+        }
+
+        [Fact]
+        public void TheStartRegistersTheChartPluginsThatChartAProperty()
+        {
+            HostRun.Start(System.IO.TextWriter.Null);
+            var container = new DataObjectContainer("EngineeringData");
+            Session.Current.Project.AddContainer(container, "EngineeringData", "test");
+            IMaterial material = new MaterialClass();
+            IVariableTable table = AddTable(material, "Density", "", "", new[] { "Temperature[C]", "Density[kg m^-3]" }, 1, new[] { new[] { 20.0, 7850 } });
+            new MaterialDataObject(material, container);
+
+            GraphGeneratorRegistry registry;
+            ChartXY chart = Chart(Addin.GetPropertyDataDataReference(table), out registry);
+
+            Assert.Equal(new[] { new[] { 20.0, 7850 } }, Points(chart, 0));
         }
 
         [Fact]
@@ -141,7 +146,7 @@ namespace Melmedex.Tests.P030
         [Fact]
         public void PropertiesWhoseChartsAreComputedFromAChangedPropertyAreItsDependents()
         {
-            RegisterChartPlugins();
+            Setup.StartEngineeringData();
             var dependents = GraphingManager.Instance.GetDependentProperties(new MaterialPropertyKey("Molecular Weight", "", "", ""));
             Assert.Equal(new[] { "Density:Ideal Gas" }, dependents.Select(k => k.TypeName + ":" + k.DefinitionMethod));
         }
