@@ -57,6 +57,7 @@ namespace Melmedex.FEModeler.Core
         AbaqusResults = 11,
         NastranResults = 12,
         SamcefResults = 13,
-        FEModeler = 14
+        FEModeler = 14,
+        Prireza = 15
     }
 }

@@ -16,7 +16,6 @@ namespace Melmedex.FEModeler.GUI
     using Melmedex.FEModeler.Core.Commands;
     using Melmedex.FEModeler.Core.Queries;
     using Melmedex.Core.Locale;
-    using Melmedex.UI.AppStub;
     using Melmedex.Core.FileManagement;
     using Melmedex.Addins.Infrastructure.StaticHelpers;
 
@@ -144,7 +143,7 @@ namespace Melmedex.FEModeler.GUI
                     return;
                 }
 
-                AddMeshFileCommand.InvokeAndWait(context.CommandContext, container, path, type, false, false);
+                AddMeshFileInvoker.InvokeAndWait(context.CommandContext, container, path, type, false, false);
 
                 // now add it back in recently used files log and not just its path since its type might have changed.
                 RecentlyUsedFilesManager.AddFile(path, "FEModelerInputFileType:" + type.ToString());

@@ -22,7 +22,6 @@ namespace Melmedex.FEModeler.GUI
     using Melmedex.Addins.Infrastructure.StaticHelpers;
     using Melmedex.UI.Standard;
     using Melmedex.UI.Attributes;
-    using Melmedex.UI.AppStub;
 
     /// <summary>
     /// Add-in entry point for the finite-element modeler GUI. It sets up UI event handling on load,

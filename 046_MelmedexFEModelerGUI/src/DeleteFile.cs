@@ -28,7 +28,7 @@ namespace Melmedex.FEModeler.GUI
             Output<bool> closed = new Output<bool>();
             // Only the first status output is requested. Per the check below, true means the
             // editor is running.
-            EditorStatusQuery.InvokeAndWait(context.CommandContext, dcr, closed, null, null);
+            EditorStatusInvoker.InvokeAndWait(context.CommandContext, dcr, closed, null, null);
             if (closed.Get())
             {
                 // if we have only one input mesh left and the editor is running, we skip the command
@@ -58,7 +58,7 @@ namespace Melmedex.FEModeler.GUI
 
             // The mesh removed is the one selected in the Data view. If the view is not the Data
             // view, the reference passed is null.
-            RemoveInputMeshCommand.InvokeAndWait(context.CommandContext, Addin.GetSelectedReference(context.View), false);
+            RemoveInputMeshInvoker.InvokeAndWait(context.CommandContext, Addin.GetSelectedReference(context.View), false);
         }
 
         public void GuiItemCallBack(GuiInformationContext guiInformation)

@@ -128,7 +128,7 @@ namespace Melmedex.FEModeler.GUI
                 }
 
                 // EditCommand
-                EditCommand.InvokeAndWait(context.CommandContext, selectedContainer, forceMeshInGUI);
+                EditInvoker.InvokeAndWait(context.CommandContext, selectedContainer, forceMeshInGUI);
 
 
                 // Runs after the editor command so the editor shows the state left by any refresh
@@ -175,7 +175,7 @@ namespace Melmedex.FEModeler.GUI
                         // A completed importation counts as needing refresh even when the
                         // component state does not say so.
                         bool needsUpdate = (Addin.GetImportationStatus(context, container)
-                                                 == ImportationStatus.Completed);
+                                                 == ImportationStatus.Imported);
 
                         // NeedsUpdate wins regardless of importation status.
                         if (state.State == State.NeedsUpdate)

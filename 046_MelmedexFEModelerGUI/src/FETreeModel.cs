@@ -1,7 +1,6 @@
 using Melviren.FEModeler.RemoteItf;
 
 using Melmedex.Core.Commands;
-using Melmedex.Core.Commands.Queries;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Core.Locale;
@@ -9,7 +8,6 @@ using Melmedex.FEModeler.Core;
 using Melmedex.FEModeler.Core.DataModel;
 using Melmedex.FEModeler.Core.Commands;
 using Melmedex.Addins.Infrastructure.StaticHelpers;
-using Melmedex.UI.Services;
 using Melmedex.UI.Views;
 using Melmedex.UI.Workspaces;
 using Melmedex.UI.Toolkit;
@@ -114,7 +112,7 @@ namespace Melmedex.FEModeler.GUI
                 // order shows.
                 view.InvokeOperation("FEModeler OnDragDrop", delegate()
                 {
-                    SwitchInputMeshOrderCommand.InvokeAndWait(CurrentContext.AsCommandContext, dragRef, dropRef);
+                    SwitchInputMeshOrderInvoker.InvokeAndWait(CurrentContext.AsCommandContext, dragRef, dropRef);
                     ((TableView) view).TableModel.NotifyObservers(ViewModelEvent.UPDATE);
                 });
             }

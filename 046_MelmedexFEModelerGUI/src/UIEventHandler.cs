@@ -6,6 +6,7 @@ namespace Melmedex.FEModeler.GUI
     using Melmedex.Addins.Infrastructure.Events;
     using Melmedex.FEModeler.Core.Commands;
     using Melmedex.FEModeler.Core.Queries;
+    using Melmedex.FEModeler.Core;
     using Melmedex.Core.Locale;
 
     /// <summary>
@@ -41,7 +42,7 @@ namespace Melmedex.FEModeler.GUI
                 Output<bool> InteractRequestPending = new Output<bool>();
                 // The second output reports whether an interaction request is still pending for
                 // this container.
-                EditorStatusQuery.InvokeAndWait(Addin.Context, container, closed, InteractRequestPending, null);
+                EditorStatusInvoker.InvokeAndWait(Addin.Context, container, closed, InteractRequestPending, null);
 
                 if (closed.Get())
                 {
@@ -50,7 +51,7 @@ namespace Melmedex.FEModeler.GUI
 
                     // Otherwise the editor is told to exit, finishing interactions first. Each
                     // FEMSetup container is handled in turn.
-                    ExitCommand.InvokeAndWait(Addin.Context, container, ExitCommand.ExitOptions.FinishInteractions);
+                    ExitInvoker.InvokeAndWait(Addin.Context, container, ExitCommand.ExitOptions.FinishInteractions);
                 }
             }
         }

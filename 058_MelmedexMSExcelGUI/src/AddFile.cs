@@ -58,7 +58,7 @@ namespace Melmedex.MSExcel.GUI
             if (setup != null)
             {
                 Melmedex.Core.Commands.Output<string> ret = new Output<string>();
-                Commands.AddFileCommand.InvokeAndWait(context.CommandContext, setup, GetPath(), ret);
+                Commands.AddFileInvoker.InvokeAndWait(context.CommandContext, setup, GetPath(), ret);
 
                 // The command reports failure through this output rather than by throwing; a null
                 // or empty string means the file was added.

@@ -29,7 +29,7 @@ namespace Melmedex.MSExcel.GUI
 
                     object specValue;
                     // Restrict a unit value to its reasonable values
-                    string unit = (string)Standard.GetEntityPropertyQuery.InvokeAndWait(context, entity, "Unit");
+                    string unit = (string)Melmedex.Core.Commands.Standard.GetEntityPropertyQuery.InvokeAndWait(context, entity, "Unit");
                     ReadOnlyCollection<string> quantities = GetQuantityNames(unit);
                     // Offers a dropdown when the unit maps to several quantities, or to one
                     // quantity while none is set yet; otherwise the value is shown read-only.

@@ -6,7 +6,6 @@ using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Core.DataModel;
 using Melmedex.UI.Views;
 using Melmedex.UI.Interfaces;
-using Melmedex.UI.Common;
 using Melmedex.Core.Commands;
 using Melmedex.UI;
 using Melmedex.Utilities;
@@ -31,9 +30,9 @@ namespace Melmedex.MSExcel.GUI
 
             // The setup is found through the file's container, because the delete command needs
             // both the setup and the file.
-            DataReference excelSetup = Queries.GetExcelSetupQuery.InvokeAndWait(context.CommandContext, excelFile.Container);
+            DataReference excelSetup = Queries.GetExcelSetupInvoker.InvokeAndWait(context.CommandContext, excelFile.Container);
 
-            Commands.DeleteFileCommand.InvokeAndWait(context.CommandContext, excelSetup, excelFile);
+            Commands.DeleteFileInvoker.InvokeAndWait(context.CommandContext, excelSetup, excelFile);
         }
 
         public void GuiItemCallBack(GuiInformationContext context)

@@ -2,7 +2,6 @@ using System;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.ProjectSchematic.View;
 using Melmedex.UI;
-using Melmedex.UI.Common;
 using Melmedex.UI.Attributes;
 using Melmedex.UI.Workspaces;
 using Melmedex.UI.Views;

@@ -112,7 +112,7 @@ namespace Melmedex.MSExcel.GUI
                 List<DataReference> children = new List<DataReference>(CurrentContext.AsQueryContext.Project.GetDataReferencesByType(nodeTag.Container, "MSExcelRange"));
 
                 // Sort to the ordering of the node in excel file sheet and store in new list.
-                children.Sort(Addin.CompareDataReferencesByTheirNames);
+                children.Sort(Core.Addin.CompareDataReferencesByTheirNames);
 
                 // Iterate through the list and find ranges contained by Excel File and 
                 // Create tree node accordingly, set property and return it as TreeNodeInfo.
@@ -173,14 +173,14 @@ namespace Melmedex.MSExcel.GUI
                 }
                 if (toRemove)
                 {
-                    UnpublishParameterCommand.InvokeAndWait(CurrentContext.AsCommandContext, excelFileRef, rangeRef);
+                    UnpublishParameterInvoker.InvokeAndWait(CurrentContext.AsCommandContext, excelFileRef, rangeRef);
                 }
                 // Boolean.Parse throws on anything other than "True" or "False"
                 // (case-insensitive).
                 if (Boolean.Parse(value))
                 {
                     // Cell index 1 publishes as an output; index 0 as an input.
-                    PublishParameterCommand.InvokeAndWait(CurrentContext.AsCommandContext, excelFileRef, rangeRef, cellindex == 1);
+                    PublishParameterInvoker.InvokeAndWait(CurrentContext.AsCommandContext, excelFileRef, rangeRef, cellindex == 1);
                 }
                 return true;
             }
@@ -212,15 +212,15 @@ namespace Melmedex.MSExcel.GUI
             var state = (MSExcelFileDataObject.Status)CurrentContext.AsQueryContext.Project.GetProperty(dataRef, "State");
             switch (state)
             {
-                case MSExcelFileDataObject.Status.UpdateFailed:
+                case MSExcelFileDataObject.Status.ErrorsWhenCalculating:
                     // Only the failed state sets a tooltip, taken from the stored error message.
                     info.Image = _imageLibrary["excelfile_updateFailed-UpdateRequired"];
                     info.ToolTipText = (string)CurrentContext.AsQueryContext.Project.GetProperty(dataRef, "ErrorMessage");
                     break;
-                case MSExcelFileDataObject.Status.RefreshRequired:
+                case MSExcelFileDataObject.Status.OutOfDate:
                     info.Image = _imageLibrary["excelfile_refreshRequired"];
                     break;
-                case MSExcelFileDataObject.Status.Current:
+                case MSExcelFileDataObject.Status.UpToDate:
                     info.Image = _imageLibrary["excelfile_upToDate"];
                     break;
             }

@@ -8,6 +8,7 @@ using Melmedex.Core.Commands;
 using Melmedex.Utilities;
 using Melmedex.MSExcel.Core;
 using Melmedex.UI.Toolkit;
+using Melmedex.UI;
 using System.Windows.Forms;
 using Melmedex.MSExcel.DataModel;
 
@@ -29,7 +30,7 @@ namespace Melmedex.MSExcel.GUI
             // output value.
             DataReference currentSelectedFileSystem = context.View.GetSingleUISelection<DataReference>();
             Output<string> output = new Output<string>();
-            ReloadFileCommand.InvokeAndWait(context.CommandContext, currentSelectedFileSystem, output);
+            ReloadInvoker.InvokeAndWait(context.CommandContext, currentSelectedFileSystem, output);
 
             string noRangeError = output.Get();
             // A null or empty message means the reload found no range problem.

@@ -6,8 +6,6 @@ using Melmedex.UI.Workspaces;
 using Melmedex.UI;
 using Melmedex.ProjectSchematic.View;
 using Melmedex.UI.Views;
-using Melmedex.UI.Views.Properties;
-using Melmedex.UI.Views.Tables;
 using Melmedex.Core.Commands;
 using Melmedex.Core.Locale;
 using Melmedex.Core.DataModel;
@@ -52,7 +50,7 @@ namespace Melmedex.MSExcel.GUI
             {
                 if (treeModel != null && treeModel.Container != null && !NeedTranslator(treeModel.Container))
                 {
-                    Melmedex.UI.Views.DataReferenceTableModel.UnregisterPropertyTranslator(treeModel.Container);
+                    DataReferenceTableModel.UnregisterPropertyTranslator(treeModel.Container);
                 }
                 var dataView = currentWorkspace.GetView("Data", true) as DataView;
                 if (dataView != null)
@@ -96,7 +94,7 @@ namespace Melmedex.MSExcel.GUI
                 string label;
                 using (CurrentContext.AsQueryContext.ContainerReadLock(masterComponentReference.Container))
                     label = (string)CurrentContext.AsQueryContext.Project.GetProperty(masterComponentReference, "DisplayText");
-                treeAdapter.Label = Message.Format("Schematic {0}: {1}", coordinate, label);
+                treeAdapter.Label = Melmedex.Core.Locale.Message.Format("Schematic {0}: {1}", coordinate, label);
                 // Cleared so the tab text follows the adapter label.
                 currentView.TabText = null;
             }

@@ -74,6 +74,12 @@ namespace Melmedex.FEModeler.Core.Commands
 			/// <description>Kill process without saving</description>
 			/// </summary>
 			Kill,
+
+			/// <summary>
+			/// <term>3 - FinishInteractions</term>
+			/// <description>Let the Editor finish its interactions, save and exit (the host is exiting)</description>
+			/// </summary>
+			FinishInteractions,
 		}
 
 		/// <summary>
@@ -88,6 +94,7 @@ namespace Melmedex.FEModeler.Core.Commands
 			{
 				case ExitOptions.SaveAndExit:
 				case ExitOptions.ExitWithoutSaving:
+				case ExitOptions.FinishInteractions:
 					CloseEditor(context);
 					break;
 

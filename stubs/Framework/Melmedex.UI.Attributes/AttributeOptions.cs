@@ -47,6 +47,15 @@ namespace Melmedex.UI.Attributes
         AllowCategoryGui = 68719476736L,
         AllowComponentGui = 137438953472L,
         AllowContainerGui = 274877906944L,
-        ExcludeLegacySolverTypes = 549755813888L
+        ExcludeLegacySolverTypes = 549755813888L,
+        DataSelected = 1099511627776L,
+        MainMenu = 2199023255552L,
+        ContextMenu = 4398046511104L,
+        EditMenuItem = 8796093022208L,
+        ContextMenuItem = 17592186044416L,
+        LeftPanelMenuItem = 35184372088832L,
+        DuringEditing = 70368744177664L,
+        DuringSimulation = 140737488355328L,
+        AfterRestoreFromArchive = 281474976710656L
     }
 }

@@ -6,6 +6,7 @@ namespace Melmedex.UI.Toolkit
         Information,
         Question,
         Warning,
-        Error
+        Error,
+        WARNING = Warning
     }
 }

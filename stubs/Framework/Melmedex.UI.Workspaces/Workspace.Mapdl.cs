@@ -49,7 +49,12 @@ namespace Melmedex.UI.Workspaces
             customData.Add(data);
         }
 
-        public T GetCustomData<T>(string key) where T : class { return customData.OfType<T>().FirstOrDefault(); }
+        public T GetCustomData<T>(string key) where T : class
+        {
+            object keyed;
+            if (key != null && keyedData.TryGetValue(key, out keyed)) return keyed as T;
+            return customData.OfType<T>().FirstOrDefault();
+        }
 
         public void RemoveCustomData<T>() { customData.RemoveAll(d => d is T); }
 

@@ -1,6 +1,7 @@
 // Stand-in of the host framework (see README): plain working replacement, written from its callers.
 using System.Collections.Generic;
 using Melmedex.UI.Interfaces;
+using Melmedex.UI.Toolkit;
 
 namespace Melmedex.UI
 {

@@ -11,6 +11,7 @@ namespace Melmedex.UI
     {
         protected string GetPath()
         {
+            if (this.path != null) return this.path;
             RecentlyUsedFilesAttribute files = (RecentlyUsedFilesAttribute)Attribute.GetCustomAttribute(GetType(), typeof(RecentlyUsedFilesAttribute));
             string key = files == null ? GetType().Name : files.Key;
             string path = null;

@@ -59,7 +59,7 @@ namespace Melmedex.UI
 
         public UISelectionChange GetChange<T>() { return change; }
 
-        public List<T> GetSelection<T>() { return View.Selected.OfType<T>().ToList(); }
+        public UISelection<T> GetSelection<T>() { return new UISelection<T>(View.Selected.OfType<T>()); }
     }
 
     /// <summary>The cells (coordinates) of a view's containers changed.</summary>

@@ -29,7 +29,7 @@ namespace Melmedex.UI
         /// <summary>False in the start: no one sits at a window, dialogs take their answers from DialogAnswers.</summary>
         public static bool IsRunningInteractively { get; set; }
 
-        public object MainWindow { get; set; }
+        public FrameWindow MainWindow { get; set; }
         public View View { get; set; }
         public List<Type> Operations { get; private set; }
         public List<string> ImageDirectories { get; private set; }
@@ -76,7 +76,10 @@ namespace Melmedex.UI
         {
             Validator.CheckOperation(operation);
             IGuiOperation instance = (IGuiOperation)Activator.CreateInstance(operation);
-            instance.Invoke(new GuiOperationContext(View, Session.Current.CommandManager.RootContext));
+            GuiOperationContext context = new GuiOperationContext(View, Session.Current.CommandManager.RootContext);
+            RecentlyUsedFilesOperation files = instance as RecentlyUsedFilesOperation;
+            if (files != null && !files.Browse(context)) return;
+            instance.Invoke(context);
         }
     }
 }

@@ -1,0 +1,9 @@
+// Stand-in of the host framework (see README): plain working replacement, written from its callers.
+namespace Melmedex.Core.DataSpecs
+{
+    public partial class OptionSpec
+    {
+        /// <summary>Whether several options can be chosen at once.</summary>
+        public bool IsMultiSelect { get; set; }
+    }
+}
