@@ -246,7 +246,8 @@ namespace Melmedex.Host
             if (tokens.Count < 2) throw new FormatException("gui needs the name of an operation.");
             UIManager manager = UIManager.Instance;
             Type operation = manager.FindOperation(Unquote(tokens[1]));
-            manager.View.Selected.Clear();
+            Melmedex.UI.Views.View schematic = manager.View, view = schematic;
+            schematic.Selected.Clear();
             DialogAnswers.Clear();
             foreach (string token in tokens.Skip(2))
             {
@@ -254,18 +255,32 @@ namespace Melmedex.Host
                 switch (pair.Key)
                 {
                     case "select":
-                        manager.View.Selected.Add(Convert(pair.Value, typeof(object)));
+                        view.Selected.Add(Convert(pair.Value, typeof(object)));
+                        break;
+                    case "view":
+                        view = Melmedex.UI.Workspaces.Workspace.Default.GetView(Unquote(pair.Value), true);
+                        if (view == null) throw new ArgumentException("The workspace has no view '" + pair.Value + "'.");
+                        view.Selected.Clear();
                         break;
                     case "file":
                     case "answer":
                         DialogAnswers.Add(Unquote(pair.Value));
                         break;
                     default:
-                        throw new ArgumentException("A gui line takes select=, file= and answer=, not '" + pair.Key + "'.");
+                        throw new ArgumentException("A gui line takes select=, view=, file= and answer=, not '" + pair.Key + "'.");
                 }
             }
-            if (!manager.CanInvoke(operation)) throw new InvalidOperationException("The operation '" + tokens[1] + "' is not available for this selection.");
-            manager.InvokeOperation(operation);
+            // The operation runs in the view its menu was opened in.
+            manager.View = view;
+            try
+            {
+                if (!manager.CanInvoke(operation)) throw new InvalidOperationException("The operation '" + tokens[1] + "' is not available for this selection.");
+                manager.InvokeOperation(operation);
+            }
+            finally
+            {
+                manager.View = schematic;
+            }
             output.WriteLine("  done");
             return new LineResult();
         }

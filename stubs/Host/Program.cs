@@ -14,6 +14,9 @@
 //       do: select= sets the view's selection (repeatable), and each file= or answer= is the
 //       answer of the next dialog the operation opens (a file picker's file, or a message box's
 //       Yes/No/OK/Cancel), in order.
+//   gui "Delete File" select=$setup view=Data select=$mesh answer=OK
+//       view= runs the operation in that view of the workspace (Data, Property) instead of the
+//       schematic; the select= that follow it select in that view.
 //
 // Values: $name / $name.Output, "quoted text", {Key: Value, ...} for dictionaries, and for a
 // parameter of type object an enum member as EnumType.Member, a number, true/false or text.

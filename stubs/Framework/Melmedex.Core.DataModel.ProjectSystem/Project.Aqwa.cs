@@ -32,6 +32,8 @@ namespace Melmedex.Core.DataModel.ProjectSystem
                     values[name] = dynamic.GetDynamicProperty(name);
             foreach (MemberInfo member in TypeSpec.GetSpecMembers(data.GetType()))
                 values[member.Name] = GetProperty(reference, member.Name);
+            // Every entity has its display text.
+            if (!values.ContainsKey("DisplayText")) values["DisplayText"] = data.DisplayText;
             return new Melmedex.Utilities.Collections.ReadOnlyDictionary<string, object>(values);
         }
 

@@ -32,6 +32,8 @@ namespace Melmedex.ProjectSchematic.Queries
             FieldInfo defaultState = query.GetType().GetField("DefaultState");
             if (defaultState != null && defaultState.FieldType == typeof(Dictionary<string, object>))
                 defaultState.SetValue(query, new Dictionary<string, object> { { "State", cell.State.State } });
+            else if (defaultState != null && defaultState.FieldType == typeof(ComponentState))
+                defaultState.SetValue(query, cell.State);
             context.InvokeAsync(query).Wait();
             return ((Output<ComponentState>)state.GetValue(query)).Get() ?? cell.State;
         }
