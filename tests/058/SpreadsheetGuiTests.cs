@@ -83,17 +83,21 @@ namespace Melmedex.Tests.P058
         [Fact]
         public void ThePublishCheckboxesPublishAndUnpublishARange()
         {
-            Assert.Equal(0, c.Run(
-                "MSExcel.CreateComponent Name=Analysis -> analysis",
+            int failed = c.Run(
+                "Schematic.CreateSystemFromTemplate Template=\"Microsoft Office Excel\" -> sys",
+                "Schematic.GetContainer System=$sys ComponentName=MSExcelComponentTemplate -> analysis",
                 "MSExcel.GetExcelSetup Container=$analysis -> setup",
-                "MSExcel.AddFile Setup=$setup FilePath=\"" + c.Workbook + "\""));
-            DataObjectContainer component = c.Component("Analysis");
-            MSExcelFileDataObject file = c.FileOf("Analysis");
+                "MSExcel.AddFile Setup=$setup FilePath=\"" + c.Workbook + "\"");
+            Assert.True(failed == 0, c.Output.ToString());
+            var component = (DataObjectContainer)c.Project.GetContainerObject(Container, "test");
+            MSExcelFileDataObject file = component.GetDataObjectsByType<MSExcelFileDataObject>().Single();
             // The named range the application would have read from the workbook.
             var range = new MSExcelRangeDataObject("Length", component) { CellRange = "Sheet1!$B$1", ExcelFile = file.GetDataReference(), Value = new Quantity(2) };
             range.ValueQuantityName = "Dimensionless";
 
-            var tree = new ExcelTreeModel();
+            // Selecting the cell in the schematic shows its outline in the Data view.
+            UIManager.Instance.EventManager.Publish(new UISelectionEvent(Schematic(), UISelectionChange.Replace));
+            var tree = (ExcelTreeModel)((DataView)Workspace.Default.GetView("Data")).TableModel.TreeModel;
             TreeNodeInfo setupNode = tree.GetRoots(Container).Single();
             TreeNodeInfo fileNode = tree.GetChildren(setupNode).Single();
             TreeNodeInfo rangeNode = tree.GetChildren(fileNode).Single();
@@ -115,6 +119,12 @@ namespace Melmedex.Tests.P058
             tree.SetCellValue(rangeNode, 1, "False");
             Assert.False(range.IsPublished);
             Assert.Throws<System.FormatException>(() => tree.SetCellValue(rangeNode, 0, "yes"));
+
+            // Selecting nothing takes the outline off the Data view.
+            View schematic = Schematic();
+            schematic.Selected.Clear();
+            UIManager.Instance.EventManager.Publish(new UISelectionEvent(schematic, UISelectionChange.Clear));
+            Assert.Null(((DataView)Workspace.Default.GetView("Data")).TableModel);
         }
     }
 }

@@ -9,6 +9,7 @@ namespace Melmedex.UI.Views
         public void UnhookViewModel(ViewModel model)
         {
             if (ReferenceEquals(Model, model)) Model = null;
+            if (ReferenceEquals(TableModel, model)) TableModel = null;
         }
     }
 
