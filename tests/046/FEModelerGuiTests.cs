@@ -99,6 +99,33 @@ namespace Melmedex.Tests.P046
         }
 
         [Fact]
+        public void SelectingAMeshShowsItsFileNameInTheProperties()
+        {
+            string file = FEModelerHost.PlateMesh();
+            Assert.Equal(0, runner.Run(new[] { "FEModeler.AddMeshFile Container=$setup FilePath=\"" + file + "\" ModelType=Abaqus -> mesh" }));
+            var context = runner.Session.CommandManager.RootContext;
+            var setup = FEModelerHost.Setup(runner.Session.Project);
+            var mesh = Model().InputMeshes.Single();
+            var schematic = UIManager.Instance.View;
+            schematic.Selected.Clear();
+            schematic.Selected.Add(setup);
+            UIManager.Instance.EventManager.Publish(new UISelectionEvent(schematic, UISelectionChange.Replace));
+            var data = Workspace.Default.GetView("Data");
+            data.Selected.Clear();
+            data.Selected.Add(mesh);
+            UIManager.Instance.EventManager.Publish(new UISelectionEvent(data, UISelectionChange.Replace));
+
+            Assert.Contains(mesh, DataReferenceTableModel.Instance.ShownEntities);
+            var translator = DataReferenceTableModel.GetPropertyTranslator(setup);
+            object fileReference = runner.Session.Project.GetProperty(mesh, "FileReference");
+            PropertyRecord record = translator.GetPropertyRecord(context, mesh, "FileReference", fileReference, 0);
+            // The row shows the mesh file's name, read-only, under Mesh Source.
+            Assert.Equal(new[] { Path.GetFileName(file) }, record.Values);
+            Assert.Equal("Mesh Source", record.Spec.Group);
+            Assert.False(translator.IsPropertyAvailable(context, mesh, "UsedUnitSystem", null));
+        }
+
+        [Fact]
         public void ExitingTheApplicationClosesTheRunningEditor()
         {
             // The add-in guards the exit only where a user sits at the window.
