@@ -152,7 +152,7 @@ namespace Melmedex.Host
         {
             if (exited) return;
             exited = true;
-            FrameworkEvents.Instance.OnSessionExiting(new FrameworkEventArgs(Session.CommandManager.RootContext,
+            Session.FrameworkEvents.OnSessionExiting(new FrameworkEventArgs(Session.CommandManager.RootContext,
                 new StandardEvent().SetData(EventArgumentIds.CommandContext, Session.CommandManager.RootContext)));
             Singleton<ProcessMonitor>.Instance.KillAll();
         }

@@ -15,8 +15,8 @@ namespace Melmedex.Tests.P006
         {
             var output = new StringWriter();
             var messages = new System.Collections.Generic.List<string>();
-            EventManager.FrameworkInstance.Published += (sender, e) => { if (e.Event is StandardMessageEvent) messages.Add(((StandardMessageEvent)e.Event).Details); };
             JournalRunner runner = AqwaHost.Start(output);
+            EventManager.FrameworkInstance.Published += (sender, e) => { if (e.Event is StandardMessageEvent) messages.Add(((StandardMessageEvent)e.Event).Details); };
             int failed = runner.Run(AqwaHost.DiffractionSystem.Concat(new[]
             {
                 "gui ViewModel select=$model",

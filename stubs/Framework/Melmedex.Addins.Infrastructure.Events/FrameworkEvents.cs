@@ -6,9 +6,8 @@ namespace Melmedex.Addins.Infrastructure.Events
     /// <summary>The framework's project and session events, for add-ins to follow.</summary>
     public partial class FrameworkEvents
     {
-        private static readonly FrameworkEvents instance = new FrameworkEvents();
-
-        public static FrameworkEvents Instance { get { return instance; } }
+        /// <summary>The current session's events: the add-ins of a session that has ended hear no more of them.</summary>
+        public static FrameworkEvents Instance { get { return Melmedex.Core.Framework.Session.Current.FrameworkEvents; } }
 
         public event EventHandler<FrameworkEventArgs> ProjectAboutToReplace;
         public event EventHandler<FrameworkEventArgs> RequestACLERelease;

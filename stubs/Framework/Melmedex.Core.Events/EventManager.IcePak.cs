@@ -4,6 +4,6 @@ namespace Melmedex.Core.Events
     public partial class EventManager
     {
         /// <summary>The manager's name; the framework's own is "Framework".</summary>
-        public string Name { get { return this == framework ? "Framework" : GetType().Name; } }
+        public string Name { get { return this == FrameworkInstance ? "Framework" : GetType().Name; } }
     }
 }

@@ -6,9 +6,8 @@ namespace Melmedex.Core.Events
     /// <summary>Publishes framework events to their subscribers; messages also go to the console.</summary>
     public partial class EventManager
     {
-        private static readonly EventManager framework = new EventManager();
-
-        public static EventManager FrameworkInstance { get { return framework; } }
+        /// <summary>The current session's manager: the observers of a session that has ended hear no more.</summary>
+        public static EventManager FrameworkInstance { get { return Melmedex.Core.Framework.Session.Current.EventManager; } }
 
         public event EventHandler<EventPublishedArgs> Published;
 
