@@ -1,16 +1,11 @@
-using Melmedex.Core.Tasking;
-using Melmedex.Core.Tasking.Procedures;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.ProjectSystem;
-using Melmedex.IceUtils.TableUtils;
 using Melmedex.IcePak.Commands;
 using Melmedex.IcePak.Core;
 using Melmedex.UI;
 using Melmedex.UI.Attributes;
 using Melmedex.UI.Interfaces;
-using Melmedex.UI.Interfaces.Routines;
 using Melmedex.UI.Standard;
-using Melmedex.UI.Progress;
 using Melmedex.IceUtils;
 using Melmedex.Core.ProgressMonitoring;
 using Melmedex.Core.Commands;

@@ -4,7 +4,6 @@ using Melmedex.IceUtils;
 using Melmedex.UI;
 using Melmedex.UI.Attributes;
 using Melmedex.UI.Interfaces;
-using Melmedex.UI.Interfaces.Routines;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.UI.Toolkit;
 using Melmedex.Core.Locale;

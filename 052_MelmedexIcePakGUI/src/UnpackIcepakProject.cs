@@ -1,12 +1,10 @@
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.ProjectSystem;
-using Melmedex.IceUtils.TableUtils;
 using Melmedex.IcePak.Commands;
 using Melmedex.IcePak.Core;
 using Melmedex.UI;
 using Melmedex.UI.Attributes;
-using Melmedex.UI.Interfaces.Routines;
 using Melmedex.UI.Standard;
 using Melmedex.ProjectSchematic;
 using System.IO;

@@ -4,7 +4,6 @@ using Melmedex.IcePak.Core;
 using Melmedex.UI;
 using Melmedex.UI.Attributes;
 using Melmedex.UI.Interfaces;
-using Melmedex.UI.Interfaces.Routines;
 using Melmedex.IceUtils;
 using Melmedex.ProjectSchematic.Queries;
 using Melmedex.ProjectSchematic;

@@ -5,7 +5,7 @@ using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Core.Events;
 using Melmedex.Core.Locale;
 using Melmedex.IcePak.Commands;
-using Melmedex.IcePak.Core.Addin;
+using static Melmedex.IcePak.Core.Addin;
 using Melmedex.IcePak.Queries;
 using Melmedex.ProjectSchematic.Queries;
 using Melmedex.UI;

@@ -59,6 +59,19 @@ namespace Melmedex.IcePak.Commands
             CurrentContext.AsCommandContext.InvokeAsync(new EditCommand { Container = Container, Interactive = Interactive, SystemCoordinate = SystemCoordinate }).Wait();
         }
 
+        public static void InvokeAndWait(IProtectedContext context, DataContainerReference Container, bool Interactive, string SystemCoordinate)
+        {
+            context.InvokeAsync(new EditCommand { Container = Container, Interactive = Interactive, SystemCoordinate = SystemCoordinate }).Wait();
+        }
+
+        public static void InvokeAndWait(IProtectedContext context, Melmedex.Core.ProgressMonitoring.IProgressMonitor progressMonitor, DataContainerReference Container, bool Interactive, string SystemCoordinate)
+        {
+            InvokeConfiguration configuration = new InvokeConfiguration();
+            configuration.WillBeWaitedFor = true;
+            configuration.ProgressMonitor = progressMonitor;
+            context.InvokeAsync(configuration, (ICommandBase)new EditCommand { Container = Container, Interactive = Interactive, SystemCoordinate = SystemCoordinate }).Wait();
+        }
+
         public void Execute(IFullContext context)
         {
 

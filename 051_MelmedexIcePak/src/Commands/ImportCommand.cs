@@ -65,6 +65,11 @@ namespace Melmedex.IcePak.Commands
         [Parameter(SpecType = typeof(FilePathSpec))]
         public string FilePath;
 
+        public static void InvokeAndWait(IProtectedContext context, DataContainerReference Container, string FilePath)
+        {
+            context.InvokeAsync(new ImportCommand { Container = Container, FilePath = FilePath }).Wait();
+        }
+
         /// <summary>
         /// Execute the import command 
         /// </summary>

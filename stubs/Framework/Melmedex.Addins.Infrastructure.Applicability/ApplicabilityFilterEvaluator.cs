@@ -1,6 +1,8 @@
 // Stand-in of the host framework (see README): plain working replacement, written from its callers.
+using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.ProjectSystem;
@@ -40,13 +42,21 @@ namespace Melmedex.Addins.Infrastructure.Applicability
                     foreach (string member in filter.Members)
                     {
                         DataSpec spec;
-                        if (!specs.TryGetValue(member, out spec)) specs[member] = spec = new DataSpec(member);
+                        if (!specs.TryGetValue(member, out spec)) specs[member] = spec = SpecOf(context, entity, member);
                         filter.Change(spec);
                     }
                 }
             }
             PerformAdditionalApplicabilityUpdates(new Sandbox(context, entities), context);
             return result;
+        }
+
+        /// <summary>The spec a member starts from: an EnumSpec of its type for an enum member, else a plain one.</summary>
+        private static DataSpec SpecOf(IQueryContext context, DataReference entity, string member)
+        {
+            MemberInfo found = context.Project.GetDataObject(entity).GetType().GetMember(member, BindingFlags.Public | BindingFlags.Instance).FirstOrDefault(m => m is FieldInfo || m is PropertyInfo);
+            Type type = found is FieldInfo ? ((FieldInfo)found).FieldType : found is PropertyInfo ? ((PropertyInfo)found).PropertyType : null;
+            return type != null && type.IsEnum ? (DataSpec)Activator.CreateInstance(typeof(EnumSpec<>).MakeGenericType(type)) : new DataSpec(member);
         }
 
         private sealed class Sandbox : IApplicabilityEvaluatorSandbox

@@ -3,7 +3,7 @@ namespace Melmedex.Addins.Infrastructure.Solving.Data
 {
     public abstract partial class SolverTask
     {
-        /// <summary>How the task runs (a JobRunMode); a task of the stand-in runs here, in the foreground.</summary>
-        public string RunMode { get; set; }
+        /// <summary>How the task runs; a task of the stand-in runs here, in the foreground.</summary>
+        public Melmedex.JobManager.Data.JobRunMode RunMode { get; set; }
     }
 }

@@ -10,25 +10,21 @@ namespace Melmedex.Addins.Infrastructure.Solving.Utilities
     /// <summary>Reads how a component's solve settings say it is updated.</summary>
     public static partial class UpdateUtilities
     {
-        public const string RunInForeground = "RunInForeground";
-        public const string SubmitToRemoteSolveManager = "SubmitToRemoteSolveManager";
-        public const string SubmitToPortal = "SubmitToPortal";
-
         public static bool IsUpdateOptionRsm(DataContainerReference container, ContainerKey key)
         {
-            return UpdateOption(container, key) == SubmitToRemoteSolveManager;
+            return UpdateOption(container, key) == JobRunMode.Remote;
         }
 
         public static bool IsUpdateOptionPortal(DataContainerReference container, ContainerKey key)
         {
-            return UpdateOption(container, key) == SubmitToPortal;
+            return UpdateOption(container, key) == JobRunMode.SubmitPortalJob;
         }
 
-        private static string UpdateOption(DataContainerReference container, ContainerKey key)
+        private static JobRunMode UpdateOption(DataContainerReference container, ContainerKey key)
         {
             DataObjectContainer objects = CurrentContext.AsQueryContext.Project.GetContainerObject(container, key);
             ComponentSolveSettingsEntity settings = objects == null ? null : objects.GetDataObjectsByType<ComponentSolveSettingsEntity>().FirstOrDefault();
-            return settings == null ? RunInForeground : settings.UpdateOption;
+            return settings == null ? JobRunMode.Foreground : settings.UpdateOption;
         }
     }
 }

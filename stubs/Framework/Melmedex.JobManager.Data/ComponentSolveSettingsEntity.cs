@@ -11,6 +11,6 @@ namespace Melmedex.JobManager.Data
         public ComponentSolveSettingsEntity(string name, DataObjectContainer container) : base(name, container) { }
 
         [Spec(Label = "Update Option")]
-        public string UpdateOption { get; set; } = "RunInForeground";
+        public JobRunMode UpdateOption { get; set; } = JobRunMode.Foreground;
     }
 }

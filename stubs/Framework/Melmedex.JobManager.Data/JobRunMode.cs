@@ -1,19 +1,42 @@
 // Stand-in of the host framework (see README): plain working replacement, written from its callers.
-using Melmedex.Addins.Infrastructure.Solving.Utilities;
-
 namespace Melmedex.JobManager.Data
 {
-    /// <summary>The update options of a component's solve settings (ComponentSolveSettingsEntity.UpdateOption) and run modes.</summary>
-    public static partial class JobRunMode
+    /// <summary>
+    /// How a component is updated (ComponentSolveSettingsEntity.UpdateOption) and how a solver task runs.
+    /// The parts name the same mode under several names: each such name is an alias of its mode.
+    /// </summary>
+    public enum JobRunMode
     {
-        public const string InteractiveSolve = UpdateUtilities.RunInForeground;
-        public const string UpdateRemote = UpdateUtilities.SubmitToRemoteSolveManager;
-        public const string SubmitPortalJob = UpdateUtilities.SubmitToPortal;
-        public const string RunInBackgroundButWaitToComplete = "RunInBackgroundButWaitToComplete";
-        public const string PreviewSolve = "PreviewSolve";
-        public const string AfterSolution = "AfterSolution";
-        public const string UpdateNone = "UpdateNone";
-        public const string BackgroundUpdate = "BackgroundUpdate";
-        public const string Desktop = "Desktop";
+        /// <summary>Run in Foreground.</summary>
+        Foreground = 0,
+        InteractiveSolve = Foreground,
+        SingleJobRun = Foreground,
+
+        /// <summary>Run in Background.</summary>
+        Concurrent = 1,
+        Background = Concurrent,
+        BackgroundRunEn = Concurrent,
+        InTheBackground = Concurrent,
+
+        /// <summary>Submit to Remote Solve Manager.</summary>
+        Remote = 2,
+        UpdateRemote = Remote,
+        SolveViaRem3DContinue = Remote,
+
+        /// <summary>Submit to Portal.</summary>
+        SubmitPortalJob = 3,
+        Portal = SubmitPortalJob,
+
+        RunInBackgroundButWaitToComplete = 4,
+        PreviewSolve = 5,
+        AfterSolution = 6,
+        UpdateNone = 7,
+        BackgroundUpdate = 8,
+        Desktop = 9,
+        Local = 10,
+        SolveViaRemFLContinue = 11,
+        Configured = 12,
+        UseRsmConfiguration = 13,
+        UseSubmitJobOptions = 14
     }
 }

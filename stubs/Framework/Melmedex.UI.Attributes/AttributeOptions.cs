@@ -47,6 +47,15 @@ namespace Melmedex.UI.Attributes
         AllowCategoryGui = 68719476736L,
         AllowComponentGui = 137438953472L,
         AllowContainerGui = 274877906944L,
-        ExcludeLegacySolverTypes = 549755813888L
+        ExcludeLegacySolverTypes = 549755813888L,
+        VisibleInBaseCells = 1099511627776L,
+        BetaFeature = 2199023255552L,
+        Display = 4398046511104L,
+        VisibleInSchematicView = 8796093022208L,
+        VisibleWhenNoLicenseToEdit = 17592186044416L,
+        RequiresSelection = 35184372088832L,
+        Static = 70368744177664L,
+        VisibleOnMouseOver = 140737488355328L,
+        VisibleOnSelection = 281474976710656L
     }
 }

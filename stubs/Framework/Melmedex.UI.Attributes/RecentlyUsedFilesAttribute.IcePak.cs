@@ -1,0 +1,12 @@
+// Stand-in of the host framework (see README): plain working replacement, written from its callers.
+namespace Melmedex.UI.Attributes
+{
+    public partial class RecentlyUsedFilesAttribute
+    {
+        /// <summary>Whether the remembered entries are folders rather than files.</summary>
+        public bool IsFolder { get; set; }
+
+        /// <summary>The icon shown beside the remembered entries.</summary>
+        public string ImageName { get; set; }
+    }
+}
