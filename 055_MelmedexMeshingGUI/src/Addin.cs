@@ -5,13 +5,11 @@ using Melmedex.Meshing.Core;
 using Melmedex.Core;
 using Melmedex.Core.Addins;
 using Melmedex.UI.Interfaces;
-using Melmedex.Core.Internal;
 using Melmedex.UI.Attributes;
 using Melmedex.Core.Commands;
 using Melmedex.Utilities.Registry;
 using System.IO;
 
-using Melmedex.Meshing.GUI.Helper;
 using Melmedex.Meshing.Core.Commands;
 using Melmedex.UI.Toolkit;
 using Melmedex.Meshing.Core.DataModel;
@@ -19,10 +17,7 @@ using Melmedex.Core.DataModel.DataObjects;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.ProjectSchematic;
 using Melmedex.ProjectSchematic.View;
-using Melmedex.Meshing.Core.Addin;
-using Melmedex.Core.Commands.Executions;
-using Melmedex.Core.Commands.DataSys.Interaction;
-using Melmedex.Core.Commands.DataSys;
+using static Melmedex.Meshing.Core.Addin;
 
 using Melmedex.Core.Events;
 using Melmedex.Core.Messaging;
@@ -537,6 +532,14 @@ namespace Melmedex.Meshing.GUI
                 return StateHelper.GetCellState(context, container) == State.ParameterValueNeedsRefresh;
         }
 
+        /// <summary>
+        /// The container's first data object of the type, as the core add-in finds it.
+        /// </summary>
+        internal static ObjectType GetDataObject<ObjectType>(DataObjectContainer container) where ObjectType : DataObject
+        {
+            return Melmedex.Meshing.Core.Addin.GetDataObject<ObjectType>(container);
+        }
+
         #endregion
         /// <summary>
         /// Returns the icon of the System associated to the given associated Mesh Cell
@@ -560,11 +563,11 @@ namespace Melmedex.Meshing.GUI
                 string analysisType = sysInfo["AnalysisType"][0];
                 string solverType = sysInfo["SolverType"][0];
 
-                IEnumerable<Melmedex.Core.DataModel.ProjectSystem.SystemTemplateRecord> templateRecords = ((IExecutionContext)guiInformation.QueryContext).Session.
+                IEnumerable<Melmedex.Core.Addins.SystemTemplateRecord> templateRecords = ((IExecutionContext)guiInformation.QueryContext).Session.
                                                                                                     TemplateRepository.SystemTemplates;
 
                 // Check for new system template attributes
-                foreach (Melmedex.Core.DataModel.ProjectSystem.SystemTemplateRecord record in templateRecords)
+                foreach (Melmedex.Core.Addins.SystemTemplateRecord record in templateRecords)
                 {
                     if (record.Attributes.ContainsKey("PhysicsType") &&
                         record.Attributes.ContainsKey("AnalysisType") &&

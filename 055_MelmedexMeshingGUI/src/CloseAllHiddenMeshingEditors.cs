@@ -3,8 +3,8 @@ using Melmedex.Meshing.Core;
 using Melmedex.Core;
 using Melmedex.Core.Addins;
 using Melmedex.UI.Interfaces;
-using Melmedex.Core.Internal;
 using Melmedex.UI.Attributes;
+using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.ProjectSchematic.View;
 using Melmedex.UI;
@@ -12,7 +12,6 @@ using Melmedex.Core.Locale;
 using Melmedex.UI.Views;
 using Melmedex.Addins.Infrastructure.Events;
 using Melmedex.Core.Events;
-using Melmedex.UI.ProjectSchematic;
 
 namespace Melmedex.Meshing.GUI
 {

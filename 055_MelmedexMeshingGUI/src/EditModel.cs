@@ -2,7 +2,6 @@ using Melmedex.ACT.Interfaces.UserObject;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.ProjectSystem;
-using Melmedex.Core.ExecutionControl;
 using Melmedex.Core.Locale;
 using Melmedex.Meshing.Core;
 using Melmedex.Meshing.Core.Commands;

@@ -1,24 +1,20 @@
 using System;
 using System.Collections.Generic;
 using Melmedex.UI.Interfaces;
-using Melmedex.Core.Application;
 using Melmedex.Core.Commands;
-using Melmedex.Core.Common;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Core.Locale;
 using Melmedex.UI.Attributes;
+using Melmedex.UI;
 using Melmedex.UI.Toolkit;
 using Melmedex.Meshing.Core;
 using Melmedex.Addins.Infrastructure.StaticHelpers;
-using Melmedex.Core.Data;
 using Melmedex.Utilities;
 using Melmedex.ProjectSchematic.View;
-using Melmedex.Core.Math;
 using Melmedex.ProjectSchematic;
 using Melmedex.ProjectSchematic.Queries;
 using Melmedex.ProjectSchematic.Commands;
-using Melmedex.ParameterManagement.Commands;
 
 namespace Melmedex.Meshing.GUI
 {

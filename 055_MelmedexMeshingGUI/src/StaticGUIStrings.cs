@@ -1,6 +1,4 @@
-using Melmedex.Core.Application;
 using Melmedex.Core.Commands;
-using Melmedex.Core.Common;
 using Melmedex.UI.Attributes;
 using Melmedex.UI.Toolkit;
 

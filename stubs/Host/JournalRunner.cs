@@ -245,7 +245,6 @@ namespace Melmedex.Host
         {
             if (tokens.Count < 2) throw new FormatException("gui needs the name of an operation.");
             UIManager manager = UIManager.Instance;
-            Type operation = manager.FindOperation(Unquote(tokens[1]));
             manager.View.Selected.Clear();
             DialogAnswers.Clear();
             foreach (string token in tokens.Skip(2))
@@ -264,6 +263,8 @@ namespace Melmedex.Host
                         throw new ArgumentException("A gui line takes select=, file= and answer=, not '" + pair.Key + "'.");
                 }
             }
+            // Found once the selection is set: of several operations of that name, the one the selection's menu shows.
+            Type operation = manager.FindOperation(Unquote(tokens[1]));
             if (!manager.CanInvoke(operation)) throw new InvalidOperationException("The operation '" + tokens[1] + "' is not available for this selection.");
             manager.InvokeOperation(operation);
             output.WriteLine("  done");

@@ -52,7 +52,8 @@ namespace Melmedex.Tests.P054
             DataReference mesh = MeshingHost.Entity(runner, "MeshingMesh");
             var imported = (DataReference)project.GetProperty(mesh, "ImportedMeshFile");
             Assert.Equal(file, (string)project.GetProperty(imported, "Location"));
-            Assert.Equal("FLUENT", project.GetProperty(mesh, "ImportedMeshFileType").ToString());
+            // Compared by value: the GUI add-in's names of the types (FluentMesh, Fluent) are other names of the same member.
+            Assert.Equal(Melmedex.Meshing.Core.Commands.MeshFileType.FLUENT, project.GetProperty(mesh, "ImportedMeshFileType"));
         }
 
         [Fact]

@@ -47,7 +47,20 @@ namespace Melmedex.Meshing.Core.Commands
         /// <summary>
         /// The mesh type is unknown.
         /// </summary>
-        Unknown = 4
+        Unknown = 4,
+
+        /// <summary>
+        /// The names the GUI add-in gives the same types: a cell's solver (Fluent, Any when the cell
+        /// takes any mesh) and a file's kind by its extension (a solved CFX mesh is a CFX mesh, a
+        /// common mesh one of no known kind).
+        /// </summary>
+        Fluent = FLUENT,
+        Any = Unknown,
+        CFXMesh = CFX,
+        CFXSOLVEDMesh = CFX,
+        FluentMesh = FLUENT,
+        POLYFLOWMesh = POLYFLOW,
+        CommonMesh = Unknown
     }
 
     /// <summary>

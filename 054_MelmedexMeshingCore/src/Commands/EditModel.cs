@@ -51,6 +51,13 @@ namespace Melmedex.Meshing.Core.Commands
 		[Parameter(IsOptional = true, Default = true)]
 		public Boolean Interactive;
 
+        public static void InvokeAndWait(IProtectedContext context, DataContainerReference Container, bool Interactive)
+        {
+            var configuration = new InvokeConfiguration();
+            configuration.WillBeWaitedFor = true;
+            context.InvokeAsync(configuration, new EditModel { Container = Container, Interactive = Interactive }).Wait();
+        }
+
         /// <summary>
         /// Command processing code
         /// </summary>

@@ -27,6 +27,13 @@ namespace Melmedex.Meshing.Core.Commands
         [Description("Bool flag to save the database on exit of the editor")]
         public bool SaveDatabase;
 
+        public static void InvokeAndWait(IProtectedContext context, DataContainerReference Container, bool SaveDatabase)
+        {
+            var configuration = new InvokeConfiguration();
+            configuration.WillBeWaitedFor = true;
+            context.InvokeAsync(configuration, new ExitMeshingEditor { Container = Container, SaveDatabase = SaveDatabase }).Wait();
+        }
+
         public override void ExecuteCommand(IFullContext context)
         {
             var dataCon = new DataSourceHelper(context);

@@ -57,6 +57,13 @@ namespace Melmedex.Meshing.Core.Commands
         [Parameter()]		// Optional.
         public MeshFileType MeshType;
 
+        public static void InvokeAndWait(IProtectedContext context, DataContainerReference Model, string FilePath, MeshFileType MeshType)
+        {
+            var configuration = new InvokeConfiguration();
+            configuration.WillBeWaitedFor = true;
+            context.InvokeAsync(configuration, new ImportMesh { Model = Model, FilePath = FilePath, MeshType = MeshType }).Wait();
+        }
+
         // Command entry point.
         public override void ExecuteCommand(IFullContext context)
         {

@@ -127,6 +127,8 @@ namespace Melmedex.ProjectSchematic
         DirtyWithWarnings,
         Outputs,
         Outdated,
+        ParameterValueNeedsRefresh,
+        ChangedSinceStart,
         // Another name of a state above; last, so that it shifts no value.
         /// <summary>The state the validation rules call fully defined.</summary>
         Fine = FullyDefined

@@ -4,7 +4,8 @@ using Melmedex.UI.Toolkit;
 namespace Melmedex.UI.Dialogs
 {
     /// <summary>A modal dialog. The stand-in draws nothing: showing it raises its Shown handling, and the answer (OK,
-    /// Cancel, ...) comes from DialogAnswers, unless its own code sets DialogResult while it is shown.</summary>
+    /// Cancel, ...) comes from DialogAnswers, unless its own code sets DialogResult while it is shown; an OK or Cancel
+    /// answer presses the dialog's accept or cancel button where it has one.</summary>
     public partial class Dialog : Window
     {
         public DialogResult DialogResult { get; set; } = DialogResult.None;
@@ -26,7 +27,13 @@ namespace Melmedex.UI.Dialogs
             DialogResult = DialogResult.None;
             OnShown(new EventArgs());
             if (DialogResult == DialogResult.None)
-                DialogResult = (DialogResult)System.Enum.Parse(typeof(DialogResult), DialogAnswers.Next(Text), true);
+            {
+                DialogResult answer = (DialogResult)System.Enum.Parse(typeof(DialogResult), DialogAnswers.Next(Text), true);
+                // An answer the dialog has a button for presses that button, whose handling closes the dialog.
+                Button button = answer == DialogResult.OK ? AcceptButton : answer == DialogResult.Cancel ? CancelButton : null;
+                if (button != null) button.PerformClick();
+                if (DialogResult == DialogResult.None) DialogResult = answer;
+            }
             return DialogResult;
         }
 

@@ -1,0 +1,150 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using Melmedex.Core.DataModel;
+using Melmedex.Core.DataModel.ProjectSystem;
+using Melmedex.Core.FileManagement;
+using Melmedex.Core.Units;
+using Melmedex.Host;
+using Melmedex.Meshing.GUI;
+using Melmedex.Tests.Host;
+using Melmedex.UI;
+using Melmedex.UI.Toolkit;
+using Melmedex.Utilities;
+using Xunit;
+
+namespace Melmedex.Tests.P055
+{
+    /// <summary>The Meshing GUI add-in's menu operations on a Mesh cell, run from the start as the host's menus run them, with the Meshing editor's stand-in.</summary>
+    public class MeshingGuiTests : IDisposable
+    {
+        private readonly StringWriter output = new StringWriter();
+        private readonly JournalRunner runner;
+
+        public MeshingGuiTests()
+        {
+            string testDirectory = Path.GetDirectoryName(new Uri(typeof(MeshingGuiTests).Assembly.CodeBase).LocalPath);
+            Environment.SetEnvironmentVariable("MELMEDEX_INSTALL_DIR", Path.GetFullPath(Path.Combine(testDirectory, "..", "..", "..", "stubs", "MeshingStandIn", "bin", "Debug")));
+            Environment.SetEnvironmentVariable("MELMEDEX_PREF_ShowBetaOptions", null);
+            runner = HostRun.Start(output);
+            Run("Schematic.CreateSystemFromTemplate Template=\"Mesh\" -> sys", "Schematic.GetContainer System=$sys ComponentName=SimulationMeshTemplate -> mesh");
+        }
+
+        public void Dispose()
+        {
+            Environment.SetEnvironmentVariable("MELMEDEX_PREF_ShowBetaOptions", null);
+            runner.Run(new[] { "Meshing.ExitMeshingEditor Container=$mesh SaveDatabase=false" });
+            runner.Exit();
+        }
+
+        private void Run(params string[] lines)
+        {
+            int failed = runner.Run(lines);
+            Assert.True(failed == 0, output.ToString());
+        }
+
+        private Project Project { get { return runner.Session.Project; } }
+
+        private DataContainerReference Mesh { get { return Project.GetContainersByType("Melmedex.Meshing.Core.Addin:SimulationModel").Single(); } }
+
+        private DataReference SystemType { get { return Project.GetDataReferencesByType(Mesh, "MechanicalSystemType").Single(); } }
+
+        private static string MeshFile(string extension)
+        {
+            string file = Path.Combine(Path.GetTempPath(), "mesh-055-" + Guid.NewGuid().ToString("N") + extension);
+            File.WriteAllLines(file, new[] { "(2 2)", "(10 (0 1 3 1 2)(", "0 0", "1 0", "0 1", "))", "(12 (0 1 1 1 1))" });
+            return file;
+        }
+
+        private object ImportedType { get { return Project.GetProperty(Project.GetDataReferencesByType(Mesh, "MeshingMesh").Single(), "ImportedMeshFileType"); } }
+
+        [Fact]
+        public void EditOpensTheCellInTheMeshingEditor()
+        {
+            Run("gui \"Edit...\" select=$mesh", "IsMeshingRunning Container=$mesh");
+            Assert.Contains("IsRunning = True", output.ToString());
+        }
+
+        [Fact]
+        public void ImportMeshFileTakesTheTypeFromTheExtensionOnAGeneralCell()
+        {
+            string mesh = MeshFile(".msh");
+            Run("gui \"Import Mesh File...\" select=$mesh file=" + mesh);
+
+            Assert.Equal(Melmedex.Meshing.Core.Commands.MeshFileType.FLUENT, ImportedType);
+            Assert.Contains(RecentlyUsedFilesManager.GetFileList(), f => f.Name == mesh && f.Type == "MeshFile");
+            // The cell holds an imported mesh now: no more editing it in the editor.
+            Assert.Equal(1, runner.Run(new[] { "gui \"Edit...\" select=$mesh" }));
+        }
+
+        [Fact]
+        public void AFileOfNoKnownKindIsRefusedOnAGeneralCellButTakesTheSolversTypeOnAFluentCell()
+        {
+            string mesh = MeshFile(".dat");
+            Assert.Equal(1, runner.Run(new[] { "gui \"Import Mesh File...\" select=$mesh file=" + mesh }));
+            Assert.Contains("Unknown MeshType", output.ToString());
+
+            Project.SetProperty(SystemType, "PhysicsType", "Fluids");
+            Project.SetProperty(SystemType, "AnalysisType", "Any");
+            Project.SetProperty(SystemType, "SolverType", "FLUENT");
+            Run("gui \"Import Mesh File...\" select=$mesh file=" + mesh);
+            Assert.Equal(Melmedex.Meshing.Core.Commands.MeshFileType.FLUENT, ImportedType);
+            Assert.Contains(RecentlyUsedFilesManager.GetFileList(), f => f.Name == mesh && f.Type == "FluentMeshFile");
+        }
+
+        [Fact]
+        public void SetValuesWritesTheDialogsMeshSettingsToTheCell()
+        {
+            Run("gui \"Set Values\" select=$mesh answer=OK");
+
+            Assert.Equal("Mesh Type=Medium;Inflation=No;Num_Inflation_Lyr=4", Project.GetProperty(SystemType, "ICEngineMeshPanelValues"));
+            Assert.Equal(0, ((Quantity)Project.GetProperty(SystemType, "RefMeshSize")).GetConvertedValue("mm"));
+            Assert.Equal(typeof(DisplayICEngineMeshDialogOperation), PropertyEditActionRegistry.GetAction("MechanicalSystemType", "ICEngineMeshSettings"));
+        }
+
+        private static T Input<T>(Control control, string name) where T : Control
+        {
+            return (T)(Equals(control.Tag, name) ? control : control.Controls.Select(c => Input<T>(c, name)).FirstOrDefault(c => c != null));
+        }
+
+        [Fact]
+        public void TheDialogShowsTheStoredValuesKeepsOtherPairsAndTakesANonNumberAsZero()
+        {
+            Project.SetProperty(SystemType, "ICEngineMeshPanelValues", "Mesh Type=Fine;Topology Option=Full;Inflation=Yes;Num_Inflation_Lyr=6");
+            Project.SetProperty(SystemType, "RefMeshSize", new Quantity(2.5, "mm"));
+            UIManager.Instance.View.Selected.Clear();
+            UIManager.Instance.View.Selected.Add(Mesh);
+            var context = new GuiOperationContext(UIManager.Instance.View, runner.Session.CommandManager.RootContext);
+
+            var dialog = new ICEngineMeshDialog(context);
+            Control layout = dialog.Content;
+            Assert.Equal("Fine", Input<ComboBox>(layout, "Mesh Type").Text);
+            Assert.Equal("Yes", Input<ComboBox>(layout, "Inflation").Text);
+            Assert.Equal("6", Input<TextBox>(layout, "Num_Inflation_Lyr").Text);
+            Input<ComboBox>(layout, "Mesh Type").SelectedIndex = 2;
+            Input<TextBox>(layout, "Mesh Size").Text = "x";
+            DialogAnswers.Clear();
+            DialogAnswers.Add("Cancel");
+            Assert.Equal(DialogResult.Cancel, dialog.ShowDialog());
+            Assert.Equal(2.5, ((Quantity)Project.GetProperty(SystemType, "RefMeshSize")).GetConvertedValue("mm"));
+
+            DialogAnswers.Add("OK");
+            Assert.Equal(DialogResult.OK, dialog.ShowDialog());
+            Assert.Equal("Mesh Type=Coarse;Topology Option=Full;Inflation=Yes;Num_Inflation_Lyr=6", Project.GetProperty(SystemType, "ICEngineMeshPanelValues"));
+            Assert.Equal(0, ((Quantity)Project.GetProperty(SystemType, "RefMeshSize")).GetConvertedValue("mm"));
+        }
+
+        [Fact]
+        public void OpenContainingFolderShowsTheSystemFolderOnlyWithBetaOptions()
+        {
+            Assert.Equal(1, runner.Run(new[] { "gui OpenContainingFolder select=$sys" }));
+
+            Environment.SetEnvironmentVariable("MELMEDEX_PREF_ShowBetaOptions", "true");
+            Run("gui OpenContainingFolder select=$sys");
+            string folder = FileSystem.OpenedFolders.Last();
+            Assert.Equal("SYS", Path.GetFileName(folder));
+            Assert.True(Directory.Exists(folder));
+        }
+    }
+}
