@@ -78,19 +78,36 @@ namespace Melmedex.Tests.P055
             Assert.Equal(1, runner.Run(new[] { "gui \"Edit...\" select=$mesh" }));
         }
 
-        [Fact]
-        public void AFileOfNoKnownKindIsRefusedOnAGeneralCellButTakesTheSolversTypeOnAFluentCell()
+        private void SetSolver(string solver)
         {
-            string mesh = MeshFile(".dat");
-            Assert.Equal(1, runner.Run(new[] { "gui \"Import Mesh File...\" select=$mesh file=" + mesh }));
-            Assert.Contains("Unknown MeshType", output.ToString());
-
             Project.SetProperty(SystemType, "PhysicsType", "Fluids");
             Project.SetProperty(SystemType, "AnalysisType", "Any");
-            Project.SetProperty(SystemType, "SolverType", "FLUENT");
-            Run("gui \"Import Mesh File...\" select=$mesh file=" + mesh);
+            Project.SetProperty(SystemType, "SolverType", solver);
+        }
+
+        [Fact]
+        public void EachSolversCellTakesItsOwnMeshTypeAndRecentListAndAGeneralCellRefusesAFileOfNoKnownKind()
+        {
+            string unknown = MeshFile(".dat");
+            Assert.Equal(1, runner.Run(new[] { "gui \"Import Mesh File...\" select=$mesh file=" + unknown }));
+            Assert.Contains("Unknown MeshType", output.ToString());
+
+            SetSolver("FLUENT");
+            Run("gui \"Import Mesh File...\" select=$mesh file=" + unknown);
             Assert.Equal(Melmedex.Meshing.Core.Commands.MeshFileType.FLUENT, ImportedType);
-            Assert.Contains(RecentlyUsedFilesManager.GetFileList(), f => f.Name == mesh && f.Type == "FluentMeshFile");
+            Assert.Contains(RecentlyUsedFilesManager.GetFileList(), f => f.Name == unknown && f.Type == "FluentMeshFile");
+
+            // A POLYFLOW cell takes any file as a POLYFLOW mesh; a CFX cell goes by the file's extension.
+            SetSolver("POLYFLOW");
+            Run("gui \"Import Mesh File...\" select=$mesh file=" + unknown);
+            Assert.Equal(Melmedex.Meshing.Core.Commands.MeshFileType.POLYFLOW, ImportedType);
+            Assert.Contains(RecentlyUsedFilesManager.GetFileList(), f => f.Name == unknown && f.Type == "PolyflowMeshFile");
+
+            string cfx = MeshFile(".gtm");
+            SetSolver("CFX");
+            Run("gui \"Import Mesh File...\" select=$mesh file=" + cfx);
+            Assert.Equal(Melmedex.Meshing.Core.Commands.MeshFileType.CFX, ImportedType);
+            Assert.Contains(RecentlyUsedFilesManager.GetFileList(), f => f.Name == cfx && f.Type == "CfxMeshFile");
         }
 
         [Fact]
@@ -133,6 +150,40 @@ namespace Melmedex.Tests.P055
             Assert.Equal(DialogResult.OK, dialog.ShowDialog());
             Assert.Equal("Mesh Type=Coarse;Topology Option=Full;Inflation=Yes;Num_Inflation_Lyr=6", Project.GetProperty(SystemType, "ICEngineMeshPanelValues"));
             Assert.Equal(0, ((Quantity)Project.GetProperty(SystemType, "RefMeshSize")).GetConvertedValue("mm"));
+        }
+
+        [Fact]
+        public void PreviewAssembledGeometryOfAMeshAssembledFromAnUpstreamMesh()
+        {
+            Assert.Equal(1, runner.Run(new[] { "gui \"Preview Assembled Geometry\" select=$mesh" }));
+            DataContainerReference upstream = Mesh;
+            Run("Schematic.CreateSystemFromTemplate Template=\"Mesh\" -> sys2", "Schematic.GetContainer System=$sys2 ComponentName=SimulationMeshTemplate -> mesh2");
+            DataContainerReference assembly = Project.GetContainersByType("Melmedex.Meshing.Core.Addin:SimulationModel").Last();
+            var sources = new Melmedex.ProjectSchematic.SourceContainerDictionary { { "MeshingGeneratedMeshOutputProvider", new List<DataContainerReference> { upstream } } };
+            runner.Session.CommandManager.RootContext.InvokeAsync(new Melmedex.Meshing.Core.Commands.ModelSourcesChanged { Container = assembly, SourceContainers = sources }).Wait();
+
+            // Offered now; the preview starts the editor, which has no licence, and stops there.
+            Assert.Equal(1, runner.Run(new[] { "gui \"Preview Assembled Geometry\" select=$mesh2" }));
+            Assert.Contains("The Meshing editor does not have a valid license", output.ToString());
+            Run("IsMeshingRunning Container=$mesh2");
+            Assert.Contains("IsRunning = False", output.ToString());
+        }
+
+        [Fact]
+        public void CloseAllHiddenEditorsIsABetaEntryOfASelectedSystemAndLeavesTheShownEditorRunning()
+        {
+            Run("gui \"Edit...\" select=$mesh");
+            // The entry looks for a system entity of base name SYS; the start's systems are named after their template.
+            var system = new DataReference(Mesh, "SYS", "System", "SYS");
+            UIManager.Instance.View.Selected.Clear();
+            UIManager.Instance.View.Selected.Add(system);
+            Assert.False(UIManager.Instance.CanInvoke(typeof(CloseAllHiddenMeshingEditors)));
+
+            Environment.SetEnvironmentVariable("MELMEDEX_PREF_ShowBetaOptions", "true");
+            Assert.True(UIManager.Instance.CanInvoke(typeof(CloseAllHiddenMeshingEditors)));
+            UIManager.Instance.InvokeOperation(typeof(CloseAllHiddenMeshingEditors));
+            Run("IsMeshingRunning Container=$mesh");
+            Assert.Contains("IsRunning = True", output.ToString());
         }
 
         [Fact]
