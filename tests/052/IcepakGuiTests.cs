@@ -26,6 +26,8 @@ namespace Melmedex.Tests.P052
         {
             Directory.CreateDirectory(Path.Combine(input, "board"));
             File.WriteAllText(Path.Combine(input, "board", "model"), "chip 4\nregulator 2.5\n");
+            // A project folder of its own: the import is offered only while the setup's project folder is empty.
+            Environment.SetEnvironmentVariable("MELMEDEX_PROJECT_DIR", Path.Combine(input, "project"));
             runner = HostRun.Start(output);
             Run("Schematic.CreateSystemFromTemplate Template=Icepak",
                 "Schematic.GetContainer System=Icepak ComponentName=IcePakSetupCellTemplate -> setup",
@@ -36,6 +38,7 @@ namespace Melmedex.Tests.P052
         {
             IceLauncher.Close();
             runner.Exit();
+            Environment.SetEnvironmentVariable("MELMEDEX_PROJECT_DIR", null);
             Directory.Delete(input, true);
         }
 

@@ -19,11 +19,14 @@ namespace Melmedex.Tests.P055
     /// <summary>The Meshing GUI add-in's menu operations on a Mesh cell, run from the start as the host's menus run them, with the Meshing editor's stand-in.</summary>
     public class MeshingGuiTests : IDisposable
     {
+        private readonly string input = Path.Combine(Path.GetTempPath(), "mesh-055-" + Guid.NewGuid().ToString("N"));
         private readonly StringWriter output = new StringWriter();
         private readonly JournalRunner runner;
 
         public MeshingGuiTests()
         {
+            Directory.CreateDirectory(input);
+            Environment.SetEnvironmentVariable("MELMEDEX_PROJECT_DIR", Path.Combine(input, "project"));
             string testDirectory = Path.GetDirectoryName(new Uri(typeof(MeshingGuiTests).Assembly.CodeBase).LocalPath);
             Environment.SetEnvironmentVariable("MELMEDEX_INSTALL_DIR", Path.GetFullPath(Path.Combine(testDirectory, "..", "..", "..", "stubs", "MeshingStandIn", "bin", "Debug")));
             Environment.SetEnvironmentVariable("MELMEDEX_PREF_ShowBetaOptions", null);
@@ -36,6 +39,8 @@ namespace Melmedex.Tests.P055
             Environment.SetEnvironmentVariable("MELMEDEX_PREF_ShowBetaOptions", null);
             runner.Run(new[] { "Meshing.ExitMeshingEditor Container=$mesh SaveDatabase=false" });
             runner.Exit();
+            Environment.SetEnvironmentVariable("MELMEDEX_PROJECT_DIR", null);
+            Directory.Delete(input, true);
         }
 
         private void Run(params string[] lines)
@@ -50,9 +55,9 @@ namespace Melmedex.Tests.P055
 
         private DataReference SystemType { get { return Project.GetDataReferencesByType(Mesh, "MechanicalSystemType").Single(); } }
 
-        private static string MeshFile(string extension)
+        private string MeshFile(string extension)
         {
-            string file = Path.Combine(Path.GetTempPath(), "mesh-055-" + Guid.NewGuid().ToString("N") + extension);
+            string file = Path.Combine(input, "plate" + extension);
             File.WriteAllLines(file, new[] { "(2 2)", "(10 (0 1 3 1 2)(", "0 0", "1 0", "0 1", "))", "(12 (0 1 1 1 1))" });
             return file;
         }
@@ -194,7 +199,7 @@ namespace Melmedex.Tests.P055
             Environment.SetEnvironmentVariable("MELMEDEX_PREF_ShowBetaOptions", "true");
             Run("gui OpenContainingFolder select=$sys");
             string folder = FileSystem.OpenedFolders.Last();
-            Assert.Equal("SYS", Path.GetFileName(folder));
+            Assert.Equal(Path.Combine(input, "project", "dp0", "SYS"), folder);
             Assert.True(Directory.Exists(folder));
         }
     }
