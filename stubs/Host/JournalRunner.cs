@@ -252,7 +252,6 @@ namespace Melmedex.Host
         {
             if (tokens.Count < 2) throw new FormatException("gui needs the name of an operation.");
             UIManager manager = UIManager.Instance;
-            Type operation = manager.FindOperation(Unquote(tokens[1]));
             Melmedex.UI.Views.View schematic = manager.View, view = schematic;
             schematic.Selected.Clear();
             DialogAnswers.Clear();
@@ -281,6 +280,8 @@ namespace Melmedex.Host
             manager.View = view;
             try
             {
+                // Found once the selection is set: of several operations of that name, the one the selection's menu shows.
+                Type operation = manager.FindOperation(Unquote(tokens[1]));
                 if (!manager.CanInvoke(operation)) throw new InvalidOperationException("The operation '" + tokens[1] + "' is not available for this selection.");
                 manager.InvokeOperation(operation);
             }

@@ -56,6 +56,15 @@ namespace Melmedex.UI.Attributes
         LeftPanelMenuItem = 35184372088832L,
         DuringEditing = 70368744177664L,
         DuringSimulation = 140737488355328L,
-        AfterRestoreFromArchive = 281474976710656L
+        AfterRestoreFromArchive = 281474976710656L,
+        VisibleInBaseCells = 562949953421312L,
+        BetaFeature = 1125899906842624L,
+        Display = 2251799813685248L,
+        VisibleInSchematicView = 4503599627370496L,
+        VisibleWhenNoLicenseToEdit = 9007199254740992L,
+        RequiresSelection = 18014398509481984L,
+        Static = 36028797018963968L,
+        VisibleOnMouseOver = 72057594037927936L,
+        VisibleOnSelection = 144115188075855872L
     }
 }
