@@ -6,10 +6,7 @@ using Melmedex.ACT.Core.UI;
 using Melmedex.ACT.Core.XmlDataModel;
 using Melmedex.ACT.Core.CallbackEditor;
 
-using Melmedex.ACT.Common.PackageManagement;
 
-using Melmedex.ACT.Interop.IO;
-using Melmedex.ACT.Interop.UserInterface;
 
 namespace Melmedex.ACT.AppBuilder
 {

@@ -60,10 +60,10 @@ namespace Melmedex.ACT.AppBuilder
             // plain message.
             switch (logStatus)
             {
-                case LogStatus.kError:
+                case LogStatus.Error:
                     Log.WriteError(message);
                     break;
-                case LogStatus.kWarning:
+                case LogStatus.Warning:
                     Log.WriteWarning(message);
                     break;
                 default:

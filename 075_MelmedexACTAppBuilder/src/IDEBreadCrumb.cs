@@ -31,7 +31,7 @@ namespace Melmedex.ACT.AppBuilder
         #region Life Time
 
         public IDEBreadCrumb(UIContainer container, PanelComponentRenderer parent, LayoutDefinition layoutDefinition,
-            ComponentDefinition definition, Component component)
+            Core.XmlDataModel.UI.ComponentDefinition definition, Component component)
             : base(container, parent, layoutDefinition, definition, component)
         {
             // The constructor only sets the layout; _pathButtons stays null until Initialize runs,
@@ -44,7 +44,7 @@ namespace Melmedex.ACT.AppBuilder
         {
             base.Initialize();
             _pathButtons = GetFirstComponentOfType<ComponentListComponentRenderer>();
-            _pathButtons.Alignment = Interfaces.UserInterface.Components.ComponentListAlignment.CenterToLeft;
+            _pathButtons.Alignment = Interfaces.UserInterface.Components.ComponentListAlignment.CenterLeft;
             _pathButtons.SetOffset(0, 0);
         }
 
@@ -131,9 +131,9 @@ namespace Melmedex.ACT.AppBuilder
                     // has none.
                     ImageComponentRenderer pathArrowImage = _pathButtons.QKAddComponent<ImageComponentRenderer>(GetEntityPathArrowName(buttonIndex));
                     pathArrowImage.Source = "images/ide/pathArrow.png";
-                    pathArrowImage.WidthType = Interfaces.UserInterface.ComponentLengthType.Pixel;
+                    pathArrowImage.WidthType = Interfaces.UserInterface.ComponentLengthType.Fixed;
                     pathArrowImage.Width = 22;
-                    pathArrowImage.HeightType = Interfaces.UserInterface.ComponentLengthType.Pixel;
+                    pathArrowImage.HeightType = Interfaces.UserInterface.ComponentLengthType.Fixed;
                     pathArrowImage.Height = 22;
                     pathArrowImage.SetSize(22, 22);
                     pathArrowImage.AddCSSProperty("overflow", "hidden");
@@ -236,7 +236,7 @@ namespace Melmedex.ACT.AppBuilder
 
         #region StyleSheet
 
-        public static new Filter Filter = new Filter("IDEBreadCrumb", Filter.Prefix.UI, Filter.Hierarchy.NotRelevant);
+        public static new Filter Filter = new Filter("IDEBreadCrumb", Filter.Prefix.Class, Filter.Hierarchy.Same);
         #endregion
 
 

@@ -1,9 +1,6 @@
 using System;
 using System.Collections.Generic;
-using Melmedex.ACT.AppBuilder.EntityTreeView;
-using Melviren.Utilities;
 using System.Drawing;
-using Melmedex.ACT.AppBuilder.NuGet;
 using Melmedex.ACT.AppBuilder.Entities;
 using Melmedex.ACT.AppBuilder.Components;
 

@@ -38,7 +38,7 @@ namespace Melmedex.ACT.AppBuilder
 
         public IDESave IDESave { get; private set; }
 
-        public Extension Tag { get; private set; }
+        public Core.XmlDataModel.Extension Tag { get; private set; }
 
         public ExtensionCodeModifier CodeModifier { get; private set; }
 
@@ -59,7 +59,7 @@ namespace Melmedex.ACT.AppBuilder
                 Name = Name.Remove(Name.Count() - FileExtension.Count());
             }
             ResourcesFolder = new MemoryFolder(Name);
-            if (File.Exists(filepath))
+            if (System.IO.File.Exists(filepath))
             {
                 Load();
             }
@@ -91,7 +91,7 @@ namespace Melmedex.ACT.AppBuilder
             }
         }
 
-        private void AddMandatoryTags(Extension tag)
+        private void AddMandatoryTags(Core.XmlDataModel.Extension tag)
         {
             if (tag.Guid == null)
             {
@@ -160,7 +160,7 @@ namespace Melmedex.ACT.AppBuilder
 
             var memoryZip = new MemoryZip(_currentVersion);
             // XML file
-            memoryZip.RootFolder.Add(new MemoryFile(Name + ".xml", File.ReadAllBytes(extensionXmlPath)));
+            memoryZip.RootFolder.Add(new MemoryFile(Name + ".xml", System.IO.File.ReadAllBytes(extensionXmlPath)));
             // Others
             // For each file, we use the relative path in the 'resource' zone
             string folderXmlRootPath = Path.GetFileNameWithoutExtension(extensionXmlPath);
@@ -183,7 +183,7 @@ namespace Melmedex.ACT.AppBuilder
                     // prefixed with the project name.
                     var pathInZip = file.Substring(extensionFolder.Length + 1 + folderXmlRootPath.Length);
                     pathInZip = Name + pathInZip;
-                    var data = File.ReadAllBytes(file);
+                    var data = System.IO.File.ReadAllBytes(file);
                     memoryZip.RootFolder.CreateAllPathToFile(pathInZip, data);
                 }
             }
@@ -195,9 +195,9 @@ namespace Melmedex.ACT.AppBuilder
 
         public void Delete()
         {
-            if (!string.IsNullOrEmpty(FilePath) && File.Exists(FilePath))
+            if (!string.IsNullOrEmpty(FilePath) && System.IO.File.Exists(FilePath))
             {
-                File.Delete(FilePath);
+                System.IO.File.Delete(FilePath);
             }
         }
 
@@ -278,7 +278,7 @@ namespace Melmedex.ACT.AppBuilder
             // The extension XML is required; a package without it fails here.
             var extensionFileData = extensionFile.Data;
             string extensionXmlString = PackagingUtils.GetStringFromBytes(extensionFileData);
-            Tag = XmlReaders.ReadXml<Extension>(extensionXmlString);
+            Tag = XmlReaders.ReadXml<Core.XmlDataModel.Extension>(extensionXmlString);
             fileLoaded.Add(extensionFile);
 
             if (Tag.Name != Name)
@@ -333,7 +333,7 @@ namespace Melmedex.ACT.AppBuilder
 
         public static bool FileIsValid(string filepath)
         {
-            return File.Exists(filepath) && Path.GetExtension(filepath) == FileExtension;
+            return System.IO.File.Exists(filepath) && Path.GetExtension(filepath) == FileExtension;
         }
 
         /// <summary>
@@ -342,15 +342,15 @@ namespace Melmedex.ACT.AppBuilder
         /// </summary>
         public void SetName(string newName, string newPath)
         {
-            if (File.Exists(newPath))
+            if (System.IO.File.Exists(newPath))
             {
                 // Refuses to overwrite an existing file at the target path.
                 throw new Exception("Path already used");
             }
 
-            if (!string.IsNullOrEmpty(FilePath) && File.Exists(FilePath))
+            if (!string.IsNullOrEmpty(FilePath) && System.IO.File.Exists(FilePath))
             {
-                File.Delete(FilePath);
+                System.IO.File.Delete(FilePath);
             }
 
             Tag.Name = newName;

@@ -2,9 +2,7 @@ using Melmedex.ACT.Core;
 using Melmedex.ACT.Core.Messages;
 using Melmedex.ACT.Interfaces.Common;
 using Melmedex.ACT.Interfaces.UserObject;
-using Melmedex.Core.Hosting;
 using Melmedex.ACT.AppBuilder.Entities;
-using Melmedex.ACT.AppBuilder.XmlDataTools;
 using Melmedex.ACT.Core.XmlDataModel;
 using Melmedex.ACT.Core.Utilities.Packaging;
 using Melmedex.ACT.AppBuilder.Utils;
@@ -17,7 +15,7 @@ namespace Melmedex.ACT.AppBuilder
     public class IDEProperties : LightPropertyGroup
     {
         public IDEProperties()
-            : base(null, PropertyDisplayEnum.AllProperties)
+            : base(null, PropertyDisplayEnum.Children)
         {
 
         }

@@ -1,10 +1,7 @@
 using Melmedex.ACT.Core.CallbackEditor;
 using Melmedex.ACT.Core.CallbackEditor.Journaling;
-using Melmedex.ACT.Core.CallbackEditor.Journaling.XmlJournalingLanguage;
 using Melmedex.ACT.Core.Xml;
 using Melmedex.ACT.Core.XmlDataModel;
-using Melmedex.ACT.Core.XmlDataModel.Step;
-using Melmedex.ACT.Core.Xml.Steps;
 using Melmedex.ACT.AppBuilder.Utils;
 using System;
 using System.Collections.Generic;

@@ -123,7 +123,7 @@ namespace Melmedex.ACT.AppBuilder
                 if (_ideLogButton.Used) { return; }
                 // The dialog is anchored at the button's bottom-right corner (X + Width, Y +
                 // Height) and aligned to the right.
-                _logWindow.SetPosition(e.X + e.Width, e.Y + e.Height, DialogAlignement.Right);
+                _logWindow.SetPosition(e.X + e.Width, e.Y + e.Height, DialogAlignement.TopRight);
                 _logWindow.Show();
                 _ideLogButton.Used = true;
             };
@@ -138,7 +138,7 @@ namespace Melmedex.ACT.AppBuilder
                 // Same guard as the log button: Used is reset only when the preference window
                 // hides.
                 if (_idePreferencesButton.Used) { return; }
-                _preferenceWindow.SetPosition(e.X + e.Width, e.Y + e.Height, DialogAlignement.Right);
+                _preferenceWindow.SetPosition(e.X + e.Width, e.Y + e.Height, DialogAlignement.TopRight);
                 _preferenceWindow.Show();
                 _idePreferencesButton.Used = true;
             };
@@ -174,13 +174,13 @@ namespace Melmedex.ACT.AppBuilder
             // A height of 0 is passed here and then replaced by content-based height, for both the
             // dialog and its properties component.
             _preferenceWindow = parent.CreateDialog<PropertiesComponentRenderer>("preferenceWindow", "preferences", 200, 0, out content);
-            _preferenceWindow.HeightType = ComponentLengthType.Content;
+            _preferenceWindow.HeightType = ComponentLengthType.FitToContent;
             _preferenceWindow.ShowHeader = false;
             _preferenceWindow.Modal = false;
             _preferenceWindow.CloseWhenClickOutside = true;
             _preferenceWindow.Resizable = false;
             _preferenceWindow.OnHide += (object sender, EventArgs args) => { _idePreferencesButton.Used = false; };
-            content.HeightType = ComponentLengthType.Content;
+            content.HeightType = ComponentLengthType.FitToContent;
             content.RefreshBaseComponent();
 
             // This must run after _preferenceWindow exists, because it looks up the properties
@@ -195,7 +195,7 @@ namespace Melmedex.ACT.AppBuilder
         /// </summary>
         private void UpdateLogStatus()
         {
-            if (Log.Status == LogStatus.OK)
+            if (Log.Status == LogStatus.Ok)
             {
                 _ideLogButton.Image = "images/up-to-date.png";
             }
@@ -376,7 +376,7 @@ namespace Melmedex.ACT.AppBuilder
             // assumes Export writes into a subfolder with that name.
             _idePanel.IDEApp.Connections.UpdateExtension(Path.Combine(tmpFolder, extensionName), xmlPath);
 
-            _idePanel.IDEApp.Notify(TypeNotification.Information, "Reloaded");
+            _idePanel.IDEApp.Notify(TypeNotification.Info, "Reloaded");
         }
 
         private void OnXmlBuilderClicked()
@@ -433,7 +433,7 @@ namespace Melmedex.ACT.AppBuilder
             {
                 // Add extension
                 
-                _manager.ExtensionManager.AddExtension(xmlPath);
+                _manager.ExtensionManager.AddExtensionFromFile(xmlPath);
 
                 ext =_manager.ExtensionManager.ExtensionDefinitions().FirstOrDefault(e => e.Name == extensionName);
                 _manager.GetLoadServices().LoadExtension(ext);
@@ -473,7 +473,7 @@ namespace Melmedex.ACT.AppBuilder
 
                 preferences.LastExtensionFolder = folder;
 
-                _idePanel.IDEApp.Notify(TypeNotification.Information, "Export done");
+                _idePanel.IDEApp.Notify(TypeNotification.Info, "Export done");
             }
             else
             {

@@ -1,5 +1,4 @@
 using System;
-using Melmedex.ACT.Core.XmlDataModel.IDE;
 
 namespace Melmedex.ACT.AppBuilder
 {

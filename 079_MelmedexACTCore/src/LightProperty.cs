@@ -13,7 +13,7 @@ namespace Melmedex.ACT.Core
     /// events (Validating, Validated, VisibleChecking, Activated, ButtonClicked) instead of
     /// callbacks.
     /// </summary>
-    public class LightProperty : ISimProperty
+    public partial class LightProperty : ISimProperty
     {
         private readonly AttributeCollection _attributes = new AttributeCollection();
         private object _value;
@@ -151,7 +151,7 @@ namespace Melmedex.ACT.Core
 
         public string ValueString
         {
-            get { return _value == null ? "" : Convert.ToString(_value, CultureInfo.InvariantCulture); }
+            get { var table = this as LightPropertyTable; if (table != null && table.ConvertToStringCallback != null) return table.ConvertToStringCallback(); return _value == null ? "" : Convert.ToString(_value, CultureInfo.InvariantCulture); }
             set { Value = Parse(value); }
         }
 

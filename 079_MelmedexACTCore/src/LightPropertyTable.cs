@@ -11,7 +11,7 @@ namespace Melmedex.ACT.Core
     /// column of RowCount entries. The descendant properties themselves hold only the active row's
     /// values.
     /// </summary>
-    public class LightPropertyTable : LightPropertyGroup, ISimPropertyTable
+    public partial class LightPropertyTable : LightPropertyGroup, ISimPropertyTable
     {
         public int RowCount { get; private set; }
         public bool AllowEmpty { get; set; }

@@ -50,7 +50,7 @@ namespace Melmedex.ACT.AppBuilder.DeveloperPage
             _codeWithErrorDialog = new OkCancelDialog(parent, "CodeWithErrorDialog", Message.Format("Code Errors"), 300);
             _codeWithErrorDialog.SetOkButton(Message.Format("Apply"));
             _codeWithErrorDialog.SetCancelButton(Message.Format("Cancel"));
-            _codeWithErrorDialog.SetType(OkCancelDialog.TypeOkCancelDialog.OkCancel);
+            _codeWithErrorDialog.SetType(OkCancelDialog.TypeOkCancelDialog.AttentionRequired);
             // Cancel closes only this prompt and leaves the editor open with its content.
             _codeWithErrorDialog.SetCallback((s, e) =>
             {
@@ -61,8 +61,8 @@ namespace Melmedex.ACT.AppBuilder.DeveloperPage
             });
 
             ButtonsComponentRenderer buttons = (ButtonsComponentRenderer)_dialog.GetComponent("CallbacksEditorButtons");
-            buttons.AddButton("Apply", Message.Format("Apply"), ButtonPositionType.center, true, false);
-            buttons.AddButton("Cancel", Message.Format("Cancel"), ButtonPositionType.center, true, false);
+            buttons.AddButton("Apply", Message.Format("Apply"), ButtonPositionType.Center, true, false);
+            buttons.AddButton("Cancel", Message.Format("Cancel"), ButtonPositionType.Center, true, false);
             buttons.ButtonClicked += ButtonsOnButtonClicked;
         }
 

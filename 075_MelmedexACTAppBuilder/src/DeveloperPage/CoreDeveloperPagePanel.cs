@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using Melmedex.ACT.Core;
 using Melmedex.ACT.Core.CallbackEditor;
-using Melmedex.ACT.Core.Resources;
 using Melmedex.ACT.Core.Utilities;
 using Melmedex.ACT.Core.XmlDataModel;
 using Melmedex.ACT.Core.UI;
@@ -32,7 +31,7 @@ namespace Melmedex.ACT.AppBuilder.DeveloperPage
         /// Root Extension of the tag last passed to SetTag; used to rename or clear every reference
         /// to a deleted callback function.
         /// </summary>
-        private Extension _extensionTag;
+        private Core.XmlDataModel.Extension _extensionTag;
 
         private Tag _selectedTag;
         /// <summary>
@@ -41,13 +40,13 @@ namespace Melmedex.ACT.AppBuilder.DeveloperPage
         private ExtensionCodeModifier _functionsModifiers;
 
         public CoreDeveloperPagePanel(UIContainer container, PanelComponentRenderer parent, LayoutDefinition layoutDefinition, 
-            ComponentDefinition definition, Component component)
+            Core.XmlDataModel.UI.ComponentDefinition definition, Component component)
             : base(container, parent, layoutDefinition, definition, component)
         {
             _context = ((UIRenderer)Container.Renderer).ApplicationContext;
         }
 
-        public static IFilter FilterAll = new Filter("coreDeveloperPagePanel", Filter.Prefix.StartWith);
+        public static IFilter FilterAll = new Core.UI.Style.Filter("coreDeveloperPagePanel", Core.UI.Style.Filter.Prefix.Class);
 
         private XmlDataModelAttributesPropertiesPanel _attrPropPanel;
         private XmlDataModelTreePanel _tagsTreePanel;
@@ -269,7 +268,7 @@ namespace Melmedex.ACT.AppBuilder.DeveloperPage
             IsModified = false;
             // The given tag may be nested; the tree and the function renaming always work from the
             // enclosing Extension.
-            _extensionTag = tag.GetParentOfType<Extension>(true);
+            _extensionTag = tag.GetParentOfType<Core.XmlDataModel.Extension>(true);
             _functionsModifiers = functionsModifiers;
 
             _tagsTreePanel.SetActiveExtension(_extensionTag);

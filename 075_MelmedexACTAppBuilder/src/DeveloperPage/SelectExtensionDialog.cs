@@ -48,7 +48,7 @@ namespace Melmedex.ACT.AppBuilder.DeveloperPage
                         Name = "selectButtons",
                         TopAttachment = "List", BottomAttachment = "", LeftAttachment = "", RightAttachment = "",
                         WidthType = ComponentLengthType.Percentage, WidthValue = 100,
-                        HeightType = ComponentLengthType.Automatic,
+                        HeightType = ComponentLengthType.FitToContent,
                         ComponentType = "buttonsComponent"
                     }
                 }
@@ -96,8 +96,8 @@ namespace Melmedex.ACT.AppBuilder.DeveloperPage
             {
                 Name = componentName,
                 ComponentType = "devExtensionComponent",
-                WidthType = ComponentLengthType.Automatic,
-                HeightType = ComponentLengthType.Automatic
+                WidthType = ComponentLengthType.FitToContent,
+                HeightType = ComponentLengthType.FitToContent
             };
             var uiContainer = (UIContainer)_parent.Container;
             var renderer = (UIRenderer)uiContainer.Renderer;

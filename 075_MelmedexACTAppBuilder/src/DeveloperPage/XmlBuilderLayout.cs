@@ -16,7 +16,7 @@ namespace Melmedex.ACT.AppBuilder.DeveloperPage
         /// right.
         /// </summary>
         [UILayoutComponent(Name = "TreePanel", RightAttachment = "PropertiesPanel",
-            WidthType = ComponentLengthType.Pixel, WidthValue = 250,
+            WidthType = ComponentLengthType.Fixed, WidthValue = 250,
             HeightType = ComponentLengthType.Percentage, HeightValue = 100)]
         public XmlDataModelTreePanel TreePanel { get; set; }
 
@@ -30,7 +30,7 @@ namespace Melmedex.ACT.AppBuilder.DeveloperPage
         /// </summary>
         [UILayoutComponent(Name = "CallbackButtons", TopAttachment = "PropertiesPanel", LeftAttachment = "TreePanel",
             WidthType = ComponentLengthType.Percentage, WidthValue = 100,
-            HeightType = ComponentLengthType.Automatic, TopOffset = 5, Visible = false)]
+            HeightType = ComponentLengthType.FitToContent, TopOffset = 5, Visible = false)]
         public ButtonsComponentRenderer CallbackButtons { get; set; }
 
     }

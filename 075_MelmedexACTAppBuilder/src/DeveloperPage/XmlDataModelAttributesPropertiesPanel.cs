@@ -41,7 +41,7 @@ namespace Melmedex.ACT.AppBuilder.DeveloperPage
 
         public bool IgnoreNonPublic { get; set; }
 
-		public XmlDataModelAttributesPropertiesPanel(UIContainer container, PanelComponentRenderer parent, LayoutDefinition layoutDefinition, ComponentDefinition definition, Melmedex.ACT.Core.XmlDataModel.UI.Component component)
+		public XmlDataModelAttributesPropertiesPanel(UIContainer container, PanelComponentRenderer parent, LayoutDefinition layoutDefinition, Core.XmlDataModel.UI.ComponentDefinition definition, Melmedex.ACT.Core.XmlDataModel.UI.Component component)
 			: base(container, parent, layoutDefinition, definition, component)
 		{
 			IgnoreNonPublic = true;
@@ -183,7 +183,7 @@ namespace Melmedex.ACT.AppBuilder.DeveloperPage
                     }
                     PropertyInfo prop = attributeInfo.Prop;
                     object val = prop.GetValue(tag, null);
-                    property = new LightProperty
+                    property = new LightProperty(null)
                     {
                         Name = prop.Name,
                         Caption = attributeInfo.Name,
@@ -310,7 +310,7 @@ namespace Melmedex.ACT.AppBuilder.DeveloperPage
 					{
 						continue;
 					}
-					LightProperty lightProperty2 = new LightProperty
+					LightProperty lightProperty2 = new LightProperty(null)
 					{
 						Name = item3.Name,
 						Caption = xmlTagAttribute.Name,
@@ -363,7 +363,7 @@ namespace Melmedex.ACT.AppBuilder.DeveloperPage
 					// the shared dialog instead of being edited inline.
 					LightPropertyTable lightPropertyTable = new LightPropertyTable(item5.Name);
 					lightPropertyTable.Control = "custom";
-					lightPropertyTable.Display = PropertyDisplayEnum.Isolated;
+					lightPropertyTable.Display = PropertyDisplayEnum.Property;
 					lightPropertyTable.Activated += delegate(LightProperty s, ActivateEventArgs a)
 					{
                         LightPropertyTable lightPropertyTable2 = (LightPropertyTable)s;

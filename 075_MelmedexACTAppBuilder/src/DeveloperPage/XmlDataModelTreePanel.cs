@@ -27,7 +27,7 @@ namespace Melmedex.ACT.AppBuilder.DeveloperPage
     {
         private readonly ApplicationContext _context;
         private TreeComponentRenderer _treeComponent;
-        private Extension _activeExtension;
+        private Core.XmlDataModel.Extension _activeExtension;
         private PopupMenuComponentRenderer _popupMenu;
 
         public delegate void TreeChangeEventHandler(object stc, Tag tag);
@@ -74,7 +74,7 @@ namespace Melmedex.ACT.AppBuilder.DeveloperPage
         /// <summary>
         /// Rebuilds the whole tree, so previously shown nodes and their menus are replaced.
         /// </summary>
-        public void SetActiveExtension(Extension extension)
+        public void SetActiveExtension(Core.XmlDataModel.Extension extension)
         {
             _activeExtension = extension;
             CreateTreeFromTag(_activeExtension);

@@ -2,19 +2,12 @@ using Melmedex.ACT.AppBuilder.Attributes;
 using Melmedex.ACT.AppBuilder.Entities;
 using Melmedex.ACT.AppBuilder.Panels.Editor;
 using Melmedex.ACT.Core;
-using Melmedex.ACT.Core.Managers;
-using Melmedex.ACT.Core.Mvvm;
-using Melmedex.ACT.Core.Services;
 using Melmedex.ACT.Core.UI;
 using Melmedex.ACT.Core.XmlDataModel;
 using Melmedex.ACT.Core.XmlDataModel.Application;
-using Melmedex.ACT.Core.XmlDataModel.Help;
 using Melmedex.ACT.Core.XmlDataModel.UI;
-using Melmedex.ACT.Interfaces.Mechanic;
 using Melmedex.ACT.Interfaces.UserObject;
 using Melmedex.ACT.Interop;
-using Melmedex.ACT.Interop.Mechanic;
-using Melmedex.ACT.WB1;
 using Melmedex.Core.Locale;
 using Melmedex.Core.Units;
 using System;
@@ -23,7 +16,6 @@ using System.IO;
 using System.Linq;
 using Path = System.IO.Path;
 using Directory = System.IO.Directory;
-using Melmedex.ACT.WB1.MetaInfos;
 
 namespace Melmedex.ACT.AppBuilder.Editors
 {
@@ -39,7 +31,7 @@ namespace Melmedex.ACT.AppBuilder.Editors
         {
             // Stale entries are pruned and saved before the list is built, so no tile is made for
             // a project file that is no longer there.
-            entity.IDEApp.Preferences.RemoveNoLongerExistingProjects(save: true);
+            entity.IDEApp.Preferences.RemoveNoLongerExistingProjects(logWarning: true);
             // Newest first by last use, matching the order "Date Modified" sorts to.
             foreach(var prj in entity.IDEApp.Preferences.RecentProjects.OrderByDescending(pi => pi.LastTimeUse))
                 AddExistingEntity(new ExtensionEntity(this, prj));
@@ -87,10 +79,10 @@ namespace Melmedex.ACT.AppBuilder.Editors
             // The duplicate check reads the sibling "folder" field, so it only works while name
             // and folder sit in the same property group.
             var group = property.ParentPropertyGroup;
-            String folder = group.GetValue<string>("folder");
+            String folder = ((LightPropertyGroup)group).GetValue<string>("folder");
             // A project is the name plus ".actpj" in the folder; for "Pump" in "C:\Work" the file
             // checked is "C:\Work\Pump.actpj".
-            if (File.Exists(Path.Combine(folder, name + ".actpj")))
+            if (System.IO.File.Exists(Path.Combine(folder, name + ".actpj")))
             {
                 validEventArgs.StateMessage.Message = Message.Format("An extension with this name already exist");
                 validEventArgs.IsValid = false;
@@ -111,7 +103,7 @@ namespace Melmedex.ACT.AppBuilder.Editors
             nameProp.Validating += ExtensionNameIsValid;
             nameProp.Caption = Message.Format("Name");
 
-            var folderProp = properties.Add(new LightProperty("folder", "folderopen"));
+            var folderProp = properties.Add(new LightProperty("folder", "folderopen", null, true));
             // Starts from the last folder used, which NewExtensions and ImportExtension update.
             folderProp.DefaultValue = SourceEntity.IDEApp.Preferences.LastProjectFolder;
             folderProp.Caption = Message.Format("Destination folder");
@@ -167,7 +159,7 @@ namespace Melmedex.ACT.AppBuilder.Editors
         {
             IDEProperties properties = new IDEProperties();
 
-            var file = properties.Add(new LightProperty("file", "fileopen"));
+            var file = properties.Add(new LightProperty("file", "fileopen", null, true));
             file.Validating += ACTPjFileIsValid;
             file.Attributes.SetValue("defaultFolder", SourceEntity.IDEApp.Preferences.LastProjectFolder);
             file.Attributes.SetValue("filters", "actpj | *.actpj");
@@ -201,13 +193,13 @@ namespace Melmedex.ACT.AppBuilder.Editors
         {
             IDEProperties properties = GetNewExtensionProps();
 
-            LightProperty prop = properties.Insert(0, new LightProperty("extension", "fileopen"));
+            LightProperty prop = properties.Insert(0, new LightProperty("extension", "fileopen", null, true));
             prop.Caption = "Extension file (.xml)";
             prop.Attributes.SetValue("filters", "xml | *.xml");
             prop.Attributes.SetValue("defaultFolder", SourceEntity.IDEApp.Preferences.LastExtensionFolder);
             prop.Validating += (sender, args) => {
                 String file = (string) args.Value;
-                if (!File.Exists(file))
+                if (!System.IO.File.Exists(file))
                 {
                     args.IsValid = false;
                     args.StateMessage.Message = "File does not exist";
@@ -243,7 +235,7 @@ namespace Melmedex.ACT.AppBuilder.Editors
             // The folder is remembered only after AddProject returns, so a failed import leaves
             // the previous folder in place.
             SourceEntity.IDEApp.Preferences.LastExtensionFolder = Path.GetDirectoryName(extPath);
-            SourceEntity.IDEApp.Notify(TypeNotification.StatusBar, "Import Done", true);
+            SourceEntity.IDEApp.Notify(TypeNotification.Info, "Import Done", true);
 
             // the extension meta info is stored inside the .actpj file, so we save now to add on the disk
             ExtensionEntity extEntity = new ExtensionEntity(this, projectInfo, projectFile);
@@ -254,10 +246,10 @@ namespace Melmedex.ACT.AppBuilder.Editors
         {
             // Pruning before the delete removes entries that were already gone; pruning after it
             // drops the deleted project. The second pass is not saved here.
-            IDEApp.Preferences.RemoveNoLongerExistingProjects(save: true);
+            IDEApp.Preferences.RemoveNoLongerExistingProjects(logWarning: true);
             ((ExtensionEntity)entity).ProjectFile.Delete();
-            IDEApp.Preferences.RemoveNoLongerExistingProjects(save: false);
-            IDEApp.Notify(TypeNotification.StatusBar, "Delete Done", true);
+            IDEApp.Preferences.RemoveNoLongerExistingProjects(logWarning: false);
+            IDEApp.Notify(TypeNotification.Info, "Delete Done", true);
             return true;
         }
 

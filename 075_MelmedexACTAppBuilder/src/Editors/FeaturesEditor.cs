@@ -4,23 +4,14 @@ using Melmedex.ACT.Core.XmlDataModel;
 using Melmedex.ACT.Core.XmlDataModel.Application;
 using System.Collections.Generic;
 using System;
-using Melmedex.ACT.Core.Managers;
 using Melmedex.ACT.Core.UI;
-using Melmedex.ACT.Core.Services;
-using Melmedex.ACT.Core.Mvvm;
 using Melmedex.ACT.Interfaces.UserObject;
 using Melmedex.ACT.Core.XmlDataModel.UI;
-using Melmedex.ACT.Interfaces.Mechanic;
-using Melmedex.ACT.Core.XmlDataModel.Help;
 using Melmedex.ACT.Core.Xml;
 using Melmedex.ACT.AppBuilder.Components;
 using Melmedex.ACT.AppBuilder.Panels.Editor;
 using System.Linq;
 using Melmedex.ACT.Core;
-using Melmedex.ACT.Core.Utils;
-using Melmedex.ACT.WB1;
-using Melmedex.ACT.WB1.MetaInfos;
-using Melmedex.ACT.WB1.Mechanic;
 
 namespace Melmedex.ACT.AppBuilder.Editors
 {
@@ -122,7 +113,7 @@ namespace Melmedex.ACT.AppBuilder.Editors
             LayoutEntity layoutEntity = (LayoutEntity)sender.Tag;
             var entities = Entities.Where(e => e.GetType() == typeof(LayoutEntity));
             if (layoutEntity != null)
-                entities = entities.Where(e => !Object.ReferenceEquals(e, layoutEntity));
+                entities = entities.Where(e => !object.ReferenceEquals(e, layoutEntity));
 
             // The comparison is ordinal and case-sensitive, so "Main" and "main" count as
             // different names.

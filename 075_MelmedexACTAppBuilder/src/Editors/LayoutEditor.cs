@@ -1,15 +1,12 @@
 using Melmedex.ACT.AppBuilder.Attributes;
 using Melmedex.ACT.AppBuilder.Entities;
 using Melmedex.ACT.AppBuilder.Panels.Editor;
-using Melmedex.ACT.Core.Services;
 using Melmedex.ACT.Core.XmlDataModel.UI;
 using Melmedex.ACT.AppBuilder.Components;
 using System;
 using System.Linq;
-using Melmedex.ACT.WB1;
 using Melmedex.ACT.Core.XmlDataModel.Application;
 using Melmedex.ACT.Core.Xml;
-using Melmedex.ACT.Interfaces.Mechanic;
 
 namespace Melmedex.ACT.AppBuilder.Editors
 {

@@ -47,7 +47,7 @@ namespace Melmedex.ACT.AppBuilder.Editors
             var folder = projectFile.ResourcesFolder;
             var rEntity = new ResourceEntity(this, folder, true);
             AddExistingEntity(rEntity);
-            var metafile = projectFile.Tag.WriteXml();
+            var metafile = XmlWriters.WriteXml(projectFile.Tag);
             AddExistingEntity(new ResourceEntity(this, new MemoryFile(projectFile.Name + ".xml", metafile), true));
             var rootNode = rEntity.GetComponent<CNode>();
             foreach (var filename in projectFile.CodeModifier.GetFileNames())
@@ -85,7 +85,7 @@ namespace Melmedex.ACT.AppBuilder.Editors
                 typeProperty.Visible = false;
 
             string folder = IDEApp.Preferences.LastExportResourceFolder;    
-            var pathProperty = properties.Add<LightProperty>(new LightProperty("Path", "folderopen", folder));
+            var pathProperty = properties.Add<LightProperty>(new LightProperty("Path", "folderopen", folder, true));
             pathProperty.Validating += (_, args) =>
                 {
                     args.IsValid = Directory.Exists((string)args.Value);
@@ -294,7 +294,7 @@ namespace Melmedex.ACT.AppBuilder.Editors
         public IDEProperties ImportFileProperties()
         {
             IDEProperties properties = new IDEProperties();
-            var pathProperty = properties.Add(new LightProperty("Path", "fileopen"));
+            var pathProperty = properties.Add(new LightProperty("Path", "fileopen", null, true));
             pathProperty.Validating += (sender, args) =>
                 {
                     args.IsValid = File.Exists((string)args.Value);
@@ -327,7 +327,7 @@ namespace Melmedex.ACT.AppBuilder.Editors
         public IDEProperties ImportFolderProperties()
         {
             IDEProperties properties = new IDEProperties();
-            var pathProperty = properties.Add(new LightProperty("Path", "folderopen"));
+            var pathProperty = properties.Add(new LightProperty("Path", "folderopen", null, true));
             pathProperty.Validating += (sender, args) =>
             {
                 args.IsValid = Directory.Exists((string)args.Value);

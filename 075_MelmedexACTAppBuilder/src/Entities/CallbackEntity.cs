@@ -42,7 +42,7 @@ namespace Melmedex.ACT.AppBuilder.Entities
             if (functionName == null || functionCodeModifier == null)
             {
                 // Add the generated file to the xml if it is not referenced yet
-                Extension extension = tag.GetParentOfType<Extension>(false);
+                Core.XmlDataModel.Extension extension = tag.GetParentOfType<Core.XmlDataModel.Extension>(false);
                 // The generated script file is registered in the extension only once, however many
                 // callbacks create functions in it.
                 if (extension.Scripts.All(s => s.Filename != GeneratedPythonFileName))

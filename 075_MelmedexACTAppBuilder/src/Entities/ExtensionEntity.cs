@@ -38,14 +38,14 @@ namespace Melmedex.ACT.AppBuilder.Entities
             }
         }
 
-        public Extension Tag
+        public Core.XmlDataModel.Extension Tag
         {
             get
             {
                 CXmlTag cXmlTag = GetComponent<CXmlTag>();
                 if (cXmlTag == null)
                     return null;
-                return (Extension)GetComponent<CXmlTag>().Tag;
+                return (Core.XmlDataModel.Extension)GetComponent<CXmlTag>().Tag;
             }
             set
             {
@@ -97,7 +97,7 @@ namespace Melmedex.ACT.AppBuilder.Entities
             _projectFile = null;
             Name = Path.GetFileNameWithoutExtension(ProjectInfo.Path);
             MemoryFile memoryFile = PackagingUtils.ReadFile(ProjectInfo.Path, Name + ".xml");
-            Tag = XmlReaders.ReadXml<Extension>(PackagingUtils.GetStringFromBytes(memoryFile.Data));
+            Tag = XmlReaders.ReadXml<Core.XmlDataModel.Extension>(PackagingUtils.GetStringFromBytes(memoryFile.Data));
 
             AddComponent(new CProperties(GetProperties, ReadProperties));
             UpdateProjectImage();
@@ -120,7 +120,7 @@ namespace Melmedex.ACT.AppBuilder.Entities
             IDEApp.Preferences.RemoveNoLongerExistingProjects(true);
             string folder = Path.GetDirectoryName(ProjectInfo.Path);
             string filePath = Path.Combine(folder, newName + ".actpj");
-            if (File.Exists(filePath))
+            if (System.IO.File.Exists(filePath))
             {
                 throw new Exception("There is already a project with this name.");
             }
@@ -190,8 +190,8 @@ namespace Melmedex.ACT.AppBuilder.Entities
             {
                 new IDEProjectFile(filePath); // try to reload saved file
                 Directory.CreateDirectory(Path.GetDirectoryName(_projectFile.FilePath));
-                File.Delete(_projectFile.FilePath); // Delete => File
-                File.Move(filePath, _projectFile.FilePath);
+                System.IO.File.Delete(_projectFile.FilePath); // Delete => File
+                System.IO.File.Move(filePath, _projectFile.FilePath);
                 IsModified = false;
             }
             catch (Exception ex)
@@ -202,7 +202,7 @@ namespace Melmedex.ACT.AppBuilder.Entities
             finally
             {
                 // Runs after a successful move too, when the temporary path no longer exists.
-                File.Delete(filePath);
+                System.IO.File.Delete(filePath);
             }
         }
 
@@ -222,7 +222,7 @@ namespace Melmedex.ACT.AppBuilder.Entities
                 return isValid;
 
             // Only an unloaded project depends on the package file still existing on disk.
-            if(_projectFile == null && !File.Exists(ProjectInfo.Path))
+            if(_projectFile == null && !System.IO.File.Exists(ProjectInfo.Path))
             {
                 message = string.Format("File {0} no longer exist", ProjectInfo.Path);
                 return false;

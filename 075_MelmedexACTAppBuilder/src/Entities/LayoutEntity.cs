@@ -53,7 +53,7 @@ namespace Melmedex.ACT.AppBuilder.Entities
          // reference; a first naming from empty has nothing to rewrite.
          if (!string.IsNullOrEmpty(layoutNameBeforeModif) && layoutNameBeforeModif != Tag.Name)
          {
-            Extension extension = this.GetParentOfType<ExtensionEntity>().Tag;
+            Core.XmlDataModel.Extension extension = this.GetParentOfType<ExtensionEntity>().Tag;
             foreach (Wizard wizard in extension.Wizards)
                foreach (Step step in wizard.Steps)
                   if (step.Layout == layoutNameBeforeModif + "@" + extension.Name)

@@ -17,9 +17,9 @@ namespace Melmedex.ACT.AppBuilder.Entities
       /// <summary>
       /// Product tag.
       /// </summary>
-      public Extension Tag
+      public Core.XmlDataModel.Extension Tag
       {
-         get { return GetComponent<CXmlTag>().GetTag<Extension>(); }
+         get { return GetComponent<CXmlTag>().GetTag<Core.XmlDataModel.Extension>(); }
       }
 
       /// <summary>
@@ -90,7 +90,7 @@ namespace Melmedex.ACT.AppBuilder.Entities
       /// The product name also selects an optional icon, for example WORKBENCH gives
       /// "images/ide/products/workbench.png", used only if the file exists.
       /// </summary>
-      protected ProductEntity(IIDEEditor parent, Extension tag, ProductEnum context)
+      protected ProductEntity(IIDEEditor parent, Core.XmlDataModel.Extension tag, ProductEnum context)
          : base(parent)
       {
          AddComponent(new CXmlTag(tag));
@@ -99,7 +99,7 @@ namespace Melmedex.ACT.AppBuilder.Entities
          Product = context;
          string imagePath = Path.Combine("images","ide", "products", (Name.ToLower() + ".png"));
          string imageFullPath = Path.Combine(ACTAppConfiguration.HTMLInstallFolder, imagePath);
-         if (File.Exists(imageFullPath))
+         if (System.IO.File.Exists(imageFullPath))
             Image = imagePath;
       }
 
@@ -123,8 +123,8 @@ namespace Melmedex.ACT.AppBuilder.Entities
       /// <summary>
       /// Feature flags not set here stay false.
       /// </summary>
-      public WorkbenchProductEntity(IIDEEditor parent, Extension tag)
-         : base(parent, tag, ProductEnum.WORKBENCH)
+      public WorkbenchProductEntity(IIDEEditor parent, Core.XmlDataModel.Extension tag)
+         : base(parent, tag, ProductEnum.Workbench)
       {
          JournalingIsAvailable = true;
          HaveGroup = true;
@@ -140,7 +140,7 @@ namespace Melmedex.ACT.AppBuilder.Entities
    [IDEEntity("Product", "")]
    public class AIMProductEntity : ProductEntity
    {
-      public AIMProductEntity(IIDEEditor parent, Extension tag)
+      public AIMProductEntity(IIDEEditor parent, Core.XmlDataModel.Extension tag)
          : base(parent, tag, ProductEnum.AIM)
       {
          JournalingIsAvailable = true;
@@ -161,7 +161,7 @@ namespace Melmedex.ACT.AppBuilder.Entities
       /// <summary>
       /// Used for any product enum given; only flags set here are true.
       /// </summary>
-      public RemoteProductEntity(IIDEEditor parent, Extension tag, ProductEnum productEnum)
+      public RemoteProductEntity(IIDEEditor parent, Core.XmlDataModel.Extension tag, ProductEnum productEnum)
          : base(parent, tag, productEnum)
       {
          HaveGroup = true;

@@ -108,7 +108,7 @@ namespace Melmedex.ACT.AppBuilder.Entities
         IDEProperties GetProperties()
         {
             IDEProperties properties = new IDEProperties();
-            var nameProp = properties.Add(new LightPropertyText("Name", this.MemoryEntity.Name, isMandatory: true));
+            var nameProp = properties.Add(new LightPropertyText("Name", this.MemoryEntity.Name, mandatory: true));
             nameProp.Validating += this.NameIsValid;
             if (this.File != null)
                 nameProp.Validating += FilenameIsValid;

@@ -48,7 +48,7 @@ namespace Melmedex.ACT.AppBuilder.Entities
 
             var parent = wizardEntity.GetParentOfType<ProductEntity>();
 
-            var nameProp = properties.Add(new LightPropertyText("name", defaultName, isMandatory: true));
+            var nameProp = properties.Add(new LightPropertyText("name", defaultName, mandatory: true));
             nameProp.Caption = "Name";
             var captionProp = properties.Add(new LightPropertyText("caption"));
             captionProp.Caption = "Caption";

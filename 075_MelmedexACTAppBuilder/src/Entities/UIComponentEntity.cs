@@ -5,7 +5,6 @@ using Melmedex.ACT.Core.XmlDataModel.UI;
 using Melmedex.ACT.AppBuilder.Attributes;
 using Melmedex.ACT.AppBuilder.Components;
 using Melmedex.ACT.AppBuilder.Editors;
-using Melmedex.ACT.Interfaces.Properties;
 using Melmedex.ACT.Interfaces.UserInterface;
 using System;
 using System.Collections.Generic;
@@ -121,13 +120,13 @@ namespace Melmedex.ACT.AppBuilder.Entities
                 .Cast<ComponentLengthType>()
                 .Select(e => e.ToString());
 
-            props.Add(new LightPropertySelect("WidthType", options, ComponentLengthType.FitToContainer.ToString()));
+            props.Add(new LightPropertySelect("WidthType", options, ComponentLengthType.Percentage.ToString()));
             // Width and Height default to 100 and only show while their matching "...Type"
             // property is not FitToContent.
             var widthProp = props.Add(new LightPropertyFloat("Width", 100f, false));
             widthProp.VisibleChecking += OnLengthValueVisibleChecking;
 
-            props.Add(new LightPropertySelect("HeightType", options, ComponentLengthType.FitToContainer.ToString()));
+            props.Add(new LightPropertySelect("HeightType", options, ComponentLengthType.Percentage.ToString()));
             var heightProp = props.Add(new LightPropertyFloat("Height", 100f, false));
             heightProp.VisibleChecking += OnLengthValueVisibleChecking;
 
@@ -260,7 +259,7 @@ namespace Melmedex.ACT.AppBuilder.Entities
                 var attachTo = props.GetValue<string>("Attached to");
                 // An empty target skips insertion, and the size settings are not applied either.
                 if (!string.IsNullOrEmpty(attachTo))
-                    modifier.Insert(Tag, attachType.ToEnum<AttachmentDirection>(), modifier.GetComponent(attachTo), ComponentLengthType.FitToContainer, 10f);
+                    modifier.Insert(Tag, attachType.ToEnum<AttachmentDirection>(), modifier.GetComponent(attachTo), ComponentLengthType.Percentage, 10f);
             }
             else
             {
@@ -277,7 +276,7 @@ namespace Melmedex.ACT.AppBuilder.Entities
                 }
                 else
                 {
-                    Tag.WidthType = Tag.HeightType = ComponentLengthType.FitToContainer;
+                    Tag.WidthType = Tag.HeightType = ComponentLengthType.Percentage;
                     Tag.WidthValue = Tag.HeightValue = 100;
                 }
             }

@@ -5,7 +5,6 @@ using Melmedex.ACT.AppBuilder.Components;
 using Melmedex.ACT.Core.Utilities.Packaging;
 using Melmedex.ACT.Core.Xml;
 using Melmedex.ACT.AppBuilder.Utils;
-using Melmedex.ACT.Interfaces.Properties;
 using Melmedex.ACT.Interfaces.UserObject;
 using System.Linq;
 

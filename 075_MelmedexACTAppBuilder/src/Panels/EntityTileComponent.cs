@@ -24,7 +24,7 @@ namespace Melmedex.ACT.AppBuilder.Panels
         private IIDEEditor _editor;
         private IDEEntity _entity;
 
-        public EntityTileComponent(UIContainer container, PanelComponentRenderer parent, LayoutDefinition layoutDefinition, ComponentDefinition definition, Component component)
+        public EntityTileComponent(UIContainer container, PanelComponentRenderer parent, LayoutDefinition layoutDefinition, Core.XmlDataModel.UI.ComponentDefinition definition, Component component)
             : base(container, parent, layoutDefinition, definition, component)
         {
             SetLayout(new EntityTileLayout());
@@ -150,7 +150,7 @@ namespace Melmedex.ACT.AppBuilder.Panels
 
             // Must come after the entity is set; OnEntityNameChange and the image handler read the
             // field, not the sender.
-            _mainButton.SetBasicDatas(null, entity.Image);
+            _mainButton.SetBasicDatas(null, entity.Image, null);
 
             UpdateName();
         }

@@ -10,13 +10,13 @@ namespace Melmedex.ACT.AppBuilder.Panels
         /// <summary>
         /// The main button sits above the title, which is attached to its bottom with a 5 offset.
         /// </summary>
-        [UILayoutComponent(Name = "mainButton", WidthType = ComponentLengthType.Square, HeightType = ComponentLengthType.Square, BottomAttachment = "title")]
+        [UILayoutComponent(Name = "mainButton", WidthType = ComponentLengthType.Fixed, HeightType = ComponentLengthType.Fixed, BottomAttachment = "title")]
         public ButtonComponentRenderer MainButton { get; set; }
 
-        [UILayoutComponent(Name = "moreButton", WidthType = ComponentLengthType.Square, HeightType = ComponentLengthType.Square)]
+        [UILayoutComponent(Name = "moreButton", WidthType = ComponentLengthType.Fixed, HeightType = ComponentLengthType.Fixed)]
         public ButtonComponentRenderer MoreButton { get; set; }
 
-        [UILayoutComponent(Name = "title", WidthType = ComponentLengthType.Fixed, HeightType = ComponentLengthType.Square, TopAttachment = "mainButton", TopOffset = 5)]
+        [UILayoutComponent(Name = "title", WidthType = ComponentLengthType.Fixed, HeightType = ComponentLengthType.Fixed, TopAttachment = "mainButton", TopOffset = 5)]
         public HtmlComponentRenderer Title { get; set; }
     }
 }

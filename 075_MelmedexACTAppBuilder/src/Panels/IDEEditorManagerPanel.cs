@@ -33,7 +33,7 @@ namespace Melmedex.ACT.AppBuilder.Panels
         public IDEEditorManagerPanel(UIContainer container,
             PanelComponentRenderer parent,
             LayoutDefinition layoutDefinition,
-            ComponentDefinition definition,
+            Core.XmlDataModel.UI.ComponentDefinition definition,
             Component component) :
             base(container, parent, layoutDefinition, definition, component)
         {
@@ -161,9 +161,9 @@ namespace Melmedex.ACT.AppBuilder.Panels
                 var editorPanelXml = new Component
                 {
                     Name = "editor",
-                    WidthType = ComponentLengthType.Fill,
+                    WidthType = ComponentLengthType.Percentage,
                     WidthValue = 100,
-                    HeightType = ComponentLengthType.Fill,
+                    HeightType = ComponentLengthType.Percentage,
                     HeightValue = 100,
                     ComponentFullType = editorInfo.ComponentType
                 };

@@ -28,7 +28,7 @@ namespace Melmedex.ACT.AppBuilder.Panels
         private PropertiesOkCancelDialog _editDialog;
         private OkCancelDialog _confirmDeleteDialog;
 
-        public IDEMoreMenu(UIContainer container, PanelComponentRenderer parent, LayoutDefinition layoutDefinition, ComponentDefinition definition, Component component) : base(container, parent, layoutDefinition, definition, component)
+        public IDEMoreMenu(UIContainer container, PanelComponentRenderer parent, LayoutDefinition layoutDefinition, Core.XmlDataModel.UI.ComponentDefinition definition, Component component) : base(container, parent, layoutDefinition, definition, component)
         {
             // The owning IDEPanel is looked up once, at construction, from the component's parent
             // chain.

@@ -52,7 +52,7 @@ namespace Melmedex.ACT.AppBuilder.Panels
         private OkCancelDialog        _notSavedDialog;
         private bool                  _wantQuit;
 
-        public IDEPanel(UIContainer container, PanelComponentRenderer parent, LayoutDefinition layoutDefinition, ComponentDefinition definition, Component component) : base(container, parent, layoutDefinition, definition, component)
+        public IDEPanel(UIContainer container, PanelComponentRenderer parent, LayoutDefinition layoutDefinition, Core.XmlDataModel.UI.ComponentDefinition definition, Component component) : base(container, parent, layoutDefinition, definition, component)
         {
             var layout = new IDEGeneralLayout();
             
@@ -101,8 +101,8 @@ namespace Melmedex.ACT.AppBuilder.Panels
 
             IDEMoreMenu = AddIndependantComponent<IDEMoreMenu>("ideContextMenu");
 
-            IDEApp.Connections.ClientAdded += (e, a) => IDEApp.Notify(TypeNotification.Information, $"New connection with produt '{a.Client.Product}' received", true);
-            IDEApp.Connections.ClientRemoved += (e, a) => IDEApp.Notify(TypeNotification.Information, $"Connection with product '{a.Client.Product}' lost", true);
+            IDEApp.Connections.ClientAdded += (e, a) => IDEApp.Notify(TypeNotification.Info, $"New connection with produt '{a.Client.Product}' received", true);
+            IDEApp.Connections.ClientRemoved += (e, a) => IDEApp.Notify(TypeNotification.Info, $"Connection with product '{a.Client.Product}' lost", true);
 
             /// Not saved dialog
             _notSavedDialog = CreateOKCancelDialog("SaveDialog", "Save Project", 400);
@@ -131,7 +131,7 @@ namespace Melmedex.ACT.AppBuilder.Panels
 
                     // The dialog is shown through UICallDelegate rather than directly inside the
                     // Closing handler.
-                    Container.Renderer.UICallDelegate(_notSavedDialog.Show);
+                    ((UIRenderer)Container.Renderer).UICallDelegate(_notSavedDialog.Show);
                 };
             }
 
@@ -140,9 +140,9 @@ namespace Melmedex.ACT.AppBuilder.Panels
 
             Log.NewMessagePosted += OnNewMessagePosted;
 
-            Container.OnKeyDown += (s, k) =>
+            ((UIContainer)Container).OnKeyDown += (s, k) =>
             {
-                var appContext = Container.Renderer.ApplicationContext;
+                var appContext = ((UIRenderer)Container.Renderer).ApplicationContext;
                 if (k.KeyCode == 117) // If press key F6
                 {
                     appContext.ApplicationAPI.UICallDelegate(() =>
@@ -162,7 +162,7 @@ namespace Melmedex.ACT.AppBuilder.Panels
             var type = args.LogStatus;
             switch (type)
             {
-                case LogStatus.Info: return;
+                case LogStatus.Ok: return;
                 case LogStatus.Warning:
                     {
                         var now = DateTime.Now;
@@ -454,7 +454,7 @@ namespace Melmedex.ACT.AppBuilder.Panels
         /// <summary>
         /// Needed
         /// </summary>
-        public IDEXmlBuilderPanel(UIContainer container, PanelComponentRenderer parent, LayoutDefinition layoutDefinition, ComponentDefinition definition, Component component) : base(container, parent, layoutDefinition, definition, component) {
+        public IDEXmlBuilderPanel(UIContainer container, PanelComponentRenderer parent, LayoutDefinition layoutDefinition, Core.XmlDataModel.UI.ComponentDefinition definition, Component component) : base(container, parent, layoutDefinition, definition, component) {
             var layout = new XmlBuilderLayout();
 
             SetLayout(layout);

@@ -5,7 +5,6 @@ using System.IO;
 using Melmedex.ACT.Core.Xml;
 using Melmedex.ACT.Core.XmlDataModel;
 using Melmedex.ACT.Core.CallbackEditor;
-using Melmedex.ACT.Core.Controllers.WizardController.IDEManager;
 
 namespace Melmedex.ACT.AppBuilder.Utils
 {
@@ -69,7 +68,7 @@ namespace Melmedex.ACT.AppBuilder.Utils
             foreach (Script script in extensionTag.Scripts)
             {
                 var scriptFilepath = Path.Combine(scriptFolder, script.Filename);
-                var fileContent = File.ReadAllText(scriptFilepath);
+                var fileContent = System.IO.File.ReadAllText(scriptFilepath);
                 extensionCodeModifier.AddFile(script.Filename, fileContent);
             }
             return extensionCodeModifier;

@@ -17,7 +17,7 @@ namespace Melmedex.ACT.Core.Application
     /// custom application) derives it, names its context, and hands it to the manager and to its
     /// application context.
     /// </summary>
-    public abstract class ApplicationAPI : IApplicationInterop
+    public abstract partial class ApplicationAPI : IApplicationInterop
     {
         private readonly Dictionary<Extension, ExtensionAPI> _extensionApis = new Dictionary<Extension, ExtensionAPI>();
         private ExtensionAPI _contextApi;

@@ -11,7 +11,7 @@ using Melmedex.ACT.Core.XmlDataModel;
 
 namespace Melmedex.ACT.Core.CallbackEditor
 {
-    public static class CallbackEditorUtils
+    public static partial class CallbackEditorUtils
     {
         /// <summary>
         /// Returns the first XmlTagCallbackAttribute on a parent property whose value is this exact

@@ -22,7 +22,7 @@ namespace Melmedex.ACT.Core.SimData
     /// through the methods of its controller class.
     /// </summary>
     [Serializable]
-    public class SimProperty : ISimProperty, ISerializable
+    public partial class SimProperty : ISimProperty, ISerializable
     {
         private const int _versionObj = 1;
 

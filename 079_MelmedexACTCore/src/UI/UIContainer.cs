@@ -22,7 +22,7 @@ namespace Melmedex.ACT.Core.UI
     /// Its page talks to the components through the container's web service; each host derives
     /// it for its own windows.
     /// </summary>
-    public class UIContainer : IContainer, IDisposable
+    public partial class UIContainer : IContainer, IDisposable
     {
         private readonly Dictionary<string, string[]> _templates = new Dictionary<string, string[]>();
         private readonly HashSet<int> _keysDown = new HashSet<int>();

@@ -14,8 +14,6 @@ using Melmedex.ACT.Core.Utilities;
 using Melmedex.ACT.Core.XmlDataModel;
 using Melmedex.ACT.Core.XmlDataModel.UI;
 using Melmedex.ACT.Interfaces.UserInterface;
-using Melmedex.ACT.Interfaces.UserInterface.HTMLRenderer;
-using Melmedex.ACT.Interfaces.UserInterface.UIPanels;
 using Melmedex.Core.Locale;
 
 namespace Melmedex.ACT.AppBuilder.Panels.Editor
@@ -24,7 +22,7 @@ namespace Melmedex.ACT.AppBuilder.Panels.Editor
     internal class EditorCallbacksPanel : EditorPanel
     {
         public static string ClassName = "ideEditorCallbacksPanel";
-        public static IFilter FiltersAll = new Filter(ClassName, Filter.Prefix.Composed);
+        public static IFilter FiltersAll = new Core.UI.Style.Filter(ClassName, Core.UI.Style.Filter.Prefix.Class);
 
         private Editors.StepCallbacksEditor _editor;
 
@@ -38,7 +36,7 @@ namespace Melmedex.ACT.AppBuilder.Panels.Editor
         private bool _selecting;
 
         public EditorCallbacksPanel(UIContainer container, PanelComponentRenderer parent,
-                                    LayoutDefinition layoutDefinition, ComponentDefinition definition,
+                                    LayoutDefinition layoutDefinition, Core.XmlDataModel.UI.ComponentDefinition definition,
                                     Component component) : base(container, parent, layoutDefinition,
                                                                 definition, component)
         {
@@ -78,7 +76,7 @@ namespace Melmedex.ACT.AppBuilder.Panels.Editor
             _selectComponent.SetProperties(new LightProperty[] { _callbackSelect });
 
             _tabsComponent = layout.Tabs;
-            _tabsComponent.SetButtonsAlignement(Interfaces.UserInterface.Components.ComponentListAlignment.ACT_COMP_LIST_CENTER);
+            _tabsComponent.SetButtonsAlignement(Interfaces.UserInterface.Components.ComponentListAlignment.Center);
             _tabsComponent.OnBeforeShow += OnBeforeShowEditor;
 
             _recordEditorManager = _tabsComponent.AddTab<IDEEditorManagerPanel>("record", 0, true);
@@ -92,7 +90,7 @@ namespace Melmedex.ACT.AppBuilder.Panels.Editor
                 button.TotalWidth = "100%";
                 button.FixSize = true;
                 button.AllowTextBreak = false;
-                button.WidthType = Interfaces.UserInterface.ComponentLengthType.ACT_LENGTH_TYPE_PERCENTAGE_OF_PARENT;
+                button.WidthType = Interfaces.UserInterface.ComponentLengthType.Percentage;
                 // Width is 25% of the parent, kept between 90 and 200 pixels.
                 button.Width = 25; //%
                 button.MinWidth = 90; //px
@@ -143,7 +141,7 @@ namespace Melmedex.ACT.AppBuilder.Panels.Editor
         /// Clearing asks for confirmation first; the reset happens in ConfirmClear.
         /// </summary>
         public void OnResetCallbackClicked(IComponentRenderer sender,
-                                           Interfaces.UserInterface.Components.PositionDimensionButtonClickedEventArgs e)
+                                           Interfaces.UserInterface.PositionDimensionButtonClickedEventArgs e)
         {
             _confirmClearDialog.Show();
         }

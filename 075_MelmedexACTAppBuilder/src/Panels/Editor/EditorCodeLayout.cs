@@ -12,9 +12,9 @@ namespace Melmedex.ACT.AppBuilder.Panels.Editor
         /// bottom and fills the rest.
         /// </summary>
         [UILayoutComponent(Name = "parameters",
-              WidthType = Interfaces.UserInterface.ComponentLengthType.ACT_LENGTH_TYPE_PERCENTAGE,
+              WidthType = Interfaces.UserInterface.ComponentLengthType.Percentage,
               WidthValue = 100,
-              HeightType = Interfaces.UserInterface.ComponentLengthType.ACT_LENGTH_TYPE_PIXEL,
+              HeightType = Interfaces.UserInterface.ComponentLengthType.Fixed,
               BottomAttachment = "code",
               LeftOffset = 25,
               TopOffset = 10
@@ -22,9 +22,9 @@ namespace Melmedex.ACT.AppBuilder.Panels.Editor
         public HtmlComponentRenderer Parameters { get; set; }
 
         [UILayoutComponent(Name = "code",
-              WidthType = Interfaces.UserInterface.ComponentLengthType.ACT_LENGTH_TYPE_PERCENTAGE,
+              WidthType = Interfaces.UserInterface.ComponentLengthType.Percentage,
               WidthValue = 100,
-              HeightType = Interfaces.UserInterface.ComponentLengthType.ACT_LENGTH_TYPE_PERCENTAGE,
+              HeightType = Interfaces.UserInterface.ComponentLengthType.Percentage,
               HeightValue = 100,
               TopAttachment = "parameters"
         )]

@@ -11,7 +11,6 @@ using Melmedex.ACT.Core.UI.Style;
 using Melmedex.ACT.Core.XmlDataModel;
 using Melmedex.ACT.Core.XmlDataModel.UI;
 using Melmedex.ACT.Interfaces.UserInterface;
-using Melmedex.ACT.Interfaces.UserInterface.HTMLRenderer;
 using Melmedex.Core.Locale;
 using Microsoft.Scripting.Hosting;
 
@@ -20,14 +19,14 @@ namespace Melmedex.ACT.AppBuilder.Panels.Editor
     [UIComponent]
     internal class EditorCodePanel : EditorPanel
     {
-        public static IFilter FiltersAll = new Filter("ideCodePanel", Filter.Prefix.Composed);
+        public static IFilter FiltersAll = new Core.UI.Style.Filter("ideCodePanel", Core.UI.Style.Filter.Prefix.Class);
 
         private CodeEditor _codeEditor;
 
         private HtmlComponentRenderer _parametersComponent;
         private EditorComponentRenderer _editorComponentRenderer;
 
-        public EditorCodePanel(UIContainer container, PanelComponentRenderer parent, LayoutDefinition layoutDefinition, ComponentDefinition definition,
+        public EditorCodePanel(UIContainer container, PanelComponentRenderer parent, LayoutDefinition layoutDefinition, Core.XmlDataModel.UI.ComponentDefinition definition,
             Component component) : base(container, parent, layoutDefinition, definition, component)
         {
             SetLayout(new EditorCodeLayout());

@@ -9,7 +9,6 @@ using Melmedex.ACT.Core.UI.Style;
 using Melmedex.ACT.Core.XmlDataModel;
 using Melmedex.ACT.Core.XmlDataModel.UI;
 using Melmedex.ACT.Interfaces.UserInterface;
-using Melmedex.ACT.Interfaces.UserInterface.HTMLRenderer;
 
 namespace Melmedex.ACT.AppBuilder.Panels.Editor
 {
@@ -21,7 +20,7 @@ namespace Melmedex.ACT.AppBuilder.Panels.Editor
         private PanelComponentRenderer _entities;
 
         public EditorLayoutPanel(UIContainer container, PanelComponentRenderer parent,
-            LayoutDefinition layoutDefinition, ComponentDefinition definition, Component component)
+            LayoutDefinition layoutDefinition, Core.XmlDataModel.UI.ComponentDefinition definition, Component component)
             : base(container, parent, layoutDefinition, definition, component)
         {
             SetLayout(new EditorLayoutLayout());

@@ -7,7 +7,6 @@ using Melmedex.ACT.Core.UI;
 using Melmedex.ACT.Core.UI.HTMLRenderer;
 using Melmedex.ACT.Core.XmlDataModel;
 using Melmedex.ACT.Core.XmlDataModel.UI;
-using Melmedex.ACT.Interfaces.UserInterface.HTMLRenderer;
 
 namespace Melmedex.ACT.AppBuilder.Panels.Editor
 {
@@ -22,7 +21,7 @@ namespace Melmedex.ACT.AppBuilder.Panels.Editor
         // and there could be two buttons with the same name
 
         public EditorListPanel(UIContainer container, PanelComponentRenderer parent, LayoutDefinition layoutDefinition,
-            ComponentDefinition definition, Component component)
+            Core.XmlDataModel.UI.ComponentDefinition definition, Component component)
             : base(container, parent, layoutDefinition, definition, component)
         {
             SetLayout(new EditorListLayout());
@@ -38,7 +37,7 @@ namespace Melmedex.ACT.AppBuilder.Panels.Editor
             _entities = layout.Entities;
             _entities.AddClassName("entities");
             _entities.SetOffset(25, 30);
-            _entities.Alignment = Melmedex.ACT.Interfaces.UserInterface.Components.ComponentListAlignment.ACT_COMP_LIST_CENTER;
+            _entities.Alignment = Melmedex.ACT.Interfaces.UserInterface.Components.ComponentListAlignment.Center;
 
             SearchBarBarComponentRenderer search = layout.Search;
             if (search != null)
@@ -97,7 +96,7 @@ namespace Melmedex.ACT.AppBuilder.Panels.Editor
             _ideEntitiesToButtonName.Clear();
         }
 
-        public override void SetEditor(Melmedex.ACT.Interfaces.UserInterface.UIPanels.IIDEEditor editor)
+        public override void SetEditor(IIDEEditor editor)
         {
             base.SetEditor(editor);
 

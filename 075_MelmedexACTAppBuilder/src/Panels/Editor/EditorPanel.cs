@@ -47,7 +47,7 @@ namespace Melmedex.ACT.AppBuilder.Panels.Editor
         #region protected part
 
         protected EditorPanel(UIContainer container, PanelComponentRenderer parent,
-            LayoutDefinition layoutDefinition, ComponentDefinition definition, Component component) : base(container, parent, layoutDefinition, definition, component)
+            LayoutDefinition layoutDefinition, Core.XmlDataModel.UI.ComponentDefinition definition, Component component) : base(container, parent, layoutDefinition, definition, component)
         {
             ComponentRenderer currentParent = this;
             // Walks up the parent chain until an IDEPanel is found, so this panel must always be
@@ -104,7 +104,7 @@ namespace Melmedex.ACT.AppBuilder.Panels.Editor
             {
                 // A tool list with an absolute height is laid out left to right; otherwise tools
                 // stack from the top.
-                if (ToolsComponent.HeightType == ComponentLengthType.ABSOLUTE)
+                if (ToolsComponent.HeightType == ComponentLengthType.Fixed)
                 {
                     ToolsComponent.Alignment = ComponentListAlignment.Left;
                 }
@@ -133,7 +133,7 @@ namespace Melmedex.ACT.AppBuilder.Panels.Editor
             _helpDialog = CreateDialog("helpDialog", "help", 500, 0);
             _helpDialog.SetLayout(new IDEHelpLayout());
             _helpDialog.Initialize();
-            _helpDialog.HeightType = ComponentLengthType.AUTOMATIC;
+            _helpDialog.HeightType = ComponentLengthType.FitToContent;
 
             _helpDialog.Modal = false;
             _helpDialog.CloseWhenClickOutside = true;
@@ -167,7 +167,7 @@ namespace Melmedex.ACT.AppBuilder.Panels.Editor
         void OnHelpButtonClicked(object sender, PositionDimensionButtonClickedEventArgs e)
         {
             // Places the popup's top-left corner just below the clicked button, at its left edge.
-            _helpDialog.SetPosition(e.X, e.Y + e.Height, DialogAlignement.TOP_LEFT);
+            _helpDialog.SetPosition(e.X, e.Y + e.Height, DialogAlignement.TopLeft);
             _helpDialog.Show();
         }
 
@@ -450,7 +450,7 @@ namespace Melmedex.ACT.AppBuilder.Panels.Editor
             menu.SuspendRefresh();
 
             menu.SetEntity(IDEEditor, entity);
-            menu.SetPosition(x, y, DialogAlignement.TOP_LEFT);
+            menu.SetPosition(x, y, DialogAlignement.TopLeft);
             menu.AllowRefresh();
             menu.Show(true);
         }
@@ -460,7 +460,7 @@ namespace Melmedex.ACT.AppBuilder.Panels.Editor
             // The drop scope only accepts tool drags, whose drag data is the IDEToolInfo set in
             // InitToolBehavior.
             IDEToolInfo toolInfo = (IDEToolInfo)droppedEventArgs.Data;
-            CreateEntityDialog.SetPosition(droppedEventArgs.AbsoluteX, droppedEventArgs.AbsoluteY, DialogAlignement.CENTER);
+            CreateEntityDialog.SetPosition(droppedEventArgs.AbsoluteX, droppedEventArgs.AbsoluteY, DialogAlignement.Center);
             StartCreateEntity(toolInfo);
         }
 

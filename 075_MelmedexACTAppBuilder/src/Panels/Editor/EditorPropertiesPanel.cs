@@ -18,8 +18,8 @@ namespace Melmedex.ACT.AppBuilder.Panels.Editor
 	class EditorPropertiesPanel : EditorPanel
 	{
 		public static string ClassName = "idePropertiesPanel";
-		public static IFilter FiltersAll = new Filter(ClassName,
-			Filter.Prefix.Class, Filter.Hierarchy.Self);
+		public static IFilter FiltersAll = new Core.UI.Style.Filter(ClassName,
+			Core.UI.Style.Filter.Prefix.Class, Core.UI.Style.Filter.Hierarchy.Same);
 
 		PropertiesComponentRenderer _propertiesComp;
 		IDEToolInfo _currentToolinfoDragged;
@@ -28,7 +28,7 @@ namespace Melmedex.ACT.AppBuilder.Panels.Editor
 		public EditorPropertiesPanel(UIContainer container,
 			PanelComponentRenderer parent,
 			LayoutDefinition layoutDefinition,
-			ComponentDefinition definition,
+			Core.XmlDataModel.UI.ComponentDefinition definition,
 			Component component) :
 			base(container, parent, layoutDefinition, definition, component)
 		{
@@ -53,7 +53,7 @@ namespace Melmedex.ACT.AppBuilder.Panels.Editor
 			// Cancelling on receive keeps the dropped tool button out of the list; the model
 			// change comes through the created entity instead.
 			_propertiesComp.GetData().SortInfo.SortCancelWhenReceive = true;
-			_propertiesComp.GetData().SortInfo.SortAxis = SortInfoWebObject.AxisType.VerticalAxis;
+			_propertiesComp.GetData().SortInfo.SortAxis = SortInfoWebObject.AxisType.y;
 			_propertiesComp.SetIsSortable(true, ".propertyContainer", null, false);
 			_propertiesComp.SortableUpdated += OnSortableUpdated;
 			_propertiesComp.SortableReceived += OnSortableReceived;
@@ -67,7 +67,7 @@ namespace Melmedex.ACT.AppBuilder.Panels.Editor
 			HelpButton.SetSize(20, 20);
 			HelpButton.SetImageSize(18, 18);
 
-			ToolsComponent.Alignment = Interfaces.UserInterface.Components.ComponentListAlignment.TopRight;
+			ToolsComponent.Alignment = Interfaces.UserInterface.Components.ComponentListAlignment.Right;
 			ToolsComponent.SetOffset(10, 10);
 		}
 
@@ -233,10 +233,10 @@ namespace Melmedex.ACT.AppBuilder.Panels.Editor
 
 			// Selectable groups are shown as plain groups with a text control, so their input is
 			// not offered in the editor.
-			var selectablesGroups = allVisibleProps.OfType<SimPropertyGroup>().Where(p => p.Display == PropertyDisplayEnum.Selectable);
+			var selectablesGroups = allVisibleProps.OfType<SimPropertyGroup>().Where(p => p.Display == PropertyDisplayEnum.OnlyActive);
 			foreach (var grp in selectablesGroups)
 			{
-				grp.Display = PropertyDisplayEnum.Group;
+				grp.Display = PropertyDisplayEnum.Children;
 				grp.Control = "text"; //hide input
 			}
 
@@ -248,7 +248,7 @@ namespace Melmedex.ACT.AppBuilder.Panels.Editor
 
 			// Only groups whose display is Hide stay hidden, overriding the forced visibility
 			// above.
-			var hidden = allVisibleProps.OfType<SimPropertyGroup>().Where(pg => pg.Display == PropertyDisplayEnum.Hide);
+			var hidden = allVisibleProps.OfType<SimPropertyGroup>().Where(pg => pg.Display == PropertyDisplayEnum.Hidden);
 			foreach (var h in hidden)
 				h.Visible = false;
 

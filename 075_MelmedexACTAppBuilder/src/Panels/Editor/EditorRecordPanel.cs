@@ -27,7 +27,7 @@ namespace Melmedex.ACT.AppBuilder.Panels.Editor
 		public static string ClassName = "ideEditorRecordPanel";
 
 		public static IFilter FiltersAll = new Filter(ClassName,
-			Filter.Prefix.Class, Filter.Hierarchy.Self);
+			Filter.Prefix.Class, Filter.Hierarchy.Same);
 		ComponentListComponentRenderer _buttons;
 		HtmlComponentRenderer _startButton;
 		int _buttonIndex;
@@ -35,7 +35,7 @@ namespace Melmedex.ACT.AppBuilder.Panels.Editor
 		public EditorRecordPanel(UIContainer container,
 			PanelComponentRenderer parent,
 			LayoutDefinition layoutDefinition,
-			ComponentDefinition definition,
+			Core.XmlDataModel.UI.ComponentDefinition definition,
 			Component component) :
 			base(container, parent, layoutDefinition, definition, component)
 		{
@@ -58,7 +58,7 @@ namespace Melmedex.ACT.AppBuilder.Panels.Editor
 			//we define offsets to be able to resize them
 			_buttons.LeftOffset = _buttons.RightOffset = _buttons.TopOffset = _buttons.BottomOffset = 0;
 
-			_buttons.Alignment = Interfaces.UserInterface.Components.ComponentListAlignment.Vertical;
+			_buttons.Alignment = Interfaces.UserInterface.Components.ComponentListAlignment.VerticalLeft;
 			_buttons.SetOffset(0, 10);
 		}
 
@@ -70,7 +70,7 @@ namespace Melmedex.ACT.AppBuilder.Panels.Editor
 			else
 				comp = _buttons.QKAddComponent<HtmlComponentRenderer>(name);
 			comp.Content = "<center>" + caption + "</center>";
-			comp.WidthType = Interfaces.UserInterface.ComponentLengthType.Percent;
+			comp.WidthType = Interfaces.UserInterface.ComponentLengthType.Percentage;
 			comp.Width = 80;
 			comp.AddClassName("journalEntity");
 			return comp;

@@ -16,7 +16,6 @@ using Melmedex.ACT.Core.Utilities.Packaging;
 using Melmedex.ACT.Core.XmlDataModel.UI;
 using Melmedex.ACT.Interfaces.UserInterface;
 using Melmedex.ACT.Interfaces.UserInterface.Components;
-using Melviren.Utilities;
 
 namespace Melmedex.ACT.AppBuilder.Panels.Editor
 {
@@ -35,7 +34,7 @@ namespace Melmedex.ACT.AppBuilder.Panels.Editor
         private ComponentListComponentRenderer _listComp;
 
         public EditorResourcesPanel(UIContainer container, PanelComponentRenderer parent,
-            LayoutDefinition layoutDefinition, ComponentDefinition definition, Component component)
+            LayoutDefinition layoutDefinition, Core.XmlDataModel.UI.ComponentDefinition definition, Component component)
             : base(container, parent, layoutDefinition, definition, component)
         {
 
@@ -53,7 +52,7 @@ namespace Melmedex.ACT.AppBuilder.Panels.Editor
 
             base.Initialize();
 
-            ToolsComponent.Alignment = ComponentListAlignment.TopLeft;
+            ToolsComponent.Alignment = ComponentListAlignment.Left;
             ToolsComponent.SetOffset(10f, 10f);
 
             AddClassName(ClassName);
@@ -75,7 +74,7 @@ namespace Melmedex.ACT.AppBuilder.Panels.Editor
             _editorComp.OnLostFocus += OnEditorLostFocus;
 
             _listComp.AddClassName("FolderPreview");
-            _listComp.Alignment = ComponentListAlignment.TopLeft;
+            _listComp.Alignment = ComponentListAlignment.Left;
             _listComp.SetOffset(10f, 10f);
             // Tree nodes dropped on the folder view move into the selected folder, that is, the
             // one currently shown.
@@ -257,7 +256,7 @@ namespace Melmedex.ACT.AppBuilder.Panels.Editor
             {
                 var fileName = file.Name;
                 var data = file.Data;
-                var ext = Path.GetExtension(fileName);
+                var ext = System.IO.Path.GetExtension(fileName);
                 // Path.GetExtension returns "" when there is no extension and null only for a null
                 // path. The leading dot is stripped, so ".py" becomes "py" for the MIME lookup.
                 if (ext == null)
@@ -310,7 +309,7 @@ namespace Melmedex.ACT.AppBuilder.Panels.Editor
             var insertPosition = args.DropPosition;
             // A drop on top of a node targets that node. A drop before or after a node targets its
             // parent, so siblings land in the same folder.
-            var parentNode = insertPosition == DropPosition.OnTop ? args.DropNode : args.DropNode.Parent;
+            var parentNode = insertPosition == DropPosition.Inside ? args.DropNode : args.DropNode.Parent;
             if (draggedItem.Tag == null || parentNode == null)
             {
                 args.DisableDefaultDragBehavior();

@@ -25,7 +25,7 @@ namespace Melmedex.ACT.AppBuilder.Panels.Editor
         /// <summary>
         /// default  constructor with IDE parameters
         /// </summary>
-        public EditorWizardPanel(UIContainer container, PanelComponentRenderer parent, LayoutDefinition layoutDefinition, ComponentDefinition definition, Component component)
+        public EditorWizardPanel(UIContainer container, PanelComponentRenderer parent, LayoutDefinition layoutDefinition, Core.XmlDataModel.UI.ComponentDefinition definition, Component component)
             : base(container, parent, layoutDefinition, definition, component)
         {
             // The layout must be set here, before Initialize, because Initialize casts
@@ -67,21 +67,21 @@ namespace Melmedex.ACT.AppBuilder.Panels.Editor
             // CSS Class
             AddClassName(ClassName);
             ToolsComponent.AddClassName("addStepButton");
-            ToolsComponent.Alignment = ComponentListAlignment.RightFilling;
+            ToolsComponent.Alignment = ComponentListAlignment.Right;
 
             // Get Layout
             var layout = (EditorWizardLayout)LayoutObject;
             // SavedComponents
             _stepsButtons = layout.Steps;
             _stepsButtons.AddClassName("entities");
-            _stepsButtons.Alignment = ComponentListAlignment.MiddleFilling;
+            _stepsButtons.Alignment = ComponentListAlignment.Full;
             // Both scroll buttons target this list; a speed of 250 is shared so left and right
             // scrolling move at the same rate.
             _stepsButtons.SetOffset(10, 0);
             _propertiesEditor = layout.Properties;
             _callbacksEditor = layout.Callbacks;
-            _propertiesEditor.NoEditorMessage = "Select a step".Format();
-            _callbacksEditor.NoEditorMessage = "Select a step".Format();
+            _propertiesEditor.NoEditorMessage = string.Format("Select a step");
+            _callbacksEditor.NoEditorMessage = string.Format("Select a step");
 
             // Scroll Buttons
             var scrollButton = layout.ScrollRight;
@@ -115,7 +115,7 @@ namespace Melmedex.ACT.AppBuilder.Panels.Editor
             button.TotalHeight = "100%";
             button.WidthType = ComponentLengthType.Fixed;
             button.Width = 50;
-            button.HeightType = ComponentLengthType.FixedLimits;
+            button.HeightType = ComponentLengthType.Fixed;
             button.Height = 50;
             button.MaxHeight = 50;
         }
@@ -234,11 +234,11 @@ namespace Melmedex.ACT.AppBuilder.Panels.Editor
             // The tooltip keeps the full name while the caption may be cut, since the button is
             // capped at 250 wide with no text wrapping.
             stepButton.Tooltip = entity.Name;
-            stepButton.WidthType = ComponentLengthType.FixedLimits;
+            stepButton.WidthType = ComponentLengthType.Fixed;
             stepButton.Width = 13;
             stepButton.MinWidth = 100;
             stepButton.MaxWidth = 250;
-            stepButton.HeightType = ComponentLengthType.FixedLimits;
+            stepButton.HeightType = ComponentLengthType.Fixed;
             stepButton.Height = 50;
             stepButton.MaxHeight = 50;
 

@@ -19,8 +19,8 @@ namespace Melmedex.ACT.AppBuilder.Panels.Layouts
         /// </summary>
         [UILayoutComponent(
             Name             = "title",
-            WidthType        = ComponentLengthType.Auto,
-            HeightType       = ComponentLengthType.Auto,
+            WidthType        = ComponentLengthType.FitToContent,
+            HeightType       = ComponentLengthType.FitToContent,
             BottomAttachment = "select",
             RightAttachment  = "helpButton",
             TopOffset        = 10,
@@ -34,8 +34,8 @@ namespace Melmedex.ACT.AppBuilder.Panels.Layouts
         /// </summary>
         [UILayoutComponent(
             Name            = "helpButton",
-            WidthType       = ComponentLengthType.Auto,
-            HeightType      = ComponentLengthType.Auto,
+            WidthType       = ComponentLengthType.FitToContent,
+            HeightType      = ComponentLengthType.FitToContent,
             BottomAttachment = "select",
             LeftAttachment   = "title",
             TopOffset       = 10,
@@ -48,8 +48,8 @@ namespace Melmedex.ACT.AppBuilder.Panels.Layouts
         /// </summary>
         [UILayoutComponent(
             Name             = "select",
-            WidthType        = ComponentLengthType.SizeInPercentage, WidthValue  = 100f,
-            HeightType       = ComponentLengthType.Auto,
+            WidthType        = ComponentLengthType.Percentage, WidthValue  = 100f,
+            HeightType       = ComponentLengthType.FitToContent,
             TopAttachment    = "title",
             BottomAttachment = "tabs",
             RightAttachment  = "resetButton",
@@ -63,8 +63,8 @@ namespace Melmedex.ACT.AppBuilder.Panels.Layouts
         /// </summary>
         [UILayoutComponent(
             Name             = "resetButton",
-            WidthType        = ComponentLengthType.Auto,
-            HeightType       = ComponentLengthType.Auto,
+            WidthType        = ComponentLengthType.FitToContent,
+            HeightType       = ComponentLengthType.FitToContent,
             TopAttachment    = "title",
             BottomAttachment = "tabs",
             LeftAttachment   = "select",
@@ -78,8 +78,8 @@ namespace Melmedex.ACT.AppBuilder.Panels.Layouts
         /// </summary>
         [UILayoutComponent(
             Name             = "tabs",
-            WidthType        = ComponentLengthType.SizeInPercentage, WidthValue  = 100f,
-            HeightType       = ComponentLengthType.SizeInPercentage, HeightValue = 100f,
+            WidthType        = ComponentLengthType.Percentage, WidthValue  = 100f,
+            HeightType       = ComponentLengthType.Percentage, HeightValue = 100f,
             TopAttachment    = "select"
             )]
         public TabsComponent Tabs { get; set; }

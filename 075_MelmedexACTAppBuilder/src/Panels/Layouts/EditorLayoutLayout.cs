@@ -16,8 +16,8 @@ namespace Melmedex.ACT.AppBuilder.Panels.Layouts
         /// </summary>
         [UILayoutComponent(
             Name             = "tools",
-            WidthType        = ComponentLengthType.SizeInPercentage, WidthValue  = 100f,
-            HeightType       = ComponentLengthType.Auto,
+            WidthType        = ComponentLengthType.Percentage, WidthValue  = 100f,
+            HeightType       = ComponentLengthType.FitToContent,
             BottomAttachment = "entities")]
         public ComponentListComponentRenderer Tools { get; set; }
 
@@ -26,8 +26,8 @@ namespace Melmedex.ACT.AppBuilder.Panels.Layouts
         /// </summary>
         [UILayoutComponent(
             Name          = "entities",
-            WidthType     = ComponentLengthType.SizeInPercentage, WidthValue  = 100f,
-            HeightType    = ComponentLengthType.SizeInPercentage, HeightValue = 100f,
+            WidthType     = ComponentLengthType.Percentage, WidthValue  = 100f,
+            HeightType    = ComponentLengthType.Percentage, HeightValue = 100f,
             TopAttachment = "tools")]
         public PanelComponentRenderer Entities { get; set; }
     }

@@ -29,8 +29,8 @@ namespace Melmedex.ACT.AppBuilder.Panels.Layouts
         /// </summary>
         [UILayoutComponent(
             Name = "tools",
-            WidthType = ComponentLengthType.FILL,
-            HeightType = ComponentLengthType.PIXEL,
+            WidthType = ComponentLengthType.Percentage,
+            HeightType = ComponentLengthType.Fixed,
             HeightValue = 100,
             RightAttachment = "entities",
             RightOffset = 5
@@ -43,8 +43,8 @@ namespace Melmedex.ACT.AppBuilder.Panels.Layouts
         /// </summary>
         [UILayoutComponent(
             Name = "sort",
-            WidthType = ComponentLengthType.FILL,
-            HeightType = ComponentLengthType.FILL,
+            WidthType = ComponentLengthType.Percentage,
+            HeightType = ComponentLengthType.Percentage,
             LeftAttachment = "tools",
             BottomAttachment = "entities",
             RightAttachment = "search",
@@ -58,9 +58,9 @@ namespace Melmedex.ACT.AppBuilder.Panels.Layouts
         /// </summary>
         [UILayoutComponent(
             Name = "search",
-            WidthType = ComponentLengthType.PIXEL,
+            WidthType = ComponentLengthType.Fixed,
             WidthValue = 100,
-            HeightType = ComponentLengthType.FILL,
+            HeightType = ComponentLengthType.Percentage,
             BottomAttachment = "entities",
             LeftAttachment = "sort",
             LeftOffset = 25,
@@ -74,8 +74,8 @@ namespace Melmedex.ACT.AppBuilder.Panels.Layouts
         /// </summary>
         [UILayoutComponent(
             Name = "title",
-            WidthType = ComponentLengthType.FILL,
-            HeightType = ComponentLengthType.FILL,
+            WidthType = ComponentLengthType.Percentage,
+            HeightType = ComponentLengthType.Percentage,
             LeftAttachment = "tools",
             TopAttachment = "search",
             BottomAttachment = "entities",
@@ -88,8 +88,8 @@ namespace Melmedex.ACT.AppBuilder.Panels.Layouts
 
         [UILayoutComponent(
             Name = "helpButton",
-            WidthType = ComponentLengthType.FILL,
-            HeightType = ComponentLengthType.FILL,
+            WidthType = ComponentLengthType.Percentage,
+            HeightType = ComponentLengthType.Percentage,
             LeftAttachment = "title",
             TopAttachment = "search",
             BottomAttachment = "entities",
@@ -104,9 +104,9 @@ namespace Melmedex.ACT.AppBuilder.Panels.Layouts
         /// </summary>
         [UILayoutComponent(
             Name = "entities",
-            WidthType = ComponentLengthType.PIXEL,
+            WidthType = ComponentLengthType.Fixed,
             WidthValue = 100,
-            HeightType = ComponentLengthType.PIXEL,
+            HeightType = ComponentLengthType.Fixed,
             HeightValue = 100,
             LeftAttachment = "tools",
             TopAttachment = "title",

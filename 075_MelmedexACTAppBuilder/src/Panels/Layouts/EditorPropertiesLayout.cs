@@ -15,8 +15,8 @@ namespace Melmedex.ACT.AppBuilder.Panels.Layouts
     {
         [UILayoutComponent(
             Name = "title",
-            WidthType = ComponentLengthType.FILL,
-            HeightType = ComponentLengthType.FILL,
+            WidthType = ComponentLengthType.Percentage,
+            HeightType = ComponentLengthType.Percentage,
             BottomAttachment = "tools",
             RightAttachment = "helpButton",
             TopOffset = 10,
@@ -27,8 +27,8 @@ namespace Melmedex.ACT.AppBuilder.Panels.Layouts
 
         [UILayoutComponent(
             Name = "helpButton",
-            WidthType = ComponentLengthType.FILL,
-            HeightType = ComponentLengthType.FILL,
+            WidthType = ComponentLengthType.Percentage,
+            HeightType = ComponentLengthType.Percentage,
             LeftAttachment = "title",
             BottomAttachment = "tools",
             TopOffset = 10,
@@ -42,9 +42,9 @@ namespace Melmedex.ACT.AppBuilder.Panels.Layouts
         /// </summary>
         [UILayoutComponent(
             Name = "tools",
-            WidthType = ComponentLengthType.PIXEL,
+            WidthType = ComponentLengthType.Fixed,
             WidthValue = 100,
-            HeightType = ComponentLengthType.KEEP,
+            HeightType = ComponentLengthType.FitToContent,
             HeightValue = 74,
             TopAttachment = "title",
             BottomAttachment = "entities",
@@ -59,9 +59,9 @@ namespace Melmedex.ACT.AppBuilder.Panels.Layouts
         /// </summary>
         [UILayoutComponent(
             Name = "entities",
-            WidthType = ComponentLengthType.PIXEL,
+            WidthType = ComponentLengthType.Fixed,
             WidthValue = 100,
-            HeightType = ComponentLengthType.PIXEL,
+            HeightType = ComponentLengthType.Fixed,
             HeightValue = 100,
             TopAttachment = "tools"
         )]

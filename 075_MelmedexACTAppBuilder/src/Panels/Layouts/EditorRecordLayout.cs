@@ -15,9 +15,9 @@ namespace Melmedex.ACT.AppBuilder.Panels.Layouts
     {
         [UILayoutComponent(
             Name = "startButton",
-            WidthType = ComponentLengthType.PIXEL,
+            WidthType = ComponentLengthType.Fixed,
             WidthValue = 60,
-            HeightType = ComponentLengthType.FILL,
+            HeightType = ComponentLengthType.Percentage,
             BottomAttachment = "entities",
             LeftAttachment = "l",
             RightAttachment = "r",
@@ -32,9 +32,9 @@ namespace Melmedex.ACT.AppBuilder.Panels.Layouts
         /// </summary>
         [UILayoutComponent(
             Name = "l",
-            WidthType = ComponentLengthType.PIXEL,
+            WidthType = ComponentLengthType.Fixed,
             WidthValue = 20,
-            HeightType = ComponentLengthType.KEEP,
+            HeightType = ComponentLengthType.FitToContent,
             HeightValue = 0,
             BottomAttachment = "entities",
             RightAttachment = "startButton"
@@ -43,9 +43,9 @@ namespace Melmedex.ACT.AppBuilder.Panels.Layouts
 
         [UILayoutComponent(
             Name = "r",
-            WidthType = ComponentLengthType.PIXEL,
+            WidthType = ComponentLengthType.Fixed,
             WidthValue = 20,
-            HeightType = ComponentLengthType.KEEP,
+            HeightType = ComponentLengthType.FitToContent,
             HeightValue = 0,
             BottomAttachment = "entities",
             LeftAttachment = "startButton"
@@ -57,9 +57,9 @@ namespace Melmedex.ACT.AppBuilder.Panels.Layouts
         /// </summary>
         [UILayoutComponent(
             Name = "entities",
-            WidthType = ComponentLengthType.PIXEL,
+            WidthType = ComponentLengthType.Fixed,
             WidthValue = 100,
-            HeightType = ComponentLengthType.PIXEL,
+            HeightType = ComponentLengthType.Fixed,
             HeightValue = 100,
             TopAttachment = "startButton"
         )]

@@ -15,9 +15,9 @@ namespace Melmedex.ACT.AppBuilder.Panels.Layouts
     {
         [UILayoutComponent(
             Name = "tools",
-            WidthType = ComponentLengthType.PIXEL,
+            WidthType = ComponentLengthType.Fixed,
             WidthValue = 100,
-            HeightType = ComponentLengthType.FILL,
+            HeightType = ComponentLengthType.Percentage,
             BottomAttachment = "entities"
         )]
         public ComponentListComponentRenderer Tools { get; set; }
@@ -28,9 +28,9 @@ namespace Melmedex.ACT.AppBuilder.Panels.Layouts
         /// </summary>
         [UILayoutComponent(
             Name = "entities",
-            WidthType = ComponentLengthType.PERCENTAGE,
+            WidthType = ComponentLengthType.Percentage,
             WidthValue = 30,
-            HeightType = ComponentLengthType.PIXEL,
+            HeightType = ComponentLengthType.Fixed,
             HeightValue = 100,
             MaxWidth = 300,
             TopAttachment = "tools",
@@ -44,9 +44,9 @@ namespace Melmedex.ACT.AppBuilder.Panels.Layouts
         /// </summary>
         [UILayoutComponent(
             Name = "splitter",
-            WidthType = ComponentLengthType.KEEP,
+            WidthType = ComponentLengthType.FitToContent,
             WidthValue = 8,
-            HeightType = ComponentLengthType.PIXEL,
+            HeightType = ComponentLengthType.Fixed,
             HeightValue = 100,
             TopAttachment = "tools",
             LeftAttachment = "entities",
@@ -56,9 +56,9 @@ namespace Melmedex.ACT.AppBuilder.Panels.Layouts
 
         [UILayoutComponent(
             Name = "multicomp",
-            WidthType = ComponentLengthType.PIXEL,
+            WidthType = ComponentLengthType.Fixed,
             WidthValue = 100,
-            HeightType = ComponentLengthType.PIXEL,
+            HeightType = ComponentLengthType.Fixed,
             HeightValue = 100,
             TopAttachment = "tools",
             LeftAttachment = "splitter"

@@ -15,8 +15,8 @@ namespace Melmedex.ACT.AppBuilder.Panels.Layouts
     {
         [UILayoutComponent(
             Name = "helpButton",
-            WidthType = ComponentLengthType.FILL,
-            HeightType = ComponentLengthType.FILL,
+            WidthType = ComponentLengthType.Percentage,
+            HeightType = ComponentLengthType.Percentage,
             RightAttachment = "tools"
         )]
         public ButtonComponentRenderer HelpButton { get; set; }
@@ -27,9 +27,9 @@ namespace Melmedex.ACT.AppBuilder.Panels.Layouts
         /// </summary>
         [UILayoutComponent(
             Name = "steps",
-            WidthType = ComponentLengthType.PIXEL,
+            WidthType = ComponentLengthType.Fixed,
             WidthValue = 100,
-            HeightType = ComponentLengthType.PERCENTAGE,
+            HeightType = ComponentLengthType.Percentage,
             HeightValue = 8,
             MinHeight = 40,
             MaxHeight = 88,
@@ -45,9 +45,9 @@ namespace Melmedex.ACT.AppBuilder.Panels.Layouts
         /// </summary>
         [UILayoutComponent(
             Name = "scrollLeft",
-            WidthType = ComponentLengthType.KEEP,
+            WidthType = ComponentLengthType.FitToContent,
             WidthValue = 15,
-            HeightType = ComponentLengthType.PERCENTAGE,
+            HeightType = ComponentLengthType.Percentage,
             HeightValue = 8,
             MinHeight = 40,
             MaxHeight = 88,
@@ -61,9 +61,9 @@ namespace Melmedex.ACT.AppBuilder.Panels.Layouts
 
         [UILayoutComponent(
             Name = "scrollRight",
-            WidthType = ComponentLengthType.KEEP,
+            WidthType = ComponentLengthType.FitToContent,
             WidthValue = 15,
-            HeightType = ComponentLengthType.PERCENTAGE,
+            HeightType = ComponentLengthType.Percentage,
             HeightValue = 8,
             MinHeight = 40,
             MaxHeight = 88,
@@ -76,9 +76,9 @@ namespace Melmedex.ACT.AppBuilder.Panels.Layouts
 
         [UILayoutComponent(
             Name = "tools",
-            WidthType = ComponentLengthType.KEEP,
+            WidthType = ComponentLengthType.FitToContent,
             WidthValue = 50,
-            HeightType = ComponentLengthType.PERCENTAGE,
+            HeightType = ComponentLengthType.Percentage,
             HeightValue = 8,
             MinHeight = 40,
             MaxHeight = 88,
@@ -94,9 +94,9 @@ namespace Melmedex.ACT.AppBuilder.Panels.Layouts
         /// </summary>
         [UILayoutComponent(
             Name = "properties",
-            WidthType = ComponentLengthType.PIXEL,
+            WidthType = ComponentLengthType.Fixed,
             WidthValue = 50,
-            HeightType = ComponentLengthType.PIXEL,
+            HeightType = ComponentLengthType.Fixed,
             HeightValue = 100,
             TopAttachment = "steps",
             RightAttachment = "callbacks"
@@ -105,9 +105,9 @@ namespace Melmedex.ACT.AppBuilder.Panels.Layouts
 
         [UILayoutComponent(
             Name = "callbacks",
-            WidthType = ComponentLengthType.PIXEL,
+            WidthType = ComponentLengthType.Fixed,
             WidthValue = 50,
-            HeightType = ComponentLengthType.PIXEL,
+            HeightType = ComponentLengthType.Fixed,
             HeightValue = 100,
             TopAttachment = "steps",
             LeftAttachment = "properties"

@@ -19,9 +19,9 @@ namespace Melmedex.ACT.AppBuilder.Panels.Layouts
         /// </summary>
         [UILayoutComponent(
             Name = "header",
-            WidthType = ComponentLengthType.PIXEL,
+            WidthType = ComponentLengthType.Fixed,
             WidthValue = 100,
-            HeightType = ComponentLengthType.PERCENTAGE,
+            HeightType = ComponentLengthType.Percentage,
             HeightValue = 5,
             MinHeight = 32,
             MaxHeight = 56,
@@ -34,9 +34,9 @@ namespace Melmedex.ACT.AppBuilder.Panels.Layouts
         /// </summary>
         [UILayoutComponent(
             Name = "actionsLeft",
-            WidthType = ComponentLengthType.PIXEL,
+            WidthType = ComponentLengthType.Fixed,
             WidthValue = 70,
-            HeightType = ComponentLengthType.PERCENTAGE,
+            HeightType = ComponentLengthType.Percentage,
             HeightValue = 5,
             MinHeight = 32,
             MaxHeight = 56,
@@ -48,9 +48,9 @@ namespace Melmedex.ACT.AppBuilder.Panels.Layouts
 
         [UILayoutComponent(
             Name = "actionsRight",
-            WidthType = ComponentLengthType.PIXEL,
+            WidthType = ComponentLengthType.Fixed,
             WidthValue = 30,
-            HeightType = ComponentLengthType.PERCENTAGE,
+            HeightType = ComponentLengthType.Percentage,
             HeightValue = 5,
             MinHeight = 32,
             MaxHeight = 56,
@@ -62,9 +62,9 @@ namespace Melmedex.ACT.AppBuilder.Panels.Layouts
 
         [UILayoutComponent(
             Name = "path",
-            WidthType = ComponentLengthType.PIXEL,
+            WidthType = ComponentLengthType.Fixed,
             WidthValue = 100,
-            HeightType = ComponentLengthType.PERCENTAGE,
+            HeightType = ComponentLengthType.Percentage,
             HeightValue = 5,
             MinHeight = 32,
             MaxHeight = 56,
@@ -78,9 +78,9 @@ namespace Melmedex.ACT.AppBuilder.Panels.Layouts
         /// </summary>
         [UILayoutComponent(
             Name = "editorManager",
-            WidthType = ComponentLengthType.PIXEL,
+            WidthType = ComponentLengthType.Fixed,
             WidthValue = 100,
-            HeightType = ComponentLengthType.PIXEL,
+            HeightType = ComponentLengthType.Fixed,
             HeightValue = 100,
             TopAttachment = "path"
         )]

@@ -13,8 +13,8 @@ namespace Melmedex.ACT.AppBuilder.Panels.Layouts
     {
         [UILayoutComponent(
             Name = "title",
-            WidthType = ComponentLengthType.FILL,
-            HeightType = ComponentLengthType.FILL,
+            WidthType = ComponentLengthType.Percentage,
+            HeightType = ComponentLengthType.Percentage,
             BottomAttachment = "help"
         )]
         public HtmlComponentRenderer Title { get; set; }
@@ -25,9 +25,9 @@ namespace Melmedex.ACT.AppBuilder.Panels.Layouts
         /// </summary>
         [UILayoutComponent(
             Name = "help",
-            WidthType = ComponentLengthType.PIXEL,
+            WidthType = ComponentLengthType.Fixed,
             WidthValue = 100,
-            HeightType = ComponentLengthType.KEEP,
+            HeightType = ComponentLengthType.FitToContent,
             HeightValue = 400,
             TopAttachment = "title"
         )]
