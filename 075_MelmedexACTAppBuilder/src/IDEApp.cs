@@ -569,7 +569,7 @@ namespace Melmedex.ACT.AppBuilder
                 this.Preferences = new IDEPreferences();
                 // The panel gets its back reference to this app before Initialize runs, so code
                 // running during initialization can reach the app.
-                this.Panel = container.CreateNoLayoutPanel<IDEPanel>();
+                this.Panel = container.CreateNoLayoutPanel<IDEPanel>(false);
                 this.Panel.IDEApp = this;
                 ((ComponentRenderer)this.Panel).Initialize();
                 {

@@ -30,7 +30,7 @@ namespace Melmedex.ACT.AppLauncher
                 }
                 catch (Exception err)
                 {
-                    Console.WriteLine(err.Message);
+                    System.Console.WriteLine(err.Message);
                 }
             }
 

@@ -32,7 +32,7 @@ namespace Melmedex.ACT.AppLauncher
         /// When the user closes the dialog, the container is hidden and disposed, so it cannot be
         /// shown again afterwards.
         /// </summary>
-        private void DialogOnClosed(object sender, EventArgs args)
+        private void DialogOnClosed(object sender, System.EventArgs args)
         {
             base.Hide();
             Dispose();

@@ -101,13 +101,13 @@ namespace Melmedex.ACT.AppLauncher
             // The getter reads the color directly, but the setter goes through the UI thread.
             get
             {
-                return Core.Utilities.ColorHelper.ColorToString(this.Window.BackColor);
+                return Core.UI.Style.ColorHelper.ColorToString(this.Window.BackColor);
             }
 
             set
             {
                 (Renderer as Core.UI.UIRenderer).UICallDelegate(() => {
-                    this.Window.BackColor = Core.Utilities.ColorHelper.StringToColor(value);
+                    this.Window.BackColor = Core.UI.Style.ColorHelper.StringToColor(value);
                 });
             }
         }

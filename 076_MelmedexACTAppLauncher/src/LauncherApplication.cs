@@ -18,7 +18,6 @@ using Melmedex.ACT.Core.Utilities;
 using Melmedex.ACT.Core.Wizards;
 using Melmedex.ACT.Core.Wizards.Gui;
 using Melmedex.ACT.Interfaces.Common;
-using Melmedex.ACT.Interfaces.Templates;
 using Melmedex.ACT.Interfaces.UserInterface;
 using Melmedex.ACT.SGRenderer;
 using Melmedex.UI.Toolkit;
@@ -131,14 +130,14 @@ namespace Melmedex.ACT.AppLauncher
           pcr.PrepareHide += (sender, eventArgs) => { _mainContainer = null; };
 
           // Restore the window state from last session.
-          object objWinState = _manager.PreferenceHelper.GetGenericPreferenceAsEnum("WindowState", typeof(WindowState));
+          object objWinState = _manager.PreferenceHelper.GetGenericPreferenceAsEnum("WindowState", typeof(Core.UI.WindowState));
           if (objWinState != null)
           {
-            _mainContainer.WindowState = (WindowState)objWinState;
+            _mainContainer.WindowState = (Core.UI.WindowState)objWinState;
           }
 
           // Restore the window geometry from last session.
-          if (_mainContainer.WindowState == WindowState.Normal)
+          if (_mainContainer.WindowState == Core.UI.WindowState.Normal)
           {
             int? locx = _manager.PreferenceHelper.GetGenericPreferenceAsInt("LocationX");
             int? locy = _manager.PreferenceHelper.GetGenericPreferenceAsInt("LocationY");
@@ -159,14 +158,14 @@ namespace Melmedex.ACT.AppLauncher
             _wizardLauncher.UpdateAndShow();
 
             // Restore the window state from last session.
-            object objWinState = _manager.PreferenceHelper.GetGenericPreferenceAsEnum("WindowState", typeof(WindowState));
+            object objWinState = _manager.PreferenceHelper.GetGenericPreferenceAsEnum("WindowState", typeof(Core.UI.WindowState));
             if (objWinState != null)
             {
-              _mainContainer.WindowState = (WindowState)objWinState;
+              _mainContainer.WindowState = (Core.UI.WindowState)objWinState;
             }
 
             // Restore the window geometry from last session.
-            if (_mainContainer.WindowState == WindowState.Normal)
+            if (_mainContainer.WindowState == Core.UI.WindowState.Normal)
             {
               int? locx = _manager.PreferenceHelper.GetGenericPreferenceAsInt("LocationX");
               int? locy = _manager.PreferenceHelper.GetGenericPreferenceAsInt("LocationY");
@@ -255,7 +254,7 @@ namespace Melmedex.ACT.AppLauncher
           {
             Log.WriteError("error while excecuting test script : " + Program.TestScriptName + " : " + err.Message);
           }
-          if (Program.StopAfterScript) { Melmedex.ACT.Core.UI.UIServices.Exit(); }
+          if (Program.StopAfterScript) { UIServices.Exit(); }
         });
 
         new Thread(thrds).Start();
@@ -704,6 +703,7 @@ namespace Melmedex.ACT.AppLauncher
         }
         else if (arg == "-dACT")
         {
+          DebugACT = true;
         }
         else if (arg == "-extension")
         {
@@ -739,22 +739,22 @@ namespace Melmedex.ACT.AppLauncher
         }
         else if (arg == "-help")
         {
-          Console.WriteLine("MELMEDEX ACT Launcher");
-          Console.WriteLine();
-          Console.WriteLine("-application: application name.");
-          Console.WriteLine("-batch: execute in batch mode.");
-          Console.WriteLine("-debug: display a debug window with log, console and workflow.");
-          Console.WriteLine("-extension: identifier of the extension to load");
-          Console.WriteLine("-help: this help page.");
-          Console.WriteLine("-nosg: not use the SceneGraph.");
-          Console.WriteLine("-project: with -application option, load a project at startup.");
+          System.Console.WriteLine("MELMEDEX ACT Launcher");
+          System.Console.WriteLine();
+          System.Console.WriteLine("-application: application name.");
+          System.Console.WriteLine("-batch: execute in batch mode.");
+          System.Console.WriteLine("-debug: display a debug window with log, console and workflow.");
+          System.Console.WriteLine("-extension: identifier of the extension to load");
+          System.Console.WriteLine("-help: this help page.");
+          System.Console.WriteLine("-nosg: not use the SceneGraph.");
+          System.Console.WriteLine("-project: with -application option, load a project at startup.");
           return;
         }
         else if (arg == "-script_test")
         {
           i++;
           TestScriptName = args[i];
-          Console.WriteLine("Test File : "+ TestScriptName);
+          System.Console.WriteLine("Test File : "+ TestScriptName);
         }
         else if (arg == "-stop_after_script")
         {
@@ -878,7 +878,7 @@ namespace Melmedex.ACT.AppLauncher
 
     private static void LogOnNewMessagePosted(object sender, NewMessageEventArgs newMessageEventArgs)
     {
-      Console.WriteLine(newMessageEventArgs.Message);
+      System.Console.WriteLine(newMessageEventArgs.Message);
     }
   }
 }

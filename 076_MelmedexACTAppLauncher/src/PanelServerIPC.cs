@@ -2,6 +2,7 @@ using Newtonsoft.Json;
 
 namespace Melmedex.ACT.AppLauncher
 {
+#if PANEL_SERVER_IPC_REQUESTS // AppRequestEnum stands twice: the copy in AppRequestEnum.cs is built.
     /// <summary>
     /// These are the request kinds an app can send through AppWebObject.
     /// </summary>
@@ -14,6 +15,7 @@ namespace Melmedex.ACT.AppLauncher
         Focus,
         KillandLaunch
     }
+#endif
 
     /// <summary>
     /// With OptIn, only Request and ApplicationName are serialized from this type. Request is

@@ -56,9 +56,9 @@ namespace Melmedex.ACT.SGRenderer
     {
       get
       {
-        return Path.Combine( Utilities.ApplicationConfiguration.DefaultConfiguration.PathExpander.Expand( "$(TEMP)" ),
+        return Path.Combine( Melmedex.Utilities.ApplicationConfiguration.DefaultConfiguration.PathExpander.Expand( "$(TEMP)" ),
                              string.Format( "MELMEDEX.{0}.{1}", Environment.UserName,
-                                  Utilities.ApplicationConfiguration.DefaultConfiguration.VersionInfo.VersionString ) );
+                                  Melmedex.Utilities.ApplicationConfiguration.DefaultConfiguration.VersionInfo.VersionString ) );
       }
     }
 

@@ -5,7 +5,6 @@ using Melmedex.ACT.Interfaces.UserInterface;
 using Melmedex.UI.Toolkit;
 using Melmedex.UI.Toolkit.Drawing;
 
-using EventDelegate = Melmedex.UI.Toolkit.EventDelegate;
 
 namespace Melmedex.ACT.SGRenderer
 {
@@ -40,7 +39,7 @@ namespace Melmedex.ACT.SGRenderer
     /// Dispose follows Hide, so the browser and dialog are released only after the panel has been
     /// hidden.
     /// </summary>
-    private void DialogOnClosed( object sender, EventArgs args )
+    private void DialogOnClosed( object sender, System.EventArgs args )
     {
       base.Hide( );
       Dispose( );

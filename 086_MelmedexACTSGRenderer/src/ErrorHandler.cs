@@ -12,22 +12,22 @@ namespace Melmedex.ACT.SGRenderer
   {
     public void Error( string p_message, string p_details )
     {
-      Console.Error.WriteLine( "Error: {0}\n{1}", p_message, p_details );
+      System.Console.Error.WriteLine( "Error: {0}\n{1}", p_message, p_details );
     }
 
     public void FatalError( string p_message, string p_details )
     {
-      Console.Error.WriteLine( "Fatal Error: {0}\n{1}", p_message, p_details );
+      System.Console.Error.WriteLine( "Fatal Error: {0}\n{1}", p_message, p_details );
     }
 
     public void Information( string p_message, string p_details )
     {
-      Console.Error.WriteLine( "Information: {0}\n{1}", p_message, p_details );
+      System.Console.Error.WriteLine( "Information: {0}\n{1}", p_message, p_details );
     }
 
     public void Warning( string p_message, string p_details )
     {
-      Console.Error.WriteLine( "Warning: {0}\n{1}", p_message, p_details );
+      System.Console.Error.WriteLine( "Warning: {0}\n{1}", p_message, p_details );
     }
   }
 }

@@ -3,6 +3,7 @@ using System;
 using Melmedex.ACT.Core.CustomApplication;
 using Melmedex.ACT.Core.UI;
 using Melmedex.ACT.Core.Utilities;
+using Melmedex.ACT.Core.UI.Style;
 using Melmedex.ACT.Interfaces.UserInterface;
 using Melmedex.UI.Toolkit;
 using Melmedex.UI.Toolkit.Drawing;

@@ -91,7 +91,7 @@ namespace Melmedex.ACT.SGRenderer
         delegate
         {
           // Returns null unless the user confirms with OK.
-          res = FolderBrowserDialog.ShowFolderBrowserDialog(null, folder, ref dirname);
+          res = FolderBrowserDialog.ShowFolderBrowserDialog(null, folder, out dirname);
         }
       );
       if (res == Melmedex.UI.Toolkit.DialogResult.OK)

@@ -3,16 +3,13 @@ using System.Collections.Generic;
 using System.Collections;
 using System.Reflection;
 using Melmedex.ACT.Core.UI.UIPanels;
-using Melmedex.ACT.Interfaces.Globals;
 using Melmedex.ACT.Core.UI.HTMLRenderer;
 using Melmedex.ACT.Core.UI;
-using Melviren.UI.Toolkit.Base;
-using Melmedex.ACT.Core.AddOn;
 using Melmedex.ACT.SGRenderer.Consumers;
 using Melmedex.ACT.Interfaces.UserInterface;
 using Melmedex.ACT.Interfaces.UserInterface.Components;
-using Melmedex.ACT.Core.ExtensionMethods;
 using Melmedex.ACT.Core.Utilities;
+using Melmedex.ACT.Core.UI.Style;
 using Melviren.SceneGraph;
 using Melviren.SceneGraph.Nodes;
 using Melviren.SceneGraph.Properties;
@@ -20,10 +17,6 @@ using Melmedex.Utilities;
 using Melmedex.ACT.Interfaces.UserObject;
 using Melmedex.ACT.Interfaces.Graphics;
 using Melmedex.ACT.Interfaces.Graphics.Entities;
-using Melmedex.ACT.Core.AddOn.AddonObject;
-using Melmedex.ACT.Interfaces.Scripting;
-using static Melmedex.ACT.Core.GlobalObjects;
-using Melmedex.ACT.Core.Log;
 
 namespace Melmedex.ACT.SGRenderer
 {
@@ -241,7 +234,7 @@ namespace Melmedex.ACT.SGRenderer
         static void DebugInit(DebugToolsPanel debugPanel)
         {
             propDlg = debugPanel.AddIndependantComponent("dialogComponent", "createEntityDialog", true) as DialogComponentRenderer;
-            propDlg.HeightType = Interfaces.UserInterface.ComponentLengthType.Auto;
+            propDlg.HeightType = Interfaces.UserInterface.ComponentLengthType.FitToContent;
             propDlg.AddCSSProperty("background-color", "#414042");
             propDlg.Title = "Edit...";
             propDlg.Width = 200;
@@ -250,19 +243,19 @@ namespace Melmedex.ACT.SGRenderer
             propDlg.CloseWhenClickOutside = true;
             propDlg.Modal = false;
             propDlg.Resizable = false;
-            propDlg.Animation = Interfaces.UserInterface.DialogAnimation.SlideUp;
+            propDlg.Animation = Interfaces.UserInterface.DialogAnimation.Slide;
             propDlg.Opacity = 0.9;
 
             var prop = propDlg.GetComponent<PropertiesComponentRenderer>("Properties");
             prop.WidthType = Interfaces.UserInterface.ComponentLengthType.Fixed;
             prop.Width = 100;
-            prop.HeightType = Interfaces.UserInterface.ComponentLengthType.Auto;
+            prop.HeightType = Interfaces.UserInterface.ComponentLengthType.FitToContent;
             prop.AddCSSProperty("background-color", "transparent");
             prop.LabelColor = "#FFF";
             prop.OneLineDisplay = false;
 
             var actions = propDlg.GetComponent<ComponentListComponentRenderer>("Actions");
-            actions.Alignment = Interfaces.UserInterface.Components.ComponentListAlignment.NotSplit;
+            actions.Alignment = Interfaces.UserInterface.Components.ComponentListAlignment.OneLineLeft;
             actions.SetOffset(5, 5);
 
             var tabs = debugPanel.GetComponent<TabsComponent>("Tabs");
@@ -276,7 +269,7 @@ namespace Melmedex.ACT.SGRenderer
         {
             // Only drops directly onto a node reparent it; drops before or after a node are
             // ignored.
-            if (args.DropPosition != Interfaces.UserInterface.DropPosition.On) return;
+            if (args.DropPosition != Interfaces.UserInterface.DropPosition.Inside) return;
             
             if (args.DragNode.Tag is Node && args.DropNode.Tag is Node)
             {
@@ -372,10 +365,10 @@ namespace Melmedex.ACT.SGRenderer
             cam.AutoCenterChildren = true;
             Light l1 = factory.Create<Light>();
             l1.Position = new Vector4(10, 10, 20, 0);
-            l1.Specular = Utilities.Palette.Black;
-            l1.Diffuse = Utilities.Palette.White;
+            l1.Specular = Melmedex.Utilities.Palette.Black;
+            l1.Diffuse = Melmedex.Utilities.Palette.White;
             RenderStyle rs = factory.Create<RenderStyle>();
-            rs.Color = new Utilities.Color(119, 119, 102, 255);
+            rs.Color = new Melmedex.Utilities.Color(119, 119, 102, 255);
             rs.ColorMap.Gradient = true;
             // Nodes nest bottom-up: the camera goes under the render style, which goes under the
             // lighting, which goes under vp1.
@@ -409,8 +402,8 @@ namespace Melmedex.ACT.SGRenderer
 
             Viewport vp1 = factory.Create<Viewport>();
             // model space
-            vp1.Background = new Utilities.Color(255, 255, 255, 255);
-            vp1.Background2 = new Utilities.Color(255, 255, 255, 255);
+            vp1.Background = new Melmedex.Utilities.Color(255, 255, 255, 255);
+            vp1.Background2 = new Melmedex.Utilities.Color(255, 255, 255, 255);
             vp1.Movable = true;
             vp1.Resizable = true;
             vp1.AlwaysShowTitlebar = true;

@@ -145,14 +145,14 @@ namespace Melmedex.ACT.SGRenderer
 
         private void Control_SizeChanged(object sender, SizeChangedEventArgs args)
         {
-            ((_internalBrowser as BrowserConnector).ResizeContainer());
+            (_internalBrowser as BrowserConnector).ResizeContainer();
         }
 
         /// <summary>
         /// Cursor changes are ignored; a pick notifies every scene whose selectable entity matches
         /// the picked node id, with no selection entry.
         /// </summary>
-        private void RendererOnOnNodeEvent(object sender, EventArgs eventArgs)
+        private void RendererOnOnNodeEvent(object sender, System.EventArgs eventArgs)
         {
             if (eventArgs is CursorChangeEventArgs)
             {
@@ -272,7 +272,7 @@ namespace Melmedex.ACT.SGRenderer
         /// Each call registers the scene for pick and selection notification; the list is never
         /// pruned, so repeated calls notify a scene more than once.
         /// </summary>
-        public IGraphicsCollection GetGraphicsCollection(IScene scene, Node rootNode)
+        public Interfaces.Graphics.IGraphicsCollection GetGraphicsCollection(IScene scene, Node rootNode)
         {
             _scenes.Add(scene);
             var group = _factory.Create<Group>(rootNode);

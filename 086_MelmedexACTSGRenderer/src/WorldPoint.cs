@@ -73,5 +73,14 @@ namespace Melmedex.ACT.SGRenderer
         {
             return this;
         }
+
+        /// <summary>
+        /// A world point has no pixel position without a view; callers get
+        /// NotImplementedException, as PixelPoint.ToWorldPoint does the other way.
+        /// </summary>
+        public override IPixelPoint ToPixelPoint()
+        {
+            throw new System.NotImplementedException();
+        }
     }
 }

@@ -16,7 +16,7 @@ namespace Fleck
         public WebSocketServer(int port, string location)
         {
             Location = location;
-            _listener = new TcpListener(IPAddress.Any, port);
+            _listener = new TcpListener(IPAddress.Loopback, port);
         }
 
         public string Location { get; private set; }

@@ -23,6 +23,7 @@ static pthread_cond_t wake = PTHREAD_COND_INITIALIZER;
 static task *first, *last;
 static panel *panels;
 static int closed;
+static int web_mode;
 static int64_t next_window = 0x1000;
 
 /* Strings come as BSTR: UTF-16, zero-terminated. */
@@ -54,6 +55,9 @@ static panel *find_panel(const uint16_t *name)
 EXPORT void initializeDll(void) { closed = 0; }
 
 EXPORT void addLibraryPath(const uint16_t *path) { (void)path; }
+
+/* The app launcher (076) switches the toolkit's windows from the desktop to web pages. */
+EXPORT void initializeWeb(void) { web_mode = 1; }
 
 EXPORT void invokeUIThread(ui_action action)
 {

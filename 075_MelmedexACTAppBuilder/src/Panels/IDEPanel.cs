@@ -22,6 +22,7 @@ namespace Melmedex.ACT.AppBuilder.Panels
     /// Top-level editing panel. It owns the breadcrumb, the tabbed views (entity editor, XML
     /// builder, resources) and the unsaved-changes prompt shared by navigation and window close.
     /// </summary>
+    [UIComponent]
     public class IDEPanel : PanelComponentRenderer, IDisposable
     {
         /// <summary>

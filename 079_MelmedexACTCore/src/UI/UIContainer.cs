@@ -26,6 +26,7 @@ namespace Melmedex.ACT.Core.UI
     {
         private readonly Dictionary<string, string[]> _templates = new Dictionary<string, string[]>();
         private readonly HashSet<int> _keysDown = new HashSet<int>();
+        private readonly Dictionary<string, HTMLRenderer.Style.Styles> _styles = new Dictionary<string, HTMLRenderer.Style.Styles>();
         private WebService _service;
 
         /// <summary>
@@ -131,21 +132,23 @@ namespace Melmedex.ACT.Core.UI
 
         public T CreatePanelComponentRenderer<T>(string layoutName, bool show = false) where T : PanelComponentRenderer
         {
-            T panel = CreatePanel<T>(layoutName);
+            T panel = CreatePanel<T>(layoutName, layoutName);
             if (panel == null)
                 return null;
-            panel.SetLayout(layoutName);
             if (show)
                 ShowPanel(panel);
             return panel;
         }
 
-        public T CreateNoLayoutPanel<T>() where T : PanelComponentRenderer
+        /// <summary>
+        /// A panel without a layout; initialize false leaves its Initialize to the caller.
+        /// </summary>
+        public T CreateNoLayoutPanel<T>(bool initialize = true) where T : PanelComponentRenderer
         {
-            return CreatePanel<T>(typeof(T).Name);
+            return CreatePanel<T>(typeof(T).Name, null, initialize);
         }
 
-        private T CreatePanel<T>(string name) where T : PanelComponentRenderer
+        private T CreatePanel<T>(string name, string layoutName = null, bool initialize = true) where T : PanelComponentRenderer
         {
             ComponentDefinition definition = UIFactories.GetComponentDefinitionOf(typeof(T));
             if (definition == null)
@@ -155,13 +158,30 @@ namespace Melmedex.ACT.Core.UI
             }
             var component = new XmlDataModel.UI.PanelComponent { Name = name, ComponentType = definition.Definition.Name };
             var panel = (T)Activator.CreateInstance(typeof(T), this, null, null, definition.Definition, component);
-            panel.Initialize();
+            // The layout's components exist before Initialize, which looks them up.
+            if (layoutName != null)
+                panel.SetLayout(layoutName);
+            if (initialize)
+                panel.Initialize();
             return panel;
         }
 
         public void StartNewStyle(string styleName)
         {
             CurrentStyle = styleName;
+            // The style factory records the rules that follow in the styles of that name.
+            HTMLRenderer.Style.Styles styles;
+            if (!_styles.TryGetValue(styleName, out styles))
+                _styles[styleName] = styles = new HTMLRenderer.Style.Styles(styleName);
+            HTMLRenderer.Style.StyleFactory.Instance.SetCurrentStyles(styles);
+        }
+
+        /// <summary>
+        /// The styles started in the container, by name.
+        /// </summary>
+        public IDictionary<string, HTMLRenderer.Style.Styles> Styles
+        {
+            get { return _styles; }
         }
 
         public void EndStyle()
@@ -202,6 +222,7 @@ namespace Melmedex.ACT.Core.UI
 
         public virtual void Dispose()
         {
+            _isDisposed = true;
             if (_service != null)
                 WSServer.GetServer(Renderer.ApplicationContext.Name).UnregisterService(Name);
         }

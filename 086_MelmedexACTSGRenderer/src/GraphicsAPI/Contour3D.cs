@@ -161,16 +161,16 @@ namespace Melmedex.ACT.SGRenderer.GraphicsAPI
                     PolygonMode polyMode = PolygonMode.Fill;
                     switch (_location)
                     {
-                        case ResultLocationEnum.NODAL:
+                        case ResultLocationEnum.Node:
                             myResMode = ResultsMode.Nodal;
                             break;
-                        case ResultLocationEnum.ELEMENT:
+                        case ResultLocationEnum.Element:
                             // Element results give one value per face, so they use face-variable
                             // mode. Element-nodal results give one value per face corner, so they
                             // use nodal mode.
                             myResMode = ResultsMode.FaceVariable;
                             break;
-                        case ResultLocationEnum.ELEMENT_NODAL:
+                        case ResultLocationEnum.ElementNode:
                             myResMode = ResultsMode.Nodal;
                             break;
                     }
@@ -215,7 +215,7 @@ namespace Melmedex.ACT.SGRenderer.GraphicsAPI
 
                     // Nodal and element results share vertices between faces through a map from
                     // node id to vertex index, so each node is emitted once.
-                    if (_location != ResultLocationEnum.ELEMENT_NODAL)
+                    if (_location != ResultLocationEnum.ElementNode)
                     {
                         int index = 0, idx = 0, possetIdx = 0;
                         for (int i = 0; i < newNbFaces; i++)
@@ -271,7 +271,7 @@ namespace Melmedex.ACT.SGRenderer.GraphicsAPI
 
                     int newNbPts = coordinates.Count() / 3;
                     double[] loadDisplayNodalValue = null;
-                    if (_location == ResultLocationEnum.NODAL)
+                    if (_location == ResultLocationEnum.Node)
                     {
                         loadDisplayNodalValue = new double[newNbPts];
                         foreach (var id in perspectiveNodeIds.Keys)
@@ -295,7 +295,7 @@ namespace Melmedex.ACT.SGRenderer.GraphicsAPI
                             }
                         }
                     }
-                    else if (_location == ResultLocationEnum.ELEMENT)
+                    else if (_location == ResultLocationEnum.Element)
                     {
                         // One value per face, taken in face order to match face-variable mode.
                         loadDisplayNodalValue = new double[newNbFaces];
@@ -320,7 +320,7 @@ namespace Melmedex.ACT.SGRenderer.GraphicsAPI
                             }
                         }
                     }
-                    else if (_location == ResultLocationEnum.ELEMENT_NODAL)
+                    else if (_location == ResultLocationEnum.ElementNode)
                     {
                         // Values are added in the same corner order used to emit vertices, so
                         // value k belongs to vertex k.

@@ -185,7 +185,7 @@ namespace Melmedex.ACT.SGRenderer.GraphicsAPI
 		/// </summary>
 		public IMesh3D CreateNodalContour(IMeshData mesh, System.Func<int, double> getNodalValue, string quantityName, string unitName)
 		{
-			var contour = new Contour3D(_collection, mesh, getNodalValue, null, quantityName, unitName, ResultLocationEnum.NodeLocation, false, true);
+			var contour = new Contour3D(_collection, mesh, getNodalValue, null, quantityName, unitName, ResultLocationEnum.Node, false, true);
 			contour.Attach();
 			return contour;
 		}
@@ -194,14 +194,14 @@ namespace Melmedex.ACT.SGRenderer.GraphicsAPI
 		/// </summary>
 		public IMesh3D CreateLinearNodalContour(IMeshData mesh, System.Func<int, double> getNodalValue, string quantityName, string unitName)
 		{
-			var contour = new Contour3D(_collection, mesh, getNodalValue, null, quantityName, unitName, ResultLocationEnum.NodeLocation, true, true);
+			var contour = new Contour3D(_collection, mesh, getNodalValue, null, quantityName, unitName, ResultLocationEnum.Node, true, true);
 			contour.Attach();
 			return contour;
 		}
 
 		public IMesh3D CreateElementalContour(IMeshData mesh, System.Func<int, double> getElementValue, string quantityName, string unitName)
 		{
-			var contour = new Contour3D(_collection, mesh, getElementValue, null, quantityName, unitName, ResultLocationEnum.ElementLocation, false, true);
+			var contour = new Contour3D(_collection, mesh, getElementValue, null, quantityName, unitName, ResultLocationEnum.Element, false, true);
 			contour.Attach();
 			return contour;
 		}

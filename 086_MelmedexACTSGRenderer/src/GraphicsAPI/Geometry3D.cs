@@ -5,7 +5,6 @@ using Melviren.SceneGraph.Components;
 using Melviren.SceneGraph.Nodes;
 using Melviren.SceneGraph.Nodes.SharedTopology;
 using Melmedex.ACT.Core.Graphics;
-using Melmedex.ACT.Core.Graphics.Tessellation;
 using Melmedex.ACT.Core.Math;
 using Melmedex.ACT.Core.Messages;
 using Melmedex.ACT.Interfaces.Geometry;

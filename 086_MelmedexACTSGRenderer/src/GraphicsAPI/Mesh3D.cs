@@ -6,7 +6,6 @@ using Melviren.SceneGraph.Nodes.SharedTopology;
 using Melviren.SceneGraph.Properties;
 using Melmedex.ACT.Core;
 using Melmedex.ACT.Core.Graphics;
-using Melmedex.ACT.Core.ObjectStates;
 using Melmedex.ACT.Interfaces.Graphics.Entities;
 using Melmedex.ACT.Interfaces.Mesh;
 using Melmedex.ACT.Core.Messages;

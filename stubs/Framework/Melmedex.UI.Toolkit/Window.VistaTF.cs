@@ -20,6 +20,11 @@ namespace Melmedex.UI.Toolkit
 
         public void Show() { IsShown = true; }
 
-        public void Close() { IsShown = false; }
+        public void Close()
+        {
+            var args = new WindowCloseEventArgs();
+            BeforeClose?.Invoke(this, args);
+            if (!args.InterruptClose) IsShown = false;
+        }
     }
 }

@@ -10,7 +10,7 @@ namespace Melviren.SceneGraph.Components
     public enum VariableStyle { Line, Symbol, LineSymbol }
     public enum LinePattern { None, Plain, Solid, Dashed, Dotted }
     public enum FillPattern { None, Solid }
-    public enum PointPattern { None, SolidCircle, Circle, Square }
+    public enum PointPattern { None, SolidCircle, Circle, Square, XCross }
 
     public partial class ColorMap { public IEnumerable<Color> Colors { get; set; } }
     public partial class LineStyle { public LinePattern Style { get; set; } public float Width { get; set; } public bool AntiAlias { get; set; } }

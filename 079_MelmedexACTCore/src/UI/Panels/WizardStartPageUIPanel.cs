@@ -18,6 +18,7 @@ using Melmedex.Core.Locale;
 
 namespace Melmedex.ACT.Core.UI.Panels
 {
+    [UIComponent]
     public class WizardStartPageUIPanel : PanelComponentRenderer
     {
         private readonly ApplicationContext _context;

@@ -7,7 +7,7 @@ namespace Melmedex.ACT.Core.UI.Style
     /// Lighter and darker shades of a CSS color given as #RRGGBB; other colors (named ones) are
     /// returned as they are.
     /// </summary>
-    public static class ColorHelper
+    public static partial class ColorHelper
     {
         /// <summary>
         /// Moves each channel the fraction <paramref name="pc"/> (0 to 1) of the way to white.

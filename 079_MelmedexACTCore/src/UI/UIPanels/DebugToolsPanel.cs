@@ -15,6 +15,7 @@ namespace Melmedex.ACT.Core.UI.UIPanels
 	/// <summary>
 	/// Represents a layout panel used to debug various actions
 	/// </summary>
+	[UIComponent]
 	public class DebugToolsPanel : PanelComponentRenderer
 	{
 		/// <summary>

@@ -6,7 +6,6 @@ using System.Runtime.InteropServices;
 using Melmedex.ACT.Core;
 using Melviren.SceneGraph.Components;
 using Melviren.SceneGraph.Core;
-using Melviren.SceneGraph.Core.Data;
 using Melviren.SceneGraph.Nodes;
 using Melviren.SceneGraph.Nodes.SharedTopology;
 using Melmedex.ACT.Core.Graphics;

@@ -1,0 +1,14 @@
+#!/bin/sh
+# Example of part 076: builds the ACT launcher and runs its headless jobs on a user folder of its
+# own that holds the example extension (an application, Greeter), then a test script.
+set -e
+here=$(cd "$(dirname "$0")" && pwd)
+root=$(cd "$here/../.." && pwd)
+dotnet build "$root/076_MelmedexACTAppLauncher/Melmedex.ACT.AppLauncher.csproj" -nologo -v q
+userdata=$(mktemp -d)
+trap 'rm -rf "$userdata"' EXIT
+mkdir -p "$userdata/ACT"
+cp -r "$here/extensions" "$userdata/ACT/extensions"
+launcher="$root/076_MelmedexACTAppLauncher/bin/Debug/Melmedex.ACT.AppLauncher.exe"
+MELMEDEX_USERDATA="$userdata" mono "$launcher" -batch -application Greeter -D who=world
+MELMEDEX_USERDATA="$userdata" mono "$launcher" -batch -script_test "$here/test.py" -stop_after_script

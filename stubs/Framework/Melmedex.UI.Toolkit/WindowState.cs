@@ -1,0 +1,5 @@
+// Stand-in of the host framework (see README): plain working replacement, written from its callers.
+namespace Melmedex.UI.Toolkit
+{
+    public enum WindowState { Normal, Minimized, Maximized }
+}
