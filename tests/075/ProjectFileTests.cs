@@ -26,7 +26,7 @@ namespace Melmedex.Tests.P075
         }
 
         /// <summary>Runs the script in the launcher and returns what the launcher printed.</summary>
-        private string RunScript(string script)
+        private string RunScript(string script, string launcherArguments = "-batch")
         {
             string file = Path.Combine(_folder, "drive.py");
             File.WriteAllText(file,
@@ -36,7 +36,7 @@ namespace Melmedex.Tests.P075
                 "from System import Console\n" +
                 "folder = r'" + _folder + "'\n" + script);
             string launcher = Path.Combine(Path.GetDirectoryName(typeof(ProjectFileTests).Assembly.Location), "Melmedex.ACT.AppLauncher.exe");
-            var start = new ProcessStartInfo("mono", "\"" + launcher + "\" -batch -script_test \"" + file + "\" -stop_after_script")
+            var start = new ProcessStartInfo("mono", "\"" + launcher + "\" " + launcherArguments + " -script_test \"" + file + "\" -stop_after_script")
             {
                 UseShellExecute = false,
                 RedirectStandardOutput = true,
@@ -87,6 +87,23 @@ namespace Melmedex.Tests.P075
                 "    Console.WriteLine('refused: no such project')\n");
 
             Assert.Contains("refused: no such project", output);
+        }
+
+        [Fact]
+        public void TheAppBuilderOpensTheProjectItIsGivenAndKeepsItInItsRecentProjects()
+        {
+            var pump = new Melmedex.ACT.AppBuilder.IDEProjectFile(_folder, "Pump");
+            pump.Save();
+            string project = pump.FilePath;
+
+            // The App Builder gives its scripts the IDE as IDEApp.
+            string output = RunScript(
+                "Console.WriteLine('recent: ' + ', '.join(p.Path for p in IDEApp.Preferences.RecentProjects))\n",
+                "-ide -project \"" + project + "\"");
+
+            Assert.Contains("recent: " + project, output);
+            string preferences = File.ReadAllText(Path.Combine(_folder, "userdata", "ACT", "preferences", "appbuilder"));
+            Assert.Contains(project, preferences);
         }
     }
 }

@@ -267,28 +267,28 @@ namespace Melmedex.ACT.Core.UI.HTMLRenderer
         }
 
 
-        public ComponentRenderer AddIndependantComponent(Type componentType, string componentName, bool callInitialize = true)
+        public ComponentRenderer AddIndependantComponent(Type componentType, string componentName, bool callInitialize = false)
         {
             Component component = new Component() { Name = componentName, ComponentFullType = componentType };
             return AddIndependantComponent(component, callInitialize);
         }
-        public T AddIndependantComponent<T>(string componentName, bool callInitialize = true) where T : ComponentRenderer
+        public T AddIndependantComponent<T>(string componentName, bool callInitialize = false) where T : ComponentRenderer
         {
             return (T)(object)AddIndependantComponent(typeof(T), componentName, callInitialize);
         }
 
-        public T AddIndependantComponent<T>(string componentType, string componentName, bool callInitialize = true) where T : ComponentRenderer
+        public T AddIndependantComponent<T>(string componentType, string componentName, bool callInitialize = false) where T : ComponentRenderer
         {
             return (T)(object)AddIndependantComponent(componentType, componentName, callInitialize);
         }
 
-        public ComponentRenderer AddIndependantComponent(string componentType, string componentName, bool callInitialize = true)
+        public ComponentRenderer AddIndependantComponent(string componentType, string componentName, bool callInitialize = false)
         {
             Component component = new Component() { Name = componentName, ComponentType = componentType };
             return AddIndependantComponent(component, callInitialize);
         }
 
-        public ComponentRenderer AddIndependantComponent(XmlDataModel.UI.Component component, bool callInitialize = true)
+        public ComponentRenderer AddIndependantComponent(XmlDataModel.UI.Component component, bool callInitialize = false)
         {
             ComponentRenderer newComp = ((UIRenderer)_container.Renderer).CreateComponentRenderer(_container, this,
                 null, component);
