@@ -5,8 +5,5 @@ namespace Melmedex.Core.DataSpecs
     {
         /// <summary>The members offered (their names); null offers every member of T.</summary>
         public string[] Options { get; set; }
-
-        /// <summary>The labels shown for the options, in the same order.</summary>
-        public string[] OptionLabels { get; set; }
     }
 }

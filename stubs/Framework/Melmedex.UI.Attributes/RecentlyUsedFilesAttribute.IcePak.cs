@@ -5,8 +5,5 @@ namespace Melmedex.UI.Attributes
     {
         /// <summary>Whether the remembered entries are folders rather than files.</summary>
         public bool IsFolder { get; set; }
-
-        /// <summary>The icon shown beside the remembered entries.</summary>
-        public string ImageName { get; set; }
     }
 }
