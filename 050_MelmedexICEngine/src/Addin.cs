@@ -7,6 +7,7 @@ namespace Melmedex.ICEngine
     using Melmedex.Core.DataModel;
     using Melmedex.Core.DataModel.DataObjects;
     using Melmedex.Core.DataModel.ProjectSystem;
+    using Melmedex.Core.DataSpecs;
     using Melmedex.Core.Locale;
     using Melmedex.Core.Persistence;
     using Melmedex.Core.Persistence.Migration;
@@ -14,7 +15,6 @@ namespace Melmedex.ICEngine
     using Melmedex.ICEngine.Data;
     using Melmedex.ICEngine.GUI;
     using Melmedex.ICEngine.Queries;
-    using Melmedex.ICEngine.UI;
     using Melmedex.ParameterManager.Commands;
     using Melmedex.ParameterManager.Queries;
     using Melmedex.Addins.Infrastructure.Events;

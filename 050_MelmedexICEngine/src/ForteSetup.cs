@@ -1,29 +1,18 @@
 using System;
-using Melmedex.Core.Hydra;
 using Melmedex.Utilities;
 using Melmedex.Units.Commands;
 using Melmedex.Core.Commands;
 using Melmedex.Core.Commands.Standard;
-using Melmedex.Core.Commands.Ribbon;
 using Melmedex.Core.DataModel;
-using Melmedex.Core.DataModel.FileProcessing;
 using Melmedex.Core.DataModel.ProjectSystem;
-using Melmedex.Core.UI;
 using Melmedex.ProjectSchematic;
 using Melmedex.ProjectSchematic.Queries;
-using Melmedex.ProjectSchematic.UI;
-using Melmedex.SceneGraph;
 using Melmedex.UI.Toolkit;
-using Melmedex.UI.Toolkit.PropertiesView;
-using Melmedex.UI.Toolkit.TreeView;
-using Melmedex.UI.Toolkit.Launcher;
-using PropData = Melmedex.ProjectSchematic.PropertySchematic.PropertyData.IPropertyData;
 using Forms = System.Windows.Forms;
 using Melmedex.ICEngine.GUI;
 using System.Collections.Generic;
 using System.Linq;
 using Melmedex.Core.Units;
-using Melmedex.Core.Util;
 
 
 

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Melmedex.UI.Toolkit;
-using Melmedex.Core.Util;
 using System.IO;
 using Microsoft.Win32;
 using Melmedex.Core.Units;
@@ -11,7 +10,6 @@ using Melmedex.Core;
 using Melmedex.Core.Commands.Standard;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
-using Melmedex.Core.DataModel.DesignModel;
 using Melmedex.Core.DataModel.ProjectSystem;
 
 using Melmedex.ICEngine.GUI;

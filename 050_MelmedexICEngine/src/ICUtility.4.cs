@@ -9,7 +9,6 @@ using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.ProjectSchematic.Queries;
 
 using Melmedex.Core.Commands.Standard;
-using Melmedex.ProjectSchematic.Internal;
 
 using Melmedex.ProjectSchematic.Commands;
 using Melmedex.Utilities;

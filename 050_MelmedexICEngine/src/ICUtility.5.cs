@@ -1,20 +1,13 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Melmedex.Core.Cache;
-using Melmedex.Core.SceneGraph;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Core.Commands.Standard;
 using Melmedex.Core.DataModel;
 using System.IO;
 using Melmedex.Core.Commands;
-using ACECore.Cache;
-using ACECore.Caches;
 using Melmedex.ICEngine.GUI;
 using Melmedex.UI.Toolkit;
-using Melmedex.UI.Toolkit.Form;
-using Melmedex.Core.Commands.UI;
-using ACECore.Commands.UI;
 
 namespace Melmedex.ICEngine
 {

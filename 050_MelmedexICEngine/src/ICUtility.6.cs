@@ -7,14 +7,11 @@ namespace Melmedex.ICEngine
 	using System.IO;
 	using System.Windows;
 
-	using Melmedex.Core.Analysis;
 	using Melmedex.Core.Commands;
 	using Melmedex.Core.Commands.Standard;
 	using Melmedex.Core.DataModel;
 	using Melmedex.Core.DataModel.ProjectSystem;
-	using Melmedex.Core.IO;
 	using Melmedex.Core.Units;
-	using Melmedex.Core.Utility;
 	using Melmedex.ProjectSchematic;
 	using Melmedex.ProjectSchematic.Queries;
 	using Melmedex.UI.Toolkit;

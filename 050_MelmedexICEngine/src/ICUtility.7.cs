@@ -8,20 +8,10 @@ using Melmedex.Core;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Core.Commands;
-using Melmedex.Data.ACT;
 using Melmedex.ProjectSchematic;
 
 using Melmedex.Core.Commands.Standard;
-using Melmedex.Core.Commands.Standard.Pre;
-using Melmedex.Core.Commands.Standard.CommandManipulation;
-using Melmedex.Core.Commands.Standard.UI;
-using Melmedex.Core.Commands.Standard.Parameters;
-using Melmedex.Core.Commands.Standard.Doc;
 
-using Melmedex.Core.Commands.Standard.SchematicGUI;
-using Melmedex.Core.Commands.Standard.SetupSystem;
-using Melmedex.Core.Commands.Standard.ProjectExplorer;
-using Melmedex.Core.Commands.Standard.Common;
 
 using Melmedex.UI.Toolkit;
 

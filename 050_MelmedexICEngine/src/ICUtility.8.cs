@@ -17,7 +17,6 @@ namespace Melmedex.ICEngine
     using System.Collections.ObjectModel;
     using Microsoft.Win32;
     using Melmedex.Core.Commands;
-    using Melmedex.Core.Actions.DataModel;
     using Melmedex.ProjectSchematic.Queries;
 using System.Linq;
 

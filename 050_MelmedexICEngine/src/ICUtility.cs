@@ -23,7 +23,6 @@ namespace Melmedex.ICEngine
 
         static DataContainerReference _iceSetupComponent = null;
         static CrankAngleSelectionDialog _CADialog = null;
-        public static string lMeshCommandString = "";
         
         
         #region Common Data

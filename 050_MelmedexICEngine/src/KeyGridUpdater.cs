@@ -9,9 +9,6 @@ using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Core.Commands.Standard;
 using System.Collections.Generic;
 using Melmedex.ICEngine.GUI;
-using Melmedex.Core.Commands.Python;
-using Melmedex.Core.Visual;
-using Melmedex.Addins.Interop;
 using Melmedex.UI.Toolkit;
 using Melmedex.Core.FileManagement;
 using Melmedex.Core.Units;
@@ -457,7 +454,7 @@ namespace Melmedex.ICEngine
             Dictionary<string, string> property_values_dict = new Dictionary<string, string>();
             // The parsed dictionary is read from the original string, because the panel string
             // above no longer holds RefSize. The validity result itself is not used.
-            bool validity_flag = iUtilityObject.createPropertyDictionaryFromString(lMeshString, ref property_values_dict, ';', '-');
+            iUtilityObject.createPropertyDictionaryFromString(lMeshString, ref property_values_dict, ';', '-');
             if (!string.IsNullOrEmpty(lMeshString) && property_values_dict.ContainsKey("RefSize"))
             {
                 SetEntityPropertyCommand.InvokeAndWait(_context, mechanicalSystem, "RefMeshSize", new Quantity(property_values_dict["RefSize"] + " [mm]"));

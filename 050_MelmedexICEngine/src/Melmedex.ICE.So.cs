@@ -5,14 +5,9 @@ using Melmedex.ICEngine;
 using Melmedex.ICEngine.GUI;
 using Melmedex.Core;
 using Melmedex.Core.DataModel;
-using Melmedex.Core.DataModel.Attributes;
-using Melmedex.Core.DataModel.Attributes.ValueTypes;
 using Melmedex.Core.DataModel.ProjectSystem;
-using Melmedex.Core.Interfaces;
 using Melmedex.Core.Commands;
 using Melmedex.Core.Commands.Standard;
-using Melmedex.Core.Commands.Project;
-using Melmedex.Core.Commands.Utility;
 using Melmedex.Units.Commands;
 using Melmedex.ICEngine.Commands;
 

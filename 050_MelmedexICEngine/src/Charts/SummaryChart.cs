@@ -1,20 +1,11 @@
 using System;
 using System.Collections.Generic;
-using Melviren.ProjectSchematic;
-using Melviren.Core;
-using Melviren.Core.Attributes;
-using Melviren.Core.Collections;
 using Melviren.SceneGraph;
 using Melviren.SceneGraph.Components;
 using Melviren.SceneGraph.Nodes;
 using Melviren.SceneGraph.Properties;
-using Melviren.IO;
-using Melviren.Utilities;
 using Melmedex.Utilities;
 using Melmedex.ICEngine;
-using Melviren.UI;
-using Melviren.UI.Toolkit;
-using Melviren.UI.Toolkit.Extensions;
 
 namespace Melmedex.ICEngine.Charts
 {

@@ -1,13 +1,9 @@
 namespace Melmedex.ICEngine.Commands {
     using System.Collections.Generic;
-    using Melmedex.Core.Calc;
     using Melmedex.Core.Commands;
-    using Melmedex.Core.CommandsInterop;
     using Melmedex.Core.DataModel.ProjectSystem;
-    using Melmedex.Core.DataModel.Variables;
     using Melmedex.Core.DataModel;
     using Melmedex.Core.DataSpecs;
-    using Melmedex.Core.SystemInterop;
     using Melmedex.Utilities;
     using System.Linq;
     

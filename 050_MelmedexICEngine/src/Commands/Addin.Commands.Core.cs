@@ -3,7 +3,6 @@ using Melmedex.Core.Commands;
 using Melmedex.Core.DataSpecs;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.ProjectSystem;
-using Melmedex.Core.Utilities;
 
 using Melmedex.ProjectSchematic.Queries;
 

@@ -7,10 +7,8 @@ namespace Melmedex.ICEngine.Commands
     using Melmedex.Core.Commands;
     using Melmedex.Core.ProgressMonitoring;
     using Melmedex.Core.DataModel.ProjectSystem;
-    using Melmedex.Core.UI;
     using Melmedex.Utilities;
     using Melmedex.Core.DataSpecs;
-    using Melmedex.ICEngine.Addin;
     
     [CommandAttribute("ICERemoveProfileFile", Namespace="ICEngine", Exposure=ExposureLevel.TUI)]
     [DataContainerMethodForJournaling("Melmedex.ICEngine.Addin:ICESetupContainer", "RemoveProfileFile")]

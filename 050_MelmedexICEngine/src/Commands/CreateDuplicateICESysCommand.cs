@@ -1,24 +1,17 @@
 using Melmedex.Core.ProgressMonitoring;
-using Melmedex.Core.API.Units;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.ProjectSystem;
-using Melmedex.ProjectSchematic.API;
 using Melmedex.ProjectSchematic.Commands;
 using Melmedex.ProjectSchematic.Queries;
 using Melmedex.Core.Units;
-using Melmedex.Core.Data;
-using Melmedex.Core.API.Data;
-using Melmedex.Core.DataModel.EntityProperties;
-using Melmedex.Core.Util;
 using Melmedex.Core.Commands.Standard;
 using Melmedex.ProjectSchematic;
-using Melmedex.Core.EntityServices;
 
 namespace Melmedex.ICEngine.Commands
 {
     [Command("CreateDuplicateICESysCommand")]
-    public class CreateDuplicateICESysCommand : ICommand
+    public partial class CreateDuplicateICESysCommand : ICommand
     {
         [Parameter]
         public DataReference SystemIn;

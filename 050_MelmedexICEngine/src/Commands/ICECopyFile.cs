@@ -3,7 +3,6 @@ using System.CodeDom.Compiler;
 
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Core.ProgressMonitoring;
-using Melmedex.Core.DataModel.DesignPtSys;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataSpecs;
 using Melmedex.Utilities;
@@ -11,8 +10,6 @@ using System;
 using Melmedex.Core;
 using Melmedex.ProjectSchematic;
 using Melmedex.ProjectSchematic.Queries;
-using Melmedex.Addins.Common.UnitService;
-using Melmedex.Core.Units.Commands;
 using System.IO;
 
 namespace Melmedex.ICEngine.Commands

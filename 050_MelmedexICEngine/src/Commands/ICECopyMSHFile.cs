@@ -3,14 +3,11 @@ using System.CodeDom.Compiler;
 
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Core.ProgressMonitoring;
-using Melmedex.Core.DataModel.DesignPtSys;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataSpecs;
 using Melmedex.Utilities;
 using Melmedex.Core;
 using Melmedex.ProjectSchematic;
-using Melmedex.Addins.Common.UnitService;
-using Melmedex.Core.Units.Commands;
 
 namespace Melmedex.ICEngine.Commands
 {

@@ -12,7 +12,7 @@ namespace Melmedex.ICEngine.Commands
     /// </summary>
     [Melmedex.Core.Commands.Command("ICEReadProfileFile", Namespace = "ICEngine", Exposure = Melmedex.Core.DataSpecs.ExposureLevel.User)]
     [Melmedex.Core.DataModel.ProjectSystem.DataContainerMethodForJournaling("Melmedex.ICEngine.Addin:ICESetupContainer", "ReadProfileFile")]
-    public class ICEReadProfileFile : ICommand
+    public partial class ICEReadProfileFile : ICommand
     {
         #region Arguments
 

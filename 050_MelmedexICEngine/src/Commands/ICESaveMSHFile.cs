@@ -4,14 +4,10 @@ using Melmedex.Core.Commands.Standard;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Core.DataSpecs;
-using Melmedex.Core.DataSpecs.Analysis;
 using Melmedex.Core.ProgressMonitoring;
-using Melmedex.Core.Utilities;
 using SysEx = System.Exception;
 
-using Melmedex.Core.Data;
 using Melmedex.ICEngine.Data;
-using Melmedex.UI.Toolkit.DataTable.Data;
 
 namespace Melmedex.ICEngine.Commands
 {
@@ -67,7 +63,7 @@ namespace Melmedex.ICEngine.Commands
 
             KeyGridUpdater updater;
             // The C++ updater is not used; the editor's own data is written out.
-            KeyGridUpdater.CreateUpdaterAsync(contRef, context,out updater, useCPPUpdater:false);
+            KeyGridUpdater.CreateUpdaterAsync(contRef, context,out updater);
             // Simple case, just create the file and exit. No processing
             // has to take place
             updater.SaveMSHfileFromEditor();

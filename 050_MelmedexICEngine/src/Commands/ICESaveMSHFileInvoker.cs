@@ -1,5 +1,4 @@
 using Melmedex.Core.Commands;
-using Melmedex.Core.Math;
 using Melmedex.Core.DataModel.ProjectSystem;
 using System.CodeDom.Compiler;
 

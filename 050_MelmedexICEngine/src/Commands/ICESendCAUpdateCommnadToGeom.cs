@@ -2,15 +2,10 @@ using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Core.DataSpecs;
-using Melmedex.Core.DataSpecs.Analysis;
 using Melmedex.Core.ProgressMonitoring;
-using Melmedex.Core.Utilities;
-using Melmedex.Core.Workbench;
 
 using System;
 using SysEx = System.Exception;
-using Melmedex.Core.Data;
-using Melmedex.Core.Plugin.Commands;
 
 
 namespace Melmedex.ICEngine.Commands
@@ -20,7 +15,7 @@ namespace Melmedex.ICEngine.Commands
     /// had to be decomposed again.
     /// </summary>
     [Command("ICESendCAUpdateCommnadToGeom", Namespace = "ICEngine", Exposure = ExposureLevel.Internal)]
-    public class ICESendCAUpdateCommnadToGeom : ICommand
+    public partial class ICESendCAUpdateCommnadToGeom : ICommand
     {
         [Parameter]
         public DataContainerReference contRef;

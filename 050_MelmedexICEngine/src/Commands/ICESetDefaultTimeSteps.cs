@@ -9,7 +9,7 @@ namespace Melmedex.ICEngine.Commands
     /// </summary>
     [DataContainerMethodForJournaling("Melmedex.ICEngine.Addin:ICESetupContainer", "ICESetDefaultTimeSteps")]
     [Command(Name = "ICESetDefaultTimeSteps", Namespace = "ICEngine", Exposure = Melmedex.Core.DataSpecs.ExposureLevel.Public)]
-    public class ICESetDefaultTimeSteps : ICommand
+    public partial class ICESetDefaultTimeSteps : ICommand
     {
         [Parameter]
         public DataContainerReference contRef;

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Melmedex.Core.Commands;
-using Melmedex.Core.Math;
 using Melmedex.Core.DataModel.ProjectSystem;
 using System.CodeDom.Compiler;
 

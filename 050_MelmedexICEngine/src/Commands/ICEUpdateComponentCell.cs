@@ -11,7 +11,7 @@ namespace Melmedex.ICEngine.Commands
     /// </summary>
     [Command("ICEUpdateComponentCell", Namespace = "ICEngine", Exposure = Core.DataSpecs.ExposureLevel.Internal)]
     [DataContainerMethodForJournaling("Melmedex.ICEngine.Addin:ICESetupContainer", "UpdateComponentCell")]
-    public class ICEUpdateComponentCell : ICommand
+    public partial class ICEUpdateComponentCell : ICommand
     {
         /// <summary>
         /// Reference to dataContainer

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using Melmedex.Core.Commands;
 using System.CodeDom.Compiler;
 using Melmedex.Core.DataModel.ProjectSystem;
-using Melmedex.Core.Utilities;
 using ProgressMonitoring = Melmedex.Core.ProgressMonitoring;
 
 namespace Melmedex.ICEngine.Commands

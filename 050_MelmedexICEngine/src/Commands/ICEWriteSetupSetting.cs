@@ -2,7 +2,6 @@ using Melmedex.Core;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.ProjectSystem;
-using Melmedex.Core.ProjectSystem;
 using System.Collections.Generic;
 using Melmedex.Utilities;
 

@@ -13,7 +13,7 @@ namespace Melmedex.ICEngine.Commands
     /// 4 by topology, 5, 6 or 7 by chamber split, then 2.
     /// </summary>
     [Command("ICEDecompGeom", Namespace = "ICEngine", Exposure = ExposureLevel.NotPublic)]
-    public class ICEDecompGeom : ICommand
+    public partial class ICEDecompGeom : ICommand
     {
         [Parameter]
         public DataContainerReference contRef;

@@ -3,13 +3,12 @@ using Melmedex.Core.DataSpecs;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
 using Melmedex.ICEngine.Data;
-using Melmedex.ICEngine.Fluent;
 
 namespace Melmedex.ICEngine.Commands
 {
     [Command("ICEInitializeSettings", Namespace = "ICEngine", Exposure = ExposureLevel.NotPublic)]
     [DataContainerMethodForJournaling("Melmedex.ICEngine.Addin:ICESetupContainer", "ICEInitializeSettings")]
-    public class ICEInitializeSettings : ICommand
+    public partial class ICEInitializeSettings : ICommand
     {
         [Parameter]
         public DataContainerReference contRef;

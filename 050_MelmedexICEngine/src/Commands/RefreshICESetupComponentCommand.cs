@@ -12,7 +12,6 @@ namespace Melmedex.ICEngine.Commands
     using Melmedex.Core.DataModel.ProjectSystem;
     using Melmedex.Core.DataSpecs;
     using Melmedex.Core.ProgressMonitoring;
-    using Melmedex.Core.Utilities;
     using Melmedex.ProjectSchematic;
     using Melmedex.ProjectSchematic.Queries;
 
@@ -21,7 +20,7 @@ namespace Melmedex.ICEngine.Commands
     /// </summary>
     [DataContainerMethodForJournalingAttribute("Melmedex.ICEngine.Addin:ICESetupContainer", "Refresh")]
     [Command("RefreshICESetupComponent", Exposure = (ExposureLevel)0, Namespace = "ICEngine")]
-    public class RefreshICESetupComponentCommand : ICommand, ICommandBase
+    public partial class RefreshICESetupComponentCommand : ICommand, ICommandBase
     {
         /// <summary>
         /// argument for Container 
@@ -73,7 +72,7 @@ namespace Melmedex.ICEngine.Commands
                 ICESetupData = context.Project.GetDataReferencesByType(Container, "ICESetupData")[0];
             }
             int KeyGridSytemType = (int)GetEntityPropertyQuery.InvokeAndWait(ICESetupData, "KeyGridSytemType");
-            if (KeyGridSytemType != (int)KeyGridSystemType.BASIC_KEYGRID_SYSTEM)
+            if (KeyGridSytemType != (int)ICUtility.KeyGridSystemType.BASIC_KEYGRID_SYSTEM)
             { 
               return;
             }

@@ -2,13 +2,9 @@ using System;
 using System.CodeDom.Compiler;
 
 using Melmedex.Core.Commands;
-using Melmedex.Core.Skinning.Controls;
 using Melmedex.Core.Units;
-using Melmedex.Core.Units.Geometry;
-using Melmedex.Core.Units.Structural;
 using Melmedex.Utilities;
 using Melmedex.Core.DataModel.DataObjects;
-using Melmedex.Core.DataModel.EntityObjects;
 using Melmedex.Core.DataModel.ProjectSystem;
 using System.Threading;
 using Melmedex.Core.Commands.Standard;

@@ -1,7 +1,6 @@
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Core.Units;
-using Melmedex.Core.Units.Commands;
 
 namespace Melmedex.ICEngine.Commands
 {

@@ -1,27 +1,16 @@
-using Melmedex.ICEngine.DomainSpecific.FluentMeshers;
-using Melmedex.ICEngine.DomainSpecific.ICE;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataSpecs;
 using Melmedex.Core.Units;
-using Melmedex.ICEngine.DomainSpecific.ICEngineCases;
 using Melmedex.ProjectSchematic.Queries;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
-using Melmedex.Core.Internal;
 using Melmedex.ICEngine.Commands;
-using Melmedex.ICEngine.DomainSpecific.Mesher;
-using Melmedex.ICEngine.DomainSpecific.ICECylinder;
-using Melmedex.ICEngine.DomainSpecific.ICETransientPostprocessing;
-using Melmedex.ICEngine.DomainSpecific.ICECore;
-using Melmedex.ICEngine.DomainSpecific.ICEValveMotion;
-using Melmedex.ICEngine.DomainSpecific.ICETurbulence;
-using Melmedex.ICEngine.DomainSpecific.ICEHeatTransfer;
 
 namespace Melmedex.ICEngine.Commands
 {
     [Command("ICESendUpdateCommnadToGeom", Namespace = "ICEngine", Exposure = ExposureLevel.Internal)]
-    public class ICESendUpdateCommnadToGeom : ICommand
+    public partial class ICESendUpdateCommnadToGeom : ICommand
     {
         [Parameter]
         public Melmedex.Core.DataModel.ProjectSystem.DataContainerReference contRef;
@@ -52,7 +41,7 @@ namespace Melmedex.ICEngine.Commands
     }
 
     [Command("ICESendUpdateCommnadToMesh", Namespace = "ICEngine", Exposure = ExposureLevel.Internal)]
-    public class ICESendUpdateCommnadToMesh : ICommand
+    public partial class ICESendUpdateCommnadToMesh : ICommand
     {
         [Parameter]
         public Melmedex.Core.DataModel.ProjectSystem.DataContainerReference contRef;

@@ -1,10 +1,9 @@
-using Melmedex.Core.Data;
 using Melmedex.Utilities;
 
 namespace Melmedex.ICEngine.Data
 {
     [System.CodeDom.Compiler.GeneratedCode("Melmedex.Core.CodeGeneration", "0.0")]
-    public static class ICESetupDataEntityProperties
+    public static class ICESetupPropertyNames
     {
         #region cold flow tool
         public const string CrankAngleSelector = "CrankAngleSelector";
@@ -68,6 +67,7 @@ namespace Melmedex.ICEngine.Data
         public const string PreIterationJournal = "PreIterationJournal";
         public const string PreIterationJournalForte = "PreIterationJournalForte";
         public const string PostIterationJournal = "PostIterationJournal";
+        public const string ICESetupData = "ICESetupData";
     }
 
 
@@ -75,36 +75,44 @@ namespace Melmedex.ICEngine.Data
     {
 
         eFluent,
-        eForte
+        eForte,
+        eNone,
+        eICPressureBased = eFluent
     };
     public enum enumICCombustionSimulationType
     {
         eICSector,
         eICFullEngineFullCycle,
-        eICFullEngineClosedValves
+        eICFullEngineClosedValves,
+        eICPartialEngine = eICSector
 
     };
     public enum enumICForteSimulationType
     {
         eICAutoMesh,
-        eICSMG
+        eICSMG,
+        eICForteNo
 
     };
 
     public enum enumICIVCandEVOoption
     {
         eICLiftCurv,
-        eICIVCandEVO
+        eICIVCandEVO,
+        eICNoIVCandEVO = eICLiftCurv
     };
     public enum enumICSimulationType
     {
         eICSimulationColdFlow,
         eICSimulationPortFLow,
-        eICSimulationCombustion
+        eICSimulationCombustion,
+        eICSimulation1D,
+        eICSimulationMotored = eICSimulationColdFlow
     };
     public enum enumYN
     {
         eICYes,
-        eICNo
+        eICNo,
+        eN = eICNo
     };
 }

@@ -8,13 +8,9 @@ using System.IO;
 using Melmedex.Core.DataModel.DataObjects;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataSpecs;
-using Melmedex.Core.DataModel.Relationships;
 using Melmedex.Core.Units;
-using Melmedex.Core.Extensibility;
 using Melmedex.ICEngine.Commands.DataTransfer;
-using Melmedex.ProjectSchematic.CommandDefinitions;
 using Melmedex.ProjectSchematic.Queries;
-using Melmedex.Core.UI;
 
 
 #endregion

@@ -1,11 +1,12 @@
 using Melmedex.Core.DataModel;
-using Melmedex.Core.DataModel.Extensions;
 
 namespace Melmedex.ICEngine.Data
 {
 	[System.CodeDom.Compiler.GeneratedCode("Melmedex.Core.CodeGeneration", "0.0")]
-	public static class ICEDataEntityProperties
+	public static class ICDataProperties
 	{
+		public const string ICEData = "ICEData";
+		public const string ICSimulationType = "ICSimulationType";
 		public const string UseSchemeFile = "UseSchemeFile";
 		public const string SchemeFilePath = "SchemeFilePath";
 		public const string ICSolver = "ICSolver";

@@ -2,8 +2,6 @@ using Melmedex.Core.Units;
 using System.Collections.Generic;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.ProjectSystem;
-using Melmedex.Core.Entities;
-using Melmedex.Core.Units.CompoundUnits;
 using Melmedex.Utilities;
 
 namespace Melmedex.ICEngine.Data

@@ -4,8 +4,6 @@ using Melmedex.Core.Commands;
 using Melmedex.ProjectSchematic;
 using Melmedex.ProjectSchematic.Queries;
 using Melmedex.Core.DataModel;
-using Melmedex.Core.DataModel.DataBuilders;
-using Melmedex.Core.DataModel.ModelObjects;
 using Melmedex.Core.Commands.Standard;
 using Melmedex.ProjectSchematic.View;
 using Melmedex.UI;

@@ -2,22 +2,10 @@ namespace Melmedex.ICEngine.Data
 {
     using System;
     using System.Windows;
-    using System.Windows.Threading;
     using System.Collections.Generic;
-    using Melmedex.Core.Hosting;
-    using Melmedex.Core.Util;
     using Melmedex.Core.Units;
-    using Melmedex.Utility.Numerics;
     using Melmedex.Core.DataModel;
-    using Melmedex.Core.DataModel.Types;
-    using Melmedex.Core.DataModel.Extensions;
-    using Melmedex.Core.DataModel.View;
-    using Melmedex.Core.DataModel.Interop;
-    using Melmedex.Core.DataModel.Session;
     using Melmedex.Core.DataModel.ProjectSystem;
-    using Melmedex.Core.DataModel.Editor.MeshEditor;
-    using Melmedex.Core.DataModel.Visualization;
-    using Melmedex.Core.DataModel.Visualization.Interop;
 
     /// <summary>
     /// Typed read view over one ICESetupData entity in a project data model. Every property asks

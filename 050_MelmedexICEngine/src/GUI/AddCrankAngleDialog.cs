@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 
 using Melmedex.UI.Toolkit;
+using EventArgs = Melmedex.UI.Toolkit.EventArgs;
 using Melmedex.UI.Toolkit.Drawing;
 
 using DES = Melmedex.Core.DataModel;

@@ -1,6 +1,7 @@
 using System;
 using Melmedex.UI;
 using Melmedex.UI.Toolkit;
+using Melviren.SceneGraph.View;
 using Melmedex.Core.Commands;
 using Melmedex.Core.Locale;
 using Melmedex.UI.Toolkit.Drawing;
@@ -11,7 +12,6 @@ using System.IO;
 using Melmedex.ICEngine.Commands;
 using Melmedex.Core.Commands.Standard;
 using Melmedex.ICEngine.Charts;
-using Melviren.SceneGraph.View;
 using Melmedex.UI.Views;
 using EventArgs = Melmedex.UI.Toolkit.EventArgs;
 

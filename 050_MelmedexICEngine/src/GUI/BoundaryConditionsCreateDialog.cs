@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
-using Melviren.SceneGraph.View;
 using Melmedex.UI.Toolkit;
+using Melviren.SceneGraph.View;
 using Melmedex.UI.Toolkit.Drawing;
 using Button = Melmedex.UI.Toolkit.Button;
 using CheckBox = Melmedex.UI.Toolkit.CheckBox;

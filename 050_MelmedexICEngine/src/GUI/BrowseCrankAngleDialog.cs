@@ -3,6 +3,7 @@ namespace Melmedex.ICEngine.GUI
     using System;
     using System.Collections.Generic;
     using Melmedex.UI.Toolkit;
+    using EventArgs = Melmedex.UI.Toolkit.EventArgs;
     using Melmedex.UI.Toolkit.Drawing;
 
     /// <summary>

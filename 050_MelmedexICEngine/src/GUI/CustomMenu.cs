@@ -2,7 +2,7 @@ using System;
 using Melmedex.ProjectSchematic.View;
 using Melmedex.UI.Attributes;
 using Melmedex.UI.Interfaces;
-using Melmedex.UI.Views.TableModel;
+using Coordinate = Melmedex.UI.Views.TableModel.Coordinate;
 using Melmedex.UI;
 using Melmedex.Core.Commands;
 using Melmedex.ProjectSchematic;

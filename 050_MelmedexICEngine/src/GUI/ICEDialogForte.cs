@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using Melmedex.UI.Toolkit;
+using Melviren.SceneGraph.View;
 using Melmedex.UI.Toolkit.Drawing;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.ProjectSystem;
@@ -10,9 +11,6 @@ using Melmedex.ICEngine.Commands;
 using Melmedex.Core.Commands.Standard;
 using Melmedex.Core.Locale;
 using Melmedex.ProjectSchematic;
-using Melviren.SceneGraph.View;
-using Melmedex.ICEngine.CustomSchema;
-using Melmedex.ICEngine.SystemComponents;
 
 namespace Melmedex.ICEngine.GUI
 {

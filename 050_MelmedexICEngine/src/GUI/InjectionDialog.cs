@@ -2,7 +2,6 @@ using System.Collections.Generic;
 
 using Melmedex.UI.Toolkit;
 using Melmedex.UI.Toolkit.Drawing;
-using Melmedex.UI.Services.Dialogs;
 using Melmedex.ParameterManager;
 
 namespace Melmedex.ICEngine.GUI

@@ -1,22 +1,11 @@
 using Melmedex.UI;
 using Melmedex.UI.Toolkit;
-using Melmedex.UI.Services.ObjectModel;
-using Melmedex.UI.Services.Dialogs;
-using Melmedex.UI.Service.Environment;
-using Melmedex.UI.AddinApplication;
-using Melmedex.UI.Services;
-using Melmedex.UI.WorkBench.Layout;
-using Melmedex.UI.WorkBench.Explorer;
 using Melmedex.UI.Attributes;
 
 using Melmedex.Core;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
-using Melmedex.Core.DataModel.Queries;
-using Melmedex.Core.DataModel.Schema;
 using Melmedex.Core.DataModel.ProjectSystem;
-using Melmedex.Core.DataModel.Telemetry;
-using Melmedex.Core.DataModel.Utilities;
 
 namespace Melmedex.ICEngine.GUI
 {

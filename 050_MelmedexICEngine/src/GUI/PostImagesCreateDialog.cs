@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Melmedex.Core.Util;
 using Melmedex.UI.Toolkit;
 using Melmedex.UI.Attributes;
 using Melmedex.Utilities;

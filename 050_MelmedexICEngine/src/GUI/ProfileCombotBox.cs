@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Melmedex.UI.Toolkit.Drawing;
 using Melmedex.UI.Toolkit;
-using Melmedex.Core.Util;
 namespace Melmedex.ICEngine.GUI
 {
   public class ProfileCombotBox : ICEComboBox

@@ -1,5 +1,4 @@
 using System;
-using Melmedex.ICEngine.Utilities;
 using Melmedex.UI.Attributes;
 using Melmedex.UI.Interfaces;
 using Melmedex.UI;

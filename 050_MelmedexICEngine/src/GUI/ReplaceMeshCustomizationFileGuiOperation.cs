@@ -1,12 +1,10 @@
 using System;
-using Melmedex.ICEngine.Utilities;
 using Melmedex.UI.Attributes;
 using Melmedex.UI.Interfaces;
 using System.IO;
 using Melmedex.UI;
 using Melmedex.ProjectSchematic;
 using Melmedex.ICEngine.Commands;
-using Melmedex.ICEngine.DataModel;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.Commands;
 

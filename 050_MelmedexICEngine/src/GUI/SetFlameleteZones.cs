@@ -1,14 +1,11 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Melmedex.SceneGraph;
-using Melmedex.SceneGraph.Interop;
 using Melmedex.UI.Toolkit;
 using Melmedex.UI.Toolkit.Base;
 using Melmedex.UI.Toolkit.Drawing;
 using Melmedex.Utilities;
 
-using Melmedex.ICEngine.Core;
 using Melmedex.ICEngine.Commands;
 namespace Melmedex.ICEngine.GUI
 {

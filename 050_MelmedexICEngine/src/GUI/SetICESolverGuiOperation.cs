@@ -1,7 +1,5 @@
 using Melmedex.Utilities;
-using Melmedex.SceneGraph;
 using Melmedex.UI.Toolkit;
-using Melmedex.SceneGraph.Interop;
 using Melmedex.UI.Attributes;
 using Melmedex.UI;
 

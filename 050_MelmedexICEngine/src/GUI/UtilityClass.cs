@@ -1,5 +1,4 @@
 using System;
-using Melmedex.Utility;
 using System.Collections.Generic;
 using Melmedex.Core.Units;
 using Melmedex.Core.Locale;

@@ -4,7 +4,6 @@ using Melmedex.Utilities;
 using Melmedex.UI.Toolkit;
 using UDrawingColor = Melmedex.UI.Toolkit.Drawing.Color;
 using Melmedex.UI.Toolkit.Drawing;
-using GInterop = Melviren.SceneGraph.Interop;
 using GNodes = Melviren.SceneGraph.Nodes;
 using GView = Melviren.SceneGraph.View;
 using Melmedex.ICEngine.Charts;

@@ -3,12 +3,7 @@ using Melmedex.UI.Toolkit;
 using Melmedex.Utilities;
 
 using Melmedex.Core.DataModel;
-using Melmedex.Core.DataModel.Security;
-using Melmedex.Core.DataModel.EventManager;
-using Melmedex.Core.DataModel.Entities;
 using Melmedex.Core.DataModel.ProjectSystem;
-using Melmedex.Core.DataModel.Variables;
-using Melmedex.Core.Math;
 using Melmedex.UI.Attributes;
 using Melmedex.ProjectSchematic;
 using Melmedex.ProjectSchematic.View;

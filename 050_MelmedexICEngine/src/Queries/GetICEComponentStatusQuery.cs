@@ -3,10 +3,10 @@ using System.Collections.Generic;
 using System.IO;
 
 using Melmedex.Core;
+using Locale = Melmedex.Core.Locale;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.ProjectSystem;
-using Melmedex.Core.Jobs;
 
 using Melmedex.ICEngine.Data;
 using Melmedex.ProjectSchematic.Queries;
@@ -15,7 +15,7 @@ namespace Melmedex.ICEngine.Queries
 {
 
     [Query("GetICEComponentStatus")]
-    public class GetICEComponentStatusQuery : IQuery
+    public partial class GetICEComponentStatusQuery : IQuery
     {
         [Parameter]
         public DataContainerReference Container;

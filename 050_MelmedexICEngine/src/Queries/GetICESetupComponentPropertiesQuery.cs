@@ -1,18 +1,9 @@
 using Melmedex.Core.Commands;
-using Melmedex.Core.Data.UI;
-using Melmedex.Core.IO;
 using Melmedex.Core.ProgressMonitoring;
 using Melmedex.Core.DataModel.ProjectSystem;
-using Melmedex.Core.DataModel.Design;
-using Melmedex.Core.DataModel.Metadata;
-using Melmedex.Core.DataModel.Properties.ProjectSystem;
-using Melmedex.Core.Metadata;
-using Melmedex.Core.MetadataProvider;
-using Melmedex.Core.Metadata.Schema;
 using Melmedex.Core.Scripting;
 using Melmedex.Core;
 using Melmedex.Core.DataModel;
-using Melmedex.Core.Data.DesignerException;
 using Melmedex.Core.Commands;
 
 namespace Melmedex.ICEngine.Queries

@@ -2,14 +2,10 @@ using System;
 using System.Collections.ObjectModel;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
-using Melmedex.Core.DataModel.Mechanical;
-using Melmedex.Core.DataModel.Mechanical.Setup;
 using Melmedex.Core.DataModel.ProjectSystem;
-using Melmedex.Core.DataModel.Select;
 using Melmedex.ProjectSchematic.Queries;
 using Melmedex.ParameterManager;
 using Melmedex.ICEngine.Data;
-using Melmedex.ICEngine.Utilities;
 
 namespace Melmedex.ICEngine.Queries
 {

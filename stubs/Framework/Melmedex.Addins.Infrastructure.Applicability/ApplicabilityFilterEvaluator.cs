@@ -8,12 +8,6 @@ using Melmedex.Core.DataSpecs;
 
 namespace Melmedex.Addins.Infrastructure.Applicability
 {
-    /// <summary>The entities an evaluation looks at.</summary>
-    public interface IApplicabilityEvaluatorSandbox
-    {
-        IEnumerable<DataReference> GetEntitiesByContainerType(string containerType);
-    }
-
     /// <summary>Evaluates an add-in's applicability filters on the entities of a container.</summary>
     public abstract partial class ApplicabilityFilterEvaluator : IApplicabilityEvaluator
     {
@@ -24,6 +18,18 @@ namespace Melmedex.Addins.Infrastructure.Applicability
         protected virtual IEnumerable<ApplicabilityFilter> RegisterDynamicDataObjectApplicabilityFilters() { return Enumerable.Empty<ApplicabilityFilter>(); }
 
         protected virtual void PerformAdditionalApplicabilityUpdates(IApplicabilityEvaluatorSandbox sandbox, IQueryContext context) { }
+
+        /// <summary>Applies the filters' changes to the sandbox's entities, container by container.</summary>
+        public void UpdateApplicability(IApplicabilityEvaluatorSandbox sandbox, IQueryContext context)
+        {
+            foreach (DataContainerReference container in sandbox.GetEntities().Select(e => e.Container).Distinct().ToList())
+                foreach (KeyValuePair<DataReference, Dictionary<string, DataSpec>> changed in Evaluate(context, container))
+                {
+                    DataEntitySpec spec = ApplicabilityEvalutatorHelper.GetBaseApplicableEntitySpec(sandbox, changed.Key, context);
+                    foreach (KeyValuePair<string, DataSpec> member in changed.Value) spec.AddMember(member.Key, member.Value);
+                    sandbox.SetEntitySpec(changed.Key, spec);
+                }
+        }
 
         public Dictionary<DataReference, Dictionary<string, DataSpec>> Evaluate(IQueryContext context, DataContainerReference container)
         {
@@ -64,6 +70,20 @@ namespace Melmedex.Addins.Infrastructure.Applicability
             {
                 return entities.Where(e => context.Project.GetContainerType(e.Container) == containerType);
             }
+
+            public IEnumerable<DataReference> GetEntities() { return entities; }
+
+            private readonly Dictionary<DataReference, IDictionary<string, object>> states = new Dictionary<DataReference, IDictionary<string, object>>();
+
+            public Dictionary<DataReference, DataEntitySpec> Specs { get; } = new Dictionary<DataReference, DataEntitySpec>();
+
+            public bool HasEntityState(DataReference entity) { return states.ContainsKey(entity); }
+
+            public void InitializeEntityState(DataReference entity, IQueryContext queryContext) { states[entity] = new Dictionary<string, object>(); }
+
+            public IDictionary<string, object> GetEntityState(DataReference entity) { return states[entity]; }
+
+            public void SetEntitySpec(DataReference entity, DataEntitySpec spec) { Specs[entity] = spec; }
         }
     }
 }

@@ -204,6 +204,7 @@ namespace Melmedex.Core.DataModel.ProjectSystem
             MemberInfo member = SpecMember(data, property);
             if (member is FieldInfo) ((FieldInfo)member).SetValue(data, SpecValue(value, ((FieldInfo)member).FieldType));
             else ((PropertyInfo)member).SetValue(data, SpecValue(value, ((PropertyInfo)member).PropertyType), null);
+            DataReference.RaiseEntityModified(reference, property);
         }
     }
 }

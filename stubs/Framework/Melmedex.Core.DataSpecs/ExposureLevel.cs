@@ -160,6 +160,9 @@ namespace Melmedex.Core.DataSpecs
         PublicProtected,
         General,
         Deprecated,
-        ExternalPipe
+        ExternalPipe,
+        TUI,
+        NotPublic,
+        Scripting
     }
 }

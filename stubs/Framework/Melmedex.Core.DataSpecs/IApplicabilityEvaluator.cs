@@ -9,7 +9,7 @@ namespace Melmedex.Core.DataSpecs
     /// <summary>Decides which members of a container type's entities are shown, read-only or hidden.</summary>
     public interface IApplicabilityEvaluator
     {
-        /// <summary>The changed member specs of the container's entities: entity, then member name.</summary>
-        Dictionary<DataReference, Dictionary<string, DataSpec>> Evaluate(IQueryContext context, DataContainerReference container);
+        /// <summary>Sets the specs (shown, read-only, hidden members) of the sandbox's entities.</summary>
+        void UpdateApplicability(IApplicabilityEvaluatorSandbox sandbox, IQueryContext context);
     }
 }

@@ -44,6 +44,10 @@ namespace Melmedex.Core.DataSpecs
         Saved,
         Detail,
         AutomatedResetStateOnly,
-        ExposedCreating
+        ExposedCreating,
+        Generated,
+        OutputOnly,
+        Active,
+        Design
     }
 }

@@ -7,7 +7,9 @@ namespace Melmedex.Core.Persistence
     {
         SaveStarted,
         SaveCompleted,
-        SaveFailed
+        SaveFailed,
+        Load,
+        Save
     }
 
     /// <summary>What a save did to the project.</summary>

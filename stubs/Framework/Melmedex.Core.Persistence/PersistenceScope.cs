@@ -23,6 +23,8 @@ namespace Melmedex.Core.Persistence
         ProjectLoad,
         Document,
         DesignPoint,
-        Resultfile
+        Resultfile,
+        ProjectStorage,
+        UserPreferenceStorage
     }
 }

@@ -12,6 +12,7 @@ namespace Melmedex.ProjectSchematic.Events
         AboutToDo,
         Executing,
         Starting,
-        Ending
+        Ending,
+        Changed
     }
 }

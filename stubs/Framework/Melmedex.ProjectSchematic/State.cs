@@ -127,6 +127,16 @@ namespace Melmedex.ProjectSchematic
         DirtyWithWarnings,
         Outputs,
         Outdated,
+        Generated,
+        RolledBack,
+        RequiresUserIntervention,
+        Preparing,
+        NeedsDataTransfer,
+        NA,
+        Exclamation,
+        ErrorEncountered,
+        Disabled,
+        Busy,
         // Another name of a state above; last, so that it shifts no value.
         /// <summary>The state the validation rules call fully defined.</summary>
         Fine = FullyDefined

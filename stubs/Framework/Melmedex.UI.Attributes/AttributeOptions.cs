@@ -47,6 +47,13 @@ namespace Melmedex.UI.Attributes
         AllowCategoryGui = 68719476736L,
         AllowComponentGui = 137438953472L,
         AllowContainerGui = 274877906944L,
-        ExcludeLegacySolverTypes = 549755813888L
+        ExcludeLegacySolverTypes = 549755813888L,
+        SingleSelect = 1099511627776L,
+        IsVisibleInMainMenu = 2199023255552L,
+        IsVisibleInContextMenu = 4398046511104L,
+        IsNotInToolbox = 8796093022208L,
+        IsNotInAboutXMLInfo = 17592186044416L,
+        Enabled = 35184372088832L,
+        All = -1L
     }
 }

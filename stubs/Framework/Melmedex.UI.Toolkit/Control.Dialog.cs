@@ -32,11 +32,11 @@ namespace Melmedex.UI.Toolkit
         /// <summary>The stand-in has no GUI thread: calls never need to move to one.</summary>
         public bool InvokeRequired { get { return false; } }
 
-        public event System.EventHandler<TextBoxTextChangedEventArgs> TextChanged;
-        public event System.EventHandler<KeyEventArgs> KeyDown;
-        public event System.EventHandler<EventArgs> LostFocus;
-        public event System.EventHandler<EventArgs> Click;
-        public event System.EventHandler<MouseEventArgs> MouseDoubleClick;
+        public event TextBoxTextChangedEventDelegate TextChanged;
+        public event KeyEventDelegate KeyDown;
+        public event EventDelegate LostFocus;
+        public event EventDelegate Click;
+        public event MouseEventDelegate MouseDoubleClick;
 
         public void Focus() { HasFocus = true; }
 
@@ -44,8 +44,10 @@ namespace Melmedex.UI.Toolkit
         public void Leave()
         {
             HasFocus = false;
-            LostFocus?.Invoke(this, new EventArgs());
+            OnLostFocus(new EventArgs());
         }
+
+        protected virtual void OnLostFocus(EventArgs e) { LostFocus?.Invoke(this, e); }
 
         public void PerformClick() { if (Enabled) Click?.Invoke(this, new EventArgs()); }
 
@@ -163,8 +165,8 @@ namespace Melmedex.UI.Toolkit
             }
         }
 
-        public event System.EventHandler<ComboBoxSelectionChangedEventArgs> SelectionChanged;
-        public event System.EventHandler<EventArgs> EditTextChanged;
+        public event ComboBoxSelectionChangedEventDelegate SelectionChanged;
+        public event EventDelegate EditTextChanged;
     }
 
     public partial class Tab : Control

@@ -7,6 +7,7 @@ namespace Melmedex.Utilities
         Overwrite,
         Skip,
         /// <summary>As Skip: the file at the target stays.</summary>
-        Ignore
+        Ignore,
+        Replace = Overwrite
     }
 }

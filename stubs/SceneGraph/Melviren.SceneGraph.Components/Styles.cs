@@ -6,8 +6,8 @@ namespace Melviren.SceneGraph.Components
 {
     public enum LogBase { None, Linear, Log10, Ln, Base10 = Log10, BaseE = Ln }
     public enum Orientation { Horizontal, Vertical }
-    public enum AxisPair { BottomLeft, TopLeft, BottomRight, TopRight }
-    public enum VariableStyle { Line, Symbol, LineSymbol }
+    public enum AxisPair { BottomLeft, TopLeft, BottomRight, TopRight, Bottom_Left = BottomLeft, Bottom_Right = BottomRight }
+    public enum VariableStyle { Line, Symbol, LineSymbol, Area, Step, Spline, Column }
     public enum LinePattern { None, Plain, Solid, Dashed, Dotted }
     public enum FillPattern { None, Solid }
     public enum PointPattern { None, SolidCircle, Circle, Square }

@@ -1,8 +1,6 @@
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.ProgressMonitoring;
-using Melmedex.Core.Project;
-using Melmedex.Core.Server;
 using Melmedex.Core.Units;
 using Melmedex.Utilities;
 using System;

@@ -5,7 +5,6 @@ using System.Linq;
 using System.CodeDom.Compiler;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.Commands;
-using Melmedex.Core.Commands.CommandsImpl;
 namespace Melmedex.ICEngine.Commands.DataTransfer
 {
 	[CommandAttribute("RetrieveICEData")]

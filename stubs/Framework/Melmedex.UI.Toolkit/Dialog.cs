@@ -1,11 +1,9 @@
 // Stand-in of the host framework (see README): plain working replacement, written from its callers.
-using Melmedex.UI.Toolkit;
-
-namespace Melmedex.UI.Dialogs
+namespace Melmedex.UI.Toolkit
 {
     /// <summary>A modal dialog. The stand-in draws nothing: showing it raises its Shown handling, and the answer (OK,
     /// Cancel, ...) comes from DialogAnswers, unless its own code sets DialogResult while it is shown.</summary>
-    public partial class Dialog : Window
+    public partial class Dialog : Window, System.IDisposable
     {
         public DialogResult DialogResult { get; set; } = DialogResult.None;
 

@@ -1,0 +1,11 @@
+// Stand-in of the host framework (see README): plain working replacement, written from its callers.
+namespace Melmedex.UI.Toolkit
+{
+    public enum CheckState
+    {
+        Unchecked,
+        Checked,
+        Indeterminate,
+        UnChecked = Unchecked
+    }
+}
