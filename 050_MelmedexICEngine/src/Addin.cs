@@ -370,7 +370,7 @@ namespace Melmedex.ICEngine
                         // This ensures the per-design-point "ICETempFiles" directory exists under
                         // the system's ICE addin directory. tempLocation is shared across all
                         // systems in the loop.
-                        Melmedex.Core.FileManagement.FileManager.CheckOrCreateWorkableDirectory(iTempDirPath, ref tempLocation);
+                        Melmedex.Core.FileManagement.FileManager.CheckOrCreateWorkableDirectory(iTempDirPath, out tempLocation);
                     }
                 }
             }
@@ -424,7 +424,7 @@ namespace Melmedex.ICEngine
                             string iTempDir = "ICETempFiles";
                             string iTempDirPath = Path.Combine(iDirPath, iTempDir);
                             string tempLocation = null;
-                            Melmedex.Core.FileManagement.FileManager.CheckOrCreateWorkableDirectory(iTempDirPath, ref tempLocation);
+                            Melmedex.Core.FileManagement.FileManager.CheckOrCreateWorkableDirectory(iTempDirPath, out tempLocation);
 
                             string iGlobalDir = Melmedex.Core.FileManagement.FileManager.GetGlobalDesignPointDirectoryName();
                             string globlaIParFileDilDir = context.Project.FileManager.GetGlobalAddinDirectoryPath(iGlobalDir, Addin.AddinName, true);

@@ -152,7 +152,7 @@ namespace Melmedex.ICEngine
             string iPath = "";
             // The backup folder is created if it is missing. The restore then finds no files and
             // copies nothing, instead of failing.
-            FileManager.CheckOrCreateWorkableDirectory(backupFilesDir, ref iPath);
+            FileManager.CheckOrCreateWorkableDirectory(backupFilesDir, out iPath);
             string _dmiDir = _context.Project.FileManager.GetAddinDirectoryPath(systemWorkDir, iSystemId, "DM", false);
             string[] lst = FileSystem.GetFilesWithoutError(backupFilesDir);
             foreach (string currfile in lst)
@@ -167,7 +167,7 @@ namespace Melmedex.ICEngine
             ICETempDir = Path.Combine(tempDir, "ICE");
             backupFilesDir = Path.Combine(iDirectory, backupDirName);
             backupFilesDir = Path.Combine(backupFilesDir, ICETempDir);
-            FileManager.CheckOrCreateWorkableDirectory(backupFilesDir, ref iPath);
+            FileManager.CheckOrCreateWorkableDirectory(backupFilesDir, out iPath);
             string _iDir = _context.Project.FileManager.GetAddinDirectoryPath(systemWorkDir, iSystemId, "ICE", false);
             lst = FileSystem.GetFilesWithoutError(backupFilesDir);
             foreach (string currfile in lst)
@@ -180,7 +180,7 @@ namespace Melmedex.ICEngine
             ICETempDir = Path.Combine(tempDir, "MECH");
             backupFilesDir = Path.Combine(iDirectory, backupDirName);
             backupFilesDir = Path.Combine(backupFilesDir, ICETempDir);
-            FileManager.CheckOrCreateWorkableDirectory(backupFilesDir, ref iPath);
+            FileManager.CheckOrCreateWorkableDirectory(backupFilesDir, out iPath);
             string pMeshDir = _context.Project.FileManager.GetActiveGlobalAddinDirectoryPath("MECH");
             _dmiDir = pMeshDir;
             lst = FileSystem.GetFilesWithoutError(backupFilesDir);
@@ -213,7 +213,7 @@ namespace Melmedex.ICEngine
             // copied below comes from there.
             backupDirName = "KeyGrids";
             backupFilesDir = Path.Combine(iDirectory, backupDirName);
-            FileManager.CheckOrCreateWorkableDirectory(backupFilesDir, ref iPath);
+            FileManager.CheckOrCreateWorkableDirectory(backupFilesDir, out iPath);
 
             string meshDir = _context.Project.FileManager.GetAddinDirectoryPath(systemWorkDir, iSystemId, "MECH", false);
             Dictionary<double, string> CAMeshFile = new Dictionary<double, string>();
@@ -545,7 +545,7 @@ namespace Melmedex.ICEngine
             string keyGridDirname = "";
             getKeyGridDirectorty(ref keyGridDirname);
             string iPath = "";
-            FileManager.CheckOrCreateWorkableDirectory(keyGridDirname, ref iPath);
+            FileManager.CheckOrCreateWorkableDirectory(keyGridDirname, out iPath);
             Dictionary<double, string> CAMeshStatus = new Dictionary<double, string>();
             CAMeshStatus = (Dictionary<double, string>)GetEntityPropertyQuery.InvokeAndWait(_context, ICESetupDataRefSlave, "CAMeshStatus");
             if (CAMeshStatus.ContainsKey(iCrankAngle) == false)
@@ -637,7 +637,7 @@ namespace Melmedex.ICEngine
             backupFilesDir = Path.Combine(iDirectory, backupDirName);
             backupFilesDir = Path.Combine(backupFilesDir, tempDir);
             string iPath = "";
-            FileManager.CheckOrCreateWorkableDirectory(backupFilesDir, ref iPath);
+            FileManager.CheckOrCreateWorkableDirectory(backupFilesDir, out iPath);
             string _iDir = _context.Project.FileManager.GetAddinDirectoryPath(systemWorkDir, iSystemId, "DM",false);
             string[] lst = FileSystem.GetFilesWithoutError(_iDir);
             foreach (string currfile in lst)
@@ -651,7 +651,7 @@ namespace Melmedex.ICEngine
             tempDir = Convert.ToString(iCrankAngle);
             tempDir = Path.Combine(tempDir, "ICE");
             backupFilesDir = Path.Combine(backupFilesDir, tempDir);
-            FileManager.CheckOrCreateWorkableDirectory(backupFilesDir, ref iPath);
+            FileManager.CheckOrCreateWorkableDirectory(backupFilesDir, out iPath);
             _iDir = _context.Project.FileManager.GetAddinDirectoryPath(systemWorkDir, iSystemId, "ICE", false);
             lst = FileSystem.GetFilesWithoutError(_iDir);
             foreach (string currfile in lst)
@@ -690,7 +690,7 @@ namespace Melmedex.ICEngine
             backupFilesDir = Path.Combine(iDirectory, backupDirName);
             backupFilesDir = Path.Combine(backupFilesDir, tempDir);
             string iPath = "";
-            FileManager.CheckOrCreateWorkableDirectory(backupFilesDir, ref iPath);
+            FileManager.CheckOrCreateWorkableDirectory(backupFilesDir, out iPath);
             string[] lst = FileSystem.GetFilesWithoutError(meshDir);
             foreach (string currfile in lst)
             {
@@ -793,7 +793,7 @@ namespace Melmedex.ICEngine
             string dataDirname = "ICETempFiles";
             path = Path.Combine(iDirectory, dataDirname);
             string iPath = "";
-            FileManager.CheckOrCreateWorkableDirectory(path, ref iPath);
+            FileManager.CheckOrCreateWorkableDirectory(path, out iPath);
         }
 
         /// <summary>
@@ -922,7 +922,7 @@ namespace Melmedex.ICEngine
             string iDirectory = _context.Project.FileManager.GetAddinDirectoryPath(_context.Project.FileManager.DesignPointWorkDirectoryName, iSystemId, Addin.AddinName, true);
             keyGridDirname = System.IO.Path.Combine(iDirectory, keyGridDirname);
             string iPath = "";
-            FileManager.CheckOrCreateWorkableDirectory(keyGridDirname, ref iPath);
+            FileManager.CheckOrCreateWorkableDirectory(keyGridDirname, out iPath);
             Dictionary<double, string> CAMeshFile = new Dictionary<double, string>();
             CAMeshFile = (Dictionary<double, string>)GetEntityPropertyQuery.InvokeAndWait(_context, ICESetupDataRefSlave, "CAMeshFile");
             string cAngle = "CA";
@@ -1028,7 +1028,7 @@ namespace Melmedex.ICEngine
             string keyGridDirname = "KeyGrids";
             string keyGridDir = System.IO.Path.Combine(iDirectory, keyGridDirname);
             string iPath = "";
-            FileManager.CheckOrCreateWorkableDirectory(keyGridDir, ref iPath);
+            FileManager.CheckOrCreateWorkableDirectory(keyGridDir, out iPath);
             oPath = keyGridDir;
         }
 

@@ -6,10 +6,8 @@ using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.DataObjects;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Core.Events;
-using Melmedex.Core.Events.Standard;
 using Melmedex.Core.Locale;
 using Melmedex.Core.Persistence;
-using Melmedex.Core.View;
 using Melmedex.ForteAddin.Commands;
 using Melmedex.ForteAddin.Queries;
 using Melmedex.ICEngine.Commands;
@@ -22,11 +20,7 @@ using Melmedex.ProjectSchematic.View;
 using Melmedex.UI;
 using Melmedex.UI.Interfaces;
 using Melmedex.UI.Toolkit;
-using Melmedex.UI.Toolkit.Base.Controls;
-using Melmedex.UI.Toolkit.Base.Widgets.MenuItems;
 using Melmedex.UI.Views;
-using Melmedex.UI.Widgets;
-using Melmedex.UI.Widgets.MenuItems;
 using Melmedex.Utilities;
 using Melmedex.Utilities.Sdk;
 using System;
@@ -914,7 +908,7 @@ public class Addin : PersistableAddinBase, IDefineGui, IEventObserver
                 // The reply is walked from index 1. For each "name" node whose first attribute is
                 // "project", the path is read from the first child of the node that follows it.
                 // The i + 1 < Count test keeps that lookup inside the list.
-                for (int i = 1; i <= lTree.Count; ++i)
+                for (int i = 1; i < lTree.Count; ++i)
                 {
                     if (lTree[i].Name == "name" && i + 1 < lTree.Count)
                     {

@@ -16,7 +16,7 @@ namespace Melmedex.ICEngine.Commands
     /// </summary>
     [Command( Namespace = "ICEngine", Name = "UpdateICEComponent" )]
     [DataContainerMethodForJournaling( "Melmedex.ICEngine.Addin:ICEContainer", "Update" )]
-    public partial class UpdateICEComponentCommand
+    public partial class UpdateICEComponentCommand : ICommand
     {
         /// <summary>The container for the ICE component</summary>
         [Parameter]

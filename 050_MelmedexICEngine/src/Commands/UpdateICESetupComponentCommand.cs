@@ -22,7 +22,7 @@ namespace Melmedex.ICEngine.Commands
     /// </summary>
     [Command(Namespace = "ICEngine", Name = "UpdateICESetupComponent")]
     [DataContainerMethodForJournaling("Melmedex.ICEngine.Addin:ICESetupContainer", "Update")]
-    public partial class UpdateICESetupComponentCommand
+    public partial class UpdateICESetupComponentCommand : ICommand
     {
         /// <summary>The container for the ICE solver setup</summary>
         [Parameter]

@@ -7,6 +7,8 @@ using Melmedex.ForteAddin.Data;
 
 namespace Melmedex.ForteAddin.Commands
 {
+    using Core = Melmedex.Core;
+
     /// <summary>
     /// Command to acquire connection to Forte cell
     /// Takes reference to ForteResultProvider DataEntity and returns a GUID as connection key

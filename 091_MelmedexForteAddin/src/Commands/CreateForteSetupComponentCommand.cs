@@ -1,5 +1,4 @@
 using Melmedex.Core.DataModel;
-using Melmedex.Core.DataModel.BaseLevel;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Core.DataModel.DataObjects;
 using Melmedex.Core.Commands;
@@ -10,6 +9,8 @@ using Melmedex.ForteAddin.Data;
 
 namespace Melmedex.ForteAddin.Commands
 {
+    using Core = Melmedex.Core;
+
     [Core.Commands.Command("CreateForteSetupComponen")]
     public class CreateForteSetupComponentCommand : ICommand
     {

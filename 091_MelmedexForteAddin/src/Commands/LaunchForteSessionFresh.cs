@@ -7,7 +7,6 @@ using Melmedex.Core.FileManagement;
 using Melmedex.Core.Locale;
 using Melmedex.Core.Messaging;
 using Melmedex.Core.Units;
-using Melmedex.Core.Utilities;
 using Melmedex.UI;
 using Melmedex.UI.Toolkit;
 using System;

@@ -3,18 +3,12 @@ using System.Collections.Generic;
 
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.ProjectSystem;
-using Melmedex.Core.Metamodel;
 using Melmedex.Core.Commands;
 using Melmedex.Core.Commands.Standard;
-using Melmedex.Core.Commands.Types;
 using Melmedex.Core.Events;      
 using Melmedex.Core.ProgressMonitoring;
 using Melmedex.Core.Units;
 using Melmedex.Core.Messaging;
-using Melmedex.Core.Messaging.Assertions;
-using Melmedex.Core.Messaging.Assertions.Checks;
-using Melmedex.Core.UI;
-using Melmedex.Core.UI.Graphics;
 
 using Melmedex.ICEngine;
 using System.Diagnostics;

@@ -1,21 +1,11 @@
 using System.CodeDom.Compiler;
 using Melmedex.Core.Commands;
-using Melmedex.Core.Commands.Controls;
 using Melmedex.Core.Commands.Standard;
 using Melmedex.Core.DataModel;
-using Melmedex.Core.DataModel.Application;
 using Melmedex.Core.DataModel.ProjectSystem;
-using Melmedex.Core.Utilities;
 using System.IO;
-using Melmedex.Core.Automation.Commands;
-using Melmedex.Core.Automation.Commands.ControlTypes;
 using Melmedex.Core.ProgressMonitoring;
-using Melmedex.Core.Automation.ResultTypes;
-using Melmedex.ICEngine.Interfaces;
-using Melmedex.ICEngine.Remoting;
 using System.ComponentModel;
-using Melmedex.Core.Automation.Commands.DataModelImplementations;
-using PropertyEditor = Melmedex.Core.Automation.Commands.ControlTypes.PropertyEditor;
 
 namespace Melmedex.ForteAddin.Commands
 {
@@ -45,7 +35,7 @@ namespace Melmedex.ForteAddin.Commands
 
             bool isSavedSessionRunning = (bool)GetEntityPropertyQuery.InvokeAndWait((IQueryContext)context, forteSetupData, "IsSavedProject");
             var ftsimFile = "";
-            ftsimFile = Addin.GetForteSetupDirPath("ForteProject.ftsim", context: context, Container: Container);
+            ftsimFile = Addin.GetForteSetupDirPath("ForteProject.ftsim", context: context, lForteSetup: Container);
 
 
             // Port is read from the setup entity's Portid property; the cast throws if the query
@@ -54,7 +44,7 @@ namespace Melmedex.ForteAddin.Commands
 
             // File.Exists is checked first, so the port probe only runs when the .ftsim file is
             // present.
-            if (File.Exists(ftsimFile) && Addin.IsPortActive(port: Port, ftsimPath: ftsimFile))
+            if (File.Exists(ftsimFile) && Addin.IsPortActive(portid: Port, projectPath: ftsimFile))
             {
                 return;
             }

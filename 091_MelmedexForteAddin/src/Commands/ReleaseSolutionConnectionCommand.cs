@@ -2,10 +2,8 @@ using System;
 using System.Collections.Generic;
 
 using Melmedex.Core.DataModel;
-using Melmedex.Core.Metamodel;
 using Melmedex.Core.Commands;
 using Melmedex.Core.Commands.Standard;
-using Melmedex.Core.Commands.Types;
 using Melmedex.Core.Events;
 using Melmedex.Core.ProgressMonitoring;
 using Melmedex.Core.Units;

@@ -1,9 +1,7 @@
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
-using Melmedex.Core.DataModel.ProjectSchematic;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Core.Units;
-using Melmedex.Utilities.UnitsConversion;
 using System;
 using Number = System.Double;
 

@@ -4,7 +4,6 @@ namespace Melmedex.ForteAddin.Commands
 	using Melmedex.Core.DataModel;
 	using Melmedex.Core.DataSpecs;
 	using Melmedex.Core.DataModel.ProjectSystem;
-	using Melmedex.Core.DataModel.ProjectSchematic;
 	using Melmedex.Core.ProgressMonitoring;
 	using System;
 	using System.CodeDom.Compiler;

@@ -2,10 +2,7 @@ using Melmedex.Core.Commands;
 using Melmedex.Core.Commands.Standard;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.DataObjects;
-using Melmedex.Core.DataModel.Entities;
 using Melmedex.Core.DataModel.ProjectSystem;
-using Melmedex.Core.DataModel.Standard;
-using Melmedex.Core.DataModel.Types;
 using Melmedex.Core.DataSpecs;
 using Melmedex.Core.FileManagement;
 using Melmedex.Core.FileManagement.Queries;
@@ -16,6 +13,8 @@ using System.Collections.Generic;
 
 namespace Melmedex.ForteAddin.Data
 {
+    using Core = Melmedex.Core;
+
 
     /// <summary>
     /// Base for add-in data objects that track upstream connections and the result files they

@@ -5,7 +5,6 @@ namespace Melmedex.ForteAddin.Data
 	using Melmedex.Core.Commands;
 	using Melmedex.Core.DataModel;
 	using Melmedex.Core.DataSpecs;
-	using Melmedex.Core.DataModel.DataActions;
 
 	/// <summary>
 	/// Entity for upstream connection data

@@ -163,6 +163,8 @@ namespace Melmedex.Core.DataSpecs
         ExternalPipe,
         TUI,
         NotPublic,
-        Scripting
+        Scripting,
+        Required,
+        Simple
     }
 }

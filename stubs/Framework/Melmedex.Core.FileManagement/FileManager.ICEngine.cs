@@ -5,9 +5,10 @@ namespace Melmedex.Core.FileManagement
 {
     public partial class FileManager
     {
-        /// <summary>Creates the directory where it is missing; where it can be written to, workableDirectory becomes it.</summary>
-        public static void CheckOrCreateWorkableDirectory(string directory, ref string workableDirectory)
+        /// <summary>Creates the directory where it is missing; where it can be written to, workableDirectory becomes it, else null.</summary>
+        public static void CheckOrCreateWorkableDirectory(string directory, out string workableDirectory)
         {
+            workableDirectory = null;
             try
             {
                 Directory.CreateDirectory(directory);
@@ -18,6 +19,12 @@ namespace Melmedex.Core.FileManagement
             }
             catch (IOException) { }
             catch (System.UnauthorizedAccessException) { }
+        }
+
+        /// <summary>An add-in's folder of one system in one design point, created where missing.</summary>
+        public string GetAddinDirectoryPath(string designPointDirectoryName, string systemDirectoryName, string addinDirectoryName)
+        {
+            return GetAddinDirectoryPath(designPointDirectoryName, systemDirectoryName, addinDirectoryName, true);
         }
 
         /// <summary>An add-in's folder in a design point's folder, outside any system.</summary>

@@ -25,6 +25,7 @@ namespace Melmedex.Core.Persistence
         DesignPoint,
         Resultfile,
         ProjectStorage,
-        UserPreferenceStorage
+        UserPreferenceStorage,
+        IncludingDependentProjectFiles
     }
 }

@@ -8,6 +8,7 @@ using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.DataObjects;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.ProjectSchematic.Data;
+using Melmedex.ProjectSchematic.Queries;
 
 namespace Melmedex.ProjectSchematic.Commands
 {
@@ -42,7 +43,15 @@ namespace Melmedex.ProjectSchematic.Commands
             var made = new List<KeyValuePair<ComponentEntity, ComponentTemplateRecord>>();
             foreach (string componentName in template.ComponentGroups.SelectMany(g => g.Value))
             {
-                ComponentTemplateRecord component = context.Session.TemplateRepository.ComponentTemplates[componentName];
+                ComponentTemplateRecord component;
+                if (!context.Session.TemplateRepository.ComponentTemplates.TryGetValue(componentName, out component))
+                {
+                    // A cell whose add-in is not installed keeps its place in the system, shown as not installed.
+                    DataContainerReference missing = context.Project.AddContainer(new DataObjectContainer(componentName), componentName, "not installed");
+                    system.ContainsContainers.Add(missing);
+                    new ComponentEntity(componentName, missing, schematic) { System = system.GetDataReference(), State = new ComponentState(State.NotInstalled, "") };
+                    continue;
+                }
                 Output<DataContainerReference> created = new Output<DataContainerReference>();
                 ICommandBase create = (ICommandBase)Activator.CreateInstance(component.CreatingCommand);
                 SetParameter(create, "Name", componentName);

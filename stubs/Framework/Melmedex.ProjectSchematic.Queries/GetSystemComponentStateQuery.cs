@@ -33,7 +33,10 @@ namespace Melmedex.ProjectSchematic.Queries
             ICommandBase query = (ICommandBase)System.Activator.CreateInstance(template.ComponentStatusQuery);
             template.ComponentStatusQuery.GetField("Container").SetValue(query, cell.DataContainer);
             template.ComponentStatusQuery.GetField("State").SetValue(query, state);
-            template.ComponentStatusQuery.GetField("DefaultState").SetValue(query, new Dictionary<string, object> { { "State", cell.State.State } });
+            var defaultState = template.ComponentStatusQuery.GetField("DefaultState");
+            // The recorded state, as the query takes it: the state itself, or a dictionary holding it under "State".
+            if (defaultState.FieldType == typeof(ComponentState)) defaultState.SetValue(query, cell.State);
+            else defaultState.SetValue(query, new Dictionary<string, object> { { "State", cell.State.State } });
             context.InvokeAsync(query).Wait();
             Output.SetIfNotNull(State, state.Get());
         }

@@ -137,6 +137,8 @@ namespace Melmedex.ProjectSchematic
         ErrorEncountered,
         Disabled,
         Busy,
+        ExpandedInput,
+        DirectAttention,
         // Another name of a state above; last, so that it shifts no value.
         /// <summary>The state the validation rules call fully defined.</summary>
         Fine = FullyDefined

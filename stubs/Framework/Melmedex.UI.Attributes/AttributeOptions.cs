@@ -54,6 +54,9 @@ namespace Melmedex.UI.Attributes
         IsNotInToolbox = 8796093022208L,
         IsNotInAboutXMLInfo = 17592186044416L,
         Enabled = 35184372088832L,
+        MultiSelectAllowed = 70368744177664L,
+        MultiSelectRestrictedToSingle = 140737488355328L,
+        Editable = 281474976710656L,
         All = -1L
     }
 }

@@ -13,6 +13,7 @@ namespace Melmedex.UI.Toolkit
         E = 69,
         N = 78,
         T = 84,
-        Control = 0x20000
+        Control = 0x20000,
+        Alt = 0x40000
     }
 }

@@ -1,0 +1,31 @@
+using Melmedex.Core.Commands;
+using Melmedex.Core.DataModel.DataObjects;
+using Melmedex.Core.DataModel.ProjectSystem;
+using Melmedex.ForteAddin.Core;
+using Melmedex.ForteAddin.Data;
+
+namespace Melmedex.ForteAddin.Commands
+{
+    /// <summary>Creates the Forte Solution cell's container with its ForteSolutionData entity, as CreateForteSetupComponentCommand
+    /// creates the setup cell's.</summary>
+    [Command("CreateForteSolutionComponent")]
+    public class CreateForteSolutionComponentCommand : ICommand
+    {
+        [Parameter]
+        public string Name;
+
+        [Parameter]
+        public Output<DataContainerReference> CreatedContainer;
+
+        public void Execute(IFullContext context)
+        {
+            DataObjectContainer container = new DataObjectContainer(AddinConstants.SolutionContainer);
+            DataContainerReference containerReference = context.Project.AddContainer(container, Name, Addin.key);
+            using (context.ContainerWriteLock(container.ContainerReference))
+            {
+                new ForteSolutionData("ForteSolutionData", container);
+            }
+            Output.SetIfNotNull(CreatedContainer, containerReference);
+        }
+    }
+}

@@ -1,0 +1,80 @@
+using System;
+using System.IO;
+using Melmedex.Core.DataModel;
+using Melmedex.Host;
+using Melmedex.Tests.Host;
+using Xunit;
+
+namespace Melmedex.Tests.P050
+{
+    public class CellTests
+    {
+        [Fact]
+        public void TheIceAndIceSetupCellsHoldTheirEntities()
+        {
+            var output = new StringWriter();
+            JournalRunner runner = HostRun.Start(output);
+            int failed = runner.Run(new[]
+            {
+                "ICEngine.CreateICEComponent Name=\"ICE\" -> ice",
+                "ICEngine.CreateICESetupComponent Name=\"ICE Solver Setup\" -> setup",
+                "GetICEComponentProperties Container=$ice",
+                "GetICESetupComponentProperties Container=$setup",
+            });
+            Assert.True(failed == 0, output.ToString());
+            Assert.Contains("PropertiesEntity = ICEData:", output.ToString());
+            Assert.Contains("PropertiesEntities = [ICESetupData:", output.ToString());
+        }
+
+        [Fact]
+        public void AnIceCellWithoutItsSchemeFileIsUnfulfilledAfterAnUpdateToo()
+        {
+            // The ICE cell's scheme file is the add-in's customization file, which is not shipped with the part.
+            var output = new StringWriter();
+            JournalRunner runner = HostRun.Start(output);
+            int failed = runner.Run(new[]
+            {
+                "ICEngine.CreateICEComponent Name=\"ICE\" -> ice",
+                "ICEngine.UpdateICEComponent Container=$ice",
+                "GetICEComponentStatus Container=$ice",
+            });
+            Assert.True(failed == 0, output.ToString());
+            Assert.Contains("State = Error (wb2qh_iceunful)", output.ToString());
+        }
+
+        [Fact]
+        public void ALiftCurveIsKeptInTheCellsDesignPointFolderAndADuplicateCellKeepsIt()
+        {
+            string curve = Path.Combine(Path.GetTempPath(), "lift-" + Guid.NewGuid().ToString("N") + ".txt");
+            File.WriteAllLines(curve, new[] { "0 0", "90 5", "180 0" });
+            var output = new StringWriter();
+            JournalRunner runner = HostRun.Start(output);
+            int failed = runner.Run(new[]
+            {
+                "ICEngine.CreateICEComponent Name=\"ICE\" -> ice",
+                "ICEngine.AddLiftCurve LiftCurvePath=\"" + curve + "\"",
+                "ICEngine.DuplicateICEComponent Name=\"ICE copy\" Container=$ice -> copy",
+                "GetICEComponentProperties Container=$copy -> p",
+                "GetEntityProperty Entity=$p PropertyName=LiftCurvePath",
+            });
+            Assert.True(failed == 0, output.ToString());
+            Assert.Contains("Value = ICE-1/ICE/" + Path.GetFileName(curve), output.ToString());
+        }
+
+        [Fact]
+        public void AMissingLiftCurveFileLeavesTheCellsCurveAsItWas()
+        {
+            var output = new StringWriter();
+            JournalRunner runner = HostRun.Start(output);
+            int failed = runner.Run(new[]
+            {
+                "ICEngine.CreateICEComponent Name=\"ICE\" -> ice",
+                "ICEngine.AddLiftCurve LiftCurvePath=\"/nonexistent/missing-curve.txt\"",
+                "GetICEComponentProperties Container=$ice -> p",
+                "GetEntityProperty Entity=$p PropertyName=LiftCurvePath",
+            });
+            Assert.True(failed == 0, output.ToString());
+            Assert.DoesNotContain("/ICE/missing-curve.txt", output.ToString());
+        }
+    }
+}
