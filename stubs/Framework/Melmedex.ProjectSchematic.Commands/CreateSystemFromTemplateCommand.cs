@@ -41,15 +41,16 @@ namespace Melmedex.ProjectSchematic.Commands
             system.Properties["SystemTypeAbbreviation"] = new List<string> { template.SystemTypeAbbreviation };
             system.Properties["UniqueSystemDirectoryName"] = new List<string> { system.DirectoryName };
             var made = new List<KeyValuePair<ComponentEntity, ComponentTemplateRecord>>();
-            foreach (string componentName in template.ComponentGroups.SelectMany(g => g.Value))
+            foreach (KeyValuePair<string, string> entry in template.ComponentGroups.SelectMany(g => g.Value.Select((t, i) => new KeyValuePair<string, string>(t, i < g.Key.Length ? g.Key[i] : t))))
             {
+                string componentName = entry.Key;
                 ComponentTemplateRecord component;
                 if (!context.Session.TemplateRepository.ComponentTemplates.TryGetValue(componentName, out component))
                 {
                     // A cell whose add-in is not installed keeps its place in the system, shown as not installed.
                     DataContainerReference missing = context.Project.AddContainer(new DataObjectContainer(componentName), componentName, "not installed");
                     system.ContainsContainers.Add(missing);
-                    new ComponentEntity(componentName, missing, schematic) { System = system.GetDataReference(), State = new ComponentState(State.NotInstalled, "") };
+                    new ComponentEntity(componentName, missing, schematic) { System = system.GetDataReference(), State = new ComponentState(State.NotInstalled, ""), DisplayName = entry.Value };
                     continue;
                 }
                 Output<DataContainerReference> created = new Output<DataContainerReference>();
@@ -64,6 +65,7 @@ namespace Melmedex.ProjectSchematic.Commands
                 system.ContainsContainers.Add(created.Get());
                 ComponentEntity cell = new ComponentEntity(componentName, created.Get(), schematic);
                 cell.System = system.GetDataReference();
+                cell.DisplayName = entry.Value;
                 cell.Template = componentTemplate;
                 // Each input type the cell needs comes from the nearest cell before it that gives that type.
                 foreach (RequiredInput input in (component.RequiredInputTypes ?? new RequiredInput[0][]).SelectMany(i => i))

@@ -9,10 +9,18 @@ namespace Melmedex.ProjectSchematic.Events
     {
         public event EventHandler<SystemFullyCreatedEventArgs> SystemFullyCreated;
 
-        /// <summary>Raised by the system's creation once all its cells exist.</summary>
+        /// <summary>Raised by the system's creation once all its cells exist. A handler that fails is reported and
+        /// the others still run: the system stays created.</summary>
         public void OnSystemFullyCreated(IFullContext context, DataReference system)
         {
-            SystemFullyCreated?.Invoke(this, new SystemFullyCreatedEventArgs(context, system));
+            EventHandler<SystemFullyCreatedEventArgs> handlers = SystemFullyCreated;
+            if (handlers == null) return;
+            var args = new SystemFullyCreatedEventArgs(context, system);
+            foreach (EventHandler<SystemFullyCreatedEventArgs> handler in handlers.GetInvocationList())
+            {
+                try { handler(this, args); }
+                catch (Exception e) { Console.Error.WriteLine("SystemFullyCreated handler " + handler.Method.DeclaringType + " failed: " + e.GetType().Name + ": " + e.Message); }
+            }
         }
     }
 }

@@ -29,7 +29,7 @@ namespace Melmedex.ProjectSchematic.Queries
             SystemEntity system = reference != null ? context.Project.Bind<SystemEntity>(reference)
                 : Schematic.StaticContainer(context.Project).GetDataObjectsByType<SystemEntity>().LastOrDefault(s => s.BaseName == (string)System || s.DirectoryName == (string)System);
             if (system == null) throw new CommandArgumentException("No system is named '" + System + "'.");
-            ComponentEntity cell = Schematic.Components(context.Project).FirstOrDefault(c => c.BaseName == ComponentName && system.ContainsContainers.Contains(c.DataContainer));
+            ComponentEntity cell = Schematic.Components(context.Project).FirstOrDefault(c => Schematic.IsNamed(context.Project, c, ComponentName) && system.ContainsContainers.Contains(c.DataContainer));
             if (cell == null) throw new CommandArgumentException("The system '" + System + "' has no component '" + ComponentName + "'.");
             Output.SetIfNotNull(Container, cell.DataContainer);
         }

@@ -13,7 +13,7 @@ namespace Melmedex.ProjectSchematic
         /// <summary>True when the cell is named so in its system: by its own name or its template's abbreviation ("Setup", "Solution").</summary>
         public static bool IsNamed(Project project, ComponentEntity cell, string name)
         {
-            if (cell.BaseName == name) return true;
+            if (cell.BaseName == name || (cell.DisplayName != null && cell.DisplayName == name)) return true;
             if (cell.Template == null) return false;
             ComponentTemplateRecord record;
             return Session.Current.TemplateRepository.ComponentTemplates.TryGetValue(cell.Template.BaseName, out record)
