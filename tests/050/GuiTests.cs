@@ -1,0 +1,51 @@
+using System;
+using System.IO;
+using Melmedex.Host;
+using Melmedex.Tests.Host;
+using Xunit;
+
+namespace Melmedex.Tests.P050
+{
+    public class GuiTests
+    {
+        [Fact]
+        public void ReplaceLiftCurveFromTheCellsMenuTakesTheChosenFile()
+        {
+            string first = Path.Combine(Path.GetTempPath(), "lift-a-" + Guid.NewGuid().ToString("N") + ".txt");
+            string second = Path.Combine(Path.GetTempPath(), "lift-b-" + Guid.NewGuid().ToString("N") + ".txt");
+            File.WriteAllLines(first, new[] { "0 0", "90 5" });
+            File.WriteAllLines(second, new[] { "0 0", "120 7" });
+            var output = new StringWriter();
+            JournalRunner runner = HostRun.Start(output);
+            int failed = runner.Run(new[]
+            {
+                "ICEngine.CreateICEComponent Name=\"ICE\" -> ice",
+                "GetICEComponentProperties Container=$ice -> data",
+                "ICEngine.AddLiftCurve LiftCurvePath=\"" + first + "\"",
+                "gui \"Replace Lift Curve\" select=$ice file=" + second,
+                "GetEntityProperty Entity=$data PropertyName=LiftCurvePath",
+            });
+            Assert.True(failed == 0, output.ToString());
+            Assert.Contains("Value = ICE-1/ICE/" + Path.GetFileName(second), output.ToString());
+        }
+
+        [Fact]
+        public void ReplaceLiftCurveCancelledKeepsTheCurve()
+        {
+            string first = Path.Combine(Path.GetTempPath(), "lift-a-" + Guid.NewGuid().ToString("N") + ".txt");
+            File.WriteAllLines(first, new[] { "0 0", "90 5" });
+            var output = new StringWriter();
+            JournalRunner runner = HostRun.Start(output);
+            int failed = runner.Run(new[]
+            {
+                "ICEngine.CreateICEComponent Name=\"ICE\" -> ice",
+                "GetICEComponentProperties Container=$ice -> data",
+                "ICEngine.AddLiftCurve LiftCurvePath=\"" + first + "\"",
+                "gui \"Replace Lift Curve\" select=$ice file=Cancel",
+                "GetEntityProperty Entity=$data PropertyName=LiftCurvePath",
+            });
+            Assert.True(failed == 0, output.ToString());
+            Assert.Contains("Value = ICE-1/ICE/" + Path.GetFileName(first), output.ToString());
+        }
+    }
+}
