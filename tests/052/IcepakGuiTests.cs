@@ -125,7 +125,7 @@ namespace Melmedex.Tests.P052
         [Fact]
         public void TheSolutionFilterOffersTheThreeRunModesAndHidesTheRsmDesignPointSettings()
         {
-            var evaluator = Factory<IApplicabilityEvaluator>.Create("Melmedex.IcePak.Core.Addin:SolutionContainer");
+            var evaluator = (Melmedex.Addins.Infrastructure.Applicability.ApplicabilityFilterEvaluator)Factory<IApplicabilityEvaluator>.Create("Melmedex.IcePak.Core.Addin:SolutionContainer");
             var specs = evaluator.Evaluate(runner.Session.CommandManager.RootContext, Solution);
 
             var updateOption = (EnumSpec<JobRunMode>)specs[Entity(Solution, "ComponentSolveSettingsForAddin")]["UpdateOption"];

@@ -2,13 +2,9 @@ using System;
 using System.CodeDom.Compiler;
 
 using Melmedex.Core.Commands;
-using Melmedex.Core.Skinning.Controls;
 using Melmedex.Core.Units;
-using Melmedex.Core.Units.Geometry;
-using Melmedex.Core.Units.Structural;
 using Melmedex.Utilities;
 using Melmedex.Core.DataModel.DataObjects;
-using Melmedex.Core.DataModel.EntityObjects;
 using Melmedex.Core.DataModel.ProjectSystem;
 using System.Threading;
 using Melmedex.Core.Commands.Standard;
@@ -26,7 +22,7 @@ namespace Melmedex.ICEngine.Commands
     /// </summary>
     [Command(Namespace = "ICEngine", Name = "UpdateICESetupComponent")]
     [DataContainerMethodForJournaling("Melmedex.ICEngine.Addin:ICESetupContainer", "Update")]
-    public partial class UpdateICESetupComponentCommand
+    public partial class UpdateICESetupComponentCommand : ICommand
     {
         /// <summary>The container for the ICE solver setup</summary>
         [Parameter]

@@ -24,6 +24,7 @@ namespace Melmedex.Core.DataSpecs
         ReadWriteUser,
         ReadSystem,
         WriteDisplay,
-        Default
+        Default,
+        Writeable
     }
 }

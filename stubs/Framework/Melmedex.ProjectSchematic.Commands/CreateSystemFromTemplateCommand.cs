@@ -8,6 +8,7 @@ using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.DataObjects;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.ProjectSchematic.Data;
+using Melmedex.ProjectSchematic.Queries;
 
 namespace Melmedex.ProjectSchematic.Commands
 {
@@ -40,9 +41,18 @@ namespace Melmedex.ProjectSchematic.Commands
             system.Properties["SystemTypeAbbreviation"] = new List<string> { template.SystemTypeAbbreviation };
             system.Properties["UniqueSystemDirectoryName"] = new List<string> { system.DirectoryName };
             var made = new List<KeyValuePair<ComponentEntity, ComponentTemplateRecord>>();
-            foreach (string componentName in template.ComponentGroups.SelectMany(g => g.Value))
+            foreach (KeyValuePair<string, string> entry in template.ComponentGroups.SelectMany(g => g.Value.Select((t, i) => new KeyValuePair<string, string>(t, i < g.Key.Length ? g.Key[i] : t))))
             {
-                ComponentTemplateRecord component = context.Session.TemplateRepository.ComponentTemplates[componentName];
+                string componentName = entry.Key;
+                ComponentTemplateRecord component;
+                if (!context.Session.TemplateRepository.ComponentTemplates.TryGetValue(componentName, out component))
+                {
+                    // A cell whose add-in is not installed keeps its place in the system, shown as not installed.
+                    DataContainerReference missing = context.Project.AddContainer(new DataObjectContainer(componentName), componentName, "not installed");
+                    system.ContainsContainers.Add(missing);
+                    new ComponentEntity(componentName, missing, schematic) { System = system.GetDataReference(), State = new ComponentState(State.NotInstalled, ""), DisplayName = entry.Value };
+                    continue;
+                }
                 Output<DataContainerReference> created = new Output<DataContainerReference>();
                 ICommandBase create = (ICommandBase)Activator.CreateInstance(component.CreatingCommand);
                 SetParameter(create, "Name", componentName);
@@ -55,6 +65,7 @@ namespace Melmedex.ProjectSchematic.Commands
                 system.ContainsContainers.Add(created.Get());
                 ComponentEntity cell = new ComponentEntity(componentName, created.Get(), schematic);
                 cell.System = system.GetDataReference();
+                cell.DisplayName = entry.Value;
                 cell.Template = componentTemplate;
                 // Each input type the cell needs comes from the nearest cell before it that gives that type.
                 foreach (RequiredInput input in (component.RequiredInputTypes ?? new RequiredInput[0][]).SelectMany(i => i))
@@ -69,6 +80,7 @@ namespace Melmedex.ProjectSchematic.Commands
                 foreach (ComponentEntity cell in made.Select(m => m.Key))
                     Schematic.SignalSourcesChanged(context, cell);
             Output.SetIfNotNull(System, system.GetDataReference());
+            Events.SchematicEventSource.GetEventSource().OnSystemFullyCreated(context, system.GetDataReference());
         }
 
         public static DataReference InvokeAndWait(IFullContext context, DataReference template, string name)

@@ -15,13 +15,6 @@ namespace Melmedex.ProjectSchematic.Data
         [Spec]
         public string DisplayText { get { return displayText ?? BaseName; } set { displayText = value; } }
 
-        /// <summary>The type of system its template made.</summary>
-        [Spec]
-        public string SystemType
-        {
-            get { List<string> types; return Properties.TryGetValue("SystemType", out types) ? types.FirstOrDefault() : null; }
-            set { }
-        }
 
         /// <summary>The directory of the system's files in the project.</summary>
         [Spec]

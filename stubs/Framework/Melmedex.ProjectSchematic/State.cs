@@ -129,6 +129,18 @@ namespace Melmedex.ProjectSchematic
         Outdated,
         ParameterValueNeedsRefresh,
         ChangedSinceStart,
+        Generated,
+        RolledBack,
+        RequiresUserIntervention,
+        Preparing,
+        NeedsDataTransfer,
+        NA,
+        Exclamation,
+        ErrorEncountered,
+        Disabled,
+        Busy,
+        ExpandedInput,
+        DirectAttention,
         // Another name of a state above; last, so that it shifts no value.
         /// <summary>The state the validation rules call fully defined.</summary>
         Fine = FullyDefined

@@ -65,6 +65,16 @@ namespace Melmedex.UI.Attributes
         RequiresSelection = 18014398509481984L,
         Static = 36028797018963968L,
         VisibleOnMouseOver = 72057594037927936L,
-        VisibleOnSelection = 144115188075855872L
+        VisibleOnSelection = 144115188075855872L,
+        SingleSelect = 288230376151711744L,
+        IsVisibleInMainMenu = 576460752303423488L,
+        IsVisibleInContextMenu = 1152921504606846976L,
+        IsNotInToolbox = 2305843009213693952L,
+        IsNotInAboutXMLInfo = 4611686018427387904L,
+        Enabled = 4611686018427387904L,
+        MultiSelectAllowed = 4611686018427387904L,
+        MultiSelectRestrictedToSingle = 4611686018427387904L,
+        Editable = 4611686018427387904L,
+        All = -1L
     }
 }

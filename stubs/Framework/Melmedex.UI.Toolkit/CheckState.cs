@@ -4,6 +4,8 @@ namespace Melmedex.UI.Toolkit
     public enum CheckState
     {
         Unchecked,
-        Checked
+        Checked,
+        Indeterminate,
+        UnChecked = Unchecked
     }
 }

@@ -3,53 +3,95 @@ using System.Collections.Generic;
 
 namespace Melmedex.UI.Toolkit
 {
-    /// <summary>How a row or column of a table layout is sized.</summary>
     public enum TableLayoutSizeType
     {
         Absolute,
         Relative,
-        Auto
+        Percent,
+        Percentage,
+        AutoSize,
+        Auto,
+        Automatic,
+        MinSize
     }
 
-    /// <summary>A row's or column's sizing.</summary>
-    public partial class TableLayoutStyle
-    {
-        public TableLayoutStyle(TableLayoutSizeType sizeType, float size)
-        {
-            SizeType = sizeType;
-            Size = size;
-        }
-
-        public TableLayoutSizeType SizeType { get; private set; }
-        public float Size { get; private set; }
-    }
-
-    public partial class TableLayoutStyleCollection : List<TableLayoutStyle>
-    {
-        public void Add(TableLayoutSizeType sizeType, float size) { Add(new TableLayoutStyle(sizeType, size)); }
-    }
-
-    /// <summary>A grid of rows and columns whose cells hold controls; the stand-in draws nothing.</summary>
+    /// <summary>A grid of rows and columns whose cells hold controls. The stand-in lays nothing out: it keeps each
+    /// control with its column and row.</summary>
     public partial class TableLayoutPanel : Control
     {
-        private readonly Dictionary<KeyValuePair<int, int>, Control> cells = new Dictionary<KeyValuePair<int, int>, Control>();
+        public TableLayoutPanel()
+        {
+            Controls = new TableControlCollection(this);
+        }
 
-        public TableLayoutStyleCollection Columns { get; } = new TableLayoutStyleCollection();
-        public TableLayoutStyleCollection Rows { get; } = new TableLayoutStyleCollection();
+        public TableLayoutStyles Rows { get; } = new TableLayoutStyles();
+        public TableLayoutStyles Columns { get; } = new TableLayoutStyles();
+
+        public new TableControlCollection Controls { get; private set; }
 
         /// <summary>Puts the control in the cell (replacing the one there).</summary>
         public void SetCell(Control control, int row, int column)
         {
-            Control old;
-            if (cells.TryGetValue(new KeyValuePair<int, int>(row, column), out old)) Controls.Remove(old);
-            cells[new KeyValuePair<int, int>(row, column)] = control;
-            Controls.Add(control);
+            Control old = GetControl(column, row);
+            if (old != null) Controls.Remove(old);
+            Controls.Add(control, column, row);
         }
 
-        public Control GetCell(int row, int column)
+        public Control GetCell(int row, int column) { return GetControl(column, row); }
+
+        /// <summary>The control in a cell, or null.</summary>
+        public Control GetControl(int column, int row)
         {
-            Control control;
-            return cells.TryGetValue(new KeyValuePair<int, int>(row, column), out control) ? control : null;
+            return Controls.GetControl(column, row);
         }
+
+        public partial class TableControlCollection : List<Control>
+        {
+            private readonly TableLayoutPanel owner;
+            private readonly Dictionary<Control, int[]> cells = new Dictionary<Control, int[]>();
+
+            public TableControlCollection(TableLayoutPanel owner) { this.owner = owner; }
+
+            public new void Add(Control control) { Add(control, 0, Count); }
+
+            public void Add(Control control, int column, int row) { Add(control, column, row, 1, 1); }
+
+            public void Add(Control control, int column, int row, int columnSpan, int rowSpan)
+            {
+                if (control == null) return;
+                base.Add(control);
+                cells[control] = new[] { column, row };
+                owner.BaseControls.Add(control);
+            }
+
+            public new void Remove(Control control)
+            {
+                base.Remove(control);
+                cells.Remove(control);
+                owner.BaseControls.Remove(control);
+            }
+
+            public new void Clear()
+            {
+                foreach (Control c in this) owner.BaseControls.Remove(c);
+                base.Clear();
+                cells.Clear();
+            }
+
+            public Control GetControl(int column, int row)
+            {
+                foreach (KeyValuePair<Control, int[]> cell in cells)
+                    if (cell.Value[0] == column && cell.Value[1] == row) return cell.Key;
+                return null;
+            }
+        }
+
+        private List<Control> BaseControls { get { return base.Controls; } }
+    }
+
+    /// <summary>The rows or the columns of a table layout, each with its size.</summary>
+    public partial class TableLayoutStyles : List<KeyValuePair<TableLayoutSizeType, double>>
+    {
+        public void Add(TableLayoutSizeType type, double size) { Add(new KeyValuePair<TableLayoutSizeType, double>(type, size)); }
     }
 }

@@ -4,28 +4,27 @@ using System.Collections.Generic;
 
 namespace Melmedex.UI
 {
-    /// <summary>The GUI operations that edit an entity property from the property view (its button), by entity type and property.</summary>
+    /// <summary>The GUI operations that edit an entity property from the properties view, by entity type and property.</summary>
     public static partial class PropertyEditActionRegistry
     {
-        /// <summary>When the property view offers the action (flags).</summary>
-        [Flags]
         public enum ActivationMode
         {
-            None = 0
+            BodyActivate,
+            ButtonActivate
         }
 
-        private static readonly Dictionary<KeyValuePair<string, string>, Type> actions = new Dictionary<KeyValuePair<string, string>, Type>();
+        private static readonly Dictionary<string, KeyValuePair<Type, ActivationMode>> actions = new Dictionary<string, KeyValuePair<Type, ActivationMode>>();
 
-        public static void RegisterAction(string entityType, string propertyName, Type operation, ActivationMode mode)
+        public static void RegisterAction(string entityType, string property, Type operation, ActivationMode mode)
         {
-            lock (actions) actions[new KeyValuePair<string, string>(entityType, propertyName)] = operation;
+            lock (actions) actions[entityType + "." + property] = new KeyValuePair<Type, ActivationMode>(operation, mode);
         }
 
         /// <summary>The operation registered for the property, or null.</summary>
-        public static Type GetAction(string entityType, string propertyName)
+        public static Type GetAction(string entityType, string property)
         {
-            Type operation;
-            lock (actions) return actions.TryGetValue(new KeyValuePair<string, string>(entityType, propertyName), out operation) ? operation : null;
+            KeyValuePair<Type, ActivationMode> action;
+            lock (actions) return actions.TryGetValue(entityType + "." + property, out action) ? action.Key : null;
         }
     }
 }

@@ -10,11 +10,6 @@ namespace Melviren.SceneGraph.Nodes
         public Quantity<MinMax<double>> Value { get; set; }
     }
 
-    public partial class TextStyle
-    {
-        public float Size { get; set; }
-    }
-
     /// <summary>The legend of a colour map over a result range.</summary>
     public partial class ColorBar : Node
     {
