@@ -9,8 +9,8 @@ using Melmedex.Addins.Infrastructure.Events;
 using Melmedex.Addins.Infrastructure.SystemCouplingDataTransfer.SystemCouplingDataTransferProvider;
 using Melmedex.Addins.Infrastructure.Utilities;
 using Melmedex.Addins.Infrastructure.Xml.TemplatesLoader;
-using Melmedex.CFX.CFXCore.App.CFXPreProxy;
-using Melmedex.CFX.CFXCore.App.CFXSolverManagerProxy;
+using static Melmedex.CFX.CFXCore.App.CFXPreProxy;
+using static Melmedex.CFX.CFXCore.App.CFXSolverManagerProxy;
 using Melmedex.CFX.CFXCore.Commands;
 using Melmedex.CFX.CFXCore.Data;
 using Melmedex.CFX.CFXCore.Migration;
@@ -49,7 +49,7 @@ namespace Melmedex.CFX.CFXCore
   /// and applications on load, migrates and locks parameter inputs on project load, and lists files
   /// to skip when archiving.
   /// </summary>
-  public class CFXCoreAddin : PersistableAddinBase, IDefineGui
+  public partial class CFXCoreAddin : PersistableAddinBase, IDefineGui
   {
 
     private AddinMigrator migrator = new AddinMigrator();

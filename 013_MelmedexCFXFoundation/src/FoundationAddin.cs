@@ -31,7 +31,7 @@ namespace Melmedex.CFX.Foundation
     /// Provides the addin implementation
     /// </summary>
     [SuppressMessage("Microsoft.Design", "CA1053:StaticHolderTypesShouldNotHaveConstructors")]
-    public class FoundationAddin : PersistableAddinBase
+    public partial class FoundationAddin : PersistableAddinBase
     {
         /// <summary>
         /// The Addin Type Key.  Used to identify data for this addin

@@ -3,6 +3,7 @@ using Melmedex.Core.DataModel;
 using Melmedex.Core.Commands;
 using Melmedex.Core.Preference.Queries;
 using Melmedex.Core.DataSpecs;
+using Melmedex.Addins.Infrastructure.Applicability;
 
 namespace Melmedex.CFX.CFXCore.Commands
 {

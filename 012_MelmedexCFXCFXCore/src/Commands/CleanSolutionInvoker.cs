@@ -3,11 +3,9 @@ namespace Melmedex.CFX.CFXCore.Commands
     using Melmedex.Core;
     using Melmedex.Core.Commands;
     using Melmedex.CFX.CFXCore;
-    using Melmedex.Core.Annotations;
     using Melmedex.Core.CodeGeneration;
     using Melmedex.Core.DataModel;
     using Melmedex.Core.DataModel.ProjectSystem;
-    using Melmedex.Core.Reflection;
     
     
     [System.CodeDom.Compiler.GeneratedCode("Melmedex.Core.CodeGeneration", "0.0")]

@@ -5,7 +5,6 @@ namespace Melmedex.CFX.CFXCore.Commands
     using Melmedex.Core.DataModel.ProjectSystem;
     using Melmedex.CFX.CFXCore;
     using Melmedex.CFX.CFXCore.Data;
-    using Melmedex.CFX.Foundation.ShapeChange;
     using Melmedex.CFX.Foundation;
     using Melmedex.Core.DataModel;
 

@@ -13,7 +13,6 @@ namespace Melmedex.CFX.CFXCore.Commands
     using Melmedex.Core;
     using Melmedex.CFX.CFXCore;
     using Melmedex.CFX.Foundation;
-    using Melmedex.CFX.Foundation.ShapeChange;
     using Melmedex.CFX.Foundation.Commands;
 
     [ContextMenuEntry(Priority=53.13f, IsDefault=false)]

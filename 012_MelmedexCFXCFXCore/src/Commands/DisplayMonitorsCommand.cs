@@ -5,6 +5,7 @@ using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.DataObjects;
 using Melmedex.Core.Locale;
+using Melmedex.Core.DataSpecs;
 using Melmedex.Core.ProgressMonitoring;
 using Melmedex.CFX.CFXCore.Data;
 using Melmedex.Core.DataModel.ProjectSystem;

@@ -2,7 +2,6 @@ using System;
 using System.Windows;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Core.Locale;
-using Melmedex.Core.Logging;
 using Melmedex.UI;
 using Melmedex.UI.Attributes;
 using Melmedex.UI.Dialogs;

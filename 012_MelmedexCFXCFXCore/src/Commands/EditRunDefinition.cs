@@ -11,11 +11,9 @@ using Melmedex.Core;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Core.Locale;
-using Melmedex.Core.Licensing;
 using Melmedex.ProjectSchematic;
 using Melmedex.ProjectSchematic.Queries;
 using Melmedex.ProjectSchematic.View;
-using Melmedex.Core.Data.EntitySystem.Project;
 
 using Melmedex.CFX.CFXCore.Commands;
 

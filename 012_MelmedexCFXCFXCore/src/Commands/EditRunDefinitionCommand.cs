@@ -1,23 +1,17 @@
 using System.Collections.Generic;
-using Melmedex.Core.Exceptions;
 using Melmedex.Core.Locale;
 using Melmedex.Core.DataSpecs;
 using Melmedex.Core.Commands;
 using Melmedex.Core.Commands.Standard;
 using Melmedex.Core.ProgressMonitoring;
 using Melmedex.Core.Scripting;
-using Melmedex.Core.Data.EntitySystem;
-using Melmedex.Core.Data.EntitySystem.ProjectSystem;
-using Melmedex.Core.Scripting.DataCompiler;
 
 
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.CFX.CFXCore;
 using Melmedex.CFX.CFXCore.Data;
 using Melmedex.Core.DataModel.DataObjects;
-using Melmedex.CFX.CFXCore.VisualizationData;
 using Melmedex.CFX.Foundation;
-using Melmedex.CFX.CFXCore.SWIG;
 
 namespace Melmedex.CFX.CFXCore.Commands
 {

@@ -1,21 +1,15 @@
 using System.Collections.Generic;
 using System.Collections;
-using Melmedex.Core.DataModel.StatefulData;
-using Melmedex.Core.Data;
 using Melmedex.Core.DataSpecs;
 using Melmedex.Core.DataModel;
-using Melmedex.Core.DataModel.ModelSpace;
-using Melmedex.Core.DataModel.Autos;
-using Melmedex.Core.DataModel.Types;
 using Melmedex.Core.Locale;
-using Melmedex.Core.Notification;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel.ProjectSystem;
 using System.CodeDom.Compiler;
 
 namespace Melmedex.CFX.CFXCore.Commands
 {
-    [Melmedex.Core.Commands.CommandAttribute("EditSetup", Namespace = "CFX", Exposure = Melmedex.Core.DataSpecs.ExposureLevel.Non)]
+    [Melmedex.Core.Commands.CommandAttribute("EditSetup", Namespace = "CFX", Exposure = Melmedex.Core.DataSpecs.ExposureLevel.None)]
     [Melmedex.Core.DataModel.ProjectSystem.DataContainerMethodForJournalingAttribute("Melmedex.CFX.CFXCore.CFXCoreAddin:CFXSetupContainer", "Edit")]
     public class EditSetupCommand : Melmedex.Core.Commands.ICommand
     {

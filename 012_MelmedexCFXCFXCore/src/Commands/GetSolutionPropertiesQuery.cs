@@ -1,4 +1,3 @@
-using Melmedex.Addins.Infrastructure.Solving.Definition.Commands;
 using Melmedex.Addins.Infrastructure.Solving.Queries;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;

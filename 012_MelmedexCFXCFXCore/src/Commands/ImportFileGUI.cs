@@ -15,7 +15,7 @@ namespace Melmedex.CFX.CFXCore.Commands
     /// Import File - Gui Element
     /// </summary>
     [GuiOperation("Import File")]
-    [Visibility(AttributeOptions.Versioned + AttributeOptions.Customizable + AttributeOptions.Paper)]
+    [Visibility(AttributeOptions.Versioned | AttributeOptions.Customizable | AttributeOptions.Paper)]
     [ApplicableView("Files")]
     [Menu(Priority = 80.0f)]
 	public class ImportFileGUI : IGuiOperationContainer

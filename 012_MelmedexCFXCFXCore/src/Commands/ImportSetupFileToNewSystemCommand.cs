@@ -1,14 +1,11 @@
 using System.Collections.Generic;
 using System.IO;
 using Melmedex.Core.Commands;
-using Melmedex.Core.Data.Wbdb;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.DataObjects;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Core.DataSpecs;
 using Melmedex.Core.Locale;
-using Melmedex.Core.Math;
-using Melmedex.Core.ParameterManagement;
 using Melmedex.Core.Persistence;
 using Melmedex.Core.Units;
 using Melmedex.ProjectSchematic.Data;

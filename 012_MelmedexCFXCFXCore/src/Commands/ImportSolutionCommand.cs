@@ -1,20 +1,14 @@
 using System;
 using Melmedex.Core.Commands;
-using Melmedex.Core.Data.Wbdb;
 using Melmedex.Core.DataModel.DataObjects;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Core.DataSpecs;
 using Melmedex.Core.Locale;
-using Melmedex.Core.Logging;
-using Melmedex.Core.Math;
-using Melmedex.Core.ParameterManagement;
-using Melmedex.Core.SimulationWorkflow;
 using Melmedex.ProjectSchematic.Data;
 using Melmedex.CFX.CFXCore;
 using Melmedex.CFX.CFXCore.Data;
 using Melmedex.CFX.Foundation;
 using Melmedex.CFX.Foundation.Data;
-using Melmedex.CFX.Foundation.Journaling;
 
 namespace Melmedex.CFX.CFXCore.Commands
 {

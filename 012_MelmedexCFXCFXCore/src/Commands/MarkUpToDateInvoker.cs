@@ -1,11 +1,7 @@
 using Melmedex.CFX.Foundation;
-using Melmedex.CFX.Foundation.CoreData;
 using Melmedex.Core.Commands;
 using System.CodeDom.Compiler;
 using System.ComponentModel;
-using Melmedex.Core.Util;
-using Melmedex.Core.Geometry;
-using Melmedex.Core.ParameterManager.DVPExport;
 using Melmedex.Core.Units;
 using Melmedex.CFX.CFXCore.Data;
 

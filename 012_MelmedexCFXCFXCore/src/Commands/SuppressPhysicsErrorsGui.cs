@@ -11,7 +11,7 @@ namespace Melmedex.CFX.CFXCore.Commands
     /// Gui item for the SuppressPhysicsErrors command
     /// </summary>
     [GuiOperation( "Suppress Physics Errors", ImageName = "CFXPre", AllowNestedOperations = true )]
-    [Visibility( AttributeOptions.VisibilityOptions.AllverticalViews | AttributeOptions.VisibilityOptions.CFXPre )]
+    [Visibility( AttributeOptions.AllverticalViews | AttributeOptions.CFXPre )]
     [ContextMenuEntry]
     public class SuppressPhysicsErrorsGui : IGuiOperation, IGuiOperationContainer
     {

@@ -24,17 +24,14 @@ using Melmedex.Addins.Infrastructure.StaticHelpers;
 using Melmedex.Core.FileManagement;
 using Melmedex.Core.FileManagement.Commands;
 using Melmedex.Core.FileManagement.Queries;
-using Melmedex.Core.OSInterface;
-using Melmedex.Core.Executables;
 using Melmedex.Utilities.Collections;
 using Melmedex.CFX.Foundation;
 using Melmedex.CFX.Foundation.App;
 using Melmedex.CFX.Foundation.Data;
 using Melmedex.CFX.Foundation.DataTransfer;
 using Melmedex.CFX.Foundation.Utils;
-using Melmedex.CFX.Foundation.FoundationAddin;
+using static Melmedex.CFX.Foundation.FoundationAddin;
 using Melmedex.CFX.CFXCore.App;
-using Melmedex.CFX.CFXCore.View;
 using Melmedex.CFX.CFXCore.Utils;
 
 namespace Melmedex.CFX.CFXCore.Data

@@ -1,10 +1,11 @@
 using System.Collections.Generic;
 
-using Melmedex.Core.Analysis;
-using Melmedex.Core.Analysis.Schema;
 
 using Melmedex.CFX.Foundation;
+using Melmedex.Core.Analysis;
+using Melmedex.Core.Analysis.Schema;
 using Melmedex.CFX.CFXCore.OutputVariables;
+using Melmedex.CFX.CFXCore.SWIG;
 
 namespace Melmedex.CFX.CFXCore.Data
 {

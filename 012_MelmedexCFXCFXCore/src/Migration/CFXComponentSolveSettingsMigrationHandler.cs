@@ -14,6 +14,7 @@ using Melmedex.Core.Messaging;
 using Melmedex.Core.Persistence;
 using Melmedex.Core.Persistence.Migration;
 using Melmedex.JobManager.Data;
+using XmlStorageVisitorContext = Melmedex.Core.Persistence.Migration.XmlStorageVisitorContext;
 
 namespace Melmedex.CFX.CFXCore.Migration
 {
@@ -27,11 +28,11 @@ namespace Melmedex.CFX.CFXCore.Migration
 		/// Maps container SubName to run mode. It is filled while visiting and consumed by the post
 		/// migration step.
 		/// </summary>
-		private Dictionary<string, JobRunMode> jobRunModes;
+		private Dictionary<string, string> jobRunModes;
 		public CFXComponentSolveSettingsMigrationHandler(string fullyQualifiedHandlerName, string entityName, string containerType,	ComponentSolveSettingsEntityFactory factory)
 			: base(fullyQualifiedHandlerName, entityName, containerType, factory)
 		{
-			jobRunModes = new Dictionary<string, JobRunMode>();
+			jobRunModes = new Dictionary<string, string>();
 		}
 
 		public override bool Visit(IStorageObjectWriter storage, XmlStorageVisitorContext context)
@@ -91,7 +92,7 @@ namespace Melmedex.CFX.CFXCore.Migration
 
             if (memberDataProperties.ContainsKey("SolverCommandMode"))
             {
-                JobRunMode jobRunMode;
+                string jobRunMode;
                 // The stored value is quoted and is parsed case-insensitively. An unknown name
                 // makes Enum.Parse throw.
                 SolverCommandModeEnum solveCommandMode = (SolverCommandModeEnum)Enum.Parse(typeof(SolverCommandModeEnum), memberDataProperties["SolverCommandMode"].Trim('\"'), true);
@@ -135,7 +136,7 @@ namespace Melmedex.CFX.CFXCore.Migration
 		{
             try
             {
-                foreach (KeyValuePair<string, JobRunMode> pair in jobRunModes)
+                foreach (KeyValuePair<string, string> pair in jobRunModes)
                 {
                     DataContainerReference addinContainerReference = null;
                     foreach (DataContainerReference dataContainerReference in context.Project.GetContainersByType(ContainerType))

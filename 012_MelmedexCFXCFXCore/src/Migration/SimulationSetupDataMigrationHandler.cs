@@ -1,6 +1,5 @@
 using Melmedex.Core.Persistence.Migration;
 using Melmedex.Core.Persistence;
-using Melmedex.Core.DataManagement;
 
 namespace Melmedex.CFX.CFXCore.Migration
 {

@@ -3,7 +3,6 @@ using System.CodeDom.Compiler;
 using System.Collections.Generic;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel.ProjectSystem;
-using Melmedex.Core.Extensibility;
 using Melmedex.Core.ProgressMonitoring;
 
 namespace Melmedex.CFX.CFXCore.Queries

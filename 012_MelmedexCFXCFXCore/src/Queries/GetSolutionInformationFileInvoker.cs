@@ -5,8 +5,6 @@ using System.IO;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.ProjectSystem;
-using Melmedex.Core.InteropServices;
-using Melmedex.CCL.IO;
 
 namespace Melmedex.CFX.CFXCore.Queries
 {

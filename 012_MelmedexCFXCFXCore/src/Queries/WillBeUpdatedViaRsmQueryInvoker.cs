@@ -4,8 +4,6 @@ using System.Diagnostics.CodeAnalysis;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.ProjectSystem;
-using Melmedex.Core.InteropServices;
-using Melmedex.CCL.IO;
 
 namespace Melmedex.CFX.CFXCore.Queries
 {

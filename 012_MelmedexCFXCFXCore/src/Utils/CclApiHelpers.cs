@@ -1,5 +1,4 @@
 using System.IO;
-using Melmedex.Core.Logging;
 using Melviren.CCL;
 using Melmedex.CFX.Foundation.Utils;
 using Melmedex.CFX.CFXCore.App;

@@ -2,7 +2,6 @@ using System;
 using System.IO;
 
 using Melmedex.Core.Commands;
-using Melmedex.Core.Util;
 using Melmedex.Utilities;
 using Melmedex.Core;
 

@@ -2,7 +2,6 @@ using System.Linq;
 using System.IO;
 
 using Melmedex.CFX.CFXCore.Data;
-using Melmedex.CFX.Foundation.CoreData;
 using Melmedex.Core.Commands;
 
 namespace Melmedex.CFX.CFXCore.Utils

@@ -2,17 +2,13 @@ using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.DataObjects;
 using Melmedex.Core.DataModel.ProjectSystem;
-using Melmedex.Core.Diagnostics.Logging;
-using Melmedex.Addins.Infrastructure.Xml.SystemCoupling;
 using Melmedex.Addins.Infrastructure.SystemCouplingDataTransfer;
 using Melmedex.Addins.Infrastructure.StaticHelpers;
 using Melmedex.Addins.Infrastructure.SystemCouplingDataTransfer.Participants;
 using Melmedex.Addins.Infrastructure.SystemCouplingDataTransfer.Participants.BaseClasses;
-using Melmedex.Addins.Infrastructure.SystemCouplingDataTransfer.Interfaces;
 using Melmedex.Utilities;
 using Melmedex.CFX.Foundation;
 using Melmedex.CFX.CFXCore;
-using Melmedex.Core.DataModel.Properties;
 using Melmedex.CFX.CFXCore.Data;
 
 namespace Melmedex.CFX.CFXCore.Utils

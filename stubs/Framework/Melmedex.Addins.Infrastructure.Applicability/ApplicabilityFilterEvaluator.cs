@@ -12,6 +12,11 @@ namespace Melmedex.Addins.Infrastructure.Applicability
     public interface IApplicabilityEvaluatorSandbox
     {
         IEnumerable<DataReference> GetEntitiesByContainerType(string containerType);
+        IEnumerable<DataReference> GetEntities();
+        bool HasEntityState(DataReference entity);
+        void InitializeEntityState(DataReference entity, IQueryContext context);
+        /// <summary>Gives the entity a changed spec.</summary>
+        void SetEntitySpec(DataReference entity, DataEntitySpec spec);
     }
 
     /// <summary>Evaluates an add-in's applicability filters on the entities of a container.</summary>
@@ -24,6 +29,11 @@ namespace Melmedex.Addins.Infrastructure.Applicability
         protected virtual IEnumerable<ApplicabilityFilter> RegisterDynamicDataObjectApplicabilityFilters() { return Enumerable.Empty<ApplicabilityFilter>(); }
 
         protected virtual void PerformAdditionalApplicabilityUpdates(IApplicabilityEvaluatorSandbox sandbox, IQueryContext context) { }
+
+        public void UpdateApplicability(IApplicabilityEvaluatorSandbox sandbox, IQueryContext context)
+        {
+            PerformAdditionalApplicabilityUpdates(sandbox, context);
+        }
 
         public Dictionary<DataReference, Dictionary<string, DataSpec>> Evaluate(IQueryContext context, DataContainerReference container)
         {
@@ -59,6 +69,16 @@ namespace Melmedex.Addins.Infrastructure.Applicability
                 this.context = context;
                 this.entities = entities;
             }
+
+            private readonly Dictionary<DataReference, DataEntitySpec> specs = new Dictionary<DataReference, DataEntitySpec>();
+
+            public IEnumerable<DataReference> GetEntities() { return entities; }
+
+            public bool HasEntityState(DataReference entity) { return specs.ContainsKey(entity); }
+
+            public void InitializeEntityState(DataReference entity, IQueryContext context) { specs[entity] = null; }
+
+            public void SetEntitySpec(DataReference entity, DataEntitySpec spec) { specs[entity] = spec; }
 
             public IEnumerable<DataReference> GetEntitiesByContainerType(string containerType)
             {

@@ -41,7 +41,7 @@ namespace Melmedex.Addins.Infrastructure.Solving.Gui
         public override void Invoke(GuiOperationContext context)
         {
             SolverTask task = GetRunningTask(context.View, context.Project);
-            if (task == null) return;
+            if (task == null || !AllowOperation(task)) return;
             task.Solvable.OnTaskAborted(context.CommandContext, task, task);
             task.Process.Kill();
             task.Process.WaitForExit();
@@ -54,7 +54,7 @@ namespace Melmedex.Addins.Infrastructure.Solving.Gui
         public override void Invoke(GuiOperationContext context)
         {
             SolverTask task = GetRunningTask(context.View, context.Project);
-            if (task == null) return;
+            if (task == null || !AllowOperation(task)) return;
             task.Solvable.OnTaskInterrupted(context.CommandContext, task, task);
         }
     }

@@ -15,6 +15,7 @@ namespace Melmedex.Addins.Infrastructure.Solving.Sec
         {
             // Unix, Windows
             { "melmedex", new[] { "%AWP_ROOT{0}%/melmedex/bin/melmedex{0}", "%AWP_ROOT{0}%/melmedex/bin/%MELMEDEX_SYSDIR%/melmedex{0}.exe" } },
+            { "cfx", new[] { "%AWP_ROOT%/CFX/bin/cfx5solve", "%AWP_ROOT%/CFX/bin/cfx5solve.exe" } },
         };
 
         public static string GetExecutable(string pluginName)

@@ -29,8 +29,10 @@ namespace Melmedex.Addins.Infrastructure.Solving.SolverTaskObjects
         public UpdateState StartUpdate(ICanStartSolverTask starter, ComponentSolveSettingsEntity componentSolveSettingsEntity, UpdateOptions updateOptions)
         {
             SolverTask task = creator.CreateForegroundTask();
-            var startTag = new SolverTaskStartTag(updateOptions);
+            var startTag = creator.CreateTaskStartTag(task, updateOptions);
             starter.BeforeStartSolverTask(task, startTag);
+            var sandboxHook = starter as ISandboxHookDataObject;
+            if (sandboxHook != null) sandboxHook.AfterCreateSandbox(task, startTag, task);
 
             ProcessStartInfo psi = starter.CreateProcessStartInfo(task, startTag, null);
             var arguments = new StringBuilder(psi.Arguments);

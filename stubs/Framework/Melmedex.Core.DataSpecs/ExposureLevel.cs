@@ -160,6 +160,11 @@ namespace Melmedex.Core.DataSpecs
         PublicProtected,
         General,
         Deprecated,
-        ExternalPipe
+        ExternalPipe,
+        SystemData,
+        Customer,
+        PublicPreview,
+        ExposeViaTaskAndBatch,
+        Defunct
     }
 }

@@ -1,5 +1,6 @@
 // Stand-in of the host framework (see README): plain working replacement, written from its callers.
 using System.Collections.Generic;
+using Melmedex.Addins.Infrastructure.Applicability;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.ProjectSystem;
@@ -9,7 +10,7 @@ namespace Melmedex.Core.DataSpecs
     /// <summary>Decides which members of a container type's entities are shown, read-only or hidden.</summary>
     public interface IApplicabilityEvaluator
     {
-        /// <summary>The changed member specs of the container's entities: entity, then member name.</summary>
-        Dictionary<DataReference, Dictionary<string, DataSpec>> Evaluate(IQueryContext context, DataContainerReference container);
+        /// <summary>Changes the specs of the sandbox's entities.</summary>
+        void UpdateApplicability(IApplicabilityEvaluatorSandbox sandbox, IQueryContext context);
     }
 }

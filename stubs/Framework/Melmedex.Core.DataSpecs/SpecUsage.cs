@@ -44,6 +44,9 @@ namespace Melmedex.Core.DataSpecs
         Saved,
         Detail,
         AutomatedResetStateOnly,
-        ExposedCreating
+        ExposedCreating,
+        Working,
+        Specific,
+        EntityTree
     }
 }

@@ -4,9 +4,8 @@ namespace Melmedex.CFX.CFXCore.Commands.Coupling
     using Melmedex.Addins.Infrastructure.CommandUtilities;
     using Melmedex.Addins.Infrastructure.StaticHelpers;
     using Melmedex.Addins.Infrastructure.Utilities;
-    using Melmedex.CFX.CFXCore.Auxiliary.Maintenance.Migration;
     using Melmedex.CFX.CFXCore.Data;
-    using Melmedex.CFX.CFXCore.CFXCoreAddin;
+    using static Melmedex.CFX.CFXCore.CFXCoreAddin;
     using Melmedex.CFX.CFXCore.Utils;
     using Melmedex.Core.Commands;
     using Melmedex.Core.DataModel;

@@ -1,15 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.Collections;
-using Melmedex.Core.DataModel.StatefulData;
-using Melmedex.Core.Data;
 using Melmedex.Core.DataSpecs;
 using Melmedex.Core.DataModel;
-using Melmedex.Core.DataModel.ModelSpace;
-using Melmedex.Core.DataModel.Autos;
-using Melmedex.Core.DataModel.Types;
 using Melmedex.Core.Locale;
-using Melmedex.Core.Notification;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel.ProjectSystem;
 using System.CodeDom.Compiler;

@@ -1,0 +1,13 @@
+// Stand-in of the host framework (see README): plain working replacement, written from its callers.
+namespace Melmedex.UI
+{
+    public abstract partial class RecentlyUsedFilesOperation
+    {
+        /// <summary>The file picker's filter, the first type chosen.</summary>
+        public virtual string GetFileFilter(GuiOperationContext context)
+        {
+            int defaultIndex;
+            return GetFileFilter(context, out defaultIndex);
+        }
+    }
+}
