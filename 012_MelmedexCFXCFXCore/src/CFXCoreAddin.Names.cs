@@ -11,6 +11,9 @@ namespace Melmedex.CFX.CFXCore
     internal const string CFXSetupPropertiesType = PhysicsImplementationType;
     internal const string CFXSolutionPropertiesType = ResultsImplementationType;
 
+    /// <summary>The setup properties' member holding the case file.</summary>
+    internal const string CaseFilePropertyName = "CaseFile";
+
     /// <summary>The solution container type.</summary>
     internal static class CFXSolutionContainer
     {

@@ -149,7 +149,7 @@ namespace Melmedex.CFX.CFXCore
       migrator.RegisterMigrationHandlers( context );
 
       // The project-import callback is registered only when the migration manager exists.
-      if (Melmedex.WBDBMigrate.Addin.Manager != null)
+      if (Melmedex.WBDBMigrate.Addin.Manager.Instance != null)
       {
         Melmedex.WBDBMigrate.Addin.Manager.RegisterCallback(new ResumeWBDBDelegate(WBProjectItemImport));
       }

@@ -5,6 +5,7 @@ using System.IO;
 using System.Text;
 using Melmedex.CFX.CFXCore.Data;
 using Melmedex.CFX.Foundation.App;
+using Melmedex.CFX.Foundation.Data;
 using Melmedex.CFX.Foundation.CUEProtocol;
 using Melmedex.CFX.Foundation.Utils;
 using Melmedex.Core.Commands;

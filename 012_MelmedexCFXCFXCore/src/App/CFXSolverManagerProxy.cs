@@ -219,7 +219,7 @@ namespace Melmedex.CFX.CFXCore.App
         /// </summary>
         public override ApplicationProxy.CommandResult SendFileMap(string map)
         {
-            return ApplicationProxy.CommandResult.Success;
+            return ApplicationProxy.CommandResult.CommandSuccess;
         }
 
         /// <summary>
@@ -247,7 +247,7 @@ namespace Melmedex.CFX.CFXCore.App
                 else if (code1 == "SaveExecutionControl")
                 {
                     this.DebugComms("{0}: Save Execution Control request received.", Name);
-                    SetExecutionControlCommand.InvokeAndWait(
+                    SetExecutionControlInvoker.InvokeAndWait(
                         JournalContext,
                         ((CFXSolutionSource)AcquiredData).Container.ContainerReference,
                         message1);
@@ -379,7 +379,7 @@ namespace Melmedex.CFX.CFXCore.App
         {
             // When the monitor is not running there is nothing to synchronise, so success is
             // returned rather than an error.
-            if (!Running) return CommandResult.Success;
+            if (!Running) return CommandResult.CommandSuccess;
 
             string optionString;
             switch (option)
@@ -413,7 +413,7 @@ namespace Melmedex.CFX.CFXCore.App
 
         internal CommandResult RefreshSolverInputFile(string location)
         {
-            if (!Running) return CommandResult.Success;
+            if (!Running) return CommandResult.CommandSuccess;
 
             return this.SendCmd("PTSK", "RefreshSolverInputFile," + location);
         }

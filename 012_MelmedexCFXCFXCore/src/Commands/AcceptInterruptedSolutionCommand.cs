@@ -40,7 +40,7 @@ namespace Melmedex.CFX.CFXCore.Commands
             // This older alias only forwards the same container to MarkUpToDate and waits for it.
             // Both commands therefore behave the same way, and a journal records the call under
             // the new name.
-            MarkUpToDateCommand.InvokeAndWait(context, Container);
+            MarkUpToDateInvoker.InvokeAndWait(context, Container);
         }
 
 

@@ -28,7 +28,7 @@ namespace Melmedex.CFX.CFXCore.Commands
             if (container == null)
                 return;
 
-            MarkUpToDateCommand.InvokeAndWait(context.CommandContext, container);
+            MarkUpToDateInvoker.InvokeAndWait(context.CommandContext, container);
         }
 
         public void GuiItemCallBack(GuiInformationContext guiInformation)

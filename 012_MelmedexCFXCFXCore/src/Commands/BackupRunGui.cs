@@ -38,7 +38,7 @@ namespace Melmedex.CFX.CFXCore.Commands
 			using (context.CommandContext.DisableRecording())
 			{
 				// A timeout of -1 waits with no limit until the command suspends or finishes.
-				Stms.BackupRunCommand.InvokeAsync(context.CommandContext, container, dirpath).WaitForSuspendOrComplete(-1, true);
+				Stms.BackupRunInvoker.InvokeAsync(context.CommandContext, container, dirpath).WaitForSuspendOrComplete(-1, true);
 			}
 		}
 	} // class

@@ -23,7 +23,7 @@ namespace Melmedex.CFX.CFXCore.Commands
 			//only base design point will clean the simulation results
 			if (workDir == baseWorkDir)
 			{
-				Foundation.Commands.CleanContainerCommand.InvokeAndWait(context, Container);
+				Foundation.Commands.CleanContainerInvoker.InvokeAndWait(context, Container);
 			}
 		}
 

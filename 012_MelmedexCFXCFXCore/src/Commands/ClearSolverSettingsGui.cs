@@ -29,7 +29,7 @@ namespace Melmedex.CFX.CFXCore.Commands
     
 	        // Clearing goes through SetExecutionControlCommand with an empty string rather than
 	        // through ClearSolverSettings.
-	        SetExecutionControlCommand.InvokeAndWait(context.CommandContext, dcref, "");
+	        SetExecutionControlInvoker.InvokeAndWait(context.CommandContext, dcref, "");
         }
 
         public void GuiItemCallBack(GuiInformationContext guiInformation)

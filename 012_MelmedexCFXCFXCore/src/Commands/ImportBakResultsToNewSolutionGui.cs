@@ -38,7 +38,7 @@ namespace Melmedex.CFX.CFXCore.Commands
             string configFilePath = (string)GetEntityPropertyQuery.InvokeAndWait(ResumeFailedSolutionGui.GetBakResultsFile(context.CommandContext, solRef), "Location");
             // The new solution system is built from the file path, not from the selected
             // container.
-            ImportSolutionFileToNewSystemCommand.InvokeAndWait(context.CommandContext, configFilePath);
+            ImportSolutionFileToNewSystemInvoker.InvokeAndWait(context.CommandContext, configFilePath);
 		}
 
         /// <summary>

@@ -2,6 +2,7 @@ using Melmedex.UI;
 using Melmedex.UI.Attributes;
 using Melmedex.UI.Toolkit;
 using Melmedex.UI.Interfaces;
+using Melmedex.UI.Views;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.ProjectSystem;
@@ -46,7 +47,7 @@ namespace Melmedex.CFX.CFXCore.Commands
         /// <param name="context">The Gui context for which the actions needs to be performed</param>
         public void Invoke(GuiOperationContext context)
         {
-            UISelection<DataReference> selection = context.View.GetSelection<DataReference>();
+            Selection<DataReference> selection = context.View.GetSelection<DataReference>();
             // Import runs only for a single selected item; with none or several it does nothing.
             if (selection.Count == 1)
             {
@@ -106,9 +107,9 @@ namespace Melmedex.CFX.CFXCore.Commands
             }
             string fileType = string.Empty;
             DataReference fileTypeRef;
-            UISelection<DataReference> selection = context.View.GetSelection<DataReference>();
+            Selection<DataReference> selection = context.View.GetSelection<DataReference>();
             // This string selection is read but not used in the decision below.
-            UISelection<string> selectedFileType = context.View.GetSelection<string>();
+            Selection<string> selectedFileType = context.View.GetSelection<string>();
             DataReference selection_item;
             // With zero or several selected items, fileType stays empty and the switch leaves the
             // entry off.

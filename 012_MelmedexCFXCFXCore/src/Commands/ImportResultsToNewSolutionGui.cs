@@ -49,7 +49,7 @@ namespace Melmedex.CFX.CFXCore.Commands
             }
             // The file location is read after the lock is released, through a separate query.
             string configFilePath = (string)GetEntityPropertyQuery.InvokeAndWait(resultsFileDataRef, "Location");
-            ImportSolutionFileToNewSystemCommand.InvokeAndWait(context.CommandContext, configFilePath);
+            ImportSolutionFileToNewSystemInvoker.InvokeAndWait(context.CommandContext, configFilePath);
 		}
 
         /// <summary>

@@ -41,7 +41,7 @@ namespace Melmedex.CFX.CFXCore.Commands
             context.ProgressMonitor.TaskStatus = message;
 
             // Create the new system.
-            DataReference systemRef = Melmedex.CFX.Foundation.Commands.CreateSystemForImportCommand.InvokeAndWait(
+            DataReference systemRef = Melmedex.CFX.Foundation.Commands.CreateSystemForImportInvoker.InvokeAndWait(
                 context, "CFX", systemName, "CFXPhysicsTemplate");
             // The 10 units are reported even when no system comes back.
             context.ProgressMonitor.UpdateTask(10, info);
@@ -55,7 +55,7 @@ namespace Melmedex.CFX.CFXCore.Commands
             setupEntity = context.Project.Bind<ComponentEntity>(systemRef);
             // The sub-monitor takes the remaining 90 units, so the Setup import reports its own
             // progress inside this task's total.
-            CFXCore.Commands.ImportSetupCommand.InvokeAndWait(
+            CFXCore.Commands.ImportSetupInvoker.InvokeAndWait(
                 context, context.ProgressMonitor.CreateSubProgressMonitor(90), setupEntity.DataContainer, FilePath);
 
             context.ProgressMonitor.EndTask(info);

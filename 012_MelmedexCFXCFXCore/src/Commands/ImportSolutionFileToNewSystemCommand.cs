@@ -34,7 +34,7 @@ namespace Melmedex.CFX.CFXCore.Commands
       // The new system takes its name from the file name without its extension, so "case1.res"
       // gives "case1".
       string systemName = Path.GetFileNameWithoutExtension(FilePath);
-      DataReference componentRef = CreateSystemForImportCommand.InvokeAndWait(context,
+      DataReference componentRef = CreateSystemForImportInvoker.InvokeAndWait(context,
                                                                               "CFX",
                                                                               systemName,
                                                                               FoundationAddin.CFXResultsTemplate);
@@ -43,7 +43,7 @@ namespace Melmedex.CFX.CFXCore.Commands
         return;
       ComponentEntity component = context.Project.Bind<ComponentEntity>(componentRef);
       // Runs only once the system exists, because the import needs the component's data container.
-      ImportSolutionCommand.InvokeAndWait(context, component.DataContainer, FilePath);
+      ImportSolutionInvoker.InvokeAndWait(context, component.DataContainer, FilePath);
     }
 
     #endregion

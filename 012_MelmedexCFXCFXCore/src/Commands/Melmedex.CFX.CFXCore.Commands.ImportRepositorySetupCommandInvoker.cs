@@ -22,6 +22,10 @@ namespace Melmedex.CFX.CFXCore.Commands
         args.SetFile(File);
         return context.InvokeAsync(Name, args._args);
         }
+        public static void InvokeAndWait(IProtectedContext context, Melmedex.Core.ProgressMonitoring.IProgressMonitor progressMonitor, DataContainerReference Container, DataReference File)
+        {
+        InvokeAndWait(context, Container, File);
+        }
         public static void InvokeAndWait(IProtectedContext context, DataContainerReference Container, DataReference File)
         {
         ImportRepositorySetupInvoker args = new ImportRepositorySetupInvoker();

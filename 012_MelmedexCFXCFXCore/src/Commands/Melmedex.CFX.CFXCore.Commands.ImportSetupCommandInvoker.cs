@@ -21,6 +21,10 @@ namespace Melmedex.CFX.CFXCore.Commands
         args.SetFilePath(FilePath);
         return context.InvokeAsync(Name, args._args);
         }
+        public static void InvokeAndWait(IProtectedContext context, Melmedex.Core.ProgressMonitoring.IProgressMonitor progressMonitor, DataContainerReference Container, string FilePath)
+        {
+        InvokeAndWait(context, Container, FilePath);
+        }
         public static void InvokeAndWait(IProtectedContext context, DataContainerReference Container, string FilePath)
         {
         ImportSetupInvoker args = new ImportSetupInvoker();

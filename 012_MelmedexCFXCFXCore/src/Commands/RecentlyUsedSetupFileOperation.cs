@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.IO;
 using Melmedex.Addins.Infrastructure.StaticHelpers;
+using Melmedex.ProjectSchematic;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.ProjectSystem;
@@ -61,13 +62,13 @@ namespace Melmedex.CFX.CFXCore.Commands
         if (repositoryFile == null)
         {
           string path = GetPath();
-          ImportSetupCommand.InvokeAndWait(context.CommandContext, progressMonitor, ownerContainerRef, path);
+          ImportSetupInvoker.InvokeAndWait(context.CommandContext, progressMonitor, ownerContainerRef, path);
           // The file is added to the recent list only after the import returns without throwing.
           RecentlyUsedFilesManager.AddFile(path, "CFXSetupFile");
         }
         else
         {
-          ImportRepositorySetupCommand.InvokeAndWait(context.CommandContext, progressMonitor, ownerContainerRef, repositoryFile);
+          ImportRepositorySetupInvoker.InvokeAndWait(context.CommandContext, progressMonitor, ownerContainerRef, repositoryFile);
           RecentlyUsedFilesManager.AddFile(repositoryFile, "CFXSetupFile");
         }
       }

@@ -68,12 +68,12 @@ namespace Melmedex.CFX.CFXCore.Commands
                 // The file is added to the recently used list before the import runs, so it stays
                 // in the list even if the import then fails.
                 RecentlyUsedFilesManager.AddFile(filePath, "CFXSolutionFile");
-                ImportSolutionCommand.InvokeAndWait(context.CommandContext, container, filePath);
+                ImportSolutionInvoker.InvokeAndWait(context.CommandContext, container, filePath);
             }
             else
             {
                 RecentlyUsedFilesManager.AddFile(repositoryFile, "CFXSolutionFile");
-                ImportRepositorySolutionCommand.InvokeAndWait(context.CommandContext, container, repositoryFile);
+                ImportRepositorySolutionInvoker.InvokeAndWait(context.CommandContext, container, repositoryFile);
             }
         }
 

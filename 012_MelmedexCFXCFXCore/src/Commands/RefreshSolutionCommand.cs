@@ -82,7 +82,7 @@ namespace Melmedex.CFX.CFXCore.Commands
                         // several files are listed or the match was on a later entry.
                         var ExportRefRef = Melmedex.Core.Commands.Standard.GetEntityPropertyQuery.InvokeAndWait(RepositoryFilesToRefresh[0],"ExternalSource") as DataReference;
                         //ExportRefRef should be the dataReference to the CFXRun container of the appropriate file.
-                        ImportRepositorySolutionCommand.InvokeAndWait(context,Container, ExportRefRef);
+                        ImportRepositorySolutionInvoker.InvokeAndWait(context,Container, ExportRefRef);
                     }
                 }
                 else

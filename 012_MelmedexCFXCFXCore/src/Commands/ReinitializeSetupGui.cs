@@ -52,7 +52,7 @@ namespace Melmedex.CFX.CFXCore.Commands
       {
         // The status message is cleared in finally, so a failing command never leaves the busy
         // indicator showing.
-        ReinitializeContainerCommand.InvokeAndWait(context.CommandContext, selectedData);
+        ReinitializeContainerCommandInvoker.InvokeAndWait(context.CommandContext, selectedData);
       }
       finally
       {

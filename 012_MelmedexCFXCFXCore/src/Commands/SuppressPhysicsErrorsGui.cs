@@ -26,7 +26,7 @@ namespace Melmedex.CFX.CFXCore.Commands
             // With no setup container selected, the command is not run and nothing happens.
             if ( selectedSetupCont != null )
             {
-                SuppressPhysicsErrorsCommand.InvokeAndWait( context.CommandContext, selectedSetupCont );
+                SuppressPhysicsErrorsInvoker.InvokeAndWait( context.CommandContext, selectedSetupCont );
             }
         }
 

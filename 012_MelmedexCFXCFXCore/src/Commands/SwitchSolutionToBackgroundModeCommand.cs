@@ -27,7 +27,7 @@ namespace Melmedex.CFX.CFXCore.Commands
         DeprecatedAlias = "SwitchSolutionToBackgroundMode",
         Namespace = "CFX",
         Exposure = ExposureLevel.Public)]
-    internal class SwitchSolutionToBackgroundModeCommand : SwitchSolutionToBackgroundModeCommandBase
+    internal partial class SwitchSolutionToBackgroundModeCommand : SwitchSolutionToBackgroundModeCommandBase
     {
         /// <summary>The Data Container on which the Update is currently operating on in Foreground mode.</summary>
         [Parameter(DeprecatedAlias = "Solution")]

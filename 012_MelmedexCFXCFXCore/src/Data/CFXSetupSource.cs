@@ -33,6 +33,7 @@ using Melmedex.CFX.Foundation.Utils;
 using static Melmedex.CFX.Foundation.FoundationAddin;
 using Melmedex.CFX.CFXCore.App;
 using Melmedex.CFX.CFXCore.Utils;
+using Locale = Melmedex.Core.Locale;
 
 namespace Melmedex.CFX.CFXCore.Data
 {

@@ -53,6 +53,7 @@ using Melmedex.Addins.Infrastructure.Solving.Sec;
 using Melmedex.Addins.Infrastructure.Solving.SolverTaskObjects;
 using Melmedex.Addins.Infrastructure.Solving.TaskDefinitions;
 using Melmedex.Addins.Infrastructure.Solving.Interfaces;
+using Melmedex.Addins.Infrastructure.Solving.Inquiring;
 using Melmedex.Addins.Infrastructure.Solving.Updating;
 using Melmedex.Addins.Infrastructure.Solving.Sandboxing;
 using Melmedex.Addins.Infrastructure.Solving.Sandboxing.TaskFiles;
@@ -71,7 +72,7 @@ namespace Melmedex.CFX.CFXCore.Data
         JournalVariableName = "cfxSolutionProperties",
         ContainerTypes = "Melmedex.CFX.CFXCore.CFXCoreAddin:CFXSolutionContainer",
         MemberApplicabilityHandler = typeof(SolutionMemberApplicabilityHandler))]
-    public class CFXSolutionSource : CUESourceDataObject, IPreImportableMesh, ISingleEntityModifiedEventHandler, 
+    public partial class CFXSolutionSource : CUESourceDataObject, IPreImportableMesh, ISingleEntityModifiedEventHandler, 
                                      ISolvableDataObject, ISolverErrorProvider, ICanStartSolverRsmTask, ICanStartSolverBackgroundTask, ICanStartSolverTask, ISandboxHookDataObject, IDataModelObject, ICustomizeSecInput
     {
         #region Members
@@ -981,7 +982,7 @@ namespace Melmedex.CFX.CFXCore.Data
                 if (state.State == State.UP_TO_DATE)
                 {
                     ErrorHelper.PublishInfoMessage("Initial conditions provided by an upstream system have changed, but the component is not configured to use them at this time. The current results have been declared up to date.", "Update", "CFXAddin", Container.ContainerReference);
-                    return new UpdateState() { State = UpdateState.StateCode.Success };
+                    return new UpdateState() { State = UpdateState.StateCode.Succeeded };
                 }
             }
 

@@ -221,7 +221,7 @@ namespace Melmedex.CFX.CFXCore.Migration
             context.MigrationManager.RegisterMigrationHandler(migrationhandler);
 
             //Migration handler to remove SolveManager and Solution Queue from ComponentSolveSettingsForAddin Entity
-            SolveSettingsEntityMigrationHelper.RegisterMigrationHandlerToRemoveSolveManagerAndQueue(context, Owned.By<JobManager.Addin>("ComponentSolveSettingsForAddinEntity RemoveSolveManagerAndQueue"),
+            SolveSettingsEntityMigrationHelper.RegisterMigrationHandlerToRemoveSolveManagerAndQueue(context, Owned.By<ComponentSolveSettingsEntity>("ComponentSolveSettingsForAddinEntity RemoveSolveManagerAndQueue"),
                "ComponentSolveSettingsForAddin", Melmedex.Core.Persistence.PersistenceScope.FILE, new string[] { "Melmedex.CFX.CFXCore.CFXCoreAddin:CFXSolutionContainer" }, new Version(18, 1, 00, 00));
         }
     }

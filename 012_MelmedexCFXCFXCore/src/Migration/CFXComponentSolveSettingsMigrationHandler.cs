@@ -14,6 +14,7 @@ using Melmedex.Core.Messaging;
 using Melmedex.Core.Persistence;
 using Melmedex.Core.Persistence.Migration;
 using Melmedex.JobManager.Data;
+using Melmedex.Utilities;
 using XmlStorageVisitorContext = Melmedex.Core.Persistence.Migration.XmlStorageVisitorContext;
 
 namespace Melmedex.CFX.CFXCore.Migration
@@ -83,7 +84,7 @@ namespace Melmedex.CFX.CFXCore.Migration
 		{
 			// Member data that is missing or has no SolverCommandMode aborts migration with a
 			// MigrationException.
-			Dictionary<string, string> memberDataProperties = new Dictionary<string, string>(Core.Persistence.ProjectPersistDataHelper.GetDataObjectMembers(objectStorage));
+			Dictionary<string, string> memberDataProperties = new Dictionary<string, string>(ProjectPersistDataHelper.GetDataObjectMembers(objectStorage));
 			if (memberDataProperties.Count == 0)
 			{
 				throw new Core.Persistence.Migration.MigrationException(Message.Format("No object member data was found in the {0} entity for handler: {1}",

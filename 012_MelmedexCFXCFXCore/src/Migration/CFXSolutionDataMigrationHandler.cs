@@ -118,7 +118,7 @@ namespace Melmedex.CFX.CFXCore.Migration
                     DataReference referredVal = MigrationManager.GetUnboundDataReference(new PersistentDataId(dataIdOfReferredValue));
                     if (referredVal != null && "CFXSolutionData" == referredVal.DataIdentifier.Type)
                     {
-                        string containerName = referredVal.DataIdentifier.Container;                        
+                        string containerName = referredVal.DataIdentifier.ContainerName;                        
                         // For example, a container named "CFX" maps to a CFXSolution named "CFX
                         // Provider".
                         DataIdentifier addinDataProviderObjectId = new DataIdentifier(containerName, "CFXSolution", String.Format(CultureInfo.InvariantCulture, "{0} Provider", containerName));

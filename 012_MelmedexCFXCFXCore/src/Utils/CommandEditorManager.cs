@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Diagnostics;
 using Melmedex.Core.Commands;
+using Melmedex.Utilities;
 using Melmedex.CFX.Foundation.Utils;
 using Melmedex.Addins.Infrastructure.StaticHelpers;
 using Melmedex.Addins.Infrastructure.Solving.Data;
@@ -192,7 +193,7 @@ namespace Melmedex.CFX.CFXCore.Utils
                 errorMessage += Message.Format("The following information was provided:\n{0}", error);
             }
 
-            ErrorMessage.showMessage(Melmedex.Core.Messaging.MessageType.ERROR, "EditDefFileInCommandEditor", errorMessage, "");
+            ErrorMessage.showMessage(Melmedex.Core.Messaging.MessageType.Error, "EditDefFileInCommandEditor", errorMessage, "");
         }
 
         private void DefFileEditorExited(object sender, EventArgs args)

@@ -10,6 +10,7 @@ using Melmedex.Utilities;
 using Melmedex.CFX.Foundation;
 using Melmedex.CFX.CFXCore;
 using Melmedex.CFX.CFXCore.Data;
+using SystemCouplingDataTransferProvider = Melmedex.Addins.Infrastructure.SystemCouplingDataTransfer.SystemCouplingDataTransferProvider;
 
 namespace Melmedex.CFX.CFXCore.Utils
 {

@@ -7,6 +7,8 @@ namespace Melmedex.CFX.Foundation.Data
    {
       Always,
       Never,
-      Results
+      Results,
+      ArchiveFile = Always,
+      NoResults = Results
    }
 }

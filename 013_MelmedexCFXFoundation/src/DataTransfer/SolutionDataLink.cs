@@ -52,6 +52,12 @@ namespace Melmedex.CFX.Foundation.DataTransfer
             SystemName = "";
         }
 
+        /// <summary>A link to a solution that is not loaded by number (no results ids).</summary>
+        public SolutionDataLink( String name, DataObjectContainer container, DataReference entity, String solutionType )
+            : this( name, container, entity, solutionType, 0, 0 )
+        {
+        }
+
         public SolutionDataLink( String name, DataObjectContainer container)
             : base( name, container )
         {

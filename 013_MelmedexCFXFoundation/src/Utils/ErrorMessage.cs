@@ -6,7 +6,7 @@ using Melmedex.Core.Messaging;
 
 namespace Melmedex.CFX.Foundation.Utils
 {
-    internal class ErrorMessage
+    internal partial class ErrorMessage
     {
         /// <summary>
         /// When suppression is on, nothing is published. A publish failure is written to the

@@ -5,5 +5,10 @@ namespace Melmedex.Addins.Infrastructure.Providers.Objects.Interfaces
     public interface IUadpInformationProvider
     {
         bool IsRsmUadpUpdate { get; }
+        /// <summary>The kind of cluster the remote run goes to.</summary>
+        string ClusterType { get; }
+        bool ReuseSharedClusterDirectory { get; }
+        string PartialUncForWindowsLocalScratch { get; }
+        string MasterMachineName { get; }
     }
 }

@@ -6,5 +6,7 @@ namespace Melmedex.Addins.Infrastructure.Solving.Interfaces
     public interface ISolutionSettingsEntityProvider
     {
         ComponentSolveSettingsEntity SolutionSettings { get; }
+        /// <summary>How the component is updated (a JobRunMode).</summary>
+        string UpdateOption { get; }
     }
 }

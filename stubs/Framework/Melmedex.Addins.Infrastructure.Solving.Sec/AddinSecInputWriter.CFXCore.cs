@@ -11,5 +11,8 @@ namespace Melmedex.Addins.Infrastructure.Solving.Sec
         {
             InputData[name] = string.Join("\n", pairs.Select(p => p.Key + "=" + p.Value));
         }
+
+        /// <summary>The solver runs in the shared working directory rather than a local scratch folder.</summary>
+        public void WriteNotUsingLocalScratch() { Modifiers["NotUsingLocalScratch"] = "True"; }
     }
 }

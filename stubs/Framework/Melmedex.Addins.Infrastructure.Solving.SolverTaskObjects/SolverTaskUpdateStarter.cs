@@ -102,6 +102,10 @@ namespace Melmedex.Addins.Infrastructure.Solving.SolverTaskObjects
         private sealed class LocalRun : IUadpInformationProvider
         {
             public bool IsRsmUadpUpdate { get { return false; } }
+            public string ClusterType { get { return null; } }
+            public bool ReuseSharedClusterDirectory { get { return false; } }
+            public string PartialUncForWindowsLocalScratch { get { return null; } }
+            public string MasterMachineName { get { return null; } }
         }
     }
 }

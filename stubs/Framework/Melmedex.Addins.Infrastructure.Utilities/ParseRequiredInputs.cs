@@ -10,7 +10,7 @@ namespace Melmedex.Addins.Infrastructure.Utilities
     public static partial class ParseRequiredInputs
     {
         /// <summary>Every input type of the named component template, each once, in the template's order.</summary>
-        public static IEnumerable<string> GetAllInputTypes(IQueryContext context, string componentTemplateName)
+        public static List<string> GetAllInputTypes(IQueryContext context, string componentTemplateName)
         {
             ComponentTemplateRecord template = context.Session.TemplateRepository.ComponentTemplates[componentTemplateName];
             return (template.RequiredInputTypes ?? new RequiredInput[0][]).SelectMany(g => g).Select(i => i.Type).Distinct().ToList();

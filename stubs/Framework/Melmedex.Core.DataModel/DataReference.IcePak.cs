@@ -7,7 +7,7 @@ namespace Melmedex.Core.DataModel
     public partial class DataReference
     {
         /// <summary>The spec of the entity type the reference points at.</summary>
-        public object GetTypeSpec(IQueryContext context)
+        public DataSpec GetTypeSpec(IQueryContext context)
         {
             return DataSpec.OfType(Type);
         }

@@ -4,6 +4,7 @@ namespace Melmedex.Core.Events
     /// <summary>What a suspended observer misses: Full, every event until it is resumed.</summary>
     public enum SuspendBehavior
     {
-        Full
+        Full,
+        Queue
     }
 }

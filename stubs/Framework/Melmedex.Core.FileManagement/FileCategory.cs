@@ -11,6 +11,9 @@ namespace Melmedex.Core.FileManagement
         All = -1,
         NonReproducible = 2,
         Project = 2,
-        Cache = 4
+        Cache = 4,
+        Physics = 8,
+        ResultFiles = 16,
+        Invalid = 32
     }
 }

@@ -129,6 +129,16 @@ namespace Melmedex.ProjectSchematic
         Outdated,
         // Another name of a state above; last, so that it shifts no value.
         /// <summary>The state the validation rules call fully defined.</summary>
-        Fine = FullyDefined
+        Fine = FullyDefined,
+        Paused = 1000,
+        Stopped = 1001,
+        // The states the CFX cells name (written apart, so that no other name of a state changes).
+        UP_TO_DATE = 1002,
+        FILES_NEED_UPDATE = 1003,
+        INTERRUPTED = 1004,
+        SOURCE_NEEDED = 1005,
+        OUTPUTS_NEED_REIMPORT = 1006,
+        ConfigurationNeeded = 1007,
+        Unfinished = 1008
     }
 }

@@ -6,6 +6,7 @@ namespace Melmedex.UI.Toolkit
         OK,
         OKCancel,
         YesNo,
-        YesNoCancel
+        YesNoCancel,
+        Cancel = 100
     }
 }

@@ -6,6 +6,9 @@ namespace Melmedex.UI.Toolkit
         Information,
         Question,
         Warning,
-        Error
+        Error,
+        OK = 16,
+        Cancel = 32,
+        IconQuestion = 64
     }
 }

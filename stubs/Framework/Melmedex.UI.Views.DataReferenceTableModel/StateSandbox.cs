@@ -9,6 +9,16 @@ namespace Melmedex.UI.Views.DataReferenceTableModel
     public class StateSandbox
     {
         public Dictionary<DataReference, Dictionary<string, object>> Values { get; } = new Dictionary<DataReference, Dictionary<string, object>>();
+
+        private readonly Dictionary<DataReference, DataEntitySpec> specs = new Dictionary<DataReference, DataEntitySpec>();
+
+        /// <summary>The spec the entity is shown with while it is edited.</summary>
+        public DataEntitySpec GetEntitySpec(DataReference entity)
+        {
+            DataEntitySpec spec;
+            if (!specs.TryGetValue(entity, out spec)) specs[entity] = spec = new DataEntitySpec(entity.Type);
+            return spec;
+        }
     }
 
     /// <summary>A property translator that reads the values being edited from the sandbox.</summary>

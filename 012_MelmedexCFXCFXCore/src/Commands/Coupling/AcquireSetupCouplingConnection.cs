@@ -14,6 +14,7 @@ namespace Melmedex.CFX.CFXCore.Commands.Coupling
     using Melmedex.ProjectSchematic.Commands;
     using Melmedex.ProjectSchematic.Queries;
     using Melmedex.Utilities;
+    using StaticHelpers = Melmedex.Addins.Infrastructure.StaticHelpers;
 
     /// <summary>
     /// The AcquireSetupCouplingConnection ensures that only one system coupling system is connected to a given CFX-Pre setup.
