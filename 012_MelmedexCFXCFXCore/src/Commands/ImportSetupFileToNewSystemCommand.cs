@@ -20,7 +20,7 @@ namespace Melmedex.CFX.CFXCore.Commands
     /// without extension, so "pump.cas" gives a system named "pump".
     /// </summary>
     [CommandAttribute("ImportSetupFileToNewSystem", Namespace = "CFX")]
-    public class ImportSetupFileToNewSystemCommand
+    public class ImportSetupFileToNewSystemCommand : ICommand
     {
         public void Execute(IFullContext context)
         {

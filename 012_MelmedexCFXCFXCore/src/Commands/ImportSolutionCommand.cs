@@ -30,7 +30,7 @@ namespace Melmedex.CFX.CFXCore.Commands
     /// </summary>
     [CommandAttribute("ImportSolution", Namespace = "CFX", Exposure = ExposureLevel.None)]
     [DataContainerMethodForJournaling("Melmedex.CFX.CFXCore.CFXCoreAddin:CFXSolutionContainer", "Import")]
-    public class ImportSolutionCommand
+    public class ImportSolutionCommand : ICommand
     {
         /// <summary>
         /// Assumes Container resolves to a DataObjectContainer; if the lookup or the cast gives

@@ -13,7 +13,7 @@ using Melmedex.ProjectSchematic;
 namespace Melmedex.CFX.CFXCore.Commands
 {
     [Command("UpdateSolution", Namespace = "CFX", Exposure = ExposureLevel.Interface)]
-    public class UpdateSolutionCommand
+    public class UpdateSolutionCommand : ICommand
     {
         [Parameter]
         public DataContainerReference Container;

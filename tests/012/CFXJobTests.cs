@@ -1,0 +1,108 @@
+using System;
+using System.IO;
+using System.Linq;
+using Melmedex.CFX.CFXCore.Data;
+using Melmedex.Core.DataModel.ProjectSystem;
+using Melmedex.Host;
+using Melmedex.Tests.Host;
+using Xunit;
+
+namespace Melmedex.Tests.P012
+{
+    /// <summary>The CFX cells' jobs through the start, with the CFX programs' stand-ins under AWP_ROOT/CFX/bin.</summary>
+    public class CFXJobTests : IDisposable
+    {
+        private readonly StringWriter output = new StringWriter();
+        private readonly JournalRunner runner;
+        private readonly string folder = Path.Combine(Path.GetTempPath(), "cfx-" + Guid.NewGuid().ToString("N"));
+
+        public CFXJobTests()
+        {
+            Directory.CreateDirectory(folder);
+            runner = HostRun.Start(output);
+            Assert.True(runner.Run(new[]
+            {
+                "Schematic.CreateSystemFromTemplate Template=CFX -> sys",
+                "Schematic.GetContainer System=$sys ComponentName=CFXPhysicsTemplate -> setup",
+                "Schematic.GetContainer System=$sys ComponentName=CFXResultsTemplate -> solution",
+            }) == 0, output.ToString());
+        }
+
+        public void Dispose()
+        {
+            runner.Exit();
+            Directory.Delete(folder, true);
+        }
+
+        private CFXSolutionSource Solution()
+        {
+            Project project = runner.Session.Project;
+            DataContainerReference container = project.GetContainers().Single(c => c.Name.StartsWith("CFXResultsTemplate"));
+            return (CFXSolutionSource)project.GetDataObject(project.GetDataReferencesByType(container, "CFXSolutionProperties").Single());
+        }
+
+        private string ResultsFile(string name, string reasonForExit)
+        {
+            string path = Path.Combine(folder, name);
+            File.WriteAllText(path, "CFX results (stand-in)\nFLOW: Flow Analysis 1\nEND\nRUN CONCLUSION INFORMATION:\n  Reason for Exit = " + reasonForExit + "\nEND\n");
+            return path;
+        }
+
+        [Fact]
+        public void TheCellsGiveTheirPropertiesAndState()
+        {
+            Assert.True(runner.Run(new[]
+            {
+                "CFX.GetSetupProperties Container=$setup",
+                "CFX.GetSolutionProperties Container=$solution",
+                "CFXCoreAddin.GetSetupEntity Container=$setup",
+                "CFX.GetCellState Container=$setup DefaultState={State: State.UpToDate}",
+            }) == 0, output.ToString());
+            Assert.Contains("PropertiesEntity = CFXSetupProperties:", output.ToString());
+            Assert.Contains("ComponentSolveSettingsForAddin:", output.ToString());
+            // A new setup has no case yet: its state is not the default one given.
+            Assert.DoesNotContain("State = UpToDate", output.ToString());
+        }
+
+        [Fact]
+        public void EditingTheSetupStartsThePreProcessorWhichRefusesLicensedChanges()
+        {
+            // The add-in's talk with the pre-processor is written to the console.
+            Environment.SetEnvironmentVariable("WB_CFX_DEBUG_COMMS", "1");
+            TextWriter console = Console.Out;
+            StringWriter comms = new StringWriter();
+            Console.SetOut(comms);
+            try
+            {
+                Assert.True(runner.Run(new[] { "CFX.EditSetup Container=$setup Interactive=false" }) == 0, output.ToString());
+                Assert.Equal(1, runner.Run(new[] { "CFX.SuppressPhysicsErrors Container=$setup" }));
+            }
+            finally
+            {
+                Console.SetOut(console);
+                Environment.SetEnvironmentVariable("WB_CFX_DEBUG_COMMS", null);
+            }
+            // The pre-processor connected back and was given a new case, without a licence.
+            Assert.Contains("socket received REDY", comms.ToString());
+            Assert.Contains("Parse CCL no ACLE,>load mode=new", comms.ToString());
+            Assert.Contains("no licence (ACLE) is available to CFX-Pre", output.ToString());
+        }
+
+        [Fact]
+        public void ImportingAResultsFileRegistersItAsTheCurrentRun()
+        {
+            string results = ResultsFile("duct_001.res", "NORMAL");
+            Assert.True(runner.Run(new[] { "CFX.ImportSolution Container=$solution FilePath=\"" + results + "\"" }) == 0, output.ToString());
+            CFXSolutionSource solution = Solution();
+            Assert.NotNull(solution.ResultsFile);
+            Assert.Equal(CFXSolverRun.RunStatusEnum.Normal, solution.CurrentResults.RunStatus);
+        }
+
+        [Fact]
+        public void AMissingResultsFileIsNotImported()
+        {
+            Assert.Equal(1, runner.Run(new[] { "CFX.ImportSolution Container=$solution FilePath=\"" + Path.Combine(folder, "none.res") + "\"" }));
+            Assert.Null(Solution().ResultsFile);
+        }
+    }
+}
