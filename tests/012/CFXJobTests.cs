@@ -41,10 +41,10 @@ namespace Melmedex.Tests.P012
             return (CFXSolutionSource)project.GetDataObject(project.GetDataReferencesByType(container, "CFXSolutionProperties").Single());
         }
 
-        private string ResultsFile(string name, string reasonForExit)
+        private string ResultsFile(string name)
         {
             string path = Path.Combine(folder, name);
-            File.WriteAllText(path, "CFX results (stand-in)\nFLOW: Flow Analysis 1\nEND\nRUN CONCLUSION INFORMATION:\n  Reason for Exit = " + reasonForExit + "\nEND\n");
+            File.WriteAllText(path, "CFX results (stand-in)\nFLOW: Flow Analysis 1\nEND\nRUN CONCLUSION INFORMATION:\n  Reason for Exit = NORMAL\nEND\n");
             return path;
         }
 
@@ -89,9 +89,25 @@ namespace Melmedex.Tests.P012
         }
 
         [Fact]
+        public void ImportingACaseOpensItInThePreProcessorAndKeepsItAsTheCellsCase()
+        {
+            string source = Path.Combine(folder, "duct.cfx");
+            File.WriteAllText(source, "CFX case (stand-in)\nFLOW: Flow Analysis 1\nEND\n");
+            Assert.True(runner.Run(new[] { "CFX.ImportSetup Container=$setup FilePath=\"" + source + "\"" }) == 0, output.ToString());
+            Project project = runner.Session.Project;
+            DataContainerReference container = project.GetContainers().Single(c => c.Name.StartsWith("CFXPhysicsTemplate"));
+            var setup = (CFXSetupSource)project.GetDataObject(project.GetDataReferencesByType(container, "CFXSetupProperties").Single());
+            Assert.NotNull(setup.CaseFile);
+            string saved = (string)project.GetProperty(setup.CaseFile, "Location");
+            // The pre-processor saved the case in the cell's folder, with what it read.
+            Assert.NotEqual(source, saved);
+            Assert.Contains("FLOW: Flow Analysis 1", File.ReadAllText(saved));
+        }
+
+        [Fact]
         public void ImportingAResultsFileRegistersItAsTheCurrentRun()
         {
-            string results = ResultsFile("duct_001.res", "NORMAL");
+            string results = ResultsFile("duct_001.res");
             Assert.True(runner.Run(new[] { "CFX.ImportSolution Container=$solution FilePath=\"" + results + "\"" }) == 0, output.ToString());
             CFXSolutionSource solution = Solution();
             Assert.NotNull(solution.ResultsFile);

@@ -86,7 +86,8 @@ namespace Melmedex.CFX.CFXCore.App
         {
             LoadApplication();
             string mode = Path.GetExtension(file).Equals(".cfx", StringComparison.OrdinalIgnoreCase) ? "cfx" : "def";
-            HandleErrorCondition(SendCCLNoACLE(String.Format(">load filename={0}, mode={1}", ParseCCLFileName(file), mode)),
+            // The program runs in the project's folder: it is given the file's full path.
+            HandleErrorCondition(SendCCLNoACLE(String.Format(">load filename={0}, mode={1}", ParseCCLFileName(Path.GetFullPath(file)), mode)),
                 Message.Format("Error importing the setup file {0}.", file));
         }
 

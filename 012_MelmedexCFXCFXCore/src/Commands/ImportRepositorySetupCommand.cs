@@ -31,7 +31,7 @@ namespace Melmedex.CFX.CFXCore.Commands
     /// if the component already contains Setup data.
     /// </para>
     /// </summary>
-    public class ImportRepositorySetupCommand
+    public class ImportRepositorySetupCommand : ICommand
     {
         /// <summary>
         /// Data Container for a CFX Setup component.

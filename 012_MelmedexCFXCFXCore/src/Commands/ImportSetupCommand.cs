@@ -27,7 +27,7 @@ namespace Melmedex.CFX.CFXCore.Commands
     /// if the component already contains Setup data.
     /// </para>
     /// </summary>
-    public class ImportSetupCommand
+    public class ImportSetupCommand : ICommand
     {
         /// <summary>
         /// Data Container for a CFX Setup component.
