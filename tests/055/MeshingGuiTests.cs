@@ -118,7 +118,7 @@ namespace Melmedex.Tests.P055
         [Fact]
         public void SetValuesWritesTheDialogsMeshSettingsToTheCell()
         {
-            Run("gui \"Set Values\" select=$mesh answer=OK");
+            Run("gui DisplayICEngineMeshDialogOperation select=$mesh answer=OK");
 
             Assert.Equal("Mesh Type=Medium;Inflation=No;Num_Inflation_Lyr=4", Project.GetProperty(SystemType, "ICEngineMeshPanelValues"));
             Assert.Equal(0, ((Quantity)Project.GetProperty(SystemType, "RefMeshSize")).GetConvertedValue("mm"));

@@ -4,21 +4,16 @@ namespace Melmedex.CFX.CFXCore.App
     using Melmedex.Core.Commands;
     using Melmedex.Core.DataModel;
     using Melmedex.Core.DataModel.DataObjects;
-    using Melmedex.Core.DataModel.ModelBrowser;
-    using Melmedex.Core.DataModel.Queries;
     using Melmedex.Core.Locale;
     using Melmedex.Core.Messaging;
     using Melmedex.Core.Preference.Queries;
-    using Melmedex.Core.Services;
     using Melmedex.CFX.CFXCore.Data;
     using Melmedex.CFX.CFXCore.Utils;
     using Melmedex.CFX.Foundation.App;
     using Melmedex.CFX.Foundation.CUEProtocol;
     using Melmedex.CFX.Foundation.Data;
     using Melmedex.CFX.Foundation.Utils;
-    using Melmedex.JobManager.Data.Methods;
     using Melmedex.ParameterManager.Data;
-    using Melmedex.ProjectSchematic.Editors;
     using System;
     using System.Collections.Generic;
     using System.Text;
@@ -224,7 +219,7 @@ namespace Melmedex.CFX.CFXCore.App
         /// </summary>
         public override ApplicationProxy.CommandResult SendFileMap(string map)
         {
-            return ApplicationProxy.CommandResult.Success;
+            return ApplicationProxy.CommandResult.CommandSuccess;
         }
 
         /// <summary>
@@ -252,7 +247,7 @@ namespace Melmedex.CFX.CFXCore.App
                 else if (code1 == "SaveExecutionControl")
                 {
                     this.DebugComms("{0}: Save Execution Control request received.", Name);
-                    SetExecutionControlCommand.InvokeAndWait(
+                    SetExecutionControlInvoker.InvokeAndWait(
                         JournalContext,
                         ((CFXSolutionSource)AcquiredData).Container.ContainerReference,
                         message1);
@@ -384,7 +379,7 @@ namespace Melmedex.CFX.CFXCore.App
         {
             // When the monitor is not running there is nothing to synchronise, so success is
             // returned rather than an error.
-            if (!Running) return CommandResult.Success;
+            if (!Running) return CommandResult.CommandSuccess;
 
             string optionString;
             switch (option)
@@ -418,7 +413,7 @@ namespace Melmedex.CFX.CFXCore.App
 
         internal CommandResult RefreshSolverInputFile(string location)
         {
-            if (!Running) return CommandResult.Success;
+            if (!Running) return CommandResult.CommandSuccess;
 
             return this.SendCmd("PTSK", "RefreshSolverInputFile," + location);
         }

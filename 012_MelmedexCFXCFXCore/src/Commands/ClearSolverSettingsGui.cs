@@ -13,7 +13,6 @@ namespace Melmedex.CFX.CFXCore.Commands
     using Melmedex.Core;
     using Melmedex.CFX.CFXCore;
     using Melmedex.CFX.Foundation;
-    using Melmedex.CFX.Foundation.ShapeChange;
     using Melmedex.CFX.Foundation.Commands;
 
     [ContextMenuEntry(Priority=53.13f, IsDefault=false)]
@@ -30,7 +29,7 @@ namespace Melmedex.CFX.CFXCore.Commands
     
 	        // Clearing goes through SetExecutionControlCommand with an empty string rather than
 	        // through ClearSolverSettings.
-	        SetExecutionControlCommand.InvokeAndWait(context.CommandContext, dcref, "");
+	        SetExecutionControlInvoker.InvokeAndWait(context.CommandContext, dcref, "");
         }
 
         public void GuiItemCallBack(GuiInformationContext guiInformation)

@@ -11,8 +11,6 @@ using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.DataObjects;
 using Melmedex.Core.DataModel.ProjectSystem;
-using Melmedex.Core.DataModel.Tools;
-using Melmedex.Core.DataModel.Utilities;
 using Melmedex.Core.Events;
 using Melmedex.Core.FileManagement;
 using Melmedex.Core.FileManagement.Commands;
@@ -50,21 +48,17 @@ using Melmedex.Addins.Infrastructure.StaticHelpers;
 using Melmedex.Addins.Infrastructure.Utilities;
 using Melmedex.Addins.Infrastructure.Interfaces;
 using Melmedex.Addins.Infrastructure.Solving.Data;
-using Melmedex.Addins.Infrastructure.Solving.Providers;
 using Melmedex.Addins.Infrastructure.Solving.Queries;
 using Melmedex.Addins.Infrastructure.Solving.Sec;
 using Melmedex.Addins.Infrastructure.Solving.SolverTaskObjects;
 using Melmedex.Addins.Infrastructure.Solving.TaskDefinitions;
 using Melmedex.Addins.Infrastructure.Solving.Interfaces;
-using Melmedex.Addins.Infrastructure.Solving.Dialogs;
-using Melmedex.Addins.Infrastructure.Solving.Updating;
 using Melmedex.Addins.Infrastructure.Solving.Inquiring;
-using Melmedex.Addins.Infrastructure.Solving.Pausing;
+using Melmedex.Addins.Infrastructure.Solving.Updating;
 using Melmedex.Addins.Infrastructure.Solving.Sandboxing;
 using Melmedex.Addins.Infrastructure.Solving.Sandboxing.TaskFiles;
 using Melmedex.Addins.Infrastructure.Solving.Utilities;
 using Melmedex.Addins.Infrastructure.Solving.Xml;
-using Melmedex.Addins.Infrastructure.Solving.LicenseHandling;
 using Melmedex.Addins.Infrastructure.Providers.Objects.Interfaces;
 
 namespace Melmedex.CFX.CFXCore.Data
@@ -78,7 +72,7 @@ namespace Melmedex.CFX.CFXCore.Data
         JournalVariableName = "cfxSolutionProperties",
         ContainerTypes = "Melmedex.CFX.CFXCore.CFXCoreAddin:CFXSolutionContainer",
         MemberApplicabilityHandler = typeof(SolutionMemberApplicabilityHandler))]
-    public class CFXSolutionSource : CUESourceDataObject, IPreImportableMesh, ISingleEntityModifiedEventHandler, 
+    public partial class CFXSolutionSource : CUESourceDataObject, IPreImportableMesh, ISingleEntityModifiedEventHandler, 
                                      ISolvableDataObject, ISolverErrorProvider, ICanStartSolverRsmTask, ICanStartSolverBackgroundTask, ICanStartSolverTask, ISandboxHookDataObject, IDataModelObject, ICustomizeSecInput
     {
         #region Members
@@ -988,7 +982,7 @@ namespace Melmedex.CFX.CFXCore.Data
                 if (state.State == State.UP_TO_DATE)
                 {
                     ErrorHelper.PublishInfoMessage("Initial conditions provided by an upstream system have changed, but the component is not configured to use them at this time. The current results have been declared up to date.", "Update", "CFXAddin", Container.ContainerReference);
-                    return new UpdateState() { State = UpdateState.StateCode.Success };
+                    return new UpdateState() { State = UpdateState.StateCode.Succeeded };
                 }
             }
 

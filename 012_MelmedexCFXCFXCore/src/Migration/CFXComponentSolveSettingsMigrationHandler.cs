@@ -14,6 +14,8 @@ using Melmedex.Core.Messaging;
 using Melmedex.Core.Persistence;
 using Melmedex.Core.Persistence.Migration;
 using Melmedex.JobManager.Data;
+using Melmedex.Utilities;
+using XmlStorageVisitorContext = Melmedex.Core.Persistence.Migration.XmlStorageVisitorContext;
 
 namespace Melmedex.CFX.CFXCore.Migration
 {
@@ -27,11 +29,11 @@ namespace Melmedex.CFX.CFXCore.Migration
 		/// Maps container SubName to run mode. It is filled while visiting and consumed by the post
 		/// migration step.
 		/// </summary>
-		private Dictionary<string, JobRunMode> jobRunModes;
+		private Dictionary<string, string> jobRunModes;
 		public CFXComponentSolveSettingsMigrationHandler(string fullyQualifiedHandlerName, string entityName, string containerType,	ComponentSolveSettingsEntityFactory factory)
 			: base(fullyQualifiedHandlerName, entityName, containerType, factory)
 		{
-			jobRunModes = new Dictionary<string, JobRunMode>();
+			jobRunModes = new Dictionary<string, string>();
 		}
 
 		public override bool Visit(IStorageObjectWriter storage, XmlStorageVisitorContext context)
@@ -82,7 +84,7 @@ namespace Melmedex.CFX.CFXCore.Migration
 		{
 			// Member data that is missing or has no SolverCommandMode aborts migration with a
 			// MigrationException.
-			Dictionary<string, string> memberDataProperties = new Dictionary<string, string>(Core.Persistence.ProjectPersistDataHelper.GetDataObjectMembers(objectStorage));
+			Dictionary<string, string> memberDataProperties = new Dictionary<string, string>(ProjectPersistDataHelper.GetDataObjectMembers(objectStorage));
 			if (memberDataProperties.Count == 0)
 			{
 				throw new Core.Persistence.Migration.MigrationException(Message.Format("No object member data was found in the {0} entity for handler: {1}",
@@ -91,7 +93,7 @@ namespace Melmedex.CFX.CFXCore.Migration
 
             if (memberDataProperties.ContainsKey("SolverCommandMode"))
             {
-                JobRunMode jobRunMode;
+                string jobRunMode;
                 // The stored value is quoted and is parsed case-insensitively. An unknown name
                 // makes Enum.Parse throw.
                 SolverCommandModeEnum solveCommandMode = (SolverCommandModeEnum)Enum.Parse(typeof(SolverCommandModeEnum), memberDataProperties["SolverCommandMode"].Trim('\"'), true);
@@ -135,7 +137,7 @@ namespace Melmedex.CFX.CFXCore.Migration
 		{
             try
             {
-                foreach (KeyValuePair<string, JobRunMode> pair in jobRunModes)
+                foreach (KeyValuePair<string, string> pair in jobRunModes)
                 {
                     DataContainerReference addinContainerReference = null;
                     foreach (DataContainerReference dataContainerReference in context.Project.GetContainersByType(ContainerType))

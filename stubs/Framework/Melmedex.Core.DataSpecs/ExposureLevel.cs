@@ -165,6 +165,11 @@ namespace Melmedex.Core.DataSpecs
         NotPublic,
         Scripting,
         Required,
-        Simple
+        Simple,
+        SystemData,
+        Customer,
+        PublicPreview,
+        ExposeViaTaskAndBatch,
+        Defunct
     }
 }

@@ -25,6 +25,8 @@ namespace Melmedex.Core.DataSpecs
         ReadSystem,
         WriteDisplay,
         Default,
-        Writeable
+        Writeable,
+        Computed,
+        UserDefined
     }
 }

@@ -48,6 +48,9 @@ namespace Melmedex.Core.DataSpecs
         Generated,
         OutputOnly,
         Active,
-        Design
+        Design,
+        Working,
+        Specific,
+        EntityTree
     }
 }

@@ -26,6 +26,9 @@ namespace Melmedex.Core.Persistence
         Resultfile,
         ProjectStorage,
         UserPreferenceStorage,
-        IncludingDependentProjectFiles
+        IncludingDependentProjectFiles,
+        Complete,
+        BOTH,
+        FILE = File
     }
 }

@@ -7,6 +7,9 @@ namespace Melmedex.UI.Toolkit
         Question,
         Warning,
         Error,
-        WARNING = Warning
+        WARNING = Warning,
+        OK = 16,
+        Cancel = 32,
+        IconQuestion = 64
     }
 }
