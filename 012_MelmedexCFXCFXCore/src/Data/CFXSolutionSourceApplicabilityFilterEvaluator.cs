@@ -5,6 +5,7 @@ using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.ProjectSystem;
 
 using Melmedex.Addins.Infrastructure.Applicability;
+using Melmedex.Core.DataSpecs;
 using Melmedex.Addins.Infrastructure.Solving.Data;
 using Melmedex.Addins.Infrastructure.Solving.Utilities;
 

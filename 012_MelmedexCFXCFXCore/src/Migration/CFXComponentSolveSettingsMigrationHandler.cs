@@ -29,11 +29,11 @@ namespace Melmedex.CFX.CFXCore.Migration
 		/// Maps container SubName to run mode. It is filled while visiting and consumed by the post
 		/// migration step.
 		/// </summary>
-		private Dictionary<string, string> jobRunModes;
+		private Dictionary<string, JobRunMode> jobRunModes;
 		public CFXComponentSolveSettingsMigrationHandler(string fullyQualifiedHandlerName, string entityName, string containerType,	ComponentSolveSettingsEntityFactory factory)
 			: base(fullyQualifiedHandlerName, entityName, containerType, factory)
 		{
-			jobRunModes = new Dictionary<string, string>();
+			jobRunModes = new Dictionary<string, JobRunMode>();
 		}
 
 		public override bool Visit(IStorageObjectWriter storage, XmlStorageVisitorContext context)
@@ -93,7 +93,7 @@ namespace Melmedex.CFX.CFXCore.Migration
 
             if (memberDataProperties.ContainsKey("SolverCommandMode"))
             {
-                string jobRunMode;
+                JobRunMode jobRunMode;
                 // The stored value is quoted and is parsed case-insensitively. An unknown name
                 // makes Enum.Parse throw.
                 SolverCommandModeEnum solveCommandMode = (SolverCommandModeEnum)Enum.Parse(typeof(SolverCommandModeEnum), memberDataProperties["SolverCommandMode"].Trim('\"'), true);
@@ -137,7 +137,7 @@ namespace Melmedex.CFX.CFXCore.Migration
 		{
             try
             {
-                foreach (KeyValuePair<string, string> pair in jobRunModes)
+                foreach (KeyValuePair<string, JobRunMode> pair in jobRunModes)
                 {
                     DataContainerReference addinContainerReference = null;
                     foreach (DataContainerReference dataContainerReference in context.Project.GetContainersByType(ContainerType))

@@ -76,16 +76,6 @@ namespace Melmedex.Addins.Infrastructure.Applicability
                 this.entities = entities;
             }
 
-            private readonly Dictionary<DataReference, DataEntitySpec> specs = new Dictionary<DataReference, DataEntitySpec>();
-
-            public IEnumerable<DataReference> GetEntities() { return entities; }
-
-            public bool HasEntityState(DataReference entity) { return specs.ContainsKey(entity); }
-
-            public void InitializeEntityState(DataReference entity, IQueryContext context) { specs[entity] = null; }
-
-            public void SetEntitySpec(DataReference entity, DataEntitySpec spec) { specs[entity] = spec; }
-
             public IEnumerable<DataReference> GetEntitiesByContainerType(string containerType)
             {
                 return entities.Where(e => context.Project.GetContainerType(e.Container) == containerType);

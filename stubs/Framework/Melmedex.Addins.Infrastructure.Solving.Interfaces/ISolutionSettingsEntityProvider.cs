@@ -7,6 +7,6 @@ namespace Melmedex.Addins.Infrastructure.Solving.Interfaces
     {
         ComponentSolveSettingsEntity SolutionSettings { get; }
         /// <summary>How the component is updated (a JobRunMode).</summary>
-        string UpdateOption { get; }
+        Melmedex.JobManager.Data.JobRunMode UpdateOption { get; }
     }
 }

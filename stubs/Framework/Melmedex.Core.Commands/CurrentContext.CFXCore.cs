@@ -9,9 +9,6 @@ namespace Melmedex.Core.Commands
         [ThreadStatic]
         private static Stack<IDisposable> pushed;
 
-        /// <summary>Whether a context that may write is at hand.</summary>
-        public static bool IsWriteContext { get { return IsAvailable; } }
-
         /// <summary>Makes the context the current one of this thread until Pop.</summary>
         public static void Push(IFullContext context)
         {

@@ -18,16 +18,4 @@ namespace Melmedex.ProjectSchematic.Commands
                 AddSourceToComponentCommand.InvokeAndWait(context, source, target);
         }
     }
-
-    /// <summary>Removes the coupling of a container to a coupling system.</summary>
-    public static class DeleteContainerCouplingCommand
-    {
-        public static void InvokeAndWait(IProtectedContext context, DataContainerReference container, DataContainerReference couplingServerContainer)
-        {
-            DataReference source = GetComponentsForContainerQuery.InvokeAndWait(context, container).FirstOrDefault();
-            if (source == null) return;
-            foreach (DataReference target in GetComponentsForContainerQuery.InvokeAndWait(context, couplingServerContainer))
-                DeleteTransferConnectionCommand.InvokeAndWait(context, source, target);
-        }
-    }
 }
