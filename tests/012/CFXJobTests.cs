@@ -3,6 +3,8 @@ using System.IO;
 using System.Linq;
 using Melmedex.CFX.CFXCore.Data;
 using Melmedex.Core.DataModel.ProjectSystem;
+using Melmedex.Core.FileManagement.Commands;
+using Melmedex.Core.FileManagement.Queries;
 using Melmedex.Host;
 using Melmedex.Tests.Host;
 using Xunit;
@@ -39,6 +41,24 @@ namespace Melmedex.Tests.P012
             Project project = runner.Session.Project;
             DataContainerReference container = project.GetContainers().Single(c => c.Name.StartsWith("CFXResultsTemplate"));
             return (CFXSolutionSource)project.GetDataObject(project.GetDataReferencesByType(container, "CFXSolutionProperties").Single());
+        }
+
+        /// <summary>
+        /// Gives the setup the solver input file that the pre-processor writes under its licence (it holds none here):
+        /// the setup is up to date with that file registered as its solver input.
+        /// </summary>
+        private string GiveTheSetupASolverInputFile()
+        {
+            string def = Path.Combine(folder, "duct.def");
+            File.WriteAllText(def, "CFX solver input (stand-in)\nFLOW: Flow Analysis 1\n  SOLVER CONTROL:\n    Maximum Number of Iterations = 100\n  END\nEND\n");
+            Project project = runner.Session.Project;
+            DataContainerReference container = project.GetContainers().Single(c => c.Name.StartsWith("CFXPhysicsTemplate"));
+            var setup = (CFXSetupSource)project.GetDataObject(project.GetDataReferencesByType(container, "CFXSetupProperties").Single());
+            var context = runner.Session.CommandManager.RootContext;
+            setup.SolverInputFile = RegisterFileCommand.InvokeAndWait(context, def, null, GetFileTypeQuery.InvokeAndWait(context, "CFXSolverInput"));
+            setup.DEFFileTimeStamp = project.GetOutputsLastGeneratedTime(container);
+            project.SetProperty(setup.GetDataReference(), "State", Melmedex.ProjectSchematic.State.Up2Date);
+            return def;
         }
 
         private string ResultsFile(string name)
@@ -119,6 +139,27 @@ namespace Melmedex.Tests.P012
         {
             Assert.Equal(1, runner.Run(new[] { "CFX.ImportSolution Container=$solution FilePath=\"" + Path.Combine(folder, "none.res") + "\"" }));
             Assert.Null(Solution().ResultsFile);
+        }
+
+        [Fact]
+        public void UpdatingTheSolutionRunsTheSolverOnTheSetupsInputFileWhichRefusesWithoutALicence()
+        {
+            GiveTheSetupASolverInputFile();
+            Assert.Equal(1, runner.Run(new[]
+            {
+                "CFX.SetExecutionControl Container=$solution CCL=\"&replace SIMULATION CONTROL:\n  EXECUTION CONTROL:\n  END\nEND\"",
+                "Schematic.GetComponent System=$sys Name=CFXResultsTemplate -> cell",
+                "Schematic.UpdateComponent Component=$cell",
+            }));
+            Assert.Contains("The solver ended with exit code 1.", output.ToString());
+            // The run was made from the setup's input file and the execution control: its output file says why it did not start.
+            CFXSolutionSource solution = Solution();
+            Assert.Null(solution.ResultsFile);
+            string run = Path.Combine(solution.GetCellDirectory(runner.Session.CommandManager.RootContext), "duct_001.out");
+            string text = File.ReadAllText(run);
+            Assert.Contains("Maximum Number of Iterations = 100", text);
+            Assert.Contains("EXECUTION CONTROL:", text);
+            Assert.Contains("no licence is available to the CFX solver", text);
         }
     }
 }

@@ -7,6 +7,7 @@ using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.ProjectSchematic.Data;
+using Melmedex.ProjectSchematic.Update;
 
 namespace Melmedex.ProjectSchematic.Commands
 {
@@ -23,6 +24,9 @@ namespace Melmedex.ProjectSchematic.Commands
                 ICommandBase update = (ICommandBase)Activator.CreateInstance(template.UpdateCommand);
                 FieldInfo container = update.GetType().GetFields().First(f => f.FieldType == typeof(DataContainerReference));
                 container.SetValue(update, cell.DataContainer);
+                // The host hands the cell's update command the options of the update (the defaults here).
+                FieldInfo options = update.GetType().GetFields().FirstOrDefault(f => f.FieldType == typeof(UpdateOptions));
+                if (options != null) options.SetValue(update, new UpdateOptions());
                 return context.InvokeAsync(update);
             }
             catch (Exception e)
