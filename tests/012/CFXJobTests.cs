@@ -61,6 +61,33 @@ namespace Melmedex.Tests.P012
             return def;
         }
 
+        /// <summary>Waits for a line the CFX run control or command editor (started, not waited for) records in its log.</summary>
+        private static string ControlLog(string folder, string expected)
+        {
+            string log = Path.Combine(folder, "cfx5control.log");
+            for (int i = 0; i < 200 && !(File.Exists(log) && File.ReadAllText(log).Contains(expected)); i++) System.Threading.Thread.Sleep(100);
+            return File.Exists(log) ? File.ReadAllText(log) : "";
+        }
+
+        /// <summary>Runs the lines with the add-in's talk to the CFX programs written to the returned text.</summary>
+        private int RunTalking(string[] lines, out string comms)
+        {
+            Environment.SetEnvironmentVariable("WB_CFX_DEBUG_COMMS", "1");
+            TextWriter console = Console.Out;
+            StringWriter written = new StringWriter();
+            Console.SetOut(written);
+            try
+            {
+                return runner.Run(lines);
+            }
+            finally
+            {
+                Console.SetOut(console);
+                Environment.SetEnvironmentVariable("WB_CFX_DEBUG_COMMS", null);
+                comms = written.ToString();
+            }
+        }
+
         private string ResultsFile(string name)
         {
             string path = Path.Combine(folder, name);
@@ -87,25 +114,25 @@ namespace Melmedex.Tests.P012
         [Fact]
         public void EditingTheSetupStartsThePreProcessorWhichRefusesLicensedChanges()
         {
-            // The add-in's talk with the pre-processor is written to the console.
-            Environment.SetEnvironmentVariable("WB_CFX_DEBUG_COMMS", "1");
-            TextWriter console = Console.Out;
-            StringWriter comms = new StringWriter();
-            Console.SetOut(comms);
-            try
+            string comms;
+            Assert.Equal(1, RunTalking(new[]
             {
-                Assert.True(runner.Run(new[] { "CFX.EditSetup Container=$setup Interactive=false" }) == 0, output.ToString());
-                Assert.Equal(1, runner.Run(new[] { "CFX.SuppressPhysicsErrors Container=$setup" }));
-            }
-            finally
-            {
-                Console.SetOut(console);
-                Environment.SetEnvironmentVariable("WB_CFX_DEBUG_COMMS", null);
-            }
+                "CFX.EditSetup Container=$setup Interactive=false",
+                "CFX.SuppressPhysicsErrors Container=$setup",
+                "CFX.SendCommand Container=$setup Command=\"FLOW: Flow Analysis 1\"",
+                // The CCL kept for the editor's next start is sent once it has started.
+                "CFX.ExitExternalApp Container=$setup",
+                "CFX.SetInitCCL Container=$setup Command=\"FLOW: Flow Analysis 2\"",
+                "CFX.EditSetup Container=$setup Interactive=false",
+            }, out comms));
             // The pre-processor connected back and was given a new case, without a licence.
-            Assert.Contains("socket received REDY", comms.ToString());
-            Assert.Contains("Parse CCL no ACLE,>load mode=new", comms.ToString());
+            Assert.Contains("socket received REDY", comms);
+            Assert.Contains("Parse CCL no ACLE,>load mode=new", comms);
             Assert.Contains("no licence (ACLE) is available to CFX-Pre", output.ToString());
+            // The CCL sent under the licence is refused too, the refusal only reported.
+            Assert.Contains("Parse CCL,FLOW: Flow Analysis 1", comms);
+            Assert.Contains("Parse CCL,FLOW: Flow Analysis 2", comms);
+            Assert.True(comms.Split(new[] { "no licence (ACLE) is available to CFX-Pre" }, StringSplitOptions.None).Length > 3, comms);
         }
 
         [Fact]
@@ -160,6 +187,85 @@ namespace Melmedex.Tests.P012
             Assert.Contains("Maximum Number of Iterations = 100", text);
             Assert.Contains("EXECUTION CONTROL:", text);
             Assert.Contains("no licence is available to the CFX solver", text);
+        }
+
+        [Fact]
+        public void TheRunControlsActOnARunFolderAndTheCommandEditorOnASolverInputFile()
+        {
+            string def = GiveTheSetupASolverInputFile();
+            string run = Directory.CreateDirectory(Path.Combine(folder, "duct_001.dir")).FullName;
+            Assert.True(runner.Run(new[]
+            {
+                "CFX.BackupRun Container=$solution DirectoryPath=\"" + run + "\"",
+                "CFX.EditRunInProgress Container=$solution PerformBackup=false DirectoryPath=\"" + run + "\"",
+                "CFX.EditDefFileInCommandEditor Container=$solution FilePath=\"" + def + "\"",
+                "Fluent.CfxStartPolling Container=$solution",
+            }) == 0, output.ToString());
+            Assert.Contains("cfx5control " + run + " -backup", ControlLog(run, "-backup"));
+            Assert.Contains("cfx5control " + run + " -edit-cmds -no-backup", ControlLog(run, "-edit-cmds"));
+            Assert.Contains("cfx5cmds -def " + def + " -edit", ControlLog(folder, "cfx5cmds"));
+            // A run folder that is not there is refused before any program starts.
+            Assert.Equal(1, runner.Run(new[] { "CFX.BackupRun Container=$solution DirectoryPath=\"" + Path.Combine(folder, "none.dir") + "\"" }));
+        }
+
+        [Fact]
+        public void OnlyAnInterruptedSolutionIsMarkedUpToDateAndOnlyARunningUpdateGoesToTheBackground()
+        {
+            Assert.Equal(2, runner.Run(new[]
+            {
+                "CFX.MarkUpToDate Container=$solution",
+                "CFX.SwitchToBackgroundMode Container=$solution",
+            }));
+            Assert.Contains("Cannot clear Interrupted state", output.ToString());
+            Assert.Contains("No update of this component is running in the foreground.", output.ToString());
+            CFXSolutionSource solution = Solution();
+            runner.Session.Project.SetProperty(solution.GetDataReference(), "State", Melmedex.ProjectSchematic.State.INTERRUPTED);
+            Assert.True(runner.Run(new[] { "CFX.MarkUpToDate Container=$solution" }) == 0, output.ToString());
+            Assert.Equal(Melmedex.ProjectSchematic.State.UP_TO_DATE, solution.State);
+        }
+
+        [Fact]
+        public void TheSolverManagerMonitorsTheResultsAndDefinesARunFromTheSetupsInputFile()
+        {
+            string results = ResultsFile("duct_001.res");
+            string def = GiveTheSetupASolverInputFile();
+            Melmedex.UI.UIManager.IsRunningInteractively = true;
+            string comms;
+            try
+            {
+                Assert.True(RunTalking(new[]
+                {
+                    "CFX.ImportSolution Container=$solution FilePath=\"" + results + "\"",
+                    "CFX.DisplayMonitors Solution=$solution",
+                    "CFX.EditRunDefinition Container=$solution ExecutionControlOption=UseSetupExecutionControl",
+                }, out comms) == 0, output.ToString());
+            }
+            finally
+            {
+                Melmedex.UI.UIManager.IsRunningInteractively = false;
+            }
+            // The monitor loads the results kept in the project.
+            Assert.Matches("Load file,.*" + Path.DirectorySeparatorChar + "duct_001\\.res", comms);
+            Assert.True(comms.Contains("Define Solver Run," + def), comms);
+        }
+
+        [Fact]
+        public void ACaseAndAResultsFileEachMakeANewSystem()
+        {
+            string source = Path.Combine(folder, "pipe.cfx");
+            File.WriteAllText(source, "CFX case (stand-in)\nFLOW: Flow Analysis 1\nEND\n");
+            Assert.True(runner.Run(new[]
+            {
+                "CFX.ImportSetupFileToNewSystem FilePath=\"" + source + "\"",
+                "CFX.ImportSolutionFileToNewSystem FilePath=\"" + ResultsFile("pipe_001.res") + "\"",
+            }) == 0, output.ToString());
+            Project project = runner.Session.Project;
+            // Each file makes a CFX system of its own.
+            Assert.Equal(3, project.GetContainers().Count(c => c.Name.StartsWith("CFXPhysicsTemplate")));
+            Assert.Equal(3, project.GetContainers().Count(c => c.Name.StartsWith("CFXResultsTemplate")));
+            Assert.Single(project.GetContainers().Where(c => c.Name.StartsWith("CFXResultsTemplate"))
+                .SelectMany(c => project.GetDataReferencesByType(c, "CFXSolutionProperties"))
+                .Where(r => project.GetProperty(r, "ResultsFile") != null));
         }
     }
 }

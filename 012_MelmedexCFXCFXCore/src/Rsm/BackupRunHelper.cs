@@ -41,6 +41,7 @@ namespace Melmedex.CFX.CFXCore.Rsm
 		internal static void BackupRunInDirectory(string runDirectory)
 		{
             CUEAppArgList cueAppArgList = new CUEAppArgList();
+			runDirectory = System.IO.Path.GetFullPath(runDirectory);
 			// The path is wrapped in quotes so a run directory containing spaces stays a single
 			// argument.
 			cueAppArgList.addArg("\"" + runDirectory + "\"");
