@@ -267,5 +267,32 @@ namespace Melmedex.Tests.P012
                 .SelectMany(c => project.GetDataReferencesByType(c, "CFXSolutionProperties"))
                 .Where(r => project.GetProperty(r, "ResultsFile") != null));
         }
+
+        [Fact]
+        public void TheSetupJoinsOneCouplingSystemAndBuildsItsParticipant()
+        {
+            Assert.True(runner.Run(new[]
+            {
+                "Schematic.CreateSystemFromTemplate Template=\"System Coupling\" -> sc",
+                "Schematic.GetContainer System=$sc ComponentName=CouplingSetupCellTemplate -> coupling",
+                "CFX.AcquireSetupCouplingConnection Container=$setup CouplingServerContainer=$coupling",
+                "CFX.BuildSystemCouplingParticipant Container=$setup Xml=\"<Participant Name='CFX' AnalysisType='Steady'><Variable Name='Force' QuantityType='Force'/><Region Name='wall' Topology='Surface' Output='Force'/></Participant>\" -> participant",
+                "CFXCoreAddin.InvalidateCoupledUpdate Container=$solution",
+            }) == 0, output.ToString());
+            Assert.Contains("SystemCouplingParticipant = ", output.ToString());
+            // A second coupling system is refused, and only a solution's coupled update is invalidated.
+            Assert.True(runner.Run(new[]
+            {
+                "CFX.AcquireSetupCouplingConnection Container=$setup CouplingServerContainer=$coupling",
+                "CFXCoreAddin.InvalidateCoupledUpdate Container=$setup",
+            }) == 2, output.ToString());
+            Assert.Contains("may only be linked to one System Coupling system", output.ToString());
+            // Released, the setup may join again.
+            Assert.True(runner.Run(new[]
+            {
+                "CFX.ReleaseSetupCouplingConnection Container=$setup CouplingServerContainer=$coupling ShouldDeleteCouplingConnection=true",
+                "CFX.AcquireSetupCouplingConnection Container=$setup CouplingServerContainer=$coupling",
+            }) == 0, output.ToString());
+        }
     }
 }
