@@ -194,14 +194,15 @@ namespace Melmedex.Tests.P012
         {
             string def = GiveTheSetupASolverInputFile();
             string run = Directory.CreateDirectory(Path.Combine(folder, "duct_001.dir")).FullName;
+            // One program at a time writes the run folder's log.
+            Assert.True(runner.Run(new[] { "CFX.BackupRun Container=$solution DirectoryPath=\"" + run + "\"" }) == 0, output.ToString());
+            Assert.Contains("cfx5control " + run + " -backup", ControlLog(run, "-backup"));
             Assert.True(runner.Run(new[]
             {
-                "CFX.BackupRun Container=$solution DirectoryPath=\"" + run + "\"",
                 "CFX.EditRunInProgress Container=$solution PerformBackup=false DirectoryPath=\"" + run + "\"",
                 "CFX.EditDefFileInCommandEditor Container=$solution FilePath=\"" + def + "\"",
                 "Fluent.CfxStartPolling Container=$solution",
             }) == 0, output.ToString());
-            Assert.Contains("cfx5control " + run + " -backup", ControlLog(run, "-backup"));
             Assert.Contains("cfx5control " + run + " -edit-cmds -no-backup", ControlLog(run, "-edit-cmds"));
             Assert.Contains("cfx5cmds -def " + def + " -edit", ControlLog(folder, "cfx5cmds"));
             // A run folder that is not there is refused before any program starts.
@@ -293,6 +294,30 @@ namespace Melmedex.Tests.P012
                 "CFX.ReleaseSetupCouplingConnection Container=$setup CouplingServerContainer=$coupling ShouldDeleteCouplingConnection=true",
                 "CFX.AcquireSetupCouplingConnection Container=$setup CouplingServerContainer=$coupling",
             }) == 0, output.ToString());
+        }
+
+        [Fact]
+        public void TheCellsMenusImportACaseAndClearTheExecutionControlWhereTheyAreOffered()
+        {
+            string source = Path.Combine(folder, "duct.cfx");
+            File.WriteAllText(source, "CFX case (stand-in)\nFLOW: Flow Analysis 1\nEND\n");
+            // Clearing is offered only where the solution has execution control of its own, importing results only
+            // into a solution that no setup feeds.
+            Assert.Equal(2, runner.Run(new[]
+            {
+                "gui \"Clear Execution Control\" select=$solution",
+                "gui \"Import Solution\" select=$solution file=\"" + ResultsFile("duct_001.res") + "\"",
+            }));
+            Assert.True(runner.Run(new[]
+            {
+                "gui \"Import Case\" select=$setup file=\"" + source + "\"",
+                "CFX.SetExecutionControl Container=$solution CCL=\"SIMULATION CONTROL:\nEND\"",
+                "gui \"Clear Execution Control\" select=$solution",
+            }) == 0, output.ToString());
+            Assert.Equal("", runner.Session.Project.GetProperty(Solution().GetDataReference(), "ExecutionControlCCL"));
+            Project project = runner.Session.Project;
+            DataContainerReference container = project.GetContainers().Single(c => c.Name.StartsWith("CFXPhysicsTemplate"));
+            Assert.NotNull(((CFXSetupSource)project.GetDataObject(project.GetDataReferencesByType(container, "CFXSetupProperties").Single())).CaseFile);
         }
     }
 }
