@@ -155,7 +155,11 @@ namespace Melmedex.Tests.P012
         public void ImportingAResultsFileRegistersItAsTheCurrentRun()
         {
             string results = ResultsFile("duct_001.res");
-            Assert.True(runner.Run(new[] { "CFX.ImportSolution Container=$solution FilePath=\"" + results + "\"" }) == 0, output.ToString());
+            Assert.True(runner.Run(new[]
+            {
+                "CFX.ImportSolution Container=$solution FilePath=\"" + results + "\"",
+                "CFX.RefreshSolution Container=$solution",
+            }) == 0, output.ToString());
             CFXSolutionSource solution = Solution();
             Assert.NotNull(solution.ResultsFile);
             Assert.Equal(CFXSolverRun.RunStatusEnum.Normal, solution.CurrentResults.RunStatus);
