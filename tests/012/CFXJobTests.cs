@@ -323,5 +323,23 @@ namespace Melmedex.Tests.P012
             DataContainerReference container = project.GetContainers().Single(c => c.Name.StartsWith("CFXPhysicsTemplate"));
             Assert.NotNull(((CFXSetupSource)project.GetDataObject(project.GetDataReferencesByType(container, "CFXSetupProperties").Single())).CaseFile);
         }
+
+        [Fact]
+        public void TheSolutionsUpdateAsksThePreProcessorToWriteTheSolverInputFileWhichItRefuses()
+        {
+            string source = Path.Combine(folder, "duct.cfx");
+            File.WriteAllText(source, "CFX case (stand-in)\nFLOW: Flow Analysis 1\nEND\n");
+            Assert.True(runner.Run(new[] { "CFX.ImportSetup Container=$setup FilePath=\"" + source + "\"" }) == 0, output.ToString());
+            // The setup as the pre-processor's physics check leaves a valid case.
+            Project project = runner.Session.Project;
+            DataContainerReference container = project.GetContainers().Single(c => c.Name.StartsWith("CFXPhysicsTemplate"));
+            project.SetProperty(project.GetDataReferencesByType(container, "CFXSetupProperties").Single(), "State", Melmedex.ProjectSchematic.State.Up2Date);
+            Assert.Equal(1, runner.Run(new[]
+            {
+                "Schematic.GetComponent System=$sys Name=CFXResultsTemplate -> cell",
+                "Schematic.UpdateComponent Component=$cell",
+            }));
+            Assert.Contains("no licence (ACLE) is available to CFX-Pre", output.ToString());
+        }
     }
 }
