@@ -12,3 +12,9 @@ cp -r "$here/extensions" "$userdata/ACT/extensions"
 launcher="$root/076_MelmedexACTAppLauncher/bin/Debug/Melmedex.ACT.AppLauncher.exe"
 MELMEDEX_USERDATA="$userdata" mono "$launcher" -batch -application Greeter -D who=world
 MELMEDEX_USERDATA="$userdata" mono "$launcher" -batch -script_test "$here/test.py" -stop_after_script
+# Scene-graph mode (the desktop window under a virtual display): the scene window needs the graphics
+# folders of an installation (AWP_ROOT); the Contours application prints its plots and ends.
+awp="$userdata/awp"
+mkdir -p "$awp/Graphics/Fonts" "$awp/Graphics/Textures" "$awp/Graphics/DebugControl"
+touch "$awp/Graphics/DebugControl/Graphics.ini"
+MELMEDEX_USERDATA="$userdata" AWP_ROOT="$awp" TMPDIR="$userdata" xvfb-run -a mono "$launcher" -application Contours

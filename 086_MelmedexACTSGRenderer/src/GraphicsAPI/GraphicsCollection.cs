@@ -267,6 +267,7 @@ namespace Melmedex.ACT.SGRenderer.GraphicsAPI
         {
             var propertyInfo = EntitiesRootNode.GetType().GetProperty("Model",
                 BindingFlags.NonPublic | BindingFlags.Instance);
+            SceneWindow.ReadFromFile(fileName, propertyInfo.GetValue(EntitiesRootNode, null) as INode);
             EntitiesRootNode.Touch();
         }
 

@@ -46,7 +46,8 @@ namespace Melviren.SceneGraph.Nodes
             if (model == null) return null;
             Node node;
             lock (byId) byId.TryGetValue(model.Id(), out node);
-            return node;
+            // A node the graphics library made: built from its description.
+            return node ?? FromDescription(model.Save());
         }
 
         private sealed class NodeModel : INode
@@ -54,6 +55,8 @@ namespace Melviren.SceneGraph.Nodes
             public NodeModel(Node node) { Node = node; }
             public Node Node { get; private set; }
             public long Id() { return (long)Node.UniqueNodeId; }
+            public string Save() { return Node.Describe(); }
+            public void Load(string text) { Node.LoadDescription(text); }
         }
     }
 }
