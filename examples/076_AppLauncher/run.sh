@@ -18,3 +18,7 @@ awp="$userdata/awp"
 mkdir -p "$awp/Graphics/Fonts" "$awp/Graphics/Textures" "$awp/Graphics/DebugControl"
 touch "$awp/Graphics/DebugControl/Graphics.ini"
 MELMEDEX_USERDATA="$userdata" AWP_ROOT="$awp" TMPDIR="$userdata" xvfb-run -a mono "$launcher" -application Contours
+# The App Builder (-ide) on a new project: edited, saved and built as Pump.wbex (appbuilder.py).
+MELMEDEX_USERDATA="$userdata" mono "$launcher" -batch -script_test "$here/newproject.py" -stop_after_script
+MELMEDEX_USERDATA="$userdata" xvfb-run -a mono "$launcher" -nosg -ide -feature_UICreation -project "$userdata/Pump.actpj" -script_test "$here/appbuilder.py" -stop_after_script
+unzip -l "$userdata/Pump.wbex"

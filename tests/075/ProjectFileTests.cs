@@ -105,5 +105,102 @@ namespace Melmedex.Tests.P075
             string preferences = File.ReadAllText(Path.Combine(_folder, "userdata", "ACT", "preferences", "appbuilder"));
             Assert.Contains(project, preferences);
         }
+
+        /// <summary>
+        /// The App Builder's editing, as its pages drive it: each page's tools create the entities,
+        /// the XML builder's attribute list and the toolbar's buttons are acted on as the page's
+        /// script calls them back.
+        /// </summary>
+        private const string EditingScript = @"clr.AddReference('Melmedex.ACT.Core')
+clr.AddReference('Melmedex.ACT.Core')
+from System.Collections.Generic import List
+from System.Reflection import BindingFlags
+from Melmedex.ACT.Core.UI.HTMLRenderer import CallbackWebObject, CallWebObject
+panel = IDEApp.Panel
+
+def field(obj, name, type=None):
+    t = type or obj.GetType()
+    while t.GetField(name, BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static) is None:
+        t = t.BaseType
+    return t.GetField(name, BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static).GetValue(obj)
+
+def call(callback, *args):
+    # What the page sends when the user acts on a control.
+    web = CallWebObject()
+    web.Args = List[object](args)
+    CallbackWebObject.OnCallbackCalled(callback.Id, web)
+
+def create(editor, tool, **values):
+    info = [t for t in editor.Tools if t.Name == tool][0]
+    properties = info.GetProperties() if info.HaveToolProperties() else None
+    for name in values:
+        properties.Get(name).Value = values[name]
+    return editor.CreateEntity(info, properties)
+
+def enter(entity):
+    panel.GoToNewEntity(entity)
+    return panel.CurrentEditor
+
+# The project's products, then the Workbench features: a layout and a wizard.
+features = enter([e for e in panel.CurrentEditor.Entities if e.Name == 'Workbench'][0])
+create(features, 'Add Layout', name='PumpLayout', Template='DefaultWizardLayout')
+wizard = create(features, 'New Wizard', name='Pump', caption='Pump sizing')
+step = create(enter(wizard), 'New Step', name='Inputs')
+properties = enter(step.PropertiesEntity)
+create(properties, 'Add Float Property', name='flow')
+create(properties, 'Add Text Property', name='fluid')
+update = [c for c in enter(step.CallbacksEntity).Entities if c.Name == 'Update'][0]
+update.Code = 'ExtAPI.Log.WriteMessage(""flow set"")'
+
+# A resource file, through the resource manager.
+panel.ShowResourceManager()
+manager = field(panel, '_resourceEditorManager')
+create(manager.GetType().GetMethod('GetCurrentEditor').Invoke(manager, None), 'Add New File', Name='help.html')
+panel.ShowAppBuilderView()
+
+# Raw XML: the wizard's caption changed in the XML builder's attribute list.
+panel.ShowXmlBuilder(wizard)
+callbacks = field(None, '_callbacks', clr.GetClrType(CallbackWebObject))
+for item in callbacks.Values:
+    cb = item.Target
+    if cb is not None and cb.Name == 'ValueChanged' and cb.Tag is not None and cb.Tag.Name == 'Caption':
+        call(cb, 'Pump sizing tool')
+panel.ShowAppBuilderView()
+
+Console.WriteLine('saved %s' % panel.SaveCurrentExtension())
+# Build: the toolbar's button opens the build dialog, whose Build writes the binary extension.
+toolbar = field(panel, '_toolbar')
+call(field(field(toolbar, '_buildButton'), '_data').Clicked, 0, 0, 28, 28)
+call(field(field(toolbar, '_buildComponent'), '_data').BuildClicked, folder, 'cancopy')
+";
+
+        [Fact]
+        public void AProjectIsEditedThroughTheAppBuilderSavedAndBuiltAsABinaryExtension()
+        {
+            var pump = new Melmedex.ACT.AppBuilder.IDEProjectFile(_folder, "Pump");
+            pump.Save();
+
+            string output = RunScript(EditingScript, "-nosg -ide -feature_UICreation -project \"" + pump.FilePath + "\"");
+
+            Assert.Contains("saved True", output);
+            using (ZipArchive package = ZipFile.OpenRead(pump.FilePath))
+            {
+                string xml = new StreamReader(package.GetEntry("Pump.xml").Open()).ReadToEnd();
+                Assert.Contains("<wizard name=\"Pump\" caption=\"Pump sizing tool\" version=\"1\" context=\"Project\">", xml);
+                Assert.Contains("<property control=\"float\" name=\"flow\"", xml);
+                Assert.Contains("<property control=\"text\" name=\"fluid\"", xml);
+                Assert.Contains("<onupdate>onupdateInputs</onupdate>", xml);
+                Assert.Contains("<layout name=\"PumpLayout\">", xml);
+                var names = package.Entries.Select(e => e.FullName.Replace('\\', '/')).ToList();
+                Assert.Contains("Pump/help.html", names);
+                string code = new StreamReader(package.GetEntry(names.First(n => n.EndsWith("IDEGeneratedMain.py"))).Open()).ReadToEnd();
+                Assert.Contains("def onupdateInputs(wizardStep):\n    ExtAPI.Log.WriteMessage(\"flow set\")", code);
+            }
+            using (ZipArchive binary = ZipFile.OpenRead(Path.Combine(_folder, "Pump.wbex")))
+            {
+                string xml = new StreamReader(binary.GetEntry("extension.xml").Open()).ReadToEnd();
+                Assert.Contains("caption=\"Pump sizing tool\"", xml);
+            }
+        }
     }
 }

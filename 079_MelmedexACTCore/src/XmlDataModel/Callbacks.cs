@@ -24,6 +24,6 @@ namespace Melmedex.ACT.Core.XmlDataModel
 		/// tags.
 		/// </summary>
 		[XmlParentPropertyInfo]
-		public Object Parent { get; set; }
+		public object Parent { get; set; }
 	}
 }
