@@ -76,7 +76,9 @@ namespace Melmedex.ACT.Core
         /// </summary>
         public void CreateInternalExtension()
         {
-            _tempExtension = new ExtensionDefinition(null, null, "xml", null, _contextName);
+            // An empty extension until then, read so that the App Builder's updates find its reader.
+            _tempExtension = new ExtensionDefinition(null, null, "xml", "<extension version=\"1\" name=\"AppBuilder\" />", _contextName);
+            _manager.ReadXmlDataModel(_tempExtension, true);
         }
 
         public IExtensionDefinition GetTempExtension()
