@@ -8,7 +8,6 @@ using Melmedex.Common.Interop.WBPropertyBrowsing;
 using Melmedex.ACT.Interfaces.Common;
 using System.Globalization;
 using Melmedex.ACT.Common;
-using Melmedex.ACT.Automation.Common;
 using Melmedex.ACT.Mechanical;
 using Melmedex.ACT.Core.Utilities;
 using MechanicalTools.MechanicalTools;

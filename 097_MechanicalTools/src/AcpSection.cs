@@ -4,7 +4,6 @@ using System.Linq;
 using Melmedex.Core.Units;
 using Melmedex.ACT.Interfaces.Common;
 using Melmedex.ACT.Interfaces.Geometry;
-using Melmedex.ACT.Automation.Common;
 
 namespace MechanicalTools
 {

@@ -4,7 +4,6 @@ using System.Linq;
 using System.Text;
 using Melviren.HDF5.Interop;
 using Melmedex.Core.Units;
-using Melmedex.ACT.Automation.Common;
 
 namespace MechanicalTools
 {
@@ -321,12 +320,12 @@ namespace MechanicalTools
                     H5DataSpaceId space = H5DExt.GetSpace(materialsString);
                     H5DExt.GetStorageSize(materialsString);
 
-                    H5DataTypeId TypeRdID = H5D.GetDataType(materialsString);
+                    H5DataTypeId materialTypeId = H5D.GetDataType(materialsString);
 
                     int numElems = H5S.GetSimpleExtentNPoints(space);
 
                     IntPtr[] materialRead = new IntPtr[numElems];
-                    H5DExt.Read(materialsString, TypeRdID, materialRead);
+                    H5DExt.Read(materialsString, materialTypeId, materialRead);
                     string materialTransferId = "";
                     for (int i = 0; i < numElems; i++)
                     {

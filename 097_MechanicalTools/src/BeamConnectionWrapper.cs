@@ -4,8 +4,6 @@ using Melmedex.ACT.Interfaces.Common;
 using Melmedex.ACT.Interfaces.Geometry;
 using Melmedex.ACT.Interfaces.Mechanical;
 using Melmedex.ACT.Mechanical;
-using Melmedex.ACT.Mechanical.Fields;
-using Melmedex.ACT.Mechanical.Transaction;
 using Melmedex.Common.Interop.DSObjectsAuto;
 using Melmedex.Common.Interop.DSObjectTypes;
 using Melmedex.Core.Units;

@@ -1,24 +1,18 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Melmedex.ACT.Core.DataModel;
 using Melmedex.ACT.Core.Utilities;
 using Melmedex.ACT.Interfaces;
 using Melmedex.ACT.Interfaces.Analysis;
 using Melmedex.ACT.Interfaces.Common;
 using Melmedex.ACT.Interfaces.DataModel;
 using Melmedex.ACT.Interfaces.Geometry;
-using Melmedex.ACT.Interfaces.Load;
-using Melmedex.ACT.Interfaces.Materials;
 using Melmedex.ACT.Interfaces.Mesh;
-using Melmedex.ACT.Interfaces.Results;
-using Melmedex.ACT.Interfaces.Userinterface;
 using Melmedex.ACT.Mechanical;
 using Melmedex.Core.Units;
 using Melmedex.Common.Interop.MelvirenMaterial;
 using Melmedex.Common.Interop.DSObjectsAuto;
 using Melmedex.Common.Interop.DSObjectTypes;
-using Melmedex.Common.Interop.MechanicalMeshAPI;
 using Melmedex.Common.Interop.WBUnitTypes;
 using ExtAPI = Melmedex.ACT.Mechanical.MechanicalExtensionAPI;
 
@@ -139,15 +133,15 @@ namespace MechanicalTools
                 switch ((DSScopingType)type)
                 {
                     case DSScopingType.TypeFace:
-                        return GeoCellTypeEnum.Surface;
+                        return GeoCellTypeEnum.GeoFace;
                     case DSScopingType.TypeLineBody:
-                        return GeoCellTypeEnum.Curve;
+                        return GeoCellTypeEnum.GeoEdge;
                     case DSScopingType.TypeVertex:
-                        return GeoCellTypeEnum.Vertex;
+                        return GeoCellTypeEnum.GeoVertex;
                     case DSScopingType.TypeNode:
-                        return GeoCellTypeEnum.Node;
+                        return GeoCellTypeEnum.GeoVertex;
                     default:
-                        return GeoCellTypeEnum.Invalid;
+                        return GeoCellTypeEnum.GeoUnknown;
                 }
             }
         }
@@ -491,7 +485,7 @@ namespace MechanicalTools
 
             if (BoundaryLoadDefinitionType == BoundaryLoadDefinitionTypeEnum.Vector)
             {
-                return (BoundaryLoadDataType)_loadObj.get_LoadVariationDataType((int)BoundaryLoadComponentTypeEnum.Vector);
+                return (BoundaryLoadDataType)_loadObj.get_LoadVariationDataType((int)BoundaryLoadComponentTypeEnum.Scalar);
             }
 
             return (BoundaryLoadDataType)_loadObj.get_LoadVariationDataType((int)melvirenBCLVType);

@@ -1,21 +1,16 @@
 using System.Collections.Generic;
 using Melmedex.ACT.Common;
-using Melmedex.ACT.Core.Mechanical.Utilities;
 using Melmedex.ACT.Core.Utilities;
 using Melmedex.ACT.Interfaces.Analysis;
 using Melmedex.ACT.Interfaces.Common;
 using Melmedex.ACT.Mechanical;
-using Melmedex.ACT.Mechanical.Fields;
 using Melmedex.ACT.Automation.Mechanical;
-using Melmedex.Common.Interfaces;
 using Melmedex.Core.Units;
-using Melmedex.Mechanical.DataModel.Enums;
 using Melmedex.Common.Interop.WBUnitTypes;
 using DSObjectTypes = Melmedex.Common.Interop.DSObjectTypes;
 using DSContObjAuto = Melmedex.Common.Interop.DSObjectsAuto.IDSContactRegionAuto;
 using DSCollectionAuto = Melmedex.Common.Interop.DSObjectsAuto.IDSCollectionAuto;
 using DSCommandEditorAuto = Melmedex.Common.Interop.DSObjectsAuto.IDSCommandEditorAuto;
-using Melmedex.Common.Interop.ApplicationLayer;
 
 namespace MechanicalTools
 {

@@ -8,7 +8,6 @@ using Melmedex.ACT.Interfaces.Common;
 using Melmedex.ACT.Mechanical;
 using Melmedex.Core.Units;
 using Wrappers = Melmedex.ACT.Automation.Mechanical;
-using Melmedex.ACT.Mechanical.Utilities;
 using Melmedex.Common.Interop.MelvirenMaterial;
 using Melmedex.Common.Interop.MelvirenStdObjects;
 using Melmedex.Common.Interop.DSObjects;
@@ -153,7 +152,7 @@ namespace MechanicalTools
         /// Return the shell face type of the external load.
         /// The possible options are Top, Bottom or All
         /// </summary>
-        public Melmedex.ACT.Automation.Mechanical.ShellFaceTypeEnum ShellFace
+        public ShellFaceTypeEnum ShellFace
         {
             get
             {
@@ -262,6 +261,23 @@ namespace MechanicalTools
                 }
             }
             return all;
+        }
+
+        /// <summary>
+        /// The offset from the mid-plane, read like OffsetType from the first entry; zero when this is not a shell.
+        /// </summary>
+        public Quantity Offset
+        {
+            get
+            {
+                double offset = 0.0;
+                if (_melvirenShellThicknessInformation != null)
+                {
+                    _melvirenShellThicknessInformation.getOffset(0, ref offset);
+                }
+                return new Quantity(UnitsLayer.ConvertToConsistentUnitSystem(offset, _main, WBUnitCategoryType.Length),
+                    UnitsLayer.CurrentConsistentUnitString(_main, WBUnitCategoryType.Length));
+            }
         }
 
         /// <summary>

@@ -4,38 +4,21 @@ namespace MechanicalTools
     using System.Linq;
 
     using Melmedex.ACT.Automation.Mechanical;
-    using Melmedex.ACT.Automation.Mechanical.DataSources;
-    using Melmedex.ACT.Common.Graphics;
     using Melmedex.ACT.Mechanical;
-    using Melmedex.ACT.Mechanical.Tools;
-    using Melmedex.ACT.WB1;
     using Melmedex.ACT.Interfaces;
     using Melmedex.ACT.Interfaces.UserObject;
     using Melmedex.ACT.Interfaces.Mechanical;
     using Melmedex.ACT.Automation.Mechanical;
     using Melmedex.ACT.Automation;
     using Melmedex.ACT.Interfaces.Mechanical;
-    using Melmedex.ACT.Common.Graphics;
     using Melmedex.ACT.Mechanical;
-    using Melmedex.ACT.Mechanical.Tools;
     using Melmedex.ACT.Core;
-    using Melmedex.ACT.Core.DataSources;
-    using Melmedex.ACT.WB1;
-    using Melmedex.Core.Math;
-    using Melviren = Melmedex.Common.Interop.Melviren;
     using Melmedex.Common.Interop.MelvirenMaterial;
     using Melmedex.Common.Interop.MelvirenCoreObjects;
-    using Melmedex.Common.Interop.UnitConvertor;
-    using Melmedex.Common.Interop.DSDataObjects;
     using Melmedex.Common.Interop;
-    using Melmedex.Common.Interop.WBDataModel;
-    using Melmedex.Common.Interop.WBStructDataModel;
     using Melmedex.Common.Interop.DSObjectTypes;
     using Melmedex.Common.Interop.DSObjectsAuto;
-    using Melmedex.Common.Interop.WBMath;
     using Melmedex.Common.Interop.WBUnitTypes;
-    using Melmedex.Common.Interop.DSCore;
-    using Melmedex.ACT.Common.QuickHelp;
     using Melmedex.Core.Units;
 
     /// <summary>

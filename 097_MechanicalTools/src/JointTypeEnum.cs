@@ -1,4 +1,3 @@
-using Melmedex.ACT.Core.Internal.Mechanical;
 
 namespace MechanicalTools
 {

@@ -16,20 +16,17 @@ using Melmedex.Common.Interop.MelvirenStdObjects;
 using Melmedex.Common.Interop.AAPWBAddin;
 using Melmedex.Common.Interop.MelvirenCoreObjects;
 using Melmedex.Common.Interop.WBUnitTypes;
-using Melmedex.Common.Interop.WBPostMesh;
 using Melmedex.ACT.Interfaces.Common;
 using Melmedex.ACT.Interfaces.Geometry;
 using Melmedex.ACT.Interfaces.UserObject;
 using Melmedex.ACT.Interop;
 using Melmedex.ACT.Mechanical;
-using Melmedex.ACT.Mechanical.Application;
 using Melmedex.ACT.Common.Mesh;
 using Melmedex.ACT.Common.Geometry;
 using Melmedex.ACT.Automation.Mechanical;
 using Melmedex.ACT.Core;
 using Melmedex.ACT.Core.Utilities;
 using Melmedex.ACT.Core.SimData;
-using Melmedex.ACT.Mechanical.Post;
 
 /// <summary>
 /// Connects a scripted user solver to the processing-state events of the "ds" application object.
@@ -92,7 +89,7 @@ public class RemoteMechanicalUserSolver : IDisposable
                             var postStarted = p.Interface.OnPostStartedCallback;
                             if (postStarted != null)
                             {
-                                postStarted(o.Analysis);
+                                postStarted.Invoke(o.Analysis);
                             }
                         }
                     }

@@ -1,39 +1,18 @@
-using Melviren.UI.Toolkit;
 using Melmedex.ACT.Automation.Mechanical;
-using Melmedex.ACT.Common.Analysis.MaterialProperties.MaterialDataModel;
 using Melmedex.ACT.Core.Math;
-using Melmedex.ACT.Core.Support;
 using Melmedex.ACT.Core.Utilities;
 using Melmedex.ACT.Interfaces.Analysis;
 using Melmedex.ACT.Interfaces.Common;
-using Melmedex.ACT.Interfaces.MeshData;
 using Melmedex.ACT.Mechanical;
-using Melmedex.ACT.Mechanical.Fe;
-using Melmedex.ACT.Mechanical.Fe.Criteria;
-using Melmedex.ACT.Mechanical.Fe.Euclid;
-using Melmedex.ACT.Mechanical.Tools;
-using Melmedex.ACT.Motion;
-using Melmedex.ACT.Numerics.XYPlots;
 using Melmedex.Common.Interop;
 using Melmedex.Common.Interop.MelvirenMaterial;
 using Melmedex.Common.Interop.DSObjectsAuto;
 using Melmedex.Common.Interop.DSObjectTypes;
 using Melmedex.Common.Interop.WBUnitTypes;
-using Melmedex.Core.Math;
 using Melmedex.Core.Units;
-using Melmedex.Math;
-using Melmedex.Math.Common;
-using Melmedex.Math.Core.Integration;
-using Melmedex.Math.Framework;
-using Melmedex.Math.LinearAlgebra;
-using Melmedex.Math.NumberTheory;
-using Melmedex.Math.Structures;
-using Melmedex.Math.Topology;
 using Melmedex.Utilities;
 using Microsoft.Scripting.Hosting;
 using Microsoft.Scripting.Utils;
-using MNAPIHelperInitializer;
-using MNAPIHelperInitializer.WBHelpers;
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -182,7 +161,7 @@ namespace MechanicalTools
                     WBUnitCategoryType cat;
                     double theValue;
                     string theUnitString;
-                    if (SpringType == SpringTypeEnum.LinearSpring)
+                    if (SpringType == SpringTypeEnum.LongitudinalSpring)
                     {
                         cat = WBUnitCategoryType.LinearStiffness;
                         theValue =
@@ -198,7 +177,7 @@ namespace MechanicalTools
                         return new Quantity(theValue, theUnitString);
                     }
                 }
-                else if (SpringType == SpringTypeEnum.LinearSpring &&
+                else if (SpringType == SpringTypeEnum.LongitudinalSpring &&
                          mSpringObj.SpringNonlinLongStiffness is ILoadVariation)
                 {
                     var variation = mSpringObj.SpringNonlinLongStiffness as ILoadVariation;
@@ -221,7 +200,7 @@ namespace MechanicalTools
                 WBUnitCategoryType cat;
                 double theValue;
                 string theUnitString;
-                if (SpringType == SpringTypeEnum.LinearSpring)
+                if (SpringType == SpringTypeEnum.LongitudinalSpring)
                 {
                     cat = WBUnitCategoryType.LinearDamping;
                     theValue = UnitsLayer.ConvertToConsistentUnitSystem(mSpringObj.SpringLongDamping, mMain, cat);
@@ -420,6 +399,17 @@ namespace MechanicalTools
                     return datamodel.CoordinateSystems.ToList().Find(o => o.Id == mSymmetryObj.LocalCoordinates);
                 }
                 return null;
+            }
+        }
+
+        /// <summary>
+        /// The cell type this object is scoped to: a symmetry region is scoped to faces.
+        /// </summary>
+        public Melmedex.ACT.Interfaces.Geometry.GeoCellTypeEnum GeometryType
+        {
+            get
+            {
+                return Melmedex.ACT.Interfaces.Geometry.GeoCellTypeEnum.GeoFace;
             }
         }
 

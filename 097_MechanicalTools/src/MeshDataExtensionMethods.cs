@@ -10,7 +10,6 @@ using Melmedex.ACT.Interfaces.Geometry;
 using Melmedex.ACT.Interfaces.Mesh;
 using Melmedex.Common.Interop;
 using Melmedex.Common.Interop.MelvirenCoreObjects;
-using Melmedex.Common.Interop.DSUtils;
 
 namespace MechanicalTools
 {
@@ -73,7 +72,7 @@ namespace MechanicalTools
                         var element = meshData.ElementById(id);
                         // Only three-node line elements are kept; their third node is returned as
                         // the orientation node.
-                        if (element.Type == ElementTypeEnum.Line3)
+                        if (element.Type == ElementTypeEnum.kLine3)
                         {
                             ids.Add(element.NodeIds[2]);
                         }

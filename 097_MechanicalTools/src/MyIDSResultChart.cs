@@ -4,7 +4,6 @@ using System.Runtime.InteropServices;
 
 using Melmedex.Common.Interop.DSObjectTypes;
 using Melmedex.Common.Interop.WBUnitTypes;
-using Melmedex.Common.Interop.APISystem;
 using Melmedex.Common.Interop.idlDSLibrary;
 
 namespace MechanicalTools

@@ -3,15 +3,11 @@ using Melmedex.ACT.Core.Utilities;
 using Melmedex.ACT.Interfaces.Common;
 using Melmedex.ACT.Interfaces.Analysis;
 using Melmedex.ACT.Interfaces.Geometry;
-using Melmedex.ACT.Interfaces.Material;
-using Melmedex.ACT.Interfaces.Structural;
 
 using Melmedex.Common.Interop.DSObjectsAuto;
 using Melmedex.Common.Interop.DSObjectTypes;
 using Melmedex.Common.Interop.WBUnitTypes;
-using Melmedex.Core.Math;
 using Melmedex.Core.Units;
-using MechanicalTools.CommonAPI;
 
 using System.Linq;
 using System.Collections.Generic;
@@ -98,7 +94,7 @@ namespace MechanicalTools
         /// </summary>
         public GeoCellTypeEnum GeometryType
         {
-            get { return GeoCellTypeEnum.Body; }
+            get { return GeoCellTypeEnum.GeoBody; }
         }
 
 

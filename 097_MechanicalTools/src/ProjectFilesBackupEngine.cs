@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using Melmedex.Core;
-using Melmedex.Core.Events.EventArgs;
 using Melmedex.Core.FileManagement;
 using Melmedex.Core.Locale;
 using Melmedex.Utilities;

@@ -13,15 +13,8 @@ using Melmedex.ACT.Mechanical.User;
 using Melmedex.Common.Interop.DSObjectsAuto;
 using Melmedex.Common.Interop.DSObjectTypes;
 using Melmedex.Common.Interop.DSPartMgr;
-using Melmedex.Common.Interop.BeamEnums;
-using Melmedex.Common.Interop.ECADModelerAuto;
-using Melmedex.Common.Interop.HDF5DSAuto;
 using Melmedex.Common.Interop.WBUnitTypes;
-using Melmedex.Core.Math;
 using Melmedex.Core.Units;
-using MechanicalTools.CommonAPI;
-using MechanicalTools.ImportTools.ECAD;
-using MechanicalTools.PointMass;
 
 namespace MechanicalTools
 {

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Melmedex.Core.Units;
 using Melmedex.ACT.Mechanical;
-using Melmedex.Common.Interop.MelvirenUtilsWB;
 using Melmedex.Common.Interop.DSWBApplet;
 using Melmedex.Common.Interop.WBUnitTypes;
 using Melmedex.Common.Interop.WBUtils;
@@ -354,7 +353,7 @@ namespace MechanicalTools
         /// <para>The unit category type.</para>
         /// </param>
         /// <returns>The converted value</returns>
-        public static double ConvertToConsistentUnitSystem(double value, MechanicalExtensionAPI main, WBUnitCategoryType unitcategory)
+        public static double ConvertToConsistentUnitSystem(this double value, MechanicalExtensionAPI main, WBUnitCategoryType unitcategory)
         {
             // The same "ds" lookup as in ConsistentUnitSystemTypeFromCurrentUnitSystem, with the
             // same cast assumptions.

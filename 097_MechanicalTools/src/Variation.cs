@@ -3,7 +3,6 @@ using Melmedex.Core.Units;
 using Melmedex.ACT.Mechanical;
 using Melmedex.Common.Interop.WBUnitTypes;
 
-using MelvirenUnitTypes;
 using System.Collections.Generic;
 
 namespace MechanicalTools

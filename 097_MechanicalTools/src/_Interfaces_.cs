@@ -10,9 +10,6 @@ using Melviren.HDF5.Interop;
 
 namespace MechanicalTools
 {
-    using Melmedex.ACT.Mechanical.Fields;
-    using Melmedex.ACT.Mechanical.Markers;
-    using Melmedex.ACT.Mechanical.ModelObjects;
 
     /// <summary>HDF5 attribute information</summary>
     public struct H5AttributeInfo
@@ -457,6 +454,7 @@ namespace MechanicalTools
         string TransferId { get; }
     }
 
+#if SHELLSECTION_COPY // IShellSection stands in IShellSection.cs too: that copy is built.
     /// <summary>Shell section settings</summary>
     public interface IShellSection : IDataObject
     {
@@ -469,6 +467,7 @@ namespace MechanicalTools
         /// <summary>Thickness</summary>
         Quantity Thickness { get; }
     }
+#endif
 
     /// <summary>CAD Import interface. General properties of an imported CAD model.</summary>
     public interface IAcpImportedModel

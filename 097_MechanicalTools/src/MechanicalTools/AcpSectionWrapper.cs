@@ -2,7 +2,6 @@ using Melmedex.ACT.Interfaces.Common;
 using Melmedex.ACT.Interfaces.Geometry;
 using Melmedex.Core.Units;
 using System.Collections.Generic;
-using Melmedex.ACT.Automation.Common;
 using Melmedex.ACT.Core.Utilities;
 
 namespace MechanicalTools.MechanicalTools
@@ -118,7 +117,7 @@ namespace MechanicalTools.MechanicalTools
         /// </summary>
         public GeoCellTypeEnum GeometryType
         {
-            get { return GeoCellTypeEnum.Face; }
+            get { return GeoCellTypeEnum.GeoFace; }
         }
     }
 }

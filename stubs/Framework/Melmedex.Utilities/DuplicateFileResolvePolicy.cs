@@ -8,6 +8,7 @@ namespace Melmedex.Utilities
         Skip,
         /// <summary>As Skip: the file at the target stays.</summary>
         Ignore,
-        Replace = Overwrite
+        Replace = Overwrite,
+        OverwriteExisting = Overwrite
     }
 }

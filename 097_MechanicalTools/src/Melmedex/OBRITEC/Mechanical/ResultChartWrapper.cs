@@ -87,16 +87,16 @@ namespace Melmedex.OBRITEC.Mechanical
                 switch (scoping_type)
                 {
                     case DSScopingType.Faces:
-                        return GeoCellTypeEnum.Surface;
+                        return GeoCellTypeEnum.GeoFace;
                     case DSScopingType.Edges:
-                        return GeoCellTypeEnum.Line;
+                        return GeoCellTypeEnum.GeoEdge;
                     case DSScopingType.Vertices:
-                        return GeoCellTypeEnum.Point;
+                        return GeoCellTypeEnum.GeoVertex;
                     case DSScopingType.Cells:
-                        return GeoCellTypeEnum.Volume;
+                        return GeoCellTypeEnum.GeoBody;
 
                     default:
-                        return GeoCellTypeEnum.All;
+                        return GeoCellTypeEnum.GeoUnknown;
                 }
 
             }
