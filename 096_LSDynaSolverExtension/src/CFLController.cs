@@ -12,10 +12,7 @@ using Melmedex.ACT.Interfaces.Analysis;
 using Melmedex.ACT.Interfaces.UserObject;
 using Melmedex.Core.Units;
 using Melmedex.ACT.Common.Mesh;
-using Melmedex.ACT.Automation.Mechanical.Body;
-using Melmedex.ACT.Interfaces.Mechanical.Body;
 using Melmedex.ACT.Interfaces.Mechanical;
-using Melmedex.ACT.Mechanical.MeshData;
 
 
 using MechanicalTools;

@@ -1,10 +1,6 @@
 using Melmedex.ACT.Automation.Mechanical;
-using Melmedex.ACT.Automation.Mechanical.Analysis.Connections;
-using Melmedex.ACT.Automation.Mechanical.Materials;
-using Melmedex.ACT.Automation.Mechanical.UserObjects;
 using Melmedex.ACT.Core.UserObject;
 using Melmedex.ACT.Interfaces.UserObject;
-using LsDynaEditorAddIn;
 using System.Xml.Serialization;
 using Melmedex.ACT.Interfaces.Mechanical;
 using Melmedex.ACT.Interfaces.Geometry;

@@ -1,6 +1,5 @@
 using Melmedex.ACT.Core.Math;
 using Melmedex.ACT.Core.UserObject;
-using Melmedex.ACT.Interfaces.FEModel;
 using System;
 using System.IO;
 using System.Text;
@@ -11,9 +10,7 @@ using Melmedex.ACT.Interfaces.Graphics;
 using Melmedex.ACT.Mechanical;
 using Melmedex.ACT.Mechanical.User;
 using Melmedex.ACT.Interfaces.UserObject;
-using Melmedex.ACT.Mechanical.Utilities;
 using Melmedex.ACT.Automation.Mechanical;
-using Melmedex.ACT.Automation.Mechanical.Environments;
 using Entities = Melmedex.ACT.Automation.Mechanical;
 using Geometry = Melmedex.ACT.Automation.Mechanical;
 using Analysis = Melmedex.ACT.Automation.Mechanical;
@@ -21,7 +18,6 @@ using Melmedex.ACT.Interfaces.Mechanical;
 
 using Melmedex.UI.Toolkit;
 using Melmedex.UI.Toolkit.Drawing;
-using Melmedex.UI.Toolkit.Base.Enums;
 
 using MechanicalTools;
 

@@ -3,7 +3,6 @@ using System.Linq;
 using Melmedex.ACT.Core.UserObject;
 using Melmedex.ACT.Interfaces.UserObject;
 using Melmedex.ACT.Mechanical;
-using Melmedex.ACT.Mechanical.Fields;
 
 using Melmedex.ACT.Interfaces.Analysis;
 using Melmedex.ACT.Interfaces.Common;
@@ -12,7 +11,6 @@ using Melmedex.ACT.Interfaces.Mesh;
 using Melmedex.ACT.Interfaces.Mechanical;
 using MechanicalTools;
 
-using InstructionParser;
 
 namespace LSDynaSolverExtension
 {

@@ -5,12 +5,10 @@ using Melmedex.ACT.Interfaces.DataModel;
 using Melmedex.ACT.Interfaces.Geometry;
 using Melmedex.ACT.Interfaces.Mechanical;
 using Melmedex.ACT.Interfaces.UserObject;
-using Melmedex.ACT.Interfaces.Utils;
 using Melmedex.ACT.Mechanical;
 
 using MechanicalTools;
 
-using Melmedex.ACT.Interfaces.Math;
 
 using Melmedex.ACT.Interfaces.Common;
 

@@ -7,7 +7,6 @@ using Melmedex.ACT.Interfaces.DataModel;
 using Melmedex.ACT.Interfaces.Analysis;
 using Melmedex.ACT.Core.Utilities;
 using Melmedex.ACT.Interfaces.Graphics;
-using Melmedex.ACT.Core.DataModel;
 using Melmedex.ACT.Interfaces.Mechanical;
 
 namespace LSDynaSolverExtension

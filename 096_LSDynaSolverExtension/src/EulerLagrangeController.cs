@@ -3,7 +3,6 @@ using Melmedex.ACT.Interfaces.Graphics.Entities;
 using Melmedex.ACT.Mechanical;
 using Melmedex.ACT.Automation.Mechanical;
 using Entities = Melmedex.ACT.Automation.Mechanical;
-using Melmedex.ACT.Automation.Mechanical.Environments;
 using Geometry = Melmedex.ACT.Automation.Mechanical;
 using Analysis = Melmedex.ACT.Automation.Mechanical;
 using Melmedex.ACT.Interfaces.Mechanical;
@@ -11,7 +10,6 @@ using Melmedex.ACT.Interfaces.UserObject;
 using Melmedex.ACT.Interfaces.Common;
 using Melmedex.ACT.Interfaces.DataModel;
 using System.Collections.Generic;
-using Melmedex.UI.Toolkit.Base.Enums;
 
 namespace LSDynaSolverExtension
 {

@@ -2,15 +2,12 @@ using System;
 using Melmedex.ACT.Interfaces.Analysis;
 using Melmedex.ACT.Interfaces.Common;
 using Melmedex.EngineeringData.Material;
-using Melmedex.EngineeringData.MatML;
 using MechanicalTools;
 using DataObjects = Melmedex.ACT.Interfaces.UserObject.DataObjects;
 using Model = Melmedex.ACT.Interfaces.UserObject.Model;
 using System.Linq;
 using static MechanicalTools.Constants;
 using Melmedex.ACT.Interfaces.UserObject;
-using Melmedex.ACT.Interfaces.UserDefinedMaterial;
-using Melmedex.ActLSDYNA.Utilities;
 using Melmedex.ACT.Interfaces.Mesh;
 
 namespace LSDynaSolverExtension

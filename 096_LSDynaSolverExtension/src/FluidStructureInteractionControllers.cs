@@ -12,16 +12,11 @@ using Melmedex.ACT.Interfaces.Common;
 using Melmedex.ACT.Interfaces.Geometry;
 using Melmedex.ACT.Interfaces.Mechanical;
 using Melmedex.ACT.Interfaces.UserObject;
-using Melmedex.ACT.Mechanical.Utilities;
 using Melmedex.ACT.Interfaces.Analysis;
 using Melmedex.ACT.Mechanical;
-using Melmedex.ACT.WB1.UserObject;
 using System.Collections;
-using Melmedex.Common.Storage;
 using Melmedex.ACT.Interfaces.DataModel;
 using Melmedex.EngineeringData.Material;
-using Melviren.UI.Toolkit.Dialog;
-using Melviren.UI.Toolkit.Base.Widgets;
 using static LSDynaSolverExtension.LSDynaSolverExtension;
 #endregion
 namespace LSDynaSolverExtension

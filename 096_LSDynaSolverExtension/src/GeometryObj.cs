@@ -4,9 +4,7 @@ using System.Collections.Generic;
 
 using Melmedex.ACT.Interfaces.Common;
 using Melmedex.ACT.Interfaces.Mechanical;
-using Melmedex.ACT.Mechanical.Utilities;
 using Melmedex.ACT.Interfaces.UserObject;
-using Melmedex.ACT.Mechanical.Fields;
 using Melmedex.ACT.Common.Geometry;
 
 

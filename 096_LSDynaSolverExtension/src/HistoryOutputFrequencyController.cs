@@ -1,4 +1,3 @@
-using Melviren.UI.Toolkit;
 using Melmedex.ACT.Interfaces;
 using Melmedex.ACT.Core;
 using MechanicalTools;

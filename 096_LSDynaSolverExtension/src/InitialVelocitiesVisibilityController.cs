@@ -1,7 +1,6 @@
 using Melmedex.ACT.Interfaces.Common;
 using Melmedex.ACT.Interfaces.Mechanical;
 using Melmedex.ACT.Interfaces.UserObject;
-using Melmedex.ACT.WB1;
 using MechanicalTools;
 
 namespace LSDynaSolverExtension

@@ -13,10 +13,8 @@ using Melmedex.ACT.Interfaces.Mesh;
 using Melmedex.ACT.Interfaces.UserObject;
 using Melmedex.ACT.Interfaces.Post;
 using Melmedex.ACT.Interfaces.Geometry;
-using Melmedex.ACT.WB1.Environments.LSDynaEnvironment;
 using Melmedex.ACTLSDYNA.Interfaces;
 
-using Melmedex.ACT.Automation.Mechanical.Environments.Structural;
 
 namespace LSDynaSolverExtension
 {

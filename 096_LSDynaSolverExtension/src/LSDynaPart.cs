@@ -3,15 +3,10 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using Melmedex.ACT.Automation.Mechanical;
-using Melmedex.ACT.Interfaces.Behavior;
 using Melmedex.ACT.Interfaces.Common;
 using Melmedex.ACT.Interfaces.Geometry;
 using Melmedex.ACT.Interfaces.Mesh;
 using Melmedex.ACT.Interfaces.UserObject;
-using Melmedex.ACT.Math;
-using Melmedex.ACT.Math.Geometry;
-using Melmedex.ACT.WB1.Geometry;
-using Melmedex.Common.Interop.DSApi.Dat;
 using LSDynaSolverExtension;
 using LSDynaSolverExtension.FEM;
 using LSDynaSolverExtension.KeyWords.Hourglass;
@@ -20,10 +15,7 @@ using MechanicalTools;
 using Melmedex.ACT.Interfaces.Analysis;
 using Melmedex.Core.Units;
 using System.Windows.Forms;
-using LSDynaSolverExtension.UserObject;
 using Geometry = Melmedex.ACT.Automation.Mechanical.Geometry;
-using LSDynaSolverExtension.KeyWords.STAT_EOS;
-using LSDynaSolverExtension.Material;
 
 namespace LSDynaSolverExtension
 {

@@ -2,14 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using Melmedex.ACT.Automation.Mechanical;
-using Melmedex.ACT.Interfaces.Behavior;
-using Melmedex.ACT.WB1.Geometry;
 using Melmedex.ACT.Interfaces.Geometry;
-using Melmedex.ACT.Math;
-using Melmedex.ACT.Math.Geometry;
 using Melmedex.ACT.Interfaces.Common;
 using Melmedex.ACT.Interfaces.Mesh;
-using LSDynaSolverExtension.KeyWords.ELEMENT;
 using MechanicalTools;
 using Melmedex.ACT.Interfaces.UserObject;
 using Geometry = Melmedex.ACT.Automation.Mechanical.Geometry;
@@ -17,10 +12,7 @@ using GeoBody = Melmedex.ACT.Automation.Mechanical.Geometry.Body;
 using Melmedex.ACT.Interfaces.Analysis;
 using Melmedex.Core.Units;
 using System.Windows.Forms;
-using LSDynaSolverExtension.KeyWords.MAT;
-using LSDynaSolverExtension.UserObject;
 using LSDynaSolverExtension.KeyWords.Section;
-using LSDynaSolverExtension.KeyWords.STAT_EOS;
 // ReSharper disable CheckNamespace
 namespace LSDynaSolverExtension
 {

@@ -8,7 +8,6 @@ using Melmedex.ACT.Interfaces.Common;
 using Melmedex.ACT.Interfaces.DataModel;
 using Melmedex.ACT.Interfaces.Mechanical;
 using Melmedex.ACT.Interfaces.UserObject;
-using Melmedex.ACT.Math;
 
 using System;
 using System.Collections.Generic;

@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using Melmedex.ACT.Core.Math;
-using Melmedex.ACT.Math;
 
 namespace LSDynaSolverExtension
 {

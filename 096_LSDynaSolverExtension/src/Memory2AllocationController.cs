@@ -5,7 +5,6 @@ using Melmedex.ACT.Interfaces.Mechanical;
 
 using Melmedex.ACT.Interfaces.UserObject;
 
-using Melviren.UI.Toolkit;
 
 namespace LSDynaSolverExtension
 {

@@ -10,7 +10,6 @@ namespace LSDynaSolverExtension
     using Melmedex.ACT.Interfaces.Mechanical;
     using System.Globalization;
     using Melmedex.ACT.Common;
-    using Melmedex.ACT.Interfaces.Main;
 
     internal class Parser
     {

@@ -1,7 +1,5 @@
-using Melmedex.ACT.Interfaces.Controller;
 using Melmedex.ACT.Interfaces.Mechanical;
 using Melmedex.ACT.Interfaces.UserObject;
-using Melmedex.ACT.WB1;
 using Melmedex.UI.Toolkit;
 
 namespace LSDynaSolverExtension

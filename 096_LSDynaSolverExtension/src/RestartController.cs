@@ -6,10 +6,8 @@ using Melmedex.ACT.Core;
 using Melmedex.ACT.Interfaces.Mechanical;
 using Melmedex.ACT.Interfaces.UserObject;
 using Melmedex.ACT.Interfaces.Common;
-using Melmedex.ACT.Math;
 using Melmedex.ACT.Interfaces.Analysis;
 using Melmedex.ACT.Interfaces.Geometry;
-using Melmedex.ACT.WB1;
 using Microsoft.Scripting.Utils;
 using Melmedex.ACTLSDYNA.Interfaces;
 

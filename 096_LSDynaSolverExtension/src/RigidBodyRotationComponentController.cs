@@ -4,7 +4,7 @@ namespace LSDynaSolverExtension
 	using Melmedex.ACT.Interfaces.UserObject;
 	using Melmedex.ACT.Interfaces.Analysis;
 	using Melmedex.ACTLSDYNA.Interfaces;
-	using LSDynaSolverExtension.Constants;
+	using global::LSDynaSolverExtension.Constants;
 
 	/*
 	RigidBody Rotation Component Behaviour

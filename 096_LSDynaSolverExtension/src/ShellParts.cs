@@ -1,7 +1,6 @@
 using Melmedex.ACT.Interfaces.Analysis;
 using Melmedex.ACT.Interfaces.Mesh;
 using Melmedex.ACT.Interfaces.UserObject;
-using LSDynaSolverExtension.KeyWords.MAT;
 using Melmedex.Core.Units;
 using MechanicalTools;
 using MechanicalTools.MechanicalTools;

@@ -1,6 +1,5 @@
 using Melmedex.ACT.Interfaces.Mechanical;
 using Melmedex.ACT.Interfaces.UserObject;
-using InstructionParser;
 namespace LSDynaSolverExtension
 {
 	/// <summary>

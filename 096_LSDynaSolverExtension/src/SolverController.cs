@@ -19,7 +19,6 @@ using Melmedex.Common.Interop.DSObjectsAuto;
 using Melmedex.Utilities;
 using MechanicalTools;
 
-using Melmedex.Common.Interop.CAERepObjects;
 using Environment = System.Environment;
 using Process = System.Diagnostics.Process;
 

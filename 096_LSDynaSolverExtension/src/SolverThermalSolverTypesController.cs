@@ -1,7 +1,6 @@
 using System;
 using Melmedex.ACT.Interfaces.Mechanical;
 using Melmedex.ACT.Interfaces.UserObject;
-using InstructionParser;
 using LSDynaSolverExtension.Constants;
 
 namespace LSDynaSolverExtension

@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Melviren.Core.Settings;
-using Melviren.UI.Toolkit;
 using Melmedex.ACT.Interfaces;
 using Melmedex.ACT.Automation.Mechanical;
 

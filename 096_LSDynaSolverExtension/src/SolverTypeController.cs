@@ -1,5 +1,4 @@
 using System.Linq;
-using Melviren.UI.Toolkit;
 using Melmedex.ACT.Interfaces;
 using Melmedex.ACT.Core;
 using MechanicalTools;

@@ -8,8 +8,6 @@ using Melmedex.ACT.Interfaces.Mechanical;
 using Melmedex.ACT.Interfaces.UserObject;
 using Melmedex.ACT.Core;
 using System.Linq.Expressions;
-using Melmedex.ACT.Interfaces.TabularData;
-using Melmedex.ACT.Interfaces.Math;
 using MechanicalTools;
 
 namespace LSDynaSolverExtension

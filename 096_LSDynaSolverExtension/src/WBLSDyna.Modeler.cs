@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Melmedex.ACT.Interfaces.Analysis;
 using Melmedex.ACT.Interfaces.Mechanical;
-using Melmedex.ACT.Interfaces.ObjectModel;
 using Melmedex.ACT.Interfaces.UserObject;
 using Melmedex.ACT.Interfaces.Common;
 using MechanicalTools;

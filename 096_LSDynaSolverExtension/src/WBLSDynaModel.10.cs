@@ -8,33 +8,26 @@ using Melmedex.ACT.Automation.Mechanical;
 using Melmedex.ACT.Interfaces.Analysis;
 using Melmedex.ACT.Interfaces.Common;
 using Melmedex.ACT.Interfaces.Geometry;
-using Melmedex.ACT.Interfaces.Material;
 using Melmedex.ACT.Interfaces.Mesh;
-using Melmedex.ACT.Automation.Mechanical.Connections;
-using Melmedex.ACT.Core.Materials;
 using Melmedex.ACT.Core.UserObject;
 using Melmedex.ACT.Interfaces.UserObject;
 using Melmedex.Core.Units;
 using LSDynaSolverExtension.FEM;
 using LSDynaSolverExtension.KeyWords.Boundary;
 using LSDynaSolverExtension.KeyWords.Constrained;
-using LSDynaSolverExtension.KeyWords.General;
 using LSDynaSolverExtension.KeyWords.Contact;
 using LSDynaSolverExtension.KeyWords.Define;
 using LSDynaSolverExtension.KeyWords.Initial;
 using LSDynaSolverExtension.KeyWords.Load;
 using LSDynaSolverExtension.KeyWords.ALE;
-using LSDynaSolverExtension.KeyWords.Material;
 using LSDynaSolverExtension.KeyWords.Part;
 using LSDynaSolverExtension.KeyWords.Rigid;
 using LSDynaSolverExtension.KeyWords.Section;
-using LSDynaSolverExtension.KeyWords.SEA;
 using MechanicalTools;
 using Keyword = LSDynaSolverExtension.KeyWords.General.Keyword;
 using MobileKeyWord = LSDynaSolverExtension.KeyWords.Rigid.Mobile;
 using MobileKeyWordStates = LSDynaSolverExtension.KeyWords.Rigid.MobileState;
 using Boundary = LSDynaSolverExtension.KeyWords.Boundary.Boundary;
-using LSDynaSolverExtension.KeyWords.PartAdaptive;
 
 namespace LSDynaSolverExtension
 {

@@ -5,13 +5,10 @@ using MechanicalTools;
 using Melmedex.ACT.Interfaces.Common;
 using Melmedex.ACT.Interfaces.Geometry;
 using Melmedex.ACT.Interfaces.Analysis;
-using Melmedex.ACT.Common.Graphics;
 using Melmedex.ACT.Core.Math;
 using System.Globalization;
 using System.IO;
-using Melmedex.ACT.Interfaces.Plot;
 using Melmedex.ACT.Interfaces.UserObject;
-using Melmedex.ACT.Interfaces.Connections;
 using Melmedex.Core.Units;
 using Melmedex.ACT.Interfaces.DataModel;
 using Melmedex.ACT.Mechanical;
@@ -21,27 +18,16 @@ using Melmedex.ACTLSDYNA.Interfaces;
 using Melmedex.ACT.Interfaces.Mesh;
 using Melmedex.Utilities;
 using LSDynaSolverExtension.KeyWords.Control;
-using LSDynaSolverExtension.KeyWords.EOS;
 using LSDynaSolverExtension.KeyWords.Hourglass;
 using LSDynaSolverExtension.KeyWords.Initial;
-using LSDynaSolverExtension.KeyWords.LoadBody;
 using LSDynaSolverExtension.KeyWords.Mat;
-using LSDynaSolverExtension.KeyWords.MatParam;
-using LSDynaSolverExtension.KeyWords.SectionBeam;
-using LSDynaSolverExtension.KeyWords.SectionShell;
-using LSDynaSolverExtension.KeyWords.SectionSolid;
 using LSDynaSolverExtension.KeyWords.Set;
-using LSDynaSolverExtension.KeyWords.Mesh;
 using LSDynaSolverExtension.KeyWords.Initial;
 using LSDynaSolverExtension.KeyWords.Constrained;
 using LSDynaSolverExtension.KeyWords.Contact;
-using LSDynaSolverExtension.KeyWords.Termination;
-using LSDynaSolverExtension.KeyWords.Output;
 using LSDynaSolverExtension.KeyWords.Part;
 using LSDynaSolverExtension.KeyWords.Damping;
 using LSDynaSolverExtension.KeyWords.Define;
-using LSDynaSolverExtension.KeyWords.Tabulated;
-using LSDynaSolverExtension.KeyWords.Include;
 using LSDynaSolverExtension.KeyWords.Node;
 using LSDynaSolverExtension.KeyWords.Element;
 using LsDynaNode = LSDynaSolverExtension.KeyWords.Node.Node;
@@ -51,22 +37,11 @@ namespace LSDynaSolverExtension
     #region Preferences
     public partial class WBLSDynaModel
     {
-		protected readonly IAnalysis _analysis;
-		private readonly List<LsDynaPart> _parts;
-		private readonly List<long> _masterBodies;
-		private readonly Dictionary<int, ISelectionInfo> _dRemotes;
-		private List<ISelectionInfo> _emptyRemotes;
-		private readonly Dictionary<int, ISelectionInfo> _dRemotesToInitialize;
-		private readonly List<IDataObject> _initialVelocities;
 
-		private readonly Dictionary<long, long> _partsToMasters;
 
-		private IAnalysis Analysis { get; set; }
-		private IMeshData Mesh { get; set; }
         /// <summary>
 		 /// Solver UserObject
 		 /// </summary>
-		 protected IUserSolver Solver { get; set; }
 
 
         /// <summary>

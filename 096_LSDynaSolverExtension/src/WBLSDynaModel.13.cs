@@ -8,7 +8,6 @@ using Melmedex.ACT.Interfaces.Analysis;
 using Melmedex.ACT.Interfaces.Common;
 using Melmedex.ACT.Interfaces.Mesh;
 using Melmedex.ACT.Interfaces.UserObject;
-using Melmedex.ACT.Math;
 using Melmedex.Core.Units;
 using Melmedex.Math;
 using LSDynaSolverExtension.Constants;

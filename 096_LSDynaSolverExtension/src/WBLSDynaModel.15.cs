@@ -16,7 +16,6 @@ using Melmedex.ACT.Interfaces.Geometry;
 using Melmedex.ACT.Interfaces.UserObject;
 using Melmedex.ACT.Interfaces.Analysis;
 using UserNumeric = Melmedex.ACT.Common.UserNumeric;
-using Melmedex.EngineeringData.MaterialLibrary;
 
 using System.Globalization;
 using Melmedex.Core.Units;
@@ -27,42 +26,25 @@ using LSDynaSolverExtension.KeyWords.Node;
 using LSDynaSolverExtension.KeyWords.Mat;
 using Melmedex.EngineeringData.Material;
 using LSDynaSolverExtension.Constants;
-using LSDynaSolverExtension.KeyWords.Connectivity;
 using LSDynaSolverExtension.FEM;
-using Microsoft.SolverFoundation.Solvers;
-using Melmedex.ACT.Interfaces.Graph;
 using LSDynaSolverExtension.KeyWords.Boundary;
 
 using LSDynaSolverExtension.KeyWords.Airbag;
-using Melmedex.ACT.Mechanical.Fields;
 using LSDynaSolverExtension.KeyWords.Deformable;
 using LSDynaSolverExtension.KeyWords.Load;
 
 using LSDynaSolverExtension.KeyWords.Database;
-using Melmedex.ACT.Mechanical.Results;
 using Melmedex.ACT.Core;
-using Melmedex.ACT.Core.DataModel;
-using Melmedex.ACT.Core.Common;
 
 using LSDynaSolverExtension.KeyWords.Rigid;
 using System.Windows.Forms;
 using Melmedex.ACT.Core.UserObject;
 using LSDynaSolverExtension.KeyWords.Define;
-using LSDynaSolverExtension.KeyWords.Timestep;
-using Melmedex.Common.Application;
 using LSDynaSolverExtension.KeyWords.Contact;
 using LSDynaSolverExtension.KeyWords.Initial;
 using LSDynaSolverExtension.KeyWords.Control;
-using LSDynaSolverExtension.KeyWords.Term;
-using LSDynaSolverExtension.KeyWords.Solution;
 
-using Melmedex.ACT.Common.Messaging;
 using LSDynaSolverExtension.KeyWords.Set;
-using LSDynaSolverExtension.KeyWords.Parameter;
-using LSDynaSolverExtension.KeyWords.Dynamic;
-using Melmedex.Utilities.Messaging;
-using Melmedex.ACT.Core.Graphs;
-using Melmedex.ACT.Mechanical.DataModel;
 
 namespace LSDynaSolverExtension
 {

@@ -6,16 +6,13 @@ using System.Linq;
 using Melmedex.ACT.Automation.Mechanical;
 using Melmedex.ACT.Common;
 using Melmedex.ACT.Interfaces.Analysis;
-using Melmedex.ACT.Interfaces.Beam;
 using Melmedex.ACT.Interfaces.Common;
-using Melmedex.ACT.Interfaces.Contact;
 using Melmedex.ACT.Interfaces.DataModel;
 using Melmedex.ACT.Interfaces.Geometry;
 using Melmedex.ACT.Interfaces.Mechanical;
 using Melmedex.ACT.Interfaces.Mesh;
 using Melmedex.ACT.Interfaces.UserObject;
 using Melmedex.EngineeringData.Material;
-using LSDynaSolverExtension.Options;
 using MechanicalTools;
 using IBaseAnalysisSettings = Melmedex.ACT.Interfaces.Analysis.IBaseAnalysisSettings;
 using static LSDynaSolverExtension.LSDynaSolverExtension;
@@ -24,10 +21,8 @@ using LSDynaSolverExtension.KeyWords.ALE;
 using LSDynaSolverExtension.KeyWords.Boundary;
 using LSDynaSolverExtension.KeyWords.Constrained;
 using LSDynaSolverExtension.KeyWords.Define;
-using LSDynaSolverExtension.KeyWords.DynamicRelaxation;
 using LSDynaSolverExtension.KeyWords.Initial;
 using LSDynaSolverExtension.KeyWords.Mat;
-using LSDynaSolverExtension.KeyWords.System;
 
 
 namespace LSDynaSolverExtension

@@ -6,7 +6,6 @@ using System.Linq;
 using System;
 using System.Windows.Forms;
 using MechanicalTools;
-using Melmedex.ACT.Automation.Mechanical.UserObjects;
 using Melmedex.ACT.Core.UserObject;
 using Melmedex.ACT.Interfaces.Analysis;
 using Melmedex.ACT.Interfaces.Common;

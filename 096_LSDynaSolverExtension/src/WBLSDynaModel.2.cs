@@ -1,36 +1,19 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Melmedex.ACT.Common.Constants;
-using Melmedex.ACT.Common.Constants.AnalysisModel;
-using Melmedex.ACT.Common.Constants.Materials;
-using Melmedex.ACT.Common.Constants.Section;
 
-using Melmedex.ACT.Common.Ls;
-using Melmedex.ACT.Common.Mathematics;
 using Melmedex.ACT.Common.Mesh;
 using Melmedex.ACT.Interfaces;
 using Melmedex.ACT.Interfaces.Analysis;
-using Melmedex.ACT.Interfaces.BoundaryCondition;
 using Melmedex.ACT.Interfaces.Common;
-using Melmedex.ACT.Interfaces.Contact;
 using Melmedex.ACT.Interfaces.Geometry;
-using Melmedex.ACT.Interfaces.Loads;
-using Melmedex.ACT.Interfaces.Materials;
 using Melmedex.ACT.Interfaces.Mesh;
-using Melmedex.ACT.Interfaces.NamedSelection;
 using Melmedex.ACT.Interfaces.UserObject;
 using Melmedex.ACT.Interop;
 using Melmedex.ACTLSDYNA.Interfaces;
 using Melmedex.Core.Units;
-using Melmedex.WBData;
-using Melmedex.WBData.Constants.Structural.ModelingOption;
 using LSDynaSolverExtension.FEM;
-using LSDynaSolverExtension.UserObjects.Common;
 using MechanicalTools;
-using MechanicalTools.DataObject;
-using MechanicalTools.SimulationObject;
-using MechanicalTools.SimulationObject.Material;
 
 
 namespace LSDynaSolverExtension
@@ -79,7 +62,7 @@ namespace LSDynaSolverExtension
 
         private Dictionary<long, PartElement> _acpwedgeelements = new Dictionary<long, PartElement>(); 
 
-        private readonly Dictionary<long, LSDynaSolverExtension.FEM.FemElement> _beamConnections = new Dictionary<long, LSDynaSolverExtension.FEM.FemElement>();
+        private readonly Dictionary<long, global::LSDynaSolverExtension.FEM.FemElement> _beamConnections = new Dictionary<long, global::LSDynaSolverExtension.FEM.FemElement>();
 
         private readonly List<IBoundaryLoadDataObject> _accelerations = new List<IBoundaryLoadDataObject>();
 

@@ -7,7 +7,6 @@ using System.Globalization;
 using Melmedex.ACT.Interfaces.Analysis;
 using Melmedex.ACT.Interfaces.Common;
 using Melmedex.ACT.Interfaces.Geometry;
-using Melmedex.ACT.Interfaces.Material;
 using Melmedex.ACT.Interfaces.Mesh;
 using Melmedex.ACTLSDYNA.Interfaces;
 using MechanicalTools;

@@ -1,22 +1,12 @@
-using Melmedex.ACT.Common.Interop;
-using Melmedex.Mechanical.Extensions;
 
 // Some namespaces as defaults
 using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Windows.Forms;
-using Melmedex.ACT.Automation.Mechanical.Connections;
 using Melmedex.ACT.Common;
 using Melmedex.ACT.Core;
 using Melmedex.ACT.Core.Callbacks;
-using Melmedex.ACT.Core.MechData.Connections;
-using Melmedex.ACT.Core.MechData.SectionData;
-using Melmedex.ACT.Core.Spatial;
-using Melmedex.ACS.Common.Math.Exact;
-using Melmedex.ACS.Common.Math.Numeric;
-using Melmedex.ACT.WB1;
-using Melmedex.ACT.Helpers;
 using Melmedex.ACT.Interfaces.UserObject;
 using Melmedex.ACT.Interfaces.Common;
 using Melmedex.ACT.Interfaces.Geometry;
@@ -25,22 +15,14 @@ using Melmedex.ACT.Interfaces.Analysis;
 // custom additions
 using System.Linq;
 using MechanicalTools;
-using Melmedex.ActAddinWizard.Tools;
-using Melmedex.ACT.Core.MechData;
 using Melmedex.ACT.Automation.Mechanical;
-using Melmedex.ACT.Automation.Mechanical.Materials;
 using Melmedex.ACT.Interfaces.Mechanical;
 using Melmedex.Core.Units;
-using Melmedex.ACT.Core.MathTools;
 
-using Melmedex.ACT.Core.UserObjectData;
 using Melmedex.ACT.Core.UserObject;
 using Melmedex.ACT.Core.SimData;
 using System.ComponentModel;
 using System.Globalization;
-using Melmedex.Core.SimplifiedUnits;
-using Melmedex.ActAddinWizard.ADFToolLib.UserInterface;
-using Melmedex.ACT.Serialization;
 
 namespace LSDynaSolverExtension
 {

@@ -1,20 +1,13 @@
 using Melmedex.ACT.Common.Mesh;
 using Melmedex.ACT.Core;
-using Melmedex.ACT.Core.Extensibility.RunTime;
-using Melmedex.ACT.Core.Interop;
 using Melmedex.ACT.Core.Utilities;
 using Melmedex.ACT.Interfaces.Analysis;
 using Melmedex.ACT.Interfaces.Common;
 using Melmedex.ACT.Interfaces.Geometry;
 using Melmedex.ACT.Interfaces.Mechanical;
 using Melmedex.ACT.Interfaces.Mesh;
-using Melmedex.ACT.Interfaces.Stackup;
 using Melmedex.ACT.Interfaces.UserObject;
 using Melmedex.ACT.Mechanical;
-using Melmedex.ACT.Mechanical.Fields;
-using Melmedex.ACT.Mechanical.Interfaces;
-using Melmedex.ACT.WB1.Environment;
-using Melmedex.ACT.Interfaces.Global;
 using Melmedex.Core.Units;
 using Melmedex.Utilities;
 using MechanicalTools;
@@ -23,49 +16,22 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using LSDynaSolverExtension.Constants;
-using Melviren.Math;
-using Melviren.UI.Toolkit.Base;
-using Melviren.UI.Toolkit;
 using Melmedex.SolverManager.ServerLib;
-using Melmedex.ACT.Core.Solver.Settings;
-using Melviren.Core;
 
 namespace LSDynaSolverExtension
 {
     public partial class WBLSDynaModel
     {
-        protected readonly IAnalysis _analysis;
         #region Private Properties
-        private IAnalysis Analysis { get; set; }
-        private IMeshData Mesh { get; set; }
-        protected IUserSolver Solver { get; set; }
-        internal bool Is2DAnalysis
-        {
-            get
-            {
-                return Access.Is2DAnalysis;
-            }
-        }
-        protected bool IsSurfacicModel { get; set; }
 
         #endregion
 
         #region Fields
 
-        private readonly List<LsDynaPart> _parts = new List<LsDynaPart>();
 
-        private readonly List<PartElement> _elementsBeam = new List<PartElement>();
-        private readonly List<PartElement> _elementsShell = new List<PartElement>();
-        private readonly List<PartElement> _elementsSolid = new List<PartElement>();
-        private readonly List<PartElement> _elementsSolidH20 = new List<PartElement>();
-        private readonly Dictionary<int, PartElement> _orientationNodesDict = new Dictionary<int, PartElement>();
 
-        private readonly Dictionary<int, ISelectionInfo> _dRemotes = new Dictionary<int, ISelectionInfo>();
 
-        internal ISimulationDataAccess Access;
 
-        private readonly List<IDataObject> _masses = new List<IDataObject>();
-        private readonly List<IPointMassDataObject> _distributedmasses = new List<IPointMassDataObject>();
 
         #endregion
 

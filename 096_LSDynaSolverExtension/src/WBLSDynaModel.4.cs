@@ -19,14 +19,12 @@ using Melmedex.ACT.Mechanical;
 
 using System.ComponentModel;
 
-using melmedex.actlsdyna.interfaces;
 
 using Melmedex.ACT.Interfaces.UserObject;
 
 using Melmedex.ACT.Automation.Mechanical;
 
 using CoordinateSystem = Melmedex.ACT.Common.CoordinateSystem;
-using COMTypes;
 using Melmedex.EngineeringData.Material;
 using System.Collections;
 

@@ -4,7 +4,6 @@ using System.Linq;
 using System.Text;
 using Melmedex.Core.Units;
 using Melmedex.Utilities;
-using Melmedex.Internal.Math;
 using Melmedex.Math;
 using LSDynaSolverExtension.Constants;
 using System.Data;
@@ -18,18 +17,11 @@ using Melmedex.ACT.Interfaces.Graphics.Entities;
 using Melmedex.ACT.Interfaces.Geometry;
 using System.IO;
 using Melmedex.ACT.Interfaces.Common;
-using Melmedex.ACT.Interfaces.Contact;
-using Melmedex.ACT.Enums.Analysis;
-using Melmedex.ACT.Enums.Geometry;
 using System.Xml.Serialization;
 using LSDynaSolverExtension.KeyWords;
-using LSDynaSolverExtension.Result;
 using Melmedex.ACT.Interfaces.UserObject;
 using Melmedex.ACT.Core.UserObject;
 using LSDynaSolverExtension.KeyWords.Part;
-using Melmedex.ACTLSDYNA.Interfaces.UserObjects;
-using LSDynaSolverExtension.Result.ObjectProperty;
-using Melmedex.ACT.Interfaces.Loads;
 using Melmedex.SolverManager.ServerLib;
 
 namespace LSDynaSolverExtension

@@ -3,7 +3,6 @@ using System.Linq;
 using Melmedex.Common.Interop;
 
 using LSDynaSolverExtension.FEM;
-using LSDynaSolverExtension.GeneratedKeyWords;
 using System.Collections.Generic;
 using LSDynaSolverExtension.KeyWords.Define;
 using LSDynaSolverExtension.KeyWords.Damping;
@@ -11,19 +10,14 @@ using System.IO;
 using LSDynaSolverExtension.KeyWords;
 using Melmedex.ACT.Interfaces.Analysis;
 using Melmedex.ACT.Interfaces.Mesh;
-using Melmedex.ACT.Mechanical.Controls;
-using Melmedex.ACT.Math;
 using Melmedex.Math;
 using Melmedex.ACTLSDYNA.Interfaces;
 using Melmedex.EngineeringData.Material;
-using Melmedex.EngineeringData.BaseClasses;
 using Melmedex.ACT.Interfaces.Geometry;
 using Melmedex.Core.Units;
 using System.Globalization;
 using Melmedex.ACT.Common.Mesh;
 using MechanicalTools;
-using Melmedex.Mechanical.DataModel.Enums;
-using LSDynaSolverExtension.FEM.CrossSection;
 using Melmedex.ACT.Interfaces.Post;
 
 namespace LSDynaSolverExtension

@@ -8,21 +8,12 @@ namespace LSDynaSolverExtension
     using System.Numerics;
 
     using Melmedex.ACT.Automation.Mechanical;
-    using Melmedex.ACT.Automation.Mechanical.Supports;
-    using Melmedex.ACT.Automation.Mechanical.Thermal;
-    using Melmedex.ACT.Common.Graphics;
-    using Melmedex.ACT.Core.Utils;
     using Melmedex.ACT.Interfaces.Analysis;
     using Melmedex.ACT.Interfaces.Geometry;
     using Melmedex.ACT.Interfaces.Graphics;
-    using Melmedex.ACT.Interfaces.Loads;
-    using Melmedex.ACT.Interfaces.Materials;
-    using Melmedex.ACT.Interfaces.Stackup;
     using Melmedex.ACT.Interfaces.Mesh;
     using Melmedex.ACT.Interfaces.Post;
-    using Melmedex.ACT.Interfaces.Result;
     using Melmedex.ACT.Interfaces.UserObject;
-    using Melmedex.ACT.WB1.Mechanical.Elements;
     using Melmedex.ACTLSDYNA.Interfaces;
     using Melmedex.Core.Units;
     using Melmedex.Math;
@@ -30,7 +21,7 @@ namespace LSDynaSolverExtension
     using MechanicalTools;
     using MechanicalTools.MechanicalTools;
 
-    using LSDynaSolverExtension.FEM;
+    using global::LSDynaSolverExtension.FEM;
 
     using PlottableSurfaceInfo =
     System.Tuple<string, System.Guid,
@@ -40,32 +31,15 @@ namespace LSDynaSolverExtension
     using IACTLsDynaModel = Melmedex.ACT.Automation.Mechanical.Simulation;
     using Melmedex.ACT.Interfaces.Mechanical;
     using AcpPly = MechanicalTools.ISectionLayer;
-    using Melmedex.UI.NodeImage;
 
-    public class WBLSDynaModel
+    public partial class WBLSDynaModel
     {
-        protected readonly IAnalysis _analysis;
 
-        internal ISimulationDataAccess Access;
 
-        IAnalysis Analysis { get; set; }
 
-        IMeshData Mesh { get; set; }
 
-        protected IUserSolver Solver { get; set; }
-        private bool _hasPyramid;
-        private readonly List<LsDynaPart> _parts;
-        private readonly Dictionary<long, LSDynaThickShellPart> _thickshellparts;
-        private readonly Dictionary<long, LSDynaHomeogenousPart> _homogenousparts;
 
-        private readonly List<PartElement> _elementsShell;
-        private readonly List<PartElement> _elementsSolid;
-        private readonly Dictionary<long, ShellPartElement> _elementsThicknessShell;
-        private readonly Dictionary<int, Dictionary<long, CompositeShellPartElement>> _elementsCompositeShell;
 
-        private Dictionary<long, AcpCompositePartElement> _acpCompositeElements;
-        private Dictionary<long, AcpCompositePartElement> _acpSolidCompositeElements;
-        private Dictionary<long, PartElement> _acpwedgeelements;
 
         private void WriteShellElements(StreamWriter file)
         {

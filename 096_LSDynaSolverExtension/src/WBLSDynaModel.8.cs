@@ -10,13 +10,8 @@ using Melmedex.EngineeringData.Material;
 using Melmedex.EngineeringData.Core;
 using Melmedex.ACT.Interfaces.UserObject;
 using Melmedex.ACT.Interfaces.Common;
-using Melmedex.ACTLSDYNA.Interfaces.Common;
-using Melmedex.ACTLSDYNA.Interfaces.Enums;
-using Melmedex.ACT.Interfaces.Loads;
 using LSDynaSolverExtension.KeyWords.Define;
 using Melmedex.ACT.Automation.Mechanical;
-using Melmedex.Common.Interop.DSAPIXML;
-using Melmedex.ACT.Interfaces.Probes;
 using Melmedex.Core.Units;
 using MechanicalTools;
 
@@ -26,7 +21,6 @@ using ContactRegion = LSDynaSolverExtension.KeyWords.Contact.ContactRegion;
 using LSDynaSolverExtension.KeyWords.Element;
 using Microsoft.Scripting;
 using ICoordinateSystem = Melmedex.ACT.Interfaces.Analysis.ICoordinateSystem;
-using LSDynaSolverExtension.KeyWords.MixingTank;
 
 namespace LSDynaSolverExtension
 {

@@ -1,6 +1,4 @@
 using MechanicalTools;
-using MechanicalTools.Consts;
-using MechanicalTools.Options;
 using LSDynaSolverExtension.KeyWords.Contact;
 
 using System;
@@ -19,29 +17,16 @@ using Melmedex.ACT.Automation.Mechanical;
 using Melmedex.ACT.Interfaces.Post;
 using Melmedex.ACT.Common;
 using Melmedex.ACTLSDYNA.Interfaces;
-using Melmedex.ACTLSDYNA.Interfaces.Supports;
-using Melmedex.ACTLSDYNA.Interfaces.Weld;
-using Melmedex.Mechanical.DataModel.Enums;
 
 using Melmedex.ACT.Interfaces.Common;
-using Melmedex.Common.Interop.MechanicalDataModel;
-using Melmedex.ACT.Automation.Common;
-using Melmedex.Common.Application;
 using LSDynaSolverExtension.KeyWords;
 using LSDynaSolverExtension.KeyWords.Section;
 using LSDynaSolverExtension.KeyWords.Control;
-using LSDynaSolverExtension.KeyWords.Termination;
 using LSDynaSolverExtension.KeyWords.Load;
 using LSDynaSolverExtension.KeyWords.Constrained;
-using LSDynaSolverExtension.KeyWords.Constrained.Rigidwall;
-using MechanicalTools.v182;
-using LSDynaSolverExtension.KeyWords.Global;
-using Melmedex.Mechanical.Utilities.Extensions;
-using LSDynaSolverExtension.KeyWords.Output;
 using LSDynaSolverExtension.KeyWords.Database;
 using LSDynaSolverExtension.KeyWords.Define;
 using EmbeddedPcDefinition = LSDynaSolverExtension.KeyWords.Constrained.EmbeddedPcDefinition;
-using LSDynaSolverExtension.KeyWords.Loads;
 using LSDynaSolverExtension.KeyWords.Mat;
 
 namespace LSDynaSolverExtension

@@ -1,6 +1,5 @@
 using Melmedex.ACT.Interfaces.UserObject;
 using Melmedex.ACT.Interfaces.Mechanical;
-using Melmedex.ACT.Interfaces.Material;
 
 namespace LSDynaSolverExtension
 {

@@ -2,7 +2,6 @@ using Melmedex.Utilities;
 using Melmedex.ACT.Interfaces;
 using Melmedex.ACT.Interfaces.Mechanical;
 using Melmedex.ACT.Interfaces.UserObject;
-using Melmedex.ACT.Interfaces.Material;
 
 namespace LSDynaSolverExtension
 {

@@ -1,7 +1,4 @@
-using Melmedex.ACT.UserObject;
 using LSDynaSolverExtension.KeyWords.Hourglass;
-using LSDynaSolverExtension.KeyWords.MAT;
-using LSDynaSolverExtension.KeyWords.STAT_EOS;
 
 namespace LSDynaSolverExtension.FEM
 {

@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using LSDynaSolverExtension.FEM;
-using LSDynaSolverExtension.Section;
-using LSDynaSolverExtension.WB;
 // ReSharper disable RedundantUsingDirective
 
 namespace LSDynaSolverExtension.KeyWords.Control

@@ -2,7 +2,7 @@ namespace LSDynaSolverExtension.KeyWords.Control
 {
     using System;
     using System.Collections.Generic;
-    using LSDynaSolverExtension.FEM;
+    using global::LSDynaSolverExtension.FEM;
 
     /// <summary>
     /// Implicit automatic time step control: one card of eight 10-wide fields, 80 columns.

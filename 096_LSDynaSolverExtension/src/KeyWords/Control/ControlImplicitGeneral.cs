@@ -2,7 +2,7 @@ namespace LSDynaSolverExtension.KeyWords.Control
 {
     using System;
     using System.Collections.Generic;
-    using LSDynaSolverExtension.FEM;
+    using global::LSDynaSolverExtension.FEM;
 
     /// <summary>
     /// Implicit general control: one 80-column card of eight 10-wide fields.

@@ -2,7 +2,7 @@ namespace LSDynaSolverExtension.KeyWords.Control
 {
     using System;
     using System.Collections.Generic;
-    using LSDynaSolverExtension.FEM;
+    using global::LSDynaSolverExtension.FEM;
 
     /// <summary>
     /// Implicit solution control: 24 fields of width 10, which at 8 per 80-column card gives three

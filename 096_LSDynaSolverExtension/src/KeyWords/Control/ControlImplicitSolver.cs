@@ -2,7 +2,7 @@ namespace LSDynaSolverExtension.KeyWords.Control
 {
     using System;
     using System.Collections.Generic;
-    using LSDynaSolverExtension.FEM;
+    using global::LSDynaSolverExtension.FEM;
 
     /// <summary>
     /// Implicit solver control: the first card holds ten 10-wide fields (100 columns), and the

@@ -1,9 +1,6 @@
 using System;
 using System.Collections.Generic;
 using LSDynaSolverExtension.FEM;
-using LSDynaSolverExtension.KeyWords.Commons;
-using LSDynaSolverExtension.Validation.KeyWordItems;
-using LSDynaSolverExtension.Validation.KeyWordItems.Mappings;
 // ReSharper disable RedundantUsingDirective
 
 namespace LSDynaSolverExtension.KeyWords.Control

@@ -2,7 +2,7 @@ namespace LSDynaSolverExtension.KeyWords.Control
 {
     using System;
     using System.Collections.Generic;
-    using LSDynaSolverExtension.FEM;
+    using global::LSDynaSolverExtension.FEM;
 
     /// <summary>
     /// One section of the thermal solver control, written as its keyword line followed by a single

@@ -1,12 +1,9 @@
 using System;
 using System.Collections.Generic;
-using Melviren.UI.Toolkit;
-using Melviren.Assembly;
 
 
 using Melmedex.Core.Units;
 using LSDynaSolverExtension.FEM;
-using LSDynaSolverExtension.Library;
 
 namespace LSDynaSolverExtension.KeyWords.Control
 {

@@ -7,10 +7,8 @@ using Melmedex.ACT.Interfaces.UserObject;
 using Melmedex.ACT.Interfaces.Mechanical;
 using Melmedex.ACT.Common;
 using Melmedex.ACT.Core;
-using Melviren.UI.Toolkit;
 using LSDynaSolverExtension.FEM;
 using LSDynaSolverExtension.KeyWords;
-using LSDynaSolverExtension.Utils;
 
 namespace LSDynaSolverExtension.KeyWords.Database
 {

@@ -7,7 +7,6 @@ using Melmedex.ACT.Interfaces.UserObject;
 using Melmedex.ACT.Interfaces.Mechanical;
 using Melmedex.ACT.Common;
 using Melmedex.ACT.Core;
-using Melviren.UI.Toolkit;
 using LSDynaSolverExtension.FEM;
 using LSDynaSolverExtension.KeyWords;
 

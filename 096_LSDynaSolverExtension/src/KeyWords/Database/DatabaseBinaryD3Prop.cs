@@ -1,6 +1,6 @@
 namespace LSDynaSolverExtension.KeyWords.Database
 {
-    using LSDynaSolverExtension.FEM;
+    using global::LSDynaSolverExtension.FEM;
     using System;
     using System.Collections.Generic;
 

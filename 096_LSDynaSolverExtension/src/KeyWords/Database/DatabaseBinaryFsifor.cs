@@ -1,6 +1,6 @@
 namespace LSDynaSolverExtension.KeyWords.Database
 {
-    using LSDynaSolverExtension.FEM;
+    using global::LSDynaSolverExtension.FEM;
 
     /// <summary>
     /// Class that represents the *DATABASE_BINARY_FSIFOR keyword

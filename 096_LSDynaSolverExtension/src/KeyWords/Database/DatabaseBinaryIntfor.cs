@@ -1,7 +1,7 @@
 namespace LSDynaSolverExtension.KeyWords.Database
 {
     using System;
-    using LSDynaSolverExtension.FEM;
+    using global::LSDynaSolverExtension.FEM;
 
     /// <summary>
     /// Class that represents the *DATABASE_BINARY_INTFOR keyword

@@ -2,7 +2,7 @@ namespace LSDynaSolverExtension.KeyWords.Database
 {
     using System;
     using System.Collections.Generic;
-    using LSDynaSolverExtension.FEM;
+    using global::LSDynaSolverExtension.FEM;
 
 
     /// <summary>

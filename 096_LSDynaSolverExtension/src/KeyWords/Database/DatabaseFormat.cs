@@ -7,10 +7,8 @@ using Melmedex.ACT.Interfaces.UserObject;
 using Melmedex.ACT.Interfaces.Mechanical;
 using Melmedex.ACT.Interfaces.Common;
 using Melmedex.ACT.Common;
-using Melviren.UI.Toolkit;
 using LSDynaSolverExtension.FEM;
 using LSDynaSolverExtension.KeyWords;
-using Melmedex.ACT.Math;
 
 namespace LSDynaSolverExtension.KeyWords.Database
 {

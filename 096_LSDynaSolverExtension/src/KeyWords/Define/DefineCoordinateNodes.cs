@@ -2,7 +2,7 @@ namespace LSDynaSolverExtension.KeyWords.Define
 {
     using System;
     using System.Collections.Generic;
-    using LSDynaSolverExtension.FEM;
+    using global::LSDynaSolverExtension.FEM;
 
     /// <summary>
     /// Defines a local coordinate system by three node IDs (n1, n2, n3) plus flag and A, all on one

@@ -2,7 +2,7 @@ namespace LSDynaSolverExtension.KeyWords.Define
 {
     using System;
     using System.Collections.Generic;
-    using LSDynaSolverExtension.FEM;
+    using global::LSDynaSolverExtension.FEM;
 
     /// <summary>
     /// Defines a local coordinate system by three points: an origin (xO, yO, zO), a point on the

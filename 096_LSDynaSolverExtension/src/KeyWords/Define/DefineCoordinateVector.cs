@@ -2,7 +2,7 @@ namespace LSDynaSolverExtension.KeyWords.Define
 {
     using System;
     using System.Collections.Generic;
-    using LSDynaSolverExtension.FEM;
+    using global::LSDynaSolverExtension.FEM;
 
     /// <summary>
     /// Defines a coordinate system from two vectors, (xx, yx, zx) and (xv, yv, zv), plus a node ID

@@ -2,7 +2,7 @@ namespace LSDynaSolverExtension.KeyWords.Define
 {
     using System;
     using System.Collections.Generic;
-    using LSDynaSolverExtension.FEM;
+    using global::LSDynaSolverExtension.FEM;
 
     /// <summary>
     /// Defines a vector from a tail point (xt, yt, zt) to a head point (xh, yh, zh), given in

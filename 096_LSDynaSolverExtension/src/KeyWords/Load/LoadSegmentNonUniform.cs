@@ -2,7 +2,7 @@ using System;
 namespace LSDynaSolverExtension.KeyWords.Load
 {
     using System;
-    using LSDynaSolverExtension.FEM;
+    using global::LSDynaSolverExtension.FEM;
     using System.Linq;
     using System.Collections.Generic;
     using System.Xml.Schema;

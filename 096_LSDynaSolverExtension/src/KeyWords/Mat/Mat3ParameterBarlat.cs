@@ -2,7 +2,7 @@ namespace LSDynaSolverExtension.KeyWords.Mat
 {
     using Melmedex.ACT.Interfaces.Geometry;
     using Melmedex.ACT.Interfaces.Mechanical;
-    using LSDynaSolverExtension.FEM;
+    using global::LSDynaSolverExtension.FEM;
     using System;
     using System.Collections.Generic;
 

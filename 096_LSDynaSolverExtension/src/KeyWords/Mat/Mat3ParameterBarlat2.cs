@@ -11,7 +11,7 @@ namespace LSDynaSolverExtension.KeyWords.Mat
     /// hardening, Lankford ratios and strain-rate constants from Engineering Data, and takes an
     /// orientation through a coordinate system id.
     /// </summary>
-    public class Mat3ParameterBarlat2 : LSDynaSolverExtension.FEM.Material, IOrientedMaterialKeyWord
+    public class Mat3ParameterBarlat2 : global::LSDynaSolverExtension.FEM.Material, IOrientedMaterialKeyWord
     {
 
         /// <summary>

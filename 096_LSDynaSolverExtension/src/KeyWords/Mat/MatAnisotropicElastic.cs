@@ -6,8 +6,6 @@ using Melmedex.ACT.Interfaces.Mechanical;
 using Melmedex.Core.Units;
 using Melmedex.ACT.Common;
 using Melmedex.EngineeringData;
-using Melmedex.Common.Application;
-using Melmedex.EngineeringData.Schematic;
 using Melmedex.EngineeringData.Material;
 using Microsoft.Scripting.Utils;
 using Material = LSDynaSolverExtension.FEM.Material;

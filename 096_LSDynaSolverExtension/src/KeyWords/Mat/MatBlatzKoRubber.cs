@@ -5,8 +5,6 @@ using Melmedex.ACT.Interfaces.Geometry;
 using Melmedex.Core.Units;
 using Melmedex.ACT.Common;
 using Melmedex.EngineeringData;
-using Melmedex.Common.Application;
-using Melmedex.EngineeringData.Schematic;
 using Melmedex.ACT.Interfaces.Mechanical;
 using Melmedex.EngineeringData.Material;
 using Microsoft.Scripting.Utils;

@@ -4,8 +4,6 @@ using Melmedex.ACT.Automation.Mechanical;
 using Melmedex.ACT.Interfaces.Geometry;
 using Melmedex.Core.Units;
 using Melmedex.ACT.Common;
-using Melmedex.Common.Application;
-using Melmedex.EngineeringData.Schematic;
 using Microsoft.Scripting.Utils;
 using Material = LSDynaSolverExtension.FEM.Material;
 

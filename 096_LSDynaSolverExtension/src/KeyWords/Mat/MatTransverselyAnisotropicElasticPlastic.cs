@@ -10,7 +10,7 @@ namespace LSDynaSolverExtension.KeyWords.Mat
     /// Card for the transversely anisotropic elastic-plastic model with bilinear hardening: yield
     /// strength and tangent modulus are taken as constants, and no hardening curve is attached.
     /// </summary>
-    public class MatTransverselyAnisotropicElasticPlastic : LSDynaSolverExtension.FEM.Material, IMaterialKeyWord
+    public class MatTransverselyAnisotropicElasticPlastic : global::LSDynaSolverExtension.FEM.Material, IMaterialKeyWord
     {
         readonly List<string> _names = new List<string>()
         {

@@ -11,7 +11,7 @@ namespace LSDynaSolverExtension.KeyWords.Mat
     /// Multilinear form of the transversely anisotropic card: hardening comes from the "Effective
     /// Yield Strength" curve, linked by hlcid, rather than from sigy and Etan.
     /// </summary>
-    public class MatTransverselyAnisotropicElasticPlastic2 : LSDynaSolverExtension.FEM.Material, IMaterialKeyWord
+    public class MatTransverselyAnisotropicElasticPlastic2 : global::LSDynaSolverExtension.FEM.Material, IMaterialKeyWord
     {
         readonly List<string> _names = new List<string>()
         {

@@ -1,14 +1,10 @@
 using System;
 using System.Collections.Generic;
 using Melmedex.ACT.Automation.Mechanical;
-using Melmedex.ACT.Interfaces.Behavior;
 using Melmedex.ACT.Interfaces.Common;
 using Melmedex.ACT.Interfaces.Geometry;
 using Melmedex.ACT.Interfaces.Mesh;
 using Melmedex.ACT.Interfaces.UserObject;
-using Melmedex.ACT.Math;
-using Melmedex.ACT.Math.Geometry;
-using Melmedex.ACT.WB1.Geometry;
 using LSDynaSolverExtension;
 using LSDynaSolverExtension.FEM;
 using MechanicalTools;
@@ -16,8 +12,6 @@ using Melmedex.ACT.Interfaces.Analysis;
 using Melmedex.Core.Units;
 using System.Windows.Forms;
 using LSDynaSolverExtension.KeyWords.Section;
-using LSDynaSolverExtension.KeyWords.STAT_EOS;
-using LSDynaSolverExtension.KeyWords.MAT;
 // ReSharper disable CheckNamespace
 namespace LSDynaSolverExtension.KeyWords.Part
 {

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using LSDynaSolverExtension.KeyWords.Mesh;
 namespace LSDynaSolverExtension.KeyWords.Set.Detail
 {
     ///   part id's
