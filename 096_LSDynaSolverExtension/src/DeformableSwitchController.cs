@@ -8,6 +8,7 @@ using Melmedex.ACT.Interfaces.Geometry;
 using Melmedex.ACT.Interfaces.Mechanical;
 using Melmedex.ACT.Interfaces.UserObject;
 using Melmedex.ACT.Mechanical;
+using Melmedex.ACT.Math;
 using System.Linq;
 using Microsoft.Scripting.Utils;
 using Melmedex = Melmedex.SolverManager.ServerLib;

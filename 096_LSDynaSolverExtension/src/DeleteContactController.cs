@@ -7,6 +7,7 @@ using Melmedex.ACT.Interfaces.Common;
 using Melmedex.ACT.Interfaces.UserObject;
 using System.Linq;
 using Melmedex.ACT.Mechanical;
+using Melmedex.ACT.Math;
 using Microsoft.Scripting.Utils;
 using Melmedex = Melmedex.SolverManager.ServerLib;
 using Melmedex.ACT.Interfaces.Mechanical;

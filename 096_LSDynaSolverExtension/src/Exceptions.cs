@@ -3,10 +3,7 @@ using Melmedex.ACT.Interfaces.Analysis;
 using Melmedex.ACT.Interfaces.Common;
 using Melmedex.EngineeringData.Material;
 using MechanicalTools;
-using DataObjects = Melmedex.ACT.Interfaces.UserObject.DataObjects;
-using Model = Melmedex.ACT.Interfaces.UserObject.Model;
 using System.Linq;
-using static MechanicalTools.Constants;
 using Melmedex.ACT.Interfaces.UserObject;
 using Melmedex.ACT.Interfaces.Mesh;
 

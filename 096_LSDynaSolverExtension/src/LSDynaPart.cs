@@ -7,6 +7,7 @@ using Melmedex.ACT.Interfaces.Common;
 using Melmedex.ACT.Interfaces.Geometry;
 using Melmedex.ACT.Interfaces.Mesh;
 using Melmedex.ACT.Interfaces.UserObject;
+using Melmedex.ACT.Math;
 using LSDynaSolverExtension;
 using LSDynaSolverExtension.FEM;
 using LSDynaSolverExtension.KeyWords.Hourglass;
@@ -15,7 +16,6 @@ using MechanicalTools;
 using Melmedex.ACT.Interfaces.Analysis;
 using Melmedex.Core.Units;
 using System.Windows.Forms;
-using Geometry = Melmedex.ACT.Automation.Mechanical.Geometry;
 
 namespace LSDynaSolverExtension
 {

@@ -8,6 +8,7 @@ using Melmedex.ACT.Interfaces.Common;
 using Melmedex.ACT.Interfaces.DataModel;
 using Melmedex.ACT.Interfaces.Mechanical;
 using Melmedex.ACT.Interfaces.UserObject;
+using Melmedex.ACT.Math;
 
 using System;
 using System.Collections.Generic;

@@ -1,6 +1,8 @@
 using System;
 using System.Linq;
 using Melmedex.ACT.Core.Math;
+using Melmedex.ACT.Math;
+using Vector3D = Melmedex.ACT.Math.Vector3D;
 
 namespace LSDynaSolverExtension
 {

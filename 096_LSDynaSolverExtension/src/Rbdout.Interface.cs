@@ -312,6 +312,22 @@ namespace LSDynaSolverExtension
             return values;
         }
 
+        /// <summary>
+        /// A chart gets the series of a single selected rigid body whose part is in the file; any other
+        /// selection gives an empty list.
+        /// </summary>
+        public override List<double> GetChartValues(IResulChartDataObject load, string valueString, IMechanicalExtAPI extensionApi, Melmedex.ACT.Interfaces.Analysis.IAnalysis analysis)
+        {
+            ISelectionInfo selection = load.GeometrySelection;
+            if (selection != null)
+            {
+                List<int> ids = selection.Ids.ToList();
+                if (ids.Count == 1 && _partIds.ContainsKey(ids.First()))
+                    return GetValues(valueString, _partIds[ids.First()]);
+            }
+            return new List<double>();
+        }
+
         public override string GetInfo(IUserLoad load, ISimProperty loadProperty)
         {
             string id = loadProperty.ValueString;

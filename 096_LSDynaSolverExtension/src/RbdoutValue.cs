@@ -32,6 +32,27 @@ namespace LSDynaSolverExtension
         public double ZCoor;
 
         /// <summary>
+        /// The component named by the value string (displacement, velocity, acceleration or position along
+        /// X, Y or Z); 0 for any other.
+        /// </summary>
+        public double GetValue(string valueString)
+        {
+            if (valueString == LSDynaSolverExtension.ID_XDisplacement) return XDisp;
+            if (valueString == LSDynaSolverExtension.ID_YDisplacement) return YDisp;
+            if (valueString == LSDynaSolverExtension.ID_ZDisplacement) return ZDisp;
+            if (valueString == LSDynaSolverExtension.ID_XVelocity) return XVel;
+            if (valueString == LSDynaSolverExtension.ID_YVelocity) return YVel;
+            if (valueString == LSDynaSolverExtension.ID_ZVelocity) return ZVel;
+            if (valueString == LSDynaSolverExtension.ID_XAcceleration) return XAccl;
+            if (valueString == LSDynaSolverExtension.ID_YAcceleration) return YAccl;
+            if (valueString == LSDynaSolverExtension.ID_ZAcceleration) return ZAccl;
+            if (valueString == LSDynaSolverExtension.ID_XPosition) return XCoor;
+            if (valueString == LSDynaSolverExtension.ID_YPosition) return YCoor;
+            if (valueString == LSDynaSolverExtension.ID_ZPosition) return ZCoor;
+            return 0.0;
+        }
+
+        /// <summary>
         /// Each line is found by its label, so the order of the lines does not matter; a missing
         /// line leaves its fields at their defaults.
         /// </summary>

@@ -6,6 +6,7 @@ using Melmedex.ACT.Core;
 using Melmedex.ACT.Interfaces.Mechanical;
 using Melmedex.ACT.Interfaces.UserObject;
 using Melmedex.ACT.Interfaces.Common;
+using Melmedex.ACT.Math;
 using Melmedex.ACT.Interfaces.Analysis;
 using Melmedex.ACT.Interfaces.Geometry;
 using Microsoft.Scripting.Utils;

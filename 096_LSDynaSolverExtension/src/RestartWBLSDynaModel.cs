@@ -16,9 +16,6 @@ using LSDynaSolverExtension.KeyWords.Change;
 using LSDynaSolverExtension.KeyWords.Delete;
 using LSDynaSolverExtension.KeyWords.Deformable;
 using MechanicalTools;
-using DataObjects = Melmedex.ACT.Interfaces.UserObject.DataObjects;
-using Model = Melmedex.ACT.Interfaces.UserObject.Model;
-using static MechanicalTools.Constants;
 
 namespace LSDynaSolverExtension
 {

@@ -46,5 +46,12 @@ namespace LSDynaSolverExtension
                 }
             }
         }
+
+        /// <summary>
+        /// The value is one of the contact regions offered by onactivate: nothing to check.
+        /// </summary>
+        public override void onvalidate(IUserObject entity, ISimProperty prop)
+        {
+        }
     }
 }

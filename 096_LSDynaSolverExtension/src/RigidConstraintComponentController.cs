@@ -2,7 +2,6 @@ using Melmedex.ACT.Interfaces.Mechanical;
 using Melmedex.ACT.Interfaces.UserObject;
 using Melmedex.ACTLSDYNA.Interfaces;
 
-using FigureT = LSDynaSolverExtension.Constants.FigureT;
 
 namespace LSDynaSolverExtension
 {

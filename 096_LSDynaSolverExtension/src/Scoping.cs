@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using MechanicalTools;
+using Melmedex.ACT.Math;
 using Melmedex.ACT.Common;
 using Melmedex.ACT.Interfaces;
 using Melmedex.ACT.Interfaces.Analysis;

@@ -19,6 +19,7 @@ using Melmedex.Common.Interop.DSObjectsAuto;
 using Melmedex.Utilities;
 using MechanicalTools;
 
+using Melmedex.Common.Interop.CAERepObjects;
 using Environment = System.Environment;
 using Process = System.Diagnostics.Process;
 

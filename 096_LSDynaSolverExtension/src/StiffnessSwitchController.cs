@@ -8,6 +8,7 @@ using Melmedex.ACT.Interfaces.Common;
 using Melmedex.ACT.Interfaces.Geometry;
 using Melmedex.ACT.Interfaces.Mechanical;
 using Melmedex.ACT.Interfaces.UserObject;
+using Melmedex.ACT.Math;
 using Melmedex.ACTLSDYNA.Interfaces;
 using Melmedex.ACT.Mechanical;
 using Microsoft.Scripting.Utils;

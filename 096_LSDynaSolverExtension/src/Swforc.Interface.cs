@@ -92,6 +92,15 @@ namespace LSDynaSolverExtension
             return _swforcs.Select(rcforc => rcforc.Key).ToList();
         }
 
+        /// <summary>
+        /// Spot weld forces are read through the spot weld objects (GetValues), not charted: a chart gets
+        /// an empty list.
+        /// </summary>
+        public override List<double> GetChartValues(IResulChartDataObject load, string valueString, IMechanicalExtAPI extensionApi, IAnalysis analysis)
+        {
+            return new List<double>();
+        }
+
         public override List<double> GetValues(IMechanicalUserLoad load, ISimProperty loadProperty)
         {
             var valueString = loadProperty.ValueString;

@@ -24,10 +24,6 @@ using LSDynaSolverExtension.KeyWords.Part;
 using LSDynaSolverExtension.KeyWords.Rigid;
 using LSDynaSolverExtension.KeyWords.Section;
 using MechanicalTools;
-using Keyword = LSDynaSolverExtension.KeyWords.General.Keyword;
-using MobileKeyWord = LSDynaSolverExtension.KeyWords.Rigid.Mobile;
-using MobileKeyWordStates = LSDynaSolverExtension.KeyWords.Rigid.MobileState;
-using Boundary = LSDynaSolverExtension.KeyWords.Boundary.Boundary;
 
 namespace LSDynaSolverExtension
 {

@@ -8,6 +8,7 @@ using Melmedex.ACT.Interfaces.Analysis;
 using Melmedex.ACT.Interfaces.Common;
 using Melmedex.ACT.Interfaces.Mesh;
 using Melmedex.ACT.Interfaces.UserObject;
+using Melmedex.ACT.Math;
 using Melmedex.Core.Units;
 using Melmedex.Math;
 using LSDynaSolverExtension.Constants;
@@ -16,7 +17,6 @@ using LSDynaSolverExtension.KeyWords.Boundary;
 using LSDynaSolverExtension.KeyWords.Define;
 using LSDynaSolverExtension.KeyWords.Load;
 using MechanicalTools;
-using Plane3D = Melmedex.ACT.Math.Geometry.Plane3D;
 
 namespace LSDynaSolverExtension
 {

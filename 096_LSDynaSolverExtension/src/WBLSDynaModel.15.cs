@@ -6,7 +6,6 @@ using System.IO;
 using MechanicalTools;
 using Melmedex.Utilities;
 using Melmedex.ACT.Automation;
-using RemotePoints = Melmedex.ACT.Interfaces.Analysis.IRemotePointCollection;
 
 using Melmedex.ACT.Interfaces.Mesh;
 using Melmedex.ACT.Interfaces.DataModel;
@@ -15,7 +14,6 @@ using Melmedex.ACT.Interfaces.Geometry;
 
 using Melmedex.ACT.Interfaces.UserObject;
 using Melmedex.ACT.Interfaces.Analysis;
-using UserNumeric = Melmedex.ACT.Common.UserNumeric;
 
 using System.Globalization;
 using Melmedex.Core.Units;

@@ -14,7 +14,6 @@ using Melmedex.ACT.Interfaces.Mesh;
 using Melmedex.ACT.Interfaces.UserObject;
 using Melmedex.EngineeringData.Material;
 using MechanicalTools;
-using IBaseAnalysisSettings = Melmedex.ACT.Interfaces.Analysis.IBaseAnalysisSettings;
 using static LSDynaSolverExtension.LSDynaSolverExtension;
 
 using LSDynaSolverExtension.KeyWords.ALE;

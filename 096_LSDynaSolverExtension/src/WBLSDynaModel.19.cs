@@ -7,7 +7,6 @@ namespace LSDynaSolverExtension
     using Melmedex.ACT.Interfaces.Mesh;
     using Melmedex.ACT.Interfaces.UserObject;
     using Melmedex.Core.Units;
-    using global::LSDynaSolverExtension.KeyWords.BoundaryCondition;
     using global::LSDynaSolverExtension.KeyWords.Constrained;
     using global::LSDynaSolverExtension.KeyWords.Contact;
     using global::LSDynaSolverExtension.KeyWords.Control;
@@ -16,10 +15,8 @@ namespace LSDynaSolverExtension
     using global::LSDynaSolverExtension.KeyWords.Element;
     using global::LSDynaSolverExtension.KeyWords.Initial;
     using global::LSDynaSolverExtension.KeyWords.Load;
-    using global::LSDynaSolverExtension.KeyWords.Material;
     using global::LSDynaSolverExtension.KeyWords.Node;
     using global::LSDynaSolverExtension.KeyWords.Part;
-    using global::LSDynaSolverExtension.KeyWords.Rivet;
     using global::LSDynaSolverExtension.KeyWords.Section;
     using MechanicalTools;
     using System;

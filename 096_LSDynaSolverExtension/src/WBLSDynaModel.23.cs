@@ -27,9 +27,7 @@ using LSDynaSolverExtension.KeyWords.Node;
 using LSDynaSolverExtension.KeyWords.Part;
 using LSDynaSolverExtension.KeyWords.Section;
 using LSDynaSolverExtension.Properties;
-using Output = LSDynaSolverExtension.KeyWords.Database.Output;
 using LSDynaSolverExtension.KeyWords.Boundary;
-using Environment = LSDynaSolverExtension.KeyWords.EmEnvironment.Environment;
 using Microsoft.Win32;
 using MechanicalTools;
 

@@ -14,7 +14,6 @@ using Melmedex.ACT.Interfaces.Mesh;
 using Melmedex.ACT.Interfaces.Analysis;
 using MechanicalTools;
 using Melmedex.ACT.Interfaces.Mechanical;
-using DataSet = MechanicalTools.DataSet;
 using Melmedex.ACT.Mechanical;
 
 using System.ComponentModel;

@@ -10,6 +10,7 @@ using System.IO;
 using LSDynaSolverExtension.KeyWords;
 using Melmedex.ACT.Interfaces.Analysis;
 using Melmedex.ACT.Interfaces.Mesh;
+using Melmedex.ACT.Math;
 using Melmedex.Math;
 using Melmedex.ACTLSDYNA.Interfaces;
 using Melmedex.EngineeringData.Material;

@@ -23,12 +23,7 @@ namespace LSDynaSolverExtension
 
     using global::LSDynaSolverExtension.FEM;
 
-    using PlottableSurfaceInfo =
-    System.Tuple<string, System.Guid,
-    Melmedex.ACT.WB1.Mechanical.Elements.AnalysisAcceptChangesPlottableSurface>;
 
-    using IACTLsDynaCoordinateSystem = Melmedex.ACT.Automation.Mechanical.CoordinateSystem;
-    using IACTLsDynaModel = Melmedex.ACT.Automation.Mechanical.Simulation;
     using Melmedex.ACT.Interfaces.Mechanical;
     using AcpPly = MechanicalTools.ISectionLayer;
 

@@ -17,7 +17,6 @@ using MechanicalTools;
 
 using ACT = Melmedex.ACT.Automation.Mechanical;
 using LSDynaSolverExtension.KeyWords.Node;
-using ContactRegion = LSDynaSolverExtension.KeyWords.Contact.ContactRegion;
 using LSDynaSolverExtension.KeyWords.Element;
 using Microsoft.Scripting;
 using ICoordinateSystem = Melmedex.ACT.Interfaces.Analysis.ICoordinateSystem;

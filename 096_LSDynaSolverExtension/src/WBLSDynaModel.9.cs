@@ -26,7 +26,6 @@ using LSDynaSolverExtension.KeyWords.Load;
 using LSDynaSolverExtension.KeyWords.Constrained;
 using LSDynaSolverExtension.KeyWords.Database;
 using LSDynaSolverExtension.KeyWords.Define;
-using EmbeddedPcDefinition = LSDynaSolverExtension.KeyWords.Constrained.EmbeddedPcDefinition;
 using LSDynaSolverExtension.KeyWords.Mat;
 
 namespace LSDynaSolverExtension

@@ -6,4 +6,8 @@ namespace Melmedex.ACT.Automation.Mechanical
     {
         public dynamic InternalObject { get; set; }
     }
+
+    public partial class Geometry
+    {
+    }
 }

@@ -218,4 +218,30 @@ namespace Melmedex.ACT.Mechanical
     public partial class WBResultRepository
     {
     }
+
+    /// <summary>A panel of the editor's window that shows a control; the window is not drawn here.</summary>
+    public partial class MechanicalPanel
+    {
+        public object Control { get; set; }
+
+        public bool Visible { get; private set; }
+
+        public bool Closed { get; private set; }
+
+        public void Show()
+        {
+            Visible = true;
+        }
+
+        public void Hide()
+        {
+            Visible = false;
+        }
+
+        public void Close()
+        {
+            Visible = false;
+            Closed = true;
+        }
+    }
 }

@@ -4,7 +4,7 @@ using System.Linq;
 
 namespace Melmedex.Math
 {
-    public class Vector3f
+    public partial class Vector3f
     {
         public Vector3f(double x, double y, double z)
         {

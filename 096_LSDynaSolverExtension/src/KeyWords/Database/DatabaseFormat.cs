@@ -9,6 +9,7 @@ using Melmedex.ACT.Interfaces.Common;
 using Melmedex.ACT.Common;
 using LSDynaSolverExtension.FEM;
 using LSDynaSolverExtension.KeyWords;
+using Melmedex.ACT.Math;
 
 namespace LSDynaSolverExtension.KeyWords.Database
 {

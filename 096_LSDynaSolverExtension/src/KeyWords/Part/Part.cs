@@ -5,6 +5,7 @@ using Melmedex.ACT.Interfaces.Common;
 using Melmedex.ACT.Interfaces.Geometry;
 using Melmedex.ACT.Interfaces.Mesh;
 using Melmedex.ACT.Interfaces.UserObject;
+using Melmedex.ACT.Math;
 using LSDynaSolverExtension;
 using LSDynaSolverExtension.FEM;
 using MechanicalTools;

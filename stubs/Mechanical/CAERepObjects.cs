@@ -1,0 +1,16 @@
+// Stand-in of the structural editor's interop/object model (see README): plain types with only the members
+// 096/097 call.
+namespace Melmedex.Common.Interop.CAERepObjects
+{
+    public partial interface ICAEDatabase
+    {
+    }
+
+    public partial interface ICAEFactory
+    {
+    }
+
+    public partial interface ICAEObject
+    {
+    }
+}
