@@ -17,11 +17,16 @@ namespace Melmedex.ACT.Common.Geometry
     public partial class GeoBodyWrapper
     {
         public dynamic Id { get; set; }
+        public dynamic EdgeIds { get; set; }
+        public dynamic FaceIds { get; set; }
+        public dynamic Suppressed { get; set; }
+        public dynamic VertexIds { get; set; }
     }
 
     public partial class GeoEdgeWrapper
     {
         public dynamic Faces { get; set; }
+        public dynamic Bodies { get; set; }
     }
 
     public partial class GeoFaceWrapper

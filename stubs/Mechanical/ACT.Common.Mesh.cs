@@ -6,5 +6,20 @@ namespace Melmedex.ACT.Common.Mesh
     {
         public dynamic AssemblyMesh { get; set; }
         public dynamic InternalObject { get; set; }
+        public dynamic BuildGeoMeshCache()
+        {
+            throw new System.NotImplementedException("MeshWrapper.BuildGeoMeshCache");
+        }
+        public dynamic ElementIdsPerRefId { get; set; }
+        public dynamic GetElementIdsFromRegionIds(object a0)
+        {
+            throw new System.NotImplementedException("MeshWrapper.GetElementIdsFromRegionIds");
+        }
+        public dynamic IndependentMesh { get; set; }
+        public dynamic NodeIdsPerRefId { get; set; }
+        public dynamic NodeXYZById(object a0)
+        {
+            throw new System.NotImplementedException("MeshWrapper.NodeXYZById");
+        }
     }
 }

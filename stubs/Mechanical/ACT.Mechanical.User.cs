@@ -5,5 +5,14 @@ namespace Melmedex.ACT.Mechanical.User
     public partial class MechanicalUserLoad
     {
         public dynamic Suppressed { get; set; }
+        public dynamic Controller { get; set; }
+        public dynamic NotifyChange()
+        {
+            throw new System.NotImplementedException("MechanicalUserLoad.NotifyChange");
+        }
+        public dynamic SetDefaultSelection(object a0, object a1)
+        {
+            throw new System.NotImplementedException("MechanicalUserLoad.SetDefaultSelection");
+        }
     }
 }

@@ -23,6 +23,7 @@ namespace Melmedex.ACT.Mechanical
                 Name = component.Name;
             }
         }
+        public dynamic Changed { get; set; }
     }
 
     public partial class MechanicalEntity

@@ -22,6 +22,8 @@ namespace Melmedex.Common.Interop.DSObjectsAuto
         dynamic FirstActiveBranch { get; set; }
         dynamic GetObject(object a0);
         dynamic StateEngineObject { get; set; }
+        dynamic GetImportedSourceAssemblyDisplayNames(object a0);
+        dynamic GetImportedSourceAssemblyInternalNames();
     }
 
     public partial interface IDSSolutionInfoToolAuto
@@ -34,6 +36,8 @@ namespace Melmedex.Common.Interop.DSObjectsAuto
     {
         dynamic AnswerSet { get; set; }
         dynamic ID { get; set; }
+        dynamic AnalysisSettings { get; set; }
+        dynamic Parent { get; set; }
     }
 
     public partial interface IDSCommandEditorAuto
@@ -316,6 +320,9 @@ namespace Melmedex.Common.Interop.DSObjectsAuto
     public partial interface IDSAnalysisSettings
     {
         dynamic GetAnalysisSettingsAddIn();
+        dynamic EndTime { get; set; }
+        dynamic ResultFileName { get; set; }
+        dynamic SelectedSolverUnitSystem { get; set; }
     }
 
     public enum kDispId_Load

@@ -8,6 +8,7 @@ using Melmedex.ACT.Core.Application.Model;
 using Melmedex.ACT.Interfaces.Analysis;
 using Melmedex.ACT.Interfaces.Common;
 using Melmedex.ACT.Interfaces.Geometry;
+using Melmedex.ACT.Interfaces.Graphics;
 using Melmedex.ACT.Interfaces.Mechanical;
 using Melmedex.ACT.Interfaces.Mesh;
 using Melmedex.ACT.Interfaces.UserInterface;
@@ -24,6 +25,15 @@ namespace Melmedex.ACT.Mechanical
         }
 
         public IMechanicalDataModel DataModel { get; private set; }
+
+        public IApplication Application { get; set; } = new MechanicalApplication();
+
+        public IGraphics Graphics { get; set; }
+
+        public ISelectionManager SelectionManager { get; set; }
+
+        /// <summary>True: results are read by the extension's own reader.</summary>
+        public bool UsesStandaloneResultReaderImplementation { get; set; } = true;
 
         /// <summary>The host's application object (the add-in), as the extensions reach it.</summary>
         public object InternalObject { get; set; }
@@ -48,6 +58,11 @@ namespace Melmedex.ACT.Mechanical
         {
             get { return null; }
         }
+        public dynamic GetResultsData(object a0)
+        {
+            throw new System.NotImplementedException("MechanicalExtensionAPI.GetResultsData");
+        }
+        public dynamic Tools { get; set; }
     }
 
     /// <summary>
@@ -123,16 +138,72 @@ namespace Melmedex.ACT.Mechanical
             get { return UserObjectList; }
         }
 
+        /// <summary>The unit of the quantity in the model's unit system.</summary>
+        public string CurrentUnitFromQuantityName(string quantityName)
+        {
+            return CurrentConsistentUnitFromQuantityName(quantityName);
+        }
+
+        /// <summary>The editor's project tree (Model, Geometry, ...), as the host builds it.</summary>
+        public dynamic Project { get; set; }
+
         public List<Melmedex.ACT.Common.Geometry.CoordinateSystem> CoordinateSystemList { get; private set; }
 
         public IEnumerable<ICoordinateSystem> CoordinateSystems
         {
             get { return CoordinateSystemList; }
         }
+        public dynamic CoordinateSystemById(object a0)
+        {
+            throw new System.NotImplementedException("MechanicalDataModel.CoordinateSystemById");
+        }
+        public dynamic WorkingDir { get; set; }
     }
 
-    public partial class MechanicalApplication
+    /// <summary>
+    /// The editor application as the extensions see it: its messages (kept in Messages, and written to the
+    /// error stream) and its script engines by name.
+    /// </summary>
+    public partial class MechanicalApplication : IApplication
     {
+        public MechanicalApplication()
+        {
+            Messages = new List<KeyValuePair<string, string>>();
+            Scripts = new Dictionary<string, object>();
+        }
+
+        /// <summary>The messages posted, as (severity, text).</summary>
+        public List<KeyValuePair<string, string>> Messages { get; private set; }
+
+        /// <summary>The script engines by name ("jscript", "journaling"); none unless the host adds one.</summary>
+        public Dictionary<string, object> Scripts { get; private set; }
+
+        public void LogError(string message)
+        {
+            Log("Error", message);
+        }
+
+        public void LogInfo(string message)
+        {
+            Log("Info", message);
+        }
+
+        public void LogWarning(string message)
+        {
+            Log("Warning", message);
+        }
+
+        private void Log(string severity, string message)
+        {
+            Messages.Add(new KeyValuePair<string, string>(severity, message));
+            System.Console.Error.WriteLine("{0}: {1}", severity, message);
+        }
+
+        public dynamic ScriptByName(string name)
+        {
+            object engine;
+            return Scripts.TryGetValue(name, out engine) ? engine : null;
+        }
     }
 
     /// <summary>A handler attached to a native event of the application object.</summary>

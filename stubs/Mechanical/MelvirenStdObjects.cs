@@ -23,5 +23,6 @@ namespace Melmedex.Common.Interop.MelvirenStdObjects
     public partial interface IElement
     {
         dynamic Id { get; set; }
+        dynamic Type { get; set; }
     }
 }
