@@ -1,0 +1,70 @@
+using System.Collections.Generic;
+using MechanicalTools;
+using Melmedex.ACT.Mechanical;
+using Melmedex.Common.Interop.DSWBApplet;
+using Melmedex.Common.Interop.WBUnitTypes;
+using Melmedex.Common.Interop.WBUtils;
+using Xunit;
+
+namespace Melmedex.Tests.P097
+{
+    /// <summary>
+    /// 097's unit layer: a value in the editor's current unit system goes to the consistent system the
+    /// solver is written in, through the editor's own conversion.
+    /// </summary>
+    public class UnitsLayerTests
+    {
+        /// <summary>The editor's unit system: records each conversion it is asked for and scales by 1000.</summary>
+        private class UnitSystem : IWBUnitSystem
+        {
+            public readonly List<object[]> Conversions = new List<object[]>();
+
+            public dynamic Type { get; set; }
+
+            public dynamic ConvertTo(object value, object category, object target)
+            {
+                Conversions.Add(new[] { value, category, target });
+                return (double)value * 1000.0;
+            }
+        }
+
+        private class App : IDSAppObject
+        {
+            public dynamic GUIState { get; set; }
+            public dynamic OnProcessingStateFinished { get; set; }
+            public dynamic OnProcessingStateStarted { get; set; }
+            public dynamic UnitSystem { get; set; }
+        }
+
+        private static MechanicalExtensionAPI Api(UnitSystem units)
+        {
+            var model = new MechanicalDataModel();
+            model.InternalObject["ds"] = new App { UnitSystem = units };
+            return new MechanicalExtensionAPI(null, null, model);
+        }
+
+        [Fact]
+        public void ValueInASystemWithTemperatureGoesToItsConsistentSystem()
+        {
+            var units = new UnitSystem { Type = WBUnitSystemType.W_SI_MM_TON_C_MJ_S_UST };
+
+            double value = 2.0.ConvertToConsistentUnitSystem(Api(units), WBUnitCategoryType.Length);
+
+            Assert.Equal(2000.0, value);
+            Assert.Single(units.Conversions);
+            Assert.Equal(WBUnitSystemType.W_SI_MM_TON_MJ_s_UST, units.Conversions[0][2]);
+        }
+
+        [Fact]
+        public void ConsistentSystemAndFeetSystem()
+        {
+            var consistent = new UnitSystem { Type = WBUnitSystemType.W_SI_MM_TON_MJ_s_UST };
+            Assert.Equal(2.0, 2.0.ConvertToConsistentUnitSystem(Api(consistent), WBUnitCategoryType.Length));
+            Assert.Empty(consistent.Conversions);
+
+            // The feet-based system is solved in inch-pound-second units.
+            var feet = new UnitSystem { Type = WBUnitSystemType.W_BST_lb_ft_F_sec_UST };
+            Assert.Equal(WBUnitSystemType.W_US_IN_lb_s_UST, UnitsLayer.ConsistentUnitSystemTypeFromCurrentUnitSystem(Api(feet)));
+        }
+    }
+}
