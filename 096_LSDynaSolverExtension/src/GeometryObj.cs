@@ -165,17 +165,17 @@ namespace LSDynaSolverExtension
 
                 if (si.Ids.Count > 1)
                 {
-                    if (g.Type == Melmedex.ACT.Interfaces.Geometry.GeoCellTypeEnum.GeoCellBody) s = "Bodies";
-                    else if (g.Type == Melmedex.ACT.Interfaces.Geometry.GeoCellTypeEnum.GeoCellFace) s = "Faces";
-                    else if (g.Type == Melmedex.ACT.Interfaces.Geometry.GeoCellTypeEnum.GeoCellEdge) s = "Edges";
-                    else if (g.Type == Melmedex.ACT.Interfaces.Geometry.GeoCellTypeEnum.GeoCellVertex) s = "Vertices";
+                    if (g.Type == Melmedex.ACT.Interfaces.Geometry.GeoCellTypeEnum.GeoBody) s = "Bodies";
+                    else if (g.Type == Melmedex.ACT.Interfaces.Geometry.GeoCellTypeEnum.GeoFace) s = "Faces";
+                    else if (g.Type == Melmedex.ACT.Interfaces.Geometry.GeoCellTypeEnum.GeoEdge) s = "Edges";
+                    else if (g.Type == Melmedex.ACT.Interfaces.Geometry.GeoCellTypeEnum.GeoVertex) s = "Vertices";
                 }
                 else
                 {
-                    if (g.Type == Melmedex.ACT.Interfaces.Geometry.GeoCellTypeEnum.GeoCellBody) s = "Body";
-                    else if (g.Type == Melmedex.ACT.Interfaces.Geometry.GeoCellTypeEnum.GeoCellFace) s = "Face";
-                    else if (g.Type == Melmedex.ACT.Interfaces.Geometry.GeoCellTypeEnum.GeoCellEdge) s = "Edge";
-                    else if (g.Type == Melmedex.ACT.Interfaces.Geometry.GeoCellTypeEnum.GeoCellVertex) s = "Vertex";
+                    if (g.Type == Melmedex.ACT.Interfaces.Geometry.GeoCellTypeEnum.GeoBody) s = "Body";
+                    else if (g.Type == Melmedex.ACT.Interfaces.Geometry.GeoCellTypeEnum.GeoFace) s = "Face";
+                    else if (g.Type == Melmedex.ACT.Interfaces.Geometry.GeoCellTypeEnum.GeoEdge) s = "Edge";
+                    else if (g.Type == Melmedex.ACT.Interfaces.Geometry.GeoCellTypeEnum.GeoVertex) s = "Vertex";
                 }
             }
             if (si.SelectionType == SelectionTypeEnum.MeshNodes) s = si.Ids.Count > 1 ? "Nodes" : "Node";
@@ -357,10 +357,10 @@ namespace LSDynaSolverExtension
                 var cellindex = ScopingTools.GetGeoCellType(api, fullSelection);
                 if (geobodywrp != null)
                 {
-                    if (cellindex == Melmedex.ACT.Interfaces.Geometry.GeoCellTypeEnum.GeoCellBody) fullids = new List<int>(new int[] { geobodywrp.Id });
-                    else if (cellindex == Melmedex.ACT.Interfaces.Geometry.GeoCellTypeEnum.GeoCellFace) fullids = new List<int>(geobodywrp.FaceIds);
-                    else if (cellindex == Melmedex.ACT.Interfaces.Geometry.GeoCellTypeEnum.GeoCellEdge) fullids = new List<int>(geobodywrp.EdgeIds);
-                    else if (cellindex == Melmedex.ACT.Interfaces.Geometry.GeoCellTypeEnum.GeoCellVertex) fullids = new List<int>(geobodywrp.VertexIds);
+                    if (cellindex == Melmedex.ACT.Interfaces.Geometry.GeoCellTypeEnum.GeoBody) fullids = new List<int>(new int[] { geobodywrp.Id });
+                    else if (cellindex == Melmedex.ACT.Interfaces.Geometry.GeoCellTypeEnum.GeoFace) fullids = new List<int>(geobodywrp.FaceIds);
+                    else if (cellindex == Melmedex.ACT.Interfaces.Geometry.GeoCellTypeEnum.GeoEdge) fullids = new List<int>(geobodywrp.EdgeIds);
+                    else if (cellindex == Melmedex.ACT.Interfaces.Geometry.GeoCellTypeEnum.GeoVertex) fullids = new List<int>(geobodywrp.VertexIds);
                 }
                 if (fullids != null)
                 {

@@ -416,7 +416,7 @@ namespace LSDynaSolverExtension
                         }
                         
                     }
-                    else if (geometryNodeSelectionInfo.SelectionType == Melmedex.ACT.Interfaces.Common.SelectionTypeEnum.NodeIds)
+                    else if (geometryNodeSelectionInfo.SelectionType == Melmedex.ACT.Interfaces.Common.SelectionTypeEnum.MeshNodes)
                     {
                         geomNodes.UnionWith(geometryNodeSelectionInfo.Ids);
                     }
@@ -431,7 +431,7 @@ namespace LSDynaSolverExtension
                         }
                         
                     }
-                    else if (geometrySelectionInfo.SelectionType == Melmedex.ACT.Interfaces.Common.SelectionTypeEnum.NodeIds)
+                    else if (geometrySelectionInfo.SelectionType == Melmedex.ACT.Interfaces.Common.SelectionTypeEnum.MeshNodes)
                     {
                         nodeSetNodes.UnionWith(geometrySelectionInfo.Ids);
                     }
@@ -642,7 +642,7 @@ namespace LSDynaSolverExtension
                         var bodyType = geoBody.BodyType;
                             // Only surface bodies pass; solid and line bodies fail the shell
                             // check.
-                            isOnConsist = isOnConsist && (bodyType == GeoBodyTypeEnum.Surface);
+                            isOnConsist = isOnConsist && (bodyType == GeoBodyTypeEnum.GeoBodySheet);
                     }
                     else
                     {
@@ -681,7 +681,7 @@ namespace LSDynaSolverExtension
                         var bodyType = geoBody.BodyType;
                             // Only line bodies pass; the message is a fixed text rather than a
                             // resource string like the other checks.
-                            isOnConsist = isOnConsist && (bodyType == GeoBodyTypeEnum.Line);
+                            isOnConsist = isOnConsist && (bodyType == GeoBodyTypeEnum.GeoBodyWire);
                     }
                     else
                     {
@@ -720,7 +720,7 @@ namespace LSDynaSolverExtension
 
                     if (ids.Count() == 1)
                     {
-                        if (selInf.SelectionType == Melmedex.ACT.Interfaces.Common.SelectionTypeEnum.NodeIds)
+                        if (selInf.SelectionType == Melmedex.ACT.Interfaces.Common.SelectionTypeEnum.MeshNodes)
                         {
                             onNode = true;
                         }

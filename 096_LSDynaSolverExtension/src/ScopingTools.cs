@@ -145,7 +145,7 @@ namespace LSDynaSolverExtension
                     .FirstOrDefault();
             }
 
-            return GeoCellTypeEnum.None;
+            return GeoCellTypeEnum.GeoUnknown;
         }
 
         /// <summary>
@@ -286,7 +286,7 @@ namespace LSDynaSolverExtension
             {
                 GeoCellTypeEnum cellType = GetGeoCellType(api, selection);
 
-                if (cellType == GeoCellTypeEnum.None)
+                if (cellType == GeoCellTypeEnum.GeoUnknown)
                 {
                     return new Tuple<IList<int>, IList<int>>(new List<int>(), new List<int>());
                 }

@@ -115,7 +115,7 @@ namespace LSDynaSolverExtension
 	        	var bodytype = thebody.BodyType;
                 switch (bodytype)
                 {
-                    case GeoBodyTypeEnum.Solid:
+                    case GeoBodyTypeEnum.GeoBodySolid:
                     	{
 	                        loadObj.Properties.GetByName("NIP").Visible = false;
 	                        loadObj.Properties.GetByName("Discrete and Cable Controls").Visible = false;
@@ -168,7 +168,7 @@ namespace LSDynaSolverExtension
 	                        }
                     	}
                     break;
-                    case GeoBodyTypeEnum.Surface:
+                    case GeoBodyTypeEnum.GeoBodySheet:
                     	{
                     		
 	                        SetShellFormulations(api, loadObj, loadProperty);
@@ -192,7 +192,7 @@ namespace LSDynaSolverExtension
 	                        loadObj.Properties.GetByName("NIP").Visible = true;
                     	}
                     break;
-                    case GeoBodyTypeEnum.Curve:
+                    case GeoBodyTypeEnum.GeoBodyWire:
                     	{
 	                        loadObj.Properties.GetByName("NIP").Visible = false;
 	                        SetBeamFormulations(api, loadObj, loadProperty);

@@ -18,7 +18,7 @@ namespace LSDynaSolverExtension
         /// <returns> characteristic Length of the given Element.</returns>
         public static double GetCharacteristicLength(this IMeshData mesh,Dictionary<int,double[]> container, IElement element)
         {
-            if (element.Type == ElementTypeEnum.Hex8) //hex
+            if (element.Type == ElementTypeEnum.kHex8) //hex
             {
                 var volume = hexvolume(container,element);
                 var segments = GetHexaSegments(element);
@@ -34,15 +34,15 @@ namespace LSDynaSolverExtension
                 var charlength = volume / max;
                 return charlength;
             }
-            else if (element.Type == ElementTypeEnum.Tet4) //Tet
+            else if (element.Type == ElementTypeEnum.kTet4) //Tet
             {
                 return MinTetAltitude(container, element);
             }
-            else if (element.Type == ElementTypeEnum.Tet10) //Tet
+            else if (element.Type == ElementTypeEnum.kTet10) //Tet
             {
                 return 0.3889* MinTetAltitude(container, element);
             }              
-            else if (element.Type == ElementTypeEnum.Wedge6) //Pentahedron 
+            else if (element.Type == ElementTypeEnum.kWedge6) //Pentahedron 
             {
                 var volume = pentahedronvolume(container,element);
                 var segments = GetWedgeSegments(element);
@@ -57,7 +57,7 @@ namespace LSDynaSolverExtension
                 var charlength = volume / max;
                 return charlength;
             }
-            else if (element.Type == ElementTypeEnum.Quad4) // quad
+            else if (element.Type == ElementTypeEnum.kQuad4) // quad
             {
                 var segments = element.NodeIds.ToList();
                 var Area = GetQuadFaceArea(container, segments);
@@ -73,7 +73,7 @@ namespace LSDynaSolverExtension
                 var charlength = Area / max;
                 return charlength;
             }
-            else if (element.Type == ElementTypeEnum.Tri3) //triangle
+            else if (element.Type == ElementTypeEnum.kTri3) //triangle
             {
                 var list = element.CornerNodeIds.ToList();
                 var node1 = container[list[0]];
@@ -86,7 +86,7 @@ namespace LSDynaSolverExtension
                 var max = Math.Max(Math.Max(dist1, dist2), dist3);
                 return 2 * area / max;
             }
-            else if (element.Type == ElementTypeEnum.Line2) //line
+            else if (element.Type == ElementTypeEnum.kLine2) //line
             {
                 var list = element.CornerNodeIds.ToList();
                 var node1 = container[list[0]];
@@ -108,7 +108,7 @@ namespace LSDynaSolverExtension
             ElementTypeEnum LsdynaElementType = element.Type;
             switch (LsdynaElementType)
             {
-                case ElementTypeEnum.Hex8:
+                case ElementTypeEnum.kHex8:
                     {
                         var volume = hexvolume(element);
                         var segments = GetHexaSegments2(element);
@@ -124,11 +124,11 @@ namespace LSDynaSolverExtension
                         var charlength = volume / max;
                         return charlength;
                     }
-                case ElementTypeEnum.Tet4:
+                case ElementTypeEnum.kTet4:
                     return MinTetAltitude(element);
-                case ElementTypeEnum.Tet10:
+                case ElementTypeEnum.kTet10:
                     return 0.3889 * MinTetAltitude(element); //0.3889 ≤ characteristic length/L ≤ 1.0
-                case ElementTypeEnum.Wedge6:
+                case ElementTypeEnum.kWedge6:
                     {
                         var volume = pentahedronvolume(element);
                         var segments = GetWedgeSegments2(element);
@@ -143,7 +143,7 @@ namespace LSDynaSolverExtension
                         var charlength = volume / max;
                         return charlength;
                     }
-                case ElementTypeEnum.Quad4:
+                case ElementTypeEnum.kQuad4:
                     {
                         var nodes = element.Nodes;
                         var node1 = nodes[0];
@@ -165,7 +165,7 @@ namespace LSDynaSolverExtension
                         var charlength = Area / max;
                         return charlength;
                     }
-                case ElementTypeEnum.Tri3:
+                case ElementTypeEnum.kTri3:
                     {
                         var nodes = element.Nodes;
                         var node1 = nodes[0];
@@ -181,7 +181,7 @@ namespace LSDynaSolverExtension
                         var max = Math.Max(Math.Max(dist1, dist2), dist3);
                         return 2 * area / max;
                     }
-                case ElementTypeEnum.Line2:
+                case ElementTypeEnum.kLine2:
                     {
                         
                         var nodes = element.Nodes;

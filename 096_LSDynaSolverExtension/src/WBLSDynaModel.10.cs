@@ -263,7 +263,7 @@ namespace LSDynaSolverExtension
 
         private bool ModelHasLineBodies()
         {
-            var lineBody = _parts.FirstOrDefault(o => (o.Body).BodyType == GeoBodyTypeEnum.Line);
+            var lineBody = _parts.FirstOrDefault(o => (o.Body).BodyType == GeoBodyTypeEnum.GeoBodyWire);
             if (lineBody != null)
             {
                 return true;
@@ -282,7 +282,7 @@ namespace LSDynaSolverExtension
             if (ids.Any())
             {
                 if (ids.Select(componentid => _analysis.GeoData.GeoEntityById(componentid) as IGeoBody)
-                    .Any(body => body != null && body.BodyType == GeoBodyTypeEnum.Line))
+                    .Any(body => body != null && body.BodyType == GeoBodyTypeEnum.GeoBodyWire))
                 {
                     return true;
                 }
@@ -373,7 +373,7 @@ namespace LSDynaSolverExtension
                 IGeoBody body = _analysis.GeoData.GeoEntityById(i) as IGeoBody;
                 if (body != null)
                 {
-                    if (body.BodyType == GeoBodyTypeEnum.Line)
+                    if (body.BodyType == GeoBodyTypeEnum.GeoBodyWire)
                     {
                         LineBodies.Add(body.Id);
                     }
@@ -667,7 +667,7 @@ namespace LSDynaSolverExtension
                         }
                     }
                     //Spot Weld By Component
-                    if (firstType == GeometrySelectionTypeEnum.GeometryComponent)
+                    if (firstType == GeometrySelectionTypeEnum.NamedSelection)
                     {
                         IdFirst = _analysis.ComponentById(first.Id).Ids[0];
                         var nids = _analysis.MeshData.MeshRegionById(IdFirst).NodeIds;
@@ -686,7 +686,7 @@ namespace LSDynaSolverExtension
                         }
                     }
                     //Spot Weld By Component
-                    if (secondType == GeometrySelectionTypeEnum.GeometryComponent)
+                    if (secondType == GeometrySelectionTypeEnum.NamedSelection)
                     {
                         IdSecond = _analysis.ComponentById(second.Id).Ids[0];
                         var nids = _analysis.MeshData.MeshRegionById(IdSecond).NodeIds;

@@ -338,13 +338,13 @@ namespace LSDynaSolverExtension
                     {
                         // Faces, edges and vertices are written as one nodal set. Solid selections
                         // are handled per part below.
-                        if (geoType != GeoCellTypeEnum.Solid && geoType != GeoCellTypeEnum.Unknown)
+                        if (geoType != GeoCellTypeEnum.GeoBody && geoType != GeoCellTypeEnum.GeoUnknown)
                         {
                             WriteSingleComponentForDataObject(boundaryLoad, file, ComponentType.NodalComponent, out int nsid);
                             const string labelAttribyte = "SET";
                             nsets.Add(new KeyValuePair<int, string>(nsid, labelAttribyte));
                         }
-                        if (geoType == GeoCellTypeEnum.Solid)
+                        if (geoType == GeoCellTypeEnum.GeoBody)
                         {
                             var partIds = boundaryLoad.GeometrySelection.Ids;
                             foreach (var partId in partIds)

@@ -288,7 +288,7 @@ namespace LSDynaSolverExtension
             {
                 if (pressure.Suppressed)
                     continue;
-                if (pressure.GeometrySelection.SelectionType != SelectionTypeEnum.GeometricEntities)
+                if (pressure.GeometrySelection.SelectionType != SelectionTypeEnum.GeometryEntities)
                     continue;
                 if (pressure.BoundaryLoadDefinitionType != BoundaryLoadDefinitionTypeEnum.Normal)
                     continue;
@@ -358,7 +358,7 @@ namespace LSDynaSolverExtension
 
                     // Only geometric selections give segments here; other selections write
                     // nothing.
-                    if (pressure.GeometrySelection.SelectionType == SelectionTypeEnum.GeometricEntities)
+                    if (pressure.GeometrySelection.SelectionType == SelectionTypeEnum.GeometryEntities)
                     {
                         var brelax = LoadIsActiveForDynamicRelaxation(pressure);
                         foreach (var segment in segments)
@@ -586,7 +586,7 @@ namespace LSDynaSolverExtension
                         var fluidDensity = hydropressure.FluidDensity;
                         var rho = UnitConverter.ConvertToUserUnitSystem(fluidDensity);
 
-                        if (pressure.GeometrySelection.SelectionType == SelectionTypeEnum.GeometricEntities)
+                        if (pressure.GeometrySelection.SelectionType == SelectionTypeEnum.GeometryEntities)
                         {
                             WriteSingleComponentForDataObject(pressure, file, ComponentType.SegmentComponent, out var ssid);
                             // FUNCTION

@@ -674,7 +674,7 @@ namespace LSDynaSolverExtension
 						}; 
 
 						var type = GetGeometryType(airbag);
-						if (type == GeoCellTypeEnum.SolidPart)
+						if (type == GeoCellTypeEnum.GeoPart)
 						{
 							int newid;
 							WriteSingleComponentForDataObject(airbag, file, ComponentType.PartComponent, out newid);
@@ -685,7 +685,7 @@ namespace LSDynaSolverExtension
 							ab.sidtyp = 1;
 							ab.sid = newid;
 						}
-						if (type == GeoCellTypeEnum.Surface )
+						if (type == GeoCellTypeEnum.GeoFace )
 						{
 							// Airbag formulation for a surface:
 							// we need to create a component, and then write it into the Airbag card.

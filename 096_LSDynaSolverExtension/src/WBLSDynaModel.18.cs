@@ -588,7 +588,7 @@ namespace LSDynaSolverExtension
                         return;
                     }
                     throw new InvalidProgramException();
-                case GeometrySelectionTypeEnum.GeometryEntities:
+                case GeometrySelectionTypeEnum.GeometrySelection:
                     // Stays 0 when ctype is not one of the four handled kinds, or when a Part
                     // selection is empty.
                     nsid = 0;

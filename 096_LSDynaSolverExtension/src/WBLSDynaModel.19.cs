@@ -290,7 +290,7 @@ namespace LSDynaSolverExtension
             }
             // For an unknown selection type the selection id is mapped to an existing solver set
             // id, and no new set is written.
-            if (msel_type == GeometrySelectionTypeEnum.UnknownSelection)
+            if (msel_type == GeometrySelectionTypeEnum.Unknown)
             {
                 sid1 = msel.Id;
                 sid1 = this.GetComponentLsdynaId(sid1);
@@ -346,7 +346,7 @@ namespace LSDynaSolverExtension
                     }
                 }
             }
-            if (rsel_type == GeometrySelectionTypeEnum.UnknownSelection)
+            if (rsel_type == GeometrySelectionTypeEnum.Unknown)
             {
                 sid2 = rsel.Id;
                 sid2 = this.GetComponentLsdynaId(sid2);

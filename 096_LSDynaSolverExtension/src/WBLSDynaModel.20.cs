@@ -38,20 +38,20 @@ namespace LSDynaSolverExtension
             // List containing Beam/Cable and Spring/Dummy elements
             List<int> LineElementsIds = (from id in uniqueSetOfIds
                                          let element = Mesh.ElementById(id)
-                                         where element.Type == ElementTypeEnum.Lin3 || element.Type == ElementTypeEnum.Lin2
+                                         where element.Type == ElementTypeEnum.kLine3 || element.Type == ElementTypeEnum.kLine2
                                          select element.Id).ToList();
             // Every id is looked up through Mesh.ElementById, so each id must resolve to an
             // element, or reading .Type fails.
             List<int> SolidElementsIds = (from id in uniqueSetOfIds
                                           let element = Mesh.ElementById(id)
-                                          where element.Type == ElementTypeEnum.Hex8 || element.Type == ElementTypeEnum.Hex20 ||
-                                                        element.Type == ElementTypeEnum.Tet10 || element.Type == ElementTypeEnum.Tet4 ||
-                                                        element.Type == ElementTypeEnum.Pyr5 || element.Type == ElementTypeEnum.Pyr13
+                                          where element.Type == ElementTypeEnum.kHex8 || element.Type == ElementTypeEnum.kHex20 ||
+                                                        element.Type == ElementTypeEnum.kTet10 || element.Type == ElementTypeEnum.kTet4 ||
+                                                        element.Type == ElementTypeEnum.kPyramid5 || element.Type == ElementTypeEnum.kPyramid13
                                           select element.Id).ToList();
             List<int> ShellElementsIds = (from id in uniqueSetOfIds
                                           let element = Mesh.ElementById(id)
-                                          where element.Type == ElementTypeEnum.Quad4 || element.Type == ElementTypeEnum.Quad8 ||
-                                                element.Type == ElementTypeEnum.Tri3 || element.Type == ElementTypeEnum.Tri6
+                                          where element.Type == ElementTypeEnum.kQuad4 || element.Type == ElementTypeEnum.kQuad8 ||
+                                                element.Type == ElementTypeEnum.kTri3 || element.Type == ElementTypeEnum.kTri6
                                           select element.Id).ToList();
 
             if (LineElementsIds.Any())
@@ -180,39 +180,39 @@ namespace LSDynaSolverExtension
                     List<int> segment = null;
                     switch (element.Type)
                     {
-                        case ElementTypeEnum.Tri3:
+                        case ElementTypeEnum.kTri3:
                             segment = GetTriangleSegment(element);
                             break;
 
-                        case ElementTypeEnum.Quad4:
+                        case ElementTypeEnum.kQuad4:
                             segment = GetShellSegment(element);
                             break;
 
-                        case ElementTypeEnum.Tet4:
+                        case ElementTypeEnum.kTet4:
                             segment = GetTet4Segment(uniqueNodeids, element);
                             break;
 
-                        case ElementTypeEnum.Tri6:
+                        case ElementTypeEnum.kTri6:
                             segment = GetTriangleSegment(element);
                             break;
 
-                        case ElementTypeEnum.Quad8:
+                        case ElementTypeEnum.kQuad8:
                             segment = GetShellSegment(element);
                             break;
 
-                        case ElementTypeEnum.Hex8:
+                        case ElementTypeEnum.kHex8:
                             segment = GetHexaSegment(uniqueNodeids, element);
                             break;
 
-                        case ElementTypeEnum.Tet10:
+                        case ElementTypeEnum.kTet10:
                             segment = GetTet4Segment(uniqueNodeids, element);
                             break;
 
-                        case ElementTypeEnum.Wdg6:
+                        case ElementTypeEnum.kWedge6:
                             segment = GetWedgeSegment(uniqueNodeids, element);
                             break;
 
-                        case ElementTypeEnum.Wdg15:
+                        case ElementTypeEnum.kWedge15:
                             segment = GetWedgeSegment(uniqueNodeids, element);
                             break;
                     }
@@ -438,46 +438,46 @@ namespace LSDynaSolverExtension
             List<List<int>> segments = new List<List<int>>();
             switch (myElement.Type)
             {
-                case ElementTypeEnum.Tri3:
+                case ElementTypeEnum.kTri3:
                     segments = new List<List<int>> { GetTriangleSegment(myElement) };
                     break;
 
-                case ElementTypeEnum.Quad4:
+                case ElementTypeEnum.kQuad4:
                     segments = new List<List<int>> { GetShellSegment(myElement) };
                     break;
 
-                case ElementTypeEnum.Tet4:
+                case ElementTypeEnum.kTet4:
                     segments = GetTet4Segments(myElement);
                     break;
 
-                case ElementTypeEnum.Tri6:
+                case ElementTypeEnum.kTri6:
                     
                     segments = new List<List<int>>{GetTriangleSegment(myElement)};
                     break;
 
-                case ElementTypeEnum.Quad8:
+                case ElementTypeEnum.kQuad8:
                     
                     segments =  new List<List<int>>{GetShellSegment(myElement)};
                     break;
 
-                case ElementTypeEnum.Hex8:
+                case ElementTypeEnum.kHex8:
                     segments = GetHexaSegments(myElement);
                     break;
 
-                case ElementTypeEnum.Hex20:
+                case ElementTypeEnum.kHex20:
                     
                     segments =  GetHexaSegments(myElement); 
                     break;
 
-                case ElementTypeEnum.Tet10:
+                case ElementTypeEnum.kTet10:
                     segments = GetTet4Segments(myElement);
                     break;
 
-                case ElementTypeEnum.Wdg6:
+                case ElementTypeEnum.kWedge6:
                     segments = GetWedgeSegments(myElement);
                     break;
 
-                case ElementTypeEnum.Wdg15:
+                case ElementTypeEnum.kWedge15:
                     segments = GetWedgeSegments(myElement);
                     break;
             }
@@ -542,19 +542,19 @@ namespace LSDynaSolverExtension
             
             switch (myElement.Type)
             {
-                case ElementTypeEnum.Tri3:
+                case ElementTypeEnum.kTri3:
                     segments = Get2DTriangleSegment(myElement);
                     break;
 
-                case ElementTypeEnum.Quad4:
+                case ElementTypeEnum.kQuad4:
                     segments = Get2DShellSegment(myElement);
                     break;
 
-                case ElementTypeEnum.Tri6:
+                case ElementTypeEnum.kTri6:
                     segments = Get2DTriangleSegment(myElement);
                     break;
 
-                case ElementTypeEnum.Quad8:
+                case ElementTypeEnum.kQuad8:
                     segments = Get2DShellSegment(myElement);
                     break;
 
@@ -665,7 +665,7 @@ namespace LSDynaSolverExtension
         {
             // A Quad4 has four nodes, all of them corners. Other shells use their corner nodes
             // only, so a Quad8 also yields four ids.
-            if (shell.Type == ElementTypeEnum.Quad4)
+            if (shell.Type == ElementTypeEnum.kQuad4)
             {
                 return shell.NodeIds.ToList();
             }

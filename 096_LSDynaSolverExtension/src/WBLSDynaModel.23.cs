@@ -398,7 +398,7 @@ namespace LSDynaSolverExtension
 
                     switch (info.SelectionType)
                     {
-                        case Melmedex.ACT.Interfaces.Common.SelectionTypeEnum.GeoEntity:
+                        case Melmedex.ACT.Interfaces.Common.SelectionTypeEnum.GeometryEntities:
                             {
                                 // The entity type is taken from the first id only. The whole
                                 // selection is assumed to share that type.
@@ -406,19 +406,19 @@ namespace LSDynaSolverExtension
                                 var aType = geoBody.Type;
                                 // Face selections produce both a node set and a segment set under
                                 // the same nsid. Geometry of any other type writes nothing.
-                                if (aType == GeoCellTypeEnum.Face)
+                                if (aType == GeoCellTypeEnum.GeoFace)
                                 {
-                                    _model.fWriteNodeSet(fWriter, nsid, ids, Melmedex.ACT.Interfaces.Common.SelectionTypeEnum.GeoEntity);
+                                    _model.fWriteNodeSet(fWriter, nsid, ids, Melmedex.ACT.Interfaces.Common.SelectionTypeEnum.GeometryEntities);
                                     _model.WriteSegmentSet(fWriter, nsid, ids, ShellFaceTypeEnum.Integ);
                                 }
 
-                                if (aType == GeoCellTypeEnum.Body)
+                                if (aType == GeoCellTypeEnum.GeoBody)
                                 {
                                     _model.WritePartSet(fWriter, nsid, ids);
                                 }
-                                if (aType == GeoCellTypeEnum.Edge || aType == GeoCellTypeEnum.Vertex)
+                                if (aType == GeoCellTypeEnum.GeoEdge || aType == GeoCellTypeEnum.GeoVertex)
                                 {
-                                    _model.fWriteNodeSet(fWriter, nsid, ids, Melmedex.ACT.Interfaces.Common.SelectionTypeEnum.GeoEntity);
+                                    _model.fWriteNodeSet(fWriter, nsid, ids, Melmedex.ACT.Interfaces.Common.SelectionTypeEnum.GeometryEntities);
                                 }
                             }
                             break;
@@ -427,7 +427,7 @@ namespace LSDynaSolverExtension
                                 _model.fWriteNodeSet(fWriter, nsid, ids, Melmedex.ACT.Interfaces.Common.SelectionTypeEnum.MeshRegion);
                             }
                             break;
-                        case Melmedex.ACT.Interfaces.Common.SelectionTypeEnum.Element:
+                        case Melmedex.ACT.Interfaces.Common.SelectionTypeEnum.MeshElements:
                             {
                                 _model.FwriteElementsSet(fWriter, nsid, ids);
                             }
@@ -616,7 +616,7 @@ namespace LSDynaSolverExtension
                         var ySet = Ids;
                         // For geometry scoping, each id is treated as a mesh region, and that
                         // region's node ids are collected.
-                        if (x == SelectionTypeEnum.GeoEntity)
+                        if (x == SelectionTypeEnum.GeometryEntities)
                         {
                             foreach (var y in ySet)
                             {
@@ -793,7 +793,7 @@ namespace LSDynaSolverExtension
                 {
                     if (_internalObj is IRemotePoint point)
                         return point.SelectionType;
-                    return SelectionTypeEnum.GeoEntity;
+                    return SelectionTypeEnum.GeometryEntities;
                 }
                 set
                 {

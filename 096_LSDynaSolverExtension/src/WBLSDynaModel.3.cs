@@ -87,7 +87,7 @@ namespace LSDynaSolverExtension
                     return (_analysis.GeoData.GeoEntityById(geo_list[0]) as IBaseGeoEntity).Type;
                 }
             }
-            return GeoCellTypeEnum.Body;
+            return GeoCellTypeEnum.GeoBody;
         }
         private GeoCellTypeEnum GetGeometryType(ISelectionInfo info)
         {
@@ -118,7 +118,7 @@ namespace LSDynaSolverExtension
                     }
                 }
             }
-            return GeoCellTypeEnum.Body;
+            return GeoCellTypeEnum.GeoBody;
         }
 
         /// <summary>
@@ -432,12 +432,12 @@ namespace LSDynaSolverExtension
             var unittext = fassemb != null ? fassemb.Unit : "mm";
             switch (sectioninfo)
             {
-                case GeoBodyTypeEnum.Beam:
+                case GeoBodyTypeEnum.GeoBodyWire:
 
                     lsdynapart = new LsDynaPart(body, bodyid);
 
                     break;
-                case GeoBodyTypeEnum.Surface:
+                case GeoBodyTypeEnum.GeoBodySheet:
                     var thickness = body.Thickness;
                     // Any surface body marks the whole model as surfacic.
                     IsSurfacicModel = true;
@@ -453,7 +453,7 @@ namespace LSDynaSolverExtension
 
                     break;
 
-                case GeoBodyTypeEnum.Line:
+                case GeoBodyTypeEnum.Beam:
                     var section = Access.GetCrossSection(body) as IAAPBeamSection;
 
                     var solverCrossSectionType = Access.ModelIdealizationByBody(body).BeamSolverCrossSectionType;
@@ -479,13 +479,13 @@ namespace LSDynaSolverExtension
         {
             switch (partelement.Type)
             {
-                case ElementTypeEnum.Tet10:
+                case ElementTypeEnum.kTet10:
                     _elementsSolid.Add(partelement);
                     break;
                 case ElementTypeEnum.Tet10Large:
                     _elementsSolid.Add(partelement);
                     break;
-                case ElementTypeEnum.Wedge15:
+                case ElementTypeEnum.kWedge15:
                     _elementsSolid.Add(partelement);
                     break;
                 case ElementTypeEnum.Wedge15Large:
@@ -497,7 +497,7 @@ namespace LSDynaSolverExtension
                 case ElementTypeEnum.QuadTri6Large:
                     _elementsShell.Add(partelement);
                     break;
-                case ElementTypeEnum.Beam3:
+                case ElementTypeEnum.kBeam3:
                     StoreBeamElement(partelement);
                     break;
                 case ElementTypeEnum.Tet10Lme:
@@ -506,13 +506,13 @@ namespace LSDynaSolverExtension
                 case ElementTypeEnum.Tet10LmeLarge:
                     _elementsShell.Add(partelement);
                     break;
-                case ElementTypeEnum.Hex20:
+                case ElementTypeEnum.kHex20:
                     _elementsSolid.Add(partelement);
                     break;
                 case ElementTypeEnum.Hex20Large:
                     _elementsSolid.Add(partelement);
                     break;
-                case ElementTypeEnum.Pyra13:
+                case ElementTypeEnum.kPyramid13:
                     _elementsSolid.Add(partelement);
                     break;
                 case ElementTypeEnum.Pyra13Large:
@@ -520,7 +520,7 @@ namespace LSDynaSolverExtension
                     // Only Pyra13Large is added to both the solid list and the H20 list.
                     _elementsSolidH20.Add(partelement);
                     break;
-                case ElementTypeEnum.Hex8:
+                case ElementTypeEnum.kHex8:
                     break;
 
             }

@@ -352,7 +352,7 @@ namespace LSDynaSolverExtension.KeyWords.Mat
         public bool MaterialIsAppropriateForBodyType(GeoBodyTypeEnum bodytype, IMaterial edaMat, IMechanicalExtAPI main)
         {
             // Accepted only for 3D solid bodies; every other body type is rejected.
-            if (bodytype == GeoBodyTypeEnum.Solid3D)
+            if (bodytype == GeoBodyTypeEnum.GeoBodySolid)
                 return true;
             return false;
         }
