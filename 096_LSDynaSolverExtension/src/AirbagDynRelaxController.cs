@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using Melmedex.ACT.Interfaces.Mechanical;
 using Melmedex.ACT.Interfaces.UserObject;
+using static global::LSDynaSolverExtension.LSDynaSolverExtension;
 
 namespace LSDynaSolverExtension
 {

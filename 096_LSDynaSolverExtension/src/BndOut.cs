@@ -8,6 +8,7 @@ using Melmedex.ACT.Interfaces.Mechanical;
 using Melmedex.ACT.Core;
 using Melmedex.Core.Units;
 using MechanicalTools;
+using static global::LSDynaSolverExtension.LSDynaSolverExtension;
 
 
 namespace LSDynaSolverExtension

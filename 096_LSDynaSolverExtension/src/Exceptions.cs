@@ -6,6 +6,7 @@ using MechanicalTools;
 using System.Linq;
 using Melmedex.ACT.Interfaces.UserObject;
 using Melmedex.ACT.Interfaces.Mesh;
+using static global::LSDynaSolverExtension.LSDynaSolverExtension;
 
 namespace LSDynaSolverExtension
 {

@@ -4,6 +4,7 @@ using MechanicalTools;
 using Melmedex.ACT.Interfaces.Mechanical;
 using Melmedex.ACT.Interfaces.UserObject;
 using Melmedex.ACT.Automation.Mechanical;
+using static global::LSDynaSolverExtension.LSDynaSolverExtension;
 
 
 namespace LSDynaSolverExtension

@@ -2,6 +2,7 @@ using Melmedex.ACT.Interfaces.UserObject;
 using Melmedex.ACT.Interfaces.Mechanical;
 using LSDynaSolverExtension.Constants;
 using System;
+using static global::LSDynaSolverExtension.LSDynaSolverExtension;
 
 namespace LSDynaSolverExtension
 {

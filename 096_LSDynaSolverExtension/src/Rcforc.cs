@@ -9,6 +9,7 @@ using Melmedex.Core.Units;
 using System.IO;
 using Melmedex.ACTLSDYNA.Interfaces;
 using MechanicalTools;
+using static global::LSDynaSolverExtension.LSDynaSolverExtension;
 
 namespace LSDynaSolverExtension
 {

@@ -16,6 +16,7 @@ using LSDynaSolverExtension.KeyWords.Change;
 using LSDynaSolverExtension.KeyWords.Delete;
 using LSDynaSolverExtension.KeyWords.Deformable;
 using MechanicalTools;
+using static global::LSDynaSolverExtension.LSDynaSolverExtension;
 
 namespace LSDynaSolverExtension
 {

@@ -7,6 +7,7 @@ using MechanicalTools;
 using System;
 using System.Globalization;
 using System.Linq;
+using static global::LSDynaSolverExtension.LSDynaSolverExtension;
 
 namespace LSDynaSolverExtension
 {

@@ -4,6 +4,7 @@ using Melmedex.ACT.Automation.Mechanical;
 using Melmedex.ACT.Interfaces.Mechanical;
 
 using Melmedex.ACT.Interfaces.UserObject;
+using static global::LSDynaSolverExtension.LSDynaSolverExtension;
 
 
 namespace LSDynaSolverExtension

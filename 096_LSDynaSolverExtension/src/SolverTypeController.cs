@@ -6,6 +6,7 @@ using Melmedex.ACT.Interfaces.Mechanical;
 using Melmedex.ACT.Interfaces.UserObject;
 using Melmedex.ACT.Automation.Mechanical;
 using Melmedex.ACT.Interfaces.Analysis;
+using static global::LSDynaSolverExtension.LSDynaSolverExtension;
 
 namespace LSDynaSolverExtension
 {

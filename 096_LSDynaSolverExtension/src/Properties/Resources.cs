@@ -13,3 +13,11 @@ namespace LSDynaSolverExtension.Resources.Controller
     {
     }
 }
+
+namespace LSDynaSolverExtension
+{
+    /// <summary>The extension's strings (LSDynaSolverExtension.resx), as the result readers name them.</summary>
+    public class MechConstants : global::LSDynaSolverExtension.LSDynaSolverExtension
+    {
+    }
+}
