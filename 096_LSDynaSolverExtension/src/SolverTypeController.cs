@@ -1,5 +1,4 @@
 using System.Linq;
-using Melviren.UI.Toolkit;
 using Melmedex.ACT.Interfaces;
 using Melmedex.ACT.Core;
 using MechanicalTools;
@@ -7,6 +6,7 @@ using Melmedex.ACT.Interfaces.Mechanical;
 using Melmedex.ACT.Interfaces.UserObject;
 using Melmedex.ACT.Automation.Mechanical;
 using Melmedex.ACT.Interfaces.Analysis;
+using static global::LSDynaSolverExtension.LSDynaSolverExtension;
 
 namespace LSDynaSolverExtension
 {

@@ -2,16 +2,10 @@ using Melmedex.ACT.Automation.Mechanical;
 using Melmedex.ACT.Interfaces.Analysis;
 using Melmedex.ACT.Interfaces.Geometry;
 using Melmedex.Core.Units;
-using LSDynaSerializer;
-using LSDynaSerializer.LSDynaWriter;
-using LSDynaSolverExtension.Core;
 using LSDynaSolverExtension.KeyWords;
 using LSDynaSolverExtension.KeyWords.Boundary;
 using LSDynaSolverExtension.KeyWords.Define;
 using LSDynaSolverExtension.KeyWords.Initial;
-using LSDynaSolverExtension.KeyWords.Mesh;
-using LSDynaSolverExtension.Core.Exceptions;
-using LSDynaSolverExtension.Core.System;
 using MechanicalTools;
 using Melmedex.ACT.Interfaces.Common;
 using System;
@@ -344,13 +338,13 @@ namespace LSDynaSolverExtension
                     {
                         // Faces, edges and vertices are written as one nodal set. Solid selections
                         // are handled per part below.
-                        if (geoType != GeoCellTypeEnum.Solid && geoType != GeoCellTypeEnum.Unknown)
+                        if (geoType != GeoCellTypeEnum.GeoBody && geoType != GeoCellTypeEnum.GeoUnknown)
                         {
                             WriteSingleComponentForDataObject(boundaryLoad, file, ComponentType.NodalComponent, out int nsid);
                             const string labelAttribyte = "SET";
                             nsets.Add(new KeyValuePair<int, string>(nsid, labelAttribyte));
                         }
-                        if (geoType == GeoCellTypeEnum.Solid)
+                        if (geoType == GeoCellTypeEnum.GeoBody)
                         {
                             var partIds = boundaryLoad.GeometrySelection.Ids;
                             foreach (var partId in partIds)

@@ -14,19 +14,16 @@ using Melmedex.ACT.Interfaces.Mesh;
 using Melmedex.ACT.Interfaces.Analysis;
 using MechanicalTools;
 using Melmedex.ACT.Interfaces.Mechanical;
-using DataSet = MechanicalTools.DataSet;
 using Melmedex.ACT.Mechanical;
 
 using System.ComponentModel;
 
-using melmedex.actlsdyna.interfaces;
 
 using Melmedex.ACT.Interfaces.UserObject;
 
 using Melmedex.ACT.Automation.Mechanical;
 
 using CoordinateSystem = Melmedex.ACT.Common.CoordinateSystem;
-using COMTypes;
 using Melmedex.EngineeringData.Material;
 using System.Collections;
 
