@@ -158,7 +158,7 @@ namespace com.melmedex.ingress.client.api
 
         public DataManager GetDataManager()
         {
-            if (dataManager == null) throw new ConnectorException("The connection '" + name + "' is not open.");
+            if (dataManager == null) throw new ConnectionClosedException("The connection '" + name + "' is not open.");
             return dataManager;
         }
 
@@ -177,6 +177,9 @@ namespace com.melmedex.ingress.client.api
         }
 
         /// <summary>Signs out; a password that was not saved is forgotten.</summary>
+        /// <summary>Whether the password was saved with the connection (and is still known).</summary>
+        internal bool HasSavedPassword { get { return savePassword && password != null; } }
+
         public void Close(bool wait, bool logout)
         {
             dataManager = null;
@@ -200,6 +203,14 @@ namespace com.melmedex.ingress.client.api
         public string GetWorkspace() { return connection.GetWorkspace(); }
 
         public string GetUsername() { return connection.GetUsername(); }
+
+        public bool HasSavedCredentials() { return connection.HasSavedPassword; }
+
+        /// <summary>The workspaces the user may work in: the server's default one and the connection's own.</summary>
+        public List<string> GetAvailableWorkspaces()
+        {
+            return new[] { "Default", connection.GetWorkspace() }.Distinct().ToList();
+        }
     }
 
     /// <summary>An error reported by the server or the connector.</summary>
@@ -208,6 +219,24 @@ namespace com.melmedex.ingress.client.api
         public ConnectorException(string message) : base(message) { }
 
         public string GetMessage() { return Message; }
+    }
+
+    /// <summary>The server refused the user name or password.</summary>
+    public class InvalidCredentialsException : ConnectorException
+    {
+        public InvalidCredentialsException(string message) : base(message) { }
+    }
+
+    /// <summary>The server has no free connection left for the user.</summary>
+    public class TooManyConnectionsException : ConnectorException
+    {
+        public TooManyConnectionsException(string message) : base(message) { }
+    }
+
+    /// <summary>The connection used is closed.</summary>
+    public class ConnectionClosedException : ConnectorException
+    {
+        public ConnectionClosedException(string message) : base(message) { }
     }
 
     /// <summary>A transfer's state handed to a listener.</summary>

@@ -290,6 +290,13 @@ namespace com.melmedex.ingress.client.api
 
         #region Transfers
 
+        /// <summary>The state of a cached (background) transfer. Transfers are never cached here (Upload stores
+        /// at once), so any transfer is complete.</summary>
+        public CacheStatus GetCacheStatus(string cacheId)
+        {
+            return new CacheStatus { Status = 0, TaskName = string.Empty, PercentComplete = 100 };
+        }
+
         /// <summary>
         /// Uploads files into a repository folder. A project file (.wbpj) is stored as the project's
         /// archive (.wbpz: the project file and its _files folder, less the skipped folders); any other
@@ -449,5 +456,14 @@ namespace com.melmedex.ingress.client.api
         {
             return folder.TrimEnd('/') + "/" + name;
         }
+    }
+
+    /// <summary>The state of a cached transfer: Status 2 active, 0 completed, 1 failed.</summary>
+    public class CacheStatus
+    {
+        public int Status { get; set; }
+        public string TaskName { get; set; }
+        public int PercentComplete { get; set; }
+        public string Error { get; set; }
     }
 }

@@ -82,6 +82,8 @@ namespace com.melmedex.ingress.connector.model
 
         public bool HasChild(string name) { return GetChild(name) != null; }
 
+        public string[] GetChildNames() { return Children.Keys.ToArray(); }
+
         /// <summary>The objects of a folder, by name.</summary>
         public IDictionary<string, ModelObject> Children
         {
@@ -159,6 +161,10 @@ namespace com.melmedex.ingress.connector.model
         public static Variant CreateVariant(List<string> value) { return new Variant(null, new List<string>(value)); }
     }
 
+}
+
+namespace com.melmedex.ingress.client.api
+{
     /// <summary>One checked-in version of an object.</summary>
     public class VersionHistoryItem
     {

@@ -55,7 +55,7 @@ namespace com.melmedex.ingress.client.api
             bool ok = File.Exists(accounts) && File.ReadAllLines(accounts)
                 .Select(l => l.Trim().Split(new[] { ' ' }, 2))
                 .Any(p => p.Length == 2 && p[0] == user && p[1] == (password ?? string.Empty));
-            if (!ok) throw new ConnectorException("Login failed for user '" + user + "' on " + Location + ".");
+            if (!ok) throw new InvalidCredentialsException("Login failed for user '" + user + "' on " + Location + ".");
             string home = "/System/User Accounts/Users/" + user;
             System.IO.Directory.CreateDirectory(ToLocal(home + "/emailsubscriber"));
             System.IO.Directory.CreateDirectory(ToLocal(home + "/Profile"));

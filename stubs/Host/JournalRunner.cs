@@ -265,9 +265,27 @@ namespace Melmedex.Host
                 }
             }
             if (!manager.CanInvoke(operation)) throw new InvalidOperationException("The operation '" + tokens[1] + "' is not available for this selection.");
-            manager.InvokeOperation(operation);
+            // The host's menus are used by someone at the screen: the main window is there where a display is.
+            FrameWindow frame = manager.MainWindow;
+            if (frame.Window == null && HasDisplay) frame.Window = new System.Windows.Forms.Form { Text = "Host" };
+            bool interactive = UIManager.IsRunningInteractively;
+            UIManager.IsRunningInteractively = true;
+            try
+            {
+                manager.InvokeOperation(operation);
+            }
+            finally
+            {
+                UIManager.IsRunningInteractively = interactive;
+            }
             output.WriteLine("  done");
             return new LineResult();
+        }
+
+        /// <summary>Whether windows can be opened (on Unix: an X display is set).</summary>
+        private static bool HasDisplay
+        {
+            get { return Environment.OSVersion.Platform != PlatformID.Unix || !string.IsNullOrEmpty(Environment.GetEnvironmentVariable("DISPLAY")); }
         }
 
         private static Type MemberType(MemberInfo member)

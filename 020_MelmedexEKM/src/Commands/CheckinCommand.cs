@@ -12,7 +12,7 @@ using Melmedex.Core.Units;
 namespace Melmedex.EKM.Commands
 {
     [Command("CheckIn", Exposure = ExposureLevel.UserLanguage)]
-    public class CheckInCommand : ICommand
+    public class CheckInCommand : CheckInInvoker, ICommand
     {
         /// <summary>
         /// The path of the file

@@ -23,7 +23,7 @@ namespace Melmedex.EKM.Commands
 	/// </code>
 	/// </example>
 	[Command("GetChangesFromRepository", Exposure = ExposureLevel.Public)]
-	public class GetChangesFromRepositoryCommand : ICommand
+	public class GetChangesFromRepositoryCommand : GetChangesFromRepositoryInvoker, ICommand
 	{
 		#region Command Parameters
 

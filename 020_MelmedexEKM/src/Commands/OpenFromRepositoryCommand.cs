@@ -33,7 +33,7 @@ namespace Melmedex.EKM.Commands
     // update local project from repository if the project is changed in repository.
     // </summary>
     [Command("OpenFromRepository", Exposure = Melmedex.Core.DataSpecs.ExposureLevel.Any)]
-    public class OpenFromRepositoryCommand : ICommand
+    public class OpenFromRepositoryCommand : OpenFromRepositoryInvoker, ICommand
     {
         /// <summary>
         /// Remote repository path to be downloaded from EKM repository

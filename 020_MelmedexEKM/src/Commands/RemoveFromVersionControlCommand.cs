@@ -10,7 +10,7 @@ using Melmedex.Core.Units;
 namespace Melmedex.EKM.Commands
 {
     [Command("RemoveFromVersionControl", Exposure = ExposureLevel.UserLanguage)]
-    public class RemoveFromVersionControlCommand : ICommand
+    public class RemoveFromVersionControlCommand : RemoveFromVersionControlInvoker, ICommand
     {
         [Parameter(SpecType = typeof(FilePathSpec))]
         public string RepositoryPath;

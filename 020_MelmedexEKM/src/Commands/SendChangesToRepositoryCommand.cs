@@ -4,6 +4,7 @@ using Melmedex.Core.Commands;
 using com.melmedex.ingress.connector.model;
 using Melmedex.EKM.Models;
 using Melmedex.Core.Persistence;
+using Melmedex.Core.Persistence.Queries;
 using System.Security.Cryptography;
 using System.IO;
 using Melmedex.Core.Locale;
@@ -33,7 +34,7 @@ namespace Melmedex.EKM.Commands
     /// </code>
     /// </example>
     [CommandAttribute("SendChangesToRepository", Exposure = Melmedex.Core.DataSpecs.ExposureLevel.Batch)]
-    public partial class SendChangesToRepositoryCommand : ICommand
+    public partial class SendChangesToRepositoryCommand : SendChangesToRepositoryInvoker, ICommand
     {
         /// <summary>
         /// Remote repository directory path for the project to be sent into repository

@@ -31,7 +31,7 @@ namespace Melmedex.EKM.Commands
     /// </code>
     /// </example>
     [Command("UploadToRepository", Exposure = ExposureLevel.External)]
-    public class UploadToRepositoryCommand : ICommand
+    public class UploadToRepositoryCommand : UploadToRepositoryInvoker, ICommand
     {
         #region Parameters
 

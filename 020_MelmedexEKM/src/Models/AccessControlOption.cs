@@ -7,6 +7,9 @@ namespace Melmedex.EKM.Models
     {
         Default,
         Exclusive,
-        Versioned
+        Versioned,
+        // The names the GUI part (021) uses: exclusive control, and version control with check-out.
+        UnderVersionContron = Exclusive,
+        CheckedOut = Versioned
     }
 }

@@ -10,5 +10,7 @@ namespace Melmedex.EKM.Models
         DownloadFiles,
         UploadFiles,
         UploadProject,
+        // A download the user started for a project file source (the GUI part's repository handler).
+        UserCustomDownload,
     }
 }

@@ -15,7 +15,7 @@ namespace Melmedex.EKM.Commands
     /// </summary>
     [DataEntityMethodForJournaling("Project:FileContainer", "RepositoryFileSource", "GetImportedFileeee")]
 	[Command(Exposure = ExposureLevel.None, CommandName = "UpdateFilesFromRepository", Documentation = "<summary>\r\n Update modified files from EKM repository. \r\n </summary>")]
-	public class UpdateFilesFromRepositoryCommand : ICommand
+	public class UpdateFilesFromRepositoryCommand : UpdateFilesFromRepositoryInvoker, ICommand
 	{
 
         [Parameter(IsOptional = true)] 

@@ -50,7 +50,7 @@ namespace Melmedex.EKM.Dialogs
         /// </summary>
         public BrowseRepositoryDialog()
         {
-            Text = Locale.Message.Format("Open from Repository");
+            Text = Core.Locale.Message.Format("Open from Repository");
 
             Width = DIALOGWIDTH;
             MinimizeBox = false;
@@ -89,7 +89,7 @@ namespace Melmedex.EKM.Dialogs
                 buttonTablePanel.Columns.Add(TableLayoutSizeType.Absolute, labelWidth);
 
                 // Open button //
-                button = new Button(Locale.Message.Format("Open"));
+                button = new Button(Core.Locale.Message.Format("Open"));
                 button.Height = LINEHEIGHT - 6;
                 // Columns.Count - 1 is the 80-wide column added above. Open goes in row 0 and
                 // Cancel in row 1 of that column.
@@ -98,7 +98,7 @@ namespace Melmedex.EKM.Dialogs
                 _openButton = button;
 
                 // Cancel button //
-                button = new Button(Locale.Message.Format("&Cancel"));
+                button = new Button(Core.Locale.Message.Format("&Cancel"));
                 button.Height = LINEHEIGHT - 6;
                 buttonTablePanel.Controls.Add(button, 1, buttonTablePanel.Columns.Count - 1);
                 button.Click += CancelButtonDelegate;
@@ -129,7 +129,7 @@ namespace Melmedex.EKM.Dialogs
         protected override void OnShown(EventArgs args)
         {
             // The title is rebuilt on each show so that it names the current connection.
-            Text = Locale.Message.Format("Open from Repository: ") + RepositoryModel.Instance.ConnectionName;
+            Text = Core.Locale.Message.Format("Open from Repository: ") + RepositoryModel.Instance.ConnectionName;
             base.OnShown(args);
         }
 

@@ -1,7 +1,7 @@
 using System;
 using Melmedex.Core.Locale;
-using Melmedex.Help;
 using Melmedex.UI.Toolkit;
+using Melmedex.Help;
 using Melmedex.UI.Toolkit.Drawing;
 using Melmedex.Utilities;
 using com.melmedex.ingress.client.api;

@@ -1,5 +1,4 @@
 using Melmedex.Core.Locale;
-using Melmedex.EKM.Common.Settings;
 using Melmedex.EKM.Models;
 using Melmedex.EKM.Settings;
 using Melmedex.UI;
@@ -282,9 +281,9 @@ namespace Melmedex.EKM.Dialogs
         private Button _okButton;
         private Button _noButton;
 
-        public CheckOutDialog(int source, string title, string message, string notes)
+        public CheckOutDialog(CheckOutDialogType source, string title, string message, string notes)
         {
-            _source = source;
+            _source = (int)source;
 
             if (string.IsNullOrEmpty(title))
             {

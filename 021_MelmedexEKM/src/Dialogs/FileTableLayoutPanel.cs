@@ -326,7 +326,7 @@ namespace Melmedex.EKM.Dialogs
       _repoFolderBox.AddItem(path);
 
       // Workaround for Qt.
-      if (UiToolkit.Application.IsUsingQt) OnRepositoryPathChanged(path);
+      if (Melmedex.UI.Application.IsUsingQt) OnRepositoryPathChanged(path);
     }
 
     public override void Refresh()

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Melmedex.UI.Toolkit;
+using EventArgs = Melmedex.UI.Toolkit.EventArgs;
 using Melmedex.Core.Locale;
 using com.melmedex.ingress.client.api;
 

@@ -5,7 +5,6 @@ using Melmedex.Core.Locale;
 using Melmedex.EKM.Models;
 using Melmedex.UI.Toolkit;
 using Melmedex.UI.Toolkit.Drawing;
-using Melmedex.UI.Toolkit.Base.Utilities;
 using Melmedex.UI;
 using Melmedex.Utilities;
 using Melmedex.Utilities.Sdk;

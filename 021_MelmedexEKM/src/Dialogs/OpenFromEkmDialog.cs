@@ -11,6 +11,7 @@ using Melmedex.UI.Toolkit.Drawing;
 using Melmedex.Utilities;
 using Melmedex.Utilities.Sdk;
 using EventArgs = Melmedex.UI.Toolkit.EventArgs;
+using UIManager = Melmedex.UI.UIManager;
 
 namespace Melmedex.EKM.Dialogs
 {

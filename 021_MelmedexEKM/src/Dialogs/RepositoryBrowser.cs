@@ -1,13 +1,9 @@
 using Melmedex.Core.DataModel;
-using Melmedex.Core.File;
-using Melmedex.Core.Ipc;
 using Melmedex.Core.Locale;
-using Melmedex.Core.Util;
 using Melmedex.EKM.Gui;
 using Melmedex.EKM.Models;
 using Melmedex.UI.Toolkit;
 using Melmedex.UI.Toolkit.Drawing;
-using Melmedex.Utility;
 
 namespace Melmedex.EKM.Dialogs
 {
@@ -101,7 +97,7 @@ namespace Melmedex.EKM.Dialogs
             }
 
             // errorMessage stays null on a failed connection; only the bool reports the failure.
-            return GuiUtility.OpenConnection(rf.Server, rf.Workspace);
+            return GuiUtility.OpenConnection(rf.Server, rf.Workspace, parent);
         }
 
         #endregion

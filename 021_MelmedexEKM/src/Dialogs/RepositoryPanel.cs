@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using System.Collections.Generic;
 using Melmedex.UI.Interfaces;
-using Melmedex.Utility;
 
 using Melmedex.UI.Toolkit;
 using Melmedex.UI.Toolkit.Drawing;
@@ -13,7 +12,6 @@ using Melmedex.Core.Commands;
 using Melmedex.EKM.Models;
 using System.Text.RegularExpressions;
 using Melmedex.Utilities;
-using Melmedex.Core.DataModel.Queries;
 using Melmedex.Core.FileManagement;
 using ModelObject = com.melmedex.ingress.connector.model.ModelObject;
 using Melmedex.EKM.Gui;

@@ -2,9 +2,9 @@ using System;
 
 using Melmedex.UI.Toolkit.Drawing;
 using Melmedex.UI.Toolkit;
+using EventArgs = Melmedex.UI.Toolkit.EventArgs;
 using Melmedex.Core.Locale;
 using Melmedex.EKM.Models;
-using Melmedex.Utility;
 using Melmedex.Core.Commands;
 
 namespace Melmedex.EKM.Dialogs

@@ -298,7 +298,7 @@ namespace Melmedex.EKM.Dialogs
                 _optionsButton.Enabled = true;
                 // In project mode Files stays empty. The name shown is the project name plus the
                 // project archive extension.
-                _fileNameBox.Text = ((IExecutionContext)Commands.CurrentContext.AsQueryContext).Project.FileManager.ProjectName + FileTypesContainer.ProjectArchive_FileType_Extension;
+                _fileNameBox.Text = ((IExecutionContext)Core.Commands.CurrentContext.AsQueryContext).Project.FileManager.ProjectName + FileTypesContainer.ProjectArchive_FileType_Extension;
                 if (!_optionShowing)
                 {
                     ToggleOptionsPanel();

@@ -210,7 +210,7 @@ namespace Melmedex.EKM.Dialogs
         private void textBox_TextChanged(object sender, TextBoxTextChangedEventArgs args)
         {
             if (TextChanged != null)
-                TextChanged(this, EventArgs.Empty);
+                TextChanged(this, System.EventArgs.Empty);
         }
 
         #endregion Private Methods

@@ -7,6 +7,7 @@ namespace Melmedex.EKM.Gui
     using Melmedex.Core.FileManagement;
     using Melmedex.Core.FileManagement.Queries;
     using Melmedex.Core.Messaging;
+    using Melmedex.Core.Persistence.Commands;
     using Melmedex.Core.Persistence.Queries;
     using Melmedex.Core.Locale;
     using Melmedex.EKM;
@@ -558,7 +559,7 @@ namespace Melmedex.EKM.Gui
                 return;
 
             var checkedOut = RepositoryModel.Instance.Setting.CheckedOut;
-            Commands.GetChangesFromRepositoryCommand.InvokeAndWait(RepositoryModel.Instance.Setting.Backup, checkedOut);
+            Commands.GetChangesFromRepositoryCommand.InvokeAndWait(context, RepositoryModel.Instance.Setting.Backup, checkedOut);
         }
 
         /// <summary>

@@ -29,7 +29,7 @@ namespace Melmedex.EKM.Operations
                 AddToVersionControlCommand.ThrowIfInvalid(filePath, true);
                 
                 DialogResult result = new Melmedex.EKM.Dialogs.CheckOutDialog(
-                    Melmedex.UI.Dialogs.MessageDialogButtons.OKCancel,
+                    CheckOutDialogType.CheckOutValue,
                     Core.Locale.Message.Format("Add to Version Control"),
                     Core.Locale.Message.Format("This action will place the project under version control. Do you want to proceed?"),
                     Core.Locale.Message.Format("Note: If you want to send changes to the repository copy, you need to check out the project.")).ShowDialog();

@@ -27,7 +27,7 @@ namespace Melmedex.EKM.Operations
                 CheckInCommand.ThrowIfInvalid(filePath, true);
                 
                 DialogResult result = new Melmedex.EKM.Dialogs.CheckOutDialog(
-                    Melmedex.UI.Dialogs.MessageDialogButtons.YesNo,
+                    CheckOutDialogType.CheckInCheckOutComments,
                     Core.Locale.Message.Format("Check In"),
                     Core.Locale.Message.Format("This action will check in previously sent changes to the project. Do you want to proceed?"),
                     Core.Locale.Message.Format("Note: If you want to send changes to the repository copy, you need to check out the project.")).ShowDialog();

@@ -14,6 +14,7 @@ using Melmedex.UI;
 using Melmedex.UI.Attributes;
 using Melmedex.UI.Dialogs;
 using Melmedex.UI.Standard;
+using Melmedex.ProjectSchematic.Commands;
 using Melmedex.Utilities;
 using Melmedex.UI.Toolkit;
 
@@ -306,7 +307,7 @@ namespace Melmedex.EKM.Operations
                         {
                             // With nobody holding a checkout, the user is offered a checkout;
                             // choosing No cancels the open.
-                            if (DialogResult.No == new CheckOutDialog(Core.Messaging.MessageType.Warning,
+                            if (DialogResult.No == new CheckOutDialog(CheckOutDialogType.CheckInCheckOut,
                                                                       Message.Format("Open from Repository"),
                                                                       Message.Format("{0} is under version control. If you check it out, no other user will be able to modify it.",
                                                                       path),

@@ -8,7 +8,6 @@ using Melmedex.EKM.Models;
 using Melmedex.UI;
 using Melmedex.UI.Attributes;
 using Melmedex.UI.Dialogs;
-using Melmedex.EKM.Applications;
 using Melmedex.Core.Locale;
 using static Melmedex.Core.Locale.Message;
 

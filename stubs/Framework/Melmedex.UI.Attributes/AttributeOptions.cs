@@ -47,6 +47,10 @@ namespace Melmedex.UI.Attributes
         AllowCategoryGui = 68719476736L,
         AllowComponentGui = 137438953472L,
         AllowContainerGui = 274877906944L,
-        ExcludeLegacySolverTypes = 549755813888L
+        ExcludeLegacySolverTypes = 549755813888L,
+        View = 1099511627776L,
+        NonViewMode = 2199023255552L,
+        NonView = NonViewMode,
+        AllButBatch = View | NonViewMode
     }
 }

@@ -8,7 +8,7 @@ namespace Melmedex.UI.Attributes
     public partial class GuiOperationAttribute : Attribute
     {
         public GuiOperationAttribute(string name) { Name = name; }
-        public string Name { get; private set; }
+        public string Name { get; set; }
         public string ImageName { get; set; }
     }
 }

@@ -31,7 +31,7 @@ namespace Melmedex.UI.Dialogs
         {
             System.Console.WriteLine("message [" + type + "] " + caption + ": " + text);
             if (buttons == MessageDialogButtons.OK) return DialogResult.OK;
-            return (DialogResult)System.Enum.Parse(typeof(DialogResult), DialogAnswers.Next(caption), true);
+            return ParseAnswer(DialogAnswers.Next(caption));
         }
     }
 }

@@ -32,11 +32,11 @@ namespace Melmedex.UI.Toolkit
         /// <summary>The stand-in has no GUI thread: calls never need to move to one.</summary>
         public bool InvokeRequired { get { return false; } }
 
-        public event System.EventHandler<TextBoxTextChangedEventArgs> TextChanged;
-        public event System.EventHandler<KeyEventArgs> KeyDown;
-        public event System.EventHandler<EventArgs> LostFocus;
-        public event System.EventHandler<EventArgs> Click;
-        public event System.EventHandler<MouseEventArgs> MouseDoubleClick;
+        public event TextBoxTextChangedEventDelegate TextChanged;
+        public event KeyEventDelegate KeyDown;
+        public event EventDelegate LostFocus;
+        public event EventDelegate Click;
+        public event MouseEventDelegate MouseDoubleClick;
 
         public void Focus() { HasFocus = true; }
 
@@ -47,7 +47,7 @@ namespace Melmedex.UI.Toolkit
             LostFocus?.Invoke(this, new EventArgs());
         }
 
-        public void PerformClick() { if (Enabled) Click?.Invoke(this, new EventArgs()); }
+        public virtual void PerformClick() { if (Enabled) Click?.Invoke(this, new EventArgs()); }
 
         public void PerformDoubleClick() { MouseDoubleClick?.Invoke(this, new MouseEventArgs()); }
 
@@ -110,8 +110,6 @@ namespace Melmedex.UI.Toolkit
         public CheckBox() { }
 
         public CheckBox(string text) : base(text) { }
-
-        public bool IsChecked { get; set; }
     }
 
     public partial class TextBox : Control
@@ -163,8 +161,8 @@ namespace Melmedex.UI.Toolkit
             }
         }
 
-        public event System.EventHandler<ComboBoxSelectionChangedEventArgs> SelectionChanged;
-        public event System.EventHandler<EventArgs> EditTextChanged;
+        public event ComboBoxSelectionChangedEventDelegate SelectionChanged;
+        public event EventDelegate EditTextChanged;
     }
 
     public partial class Tab : Control
@@ -182,6 +180,7 @@ namespace Melmedex.UI.Toolkit
     public enum SizeType
     {
         Absolute,
+        Fixed = Absolute,
         Percent,
         AutoSize
     }

@@ -8,6 +8,7 @@ namespace Melmedex.UI.Toolkit
         Cancel,
         Yes,
         No,
+        Create,
         Ok = OK
     }
 }

@@ -9,6 +9,7 @@ namespace Melmedex.UI.Toolkit
     {
         None = 0,
         Return = 13,
+        Enter = Return,
         Escape = 27,
         E = 69,
         N = 78,

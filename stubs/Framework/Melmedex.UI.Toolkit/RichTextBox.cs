@@ -4,12 +4,10 @@ using Melmedex.UI.Toolkit.Drawing;
 namespace Melmedex.UI.Toolkit
 {
     /// <summary>A text box of the host's GUI.</summary>
-    public partial class RichTextBox
+    public partial class RichTextBox : Control
     {
-        public string Text { get; set; }
         public bool IsReadOnly { get; set; }
         public bool WordWrapEnabled { get; set; }
         public RichTextBoxScrollBars ScrollBarPolicy { get; set; }
-        public Font Font { get; set; }
     }
 }

@@ -3,6 +3,6 @@ namespace Melmedex.UI.Views
 {
     public partial class TableView
     {
-        public GridView GridView { get; } = new GridView();
+        public Melmedex.UI.Toolkit.GridView GridView { get; } = new Melmedex.UI.Toolkit.GridView();
     }
 }

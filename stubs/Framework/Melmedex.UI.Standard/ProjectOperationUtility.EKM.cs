@@ -2,7 +2,7 @@
 using Melmedex.Core.Commands;
 using Melmedex.Core.Persistence.Commands;
 
-namespace Melmedex.Core.Commands.Standard
+namespace Melmedex.UI.Standard
 {
     public static partial class ProjectOperationUtility
     {

@@ -6,7 +6,7 @@ using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.ProjectSystem;
 
-namespace Melmedex.Core.Persistence
+namespace Melmedex.Core.Persistence.Queries
 {
     /// <summary>True where the project differs from what its project file holds (or it has none yet).</summary>
     public static partial class IsSaveNeededQuery
