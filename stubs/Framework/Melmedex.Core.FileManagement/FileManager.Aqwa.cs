@@ -13,7 +13,8 @@ namespace Melmedex.Core.FileManagement
         /// <summary>The project file as a registered file; null while the project is unsaved.</summary>
         public DataReference GetProjectFile()
         {
-            return ProjectFile == null ? null : RegisterFile(ProjectFile, null);
+            string file = ProjectFile ?? ProjectFilePath;
+            return file == null ? null : RegisterFile(file, null);
         }
 
         /// <summary>The base design point's directory name and name.</summary>

@@ -96,9 +96,13 @@ namespace Melmedex.UI.Toolkit
                 Activated?.Invoke(this, new EventArgs());
                 while (DialogResult == DialogResult.None)
                 {
+                    if (DialogAnswers.Count == 0)
+                        throw new InvalidOperationException("No answer was given for the dialog '" + Text + "'." + Warnings());
                     string answer = DialogAnswers.Next(Text);
                     Console.WriteLine("dialog " + Text + ": " + answer);
                     foreach (string step in answer.Split(';').Select(s => s.Trim()).Where(s => s.Length > 0)) Do(step);
+                    // A dialog that stays open shows why.
+                    if (DialogResult == DialogResult.None && Warnings().Length > 0) Console.WriteLine("dialog " + Text + " stays open." + Warnings());
                 }
                 return null;
             }
@@ -145,6 +149,14 @@ namespace Melmedex.UI.Toolkit
         {
             if (ContextMenu.RunOpenItem(text)) return;
             throw new InvalidOperationException("The dialog '" + Text + "' has no menu item '" + text + "'.");
+        }
+
+        /// <summary>What the dialog's warning labels (red text) say, for the error of a dialog left without an answer.</summary>
+        private string Warnings()
+        {
+            string[] texts = All(this).OfType<Label>().Where(l => l.Visible && l.ForeColor != null && l.ForeColor.Red > 0 && l.ForeColor.Green == 0 && !string.IsNullOrEmpty(l.Text.Trim()))
+                .Select(l => l.Text.Trim()).ToArray();
+            return texts.Length == 0 ? "" : " It says: " + string.Join(" ", texts);
         }
 
         /// <summary>The caption of a control: what its container says names it.</summary>

@@ -8,7 +8,7 @@ namespace Melmedex.UI.Toolkit
         Cancel,
         Yes,
         No,
-        Create,
+        Create = OK,
         Ok = OK
     }
 }
