@@ -97,5 +97,65 @@ namespace Melmedex.Tests.P021
             Run("gui \"Manage Connections\" answer=\"select=Local (menu); menu=Close Connection; select=Local (menu); menu=Delete Connection; Close\"");
             Assert.Equal(new[] { "Unsaved" }, ConnectionFactory.GetConnectionNames());
         }
+
+        private string Connect() { return "AddConnection Name=Local Url=" + url + " Workspace=Default UserName=analyst Password=pump-2026 CredentialsSaved=true"; }
+
+        /// <summary>The file of the repository's folder on the server.</summary>
+        private string ServerFile(string name)
+        {
+            return Directory.GetFiles(Path.Combine(root, "server"), name, SearchOption.AllDirectories).SingleOrDefault();
+        }
+
+        private string SavedProject()
+        {
+            string project = Path.Combine(root, "project", "Pump.wbpj");
+            Directory.CreateDirectory(Path.GetDirectoryName(project));
+            Run(Connect(), "Project.Save FilePath=" + project + " Overwrite=true");
+            return project;
+        }
+
+        [Fact]
+        public void TheProjectIsSavedToTheRepositoryItsChangesSentAndLocalFilesUploaded()
+        {
+            string project = SavedProject();
+            Run("gui \"Save to Repository\" answer=\"Current Project\" answer=\"Repository=/My Data; Description=First design; Save\" answer=OK");
+            string archive = ServerFile("Pump.wbpz");
+            Assert.NotNull(archive);
+            Assert.Equal("/Data/My Data/Pump.wbpz", RepositoryModel.Instance.Setting.FilePath);
+            Assert.Equal("First design", RepositoryModel.Instance.Repository.GetDescriptionProperty("/My Data/Pump.wbpz"));
+
+            DateTime sent = File.GetLastWriteTimeUtc(archive);
+            Thread.Sleep(1100);
+            Run("Project.Save FilePath=" + project + " Overwrite=true", "gui \"Send Changes to Repository\" answer=OK");
+            Assert.True(File.GetLastWriteTimeUtc(archive) > sent);
+
+            string notes = Path.Combine(root, "notes.txt");
+            File.WriteAllText(notes, "impeller tip clearance 0.4 mm");
+            Run("gui \"Save to Repository\" answer=\"Local Files or Folder\" answer=\"Repository=/My Data; Browse...; Save\" file=" + notes);
+            Assert.Equal("impeller tip clearance 0.4 mm", File.ReadAllText(ServerFile("notes.txt")));
+        }
+
+        [Fact]
+        public void AProjectIsOpenedFromTheRepositoryBrowserAndAnImportedFileGetsItsChanges()
+        {
+            SavedProject();
+            Run("SaveToRepository RepositoryFolderPath=\"/My Data\"");
+            string opened = Path.Combine(root, "opened");
+            Run("gui \"Open from Repository\" answer=\"Repository=/My Data; select=Pump.wbpz; Project Location=" + opened + "; Open\" answer=No");
+            Assert.Equal(Path.Combine(opened, "Pump.wbpj"), runner.Session.Project.FileManager.GetProjectFilePath());
+            Assert.Equal("/My Data/Pump.wbpz", RepositoryModel.Instance.Setting.FilePath);
+
+            // A file of the repository imported into the project, then changed there by someone.
+            string notes = Path.Combine(root, "notes.txt"), imported = Path.Combine(root, "imported");
+            File.WriteAllText(notes, "seat angle 45");
+            Run("gui \"Save to Repository\" answer=\"Local Files or Folder\" answer=\"Repository=/My Data; Browse...; Save\" file=" + notes,
+                "DownloadFromRepository RepositoryPath=\"/My Data/notes.txt\" LocalPath=" + imported);
+            Thread.Sleep(1100);
+            File.WriteAllText(notes, "seat angle 50");
+            Run("gui \"Save to Repository\" answer=\"Local Files or Folder\" answer=\"Repository=/My Data; Browse...; Save\" file=" + notes + " answer=Overwrite");
+
+            Run("gui \"Get Changes from Repository\" answer=OK");
+            Assert.Equal("seat angle 50", File.ReadAllText(Path.Combine(imported, "notes.txt")));
+        }
     }
 }

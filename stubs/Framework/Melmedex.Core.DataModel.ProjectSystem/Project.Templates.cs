@@ -6,6 +6,6 @@ namespace Melmedex.Core.DataModel.ProjectSystem
     public partial class Project
     {
         /// <summary>The system templates as entities (see GetAllVisibleTemplatesQuery).</summary>
-        public DataObjectContainer TemplateEntities { get; } = new DataObjectContainer("SystemTemplates");
+        public DataObjectContainer TemplateEntities { get; set; } = new DataObjectContainer("SystemTemplates");
     }
 }

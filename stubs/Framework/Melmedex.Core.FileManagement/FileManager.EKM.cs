@@ -63,17 +63,25 @@ namespace Melmedex.Core.FileManagement
             EventManager.FrameworkInstance.PublishAndWait(published);
         }
     
-        private readonly DataObjectContainer repositoryFiles = new DataObjectContainer("RepositoryFiles");
+        private DataObjectContainer repositoryFiles = new DataObjectContainer("RepositoryFiles");
 
         /// <summary>The files imported from a repository.</summary>
         public DataReferenceSet RepositoryFiles
         {
-            get { return new DataReferenceSet(repositoryFiles.GetAllDataObjects().Select(f => f.GetDataReference())); }
+            get { return new DataReferenceSet(CurrentRepositoryFiles().GetAllDataObjects().Select(f => f.GetDataReference())); }
+        }
+
+        /// <summary>The container of the files imported into the project: a new one once the project was emptied (replaced).</summary>
+        private DataObjectContainer CurrentRepositoryFiles()
+        {
+            if (repositoryFiles.ContainerReference != null && !project.GetContainers().Contains(repositoryFiles.ContainerReference))
+                repositoryFiles = new DataObjectContainer("RepositoryFiles");
+            return repositoryFiles;
         }
 
         public DataReference AddRepositoryFile(RepositoryFileInfo info, DateTime lastModified, string filePath)
         {
-            if (repositoryFiles.ContainerReference == null) project.AddContainer(repositoryFiles, "RepositoryFiles", "repositoryfiles");
+            if (CurrentRepositoryFiles().ContainerReference == null) project.AddContainer(repositoryFiles, "RepositoryFiles", "repositoryfiles");
             return new RepositoryFileSourceEntity(info, lastModified, filePath, repositoryFiles).GetDataReference();
         }
     }

@@ -1,5 +1,6 @@
 // Stand-in of the host framework (see README): plain working replacement, written from its callers.
 using System.IO;
+using System.Linq;
 using Melmedex.Core.Commands;
 
 namespace Melmedex.Core.FileManagement
@@ -31,12 +32,7 @@ namespace Melmedex.Core.FileManagement
         {
             if (!AreProjectFilesOnDisk(bProjectFiles, bScratchFiles) && (bProjectFiles || bScratchFiles)) return false;
             if (!bRepairCheck) return true;
-            foreach (DataModel.DataReference file in context.Project.FileManager.RepositoryFiles)
-            {
-                string local = ((RepositoryFileSourceEntity)context.Project.GetDataObject(file)).FilePath;
-                if (!string.IsNullOrEmpty(local) && !File.Exists(local)) return false;
-            }
-            return true;
+            return CurrentRepositoryFiles().GetAllDataObjects().OfType<RepositoryFileSourceEntity>().All(f => string.IsNullOrEmpty(f.FilePath) || File.Exists(f.FilePath));
         }
     }
 }

@@ -18,7 +18,7 @@ namespace Melmedex.Core.FileManagement
     public partial class FileManager
     {
         private readonly Project project;
-        private readonly DataObjectContainer files = new DataObjectContainer("FileManager");
+        private DataObjectContainer files = new DataObjectContainer("FileManager");
         private string rootDirectory;
 
         public FileManager(Project project)
@@ -48,6 +48,8 @@ namespace Melmedex.Core.FileManagement
         {
             get
             {
+                // A project that was emptied (replaced by another) has lost the container: a new one joins it.
+                if (files.ContainerReference != null && !project.GetContainers().Contains(files.ContainerReference)) files = new DataObjectContainer("FileManager");
                 if (files.ContainerReference == null) project.AddContainer(files, "FileManager", "files");
                 return files.ContainerReference;
             }

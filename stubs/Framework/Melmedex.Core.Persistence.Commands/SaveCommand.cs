@@ -28,6 +28,8 @@ namespace Melmedex.Core.Persistence.Commands
                 foreach (DataReference data in context.Project.GetAllDataReferences(container)) lines.Add("  " + data);
             }
             File.WriteAllLines(path, lines);
+            // A project file has its project's files folder beside it (<name>_files).
+            if (FilePath != null) Directory.CreateDirectory(FileManagement.FileManager.GetProjectFilesDirectory(path));
             if (FilePath != null) context.Project.FileManager.SavedAs(context, path);
             context.Project.EventSource.OnPersistenceStateChanged(context.Project, PersistenceActions.SaveCompleted);
         }

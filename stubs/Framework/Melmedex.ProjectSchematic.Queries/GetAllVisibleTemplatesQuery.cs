@@ -15,6 +15,9 @@ namespace Melmedex.ProjectSchematic.Queries
         {
             Session session = Session.Current;
             DataObjectContainer container = session.Project.TemplateEntities;
+            // A project that was emptied (replaced) has lost the container: it gets a new one.
+            if (container.ContainerReference != null && !session.Project.GetContainers().Contains(container.ContainerReference))
+                container = session.Project.TemplateEntities = new DataObjectContainer("SystemTemplates");
             if (container.ContainerReference == null) session.Project.AddContainer(container, "SystemTemplates", "systemtemplates");
             foreach (var record in session.TemplateRepository.SystemTemplates.Values)
                 if (!container.GetAllDataObjects().OfType<SystemTemplateEntity>().Any(t => t.DisplayName == record.DisplayName))
