@@ -157,5 +157,21 @@ namespace Melmedex.Tests.P021
             Run("gui \"Get Changes from Repository\" answer=OK");
             Assert.Equal("seat angle 50", File.ReadAllText(Path.Combine(imported, "notes.txt")));
         }
+
+        [Fact]
+        public void TheRepositoryProjectIsCheckedOutInAndLockedFromTheMenus()
+        {
+            SavedProject();
+            Run("gui \"Save to Repository\" answer=\"Current Project\" answer=\"Repository=/My Data; Save\" answer=OK",
+                "gui \"Add to Version Control...\" answer=OK", "gui \"Check Out...\" answer=Yes");
+            var project = RepositoryModel.Instance.GetObject("/My Data/Pump.wbpz", true);
+            Assert.True(project.IsUnderVersionControl() && project.IsCheckedOut("analyst"));
+
+            Run("gui \"Check In...\" answer=Yes", "gui \"Check Out...\" answer=Yes", "gui \"Undo Checkout...\" answer=Yes",
+                "gui \"Check Out...\" answer=Yes", "gui \"Remove from Version Control...\" answer=Yes", "gui \"Get Exclusive Control...\" answer=Yes");
+            Assert.False(RepositoryModel.Instance.GetObject("/My Data/Pump.wbpz", true).IsUnderVersionControl());
+            Run("IsLocked RepositoryPath=\"/My Data/Pump.wbpz\"");
+            Assert.EndsWith("ReturnValue = True", Printed.Trim());
+        }
     }
 }
