@@ -5,7 +5,7 @@ using Melmedex.Core.Locale;
 using Melmedex.EKM.Models;
 using Melmedex.UI.Toolkit;
 using Melmedex.UI.Toolkit.Drawing;
-using Melmedex.UI.Toolkit.Base.Utilities;
+using Color = Melmedex.Utilities.Color;
 using Melmedex.UI;
 using Melmedex.Utilities;
 using Melmedex.Utilities.Sdk;

@@ -109,6 +109,10 @@ namespace Melmedex.UI.Attributes
         CfxOnly = 4611686018427387904L,
         AnyDocumentType = 4611686018427387904L,
         AllverticalViews = 4611686018427387904L,
-        CFXPre = 4611686018427387904L
+        CFXPre = 4611686018427387904L,
+        View = 4611686018427387904L,
+        NonViewMode = 4611686018427387904L,
+        NonView = NonViewMode,
+        AllButBatch = View | NonViewMode
     }
 }

@@ -29,7 +29,15 @@ namespace Melmedex.UI.Toolkit
         public GridViewCells Cells { get; private set; }
 
         public int RowCount { get { return Rows.Count; } }
-        public int ColumnCount { get { return Columns.Count; } }
+        public int ColumnCount
+        {
+            get { return Columns.Count; }
+            set
+            {
+                while (Columns.Count < value) Columns.Add();
+                while (Columns.Count > value) Columns.RemoveAt(Columns.Count - 1);
+            }
+        }
         public bool ColumnHeadersVisible { get; set; }
 
         public event GridViewCellEditEventDelegate AfterCellEdit;
@@ -63,7 +71,12 @@ namespace Melmedex.UI.Toolkit
 
             public GridViewLines(GridView grid, bool rows) { this.grid = grid; this.rows = rows; }
 
-            public void Add() { Add(new GridViewLine()); }
+            public GridViewLine Add()
+            {
+                var line = new GridViewLine { Lines = this };
+                Add(line);
+                return line;
+            }
 
             public new void Clear()
             {
@@ -71,7 +84,7 @@ namespace Melmedex.UI.Toolkit
                 if (rows) grid.cells.Clear();
             }
 
-            public void InsertAt(int index) { Shift(index, 1); Insert(index, new GridViewLine()); }
+            public void InsertAt(int index) { Shift(index, 1); Insert(index, new GridViewLine { Lines = this }); }
 
             public new void RemoveAt(int index) { Shift(index, -1); base.RemoveAt(index); }
 
@@ -109,7 +122,12 @@ namespace Melmedex.UI.Toolkit
                 get { GridViewCell cell; return grid.cells.TryGetValue(Key(row, column), out cell) ? cell : null; }
             }
 
-            public void SetCell(int row, int column, GridViewCell cell) { grid.cells[Key(row, column)] = cell; }
+            public void SetCell(int row, int column, GridViewCell cell)
+            {
+                cell.StartRowIndex = row;
+                cell.StartColumnIndex = column;
+                grid.cells[Key(row, column)] = cell;
+            }
         }
 
         private static long Key(int row, int column) { return ((long)row << 20) | (uint)column; }
@@ -119,7 +137,6 @@ namespace Melmedex.UI.Toolkit
     public partial class GridViewCell
     {
         public string Text { get; set; } = "";
-        public object Tag { get; set; }
         public bool IsReadOnly { get; set; }
         public bool ReadOnly { get { return IsReadOnly; } set { IsReadOnly = value; } }
     }
