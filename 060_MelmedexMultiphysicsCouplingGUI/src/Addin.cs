@@ -574,7 +574,8 @@ namespace Melmedex.MultiphysicsCoupling.GUI
             ChartModel chartModel = GetChartModel(workspace);
             if (chartModel == null)
             {
-                chartModel = Melmedex.MultiphysicsCoupling.Core.Addin.GraphicsFactory.CreateChartModel();
+                Melmedex.MultiphysicsCoupling.Core.Addin.GraphicsFactory.CreateChartModel();
+                chartModel = new ChartModel();
                 SetChartModel(workspace, chartModel);
             }
 

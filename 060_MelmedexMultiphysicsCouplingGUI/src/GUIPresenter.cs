@@ -591,7 +591,7 @@ namespace Melmedex.MultiphysicsCoupling.GUI
 					// instead of opening the editor.
 					var projectSchematic = context.View.Workspace.GetView("ProjectSchematic", true);
 					var component = projectSchematic.GetSingleUISelection<DataContainerReference>();
-					Melmedex.MultiphysicsCoupling.Core.Commands.SetCouplingServiceInputFile.InvokeAndWait(context.CommandContext, component, couplingServiceInputFile);
+					Melmedex.MultiphysicsCoupling.Core.Commands.SetCouplingServiceInputFileInvoker.InvokeAndWait(context.CommandContext, component, couplingServiceInputFile);
 				}
 			}
 			else

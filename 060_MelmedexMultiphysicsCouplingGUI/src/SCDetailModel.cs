@@ -66,7 +66,7 @@ namespace Melmedex.MultiphysicsCoupling.GUI
 
         private static readonly Dictionary<DurationType, string> DurationTypeStrings = new Dictionary<DurationType, string>
         {
-            { DurationType.Steps, Message.Format("Number Of Steps") },
+            { DurationType.NumberOfSteps, Message.Format("Number Of Steps") },
             { DurationType.EndTime, Message.Format("End Time") }
         };
 
@@ -113,7 +113,7 @@ namespace Melmedex.MultiphysicsCoupling.GUI
         private static readonly Dictionary<RampingType, string> RampingTypeStrings = new Dictionary<RampingType, string>
         {
             { RampingType.None, Message.Format("None") },
-            { RampingType.LinearToMinimumIterations, Message.Format("Linear to Minimum Iteration") }
+            { RampingType.Linear, Message.Format("Linear to Minimum Iteration") }
         };
 
         private static TableCellInfo treeColumnHeader = null;
@@ -1210,7 +1210,7 @@ namespace Melmedex.MultiphysicsCoupling.GUI
                         if (property == nameof(DebugOutputControls.GlobalLevel))
                         {
                             var l = new List<string>(possibleValues);
-                            l.Remove(DebugLevel.NotSet.ToString());
+                            l.Remove(DebugLevel.Default.ToString());
                             possibleValues = l.ToArray();
                         }
 
@@ -1733,7 +1733,7 @@ namespace Melmedex.MultiphysicsCoupling.GUI
                                         // Start time is shown only for a transient analysis that
                                         // restarts at a time in a previous run.
                                         if ((entity.AnalysisType == CoupledAnalysisType.Transient)
-                                            && (entity.Initialization == InitializationType.AtTimeInPreviousRun))
+                                            && (entity.Initialization == InitializationType.RestartStepTime))
                                         {
                                             tag = new SCDetailTag(
                                                 tag.Reference, ESelectionType.eAnalysisSettingsStartTime);
@@ -1756,7 +1756,7 @@ namespace Melmedex.MultiphysicsCoupling.GUI
                                         // end time, as chosen by DurationDefinedBy.
                                         switch (entity.DurationDefinedBy)
                                         {
-                                            case DurationType.Steps:
+                                            case DurationType.NumberOfSteps:
                                                 tag = new SCDetailTag(tag.Reference, ESelectionType.eAnalysisSettingsDurationSteps);
                                                 parentNode = SCDetailModelUtils.AddNode(tag, Message.Format("Number Of Steps"), null, true, TableView.ReadWriteCellColor);
                                                 break;
@@ -2142,7 +2142,7 @@ namespace Melmedex.MultiphysicsCoupling.GUI
             {
                 case ESelectionType.eDTSourceParticipant:
                     {
-                        var referenceName = GetParticipant.InvokeAndWait(CurrentContext.AsQueryContext, tag.Reference.Container, value);
+                        var referenceName = GetParticipantInvoker.InvokeAndWait(CurrentContext.AsQueryContext, tag.Reference.Container, value);
                         // Choosing a new source participant invalidates the old region and
                         // variable, so both are cleared in the same command. Picking the current
                         // participant again changes nothing.
@@ -2172,7 +2172,7 @@ namespace Melmedex.MultiphysicsCoupling.GUI
 
                 case ESelectionType.eDTTargetParticipant:
                     {
-                        var referenceName = GetParticipant.InvokeAndWait(CurrentContext.AsQueryContext, tag.Reference.Container, value);
+                        var referenceName = GetParticipantInvoker.InvokeAndWait(CurrentContext.AsQueryContext, tag.Reference.Container, value);
                         // This mirrors the source case. A new target clears the target region and
                         // variable, and if it equals the current source, the source side is
                         // cleared afterwards.
@@ -2202,7 +2202,7 @@ namespace Melmedex.MultiphysicsCoupling.GUI
                     // When the region changes, a variable with the same name in the new region is
                     // kept. If the lookup throws, the variable is reset to null instead of failing
                     // the edit.
-                    var referenceName2 = GetRegion.InvokeAndWait(CurrentContext.AsQueryContext, entity.SourceParticipant, value);
+                    var referenceName2 = GetRegionInvoker.InvokeAndWait(CurrentContext.AsQueryContext, entity.SourceParticipant, value);
                     if ((entity.SourceRegion == null) || !referenceName2.Equals(entity.SourceRegion))
                     {
                         changes.Add("SourceRegion", referenceName2);
@@ -2211,7 +2211,7 @@ namespace Melmedex.MultiphysicsCoupling.GUI
                         {
                             try
                             {
-                                referenceName3 = GetVariable.InvokeAndWait(
+                                referenceName3 = GetVariableInvoker.InvokeAndWait(
                                     CurrentContext.AsQueryContext, referenceName2, entity.SourceVariable.Name);
                             }
                             catch
@@ -2229,7 +2229,7 @@ namespace Melmedex.MultiphysicsCoupling.GUI
                 case ESelectionType.eDTTargetRegion:
                     {
                         changes.Clear();
-                        var tmpRegion = GetRegion.InvokeAndWait(
+                        var tmpRegion = GetRegionInvoker.InvokeAndWait(
                             CurrentContext.AsQueryContext, entity.TargetParticipant, value);
                         // This works the same as the source region case. The target variable
                         // survives only if a variable of that name exists in the new region.
@@ -2241,7 +2241,7 @@ namespace Melmedex.MultiphysicsCoupling.GUI
                             {
                                 try
                                 {
-                                    tmpVariable = GetVariable.InvokeAndWait(
+                                    tmpVariable = GetVariableInvoker.InvokeAndWait(
                                         CurrentContext.AsQueryContext, tmpRegion, entity.TargetVariable.Name);
                                 }
                                 catch
@@ -2260,7 +2260,7 @@ namespace Melmedex.MultiphysicsCoupling.GUI
                                 if ((part is SystemCouplingStaticDataParticipant)
                                     && (entity.SourceVariable != null))
                                 {
-                                    ManageStaticTargetVariables.InvokeAndWait(
+                                    ManageStaticTargetVariablesInvoker.InvokeAndWait(CurrentContext.AsCommandContext,
                                         tmpRegion.Container,
                                         entity.TargetParticipant,
                                         tmpRegion,
@@ -2277,7 +2277,7 @@ namespace Melmedex.MultiphysicsCoupling.GUI
                 case ESelectionType.eDTSourceVariable:
                     {
                         changes.Clear();
-                        var tmpVariable = GetVariable.InvokeAndWait(
+                        var tmpVariable = GetVariableInvoker.InvokeAndWait(
                             CurrentContext.AsQueryContext, entity.SourceRegion, value);
                         if ((entity.SourceVariable == null) || !tmpVariable.Equals(entity.SourceVariable))
                         {
@@ -2290,7 +2290,7 @@ namespace Melmedex.MultiphysicsCoupling.GUI
 
                 case ESelectionType.eDTTargetVariable:
                     {
-                        var tmpVariable = GetVariable.InvokeAndWait(
+                        var tmpVariable = GetVariableInvoker.InvokeAndWait(
                             CurrentContext.AsQueryContext, entity.TargetRegion, value);
                         if ((entity.TargetVariable == null) || !tmpVariable.Equals(entity.TargetVariable))
                         {
@@ -2357,10 +2357,10 @@ namespace Melmedex.MultiphysicsCoupling.GUI
                             SetEntityPropertyCommand.InvokeAndWait(
                                 CurrentContext.AsCommandContext, tag.Reference, "Ramping", RampingType.None);
                         }
-                        else if (value.Equals(RampingType.LinearToMinimumIterations.ToString()))
+                        else if (value.Equals(RampingType.Linear.ToString()))
                         {
                             SetEntityPropertyCommand.InvokeAndWait(
-                                CurrentContext.AsCommandContext, tag.Reference, "Ramping", RampingType.LinearToMinimumIterations);
+                                CurrentContext.AsCommandContext, tag.Reference, "Ramping", RampingType.Linear);
                         }
 
                         break;
@@ -2433,7 +2433,7 @@ namespace Melmedex.MultiphysicsCoupling.GUI
                             // initialization is AtStepInPreviousRun, checked after the
                             // initialization command above. Restart time is applied only for
                             // transient analyses.
-                            if (entity.Initialization == InitializationType.AtStepInPreviousRun)
+                            if (entity.Initialization == InitializationType.RestartStepTime)
                             {
                                 if (restartStep != entity.RestartStep)
                                 {
@@ -2496,7 +2496,7 @@ namespace Melmedex.MultiphysicsCoupling.GUI
                     case ESelectionType.eAnalysisSettingsDurationDefinedBy:
                         {
                             // Any label other than the Steps label is taken as EndTime.
-                            var ds = value == DurationTypeStrings[DurationType.Steps] ? DurationType.Steps : DurationType.EndTime;
+                            var ds = value == DurationTypeStrings[DurationType.NumberOfSteps] ? DurationType.NumberOfSteps : DurationType.EndTime;
                             if (ds != entity.DurationDefinedBy)
                             {
                                 changedProperty = "DurationDefinedBy";

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Melmedex.Core.Extensions;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.DataObjects;
 using Melmedex.UI.Views;
@@ -7,7 +6,6 @@ using Melmedex.UI.Attributes;
 using Melmedex.UI.Toolkit;
 using Melmedex.UI.Toolkit.Base;
 using Melmedex.Core.Locale;
-using Melmedex.Ide.Application.Common;
 
 namespace Melmedex.MultiphysicsCoupling.GUI
 {

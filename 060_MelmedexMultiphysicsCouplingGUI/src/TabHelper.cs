@@ -28,7 +28,7 @@ namespace Melmedex.MultiphysicsCoupling.GUI
             // Any none schematic tabs?
             if (tabContextView != null)
             {
-                foreach (UI.Views.TabContext tabContext in tabContextView.Tabs)
+                foreach (Melmedex.UI.Workspaces.TabContext tabContext in tabContextView.Tabs)
                 {
                     // Restrict to System Coupling workspace tabs
                     if ("SystemCouplingWorkpage" == tabContext.AssociatedLayout)
@@ -78,7 +78,7 @@ namespace Melmedex.MultiphysicsCoupling.GUI
             }
         }
 
-        internal static void UpdateTabTitle(Melmedex.UI.Workspaces.Workspace workspace, DataContainerReference container, TabContextView tabContextView, Melmedex.UI.Views.TabContext scTab)
+        internal static void UpdateTabTitle(Melmedex.UI.Workspaces.Workspace workspace, DataContainerReference container, TabContextView tabContextView, Melmedex.UI.Workspaces.TabContext scTab)
         {
             IQueryContext context = CurrentContext.AsQueryContext;
             if (context == null)

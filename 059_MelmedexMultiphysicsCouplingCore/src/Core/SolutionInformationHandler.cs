@@ -1,3 +1,5 @@
+[assembly: System.Runtime.CompilerServices.InternalsVisibleTo("Melmedex.MultiphysicsCoupling.GUI")]
+
 namespace Melmedex.MultiphysicsCoupling.Core.Core
 {
     using System;

@@ -45,6 +45,12 @@ namespace Melmedex.MultiphysicsCoupling.Core.Rules
             Validate(chart);
         }
 
+        /// <summary>Fills the setup's error and warning lists (the setup cell's tooltip) from the rules of its data transfers.</summary>
+        internal static void CheckSCSetupEntitiesStates(DataContainerReference container, List<string> errMessages, List<string> warnMessages)
+        {
+            GetInstance().ValidateDataTransfers(container, errMessages, warnMessages);
+        }
+
         /// <summary>Runs the rules of the set of data transfers of the setup container.</summary>
         internal State ValidateDataTransfers(DataContainerReference container, List<string> errMessages, List<string> warnMessages)
         {

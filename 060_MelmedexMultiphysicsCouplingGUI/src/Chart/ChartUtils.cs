@@ -2,12 +2,11 @@ using System;
 using System.Globalization;
 using Melviren.SceneGraph;
 using Melmedex.Core.DataModel;
-using Melmedex.Core.IO;
+using Melmedex.Core.Events;
 using Melmedex.MultiphysicsCoupling.Core;
 using Melmedex.MultiphysicsCoupling.Core.Chart;
 using Melmedex.MultiphysicsCoupling.Core.DataModel.DataObjects;
 using Melmedex.UI;
-using Melmedex.UI.UICommands;
 
 namespace Melmedex.MultiphysicsCoupling.GUI.Chart
 {
@@ -79,11 +78,11 @@ namespace Melmedex.MultiphysicsCoupling.GUI.Chart
             }
             else
             {
-                sceneViewText = Melviren.MultiphysicsCoupling.GUI.Locale.SceneViewTabTextDefault();
+                sceneViewText = Locale.SceneViewTabTextDefault();
             }
             // Only a scene graph view gets the title; other view types keep their own tab text.
             if (view != null && view is Melviren.SceneGraph.View.SceneGraphView)
-                view.TabText = Melviren.MultiphysicsCoupling.GUI.Locale.SceneViewTabTextBase()
+                view.TabText = Locale.SceneViewTabTextBase()
                                + sceneViewText;
         }
 
@@ -120,8 +119,8 @@ namespace Melmedex.MultiphysicsCoupling.GUI.Chart
                 var view = workspace.GetView(viewName, true);
                 if (null != view)
                 {
-                    view.TabText = Melviren.MultiphysicsCoupling.GUI.Locale.SceneViewTabTextBase()
-                                   + Melviren.MultiphysicsCoupling.GUI.Locale.SceneViewTabTextDefault();
+                    view.TabText = Locale.SceneViewTabTextBase()
+                                   + Locale.SceneViewTabTextDefault();
                     view.Dirty = true;
                 }
             }

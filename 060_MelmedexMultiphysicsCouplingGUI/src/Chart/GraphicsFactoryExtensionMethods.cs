@@ -1,6 +1,6 @@
 using System;
-using Melviren.MultiphysicsCoupling.GUI;
 using Melviren.SceneGraph.View;
+using Melmedex.Core;
 using Melmedex.MultiphysicsCoupling.Core;
 using Melmedex.MultiphysicsCoupling.Core.Chart;
 using Melmedex.UI;

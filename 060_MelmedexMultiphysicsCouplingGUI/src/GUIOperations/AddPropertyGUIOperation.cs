@@ -1,15 +1,10 @@
 using System.Linq;
 using Melmedex.Core.DataModel;
 using Melmedex.UI.Interfaces;
-using Melmedex.UI.Menus;
-using Melmedex.UI.Visuals;
 using Melmedex.UI.Attributes;
 using Melmedex.UI.Toolkit;
 using Melmedex.UI.Dialogs;
-using Melmedex.UI.Models;
 using Melmedex.UI;
-using Melmedex.ContentModel.ParameterManager;
-using Melmedex.UI.Workspaces.Methods;
 using Melmedex.Core.Commands;
 using Melmedex.UI.Views;
 using Melmedex.MultiphysicsCoupling.Core.Commands;
@@ -28,7 +23,7 @@ namespace Melmedex.MultiphysicsCoupling.GUI.GUIOperations
     private readonly string text;
     private readonly string imageName;
 
-    internal AddPropertyGUIOperation(string parameter, string text, string imageName)
+    internal AddPropertyGUIOperation(string parameter, string text, string imageName = null)
     {
       this.parameter = parameter;
       this.text = text;
@@ -64,7 +59,7 @@ namespace Melmedex.MultiphysicsCoupling.GUI.GUIOperations
         var selection = view.GetSingleUISelection<SCTagInfo>();
         // Does nothing without a single selected item holding a data reference.
         if (selection != null && selection.DataReference != null)
-          AddProperty.InvokeAndWait(context.CommandContext, selection.DataReference, this.parameter);
+          AddExpertSettingsPropertyInvoker.InvokeAndWait(context.CommandContext, selection.DataReference, this.parameter);
       }
     }
   }

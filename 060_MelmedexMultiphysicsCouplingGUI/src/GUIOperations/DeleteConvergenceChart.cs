@@ -3,7 +3,6 @@ using Melmedex.UI;
 using Melmedex.UI.Attributes;
 using Melmedex.UI.Interfaces;
 using Melmedex.UI.Toolkit;
-using Melmedex.UI.WPF;
 using Melmedex.MultiphysicsCoupling.GUI.MultiphysicsCoupling.GUI;
 using Melmedex.MultiphysicsCoupling.Core.Commands;
 using Melmedex.Utilities;

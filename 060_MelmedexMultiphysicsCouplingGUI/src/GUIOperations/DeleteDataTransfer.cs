@@ -4,7 +4,6 @@ using Melmedex.MultiphysicsCoupling.Core.Commands;
 using Melmedex.UI;
 using Melmedex.UI.Attributes;
 using Melmedex.UI.Toolkit;
-using Melmedex.UI.WPF;
 using Melmedex.UI.Interfaces;
 using Melmedex.MultiphysicsCoupling.GUI.MultiphysicsCoupling.GUI;
 

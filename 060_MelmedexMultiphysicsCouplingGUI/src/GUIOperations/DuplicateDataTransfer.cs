@@ -1,7 +1,6 @@
 using System;
 using Melmedex.MultiphysicsCoupling.Core;
 using Melmedex.MultiphysicsCoupling.Core.Commands;
-using Melmedex.UI.WPF;
 using Melmedex.UI;
 using Melmedex.UI.Interfaces;
 using Melmedex.UI.Attributes;
@@ -24,7 +23,7 @@ namespace Melmedex.MultiphysicsCoupling.GUI.GUIOperations
     	// Each duplicate command finishes before the next one starts.
     	foreach (var item in selectionResult.Items)
     	{
-    		Melmedex.MultiphysicsCoupling.Core.Commands.DuplicateDataTransfer.InvokeAndWait(context.CommandContext, item.DataReference);
+    		Melmedex.MultiphysicsCoupling.Core.Commands.DuplicateDataTransferInvoker.InvokeAndWait(context.CommandContext, item.DataReference);
     	}
     }
     

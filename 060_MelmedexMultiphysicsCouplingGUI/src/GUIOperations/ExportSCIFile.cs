@@ -4,7 +4,6 @@ using Melmedex.UI;
 using Melmedex.UI.Attributes;
 using Melmedex.UI.Interfaces;
 using Melmedex.UI.Toolkit;
-using Melmedex.UI.WPF;
 using Melmedex.ProjectSchematic;
 using Melmedex.MultiphysicsCoupling.GUI.Models;
 using Melmedex.Core.DataModel.ProjectSystem;
@@ -34,7 +33,7 @@ namespace Melmedex.MultiphysicsCoupling.GUI.GUIOperations
 		  var tree = SCTreeModel.GetSCTreeModel(context.Workspace);
 		  DataContainerReference containerRef = tree.ContainerReference;
 		  
-		  Melmedex.MultiphysicsCoupling.Core.Commands.ExportSCIFile.InvokeAndWait(context.CommandContext, containerRef, path);
+		  Melmedex.MultiphysicsCoupling.Core.Commands.ExportSCIFileInvoker.InvokeAndWait(context.CommandContext, containerRef, path);
     }
     
     public void GuiItemCallBack(GuiInformationContext context)

@@ -12,7 +12,6 @@ using Melmedex.ProjectSchematic.Queries;
 using Melmedex.Core.Locale;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.Messaging;
-using Melmedex.UI.WPF;
 using Melmedex.MultiphysicsCoupling.GUI;
 using Melmedex.MultiphysicsCoupling.GUI.MultiphysicsCoupling.GUI;
 

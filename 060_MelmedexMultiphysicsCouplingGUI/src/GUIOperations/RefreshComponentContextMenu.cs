@@ -1,6 +1,7 @@
 using Melmedex.UI.Attributes;
 using Melmedex.MultiphysicsCoupling.Core;
 using System;
+using Melmedex.UI;
 using Melmedex.UI.Views;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.ProjectSchematic.Queries;
@@ -9,7 +10,6 @@ using Melmedex.ProjectSchematic.Commands;
 using Melmedex.UI.Interfaces;
 using Melmedex.MultiphysicsCoupling.GUI.Models;
 using Melmedex.MultiphysicsCoupling.GUI;
-using Melmedex.UI.WPF;
 using Melmedex.MultiphysicsCoupling.GUI.MultiphysicsCoupling.GUI;
 using System.Collections.ObjectModel;
 using Melmedex.Core.Commands;

@@ -4,8 +4,6 @@ using Melmedex.Core.DataModel;
 using Melmedex.ProjectSchematic.Commands;
 using Melmedex.ProjectSchematic.Queries;
 using Melmedex.UI;
-using Melmedex.UI.Interfaces.ContextualContent;
-using Melmedex.UI.Interfaces.DataModel;
 using Melmedex.Core;
 using Melmedex.ProjectSchematic;
 using Melmedex.MultiphysicsCoupling.GUI.MultiphysicsCoupling.GUI;
@@ -22,7 +20,7 @@ namespace Melmedex.MultiphysicsCoupling.GUI.GUIOperations
   	private readonly string imageName;
   	private readonly DataReference variable;
   	
-  	internal RemoveChartVariable(DataReference variable, string text, string imageName)
+  	internal RemoveChartVariable(DataReference variable, string text, string imageName = null)
   	{
   		this.variable = variable;
   		this.text = text;

@@ -2,9 +2,7 @@ using Melmedex.Core.DataModel;
 using Melmedex.Core.Locale;
 using Melmedex.UI;
 using Melmedex.UI.Attributes;
-using Melmedex.UI.Interfaces.ContextualContent;
 using Melmedex.UI.Toolkit;
-using Melmedex.UI.Interfaces.DataModel;
 using Melmedex.Utilities;
 using Melmedex.MultiphysicsCoupling.GUI.MultiphysicsCoupling.GUI  ;
 using Melmedex.MultiphysicsCoupling.Core.Commands;
@@ -22,7 +20,7 @@ namespace Melmedex.MultiphysicsCoupling.GUI.GUIOperations
   	
   	private readonly string imageName;
   	
-  	internal RemovePropertyGUIOperation(string parameter, string text, string imageName)
+  	internal RemovePropertyGUIOperation(string parameter, string text, string imageName = null)
   	{
   		this.parameter = parameter;
   		this.text = text;
@@ -53,7 +51,7 @@ namespace Melmedex.MultiphysicsCoupling.GUI.GUIOperations
         SCTagInfo selectionInfo = view.GetSingleUISelection<SCTagInfo>();
         // Nothing is removed unless exactly one item with a data reference is selected.
         if (selectionInfo != null && selectionInfo.DataReference != null) {
-        	RemoveProperty.InvokeAndWait(context.CommandContext, selectionInfo.DataReference, parameter);
+        	RemoveExpertSettingsPropertyInvoker.InvokeAndWait(context.CommandContext, selectionInfo.DataReference, parameter);
       	}
       }
     }

@@ -4,14 +4,9 @@ using Melmedex.ProjectSchematic;
 using Melmedex.ProjectSchematic.Queries;
 using Melmedex.UI;
 using Melmedex.UI.Attributes;
-using Melmedex.UI.Helpers.PropertyEditing;
 using Melmedex.UI.Interfaces;
-using Melmedex.UI.Interfaces.ContextualContent;
-using Melmedex.UI.Interfaces.DataModel;
 using Melmedex.UI.Toolkit;
 using Melmedex.UI.Views;
-using Melmedex.UI.Views.Common;
-using Melmedex.UI.WPF;
 using Melmedex.Utilities;
 using Melmedex.MultiphysicsCoupling.GUI.MultiphysicsCoupling.GUI;
 

@@ -1,6 +1,5 @@
 namespace Melmedex.MultiphysicsCoupling.GUI.GUIOperations
 {
-    using Melmedex.MultiphysicsCoupling.Core.Locale;
     using Melviren.SceneGraph.View;
     using Melmedex.UI.Attributes;
     using Melmedex.UI.Interfaces;

@@ -1,5 +1,6 @@
 namespace Melmedex.MultiphysicsCoupling.GUI.GUIOperations
 {
+    using System.Linq;
     using Melmedex.Core.DataModel;
     using Melmedex.Core.DataModel.ProjectSystem;
     using Melmedex.Core.Locale;
@@ -7,7 +8,6 @@ namespace Melmedex.MultiphysicsCoupling.GUI.GUIOperations
     using Melmedex.MultiphysicsCoupling.Core.DataModel;
     using Melmedex.MultiphysicsCoupling.Core.DataModel.DataObjects;
     using Melmedex.MultiphysicsCoupling.GUI.Models;
-    using Melmedex.MultiphysicsCoupling.GUI.Wizards;
     using Melmedex.UI;
     using Melmedex.UI.Attributes;
     using Melmedex.UI.Interfaces;

@@ -5,8 +5,8 @@ using Melmedex.UI;
 using Melmedex.UI.Attributes;
 using Melmedex.UI.Interfaces;
 using Melmedex.UI.Toolkit;
-using Melmedex.UI.Toolkit.Base.AdapterFramework;
 using Melmedex.UI.Views;
+using Melmedex.Core;
 using Melmedex.Core.Commands;
 using Melmedex.Core.Preference.Queries;
 using Melmedex.MultiphysicsCoupling.GUI.Models;
@@ -15,15 +15,12 @@ using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Core.DataModel;
 using Melmedex.MultiphysicsCoupling.Core.Core;
 using Melmedex.MultiphysicsCoupling.Core.Commands;
-using Melmedex.UI.Data.Transform;
 using Melmedex.MultiphysicsCoupling.Core.DataModel.DataObjects;
 using Melmedex.MultiphysicsCoupling.Core.Chart;
-using Melmedex.MultiphysicsCoupling.Core.Variables;
 using Melmedex.Utilities;
 using Melmedex.MultiphysicsCoupling.Core;
 using Melmedex.Core.Locale;
 using Melmedex.MultiphysicsCoupling.Core.Rules;
-using Melmedex.Core.Billing;
 using Melmedex.Addins.Infrastructure.SystemCouplingDataTransfer.Participants.BaseClasses;
 using Melmedex.MultiphysicsCoupling.Core.Queries;
 using Melmedex.Addins.Infrastructure.SystemCouplingDataTransfer.Participants.ConcreteClasses;
@@ -96,7 +93,7 @@ namespace Melmedex.MultiphysicsCoupling.GUI.GUIOperations
             get { return imageName; }
         }
 
-        internal CreateChartVariable(string variable, string variableDisplayText, string text, string imageName)
+        internal CreateChartVariable(string variable, string variableDisplayText, string text, string imageName = null)
         {
             this.variable = variable;
             this.variableDisplayText = variableDisplayText;
@@ -666,7 +663,7 @@ namespace Melmedex.MultiphysicsCoupling.GUI.GUIOperations
         private static DataReference CallCreateDataTransferCommand(IProtectedContext context, DataContainerReference container, DataReference[] transferReferences)
         {
             string name = BuildUniqueDisplayName(context, container, Message.Format("Data Transfer"));
-            var transferEntity = context.Project.TryBind<DataTransferEntity>(Core.Commands.CreateDataTransfer.InvokeAndWait(context,
+            var transferEntity = context.Project.TryBind<DataTransferEntity>(Core.Commands.CreateDataTransferInvoker.InvokeAndWait(context,
                 container, name,
                 transferReferences[SOURCEPARTICIPANT],
                 transferReferences[SOURCEREGION],

@@ -10,7 +10,6 @@ namespace Melmedex.MultiphysicsCoupling.GUI.GUIOperations
     using Melmedex.ProjectSchematic.Commands;
     using Melmedex.ProjectSchematic.Queries;
     using Melmedex.UI;
-    using Melmedex.UI.Assets;
     using Melmedex.UI.Attributes;
     using Melmedex.UI.Interfaces;
     using Melmedex.UI.Toolkit;

@@ -1,46 +1,28 @@
 using System;
 using System.Collections.Generic;
 using Melmedex.Core;
-using Melmedex.Core.Annotations;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.DataObjects;
 using Melmedex.Core.DataModel.ProjectSystem;
-using Melmedex.Core.IO;
-using Melmedex.Core.IO.Readers;
-using Melmedex.Core.IO.Writers;
 using Melmedex.Core.Locale;
-using Melmedex.Core.Math;
 using Melmedex.Core.Units;
-using Melmedex.Core.Util;
 using Melmedex.Graphics;
-using Melmedex.Graphics.Annotations;
 using Melmedex.MultiphysicsCoupling.Core;
 using Melmedex.MultiphysicsCoupling.Core.DataModel.DataObjects;
 using Melmedex.MultiphysicsCoupling.Core.Queries;
 using Melmedex.MultiphysicsCoupling.Core.Rules;
-using DpmDataTransfer = Melmedex.Addins.Infrastructure.SystemCouplingDataTransfer.Operations.DataTransfers.DataPointMapping.DpmDataTransfer;
-using PointMapDataTransfer= Melmedex.Addins.Infrastructure.SystemCouplingDataTransfer.Operations.DataTransfers.PointMapping.PointMapDataTransfer;
-using Melmedex.Addins.Infrastructure.SystemCouplingDataTransfer.Operations.DataTransfers;
-using Melmedex.Addins.Infrastructure.SystemCouplingDataTransfer.Operations.DataTransfers.FieldDataTransfer;
 using Melmedex.Addins.Infrastructure.SystemCouplingDataTransfer.Participants.BaseClasses;
 using Melmedex.Addins.Infrastructure.SystemCouplingDataTransfer.Participants.ConcreteClasses;
 using Melmedex.MultiphysicsCoupling.GUI.MultiphysicsCoupling.GUI;
 using Melmedex.MultiphysicsCoupling.GUI.MultiphysicsCoupling.GUI.Chart;
 using Melmedex.MultiphysicsCoupling.GUI.MultiphysicsCoupling.GUI.Models;
 using Melmedex.ProjectSchematic;
-using Melmedex.UI.Annotations;
-using Melmedex.UI.Appearance;
 using Melmedex.UI.Dialogs;
-using Melmedex.UI.Layout;
 using Melmedex.UI.Toolkit;
-using Melmedex.UI.Toolkit.Control.Icons;
-using Melmedex.UI.Toolkit.Menu;
-using Melmedex.UI.Toolkit.Shell;
 using Melmedex.UI.Views;
 using Melmedex.UI.Workspaces;
 using Melmedex.Utilities;
-using DataTransfer = Melmedex.Addins.Infrastructure.SystemCouplingDataTransfer.Operations.DataTransfers.DataTransfer;
 
 namespace Melmedex.MultiphysicsCoupling.GUI.Models
 {
@@ -106,7 +88,7 @@ namespace Melmedex.MultiphysicsCoupling.GUI.Models
                             // The state is read after the check has run. When the state is
                             // NeedsAttention, the tooltip built from errorList matches the errors
                             // found by that check.
-                            var setupState = Addin.GetComponentState(containerRef);
+                            var setupState = Melmedex.MultiphysicsCoupling.Core.Addin.GetComponentState(containerRef);
 
                             // Only NeedsAttention builds a tooltip. Every other state leaves
                             // iconTooltip null, and a state not listed below leaves the icon name
@@ -152,7 +134,7 @@ namespace Melmedex.MultiphysicsCoupling.GUI.Models
                             // The Solution node shows the state of the sibling Solution container,
                             // not the one held in ContainerReference.
                             var solutionContainer = Melmedex.MultiphysicsCoupling.Core.Commands.CommandUtilities.GetOtherCouplingContainer(containerRef, "Solution");
-                            State solutionState = Addin.GetComponentState(solutionContainer);
+                            State solutionState = Melmedex.MultiphysicsCoupling.Core.Addin.GetComponentState(solutionContainer);
 
                             if (solutionState == State.NeedsAttention)
                             {

@@ -7,6 +7,7 @@ namespace Melmedex.Addins.Infrastructure.SystemCouplingDataTransfer.Participants
         Point,
         Curve,
         Surface,
-        Volume
+        Volume,
+        FaceType = Surface
     }
 }

@@ -23,6 +23,8 @@ namespace Melmedex.Core.DataSpecs
         PropertyGrid,
         ReadWriteUser,
         ReadSystem,
-        WriteDisplay
+        WriteDisplay,
+        Hidden,
+        Input
     }
 }

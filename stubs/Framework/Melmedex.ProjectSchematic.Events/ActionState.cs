@@ -12,6 +12,9 @@ namespace Melmedex.ProjectSchematic.Events
         AboutToDo,
         Executing,
         Starting,
-        Ending
+        Ending,
+        Postprocess,
+        Successful,
+        Failure
     }
 }

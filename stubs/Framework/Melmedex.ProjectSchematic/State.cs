@@ -127,6 +127,12 @@ namespace Melmedex.ProjectSchematic
         DirtyWithWarnings,
         Outputs,
         Outdated,
+        AtLeastOneUpstreamEntityHasChanged,
+        HasUpstreamUpdatesPendingBit,
+        Locked,
+        NumberDependencyUnsatisfied,
+        RequiredEntityUnsatisfied,
+        Suspended,
         // Another name of a state above; last, so that it shifts no value.
         /// <summary>The state the validation rules call fully defined.</summary>
         Fine = FullyDefined

@@ -47,6 +47,23 @@ namespace Melmedex.UI.Attributes
         AllowCategoryGui = 68719476736L,
         AllowComponentGui = 137438953472L,
         AllowContainerGui = 274877906944L,
-        ExcludeLegacySolverTypes = 549755813888L
+        ExcludeLegacySolverTypes = 549755813888L,
+        Workspace = 1L << 40,
+        DesignPointPartial = 1L << 41,
+        DesignPointSynchronized = 1L << 42,
+        ProjectLoaded = 1L << 43,
+        WorkspaceLoaded = 1L << 44,
+        SchematicContextMenuVisible = 1L << 45,
+        SchematicToolBarVisible = 1L << 46,
+        SchematicVisible = 1L << 47,
+        UISchematicMenuVisible = 1L << 48,
+        UIVisible = 1L << 49,
+        Model = 1L << 50,
+        MultiLicense = 1L << 51,
+        NestedCoupling = 1L << 52,
+        SC = 1L << 53,
+        ComponentSelected = 1L << 54,
+        ProjectSchematic = 1L << 55,
+        RootNodeSelected = 1L << 56
     }
 }

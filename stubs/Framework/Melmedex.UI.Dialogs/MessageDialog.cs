@@ -9,7 +9,8 @@ namespace Melmedex.UI.Dialogs
         OK,
         OKCancel,
         YesNo,
-        YesNoCancel
+        YesNoCancel,
+        Cancel = OKCancel
     }
 
     /// <summary>A message with buttons: printed, and answered from DialogAnswers (an OK-only message needs no answer).</summary>

@@ -6,6 +6,7 @@ namespace Melmedex.UI.Toolkit
         None,
         Horizontal,
         Vertical,
-        HorizontalAndVertical
+        HorizontalAndVertical,
+        Both = HorizontalAndVertical
     }
 }

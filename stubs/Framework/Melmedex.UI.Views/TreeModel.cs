@@ -4,7 +4,7 @@ using System.Collections.Generic;
 namespace Melmedex.UI.Views
 {
     /// <summary>The model of a tree (outline) view: its roots, their children, and editable cells.</summary>
-    public abstract partial class TreeModel : ViewModel
+    public abstract partial class TreeModel : TableModel
     {
         public virtual List<string> ColumnLabels { get { return new List<string>(); } }
 
@@ -33,14 +33,13 @@ namespace Melmedex.UI.Views
             Cells = new List<TableCellInfo>();
         }
 
-        public object Tag { get; private set; }
         public string ImageName { get; private set; }
         public string DisplayText { get; set; }
         public List<TableCellInfo> Cells { get; set; }
     }
 
     /// <summary>Shows a tree model in a table: the tree and the object its roots are asked for.</summary>
-    public partial class TreeTableAdapter : ViewModel
+    public partial class TreeTableAdapter : TableModel
     {
         public TreeModel TreeModel { get; set; }
         public object TreeContext { get; set; }

@@ -25,7 +25,7 @@ namespace Melmedex.UI.Views
         public Project Project { get { return Session.Current.Project; } }
 
         /// <summary>The schematic cells (coordinates) each container is shown in.</summary>
-        public Dictionary<DataContainerReference, List<Coordinate>> CoordinateMap { get; } = new Dictionary<DataContainerReference, List<Coordinate>>();
+        public CoordinateMapDictionary CoordinateMap { get; } = new CoordinateMapDictionary();
 
         /// <summary>Runs an action of the view under the name the host's undo list shows.</summary>
         public void InvokeOperation(string name, Action action) { action(); }

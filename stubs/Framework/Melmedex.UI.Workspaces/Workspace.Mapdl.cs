@@ -49,13 +49,11 @@ namespace Melmedex.UI.Workspaces
             customData.Add(data);
         }
 
-        public T GetCustomData<T>(string key) where T : class { return customData.OfType<T>().FirstOrDefault(); }
 
         public void RemoveCustomData<T>() { customData.RemoveAll(d => d is T); }
 
         public static void AttachCustomDataToCurrentWorkspace(object data) { Default.AttachCustomData(data); }
 
-        public static T GetCurrentCustomData<T>(string key) where T : class { return Default.GetCustomData<T>(key); }
 
         public static void RemoveCustomDataFromCurrentWorkspace<T>() { Default.RemoveCustomData<T>(); }
 
@@ -90,7 +88,7 @@ namespace Melmedex.UI.Workspaces
         }
 
         public string AssociatedLayout { get; private set; }
-        public object Source { get; private set; }
+        public object Source { get; set; }
         public Workspace Workspace { get; private set; }
         public string Label { get; set; }
     }

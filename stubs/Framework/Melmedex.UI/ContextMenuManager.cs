@@ -19,9 +19,9 @@ namespace Melmedex.UI
 
         public List<Entity> Entities { get; private set; }
 
-        public void AddDynamicEntity(MenuEntityType type, string name, bool singleton, string image, ImageLibrary library, float priority, List<string> location, IGuiOperation operation, bool visible, bool enabled)
+        public void AddDynamicEntity(MenuEntityType type, string name, bool singleton, string image, ImageLibrary library, float priority, IEnumerable<string> location = null, IGuiOperation guiOperation = null, bool visible = true, bool enabled = true)
         {
-            if (visible) Entities.Add(new Entity { Type = type, Name = name, Priority = priority, Operation = operation });
+            if (visible) Entities.Add(new Entity { Type = type, Name = name, Priority = priority, Operation = guiOperation });
         }
     }
 }

@@ -29,7 +29,7 @@ namespace Melmedex.UI
         /// <summary>False in the start: no one sits at a window, dialogs take their answers from DialogAnswers.</summary>
         public static bool IsRunningInteractively { get; set; }
 
-        public object MainWindow { get; set; }
+        public FrameWindow MainWindow { get; set; }
         public View View { get; set; }
         public List<Type> Operations { get; private set; }
         public List<string> ImageDirectories { get; private set; }

@@ -27,6 +27,12 @@ namespace Melmedex.MultiphysicsCoupling.Core.DataModel.DataObjects
     [DataEntityAttribute("ChartVariable", Exposure = ExposureLevel.Public, Usage = SpecUsage.Internal)]
     public class ChartVariableEntity : DataObject
     {
+        /// <summary>The entity type's name in the data model.</summary>
+        public static class MetaData
+        {
+            public const string TypeToken = "ChartVariable";
+        }
+
         #region Fields
         // Contains values from DesignPoint.ChartableData.
         private Dictionary<string, Dictionary<string, List<double>>> chartableData;

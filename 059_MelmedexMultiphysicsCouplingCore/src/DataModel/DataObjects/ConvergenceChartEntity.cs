@@ -28,6 +28,12 @@ namespace Melmedex.MultiphysicsCoupling.Core.DataModel.DataObjects
 	[DataEntity("ConvergenceChart", Label = "Convergence Chart", Usage = SpecUsage.DesignPoint, Exposure = default(ExposureLevel), IsDesignPointInvariant=true)]
 	public class ConvergenceChartEntity : DataObject
 	{
+		/// <summary>The entity type's name in the data model.</summary>
+		public static class MetaData
+		{
+			public const string TypeToken = "ConvergenceChart";
+		}
+
 		/// <summary>
 		/// State of the chart object
 		/// </summary>

@@ -1,20 +1,15 @@
 using System;
+using System.Linq;
 using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;
 using System.Globalization;
-using Melmedex.Addins.Infrastructure.DataTransferExtensions.Base;
 using Melmedex.Addins.Infrastructure.StaticHelpers;
 using Melmedex.Addins.Infrastructure.SystemCouplingDataTransfer.Participants;
 using Melmedex.Addins.Infrastructure.SystemCouplingDataTransfer.Participants.BaseClasses;
-using Melmedex.ACS.Schematic.Common;
-using Melmedex.ContentModel;
-using Melmedex.ContentModel.ParameterManager;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.ProjectSystem;
-using Melmedex.Core.Execution;
 using Melmedex.Core.Locale;
-using Melmedex.Core.Logging;
 using Melmedex.Core.Units;
 using Melmedex.ProjectSchematic;
 using Melmedex.ProjectSchematic.Commands;
@@ -24,26 +19,16 @@ using Melmedex.MultiphysicsCoupling.Core.Chart;
 using Melmedex.MultiphysicsCoupling.Core.Commands;
 using Melmedex.MultiphysicsCoupling.Core.DataModel;
 using Melmedex.MultiphysicsCoupling.Core.DataModel.DataObjects;
-using Melmedex.MultiphysicsCoupling.Core.DataModel.Datasets;
-using Melmedex.MultiphysicsCoupling.Core.DataModel.Metadata;
 using Melmedex.MultiphysicsCoupling.GUI.Chart;
-using Melmedex.MultiphysicsCoupling.GUI.Handlers;
-using Melmedex.MultiphysicsCoupling.GUI.MVVM;
 using Melmedex.MultiphysicsCoupling.GUI.Models;
-using Melmedex.MultiphysicsCoupling.GUI.Widgets;
 using Melmedex.Utilities;
 using Melmedex.Utilities.Collections;
 using Melmedex.UI;
 using Melmedex.UI.Toolkit;
 using Melmedex.UI.Attributes;
 using Melmedex.UI.Dialogs;
-using Melmedex.UI.Menus;
-using Melmedex.UI.Models;
-using Melmedex.UI.Widgets;
 using Melmedex.UI.Views;
-using Melmedex.UI.Visuals;
 using Melmedex.UI.Workspaces;
-using Melmedex.UI.Workspaces.Methods;
 using Commands = Melmedex.Core.Commands;
 
 namespace Melmedex.MultiphysicsCoupling.GUI.MultiphysicsCoupling.GUI
@@ -234,7 +219,7 @@ namespace Melmedex.MultiphysicsCoupling.GUI.MultiphysicsCoupling.GUI
             options.Add("StartTime");
             labels.Add(Message.Format("Start Time"));
             break;
-          case InitializationType.RestartStep:
+          case InitializationType.RestartStepTime:
           {
             foreach (var restartStepTime in analysisSettingsEntity.RestartStepTime)
             {
@@ -292,7 +277,7 @@ namespace Melmedex.MultiphysicsCoupling.GUI.MultiphysicsCoupling.GUI
         case InitializationType.StartTime:
           selectedDisplayText = Message.Format("Start Time");
           break;
-        case InitializationType.RestartStep:
+        case InitializationType.RestartStepTime:
         {
           if (analysisSettingsEntity.AnalysisType == CoupledAnalysisType.Transient)
             selectedDisplayText = Message.Format("Step") + " " + analysisSettingsEntity.RestartStep.ToString(CultureInfo.InvariantCulture) + " " + Message.Format("Time") + " " + analysisSettingsEntity.RestartTime.ToString();
@@ -328,7 +313,7 @@ namespace Melmedex.MultiphysicsCoupling.GUI.MultiphysicsCoupling.GUI
           initializationType = InitializationType.StartTime;
           break;
         default:
-          initializationType = InitializationType.RestartStep;
+          initializationType = InitializationType.RestartStepTime;
           if (analysisType == CoupledAnalysisType.Transient)
           {
             var timeIndex = option.IndexOf("Time", StringComparison.OrdinalIgnoreCase);
@@ -417,14 +402,14 @@ namespace Melmedex.MultiphysicsCoupling.GUI.MultiphysicsCoupling.GUI
 
             if (continueOperation)
             {
-              DeleteDataTransfer.InvokeAndWait(Commands.CurrentContext.AsCommandContext, item.DataReference);
+              DeleteDataTransferInvoker.InvokeAndWait(Commands.CurrentContext.AsCommandContext, item.DataReference);
               // Cleared so callers can tell which selected items were actually deleted.
               item.DataReference = null;
             }
           }
           else if (item.DataReference.Type == "ConvergenceChart")
           {
-            DeleteConvergenceChart
+            DeleteConvergenceChartInvoker
               .InvokeAndWait(Commands.CurrentContext.AsCommandContext, item.DataReference);
             item.DataReference = null;
           }
@@ -447,7 +432,7 @@ namespace Melmedex.MultiphysicsCoupling.GUI.MultiphysicsCoupling.GUI
                 continue;
             }
 
-            DeleteSolutionInformation.InvokeAndWait(Commands.CurrentContext.AsCommandContext, item.DataReference);
+            DeleteSolutionInformationInvoker.InvokeAndWait(Commands.CurrentContext.AsCommandContext, item.DataReference);
             item.DataReference = null;
           }
         }

@@ -42,8 +42,8 @@ namespace Melmedex.MultiphysicsCoupling.GUI.MultiphysicsCoupling.GUI.Chart
         private readonly Dictionary<Scale, string> scaleOptions = new Dictionary<Scale, string>()
         {
                 { Scale.Linear, Locale.Format("Linear") },
-                { Scale.Log10, Locale.Format("Common Log") },
-                { Scale.Log, Locale.Format("Natural Log") }
+                { Scale.CommonLog, Locale.Format("Common Log") },
+                { Scale.NaturalLog, Locale.Format("Natural Log") }
         };
 
         #endregion

@@ -1,4 +1,3 @@
-using Melmedex.MultiphysicsCoupling.GUI.Extensions;
 using Melmedex.MultiphysicsCoupling.GUI.Models;
 using Melmedex.Addins.Infrastructure.StaticHelpers;
 using Melmedex.Core.DataModel.DataObjects;

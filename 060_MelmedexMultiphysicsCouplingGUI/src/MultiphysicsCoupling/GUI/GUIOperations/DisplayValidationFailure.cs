@@ -5,10 +5,8 @@ using Melmedex.UI.Attributes;
 using Melmedex.UI.Interfaces;
 using Melmedex.UI.Toolkit;
 using Melmedex.UI.Views;
-using Melmedex.UI.Views.Common;
 
 using Melmedex.Core.Locale;
-using Melmedex.UI.WPF;
 using Melmedex.ProjectSchematic;
 
 namespace Melmedex.MultiphysicsCoupling.GUI.MultiphysicsCoupling.GUI.GUIOperations

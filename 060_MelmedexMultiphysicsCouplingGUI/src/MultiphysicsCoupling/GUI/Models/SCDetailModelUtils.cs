@@ -1,14 +1,7 @@
 using Melmedex.UI.Views;
-using Melmedex.Core.Data;
 using Melmedex.MultiphysicsCoupling.Core;
-using Melmedex.MultiphysicsCoupling.Core.ParticipantScheme;
 using Melmedex.Core.DataSpecs;
-using Melmedex.MultiphysicsCoupling.Core.Managers;
-using Melmedex.Core.Objects.Annotations;
-using Melmedex.MultiphysicsCoupling.Core.ParticipantScheme.Annoation;
-using Melmedex.MultiphysicsCoupling.Core.DataModel.Annotation;
 using Melmedex.Addins.Infrastructure;
-using Melmedex.MultiphysicsCoupling.GUI.Commands;
 
 
 namespace Melmedex.MultiphysicsCoupling.GUI.MultiphysicsCoupling.GUI.Models
@@ -29,6 +22,15 @@ namespace Melmedex.MultiphysicsCoupling.GUI.MultiphysicsCoupling.GUI.Models
                 BackColor = backColor
             };
             return node;
+        }
+
+        internal static TreeNodeInfo AddNode(SCDetailTag tag, string displayText, string icon, bool readOnly)
+        {
+            return new TreeNodeInfo(tag, icon)
+            {
+                DisplayText = displayText,
+                ReadOnly = readOnly
+            };
         }
 
         internal static TreeNodeInfo AddNode(SCDetailTag tag, string displayText, string icon, bool readOnly, Melmedex.Utilities.Color backColor, string toolTipText)

@@ -1,0 +1,10 @@
+// Stand-in of the host framework (see README): plain working replacement, written from its callers.
+namespace Melmedex.UI.Views
+{
+    /// <summary>The kind of a view a workspace shows.</summary>
+    public enum ViewCategory
+    {
+        Control,
+        Scene
+    }
+}

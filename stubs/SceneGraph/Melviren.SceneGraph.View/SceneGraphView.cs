@@ -1,0 +1,46 @@
+// Stand-in of the scene-graph rendering library (see README): plain in-memory nodes, nothing is drawn.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Melviren.SceneGraph.Nodes;
+
+namespace Melviren.SceneGraph.View
+{
+    /// <summary>A workspace view that shows a scene (a viewport and the nodes under it); it draws nothing.</summary>
+    public partial class SceneGraphView : Melmedex.UI.Views.View, IDisposable
+    {
+        [Flags]
+        public enum CreationFlags
+        {
+            None = 0
+        }
+
+        public delegate string ToolTipDelegate(HitRecord record);
+
+        public SceneGraphView(string name, CreationFlags flags) : base(name)
+        {
+            Flags = flags;
+        }
+
+        public CreationFlags Flags { get; private set; }
+
+        /// <summary>The viewport the view shows; null shows nothing.</summary>
+        public Viewport Bind { get; set; }
+
+        public ToolTipDelegate TooltipDelegate { get; set; }
+
+        public bool IsDisposed { get; private set; }
+
+        /// <summary>Drops the picked items of the type from the view's selection.</summary>
+        public void ClearSelection<T>()
+        {
+            foreach (object item in Selected.OfType<T>().Cast<object>().ToList()) Selected.Remove(item);
+        }
+
+        public void Dispose()
+        {
+            Bind = null;
+            IsDisposed = true;
+        }
+    }
+}
