@@ -10,6 +10,7 @@ using System.Reflection;
 using System.Text;
 using Melmedex.Addins.Infrastructure.Events;
 using Melmedex.Core.Addins;
+using Melmedex.UI.Workspaces;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Core.Events;
@@ -74,6 +75,8 @@ namespace Melmedex.Host
                     Load((AddinBase)Activator.CreateInstance(type));
             // The new project is loaded: its entities exist.
             FrameworkEvents.Instance.OnEntitiesCreated(new FrameworkEventArgs(Session.CommandManager.RootContext, new StandardEvent()));
+            // The window opens its workspace once the add-ins are loaded.
+            UIManager.Instance.EventManager.Publish(new WorkspaceCreatedEvent(Workspace.Default));
         }
 
         private static void AddInOrder(Assembly assembly, List<Assembly> parts, List<Assembly> ordered)

@@ -40,5 +40,16 @@ namespace Melmedex.Tests.P060
             Assert.Contains("loaded add-in Melmedex.MultiphysicsCoupling.GUI.Addin", output.ToString());
             Assert.Equal(typeof(Melmedex.MultiphysicsCoupling.GUI.GUIOperations.ExportSCIFile), UIManager.Instance.FindOperation("Export SCI File"));
         }
+
+        [Fact]
+        public void EditOnTheSetupCellOpensTheCouplingWorkpageOnTheSetup()
+        {
+            Run("gui EditCouplingSetup select=$setup");
+
+            DataContainerReference setup = runner.Session.Project.GetContainersByType("Melmedex.MultiphysicsCoupling.Core.Addin:Setup").Single();
+            Assert.True(Workspace.WorkpageExists("SystemCouplingWorkpage"), output.ToString());
+            Assert.Equal("SystemCouplingWorkpage", Workspace.Default.Layout);
+            Assert.Equal(setup, Workspace.Default.CurrentTab.Source);
+        }
     }
 }

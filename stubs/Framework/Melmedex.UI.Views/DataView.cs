@@ -2,7 +2,7 @@
 namespace Melmedex.UI.Views
 {
     /// <summary>The outline view of a workpage; it shows a tree (through its adapter).</summary>
-    public partial class DataView : View
+    public partial class DataView : TableView
     {
         public TreeTableAdapter Model { get; set; }
 
