@@ -51,5 +51,15 @@ namespace Melmedex.Tests.P060
             Assert.Equal("SystemCouplingWorkpage", Workspace.Default.Layout);
             Assert.Equal(setup, Workspace.Default.CurrentTab.Source);
         }
+
+        [Fact]
+        public void EditOnTheSolutionCellOpensTheWorkpageOnItsSetup()
+        {
+            Run("gui EditCouplingSolution select=$solution");
+
+            DataContainerReference setup = runner.Session.Project.GetContainersByType("Melmedex.MultiphysicsCoupling.Core.Addin:Setup").Single();
+            Assert.Equal("SystemCouplingWorkpage", Workspace.Default.Layout);
+            Assert.Equal(setup, Workspace.Default.CurrentTab.Source);
+        }
     }
 }
