@@ -141,6 +141,12 @@ namespace Melmedex.ProjectSchematic
         Busy,
         ExpandedInput,
         DirectAttention,
+        AtLeastOneUpstreamEntityHasChanged,
+        HasUpstreamUpdatesPendingBit,
+        Locked,
+        NumberDependencyUnsatisfied,
+        RequiredEntityUnsatisfied,
+        Suspended,
         // Another name of a state above; last, so that it shifts no value.
         /// <summary>The state the validation rules call fully defined.</summary>
         Fine = FullyDefined,

@@ -113,6 +113,23 @@ namespace Melmedex.UI.Attributes
         View = 4611686018427387904L,
         NonViewMode = 4611686018427387904L,
         NonView = NonViewMode,
-        AllButBatch = View | NonViewMode
+        AllButBatch = View | NonViewMode,
+        Workspace = 4611686018427387904L,
+        DesignPointPartial = 4611686018427387904L,
+        DesignPointSynchronized = 4611686018427387904L,
+        ProjectLoaded = 4611686018427387904L,
+        WorkspaceLoaded = 4611686018427387904L,
+        SchematicContextMenuVisible = 4611686018427387904L,
+        SchematicToolBarVisible = 4611686018427387904L,
+        SchematicVisible = 4611686018427387904L,
+        UISchematicMenuVisible = 4611686018427387904L,
+        UIVisible = 4611686018427387904L,
+        Model = 4611686018427387904L,
+        MultiLicense = 4611686018427387904L,
+        NestedCoupling = 4611686018427387904L,
+        SC = 4611686018427387904L,
+        ComponentSelected = 4611686018427387904L,
+        ProjectSchematic = 4611686018427387904L,
+        RootNodeSelected = 4611686018427387904L
     }
 }

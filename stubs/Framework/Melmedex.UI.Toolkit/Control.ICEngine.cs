@@ -50,7 +50,8 @@ namespace Melmedex.UI.Toolkit
         EastCenter = MiddleRight,
         West = MiddleLeft,
         North = TopCenter,
-        NorthWest = TopLeft
+        NorthWest = TopLeft,
+        MiddleCenter = Center
     }
 
     public partial class Label

@@ -10,7 +10,9 @@ namespace Melmedex.UI.Toolkit
         None,
         AfterHeader,
         DisplayedCells,
-        Fill
+        Fill,
+        AllCells,
+        DisplayedColumns
     }
 
     public enum GridViewHeaderStyle
