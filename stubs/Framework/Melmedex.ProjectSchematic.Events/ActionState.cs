@@ -13,6 +13,9 @@ namespace Melmedex.ProjectSchematic.Events
         Executing,
         Starting,
         Ending,
-        Changed
+        Changed,
+        Postprocess,
+        Successful,
+        Failure
     }
 }

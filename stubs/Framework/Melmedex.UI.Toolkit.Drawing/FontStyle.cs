@@ -6,7 +6,9 @@ namespace Melmedex.UI.Toolkit.Drawing
     {
         Regular = 0,
         Bold = 1,
-        Italic = 2
+        Italic = 2,
+        Underline = 4,
+        BOLD = Bold
     }
 
     public partial class Font

@@ -13,6 +13,7 @@ namespace Melmedex.UI.Toolkit
     public enum Cursors
     {
         Default,
-        Busy
+        Busy,
+        Wait = Busy
     }
 }

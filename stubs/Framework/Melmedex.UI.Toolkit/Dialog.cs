@@ -23,16 +23,17 @@ namespace Melmedex.UI.Toolkit
         public DialogResult ShowDialog()
         {
             DialogResult = DialogResult.None;
-            OnShown(new EventArgs());
-            if (DialogResult == DialogResult.None)
-            {
-                DialogResult answer = (DialogResult)System.Enum.Parse(typeof(DialogResult), DialogAnswers.Next(Text), true);
-                // An answer the dialog has a button for presses that button, whose handling closes the dialog.
-                Button button = answer == DialogResult.OK ? AcceptButton : answer == DialogResult.Cancel ? CancelButton : null;
-                if (button != null) button.PerformClick();
-                if (DialogResult == DialogResult.None) DialogResult = answer;
-            }
+            Run();
             return DialogResult;
+        }
+
+        /// <summary>A result answer: where the dialog has a button for it, it presses that button, whose handling
+        /// closes the dialog.</summary>
+        private void Answer(DialogResult answer)
+        {
+            Button button = answer == DialogResult.OK ? AcceptButton : answer == DialogResult.Cancel ? CancelButton : null;
+            if (button != null) button.PerformClick();
+            if (DialogResult == DialogResult.None) DialogResult = answer;
         }
 
         public DialogResult ShowDialog(Window owner) { return ShowDialog(); }
