@@ -4,11 +4,7 @@ using System.IO;
 using System.Linq;
 
 using Melmedex.Addins.Infrastructure;
-using Melmedex.Addins.Infrastructure.AbstractCommands;
-using Melmedex.Addins.Infrastructure.DataModel;
-using Melmedex.Addins.Infrastructure.Diagnostic;
 using Melmedex.Addins.Infrastructure.Migration;
-using Melmedex.Addins.Infrastructure.Queries;
 using Melmedex.Addins.Infrastructure.Solving;
 using Melmedex.Addins.Infrastructure.Solving.Data;
 using Melmedex.Addins.Infrastructure.StaticHelpers;
@@ -17,26 +13,18 @@ using Melmedex.Addins.Infrastructure.Xml.TemplatesLoader;
 
 using Melmedex.Core.Addins;
 using Melmedex.Core.Commands;
-using Melmedex.Core.Commands.Logging;
-using Melmedex.Core.Commands.Status;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.DataObjects;
-using Melmedex.Core.DataModel.MetaModel.Constraints;
-using Melmedex.Core.DataModel.MetaModel.Constraints.Data;
 using Melmedex.Core.DataModel.ProjectSystem;
-using Melmedex.Core.Extensions._Ui;
 using Melmedex.Core.FileManagement.Commands;
 using Melmedex.Core.FileManagement.Queries;
 using Melmedex.Core.Persistence;
-using Melmedex.Core.Preferences;
-using Melmedex.Core.Toolbars;
 
 using Melmedex.Simulation.Core.Commands;
 using Melmedex.Simulation.Core.DataModel;
 using Melmedex.Simulation.Core.DataModel.StringConstants;
 
 using Melmedex.ProjectSchematic;
-using Melmedex.ProjectSchematic.AbstractCommands;
 using Melmedex.ProjectSchematic.Data;
 using Melmedex.ProjectSchematic.Queries;
 using Melmedex.Utilities;

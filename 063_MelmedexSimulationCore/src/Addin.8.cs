@@ -13,18 +13,13 @@ using Melmedex.Core.Commands;
 using Melmedex.ProjectSchematic;
 using Melmedex.Simulation.Core.DataModel;
 using Melviren.Simulation.RemoteItf;
-using Melmedex.Parameters.DataModel;
 using Melmedex.Core;
 using Melmedex.Simulation.Core.Commands;
-using Melmedex.Core.Graphics;
 using Melmedex.Utilities;
 using Melmedex.Utilities.Collections;
-using Melmedex.Core.PersistenceDataModel;
 using Melviren.ModelConverter.RemoteLib;
 using Melmedex.Addins.Infrastructure.ApplicationManager;
-using Melmedex.Addins.Infrastructure.Services;
 using Melmedex.Addins.Infrastructure.StaticHelpers;
-using Melmedex.Addins.Infrastructure.Logging;
 
 namespace Melmedex.Simulation.Core
 {

@@ -7,7 +7,6 @@ using Melmedex.Core.Locale;
 using Melmedex.Core.DataModel;
 using Melmedex.Addins.Infrastructure.StaticHelpers;
 using System.Linq;
-using Melmedex.ProjectSchematic.DataModel.Inputs;
 using Melmedex.ProjectSchematic.Queries;
 using Melmedex.Simulation.Core.DataModel;
 

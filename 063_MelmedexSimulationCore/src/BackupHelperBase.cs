@@ -3,8 +3,6 @@ using System.IO;
 using Melmedex.Addins.Infrastructure.StaticHelpers;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
-using Melmedex.Core.DataModel.Persistence;
-using Melmedex.Core.DataModel.Projects;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Utilities;
 

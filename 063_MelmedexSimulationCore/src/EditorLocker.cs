@@ -1,14 +1,10 @@
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.ProjectSystem;
-using Melmedex.Core.Hooks;
-using Melmedex.Core.Math2;
 using Melmedex.Core.Units;
 using Melmedex.Simulation.Core;
 using Melmedex.Simulation.Core.Commands;
 using Melmedex.Simulation.Core.DataModel;
-using Melmedex.Simulation.Core.Systems;
-using Melmedex.Utility;
 using System;
 using System.ComponentModel;
 using System.IO.Compression;

@@ -3,7 +3,6 @@ using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Utilities;
 using Melmedex.Simulation.Core.DataModel;
 using System.Collections.Generic;
-using Melmedex.Core.DataModel.ApplicationModel;
 
 namespace Melmedex.Simulation.Core
 {

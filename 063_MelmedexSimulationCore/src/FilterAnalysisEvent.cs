@@ -3,14 +3,12 @@ using System.Collections.Generic;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.ProjectSystem;
-using Melmedex.ProjectSchematic.DataModel.Inputs;
 using Melmedex.ProjectSchematic.Queries;
 using Melmedex.Simulation.Core.Commands;
 using Melmedex.Simulation.Core.DataModel;
 using Melmedex.Addins.Infrastructure.StaticHelpers;
 using Melmedex.Addins.Infrastructure.Xml;
 using Melmedex.ProjectSchematic;
-using Melviren.Core;
 
 namespace Melmedex.Simulation.Core
 {

@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using Melmedex.Core.Commands;
-using Melmedex.Core.Commands.Execution;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Core.ProgressMonitoring;
@@ -11,9 +10,6 @@ using Melmedex.Addins.Infrastructure.Solving.Queries;
 using Melmedex.Simulation.Core;
 using Melmedex.Simulation.Core.Queries;
 using Melmedex.Simulation.Core.Simulation.Core.Simulation.Queries;
-using Melmedex.Simulation.Core.Simulation.Core.Model.Queries;
-using Melmedex.Simulation.Queries;
-using Melmedex.Simulation.Schematic.Queries.SimulationResults;
 
 namespace Melmedex.Simulation.Core
 {

@@ -1,9 +1,7 @@
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.ProjectSystem;
-using Melmedex.Core.IPC.Adapters.DTO;
 using Melmedex.Core.Units;
-using Melmedex.Core.Utilities.Parameters;
 using System.Diagnostics.CodeAnalysis;
 [module: SuppressMessage("StyleCop.CSharp.DocumentationRules", "SA1649:FileHeaderFileNameDocumentationMustMatchTypeName", Justification = "Auto-generated")]
 [module: SuppressMessage("StyleCop.CSharp.DocumentationRules", "SA1600:ElementsMustBeDocumented", Justification = "Auto-generated")]

@@ -1,16 +1,10 @@
 using System;
 
 using Melmedex.Addins.Infrastructure;
-using Melmedex.Core.Collections;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Core.ProgressMonitoring;
-using Melmedex.Core.UI;
-using Melmedex.Core.UI.Docks;
-using Melmedex.Core.UI.Toolbars;
-using Melmedex.Core.Utilities;
-using Melmedex.WBDataModel;
 using Melmedex.Simulation.Core.DataModel;
 
 namespace Melmedex.Simulation.Core

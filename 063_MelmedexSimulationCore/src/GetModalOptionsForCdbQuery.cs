@@ -1,16 +1,8 @@
 using System;
-using Melmedex.Core.Annotation;
 using Melmedex.Core.Commands;
-using Melmedex.Core.Commands.Auto;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.ProjectSystem;
-using Melmedex.Core.Extensions;
-using Melmedex.Core.IO;
-using Melmedex.Core.IO.VirtualServices;
 using Melmedex.Core.Locale;
-using Melmedex.Core.Materials;
-using Melmedex.Core.Projects;
-using Melmedex.Enums;
 using Melmedex.Math;
 using Melmedex.WBDBMigrate;
 

@@ -1,12 +1,9 @@
-using Melmedex.Core.Annotations;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
-using Melmedex.Core.DataModel.ConnectionManager;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Core.DataSpecs;
 using Melmedex.Core.Locale;
 using Melmedex.Core.ProgressMonitoring;
-using Melmedex.Core.Math;
 using System;
 using System.CodeDom.Compiler;
 using System.Collections.Generic;

@@ -2,28 +2,16 @@ using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
-using Melmedex.Core.Application;
 using Melmedex.Core.DataModel;
-using Melmedex.Core.DataModel.Metadata;
 using Melmedex.Core.DataSpecs;
 using Melmedex.Core.Locale;
 using Melmedex.Core.Units;
-using Melmedex.Core.DataModel.Tracker;
-using Melmedex.Core.Internal.Data;
 using System.Collections;
 using Melmedex.Core.ProgressMonitoring;
-using Melmedex.Core.Internal;
-using Melmedex.Simulation.RemoteItf;
+using Melviren.Simulation.RemoteItf;
 using Melmedex.Core.DataModel.ProjectSystem;
-using Melmedex.Addins.Infrastructure.Services;
-using Melmedex.Core.Plugins;
 using System.CodeDom.Compiler;
-using Melmedex.Core.Application.Synchronization;
-using Melmedex.Simulation.Core.AnswerFileSchema.AnalysisSettings;
-using Melmedex.Simulation.Core.AnswerFileSchema;
-using Melmedex.Simulation.Core.MethodServer.RemoteLib;
 using Melmedex.Core.Commands;
-using Melmedex.Core.Internal.Extensions;
 
 namespace Melmedex.Simulation.Core
 {

@@ -6,7 +6,6 @@ namespace Melmedex.Simulation.Core {
     using Melmedex.Core.Commands;
     using Melmedex.Core.DataSpecs;
     using Melmedex.Core.DataModel;
-    using Melmedex.Core.DataModel.Table;
     using Melmedex.Core.Scripting;
     using Melmedex.Core.ProgressMonitoring;
     using Melmedex.Core.DataModel.ProjectSystem;

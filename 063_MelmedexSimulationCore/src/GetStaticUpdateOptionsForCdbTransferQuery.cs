@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using Melmedex.Core.ProgressMonitoring;
 using Melmedex.Core.DataSpecs;
-using Melmedex.Core.Commands.Advanced;
 using System;
 using System.Linq;
 using Melmedex.Core.Locale;

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.ProjectSystem;
-using Melmedex.Core.DataModel.Resolver;
 using Melmedex.Simulation.Core.DataModel;
 
 namespace Melmedex.Simulation.Core

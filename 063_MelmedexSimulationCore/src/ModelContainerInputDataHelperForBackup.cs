@@ -1,19 +1,14 @@
 using System.Collections.Generic;
 using System.IO;
 using Melmedex.Addins.Infrastructure.StaticHelpers;
-using Melmedex.Addins.Infrastructure.Template.EntityHelpers;
 using Melmedex.Addins.Infrastructure.Xml;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel.ProjectSystem;
-using Melmedex.Core.DataModel.Persistence;
-using Melmedex.Core.DataModel.Projects;
 
 using Melmedex.Core.DataModel;
 using Melmedex.Core.FileManagement.Commands;
 using Melmedex.Core.FileManagement.Queries;
-using Melmedex.Core.Utilities;
 using Melmedex.ProjectSchematic;
-using Melmedex.ProjectSchematic.InputManager.TransferData;
 using Melmedex.ProjectSchematic.Queries;
 using Melmedex.Simulation.Core.DataModel;
 using Melmedex.Simulation.Core.Commands;

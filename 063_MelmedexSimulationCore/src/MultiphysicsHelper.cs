@@ -7,7 +7,7 @@ using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.DataObjects;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Simulation.Core.Commands;
-using Melmedex.Simulation.Core.Commands.SimulationEventHandlers;
+using static Melmedex.Simulation.Core.Commands.SimulationEventHandlers;
 using Melmedex.Simulation.Core.DataModel;
 using Melmedex.Utilities;
 

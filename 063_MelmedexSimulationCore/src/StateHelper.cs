@@ -1,7 +1,6 @@
 using Melviren.Simulation.RemoteItf;
 using Melmedex.Addins.Infrastructure;
 using Melmedex.Addins.Infrastructure.DataTransfer;
-using Melmedex.Addins.Infrastructure.ModelAssembly;
 using Melmedex.Addins.Infrastructure.StaticHelpers;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;

@@ -8,7 +8,6 @@ using Melmedex.Core.Locale;
 using Melmedex.Simulation.Core.Commands;
 using Melmedex.WBDBMigrate.Addin;
 using Melmedex.WBDBMigrate.DataModel;
-using Melmedex.WBDBMigrate.DataModel.Utilities;
 using System.IO;
 
 namespace Melmedex.Simulation.Core

@@ -13,23 +13,17 @@ using Melmedex.Core.Locale;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.Persistence;
 using Melmedex.Core.Persistence.Migration;
-using Melmedex.Core.Persistence.PersistableModel;
-using Melmedex.Core.Persistence.Xaml;
-using Melmedex.Core.Queries;
-using Melmedex.Core.UI;
 using Melmedex.Core.Units;
 using Melmedex.Addins.Infrastructure.Utilities;
 using Melmedex.Addins.Infrastructure.Xml;
 using Melmedex.Addins.Infrastructure.Xml.TemplatesLoader;
 using Melmedex.Addins.Infrastructure.Preferences;
-using Melmedex.Addins.Infrastructure.ModelAssembly;
 using Melmedex.Addins.Infrastructure.Migration;
 
 using Melmedex.ProjectSchematic.Commands;
 using Melmedex.Simulation.Core.Commands;
 using Melmedex.Simulation.Core.DataModel;
 using Melmedex.ProjectSchematic;
-using Melmedex.Core.DataModel.Commands;
 
 namespace Melmedex.Simulation.Core
 {

@@ -1,13 +1,10 @@
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataSpecs;
 using Melmedex.Core.Commands;
-using Melmedex.Core.Diagnostics.InstallTime;
 using Melmedex.Core.DataModel.DataObjects;
-using Melmedex.Common.Storage;
 using Melmedex.JobManager;
 using Melmedex.Core.Units;
 using Melmedex.Addins.Infrastructure.StaticHelpers;
-using Melmedex.Addins.Infrastructure.Solving.Rsm;
 using Melmedex.Addins.Infrastructure.Solving.Sec;
 using Melmedex.Simulation.Core.DataModel.StringConstants;
 

@@ -2,7 +2,6 @@ using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
 using System.CodeDom.Compiler;
 using Melmedex.Core.Units;
-using Melmedex.Core.Hosting;
 
 namespace Melmedex.Simulation.Core.Commands
 {

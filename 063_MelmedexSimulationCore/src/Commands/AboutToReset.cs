@@ -6,7 +6,6 @@ using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Core.DataSpecs;
 using Melmedex.Core.ProgressMonitoring;
-using Melmedex.Simulation.Core.DataModel.EngineData;
 using Melmedex.Simulation.Core.DataModel.Parameters;
 
 namespace Melmedex.Simulation.Core.Commands

@@ -10,7 +10,6 @@ using Melmedex.Simulation.Core.DataModel;
 using System;
 using Melmedex.Simulation.Core.DataModel.StringConstants;
 using Melmedex.Addins.Infrastructure.StaticHelpers;
-using Melmedex.Core.DataModel.Remoting;
 using Melmedex.Core;
 using Melmedex.Utilities;
 

@@ -1,7 +1,6 @@
 using Melviren.ModelConverter.RemoteLib.AddinWorkflow;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.ProjectSystem;
-using Melmedex.Core.DataModel.Setup;
 using System.Collections.Generic;
 
 namespace Melmedex.Simulation.Core.Commands

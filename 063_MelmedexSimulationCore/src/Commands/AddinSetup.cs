@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Melmedex.Addins.Infrastructure.Backup;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel.ProjectSystem;
 

@@ -10,20 +10,14 @@ using Melmedex.Core.Commands;
 using Melmedex.ProjectSchematic;
 using Melmedex.Simulation.Core.DataModel;
 using Melmedex.Simulation.Core.DataModel.StringConstants;
-using Melmedex.Simulation.Core.ProbeFramework.DataObjects.InterfaceProbes;
-using Melmedex.Simulation.Core.ProbeFramework.DataObjects.ResultProbes;
 using Melmedex.Core.Units;
 using Melviren.Simulation.RemoteItf;
 
 using Melmedex.Utilities;
 using Melmedex.Utilities.Collections;
-using Melmedex.Core.DataModel.Exceptions;
 using Melmedex.Core.Commands.Standard;
-using Melmedex.Core.DataModel.Messages;
 using Melmedex.Addins.Infrastructure.StaticHelpers;
 using Melmedex.Core.Locale;
-using Melmedex.Simulation.Core.DataModel.Helpers;
-using Melmedex.Core.Units.DimensionService;
 
 namespace Melmedex.Simulation.Core.Commands
 {

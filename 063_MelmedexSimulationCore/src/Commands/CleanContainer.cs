@@ -1,10 +1,9 @@
 using System;
 using Melmedex.Core.Commands;
-using Melmedex.Core.Data.Utilities.ProjectUtils;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Core.Locale;
-using Melmedex.Simulation.Core.ExternalProcessHandlers;
+using static Melmedex.Simulation.Core.ExternalProcessHandlers;
 
 namespace Melmedex.Simulation.Core.Commands
 {

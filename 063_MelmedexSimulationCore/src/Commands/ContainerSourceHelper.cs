@@ -13,7 +13,6 @@ using System.Collections.Generic;
 using Melmedex.Addins.Infrastructure.StaticHelpers;
 using Melmedex.Utilities.Collections;
 using Melmedex.Core.Locale;
-using Melmedex.Core.Commands.Serialization;
 using Melmedex.Utilities;
 using System.Linq;
 

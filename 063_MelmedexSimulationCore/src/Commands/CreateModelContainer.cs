@@ -4,25 +4,16 @@ using System.Reflection;
 
 using Melmedex.Addins.Infrastructure.CommandUtilities;
 using Melmedex.Addins.Infrastructure.Xml;
-using Melmedex.Core.Application.Prireza.DataService;
-using Melmedex.Core.Application.Prireza.DataService.Utils;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.DataObjects;
 using Melmedex.Core.DataModel.ProjectSystem;
-using Melmedex.Core.DataModel.ProxyUpgrade;
-using Melmedex.Core.DataModel.RemoteServer;
 
 using Melmedex.ProjectSchematic;
 
 using Melmedex.Simulation.Core.DataModel;
-using Melmedex.Simulation.Core.DataModel.RemoteServer;
 using Melmedex.Simulation.Core.DataModel.StringConstants;
-using Melmedex.Simulation.Core.SimConstants;
-using Melmedex.Common.ModelConversion;
-using Melmedex.Common.ModelConversion.RemoteDataService;
 using Melmedex.Addins.Infrastructure.StaticHelpers;
-using Melmedex.Addins.Infrastructure.UI.Progress;
 using Melmedex.Addins.Infrastructure.DataTransfer;
 
 

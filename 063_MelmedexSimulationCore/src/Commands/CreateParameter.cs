@@ -14,7 +14,6 @@ using System.Collections.Generic;
 using Melmedex.Addins.Infrastructure.StaticHelpers;
 using Melmedex.Addins.Infrastructure.Utilities;
 using Melmedex.Core.Units;
-using Melmedex.Core.Units.CoreUnits;
 using Melmedex.Units.Commands;
 using Melmedex.Units;
 

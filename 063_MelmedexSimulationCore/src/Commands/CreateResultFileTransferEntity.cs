@@ -5,13 +5,8 @@ namespace Melmedex.Simulation.Core.Commands
    using System.ComponentModel;
    using Melmedex.Core;
    using Melmedex.Core.Commands;
-   using Melmedex.Core.Commands.ManualCommandCodeMixins;
    using Melmedex.Core.ProgressMonitoring;
    using Melmedex.Core.DataSpecs;
-   using DA = Melmedex.Core.DataSpecs.DataAttributes;
-   using UI = Melmedex.Core.DataSpecs.DataAttributes.UI;
-   using DB = Melmedex.Core.DataSpecs.DataAttributes.DataBehavior;
-   using UT = Melmedex.Core.DataSpecs.Types;
 
 
    /// <summary>

@@ -1,18 +1,12 @@
 using System;
 using System.Collections.Generic;
 using Melmedex.Core.Commands;
-using Melmedex.Core.DataModel.EntityInterfaces;
-using Melmedex.Core.DataModel.Measure;
 using Melmedex.Core.ProgressMonitoring;
 using Melmedex.Addins.Infrastructure.CommandUtilities;
 using System.CodeDom.Compiler;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Core.DataSpecs;
-using Melmedex.Addins.Infrastructure.I18n;
 using Melmedex.Utilities;
-using Melmedex.Core.Diagnostics;
-using Melmedex.Core.DataModel.DeploymentModeAbstraction;
-using Melmedex.Core.Extensions;
 //Start of userCodeblock1
 
 //End of userCodeblock1

@@ -14,7 +14,6 @@ using Melmedex.Core.DataModel.DataObjects;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Core.FileManagement.Commands;
 using Melmedex.Core.FileManagement.Queries;
-using Melmedex.Core.Parameters;
 
 using Melmedex.Addins.Infrastructure;
 using Melmedex.Addins.Infrastructure.CommandUtilities;

@@ -2,15 +2,9 @@ using System;
 using Melmedex.Simulation.Core.DataModel;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
-using Melviren.JobManager.RemoteApi;
-using Melviren.Simulation.Core.DataModel;
-using Melmedex.Core.DataModel.Reference;
 using Melviren.Simulation.RemoteItf;
-using Melviren.ModelConverters.Model.WellKnownExternalRelationships;
 using Melmedex.Core.ProgressMonitoring;
 using Melmedex.Core.DataModel.ProjectSystem;
-using Melviren.Simulation.Core.Interfaces;
-using Melviren.Simulation.Core.Commands;
 
 namespace Melmedex.Simulation.Core.Commands
 {

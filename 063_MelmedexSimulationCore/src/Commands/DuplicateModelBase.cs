@@ -10,7 +10,6 @@ using Melmedex.Core.FileManagement.Queries;
 using Melmedex.ParameterManager.Commands;
 using Melmedex.ParameterManager.Queries;
 using Melmedex.ProjectSchematic;
-using Melmedex.Settings;
 using Melmedex.Simulation.Core;
 using Melmedex.Simulation.Core.DataModel;
 using Melmedex.Simulation.Core.DataModel.Parameters;

@@ -17,7 +17,6 @@ using System;
 using System.IO.Compression;
 using System.Linq;
 using Melmedex.Core.FileManagement.Queries;
-using Melmedex.Common.Storage;
 using System.IO;
 using Melviren.Simulation.RemoteItf;
 

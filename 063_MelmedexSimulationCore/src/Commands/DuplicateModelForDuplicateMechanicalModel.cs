@@ -6,8 +6,6 @@ using Melmedex.Core.FileManagement.Commands;
 using Melmedex.Utilities;
 using Melmedex.Simulation.Core.DataModel;
 using System.IO;
-using Melviren.Core;
-using Melmedex.Common.Storage;
 
 namespace Melmedex.Simulation.Core.Commands
 {

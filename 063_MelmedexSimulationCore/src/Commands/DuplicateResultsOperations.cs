@@ -1,15 +1,8 @@
 using Melmedex.Addins.Infrastructure.StaticHelpers;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
-using Melmedex.Core.Diagnostics;
-using Melmedex.Core.Resource;
-using Melmedex.ModelConverter;
 using Melmedex.ProjectSchematic;
-using Melmedex.ProjectSchematic.LockController;
 using Melmedex.Simulation.Core.DataModel;
-using Melmedex.Simulation.Core.ModuleRegistrationHelper;
-using Melmedex.Simulation.Core.SolutionTypes.CopyResultsOperation;
-using Melmedex.Simulation.Core.SyncHelper;
 using System.Data.Common;
 using System.Reflection;
 

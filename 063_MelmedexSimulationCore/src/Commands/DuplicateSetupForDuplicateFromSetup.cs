@@ -1,12 +1,10 @@
 using Melviren.Simulation.RemoteItf;
 using System.Runtime.CompilerServices;
 using System.Collections.Generic;
-using Melviren.Simulation.Core.DataSource;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.DataObjects;
 using Melmedex.Addins.Infrastructure.StaticHelpers;
-using Melmedex.ACT.Automation;
 using Melmedex.Simulation.Core.DataModel;
 namespace Melmedex.Simulation.Core.Commands
 {

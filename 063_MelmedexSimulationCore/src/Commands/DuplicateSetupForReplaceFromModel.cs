@@ -2,7 +2,6 @@ using System.IO;
 using Melviren.Simulation.RemoteItf;
 using Melmedex.Addins.Infrastructure;
 using Melmedex.Addins.Infrastructure.StaticHelpers;
-using Melmedex.Addins.Infrastructure.StaticHelpers.DataImport;
 using Melmedex.Addins.Infrastructure.Xml.TemplatesLoader;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
@@ -14,9 +13,7 @@ using Melmedex.Simulation.Core.DataModel;
 using Melmedex.Simulation.Core.DataModel.StringConstants;
 using Melmedex.Utilities;
 using AddinInfra = Melmedex.Addins.Infrastructure.AddinConstants;
-using Melmedex.Simulation.Core.CustomSchematic;
 using Melmedex.Core.DataModel.DataObjects;
-using Melmedex.Addins.Infrastructure.Commands;
 
 namespace Melmedex.Simulation.Core.Commands
 {

@@ -3,24 +3,17 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Diagnostics.CodeAnalysis;
 using Melmedex.Core.Commands;
-using Melmedex.Core.Data;
 using Melmedex.Core.DataModel;
-using Melmedex.Core.DataModel.Interfaces;
 using Melmedex.Core.DataModel.ProjectSystem;
-using Melmedex.Core.DataModel.Undo;
 using Melmedex.Core.DataSpecs;
 using Melmedex.Core.Locale;
-using Melmedex.Core.DataModel.References;
 using Melmedex.Addins.Infrastructure.StaticHelpers;
 using Melmedex.ProjectSchematic;
 using Melmedex.ProjectSchematic.Commands;
 using Melmedex.ProjectSchematic.Queries;
-using Melmedex.Core.Commands.DataSpecs;
 using Melmedex.Core.ProgressMonitoring;
 using Melmedex.Utilities;
-using Melmedex.Simulation.Core.DataSpecs;
 using Melmedex.Addins.Infrastructure;
-using Melmedex.Core.Interfaces;
 
 namespace Melmedex.Simulation.Core.Commands
 {

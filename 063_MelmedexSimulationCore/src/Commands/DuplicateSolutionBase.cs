@@ -6,31 +6,19 @@ using System.Xml.Serialization;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.DataObjects;
-using Melmedex.Core.DataModel.DataCommands;
 using Melmedex.Core.DataModel.ProjectSystem;
-using Melmedex.Core.WB2;
-using Melmedex.Core.AppManager;
 
 using Melmedex.Addins.Infrastructure.StaticHelpers;
 
 using Melmedex.Simulation.Core.DataModel;
 using Melmedex.Simulation.Core.DataModel.Parameters;
-using Melmedex.Simulation.Core.DataModel.Queries;
 
-using Melmedex.Addins.Infrastructure.CoreCommands;
 using Melmedex.ProjectSchematic.Queries;
 using Melmedex.Utilities;
-using Melmedex.Connectivity.Itf;
-using Melmedex.Schematic.DataModel.StatusBar;
 using Melviren.Simulation.RemoteItf;
 
 using Melmedex.Addins.Infrastructure.Solving.Data;
-using Melmedex.Addins.Infrastructure.Solving.DataModel;
 using Melmedex.Addins.Infrastructure.Solving.Utilities;
-using Melmedex.Addins.Infrastructure.Applications.Mech;
-using Melmedex.Simulation.Core.DataModel.DataEnumerations;
-using Melmedex.Simulation.Core.DataModel.ServiceTypes;
-using Melmedex.Simulation.Core.DataModel.NamingEnumerations.DataObjects;
 using Melmedex.Simulation.Core.DataModel.StringConstants;
 using Melmedex.Addins.Infrastructure.Xml;
 

@@ -1,7 +1,5 @@
 using Melmedex.Core.Commands;
-using Melmedex.Core.Commands.Diagnostics;
 using Melmedex.Core.DataModel;
-using Melmedex.Core.Utilities;
 using Melmedex.Addins.Infrastructure.StaticHelpers;
 using Melmedex.ProjectSchematic;
 using Melmedex.Simulation.Core.DataModel;

@@ -2,13 +2,11 @@ using System;
 using System.CodeDom.Compiler;
 using Melmedex.Addins.Infrastructure.CommandUtilities;
 using Melmedex.Addins.Infrastructure.StaticHelpers;
-using Melmedex.Addins.Infrastructure.StaticHelpers.CommonMessageAdapter;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Core.DataSpecs;
 using Melmedex.Core.ProgressMonitoring;
-using Melmedex.Messages.Utilities;
 using Melmedex.Core.Locale;
 
 namespace Melmedex.Simulation.Core.Commands

@@ -2,15 +2,9 @@ using System.Collections.Generic;
 using Melmedex.Core.Commands;
 using Melviren.Simulation.RemoteItf;
 using Melmedex.Core.DataModel;
-using Melviren.JobManager;
-using Melviren.Simulation.Core.DataModel;
 using Melmedex.Simulation.Core.DataModel;
 using Melmedex.Addins.Infrastructure.CommandUtilities;
-using Melviren.JobManager.RemoteApi;
-using Melmedex.Core.Enums;
 using Melmedex.Core.ProgressMonitoring;
-using Melmedex.Core.Serialization.Json;
-using Melviren.Simulation.Core.Commands;
 
 namespace Melmedex.Simulation.Core.Commands
 {

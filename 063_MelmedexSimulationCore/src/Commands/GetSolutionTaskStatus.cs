@@ -5,11 +5,9 @@ using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataSpecs;
 using Melmedex.Core.Locale;
-using Melmedex.Addins.Infrastructure.Solving.Rsm;
 using Melmedex.ProjectSchematic.Queries;
 using Melmedex.Simulation.Core;
-using Melmedex.Simulation.RemoteItf;
-using Melmedex.Core.Commands.Types;
+using Melviren.Simulation.RemoteItf;
 
 namespace Melmedex.Simulation.Core.Commands
 {

@@ -2,7 +2,6 @@ using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel.ProjectSystem;
 using System.CodeDom.Compiler;
 using Melmedex.Core.Units;
-using Melmedex.Core.Hosting;
 using Melmedex.Core.DataModel;
 
 namespace Melmedex.Simulation.Core.Commands

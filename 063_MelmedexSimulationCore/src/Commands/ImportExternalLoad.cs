@@ -5,7 +5,6 @@ using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Core;
 using Melmedex.Core.Locale;
 using Melmedex.Addins.Infrastructure.CommandUtilities;
-using Melmedex.Addins.Infrastructure.Tracing;
 using Melmedex.Core.DataModel;
 using Melmedex.Addins.Infrastructure.StaticHelpers;
 using Melmedex.Core.FileManagement.Commands;

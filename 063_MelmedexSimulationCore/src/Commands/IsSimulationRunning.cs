@@ -4,9 +4,7 @@ using Melmedex.Core.Commands;
 using Melmedex.Addins.Infrastructure.CommandUtilities;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Core.DataModel;
-using Melmedex.Core.SystemServices;
 using Melmedex.Core.Locale;
-using Melmedex.Core.WBUtilities;
 
 using Melmedex.Simulation.Core.DataModel;
 

@@ -6,7 +6,6 @@ using System.Linq;
 
 using Melviren.Simulation.RemoteItf;
 using Melmedex.Addins.Infrastructure;
-using Melmedex.Addins.Infrastructure.ModelAssembly;
 using Melmedex.Addins.Infrastructure.StaticHelpers;
 using Melmedex.Core;
 using Melmedex.Core.Commands;
@@ -19,7 +18,6 @@ using Melmedex.ProjectSchematic;
 using Melmedex.ProjectSchematic.Commands;
 using Melmedex.ProjectSchematic.Queries;
 using Melmedex.Simulation.Core.DataModel;
-using Melmedex.Simulation.Core.Refresh;
 using Melmedex.UI.Views;
 using Melmedex.Utilities;
 using Melmedex.Utilities.Collections;

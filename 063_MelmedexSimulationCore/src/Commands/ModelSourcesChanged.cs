@@ -17,7 +17,6 @@ namespace Melmedex.Simulation.Core.Commands
     using Melmedex.ProjectSchematic;
     using Melmedex.ProjectSchematic.Queries;
     using Melmedex.Simulation.Core.DataModel;
-    using Melmedex.Simulation.Core.DataModel.Serialization;
     using Melmedex.Simulation.Core.DataModel.StringConstants;
     using Melmedex.Utilities;
     using Melmedex.Utilities.Collections;

@@ -3,14 +3,10 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
 using Melmedex.Core.Commands;
-using Melmedex.Core.Commands.Types;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.DataObjects;
 using Melmedex.Core.DataModel.ProjectSystem;
-using Melmedex.Core.Exceptions;
 using Melmedex.Core.Locale;
-using Melmedex.Core.Threading;
-using Melmedex.Core.UI.Toolkit;
 using Melmedex.ProjectSchematic.Queries;
 using Melmedex.ParameterManager.Queries;
 using Melmedex.Addins.Infrastructure.CommandUtilities;
@@ -20,10 +16,6 @@ using Melmedex.Simulation.Core.DataModel;
 using Melmedex.Simulation.Core.DataModel.StringConstants;
 using Melmedex.Core;
 
-using UiKey = Melmedex.Simulation.Core.Strings.StringTable;
-using Melmedex.Simulation.Core.DataModel.BaseObjects;
-using Melmedex.Simulation.Core.Commands.GetCouplingSetupParameters;
-using Melmedex.Simulation.Core.Commands.UpdateSolutionHelpers;
 
 using Addin = Melmedex.Simulation.Core.SimulationAddin;
 

@@ -16,7 +16,6 @@ using Melmedex.Core.ProgressMonitoring;
 using Melmedex.Addins.Infrastructure.CommandUtilities;
 using Melmedex.Addins.Infrastructure.DataTransfer;
 using Melmedex.Addins.Infrastructure.Exceptions;
-using Melmedex.Addins.Infrastructure.ModelAssembly;
 using Melmedex.Addins.Infrastructure.StaticHelpers;
 using Melmedex.Addins.Infrastructure.Utilities;
 

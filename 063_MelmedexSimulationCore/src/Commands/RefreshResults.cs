@@ -3,7 +3,6 @@ using System.Collections.ObjectModel;
 using Melmedex.Addins.Infrastructure.CommandUtilities;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel.ProjectSystem;
-using Melmedex.Simulation.Core.ProjectAccess;
 
 namespace Melmedex.Simulation.Core.Commands
 {

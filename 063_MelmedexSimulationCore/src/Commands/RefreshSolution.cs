@@ -1,12 +1,10 @@
 using Melmedex.Addins.Infrastructure.CommandUtilities;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel.ProjectSystem;
-using Melmedex.Core.DataModel.ProjectSystem.Common;
-using Melmedex.Core.DataModel.Setup;
 using Melmedex.Core.Locale;
 using Melmedex.Core.ProgressMonitoring;
 using Melmedex.ProjectSchematic;
-using Melmedex.Simulation.Core.Addin;
+using static Melmedex.Simulation.Core.Addin;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;

@@ -4,14 +4,11 @@ using System.Linq;
 using Melmedex.Addins.Infrastructure;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
-using Melmedex.Core.DataModel.Services;
-using Melmedex.Core.DataModel.Services.Utilities;
 using Melmedex.Core.DataSpecs;
 using Melmedex.Simulation.Core.DataModel;
 using Melmedex.Core.DataModel.ProjectSystem;
-using Melmedex.Core.Commands.CodeGeneration;
 using Melmedex;
-using Melmedex.Simulation.Core.ExternalProcessHandlers;
+using static Melmedex.Simulation.Core.ExternalProcessHandlers;
 using DataReference = Melmedex.Core.DataModel.DataReference;
 using Melmedex.ProjectSchematic;
 

@@ -13,7 +13,7 @@ using Melmedex.Addins.Infrastructure.StaticHelpers;
 using Melmedex.ProjectSchematic.Commands;
 using Melmedex.ProjectSchematic.Queries;
 
-using Melmedex.Simulation.Core.ExternalProcessHandlers;
+using static Melmedex.Simulation.Core.ExternalProcessHandlers;
 using Melmedex.Simulation.Core.DataModel;
 using Melmedex.Simulation.Core.DataModel.StringConstants;
 

@@ -1,10 +1,7 @@
 using System;
 
-using Melmedex.Core.DataManagement;
 using Melmedex.Core.DataModel; 
 using Melmedex.Core.DataModel.DataObjects;
-using Melmedex.Core.DataModel.Interfaces.Data.DataEnum;
-using Melmedex.Core.DataModel.Interfaces.Data.DataReference;
 using Melmedex.Core.DataSpecs;
 using Melmedex.Core.Commands;
 using Melmedex.Addins.Infrastructure.CommandUtilities;

@@ -8,15 +8,12 @@ using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Addins.Infrastructure;
-using Melmedex.Addins.Infrastructure.DataSourceHelpers;
 using Melmedex.Simulation.Core.DataModel;
-using Melmedex.Simulation.Core.Addin;
+using static Melmedex.Simulation.Core.Addin;
 using Melmedex.ProjectSchematic.Commands;
 using Melmedex.Addins.Infrastructure.StaticHelpers;
 using Melmedex.Utilities;
 using Melmedex.Core.Locale;
-using Melmedex.Core.Internal;
-using Melmedex.Core.ErrorManagement;
 using Melmedex.Addins.Infrastructure.CommandUtilities;
 
 using System.Xml;

@@ -1,21 +1,12 @@
 using System;
 using System.Windows.Markup;
-using System.Windows.Controls;
 using System.Windows;
 
 using Melmedex.Core;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
-using Melmedex.Core.UI;
 using System.Windows.Input;
 using Melmedex.Core.DataModel.ProjectSystem;
-using Melmedex.Core.UI.Controls.RichText;
-using Melmedex.Core.Utilities;
-using Melmedex.Core.UI.Toolkit;
-using Melmedex.Utility;
-using Melmedex.Simulation.Core.UI.CommandHandlers;
-using Melmedex.Services.Common.Diagnostics;
-using Melmedex.Prireza.FrameView.ProjectObjects;
 using Melmedex.Simulation.Core.DataModel;
 
 namespace Melmedex.Simulation.Core.Commands{

@@ -2,15 +2,12 @@
 
 using System;
 using Melmedex.Core.DataModel;
-using Melmedex.Core.Disposable;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataSpecs;
 using Melmedex.Core.Locale;
 using Melmedex.Core.ProgressMonitoring;
 using Melmedex.Addins.Infrastructure.StaticHelpers;
-using Melmedex.Core.DataModel.ProjectSchematic;
-using Melmedex.Addins.Infrastructure.UITypeExtensionClasses;
 using Melmedex.Simulation.Core.DataModel;
 
 namespace Melmedex.Simulation.Core.Commands

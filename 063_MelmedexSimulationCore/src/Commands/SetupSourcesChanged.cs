@@ -13,8 +13,6 @@ using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Core.Locale;
 using Melmedex.Simulation.Core.DataModel;
 using Melmedex.Simulation.Core.DataModel.StringConstants;
-using Melmedex.Simulation.Core.DataModel.StringConstants.Attributes;
-using Melmedex.Core.SerializationLib;
 
 using Melmedex.Addins.Infrastructure;
 using Melmedex.Addins.Infrastructure.DataTransfer;

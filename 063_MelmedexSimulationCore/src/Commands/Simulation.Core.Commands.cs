@@ -1,11 +1,8 @@
 using System;
 using System.Xml.Serialization;
-using Melmedex.Core.Geometry;
 using Melmedex.Core.DataModel;
-using Melmedex.Core.DataModel.Attributes;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Core.Commands;
-using Melmedex.Core.CAD;
 using Melmedex.Simulation.Core;
 
 #pragma warning disable 108

@@ -8,7 +8,6 @@ using Melviren.IPC.Remoting.Server;
 using Melviren.Simulation.RemoteItf;
 using Melmedex.Addins.Infrastructure.Exceptions;
 using Melmedex.Addins.Infrastructure.StaticHelpers;
-using Melmedex.Common.Interop.MelvirenHelper;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Core.Locale;

@@ -7,9 +7,7 @@ using Melmedex.Core.ProgressMonitoring;
 using Melmedex.Core.Commands;
 using Melmedex.Core.Locale;
 using Melmedex.Addins.Infrastructure;
-using Melmedex.Addins.Infrastructure.DataObjectBaseClasses;
 using Melmedex.Addins.Infrastructure.Exceptions;
-using Melmedex.Addins.Infrastructure.StateTransition;
 using Melmedex.Addins.Infrastructure.StaticHelpers;
 using Melviren.Simulation.RemoteItf;
 

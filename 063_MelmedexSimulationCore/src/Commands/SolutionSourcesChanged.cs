@@ -7,27 +7,15 @@ using System.Xml.Serialization;
 using Melmedex.Utilities;
 
 using Melmedex.Core;
-using Melmedex.Core.Toolkits.UI;
-using Melmedex.Core.UI;
 using Melmedex.Core.Commands;
-using Melmedex.Core.Common;
 using Melmedex.Core.Locale;
-using Melmedex.Core.References;
-using Melmedex.Core.CoreServices;
-using Melmedex.Core.Services;
 using Melmedex.Core.DataSpecs;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.ProjectSystem;
-using Melmedex.Core.DataModel.ProjectSystem.PropertiesSheet;
 using Melmedex.Core.DataModel.DataObjects;
 using Melmedex.Core.ProgressMonitoring;
-using Melmedex.Core.Data;
-using Melmedex.Core.Repository;
-using Melmedex.Core.Undo;
 
 using Melmedex.Addins.Infrastructure.CommandUtilities;
-using Melmedex.Addins.Infrastructure.Framework;
-using Melmedex.Addins.Infrastructure.Resources;
 using Melmedex.Addins.Infrastructure.StaticHelpers;
 using Melmedex.Addins.Infrastructure.Utilities;
 using Melmedex.Addins.Infrastructure.Interfaces;

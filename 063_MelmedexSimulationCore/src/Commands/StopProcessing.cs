@@ -7,11 +7,10 @@ using Melmedex.Addins.Infrastructure.CommandUtilities;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.ProjectSystem;
-using Melmedex.Core.DataModel.Utils;
 using Melmedex.Core.DataSpecs;
 using Melmedex.Core.ProgressMonitoring;
 using Melmedex.Simulation.Core.DataModel;
-using Melmedex.Simulation.RemoteItf;
+using Melviren.Simulation.RemoteItf;
 
 // For requesting an early stop
 

@@ -1,12 +1,9 @@
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataSpecs;
 using Melmedex.Core.Commands;
-using Melmedex.Core.Diagnostics.InstallTime;
 using Melmedex.Core.DataModel.DataObjects;
-using Melmedex.Common.Storage;
 using Melmedex.JobManager;
 using Melmedex.Core.Units;
-using Melmedex.Addins.Infrastructure.Solving.Rsm;
 using System.Collections.Generic;
 using Melmedex.Addins.Infrastructure.StaticHelpers;
 

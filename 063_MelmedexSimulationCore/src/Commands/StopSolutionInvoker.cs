@@ -3,7 +3,6 @@ using Melmedex.Core.DataModel;
 using System.CodeDom.Compiler;
 using System.Collections.Generic;
 using Melmedex.Core.Units;
-using Melmedex.Core.Hosting;
 
 namespace Melmedex.Simulation.Core.Commands
 {

@@ -5,10 +5,6 @@ using Melmedex.Addins.Infrastructure.Events;
 using Melmedex.Core.DataSpecs;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.ProjectSystem;
-using Melmedex.Core.DataModel.Actions;
-using Melmedex.Core.Data;
-using Melmedex.Core.WinUI;
-using Melmedex.Core.Plugins;
 using Melmedex.Core;
 using Melmedex.Simulation.Core.Commands;
 

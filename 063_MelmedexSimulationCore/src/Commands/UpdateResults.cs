@@ -4,7 +4,6 @@ using System.Linq;
 using Melviren.Simulation.RemoteItf;
 using Melmedex.Addins.Infrastructure.CommandUtilities;
 using Melmedex.Addins.Infrastructure.Exceptions;
-using Melmedex.Addins.Infrastructure.Progress;
 using Melmedex.Addins.Infrastructure.StaticHelpers;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel.ProjectSystem;

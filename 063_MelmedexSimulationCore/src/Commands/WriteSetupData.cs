@@ -8,7 +8,6 @@ namespace Melmedex.Simulation.Core.Commands
     using Melviren.Simulation.RemoteItf;
     using Melmedex.Addins.Infrastructure.CommandUtilities;
     using Melmedex.Addins.Infrastructure.StaticHelpers;
-    using Melmedex.Addins.Infrastructure.SystemCouplingDataTransfer.DataModel;
     using Melmedex.Addins.Infrastructure.SystemCouplingDataTransfer.Participants;
     using Melmedex.Addins.Infrastructure.SystemCouplingDataTransfer.Participants.BaseClasses;
     using Melmedex.Addins.Infrastructure.SystemCouplingDataTransfer.Participants.ConcreteClasses;
@@ -24,7 +23,6 @@ namespace Melmedex.Simulation.Core.Commands
     using Melmedex.ProjectSchematic.Queries;
     using Melmedex.Simulation.Core.DataModel;
     using Melmedex.Simulation.Core.DataModel.StringConstants;
-    using Melmedex.Simulation.Core.Interface.Services;
     using Melmedex.Utilities;
     using Melmedex.Utilities.Collections;
 

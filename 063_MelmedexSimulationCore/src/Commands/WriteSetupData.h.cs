@@ -1,36 +1,10 @@
 using Melmedex.Core.Commands;
-using Melmedex.Core.Converters;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.ProjectSystem;
-using Melmedex.Core.NameServer;
-using Melmedex.Core.Rpc;
-using Melmedex.Core.Rpc.Converters;
-using Melmedex.Core.Statements.ScriptExpressions;
 using Melmedex.Core.Units;
-using Melmedex.Core.Utilities;
-using Melmedex.Core.Work;
-using Melmedex.RemoteControl;
-using Melmedex.Services.Jobs;
 using System;
 using System.CodeDom.Compiler;
-using Melmedex.Common.UiCore;
-using Melmedex.Wfc.RemoteProcedureCalls;
-using Melmedex.Simulation.RemoteItf;
-using Melmedex.Core.Graphics;
-using Melmedex.Addins.Services;
-using Melmedex.Addins.ConfigData;
-using MelmedexWB = Melmedex.Wfc.RemoteProcedureCalls.IMelmedexWB;
-using Solver = Melmedex.Wfc.RemoteProcedureCalls.ISolver;
-using Melmedex.Addins.Providers.Infrastructure;
-using Melmedex.RslCommonInterop;
-using Core = Melmedex.Services.Core;
-using Engine = Melmedex.RslCore.UnitConversion.Core.UnitConvertEngine;
-using Melmedex.Core.Data.UI;
-using Melmedex.Core.Hosting;
-using Melmedex.Wfc.Library;
-using Melmedex.Wfc.EventSystem;
-using Melmedex.Wfc.Library.IO;
-using STAssermbly = Melmedex.Simulation.Assembly.Services;
+using Melviren.Simulation.RemoteItf;
 using Microsoft.Win32;
 
 namespace Melmedex.Simulation.Core.Commands

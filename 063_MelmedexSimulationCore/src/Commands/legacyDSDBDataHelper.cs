@@ -10,10 +10,8 @@ using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Core.FileManagement.Commands;
 using Melmedex.Core.FileManagement.Queries;
-using Melmedex.Simulation.Core.Extensibility;
 using Melviren.Simulation.RemoteItf;
 using Melmedex.Utilities;
-using Melmedex.Core.Project ;
 
 namespace Melmedex.Simulation.Core.Commands
 {

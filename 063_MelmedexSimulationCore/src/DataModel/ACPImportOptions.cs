@@ -4,7 +4,6 @@ namespace Melmedex.Simulation.Core.DataModel
 	using Melmedex.Core.DataModel;
 	using Melmedex.Core.DataModel.DataObjects;
 	using Melmedex.Core.DataSpecs;
-	using Melmedex.Core.Diagnostics.DebuggerVisualizers;
 	using Melmedex.Simulation.Core.DataModel;
 	using System;
 

@@ -7,7 +7,6 @@ using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.DataObjects;
 using Melmedex.Core.DataSpecs;
-using Melmedex.Core.Repository;
 using Melmedex.Simulation.Core.Commands;
 
 namespace Melmedex.Simulation.Core.DataModel {

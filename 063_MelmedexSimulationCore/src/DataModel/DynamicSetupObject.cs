@@ -9,14 +9,11 @@ using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.DataObjects;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Core.DataSpecs;
-using Melmedex.ModelConverter.RemoteLib;
 using Melmedex.ProjectSchematic;
 using Melmedex.Simulation.Core.Commands;
 using Melmedex.Simulation.Core.DataModel;
-using Melmedex.Simulation.Core.ModelConverter;
 using SM = Melmedex.SolverManager;
 using Melmedex.Utilities.Collections;
-using Melmedex.WBDBMigrate.VMigrate.Utilities.WorkBenchHelpers;
 using Melmedex.Addins.Infrastructure.StaticHelpers;
 
 namespace Melmedex.Simulation.Core.DataModel

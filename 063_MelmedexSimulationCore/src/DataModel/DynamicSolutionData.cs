@@ -4,7 +4,6 @@ using System.Reflection;
 using System.ComponentModel;
 
 using Melmedex.Core.Commands;
-using Melmedex.Core.CommandReferenceResolver;
 using Melmedex.Core.DataModel.DataObjects;
 using Melmedex.Addins.Infrastructure.StaticHelpers;
 
@@ -17,7 +16,6 @@ using Melmedex.ProjectSchematic;
 using Melmedex.ProjectSchematic.Queries;
 using Melmedex.Utilities;
 using Melmedex.Utilities.Collections;
-using Melmedex.ProjectSchematic.DataModel;
 
 namespace Melmedex.Simulation.Core.DataModel
 {

@@ -1,5 +1,5 @@
 using System;
-using Melmedex.Simulation.Core.Addin;
+using static Melmedex.Simulation.Core.Addin;
 using Melmedex.Core.Locale;
 using Melmedex.Core.DataModel;
 using Melmedex.Core;

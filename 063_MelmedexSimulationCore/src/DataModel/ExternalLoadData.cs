@@ -1,7 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Melmedex.Addins.Infrastructure.Resources;
-using Melmedex.Core.Common;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.ProjectSystem;

@@ -6,9 +6,7 @@ using System.Linq;
 using System.Reflection;
 using Melmedex.Core.Persistence;
 using Melmedex.Core.Persistence.Migration;
-using Melmedex.Simulation.Core.Locale;
 using Melmedex.Utilities;
-using Melmedex.Core.Util;
 
 namespace Melmedex.Simulation.Core.DataModel
 {

@@ -1,22 +1,14 @@
 using System.Collections.Generic;
 
 using Melmedex.Addins.Infrastructure.Interfaces;
-using Melmedex.Core.Axom.Utilities;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.DataObjects;
 using Melmedex.Core.DataSpecs;
 using Melmedex.Core.DataModel.ProjectSystem;
-using Melmedex.Core.DataModel.Queries;
 using Melmedex.Core.FileManagement;
 using Melmedex.Core.FileManagement.Queries;
-using Melmedex.Core.ObjectModel.Services;
-using Melmedex.Core.ObjectModel.Controls;
 using Melmedex.Core.Units;
-using Melmedex.Core.Utilities;
-using Melmedex.Core.Utilities.Types;
-using Melmedex.Interop.Axom;
-using Melmedex.Simulation.Core.Utilities.Expressions;
 
 namespace Melmedex.Simulation.Core.DataModel
 {

@@ -3,7 +3,7 @@ using System;
 using Melmedex.Core.DataSpecs;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.DataObjects;
-using Melmedex.Simulation.Core.Addin;
+using static Melmedex.Simulation.Core.Addin;
 using Melmedex.Addins.Infrastructure.Interfaces;
 
 namespace Melmedex.Simulation.Core.DataModel

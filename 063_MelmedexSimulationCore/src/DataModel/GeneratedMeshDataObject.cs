@@ -5,7 +5,6 @@ using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.DataObjects;
 using Melmedex.Core.Preference;
 using Melmedex.Simulation.Core.Commands;
-using Melmedex.Simulation.Core.DataModel.Spec;
 
 namespace Melmedex.Simulation.Core.DataModel
 {

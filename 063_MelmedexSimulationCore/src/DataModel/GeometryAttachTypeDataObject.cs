@@ -3,7 +3,6 @@ namespace Melmedex.Simulation.Core.DataModel
 	using Melmedex.Core.DataModel;
 	using Melmedex.Core.DataModel.DataObjects;
 	using Melmedex.Core.DataSpecs;
-	using Melmedex.Core.Diagnostics.DebuggerVisualizers;
 
 	/// <summary>
 	/// Invisible, read-only holder for the model's geometry attach type.

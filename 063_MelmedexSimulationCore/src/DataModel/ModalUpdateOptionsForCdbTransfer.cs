@@ -1,14 +1,11 @@
 using Melmedex.Addins.Infrastructure.Interfaces;
 using Melmedex.Core;
 using Melmedex.Core.Commands;
-using Melmedex.Core.CommandReferenceResolver;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.DataObjects;
 using Melmedex.Core.DataSpecs;
-using Melmedex.ProjectSchematic.DataModel;
 using Melmedex.Simulation.Core.Queries;
 using Melmedex.Utilities;
-using Melmedex.Utilities.IO.PathHelpers;
 using System;
 using System.Collections.Generic;
 

@@ -6,16 +6,12 @@ using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.DataObjects;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Core.DataSpecs;
-using Melmedex.Core.Debugging;
-using Melmedex.Core.Diagnostics;
 using Melmedex.Utilities.Collections;
 
 using Melmedex.Core.Units;
 using Melmedex.Addins.Infrastructure;
 using Melmedex.Addins.Infrastructure.DataTransfer;
-using Melmedex.Addins.Infrastructure.DataModelHelpers;
 using Melmedex.Addins.Infrastructure.Interfaces;
-using Melmedex.Addins.Infrastructure.ProjectSchematic;
 using Melmedex.Addins.Infrastructure.StaticHelpers;
 
 namespace Melmedex.Simulation.Core.DataModel

@@ -4,10 +4,8 @@ namespace Melmedex.Simulation.Core.DataModel
 	using Melmedex.Addins.Infrastructure.StaticHelpers;
 	using Melmedex.Core.Commands;
 	using Melmedex.Core.DataModel;
-	using Melmedex.Core.DataModel.ComplexDataTypes;
 	using Melmedex.Core.DataModel.DataObjects;
 	using Melmedex.Core.DataSpecs;
-	using Melmedex.Core.Diagnostics.DebuggerVisualizers;
 	using Melmedex.Core.Units;
 	using Melmedex.Simulation.Core.Commands;
 	using Melmedex.Utilities.Collections;

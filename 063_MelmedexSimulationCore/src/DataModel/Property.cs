@@ -1,4 +1,3 @@
-using Melmedex.Core.Utilities;
 
 namespace Melmedex.Simulation.Core.DataModel
 {

@@ -13,7 +13,6 @@ using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Core.DataSpecs;
 using Melmedex.Core.FileManagement.Commands;
 using Melmedex.Core.FileManagement.Queries;
-using Melmedex.Simulation.Core.LogSystem;
 
 namespace Melmedex.Simulation.Core.DataModel
 {

@@ -13,7 +13,6 @@ using Melviren.Simulation.RemoteItf;
 using Melmedex.Simulation.Core.Commands;
 using Melmedex.Utilities;
 
-using Melviren.IPC.Remoting.Connection;
 using Melviren.IPC.Remoting.Server;
 
 #endregion using Directives

@@ -5,7 +5,6 @@ namespace Melmedex.Simulation.Core.DataModel
 	using Melmedex.Core.DataModel;
 	using Melmedex.Core.DataModel.DataObjects;
 	using Melmedex.Core.DataSpecs;
-	using Melmedex.Core.Diagnostics.DebuggerVisualizers;
 	using Melmedex.Core.Units;
 	using Melmedex.ParameterManager.Commands;
 	using Melmedex.ParameterManager.Queries;

@@ -4,7 +4,6 @@ using Melmedex.Core.Commands;
 using Melmedex.Core.DataSpecs;
 using Melmedex.Utilities.Collections;
 using System.Collections.Generic;
-using Melmedex.Simulation.Core.DataModel.Spec;
 
 
 namespace Melmedex.Simulation.Core.DataModel

@@ -5,7 +5,6 @@ using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.DataObjects;
 using Melmedex.Core.DataSpecs;
-using Melmedex.Core.Debugging;
 
 using Melmedex.Utilities.Collections;
 using Melmedex.Addins.Infrastructure.DataTransfer;

@@ -2,10 +2,8 @@ using System.Collections.Generic;
 using Melmedex.Addins.Infrastructure;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
-using Melmedex.Core.DataModel.Archive;
 using Melmedex.Core.DataModel.DataObjects;
 using Melmedex.Core.DataSpecs;
-using Melmedex.Utilities.CommonUtils;
 
 namespace Melmedex.Simulation.Core.DataModel
 {

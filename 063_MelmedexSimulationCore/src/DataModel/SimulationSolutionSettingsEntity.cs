@@ -3,7 +3,7 @@ using Melmedex.Addins.Infrastructure.Interfaces;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.DataObjects;
 using Melmedex.Core.DataSpecs;
-using Melmedex.Simulation.Core.Addin;
+using static Melmedex.Simulation.Core.Addin;
 
 namespace Melmedex.Simulation.Core.DataModel
 {

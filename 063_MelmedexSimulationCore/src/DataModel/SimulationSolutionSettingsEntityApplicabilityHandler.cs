@@ -1,14 +1,11 @@
 using System.Collections.Generic;
 using System.Linq;
-using Melviren.Core.Commands;
-using Melviren.Units.Commands;
 using Melmedex.Addins.Infrastructure.Interfaces;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.DataObjects;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Core.DataSpecs;
-using Melmedex.Core.Misc;
 using Melmedex.Core.Persistence;
 
 namespace Melmedex.Simulation.Core.DataModel {

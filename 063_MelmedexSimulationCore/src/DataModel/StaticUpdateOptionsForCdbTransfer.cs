@@ -1,5 +1,3 @@
-using Melviren.Core.Commands;
-using Melviren.Core.Components;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.DataObjects;
@@ -9,7 +7,6 @@ using System.Diagnostics.CodeAnalysis;
 using System.Linq;
 using Melmedex.Addins.Infrastructure.Interfaces;
 using Melmedex.Core.DataModel.ProjectSystem;
-using Melmedex.Parameters.Interop.Service;
 
 namespace Melmedex.Simulation.Core.DataModel {
     /// <summary>

@@ -4,12 +4,8 @@ namespace Melmedex.Simulation.Core.DataModel
     using Melmedex.Core.DataModel;
     using Melmedex.Core.DataSpecs;
     using Melmedex.Core.DataModel.DataObjects;
-    using Melmedex.Core.Interfaces;
-    using Melmedex.Core.Shell;
-    using Melmedex.Core.Math;
     using Melmedex.Utilities;
     using Melmedex.Addins.Infrastructure.Interfaces;
-    using Melmedex.Core.Display;
     using Melmedex.UI.Toolkit.Base;
     using Melmedex.Core;
     using UG = Melmedex.Core.Units;

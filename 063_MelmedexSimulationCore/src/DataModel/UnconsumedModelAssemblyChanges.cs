@@ -2,7 +2,6 @@ using System;
 using System.Diagnostics;
 using System.Collections.Generic;
 
-using Melviren.Core;
 
 
 using Melviren.Simulation.RemoteItf;
@@ -14,18 +13,12 @@ using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.DataObjects;
 using Melmedex.Core.DataSpecs;
-using Melmedex.Core.Debugging;
-using Melmedex.Core.Diagnostics;
 using Melmedex.Utilities;
 using Melmedex.Utilities.Collections;
 
 using Melmedex.Addins.Infrastructure;
 using Melmedex.Addins.Infrastructure.DataTransfer;
-using Melmedex.Addins.Infrastructure.Diagnostics;
 using Melmedex.Addins.Infrastructure.Interfaces;
-using Melmedex.Addins.Infrastructure.DataModelHelpers;
-using Melmedex.Addins.Infrastructure.ModelAssembly;
-using Melmedex.Addins.Infrastructure.ProjectSchematic;
 
 namespace Melmedex.Simulation.Core.DataModel
 {

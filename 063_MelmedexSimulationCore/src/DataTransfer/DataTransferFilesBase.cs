@@ -9,8 +9,6 @@ using Melmedex.ProjectSchematic;
 using Melmedex.Utilities.Collections;
 using System.Text.RegularExpressions;
 using Melmedex.Core.Units;
-using Melmedex.Simulation.ProgramControl;
-using Melmedex.Core.UI;
 using Melmedex.Utilities;
 
 namespace Melmedex.Simulation.Core.DataTransfer

@@ -9,7 +9,6 @@ using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Core.Locale;
 using Melmedex.Core.Units;
-using Melmedex.Core.Utilities;
 using Melmedex.ProjectSchematic.Queries;
 using System;
 using System.Linq;

@@ -5,7 +5,6 @@ using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Simulation.Core.DataModel;
 using System.Collections.Generic;
-using Melmedex.Core.Annotations;
 using System.Collections.ObjectModel;
 using Melmedex.Utilities;
 namespace Melmedex.Simulation.Core.Queries {

@@ -1,13 +1,9 @@
 using System;
-using Melmedex.Core.Collections;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Core.Locale;
-using Melmedex.Core.IO;
-using Melmedex.Core.UI.Toolbars;
-using Melmedex.Simulation.RemoteItf;
-using Melmedex.WBDataModel;
+using Melviren.Simulation.RemoteItf;
 using Melmedex.Core;
 using Melmedex.Simulation.Core.DataModel;
 using System.Collections.Generic;

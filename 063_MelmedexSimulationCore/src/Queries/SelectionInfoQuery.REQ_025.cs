@@ -1,35 +1,20 @@
 using System.Collections.Generic;
 using System.CodeDom.Compiler;
 using System.ComponentModel;
-using Melmedex.UI.Commands.Services;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel.ProjectSystem;
 using System;
 using Melmedex.Core.Units;
 using Melmedex.Utilities;
-using Melmedex.ParameterManager.PublicInterface;
-using Melmedex.UI.Common;
 using Melmedex.UI;
 using Melmedex.Core;
-using Melmedex.Core.ComponentModel;
 using Melmedex.UI.Dialogs;
 using Melmedex.Units;
 using System.Xml.Schema;
-using Melmedex.IPC.Remoting.Connection;
-using Melmedex.ModelConverter.RemoteLib;
-using Melmedex.ProjectSchematic.DataModel;
 using Melmedex.Simulation.Core;
 using Melmedex.Simulation.Core.DataModel;
-using Melmedex.StartupAndLicensing;
-using Melmedex.UI.Workbench.Services;
-using Melmedex.JobManager.DataModel;
 using Melmedex.JobManager;
-using Melmedex.Core.Resources;
-using Melmedex.UI.Selection;
-using Melmedex.UI.Common.Tracking;
-using Melmedex.UI.Common.Threading;
-using Melmedex.Simulation.Core.RemoteInterop;
 
 namespace Melmedex.Simulation.Core.Queries
 {

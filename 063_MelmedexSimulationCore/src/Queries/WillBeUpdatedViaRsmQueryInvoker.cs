@@ -1,10 +1,7 @@
 using System;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
-using Melmedex.Core.Simulation;
 using Melmedex.Simulation.Core.DataModel;
-using Melmedex.RemoteSolve.Interfaces;
-using Melmedex.Core.Utilities;
 using System.CodeDom.Compiler;
 
 namespace Melmedex.Simulation.Core.Queries

@@ -2,7 +2,6 @@ using System;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
 
-using Melmedex.Core.Simulation;
 using System.CodeDom.Compiler;
 using Melmedex.Simulation.Core.DataModel;
 

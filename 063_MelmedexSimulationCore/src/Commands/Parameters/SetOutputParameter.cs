@@ -8,7 +8,6 @@ using Melmedex.Core.Commands;
 using Melmedex.Core.Locale;
 using Melmedex.Core.ProgressMonitoring;
 using Melmedex.Addins.Infrastructure.CommandUtilities;
-using Melmedex.Simulation.Core.DataModel.EngineData;
 using Melmedex.Simulation.Core.DataModel.Parameters;
 using Melmedex.Addins.Infrastructure.StaticHelpers;
 using Melmedex.Core.Units;

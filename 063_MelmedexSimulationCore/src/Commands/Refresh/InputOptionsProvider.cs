@@ -3,16 +3,10 @@ using System.Collections.Generic;
 using Melviren.ModelConverter.RemoteLib.ModelConverter;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
-using Melmedex.Core.DataModel.DataReferences;
-using Melmedex.Core.DataModel.Extensions;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Core.Units;
 using Melmedex.Addins.Infrastructure.Exceptions;
-using Melmedex.Core.Queries;
 using Melmedex.Simulation.Core.DataModel;
-using Melmedex.Simulation.Core.DataModel.Spec;
-using Melmedex.Simulation.Core.DataModel.UIQuery;
-using Melmedex.Simulation.Core.Database;
 using Melmedex.Addins.Infrastructure.StaticHelpers;
 using Melmedex.Simulation.Core.Simulation.Core.Simulation.Commands.Refresh;
 

@@ -7,12 +7,7 @@ using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Core.DataModel.DataObjects;
 using Melmedex.Core.DataSpecs;
-using Melmedex.Core.References;
-using Melmedex.Core.Repository;
-using Melmedex.Core.UI;
-using Melmedex.Core.Services;
 using Melmedex.Addins.Infrastructure.StaticHelpers;
-using Melmedex.Addins.Infrastructure.Resources;
 using Melmedex.Utilities;
 using Melmedex.Utilities.Collections;
 

@@ -1,28 +1,16 @@
 using System;
 using System.Collections.Generic;
 using Melmedex.Core.Commands;
-using Melmedex.Core.DataModel.Exceptions;
 using Melmedex.Core.ProgressMonitoring;
 using Melmedex.Core.DataModel;
-using Melmedex.Core.DataModel.Geometry;
-using Melmedex.Core.DataModel.ProjectSchematic;
-using Melmedex.Core.DataModel.Quantities;
-using Melmedex.Core.DataModel.EntityInterfaces;
 using Melmedex.Addins.Infrastructure.CommandUtilities;
-using Melmedex.Addins.Infrastructure.EmbeddedPro;
-using Melmedex.Addins.Infrastructure.PropertyModel;
 using Melmedex.Addins.Infrastructure.StaticHelpers;
 using Melmedex.Simulation.Core;
 using Melmedex.Simulation.Core.DataModel;
 using Melmedex.Core.DataModel.ProjectSystem;
 using System.CodeDom.Compiler;
 using Melmedex.Core.DataSpecs;
-using Melmedex.Core.Diagnostics;
 using Melmedex.Core.Locale;
-using Melmedex.Addins.Infrastructure.I18n;
-using Melmedex.Core.Model.PropertyModel;
-using Melmedex.Core.DataModel.DeploymentModeAbstraction;
-using Melmedex.Core.Extensions;
 //Start of userCodeblock1
 
 //End of userCodeblock1

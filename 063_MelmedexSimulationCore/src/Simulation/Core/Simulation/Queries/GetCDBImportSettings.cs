@@ -5,8 +5,6 @@ using Melmedex.Core.DataModel.ProjectSystem;
 
 namespace Melmedex.Simulation.Core.Simulation.Core.Simulation.Queries
 {
-    using Algorithms;
-    using ProjectSystem;
     using Simulation.Queries;
 
     /// <summary>

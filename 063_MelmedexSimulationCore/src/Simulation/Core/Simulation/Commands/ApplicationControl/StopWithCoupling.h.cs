@@ -1,16 +1,9 @@
 using Melmedex.Core.Commands;
-using Melmedex.Core.Converters;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.ProjectSystem;
-using Melmedex.Core.Rpc;
-using Melmedex.Core.Rpc.Converters;
-using Melmedex.Core.Statements.ScriptExpressions;
-using Melmedex.Services.Jobs;
 using System;
 using System.CodeDom.Compiler;
 using System.ComponentModel;
-using Melmedex.Common.UiCore;
-using Solver = Melmedex.Wfc.RemoteProcedureCalls.ISolver;
 
 namespace Melmedex.Simulation.Core.Simulation.Core.Simulation.Commands.ApplicationControl
 {

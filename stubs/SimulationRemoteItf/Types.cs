@@ -1,0 +1,149 @@
+// Stand-in of the Simulation editor's remoting contract Melviren.Simulation.RemoteItf (outside code), written from its callers.
+using System;
+using System.Collections.Generic;
+
+namespace Melviren.Simulation.RemoteItf
+{
+    /// <summary>The kind of cell an editor object id is registered for.</summary>
+    public enum WB2CellType
+    {
+        DSCell,
+        Model,
+        Mesh,
+        eModelType,
+        UCT_INVALID,
+        GenerateMesh,
+        Unknown
+    }
+
+    public enum WB2CellState
+    {
+        UpToDate,
+        RefreshRequired,
+        UpdateRequired,
+        Unfulfilled,
+        AttentionRequired,
+        UpdatePending,
+        ProcessingGenerate,
+        NeedsAction
+    }
+
+    public enum CellUpdateStatus
+    {
+        ESS_UPDATE_SUCCEEDED,
+        ESS_UPDATE_FAILED
+    }
+
+    public enum MessageLevel
+    {
+        Info,
+        Warning,
+        Error
+    }
+
+    public enum SimulationParameterAccess
+    {
+        Input,
+        Output
+    }
+
+    public enum SimulationParameterType
+    {
+        Boolean,
+        Double,
+        Integer,
+        String
+    }
+
+    /// <summary>A parameter the editor publishes (sent with OnCreateParameter and kept by ExportDB).</summary>
+    [Serializable]
+    public class CreateParameterArgs : EventArgs, IComparable<CreateParameterArgs>
+    {
+        public string Name;
+        public string id;
+        public int folderDSId;
+        public SimulationParameterAccess access;
+        public SimulationParameterType type;
+        public object Value;
+        public string Unit;
+        public string QuantityName;
+        public string UnitSystemName;
+        public string ExpressionID;
+        public string Expression;
+
+        public int CompareTo(CreateParameterArgs other)
+        {
+            return string.CompareOrdinal(id, other == null ? null : other.id);
+        }
+    }
+
+    [Serializable]
+    public class GlobalPreferencesUpdateEventArgs : EventArgs
+    {
+        public Dictionary<string, object> Preferences = new Dictionary<string, object>();
+    }
+
+    [Serializable]
+    public class AnalysisFilteringEventArgs : EventArgs
+    {
+        /// <summary>The analyses the editor's tree shows, by environment (0: all).</summary>
+        public List<string[]> Filters = new List<string[]>();
+
+        public void AddFilter(int environmentId, string analysisType, string physicsType, string solverType)
+        {
+            Filters.Add(new[] { environmentId.ToString(), analysisType, physicsType, solverType });
+        }
+    }
+
+    [Serializable]
+    public class WB2ExportDBArgs
+    {
+        public WB2ExportDBArgs(string simFileName, string destModelDirectory, string destProjectDirectory, int dbFileType, bool meshOnly, bool volumeNames)
+        {
+            SimFileName = simFileName;
+            DestModelDirectory = destModelDirectory;
+            DestProjectDirectory = destProjectDirectory;
+            DBFileType = dbFileType;
+            MeshOnly = meshOnly;
+            VolumeNames = volumeNames;
+        }
+
+        public string SimFileName;
+        public string DestModelDirectory;
+        public string DestProjectDirectory;
+        public int DBFileType;
+        public bool MeshOnly;
+        public bool VolumeNames;
+    }
+
+    [Serializable]
+    public class WB2ExportDBResult
+    {
+        public List<CreateParameterArgs> ListCreateParameterArgs = new List<CreateParameterArgs>();
+    }
+
+    /// <summary>One analysis of a legacy database, as SplitDatabase returns it.</summary>
+    [Serializable]
+    public class LegacyDSDBData
+    {
+        public string ModelName;
+        public string AnalysisType;
+        public string PhysicsType;
+        public string SolverTarget;
+        public string ModelID;
+        public string PrototypeID;
+        public string MeshID;
+        public string EnvID;
+        public string EnvName;
+        public string AnswerSetName;
+        /// <summary>The analysis's own database, as the editor wrote it.</summary>
+        public string LegacyDSDBPath;
+        public string CadFilePath;
+        public List<string> LinkedEnvironments = new List<string>();
+        /// <summary>The cell states (WB2CellState numbers, as text) of the model and its mesh.</summary>
+        public List<string> ModelStates = new List<string>();
+        public List<CreateParameterArgs> ParameterListModel = new List<CreateParameterArgs>();
+        public List<CreateParameterArgs> ParameterListEnv = new List<CreateParameterArgs>();
+        public List<CreateParameterArgs> ParameterListDM = new List<CreateParameterArgs>();
+    }
+}
