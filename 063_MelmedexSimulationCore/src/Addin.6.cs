@@ -13,6 +13,7 @@ using Melmedex.Simulation.Core.DataModel;
 using Melmedex.Addins.Infrastructure.Preferences;
 using Melmedex.Addins.Infrastructure.Xml;
 using Melmedex.Addins.Infrastructure.StaticHelpers;
+using TemplatesLoader = Melmedex.Addins.Infrastructure.Xml.TemplatesLoader;
 
 namespace Melmedex.Simulation.Core
 {

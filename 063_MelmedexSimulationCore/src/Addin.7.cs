@@ -33,6 +33,7 @@ using Melmedex.Core.ProjectSchematic;
 using Melmedex.Addins.Infrastructure.ApplicationManager;
 using Melmedex.Addins.Infrastructure.Units;
 using System.Security.Cryptography;
+using TemplatesLoader = Melmedex.Addins.Infrastructure.Xml.TemplatesLoader;
 
 namespace Melmedex.Simulation.Core
 {

@@ -20,6 +20,7 @@ using Melmedex.Utilities.Collections;
 using Melviren.ModelConverter.RemoteLib;
 using Melmedex.Addins.Infrastructure.ApplicationManager;
 using Melmedex.Addins.Infrastructure.StaticHelpers;
+using TemplatesLoader = Melmedex.Addins.Infrastructure.Xml.TemplatesLoader;
 
 namespace Melmedex.Simulation.Core
 {

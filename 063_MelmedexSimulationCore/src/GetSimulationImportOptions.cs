@@ -4,6 +4,7 @@ using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Simulation.Core.Commands;
+using Melmedex.Core.DataSpecs;
 
 namespace Melmedex.Simulation.Core
 {

@@ -27,6 +27,7 @@ namespace Melmedex.Simulation.Core
     using Melmedex.SolverManager;
     using Melmedex.ParameterManager;
     using Melmedex.ParameterManager.Queries;
+    using Melmedex.Simulation.Core.DataModel;
 
     internal static class ParameterHelper
     {

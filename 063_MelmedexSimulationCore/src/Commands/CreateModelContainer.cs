@@ -15,6 +15,7 @@ using Melmedex.Simulation.Core.DataModel;
 using Melmedex.Simulation.Core.DataModel.StringConstants;
 using Melmedex.Addins.Infrastructure.StaticHelpers;
 using Melmedex.Addins.Infrastructure.DataTransfer;
+using Melmedex.Core.DataSpecs;
 
 
 namespace Melmedex.Simulation.Core.Commands

@@ -6,6 +6,7 @@ using System.Diagnostics.CodeAnalysis;
 using System.ComponentModel;
 using Melmedex.Core;
 using Melmedex.Core.Commands;
+using Melmedex.Core.DataSpecs;
 
 namespace Melmedex.Simulation.Core.Commands
 {

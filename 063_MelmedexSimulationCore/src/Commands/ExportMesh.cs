@@ -5,6 +5,7 @@ using Melmedex.Core.ProgressMonitoring;
 using Melmedex.Simulation.Core.DataModel;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.ProjectSystem;
+using Melmedex.Core.DataSpecs;
 
 namespace Melmedex.Simulation.Core.Commands
 {

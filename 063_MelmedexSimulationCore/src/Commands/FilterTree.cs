@@ -5,6 +5,7 @@ using Melmedex.Core.DataModel;
 using Melmedex.Simulation.Core.DataModel;
 using Melmedex.Addins.Infrastructure.CommandUtilities;
 using Melmedex.Core.ProgressMonitoring;
+using Melmedex.Core.DataSpecs;
 
 namespace Melmedex.Simulation.Core.Commands
 {

@@ -18,6 +18,7 @@ using Melmedex.Core;
 
 
 using Addin = Melmedex.Simulation.Core.SimulationAddin;
+using Melmedex.Core.DataSpecs;
 
 namespace Melmedex.Simulation.Core.Commands
 {

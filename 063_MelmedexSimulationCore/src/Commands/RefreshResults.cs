@@ -3,6 +3,7 @@ using System.Collections.ObjectModel;
 using Melmedex.Addins.Infrastructure.CommandUtilities;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel.ProjectSystem;
+using Melmedex.Core.DataSpecs;
 
 namespace Melmedex.Simulation.Core.Commands
 {

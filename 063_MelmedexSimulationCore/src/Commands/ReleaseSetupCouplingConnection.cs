@@ -7,6 +7,7 @@ using Melmedex.ProjectSchematic.Commands;
 using Melmedex.Core.Locale;
 using System.CodeDom.Compiler;
 using System.Collections.Generic;
+using Melmedex.Core.DataSpecs;
 
 namespace Melmedex.Simulation.Core.Commands
 {

@@ -23,6 +23,7 @@ using Melmedex.ProjectSchematic.Queries;
 using ProjectQueries = Melmedex.ProjectSchematic.Queries;
 
 using SimulationMeshProperties = Melmedex.Simulation.Core.DataModel.SimulationMeshProperties;
+using Melmedex.Core.DataSpecs;
 
 namespace Melmedex.Simulation.Core.Commands
 {

@@ -1,3 +1,4 @@
+using Melmedex.Core.DataSpecs;
 #pragma warning disable 1591
 
 namespace  Melmedex.Simulation.Core.Commands

@@ -17,6 +17,7 @@ using Melmedex.Core.Locale;
 using Melmedex.Addins.Infrastructure.CommandUtilities;
 
 using System.Xml;
+using Melmedex.Core.DataSpecs;
 
 
 namespace Melmedex.Simulation.Core.Commands

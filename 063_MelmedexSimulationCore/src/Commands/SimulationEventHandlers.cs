@@ -36,6 +36,7 @@ using Melmedex.Utilities;
 using Melmedex.UI;
 using Melmedex.UI.Standard;
 using System.Reflection;
+using TemplatesLoader = Melmedex.Addins.Infrastructure.Xml.TemplatesLoader;
 
 namespace Melmedex.Simulation.Core.Commands
 {

@@ -14,6 +14,7 @@ using Melmedex.Utilities.Collections;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Melmedex.Core.DataSpecs;
 
 namespace Melmedex.Simulation.Core.Commands
 {

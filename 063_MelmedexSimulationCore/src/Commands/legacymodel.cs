@@ -19,6 +19,7 @@ using Melmedex.ProjectSchematic.Commands;
 using Melmedex.ProjectSchematic.Data;
 using Melmedex.Utilities;
 using Melmedex.Utilities.Collections;
+using TemplatesLoader = Melmedex.Addins.Infrastructure.Xml.TemplatesLoader;
 
 namespace Melmedex.Simulation.Core.Commands
 {

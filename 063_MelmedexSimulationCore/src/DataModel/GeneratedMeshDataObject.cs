@@ -5,6 +5,7 @@ using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.DataObjects;
 using Melmedex.Core.Preference;
 using Melmedex.Simulation.Core.Commands;
+using Melmedex.Core.DataSpecs;
 
 namespace Melmedex.Simulation.Core.DataModel
 {

@@ -7,6 +7,7 @@ using Melmedex.Simulation.Core.DataModel;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using Melmedex.Utilities;
+using Melmedex.Core.DataSpecs;
 namespace Melmedex.Simulation.Core.Queries {
     [Query(Namespace = "Mechanical")]
     [global::Melmedex.Core.Commands.ExposeToAttribute(global::Melmedex.Core.DataSpecs.ExposureLevel.Service)]

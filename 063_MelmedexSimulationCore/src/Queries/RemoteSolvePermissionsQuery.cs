@@ -6,6 +6,7 @@ using Melmedex.Core.ProgressMonitoring;
 using Melmedex.ProjectSchematic.Queries;
 using Melmedex.Utilities;
 using PreferenceQueries = Melmedex.Core.Preference.Queries;
+using Melmedex.Core.DataSpecs;
 
 namespace Melmedex.Simulation.Core.Queries
 {

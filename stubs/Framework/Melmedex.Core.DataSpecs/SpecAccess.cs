@@ -27,6 +27,8 @@ namespace Melmedex.Core.DataSpecs
         Default,
         Writeable,
         Computed,
-        UserDefined
+        UserDefined,
+        AllowModify,
+        ScopedReadOnly
     }
 }

@@ -51,6 +51,12 @@ namespace Melmedex.Core.DataSpecs
         Design,
         Working,
         Specific,
-        EntityTree
+        EntityTree,
+        All,
+        InternalAlpha,
+        Invisible,
+        None,
+        Project,
+        Public
     }
 }

@@ -7,6 +7,7 @@ using Melmedex.Core.ProgressMonitoring;
 
 using Melmedex.Addins.Infrastructure.Solving.Queries;
 using Melmedex.Simulation.Core;
+using Melmedex.Core.DataSpecs;
 
 
 namespace Melmedex.Simulation.Core.Simulation.Core.Simulation.Queries
