@@ -34,6 +34,7 @@ using Melmedex.Addins.Infrastructure.ApplicationManager;
 using Melmedex.Addins.Infrastructure.Units;
 using System.Security.Cryptography;
 using TemplatesLoader = Melmedex.Addins.Infrastructure.Xml.TemplatesLoader;
+using Melviren.Simulation.RemoteItf;
 
 namespace Melmedex.Simulation.Core
 {

@@ -10,6 +10,7 @@ using Melmedex.Core.Locale;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Simulation.Core.DataModel;
 using CellUpdateStatus = Melviren.Simulation.RemoteItf.CellUpdateStatus;
+using Melviren.ModelConverter.RemoteLib.AddinWorkflow;
 namespace Melmedex.Simulation.Core
 {
 	/// <summary>

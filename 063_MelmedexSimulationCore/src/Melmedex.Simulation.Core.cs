@@ -2,7 +2,7 @@ namespace Melmedex.Simulation.Core
 {
     public partial class Addin : Melmedex.Core.Addins.PersistableAddinBase
     {
-        internal Melmedex.Simulation.WBDBMigrate.WBDBMigrate _wbdbMigrateHandler;
+        internal Melmedex.Simulation.Core.WBDBMigrate _wbdbMigrateHandler;
         private Melmedex.Simulation.Core.Commands.EntityEventHandler _entEvtHandler;
         private Melmedex.Simulation.Core.Commands.SystamRenameEventObserver _systemRenameEventObserver;
         private Melmedex.Simulation.Core.Commands.SystemReplaceEventObserver _systemReplaceEventObserver;

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using Melmedex.Addins.Infrastructure.ModelAssembly;
 
 
 namespace Melmedex.Simulation.Core

@@ -6,7 +6,7 @@ using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Core.Locale;
 using Melmedex.Simulation.Core.Commands;
-using Melmedex.WBDBMigrate.Addin;
+using static Melmedex.WBDBMigrate.Addin;
 using Melmedex.WBDBMigrate.DataModel;
 using System.IO;
 

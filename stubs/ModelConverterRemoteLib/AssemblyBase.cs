@@ -25,7 +25,12 @@ namespace Melviren.ModelConverter.RemoteLib.AddinWorkflow
             bool sourcesModified = TransferModelFiles(context);
             ModelAssemblyFileOptions options = GenerateAssemblyFileOptions(context);
             if (meshToGeometryOptionsProvider != null)
-                options = Convert(context, GenerateMeshToGeometryFileOptions(context), meshToGeometryOptionsProvider);
+            {
+                bool meshSourcesModified = TransferMeshToGeometryFiles(context);
+                MeshFileOptions meshFileOptions = GenerateMeshToGeometryFileOptions(context);
+                if (ShouldConvert(context, meshSourcesModified, meshFileOptions))
+                    options = Convert(context, meshFileOptions, meshToGeometryOptionsProvider);
+            }
             bool assembleGeometry, assembleMesh;
             if (!ShouldAssemble(context, sourcesModified, options, out assembleGeometry, out assembleMesh))
                 return new AssemblyOutput { Success = false, ModelAssemblyFileOptions = options };
@@ -38,6 +43,18 @@ namespace Melviren.ModelConverter.RemoteLib.AddinWorkflow
         protected abstract bool ShouldAssemble(IFullContext context, bool sourcesModified, ModelAssemblyFileOptions modelAssemblyFileOptions,
             out bool bAssembleGeometry, out bool bAssembleMesh);
         protected abstract MeshFileOptions GenerateMeshToGeometryFileOptions(IFullContext context);
+
+        /// <summary>Brings the upstream mesh files to be converted; true when they changed.</summary>
+        protected virtual bool TransferMeshToGeometryFiles(IFullContext context)
+        {
+            return false;
+        }
+
+        /// <summary>Whether the mesh files are converted in this assembly (by default, always).</summary>
+        protected virtual bool ShouldConvert(IFullContext context, bool sourcesModified, MeshFileOptions meshToGeometryFileOptions)
+        {
+            return true;
+        }
         protected abstract ModelAssemblyFileOptions Convert(IFullContext context, MeshFileOptions meshToGeometryFileOptions,
             IMeshToGeometryOptionsProvider assemblyOptionProviderProvider);
         protected abstract AssemblyOutput Assemble(IFullContext context, ModelAssemblyFileOptions modelAssemblyFileOptions,

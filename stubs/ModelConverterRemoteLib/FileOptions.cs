@@ -25,11 +25,9 @@ namespace Melviren.ModelConverter.RemoteLib
 
         public string MechdbFilePath { get; set; }
         public string SourceName { get; set; }
-        public Dictionary<string, object> TransformProperties { get; set; }
-        public int NumberOfCopies { get; set; }
-        public bool TransformOriginal { get; set; }
-        public AddinMeshRenumberingType RenumberType { get; set; }
-        public int Offset { get; set; }
+        public AddinMeshRenumberingType RenumberType { get { return MeshIdRenumbering; } set { MeshIdRenumbering = value; } }
+        /// <summary>The 9th constructor argument (063 passes the last assembly version there).</summary>
+        public int Offset { get { return LastAssemblyVersion; } set { LastAssemblyVersion = value; } }
     }
 
     /// <summary>An upstream mesh given (as older versions wrote it) as a geometry database and a mesh file.</summary>
@@ -58,12 +56,7 @@ namespace Melviren.ModelConverter.RemoteLib
         public string AcmoFilePath { get; set; }
         public string GeometryName { get; set; }
         public string SourceContainerName { get; set; }
-        public Dictionary<string, object> TransformProperties { get; set; }
-        public int NumberOfCopies { get; set; }
-        public bool TransformOriginal { get; set; }
-        public AddinMeshRenumberingType RenumberType { get; set; }
+        public AddinMeshRenumberingType RenumberType { get { return MeshIdRenumbering; } set { MeshIdRenumbering = value; } }
         public ModelAssemblyInputSourceType SourceType { get; set; }
-        public int NodeOffset { get; set; }
-        public int ElementOffset { get; set; }
     }
 }

@@ -51,15 +51,15 @@ namespace Melviren.ModelConverter.RemoteLib.ModelConverter.Model_Assembly
         public string Name { get; set; }
         public string GeometryHash { get; set; }
         public string TransferDirectory { get; set; }
+        public Dictionary<string, object> TransformProperties { get; set; }
+        public int NumberOfCopies { get; set; }
+        public bool TransformOriginal { get; set; }
+        public AddinMeshRenumberingType MeshIdRenumbering { get; set; }
+        public int NodeOffset { get; set; }
+        public int ElementOffset { get; set; }
+        public int LastAssemblyVersion { get; set; }
+        /// <summary>What changed upstream since the file was last assembled; null: assemble it all.</summary>
+        public UnconsumedModelAssemblyChanges UnconsumedChanges { get; set; }
     }
 }
 
-namespace Melviren.ModelConverter.RemoteLib
-{
-    /// <summary>How an assembled copy's node and element ids are kept apart from the others'.</summary>
-    public enum AddinMeshRenumberingType
-    {
-        IncreaseNodeAndElementIds,
-        RenumberMeshFromQuery
-    }
-}

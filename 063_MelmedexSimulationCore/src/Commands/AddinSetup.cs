@@ -9,7 +9,7 @@ namespace Melmedex.Simulation.Core.Commands
     /// <summary>
     /// Helper class that is notified to delete any files that need to be deleted. 
     /// </summary>
-    internal class DeleteBackupHelperForResult : BackupHelperBase
+    internal class DeleteBackupHelperForResult : Melmedex.Addins.Infrastructure.Backup.BackupHelperBase
     {
         private Melmedex.Core.Commands.IProtectedContext context;
         private DataContainerReference dataContainerReferenceResult;
@@ -46,7 +46,7 @@ namespace Melmedex.Simulation.Core.Commands
     /// <summary>
     /// Helper class that is notified to delete any files that need to be deleted.
     /// </summary>
-    internal class DeleteBackupHelperForSolution : BackupHelperBase
+    internal class DeleteBackupHelperForSolution : Melmedex.Addins.Infrastructure.Backup.BackupHelperBase
     {
         /// <summary>
         /// Context and solution reference are fixed at construction; the result helper keeps the

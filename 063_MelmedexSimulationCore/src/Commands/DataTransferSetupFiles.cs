@@ -1,3 +1,4 @@
+using Melmedex.Simulation.Core.DataTransfer;
 namespace Melmedex.Simulation.Core.Commands
 {
     internal class DataTransferSetupFiles : DataTransferFilesBase

@@ -12,6 +12,7 @@ using Melmedex.Core.DataModel.DataObjects;
 using Melmedex.Addins.Infrastructure.StaticHelpers;
 
 using Melmedex.Simulation.Core.DataModel.StringConstants;
+using Melmedex.Simulation.Core.DataTransfer;
 
 #endregion
 

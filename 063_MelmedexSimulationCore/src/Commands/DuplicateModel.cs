@@ -36,7 +36,7 @@ namespace Melmedex.Simulation.Core.Commands
         [GeneratedCode("Melmedex.Core.CodeGeneration", "0.0")]
         private List<string> _argumentsList_;
 
-        public static Simulation.Core.DataModel.SimulationConnection GetConnectionForSimulationConnection(DataContainerReference container, IQueryContext context)
+        public static global::Melmedex.Simulation.Core.DataModel.SimulationConnection GetConnectionForSimulationConnection(DataContainerReference container, IQueryContext context)
         {
             DataSourceHelper helper = new DataSourceHelper(context);
             var SimulationSystem = helper.GetEntity(container, "SimulationConnection", null);

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Melviren.Simulation.RemoteItf;
-using Melviren.Simulation.RemoteItf.GeometryExport;
 using Melmedex.Addins.Infrastructure;
 using Melmedex.Addins.Infrastructure.StaticHelpers;
 using Melmedex.Addins.Infrastructure.Xml.TemplatesLoader;

@@ -14,6 +14,7 @@ using Melmedex.ProjectSchematic.Queries;
 using Melmedex.Core.ProgressMonitoring;
 using Melmedex.Utilities;
 using Melmedex.Addins.Infrastructure;
+using Melmedex.Addins.Infrastructure.CommandUtilities;
 
 namespace Melmedex.Simulation.Core.Commands
 {

@@ -21,6 +21,7 @@ using Melmedex.Simulation.Core.DataModel;
 using Melmedex.UI.Views;
 using Melmedex.Utilities;
 using Melmedex.Utilities.Collections;
+using Melmedex.Addins.Infrastructure.ModelAssembly;
 
 namespace Melmedex.Simulation.Core.Commands
 {

@@ -17,7 +17,7 @@ using Melmedex.Simulation.Core.DataModel.StringConstants;
 using Melmedex.Core;
 
 
-using Addin = Melmedex.Simulation.Core.SimulationAddin;
+using Addin = Melmedex.Simulation.Core.Addin;
 using Melmedex.Core.DataSpecs;
 
 namespace Melmedex.Simulation.Core.Commands

@@ -11,6 +11,7 @@ using Melmedex;
 using static Melmedex.Simulation.Core.ExternalProcessHandlers;
 using DataReference = Melmedex.Core.DataModel.DataReference;
 using Melmedex.ProjectSchematic;
+using CommandUtilities = Melmedex.Addins.Infrastructure.CommandUtilities;
 
 namespace Melmedex.Simulation.Core.Commands
 {

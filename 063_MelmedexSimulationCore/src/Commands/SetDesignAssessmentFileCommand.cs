@@ -14,6 +14,7 @@ using System.IO;
 using Melmedex.ProjectSchematic.Queries;
 using Melmedex.Core.FileManagement.Commands;
 using Melmedex.Simulation.Core.DataModel;
+using Melmedex.Core.Scripting.Description;
 
 namespace Melmedex.Simulation.Core.Commands
 {

@@ -9,6 +9,7 @@ using Melmedex.Core.Locale;
 using Melmedex.Core.ProgressMonitoring;
 using Melmedex.Addins.Infrastructure.StaticHelpers;
 using Melmedex.Simulation.Core.DataModel;
+using Melmedex.Core.Scripting.Description;
 
 namespace Melmedex.Simulation.Core.Commands
 {

@@ -6,6 +6,7 @@ using Melmedex.JobManager;
 using Melmedex.Core.Units;
 using System.Collections.Generic;
 using Melmedex.Addins.Infrastructure.StaticHelpers;
+using Melmedex.Addins.Infrastructure.Solving.Rsm;
 
 namespace Melmedex.Simulation.Core.Commands
 {

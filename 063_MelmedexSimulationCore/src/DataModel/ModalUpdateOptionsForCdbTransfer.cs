@@ -8,6 +8,7 @@ using Melmedex.Simulation.Core.Queries;
 using Melmedex.Utilities;
 using System;
 using System.Collections.Generic;
+using Melmedex.Core.DataModel.ProjectSystem;
 
 namespace Melmedex.Simulation.Core.DataModel
 {

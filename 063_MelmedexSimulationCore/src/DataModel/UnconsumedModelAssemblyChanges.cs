@@ -19,6 +19,7 @@ using Melmedex.Utilities.Collections;
 using Melmedex.Addins.Infrastructure;
 using Melmedex.Addins.Infrastructure.DataTransfer;
 using Melmedex.Addins.Infrastructure.Interfaces;
+using Melviren.ModelConverter.RemoteLib.AddinWorkflow;
 
 namespace Melmedex.Simulation.Core.DataModel
 {

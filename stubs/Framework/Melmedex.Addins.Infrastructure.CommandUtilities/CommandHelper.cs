@@ -8,6 +8,7 @@ namespace Melmedex.Addins.Infrastructure.CommandUtilities
     {
         public void Execute(IFullContext context)
         {
+            SetCurrentContext(context);
             ValidateArguments(context);
             ExecuteCommand(context);
         }

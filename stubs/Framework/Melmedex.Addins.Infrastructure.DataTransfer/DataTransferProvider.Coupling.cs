@@ -13,7 +13,19 @@ namespace Melmedex.Addins.Infrastructure.DataTransfer
         /// <summary>Grants a consumer a connection to the provider's data.</summary>
         public void AcquireDataConnection(string DataType, Output<Guid> ConnectionKey)
         {
-            Output.SetIfNotNull(ConnectionKey, this.ConnectionKey);
+            Output.SetIfNotNull(ConnectionKey, AcquireDataConnection(DataType));
+        }
+
+        /// <summary>The connection a consumer of the given data type gets.</summary>
+        protected virtual Guid AcquireDataConnection(string transferDataType)
+        {
+            return this.ConnectionKey;
+        }
+
+        /// <summary>Whether the provider may signal a change after its first consumer connected.</summary>
+        protected virtual bool CanSignalModifiedAfterFirstConnection()
+        {
+            return true;
         }
 
         /// <summary>Hands the transferred data object to a consumer holding a connection.</summary>
@@ -24,7 +36,8 @@ namespace Melmedex.Addins.Infrastructure.DataTransfer
         }
 
         /// <summary>Ends a consumer's connection; the provider keeps no per-consumer state.</summary>
-        public void ReleaseDataConnection(Guid ConnectionKey)
+        /// <remarks>Providers may hide it from scripts (a protected override); the host still calls it by name.</remarks>
+        protected virtual void ReleaseDataConnection(Guid ConnectionKey)
         {
         }
     }

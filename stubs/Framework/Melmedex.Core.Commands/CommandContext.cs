@@ -42,7 +42,8 @@ namespace Melmedex.Core.Commands
             object target = Project.GetDataObject(reference);
             DataEntityMethodAttribute entityMethod = ((DataEntityMethodAttribute[])target.GetType().GetCustomAttributes(typeof(DataEntityMethodAttribute), true)).FirstOrDefault(a => a.MethodName == method);
             if (entityMethod != null) return InvokeEntityMethod(entityMethod.CommandType, reference, arguments);
-            MethodInfo info = target.GetType().GetMethod(method);
+            // A method a provider hides from scripts (protected) is still the host's to call.
+            MethodInfo info = target.GetType().GetMethod(method) ?? target.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic);
             if (info == null)
             {
                 // The entity type's method may be a command journaled as that method.
