@@ -16,12 +16,16 @@ namespace Melmedex.Common.Interop.DSObjectsAuto
     {
         kDispId_BodyNumElementsParam = 1,
         kDispId_BodySelect = 2,
-        kDispId_BodyUpdateMethod = 3
+        kDispId_BodyUpdateMethod = 3,
+        kDispId_BodyGroupNumberOfChildren,
+        kDispId_BodyGroupSelectedFace,
+        kDispId_CellZoneType
     }
 
     public enum kDispId_Component
     {
-        kDispId_SimDataRevision = 1
+        kDispId_SimDataRevision = 1,
+        kDispId_ComponentCADSummaryAttibutesIndex
     }
 
     public enum kDispId_ContactRegion
@@ -46,7 +50,27 @@ namespace Melmedex.Common.Interop.DSObjectsAuto
         kDispId_UserMaterialId = 18,
         kDispId_UserMaterialProperties = 19,
         kDispId_UserRigidBodyHandling = 20,
-        kDispId_UserTargetSideAlgorithm = 21
+        kDispId_UserTargetSideAlgorithm = 21,
+        kDispId_ContactRegion_AllowAutoPinball,
+        kDispId_ContactRegion_AutoDetected,
+        kDispId_ContactRegion_ContactBodies,
+        kDispId_ContactRegion_ContactEdgeScopeMode,
+        kDispId_ContactRegion_ContactFaceScopeMode,
+        kDispId_ContactRegion_ContactGeometryCorrection,
+        kDispId_ContactRegion_ContactOffset,
+        kDispId_ContactRegion_ContactRegion,
+        kDispId_ContactRegion_ContactShellFace,
+        kDispId_ContactRegion_Enabled,
+        kDispId_ContactRegion_FadingContacts,
+        kDispId_ContactRegion_ScopingMethod,
+        kDispId_ContactRegion_TargetBodies,
+        kDispId_ContactRegion_TargetEdgeScopeMode,
+        kDispId_ContactRegion_TargetFaceScopeMode,
+        kDispId_ContactRegion_TargetGeometryCorrection,
+        kDispId_ContactRegion_TargetInitiated,
+        kDispId_ContactRegion_TargetOffset,
+        kDispId_ContactRegion_TargetRegion,
+        kDispId_ContactRegion_TargetShellFace
     }
 
     public enum kDispId_ProtoType
@@ -55,6 +79,10 @@ namespace Melmedex.Common.Interop.DSObjectsAuto
         kDispId_DiscardPR = 2,
         kDispId_DoVersion = 3,
         kDispId_Reset = 4,
-        kDispId_Update = 5
+        kDispId_Update = 5,
+        kDispId_ProtoTypeMaterial,
+        kDispId_ProtoTypeStructuralThickness,
+        kDispId_ProtoTypeTopologyId,
+        kDispId_ProtoTypeTopologyMode
     }
 }

@@ -33,7 +33,11 @@ namespace Melviren.ModelConverter.RemoteLib
     public enum ModelAssemblyInputSourceType
     {
         ACMO,
-        Mechdb
+        Mechdb,
+        Atp,
+        ExternalMechanicalPhysics,
+        ExternalModel,
+        Mechanical
     }
 }
 

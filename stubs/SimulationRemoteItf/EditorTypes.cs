@@ -46,7 +46,15 @@ namespace Melviren.Simulation.RemoteItf
         MESH_CONNECTION_GROUP,
         MESH_CONNECTION,
         NODE_MERGE_GROUP,
-        NODE_MERGE
+        NODE_MERGE,
+        CYCLIC_REGION,
+        DSC_BODY_TES_BODY,
+        DSC_DOCUMENT_COLLECTION_MESHING_DOCUMENT,
+        DSC_DOCUMENT_COLLECTION_MODELING_DOCUMENT,
+        DSC_DOCUMENT_MODELING,
+        PERIODIC_REGION,
+        SYMMETRY,
+        SYMMETRY_REGION
     }
 
     /// <summary>An imported load group the editor deleted.</summary>

@@ -50,7 +50,10 @@ namespace Melviren.Simulation.RemoteItf
     public enum RefreshDataType
     {
         Geometry,
-        Results
+        Results,
+        EngineeringData,
+        Material,
+        Setup
     }
 
     [Serializable]
@@ -97,7 +100,9 @@ namespace Melviren.Simulation.RemoteItf
     {
         ModelAssemblyAlignmentActionNone,
         ModelAssemblyAlignmentActionPreview,
-        ModelAssemblyAlignmentActionPreviewFullRegen
+        ModelAssemblyAlignmentActionPreviewFullRegen,
+        Alignment,
+        FreezeInPlace
     }
 
     /// <summary>Rigid transforms the user set in the editor, by source file.</summary>

@@ -13,7 +13,36 @@ namespace Melviren.Simulation.RemoteItf
         eModelType,
         UCT_INVALID,
         GenerateMesh,
-        Unknown
+        Unknown,
+        CONNECTION_SIM_CELL,
+        CellType_Model,
+        CellType_Results,
+        CellType_Setup,
+        CellType_Solution,
+        CellType_Unknown,
+        Component,
+        Container,
+        ExpDesignSet,
+        MELVIRENComp_DatabaseSetup,
+        Setup,
+        Simulation,
+        SimulationSetup,
+        Solution,
+        SolverCell,
+        Undefined,
+        WB2CELL_RESULT,
+        WB2ResultsCellType,
+        WB2SetupCellType,
+        WB2SolutionCellType,
+        WB2_GEOMETRY,
+        WB_MECHANICAL_MODEL,
+        WB_SUMMATION_MECH,
+        eWB2ST_Model,
+        eWB2ST_Setup,
+        model,
+        results,
+        setup,
+        solution
     }
 
     public enum WB2CellState
@@ -25,13 +54,24 @@ namespace Melviren.Simulation.RemoteItf
         AttentionRequired,
         UpdatePending,
         ProcessingGenerate,
-        NeedsAction
+        NeedsAction,
+        CellState_ErrorInValue,
+        CellState_NeedsRefresh_OutputsGenerated,
+        CellState_OutputsGenerated,
+        CellState_Warning,
+        WB2_CLEAN,
+        WB2_DIRTY,
+        WB2_SHRUNKEN_CLEAN,
+        WB2_SHRUNKEN_DIRTY,
+        WB2_UPDATE_FAILED
     }
 
     public enum CellUpdateStatus
     {
         ESS_UPDATE_SUCCEEDED,
-        ESS_UPDATE_FAILED
+        ESS_UPDATE_FAILED,
+        Error,
+        Failure
     }
 
     public enum MessageLevel
@@ -44,7 +84,9 @@ namespace Melviren.Simulation.RemoteItf
     public enum SimulationParameterAccess
     {
         Input,
-        Output
+        Output,
+        eSimulationParameterInput,
+        eSimulationParameterOutput
     }
 
     public enum SimulationParameterType
@@ -52,7 +94,11 @@ namespace Melviren.Simulation.RemoteItf
         Boolean,
         Double,
         Integer,
-        String
+        String,
+        eSimulationParameterBool,
+        eSimulationParameterDouble,
+        eSimulationParameterInteger,
+        eSimulationParameterString
     }
 
     /// <summary>A parameter the editor publishes (sent with OnCreateParameter and kept by ExportDB).</summary>

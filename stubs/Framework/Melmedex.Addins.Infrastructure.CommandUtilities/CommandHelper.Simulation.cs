@@ -6,8 +6,11 @@ namespace Melmedex.Addins.Infrastructure.CommandUtilities
 {
     public abstract partial class CommandHelper
     {
-        /// <summary>The context the command runs in, as each kind of context (set when it runs).</summary>
-        protected CommandHelperContext CurrentContext { get; private set; }
+        [System.ThreadStatic]
+        private static CommandHelperContext currentContext;
+
+        /// <summary>The context of the command running on this thread, as each kind of context (set while it runs).</summary>
+        protected static CommandHelperContext CurrentContext { get { return currentContext; } }
 
         /// <summary>The files the command deletes; they are copied before it runs (see Execute).</summary>
         public virtual IEnumerable<string> FilesThatAreGoingToBeDeleted { get { return new string[0]; } }
@@ -15,9 +18,12 @@ namespace Melmedex.Addins.Infrastructure.CommandUtilities
         /// <summary>The files the command changes.</summary>
         public virtual IEnumerable<string> FilesThatAreGoingToBeModified { get { return new string[0]; } }
 
-        private void SetCurrentContext(IFullContext context)
+        /// <summary>Makes the context current; returns the one it replaces, to be put back when the command ends.</summary>
+        private static CommandHelperContext SetCurrentContext(IFullContext context)
         {
-            CurrentContext = new CommandHelperContext(context);
+            CommandHelperContext previous = currentContext;
+            currentContext = context == null ? null : new CommandHelperContext(context);
+            return previous;
         }
     }
 

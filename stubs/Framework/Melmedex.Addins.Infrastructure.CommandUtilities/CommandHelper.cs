@@ -8,9 +8,16 @@ namespace Melmedex.Addins.Infrastructure.CommandUtilities
     {
         public void Execute(IFullContext context)
         {
-            SetCurrentContext(context);
-            ValidateArguments(context);
-            ExecuteCommand(context);
+            CommandHelperContext previous = SetCurrentContext(context);
+            try
+            {
+                ValidateArguments(context);
+                ExecuteCommand(context);
+            }
+            finally
+            {
+                currentContext = previous;
+            }
         }
 
         public virtual void ValidateArguments(IFullContext context) { }

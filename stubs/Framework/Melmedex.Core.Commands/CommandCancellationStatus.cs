@@ -15,6 +15,11 @@ namespace Melmedex.Core.Commands
         ExceptionHappened,
         Canceled,
         Active,
-        Stopped
+        Stopped,
+        CancelComplete,
+        CancelInProgress,
+        CancelQueued,
+        Cancelling,
+        InterruptQueued
     }
 }

@@ -204,6 +204,8 @@ namespace Melmedex.Core.DataSpecs
         UserCallable,
         Viewer,
         eInternal,
-        eSolutionLikeCommand
+        eSolutionLikeCommand,
+        HideForBeginners,
+        Show
     }
 }

@@ -29,6 +29,9 @@ namespace Melmedex.Core.DataSpecs
         Computed,
         UserDefined,
         AllowModify,
-        ScopedReadOnly
+        ScopedReadOnly,
+        Normal,
+        System,
+        User
     }
 }

@@ -57,6 +57,9 @@ namespace Melmedex.Core.DataSpecs
         Invisible,
         None,
         Project,
-        Public
+        Public,
+        Query,
+        State,
+        View
     }
 }

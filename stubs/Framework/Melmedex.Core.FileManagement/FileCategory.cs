@@ -14,6 +14,7 @@ namespace Melmedex.Core.FileManagement
         Cache = 4,
         Physics = 8,
         ResultFiles = 16,
-        Invalid = 32
+        Invalid = 32,
+        ROSources
     }
 }

@@ -18,6 +18,7 @@ namespace Melmedex.Core.Messaging
         ErrorMsg,
         ExceptionMessage,
         Question,
-        Failure
+        Failure,
+        Critical
     }
 }

@@ -29,6 +29,7 @@ namespace Melmedex.Core.Persistence
         IncludingDependentProjectFiles,
         Complete,
         BOTH,
-        FILE = File
+        FILE = File,
+        SessionAndProject
     }
 }

@@ -9,6 +9,7 @@ namespace Melmedex.Core.ProgressMonitoring
         Interrupted,
         Finished,
         Stopped,
-        InProgress = Running
+        InProgress = Running,
+        Started
     }
 }

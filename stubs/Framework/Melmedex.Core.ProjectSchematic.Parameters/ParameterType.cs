@@ -6,6 +6,7 @@ namespace Melmedex.Core.ProjectSchematic.Parameters
     {
         NoType,
         Input,
-        Output
+        Output,
+        eSimulationParameterFloat
     }
 }

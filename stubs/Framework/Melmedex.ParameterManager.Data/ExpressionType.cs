@@ -6,6 +6,7 @@ namespace Melmedex.ParameterManager.Data
     {
         Constant,
         Expression,
-        ExcelReferenced
+        ExcelReferenced,
+        Simple
     }
 }

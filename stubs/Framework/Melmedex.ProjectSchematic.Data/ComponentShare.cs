@@ -8,7 +8,8 @@ namespace Melmedex.ProjectSchematic.Data
         Shared,
         Master,
         NotShared,
-        Cached
+        Cached,
+        Unique
     }
 
     public partial class ComponentEntity

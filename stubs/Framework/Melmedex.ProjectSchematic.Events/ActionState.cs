@@ -13,6 +13,8 @@ namespace Melmedex.ProjectSchematic.Events
         Executing,
         Starting,
         Ending,
-        Changed
+        Changed,
+        Post,
+        Pre
     }
 }

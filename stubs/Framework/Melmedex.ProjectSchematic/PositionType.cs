@@ -7,6 +7,9 @@ namespace Melmedex.ProjectSchematic
         BeforeTarget,
         AfterTarget,
         Below,
-        Right
+        Right,
+        Beneath,
+        Local,
+        ReplaceComponent
     }
 }

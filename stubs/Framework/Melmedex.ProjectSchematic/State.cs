@@ -153,6 +153,15 @@ namespace Melmedex.ProjectSchematic
         SOURCE_NEEDED = 1005,
         OUTPUTS_NEED_REIMPORT = 1006,
         ConfigurationNeeded = 1007,
-        Unfinished = 1008
+        Unfinished = 1008,
+        ChildOutOfDate,
+        ModelChanged,
+        NoChange,
+        NoResults,
+        OutputsGenerated,
+        PreviouslySolved,
+        TransferReady,
+        UpToDateWithEngineeringData,
+        UpdateFailed
     }
 }

@@ -3,7 +3,9 @@ namespace Melmedex.UI.Toolkit
 {
     public partial class Dialog
     {
-        public enum DialogStartLocation { CenterOwner, CenterScreen, Center, Manual }
+        public enum DialogStartLocation { CenterOwner, CenterScreen, Center, Manual,
+        CenterMainWindow
+    }
 
         /// <summary>Where the dialog opens; the stand-in draws nothing.</summary>
         public DialogStartLocation StartLocation { get; set; }

@@ -8,6 +8,8 @@ namespace Melmedex.Utilities
         Skip,
         /// <summary>As Skip: the file at the target stays.</summary>
         Ignore,
-        Replace = Overwrite
+        Replace = Overwrite,
+        Invalid,
+        OverwriteExisting
     }
 }

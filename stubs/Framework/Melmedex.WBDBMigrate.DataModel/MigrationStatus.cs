@@ -12,6 +12,8 @@ namespace Melmedex.WBDBMigrate.DataModel
         CannotMigrateFile,
         Migrated,
         Failed,
-        Completed
+        Completed,
+        FileNotFound,
+        ItemException
     }
 }

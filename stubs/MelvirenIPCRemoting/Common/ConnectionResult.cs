@@ -10,6 +10,8 @@ namespace Melviren.IPC.Remoting.Common
         OpenFailure,
         OpenTimeout,
         UnknownError,
-        AuthenticationFailed
+        AuthenticationFailed,
+        ERROR_NOT_STARTED,
+        SUCCESS
     }
 }
