@@ -16,6 +16,7 @@ using Melmedex.ParameterManager.Queries;
 using Melmedex.ProjectSchematic;
 using Melmedex.ProjectSchematic.Queries;
 using Melmedex.ProjectSchematic.Update;
+using Mechanical = Melmedex.Simulation.Core;
 
 namespace Melmedex.Simulation.Core.Commands
 {
