@@ -35,6 +35,7 @@ using Melmedex.Addins.Infrastructure.Units;
 using System.Security.Cryptography;
 using TemplatesLoader = Melmedex.Addins.Infrastructure.Xml.TemplatesLoader;
 using Melviren.Simulation.RemoteItf;
+using StringConstants = Melmedex.Simulation.Core.DataModel.StringConstants;
 
 namespace Melmedex.Simulation.Core
 {

@@ -5,6 +5,7 @@ using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Utilities;
+using Melmedex.Simulation.Core.DataModel;
 
 namespace Melmedex.Simulation.Core
 {

@@ -9,6 +9,7 @@ namespace Melmedex.Simulation.Core {
     using Melmedex.Core.Scripting;
     using Melmedex.Core.ProgressMonitoring;
     using Melmedex.Core.DataModel.ProjectSystem;
+    using Locale = Melmedex.Core.Locale;
     
     /// <summary>
     /// DeprecatedAlias keeps the older query name callable, so scripts that still use it resolve to

@@ -9,6 +9,7 @@ namespace Melmedex.Simulation.Core {
     using Melmedex.Core.Scripting;
     using Melmedex.Core.ProgressMonitoring;
     using Melmedex.Core.DataModel.ProjectSystem;
+    using Locale = Melmedex.Core.Locale;
     
     /// <summary>
     /// Exposure is set to Hidden, which keeps this query out of the exposed command set while it

@@ -5,6 +5,7 @@ using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Simulation.Core.Commands;
 using Melmedex.Core.DataSpecs;
+using Locale = Melmedex.Core.Locale;
 
 namespace Melmedex.Simulation.Core
 {

@@ -7,6 +7,7 @@ using Melmedex.Core.Persistence;
 using Melmedex.Utilities;
 using Melmedex.Addins.Infrastructure.StaticHelpers;
 using Melmedex.Simulation.Core.DataModel;
+using Melmedex.Core.DataModel;
 
 namespace Melmedex.Simulation.Core
 {

@@ -23,6 +23,7 @@ using Melmedex.Simulation.Core.DataModel;
 using Melmedex.ProjectSchematic;
 using Melmedex.Addins.Infrastructure.DataTransfer;
 using Melmedex.Simulation.Core.Commands;
+using StringConstants = Melmedex.Simulation.Core.DataModel.StringConstants;
 
 
 namespace Melmedex.Simulation.Core.Commands

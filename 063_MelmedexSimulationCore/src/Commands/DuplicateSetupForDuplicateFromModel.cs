@@ -13,6 +13,7 @@ using Melmedex.ProjectSchematic.Queries;
 using Melmedex.Simulation.Core.DataModel;
 using Melmedex.Simulation.Core.DataModel.StringConstants;
 using Melmedex.Utilities;
+using StringConstants = Melmedex.Simulation.Core.DataModel.StringConstants;
 
 namespace Melmedex.Simulation.Core.Commands
 {

@@ -6,6 +6,7 @@ using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.DataObjects;
 using Melmedex.Addins.Infrastructure.StaticHelpers;
 using Melmedex.Simulation.Core.DataModel;
+using StringConstants = Melmedex.Simulation.Core.DataModel.StringConstants;
 namespace Melmedex.Simulation.Core.Commands
 {
     /// <summary>

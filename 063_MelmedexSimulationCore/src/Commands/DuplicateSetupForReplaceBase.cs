@@ -16,6 +16,7 @@ using Melmedex.Simulation.Core.DataModel.StringConstants;
 using Melmedex.Utilities;
 using System.Linq;
 using Melmedex.Addins.Infrastructure.Xml;
+using StringConstants = Melmedex.Simulation.Core.DataModel.StringConstants;
 
 namespace Melmedex.Simulation.Core.Commands
 {

@@ -14,6 +14,7 @@ using Melmedex.Simulation.Core.DataModel.StringConstants;
 using Melmedex.Utilities;
 using AddinInfra = Melmedex.Addins.Infrastructure.AddinConstants;
 using Melmedex.Core.DataModel.DataObjects;
+using StringConstants = Melmedex.Simulation.Core.DataModel.StringConstants;
 
 namespace Melmedex.Simulation.Core.Commands
 {

@@ -3,6 +3,7 @@ using Melmedex.Core.DataModel;
 using Melmedex.Addins.Infrastructure.StaticHelpers;
 using Melmedex.ProjectSchematic;
 using Melmedex.Simulation.Core.DataModel;
+using Melmedex.Simulation.Core.Commands;
 
 namespace Melmedex.Simulation.Core.Commands
 {

@@ -6,6 +6,7 @@ using Melmedex.Core.Locale;
 using System;
 using System.Collections.Generic;
 using System.IO;
+using Melmedex.Addins.Infrastructure.Utilities;
 
 namespace Melmedex.Simulation.Core.Commands
 {

@@ -5,6 +5,7 @@ using System;
 using System.IO;
 using Melmedex.Core.Locale;
 using Melmedex.Addins.Infrastructure.StaticHelpers;
+using Melmedex.Addins.Infrastructure.Utilities;
 
 namespace Melmedex.Simulation.Core.Commands
 {

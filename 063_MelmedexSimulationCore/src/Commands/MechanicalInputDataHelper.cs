@@ -7,6 +7,7 @@ using Melmedex.Simulation.Core.DataModel;
 using System;
 using Melmedex.Addins.Infrastructure.StaticHelpers;
 using System.IO;
+using Melmedex.Addins.Infrastructure.Utilities;
 
 namespace Melmedex.Simulation.Core.Commands
 {

@@ -37,6 +37,7 @@ using Melviren.ModelConverter.RemoteLib;
 using Melviren.ModelConverter.RemoteLib.AddinWorkflow;
 using Melviren.ModelConverter.RemoteLib.ModelConverter.Model_Assembly;
 using Melviren.ModelConverter.RemoteLib.Exceptions;
+using Melmedex.Addins.Infrastructure.ModelAssembly;
 
 namespace Melmedex.Simulation.Core.Commands
 {

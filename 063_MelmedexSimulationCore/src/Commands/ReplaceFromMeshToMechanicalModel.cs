@@ -19,6 +19,7 @@ using Melmedex.Addins.Infrastructure.StaticHelpers;
 using System.Reflection;
 using Melmedex.Core.FileManagement.Commands;
 using Melmedex.Core.DataModel.ProjectSystem;
+using Melmedex.Utilities.Collections;
 #endregion
 
 namespace Melmedex.Simulation.Core.Commands

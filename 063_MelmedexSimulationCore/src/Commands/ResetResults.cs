@@ -12,6 +12,7 @@ using static Melmedex.Simulation.Core.ExternalProcessHandlers;
 using DataReference = Melmedex.Core.DataModel.DataReference;
 using Melmedex.ProjectSchematic;
 using CommandUtilities = Melmedex.Addins.Infrastructure.CommandUtilities;
+using StaticHelpers = Melmedex.Addins.Infrastructure.StaticHelpers;
 
 namespace Melmedex.Simulation.Core.Commands
 {

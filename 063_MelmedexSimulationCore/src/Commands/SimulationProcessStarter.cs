@@ -14,6 +14,8 @@ using Melmedex.Core.Locale;
 using Melmedex.Simulation.Core.DataModel;
 using Melmedex.UI;
 using Melmedex.Utilities;
+using Melmedex.Addins.Infrastructure;
+using Melmedex.Core.ServiceProviders;
 
 #endregion
 

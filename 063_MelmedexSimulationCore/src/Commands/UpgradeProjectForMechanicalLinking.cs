@@ -15,6 +15,8 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Melmedex.Core.DataSpecs;
+using Melmedex.ProjectSchematic;
+using StaticHelpers = Melmedex.Addins.Infrastructure.StaticHelpers;
 
 namespace Melmedex.Simulation.Core.Commands
 {

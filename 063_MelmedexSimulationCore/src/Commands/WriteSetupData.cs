@@ -25,6 +25,7 @@ namespace Melmedex.Simulation.Core.Commands
     using Melmedex.Simulation.Core.DataModel.StringConstants;
     using Melmedex.Utilities;
     using Melmedex.Utilities.Collections;
+    using Melmedex.Addins.Infrastructure.SystemCouplingDataTransfer;
 
     /// <summary>
     /// <para>Writes setup data to disk and returns DataReference to file.</para>

@@ -6,6 +6,7 @@ using Melmedex.Core.DataModel.DataObjects;
 using Melmedex.Core.Preference;
 using Melmedex.Simulation.Core.Commands;
 using Melmedex.Core.DataSpecs;
+using Melmedex.Addins.Infrastructure.StaticHelpers;
 
 namespace Melmedex.Simulation.Core.DataModel
 {

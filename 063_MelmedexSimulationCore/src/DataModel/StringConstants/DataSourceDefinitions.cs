@@ -107,27 +107,6 @@ namespace Melmedex.Simulation.Core
         }
     }
 
-    internal static class AddinDataStrings
-    {
-        public static class Children
-        {
-            public const string DataContainer = "DataContainer";
-        }
-
-        public static class MechanicalModel
-        {
-            public const string File = "File";
-            public const string MeshFile = "MeshFile";
-        }
-
-        public static class SimulationSetup
-        {
-            public const string EnvironmentId = "EnvironmentId";
-            public const string SetupOnly = "SetupOnly";
-            public const string HasBeenReplaced = "HasBeenReplaced";
-        }
-    }
-
     internal static class CommandConstants
     {
         public static class Data
@@ -165,5 +144,29 @@ namespace Melmedex.Simulation.Core
     internal static class DataModelVersion
     {
         public static readonly System.Version version = new System.Version(3, 13, 0, 0);
+    }
+}
+
+namespace Melmedex.Simulation.Core.DataModel.StringConstants
+{
+    internal static class AddinDataStrings
+    {
+        public static class Children
+        {
+            public const string DataContainer = "DataContainer";
+        }
+
+        public static class MechanicalModel
+        {
+            public const string File = "File";
+            public const string MeshFile = "MeshFile";
+        }
+
+        public static class SimulationSetup
+        {
+            public const string EnvironmentId = "EnvironmentId";
+            public const string SetupOnly = "SetupOnly";
+            public const string HasBeenReplaced = "HasBeenReplaced";
+        }
     }
 }
