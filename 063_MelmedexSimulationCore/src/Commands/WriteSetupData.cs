@@ -25,7 +25,7 @@ namespace Melmedex.Simulation.Core.Commands
     using Melmedex.Simulation.Core.DataModel.StringConstants;
     using Melmedex.Utilities;
     using Melmedex.Utilities.Collections;
-    using Melmedex.Addins.Infrastructure.SystemCouplingDataTransfer;
+    using UnitSystemBaseUnitsType = Melmedex.Addins.Infrastructure.SystemCouplingDataTransfer.UnitSystemBaseUnitsType;
 
     /// <summary>
     /// <para>Writes setup data to disk and returns DataReference to file.</para>
