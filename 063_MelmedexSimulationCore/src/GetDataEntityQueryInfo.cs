@@ -9,7 +9,7 @@ using Melmedex.Core.ProgressMonitoring;
 using Melmedex.Addins.Infrastructure.Solving.Queries;
 using Melmedex.Simulation.Core;
 using Melmedex.Simulation.Core.Queries;
-using Melmedex.Simulation.Core.Simulation.Core.Simulation.Queries;
+using Melmedex.Simulation.Core.Queries;
 
 namespace Melmedex.Simulation.Core
 {

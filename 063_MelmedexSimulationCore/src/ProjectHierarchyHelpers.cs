@@ -15,7 +15,7 @@ using Melmedex.Simulation.Core.Commands;
 using Melmedex.Utilities;
 using Melmedex.ProjectSchematic.Commands;
 
-using Melmedex.Simulation.Core.Simulation.Core.Simulation.Commands.Refresh;
+using Melmedex.Simulation.Core.Commands.Refresh;
 
 namespace Melmedex.Simulation.Core
 {

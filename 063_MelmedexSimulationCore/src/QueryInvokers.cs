@@ -393,7 +393,7 @@ namespace Melmedex.Simulation.Core
 	}
 
 }
-namespace Melmedex.Simulation.Core.Simulation.Core.Simulation.Queries
+namespace Melmedex.Simulation.Core.Queries
 {
 	[GeneratedCode("Melmedex.Core.CodeGeneration", "0.0")]
 	public class GetSolutionInformationFileInvoker

@@ -75,3 +75,78 @@ namespace Melviren.Simulation.RemoteItf
         public bool DuplicateWithoutResults;
     }
 }
+
+namespace Melviren.Simulation.RemoteItf
+{
+    using System.Collections.Generic;
+
+    /// <summary>A model of the editor (its id) that an event is about.</summary>
+    [Serializable]
+    public class ModelInformationEventArgs : EventArgs
+    {
+        public int ModelId;
+    }
+
+    /// <summary>A solve the editor sent to the remote solve manager: the job and the object it solves.</summary>
+    [Serializable]
+    public class RemoteJobInformationEventArgs : EventArgs
+    {
+        public int DSId;
+        public string JobId;
+    }
+
+    /// <summary>A journal the editor asks the add-in's host to run.</summary>
+    [Serializable]
+    public class WorkbenchJournalExecuteEventArgs : EventArgs
+    {
+        public string WorkbenchJournal;
+    }
+
+    /// <summary>The physics types of an environment changed.</summary>
+    [Serializable]
+    public class PhysicsTypeModifiedEventArgs : EventArgs
+    {
+        public int EnvironmentId;
+        public List<string> PhysicsTypeColl = new List<string>();
+    }
+
+    /// <summary>Rigid transforms the user set in the editor, by source, and what the assembly does with them.</summary>
+    [Serializable]
+    public class ModelAssemblyUpdateRigidTransformsEventArgs : EventArgs
+    {
+        public Dictionary<string, RigidTransform> RigidTransforms = new Dictionary<string, RigidTransform>();
+        public ModelAssemblyAlignmentAction AlignmentAction;
+    }
+
+    /// <summary>Whether an object's model is meant to be used further (the editor's future intent setting).</summary>
+    [Serializable]
+    public class FutureIntentChangedEventArgs : EventArgs
+    {
+        public int DSId;
+        public bool FutureIntent;
+    }
+
+    /// <summary>An environment the user created in the editor.</summary>
+    [Serializable]
+    public class EnvironmentNewAnalysisEventArgs : EventArgs
+    {
+        public int EnvironmentId;
+        public string AnalysisType;
+        public string PhysicsType;
+        public string SolverType;
+    }
+
+    /// <summary>An operation on the engineering data the user asked for in the editor.</summary>
+    [Serializable]
+    public class EngineeringDataOperationEventArgs : EventArgs
+    {
+        public string Operation;
+    }
+
+    /// <summary>The CAD materials file the editor wants added to the engineering data.</summary>
+    [Serializable]
+    public class AddCADMaterialsEventArgs : EventArgs
+    {
+        public string FileName;
+    }
+}

@@ -21,6 +21,7 @@ using Melmedex.Core.Locale;
 
 namespace Melmedex.Simulation.Core.Commands
 {
+    using Queries = Melmedex.ProjectSchematic.Queries;
     /// <summary>
     /// Synchronizes a Simulation system with Mechanical branches
     /// </summary>
@@ -840,7 +841,7 @@ namespace Melmedex.Simulation.Core.Commands
             DataContainerReference container = ProjectHierarchyHelpers.GetDataContainerReferenceByContainerType(containerType, context, system);
             if (container != null)
             {
-                Commands.StateHelper.SignalOutputsGeneratedOnInternalTypes(context, container);
+                StateHelper.SignalOutputsGeneratedOnInternalTypes(context, container);
             }
         }
 

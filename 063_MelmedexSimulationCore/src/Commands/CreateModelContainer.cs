@@ -16,6 +16,7 @@ using Melmedex.Simulation.Core.DataModel.StringConstants;
 using Melmedex.Addins.Infrastructure.StaticHelpers;
 using Melmedex.Addins.Infrastructure.DataTransfer;
 using Melmedex.Core.DataSpecs;
+using TemplatesLoader = Melmedex.Addins.Infrastructure.Xml.TemplatesLoader;
 
 
 namespace Melmedex.Simulation.Core.Commands

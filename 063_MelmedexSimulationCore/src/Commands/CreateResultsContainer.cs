@@ -19,6 +19,7 @@ using Melmedex.Utilities;
 
 using Melmedex.Simulation.Core.Queries;
 using Melmedex.Simulation.Core.DataModel;
+using TemplatesLoader = Melmedex.Addins.Infrastructure.Xml.TemplatesLoader;
 
 namespace Melmedex.Simulation.Core.Commands
 {

@@ -14,6 +14,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using ExternalDataDataTransfer = Melmedex.Addins.Infrastructure.ExternalDataDataTransfer;
+using TemplatesLoader = Melmedex.Addins.Infrastructure.Xml.TemplatesLoader;
 
 namespace Melmedex.Simulation.Core.Commands
 {

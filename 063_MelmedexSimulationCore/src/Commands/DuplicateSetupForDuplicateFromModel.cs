@@ -14,6 +14,7 @@ using Melmedex.Simulation.Core.DataModel;
 using Melmedex.Simulation.Core.DataModel.StringConstants;
 using Melmedex.Utilities;
 using StringConstants = Melmedex.Simulation.Core.DataModel.StringConstants;
+using TemplatesLoader = Melmedex.Addins.Infrastructure.Xml.TemplatesLoader;
 
 namespace Melmedex.Simulation.Core.Commands
 {

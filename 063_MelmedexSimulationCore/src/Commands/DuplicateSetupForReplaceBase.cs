@@ -17,6 +17,7 @@ using Melmedex.Utilities;
 using System.Linq;
 using Melmedex.Addins.Infrastructure.Xml;
 using StringConstants = Melmedex.Simulation.Core.DataModel.StringConstants;
+using TemplatesLoader = Melmedex.Addins.Infrastructure.Xml.TemplatesLoader;
 
 namespace Melmedex.Simulation.Core.Commands
 {

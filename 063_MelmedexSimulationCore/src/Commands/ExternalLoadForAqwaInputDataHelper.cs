@@ -4,7 +4,7 @@ using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.ProjectSystem;
 using System.IO;
 using Melmedex.Core.Locale;
-using Melmedex.Simulation.Core.Simulation.Core.Simulation.Exceptions;
+using Melmedex.Simulation.Core.Exceptions;
 
 namespace Melmedex.Simulation.Core.Commands
 {

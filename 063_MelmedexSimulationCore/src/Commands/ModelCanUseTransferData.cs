@@ -9,7 +9,7 @@ using Melmedex.Core.ProgressMonitoring;
 using Melmedex.ProjectSchematic;
 using Melmedex.ProjectSchematic.Queries;
 using Melmedex.Simulation.Core.DataModel;
-using Melmedex.Simulation.Core.Simulation.Core.Simulation.Commands.Refresh;
+using Melmedex.Simulation.Core.Commands.Refresh;
 using Melmedex.Utilities;
 using Melmedex.Addins.Infrastructure.StaticHelpers;
 using System.CodeDom.Compiler;

@@ -13,7 +13,7 @@ using Melmedex.ProjectSchematic.Update;
 using Melmedex.Utilities;
 
 using Melmedex.Simulation.Core.DataModel;
-using Melmedex.Simulation.Core.Simulation.Core.Simulation.Exceptions;
+using Melmedex.Simulation.Core.Exceptions;
 using Melviren.Simulation.RemoteItf;
 
 namespace Melmedex.Simulation.Core.Commands

@@ -744,7 +744,7 @@ namespace Melmedex.Simulation.Core.Commands
                 case "AIMMechanicalPhysicsDefinitionOutputProvider":
                     // The extensions are supplied by the physics definition transfer helper, one
                     // side file per extension, named after the source file.
-                    foreach(var additionalExtension in Melmedex.Simulation.Core.Simulation.Core.Simulation.Commands.Refresh.AIMMechanicalPhysicsDefinitionTransferHelper.GetCopiedAuxillaryFileNameExtensions())
+                    foreach(var additionalExtension in Melmedex.Simulation.Core.Commands.Refresh.AIMMechanicalPhysicsDefinitionTransferHelper.GetCopiedAuxillaryFileNameExtensions())
                     {
                         auxillaryFiles.Add(Path.ChangeExtension(fileNameStripped, additionalExtension));
                     }

@@ -29,7 +29,7 @@ using Melmedex.ProjectSchematic.Update;
 using Melmedex.Simulation.Core.DataModel;
 using Melmedex.Simulation.Core.DataModel.StringConstants;
 using Melmedex.Simulation.Core.Commands.Refresh;
-using Melmedex.Simulation.Core.Simulation.Core.Simulation.Exceptions;
+using Melmedex.Simulation.Core.Exceptions;
 
 using Melviren.Simulation.RemoteItf;
 

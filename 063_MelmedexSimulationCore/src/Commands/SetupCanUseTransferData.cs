@@ -16,6 +16,7 @@ using Melmedex.Simulation.Core.DataModel.StringConstants;
 
 using Melmedex.Addins.Infrastructure;
 using Melmedex.Addins.Infrastructure.Xml;
+using TemplatesLoader = Melmedex.Addins.Infrastructure.Xml.TemplatesLoader;
 
 namespace Melmedex.Simulation.Core.Commands
 {

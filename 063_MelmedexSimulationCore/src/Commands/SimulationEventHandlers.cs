@@ -671,7 +671,7 @@ namespace Melmedex.Simulation.Core.Commands
                                 AddinTracing.WriteLineIf(AddinTracing.MessageTracing.Info,
                                     "--Calling StateHelper.SetCellModified");
                                 CellStateChangeEventArgs stateChangeArgs = eventArgs as CellStateChangeEventArgs;
-                                Melmedex.Simulation.Core.Commands.StateHelper.SetCellModified(connectionObject.CallbackContext, dataReference, stateChangeArgs, this._isParameterValueChanging, this._containersWhereChangingParametersLive);
+                                Melmedex.Simulation.Core.StateHelper.SetCellModified(connectionObject.CallbackContext, dataReference, stateChangeArgs, this._isParameterValueChanging, this._containersWhereChangingParametersLive);
                             }
                         }
                     }
@@ -741,7 +741,7 @@ namespace Melmedex.Simulation.Core.Commands
                                     AddinTracing.WriteLineIf(AddinTracing.MessageTracing.Info,
                                         "--Calling StateHelper.SetCellOutputsGenerated");
                                     CellStateChangeEventArgs stateChangeArgs = eventArgs as CellStateChangeEventArgs;
-                                    Melmedex.Simulation.Core.Commands.StateHelper.SetCellOutputsGenerated(connectionObject.CallbackContext, dataReference, stateChangeArgs, this._isParameterValueChanging, this._containersWhereChangingParametersLive);
+                                    Melmedex.Simulation.Core.StateHelper.SetCellOutputsGenerated(connectionObject.CallbackContext, dataReference, stateChangeArgs, this._isParameterValueChanging, this._containersWhereChangingParametersLive);
                                 }
                             }
                         }
@@ -798,7 +798,7 @@ namespace Melmedex.Simulation.Core.Commands
                                 AddinTracing.WriteLineIf(AddinTracing.MessageTracing.Info,
                                     "--Calling StateHelper.OnCellAttentionRequired");
                                 CellStateChangeEventArgs stateChangeArgs = eventArgs as CellStateChangeEventArgs;
-                                Melmedex.Simulation.Core.Commands.StateHelper.SetCellAttentionRequired(connectionObject.CallbackContext, dataReference, stateChangeArgs, this._isParameterValueChanging, this._containersWhereChangingParametersLive);
+                                Melmedex.Simulation.Core.StateHelper.SetCellAttentionRequired(connectionObject.CallbackContext, dataReference, stateChangeArgs, this._isParameterValueChanging, this._containersWhereChangingParametersLive);
                             }
                         }
                     }
@@ -884,7 +884,7 @@ namespace Melmedex.Simulation.Core.Commands
                             if (dataReference != null)
                             {
                                 CellStateChangeEventArgs stateChangeArgs = eventArgs as CellStateChangeEventArgs;
-                                Melmedex.Simulation.Core.Commands.StateHelper.SetCellSolvedRemotelyAwaitingDownload(connectionObject.CallbackContext, dataReference, stateChangeArgs, this._isParameterValueChanging, this._containersWhereChangingParametersLive);
+                                Melmedex.Simulation.Core.StateHelper.SetCellSolvedRemotelyAwaitingDownload(connectionObject.CallbackContext, dataReference, stateChangeArgs, this._isParameterValueChanging, this._containersWhereChangingParametersLive);
                             }
                         }
                     }
@@ -2206,7 +2206,7 @@ namespace Melmedex.Simulation.Core.Commands
             {
                 // The model reference is used without a null check, so this handler relies on the
                 // model still existing when the download completes.
-                Melmedex.Simulation.Core.Commands.Addin.CleanSecFiles(connectionObject.CallbackContext, this.GetModelReference().Container);
+                Melmedex.Simulation.Core.Addin.CleanSecFiles(connectionObject.CallbackContext, this.GetModelReference().Container);
             };
 
             RemotingEventHelper.FrameworkSynchronousEvent(asyncHandler);
@@ -2217,7 +2217,7 @@ namespace Melmedex.Simulation.Core.Commands
             FrameworkEventHandler asyncHandler = delegate()
             {
                 // Same as for download completion: the model reference must exist.
-                Melmedex.Simulation.Core.Commands.Addin.CleanSecFiles(connectionObject.CallbackContext, this.GetModelReference().Container);
+                Melmedex.Simulation.Core.Addin.CleanSecFiles(connectionObject.CallbackContext, this.GetModelReference().Container);
             };
 
             RemotingEventHelper.FrameworkSynchronousEvent(asyncHandler);

@@ -8,7 +8,7 @@ using Melmedex.Core.Units;
 using Melmedex.Addins.Infrastructure.Exceptions;
 using Melmedex.Simulation.Core.DataModel;
 using Melmedex.Addins.Infrastructure.StaticHelpers;
-using Melmedex.Simulation.Core.Simulation.Core.Simulation.Commands.Refresh;
+using Melmedex.Simulation.Core.Commands.Refresh;
 
 namespace Melmedex.Simulation.Core.Commands.Refresh
 {

@@ -1,5 +1,5 @@
 using AddinInfrastructure = Melmedex.Addins.Infrastructure;
-namespace Melmedex.Simulation.Core.Simulation.Core
+namespace Melmedex.Simulation.Core
 {
   /// <summary>
   /// Core features.

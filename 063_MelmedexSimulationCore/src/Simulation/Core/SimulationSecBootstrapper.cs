@@ -6,7 +6,7 @@ using Melmedex.Addins.Infrastructure.Solving.Sec;
 using System.Collections.Generic;
 using Melmedex.Addins.Infrastructure.Solving.Data;
 
-namespace Melmedex.Simulation.Core.Simulation.Core
+namespace Melmedex.Simulation.Core
 {
     /// <summary>
     /// Simulation Simulation Execution Context bootstrapper.

@@ -1,6 +1,6 @@
 #pragma warning disable 1591
 
-namespace Melmedex.Simulation.Core.Simulation.Core {
+namespace Melmedex.Simulation.Core {
     using System;
     using System.Collections.Generic;
     using Melmedex.Addins.Infrastructure.Applicability;

@@ -10,7 +10,7 @@ using Melmedex.Utilities;
 using Melmedex.Simulation.Core.DataModel;
 using Melmedex.Simulation.Core.Commands;
 
-namespace Melmedex.Simulation.Core.Simulation.Core.Simulation.Commands
+namespace Melmedex.Simulation.Core.Commands
 {
     namespace ApplicationControl
     {

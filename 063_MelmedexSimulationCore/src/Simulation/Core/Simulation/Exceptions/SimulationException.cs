@@ -3,7 +3,7 @@ using System;
 #pragma warning disable S3925
 //Ignores the serialization function to be implemented.
 
-namespace Melmedex.Simulation.Core.Simulation.Core.Simulation.Exceptions
+namespace Melmedex.Simulation.Core.Exceptions
 {
     /// <summary>
     /// Internal, so only this assembly can throw or catch it by type.

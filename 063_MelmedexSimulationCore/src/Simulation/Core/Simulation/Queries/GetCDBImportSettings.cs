@@ -3,9 +3,8 @@ using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.ProjectSystem;
 
-namespace Melmedex.Simulation.Core.Simulation.Core.Simulation.Queries
+namespace Melmedex.Simulation.Core.Queries
 {
-    using Simulation.Queries;
 
     /// <summary>
     /// Visible exposure under the Mechanical namespace, unlike the internal unit-system query.

@@ -21,7 +21,7 @@ using System.Diagnostics.CodeAnalysis;
 [module: SuppressMessage("StyleCop.CSharp.ReadabilityRules", "SA1121:UseBuiltInTypeAlias", Justification = "Auto-generated.")]
 [module: SuppressMessage("StyleCop.CSharp.DocumentationRules", "SA1623:PropertySummaryDocumentationMustMatchAccessors")]
 [module: SuppressMessage("StyleCop.CSharp.MaintainabilityRules", "CA1506", Justification = "Project-wide")]
-namespace Melmedex.Simulation.Core.Simulation.Core.Simulation.Queries
+namespace Melmedex.Simulation.Core.Queries
 {
     /// <summary>QueryInvoker strongly typed to the Get CDB Import Settings query</summary>    
     [System.CodeDom.Compiler.GeneratedCode("Melmedex.Core.CodeGeneration" ,"0.0")]

@@ -10,7 +10,7 @@ using Melmedex.Simulation.Core;
 using Melmedex.Core.DataSpecs;
 
 
-namespace Melmedex.Simulation.Core.Simulation.Core.Simulation.Queries
+namespace Melmedex.Simulation.Core.Queries
 {
     /// <summary>
     /// This query is used to obtain the ComponentSettingsForRsmDpUpdate object for Journaling and Scripting

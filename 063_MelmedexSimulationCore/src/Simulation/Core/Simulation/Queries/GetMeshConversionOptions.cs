@@ -9,7 +9,7 @@ using System.CodeDom.Compiler;
 using System.Collections.Generic;
 using Melmedex.Core.DataModel;
 
-namespace Melmedex.Simulation.Core.Simulation.Core.Simulation.Queries
+namespace Melmedex.Simulation.Core.Queries
 {
     [Query("GetMeshConversionOptions", Namespace = "Mechanical")]
     [DataContainerMethodForJournaling("Melmedex.Simulation.Core.Addin:SimulationModel", "GetMeshConversionOptions")]

@@ -3,7 +3,7 @@ using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.ProjectSystem;
 using System.CodeDom.Compiler;
 
-namespace Melmedex.Simulation.Core.Simulation.Core.Simulation.Queries
+namespace Melmedex.Simulation.Core.Queries
 {
     [GeneratedCode("Melmedex.Core.CodeGeneration", "0.0")]
     public class GetMeshConversionOptionsInvoker

@@ -8,7 +8,7 @@ using Melmedex.Simulation.Core;
 using Melmedex.Utilities;
 using Melmedex.Core.Locale;
 
-namespace Melmedex.Simulation.Core.Simulation.Core.Simulation.Queries
+namespace Melmedex.Simulation.Core.Queries
 {
     /// <summary>
     /// Get an existing Model Output settings for ACP (Pre)component within the specified container.

@@ -11,7 +11,7 @@ using Melmedex.Simulation.Core.DataModel;
 using System.IO;
 using Melmedex.Utilities;
 
-namespace Melmedex.Simulation.Core.Simulation.Core.Simulation.Queries
+namespace Melmedex.Simulation.Core.Queries
 {
     /// <summary>
     /// Query to return the path of the solver output file of a setup container.

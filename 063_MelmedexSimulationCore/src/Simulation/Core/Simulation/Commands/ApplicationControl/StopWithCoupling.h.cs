@@ -5,7 +5,7 @@ using System;
 using System.CodeDom.Compiler;
 using System.ComponentModel;
 
-namespace Melmedex.Simulation.Core.Simulation.Core.Simulation.Commands.ApplicationControl
+namespace Melmedex.Simulation.Core.Commands.ApplicationControl
 {
     [GeneratedCode("Melmedex.Core.CodeGeneration", "0.0")]
     public class StopWithCouplingInvoker

@@ -12,7 +12,7 @@ using Melmedex.Utilities;
 using Melmedex.Simulation.Core.Commands;
 using Melmedex.Simulation.Core.DataModel;
 
-namespace Melmedex.Simulation.Core.Simulation.Core.Simulation.Commands.Refresh
+namespace Melmedex.Simulation.Core.Commands.Refresh
 {
     public class AIMMechanicalPhysicsDefinitionTransferHelper
     {
