@@ -172,6 +172,49 @@ namespace Melviren.Simulation.RemoteItf
     [Serializable]
     public class LegacyDSDBData
     {
+        public LegacyDSDBData()
+        {
+        }
+
+        public LegacyDSDBData(string modelName, string analysisType, string physicsType, string modelID, string prototypeID, string meshID,
+            string envID, string answerSetID, string answerSetName, string legacyDSDBPath, string cadFilePath, string envName,
+            string engineeringDataPath, string materialPropertySuppressionPath, List<string> linkedEnvironments, List<string> modelStates,
+            string solverFilesDir, string solverTarget, bool futureIntent, string imagesDirName, string contactToolName,
+            string thermalResultFile, bool multiphysics, List<string> physicsList, List<CreateParameterArgs> parameterListModel,
+            List<CreateParameterArgs> parameterListEnv, List<CreateParameterArgs> parameterListDM, List<object> geometryPreferences,
+            List<string> figuresAndImagesList)
+        {
+            ModelName = modelName;
+            AnalysisType = analysisType;
+            PhysicsType = physicsType;
+            ModelID = modelID;
+            PrototypeID = prototypeID;
+            MeshID = meshID;
+            EnvID = envID;
+            AnswerSetID = answerSetID;
+            AnswerSetName = answerSetName;
+            LegacyDSDBPath = legacyDSDBPath;
+            CadFilePath = cadFilePath;
+            EnvName = envName;
+            EngineeringDataPath = engineeringDataPath;
+            MaterialPropertySuppressionPath = materialPropertySuppressionPath;
+            LinkedEnvironments = linkedEnvironments;
+            ModelStates = modelStates;
+            SolverFilesDir = solverFilesDir;
+            SolverTarget = solverTarget;
+            FutureIntent = futureIntent;
+            ImagesDirName = imagesDirName;
+            ContactToolName = contactToolName;
+            ThermalResultFile = thermalResultFile;
+            Multiphysics = multiphysics;
+            PhysicsList = physicsList;
+            ParameterListModel = parameterListModel;
+            ParameterListEnv = parameterListEnv;
+            ParameterListDM = parameterListDM;
+            GeometryPreferences = geometryPreferences;
+            FiguresAndImagesList = figuresAndImagesList;
+        }
+
         public string ModelName;
         public string AnalysisType;
         public string PhysicsType;
@@ -181,15 +224,28 @@ namespace Melviren.Simulation.RemoteItf
         public string MeshID;
         public string EnvID;
         public string EnvName;
+        public string AnswerSetID;
         public string AnswerSetName;
         /// <summary>The analysis's own database, as the editor wrote it.</summary>
         public string LegacyDSDBPath;
         public string CadFilePath;
+        public string EngineeringDataPath;
+        public string MaterialPropertySuppressionPath;
+        public string SolverFilesDir;
+        public bool FutureIntent;
+        public string ImagesDirName;
+        public string ContactToolName;
+        public string ThermalResultFile;
+        public bool Multiphysics;
+        public List<string> PhysicsList = new List<string>();
         public List<string> LinkedEnvironments = new List<string>();
         /// <summary>The cell states (WB2CellState numbers, as text) of the model and its mesh.</summary>
         public List<string> ModelStates = new List<string>();
         public List<CreateParameterArgs> ParameterListModel = new List<CreateParameterArgs>();
         public List<CreateParameterArgs> ParameterListEnv = new List<CreateParameterArgs>();
         public List<CreateParameterArgs> ParameterListDM = new List<CreateParameterArgs>();
+        /// <summary>The editor's geometry preferences of the analysis (a List&lt;object&gt;).</summary>
+        public object GeometryPreferences = new List<object>();
+        public List<string> FiguresAndImagesList = new List<string>();
     }
 }

@@ -180,14 +180,14 @@ namespace Melmedex.Simulation.Core.DataModel
                         var existingMap = obj.TryReadString("container-map");
                         if (existingMap.Success)
                         {
-                            var convertedMap = Melmedex.Core.Persistence.ProjectPersistDataHelper.ConvertStringToDictionary(existingMap.ResultObject);
+                            var convertedMap = Melmedex.Core.Persistence.Migration.ProjectPersistDataHelper.ConvertStringToDictionary(existingMap.ResultObject);
                             foreach (var kvp in _containerNameToTypeMap)
                             {
                                 // The indexer overwrites an existing entry or adds one, so names
                                 // missing from the saved map are added.
                                 convertedMap[kvp.Key] = kvp.Value;
                             }
-                            var updatedMap = Melmedex.Core.Persistence.ProjectPersistDataHelper.ConvertDictionaryToString(convertedMap);
+                            var updatedMap = Melmedex.Core.Persistence.Migration.ProjectPersistDataHelper.ConvertDictionaryToString(convertedMap);
                             obj.WriteString("container-map", updatedMap);
                         }
                         break;

@@ -75,7 +75,7 @@ namespace Melmedex.Simulation.Core.DataModel
             if (String.IsNullOrEmpty(str))
                 return true;
             System.Collections.Specialized.IOrderedDictionary orderedDictionary =
-                Melmedex.Core.Persistence.ProjectPersistDataHelper.ConvertStringToDictionary(str);
+                Melmedex.Core.Persistence.Migration.ProjectPersistDataHelper.ConvertStringToDictionary(str);
             // Properties and Values are paired by index, so Values must be at least as long as
             // Properties.
             for (int i = 0; i < Properties.Length; i++)
@@ -83,12 +83,12 @@ namespace Melmedex.Simulation.Core.DataModel
                 // Existing keys keep their place in the ordered dictionary; missing ones are
                 // appended at the end.
                 if (orderedDictionary.Contains(Properties[i]))
-                    orderedDictionary[Properties[i]] = Melmedex.Core.Persistence.ProjectPersistDataHelper.ConvertObjectToString(Values[i]);
+                    orderedDictionary[Properties[i]] = Melmedex.Core.Persistence.Migration.ProjectPersistDataHelper.ConvertObjectToString(Values[i]);
                 else
-                    orderedDictionary.Add(Properties[i], Melmedex.Core.Persistence.ProjectPersistDataHelper.ConvertObjectToString(Values[i]));
+                    orderedDictionary.Add(Properties[i], Melmedex.Core.Persistence.Migration.ProjectPersistDataHelper.ConvertObjectToString(Values[i]));
             }
             xmlStorage.WriteString("member-data",
-                    Melmedex.Core.Persistence.ProjectPersistDataHelper.ConvertDictionaryToString(orderedDictionary));
+                    Melmedex.Core.Persistence.Migration.ProjectPersistDataHelper.ConvertDictionaryToString(orderedDictionary));
             return base.Visit(xmlStorage, context);
         }
     }
