@@ -38,5 +38,6 @@ namespace Melmedex.Addins.Infrastructure.CommandUtilities
         public IFullContext AsCommandContext { get; private set; }
         public IQueryContext AsQueryContext { get { return AsCommandContext; } }
         public IProtectedContext AsProtectedContext { get { return AsCommandContext; } }
+        public IFullContext AsWriteContext { get { return AsCommandContext; } }
     }
 }

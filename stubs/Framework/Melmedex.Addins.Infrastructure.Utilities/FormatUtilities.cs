@@ -6,7 +6,7 @@ namespace Melmedex.Addins.Infrastructure.Utilities
     public static partial class FormatUtilities
     {
         /// <summary>The name under which the user sees a cell's container.</summary>
-        public static string FormatComponentDisplayName(DataContainerReference container)
+        public static string FormatComponentDisplayName(this DataContainerReference container)
         {
             return container == null ? "" : container.BaseName;
         }

@@ -64,6 +64,7 @@ namespace Melmedex.Core.Commands
         /// <summary>The command class registered under the name; where several share a bare name, the one of the preferred assembly.</summary>
         public Type FindCommandType(string name, Assembly preferred = null)
         {
+            name = ResolveNamespaceAlias(name);
             List<Type> types;
             if (!byName.TryGetValue(name, out types) || types.Count == 0)
                 throw new KeyNotFoundException("No command or query is registered as '" + name + "'.");
