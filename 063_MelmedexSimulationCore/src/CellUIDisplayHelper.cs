@@ -643,7 +643,7 @@ namespace Melmedex.Simulation.Core
             // It is re-enabled when the using block ends.
             using (context.DisableRecording())
             {
-                UpdateCellId.InvokeAndWait(context, containerRef, containerNameCellIdDictionary);
+                UpdateCellIdInvoker.InvokeAndWait(context, containerRef, containerNameCellIdDictionary);
             }
         }
         #endregion

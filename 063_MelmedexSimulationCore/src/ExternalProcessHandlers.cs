@@ -166,7 +166,7 @@ namespace Melmedex.Simulation.Core
         {
             var locator = new Output<DataReference>();
             // The model is saved before closing so that closing the editor loses no changes.
-            Save.InvokeAndWait(context, modelContainer, string.Empty /* directory-path*/, false /* relative path*/, locator);
+            SaveInvoker.InvokeAndWait(context, modelContainer, string.Empty /* directory-path*/, false /* relative path*/, locator);
             CloseSimulationEditor(context, modelContainer);
             
         }
@@ -180,7 +180,7 @@ namespace Melmedex.Simulation.Core
         public static void SaveDSDBAndCloseSimulationEditorForDPChanged(IFullContext context, DataContainerReference modelContainer)
         {
             var locator = new Output<DataReference>();
-            Save.InvokeAndWait(context, modelContainer, string.Empty /* directory-path*/, false /* relative path*/, locator);
+            SaveInvoker.InvokeAndWait(context, modelContainer, string.Empty /* directory-path*/, false /* relative path*/, locator);
             // True forces the process to be killed if client shutdown does not end it.
             CloseSimulationEditor(context, modelContainer, true);
         }

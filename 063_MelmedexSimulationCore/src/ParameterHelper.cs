@@ -450,7 +450,7 @@ namespace Melmedex.Simulation.Core
             }
 
             Output<DataReference> paramDataReferenceOut = new Output<DataReference>();
-            Commands.CreateParameter.InvokeAndWait(context, createParamArgs.Name, createParamArgs.id, createParamArgs.folderDSId, ConvertSimulationParameterAccessToParameterAccess(createParamArgs.access), ConvertSimulationTypeAccessToParameterType(createParamArgs.type), createParamArgs.Value, createParamArgs.Unit, paramDataReferenceOut, connectionRef, createParamArgs.QuantityName, createParamArgs.UnitSystemName, createParamArgs.ExpressionID, createParamArgs.Expression);
+            Commands.CreateParameterInvoker.InvokeAndWait(context, createParamArgs.Name, createParamArgs.id, createParamArgs.folderDSId, ConvertSimulationParameterAccessToParameterAccess(createParamArgs.access), ConvertSimulationTypeAccessToParameterType(createParamArgs.type), createParamArgs.Value, createParamArgs.Unit, paramDataReferenceOut, connectionRef, createParamArgs.QuantityName, createParamArgs.UnitSystemName, createParamArgs.ExpressionID, createParamArgs.Expression);
         }
 
         internal static DataContainerReference GetContainerForParameter(IFullContext context, int simObjId, DataReference SimulationConnection)
@@ -599,7 +599,7 @@ namespace Melmedex.Simulation.Core
             Output<DataReference> paramDataReferenceOut = new Output<DataReference>();
             // The unit system name is passed as empty here. DoCreateParameter passes the caller's
             // value instead.
-            Commands.CreateParameter.InvokeAndWait(CurrentContext.AsCommandContext, parameterName, workbenchParameterId, folderDsId, access, type, value, unit, paramDataReferenceOut, simulationConnection, quantityName, string.Empty, expressionId, expression);
+            Commands.CreateParameterInvoker.InvokeAndWait(CurrentContext.AsCommandContext, parameterName, workbenchParameterId, folderDsId, access, type, value, unit, paramDataReferenceOut, simulationConnection, quantityName, string.Empty, expressionId, expression);
         }
 
         internal static void ClearProjectScratchDirectoryForAllAnalyses(IFullContext context, IEnumerable<DataContainerReference> containers, SimulationConnection connection)

@@ -152,7 +152,7 @@ namespace Melmedex.Simulation.Core
                 // closed again after the export.
                 if (!connectionObject.IsRunningUI())
                 {
-                   EditResult.InvokeAndWait(context, container, true, false, false, true); 
+                   EditResultInvoker.InvokeAndWait(context, container, true, false, false, true); 
                     restoreEditor = true;
                 }
                

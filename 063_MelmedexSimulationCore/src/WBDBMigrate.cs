@@ -76,7 +76,7 @@ namespace Melmedex.Simulation.Core
                                 {
                                     // On an exception the two lists keep their previous values,
                                     // because the assignments after this call are skipped.
-                                    output = ImportLegacyDatabase.InvokeAndWait(context , file.Path, false, null /* custom filter */);
+                                    output = ImportLegacyDatabaseInvoker.InvokeAndWait(context , file.Path, false, null /* custom filter */);
                                     legacyResumeCreatedMasterSystems = DataModelHelper.GetProperty<List<DataReference>>(context, output, "createdMasterSystems");
                                     legacyResumeCreatedContainers = DataModelHelper.GetProperty<List<DataContainerReference>>(context, output, "processedContainers");
                                 }

@@ -1,5 +1,6 @@
 // Stand-in of the outside model-assembly library Melviren.ModelConverter.RemoteLib, written from its callers.
 using System;
+using System.Collections.Generic;
 using Melmedex.Core.Commands;
 
 namespace Melviren.ModelConverter.RemoteLib.AddinWorkflow
@@ -74,11 +75,22 @@ namespace Melviren.ModelConverter.RemoteLib.AddinWorkflow
 
     public interface IMeshToGeometryOptionsProvider
     {
+        string TargetUnitSystem { get; }
+        bool CreateGeometry { get; }
+        double ToleranceAngle { get; }
+        double VertexInsertionAngle { get; }
+        bool CreateGeometryFaceComponents { get; }
+        bool CreateGeometryEdgeComponents { get; }
+        bool CreateGeometryVertexComponents { get; }
+        string NodalComponentKey { get; }
+        bool ProcessLineBodies { get; }
+        int AnalysisType { get; }
     }
 
     [Serializable]
     public class MeshFileOptions
     {
+        public List<MeshFileOption> MeshFileOptionList { get; set; } = new List<MeshFileOption>();
     }
 
     public class AssemblyOutput

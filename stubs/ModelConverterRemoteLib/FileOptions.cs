@@ -57,6 +57,5 @@ namespace Melviren.ModelConverter.RemoteLib
         public string GeometryName { get; set; }
         public string SourceContainerName { get; set; }
         public AddinMeshRenumberingType RenumberType { get { return MeshIdRenumbering; } set { MeshIdRenumbering = value; } }
-        public ModelAssemblyInputSourceType SourceType { get; set; }
     }
 }

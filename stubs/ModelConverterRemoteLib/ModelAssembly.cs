@@ -10,6 +10,7 @@ namespace Melviren.ModelConverter.RemoteLib
     public class ModelAssemblyFileOptions
     {
         public List<BaseModelAssemblyFile> AssemblyFileOptions { get; set; }
+        public List<string> WarningMessages { get; set; } = new List<string>();
     }
 
     [Serializable]
@@ -28,6 +29,9 @@ namespace Melviren.ModelConverter.RemoteLib
     public class ModelAssemblyOutput
     {
         public List<string> Messages { get; set; } = new List<string>();
+        /// <summary>Whether the assembly made a geometry (part manager) database, and a mesh.</summary>
+        public bool HasPartManager { get; set; }
+        public bool HasAssemblyMesh { get; set; }
     }
 
     public enum ModelAssemblyInputSourceType
@@ -62,6 +66,13 @@ namespace Melviren.ModelConverter.RemoteLib.ModelConverter.Model_Assembly
         public int NodeOffset { get; set; }
         public int ElementOffset { get; set; }
         public int LastAssemblyVersion { get; set; }
+        public string FilePath { get; set; }
+        public string FileIdentifier { get; set; }
+        /// <summary>The upstream cell the file comes from.</summary>
+        public string Source { get; set; }
+        public string CADSource { get; set; }
+        public WBUnitSystemType UnitSystem { get; set; }
+        public ModelAssemblyInputSourceType SourceType { get; set; }
         /// <summary>What changed upstream since the file was last assembled; null: assemble it all.</summary>
         public UnconsumedModelAssemblyChanges UnconsumedChanges { get; set; }
     }

@@ -84,5 +84,15 @@ namespace Melviren.Simulation.RemoteItf
     [Serializable]
     public class ConversionOptions
     {
+        public string TargetUnitSystem;
+        public bool CreateGeometry;
+        public double ToleranceAngle;
+        public double VertexInsertionAngle;
+        public bool CreateGeometryFaceComponents;
+        public bool CreateGeometryEdgeComponents;
+        public bool CreateGeometryVertexComponents;
+        public string NodalComponentKey;
+        public bool ProcessLineBodies;
+        public int AnalysisType;
     }
 }

@@ -175,7 +175,7 @@ namespace Melmedex.Simulation.Core.Commands
 
             // If remote Mechanical has not been started
             if (_connectionObject.MechanicalApplicationApi == null)
-                StartSimulationEditor.InvokeAndWait(context, CurrentContainer, _isBatchMode, true, false);
+                StartSimulationEditorInvoker.InvokeAndWait(context, CurrentContainer, _isBatchMode, true, false);
         }
 
         /// <summary>

@@ -117,7 +117,7 @@ namespace Melmedex.Simulation.Core.Commands
 
             var outputValue = new Output<DataContainerReference>();
             // Using Invokeandwait since CreateResultsContainer is async invoke
-            CreateResultsContainer.InvokeAndWait(context, Name, parentSystemReference, outputValue, AllSystemProperties);
+            CreateResultsContainerInvoker.InvokeAndWait(context, Name, parentSystemReference, outputValue, AllSystemProperties);
             // CreatedContainer is set only when the created container reference is non-null.
             Output.SetIfNotNull(CreatedContainer, outputValue.Get());
         }

@@ -217,7 +217,7 @@ namespace Melmedex.Simulation.Core.Commands
                     //Pass fake DataTransferArguments. 
                     //These arguments are not used by the connections because the "WIARD" has no cellbinding data.
                     //This command is optimum, because only the routing algorithm matters in this scenario.
-                    IEnumerable<String> ditypeList = SetupCanUseTransferData.InvokeAndWait(_Context, upstreamTemplate, setupCellTemplate, String.Empty, new SystemPropertyDictionary(upstreamlinkProperties), new SystemPropertyDictionary(currentSetupToUpstreamlinkProperties), ListOperations.Create("DummyDataTransferType"), new List<DataReference>());
+                    IEnumerable<String> ditypeList = SetupCanUseTransferDataInvoker.InvokeAndWait(_Context, upstreamTemplate, setupCellTemplate, String.Empty, new SystemPropertyDictionary(upstreamlinkProperties), new SystemPropertyDictionary(currentSetupToUpstreamlinkProperties), ListOperations.Create("DummyDataTransferType"), new List<DataReference>());
 
                     if (!ditypeList.Contains("DummyDataTransferType"))
                     {
@@ -300,7 +300,7 @@ namespace Melmedex.Simulation.Core.Commands
                 containerNodeReference = ProjectHierarchyHelpers.GetSystemReferenceFromContainerReference(context, UpstreamContainerMap.Values.First());
             }
             Melmedex.Core.Commands.Output<DataContainerReference> newContainerRef = new Melmedex.Core.Commands.Output<DataContainerReference>();
-            CreateSetupContainer.InvokeAndWait(context, Name, containerNodeReference, newContainerRef, AllSystemProperties, true);
+            CreateSetupContainerInvoker.InvokeAndWait(context, Name, containerNodeReference, newContainerRef, AllSystemProperties, true);
             if (!CanDestroySourceData)
             {
                 // For duplicate, longName needs to be changed

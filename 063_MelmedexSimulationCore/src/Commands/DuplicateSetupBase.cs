@@ -491,7 +491,7 @@ namespace Melmedex.Simulation.Core.Commands
             DataModelHelper.SetProperty<bool>(_Context, destSetupDataRef, "IsCreating", isCreating);
             // SetupOnly is set through a command instead of a direct property write, unlike the
             // properties around it.
-            SetIsSetupOnly.InvokeAndWait(_Context, destSetupDataRef, isSetupOnly);
+            SetIsSetupOnlyInvoker.InvokeAndWait(_Context, destSetupDataRef, isSetupOnly);
             DataModelHelper.SetProperty<string>(_Context, destSetupDataRef, "ConnectionGUID", connectionGuid);
         }
 

@@ -244,7 +244,7 @@ namespace Melmedex.Simulation.Core.Commands
         // Asks whether a setup built from sourceTemplate can still take solution data from the new
         // solution template, given both systems' attributes. Only the
         // "SimulationSolutionDataInternal" transfer type is tested.
-        var canTransfer = SetupCanUseTransferData.InvokeAndWait(context, newTemplateRef,
+        var canTransfer = SetupCanUseTransferDataInvoker.InvokeAndWait(context, newTemplateRef,
           sourceTemplate, "",
           new SystemPropertyDictionary(newItemAttributesTemp),
           new SystemPropertyDictionary(currentSystemAttributesTemp),
@@ -313,7 +313,7 @@ namespace Melmedex.Simulation.Core.Commands
 
       Output<DataContainerReference> output = new Output<DataContainerReference>();
 
-      CreateSolutionContainer.InvokeAndWait(context, Name, upstreamEntity, output,
+      CreateSolutionContainerInvoker.InvokeAndWait(context, Name, upstreamEntity, output,
         AllSystemProperties);
       // CreatedContainer is set only when the create command produced a value.
       CreatedContainer.SetIfNotNull(output.Get());

@@ -141,7 +141,7 @@ namespace Melmedex.Simulation.Core.Commands
                     DataReference parameter = parameterEntity as DataReference;
                     if (parameter != null)
                     {
-                        if (StaticHelpers.DataModelHelper.GetProperty<ParameterAccess>(e.Context, parameter, "Access") == ParameterAccess.Input)
+                        if (StaticHelpers.DataModelHelper.GetProperty<ParameterAccess>(e.Context, parameter, "Access") == ParameterAccess.eSimulationParameterInput)
                         {
                             StaticHelpers.DataModelHelper.SetProperty<bool>(e.Context, parameter, "IsParameterValueModified", true);
                             DataReference dr = null;
@@ -1005,7 +1005,7 @@ namespace Melmedex.Simulation.Core.Commands
                     {
                         StateSignaling.SignalRefreshed(e.Context, resultsContainer);
                     }
-                    AddSimulationBranches.InvokeAndWait(e.Context, container);
+                    AddSimulationBranchesInvoker.InvokeAndWait(e.Context, container);
                 }
             }
         }

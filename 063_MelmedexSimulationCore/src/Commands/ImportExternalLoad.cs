@@ -104,7 +104,7 @@ namespace Melmedex.Simulation.Core.Commands
 
             //build all of the analysis systems.  The Simulation State needs updating to reflect the new
             //file, versus the old file, and AddSimulationBranches will pick out just what has changed
-            AddSimulationBranches.InvokeAndWait(context, Setup);
+            AddSimulationBranchesInvoker.InvokeAndWait(context, Setup);
             }
 
         }

@@ -45,7 +45,7 @@ namespace Melmedex.Simulation.Core.Commands
 				{
 					if (!simulationConnectionObject.IsRunning())
 					{
-						StartSimulationEditor.InvokeAndWait(context, Container, true, true, false);
+						StartSimulationEditorInvoker.InvokeAndWait(context, Container, true, true, false);
 					}
 					int resultDsId = StateHelper.GetDSIdForContainer(context, Container);
 					RestartAvailable.Set(simulationConnectionObject.MechanicalApplicationApi.IsRestartAvailable(resultDsId));

@@ -345,7 +345,7 @@ namespace Melmedex.Simulation.Core.Commands
 
                 bool includeCAD = connectionObject.MechanicalApplicationApi.PrepareDatabaseForModelAssembly(fName);
                 Output<DataReference> resultFile = new Output<DataReference>();
-                Save.InvokeAndWait(context, modelRef.Container, String.Empty, includeCAD, resultFile);
+                SaveInvoker.InvokeAndWait(context, modelRef.Container, String.Empty, includeCAD, resultFile);
                 // When the save gives back no file, the model's registered File property is used
                 // instead.
                 existingMeshFile = resultFile.Get() ?? DataModelHelper.GetProperty<DataReference>(context, modelRef, CommandConstants.Data.File);

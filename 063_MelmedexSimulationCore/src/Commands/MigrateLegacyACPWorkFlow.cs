@@ -65,7 +65,7 @@ namespace Melmedex.Simulation.Core.Commands
 
                 // Import the DB of Mechanical model container (within which is HeatGenerationData), treating HeatGenerationData as part of geometry (upon which the HeatGeneration will be attached in Mechanical)
                 var changeMappings = string.Format("{0}:{1},", geomHash, 0);
-                ImportLegacyDatabase.InvokeAndWait(context, mechDBByExport, true, changeMappings);
+                ImportLegacyDatabaseInvoker.InvokeAndWait(context, mechDBByExport, true, changeMappings);
 
                 context.ProgressMonitor.TaskDetails = "Finished Migrating Mechanical Database";
                 context.ProgressMonitor.UpdateTask(90);

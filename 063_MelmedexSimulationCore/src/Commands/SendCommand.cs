@@ -94,7 +94,7 @@ namespace Melmedex.Simulation.Core.Commands
                 DataContainerReference mechanicalContainer = sourceHelper.GetSourceContainer(this.Container, "Melmedex.Simulation.Core.Addin:SimulationModel", false);
                 try
                 {
-                    RunScript.InvokeAndWait(context, scriptFile, false, mechanicalContainer.Name, null);
+                    RunScriptInvoker.InvokeAndWait(context, scriptFile, false, mechanicalContainer.Name, null);
                 }
                 catch (Exception e)
                 {

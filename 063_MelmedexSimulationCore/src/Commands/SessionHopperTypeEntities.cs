@@ -30,6 +30,8 @@ internal enum DuplicateType
     ReplaceWith,
     DuplicateWithResults,
     DuplicateWithoutResults,
+    // A plain copy of the model (DuplicateModelBase checks for it).
+    COPY,
 }
 
 public interface IDuplicateOperation
@@ -69,5 +71,9 @@ public enum SimulationStartMode
     Normal,
     BatchMode,
     NinjaMode,
+    // The names other callers give the same modes, and the read-only start (Addin.IsReadOnlyMode).
+    UI = Normal,
+    Batch = BatchMode,
+    READONLY = 3,
 }
 }

@@ -956,7 +956,7 @@ namespace Melmedex.Simulation.Core.Commands
             FrameworkEventHandler asyncHandler = delegate()
             {
                 CreateParameterArgs lCreateParameterArg = args as CreateParameterArgs;
-                Melmedex.Simulation.Core.Commands.Parameters.SetCADParameter.InvokeAndWait(
+                Melmedex.Simulation.Core.Commands.Parameters.SetCADParameterInvoker.InvokeAndWait(
                     connectionObject.CallbackContext, lCreateParameterArg.id, lCreateParameterArg.Value, connectionObject.GetDataReference());
             };
 
@@ -1094,7 +1094,7 @@ namespace Melmedex.Simulation.Core.Commands
                 // not once per source.
                 if (modelAssemblyChangeRTArgs.AlignmentAction == ModelAssemblyAlignmentAction.Alignment)
                 {
-                    PreviewGeometry.InvokeAndWait(connectionObject.CallbackContext,
+                    PreviewGeometryInvoker.InvokeAndWait(connectionObject.CallbackContext,
                         connectionObject.Container.ContainerReference);
                 }
                 else if (modelAssemblyChangeRTArgs.AlignmentAction == ModelAssemblyAlignmentAction.FreezeInPlace)

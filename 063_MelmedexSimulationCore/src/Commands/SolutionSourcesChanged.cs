@@ -63,7 +63,7 @@ namespace Melmedex.Simulation.Core.Commands {
                 DataSourceHelper dataSrcHelper = new DataSourceHelper(context);
                 DataReference entityRef = containerSources.GetSourceEntity(dataSrcHelper.GetSimulationSetupEntityType(containerRef));
                 if (entityRef != null) {
-                    SetIsSetupOnly.InvokeAndWait(context, entityRef, false);
+                    SetIsSetupOnlyInvoker.InvokeAndWait(context, entityRef, false);
                 }
             }
         }

@@ -59,7 +59,7 @@ public class UpdateResults : CommandHelper
 				// cell state read next reflects it.
 				using (new StateHelper.SetEventSynchronousStateEventsHelper(simulation))
 					{
-					RefreshResults.InvokeAndWait(context, Container, true, null);
+					RefreshResultsInvoker.InvokeAndWait(context, Container, true, null);
 					}
 
 				State containerState = StateHelper.GetCellState(context, Container);

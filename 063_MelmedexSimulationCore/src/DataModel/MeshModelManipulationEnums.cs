@@ -32,5 +32,11 @@ namespace Melmedex.Simulation.Core.DataModel
         /// No transfer type
         /// </summary>
         None
+        ,
+        // The transfer types the code names that the first commit's enum lacks.
+        CompositeShell,
+        SolidSectionData,
+        EnhancedModel,
+        EnhancedModelData
     }
 }

@@ -162,6 +162,7 @@ namespace Melmedex.ProjectSchematic
         PreviouslySolved,
         TransferReady,
         UpToDateWithEngineeringData,
-        UpdateFailed
+        UpdateFailed,
+        PendingRefresh
     }
 }

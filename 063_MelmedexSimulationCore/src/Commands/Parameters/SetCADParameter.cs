@@ -49,7 +49,7 @@ namespace Melmedex.Simulation.Core.Commands.Parameters
                 var type = context.GetProperty<ParameterAccess>(paramObj.GetDataReference(), "Access");
                 // Output and other non-input parameters are rejected before anything is read or
                 // written.
-                if (type != ParameterAccess.Input)
+                if (type != ParameterAccess.eSimulationParameterInput)
                 {
                     throw new InvalidOperationException(
                     Message.Format("Error in SetCADParameter, Parameter for ParameterId is not an input parameter."));
