@@ -46,7 +46,7 @@ namespace Melmedex.Simulation.Core
       /// </summary>
       public override void Migrate(PersistenceContext context, PersistenceScope scope)
       {
-         IProtectedContext pContext = context.CommandContext;
+         IFullContext pContext = context.CommandContext;
 
          // WBSO-04402 - Migration code for container's physicsType - Fall back to correct value
          foreach (DataContainerReference container in pContext.Project.GetContainersByType("Melmedex.Simulation.Core.Addin:SimulationSetup"))

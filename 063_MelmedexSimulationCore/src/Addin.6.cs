@@ -501,7 +501,7 @@ namespace Melmedex.Simulation.Core
         }
 
         /// <summary>Return whether the Mechanical editor is in terminable batch mode.</summary>
-        internal static Boolean IsMechanicalEditorInTerminableBatchMode(IFullContext context, DataContainerReference container, MechanicalTerminableBatchModeOptions options)
+        internal static Boolean IsMechanicalEditorInTerminableBatchMode(IFullContext context, DataContainerReference container, MechanicalTerminableBatchModeOptions options = MechanicalTerminableBatchModeOptions.Default)
         {
             DataSourceHelper dataSourceHelper = new DataSourceHelper(context);
             DataReference refConnection = dataSourceHelper.GetEntity(container, "SimulationConnection");

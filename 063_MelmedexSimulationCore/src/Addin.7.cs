@@ -34,7 +34,7 @@ using Melmedex.Addins.Infrastructure.ApplicationManager;
 using Melmedex.Addins.Infrastructure.Units;
 using System.Security.Cryptography;
 using TemplatesLoader = Melmedex.Addins.Infrastructure.Xml.TemplatesLoader;
-using Melviren.Simulation.RemoteItf;
+using Melmedex.Addins.Infrastructure.SystemCouplingDataTransfer;
 using StringConstants = Melmedex.Simulation.Core.DataModel.StringConstants;
 
 namespace Melmedex.Simulation.Core

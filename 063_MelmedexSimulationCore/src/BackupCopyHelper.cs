@@ -18,7 +18,7 @@ namespace Melmedex.Simulation.Core
 	internal class BackupCopyHelper : BackupHelperBase
 	{
 
-		public BackupCopyHelper(IFullContext context, DataContainerReference modelContainer, string contactToolDirectoryName) : base(context, modelContainer, contactToolDirectoryName)
+		public BackupCopyHelper(IFullContext context, DataContainerReference modelContainer, string contactToolDirectoryName = null) : base(context, modelContainer, contactToolDirectoryName)
 		{
 		}
 

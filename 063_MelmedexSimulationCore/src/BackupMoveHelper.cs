@@ -14,7 +14,7 @@ namespace Melmedex.Simulation.Core
     /// <summary>
     /// Backs up by moving files out of the work areas, so the originals are gone afterwards.
     /// </summary>
-    internal class BackupMoveHelper : BackupHelperBase
+    internal partial class BackupMoveHelper : BackupHelperBase
     {
         private List<string> _filePatternsToMove;
         private List<string> _filesToKeep;

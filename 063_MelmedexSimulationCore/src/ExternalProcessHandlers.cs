@@ -22,7 +22,7 @@ namespace Melmedex.Simulation.Core
     /// <summary>
     /// External process handlers
     /// </summary>
-    internal static class ExternalProcessHandlers
+    internal static partial class ExternalProcessHandlers
     {
         internal static void CloseSimulationEditor(IProtectedContext context, DataContainerReference modelContainer)
         {

@@ -289,7 +289,7 @@ namespace Melmedex.Simulation.Core
         /// property on the container's MechanicalSystemType entity, and that property holds the
         /// actual type string.
         /// </summary>
-        internal static DataReference GetCellReference(IQueryContext context, DataContainerReference dcref, string entityType)
+        internal static DataReference GetCellReference(IQueryContext context, DataContainerReference dcref, string entityType = null)
         {
             DataReference entityRef = null;
 

@@ -3,25 +3,6 @@ using System;
 
 namespace Melviren.Simulation.RemoteItf
 {
-    /// <summary>The editor's unit systems.</summary>
-    public enum UnitSystemType
-    {
-        Unknown,
-        MMKS,
-        CGS,
-        NMM,
-        MIBFT,
-        MIBPS,
-        TONNEMMSE,
-        DAT,
-        UMKS,
-        cmks,
-        MCMKS,
-        BFT,
-        BIN,
-        BSAE
-    }
-
     /// <summary>The class ids of the editor's tree objects, as its state-change events carry them.</summary>
     public enum DSCLSID : uint
     {

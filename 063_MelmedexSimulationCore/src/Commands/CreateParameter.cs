@@ -21,7 +21,7 @@ using Melmedex.Units;
 namespace Melmedex.Simulation.Core.Commands
 {
     using ExposureLevel = Melmedex.Core.DataSpecs.ExposureLevel;
-    using Melviren.Simulation.RemoteItf;
+    using Melmedex.Addins.Infrastructure.SystemCouplingDataTransfer;
 
     [Command("CreateParameter", Namespace = "Mechanical", Exposure = ExposureLevel.Melmedex)]
     public class CreateParameter : CommandHelper

@@ -26,6 +26,7 @@ namespace Melmedex.Simulation.Core.Commands
     using Melmedex.Utilities;
     using Melmedex.Utilities.Collections;
     using UnitSystemBaseUnitsType = Melmedex.Addins.Infrastructure.SystemCouplingDataTransfer.UnitSystemBaseUnitsType;
+    using UnitSystemType = Melmedex.Addins.Infrastructure.SystemCouplingDataTransfer.UnitSystemType;
 
     /// <summary>
     /// <para>Writes setup data to disk and returns DataReference to file.</para>

@@ -11,5 +11,12 @@ namespace Melmedex.Addins.Infrastructure.Applicability
             : this(memberName, applyChangeConditaion, extractConditionInput, operationToPerform, affectingMemberNames, true)
         {
         }
+
+        /// <summary>The form with the affected members as an array.</summary>
+        public ApplicabilityFilter(string entityType, ChangeSpecCondition condition, ExtractConditionInput getObject,
+            ApplyApplicabilityChangeToMember change, string[] members, bool includeNested)
+            : this(entityType, condition, getObject, change, new List<string>(members), includeNested)
+        {
+        }
     }
 }
