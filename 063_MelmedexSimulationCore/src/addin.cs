@@ -60,16 +60,16 @@ namespace Melmedex.Simulation.Core
                     StaticHelper._context = context;
 
                     context.CommandManager.RegisterAllFromExecutingAssembly();
-                    Melmedex.Addins.Infrastructure.Utilities.LoadTimeInitializer.RegisterCommandsAndQueries(context);
-                    Melmedex.Addins.Infrastructure.Utilities.LoadTimeInitializer.LoadTranslation();
+                    Melmedex.Core.Addins.LoadTimeInitializer.RegisterCommandsAndQueries(context);
+                    Melmedex.Core.Addins.LoadTimeInitializer.LoadTranslation();
                 
 
                     // These keys match the migration scope strings used throughout this method,
                     // for example "Melmedex.Simulation.Core.Addin:SimulationSolution". Renaming
                     // one side without the other would break the match.
-                    Melmedex.Utilities.Factory<Melmedex.Core.DataModel.IApplicabilityEvaluator>.RegisterType(typeof(Simulation.Core.SolutionApplicabilityFilterEvaluator), "Melmedex.Simulation.Core.Addin:SimulationSolution");
-                    Melmedex.Utilities.Factory<Melmedex.Core.DataModel.IApplicabilityEvaluator>.RegisterType(typeof(ModelApplicabilityFilterEvaluator), "Melmedex.Simulation.Core.Addin:SimulationModel");
-                    Melmedex.Utilities.Factory<Melmedex.Core.DataModel.IApplicabilityEvaluator>.RegisterType(typeof(ResultApplicabilityFilterEvaluator), "Melmedex.Simulation.Core.Addin:SimulationResults");
+                    Melmedex.Utilities.Factory<Melmedex.Core.DataSpecs.IApplicabilityEvaluator>.RegisterType(typeof(Simulation.Core.SolutionApplicabilityFilterEvaluator), "Melmedex.Simulation.Core.Addin:SimulationSolution");
+                    Melmedex.Utilities.Factory<Melmedex.Core.DataSpecs.IApplicabilityEvaluator>.RegisterType(typeof(ModelApplicabilityFilterEvaluator), "Melmedex.Simulation.Core.Addin:SimulationModel");
+                    Melmedex.Utilities.Factory<Melmedex.Core.DataSpecs.IApplicabilityEvaluator>.RegisterType(typeof(ResultApplicabilityFilterEvaluator), "Melmedex.Simulation.Core.Addin:SimulationResults");
                     // File types are registered after the commands and evaluators above are in
                     // place.
                     RegisterFileTypes(context);

@@ -3,6 +3,7 @@ using Melmedex.Addins.Infrastructure.Events;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Simulation.Core.Commands;
+using Melmedex.JobManager;
 
 namespace Melmedex.Simulation.Core.Commands
 {

@@ -8,6 +8,7 @@ using Melmedex.Core.Locale;
 using Melmedex.ProjectSchematic.Queries;
 using Melmedex.Simulation.Core;
 using Melviren.Simulation.RemoteItf;
+using Melmedex.Addins.Infrastructure.Solving.Rsm;
 
 namespace Melmedex.Simulation.Core.Commands
 {

@@ -10,6 +10,7 @@ using Melmedex.ProjectSchematic.Commands;
 using Melmedex.Addins.Infrastructure.CommandUtilities;
 using Melmedex.Simulation.Core.DataModel;
 using Melmedex.Utilities;
+using Melmedex.JobManager;
 
 namespace Melmedex.Simulation.Core.Commands
 {

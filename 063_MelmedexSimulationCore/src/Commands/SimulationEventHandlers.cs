@@ -37,6 +37,7 @@ using Melmedex.UI;
 using Melmedex.UI.Standard;
 using System.Reflection;
 using TemplatesLoader = Melmedex.Addins.Infrastructure.Xml.TemplatesLoader;
+using Melmedex.JobManager;
 
 namespace Melmedex.Simulation.Core.Commands
 {
@@ -1076,7 +1077,7 @@ namespace Melmedex.Simulation.Core.Commands
                             // Differences of 1e-15 or less are treated as equal, which avoids a
                             // property write, and the resulting modification, for rounding noise
                             // alone.
-                            if (Math.Abs(parameterValueArray[i].Value - q.Value) > 1.0E-15)
+                            if (System.Math.Abs(parameterValueArray[i].Value - q.Value) > 1.0E-15)
                             {
                                 SetEntityPropertyCommand.InvokeAndWait(connectionObject.CallbackContext, simulationImportOptionsObject, parameterStringArray[i], parameterValueArray[i]);
                             }

@@ -7,6 +7,7 @@ using Melmedex.Core.DataSpecs;
 using Melmedex.Core.Locale;
 using Melmedex.ProjectSchematic;
 using Melmedex.ProjectSchematic.Update;
+using Melmedex.Addins.Infrastructure.Solving.Rsm;
 
 namespace Melmedex.Simulation.Core.Commands
 {
