@@ -20,6 +20,9 @@ namespace Melviren.ModelConverter.RemoteLib.AddinWorkflow
             this.meshToGeometryOptionsProvider = meshToGeometryOptionsProvider;
         }
 
+        /// <summary>The options of the conversion of mesh files into geometry, as the add-in gave them.</summary>
+        protected IMeshToGeometryOptionsProvider _meshToGeometryOptionsProvider { get { return meshToGeometryOptionsProvider; } }
+
         public AssemblyOutput Assemble(IFullContext context)
         {
             OpenConnection(context);

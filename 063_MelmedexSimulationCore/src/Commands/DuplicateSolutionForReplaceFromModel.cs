@@ -4,6 +4,7 @@ using Melmedex.Addins.Infrastructure.StaticHelpers;
 using Melmedex.ProjectSchematic;
 using Melmedex.Simulation.Core.DataModel;
 using Melmedex.Simulation.Core.Commands;
+using static Melmedex.Simulation.Core.Commands.SimulationEventHandlers;
 
 namespace Melmedex.Simulation.Core.Commands
 {

@@ -38,6 +38,7 @@ using Melviren.ModelConverter.RemoteLib.AddinWorkflow;
 using Melviren.ModelConverter.RemoteLib.ModelConverter.Model_Assembly;
 using Melviren.ModelConverter.RemoteLib.Exceptions;
 using Melmedex.Addins.Infrastructure.ModelAssembly;
+using UnconsumedModelAssemblyChanges = Melmedex.Simulation.Core.DataModel.UnconsumedModelAssemblyChanges;
 
 namespace Melmedex.Simulation.Core.Commands
 {

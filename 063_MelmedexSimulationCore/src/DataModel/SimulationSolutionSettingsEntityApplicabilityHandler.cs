@@ -20,9 +20,9 @@ namespace Melmedex.Simulation.Core.DataModel {
         public static string[] GetApplicableMembers(TypeSpec typeSpec, object obj, Dictionary<string, object> data, IQueryContext context) {
             List<string> members = new List<string>
             {
-                nameof(SimulationSolution.UpdateOption),
-                nameof(SimulationSolution.SolveProcessSetting),
-                nameof(SimulationSolution.Queue),
+                nameof(SimulationSolutionSettingsEntity.UpdateOption),
+                nameof(SimulationSolutionSettingsEntity.SolveProcessSetting),
+                nameof(SimulationSolutionSettingsEntity.Queue),
             };
 
             return members.ToArray();

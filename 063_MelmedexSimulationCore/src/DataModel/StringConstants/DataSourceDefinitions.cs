@@ -37,6 +37,26 @@ namespace Melmedex.Simulation.Core
         public const string Type = "Melmedex.Simulation.Core.Addin:SimulationResults";
     }
 
+    internal static class SimulationEnvironmentDefinition
+    {
+        public const string EnvironmentIdKeyString = "EnvironmentId";
+    }
+
+    internal static class SimulationExecutionDefinition
+    {
+        public const string AnswerSetIdKeyString = "AnswerSetId";
+    }
+
+    internal static class SimulationImportOptionsDataSource
+    {
+        public const string DataSourceName = "SimulationImportOptions";
+    }
+
+    internal static class EnvironmentBaseObject
+    {
+        public const string PropEnvId = "EnvironmentId";
+    }
+
     internal static class SimulationConnectionDataSource
     {
         public const string EntityName = StandardDataObjectNames.SimulationConnection;
