@@ -24,6 +24,8 @@ public enum ExceptionTracingSwitchLevel
 {
     Off,
     All,
+    // The name other callers give the same level.
+    On = All,
 }
 
 /// <summary>
@@ -59,6 +61,9 @@ public enum MethodTracingSwitchLevel
     Entering,
     Exiting,
     Both,
+    // The names other callers give the same levels.
+    OnlyEnter = Entering,
+    OnlyExit = Exiting,
 }
 
 /// <summary>
@@ -69,5 +74,7 @@ public enum TraceOutputListenerSwitchSetting
     Console,
     Debug,
     FileStream,
+    // The product's own trace stream, which Addin.8.cs switches to.
+    PrirezaStream,
 }
 }

@@ -38,6 +38,8 @@ namespace Melviren.Simulation.RemoteItf
         public bool IsContactToolOnlyChange;
         public List<uint> ObjectCLSIDs = new List<uint>();
         public List<uint> PropertyDISPIDs = new List<uint>();
+        public List<uint> ObjectIDs = new List<uint>();
+        public List<bool> ObjectSuppressed = new List<bool>();
     }
 
     /// <summary>A database the editor saved to a temporary file, for the add-in to keep.</summary>
@@ -59,6 +61,8 @@ namespace Melviren.Simulation.RemoteItf
     [Serializable]
     public class RefreshDataEventArgs : EventArgs
     {
+        public int DSId;
+        public int FolderDSId;
         public RefreshDataType Type;
     }
 

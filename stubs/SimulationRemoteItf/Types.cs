@@ -160,6 +160,8 @@ namespace Melviren.Simulation.RemoteItf
         public int DBFileType;
         public bool MeshOnly;
         public bool VolumeNames;
+        /// <summary>The environment the export keeps (the others are dropped from the copy).</summary>
+        public int EnvironmentIdToKeep;
     }
 
     [Serializable]

@@ -49,7 +49,7 @@ namespace Melmedex.Simulation.Core.Commands
 
 			// Optional licensing values are passed as given, so they stay null or 0 when omitted.
 			localCmd.CallWithCouplingService(context, CouplingServiceHost, CouplingServicePort, CouplingLicensingId, CouplingLicensingHost, CouplingLicensingPort);
-			UpdateState update = null;
+			Melmedex.ProjectSchematic.UpdateState update = null;
 			// Reconnect runs only when an update state is already available without blocking;
 			// otherwise the command ends after the update call.
 			if(localCmd.UpdateState.TryGetNoWait(ref update))

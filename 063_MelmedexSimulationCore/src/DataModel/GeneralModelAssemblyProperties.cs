@@ -31,7 +31,9 @@ namespace Melmedex.Simulation.Core.DataModel
             Off,
             BasedOnCellId,
             BasedOnSystemName,
-            BasedOnUserInput
+            BasedOnUserInput,
+            // The name other callers give "Off".
+            Disabled = Off
         }
 
 

@@ -28,6 +28,9 @@ namespace Melmedex.Simulation.Core.DataModel
 		[Spec(Default = "m", IsParameterizable = false, Label = "Length Unit")]
 		public string LengthUnit;
 
+		/// <summary>The object's id (its name in the container).</summary>
+		public string id { get { return Name; } }
+
 		public SimulationImportOptionsForResult(string name, DataObjectContainer container) : base(name, container)
 		{
 		}

@@ -1,5 +1,8 @@
 // Stand-in of the host framework (see README): plain working replacement, written from its callers.
+using System;
+using System.Collections.Generic;
 using Melmedex.Core.DataModel.DataObjects;
+using Melmedex.Core.DataModel.ProjectSystem;
 
 namespace Melmedex.Addins.Infrastructure.DataTransfer
 {
@@ -9,5 +12,19 @@ namespace Melmedex.Addins.Infrastructure.DataTransfer
         protected DownstreamAwareDataTransferProvider(string name) : base(name) { }
 
         protected DownstreamAwareDataTransferProvider(string name, DataObjectContainer container) : base(name, container) { }
+
+        /// <summary>The provider's connections, by key, with the downstream cell each serves.</summary>
+        public new Dictionary<Guid, DownstreamAwareDataTransferObject> DataConnections = new Dictionary<Guid, DownstreamAwareDataTransferObject>();
+    }
+
+    /// <summary>A connection of a downstream-aware provider: the cell it serves.</summary>
+    public class DownstreamAwareDataTransferObject
+    {
+        public DownstreamAwareDataTransferObject(DataContainerReference downstreamContainer)
+        {
+            DownstreamContainer = downstreamContainer;
+        }
+
+        public DataContainerReference DownstreamContainer { get; set; }
     }
 }

@@ -4,7 +4,6 @@ namespace Melmedex.Addins.Infrastructure.ModelAssembly
     /// <summary>A model assembly source changed: which of its data changed, for which transfer type.</summary>
     public class GenericModelAssemblySourceChangedArgs : ModelAssemblySourceChangedArgs
     {
-        public string TransferType { get; set; }
         public bool GeometryModified { get; set; }
         public bool MeshModified { get; set; }
         public bool DatabaseModified { get; set; }

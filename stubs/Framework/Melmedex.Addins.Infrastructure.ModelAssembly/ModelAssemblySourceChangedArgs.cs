@@ -8,5 +8,6 @@ namespace Melmedex.Addins.Infrastructure.ModelAssembly
     public class ModelAssemblySourceChangedArgs : EventArgs
     {
         public IFullContext Context { get; set; }
+        public string TransferType { get; set; }
     }
 }

@@ -16,6 +16,7 @@ namespace Melmedex.Core.DataModel.DataObjects
         {
         }
 
-        public string DesignPoint { get; set; }
+        /// <summary>The design point the object was made in.</summary>
+        public DataReference TaggedDesignPoint { get; set; }
     }
 }

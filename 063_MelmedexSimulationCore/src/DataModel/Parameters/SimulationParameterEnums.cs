@@ -25,6 +25,11 @@ namespace Melmedex.Simulation.Core.DataModel.Parameters
         /// Specifies that the parameter is a double.
         /// </summary>
         eSimulationParameterDouble,
+
+        /// <summary>
+        /// The name other callers give a double parameter.
+        /// </summary>
+        eSimulationParameterFloat = eSimulationParameterDouble,
         
         /// <summary>
         /// Specifies that the paramater is an integer.

@@ -123,7 +123,11 @@ namespace Melmedex.Simulation.Core
             public const string MechanicalModel = "MechanicalModel";
             public const string MechanicalMeshFile = "MechanicalMeshFile";
             public const string EngineeringData = "EngineeringData";
-            public const string SplattedProperty = "SplattedProperty";
+            /// <summary>The properties splatted onto the setup's data.</summary>
+            public static class SplattedProperty
+            {
+                public const string EnvironmentId = "EnvironmentId";
+            }
         }
     }
 
