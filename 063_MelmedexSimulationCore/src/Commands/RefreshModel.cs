@@ -2825,7 +2825,7 @@ namespace Melmedex.Simulation.Core.Commands
         }
 
         [GeneratedCode("Melmedex.Core.CodeGeneration", "0.0")]
-        public static void InvokeAndWait(IProtectedContext context, DataContainerReference Container, ReadOnlyCollection<DataContainerReference> UpstreamContainersToRefresh, bool IsBatchMode, bool IsUpdateFromCADOnly, ReadOnlyCollection<DataContainerReference> RemainingContainers, UpdateOptions UpdateOptions)
+        public static void InvokeAndWait(IProtectedContext context, DataContainerReference Container, ReadOnlyCollection<DataContainerReference> UpstreamContainersToRefresh, bool IsBatchMode, bool IsUpdateFromCADOnly, ReadOnlyCollection<DataContainerReference> RemainingContainers, UpdateOptions UpdateOptions = null)
         {
             RefreshModel command = Create(Container, UpstreamContainersToRefresh, IsBatchMode, IsUpdateFromCADOnly, RemainingContainers, UpdateOptions);
             InvokeConfiguration configuration = new InvokeConfiguration();
