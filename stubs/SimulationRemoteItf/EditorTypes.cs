@@ -38,6 +38,12 @@ namespace Melviren.Simulation.RemoteItf
         SYMMETRY_REGION
     }
 
+    /// <summary>Property ids of the editor's tessellated bodies.</summary>
+    public enum DSItfBodyTES : uint
+    {
+        PID_BODYSUPPRESSED = 1
+    }
+
     /// <summary>An imported load group the editor deleted.</summary>
     [Serializable]
     public class ExternalLoadGroupDeletedEventArgs : EventArgs

@@ -15,6 +15,7 @@ using Melmedex.Utilities;
 using System;
 using Melmedex.Addins.Infrastructure.SystemCouplingDataTransfer;
 using System.Collections.Generic;
+using SystemCouplingDataTransferProvider = Melmedex.Addins.Infrastructure.SystemCouplingDataTransfer.SystemCouplingDataTransferProvider;
 
 namespace Melmedex.Simulation.Core.Commands
 {

@@ -13,6 +13,7 @@ using DataReference = Melmedex.Core.DataModel.DataReference;
 using Melmedex.ProjectSchematic;
 using CommandUtilities = Melmedex.Addins.Infrastructure.CommandUtilities;
 using StaticHelpers = Melmedex.Addins.Infrastructure.StaticHelpers;
+using IContext = Melmedex.Core.IExecutionContext;
 
 namespace Melmedex.Simulation.Core.Commands
 {

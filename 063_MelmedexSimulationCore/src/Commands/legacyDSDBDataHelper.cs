@@ -233,7 +233,7 @@ namespace Melmedex.Simulation.Core.Commands
 
         Dictionary<String, Object> GetGeomPrefsFromList()
         {
-            Dictionary<string, string> wb1towb2 = Melmedex.Simulation.Core.Extensibility.Addin.PreferenceHandler.WB1ToWB2Preferences;
+            Dictionary<string, string> wb1towb2 = Melmedex.Simulation.Core.Addin.PreferenceHandler.WB1ToWB2Preferences;
             Dictionary<String, Object> returnVal = new Dictionary<string, object>();
             // GeometryPreferences is a flat list of alternating key and value, so the index steps
             // by 2. For example, [k1, v1, k2, v2] yields two entries. Keys with no mapping are
