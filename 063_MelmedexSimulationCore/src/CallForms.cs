@@ -11,6 +11,9 @@ namespace Melmedex.Simulation.Core
 
     public partial class Addin
     {
+        /// <summary>The add-in's name, which its container types start with.</summary>
+        internal const string AddinName = "Melmedex.Simulation.Core.Addin";
+
         internal static string GetSimFileName(IFullContext context, DataReference modelRef)
         {
             return GetSimFileName(context, modelRef, ProjectHierarchyHelpers.GetSystemIDForContainer(context, modelRef.Container));

@@ -16,6 +16,7 @@ using System;
 using Melmedex.Addins.Infrastructure.SystemCouplingDataTransfer;
 using System.Collections.Generic;
 using SystemCouplingDataTransferProvider = Melmedex.Addins.Infrastructure.SystemCouplingDataTransfer.SystemCouplingDataTransferProvider;
+using System.Linq;
 
 namespace Melmedex.Simulation.Core.Commands
 {

@@ -13,6 +13,7 @@ using Melmedex.Simulation.Core.Queries;
 using Melmedex.Addins.Infrastructure.Xml;
 using ComponentInput = Melmedex.Addins.Infrastructure.Xml.TemplatesLoader.ComponentInput;
 using SystemClass = Melmedex.Addins.Infrastructure.Xml.TemplatesLoader.SystemClass;
+using System.Linq;
 
 namespace Melmedex.Simulation.Core.Commands
 {

@@ -8,6 +8,7 @@ using Melmedex.Core.DataModel;
 using Melmedex.Core.FileManagement.Commands;
 using Melmedex.Simulation.Core.DataModel;
 using Melmedex.Utilities;
+using System.Linq;
 
 namespace Melmedex.Simulation.Core.Commands
 {

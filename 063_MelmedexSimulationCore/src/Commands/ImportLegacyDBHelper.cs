@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
 
@@ -14,23 +15,33 @@ namespace Melmedex.Simulation.Core.Commands
             public Node(T value)
             {
                 Value = value;
+                Neighbors = new NodeList<T>();
             }
 
             public T Value { get; private set; }
+
+            /// <summary>The nodes this node links to.</summary>
+            public NodeList<T> Neighbors { get; private set; }
         }
 
         public class GraphNode<T> : Node<T>
         {
             public GraphNode(T value) : base(value)
             {
-                Neighbors = new NodeList<T>();
             }
-
-            public NodeList<T> Neighbors { get; private set; }
         }
 
         public class NodeList<T> : Collection<Node<T>>
         {
+            public NodeList()
+            {
+            }
+
+            /// <summary>A list holding the given nodes.</summary>
+            public NodeList(IList<Node<T>> nodes) : base(new List<Node<T>>(nodes))
+            {
+            }
+
             public Node<T> FindByValue(T value)
             {
                 return this.FirstOrDefault(n => Equals(n.Value, value));

@@ -26,5 +26,8 @@ namespace Melmedex.Addins.Infrastructure.DataTransfer
         }
 
         public DataContainerReference DownstreamContainer { get; set; }
+
+        /// <summary>The data object handed to that cell.</summary>
+        public Melmedex.Core.DataModel.DataReference TransferObject { get; set; }
     }
 }
