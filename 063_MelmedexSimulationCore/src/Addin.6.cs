@@ -246,7 +246,7 @@ namespace Melmedex.Simulation.Core
             }
             // The editor starts non-interactive with both windows hidden, with a licensed product
             // update and session logging.
-            ExternalProcessHandlers.StartAndInitializeSimulation(context, refEntity.Container, updateLicProd:true, logSession:true, showTextualWindow: false, showGraphicsWindow: false, isInteractive:false);
+            ExternalProcessHandlers.StartAndInitializeSimulation(context, refEntity.Container, bIsBatchMode: true, bRequireLicense: true, isHiddenMode: true, startReadOnly: false);
             return simulConn;
         }
 

@@ -47,5 +47,16 @@ namespace Melmedex.Simulation.Core
 			return validationList;
 		}
 
+		/// <summary>The capabilities the model needs and those its setup needs, each once.</summary>
+		internal static List<string> GetRequiredLicenseCapabilites(IFullContext context, DataContainerReference modelContainer, DataContainerReference setupContainer)
+		{
+			var validationList = GetRequiredLicenseCapabilites(context, modelContainer);
+			if (setupContainer != null)
+				foreach (string codes in GetRequiredLicenseCapabilites(context, setupContainer))
+					if (!validationList.Contains(codes))
+						validationList.Add(codes);
+			return validationList;
+		}
+
 	}
 }

@@ -157,8 +157,7 @@ namespace Melmedex.Simulation.Core.Commands
 				// With raiseExceptionIfNotFound set to false, a missing source container does not
 				// throw here. Any null result is passed on as is.
 				DataContainerReference dsContainer = dataSourceHelper.GetSourceContainer(
-					simulationModelContainer, "Melmedex.Simulation.Core.Addin:SimulationModel",
-					raiseExceptionIfNotFound: false);
+					simulationModelContainer, "Melmedex.Simulation.Core.Addin:SimulationModel");
 
 				ExternalProcessHandlers.SaveDSDBAndCloseSimulationEditor(context, dsContainer);
 			}

@@ -53,7 +53,7 @@ namespace Melmedex.Simulation.Core.Commands
                     // mustExist is false, so the lookup is not required to find a source
                     // container; the shutdown call receives whatever it returns.
                     var sourceContainer = dataSourceHelper.GetSourceContainer(Container,
-                        "Melmedex.Simulation.Core.Addin:SimulationModel", mustExist: false);
+                        "Melmedex.Simulation.Core.Addin:SimulationModel");
 
                     ExternalProcessHandlers.SaveDSDBAndCloseSimulationEditor(context, sourceContainer);
                 }
@@ -68,7 +68,7 @@ namespace Melmedex.Simulation.Core.Commands
                     // out of scope in the catch block.
                     var dataSourceHelper = new DataSourceHelper(context);
                     var sourceContainer = dataSourceHelper.GetSourceContainer(Container,
-                        "Melmedex.Simulation.Core.Addin:SimulationModel", mustExist: false);
+                        "Melmedex.Simulation.Core.Addin:SimulationModel");
 
                     ExternalProcessHandlers.SaveDSDBAndCloseSimulationEditor(context, sourceContainer);
                 }

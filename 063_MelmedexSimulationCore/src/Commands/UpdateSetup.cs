@@ -82,7 +82,7 @@ namespace Melmedex.Simulation.Core.Commands
 
                     //2. Start external process and initialize connection if necessary  
                     ExternalProcessHandlers.StartAndInitializeSimulationWithSettings(context, simModelStorageObject.Container,
-                        createConnection: true, directlyStartConnection: true, updateOptions: UpdateOptions);
+                        bIsBatchMode: true, bRequireLicense: true, updateOptions: UpdateOptions);
 
                     // The connection object was fetched before the editor start, so its API is
                     // checked only after the start has had its chance to connect it.
