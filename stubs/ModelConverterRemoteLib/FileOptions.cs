@@ -34,15 +34,16 @@ namespace Melviren.ModelConverter.RemoteLib
     [Serializable]
     public class PmdbAcmoFileOption : BaseModelAssemblyFile
     {
+        /// <summary>The source is the upstream cell's container (054) or the name of the simulation type it comes from (063).</summary>
         public PmdbAcmoFileOption(string name, string geometryHash, string pmdbFilePath, string acmoFilePath, string geometryName,
-            DataContainerReference sourceContainer, Dictionary<string, object> transformProperties, int numberOfCopies,
+            object sourceContainer, Dictionary<string, object> transformProperties, int numberOfCopies,
             bool transformOriginal, AddinMeshRenumberingType renumberType, ModelAssemblyInputSourceType sourceType,
             int nodeOffset, int elementOffset) : base(name, geometryHash)
         {
             PmdbFilePath = pmdbFilePath;
             AcmoFilePath = acmoFilePath;
             GeometryName = geometryName;
-            SourceContainerName = sourceContainer == null ? null : sourceContainer.Name;
+            SourceContainerName = sourceContainer is DataContainerReference container ? container.Name : sourceContainer as string;
             TransformProperties = transformProperties;
             NumberOfCopies = numberOfCopies;
             TransformOriginal = transformOriginal;
@@ -50,6 +51,15 @@ namespace Melviren.ModelConverter.RemoteLib
             SourceType = sourceType;
             NodeOffset = nodeOffset;
             ElementOffset = elementOffset;
+        }
+
+        /// <summary>A file option without id offsets (the ids are kept).</summary>
+        public PmdbAcmoFileOption(string name, string geometryHash, string pmdbFilePath, string acmoFilePath, string geometryName,
+            object sourceContainer, Dictionary<string, object> transformProperties, int numberOfCopies,
+            bool transformOriginal, AddinMeshRenumberingType renumberType, ModelAssemblyInputSourceType sourceType)
+            : this(name, geometryHash, pmdbFilePath, acmoFilePath, geometryName, sourceContainer, transformProperties, numberOfCopies,
+                transformOriginal, renumberType, sourceType, 0, 0)
+        {
         }
 
         public string PmdbFilePath { get; set; }

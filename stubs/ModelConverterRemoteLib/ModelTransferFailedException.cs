@@ -10,5 +10,9 @@ namespace Melviren.ModelConverter.RemoteLib.Exceptions
         public ModelTransferFailedException(string message, Exception innerException) : base(message, innerException)
         {
         }
+
+        public ModelTransferFailedException(string message) : base(message)
+        {
+        }
     }
 }
