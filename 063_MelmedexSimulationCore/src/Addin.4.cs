@@ -392,7 +392,7 @@ namespace Melmedex.Simulation.Core
                                 // A model with no file reference is saved with an empty file name
                                 // instead of null. The call blocks until the save finishes, so all
                                 // saves end before the locks are released.
-                                CommandAsyncResult saveResult = Commands.Save.InvokeAsync(context.CommandContext, container, (fileName ?? string.Empty), false, resultRef);
+                                CommandAsyncResult saveResult = Commands.SaveInvoker.InvokeAsync(context.CommandContext, container, (fileName ?? string.Empty), false, resultRef);
                                 saveResult.Wait();
                             }
                         }

@@ -896,7 +896,7 @@ namespace Melmedex.Simulation.Core
             int retVal = -1;
 
             //Get the system for the given container
-            DataReference system = ListOperations.TryFirst( GetSystemType.InvokeAndWait( context, containerRef ) );
+            DataReference system = ListOperations.TryFirst( Queries.GetSystemTypeInvoker.InvokeAndWait( context, containerRef ) );
 
             //Get the setup type which is something like SimulationSetup
             string setupType = DataModelHelper.GetProperty<string>( context, system, "SetupEntityType" );

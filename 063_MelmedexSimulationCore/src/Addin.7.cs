@@ -737,7 +737,7 @@ namespace Melmedex.Simulation.Core
                 }
 
                 // Get system type from setup
-                DataReferenceSet results = GetSystemType.InvokeAndWait(context, container);
+                DataReferenceSet results = Queries.GetSystemTypeInvoker.InvokeAndWait(context, container);
                 // IQODIGO-6102 - if SystemType query result set is empty, it means we don't have
                 // the right configuration (i.e. Mechanical Model / Setup / Solution chain)
                 if (results.Count() == 0)

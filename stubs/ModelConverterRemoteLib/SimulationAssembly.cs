@@ -71,7 +71,7 @@ namespace Melviren.ModelConverter.RemoteLib.ModelConverter.Model_Assembly
                 || !SameAssemblyOptions(LastAssemblyOptions, fileOption) || (geometryChangesCount && GeometryModified);
         }
 
-        public bool NeedToConvert(MeshFileOption fileOption, string analysisType)
+        public bool NeedToConvert(MeshFileOption fileOption, int analysisType)
         {
             if (MeshModified || GeometryModified || LastConversionOptions == null)
                 return true;

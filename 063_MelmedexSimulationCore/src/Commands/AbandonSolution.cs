@@ -51,7 +51,7 @@ namespace Melmedex.Simulation.Core.Commands
                             // Cancelling every job first, before any record is deleted, keeps each
                             // job id readable from its task. An exception ends the cancel loop, so
                             // later tasks in the list keep running jobs.
-                            JobManager.Instance.CancelJob(JobToken.Parse(solutionTask.JobId), true);
+                            Melmedex.JobManager.JobManager.Instance.CancelJob(JobToken.Parse(solutionTask.JobId), true);
                         }
                     }
                 }

@@ -8,16 +8,8 @@ namespace Melmedex.Addins.Infrastructure.CommandUtilities
     {
         public void Execute(IFullContext context)
         {
-            CommandHelperContext previous = SetCurrentContext(context);
-            try
-            {
-                ValidateArguments(context);
-                ExecuteCommand(context);
-            }
-            finally
-            {
-                currentContext = previous;
-            }
+            ValidateArguments(context);
+            ExecuteCommand(context);
         }
 
         public virtual void ValidateArguments(IFullContext context) { }
