@@ -42,14 +42,15 @@ namespace Melmedex.Core.Commands
             object target = Project.GetDataObject(reference);
             DataEntityMethodAttribute entityMethod = ((DataEntityMethodAttribute[])target.GetType().GetCustomAttributes(typeof(DataEntityMethodAttribute), true)).FirstOrDefault(a => a.MethodName == method);
             if (entityMethod != null) return InvokeEntityMethod(entityMethod.CommandType, reference, arguments);
-            // A method a provider hides from scripts (protected) is still the host's to call.
-            MethodInfo info = target.GetType().GetMethod(method) ?? target.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic);
+            MethodInfo info = target.GetType().GetMethod(method);
             if (info == null)
             {
                 // The entity type's method may be a command journaled as that method.
                 Type journaled = JournaledEntityMethod(target, method);
                 if (journaled != null) return InvokeEntityMethod(journaled, reference, arguments);
-                throw new MissingMethodException(target.GetType().Name, method);
+                // A method a provider hides from scripts (protected) is still the host's to call.
+                info = target.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic);
+                if (info == null) throw new MissingMethodException(target.GetType().Name, method);
             }
             // The arguments are named as the method's parameters are, whatever the case of the first letter.
             object[] values = info.GetParameters().Select(p => arguments.Keys.FirstOrDefault(k => string.Equals(k, p.Name, StringComparison.OrdinalIgnoreCase)))
