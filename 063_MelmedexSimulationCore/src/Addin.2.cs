@@ -1,23 +1,15 @@
 using Melmedex.Core.Addins;
-using Melmedex.Core.Addins.Settings.RepositoryInterfaces.Controls;
-using Melmedex.Core.Addins.Settings.RepositoryInterfaces.Utils;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.DataObjects;
 using Melmedex.Core.DataModel.ProjectSystem;
-using Melmedex.Core.DataModel.TreeObject;
 using Melmedex.Core.Locale;
 using Melmedex.Core.Preference.Queries;
-using Melmedex.Core.Task;
-using Melmedex.Core.Task.Commands;
-using Melmedex.Core.TransferData;
 using Melmedex.Addins.Infrastructure;
-using Melmedex.Addins.Infrastructure.ModelAssembly;
 using Melmedex.Addins.Infrastructure.Preferences;
 using Melmedex.Addins.Infrastructure.StaticHelpers;
 using Melmedex.Addins.Infrastructure.Xml;
 using Melmedex.Simulation.Core.Commands;
-using Melmedex.Simulation.Core.Commands.ModelDataTransfer;
 using Melmedex.Simulation.Core.DataModel;
 using Melmedex.Simulation.Core.DataModel.StringConstants;
 using Melmedex.Utilities;
@@ -28,6 +20,7 @@ using System.IO;
 using System.Linq;
 using System.Text;
 using System.Threading.Tasks;
+using TemplatesLoader = Melmedex.Addins.Infrastructure.Xml.TemplatesLoader;
 
 
 namespace Melmedex.Simulation.Core

@@ -2,21 +2,17 @@ using Melmedex.Addins.Infrastructure;
 using Melmedex.Addins.Infrastructure.Migration;
 using Melmedex.Addins.Infrastructure.StaticHelpers;
 using Melmedex.Simulation.Core.Commands;
-using Melmedex.Core.Collections;
-using Melmedex.IPC.Remoting;
 using Melmedex.Core.Commands;
 using Melmedex.Core.Addins;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.DataObjects;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Core.FileManagement;
-using Melmedex.Core.Logging;
 using Melmedex.Core.Persistence;
 using Melmedex.Core.Persistence.Migration;
 using Melmedex.Simulation.Core.DataModel;
-using Melmedex.Simulation.Core.Persistence;
 using Melmedex.Simulation.Core.DataModel.StringConstants;
-using Melmedex.Simulation.RemoteItf;
+using Melviren.Simulation.RemoteItf;
 using Melmedex.Utilities;
 using Melmedex.Utilities.Collections;
 using System;
@@ -396,7 +392,7 @@ namespace Melmedex.Simulation.Core
                                 // A model with no file reference is saved with an empty file name
                                 // instead of null. The call blocks until the save finishes, so all
                                 // saves end before the locks are released.
-                                CommandAsyncResult saveResult = Commands.Save.InvokeAsync(context.CommandContext, container, (fileName ?? string.Empty), false, resultRef);
+                                CommandAsyncResult saveResult = Commands.SaveInvoker.InvokeAsync(context.CommandContext, container, (fileName ?? string.Empty), false, resultRef);
                                 saveResult.Wait();
                             }
                         }

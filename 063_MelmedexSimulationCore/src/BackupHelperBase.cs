@@ -3,10 +3,9 @@ using System.IO;
 using Melmedex.Addins.Infrastructure.StaticHelpers;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
-using Melmedex.Core.DataModel.Persistence;
-using Melmedex.Core.DataModel.Projects;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Utilities;
+using Melmedex.Simulation.Core.DataModel;
 
 namespace Melmedex.Simulation.Core
 {

@@ -4,6 +4,8 @@ using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Simulation.Core.Commands;
+using Melmedex.Core.DataSpecs;
+using Locale = Melmedex.Core.Locale;
 
 namespace Melmedex.Simulation.Core
 {

@@ -7,57 +7,27 @@ namespace Melmedex.Simulation.Core
     using System.Collections;
     using Melmedex.Core;
     using Melmedex.Core.Units;
-    using Melmedex.Core.Units.Array;
-    using Melmedex.Core.Units.Tables;
     using Melmedex.Core.Locale;
     using Melmedex.Core.Commands;
     using Melmedex.Core.DataModel;
-    using Melmedex.Core.DataModel.Domain;
     using Melmedex.Core.DataModel.DataObjects;
     using Melmedex.Core.DataModel.ProjectSystem;
-    using Melmedex.Core.DataModel.DataTypes;
     using Melmedex.Core.DataSpecs;
-    using Melmedex.Core.DataManagement.MSSQL;
-    using Melmedex.Core.DataManagement.Remote.ModelConverter;
-    using Melmedex.Simulation.Core.Basetypes;
-    using Melmedex.Simulation.Core.Commands.DataSources;
-    using Melmedex.Simulation.Core.DataModel.CellTypes;
-    using Melmedex.Simulation.Core.DataModel.Interfaces;
     using Melmedex.Simulation.Core.DataModel.Parameters;
-    using Melmedex.Simulation.Core.DataModel.Environments;
     using Melmedex.Simulation.Core.DataModel.StringConstants;
-    using Melmedex.Simulation.Core.DataModel.Utilities;
-    using Melmedex.Simulation.Core.Interop.Application;
-    using Melmedex.Simulation.Core.Interop.Enums;
-    using Melmedex.Simulation.Core.Interop.Provider;
-    using Melmedex.Simulation.Core.Misc;
     using Melmedex.Simulation.Core.Providers.Queries;
-    using Melmedex.Simulation.Core.Analyses;
     using System.IO;
     using Dir = System.IO.Directory;
     using StaticHelpers = Melmedex.Addins.Infrastructure.StaticHelpers;
-    using Melmedex.ApplicationHelpers.ExceptionHandling;
-    using Melmedex.Core.DataFiles;
-    using Melmedex.Core.DataManagement;
     using Melmedex.Utilities;
     using Melmedex.Core.ProjectSchematic;
-    using Melmedex.WbDbMigrate;
-    using Melmedex.WbDbMigrate.Diagnostics;
-    using Melmedex.Core.UnitSystem;
-    using Melmedex.Core.Commands.Diagnostics;
-    using Melmedex.Core.Units.Stream;
-    using Melmedex.Core.DataModel.DataTypes.Images;
-    using Melmedex.Core.Diagnostics;
     using Melviren.Simulation.RemoteItf;
     using Melmedex.Simulation.Core.Commands;
-    using Melmedex.Simulation.Core.Commands.SimulationEventHandlers;
-    using Melmedex.Simulation.Core.DataSources.MetaData;
-    using Melmedex.JobManager.Commands;
-    using Melmedex.Common.Interop.Common.Enumerations;
+    using static Melmedex.Simulation.Core.Commands.SimulationEventHandlers;
     using Melmedex.SolverManager;
-    using Melmedex.SolverManager.Matchmaking;
     using Melmedex.ParameterManager;
     using Melmedex.ParameterManager.Queries;
+    using Melmedex.Simulation.Core.DataModel;
 
     internal static class ParameterHelper
     {
@@ -480,7 +450,7 @@ namespace Melmedex.Simulation.Core
             }
 
             Output<DataReference> paramDataReferenceOut = new Output<DataReference>();
-            Commands.CreateParameter.InvokeAndWait(context, createParamArgs.Name, createParamArgs.id, createParamArgs.folderDSId, ConvertSimulationParameterAccessToParameterAccess(createParamArgs.access), ConvertSimulationTypeAccessToParameterType(createParamArgs.type), createParamArgs.Value, createParamArgs.Unit, paramDataReferenceOut, connectionRef, createParamArgs.QuantityName, createParamArgs.UnitSystemName, createParamArgs.ExpressionID, createParamArgs.Expression);
+            Commands.CreateParameterInvoker.InvokeAndWait(context, createParamArgs.Name, createParamArgs.id, createParamArgs.folderDSId, ConvertSimulationParameterAccessToParameterAccess(createParamArgs.access), ConvertSimulationTypeAccessToParameterType(createParamArgs.type), createParamArgs.Value, createParamArgs.Unit, paramDataReferenceOut, connectionRef, createParamArgs.QuantityName, createParamArgs.UnitSystemName, createParamArgs.ExpressionID, createParamArgs.Expression);
         }
 
         internal static DataContainerReference GetContainerForParameter(IFullContext context, int simObjId, DataReference SimulationConnection)
@@ -629,7 +599,7 @@ namespace Melmedex.Simulation.Core
             Output<DataReference> paramDataReferenceOut = new Output<DataReference>();
             // The unit system name is passed as empty here. DoCreateParameter passes the caller's
             // value instead.
-            Commands.CreateParameter.InvokeAndWait(CurrentContext.AsCommandContext, parameterName, workbenchParameterId, folderDsId, access, type, value, unit, paramDataReferenceOut, simulationConnection, quantityName, string.Empty, expressionId, expression);
+            Commands.CreateParameterInvoker.InvokeAndWait(CurrentContext.AsCommandContext, parameterName, workbenchParameterId, folderDsId, access, type, value, unit, paramDataReferenceOut, simulationConnection, quantityName, string.Empty, expressionId, expression);
         }
 
         internal static void ClearProjectScratchDirectoryForAllAnalyses(IFullContext context, IEnumerable<DataContainerReference> containers, SimulationConnection connection)

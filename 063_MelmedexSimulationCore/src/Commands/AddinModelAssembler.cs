@@ -6,12 +6,9 @@ using System.Linq;
 using System.Text;
 using System.Xml;
 using Melmedex.Addins.Infrastructure;
-using Melmedex.Addins.Infrastructure.ConfigFile;
 using Melmedex.Addins.Infrastructure.DataTransfer;
 using Melmedex.Addins.Infrastructure.StaticHelpers;
 using Melmedex.Addins.Infrastructure.Utilities;
-using Melmedex.Common.Interop.ModelAssembly;
-using Melmedex.Common.Interop.WBUnitTypes;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.ProjectSystem;
@@ -25,7 +22,7 @@ using Melviren.ModelConverter.RemoteLib.AddinWorkflow;
 using Melviren.ModelConverter.RemoteLib.Exceptions;
 using Melviren.ModelConverter.RemoteLib.ModelConverter.Model_Assembly;
 using Melmedex.Simulation.Core.DataModel;
-using Melmedex.Simulation.RemoteItf;
+using Melviren.Simulation.RemoteItf;
 using Melmedex.Utilities;
 using Melmedex.Utilities.Collections;
 using BaseModelAssemblyFile = Melviren.ModelConverter.RemoteLib.ModelConverter.Model_Assembly.BaseModelAssemblyFile;
@@ -178,7 +175,7 @@ namespace Melmedex.Simulation.Core.Commands
 
             // If remote Mechanical has not been started
             if (_connectionObject.MechanicalApplicationApi == null)
-                StartSimulationEditor.InvokeAndWait(context, CurrentContainer, _isBatchMode, true, false);
+                StartSimulationEditorInvoker.InvokeAndWait(context, CurrentContainer, _isBatchMode, true, false);
         }
 
         /// <summary>

@@ -10,23 +10,18 @@ using Melmedex.Core.Commands;
 using Melmedex.ProjectSchematic;
 using Melmedex.Simulation.Core.DataModel;
 using Melmedex.Simulation.Core.DataModel.StringConstants;
-using Melmedex.Simulation.Core.ProbeFramework.DataObjects.InterfaceProbes;
-using Melmedex.Simulation.Core.ProbeFramework.DataObjects.ResultProbes;
 using Melmedex.Core.Units;
 using Melviren.Simulation.RemoteItf;
 
 using Melmedex.Utilities;
 using Melmedex.Utilities.Collections;
-using Melmedex.Core.DataModel.Exceptions;
 using Melmedex.Core.Commands.Standard;
-using Melmedex.Core.DataModel.Messages;
 using Melmedex.Addins.Infrastructure.StaticHelpers;
 using Melmedex.Core.Locale;
-using Melmedex.Simulation.Core.DataModel.Helpers;
-using Melmedex.Core.Units.DimensionService;
 
 namespace Melmedex.Simulation.Core.Commands
 {
+    using Queries = Melmedex.ProjectSchematic.Queries;
     /// <summary>
     /// Synchronizes a Simulation system with Mechanical branches
     /// </summary>
@@ -846,7 +841,7 @@ namespace Melmedex.Simulation.Core.Commands
             DataContainerReference container = ProjectHierarchyHelpers.GetDataContainerReferenceByContainerType(containerType, context, system);
             if (container != null)
             {
-                Commands.StateHelper.SignalOutputsGeneratedOnInternalTypes(context, container);
+                StateHelper.SignalOutputsGeneratedOnInternalTypes(context, container);
             }
         }
 

@@ -14,7 +14,6 @@ using System.Collections.Generic;
 using Melmedex.Addins.Infrastructure.StaticHelpers;
 using Melmedex.Addins.Infrastructure.Utilities;
 using Melmedex.Core.Units;
-using Melmedex.Core.Units.CoreUnits;
 using Melmedex.Units.Commands;
 using Melmedex.Units;
 
@@ -22,6 +21,7 @@ using Melmedex.Units;
 namespace Melmedex.Simulation.Core.Commands
 {
     using ExposureLevel = Melmedex.Core.DataSpecs.ExposureLevel;
+    using Melmedex.Addins.Infrastructure.SystemCouplingDataTransfer;
 
     [Command("CreateParameter", Namespace = "Mechanical", Exposure = ExposureLevel.Melmedex)]
     public class CreateParameter : CommandHelper

@@ -15,6 +15,8 @@ using Melmedex.Utilities;
 using System;
 using Melmedex.Addins.Infrastructure.SystemCouplingDataTransfer;
 using System.Collections.Generic;
+using SystemCouplingDataTransferProvider = Melmedex.Addins.Infrastructure.SystemCouplingDataTransfer.SystemCouplingDataTransferProvider;
+using System.Linq;
 
 namespace Melmedex.Simulation.Core.Commands
 {

@@ -1,11 +1,10 @@
-using Melmedex.Simulation.Core.SimulationEventHandlers;
 using Melmedex.Core.Commands;
-using Melmedex.Core.Commands.Diagnostics;
 using Melmedex.Core.DataModel;
-using Melmedex.Core.Utilities;
 using Melmedex.Addins.Infrastructure.StaticHelpers;
 using Melmedex.ProjectSchematic;
 using Melmedex.Simulation.Core.DataModel;
+using Melmedex.Simulation.Core.Commands;
+using static Melmedex.Simulation.Core.Commands.SimulationEventHandlers;
 
 namespace Melmedex.Simulation.Core.Commands
 {

@@ -13,22 +13,16 @@ using Melmedex.Addins.Infrastructure.Events;
 using Melmedex.Addins.Infrastructure.Xml.TemplatesLoader;
 using Melmedex.Addins.Infrastructure.StaticHelpers;
 using Melmedex.ProjectSchematic.Queries;
-using Melmedex.ProjectSchematic.Common;
 using Melmedex.ProjectSchematic.Data;
-using Melmedex.ProjectSchematic.UI.Status;
 using Melmedex.Core.Commands.Standard;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Core.DataModel;
-using Melmedex.ProjectSchematic.UI.PropertiesView.PropertyControls;
 using Melmedex.Core.Messaging;
 using Melmedex.Utilities;
 using Melmedex.Utilities.Collections;
 using Melmedex.Core.Locale;
-using Melmedex.Utilities.Services;
-using Melmedex.Addins.Infrastructure.StaticHelpers.ConstraintHelper;
 using Melmedex.Core.DataSpecs;
-using Melmedex.Simulation.Core.Helpers;
 using Melmedex.ProjectSchematic.Events;
 using Melmedex.UI.Views;
 using Melmedex.UI.Dialogs;
@@ -147,7 +141,7 @@ namespace Melmedex.Simulation.Core.Commands
                     DataReference parameter = parameterEntity as DataReference;
                     if (parameter != null)
                     {
-                        if (StaticHelpers.DataModelHelper.GetProperty<ParameterAccess>(e.Context, parameter, "Access") == ParameterAccess.Input)
+                        if (StaticHelpers.DataModelHelper.GetProperty<ParameterAccess>(e.Context, parameter, "Access") == ParameterAccess.eSimulationParameterInput)
                         {
                             StaticHelpers.DataModelHelper.SetProperty<bool>(e.Context, parameter, "IsParameterValueModified", true);
                             DataReference dr = null;
@@ -1011,7 +1005,7 @@ namespace Melmedex.Simulation.Core.Commands
                     {
                         StateSignaling.SignalRefreshed(e.Context, resultsContainer);
                     }
-                    AddSimulationBranches.InvokeAndWait(e.Context, container);
+                    AddSimulationBranchesInvoker.InvokeAndWait(e.Context, container);
                 }
             }
         }

@@ -5,7 +5,6 @@ using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Core;
 using Melmedex.Core.Locale;
 using Melmedex.Addins.Infrastructure.CommandUtilities;
-using Melmedex.Addins.Infrastructure.Tracing;
 using Melmedex.Core.DataModel;
 using Melmedex.Addins.Infrastructure.StaticHelpers;
 using Melmedex.Core.FileManagement.Commands;
@@ -105,7 +104,7 @@ namespace Melmedex.Simulation.Core.Commands
 
             //build all of the analysis systems.  The Simulation State needs updating to reflect the new
             //file, versus the old file, and AddSimulationBranches will pick out just what has changed
-            AddSimulationBranches.InvokeAndWait(context, Setup);
+            AddSimulationBranchesInvoker.InvokeAndWait(context, Setup);
             }
 
         }

@@ -3,11 +3,8 @@ using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.DataObjects;
 using Melmedex.Core.DataModel.ProjectSystem;
-using Melmedex.Core.DataModel.Security;
 using Melmedex.Core.Locale;
-using Melmedex.Core.ProjectSchematics.Queries;
 using Melmedex.Simulation.Core.DataModel;
-using Melmedex.Simulation.Core.DataModel.CAEDataLink;
 using Melmedex.Simulation.Core.DataModel.StringConstants;
 using System.Collections.Generic;
 using Melmedex.Utilities;
@@ -348,7 +345,7 @@ namespace Melmedex.Simulation.Core.Commands
 
                 bool includeCAD = connectionObject.MechanicalApplicationApi.PrepareDatabaseForModelAssembly(fName);
                 Output<DataReference> resultFile = new Output<DataReference>();
-                Save.InvokeAndWait(context, modelRef.Container, String.Empty, includeCAD, resultFile);
+                SaveInvoker.InvokeAndWait(context, modelRef.Container, String.Empty, includeCAD, resultFile);
                 // When the save gives back no file, the model's registered File property is used
                 // instead.
                 existingMeshFile = resultFile.Get() ?? DataModelHelper.GetProperty<DataReference>(context, modelRef, CommandConstants.Data.File);

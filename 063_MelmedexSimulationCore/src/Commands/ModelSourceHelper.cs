@@ -6,7 +6,6 @@ using System.Linq;
 
 using Melviren.Simulation.RemoteItf;
 using Melmedex.Addins.Infrastructure;
-using Melmedex.Addins.Infrastructure.ModelAssembly;
 using Melmedex.Addins.Infrastructure.StaticHelpers;
 using Melmedex.Core;
 using Melmedex.Core.Commands;
@@ -19,10 +18,10 @@ using Melmedex.ProjectSchematic;
 using Melmedex.ProjectSchematic.Commands;
 using Melmedex.ProjectSchematic.Queries;
 using Melmedex.Simulation.Core.DataModel;
-using Melmedex.Simulation.Core.Refresh;
 using Melmedex.UI.Views;
 using Melmedex.Utilities;
 using Melmedex.Utilities.Collections;
+using Melmedex.Addins.Infrastructure.ModelAssembly;
 
 namespace Melmedex.Simulation.Core.Commands
 {
@@ -745,7 +744,7 @@ namespace Melmedex.Simulation.Core.Commands
                 case "AIMMechanicalPhysicsDefinitionOutputProvider":
                     // The extensions are supplied by the physics definition transfer helper, one
                     // side file per extension, named after the source file.
-                    foreach(var additionalExtension in Melmedex.Simulation.Core.Simulation.Core.Simulation.Commands.Refresh.AIMMechanicalPhysicsDefinitionTransferHelper.GetCopiedAuxillaryFileNameExtensions())
+                    foreach(var additionalExtension in Melmedex.Simulation.Core.Commands.Refresh.AIMMechanicalPhysicsDefinitionTransferHelper.GetCopiedAuxillaryFileNameExtensions())
                     {
                         auxillaryFiles.Add(Path.ChangeExtension(fileNameStripped, additionalExtension));
                     }

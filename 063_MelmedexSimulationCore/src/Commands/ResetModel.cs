@@ -8,12 +8,10 @@ using Melmedex.Addins.Infrastructure.Interfaces;
 using Melmedex.Addins.Infrastructure.Solving.Data;
 using Melmedex.Addins.Infrastructure.StaticHelpers;
 using Melmedex.Addins.Infrastructure.Solving.Utilities;
-using AICP = Melmedex.Addins.Infrastructure.Commands.Parameters;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.DataObjects;
 using Melmedex.Core.DataModel.ProjectSystem;
-using Melmedex.Core.Commands.Parameters;
 using Melmedex.Core.FileManagement.Commands;
 using Melmedex.Core.ProgressMonitoring;
 using Melmedex.Simulation.Core.DataModel;
@@ -25,6 +23,7 @@ using Melmedex.ProjectSchematic.Queries;
 using ProjectQueries = Melmedex.ProjectSchematic.Queries;
 
 using SimulationMeshProperties = Melmedex.Simulation.Core.DataModel.SimulationMeshProperties;
+using Melmedex.Core.DataSpecs;
 
 namespace Melmedex.Simulation.Core.Commands
 {

@@ -7,7 +7,6 @@ using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Core.ProgressMonitoring;
 using Melmedex.Core.Commands;
-using Melmedex.Core.DataModel.ProjectSchematic;
 using Melmedex.Core.Locale;
 using Melmedex.Addins.Infrastructure.StaticHelpers;
 using Melmedex.Addins.Infrastructure.CommandUtilities;
@@ -15,6 +14,7 @@ using System.IO;
 using Melmedex.ProjectSchematic.Queries;
 using Melmedex.Core.FileManagement.Commands;
 using Melmedex.Simulation.Core.DataModel;
+using Melmedex.Core.Scripting.Description;
 
 namespace Melmedex.Simulation.Core.Commands
 {

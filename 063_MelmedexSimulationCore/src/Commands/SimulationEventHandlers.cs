@@ -7,8 +7,6 @@ using System.Runtime.CompilerServices;
 using System.Threading;
 using Melmedex.Addins.Infrastructure.StaticHelpers;
 using Melmedex.Addins.Infrastructure.Threading;
-using Melmedex.Addins.Infrastructure.Threading.Base;
-using Melmedex.Addins.Infrastructure.Conventions;
 using Melmedex.Addins.Infrastructure.Remoting;
 using Melmedex.Core.Commands;
 using Melmedex.Core.Commands.Standard;
@@ -19,7 +17,6 @@ using Melmedex.Core.Scripting;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Core.DataSpecs;
-using Melmedex.Core.DataModel.CPProxies;
 using Melmedex.Core.Persistence.Commands;
 using Melmedex.Core.Units;
 using Melmedex.ProjectSchematic;
@@ -29,18 +26,18 @@ using Melmedex.ProjectSchematic.Update;
 using Melmedex.ParameterManager.Queries;
 using Melmedex.Addins.Infrastructure.Xml;
 using Melmedex.Addins.Infrastructure.DataTransfer;
-using Melmedex.Common.Interop.ModelAssembly;
-using Melmedex.Common.Interop.MelvirenProxy;
 using Melviren.Simulation.RemoteItf;
 using Melmedex.Simulation.Core.DataModel;
 using Melmedex.UI.Workspaces;
 using Melmedex.Utilities.Collections;
 using Melmedex.UI.Toolkit;
-using Version182 = Melmedex.Common.Interop.DSApp.Version182;
+using EventArgs = System.EventArgs;
 using Melmedex.Utilities;
 using Melmedex.UI;
 using Melmedex.UI.Standard;
 using System.Reflection;
+using TemplatesLoader = Melmedex.Addins.Infrastructure.Xml.TemplatesLoader;
+using Melmedex.JobManager;
 
 namespace Melmedex.Simulation.Core.Commands
 {
@@ -675,7 +672,7 @@ namespace Melmedex.Simulation.Core.Commands
                                 AddinTracing.WriteLineIf(AddinTracing.MessageTracing.Info,
                                     "--Calling StateHelper.SetCellModified");
                                 CellStateChangeEventArgs stateChangeArgs = eventArgs as CellStateChangeEventArgs;
-                                Melmedex.Simulation.Core.Commands.StateHelper.SetCellModified(connectionObject.CallbackContext, dataReference, stateChangeArgs, this._isParameterValueChanging, this._containersWhereChangingParametersLive);
+                                Melmedex.Simulation.Core.StateHelper.SetCellModified(connectionObject.CallbackContext, dataReference, stateChangeArgs, this._isParameterValueChanging, this._containersWhereChangingParametersLive);
                             }
                         }
                     }
@@ -745,7 +742,7 @@ namespace Melmedex.Simulation.Core.Commands
                                     AddinTracing.WriteLineIf(AddinTracing.MessageTracing.Info,
                                         "--Calling StateHelper.SetCellOutputsGenerated");
                                     CellStateChangeEventArgs stateChangeArgs = eventArgs as CellStateChangeEventArgs;
-                                    Melmedex.Simulation.Core.Commands.StateHelper.SetCellOutputsGenerated(connectionObject.CallbackContext, dataReference, stateChangeArgs, this._isParameterValueChanging, this._containersWhereChangingParametersLive);
+                                    Melmedex.Simulation.Core.StateHelper.SetCellOutputsGenerated(connectionObject.CallbackContext, dataReference, stateChangeArgs, this._isParameterValueChanging, this._containersWhereChangingParametersLive);
                                 }
                             }
                         }
@@ -802,7 +799,7 @@ namespace Melmedex.Simulation.Core.Commands
                                 AddinTracing.WriteLineIf(AddinTracing.MessageTracing.Info,
                                     "--Calling StateHelper.OnCellAttentionRequired");
                                 CellStateChangeEventArgs stateChangeArgs = eventArgs as CellStateChangeEventArgs;
-                                Melmedex.Simulation.Core.Commands.StateHelper.SetCellAttentionRequired(connectionObject.CallbackContext, dataReference, stateChangeArgs, this._isParameterValueChanging, this._containersWhereChangingParametersLive);
+                                Melmedex.Simulation.Core.StateHelper.SetCellAttentionRequired(connectionObject.CallbackContext, dataReference, stateChangeArgs, this._isParameterValueChanging, this._containersWhereChangingParametersLive);
                             }
                         }
                     }
@@ -888,7 +885,7 @@ namespace Melmedex.Simulation.Core.Commands
                             if (dataReference != null)
                             {
                                 CellStateChangeEventArgs stateChangeArgs = eventArgs as CellStateChangeEventArgs;
-                                Melmedex.Simulation.Core.Commands.StateHelper.SetCellSolvedRemotelyAwaitingDownload(connectionObject.CallbackContext, dataReference, stateChangeArgs, this._isParameterValueChanging, this._containersWhereChangingParametersLive);
+                                Melmedex.Simulation.Core.StateHelper.SetCellSolvedRemotelyAwaitingDownload(connectionObject.CallbackContext, dataReference, stateChangeArgs, this._isParameterValueChanging, this._containersWhereChangingParametersLive);
                             }
                         }
                     }
@@ -960,7 +957,7 @@ namespace Melmedex.Simulation.Core.Commands
             FrameworkEventHandler asyncHandler = delegate()
             {
                 CreateParameterArgs lCreateParameterArg = args as CreateParameterArgs;
-                Melmedex.Simulation.Core.Commands.Parameters.SetCADParameter.InvokeAndWait(
+                Melmedex.Simulation.Core.Commands.Parameters.SetCADParameterInvoker.InvokeAndWait(
                     connectionObject.CallbackContext, lCreateParameterArg.id, lCreateParameterArg.Value, connectionObject.GetDataReference());
             };
 
@@ -1080,7 +1077,7 @@ namespace Melmedex.Simulation.Core.Commands
                             // Differences of 1e-15 or less are treated as equal, which avoids a
                             // property write, and the resulting modification, for rounding noise
                             // alone.
-                            if (Math.Abs(parameterValueArray[i].Value - q.Value) > 1.0E-15)
+                            if (System.Math.Abs(parameterValueArray[i].Value - q.Value) > 1.0E-15)
                             {
                                 SetEntityPropertyCommand.InvokeAndWait(connectionObject.CallbackContext, simulationImportOptionsObject, parameterStringArray[i], parameterValueArray[i]);
                             }
@@ -1098,7 +1095,7 @@ namespace Melmedex.Simulation.Core.Commands
                 // not once per source.
                 if (modelAssemblyChangeRTArgs.AlignmentAction == ModelAssemblyAlignmentAction.Alignment)
                 {
-                    PreviewGeometry.InvokeAndWait(connectionObject.CallbackContext,
+                    PreviewGeometryInvoker.InvokeAndWait(connectionObject.CallbackContext,
                         connectionObject.Container.ContainerReference);
                 }
                 else if (modelAssemblyChangeRTArgs.AlignmentAction == ModelAssemblyAlignmentAction.FreezeInPlace)
@@ -2210,7 +2207,7 @@ namespace Melmedex.Simulation.Core.Commands
             {
                 // The model reference is used without a null check, so this handler relies on the
                 // model still existing when the download completes.
-                Melmedex.Simulation.Core.Commands.Addin.CleanSecFiles(connectionObject.CallbackContext, this.GetModelReference().Container);
+                Melmedex.Simulation.Core.Addin.CleanSecFiles(connectionObject.CallbackContext, this.GetModelReference().Container);
             };
 
             RemotingEventHelper.FrameworkSynchronousEvent(asyncHandler);
@@ -2221,7 +2218,7 @@ namespace Melmedex.Simulation.Core.Commands
             FrameworkEventHandler asyncHandler = delegate()
             {
                 // Same as for download completion: the model reference must exist.
-                Melmedex.Simulation.Core.Commands.Addin.CleanSecFiles(connectionObject.CallbackContext, this.GetModelReference().Container);
+                Melmedex.Simulation.Core.Addin.CleanSecFiles(connectionObject.CallbackContext, this.GetModelReference().Container);
             };
 
             RemotingEventHelper.FrameworkSynchronousEvent(asyncHandler);

@@ -8,13 +8,14 @@ using Melviren.IPC.Remoting.Server;
 using Melviren.Simulation.RemoteItf;
 using Melmedex.Addins.Infrastructure.Exceptions;
 using Melmedex.Addins.Infrastructure.StaticHelpers;
-using Melmedex.Common.Interop.MelvirenHelper;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Core.Locale;
 using Melmedex.Simulation.Core.DataModel;
 using Melmedex.UI;
 using Melmedex.Utilities;
+using Melmedex.Addins.Infrastructure;
+using Melmedex.Core.ServiceProviders;
 
 #endregion
 

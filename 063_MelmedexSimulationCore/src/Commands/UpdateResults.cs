@@ -4,7 +4,6 @@ using System.Linq;
 using Melviren.Simulation.RemoteItf;
 using Melmedex.Addins.Infrastructure.CommandUtilities;
 using Melmedex.Addins.Infrastructure.Exceptions;
-using Melmedex.Addins.Infrastructure.Progress;
 using Melmedex.Addins.Infrastructure.StaticHelpers;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel.ProjectSystem;
@@ -60,7 +59,7 @@ public class UpdateResults : CommandHelper
 				// cell state read next reflects it.
 				using (new StateHelper.SetEventSynchronousStateEventsHelper(simulation))
 					{
-					RefreshResults.InvokeAndWait(context, Container, true, null);
+					RefreshResultsInvoker.InvokeAndWait(context, Container, true, null);
 					}
 
 				State containerState = StateHelper.GetCellState(context, Container);

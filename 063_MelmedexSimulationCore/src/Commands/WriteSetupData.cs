@@ -8,7 +8,6 @@ namespace Melmedex.Simulation.Core.Commands
     using Melviren.Simulation.RemoteItf;
     using Melmedex.Addins.Infrastructure.CommandUtilities;
     using Melmedex.Addins.Infrastructure.StaticHelpers;
-    using Melmedex.Addins.Infrastructure.SystemCouplingDataTransfer.DataModel;
     using Melmedex.Addins.Infrastructure.SystemCouplingDataTransfer.Participants;
     using Melmedex.Addins.Infrastructure.SystemCouplingDataTransfer.Participants.BaseClasses;
     using Melmedex.Addins.Infrastructure.SystemCouplingDataTransfer.Participants.ConcreteClasses;
@@ -24,9 +23,10 @@ namespace Melmedex.Simulation.Core.Commands
     using Melmedex.ProjectSchematic.Queries;
     using Melmedex.Simulation.Core.DataModel;
     using Melmedex.Simulation.Core.DataModel.StringConstants;
-    using Melmedex.Simulation.Core.Interface.Services;
     using Melmedex.Utilities;
     using Melmedex.Utilities.Collections;
+    using UnitSystemBaseUnitsType = Melmedex.Addins.Infrastructure.SystemCouplingDataTransfer.UnitSystemBaseUnitsType;
+    using UnitSystemType = Melmedex.Addins.Infrastructure.SystemCouplingDataTransfer.UnitSystemType;
 
     /// <summary>
     /// <para>Writes setup data to disk and returns DataReference to file.</para>

@@ -5,7 +5,8 @@ using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.DataObjects;
 using Melmedex.Core.Preference;
 using Melmedex.Simulation.Core.Commands;
-using Melmedex.Simulation.Core.DataModel.Spec;
+using Melmedex.Core.DataSpecs;
+using Melmedex.Addins.Infrastructure.StaticHelpers;
 
 namespace Melmedex.Simulation.Core.DataModel
 {

@@ -5,9 +5,9 @@ using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Simulation.Core.DataModel;
 using System.Collections.Generic;
-using Melmedex.Core.Annotations;
 using System.Collections.ObjectModel;
 using Melmedex.Utilities;
+using Melmedex.Core.DataSpecs;
 namespace Melmedex.Simulation.Core.Queries {
     [Query(Namespace = "Mechanical")]
     [global::Melmedex.Core.Commands.ExposeToAttribute(global::Melmedex.Core.DataSpecs.ExposureLevel.Service)]

@@ -29,6 +29,11 @@ namespace Melmedex.Core.DataSpecs
         Computed,
         UserDefined,
         Hidden,
-        Input
+        Input,
+        AllowModify,
+        ScopedReadOnly,
+        Normal,
+        System,
+        User
     }
 }

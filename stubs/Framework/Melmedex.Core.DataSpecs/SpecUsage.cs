@@ -51,6 +51,15 @@ namespace Melmedex.Core.DataSpecs
         Design,
         Working,
         Specific,
-        EntityTree
+        EntityTree,
+        All,
+        InternalAlpha,
+        Invisible,
+        None,
+        Project,
+        Public,
+        Query,
+        State,
+        View
     }
 }

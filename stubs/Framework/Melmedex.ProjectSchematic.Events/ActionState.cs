@@ -16,6 +16,8 @@ namespace Melmedex.ProjectSchematic.Events
         Changed,
         Postprocess,
         Successful,
-        Failure
+        Failure,
+        Post,
+        Pre
     }
 }

@@ -9,6 +9,7 @@ namespace Melmedex.Utilities
         /// <summary>As Skip: the file at the target stays.</summary>
         Ignore,
         Replace = Overwrite,
-        OverwriteExisting = Overwrite
+        OverwriteExisting = Overwrite,
+        Invalid
     }
 }

@@ -4,14 +4,13 @@ using Melmedex.Addins.Infrastructure.CommandUtilities;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.ProjectSystem;
-using Melmedex.Core.DataModel.Utils;
 using Melmedex.Core.DataSpecs;
 using Melmedex.Core.ProgressMonitoring;
 using Melmedex.Utilities;
 using Melmedex.Simulation.Core.DataModel;
 using Melmedex.Simulation.Core.Commands;
 
-namespace Melmedex.Simulation.Core.Simulation.Core.Simulation.Commands
+namespace Melmedex.Simulation.Core.Commands
 {
     namespace ApplicationControl
     {

@@ -1,16 +1,16 @@
 using System.Collections;
 using System.Collections.Generic;
 using Melmedex.Core.Commands;
-using Melmedex.Core.Commands.Execution;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Core.ProgressMonitoring;
 
 using Melmedex.Addins.Infrastructure.Solving.Queries;
 using Melmedex.Simulation.Core;
+using Melmedex.Core.DataSpecs;
 
 
-namespace Melmedex.Simulation.Core.Simulation.Core.Simulation.Queries
+namespace Melmedex.Simulation.Core.Queries
 {
     /// <summary>
     /// This query is used to obtain the ComponentSettingsForRsmDpUpdate object for Journaling and Scripting
