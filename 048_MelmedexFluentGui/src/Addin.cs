@@ -9,7 +9,6 @@ namespace Melmedex.Fluent.Gui
     using Melmedex.Core.DataModel.DataObjects;
     using Melmedex.Core.DataModel.ProjectSystem;
     using Melmedex.Core.Events;
-    using Melmedex.Core.Extensibility;
     using Melmedex.Core.Preference;
     using Melmedex.Core.Preference.Commands;
     using Melmedex.Fluent.Gui.Charts;
@@ -21,7 +20,6 @@ namespace Melmedex.Fluent.Gui
     using Melmedex.UI.Workspaces;
     using global::Melviren.SceneGraph.Nodes;
     using global::Melviren.SceneGraph.View;
-    using global::Melviren.SceneGraph.Viewport;
 
     /// <summary>
     /// Addins the GUI class of Fluent.

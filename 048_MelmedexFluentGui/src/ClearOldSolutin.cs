@@ -9,11 +9,9 @@ using Melmedex.UI;
 using Melmedex.UI.Attributes;
 using Melmedex.UI.Interfaces;
 using Melmedex.UI.Toolkit;
-using Melmedex.UI.Toolkit.Docking;
 
 
 using MelmedexProject = Melmedex.Core.DataModel.ProjectSystem.Project;
-using MelmedexDocument = Melmedex.Core.DataModel.ProjectSystem.Document;
 using DataContainerReference = Melmedex.Core.DataModel.ProjectSystem.DataContainerReference;
 using SYSWORKBENCH = Melmedex.Core.DataModel.ProjectSystem;
 

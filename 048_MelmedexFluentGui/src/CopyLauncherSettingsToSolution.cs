@@ -9,7 +9,6 @@ using Melmedex.ProjectSchematic;
 using Melmedex.UI;
 using Melmedex.UI.Attributes;
 using Melmedex.UI.Interfaces;
-using Melmedex.UI.Toolkit.Docking;
 
 using DataContainerReference = Melmedex.Core.DataModel.ProjectSystem.DataContainerReference;
 

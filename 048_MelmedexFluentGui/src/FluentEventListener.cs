@@ -10,7 +10,6 @@ using Melmedex.Core.Commands.Standard;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Core.DataModel.DataObjects;
-using Melviren.UI.Toolkit.Views;
 using Melmedex.ParameterManager;
 using Melmedex.ParameterManager.Queries;
 using Melmedex.UI;

@@ -21,7 +21,6 @@ using Melmedex.Core.Locale;
 using Melviren.SceneGraph.Nodes;
 
 using Melmedex.Utilities;
-using Melmedex.Utilities.Table;
 using Message = Melmedex.Core.Locale.Message;
 using ProjectSchematic = Melmedex.ProjectSchematic;
 

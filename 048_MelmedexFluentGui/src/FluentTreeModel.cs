@@ -8,8 +8,6 @@ using Melmedex.Core.DataModel.DataObjects;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Core.Locale;
 using Melmedex.Core.Messaging;
-using Melmedex.Core.Properties;
-using Melmedex.Core.Utilities;
 using Melmedex.Fluent.Commands;
 using Melmedex.Fluent.Data;
 using Melmedex.ProjectSchematic;

@@ -7,7 +7,6 @@ using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Core.Locale;
 using Melmedex.Core.Messaging;
-using Melmedex.Core.TraceLogging;
 using Melmedex.Fluent.Data;
 using Melmedex.UI;
 using Melmedex.UI.Toolkit;

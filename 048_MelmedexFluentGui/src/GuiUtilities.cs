@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using Melmedex.Core.Commands.Standard;
 using Melmedex.Core.DataModel.ProjectSystem;
-using Melmedex.Core.StateManagement;
 using Melmedex.Fluent.Data;
 using Melmedex.Fluent.Query;
 using Melmedex.ProjectSchematic.Data;

@@ -7,7 +7,6 @@ using Melmedex.UI;
 using Melmedex.UI.Attributes;
 using Melmedex.UI.Interfaces;
 using Melmedex.UI.Toolkit;
-using Melmedex.UI.Toolkit.Docking;
 using System;
 using System.Collections.Generic;
 using System.IO;

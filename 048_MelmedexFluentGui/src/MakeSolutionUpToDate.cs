@@ -2,7 +2,6 @@ using Melmedex.Addins.Infrastructure.StaticHelpers;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.ProjectSystem;
-using Melmedex.Core.UnitSystem.DataModel;
 using Melmedex.Fluent.Commands;
 using Melmedex.Fluent.Data;
 using Melmedex.Fluent.Query;
@@ -11,7 +10,6 @@ using Melmedex.ProjectSchematic.Queries;
 using Melmedex.UI;
 using Melmedex.UI.Attributes;
 using Melmedex.UI.Interfaces;
-using Melmedex.UI.Toolkit.Docking;
 
 using DataContainerReference = Melmedex.Core.DataModel.ProjectSystem.DataContainerReference;
 using Project = Melmedex.Core.DataModel.ProjectSystem.Project;

@@ -11,10 +11,8 @@ using Melmedex.ProjectSchematic;
 using Melmedex.ProjectSchematic.Commands;
 using Melmedex.ProjectSchematic.Queries;
 using Melmedex.UI;
-using Melmedex.UI.Standard.Extension;
 using Melmedex.UI.Toolkit;
 using Melmedex.UI.Views;
-using Melmedex.UI.Extension;
 using System.Diagnostics;
 using Melmedex.Fluent.Cortex;
 using Melmedex.Core.Preference.Queries;
@@ -22,13 +20,12 @@ using Melmedex.Core.Preference.Commands;
 using System;
 using Melmedex.UI.Dialogs;
 using Melmedex.Core.Locale;
+using Melmedex.Core.Commands;
 using Melmedex.Core.Commands.Standard;
 using System.Collections.ObjectModel;
-using Environment = Melmedex.UI.Interfaces.Environment;
 using Melmedex.Addins.Infrastructure.StaticHelpers;
 using Melmedex.ProjectSchematic.View;
 using System.Linq;
-using Melmedex.UI.Toolkit.ViewPresenter;
 using Melmedex.Core.DataModel;
 
 namespace Melmedex.Fluent.Gui

@@ -4,8 +4,8 @@ using Melmedex.Core.FileManagement;
 using Melmedex.UI.Attributes;
 using Melmedex.Fluent.Common;
 using Melmedex.Addins.Infrastructure.StaticHelpers;
+using Melmedex.UI;
 using Melmedex.UI.Standard;
-using Melmedex.UI.Standard.Extension;
 using System.Collections.Generic;
 using Melmedex.Core.Locale;
 namespace Melmedex.Fluent.Gui

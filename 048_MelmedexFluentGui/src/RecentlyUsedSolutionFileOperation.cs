@@ -8,7 +8,6 @@ using Melmedex.Fluent.Commands;
 using Melmedex.UI;
 using Melmedex.UI.Attributes;
 using Melmedex.UI.Standard;
-using Melmedex.UI.Toolkit.Docking;
 using System.Collections.Generic;
 using System.IO;
 using DataContainerReference = Melmedex.Core.DataModel.ProjectSystem.DataContainerReference;

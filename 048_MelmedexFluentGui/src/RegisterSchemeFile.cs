@@ -10,11 +10,11 @@ namespace Melmedex.Fluent.Gui
     using Melmedex.Core.DataSpecs;
     using Melmedex.Core.FileManagement;
     using Melmedex.Core.Locale;
-    using Melmedex.Core.Log;
     using Melmedex.Fluent.Common;
     using Melmedex.Fluent.Commands;
     using Melmedex.Fluent.Data;
     using Melmedex.ProjectSchematic;
+    using Melmedex.UI;
     using Melmedex.UI.Attributes;
     using Melmedex.UI.Interfaces;
     using Melmedex.UI.Toolkit;
@@ -24,7 +24,7 @@ namespace Melmedex.Fluent.Gui
     /// </summary>
     [GuiOperation("Register Startup Scheme File...")]
     [ContextMenuEntry(Priority = 2.9F)]
-    [Visibility(Attributes.AttributeOptions.ExcludeFromCustomization)]
+    [Visibility(AttributeOptions.ExcludeFromCustomization)]
     public class RegisterSchemeFile : IGuiOperation, IGuiOperationContainer
     {
         /// <summary>

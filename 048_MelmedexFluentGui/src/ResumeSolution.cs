@@ -24,7 +24,7 @@ namespace Melmedex.Fluent.Gui
     /// </summary>
     [GuiOperation("Continue Calculation", ImageName = "fluent", AllowNestedOperations=true)]
     [ContextMenuEntry(Priority = 2.1F)]
-    [Visibility(Attributes.AttributeOptions.ExcludeFromCustomization)]
+    [Visibility(AttributeOptions.ExcludeFromCustomization)]
     public class ResumeSolution : UpdateSolutionGuiOperationBase
     {
         /// <summary>

@@ -10,7 +10,6 @@ namespace Melmedex.Fluent.Gui
     using Melmedex.Fluent.Data.RunSettings;
     using System.Collections.Generic;
     using System;
-    using Melmedex.Core.DataModel.DataProperties;
 
     /// <summary>
     /// Makes launcher settings read-only when the mesher's launch settings apply to the setup.

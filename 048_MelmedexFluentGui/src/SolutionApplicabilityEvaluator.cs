@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.DataObjects;
-using Melmedex.Core.DataModel.Utility;
 using Melmedex.Core.DataSpecs;
 using Melmedex.Core.Commands;
 using Melmedex.Fluent.Data;
@@ -15,8 +14,6 @@ using Melmedex.Addins.Infrastructure.Solving.Queries;
 using Melmedex.Addins.Infrastructure.Applicability;
 using Melmedex.Fluent.Common;
 using Melmedex.Utilities;
-using Melmedex.JobManager.Queries;
-using Melmedex.Addins.Infrastructure.Solving.Readers;
 using Melmedex.ProjectSchematic.Queries;
 using Melmedex.Fluent.Query;
 

@@ -4,7 +4,6 @@ using System.Linq;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel.DataObjects;
-using Melmedex.Core.DataModel.Utility;
 using Melmedex.Core.DataSpecs;
 using Melmedex.Fluent.Data;
 using Melmedex.UI.Toolkit;

@@ -5,6 +5,7 @@ namespace Melmedex.Fluent.Gui
     using Melmedex.Core.DataModel.ProjectSystem;
     using Melmedex.Fluent.Commands;
     using Melmedex.ProjectSchematic;
+    using Melmedex.UI;
     using Melmedex.UI.Attributes;
     using Melmedex.UI.Interfaces;
 
@@ -13,7 +14,7 @@ namespace Melmedex.Fluent.Gui
     /// </summary>
     [GuiOperation("Unregister Update Journal File...")]
     [ContextMenuEntry(Priority = 2.9F)]
-    [Visibility(Attributes.AttributeOptions.ExcludeFromCustomization)]
+    [Visibility(AttributeOptions.ExcludeFromCustomization)]
     public class UnregisterJournalFile : IGuiOperation, IGuiOperationContainer
     {
         /// <summary>

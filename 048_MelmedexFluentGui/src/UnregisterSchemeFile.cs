@@ -5,6 +5,7 @@ namespace Melmedex.Fluent.Gui
     using Melmedex.Core.DataModel.ProjectSystem;
     using Melmedex.Fluent.Commands;
     using Melmedex.ProjectSchematic;
+    using Melmedex.UI;
     using Melmedex.UI.Attributes;
     using Melmedex.UI.Interfaces;
 
@@ -14,7 +15,7 @@ namespace Melmedex.Fluent.Gui
     /// </summary>
     [GuiOperation("Unregister Startup Scheme File...")]
     [ContextMenuEntry(Priority = 2.9F)]
-    [Visibility(Attributes.AttributeOptions.ExcludeFromCustomization)]
+    [Visibility(AttributeOptions.ExcludeFromCustomization)]
     public class UnregisterSchemeFile : IGuiOperation, IGuiOperationContainer
     {
         /// <summary>

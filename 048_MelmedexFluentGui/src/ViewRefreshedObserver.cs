@@ -4,7 +4,6 @@ namespace Melmedex.Fluent.Gui
     using Melmedex.Core.Commands;
     using Melmedex.Core.DataModel.ProjectSystem;
     using Melmedex.Core.Events;
-    using Melmedex.Core.Interfaces.Enums;
     using Melmedex.Fluent.Query;
     using Melmedex.ProjectSchematic.View;
     using Melmedex.UI;

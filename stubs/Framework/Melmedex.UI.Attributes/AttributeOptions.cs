@@ -109,6 +109,14 @@ namespace Melmedex.UI.Attributes
         CfxOnly = 4611686018427387904L,
         AnyDocumentType = 4611686018427387904L,
         AllverticalViews = 4611686018427387904L,
-        CFXPre = 4611686018427387904L
+        CFXPre = 4611686018427387904L,
+        PcsCell = 4611686018427387904L,
+        SingleSelection = 4611686018427387904L,
+        MultipleSelection = 4611686018427387904L,
+        Always = 4611686018427387904L,
+        WatchForWorkspaceChangeEvent = 4611686018427387904L,
+        ProjectSchematicTable = 4611686018427387904L,
+        ProjectSchematicGraphOnly = 4611686018427387904L,
+        ExcludeFromCustomization = 4611686018427387904L
     }
 }

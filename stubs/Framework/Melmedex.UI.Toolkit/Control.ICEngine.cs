@@ -113,7 +113,7 @@ namespace Melmedex.UI.Toolkit
 
     public partial class RichTextBox : Control
     {
-        public void AppendText(string added) { Text += added; }
+        public virtual void AppendText(string added) { Text += added; }
     }
 
     public static partial class MessageBox

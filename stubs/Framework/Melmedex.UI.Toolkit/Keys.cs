@@ -10,6 +10,7 @@ namespace Melmedex.UI.Toolkit
         None = 0,
         Return = 13,
         Escape = 27,
+        Delete = 46,
         E = 69,
         N = 78,
         T = 84,

@@ -1,0 +1,26 @@
+// Stand-in of the host framework (see README): plain working replacement, written from its callers.
+namespace Melmedex.UI.Toolkit
+{
+    /// <summary>The buttons a prebuilt dialog has.</summary>
+    public enum DialogButtons
+    {
+        OK,
+        OKCancel
+    }
+
+    /// <summary>A dialog with its own OK (and Cancel) buttons, which are its accept and cancel buttons.</summary>
+    public partial class PrebuiltDialog : Dialog
+    {
+        public PrebuiltDialog(DialogButtons buttons)
+        {
+            OkButton = new Button();
+            AcceptButton = OkButton;
+            if (buttons == DialogButtons.OKCancel)
+            {
+                CancelButton = new Button();
+            }
+        }
+
+        public Button OkButton { get; private set; }
+    }
+}
