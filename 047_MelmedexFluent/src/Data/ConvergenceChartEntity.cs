@@ -1,16 +1,126 @@
+using System.Collections.Generic;
+using System.Linq;
+using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.DataObjects;
 using Melmedex.Core.DataSpecs;
 
 namespace Melmedex.Fluent.Data
 {
+    /// <summary>The kinds of convergence chart a solution cell shows.</summary>
+    public enum MonitorChartType
+    {
+        Residual,
+        UserDefined
+    }
+
     /// <summary>A convergence chart of a Fluent solution cell: its axes and the variables it plots.</summary>
     [DataEntity(EntityName)]
     public class ConvergenceChartEntity : DataObject
     {
         public const string EntityName = "ConvergenceChart";
 
-        public ConvergenceChartEntity(DataObjectContainer container) : base(EntityName, container)
+        public ConvergenceChartEntity(DataObjectContainer container, string displayText, MonitorChartType chartType) : base(EntityName, container)
         {
+            DisplayText = displayText;
+            ChartType = chartType;
+            Variables = new List<DataReference>();
+            AxisContinuousEntity x = new AxisContinuousEntity(container) { Title = "Iteration", QuantityName = XAxisQuantity.Iteration };
+            AxisContinuousEntity y = new AxisContinuousEntity(container) { Title = chartType == MonitorChartType.Residual ? "Residual" : "Value" };
+            if (chartType == MonitorChartType.Residual) y.Scale = Scale.CommonLog;
+            AxisX = x.GetDataReference();
+            AxisY = y.GetDataReference();
         }
+
+        [Spec(Usage = SpecUsage.Local)]
+        public string DisplayText { get; set; }
+
+        public MonitorChartType ChartType { get; private set; }
+
+        public DataReference AxisX { get; private set; }
+
+        public DataReference AxisY { get; private set; }
+
+        /// <summary>The name of the quantity on the X axis.</summary>
+        public string XAxis { get { return ((AxisContinuousEntity)Container.GetDataObject(new TypeNamePair(AxisContinuousEntity.EntityName, AxisX.Name))).QuantityName.ToString(); } }
+
+        /// <summary>The chart's variables (ChartVariable entities), in the order they were added.</summary>
+        public List<DataReference> Variables { get; private set; }
+
+        public IEnumerable<ChartVariableEntity> GetVariables()
+        {
+            return Variables.Select(v => (ChartVariableEntity)Container.GetDataObject(new TypeNamePair(ChartVariableEntity.EntityName, v.Name))).Where(v => v != null).ToList();
+        }
+    }
+
+    /// <summary>A continuous axis of a convergence chart.</summary>
+    [DataEntity(EntityName)]
+    public class AxisContinuousEntity : DataObject
+    {
+        public const string EntityName = "AxisContinuous";
+
+        public AxisContinuousEntity(DataObjectContainer container) : base(EntityName, container)
+        {
+            AutomaticRange = true;
+            RangeMaximum = 1.0;
+        }
+
+        [Spec(Usage = SpecUsage.Local)]
+        public string Title { get; set; }
+
+        [Spec(Usage = SpecUsage.Local)]
+        public Scale Scale { get; set; }
+
+        [Spec(Usage = SpecUsage.Local)]
+        public XAxisQuantity QuantityName { get; set; }
+
+        [Spec(Usage = SpecUsage.Local)]
+        public bool AutomaticRange { get; set; }
+
+        [Spec(Usage = SpecUsage.Local)]
+        public double RangeMinimum { get; set; }
+
+        [Spec(Usage = SpecUsage.Local)]
+        public double RangeMaximum { get; set; }
+
+        /// <summary>The value of a range property (RangeMinimum, RangeMaximum) by its name.</summary>
+        public object GetRangePropertyValue(string name)
+        {
+            switch (name)
+            {
+                case "RangeMinimum": return RangeMinimum;
+                case "RangeMaximum": return RangeMaximum;
+                default: throw new System.ArgumentException("No range property " + name, "name");
+            }
+        }
+    }
+
+    /// <summary>A variable a convergence chart plots: one residual or monitor of the solver, by its name.</summary>
+    [DataEntity(EntityName)]
+    public class ChartVariableEntity : DataObject
+    {
+        public const string EntityName = "ChartVariable";
+
+        public ChartVariableEntity(DataObjectContainer container, ConvergenceChartEntity chart, string displayText, string variable) : base(EntityName, container)
+        {
+            ContainingChartEntity = chart;
+            DisplayText = displayText;
+            Variable = variable;
+            XValues = new List<double>();
+            YValues = new List<double>();
+        }
+
+        public ConvergenceChartEntity ContainingChartEntity { get; private set; }
+
+        [Spec(Usage = SpecUsage.Local)]
+        public string DisplayText { get; set; }
+
+        /// <summary>The name of the solver quantity, as the transcript heads its column.</summary>
+        [Spec(Usage = SpecUsage.Local)]
+        public string Variable { get; set; }
+
+        /// <summary>The iterations (or times) read from the transcript.</summary>
+        public List<double> XValues { get; private set; }
+
+        public List<double> YValues { get; private set; }
     }
 }

@@ -4,6 +4,7 @@ using System.Threading;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.DataObjects;
+using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Core.DataSpecs;
 using Melmedex.Core.ServiceProviders;
 using Melmedex.Fluent.Common;
@@ -34,6 +35,31 @@ namespace Melmedex.Fluent.Data
             Files = new List<DataReference>();
             Events = new List<Dictionary<string, string>>();
             Errors = new List<string>();
+        }
+
+        /// <summary>Set while a design point update of the cell runs through the remote solve manager.</summary>
+        public static bool IsDPRSMUpdateInProgress;
+
+        /// <summary>The case file imported into the cell; null until one is.</summary>
+        [Spec(Usage = SpecUsage.Local, Exposure = ExposureLevel.Internal)]
+        public string CaseFile { get; set; }
+
+        /// <summary>The data file imported with the case (case and data); null where the case came alone.</summary>
+        [Spec(Usage = SpecUsage.Local, Exposure = ExposureLevel.Internal)]
+        public string DataFile { get; set; }
+
+        /// <summary>The Scheme file the solver loads when it starts; empty when none is registered.</summary>
+        [Spec(Usage = SpecUsage.Local, Exposure = ExposureLevel.Internal)]
+        public string SchemeFile { get; set; }
+
+        /// <summary>Whether the solver reports the warnings of reading the case.</summary>
+        public bool WarningsDuringReadCase { get; set; }
+
+        /// <summary>The data of the solution cell that solves this setup; null where there is none.</summary>
+        public SolutionData GetSolutionObject(IQueryContext context)
+        {
+            DataContainerReference solution = Melmedex.Fluent.Commands.Utilities.GetSolutionContainer(context, Container.ContainerReference);
+            return solution == null ? null : Melmedex.Fluent.Commands.Utilities.GetFluentSolutionObject(solution, context);
         }
 
         /// <summary>The communicator of the running solver; null while none runs.</summary>

@@ -1,0 +1,149 @@
+using System.IO;
+using System.Linq;
+using Melmedex.Core.Commands;
+using Melmedex.Core.DataModel;
+using Melmedex.Core.DataModel.DataObjects;
+using Melmedex.Core.DataModel.ProjectSystem;
+using Melmedex.Fluent.Data;
+
+namespace Melmedex.Fluent.Commands
+{
+    /// <summary>
+    /// Finds the data of the Fluent cells (setup, solution, meshing) and answers what the menus ask
+    /// of them: whether the solver runs, which files a cell holds.
+    /// </summary>
+    public class Utilities
+    {
+        private static T GetObject<T>(DataContainerReference container, IQueryContext context) where T : DataObject
+        {
+            if (container == null) return null;
+            DataObjectContainer objects = context.Project.GetContainerObject(container, Addin.containerKey) as DataObjectContainer;
+            return objects == null ? null : objects.GetDataObjectsByType<T>().FirstOrDefault();
+        }
+
+        public static SetupData GetFluentSetupObject(DataContainerReference container, IQueryContext context)
+        {
+            return GetObject<SetupData>(container, context);
+        }
+
+        public static SolutionData GetFluentSolutionObject(DataContainerReference container, IQueryContext context)
+        {
+            return GetObject<SolutionData>(container, context);
+        }
+
+        public static TGridData GetFluentTGridObject(DataContainerReference container, IQueryContext context)
+        {
+            return GetObject<TGridData>(container, context);
+        }
+
+        /// <summary>The cell's own data object: a setup's SetupData, a solution's SolutionData, a meshing cell's TGridData.</summary>
+        public static DataObject GetSourceDataObject(DataContainerReference container, IQueryContext context)
+        {
+            return (DataObject)GetFluentSetupObject(container, context) ?? (DataObject)GetFluentSolutionObject(container, context) ?? GetFluentTGridObject(container, context);
+        }
+
+        public static RunSettings GetRunSettings(DataContainerReference container, IQueryContext context)
+        {
+            return GetObject<RunSettings>(container, context);
+        }
+
+        /// <summary>The first entity of the type in the container; null where it has none.</summary>
+        public static DataReference GetEntity(DataContainerReference container, string type, IQueryContext context)
+        {
+            return container == null ? null : context.Project.GetDataReferencesByType(container, type).FirstOrDefault();
+        }
+
+        public static DataReference GetReferenceByType(IQueryContext context, DataContainerReference container, string type)
+        {
+            return GetEntity(container, type, context);
+        }
+
+        public static bool IsFluentSetupContainer(DataContainerReference container, IQueryContext context)
+        {
+            return container != null && context.Project.GetContainerType(container) == Addin.SetupContainerType;
+        }
+
+        public static bool IsFluentSolutionContainer(DataContainerReference container, IQueryContext context)
+        {
+            return container != null && context.Project.GetContainerType(container) == Addin.SolutionContainerType;
+        }
+
+        public static bool IsFluentTGridContainer(DataContainerReference container, IQueryContext context)
+        {
+            return container != null && context.Project.GetContainerType(container) == Addin.TGridContainerType;
+        }
+
+        /// <summary>The setup cell of a cell: itself for a setup, the setup it solves for a solution.</summary>
+        public static DataContainerReference GetSetupContainer(IQueryContext context, DataContainerReference container)
+        {
+            if (IsFluentSetupContainer(container, context)) return container;
+            SolutionData solution = GetFluentSolutionObject(container, context);
+            return solution == null ? null : solution.SetupContainer;
+        }
+
+        /// <summary>The solution cell of a cell: itself for a solution, the one that solves it for a setup.</summary>
+        public static DataContainerReference GetSolutionContainer(IQueryContext context, DataContainerReference container)
+        {
+            if (IsFluentSolutionContainer(container, context)) return container;
+            foreach (DataContainerReference solution in context.Project.GetContainersByType(Addin.SolutionContainerType))
+            {
+                SolutionData data = GetFluentSolutionObject(solution, context);
+                if (data != null && data.SetupContainer == container) return solution;
+            }
+            return null;
+        }
+
+        /// <summary>Whether the solver of the cell's setup runs.</summary>
+        public static bool IsFluentRunning(IQueryContext context, DataContainerReference container)
+        {
+            SetupData setup = GetFluentSetupObject(GetSetupContainer(context, container), context);
+            return setup != null && setup.Communicator != null && setup.Communicator.IsEditorAlive;
+        }
+
+        /// <summary>Whether the solver of the cell's setup runs hidden, in batch mode.</summary>
+        public static bool IsFluentInBatchMode(IQueryContext context, DataContainerReference container)
+        {
+            SetupData setup = GetFluentSetupObject(GetSetupContainer(context, container), context);
+            return setup != null && setup.Communicator != null && setup.Communicator.IsBatchMode;
+        }
+
+        public static bool IsSchemeFileRegistered(IQueryContext context, DataContainerReference container)
+        {
+            SetupData setup = GetFluentSetupObject(container, context);
+            return setup != null && !string.IsNullOrEmpty(setup.SchemeFile);
+        }
+
+        public static bool IsJOUFileRegistered(IQueryContext context, DataContainerReference container)
+        {
+            TGridData tgrid = GetFluentTGridObject(container, context);
+            return tgrid != null && !string.IsNullOrEmpty(tgrid.UpdateJournalFile);
+        }
+
+        public static SolutionStatus GetFluentSolutionStatus(DataContainerReference container, IQueryContext context)
+        {
+            SolutionData solution = GetFluentSolutionObject(container, context);
+            return solution == null ? SolutionStatus.None : solution.solutionStatus;
+        }
+
+        public static bool IsOldSolutionExist(IQueryContext context, DataContainerReference container)
+        {
+            SolutionData solution = GetFluentSolutionObject(container, context);
+            return solution != null && solution.OldSolutionFiles.Any(File.Exists);
+        }
+
+        public static bool IsFinalDataExist(IQueryContext context, DataContainerReference container)
+        {
+            SolutionData solution = GetFluentSolutionObject(container, context);
+            return solution != null && !string.IsNullOrEmpty(solution.FinalDataFile) && File.Exists(solution.FinalDataFile);
+        }
+
+        /// <summary>Whether the setup the cell solves holds a case (or its meshing cell a mesh).</summary>
+        public static bool IsImportedCaseOrMeshExist(IQueryContext context, DataContainerReference container)
+        {
+            SetupData setup = GetFluentSetupObject(GetSetupContainer(context, container), context);
+            if (setup != null && !string.IsNullOrEmpty(setup.CaseFile)) return true;
+            TGridData tgrid = GetFluentTGridObject(container, context);
+            return tgrid != null && tgrid.TGridMesh != null;
+        }
+    }
+}

@@ -1,0 +1,86 @@
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using Melmedex.Core.Commands;
+using Melmedex.Core.DataModel;
+using Melmedex.Core.DataModel.DataObjects;
+using Melmedex.Core.DataModel.ProjectSystem;
+using Melmedex.Core.DataSpecs;
+
+namespace Melmedex.Fluent.Data
+{
+    /// <summary>
+    /// The data of a Fluent solution cell: the setup it solves, the initial and final data it holds,
+    /// its solution's status and the transcript its convergence charts are read from.
+    /// </summary>
+    [DataEntity(EntityName)]
+    public class SolutionData : DataObject
+    {
+        public const string EntityName = "SolutionData";
+
+        public SolutionData(DataObjectContainer container, DataContainerReference setup) : base(EntityName, container)
+        {
+            SetupContainer = setup;
+            OldSolutionFiles = new List<string>();
+        }
+
+        /// <summary>The setup cell whose case this cell solves.</summary>
+        public DataContainerReference SetupContainer { get; set; }
+
+        public SolutionStatus solutionStatus;
+
+        /// <summary>The data file the solution starts from; null when it starts from the case's initialization.</summary>
+        [Spec(Usage = SpecUsage.Local, Exposure = ExposureLevel.Internal)]
+        public string InitialDataFile { get; set; }
+
+        /// <summary>The data file of the last solution.</summary>
+        [Spec(Usage = SpecUsage.Local, Exposure = ExposureLevel.Internal)]
+        public string FinalDataFile { get; set; }
+
+        /// <summary>Data files of earlier solutions, kept until they are cleared.</summary>
+        public List<string> OldSolutionFiles { get; private set; }
+
+        /// <summary>Whether data of another mesh is interpolated onto the case when it is read.</summary>
+        [Spec(Usage = SpecUsage.Local, Exposure = ExposureLevel.Internal)]
+        public bool EnableDataInterpolation { get; set; }
+
+        /// <summary>The solver's transcript of this cell's runs.</summary>
+        public string TranscriptPath { get; set; }
+
+        /// <summary>Empties the values every chart variable of this cell holds.</summary>
+        public void ClearDataFromChartVariableDataEntities(IProtectedContext context)
+        {
+            foreach (ChartVariableEntity variable in Container.GetDataObjectsByType<ChartVariableEntity>())
+            {
+                variable.XValues.Clear();
+                variable.YValues.Clear();
+            }
+        }
+
+        /// <summary>
+        /// Reads the residual history of the transcript into the variables of the named chart (all
+        /// charts where the name is null or empty): a variable takes the column of the history whose
+        /// heading is its name.
+        /// </summary>
+        public void UpdateChart(IProtectedContext context, string chartName)
+        {
+            ResidualHistory history = ResidualHistory.Read(TranscriptPath);
+            foreach (ConvergenceChartEntity chart in Container.GetDataObjectsByType<ConvergenceChartEntity>())
+            {
+                if (!string.IsNullOrEmpty(chartName) && chart.Name != chartName && chart.DisplayText != chartName) continue;
+                foreach (ChartVariableEntity variable in chart.GetVariables())
+                {
+                    variable.XValues.Clear();
+                    variable.YValues.Clear();
+                    int column = history.Columns.IndexOf(variable.Variable);
+                    if (column < 0) continue;
+                    foreach (KeyValuePair<int, double[]> row in history.Rows)
+                    {
+                        variable.XValues.Add(row.Key);
+                        variable.YValues.Add(row.Value[column]);
+                    }
+                }
+            }
+        }
+    }
+}

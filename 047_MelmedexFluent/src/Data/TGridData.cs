@@ -1,0 +1,31 @@
+using Melmedex.Core.DataModel;
+using Melmedex.Core.DataModel.DataObjects;
+using Melmedex.Core.DataSpecs;
+
+namespace Melmedex.Fluent.Data
+{
+    /// <summary>The data of a Fluent meshing (TGrid) cell: its mesh, its journal and how many processes mesh.</summary>
+    [DataEntity(TypeName)]
+    public class TGridData : DataObject
+    {
+        public const string TypeName = "TGridData";
+
+        /// <summary>The property that holds the number of meshing processes.</summary>
+        public const string NumberOfProcsTypeName = "NumberOfProcs";
+
+        public TGridData(DataObjectContainer container) : base(TypeName, container)
+        {
+            NumberOfProcs = 1;
+        }
+
+        /// <summary>The mesh file of the cell; null until one is made or imported.</summary>
+        public DataReference TGridMesh { get; set; }
+
+        [Spec(Usage = SpecUsage.Local)]
+        public int NumberOfProcs { get; set; }
+
+        /// <summary>The journal the mesher replays on update; empty when none is registered.</summary>
+        [Spec(Usage = SpecUsage.Local, Exposure = ExposureLevel.Internal)]
+        public string UpdateJournalFile { get; set; }
+    }
+}
