@@ -5,8 +5,12 @@
 // with <reply>#t</reply> or <reply>#f</reply>. Every expression it gets is written to its transcript
 // (Solution.trn in its working directory, announced once as a <file> message) and handed back as a
 // <journal> line. It knows the workbench expressions the add-in sends: (cx-lock-ui #t|#f),
-// (err-protect (wb-set-in-batch-mode #t)), (wb-try-release-acle), (wb-get-acle) and (exit). It holds
-// no licence, so (wb-get-acle) is always refused; any other expression is refused as unknown.
+// (err-protect (wb-set-in-batch-mode #t)), (wb-try-release-acle), (wb-get-acle) and (exit); and the
+// solver's own: (load "file.scm"), (read-case "f.cas"), (read-case-data "f.cas") (with f.dat beside it),
+// (read-data "f.dat"), (write-case-data "f.cas") and (iterate n). A case or data file is a text file of
+// "key value" lines (a data file holds its iteration count and last residuals). It holds no licence, so
+// (wb-get-acle) is always refused, and so is (iterate n), which needs one: Iterate, which writes the
+// residual history to the transcript, runs only behind that check. Any other expression is refused as unknown.
 using System;
 using System.Diagnostics;
 using System.IO;
@@ -49,13 +53,23 @@ namespace FluentStandIn
                         break;
                     }
                     Send(stream, "<journal>" + SecurityElement.Escape(expression) + "</journal>");
-                    Send(stream, "<reply>" + Answer(expression) + "</reply>");
+                    Send(stream, "<reply>" + Answer(expression, transcript) + "</reply>");
                 }
             }
             return 0;
         }
 
-        private static string Answer(string expression)
+        /// <summary>The residuals the solver reports, in the transcript's order.</summary>
+        public static readonly string[] Residuals = { "continuity", "x-velocity", "y-velocity", "z-velocity", "energy" };
+
+        /// <summary>Whether the solver holds a licence; the stand-in never gets one.</summary>
+        private static bool licensed;
+
+        /// <summary>The case the solver has read, and the iterations of its data.</summary>
+        private static string caseFile;
+        private static int iterations;
+
+        private static string Answer(string expression, string transcript)
         {
             switch (expression)
             {
@@ -64,9 +78,91 @@ namespace FluentStandIn
                 case "(err-protect (wb-set-in-batch-mode #t))":
                 case "(wb-try-release-acle)":
                     return "#t";
+            }
+            string[] call = expression.Trim('(', ')').Split(new[] { ' ' }, 2);
+            string argument = call.Length > 1 ? call[1].Trim().Trim('"') : "";
+            switch (call[0])
+            {
+                case "load":
+                    return File.Exists(argument) ? "#t" : "#f";
+                case "read-case":
+                    return ReadCase(argument, null) ? "#t" : "#f";
+                case "read-case-data":
+                    return ReadCase(argument, DataFileOf(argument)) ? "#t" : "#f";
+                case "read-data":
+                    return caseFile != null && ReadData(argument) ? "#t" : "#f";
+                case "write-case-data":
+                    if (caseFile == null) return "#f";
+                    WriteCaseData(argument, DataFileOf(argument));
+                    return "#t";
+                case "iterate":
+                    int count;
+                    if (caseFile == null || !int.TryParse(argument, out count)) return "#f";
+                    if (!licensed)
+                    {
+                        File.AppendAllText(transcript, "Error: no licence is available to iterate.\n");
+                        return "#f";
+                    }
+                    iterations = Iterate(transcript, iterations, count);
+                    return "#t";
                 default:
                     return "#f";
             }
+        }
+
+        public static string DataFileOf(string casePath)
+        {
+            int at = casePath.LastIndexOf(".cas", StringComparison.OrdinalIgnoreCase);
+            return at < 0 ? casePath + ".dat" : casePath.Substring(0, at) + ".dat" + casePath.Substring(at + 4);
+        }
+
+        private static bool ReadCase(string path, string dataPath)
+        {
+            if (!File.Exists(path) || (dataPath != null && !File.Exists(dataPath))) return false;
+            caseFile = path;
+            iterations = 0;
+            return dataPath == null || ReadData(dataPath);
+        }
+
+        /// <summary>A data file's iteration count ("iterations n").</summary>
+        private static bool ReadData(string path)
+        {
+            if (!File.Exists(path)) return false;
+            foreach (string line in File.ReadAllLines(path))
+            {
+                string[] words = line.Split(' ');
+                if (words.Length == 2 && words[0] == "iterations") return int.TryParse(words[1], out iterations);
+            }
+            return false;
+        }
+
+        private static void WriteCaseData(string path, string dataPath)
+        {
+            if (!string.Equals(Path.GetFullPath(path), Path.GetFullPath(caseFile))) File.Copy(caseFile, path, true);
+            File.WriteAllText(dataPath, "iterations " + iterations + "\n");
+        }
+
+        /// <summary>
+        /// Iterates count times from iteration start: appends the residual history to the transcript (a heading
+        /// "iter continuity ..." and one line an iteration, each residual falling by a tenth an iteration) and
+        /// gives the last iteration.
+        /// </summary>
+        public static int Iterate(string transcript, int start, int count)
+        {
+            StringBuilder text = new StringBuilder();
+            text.Append("  iter  " + string.Join("  ", Residuals) + "\n");
+            for (int i = start + 1; i <= start + count; i++)
+            {
+                text.Append(string.Format(System.Globalization.CultureInfo.InvariantCulture, "{0,6}", i));
+                for (int r = 0; r < Residuals.Length; r++)
+                {
+                    double residual = (r + 1) * Math.Pow(0.9, i);
+                    text.Append(string.Format(System.Globalization.CultureInfo.InvariantCulture, "  {0:0.0000e+00}", residual));
+                }
+                text.Append("\n");
+            }
+            File.AppendAllText(transcript, text.ToString());
+            return start + count;
         }
 
         private static void Send(NetworkStream stream, string text)

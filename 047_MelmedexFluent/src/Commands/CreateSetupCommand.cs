@@ -20,6 +20,7 @@ namespace Melmedex.Fluent.Commands
             DataObjectContainer container = new DataObjectContainer(Addin.SetupContainerType);
             DataContainerReference reference = context.Project.AddContainer(container, Name, "Fluent setup");
             new SetupData(container);
+            new RunSettings(container);
             Output.SetIfNotNull(CreatedContainer, reference);
         }
     }

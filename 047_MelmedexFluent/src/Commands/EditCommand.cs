@@ -30,8 +30,7 @@ namespace Melmedex.Fluent.Commands
             {
                 return;
             }
-            string systemDirectory = GetUniqueSystemDirectoryNameForContainerQuery.InvokeAndWait(context, Container);
-            string workingDirectory = context.Project.FileManager.GetActiveAddinDirectoryPath(systemDirectory, "Fluent");
+            string workingDirectory = Utilities.GetFluentDirectory(context, Container);
             FluentCommunicator communicator = new FluentCommunicator(setup, context);
             communicator.StartClient(!Interactive, Interactive ? LauncherEditMode.ShowEditor : LauncherEditMode.DoNotShowEditor, true,
                 workingDirectory, new List<string>(), new List<string>());
@@ -44,11 +43,26 @@ namespace Melmedex.Fluent.Commands
                 communicator.SetBatchMode();
             }
             communicator.AcquireLicense(context);
+            // The solver starts with the setup's startup Scheme file and case.
+            if (!string.IsNullOrEmpty(setup.SchemeFile))
+            {
+                communicator.SendMessage("(load \"" + setup.SchemeFile.Replace("\\", "/") + "\")", "LoadSchemeFile", "Fluent could not load the Scheme file.", true);
+            }
+            if (!string.IsNullOrEmpty(setup.CaseFile))
+            {
+                communicator.SendMessage(Melmedex.Fluent.Common.FileTypeManager.ReadCommand(setup.CaseFile, setup.DataFile), "ReadCase", "Fluent could not read the case.", true);
+            }
         }
 
         internal static SetupData GetSetup(Project project, DataContainerReference container)
         {
-            return ((DataObjectContainer)project.GetContainerObject(container, "Fluent")).GetDataObjectsByType<SetupData>().Single();
+            // A solution cell's solver is its setup's.
+            DataContainerReference setup = container;
+            if (project.GetContainerType(container) == Addin.SolutionContainerType)
+            {
+                setup = ((DataObjectContainer)project.GetContainerObject(container, "Fluent")).GetDataObjectsByType<SolutionData>().Single().SetupContainer;
+            }
+            return ((DataObjectContainer)project.GetContainerObject(setup, "Fluent")).GetDataObjectsByType<SetupData>().Single();
         }
 
         public static void InvokeAndWait(IFullContext context, DataContainerReference Container, bool Interactive)

@@ -58,6 +58,22 @@ namespace Melmedex.Fluent.Commands
             return GetEntity(container, type, context);
         }
 
+        /// <summary>The solver's working directory for a cell: the Fluent folder of its setup's system (of its own where it has no setup).</summary>
+        public static string GetFluentDirectory(IQueryContext context, DataContainerReference container)
+        {
+            DataContainerReference setup = GetSetupContainer(context, container) ?? container;
+            string systemDirectory = Melmedex.ProjectSchematic.Queries.GetUniqueSystemDirectoryNameForContainerQuery.InvokeAndWait(context, setup);
+            return context.Project.FileManager.GetActiveAddinDirectoryPath(systemDirectory, "Fluent");
+        }
+
+        /// <summary>Copies a file into the cell's working directory (where it is not there already) and gives the copy's path.</summary>
+        public static string CopyIntoCell(IQueryContext context, DataContainerReference container, string path)
+        {
+            string target = Path.Combine(GetFluentDirectory(context, container), Path.GetFileName(path));
+            if (!string.Equals(Path.GetFullPath(path), Path.GetFullPath(target))) File.Copy(path, target, true);
+            return target;
+        }
+
         public static bool IsFluentSetupContainer(DataContainerReference container, IQueryContext context)
         {
             return container != null && context.Project.GetContainerType(container) == Addin.SetupContainerType;

@@ -43,6 +43,8 @@ namespace Melmedex.Fluent.Cortex
 	{
 		ShowEditorIfRequired,
 		ShowEditor,
-		DoNotShowEditor
+		DoNotShowEditor,
+		/// <summary>Shows the launcher with the solver's graphics window (an interactive edit).</summary>
+		Graph
 	}
 }

@@ -8,6 +8,13 @@ namespace Melmedex.Fluent.Data
     /// started (precision, dimension, serial or parallel and on how many processes, where it runs).
     /// The constants name its properties, as the applicability evaluators and the copy commands read them.
     /// </summary>
+    /// <summary>The dimension the solver starts in.</summary>
+    public enum CaseDimension
+    {
+        TWOD,
+        THREED
+    }
+
     [DataEntity(EntityName)]
     public class RunSettings : DataObject
     {
@@ -83,7 +90,7 @@ namespace Melmedex.Fluent.Data
         public RunSettings(DataObjectContainer container) : base(EntityName, container)
         {
             Precision = "Single Precision";
-            Dimension = "3D";
+            Dimension = CaseDimension.THREED;
             NumberOfProcessors = 1;
             NumberOfProcessorsMeshing = 1;
             ShowLauncher = true;
@@ -93,7 +100,7 @@ namespace Melmedex.Fluent.Data
         public string Precision { get; set; }
 
         [Spec(Usage = SpecUsage.Local)]
-        public string Dimension { get; set; }
+        public CaseDimension Dimension { get; set; }
 
         [Spec(Usage = SpecUsage.Local)]
         public bool DisplayMesh { get; set; }

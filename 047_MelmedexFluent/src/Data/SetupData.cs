@@ -62,6 +62,18 @@ namespace Melmedex.Fluent.Data
             return solution == null ? null : Melmedex.Fluent.Commands.Utilities.GetFluentSolutionObject(solution, context);
         }
 
+        /// <summary>The data of the meshing (TGrid) cell that feeds this setup; null where none does.</summary>
+        public TGridData GetTGridDataObject(IQueryContext context)
+        {
+            foreach (UpstreamObject upstream in UpstreamConnectionObjects)
+            {
+                if (upstream.UpstreamObjectReference == null) continue;
+                TGridData tgrid = Melmedex.Fluent.Commands.Utilities.GetFluentTGridObject(upstream.UpstreamObjectReference.Container, context);
+                if (tgrid != null) return tgrid;
+            }
+            return null;
+        }
+
         /// <summary>The communicator of the running solver; null while none runs.</summary>
         public CortexCommunicator Communicator { get; private set; }
 

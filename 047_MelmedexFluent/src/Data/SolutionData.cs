@@ -47,6 +47,12 @@ namespace Melmedex.Fluent.Data
         /// <summary>The solver's transcript of this cell's runs.</summary>
         public string TranscriptPath { get; set; }
 
+        /// <summary>The data of the setup cell this cell solves; null where it has none.</summary>
+        public SetupData GetSetupObject(IQueryContext context)
+        {
+            return Melmedex.Fluent.Commands.Utilities.GetFluentSetupObject(SetupContainer, context);
+        }
+
         /// <summary>Empties the values every chart variable of this cell holds.</summary>
         public void ClearDataFromChartVariableDataEntities(IProtectedContext context)
         {

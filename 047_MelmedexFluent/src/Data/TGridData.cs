@@ -1,4 +1,6 @@
+using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
+using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Core.DataModel.DataObjects;
 using Melmedex.Core.DataSpecs;
 
@@ -23,6 +25,20 @@ namespace Melmedex.Fluent.Data
 
         [Spec(Usage = SpecUsage.Local)]
         public int NumberOfProcs { get; set; }
+
+        [Spec(Usage = SpecUsage.Local)]
+        public bool RunParallel { get; set; }
+
+        /// <summary>The data of the setup cell this meshing cell feeds; null where it feeds none.</summary>
+        public SetupData GetSetupDataObject(IQueryContext context)
+        {
+            foreach (DataContainerReference setup in context.Project.GetContainersByType(Addin.SetupContainerType))
+            {
+                SetupData data = Melmedex.Fluent.Commands.Utilities.GetFluentSetupObject(setup, context);
+                if (data.GetTGridDataObject(context) == this) return data;
+            }
+            return null;
+        }
 
         /// <summary>The journal the mesher replays on update; empty when none is registered.</summary>
         [Spec(Usage = SpecUsage.Local, Exposure = ExposureLevel.Internal)]

@@ -4,7 +4,7 @@ using Melmedex.Utilities;
 
 namespace Melviren.SceneGraph.Components
 {
-    public enum LogBase { None, Linear, Log10, Ln, Base10 = Log10, BaseE = Ln }
+    public enum LogBase { None, Linear, Log10, Ln, Base10 = Log10, BaseE = Ln, NONE = None, TEN = Log10 }
     public enum Orientation { Horizontal, Vertical }
     public enum AxisPair { BottomLeft, TopLeft, BottomRight, TopRight, Bottom_Left = BottomLeft, Bottom_Right = BottomRight }
     public enum VariableStyle { Line, Symbol, LineSymbol, Area, Step, Spline, Column }
