@@ -30,6 +30,9 @@ namespace Melmedex.Fluent.Gui
         /// The Fluent Workpage
         /// </summary>
         internal const string FluentWorkpage = "FluentWorkpage";
+
+        /// <summary>The key the Fluent add-in opens its containers with.</summary>
+        internal static readonly string containerKey = Melmedex.Fluent.Addin.containerKey;
         /// <summary>
         /// Container type string that marks a solution cell; tab contexts, schematic selections and
         /// the applicability evaluator are all matched against this exact value.

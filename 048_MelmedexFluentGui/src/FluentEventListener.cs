@@ -347,7 +347,7 @@ namespace Melmedex.Fluent.Gui
                 //Set View Dirty for Scene Graph Chart
                 sceneView.Dirty = true;
                 // Fire-and-forget. The monitor update may finish after this method returns.
-                UpdateMonitorChart.InvokeAsync(CurrentContext.AsCommandContext, model.Container, string.Empty);       
+                Commands.UpdateMonitorChart.InvokeAsync(CurrentContext.AsCommandContext, model.Container, string.Empty);       
             }       
         }
 
@@ -427,7 +427,7 @@ namespace Melmedex.Fluent.Gui
 
                                 // Waits for the monitor chart update before the label is set, so
                                 // the label is applied to the updated chart.
-                                UpdateMonitorChart.InvokeAndWait(CurrentContext.AsCommandContext, axisEntity.Container.ContainerReference, string.Empty);
+                                Commands.UpdateMonitorChart.InvokeAndWait(CurrentContext.AsCommandContext, axisEntity.Container.ContainerReference, string.Empty);
 
                                 // set the axis label
                                 SceneGraphChartGenerator.Instance.UpdateXLabelForSceneChart(CurrentContext.AsCommandContext, Utilities.GetChartEntityOfAttachedSceneChart(CurrentContext.AsQueryContext, axisEntity.Container.ContainerReference).GetDataReference(), axisEntity.QuantityName.ToString());
@@ -674,7 +674,7 @@ namespace Melmedex.Fluent.Gui
         private readonly string text;
         private readonly string imageName;
 
-        internal CreateChartVariable(string variable, string variableDisplayText, string text, string imageName)
+        internal CreateChartVariable(string variable, string variableDisplayText, string text, string imageName = null)
         {
             this.variable = variable;
             this.variableDisplayText = variableDisplayText;
@@ -780,7 +780,7 @@ namespace Melmedex.Fluent.Gui
         private readonly string text;
         private readonly string imageName;
 
-        internal DeleteChartVariable(DataReference variable, string text, string imageName)
+        internal DeleteChartVariable(DataReference variable, string text, string imageName = null)
         {
             this.variable = variable;
             this.text = text;

@@ -14,6 +14,7 @@ using Melmedex.UI;
 using Melmedex.UI.Toolkit;
 using Melmedex.UI.Views;
 using System.Diagnostics;
+using Melmedex.Fluent.Common;
 using Melmedex.Fluent.Cortex;
 using Melmedex.Core.Preference.Queries;
 using Melmedex.Core.Preference.Commands;

@@ -7,7 +7,7 @@ namespace Melmedex.Fluent.Gui
     using Melmedex.Core.DataModel.ProjectSystem;
     using Melmedex.Core.DataSpecs;
     using Melmedex.Fluent.Data;
-    using Melmedex.Fluent.Data.RunSettings;
+    using static Melmedex.Fluent.Data.RunSettings;
     using System.Collections.Generic;
     using System;
 

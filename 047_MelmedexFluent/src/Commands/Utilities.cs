@@ -74,6 +74,21 @@ namespace Melmedex.Fluent.Commands
             return target;
         }
 
+        /// <summary>The convergence chart whose scene the solution cell's chart view shows; null where none is shown.</summary>
+        public static ConvergenceChartEntity GetChartEntityOfAttachedSceneChart(IQueryContext context, DataContainerReference container)
+        {
+            SolutionData solution = GetFluentSolutionObject(container, context);
+            if (solution == null || solution.AttachedSceneChart == null) return null;
+            return solution.Container.GetDataObjectsByType<ConvergenceChartEntity>().FirstOrDefault(c => c.SceneGraphChart == solution.AttachedSceneChart);
+        }
+
+        /// <summary>The convergence chart of the cell whose scene has that name.</summary>
+        public static ConvergenceChartEntity GetChartEntityOfAttachedSceneChart(IQueryContext context, DataContainerReference container, string sceneChartName)
+        {
+            SolutionData solution = GetFluentSolutionObject(container, context);
+            return solution == null ? null : solution.Container.GetDataObjectsByType<ConvergenceChartEntity>().FirstOrDefault(c => c.Name == sceneChartName);
+        }
+
         public static bool IsFluentSetupContainer(DataContainerReference container, IQueryContext context)
         {
             return container != null && context.Project.GetContainerType(container) == Addin.SetupContainerType;

@@ -3,6 +3,8 @@ using System.Linq;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.DataObjects;
 using Melmedex.Core.DataSpecs;
+using Melviren.SceneGraph.Components;
+using Melviren.SceneGraph.Nodes;
 
 namespace Melmedex.Fluent.Data
 {
@@ -46,6 +48,51 @@ namespace Melmedex.Fluent.Data
         /// <summary>The chart's variables (ChartVariable entities), in the order they were added.</summary>
         public List<DataReference> Variables { get; private set; }
 
+        private ChartXY sceneGraphChart;
+        private Legend sceneGraphChartLegend;
+
+        /// <summary>The chart's scene: its axes and a curve a variable, named after the chart's entity.</summary>
+        public Node SceneGraphChart
+        {
+            get
+            {
+                if (sceneGraphChart == null)
+                {
+                    sceneGraphChart = new ChartXY { Name = Name, Label = DisplayText };
+                    sceneGraphChart.AxisBottom = Axis(AxisX).SceneGraphAxis;
+                    sceneGraphChart.AxisLeft = Axis(AxisY).SceneGraphAxis;
+                    sceneGraphChart.Attach(sceneGraphChart.AxisBottom);
+                    sceneGraphChart.Attach(sceneGraphChart.AxisLeft);
+                }
+                foreach (ChartVariableEntity variable in GetVariables())
+                {
+                    VariableXY curve = (VariableXY)variable.SceneGraphVariable;
+                    if (!sceneGraphChart.Variables.Contains(curve)) sceneGraphChart.Variables.Attach(curve);
+                }
+                return sceneGraphChart;
+            }
+        }
+
+        /// <summary>The chart's legend: an entry a variable, with its display text.</summary>
+        public Node SceneGraphChartLegend
+        {
+            get
+            {
+                if (sceneGraphChartLegend == null) sceneGraphChartLegend = new Legend { Name = Name + "Legend", Orientation = Orientation.Vertical };
+                sceneGraphChartLegend.Clear();
+                foreach (ChartVariableEntity variable in GetVariables())
+                {
+                    sceneGraphChartLegend.Attach(new Node { Label = variable.DisplayText });
+                }
+                return sceneGraphChartLegend;
+            }
+        }
+
+        private AxisContinuousEntity Axis(DataReference axis)
+        {
+            return (AxisContinuousEntity)Container.GetDataObject(new TypeNamePair(AxisContinuousEntity.EntityName, axis.Name));
+        }
+
         public IEnumerable<ChartVariableEntity> GetVariables()
         {
             return Variables.Select(v => (ChartVariableEntity)Container.GetDataObject(new TypeNamePair(ChartVariableEntity.EntityName, v.Name))).Where(v => v != null).ToList();
@@ -82,6 +129,22 @@ namespace Melmedex.Fluent.Data
         [Spec(Usage = SpecUsage.Local)]
         public double RangeMaximum { get; set; }
 
+        private AxisContinuous sceneGraphAxis;
+
+        /// <summary>The axis in the chart's scene: its title, logarithmic scale and range.</summary>
+        public Node SceneGraphAxis
+        {
+            get
+            {
+                if (sceneGraphAxis == null) sceneGraphAxis = new AxisContinuous { Name = Name };
+                sceneGraphAxis.Label = Title;
+                sceneGraphAxis.Logrithmic = Scale == Scale.CommonLog ? LogBase.Log10 : Scale == Scale.NaturalLog ? LogBase.Ln : LogBase.None;
+                if (AutomaticRange) sceneGraphAxis.RangeReset();
+                else sceneGraphAxis.Range = new Melviren.SceneGraph.Properties.Quantity<Melviren.SceneGraph.Properties.MinMax<double>>(new Melviren.SceneGraph.Properties.MinMax<double>(RangeMinimum, RangeMaximum), string.Empty);
+                return sceneGraphAxis;
+            }
+        }
+
         /// <summary>The value of a range property (RangeMinimum, RangeMaximum) by its name.</summary>
         public object GetRangePropertyValue(string name)
         {
@@ -117,6 +180,32 @@ namespace Melmedex.Fluent.Data
         /// <summary>The name of the solver quantity, as the transcript heads its column.</summary>
         [Spec(Usage = SpecUsage.Local)]
         public string Variable { get; set; }
+
+        /// <summary>The curve's colour, line width and symbol size.</summary>
+        public Melmedex.Utilities.Color Color { get; set; } = new Melmedex.Utilities.Color(255, 0, 0);
+
+        [Spec(Usage = SpecUsage.Local)]
+        public double LineWidth { get; set; } = 1;
+
+        [Spec(Usage = SpecUsage.Local)]
+        public double SymbolSize { get; set; } = 3;
+
+        private VariableXY sceneGraphVariable;
+
+        /// <summary>The variable's curve in the chart's scene, holding the values read from the transcript.</summary>
+        public Node SceneGraphVariable
+        {
+            get
+            {
+                if (sceneGraphVariable == null)
+                {
+                    sceneGraphVariable = new VariableXY { Name = Name, Label = DisplayText, XData = new VariableData(), YData = new VariableData(), Style = new VariableRenderStyle() };
+                }
+                sceneGraphVariable.XData.Data = XValues;
+                sceneGraphVariable.YData.Data = YValues;
+                return sceneGraphVariable;
+            }
+        }
 
         /// <summary>The iterations (or times) read from the transcript.</summary>
         public List<double> XValues { get; private set; }

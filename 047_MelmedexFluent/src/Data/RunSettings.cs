@@ -36,6 +36,47 @@ namespace Melmedex.Fluent.Data
             other
         }
 
+        /// <summary>The names of the launcher settings' properties, as the specs of the entity name them.</summary>
+        public static class RunSettingsData
+        {
+            public const string Dimension = "Dimension";
+            public const string DisplayMesh = "DisplayMesh";
+            public const string EnvPath = "EnvPath";
+            public const string LoadACTStartPage = "LoadACTStartPage";
+            public const string MachineFileName = "MachineFileName";
+            public const string MachineList = "MachineList";
+            public const string MachineSpec = "MachineSpec";
+            public const string NumberOfProcessors = "NumberOfProcessors";
+            public const string Precision = "Precision";
+            public const string RemoteFluentRootPath = "RemoteFluentRootPath";
+            public const string RemoteHostName = "RemoteHostName";
+            public const string RemoteRshCommand = "RemoteRshCommand";
+            public const string RemoteRshOtherCommand = "RemoteRshOtherCommand";
+            public const string RemoteRunOnLinux = "RemoteRunOnLinux";
+            public const string RemoteUseHost = "RemoteUseHost";
+            public const string RemoteUseWorkingDirectory = "RemoteUseWorkingDirectory";
+            public const string RemoteWorkingDirectory = "RemoteWorkingDirectory";
+            public const string RunParallel = "RunParallel";
+            public const string SetupCompilationEnvironment = "SetupCompilationEnvironment";
+            public const string UDFPath = "UDFPath";
+            public const string UseSharedMemory = "UseSharedMemory";
+            public const string WorkbenchColorScheme = "WorkbenchColorScheme";
+        }
+
+        /// <summary>The keys of the launcher settings' state that the applicability evaluators read (the properties' names).</summary>
+        public static class RunSettingsApplicabilityStateKeys
+        {
+            public const string MachineSpec = "MachineSpec";
+            public const string RemoteRshCommand = "RemoteRshCommand";
+            public const string RemoteRunOnLinux = "RemoteRunOnLinux";
+            public const string RemoteUseHost = "RemoteUseHost";
+            public const string RemoteUseWorkingDirectory = "RemoteUseWorkingDirectory";
+            public const string RunParallel = "RunParallel";
+            public const string SetupCompilationEnvironment = "SetupCompilationEnvironment";
+            public const string UseSharedMemory = "UseSharedMemory";
+            public const string UseTGridLauncherSettings = "UseTGridLauncherSettings";
+        }
+
         public const string ClusterHeadNodePropertyName = "ClusterHeadNode";
         public const string ClusterJobTemplatePropertyName = "ClusterJobTemplate";
         public const string ClusterNodeGroupPropertyName = "ClusterNodeGroup";

@@ -62,6 +62,18 @@ namespace Melmedex.Fluent.Data
             return solution == null ? null : Melmedex.Fluent.Commands.Utilities.GetFluentSolutionObject(solution, context);
         }
 
+        /// <summary>Whether the solver of the cell runs.</summary>
+        public bool IsEditorOpen(IQueryContext context)
+        {
+            return Communicator != null && Communicator.IsEditorAlive;
+        }
+
+        /// <summary>The solver's working directory.</summary>
+        public string GetWorkingDirectory(IQueryContext context)
+        {
+            return Melmedex.Fluent.Commands.Utilities.GetFluentDirectory(context, Container.ContainerReference);
+        }
+
         /// <summary>The data of the meshing (TGrid) cell that feeds this setup; null where none does.</summary>
         public TGridData GetTGridDataObject(IQueryContext context)
         {

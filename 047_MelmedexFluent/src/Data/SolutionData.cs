@@ -53,6 +53,58 @@ namespace Melmedex.Fluent.Data
             return Melmedex.Fluent.Commands.Utilities.GetFluentSetupObject(SetupContainer, context);
         }
 
+        /// <summary>The chart whose scene the solution's chart view shows.</summary>
+        public Melviren.SceneGraph.Nodes.Node AttachedSceneChart { get; set; }
+
+        /// <summary>The folder design points keep their progress (monitor) files in.</summary>
+        public string GetProgreeFilesDir(IQueryContext context)
+        {
+            return context.Project.FileManager.RootDirectory;
+        }
+
+        /// <summary>Adds the residual chart where the cell has no chart yet.</summary>
+        public void CreateDefaultResidualMonitorChartifNeeded(IFullContext context)
+        {
+            if (Container.GetDataObjectsByType<ConvergenceChartEntity>().Count > 0) return;
+            context.InvokeAsync(new Melmedex.Fluent.Commands.CreateMonitorChart
+            {
+                Container = Container.ContainerReference,
+                LogBase = Melviren.SceneGraph.Components.LogBase.TEN,
+                ChartType = MonitorChartType.Residual
+            }).Wait();
+        }
+
+        /// <summary>Reads the variables' values from a monitor file (gzipped where it ends in .gz) of the transcript's
+        /// form; from the cell's transcript where no file is given.</summary>
+        public void UpdateChartVariableDataEntitiesFromFile(IFullContext context, string file)
+        {
+            if (string.IsNullOrEmpty(file))
+            {
+                UpdateChart(context, null);
+                return;
+            }
+            string text;
+            using (Stream stream = File.OpenRead(file))
+            using (Stream data = file.EndsWith(".gz") ? new System.IO.Compression.GZipStream(stream, System.IO.Compression.CompressionMode.Decompress) : stream)
+            using (StreamReader reader = new StreamReader(data))
+            {
+                text = reader.ReadToEnd();
+            }
+            string copy = Path.GetTempFileName();
+            try
+            {
+                File.WriteAllText(copy, text);
+                string transcript = TranscriptPath;
+                TranscriptPath = copy;
+                UpdateChart(context, null);
+                TranscriptPath = transcript;
+            }
+            finally
+            {
+                File.Delete(copy);
+            }
+        }
+
         /// <summary>Empties the values every chart variable of this cell holds.</summary>
         public void ClearDataFromChartVariableDataEntities(IProtectedContext context)
         {

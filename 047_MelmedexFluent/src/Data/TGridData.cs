@@ -29,6 +29,12 @@ namespace Melmedex.Fluent.Data
         [Spec(Usage = SpecUsage.Local)]
         public bool RunParallel { get; set; }
 
+        /// <summary>Meshes in parallel (on NumberOfProcs processes) or serially.</summary>
+        public void SetParallelModeForMeshing(bool parallel)
+        {
+            RunParallel = parallel;
+        }
+
         /// <summary>The data of the setup cell this meshing cell feeds; null where it feeds none.</summary>
         public SetupData GetSetupDataObject(IQueryContext context)
         {

@@ -33,7 +33,7 @@ namespace Melmedex.UI.Views
             Cells = new List<TableCellInfo>();
         }
 
-        public object Tag { get; private set; }
+        public object Tag { get; set; }
         public string ImageName { get; private set; }
         public string DisplayText { get; set; }
         public List<TableCellInfo> Cells { get; set; }
