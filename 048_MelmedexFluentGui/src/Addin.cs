@@ -8,6 +8,7 @@ namespace Melmedex.Fluent.Gui
     using Melmedex.Core.DataModel;
     using Melmedex.Core.DataModel.DataObjects;
     using Melmedex.Core.DataModel.ProjectSystem;
+    using Melmedex.Core.DataSpecs;
     using Melmedex.Core.Events;
     using Melmedex.Core.Preference;
     using Melmedex.Core.Preference.Commands;

@@ -103,7 +103,7 @@ namespace Melmedex.Fluent.Gui
     /// </summary>
     public static void ImportCase(GuiOperationContext operationContext, string localFile, DataReference repoFile, string sourceString, bool startEditor = true)
     {
-      IProgressMonitor pm = new ProgressMonitor();
+      IProgressMonitor pm = new UI.ProgressMonitor();
       pm.CanAbort = false;
       pm.CanInterrupt = false;
 

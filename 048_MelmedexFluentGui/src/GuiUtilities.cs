@@ -97,7 +97,7 @@ namespace Melmedex.Fluent.Gui
     /// Edit path for setup and solution cells: seeds parallel settings from the upstream meshing
     /// data, then asks for launcher edits unless the solution cell reuses upstream settings.
     /// </summary>
-    public static void GetLauncherSettingsAndEdit(GuiOperationContext operationContext, DataContainerReference cref, Cortex.LauncherEditMode editMode)
+    public static void GetLauncherSettingsAndEdit(GuiOperationContext operationContext, DataContainerReference cref, Cortex.LauncherEditMode editMode = Cortex.LauncherEditMode.Graph)
     {
       bool inhibitSettings = false;
       

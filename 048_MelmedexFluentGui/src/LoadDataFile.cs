@@ -3,6 +3,7 @@ using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Core.FileManagement;
 using Melmedex.Fluent.Commands;
+using Melmedex.Fluent.Common;
 using Melmedex.UI;
 using Melmedex.UI.Attributes;
 using Melmedex.UI.Interfaces;

@@ -5,6 +5,7 @@ using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Core.FileManagement;
 using Melmedex.Fluent.Commands;
+using Melmedex.Fluent.Common;
 using Melmedex.UI;
 using Melmedex.UI.Attributes;
 using Melmedex.UI.Standard;

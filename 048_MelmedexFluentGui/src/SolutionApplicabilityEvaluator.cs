@@ -57,7 +57,7 @@ namespace Melmedex.Fluent.Gui
                 }
                 // This runs after this class has set the spec, so the job manager updater sees the
                 // spec built here.
-                Melmedex.JobManager.Data.SolveSettingsEntityApplicabilityUpdater.Update(sandbox, entity, context);
+                Melmedex.Addins.Infrastructure.Solving.Data.SolveSettingsEntityApplicabilityUpdater.Update(sandbox, entity, context);
       }
       else if (entity.Type == "ExpertProperties")
       {

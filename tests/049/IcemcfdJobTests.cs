@@ -14,6 +14,7 @@ using Melmedex.ProjectSchematic;
 using Melmedex.ProjectSchematic.Data;
 using Melmedex.Tests.Host;
 using Xunit;
+using Constants = Melmedex.ICEMCFD.Constants;
 
 namespace Melmedex.Tests.P049
 {

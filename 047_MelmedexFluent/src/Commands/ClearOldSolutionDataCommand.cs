@@ -31,7 +31,7 @@ namespace Melmedex.Fluent.Commands
             }
         }
 
-        public static void InvokeAndWait(IFullContext context, DataContainerReference Container)
+        public static void InvokeAndWait(IProtectedContext context, DataContainerReference Container)
         {
             context.InvokeAsync(new ClearOldSolutionDataCommand { Container = Container }).Wait();
         }

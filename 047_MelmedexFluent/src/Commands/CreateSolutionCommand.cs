@@ -10,11 +10,11 @@ using System.Linq;
 
 namespace Melmedex.Fluent.Commands
 {
-    /// <summary>Creates a Fluent solution cell that solves a setup cell: its container, its SolutionData and launcher settings that follow the setup's.</summary>
+    /// <summary>Creates a Fluent solution cell: its container, its SolutionData and launcher settings that follow the setup's. The setup it solves is given, or (in a system) the cell that feeds it its FluentSetup.</summary>
     [Command("CreateSolution", Namespace = "Fluent")]
     public class CreateSolutionCommand : ICommand
     {
-        [Parameter]
+        [Parameter(IsOptional = true)]
         public DataContainerReference Setup;
 
         [Parameter(IsOptional = true)]

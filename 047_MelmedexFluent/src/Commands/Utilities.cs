@@ -5,6 +5,7 @@ using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.DataObjects;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Fluent.Data;
+using Melmedex.JobManager.Data;
 
 namespace Melmedex.Fluent.Commands
 {
@@ -89,6 +90,65 @@ namespace Melmedex.Fluent.Commands
             return solution == null ? null : solution.Container.GetDataObjectsByType<ConvergenceChartEntity>().FirstOrDefault(c => c.Name == sceneChartName);
         }
 
+        /// <summary>Whether a System Coupling cell takes its sources from the cell.</summary>
+        public static bool IsConnectedToSystemCoupling(IQueryContext context, DataContainerReference container)
+        {
+            foreach (DataContainerReference other in context.Project.GetContainers())
+            {
+                if (other == container || context.Project.GetContainerType(other).IndexOf("SystemCoupling", System.StringComparison.Ordinal) < 0) continue;
+                if (Melmedex.ProjectSchematic.Queries.GetSourcesForContainerQuery.InvokeAndWait(context, other).Values.Any(sources => sources.Contains(container))) return true;
+            }
+            return false;
+        }
+
+        private static JobRunMode UpdateOption(IQueryContext context, DataContainerReference container)
+        {
+            DataObjectContainer objects = context.Project.GetContainerObject(container, Addin.containerKey) as DataObjectContainer;
+            ComponentSolveSettingsEntity settings = objects == null ? null : objects.GetDataObjectsByType<ComponentSolveSettingsEntity>().FirstOrDefault();
+            return settings == null ? JobRunMode.Foreground : settings.UpdateOption;
+        }
+
+        /// <summary>Whether the cell's component updates through the remote solve manager.</summary>
+        public static bool IsRSMUpdateOptionSelected(IQueryContext context, DataContainerReference container)
+        {
+            return UpdateOption(context, container) == JobRunMode.Remote;
+        }
+
+        /// <summary>Whether the cell's component updates as a job submitted to a portal.</summary>
+        public static bool IsPortalUpdateOptionSelected(IQueryContext context, DataContainerReference container)
+        {
+            return UpdateOption(context, container) == JobRunMode.SubmitPortalJob;
+        }
+
+        /// <summary>The user's preference ShowAdvancedSolverOptions.</summary>
+        public static bool CanShowAdvancedSolverOptions(IQueryContext context)
+        {
+            object value = Melmedex.Core.Preference.Queries.GetPreferenceValueQuery.InvokeAndWait(context, "ShowAdvancedSolverOptions");
+            return value is bool && (bool)value;
+        }
+
+        /// <summary>Whether the solution cell's monitors can be shown: it has charts, and a transcript to read them from.</summary>
+        public static bool IsSolutionMonitoringEnabled(IQueryContext context, DataContainerReference container)
+        {
+            SolutionData solution = GetFluentSolutionObject(container, context);
+            return solution != null && solution.Container.GetDataObjectsByType<ConvergenceChartEntity>().Count > 0
+                && File.Exists(Path.Combine(GetFluentDirectory(context, container), "Solution.trn"));
+        }
+
+        /// <summary>The system (its schematic entity) that holds the cell.</summary>
+        public static DataReference GetSystemReferenceFromContainerReference(DataContainerReference container, IQueryContext context)
+        {
+            Melmedex.ProjectSchematic.Data.SystemEntity system = Melmedex.ProjectSchematic.Schematic.SystemOf(context.Project, container);
+            return system == null ? null : system.GetDataReference();
+        }
+
+        /// <summary>Whether the solution cell must be refreshed before it solves: its setup changed since.</summary>
+        public static bool IsSolutionRefreshRequired(IQueryContext context, DataContainerReference container)
+        {
+            DataContainerReference setup = GetSetupContainer(context, container);
+            return setup != null && context.Project.IsModified(setup);
+        }
+
         public static bool IsFluentSetupContainer(DataContainerReference container, IQueryContext context)
         {
             return container != null && context.Project.GetContainerType(container) == Addin.SetupContainerType;
@@ -109,7 +169,12 @@ namespace Melmedex.Fluent.Commands
         {
             if (IsFluentSetupContainer(container, context)) return container;
             SolutionData solution = GetFluentSolutionObject(container, context);
-            return solution == null ? null : solution.SetupContainer;
+            if (solution == null) return null;
+            if (solution.SetupContainer != null) return solution.SetupContainer;
+            // In a system, the setup is the cell that feeds the solution its FluentSetup.
+            System.Collections.Generic.List<DataContainerReference> sources;
+            return Melmedex.ProjectSchematic.Queries.GetSourcesForContainerQuery.InvokeAndWait(context, container).TryGetValue(Addin.SetupOutputType, out sources)
+                ? sources.FirstOrDefault() : null;
         }
 
         /// <summary>The solution cell of a cell: itself for a solution, the one that solves it for a setup.</summary>
@@ -118,8 +183,7 @@ namespace Melmedex.Fluent.Commands
             if (IsFluentSolutionContainer(container, context)) return container;
             foreach (DataContainerReference solution in context.Project.GetContainersByType(Addin.SolutionContainerType))
             {
-                SolutionData data = GetFluentSolutionObject(solution, context);
-                if (data != null && data.SetupContainer == container) return solution;
+                if (GetSetupContainer(context, solution) == container) return solution;
             }
             return null;
         }

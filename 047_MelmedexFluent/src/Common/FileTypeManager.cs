@@ -9,7 +9,8 @@ namespace Melmedex.Fluent.Common
     /// <summary>The kinds of file the Fluent cells import or register.</summary>
     public enum FileType
     {
-        Unknown,
+        /// <summary>Any file (a type the dialogs offer besides the Fluent ones).</summary>
+        AllFiles,
         /// <summary>A case file, as the import menus offer it.</summary>
         CaseFile,
         /// <summary>A case file alone.</summary>
@@ -31,6 +32,7 @@ namespace Melmedex.Fluent.Common
 
         private static readonly Dictionary<FileType, KeyValuePair<string, string[]>> types = new Dictionary<FileType, KeyValuePair<string, string[]>>
         {
+            { FileType.AllFiles, new KeyValuePair<string, string[]>("All Files", new[] { ".*" }) },
             { FileType.CaseFile, new KeyValuePair<string, string[]>("Fluent Case Files", new[] { ".cas", ".cas.gz", ".cas.h5" }) },
             { FileType.Case, new KeyValuePair<string, string[]>("Fluent Case Files", new[] { ".cas", ".cas.gz", ".cas.h5" }) },
             { FileType.CaseAndData, new KeyValuePair<string, string[]>("Fluent Case and Data Files", new[] { ".cas", ".cas.gz", ".cas.h5" }) },
@@ -43,7 +45,7 @@ namespace Melmedex.Fluent.Common
         public static FileTypeManager Instance { get { return instance; } }
 
         /// <summary>The open dialog's filter for the types: "Name (*.a;*.b)|*.a;*.b|...".</summary>
-        public string GetStringForImportFileDialog(IQueryContext context, List<FileType> fileTypes)
+        public string GetStringForImportFileDialog(IQueryContext context, IEnumerable<FileType> fileTypes)
         {
             return string.Join("|", fileTypes.Select(t =>
             {
@@ -52,17 +54,16 @@ namespace Melmedex.Fluent.Common
             }));
         }
 
-        /// <summary>A file's type by its extension: a case with its data file beside it is a case and data.</summary>
+        /// <summary>A file's type by its extension; a file of no Fluent type is AllFiles.</summary>
         public FileType GetFileType(IQueryContext context, string path)
         {
             string name = Path.GetFileName(path ?? string.Empty).ToLowerInvariant();
-            if (types[FileType.Case].Value.Any(name.EndsWith))
-                return File.Exists(GetDataFileOfCase(path)) ? FileType.CaseAndData : FileType.Case;
+            if (types[FileType.CaseFile].Value.Any(name.EndsWith)) return FileType.CaseFile;
             foreach (FileType type in new[] { FileType.FluentDataSet, FileType.Mesh, FileType.SchemeFile, FileType.UpdateJournalFile })
             {
                 if (types[type].Value.Any(name.EndsWith)) return type;
             }
-            return FileType.Unknown;
+            return FileType.AllFiles;
         }
 
         /// <summary>The data file of a case: the same name with "dat" for "cas".</summary>

@@ -21,7 +21,9 @@ namespace Melmedex.Fluent.Data
     {
         public const string EntityName = "ConvergenceChart";
 
-        public ConvergenceChartEntity(DataObjectContainer container, string displayText, MonitorChartType chartType) : base(EntityName, container)
+        /// <summary>A residual chart's reference is named after it (ResidualConvergenceChart), a user-defined one ConvergenceChart.</summary>
+        public ConvergenceChartEntity(DataObjectContainer container, string displayText, MonitorChartType chartType)
+            : base(chartType == MonitorChartType.Residual ? "Residual" + EntityName : EntityName, container)
         {
             DisplayText = displayText;
             ChartType = chartType;
@@ -157,6 +159,30 @@ namespace Melmedex.Fluent.Data
         }
     }
 
+    /// <summary>
+    /// A quantity the solver reports and charts can plot (named after it, as the transcript heads its column),
+    /// with the values read for it.
+    /// </summary>
+    [DataEntity(EntityName)]
+    public class ChartVariableDataEntity : DataObject
+    {
+        public const string EntityName = "ChartVariableData";
+
+        public ChartVariableDataEntity(DataObjectContainer container, string variable, MonitorChartType variableType) : base(variable, container)
+        {
+            VariableType = variableType;
+            XValues = new List<double>();
+            YValues = new List<double>();
+        }
+
+        /// <summary>The kind of chart that plots the quantity: the transcript's residuals go to residual charts.</summary>
+        public MonitorChartType VariableType { get; private set; }
+
+        public List<double> XValues { get; private set; }
+
+        public List<double> YValues { get; private set; }
+    }
+
     /// <summary>A variable a convergence chart plots: one residual or monitor of the solver, by its name.</summary>
     [DataEntity(EntityName)]
     public class ChartVariableEntity : DataObject
@@ -185,10 +211,10 @@ namespace Melmedex.Fluent.Data
         public Melmedex.Utilities.Color Color { get; set; } = new Melmedex.Utilities.Color(255, 0, 0);
 
         [Spec(Usage = SpecUsage.Local)]
-        public double LineWidth { get; set; } = 1;
+        public float LineWidth { get; set; } = 1;
 
         [Spec(Usage = SpecUsage.Local)]
-        public double SymbolSize { get; set; } = 3;
+        public uint SymbolSize { get; set; } = 3;
 
         private VariableXY sceneGraphVariable;
 

@@ -15,6 +15,12 @@ namespace Melmedex.Fluent.Data
         THREED
     }
 
+    /// <summary>The data type (entity name) of a cell's launcher settings.</summary>
+    public static class FluentLauncherSettings
+    {
+        public const string DataType = RunSettings.EntityName;
+    }
+
     [DataEntity(EntityName)]
     public class RunSettings : DataObject
     {
@@ -22,7 +28,8 @@ namespace Melmedex.Fluent.Data
 
         public enum MachineSpecification
         {
-            Network
+            Network,
+            MachineList
         }
 
         public enum SchedulerSpecification
@@ -33,7 +40,8 @@ namespace Melmedex.Fluent.Data
 
         public enum RshSpecification
         {
-            other
+            other,
+            Other = other
         }
 
         /// <summary>The names of the launcher settings' properties, as the specs of the entity name them.</summary>

@@ -40,6 +40,10 @@ namespace Melmedex.Fluent.Data
         /// <summary>Data files of earlier solutions, kept until they are cleared.</summary>
         public List<string> OldSolutionFiles { get; private set; }
 
+        /// <summary>The iterations an update runs.</summary>
+        [Spec(Usage = SpecUsage.Local)]
+        public int NumberOfIterations { get; set; } = 10;
+
         /// <summary>Whether data of another mesh is interpolated onto the case when it is read.</summary>
         [Spec(Usage = SpecUsage.Local, Exposure = ExposureLevel.Internal)]
         public bool EnableDataInterpolation { get; set; }
@@ -113,6 +117,11 @@ namespace Melmedex.Fluent.Data
                 variable.XValues.Clear();
                 variable.YValues.Clear();
             }
+            foreach (ChartVariableDataEntity data in Container.GetDataObjectsByType<ChartVariableDataEntity>())
+            {
+                data.XValues.Clear();
+                data.YValues.Clear();
+            }
         }
 
         /// <summary>
@@ -123,6 +132,20 @@ namespace Melmedex.Fluent.Data
         public void UpdateChart(IProtectedContext context, string chartName)
         {
             ResidualHistory history = ResidualHistory.Read(TranscriptPath);
+            // Every quantity of the history can be plotted: it has its data entity, holding its values.
+            for (int column = 0; column < history.Columns.Count; column++)
+            {
+                string name = history.Columns[column];
+                ChartVariableDataEntity data = Container.GetDataObjectsByType<ChartVariableDataEntity>().FirstOrDefault(d => d.Name == name)
+                    ?? new ChartVariableDataEntity(Container, name, MonitorChartType.Residual);
+                data.XValues.Clear();
+                data.YValues.Clear();
+                foreach (KeyValuePair<int, double[]> row in history.Rows)
+                {
+                    data.XValues.Add(row.Key);
+                    data.YValues.Add(row.Value[column]);
+                }
+            }
             foreach (ConvergenceChartEntity chart in Container.GetDataObjectsByType<ConvergenceChartEntity>())
             {
                 if (!string.IsNullOrEmpty(chartName) && chart.Name != chartName && chart.DisplayText != chartName) continue;

@@ -41,7 +41,7 @@ namespace Melmedex.Fluent.Data
         public bool MessagePoppedUp { get; set; }
 
         [Spec(Usage = SpecUsage.Local)]
-        public double CT_EdgeProximity { get; set; }
+        public bool CT_EdgeProximity { get; set; }
 
         [Spec(Usage = SpecUsage.Local)]
         public bool CT_SaveSizeField { get; set; }

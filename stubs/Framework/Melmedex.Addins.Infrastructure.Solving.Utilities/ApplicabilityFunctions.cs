@@ -7,7 +7,7 @@ using Melmedex.JobManager.Data;
 namespace Melmedex.Addins.Infrastructure.Solving.Utilities
 {
     /// <summary>Conditions the applicability filters and the add-ins test on a container's solve settings.</summary>
-    public static class ApplicabilityFunctions
+    public static partial class ApplicabilityFunctions
     {
         /// <summary>Whether the container's component is updated through the remote solve manager.</summary>
         public static bool IsUpdateOptionRsm(DataObjectContainer container)

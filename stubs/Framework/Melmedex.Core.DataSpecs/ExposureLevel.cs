@@ -170,6 +170,7 @@ namespace Melmedex.Core.DataSpecs
         Customer,
         PublicPreview,
         ExposeViaTaskAndBatch,
-        Defunct
+        Defunct,
+        FlatView
     }
 }

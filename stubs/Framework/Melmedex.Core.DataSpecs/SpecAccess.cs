@@ -27,6 +27,9 @@ namespace Melmedex.Core.DataSpecs
         Default,
         Writeable,
         Computed,
-        UserDefined
+        UserDefined,
+        Writable,
+        UserReadOnly,
+        Full
     }
 }

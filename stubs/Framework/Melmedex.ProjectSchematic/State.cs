@@ -153,6 +153,10 @@ namespace Melmedex.ProjectSchematic
         SOURCE_NEEDED = 1005,
         OUTPUTS_NEED_REIMPORT = 1006,
         ConfigurationNeeded = 1007,
-        Unfinished = 1008
+        Unfinished = 1008,
+        DesignedParameterized,
+        DesignUnmeshed,
+        DesignInProgress,
+        DesignEditingInProgress
     }
 }

@@ -185,7 +185,8 @@ namespace Melmedex.UI.Toolkit
     {
         Absolute,
         Percent,
-        AutoSize
+        AutoSize,
+        Fixed
     }
 
     /// <summary>A grid of rows and columns, each sized absolutely or in percent, whose cells hold controls.</summary>

@@ -3,6 +3,7 @@ namespace Melmedex.UI.Toolkit
 {
     public enum FileDialogOptions
     {
-        Default
+        Default,
+        None = Default
     }
 }

@@ -14,7 +14,10 @@ namespace Melmedex.UI.Toolkit
         E = 69,
         N = 78,
         T = 84,
+        Shift = 0x10000,
         Control = 0x20000,
-        Alt = 0x40000
+        Alt = 0x40000,
+        End = 35,
+        Home = 36
     }
 }

@@ -7,6 +7,7 @@ namespace Melmedex.UI.Toolkit
         OKCancel,
         YesNo,
         YesNoCancel,
-        Cancel = 100
+        Cancel = 100,
+        Ok = OK
     }
 }

@@ -10,6 +10,8 @@ namespace Melmedex.UI.Toolkit
         WARNING = Warning,
         OK = 16,
         Cancel = 32,
-        IconQuestion = 64
+        IconQuestion = 64,
+        YesNo = 128,
+        OKCancel = 256
     }
 }

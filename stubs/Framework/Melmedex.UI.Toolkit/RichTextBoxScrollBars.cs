@@ -6,6 +6,8 @@ namespace Melmedex.UI.Toolkit
         None,
         Horizontal,
         Vertical,
-        HorizontalAndVertical
+        HorizontalAndVertical,
+        BothVertical,
+        BothHorizontal
     }
 }

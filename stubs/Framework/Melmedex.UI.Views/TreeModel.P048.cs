@@ -13,6 +13,15 @@ namespace Melmedex.UI.Views
     /// <summary>The arguments of a copy or paste in a tree: the model says whether it is allowed.</summary>
     public partial class TreeModelClipboardOperationArgs : System.EventArgs
     {
-        public bool Allowed { get; set; }
+        /// <summary>What the model allows: nothing by default.</summary>
+        public ClipboardOption AllowedOperation { get; set; }
+    }
+
+    /// <summary>What a copy or paste in a tree may do.</summary>
+    public enum ClipboardOption
+    {
+        None,
+        Copy,
+        Paste
     }
 }

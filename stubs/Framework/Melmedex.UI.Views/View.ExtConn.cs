@@ -8,6 +8,7 @@ namespace Melmedex.UI.Views
         {
             get
             {
+                if (givenName != null) return givenName;
                 string name = GetType().Name;
                 return name.EndsWith("View") ? name.Substring(0, name.Length - 4) : name;
             }

@@ -5,6 +5,17 @@ namespace Melmedex.UI.Views
 {
     public partial class View
     {
+        /// <summary>A view registered under a name of its own (RegisterView), which it goes by.</summary>
+        protected View(string viewName) : this()
+        {
+            givenName = viewName;
+        }
+
+        private string givenName;
+
+        /// <summary>The control the view shows.</summary>
+        public Melmedex.UI.Toolkit.Control Control { get; set; }
+
         /// <summary>The view's entry in the View menu.</summary>
         public virtual string ViewMenuText { get { return GetType().Name; } }
 

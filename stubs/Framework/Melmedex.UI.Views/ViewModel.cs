@@ -5,9 +5,22 @@ using Melmedex.Core.Events;
 
 namespace Melmedex.UI.Views
 {
-    public enum ViewModelEvent
+    /// <summary>What changed in a view model (UPDATE: its content), and the model it came from.</summary>
+    public partial class ViewModelEvent
     {
-        UPDATE
+        public static readonly ViewModelEvent UPDATE = new ViewModelEvent("UPDATE", null);
+
+        private ViewModelEvent(string kind, string source)
+        {
+            Kind = kind;
+            Source = source;
+        }
+
+        /// <summary>An event of the kind, from the named source.</summary>
+        public ViewModelEvent(ViewModelEvent kind, string source) : this(kind.Kind, source) { }
+
+        public string Kind { get; private set; }
+        public string Source { get; private set; }
     }
 
     /// <summary>What a view shows; the views that show it follow its notifications.</summary>

@@ -5,6 +5,8 @@ namespace Melmedex.UI
     {
         Operation,
         SubMenu,
-        Separator
+        Separator,
+        Item,
+        Menu
     }
 }

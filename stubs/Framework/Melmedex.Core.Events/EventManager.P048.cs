@@ -1,0 +1,12 @@
+// Stand-in of the host framework (see README): plain working replacement, written from its callers.
+namespace Melmedex.Core.Events
+{
+    public partial class EventManager
+    {
+        /// <summary>Whether the observer is subscribed with that filter.</summary>
+        public bool IsObserverSubscribed(IEventObserver observer, IEventFilter filter)
+        {
+            lock (observers) return observers.Exists(p => p.Key == observer && p.Value == filter);
+        }
+    }
+}

@@ -1,0 +1,161 @@
+using System;
+using System.IO;
+using System.Linq;
+using Melmedex.Core.DataModel.ProjectSystem;
+using Melmedex.Fluent.Commands;
+using Melmedex.Fluent.Common;
+using Melmedex.Fluent.Data;
+using Melmedex.Host;
+using Melmedex.Tests.P047;
+using Xunit;
+
+namespace Melmedex.Tests.P048
+{
+    /// <summary>The Fluent GUI add-in's menu operations on a Fluent system, run as the host's menus run them.</summary>
+    public class FluentGuiTests
+    {
+        private readonly StringWriter output = new StringWriter();
+        private readonly JournalRunner runner;
+        private readonly string folder = Path.Combine(Path.GetTempPath(), "p048-" + Guid.NewGuid().ToString("N"));
+
+        public FluentGuiTests()
+        {
+            Directory.CreateDirectory(folder);
+            File.WriteAllText(Path.Combine(folder, "pipe.cas"), "case pipe\n");
+            File.WriteAllText(Path.Combine(folder, "pipe.dat"), "iterations 25\n");
+            File.WriteAllText(Path.Combine(folder, "pipe-2.dat"), "iterations 50\n");
+            File.WriteAllText(Path.Combine(folder, "startup.scm"), "(display \"pipe\")\n");
+            runner = FluentJobTests.Start(output);
+            Assert.Equal(0, runner.Run(new[]
+            {
+                "Schematic.CreateSystemFromTemplate Template=FLUENT -> fluent",
+                "Schematic.GetContainer System=$fluent ComponentName=FluentSetupCellTemplate -> fsetup",
+                "Schematic.GetContainer System=$fluent ComponentName=FluentResultsCellTemplate -> fsolution",
+            }));
+        }
+
+        private string File_(string name) { return Path.Combine(folder, name); }
+
+        private DataContainerReference Cell(string type)
+        {
+            return runner.Session.Project.GetContainersByType(type).Last();
+        }
+
+        private SetupData Setup() { return Melmedex.Fluent.Commands.Utilities.GetFluentSetupObject(Cell(Melmedex.Fluent.Addin.SetupContainerType), runner.Session.CommandManager.RootContext); }
+
+        private SolutionData Solution() { return Melmedex.Fluent.Commands.Utilities.GetFluentSolutionObject(Cell(Melmedex.Fluent.Addin.SolutionContainerType), runner.Session.CommandManager.RootContext); }
+
+        [Fact]
+        public void ImportsACaseWithItsDataAndTheSolutionsDataFromTheMenus()
+        {
+            int failed = runner.Run(new[]
+            {
+                "Fluent.GetContainerState Container=$fsetup",
+                "gui \"Import Fluent Case And Data\" select=$fsetup file=\"" + File_("pipe.cas") + "\"",
+                "Fluent.GetExecutionStatus Container=$fsetup",
+                "Fluent.Stop Container=$fsetup",
+                "Fluent.GetContainerState Container=$fsetup",
+                "gui \"Import Initial Data...\" select=$fsolution file=\"" + File_("pipe.dat") + "\"",
+                "Fluent.SolutionHasInitialData Container=$fsolution",
+            });
+            Assert.True(failed == 0, output.ToString());
+            Assert.Contains("ContainerState = Unfulfilled", output.ToString());
+            Assert.Contains("ContainerState = UpToDate", output.ToString());
+            // The menu opens the solver on the imported case once it is in.
+            Assert.Contains("EditorOpen: True", output.ToString());
+            Assert.Contains("HasInitialData = True", output.ToString());
+            // The case and the data beside it were copied into the system's Fluent folder; the data is the solution's final data.
+            Assert.EndsWith(Path.Combine("Fluent", "pipe.cas"), Setup().CaseFile);
+            Assert.Equal("iterations 25\n", File.ReadAllText(Solution().FinalDataFile));
+            // Initial data given, the solution is to be solved again.
+            Assert.Equal(SolutionStatus.UpdateRequired, Solution().solutionStatus);
+            Assert.Equal(Path.GetDirectoryName(Setup().CaseFile), Path.GetDirectoryName(Solution().InitialDataFile));
+        }
+
+        [Fact]
+        public void EditStartsTheSolverWithTheRegisteredSchemeFileAndCase()
+        {
+            int failed = runner.Run(new[]
+            {
+                "gui \"Import Fluent Case\" select=$fsetup file=\"" + File_("pipe.cas") + "\"",
+                "gui \"Register Startup Scheme File...\" select=$fsetup file=\"" + File_("startup.scm") + "\"",
+                "gui \"Edit...\" select=$fsetup",
+                "Fluent.CheckFluentBusy Container=$fsetup",
+                "Fluent.GetExecutionStatus Container=$fsetup",
+                "Fluent.Stop Container=$fsetup",
+                "gui \"Unregister Startup Scheme File...\" select=$fsetup",
+            });
+            Assert.True(failed == 0, output.ToString());
+            Assert.Contains("EditorOpen: True", output.ToString());
+            Assert.Equal(string.Empty, Setup().SchemeFile);
+            string transcript = File.ReadAllText(Path.Combine(Path.GetDirectoryName(Setup().CaseFile), "Solution.trn"));
+            Assert.Contains("(load \"", transcript);
+            Assert.Contains("(read-case \"", transcript);
+        }
+
+        [Fact]
+        public void ContinueCalculationIsRefusedWithoutALicenceAndFinalDataIsKeptAndCleared()
+        {
+            int failed = runner.Run(new[]
+            {
+                "gui \"Import Fluent Case\" select=$fsetup file=\"" + File_("pipe.cas") + "\"",
+                "gui \"Import Final Data...\" select=$fsolution file=\"" + File_("pipe.dat") + "\"",
+                "gui \"Continue Calculation\" select=$fsolution",
+            });
+            Assert.Equal(1, failed);
+            Assert.Contains("Fluent could not iterate", output.ToString());
+            Assert.EndsWith("pipe.dat", Solution().FinalDataFile);
+            runner.Run(new[] { "Fluent.Stop Container=$fsetup" });
+
+            // Behind the licence check (the menu offers final data only to a solution without any): solved data
+            // imported again keeps the earlier as old data, which the menu clears.
+            failed = runner.Run(new[]
+            {
+                "Fluent.ImportFinalData Container=$fsolution FilePath=\"" + File_("pipe-2.dat") + "\"",
+                "gui ClearOldSolutin select=$fsolution answer=OK",
+                "gui \"Copy Launcher Settings To Solution\" select=$fsetup",
+                "Fluent.GetContainerState Container=$fsolution",
+            });
+            Assert.True(failed == 0, output.ToString());
+            Assert.Contains("ContainerState = UpToDate", output.ToString());
+            Assert.Empty(Solution().OldSolutionFiles);
+            Assert.False(File.Exists(Path.Combine(Path.GetDirectoryName(Solution().FinalDataFile), "pipe.dat")));
+        }
+
+        [Fact]
+        public void ResidualChartsPlotTheHistoryTheSolverWroteToItsTranscript()
+        {
+            // Behind the licence check: the solver stand-in's iterations write the residual history.
+            string directory = Melmedex.Fluent.Commands.Utilities.GetFluentDirectory(runner.Session.CommandManager.RootContext, Cell(Melmedex.Fluent.Addin.SolutionContainerType));
+            FluentStandIn.Program.Iterate(Path.Combine(directory, "Solution.trn"), 0, 4);
+            int failed = runner.Run(new[]
+            {
+                "Fluent.CreateMonitorChart Container=$fsolution LogBase=TEN ChartType=Residual -> chart",
+                "Fluent.CreateMonitorChart Container=$fsolution ChartType=UserDefined -> monitor",
+                "Fluent.CreateChartVariable Chart=$monitor Name=energy -> energy",
+                "Fluent.StartPolling Container=$fsolution",
+            });
+            Assert.True(failed == 0, output.ToString());
+            ConvergenceChartEntity[] charts = Solution().Container.GetDataObjectsByType<ConvergenceChartEntity>().ToArray();
+            ChartVariableEntity[] residuals = charts[0].GetVariables().ToArray();
+            Assert.Equal(FluentStandIn.Program.Residuals, residuals.Select(v => v.Variable));
+            Assert.Equal(new double[] { 1, 2, 3, 4 }, residuals[0].XValues);
+            Assert.Equal(0.9, residuals[0].YValues[0], 6);
+            ChartVariableEntity energy = charts[1].GetVariables().Single();
+            Assert.Equal(5 * System.Math.Pow(0.9, 4), energy.YValues.Last(), 6);
+            Assert.Equal(5, ((Melviren.SceneGraph.Nodes.ChartXY)charts[0].SceneGraphChart).Variables.Count());
+        }
+
+        [Fact]
+        public void FilesAreTypedByTheirExtensionsAndTheDialogsFilterThem()
+        {
+            FileTypeManager types = FileTypeManager.Instance;
+            Assert.Equal(FileType.CaseFile, types.GetFileType(null, File_("pipe.cas")));
+            Assert.Equal(FileType.FluentDataSet, types.GetFileType(null, File_("pipe-2.dat")));
+            Assert.Equal(FileType.AllFiles, types.GetFileType(null, File_("startup.txt")));
+            Assert.Equal(File_("pipe.dat.gz"), FileTypeManager.GetDataFileOfCase(File_("pipe.cas.gz")));
+            Assert.Equal("Fluent Data Files (*.dat;*.dat.gz;*.dat.h5)|*.dat;*.dat.gz;*.dat.h5|All Files (*.*)|*.*",
+                types.GetStringForImportFileDialog(null, new[] { FileType.FluentDataSet, default(FileType) }));
+        }
+    }
+}
