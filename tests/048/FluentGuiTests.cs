@@ -94,6 +94,24 @@ namespace Melmedex.Tests.P048
         }
 
         [Fact]
+        public void RegistersAndUnregistersTheMeshersUpdateJournal()
+        {
+            File.WriteAllText(File_("mesh.jou"), "/mesh/auto-mesh\n");
+            int failed = runner.Run(new[]
+            {
+                "Fluent.CreateTGrid Name=Mesh -> tgrid",
+                "gui \"Register Update Journal File...\" select=$tgrid file=\"" + File_("mesh.jou") + "\"",
+            });
+            Assert.True(failed == 0, output.ToString());
+            TGridData tgrid = Melmedex.Fluent.Commands.Utilities.GetFluentTGridObject(Cell(Melmedex.Fluent.Addin.TGridContainerType), runner.Session.CommandManager.RootContext);
+            Assert.Equal("/mesh/auto-mesh\n", File.ReadAllText(tgrid.UpdateJournalFile));
+            // Registered once, the entry is not offered again; unregistering empties it.
+            Assert.Equal(1, runner.Run(new[] { "gui \"Register Update Journal File...\" select=$tgrid file=\"" + File_("mesh.jou") + "\"" }));
+            Assert.Equal(0, runner.Run(new[] { "gui \"Unregister Update Journal File...\" select=$tgrid" }));
+            Assert.Equal(string.Empty, tgrid.UpdateJournalFile);
+        }
+
+        [Fact]
         public void ContinueCalculationIsRefusedWithoutALicenceAndFinalDataIsKeptAndCleared()
         {
             int failed = runner.Run(new[]
