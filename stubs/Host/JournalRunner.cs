@@ -72,6 +72,8 @@ namespace Melmedex.Host
             foreach (Assembly assembly in ordered)
                 foreach (Type type in LoadableTypes(assembly).Where(IsAddin).OrderBy(t => t.FullName))
                     Load((AddinBase)Activator.CreateInstance(type));
+            // The window's workspace is made once the GUI is defined: the GUI add-ins add their views to it.
+            UIManager.Instance.EventManager.Publish(new StandardEvent { Name = "WorkspaceCreated" }.SetData("Workspace", Melmedex.UI.Workspaces.Workspace.Default));
             // The new project is loaded: its entities exist.
             FrameworkEvents.Instance.OnEntitiesCreated(new FrameworkEventArgs(Session.CommandManager.RootContext, new StandardEvent()));
         }

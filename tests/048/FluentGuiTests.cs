@@ -152,6 +152,7 @@ namespace Melmedex.Tests.P048
                 "Fluent.CreateMonitorChart Container=$fsolution ChartType=UserDefined -> monitor",
                 "Fluent.CreateChartVariable Chart=$monitor Name=energy -> energy",
                 "Fluent.StartPolling Container=$fsolution",
+                "gui \"Show Solution Monitoring\" select=$fsolution",
             });
             Assert.True(failed == 0, output.ToString());
             ConvergenceChartEntity[] charts = Solution().Container.GetDataObjectsByType<ConvergenceChartEntity>().ToArray();
@@ -162,6 +163,10 @@ namespace Melmedex.Tests.P048
             ChartVariableEntity energy = charts[1].GetVariables().Single();
             Assert.Equal(5 * System.Math.Pow(0.9, 4), energy.YValues.Last(), 6);
             Assert.Equal(5, ((Melviren.SceneGraph.Nodes.ChartXY)charts[0].SceneGraphChart).Variables.Count());
+            // The menu shows the monitors in the Fluent workpage: its transcript and result views, the residual chart titled.
+            Assert.Equal("FluentWorkpage", Melmedex.UI.Workspaces.Workspace.Default.Layout);
+            Assert.NotNull(Melmedex.UI.Workspaces.Workspace.Default.GetView("Solution Information1", true));
+            Assert.EndsWith(": Residuals", charts[0].SceneGraphChart.Label);
         }
 
         [Fact]

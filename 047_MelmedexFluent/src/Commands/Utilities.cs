@@ -127,11 +127,10 @@ namespace Melmedex.Fluent.Commands
             return value is bool && (bool)value;
         }
 
-        /// <summary>Whether the solution cell's monitors can be shown: it has charts, and a transcript to read them from.</summary>
+        /// <summary>Whether the solution cell's monitors can be shown: the solver has written a transcript to read them from.</summary>
         public static bool IsSolutionMonitoringEnabled(IQueryContext context, DataContainerReference container)
         {
-            SolutionData solution = GetFluentSolutionObject(container, context);
-            return solution != null && solution.Container.GetDataObjectsByType<ConvergenceChartEntity>().Count > 0
+            return GetFluentSolutionObject(container, context) != null
                 && File.Exists(Path.Combine(GetFluentDirectory(context, container), "Solution.trn"));
         }
 

@@ -54,11 +54,22 @@ namespace Melmedex.Fluent.Data
         /// <summary>The data of the setup cell this cell solves; null where it has none.</summary>
         public SetupData GetSetupObject(IQueryContext context)
         {
-            return Melmedex.Fluent.Commands.Utilities.GetFluentSetupObject(SetupContainer, context);
+            return Melmedex.Fluent.Commands.Utilities.GetFluentSetupObject(Melmedex.Fluent.Commands.Utilities.GetSetupContainer(context, Container.ContainerReference), context);
         }
 
-        /// <summary>The chart whose scene the solution's chart view shows.</summary>
-        public Melviren.SceneGraph.Nodes.Node AttachedSceneChart { get; set; }
+        private Melviren.SceneGraph.Nodes.Node attachedSceneChart;
+
+        /// <summary>The chart whose scene the solution's chart view shows: the one attached to it, else the cell's first chart.</summary>
+        public Melviren.SceneGraph.Nodes.Node AttachedSceneChart
+        {
+            get
+            {
+                if (attachedSceneChart != null) return attachedSceneChart;
+                ConvergenceChartEntity first = Container.GetDataObjectsByType<ConvergenceChartEntity>().FirstOrDefault();
+                return first == null ? null : first.SceneGraphChart;
+            }
+            set { attachedSceneChart = value; }
+        }
 
         /// <summary>The folder design points keep their progress (monitor) files in.</summary>
         public string GetProgreeFilesDir(IQueryContext context)
