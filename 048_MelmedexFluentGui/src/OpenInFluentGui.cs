@@ -153,7 +153,7 @@ namespace Melmedex.Fluent.Gui
         DialogWithCheckBox dlgCheckBox = new DialogWithCheckBox();
         if (showDisconnectLoadDataMsg)
         {
-          dlgCheckBox.ShowDialog(context.Workspace.FrameWindow.Window, Message.Format("Selecting Edit from Setup cell loads mesh and settings and not the current case/data files or the initial data file. If you want to load current or initial data files, select Edit from the Solution cell instead. Do you want to continue editing? "), Message.Format("Don't show this message again"));
+          dlgCheckBox.ShowDialog((Window)context.Workspace.FrameWindow.Window, Message.Format("Selecting Edit from Setup cell loads mesh and settings and not the current case/data files or the initial data file. If you want to load current or initial data files, select Edit from the Solution cell instead. Do you want to continue editing? "), Message.Format("Don't show this message again"));
           // Any result other than OK aborts the edit; the checkbox is saved only after OK.
           if (dlgCheckBox.DialogResult == DialogResult.OK)
           {

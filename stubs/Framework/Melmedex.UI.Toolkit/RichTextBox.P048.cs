@@ -107,9 +107,6 @@ namespace Melmedex.UI.Toolkit
 
         public bool HelpButton { get; set; }
 
-        /// <summary>Shown over the host's main window (a form).</summary>
-        public DialogResult ShowDialog(System.Windows.Forms.Form owner) { return ShowDialog(); }
-
         /// <summary>Hides the dialog: it is no longer shown, its answer stays.</summary>
         public void Hide() { Visible = false; }
     }

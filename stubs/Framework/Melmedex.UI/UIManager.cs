@@ -44,17 +44,18 @@ namespace Melmedex.UI
         public Type FindOperation(string name)
         {
             List<Type> named = Operations.Where(t => t.Name == name || t.GetCustomAttributes(typeof(GuiOperationAttribute), false).Cast<GuiOperationAttribute>().Any(a => a.Name == name)).ToList();
-            // Several add-ins name an operation alike (a cell's "Edit..."): the menu shows the one that applies to the selection.
-            Type found = named.Count > 1 ? named.FirstOrDefault(Applies) ?? named[0] : named.FirstOrDefault();
+            // Several add-ins name an operation alike (a cell's "Edit..."): the menu shows the one that applies to the
+            // selection, first one whose item shows itself for it, then one that is left shown.
+            Type found = named.Count > 1 ? named.FirstOrDefault(t => Applies(t, false)) ?? named.FirstOrDefault(t => Applies(t, true)) ?? named[0] : named.FirstOrDefault();
             if (found == null) throw new KeyNotFoundException("No GUI operation is registered as '" + name + "'.");
             return found;
         }
 
-        private bool Applies(Type operation)
+        private bool Applies(Type operation, bool shownUnlessHidden)
         {
             try
             {
-                return CanInvoke(operation);
+                return CanInvoke(operation, shownUnlessHidden);
             }
             catch (Exception)
             {
@@ -65,9 +66,16 @@ namespace Melmedex.UI
         /// <summary>Sets up the operation's menu item; false where it would not be shown or enabled.</summary>
         public bool CanInvoke(Type operation)
         {
+            return CanInvoke(operation, true);
+        }
+
+        /// <summary>As CanInvoke; the item starts hidden unless shownUnlessHidden (then its callback must show it).</summary>
+        private bool CanInvoke(Type operation, bool shownUnlessHidden)
+        {
             IGuiOperationContainer container = Activator.CreateInstance(operation) as IGuiOperationContainer;
-            if (container == null) return true;
+            if (container == null) return shownUnlessHidden;
             GuiInformationContext information = new GuiInformationContext(View, Session.Current.CommandManager.RootContext);
+            information.Visible = shownUnlessHidden;
             container.GuiItemCallBack(information);
             return information.Visible && information.Enabled;
         }
