@@ -8,8 +8,8 @@ namespace Melmedex.Fluent.Gui
     using Melmedex.Core.DataModel;
     using Melmedex.Core.DataModel.DataObjects;
     using Melmedex.Core.DataModel.ProjectSystem;
+    using Melmedex.Core.DataSpecs;
     using Melmedex.Core.Events;
-    using Melmedex.Core.Extensibility;
     using Melmedex.Core.Preference;
     using Melmedex.Core.Preference.Commands;
     using Melmedex.Fluent.Gui.Charts;
@@ -21,7 +21,6 @@ namespace Melmedex.Fluent.Gui
     using Melmedex.UI.Workspaces;
     using global::Melviren.SceneGraph.Nodes;
     using global::Melviren.SceneGraph.View;
-    using global::Melviren.SceneGraph.Viewport;
 
     /// <summary>
     /// Addins the GUI class of Fluent.
@@ -32,6 +31,9 @@ namespace Melmedex.Fluent.Gui
         /// The Fluent Workpage
         /// </summary>
         internal const string FluentWorkpage = "FluentWorkpage";
+
+        /// <summary>The key the Fluent add-in opens its containers with.</summary>
+        internal static readonly string containerKey = Melmedex.Fluent.Addin.containerKey;
         /// <summary>
         /// Container type string that marks a solution cell; tab contexts, schematic selections and
         /// the applicability evaluator are all matched against this exact value.

@@ -11,24 +11,22 @@ using Melmedex.ProjectSchematic;
 using Melmedex.ProjectSchematic.Commands;
 using Melmedex.ProjectSchematic.Queries;
 using Melmedex.UI;
-using Melmedex.UI.Standard.Extension;
 using Melmedex.UI.Toolkit;
 using Melmedex.UI.Views;
-using Melmedex.UI.Extension;
 using System.Diagnostics;
+using Melmedex.Fluent.Common;
 using Melmedex.Fluent.Cortex;
 using Melmedex.Core.Preference.Queries;
 using Melmedex.Core.Preference.Commands;
 using System;
 using Melmedex.UI.Dialogs;
 using Melmedex.Core.Locale;
+using Melmedex.Core.Commands;
 using Melmedex.Core.Commands.Standard;
 using System.Collections.ObjectModel;
-using Environment = Melmedex.UI.Interfaces.Environment;
 using Melmedex.Addins.Infrastructure.StaticHelpers;
 using Melmedex.ProjectSchematic.View;
 using System.Linq;
-using Melmedex.UI.Toolkit.ViewPresenter;
 using Melmedex.Core.DataModel;
 
 namespace Melmedex.Fluent.Gui
@@ -155,7 +153,7 @@ namespace Melmedex.Fluent.Gui
         DialogWithCheckBox dlgCheckBox = new DialogWithCheckBox();
         if (showDisconnectLoadDataMsg)
         {
-          dlgCheckBox.ShowDialog(context.Workspace.FrameWindow.Window, Message.Format("Selecting Edit from Setup cell loads mesh and settings and not the current case/data files or the initial data file. If you want to load current or initial data files, select Edit from the Solution cell instead. Do you want to continue editing? "), Message.Format("Don't show this message again"));
+          dlgCheckBox.ShowDialog((Window)context.Workspace.FrameWindow.Window, Message.Format("Selecting Edit from Setup cell loads mesh and settings and not the current case/data files or the initial data file. If you want to load current or initial data files, select Edit from the Solution cell instead. Do you want to continue editing? "), Message.Format("Don't show this message again"));
           // Any result other than OK aborts the edit; the checkbox is saved only after OK.
           if (dlgCheckBox.DialogResult == DialogResult.OK)
           {

@@ -206,6 +206,7 @@ namespace Melmedex.Core.DataSpecs
         eInternal,
         eSolutionLikeCommand,
         HideForBeginners,
-        Show
+        Show,
+        FlatView
     }
 }

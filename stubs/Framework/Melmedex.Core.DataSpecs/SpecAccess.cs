@@ -34,6 +34,9 @@ namespace Melmedex.Core.DataSpecs
         ScopedReadOnly,
         Normal,
         System,
-        User
+        User,
+        Writable,
+        UserReadOnly,
+        Full
     }
 }

@@ -169,6 +169,10 @@ namespace Melmedex.ProjectSchematic
         TransferReady,
         UpToDateWithEngineeringData,
         UpdateFailed,
-        PendingRefresh
+        PendingRefresh,
+        DesignedParameterized,
+        DesignUnmeshed,
+        DesignInProgress,
+        DesignEditingInProgress
     }
 }

@@ -130,6 +130,14 @@ namespace Melmedex.UI.Attributes
         SC = 4611686018427387904L,
         ComponentSelected = 4611686018427387904L,
         ProjectSchematic = 4611686018427387904L,
-        RootNodeSelected = 4611686018427387904L
+        RootNodeSelected = 4611686018427387904L,
+        PcsCell = 4611686018427387904L,
+        SingleSelection = 4611686018427387904L,
+        MultipleSelection = 4611686018427387904L,
+        Always = 4611686018427387904L,
+        WatchForWorkspaceChangeEvent = 4611686018427387904L,
+        ProjectSchematicTable = 4611686018427387904L,
+        ProjectSchematicGraphOnly = 4611686018427387904L,
+        ExcludeFromCustomization = 4611686018427387904L
     }
 }

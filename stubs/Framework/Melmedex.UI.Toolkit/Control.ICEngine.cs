@@ -137,7 +137,7 @@ namespace Melmedex.UI.Toolkit
 
     public partial class RichTextBox : Control
     {
-        public void AppendText(string added) { Text += added; }
+        public virtual void AppendText(string added) { Text += added; }
     }
 
     public static partial class MessageBox

@@ -12,7 +12,8 @@ namespace Melmedex.UI.Toolkit
         DisplayedCells,
         Fill,
         AllCells,
-        DisplayedColumns
+        DisplayedColumns,
+        ColumnHeader
     }
 
     public enum GridViewHeaderStyle

@@ -6,10 +6,10 @@ namespace Melmedex.UI.Toolkit
     /// <summary>The text box's text, caret and vertical scroll bar, kept in memory (nothing is drawn).</summary>
     public partial class RichTextBox
     {
-        public event EventHandler<KeyEventArgs> KeyDown;
-        public event EventHandler<MouseEventArgs> MouseDown;
-        public event EventHandler<MouseEventArgs> MouseUp;
-        public event EventHandler<EventArgs> FontChanged;
+        public event KeyEventDelegate KeyDown;
+        public event MouseEventDelegate MouseDown;
+        public event MouseEventDelegate MouseUp;
+        public event EventDelegate FontChanged;
         public event EventHandler<EventArgs> GotFocus;
 
         public int TextLength { get { return Text == null ? 0 : Text.Length; } }

@@ -7,6 +7,8 @@ namespace Melmedex.UI.Toolkit
         Horizontal,
         Vertical,
         HorizontalAndVertical,
-        Both = HorizontalAndVertical
+        Both = HorizontalAndVertical,
+        BothVertical,
+        BothHorizontal
     }
 }

@@ -5,6 +5,7 @@ namespace Melmedex.UI.Views
     public enum ViewCategory
     {
         Control,
-        Scene
+        Scene,
+        Output
     }
 }

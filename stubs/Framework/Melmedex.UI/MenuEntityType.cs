@@ -6,6 +6,8 @@ namespace Melmedex.UI
         Operation,
         SubMenu,
         Separator,
-        Container
+        Container,
+        Item,
+        Menu
     }
 }
