@@ -264,7 +264,7 @@ namespace Melmedex.Host
                 switch (pair.Key)
                 {
                     case "select":
-                        view.Selected.Add(Convert(pair.Value, typeof(object)));
+                        view.Selected.Add(SelectedIn(view, Convert(pair.Value, typeof(object))));
                         break;
                     case "view":
                         view = Melmedex.UI.Workspaces.Workspace.Default.GetView(Unquote(pair.Value), true);
@@ -300,6 +300,23 @@ namespace Melmedex.Host
             }
             output.WriteLine("  done");
             return new LineResult();
+        }
+
+        /// <summary>In a view showing a tree, a text selects the object of the node of that text; else the value itself.</summary>
+        private static object SelectedIn(Melmedex.UI.Views.View view, object value)
+        {
+            Melmedex.UI.Views.TableView table = view as Melmedex.UI.Views.TableView;
+            Melmedex.UI.Views.TreeTableAdapter adapter = table == null ? null : table.TableModel as Melmedex.UI.Views.TreeTableAdapter;
+            if (!(value is string) || adapter == null || adapter.TreeModel == null) return value;
+            Melmedex.UI.Views.TreeModel tree = adapter.TreeModel;
+            Queue<Melmedex.UI.Views.TreeNodeInfo> nodes = new Queue<Melmedex.UI.Views.TreeNodeInfo>(tree.GetRoots(adapter.TreeContext));
+            while (nodes.Count > 0)
+            {
+                Melmedex.UI.Views.TreeNodeInfo node = nodes.Dequeue();
+                if (node.DisplayText == (string)value) return node.Tag;
+                foreach (Melmedex.UI.Views.TreeNodeInfo child in tree.GetChildren(node)) nodes.Enqueue(child);
+            }
+            return value;
         }
 
         /// <summary>Whether windows can be opened (on Unix: an X display is set).</summary>

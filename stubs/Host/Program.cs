@@ -16,7 +16,8 @@
 //       Yes/No/OK/Cancel), in order.
 //   gui "Delete File" select=$setup view=Data select=$mesh answer=OK
 //       view= runs the operation in that view of the workspace (Data, Property) instead of the
-//       schematic; the select= that follow it select in that view.
+//       schematic; the select= that follow it select in that view (in a view showing a tree, a
+//       quoted text selects the node of that text).
 //
 // Values: $name / $name.Output, "quoted text", {Key: Value, ...} for dictionaries, and for a
 // parameter of type object an enum member as EnumType.Member, a number, true/false or text.

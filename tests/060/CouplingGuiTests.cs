@@ -61,5 +61,19 @@ namespace Melmedex.Tests.P060
             Assert.Equal("SystemCouplingWorkpage", Workspace.Default.Layout);
             Assert.Equal(setup, Workspace.Default.CurrentTab.Source);
         }
+
+        [Fact]
+        public void CreateChartOnChartMonitorsAddsAChartToTheSolutionAndDeleteOnItRemovesIt()
+        {
+            Run("gui EditCouplingSetup select=$setup", "gui \"Create Chart\" view=Data select=\"Chart Monitors\"");
+
+            DataContainerReference solution = runner.Session.Project.GetContainersByType("Melmedex.MultiphysicsCoupling.Core.Addin:Solution").Single();
+            Assert.Equal("Chart", runner.Session.Project.GetDataReferencesByType(solution, "ConvergenceChart").Single().Name);
+            // Create Chart is offered on the Chart Monitors node only.
+            Assert.Equal(1, runner.Run(new[] { "gui \"Create Chart\" view=Data select=Chart" }));
+
+            Run("gui DeleteConvergenceChart view=Data select=Chart");
+            Assert.Empty(runner.Session.Project.GetDataReferencesByType(solution, "ConvergenceChart"));
+        }
     }
 }
