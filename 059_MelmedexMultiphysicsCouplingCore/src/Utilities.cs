@@ -870,7 +870,7 @@ namespace Melmedex.MultiphysicsCoupling.Core
                 }
             }
 
-            relativePath += string.IsNullOrEmpty(relativeTo) ? string.Empty : path.Remove(0, relativeTo.Length);
+            relativePath = System.IO.Path.Combine(relativePath, string.IsNullOrEmpty(relativeTo) ? string.Empty : path.Remove(0, relativeTo.Length).TrimStart(System.IO.Path.DirectorySeparatorChar));
             // The prefix removal leaves the leading separator in place, so it is cut off here.
             if (relativePath.StartsWith(System.IO.Path.DirectorySeparatorChar.ToString(), StringComparison.CurrentCulture))
             {

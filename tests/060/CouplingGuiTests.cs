@@ -75,5 +75,29 @@ namespace Melmedex.Tests.P060
             Run("gui DeleteConvergenceChart view=Data select=Chart");
             Assert.Empty(runner.Session.Project.GetDataReferencesByType(solution, "ConvergenceChart"));
         }
+
+        [Fact]
+        public void CreateSolutionInformationOnTheLogNodeShowsTheChosenLogInItsView()
+        {
+            string log = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".scl");
+            File.WriteAllText(log, "COUPLING ITERATION 1\n  Force  Convergence  2.50E-03  Converged\n");
+            // The entry is a beta option.
+            Environment.SetEnvironmentVariable("MELMEDEX_PREF_ShowBetaOptions", "true");
+            try
+            {
+                Run("gui EditCouplingSetup select=$setup", "gui \"Create Solution Information\" view=Data select=\"Solution Information\" file=" + log);
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("MELMEDEX_PREF_ShowBetaOptions", null);
+            }
+
+            DataContainerReference solution = runner.Session.Project.GetContainersByType("Melmedex.MultiphysicsCoupling.Core.Addin:Solution").Single();
+            Assert.Contains(runner.Session.Project.GetDataReferencesByType(solution, "SolutionInformation"), r => r.Name == "Solution Information");
+            var monitor = (Melmedex.MultiphysicsCoupling.GUI.SCFileMonitor)Workspace.Default.GetView("Solution Information", true).Control;
+            System.Threading.SpinWait.SpinUntil(() => monitor.Text.Contains("Converged"), 10000);
+            Assert.Contains("2.50E-03  Converged", monitor.Text);
+            File.Delete(log);
+        }
     }
 }
