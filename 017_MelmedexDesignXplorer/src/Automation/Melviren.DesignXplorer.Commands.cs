@@ -4,13 +4,10 @@ using System.ComponentModel;
 using System.Linq;
 using System.Xml.Serialization;
 using Melmedex.ACT.Core;
-using Melmedex.ACT.Common;
 using Melmedex.ACT.Core.Math;
 using Melmedex.ACT.Core.Utilities;
-using Melmedex.ACT.Automation.eProperties;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.DataObjects;
-using Melmedex.Core.UnitsModel;
 using CustomParameterPropertiesDataObject = Melmedex.DesignXplorer.DataModel.CustomParameterPropertiesDataObject;
 using DiscreteLevelDataObject = Melmedex.DesignXplorer.DataModel.DiscreteLevelDataObject;
 using PublishedAPIAttribute = Melmedex.Utilities.Sdk.PublishedAttribute;
@@ -202,7 +199,7 @@ namespace Melmedex.DesignXplorer.Automation
         public Melmedex.DesignXplorer.API.Common.enumSimulationType Type { get { return _internalObject.Type; } }
 
         [PublishedAPI]
-        public Melmedex.DesignXplorer.API.ParameterNature Nature { get { return _internalObject.Nature; } }
+        public Melmedex.DesignXplorer.ParameterManager.ParameterNature Nature { get { return _internalObject.Nature; } }
 
         /// <summary>
         /// The explicit (double) cast is repeated on each numeric getter below; if the underlying

@@ -6,7 +6,6 @@ using Melmedex.DesignXplorer.DataModel;
 using Melmedex.DesignXplorer.SessionManager;
 using System;
 using System.Collections.ObjectModel;
-using Melmedex.Core.Task;
 using Melmedex.Core.Locale;
 
 namespace Melmedex.DesignXplorer.Commands

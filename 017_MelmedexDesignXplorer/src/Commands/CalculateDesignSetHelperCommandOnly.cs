@@ -6,13 +6,11 @@ using Melmedex.Core.Messaging;
 using Melmedex.Core.Events;
 using Melmedex.Core.Commands;
 using Melmedex.Core.ProgressMonitoring;
-using Melmedex.Core.Commands.Core;
 using Melmedex.Core.Persistence;
 using Melmedex.DesignXplorer.Utils;
 using Melmedex.DesignXplorer.DataModel;
 using Melmedex.Utilities.Collections;
 using Melmedex.Core.DataSpecs;
-using Melmedex.Utilities.LightWeight;
 
 namespace Melmedex.DesignXplorer.Commands
 {

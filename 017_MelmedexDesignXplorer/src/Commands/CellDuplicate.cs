@@ -3,26 +3,14 @@ using System.Linq;
 
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataSpecs;
-using Melmedex.Core.Hosting;
 using Melmedex.Core.Units;
 using Melmedex.Utilities;
 
-using Melmedex.ACT.Interfaces.TaskManager;
 
 using Melmedex.DesignXplorer.DataModel;
-using Melmedex.DesignXplorer.DataModel.DXModelPerformance;
-using Melmedex.DesignXplorer.DataModel.DXModelPerformance.Extensions;
-using Melmedex.DesignXplorer.Graphics.Serialization;
 using Melmedex.DesignXplorer.MetaModelManager;
-using Melmedex.DesignXplorer.SystemModel;
-using Melmedex.DesignXplorer.SystemModel.DirectOptimization;
-using Melmedex.DesignXplorer.SystemModel.Optimization;
-using Melmedex.ComponentModel.DataManagement;
 
 using DesignManagement = Melmedex.Core.DataModel;
-using Melmedex.ACT.Core.DataModel;
-using ComponentSystem = Melmedex.DesignXplorer.Interop.ComponentSystem;
-using Systems = Melmedex.DesignXplorer.Interop.Systems;
 
 namespace Melmedex.DesignXplorer.Commands
 {

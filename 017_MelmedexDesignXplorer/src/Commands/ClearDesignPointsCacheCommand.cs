@@ -18,6 +18,12 @@ namespace Melmedex.DesignXplorer.Commands
     [Command("ClearDesignPointsCache", Namespace = "Parameters", Exposure = ExposureLevel.Developer)]
     public class ClearDesignPointsCacheCommand : ICommand
     {
+        /// <summary>Runs the command as its invoker does (callers name the command).</summary>
+        public static void InvokeAndWait(IProtectedContext context, string Reason)
+        {
+            ClearDesignPointsCacheInvoker.InvokeAndWait(context, Reason);
+        }
+
         /// <summary>
         /// Executes the command.
         /// Clears the Design Point Cache used by Design Exploration features.

@@ -1,9 +1,7 @@
 namespace Melmedex.DesignXplorer.Commands {
     using Melmedex.Core.Commands;
-    using Melmedex.Core.CSharp;
     using Melmedex.Core.DataModel;
     using Melmedex.DesignXplorer.DataModel;
-    using Melmedex.ResourceBinding;
     using IronPython.Runtime;
     using System.CodeDom.Compiler;
 
@@ -271,10 +269,8 @@ namespace Melmedex.DesignXplorer.Commands {
 }
 namespace Melmedex.DesignXplorer.Commands.Reporting {
     using Melmedex.Core.Commands;
-    using Melmedex.Core.CSharp;
     using Melmedex.Core.DataModel;
     using Melmedex.DesignXplorer.DataModel;
-    using Melmedex.ResourceBinding;
     using IronPython.Runtime;
     using System.CodeDom.Compiler;
 
@@ -383,10 +379,8 @@ namespace Melmedex.DesignXplorer.Commands.Reporting {
 }
 namespace Melmedex.DesignXplorer.Commands {
     using Melmedex.Core.Commands;
-    using Melmedex.Core.CSharp;
     using Melmedex.Core.DataModel;
     using Melmedex.DesignXplorer.DataModel;
-    using Melmedex.ResourceBinding;
     using IronPython.Runtime;
     using System.CodeDom.Compiler;
 

@@ -1,6 +1,5 @@
 using System;
 
-using Melmedex.Core.Data;
 using Melmedex.DesignXplorer.Commands;
 using Melmedex.DesignXplorer.DataModel;
 using Melmedex.DesignXplorer.EvaluationManager;

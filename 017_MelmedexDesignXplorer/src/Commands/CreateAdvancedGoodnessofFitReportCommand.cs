@@ -3,7 +3,6 @@ using System.CodeDom.Compiler;
 using Melmedex.ACT.Interfaces;
 using Melmedex.ACT.Interfaces.UserObject;
 using Melmedex.Core.Commands;
-using Melmedex.Core.Data;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataSpecs;
 using Melmedex.DesignXplorer.DataModel;

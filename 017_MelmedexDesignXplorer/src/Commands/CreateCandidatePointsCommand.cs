@@ -15,6 +15,12 @@ namespace Melmedex.DesignXplorer.Commands
    [Command("CreateCandidatePoints", Exposure = Melmedex.Core.DataSpecs.ExposureLevel.Internal, Namespace = "Parameters")]
    public class CreateCandidatePointsCommand : Melmedex.Core.Commands.ICommand
    {
+        /// <summary>Runs the command as its invoker does (callers name the command).</summary>
+        public static Melmedex.Core.DataModel.DataReferenceSet InvokeAndWait(Melmedex.Core.Commands.IProtectedContext context, Melmedex.Core.DataModel.DataReference Model)
+        {
+            return CreateCandidatePointsInvoker.InvokeAndWait(context, Model);
+        }
+
       [Parameter]
       public DataReference Model;
 

@@ -20,6 +20,12 @@ namespace Melmedex.DesignXplorer.Commands
     [DataEntityMethodForJournaling("Melmedex.DesignXplorer.Commands.Addin:DOE", "DOEModel", "CreateChart")]
     public partial class CreateChartCommand
     {
+        /// <summary>Runs the command as its invoker does (callers name the command).</summary>
+        public static DataReference InvokeAndWait(IProtectedContext context, DataReference Model, System.String DisplayText, System.Object ChartType, DataReference ResponsePoint)
+        {
+            return CreateChartInvoker.InvokeAndWait(context, Model, DisplayText, ChartType, ResponsePoint);
+        }
+
         [Parameter]
         public DataReference Model;
 

@@ -1,6 +1,5 @@
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel.DataObjects;
-using Melmedex.Core.DataModel.PropertyManagement;
  
 namespace Melmedex.DesignXplorer.Commands
 {

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.DataObjects;
-using Melmedex.Core.DataModel.PropertyManagement;
  
 namespace Melmedex.DesignXplorer.Commands
 {

@@ -1,9 +1,7 @@
 using System;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.DataObjects;
-using Melmedex.Core.Task;
 using Melmedex.Core.Commands;
-using Melmedex.Core.Interop.DB;
 using Melmedex.Core.Locale;
 using Melmedex.DesignXplorer.DataModel;
 using Melmedex.DesignXplorer.SessionManager;
@@ -39,6 +37,12 @@ namespace Melmedex.DesignXplorer.Commands
     [DataEntityMethodForJournaling("Melmedex.DesignXplorer.Commands.Addin:DOE", "InputParameter", "AddDiscreteLevel")]
     public partial class CreateDiscreteLevelCommand : ICommand
     {
+        /// <summary>Runs the command as its invoker does (callers name the command).</summary>
+        public static DataReference InvokeAndWait(IProtectedContext context, DataReference Parameter, object Value, int Index, string DisplayText)
+        {
+            return CreateDiscreteLevelInvoker.InvokeAndWait(context, Parameter, Value, Index, DisplayText);
+        }
+
         /// <melmedex>
         /// <summary>
         /// The discrete input parameter on which to add the discrete level.

@@ -1,35 +1,19 @@
 using System;
 using System.IO;
 using System.Text;
-using Melviren.Core;
-using Melviren.DesignXplorer.AddIn.Common;
-using Melviren.DesignXplorer.Commands;
-using Melviren.DesignXplorer.DataModel;
-using Melviren.DesignXplorer.DesignEvaluation;
-using Melviren.DesignXplorer.FrameworkUtil;
-using Melviren.DesignXplorer.MetaModelManager;
-using Melviren.DesignXplorer.ParameterManager;
-using Melviren.DesignXplorer.Utils;
 using Melviren.ParameterManager.Unmanaged;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.DataObjects;
 using Melmedex.Core.DataModel.ProjectSystem;
-using Melmedex.Core.DataModel.XmlSerialization;
 using Melmedex.Core.DataSpecs;
-using Melmedex.Core.Environment;
 using Melmedex.Core.ProgressMonitoring;
 using Melmedex.DesignXplorer.DataModel;
-using Melmedex.DesignXplorer.DesignEvaluation;
-using Melmedex.DesignXplorer.DesignEvaluation.Unmanaged.UnmanagedDOEOptimization;
 using Melmedex.DesignXplorer.MetaModelManager;
 using Melmedex.DesignXplorer.ParameterManager;
 using Melmedex.DesignXplorer.SessionManager;
 using Melmedex.DesignXplorer.Utils;
-using Melmedex.DesignXplorer.Utils.Stp.Celltemplate;
-using Melmedex.Itf.TabularData;
 using Melmedex.Utilities;
-using Melmedex.Utilities.Cells;
 
 
 

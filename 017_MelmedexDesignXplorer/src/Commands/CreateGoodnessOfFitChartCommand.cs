@@ -14,9 +14,15 @@ namespace Melmedex.DesignXplorer.Commands
     [Command("CreateGoodnessOfFitChart",
        Namespace = "Parameters",
        Exposure = Melmedex.Core.DataSpecs.ExposureLevel.Hard)]
-    [Melmedex.Core.DataModel.DataEntityMethodForJournaling("Melmedex.DesignXplorer.Commands.Addin:Evaluate", "GoodnessOfFit", "CreateChart")]
+    [Melmedex.Core.Commands.DataEntityMethodForJournaling("Melmedex.DesignXplorer.Commands.Addin:Evaluate", "GoodnessOfFit", "CreateChart")]
     public class CreateGoodnessOfFitChartCommand
     {
+        /// <summary>Runs the command as its invoker does (callers name the command).</summary>
+        public static DataReference InvokeAndWait(IProtectedContext context, DataReference GoodnessOfFit, string DisplayText, object ChartType)
+        {
+            return CreateGoodnessOfFitChartInvoker.InvokeAndWait(context, GoodnessOfFit, DisplayText, ChartType);
+        }
+
         [Parameter]
         public DataReference GoodnessOfFit;
 

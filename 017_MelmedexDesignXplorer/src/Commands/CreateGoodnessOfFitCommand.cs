@@ -38,6 +38,12 @@ namespace Melmedex.DesignXplorer.Commands
     [DataEntityMethodForJournaling("Melmedex.DesignXplorer.Commands.Addin:ResponseSurface", "ResponseSurfaceModel", "CreateGoodnessOfFit")]
     public class CreateGoodnessOfFitCommand
     {
+        /// <summary>Runs the command as its invoker does (callers name the command).</summary>
+        public static DataReference InvokeAndWait(IProtectedContext context, DataReference Model, string DisplayText, Dictionary<DataReference, string> ParameterValues)
+        {
+            return CreateGoodnessOfFitInvoker.InvokeAndWait(context, Model, DisplayText, ParameterValues);
+        }
+
         /// <summary>
         /// The ResponseSurface model on which the goodness of fit is created.
         /// </summary>

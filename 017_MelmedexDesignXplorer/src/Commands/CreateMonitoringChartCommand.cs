@@ -3,7 +3,6 @@ using System.Linq;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataSpecs;
-using Melmedex.Core.DataSpecs.QueryPrimitives;
 using Melmedex.Core.Locale;
 using Melmedex.Core.Events;
 using Melmedex.DesignXplorer.DataModel;
@@ -16,6 +15,12 @@ namespace Melmedex.DesignXplorer.Commands
     [Command("CreateMonitoringChart", Exposure = ExposureLevel.Project, Namespace = "Parameters")]
     public partial class CreateMonitoringChartCommand : ICommand
     {
+        /// <summary>Runs the command as its invoker does (callers name the command).</summary>
+        public static DataReference InvokeAndWait(IProtectedContext context, DataReference Model, System.String DisplayText, System.Object ChartType, DataReference MonitoringChart)
+        {
+            return CreateMonitoringChartInvoker.InvokeAndWait(context, Model, DisplayText, ChartType, MonitoringChart);
+        }
+
         #region Parameter properties/fields
 
         /// <summary>

@@ -1,8 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Melmedex.ACT.DataSpecs.StockModel;
-using Melmedex.ACT.Parameters;
-using Melmedex.ACT.Persistence;
 using Melmedex.Core;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;

@@ -31,8 +31,8 @@ namespace Melmedex.DesignXplorer.Commands
     /// </code>
     /// </example>
     [Melmedex.Core.Commands.Command("CreateParameterLevels", Namespace="Parameters", Exposure=default(Melmedex.Core.DataSpecs.ExposureLevel))]
-    [Melmedex.Core.DataModel.DataEntityMethodForJournaling("Melmedex.DesignXplorer.Commands.Addin:Optimization", "InputParameter", "AddLevels")]
-    [Melmedex.Core.DataModel.DataEntityMethodForJournaling("Melmedex.DesignXplorer.Commands.Addin:DOE", "InputParameter", "AddLevels")]
+    [Melmedex.Core.Commands.DataEntityMethodForJournaling("Melmedex.DesignXplorer.Commands.Addin:Optimization", "InputParameter", "AddLevels")]
+    [Melmedex.Core.Commands.DataEntityMethodForJournaling("Melmedex.DesignXplorer.Commands.Addin:DOE", "InputParameter", "AddLevels")]
     public class CreateParameterLevelsCommand : Melmedex.Core.Commands.ICommand
     {
         /// <summary>

@@ -3,7 +3,6 @@ using Melmedex.Core.DataModel;
 using Melmedex.DesignXplorer;
 using Melmedex.DesignXplorer.API.Common;
 using Melmedex.DesignXplorer.DataModel;
-using Melmedex.DesignXplorer.PublicAPIs;
 using System;
 
 namespace Melmedex.DesignXplorer.Commands
@@ -31,6 +30,12 @@ namespace Melmedex.DesignXplorer.Commands
 
     public class CreateParameterRelationshipCommand : Core.Commands.ICommand
     {
+        /// <summary>Runs the command as its invoker does (callers name the command).</summary>
+        public static DataReference InvokeAndWait(IProtectedContext context, DataReference Model, string LeftExpression, string RightExpression, object Type)
+        {
+            return CreateParameterRelationshipInvoker.InvokeAndWait(context, Model, LeftExpression, RightExpression, Type);
+        }
+
         /// <summary>
         /// The Model which owns the charts.
         /// </summary>

@@ -8,6 +8,12 @@ namespace Melmedex.DesignXplorer.Commands
     [Command("CreateParameterStatistics", Namespace = "Parameters", Exposure = ExposureLevel.Public)]
     public class CreateParameterStatisticsCommand
     {
+        /// <summary>Runs the command as its invoker does (callers name the command).</summary>
+        public static DataReference InvokeAndWait(IProtectedContext context, DataReference Model, DataReference Parameter, string Name)
+        {
+            return CreateParameterStatisticsInvoker.InvokeAndWait(context, Model, Parameter, Name);
+        }
+
         [Parameter]
         public DataReference Model;
 

@@ -36,6 +36,12 @@ namespace Melmedex.DesignXplorer.Commands
         "CreateParametricTable")]
     public class CreateParametricTableCommand : ICommand
     {
+        /// <summary>Runs the command as its invoker does (callers name the command).</summary>
+        public static Melmedex.Core.DataModel.DataReference InvokeAndWait(IProtectedContext context, Melmedex.Core.DataModel.DataReference Model, string Name)
+        {
+            return CreateParametricTableInvoker.InvokeAndWait(context, Model, Name);
+        }
+
         /// <summary>
         /// <para>
         /// Model on which to create the entity.

@@ -1,9 +1,6 @@
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
-using Melmedex.Core.DataStore;
-using MelvirenIDD = Melviren.TabularData.Interop.DataDefinition;
 using AC = Melmedex.Core.DataSpecs;
-using Melmedex.Core.DataModel.Interop;
 using Melmedex.Core.ProgressMonitoring;
 using Melmedex.DesignXplorer.DataModel;
 using System.CodeDom.Compiler;

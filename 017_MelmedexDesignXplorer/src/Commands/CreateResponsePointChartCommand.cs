@@ -1,7 +1,6 @@
 using System.Xml.Serialization;
 using DX_CMD=Melmedex.DesignXplorer.Commands;
 using System;
-using Melviren.Utilities;
 using Melmedex.DesignXplorer.MetaModelManager;
 using Melviren.ComponentSystem.Interop;
 using Melmedex.Core.DataSpecs;
@@ -28,9 +27,15 @@ namespace Melmedex.DesignXplorer.Commands
     /// </code>
     /// </example>
     [Melmedex.Core.Commands.Command("CreateResponsePointChart", Namespace = "Parameters", Exposure = ExposureLevel.Hidden)]
-    [Melmedex.Core.DataModel.DataEntityMethodForJournalingAttribute("Melmedex.DesignXplorer.Commands.Addin:Evaluate","ResponsePoint","CreateChart")]
+    [Melmedex.Core.Commands.DataEntityMethodForJournalingAttribute("Melmedex.DesignXplorer.Commands.Addin:Evaluate","ResponsePoint","CreateChart")]
     public class CreateResponsePointChartCommand : Melmedex.Core.Commands.ICommand
     {
+        /// <summary>Runs the command as its invoker does (callers name the command).</summary>
+        public static Melmedex.Core.DataModel.DataReference InvokeAndWait(IProtectedContext context, Melmedex.Core.DataModel.DataReference ResponsePoint, string DisplayText, object ChartType)
+        {
+            return CreateResponsePointChartInvoker.InvokeAndWait(context, ResponsePoint, DisplayText, ChartType);
+        }
+
         /// <summary>Parent ResponsePoint of the chart.</summary>
         [Melmedex.Core.Commands.ParameterAttribute]
         public Melmedex.Core.DataModel.DataReference ResponsePoint;

@@ -20,6 +20,12 @@ namespace Melmedex.DesignXplorer.Commands
     [DataEntityMethodForJournaling("Melmedex.DesignXplorer.Commands.Addin:ResponseSurface", "ResponseSurfaceModel", "CreateResponsePoint")]
     public class CreateResponsePointCommand : ICommand
     {
+        /// <summary>Runs the command as its invoker does (callers name the command).</summary>
+        public static DataReference InvokeAndWait(IProtectedContext context, DataReference Model, string DisplayText, object ParameterValues)
+        {
+            return CreateResponsePointInvoker.InvokeAndWait(context, Model, DisplayText, ParameterValues);
+        }
+
         [Parameter]
         public DataReference Model;
         [Parameter(IsOptional = true)]

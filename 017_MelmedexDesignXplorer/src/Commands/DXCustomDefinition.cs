@@ -5,7 +5,6 @@ using Melmedex.ACT.Core.SimData;
 using Melmedex.ACT.Interfaces.Common;
 using Melmedex.ACT.Interfaces.DataModel;
 using Melmedex.ACT.Interfaces.UserObject;
-using Melmedex.DesignXplorer.DataModel.Messages;
 
 namespace Melmedex.DesignXplorer.Commands
 {

@@ -8,7 +8,6 @@ using Melmedex.ACT.Interfaces.Common;
 using Melmedex.ACT.Interfaces.DataModel;
 using Melmedex.ACT.Interfaces.UserObject;
 using Melmedex.DesignXplorer.API.Optimization;
-using Melmedex.DesignXplorer.DataModel.Messages;
 
 namespace Melmedex.DesignXplorer.Commands
 {

@@ -1,5 +1,4 @@
 using System;
-using Melmedex.ACT.Interfaces.Task;
 using Melmedex.Core.Addins;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel.ProjectSystem;
@@ -7,9 +6,7 @@ using Melmedex.Core.Events;
 using Melmedex.Core.Locale;
 using Melmedex.DesignXplorer.Queries;
 using Melmedex.Utilities;
-using Melmedex.Zero;
 using DModel = Melmedex.Core.DataModel;
-using SimulationCommand = Melmedex.Core.Commands.SimulationCommand;
 
 namespace Melmedex.DesignXplorer.Commands
 {

@@ -4,7 +4,6 @@ using Melmedex.ACT.Interfaces.DataModel;
 using Melmedex.ACT.Interfaces.UserObject;
 using Melmedex.DesignXplorer.API.Common;
 using Melmedex.DesignXplorer.API.Optimization;
-using Melmedex.DesignXplorer.DataModel.Messages;
 
 namespace Melmedex.DesignXplorer.Commands
 {

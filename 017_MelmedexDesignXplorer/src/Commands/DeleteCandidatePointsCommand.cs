@@ -11,6 +11,12 @@ namespace Melmedex.DesignXplorer.Commands
     [Command("DeleteCandidatePoints", Namespace = "Parameters", Exposure = Melmedex.Core.DataSpecs.ExposureLevel.Hidden)]
     public partial class DeleteCandidatePointsCommand : ICommand
     {
+        /// <summary>Runs the command as its invoker does (callers name the command).</summary>
+        public static void InvokeAndWait(Melmedex.Core.Commands.IProtectedContext context, Melmedex.Core.DataModel.DataReference Model, object Points)
+        {
+            DeleteCandidatePointsInvoker.InvokeAndWait(context, Model, Points);
+        }
+
         /// <summary>
         /// Optimization model which holds the point entities to delete.
         /// </summary>

@@ -5,12 +5,7 @@ using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Core.FileManagement.Queries;
-using Melmedex.DesignXplorer.CommandSource.Chart;
-using Melmedex.DesignXplorer.CommandSource.ParameterManagement.Commands;
-using Melmedex.DesignXplorer.CommandSource.ParameterManagement.Queries;
 using Melmedex.DesignXplorer.DataModel;
-using Melmedex.DesignXplorer.DataModel.ParameterManagement;
-using Melmedex.DesignXplorer.PublicAPIs;
 using IronPython.Runtime;
 
 namespace Melmedex.DesignXplorer.Commands

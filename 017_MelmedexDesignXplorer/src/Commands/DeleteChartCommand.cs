@@ -2,7 +2,6 @@ using Melmedex.Core.Commands;
 using Melmedex.DesignXplorer.DataModel;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.DataObjects;
-using Melmedex.Core.DataModel.DataTypes;
 using Melmedex.Core.DataSpecs;
 using System;
 using System.CodeDom.Compiler;
@@ -35,7 +34,7 @@ namespace Melmedex.DesignXplorer.Commands
     [DataEntityMethodForJournaling("Melmedex.DesignXplorer.Commands.Addin:ResponseSurface", "ResponseSurfaceModel", "DeleteCharts")]
     [DataEntityMethodForJournaling("Melmedex.DesignXplorer.Commands.Addin:Optimization", "OptimizationModel", "DeleteCharts")]
 
-    public class DeleteChartCommand : DeletionCommand, ICommand
+    public class DeleteChartCommand : DeletionCommand, ICommand, IUndoRedo
     {
         /// <param name="Model">
         /// The Model which owns the charts.

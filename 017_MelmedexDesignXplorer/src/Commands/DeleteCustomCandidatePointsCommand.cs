@@ -28,11 +28,17 @@ namespace Melmedex.DesignXplorer.Commands
     ///  <see cref="CustomCandidatePoint"/> entities to delete.
     ///  </param>
     [Command("DeleteCustomCandidatePoints", Namespace = "Parameters")]
-    [Melmedex.Core.DataModel.DataEntityMethodForJournaling("Melmedex.DesignXplorer.Commands.Addin:Optimization",
+    [Melmedex.Core.Commands.DataEntityMethodForJournaling("Melmedex.DesignXplorer.Commands.Addin:Optimization",
                                                         "OptimizationModel",
                                                         "DeleteCustomCandidatePoints")]
     public partial class DeleteCustomCandidatePointsCommand : ICommand
     {
+        /// <summary>Runs the command as its invoker does (callers name the command).</summary>
+        public static void InvokeAndWait(Melmedex.Core.Commands.IProtectedContext context, Melmedex.Core.DataModel.DataReference Model, object CustomCandidatePoints)
+        {
+            DeleteCustomCandidatePointsInvoker.InvokeAndWait(context, Model, CustomCandidatePoints);
+        }
+
         [Parameter] public DataReference Model;
 
         [Parameter] public System.Collections.Generic.IEnumerable<DataReference> CustomCandidatePoints;

@@ -11,6 +11,12 @@ namespace Melmedex.DesignXplorer.Commands
     [Command("DeleteGoodnessOfFit", Namespace = "Parameters", Exposure = ExposureLevel.External)]
     public partial class DeleteGoodnessOfFitCommand : ICommand
     {
+        /// <summary>Runs the command as its invoker does (callers name the command).</summary>
+        public static void InvokeAndWait(IProtectedContext context, DataReference Model, object GoodnessOfFit)
+        {
+            DeleteGoodnessOfFitInvoker.InvokeAndWait(context, Model, GoodnessOfFit);
+        }
+
         /// <summary>
         /// ResponseSurface model which holds the GoodnessOfFit entities to delete.
         /// </summary>

@@ -1,19 +1,13 @@
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
-using Melmedex.Core.DataModel.Interop;
 using System.Collections.Generic;
 using MelvirenTju = Melmedex.Core.Units;
-using MelvirenC = Melviren.Core;
-using MelvirenIDD = Melviren.TabularData.Interop.DataDefinition;
 using MelvirenI = Melmedex.ACT.Interfaces;
 using AC = Melmedex.Core.DataSpecs;
 using Melmedex.Core.DataModel.DataObjects;
-using Melmedex.Core.Commands.Interop;
 using System.CodeDom.Compiler;
-using Melmedex.Core.DataModel.Evaluation;
 using Melmedex.Core.ProgressMonitoring;
 using Melmedex.DesignXplorer.DataModel;
-using Melmedex.Core.DataStore;
 
 namespace Melmedex.DesignXplorer.Commands
 {

@@ -3,7 +3,6 @@ namespace Melmedex.DesignXplorer.Commands
  using System.CodeDom.Compiler;
  using Melmedex.Core.Commands;
  using Melmedex.Core.DataModel;
- using Melmedex.Core.Geometry;
  
  
  [GeneratedCode("Melmedex.Core.CodeGeneration", "0.0")]

@@ -3,7 +3,6 @@ using System.Diagnostics.CodeAnalysis;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.DataObjects;
-using Melmedex.Core.DataModel.ProjectSchematic;
 using Melmedex.Core.DataSpecs;
 using Melmedex.Core.Events;
 using Melmedex.Core.ProgressMonitoring;
@@ -34,6 +33,12 @@ namespace Melmedex.DesignXplorer.Commands
     [DataEntityMethodForJournaling("Melmedex.DesignXplorer.Commands.Addin:ResponseSurface", "ResponseSurfaceModel", "DeleteResponsePoints")]
     public class DeleteResponsePointCommand
     {
+        /// <summary>Runs the command as its invoker does (callers name the command).</summary>
+        public static void InvokeAndWait(IProtectedContext context, DataReference Model, object ResponsePoints)
+        {
+            DeleteResponsePointInvoker.InvokeAndWait(context, Model, ResponsePoints);
+        }
+
         /// <summary>
         /// ResponseSurface model which holds the ResponsePoint entities to delete.
         /// </summary>

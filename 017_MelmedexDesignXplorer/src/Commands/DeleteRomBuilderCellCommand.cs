@@ -6,10 +6,7 @@ using System.Linq;
 using Melmedex.Core.Commands;
 using Melmedex.Core.FileManagement.Commands;
 using Melmedex.Core.FileManagement.Queries;
-using Melmedex.DesignXplorer.CommandSource.Parameters.Commands;
-using Melmedex.DesignXplorer.CommandSource.Parameters.Queries;
 using Melmedex.DesignXplorer.DataModel;
-using Melmedex.DesignXplorer.DataModel.ParameterManagement;
 using IronPython.Runtime;
 
 namespace Melmedex.DesignXplorer.Commands

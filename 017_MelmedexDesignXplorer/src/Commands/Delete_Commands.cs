@@ -121,6 +121,12 @@ namespace Melmedex.DesignXplorer.Commands
     [Command("DeleteParameterStatistics", Namespace = "Parameters", Exposure = ExposureLevel.Hidden)]
     public class DeleteParameterStatisticsCommand : ICommand
     {
+        /// <summary>Runs the command as its invoker does (callers name the command).</summary>
+        public static void InvokeAndWait(IProtectedContext context, Melmedex.Core.DataModel.DataReference Model, object ParameterStatistics)
+        {
+            DeleteParameterStatisticsInvoker.InvokeAndWait(context, Model, ParameterStatistics);
+        }
+
         /// <summary>
         /// Data Reference of the ParameterStatistics to delete
         /// </summary>

@@ -7,15 +7,7 @@ using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Core.Events;
 using Melmedex.Core.Units;
-using Melmedex.Core.Extending;
 using Melmedex.DesignXplorer.DataModel;
-using Melmedex.DesignXplorer.Guid.Locators;
-using Melmedex.DesignXplorer.Impl.Rpc.Client;
-using Melmedex.DesignXplorer.PublicAPIs;
-using Melmedex.Utilities.Logging;
-using ApplicationLog;
-using Melmedex.ComponentSystem.Models;
-using Melmedex.TabularData.Commands;
 using Melmedex.Graphics.Commands;
 
 namespace Melmedex.DesignXplorer.Commands

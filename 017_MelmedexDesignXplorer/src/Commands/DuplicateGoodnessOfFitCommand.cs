@@ -25,9 +25,15 @@ namespace Melmedex.DesignXplorer.Commands
     /// </code>
     /// </example>
     [Command("DuplicateGoodnessOfFit", Namespace = "Parameters", Exposure = Melmedex.Core.DataSpecs.ExposureLevel.Hidden)]
-    [DataEntityMethodForJournaling(declaringAddin: "Melmedex.DesignXplorer.Commands.Addin:ResponseSurface", entityTypeName: "ResponseSurfaceModel", entityMethodName: "DuplicateGoodnessOfFit")]
+    [DataEntityMethodForJournaling("Melmedex.DesignXplorer.Commands.Addin:ResponseSurface", "ResponseSurfaceModel", "DuplicateGoodnessOfFit")]
     public class DuplicateGoodnessOfFitCommand : ICommand
     {
+        /// <summary>Runs the command as its invoker does (callers name the command).</summary>
+        public static Melmedex.Core.DataModel.DataReference InvokeAndWait(Melmedex.Core.Commands.IProtectedContext context, Melmedex.Core.DataModel.DataReference Model, Melmedex.Core.DataModel.DataReference GoodnessOfFit, Melmedex.Core.DataModel.DataReference TargetModel, string DisplayText)
+        {
+            return DuplicateGoodnessOfFitInvoker.InvokeAndWait(context, Model, GoodnessOfFit, TargetModel, DisplayText);
+        }
+
         /// <summary>
         /// The ResponseSurface model on which the goodness of fit is created.
         /// </summary>

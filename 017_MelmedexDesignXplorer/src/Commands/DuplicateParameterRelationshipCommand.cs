@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Melmedex.ACT.Core;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
-using Melmedex.Core.DataModel.Errors;
 using Melmedex.Core.DataSpecs;
 using Melmedex.DesignXplorer.API.Common;
 using Melmedex.DesignXplorer.DataModel;
@@ -35,6 +34,12 @@ namespace Melmedex.DesignXplorer.Commands
     [DataEntityMethodForJournaling("Melmedex.DesignXplorer.Commands.Addin:Optimization", "ParameterRelationship", "DuplicateParameterRelationship")]
     public class DuplicateParameterRelationshipCommand : ICommand
     {
+        /// <summary>Runs the command as its invoker does (callers name the command).</summary>
+        public static Melmedex.Core.DataModel.DataReference InvokeAndWait(IProtectedContext context, Melmedex.Core.DataModel.DataReference ParameterRelationship, Melmedex.Core.DataModel.DataReference TargetModel)
+        {
+            return DuplicateParameterRelationshipInvoker.InvokeAndWait(context, ParameterRelationship, TargetModel);
+        }
+
         /// <summary>
         /// DataReference of the Parameter Relationship.
         /// </summary>

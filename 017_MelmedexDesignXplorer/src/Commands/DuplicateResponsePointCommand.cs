@@ -1,11 +1,9 @@
 using Melmedex.Core.Commands;
 using Melmedex.Core.Commands.Standard;
 using Melmedex.Core.DataModel;
-using Melmedex.Core.DataModel.ProjectSchematic;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.DesignXplorer.Commands;
 using Melmedex.DesignXplorer.DataModel;
-using Melmedex.DesignXplorer.PublicAPIs;
 using Melmedex.DesignXplorer.Queries;
 using System;
 using System.Collections.Generic;
@@ -18,6 +16,12 @@ namespace Melmedex.DesignXplorer.Commands
     [DataEntityMethodForJournaling("Melmedex.DesignXplorer.Commands.Addin:ResponseSurface", "ResponseSurfaceModel", "DuplicateResponsePoint")]
     public class DuplicateResponsePointCommand
     {
+        /// <summary>Runs the command as its invoker does (callers name the command).</summary>
+        public static DataReference InvokeAndWait(IProtectedContext context, DataReference Model, DataReference ResponsePoint, DataReference TargetModel, bool? DuplicateCharts, string DisplayText)
+        {
+            return DuplicateResponsePointInvoker.InvokeAndWait(context, Model, ResponsePoint, TargetModel, DuplicateCharts, DisplayText);
+        }
+
         #region Command arguments
         /// <summary>
         /// The model on which the source response point exists.

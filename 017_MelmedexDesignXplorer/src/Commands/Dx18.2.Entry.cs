@@ -5,7 +5,6 @@ using System.IO;
 using System.Linq;
 using System.Xml.Serialization;
 
-using Melviren.RomPostProcessing;
 
 using Melmedex.Utilities;
 
@@ -13,25 +12,16 @@ using Melmedex.ACT.Core;
 using Melmedex.ACT.Core.Application;
 using Melmedex.ACT.Core.Application.DataModel;
 using Melmedex.ACT.Core.Application.Model;
-using Melmedex.ACT.Core.Serializing;
 using Melmedex.ACT.Core.SimData;
-using Melmedex.ACT.Core.SimData.TypeConverters;
 
 
-using Melmedex.ACT.Interfaces.DataPersistence;
-using Melmedex.ACT.Interfaces.Preprocessor.ProjectContext;
 using Melmedex.ACT.Interfaces.UserObject;
 
-using Melviren.DesignXplorer.PublicAPIs;
 
-using Melviren.DesignXplorer.Features.SimulationControl;
-using Melviren.DesignXplorer.Features.SimulationControl.Serialization;
 
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataSpecs;
 using Melmedex.Core.Locale;
-using Melmedex.Core.CommonTypes;
-using Melmedex.Core.Math;
 
 namespace Melmedex.DesignXplorer.Commands
 {

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 
-using Melviren.Rom;
 
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;

@@ -1,3 +1,4 @@
+using Melmedex.Core.CodeGeneration;
 using System;
 using System.CodeDom.Compiler;
 using Melviren.TabularData;

@@ -1,5 +1,4 @@
 using System.CodeDom.Compiler;
-using Melmedex.ACT.Common;
 
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;

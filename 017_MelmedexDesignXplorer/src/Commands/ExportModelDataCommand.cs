@@ -6,7 +6,6 @@
 using System;
 using System.CodeDom.Compiler;
 using System.Collections.Generic;
-using Melmedex.ACT.Common;
 
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;

@@ -3,11 +3,9 @@ using System.IO;
 using Melmedex.Core.Commands;
 using Melmedex.Core.FileManagement;
 using Melmedex.Core.DataModel;
-using Melmedex.Core.DataModel.Factories;
 using Melmedex.Core.ProgressMonitoring;
 using Melmedex.DesignXplorer.MetaModelManager;
 
-using ParameterSet=Melmedex.DesignXplorer.ParameterManager.XfParameterSet;
 
 namespace Melmedex.DesignXplorer.Commands {
     /// <summary>

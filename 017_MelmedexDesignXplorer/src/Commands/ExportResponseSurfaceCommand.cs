@@ -7,7 +7,6 @@ using Melmedex.Core.DataModel;
 using Melmedex.Core.DataSpecs;
 using Melmedex.DesignXplorer.Commands.Apip;
 using Melmedex.DesignXplorer.DataModel;
-using Melmedex.DesignXplorer.DXCommon;
 using Melmedex.DesignXplorer.MetaModelManager;
 using Melmedex.DesignXplorer.Utils;
 using Melmedex.Utilities;

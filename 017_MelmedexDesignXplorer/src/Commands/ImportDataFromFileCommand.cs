@@ -13,13 +13,10 @@ using Melmedex.Core.Messaging;
 using Melmedex.Core.ProgressMonitoring;
 using Melmedex.Utilities;
 using Melmedex.DesignXplorer.DataModel;
-using Melmedex.DesignXplorer.UnitsManager;
 using Melmedex.DesignXplorer.Utils;
 using Melmedex.DesignXplorer.ParameterManager;
 using Melmedex.DesignXplorer.MetaModelManager;
-using Melmedex.DesignXplorer.EngineConnector;
 using Melmedex.DesignXplorer.SessionManager;
-using Melmedex.DesignXplorer.Shared;
 using Melmedex.Utilities.Collections;
 
 namespace Melmedex.DesignXplorer.Commands

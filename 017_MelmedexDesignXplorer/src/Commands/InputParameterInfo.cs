@@ -7,17 +7,8 @@ using Melmedex.DesignXplorer.ParameterManager;
 using Melviren.ParameterManager.Unmanaged;
 using System.Xml.Serialization;
 using System.Globalization;
-using Melmedex.DesignXplorer.DesignHistory;
-using Melmedex.DesignXplorer.ResponseSurfaceLib;
-using Melmedex.DesignXplorer.CharacteristicMappingLib;
-using Melmedex.DesignXplorer.SensitivitiesMappingLib;
-using Melmedex.DesignXplorer.Utilities;
 using System.Collections;
-using Melviren.Units.Core;
-using Melmedex.DesignXplorer.DesignPointResults.Common;
 
-using DesignXplorerSensitivitiesMappingDataObject = Melmedex.DesignXplorer.SensitivitiesMappingLib.SensitivitiesMappingDataObject;
-using Melmedex.Utility.ExceptionMgt;
 
 namespace Melmedex.DesignXplorer.Commands
 {

@@ -19,7 +19,7 @@ namespace Melmedex.DesignXplorer.Commands
     ///                 </code>
     /// </example>
     [Melmedex.Core.Commands.CommandAttribute("CreateCustomCandidatePoint", Namespace = "Parameters", Exposure = Melmedex.Core.DataSpecs.ExposureLevel.Public)]
-    [Melmedex.Core.DataModel.DataEntityMethodForJournalingAttribute("Melmedex.DesignXplorer.Commands.Addin:Optimization", "OptimizationModel", "CreateCustomCandidatePoint")]
+    [Melmedex.Core.Commands.DataEntityMethodForJournalingAttribute("Melmedex.DesignXplorer.Commands.Addin:Optimization", "OptimizationModel", "CreateCustomCandidatePoint")]
     public class CreateCustomCandidatePointCommand : Melmedex.Core.Commands.ICommand
     {
         [Melmedex.Core.Commands.ParameterAttribute]

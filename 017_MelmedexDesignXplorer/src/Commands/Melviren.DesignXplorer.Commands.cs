@@ -1,3 +1,4 @@
+using Melmedex.DesignXplorer.ObjectManager;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -13,8 +14,6 @@ using System.Runtime.Serialization.Formatters.Binary;
 
 using Melviren.ComponentSystem;
 using Melviren.ComponentSystem.Interop;
-using Melviren.DesignXplorer.ObjectManager;
-using Melviren.ParameterManager.Interop;
 using Melmedex.Core;
 using Melmedex.Core.Addins;
 using Melmedex.Core.Commands;
@@ -22,6 +21,7 @@ using Melmedex.Core.Commands.Standard;
 using Melmedex.Core.Messaging;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.DataObjects;
+using DataObject = Melmedex.Core.DataModel.DataObjects.DataObject;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Core.DataSpecs;
 using Melmedex.Core.Events;
@@ -37,45 +37,26 @@ using Melmedex.Core.Scripting;
 using Melmedex.DesignXplorer.Commands.MigrationHandlers;
 using Melmedex.DesignXplorer.DataModel;
 using Melmedex.DesignXplorer.EvaluationManager;
-using Melmedex.DesignXplorer.Exceptions;
-using Melmedex.DesignXplorer.DynamicsEvaluatorManager;
-using Melmedex.DesignXplorer.Graphics;
 using Melmedex.DesignXplorer.MetaModelManager;
 using Melmedex.DesignXplorer.ParameterManager;
 using Melmedex.DesignXplorer.Queries;
 using Melmedex.DesignXplorer.SessionManager;
 using Melmedex.DesignXplorer.Utils;
 
-using Melmedex.Graphics.Manipulation;
-using Melmedex.Interop.Graphics;
-using Melmedex.Interop.Tabular;
 using Melmedex.JobManager;
 using Melmedex.ParameterManager.Data;
-using Melmedex.ParameterManager.Methods;
 using Melmedex.ParameterManager.Queries;
-using Melmedex.Rom.Graphics2;
-using Melmedex.Rom.Resource;
-using Melmedex.TabularData.Interop;
-using Melmedex.TabularData.Commands;
 using Melmedex.Utilities;
 using Melmedex.Units.Commands;
-using Melmedex.Utilities.HighPrecisionTypes;
 using Melmedex.Utilities.Collections;
 using Melmedex.ProjectReporting.Commands;
-using Melmedex.Reporting;
 using Melmedex.ProjectSchematic;
-using ReportUtility.Interop;
-using UFlut = Melmedex.Core.Units.UnitsManagerAPI.UnitsManagerFlutter;
 using DXUnitsFlut = Melmedex.Units.Core.Utils.UnitSystemUtils;
 using System.Collections;
 using System.Linq;
-using Melviren.UI.Toolkit;
-using Melmedex.Core.Licensing;
 using Melmedex.ProjectSchematic.Queries;
 using IronPython.Runtime;
 using Melmedex.ParameterManager;
-using Melmedex.JobManager.Commands;
-using Melmedex.JobManager.Queries;
 
 namespace Melmedex.DesignXplorer.Commands {
     /// <summary>

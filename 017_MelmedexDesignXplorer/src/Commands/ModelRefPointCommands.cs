@@ -5,7 +5,6 @@ using Melmedex.Core.DataModel;
 using Melmedex.Core.DataSpecs;
 using Melmedex.DesignXplorer.DataModel;
 using Melmedex.DesignXplorer.EvaluationManager;
-using Melmedex.DesignXplorer.IterationResults;
 using Melmedex.Core.Locale;
 
 namespace Melmedex.DesignXplorer.Commands
@@ -81,6 +80,12 @@ namespace Melmedex.DesignXplorer.Commands
     [Command("UpdateOutputBoundsFromMinMax", Namespace = "Parameters", Exposure = ExposureLevel.Hidden)]
     public partial class UpdateOutputBoundsFromMinMaxCommand : ICommand
     {
+        /// <summary>Runs the command as its invoker does (callers name the command).</summary>
+        public static void InvokeAndWait(Melmedex.Core.Commands.IProtectedContext context, Melmedex.Core.DataModel.DataReference Model, bool ResumeMode)
+        {
+            UpdateOutputBoundsFromMinMaxInvoker.InvokeAndWait(context, Model, ResumeMode);
+        }
+
         /// <summary>
         /// Model on which to update the current min max
         /// </summary>

@@ -1,16 +1,10 @@
 using System.CodeDom.Compiler;
 using System.Collections.Generic;
 using Melmedex.Core.Commands;
-using Melmedex.Core.Data;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataSpecs;
 using Melmedex.Core.ProgressMonitoring;
-using Melmedex.Ddid;
-using Melmedex.DesignXplorer.PublicAPIs.ParameterManager;
-using Melmedex.DesignXplorer.PublicAPIs.Optimization;
 using Melmedex.ProjectSchematic.Commands;
-using Melmedex.Core.Journaling;
-using Melviren.ProjectSchematic;
 
 namespace Melmedex.DesignXplorer.Commands
 {

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Melmedex.DesignXplorer.API.Optimization;
 using Melmedex.DesignXplorer.DataModel;
-using Melmedex.DesignXplorer.DataModel.Messages;
 using Melmedex.DesignXplorer.OptimizationEngine;
 using Melmedex.DesignXplorer.Utils;
 

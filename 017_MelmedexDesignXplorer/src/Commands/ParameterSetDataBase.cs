@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.Persistence;
-using Melmedex.DesignXplorer.PublicAPIs;
 using Melmedex.DesignXplorer.Utils;
 using System;
 namespace Melmedex.DesignXplorer.Commands

@@ -1,16 +1,12 @@
 using System;
 using System.Collections.Generic;
 using Melviren.ParameterManager.Unmanaged;
-using Melviren.UI.Toolkit;
 using Melmedex.ACT.Interfaces.UserObject;
-using Melmedex.ACT.WB1;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Core.Units;
 using Melmedex.DesignXplorer.ParameterManager;
-using Melmedex.DesignXplorer.ProjectSchematic;
-using Melmedex.DesignXplorer.TabularData;
 using Melmedex.ParameterManager.Data;
 
 namespace Melmedex.DesignXplorer.Commands

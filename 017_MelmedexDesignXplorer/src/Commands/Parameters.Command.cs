@@ -21,6 +21,12 @@ namespace Melmedex.DesignXplorer.Commands
 	)]
 public class CleanCellCommand : ICommand
 {
+        /// <summary>Runs the command as its invoker does (callers name the command).</summary>
+        public static void InvokeAndWait(Melmedex.Core.Commands.IProtectedContext context, Melmedex.Core.DataModel.ProjectSystem.DataContainerReference Container)
+        {
+            CleanCellInvoker.InvokeAndWait(context, Container);
+        }
+
   [Parameter]
   public DataContainerReference Container;
 
@@ -44,7 +50,13 @@ public class CleanCellCommand : ICommand
 //
 [Command(Signature = "CleanCellAndRemovePoints", Namespace = "Parameters", Exposure=ExposureLevel.Advanced)]
 public class CleanCellAndRemovePointsCommand : ICommand
-{  
+{
+        /// <summary>Runs the command as its invoker does (callers name the command).</summary>
+        public static void InvokeAndWait(Melmedex.Core.Commands.IProtectedContext context, Melmedex.Core.DataModel.ProjectSystem.DataContainerReference Container, bool RemoveAllPoints)
+        {
+            CleanCellAndRemovePointsInvoker.InvokeAndWait(context, Container, RemoveAllPoints);
+        }
+  
   /// <summary>Container to clean.</summary>
   [Parameter]
   public DataContainerReference Container;

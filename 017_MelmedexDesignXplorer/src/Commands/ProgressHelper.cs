@@ -14,7 +14,6 @@ using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.DataObjects;
 using Melmedex.DesignXplorer.DataModel;
 using Melmedex.Utilities;
-using Melmedex.Utils.Wrappers.Interop;
 
 #endregion
 

@@ -15,7 +15,7 @@ namespace Melmedex.DesignXplorer.Commands
     /// Publishes an ROM Variable as a Parameter.
     /// </summary>
     [CommandAttribute("PublishParameter", Namespace = "Parameters", Exposure = Core.DataSpecs.ExposureLevel.Default)]
-    [Melmedex.Core.DataModel.DataEntityMethodForJournalingAttribute("Melmedex.DesignXplorer.Commands.Addin:ReducedOrderModel", "ROModel", "PublishParameter")]
+    [Melmedex.Core.Commands.DataEntityMethodForJournalingAttribute("Melmedex.DesignXplorer.Commands.Addin:ReducedOrderModel", "ROModel", "PublishParameter")]
     public class PublishParameterCommand : ICommand
     {
         /// <summary>

@@ -14,6 +14,12 @@ namespace Melmedex.DesignXplorer.Commands
     [Command("RefreshCell", Namespace="Parameters", Exposure=Melmedex.Core.DataSpecs.ExposureLevel.Public)]
     public class RefreshCellCommand : ICommand
     {
+        /// <summary>Runs the command as its invoker does (callers name the command).</summary>
+        public static void InvokeAndWait(Melmedex.Core.Commands.IProtectedContext context, Melmedex.Core.DataModel.ProjectSystem.DataContainerReference Container)
+        {
+            RefreshCellInvoker.InvokeAndWait(context, Container);
+        }
+
         [Parameter]
         public DataContainerReference Container;
         public void Execute(IFullContext context)

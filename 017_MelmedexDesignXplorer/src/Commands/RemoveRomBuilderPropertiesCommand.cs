@@ -3,7 +3,6 @@ using Melmedex.Core.Commands;
 using System.Collections.Generic;
 using Melmedex.Core.DataModel;
 using Melmedex.ProjectSchematic.Queries;
-using Melmedex.DesignXplorer.PublicAPIs;
 using Melmedex.Core.DataModel.DataObjects;
 using Melmedex.DesignXplorer.DataModel;
 using Melmedex.Core.DataModel.ProjectSystem;
@@ -19,6 +18,12 @@ namespace Melmedex.DesignXplorer.Commands
   public partial class RemoveRomBuilderPropertiesCommand :
     Melmedex.Core.Commands.ICommand
   {
+        /// <summary>Runs the command as its invoker does (callers name the command).</summary>
+        public static void InvokeAndWait(Melmedex.Core.Commands.IProtectedContext context)
+        {
+            RemoveRomBuilderPropertiesInvoker.InvokeAndWait(context);
+        }
+
     /// <summary>
     /// Removes every attribute whose key starts with the builder's volatile prefix from each
     /// non-parametric system, keeping all other attributes unchanged.

@@ -17,6 +17,12 @@ namespace Melmedex.DesignXplorer.Commands
     [CommandAttribute("ResetROMComponent", Namespace = "Parameters", Exposure = Core.DataSpecs.ExposureLevel.Developer)]
     public class ResetROMComponentCommand : ICommand
     {
+        /// <summary>Runs the command as its invoker does (callers name the command).</summary>
+        public static void InvokeAndWait(Melmedex.Core.Commands.IProtectedContext context, Melmedex.Core.DataModel.ProjectSystem.DataContainerReference Container)
+        {
+            ResetROMComponentInvoker.InvokeAndWait(context, Container);
+        }
+
         [ParameterAttribute]
         public DataContainerReference Container = null;
         public void Execute(IFullContext context)

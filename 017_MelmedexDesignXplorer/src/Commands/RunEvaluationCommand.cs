@@ -14,6 +14,12 @@ namespace Melmedex.DesignXplorer.Commands
     [ Melmedex.Core.Commands.Command( "RunEvaluation" , Namespace = "Parameters" , Exposure = Melmedex.Core.DataSpecs.ExposureLevel.Usable ) ]
     public partial class RunEvaluationCommand
     {
+        /// <summary>Runs the command as its invoker does (callers name the command).</summary>
+        public static Melmedex.Core.DataModel.DataReference InvokeAndWait(Melmedex.Core.Commands.IProtectedContext context, Melmedex.Core.DataModel.DataReference Evaluation)
+        {
+            return RunEvaluationInvoker.InvokeAndWait(context, Evaluation);
+        }
+
         /// <summary>
         /// Evaluation entity that completely defines what evaluation to perform
         /// and on which Model.

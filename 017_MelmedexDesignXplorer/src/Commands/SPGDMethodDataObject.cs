@@ -1,13 +1,11 @@
+using Melmedex.Utilities;
 using System;
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
-using Melviren.Utilities;
-using Melmedex.Core.AttributeManager;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.DataObjects;
 using Melmedex.Core.DataSpecs;
-using Melmedex.Core.DimensionScaling;
 using Melmedex.DesignXplorer.DataModel;
 using Locale = Melmedex.Core.Locale.Message;
 

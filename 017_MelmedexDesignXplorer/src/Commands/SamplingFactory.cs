@@ -1,7 +1,5 @@
-using Melmedex.Core.DataModel.Interfaces;
 using Melmedex.DesignXplorer.API.Sampling;
 using Melmedex.DesignXplorer.DataModel;
-using Melmedex.DesignXplorer.PSMatrixGenerator;
 using Melmedex.DesignXplorer.Utils;
 using System.Collections.Generic;
 namespace Melmedex.DesignXplorer.Commands

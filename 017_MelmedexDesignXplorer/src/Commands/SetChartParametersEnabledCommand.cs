@@ -38,6 +38,12 @@ namespace Melmedex.DesignXplorer.Commands
     [DataEntityMethodForJournaling("Melmedex.DesignXplorer.Commands.Addin:Evaluate", "PredictedvsObservedScatterChart", "EnableParameters")]
     public partial class SetChartParametersEnabledCommand : ICommand
     {
+        /// <summary>Runs the command as its invoker does (callers name the command).</summary>
+        public static void InvokeAndWait(IProtectedContext context, DataReference Chart, List<DataReference> Parameters, bool IsEnabled)
+        {
+            SetChartParametersEnabledInvoker.InvokeAndWait(context, Chart, Parameters, IsEnabled);
+        }
+
         /// <summary>
         /// Chart entity to be modified
         /// </summary>

@@ -1,7 +1,5 @@
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
-using Melmedex.Core.HealthReporting;
-using Melmedex.Core.JobManagement;
 using Melmedex.Core.ProgressMonitoring;
 using Melmedex.DesignXplorer.Commands;
 using Melmedex.DesignXplorer.DataModel;

@@ -16,6 +16,12 @@ namespace Melmedex.DesignXplorer.Commands
     [DataEntityMethodForJournaling("Melmedex.DesignXplorer.Commands.Addin:Evaluate", "ConvergenceCriteriaChart", "EnableVariables")]
     public class SetChartVariablesEnabledCommand
     {
+        /// <summary>Runs the command as its invoker does (callers name the command).</summary>
+        public static void InvokeAndWait(IProtectedContext context, DataReference Chart, List<DataReference> Variables, bool IsEnabled)
+        {
+            SetChartVariablesEnabledInvoker.InvokeAndWait(context, Chart, Variables, IsEnabled);
+        }
+
         /// <summary>
         /// Enable or disable a list of variables in a chart.
         /// </summary>

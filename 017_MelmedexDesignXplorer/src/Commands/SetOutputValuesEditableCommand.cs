@@ -35,6 +35,12 @@ namespace Melmedex.DesignXplorer.Commands
     [DataEntityMethodForJournaling("Melmedex.DesignXplorer.Commands.Addin:Evaluate", "ParametricTable", "SetOutputValuesEditable")]
     public class SetOutputValuesEditableCommand : ICommand
     {
+        /// <summary>Runs the command as its invoker does (callers name the command).</summary>
+        public static void InvokeAndWait(IProtectedContext context, Melmedex.Core.DataModel.DataReference ParametricTable, bool Editable, object RowIndices)
+        {
+            SetOutputValuesEditableInvoker.InvokeAndWait(context, ParametricTable, Editable, RowIndices);
+        }
+
         public void Execute(IFullContext context)
         {
             if (ParametricTable == null)

@@ -1,8 +1,6 @@
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.DataObjects;
-using Melmedex.Core.DataModel.DataModelChanges;
-using Melmedex.Core.DataModel.DataValues;
 using Melmedex.Core.Events;
 using Melmedex.Core.Units;
 using Melmedex.DesignXplorer.DataModel;
@@ -28,7 +26,7 @@ namespace Melmedex.DesignXplorer.Commands
     ///     gof.SetDiscreteParameter(DiscreteParameter=inputParameter1, Expression="15")
     /// </code>
     /// </example>
-    [Melmedex.Core.DataModel.DataEntityMethodForJournaling("Melmedex.DesignXplorer.Commands.Addin:Evaluate", "GoodnessOfFit", "SetDiscreteParameter")]
+    [Melmedex.Core.Commands.DataEntityMethodForJournaling("Melmedex.DesignXplorer.Commands.Addin:Evaluate", "GoodnessOfFit", "SetDiscreteParameter")]
     [CommandAttribute("SetParameterInGoodnessOfFit", Namespace = "Parameters", Exposure = Melmedex.Core.DataSpecs.ExposureLevel.None)]
     public partial class SetParameterInGoodnessOfFitCommand : ICommand
     {

@@ -1,3 +1,4 @@
+using Melmedex.Core.Commands;
 using System;
 using System.Collections.Generic;
 using Melmedex.Core.DataModel;

@@ -7,7 +7,6 @@ using System.CodeDom.Compiler;
 using System.ComponentModel;
 using System.Security.Permissions;
 
-using Melmedex.Core.Serialization;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataSpecs;
 using Melmedex.DesignXplorer.DataModel;

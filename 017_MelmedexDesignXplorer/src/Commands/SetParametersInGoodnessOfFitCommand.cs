@@ -4,7 +4,6 @@ using System.Globalization;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.DataObjects;
-using Melmedex.Core.IO;
 using Melmedex.Utilities;
 using Melmedex.DesignXplorer.DataModel;
 using Melmedex.Core.Events;

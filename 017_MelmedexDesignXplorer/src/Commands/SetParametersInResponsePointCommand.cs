@@ -1,5 +1,4 @@
 using Melmedex.Core.Commands;
-using Melmedex.Core.DataModel.DataObjects.Graphical;
 using Melmedex.Core.DataSpecs;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.Locale;

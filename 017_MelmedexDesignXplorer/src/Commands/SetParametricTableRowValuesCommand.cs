@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Melviren.ComponentSystem;
-using Melmedex.Core.Annotations;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataSpecs;

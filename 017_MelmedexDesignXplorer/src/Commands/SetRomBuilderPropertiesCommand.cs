@@ -1,7 +1,6 @@
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
 using Melmedex.ProjectSchematic.Queries;
-using Melmedex.DesignXplorer.PublicAPIs;
 using Melmedex.Core.DataModel.DataObjects;
 using Melmedex.DesignXplorer.DataModel;
 using Melmedex.Core.DataModel.ProjectSystem;
@@ -17,6 +16,12 @@ namespace Melmedex.DesignXplorer.Commands
   public partial class SetRomBuilderPropertiesCommand :
     Melmedex.Core.Commands.ICommand
   {
+        /// <summary>Runs the command as its invoker does (callers name the command).</summary>
+        public static void InvokeAndWait(Melmedex.Core.Commands.IProtectedContext context, Melmedex.Core.DataModel.ProjectSystem.DataContainerReference ContainerRef)
+        {
+            SetRomBuilderPropertiesInvoker.InvokeAndWait(context, ContainerRef);
+        }
+
     [Parameter]
     public Melmedex.Core.DataModel.ProjectSystem.DataContainerReference ContainerRef;
 

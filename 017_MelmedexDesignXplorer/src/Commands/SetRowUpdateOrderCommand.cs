@@ -2,7 +2,6 @@ using System;
 using Melmedex.DesignXplorer.Utils;
 using Melmedex.Core.Commands;
 using Melmedex.Core.ProgressMonitoring;
-using Melmedex.Core.Annotations;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataSpecs;
 using Melmedex.Core.Locale;

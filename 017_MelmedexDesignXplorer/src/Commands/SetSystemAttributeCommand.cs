@@ -2,9 +2,7 @@ using System;
 using System.CodeDom.Compiler;
 using System.Collections.Generic;
 using Melmedex.Core.Commands;
-using Melmedex.Core.Data;
 using Melmedex.Core.DataModel;
-using Melmedex.Core.DataModel.TypeSystem;
 using Melmedex.ParameterManager.Queries;
 using Melmedex.ProjectSchematic.Queries;
 
@@ -16,6 +14,12 @@ namespace Melmedex.DesignXplorer.Commands
   [Command("SetSystemAttribute", Namespace = "Parameters", Exposure = Melmedex.Core.DataSpecs.ExposureLevel.Internal)]
   public class SetSystemAttributeCommand : ICommand
   {
+        /// <summary>Runs the command as its invoker does (callers name the command).</summary>
+        public static void InvokeAndWait(Melmedex.Core.Commands.IProtectedContext context, System.String Key, System.String Value)
+        {
+            SetSystemAttributeInvoker.InvokeAndWait(context, Key, Value);
+        }
+
     /// <summary>Attribute key</summary>
     [Parameter]
     public string Key;

@@ -4,9 +4,7 @@ using System.CodeDom.Compiler;
 using System.Collections;
 using System.Collections.Generic;
 using Melmedex.Core.Commands;
-using Melmedex.Core.Commands.Specification;
 using Melmedex.Core.ProgressMonitoring;
-using Melmedex.Core.IO;
 
 namespace Melmedex.DesignXplorer.Commands
 {

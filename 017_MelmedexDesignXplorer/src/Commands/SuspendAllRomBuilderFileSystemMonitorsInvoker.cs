@@ -3,7 +3,6 @@ using System.CodeDom.Compiler;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.ProjectSystem;
-using Melmedex.ACT.Interfaces.Commands;
 
 namespace Melmedex.DesignXplorer.Commands
 {

@@ -39,6 +39,12 @@ namespace Melmedex.DesignXplorer.Commands
                                    "UnpublishParameter")]
     public class UnpublishParameterCommand : ICommand
     {
+        /// <summary>Runs the command as its invoker does (callers name the command).</summary>
+        public static void InvokeAndWait(Melmedex.Core.Commands.IProtectedContext context, Melmedex.Core.DataModel.DataReference Model, Melmedex.Core.DataModel.DataReference Variable)
+        {
+            UnpublishParameterInvoker.InvokeAndWait(context, Model, Variable);
+        }
+
         #region Parameters
 
         /// <description>

@@ -17,6 +17,12 @@ namespace Melmedex.DesignXplorer.Commands
           Namespace = "Parameters")]
    public class UpdateAllGoodnessOfFitCommand : ICommand
    {
+        /// <summary>Runs the command as its invoker does (callers name the command).</summary>
+        public static void InvokeAndWait(Melmedex.Core.Commands.IProtectedContext context, Melmedex.Core.DataModel.DataReference Model)
+        {
+            UpdateAllGoodnessOfFitInvoker.InvokeAndWait(context, Model);
+        }
+
       /// <summary>
       /// The model belongs to project
       /// </summary>

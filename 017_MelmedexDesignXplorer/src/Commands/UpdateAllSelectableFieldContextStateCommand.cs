@@ -6,9 +6,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using Melmedex.Core.Commands;
-using Melmedex.Core.Commands.Specification;
 using Melmedex.Core.ProgressMonitoring;
-using Melmedex.Core.IO;
 
 namespace Melmedex.DesignXplorer.Commands
 {

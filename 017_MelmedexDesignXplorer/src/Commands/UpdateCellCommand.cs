@@ -10,7 +10,6 @@ using Melmedex.Core.Events;
 using Melmedex.Core.Locale;
 using Melmedex.Core.Messaging;
 using Melmedex.Core.ProgressMonitoring;
-using Melmedex.Core.ServiceConfiguration;
 using Melmedex.DesignXplorer.DataModel;
 using Melmedex.DesignXplorer.MetaModelManager;
 using Melmedex.DesignXplorer.Queries;

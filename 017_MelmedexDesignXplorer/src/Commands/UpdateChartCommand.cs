@@ -12,13 +12,9 @@ using System.Collections.Generic;
 using System.CodeDom.Compiler;
 
 using Melmedex.Core.Commands;
-using Melmedex.Core.Internal.Commands;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataSpecs;
 using Melmedex.Core.ProgressMonitoring;
-using Melmedex.Core.Workspace;
-using Melmedex.Core.Settings;
-using Melmedex.Core.Strings;
 
 using Melmedex.DesignXplorer.DataModel;
 using Melmedex.Graphics.Commands;

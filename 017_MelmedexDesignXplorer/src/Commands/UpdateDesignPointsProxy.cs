@@ -3,8 +3,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Melmedex.ACT.Automation.Core;
-using Melmedex.ACT.Interfaces.IProject;
 using Melmedex.Core;
 using Melmedex.Core.Commands;
 using Melmedex.Core.Events;
@@ -14,10 +12,8 @@ using Melmedex.Core.Persistence.Migration;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.DataObjects;
 using Melmedex.DesignXplorer.DataModel;
-using Melmedex.DesignXplorer.Messaging;
 using Melmedex.DesignXplorer.Utils;
 using Melmedex.Utilities;
-using Melmedex.Utils.Wrappers.Interop;
 
 #endregion
 

@@ -1,6 +1,4 @@
 using System;
-using Melmedex.ACT.DataSpecs.StockModel;
-using Melmedex.ACT.Events;
 using Melmedex.Core;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;

@@ -8,7 +8,6 @@ using Melmedex.Core.DataSpecs;
 using Melmedex.Core.Events;
 using Melmedex.Core.Locale;
 using Melmedex.DesignXplorer.DataModel;
-using Melmedex.DesignXplorer.Plugins;
 using Melmedex.DesignXplorer.Utils;
 using Melmedex.Utilities;
 using Melviren.ComponentSystem;

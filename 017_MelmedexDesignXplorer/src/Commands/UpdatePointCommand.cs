@@ -31,6 +31,12 @@ namespace Melmedex.DesignXplorer.Commands
     [DataEntityMethodForJournaling("Melmedex.DesignXplorer.Commands.Addin:Evaluate", "CustomCandidatePoint", "Update")]
     public class UpdatePointCommand : ICommand
     {
+        /// <summary>Runs the command as its invoker does (callers name the command).</summary>
+        public static Melmedex.Utilities.Collections.ReadOnlyDictionary<DataReference, object> InvokeAndWait(IProtectedContext context, DataReference Point, object Source)
+        {
+            return UpdatePointInvoker.InvokeAndWait(context, Point, Source);
+        }
+
         /// <summary>
         /// DataReference of the Point to update.
         /// </summary>

@@ -1,6 +1,5 @@
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
-using Melmedex.Core.DataModel.DataObjects.Graphical;
 using Melmedex.Core.DataSpecs;
 using Melmedex.Core.Units;
 using Melmedex.DesignXplorer.DataModel;

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using Melviren.ComponentSystem;
-using Melviren.Utilities;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.ProjectSystem;
@@ -19,6 +18,12 @@ namespace Melmedex.DesignXplorer.Commands
     [DataEntityMethodForJournaling("Melmedex.DesignXplorer.Commands.Addin:Optimization", "OptimizationModel", "VerifyPoints")]
     public class VerifyPointsCommand : ICommand
     {
+        /// <summary>Runs the command as its invoker does (callers name the command).</summary>
+        public static void InvokeAndWait(Melmedex.Core.Commands.IProtectedContext context, Melmedex.Core.DataModel.DataReference Model, object Points, bool PullFromCacheOnly)
+        {
+            VerifyPointsInvoker.InvokeAndWait(context, Model, Points, PullFromCacheOnly);
+        }
+
         #region Parameters
 
         /// <summary>

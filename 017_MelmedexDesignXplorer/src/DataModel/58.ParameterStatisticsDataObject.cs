@@ -7,10 +7,7 @@ using Melviren.TabularData;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.DataObjects;
 using Melmedex.Core.Commands;
-using Melmedex.Core.Convert;
 using Melmedex.Core.Units;
-using Melmedex.Core.SimDS;
-using Melmedex.Core.Data;
 using Melmedex.Core.Locale;
 using Melmedex.Core.DataSpecs;
 using Melmedex.DesignXplorer.EvaluationManager;
@@ -18,7 +15,6 @@ using Melmedex.DesignXplorer.MetaModelManager;
 using Melmedex.DesignXplorer.ParameterManager;
 using Melmedex.DesignXplorer.Utils;
 using Melmedex.DesignXplorer.Commands;
-using Melmedex.DesignXplorer.Monitor;
 
 namespace Melmedex.DesignXplorer.DataModel
 {
@@ -35,7 +31,7 @@ namespace Melmedex.DesignXplorer.DataModel
     /// <summary>
     /// Represents the statistics of a parameter 
     /// </summary>
-    [Melmedex.Core.DataModel.DataEntity(EntityType, Exposure = ExposureLevel.Output,
+    [Melmedex.Core.DataSpecs.DataEntity(EntityType, Exposure = ExposureLevel.Output,
         MemberApplicabilityHandler = typeof(ParameterStatisticsDataObjectMemberApplicabilityHandler),
         IsParameterizable = false)]
     public class ParameterStatisticsDataObject : IUpdatableEntityDataObjectImpl, IDXTabularData, ITabularData, IDisposable

@@ -12,16 +12,8 @@ using Melmedex.DesignXplorer.MetaModelManager;
 using Melmedex.DesignXplorer.OptimizationEngine;
 using Melmedex.Utilities;
 using Melmedex.Utilities.Collections;
-using Melmedex.Utilities.Algorithm;
-using RealRange = Melmedex.DesignXplorer.Commands.OptOutput.RealRange;
-using IntegerRange = Melmedex.DesignXplorer.Commands.OptOutput.IntegerRange;
-using Melmedex.Core.DesignXplorerDefs;
 using Melmedex.DesignXplorer.Commands;
-using SolutionPoint = Melmedex.Utilities.DataStructs.CSolutionPoint;
 using System.Xml.Serialization;
-using Melviren.Utilities;
-using Melviren.Rom;
-using Melviren.DesignXplorer.PublicAPIs;
 
 namespace Melmedex.DesignXplorer.DataModel
 {

@@ -4,7 +4,6 @@ namespace Melmedex.DesignXplorer.DataModel
     using System.Collections.Generic;
     using System.Linq.Expressions;
     using Melmedex.DesignXplorer.Commands;
-    using Melmedex.DesignXplorer.DataModel.Reporting;
     using Melmedex.DesignXplorer.MetaModelManager;
     using Melmedex.Utilities;
     using Melmedex.Utilities.Collections;

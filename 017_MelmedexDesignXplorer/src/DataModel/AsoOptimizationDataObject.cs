@@ -1,8 +1,7 @@
+using Melmedex.Utilities;
 using System.Collections.Generic;
 using Melmedex.DesignXplorer.Commands;
-using Melmedex.DesignXplorer.Internal.ModelLocking;
 using Melmedex.DesignXplorer.MetaModelManager;
-using Melmedex.DesignXplorer.MetaModelManager.Enums;
 using Melmedex.Core.Commands;
 using System;
 using System.Diagnostics.CodeAnalysis;
@@ -12,13 +11,8 @@ using Melmedex.Core.DataSpecs;
 using Melmedex.Utilities.Collections;
 using Melmedex.Core.Locale;
 using Melviren.ComponentSystem;
-using Melviren.ExpressionEvaluator.ValueSpaceDesc;
-using Melmedex.DesignXplorer.DataModel.DataAccess;
-using Melmedex.Core.DataAccess;
-using Melmedex.Core.DataAccess.Converters;
 using System.Runtime.CompilerServices;
 using Melviren.ComponentSystem.Interop;
-using Melmedex.DesignXplorer.MetaModelManager.Interop;
 
 namespace Melmedex.DesignXplorer.DataModel
 {

@@ -1,9 +1,7 @@
 namespace Melmedex.DesignXplorer.DataModel 
 {
-        using Melmedex.Core.Dynamic;
         using Melmedex.Core.DataModel;
         using Melmedex.Core.DataModel.ProjectSystem;
-        using Melmedex.ACT.Automation.Interop;
     
         /// <summary>
         /// Describes a Box-Behnken Design (BBD) sampling method.

@@ -5,11 +5,7 @@ using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.DataObjects;
 using Melmedex.Core.DataSpecs;
-using Melmedex.Core.Extensions;
 using Melmedex.Core.Locale;
-using Melmedex.Core.Report;
-using Melmedex.Core.Simulation;
-using Melmedex.Core.Simulation.Solver;
 using Melmedex.Utilities;
 
 namespace Melmedex.DesignXplorer.DataModel

@@ -2,8 +2,6 @@ using Melmedex.Core.DataModel;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel.DataObjects;
 using Melmedex.Core.DataSpecs;
-using Melmedex.Core.FileInfo;
-using Melmedex.Core.SolutionElements;
 using Melmedex.DesignXplorer.MetaModelManager;
 using Melmedex.Utilities.Collections;
 

@@ -4,10 +4,6 @@ using Melmedex.Core.DataModel;
 using Melmedex.Core.DataSpecs;
 using Melmedex.DesignXplorer.Commands;
 using Melmedex.Utilities;
-using Melviren.DesignXplorer.Core;
-using Melviren.DesignXplorer.DesignAttributes;
-using Melviren.DesignXplorer.ObjectModel;
-using Melmedex.ACT.State.Core;
 
 namespace Melmedex.DesignXplorer.DataModel
 {

@@ -5,19 +5,7 @@ using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.DataObjects;
 using Melmedex.Core.DataSpecs;
 using Melmedex.DesignXplorer.Commands;
-using Melviren.DesignXplorer.Core;
 using Melmedex.ProjectSchematic.Data;
-using Melviren.Core;
-using Parameters = Melviren.DesignXplorer.Instantiable.Parameters;
-using Melmedex.Core.Dynamics;
-using Melmedex.Core.Dynamics.DynamicEntities;
-using Melmedex.DesignXplorer.Shared.Dynamics;
-using Melmedex.DesignXplorer.Host;
-using Melmedex.Core.Internal;
-using Melmedex.ACTHost.ModelView;
-using ModelViewSettings = Melmedex.ACTHost.ModelView.ModelViewSettings;
-using Melmedex.Core.Application;
-using Melmedex.Core.Math;
 using Melmedex.UI;
 
 namespace Melmedex.DesignXplorer.DataModel

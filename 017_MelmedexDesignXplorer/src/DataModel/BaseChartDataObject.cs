@@ -1,8 +1,8 @@
+using Melmedex.Graphics.Controller;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using Melmedex.Utilities;
-using Melmedex.Core.Product;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataSpecs;
@@ -12,7 +12,6 @@ using Melmedex.Utilities.FormatWriter;
 using Melmedex.Utilities.Collections;
 using Melmedex.Graphics.Commands;
 using Melmedex.Units.Commands;
-using Melmedex.Units.Conversion;
 using Melmedex.Core.DataModel.DataObjects;
 using Melmedex.DesignXplorer.Commands;
 using Melmedex.DesignXplorer.Utils;

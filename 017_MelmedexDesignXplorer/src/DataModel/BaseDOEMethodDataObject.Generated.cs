@@ -1,9 +1,7 @@
 namespace Melmedex.DesignXplorer.DataModel 
 {
-        using Melmedex.Core.Dynamic;
         using Melmedex.Core.DataModel;
         using Melmedex.Core.DataModel.ProjectSystem;
-        using Melmedex.ACT.Automation.Interop;
     
         [System.CodeDom.Compiler.GeneratedCodeAttribute("Melmedex.Core.CodeGeneration", "0.0")]
         public class BaseDOEMethodDataObjectEntityWriter : BaseDOEMethodDataObjectEntityReader

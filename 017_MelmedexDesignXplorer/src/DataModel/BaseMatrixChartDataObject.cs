@@ -6,7 +6,6 @@ using Melmedex.Core.DataModel.DataObjects;
 using Melmedex.Core.DataSpecs;
 using Melmedex.DesignXplorer.Commands;
 using Melmedex.DesignXplorer.DataModel;
-using Melmedex.DesignXplorer.DataModel.MetaChart.Design;
 using Melmedex.DesignXplorer.MetaModelManager;
 using Melmedex.DesignXplorer.ParameterManager;
 using Melmedex.DesignXplorer.Utils;

@@ -1,3 +1,4 @@
+using Melmedex.Graphics.Controller;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -9,7 +10,7 @@ namespace Melmedex.DesignXplorer.DataModel
     /// <summary>
     /// Monitoring chart data
     /// </summary>
-    [Melmedex.Core.DataModel.DataEntity(Exposure = Core.DataSpecs.ExposureLevel.All)]
+    [Melmedex.Core.DataSpecs.DataEntity(Exposure = Core.DataSpecs.ExposureLevel.All)]
     public abstract class BaseMonitoringChartDataObject : BaseChartDataObject
     {
         private static readonly string _strCriteria = Melmedex.Core.Locale.Message.Format("Criteria");

@@ -12,7 +12,6 @@ using Melmedex.DesignXplorer.Commands.Apip;
 using Melmedex.DesignXplorer.MetaModelManager;
 using Melmedex.Utilities.Collections;
 using Melmedex.DesignXplorer.API.Optimization;
-using DesignXplorer.Interop;
 
 namespace Melmedex.DesignXplorer.DataModel {
     /// <summary>

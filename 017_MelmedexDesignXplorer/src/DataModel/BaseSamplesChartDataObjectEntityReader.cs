@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.ProjectSystem;
-using Microsoft.Practices.ServiceLocation;
 namespace Melmedex.DesignXplorer.DataModel
 {
     [System.CodeDom.Compiler.GeneratedCode("Melmedex.Core.CodeGeneration", "0.0")]

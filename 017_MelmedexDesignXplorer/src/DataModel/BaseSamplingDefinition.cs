@@ -1,5 +1,4 @@
 using System;
-using Melmedex.Core.Extensions;
 
 namespace Melmedex.DesignXplorer.DataModel
 {

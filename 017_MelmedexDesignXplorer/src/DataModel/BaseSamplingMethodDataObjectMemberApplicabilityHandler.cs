@@ -2,9 +2,7 @@ using System.Collections.Generic;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataSpecs;
-using Melmedex.Core.Extensions;
 using Melmedex.Core.Units;
-using Melmedex.Core.Units.Quantities;
 using Melmedex.DesignXplorer.Commands;
 using Melmedex.Utilities;
 

@@ -19,11 +19,8 @@ using Melmedex.DesignXplorer.Queries;
 using Melmedex.DesignXplorer.MetaModelManager;
 using System.IO;
 using Melmedex.Graphics.Controller;
-using Melmedex.Core.Comm;
 using Melmedex.Utilities;
 
-using Melmedex.TabularData.Core;
-using Rms = Melmedex.ComponentSystem.Commands;
 
 namespace Melmedex.DesignXplorer.DataModel
 {

@@ -4,7 +4,6 @@ using Melmedex.Core.DataModel;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataSpecs;
 using Melmedex.Core.DataModel.DataObjects;
-using Melmedex.Core.SolutionElements;
 using Melmedex.Core.Locale;
 using Melmedex.DesignXplorer.MetaModelManager;
 using Melmedex.DesignXplorer.Utils;

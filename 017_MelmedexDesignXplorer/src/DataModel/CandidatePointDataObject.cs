@@ -1,24 +1,17 @@
 namespace Melmedex.DesignXplorer.DataModel
 {
     using Melmedex.Core.Commands;
-    using Melmedex.Core.Commands.Commands;
-    using Melmedex.Core.Commands.Infrastructure;
     using Melmedex.Core.DataModel;
     using Melmedex.Core.DataModel.DataObjects;
     using Melmedex.Core.DataSpecs;
     using Melmedex.Core.Events;
     using Melmedex.Core.Locale;
     using Melmedex.Core.Messaging;
-    using Melmedex.Core.ProjectContent;
     using Melmedex.Core.Units;
     using Melmedex.DesignXplorer;
     using Melmedex.DesignXplorer.Commands;
     using Melmedex.DesignXplorer.DataModel;
-    using Melmedex.DesignXplorer.Reporting;
-    using Melmedex.DesignXplorer.Reporting.Commands;
-    using Melmedex.Utilities.Advanced;
     using Melmedex.Utilities.Collections;
-    using Melmedex.Utilities.Core.Collections;
 
     /// <summary>
     /// Represents a point defined for an <see cref="EvaluationContainer"/>.

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Melmedex.ACT.Interfaces.Common;
-using Melmedex.ACT.Interfaces.TabularData;
 using Melmedex.Core;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;

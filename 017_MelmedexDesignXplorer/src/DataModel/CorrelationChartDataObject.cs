@@ -1,13 +1,10 @@
-using Melmedex.Core.Calc;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.DataObjects;
 using Melmedex.Core.DataSpecs;
 using Melmedex.Core.Locale;
-using Melmedex.Core.Util;
 using Melmedex.Core.Units;
 using Melmedex.DesignXplorer.MetaModelManager;
 using System.Xml.Serialization;
-using Melmedex.TabularDataCommands;
 
 
 namespace Melmedex.DesignXplorer.DataModel

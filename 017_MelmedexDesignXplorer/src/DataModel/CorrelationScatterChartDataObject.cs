@@ -1,5 +1,6 @@
 #region Using directives
 
+using Melmedex.Graphics.Controller;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,25 +1,18 @@
 namespace Melmedex.DesignXplorer.DataModel
 {
     using Melmedex.Core.Commands;
-    using Melmedex.Core.Commands.Commands;
-    using Melmedex.Core.Commands.Infrastructure;
     using Melmedex.Core.DataModel;
     using Melmedex.Core.DataModel.DataObjects;
     using Melmedex.Core.DataSpecs;
     using Melmedex.Core.Events;
     using Melmedex.Core.Locale;
     using Melmedex.Core.Messaging;
-    using Melmedex.Core.Pamlibrary.DX;
-    using Melmedex.Core.Parameters.Advanced;
-    using Melmedex.Core.ProjectContent;
     using Melmedex.Core.Units;
     using Melmedex.DesignXplorer;
     using Melmedex.DesignXplorer.Commands;
     using Melmedex.DesignXplorer.DataModel;
     using Melmedex.Utilities;
-    using Melmedex.Utilities.Advanced;
     using Melmedex.Utilities.Collections;
-    using Melmedex.Utilities.Core.Collections;
     using System;
     using System.Collections;
     using System.Collections.Generic;

@@ -6,26 +6,21 @@ using System.Runtime.Serialization;
 using Melmedex.DesignXplorer.Automation;
 using Melmedex.DesignXplorer.Commands;
 using static Melmedex.DesignXplorer.Commands.Addin;
-using Melmedex.DesignXplorer.Graphics;
 using Melmedex.DesignXplorer.MetaModelManager;
 using Melmedex.DesignXplorer.Utils;
 
-using ACT = Melmedex.ACT.Core;
-using ACTAddin = Melmedex.ACT.Core.AddInLib;
 using ACTSimData = Melmedex.ACT.Core.SimData;
 using ActUtil = Melmedex.ACT.Core.Utilities;
-using AdaptiveMethodATI = Melmedex.DesignXplorer.Automation.AdaptiveMethod;
 using Commands = Melmedex.DesignXplorer.Commands;
-using Common = Melmedex.Core.DataModel;
 using DataSpec = Melmedex.Core.DataSpecs.DataSpec;
-using JobAutomation = Melmedex.DesignXplorer.Automation.Job;
-using OptimizationMethodATI = Melmedex.DesignXplorer.Automation.OptimizationMethod;
 using Utilities = Melmedex.Utilities;
 
 
 namespace Melmedex.DesignXplorer.DataModel
 {
-    [Common.DataEntity]
+    using ACT = Melmedex.ACT.Core;
+    using Common = Melmedex.Core.DataModel;
+    [Core.DataSpecs.DataEntity]
     public abstract class CustomPropertiesBaseDataObject : Common.DataObjects.DynamicDataObject, IMemberApplicabilityHandler
     {
         #region Constructors
@@ -761,7 +756,7 @@ namespace Melmedex.DesignXplorer.DataModel
         #endregion
     }
 
-    [Common.DataEntity("CustomConstraintProperties", IsParameterizable = false, ContainerTypes = "Melmedex.DesignXplorer.Commands.Addin:Optimization", Exposure = Core.DataSpecs.ExposureLevel.Basic)]
+    [Core.DataSpecs.DataEntity("CustomConstraintProperties", IsParameterizable = false, ContainerTypes = "Melmedex.DesignXplorer.Commands.Addin:Optimization", Exposure = Core.DataSpecs.ExposureLevel.Basic)]
     public class CustomConstraintPropertiesDataObject : CustomPropertiesBaseDataObject
     {
         public CustomConstraintPropertiesDataObject(Common.DataEntitySpec typeSpec, string name, Common.DataObjects.DataObjectContainer container)

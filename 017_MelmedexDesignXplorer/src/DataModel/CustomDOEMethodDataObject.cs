@@ -1,11 +1,10 @@
+using Melmedex.Core.DataSpecs;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel.DataObjects;
-using Melmedex.Core.FileInfo;
-using Melmedex.Core.SolutionElements;
 using Melmedex.Core.Locale;
 using Melmedex.DesignXplorer.MetaModelManager;
 using Melmedex.Utilities;

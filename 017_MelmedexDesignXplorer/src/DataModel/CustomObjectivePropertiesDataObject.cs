@@ -19,7 +19,6 @@ namespace Melmedex.DesignXplorer.DataModel
     using Melmedex.DesignXplorer.SessionManager;
     using Melmedex.DesignXplorer.Utils;
     using Melmedex.Units;
-    using ACT = Melmedex.ACT.Core.DataModel;
 
     /// <summary>
     /// Model data object class (DataObject Model) holding custom objective properties

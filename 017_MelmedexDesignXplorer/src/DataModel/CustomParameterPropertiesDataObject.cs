@@ -8,7 +8,6 @@ namespace Melmedex.DesignXplorer.DataModel
     using Melmedex.Core.DataModel.DataObjects;
     using Melmedex.Core.DataModel;
     using Melmedex.ACT.Core.SimData;
-    using Melmedex.ACT.Core.DataModel;
     using Melmedex.Core.Commands;
     using Melmedex.DesignXplorer.Commands;
 

@@ -4,7 +4,7 @@ using System.Linq;
 
 using Melviren.ComponentSystem;
 using Melmedex.ACT.Core;
-using Melmedex.ACT.Core.ApplicationContext;
+using static Melmedex.ACT.Core.ApplicationContext;
 using Melmedex.Core;
 using Melmedex.Core.Commands;
 using Melmedex.Core.Commands.Standard;
@@ -17,7 +17,6 @@ using Melmedex.Core.FileManagement.Queries;
 using Melmedex.Core.Messaging;
 using Melmedex.DesignXplorer.Commands;
 using Melmedex.DesignXplorer.Commands.Apip;
-using Melmedex.DesignXplorer.Commands.Standard;
 using Melmedex.DesignXplorer.MetaModelManager;
 using Melmedex.DesignXplorer.SessionManager;
 using Melmedex.DesignXplorer.Utils;

@@ -5,8 +5,6 @@ namespace Melmedex.DesignXplorer.DataModel
 {
     using System;
     using Melmedex.Core.DataModel;
-    using Melmedex.Core.DataModel.Describe;
-    using Melmedex.Core.DataModel.MetaData;
     using Melmedex.Core.DataModel.ProjectSystem;
     
     [System.CodeDom.Compiler.GeneratedCodeAttribute("Melmedex.Core.CodeGeneration", "0.0")]

@@ -25,7 +25,7 @@ namespace Melmedex.DesignXplorer.DataModel
     /// - GetQuantityNoLock : UnmanagedParameterHelper.GetStringAttributeByName(iParam, "WB2Quantity");
     /// - GetDataUnitsNoLock: UnmanagedParameterHelper.GetStringAttributeByName(iParam, "WB2Units");
     /// </summary>    
-    [Melmedex.Core.DataModel.DataEntityAttribute]
+    [Melmedex.Core.DataSpecs.DataEntityAttribute]
     public abstract class DXParameterDataObject : TypedAdapterDataObject<IParameterItf>, IBoundsProvider
     {
         /// <summary>

@@ -11,8 +11,6 @@ using Melmedex.DesignXplorer.MetaModelManager;
 using Melmedex.DesignXplorer.EvaluationManager;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
-using Melmedex.Core.PlotSpec1;
-using Melmedex.Core.PlotSpec;
 using Melmedex.Utilities;
 
 namespace Melmedex.DesignXplorer.DataModel

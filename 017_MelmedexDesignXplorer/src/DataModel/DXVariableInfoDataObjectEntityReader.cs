@@ -1,7 +1,6 @@
 using System;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.ProjectSystem;
-using DesignXplorer.Interop;
 
 namespace Melmedex.DesignXplorer.DataModel
 {

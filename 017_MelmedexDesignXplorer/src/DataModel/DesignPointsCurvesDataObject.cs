@@ -8,7 +8,6 @@ namespace Melmedex.DesignXplorer.DataModel
 
     using Melviren.ComponentSystem;
 
-    using Melmedex.ACT.Interop.Common;
     using Melmedex.Core.Commands;
     using Melmedex.Core.Commands.Standard;
     using Melmedex.Core.DataModel;
@@ -24,8 +23,7 @@ namespace Melmedex.DesignXplorer.DataModel
 
     using Melmedex.Graphics.Commands;
     using Melmedex.Graphics.Data;
-    using Melmedex.Graphics.Data.RenderStyle;
-    using Melmedex.Graphics.Data.VariableBase;
+    using static Melmedex.Graphics.Data.RenderStyle;
 
     using Melmedex.Utilities;
     using Melmedex.Utilities.FormatWriter;

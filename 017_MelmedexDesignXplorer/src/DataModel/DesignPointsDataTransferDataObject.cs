@@ -2,8 +2,6 @@ using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.DataObjects;
 using Melmedex.Core.DataSpecs;
 using Melmedex.Core.Commands;
-using Melmedex.DesignXplorer.PublicAPIs.Internal;
-using Melmedex.Core.Application;
 using Melmedex.DesignXplorer.MetaModelManager;
 
 namespace Melmedex.DesignXplorer.DataModel

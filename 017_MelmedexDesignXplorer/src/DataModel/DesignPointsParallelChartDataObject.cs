@@ -20,7 +20,6 @@ using Melmedex.Graphics.Commands;
 using Melmedex.Graphics.Controller;
 using Melmedex.Graphics.Data;
 using Melmedex.Core.Locale;
-using Melmedex.Core.Math;
 using Melmedex.Utilities.FormatWriter;
 
 using Melviren.ComponentSystem;

@@ -1,7 +1,5 @@
 using Melmedex.DesignXplorer.Commands;
-using Melmedex.DesignXplorer.Commands.DataModel.SchematicData;
 using Melmedex.DesignXplorer.Utils;
-using Melmedex.ProjectSchematic.Interop;
 
 namespace Melmedex.DesignXplorer.DataModel
 {

@@ -1,40 +1,17 @@
+using Melmedex.Utilities;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.DataObjects;
 using Melmedex.Core.DataSpecs;
-using Melmedex.Core.DataCaching;
-using Melmedex.DesignXplorer.ROMAPIs;
-using Melmedex.ProjectSchematic.PublicAPI;
-using Melmedex.DataModelUtility;
 using Melmedex.DesignXplorer.Commands.Apip;
-using Melmedex.DesignXplorer.MetaModelTypes;
-using Melmedex.MetaModel;
 using Melmedex.DesignXplorer.MetaModelManager;
-using MMParameter = Melmedex.MetaModel.Parameter;
 using System;
 using System.Linq;
 using System.Collections.Generic;
-using Melmedex.TabularData_Commands;
 using Melmedex.Core;
-using Melmedex.DesignXplorer.Commands.Tables;
-using Melmedex.TabularData;
-using Melmedex.DeibInterop;
-using ReportUtility;
 using Melmedex.Utilities.Collections;
-using Melmedex.DesignXplorer.Commands.Optimization;
 using static Melmedex.DesignXplorer.Commands.Addin;
-using Melmedex.DesignXplorer.PublicAPIs;
-using Melmedex.DXObjectModel;
-using Melmedex.DesignXplorer.Commands.MethodModel;
-using Melmedex.DesignXplorer.JobManager;
-using Melmedex.DesignXplorer.Utility;
-using Melmedex.DesignXplorer.RBF;
-using Melmedex.DesignXplorer.Commands.Rom;
 using Melmedex.DesignXplorer.Commands;
-using Melmedex.DesignXplorer.Utilities;
-using Melmedex.Core.WebContent;
-using ExceptionHelper = Melmedex.DesignXplorer.Commands.Apip.ExceptionHelper;
-using Melmedex.DesignXplorer.Commands.Sampling;
 
 namespace Melmedex.DesignXplorer.DataModel
 {

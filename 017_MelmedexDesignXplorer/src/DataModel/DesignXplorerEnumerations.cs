@@ -1,13 +1,8 @@
 namespace Melmedex.DesignXplorer.DataModel
 {
-	using Melmedex.Core.InteropExchange;
 	using System;
-	using Melmedex.Core.UI.ExposedObject;
-	using Melmedex.DataManagement.SDK;
 	using Melmedex.DesignXplorer.Interop;
 	using Melmedex.Core.DataSpecs;
-	using Melmedex.Utility.Diagnostics;
-	using Melmedex.Utility.CallbackInterfaces;
 
 
 	/// <summary>

@@ -17,7 +17,6 @@ using Melmedex.DesignXplorer.Queries;
 using Melmedex.DesignXplorer.ParameterManager;
 using Melmedex.DesignXplorer.Utils;
 using System.Globalization;
-using Melmedex.DesignXplorer.SensitivitiesViewer;
 using Melmedex.Utilities.FormatWriter;
 using Melmedex.Utilities.Collections;
 

@@ -1,19 +1,13 @@
 using Melmedex.Core.Commands;
-using Melmedex.Core.Commands.Commands;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.DataObjects;
 using Melmedex.Core.DataSpecs;
 using Melmedex.Core.Locale;
-using Melmedex.DesignXplorer.Commands.Commands;
-using Melmedex.DesignXplorer.Commands.Commands.GenericPropertyAndTable;
 using Melmedex.DesignXplorer.MetaModelManager;
-using Melmedex.DesignXplorer.TabularData.Commands.Commands;
 using Melmedex.Graphics.Commands;
 using Melmedex.Graphics.Data;
 using Melmedex.Utilities;
 using Melmedex.Utilities.Collections;
-using Melmedex.Utilities.Logging.NLog;
-using enumDomainError=Melmedex.Graphics.Data.enumDomainError;
 using VariableBase = Melmedex.Graphics.Data.VariableBase;
 
 namespace Melmedex.DesignXplorer.DataModel

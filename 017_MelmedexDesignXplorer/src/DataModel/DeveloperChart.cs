@@ -1,19 +1,16 @@
+using Melmedex.Utilities.Collections;
 using System;
 using System.Collections.Generic;
 using Melmedex.Core.Commands;
-using Melmedex.Core.Commands.Commands;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.DataObjects;
 using Melmedex.Core.DataSpecs;
 using Melmedex.DesignXplorer.Commands;
-using Melmedex.DesignXplorer.Commands.Commands;
-using Melmedex.DesignXplorer.Commands.Commands.GenericPropertyAndTable;
 using Melmedex.DesignXplorer.MetaModelManager;
 using Melmedex.DesignXplorer.Utils;
 using Melmedex.Graphics.Commands;
 using Melmedex.Graphics.Data;
 using Melmedex.Utilities;
-using Melmedex.Utilities.Logging.NLog;
 using VariableBase = Melmedex.Graphics.Data.VariableBase;
 
 namespace Melmedex.DesignXplorer.DataModel

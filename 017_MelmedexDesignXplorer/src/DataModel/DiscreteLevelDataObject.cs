@@ -4,8 +4,6 @@ using Melmedex.Core.DataModel;
 using Melmedex.Core.DataSpecs;
 using Melmedex.Core.DataModel.DataObjects;
 using Melmedex.Core.Commands;
-using Melmedex.Core.Forms.Models;
-using Melmedex.Core.Forms;
 using Melmedex.Utilities.Collections;
 using Melmedex.Units.Core;
 using Melmedex.Core.Units;

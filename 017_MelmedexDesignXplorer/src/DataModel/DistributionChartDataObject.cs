@@ -3,7 +3,6 @@ namespace Melmedex.DesignXplorer.DataModel
     using System;
     using System.Collections.Generic;
     using System.Linq;
-    using Melmedex.Graphics.Data.RenderStyle;
     using Melviren.TabularData;
     using Melmedex.Core.Commands;
     using Melmedex.Core.DataModel;
@@ -11,13 +10,11 @@ namespace Melmedex.DesignXplorer.DataModel
     using Melmedex.Core.DataSpecs;
     using Melmedex.Core.Events;
     using Melmedex.Core.Locale;
-    using Melmedex.Core.Services;
     using Melmedex.DesignXplorer.API.Common;
     using Melmedex.Graphics.Commands;
     using Melmedex.Utilities;
     using Melmedex.Utilities.Collections;
     using Melmedex.Utilities.FormatWriter;
-    using Melmedex.Graphics.Data.VariableBase;
 
     /// <summary>
     /// Class DistributionChartDataObject.

@@ -8,7 +8,6 @@ using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.DataObjects;
 using Melmedex.Core.DataSpecs;
 using Melmedex.Core.Locale;
-using Melmedex.Core.Service;
 using Melmedex.DesignXplorer.Commands;
 using Melmedex.DesignXplorer.Utils;
 using Melmedex.DesignXplorer.DataModel;
@@ -21,7 +20,6 @@ using Melmedex.Core.Persistence;
 using Melmedex.DesignXplorer.Queries;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Core.Events;
-using TraceWriteLevel = Melmedex.Utilities.TraceWriter.TraceWriteLevel;
 
 
 namespace Melmedex.DesignXplorer.DataModel

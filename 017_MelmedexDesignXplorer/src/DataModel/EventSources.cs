@@ -2,7 +2,6 @@ namespace Melmedex.DesignXplorer.DataModel
 {
     using Melmedex.Core.Commands;
     using Melmedex.Core.DataModel;
-    using Melmedex.Core.Undo;
     using Melmedex.DesignXplorer.Commands;
     using Melmedex.DesignXplorer.ParameterManager;
     using Melmedex.DesignXplorer.Utils;

@@ -12,7 +12,6 @@ using Melmedex.DesignXplorer.API.Optimization;
 
 using Melmedex.DesignXplorer.Utils;
 
-using QIQueryOptimizationContext = Melmedex.DesignXplorer.Persistence.Optimization.QIQueryOptimizationContext;
 
 using Melmedex.DesignXplorer.Commands;
 

@@ -1,5 +1,6 @@
 namespace Melmedex.DesignXplorer.DataModel
 {
+    using Melmedex.Graphics.Controller;
     using System.Collections.Generic;
     using System.Linq;
     using Melmedex.Core.Commands;

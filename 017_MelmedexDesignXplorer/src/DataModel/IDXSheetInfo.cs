@@ -1,8 +1,8 @@
 namespace Melmedex.DesignXplorer.DataModel
 {
+    using Melmedex.Utilities.Table;
     using Melviren.TabularData;
     using Melmedex.Core.DataModel;
-    using Melmedex.Utilities.Table;
 
     /// <summary>
     /// The interface for ODM based presentation tabular sheets

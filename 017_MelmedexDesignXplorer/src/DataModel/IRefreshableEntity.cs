@@ -1,5 +1,6 @@
 namespace Melmedex.DesignXplorer.DataModel
 {
+    using Melmedex.Core.DataModel;
     using System.Collections.Generic;
     using Melmedex.Core.Commands;
 

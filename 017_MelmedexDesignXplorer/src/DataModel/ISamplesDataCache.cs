@@ -3,7 +3,6 @@ namespace Melmedex.DesignXplorer.DataModel
     using System.Collections.Generic;
     using Melmedex.Core.Commands;
     using Melmedex.Core.DataModel;
-    using Melmedex.Core.Undo;
     using Melmedex.DesignXplorer.OptimizationEngine;
     using Melmedex.DesignXplorer.ParameterManager;
     using Melmedex.DesignXplorer.Utils;

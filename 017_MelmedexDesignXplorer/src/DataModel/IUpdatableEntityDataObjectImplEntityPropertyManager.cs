@@ -2,15 +2,10 @@ using System;
 using System.CodeDom.Compiler;
 using System.Collections.Generic;
 
-using Melmedex.Core.FileProcessing;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Core.DataModel;
-using Melmedex.Core.DataModel.Core;
-using Melmedex.Core.Util;
-using Melmedex.Core.Logic;
 
 
-using Melmedex.DesignXplorer.DesignData;
 
 namespace Melmedex.DesignXplorer.DataModel
 {

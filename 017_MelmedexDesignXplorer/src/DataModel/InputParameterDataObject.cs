@@ -1,4 +1,5 @@
 using System;
+using static Melmedex.Utilities.Table.Column;
 using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;
 using System.Globalization;
@@ -6,19 +7,15 @@ using System.Linq;
 using Melviren.ComponentSystem;
 using Melviren.ParameterManager.Unmanaged;
 using Melviren.TabularData;
-using Melviren.Units.Commands;
 using Melmedex.ACT.Core;
 using Melmedex.ACT.Core.Application.Model;
 using Melmedex.ACT.Core.SimData;
 using Melmedex.ACT.Core.Utilities;
 using Melmedex.Core.Commands;
-using Melmedex.Core.Data;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.DataObjects;
-using Melmedex.Core.DataModel.DataObjects.Runtime;
 using Melmedex.Core.DataSpecs;
 using Melmedex.Core.Events;
-using Melmedex.Core.Graphics;
 using Melmedex.Core.Locale;
 using Melmedex.Core.Units;
 using Melmedex.DesignXplorer.API;
@@ -29,9 +26,6 @@ using Melmedex.DesignXplorer.ParameterManager;
 using Melmedex.DesignXplorer.Utils;
 using Melmedex.Utilities;
 using Melmedex.Utilities.Collections;
-using Melmedex.Utilities.DisposeVerifier;
-using Melmedex.Utilities.Table;
-using Melmedex.Utilities.Table.Column;
 using DiscreteParam = Melmedex.DesignXplorer.ParameterManager.IDiscreteItf;
 
 namespace Melmedex.DesignXplorer.DataModel

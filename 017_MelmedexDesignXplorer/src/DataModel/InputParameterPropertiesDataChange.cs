@@ -1,3 +1,4 @@
+using Melmedex.Core.DataModel;
 using System.Collections.ObjectModel;
 
 namespace Melmedex.DesignXplorer.DataModel

@@ -5,12 +5,10 @@ namespace Melmedex.DesignXplorer.DataModel
     using System.Collections.Generic;
     using System.Runtime.CompilerServices;
     using Melmedex.Core.Commands;
-    using Melmedex.Core.Common;
     using Melmedex.Core.DataModel;
     using Melmedex.Core.DataSpecs;
     using Melmedex.Core.DataModel.DataObjects;
     using Melmedex.Core.Locale;
-    using Melmedex.Core.Naming;
     using Melmedex.DesignXplorer.MetaModelManager;
     using Melmedex.DesignXplorer.Utils;
     using Melmedex.Utilities;

@@ -1,5 +1,6 @@
 namespace Melmedex.DesignXplorer.DataModel
 {
+	using Melmedex.Graphics.Controller;
 	using Melmedex.Core.Commands;
 	using Melmedex.Core.Commands.Standard;
 	using Melmedex.Core.DataModel;

@@ -5,15 +5,9 @@ using Melmedex.Core.DataModel;
 using Melmedex.Core.DataSpecs;
 using Melmedex.Core.Commands;
 using Melmedex.Core.Persistence;
-using Melmedex.Utility.SerializationHelpers.v1;
-using Melmedex.DesignXplorer.CharacteristicMappingLib;
-using Melmedex.DesignXplorer.DesignHistory;
 using Melmedex.DesignXplorer.ParameterManager;
-using Melmedex.DesignXplorer.SensitivitiesMappingLib;
-using Melmedex.DesignXplorer.ResponseSurfaceLib;
 using Melviren.ParameterManager.Unmanaged;
 using System.Linq.Expressions;
-using Melmedex.Utility.ExceptionMgt;
 
 namespace Melmedex.DesignXplorer.DataModel
 {

@@ -6,7 +6,6 @@ using Melmedex.Utilities;
 using System.Collections.Generic;
 using System;
 using Melmedex.Core.DataModel;
-using Melmedex.Core.Common;
 
 namespace Melmedex.DesignXplorer.DataModel
 {

@@ -1,23 +1,15 @@
 using Melmedex.Core.Commands;
-using Melmedex.Core.DataInterfaces;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.DataObjects;
 using Melmedex.Core.DataSpecs;
-using Melmedex.Core.Hosting;
 using Melmedex.Core.Locale;
-using Melmedex.DesignXplorer.API.UpdateOption;
 using Melmedex.DesignXplorer.Commands;
-using Melmedex.DesignXplorer.DataInterfaces;
 using Melmedex.DesignXplorer.MetaModelManager;
 using Melmedex.Utilities;
 using Melmedex.Utilities.Collections;
-using Melmedex.Utilities.Debug;
-using DesignXplorer_Interop;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Melmedex.Core.Util;
-using UnitConv = Melmedex.Core.Units.UnitConversion;
 using Melmedex.DesignXplorer.API.Optimization;
 
 namespace Melmedex.DesignXplorer.DataModel

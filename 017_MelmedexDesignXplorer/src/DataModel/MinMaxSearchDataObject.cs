@@ -7,7 +7,6 @@ using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.DataObjects;
 using Melmedex.Core.DataSpecs;
 using Melmedex.Core.Locale;
-using Melmedex.Core.DataModel.IDs;
 using Melmedex.Utilities.Collections;
 using Melmedex.DesignXplorer.Commands;
 

@@ -1,3 +1,4 @@
+using Melmedex.DesignXplorer.API.Optimization;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.DataObjects;
 using Melmedex.Core.DataSpecs;
@@ -12,9 +13,6 @@ using Melviren.ComponentSystem;
 using Melmedex.Utilities;
 using Melmedex.DesignXplorer.Commands;
 using System;
-using Melviren.ProjectReporting;
-using Melviren.Units.Commands;
-using Melviren.Units.Core;
 
 namespace Melmedex.DesignXplorer.DataModel
 {

@@ -23,7 +23,6 @@ namespace Melmedex.DesignXplorer.DataModel
 	using Melmedex.ParameterManager;
 	using Melmedex.Utilities;
 	using Melmedex.Utilities.Collections;
-	using Melmedex.Utilities.Security;
 	
 	using DXAPIOptim = Melmedex.DesignXplorer.API.Optimization;
 

@@ -8,13 +8,10 @@ namespace Melmedex.DesignXplorer.DataModel
     using System.Runtime.InteropServices;
     using Melviren.ComponentSystem;
     using Melviren.TabularData;
-    using Melmedex.Core.Collections;
     using Melmedex.Core.Commands;
-    using Melmedex.Core.Commands.Internal;
-    using Melmedex.Core.Data;
     using Melmedex.Core.DataModel;
+    using Melmedex.Core.DataModel.ProjectSystem;
     using Melmedex.Core.DataModel.DataObjects;
-    using Melmedex.Core.DataModel.Queries;
     using Melmedex.Core.DataSpecs;
     using Melmedex.Core.FileManagement.Commands;
     using Melmedex.Core.FileManagement.Queries;
@@ -24,9 +21,6 @@ namespace Melmedex.DesignXplorer.DataModel
     using Melmedex.DesignXplorer.API.Common;
     using Melmedex.DesignXplorer.Commands;
     using Melmedex.DesignXplorer.Commands.Apip;
-    using Melmedex.DesignXplorer.Commands.Applications.OptimizationMethodApplication.Methods.Criteria;
-    using Melmedex.DesignXplorer.Commands.Applications.OptimizationMethodApplication.Methods.GeneticAlgorithms.MultiObjectiveGenetic;
-    using Melmedex.DesignXplorer.Commands.Applications.OptimizationMethodApplication.Methods.GeneticAlgorithms.SingleObjectiveGenetic;
     using Melmedex.DesignXplorer.EvaluationManager;
     using Melmedex.DesignXplorer.MetaModelManager;
     using Melmedex.DesignXplorer.ParameterManager;
@@ -37,7 +31,6 @@ namespace Melmedex.DesignXplorer.DataModel
     using Melmedex.Utilities;
     using Melmedex.Utilities.Collections;
     using DesignXplorer.Interop;
-    using TabularData.Interop;
     using Queries;
 
     [DataEntity]

@@ -11,13 +11,9 @@ using Melmedex.Core.DataModel.DataObjects;
 using Melmedex.Core.Locale;
 
 using Melmedex.DesignXplorer.Commands;
-using Melmedex.DesignXplorer.DOESetModelWrapper;
-using Melmedex.DesignXplorer.DXEngineWrapper;
-using Melmedex.DesignXplorer.Errors;
 using Melmedex.DesignXplorer.SessionManager;
 using Melmedex.DesignXplorer.Utils;
 
-using Melmedex.DXServer;
 
 using Melmedex.ProjectSchematic;
 

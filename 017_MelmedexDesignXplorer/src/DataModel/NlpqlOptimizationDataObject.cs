@@ -1,3 +1,4 @@
+using Melmedex.DesignXplorer.API.Optimization;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -7,17 +7,13 @@ using System.ComponentModel;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.DataObjects;
-using Melmedex.Core.DataModel.Queries;
 using Melmedex.Core.DataSpecs;
 using Melmedex.Core.Locale;
-using Melmedex.Core.Plugins;
-using Melmedex.Core.Services;
 using Melmedex.DesignXplorer.MetaModelManager;
 using Melmedex.DesignXplorer.Utils;
 using Melmedex.Utilities;
 using Melmedex.Utilities.Collections;
 using System.Linq.Expressions;
-using Melmedex.DesignXplorer.PublicAPIs;
 
 #endregion
 

@@ -13,8 +13,6 @@ namespace Melmedex.DesignXplorer.DataModel
     using Melmedex.Core.DataModel;
     using Melmedex.Core.DataModel.DataObjects;
     using Melmedex.Core.DataSpecs;
-    using Melmedex.Core.IO.ProjectStore;
-    using Melmedex.Core.IO.Result;
     using Melmedex.Core.Locale;
     using Melmedex.Core.Units;
     using Melmedex.DesignXplorer.API.Optimization;

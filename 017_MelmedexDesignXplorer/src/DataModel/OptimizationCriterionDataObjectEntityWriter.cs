@@ -1,6 +1,5 @@
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.ProjectSystem;
-using Melmedex.Core.DataModel.Entities;
 using System.Collections.Generic;
 
 namespace Melmedex.DesignXplorer.DataModel

@@ -1,8 +1,5 @@
 namespace Melmedex.DesignXplorer.DataModel
 {
-	using Melmedex.Core.InteropExchange;
-	using Melmedex.Utility.Diagnostics;
-	using Melmedex.Utility.CallbackInterfaces;
 	using Melmedex.DesignXplorer.Interop;
 	using Melmedex.Core.DataSpecs;
 

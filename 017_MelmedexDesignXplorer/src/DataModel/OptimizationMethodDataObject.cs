@@ -10,13 +10,12 @@ using Melmedex.Core.DataSpecs;
 using Melmedex.Core.Events;
 using Melmedex.DesignXplorer.API.Optimization;
 using Melmedex.DesignXplorer.Commands;
-using Melmedex.DesignXplorer.DataSpecs;
 using Melmedex.DesignXplorer.MetaModelManager;
 using Melmedex.DesignXplorer.SessionManager;
 using Melmedex.DesignXplorer.Utils;
 using Melmedex.Utilities;
 using Melmedex.Utilities.Collections;
-using ExtensionMediator = Melmedex.DesignXplorer.Commands.Addin.ExtensionMediator;
+using ExtensionMediator = Melmedex.DesignXplorer.Commands.ExtensionMediator;
 
 namespace Melmedex.DesignXplorer.DataModel
 {

@@ -22,15 +22,13 @@ using static Melmedex.DesignXplorer.Commands.Addin;
 using Melmedex.DesignXplorer.Commands.Apip;
 using Melmedex.DesignXplorer.Interop;
 using Melmedex.DesignXplorer.MetaModelManager;
-using Melmedex.DesignXplorer.MetaModelManager.Unmanaged_Surrogates;
 using Melmedex.DesignXplorer.OptimizationEngine;
 using Melmedex.DesignXplorer.ParameterManager;
 using Melmedex.DesignXplorer.Queries;
 using Melmedex.DesignXplorer.Utils;
 using Melmedex.Utilities;
 using Melmedex.Utilities.Collections;
-using Melmedex.Utilities.Graphics;
-using IPresentationTabularData = Melviren.TabularData.IPresentationTabularData;
+using IPresentationTabularData = Melmedex.DesignXplorer.DataModel.IPresentationTabularData;
 using IParameter = Melmedex.DesignXplorer.ParameterManager.IParameterItf;
 
 namespace Melmedex.DesignXplorer.DataModel

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.DataObjects;
-using Melmedex.Core.DataModel.DataTransfers.Protocols;
 using Melmedex.Core.DataSpecs;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel.ProjectSystem;

@@ -6,6 +6,7 @@ namespace Melmedex.DesignXplorer.DataModel
     using System.Text;
     using Melmedex.Core.Commands;
     using Melmedex.Core.DataModel;
+    using Melmedex.Core.DataModel.ProjectSystem;
     using Melmedex.Core.DataModel.DataObjects;
     using Melmedex.Core.DataSpecs;
     using Melmedex.DesignXplorer.API.Common;

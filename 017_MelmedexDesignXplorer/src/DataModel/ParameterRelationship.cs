@@ -7,7 +7,6 @@ using Melmedex.Core.DataSpecs;
 using Melmedex.Core.Events;
 using Melmedex.Core.Expressions;
 using Melmedex.Core.Locale;
-using Melmedex.Core.Logging;
 using Melmedex.Core.Units;
 using Melmedex.Utilities.Collections;
 using Melviren.ComponentSystem;
@@ -15,7 +14,6 @@ using Melviren.ComponentSystem;
 using Melmedex.DesignXplorer.API.Common;
 using Melmedex.DesignXplorer.Commands;
 using System;
-using System.Collections.ObjectModel;
 using System.Globalization;
 
 using Melmedex.DesignXplorer.API.Optimization;

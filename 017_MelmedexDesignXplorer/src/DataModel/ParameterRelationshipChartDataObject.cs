@@ -6,6 +6,7 @@ using Melmedex.Core.DataSpecs;
 using Melmedex.Graphics;
 using Melmedex.Graphics.Data;
 using Melmedex.Utilities;
+using Melmedex.DesignXplorer.MetaModelManager;
 using Message = Melmedex.Core.Locale.Message;
 
 namespace Melmedex.DesignXplorer.DataModel

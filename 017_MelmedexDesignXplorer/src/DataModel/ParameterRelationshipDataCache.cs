@@ -1,3 +1,4 @@
+using Melmedex.Core.DataModel.ProjectSystem;
 using System;
 using System.Collections.Generic;
 using System.Linq;

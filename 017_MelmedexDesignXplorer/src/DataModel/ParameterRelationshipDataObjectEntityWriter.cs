@@ -1,6 +1,5 @@
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.ProjectSystem;
-using Melmedex.Core.Identifiers;
 using System.Collections.Generic;
 using System.CodeDom.Compiler;
 

@@ -2,11 +2,7 @@ namespace Melmedex.DesignXplorer.DataModel
 {
     using Melmedex.Core.DataModel;
     using Melmedex.Core.Events;
-    using Melmedex.Core.Events.Commands;
-    using Melmedex.Core.Math;
     using Melmedex.Core.Messaging;
-    using Melmedex.Core.Pamlibrary.DX;
-    using Melmedex.Core.Parameters.Advanced;
     using Melmedex.Core.Units;
 
     #region value interfaces

@@ -1,10 +1,5 @@
 namespace Melmedex.DesignXplorer.DataModel
 {
-	using Melmedex.Core.InteropExchange;
-	using Melmedex.DesignXplorer.Interfaces;
-	using Melmedex.Utility.CallbackInterfaces;
-	using Melmedex.Utility.Diagnostics;
-	using Melmedex.Core.UI.ExposedObject;
 	using Melmedex.DesignXplorer.Interop;
 
 

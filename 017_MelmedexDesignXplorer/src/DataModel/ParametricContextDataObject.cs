@@ -1,3 +1,4 @@
+using Melmedex.Core.DataSpecs;
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -13,8 +14,6 @@ using Melmedex.DesignXplorer.SessionManager;
 using Melmedex.DesignXplorer.ParameterManager;
 using Melmedex.DesignXplorer.Utils;
 using Melviren.ParameterManager.Unmanaged;
-using Melmedex.Core.Utilities;
-using Melmedex.DesignXplorer.ADOMeshTransfer;
 using Melmedex.Core.Units;
 using Melmedex.DesignXplorer.Commands;
 using Melmedex.DesignXplorer.MetaModelManager;

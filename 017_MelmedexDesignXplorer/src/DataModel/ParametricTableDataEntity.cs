@@ -1,4 +1,5 @@
 using System;
+using static Melmedex.Utilities.Table.Column;
 using System.Collections.Generic;
 using System.Linq;
 using Melmedex.Core.Commands;
@@ -8,7 +9,6 @@ using Melmedex.Core.DataModel.DataObjects;
 using Melmedex.DesignXplorer.ObjectManager;
 using Melmedex.DesignXplorer.Utils;
 using Melmedex.Utilities;
-using Melmedex.Utilities.Table.Column;
 using Melviren.TabularData;
 using Melmedex.Utilities.Collections;
 using Melmedex.DesignXplorer.Commands;

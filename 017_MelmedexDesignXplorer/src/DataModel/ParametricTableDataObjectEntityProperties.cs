@@ -1,7 +1,5 @@
 namespace Melmedex.DesignXplorer.DataModel
 {
-	using Melmedex.Core.InteropExchange;
-	using Melmedex.Core.UI.ExposedObject;
 	using Melmedex.DesignXplorer.Interop;
 
 

@@ -2,10 +2,8 @@ namespace Melmedex.DesignXplorer.DataModel
 {
         using System;
         using System.Collections.Generic;
-        using Melmedex.Core.Dynamic;
         using Melmedex.Core.DataModel;
         using Melmedex.Core.DataModel.ProjectSystem;
-        using Melmedex.ACT.Automation.Interop;
     
         [System.CodeDom.Compiler.GeneratedCodeAttribute("Melmedex.Core.CodeGeneration", "0.0")]
         public class ROMVariableDataObjectEntityReader

@@ -1,5 +1,4 @@
 using System.Linq;
-using Melmedex.ACT.Automation;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.DataObjects;
@@ -9,17 +8,12 @@ using Melmedex.Core.Units;
 using Melmedex.Utilities;
 using Melmedex.DesignXplorer;
 using Melmedex.DesignXplorer.Commands;
-using Melmedex.DesignXplorer.DirectOptimization;
-using Melmedex.DesignXplorer.DOEandCRMethodsManager;
 using Melmedex.DesignXplorer.EvaluationManager;
 using Melmedex.DesignXplorer.MetaModelManager;
-using Melmedex.DesignXplorer.ModelingCenter;
 using Melmedex.DesignXplorer.ParameterManager;
-using Melmedex.DesignXplorer.ParameterManager.Direct;
 using Melmedex.DesignXplorer.SessionManager;
 using Melmedex.DesignXplorer.Utils;
 using _DXMatrix2DClass = Melmedex.DesignXplorer.Utils._DXMatrix2DClass;
-using SensitivityCalcType = Melmedex.DesignXplorer.EvaluationManager.enumSensCalculation;
 namespace Melmedex.DesignXplorer.DataModel
 {
     /// <summary>

@@ -4,14 +4,10 @@ using System.Collections.Generic;
 using Melmedex.DesignXplorer.Utils;
 
 using Melmedex.Core.Commands;
-using Melmedex.Core.Common;
 using Melmedex.Core.DataModel;
-using Melmedex.Core.DataModel.DataObjects.Synchronization;
 using Melmedex.Core.DataSpecs;
-using Melmedex.DesignXplorer.Application;
 using Melmedex.DesignXplorer.SessionManager;
 using Melmedex.DesignXplorer.MetaModelManager;
-using Melmedex.DesignXplorer.SolutionManager;
 using Melmedex.Utilities.Collections;
 
 namespace Melmedex.DesignXplorer.DataModel
@@ -25,12 +21,12 @@ namespace Melmedex.DesignXplorer.DataModel
         [Spec(Access = SpecAccess.InternalReadOnly, Exposure = ExposureLevel.Data)]
         public DataReference FileReference;
 
-        public ReducedOrderModelDataObject(string name, DataObjects.DataObjectContainer owningContainer)
+        public ReducedOrderModelDataObject(string name, Melmedex.Core.DataModel.DataObjects.DataObjectContainer owningContainer)
             : base(name, owningContainer)
         {
         }
 
-        public ReducedOrderModelDataObject(IDXMetaModel metamodel, DataObjects.DataObjectContainer owningContainer, string name, string dxcontextname)
+        public ReducedOrderModelDataObject(IDXMetaModel metamodel, Melmedex.Core.DataModel.DataObjects.DataObjectContainer owningContainer, string name, string dxcontextname)
             : base(metamodel, name, dxcontextname, owningContainer)
         {
             State.Unset(ModelStateDetails.IsNotSolved);

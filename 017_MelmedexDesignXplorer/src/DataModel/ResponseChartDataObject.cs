@@ -22,11 +22,11 @@ using Melmedex.DesignXplorer.Commands;
 using Melmedex.DesignXplorer.EvaluationManager;
 using Melmedex.DesignXplorer.MetaModelManager;
 using Melmedex.DesignXplorer.ParameterManager;
-using Melmedex.DesignXplorer.PublicAPIs;
 using Melmedex.DesignXplorer.Queries;
 using Melmedex.DesignXplorer.Utils;
 using Melmedex.Graphics.Commands;
 using Melmedex.Graphics.Controller;
+using IQualifier = Melmedex.Graphics.Controller.IQualifier;
 using Melmedex.Graphics.Data;
 using Melmedex.Utilities;
 using Melmedex.Utilities.Collections;
@@ -40,7 +40,7 @@ namespace Melmedex.DesignXplorer.DataModel
 	/// recreating data variables.
 	/// </summary>
 	[DXChart(enumChartType.XY, IconName="DXResponseChart", IsResponsePointDependent = true)]
-	[Melmedex.Core.DataModel.DataEntity("ResponseChart",
+	[Melmedex.Core.DataSpecs.DataEntity("ResponseChart",
 		MemberApplicabilityHandler = typeof(ResponseChartDataObjectMemberApplicabilityHandler), IsParameterizable = false, Label = "Response")]
 	public class ResponseChartDataObject : BaseChartDataObject, IChartDataModelAccess
 	{

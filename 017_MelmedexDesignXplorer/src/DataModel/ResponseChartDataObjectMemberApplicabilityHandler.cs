@@ -1,3 +1,4 @@
+using Melmedex.Core.DataModel;
 using System.Collections.Generic;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataSpecs;

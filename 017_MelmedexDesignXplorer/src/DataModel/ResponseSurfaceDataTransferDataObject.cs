@@ -1,7 +1,6 @@
 using Melmedex.Core.DataSpecs;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.DataObjects;
-using Melmedex.Core.DataModel.DataCore;
 
 namespace Melmedex.DesignXplorer.DataModel
 {

@@ -1,8 +1,6 @@
 namespace Melmedex.DesignXplorer.DataModel
 {
-	using Melmedex.Core.InteropExchange;
 	using Melmedex.Core.DataSpecs;
-	using Melmedex.Core.UI.ExposedObject;
 	using Melmedex.DesignXplorer.Interop;
 
 

@@ -15,14 +15,8 @@ using Melmedex.DesignXplorer.Commands;
 using Melviren.TabularData;
 using Message = Melmedex.Core.Locale.Message;
 using MessageType = Melmedex.Core.Messaging.MessageType;
-using IMessageService = Melmedex.Core.Messaging.IMessageService;
 using EventBuilder = Melmedex.DesignXplorer.Commands.EventBuilder;
-using CommonHelper = Melmedex.DesignXplorer.Commands.CommonHelper;
-using Melmedex.Core.Services;
-using Melmedex.Core.Converters;
-using Melmedex.Core.DataModel.DataObjects.ProjectSystem;
 using Melmedex.ACT.Interfaces.Graphics;
-using Melmedex.Core.Graphics;
 
 namespace Melmedex.DesignXplorer.DataModel
 {
@@ -51,7 +45,7 @@ namespace Melmedex.DesignXplorer.DataModel
 		/// <summary>
 		/// The variability of kernel function.
 		/// </summary>
-		[Spec(Label = "Kernel Variation Type", Default = DesignXplorer.MetaModelManager.enumInterpolType.eVARIABLE,
+		[Spec(Label = "Kernel Variation Type", Default = enumKernelVariationType.eVARIABLE,
 			Group = "Meta Model", Exposure = ExposureLevel.Primary)]
 		public enumKernelVariationType KernelVariationType;
 

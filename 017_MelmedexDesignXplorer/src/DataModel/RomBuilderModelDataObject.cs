@@ -6,15 +6,11 @@ using System.Diagnostics;
 using System.IO;
 
 
-using Melmedex.ACT.Automation.Mechanical;
 using Melmedex.ACT.Interfaces.Analysis;
-using Melmedex.ACT.Automation;
 using Melviren.ComponentSystem;
 using Melmedex.Utilities;
 using Melmedex.Utilities.Collections;
-using Melviren.Utilities;
 using Melmedex.Core.Units;
-using Melmedex.Core.DataCommands;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataSpecs;
 using Melmedex.Core.Commands;
@@ -22,34 +18,17 @@ using Melmedex.DesignXplorer.Commands;
 using Melmedex.DesignXplorer.MetaModelManager;
 using Melmedex.DesignXplorer.SessionManager;
 using Melmedex.DesignXplorer.ParameterManager;
-using Melmedex.DesignXplorer.Core.Internal;
 using Melmedex.Core.DataModel.DataObjects;
-using Melviren.ComponentSystem.Unmanaged.V151.Interop.AMD;
 using Melmedex.ParameterManager;
 using Melmedex.ParameterManager.Queries;
 using Melviren.ParameterManager.Unmanaged;
-using Melviren.DesignXplorer.Core.Internal.ParameterManager;
 using Melmedex.ParameterManager.Commands;
 using Melmedex.Core.Commands.Standard;
-using Melmedex.DesignXplorer.Core.Internal.Commands;
 using Melmedex.Core;
-using Melmedex.Core.DataModel.DataObjects.System;
-using Melmedex.Core.DataModel.Infrastructure;
-using Melmedex.Core.Abstractions.Graphics;
-using Melmedex.Common.Interop.DSReporting;
-using Melviren.ProjectReporting.Interop;
-using Melmedex.DesignXplorer.Core.Internal.Reporting;
-using Melmedex.ProjectSchematic.Interop.Automation;
 using Melmedex.ProjectSchematic.Commands;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Core.FileManagement.Queries;
-using Melmedex.Core.JobManagement.Commands;
-using Melmedex.Core.JobManagement.Queries;
 using Melmedex.ACT.Interfaces.Common;
-using Melmedex.Core.AddInIntegration;
-using PostProcessingType = Melviren.ComponentSystem.PostProcessingType;
-using Melmedex.Core.AddInIntegration.DataSpecs;
-using Melmedex.Core.DataModel.DataSpecs;
 
 namespace Melmedex.DesignXplorer.DataModel
 {

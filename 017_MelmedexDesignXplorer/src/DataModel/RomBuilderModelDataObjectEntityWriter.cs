@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Core.DataModel;
-using DesignXplorer.Interop;
 
 namespace Melmedex.DesignXplorer.DataModel
 {

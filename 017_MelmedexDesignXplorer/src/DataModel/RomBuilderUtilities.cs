@@ -1,4 +1,4 @@
-using Melviren.UI.Toolkit;
+using Melmedex.Core.DataModel;
 using Melmedex.DesignXplorer.ParameterManager;
 using System;
 using System.Collections.Generic;
@@ -21,12 +21,8 @@ using System.Linq;
 using System.Xml.Serialization;
 using System.Runtime.Serialization.Json;
 using System.Runtime.Serialization;
-using Melviren.TabularData.Interop.Core;
 using Melviren.TabularData.Commands;
 using Melviren.TabularData;
-using Melviren.ProjectReporting.Interop;
-using Melviren.Graphics.Commands;
-using Melviren.Graphics;
 
 namespace Melmedex.DesignXplorer.DataModel
 {

@@ -1,16 +1,8 @@
-using Melviren.Utilities;
 using Melmedex.ACT.Core.SimData;
-using Melmedex.ACT.Math;
-using Melmedex.Core.AttributeManager;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.DataObjects;
-using Melmedex.Core.DataViewPresentation;
 using Melmedex.Core.Locale;
-using Melmedex.DesignXplorer.Commands.HdlParameterization;
 using DataObjectContainer = Melmedex.Core.DataModel.DataObjects.DataObjectContainer;
-using IContext = Melmedex.Core.Commands.IContext;
-using IDataObject = Melmedex.Core.DataModel.DataObjects.IDataObject;
-using DesignExplorerCommands = Melmedex.DesignXplorer.Commands.Commands.DesignExplorer;
 
 namespace Melmedex.DesignXplorer.DataModel
 {

@@ -7,7 +7,6 @@ using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.DataObjects;
 using Melmedex.Core.DataSpecs;
 using Melmedex.DesignXplorer.Commands;
-using Melmedex.DesignXplorer.Commands.Addin;
 using Melmedex.DesignXplorer.Utils;
 using Melmedex.Utilities.Collections;
 using Melmedex.Utilities;

@@ -1,15 +1,10 @@
 using System;
 using System.CodeDom.Compiler;
 
-using Melmedex.Core.FileProcessing;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Core.DataModel;
-using Melmedex.Core.DataModel.Core;
-using Melmedex.Core.Util;
-using Melmedex.Core.Logic;
 
 
-using DM.DOE;
 
 namespace Melmedex.DesignXplorer.DataModel
 {

@@ -1,6 +1,5 @@
 namespace Melmedex.DesignXplorer.DataModel
 {
-	using Melmedex.Core.InteropExchange;
 	using Melmedex.DesignXplorer.Interop;
 
 

@@ -5,7 +5,6 @@ using System.Linq;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.DataObjects;
-using Melmedex.Core.DataModel.Types;
 using Melmedex.Core.Locale;
 using Melmedex.DesignXplorer.Commands;
 using Melmedex.DesignXplorer.DataModel;

@@ -11,7 +11,6 @@ using Melmedex.DesignXplorer.MetaModelManager;
 using Melmedex.DesignXplorer.ParameterManager;
 using Melmedex.DesignXplorer.Utils;
 using Melmedex.Graphics.Commands;
-using Melmedex.Graphics.Data.RenderStyle;
 using Melmedex.Utilities;
 using Melmedex.Utilities.Collections;
 using Melmedex.Utilities.FormatWriter;

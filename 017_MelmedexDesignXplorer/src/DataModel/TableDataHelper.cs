@@ -1,11 +1,7 @@
 using Melviren.ComponentSystem;
 using Melviren.TabularData.Commands;
-using Melviren.TabularData.Interop.Core;
-using Melviren.Utilities.PerformanceProfiler;
-using Melviren.Utilities.StructuredExceptionInformation;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel.ProjectSystem;
-using Melmedex.Core.DataModel.ProjectSystem.Queries;
 using Melmedex.DesignXplorer.ParameterManager;
 using System;
 using System.Collections;

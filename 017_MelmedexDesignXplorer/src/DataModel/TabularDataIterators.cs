@@ -1,12 +1,11 @@
+using Melmedex.Utilities.Table;
 using Melmedex.Core.DataSpecs;
 using Melmedex.Core.Locale;
 using Melviren.ComponentSystem;
 using Melviren.TabularData;
 using Melmedex.DesignXplorer.ParameterManager;
-using Melmedex.DesignXplorer.Settings;
 using System;
 using System.Collections.Generic;
-using Melviren.DesignXplorer;
 
 namespace Melmedex.DesignXplorer.DataModel
 {

@@ -14,7 +14,6 @@ using Melmedex.Core.Expressions;
 using Melmedex.Core.Persistence;
 using Melmedex.Core.Units;
 using Melmedex.DesignXplorer.Commands;
-using Melmedex.DesignXplorer.Commands.Interop;
 using Melmedex.DesignXplorer.ParameterManager;
 using Melmedex.DesignXplorer.Utils;
 using Melmedex.ParameterManager.Commands;
@@ -24,7 +23,6 @@ using Melmedex.Units.Queries;
 using Melmedex.Utilities;
 using Melmedex.Utilities.Collections;
 using Melviren.ParameterManager.Unmanaged;
-using Melviren.ProjectSchematic.SchematicEntityManager;
 
 #endregion
 

@@ -1,6 +1,5 @@
 namespace Melmedex.DesignXplorer.DataModel
 {
-	using Melmedex.Core.InteropExchange;
 	using Melmedex.Core.DataSpecs;
 	using Melmedex.DesignXplorer.Interop;
 

@@ -1,6 +1,4 @@
 using Melmedex.Core;
-using Melmedex.Core.Automation;
-using Melmedex.Core.Automation.Attributes;
 using Melmedex.Core.Commands;
 
 using Melmedex.Core.ProgressMonitoring;

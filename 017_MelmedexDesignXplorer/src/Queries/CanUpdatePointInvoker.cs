@@ -3,7 +3,6 @@ using System.CodeDom.Compiler;
 #pragma warning restore
 using Melmedex.Core;
 using Melmedex.Core.Commands;
-using Melmedex.Core.Caching;
 using Melmedex.Core.DataModel.ProjectSystem;
 #pragma warning restore
 namespace Melmedex.DesignXplorer.Queries

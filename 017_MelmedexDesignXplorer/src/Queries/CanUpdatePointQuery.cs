@@ -2,7 +2,6 @@ using Melmedex.Core;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
 using Melmedex.DesignXplorer.DataModel;
-using Melmedex.DesignXplorer.Properties;
 using System.Linq;
 
 namespace Melmedex.DesignXplorer.Queries
@@ -29,6 +28,12 @@ namespace Melmedex.DesignXplorer.Queries
 	[DataEntityMethodForJournaling("Melmedex.DesignXplorer.Commands.Addin:Evaluate", "CustomCandidatePoint", "CanUpdate")]
     public class CanUpdatePointQuery : IQuery
     {
+        /// <summary>Runs the command as its invoker does (callers name the command).</summary>
+        public static bool InvokeAndWait(Melmedex.Core.Commands.IQueryContext context, Melmedex.Core.DataModel.DataReference Point, object Source)
+        {
+            return CanUpdatePointInvoker.InvokeAndWait(context, Point, Source);
+        }
+
 		/// <summary>Point to query.</summary>
 		[Parameter]
 		public DataReference Point;

@@ -3,11 +3,8 @@ using System.Collections.Generic;
 using Melmedex.Core.Commands;
 using System.Resources;
 using Melmedex.Core;
-using Melmedex.Core.Data;
 using Melmedex.Core.DataSpecs;
 using Melmedex.Core.Units;
-using Melmedex.CoreApp;
-using Melmedex.CoreApp.Data;
 using System.CodeDom.Compiler;
 
 namespace Melmedex.DesignXplorer.Queries

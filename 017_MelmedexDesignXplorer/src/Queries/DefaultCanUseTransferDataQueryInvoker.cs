@@ -4,7 +4,6 @@ using System.CodeDom.Compiler;
 using System.Collections.Generic;
 using Melmedex.Core;
 using Melmedex.Core.Commands;
-using Melmedex.Core.Caching;
 using Melmedex.Core.DataModel.ProjectSystem;
 #pragma warning restore
 namespace Melmedex.DesignXplorer.Queries

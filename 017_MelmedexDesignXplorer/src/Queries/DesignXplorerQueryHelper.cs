@@ -1,8 +1,6 @@
 using System.CodeDom.Compiler;
 using System.Collections.Generic;
-using ACT = Melmedex.Core.DataModel.Commands;
 using Melmedex.Core.Commands;
-using Melmedex.Core.DataModel.Commands;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.DataObjects;
 using Melmedex.Core.DataModel.ProjectSystem;

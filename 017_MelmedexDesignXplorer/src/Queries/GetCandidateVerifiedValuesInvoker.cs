@@ -4,7 +4,6 @@ using System.CodeDom.Compiler;
 #pragma warning restore
 using Melmedex.Core;
 using Melmedex.Core.Commands;
-using Melmedex.Core.Caching;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Utilities.Collections;
 #pragma warning restore

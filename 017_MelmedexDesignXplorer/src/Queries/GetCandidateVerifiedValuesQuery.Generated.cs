@@ -5,16 +5,9 @@ using System.Collections.Generic;
 using System.Linq;
 using Melmedex.Core;
 using Melmedex.Core.Commands;
-using Melmedex.Core.Commands.CodeGeneration;
-using Melmedex.Core.Commands.ExceptionHandling;
-using Melmedex.Core.CSharp.IO;
 using Melmedex.Core.DataModel;
-using Melmedex.Core.Journaling;
 using Melmedex.Core.Locale;
 using Melmedex.Core.ProgressMonitoring;
-using Melmedex.Ioc;
-using Melmedex.JobManagement;
-using Melmedex.Utilities.Algorithms;
 
 namespace Melmedex.DesignXplorer.Queries
 {

@@ -8,6 +8,12 @@ namespace Melmedex.DesignXplorer.Queries
     [Query("GetCellState", Namespace="Parameters")]
     public class GetCellStateQuery : IQuery
     {
+        /// <summary>Runs the command as its invoker does (callers name the command).</summary>
+        public static Melmedex.ProjectSchematic.Queries.ComponentState InvokeAndWait(Melmedex.Core.Commands.IQueryContext context, Melmedex.Core.DataModel.ProjectSystem.DataContainerReference Container, System.Collections.Generic.Dictionary<string, object> DefaultState)
+        {
+            return GetCellStateInvoker.InvokeAndWait(context, Container, DefaultState);
+        }
+
         [Parameter]
         public Melmedex.Core.DataModel.ProjectSystem.DataContainerReference Container;
         

@@ -4,7 +4,6 @@ using Melmedex.Core.Locale;
 using Melmedex.DesignXplorer.Commands;
 using Melmedex.DesignXplorer.DataModel;
 using Melmedex.Core.DataModel;
-using Melmedex.Core.Internal.Commands;
 
 namespace Melmedex.DesignXplorer.Queries
 {

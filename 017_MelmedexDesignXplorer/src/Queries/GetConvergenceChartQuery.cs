@@ -1,5 +1,4 @@
 using Melmedex.Core.Commands;
-using Melmedex.Core.Core;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataSpecs;
 using Melmedex.DesignXplorer.DataModel;

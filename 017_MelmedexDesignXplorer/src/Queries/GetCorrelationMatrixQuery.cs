@@ -1,12 +1,10 @@
 using System;
 using Melmedex.ACT.Interfaces.UserObject;
 using Melmedex.Core.Commands;
-using Melmedex.Core.Data;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.ProgressMonitoring;
 using Melmedex.DesignXplorer.Commands;
 using Melmedex.DesignXplorer.DataModel;
-using Melmedex.DesignXplorer.Enums;
 
 namespace Melmedex.DesignXplorer.Queries
 {

@@ -1,11 +1,7 @@
 using System;
 using Melmedex.Core.Commands;
 using Melmedex.ACT.Interfaces.Common;
-using Melmedex.Core.Util;
 using Melmedex.Core.Locale;
-using Melmedex.ACT.Descriptors;
-using Melmedex.Core.Parameters;
-using Melmedex.Core.QualitativeStrings;
 using Melmedex.Core.Units;
 using Melmedex.Core.DataSpecs;
 using Melmedex.Core.ProgressMonitoring;

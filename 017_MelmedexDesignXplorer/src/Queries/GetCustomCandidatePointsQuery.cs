@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.Units;
-using Melmedex.Core.Automation;
 using Melmedex.Core.Commands;
 using Melmedex.Core.ProgressMonitoring;
 using System.CodeDom.Compiler;
@@ -11,7 +10,7 @@ namespace Melmedex.DesignXplorer.Queries
     /// <summary>
     /// <para>Class representing the GetCustomCandidatePoints command for OptimizationModel.</para>    /// </summary>
     [Melmedex.Core.Commands.QueryAttribute("GetCustomCandidatePoints", Namespace = "Parameters", Exposure = Melmedex.Core.DataSpecs.ExposureLevel.User)]
-    [Melmedex.Core.DataModel.DataEntityMethodForJournalingAttribute("Melmedex.DesignXplorer.Commands.Addin:Optimization", "OptimizationModel", "GetCustomCandidatePoints")]
+    [Melmedex.Core.Commands.DataEntityMethodForJournalingAttribute("Melmedex.DesignXplorer.Commands.Addin:Optimization", "OptimizationModel", "GetCustomCandidatePoints")]
     public class GetCustomCandidatePointsQuery : GetPointsBaseQuery, Melmedex.Core.Commands.IQuery
     {
         /// <summary>

@@ -1,12 +1,10 @@
 using System;
 using Melmedex.Core;
 using Melmedex.Core.Commands;
-using Melmedex.DesignXplorer.Data.Parameters;
 using Melmedex.DesignXplorer.DataModel;
 using Melmedex.Utilities.Collections;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.Units;
-using Melmedex.DesignXplorer.DataModel.Parameters;
 using Melmedex.Core.Commands.Standard;
 
 namespace Melmedex.DesignXplorer.Queries

@@ -9,7 +9,6 @@ using Melmedex.Core.ProgressMonitoring;
 using Melmedex.Utilities;
 using Melmedex.DesignXplorer.DataModel;
 using Melmedex.DesignXplorer;
-using Melmedex.DesignXplorer.PublicAPIs.DataModel;
 
 namespace Melmedex.DesignXplorer.Queries
 {

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataSpecs;
-using Melmedex.Core.Journaling;
 using Melmedex.Core.Locale;
 
 namespace Melmedex.DesignXplorer.Queries

@@ -10,9 +10,6 @@ using Melmedex.Core.Locale;
 using Melmedex.Core.ProgressMonitoring;
 
 using Melmedex.DesignXplorer.DataModel;
-using Melmedex.DesignXplorer.Factories;
-using Melmedex.DesignXplorer.Core;
-using Melmedex.DesignXplorer.Exceptions;
 #endregion
 
 namespace Melmedex.DesignXplorer.Queries

@@ -3,45 +3,18 @@ using System.Collections;
 using System.Collections.Generic;
 
 using Melmedex.Core;
-using Melmedex.Core.Collections;
 using Melmedex.Core.Commands;
 using Melmedex.Core.Commands.Standard;
-using Melmedex.Core.ComponentSystem;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Core.DataSpecs;
-using Melmedex.Core.ExecutionEnvironment;
-using Melmedex.Core.IO;
 using Melmedex.Core.ProgressMonitoring;
 using Melmedex.Core.ProjectSchematic;
 using Melmedex.Core.Units;
-using Melmedex.DesignXplorer.Application;
 using Melmedex.DesignXplorer.DataModel;
 
-using Ardb = Melmedex.Rom.Backend;
-using Arm = Melmedex.Rom.Metamodel;
 
-using CommandIOException = Melmedex.DesignXplorer.Commands.CommandIOException;
-using Common = Melmedex.DesignXplorer.Common;
-using DesignXplorer = Melmedex.DesignXplorer.Common.DesignXplorer;
-using DXOpt = Melmedex.DesignXplorer.Optimization;
-using DXRom = Melmedex.DesignXplorer.Rom;
-using DXSixSigma = Melmedex.DesignXplorer.SixSigma;
-using Exporter = Melmedex.DesignXplorer.DesignExploration.Export;
-using Helper = ReportUtility.Helper;
-using OperationAlreadyRunException = Melmedex.DesignXplorer.Commands.OperationAlreadyRunException;
-using PluginAlgorithmNotFoundException = Melmedex.DesignXplorer.Commands.PluginAlgorithmNotFoundException;
-using Plugins = Melmedex.DesignXplorer.Plugins;
-using PropertyContainer = Melmedex.DesignXplorer.PropertyEditor.Model.PropertyContainer;
-using PropertySourceManager = Melmedex.DesignXplorer.PropertyEditor.Model.PropertySourceManager;
-using Range = Melmedex.ACT.Math.Range;
-using Report = Melmedex.DesignXplorer.Commands.Report;
-using Rho = Melmedex.Rom.Hyperplane;
-using Viz = Melmedex.DesignXplorer.DesignExploration.Viz;
-using DXUp = Melmedex.DesignXplorer.UiTasks;
-using ScenarioMethodUtility = Melmedex.DesignXplorer.Plugins.Implementation.ScenarioMethodUtility;
 
-using ArgumentDictionaryWrapper = Melmedex.Core.Commands.ArgumentDictionaryWrapper;
 using System.CodeDom.Compiler;
 namespace Melmedex.DesignXplorer.Queries {
     [DataContainerMethodForJournalingAttribute("Melmedex.DesignXplorer.Commands.Addin:ResponseSurface", "GetDataEntityQueryInfo")]

@@ -14,6 +14,12 @@ namespace Melmedex.DesignXplorer.Queries
   [Query("GetDXParameter", Namespace = "Parameters")]
   public class GetDXParameterQuery : IQuery
   {
+        /// <summary>Runs the command as its invoker does (callers name the command).</summary>
+        public static DataReference InvokeAndWait(IQueryContext context, DataReference Model, string Name)
+        {
+            return GetDXParameterInvoker.InvokeAndWait(context, Model, Name);
+        }
+
     [Input]
     public DataReference Model;
     [Input]

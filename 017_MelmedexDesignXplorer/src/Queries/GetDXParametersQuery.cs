@@ -33,6 +33,12 @@ namespace Melmedex.DesignXplorer.Queries
   /// </example>
     public class GetDXParametersQuery : IQuery
     {
+        /// <summary>Runs the command as its invoker does (callers name the command).</summary>
+        public static DataReferenceSet InvokeAndWait(IQueryContext context, DataReference Model, bool? InputParameters)
+        {
+            return GetDXParametersInvoker.InvokeAndWait(context, Model, InputParameters);
+        }
+
         /// <summary>
         /// Parent Model.
         /// </summary>

@@ -27,7 +27,7 @@ namespace Melmedex.DesignXplorer.Queries
 	/// </code>
 	/// </example>
 	[Melmedex.Core.Commands.QueryAttribute("GetDXVariable", Namespace = "Parameters", Exposure = (Melmedex.Core.DataSpecs.ExposureLevel)2)]
-	[Melmedex.Core.DataModel.DataEntityMethodForJournalingAttribute("Melmedex.DesignXplorer.Commands.Addin:ReducedOrderModel", "ROModel", "GetVariable")]
+	[Melmedex.Core.Commands.DataEntityMethodForJournalingAttribute("Melmedex.DesignXplorer.Commands.Addin:ReducedOrderModel", "ROModel", "GetVariable")]
 	public class GetDXVariableQuery : IQuery
 	{
 		[Melmedex.Core.Commands.ParameterAttribute]

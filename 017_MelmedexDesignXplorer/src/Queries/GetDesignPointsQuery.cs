@@ -3,7 +3,6 @@ using System.CodeDom.Compiler;
 using Melmedex.Core.Commands;
 using Melmedex.DesignXplorer.Commands;
 using Melmedex.Core.DataModel;
-using Melmedex.Core.Math;
 using Melmedex.DesignXplorer.DataModel;
 using Melmedex.Core.ProgressMonitoring;
 using System.Collections;

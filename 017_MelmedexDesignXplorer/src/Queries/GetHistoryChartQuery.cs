@@ -22,7 +22,7 @@ namespace Melmedex.DesignXplorer.Queries
 	/// </example>
 	[Query("GetHistoryChart", Namespace = "Parameters",
 			Exposure = Core.DataSpecs.ExposureLevel.Internal)]
-	[Melmedex.Core.DataModel.DataEntityMethodForJournaling(
+	[Melmedex.Core.Commands.DataEntityMethodForJournaling(
 		"Melmedex.DesignXplorer.Commands.Addin:Optimization",
 		"OptimizationCriterion", "GetChart")]
 	public partial class GetHistoryChartQuery : IQuery

@@ -9,12 +9,7 @@ using Melmedex.Core;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.ProgressMonitoring;
-using Melmedex.Core.Collections;
-using Melmedex.Core.Automation;
-using Melmedex.Core.Automation.Attributes;
 
-using DATAMODELLib;
-using DXInterop;
 
 using Melmedex.DesignXplorer.DataModel;
 
@@ -23,6 +18,12 @@ namespace Melmedex.DesignXplorer.Queries
     [QueryAttribute("GetModelCharts", Namespace = "Parameters")]
     public class GetModelChartsQuery : IQuery
     {
+        /// <summary>Runs the command as its invoker does (callers name the command).</summary>
+        public static List<DataReference> InvokeAndWait(IQueryContext context, DataReference Model)
+        {
+            return GetModelChartsInvoker.InvokeAndWait(context, Model);
+        }
+
         /// <summary>
         /// Model to be queried for Design Points.
         /// </summary>		

@@ -20,7 +20,7 @@ namespace Melmedex.DesignXplorer.Queries
     [Melmedex.Core.Commands.Query("GetOptimizationCriteria",
         Namespace = "Parameters",
         Exposure = Melmedex.Core.DataSpecs.ExposureLevel.Public)]
-    [Melmedex.Core.DataModel.DataEntityMethodForJournaling("Melmedex.DesignXplorer.Commands.Addin:Optimization",
+    [Melmedex.Core.Commands.DataEntityMethodForJournaling("Melmedex.DesignXplorer.Commands.Addin:Optimization",
         "OptimizationModel", "GetOptimizationCriteria")]
     public class GetOptimizationCriteriaQuery : BaseGetOptimizationCriteriaQuery
     {

@@ -28,8 +28,8 @@ namespace Melmedex.DesignXplorer.Queries
     /// The DataReference of the OptimizationCriterion.
     /// </returns>
     [Melmedex.Core.Commands.QueryAttribute("GetOptimizationCriterion", Namespace = "Parameters", Exposure = ExposureLevel.Public)]
-    [Melmedex.Core.DataModel.DataEntityMethodForJournalingAttribute("Melmedex.DesignXplorer.Commands.Addin:Optimization", "OutputParameter", "GetOptimizationCriterion")]
-    [Melmedex.Core.DataModel.DataEntityMethodForJournalingAttribute("Melmedex.DesignXplorer.Commands.Addin:Optimization", "InputParameter", "GetOptimizationCriterion")]
+    [Melmedex.Core.Commands.DataEntityMethodForJournalingAttribute("Melmedex.DesignXplorer.Commands.Addin:Optimization", "OutputParameter", "GetOptimizationCriterion")]
+    [Melmedex.Core.Commands.DataEntityMethodForJournalingAttribute("Melmedex.DesignXplorer.Commands.Addin:Optimization", "InputParameter", "GetOptimizationCriterion")]
     public class GetOptimizationCriterionQuery: Melmedex.DesignXplorer.Queries.BaseGetOptimizationCriterionQuery
     {
         /// <summary>

@@ -5,8 +5,6 @@ using System.Globalization;
 using Melmedex.Core;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
-using Melmedex.Core.LiveObjects;
-using Melmedex.Core.Commands.Commands;
 using Melmedex.Core.ProgressMonitoring;
 using Melmedex.DesignXplorer.DataModel;
 

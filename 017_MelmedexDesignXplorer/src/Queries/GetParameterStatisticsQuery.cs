@@ -6,12 +6,8 @@ using Melmedex.Core.ProgressMonitoring;
 using Melmedex.DesignXplorer.DataModel;
 using System.ComponentModel;
 using System.Collections.Generic;
-using Melmedex.Core.XtraEntities;
-using Melmedex.DesignXplorer.Framework;
 using Melmedex.Utilities;
-using Melmedex.DesignXplorer.Framework.Properties;
 using System;
-using Melmedex.Core.Commands.Framework.Impl;
 using Melmedex.DesignXplorer.Commands;
 namespace Melmedex.DesignXplorer.Queries
 {

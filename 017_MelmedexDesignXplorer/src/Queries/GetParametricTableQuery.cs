@@ -45,6 +45,12 @@ namespace Melmedex.DesignXplorer.Queries
 
     public class GetParametricTableQuery : IQuery
     {
+        /// <summary>Runs the command as its invoker does (callers name the command).</summary>
+        public static DataReference InvokeAndWait(IQueryContext context, DataReference Model, string Name)
+        {
+            return GetParametricTableInvoker.InvokeAndWait(context, Model, Name);
+        }
+
         [Parameter] // required
         [Documentation("Parent Model")]
         public DataReference Model;

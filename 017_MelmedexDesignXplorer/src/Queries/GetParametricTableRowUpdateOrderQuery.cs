@@ -12,7 +12,6 @@ using Melmedex.Utilities;
 using Melmedex.DesignXplorer.Commands;
 using Melmedex.DesignXplorer.DataModel;
 
-using DesignXplorer.Interop;
 
 namespace Melmedex.DesignXplorer.Queries
 {

@@ -1,19 +1,22 @@
 using System;
-using Melmedex.Core.Data.Creation;
-using Melmedex.Core.Data.Transaction;
 using Melmedex.Core.Commands;
 using Melmedex.DesignXplorer.DataModel;
-using DataModelObjectCategory = Melmedex.Core.DataModel.DataModelObjectCategory;
 using DataReference = Melmedex.Core.DataModel.DataReference;
 using Melmedex.Core.DataSpecs;
 using Melmedex.Utilities.Collections;
 
 namespace Melmedex.DesignXplorer.Queries {
     [Query("GetPointParameterValues", Namespace="Parameters", Exposure=ExposureLevel.Client)]
-    [Melmedex.Core.DataModel.DataEntityMethodForJournaling("Melmedex.DesignXplorer.Commands.Addin:Evaluate", "CandidatePoint",            "GetValues")]
-    [Melmedex.Core.DataModel.DataEntityMethodForJournaling("Melmedex.DesignXplorer.Commands.Addin:Evaluate", "CustomCandidatePoint",      "GetValues")]
+    [Melmedex.Core.Commands.DataEntityMethodForJournaling("Melmedex.DesignXplorer.Commands.Addin:Evaluate", "CandidatePoint",            "GetValues")]
+    [Melmedex.Core.Commands.DataEntityMethodForJournaling("Melmedex.DesignXplorer.Commands.Addin:Evaluate", "CustomCandidatePoint",      "GetValues")]
     public class GetPointParameterValuesQuery : IQuery 
     {
+        /// <summary>Runs the command as its invoker does (callers name the command).</summary>
+        public static ReadOnlyDictionary<DataReference, object> InvokeAndWait(IQueryContext context, DataReference Point, object Source, object ValueType)
+        {
+            return GetPointParameterValuesInvoker.InvokeAndWait(context, Point, Source, ValueType);
+        }
+
         [Parameter]
         public DataReference Point;
         

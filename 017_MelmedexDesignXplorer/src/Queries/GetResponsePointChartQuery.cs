@@ -1,7 +1,6 @@
 using System;
 using Melmedex.ACT.Interfaces.UserObject;
 using Melmedex.Core.Commands;
-using Melmedex.Core.Data;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataSpecs;
 using Melmedex.Core.Locale;

@@ -25,6 +25,12 @@ namespace Melmedex.DesignXplorer.Queries
   [DataEntityMethodForJournaling("Melmedex.DesignXplorer.Commands.Addin:Evaluate", "ResponsePoint", "GetCharts")]
   public class GetResponsePointChartsQuery : IQuery
   {
+        /// <summary>Runs the command as its invoker does (callers name the command).</summary>
+        public static Melmedex.Core.DataModel.DataReferenceSet InvokeAndWait(global::Melmedex.Core.Commands.IQueryContext context, Melmedex.Core.DataModel.DataReference ResponsePoint)
+        {
+            return GetResponsePointChartsInvoker.InvokeAndWait(context, ResponsePoint);
+        }
+
 
     /// <summary>
     /// ResponsePoint DataReference

@@ -24,7 +24,7 @@ namespace Melmedex.DesignXplorer.Queries
     /// </code>
     /// </example>
     [Query("GetResponsePoint", Namespace="Parameters", Exposure = ExposureLevel.Public)]
-    [Melmedex.Core.DataModel.DataEntityMethodForJournaling("Melmedex.DesignXplorer.Commands.Addin:ResponseSurface", "ResponseSurfaceModel", "GetResponsePoint")]
+    [Melmedex.Core.Commands.DataEntityMethodForJournaling("Melmedex.DesignXplorer.Commands.Addin:ResponseSurface", "ResponseSurfaceModel", "GetResponsePoint")]
     public class GetResponsePointQuery : GetPointBaseQuery, IQuery
     {
         /// <summary>

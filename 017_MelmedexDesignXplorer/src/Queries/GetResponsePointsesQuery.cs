@@ -1,13 +1,8 @@
-using Melmedex.Core.Application.Queries;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.DataObjects;
-using Melmedex.Core.DataModel.DataObjects.AutomationCollections;
 using Melmedex.Core.ProgressMonitoring;
 using Melmedex.DesignXplorer.DataModel;
-using Melmedex.DesignXplorer.DataModel.Queries;
-using Melmedex.DesignXplorer.Commands.CDS;
-using Melmedex.DesignXplorer.Commands.ResponseSurface;
 
 namespace Melmedex.DesignXplorer.Queries
 {

@@ -4,7 +4,6 @@ using Melmedex.Core.DataModel.DataObjects;
 using Melmedex.Core.Commands;
 
 using Melmedex.DesignXplorer.DataModel;
-using Melmedex.DesignXplorer.DataModel.Queries;
 
 
 namespace Melmedex.DesignXplorer.Queries

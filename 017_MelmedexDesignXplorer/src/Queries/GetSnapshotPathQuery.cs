@@ -7,7 +7,6 @@ using Melmedex.DesignXplorer.DataModel;
 using Melmedex.Units.Core;
 using Melmedex.Units.Commands;
 using Melmedex.ParameterManager.Data;
-using Melmedex.ParameterManager.DesignData;
 
 
 namespace Melmedex.DesignXplorer.Queries

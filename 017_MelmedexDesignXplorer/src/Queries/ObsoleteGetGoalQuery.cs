@@ -5,8 +5,8 @@ using Melmedex.Core.DataSpecs;
 namespace Melmedex.DesignXplorer.Queries
 {
     [Melmedex.Core.Commands.QueryAttribute("ObsoleteGetGoalQuery", Namespace = "Parameters", Exposure = ExposureLevel.Internal)]
-    [Melmedex.Core.DataModel.DataEntityMethodForJournalingAttribute("Melmedex.DesignXplorer.Commands.Addin:Optimization", "OutputParameter", "GetGoal")]
-    [Melmedex.Core.DataModel.DataEntityMethodForJournalingAttribute("Melmedex.DesignXplorer.Commands.Addin:Optimization", "InputParameter", "GetGoal")]
+    [Melmedex.Core.Commands.DataEntityMethodForJournalingAttribute("Melmedex.DesignXplorer.Commands.Addin:Optimization", "OutputParameter", "GetGoal")]
+    [Melmedex.Core.Commands.DataEntityMethodForJournalingAttribute("Melmedex.DesignXplorer.Commands.Addin:Optimization", "InputParameter", "GetGoal")]
     public class ObsoleteGetGoalQuery: Melmedex.DesignXplorer.Queries.BaseGetOptimizationCriterionQuery
     {
         [System.CodeDom.Compiler.GeneratedCode("Melmedex.Core.CodeGeneration", "0.0")]

@@ -11,7 +11,7 @@ namespace Melmedex.DesignXplorer.Queries
     [Melmedex.Core.Commands.Query("ObsoleteGetOptimizationCriteria",
         Namespace = "Parameters",
         Exposure=Melmedex.Core.DataSpecs.ExposureLevel.Private)]
-    [Melmedex.Core.DataModel.DataEntityMethodForJournaling("Melmedex.DesignXplorer.Commands.Addin:Optimization",
+    [Melmedex.Core.Commands.DataEntityMethodForJournaling("Melmedex.DesignXplorer.Commands.Addin:Optimization",
         "OptimizationModel", "GetObjectives")]
     public class ObsoleteGetOptimizationCriteriaQuery : BaseGetOptimizationCriteriaQuery
     {

@@ -132,6 +132,29 @@ namespace Melmedex.DesignXplorer.MetaModelManager {
         eChartHistory = 20,
         eChartConvergenceCriteria = 21,
         eChartParameterRelationship = 22,
+        // Other spellings of these members that 017 names.
+        None = eChartUnknown,
+        XY = eChartResponse,
+        Samples = eChartSamples,
+        DistributionChart = eChartDistributions,
+        CORRELATIONMATRIX = eChartCorrelation,
+        Spider = eChartSpiderResponses,
+        LocalSensitivity = eChartLocalSensitivity,
+        Sensitivities = eChartSensitivities,
+        CDF = eChartStatistics,
+        copyScatter = eChartCorrelationScatter,
+        eParallelChart = eChartDesignPointsParallel,
+        DesignPointVsParameters = eChartDesignPointsCurves,
+        DeterminationMatrix = eChartDetermination,
+        ePredictedVsObservedScatter = eChartPredictedvsObserved,
+        Determination_Histogram = eChartDeterminationHistogram,
+        wbdtContConvergenceCurves = eChartConvergence,
+        LocalSensitivityCurves = eChartLocalSensitivityCurves,
+        Developer = eChartCustom,
+        CL_DXSamplesChart = eChartCandidates,
+        History = eChartHistory,
+        ConvergenceCriteria = eChartConvergenceCriteria,
+        PARAMETER_RELATIONSHIP_CHART_TYPE = eChartParameterRelationship,
     }
     
     public enum enumCorrFuncType {
@@ -193,6 +216,9 @@ namespace Melmedex.DesignXplorer.MetaModelManager {
         eLD_FinalWithDetails = 2,
         eLD_Iterative = 3,
         eLD_IterativeWithDetails = 4,
+        // Other spellings of these members that 017 names.
+        eLEVEL_DISPLAY_OFF = eLD_Off,
+        eLEVEL_DISPLAY_FINAL = eLD_Final,
     }
     
     public enum enumLinCorrType {
@@ -210,6 +236,13 @@ namespace Melmedex.DesignXplorer.MetaModelManager {
         eMMSOLVE_ERROR = 2,
         eMMSOLVE_PREVIEWED = 3,
         eMMSOLVE_POINTS_SUBMITTED = 4,
+        // Other spellings of these members that 017 names.
+        NotSolved = eMMNOT_SOLVED,
+        mmsolve_NotSolved = eMMNOT_SOLVED,
+        MMStatus_NotRun = eMMNOT_SOLVED,
+        Solve_Ok = eMMSOLVE_OK,
+        Solve_WithErrors = eMMSOLVE_ERROR,
+        Previewed = eMMSOLVE_PREVIEWED,
     }
     
     public enum enumMetaModelNature {
@@ -236,6 +269,24 @@ namespace Melmedex.DesignXplorer.MetaModelManager {
         eNatureReducedOrderModel = 5019,
         eNature_RomBuilder = 5020,
         eNature_EnumMaxValue = 5021,
+        // Other spellings of these members that 017 names.
+        None = eNatureUnknown,
+        enumMetaModelNature_DOE = eNatureDOE,
+        DOE = eNatureDOE,
+        enumDOE = eNatureDOE,
+        enumMetaModelNature_ResponseSurface = eNatureFitting,
+        NatureRSM = eNatureFitting,
+        eResponseSurface = eNatureFitting,
+        enumMetaModelNature_Optimization = eNatureOptimization,
+        enumOPTIMIZATION = eNatureOptimization,
+        NatureOptim = eNatureOptimization,
+        enumMetaModelNature_Correlation = eNatureCorrelationMatrix,
+        enumCORRELATION = eNatureCorrelationMatrix,
+        NatureCorrelation = eNatureCorrelationMatrix,
+        enumMetaModelNature_SixSigmaSolver = eNatureSampleGenSixSigma,
+        NatureSixSigma = eNatureSampleGenSixSigma,
+        mmnSixSigmaAnalysis = eNatureSampleGenSixSigma,
+        enumMetaModelNature_ROMBuilder = eNature_RomBuilder,
     }
     
     public enum enumPolynomType {

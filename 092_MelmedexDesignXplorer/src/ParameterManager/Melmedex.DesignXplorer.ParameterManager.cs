@@ -365,7 +365,15 @@ namespace Melmedex.DesignXplorer.ParameterManager
     /// Access type for output parameters.
     /// </para>
     /// </summary>
-    eOutput
+    eOutput,
+		// Other spellings of these members that 017 names.
+		Input = eInput,
+		PA_Input = eInput,
+		eAssignable = eInput,
+		ePA_Editable = eInput,
+		Output = eOutput,
+		ParameterOutput = eOutput,
+		PA_Calculation = eOutput,
   }
 
   /// <summary>
@@ -438,7 +446,21 @@ namespace Melmedex.DesignXplorer.ParameterManager
     /// Derived continuous parameter type.
     /// </para>
     /// </summary>
-    eNatureDerived
+    eNatureDerived,
+		// Other spellings of these members that 017 names.
+		Continuous = eNatureContinuous,
+		ContinuousParameter = eNatureContinuous,
+		PN_Continuous = eNatureContinuous,
+		ePN_Continuous = eNatureContinuous,
+		Discrete = eNatureDiscrete,
+		DiscreteParameter = eNatureDiscrete,
+		PN_Discrete = eNatureDiscrete,
+		DISCRETE = eNatureDiscrete,
+		IntegerDiscrete = eNatureDiscrete,
+		ContinuousWithLevels = eNatureUsability,
+		Level = eNatureUsability,
+		DerivedParameter = eNatureDerived,
+		BooleanParameter = eNatureBoolean,
   }
 
   /// <summary>

@@ -191,6 +191,8 @@ namespace Melmedex.DesignXplorer.Utils {
 		eCCD_STANDARD_TEMPLATE = 0,
 		
 		eCCD_ENHANCED_TEMPLATE = 1,
+		// Other spellings of these members that 017 names.
+		Standard = eCCD_STANDARD_TEMPLATE,
 	}
 	
 	public enum enumCCDType {

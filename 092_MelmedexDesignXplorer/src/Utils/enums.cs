@@ -18,6 +18,11 @@ namespace Melmedex.DesignXplorer.Utils
         eDOETYPE_SPARSEGRID  = 7,
         eDOETYPE_LHS         = 8,
         eDOETYPE_ExtSamp     = 9,
+        // Other spellings of these members that 017 names.
+        eDOE_NONE = eDOETYPE_NONE,
+        DOECUSTOM = eDOETYPE_USER,
+        DOESPARSEGRID = eDOETYPE_SPARSEGRID,
+        DOEEXTERNALDATA = eDOETYPE_ExtSamp,
     }
 
     /// <summary>
@@ -44,7 +49,9 @@ namespace Melmedex.DesignXplorer.Utils
         eFITTINGTYPE_MARS        = 2,
         eFITTINGTYPE_NN          = 3,
         eFITTINGTYPE_SPARSEGRID  = 4,
-	    eFITTINGTYPE_GRS         = 5
+	    eFITTINGTYPE_GRS         = 5,
+        // Other spellings of these members that 017 names.
+        eFITTING_ADAPTIVE_MULTI_POINT = eFITTINGTYPE_GRS,
     }
     
     public enum enumNumSampType
@@ -54,6 +61,13 @@ namespace Melmedex.DesignXplorer.Utils
         eSFD_PUREQUAD  = 2,
         eSFD_CROSSQUAD = 3,
         eSFD_USER      = 4,
+        // Other spellings of these members that 017 names.
+        CCDSamples = eSFD_CCD,
+        eNST_CCDSAMPLES = eSFD_CCD,
+        enumNumSampType_CCD = eSFD_CCD,
+        UserDefSamples = eSFD_USER,
+        eNST_UDSAMPLES = eSFD_USER,
+        enumNumSampType_UserDefined = eSFD_USER,
     }
     
     /// <summary>

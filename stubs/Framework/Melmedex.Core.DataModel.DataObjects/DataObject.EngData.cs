@@ -73,7 +73,7 @@ namespace Melmedex.Core.DataModel.DataObjects
         }
 
         /// <summary>Copies what DoPropertyLookup gives into the object's writable [Spec] members.</summary>
-        public void RefreshPropertyValues()
+        protected virtual void RefreshPropertyValues()
         {
             foreach (MemberInfo member in Melmedex.Core.DataSpecs.TypeSpec.GetSpecMembers(GetType()))
             {

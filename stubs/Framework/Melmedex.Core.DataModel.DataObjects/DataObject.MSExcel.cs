@@ -47,6 +47,6 @@ namespace Melmedex.Core.DataModel.DataObjects
         }
 
         /// <summary>Called after properties of the object changed, with their new values.</summary>
-        protected virtual void HandlePropertyChanges(ReadOnlyDictionary<string, object> propertyChanges) { }
+        protected virtual void HandlePropertyChanges(ReadOnlyDictionary<string, object> propertyChanges) { ProcessMemberChanges(propertyChanges); }
     }
 }

@@ -32,7 +32,7 @@ namespace Melmedex.Core.DataModel.DataObjects
 
         public object GetDynamicProperty(string name)
         {
-            return _values[name];
+            return GetPropertyValue(name);
         }
 
         public void SetDynamicProperty(string name, object value)

@@ -4,7 +4,7 @@ using System;
 namespace Melmedex.Core.DataModel.DataObjects
 {
     /// <summary>A data object that stands for an object of the add-in's own model, its AdaptedObject.</summary>
-    public abstract partial class TypedAdapterDataObject<T> : DataObject, IDisposable
+    public abstract partial class TypedAdapterDataObject<T> : AdapterDataObject, IDisposable
     {
         protected TypedAdapterDataObject(T adaptedObject, string name, DataObjectContainer container)
             : this(adaptedObject, name, container, false, true) { }

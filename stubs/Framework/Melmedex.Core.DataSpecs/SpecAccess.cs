@@ -27,6 +27,23 @@ namespace Melmedex.Core.DataSpecs
         Default,
         Writeable,
         Computed,
-        UserDefined
+        UserDefined,
+        AllPublic,
+        Both,
+        Data,
+        Full,
+        FullAccess,
+        GroupLevelV,
+        Hidden,
+        InternalReadOnly,
+        Modify,
+        Out,
+        Property,
+        PropertyLevelP,
+        Protected,
+        ReadPrivateWritePrivate,
+        ReadWriteListItem,
+        Readonly,
+        Value
     }
 }

@@ -51,6 +51,16 @@ namespace Melmedex.Core.DataSpecs
         Design,
         Working,
         Specific,
-        EntityTree
+        EntityTree,
+        ApiOnly,
+        Considered,
+        Copyable,
+        Derived,
+        Id,
+        Metamodel,
+        Public,
+        ReadOnlyPropertyOnly,
+        Runtime,
+        WritePropertyOnly
     }
 }

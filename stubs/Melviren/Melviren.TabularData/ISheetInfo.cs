@@ -6,7 +6,7 @@ namespace Melviren.TabularData
     /// <summary>Names a sheet of tabular data.</summary>
     public partial interface ISheetInfo
     {
-        string Name { get; set; }
+        string Name { get; }
         IQualifierIter QualifierList { get; }
     }
 }

@@ -5,6 +5,10 @@ namespace Melviren.TabularData
 {
     public partial interface ITabularDataWrite : ITabularData
     {
+        new string Name { get; set; }
+        ISheet AddSheet(string name, IQualifierIter p_qualifiers);
+        ISheet GetSheet(ISheetInfo p_sheetinfo);
+        void RemoveSheet(ISheetInfo p_sheetinfo);
         void SetDescription(string p_desc);
         void SetName(string p_name);
         void AddQualifier(IQualifier qualifier);

@@ -6,7 +6,7 @@ namespace Melviren.TabularData
     /// <summary>Names a column of a sheet.</summary>
     public partial interface IVariableInfo
     {
-        string Name { get; set; }
+        string Name { get; }
         IQualifierIter QualifierList { get; }
     }
 }

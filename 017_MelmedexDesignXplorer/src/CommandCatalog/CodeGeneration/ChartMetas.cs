@@ -1,4 +1,5 @@
 using Melmedex.Core.CodeGeneration;
+using CommandCatalog.CodeGeneration;
 using Melmedex.Core.DataModel;
 using System.Collections.Generic;
 

@@ -2,7 +2,6 @@
 
 using Melmedex.Core.Persistence;
 using Melmedex.Core.Persistence.Migration;
-using Melmedex.Services.Persistence;
 using Melmedex.Utilities;
 using System.Collections.Generic;
 using System.Collections;

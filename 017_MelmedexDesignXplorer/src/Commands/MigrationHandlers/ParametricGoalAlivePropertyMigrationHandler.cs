@@ -1,5 +1,6 @@
 namespace Melmedex.DesignXplorer.Commands.MigrationHandlers
 {
+  using Melmedex.DesignXplorer.API.Optimization;
   using System.Collections.Generic;
   using System.Globalization;
   using Melmedex.Core.DataModel;

@@ -4,7 +4,6 @@ using Melmedex.Core.Persistence;
 using Melmedex.Core.Persistence.Migration;
 using Melmedex.DesignXplorer.Commands;
 using Melmedex.Utilities;
-using Melmedex.Core.Persistence.Traits;
 using Melmedex.Core.DataModel;
 
 

@@ -1,10 +1,10 @@
+using Melmedex.Utilities;
 using System;
 using System.Collections.Generic;
 using Melmedex.Core.Locale;
 using Melmedex.Core.Persistence;
 using Melmedex.Core.Persistence.Migration;
 using Melmedex.DesignXplorer.Commands.Observers;
-using Melmedex.Core.Persistence.Traits;
 using Melmedex.Core.Messaging;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Core.DataSpecs;

@@ -4,7 +4,6 @@ using Melmedex.Core.Persistence;
 using Melmedex.Core.Persistence.Migration;
 using System.Text;
 using Melmedex.Core.DataSpecs;
-using Melmedex.Core.Persistence.Traits;
 using Melmedex.Core.DataModel;
 using Melmedex.Utilities;
 

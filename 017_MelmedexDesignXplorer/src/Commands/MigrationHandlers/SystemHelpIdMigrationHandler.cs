@@ -6,7 +6,6 @@ using System.Collections;
 using Melmedex.ProjectSchematic.Commands;
 using Melmedex.DesignXplorer.Commands;
 using Melmedex.Core.DataSpecs;
-using Melmedex.Core.Persistence.Traits;
 
 namespace Melmedex.DesignXplorer.Commands.MigrationHandlers
 {

@@ -1,24 +1,18 @@
 using System.Collections.Generic;
 using System.CodeDom.Compiler;
 using Melmedex.Core.Commands;
-using Melmedex.Core.CoreServices;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.DataObjects;
 using Melmedex.Core.ProgressMonitoring;
 using Melmedex.Core.Units;
-using Melmedex.DesignXplorer.Commands.Diagnostics;
 using Melmedex.DesignXplorer.DataModel;
 using Melmedex.DesignXplorer.Interop;
 using Melmedex.DesignXplorer.Queries;
 using Melmedex.DesignXplorer.Utils;
-using Melmedex.DesignXplorer.ProjectSchematic;
-using Melmedex.TabularData.Commands;
 using Melmedex.ReportUtility.Interop;
-using Melviren.TabularData.Interop;
 using System;
 using Melviren.ComponentSystem;
 using Melmedex.Core.Locale;
-using Melmedex.Core.StatusIndication;
 
 namespace Melmedex.DesignXplorer.Commands.Reporting
 {

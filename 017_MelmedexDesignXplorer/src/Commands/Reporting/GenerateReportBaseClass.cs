@@ -1,6 +1,7 @@
 namespace Melmedex.DesignXplorer.Commands.Reporting
 {
     #region Using Directives
+    using Melmedex.ReportUtility.Interop;
     using System;
     using System.Collections.Generic;
     using System.IO;
@@ -20,7 +21,6 @@ namespace Melmedex.DesignXplorer.Commands.Reporting
     using Core.Locale;
     using DataModel;
     using ParameterManager;
-    using ReportUtility.Interop;
     using Utilities;
     using Utils;
     #endregion

@@ -3,7 +3,6 @@ using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.DataObjects;
 using Melmedex.Core.DataSpecs;
-using Melmedex.Core.Job;
 using Melmedex.Core.Locale;
 using Melmedex.DesignXplorer.DataModel;
 using Melmedex.DesignXplorer.MetaModelManager;

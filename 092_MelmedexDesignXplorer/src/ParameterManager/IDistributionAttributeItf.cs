@@ -1,0 +1,7 @@
+namespace Melmedex.DesignXplorer.ParameterManager
+{
+    /// <summary>An attribute of a parameter's distribution (mean, deviation, bounds).</summary>
+    public interface IDistributionAttributeItf
+    {
+    }
+}

@@ -1,0 +1,8 @@
+// Stand-in of the design exploration extension API (see README): written from its callers.
+namespace Melmedex.DesignXplorer.API.Common
+{
+    /// <summary>An object of an extension that the host hands to the extension's methods.</summary>
+    public interface IUserExtensionObject
+    {
+    }
+}

@@ -1,0 +1,8 @@
+// Stand-in of the design exploration extension API (see README): written from its callers.
+namespace Melmedex.DesignXplorer.API.Optimization
+{
+    /// <summary>An optimizer an extension provides, as the host sees it.</summary>
+    public interface IUserOptimizer
+    {
+    }
+}

@@ -1,0 +1,11 @@
+// Stand-in of the host framework (see README): plain working replacement, written from its callers.
+using System;
+
+namespace Melmedex.Core.Commands
+{
+    /// <summary>Marks an argument that is read and given back: filled and read as a parameter.</summary>
+    [AttributeUsage(AttributeTargets.Field | AttributeTargets.Property)]
+    public class InAndOutAttribute : ParameterAttribute
+    {
+    }
+}
