@@ -1,3 +1,4 @@
+using Locale = Melmedex.Core.Locale;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,3 +1,4 @@
+using Locale = Melmedex.Core.Locale;
 using System;
 using Melmedex.Core;
 using Melmedex.Core.Commands;

@@ -1,3 +1,4 @@
+using Locale = Melmedex.Core.Locale;
 using Melmedex.Core;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;

@@ -4,5 +4,6 @@ namespace Melmedex.DesignXplorer.API.Common
     /// <summary>A point of parameter values handed to an extension's method.</summary>
     public interface IPoint
     {
+        enumPointState State { get; set; }
     }
 }

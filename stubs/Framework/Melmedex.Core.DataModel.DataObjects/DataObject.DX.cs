@@ -9,6 +9,11 @@ namespace Melmedex.Core.DataModel.DataObjects
         public virtual int Version { get { return 0; } }
 
         /// <summary>Called after members of the object changed, with their new values.</summary>
+        private int? persistedVersion;
+
+        /// <summary>The version the object was saved with; a new object is of the current version.</summary>
+        public int PersistedVersion { get { return persistedVersion ?? Version; } set { persistedVersion = value; } }
+
         /// <summary>Whether the object can be bound as that interface.</summary>
         public virtual bool Implements<TInterface>()
         {

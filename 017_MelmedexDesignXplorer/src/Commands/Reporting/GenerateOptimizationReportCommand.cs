@@ -1,5 +1,6 @@
 namespace Melmedex.DesignXplorer.Commands.Reporting
 {
+    using Locale = Melmedex.Core.Locale;
     using Melmedex.Core;
     using Melmedex.Core.Commands;
     using Melmedex.Core.DataModel;
