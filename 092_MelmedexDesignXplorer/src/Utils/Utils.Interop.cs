@@ -6,9 +6,36 @@ using Melviren.ComponentSystem;
 
 namespace Melmedex.DesignXplorer.Utils
 {
-    /// <summary>One design point: parameter values and results. Its members are not in the code base.</summary>
+    /// <summary>One design point: parameter values and results. Its members are not in the code base: written from the calls of 017.</summary>
     public interface IDesignSet
     {
+        string ID { get; }
+        string Name { get; set; }
+        string Caption { get; set; }
+        string Comments { get; set; }
+        string MetaModelID { get; }
+        enumDesignGroupType DesignGroupType { get; set; }
+        double UpdateOrder { get; set; }
+        long TimeStamp { get; set; }
+        int InputCount { get; }
+        int DerivedCount { get; }
+        bool IsSolved { get; }
+        bool IsRemoved { get; set; }
+        bool Failed { get; set; }
+        string FailureMessage { get; set; }
+        bool DirectOutputsSolved { get; set; }
+        bool DerivedOutputsSolved { get; set; }
+        bool DerivedOutputsFailed { get; set; }
+        bool OutputValuesEditable { get; set; }
+        bool AllEditableOutputValuesSet { get; }
+        bool PulledFromCache { get; }
+        object GetParameterValue(string parameterId);
+        void SetParameterValue(string parameterId, object value);
+        bool IsContained(ParameterManager.IParameterSetItf parameterSet);
+        bool HasTag(string tag);
+        object GetTag(string tag);
+        void AddTag(string tag, object value);
+        void RemoveTag(string tag);
     }
 
     /// <summary>Creates the sampling methods extensions provide. Its interface identifier is not in the code base.</summary>
@@ -181,6 +208,66 @@ namespace Melmedex.DesignXplorer.Utils
     [ComImport, Guid("6cc4c9cc-9c3c-436d-aae0-777ca32870c3"), TypeLibType(TypeLibTypeFlags.FCanCreate), ClassInterface(ClassInterfaceType.None)]
     public class _DesignSetClass : IDesignSet
     {
+        public virtual extern string ID { [MethodImpl(MethodImplOptions.InternalCall)] get; }
+
+        public virtual extern string Name { [MethodImpl(MethodImplOptions.InternalCall)] get; [MethodImpl(MethodImplOptions.InternalCall)] set; }
+
+        public virtual extern string Caption { [MethodImpl(MethodImplOptions.InternalCall)] get; [MethodImpl(MethodImplOptions.InternalCall)] set; }
+
+        public virtual extern string Comments { [MethodImpl(MethodImplOptions.InternalCall)] get; [MethodImpl(MethodImplOptions.InternalCall)] set; }
+
+        public virtual extern string MetaModelID { [MethodImpl(MethodImplOptions.InternalCall)] get; }
+
+        public virtual extern enumDesignGroupType DesignGroupType { [MethodImpl(MethodImplOptions.InternalCall)] get; [MethodImpl(MethodImplOptions.InternalCall)] set; }
+
+        public virtual extern double UpdateOrder { [MethodImpl(MethodImplOptions.InternalCall)] get; [MethodImpl(MethodImplOptions.InternalCall)] set; }
+
+        public virtual extern long TimeStamp { [MethodImpl(MethodImplOptions.InternalCall)] get; [MethodImpl(MethodImplOptions.InternalCall)] set; }
+
+        public virtual extern int InputCount { [MethodImpl(MethodImplOptions.InternalCall)] get; }
+
+        public virtual extern int DerivedCount { [MethodImpl(MethodImplOptions.InternalCall)] get; }
+
+        public virtual extern bool IsSolved { [MethodImpl(MethodImplOptions.InternalCall)] get; }
+
+        public virtual extern bool IsRemoved { [MethodImpl(MethodImplOptions.InternalCall)] get; [MethodImpl(MethodImplOptions.InternalCall)] set; }
+
+        public virtual extern bool Failed { [MethodImpl(MethodImplOptions.InternalCall)] get; [MethodImpl(MethodImplOptions.InternalCall)] set; }
+
+        public virtual extern string FailureMessage { [MethodImpl(MethodImplOptions.InternalCall)] get; [MethodImpl(MethodImplOptions.InternalCall)] set; }
+
+        public virtual extern bool DirectOutputsSolved { [MethodImpl(MethodImplOptions.InternalCall)] get; [MethodImpl(MethodImplOptions.InternalCall)] set; }
+
+        public virtual extern bool DerivedOutputsSolved { [MethodImpl(MethodImplOptions.InternalCall)] get; [MethodImpl(MethodImplOptions.InternalCall)] set; }
+
+        public virtual extern bool DerivedOutputsFailed { [MethodImpl(MethodImplOptions.InternalCall)] get; [MethodImpl(MethodImplOptions.InternalCall)] set; }
+
+        public virtual extern bool OutputValuesEditable { [MethodImpl(MethodImplOptions.InternalCall)] get; [MethodImpl(MethodImplOptions.InternalCall)] set; }
+
+        public virtual extern bool AllEditableOutputValuesSet { [MethodImpl(MethodImplOptions.InternalCall)] get; }
+
+        public virtual extern bool PulledFromCache { [MethodImpl(MethodImplOptions.InternalCall)] get; }
+
+        [MethodImpl(MethodImplOptions.InternalCall)]
+        public virtual extern object GetParameterValue(string parameterId);
+
+        [MethodImpl(MethodImplOptions.InternalCall)]
+        public virtual extern void SetParameterValue(string parameterId, object value);
+
+        [MethodImpl(MethodImplOptions.InternalCall)]
+        public virtual extern bool IsContained(ParameterManager.IParameterSetItf parameterSet);
+
+        [MethodImpl(MethodImplOptions.InternalCall)]
+        public virtual extern bool HasTag(string tag);
+
+        [MethodImpl(MethodImplOptions.InternalCall)]
+        public virtual extern object GetTag(string tag);
+
+        [MethodImpl(MethodImplOptions.InternalCall)]
+        public virtual extern void AddTag(string tag, object value);
+
+        [MethodImpl(MethodImplOptions.InternalCall)]
+        public virtual extern void RemoveTag(string tag);
     }
 
     [ComImport, Guid("18134b9d-d019-414b-9bfb-7644b1aaca19"), TypeLibType(TypeLibTypeFlags.FCanCreate), ClassInterface(ClassInterfaceType.None)]
