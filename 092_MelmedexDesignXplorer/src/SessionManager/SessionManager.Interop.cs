@@ -93,13 +93,53 @@ namespace Melmedex.DesignXplorer.SessionManager
         void ConfigureDXCore();
     }
 
-    /// <summary>One design exploration context of the session. Its members are not in the code base.</summary>
+    /// <summary>One design exploration context of the session. Its members are not in the code base: written from the calls of 017.</summary>
     public interface IDXContext
     {
+        string ID { get; }
+        bool IsImported { get; }
+        Melmedex.DesignXplorer.ParameterManager.IParameterSetItf ParameterSet { get; }
+        Melmedex.DesignXplorer.MetaModelManager.IDXMetaModel ActiveMetaModel { get; set; }
+        Melmedex.DesignXplorer.MetaModelManager.IDXMetaModelMgr MetaModelManager { get; }
+        Melmedex.DesignXplorer.Utils.IDXDesignSetMgr DesignSetManager { get; }
+        Melmedex.DesignXplorer.EvaluationManager.IDXEvaluationMgr EvaluationManager { get; }
+        Melmedex.DesignXplorer.EvaluationManager.ISimulationDataRepository SimulationDataRepository { get; }
+        Melmedex.DesignXplorer.OptimizationEngine.IDXOptimizationEngineMgr OptimizationEngineManager { get; }
+        Melmedex.DesignXplorer.Utils.IDXSettings Preferences { get; set; }
+        Melmedex.DesignXplorer.Utils.ITimeStampProviderHelper TimeStampProviderHelper { get; set; }
+        long NextTimeStamp();
+        long TopTimeStamp();
     }
 
     [ComImport, Guid("a300a0c6-d2c8-400d-8745-6e022c831629"), TypeLibType(TypeLibTypeFlags.FCanCreate), ClassInterface(ClassInterfaceType.None)]
     public class _DXContextClass : IDXContext
     {
+        public virtual extern string ID { [MethodImpl(MethodImplOptions.InternalCall)] get; }
+
+        public virtual extern bool IsImported { [MethodImpl(MethodImplOptions.InternalCall)] get; }
+
+        public virtual extern Melmedex.DesignXplorer.ParameterManager.IParameterSetItf ParameterSet { [MethodImpl(MethodImplOptions.InternalCall)] get; }
+
+        public virtual extern Melmedex.DesignXplorer.MetaModelManager.IDXMetaModel ActiveMetaModel { [MethodImpl(MethodImplOptions.InternalCall)] get; [MethodImpl(MethodImplOptions.InternalCall)] set; }
+
+        public virtual extern Melmedex.DesignXplorer.MetaModelManager.IDXMetaModelMgr MetaModelManager { [MethodImpl(MethodImplOptions.InternalCall)] get; }
+
+        public virtual extern Melmedex.DesignXplorer.Utils.IDXDesignSetMgr DesignSetManager { [MethodImpl(MethodImplOptions.InternalCall)] get; }
+
+        public virtual extern Melmedex.DesignXplorer.EvaluationManager.IDXEvaluationMgr EvaluationManager { [MethodImpl(MethodImplOptions.InternalCall)] get; }
+
+        public virtual extern Melmedex.DesignXplorer.EvaluationManager.ISimulationDataRepository SimulationDataRepository { [MethodImpl(MethodImplOptions.InternalCall)] get; }
+
+        public virtual extern Melmedex.DesignXplorer.OptimizationEngine.IDXOptimizationEngineMgr OptimizationEngineManager { [MethodImpl(MethodImplOptions.InternalCall)] get; }
+
+        public virtual extern Melmedex.DesignXplorer.Utils.IDXSettings Preferences { [MethodImpl(MethodImplOptions.InternalCall)] get; [MethodImpl(MethodImplOptions.InternalCall)] set; }
+
+        public virtual extern Melmedex.DesignXplorer.Utils.ITimeStampProviderHelper TimeStampProviderHelper { [MethodImpl(MethodImplOptions.InternalCall)] get; [MethodImpl(MethodImplOptions.InternalCall)] set; }
+
+        [MethodImpl(MethodImplOptions.InternalCall)]
+        public virtual extern long NextTimeStamp();
+
+        [MethodImpl(MethodImplOptions.InternalCall)]
+        public virtual extern long TopTimeStamp();
     }
 }

@@ -6,6 +6,17 @@ using Melviren.ComponentSystem;
 
 namespace Melmedex.DesignXplorer.Utils
 {
+    /// <summary>The design sets of a context. Not in the code base: written from the calls of 017.</summary>
+    public interface IDXDesignSetMgr
+    {
+        /// <summary>The design sets of a model and parameter set whose kinds are in the mask, as a list.</summary>
+        object get_DesignSets(MetaModelManager.IDXMetaModel metaModel, ParameterManager.IParameterSetItf parameterSet, uint typeMask);
+
+        IDesignSet InsertDesignSet(ParameterManager.IParameterSetItf parameterSet, enumDesignGroupType groupType, MetaModelManager.IDXMetaModel metaModel);
+
+        IDesignSet InsertDesignSet(ParameterManager.IParameterSetItf parameterSet, enumDesignGroupType groupType, MetaModelManager.IDXMetaModel metaModel, bool notify);
+    }
+
     /// <summary>One design point: parameter values and results. Its members are not in the code base: written from the calls of 017.</summary>
     public interface IDesignSet
     {
