@@ -52,6 +52,26 @@ namespace Melmedex.DesignXplorer.Utils
 	    eFITTINGTYPE_GRS         = 5,
         // Other spellings of these members that 017 names.
         eFITTING_ADAPTIVE_MULTI_POINT = eFITTINGTYPE_GRS,
+        ftStandard = eFITTINGTYPE_SRS,
+        ePOLYNOMIAL = eFITTINGTYPE_SRS,
+        eFITTING_STANDARD_RESPONSE_SURFACE = eFITTINGTYPE_SRS,
+        enumFittingType_ResponseSurface = eFITTINGTYPE_SRS,
+        ftKernelModel = eFITTINGTYPE_KRIGING,
+        eKriging = eFITTINGTYPE_KRIGING,
+        eFITTING_KRIGING = eFITTINGTYPE_KRIGING,
+        enumFittingType_Kriging = eFITTINGTYPE_KRIGING,
+        eAdaptiveKriging = eFITTINGTYPE_KRIGING,
+        eHybridFittingKriging = eFITTINGTYPE_KRIGING,
+        cKrigingAccuracyOnly = eFITTINGTYPE_KRIGING,
+        eFITTING_GPR = eFITTINGTYPE_KRIGING,
+        NonRegressive = eFITTINGTYPE_MARS,
+        eFITTING_NEURAL_NETWORK = eFITTINGTYPE_NN,
+        ftSparseGridInterpolation = eFITTINGTYPE_SPARSEGRID,
+        eFITTING_SPARSE_GRID = eFITTINGTYPE_SPARSEGRID,
+        enumFittingType_SparseGrid = eFITTINGTYPE_SPARSEGRID,
+        ftMultiRSM = eFITTINGTYPE_GRS,
+        eFOFTYPE_AUTOMATIC = eFITTINGTYPE_GRS,
+        enumFittingType_SigniOptimizer = eFITTINGTYPE_GRS,
     }
     
     public enum enumNumSampType
