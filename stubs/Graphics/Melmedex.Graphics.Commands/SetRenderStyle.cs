@@ -8,7 +8,7 @@ using Melmedex.Utilities;
 namespace Melmedex.Graphics.Commands
 {
     /// <summary>Sets how a curve is drawn (the stand-in keeps what a drawing would show: line, dots, colours).</summary>
-    public static partial class SetRenderStyle
+    public partial class SetRenderStyle
     {
         /// <summary>A null argument leaves that part of the style as it is.</summary>
         public static void InvokeAndWait(IProtectedContext context, DataReference curve, RenderStyle.LineStyles? lineStyle, RenderStyle.DotStyles? dotStyle,
