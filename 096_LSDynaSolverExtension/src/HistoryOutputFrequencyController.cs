@@ -1,10 +1,10 @@
-using Melviren.UI.Toolkit;
 using Melmedex.ACT.Interfaces;
 using Melmedex.ACT.Core;
 using MechanicalTools;
 using Melmedex.ACT.Interfaces.Mechanical;
 using Melmedex.ACT.Interfaces.UserObject;
 using Melmedex.ACT.Automation.Mechanical;
+using static global::LSDynaSolverExtension.LSDynaSolverExtension;
 
 
 namespace LSDynaSolverExtension

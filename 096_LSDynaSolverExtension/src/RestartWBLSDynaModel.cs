@@ -6,30 +6,17 @@ using Melmedex.ACT.Interfaces.Analysis;
 using Melmedex.ACT.Interfaces.UserObject;
 using Melmedex.Core;
 using Melmedex.Core.Units;
-using Melmedex.ActLSDYNA.Interfaces;
 using LSDynaSolverExtension.KeyWords.Contact;
 using Melmedex.EngineeringData.Material;
-using Melmedex.EngineeringData.Commands;
-using LSDynaSolverExtension.KeyWords.Common;
-using Melmedex.ACT.Common.Processes;
 using Melmedex.ACT.Interfaces.Common;
 using Melmedex.ACT.Interfaces.Mesh;
-using Melmedex.ACT.Interfaces.UserDefinedMaterial;
-using Melmedex.ACT.Interop.Geometry;
-using Melmedex.ACT.Interop.Selection;
-using Melviren.Common.Types;
 using Melmedex.ACT.Core.UserObject;
 using Melmedex.ACT.Mechanical;
-using Melmedex.ACT.WB1;
-using Melmedex.ActLSDYNA.Utilities;
 using LSDynaSolverExtension.KeyWords.Change;
 using LSDynaSolverExtension.KeyWords.Delete;
 using LSDynaSolverExtension.KeyWords.Deformable;
 using MechanicalTools;
-using MechanicalTools.Data;
-using DataObjects = Melmedex.ACT.Interfaces.UserObject.DataObjects;
-using Model = Melmedex.ACT.Interfaces.UserObject.Model;
-using static MechanicalTools.Constants;
+using static global::LSDynaSolverExtension.LSDynaSolverExtension;
 
 namespace LSDynaSolverExtension
 {

@@ -4,8 +4,8 @@ using Melmedex.ACT.Automation.Mechanical;
 using Melmedex.ACT.Interfaces.Mechanical;
 
 using Melmedex.ACT.Interfaces.UserObject;
+using static global::LSDynaSolverExtension.LSDynaSolverExtension;
 
-using Melviren.UI.Toolkit;
 
 namespace LSDynaSolverExtension
 {

@@ -1,14 +1,13 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Melviren.Core.Settings;
-using Melviren.UI.Toolkit;
 using Melmedex.ACT.Interfaces;
 using Melmedex.ACT.Automation.Mechanical;
 
 using Melmedex.ACT.Interfaces.Mechanical;
 
 using Melmedex.ACT.Interfaces.UserObject;
+using static global::LSDynaSolverExtension.LSDynaSolverExtension;
 
 namespace LSDynaSolverExtension
 {

@@ -1,27 +1,23 @@
 namespace LSDynaSolverExtension
 {
     using Melmedex.ACT.Interfaces.Analysis;
-    using Melmedex.ACT.Interfaces.AnalysisSettings;
     using Melmedex.ACT.Interfaces.Common;
     using Melmedex.ACT.Interfaces.Geometry;
     using Melmedex.ACT.Interfaces.Mechanical;
     using Melmedex.ACT.Interfaces.Mesh;
     using Melmedex.ACT.Interfaces.UserObject;
     using Melmedex.Core.Units;
-    using LSDynaSolverExtension.KeyWords.BoundaryCondition;
-    using LSDynaSolverExtension.KeyWords.Constrained;
-    using LSDynaSolverExtension.KeyWords.Contact;
-    using LSDynaSolverExtension.KeyWords.Control;
-    using LSDynaSolverExtension.KeyWords.Database;
-    using LSDynaSolverExtension.KeyWords.Define;
-    using LSDynaSolverExtension.KeyWords.Element;
-    using LSDynaSolverExtension.KeyWords.Initial;
-    using LSDynaSolverExtension.KeyWords.Load;
-    using LSDynaSolverExtension.KeyWords.Material;
-    using LSDynaSolverExtension.KeyWords.Node;
-    using LSDynaSolverExtension.KeyWords.Part;
-    using LSDynaSolverExtension.KeyWords.Rivet;
-    using LSDynaSolverExtension.KeyWords.Section;
+    using global::LSDynaSolverExtension.KeyWords.Constrained;
+    using global::LSDynaSolverExtension.KeyWords.Contact;
+    using global::LSDynaSolverExtension.KeyWords.Control;
+    using global::LSDynaSolverExtension.KeyWords.Database;
+    using global::LSDynaSolverExtension.KeyWords.Define;
+    using global::LSDynaSolverExtension.KeyWords.Element;
+    using global::LSDynaSolverExtension.KeyWords.Initial;
+    using global::LSDynaSolverExtension.KeyWords.Load;
+    using global::LSDynaSolverExtension.KeyWords.Node;
+    using global::LSDynaSolverExtension.KeyWords.Part;
+    using global::LSDynaSolverExtension.KeyWords.Section;
     using MechanicalTools;
     using System;
     using System.Collections.Generic;
@@ -294,7 +290,7 @@ namespace LSDynaSolverExtension
             }
             // For an unknown selection type the selection id is mapped to an existing solver set
             // id, and no new set is written.
-            if (msel_type == GeometrySelectionTypeEnum.UnknownSelection)
+            if (msel_type == GeometrySelectionTypeEnum.Unknown)
             {
                 sid1 = msel.Id;
                 sid1 = this.GetComponentLsdynaId(sid1);
@@ -350,7 +346,7 @@ namespace LSDynaSolverExtension
                     }
                 }
             }
-            if (rsel_type == GeometrySelectionTypeEnum.UnknownSelection)
+            if (rsel_type == GeometrySelectionTypeEnum.Unknown)
             {
                 sid2 = rsel.Id;
                 sid2 = this.GetComponentLsdynaId(sid2);

@@ -7,62 +7,29 @@ using System.Text;
 using Melmedex.ACT.Common.Geometry;
 using Melmedex.ACT.Common.Mesh;
 using Melmedex.ACT.Core.Utilities;
-using Melmedex.ACT.Implementations.Mesh;
 using Melmedex.ACT.Interfaces.Analysis;
 using Melmedex.ACT.Interfaces.Common;
 using Melmedex.ACT.Interfaces.Geometry;
-using Melmedex.ACT.Interfaces.LsDynaAdapter;
 using Melmedex.ACT.Interfaces.Mesh;
 using Melmedex.ACT.Interfaces.Mechanical;
 using Melmedex.ACT.Interfaces.UserObject;
-using Melmedex.ACT.Mechanical.Utilities;
-using Melmedex.ACT.WB1;
 using Melmedex.Core.Units;
 using Melmedex.EngineeringData.Material;
-using Melmedex.Mechanical.Analysis.SolverManager;
 using Melmedex.SolverManager.ServerLib;
 using LSDynaSolverExtension.FEM;
 using LSDynaSolverExtension.KeyWords.Contact;
-using LSDynaSolverExtension.KeyWords.Cpm;
 using LSDynaSolverExtension.KeyWords.Control;
 using LSDynaSolverExtension.KeyWords.Database;
 using LSDynaSolverExtension.KeyWords.Define;
-using LSDynaSolverExtension.KeyWords.Definitech;
 using LSDynaSolverExtension.KeyWords.Element;
-using LSDynaSolverExtension.KeyWords.EmEnvironment;
-using LSDynaSolverExtension.KeyWords.Ibvh;
 using LSDynaSolverExtension.KeyWords.Initial;
-using LSDynaSolverExtension.KeyWords.Loads;
-using LSDynaSolverExtension.KeyWords.Loads.Dload;
-using LSDynaSolverExtension.KeyWords.Loads.Pressure;
-using LSDynaSolverExtension.KeyWords.Material;
 using LSDynaSolverExtension.KeyWords.Node;
 using LSDynaSolverExtension.KeyWords.Part;
-using LSDynaSolverExtension.KeyWords.Pressure;
 using LSDynaSolverExtension.KeyWords.Section;
-using LSDynaSolverExtension.Helpers;
 using LSDynaSolverExtension.Properties;
-using LSDynaSolverExtension.KeyWords.Sets;
-using LSDynaSolverExtension.KeyWords.Control.Timestep;
-using LSDynaSolverExtension.KeyWords.Termination;
-using Output = LSDynaSolverExtension.KeyWords.Database.Output;
 using LSDynaSolverExtension.KeyWords.Boundary;
-using Melmedex.ACT.Interfaces.UserObject.Selection;
-using Melmedex.Mechanical.DataModel.Features;
-using Melmedex.Mechanical.DataModel.Interfaces;
-using Melmedex.Common.Interop.DSMeshModeler;
-using Melmedex.ACT.Mechanical.Fem.Loads;
-using Melmedex.ACT.Interfaces.Structural;
-using Melmedex.ACT.Interfaces.Mechanical.Loads;
-using Environment = LSDynaSolverExtension.KeyWords.EmEnvironment.Environment;
-using Melmedex.ACT.Interfaces.Mechanical.Materials;
-using Melmedex.ACT.Mechanical.Utilities.Scoping.Selectors;
 using Microsoft.Win32;
 using MechanicalTools;
-using Melmedex.ACT.Mechanical.MemberDefinition;
-using Melmedex.ACT.Mechanical.Fem.Connections;
-using Melmedex.ACT.Mechanical.Fem.Results;
-using Melmedex.ACT.WB1.Mechanical;
 
 
 namespace LSDynaSolverExtension
@@ -431,7 +398,7 @@ namespace LSDynaSolverExtension
 
                     switch (info.SelectionType)
                     {
-                        case Melmedex.ACT.Interfaces.Common.SelectionTypeEnum.GeoEntity:
+                        case Melmedex.ACT.Interfaces.Common.SelectionTypeEnum.GeometryEntities:
                             {
                                 // The entity type is taken from the first id only. The whole
                                 // selection is assumed to share that type.
@@ -439,19 +406,19 @@ namespace LSDynaSolverExtension
                                 var aType = geoBody.Type;
                                 // Face selections produce both a node set and a segment set under
                                 // the same nsid. Geometry of any other type writes nothing.
-                                if (aType == GeoCellTypeEnum.Face)
+                                if (aType == GeoCellTypeEnum.GeoFace)
                                 {
-                                    _model.fWriteNodeSet(fWriter, nsid, ids, Melmedex.ACT.Interfaces.Common.SelectionTypeEnum.GeoEntity);
+                                    _model.fWriteNodeSet(fWriter, nsid, ids, Melmedex.ACT.Interfaces.Common.SelectionTypeEnum.GeometryEntities);
                                     _model.WriteSegmentSet(fWriter, nsid, ids, ShellFaceTypeEnum.Integ);
                                 }
 
-                                if (aType == GeoCellTypeEnum.Body)
+                                if (aType == GeoCellTypeEnum.GeoBody)
                                 {
                                     _model.WritePartSet(fWriter, nsid, ids);
                                 }
-                                if (aType == GeoCellTypeEnum.Edge || aType == GeoCellTypeEnum.Vertex)
+                                if (aType == GeoCellTypeEnum.GeoEdge || aType == GeoCellTypeEnum.GeoVertex)
                                 {
-                                    _model.fWriteNodeSet(fWriter, nsid, ids, Melmedex.ACT.Interfaces.Common.SelectionTypeEnum.GeoEntity);
+                                    _model.fWriteNodeSet(fWriter, nsid, ids, Melmedex.ACT.Interfaces.Common.SelectionTypeEnum.GeometryEntities);
                                 }
                             }
                             break;
@@ -460,7 +427,7 @@ namespace LSDynaSolverExtension
                                 _model.fWriteNodeSet(fWriter, nsid, ids, Melmedex.ACT.Interfaces.Common.SelectionTypeEnum.MeshRegion);
                             }
                             break;
-                        case Melmedex.ACT.Interfaces.Common.SelectionTypeEnum.Element:
+                        case Melmedex.ACT.Interfaces.Common.SelectionTypeEnum.MeshElements:
                             {
                                 _model.FwriteElementsSet(fWriter, nsid, ids);
                             }
@@ -649,7 +616,7 @@ namespace LSDynaSolverExtension
                         var ySet = Ids;
                         // For geometry scoping, each id is treated as a mesh region, and that
                         // region's node ids are collected.
-                        if (x == SelectionTypeEnum.GeoEntity)
+                        if (x == SelectionTypeEnum.GeometryEntities)
                         {
                             foreach (var y in ySet)
                             {
@@ -826,7 +793,7 @@ namespace LSDynaSolverExtension
                 {
                     if (_internalObj is IRemotePoint point)
                         return point.SelectionType;
-                    return SelectionTypeEnum.GeoEntity;
+                    return SelectionTypeEnum.GeometryEntities;
                 }
                 set
                 {

@@ -1,20 +1,13 @@
 using Melmedex.ACT.Common.Mesh;
 using Melmedex.ACT.Core;
-using Melmedex.ACT.Core.Extensibility.RunTime;
-using Melmedex.ACT.Core.Interop;
 using Melmedex.ACT.Core.Utilities;
 using Melmedex.ACT.Interfaces.Analysis;
 using Melmedex.ACT.Interfaces.Common;
 using Melmedex.ACT.Interfaces.Geometry;
 using Melmedex.ACT.Interfaces.Mechanical;
 using Melmedex.ACT.Interfaces.Mesh;
-using Melmedex.ACT.Interfaces.Stackup;
 using Melmedex.ACT.Interfaces.UserObject;
 using Melmedex.ACT.Mechanical;
-using Melmedex.ACT.Mechanical.Fields;
-using Melmedex.ACT.Mechanical.Interfaces;
-using Melmedex.ACT.WB1.Environment;
-using Melmedex.ACT.Interfaces.Global;
 using Melmedex.Core.Units;
 using Melmedex.Utilities;
 using MechanicalTools;
@@ -23,49 +16,22 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using LSDynaSolverExtension.Constants;
-using Melviren.Math;
-using Melviren.UI.Toolkit.Base;
-using Melviren.UI.Toolkit;
 using Melmedex.SolverManager.ServerLib;
-using Melmedex.ACT.Core.Solver.Settings;
-using Melviren.Core;
 
 namespace LSDynaSolverExtension
 {
     public partial class WBLSDynaModel
     {
-        protected readonly IAnalysis _analysis;
         #region Private Properties
-        private IAnalysis Analysis { get; set; }
-        private IMeshData Mesh { get; set; }
-        protected IUserSolver Solver { get; set; }
-        internal bool Is2DAnalysis
-        {
-            get
-            {
-                return Access.Is2DAnalysis;
-            }
-        }
-        protected bool IsSurfacicModel { get; set; }
 
         #endregion
 
         #region Fields
 
-        private readonly List<LsDynaPart> _parts = new List<LsDynaPart>();
 
-        private readonly List<PartElement> _elementsBeam = new List<PartElement>();
-        private readonly List<PartElement> _elementsShell = new List<PartElement>();
-        private readonly List<PartElement> _elementsSolid = new List<PartElement>();
-        private readonly List<PartElement> _elementsSolidH20 = new List<PartElement>();
-        private readonly Dictionary<int, PartElement> _orientationNodesDict = new Dictionary<int, PartElement>();
 
-        private readonly Dictionary<int, ISelectionInfo> _dRemotes = new Dictionary<int, ISelectionInfo>();
 
-        internal ISimulationDataAccess Access;
 
-        private readonly List<IDataObject> _masses = new List<IDataObject>();
-        private readonly List<IPointMassDataObject> _distributedmasses = new List<IPointMassDataObject>();
 
         #endregion
 
@@ -121,7 +87,7 @@ namespace LSDynaSolverExtension
                     return (_analysis.GeoData.GeoEntityById(geo_list[0]) as IBaseGeoEntity).Type;
                 }
             }
-            return GeoCellTypeEnum.Body;
+            return GeoCellTypeEnum.GeoBody;
         }
         private GeoCellTypeEnum GetGeometryType(ISelectionInfo info)
         {
@@ -152,7 +118,7 @@ namespace LSDynaSolverExtension
                     }
                 }
             }
-            return GeoCellTypeEnum.Body;
+            return GeoCellTypeEnum.GeoBody;
         }
 
         /// <summary>
@@ -466,12 +432,12 @@ namespace LSDynaSolverExtension
             var unittext = fassemb != null ? fassemb.Unit : "mm";
             switch (sectioninfo)
             {
-                case GeoBodyTypeEnum.Beam:
+                case GeoBodyTypeEnum.GeoBodyWire:
 
                     lsdynapart = new LsDynaPart(body, bodyid);
 
                     break;
-                case GeoBodyTypeEnum.Surface:
+                case GeoBodyTypeEnum.GeoBodySheet:
                     var thickness = body.Thickness;
                     // Any surface body marks the whole model as surfacic.
                     IsSurfacicModel = true;
@@ -487,7 +453,7 @@ namespace LSDynaSolverExtension
 
                     break;
 
-                case GeoBodyTypeEnum.Line:
+                case GeoBodyTypeEnum.Beam:
                     var section = Access.GetCrossSection(body) as IAAPBeamSection;
 
                     var solverCrossSectionType = Access.ModelIdealizationByBody(body).BeamSolverCrossSectionType;
@@ -513,13 +479,13 @@ namespace LSDynaSolverExtension
         {
             switch (partelement.Type)
             {
-                case ElementTypeEnum.Tet10:
+                case ElementTypeEnum.kTet10:
                     _elementsSolid.Add(partelement);
                     break;
                 case ElementTypeEnum.Tet10Large:
                     _elementsSolid.Add(partelement);
                     break;
-                case ElementTypeEnum.Wedge15:
+                case ElementTypeEnum.kWedge15:
                     _elementsSolid.Add(partelement);
                     break;
                 case ElementTypeEnum.Wedge15Large:
@@ -531,7 +497,7 @@ namespace LSDynaSolverExtension
                 case ElementTypeEnum.QuadTri6Large:
                     _elementsShell.Add(partelement);
                     break;
-                case ElementTypeEnum.Beam3:
+                case ElementTypeEnum.kBeam3:
                     StoreBeamElement(partelement);
                     break;
                 case ElementTypeEnum.Tet10Lme:
@@ -540,13 +506,13 @@ namespace LSDynaSolverExtension
                 case ElementTypeEnum.Tet10LmeLarge:
                     _elementsShell.Add(partelement);
                     break;
-                case ElementTypeEnum.Hex20:
+                case ElementTypeEnum.kHex20:
                     _elementsSolid.Add(partelement);
                     break;
                 case ElementTypeEnum.Hex20Large:
                     _elementsSolid.Add(partelement);
                     break;
-                case ElementTypeEnum.Pyra13:
+                case ElementTypeEnum.kPyramid13:
                     _elementsSolid.Add(partelement);
                     break;
                 case ElementTypeEnum.Pyra13Large:
@@ -554,7 +520,7 @@ namespace LSDynaSolverExtension
                     // Only Pyra13Large is added to both the solid list and the H20 list.
                     _elementsSolidH20.Add(partelement);
                     break;
-                case ElementTypeEnum.Hex8:
+                case ElementTypeEnum.kHex8:
                     break;
 
             }

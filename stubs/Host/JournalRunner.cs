@@ -10,6 +10,7 @@ using System.Reflection;
 using System.Text;
 using Melmedex.Addins.Infrastructure.Events;
 using Melmedex.Core.Addins;
+using Melmedex.UI.Workspaces;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Core.Events;
@@ -74,6 +75,8 @@ namespace Melmedex.Host
                     Load((AddinBase)Activator.CreateInstance(type));
             // The new project is loaded: its entities exist.
             FrameworkEvents.Instance.OnEntitiesCreated(new FrameworkEventArgs(Session.CommandManager.RootContext, new StandardEvent()));
+            // The window opens its workspace once the add-ins are loaded.
+            UIManager.Instance.EventManager.Publish(new WorkspaceCreatedEvent(Workspace.Default));
         }
 
         private static void AddInOrder(Assembly assembly, List<Assembly> parts, List<Assembly> ordered)
@@ -278,6 +281,11 @@ namespace Melmedex.Host
             }
             // The operation runs in the view its menu was opened in.
             manager.View = view;
+            // The host's menus are used by someone at the screen: the main window is there where a display is.
+            FrameWindow frame = manager.MainWindow;
+            if (frame.Window == null && HasDisplay) frame.Window = new System.Windows.Forms.Form { Text = "Host" };
+            bool interactive = UIManager.IsRunningInteractively;
+            UIManager.IsRunningInteractively = true;
             try
             {
                 // Found once the selection is set: of several operations of that name, the one the selection's menu shows.
@@ -288,9 +296,16 @@ namespace Melmedex.Host
             finally
             {
                 manager.View = schematic;
+                UIManager.IsRunningInteractively = interactive;
             }
             output.WriteLine("  done");
             return new LineResult();
+        }
+
+        /// <summary>Whether windows can be opened (on Unix: an X display is set).</summary>
+        private static bool HasDisplay
+        {
+            get { return Environment.OSVersion.Platform != PlatformID.Unix || !string.IsNullOrEmpty(Environment.GetEnvironmentVariable("DISPLAY")); }
         }
 
         private static Type MemberType(MemberInfo member)

@@ -1,5 +1,6 @@
 using Melmedex.DesignXplorer.API.Sampling;
 using Melmedex.DesignXplorer.DataModel;
+using Melmedex.DesignXplorer.PSMatrixGenerator;
 using Melmedex.DesignXplorer.Utils;
 using System.Collections.Generic;
 namespace Melmedex.DesignXplorer.Commands

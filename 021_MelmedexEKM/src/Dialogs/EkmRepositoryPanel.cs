@@ -11,6 +11,7 @@ using Melmedex.UI.Dialogs;
 using Melmedex.EKM.Gui;
 using Melmedex.Utilities;
 using Melmedex.UI.Toolkit.Drawing;
+using Color = Melmedex.Utilities.Color;
 using Melmedex.UI;
 
 namespace Melmedex.EKM.Dialogs

@@ -44,6 +44,7 @@ namespace Melmedex.Core.DataSpecs
         ReadPrivateWritePrivate,
         ReadWriteListItem,
         Readonly,
-        Value
+        Value,
+        Input
     }
 }

@@ -15,6 +15,7 @@ namespace Melmedex.UI.Toolkit
         {
             ShownAt = position;
             Visible = true;
+            Opened(this);
         }
     }
 }

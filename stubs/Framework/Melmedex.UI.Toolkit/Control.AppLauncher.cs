@@ -7,7 +7,7 @@ namespace Melmedex.UI.Toolkit
     {
         public bool Visible { get; set; } = true;
         public Point Location { get; set; }
-        public Font Font { get; set; }
+        public Font Font { get; set; } = new Font("Segoe UI", 9);
         public Melmedex.Utilities.Color ForeColor { get; set; }
         public Melmedex.Utilities.Color BackColor { get; set; }
         public bool IsDisposed { get; private set; }

@@ -49,7 +49,7 @@ namespace Melmedex.UI.Toolkit
 
         protected virtual void OnLostFocus(EventArgs e) { LostFocus?.Invoke(this, e); }
 
-        public void PerformClick() { if (Enabled) Click?.Invoke(this, new EventArgs()); }
+        public virtual void PerformClick() { if (Enabled) Click?.Invoke(this, new EventArgs()); }
 
         public void PerformDoubleClick() { MouseDoubleClick?.Invoke(this, new MouseEventArgs()); }
 
@@ -184,6 +184,7 @@ namespace Melmedex.UI.Toolkit
     public enum SizeType
     {
         Absolute,
+        Fixed = Absolute,
         Percent,
         AutoSize
     }

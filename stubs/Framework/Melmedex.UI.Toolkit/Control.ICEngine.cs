@@ -27,7 +27,31 @@ namespace Melmedex.UI.Toolkit
         MiddleLeft,
         Left,
         Center,
-        Right
+        Right,
+        TopLeft,
+        TopCenter,
+        TopRight,
+        MiddleRight,
+        BottomLeft,
+        BottomCenter,
+        BottomRight,
+        Top = TopCenter,
+        LEFT = MiddleLeft,
+        BOTTOM_LEFT = BottomLeft,
+        LEFT_BOTTOM = BottomLeft,
+        RIGHT_CENTER = MiddleRight,
+        CENTER_CENTER = Center,
+        RIGHT = MiddleRight,
+        CENTER = Center,
+        BOTTOM = BottomCenter,
+        CenterLeft = MiddleLeft,
+        CenterRight = MiddleRight,
+        VCenter = Center,
+        EastCenter = MiddleRight,
+        West = MiddleLeft,
+        North = TopCenter,
+        NorthWest = TopLeft,
+        MiddleCenter = Center
     }
 
     public partial class Label

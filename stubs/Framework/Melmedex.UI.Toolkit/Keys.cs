@@ -9,7 +9,11 @@ namespace Melmedex.UI.Toolkit
     {
         None = 0,
         Return = 13,
+        Enter = Return,
         Escape = 27,
+        End = 35,
+        Home = 36,
+        Delete = 46,
         E = 69,
         N = 78,
         T = 84,

@@ -10,8 +10,12 @@ namespace Melmedex.UI.Toolkit
 
         public event MenuItemClickEventDelegate Clicked;
 
-        public void PerformClicked() { if (Enabled) Clicked?.Invoke(this, new EventArgs()); }
+        public void PerformClicked() { if (Enabled) Clicked?.Invoke(this, new MenuItemClickEventArgs()); }
     }
 
-    public delegate void MenuItemClickEventDelegate(object sender, EventArgs args);
+    public delegate void MenuItemClickEventDelegate(object sender, MenuItemClickEventArgs args);
+
+    public partial class MenuItemClickEventArgs : EventArgs
+    {
+    }
 }

@@ -12,7 +12,6 @@ namespace Melmedex.Utilities
         public static Color OrangeRed { get { return new Color(255, 69, 0, 255); } }
         public static Color PaleVioletRed { get { return new Color(219, 112, 147, 255); } }
         public static Color PowderBlue { get { return new Color(176, 224, 230, 255); } }
-        public static Color Red { get { return new Color(255, 0, 0, 255); } }
         public static Color Tomato { get { return new Color(255, 99, 71, 255); } }
         public static Color Turquoise { get { return new Color(64, 224, 208, 255); } }
     }

@@ -1,10 +1,9 @@
 // Stand-in of the host framework (see README): plain working replacement, written from its callers.
 using System;
 
-namespace Melmedex.Core.Commands
+namespace Melmedex.ProjectSchematic.Events
 {
-    /// <summary>Identifies a running action of the host.</summary>
-    public class ActionId
+    public sealed partial class ActionId
     {
         public ActionId() { Id = Guid.NewGuid(); }
         public Guid Id { get; }
