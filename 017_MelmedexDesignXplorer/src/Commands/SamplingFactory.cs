@@ -1,4 +1,3 @@
-using Melmedex.Core.DataModel.Interfaces;
 using Melmedex.DesignXplorer.API.Sampling;
 using Melmedex.DesignXplorer.DataModel;
 using Melmedex.DesignXplorer.PSMatrixGenerator;

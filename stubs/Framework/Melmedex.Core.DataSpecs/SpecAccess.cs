@@ -28,6 +28,12 @@ namespace Melmedex.Core.DataSpecs
         Writeable,
         Computed,
         UserDefined,
+        AllPublic,
+        Both,
+        Data,
+        Full,
+        FullAccess,
+        GroupLevelV,
         Hidden,
         Input,
         AllowModify,
@@ -37,6 +43,15 @@ namespace Melmedex.Core.DataSpecs
         User,
         Writable,
         UserReadOnly,
-        Full
+        InternalReadOnly,
+        Modify,
+        Out,
+        Property,
+        PropertyLevelP,
+        Protected,
+        ReadPrivateWritePrivate,
+        ReadWriteListItem,
+        Readonly,
+        Value
     }
 }

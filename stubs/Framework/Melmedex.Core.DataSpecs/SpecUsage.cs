@@ -60,6 +60,15 @@ namespace Melmedex.Core.DataSpecs
         Public,
         Query,
         State,
-        View
+        View,
+        ApiOnly,
+        Considered,
+        Copyable,
+        Derived,
+        Id,
+        Metamodel,
+        ReadOnlyPropertyOnly,
+        Runtime,
+        WritePropertyOnly
     }
 }

@@ -2,7 +2,7 @@
 namespace Melmedex.ProjectSchematic.Events
 {
     /// <summary>Names one update action: its Preprocess, Postprocess and end events carry the same id.</summary>
-    public sealed class ActionId
+    public sealed partial class ActionId
     {
     }
 }
