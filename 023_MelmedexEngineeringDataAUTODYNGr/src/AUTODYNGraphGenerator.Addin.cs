@@ -13,6 +13,7 @@ using Melmedex.EngineeringData.Commands;
 using Melmedex.EngineeringData.Commands.Attributes;
 using Util = Melmedex.EngineeringData.Commands.Util;
 using Melmedex.EngineeringData.DataModel;
+using Addin = Melmedex.EngineeringData.DataModel.Addin;
 using Melmedex.Core.Commands;
 using Melmedex.EngineeringData.GraphGeneration;
 

@@ -4,6 +4,7 @@ using Melmedex.EngineeringData.Commands;
 using Melmedex.EngineeringData.Core;
 using Melmedex.EngineeringData.Material;
 using Melmedex.EngineeringData.DataModel;
+using Addin = Melmedex.EngineeringData.DataModel.Addin;
 using Melmedex.Core.DataModel;
 using Melmedex.EngineeringData.Commands.Attributes;
 

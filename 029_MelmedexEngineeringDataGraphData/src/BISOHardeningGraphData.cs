@@ -5,6 +5,7 @@ using System.Linq;
 using Melmedex.EngineeringData;
 using Melmedex.EngineeringData.Material;
 using Melmedex.EngineeringData.DataModel;
+using Addin = Melmedex.EngineeringData.DataModel.Addin;
 using Melmedex.EngineeringData.Commands;
 using Melmedex.EngineeringData.Commands.Attributes;
 using Melmedex.EngineeringData.Core;

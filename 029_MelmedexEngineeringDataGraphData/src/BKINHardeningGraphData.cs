@@ -5,6 +5,7 @@ using Melmedex.EngineeringData;
 using Melmedex.EngineeringData.Commands;
 using Melmedex.EngineeringData.Commands.Attributes;
 using Melmedex.EngineeringData.DataModel;
+using Addin = Melmedex.EngineeringData.DataModel.Addin;
 using Melmedex.EngineeringData.Core;
 using Melmedex.EngineeringData.GraphGeneration;
 using Melmedex.EngineeringData.Material;

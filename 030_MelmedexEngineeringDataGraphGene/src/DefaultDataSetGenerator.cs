@@ -14,6 +14,7 @@ using Melmedex.EngineeringData.Material;
 using Melmedex.EngineeringData.Core;
 using Melmedex.EngineeringData.Commands;
 using Melmedex.EngineeringData.DataModel;
+using Addin = Melmedex.EngineeringData.DataModel.Addin;
 
 using Melmedex.Graphics.Data;
 using Melmedex.Graphics.Commands;

@@ -1,11 +1,9 @@
-using Melmedex.Core.UI;
 using Melmedex.EngineeringData.Gui.Models;
 using Melmedex.EngineeringData.GUI.Models;
 using Melmedex.EngineeringData.Gui.Operations;
 using Melmedex.UI.Attributes;
 using Melmedex.UI.Toolkit;
 using Melmedex.UI.Views;
-using Melmedex.UI.Views.Components;
 using System.Collections.Generic;
 using System.Windows.Forms;
 

@@ -15,7 +15,7 @@ using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.DataObjects;
 using Melmedex.Core.Framework;
 using Melmedex.EngineeringData.Commands;
-using Melmedex.EngineeringData.Commands.Addin.Graphing;
+using static Melmedex.EngineeringData.Commands.Addin.Graphing;
 using Melmedex.EngineeringData.Core;
 using Melmedex.EngineeringData.DataModel;
 using Melmedex.EngineeringData.DataResponder;

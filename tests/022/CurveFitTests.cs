@@ -4,6 +4,7 @@ using Melmedex.Core.Framework;
 using Melmedex.EngineeringData.Commands;
 using Melmedex.EngineeringData.Core;
 using Melmedex.EngineeringData.DataModel;
+using Addin = Melmedex.EngineeringData.DataModel.Addin;
 using Melmedex.EngineeringData.Material;
 using Melmedex.EngineeringData.WelreTor;
 using Melviren.ComponentSystem;

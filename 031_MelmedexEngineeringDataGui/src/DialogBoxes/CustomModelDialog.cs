@@ -3,13 +3,12 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using Melmedex.Core.Locale;
-using Melmedex.EngineeringData.DataModel.CustomModelRegistry;
-using Melmedex.EngineeringData.Core.Util;
+using static Melmedex.EngineeringData.DataModel.CustomModelRegistry;
+using static Melmedex.EngineeringData.Core.Util;
 using Melmedex.EngineeringData.Validation;
 using Melmedex.UI;
 using Melmedex.UI.Toolkit;
 using Melmedex.UI.Toolkit.Drawing;
-using Melmedex.UI.Toolkit.Validation;
 using Melmedex.EngineeringData.Gui;
 
 namespace Melmedex.EngineeringData.GUI.DialogBoxes

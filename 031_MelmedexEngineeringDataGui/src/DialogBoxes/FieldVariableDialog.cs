@@ -5,7 +5,7 @@ using Melmedex.Core.Locale;
 using Melmedex.UI.Toolkit;
 using Melmedex.UI.Toolkit.Drawing;
 using Melmedex.EngineeringData.DataModel;
-using Melmedex.EngineeringData.Core.Util;
+using static Melmedex.EngineeringData.Core.Util;
 using Locale = Melmedex.EngineeringData.Gui.Locale;
 
 namespace Melmedex.EngineeringData.GUI.DialogBoxes

@@ -10,28 +10,21 @@ namespace Melmedex.EngineeringData.Gui.Models
     using Melmedex.Core.DataModel;
     using Melmedex.Core.DataSpecs;
     using Melmedex.EngineeringData.Commands;
-    using Melmedex.EngineeringData.Commands.Deportment;
-    using Melmedex.EngineeringData.Commands.GraphGeneration;
     using Melmedex.EngineeringData.Core;
     using Melmedex.EngineeringData.GraphGeneration;
     using Melmedex.EngineeringData.GUI;
     using Melmedex.EngineeringData.GUI.Operations;
     using Melmedex.EngineeringData.Gui.Operations;
     using Melmedex.EngineeringData.Material;
-    using Melmedex.EngineeringData.SchematicManagement;
     using Melmedex.EngineeringData.Utilities;
     using Melmedex.EngineeringData.Utilities.Locking;
     using Melmedex.UI.Toolkit;
     using Melmedex.UI.Toolkit.Drawing;
-    using Melmedex.UI.Toolkit.GridView;
+    using static Melmedex.UI.Toolkit.GridView;
     using Melmedex.UI.Views;
     using Melmedex.UI.Workspaces;
     using Melmedex.Utilities;
-    using Melmedex.Utilities.IO;
     using Melmedex.Utilities.Table;
-    using Melmedex.Utilities.Units;
-    using Melmedex.Utilities.Units.Context;
-    using Melmedex.Utilities.Units.Converter;
 
     [TreeModelEntity("Material", true)]
     public partial class DetailModel : TreeTableModel

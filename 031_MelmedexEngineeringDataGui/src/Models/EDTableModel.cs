@@ -18,7 +18,6 @@ using Melmedex.UI.Interfaces;
 using Melmedex.UI.Toolkit;
 using Melmedex.UI.Views;
 using Melmedex.UI.Workspaces;
-using Melmedex.Utilities.Profiler;
 
 namespace Melmedex.EngineeringData.Gui.Models
 {

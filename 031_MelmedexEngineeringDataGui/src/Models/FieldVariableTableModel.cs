@@ -16,7 +16,7 @@ using Melmedex.UI.Toolkit;
 using Melmedex.UI.Views;
 using Melmedex.UI.Workspaces;
 using Melmedex.Utilities.Table;
-using Melmedex.EngineeringData.Core.Util;
+using static Melmedex.EngineeringData.Core.Util;
 using EDLocale = Melmedex.EngineeringData.Gui.Locale;
 
 namespace Melmedex.EngineeringData.GUI.Models

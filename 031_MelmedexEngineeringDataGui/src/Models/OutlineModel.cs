@@ -23,8 +23,6 @@ using Melmedex.UI;
 using Melmedex.UI.Toolkit;
 using Melmedex.UI.Toolkit.Base;
 using Melmedex.UI.Toolkit.Drawing;
-using Melmedex.UI.Toolkit.LayoutManager;
-using Melmedex.UI.Toolkit.Properties;
 using Melmedex.UI.Views;
 using Melmedex.UI.Workspaces;
 using Melmedex.Utilities;

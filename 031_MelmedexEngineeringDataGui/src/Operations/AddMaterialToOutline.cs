@@ -6,10 +6,7 @@ using Melmedex.UI.Attributes;
 using Melmedex.UI.Toolkit;
 using Melmedex.UI.Views;
 
-using Melmedex.Core.Services;
 using Melmedex.Core.DataModel;
-using Melmedex.Core.DataModel.Metadata;
-using Melmedex.Core.DataModel.Persistence;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Core.Commands;
 using Melmedex.Core.Events;

@@ -6,15 +6,11 @@ using Melmedex.UI.Views;
 using Melmedex.UI.Attributes;
 using Melmedex.UI.Toolkit;
 
-using Melmedex.Core.Services;
 using Melmedex.Core.DataModel;
-using Melmedex.Core.DataModel.Metadata;
-using Melmedex.Core.DataModel.Persistence;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Core.Commands;
 using Melmedex.Core.Events;
 
-using Melmedex.ComponentSystem.Interop;
 
 using Melmedex.EngineeringData.DataModel;
 using Melmedex.EngineeringData.Utilities;

@@ -1,6 +1,5 @@
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.ProjectSystem;
-using Melmedex.Core.Logging;
 using Melmedex.UI;
 using Melmedex.UI.Attributes;
 using Melmedex.UI.Interfaces;
@@ -13,7 +12,7 @@ using Melmedex.EngineeringData.Utilities.Locking;
 using Melmedex.EngineeringData.DataProvider;
 
 using System.Collections.Generic;
-using Melmedex.UI.Views.TableModel;
+using static Melmedex.UI.Views.TableModel;
 using Melmedex.UI.Views;
 using Melmedex.EngineeringData.Utilities;
 

@@ -4,7 +4,6 @@ using System.Globalization;
 using System.Linq;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
-using Melmedex.Core.Utilities;
 using Melmedex.EngineeringData.Commands;
 using Melmedex.EngineeringData.DataModel;
 using Melmedex.EngineeringData.Gui;
@@ -17,7 +16,7 @@ using Melmedex.UI.Attributes;
 using Melmedex.UI.Interfaces;
 using Melmedex.UI.Toolkit;
 using Melmedex.UI.Views;
-using Melmedex.UI.Views.TableModel;
+using static Melmedex.UI.Views.TableModel;
 
 using CustomModelTag = Melmedex.EngineeringData.Gui.Models.CustomModelTag;
 using Localizations = Melmedex.EngineeringData.Commands.Deportment.Localizations;

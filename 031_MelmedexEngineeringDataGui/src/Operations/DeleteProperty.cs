@@ -14,7 +14,7 @@ using Melmedex.UI.Interfaces;
 using Melmedex.UI.Views;
 using Melmedex.EngineeringData.Core;
 using System.Globalization;
-using Melmedex.UI.Views.TableModel;
+using static Melmedex.UI.Views.TableModel;
 using Melviren.TabularData;
 
 namespace Melmedex.EngineeringData.Gui.Operations

@@ -3,7 +3,6 @@ namespace Melmedex.EngineeringData.Gui.Operations
     using Melmedex.Core.Commands;
     using Melmedex.Core.DataModel.ProjectSystem;
     using Melmedex.EngineeringData.Commands;
-    using Melmedex.EngineeringData.Gui.Dialogs;
     using Melmedex.EngineeringData.Gui.Models;
     using Melmedex.EngineeringData.Utilities.Locking;
     using Melmedex.ProjectSchematic;

@@ -1,22 +1,16 @@
 using System;
 using System.IO;
-using Melmedex.ComponentSystem.DataModel;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.EngineeringData.Commands;
 using Melmedex.EngineeringData.DataModel;
 using Melmedex.EngineeringData.DataProvider;
-using Melmedex.EngineeringData.GUI.Controls;
-using Melmedex.Graphics.DataModel;
-using Melmedex.ParameterManager.DataModel;
-using Melmedex.ProjectSchematic.DataModel;
 using Melmedex.UI;
 using Melmedex.UI.Attributes;
 using Melmedex.UI.Interfaces;
 using Melmedex.UI.Toolkit;
 using Melmedex.UI.Views;
-using Melmedex.UI.Views.TableModel;
-using Melmedex.UI.Workbench.Engineering_Data.Common;
+using static Melmedex.UI.Views.TableModel;
 
 namespace Melmedex.EngineeringData.Gui.Operations
 {

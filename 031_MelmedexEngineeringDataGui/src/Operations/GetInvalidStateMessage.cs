@@ -4,13 +4,12 @@ using System.Linq;
 using Melmedex.Core.Commands;
 using Melmedex.EngineeringData.Commands;
 using Melmedex.EngineeringData.DataModel;
-using Melmedex.TabularData.Commands.Queries;
 using Melmedex.UI;
 using Melmedex.UI.Attributes;
 using Melmedex.UI.Interfaces;
 using Melmedex.UI.Toolkit;
 using Melmedex.UI.Views;
-using Melmedex.UI.Views.TableModel;
+using static Melmedex.UI.Views.TableModel;
 using Melmedex.EngineeringData.Gui.Models;
 using data = Melmedex.EngineeringData.DataModel;
 

@@ -5,10 +5,8 @@ using Melmedex.EngineeringData.Commands;
 using Melmedex.EngineeringData.DataModel;
 using Melmedex.EngineeringData.DataProvider;
 using Melmedex.EngineeringData.Gui;
-using Melmedex.EngineeringData.GUI.Controls;
 using Melmedex.EngineeringData.Material;
 using Melmedex.EngineeringData.Utilities.Locking;
-using Melmedex.ProjectSchematic.DataModel;
 using Melmedex.Units.DataModel;
 using Melmedex.Units.Queries;
 using Melmedex.UI;
@@ -16,7 +14,7 @@ using Melmedex.UI.Attributes;
 using Melmedex.UI.Interfaces;
 using Melmedex.UI.Toolkit;
 using Melmedex.UI.Views;
-using Melmedex.UI.Views.TableModel;
+using static Melmedex.UI.Views.TableModel;
 using EDCore = Melmedex.EngineeringData.Core;
 
 namespace Melmedex.EngineeringData.GUI.Operations

@@ -9,7 +9,6 @@ using Melmedex.EngineeringData.Commands;
 using Melmedex.EngineeringData.Core;
 using Melmedex.EngineeringData.DataModel;
 using Melmedex.EngineeringData.Gui;
-using Melmedex.EngineeringData.Gui.Controls;
 using Melmedex.EngineeringData.Gui.Models;
 using Melmedex.EngineeringData.Material;
 using Melmedex.EngineeringData.Utilities.Locking;
@@ -17,7 +16,7 @@ using Melmedex.UI;
 using Melmedex.UI.Attributes;
 using Melmedex.UI.Toolkit;
 using Melmedex.UI.Views;
-using Melmedex.UI.Views.TableModel;
+using static Melmedex.UI.Views.TableModel;
 using Melmedex.Units.DataModel;
 
 namespace Melmedex.EngineeringData.GUI.Operations

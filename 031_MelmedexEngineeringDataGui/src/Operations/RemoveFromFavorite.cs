@@ -2,21 +2,15 @@ using System;
 using Melmedex.UI;
 using Melmedex.UI.Interfaces;
 using Melmedex.UI.Attributes;
-using Melmedex.UI.Extensions;
 using Melmedex.UI.Views;
 using Melmedex.UI.Toolkit.Drawing;
 using Melmedex.UI.Toolkit;
 
-using Melmedex.Core.Logging;
 using Melmedex.Core.DataModel;
-using Melmedex.Core.DataModel.Metadata;
-using Melmedex.Core.DataModel.Persistence;
 using Melmedex.Core.DataModel.ProjectSystem;
-using Melmedex.Core.Services;
 using Melmedex.Core.Commands;
 using Melmedex.Core.Events;
 
-using Melmedex.ComponentSystem.Interop;
 
 using Melmedex.EngineeringData.DataModel;
 using Melmedex.EngineeringData.Commands;

@@ -2,16 +2,14 @@ using Melmedex.Core.Commands;
 
 using Melmedex.EngineeringData.Commands;
 using Melmedex.EngineeringData.DataModel;
-using Melmedex.EngineeringData.Gui.Controls;
 using Melmedex.EngineeringData.Gui.Models;
-using Melmedex.EngineeringData.GUI.Controls;
 using Melmedex.EngineeringData.Utilities.Locking;
 using Melmedex.UI;
 using Melmedex.UI.Attributes;
 using Melmedex.UI.Interfaces;
 using Melmedex.UI.Toolkit;
 using Melmedex.UI.Views;
-using Melmedex.UI.Views.TableModel;
+using static Melmedex.UI.Views.TableModel;
 using System.Collections.Generic;
 using Melmedex.EngineeringData.DataProvider;
 

@@ -5,13 +5,9 @@ using Melmedex.UI.Views;
 using Melmedex.UI.Toolkit.Drawing;
 using Melmedex.UI.Toolkit;
 
-using Melmedex.Core.Logging;
 using Melmedex.Core.DataModel;
-using Melmedex.Core.DataModel.Persistence;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Core.Commands;
-using Melmedex.Core.Metadata;
-using Melmedex.Core.Services;
 
 using Melmedex.EngineeringData.DataModel;
 using Melmedex.EngineeringData.Commands;

@@ -8,7 +8,7 @@ namespace Melmedex.EngineeringData.Gui.Operations
     using Melmedex.UI;
     using Melmedex.UI.Attributes;
     using Melmedex.UI.Views;
-    using Melmedex.UI.Views.TableModel;
+    using static Melmedex.UI.Views.TableModel;
     using System.Collections.Generic;
     using System.Windows.Forms;
 

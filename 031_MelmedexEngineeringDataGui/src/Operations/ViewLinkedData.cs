@@ -11,7 +11,7 @@ namespace Melmedex.EngineeringData.Gui.Operations
     using Melmedex.UI.Attributes;
     using Melmedex.UI.Dialogs;
     using Melmedex.UI.Views;
-    using Melmedex.UI.Views.TableModel;
+    using static Melmedex.UI.Views.TableModel;
     using System.Windows.Forms;
 
     /// <summary>

@@ -2,20 +2,23 @@
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel.DataObjects;
 
-namespace Melmedex.EngineeringData.Commands.Addin
+namespace Melmedex.EngineeringData.Commands
 {
-    /// <summary>The add-in's side of graphing: the container that holds the generated chart data.</summary>
-    public static class GraphingManager
+    public partial class Addin
     {
-        /// <summary>The type and id of the static container of the generated chart data (the one 041's graphing locks take).</summary>
-        public const string ContainerID = "ignore:Engineering Data Generated Chart Data Container";
-
-        public static DataObjectContainer GraphContainer
+        /// <summary>The add-in's side of graphing: the container that holds the generated chart data.</summary>
+        public static class GraphingManager
         {
-            get
+            /// <summary>The type and id of the static container of the generated chart data (the one 041's graphing locks take).</summary>
+            public const string ContainerID = "ignore:Engineering Data Generated Chart Data Container";
+
+            public static DataObjectContainer GraphContainer
             {
-                var project = CurrentContext.AsQueryContext.Project;
-                return (DataObjectContainer)project.GetContainerObject(project.GetStaticContainer(ContainerID), "graphing");
+                get
+                {
+                    var project = CurrentContext.AsQueryContext.Project;
+                    return (DataObjectContainer)project.GetContainerObject(project.GetStaticContainer(ContainerID), "graphing");
+                }
             }
         }
     }

@@ -2,17 +2,24 @@
 using System;
 using Melmedex.Core.Commands;
 
-namespace Melmedex.EngineeringData.Commands.Addin.Graphing
+namespace Melmedex.EngineeringData.Commands
 {
-    /// <summary>Makes (or makes again) the chart of a source key with the chart plug-in that charts it.</summary>
-    public static class CreateGraphCommand
+    public partial class Addin
     {
-        public static void DoCreateGraph(IFullContext context, SourceKey sourceKey)
+        /// <summary>The graphing commands (the first commit brings them in with a using of `Commands.Addin.Graphing`).</summary>
+        public static class Graphing
         {
-            IChartPlugin plugin = Commands.GraphingManager.Instance.GetChartPlugin(context, sourceKey);
-            if (plugin == null)
-                throw new InvalidOperationException("No chart plug-in charts " + sourceKey + ".");
-            plugin.UpdateChart(context, sourceKey);
+            /// <summary>Makes (or makes again) the chart of a source key with the chart plug-in that charts it.</summary>
+            public static class CreateGraphCommand
+            {
+                public static void DoCreateGraph(IFullContext context, SourceKey sourceKey)
+                {
+                    IChartPlugin plugin = Commands.GraphingManager.Instance.GetChartPlugin(context, sourceKey);
+                    if (plugin == null)
+                        throw new InvalidOperationException("No chart plug-in charts " + sourceKey + ".");
+                    plugin.UpdateChart(context, sourceKey);
+                }
+            }
         }
     }
 }

@@ -1,0 +1,15 @@
+// Stand-in of the host framework (see README): plain working replacement, written from its callers.
+using System;
+
+namespace Melmedex.UI.Views
+{
+    /// <summary>The model of a toolbox view: its entries, and what dropping on it or double-clicking an entry does.</summary>
+    public interface IToolboxModel
+    {
+        IToolboxEntry[] Entries { get; }
+        event EventHandler RequestedRefresh;
+        void OnDragDrop(DragEventArgs args, ToolboxView toolboxView);
+        bool OnDragEnter(DragEventArgs args, ToolboxView toolboxView);
+        void OnEntryDoubleClicked(IToolboxEntry entry, ToolboxView toolboxView);
+    }
+}
