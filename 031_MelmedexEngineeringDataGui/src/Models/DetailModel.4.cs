@@ -17,7 +17,6 @@ using Melmedex.UI;
 using Melmedex.UI.Views;
 using Melviren.ComponentSystem;
 using Melviren.TabularData;
-using GP = Melmedex.EngineeringData.GraphGeneration.GP;
 using Image = Melmedex.UI.Toolkit.Image;
 
 namespace Melmedex.EngineeringData.Gui.Models

@@ -9,7 +9,6 @@ using Melmedex.UI.Views;
 using Melmedex.UI.Toolkit;
 using TableModel = Melmedex.UI.Views.TableModel;
 
-using Localizations = Melmedex.EngineeringData.Commands.Deportment.Localizations;
 using Melmedex.EngineeringData.DataModel;
 
 namespace Melmedex.EngineeringData.Gui.Operations

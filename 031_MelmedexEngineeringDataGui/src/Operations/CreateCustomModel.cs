@@ -19,10 +19,6 @@ using Melmedex.UI.Views;
 using static Melmedex.UI.Views.TableModel;
 
 using CustomModelTag = Melmedex.EngineeringData.Gui.Models.CustomModelTag;
-using Localizations = Melmedex.EngineeringData.Commands.Deportment.Localizations;
-using Material = Melmedex.EngineeringData.Core.Material;
-using MaterialProperty = Melmedex.EngineeringData.Core.MaterialProperty;
-using Point = Melmedex.EngineeringData.Core.Point;
 using Util = Melmedex.EngineeringData.Gui.Util;
 
 namespace Melmedex.EngineeringData.GUI.Operations

@@ -23,9 +23,7 @@ using Melmedex.EngineeringData.Validation;
 using Melmedex.EngineeringData.Utilities.Locking;
 using Ga = Melmedex.Graphics;
 using Melmedex.EngineeringData.Commands;
-using Scripting = Melmedex.Scripting;
 using System.Collections.Concurrent;
-using Trans = Melmedex.ComponentSystem.Commands.Construction.ICommandObject.TransactionMode;
 using Melmedex.EngineeringData.DataProvider;
 using Melmedex.EngineeringData.DataResponder;
 
