@@ -7,6 +7,7 @@ using Melmedex.Core.Framework;
 using Melmedex.EngineeringData.Commands;
 using static Melmedex.EngineeringData.Commands.Addin.Graphing;
 using Melmedex.EngineeringData.Core;
+using Melmedex.EngineeringData;
 using Melmedex.EngineeringData.DataModel;
 using Addin = Melmedex.EngineeringData.DataModel.Addin;
 using Melmedex.EngineeringData.GraphGeneration;

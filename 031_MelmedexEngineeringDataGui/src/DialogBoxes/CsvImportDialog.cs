@@ -12,6 +12,7 @@ using Melmedex.UI.Toolkit;
 using Melmedex.UI.Toolkit.Drawing;
 using Melmedex.UI.Views;
 using Melmedex.Utilities;
+using Color = Melmedex.Utilities.Color;
 
 namespace Melmedex.EngineeringData.GUI.DialogBoxes
 {

@@ -7,7 +7,7 @@ namespace Melmedex.UI.Attributes
     [AttributeUsage(AttributeTargets.Class)]
     public partial class ContextMenuEntryAttribute : Attribute
     {
-        public float Priority { get; set; }
+        public double Priority { get; set; }
         public bool IsDefault { get; set; }
     }
 }

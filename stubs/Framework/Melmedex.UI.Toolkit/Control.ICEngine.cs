@@ -27,7 +27,9 @@ namespace Melmedex.UI.Toolkit
         MiddleLeft,
         Left,
         Center,
-        Right
+        Right,
+        Far,
+        TopLeft
     }
 
     public partial class Label

@@ -120,8 +120,22 @@ namespace Melmedex.UI.Toolkit
     {
         public string Text { get; set; } = "";
         public object Tag { get; set; }
-        public bool IsReadOnly { get; set; }
+        private bool isReadOnly;
+
+        public bool IsReadOnly
+        {
+            get { return isReadOnly; }
+            set
+            {
+                bool changed = isReadOnly != value;
+                isReadOnly = value;
+                if (changed) OnReadOnlyChanged(new EventArgs());
+            }
+        }
+
         public bool ReadOnly { get { return IsReadOnly; } set { IsReadOnly = value; } }
+
+        protected virtual void OnReadOnlyChanged(EventArgs args) { }
     }
 
     public partial class GridViewTextCell : GridViewCell

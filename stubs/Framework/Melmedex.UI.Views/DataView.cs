@@ -19,7 +19,7 @@ namespace Melmedex.UI.Views
         public TableModel TableModel { get; set; }
         public bool ProcessGroups { get; set; }
 
-        public void UnhookViewModel(ViewModel model)
+        public virtual void UnhookViewModel(ViewModel model)
         {
             if (ReferenceEquals(TableModel, model)) TableModel = null;
         }

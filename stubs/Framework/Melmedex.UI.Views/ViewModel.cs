@@ -15,7 +15,7 @@ namespace Melmedex.UI.Views
     {
         public event EventHandler<ViewModelEventArgs> Changed;
 
-        public string Label { get; set; }
+        public virtual string Label { get; set; }
 
         /// <summary>Events of the GUI the model subscribed to (none are handled by default).</summary>
         public virtual void Receive(IEvent eventInformation) { }

@@ -1,0 +1,37 @@
+// Missing from the first commit (the EngineeringData command assembly): written from the calls of the GUI add-in (031).
+using Melmedex.Core.DataModel;
+using Melmedex.Core.DataModel.ProjectSystem;
+using Melmedex.EngineeringData.Utilities;
+
+namespace Melmedex.EngineeringData.Commands
+{
+    /// <summary>A library the Engineering Data sources know: its file (data source), its container in the project and
+    /// how it may be edited.</summary>
+    public class LibraryRecord
+    {
+        public DataContainerReference Container { get; set; }
+        public string DataSourceAsString { get; set; }
+        public string DisplayName { get; set; }
+        public string Description { get; set; }
+        public string SourceFormat { get; set; }
+        public bool Dirty { get; set; }
+        public bool IsUserRecord { get; set; }
+        public bool IsSourceReadOnly { get; set; }
+        public bool IsCADLibrary { get; set; }
+        public bool AllowSaveAs { get; set; }
+        public bool IsContainerPopulated { get { return Container != null; } }
+    }
+
+    /// <summary>A favourite item (a material or property of a library), and the project item it stands for.</summary>
+    public class ItemRecord
+    {
+        public string Source { get; set; }
+        public string SourceFormat { get; set; }
+        public string Name { get; set; }
+        public string DisplayName { get; set; }
+        public EngineeringDataType ItemType { get; set; }
+        public bool IsUserItem { get; set; }
+        public bool IsDefault { get; set; }
+        public DataReference AssociatedItem { get; set; }
+    }
+}

@@ -1,0 +1,16 @@
+// Stand-in of the host framework (see README): plain working replacement, written from its callers.
+namespace Melmedex.Utilities.Table
+{
+    public partial class Column
+    {
+        /// <summary>The filter a column's header offers.</summary>
+        public enum ColumnFilter
+        {
+            None,
+            NONE = None,
+            AUTOFILTER,
+            Edit,
+            Value
+        }
+    }
+}
