@@ -6,7 +6,6 @@ using System.Linq;
 using System;
 using System.Windows.Forms;
 using MechanicalTools;
-using Melmedex.ACT.Automation.Mechanical.UserObjects;
 using Melmedex.ACT.Core.UserObject;
 using Melmedex.ACT.Interfaces.Analysis;
 using Melmedex.ACT.Interfaces.Common;
@@ -589,7 +588,7 @@ namespace LSDynaSolverExtension
                         return;
                     }
                     throw new InvalidProgramException();
-                case GeometrySelectionTypeEnum.GeometryEntities:
+                case GeometrySelectionTypeEnum.GeometrySelection:
                     // Stays 0 when ctype is not one of the four handled kinds, or when a Part
                     // selection is empty.
                     nsid = 0;

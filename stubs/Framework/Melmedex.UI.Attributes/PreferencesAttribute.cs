@@ -3,7 +3,7 @@ using System;
 
 namespace Melmedex.UI.Attributes
 {
-    /// <summary>The name a GUI operation's user preferences (pinning to a toolbar) are kept under.</summary>
+    /// <summary>The preference name of a GUI operation and what the preferences may change of it.</summary>
     [AttributeUsage(AttributeTargets.Class)]
     public class PreferencesAttribute : Attribute
     {
@@ -17,12 +17,5 @@ namespace Melmedex.UI.Attributes
 
         public string Name { get; private set; }
         public AttributePreferences Preferences { get; private set; }
-    }
-
-    [Flags]
-    public enum AttributePreferences
-    {
-        None = 0,
-        PinAdjustable = 1
     }
 }

@@ -9,7 +9,8 @@ namespace Melmedex.UI.Dialogs
         OK,
         OKCancel,
         YesNo,
-        YesNoCancel
+        YesNoCancel,
+        Cancel = OKCancel
     }
 
     /// <summary>A message with buttons: printed, and answered from DialogAnswers (an OK-only message needs no answer).</summary>
@@ -31,7 +32,7 @@ namespace Melmedex.UI.Dialogs
         {
             System.Console.WriteLine("message [" + type + "] " + caption + ": " + text);
             if (buttons == MessageDialogButtons.OK) return DialogResult.OK;
-            return (DialogResult)System.Enum.Parse(typeof(DialogResult), DialogAnswers.Next(caption), true);
+            return ParseAnswer(DialogAnswers.Next(caption));
         }
     }
 }

@@ -16,7 +16,7 @@ namespace Melmedex.UI.Toolkit
     /// stand-in draws nothing.</summary>
     public partial class ListView : Control
     {
-        public List<ListViewItem> Items { get; } = new List<ListViewItem>();
+        public ListViewItemCollection Items { get; } = new ListViewItemCollection();
 
         public ListViewColumnHeaderCollection Columns { get; } = new ListViewColumnHeaderCollection();
 
@@ -25,7 +25,7 @@ namespace Melmedex.UI.Toolkit
         public bool IsHeaderClickable { get; set; }
         public SortOrder Sorting { get; set; }
 
-        public IList<ListViewItem> SelectedItems { get { return Items.Where(i => i.IsSelected).ToList(); } }
+        public SelectedListViewItemCollection SelectedItems { get { return new SelectedListViewItemCollection(Items.Where(i => i.IsSelected)); } }
 
         public event MouseEventDelegate MouseDown;
         public event EventDelegate SelectionChanged;

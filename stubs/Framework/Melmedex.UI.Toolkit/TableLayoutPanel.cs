@@ -12,7 +12,15 @@ namespace Melmedex.UI.Toolkit
         AutoSize,
         Auto,
         Automatic,
-        MinSize
+        MinSize,
+        Weighted = Percent,
+        PERCENTAGE = Percent,
+        Relaxed = Percent,
+        Constant = Absolute,
+        EXACT = Absolute,
+        Pixel = Absolute,
+        Manual = Absolute,
+        FIT = AutoSize
     }
 
     /// <summary>A grid of rows and columns whose cells hold controls. The stand-in lays nothing out: it keeps each
@@ -61,6 +69,7 @@ namespace Melmedex.UI.Toolkit
                 if (control == null) return;
                 base.Add(control);
                 cells[control] = new[] { column, row };
+                control.Parent = owner;
                 owner.BaseControls.Add(control);
             }
 

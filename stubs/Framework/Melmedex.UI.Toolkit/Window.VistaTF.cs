@@ -23,8 +23,11 @@ namespace Melmedex.UI.Toolkit
         public void Close()
         {
             var args = new WindowCloseEventArgs();
+            OnBeforeClose(args);
             BeforeClose?.Invoke(this, args);
-            if (!args.InterruptClose) IsShown = false;
+            if (args.InterruptClose) return;
+            IsShown = false;
+            OnClosed();
         }
     }
 }

@@ -1,9 +1,11 @@
 // Stand-in of the host framework (see README): plain working replacement, written from its callers.
 namespace Melmedex.UI.Views
 {
-    /// <summary>The group of the View menu a view is listed in.</summary>
+    /// <summary>The kind of a view a workspace shows, or the group of the View menu it is listed in.</summary>
     public enum ViewCategory
     {
+        Control,
+        Scene,
         None,
         PROPERTY
     }

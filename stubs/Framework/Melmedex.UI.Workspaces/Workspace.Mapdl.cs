@@ -49,10 +49,10 @@ namespace Melmedex.UI.Workspaces
             customData.Add(data);
         }
 
-        public T GetCustomData<T>(string key) where T : class
+        public T GetCustomData<T>(string key)
         {
             object keyed;
-            if (key != null && keyedData.TryGetValue(key, out keyed)) return keyed as T;
+            if (key != null && keyedData.TryGetValue(key, out keyed)) return keyed is T ? (T)keyed : default(T);
             return customData.OfType<T>().FirstOrDefault();
         }
 
@@ -60,7 +60,8 @@ namespace Melmedex.UI.Workspaces
 
         public static void AttachCustomDataToCurrentWorkspace(object data) { Default.AttachCustomData(data); }
 
-        public static T GetCurrentCustomData<T>(string key) where T : class { return Default.GetCustomData<T>(key); }
+        public static T GetCurrentCustomData<T>(string key) { return Default.GetCustomData<T>(key); }
+
 
         public static void RemoveCustomDataFromCurrentWorkspace<T>() { Default.RemoveCustomData<T>(); }
 
@@ -95,7 +96,7 @@ namespace Melmedex.UI.Workspaces
         }
 
         public string AssociatedLayout { get; private set; }
-        public object Source { get; private set; }
+        public object Source { get; set; }
         public Workspace Workspace { get; private set; }
         public string Label { get; set; }
     }
