@@ -21,6 +21,7 @@ using Melmedex.Core.Locale;
 using Melviren.SceneGraph.Nodes;
 
 using Melmedex.Utilities;
+using Melmedex.Utilities.Table;
 using Message = Melmedex.Core.Locale.Message;
 using ProjectSchematic = Melmedex.ProjectSchematic;
 

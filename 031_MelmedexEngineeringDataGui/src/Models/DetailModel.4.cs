@@ -2,11 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Melmedex.Core.Commands;
-using Melmedex.Core.Data;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataSpecs;
 using Melmedex.Core.Events;
-using Melmedex.Core.Tools;
 using Melmedex.Core.Units;
 using Melmedex.EngineeringData.Commands;
 using Melmedex.EngineeringData.Core;
@@ -16,12 +14,9 @@ using Melmedex.EngineeringData.Material;
 using Melmedex.EngineeringData.Utilities;
 using Melmedex.EngineeringData.Utilities.Locking;
 using Melmedex.UI;
-using Melmedex.UI.GenericVariableDataPlot;
-using Melmedex.UI.Toolkit.Dialogs;
 using Melmedex.UI.Views;
 using Melviren.ComponentSystem;
 using Melviren.TabularData;
-using GP = Melmedex.EngineeringData.GraphGeneration.GP;
 using Image = Melmedex.UI.Toolkit.Image;
 
 namespace Melmedex.EngineeringData.Gui.Models

@@ -10,6 +10,7 @@ namespace Melmedex.UI.Attributes
         None = 0,
         Visible = 1,
         Enabled = 2,
-        VisibleToBillingController = 4
+        VisibleToBillingController = 4,
+        PinAdjustable = 8
     }
 }

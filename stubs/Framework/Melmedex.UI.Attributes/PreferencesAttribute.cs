@@ -7,6 +7,8 @@ namespace Melmedex.UI.Attributes
     [AttributeUsage(AttributeTargets.Class)]
     public class PreferencesAttribute : Attribute
     {
+        public PreferencesAttribute(string name) : this(name, AttributePreferences.None) { }
+
         public PreferencesAttribute(string name, AttributePreferences preferences)
         {
             Name = name;

@@ -35,6 +35,7 @@ namespace Melmedex.UI.Toolkit
         BottomLeft,
         BottomCenter,
         BottomRight,
+        Far,
         Top = TopCenter,
         LEFT = MiddleLeft,
         BOTTOM_LEFT = BottomLeft,

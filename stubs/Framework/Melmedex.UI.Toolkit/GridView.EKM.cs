@@ -13,7 +13,9 @@ namespace Melmedex.UI.Toolkit
         Fill,
         AllCells,
         DisplayedColumns,
-        ColumnHeader
+        ColumnHeader,
+        NotSet,
+        Fixed
     }
 
     public enum GridViewHeaderStyle

@@ -5,7 +5,9 @@ namespace Melmedex.UI.Toolkit
     public enum DialogButtons
     {
         OK,
-        OKCancel
+        Ok = OK,
+        OKCancel,
+        Cancel
     }
 
     /// <summary>A dialog with its own OK (and Cancel) buttons, which are its accept and cancel buttons.</summary>
@@ -13,6 +15,7 @@ namespace Melmedex.UI.Toolkit
     {
         public PrebuiltDialog(DialogButtons buttons)
         {
+            Buttons = buttons;
             OkButton = new Button();
             AcceptButton = OkButton;
             if (buttons == DialogButtons.OKCancel)
@@ -20,6 +23,15 @@ namespace Melmedex.UI.Toolkit
                 CancelButton = new Button();
             }
         }
+
+        protected PrebuiltDialog(DialogButtons buttons, DialogStyle style) : this(buttons)
+        {
+            Style = style;
+        }
+
+        public const DialogStyle DefaultDialogStyle = DialogStyle.Default;
+
+        public DialogButtons Buttons { get; private set; }
 
         public Button OkButton { get; private set; }
     }

@@ -28,9 +28,13 @@ namespace Melmedex.UI.Toolkit
     public enum DialogStyle
     {
         None = 0,
+        Default = None,
         SystemMenu = 1,
         Resizing = 2,
-        Close = 4
+        Close = 4,
+        FixedSingle = 8,
+        CenterOnParent = 16,
+        CalculateSizeToContent = 32
     }
 
     public partial class Dialog

@@ -1,6 +1,7 @@
 // Stand-in of the host framework (see README): plain working replacement, written from its callers.
 using System.Collections.Generic;
 using System.Linq;
+using Melmedex.Utilities.Table;
 
 namespace Melmedex.UI.Views
 {
