@@ -29,6 +29,8 @@ if [ -z "${EKM_SERVER_ROOT:-}" ]; then
   cp examples/ekm/users.txt "$EKM_SERVER_ROOT/"
 fi
 mkdir -p stubs/Host/bin/Debug/ekm-example
+# The web browser the EKM web client opens in stands in as echo: it prints the page it is given.
+export MELMEDEX_BROWSER="${MELMEDEX_BROWSER:-echo}"
 # The CFDPost add-in starts its post-processor from this path: the post-processor's stand-in, built next to Host.exe.
 export WB_CFX_CFDPOST_PATH="${WB_CFX_CFDPOST_PATH:-$PWD/stubs/Host/bin/Debug/cfx5post.exe}"
 exec mono stubs/Host/bin/Debug/Host.exe "$@"

@@ -173,5 +173,21 @@ namespace Melmedex.Tests.P021
             Run("IsLocked RepositoryPath=\"/My Data/Pump.wbpz\"");
             Assert.EndsWith("ReturnValue = True", Printed.Trim());
         }
+
+        [Fact]
+        public void TheWebClientOpensAtTheOnlyTheOpenOrThePickedConnectionsServer()
+        {
+            string browser = Path.Combine(root, "browser.sh"), opened = Path.Combine(root, "opened.txt");
+            File.WriteAllText(browser, "#!/bin/sh\necho \"$1\" >> " + opened + "\n");
+            System.Diagnostics.Process.Start("chmod", "+x " + browser).WaitForExit();
+            Environment.SetEnvironmentVariable("MELMEDEX_BROWSER", browser);
+            string other = url.Replace("127.0.0.1", "localhost");
+            Run(Connect(), "CloseConnection Name=Local", "gui \"Launch EKM Web Client...\"",
+                "AddConnection Name=Other Url=" + other + " Workspace=Default UserName=analyst Password=pump-2026 CredentialsSaved=true",
+                "gui \"Launch EKM Web Client...\"", "CloseConnection Name=Other",
+                "gui \"Launch EKM Web Client...\" answer=\"Connection Name=Local; OK\"");
+            for (int i = 0; i < 100 && (!File.Exists(opened) || File.ReadAllLines(opened).Length < 3); i++) Thread.Sleep(50);
+            Assert.Equal(new[] { url + "/ekm", url + "/ekm", other + "/ekm" }, File.ReadAllLines(opened).OrderBy(l => l.Contains("localhost")).ToArray());
+        }
     }
 }

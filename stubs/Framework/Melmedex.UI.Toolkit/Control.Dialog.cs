@@ -209,6 +209,7 @@ namespace Melmedex.UI.Toolkit
         {
             cells[row * 1000 + column] = control;
             Controls.Add(control);
+            control.Parent = this;
         }
 
         public Control GetCell(int row, int column)
