@@ -48,7 +48,7 @@ namespace com.melmedex.ingress.client.api
             }
         }
 
-        /// <summary>Checks the user's password against the server's accounts; a user's own folders are made at the first sign-in.</summary>
+        /// <summary>Checks the user's password against the server's accounts; a user's own folders and profile are made at the first sign-in.</summary>
         internal void Authenticate(string user, string password)
         {
             string accounts = Path.Combine(Root, "users.txt");
@@ -59,6 +59,9 @@ namespace com.melmedex.ingress.client.api
             string home = "/System/User Accounts/Users/" + user;
             System.IO.Directory.CreateDirectory(ToLocal(home + "/emailsubscriber"));
             System.IO.Directory.CreateDirectory(ToLocal(home + "/Profile"));
+            // The profile holds the user's e-mail address, empty until it is set.
+            ObjectState profile = State(home + "/Profile");
+            lock (States) if (!profile.Properties.ContainsKey("email")) profile.Properties["email"] = VariantFactory.CreateVariant(string.Empty);
         }
 
         internal string ToLocal(string path)

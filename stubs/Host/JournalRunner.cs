@@ -19,6 +19,7 @@ using Melmedex.Core.ServiceProviders;
 using Melmedex.ParameterManager;
 using Melmedex.ProjectSchematic;
 using Melmedex.UI;
+using Melmedex.UI.Standard;
 using Melmedex.UI.Interfaces;
 using Melmedex.UI.Toolkit;
 using Melmedex.Utilities;
@@ -51,6 +52,9 @@ namespace Melmedex.Host
         {
             Load(new ProjectSchematicAddin());
             Load(new ParameterManagerAddin());
+            // The host's own File menu: open, save and save as.
+            foreach (Type file in new[] { typeof(OpenProjectOperation), typeof(SaveProjectOperation), typeof(SaveProjectAsOperation) })
+                if (!UIManager.Instance.Operations.Contains(file)) UIManager.Instance.Operations.Add(file);
             string framework = typeof(AddinBase).Assembly.GetName().Name;
             List<Assembly> parts = new List<Assembly>();
             foreach (string file in Directory.GetFiles(directory, "*.dll").OrderBy(f => f))

@@ -42,6 +42,10 @@ namespace Melmedex.Tests.P021
             foreach (string name in ConnectionFactory.GetConnectionNames()) runner.Run(new[] { "RemoveConnection Name=" + name });
             RepositoryModel.Instance.ResetSettings();
             runner.Exit();
+            // The add-in's observer of the window's events (process-wide) leaves with its session.
+            var observers = (System.Collections.Generic.List<System.Collections.Generic.KeyValuePair<Melmedex.Core.Events.IEventObserver, Melmedex.Core.Events.IEventFilter>>)typeof(Melmedex.Core.Events.EventManager)
+                .GetField("observers", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(Melmedex.UI.UIManager.Instance.EventManager);
+            lock (observers) observers.RemoveAll(p => p.Key.GetType().Name == "GuiEventObserver");
             webFront.Close();
             Directory.Delete(root, true);
         }
@@ -159,7 +163,7 @@ namespace Melmedex.Tests.P021
         }
 
         [Fact]
-        public void TheRepositoryProjectIsCheckedOutInAndLockedFromTheMenus()
+        public void TheRepositoryProjectIsCheckedOutInLockedAndGetsAlertsFromTheMenus()
         {
             SavedProject();
             Run("gui \"Save to Repository\" answer=\"Current Project\" answer=\"Repository=/My Data; Save\" answer=OK",
@@ -172,6 +176,34 @@ namespace Melmedex.Tests.P021
             Assert.False(RepositoryModel.Instance.GetObject("/My Data/Pump.wbpz", true).IsUnderVersionControl());
             Run("IsLocked RepositoryPath=\"/My Data/Pump.wbpz\"");
             Assert.EndsWith("ReturnValue = True", Printed.Trim());
+
+            // Alerts and the address they go to, set in the alert settings.
+            Run("gui \"Alert Setting...\" answer=\"Downloaded=true; *The current email address=analyst@example.com; OK\"");
+            RepositoryAlertSetting alerts = RepositoryModel.Instance.Repository.GetAlerts("/My Data/Pump.wbpz");
+            Assert.True(alerts.GetReceiveDownloadAlerts() && !alerts.GetReceiveModifiedAlerts());
+            Assert.Equal("analyst@example.com", RepositoryModel.Instance.Repository.GetUserEmailAddress());
+        }
+
+        [Fact]
+        public void OpeningAnotherProjectOffersToSendTheChangesReopeningToGetThemAndSaveAsWarns()
+        {
+            string other = Path.Combine(root, "other", "Other.wbpj");
+            Directory.CreateDirectory(Path.GetDirectoryName(other));
+            Run("Project.Save FilePath=" + other + " Overwrite=true");
+            string project = SavedProject();
+            Run("gui \"Save to Repository\" answer=\"Current Project\" answer=\"Repository=/My Data; Save\" answer=OK");
+            string archive = ServerFile("Pump.wbpz");
+            DateTime sent = File.GetLastWriteTimeUtc(archive);
+            Thread.Sleep(1100);
+            Run("Project.Save FilePath=" + project + " Overwrite=true", "gui \"Open...\" file=" + other + " answer=Yes answer=OK");
+            Assert.True(File.GetLastWriteTimeUtc(archive) > sent);
+            Assert.Equal(other, runner.Session.Project.FileManager.GetProjectFilePath());
+
+            Run("gui \"Open...\" file=" + project + " answer=Yes");
+            Assert.Equal(0, Melmedex.UI.Toolkit.DialogAnswers.Count);
+            Assert.Equal("/Data/My Data/Pump.wbpz", RepositoryModel.Instance.Setting.FilePath);
+            Run("gui \"SaveAs\" file=" + Path.Combine(root, "Copy.wbpj") + " answer=No");
+            Assert.False(File.Exists(Path.Combine(root, "Copy.wbpj")));
         }
 
         [Fact]

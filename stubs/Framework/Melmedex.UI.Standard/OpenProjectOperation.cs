@@ -6,15 +6,18 @@ using Melmedex.UI.Toolkit;
 
 namespace Melmedex.UI.Standard
 {
-    /// <summary>File / Open: opens the project file the user picks.</summary>
+    /// <summary>File / Open: opens the project file the user picks (ProjectReplaceRequested, then ProjectReplaced).</summary>
     [GuiOperation("Open...")]
     public partial class OpenProjectOperation : IGuiOperation
     {
         public void Invoke(GuiOperationContext context)
         {
             string path = null;
-            if (FileDialog.ShowOpenDialog(null, null, "Project Files (*.wbpj)|*.wbpj", 0, ref path) == DialogResult.OK)
-                OpenCommand.InvokeAndWait(context.CommandContext, path);
+            if (FileDialog.ShowOpenDialog(null, null, "Project Files (*.wbpj)|*.wbpj", 0, ref path) != DialogResult.OK) return;
+            // The UI's observers hear that the current project is about to be replaced, then that it was.
+            UIManager.Instance.EventManager.PublishAndWait(new ProjectRelatedEvent("ProjectReplaceRequested"));
+            OpenCommand.InvokeAndWait(context.CommandContext, path);
+            UIManager.Instance.EventManager.PublishAndWait(new ProjectRelatedEvent("ProjectReplaced"));
         }
     }
 }

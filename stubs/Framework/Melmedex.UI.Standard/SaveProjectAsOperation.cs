@@ -13,8 +13,16 @@ namespace Melmedex.UI.Standard
         public void Invoke(GuiOperationContext context)
         {
             string path = null;
-            if (FileDialog.ShowOpenDialog(null, null, "Project Files (*.wbpj)|*.wbpj", 0, ref path) == DialogResult.OK)
-                SaveCommand.InvokeAndWait(context.CommandContext, path, true);
+            if (FileDialog.ShowOpenDialog(null, null, "Project Files (*.wbpj)|*.wbpj", 0, ref path) != DialogResult.OK) return;
+            try
+            {
+                UIManager.Instance.EventManager.PublishAndWait(new ProjectRelatedEvent("ProjectSaveAsRequested"));
+            }
+            catch (Melmedex.Core.Commands.ApplicationInterruptException)
+            {
+                return; // an observer of the UI stopped the save
+            }
+            SaveCommand.InvokeAndWait(context.CommandContext, path, true);
         }
     }
 }

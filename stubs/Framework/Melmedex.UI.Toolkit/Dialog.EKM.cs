@@ -10,7 +10,7 @@ namespace Melmedex.UI.Toolkit
     /// (its controls are not drawn). While it is shown it takes its answers from DialogAnswers, one after another,
     /// until its own code ends it (sets DialogResult or closes it). An answer is either a result (OK, Cancel, Yes, No),
     /// or steps separated by ';': <c>Caption=value</c> types into the text box, combo box or check box the caption
-    /// names (the label before it, or a check box's own text), <c>select=text</c> selects the grid or list row that
+    /// names (the label before it, or a check box's own text; a long caption by its first words), <c>select=text</c> selects the grid or list row that
     /// shows the text, <c>menu=text</c> runs that item of the context menu, and a bare text presses the button, radio
     /// button or menu item of that text.
     /// </summary>
@@ -90,7 +90,8 @@ namespace Melmedex.UI.Toolkit
                 string name = step.Substring(0, equals).Trim(), value = step.Substring(equals + 1).Trim();
                 if (name == "select") { Select(value); return; }
                 if (name == "menu") { RunMenuItem(value); return; }
-                Control field = Find(c => c.AcceptsInput && Same(CaptionOf(c), name)) ?? Find(c => c is CheckBox && Same(c.Text, name));
+                Control field = Find(c => c.AcceptsInput && Same(CaptionOf(c), name)) ?? Find(c => c is CheckBox && Same(c.Text, name))
+                    ?? Find(c => c.AcceptsInput && CaptionOf(c) != null && CaptionOf(c).StartsWith(name + " ", StringComparison.OrdinalIgnoreCase));
                 if (field == null) throw new InvalidOperationException("The dialog '" + Text + "' has no field '" + name + "'.");
                 field.Enter(value);
                 return;

@@ -4,7 +4,7 @@ namespace Melmedex.UI.Toolkit
     public partial class TableLayoutPanel
     {
         /// <summary>The label that names a control: the label in the cell before it, or in the cell above it (the EKM
-        /// dialogs place a control by row, then column).</summary>
+        /// dialogs place a control by row, then column), else the caption of a panel holding it alone.</summary>
         public override string CaptionOf(Control control)
         {
             int[] cell = Controls.CellOf(control);
@@ -16,7 +16,9 @@ namespace Melmedex.UI.Toolkit
                 if (before != null) break;
             }
             Label above = Controls.GetControl(cell[0] - 1, cell[1]) as Label;
-            return above != null ? above.Text : null;
+            if (above != null) return above.Text;
+            // A panel that holds only the control takes the caption of the panel.
+            return Parent != null && Controls.Count == 1 ? Parent.CaptionOf(this) : null;
         }
 
         public partial class TableControlCollection
