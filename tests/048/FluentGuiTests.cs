@@ -141,6 +141,29 @@ namespace Melmedex.Tests.P048
         }
 
         [Fact]
+        public void AnInterruptedSolutionIsAcceptedAsUpToDateFromTheMenu()
+        {
+            Assert.Equal(0, runner.Run(new[] { "Fluent.ImportCase Container=$fsetup FilePath=\"" + File_("pipe.cas") + "\"" }));
+            // Behind the licence check: the solver stops mid-iteration, leaving the solution interrupted.
+            DataContainerReference cell = Cell(Melmedex.Fluent.Addin.SolutionContainerType);
+            using (runner.Session.CommandManager.RootContext.ContainerWriteLock(cell))
+            {
+                Solution().solutionStatus = SolutionStatus.Interrupted;
+            }
+            int failed = runner.Run(new[]
+            {
+                "Fluent.GetContainerState Container=$fsolution",
+                // Named by its class: the CFX add-in has an entry of the same title.
+                "gui MakeSolutionUpToDate select=$fsolution",
+                "Fluent.GetContainerState Container=$fsolution",
+            });
+            Assert.True(failed == 0, output.ToString());
+            Assert.Contains("ContainerState = Interrupted", output.ToString());
+            Assert.True(SolutionStatus.UpToDate == Solution().solutionStatus, output.ToString());
+            Assert.Contains("ContainerState = UpToDate", output.ToString());
+        }
+
+        [Fact]
         public void ResidualChartsPlotTheHistoryTheSolverWroteToItsTranscript()
         {
             // Behind the licence check: the solver stand-in's iterations write the residual history.
