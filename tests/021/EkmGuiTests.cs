@@ -176,6 +176,8 @@ namespace Melmedex.Tests.P021
             Assert.False(RepositoryModel.Instance.GetObject("/My Data/Pump.wbpz", true).IsUnderVersionControl());
             Run("IsLocked RepositoryPath=\"/My Data/Pump.wbpz\"");
             Assert.EndsWith("ReturnValue = True", Printed.Trim());
+            Run("gui \"Release Exclusive Control...\" answer=Yes", "IsLocked RepositoryPath=\"/My Data/Pump.wbpz\"");
+            Assert.EndsWith("ReturnValue = False", Printed.Trim());
 
             // Alerts and the address they go to, set in the alert settings.
             Run("gui \"Alert Setting...\" answer=\"Downloaded=true; *The current email address=analyst@example.com; OK\"");
