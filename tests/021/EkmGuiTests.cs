@@ -160,6 +160,10 @@ namespace Melmedex.Tests.P021
 
             Run("gui \"Get Changes from Repository\" answer=OK");
             Assert.Equal("seat angle 50", File.ReadAllText(Path.Combine(imported, "notes.txt")));
+
+            // The project removed from the repository in its browser (the row's menu), the browser then cancelled.
+            Run("gui \"Open from Repository\" answer=\"Repository=/My Data; select=Pump.wbpz (menu); menu=Delete; Cancel\"");
+            Assert.Null(ServerFile("Pump.wbpz"));
         }
 
         [Fact]

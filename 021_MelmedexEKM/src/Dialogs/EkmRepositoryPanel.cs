@@ -205,6 +205,7 @@ namespace Melmedex.EKM.Dialogs
                 return;
             }
             ListViewItem item = GetSelectedItem(_fileListView);
+            if (item != null) _contextMenuItem.Show();
         }
 
         /// <summary>

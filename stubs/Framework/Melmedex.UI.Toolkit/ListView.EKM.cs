@@ -72,17 +72,19 @@ namespace Melmedex.UI.Toolkit
         /// <summary>The row whose label is being edited; -1 for none.</summary>
         public int EditingIndex { get { return Items.FindIndex(i => i.IsEditing); } }
 
-        /// <summary>A user selects the row that shows the text, and opens it where the text ends in " (open)".</summary>
+        /// <summary>A user selects the row that shows the text, and opens it where the text ends in " (open)", right-clicks it
+        /// where it ends in " (menu)".</summary>
         public override bool SelectText(string text)
         {
             if (!Visible) return false;
-            bool open = text.EndsWith(" (open)");
-            if (open) text = text.Substring(0, text.Length - " (open)".Length);
+            bool open = text.EndsWith(" (open)"), menu = text.EndsWith(" (menu)");
+            if (open || menu) text = text.Substring(0, text.Length - " (open)".Length);
             int index = Items.FindIndex(i => i.Text == text);
             if (index < 0) return false;
             Select(index);
             SelectedIndexChanged?.Invoke(this, new ListViewSelectedIndexChangedEventArgs());
             if (open) PerformDoubleClick();
+            if (menu) MouseUp?.Invoke(this, new MouseEventArgs(MouseButton.Right));
             return true;
         }
 
