@@ -160,6 +160,10 @@ namespace Melmedex.Tests.P021
 
             Run("gui \"Get Changes from Repository\" answer=OK");
             Assert.Equal("seat angle 50", File.ReadAllText(Path.Combine(imported, "notes.txt")));
+
+            // The project removed from the repository in its browser (the row's menu), the browser then cancelled.
+            Run("gui \"Open from Repository\" answer=\"Repository=/My Data; select=Pump.wbpz (menu); menu=Delete; Cancel\"");
+            Assert.Null(ServerFile("Pump.wbpz"));
         }
 
         [Fact]
@@ -176,6 +180,8 @@ namespace Melmedex.Tests.P021
             Assert.False(RepositoryModel.Instance.GetObject("/My Data/Pump.wbpz", true).IsUnderVersionControl());
             Run("IsLocked RepositoryPath=\"/My Data/Pump.wbpz\"");
             Assert.EndsWith("ReturnValue = True", Printed.Trim());
+            Run("gui \"Release Exclusive Control...\" answer=Yes", "IsLocked RepositoryPath=\"/My Data/Pump.wbpz\"");
+            Assert.EndsWith("ReturnValue = False", Printed.Trim());
 
             // Alerts and the address they go to, set in the alert settings.
             Run("gui \"Alert Setting...\" answer=\"Downloaded=true; *The current email address=analyst@example.com; OK\"");
