@@ -882,7 +882,8 @@ namespace LSDynaSolverExtension
             ElementComponent,
             SegmentComponent,
             PartComponent,
-            Part
+            Part,
+            NodeComponent = NodalComponent,
         }
 
         public enum RestartTypeEnum
@@ -890,7 +891,9 @@ namespace LSDynaSolverExtension
             SimpleRestart,
             SmallRestart,
             FullRestart,
-            None
+            None,
+            ConsecutiveRestart,
+            Full = FullRestart,
         }
 
         public enum SelectionType

@@ -19,6 +19,9 @@ namespace MechanicalTools
         Spherical,
         Planar,
         General,
-        Bushing
+        Bushing,
+        Bearing,
+        Slider = Translational,
+        None = Unknown,
     }
 }

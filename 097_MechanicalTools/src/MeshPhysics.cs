@@ -10,6 +10,11 @@ namespace MechanicalTools
         Mechanical,
         Electromagnetics,
         CFD,
-        Explicit
+        Explicit,
+        MESHPHYSICS_NOT_SET = Unknown,
+        MESHPHYSICS_MECHANICAL = Mechanical,
+        MESHPHYSICS_EMAG = Electromagnetics,
+        MESHPHYSICS_CFD = CFD,
+        MESHPHYSICS_EXPLICIT = Explicit,
     }
 }

@@ -10,6 +10,8 @@ namespace MechanicalTools
         /// Explicit values 0 and 1 must keep matching the option they stand for.
         /// </summary>
         DimensionallyReduced = 0,
-        FullMesh = 1        
+        FullMesh = 1,
+        Error,
+        
     }
 }

@@ -11,6 +11,8 @@ namespace MechanicalTools
         /// </summary>
         MaterialState = 0,
         Displacements = 1,
-        None = 2      
+        None = 2,
+        kMat = MaterialState,
+      
     }
 }

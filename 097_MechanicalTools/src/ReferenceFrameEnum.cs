@@ -8,6 +8,9 @@ namespace MechanicalTools
         /// </summary>
         Unknown = 0,
         Lagrangian,
-        Eulerian
+        Eulerian,
+        Lagrange = Lagrangian,
+        ALE = Eulerian,
+        Reference = Eulerian,
     }
 }

@@ -10,6 +10,9 @@ namespace MechanicalTools
         TopAndBottom,
         Middle,
         Bending,
-        ProgramControlled
+        ProgramControlled,
+        Integ,
+        SchedulePinball,
+        BothFaces = TopAndBottom,
     }
 }

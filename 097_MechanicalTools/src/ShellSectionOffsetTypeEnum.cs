@@ -8,6 +8,9 @@ namespace MechanicalTools
         Top,
         Mid,
         Bot,
-        User
+        User,
+        Bottom = Bot,
+        Middle = Mid,
+        Specified = User,
     }
 }

@@ -8,6 +8,8 @@ namespace MechanicalTools
         Unknown,
         Simple,
         Composite,
-        Homogenous
+        Homogenous,
+        Volume,
+        Uniform = Simple,
     }
 }

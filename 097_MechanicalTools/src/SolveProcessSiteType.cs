@@ -9,6 +9,10 @@ namespace MechanicalTools
         SolveOnLsfCluster,
         SolveOnUnixServer,
         SolveOnCe,
-        SolveOnRsm
+        SolveOnRsm,
+        Local = SolveOnLocalMachine,
+        LocalMachine = SolveOnLocalMachine,
+        kLocalSolution = SolveOnLocalMachine,
+        Client = SolveOnLocalMachine,
     }
 }

@@ -9,6 +9,10 @@ namespace MechanicalTools
         LinearSpring,
         CompressionOnlySpring,
         TensionOnlySpring,
-        NonLinearSpring
+        NonLinearSpring,
+        LinearElastic = LinearSpring,
+        NonlinearCompressionOnly = CompressionOnlySpring,
+        NonlinearTensionOnly = TensionOnlySpring,
+        NonlinearGeneral = NonLinearSpring,
     }
 }

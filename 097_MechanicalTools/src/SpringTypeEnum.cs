@@ -7,6 +7,10 @@ namespace MechanicalTools
         /// </summary>
         Unknown = -1,
         LongitudinalSpring,
-        TorsionalSpring
+        TorsionalSpring,
+        Bushing,
+        TensionOnly,
+        Axial = LongitudinalSpring,
+        Torsional = TorsionalSpring,
     }
 }

@@ -11,6 +11,11 @@ namespace MechanicalTools
         Gasket,
         Superelement,
         RigidBeam,
-        Beam
+        Beam,
+        Membrane,
+        None,
+        RigidBody,
+        Flexible = Deformable,
+        RigidBehavior = Rigid,
     }
 }

@@ -14,6 +14,11 @@ namespace MechanicalTools
         StructuralEnvironment,
         StructuralInitialDropHeight,
         StructuralInitialTempUniform,
-        StructuralInitialTempNonUniform
+        StructuralInitialTempNonUniform,
+        ParticleVelocity,
+        RigidBodyVelocityVector,
+        RotationAboutAxis,
+        Velocity = StructuralVelocity,
+        AngularVelocity = StructuralRotationalVelocity,
     }
 }

@@ -7,6 +7,9 @@ namespace MechanicalTools
         /// </summary>
         XAxis,
         YAxis,
-        ZAxis
+        ZAxis,
+        X = XAxis,
+        Y = YAxis,
+        Z = ZAxis,
     }
 }

@@ -11,6 +11,8 @@ namespace MechanicalTools
         EvenPeriodic,
         OddPeriodic,
         Cyclic,
-        LinearPeriodic
+        LinearPeriodic,
+        Symmetry = Symmetric,
+        Antisymmetry = AntiSymmetric,
     }
 }

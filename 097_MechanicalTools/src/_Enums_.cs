@@ -8,7 +8,8 @@ namespace MechanicalTools
         /// <summary>Direct Attachment</summary>
         DirectAttachment,
         /// <summary>Remote Attachment</summary>
-        RemoteAttachment
+        RemoteAttachment,
+        Rigid,
     }
 
     /// <summary>OBRITEC beam section type</summary>
@@ -41,7 +42,18 @@ namespace MechanicalTools
         /// <summary>Arbitrary Type</summary>
         ArbitraryShaped,
         /// <summary>Mesh Section</summary>
-        MeshSection
+        MeshSection,
+        BeamIntegratedSurface,
+        GeneralBeam,
+        Channel_Shaped = ChannelShaped,
+        Hat_Shaped = HatShaped,
+        Hollow_Rectangular = HollowRectanglar,
+        I_Shaped = IShaped,
+        L_Shaped = LShaped,
+        T_Shaped = TShaped,
+        Tube_Shaped = TubeShaped,
+        Z_Shaped = ZShaped,
+        User_defined = ArbitraryShaped,
     }
 
     /// <summary>Behavior2DTypeEnum</summary>
@@ -58,7 +70,8 @@ namespace MechanicalTools
         /// <summary>ByBody</summary>
         ByBody,//    4
         /// <summary>GeneralizedPlaneStrain</summary>
-        GeneralizedPlaneStrain//    5
+        GeneralizedPlaneStrain,//    5
+        NoBehavior = Unknown,
     }
 
     /// <summary>Boundary Load Component Type</summary>
@@ -153,7 +166,9 @@ namespace MechanicalTools
         /// <summary>Constant Tiny</summary>
         ConstantTINY,
         /// <summary>Constant Ramped</summary>
-        ConstantRamped
+        ConstantRamped,
+        Magnitude = Constant,
+        Tabular = Table,
     }
     /// <summary>Boundary Load Data View Type</summary>
     public enum BoundaryLoadDataViewTypeEnum
@@ -181,7 +196,11 @@ namespace MechanicalTools
         /// <summary>Component Y</summary>
         ComponentY,
         /// <summary>Component Z</summary>
-        ComponentZ
+        ComponentZ,
+        BOUNDARYLOAD_COMPONENT_MAGNITUDE,
+        Normal = NormalTo,
+        AxisDefinedAsDirection = Vector,
+        BOUNDARYLOAD_COMPONENT = Components,
     }
     /// <summary>Boundary Load Type</summary>
     public enum BoundaryLoadTypeEnum
@@ -303,7 +322,44 @@ namespace MechanicalTools
         /// <summary>Structural Pipe Pressure</summary>
         StructuralPipePressure = 75,
         /// <summary>Structural Pipe Temperature</summary>
-        StructuralPipeTemperature
+        StructuralPipeTemperature,
+        BOUNDARYLOAD_REMOTE_ACCELERATION,
+        BOUNDARYLOAD_REMOTE_VELOCITY,
+        IFQ0_LSDYNANonlinear,
+        IFSpnedEdgeLoadRot,
+        IFSpnedSurfaceLoadRot,
+        Move,
+        PrescribedAcceleration,
+        WBNOFniDisplacement,
+        WBNOFniNodalAngularVeloc,
+        WBNOFniSpecifiedDisplacementLoad,
+        WBNOFniSupport,
+        semiAnalyticalScalapack,
+        Acceleration = StructuralAcceleration,
+        Pressure = StructuralPressure,
+        NormalPressure = StructuralVectorPressure,
+        Force = StructuralForce,
+        LineForce = StructuralRemoteForce,
+        RemoteForce = StructuralRemoteForce,
+        Moment = StructuralMoment,
+        Displacement = StructuralFixedSupport,
+        Velocity = StructuralVelocity,
+        Velocity2 = StructuralDisplacement,
+        PrescribedDisplacement = StructuralDisplacement,
+        PrescribedVelocity = StructuralVelocity,
+        Support = StructuralSimpleSupport,
+        SimplySupported = StructuralSimpleSupport,
+        Pressure2 = StructuralHydrostaticPressure,
+        RemoteDisplacement = StructuralRemoteDisplacement,
+        PressureLine = StructuralLinePressure,
+        Transmit = StructuralTransmit,
+        RotationalDisplacement = StructuralRotation,
+        Detonation = StructuralDetonation,
+        BOUNDARYLOAD_PRESSURE = StructuralPressure,
+        BOUNDARYLOAD_VELOCITY = StructuralVelocity,
+        BOUNDARYLOAD_DISPLACEMENT = StructuralDisplacement,
+        BOUNDARYLOAD_ACCELERATION = StructuralAcceleration,
+        BOUNDARYLOAD_REMOTE_DISPLACEMENT = StructuralRemoteDisplacement,
     }
 
     /// <summary>Defines breakability criteria for a connection.</summary>
@@ -314,7 +370,9 @@ namespace MechanicalTools
          /// <summary>Break based on normal and shear forces</summary>
          ForceBased = 1,
          /// <summary>Break based on von Mises and p stress</summary>
-         StressBased = 2
+         StressBased = 2,
+        Force = ForceBased,
+        StressController = StressBased,
     }
     /// <summary>Chart contact sides</summary>
     public enum ChartContactSideEnum
@@ -324,7 +382,8 @@ namespace MechanicalTools
         /// <summary>Master side</summary>
             Master=1,
         /// <summary>Unknown</summary>
-            Unknown=2
+            Unknown=2,
+        CHART_SIDE_SLAVE = Slave,
     }
 
     /// <summary>Chart selection types</summary>
@@ -361,7 +420,20 @@ namespace MechanicalTools
         /// <summary>Global maximum</summary>
         ChartGlobalMaximum = 14,
         /// <summary>Global minimum</summary>
-        ChartGlobalMinimum = 15
+        ChartGlobalMinimum = 15,
+        BodyBodyCalculation,
+        NodalCFDForce,
+        NodalExternalAndInternalForces,
+        NodalNormalForce,
+        SurfaceForceAndMoment,
+        Geometry = ChartGeometrySelection,
+        NamedSelection = ChartNamedSelection,
+        GlobalMax = ChartGlobalMaximum,
+        GlobalMin = ChartGlobalMinimum,
+        CHART_LOCATION_METHOD_CONTACT = ChartContactRegionSelection,
+        CHART_LOCATION_METHOD_BODY_INTERACTION = ChartBodyInteractionSelection,
+        RemotePointCalculation = ChartRemotepointSelection,
+        UserInputPoint = ChartUserDefinedCoordinates,
     }
 
     /// <summary>Contact behavior</summary>
@@ -374,7 +446,10 @@ namespace MechanicalTools
         /// <summary>Auto asymmetric</summary>
         AutoAsymmetric = 2,
         /// <summary>Symmetric, program controlled</summary>
-        SymmetricContactProgramControlled = 3
+        SymmetricContactProgramControlled = 3,
+        ForceOneWayContact,
+        Program = SymmetricContactProgramControlled,
+        TreatAsAsymmetric = Asymmetric,
     }
 
     /// <summary>Contact formulation</summary>
@@ -393,7 +468,9 @@ namespace MechanicalTools
         /// <summary>Pure Lagrange</summary>
         PureLagrange = 5,
         /// <summary>Program controlled</summary>
-        ProgramControlled = 6
+        ProgramControlled = 6,
+        Beam_Contact = Beam,
+        Contact_Constraint = Mpc,
     }
 
     /// <summary>Contact type</summary>
@@ -422,7 +499,23 @@ namespace MechanicalTools
         /// <summary>Reinforcement</summary>
         Reinforcement = 10,
         /// <summary>Forced frictional sliding</summary>
-        ForcedFrictionalSliding = 11
+        ForcedFrictionalSliding = 11,
+        BodyInteraction_GeneralizedJoint,
+        BodyInteraction_Joint,
+        BondedAutomatic,
+        BondedNoSeparation,
+        ContactSurface,
+        ForceBased,
+        GENERAL_CONTACT,
+        MPC,
+        RSurface,
+        RigidBody,
+        TargetSurface,
+        ContactTypeBonded = Bonded,
+        ContactTypeFrictionless = Frictionless,
+        NoSeparation_NS = NoSeparation,
+        Rough_NS = Rough,
+        Spotweld = SpotWeld,
     }
 
     /// <summary>Indicates the type of distributed mass</summary>
@@ -433,7 +526,9 @@ namespace MechanicalTools
         /// <summary>Specified mass</summary>
         TotalMass = 0,
         /// <summary>Mass per unit area</summary>
-        MassPerUnitArea = 1
+        MassPerUnitArea = 1,
+        Total = TotalMass,
+        PerUnitArea = MassPerUnitArea,
     }
 
     /// <summary>Dual connection scoping type</summary>
@@ -442,7 +537,8 @@ namespace MechanicalTools
         /// <summary>Body to body scoping</summary>
         BodyToBody = 0,
         /// <summary>Body to ground scoping</summary>
-        BodyToGround = 1
+        BodyToGround = 1,
+        Body = BodyToBody,
     }
     /// <summary>Enum defining the scoping behavior for the boundary condition</summary>
     public enum ExternalLoadScopingType
@@ -450,7 +546,9 @@ namespace MechanicalTools
         /// <summary>Boundary condition is applied to elements</summary>
         Element=0,
         /// <summary>Boundary condition is applied to nodes</summary>
-        Node=1
+        Node=1,
+        Mechanical,
+        Mesh,
     }
 
     /// <summary>External Load Stepping Type</summary>
@@ -463,7 +561,11 @@ namespace MechanicalTools
         /// <summary>Stepped</summary>
         Stepped = 2,
         /// <summary>Not Used</summary>
-        NotUsed = 3
+        NotUsed = 3,
+        LinearyInterpolate,
+        StepFunction,
+        RampedData = Ramped,
+        SteppedData = Stepped,
     }
     /// <summary>External Load Type</summary>
     public enum ExternalLoadTypeEnum
@@ -509,7 +611,8 @@ namespace MechanicalTools
         /// <summary>metal fraction</summary>
         MetalFraction=26,
         /// <summary>Remote Force and moment</summary>
-        RemoteForceMoment=27
+        RemoteForceMoment=27,
+        Convection = ConvectionCoefficient,
     }
 
     /// <summary>FormulationTypeEnum</summary>
@@ -539,5 +642,7 @@ namespace MechanicalTools
         NamedSelection = 2,
         /// <summary>Remote point.</summary>
         RemotePoint = 3,
+        MeshVertex,
+        RemotePointScoping,
     }
 }

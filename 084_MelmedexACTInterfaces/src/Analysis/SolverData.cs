@@ -130,7 +130,9 @@ namespace Melmedex.ACT.Interfaces.Analysis
         /// integers keep their meaning.
         /// </summary>
         [Published]
-        MSUPHarmonicPreStressed = 45   // Prestressed MSUP harmonic response analysis      
+        MSUPHarmonicPreStressed = 45,   // Prestressed MSUP harmonic response analysis
+        Transient,
+      
     }
 
     /// <summary>

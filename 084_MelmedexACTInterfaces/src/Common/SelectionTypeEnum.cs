@@ -47,5 +47,8 @@ namespace Melmedex.ACT.Interfaces.Common
         [Published]
         WorksheetSpecific,
         None,
+        MeshRegion,
+        NamedSelection,
+        ScopingIds,
     }
 }

@@ -33,6 +33,7 @@ namespace Melmedex.ACT.Interfaces.Geometry
         /// Solid body type.
         /// </summary>
         [Published]
-        GeoBodySolid
+        GeoBodySolid,
+        Beam,
     }
 }

@@ -47,6 +47,9 @@ namespace Melmedex.ACT.Interfaces.Geometry
         /// </summary>
         [Published]
         GeoPart = 16,
+        QuadTet,
+        Point = GeoVertex,
+        Quad = GeoFace,
     }
     // end enum GeoCellTypeEnum
 }

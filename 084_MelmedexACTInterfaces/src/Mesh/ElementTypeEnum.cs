@@ -100,5 +100,14 @@ namespace Melmedex.ACT.Interfaces.Mesh
         /// </summary>
         [PublishedAttribute]
         kPyramid13 = 16,
+        Hex20Large,
+        Pyra13Large,
+        QuadTri6,
+        QuadTri6Large,
+        SOLID185,
+        Tet10Large,
+        Tet10Lme,
+        Tet10LmeLarge,
+        Wedge15Large,
     }
 }

@@ -54,6 +54,9 @@ namespace Melmedex.ACT.Interfaces.UserObject
         Solver,
 		[PublishedAttribute]
         OT_Loads,
+        UserCommand,
+        UserLoad,
+        UserSolver,
     }
     /// <summary>
     /// Enumeration which describes the location (in the tree) of this object.
@@ -104,6 +107,8 @@ namespace Melmedex.ACT.Interfaces.UserObject
         System,
 		[PublishedAttribute]
         Definition,
+        Analysis,
+        Environment,
     }
     /// <summary>
     /// Enumeration which describes the arrangement (verticle/horizontal/grouped) of properties
@@ -164,6 +169,7 @@ namespace Melmedex.ACT.Interfaces.UserObject
         /// </summary>
 		[PublishedAttribute]
         REQUIRED,
+        Hide = Hidden,
     }
     /// <summary>
     /// Enumeration which describes the frequency in which an object should be set to
