@@ -65,11 +65,11 @@ namespace LSDynaSolverExtension
 		private static void SetSoftConstraintFormulation( IUserLoad loadObj, ISimProperty loadProperty )
 		{
 			loadProperty.ClearOptions();
-			loadProperty.AddOption( Constants.ID_ProgramControlled );
-			loadProperty.AddOption( Constants.ID_Penalty );
-			loadProperty.AddOption( Constants.ID_SoftConstraint );
-			loadProperty.AddOption( Constants.ID_SegmentBased );
-			loadProperty.AddOption( Constants.ID_ConstraintForForming );
+			loadProperty.AddOption( LSDynaSolverExtension.ID_ProgramControlled );
+			loadProperty.AddOption( LSDynaSolverExtension.ID_Penalty );
+			loadProperty.AddOption( LSDynaSolverExtension.ID_SoftConstraint );
+			loadProperty.AddOption( LSDynaSolverExtension.ID_SegmentBased );
+			loadProperty.AddOption( LSDynaSolverExtension.ID_ConstraintForForming );
 
 			// Advanced Controls may be absent, so the visibility update is skipped in that case.
 			ISimPropertyGroup advConGroup = loadObj.Properties.GetByName( "Advanced Controls" ) as ISimPropertyGroup;
@@ -77,36 +77,36 @@ namespace LSDynaSolverExtension
 			{
 				// Segment based options are shown only while Segment Based is the chosen
 				// formulation.
-				advConGroup.Properties.GetByName( "Segment Based Contact Options" ).Visible = ( loadProperty.ValueString == Constants.ID_SegmentBased );
+				advConGroup.Properties.GetByName( "Segment Based Contact Options" ).Visible = ( loadProperty.ValueString == LSDynaSolverExtension.ID_SegmentBased );
 			}
 		}
 		private static void SetSymmetryPlaneOption( IUserLoad loadObj, ISimProperty loadProperty )
 		{
 			loadProperty.ClearOptions();
-			loadProperty.AddOption( Constants.ID_ProgramControlled );
-			loadProperty.AddOption( Constants.ID_OffPropertyValue );
-			loadProperty.AddOption( Constants.ID_SetSymmetryPlaneOptionBoundaryConstraints );
+			loadProperty.AddOption( LSDynaSolverExtension.ID_ProgramControlled );
+			loadProperty.AddOption( LSDynaSolverExtension.ID_OffPropertyValue );
+			loadProperty.AddOption( LSDynaSolverExtension.ID_SetSymmetryPlaneOptionBoundaryConstraints );
 		}
 		private static void SetErosionInteriorNodeOption( IUserLoad loadObj, ISimProperty loadProperty )
 		{
 			loadProperty.ClearOptions();
-			loadProperty.AddOption( Constants.ID_ProgramControlled );
-			loadProperty.AddOption( Constants.ID_ErosionOccursOnlyAtExteriorBoundaries );
-			loadProperty.AddOption( Constants.ID_InteriorErodingContactCanOccur );
+			loadProperty.AddOption( LSDynaSolverExtension.ID_ProgramControlled );
+			loadProperty.AddOption( LSDynaSolverExtension.ID_ErosionOccursOnlyAtExteriorBoundaries );
+			loadProperty.AddOption( LSDynaSolverExtension.ID_InteriorErodingContactCanOccur );
 		}
 		private static void SetAdjacentMaterialOption( IUserLoad loadObj, ISimProperty loadProperty )
 		{
 			loadProperty.ClearOptions();
-			loadProperty.AddOption( Constants.ID_ProgramControlled );
-			loadProperty.AddOption( Constants.ID_SolidElementFacesAreIncludedOnlyForFreeBoundaries );
-			loadProperty.AddOption( Constants.ID_SolidElementFacesAreIncludedIfTheyAreOnTheBoundary );
+			loadProperty.AddOption( LSDynaSolverExtension.ID_ProgramControlled );
+			loadProperty.AddOption( LSDynaSolverExtension.ID_SolidElementFacesAreIncludedOnlyForFreeBoundaries );
+			loadProperty.AddOption( LSDynaSolverExtension.ID_SolidElementFacesAreIncludedIfTheyAreOnTheBoundary );
 		}
 		private static void SetForceCalculationMethod( IUserLoad loadObj, ISimProperty loadProperty )
 		{
 			loadProperty.ClearOptions();
-			loadProperty.AddOption( Constants.ID_NormalForceVersusMaximumPenetration );
-			loadProperty.AddOption( Constants.ID_NormalForceVersusPenetration );
-			loadProperty.AddOption( Constants.ID_NormalPressureVersusPenetration );
+			loadProperty.AddOption( LSDynaSolverExtension.ID_NormalForceVersusMaximumPenetration );
+			loadProperty.AddOption( LSDynaSolverExtension.ID_NormalForceVersusPenetration );
+			loadProperty.AddOption( LSDynaSolverExtension.ID_NormalPressureVersusPenetration );
 		}
 		/// <summary>
 		/// The depth choices are fixed numeric strings; 23 is offered as a value of its own.
@@ -127,12 +127,12 @@ namespace LSDynaSolverExtension
 		private static void SetSegmentBasedOptions( IUserLoad load, ISimProperty loadProperty )
 		{
 			loadProperty.ClearOptions();
-			loadProperty.AddOption( Constants.ID_ProgramControlled );
-			loadProperty.AddOption( Constants.ID_Pinball_Edge_Edge_Option );
-			loadProperty.AddOption( Constants.ID_PlanerSegmentsOption );
-			loadProperty.AddOption( Constants.ID_WarpedSegmentChecking );
-			loadProperty.AddOption( Constants.ID_SlidingOption );
-			loadProperty.AddOption( Constants.ID_WarpedSegmentCheckingAndSlidingOption );
+			loadProperty.AddOption( LSDynaSolverExtension.ID_ProgramControlled );
+			loadProperty.AddOption( LSDynaSolverExtension.ID_Pinball_Edge_Edge_Option );
+			loadProperty.AddOption( LSDynaSolverExtension.ID_PlanerSegmentsOption );
+			loadProperty.AddOption( LSDynaSolverExtension.ID_WarpedSegmentChecking );
+			loadProperty.AddOption( LSDynaSolverExtension.ID_SlidingOption );
+			loadProperty.AddOption( LSDynaSolverExtension.ID_WarpedSegmentCheckingAndSlidingOption );
 		}
 		/// <summary>
 		/// Re-links the stored contact name to the model's region by id; returns false when the
@@ -212,7 +212,7 @@ namespace LSDynaSolverExtension
 			/// </summary>
 			public bool isvalid( IUserObject entity, ISimProperty prop )
 			{
-				if ( prop.ValueString == Constants.ID_Interference )
+				if ( prop.ValueString == LSDynaSolverExtension.ID_Interference )
 				{
 					IMechanicalUserObject userObj = entity as IMechanicalUserObject;
 					if ( userObj != null )
@@ -229,7 +229,7 @@ namespace LSDynaSolverExtension
 						{
 							// The error names the offending object's caption so the user can find
 							// it.
-							string msg = Constants.ID_Error_Interference_withoutDynamicRelaxation + " :" + entity.Caption;
+							string msg = LSDynaSolverExtension.ID_Error_Interference_withoutDynamicRelaxation + " :" + entity.Caption;
 							MechanicalApplication main = this.ExtApi.Application as MechanicalApplication;
 							if ( main != null )
 							{

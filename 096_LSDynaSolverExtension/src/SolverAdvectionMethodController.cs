@@ -24,8 +24,8 @@ namespace LSDynaSolverExtension
 		private static void SetAdvectionMethod( IUserSolver solver, ISimProperty property )
 		{
 			property.ClearOptions();
-			property.AddOption( Constants.ID_DonorCellHalfIndexShift );
-			property.AddOption( Constants.ID_VanLeerHalfIndexShift );
+			property.AddOption( LSDynaSolverExtension.ID_DonorCellHalfIndexShift );
+			property.AddOption( LSDynaSolverExtension.ID_VanLeerHalfIndexShift );
 		}
 	}
 }

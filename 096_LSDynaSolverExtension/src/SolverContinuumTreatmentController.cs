@@ -23,8 +23,8 @@ namespace LSDynaSolverExtension
 		private static void SetContinuumTreatment( IUserSolver solver, ISimProperty property )
 		{
 			property.ClearOptions();
-			property.AddOption( Constants.ID_Default_Advection_Logic );
-			property.AddOption( Constants.ID_Alternate_Advection_Logic );
+			property.AddOption( LSDynaSolverExtension.ID_Default_Advection_Logic );
+			property.AddOption( LSDynaSolverExtension.ID_Alternate_Advection_Logic );
 		}
 	}
 }

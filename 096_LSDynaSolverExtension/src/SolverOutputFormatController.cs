@@ -23,9 +23,9 @@ namespace LSDynaSolverExtension
 		private static void SetOutputFormat( IUserSolver solver, ISimProperty loadProperty )
 		{
 			loadProperty.ClearOptions();
-			loadProperty.AddOption( Constants.ID_ProgramControlled );
-			loadProperty.AddOption( Constants.ID_MELMEDEX_LSDYNA_Format );
-			loadProperty.AddOption( Constants.ID_LSDYNA_Format );
+			loadProperty.AddOption( LSDynaSolverExtension.ID_ProgramControlled );
+			loadProperty.AddOption( LSDynaSolverExtension.ID_MELMEDEX_LSDYNA_Format );
+			loadProperty.AddOption( LSDynaSolverExtension.ID_LSDYNA_Format );
 		}
 	}
 }

@@ -24,8 +24,8 @@ namespace LSDynaSolverExtension
 		private static void SetThermalAnalysisType( IUserSolver solver, ISimProperty property )
 		{
 			property.ClearOptions();
-			property.AddOption( Constants.ID_SteadyStateAnalysis );
-			property.AddOption( Constants.ID_TransientAnalysis );
+			property.AddOption( LSDynaSolverExtension.ID_SteadyStateAnalysis );
+			property.AddOption( LSDynaSolverExtension.ID_TransientAnalysis );
 		}
 	}
 }

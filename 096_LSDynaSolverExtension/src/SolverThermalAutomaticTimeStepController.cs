@@ -31,7 +31,7 @@ namespace LSDynaSolverExtension
 		private static void EnableAutoTimeStepping( IUserSolver solver, ISimProperty loadProperty )
 		{
 			// enable auto time stepping controls
-			if ( loadProperty.ValueString == Constants.ID_YesPropertyValue )
+			if ( loadProperty.ValueString == LSDynaSolverExtension.ID_YesPropertyValue )
 			{
 				// With auto stepping on, all three time-step fields are editable.
 				loadProperty.ParentPropertyGroup.Properties.GetByName( "Initial Time Step" ).ReadOnly = false;
@@ -40,7 +40,7 @@ namespace LSDynaSolverExtension
 				// The tree is redrawn so the changed read-only state shows at once.
 				WBLSDynaModel.RedrawTree( solver );
 			}
-			if ( loadProperty.ValueString == Constants.ID_NoPropertyValue )
+			if ( loadProperty.ValueString == LSDynaSolverExtension.ID_NoPropertyValue )
 			{
 				// With auto stepping off, only the initial step stays editable; minimum and
 				// maximum are locked.

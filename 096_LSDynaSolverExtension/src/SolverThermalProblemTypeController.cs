@@ -24,10 +24,10 @@ namespace LSDynaSolverExtension
 		private static void SetThermalProblemType( IUserSolver solver, ISimProperty property )
 		{
 			property.ClearOptions();
-			property.AddOption( Constants.ID_ProgramControlled );
-			property.AddOption( Constants.ID_LinearProblem );
+			property.AddOption( LSDynaSolverExtension.ID_ProgramControlled );
+			property.AddOption( LSDynaSolverExtension.ID_LinearProblem );
 			property.AddOption( Constants.IDNonlinearProblemGaussPointTemperature );
-			property.AddOption( Constants.ID_NonlinearProblemElementAverageTemperature );
+			property.AddOption( LSDynaSolverExtension.ID_NonlinearProblemElementAverageTemperature );
 		}
 	}
 }

@@ -21,7 +21,7 @@ namespace LSDynaSolverExtension
 		{
 			property.ClearOptions();
 			// Program Controlled always comes first, ahead of every enum value.
-			property.AddOption( Constants.ID_ProgramControlled );
+			property.AddOption( LSDynaSolverExtension.ID_ProgramControlled );
 			// Choices follow the enum's declaration order and show each value's description text,
 			// so renaming a description changes stored values.
 			Array p = Enum.GetValues( typeof( LsDynaThermalSolvers ));

@@ -23,7 +23,7 @@ namespace LSDynaSolverExtension
 			// "On" is a literal while Off comes from a constant, so a matching check elsewhere
 			// must use the same text.
 			property.AddOption( "On" );
-			property.AddOption( Constants.ID_OffPropertyValue );
+			property.AddOption( LSDynaSolverExtension.ID_OffPropertyValue );
 		}
 	}
 }

@@ -25,8 +25,8 @@ namespace LSDynaSolverExtension
 		private static void SetTimeIntegrationParameter( IUserSolver solver, ISimProperty property )
 		{
 			property.ClearOptions();
-			property.AddOption( Constants.ID_CrankNicholsonScheme );
-			property.AddOption( Constants.ID_FullyImplicit );
+			property.AddOption( LSDynaSolverExtension.ID_CrankNicholsonScheme );
+			property.AddOption( LSDynaSolverExtension.ID_FullyImplicit );
 		}
 	}
 }

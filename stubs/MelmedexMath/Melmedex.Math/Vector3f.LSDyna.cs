@@ -1,5 +1,8 @@
 // Stand-in of the host framework's math library (see README): vector operations and planes, written from
 // their callers (096).
+using System.Collections.Generic;
+using System.Linq;
+
 namespace Melmedex.Math
 {
     public partial class Vector3f
@@ -11,6 +14,42 @@ namespace Melmedex.Math
 
         public Vector3f(Vector3f other) : this(other.X, other.Y, other.Z)
         {
+        }
+
+        /// <summary>The zero vector.</summary>
+        public Vector3f() : this(0, 0, 0)
+        {
+        }
+
+        public Vector3f(IEnumerable<float> xyz) : this(xyz.Select(v => (double)v))
+        {
+        }
+
+        /// <summary>The coordinate by index: 0 is X, 1 is Y, 2 is Z.</summary>
+        public double this[int index]
+        {
+            get { return index == 0 ? X : index == 1 ? Y : Z; }
+        }
+
+        public double Magnitude
+        {
+            get { return Length; }
+        }
+
+        /// <summary>Makes this vector of unit length (the zero vector stays zero).</summary>
+        public void Normalize()
+        {
+            double length = Length;
+            if (length == 0)
+                return;
+            X /= length;
+            Y /= length;
+            Z /= length;
+        }
+
+        public static double Dot(Vector3f a, Vector3f b)
+        {
+            return a.DotProduct(b);
         }
 
         public static Vector3f Cross(Vector3f a, Vector3f b)
@@ -64,6 +103,11 @@ namespace Melmedex.Math
         {
             Normal = normal;
             D = normal.DotProduct(point);
+        }
+
+        /// <summary>The plane through three points, its normal (p2 - p1) x (p3 - p1).</summary>
+        public Plane3f(Vector3f p1, Vector3f p2, Vector3f p3) : this(Vector3f.Cross(p2 - p1, p3 - p1), p1)
+        {
         }
 
         public Vector3f Normal { get; private set; }
