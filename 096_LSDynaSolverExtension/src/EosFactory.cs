@@ -33,7 +33,7 @@ namespace LSDynaSolverExtension
             }
             // The default when nothing matches or no creator is registered is a new
             // EosLinearPolynomial.
-            return new LSDynaSolverExtension.KeyWords.Eos.EosLinearPolynomial();
+            return new global::LSDynaSolverExtension.KeyWords.Eos.EosLinearPolynomial();
         }
 
         /// <summary>
@@ -45,7 +45,7 @@ namespace LSDynaSolverExtension
             {
                 return _factories[eosName](material);
             }
-            return new LSDynaSolverExtension.KeyWords.Eos.EosLinearPolynomial();
+            return new global::LSDynaSolverExtension.KeyWords.Eos.EosLinearPolynomial();
         }
     }
 }

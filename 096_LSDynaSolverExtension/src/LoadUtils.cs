@@ -23,7 +23,7 @@ namespace LSDynaSolverExtension
             var DialogFilter = "Excel files (*.xls)|*.xls|Text files (*.txt)|*.txt|All files (*.*)|*.*";
             string FileName;
 
-            DialogResult res = FileDialog.ShowSaveDialog(mainWindow, "c:\\", DialogFilter, FileDialog.Flags.OverwritePrompt, out FileName,"","export.xls",true);
+            DialogResult res = FileDialog.ShowSaveDialog(mainWindow, "c:\\", DialogFilter, FileDialogInteractionMode.OverwritePrompt, out FileName,"","export.xls",true);
 
 
             if (res == DialogResult.OK)

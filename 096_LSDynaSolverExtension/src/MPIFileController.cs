@@ -28,7 +28,7 @@ namespace LSDynaSolverExtension
             string folder = !string.IsNullOrEmpty(path) ? Path.GetDirectoryName(filename) : @"c:\";
 
             // Cancelling leaves the stored value as it was.
-            if (FileDialog.ShowOpenDialog(null, folder, "MPI files (*.mpifile)|*.k|All files (*.*)|*.*", FileDialogFlags.NONE, out path) == DialogResult.OK)
+            if (FileDialog.ShowOpenDialog(null, folder, "MPI files (*.mpifile)|*.k|All files (*.*)|*.*", FileDialogInteractionMode.None, out path) == DialogResult.OK)
             {
                 prop.Value = path;
             }

@@ -644,7 +644,7 @@ namespace LSDynaSolverExtension
         /// </summary>
         public static bool IsUserManaged(ISelectionInfo namedSelection)
         {
-            var tmp = LSDynaSolverExtension.NamedSelectionManager.GetUserManagedIds();
+            var tmp = global::LSDynaSolverExtension.NamedSelectionManager.GetUserManagedIds();
             return tmp.ContainsKey(namedSelection.Id);
         }
 

@@ -205,7 +205,7 @@ namespace LSDynaSolverExtension
                     return _thermalfactories[desiredMaterial](material);
                 }
             }
-            return new LSDynaSolverExtension.KeyWords.Mat.MatThermalIsotropic();
+            return new global::LSDynaSolverExtension.KeyWords.Mat.MatThermalIsotropic();
         }
 
         /// <summary>
@@ -218,7 +218,7 @@ namespace LSDynaSolverExtension
             {
                 return _thermalfactories[materialName](material);
             }
-            return new LSDynaSolverExtension.KeyWords.Mat.MatThermalIsotropic();
+            return new global::LSDynaSolverExtension.KeyWords.Mat.MatThermalIsotropic();
         }
     }
 }

@@ -27,7 +27,7 @@ namespace LSDynaSolverExtension
             var DialogFilter = "LS-DYNA files (*.k)|*.k|All files (*.*)|*.*";
             string FileName;
 
-            DialogResult res = FileDialog.ShowSaveDialog(mainWindow, "c:\\", DialogFilter, FileDialog.Flags.OverwritePrompt, out FileName, "", "input.k", true);
+            DialogResult res = FileDialog.ShowSaveDialog(mainWindow, "c:\\", DialogFilter, FileDialogInteractionMode.OverwritePrompt, out FileName, "", "input.k", true);
 
             if (res == DialogResult.OK)
             {
@@ -88,7 +88,7 @@ namespace LSDynaSolverExtension
             var DialogFilter = "LS-DYNA files |d3plot";
             string FileName;
 
-            DialogResult res = FileDialog.ShowOpenDialog(mainWindow, "c:\\", DialogFilter, FileDialog.Flags.None, out FileName);
+            DialogResult res = FileDialog.ShowOpenDialog(mainWindow, "c:\\", DialogFilter, FileDialogInteractionMode.None, out FileName);
 
 
             if (res == DialogResult.OK)

@@ -378,7 +378,7 @@ namespace LSDynaSolverExtension
 
         private void WriteStressInitialization(StreamWriter file)
         {
-            var stress = new LSDynaSolverExtension.KeyWords.Stress.StressInitialization();
+            var stress = new global::LSDynaSolverExtension.KeyWords.Stress.StressInitialization();
             file.Write(stress);
         }
 

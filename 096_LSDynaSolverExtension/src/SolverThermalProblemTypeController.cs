@@ -26,7 +26,7 @@ namespace LSDynaSolverExtension
 			property.ClearOptions();
 			property.AddOption( LSDynaSolverExtension.ID_ProgramControlled );
 			property.AddOption( LSDynaSolverExtension.ID_LinearProblem );
-			property.AddOption( Constants.IDNonlinearProblemGaussPointTemperature );
+			property.AddOption( LSDynaSolverExtension.IDNonlinearProblemGaussPointTemperature );
 			property.AddOption( LSDynaSolverExtension.ID_NonlinearProblemElementAverageTemperature );
 		}
 	}

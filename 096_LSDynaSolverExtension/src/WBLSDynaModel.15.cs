@@ -36,6 +36,7 @@ using Melmedex.ACT.Core;
 
 using LSDynaSolverExtension.KeyWords.Rigid;
 using System.Windows.Forms;
+using IDataObject = Melmedex.ACT.Interfaces.Analysis.IDataObject;
 using Melmedex.ACT.Core.UserObject;
 using LSDynaSolverExtension.KeyWords.Define;
 using LSDynaSolverExtension.KeyWords.Contact;

@@ -4,6 +4,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Windows.Forms;
+using IDataObject = Melmedex.ACT.Interfaces.Analysis.IDataObject;
 using Melmedex.ACT.Common;
 using Melmedex.ACT.Core;
 using Melmedex.ACT.Core.Callbacks;

@@ -415,7 +415,7 @@ namespace LSDynaSolverExtension
         private StiffnessTypeEnum GetStiffnessBehavior(IGeoBody body)
         {
             // Get model idealization of this body
-            ModelIdealization currentModel = Access.ModelIdealizationByBody(body);
+            IModelIdealization currentModel = Access.ModelIdealizationByBody(body);
 
             return currentModel.StiffnessBehavior;
         }
@@ -423,7 +423,7 @@ namespace LSDynaSolverExtension
         private ReferenceFrameEnum GetReferenceFrame(IGeoBody body)
         {
             // Get model idealization of this body
-            ModelIdealization currentModel = Access.ModelIdealizationByBody(body);
+            IModelIdealization currentModel = Access.ModelIdealizationByBody(body);
 
             return currentModel.ReferenceFrame;
         }
@@ -431,7 +431,7 @@ namespace LSDynaSolverExtension
         private Behavior2DTypeEnum Get2DBehavior(IGeoBody body)
         {
             // Get model idealization of this body
-            ModelIdealization currentModel = Access.ModelIdealizationByBody(body);
+            IModelIdealization currentModel = Access.ModelIdealizationByBody(body);
 
             return currentModel.Model2DType;
         }

@@ -317,7 +317,7 @@ namespace LSDynaSolverExtension
 
             // With "Program Controlled", only ALE solids get formulation 5. Every other type gets
             // 0, which here means no explicit formulation was chosen.
-            if (formulationString == LSDynaSolverExtension.Properties.Resources.ID_ProgramControlled)
+            if (formulationString == global::LSDynaSolverExtension.Properties.Resources.ID_ProgramControlled)
             {
                 switch (type)
                 {
@@ -441,7 +441,7 @@ namespace LSDynaSolverExtension
 
                     // "Program Controlled" keeps hourglass type 0, but the coefficients below are
                     // still read and applied.
-                    if (hgType != LSDynaSolverExtension.Properties.Resources.ID_ProgramControlled)
+                    if (hgType != global::LSDynaSolverExtension.Properties.Resources.ID_ProgramControlled)
                     {
                         ht = (int)FormulationExtension.ToEnum<LsDynaHourglass>(hgType, LsDynaHourglass.Standard);
                     }

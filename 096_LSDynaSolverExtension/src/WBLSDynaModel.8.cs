@@ -629,7 +629,7 @@ namespace LSDynaSolverExtension
             // are always written.
             foreach (ICoordinateSystem local in _analysis.CoordinateSystems)
             {
-                var local1 = local as CoordinateSystem;
+                var local1 = local as Melmedex.ACT.Common.Geometry.CoordinateSystem;
                 if (local1 != null && local1.InternalObject.Suppressed)
                     continue;
 

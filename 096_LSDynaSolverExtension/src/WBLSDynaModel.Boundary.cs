@@ -22,7 +22,7 @@ namespace LSDynaSolverExtension
       foreach (IBoundaryLoadDataObject obj in boundaryPrescribedDisplacements)
       {
         if (obj.Suppressed) continue;
-        GeometryObjectType geoType = obj.GeometryType;
+        GeoCellTypeEnum geoType = obj.GeometryType;
         ICoordinateSystem cs = obj.CoordinateSystem;
         bool isGlobal = cs.IsGlobal();
         double birthTime = GetBirthTime(obj);

@@ -22,6 +22,20 @@ namespace Melmedex.Core.Units
             return new Quantity(left.Value * right.Value, unit);
         }
 
+        private double ValueIn(string unit)
+        {
+            return string.Equals(Unit ?? "", unit ?? "", StringComparison.Ordinal)
+                ? Value : UnitsManager.ConvertUnit(Value, Unit, unit, UnitsManager.GetQuantityNamesForUnit(Unit).FirstOrDefault());
+        }
+
+        public static bool operator <(Quantity left, Quantity right) { return left.Value < right.ValueIn(left.Unit); }
+
+        public static bool operator >(Quantity left, Quantity right) { return left.Value > right.ValueIn(left.Unit); }
+
+        public static bool operator <=(Quantity left, Quantity right) { return left.Value <= right.ValueIn(left.Unit); }
+
+        public static bool operator >=(Quantity left, Quantity right) { return left.Value >= right.ValueIn(left.Unit); }
+
         public static Quantity operator -(Quantity quantity)
         {
             return new Quantity(-quantity.Value, quantity.Unit);

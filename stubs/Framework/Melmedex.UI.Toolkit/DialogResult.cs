@@ -8,6 +8,9 @@ namespace Melmedex.UI.Toolkit
         Cancel,
         Yes,
         No,
+        Abort,
+        Retry,
+        Ignore,
         Create = OK,
         Ok = OK
     }

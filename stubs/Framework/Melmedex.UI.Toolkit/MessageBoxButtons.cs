@@ -7,6 +7,7 @@ namespace Melmedex.UI.Toolkit
         OKCancel,
         YesNo,
         YesNoCancel,
+        AbortRetryIgnore,
         Cancel = 100,
         Ok = OK
     }

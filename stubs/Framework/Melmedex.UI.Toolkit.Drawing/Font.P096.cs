@@ -1,0 +1,8 @@
+// Stand-in of the host framework (see README): plain working replacement, written from its callers (096).
+namespace Melmedex.UI.Toolkit.Drawing
+{
+    public partial class Font
+    {
+        public Font(string family, float size, FontStyle style) : this(family, size) { Style = style; }
+    }
+}
