@@ -914,7 +914,7 @@ namespace Melmedex.ACT.Core
             }
         }
 
-        public ICustomResultReader GetReader(String className, String[] infos)
+        public ICustomResultReader GetReader(String className, params String[] infos)
         {
             object obj = null;
             if (String.IsNullOrEmpty(className))

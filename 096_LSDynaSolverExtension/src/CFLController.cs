@@ -253,7 +253,7 @@ namespace LSDynaSolverExtension
                                 }
                                 else
                                 {
-                                    eids = mesh.MeshRegionById(cid).ElementIds;
+                                    eids = mesh.MeshRegionById(cid).ElementIds.ToList();
                                 }
 
                                 foreach (var eid in eids)

@@ -15,5 +15,13 @@ namespace LSDynaSolverExtension
         {
             return (String)obj.PropertyValue("State") == "valid";
         }
+
+        /// <summary>
+        /// The object's state as the editor names it ("valid", "invalid", "suppressed", ...).
+        /// </summary>
+        public static String State(this IDataObject obj, Melmedex.ACT.Interfaces.Mechanical.IMechanicalExtAPI api)
+        {
+            return (String)obj.PropertyValue("State");
+        }
     }
 }

@@ -320,7 +320,7 @@ namespace LSDynaSolverExtension
 
         public void onhide(IUserObject load)
         {
-            IMechanicalGraphics graphics = this._extApi.Graphics;
+            IGraphics graphics = this._extApi.Graphics;
             IGraphicsCollection scene = graphics.Scene;
             scene.Remove(this._extApi.Graphics.Scene);
         }

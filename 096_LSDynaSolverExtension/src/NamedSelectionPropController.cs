@@ -24,7 +24,7 @@ namespace LSDynaSolverExtension
         {
             // A value that is not an IMechanicalSelectionInfo skips the uniqueness check and goes
             // straight to the base checks.
-            var nameselectionInfo = prop.Value as IMechanicalSelectionInfo ;
+            var nameselectionInfo = prop.Value as Melmedex.ACT.Interfaces.Common.ISelectionInfo ;
 
             if (nameselectionInfo != null)
             {
@@ -64,7 +64,7 @@ namespace LSDynaSolverExtension
                                 }
                                 // Siblings must carry a property of the same name; GetByName
                                 // returning null would throw here.
-                                var otherNamedselection = otherload.Properties.GetByName(prop.Name).Value as IMechanicalSelectionInfo;
+                                var otherNamedselection = otherload.Properties.GetByName(prop.Name).Value as Melmedex.ACT.Interfaces.Common.ISelectionInfo;
                                 if (otherNamedselection !=null)
                                 {
                                     listExistingNameSelById.Add(otherNamedselection.Id);

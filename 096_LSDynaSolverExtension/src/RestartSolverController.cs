@@ -93,7 +93,7 @@ namespace LSDynaSolverExtension
 				CleanBeforeSolve();
 				var access = new SimulationDataAccess(_api, analysis);
 				restartmodel = new RestartWBLSDynaModel( analysis, s, access );
-				if( restartmodel.RestartType == RestartTypeEnum.EzRestart )
+				if( restartmodel.RestartType == WBLSDynaModel.RestartTypeEnum.EzRestart )
 				{
 					SetSimpleRestartEndTime(s);
 				}

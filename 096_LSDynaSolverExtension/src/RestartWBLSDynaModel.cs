@@ -397,7 +397,7 @@ namespace LSDynaSolverExtension
                     int component = targets.First();
                     LsDynaPart part = GetLsdynaPartByWbId(component);
                     Int64 partid = part.ID;
-                    IUserObjectProperty nameprop = RBtoFBSwitch.Properties.GetByName("Current Stiffness");
+                    ISimProperty nameprop = RBtoFBSwitch.Properties.GetByName("Current Stiffness");
                     if (nameprop != null)
                     {
                         RigidToDeformableD2R newobj;

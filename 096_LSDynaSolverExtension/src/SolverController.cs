@@ -1275,7 +1275,7 @@ namespace LSDynaSolverExtension
                                                         "RcForc", "Nodout", "Matsum", "SwForc" };
                     foreach (IUserObject userobject in userObjects)
                     {
-                        if (userobject.State() != "valid" && userobject.State() != "suppressed" &&
+                        if (userobject.State != "valid" && userobject.State != "suppressed" &&
                             !logNames.Contains(userobject.Name))
                         {
                             return false;
@@ -1437,8 +1437,8 @@ namespace LSDynaSolverExtension
 
                     foreach (IUserObject userobject in userObjects)
                     {
-                        if (userobject.State() != "valid" && userobject.State() != "suppressed" && !logNames.Contains(userobject.Name)
-                            && userobject.State() != "solved")
+                        if (userobject.State != "valid" && userobject.State != "suppressed" && !logNames.Contains(userobject.Name)
+                            && userobject.State != "solved")
                         {
                             return false;
                         }
@@ -2154,7 +2154,7 @@ namespace LSDynaSolverExtension
 
                 if (extension != null)
                 {
-                    extension.Interface.OnPostStartedCallback(mechanicalUserSolver.Analysis);
+                    extension.Interface.OnPostStartedCallback.Invoke(mechanicalUserSolver.Analysis);
                 }
             }
         }
@@ -2169,7 +2169,7 @@ namespace LSDynaSolverExtension
 
                 if (extension != null)
                 {
-                    extension.Interface.OnPostFinishedCallback(mechanicalUserSolver.Analysis);
+                    extension.Interface.OnPostFinishedCallback.Invoke(mechanicalUserSolver.Analysis);
                 }
             }
         }

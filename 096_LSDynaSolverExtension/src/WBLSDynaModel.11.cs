@@ -295,7 +295,7 @@ namespace LSDynaSolverExtension
                     };
                     // Takes the pid, nsid and constraint flags of cNodalBody into the inertia
                     // keyword, so both forms describe the same rigid body.
-                    cNodalBodyInertia.DeepCloneFields<ConstrainedNodalRigidBody>(cNodalBody);
+                    cNodalBodyInertia.DeepCloneFields(cNodalBody);
                     file.Write(cNodalBodyInertia);
                     // Only rigid bodies written as nodal bodies are recorded for later
                     // initialization. Spot welds are not recorded.

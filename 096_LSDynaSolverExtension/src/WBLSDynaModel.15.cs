@@ -57,7 +57,7 @@ namespace LSDynaSolverExtension
 		/// </summary>
 		private void writeSpringDamping(StreamWriter file, long n1, long n2, ISpringDataObject obj, SpringPart springpart)
 		{
-			double dmp = UnitConverter.ConvertToUserUnitSystem(obj.Damping);
+			double dmp = UnitConverter.ConvertToUserUnitSystem(obj.Damping as Quantity);
 			// A spring with zero damping (within Epsilon) gets no damper part, section, material
 			// or element at all; only nonzero damping adds a discrete element between n1 and n2.
 			if (Math.Abs(dmp) > Epsilon)

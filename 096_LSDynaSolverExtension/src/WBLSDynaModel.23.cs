@@ -893,6 +893,7 @@ namespace LSDynaSolverExtension
             FullRestart,
             None,
             ConsecutiveRestart,
+            EzRestart,
             Full = FullRestart,
         }
 

@@ -63,7 +63,7 @@ namespace LSDynaSolverExtension
                     {
                         // This assumes the rigid body has already been turned into a solver part,
                         // so it must run after ValidateDatabase has filled _parts.
-                        rp1 = (int)GetLsdynaPartByWbId(inLinked.BodyID).ID;
+                        rp1 = (int)GetLsdynaPartByWbId((int)inLinked.BodyID).ID;
                         isrigidbody1 = true;
 
                     }

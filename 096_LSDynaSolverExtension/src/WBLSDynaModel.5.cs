@@ -258,7 +258,7 @@ namespace LSDynaSolverExtension
 
         static void HideArrow(IGraphicsEntity entity, IMechanicalExtAPI main)
         {
-            IMechanicalGraphics graphics = main.Graphics;
+            IGraphics graphics = main.Graphics;
             IGraphicsCollection scene = graphics.Scene;
             scene.Remove(entity);
         }

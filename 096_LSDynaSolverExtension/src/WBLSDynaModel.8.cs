@@ -582,13 +582,13 @@ namespace LSDynaSolverExtension
                         var i1 = massPerNode * ((z - zo) * (z - zo) + (x - xo)  * (x - xo));
                         var k1 = massPerNode * ((x - xo)  * (x - xo) + (y - yo) * (y - yo));
                         var m1 = massPerNode * ((x - xo)  * (y - yo));
-                        var n1 = massPerNode * ((y - yo)  * (z - zo));
+                        var n1m = massPerNode * ((y - yo)  * (z - zo));
                         var p1 = massPerNode * ((x - xo)  * (z - zo));
                         sum1 += h1;
                         sum2 += i1;
                         sum3 += k1;
                         sum12 += m1;
-                        sum23 += n1;
+                        sum23 += n1m;
                         sum13 += p1;
 
                     }

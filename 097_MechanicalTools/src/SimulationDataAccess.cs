@@ -342,5 +342,31 @@ namespace MechanicalTools
             if (property != null && property.CanWrite)
                 property.SetValue(owner, value, null);
         }
+
+        /// <summary>Whether a licence of the solver is granted, as the host's licensing says.</summary>
+        public bool HaveAnyLicense()
+        {
+            return _main != null && _main.HaveAnyLicense();
+        }
+
+        /// <summary>Whether the analysis takes its initial conditions from this one.</summary>
+        public bool IsChildAnalysis(IAnalysis analysis)
+        {
+            object id = Property(Property(analysis, "InternalObject"), "InitialConditionAnalysisId");
+            return id != null && analysis.Id != _analysis.Id && Convert.ToInt32(id) == _analysis.Id;
+        }
+
+        /// <summary>The id of the general load that stands for the user load in the tree; -1 when there is none.</summary>
+        public int GetGeneralLoadIDByLoadID(int loadId)
+        {
+            object load = Items(Environment, "GeneralLoads").FirstOrDefault(g => Convert.ToInt32(Property(g, "UserLoadId") ?? -1) == loadId);
+            return load == null ? -1 : Convert.ToInt32(Property(load, "ID"));
+        }
+
+        /// <summary>Has the editor read the results from the file (the environment keeps it as its result file).</summary>
+        public void DoReadResultFile(string filePath)
+        {
+            SetProperty(Environment, "ResultFile", filePath);
+        }
     }
 }

@@ -17,10 +17,10 @@ namespace Melmedex.ACT.Interfaces.Mechanical
     public partial interface IMechanicalExtAPI : IExtAPI
     {
         IMechanicalDataModel DataModel { get; }
-        IApplication Application { get; }
+        IMechanicalApplication Application { get; }
         IGraphics Graphics { get; }
         ISelectionManager SelectionManager { get; }
-        bool UsesStandaloneResultReaderImplementation { get; }
+        bool UsesStandaloneResultReaderImplementation { get; set; }
     }
 
     public partial interface IMechanicalUserLoad : IUserLoad

@@ -26,7 +26,7 @@ namespace Melmedex.ACT.Mechanical
 
         public IMechanicalDataModel DataModel { get; private set; }
 
-        public IApplication Application { get; set; } = new MechanicalApplication();
+        public IMechanicalApplication Application { get; set; } = new MechanicalApplicationWithFilter();
 
         public IGraphics Graphics { get; set; }
 
