@@ -1,5 +1,7 @@
 // Stand-in of the structural editor's interop/object model (see README): plain types with only the members
 // 096/097 call.
+using System.Collections.Generic;
+
 namespace Melmedex.ACT.Automation.Mechanical
 {
     public partial class Analysis
@@ -11,7 +13,15 @@ namespace Melmedex.ACT.Automation.Mechanical
 
     public partial class Geometry
     {
-        public dynamic Children { get; set; }
+        /// <summary>The tree objects under the geometry (its parts).</summary>
+        public List<object> Children { get; set; } = new List<object>();
         public dynamic Type { get; set; }
+    }
+
+    /// <summary>A part of the geometry in the tree: its children are the body objects, each over the editor's object
+    /// (InternalObject).</summary>
+    public partial class Part
+    {
+        public List<dynamic> Children { get; set; } = new List<dynamic>();
     }
 }

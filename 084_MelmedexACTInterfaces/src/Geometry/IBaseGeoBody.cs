@@ -59,5 +59,17 @@ namespace Melmedex.ACT.Interfaces.Geometry
         /// </summary>
         [Published]
         GeoBodyTypeEnum BodyType { get; }
+
+        /// <summary>
+        /// Body suppression state
+        /// </summary>
+        [Published]
+        bool Suppressed { get; }
+
+        /// <summary>
+        /// The body this one shares its topology with; null for a body of its own
+        /// </summary>
+        [Published]
+        IBaseGeoBody MasterEntity { get; }
     }
 }

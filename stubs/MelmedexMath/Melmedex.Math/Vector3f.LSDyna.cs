@@ -21,6 +21,11 @@ namespace Melmedex.Math
         {
         }
 
+        /// <summary>From coordinates the host hands as objects (numbers or their text).</summary>
+        public Vector3f(object[] xyz) : this(xyz.Select(v => System.Convert.ToDouble(v, System.Globalization.CultureInfo.InvariantCulture)))
+        {
+        }
+
         public Vector3f(IEnumerable<float> xyz) : this(xyz.Select(v => (double)v))
         {
         }
