@@ -400,7 +400,7 @@ namespace LSDynaSolverExtension
         /// </summary>
         static WBLSDynaModel()
         {
-            Melmedex.ACT.Common.Core.Initialize();
+            Core.Initialize();
         }
 
         public string SolverFilesDirectory
