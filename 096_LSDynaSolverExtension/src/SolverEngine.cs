@@ -35,16 +35,17 @@ namespace LSDynaSolverExtension
             /// <param name="model"></param>
             public SolverEngine(IAnalysis analysis, WBLSDynaModel model)
             {
-                // On Unix, _binDirectory stays null and the custom directory is never read.
-                if (PlatformID.Unix != Environment.OSVersion.Platform)
+                // On Unix the same folder is used, written with the platform's separator; the custom
+                // directory comes from the process environment there (Unix has no user environment).
+                bool unix = PlatformID.Unix == Environment.OSVersion.Platform;
             {
                     String awproot_env_name = ApplicationConfiguration.DefaultConfiguration.AwpRootEnvironmentVariableName;
 
                 string directory = string.Format("%{0}%\\MELMEDEX\\bin\\%MELMEDEX_SYSDIR%", awproot_env_name);
-                    _binDirectory = Environment.ExpandEnvironmentVariables(directory);
+                    _binDirectory = Environment.ExpandEnvironmentVariables(unix ? directory.Replace('\\', Path.DirectorySeparatorChar) : directory);
 
                     // A custom solver directory set for the user overrides the default one.
-                    string custombin = Environment.GetEnvironmentVariable("CUSTOM_WB_LSDYNA_DIR", EnvironmentVariableTarget.User);
+                    string custombin = Environment.GetEnvironmentVariable("CUSTOM_WB_LSDYNA_DIR", unix ? EnvironmentVariableTarget.Process : EnvironmentVariableTarget.User);
 
                     if (!String.IsNullOrEmpty(custombin))
                     {
