@@ -330,7 +330,7 @@ namespace Melmedex.Simulation.Core
         /// This method invokes Mechanical as DS application and takes care of connection all the way upto solver and then opens
         /// a database.
         /// </summary>
-        internal static void StartSimulationAndOpenDatabase(IFullContext context, DataReference modelReference, SimulationConnection simulationConnectionObject, bool bIsBatchMode, bool bRequireLicense, bool startReadOnly)
+        internal static void StartSimulationAndOpenDatabase(IFullContext context, DataReference modelReference, SimulationConnection simulationConnectionObject, bool bIsBatchMode, bool bRequireLicense = true, bool startReadOnly = false)
         {
             StartSimulation(context, bIsBatchMode, modelReference, simulationConnectionObject.GetDataReference(), bRequireLicense, false, null, startReadOnly);
         }

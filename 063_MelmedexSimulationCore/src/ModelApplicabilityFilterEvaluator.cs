@@ -521,7 +521,7 @@ namespace Melmedex.Simulation.Core
             // InvalidCastException. It matches ExtractModelContainer, which returns
             // entity.Container.
             var dataContainer = (DataContainerReference)extractedData;
-            var validDataProviderContainers = ModelSourceHelper.GetModelAssemblyDataProviders(dataContainer, isV2: true);
+            var validDataProviderContainers = ModelSourceHelper.GetModelAssemblyDataProviders(dataContainer, bExcludeSlaves: true);
             // Two or more providers (isV2 set) count as multiple. With zero providers the result
             // is false, so GroupObjectsBySource is hidden.
             if (validDataProviderContainers.Count > 1)

@@ -68,4 +68,28 @@ namespace Melviren.ModelConverter.RemoteLib
         public string SourceContainerName { get; set; }
         public AddinMeshRenumberingType RenumberType { get { return MeshIdRenumbering; } set { MeshIdRenumbering = value; } }
     }
+
+    /// <summary>An upstream physics model file assembled with the model of another source (its slave option).</summary>
+    [Serializable]
+    public class GenericModelAssemblyFileOption : BaseModelAssemblyFile
+    {
+        public GenericModelAssemblyFileOption(string name, string geometryHash, string filePath, string fileIdentifier, string cadSource,
+            Dictionary<string, object> transformProperties, int numberOfCopies, bool transformOriginal, AddinMeshRenumberingType meshIdRenumbering,
+            ModelAssemblyInputSourceType sourceType, int nodeOffset, int elementOffset) : base(name, geometryHash)
+        {
+            FilePath = filePath;
+            FileIdentifier = fileIdentifier;
+            CADSource = cadSource;
+            TransformProperties = transformProperties;
+            NumberOfCopies = numberOfCopies;
+            TransformOriginal = transformOriginal;
+            MeshIdRenumbering = meshIdRenumbering;
+            SourceType = sourceType;
+            NodeOffset = nodeOffset;
+            ElementOffset = elementOffset;
+        }
+
+        /// <summary>The option of the source this file is assembled with.</summary>
+        public BaseModelAssemblyFile SlaveModelAssemblyFileOption { get; set; }
+    }
 }

@@ -135,7 +135,7 @@ namespace Melviren.Simulation.RemoteItf
         /// <summary>The analyses the editor's tree shows, by environment (0: all).</summary>
         public List<string[]> Filters = new List<string[]>();
 
-        public void AddFilter(int environmentId, string analysisType, string physicsType, string solverType)
+        public void AddFilter(uint environmentId, string analysisType, string physicsType, string solverType)
         {
             Filters.Add(new[] { environmentId.ToString(), analysisType, physicsType, solverType });
         }

@@ -61,7 +61,7 @@ namespace Melmedex.Simulation.Core.Commands
                     foreach (Melmedex.Core.DataModel.DataReference connectionRef in connectionsReferences)
                     {
                         Melmedex.Simulation.Core.DataModel.ContainerConnections containerConnections = Melmedex.Addins.Infrastructure.StaticHelpers.DataModelHelper.TryBind<Melmedex.Simulation.Core.DataModel.ContainerConnections>(context, connectionRef);
-                        System.Collections.Generic.List<Melmedex.Simulation.Core.DataModel.Connection> connectionSet = containerConnections.BuildConnectionSet();
+                        System.Collections.Generic.List<Melmedex.Simulation.Core.DataModel.Connection> connectionSet = new System.Collections.Generic.List<Melmedex.Simulation.Core.DataModel.Connection>(containerConnections.BuildConnectionSet());
 
                         // For each connection:
                         foreach (Melmedex.Simulation.Core.DataModel.Connection c in connectionSet)
@@ -343,7 +343,7 @@ namespace Melmedex.Simulation.Core.Commands
         /// <param name="RemainingContainers">Parameter for the Refresh command.</param>
         /// <param name="UpdateOptions">Parameter for the Refresh command.</param>
         [GeneratedCode("Melmedex.Core.CodeGeneration", "0.0")]
-        public static void InvokeAndWait(Melmedex.Core.Commands.IProtectedContext context, Melmedex.Core.DataModel.ProjectSystem.DataContainerReference Container, global::System.Collections.ObjectModel.ReadOnlyCollection<Melmedex.Core.DataModel.ProjectSystem.DataContainerReference> UpstreamContainersToRefresh, bool IsBatchMode, global::System.Collections.ObjectModel.ReadOnlyCollection<Melmedex.Core.DataModel.ProjectSystem.DataContainerReference> RemainingContainers, Melmedex.ProjectSchematic.Update.UpdateOptions UpdateOptions)
+        public static void InvokeAndWait(Melmedex.Core.Commands.IProtectedContext context, Melmedex.Core.DataModel.ProjectSystem.DataContainerReference Container, global::System.Collections.ObjectModel.ReadOnlyCollection<Melmedex.Core.DataModel.ProjectSystem.DataContainerReference> UpstreamContainersToRefresh, bool IsBatchMode, global::System.Collections.ObjectModel.ReadOnlyCollection<Melmedex.Core.DataModel.ProjectSystem.DataContainerReference> RemainingContainers = null, Melmedex.ProjectSchematic.Update.UpdateOptions UpdateOptions = null)
         {
             Melmedex.Simulation.Core.Commands.RefreshSetup command = new Melmedex.Simulation.Core.Commands.RefreshSetup();
             command.SetContainer(Container);

@@ -52,7 +52,7 @@ namespace Melmedex.Simulation.Core.Commands
       // CreateModelContainer
        
       // create the new mechanical data library
-      DataObjectContainer newContainer = this.Addin.CreateDataContainer("Melmedex.Simulation.Core.Addin:SimulationModel");
+      DataObjectContainer newContainer = Addin.CreateDataContainer("Melmedex.Simulation.Core.Addin:SimulationModel");
 
       // The container is registered with the project under the given Name before any data objects
       // are created in it; the same key constant is used later to read the container object back.

@@ -9,7 +9,7 @@ using Melmedex.Addins.Infrastructure.SystemCouplingDataTransfer.Participants;
 using Melmedex.Simulation.Core.DataModel;
 using Melmedex.Simulation.Core.DataModel.Parameters;
 using Melmedex.Simulation.Core.DataModel.StringConstants;
-using DesignXplorer = Melmedex.WBDBMigrate.Commands;
+using DesignXplorer = Melmedex.ParameterManager.Commands;
 using System.Collections.Generic;
 using Melmedex.Addins.Infrastructure.StaticHelpers;
 using Melmedex.Addins.Infrastructure.Utilities;

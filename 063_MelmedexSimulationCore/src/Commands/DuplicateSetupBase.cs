@@ -15,6 +15,7 @@ using Melmedex.Simulation.Core.Queries;
 using Melmedex.Utilities;
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.IO;
 using Melmedex.Simulation.Core.DataModel.StringConstants;
 using TemplatesLoader = Melmedex.Addins.Infrastructure.Xml.TemplatesLoader;

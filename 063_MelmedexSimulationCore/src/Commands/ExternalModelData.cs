@@ -154,7 +154,7 @@ internal class ExternalModelFileDataPropertyWriter : IWrite
         element.SetAttribute("CurrentVersion", CurrentVersion.ToString(System.Globalization.CultureInfo.InvariantCulture));
 
         element.SetAttribute("Id", simulationImportOptionsForResult.id);
-        element.SetAttribute("ApplicationSource", simulationImportOptionsForResult.Source);
+        element.SetAttribute("ApplicationSource", simulationImportOptionsForResult.Source?.ToString());
         element.SetAttribute("LengthUnit", simulationImportOptionsForResult.LengthUnit);
         element.SetAttribute("NumberOfCopies", simulationImportOptionsForResult.NumberOfCopies.ToString(System.Globalization.CultureInfo.InvariantCulture));
         element.SetAttribute("TransformOriginal", simulationImportOptionsForResult.RigidTransform.TransformOriginal.ToString(System.Globalization.CultureInfo.InvariantCulture));

@@ -7,6 +7,7 @@ using Melmedex.Core.Locale;
 using Melmedex.Simulation.Core.DataModel;
 using Melmedex.Simulation.Core.DataModel.StringConstants;
 using System.Collections.Generic;
+using System.Linq;
 using Melmedex.Utilities;
 using Melmedex.Utilities.Collections;
 using Melmedex.Addins.Infrastructure.StaticHelpers;
@@ -320,7 +321,7 @@ namespace Melmedex.Simulation.Core.Commands
             return dataObj.GetDataReference();
         }
 
-        internal static DataReference SetTransferFilesForModelAssembly(IFullContext context, DataContainerReference container, DataReference modelRef, SimulationConnection connectionObject, bool bBackupExisting)
+        internal static DataReference SetTransferFilesForModelAssembly(IFullContext context, DataContainerReference container, DataReference modelRef, SimulationConnection connectionObject = null, bool bBackupExisting = false)
         {
             var dataObj = DataTransferHelper.FindSimulationModelGeneratedMeshDataObject(context, modelRef.Container);
             if (bBackupExisting)

@@ -182,7 +182,7 @@ namespace Melmedex.Simulation.Core.Commands
             }
             else
             {
-                if (TransferName != "EnhancedModelData" && Addin.StaticHelper._DuplicateType == TransferType.CompositeShell)
+                if (TransferName != "EnhancedModelData" && Addin.StaticHelper._SwitchingTransferTypeFromACPTo == TransferType.CompositeShell)
                 {
                     if (transferDataTypes.Contains("EnhancedModelData"))
                         transferDataTypes.Remove("EnhancedModelData");

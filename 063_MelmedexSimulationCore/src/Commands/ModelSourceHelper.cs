@@ -1518,7 +1518,7 @@ namespace Melmedex.Simulation.Core.Commands
         /// upgrading to 2xR2.
         /// Leave a param List of sources to allow partial update in case anything is added/removed after this method.
         /// </summary>
-        public static void InitializeUserSpecifiedTagsIfNeeded(IFullContext context, DataContainerReference modelContainerRef, List<DataContainerReference> sources)
+        public static void InitializeUserSpecifiedTagsIfNeeded(IFullContext context, DataContainerReference modelContainerRef, List<DataContainerReference> sources = null)
         {
             var modelAssemblyProviders = GetModelAssemblyDataProviders(modelContainerRef, false);
             if (modelAssemblyProviders == null) { return; }
@@ -1541,7 +1541,7 @@ namespace Melmedex.Simulation.Core.Commands
         /// <summary>
         /// Update the cell ids in WB1 for the data transfer of a single model assembly data provider.
         /// </summary>
-        public static bool UpdateModelAssemblyDataSourcesIds(IProtectedContext context, DataContainerReference modelContainerRef, List<DataContainerReference> sources)
+        public static bool UpdateModelAssemblyDataSourcesIds(IProtectedContext context, DataContainerReference modelContainerRef, List<DataContainerReference> sources = null)
         {
             View psView = CellUIDisplayHelper.PSView;
             var modelAssemblyProviders = GetModelAssemblyDataProviders(modelContainerRef, false);

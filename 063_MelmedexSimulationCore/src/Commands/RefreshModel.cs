@@ -1013,13 +1013,13 @@ namespace Melmedex.Simulation.Core.Commands
 
                     foreach (DataReference unsonumedChangesRef in container.Value.Values)
                     {
-                        UnconsumedModelAssemblyChanges unconsumedChanges = DataModelHelper.TryBind<UnconsumedModelAssemblyChanges>(context, unsonumedChangesRef);
+                        UnconsumedModelAssemblyChanges unconsumedChange = DataModelHelper.TryBind<UnconsumedModelAssemblyChanges>(context, unsonumedChangesRef);
 
-                        AddinModelAssembler.ResetUnconsumedModelAssemblyChanges(unconsumedChanges, bMeshAssembled);
+                        AddinModelAssembler.ResetUnconsumedModelAssemblyChanges(unconsumedChange, bMeshAssembled);
 
                         if (simOptionsRef != null)
                         {
-                            unconsumedChanges.LastAssemblyVersion = iLastSourceVersion;
+                            unconsumedChange.LastAssemblyVersion = iLastSourceVersion;
                         }
                     }
                 }
@@ -2825,7 +2825,7 @@ namespace Melmedex.Simulation.Core.Commands
         }
 
         [GeneratedCode("Melmedex.Core.CodeGeneration", "0.0")]
-        public static void InvokeAndWait(IProtectedContext context, DataContainerReference Container, ReadOnlyCollection<DataContainerReference> UpstreamContainersToRefresh, bool IsBatchMode, bool IsUpdateFromCADOnly, ReadOnlyCollection<DataContainerReference> RemainingContainers, UpdateOptions UpdateOptions = null)
+        public static void InvokeAndWait(IProtectedContext context, DataContainerReference Container, ReadOnlyCollection<DataContainerReference> UpstreamContainersToRefresh, bool IsBatchMode, bool IsUpdateFromCADOnly, ReadOnlyCollection<DataContainerReference> RemainingContainers = null, UpdateOptions UpdateOptions = null)
         {
             RefreshModel command = Create(Container, UpstreamContainersToRefresh, IsBatchMode, IsUpdateFromCADOnly, RemainingContainers, UpdateOptions);
             InvokeConfiguration configuration = new InvokeConfiguration();

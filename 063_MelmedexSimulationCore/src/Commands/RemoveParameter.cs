@@ -123,7 +123,7 @@ namespace Melmedex.Simulation.Core.Commands
         }
 
         [GeneratedCode("Melmedex.Core.CodeGeneration", "0.0")]
-        public static void InvokeAndWait(IProtectedContext context, string ParameterId, DataReference SimulationConnection, DataContainerReference Container)
+        public static void InvokeAndWait(IProtectedContext context, string ParameterId, DataReference SimulationConnection, DataContainerReference Container = null)
         {
             RemoveParameter command = new RemoveParameter();
             command.SetParameterId(ParameterId);

@@ -87,7 +87,7 @@ namespace Melmedex.Simulation.Core.Commands
 
                 StateSignaling.SignalRefreshed(context, Container);
                 //Deleting external model files associated with the simulation part
-                ExternalModelOutputProviderHelper.ResetExternalModelOutputReleatedData(contextCoreInstance, Container);
+                ExternalModelOutputProviderHelper.ResetExternalModelOutputReleatedData(context, Container);
 
                 CleanResults.CleanupStlData(context, Container);
 

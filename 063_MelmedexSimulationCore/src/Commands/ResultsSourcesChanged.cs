@@ -46,7 +46,7 @@ namespace  Melmedex.Simulation.Core.Commands
 			 // The helper is built only for what its constructor does with the container and its
 			 // sources; the instance is never kept. It runs before the system lookup, so the
 			 // container is wired to its sources even when the method returns early below.
-			 new Melmedex.Simulation.Core.ContainerSourceHelper ((global::Melmedex.Core.Commands.IProtectedContext)context, Container, SourceContainers);
+			 new Melmedex.Simulation.Core.Commands.ContainerSourceHelper ((global::Melmedex.Core.Commands.IProtectedContext)context, Container, SourceContainers);
 
             string directoryName = context.Project.GetUniqueSystemDirectoryName(Container);
 

@@ -38,7 +38,7 @@ namespace Melmedex.Simulation.Core.Commands
         /// Shorthand for a visible, writable editor with no model container; the diagnostics
         /// provider is still created with a null reference.
         /// </summary>
-        public SimulationProcessStarter(SimulationStartMode startMode, IEnumerable<string> licenseCapabilityList) : this(startMode, licenseCapabilityList, false, false, null) { }
+        public SimulationProcessStarter(SimulationStartMode startMode, IEnumerable<string> licenseCapabilityList = null) : this(startMode, licenseCapabilityList, false, false, null) { }
 
         public SimulationProcessStarter(SimulationStartMode startMode, IEnumerable<string> licenseCapabilityList,
             bool isHidden,

@@ -14,7 +14,7 @@ namespace Melmedex.Simulation.Core.Commands
             // The direct cast is safe here because IsMatch has already confirmed that Entity is a
             // DataContainerReference.
             DataContainerReference cont = (DataContainerReference)eventInfo.GetData("Entity");
-            List<DataContainerReference> containers = Addin.GetAllModelContainers(context);
+            List<DataContainerReference> containers = new List<DataContainerReference>(Addin.GetAllModelContainers(context));
             // Every model container is updated against the container whose sources changed; with
             // no containers, nothing happens.
             foreach (DataContainerReference item in containers)

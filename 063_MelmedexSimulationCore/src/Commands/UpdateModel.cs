@@ -404,7 +404,7 @@ namespace Melmedex.Simulation.Core.Commands
               });
 
             DataReference materialEditorFile = null;
-            outputFile.TryGet(out materialEditorFile);
+            outputFile.TryGet(ref materialEditorFile);
 
             if (materialEditorFile == null)
             {

@@ -318,7 +318,7 @@ namespace Melmedex.Simulation.Core.Commands
 
             //register the solver file with the model
             DataReference fileRef = DataModelHelper.GetProperty<DataReference>(commandContext, modelRef, "File");
-            DataReferenceSet drs = GetCurrentRegisteredFilesQuery.InvokeAndWait(commandContext);
+            DataReferenceSet drs = new DataReferenceSet(GetCurrentRegisteredFilesQuery.InvokeAndWait(commandContext));
             // The file is registered only when the model has no "File" reference or that reference
             // is no longer among the registered files. This keeps repeated runs from registering
             // duplicates.

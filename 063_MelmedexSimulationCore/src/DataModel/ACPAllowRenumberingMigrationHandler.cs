@@ -71,7 +71,7 @@ namespace Melmedex.Simulation.Core.DataModel
                 string solidSectionData = null;
                 // Stays false when no setup entry carries a parsable AllowRenumbering value.
                 bool allowRenumbering = false;
-                foreach (var entry in containerProp) {
+                foreach (KeyValuePair<string, EntityProperties> entry in containerProp) {
                     string key = entry.Key;
                     // Note that SolidSectionData doesn't appear only once in the persistence. 
                     // As of 2018/08/23, it can appear twice. 

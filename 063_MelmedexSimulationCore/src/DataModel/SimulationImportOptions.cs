@@ -43,6 +43,10 @@ namespace Melmedex.Simulation.Core.DataModel
 		[Spec(IsParameterizable = false, Usage = SpecUsage.ReadOnly, Exposure = ExposureLevel.Invisible, Default = -1)]
 		public int LastAssemblyVersion;
 
+		/// <summary>The container of the analysis that receives the results (the group of the options' settings).</summary>
+		[Spec(IsParameterizable = false, Usage = SpecUsage.ReadOnly, Exposure = ExposureLevel.Invisible)]
+		public Melmedex.Core.DataModel.ProjectSystem.DataContainerReference DownstreamContainer;
+
 		public SimulationImportOptions(string name, DataObjectContainer container) : base(name, container)
 		{
 		}

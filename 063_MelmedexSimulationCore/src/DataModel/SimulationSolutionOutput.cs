@@ -11,6 +11,7 @@ using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Core.DataSpecs;
 using Melmedex.Core.FileManagement.Commands;
 using Melmedex.Core.FileManagement.Queries;
+using ExternalDataDataTransfer = Melmedex.Addins.Infrastructure.ExternalDataDataTransfer;
 
 namespace Melmedex.Simulation.Core.DataModel
 {

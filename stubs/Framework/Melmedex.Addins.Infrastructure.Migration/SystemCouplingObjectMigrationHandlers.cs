@@ -10,10 +10,10 @@ namespace Melmedex.Addins.Infrastructure.Migration
     /// </summary>
     public static partial class SystemCouplingObjectMigrationHandlers
     {
-        public static void RegisterObjectRemovalMigrationHandlers(MigrationManager manager, string owner, string containerType, Version version) { }
+        public static void RegisterObjectRemovalMigrationHandlers(MigrationManager manager, string owner, string migrationScope, Version migrationVersion) { }
 
-        public static void RegisterEntityTypeMigrationsHandlers(MigrationManager manager, string owner, string containerType, Version version) { }
+        public static void RegisterEntityTypeMigrationsHandlers(MigrationManager manager, string owner, string migrationScope, Version migrationVersion) { }
 
-        public static void RegisterTopologyTypeAndNumberOfComponentsMigrationHandlers(MigrationManager manager, string owner, string containerType, Version version) { }
+        public static void RegisterTopologyTypeAndNumberOfComponentsMigrationHandlers(MigrationManager manager, string owner, string migrationScope, Version migrationVersion) { }
     }
 }

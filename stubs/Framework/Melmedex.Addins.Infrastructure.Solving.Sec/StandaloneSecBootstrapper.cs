@@ -11,7 +11,7 @@ namespace Melmedex.Addins.Infrastructure.Solving.Sec
     /// Prepares a cell's standalone solve through the solve controller: its input file (&lt;container&gt;.SEC) lands in
     /// the working directory. The add-in says what the solve starts and which solver it tags.
     /// </summary>
-    public abstract class StandaloneSecBootstrapper
+    public abstract partial class StandaloneSecBootstrapper
     {
         /// <summary>The extension of the controller's files.</summary>
         public const string SecExtension = ".SEC";

@@ -4,7 +4,7 @@ using System.Linq;
 
 namespace Melmedex.Core.Addins
 {
-    public partial class ComponentTemplateRecord
+    public partial class ComponentTemplateRecord : IComponentTemplate
     {
         public ComponentTemplateRecord SetOutputTypes(IEnumerable<string> value) { return SetOutputTypes(value.ToArray()); }
     }

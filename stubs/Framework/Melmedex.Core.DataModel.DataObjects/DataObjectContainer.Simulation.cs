@@ -15,5 +15,13 @@ namespace Melmedex.Core.DataModel.DataObjects
                     return data.Spec;
             throw new TypeSpecRepository.TypeSpecNotFoundException(typeName);
         }
+
+        /// <summary>Whether the container holds an object of that name (and entity type, where one is given).</summary>
+        public bool HasDataObject(TypeNamePair pair)
+        {
+            foreach (DataObject data in GetAllDataObjects())
+                if (data.Name == pair.Name && (pair.Type == null || data.EntityType == pair.Type)) return true;
+            return false;
+        }
     }
 }

@@ -38,9 +38,9 @@ namespace Melmedex.Core.DataModel.DataObjects
             lock (objects) objects.Remove(data);
         }
 
-        public IEnumerable<DataObject> GetAllDataObjects()
+        public System.Collections.ObjectModel.ReadOnlyCollection<DataObject> GetAllDataObjects()
         {
-            lock (objects) return objects.ToList();
+            lock (objects) return objects.ToList().AsReadOnly();
         }
 
         public DataObjectList<T> GetDataObjectsByType<T>() where T : DataObject { return new DataObjectList<T>(GetAllDataObjects().OfType<T>()); }

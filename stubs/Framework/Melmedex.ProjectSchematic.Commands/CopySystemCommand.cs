@@ -23,7 +23,7 @@ namespace Melmedex.ProjectSchematic.Commands
             SystemEntity source = context.Project.Bind<SystemEntity>(System);
             DataObjectContainer schematic = Schematic.StaticContainer(context.Project);
             int count = schematic.GetDataObjectsByType<SystemEntity>().Count();
-            var copy = new SystemEntity("Copy of " + source.BaseName, "SYS-" + count, schematic);
+            var copy = new SystemEntity(string.IsNullOrEmpty(Name) ? "Copy of " + source.BaseName : Name, "SYS-" + count, schematic);
             foreach (DataReference shared in ComponentsToShare ?? new List<DataReference>())
             {
                 ComponentEntity cell = context.Project.Bind<ComponentEntity>(shared);

@@ -2,7 +2,7 @@
 namespace Melmedex.ProjectSchematic.Data
 {
     /// <summary>A component's settings for updating design points through the remote solve manager.</summary>
-    public class ComponentSettingsForRsmDpUpdateEntity
+    public class ComponentSettingsForRsmDpUpdateEntity : Melmedex.Core.DataModel.DataObjects.DataObject
     {
         public bool UpdateOnRemote { get; set; }
     }
