@@ -30,6 +30,18 @@ namespace Melviren.Simulation.RemoteItf
     [Serializable]
     public class UpdateSolutionInput
     {
+        /// <summary>The analysis (environment) of the editor's database to solve.</summary>
+        public int EnvironmentId;
+        /// <summary>The folder the solve writes its result file in.</summary>
+        public string WorkingDirectory;
+        /// <summary>Whether the solve runs as a participant of a coupling service (host and port given).</summary>
+        public bool WithCoupling;
+        public string CouplingServiceIdentifier;
+        public string CouplingServiceHost;
+        public int CouplingServicePort;
+        public string CouplingLicensingId;
+        public string CouplingLicensingHost;
+        public int CouplingLicensingPort;
     }
 
     /// <summary>What the editor's solve hands back.</summary>
@@ -37,6 +49,10 @@ namespace Melviren.Simulation.RemoteItf
     public class UpdateSolutionOutput
     {
         public string JobId;
+        /// <summary>The result file the solve wrote.</summary>
+        public string ResultFile;
+        /// <summary>The solver's messages (the reason, where it failed).</summary>
+        public string Messages;
     }
 
     /// <summary>Options of a mesh written as a .cdb file for a static structural result.</summary>

@@ -16,6 +16,7 @@ using Melmedex.Addins.Infrastructure.Xml;
 using TemplatesLoader = Melmedex.Addins.Infrastructure.Xml.TemplatesLoader;
 
 using Melmedex.Addins.Infrastructure.StaticHelpers;
+using ImportLegacyDBHelper = Melmedex.Simulation.Core.Commands.ImportLegacyDBHelper;
 #endregion
 
 namespace Melmedex.Meshing.Core.Commands

@@ -4,5 +4,8 @@ namespace Melmedex.Addins.Infrastructure.Solving.Data
     /// <summary>The remote-update settings of a component that solves through the solve controller.</summary>
     public class ExtendedComponentSettingsForRsmDpUpdateEntity : Melmedex.ProjectSchematic.Data.ComponentSettingsForRsmDpUpdateEntity
     {
+        public ExtendedComponentSettingsForRsmDpUpdateEntity() { }
+
+        public ExtendedComponentSettingsForRsmDpUpdateEntity(string name, Melmedex.Core.DataModel.DataObjects.DataObjectContainer container) : base(name, container) { }
     }
 }

@@ -14,8 +14,7 @@ namespace Melmedex.Addins.Infrastructure.Solving.Utilities
         {
             using (CurrentContext.AsCommandContext.ContainerWriteLock(destination.ContainerReference))
             {
-                var copy = (ExtendedComponentSettingsForRsmDpUpdateEntity)Activator.CreateInstance(source.GetType(), true);
-                destination.AddDataObject(copy, source.BaseName);
+                var copy = (ExtendedComponentSettingsForRsmDpUpdateEntity)Activator.CreateInstance(source.GetType(), source.BaseName, destination);
                 copy.UpdateOnRemote = source.UpdateOnRemote;
                 return copy;
             }

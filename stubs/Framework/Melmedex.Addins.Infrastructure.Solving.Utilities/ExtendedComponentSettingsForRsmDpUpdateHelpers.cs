@@ -14,7 +14,7 @@ namespace Melmedex.Addins.Infrastructure.Solving.Utilities
     }
 
     [DataEntity("ExtendedComponentSettingsForRsmDpUpdate")]
-    public partial class ExtendedComponentSettingsForRsmDpUpdate : DataObject
+    public partial class ExtendedComponentSettingsForRsmDpUpdate : Melmedex.Addins.Infrastructure.Solving.Data.ExtendedComponentSettingsForRsmDpUpdateEntity
     {
         public ExtendedComponentSettingsForRsmDpUpdate(string name, DataObjectContainer container) : base(name, container) { }
     }

@@ -11,6 +11,8 @@ namespace Melmedex.Core.Preference.Queries
         {
             // The analysis type (2D or 3D) of the geometry an FE model makes.
             { "GeometryImportAnalysisType", new[] { "3D" } },
+            // How a solution is run: Foreground, Background or through the remote solve manager.
+            { "SolutionProcessRunMode", new[] { "Foreground" } },
         };
 
         /// <summary>A list preference's value: the setting's comma-separated items, else its default.</summary>

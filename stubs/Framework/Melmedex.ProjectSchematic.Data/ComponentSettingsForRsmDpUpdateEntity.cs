@@ -4,6 +4,10 @@ namespace Melmedex.ProjectSchematic.Data
     /// <summary>A component's settings for updating design points through the remote solve manager.</summary>
     public class ComponentSettingsForRsmDpUpdateEntity : Melmedex.Core.DataModel.DataObjects.DataObject
     {
+        public ComponentSettingsForRsmDpUpdateEntity() { }
+
+        public ComponentSettingsForRsmDpUpdateEntity(string name, Melmedex.Core.DataModel.DataObjects.DataObjectContainer container) : base(name, container) { }
+
         public bool UpdateOnRemote { get; set; }
     }
 }

@@ -1,0 +1,47 @@
+using System.IO;
+using System.Linq;
+using Melmedex.Core.DataModel;
+using Melmedex.Core.DataModel.ProjectSystem;
+using Melmedex.Host;
+using Xunit;
+
+namespace Melmedex.Tests.P063
+{
+    public class CellTests
+    {
+        [Fact]
+        public void AStaticStructuralSystemsCellsAreMadeByTheAddinAndResetAndCleaned()
+        {
+            var output = new StringWriter();
+            JournalRunner runner = SimulationHost.Start(output);
+            int failed = runner.Run(SimulationHost.System.Concat(new[]
+            {
+                "Mechanical.GetMechanicalSystemType Container=$setup",
+                "Mechanical.AddSimulationBranches Container=$setup",
+                "Mechanical.ResetSolution Container=$solution",
+                "Mechanical.ResetModel Container=$model",
+                "Mechanical.CleanSolution Container=$solution",
+                "Mechanical.CleanContainer Container=$model",
+            }));
+            Assert.True(failed == 0, output.ToString());
+            var project = runner.Session.Project;
+            Assert.Equal("Melmedex.Simulation.Core.Addin:SimulationModel", project.GetContainerType(SimulationHost.Cell(runner, "SimulationModelCellTemplate")));
+            Assert.Equal("Melmedex.Simulation.Core.Addin:SimulationResults", project.GetContainerType(SimulationHost.Cell(runner, "SimulationResultsCellTemplate")));
+            // The model cell keeps the editor's connection; the solution its solve settings, made anew by the reset.
+            Assert.Single(project.GetDataReferencesByType(SimulationHost.Cell(runner, "SimulationModelCellTemplate"), "SimulationConnection"));
+            DataContainerReference solution = SimulationHost.Cell(runner, "SimulationSolutionCellTemplate");
+            Assert.Single(project.GetDataReferencesByType(solution, "ExpertProperties"));
+            Assert.Single(project.GetDataReferencesByType(solution, "ExtendedComponentSettingsForRsmDpUpdate"));
+            Assert.Contains("DataEntity = MechanicalSystemType:", output.ToString());
+        }
+
+        [Fact]
+        public void ASolutionResetOfAnotherCellIsRefused()
+        {
+            var output = new StringWriter();
+            JournalRunner runner = SimulationHost.Start(output);
+            Assert.Equal(1, runner.Run(SimulationHost.System.Concat(new[] { "Mechanical.ResetSolution Container=$setup" })));
+            Assert.Contains("The container type does not match the expected type", output.ToString());
+        }
+    }
+}
