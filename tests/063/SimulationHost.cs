@@ -13,6 +13,9 @@ namespace Melmedex.Tests.P063
     {
         public static JournalRunner Start(StringWriter output)
         {
+            // The editor is started as <install>/aisol/.workbench: the Meshing editor's stand-in, in its -DSApplet mode.
+            string testDirectory = Path.GetDirectoryName(new Uri(typeof(SimulationHost).Assembly.CodeBase).LocalPath);
+            Environment.SetEnvironmentVariable("MELMEDEX_INSTALL_DIR", Path.GetFullPath(Path.Combine(testDirectory, "..", "..", "..", "stubs", "MeshingStandIn", "bin", "Debug")));
             return HostRun.Start(output);
         }
 

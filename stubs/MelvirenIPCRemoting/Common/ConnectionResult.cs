@@ -12,6 +12,6 @@ namespace Melviren.IPC.Remoting.Common
         UnknownError,
         AuthenticationFailed,
         ERROR_NOT_STARTED,
-        SUCCESS
+        SUCCESS = Success
     }
 }

@@ -1,0 +1,39 @@
+using System.IO;
+using System.Linq;
+using Melmedex.Host;
+using Xunit;
+
+namespace Melmedex.Tests.P063
+{
+    public class EditorTests
+    {
+        [Fact]
+        public void TheEditorStartsUnlicensedAndRefusesToSave()
+        {
+            var output = new StringWriter();
+            JournalRunner runner = SimulationHost.Start(output);
+            int failed = runner.Run(SimulationHost.System.Concat(new[]
+            {
+                "Mechanical.StartSimulationEditor ModelContainer=$model IsBatchMode=false RequireLicense=false StartReadOnly=false",
+                "Mechanical.SendCommand Container=$model Command=\"ExtAPI.Log.WriteMessage('model')\" Language=Python",
+                "Mechanical.Save Model=$model",
+                "Mechanical.ExitSimulationEditor Container=$model SaveDatabase=false",
+            }));
+            // Only the save fails: the editor has no licence to write the database with.
+            Assert.True(failed == 1, output.ToString());
+            Assert.Contains("Saving the database needs a Mechanical licence", output.ToString());
+        }
+
+        [Fact]
+        public void AStartThatRequiresTheLicenceIsRefused()
+        {
+            var output = new StringWriter();
+            JournalRunner runner = SimulationHost.Start(output);
+            Assert.Equal(1, runner.Run(SimulationHost.System.Concat(new[]
+            {
+                "Mechanical.StartSimulationEditor ModelContainer=$model IsBatchMode=true RequireLicense=true StartReadOnly=false",
+            })));
+            Assert.Contains("does not have a valid license", output.ToString());
+        }
+    }
+}
