@@ -3,7 +3,7 @@ using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Core.Locale;
-using Melmedex.Simulation.Core.Addin;
+using static Melmedex.Simulation.Core.Addin;
 using Melmedex.Simulation.Core.DataModel.StringConstants;
 using Melmedex.UI;
 using Melmedex.UI.Attributes;

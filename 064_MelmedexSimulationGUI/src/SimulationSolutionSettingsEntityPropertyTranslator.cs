@@ -6,13 +6,11 @@ using Melmedex.Utilities;
 using System.Collections.Generic;
 using System.Linq;
 using Melmedex.UI;
-using Melmedex.ParameterManager.DataModel;
 using Melmedex.UI.Views.DataReferenceTableModel;
 using Melmedex.Core.DataSpecs;
 using Melmedex.Addins.Infrastructure.StaticHelpers;
 using static Melmedex.Addins.Infrastructure.StaticHelpers.DataModelHelper;
 using Melmedex.Simulation.Core;
-using Melmedex.Simulation.Core.DataModel.SimulationDataObjectName;
 using Melmedex.Simulation.Core.DataModel;
 using Melmedex.Simulation.Core.DataModel.StringConstants;
 

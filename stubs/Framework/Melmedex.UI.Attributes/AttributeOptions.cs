@@ -162,6 +162,25 @@ namespace Melmedex.UI.Attributes
         WatchForWorkspaceChangeEvent = 4611686018427387904L,
         ProjectSchematicTable = 4611686018427387904L,
         ProjectSchematicGraphOnly = 4611686018427387904L,
-        ExcludeFromCustomization = 4611686018427387904L
+        ExcludeFromCustomization = 4611686018427387904L,
+        SchematicControl = 4611686018427387904L,
+        SchematicContextMenu = 4611686018427387904L,
+        VisibleInProjectSchematic = 4611686018427387904L,
+        Internal = 4611686018427387904L,
+        DataSourceContainer = 4611686018427387904L,
+        DisableAddinTurbo = 4611686018427387904L,
+        DisableAddinMechanical = 4611686018427387904L,
+        Singleplot = 4611686018427387904L,
+        NotWhileUpdating = 4611686018427387904L,
+        NotWhileSuppressed = 4611686018427387904L,
+        NotWhileSolving = 4611686018427387904L,
+        Multiplot = 4611686018427387904L,
+        Explorer = 4611686018427387904L,
+        Desktop = 4611686018427387904L,
+        Application = 4611686018427387904L,
+        ProjectTreeControl = 4611686018427387904L,
+        ProjectTreeContextMenu = 4611686018427387904L,
+        ForHidden = 4611686018427387904L,
+        ForAlreadyShown = 4611686018427387904L
     }
 }
