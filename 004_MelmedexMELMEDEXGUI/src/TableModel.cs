@@ -8,6 +8,7 @@ using Melmedex.ParameterManager.Queries;
 using Melmedex.UI;
 using Melmedex.UI.Interfaces;
 using Melmedex.Utilities;
+using Melmedex.Utilities.Table;
 using CoreEvents = Melmedex.Core.Events;
 using System;
 using System.Collections.Generic;

@@ -105,7 +105,7 @@ namespace Melmedex.ACT.WorkBench
 
                         foreach (var id in addin.ReadStringCollection("ExtensionsLoaded").ToList())
                         {
-                            DefinitionIdentifier extensionIdentifier = new DefinitionIdentifier();
+                            Melmedex.ACT.Core.DefinitionIdentifier extensionIdentifier = new Melmedex.ACT.Core.DefinitionIdentifier();
 
                             // Before 2.1 the saved entries are plain names; from 2.1 on they are
                             // serialized identifiers, so the parser must match the saved version.

@@ -205,12 +205,12 @@ namespace Melmedex.ACT.WorkBench
 
                 if (result == DialogResult.No)
                 {
-                    return OperationResult.Cancelled;
+                    return OperationResult.Abort;
                 }
             }
 
             CommandHelper.UninstallExtension(definition.Identifier);
-            return OperationResult.Succeeded;
+            return OperationResult.Success;
         }
 
         public void BuildBinaryExtension(IDefinitionIdentifier identifier, string outputFolder, int securityOption, string appStoreId, IProgressComponent progressComponent = null)

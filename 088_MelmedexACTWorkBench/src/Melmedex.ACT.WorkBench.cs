@@ -21,29 +21,29 @@ using Melmedex.ACT.Interop;
 using Melmedex.ACT.Interfaces.UserInterface;
 using Melmedex.ACT.Interfaces.UserInterface.Components;
 using Melmedex.ProjectSchematic;
-using Melmedex.ACT.Core.PersistenceHandlers;
+//H19X using Melmedex.ACT.Core.PersistenceHandlers;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.DataObjects;
 using Melmedex.Core.DataModel.ProjectSystem;
-using Melmedex.ACT.Core.Channels;
-using Melmedex.ACT.InternalHelpers;
+//H19X using Melmedex.ACT.Core.Channels;
+//H19X using Melmedex.ACT.InternalHelpers;
 using Melmedex.Core.Locale;
 using Melmedex.Core.Commands;
 using Melmedex.Core.Preference;
 using Melmedex.Core.Preference.Commands;
 using Melmedex.Core.Events;
 using Melmedex.ACT.Core.UI;
-using Melmedex.UI.Commands;
+//H19X using Melmedex.UI.Commands;
 using Melmedex.UI.Interfaces;
 using Melmedex.UI.Standard;
 using Melmedex.UI.Workspaces;
 using Melmedex.Core.FileManagement;
 using Melmedex.Core.FileManagement.Commands;
 using Melmedex.Core.FileManagement.Queries;
-using Melmedex.Core.IPC.Futures;
+//H19X using Melmedex.Core.IPC.Futures;
 using Melmedex.Utilities;
 using Melmedex.UI;
-using Melmedex.ProjectSchematic.PublicData;
+//H19X using Melmedex.ProjectSchematic.PublicData;
 using Melmedex.UI.Views;
 using Melmedex.Core.DataSpecs;
 using Melmedex.Core.HDF5ThreadSafety;
@@ -53,15 +53,15 @@ using Melmedex.ACT.WorkBench.Preferences;
 using Melmedex.UI.Standard.Actions;
 using Melmedex.ACT.WorkBench.Schematic.Gui;
 using Melmedex.ACT.WorkBench.DataSpecs;
-using Melmedex.ACT.WorkBench.Schematic.TransferBookKeeping;
-using Melmedex.ACT.WorkBench.Schematic.TypeConverters;
-using Melmedex.Core.Preference.PreferenceCategories;
+//H19X using Melmedex.ACT.WorkBench.Schematic.TransferBookKeeping;
+//H19X using Melmedex.ACT.WorkBench.Schematic.TypeConverters;
+//H19X using Melmedex.Core.Preference.PreferenceCategories;
 using Melmedex.ACT.Interfaces.UserObject;
 using Melmedex.ACT.WorkBench.UI;
-using Melmedex.UI.Dialog;
+//H19X using Melmedex.UI.Dialog;
 using Melmedex.ProjectSchematic.Events;
 using Melmedex.ACT.WorkBench.Project;
-using Melmedex.Core.ProjectManagement;
+//H19X using Melmedex.Core.ProjectManagement;
 using Melmedex.Addins.Infrastructure.Migration;
 using Melmedex.ACT.WorkBench.Schematic.Queries;
 using Melmedex.ACT.WorkBenchData.Schematic.Data;
@@ -364,7 +364,7 @@ namespace Melmedex.ACT.WorkBench
 				}
 				catch (Exception exception)
 				{
-					Log.WriteError(exception, LogMessageVisibility.NonTraditionalLog);
+					Log.WriteError(exception, LogMessageVisibility.Always);
 					this.Manager = null;
 					string msg = Message.Format("[ACT] Can't initialize Addin.", new object[0]);
 					StandardMessageEvent eventInformation = new StandardMessageEvent(MessageType.Error, "ACT_Error", "ACT", msg, null, null, null, MessageType.NoChange);
@@ -611,7 +611,7 @@ namespace Melmedex.ACT.WorkBench
 							string globalDesignPointDirectoryName = FileManager.GetGlobalDesignPointDirectoryName();
 							string globalAddinDirectoryPath = context.Project.FileManager.GetGlobalAddinDirectoryPath(globalDesignPointDirectoryName, "AdvancedAddinPackage", false);
 							string path = Path.Combine(globalAddinDirectoryPath, "act.dat");
-							if (File.Exists(path))
+							if (System.IO.File.Exists(path))
 							{
 								File.Delete(path);
 							}
@@ -659,7 +659,7 @@ namespace Melmedex.ACT.WorkBench
 					catch (Exception exception)
 					{
 						string procDescription = Message.Format("The project can not be saved.", new object[0]);
-						Log.WriteError(procDescription, exception, LogMessageVisibility.NonTraditionalLog);
+						Log.WriteError(procDescription, exception, LogMessageVisibility.Always);
 					}
 				}
 			}
@@ -838,7 +838,7 @@ namespace Melmedex.ACT.WorkBench
 			}
 			catch (Exception exception)
 			{
-				Log.WriteError(exception, LogMessageVisibility.NonTraditionalLog);
+				Log.WriteError(exception, LogMessageVisibility.Always);
 			}
 			return dataObjectContainer;
 		}

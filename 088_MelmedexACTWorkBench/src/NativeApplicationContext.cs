@@ -1,11 +1,11 @@
 using Melmedex.ACT.Core;
 using Melmedex.ACT.Core.CustomApplication;
 using Melmedex.ACT.Core.Application;
-using Melmedex.ACT.Core.Converters;
-using Melmedex.ACT.Core.ParameterUI.DataLookup;
-using Melmedex.ACT.Core.SerializableDelegates;
-using Melmedex.ACT.Interfaces.CustomApplication;
-using Melmedex.Core.Util;
+//H19X using Melmedex.ACT.Core.Converters;
+//H19X using Melmedex.ACT.Core.ParameterUI.DataLookup;
+//H19X using Melmedex.ACT.Core.SerializableDelegates;
+//H19X using Melmedex.ACT.Interfaces.CustomApplication;
+//H19X using Melmedex.Core.Util;
 
 namespace Melmedex.ACT.WorkBench
 {

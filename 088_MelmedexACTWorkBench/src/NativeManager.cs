@@ -42,7 +42,7 @@ using Melmedex.ACT.WorkBench.Preferences;
 namespace Melmedex.ACT.WorkBench
 {
 
-	public class NativeManager : Manager, ACT.Interop.IAAPManager, ACT.Core.IExtensionsPreferences
+	public partial class NativeManager : Manager, ACT.Interop.IAAPManager, ACT.Core.IExtensionsPreferences
 	{
 		public static NativeManager DefaultManager = null;
 
@@ -53,11 +53,11 @@ namespace Melmedex.ACT.WorkBench
 		private readonly ExtensionServices _extensionServices;
 		private bool _stopRequired;
 		protected byte[] _internalArray;
-		private readonly Melmedex.ACT.Core.Utilities.GZipHelper _helper = new Melmedex.ACT.Core.Utilities.GZipHelper();
+		private readonly Melmedex.ACT.Core.GZipHelper _helper = new Melmedex.ACT.Core.GZipHelper();
 		private readonly List<string> _extensionFolders = new List<string>();
 		private readonly object _stopLock = new object();
 
-		public override Melmedex.ACT.Interop.ExtensionManager ExtensionManager { get; protected set; }
+		public override Melmedex.ACT.Core.ExtensionManager ExtensionManager { get; protected set; }
 
 		private bool TestMode { get; set; }
 
@@ -110,7 +110,7 @@ namespace Melmedex.ACT.WorkBench
 			Log.WriteMessage("");
 			Log.WriteMessage(Message.Format("Initialize ExtensionManager"));
 
-			ExtensionManager = new Melmedex.ACT.Interop.ExtensionManager();
+			ExtensionManager = new Melmedex.ACT.Core.ExtensionManager();
 			try
 			{
 				ExtensionManager.Initialization(this, "");
@@ -1027,13 +1027,13 @@ namespace Melmedex.ACT.WorkBench
 
 			ExtensionManager.ExtensionDefinitionCollection.RemoveFromId(definition.Identifier);
 
-			return OperationResult.Ok;
+			return OperationResult.Success;
 		}
 
 
 		public OperationResult InstallExtension( string installDirectory, string filename, bool binary, bool force, out IExtensionDefinition definition )
 		{
-			LastOperationResult = OperationResult.Fail;
+			LastOperationResult = OperationResult.Abort;
 
 			IExtensionDefinitionCollection extensions = ExtensionManager.ExtensionDefinitionCollection;
 
@@ -1123,8 +1123,8 @@ namespace Melmedex.ACT.WorkBench
 				throw new Exception(message, ex);
 			}
 
-			LastOperationResult = OperationResult.Ok;
-			return OperationResult.Ok;
+			LastOperationResult = OperationResult.Success;
+			return OperationResult.Success;
 		}
 
 		public OperationResult LastOperationResult { get; private set; }
@@ -1155,7 +1155,7 @@ namespace Melmedex.ACT.WorkBench
 				Directory.Delete(tempDir, true);
 			}
 
-			return OperationResult.Ok;
+			return OperationResult.Success;
 		}
 
 		public bool InstallBinaryExtension( string installDirectory, string filename )
@@ -1171,7 +1171,7 @@ namespace Melmedex.ACT.WorkBench
 				return false;
 			}
 
-			return result == OperationResult.Ok;
+			return result == OperationResult.Success;
 		}
 
 		public override ScriptScope CreateScriptModule( ApplicationContext context, string name, bool debug, IEnumerable<string> searchPaths )

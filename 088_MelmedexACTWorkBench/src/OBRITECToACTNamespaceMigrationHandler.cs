@@ -1,4 +1,4 @@
-using Melmedex.ACT.Core.Persistence.Xml;
+//H19X using Melmedex.ACT.Core.Persistence.Xml;
 using Melmedex.Core.Persistence;
 using Melmedex.Core.Persistence.Migration;
 using System;

@@ -181,7 +181,7 @@ namespace Melmedex.ACT.WorkBench
                 var progressStatus = ProgressStatus.TaskDone;
                 switch (_internalMonitor.ProgressStatus)
                 {
-                    case global::Melmedex.Core.ProgressMonitoring.ProgressStatus.Canceled:
+                    case global::Melmedex.Core.ProgressMonitoring.ProgressStatus.Cancelled:
                         progressStatus = ProgressStatus.TaskCanceled;
                         break;
                     case global::Melmedex.Core.ProgressMonitoring.ProgressStatus.Failed:

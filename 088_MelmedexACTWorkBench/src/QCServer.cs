@@ -340,7 +340,7 @@ namespace Melmedex.ACT.WorkBench
                 if (!Addin.Contexts.ContainsKey("Project"))
                     return null;
 
-                Melmedex.ACT.Interop.DefinitionIdentifier identifier = new Melmedex.ACT.Interop.DefinitionIdentifier();
+                Melmedex.ACT.Core.DefinitionIdentifier identifier = new Melmedex.ACT.Core.DefinitionIdentifier();
                 identifier.Deserialize(serializedIdentifier);
 
                 var ext = Addin.Contexts["Project"].Extensions.FirstOrDefault(extension => extension.Identifier.IsEqual(identifier, true, true));

@@ -214,6 +214,15 @@ namespace Melmedex.ACT.Core.Application
         }
 
         /// <summary>
+        /// Runs an action on the thread of the user interface without waiting for it; here, as
+        /// UICallDelegate does.
+        /// </summary>
+        public virtual void UICallDelegateAsync(Action action)
+        {
+            UICallDelegate(action);
+        }
+
+        /// <summary>
         /// Runs an extension's callback; the debugger traces it between BeforeCBCalled and
         /// AfterCBCalled.
         /// </summary>

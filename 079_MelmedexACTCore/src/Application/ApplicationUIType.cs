@@ -8,6 +8,8 @@ namespace Melmedex.ACT.Core.Application
 		/// <summary>
 		/// Unknown is last, not zero, so an unassigned value reads as WinMFC.
 		/// </summary>
-		Unknown
+		Unknown,
+		// The project (workbench) window of the workbench add-in (088).
+		WinForm
 	}
 }

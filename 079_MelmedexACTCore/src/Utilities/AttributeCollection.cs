@@ -10,7 +10,7 @@ namespace Melmedex.ACT.Core.Utilities
     /// (an &lt;attributes&gt; tag), dynamic ones are set at run time.
     /// </summary>
     [Serializable]
-    public class AttributeCollection : IAttributeCollection
+    public class AttributeCollection : IAttributeCollection, IEnumerable<KeyValuePair<string, object>>
     {
         private Dictionary<string, object> _values = new Dictionary<string, object>();
         private HashSet<string> _staticNames = new HashSet<string>();
@@ -19,6 +19,19 @@ namespace Melmedex.ACT.Core.Utilities
         /// Completes a collection read from a saved project: one saved before it kept its static
         /// names has them all taken as dynamic.
         /// </summary>
+        /// <summary>
+        /// The attributes by name, static and dynamic alike.
+        /// </summary>
+        public IEnumerator<KeyValuePair<string, object>> GetEnumerator()
+        {
+            return _values.GetEnumerator();
+        }
+
+        System.Collections.IEnumerator System.Collections.IEnumerable.GetEnumerator()
+        {
+            return GetEnumerator();
+        }
+
         public void PostDeserialization()
         {
             if (_values == null)

@@ -35,6 +35,29 @@ namespace Melmedex.ACT.Interfaces.Common
         [Published]
         UpstreamChangesPending,
         [Published]
-        Unknown
+        Unknown,
+        // States the workbench add-in (088) maps to and from the schematic's.
+        [Published]
+        Undefined,
+        [Published]
+        NeedsAttention,
+        [Published]
+        Updating,
+        [Published]
+        Blocked,
+        [Published]
+        ReadyToUpdate,
+        [Published]
+        RefreshNotSupported,
+        [Published]
+        Refreshing,
+        [Published]
+        Failed,
+        [Published]
+        UpToDateNeedsUpdate,
+        [Published]
+        Consistent,
+        [Published]
+        Dirty
     }
 }

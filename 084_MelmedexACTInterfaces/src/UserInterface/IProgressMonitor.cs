@@ -29,6 +29,13 @@ namespace Melmedex.ACT.Interfaces.UserInterface
         /// </summary>
         [PublishedAttribute]
         kInterrupted,
+        // The task states the workbench add-in (088) reports.
+        TaskDone,
+        TaskCanceled,
+        TaskFailed,
+        TaskInterrupted,
+        TaskRunning,
+        TaskReady,
     };
 
     /// <summary>

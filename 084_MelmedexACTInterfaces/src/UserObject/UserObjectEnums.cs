@@ -164,6 +164,8 @@ namespace Melmedex.ACT.Interfaces.UserObject
         /// </summary>
 		[PublishedAttribute]
         REQUIRED,
+        // Collapsed under its group (the workbench add-in, 088).
+        Collapse
     }
     /// <summary>
     /// Enumeration which describes the frequency in which an object should be set to

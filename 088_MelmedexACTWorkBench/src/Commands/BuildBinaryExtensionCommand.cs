@@ -5,14 +5,14 @@ using Melmedex.ACT.Core;
 using Melmedex.ACT.Core.Application;
 using Melmedex.ACT.Interop;
 using Melmedex.ACT.WorkBench.Project;
-using Melmedex.ACT.WorkBench.Core;
-using Melmedex.ACT.WorkBench.ProjectSchematic;
-using Melmedex.ACT.WorkBench.ProjectSchematic.UI;
+//H19X using Melmedex.ACT.WorkBench.Core;
+//H19X using Melmedex.ACT.WorkBench.ProjectSchematic;
+//H19X using Melmedex.ACT.WorkBench.ProjectSchematic.UI;
 using Melmedex.Core.Locale;
 using System.Runtime.Remoting.Messaging;
 using Melmedex.Core;
-using Melmedex.Core.Base;
-using Melmedex.ACT.WorkBench.Project.Reporting;
+//H19X using Melmedex.Core.Base;
+//H19X using Melmedex.ACT.WorkBench.Project.Reporting;
 using Melmedex.Core.DataSpecs;
 
 namespace Melmedex.ACT.WorkBench.Commands
@@ -22,7 +22,7 @@ namespace Melmedex.ACT.WorkBench.Commands
   /// fields are the command parameters.
   /// </summary>
   [CommandAttribute("BuildBinaryExtension", Namespace = "Extensions", Exposure = ExposureLevel.DocumentedInternal)]
-  public class BuildBinaryExtensionCommand : ICommand
+  public partial class BuildBinaryExtensionCommand : ICommand
   {
     /// <summary>
     /// The parameter still accepts the older name ExtensionName.

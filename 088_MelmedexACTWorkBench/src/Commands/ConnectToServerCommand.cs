@@ -3,9 +3,9 @@ using Melmedex.Core.Commands;
 using Melmedex.ACT.Core;
 using Melmedex.ACT.Core.Application;
 using Melmedex.ACT.Interfaces.Common;
-using Melmedex.ACT.Services;
-using Melmedex.ACT.WorkBench.Core;
-using Melmedex.Utilities.Messaging;
+//H19X using Melmedex.ACT.Services;
+//H19X using Melmedex.ACT.WorkBench.Core;
+//H19X using Melmedex.Utilities.Messaging;
 
 using Melmedex.Core.DataSpecs;
 

@@ -1,4 +1,4 @@
-using Melmedex.ACT.Core.Addin;
+//H19X using Melmedex.ACT.Core.Addin;
 using Melmedex.ACT.Interop;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataSpecs;
@@ -32,7 +32,7 @@ namespace Melmedex.ACT.WorkBench.Commands
 			MethodInfo UpdateMethod = typeof(Melmedex.ProjectSchematic.View.ProjectSchematicView).GetMethod("Update", BindingFlags.Instance | BindingFlags.NonPublic);
 			UpdateMethod.Invoke(view, null);
 
-			Coordinate coordinate = view.CoordinateMap[TaskKey][0];
+			Coordinate coordinate = view.CoordinateMap[(Melmedex.Core.DataModel.ProjectSystem.DataContainerReference)TaskKey][0];
 			String coordinateString = IDManager.GetAlphabeticLabelFromCoordinate(coordinate);
 			Coordinate.Set(coordinateString);
 		}

@@ -7,7 +7,7 @@ namespace Melmedex.ACT.WorkBench.Commands
     using Melmedex.Core.Commands;
     using Melmedex.Core.DataModel;
     using Melmedex.Core.DataSpecs;
-    using Melmedex.Core.Execution;
+    //H19X using Melmedex.Core.Execution;
     using Melmedex.Core.Locale;
     using Melmedex.Core.ProgressMonitoring;
 
@@ -15,7 +15,7 @@ namespace Melmedex.ACT.WorkBench.Commands
     /// <para>This command uninstall an extension.</para>
     /// </summary>
     [Command("UninstallExtension", Namespace = "Extensions", Exposure = ExposureLevel.ExecutionContext)]
-    public class UninstallExtensionCommand
+    public partial class UninstallExtensionCommand
     {
         /// <summary>
         /// Id argument containing the GUID of the extension.

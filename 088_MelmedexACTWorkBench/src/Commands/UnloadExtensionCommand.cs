@@ -7,7 +7,7 @@ namespace Melmedex.ACT.WorkBench.Commands
     using Melmedex.Core.Commands;
     using Melmedex.Core.DataModel;
     using Melmedex.Core.DataSpecs;
-    using Melmedex.Core.Execution;
+    //H19X using Melmedex.Core.Execution;
     using Melmedex.Core.Locale;
     using Melmedex.Core.ProgressMonitoring;
 
@@ -25,7 +25,7 @@ namespace Melmedex.ACT.WorkBench.Commands
     /// </code>
     /// </example>
     [Command("UnloadExtension", Namespace = "Extensions", Exposure = ExposureLevel.ExecutionContext)]
-    public class UnloadExtensionCommand
+    public partial class UnloadExtensionCommand
     {
         /// <summary>
         /// Id argument containing the GUID of the extension.

@@ -2,7 +2,7 @@ namespace Melmedex.ACT.WorkBench.DataSpecs
 {
     using Melmedex.ACT.Core.SimData;
     using Melmedex.Core.DataSpecs;
-    using Melmedex.Core.IO;
+    //H19X using Melmedex.Core.IO;
     using Melmedex.Core;
 
     /// <summary>

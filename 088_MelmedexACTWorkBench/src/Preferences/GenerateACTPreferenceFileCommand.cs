@@ -2,7 +2,7 @@ using System;
 using Melmedex.Core;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataSpecs;
-using Melmedex.Core.Hooks;
+//H19X using Melmedex.Core.Hooks;
 using Melmedex.Core.Preference;
 using Melmedex.Utilities;
 
@@ -46,7 +46,7 @@ namespace Melmedex.ACT.WorkBench.Preferences
                 PreferenceDefinition.Define(preferenceSystemCreator);
                 preferenceSystemCreator.Export(outputDir);
             }
-            Console.WriteLine("Generated file in " + outputDir);
+            System.Console.WriteLine("Generated file in " + outputDir);
         }
 
 

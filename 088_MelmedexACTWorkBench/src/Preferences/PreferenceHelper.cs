@@ -80,7 +80,7 @@ namespace Melmedex.ACT.WorkBench.Preferences
 
                 foreach (var idSerialized in ids)
                 {
-                    var id = new Melmedex.ACT.Interop.DefinitionIdentifier();
+                    var id = new Melmedex.ACT.Core.DefinitionIdentifier();
                     id.Deserialize(idSerialized);
 
                     yield return id;

@@ -123,12 +123,12 @@ namespace Melmedex.ACT.WorkBench.Project
             SchematicManager.Initialize(_applicationContext);
         }
 
-        void _applicationContext_ExtensionsReloaded(object sender, EventArgs e)
+        void _applicationContext_ExtensionsReloaded(object sender, System.EventArgs e)
         {
             SchematicManager.ResyncTasks();
         }
 
-        private void _applicationContext_ProjectLoaded(Object sender, EventArgs e)
+        private void _applicationContext_ProjectLoaded(Object sender, System.EventArgs e)
         {
             SchematicManager.Initialize((ApplicationContext)sender);
         }

@@ -6,8 +6,8 @@ using System.Collections.Generic;
 namespace Melmedex.ACT.WorkBench.Queries
 {
     //Get All Components
-    [Query("GetAllComponents", Namespace = "ACT", Exposure = Core.DataSpecs.ExposureLevel.Internal)]
-    public class GetAllComponetsQuery : IQuery
+    [Query("GetAllComponents", Namespace = "ACT", Exposure = Melmedex.Core.DataSpecs.ExposureLevel.Internal)]
+    public partial class GetAllComponetsQuery : IQuery
     {
         [Parameter(IsReturnValue = true)]
         public Output<IEnumerable<DataReference>> Components;

@@ -6,9 +6,9 @@ using System.Linq;
 
 namespace Melmedex.ACT.WorkBench.Queries
 {
-    [Query("GetAllSystems", Namespace = "ACT", Exposure = Core.DataSpecs.ExposureLevel.Internal)]
+    [Query("GetAllSystems", Namespace = "ACT", Exposure = Melmedex.Core.DataSpecs.ExposureLevel.Internal)]
 
-    public class GetAllSystemsQuery : IQuery
+    public partial class GetAllSystemsQuery : IQuery
     {
         [Parameter(IsReturnValue = true)]
         public Output<IEnumerable<DataReference>> Systems;

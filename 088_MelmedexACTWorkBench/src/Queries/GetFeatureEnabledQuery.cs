@@ -3,7 +3,7 @@
 using System.Collections.Generic;
 
 using Melmedex.Core.Commands;
-using Melmedex.Core.Units.UnitsInterop;
+//H19X using Melmedex.Core.Units.UnitsInterop;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Core;
 

@@ -1,19 +1,19 @@
 using System;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataSpecs;
-using Melmedex.Core.DataSpecs.TypeConverters;
-using Melmedex.Core.Auditioning;
-using Melmedex.Core.PrimitiveExtensions;
-using Melmedex.Core.Usage;
-using Melmedex.Core.Util;
-using Melmedex.ACT.Interfaces.Commands;
+//H19X using Melmedex.Core.DataSpecs.TypeConverters;
+//H19X using Melmedex.Core.Auditioning;
+//H19X using Melmedex.Core.PrimitiveExtensions;
+//H19X using Melmedex.Core.Usage;
+//H19X using Melmedex.Core.Util;
+//H19X using Melmedex.ACT.Interfaces.Commands;
 using Melmedex.ACT.Core.Messages;
 
 
 namespace Melmedex.ACT.WorkBench.Queries
 {
 	[Command ("SynchronizeLog", Namespace="Extensions", Exposure=ExposureLevel.VIEWABLE)]
-	public class SynchronizeLogQuery : ICommand
+	public partial class SynchronizeLogQuery : ICommand
 	{
 		#region Parameters
 		[Parameter]
@@ -52,7 +52,7 @@ namespace Melmedex.ACT.WorkBench.Queries
 
 			switch (Action)
 			{
-				case SynchronizeAction.Write:
+				case SynchronizeAction.Append:
 					logStream.Write (Message);
 					break;
 
@@ -60,7 +60,7 @@ namespace Melmedex.ACT.WorkBench.Queries
 					logStream.Clear ();
 					break;
 
-				case SynchronizeAction.GetContent:
+				case SynchronizeAction.Get:
 				{
 					// Message carries the timeout as text for GetContent; a non-numeric value
 					// makes Int32.Parse throw before anything is read.

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using Melmedex.Core.Util;
+//H19X using Melmedex.Core.Util;
 using Melmedex.ACT.Interfaces.Reporting;
 using Melmedex.ReportUtility.Interop;
 

@@ -1,4 +1,4 @@
-using Melmedex.Core.Util;
+//H19X using Melmedex.Core.Util;
 using Melmedex.ACT.Interfaces.Reporting;
 using Melmedex.ReportUtility.Interop;
 

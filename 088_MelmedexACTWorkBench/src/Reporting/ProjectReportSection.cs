@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
-using Melmedex.Core.Util;
+//H19X using Melmedex.Core.Util;
 using Melmedex.ACT.Interfaces.Reporting;
 using Melmedex.ReportUtility.Interop;
 

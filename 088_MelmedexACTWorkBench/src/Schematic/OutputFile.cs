@@ -1,6 +1,6 @@
 using System;
-using Melviren.ProjectSchematic;
-using Melmedex.ACT.Interop.Common;
+//H19X using Melviren.ProjectSchematic;
+//H19X using Melmedex.ACT.Interop.Common;
 
 namespace Melmedex.ACT.WorkBench.Schematic
 {

@@ -118,7 +118,7 @@ namespace Melmedex.ACT.WorkBench.Schematic
                     }
                     catch (Exception ex)
                     {
-                        Console.Error.WriteLine(string.Format("Error invoking callback:  {0}", ex.Message));
+                        System.Console.Error.WriteLine(string.Format("Error invoking callback:  {0}", ex.Message));
                     }
                     finally
                     {
@@ -156,7 +156,7 @@ namespace Melmedex.ACT.WorkBench.Schematic
 
             if (systemTemplate != null)
             {
-                var potentialSystemRecords = from template in context.Session.TemplateRepository.SystemTemplates
+                var potentialSystemRecords = from template in context.Session.TemplateRepository.SystemTemplates.Values
                                              where template.Name == systemTemplate.Name
                                              select template;
 
@@ -560,13 +560,13 @@ namespace Melmedex.ACT.WorkBench.Schematic
                 SetRequiredInputTypes(required).
                 SetShowOptionToAlwaysBePartOfDpUpdate(true).
                 SetCreatingCommand(typeof(CreateComponentCommand)).
-                SetUpdateCommand(typeof(UpdateComponentCommand)).
+                SetUpdateCommand(typeof(Melmedex.ACT.WorkBench.Schematic.Commands.UpdateComponentCommand)).
                 SetComponentPropertyDataQuery(typeof(GetComponentPropertiesQuery)).
                 SetComponentStatusQuery(typeof(GetComponentStatusQuery)).
                 SetDataSourceListChangedCommand(typeof(DataSourcesChangedCommand)).
                 SetCreateAllProvidesConnectionsToNewSystem(true).
                 SetCanUseTransferDataQuery(typeof(CanTransferDataQuery)).
-                SetRefreshCommand(typeof(RefreshComponentCommand)).
+                SetRefreshCommand(typeof(Melmedex.ACT.WorkBench.Schematic.Commands.RefreshComponentCommand)).
                 SetDuplicateContainerCommand(typeof(DuplicateComponentCommand)).
                 SetResetCommand(typeof(ResetComponentCommand)).
                 SetDeletingCommand(typeof(DeleteComponentCommand)).
@@ -611,7 +611,7 @@ namespace Melmedex.ACT.WorkBench.Schematic
             {
                 // A missing task template is only logged. The system template is still added with
                 // that name.
-                if (_context.TemplateRepository.ComponentTemplates.Where(componentTemplate => componentTemplate.Name.Equals(taskName)).Count() == 0)
+                if (_context.TemplateRepository.ComponentTemplates.Values.Where(componentTemplate => componentTemplate.Name.Equals(taskName)).Count() == 0)
                 {
                     Log.WriteError(string.Format("Task {0} in task group {1} does not exist!", taskName, taskGroupTemplateName));
                 }
@@ -697,7 +697,7 @@ namespace Melmedex.ACT.WorkBench.Schematic
                         taskTemplates.Add(taskTemplate);
                         var taskTemplateName = taskTemplate.TemplateName;
                         taskTemplateRecords.AddRange(
-                            _context.TemplateRepository.ComponentTemplates.Where(
+                            _context.TemplateRepository.ComponentTemplates.Values.Where(
                                 componentTemplateRecord =>
                                 componentTemplateRecord.Name.Equals(taskTemplateName)));
                     }
@@ -722,7 +722,7 @@ namespace Melmedex.ACT.WorkBench.Schematic
                         {
                             taskGroupTemplates.Add(taskGroupTemplate);
                             taskGroupTemplateRecords.AddRange(
-                            _context.TemplateRepository.SystemTemplates.Where(
+                            _context.TemplateRepository.SystemTemplates.Values.Where(
                                 systemTemplateRecord =>
                                 systemTemplateRecord.Name.Equals(taskTemplateName)));
                         }
@@ -737,12 +737,12 @@ namespace Melmedex.ACT.WorkBench.Schematic
                 // collections are not changed while they are being enumerated.
                 foreach (var taskTemplateItem in taskTemplateRecords)
                 {
-                    _context.TemplateRepository.ComponentTemplates.Remove(taskTemplateItem);
+                    _context.TemplateRepository.ComponentTemplates.Remove(taskTemplateItem.Name);
                     templatesRemovedFromRepository.Add(taskTemplateItem.Name);
                 }
                 foreach (var taskGroupTemplateItem in taskGroupTemplateRecords)
                 {
-                    _context.TemplateRepository.SystemTemplates.Remove(taskGroupTemplateItem);
+                    _context.TemplateRepository.SystemTemplates.Remove(taskGroupTemplateItem.Name);
                 }
 
                 int originalNumScriptMethods = WorkflowsWithSchematicCallbacks.Count;

@@ -35,6 +35,7 @@ namespace Melmedex.ACT.WorkBench.Schematic
         MenuEntry
     }
 
+#if PARAMETER_ENUMS_IN_SHAREDENUMS // ParameterDataType and ParameterUsage also stand in Parameter.cs; that copy is built.
     /// <summary>
     /// Lists possible data types for parameters
     /// </summary>
@@ -58,4 +59,5 @@ namespace Melmedex.ACT.WorkBench.Schematic
         Input,
         Output
     }
+#endif
 }

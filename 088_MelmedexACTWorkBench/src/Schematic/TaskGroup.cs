@@ -9,6 +9,7 @@ using Melmedex.Core.Commands.Standard;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.ACT.Interfaces.UserObject;
+using Melmedex.Core.Addins;
 
 namespace Melmedex.ACT.WorkBench.Schematic
 {

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Melmedex.Core.Hosting;
+//H19X using Melmedex.Core.Hosting;
 using Melmedex.ACT.Interfaces.Workflow;
 using Melmedex.ACT.Interfaces.Common;
 using Melmedex.ACT.Interfaces.UserObject;
@@ -12,12 +12,12 @@ using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.FileManagement.Commands;
 using Melmedex.Core.FileManagement.Queries;
-using Melmedex.Core.Jobs;
+//H19X using Melmedex.Core.Jobs;
 using Melmedex.Core;
 using Melmedex.ParameterManager;
 using Melmedex.ProjectSchematic;
 using Melmedex.Utilities.Sdk;
-using Melmedex.WorkBench.Snapshot;
+//H19X using Melmedex.WorkBench.Snapshot;
 using Melmedex.ACT.Interfaces.DataModel;
 
 namespace Melmedex.ACT.WorkBench.Schematic
@@ -26,7 +26,7 @@ namespace Melmedex.ACT.WorkBench.Schematic
     /// Class containing information about a user task.
     /// </summary>
     [Published]
-    public class UserTask: UserEntity, IWorkflowTask
+    public partial class UserTask: UserEntity, IWorkflowTask
     {
         /// <summary>
         /// Creates the user object for a task.
@@ -404,7 +404,7 @@ namespace Melmedex.ACT.WorkBench.Schematic
                 // container report Unknown.
                 if (InternalObject != null && InternalObject is DataContainerReference)
                 {
-                    return State.ProjectStateHelper.GetACTStateForSchematicState(Entity.GetState(((DataContainerReference)InternalObject)));
+                    return Melmedex.ACT.WorkBench.State.ProjectStateHelper.GetACTStateForSchematicState(Entity.GetState(((DataContainerReference)InternalObject)));
                 }
                 else
                 {

@@ -11,16 +11,16 @@ using Melmedex.ACT.Core.UserObject;
 using Melmedex.ACT.WorkBench.State;
 using Melmedex.Core.DataModel;
 using Melmedex.Core;
-using Melmedex.Core.Hosting;
+//H19X using Melmedex.Core.Hosting;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Core.FileManagement.Queries;
 using Melmedex.Core.FileManagement.Commands;
-using Melmedex.Core.Jobs;
+//H19X using Melmedex.Core.Jobs;
 using Melmedex.ParameterManager;
 using Melmedex.ProjectSchematic;
 using Melmedex.Utilities.Sdk;
-using Melmedex.WorkBench.Snapshot;
-using Melmedex.ACT.WorkBench.UI.Commands;
+//H19X using Melmedex.WorkBench.Snapshot;
+//H19X using Melmedex.ACT.WorkBench.UI.Commands;
 
 namespace Melmedex.ACT.WorkBench.Schematic
 {

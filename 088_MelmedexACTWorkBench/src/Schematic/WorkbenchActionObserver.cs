@@ -85,11 +85,11 @@ namespace Melmedex.ACT.WorkBench.Schematic
                         try
                         {
                             OrderableActionCallback<ITask> callback = (OrderableActionCallback<ITask>)record.Callback;
-                            callback(task);
+                            callback.Invoke(task);
                         }
                         catch (Exception ex)
                         {
-                            Console.Error.WriteLine(String.Format("Error invoking callback:  {0}", ex.Message));
+                            System.Console.Error.WriteLine(String.Format("Error invoking callback:  {0}", ex.Message));
                         }
                     }
                     break;
@@ -105,11 +105,11 @@ namespace Melmedex.ACT.WorkBench.Schematic
                         try
                         {
                             OrderableActionCallback<ITask> callback = (OrderableActionCallback<ITask>)record.Callback;
-                            callback(task);
+                            callback.Invoke(task);
                         }
                         catch (Exception ex)
                         {
-                            Console.Error.WriteLine(String.Format("Error invoking callback:  {0}", ex.Message));
+                            System.Console.Error.WriteLine(String.Format("Error invoking callback:  {0}", ex.Message));
                         }
                     }
                     break;
@@ -125,11 +125,11 @@ namespace Melmedex.ACT.WorkBench.Schematic
                         try
                         {
                             OrderableActionCallback<ITask> callback = (OrderableActionCallback<ITask>)record.Callback;
-                            callback(task);
+                            callback.Invoke(task);
                         }
                         catch (Exception ex)
                         {
-                            Console.Error.WriteLine(String.Format("Error invoking callback:  {0}", ex.Message));
+                            System.Console.Error.WriteLine(String.Format("Error invoking callback:  {0}", ex.Message));
                         }
                     }
                     break;
@@ -157,11 +157,11 @@ namespace Melmedex.ACT.WorkBench.Schematic
                         try
                         {
                             OrderableActionCallback<ITask> callback = (OrderableActionCallback<ITask>)record.Callback;
-                            callback(task);
+                            callback.Invoke(task);
                         }
                         catch (Exception ex)
                         {
-                            Console.Error.WriteLine(String.Format("Error invoking callback:  {0}", ex.Message));
+                            System.Console.Error.WriteLine(String.Format("Error invoking callback:  {0}", ex.Message));
                         }
                     }
                     break;
@@ -177,11 +177,11 @@ namespace Melmedex.ACT.WorkBench.Schematic
                         try
                         {
                             OrderableActionCallback<ITask> callback = (OrderableActionCallback<ITask>)record.Callback;
-                            callback(task);
+                            callback.Invoke(task);
                         }
                         catch (Exception ex)
                         {
-                            Console.Error.WriteLine(String.Format("Error invoking callback:  {0}", ex.Message));
+                            System.Console.Error.WriteLine(String.Format("Error invoking callback:  {0}", ex.Message));
                         }
                     }
                     break;
@@ -208,11 +208,11 @@ namespace Melmedex.ACT.WorkBench.Schematic
                         try
                         {
                             OrderableActionCallback<ITask> callback = (OrderableActionCallback<ITask>)record.Callback;
-                            callback(task ?? null);
+                            callback.Invoke(task ?? null);
                         }
                         catch (Exception ex)
                         {
-                            Console.Error.WriteLine(String.Format("Error invoking callback:  {0}", ex.Message));
+                            System.Console.Error.WriteLine(String.Format("Error invoking callback:  {0}", ex.Message));
                         }
                     }
                     break;
@@ -228,11 +228,11 @@ namespace Melmedex.ACT.WorkBench.Schematic
                         try
                         {
                             OrderableActionCallback<ITask> callback = (OrderableActionCallback<ITask>)record.Callback;
-                            callback(task);
+                            callback.Invoke(task);
                         }
                         catch (Exception ex)
                         {
-                            Console.Error.WriteLine(String.Format("Error invoking callback:  {0}", ex.Message));
+                            System.Console.Error.WriteLine(String.Format("Error invoking callback:  {0}", ex.Message));
                         }
                     }
                     break;
@@ -270,7 +270,7 @@ namespace Melmedex.ACT.WorkBench.Schematic
                             if (preAction)
                             {
                                 OrderableActionCallback<TaskTemplate, TaskTemplate> callback = (OrderableActionCallback<TaskTemplate, TaskTemplate>)record.Callback;
-                                callback(source, target);
+                                callback.Invoke(source, target);
                             }
                             else
                             {
@@ -279,7 +279,7 @@ namespace Melmedex.ACT.WorkBench.Schematic
                                 // one set by an earlier handler. A non-null sequence result
                                 // replaces the output with a new list copied from it, so the last
                                 // handler that returns a list decides the result.
-                                object result = callback(source, target, canUseDataTypes);
+                                object result = callback.Invoke(source, target, canUseDataTypes);
                                 // A result of any other type, or a missing output, leaves the
                                 // data-type list unchanged.
                                 if ((result != null) && (result is IEnumerable<string>) && (canUseDataTypesOutput != null))
@@ -290,7 +290,7 @@ namespace Melmedex.ACT.WorkBench.Schematic
                         }
                         catch (Exception ex)
                         {
-                            Console.Error.WriteLine(String.Format("Error invoking callback:  {0}", ex.Message));
+                            System.Console.Error.WriteLine(String.Format("Error invoking callback:  {0}", ex.Message));
                         }
                     }
                     // Puts back the saved value before leaving this case, as the status case also
@@ -324,7 +324,7 @@ namespace Melmedex.ACT.WorkBench.Schematic
                             if (preAction)
                             {
                                 OrderableActionCallback callback = (OrderableActionCallback)record.Callback;
-                                callback();
+                                callback.Invoke();
                             }
                             else
                             {
@@ -332,7 +332,7 @@ namespace Melmedex.ACT.WorkBench.Schematic
                                 // As with the transfer list, every handler sees the value read
                                 // before the loop. The last handler that returns a bool decides
                                 // the output, and any other result leaves it unchanged.
-                                object result = callback(canDuplicate);
+                                object result = callback.Invoke(canDuplicate);
                                 if ((result != null) && (result is bool) && (canDuplicateOutput != null))
                                 {
                                     canDuplicateOutput.Set((bool)result);
@@ -341,7 +341,7 @@ namespace Melmedex.ACT.WorkBench.Schematic
                         }
                         catch (Exception ex)
                         {
-                            Console.Error.WriteLine(String.Format("Error invoking callback:  {0}", ex.Message));
+                            System.Console.Error.WriteLine(String.Format("Error invoking callback:  {0}", ex.Message));
                         }
                     }
                     break;
@@ -373,14 +373,14 @@ namespace Melmedex.ACT.WorkBench.Schematic
                             if (preAction)
                             {
                                 OrderableActionCallback<ITask> callback = (OrderableActionCallback<ITask>)record.Callback;
-                                callback(task);
+                                callback.Invoke(task);
                             }
                             else
                             {
                                 OrderableFuncCallback<ITask, object, object> callback = (OrderableFuncCallback<ITask, object, object>)record.Callback;
                                 // Handlers see the state read before the loop. The last one that
                                 // returns a ComponentState sets the output.
-                                object result = callback(task, currentState);
+                                object result = callback.Invoke(task, currentState);
                                 if ((result != null) && (result is ComponentState) && (stateOutput != null))
                                 {
                                     stateOutput.Set((ComponentState)result);
@@ -389,7 +389,7 @@ namespace Melmedex.ACT.WorkBench.Schematic
                         }
                         catch (Exception ex)
                         {
-                            Console.Error.WriteLine(String.Format("Error invoking callback:  {0}", ex.Message));
+                            System.Console.Error.WriteLine(String.Format("Error invoking callback:  {0}", ex.Message));
                         }
                     }
                     ProjectApplicationAPI.UseUIThread = useUI;
@@ -444,7 +444,7 @@ namespace Melmedex.ACT.WorkBench.Schematic
                             if (preAction)
                             {
                                 OrderableActionCallback<ITask> callback = (OrderableActionCallback<ITask>)record.Callback;
-                                callback(task);
+                                callback.Invoke(task);
                             }
                             else
                             {
@@ -452,7 +452,7 @@ namespace Melmedex.ACT.WorkBench.Schematic
                                 // A single property reference is wrapped in a one-element set, so
                                 // handlers always receive a set. If neither output had a value,
                                 // they receive null.
-                                object result = callback(task, (propRef == null) ? propRefs : new DataReferenceSet(new DataReference[] { propRef }));
+                                object result = callback.Invoke(task, (propRef == null) ? propRefs : new DataReferenceSet(new DataReference[] { propRef }));
                                 // A returned sequence goes to the set output when there is one.
                                 // Otherwise its first element goes to the single output, or null
                                 // if it is empty. For example, a result of [a, b] with only
@@ -494,7 +494,7 @@ namespace Melmedex.ACT.WorkBench.Schematic
                         }
                         catch (Exception ex)
                         {
-                            Console.Error.WriteLine(String.Format("Error invoking callback:  {0}", ex.Message));
+                            System.Console.Error.WriteLine(String.Format("Error invoking callback:  {0}", ex.Message));
                         }
                     }
                     break;

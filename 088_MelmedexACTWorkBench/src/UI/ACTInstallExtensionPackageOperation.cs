@@ -23,7 +23,7 @@ namespace Melmedex.ACT.WorkBench.UI
             FileDialog.ShowOpenDialog(context.Workspace.FrameWindow.Window, "", "Extension Package files (*.extz)|*.extz|All files (*.*)|*.*", FileDialog.Type.File, out packagePath);
             if (File.Exists(packagePath))
             {
-                InstallExtensionCommand.InvokeAndWait(context.CommandContext, packagePath, false, true);
+                InstallExtensionCommand.InvokeAndWait(context.CommandContext, packagePath, false, true, null);
             }
         }
 

@@ -175,7 +175,7 @@ namespace Melmedex.ACT.WorkBench.UI
       base.Show();
       // Makes the dialog behave modally. This must be undone on every close path, which AfterClose
       // and Close both do.
-      UIManager.Instance.MainWindow.Window.Enabled = false;
+      ((Control)((FrameWindow)UIManager.Instance.MainWindow).Window).Enabled = false;
     }
 
     /// <summary>
@@ -458,7 +458,7 @@ namespace Melmedex.ACT.WorkBench.UI
 
     public void AfterClose()
     {
-      UIManager.Instance.MainWindow.Window.Enabled = true;
+      ((Control)((FrameWindow)UIManager.Instance.MainWindow).Window).Enabled = true;
     }
 
     public override void Close()
@@ -466,7 +466,7 @@ namespace Melmedex.ACT.WorkBench.UI
       if (_buildInProgress)
         return;
       
-      UIManager.Instance.MainWindow.Window.Enabled = true;
+      ((Control)((FrameWindow)UIManager.Instance.MainWindow).Window).Enabled = true;
 
       // Will rise the Closed Event.
       base.Close();

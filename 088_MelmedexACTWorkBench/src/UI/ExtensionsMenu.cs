@@ -59,8 +59,8 @@ namespace Melmedex.ACT.WorkBench.UI
                         throw new Exception(NativeManager.DefaultManager.LastReaderError);
                     else
                     {
-                        string msg = Locale.Message.Format("Invalid extension file {0}. This can occur when an extension built with a newer version of MELMEDEX Workbench is installed.", filename);
-                        Messages.Log.WriteError(msg);
+                        string msg = Melmedex.Core.Locale.Message.Format("Invalid extension file {0}. This can occur when an extension built with a newer version of MELMEDEX Workbench is installed.", filename);
+                        Melmedex.ACT.Core.Messages.Log.WriteError(msg);
                         throw new Exception(msg);
                     }
                 }
@@ -73,18 +73,18 @@ namespace Melmedex.ACT.WorkBench.UI
                 // ReadExtensionFile returns null.
                 if (version < wbVersion)
                 {
-                    string msg = Locale.Message.Format("The {0} extension was built with an older version of MELMEDEX Workbench. Please use this extension carrefully. If unexpected behavior occured, you should rebuild the extension with the current version.", ext.Name);
-                    Messages.Log.WriteWarning(msg);
+                    string msg = Melmedex.Core.Locale.Message.Format("The {0} extension was built with an older version of MELMEDEX Workbench. Please use this extension carrefully. If unexpected behavior occured, you should rebuild the extension with the current version.", ext.Name);
+                    Melmedex.ACT.Core.Messages.Log.WriteWarning(msg);
                 }
                 IExtensionDefinitionCollection collection = NativeManager.DefaultManager.ExtensionManager.ExtensionDefinitionCollection;
-                string caption = Locale.Message.Format("Install");
+                string caption = Melmedex.Core.Locale.Message.Format("Install");
                 // The lookup is by identifier, so a copy already installed under another name or
                 // file still counts as a duplicate.
                 IExtensionDefinition extF = collection.Find(ext.Identifier, true, true);
                 if (extF != null)
                 {
                     DialogResult res = DialogResult.None;
-                    string msg = Locale.Message.Format("The {0} extension is already installed, do you want to erase it?", ext.Name);
+                    string msg = Melmedex.Core.Locale.Message.Format("The {0} extension is already installed, do you want to erase it?", ext.Name);
                     // Any answer other than No, including a closed dialog, goes on to overwrite.
                     res = MessageBox.Show(null, msg, caption, MessageBoxType.YesNo | MessageBoxType.Question, MessageBoxButtons.YesNo);
 
@@ -96,9 +96,9 @@ namespace Melmedex.ACT.WorkBench.UI
                 InstallExtensionCommand.InvokeAndWait(context.CommandContext, filename, true, true, null);
                 if (NativeManager.DefaultManager.LastOperationResult == OperationResult.Success)
                 {
-                    string msg = Locale.Message.Format("The extension {0} was successfully installed.", ext.Name);
-                    Messages.Log.WriteMessage(msg);
-                    MessageBox.Show(null, msg, Locale.Message.Format("Install"), MessageBoxType.Information, MessageBoxButtons.OK);
+                    string msg = Melmedex.Core.Locale.Message.Format("The extension {0} was successfully installed.", ext.Name);
+                    Melmedex.ACT.Core.Messages.Log.WriteMessage(msg);
+                    MessageBox.Show(null, msg, Melmedex.Core.Locale.Message.Format("Install"), MessageBoxType.Information, MessageBoxButtons.OK);
                 }
             }
         }
@@ -213,7 +213,7 @@ namespace Melmedex.ACT.WorkBench.UI
                 Workspace.ActivateWorkspace("ASim");
 
             if (Addin.WizardContainer != null)
-                Workspace.ActivateLayout("WorkbenchWizard", "", Locale.Message.Format("ACT Start Page"), null);
+                Workspace.ActivateLayout("WorkbenchWizard", "", Melmedex.Core.Locale.Message.Format("ACT Start Page"), null);
 
             // The launcher is created once and kept on Addin, so it is shared with the wizard
             // toggle buttons.

@@ -8,12 +8,6 @@ using Melmedex.Core.DataSpecs;
 
 namespace Melmedex.Addins.Infrastructure.Applicability
 {
-    /// <summary>The entities an evaluation looks at.</summary>
-    public interface IApplicabilityEvaluatorSandbox
-    {
-        IEnumerable<DataReference> GetEntitiesByContainerType(string containerType);
-    }
-
     /// <summary>Evaluates an add-in's applicability filters on the entities of a container.</summary>
     public abstract partial class ApplicabilityFilterEvaluator : IApplicabilityEvaluator
     {
@@ -24,6 +18,12 @@ namespace Melmedex.Addins.Infrastructure.Applicability
         protected virtual IEnumerable<ApplicabilityFilter> RegisterDynamicDataObjectApplicabilityFilters() { return Enumerable.Empty<ApplicabilityFilter>(); }
 
         protected virtual void PerformAdditionalApplicabilityUpdates(IApplicabilityEvaluatorSandbox sandbox, IQueryContext context) { }
+
+        /// <summary>The filters are evaluated through Evaluate; here the add-in's own further updates run.</summary>
+        public virtual void UpdateApplicability(IApplicabilityEvaluatorSandbox sandbox, IQueryContext context)
+        {
+            PerformAdditionalApplicabilityUpdates(sandbox, context);
+        }
 
         public Dictionary<DataReference, Dictionary<string, DataSpec>> Evaluate(IQueryContext context, DataContainerReference container)
         {
@@ -49,7 +49,7 @@ namespace Melmedex.Addins.Infrastructure.Applicability
             return result;
         }
 
-        private sealed class Sandbox : IApplicabilityEvaluatorSandbox
+        private sealed partial class Sandbox : IApplicabilityEvaluatorSandbox
         {
             private readonly IQueryContext context;
             private readonly IList<DataReference> entities;

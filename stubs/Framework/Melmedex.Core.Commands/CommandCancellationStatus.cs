@@ -15,6 +15,7 @@ namespace Melmedex.Core.Commands
         ExceptionHappened,
         Canceled,
         Active,
-        Stopped
+        Stopped,
+        ErasedByUser
     }
 }

@@ -26,13 +26,13 @@ namespace Melmedex.Core.Commands
 
         private int recordingDisabled;
 
-        public IDisposable DisableRecording()
+        public IScopedRecording DisableRecording()
         {
             Interlocked.Increment(ref recordingDisabled);
             return new RecordingScope(this);
         }
 
-        private sealed class RecordingScope : IDisposable
+        private sealed class RecordingScope : IScopedRecording
         {
             private CommandContext context;
 

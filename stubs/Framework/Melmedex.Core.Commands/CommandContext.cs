@@ -94,9 +94,11 @@ namespace Melmedex.Core.Commands
         {
             try
             {
+                Notify(context, command, true);
                 if (command is ICommand) ((ICommand)command).Execute(context);
                 else if (command is IQuery) ((IQuery)command).Execute(context);
                 else throw new ArgumentException("Neither a command nor a query: " + command.GetType().FullName);
+                Notify(context, command, false);
                 return new CommandAsyncResult(null);
             }
             catch (TargetInvocationException e)

@@ -9,6 +9,6 @@ namespace Melmedex.Core.Commands
         void InvokeOperationAsync(string name, Operation operation);
 
         /// <summary>Commands run until the result is disposed are not written to the journal.</summary>
-        IDisposable DisableRecording();
+        IScopedRecording DisableRecording();
     }
 }

@@ -5,6 +5,6 @@ namespace Melmedex.Core.Commands
 {
     public partial interface IProtectedContext
     {
-        IDisposable DisableRecording();
+        IScopedRecording DisableRecording();
     }
 }

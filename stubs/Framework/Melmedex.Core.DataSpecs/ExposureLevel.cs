@@ -160,6 +160,18 @@ namespace Melmedex.Core.DataSpecs
         PublicProtected,
         General,
         Deprecated,
-        ExternalPipe
+        ExternalPipe,
+        Script,
+        Python,
+        ExecutionContext,
+        DocumentedInternal,
+        Archived,
+        Customer,
+        DeveloperAccess,
+        NonPublic,
+        Transfer,
+        UI,
+        VIEWABLE,
+        WorkBench
     }
 }

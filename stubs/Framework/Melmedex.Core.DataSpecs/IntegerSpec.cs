@@ -1,10 +1,10 @@
 // Stand-in of the host framework (see README): plain working replacement, written from its callers.
 namespace Melmedex.Core.DataSpecs
 {
-    public partial class IntegerSpec<T> : DataSpec where T : struct
+    public partial class IntegerSpec<T> : DataSpec
     {
         public IntegerSpec() : base(typeof(T)) { }
-        public T? Min { get; set; }
-        public T? Max { get; set; }
+        public object Min { get; set; }
+        public object Max { get; set; }
     }
 }

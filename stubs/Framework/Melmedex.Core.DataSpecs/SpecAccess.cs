@@ -23,6 +23,7 @@ namespace Melmedex.Core.DataSpecs
         PropertyGrid,
         ReadWriteUser,
         ReadSystem,
-        WriteDisplay
+        WriteDisplay,
+        Default
     }
 }

@@ -44,6 +44,8 @@ namespace Melmedex.Core.DataSpecs
         Saved,
         Detail,
         AutomatedResetStateOnly,
-        ExposedCreating
+        ExposedCreating,
+        None,
+        Operand
     }
 }

@@ -17,6 +17,7 @@ namespace Melmedex.Core.Messaging
         AESMUserReadableInformation,
         ErrorMsg,
         ExceptionMessage,
-        Question
+        Question,
+        NoChange
     }
 }

@@ -23,6 +23,9 @@ namespace Melmedex.Core.Persistence
         ProjectLoad,
         Document,
         DesignPoint,
-        Resultfile
+        Resultfile,
+        GlobalDesignPoint,
+        LocalDesignPoint,
+        ProjectOptions
     }
 }

@@ -9,6 +9,8 @@ namespace Melmedex.Core.ProgressMonitoring
         Interrupted,
         Finished,
         Stopped,
-        InProgress = Running
+        InProgress = Running,
+        Failed = 6,
+        Ready = 7
     }
 }

@@ -14,7 +14,7 @@ namespace Melmedex.Core.Scripting
             lock (typeof(ScriptingEngineFactory)) return engine ?? (engine = new PythonScriptingEngine());
         }
 
-        private sealed class PythonScriptingEngine : IScriptingEngine
+        private sealed partial class PythonScriptingEngine : IScriptingEngine
         {
             private readonly ScriptEngine python = Python.CreateEngine();
             private readonly ScriptScope globals;

@@ -1,4 +1,6 @@
 // Stand-in of the host framework (see README): plain working replacement, written from its callers.
+using Melmedex.JobManager;
+
 namespace Melmedex.JobManager.Data
 {
     /// <summary>A job setting's value for one platform.</summary>
@@ -9,6 +11,9 @@ namespace Melmedex.JobManager.Data
             Value = value;
             Platform = platform;
         }
+
+        /// <summary>A value for every platform.</summary>
+        public JobSettingValue(string value) : this(value, JobCommandPlatform.Generic) { }
 
         public string Value { get; private set; }
         public JobCommandPlatform Platform { get; private set; }

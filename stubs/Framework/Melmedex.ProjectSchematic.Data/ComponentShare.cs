@@ -8,7 +8,10 @@ namespace Melmedex.ProjectSchematic.Data
         Shared,
         Master,
         NotShared,
-        Cached
+        Cached,
+        None,
+        Import,
+        Export
     }
 
     public partial class ComponentEntity

@@ -12,6 +12,10 @@ namespace Melmedex.ProjectSchematic.Events
         AboutToDo,
         Executing,
         Starting,
-        Ending
+        Ending,
+        BeforeAction,
+        AfterAction,
+        CancelAction,
+        FailedAction
     }
 }

@@ -7,6 +7,7 @@ namespace Melmedex.ProjectSchematic
         BeforeTarget,
         AfterTarget,
         Below,
-        Right
+        Right,
+        End
     }
 }

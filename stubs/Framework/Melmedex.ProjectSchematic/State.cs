@@ -129,6 +129,13 @@ namespace Melmedex.ProjectSchematic
         Outdated,
         // Another name of a state above; last, so that it shifts no value.
         /// <summary>The state the validation rules call fully defined.</summary>
-        Fine = FullyDefined
+        Fine = FullyDefined,
+        Canceled,
+        ReadyToUpdate,
+        RefreshNotSupported,
+        Refreshing,
+        Up_To_Date,
+        Update,
+        Inapplicable
     }
 }

@@ -47,6 +47,16 @@ namespace Melmedex.UI.Attributes
         AllowCategoryGui = 68719476736L,
         AllowComponentGui = 137438953472L,
         AllowContainerGui = 274877906944L,
-        ExcludeLegacySolverTypes = 549755813888L
+        ExcludeLegacySolverTypes = 549755813888L,
+        Develop = 1L << 40,
+        EntryExtension = 1L << 41,
+        Start = 1L << 42,
+        ContextMenuEntry = 1L << 43,
+        Graphical = 1L << 44,
+        ToolbarEntry = 1L << 45,
+        License = 1L << 46,
+        All = 1L << 47,
+        EmbeddedUi = 1L << 48,
+        ImageMode = 1L << 49
     }
 }

@@ -9,6 +9,6 @@ namespace Melmedex.UI.Attributes
     {
         public MenuEntryAttribute(string name) { Name = name; }
         public string Name { get; private set; }
-        public float Priority { get; set; }
+        public double Priority { get; set; }
     }
 }

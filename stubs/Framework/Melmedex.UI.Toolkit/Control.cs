@@ -8,10 +8,13 @@ namespace Melmedex.UI.Toolkit
 
         public bool IsInFront { get; private set; }
 
-        /// <summary>The host's main window (a form) as a toolkit control.</summary>
+        /// <summary>The host's main window (a form) as a toolkit window.</summary>
         public static explicit operator Control(System.Windows.Forms.Form form)
         {
-            return form == null ? null : new Control { form = form };
+            if (form == null) return null;
+            Window window = new Window();
+            ((Control)window).form = form;
+            return window;
         }
 
         public void BringToFront()

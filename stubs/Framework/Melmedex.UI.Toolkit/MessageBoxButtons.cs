@@ -6,6 +6,8 @@ namespace Melmedex.UI.Toolkit
         OK,
         OKCancel,
         YesNo,
-        YesNoCancel
+        YesNoCancel,
+        ByDefault,
+        Ok = OK
     }
 }

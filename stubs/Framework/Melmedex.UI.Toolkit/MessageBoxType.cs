@@ -6,6 +6,8 @@ namespace Melmedex.UI.Toolkit
         Information,
         Question,
         Warning,
-        Error
+        Error,
+        WarningQuestion,
+        YesNo
     }
 }

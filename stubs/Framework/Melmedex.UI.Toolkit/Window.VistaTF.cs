@@ -18,8 +18,8 @@ namespace Melmedex.UI.Toolkit
 
         public void Add(object control) { contents.Add(control); }
 
-        public void Show() { IsShown = true; }
+        public virtual void Show() { IsShown = true; }
 
-        public void Close() { IsShown = false; }
+        public virtual void Close() { IsShown = false; }
     }
 }

@@ -1,5 +1,6 @@
 // Stand-in of the host framework (see README): plain working replacement, written from its callers.
 using System.Collections.Generic;
+using Melmedex.Utilities.Table;
 
 namespace Melmedex.UI.Views
 {
@@ -15,40 +16,6 @@ namespace Melmedex.UI.Views
         public virtual bool SetCellValue(Row row, Column column, string value) { return false; }
 
         protected static TableCellInfo CreateEmptyReadOnlyCell() { return new TableCellInfo(string.Empty, true); }
-    }
-
-    public partial class Row
-    {
-        public enum RowStyle { NORMAL, READ_ONLY }
-
-        public Row(string label, int index) : this(label, index, RowStyle.NORMAL) { }
-
-        public Row(string label, int index, RowStyle style)
-        {
-            Label = label;
-            Index = index;
-            Style = style;
-        }
-
-        public string Label { get; private set; }
-        public int Index { get; private set; }
-        public RowStyle Style { get; private set; }
-    }
-
-    public partial class Column
-    {
-        public enum ColumnSortingMethod { Case_Sensitive, Case_Insensitive }
-
-        public Column(string label, int index)
-        {
-            Label = label;
-            Index = index;
-        }
-
-        public string Label { get; private set; }
-        public int Index { get; private set; }
-        public ColumnSortingMethod SortingMethod { get; set; }
-        public bool IsSortable { get; set; }
     }
 
     /// <summary>A cell's value and whether it is read-only.</summary>

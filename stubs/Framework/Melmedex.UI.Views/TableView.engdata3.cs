@@ -1,4 +1,6 @@
 // Stand-in of the host framework (see README): written from the EngineeringData chart controller.
+using Melmedex.UI.Toolkit;
+
 namespace Melmedex.UI.Views
 {
     public partial class TableView

@@ -1,6 +1,7 @@
 // Stand-in of the host framework (see README): written from the EngineeringData chart controller, which tells the
 // host's tabular data views by this model's type.
 using System.Collections.Generic;
+using Melmedex.Utilities.Table;
 
 namespace Melmedex.UI.Views
 {

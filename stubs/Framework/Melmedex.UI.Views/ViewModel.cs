@@ -5,9 +5,29 @@ using Melmedex.Core.Events;
 
 namespace Melmedex.UI.Views
 {
-    public enum ViewModelEvent
+    /// <summary>What changed in a view model (UPDATE: its content), and which model or view it comes from.</summary>
+    public partial class ViewModelEvent
     {
-        UPDATE
+        public static readonly ViewModelEvent UPDATE = new ViewModelEvent("UPDATE", null);
+
+        private ViewModelEvent(string kind, string source)
+        {
+            Kind = kind;
+            Source = source;
+        }
+
+        public ViewModelEvent(ViewModelEvent kind, string source) : this(kind.Kind, source) { }
+
+        public string Kind { get; private set; }
+        public string Source { get; private set; }
+
+        public override bool Equals(object obj) { return obj is ViewModelEvent && ((ViewModelEvent)obj).Kind == Kind; }
+
+        public override int GetHashCode() { return Kind.GetHashCode(); }
+
+        public static bool operator ==(ViewModelEvent a, ViewModelEvent b) { return ReferenceEquals(a, null) ? ReferenceEquals(b, null) : a.Equals(b); }
+
+        public static bool operator !=(ViewModelEvent a, ViewModelEvent b) { return !(a == b); }
     }
 
     /// <summary>What a view shows; the views that show it follow its notifications.</summary>

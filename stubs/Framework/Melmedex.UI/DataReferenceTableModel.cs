@@ -1,5 +1,6 @@
 // Stand-in of the host framework (see README): plain working replacement, written from its callers.
 using System.Collections.Generic;
+using Melmedex.Utilities.Table;
 using System.Linq;
 using System.Reflection;
 using Melmedex.Core.Commands;

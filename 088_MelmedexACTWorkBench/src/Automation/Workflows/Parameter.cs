@@ -98,7 +98,7 @@ namespace Melmedex.ACT.WorkBench.Automation.Workflows
         {
             get
             {
-                var usage = ParameterUsage.Both;
+                var usage = ParameterUsage.Unknown;
 
                 DataReference parameter;
                 if (TryGetParameter(out parameter))
@@ -109,15 +109,15 @@ namespace Melmedex.ACT.WorkBench.Automation.Workflows
 
                     switch (indesign)
                     {
-                        case _ParameterUsage.Out:
-                        case _ParameterUsage.Passthrough:
+                        case _ParameterUsage.Output:
+                        case _ParameterUsage.AssignAndOutput:
                             usage = ParameterUsage.Output;
                             break;
-                        case _ParameterUsage.In:
+                        case _ParameterUsage.Input:
                             usage = ParameterUsage.Input;
                             break;
                         default:
-                            usage = ParameterUsage.Both;
+                            usage = ParameterUsage.Unknown;
                             break;
                     }
                 }

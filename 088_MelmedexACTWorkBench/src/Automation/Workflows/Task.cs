@@ -2,14 +2,14 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using Melmedex.ACT.WorkBench.Automation.Project;
+//H19X using Melmedex.ACT.WorkBench.Automation.Project;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.Commands;
 using Melmedex.Core.Commands.Standard;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.ProjectSchematic.Queries;
-using Melmedex.ACT.Common.UI;
-using Melmedex.ACT.WorkBench.License;
+//H19X using Melmedex.ACT.Common.UI;
+//H19X using Melmedex.ACT.WorkBench.License;
 using Melmedex.ACT.WorkBench.Schematic.Queries;
 using Melmedex.ACT.WorkBench.Commands;
 using Melmedex.ACT.Core.Utilities;
@@ -17,7 +17,7 @@ using Melmedex.ACT.Interfaces.Workflow;
 using Melmedex.ProjectSchematic;
 using Melmedex.ParameterManager.Queries;
 using Melmedex.ProjectSchematic.Commands;
-using Melmedex.Core.Database;
+//H19X using Melmedex.Core.Database;
 using Melmedex.Utilities;
 using Melmedex.Utilities.Sdk;
 using Melmedex.Utilities.Collections;
@@ -267,7 +267,7 @@ namespace Melmedex.ACT.WorkBench.Automation.Workflows
           /// @python.name state
           /// </summary>
           [Published]
-          public Interfaces.Common.State State
+          public Melmedex.ACT.Interfaces.Common.State State
           {
                get 
                {
@@ -275,7 +275,7 @@ namespace Melmedex.ACT.WorkBench.Automation.Workflows
                     if (TryGetComponent(out component))
                          return Melmedex.ACT.WorkBench.State.ProjectStateHelper.GetACTStateForSchematicState(GetComponentStateQuery.InvokeAndWait(component).State);
                     
-                    return Interfaces.Common.State.Undefined;
+                    return Melmedex.ACT.Interfaces.Common.State.Undefined;
                }
           }
 
@@ -335,7 +335,7 @@ namespace Melmedex.ACT.WorkBench.Automation.Workflows
           /// @python.name user_task
           /// </summary>
           [Published]
-          public Interfaces.UserObject.IUserObject UserTask
+          public Melmedex.ACT.Interfaces.UserObject.IUserObject UserTask
           {
                get
                {
@@ -345,7 +345,7 @@ namespace Melmedex.ACT.WorkBench.Automation.Workflows
 
                     // Returns null when there is no container or when the ACT task object does not
                     // implement IUserObject.
-                    return GetACTTaskForContainerQuery.InvokeAndWait(container) as Interfaces.UserObject.IUserObject;
+                    return GetACTTaskForContainerQuery.InvokeAndWait(container) as Melmedex.ACT.Interfaces.UserObject.IUserObject;
                }
           }
 
@@ -828,7 +828,7 @@ namespace Melmedex.ACT.WorkBench.Automation.Workflows
                          if (Melmedex.UI.UIManager.IsRunningInteractively)
                          {
                               var view = Melmedex.UI.UIManager.Instance.GetActiveWorkspace().GetView("ProjectSchematic");
-                              var coord = view.CoordinateMap[source][0];
+                              var coord = view.CoordinateMap[(DataContainerReference)source][0];
                               id = Melmedex.UI.IDManager.GetAlphabeticLabelFromCoordinate(coord);
                          }
                          else

@@ -428,7 +428,7 @@ namespace Melmedex.ACT.WorkBench.Automation.Workflows
                 }
                 catch (Exception ex)
                 {
-                    Melmedex.ACT.Core.Messages.Log.WriteError("Task Group no longer exists!", ex, LogMessageVisibility.InternalVisibility);
+                    Melmedex.ACT.Core.Messages.Log.WriteError("Task Group no longer exists!", ex, LogMessageVisibility.Debug);
                 }
             }
             system = null;

@@ -1164,7 +1164,7 @@ namespace Melmedex.ACT.WorkBench.Automation.Workflows
                 {
                     // A throwing lookup is logged for developers only and then treated like a
                     // missing template, so callers see defaults instead of an exception.
-                    Melmedex.ACT.Core.Messages.Log.WriteError("Task Group template no longer exists!", ex, LogMessageVisibility.Developer);
+                    Melmedex.ACT.Core.Messages.Log.WriteError("Task Group template no longer exists!", ex, LogMessageVisibility.Debug);
                 }
             }
             // The out parameter must be assigned on every path; reaching here means the template

@@ -43,7 +43,7 @@ namespace Melmedex.ACT.WorkBench.Schematic.Commands
                 .SetAddinDirectoryName("ACT")
                 .InvokeAndWait((IQueryContext)context);
             string reportXmlFilePath = Path.Combine(reportDirectory, Addin.ReportXmlFileName);
-            if (!File.Exists(reportXmlFilePath))
+            if (!System.IO.File.Exists(reportXmlFilePath))
             {
                 reportXmlFilePath = null;
             }

@@ -6,9 +6,9 @@ using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.DataObjects;
 using Melmedex.Core.DataSpecs;
-using Melmedex.Core.UI;
+//H19X using Melmedex.Core.UI;
 using Melmedex.Utilities;
-using Melmedex.Core.Utilities;
+//H19X using Melmedex.Core.Utilities;
 using Melmedex.Core.Units;
 
 using ACTQueries = Melmedex.ACT.WorkBench.Schematic.Queries;
@@ -139,7 +139,7 @@ namespace Melmedex.ACT.WorkBench.Schematic.Commands
             // No changes should happen after this point
 
             // Return data
-            Output.SetIfNotNull(CreatedContainer, targetContainer);
+            Melmedex.Core.Commands.Output.SetIfNotNull(CreatedContainer, targetContainer);
         }
 
         /// <summary>
@@ -161,16 +161,16 @@ namespace Melmedex.ACT.WorkBench.Schematic.Commands
             foreach (DataReference srcChild in srcChildren)
             {
                 //Query State
-                State state = Melmedex.ProjectSchematic.Queries.GetComponentStateQuery.InvokeAndWait(context, srcChild).State;
+                Melmedex.ProjectSchematic.State state = Melmedex.ProjectSchematic.Queries.GetComponentStateQuery.InvokeAndWait(context, srcChild).State;
 
                 //If the cell is a preview or needs update, it is not up to date
-                if (state == State.Preview)
+                if (state == Melmedex.ProjectSchematic.State.Preview)
                 {
                     targetAllUpToDate = false;
                 }
 
                 //If the cell is lumped or not fully defined, the inputs have not been mapped/signaled
-                if (state == State.Lumped || state == State.NotDesigned || state == State.NotGenerated)
+                if (state == Melmedex.ProjectSchematic.State.Lumped || state == Melmedex.ProjectSchematic.State.NotDesigned || state == Melmedex.ProjectSchematic.State.NotGenerated)
                 {
                     targetAllMapped = false;
                 }
@@ -206,10 +206,10 @@ namespace Melmedex.ACT.WorkBench.Schematic.Commands
                 //This is important if the original cell needs update, but the the cell
                 //up to the target does not need update.  For example, this will happen if
                 //the user has quit SCdM since opening the target cell's downstream.
-                State state = Melmedex.ProjectSchematic.Queries.GetComponentStateQuery.InvokeAndWait(context, child).State;
+                Melmedex.ProjectSchematic.State state = Melmedex.ProjectSchematic.Queries.GetComponentStateQuery.InvokeAndWait(context, child).State;
                 // Only RefreshRequired marks the copy outdated; Preview, Lumped and the other
                 // states were handled in the first pass and do not trigger SignalModified here.
-                if (state == State.RefreshRequired)
+                if (state == Melmedex.ProjectSchematic.State.RefreshRequired)
                 {
                     targetIsOutdated = true;
                 }

@@ -1,6 +1,6 @@
 using System;
 using System.CodeDom.Compiler;
-using Melmedex.ACT.Core.Debug;
+//H19X using Melmedex.ACT.Core.Debug;
 using Melmedex.ACT.WorkBench.Schematic.Queries;
 using Melmedex.ACT.WorkBench.Project;
 using Melmedex.Core.Commands;

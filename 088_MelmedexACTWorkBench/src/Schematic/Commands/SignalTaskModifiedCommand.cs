@@ -1,4 +1,4 @@
-using Melmedex.ACT.WorkBench.Schematic.Containers;
+//H19X using Melmedex.ACT.WorkBench.Schematic.Containers;
 
 namespace Melmedex.ACT.WorkBench.Schematic.Commands
 {

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
-using Melmedex.ACT.Core.Data;
+//H19X using Melmedex.ACT.Core.Data;
 using Melmedex.Addins.Infrastructure.Solving.Data;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
@@ -15,7 +15,7 @@ using Melmedex.ProjectSchematic;
 using Melmedex.Utilities;
 using System.Diagnostics;
 using System.IO;
-using Melmedex.Core.Execution.Scripting;
+//H19X using Melmedex.Core.Execution.Scripting;
 using Melmedex.ACT.Core.Callbacks;
 using Melmedex.ACT.Interfaces.UserObject;
 using Melmedex.ACT.WorkBench.Project;
@@ -117,7 +117,7 @@ namespace Melmedex.ACT.WorkBench.Schematic.Commands
                 UpdateState us = startPendingState(context, component_container, solutionEntity, Container, job, component);
                 // The RSM path returns before SignalUpdated. The container is not marked updated
                 // while the job is still pending.
-                Output.SetIfNotNull(UpdateState, us);
+                Melmedex.Core.Commands.Output.SetIfNotNull(UpdateState, us);
                 return;
             }
             else

@@ -108,7 +108,7 @@ namespace Melmedex.ACT.WorkBench.Schematic.Commands
 
             if (taskGroup.Icon != string.Empty)
             {
-                File.Copy(taskGroupIconPath, Path.Combine(extensionImagesDirectory, Path.GetFileName(taskGroupIconPath)), true);
+                System.IO.File.Copy(taskGroupIconPath, Path.Combine(extensionImagesDirectory, Path.GetFileName(taskGroupIconPath)), true);
             }
 
             taskGroup.Category = "ACT";
@@ -137,7 +137,7 @@ namespace Melmedex.ACT.WorkBench.Schematic.Commands
 
                 if (task.Icon != string.Empty)
                 {
-                    File.Copy(taskIconPath, Path.Combine(extensionImagesDirectory, Path.GetFileName(taskIconPath)), true);
+                    System.IO.File.Copy(taskIconPath, Path.Combine(extensionImagesDirectory, Path.GetFileName(taskIconPath)), true);
                 }
 
                 task.Version = (int)properties["Version"].Value;

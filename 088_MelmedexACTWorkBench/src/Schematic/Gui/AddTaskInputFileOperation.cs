@@ -4,7 +4,7 @@ using Melmedex.Core;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.ProjectSystem;
-using Melmedex.Core.DataModel.DataMethodRegistration;
+//H19X using Melmedex.Core.DataModel.DataMethodRegistration;
 using Melmedex.Core.Commands.Standard;
 using Melmedex.Core.Locale;
 using Melmedex.ACT.WorkBench;
@@ -65,7 +65,7 @@ namespace Melmedex.ACT.WorkBench.Schematic.Gui
 
                     if (Path.IsPathRooted(filePath))
                     {
-                        if (File.Exists(filePath))
+                        if (System.IO.File.Exists(filePath))
                         {
                             // A rooted path is copied into the task directory as its name plus
                             // ".actinput", overwriting any copy, and only the bare name is stored;
@@ -75,7 +75,7 @@ namespace Melmedex.ACT.WorkBench.Schematic.Gui
                             string newPath = strippedPath + ".actinput";
 
                             string newAppliedPath = Path.Combine(dir, newPath);
-                            File.Copy(filePath, newAppliedPath, true);
+                            System.IO.File.Copy(filePath, newAppliedPath, true);
 
                             filePath = strippedPath;
                         }

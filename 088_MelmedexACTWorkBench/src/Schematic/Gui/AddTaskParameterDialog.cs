@@ -1,7 +1,7 @@
 using Melmedex.UI.Toolkit;
 using Melmedex.UI.Toolkit.Drawing;
-using Melmedex.UI.Toolkit.Docking;
-using Melmedex.UI.Toolkit.Drawing.Imaging;
+//H19X using Melmedex.UI.Toolkit.Docking;
+//H19X using Melmedex.UI.Toolkit.Drawing.Imaging;
 
 namespace Melmedex.ACT.WorkBench.Schematic.Gui
 {

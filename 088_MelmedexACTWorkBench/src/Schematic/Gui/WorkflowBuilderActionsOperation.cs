@@ -56,7 +56,7 @@ namespace Melmedex.ACT.WorkBench.Schematic.Gui
         public void Invoke(GuiOperationContext context)
         {
             PublishWorkflowDialog publishDialog = new PublishWorkflowDialog();
-            Melmedex.UI.Toolkit.Window mainWindow = ((FrameWindow)UIManager.Instance.MainWindow).Window;
+            Melmedex.UI.Toolkit.Window mainWindow = (Melmedex.UI.Toolkit.Window)(Melmedex.UI.Toolkit.Control)((FrameWindow)UIManager.Instance.MainWindow).Window;
             Melmedex.UI.Toolkit.Drawing.Rectangle mwr = mainWindow.Bounds;
             Melmedex.UI.Toolkit.Drawing.Rectangle pdr = publishDialog.Bounds;
             publishDialog.StartLocation = Dialog.DialogStartLocation.Manual;
@@ -88,7 +88,7 @@ namespace Melmedex.ACT.WorkBench.Schematic.Gui
             {
                 // On failure the tab stays open so the designed workflow is not lost.
                 doClose = false;
-                Melmedex.Core.Session.PublishError(null, "Puiblishing Workflow", "Workflow Builder", "An error occured while publishing workflow", ex.Message);
+                Melmedex.Core.Messaging.Session.PublishError(null, "Puiblishing Workflow", "Workflow Builder", "An error occured while publishing workflow", ex.Message);
             }
 
             if (doClose)

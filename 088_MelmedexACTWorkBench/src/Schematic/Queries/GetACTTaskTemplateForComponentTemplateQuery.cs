@@ -2,7 +2,7 @@ using System.CodeDom.Compiler;
 using System.Collections.Generic;
 using System.Linq;
 
-using Melmedex.ACT.Interfaces.Task;
+//H19X using Melmedex.ACT.Interfaces.Task;
 using Melmedex.ACT.Interfaces.UserObject;
 
 using Melmedex.Core.Commands;

@@ -15,7 +15,7 @@ namespace Melmedex.ACT.WorkBench.Schematic.Queries
     /// This query returns the upstream tracker object from the supplied Container.
     /// </summary>
     [Query("GetComponentUpstreamTracker", Namespace = "ACT", Exposure = Melmedex.Core.DataSpecs.ExposureLevel.Public)]
-    public class GetComponentUpstreamTrackerQuery : IQuery
+    public partial class GetComponentUpstreamTrackerQuery : IQuery
     {
         /// <summary>The component container's reference</summary>
         [Parameter]

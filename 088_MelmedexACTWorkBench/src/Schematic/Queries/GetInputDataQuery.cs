@@ -1,4 +1,4 @@
-using Melmedex.ACT.WorkBench.Addin;
+//H19X using Melmedex.ACT.WorkBench.Addin;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.ProjectSystem;
@@ -16,7 +16,7 @@ namespace Melmedex.ACT.WorkBench.Schematic.Queries
     /// </summary>
     [QueryAttribute("GetInputData", Namespace = "ACT")]
     [DataContainerMethodForJournaling("Melmedex.ACT.WorkBench.Addin:ACTCustomComponentContainerType", "GetInputData")]
-    public class GetInputDataQuery : IQuery
+    public partial class GetInputDataQuery : IQuery
     {
         /// <summary>
         /// The task's container reference

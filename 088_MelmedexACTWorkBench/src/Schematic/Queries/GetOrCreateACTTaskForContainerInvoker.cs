@@ -1,5 +1,5 @@
 using System;
-using Melmedex.Core.Math;
+//H19X using Melmedex.Core.Math;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.ProjectSystem;

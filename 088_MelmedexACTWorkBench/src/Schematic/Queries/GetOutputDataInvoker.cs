@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using Melmedex.Core.Math;
+//H19X using Melmedex.Core.Math;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.ProjectSystem;

@@ -14,7 +14,7 @@ namespace Melmedex.ACT.WorkBench.Schematic.Queries
 	/// </summary>
 	[Query("GetOutputData", Namespace = "ACT")]
 	[DataContainerMethodForJournaling("Melmedex.ACT.WorkBench.Addin:ACTCustomComponentContainerType", "GetOutputData")]
-	public class GetOutputDataQuery : IQuery
+	public partial class GetOutputDataQuery : IQuery
 	{
 		[Parameter]
 		public DataContainerReference Container;

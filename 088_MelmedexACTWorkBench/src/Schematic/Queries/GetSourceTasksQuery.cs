@@ -14,7 +14,7 @@ namespace Melmedex.ACT.WorkBench.Schematic.Queries
 	/// one task.
 	/// </summary>
 	[Query("GetSourceTasks", Namespace = "ACT", Exposure = Melmedex.Core.DataSpecs.ExposureLevel.Private)]
-	public class GetSourceTasksQuery : IQuery
+	public partial class GetSourceTasksQuery : IQuery
 	{
 		[Parameter]
 		public Object Task;

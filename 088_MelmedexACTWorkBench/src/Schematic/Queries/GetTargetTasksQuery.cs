@@ -13,7 +13,7 @@ namespace Melmedex.ACT.WorkBench.Schematic.Queries
     /// data container among their data sources.
     /// </summary>
     [QueryAttribute("GetTargetTasks", Namespace = "ACT", Exposure = Melmedex.Core.DataSpecs.ExposureLevel.Script)]
-    public class GetTargetTasksQuery : IQuery
+    public partial class GetTargetTasksQuery : IQuery
     {
         [ParameterAttribute]
         public object  Task = default(object);

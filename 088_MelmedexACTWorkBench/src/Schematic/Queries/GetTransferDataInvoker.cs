@@ -1,4 +1,4 @@
-using Melmedex.Core.Math;
+//H19X using Melmedex.Core.Math;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.ProjectSystem;

@@ -11,7 +11,7 @@ using System.Collections.Generic;
 namespace Melmedex.ACT.WorkBenchData.Schematic.Data
 {
     [Query("GetBackgroundTaskStatus", Namespace = "PendingStateExample")]
-    public class GetBackgroundTaskStatusQuery : IQuery
+    public partial class GetBackgroundTaskStatusQuery : IQuery
     {
         #region Parameters
 

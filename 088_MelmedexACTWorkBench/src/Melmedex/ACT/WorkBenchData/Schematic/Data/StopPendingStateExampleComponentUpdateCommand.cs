@@ -5,11 +5,13 @@ using Melmedex.ProjectSchematic;
 using Melmedex.ACT.WorkBench;
 using Melmedex.ProjectSchematic.Data;
 using Melmedex.Core.DataModel;
-using Melmedex.ACT.ProjectSchematic.Data;
+//H19X using Melmedex.ACT.ProjectSchematic.Data;
 using Melmedex.ACT.WorkBench.Project;
 using System.ComponentModel;
 using Melmedex.Core.CodeGeneration;
 using System.IO;
+using System.CodeDom.Compiler;
+using Melmedex.Core.ProgressMonitoring;
 
 namespace Melmedex.ACT.WorkBenchData.Schematic.Data
 {

@@ -1,7 +1,5 @@
 // Stand-in of the host framework (see README): plain working replacement, written from its callers.
-using Melmedex.UI.Toolkit;
-
-namespace Melmedex.UI.Dialogs
+namespace Melmedex.UI.Toolkit
 {
     /// <summary>A modal dialog. The stand-in draws nothing: showing it raises its Shown handling, and the answer (OK,
     /// Cancel, ...) comes from DialogAnswers, unless its own code sets DialogResult while it is shown.</summary>
@@ -15,7 +13,7 @@ namespace Melmedex.UI.Dialogs
         /// <summary>The control that fills the dialog.</summary>
         public Control Content { get; private set; }
 
-        protected void SetControl(Control control)
+        public void SetControl(Control control)
         {
             Content = control;
             Controls.Add(control);

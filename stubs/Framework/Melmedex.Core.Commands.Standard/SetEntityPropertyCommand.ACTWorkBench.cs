@@ -1,0 +1,15 @@
+// Stand-in of the host framework (see README): plain working replacement, written from its callers.
+using Melmedex.Core.Commands;
+using Melmedex.Core.DataModel;
+
+namespace Melmedex.Core.Commands.Standard
+{
+    /// <summary>The forms without a context: they run in the session's context.</summary>
+    public static partial class SetEntityPropertyCommand
+    {
+        public static void InvokeAndWait(DataReference entity, string propertyName, object value)
+        {
+            InvokeAndWait(CurrentContext.AsCommandContext, entity, propertyName, value);
+        }
+    }
+}

@@ -1,0 +1,11 @@
+// Stand-in of the host framework (see README): plain working replacement, written from its callers.
+namespace Melmedex.Core.Commands
+{
+    public partial interface IFullContext
+    {
+        void AddSessionObserver(ISessionObserver observer);
+        void RemoveSessionObserver(ISessionObserver observer);
+        void AddActivityObserver(IActivityObserver observer);
+        void RemoveActivityObserver(IActivityObserver observer);
+    }
+}

@@ -1,0 +1,10 @@
+// Stand-in of the host framework (see README): plain working replacement, written from its callers.
+namespace Melmedex.UI.Toolkit.Drawing
+{
+    public enum FontStyle
+    {
+        Regular,
+        Bold,
+        Italic
+    }
+}

@@ -1,0 +1,11 @@
+// Stand-in of the host framework (see README): plain working replacement, written from its callers.
+namespace Melmedex.UI.Toolkit.Drawing
+{
+    public partial struct Size
+    {
+        public Size(int width, int height) { Width = width; Height = height; }
+
+        public int Width { get; set; }
+        public int Height { get; set; }
+    }
+}

@@ -1,0 +1,10 @@
+// Stand-in of the host framework (see README): plain working replacement, written from its callers.
+namespace Melmedex.UI.Toolkit
+{
+    public partial class GridViewCellMouseClickEventArgs : EventArgs
+    {
+        public GridViewCellMouseClickEventArgs(GridViewCell cell) { Cell = cell; }
+
+        public GridViewCell Cell { get; private set; }
+    }
+}

@@ -1,0 +1,7 @@
+// Stand-in of the host framework (see README): plain working replacement, written from its callers.
+namespace Melmedex.UI.Toolkit
+{
+    public partial class MenuSeparator : MenuItem
+    {
+    }
+}

@@ -1,0 +1,25 @@
+// Stand-in of the host framework (see README): plain working replacement, written from its callers.
+namespace Melmedex.UI.Views
+{
+    public partial class View
+    {
+        public View(string name) : this() { ViewName = name; }
+
+        /// <summary>The name the view was registered under.</summary>
+        public string ViewName { get; private set; }
+
+        /// <summary>The text of the view's tab.</summary>
+        protected string _tabText;
+
+        protected virtual string DefaultTabText { get { return _tabText ?? ViewName; } }
+
+        /// <summary>The view's entry in the View menu.</summary>
+        public virtual string ViewMenuText { get { return ViewName; } }
+
+        /// <summary>Sets the view up once it is created; the stand-in draws nothing.</summary>
+        protected virtual void Initialize() { }
+
+        /// <summary>Sets the view up once it is put in its workspace.</summary>
+        protected internal virtual void InitializeForWorkspace() { }
+    }
+}

@@ -1,0 +1,50 @@
+// Stand-in of the host framework (see README): plain working replacement, written from its callers.
+using Melmedex.UI.Toolkit.WindowManager;
+using Melmedex.UI.Views;
+
+namespace Melmedex.UI.Workspaces
+{
+    public partial class Workspace
+    {
+        private PaneBuilder panesBuilder;
+
+        public string Name { get; set; } = "Project";
+
+        public PaneBuilder PanesBuilder { get { return panesBuilder ?? (panesBuilder = new PaneBuilder()); } }
+
+        public PageManager PageManager { get; } = new PageManager();
+
+        /// <summary>Puts a view in a pane of the workspace: the view joins the workspace's views.</summary>
+        public void AddViewToPane(Pane pane, View view)
+        {
+            view.Workspace = this;
+            views[view.ViewName ?? view.Name] = view;
+            if (view.Control != null && !pane.Controls.Contains(view.Control)) pane.Controls.Add(view.Control);
+        }
+
+        /// <summary>The name of the layout shown last (ActivateLayout).</summary>
+        public static string ActiveLayoutName { get; private set; }
+
+        public static void ActivateLayout(string name, string source, string label) { ActivateLayout(name, source, label, null); }
+
+        public static void ActivateLayout(string name, string source, string label, object context)
+        {
+            ActiveLayoutName = name;
+            Default.Layout = name;
+        }
+    }
+
+    public partial class TabContext
+    {
+        private Melmedex.UI.Toolkit.Tab2 tab;
+
+        /// <summary>The tab that shows the context.</summary>
+        public Melmedex.UI.Toolkit.Tab2 Tab { get { return tab ?? (tab = new Melmedex.UI.Toolkit.Tab2(Label ?? AssociatedLayout)); } }
+    }
+
+    /// <summary>The pages of a workspace and their toolbox pane.</summary>
+    public partial class PageManager
+    {
+        public Pane ToolboxPane { get; } = new Pane("Toolbox");
+    }
+}

@@ -1,0 +1,10 @@
+// Stand-in of the host framework (see README): plain working replacement, written from its callers.
+namespace Melmedex.UI
+{
+    public enum HelpProviderType
+    {
+        Context,
+        Sidebar,
+        Tooltip
+    }
+}

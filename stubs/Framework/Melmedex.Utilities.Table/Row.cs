@@ -1,0 +1,38 @@
+// Stand-in of the host framework (see README): plain working replacement, written from its callers.
+// The rows and columns of a table view's model.
+namespace Melmedex.Utilities.Table
+{
+    public partial class Row
+    {
+        public enum RowStyle { NORMAL, READ_ONLY }
+
+        public Row(string label, int index) : this(label, index, RowStyle.NORMAL) { }
+
+        public Row(string label, int index, RowStyle style)
+        {
+            Label = label;
+            Index = index;
+            Style = style;
+        }
+
+        public string Label { get; private set; }
+        public int Index { get; private set; }
+        public RowStyle Style { get; private set; }
+    }
+
+    public partial class Column
+    {
+        public enum ColumnSortingMethod { Case_Sensitive, Case_Insensitive }
+
+        public Column(string label, int index)
+        {
+            Label = label;
+            Index = index;
+        }
+
+        public string Label { get; private set; }
+        public int Index { get; private set; }
+        public ColumnSortingMethod SortingMethod { get; set; }
+        public bool IsSortable { get; set; }
+    }
+}
