@@ -10,7 +10,7 @@ namespace Melmedex.ACT.Core
     /// the same name beside it) or a binary one (a .wbex file, unpacked into the folder of the
     /// same name).
     /// </summary>
-    public class ExtensionDefinition : IExtensionDefinition
+    public partial class ExtensionDefinition : IExtensionDefinition
     {
         private readonly List<KeyValuePair<string, string>> _scriptBlocks = new List<KeyValuePair<string, string>>();
 
@@ -25,6 +25,11 @@ namespace Melmedex.ACT.Core
         }
 
         public string Name { get; set; }
+
+        /// <summary>
+        /// The copy option the extension was built with; 0 (it may be copied) unless set.
+        /// </summary>
+        public int SecurityOption { get; set; }
 
         public string Description { get; set; }
 
@@ -150,6 +155,16 @@ namespace Melmedex.ACT.Core
                 .OrderByDescending(definition => definition.Version.Major)
                 .ThenByDescending(definition => definition.Version.Minor)
                 .FirstOrDefault();
+        }
+
+        public bool Contains(IDefinitionIdentifier identifier, bool matchFormat, bool matchVersion)
+        {
+            return Find(identifier, matchFormat, matchVersion) != null;
+        }
+
+        public bool ContainsEqualOrNewer(IDefinitionIdentifier identifier, bool matchFormat)
+        {
+            return FindEqualOrNewer(identifier, matchFormat) != null;
         }
 
         public void RemoveFromId(IDefinitionIdentifier identifier)

@@ -18,7 +18,7 @@ namespace Melmedex.ACT.Core
     /// is initialized with (IAAPManager) reads the XML into each definition and creates the
     /// extensions the contexts load.
     /// </summary>
-    public class ExtensionManager : _ExtensionManagerClass
+    public partial class ExtensionManager : _ExtensionManagerClass
     {
         private const string XmlEntry = "extension.xml";
         private const string ScriptBlocksEntry = "scriptblocks.py";

@@ -21,29 +21,23 @@ using Melmedex.ACT.Interop;
 using Melmedex.ACT.Interfaces.UserInterface;
 using Melmedex.ACT.Interfaces.UserInterface.Components;
 using Melmedex.ProjectSchematic;
-//H19X using Melmedex.ACT.Core.PersistenceHandlers;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.DataObjects;
 using Melmedex.Core.DataModel.ProjectSystem;
-//H19X using Melmedex.ACT.Core.Channels;
-//H19X using Melmedex.ACT.InternalHelpers;
 using Melmedex.Core.Locale;
 using Melmedex.Core.Commands;
 using Melmedex.Core.Preference;
 using Melmedex.Core.Preference.Commands;
 using Melmedex.Core.Events;
 using Melmedex.ACT.Core.UI;
-//H19X using Melmedex.UI.Commands;
 using Melmedex.UI.Interfaces;
 using Melmedex.UI.Standard;
 using Melmedex.UI.Workspaces;
 using Melmedex.Core.FileManagement;
 using Melmedex.Core.FileManagement.Commands;
 using Melmedex.Core.FileManagement.Queries;
-//H19X using Melmedex.Core.IPC.Futures;
 using Melmedex.Utilities;
 using Melmedex.UI;
-//H19X using Melmedex.ProjectSchematic.PublicData;
 using Melmedex.UI.Views;
 using Melmedex.Core.DataSpecs;
 using Melmedex.Core.HDF5ThreadSafety;
@@ -53,15 +47,10 @@ using Melmedex.ACT.WorkBench.Preferences;
 using Melmedex.UI.Standard.Actions;
 using Melmedex.ACT.WorkBench.Schematic.Gui;
 using Melmedex.ACT.WorkBench.DataSpecs;
-//H19X using Melmedex.ACT.WorkBench.Schematic.TransferBookKeeping;
-//H19X using Melmedex.ACT.WorkBench.Schematic.TypeConverters;
-//H19X using Melmedex.Core.Preference.PreferenceCategories;
 using Melmedex.ACT.Interfaces.UserObject;
 using Melmedex.ACT.WorkBench.UI;
-//H19X using Melmedex.UI.Dialog;
 using Melmedex.ProjectSchematic.Events;
 using Melmedex.ACT.WorkBench.Project;
-//H19X using Melmedex.Core.ProjectManagement;
 using Melmedex.Addins.Infrastructure.Migration;
 using Melmedex.ACT.WorkBench.Schematic.Queries;
 using Melmedex.ACT.WorkBenchData.Schematic.Data;
@@ -71,7 +60,7 @@ using Task = Melmedex.ACT.WorkBench.Schematic.Task;
 
 namespace Melmedex.ACT.WorkBench
 {
-	public class Addin : PersistableAddinBase, IDefineGui, IEventFilter, IEventObserver
+	public partial class Addin : PersistableAddinBase, IDefineGui, IEventFilter, IEventObserver
 	{
 		public Addin()
 		{
@@ -613,7 +602,7 @@ namespace Melmedex.ACT.WorkBench
 							string path = Path.Combine(globalAddinDirectoryPath, "act.dat");
 							if (System.IO.File.Exists(path))
 							{
-								File.Delete(path);
+								System.IO.File.Delete(path);
 							}
 						}
 						catch

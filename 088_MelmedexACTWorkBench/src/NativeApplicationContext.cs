@@ -1,11 +1,6 @@
 using Melmedex.ACT.Core;
 using Melmedex.ACT.Core.CustomApplication;
 using Melmedex.ACT.Core.Application;
-//H19X using Melmedex.ACT.Core.Converters;
-//H19X using Melmedex.ACT.Core.ParameterUI.DataLookup;
-//H19X using Melmedex.ACT.Core.SerializableDelegates;
-//H19X using Melmedex.ACT.Interfaces.CustomApplication;
-//H19X using Melmedex.Core.Util;
 
 namespace Melmedex.ACT.WorkBench
 {

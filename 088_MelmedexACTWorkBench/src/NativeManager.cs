@@ -267,7 +267,7 @@ namespace Melmedex.ACT.WorkBench
 					}
 
 					Log.WriteWarning(warningFull);
-					Melmedex.Core.Session.PublishMessage(context, MessageType.Error, "Project Load", "ACT", warningMessage, warningDetails, null, MessageType.Error, null);
+					Melmedex.Core.Messaging.Session.PublishMessage(context, MessageType.Error, "Project Load", "ACT", warningMessage, warningDetails, null, MessageType.Error, null);
 				}
 
 				foreach (var id in _addin.ExtensionsToLoad)

@@ -1,4 +1,3 @@
-//H19X using Melmedex.ACT.Core.Persistence.Xml;
 using Melmedex.Core.Persistence;
 using Melmedex.Core.Persistence.Migration;
 using System;

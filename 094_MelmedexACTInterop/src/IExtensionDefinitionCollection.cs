@@ -25,5 +25,15 @@ namespace Melmedex.ACT.Interop
         IExtensionDefinition FindEqualOrNewer(IDefinitionIdentifier identifier, bool matchFormat);
 
         void RemoveFromId(IDefinitionIdentifier identifier);
+
+        /// <summary>
+        /// Whether a definition of the identifier is there (of its format and version where asked).
+        /// </summary>
+        bool Contains(IDefinitionIdentifier identifier, bool matchFormat, bool matchVersion);
+
+        /// <summary>
+        /// Whether a definition of the identifier, of its version or a newer one, is there.
+        /// </summary>
+        bool ContainsEqualOrNewer(IDefinitionIdentifier identifier, bool matchFormat);
     }
 }

@@ -9,5 +9,11 @@ namespace Melmedex.ACT.Interop
         /// The extension the App Builder edits, which stands in no extension folder.
         /// </summary>
         IExtensionDefinition GetTempExtension();
+
+        /// <summary>
+        /// Writes the loaded extensions into the project's extensions folder, as the security
+        /// option allows, so that the project opens with them elsewhere.
+        /// </summary>
+        void SaveProject(string folder, int securityOption);
     }
 }

@@ -121,6 +121,15 @@ namespace Melmedex.ACT.Core.Application
         /// <summary>
         /// Runs a command of the application for an extension's script.
         /// </summary>
+        /// <summary>
+        /// Runs a command by name for a caller outside the extensions (the remote services);
+        /// the returned values are filled into rets by name. The command is journaled.
+        /// </summary>
+        public void ExecuteCommand(string caller, string cmd, Dictionary<string, object> args, Dictionary<string, object> rets = null)
+        {
+            ExecuteCommand(cmd, args, rets, true);
+        }
+
         public virtual void ExecuteCommand(string cmd, Dictionary<string, object> args, Dictionary<string, object> vars, bool record)
         {
             throw new NotSupportedException(Melmedex.Core.Locale.Message.Format("The application {0} runs no commands.", ContextName));

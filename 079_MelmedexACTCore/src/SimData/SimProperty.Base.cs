@@ -22,7 +22,7 @@ namespace Melmedex.ACT.Core.SimData
     /// through the methods of its controller class.
     /// </summary>
     [Serializable]
-    public class SimProperty : ISimProperty, ISerializable
+    public partial class SimProperty : ISimProperty, ISerializable
     {
         private const int _versionObj = 1;
 
@@ -564,6 +564,7 @@ namespace Melmedex.ACT.Core.SimData
             Visible = xml.Visible;
             Help = xml.Help;
             QuantityName = xml.Unit;
+            ReadDefinition(xml);
             _attributes = new AttributeCollection();
             _attributes.FillStaticAttributesFromXml(xml.Attributes);
             _defaultValue = xml.Default == null ? null : ParseValue(xml.Default);
@@ -591,6 +592,7 @@ namespace Melmedex.ACT.Core.SimData
             Visible = fprop.Visible;
             Help = fprop.Help;
             QuantityName = fprop.QuantityName;
+            CopyDefinition(fprop);
             Options = new List<string>(fprop.Options);
             Buttons = fprop.Buttons == null ? null : fprop.Buttons.ToList();
             _defaultValue = fprop._defaultValue;

@@ -200,8 +200,26 @@ namespace Melmedex.ACT.Core.UI
             Log.WriteError(message + Environment.NewLine + stackTrace);
         }
 
+        /// <summary>
+        /// True once the container is disposed; a second Dispose does nothing.
+        /// </summary>
+        protected bool _isDisposed;
+
+        /// <summary>
+        /// The page of a remote client the container shows instead of its own (AttachToRemote).
+        /// </summary>
+        public string ClientUrl { get; private set; }
+
+        public virtual void SetClient(string url)
+        {
+            ClientUrl = url;
+        }
+
         public virtual void Dispose()
         {
+            if (_isDisposed)
+                return;
+            _isDisposed = true;
             if (_service != null)
                 WSServer.GetServer(Renderer.ApplicationContext.Name).UnregisterService(Name);
         }

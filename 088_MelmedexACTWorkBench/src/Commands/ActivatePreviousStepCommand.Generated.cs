@@ -1,13 +1,11 @@
 using System;
 using System.Collections.Generic;
-//H19X using Melmedex.ACT.Automation.Interop.Environment;
 using Melmedex.Core;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataSpecs;
 using Melmedex.Core.Locale;
 using Melmedex.Core.ProgressMonitoring;
 using System.CodeDom.Compiler;
-//H19X using Melmedex.Core.Plugin;
 namespace Melmedex.ACT.WorkBench.Commands
 {
     #region ActivatePreviousStep

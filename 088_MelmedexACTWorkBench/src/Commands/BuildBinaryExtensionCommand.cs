@@ -5,14 +5,9 @@ using Melmedex.ACT.Core;
 using Melmedex.ACT.Core.Application;
 using Melmedex.ACT.Interop;
 using Melmedex.ACT.WorkBench.Project;
-//H19X using Melmedex.ACT.WorkBench.Core;
-//H19X using Melmedex.ACT.WorkBench.ProjectSchematic;
-//H19X using Melmedex.ACT.WorkBench.ProjectSchematic.UI;
 using Melmedex.Core.Locale;
 using System.Runtime.Remoting.Messaging;
 using Melmedex.Core;
-//H19X using Melmedex.Core.Base;
-//H19X using Melmedex.ACT.WorkBench.Project.Reporting;
 using Melmedex.Core.DataSpecs;
 
 namespace Melmedex.ACT.WorkBench.Commands

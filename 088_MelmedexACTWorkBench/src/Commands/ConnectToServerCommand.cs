@@ -3,9 +3,6 @@ using Melmedex.Core.Commands;
 using Melmedex.ACT.Core;
 using Melmedex.ACT.Core.Application;
 using Melmedex.ACT.Interfaces.Common;
-//H19X using Melmedex.ACT.Services;
-//H19X using Melmedex.ACT.WorkBench.Core;
-//H19X using Melmedex.Utilities.Messaging;
 
 using Melmedex.Core.DataSpecs;
 

@@ -1,4 +1,3 @@
-//H19X using Melmedex.ACT.Core.Addin;
 using Melmedex.ACT.Interop;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataSpecs;

@@ -7,7 +7,6 @@ namespace Melmedex.ACT.WorkBench.Commands
     using Melmedex.Core.Commands;
     using Melmedex.Core.DataModel;
     using Melmedex.Core.DataSpecs;
-    //H19X using Melmedex.Core.Execution;
     using Melmedex.Core.Locale;
     using Melmedex.Core.ProgressMonitoring;
 

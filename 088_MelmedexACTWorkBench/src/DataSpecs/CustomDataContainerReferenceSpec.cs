@@ -3,7 +3,6 @@ namespace Melmedex.ACT.WorkBench.DataSpecs
     using Melmedex.ACT.Core.SimData;
     using Melmedex.Core.DataModel;
     using Melmedex.Core.DataSpecs;
-    //H19X using Melmedex.Core.IO;
     using Melmedex.Core;
 
     /// <summary>

@@ -2,7 +2,6 @@ namespace Melmedex.ACT.WorkBench.DataSpecs
 {
     using Melmedex.ACT.Core.SimData;
     using Melmedex.Core.DataSpecs;
-    //H19X using Melmedex.Core.IO;
     using Melmedex.Core;
 
     /// <summary>

@@ -2,7 +2,6 @@ using System;
 using Melmedex.Core;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataSpecs;
-//H19X using Melmedex.Core.Hooks;
 using Melmedex.Core.Preference;
 using Melmedex.Utilities;
 

@@ -26,7 +26,7 @@ namespace Melmedex.ACT.WorkBench.Project
     /// Project-context application API. It routes extension callbacks onto the UI thread and wires
     /// extension load and unload into the schematic.
     /// </summary>
-    public class ProjectApplicationAPI : ApplicationAPI, IWorkflowManagerProvider
+    public partial class ProjectApplicationAPI : ApplicationAPI, IWorkflowManagerProvider
     {
         private static Melmedex.Core.Commands.IProtectedContext _internalContext;
 
@@ -317,7 +317,7 @@ namespace Melmedex.ACT.WorkBench.Project
 
         public override ApplicationUIType GetUIType()
         {
-            if (Melmedex.UI.Toolkit.Application.IsUsingQt)
+            if (Melmedex.UI.Application.IsUsingQt)
                 return ApplicationUIType.Qt;
             else
                 return ApplicationUIType.WinForm;

@@ -24,7 +24,7 @@ namespace Melmedex.ACT.WorkBench.Project
                 StartLocation = Dialog.DialogStartLocation.Center
             };
 
-            bool withQT = Application.IsUsingQt;
+            bool withQT = Melmedex.UI.Application.IsUsingQt;
 
             // With Qt the browser control is embedded directly. Otherwise an external browser
             // attaches through the user control's handle.

@@ -24,7 +24,7 @@ namespace Melmedex.ACT.WorkBench.Project
             base(name, renderer)
         {
             // The flag is true when Qt is not in use, whatever the variable name suggests.
-            bool isQtRunning = !Melmedex.UI.Toolkit.Application.IsUsingQt;
+            bool isQtRunning = !Melmedex.UI.Application.IsUsingQt;
 
             // set up the custom view
             _view = new ProjectCustomView(name, renderer, isQtRunning);

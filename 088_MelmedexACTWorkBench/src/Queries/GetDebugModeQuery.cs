@@ -3,7 +3,6 @@
 using System.Collections.Generic;
 
 using Melmedex.Core.Commands;
-//H19X using Melmedex.Core.Units.UnitsInterop;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Core;
 

@@ -1,12 +1,6 @@
 using System;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataSpecs;
-//H19X using Melmedex.Core.DataSpecs.TypeConverters;
-//H19X using Melmedex.Core.Auditioning;
-//H19X using Melmedex.Core.PrimitiveExtensions;
-//H19X using Melmedex.Core.Usage;
-//H19X using Melmedex.Core.Util;
-//H19X using Melmedex.ACT.Interfaces.Commands;
 using Melmedex.ACT.Core.Messages;
 
 

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-//H19X using Melmedex.Core.Util;
 using Melmedex.ACT.Interfaces.Reporting;
 using Melmedex.ReportUtility.Interop;
 

@@ -1,4 +1,3 @@
-//H19X using Melmedex.Core.Util;
 using Melmedex.ACT.Interfaces.Reporting;
 using Melmedex.ReportUtility.Interop;
 

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-//H19X using Melmedex.Core.Util;
 using Melmedex.ACT.Interfaces.Reporting;
 using Melmedex.ReportUtility.Interop;
 

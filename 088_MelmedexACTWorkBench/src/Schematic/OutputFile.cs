@@ -1,6 +1,4 @@
 using System;
-//H19X using Melviren.ProjectSchematic;
-//H19X using Melmedex.ACT.Interop.Common;
 
 namespace Melmedex.ACT.WorkBench.Schematic
 {

@@ -568,7 +568,7 @@ namespace Melmedex.ACT.WorkBench.Schematic
                 SetCanUseTransferDataQuery(typeof(CanTransferDataQuery)).
                 SetRefreshCommand(typeof(Melmedex.ACT.WorkBench.Schematic.Commands.RefreshComponentCommand)).
                 SetDuplicateContainerCommand(typeof(DuplicateComponentCommand)).
-                SetResetCommand(typeof(ResetComponentCommand)).
+                SetResetCommand(typeof(Melmedex.ACT.WorkBench.Schematic.Commands.ResetComponentCommand)).
                 SetDeletingCommand(typeof(DeleteComponentCommand)).
                 SetReportContentCreationCommand(typeof(CreateComponentReportContentCommand)).
                 SetDesignPointReportContentCreationCommand(typeof(CreateDesignPointComponentReportContentCommand)).

@@ -279,7 +279,7 @@ namespace Melmedex.ACT.WorkBench.Schematic
         {
             // Nothing is registered when there is no interactive session or main window, and the
             // flag stays false, so a later call can still register.
-            if (UI.UIManager.IsRunningInteractively && UI.UIManager.Instance.MainWindow != null)
+            if (Melmedex.UI.UIManager.IsRunningInteractively && Melmedex.UI.UIManager.Instance.MainWindow != null)
             {
                 if (!_userInterfaceInitialized)  // Only do once per extension.
                 {
@@ -288,9 +288,9 @@ namespace Melmedex.ACT.WorkBench.Schematic
 
                     // Registration runs as an async UI operation. The flag is set first, so a
                     // second call made before it runs does not queue it again.
-                    UI.UIManager.Instance.InvokeOperationAsync("Create dynamic entity", () =>
+                    Melmedex.UI.UIManager.Instance.InvokeOperationAsync("Create dynamic entity", () =>
                         {
-                            UI.ContextMenuManager cmMgr = UI.UIManager.Instance.ContextMenuManager;
+                            Melmedex.UI.ContextMenuManager cmMgr = Melmedex.UI.UIManager.Instance.ContextMenuManager;
                             foreach (var entry in this.ContextMenuEntries)
                             {
                                 // Entries with no click callback are skipped, so they never show
@@ -301,14 +301,14 @@ namespace Melmedex.ACT.WorkBench.Schematic
 
                                     cmMgr.AddSessionDynamicEntity( //standard context menu
                                              "Standard",
-                                             UI.MenuEntityType.Command,
+                                             Melmedex.UI.MenuEntityType.Command,
                                              string.IsNullOrEmpty(entry.Caption) ? entry.Name : entry.Caption,
                                              false,
                                              entry.Icon,
                                              Addin.ImageLibrary,
                                              entry.Priority,
                                              null,
-                                             (UI.Interfaces.IGuiOperation)op
+                                             (Melmedex.UI.Interfaces.IGuiOperation)op
                                          );
                                 }
                             }

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-//H19X using Melmedex.Core.Hosting;
 using Melmedex.ACT.Interfaces.Workflow;
 using Melmedex.ACT.Interfaces.Common;
 using Melmedex.ACT.Interfaces.UserObject;
@@ -12,12 +11,10 @@ using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.FileManagement.Commands;
 using Melmedex.Core.FileManagement.Queries;
-//H19X using Melmedex.Core.Jobs;
 using Melmedex.Core;
 using Melmedex.ParameterManager;
 using Melmedex.ProjectSchematic;
 using Melmedex.Utilities.Sdk;
-//H19X using Melmedex.WorkBench.Snapshot;
 using Melmedex.ACT.Interfaces.DataModel;
 
 namespace Melmedex.ACT.WorkBench.Schematic

@@ -7,7 +7,6 @@ using Melmedex.Utilities;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.ProjectSchematic.Queries;
-//H19X using Melmedex.WorkBench.Snapshot;
 using Melmedex.ACT.Interfaces.DataModel;
 
 namespace Melmedex.ACT.WorkBench.Schematic

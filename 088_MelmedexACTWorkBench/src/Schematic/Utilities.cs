@@ -11,16 +11,12 @@ using Melmedex.ACT.Core.UserObject;
 using Melmedex.ACT.WorkBench.State;
 using Melmedex.Core.DataModel;
 using Melmedex.Core;
-//H19X using Melmedex.Core.Hosting;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Core.FileManagement.Queries;
 using Melmedex.Core.FileManagement.Commands;
-//H19X using Melmedex.Core.Jobs;
 using Melmedex.ParameterManager;
 using Melmedex.ProjectSchematic;
 using Melmedex.Utilities.Sdk;
-//H19X using Melmedex.WorkBench.Snapshot;
-//H19X using Melmedex.ACT.WorkBench.UI.Commands;
 
 namespace Melmedex.ACT.WorkBench.Schematic
 {
@@ -76,7 +72,7 @@ namespace Melmedex.ACT.WorkBench.Schematic
             string assemblyPath = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
             string propertyMapPath = Path.Combine(assemblyPath, "TransferTypePropertyMap.xml");
 
-            if (File.Exists(propertyMapPath))
+            if (System.IO.File.Exists(propertyMapPath))
             {
                 StreamReader sReader = new StreamReader(propertyMapPath);
                 XmlDocument xDoc = new XmlDocument();
@@ -157,7 +153,7 @@ namespace Melmedex.ACT.WorkBench.Schematic
             string assemblyPath = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
             string directPropertyPath = Path.Combine(assemblyPath, "TransferTypeDirectPropertyAccessList.xml");
 
-            if (File.Exists(directPropertyPath))
+            if (System.IO.File.Exists(directPropertyPath))
             {
                 StreamReader sReader = new StreamReader(directPropertyPath);
                 XmlDocument xDoc = new XmlDocument();

@@ -116,11 +116,11 @@ namespace Melmedex.ACT.WorkBench.UI
                     // such as help\Step1_Mesh.html is looked up for step "Step1" and field "Mesh".
                     if(!string.IsNullOrWhiteSpace(propId))
                     {
-                        if(File.Exists(Path.Combine(extensionDefinition.Folder, "help", stepId + "_" + propId + ".html")))
+                        if(System.IO.File.Exists(Path.Combine(extensionDefinition.Folder, "help", stepId + "_" + propId + ".html")))
                         {
                             // A field help file is returned as read, without the image path
                             // rewriting that step help files get.
-                            return File.ReadAllText(Path.Combine(extensionDefinition.Folder, "help", stepId + "_" + propId + ".html"));
+                            return System.IO.File.ReadAllText(Path.Combine(extensionDefinition.Folder, "help", stepId + "_" + propId + ".html"));
                         }
                         else
                         {
@@ -135,15 +135,15 @@ namespace Melmedex.ACT.WorkBench.UI
                             return "<div style=\"font-family:Arial;font-size:10pt;-webkit-user-select:text;padding:10px;\" > " + prop.Help + "</div>";
                         }
                     }
-                    else if(File.Exists(Path.Combine(extensionDefinition.Folder, "help", stepId + ".html")))
+                    else if(System.IO.File.Exists(Path.Combine(extensionDefinition.Folder, "help", stepId + ".html")))
                     {
-                        var html = File.ReadAllText(Path.Combine(extensionDefinition.Folder, "help", stepId + ".html"));
+                        var html = System.IO.File.ReadAllText(Path.Combine(extensionDefinition.Folder, "help", stepId + ".html"));
                         return FixNodesForAbsolutePathing(html, Path.Combine(extensionDefinition.Folder, "help"));
                     }
-                    else if (!string.IsNullOrWhiteSpace(step.HelpFile) && File.Exists(Path.Combine(extensionDefinition.Folder, step.HelpFile)))
+                    else if (!string.IsNullOrWhiteSpace(step.HelpFile) && System.IO.File.Exists(Path.Combine(extensionDefinition.Folder, step.HelpFile)))
                     {
                         FileInfo extHelpInfo = new FileInfo(Path.Combine(extensionDefinition.Folder, step.HelpFile));
-                        var html = File.ReadAllText(Path.Combine(extensionDefinition.Folder, step.HelpFile));
+                        var html = System.IO.File.ReadAllText(Path.Combine(extensionDefinition.Folder, step.HelpFile));
                         // Image links are resolved against the folder that holds the HelpFile, so
                         // a HelpFile in a subfolder keeps its relative images.
                         return FixNodesForAbsolutePathing(html, extHelpInfo.Directory.FullName);

@@ -291,7 +291,7 @@ namespace Melmedex.ACT.WorkBench.UI
         {
             // Hidden on Unix platforms even when the license check passes.
             bool linux = System.Environment.OSVersion.Platform == System.PlatformID.Unix;
-            context.Visible = !linux && Validator.Check(Addin.ANSYSLI_CAP_MELVIREN_ACT);
+            context.Visible = !linux && Melmedex.Core.Components.Validation.Validator.Check(Addin.ANSYSLI_CAP_MELVIREN_ACT);
         }
 
         #endregion

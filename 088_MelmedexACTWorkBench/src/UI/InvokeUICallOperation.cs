@@ -25,7 +25,7 @@ namespace Melmedex.ACT.WorkBench.UI
 
         public void Invoke(GuiOperationContext context)
         {
-            using (IProgressMonitor monitor = new ProgressMonitor())
+            using (IProgressMonitor monitor = new Melmedex.Core.ProgressMonitoring.ProgressMonitor())
             {
                 IProtectedContext protectedContext = context.CommandContext;
                 if (Action != null)

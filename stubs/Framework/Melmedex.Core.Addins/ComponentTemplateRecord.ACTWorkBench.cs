@@ -9,6 +9,16 @@ namespace Melmedex.Core.Addins
     {
         public Type CanDuplicateQuery { get; private set; }
 
+        public ComponentTemplateRecord SetOutputTypes(System.Collections.Generic.IEnumerable<string> value) { return SetOutputTypes(System.Linq.Enumerable.ToArray(value)); }
+
+        /// <summary>The commands that write the component's part of the project report, and of a design point's.</summary>
+        public Type ReportContentCreationCommand { get; private set; }
+        public Type DesignPointReportContentCreationCommand { get; private set; }
+
+        public ComponentTemplateRecord SetReportContentCreationCommand(Type value) { ReportContentCreationCommand = value; return this; }
+
+        public ComponentTemplateRecord SetDesignPointReportContentCreationCommand(Type value) { DesignPointReportContentCreationCommand = value; return this; }
+
         public ComponentTemplateRecord SetCanDuplicateQuery(Type value) { CanDuplicateQuery = value; return this; }
 
         private static string NameOf(Type command)

@@ -9,8 +9,16 @@ namespace Melmedex.Core.DataSpecs
         /// <summary>Whether the spec (of an entity type) has a member spec of that name; a value's spec has none.</summary>
         public virtual bool HasMember(string name)
         {
+            return MemberSpecOf(name) != null;
+        }
+
+        /// <summary>The member spec of that name; null where the spec has none.</summary>
+        public DataSpec MemberSpecOf(string name)
+        {
+            DataSpec member;
+            if (members.TryGetValue(name, out member)) return member;
             var entity = this as Melmedex.Core.DataModel.DataEntitySpec;
-            return entity != null && entity.Members.ContainsKey(name);
+            return entity != null && entity.Members.TryGetValue(name, out member) ? member : null;
         }
 
         /// <summary>The value converted to the spec's value type (text is parsed invariantly).</summary>

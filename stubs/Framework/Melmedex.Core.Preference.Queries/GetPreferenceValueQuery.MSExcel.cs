@@ -7,6 +7,9 @@ namespace Melmedex.Core.Preference.Queries
         {
             // The spreadsheet add-in's preferences (its preference system "MSExcelPreferences").
             Defaults["MSExcel_Setup_NamedRangesFilter"] = string.Empty;
+            // The ACT add-in's text preferences (its preference file, Extensions.GenerateACTPreferenceFile).
+            Defaults["ACT_AdditionalExtensionsFolders"] = string.Empty;
+            Defaults["ACT_DefaultExtensions"] = string.Empty;
         }
     }
 }

@@ -28,6 +28,9 @@ namespace Melmedex.Core.Preference
             category.Preferences.Add(new XElement("Preference", new XAttribute("name", name), new XAttribute("label", label),
                 new XAttribute("default", Convert.ToString(spec.Default) ?? string.Empty),
                 new XAttribute("kind", spec is OptionSpec ? "option" : spec is BooleanSpec ? "flag" : "text")));
+            // A preference that is not set has its definition's default.
+            if (spec.Default != null && !Melmedex.Core.Preference.Queries.GetPreferenceValueQuery.TypedDefaults.ContainsKey(name))
+                Melmedex.Core.Preference.Queries.GetPreferenceValueQuery.TypedDefaults[name] = spec.Default;
         }
 
         /// <summary>Writes &lt;Name&gt;.xml into the given folder.</summary>

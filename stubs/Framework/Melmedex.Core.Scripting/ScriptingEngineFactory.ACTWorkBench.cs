@@ -16,8 +16,13 @@ namespace Melmedex.Core.Scripting
 
         public static IScriptingEngine GetReleaseScriptingEngine() { return GetScriptingEngine(); }
 
-        private sealed partial class PythonScriptingEngine
+        private sealed partial class PythonScriptingEngine : IModuleCreator
         {
+            public Microsoft.Scripting.Hosting.ScriptScope CreateModule(string name)
+            {
+                return IronPython.Hosting.Python.CreateModule(python, name);
+            }
+
             public void AddLibraryDirectory(string directory)
             {
                 var paths = python.GetSearchPaths().ToList();

@@ -69,6 +69,7 @@ namespace Melmedex.ProjectSchematic.Commands
                 foreach (ComponentEntity cell in made.Select(m => m.Key))
                     Schematic.SignalSourcesChanged(context, cell);
             Output.SetIfNotNull(System, system.GetDataReference());
+            Melmedex.ProjectSchematic.Events.SchematicEventSource.GetEventSource().OnSystemFullyCreated(new Melmedex.ProjectSchematic.Events.SystemFullyCreatedEventArgs(context, system.GetDataReference()));
         }
 
         public static DataReference InvokeAndWait(IFullContext context, DataReference template, string name)

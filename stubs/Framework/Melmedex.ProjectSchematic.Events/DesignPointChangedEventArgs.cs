@@ -5,17 +5,14 @@ using Melmedex.Core.Commands;
 namespace Melmedex.ProjectSchematic.Events
 {
     /// <summary>Before and after the current design point changes.</summary>
-    public partial class DesignPointChangedEventArgs : EventArgs
+    public partial class DesignPointChangedEventArgs : CommandContextEventArgs
     {
         public DesignPointChangedEventArgs(IFullContext context, ActionState actionState, bool changeBaseDesignPoint)
+            : base(context, actionState, false, false)
         {
-            Context = context;
-            ActionState = actionState;
             ChangeBaseDesignPoint = changeBaseDesignPoint;
         }
 
-        public IFullContext Context { get; private set; }
-        public ActionState ActionState { get; private set; }
         public bool ChangeBaseDesignPoint { get; private set; }
     }
 }

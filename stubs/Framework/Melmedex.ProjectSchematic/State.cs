@@ -136,6 +136,10 @@ namespace Melmedex.ProjectSchematic
         Refreshing,
         Up_To_Date,
         Update,
-        Inapplicable
+        Inapplicable,
+        Preview,
+        Lumped,
+        NotDesigned,
+        NotGenerated
     }
 }

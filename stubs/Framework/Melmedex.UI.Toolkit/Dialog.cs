@@ -25,6 +25,9 @@ namespace Melmedex.UI.Toolkit
             VisibilityChanged?.Invoke(this, new EventArgs());
         }
 
+        /// <summary>Shows the dialog modeless over its owner.</summary>
+        public void Show(object owner) { Show(); }
+
         /// <summary>Closes the dialog unless a BeforeClose handler interrupts it.</summary>
         public override void Close()
         {

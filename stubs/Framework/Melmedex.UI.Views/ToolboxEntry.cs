@@ -18,5 +18,6 @@ namespace Melmedex.UI.Views
         public object Tag { get; set; }
         public bool Enabled { get; set; } = true;
         public bool ShowInToolBoxByDefault { get; set; }
+        public Melmedex.UI.Toolkit.Image Image { get; set; }
     }
 }

@@ -5,6 +5,7 @@ namespace Melmedex.UI
     {
         Operation,
         SubMenu,
-        Separator
+        Separator,
+        Command
     }
 }

@@ -9,11 +9,9 @@ namespace Melmedex.UI
         /// <summary>Runs an operation of the GUI under a name (the host's undo list shows it), at once on the caller's thread.</summary>
         public void InvokeOperation(string name, View.OperationDelegate operation, bool record) { operation(); }
 
-        public void InvokeOperation(string name, Action operation, bool record) { operation(); }
+        public void InvokeOperation(string name, View.OperationDelegate operation) { operation(); }
 
-        public void InvokeOperation(string name, Action operation) { operation(); }
-
-        public void InvokeOperationAsync(string name, Action operation, bool record) { operation(); }
+        public void InvokeOperationAsync(string name, View.OperationDelegate operation) { operation(); }
 
         /// <summary>Whether operations may run while a background update runs: the stand-in has no background of its own.</summary>
         public bool IsBackgroundOperationAllowed { get { return true; } }

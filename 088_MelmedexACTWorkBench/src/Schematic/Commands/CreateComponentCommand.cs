@@ -294,7 +294,7 @@ namespace Melmedex.ACT.WorkBench.Schematic.Commands
 
 				task.Extension.SetUsedFor(containerRef.Name, true);
 
-				Output.SetIfNotNull<DataContainerReference>(CreatedContainer, containerRef);
+				Melmedex.Core.Commands.Output.SetIfNotNull<DataContainerReference>(CreatedContainer, containerRef);
 			}
 		}
 

@@ -6,9 +6,7 @@ using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.DataObjects;
 using Melmedex.Core.DataSpecs;
-//H19X using Melmedex.Core.UI;
 using Melmedex.Utilities;
-//H19X using Melmedex.Core.Utilities;
 using Melmedex.Core.Units;
 
 using ACTQueries = Melmedex.ACT.WorkBench.Schematic.Queries;

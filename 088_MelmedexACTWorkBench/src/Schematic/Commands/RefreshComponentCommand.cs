@@ -15,7 +15,6 @@ using Melmedex.ProjectSchematic.Queries;
 using Melmedex.ACT.Interfaces.UserObject;
 using Melmedex.ACT.WorkBench.Project;
 using Melmedex.ACT.WorkBench.Schematic.Queries;
-//H19X using Melmedex.ACT.WorkBench.Schematic.Queries.ComponentInterface;
 
 namespace Melmedex.ACT.WorkBench.Schematic.Commands
 {

@@ -1,6 +1,5 @@
 using System;
 using System.CodeDom.Compiler;
-//H19X using Melmedex.ACT.Core.Debug;
 using Melmedex.ACT.WorkBench.Schematic.Queries;
 using Melmedex.ACT.WorkBench.Project;
 using Melmedex.Core.Commands;

@@ -1,4 +1,3 @@
-//H19X using Melmedex.ACT.WorkBench.Schematic.Containers;
 
 namespace Melmedex.ACT.WorkBench.Schematic.Commands
 {

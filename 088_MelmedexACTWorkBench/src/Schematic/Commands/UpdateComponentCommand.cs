@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
-//H19X using Melmedex.ACT.Core.Data;
 using Melmedex.Addins.Infrastructure.Solving.Data;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
@@ -15,7 +14,7 @@ using Melmedex.ProjectSchematic;
 using Melmedex.Utilities;
 using System.Diagnostics;
 using System.IO;
-//H19X using Melmedex.Core.Execution.Scripting;
+using System.Linq;
 using Melmedex.ACT.Core.Callbacks;
 using Melmedex.ACT.Interfaces.UserObject;
 using Melmedex.ACT.WorkBench.Project;

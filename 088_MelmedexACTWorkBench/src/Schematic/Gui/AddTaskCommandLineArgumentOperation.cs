@@ -3,7 +3,6 @@ using Melmedex.Core;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.ProjectSystem;
-//H19X using Melmedex.Core.DataModel.DataMethodRegistration;
 using Melmedex.Core.Commands.Standard;
 using Melmedex.Core.Locale;
 using Melmedex.ACT.WorkBench;

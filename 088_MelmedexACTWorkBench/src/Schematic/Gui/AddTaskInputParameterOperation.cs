@@ -5,7 +5,6 @@ using Melmedex.Core;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.ProjectSystem;
-//H19X using Melmedex.Core.DataModel.DataMethodRegistration;
 using Melmedex.Core.Commands.Standard;
 using Melmedex.Core.Locale;
 using Melmedex.ACT.WorkBench;
@@ -93,7 +92,7 @@ namespace Melmedex.ACT.WorkBench.Schematic.Gui
                 catch (Exception ex)
                 {
                     //Ignore exception and keep going
-                    Session.PublishMessage((IFullContext)null, Melmedex.Core.Messaging.MessageType.Error, "Add input parameter", "ACT",
+                    Melmedex.Core.Messaging.Session.PublishMessage((IFullContext)null, Melmedex.Core.Messaging.MessageType.Error, "Add input parameter", "ACT",
                         "Could not add new parameter to input file.  See details for more information.",
                         ex.Message);
                 }

@@ -4,7 +4,6 @@ using Melmedex.Core;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.ProjectSystem;
-//H19X using Melmedex.Core.DataModel.DataMethodRegistration;
 using Melmedex.Core.Commands.Standard;
 using Melmedex.Core.Locale;
 using Melmedex.ACT.WorkBench;
@@ -64,13 +63,13 @@ namespace Melmedex.ACT.WorkBench.Schematic.Gui
 
                     if (Path.IsPathRooted(filePath))
                     {
-                        if (File.Exists(filePath))
+                        if (System.IO.File.Exists(filePath))
                         {
                             string strippedPath = Path.GetFileName(filePath);
                             // Output copies keep their own name, with no suffix, and overwrite any
                             // file of that name in the task directory.
                             string newAppliedPath = Path.Combine(dir, strippedPath);
-                            File.Copy(filePath, newAppliedPath, true);
+                            System.IO.File.Copy(filePath, newAppliedPath, true);
                         }
                     }
                     else

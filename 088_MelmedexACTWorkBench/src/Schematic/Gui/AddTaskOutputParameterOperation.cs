@@ -6,7 +6,6 @@ using Melmedex.Core;
 using Melmedex.Core.Locale;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.ProjectSystem;
-//H19X using Melmedex.Core.DataModel.DataMethodRegistration;
 using Melmedex.ACT.WorkBench;
 using Melmedex.UI.Toolkit;
 

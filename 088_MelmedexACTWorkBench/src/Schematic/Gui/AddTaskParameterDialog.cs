@@ -1,7 +1,5 @@
 using Melmedex.UI.Toolkit;
 using Melmedex.UI.Toolkit.Drawing;
-//H19X using Melmedex.UI.Toolkit.Docking;
-//H19X using Melmedex.UI.Toolkit.Drawing.Imaging;
 
 namespace Melmedex.ACT.WorkBench.Schematic.Gui
 {

@@ -1,4 +1,3 @@
-//H19X using Melmedex.ACT.Core.Extensions;
 using Melmedex.ACT.Interfaces.UserObject;
 using Melmedex.ACT.WorkBench.Project;
 using Melmedex.Core;

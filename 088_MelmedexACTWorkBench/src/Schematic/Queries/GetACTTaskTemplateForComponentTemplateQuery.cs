@@ -2,7 +2,6 @@ using System.CodeDom.Compiler;
 using System.Collections.Generic;
 using System.Linq;
 
-//H19X using Melmedex.ACT.Interfaces.Task;
 using Melmedex.ACT.Interfaces.UserObject;
 
 using Melmedex.Core.Commands;
@@ -57,7 +56,7 @@ namespace Melmedex.ACT.WorkBench.Schematic.Queries
       IUserObject taskTemplateObject = null;
 
       var targetTaskTemplates = Addin.SchematicManager.
-        GetACTTaskTemplates().Where(taskTemplate => ((ComponentTemplateRecord)taskTemplate.InternalObject).Name ==
+        GetACTTaskTemplates().Where(taskTemplate => ((Melmedex.Core.Addins.ComponentTemplateRecord)taskTemplate.InternalObject).Name ==
           this.ComponentTemplate.Name);
 
       if ((targetTaskTemplates != null) && (targetTaskTemplates.Count() > 0))

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.Scripting;
-//H19X using Melmedex.Core.Scripting.Properties;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Core.ProgressMonitoring;
 using IExec = Melmedex.Core.IExecutionContext;

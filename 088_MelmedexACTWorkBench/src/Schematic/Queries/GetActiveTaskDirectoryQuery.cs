@@ -10,7 +10,7 @@ namespace Melmedex.ACT.WorkBench.Schematic.Queries
     // A query to a data container. It gets routed to the container to get the result
     [Query("GetActiveTaskDirectory", Namespace = "ACT")]
     [DataContainerMethodForJournaling("Melmedex.ACT.WorkBench.Addin:ACTCustomComponentContainerType", "GetActiveDirectory")]
-    public class GetActiveTaskDirectoryQuery : IQuery
+    public partial class GetActiveTaskDirectoryQuery : IQuery
     {
         [Parameter]
         public DataContainerReference Container;

@@ -40,7 +40,7 @@ namespace Melmedex.ACT.WorkBench.Schematic.Queries
                 upstreamTrackerRef = trackers[0];
             }
 
-            Output.SetIfNotNull<DataReference>(UpstreamTracker, upstreamTrackerRef);
+            Melmedex.Core.Commands.Output.SetIfNotNull<DataReference>(UpstreamTracker, upstreamTrackerRef);
 
         }
     }

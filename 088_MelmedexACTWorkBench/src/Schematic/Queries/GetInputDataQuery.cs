@@ -1,4 +1,3 @@
-//H19X using Melmedex.ACT.WorkBench.Addin;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.ProjectSystem;
@@ -42,7 +41,7 @@ namespace Melmedex.ACT.WorkBench.Schematic.Queries
                 data = (Dictionary<string, List<object>>)(object)context.Project.GetProperty(tracker, "UpstreamData");
             }
             // Data is left unset when the tracker has no upstream data stored.
-            Output.SetIfNotNull<Dictionary<string, List<object>>>(Data, data);
+            Melmedex.Core.Commands.Output.SetIfNotNull<Dictionary<string, List<object>>>(Data, data);
 
         }
     }
@@ -103,7 +102,7 @@ namespace Melmedex.ACT.WorkBench.Schematic.Queries
             // Format, yields InputType itself, so the result is never null or empty unless
             // InputType is.
             dataType = string.IsNullOrEmpty(dataType) ? InputType : dataType;
-            Output.SetIfNotNull<string>(DataType, dataType);
+            Melmedex.Core.Commands.Output.SetIfNotNull<string>(DataType, dataType);
 
         }
     }

@@ -3,8 +3,6 @@ using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.ACT.Core;
 using Melmedex.ACT.Interfaces.UserObject;
 using Melmedex.ACT.WorkBench.Project;
-//H19X using Melviren.UI.Toolkit.Base;
-//H19X using Melviren.UI.Toolkit;
 
 using System.Collections.Generic;
 using System.Linq;

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-//H19X using Melmedex.Core.Math;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.ProjectSystem;

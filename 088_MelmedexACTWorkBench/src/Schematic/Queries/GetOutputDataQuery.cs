@@ -42,7 +42,7 @@ namespace Melmedex.ACT.WorkBench.Schematic.Queries
 				}
 			}
 			// With no outputs the dictionary is empty, not null.
-			Output.SetIfNotNull(Data, dict);
+			Melmedex.Core.Commands.Output.SetIfNotNull(Data, dict);
 		}
 	}
 }

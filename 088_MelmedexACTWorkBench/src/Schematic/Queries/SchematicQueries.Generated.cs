@@ -58,3 +58,15 @@ namespace Melmedex.ACT.WorkBench.Schematic.Queries
         }
     }
 }
+
+namespace Melmedex.ACT.WorkBench.Schematic.Queries
+{
+    public partial class GetActiveTaskDirectoryQuery
+    {
+        /// <summary>The task's directory in the session's context (of no sub-directory).</summary>
+        public static string InvokeAndWait(Melmedex.Core.DataModel.ProjectSystem.DataContainerReference Container)
+        {
+            return InvokeAndWait(Melmedex.Core.Commands.CurrentContext.AsQueryContext, Container, null);
+        }
+    }
+}

@@ -62,7 +62,7 @@ namespace Melmedex.ACT.WorkBench.Schematic.UI
                         string blockIconPath = wProperty.Value as string;
                         // An icon path that does not exist keeps the property value but leaves the
                         // previous LeftImage in place.
-                        if (File.Exists(blockIconPath))
+                        if (System.IO.File.Exists(blockIconPath))
                         {
                             string imageName = Path.GetFileNameWithoutExtension(blockIconPath);
                             // The image is looked up by its file name without extension. For

@@ -4,7 +4,6 @@ namespace Melmedex.ACT.WorkBenchData.Schematic.Data
     using System.Collections.Generic;
     using System.Linq;
 
-    //H19X using Melmedex.ACT.Core.Desktop;
     using Melmedex.Core.DataModel;
     using Melmedex.Core.DataModel.DataObjects;
     using Melmedex.Core.DataModel.ProjectSystem;

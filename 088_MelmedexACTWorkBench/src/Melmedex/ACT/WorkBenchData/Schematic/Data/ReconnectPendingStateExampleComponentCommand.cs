@@ -5,7 +5,6 @@ using System.ComponentModel;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.DataObjects;
-//H19X using Melmedex.Core.Utilities;
 using System.IO;
 using Melmedex.ACT.Interfaces.UserObject;
 namespace Melmedex.ACT.WorkBenchData.Schematic.Data

@@ -5,7 +5,6 @@ using Melmedex.ProjectSchematic;
 using Melmedex.ACT.WorkBench;
 using Melmedex.ProjectSchematic.Data;
 using Melmedex.Core.DataModel;
-//H19X using Melmedex.ACT.ProjectSchematic.Data;
 using Melmedex.ACT.WorkBench.Project;
 using System.ComponentModel;
 using Melmedex.Core.CodeGeneration;

@@ -1,7 +1,6 @@
 // Stand-in of the host framework (see README): plain working replacement, written from its callers.
-using Melmedex.Utilities;
 
-namespace Melmedex.UI.Toolkit
+namespace Melmedex.Utilities
 {
     /// <summary>Named colours.</summary>
     public static partial class Palette
