@@ -74,8 +74,6 @@ namespace Melmedex.Host
                     Load((AddinBase)Activator.CreateInstance(type));
             // The new project is loaded: its entities exist.
             FrameworkEvents.Instance.OnEntitiesCreated(new FrameworkEventArgs(Session.CommandManager.RootContext, new StandardEvent()));
-            // The new project replaced the previous one: the add-ins that observe the project's topic set themselves up for it.
-            EventManager.FrameworkInstance.PublishAndWait(new StandardEvent("ProjectReplaced2", "Project", "Framework").AddData("CommandContext", Session.CommandManager.RootContext));
         }
 
         private static void AddInOrder(Assembly assembly, List<Assembly> parts, List<Assembly> ordered)

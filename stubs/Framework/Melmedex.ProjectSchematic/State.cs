@@ -130,7 +130,8 @@ namespace Melmedex.ProjectSchematic
         // Another name of a state above; last, so that it shifts no value.
         /// <summary>The state the validation rules call fully defined.</summary>
         Fine = FullyDefined,
-        Canceled,
+        // The workbench add-in's (088) states, after every value above.
+        Canceled = 1000,
         ReadyToUpdate,
         RefreshNotSupported,
         Refreshing,
