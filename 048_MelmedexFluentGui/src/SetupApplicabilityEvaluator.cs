@@ -7,10 +7,9 @@ namespace Melmedex.Fluent.Gui
     using Melmedex.Core.DataModel.ProjectSystem;
     using Melmedex.Core.DataSpecs;
     using Melmedex.Fluent.Data;
-    using Melmedex.Fluent.Data.RunSettings;
+    using static Melmedex.Fluent.Data.RunSettings;
     using System.Collections.Generic;
     using System;
-    using Melmedex.Core.DataModel.DataProperties;
 
     /// <summary>
     /// Makes launcher settings read-only when the mesher's launch settings apply to the setup.

@@ -7,7 +7,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Resources;
-using Melmedex.IPC.Remoting.Connection;
 using Melmedex.Core;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
@@ -18,54 +17,26 @@ using Melmedex.Core.Locale;
 using Melmedex.Simulation.Core.Queries;
 using Melmedex.Simulation.Core.Commands;
 using Melmedex.Simulation.Core.DataModel;
-using Melmedex.Simulation.Core.Utilities;
-using Melmedex.Core.Results;
 using Melmedex.Core.Units;
 using Melmedex.ProjectSchematic;
 using Melmedex.Simulation.Core;
 using Melmedex.Addins.Infrastructure;
-using Melmedex.Addins.Infrastructure.XmlProperty;
-using Melmedex.Addins.Infrastructure.XmlProperty.Templates;
-using Melmedex.Addins.Infrastructure.XmlProperty.Solution;
 using Melmedex.Addins.Infrastructure.Xml.TemplatesLoader;
-using Melmedex.Addins.Infrastructure.Solving.Simulation.Cell;
-using Melmedex.Addins.Infrastructure.Solving.Helper;
-using Melmedex.Addins.Infrastructure.Solving.Constants;
 using Melmedex.Addins.Infrastructure.Solving;
 using Melmedex.Addins.Infrastructure.Solving.Data;
-using Melmedex.Addins.Infrastructure.Solution;
-using Melmedex.Addins.Infrastructure.Solving.HandlerObjectXmlProperty;
-using Melmedex.Addins.Infrastructure.Solving.Command;
-using Melmedex.Addins.Infrastructure.ArgumentParser;
 using Melmedex.Addins.Infrastructure.ExternalDataDataTransfer;
-using Melmedex.Addins.Infrastructure.Coupling.Helpers;
-using Melmedex.Addins.Infrastructure.Coupling;
-using Melmedex.Addins.Infrastructure.FluentDataTransfer;
 using Melmedex.Addins.Infrastructure.DataTransfer;
-using Melmedex.Addins.Infrastructure.DesignData;
-using Melmedex.Addins.Infrastructure.ConfigurationProperties;
-using Melmedex.Addins.Infrastructure.EnvironmentProperties;
 using Melmedex.Addins.Infrastructure.SystemCouplingDataTransfer.SystemCouplingDataTransferProvider;
-using Melmedex.Simulation.Core.Utilities.DataModel;
-using Melmedex.Addins.Infrastructure.ExternalDataDataTransfer.ModelOperationsHelper;
 using Melmedex.ProjectSchematic.Events;
-using Melmedex.ProjectSchematic.Carousel.Commands;
 using Melviren.Simulation.RemoteItf;
 using Melmedex.Addins.Infrastructure.StaticHelpers;
-using Melviren.Math;
 using Melmedex.SolverManager.ServerLib;
-using Melmedex.Core.Enums;
-using Melmedex.Core.UnitCore;
-using Melmedex.Core.Exceptions;
 
 using Melmedex.Core.DataModel;
 using Melmedex.ProjectSchematic;
 
-using Melviren.Units.Commands;
 using Melmedex.Core.Locale;
 using Message = Melmedex.Core.Locale.Message;
-using Melviren.Utilities.Messaging;
-using Melmedex.Addins.Infrastructure.Messaging;
 using Melmedex.Core;
 
 namespace Melmedex.Simulation.Core
@@ -925,7 +896,7 @@ namespace Melmedex.Simulation.Core
             int retVal = -1;
 
             //Get the system for the given container
-            DataReference system = ListOperations.TryFirst( GetSystemType.InvokeAndWait( context, containerRef ) );
+            DataReference system = ListOperations.TryFirst( Queries.GetSystemTypeInvoker.InvokeAndWait( context, containerRef ) );
 
             //Get the setup type which is something like SimulationSetup
             string setupType = DataModelHelper.GetProperty<string>( context, system, "SetupEntityType" );

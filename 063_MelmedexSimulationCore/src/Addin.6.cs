@@ -4,18 +4,16 @@ using System.Collections.ObjectModel;
 using Melmedex.Core.Addins;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
-using Melmedex.Core.DataModel.Entities;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Core.Locale;
 using Melmedex.Simulation.Core.Commands;
-using Melmedex.Simulation.Core.Defaults;
-using Melmedex.Simulation.Core.Toolbar;
 using Melviren.Simulation.RemoteItf;
 using Melmedex.Utilities;
 using Melmedex.Simulation.Core.DataModel;
 using Melmedex.Addins.Infrastructure.Preferences;
 using Melmedex.Addins.Infrastructure.Xml;
 using Melmedex.Addins.Infrastructure.StaticHelpers;
+using TemplatesLoader = Melmedex.Addins.Infrastructure.Xml.TemplatesLoader;
 
 namespace Melmedex.Simulation.Core
 {
@@ -248,7 +246,7 @@ namespace Melmedex.Simulation.Core
             }
             // The editor starts non-interactive with both windows hidden, with a licensed product
             // update and session logging.
-            ExternalProcessHandlers.StartAndInitializeSimulation(context, refEntity.Container, updateLicProd:true, logSession:true, showTextualWindow: false, showGraphicsWindow: false, isInteractive:false);
+            ExternalProcessHandlers.StartAndInitializeSimulation(context, refEntity.Container, bIsBatchMode: true, bRequireLicense: true, isHiddenMode: true, startReadOnly: false);
             return simulConn;
         }
 
@@ -503,7 +501,7 @@ namespace Melmedex.Simulation.Core
         }
 
         /// <summary>Return whether the Mechanical editor is in terminable batch mode.</summary>
-        internal static Boolean IsMechanicalEditorInTerminableBatchMode(IFullContext context, DataContainerReference container, MechanicalTerminableBatchModeOptions options)
+        internal static Boolean IsMechanicalEditorInTerminableBatchMode(IFullContext context, DataContainerReference container, MechanicalTerminableBatchModeOptions options = MechanicalTerminableBatchModeOptions.Default)
         {
             DataSourceHelper dataSourceHelper = new DataSourceHelper(context);
             DataReference refConnection = dataSourceHelper.GetEntity(container, "SimulationConnection");

@@ -11,66 +11,31 @@ using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.DataObjects;
 using Melmedex.Core.DataModel.ProjectSystem;
-using Melmedex.Core.DataTransfer.Commands;
-using Melmedex.Core.Diagnostics;
-using Melmedex.Core.Extensions;
 using Melmedex.Core.FileManagement.Commands;
-using Melmedex.Core.ProjectDirectories;
 using Melmedex.Addins.Infrastructure;
 using Melmedex.Addins.Infrastructure.StaticHelpers;
 using Melmedex.Addins.Infrastructure.Xml;
-using Melmedex.Addins.Infrastructure.DataTransfer.StaticHelpers;
 using Melmedex.Addins.Infrastructure.Solving.Sec;
 using Melmedex.Addins.Infrastructure.SystemCouplingDataTransfer.Participants;
 using Melmedex.Simulation.Core.DataModel;
-using Melmedex.Simulation.Core.DataModel.Factories;
-using Melmedex.Simulation.Core.Helpers;
 using Melmedex.Simulation.Core.Queries;
 using Melmedex.Simulation.Core.Commands;
-using Melmedex.Simulation.Core.Updates;
-using Melmedex.Addins.Infrastructure.UserInterface.StaticHelpers;
-using Melmedex.Addins.Infrastructure.CommandImports.StaticHelpers;
-using Melmedex.Addins.Infrastructure.Converters.DataAPI;
 using Melmedex.Core.Preference.Queries;
-using Melmedex.Core.VirtualPaths;
 using Melmedex.Utilities;
 using Melmedex.Utilities.Collections;
 using Melmedex.Utilities.Registry;
 using Melmedex.SolverManager.ServerLib.ClientApi;
-using Melmedex.SolverManager.Servicelets;
-using Melmedex.Core.DataModel.Diagnostics.Queries;
 using Melmedex.Core.Commands;
-using Melmedex.Addins.Infrastructure.Common;
 using Melmedex.Core.FileManagement.Queries;
-using Melmedex.Core.ProjectSchematic.Queries;
-using Melmedex.Simulation.Core.Commands.DataSources;
 using Melmedex.Addins.Infrastructure.DataTransfer;
-using Melmedex.Simulation.Core.EngineeringData.Commands;
-using Melmedex.Simulation.Core.EngineeringData.Queries;
 using Melmedex.SolverManager.ServerLib;
 using Melmedex.Core.ProjectSchematic;
-using Melmedex.Addins.Infrastructure.DesignXplorerDataTransfer.External;
-using Melmedex.Addins.Infrastructure.DataTransfer.Extensions;
-using Melmedex.Core.JournalManagement;
 using Melmedex.Addins.Infrastructure.ApplicationManager;
-using Melmedex.Simulation.Core.Commands.CLR;
-using Melmedex.Core.DataModel.DataObjects.Impl;
-using Melmedex.Simulation.Core.Helpers.StaticHelpers;
 using Melmedex.Addins.Infrastructure.Units;
-using Melmedex.Core.BatchProcessing.Queries;
-using Melmedex.Utilities.Diagnostics;
-using Melmedex.Simulation.Core.Updates.NamedSelection;
-using Melmedex.Addins.Infrastructure.DataModelHelpers;
-using Melmedex.Simulation.Core.Updates.MaterialPointRequests;
-using Melmedex.Addins.Infrastructure.ApplicationManager.Messages;
 using System.Security.Cryptography;
-using Melmedex.Core.DataModel.EngBase;
-using Melmedex.Core.DataModel.ACTDataModel.Geometry.Engineering.Commands;
-using Melmedex.Core.DataModel.ACTDataModel.Geometry.Engineering.DataObjects;
-using Melmedex.Simulation.Core.EngineeringData.Commands.External;
-using Melmedex.Core.DataModel.ACTDataModel;
-using Melmedex.Core.DataModel.ACTDataModel.Geometry.CADGeometry.Commands;
-using Melmedex.Core.Units.Commands;
+using TemplatesLoader = Melmedex.Addins.Infrastructure.Xml.TemplatesLoader;
+using Melmedex.Addins.Infrastructure.SystemCouplingDataTransfer;
+using StringConstants = Melmedex.Simulation.Core.DataModel.StringConstants;
 
 namespace Melmedex.Simulation.Core
 {
@@ -772,7 +737,7 @@ namespace Melmedex.Simulation.Core
                 }
 
                 // Get system type from setup
-                DataReferenceSet results = GetSystemType.InvokeAndWait(context, container);
+                DataReferenceSet results = Queries.GetSystemTypeInvoker.InvokeAndWait(context, container);
                 // IQODIGO-6102 - if SystemType query result set is empty, it means we don't have
                 // the right configuration (i.e. Mechanical Model / Setup / Solution chain)
                 if (results.Count() == 0)

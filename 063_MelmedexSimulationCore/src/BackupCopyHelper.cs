@@ -7,7 +7,6 @@ using Melmedex.Core.Locale;
 using Melmedex.Core.DataModel;
 using Melmedex.Addins.Infrastructure.StaticHelpers;
 using System.Linq;
-using Melmedex.ProjectSchematic.DataModel.Inputs;
 using Melmedex.ProjectSchematic.Queries;
 using Melmedex.Simulation.Core.DataModel;
 
@@ -19,7 +18,7 @@ namespace Melmedex.Simulation.Core
 	internal class BackupCopyHelper : BackupHelperBase
 	{
 
-		public BackupCopyHelper(IFullContext context, DataContainerReference modelContainer, string contactToolDirectoryName) : base(context, modelContainer, contactToolDirectoryName)
+		public BackupCopyHelper(IFullContext context, DataContainerReference modelContainer, string contactToolDirectoryName = null) : base(context, modelContainer, contactToolDirectoryName)
 		{
 		}
 

@@ -3,41 +3,12 @@ using System;
 using Melmedex.Core;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
-using Melmedex.Core.DataModel.BaseObjectProperties;
-using Melmedex.Core.DataModel.DesignPoints;
 using Melmedex.Core.DataModel.ProjectSystem;
-using Melmedex.Core.DataModel.ResultDefinitions;
-using Melmedex.Core.DataModel.SyncMode;
-using Melmedex.Core.UI.Toolkit.Controls.ModalDialogs;
-using Melmedex.Core.UI.Toolkit.Models;
-using Melmedex.Simulation.Core.DataModel.Systems;
-using Melmedex.Core.Utilities;
-using Melmedex.ACT.WB1;
-using Melmedex.Core.DataModel.Messaging;
-using Melmedex.Prireza.FrameView.ProjectObjects;
-using Melmedex.Core.DataModel.BaseObjectDataAccess;
 using System.IO;
-using Melmedex.Core.DataModel.DataDefinitions;
-using Melmedex.Core.Simulation;
-using Melmedex.Core.DataModel.ImportExport;
-using Melmedex.Core.Utilities.Interfaces;
 using Melmedex.UI.Toolkit;
 using Melmedex.Math;
-using Melmedex.Services.Common.Localization;
-using Melmedex.Prireza.SyntaxCheck;
 using Melmedex.Simulation.Core.Queries;
-using Melmedex.Prireza.Logging;
-using Melmedex.Core.UI.Toolkit.Dialogs;
 using System.Diagnostics;
-using Melmedex.Simulation.Core.DeveloperExtensibilityUtilities;
-using Melmedex.Core.Utilities.Copy;
-using Melmedex.Core.Utilities.LibraryLoader;
-using Melmedex.Services.Utility;
-using Melmedex.Simulation.Core.Interop.ContributedProperties;
-using Melmedex.Prireza.FrameView;
-using Melmedex.Core.Extensions;
-using Melmedex.Simulation.Core.Utilities;
-using Melmedex.Services.Common.DesignPoint;
 
 namespace Melmedex.Simulation.Core{
 /// <summary>
@@ -53,6 +24,8 @@ public enum ExceptionTracingSwitchLevel
 {
     Off,
     All,
+    // The name other callers give the same level.
+    On = All,
 }
 
 /// <summary>
@@ -88,6 +61,9 @@ public enum MethodTracingSwitchLevel
     Entering,
     Exiting,
     Both,
+    // The names other callers give the same levels.
+    OnlyEnter = Entering,
+    OnlyExit = Exiting,
 }
 
 /// <summary>
@@ -98,5 +74,7 @@ public enum TraceOutputListenerSwitchSetting
     Console,
     Debug,
     FileStream,
+    // The product's own trace stream, which Addin.8.cs switches to.
+    PrirezaStream,
 }
 }

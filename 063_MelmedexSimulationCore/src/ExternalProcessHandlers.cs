@@ -4,22 +4,16 @@ using System.IO;
 using System.Linq;
 using Melmedex.Addins.Infrastructure.ApplicationManager;
 using Melmedex.Addins.Infrastructure.Exceptions;
-using Melmedex.Addins.Infrastructure.Messaging;
-using Melmedex.Addins.Infrastructure.Messaging.ComInterface;
 using Melmedex.Addins.Infrastructure.StaticHelpers;
-using Melmedex.Addins.Infrastructure.Standard;
 using Melmedex.Addins.Infrastructure.Utilities;
 using Melmedex.Core.Commands;
-using Melmedex.Core.Commands.Localization;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Core.Locale;
-using Melmedex.Core.Project;
 using Melmedex.ParameterManager;
-using Melmedex.ParameterManager.DataModel;
 using Melmedex.Simulation.Core.Commands;
 using Melmedex.Simulation.Core.DataModel;
-using Melmedex.Simulation.RemoteItf;
+using Melviren.Simulation.RemoteItf;
 using Melmedex.Utilities;
 using Melmedex.ProjectSchematic.Update;
 
@@ -28,7 +22,7 @@ namespace Melmedex.Simulation.Core
     /// <summary>
     /// External process handlers
     /// </summary>
-    internal static class ExternalProcessHandlers
+    internal static partial class ExternalProcessHandlers
     {
         internal static void CloseSimulationEditor(IProtectedContext context, DataContainerReference modelContainer)
         {
@@ -172,7 +166,7 @@ namespace Melmedex.Simulation.Core
         {
             var locator = new Output<DataReference>();
             // The model is saved before closing so that closing the editor loses no changes.
-            Save.InvokeAndWait(context, modelContainer, string.Empty /* directory-path*/, false /* relative path*/, locator);
+            SaveInvoker.InvokeAndWait(context, modelContainer, string.Empty /* directory-path*/, false /* relative path*/, locator);
             CloseSimulationEditor(context, modelContainer);
             
         }
@@ -186,7 +180,7 @@ namespace Melmedex.Simulation.Core
         public static void SaveDSDBAndCloseSimulationEditorForDPChanged(IFullContext context, DataContainerReference modelContainer)
         {
             var locator = new Output<DataReference>();
-            Save.InvokeAndWait(context, modelContainer, string.Empty /* directory-path*/, false /* relative path*/, locator);
+            SaveInvoker.InvokeAndWait(context, modelContainer, string.Empty /* directory-path*/, false /* relative path*/, locator);
             // True forces the process to be killed if client shutdown does not end it.
             CloseSimulationEditor(context, modelContainer, true);
         }

@@ -1,6 +1,6 @@
 using System.Collections.Generic;
-
 using Melmedex.Addins.Infrastructure.ModelAssembly;
+
 
 namespace Melmedex.Simulation.Core
 {

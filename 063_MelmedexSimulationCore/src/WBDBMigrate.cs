@@ -6,9 +6,8 @@ using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Core.Locale;
 using Melmedex.Simulation.Core.Commands;
-using Melmedex.WBDBMigrate.Addin;
+using static Melmedex.WBDBMigrate.Addin;
 using Melmedex.WBDBMigrate.DataModel;
-using Melmedex.WBDBMigrate.DataModel.Utilities;
 using System.IO;
 
 namespace Melmedex.Simulation.Core
@@ -77,7 +76,7 @@ namespace Melmedex.Simulation.Core
                                 {
                                     // On an exception the two lists keep their previous values,
                                     // because the assignments after this call are skipped.
-                                    output = ImportLegacyDatabase.InvokeAndWait(context , file.Path, false, null /* custom filter */);
+                                    output = ImportLegacyDatabaseInvoker.InvokeAndWait(context , file.Path, false, null /* custom filter */);
                                     legacyResumeCreatedMasterSystems = DataModelHelper.GetProperty<List<DataReference>>(context, output, "createdMasterSystems");
                                     legacyResumeCreatedContainers = DataModelHelper.GetProperty<List<DataContainerReference>>(context, output, "processedContainers");
                                 }

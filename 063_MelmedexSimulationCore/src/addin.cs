@@ -13,23 +13,17 @@ using Melmedex.Core.Locale;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.Persistence;
 using Melmedex.Core.Persistence.Migration;
-using Melmedex.Core.Persistence.PersistableModel;
-using Melmedex.Core.Persistence.Xaml;
-using Melmedex.Core.Queries;
-using Melmedex.Core.UI;
 using Melmedex.Core.Units;
 using Melmedex.Addins.Infrastructure.Utilities;
 using Melmedex.Addins.Infrastructure.Xml;
 using Melmedex.Addins.Infrastructure.Xml.TemplatesLoader;
 using Melmedex.Addins.Infrastructure.Preferences;
-using Melmedex.Addins.Infrastructure.ModelAssembly;
 using Melmedex.Addins.Infrastructure.Migration;
 
 using Melmedex.ProjectSchematic.Commands;
 using Melmedex.Simulation.Core.Commands;
 using Melmedex.Simulation.Core.DataModel;
 using Melmedex.ProjectSchematic;
-using Melmedex.Core.DataModel.Commands;
 
 namespace Melmedex.Simulation.Core
 {
@@ -66,16 +60,16 @@ namespace Melmedex.Simulation.Core
                     StaticHelper._context = context;
 
                     context.CommandManager.RegisterAllFromExecutingAssembly();
-                    Melmedex.Addins.Infrastructure.Utilities.LoadTimeInitializer.RegisterCommandsAndQueries(context);
-                    Melmedex.Addins.Infrastructure.Utilities.LoadTimeInitializer.LoadTranslation();
+                    Melmedex.Core.Addins.LoadTimeInitializer.RegisterCommandsAndQueries(context);
+                    Melmedex.Core.Addins.LoadTimeInitializer.LoadTranslation();
                 
 
                     // These keys match the migration scope strings used throughout this method,
                     // for example "Melmedex.Simulation.Core.Addin:SimulationSolution". Renaming
                     // one side without the other would break the match.
-                    Melmedex.Utilities.Factory<Melmedex.Core.DataModel.IApplicabilityEvaluator>.RegisterType(typeof(Simulation.Core.SolutionApplicabilityFilterEvaluator), "Melmedex.Simulation.Core.Addin:SimulationSolution");
-                    Melmedex.Utilities.Factory<Melmedex.Core.DataModel.IApplicabilityEvaluator>.RegisterType(typeof(ModelApplicabilityFilterEvaluator), "Melmedex.Simulation.Core.Addin:SimulationModel");
-                    Melmedex.Utilities.Factory<Melmedex.Core.DataModel.IApplicabilityEvaluator>.RegisterType(typeof(ResultApplicabilityFilterEvaluator), "Melmedex.Simulation.Core.Addin:SimulationResults");
+                    Melmedex.Utilities.Factory<Melmedex.Core.DataSpecs.IApplicabilityEvaluator>.RegisterType(typeof(Simulation.Core.SolutionApplicabilityFilterEvaluator), "Melmedex.Simulation.Core.Addin:SimulationSolution");
+                    Melmedex.Utilities.Factory<Melmedex.Core.DataSpecs.IApplicabilityEvaluator>.RegisterType(typeof(ModelApplicabilityFilterEvaluator), "Melmedex.Simulation.Core.Addin:SimulationModel");
+                    Melmedex.Utilities.Factory<Melmedex.Core.DataSpecs.IApplicabilityEvaluator>.RegisterType(typeof(ResultApplicabilityFilterEvaluator), "Melmedex.Simulation.Core.Addin:SimulationResults");
                     // File types are registered after the commands and evaluators above are in
                     // place.
                     RegisterFileTypes(context);

@@ -9,7 +9,6 @@ using Melmedex.ACT.Interfaces.Common;
 using Melmedex.ACT.Math;
 using Melmedex.ACT.Interfaces.Analysis;
 using Melmedex.ACT.Interfaces.Geometry;
-using Melmedex.ACT.WB1;
 using Microsoft.Scripting.Utils;
 using Melmedex.ACTLSDYNA.Interfaces;
 

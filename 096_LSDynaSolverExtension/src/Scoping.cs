@@ -3,10 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using MechanicalTools;
 using Melmedex.ACT.Math;
-using Melmedex.ACT.Math.Utilities;
-using Melmedex.ACT.Math.MathObjects;
-using Melmedex.ACT.Math.Plotting;
-using Melmedex.ACT.Math.PostprocessorTools;
 using Melmedex.ACT.Common;
 using Melmedex.ACT.Interfaces;
 using Melmedex.ACT.Interfaces.Analysis;
@@ -14,10 +10,7 @@ using Melmedex.ACT.Interfaces.Common;
 using Melmedex.ACT.Interfaces.Mechanical;
 using Melmedex.ACT.Interfaces.DataModel;
 using Melmedex.ACT.Interfaces.Geometry;
-using Melmedex.ACT.Interfaces.HtmlObject;
-using Melmedex.ACT.Interfaces.Materials;
 using Melmedex.ACT.Interfaces.Post;
-using Melmedex.ACT.Interfaces.Result.NativeExport;
 using Melmedex.ACT.Interfaces.UserObject;
 using Melmedex.ACT.Automation.Mechanical;
 
@@ -423,7 +416,7 @@ namespace LSDynaSolverExtension
                         }
                         
                     }
-                    else if (geometryNodeSelectionInfo.SelectionType == Melmedex.ACT.Interfaces.Common.SelectionTypeEnum.NodeIds)
+                    else if (geometryNodeSelectionInfo.SelectionType == Melmedex.ACT.Interfaces.Common.SelectionTypeEnum.MeshNodes)
                     {
                         geomNodes.UnionWith(geometryNodeSelectionInfo.Ids);
                     }
@@ -438,7 +431,7 @@ namespace LSDynaSolverExtension
                         }
                         
                     }
-                    else if (geometrySelectionInfo.SelectionType == Melmedex.ACT.Interfaces.Common.SelectionTypeEnum.NodeIds)
+                    else if (geometrySelectionInfo.SelectionType == Melmedex.ACT.Interfaces.Common.SelectionTypeEnum.MeshNodes)
                     {
                         nodeSetNodes.UnionWith(geometrySelectionInfo.Ids);
                     }
@@ -649,7 +642,7 @@ namespace LSDynaSolverExtension
                         var bodyType = geoBody.BodyType;
                             // Only surface bodies pass; solid and line bodies fail the shell
                             // check.
-                            isOnConsist = isOnConsist && (bodyType == GeoBodyTypeEnum.Surface);
+                            isOnConsist = isOnConsist && (bodyType == GeoBodyTypeEnum.GeoBodySheet);
                     }
                     else
                     {
@@ -688,7 +681,7 @@ namespace LSDynaSolverExtension
                         var bodyType = geoBody.BodyType;
                             // Only line bodies pass; the message is a fixed text rather than a
                             // resource string like the other checks.
-                            isOnConsist = isOnConsist && (bodyType == GeoBodyTypeEnum.Line);
+                            isOnConsist = isOnConsist && (bodyType == GeoBodyTypeEnum.GeoBodyWire);
                     }
                     else
                     {
@@ -727,7 +720,7 @@ namespace LSDynaSolverExtension
 
                     if (ids.Count() == 1)
                     {
-                        if (selInf.SelectionType == Melmedex.ACT.Interfaces.Common.SelectionTypeEnum.NodeIds)
+                        if (selInf.SelectionType == Melmedex.ACT.Interfaces.Common.SelectionTypeEnum.MeshNodes)
                         {
                             onNode = true;
                         }

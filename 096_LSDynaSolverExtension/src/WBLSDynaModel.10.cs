@@ -8,33 +8,22 @@ using Melmedex.ACT.Automation.Mechanical;
 using Melmedex.ACT.Interfaces.Analysis;
 using Melmedex.ACT.Interfaces.Common;
 using Melmedex.ACT.Interfaces.Geometry;
-using Melmedex.ACT.Interfaces.Material;
 using Melmedex.ACT.Interfaces.Mesh;
-using Melmedex.ACT.Automation.Mechanical.Connections;
-using Melmedex.ACT.Core.Materials;
 using Melmedex.ACT.Core.UserObject;
 using Melmedex.ACT.Interfaces.UserObject;
 using Melmedex.Core.Units;
 using LSDynaSolverExtension.FEM;
 using LSDynaSolverExtension.KeyWords.Boundary;
 using LSDynaSolverExtension.KeyWords.Constrained;
-using LSDynaSolverExtension.KeyWords.General;
 using LSDynaSolverExtension.KeyWords.Contact;
 using LSDynaSolverExtension.KeyWords.Define;
 using LSDynaSolverExtension.KeyWords.Initial;
 using LSDynaSolverExtension.KeyWords.Load;
 using LSDynaSolverExtension.KeyWords.ALE;
-using LSDynaSolverExtension.KeyWords.Material;
 using LSDynaSolverExtension.KeyWords.Part;
 using LSDynaSolverExtension.KeyWords.Rigid;
 using LSDynaSolverExtension.KeyWords.Section;
-using LSDynaSolverExtension.KeyWords.SEA;
 using MechanicalTools;
-using Keyword = LSDynaSolverExtension.KeyWords.General.Keyword;
-using MobileKeyWord = LSDynaSolverExtension.KeyWords.Rigid.Mobile;
-using MobileKeyWordStates = LSDynaSolverExtension.KeyWords.Rigid.MobileState;
-using Boundary = LSDynaSolverExtension.KeyWords.Boundary.Boundary;
-using LSDynaSolverExtension.KeyWords.PartAdaptive;
 
 namespace LSDynaSolverExtension
 {
@@ -274,7 +263,7 @@ namespace LSDynaSolverExtension
 
         private bool ModelHasLineBodies()
         {
-            var lineBody = _parts.FirstOrDefault(o => (o.Body).BodyType == GeoBodyTypeEnum.Line);
+            var lineBody = _parts.FirstOrDefault(o => (o.Body).BodyType == GeoBodyTypeEnum.GeoBodyWire);
             if (lineBody != null)
             {
                 return true;
@@ -293,7 +282,7 @@ namespace LSDynaSolverExtension
             if (ids.Any())
             {
                 if (ids.Select(componentid => _analysis.GeoData.GeoEntityById(componentid) as IGeoBody)
-                    .Any(body => body != null && body.BodyType == GeoBodyTypeEnum.Line))
+                    .Any(body => body != null && body.BodyType == GeoBodyTypeEnum.GeoBodyWire))
                 {
                     return true;
                 }
@@ -384,7 +373,7 @@ namespace LSDynaSolverExtension
                 IGeoBody body = _analysis.GeoData.GeoEntityById(i) as IGeoBody;
                 if (body != null)
                 {
-                    if (body.BodyType == GeoBodyTypeEnum.Line)
+                    if (body.BodyType == GeoBodyTypeEnum.GeoBodyWire)
                     {
                         LineBodies.Add(body.Id);
                     }
@@ -678,7 +667,7 @@ namespace LSDynaSolverExtension
                         }
                     }
                     //Spot Weld By Component
-                    if (firstType == GeometrySelectionTypeEnum.GeometryComponent)
+                    if (firstType == GeometrySelectionTypeEnum.NamedSelection)
                     {
                         IdFirst = _analysis.ComponentById(first.Id).Ids[0];
                         var nids = _analysis.MeshData.MeshRegionById(IdFirst).NodeIds;
@@ -697,7 +686,7 @@ namespace LSDynaSolverExtension
                         }
                     }
                     //Spot Weld By Component
-                    if (secondType == GeometrySelectionTypeEnum.GeometryComponent)
+                    if (secondType == GeometrySelectionTypeEnum.NamedSelection)
                     {
                         IdSecond = _analysis.ComponentById(second.Id).Ids[0];
                         var nids = _analysis.MeshData.MeshRegionById(IdSecond).NodeIds;

@@ -10,6 +10,7 @@ using System.Reflection;
 using System.Text;
 using Melmedex.Addins.Infrastructure.Events;
 using Melmedex.Core.Addins;
+using Melmedex.UI.Workspaces;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Core.Events;
@@ -18,6 +19,7 @@ using Melmedex.Core.ServiceProviders;
 using Melmedex.ParameterManager;
 using Melmedex.ProjectSchematic;
 using Melmedex.UI;
+using Melmedex.UI.Standard;
 using Melmedex.UI.Interfaces;
 using Melmedex.UI.Toolkit;
 using Melmedex.Utilities;
@@ -50,6 +52,9 @@ namespace Melmedex.Host
         {
             Load(new ProjectSchematicAddin());
             Load(new ParameterManagerAddin());
+            // The host's own File menu: open, save and save as.
+            foreach (Type file in new[] { typeof(OpenProjectOperation), typeof(SaveProjectOperation), typeof(SaveProjectAsOperation) })
+                if (!UIManager.Instance.Operations.Contains(file)) UIManager.Instance.Operations.Add(file);
             string framework = typeof(AddinBase).Assembly.GetName().Name;
             List<Assembly> parts = new List<Assembly>();
             foreach (string file in Directory.GetFiles(directory, "*.dll").OrderBy(f => f))
@@ -72,8 +77,12 @@ namespace Melmedex.Host
             foreach (Assembly assembly in ordered)
                 foreach (Type type in LoadableTypes(assembly).Where(IsAddin).OrderBy(t => t.FullName))
                     Load((AddinBase)Activator.CreateInstance(type));
+            // The window's workspace is made once the GUI is defined: the GUI add-ins add their views to it.
+            UIManager.Instance.EventManager.Publish(new StandardEvent { Name = "WorkspaceCreated" }.SetData("Workspace", Melmedex.UI.Workspaces.Workspace.Default));
             // The new project is loaded: its entities exist.
             FrameworkEvents.Instance.OnEntitiesCreated(new FrameworkEventArgs(Session.CommandManager.RootContext, new StandardEvent()));
+            // The window opens its workspace once the add-ins are loaded.
+            UIManager.Instance.EventManager.Publish(new WorkspaceCreatedEvent(Workspace.Default));
         }
 
         private static void AddInOrder(Assembly assembly, List<Assembly> parts, List<Assembly> ordered)
@@ -144,13 +153,20 @@ namespace Melmedex.Host
             return failed;
         }
 
-        /// <summary>Tells the add-ins that the session ends, then ends the programs they started and left running.</summary>
+        /// <summary>
+        /// Tells the add-ins that the session ends, then ends the programs they started and left running and waits
+        /// until they are gone. A session ends once.
+        /// </summary>
         public void Exit()
         {
-            FrameworkEvents.Instance.OnSessionExiting(new FrameworkEventArgs(Session.CommandManager.RootContext,
+            if (exited) return;
+            exited = true;
+            Session.FrameworkEvents.OnSessionExiting(new FrameworkEventArgs(Session.CommandManager.RootContext,
                 new StandardEvent().SetData(EventArgumentIds.CommandContext, Session.CommandManager.RootContext)));
             Singleton<ProcessMonitor>.Instance.KillAll();
         }
+
+        private bool exited;
 
         private static string Describe(Exception e)
         {
@@ -245,8 +261,8 @@ namespace Melmedex.Host
         {
             if (tokens.Count < 2) throw new FormatException("gui needs the name of an operation.");
             UIManager manager = UIManager.Instance;
-            Type operation = manager.FindOperation(Unquote(tokens[1]));
-            manager.View.Selected.Clear();
+            Melmedex.UI.Views.View schematic = manager.View, view = schematic;
+            schematic.Selected.Clear();
             DialogAnswers.Clear();
             foreach (string token in tokens.Skip(2))
             {
@@ -254,20 +270,65 @@ namespace Melmedex.Host
                 switch (pair.Key)
                 {
                     case "select":
-                        manager.View.Selected.Add(Convert(pair.Value, typeof(object)));
+                        view.Selected.Add(SelectedIn(view, Convert(pair.Value, typeof(object))));
+                        break;
+                    case "view":
+                        view = Melmedex.UI.Workspaces.Workspace.Default.GetView(Unquote(pair.Value), true);
+                        if (view == null) throw new ArgumentException("The workspace has no view '" + pair.Value + "'.");
+                        view.Selected.Clear();
                         break;
                     case "file":
                     case "answer":
                         DialogAnswers.Add(Unquote(pair.Value));
                         break;
                     default:
-                        throw new ArgumentException("A gui line takes select=, file= and answer=, not '" + pair.Key + "'.");
+                        throw new ArgumentException("A gui line takes select=, view=, file= and answer=, not '" + pair.Key + "'.");
                 }
             }
-            if (!manager.CanInvoke(operation)) throw new InvalidOperationException("The operation '" + tokens[1] + "' is not available for this selection.");
-            manager.InvokeOperation(operation);
+            // The operation runs in the view its menu was opened in.
+            manager.View = view;
+            // The host's menus are used by someone at the screen: the main window is there where a display is.
+            FrameWindow frame = manager.MainWindow;
+            if (frame.Window == null && HasDisplay) frame.Window = new System.Windows.Forms.Form { Text = "Host" };
+            bool interactive = UIManager.IsRunningInteractively;
+            UIManager.IsRunningInteractively = true;
+            try
+            {
+                // Found once the selection is set: of several operations of that name, the one the selection's menu shows.
+                Type operation = manager.FindOperation(Unquote(tokens[1]));
+                if (!manager.CanInvoke(operation)) throw new InvalidOperationException("The operation '" + tokens[1] + "' is not available for this selection.");
+                manager.InvokeOperation(operation);
+            }
+            finally
+            {
+                manager.View = schematic;
+                UIManager.IsRunningInteractively = interactive;
+            }
             output.WriteLine("  done");
             return new LineResult();
+        }
+
+        /// <summary>In a view showing a tree, a text selects the object of the node of that text; else the value itself.</summary>
+        private static object SelectedIn(Melmedex.UI.Views.View view, object value)
+        {
+            Melmedex.UI.Views.TableView table = view as Melmedex.UI.Views.TableView;
+            Melmedex.UI.Views.TreeTableAdapter adapter = table == null ? null : table.TableModel as Melmedex.UI.Views.TreeTableAdapter;
+            if (!(value is string) || adapter == null || adapter.TreeModel == null) return value;
+            Melmedex.UI.Views.TreeModel tree = adapter.TreeModel;
+            Queue<Melmedex.UI.Views.TreeNodeInfo> nodes = new Queue<Melmedex.UI.Views.TreeNodeInfo>(tree.GetRoots(adapter.TreeContext));
+            while (nodes.Count > 0)
+            {
+                Melmedex.UI.Views.TreeNodeInfo node = nodes.Dequeue();
+                if (node.DisplayText == (string)value) return node.Tag;
+                foreach (Melmedex.UI.Views.TreeNodeInfo child in tree.GetChildren(node)) nodes.Enqueue(child);
+            }
+            return value;
+        }
+
+        /// <summary>Whether windows can be opened (on Unix: an X display is set).</summary>
+        private static bool HasDisplay
+        {
+            get { return Environment.OSVersion.Platform != PlatformID.Unix || !string.IsNullOrEmpty(Environment.GetEnvironmentVariable("DISPLAY")); }
         }
 
         private static Type MemberType(MemberInfo member)

@@ -25,26 +25,25 @@ namespace Melviren.ModelConverter.RemoteLib
 
         public string MechdbFilePath { get; set; }
         public string SourceName { get; set; }
-        public Dictionary<string, object> TransformProperties { get; set; }
-        public int NumberOfCopies { get; set; }
-        public bool TransformOriginal { get; set; }
-        public AddinMeshRenumberingType RenumberType { get; set; }
-        public int Offset { get; set; }
+        public AddinMeshRenumberingType RenumberType { get { return MeshIdRenumbering; } set { MeshIdRenumbering = value; } }
+        /// <summary>The 9th constructor argument (063 passes the last assembly version there).</summary>
+        public int Offset { get { return LastAssemblyVersion; } set { LastAssemblyVersion = value; } }
     }
 
     /// <summary>An upstream mesh given (as older versions wrote it) as a geometry database and a mesh file.</summary>
     [Serializable]
     public class PmdbAcmoFileOption : BaseModelAssemblyFile
     {
+        /// <summary>The source is the upstream cell's container (054) or the name of the simulation type it comes from (063).</summary>
         public PmdbAcmoFileOption(string name, string geometryHash, string pmdbFilePath, string acmoFilePath, string geometryName,
-            DataContainerReference sourceContainer, Dictionary<string, object> transformProperties, int numberOfCopies,
+            object sourceContainer, Dictionary<string, object> transformProperties, int numberOfCopies,
             bool transformOriginal, AddinMeshRenumberingType renumberType, ModelAssemblyInputSourceType sourceType,
             int nodeOffset, int elementOffset) : base(name, geometryHash)
         {
             PmdbFilePath = pmdbFilePath;
             AcmoFilePath = acmoFilePath;
             GeometryName = geometryName;
-            SourceContainerName = sourceContainer == null ? null : sourceContainer.Name;
+            SourceContainerName = sourceContainer is DataContainerReference container ? container.Name : sourceContainer as string;
             TransformProperties = transformProperties;
             NumberOfCopies = numberOfCopies;
             TransformOriginal = transformOriginal;
@@ -54,16 +53,19 @@ namespace Melviren.ModelConverter.RemoteLib
             ElementOffset = elementOffset;
         }
 
+        /// <summary>A file option without id offsets (the ids are kept).</summary>
+        public PmdbAcmoFileOption(string name, string geometryHash, string pmdbFilePath, string acmoFilePath, string geometryName,
+            object sourceContainer, Dictionary<string, object> transformProperties, int numberOfCopies,
+            bool transformOriginal, AddinMeshRenumberingType renumberType, ModelAssemblyInputSourceType sourceType)
+            : this(name, geometryHash, pmdbFilePath, acmoFilePath, geometryName, sourceContainer, transformProperties, numberOfCopies,
+                transformOriginal, renumberType, sourceType, 0, 0)
+        {
+        }
+
         public string PmdbFilePath { get; set; }
         public string AcmoFilePath { get; set; }
         public string GeometryName { get; set; }
         public string SourceContainerName { get; set; }
-        public Dictionary<string, object> TransformProperties { get; set; }
-        public int NumberOfCopies { get; set; }
-        public bool TransformOriginal { get; set; }
-        public AddinMeshRenumberingType RenumberType { get; set; }
-        public ModelAssemblyInputSourceType SourceType { get; set; }
-        public int NodeOffset { get; set; }
-        public int ElementOffset { get; set; }
+        public AddinMeshRenumberingType RenumberType { get { return MeshIdRenumbering; } set { MeshIdRenumbering = value; } }
     }
 }

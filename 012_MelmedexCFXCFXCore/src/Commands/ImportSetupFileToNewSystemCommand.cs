@@ -1,14 +1,11 @@
 using System.Collections.Generic;
 using System.IO;
 using Melmedex.Core.Commands;
-using Melmedex.Core.Data.Wbdb;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.DataObjects;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Core.DataSpecs;
 using Melmedex.Core.Locale;
-using Melmedex.Core.Math;
-using Melmedex.Core.ParameterManagement;
 using Melmedex.Core.Persistence;
 using Melmedex.Core.Units;
 using Melmedex.ProjectSchematic.Data;
@@ -23,7 +20,7 @@ namespace Melmedex.CFX.CFXCore.Commands
     /// without extension, so "pump.cas" gives a system named "pump".
     /// </summary>
     [CommandAttribute("ImportSetupFileToNewSystem", Namespace = "CFX")]
-    public class ImportSetupFileToNewSystemCommand
+    public class ImportSetupFileToNewSystemCommand : ICommand
     {
         public void Execute(IFullContext context)
         {
@@ -44,7 +41,7 @@ namespace Melmedex.CFX.CFXCore.Commands
             context.ProgressMonitor.TaskStatus = message;
 
             // Create the new system.
-            DataReference systemRef = Melmedex.CFX.Foundation.Commands.CreateSystemForImportCommand.InvokeAndWait(
+            DataReference systemRef = Melmedex.CFX.Foundation.Commands.CreateSystemForImportInvoker.InvokeAndWait(
                 context, "CFX", systemName, "CFXPhysicsTemplate");
             // The 10 units are reported even when no system comes back.
             context.ProgressMonitor.UpdateTask(10, info);
@@ -58,7 +55,7 @@ namespace Melmedex.CFX.CFXCore.Commands
             setupEntity = context.Project.Bind<ComponentEntity>(systemRef);
             // The sub-monitor takes the remaining 90 units, so the Setup import reports its own
             // progress inside this task's total.
-            CFXCore.Commands.ImportSetupCommand.InvokeAndWait(
+            CFXCore.Commands.ImportSetupInvoker.InvokeAndWait(
                 context, context.ProgressMonitor.CreateSubProgressMonitor(90), setupEntity.DataContainer, FilePath);
 
             context.ProgressMonitor.EndTask(info);

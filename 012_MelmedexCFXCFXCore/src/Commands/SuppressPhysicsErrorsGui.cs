@@ -11,7 +11,7 @@ namespace Melmedex.CFX.CFXCore.Commands
     /// Gui item for the SuppressPhysicsErrors command
     /// </summary>
     [GuiOperation( "Suppress Physics Errors", ImageName = "CFXPre", AllowNestedOperations = true )]
-    [Visibility( AttributeOptions.VisibilityOptions.AllverticalViews | AttributeOptions.VisibilityOptions.CFXPre )]
+    [Visibility( AttributeOptions.AllverticalViews | AttributeOptions.CFXPre )]
     [ContextMenuEntry]
     public class SuppressPhysicsErrorsGui : IGuiOperation, IGuiOperationContainer
     {
@@ -26,7 +26,7 @@ namespace Melmedex.CFX.CFXCore.Commands
             // With no setup container selected, the command is not run and nothing happens.
             if ( selectedSetupCont != null )
             {
-                SuppressPhysicsErrorsCommand.InvokeAndWait( context.CommandContext, selectedSetupCont );
+                SuppressPhysicsErrorsInvoker.InvokeAndWait( context.CommandContext, selectedSetupCont );
             }
         }
 

@@ -78,7 +78,7 @@ namespace Melmedex.CFX.CFXCore.Commands
             command.CallWithCouplingService(context, CouplingServiceHost, CouplingServicePort, CouplingLicensingId, CouplingServiceHost, CouplingLicensingPort);
         
             Melmedex.ProjectSchematic.UpdateState state = null;
-            command.UpdateState.TryGetNoWait(ref state);
+            command.UpdateState.TryGetNoWait(out state);
         }
         
         public override void ValidateArguments(IFullContext context)

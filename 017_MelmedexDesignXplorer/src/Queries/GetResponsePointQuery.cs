@@ -1,3 +1,4 @@
+using Locale = Melmedex.Core.Locale;
 using Melmedex.Core;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
@@ -24,7 +25,7 @@ namespace Melmedex.DesignXplorer.Queries
     /// </code>
     /// </example>
     [Query("GetResponsePoint", Namespace="Parameters", Exposure = ExposureLevel.Public)]
-    [Melmedex.Core.DataModel.DataEntityMethodForJournaling("Melmedex.DesignXplorer.Commands.Addin:ResponseSurface", "ResponseSurfaceModel", "GetResponsePoint")]
+    [Melmedex.Core.Commands.DataEntityMethodForJournaling("Melmedex.DesignXplorer.Commands.Addin:ResponseSurface", "ResponseSurfaceModel", "GetResponsePoint")]
     public class GetResponsePointQuery : GetPointBaseQuery, IQuery
     {
         /// <summary>

@@ -11,6 +11,7 @@ using Melmedex.UI.Dialogs;
 using Melmedex.EKM.Gui;
 using Melmedex.Utilities;
 using Melmedex.UI.Toolkit.Drawing;
+using Color = Melmedex.Utilities.Color;
 using Melmedex.UI;
 
 namespace Melmedex.EKM.Dialogs
@@ -204,6 +205,7 @@ namespace Melmedex.EKM.Dialogs
                 return;
             }
             ListViewItem item = GetSelectedItem(_fileListView);
+            if (item != null) _contextMenuItem.Show();
         }
 
         /// <summary>

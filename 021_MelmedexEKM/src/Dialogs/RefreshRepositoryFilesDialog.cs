@@ -3,6 +3,7 @@ using Melmedex.UI.Toolkit;
 using Melmedex.Core.Locale;
 using Melmedex.Utilities;
 using Melmedex.UI.Toolkit.Drawing;
+using Color = Melmedex.Utilities.Color;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.ProjectSystem;

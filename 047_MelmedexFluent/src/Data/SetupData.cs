@@ -4,6 +4,7 @@ using System.Threading;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.DataObjects;
+using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Core.DataSpecs;
 using Melmedex.Core.ServiceProviders;
 using Melmedex.Fluent.Common;
@@ -34,6 +35,55 @@ namespace Melmedex.Fluent.Data
             Files = new List<DataReference>();
             Events = new List<Dictionary<string, string>>();
             Errors = new List<string>();
+        }
+
+        /// <summary>Set while a design point update of the cell runs through the remote solve manager.</summary>
+        public static bool IsDPRSMUpdateInProgress;
+
+        /// <summary>The case file imported into the cell; null until one is.</summary>
+        [Spec(Usage = SpecUsage.Local, Exposure = ExposureLevel.Internal)]
+        public string CaseFile { get; set; }
+
+        /// <summary>The data file imported with the case (case and data); null where the case came alone.</summary>
+        [Spec(Usage = SpecUsage.Local, Exposure = ExposureLevel.Internal)]
+        public string DataFile { get; set; }
+
+        /// <summary>The Scheme file the solver loads when it starts; empty when none is registered.</summary>
+        [Spec(Usage = SpecUsage.Local, Exposure = ExposureLevel.Internal)]
+        public string SchemeFile { get; set; }
+
+        /// <summary>Whether the solver reports the warnings of reading the case.</summary>
+        public bool WarningsDuringReadCase { get; set; }
+
+        /// <summary>The data of the solution cell that solves this setup; null where there is none.</summary>
+        public SolutionData GetSolutionObject(IQueryContext context)
+        {
+            DataContainerReference solution = Melmedex.Fluent.Commands.Utilities.GetSolutionContainer(context, Container.ContainerReference);
+            return solution == null ? null : Melmedex.Fluent.Commands.Utilities.GetFluentSolutionObject(solution, context);
+        }
+
+        /// <summary>Whether the solver of the cell runs.</summary>
+        public bool IsEditorOpen(IQueryContext context)
+        {
+            return Communicator != null && Communicator.IsEditorAlive;
+        }
+
+        /// <summary>The solver's working directory.</summary>
+        public string GetWorkingDirectory(IQueryContext context)
+        {
+            return Melmedex.Fluent.Commands.Utilities.GetFluentDirectory(context, Container.ContainerReference);
+        }
+
+        /// <summary>The data of the meshing (TGrid) cell that feeds this setup; null where none does.</summary>
+        public TGridData GetTGridDataObject(IQueryContext context)
+        {
+            foreach (UpstreamObject upstream in UpstreamConnectionObjects)
+            {
+                if (upstream.UpstreamObjectReference == null) continue;
+                TGridData tgrid = Melmedex.Fluent.Commands.Utilities.GetFluentTGridObject(upstream.UpstreamObjectReference.Container, context);
+                if (tgrid != null) return tgrid;
+            }
+            return null;
         }
 
         /// <summary>The communicator of the running solver; null while none runs.</summary>

@@ -2,13 +2,10 @@ using System;
 using System.CodeDom.Compiler;
 
 using Melmedex.Core.Commands;
-using Melmedex.Core.Skinning.Controls;
+using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Core.Units;
-using Melmedex.Core.Units.Geometry;
-using Melmedex.Core.Units.Structural;
 using Melmedex.Utilities;
 using Melmedex.Core.DataModel.DataObjects;
-using Melmedex.Core.DataModel.EntityObjects;
 using Melmedex.Core.ProgressMonitoring;
 
 
@@ -19,7 +16,7 @@ namespace Melmedex.ICEngine.Commands
     /// </summary>
     [Command( Namespace = "ICEngine", Name = "UpdateICEComponent" )]
     [DataContainerMethodForJournaling( "Melmedex.ICEngine.Addin:ICEContainer", "Update" )]
-    public partial class UpdateICEComponentCommand
+    public partial class UpdateICEComponentCommand : ICommand
     {
         /// <summary>The container for the ICE component</summary>
         [Parameter]

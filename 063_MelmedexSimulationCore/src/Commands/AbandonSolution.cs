@@ -1,13 +1,10 @@
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataSpecs;
 using Melmedex.Core.Commands;
-using Melmedex.Core.Diagnostics.InstallTime;
 using Melmedex.Core.DataModel.DataObjects;
-using Melmedex.Common.Storage;
 using Melmedex.JobManager;
 using Melmedex.Core.Units;
 using Melmedex.Addins.Infrastructure.StaticHelpers;
-using Melmedex.Addins.Infrastructure.Solving.Rsm;
 using Melmedex.Addins.Infrastructure.Solving.Sec;
 using Melmedex.Simulation.Core.DataModel.StringConstants;
 
@@ -54,7 +51,7 @@ namespace Melmedex.Simulation.Core.Commands
                             // Cancelling every job first, before any record is deleted, keeps each
                             // job id readable from its task. An exception ends the cancel loop, so
                             // later tasks in the list keep running jobs.
-                            JobManager.Instance.CancelJob(JobToken.Parse(solutionTask.JobId), true);
+                            Melmedex.JobManager.JobManager.Instance.CancelJob(JobToken.Parse(solutionTask.JobId), true);
                         }
                     }
                 }

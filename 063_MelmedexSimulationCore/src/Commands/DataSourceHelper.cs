@@ -5,17 +5,15 @@ using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.Commands;
 using Melmedex.Addins.Infrastructure.StaticHelpers;
-using Melmedex.Core.Dialogs;
 using Melmedex.ProjectSchematic;
 using Melmedex.Utilities.Collections;
-using Melmedex.Core.Internal;
 using Melmedex.Utilities;
 using Melmedex.Core.Framework;
-using Melmedex.Core.Otrees;
 using Melmedex.Simulation.Core.Queries;
 using Melmedex.Addins.Infrastructure.Xml;
 using ComponentInput = Melmedex.Addins.Infrastructure.Xml.TemplatesLoader.ComponentInput;
 using SystemClass = Melmedex.Addins.Infrastructure.Xml.TemplatesLoader.SystemClass;
+using System.Linq;
 
 namespace Melmedex.Simulation.Core.Commands
 {

@@ -14,7 +14,6 @@ using Melmedex.Core.DataModel.DataObjects;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Core.FileManagement.Commands;
 using Melmedex.Core.FileManagement.Queries;
-using Melmedex.Core.Parameters;
 
 using Melmedex.Addins.Infrastructure;
 using Melmedex.Addins.Infrastructure.CommandUtilities;
@@ -24,6 +23,7 @@ using Melmedex.Simulation.Core.DataModel;
 using Melmedex.ProjectSchematic;
 using Melmedex.Addins.Infrastructure.DataTransfer;
 using Melmedex.Simulation.Core.Commands;
+using StringConstants = Melmedex.Simulation.Core.DataModel.StringConstants;
 
 
 namespace Melmedex.Simulation.Core.Commands

@@ -1,12 +1,9 @@
 using System;
 using System.Collections.Generic;
 using Melviren.Simulation.RemoteItf;
-using Melviren.Simulation.RemoteItf.GeometryExport;
 using Melmedex.Addins.Infrastructure;
-using Melmedex.Addins.Infrastructure.Commands;
 using Melmedex.Addins.Infrastructure.StaticHelpers;
 using Melmedex.Addins.Infrastructure.Xml.TemplatesLoader;
-using Melmedex.Common.Interop.DSApp;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.DataObjects;
@@ -14,12 +11,13 @@ using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Core.FileManagement.Commands;
 using Melmedex.ProjectSchematic;
 using Melmedex.ProjectSchematic.Queries;
-using Melmedex.Simulation.Core.CustomSchematic;
 using Melmedex.Simulation.Core.DataModel;
 using Melmedex.Simulation.Core.DataModel.StringConstants;
 using Melmedex.Utilities;
 using System.Linq;
 using Melmedex.Addins.Infrastructure.Xml;
+using StringConstants = Melmedex.Simulation.Core.DataModel.StringConstants;
+using TemplatesLoader = Melmedex.Addins.Infrastructure.Xml.TemplatesLoader;
 
 namespace Melmedex.Simulation.Core.Commands
 {

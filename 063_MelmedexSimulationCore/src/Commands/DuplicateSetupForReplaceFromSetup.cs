@@ -1,11 +1,10 @@
 using System.Runtime.CompilerServices;
-using Melviren.Simulation.Core.DataSource;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.DataObjects;
 using Melmedex.Addins.Infrastructure.StaticHelpers;
-using Melmedex.ACT.Automation;
 using Melmedex.Simulation.Core.DataModel;
+using StringConstants = Melmedex.Simulation.Core.DataModel.StringConstants;
 namespace Melmedex.Simulation.Core.Commands
 {
     /// <summary>

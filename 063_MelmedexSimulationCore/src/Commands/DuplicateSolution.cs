@@ -3,24 +3,18 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Diagnostics.CodeAnalysis;
 using Melmedex.Core.Commands;
-using Melmedex.Core.Data;
 using Melmedex.Core.DataModel;
-using Melmedex.Core.DataModel.Interfaces;
 using Melmedex.Core.DataModel.ProjectSystem;
-using Melmedex.Core.DataModel.Undo;
 using Melmedex.Core.DataSpecs;
 using Melmedex.Core.Locale;
-using Melmedex.Core.DataModel.References;
 using Melmedex.Addins.Infrastructure.StaticHelpers;
 using Melmedex.ProjectSchematic;
 using Melmedex.ProjectSchematic.Commands;
 using Melmedex.ProjectSchematic.Queries;
-using Melmedex.Core.Commands.DataSpecs;
 using Melmedex.Core.ProgressMonitoring;
 using Melmedex.Utilities;
-using Melmedex.Simulation.Core.DataSpecs;
 using Melmedex.Addins.Infrastructure;
-using Melmedex.Core.Interfaces;
+using Melmedex.Addins.Infrastructure.CommandUtilities;
 
 namespace Melmedex.Simulation.Core.Commands
 {
@@ -250,7 +244,7 @@ namespace Melmedex.Simulation.Core.Commands
         // Asks whether a setup built from sourceTemplate can still take solution data from the new
         // solution template, given both systems' attributes. Only the
         // "SimulationSolutionDataInternal" transfer type is tested.
-        var canTransfer = SetupCanUseTransferData.InvokeAndWait(context, newTemplateRef,
+        var canTransfer = SetupCanUseTransferDataInvoker.InvokeAndWait(context, newTemplateRef,
           sourceTemplate, "",
           new SystemPropertyDictionary(newItemAttributesTemp),
           new SystemPropertyDictionary(currentSystemAttributesTemp),
@@ -319,7 +313,7 @@ namespace Melmedex.Simulation.Core.Commands
 
       Output<DataContainerReference> output = new Output<DataContainerReference>();
 
-      CreateSolutionContainer.InvokeAndWait(context, Name, upstreamEntity, output,
+      CreateSolutionContainerInvoker.InvokeAndWait(context, Name, upstreamEntity, output,
         AllSystemProperties);
       // CreatedContainer is set only when the create command produced a value.
       CreatedContainer.SetIfNotNull(output.Get());

@@ -6,7 +6,6 @@ using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Core.ProgressMonitoring;
-using Melmedex.Core.Plugins;
 
 namespace Melmedex.Simulation.Core.Commands
 {
@@ -46,7 +45,7 @@ namespace Melmedex.Simulation.Core.Commands
 				{
 					if (!simulationConnectionObject.IsRunning())
 					{
-						StartSimulationEditor.InvokeAndWait(context, Container, true, true, false);
+						StartSimulationEditorInvoker.InvokeAndWait(context, Container, true, true, false);
 					}
 					int resultDsId = StateHelper.GetDSIdForContainer(context, Container);
 					RestartAvailable.Set(simulationConnectionObject.MechanicalApplicationApi.IsRestartAvailable(resultDsId));

@@ -16,7 +16,6 @@ using Melmedex.Core.ProgressMonitoring;
 using Melmedex.Addins.Infrastructure.CommandUtilities;
 using Melmedex.Addins.Infrastructure.DataTransfer;
 using Melmedex.Addins.Infrastructure.Exceptions;
-using Melmedex.Addins.Infrastructure.ModelAssembly;
 using Melmedex.Addins.Infrastructure.StaticHelpers;
 using Melmedex.Addins.Infrastructure.Utilities;
 
@@ -30,7 +29,7 @@ using Melmedex.ProjectSchematic.Update;
 using Melmedex.Simulation.Core.DataModel;
 using Melmedex.Simulation.Core.DataModel.StringConstants;
 using Melmedex.Simulation.Core.Commands.Refresh;
-using Melmedex.Simulation.Core.Simulation.Core.Simulation.Exceptions;
+using Melmedex.Simulation.Core.Exceptions;
 
 using Melviren.Simulation.RemoteItf;
 
@@ -38,6 +37,8 @@ using Melviren.ModelConverter.RemoteLib;
 using Melviren.ModelConverter.RemoteLib.AddinWorkflow;
 using Melviren.ModelConverter.RemoteLib.ModelConverter.Model_Assembly;
 using Melviren.ModelConverter.RemoteLib.Exceptions;
+using Melmedex.Addins.Infrastructure.ModelAssembly;
+using UnconsumedModelAssemblyChanges = Melmedex.Simulation.Core.DataModel.UnconsumedModelAssemblyChanges;
 
 namespace Melmedex.Simulation.Core.Commands
 {
@@ -2824,7 +2825,7 @@ namespace Melmedex.Simulation.Core.Commands
         }
 
         [GeneratedCode("Melmedex.Core.CodeGeneration", "0.0")]
-        public static void InvokeAndWait(IProtectedContext context, DataContainerReference Container, ReadOnlyCollection<DataContainerReference> UpstreamContainersToRefresh, bool IsBatchMode, bool IsUpdateFromCADOnly, ReadOnlyCollection<DataContainerReference> RemainingContainers, UpdateOptions UpdateOptions)
+        public static void InvokeAndWait(IProtectedContext context, DataContainerReference Container, ReadOnlyCollection<DataContainerReference> UpstreamContainersToRefresh, bool IsBatchMode, bool IsUpdateFromCADOnly, ReadOnlyCollection<DataContainerReference> RemainingContainers, UpdateOptions UpdateOptions = null)
         {
             RefreshModel command = Create(Container, UpstreamContainersToRefresh, IsBatchMode, IsUpdateFromCADOnly, RemainingContainers, UpdateOptions);
             InvokeConfiguration configuration = new InvokeConfiguration();

@@ -3,7 +3,7 @@ using System.Collections.ObjectModel;
 using Melmedex.Addins.Infrastructure.CommandUtilities;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel.ProjectSystem;
-using Melmedex.Simulation.Core.ProjectAccess;
+using Melmedex.Core.DataSpecs;
 
 namespace Melmedex.Simulation.Core.Commands
 {
@@ -53,7 +53,7 @@ namespace Melmedex.Simulation.Core.Commands
                     // mustExist is false, so the lookup is not required to find a source
                     // container; the shutdown call receives whatever it returns.
                     var sourceContainer = dataSourceHelper.GetSourceContainer(Container,
-                        "Melmedex.Simulation.Core.Addin:SimulationModel", mustExist: false);
+                        "Melmedex.Simulation.Core.Addin:SimulationModel");
 
                     ExternalProcessHandlers.SaveDSDBAndCloseSimulationEditor(context, sourceContainer);
                 }
@@ -68,7 +68,7 @@ namespace Melmedex.Simulation.Core.Commands
                     // out of scope in the catch block.
                     var dataSourceHelper = new DataSourceHelper(context);
                     var sourceContainer = dataSourceHelper.GetSourceContainer(Container,
-                        "Melmedex.Simulation.Core.Addin:SimulationModel", mustExist: false);
+                        "Melmedex.Simulation.Core.Addin:SimulationModel");
 
                     ExternalProcessHandlers.SaveDSDBAndCloseSimulationEditor(context, sourceContainer);
                 }

@@ -7,27 +7,19 @@ using Melmedex.Simulation.Core.DataModel;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
 using Melmedex.Addins.Infrastructure.Utilities;
-using Melmedex.Core.ExecutionContext;
 using Melmedex.Simulation.Core.DataModel.StringConstants;
 using Melmedex.Simulation.Core.DataModel.Parameters;
-using Melmedex.Notify.Api.Interface;
-using Melmedex.Simulation.Core.DataModel.ModelBehaviors;
 using Melmedex.Addins.Infrastructure.DataTransfer;
 using Melmedex.Core.DataModel.DataObjects;
-using Melmedex.Simulation.Core.Protections;
-using Melmedex.Simulation.Core.Utilities;
-using Melmedex.Addins.Infrastructure.DataModelHelpers;
 using Melmedex.Utilities;
 using Melmedex.Core;
 using Melviren.Simulation.RemoteItf;
 using System.Linq;
 using Melmedex.Addins.Infrastructure.StaticHelpers;
-using Melmedex.Simulation.Core.Outputs;
-using Melmedex.Core.DataModel.ProjectSchematic;
-using Melmedex.Addins.Infrastructure.DataSchema;
 using System.Reflection;
 using Melmedex.Core.FileManagement.Commands;
 using Melmedex.Core.DataModel.ProjectSystem;
+using Melmedex.Utilities.Collections;
 #endregion
 
 namespace Melmedex.Simulation.Core.Commands

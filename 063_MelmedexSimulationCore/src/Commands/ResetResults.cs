@@ -4,16 +4,16 @@ using System.Linq;
 using Melmedex.Addins.Infrastructure;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
-using Melmedex.Core.DataModel.Services;
-using Melmedex.Core.DataModel.Services.Utilities;
 using Melmedex.Core.DataSpecs;
 using Melmedex.Simulation.Core.DataModel;
 using Melmedex.Core.DataModel.ProjectSystem;
-using Melmedex.Core.Commands.CodeGeneration;
 using Melmedex;
-using Melmedex.Simulation.Core.ExternalProcessHandlers;
+using static Melmedex.Simulation.Core.ExternalProcessHandlers;
 using DataReference = Melmedex.Core.DataModel.DataReference;
 using Melmedex.ProjectSchematic;
+using CommandUtilities = Melmedex.Addins.Infrastructure.CommandUtilities;
+using StaticHelpers = Melmedex.Addins.Infrastructure.StaticHelpers;
+using IContext = Melmedex.Core.IExecutionContext;
 
 namespace Melmedex.Simulation.Core.Commands
 {

@@ -5,22 +5,18 @@ using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.DataObjects;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Core.Locale;
-using Melmedex.Simulation.Core.ConnectionHelped;
 using Melmedex.Simulation.Core.Queries;
-using Melmedex.Simulation.Core.StateTransition;
 using Melmedex.Simulation.Core.DataModel;
 using Melviren.Simulation.RemoteItf;
 using Melmedex.Addins.Infrastructure;
-using Melmedex.Addins.Infrastructure.Commands;
 using Melmedex.Addins.Infrastructure.CommandUtilities;
 using Melmedex.Addins.Infrastructure.Exceptions;
-using Melmedex.Addins.Infrastructure.Progress;
-using Melmedex.Addins.Infrastructure.StateTransition;
 using Melmedex.Addins.Infrastructure.StaticHelpers;
 using Melmedex.ParameterManager.Queries;
 using Melmedex.ProjectSchematic;
 using Melmedex.ProjectSchematic.Queries;
 using Melmedex.ProjectSchematic.Update;
+using Mechanical = Melmedex.Simulation.Core;
 
 namespace Melmedex.Simulation.Core.Commands
 {
@@ -86,7 +82,7 @@ namespace Melmedex.Simulation.Core.Commands
 
                     //2. Start external process and initialize connection if necessary  
                     ExternalProcessHandlers.StartAndInitializeSimulationWithSettings(context, simModelStorageObject.Container,
-                        createConnection: true, directlyStartConnection: true, updateOptions: UpdateOptions);
+                        bIsBatchMode: true, bRequireLicense: true, updateOptions: UpdateOptions);
 
                     // The connection object was fetched before the editor start, so its API is
                     // checked only after the start has had its chance to connect it.

@@ -1,6 +1,5 @@
 using System;
 using Melmedex.Addins.Infrastructure.CommandUtilities;
-using Melmedex.Addins.Infrastructure.Solving.Rsm;
 using Melmedex.Addins.Infrastructure.StaticHelpers;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel.ProjectSystem;
@@ -8,6 +7,7 @@ using Melmedex.Core.DataSpecs;
 using Melmedex.Core.Locale;
 using Melmedex.ProjectSchematic;
 using Melmedex.ProjectSchematic.Update;
+using Melmedex.Addins.Infrastructure.Solving.Rsm;
 
 namespace Melmedex.Simulation.Core.Commands
 {
@@ -49,7 +49,7 @@ namespace Melmedex.Simulation.Core.Commands
 
 			// Optional licensing values are passed as given, so they stay null or 0 when omitted.
 			localCmd.CallWithCouplingService(context, CouplingServiceHost, CouplingServicePort, CouplingLicensingId, CouplingLicensingHost, CouplingLicensingPort);
-			UpdateState update = null;
+			Melmedex.ProjectSchematic.UpdateState update = null;
 			// Reconnect runs only when an update state is already available without blocking;
 			// otherwise the command ends after the update call.
 			if(localCmd.UpdateState.TryGetNoWait(ref update))

@@ -14,6 +14,9 @@ using Melmedex.Utilities.Collections;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Melmedex.Core.DataSpecs;
+using Melmedex.ProjectSchematic;
+using StaticHelpers = Melmedex.Addins.Infrastructure.StaticHelpers;
 
 namespace Melmedex.Simulation.Core.Commands
 {

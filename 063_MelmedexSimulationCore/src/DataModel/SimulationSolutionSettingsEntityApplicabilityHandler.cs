@@ -1,14 +1,11 @@
 using System.Collections.Generic;
 using System.Linq;
-using Melviren.Core.Commands;
-using Melviren.Units.Commands;
 using Melmedex.Addins.Infrastructure.Interfaces;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.DataObjects;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Core.DataSpecs;
-using Melmedex.Core.Misc;
 using Melmedex.Core.Persistence;
 
 namespace Melmedex.Simulation.Core.DataModel {
@@ -23,9 +20,9 @@ namespace Melmedex.Simulation.Core.DataModel {
         public static string[] GetApplicableMembers(TypeSpec typeSpec, object obj, Dictionary<string, object> data, IQueryContext context) {
             List<string> members = new List<string>
             {
-                nameof(SimulationSolution.UpdateOption),
-                nameof(SimulationSolution.SolveProcessSetting),
-                nameof(SimulationSolution.Queue),
+                nameof(SimulationSolutionSettingsEntity.UpdateOption),
+                nameof(SimulationSolutionSettingsEntity.SolveProcessSetting),
+                nameof(SimulationSolutionSettingsEntity.Queue),
             };
 
             return members.ToArray();

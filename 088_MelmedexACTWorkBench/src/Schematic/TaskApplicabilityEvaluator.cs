@@ -12,7 +12,7 @@ namespace Melmedex.ACT.WorkBench.Schematic
     /// spec whose member exposure follows the visibility of the task's properties, and every other
     /// entity gets the base applicable spec unchanged.
     /// </summary>
-    public class TaskApplicabilityEvaluator : Melmedex.Core.DataModel.IApplicabilityEvaluator
+    public class TaskApplicabilityEvaluator : Melmedex.Core.DataSpecs.IApplicabilityEvaluator
     {
         /// <summary>
         /// Construct an applicability evaluator
@@ -23,7 +23,7 @@ namespace Melmedex.ACT.WorkBench.Schematic
         /// Each entity's state is initialized in the sandbox before any spec is set, so a spec is
         /// never applied to an entity that has no state.
         /// </summary>
-        public void UpdateApplicability(Melmedex.Core.DataModel.IApplicabilityEvaluatorSandbox sandbox, Melmedex.Core.Commands.IQueryContext context)
+        public void UpdateApplicability(Melmedex.Core.DataSpecs.IApplicabilityEvaluatorSandbox sandbox, Melmedex.Core.Commands.IQueryContext context)
         {
             foreach (Melmedex.Core.DataModel.DataReference reference in sandbox.GetEntities())
             {
@@ -50,7 +50,7 @@ namespace Melmedex.ACT.WorkBench.Schematic
                 else
                 {
                     //initialize
-                    Melmedex.Core.DataModel.DataEntitySpec spec = Melmedex.Core.DataModel.ApplicabilityEvalutatorHelper.GetBaseApplicableEntitySpec(sandbox, reference, context);
+                    Melmedex.Core.DataModel.DataEntitySpec spec = Melmedex.Core.DataSpecs.ApplicabilityEvalutatorHelper.GetBaseApplicableEntitySpec(sandbox, reference, context);
 
                     //set the spec
                     sandbox.SetEntitySpec(reference, spec);
@@ -58,7 +58,7 @@ namespace Melmedex.ACT.WorkBench.Schematic
             }
         }
 
-        void UpdateEntitySpec(Melmedex.Core.DataModel.IApplicabilityEvaluatorSandbox sandbox, Melmedex.Core.Commands.IQueryContext context, Melmedex.Core.DataModel.DataReference entity)
+        void UpdateEntitySpec(Melmedex.Core.DataSpecs.IApplicabilityEvaluatorSandbox sandbox, Melmedex.Core.Commands.IQueryContext context, Melmedex.Core.DataModel.DataReference entity)
         {
             // The type spec is cloned so that exposure changes land on the per-entity copy, but
             // option lists are also written to the real spec further down.
@@ -80,7 +80,7 @@ namespace Melmedex.ACT.WorkBench.Schematic
         /// Walks the property collection recursively. A group has no member spec of its own, so
         /// only its leaf properties are matched to spec members by name.
         /// </summary>
-        void UpdateEntitySpec(Melmedex.Core.DataModel.IApplicabilityEvaluatorSandbox sandbox, Melmedex.Core.DataModel.DataReference entity, Melmedex.Core.DataModel.DataEntitySpec realSpec, Melmedex.Core.DataModel.DataEntitySpec clonedSpec, Melmedex.ACT.Interfaces.UserObject.IPropertyCollection properties)
+        void UpdateEntitySpec(Melmedex.Core.DataSpecs.IApplicabilityEvaluatorSandbox sandbox, Melmedex.Core.DataModel.DataReference entity, Melmedex.Core.DataModel.DataEntitySpec realSpec, Melmedex.Core.DataModel.DataEntitySpec clonedSpec, Melmedex.ACT.Interfaces.UserObject.IPropertyCollection properties)
         {
             foreach (ISimProperty property in properties)
             {

@@ -1,6 +1,8 @@
 // Stand-in of the host framework (see README): plain working replacement, written from its callers.
+using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.ProjectSystem;
@@ -19,10 +21,16 @@ namespace Melmedex.Addins.Infrastructure.Applicability
 
         protected virtual void PerformAdditionalApplicabilityUpdates(IApplicabilityEvaluatorSandbox sandbox, IQueryContext context) { }
 
-        /// <summary>The filters are evaluated through Evaluate; here the add-in's own further updates run.</summary>
-        public virtual void UpdateApplicability(IApplicabilityEvaluatorSandbox sandbox, IQueryContext context)
+        /// <summary>Applies the filters' changes to the sandbox's entities, container by container.</summary>
+        public void UpdateApplicability(IApplicabilityEvaluatorSandbox sandbox, IQueryContext context)
         {
-            PerformAdditionalApplicabilityUpdates(sandbox, context);
+            foreach (DataContainerReference container in sandbox.GetEntities().Select(e => e.Container).Distinct().ToList())
+                foreach (KeyValuePair<DataReference, Dictionary<string, DataSpec>> changed in Evaluate(context, container))
+                {
+                    DataEntitySpec spec = ApplicabilityEvalutatorHelper.GetBaseApplicableEntitySpec(sandbox, changed.Key, context);
+                    foreach (KeyValuePair<string, DataSpec> member in changed.Value) spec.AddMember(member.Key, member.Value);
+                    sandbox.SetEntitySpec(changed.Key, spec);
+                }
         }
 
         public Dictionary<DataReference, Dictionary<string, DataSpec>> Evaluate(IQueryContext context, DataContainerReference container)
@@ -40,13 +48,21 @@ namespace Melmedex.Addins.Infrastructure.Applicability
                     foreach (string member in filter.Members)
                     {
                         DataSpec spec;
-                        if (!specs.TryGetValue(member, out spec)) specs[member] = spec = new DataSpec(member);
+                        if (!specs.TryGetValue(member, out spec)) specs[member] = spec = SpecOf(context, entity, member);
                         filter.Change(spec);
                     }
                 }
             }
             PerformAdditionalApplicabilityUpdates(new Sandbox(context, entities), context);
             return result;
+        }
+
+        /// <summary>The spec a member starts from: an EnumSpec of its type for an enum member, else a plain one.</summary>
+        private static DataSpec SpecOf(IQueryContext context, DataReference entity, string member)
+        {
+            MemberInfo found = context.Project.GetDataObject(entity).GetType().GetMember(member, BindingFlags.Public | BindingFlags.Instance).FirstOrDefault(m => m is FieldInfo || m is PropertyInfo);
+            Type type = found is FieldInfo ? ((FieldInfo)found).FieldType : found is PropertyInfo ? ((PropertyInfo)found).PropertyType : null;
+            return type != null && type.IsEnum ? (DataSpec)Activator.CreateInstance(typeof(EnumSpec<>).MakeGenericType(type)) : new DataSpec(member);
         }
 
         private sealed partial class Sandbox : IApplicabilityEvaluatorSandbox
@@ -64,6 +80,20 @@ namespace Melmedex.Addins.Infrastructure.Applicability
             {
                 return entities.Where(e => context.Project.GetContainerType(e.Container) == containerType);
             }
+
+            public IEnumerable<DataReference> GetEntities() { return entities; }
+
+            private readonly Dictionary<DataReference, IDictionary<string, object>> states = new Dictionary<DataReference, IDictionary<string, object>>();
+
+            public Dictionary<DataReference, DataEntitySpec> Specs { get; } = new Dictionary<DataReference, DataEntitySpec>();
+
+            public bool HasEntityState(DataReference entity) { return states.ContainsKey(entity); }
+
+            public void InitializeEntityState(DataReference entity, IQueryContext queryContext) { states[entity] = new Dictionary<string, object>(); }
+
+            public IDictionary<string, object> GetEntityState(DataReference entity) { return states[entity]; }
+
+            public void SetEntitySpec(DataReference entity, DataEntitySpec spec) { Specs[entity] = spec; }
         }
     }
 }

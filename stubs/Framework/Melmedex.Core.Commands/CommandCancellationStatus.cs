@@ -16,6 +16,11 @@ namespace Melmedex.Core.Commands
         Canceled,
         Active,
         Stopped,
+        CancelComplete,
+        CancelInProgress,
+        CancelQueued,
+        Cancelling,
+        InterruptQueued,
         ErasedByUser
     }
 }

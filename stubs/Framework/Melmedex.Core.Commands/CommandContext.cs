@@ -48,7 +48,9 @@ namespace Melmedex.Core.Commands
                 // The entity type's method may be a command journaled as that method.
                 Type journaled = JournaledEntityMethod(target, method);
                 if (journaled != null) return InvokeEntityMethod(journaled, reference, arguments);
-                throw new MissingMethodException(target.GetType().Name, method);
+                // A method a provider hides from scripts (protected) is still the host's to call.
+                info = target.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic);
+                if (info == null) throw new MissingMethodException(target.GetType().Name, method);
             }
             // The arguments are named as the method's parameters are, whatever the case of the first letter.
             object[] values = info.GetParameters().Select(p => arguments.Keys.FirstOrDefault(k => string.Equals(k, p.Name, StringComparison.OrdinalIgnoreCase)))

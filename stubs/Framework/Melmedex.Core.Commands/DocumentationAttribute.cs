@@ -1,19 +1,18 @@
 // Stand-in of the host framework (see README): plain working replacement, written from its callers.
+using System;
+
 namespace Melmedex.Core.Commands
 {
-    /// <summary>The documentation of a command (its summary) or of one of its parameters (name, text).</summary>
-    [System.AttributeUsage(System.AttributeTargets.All, AllowMultiple = true)]
-    public partial class DocumentationAttribute : System.Attribute
+    /// <summary>The documentation text of a command or query (and an example of its use), or of one of its arguments.</summary>
+    [AttributeUsage(AttributeTargets.Class | AttributeTargets.Field | AttributeTargets.Property)]
+    public class DocumentationAttribute : Attribute
     {
         public DocumentationAttribute(string text) { Text = text; }
 
-        public DocumentationAttribute(string parameterName, string text)
-        {
-            ParameterName = parameterName;
-            Text = text;
-        }
+        public DocumentationAttribute(string text, string example) { Text = text; Example = example; }
 
-        public string ParameterName { get; private set; }
-        public string Text { get; private set; }
+        public string Text { get; }
+
+        public string Example { get; }
     }
 }

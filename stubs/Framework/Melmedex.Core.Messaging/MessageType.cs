@@ -18,6 +18,8 @@ namespace Melmedex.Core.Messaging
         ErrorMsg,
         ExceptionMessage,
         Question,
+        Failure,
+        Critical,
         NoChange
     }
 }

@@ -24,6 +24,13 @@ namespace Melmedex.Core.Persistence
         Document,
         DesignPoint,
         Resultfile,
+        ProjectStorage,
+        UserPreferenceStorage,
+        IncludingDependentProjectFiles,
+        Complete,
+        BOTH,
+        FILE = File,
+        SessionAndProject,
         GlobalDesignPoint,
         LocalDesignPoint,
         ProjectOptions

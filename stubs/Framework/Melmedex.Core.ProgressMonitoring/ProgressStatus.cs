@@ -10,6 +10,7 @@ namespace Melmedex.Core.ProgressMonitoring
         Finished,
         Stopped,
         InProgress = Running,
+        Started,
         Failed = 6,
         Ready = 7
     }

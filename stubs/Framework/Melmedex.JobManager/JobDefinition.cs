@@ -40,17 +40,4 @@ namespace Melmedex.JobManager
         DownloadOutputs,
         DownloadNone
     }
-
-    /// <summary>A submitted job.</summary>
-    public partial class JobToken
-    {
-        public JobToken(ulong jobId, int exitCode)
-        {
-            JobId = jobId;
-            ExitCode = exitCode;
-        }
-
-        public ulong JobId { get; private set; }
-        public int ExitCode { get; private set; }
-    }
 }

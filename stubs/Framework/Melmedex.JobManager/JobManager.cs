@@ -1,44 +1,48 @@
 // Stand-in of the host framework (see README): plain working replacement, written from its callers.
-using System;
-using System.IO;
-using System.Linq;
-using Melmedex.Addins.Infrastructure.Solving.Data;
-using Melmedex.Rsm.Client.Core;
-using Melmedex.Rsm.Client.Core.Data.Submission;
+using System.Collections.Generic;
 
 namespace Melmedex.JobManager
 {
+    /// <summary>The id of a job of the remote solve manager.</summary>
+    public partial class JobToken
+    {
+        private JobToken(string id) { Id = id; }
+
+        public string Id { get; private set; }
+
+        public static JobToken Parse(string id) { return new JobToken(id); }
+
+        public override string ToString() { return Id; }
+    }
+
     /// <summary>
-    /// Submits an add-in's jobs to the remote solve manager (its client stand-in runs a job on this machine, in the job's
-    /// folder). A job's programs are the commands file (commands.xml) in its folder; each runs with the application and
-    /// arguments of this platform (Linux64 under Mono, Win64 otherwise).
+    /// The host's view of the remote solve manager's jobs. The manager's stand-in runs a job to its end when it is
+    /// submitted, so a job is only recorded here: added, cancelled.
     /// </summary>
     public partial class JobManager
     {
-        private static readonly JobManager instance = new JobManager();
-        private ulong lastId;
+        public static JobManager Instance { get; } = new JobManager();
 
-        public static JobManager Instance { get { return instance; } }
+        public int JobsAdded { get; private set; }
+        public List<string> CancelledJobs { get; } = new List<string>();
 
-        public JobToken SubmitJob(ComponentSolveSettingsForAddinEntity settings, JobDefinition definition)
-        {
-            JobCommandPlatform platform = Environment.OSVersion.Platform == PlatformID.Unix ? JobCommandPlatform.Linux64 : JobCommandPlatform.Win64;
-            JobCommands commands = JobCommands.ReadXmlFrom(Path.Combine(definition.WorkingDirectory, "commands.xml"));
-            ISubmissionClient client = SubmissionFactory.CreateAuto(Requirements.CreateRsm()).CreateSubmissionClient();
-            int exitCode = 0;
-            foreach (JobCommand command in commands.Commands)
-            {
-                string application = JobCommand.For(command.Applications.Applications, platform).FirstOrDefault();
-                if (application == null)
-                    throw new InvalidOperationException("The job's program has no application for " + platform + ".");
-                string arguments = string.Join(" ", JobCommand.For(command.Arguments.Arguments, platform));
-                IInteractionClient result = client.SubmitAndWait(new JobDestinationDefinition("localhost", "local"),
-                    new JobDataDefinition(definition.Name, definition.Type, definition.WorkingDirectory),
-                    new CommandDefinition(command.CommandName, application, definition.WorkingDirectory, arguments));
-                exitCode = result.ExitCode;
-                if (exitCode != 0) break;
-            }
-            return new JobToken(++lastId, exitCode);
-        }
+        public void SignalJobAdded() { JobsAdded++; }
+
+        public void CancelJob(JobToken token, bool abandon) { CancelledJobs.Add(token.Id); }
+    }
+
+    /// <summary>Polls the remote solve manager for the state of the project's jobs (here: records what it is asked to poll).</summary>
+    public class JobStatusManager
+    {
+        public static JobStatusManager Instance { get; } = new JobStatusManager();
+
+        public HashSet<string> PolledJobs { get; } = new HashSet<string>();
+        public bool Monitoring { get; private set; }
+
+        public void StartPollingForJob(string jobId) { PolledJobs.Add(jobId); Monitoring = true; }
+
+        public void StartPollingForJobs(object storage) { Monitoring = true; }
+
+        public void RequestStopMonitors() { Monitoring = false; }
     }
 }

@@ -9,6 +9,7 @@ namespace Melmedex.ProjectSchematic.Data
         Master,
         NotShared,
         Cached,
+        Unique,
         None,
         Import,
         Export

@@ -1,20 +1,24 @@
 // Stand-in of the host framework (see README): plain working replacement, written from its callers.
-using System.Collections.Generic;
 using System.Linq;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
 using Melmedex.ProjectSchematic.Data;
-using Melmedex.ProjectSchematic;
 
 namespace Melmedex.ProjectSchematic.Queries
 {
-    /// <summary>The systems of the project's schematic.</summary>
+    /// <summary>Every system of the schematic.</summary>
     public static partial class GetAllSystemsQuery
     {
-        public static List<DataReference> InvokeAndWait()
+        public static DataReferenceSet InvokeAndWait()
         {
-            var project = CurrentContext.AsQueryContext.Project;
-            return Schematic.StaticContainer(project).GetDataObjectsByType<SystemEntity>().Select(s => s.GetDataReference()).ToList();
+            return InvokeAndWait(CurrentContext.AsQueryContext);
+        }
+
+        public static DataReferenceSet InvokeAndWait(IQueryContext context)
+        {
+            var set = new DataReferenceSet();
+            set.AddRange(Schematic.StaticContainer(context.Project).GetDataObjectsByType<SystemEntity>().Select(s => s.GetDataReference()));
+            return set;
         }
     }
 }

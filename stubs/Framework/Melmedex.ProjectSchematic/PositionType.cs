@@ -8,6 +8,9 @@ namespace Melmedex.ProjectSchematic
         AfterTarget,
         Below,
         Right,
+        Beneath,
+        Local,
+        ReplaceComponent,
         End
     }
 }

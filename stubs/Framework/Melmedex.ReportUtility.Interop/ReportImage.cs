@@ -1,14 +1,20 @@
-// Stand-in of the host framework (see README): the host report library, as an in-memory tree of report items.
+// Stand-in of the report utility interop (see README): an in-memory report of sections, texts, images, links and tables, written out as XML.
+using System.Xml.Linq;
+
 namespace Melmedex.ReportUtility.Interop
 {
+    /// <summary>An image file shown in the report.</summary>
     public partial class ReportImage : ReportItem
     {
-        private string sourceLocation;
+        public ReportImage(string name, string fileName) : base(name) { FileName = fileName; }
 
-        public ReportImage(string name, string sourceLocation) : base(name) { this.sourceLocation = sourceLocation; }
+        public string FileName { get; private set; }
 
-        public string GetSourceLocation() { return sourceLocation; }
-
-        public void SetSourceLocation(string value) { sourceLocation = value; }
+        public override XElement ToXml()
+        {
+            XElement element = base.ToXml();
+            element.Add(new XAttribute("src", FileName ?? string.Empty));
+            return element;
+        }
     }
 }

@@ -1,14 +1,20 @@
-// Stand-in of the host framework (see README): the host report library, as an in-memory tree of report items.
+// Stand-in of the report utility interop (see README): an in-memory report of sections, texts, images, links and tables, written out as XML.
+using System.Xml.Linq;
+
 namespace Melmedex.ReportUtility.Interop
 {
+    /// <summary>A link to another item of the report ("#anchor") or to a file.</summary>
     public partial class ReportLink : ReportItem
     {
-        private string resourceLocation;
+        public ReportLink(string text, string target) : base(text) { Target = target; }
 
-        public ReportLink(string name, string resourceLocation) : base(name) { this.resourceLocation = resourceLocation; }
+        public string Target { get; private set; }
 
-        public string GetResourceLocation() { return resourceLocation; }
-
-        public void SetResourceLocation(string value) { resourceLocation = value; }
+        public override XElement ToXml()
+        {
+            XElement element = base.ToXml();
+            element.Add(new XAttribute("href", Target ?? string.Empty));
+            return element;
+        }
     }
 }

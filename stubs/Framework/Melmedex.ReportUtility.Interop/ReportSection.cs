@@ -1,25 +1,27 @@
-// Stand-in of the host framework (see README): the host report library, as an in-memory tree of report items.
+// Stand-in of the report utility interop (see README): an in-memory report of sections, texts, images, links and tables, written out as XML.
 using System.Collections.Generic;
+using System.Xml.Linq;
 
 namespace Melmedex.ReportUtility.Interop
 {
-    /// <summary>A section of a report: its items, in order.</summary>
+    /// <summary>A section of a report: its items in order.</summary>
     public partial class ReportSection : ReportItem
     {
-        private readonly List<ReportItem> children = new List<ReportItem>();
+        private readonly List<ReportItem> _children = new List<ReportItem>();
 
-        public ReportSection() : base(string.Empty) { }
+        public ReportSection() { }
 
         public ReportSection(string name) : base(name) { }
 
-        public void AddChild(ReportItem item) { children.Add(item); }
+        public void AddChild(ReportItem child) { _children.Add(child); }
 
-        public void AddChild(ReportItem item, int index) { children.Insert(index, item); }
+        public IList<ReportItem> Children { get { return _children; } }
 
-        public void RemoveChild(int index) { children.RemoveAt(index); }
-
-        public ReportItem GetChild(int index) { return children[index]; }
-
-        public int GetChildCount() { return children.Count; }
+        public override XElement ToXml()
+        {
+            XElement element = base.ToXml();
+            foreach (ReportItem child in _children) element.Add(child.ToXml());
+            return element;
+        }
     }
 }

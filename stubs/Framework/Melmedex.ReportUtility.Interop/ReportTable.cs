@@ -1,59 +1,51 @@
-// Stand-in of the host framework (see README): the host report library, as an in-memory tree of report items.
+// Stand-in of the report utility interop (see README): an in-memory report of sections, texts, images, links and tables, written out as XML.
 using System.Collections.Generic;
 using System.Linq;
+using System.Xml.Linq;
 
 namespace Melmedex.ReportUtility.Interop
 {
-    /// <summary>A table of a report: named columns, rows of values, row colours and how it shows.</summary>
+    /// <summary>A table of a report. Row 0 holds the column headers; a column's values and a row go in the rows after it.</summary>
     public partial class ReportTable : ReportItem
     {
-        private readonly List<string> columns = new List<string>();
-        private readonly List<List<ReportTableValue>> rows = new List<List<ReportTableValue>>();
-        private readonly Dictionary<int, string> background = new Dictionary<int, string>();
-        private readonly Dictionary<int, string> foreground = new Dictionary<int, string>();
-        private bool showHeaders = true;
-        private bool isCollapsible;
+        private readonly List<List<ReportTableValue>> _rows = new List<List<ReportTableValue>> { new List<ReportTableValue>() };
 
         public ReportTable(string name) : base(name) { }
 
-        public int GetRowCount() { return rows.Count; }
-        public int GetColumnCount() { return columns.Count; }
-        public string GetColumnName(int index) { return columns[index]; }
-        public void SetColumnName(int index, string name) { columns[index] = name; }
+        public int GetRowCount() { return _rows.Count; }
 
-        /// <summary>Inserts a column; its values go to the rows in order (missing ones are empty).</summary>
-        public void AddColumn(int index, string name, List<ReportTableValue> values)
+        public int GetColumnCount() { return _rows[0].Count; }
+
+        public ReportTableValue GetValue(int row, int column) { return _rows[row][column]; }
+
+        /// <summary>Inserts a column at that index: its header, then its values from the first row on.</summary>
+        public void AddColumn(int index, string header, IEnumerable<ReportTableValue> values)
         {
-            columns.Insert(index, name);
-            for (int row = 0; row < rows.Count; row++)
-                rows[row].Insert(index, row < values.Count ? values[row] : new ReportTableValue("", "", ""));
+            List<ReportTableValue> column = new List<ReportTableValue> { new ReportTableValue(header, string.Empty, string.Empty) };
+            column.AddRange(values);
+            while (_rows.Count < column.Count) _rows.Add(Enumerable.Range(0, GetColumnCount()).Select(i => Empty()).ToList());
+            for (int row = 0; row < _rows.Count; row++) _rows[row].Insert(index, row < column.Count ? column[row] : Empty());
         }
 
-        public void RemoveColumn(int index)
+        /// <summary>Inserts a row of values at that index (0 is the first row after the headers).</summary>
+        public void AddRow(int index, IEnumerable<ReportTableValue> values)
         {
-            columns.RemoveAt(index);
-            foreach (List<ReportTableValue> row in rows) row.RemoveAt(index);
+            List<ReportTableValue> row = values.ToList();
+            while (row.Count < GetColumnCount()) row.Add(Empty());
+            _rows.Insert(index + 1, row);
         }
 
-        /// <summary>Inserts a row of values, one a column (missing ones are empty).</summary>
-        public void AddRow(int index, List<ReportTableValue> values)
+        public void RemoveRow(int index) { _rows.RemoveAt(index); }
+
+        public void RemoveColumn(int index) { foreach (List<ReportTableValue> row in _rows) row.RemoveAt(index); }
+
+        public override XElement ToXml()
         {
-            rows.Insert(index, Enumerable.Range(0, columns.Count).Select(c => c < values.Count ? values[c] : new ReportTableValue("", "", "")).ToList());
+            XElement element = base.ToXml();
+            foreach (List<ReportTableValue> row in _rows) element.Add(new XElement("row", row.Select(v => v.ToXml())));
+            return element;
         }
 
-        public void RemoveRow(int index) { rows.RemoveAt(index); }
-
-        public void SetValue(int row, int column, ReportTableValue value) { rows[row][column] = value; }
-
-        public ReportTableValue GetValue(int row, int column) { return rows[row][column]; }
-
-        public void SetRowBackgroundColor(int index, string color) { background[index] = color; }
-        public string GetRowBackgroundColor(int index) { string c; return background.TryGetValue(index, out c) ? c : null; }
-        public void SetRowForegroundColor(int index, string color) { foreground[index] = color; }
-        public string GetRowForegroundColor(int index) { string c; return foreground.TryGetValue(index, out c) ? c : null; }
-        public bool GetShowHeaders() { return showHeaders; }
-        public void SetShowHeaders(bool value) { showHeaders = value; }
-        public bool GetIsCollapsible() { return isCollapsible; }
-        public void setIsCollapsible(bool value) { isCollapsible = value; }
+        private static ReportTableValue Empty() { return new ReportTableValue(string.Empty, string.Empty, string.Empty); }
     }
 }

@@ -1,23 +1,40 @@
-// Stand-in of the host framework (see README): the host report library, as an in-memory tree of report items.
+// Stand-in of the report utility interop (see README): an in-memory report of sections, texts, images, links and tables, written out as XML.
+using System.Xml.Linq;
+
 namespace Melmedex.ReportUtility.Interop
 {
-    /// <summary>A cell of a report table: its text and an icon with its alternate text.</summary>
+    /// <summary>A cell of a report table: its text, an icon and a link.</summary>
     public partial class ReportTableValue
     {
-        private string content, iconSourceLocation, iconAlternateText;
+        private string _content;
+        private string _iconSource;
+        private string _hyperLink;
+        private string _backgroundColor;
 
-        public ReportTableValue(string content, string iconSourceLocation, string iconAlternateText)
+        public ReportTableValue(string content, string iconSource, string hyperLink)
         {
-            this.content = content;
-            this.iconSourceLocation = iconSourceLocation;
-            this.iconAlternateText = iconAlternateText;
+            _content = content ?? string.Empty;
+            _iconSource = iconSource;
+            _hyperLink = hyperLink;
         }
 
-        public string GetContent() { return content; }
-        public void SetContent(string value) { content = value; }
-        public string GetIconSourceLocation() { return iconSourceLocation; }
-        public void SetIconSourceLocation(string value) { iconSourceLocation = value; }
-        public string GetIconAlternateText() { return iconAlternateText; }
-        public void SetIconAlternateText(string value) { iconAlternateText = value; }
+        public string GetContent() { return _content; }
+
+        public void SetContent(string content) { _content = content ?? string.Empty; }
+
+        public void SetIconSourceLocation(string iconSource) { _iconSource = iconSource; }
+
+        public void SetHyperLink(string hyperLink) { _hyperLink = hyperLink; }
+
+        public void SetBackgroundColor(string color) { _backgroundColor = color; }
+
+        public XElement ToXml()
+        {
+            XElement element = new XElement("cell", _content);
+            if (!string.IsNullOrEmpty(_iconSource)) element.Add(new XAttribute("icon", _iconSource));
+            if (!string.IsNullOrEmpty(_hyperLink)) element.Add(new XAttribute("href", _hyperLink));
+            if (!string.IsNullOrEmpty(_backgroundColor)) element.Add(new XAttribute("background", _backgroundColor));
+            return element;
+        }
     }
 }

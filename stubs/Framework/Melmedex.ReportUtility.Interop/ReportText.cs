@@ -1,14 +1,20 @@
-// Stand-in of the host framework (see README): the host report library, as an in-memory tree of report items.
+// Stand-in of the report utility interop (see README): an in-memory report of sections, texts, images, links and tables, written out as XML.
+using System.Xml.Linq;
+
 namespace Melmedex.ReportUtility.Interop
 {
+    /// <summary>A paragraph of text.</summary>
     public partial class ReportText : ReportItem
     {
-        private string text;
+        public ReportText(string name, string text) : base(name) { Text = text; }
 
-        public ReportText(string name, string text) : base(name) { this.text = text; }
+        public string Text { get; set; }
 
-        public string GetText() { return text; }
-
-        public void SetText(string value) { text = value; }
+        public override XElement ToXml()
+        {
+            XElement element = base.ToXml();
+            element.Value = Text ?? string.Empty;
+            return element;
+        }
     }
 }

@@ -1,10 +1,12 @@
 // Stand-in of the host framework (see README): plain working replacement, written from its callers.
+using System;
+
 namespace Melmedex.UI.Attributes
 {
-    /// <summary>Makes a GUI operation a menu of the main menu bar, the container of the operations whose MenuEntry names it.</summary>
-    [System.AttributeUsage(System.AttributeTargets.Class)]
-    public partial class MenuAttribute : System.Attribute
+    /// <summary>Where an operation's menu entry sorts among the others.</summary>
+    [AttributeUsage(AttributeTargets.Class)]
+    public partial class MenuAttribute : Attribute
     {
-        public double Priority { get; set; }
+        public float Priority { get; set; }
     }
 }

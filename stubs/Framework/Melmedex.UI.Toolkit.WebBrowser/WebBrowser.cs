@@ -4,18 +4,41 @@ using System.Collections.Generic;
 
 namespace Melmedex.UI.Toolkit.WebBrowser
 {
-    /// <summary>A web page view. The stand-in renders nothing: it keeps the page it is sent to and the data objects handed to the page.</summary>
-    public partial class WebBrowser : Melmedex.UI.Toolkit.Control
+    /// <summary>The toolkit's web view. The stand-in renders nothing: it keeps the page it was sent to and the
+    /// data objects handed to the page.</summary>
+    public partial class WebBrowser : Control
     {
-        public List<DataObject> DataObjects { get; } = new List<DataObject>();
+        private readonly List<DataObject> dataObjects = new List<DataObject>();
+
         public Uri Url { get; set; }
 
-        /// <summary>Whether the page may navigate by itself (links, scripts).</summary>
+        /// <summary>While set, the page may not navigate away on its own.</summary>
         public bool PreventNavigation { get; set; }
+
+        public List<DataObject> DataObjects { get { return dataObjects; } }
 
         /// <summary>The pages navigated to, in order.</summary>
         public List<Uri> History { get; } = new List<Uri>();
 
-        public void Navigate(Uri uri) { History.Add(uri); }
+        public void Navigate(Uri url)
+        {
+            Url = url;
+            History.Add(url);
+        }
+    }
+
+    /// <summary>A named object of properties given to the page's scripts.</summary>
+    public partial class DataObject
+    {
+        public DataObject(string name) { Name = name; }
+        public string Name { get; private set; }
+        public List<Property> Properties { get; } = new List<Property>();
+    }
+
+    public partial class Property
+    {
+        public Property(string name, object value) { Name = name; Value = value; }
+        public string Name { get; private set; }
+        public object Value { get; set; }
     }
 }

@@ -1,44 +1,45 @@
 // Stand-in of the host framework (see README): plain working replacement, written from its callers.
 namespace Melmedex.UI.Toolkit
 {
-    /// <summary>A dialog shown modeless and closed.</summary>
-    public partial class Dialog
+    /// <summary>A modal dialog. The stand-in draws nothing: showing it raises its Shown handling, and the answer (OK,
+    /// Cancel, ...) comes from DialogAnswers, unless its own code sets DialogResult while it is shown; an OK or Cancel
+    /// answer presses the dialog's accept or cancel button where it has one.</summary>
+    public partial class Dialog : Window, System.IDisposable
     {
-        /// <summary>Where a dialog opens.</summary>
-        public enum DialogStartLocation
+        public DialogResult DialogResult { get; set; } = DialogResult.None;
+
+        public bool MinimizeBox { get; set; } = true;
+        public bool MaximizeBox { get; set; } = true;
+
+        /// <summary>The control that fills the dialog.</summary>
+        public Control Content { get; private set; }
+
+        public void SetControl(Control control)
         {
-            Manual,
-            Center,
-            OwnerCenter
+            Content = control;
+            Controls.Add(control);
         }
 
-        public DialogStartLocation StartLocation { get; set; }
-
-
-        public event System.EventHandler<WindowCloseEventArgs> BeforeClose;
-        public event System.EventHandler<EventArgs> Closed;
-        public event System.EventHandler<EventArgs> VisibilityChanged;
-
-        public override void Show()
+        public DialogResult ShowDialog()
         {
-            base.Show();
-            VisibilityChanged?.Invoke(this, new EventArgs());
+            DialogResult = DialogResult.None;
+            Run();
+            return DialogResult;
         }
 
-        /// <summary>Shows the dialog modeless over its owner.</summary>
-        public void Show(object owner) { Show(); }
-
-        /// <summary>Closes the dialog unless a BeforeClose handler interrupts it.</summary>
-        public override void Close()
+        /// <summary>A result answer: where the dialog has a button for it, it presses that button, whose handling
+        /// closes the dialog.</summary>
+        private void Answer(DialogResult answer)
         {
-            WindowCloseEventArgs args = new WindowCloseEventArgs();
-            BeforeClose?.Invoke(this, args);
-            if (args.InterruptClose) return;
-            base.Close();
-            Closed?.Invoke(this, new EventArgs());
+            Button button = answer == DialogResult.OK ? AcceptButton : answer == DialogResult.Cancel ? CancelButton : null;
+            if (button != null) button.PerformClick();
+            if (DialogResult == DialogResult.None) DialogResult = answer;
         }
 
+        public DialogResult ShowDialog(Window owner) { return ShowDialog(); }
 
-        public void Dispose() { }
+        public DialogResult ShowDialog(System.Windows.Forms.IWin32Window owner) { return ShowDialog(); }
+
+        protected virtual void OnShown(EventArgs args) { }
     }
 }

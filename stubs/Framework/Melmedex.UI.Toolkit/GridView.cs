@@ -1,99 +1,166 @@
 // Stand-in of the host framework (see README): plain working replacement, written from its callers.
 using System.Collections.Generic;
+using Melmedex.UI.Toolkit.Drawing;
 
 namespace Melmedex.UI.Toolkit
 {
-    /// <summary>A grid of cells in rows and columns; the stand-in draws nothing.</summary>
+    /// <summary>A grid of cells in rows and columns, edited in place. The stand-in draws nothing.</summary>
     public partial class GridView : Control
     {
-        public GridViewRowCollection Rows { get; } = new GridViewRowCollection();
-        public GridViewColumnCollection Columns { get; } = new GridViewColumnCollection();
-        public GridViewCellCollection Cells { get; } = new GridViewCellCollection();
-        public bool ColumnHeadersVisible { get; set; } = true;
-        public bool RowHeadersVisible { get; set; } = true;
-        public int RowCount { get { return Rows.Count; } }
+        private readonly Dictionary<long, GridViewCell> cells = new Dictionary<long, GridViewCell>();
+
+        public GridView()
+        {
+            Rows = new GridViewLines(this, true);
+            Columns = new GridViewLines(this, false);
+            Cells = new GridViewCells(this);
+        }
 
         public List<CellRange> SelectedCells { get; } = new List<CellRange>();
 
-        /// <summary>A rectangle of selected cells, by its first row and column.</summary>
         public partial class CellRange
         {
             public int StartRowIndex { get; set; }
             public int StartColumnIndex { get; set; }
         }
 
-        public event System.EventHandler<GridViewSelectedCellsChangedEventArgs> SelectedCellsChanged;
-        public event System.EventHandler<GridViewCellMouseClickEventArgs> CellMouseDoubleClick;
-        public event System.EventHandler<GridViewContextMenuEventArgs> BeforeShowContextMenu;
+        public GridViewLines Rows { get; private set; }
+        public GridViewLines Columns { get; private set; }
+        public GridViewCells Cells { get; private set; }
 
-        public void BeginUpdate() { }
-
-        public void EndUpdate() { }
-
-        /// <summary>Selects the cells (a user's selection) and tells the handlers.</summary>
-        public void SelectCells(params CellRange[] cells)
+        public int RowCount { get { return Rows.Count; } }
+        public int ColumnCount
         {
-            SelectedCells.Clear();
-            SelectedCells.AddRange(cells);
-            SelectedCellsChanged?.Invoke(this, new GridViewSelectedCellsChangedEventArgs(SelectedCells));
+            get { return Columns.Count; }
+            set
+            {
+                while (Columns.Count < value) Columns.Add();
+                while (Columns.Count > value) Columns.RemoveAt(Columns.Count - 1);
+            }
+        }
+        public bool ColumnHeadersVisible { get; set; }
+
+        public event GridViewCellEditEventDelegate AfterCellEdit;
+        public event MouseEventDelegate MouseDown;
+
+        public void Clear()
+        {
+            Rows.Clear();
+            Columns.Clear();
         }
 
-        public void DoubleClickCell(int row, int column)
+        public Size GetPreferredSize() { return new Size(80 * ColumnCount, 20 * (RowCount + 1)); }
+
+        /// <summary>The user types text into a text cell and leaves it.</summary>
+        public void EditCell(int row, int column, string text)
         {
-            CellMouseDoubleClick?.Invoke(this, new GridViewCellMouseClickEventArgs(Cells[row, column]));
+            var cell = Cells[row, column] as GridViewTextCell;
+            if (cell == null) Cells.SetCell(row, column, cell = new GridViewTextCell());
+            cell.Text = text;
+            AfterCellEdit?.Invoke(this, new GridViewCellEditEventArgs(row, column));
         }
 
-        public void ShowContextMenu(Drawing.Point location)
+        public void PerformMouseDown(MouseEventArgs args) { MouseDown?.Invoke(this, args); }
+
+        /// <summary>The rows or the columns of the grid, each with its header text and width. Inserting or removing
+        /// a row moves the cells below it.</summary>
+        public partial class GridViewLines : List<GridViewLine>
         {
-            BeforeShowContextMenu?.Invoke(this, new GridViewContextMenuEventArgs(location));
+            private readonly GridView grid;
+            private readonly bool rows;
+
+            public GridViewLines(GridView grid, bool rows) { this.grid = grid; this.rows = rows; }
+
+            public GridViewLine Add()
+            {
+                var line = new GridViewLine { Lines = this };
+                Add(line);
+                return line;
+            }
+
+            public new void Clear()
+            {
+                base.Clear();
+                if (rows) grid.cells.Clear();
+            }
+
+            public void InsertAt(int index) { Shift(index, 1); Insert(index, new GridViewLine { Lines = this }); }
+
+            public new void RemoveAt(int index) { Shift(index, -1); base.RemoveAt(index); }
+
+            private void Shift(int index, int by)
+            {
+                var moved = new Dictionary<long, GridViewCell>();
+                foreach (KeyValuePair<long, GridViewCell> cell in grid.cells)
+                {
+                    int row = (int)(cell.Key >> 20), column = (int)(cell.Key & 0xFFFFF);
+                    int line = rows ? row : column;
+                    if (by < 0 && line == index) continue;
+                    if (line >= index) line += by;
+                    moved[rows ? Key(line, column) : Key(row, line)] = cell.Value;
+                }
+                grid.cells.Clear();
+                foreach (KeyValuePair<long, GridViewCell> cell in moved) grid.cells[cell.Key] = cell.Value;
+            }
         }
+
+        /// <summary>A row or a column of a grid view.</summary>
+        public partial class GridViewLine
+        {
+            public string Text { get; set; }
+            public int Width { get; set; }
+        }
+
+        public partial class GridViewCells
+        {
+            private readonly GridView grid;
+
+            public GridViewCells(GridView grid) { this.grid = grid; }
+
+            public GridViewCell this[int row, int column]
+            {
+                get { GridViewCell cell; return grid.cells.TryGetValue(Key(row, column), out cell) ? cell : null; }
+            }
+
+            public void SetCell(int row, int column, GridViewCell cell)
+            {
+                cell.StartRowIndex = row;
+                cell.StartColumnIndex = column;
+                grid.cells[Key(row, column)] = cell;
+            }
+        }
+
+        private static long Key(int row, int column) { return ((long)row << 20) | (uint)column; }
     }
 
-    public partial class GridViewRowCollection : List<GridViewRow>
+    /// <summary>A cell of a grid view.</summary>
+    public partial class GridViewCell
     {
-        public GridViewRow Add()
+        public string Text { get; set; } = "";
+        private bool isReadOnly;
+
+        public bool IsReadOnly
         {
-            GridViewRow row = new GridViewRow(Count);
-            Add(row);
-            return row;
+            get { return isReadOnly; }
+            set
+            {
+                bool changed = isReadOnly != value;
+                isReadOnly = value;
+                if (changed) OnReadOnlyChanged(new EventArgs());
+            }
         }
+
+        public bool ReadOnly { get { return IsReadOnly; } set { IsReadOnly = value; } }
+
+        protected virtual void OnReadOnlyChanged(EventArgs args) { }
     }
 
-    public partial class GridViewColumnCollection : List<GridViewColumn>
+    public partial class GridViewTextCell : GridViewCell
     {
-        public int HeaderRowHeight { get; set; }
+        public GridViewTextCell() { }
 
-        public GridViewColumn Add() { return Add(GridViewAutoSizeMode.None); }
-
-        public GridViewColumn Add(GridViewAutoSizeMode mode)
-        {
-            GridViewColumn column = new GridViewColumn { AutoSizeMode = mode };
-            Add(column);
-            return column;
-        }
+        public GridViewTextCell(string text) { Text = text; }
     }
 
-    public partial class GridViewCellCollection
-    {
-        private readonly Dictionary<long, GridViewCell> cells = new Dictionary<long, GridViewCell>();
-
-        public GridViewCell this[int row, int column]
-        {
-            get { GridViewCell cell; cells.TryGetValue(((long)row << 32) + column, out cell); return cell; }
-        }
-
-        public void SetCell(int row, int column, GridViewCell cell)
-        {
-            cell.StartRowIndex = row;
-            cell.StartColumnIndex = column;
-            cells[((long)row << 32) + column] = cell;
-        }
-    }
-
-    public enum GridViewAutoSizeMode
-    {
-        None,
-        ColumnHeader,
-        Fill
-    }
+    public delegate void GridViewCellEditEventDelegate(object sender, GridViewCellEditEventArgs args);
 }

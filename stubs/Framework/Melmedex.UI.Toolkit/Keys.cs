@@ -9,10 +9,16 @@ namespace Melmedex.UI.Toolkit
     {
         None = 0,
         Return = 13,
+        Enter = Return,
         Escape = 27,
+        End = 35,
+        Home = 36,
+        Delete = 46,
         E = 69,
         N = 78,
         T = 84,
-        Control = 0x20000
+        Shift = 0x10000,
+        Control = 0x20000,
+        Alt = 0x40000
     }
 }

@@ -7,7 +7,8 @@ namespace Melmedex.UI.Toolkit
         OKCancel,
         YesNo,
         YesNoCancel,
-        ByDefault,
+        Cancel = 100,
+        ByDefault = 4,
         Ok = OK
     }
 }

@@ -7,7 +7,12 @@ namespace Melmedex.UI.Toolkit
         Question,
         Warning,
         Error,
-        WarningQuestion,
-        YesNo
+        WARNING = Warning,
+        WarningQuestion = 4,
+        OK = 16,
+        Cancel = 32,
+        IconQuestion = 64,
+        YesNo = 128,
+        OKCancel = 256
     }
 }

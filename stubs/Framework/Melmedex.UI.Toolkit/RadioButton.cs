@@ -1,6 +1,7 @@
 // Stand-in of the host framework (see README): plain working replacement, written from its callers.
 namespace Melmedex.UI.Toolkit
 {
+    /// <summary>A button of a group of which one is checked; setting IsChecked raises Toggled.</summary>
     public partial class RadioButton : Control
     {
         private bool isChecked;
@@ -12,9 +13,14 @@ namespace Melmedex.UI.Toolkit
         public bool IsChecked
         {
             get { return isChecked; }
-            set { isChecked = value; Toggled?.Invoke(this, new EventArgs()); }
+            set
+            {
+                if (isChecked == value) return;
+                isChecked = value;
+                Toggled?.Invoke(this, new EventArgs());
+            }
         }
 
-        public event System.EventHandler<EventArgs> Toggled;
+        public event EventDelegate Toggled;
     }
 }

@@ -6,6 +6,9 @@ namespace Melmedex.UI.Toolkit
         None,
         Horizontal,
         Vertical,
-        HorizontalAndVertical
+        HorizontalAndVertical,
+        Both = HorizontalAndVertical,
+        BothVertical,
+        BothHorizontal
     }
 }

@@ -3,44 +3,106 @@ using System.Collections.Generic;
 
 namespace Melmedex.UI.Toolkit
 {
-    /// <summary>A grid of rows and columns whose cells hold controls (row, column, spans).</summary>
+    public enum TableLayoutSizeType
+    {
+        Absolute,
+        Relative,
+        Percent,
+        Percentage,
+        AutoSize,
+        Auto,
+        Automatic,
+        MinSize,
+        Weighted = Percent,
+        PERCENTAGE = Percent,
+        Relaxed = Percent,
+        Constant = Absolute,
+        EXACT = Absolute,
+        Pixel = Absolute,
+        Manual = Absolute,
+        FIT = AutoSize,
+        Fixed = Absolute,
+        Fill = Percent
+    }
+
+    /// <summary>A grid of rows and columns whose cells hold controls. The stand-in lays nothing out: it keeps each
+    /// control with its column and row.</summary>
     public partial class TableLayoutPanel : Control
     {
-        public TableLayoutStyleCollection Rows { get; } = new TableLayoutStyleCollection();
-        public TableLayoutStyleCollection Columns { get; } = new TableLayoutStyleCollection();
-        public new TableLayoutControlCollection Controls { get; } = new TableLayoutControlCollection();
-        public Padding Margins { get; set; }
-
-        public void SuspendLayout() { }
-
-        public void ResumeLayout() { }
-    }
-
-    /// <summary>The sizes of a table layout's rows or columns.</summary>
-    public partial class TableLayoutStyleCollection : List<KeyValuePair<TableLayoutSizeType, float>>
-    {
-        public void Add(TableLayoutSizeType type, float size) { Add(new KeyValuePair<TableLayoutSizeType, float>(type, size)); }
-    }
-
-    /// <summary>The controls of a table layout, each in its cell.</summary>
-    public partial class TableLayoutControlCollection : List<Control>
-    {
-        private readonly Dictionary<Control, int[]> cells = new Dictionary<Control, int[]>();
-
-        public void Add(Control control, int row, int column) { Add(control, row, column, 1, 1); }
-
-        public void Add(Control control, int row, int column, int rowSpan, int columnSpan)
+        public TableLayoutPanel()
         {
-            Add(control);
-            cells[control] = new[] { row, column, rowSpan, columnSpan };
+            Controls = new TableControlCollection(this);
         }
 
-        /// <summary>The control whose cell starts at the row and column; null where none does.</summary>
-        public Control GetControl(int row, int column)
+        public TableLayoutStyles Rows { get; } = new TableLayoutStyles();
+        public TableLayoutStyles Columns { get; } = new TableLayoutStyles();
+
+        public new TableControlCollection Controls { get; private set; }
+
+        /// <summary>Puts the control in the cell (replacing the one there).</summary>
+        public void SetCell(Control control, int row, int column)
         {
-            foreach (KeyValuePair<Control, int[]> cell in cells)
-                if (cell.Value[0] == row && cell.Value[1] == column) return cell.Key;
-            return null;
+            Control old = GetControl(column, row);
+            if (old != null) Controls.Remove(old);
+            Controls.Add(control, column, row);
         }
+
+        public Control GetCell(int row, int column) { return GetControl(column, row); }
+
+        /// <summary>The control in a cell, or null.</summary>
+        public Control GetControl(int column, int row)
+        {
+            return Controls.GetControl(column, row);
+        }
+
+        public partial class TableControlCollection : List<Control>
+        {
+            private readonly TableLayoutPanel owner;
+            private readonly Dictionary<Control, int[]> cells = new Dictionary<Control, int[]>();
+
+            public TableControlCollection(TableLayoutPanel owner) { this.owner = owner; }
+
+            public new void Add(Control control) { Add(control, 0, Count); }
+
+            public void Add(Control control, int column, int row) { Add(control, column, row, 1, 1); }
+
+            public void Add(Control control, int column, int row, int columnSpan, int rowSpan)
+            {
+                if (control == null) return;
+                base.Add(control);
+                cells[control] = new[] { column, row };
+                control.Parent = owner;
+                owner.BaseControls.Add(control);
+            }
+
+            public new void Remove(Control control)
+            {
+                base.Remove(control);
+                cells.Remove(control);
+                owner.BaseControls.Remove(control);
+            }
+
+            public new void Clear()
+            {
+                foreach (Control c in this) owner.BaseControls.Remove(c);
+                base.Clear();
+                cells.Clear();
+            }
+
+            public Control GetControl(int column, int row)
+            {
+                foreach (KeyValuePair<Control, int[]> cell in cells)
+                    if (cell.Value[0] == column && cell.Value[1] == row) return cell.Key;
+                return null;
+            }
+        }
+
+        private List<Control> BaseControls { get { return base.Controls; } }
+    }
+
+    /// <summary>The rows or the columns of a table layout, each with its size.</summary>
+    public partial class TableLayoutStyles : List<KeyValuePair<TableLayoutSizeType, double>>
+    {
+        public void Add(TableLayoutSizeType type, double size) { Add(new KeyValuePair<TableLayoutSizeType, double>(type, size)); }
     }
 }

@@ -18,8 +18,16 @@ namespace Melmedex.UI.Toolkit
 
         public void Add(object control) { contents.Add(control); }
 
-        public virtual void Show() { IsShown = true; }
+        public void Show() { IsShown = true; }
 
-        public virtual void Close() { IsShown = false; }
+        public void Close()
+        {
+            var args = new WindowCloseEventArgs();
+            OnBeforeClose(args);
+            BeforeClose?.Invoke(this, args);
+            if (args.InterruptClose) return;
+            IsShown = false;
+            OnClosed();
+        }
     }
 }

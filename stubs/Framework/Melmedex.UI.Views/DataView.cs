@@ -2,13 +2,14 @@
 namespace Melmedex.UI.Views
 {
     /// <summary>The outline view of a workpage; it shows a tree (through its adapter).</summary>
-    public partial class DataView : View
+    public partial class DataView : TableView
     {
         public TreeTableAdapter Model { get; set; }
 
         public void UnhookViewModel(ViewModel model)
         {
             if (ReferenceEquals(Model, model)) Model = null;
+            if (ReferenceEquals(TableModel, model)) TableModel = null;
         }
     }
 
@@ -18,7 +19,7 @@ namespace Melmedex.UI.Views
         public TableModel TableModel { get; set; }
         public bool ProcessGroups { get; set; }
 
-        public void UnhookViewModel(ViewModel model)
+        public virtual void UnhookViewModel(ViewModel model)
         {
             if (ReferenceEquals(TableModel, model)) TableModel = null;
         }

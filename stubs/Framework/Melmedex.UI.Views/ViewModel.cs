@@ -5,7 +5,7 @@ using Melmedex.Core.Events;
 
 namespace Melmedex.UI.Views
 {
-    /// <summary>What changed in a view model (UPDATE: its content), and which model or view it comes from.</summary>
+    /// <summary>What changed in a view model (UPDATE: its content), and the model it came from.</summary>
     public partial class ViewModelEvent
     {
         public static readonly ViewModelEvent UPDATE = new ViewModelEvent("UPDATE", null);
@@ -16,18 +16,11 @@ namespace Melmedex.UI.Views
             Source = source;
         }
 
+        /// <summary>An event of the kind, from the named source.</summary>
         public ViewModelEvent(ViewModelEvent kind, string source) : this(kind.Kind, source) { }
 
         public string Kind { get; private set; }
         public string Source { get; private set; }
-
-        public override bool Equals(object obj) { return obj is ViewModelEvent && ((ViewModelEvent)obj).Kind == Kind; }
-
-        public override int GetHashCode() { return Kind.GetHashCode(); }
-
-        public static bool operator ==(ViewModelEvent a, ViewModelEvent b) { return ReferenceEquals(a, null) ? ReferenceEquals(b, null) : a.Equals(b); }
-
-        public static bool operator !=(ViewModelEvent a, ViewModelEvent b) { return !(a == b); }
     }
 
     /// <summary>What a view shows; the views that show it follow its notifications.</summary>
@@ -35,7 +28,7 @@ namespace Melmedex.UI.Views
     {
         public event EventHandler<ViewModelEventArgs> Changed;
 
-        public string Label { get; set; }
+        public virtual string Label { get; set; }
 
         /// <summary>Events of the GUI the model subscribed to (none are handled by default).</summary>
         public virtual void Receive(IEvent eventInformation) { }

@@ -6,6 +6,9 @@ namespace Melmedex.UI
         Operation,
         SubMenu,
         Separator,
+        Container,
+        Item,
+        Menu,
         Command
     }
 }

@@ -4,29 +4,30 @@ using System.Collections.Generic;
 
 namespace Melmedex.UI
 {
-    /// <summary>The GUI operations that edit properties: by spec kind, or by entity type and property.</summary>
+    /// <summary>The GUI operations that edit an entity property from the properties view, by entity type and property.</summary>
     public static partial class PropertyEditActionRegistry
     {
         public enum ActivationMode
         {
+            BodyActivate,
+            ButtonActivate,
             DoubleClick,
             SingleClick,
             Hover
         }
 
-        private static readonly Dictionary<string, Tuple<Type, ActivationMode>> actions = new Dictionary<string, Tuple<Type, ActivationMode>>();
+        private static readonly Dictionary<string, KeyValuePair<Type, ActivationMode>> actions = new Dictionary<string, KeyValuePair<Type, ActivationMode>>();
 
-        public static void RegisterAction(string specType, Type operation) { RegisterAction(specType, operation, ActivationMode.DoubleClick); }
-
-        public static void RegisterAction(string specType, Type operation, ActivationMode mode) { actions[specType] = Tuple.Create(operation, mode); }
-
-        public static void RegisterAction(string entityType, string property, Type operation, ActivationMode mode) { actions[entityType + "." + property] = Tuple.Create(operation, mode); }
-
-        /// <summary>The operation registered for the key (a spec kind, or "entity type.property"); null where none is.</summary>
-        public static Type GetAction(string key)
+        public static void RegisterAction(string entityType, string property, Type operation, ActivationMode mode)
         {
-            Tuple<Type, ActivationMode> action;
-            return actions.TryGetValue(key, out action) ? action.Item1 : null;
+            lock (actions) actions[entityType + "." + property] = new KeyValuePair<Type, ActivationMode>(operation, mode);
+        }
+
+        /// <summary>The operation registered for the property, or null.</summary>
+        public static Type GetAction(string entityType, string property)
+        {
+            KeyValuePair<Type, ActivationMode> action;
+            lock (actions) return actions.TryGetValue(entityType + "." + property, out action) ? action.Key : null;
         }
     }
 }

@@ -22,7 +22,7 @@ namespace Melmedex.Utilities.Table
 
     public partial class Column
     {
-        public enum ColumnSortingMethod { Case_Sensitive, Case_Insensitive }
+        public enum ColumnSortingMethod { Case_Sensitive, Case_Insensitive, Unsortable, AscendingLowestToHighest, DescendingHighestToLowest }
 
         public Column(string label, int index)
         {

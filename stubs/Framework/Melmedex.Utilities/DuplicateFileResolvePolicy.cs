@@ -7,6 +7,9 @@ namespace Melmedex.Utilities
         Overwrite,
         Skip,
         /// <summary>As Skip: the file at the target stays.</summary>
-        Ignore
+        Ignore,
+        Replace = Overwrite,
+        OverwriteExisting = Overwrite,
+        Invalid
     }
 }

@@ -4,9 +4,8 @@ namespace Melmedex.CFX.CFXCore.Commands.Coupling
     using Melmedex.Addins.Infrastructure.CommandUtilities;
     using Melmedex.Addins.Infrastructure.StaticHelpers;
     using Melmedex.Addins.Infrastructure.Utilities;
-    using Melmedex.CFX.CFXCore.Auxiliary.Maintenance.Migration;
     using Melmedex.CFX.CFXCore.Data;
-    using Melmedex.CFX.CFXCore.CFXCoreAddin;
+    using static Melmedex.CFX.CFXCore.CFXCoreAddin;
     using Melmedex.CFX.CFXCore.Utils;
     using Melmedex.Core.Commands;
     using Melmedex.Core.DataModel;
@@ -15,6 +14,7 @@ namespace Melmedex.CFX.CFXCore.Commands.Coupling
     using Melmedex.ProjectSchematic.Commands;
     using Melmedex.ProjectSchematic.Queries;
     using Melmedex.Utilities;
+    using StaticHelpers = Melmedex.Addins.Infrastructure.StaticHelpers;
 
     /// <summary>
     /// The AcquireSetupCouplingConnection ensures that only one system coupling system is connected to a given CFX-Pre setup.

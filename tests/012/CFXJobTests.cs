@@ -1,0 +1,345 @@
+using System;
+using System.IO;
+using System.Linq;
+using Melmedex.CFX.CFXCore.Data;
+using Melmedex.Core.DataModel.ProjectSystem;
+using Melmedex.Core.FileManagement.Commands;
+using Melmedex.Core.FileManagement.Queries;
+using Melmedex.Host;
+using Melmedex.Tests.Host;
+using Xunit;
+
+namespace Melmedex.Tests.P012
+{
+    /// <summary>The CFX cells' jobs through the start, with the CFX programs' stand-ins under AWP_ROOT/CFX/bin.</summary>
+    public class CFXJobTests : IDisposable
+    {
+        private readonly StringWriter output = new StringWriter();
+        private readonly JournalRunner runner;
+        private readonly string folder = Path.Combine(Path.GetTempPath(), "cfx-" + Guid.NewGuid().ToString("N"));
+
+        public CFXJobTests()
+        {
+            Directory.CreateDirectory(folder);
+            runner = HostRun.Start(output);
+            Assert.True(runner.Run(new[]
+            {
+                "Schematic.CreateSystemFromTemplate Template=CFX -> sys",
+                "Schematic.GetContainer System=$sys ComponentName=CFXPhysicsTemplate -> setup",
+                "Schematic.GetContainer System=$sys ComponentName=CFXResultsTemplate -> solution",
+            }) == 0, output.ToString());
+        }
+
+        public void Dispose()
+        {
+            runner.Exit();
+            Directory.Delete(folder, true);
+        }
+
+        private CFXSolutionSource Solution()
+        {
+            Project project = runner.Session.Project;
+            DataContainerReference container = project.GetContainers().Single(c => c.Name.StartsWith("CFXResultsTemplate"));
+            return (CFXSolutionSource)project.GetDataObject(project.GetDataReferencesByType(container, "CFXSolutionProperties").Single());
+        }
+
+        /// <summary>
+        /// Gives the setup the solver input file that the pre-processor writes under its licence (it holds none here):
+        /// the setup is up to date with that file registered as its solver input.
+        /// </summary>
+        private string GiveTheSetupASolverInputFile()
+        {
+            string def = Path.Combine(folder, "duct.def");
+            File.WriteAllText(def, "CFX solver input (stand-in)\nFLOW: Flow Analysis 1\n  SOLVER CONTROL:\n    Maximum Number of Iterations = 100\n  END\nEND\n");
+            Project project = runner.Session.Project;
+            DataContainerReference container = project.GetContainers().Single(c => c.Name.StartsWith("CFXPhysicsTemplate"));
+            var setup = (CFXSetupSource)project.GetDataObject(project.GetDataReferencesByType(container, "CFXSetupProperties").Single());
+            var context = runner.Session.CommandManager.RootContext;
+            setup.SolverInputFile = RegisterFileCommand.InvokeAndWait(context, def, null, GetFileTypeQuery.InvokeAndWait(context, "CFXSolverInput"));
+            setup.DEFFileTimeStamp = project.GetOutputsLastGeneratedTime(container);
+            project.SetProperty(setup.GetDataReference(), "State", Melmedex.ProjectSchematic.State.Up2Date);
+            return def;
+        }
+
+        /// <summary>Waits for a line the CFX run control or command editor (started, not waited for) records in its log.</summary>
+        private static string ControlLog(string folder, string expected)
+        {
+            string log = Path.Combine(folder, "cfx5control.log");
+            for (int i = 0; i < 200 && !(File.Exists(log) && File.ReadAllText(log).Contains(expected)); i++) System.Threading.Thread.Sleep(100);
+            return File.Exists(log) ? File.ReadAllText(log) : "";
+        }
+
+        /// <summary>Runs the lines with the add-in's talk to the CFX programs written to the returned text.</summary>
+        private int RunTalking(string[] lines, out string comms)
+        {
+            Environment.SetEnvironmentVariable("WB_CFX_DEBUG_COMMS", "1");
+            TextWriter console = Console.Out;
+            StringWriter written = new StringWriter();
+            Console.SetOut(written);
+            try
+            {
+                return runner.Run(lines);
+            }
+            finally
+            {
+                Console.SetOut(console);
+                Environment.SetEnvironmentVariable("WB_CFX_DEBUG_COMMS", null);
+                comms = written.ToString();
+            }
+        }
+
+        private string ResultsFile(string name)
+        {
+            string path = Path.Combine(folder, name);
+            File.WriteAllText(path, "CFX results (stand-in)\nFLOW: Flow Analysis 1\nEND\nRUN CONCLUSION INFORMATION:\n  Reason for Exit = NORMAL\nEND\n");
+            return path;
+        }
+
+        [Fact]
+        public void TheCellsGiveTheirPropertiesAndState()
+        {
+            Assert.True(runner.Run(new[]
+            {
+                "CFX.GetSetupProperties Container=$setup",
+                "CFX.GetSolutionProperties Container=$solution",
+                "CFXCoreAddin.GetSetupEntity Container=$setup",
+                "CFX.GetCellState Container=$setup DefaultState={State: State.UpToDate}",
+            }) == 0, output.ToString());
+            Assert.Contains("PropertiesEntity = CFXSetupProperties:", output.ToString());
+            Assert.Contains("ComponentSolveSettingsForAddin:", output.ToString());
+            // A new setup has no case yet: its state is not the default one given.
+            Assert.DoesNotContain("State = UpToDate", output.ToString());
+        }
+
+        [Fact]
+        public void EditingTheSetupStartsThePreProcessorWhichRefusesLicensedChanges()
+        {
+            string comms;
+            Assert.Equal(1, RunTalking(new[]
+            {
+                "CFX.EditSetup Container=$setup Interactive=false",
+                "CFX.SuppressPhysicsErrors Container=$setup",
+                "CFX.SendCommand Container=$setup Command=\"FLOW: Flow Analysis 1\"",
+                // The CCL kept for the editor's next start is sent once it has started.
+                "CFX.ExitExternalApp Container=$setup",
+                "CFX.SetInitCCL Container=$setup Command=\"FLOW: Flow Analysis 2\"",
+                "CFX.EditSetup Container=$setup Interactive=false",
+            }, out comms));
+            // The pre-processor connected back and was given a new case, without a licence.
+            Assert.Contains("socket received REDY", comms);
+            Assert.Contains("Parse CCL no ACLE,>load mode=new", comms);
+            Assert.Contains("no licence (ACLE) is available to CFX-Pre", output.ToString());
+            // The CCL sent under the licence is refused too, the refusal only reported.
+            Assert.Contains("Parse CCL,FLOW: Flow Analysis 1", comms);
+            Assert.Contains("Parse CCL,FLOW: Flow Analysis 2", comms);
+            Assert.True(comms.Split(new[] { "no licence (ACLE) is available to CFX-Pre" }, StringSplitOptions.None).Length > 3, comms);
+        }
+
+        [Fact]
+        public void ImportingACaseOpensItInThePreProcessorAndKeepsItAsTheCellsCase()
+        {
+            string source = Path.Combine(folder, "duct.cfx");
+            File.WriteAllText(source, "CFX case (stand-in)\nFLOW: Flow Analysis 1\nEND\n");
+            Assert.True(runner.Run(new[] { "CFX.ImportSetup Container=$setup FilePath=\"" + source + "\"" }) == 0, output.ToString());
+            Project project = runner.Session.Project;
+            DataContainerReference container = project.GetContainers().Single(c => c.Name.StartsWith("CFXPhysicsTemplate"));
+            var setup = (CFXSetupSource)project.GetDataObject(project.GetDataReferencesByType(container, "CFXSetupProperties").Single());
+            Assert.NotNull(setup.CaseFile);
+            string saved = (string)project.GetProperty(setup.CaseFile, "Location");
+            // The pre-processor saved the case in the cell's folder, with what it read.
+            Assert.NotEqual(source, saved);
+            Assert.Contains("FLOW: Flow Analysis 1", File.ReadAllText(saved));
+        }
+
+        [Fact]
+        public void ImportingAResultsFileRegistersItAsTheCurrentRun()
+        {
+            string results = ResultsFile("duct_001.res");
+            Assert.True(runner.Run(new[]
+            {
+                "CFX.ImportSolution Container=$solution FilePath=\"" + results + "\"",
+                "CFX.RefreshSolution Container=$solution",
+            }) == 0, output.ToString());
+            CFXSolutionSource solution = Solution();
+            Assert.NotNull(solution.ResultsFile);
+            Assert.Equal(CFXSolverRun.RunStatusEnum.Normal, solution.CurrentResults.RunStatus);
+        }
+
+        [Fact]
+        public void AMissingResultsFileIsNotImported()
+        {
+            Assert.Equal(1, runner.Run(new[] { "CFX.ImportSolution Container=$solution FilePath=\"" + Path.Combine(folder, "none.res") + "\"" }));
+            Assert.Null(Solution().ResultsFile);
+        }
+
+        [Fact]
+        public void UpdatingTheSolutionRunsTheSolverOnTheSetupsInputFileWhichRefusesWithoutALicence()
+        {
+            GiveTheSetupASolverInputFile();
+            Assert.Equal(1, runner.Run(new[]
+            {
+                "CFX.SetExecutionControl Container=$solution CCL=\"&replace SIMULATION CONTROL:\n  EXECUTION CONTROL:\n  END\nEND\"",
+                "Schematic.GetComponent System=$sys Name=CFXResultsTemplate -> cell",
+                "Schematic.UpdateComponent Component=$cell",
+            }));
+            Assert.Contains("The solver ended with exit code 1.", output.ToString());
+            // The run was made from the setup's input file and the execution control: its output file says why it did not start.
+            CFXSolutionSource solution = Solution();
+            Assert.Null(solution.ResultsFile);
+            string run = Path.Combine(solution.GetCellDirectory(runner.Session.CommandManager.RootContext), "duct_001.out");
+            string text = File.ReadAllText(run);
+            Assert.Contains("Maximum Number of Iterations = 100", text);
+            Assert.Contains("EXECUTION CONTROL:", text);
+            Assert.Contains("no licence is available to the CFX solver", text);
+        }
+
+        [Fact]
+        public void TheRunControlsActOnARunFolderAndTheCommandEditorOnASolverInputFile()
+        {
+            string def = GiveTheSetupASolverInputFile();
+            string run = Directory.CreateDirectory(Path.Combine(folder, "duct_001.dir")).FullName;
+            // One program at a time writes the run folder's log.
+            Assert.True(runner.Run(new[] { "CFX.BackupRun Container=$solution DirectoryPath=\"" + run + "\"" }) == 0, output.ToString());
+            Assert.Contains("cfx5control " + run + " -backup", ControlLog(run, "-backup"));
+            Assert.True(runner.Run(new[]
+            {
+                "CFX.EditRunInProgress Container=$solution PerformBackup=false DirectoryPath=\"" + run + "\"",
+                "CFX.EditDefFileInCommandEditor Container=$solution FilePath=\"" + def + "\"",
+                "Fluent.CfxStartPolling Container=$solution",
+            }) == 0, output.ToString());
+            Assert.Contains("cfx5control " + run + " -edit-cmds -no-backup", ControlLog(run, "-edit-cmds"));
+            Assert.Contains("cfx5cmds -def " + def + " -edit", ControlLog(folder, "cfx5cmds"));
+            // A run folder that is not there is refused before any program starts.
+            Assert.Equal(1, runner.Run(new[] { "CFX.BackupRun Container=$solution DirectoryPath=\"" + Path.Combine(folder, "none.dir") + "\"" }));
+        }
+
+        [Fact]
+        public void OnlyAnInterruptedSolutionIsMarkedUpToDateAndOnlyARunningUpdateGoesToTheBackground()
+        {
+            Assert.Equal(2, runner.Run(new[]
+            {
+                "CFX.MarkUpToDate Container=$solution",
+                "CFX.SwitchToBackgroundMode Container=$solution",
+            }));
+            Assert.Contains("Cannot clear Interrupted state", output.ToString());
+            Assert.Contains("No update of this component is running in the foreground.", output.ToString());
+            CFXSolutionSource solution = Solution();
+            runner.Session.Project.SetProperty(solution.GetDataReference(), "State", Melmedex.ProjectSchematic.State.INTERRUPTED);
+            Assert.True(runner.Run(new[] { "CFX.MarkUpToDate Container=$solution" }) == 0, output.ToString());
+            Assert.Equal(Melmedex.ProjectSchematic.State.UP_TO_DATE, solution.State);
+        }
+
+        [Fact]
+        public void TheSolverManagerMonitorsTheResultsAndDefinesARunFromTheSetupsInputFile()
+        {
+            string results = ResultsFile("duct_001.res");
+            string def = GiveTheSetupASolverInputFile();
+            Melmedex.UI.UIManager.IsRunningInteractively = true;
+            string comms;
+            try
+            {
+                Assert.True(RunTalking(new[]
+                {
+                    "CFX.ImportSolution Container=$solution FilePath=\"" + results + "\"",
+                    "CFX.DisplayMonitors Solution=$solution",
+                    "CFX.EditRunDefinition Container=$solution ExecutionControlOption=UseSetupExecutionControl",
+                }, out comms) == 0, output.ToString());
+            }
+            finally
+            {
+                Melmedex.UI.UIManager.IsRunningInteractively = false;
+            }
+            // The monitor loads the results kept in the project.
+            Assert.Matches("Load file,.*" + Path.DirectorySeparatorChar + "duct_001\\.res", comms);
+            Assert.True(comms.Contains("Define Solver Run," + def), comms);
+        }
+
+        [Fact]
+        public void ACaseAndAResultsFileEachMakeANewSystem()
+        {
+            string source = Path.Combine(folder, "pipe.cfx");
+            File.WriteAllText(source, "CFX case (stand-in)\nFLOW: Flow Analysis 1\nEND\n");
+            Assert.True(runner.Run(new[]
+            {
+                "CFX.ImportSetupFileToNewSystem FilePath=\"" + source + "\"",
+                "CFX.ImportSolutionFileToNewSystem FilePath=\"" + ResultsFile("pipe_001.res") + "\"",
+            }) == 0, output.ToString());
+            Project project = runner.Session.Project;
+            // Each file makes a CFX system of its own.
+            Assert.Equal(3, project.GetContainers().Count(c => c.Name.StartsWith("CFXPhysicsTemplate")));
+            Assert.Equal(3, project.GetContainers().Count(c => c.Name.StartsWith("CFXResultsTemplate")));
+            Assert.Single(project.GetContainers().Where(c => c.Name.StartsWith("CFXResultsTemplate"))
+                .SelectMany(c => project.GetDataReferencesByType(c, "CFXSolutionProperties"))
+                .Where(r => project.GetProperty(r, "ResultsFile") != null));
+        }
+
+        [Fact]
+        public void TheSetupJoinsOneCouplingSystemAndBuildsItsParticipant()
+        {
+            Assert.True(runner.Run(new[]
+            {
+                "Schematic.CreateSystemFromTemplate Template=\"System Coupling\" -> sc",
+                "Schematic.GetContainer System=$sc ComponentName=CouplingSetupCellTemplate -> coupling",
+                "CFX.AcquireSetupCouplingConnection Container=$setup CouplingServerContainer=$coupling",
+                "CFX.BuildSystemCouplingParticipant Container=$setup Xml=\"<Participant Name='CFX' AnalysisType='Steady'><Variable Name='Force' QuantityType='Force'/><Region Name='wall' Topology='Surface' Output='Force'/></Participant>\" -> participant",
+                "CFXCoreAddin.InvalidateCoupledUpdate Container=$solution",
+            }) == 0, output.ToString());
+            Assert.Contains("SystemCouplingParticipant = ", output.ToString());
+            // A second coupling system is refused, and only a solution's coupled update is invalidated.
+            Assert.True(runner.Run(new[]
+            {
+                "CFX.AcquireSetupCouplingConnection Container=$setup CouplingServerContainer=$coupling",
+                "CFXCoreAddin.InvalidateCoupledUpdate Container=$setup",
+            }) == 2, output.ToString());
+            Assert.Contains("may only be linked to one System Coupling system", output.ToString());
+            // Released, the setup may join again.
+            Assert.True(runner.Run(new[]
+            {
+                "CFX.ReleaseSetupCouplingConnection Container=$setup CouplingServerContainer=$coupling ShouldDeleteCouplingConnection=true",
+                "CFX.AcquireSetupCouplingConnection Container=$setup CouplingServerContainer=$coupling",
+            }) == 0, output.ToString());
+        }
+
+        [Fact]
+        public void TheCellsMenusImportACaseAndClearTheExecutionControlWhereTheyAreOffered()
+        {
+            string source = Path.Combine(folder, "duct.cfx");
+            File.WriteAllText(source, "CFX case (stand-in)\nFLOW: Flow Analysis 1\nEND\n");
+            // Clearing is offered only where the solution has execution control of its own, importing results only
+            // into a solution that no setup feeds.
+            Assert.Equal(2, runner.Run(new[]
+            {
+                "gui \"Clear Execution Control\" select=$solution",
+                "gui \"Import Solution\" select=$solution file=\"" + ResultsFile("duct_001.res") + "\"",
+            }));
+            Assert.True(runner.Run(new[]
+            {
+                "gui \"Import Case\" select=$setup file=\"" + source + "\"",
+                "CFX.SetExecutionControl Container=$solution CCL=\"SIMULATION CONTROL:\nEND\"",
+                "gui \"Clear Execution Control\" select=$solution",
+            }) == 0, output.ToString());
+            Assert.Equal("", runner.Session.Project.GetProperty(Solution().GetDataReference(), "ExecutionControlCCL"));
+            Project project = runner.Session.Project;
+            DataContainerReference container = project.GetContainers().Single(c => c.Name.StartsWith("CFXPhysicsTemplate"));
+            Assert.NotNull(((CFXSetupSource)project.GetDataObject(project.GetDataReferencesByType(container, "CFXSetupProperties").Single())).CaseFile);
+        }
+
+        [Fact]
+        public void TheSolutionsUpdateAsksThePreProcessorToWriteTheSolverInputFileWhichItRefuses()
+        {
+            string source = Path.Combine(folder, "duct.cfx");
+            File.WriteAllText(source, "CFX case (stand-in)\nFLOW: Flow Analysis 1\nEND\n");
+            Assert.True(runner.Run(new[] { "CFX.ImportSetup Container=$setup FilePath=\"" + source + "\"" }) == 0, output.ToString());
+            // The setup as the pre-processor's physics check leaves a valid case.
+            Project project = runner.Session.Project;
+            DataContainerReference container = project.GetContainers().Single(c => c.Name.StartsWith("CFXPhysicsTemplate"));
+            project.SetProperty(project.GetDataReferencesByType(container, "CFXSetupProperties").Single(), "State", Melmedex.ProjectSchematic.State.Up2Date);
+            Assert.Equal(1, runner.Run(new[]
+            {
+                "Schematic.GetComponent System=$sys Name=CFXResultsTemplate -> cell",
+                "Schematic.UpdateComponent Component=$cell",
+            }));
+            Assert.Contains("no licence (ACLE) is available to CFX-Pre", output.ToString());
+        }
+    }
+}

@@ -1,0 +1,103 @@
+using System;
+using System.IO;
+using System.Linq;
+using Melmedex.Core.DataModel.ProjectSystem;
+using Melmedex.Host;
+using Melmedex.Tests.Host;
+using Melmedex.UI;
+using Melmedex.UI.Workspaces;
+using Xunit;
+
+namespace Melmedex.Tests.P060
+{
+    /// <summary>The coupling GUI add-in's operations on a coupling system, run as the host's menus run them.</summary>
+    public class CouplingGuiTests : IDisposable
+    {
+        private readonly StringWriter output = new StringWriter();
+        private readonly JournalRunner runner;
+
+        public CouplingGuiTests()
+        {
+            runner = HostRun.Start(output);
+            Run("Schematic.CreateSystemFromTemplate Template=\"System Coupling\" -> sc",
+                "Schematic.GetContainer System=$sc ComponentName=CouplingSetupCellTemplate -> setup",
+                "Schematic.GetContainer System=$sc ComponentName=CouplingSolutionCellTemplate -> solution");
+        }
+
+        public void Dispose()
+        {
+            runner.Exit();
+        }
+
+        private void Run(params string[] lines)
+        {
+            Assert.True(runner.Run(lines) == 0, output.ToString());
+        }
+
+        [Fact]
+        public void TheStartLoadsTheGuiAddinAndItsOperations()
+        {
+            Assert.Contains("loaded add-in Melmedex.MultiphysicsCoupling.GUI.Addin", output.ToString());
+            Assert.Equal(typeof(Melmedex.MultiphysicsCoupling.GUI.GUIOperations.ExportSCIFile), UIManager.Instance.FindOperation("Export SCI File"));
+        }
+
+        [Fact]
+        public void EditOnTheSetupCellOpensTheCouplingWorkpageOnTheSetup()
+        {
+            Run("gui EditCouplingSetup select=$setup");
+
+            DataContainerReference setup = runner.Session.Project.GetContainersByType("Melmedex.MultiphysicsCoupling.Core.Addin:Setup").Single();
+            Assert.True(Workspace.WorkpageExists("SystemCouplingWorkpage"), output.ToString());
+            Assert.Equal("SystemCouplingWorkpage", Workspace.Default.Layout);
+            Assert.Equal(setup, Workspace.Default.CurrentTab.Source);
+        }
+
+        [Fact]
+        public void EditOnTheSolutionCellOpensTheWorkpageOnItsSetup()
+        {
+            Run("gui EditCouplingSolution select=$solution");
+
+            DataContainerReference setup = runner.Session.Project.GetContainersByType("Melmedex.MultiphysicsCoupling.Core.Addin:Setup").Single();
+            Assert.Equal("SystemCouplingWorkpage", Workspace.Default.Layout);
+            Assert.Equal(setup, Workspace.Default.CurrentTab.Source);
+        }
+
+        [Fact]
+        public void CreateChartOnChartMonitorsAddsAChartToTheSolutionAndDeleteOnItRemovesIt()
+        {
+            Run("gui EditCouplingSetup select=$setup", "gui \"Create Chart\" view=Data select=\"Chart Monitors\"");
+
+            DataContainerReference solution = runner.Session.Project.GetContainersByType("Melmedex.MultiphysicsCoupling.Core.Addin:Solution").Single();
+            Assert.Equal("Chart", runner.Session.Project.GetDataReferencesByType(solution, "ConvergenceChart").Single().Name);
+            // Create Chart is offered on the Chart Monitors node only.
+            Assert.Equal(1, runner.Run(new[] { "gui \"Create Chart\" view=Data select=Chart" }));
+
+            Run("gui DeleteConvergenceChart view=Data select=Chart");
+            Assert.Empty(runner.Session.Project.GetDataReferencesByType(solution, "ConvergenceChart"));
+        }
+
+        [Fact]
+        public void CreateSolutionInformationOnTheLogNodeShowsTheChosenLogInItsView()
+        {
+            string log = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".scl");
+            File.WriteAllText(log, "COUPLING ITERATION 1\n  Force  Convergence  2.50E-03  Converged\n");
+            // The entry is a beta option.
+            Environment.SetEnvironmentVariable("MELMEDEX_PREF_ShowBetaOptions", "true");
+            try
+            {
+                Run("gui EditCouplingSetup select=$setup", "gui \"Create Solution Information\" view=Data select=\"Solution Information\" file=" + log);
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("MELMEDEX_PREF_ShowBetaOptions", null);
+            }
+
+            DataContainerReference solution = runner.Session.Project.GetContainersByType("Melmedex.MultiphysicsCoupling.Core.Addin:Solution").Single();
+            Assert.Contains(runner.Session.Project.GetDataReferencesByType(solution, "SolutionInformation"), r => r.Name == "Solution Information");
+            var monitor = (Melmedex.MultiphysicsCoupling.GUI.SCFileMonitor)Workspace.Default.GetView("Solution Information", true).Control;
+            System.Threading.SpinWait.SpinUntil(() => monitor.Text.Contains("Converged"), 10000);
+            Assert.Contains("2.50E-03  Converged", monitor.Text);
+            File.Delete(log);
+        }
+    }
+}
