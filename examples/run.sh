@@ -28,7 +28,7 @@ if [ -z "${EKM_SERVER_ROOT:-}" ]; then
   export EKM_SERVER_ROOT="$(mktemp -d)"
   cp examples/ekm/users.txt "$EKM_SERVER_ROOT/"
 fi
-mkdir -p stubs/Host/bin/Debug/ekm-example
+mkdir -p stubs/Host/bin/Debug/ekm-example stubs/Host/bin/Debug/act-example
 # The web browser the EKM web client opens in stands in as echo: it prints the page it is given.
 export MELMEDEX_BROWSER="${MELMEDEX_BROWSER:-echo}"
 # The CFDPost add-in starts its post-processor from this path: the post-processor's stand-in, built next to Host.exe.

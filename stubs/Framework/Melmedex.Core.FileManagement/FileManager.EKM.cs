@@ -49,11 +49,13 @@ namespace Melmedex.Core.FileManagement
             PublishProjectEvent(context, "ProjectSaved", isSaveAs);
         }
 
-        /// <summary>The project of the project file has been opened (ProjectReplaced).</summary>
+        /// <summary>The project of the project file has been opened (ProjectReplaced, then ProjectReplaced2 once every
+        /// add-in has taken the new project).</summary>
         public void Opened(IProtectedContext context, string projectFile)
         {
             ProjectFilePath = projectFile;
             PublishProjectEvent(context, "ProjectReplaced", false);
+            PublishProjectEvent(context, "ProjectReplaced2", false);
         }
 
         private static void PublishProjectEvent(IProtectedContext context, string name, bool isSaveAs)
