@@ -1,11 +1,6 @@
 using Melmedex.ACT.Core;
 using Melmedex.ACT.Core.CustomApplication;
 using Melmedex.ACT.Core.Application;
-using Melmedex.ACT.Core.Converters;
-using Melmedex.ACT.Core.ParameterUI.DataLookup;
-using Melmedex.ACT.Core.SerializableDelegates;
-using Melmedex.ACT.Interfaces.CustomApplication;
-using Melmedex.Core.Util;
 
 namespace Melmedex.ACT.WorkBench
 {

@@ -1,4 +1,3 @@
-using Melmedex.ACT.Core.Persistence.Xml;
 using Melmedex.Core.Persistence;
 using Melmedex.Core.Persistence.Migration;
 using System;

@@ -52,7 +52,7 @@ namespace Melmedex.Simulation.Core.Commands
 			Melmedex.ProjectSchematic.UpdateState update = null;
 			// Reconnect runs only when an update state is already available without blocking;
 			// otherwise the command ends after the update call.
-			if(localCmd.UpdateState.TryGetNoWait(ref update))
+			if(localCmd.UpdateState.TryGetNoWait(out update))
 			{
 				var jobId = DataModelHelper.GetProperty<string>(context, update.BackgroundTask, "JobId");
 				// Polls once per second until the remote job reports complete, so the results are

@@ -169,7 +169,9 @@ namespace Melmedex.ACT.Interfaces.UserObject
         /// </summary>
 		[PublishedAttribute]
         REQUIRED,
-        Hide = Hidden,
+        // Collapsed under its group (the workbench add-in, 088).
+        Collapse,
+        Hide = Hidden
     }
     /// <summary>
     /// Enumeration which describes the frequency in which an object should be set to

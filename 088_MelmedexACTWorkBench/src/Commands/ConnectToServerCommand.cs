@@ -3,9 +3,6 @@ using Melmedex.Core.Commands;
 using Melmedex.ACT.Core;
 using Melmedex.ACT.Core.Application;
 using Melmedex.ACT.Interfaces.Common;
-using Melmedex.ACT.Services;
-using Melmedex.ACT.WorkBench.Core;
-using Melmedex.Utilities.Messaging;
 
 using Melmedex.Core.DataSpecs;
 

@@ -2,7 +2,7 @@ namespace Melmedex.ACT.WorkBench.DataSpecs
 {
     using Melmedex.ACT.Core.SimData;
     using Melmedex.Core.DataModel;
-    using Melmedex.Core.IO;
+    using Melmedex.Core.DataSpecs;
     using Melmedex.Core;
 
     /// <summary>

@@ -1,6 +1,4 @@
 using System;
-using Melviren.ProjectSchematic;
-using Melmedex.ACT.Interop.Common;
 
 namespace Melmedex.ACT.WorkBench.Schematic
 {

@@ -224,7 +224,7 @@ namespace Melmedex.ACT.WorkBench.UI
 
     private IEnumerable<GridViewRow> SelectedRows
     {
-      get { return SelectedCells.Select(cell => cell.StartRowIndex).Distinct().Select(index => Rows[index]); }
+      get { return SelectedCells.Select(cell => cell.StartRowIndex).Distinct().Select(index => (GridViewRow)Rows[index]); }
     }
 
     public IEnumerable<IExtensionDefinition> CheckedDefinitions

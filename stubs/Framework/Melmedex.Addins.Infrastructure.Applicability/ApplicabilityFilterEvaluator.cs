@@ -65,7 +65,7 @@ namespace Melmedex.Addins.Infrastructure.Applicability
             return type != null && type.IsEnum ? (DataSpec)Activator.CreateInstance(typeof(EnumSpec<>).MakeGenericType(type)) : new DataSpec(member);
         }
 
-        private sealed class Sandbox : IApplicabilityEvaluatorSandbox
+        private sealed partial class Sandbox : IApplicabilityEvaluatorSandbox
         {
             private readonly IQueryContext context;
             private readonly IList<DataReference> entities;

@@ -20,6 +20,7 @@ namespace Melmedex.Core.Commands
         CancelInProgress,
         CancelQueued,
         Cancelling,
-        InterruptQueued
+        InterruptQueued,
+        ErasedByUser
     }
 }

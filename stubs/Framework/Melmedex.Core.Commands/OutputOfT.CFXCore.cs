@@ -4,11 +4,10 @@ namespace Melmedex.Core.Commands
     public partial class Output<T>
     {
         /// <summary>Gives the value where it is set, without waiting.</summary>
-        public bool TryGetNoWait(ref T result)
+        public bool TryGetNoWait(out T result)
         {
-            if (!isSet) return false;
-            result = value;
-            return true;
+            result = isSet ? value : default(T);
+            return isSet;
         }
     }
 }

@@ -270,6 +270,16 @@ namespace Melmedex.Core.DataSpecs
         Verbose,
         View,
         VisibleEditable,
-        Xml
+        Xml,
+        Script,
+        ExecutionContext,
+        DocumentedInternal,
+        Archived,
+        DeveloperAccess,
+        NonPublic,
+        Transfer,
+        UI,
+        VIEWABLE,
+        WorkBench
     }
 }

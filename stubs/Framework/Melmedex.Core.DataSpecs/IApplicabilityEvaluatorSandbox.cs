@@ -7,7 +7,7 @@ using Melmedex.Core.DataModel.ProjectSystem;
 namespace Melmedex.Core.DataSpecs
 {
     /// <summary>The entities an evaluation looks at, the state an evaluator keeps for each, and the specs it sets.</summary>
-    public interface IApplicabilityEvaluatorSandbox
+    public partial interface IApplicabilityEvaluatorSandbox
     {
         IEnumerable<DataReference> GetEntitiesByContainerType(string containerType);
 

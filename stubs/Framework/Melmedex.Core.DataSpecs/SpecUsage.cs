@@ -69,6 +69,7 @@ namespace Melmedex.Core.DataSpecs
         Metamodel,
         ReadOnlyPropertyOnly,
         Runtime,
-        WritePropertyOnly
+        WritePropertyOnly,
+        Operand
     }
 }

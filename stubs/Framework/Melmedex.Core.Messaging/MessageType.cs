@@ -19,6 +19,7 @@ namespace Melmedex.Core.Messaging
         ExceptionMessage,
         Question,
         Failure,
-        Critical
+        Critical,
+        NoChange
     }
 }

@@ -30,6 +30,9 @@ namespace Melmedex.Core.Persistence
         Complete,
         BOTH,
         FILE = File,
-        SessionAndProject
+        SessionAndProject,
+        GlobalDesignPoint,
+        LocalDesignPoint,
+        ProjectOptions
     }
 }

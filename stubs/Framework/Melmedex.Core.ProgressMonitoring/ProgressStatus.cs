@@ -10,6 +10,8 @@ namespace Melmedex.Core.ProgressMonitoring
         Finished,
         Stopped,
         InProgress = Running,
-        Started
+        Started,
+        Failed = 6,
+        Ready = 7
     }
 }

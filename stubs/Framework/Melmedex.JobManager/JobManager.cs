@@ -4,7 +4,7 @@ using System.Collections.Generic;
 namespace Melmedex.JobManager
 {
     /// <summary>The id of a job of the remote solve manager.</summary>
-    public class JobToken
+    public partial class JobToken
     {
         private JobToken(string id) { Id = id; }
 
@@ -19,7 +19,7 @@ namespace Melmedex.JobManager
     /// The host's view of the remote solve manager's jobs. The manager's stand-in runs a job to its end when it is
     /// submitted, so a job is only recorded here: added, cancelled.
     /// </summary>
-    public class JobManager
+    public partial class JobManager
     {
         public static JobManager Instance { get; } = new JobManager();
 

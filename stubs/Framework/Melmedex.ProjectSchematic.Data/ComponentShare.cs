@@ -9,7 +9,10 @@ namespace Melmedex.ProjectSchematic.Data
         Master,
         NotShared,
         Cached,
-        Unique
+        Unique,
+        None,
+        Import,
+        Export
     }
 
     public partial class ComponentEntity

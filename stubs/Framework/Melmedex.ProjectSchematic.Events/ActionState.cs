@@ -18,6 +18,10 @@ namespace Melmedex.ProjectSchematic.Events
         Successful,
         Failure,
         Post,
-        Pre
+        Pre,
+        BeforeAction,
+        AfterAction,
+        CancelAction,
+        FailedAction
     }
 }

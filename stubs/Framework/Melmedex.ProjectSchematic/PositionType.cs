@@ -10,6 +10,7 @@ namespace Melmedex.ProjectSchematic
         Right,
         Beneath,
         Local,
-        ReplaceComponent
+        ReplaceComponent,
+        End
     }
 }

@@ -173,6 +173,18 @@ namespace Melmedex.ProjectSchematic
         DesignedParameterized,
         DesignUnmeshed,
         DesignInProgress,
-        DesignEditingInProgress
+        DesignEditingInProgress,
+        // The workbench add-in's (088) states, after every value above.
+        Canceled = 1100,
+        ReadyToUpdate,
+        RefreshNotSupported,
+        Refreshing,
+        Up_To_Date,
+        Update,
+        Inapplicable,
+        Preview,
+        Lumped,
+        NotDesigned,
+        NotGenerated
     }
 }

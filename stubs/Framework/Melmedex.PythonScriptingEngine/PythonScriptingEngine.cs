@@ -4,7 +4,7 @@ using Melmedex.Core.Scripting;
 namespace Melmedex.PythonScriptingEngine
 {
     /// <summary>The host's Python engine as a class of its own: it runs in the session's engine (same globals).</summary>
-    public class PythonScriptingEngine : IScriptingEngine
+    public partial class PythonScriptingEngine : IScriptingEngine
     {
         private readonly IScriptingEngine session = ScriptingEngineFactory.GetScriptingEngine();
 

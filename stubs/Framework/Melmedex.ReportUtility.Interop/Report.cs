@@ -4,10 +4,10 @@ using System.Xml.Linq;
 namespace Melmedex.ReportUtility.Interop
 {
     /// <summary>A report of the project: its root section and the file it is written to.</summary>
-    public class Report
+    public partial class Report
     {
         private readonly ReportSection _root;
-        private readonly string _filePath;
+        private string _filePath;
 
         public Report(string filePath) : this(filePath, new ReportSection()) { }
 

@@ -4,11 +4,11 @@ using System.Xml.Linq;
 namespace Melmedex.ReportUtility.Interop
 {
     /// <summary>An image file shown in the report.</summary>
-    public class ReportImage : ReportItem
+    public partial class ReportImage : ReportItem
     {
         public ReportImage(string name, string fileName) : base(name) { FileName = fileName; }
 
-        public string FileName { get; }
+        public string FileName { get; private set; }
 
         public override XElement ToXml()
         {

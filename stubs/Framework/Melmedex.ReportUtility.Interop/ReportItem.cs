@@ -4,7 +4,7 @@ using System.Xml.Linq;
 namespace Melmedex.ReportUtility.Interop
 {
     /// <summary>An item of a report: its name, id and the anchor that links point at.</summary>
-    public class ReportItem
+    public partial class ReportItem
     {
         private string _name;
         private string _id;

@@ -4,11 +4,11 @@ using System.Xml.Linq;
 namespace Melmedex.ReportUtility.Interop
 {
     /// <summary>A link to another item of the report ("#anchor") or to a file.</summary>
-    public class ReportLink : ReportItem
+    public partial class ReportLink : ReportItem
     {
         public ReportLink(string text, string target) : base(text) { Target = target; }
 
-        public string Target { get; }
+        public string Target { get; private set; }
 
         public override XElement ToXml()
         {

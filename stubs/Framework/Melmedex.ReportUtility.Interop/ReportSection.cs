@@ -5,7 +5,7 @@ using System.Xml.Linq;
 namespace Melmedex.ReportUtility.Interop
 {
     /// <summary>A section of a report: its items in order.</summary>
-    public class ReportSection : ReportItem
+    public partial class ReportSection : ReportItem
     {
         private readonly List<ReportItem> _children = new List<ReportItem>();
 

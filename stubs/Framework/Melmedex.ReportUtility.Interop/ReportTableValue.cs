@@ -4,7 +4,7 @@ using System.Xml.Linq;
 namespace Melmedex.ReportUtility.Interop
 {
     /// <summary>A cell of a report table: its text, an icon and a link.</summary>
-    public class ReportTableValue
+    public partial class ReportTableValue
     {
         private string _content;
         private string _iconSource;

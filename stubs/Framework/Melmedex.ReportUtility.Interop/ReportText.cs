@@ -4,7 +4,7 @@ using System.Xml.Linq;
 namespace Melmedex.ReportUtility.Interop
 {
     /// <summary>A paragraph of text.</summary>
-    public class ReportText : ReportItem
+    public partial class ReportText : ReportItem
     {
         public ReportText(string name, string text) : base(name) { Text = text; }
 

@@ -181,6 +181,14 @@ namespace Melmedex.UI.Attributes
         ProjectTreeControl = 4611686018427387904L,
         ProjectTreeContextMenu = 4611686018427387904L,
         ForHidden = 4611686018427387904L,
-        ForAlreadyShown = 4611686018427387904L
+        ForAlreadyShown = 4611686018427387904L,
+        Develop = 4611686018427387904L,
+        EntryExtension = 4611686018427387904L,
+        Start = 4611686018427387904L,
+        Graphical = 4611686018427387904L,
+        ToolbarEntry = 4611686018427387904L,
+        License = 4611686018427387904L,
+        EmbeddedUi = 4611686018427387904L,
+        ImageMode = 4611686018427387904L
     }
 }

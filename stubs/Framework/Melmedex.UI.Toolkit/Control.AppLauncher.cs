@@ -12,7 +12,7 @@ namespace Melmedex.UI.Toolkit
         public Melmedex.Utilities.Color BackColor { get; set; }
         public bool IsDisposed { get; private set; }
 
-        public event System.EventHandler<SizeChangedEventArgs> SizeChanged;
+        public event SizeChangedEventDelegate SizeChanged;
 
         public Size Size
         {

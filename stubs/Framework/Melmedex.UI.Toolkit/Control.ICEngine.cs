@@ -52,7 +52,8 @@ namespace Melmedex.UI.Toolkit
         West = MiddleLeft,
         North = TopCenter,
         NorthWest = TopLeft,
-        MiddleCenter = Center
+        MiddleCenter = Center,
+        Middle = Center
     }
 
     public partial class Label

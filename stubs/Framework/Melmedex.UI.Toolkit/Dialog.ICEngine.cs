@@ -17,13 +17,14 @@ namespace Melmedex.UI.Toolkit
         public event EventDelegate Closed;
         public event EventDelegate Activated;
 
-        public new void Show()
+        public new virtual void Show()
         {
             base.Show();
             Activated?.Invoke(this, new EventArgs());
+            VisibilityChanged?.Invoke(this, new EventArgs());
         }
 
-        public new void Close()
+        public new virtual void Close()
         {
             base.Close();
             Closed?.Invoke(this, new EventArgs());

@@ -9,6 +9,7 @@ namespace Melmedex.UI.Toolkit
         YesNoCancel,
         AbortRetryIgnore,
         Cancel = 100,
+        ByDefault = 4,
         Ok = OK
     }
 }

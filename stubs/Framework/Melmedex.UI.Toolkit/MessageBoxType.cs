@@ -8,6 +8,7 @@ namespace Melmedex.UI.Toolkit
         Warning,
         Error,
         WARNING = Warning,
+        WarningQuestion = 4,
         OK = 16,
         Cancel = 32,
         IconQuestion = 64,

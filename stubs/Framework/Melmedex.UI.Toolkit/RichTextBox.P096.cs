@@ -1,6 +1,5 @@
 // Stand-in of the host framework (see README): plain working replacement, written from its callers (096).
 using System.Collections.Generic;
-using Melmedex.UI.Toolkit.Drawing;
 
 namespace Melmedex.UI.Toolkit
 {
@@ -10,9 +9,6 @@ namespace Melmedex.UI.Toolkit
 
         /// <summary>Tab types a tab into the text instead of moving the focus.</summary>
         public bool IsTabAnInputKey { get; set; }
-
-        /// <summary>The font of the selected text (and of what is typed there).</summary>
-        public Font SelectionFont { get; set; }
 
         /// <summary>The text changed, told as a plain event.</summary>
         public new event EventDelegate TextChanged

@@ -20,7 +20,9 @@ namespace Melmedex.UI.Toolkit
         EXACT = Absolute,
         Pixel = Absolute,
         Manual = Absolute,
-        FIT = AutoSize
+        FIT = AutoSize,
+        Fixed = Absolute,
+        Fill = Percent
     }
 
     /// <summary>A grid of rows and columns whose cells hold controls. The stand-in lays nothing out: it keeps each

@@ -15,7 +15,7 @@ namespace Melmedex.UI.Views
         public virtual string ViewMenuText { get { return Name; } }
 
         /// <summary>What the view shows (a toolkit control).</summary>
-        public object Control { get; set; }
+        public Melmedex.UI.Toolkit.Control Control { get; set; }
 
         public bool Visible { get; set; } = true;
 

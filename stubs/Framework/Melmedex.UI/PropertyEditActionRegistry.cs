@@ -10,7 +10,10 @@ namespace Melmedex.UI
         public enum ActivationMode
         {
             BodyActivate,
-            ButtonActivate
+            ButtonActivate,
+            DoubleClick,
+            SingleClick,
+            Hover
         }
 
         private static readonly Dictionary<string, KeyValuePair<Type, ActivationMode>> actions = new Dictionary<string, KeyValuePair<Type, ActivationMode>>();

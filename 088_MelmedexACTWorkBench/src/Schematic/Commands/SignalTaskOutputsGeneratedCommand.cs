@@ -1,4 +1,3 @@
-using Melmedex.ACT.WorkBench.Schematic.Containers;
 
 namespace Melmedex.ACT.WorkBench.Schematic.Commands
 {

@@ -1,7 +1,5 @@
 using Melmedex.UI.Toolkit;
 using Melmedex.UI.Toolkit.Drawing;
-using Melmedex.UI.Toolkit.Docking;
-using Melmedex.UI.Toolkit.Drawing.Imaging;
 
 namespace Melmedex.ACT.WorkBench.Schematic.Gui
 {

@@ -14,7 +14,7 @@ namespace Melmedex.ACT.WorkBench.Schematic.Queries
 	/// </summary>
 	[Query("GetOutputData", Namespace = "ACT")]
 	[DataContainerMethodForJournaling("Melmedex.ACT.WorkBench.Addin:ACTCustomComponentContainerType", "GetOutputData")]
-	public class GetOutputDataQuery : IQuery
+	public partial class GetOutputDataQuery : IQuery
 	{
 		[Parameter]
 		public DataContainerReference Container;
@@ -42,7 +42,7 @@ namespace Melmedex.ACT.WorkBench.Schematic.Queries
 				}
 			}
 			// With no outputs the dictionary is empty, not null.
-			Output.SetIfNotNull(Data, dict);
+			Melmedex.Core.Commands.Output.SetIfNotNull(Data, dict);
 		}
 	}
 }
