@@ -6,6 +6,7 @@ using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Core.FileManagement.Commands;
 using Melmedex.Core.FileManagement.Queries;
 using Melmedex.Host;
+using Melmedex.ParameterManager.Data;
 using Melmedex.Tests.Host;
 using Xunit;
 
@@ -340,6 +341,32 @@ namespace Melmedex.Tests.P012
                 "Schematic.UpdateComponent Component=$cell",
             }));
             Assert.Contains("no licence (ACLE) is available to CFX-Pre", output.ToString());
+        }
+
+        [Fact]
+        public void TheCasesParametersArePublishedByThePreProcessorAndDeletedWithTheCellsReset()
+        {
+            string source = Path.Combine(folder, "duct.cfx");
+            File.WriteAllText(source, "CFX case (stand-in)\nFLOW: Flow Analysis 1\nEND\n" +
+                "PARAMETER: Inlet Velocity\n  Type = INPUT FIELD\n  Value = 2 [m s^-1]\n  Quantity = Velocity\nEND\n" +
+                "PARAMETER: Pressure Drop\n  Type = RESPONSE FIELD\n  Value = 0 [Pa]\n  Quantity = Pressure\nEND\n");
+            string comms;
+            Assert.True(RunTalking(new[] { "CFX.ImportSetup Container=$setup FilePath=\"" + source + "\"" }, out comms) == 0, output.ToString());
+            // The parameter manager takes the published parameters as operations of their own.
+            Project project = runner.Session.Project;
+            Func<ParameterEntity[]> parameters = () => ParameterEntity.Parameters(project).GetDataObjectsByType<ParameterEntity>()
+                .Where(p => p.Entity != null && p.Entity.Container.Name.StartsWith("CFXPhysicsTemplate")).OrderBy(p => p.Description).ToArray();
+            for (int i = 0; i < 100 && parameters().Length < 2; i++) System.Threading.Thread.Sleep(100);
+            ParameterEntity[] published = parameters();
+            Assert.Equal(new[] { "Inlet Velocity", "Pressure Drop" }, published.Select(p => p.Description));
+            Assert.False(published[0].IsOutput);
+            Assert.True(published[1].IsOutput);
+            Assert.Equal("2 [m s^-1]", project.GetProperty(published[0].Entity, "Value").ToString());
+            // Setting the input's value in the pre-processor needs its licence: it is refused.
+            Assert.Contains("Parse CCL,>setWBParameter Inlet Velocity = 2 [m s^-1]", comms);
+            Assert.Contains("no licence (ACLE) is available to CFX-Pre", comms);
+            Assert.True(runner.Run(new[] { "CFX.ResetContainer Container=$setup" }) == 0, output.ToString());
+            Assert.Empty(parameters());
         }
     }
 }

@@ -43,6 +43,11 @@ namespace Melmedex.Core.DataModel.DataObjects
                 if (member is FieldInfo) ((FieldInfo)member).SetValue(this, value);
                 else ((PropertyInfo)member).SetValue(this, value, null);
             }
+            // A dynamic object's properties are those of its spec.
+            DynamicDataObject dynamic = this as DynamicDataObject;
+            if (dynamic != null)
+                foreach (KeyValuePair<string, object> value in values)
+                    if (dynamic.Spec.Members.ContainsKey(value.Key)) dynamic.SetDynamicProperty(value.Key, value.Value);
         }
     }
 }
