@@ -2,6 +2,8 @@ using System;
 using System.IO;
 using System.Linq;
 using Melmedex.CFX.CFXCore.Data;
+using Melmedex.Core.Commands;
+using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Core.FileManagement.Commands;
 using Melmedex.Core.FileManagement.Queries;
@@ -367,6 +369,28 @@ namespace Melmedex.Tests.P012
             Assert.Contains("no licence (ACLE) is available to CFX-Pre", comms);
             Assert.True(runner.Run(new[] { "CFX.ResetContainer Container=$setup" }) == 0, output.ToString());
             Assert.Empty(parameters());
+        }
+
+        [Fact]
+        public void TheSolutionHoldsAConnectionToItsSetupsDataUntilItIsDeleted()
+        {
+            string def = GiveTheSetupASolverInputFile();
+            Project project = runner.Session.Project;
+            var context = runner.Session.CommandManager.RootContext;
+            DataContainerReference container = project.GetContainers().Single(c => c.Name.StartsWith("CFXPhysicsTemplate"));
+            DataReference provider = project.GetDataReferencesByType(container, "CFXSetup").Single();
+            Func<System.Collections.Generic.Dictionary<Guid, string>> connections =
+                () => (System.Collections.Generic.Dictionary<Guid, string>)project.GetProperty(provider, "DataConnections");
+            // The system's solution acquired its connection to the setup's data when the system was made.
+            Guid key = connections().Keys.Single();
+            var data = new Output<DataReference>();
+            context.InvokeMethodAndWait(provider, "RetrieveData", new ArgumentDictionary { { "ConnectionKey", key }, { "Data", data } });
+            Assert.Equal(def, (string)project.GetProperty((DataReference)project.GetProperty(data.Get(), "CFXSolverInputFile"), "Location"));
+            // Deleting the solution releases it; the key is then unknown to the setup.
+            Assert.True(runner.Run(new[] { "CFX.DeleteContainer Container=$solution" }) == 0, output.ToString());
+            Assert.Empty(connections());
+            Assert.ThrowsAny<Exception>(() => context.InvokeMethodAndWait(provider, "ReleaseDataConnection", new ArgumentDictionary { { "ConnectionKey", key } }));
+            Assert.ThrowsAny<Exception>(() => context.InvokeMethodAndWait(provider, "RetrieveData", new ArgumentDictionary { { "ConnectionKey", key }, { "Data", data } }));
         }
     }
 }
