@@ -392,5 +392,43 @@ namespace Melmedex.Tests.P012
             Assert.ThrowsAny<Exception>(() => context.InvokeMethodAndWait(provider, "ReleaseDataConnection", new ArgumentDictionary { { "ConnectionKey", key } }));
             Assert.ThrowsAny<Exception>(() => context.InvokeMethodAndWait(provider, "RetrieveData", new ArgumentDictionary { { "ConnectionKey", key }, { "Data", data } }));
         }
+
+        /// <summary>Runs a command as the start runs a journal line, with arguments the test makes.</summary>
+        private void Invoke(string name, ArgumentDictionary arguments)
+        {
+            runner.Session.CommandManager.RootContext.InvokeAsync(name, arguments).Wait();
+        }
+
+        /// <summary>A file downloaded from a repository, as the repository's download records it in the project.</summary>
+        private DataReference RepositoryFile(string path)
+        {
+            return Melmedex.Core.FileManagement.Commands.CreateRepositoryFileEntityCommand.InvokeAndWait(runner.Session.CommandManager.RootContext,
+                new Melmedex.Core.FileManagement.RepositoryFileInfo("http://127.0.0.1:8080/ekm", "Default", "/My Data/" + Path.GetFileName(path)), DateTime.Now, path);
+        }
+
+        [Fact]
+        public void ACaseAndAResultsFileFromARepositoryAreImportedIntoTheCells()
+        {
+            string source = Path.Combine(folder, "duct.cfx");
+            File.WriteAllText(source, "CFX case (stand-in)\nFLOW: Flow Analysis 1\nEND\n");
+            Project project = runner.Session.Project;
+            DataContainerReference setupContainer = project.GetContainers().Single(c => c.Name.StartsWith("CFXPhysicsTemplate"));
+            DataContainerReference solutionContainer = project.GetContainers().Single(c => c.Name.StartsWith("CFXResultsTemplate"));
+            Invoke("CFX.ImportRepositorySetup", new ArgumentDictionary { { "Container", setupContainer }, { "File", RepositoryFile(source) } });
+            var setup = (CFXSetupSource)project.GetDataObject(project.GetDataReferencesByType(setupContainer, "CFXSetupProperties").Single());
+            Assert.NotNull(setup.CaseFile);
+            Assert.Contains("FLOW: Flow Analysis 1", File.ReadAllText((string)project.GetProperty(setup.CaseFile, "Location")));
+
+            DataReference results = RepositoryFile(ResultsFile("duct_001.res"));
+            Invoke("CFX.ImportRepositorySolution", new ArgumentDictionary { { "Container", solutionContainer }, { "File", results } });
+            CFXSolutionSource solution = Solution();
+            Assert.NotNull(solution.ResultsFile);
+            Assert.True(solution.CurrentResults.Imported);
+
+            // A repository file whose local copy has a comma in its path is refused before the pre-processor reads it.
+            string comma = Path.Combine(folder, "duct,2.cfx");
+            File.Copy(source, comma);
+            Assert.ThrowsAny<Exception>(() => Invoke("CFX.ImportRepositorySetup", new ArgumentDictionary { { "Container", setupContainer }, { "File", RepositoryFile(comma) } }));
+        }
     }
 }
