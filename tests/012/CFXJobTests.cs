@@ -430,5 +430,108 @@ namespace Melmedex.Tests.P012
             File.Copy(source, comma);
             Assert.ThrowsAny<Exception>(() => Invoke("CFX.ImportRepositorySetup", new ArgumentDictionary { { "Container", setupContainer }, { "File", RepositoryFile(comma) } }));
         }
+
+        [Fact]
+        public void TheSetupsMenusEditItReportItsStatusAndReinitializeItWithItsInitialCCL()
+        {
+            string source = Path.Combine(folder, "duct.cfx");
+            File.WriteAllText(source, "CFX case (stand-in)\nFLOW: Flow Analysis 1\nEND\n");
+            string comms;
+            Assert.True(RunTalking(new[]
+            {
+                "gui \"Import Case\" select=$setup file=\"" + source + "\"",
+                "gui \"Edit...\" select=$setup",
+                "gui \"Status Report\" select=$setup",
+            }, out comms) == 0, output.ToString());
+            // The pre-processor opened the cell's case; the report gives the setup's state.
+            Assert.Matches("Parse CCL no ACLE,>load filename=.*" + Path.DirectorySeparatorChar + "duct\\.cfx, mode=cfx", comms);
+            Assert.Contains("SourceDataObject status for CFXPhysicsTemplate Source", comms);
+            // Reinitializing is offered only where the setup has initial CCL; it resets the setup to be refreshed with it.
+            Assert.Equal(1, runner.Run(new[] { "gui \"Reinitialize\" select=$setup" }));
+            Assert.True(runner.Run(new[]
+            {
+                "CFX.SetInitCCL Container=$setup Command=\"FLOW: Flow Analysis 1\"",
+                "gui \"Reinitialize\" select=$setup",
+            }) == 0, output.ToString());
+            Project project = runner.Session.Project;
+            DataContainerReference container = project.GetContainers().Single(c => c.Name.StartsWith("CFXPhysicsTemplate"));
+            var setup = (CFXSetupSource)project.GetDataObject(project.GetDataReferencesByType(container, "CFXSetupProperties").Single());
+            Assert.True(setup.UseInitCCL);
+            Assert.Equal("FLOW: Flow Analysis 1", setup.InitCCL);
+        }
+
+        [Fact]
+        public void TheSolutionsMenusDefineARunCopyTheResultsToANewSystemAndClearTheCachedResults()
+        {
+            string def = GiveTheSetupASolverInputFile();
+            string results = ResultsFile("duct_001.res");
+            Melmedex.UI.UIManager.IsRunningInteractively = true;
+            string comms;
+            try
+            {
+                Assert.True(RunTalking(new[]
+                {
+                    "CFX.ImportSolution Container=$solution FilePath=\"" + results + "\"",
+                    "gui \"Edit...\" select=$solution",
+                }, out comms) == 0, output.ToString());
+            }
+            finally
+            {
+                Melmedex.UI.UIManager.IsRunningInteractively = false;
+            }
+            // The results a run leaves cached for the current design point (the solver's run needs its licence).
+            var context = runner.Session.CommandManager.RootContext;
+            string cache = Melmedex.Core.FileManagement.Queries.GetContainerManagedDirectoryQuery.InvokeAndWait(context, "misc", Solution().Container.ContainerReference, "CFX",
+                Melmedex.ParameterManager.Queries.GetActiveDesignPointQuery.InvokeAndWait(context), true);
+            Directory.CreateDirectory(cache);
+            File.Copy(results, Path.Combine(cache, "duct_001.res"));
+            Assert.True(runner.Run(new[]
+            {
+                "gui \"Copy Results to new Solution\" select=$solution",
+                "gui \"Current Design Point Only\" select=$solution answer=OK",
+            }) == 0, output.ToString());
+            // The solver manager defines a run from the setup's input file.
+            Assert.True(comms.Contains("Define Solver Run," + def), comms);
+            // The results make a CFX system of their own.
+            Project project = runner.Session.Project;
+            Assert.Equal(2, project.GetContainers().Count(c => c.Name.StartsWith("CFXResultsTemplate")));
+            Assert.False(File.Exists(Path.Combine(cache, "duct_001.res")));
+        }
+
+        [Fact]
+        public void AfterARunTheSolutionTakesItsResultsFileBackAndCachesIt()
+        {
+            GiveTheSetupASolverInputFile();
+            Assert.Equal(1, runner.Run(new[]
+            {
+                "Schematic.GetComponent System=$sys Name=CFXResultsTemplate -> cell",
+                "Schematic.UpdateComponent Component=$cell",
+            }));
+            // Behind the solver's licence check: the run wrote its results file in the run's working directory.
+            CFXSolutionSource solution = Solution();
+            var context = runner.Session.CommandManager.RootContext;
+            string cell = solution.GetCellDirectory(context);
+            File.WriteAllText(Path.Combine(cell, "duct_001.res"), "CFX results (stand-in)\nFLOW: Flow Analysis 1\nEND\nRUN CONCLUSION INFORMATION:\n  Reason for Exit = NORMAL\nEND\n");
+            var task = new Melmedex.Addins.Infrastructure.Solving.Data.SolverMultimodeForegroundTask("SolverForegroundTask", solution, solution, true) { WorkingDirectory = cell };
+            // The cell's "Cache Solution Data" property is set.
+            runner.Session.Project.SetProperty(solution.GetDataReference(), "CacheSolutionData", true);
+            Assert.True(solution.OnTaskReconnect(task, CommandCancellationStatus.NotCancelled).Succeeded);
+            solution.OnSuccessfulUpdate(task, CommandCancellationStatus.NotCancelled);
+            task.Container.Remove(task);
+            Assert.Equal(Path.Combine(cell, "duct_001.res"), (string)runner.Session.Project.GetProperty(solution.ResultsFile, "Location"));
+            Assert.Equal(CFXSolverRun.RunStatusEnum.Normal, solution.CurrentResults.RunStatus);
+            Assert.Equal(Melmedex.ProjectSchematic.State.UP_TO_DATE, solution.State);
+            // The results are cached for the design point (what the solution's menu clears).
+            string cache = Melmedex.Core.FileManagement.Queries.GetContainerManagedDirectoryQuery.InvokeAndWait(context, "misc", solution.Container.ContainerReference, "CFX",
+                Melmedex.ParameterManager.Queries.GetActiveDesignPointQuery.InvokeAndWait(context), false);
+            Assert.True(File.Exists(Path.Combine(cache, "duct_001.res")));
+
+            // A run that left no results file fails, and the solution keeps the results it had.
+            File.Delete(Path.Combine(cell, "duct_001.res"));
+            var again = new Melmedex.Addins.Infrastructure.Solving.Data.SolverMultimodeForegroundTask("SolverForegroundTask", solution, solution, true) { WorkingDirectory = cell };
+            Exception refused = Assert.ThrowsAny<Exception>(() => solution.OnTaskReconnect(again, CommandCancellationStatus.NotCancelled));
+            Assert.Contains("did not produce a results file", refused.Message);
+            Assert.Equal(Path.Combine(cell, "duct_001.res"), (string)runner.Session.Project.GetProperty(solution.ResultsFile, "Location"));
+        }
     }
 }

@@ -13,6 +13,9 @@ namespace Melmedex.Core.DataModel.DataObjects
     {
         private readonly List<DataObject> objects = new List<DataObject>();
 
+        /// <summary>Where each removed object stood: an object made again under its name takes its place (its identity).</summary>
+        private readonly Dictionary<string, int> removedAt = new Dictionary<string, int>();
+
         public DataObjectContainer(string type) { Type = type; }
 
         public string Type { get; private set; }
@@ -28,14 +31,22 @@ namespace Melmedex.Core.DataModel.DataObjects
             {
                 string name = data.BaseName ?? data.EntityType;
                 for (int i = 2; objects.Any(o => o.Name == name); i++) name = (data.BaseName ?? data.EntityType) + ":" + i;
-                objects.Add(data);
+                int at;
+                if (removedAt.TryGetValue(name, out at) && removedAt.Remove(name)) objects.Insert(Math.Min(at, objects.Count), data);
+                else objects.Add(data);
                 return name;
             }
         }
 
         public void Remove(DataObject data)
         {
-            lock (objects) objects.Remove(data);
+            lock (objects)
+            {
+                int at = objects.IndexOf(data);
+                if (at < 0) return;
+                objects.RemoveAt(at);
+                if (data.Name != null) removedAt[data.Name] = at;
+            }
         }
 
         public IEnumerable<DataObject> GetAllDataObjects()
