@@ -533,5 +533,26 @@ namespace Melmedex.Tests.P012
             Assert.Contains("did not produce a results file", refused.Message);
             Assert.Equal(Path.Combine(cell, "duct_001.res"), (string)runner.Session.Project.GetProperty(solution.ResultsFile, "Location"));
         }
+
+        [Fact]
+        public void TheSolutionsMenuClearsTheRunsItsCurrentResultsDoNotUse()
+        {
+            string first = ResultsFile("duct_001.res");
+            string second = ResultsFile("duct_002.res");
+            // Offered only where the solution has more than one run.
+            Assert.Equal(1, runner.Run(new[]
+            {
+                "CFX.ImportSolution Container=$solution FilePath=\"" + first + "\"",
+                "gui \"All Old Data\" select=$solution answer=OK",
+            }));
+            Assert.True(runner.Run(new[]
+            {
+                "CFX.ImportSolution Container=$solution FilePath=\"" + second + "\"",
+                "gui \"Data Not Referenced by Current Solution\" select=$solution answer=OK",
+            }) == 0, output.ToString());
+            CFXSolutionSource solution = Solution();
+            Assert.Equal("duct_002", solution.Container.GetDataObjectsByType<CFXSolverRun>().Single().BaseName);
+            Assert.Equal("duct_002.res", Path.GetFileName((string)runner.Session.Project.GetProperty(solution.ResultsFile, "Location")));
+        }
     }
 }
