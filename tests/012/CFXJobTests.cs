@@ -554,5 +554,20 @@ namespace Melmedex.Tests.P012
             Assert.Equal("duct_002", solution.Container.GetDataObjectsByType<CFXSolverRun>().Single().BaseName);
             Assert.Equal("duct_002.res", Path.GetFileName((string)runner.Session.Project.GetProperty(solution.ResultsFile, "Location")));
         }
+
+        [Fact]
+        public void TheSolutionsMenuAcceptsAnInterruptedSolutionAndSendsOnlyARunningUpdateToTheBackground()
+        {
+            Assert.Equal(2, runner.Run(new[]
+            {
+                "gui \"Switch Active Solution to Background\" select=$solution",
+                "gui \"Accept Interrupted Solution as Up-to-Date\" select=$solution",
+            }));
+            Assert.Contains("No update of this component is running in the foreground.", output.ToString());
+            CFXSolutionSource solution = Solution();
+            runner.Session.Project.SetProperty(solution.GetDataReference(), "State", Melmedex.ProjectSchematic.State.INTERRUPTED);
+            Assert.True(runner.Run(new[] { "gui \"Accept Interrupted Solution as Up-to-Date\" select=$solution" }) == 0, output.ToString());
+            Assert.Equal(Melmedex.ProjectSchematic.State.UP_TO_DATE, solution.State);
+        }
     }
 }
