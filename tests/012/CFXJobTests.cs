@@ -2,10 +2,13 @@ using System;
 using System.IO;
 using System.Linq;
 using Melmedex.CFX.CFXCore.Data;
+using Melmedex.Core.Commands;
+using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Core.FileManagement.Commands;
 using Melmedex.Core.FileManagement.Queries;
 using Melmedex.Host;
+using Melmedex.ParameterManager.Data;
 using Melmedex.Tests.Host;
 using Xunit;
 
@@ -340,6 +343,231 @@ namespace Melmedex.Tests.P012
                 "Schematic.UpdateComponent Component=$cell",
             }));
             Assert.Contains("no licence (ACLE) is available to CFX-Pre", output.ToString());
+        }
+
+        [Fact]
+        public void TheCasesParametersArePublishedByThePreProcessorAndDeletedWithTheCellsReset()
+        {
+            string source = Path.Combine(folder, "duct.cfx");
+            File.WriteAllText(source, "CFX case (stand-in)\nFLOW: Flow Analysis 1\nEND\n" +
+                "PARAMETER: Inlet Velocity\n  Type = INPUT FIELD\n  Value = 2 [m s^-1]\n  Quantity = Velocity\nEND\n" +
+                "PARAMETER: Pressure Drop\n  Type = RESPONSE FIELD\n  Value = 0 [Pa]\n  Quantity = Pressure\nEND\n");
+            string comms;
+            Assert.True(RunTalking(new[] { "CFX.ImportSetup Container=$setup FilePath=\"" + source + "\"" }, out comms) == 0, output.ToString());
+            // The parameter manager takes the published parameters as operations of their own.
+            Project project = runner.Session.Project;
+            Func<ParameterEntity[]> parameters = () => ParameterEntity.Parameters(project).GetDataObjectsByType<ParameterEntity>()
+                .Where(p => p.Entity != null && p.Entity.Container.Name.StartsWith("CFXPhysicsTemplate")).OrderBy(p => p.Description).ToArray();
+            for (int i = 0; i < 100 && parameters().Length < 2; i++) System.Threading.Thread.Sleep(100);
+            ParameterEntity[] published = parameters();
+            Assert.Equal(new[] { "Inlet Velocity", "Pressure Drop" }, published.Select(p => p.Description));
+            Assert.False(published[0].IsOutput);
+            Assert.True(published[1].IsOutput);
+            Assert.Equal("2 [m s^-1]", project.GetProperty(published[0].Entity, "Value").ToString());
+            // Setting the input's value in the pre-processor needs its licence: it is refused.
+            Assert.Contains("Parse CCL,>setWBParameter Inlet Velocity = 2 [m s^-1]", comms);
+            Assert.Contains("no licence (ACLE) is available to CFX-Pre", comms);
+            Assert.True(runner.Run(new[] { "CFX.ResetContainer Container=$setup" }) == 0, output.ToString());
+            Assert.Empty(parameters());
+        }
+
+        [Fact]
+        public void TheSolutionHoldsAConnectionToItsSetupsDataUntilItIsDeleted()
+        {
+            string def = GiveTheSetupASolverInputFile();
+            Project project = runner.Session.Project;
+            var context = runner.Session.CommandManager.RootContext;
+            DataContainerReference container = project.GetContainers().Single(c => c.Name.StartsWith("CFXPhysicsTemplate"));
+            DataReference provider = project.GetDataReferencesByType(container, "CFXSetup").Single();
+            Func<System.Collections.Generic.Dictionary<Guid, string>> connections =
+                () => (System.Collections.Generic.Dictionary<Guid, string>)project.GetProperty(provider, "DataConnections");
+            // The system's solution acquired its connection to the setup's data when the system was made.
+            Guid key = connections().Keys.Single();
+            var data = new Output<DataReference>();
+            context.InvokeMethodAndWait(provider, "RetrieveData", new ArgumentDictionary { { "ConnectionKey", key }, { "Data", data } });
+            Assert.Equal(def, (string)project.GetProperty((DataReference)project.GetProperty(data.Get(), "CFXSolverInputFile"), "Location"));
+            // Deleting the solution releases it; the key is then unknown to the setup.
+            Assert.True(runner.Run(new[] { "CFX.DeleteContainer Container=$solution" }) == 0, output.ToString());
+            Assert.Empty(connections());
+            Assert.ThrowsAny<Exception>(() => context.InvokeMethodAndWait(provider, "ReleaseDataConnection", new ArgumentDictionary { { "ConnectionKey", key } }));
+            Assert.ThrowsAny<Exception>(() => context.InvokeMethodAndWait(provider, "RetrieveData", new ArgumentDictionary { { "ConnectionKey", key }, { "Data", data } }));
+        }
+
+        /// <summary>Runs a command as the start runs a journal line, with arguments the test makes.</summary>
+        private void Invoke(string name, ArgumentDictionary arguments)
+        {
+            runner.Session.CommandManager.RootContext.InvokeAsync(name, arguments).Wait();
+        }
+
+        /// <summary>A file downloaded from a repository, as the repository's download records it in the project.</summary>
+        private DataReference RepositoryFile(string path)
+        {
+            return Melmedex.Core.FileManagement.Commands.CreateRepositoryFileEntityCommand.InvokeAndWait(runner.Session.CommandManager.RootContext,
+                new Melmedex.Core.FileManagement.RepositoryFileInfo("http://127.0.0.1:8080/ekm", "Default", "/My Data/" + Path.GetFileName(path)), DateTime.Now, path);
+        }
+
+        [Fact]
+        public void ACaseAndAResultsFileFromARepositoryAreImportedIntoTheCells()
+        {
+            string source = Path.Combine(folder, "duct.cfx");
+            File.WriteAllText(source, "CFX case (stand-in)\nFLOW: Flow Analysis 1\nEND\n");
+            Project project = runner.Session.Project;
+            DataContainerReference setupContainer = project.GetContainers().Single(c => c.Name.StartsWith("CFXPhysicsTemplate"));
+            DataContainerReference solutionContainer = project.GetContainers().Single(c => c.Name.StartsWith("CFXResultsTemplate"));
+            Invoke("CFX.ImportRepositorySetup", new ArgumentDictionary { { "Container", setupContainer }, { "File", RepositoryFile(source) } });
+            var setup = (CFXSetupSource)project.GetDataObject(project.GetDataReferencesByType(setupContainer, "CFXSetupProperties").Single());
+            Assert.NotNull(setup.CaseFile);
+            Assert.Contains("FLOW: Flow Analysis 1", File.ReadAllText((string)project.GetProperty(setup.CaseFile, "Location")));
+
+            DataReference results = RepositoryFile(ResultsFile("duct_001.res"));
+            Invoke("CFX.ImportRepositorySolution", new ArgumentDictionary { { "Container", solutionContainer }, { "File", results } });
+            CFXSolutionSource solution = Solution();
+            Assert.NotNull(solution.ResultsFile);
+            Assert.True(solution.CurrentResults.Imported);
+
+            // A repository file whose local copy has a comma in its path is refused before the pre-processor reads it.
+            string comma = Path.Combine(folder, "duct,2.cfx");
+            File.Copy(source, comma);
+            Assert.ThrowsAny<Exception>(() => Invoke("CFX.ImportRepositorySetup", new ArgumentDictionary { { "Container", setupContainer }, { "File", RepositoryFile(comma) } }));
+        }
+
+        [Fact]
+        public void TheSetupsMenusEditItReportItsStatusAndReinitializeItWithItsInitialCCL()
+        {
+            string source = Path.Combine(folder, "duct.cfx");
+            File.WriteAllText(source, "CFX case (stand-in)\nFLOW: Flow Analysis 1\nEND\n");
+            string comms;
+            Assert.True(RunTalking(new[]
+            {
+                "gui \"Import Case\" select=$setup file=\"" + source + "\"",
+                "gui \"Edit...\" select=$setup",
+                "gui \"Status Report\" select=$setup",
+            }, out comms) == 0, output.ToString());
+            // The pre-processor opened the cell's case; the report gives the setup's state.
+            Assert.Matches("Parse CCL no ACLE,>load filename=.*" + Path.DirectorySeparatorChar + "duct\\.cfx, mode=cfx", comms);
+            Assert.Contains("SourceDataObject status for CFXPhysicsTemplate Source", comms);
+            // Reinitializing is offered only where the setup has initial CCL; it resets the setup to be refreshed with it.
+            Assert.Equal(1, runner.Run(new[] { "gui \"Reinitialize\" select=$setup" }));
+            Assert.True(runner.Run(new[]
+            {
+                "CFX.SetInitCCL Container=$setup Command=\"FLOW: Flow Analysis 1\"",
+                "gui \"Reinitialize\" select=$setup",
+            }) == 0, output.ToString());
+            Project project = runner.Session.Project;
+            DataContainerReference container = project.GetContainers().Single(c => c.Name.StartsWith("CFXPhysicsTemplate"));
+            var setup = (CFXSetupSource)project.GetDataObject(project.GetDataReferencesByType(container, "CFXSetupProperties").Single());
+            Assert.True(setup.UseInitCCL);
+            Assert.Equal("FLOW: Flow Analysis 1", setup.InitCCL);
+        }
+
+        [Fact]
+        public void TheSolutionsMenusDefineARunCopyTheResultsToANewSystemAndClearTheCachedResults()
+        {
+            string def = GiveTheSetupASolverInputFile();
+            string results = ResultsFile("duct_001.res");
+            Melmedex.UI.UIManager.IsRunningInteractively = true;
+            string comms;
+            try
+            {
+                Assert.True(RunTalking(new[]
+                {
+                    "CFX.ImportSolution Container=$solution FilePath=\"" + results + "\"",
+                    "gui \"Edit...\" select=$solution",
+                }, out comms) == 0, output.ToString());
+            }
+            finally
+            {
+                Melmedex.UI.UIManager.IsRunningInteractively = false;
+            }
+            // The results a run leaves cached for the current design point (the solver's run needs its licence).
+            var context = runner.Session.CommandManager.RootContext;
+            string cache = Melmedex.Core.FileManagement.Queries.GetContainerManagedDirectoryQuery.InvokeAndWait(context, "misc", Solution().Container.ContainerReference, "CFX",
+                Melmedex.ParameterManager.Queries.GetActiveDesignPointQuery.InvokeAndWait(context), true);
+            Directory.CreateDirectory(cache);
+            File.Copy(results, Path.Combine(cache, "duct_001.res"));
+            Assert.True(runner.Run(new[]
+            {
+                "gui \"Copy Results to new Solution\" select=$solution",
+                "gui \"Current Design Point Only\" select=$solution answer=OK",
+            }) == 0, output.ToString());
+            // The solver manager defines a run from the setup's input file.
+            Assert.True(comms.Contains("Define Solver Run," + def), comms);
+            // The results make a CFX system of their own.
+            Project project = runner.Session.Project;
+            Assert.Equal(2, project.GetContainers().Count(c => c.Name.StartsWith("CFXResultsTemplate")));
+            Assert.False(File.Exists(Path.Combine(cache, "duct_001.res")));
+        }
+
+        [Fact]
+        public void AfterARunTheSolutionTakesItsResultsFileBackAndCachesIt()
+        {
+            GiveTheSetupASolverInputFile();
+            Assert.Equal(1, runner.Run(new[]
+            {
+                "Schematic.GetComponent System=$sys Name=CFXResultsTemplate -> cell",
+                "Schematic.UpdateComponent Component=$cell",
+            }));
+            // Behind the solver's licence check: the run wrote its results file in the run's working directory.
+            CFXSolutionSource solution = Solution();
+            var context = runner.Session.CommandManager.RootContext;
+            string cell = solution.GetCellDirectory(context);
+            File.WriteAllText(Path.Combine(cell, "duct_001.res"), "CFX results (stand-in)\nFLOW: Flow Analysis 1\nEND\nRUN CONCLUSION INFORMATION:\n  Reason for Exit = NORMAL\nEND\n");
+            var task = new Melmedex.Addins.Infrastructure.Solving.Data.SolverMultimodeForegroundTask("SolverForegroundTask", solution, solution, true) { WorkingDirectory = cell };
+            // The cell's "Cache Solution Data" property is set.
+            runner.Session.Project.SetProperty(solution.GetDataReference(), "CacheSolutionData", true);
+            Assert.True(solution.OnTaskReconnect(task, CommandCancellationStatus.NotCancelled).Succeeded);
+            solution.OnSuccessfulUpdate(task, CommandCancellationStatus.NotCancelled);
+            task.Container.Remove(task);
+            Assert.Equal(Path.Combine(cell, "duct_001.res"), (string)runner.Session.Project.GetProperty(solution.ResultsFile, "Location"));
+            Assert.Equal(CFXSolverRun.RunStatusEnum.Normal, solution.CurrentResults.RunStatus);
+            Assert.Equal(Melmedex.ProjectSchematic.State.UP_TO_DATE, solution.State);
+            // The results are cached for the design point (what the solution's menu clears).
+            string cache = Melmedex.Core.FileManagement.Queries.GetContainerManagedDirectoryQuery.InvokeAndWait(context, "misc", solution.Container.ContainerReference, "CFX",
+                Melmedex.ParameterManager.Queries.GetActiveDesignPointQuery.InvokeAndWait(context), false);
+            Assert.True(File.Exists(Path.Combine(cache, "duct_001.res")));
+
+            // A run that left no results file fails, and the solution keeps the results it had.
+            File.Delete(Path.Combine(cell, "duct_001.res"));
+            var again = new Melmedex.Addins.Infrastructure.Solving.Data.SolverMultimodeForegroundTask("SolverForegroundTask", solution, solution, true) { WorkingDirectory = cell };
+            Exception refused = Assert.ThrowsAny<Exception>(() => solution.OnTaskReconnect(again, CommandCancellationStatus.NotCancelled));
+            Assert.Contains("did not produce a results file", refused.Message);
+            Assert.Equal(Path.Combine(cell, "duct_001.res"), (string)runner.Session.Project.GetProperty(solution.ResultsFile, "Location"));
+        }
+
+        [Fact]
+        public void TheSolutionsMenuClearsTheRunsItsCurrentResultsDoNotUse()
+        {
+            string first = ResultsFile("duct_001.res");
+            string second = ResultsFile("duct_002.res");
+            // Offered only where the solution has more than one run.
+            Assert.Equal(1, runner.Run(new[]
+            {
+                "CFX.ImportSolution Container=$solution FilePath=\"" + first + "\"",
+                "gui \"All Old Data\" select=$solution answer=OK",
+            }));
+            Assert.True(runner.Run(new[]
+            {
+                "CFX.ImportSolution Container=$solution FilePath=\"" + second + "\"",
+                "gui \"Data Not Referenced by Current Solution\" select=$solution answer=OK",
+            }) == 0, output.ToString());
+            CFXSolutionSource solution = Solution();
+            Assert.Equal("duct_002", solution.Container.GetDataObjectsByType<CFXSolverRun>().Single().BaseName);
+            Assert.Equal("duct_002.res", Path.GetFileName((string)runner.Session.Project.GetProperty(solution.ResultsFile, "Location")));
+        }
+
+        [Fact]
+        public void TheSolutionsMenuAcceptsAnInterruptedSolutionAndSendsOnlyARunningUpdateToTheBackground()
+        {
+            Assert.Equal(2, runner.Run(new[]
+            {
+                "gui \"Switch Active Solution to Background\" select=$solution",
+                "gui \"Accept Interrupted Solution as Up-to-Date\" select=$solution",
+            }));
+            Assert.Contains("No update of this component is running in the foreground.", output.ToString());
+            CFXSolutionSource solution = Solution();
+            runner.Session.Project.SetProperty(solution.GetDataReference(), "State", Melmedex.ProjectSchematic.State.INTERRUPTED);
+            Assert.True(runner.Run(new[] { "gui \"Accept Interrupted Solution as Up-to-Date\" select=$solution" }) == 0, output.ToString());
+            Assert.Equal(Melmedex.ProjectSchematic.State.UP_TO_DATE, solution.State);
         }
     }
 }
