@@ -21,6 +21,9 @@ namespace Melmedex.Core.DataModel.DataObjects
                 Type type = field != null ? field.FieldType : property.PropertyType;
                 // A quantity's default is written as its text ("0.6 [kg s^-1]").
                 object value = spec.Default is string && type == typeof(Melmedex.Core.Units.Quantity) ? new Melmedex.Core.Units.Quantity((string)spec.Default) : spec.Default;
+                // A whole number given as a real member's default (Default = 1 on a double) is that number.
+                if (value != null && !type.IsInstanceOfType(value) && type.IsPrimitive && value.GetType().IsPrimitive)
+                    value = Convert.ChangeType(value, type, System.Globalization.CultureInfo.InvariantCulture);
                 if (value == null || !type.IsInstanceOfType(value)) continue;
                 if (field != null) field.SetValue(this, value);
                 else if (property.CanWrite) property.SetValue(this, value, null);

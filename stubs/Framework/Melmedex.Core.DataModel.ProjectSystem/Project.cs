@@ -92,6 +92,7 @@ namespace Melmedex.Core.DataModel.ProjectSystem
         public void SignalRefreshed(DataContainerReference container)
         {
             lock (containers) modified.Remove(container);
+            RecordRefreshed(container);
             DataObjectContainer objects = FindContainer(container) as DataObjectContainer;
             if (objects != null) objects.SignalRefreshed();
         }

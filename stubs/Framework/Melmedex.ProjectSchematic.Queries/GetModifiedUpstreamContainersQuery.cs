@@ -27,7 +27,7 @@ namespace Melmedex.ProjectSchematic.Queries
             SourceContainerDictionary modified = new SourceContainerDictionary();
             foreach (KeyValuePair<string, List<DataContainerReference>> pair in GetSourcesForContainerQuery.InvokeAndWait(context, Container))
             {
-                List<DataContainerReference> changed = pair.Value.Where(context.Project.IsModified).ToList();
+                List<DataContainerReference> changed = pair.Value.Where(c => context.Project.IsModified(c) || context.Project.OutputsGeneratedSinceRefresh(c, Container)).ToList();
                 if (changed.Count > 0) modified[pair.Key] = changed;
             }
             Output.SetIfNotNull(ModifiedSources, modified);

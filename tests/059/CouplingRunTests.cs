@@ -1,0 +1,117 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Net.Sockets;
+using System.Threading;
+using System.Threading.Tasks;
+using Melmedex.Addins.Infrastructure.SystemCouplingDataTransfer;
+using Melmedex.Addins.Infrastructure.SystemCouplingDataTransfer.Participants;
+using Melmedex.Addins.Infrastructure.SystemCouplingDataTransfer.Participants.BaseClasses;
+using Melmedex.Addins.Infrastructure.SystemCouplingDataTransfer.Participants.ConcreteClasses;
+using Melmedex.Core.Commands;
+using Melmedex.Core.DataModel;
+using Melmedex.Core.DataModel.DataObjects;
+using Melmedex.Core.DataModel.ProjectSystem;
+using Melmedex.Host;
+using Melmedex.Tests.Host;
+using Xunit;
+
+namespace Melmedex.Tests.P059
+{
+    /// <summary>The coupled run: UpdateSolution starts the coupling service (its stand-in, as &lt;install&gt;/AFD/bin/afd) and
+    /// waits for it; the test plays the two participants' solvers, which connect to the service where scServer.scs says.</summary>
+    public class CouplingRunTests
+    {
+        private static DataContainerReference Cell(JournalRunner runner, string type)
+        {
+            return runner.Session.Project.GetContainersByType("Melmedex.MultiphysicsCoupling.Core.Addin:" + type).Single();
+        }
+
+        private static SystemCouplingParticipant AddParticipant(JournalRunner runner, string name, string sends, string receives)
+        {
+            var container = (DataObjectContainer)runner.Session.Project.GetContainerObject(Cell(runner, "Setup"), "test");
+            var output = new SystemCouplingVariable(name + "Out", sends, sends, DataTypeEnumeration.Extensive, container);
+            var input = new SystemCouplingVariable(name + "In", receives, receives, DataTypeEnumeration.Extensive, container);
+            var region = new SystemCouplingRegion(name + "Region", name + " wall", TopologyType.Surface,
+                new List<SystemCouplingVariable> { output }, new List<SystemCouplingVariable> { input }, container);
+            return new SystemCouplingSteadyCoSimulationParticipant(name, name, UnitSystemType.MKSKelvin, new UnitSystemBaseUnitsType(UnitSystemType.MKSKelvin),
+                new List<SystemCouplingRegion> { region }, new List<SystemCouplingVariable> { output, input }, true, container);
+        }
+
+        private static void CreateTransfer(JournalRunner runner, string name, SystemCouplingParticipant source, SystemCouplingParticipant target)
+        {
+            runner.Session.CommandManager.RootContext.InvokeAsync("MultiphysicsCoupling.CreateDataTransfer", new ArgumentDictionary
+            {
+                { "Container", Cell(runner, "Setup") }, { "Name", name },
+                { "SourceParticipant", source.GetDataReference() }, { "SourceRegion", source.Regions[0].GetDataReference() },
+                { "SourceVariable", source.Variables[0].GetDataReference() },
+                { "TargetParticipant", target.GetDataReference() }, { "TargetRegion", target.Regions[0].GetDataReference() },
+                { "TargetVariable", target.Variables[1].GetDataReference() }, { "DataTransfer", new Output<DataReference>() },
+            }).Wait();
+        }
+
+        /// <summary>A participant's solver: connects to the service named in scServer.scs, and at each GO answers its
+        /// variable's value computed from the last value transferred to it; returns that last value.</summary>
+        private static double PlaySolver(string projectDirectory, string name, Func<double, double> solve)
+        {
+            string scs = null;
+            for (int i = 0; i < 600 && scs == null; i++)
+            {
+                scs = Directory.GetFiles(projectDirectory, "scServer.scs", SearchOption.AllDirectories).FirstOrDefault();
+                if (scs == null) Thread.Sleep(100);
+            }
+            string[] server = File.ReadAllText(scs).Trim().Split('@');
+            Assert.Equal("127.0.0.1", server[1]);
+            using (var client = new TcpClient(server[1], int.Parse(server[0], CultureInfo.InvariantCulture)))
+            using (var reader = new StreamReader(client.GetStream()))
+            using (var writer = new StreamWriter(client.GetStream()) { AutoFlush = true, NewLine = "\n" })
+            {
+                writer.WriteLine("CONNECT " + name);
+                Assert.Equal("ACCEPT", reader.ReadLine());
+                double received = 0;
+                for (string line = reader.ReadLine(); line != null && line != "END"; line = reader.ReadLine())
+                {
+                    string[] parts = line.Split(' ');
+                    if (parts[0] == "IN") received = double.Parse(parts[2], CultureInfo.InvariantCulture);
+                    if (parts[0] == "GO") writer.WriteLine("OUT " + name + "Out " + solve(received).ToString("R", CultureInfo.InvariantCulture) + "\nDONE");
+                }
+                return received;
+            }
+        }
+
+        [Fact]
+        public void UpdateSolutionRunsTheCouplingServiceWhichStepsBothParticipantsToConvergence()
+        {
+            string directory = Path.GetDirectoryName(new Uri(typeof(JournalRunner).Assembly.CodeBase).LocalPath);
+            Environment.SetEnvironmentVariable("MELMEDEX_INSTALL_DIR", directory);
+            var output = new StringWriter();
+            JournalRunner runner = HostRun.Start(output);
+            Assert.True(runner.Run(new[]
+            {
+                "Schematic.CreateSystemFromTemplate Template=\"System Coupling\" -> sc",
+                "Schematic.GetContainer System=$sc ComponentName=CouplingSetupCellTemplate -> setup",
+                "Schematic.GetContainer System=$sc ComponentName=CouplingSolutionCellTemplate -> solution",
+            }) == 0, output.ToString());
+            SystemCouplingParticipant fluid = AddParticipant(runner, "Fluid", "Force", "Incremental Displacement");
+            SystemCouplingParticipant solid = AddParticipant(runner, "Solid", "Incremental Displacement", "Force");
+            CreateTransfer(runner, "Force Transfer", fluid, solid);
+            CreateTransfer(runner, "Displacement Transfer", solid, fluid);
+            Assert.True(runner.Run(new[] { "MultiphysicsCoupling.UpdateSetup Container=$setup" }) == 0, output.ToString());
+
+            string project = runner.Session.Project.FileManager.RootDirectory;
+            // The fluid's force grows with the displacement it is given, the solid's displacement with the force:
+            // force f = 1 + d/2 and d = f/2 meet at f = 4/3.
+            Task<double> fluidSolver = Task.Run(() => PlaySolver(project, "Fluid", d => 1 + d / 2));
+            Task<double> solidSolver = Task.Run(() => PlaySolver(project, "Solid", f => f / 2));
+            Assert.True(runner.Run(new[] { "MultiphysicsCoupling.UpdateSolution Container=$solution" }) == 0, output.ToString());
+
+            Assert.InRange(solidSolver.Result, 4.0 / 3 - 0.02, 4.0 / 3 + 0.02);
+            Assert.InRange(fluidSolver.Result, 2.0 / 3 - 0.02, 2.0 / 3 + 0.02);
+            string log = File.ReadAllText(Directory.GetFiles(project, "scLog.scl*", SearchOption.AllDirectories).Single());
+            Assert.Contains("Force Transfer  Convergence", log);
+            Assert.Matches("Displacement Transfer  Convergence  \\S+  Converged\\s+\\+=+\\+\\s+\\| Shutdown: Normal", log);
+        }
+    }
+}
