@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Host;
 using Melmedex.Tests.Host;
@@ -98,6 +99,50 @@ namespace Melmedex.Tests.P060
             System.Threading.SpinWait.SpinUntil(() => monitor.Text.Contains("Converged"), 10000);
             Assert.Contains("2.50E-03  Converged", monitor.Text);
             File.Delete(log);
+        }
+
+        [Fact]
+        public void UpdateOnTheOutlinesSolutionNodeRunsTheCouplingServiceForTheSolution()
+        {
+            // The coupling service's stand-in is <install>/AFD/bin/afd, built beside the start.
+            Environment.SetEnvironmentVariable("MELMEDEX_INSTALL_DIR", Path.GetDirectoryName(new Uri(typeof(JournalRunner).Assembly.CodeBase).LocalPath));
+            Run("MultiphysicsCoupling.UpdateSetup Container=$setup", "gui EditCouplingSetup select=$setup", "gui Update view=Data select=Solution");
+
+            string project = runner.Session.Project.FileManager.RootDirectory;
+            Assert.EndsWith("@127.0.0.1", File.ReadAllText(Directory.GetFiles(project, "scServer.scs", SearchOption.AllDirectories).Single()).Trim());
+            Assert.Contains("Shutdown: Normal", File.ReadAllText(Directory.GetFiles(project, "scLog.scl*", SearchOption.AllDirectories).Single()));
+        }
+
+        [Fact]
+        public void ExportSciFileFromTheFileMenuWritesTheInputFileOfAnUpToDateSetup()
+        {
+            string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".sci");
+            Run("gui EditCouplingSetup select=$setup");
+            // Offered only while the setup is up to date.
+            Assert.Equal(1, runner.Run(new[] { "gui \"Export SCI File\" file=" + file }));
+
+            DataContainerReference setup = runner.Session.Project.GetContainersByType("Melmedex.MultiphysicsCoupling.Core.Addin:Setup").Single();
+            Melmedex.ProjectSchematic.Schematic.ComponentsOf(runner.Session.Project, setup).Single().State =
+                new Melmedex.ProjectSchematic.Queries.ComponentState(Melmedex.ProjectSchematic.State.UpToDate, "");
+            Run("gui \"Export SCI File\" file=" + file);
+            Assert.Contains("<SystemCoupling", File.ReadAllText(file));
+            File.Delete(file);
+        }
+
+        [Fact]
+        public void DataTransfersAreCreatedDuplicatedSuppressedAndDeletedFromTheOutline()
+        {
+            DataContainerReference setup = runner.Session.Project.GetContainersByType("Melmedex.MultiphysicsCoupling.Core.Addin:Setup").Single();
+            Run("gui EditCouplingSetup select=$setup", "gui \"Create Data Transfer\" view=Data select=\"Data Transfers\"");
+            DataReference transfer = runner.Session.Project.GetDataReferencesByType(setup, "DataTransfer").Single();
+            Assert.Equal("Data Transfer", transfer.Name);
+
+            Run("gui Duplicate view=Data select=\"Data Transfer\"", "gui Suppress view=Data select=\"Data Transfer\"");
+            Assert.Equal(2, runner.Session.Project.GetDataReferencesByType(setup, "DataTransfer").Count);
+            Assert.True((bool)runner.Session.Project.GetProperty(transfer, "IsSuppressed"));
+
+            Run("gui DeleteDataTransfer view=Data select=\"Data Transfer\"");
+            Assert.Equal("Data Transfer:2", runner.Session.Project.GetDataReferencesByType(setup, "DataTransfer").Single().Name);
         }
     }
 }

@@ -83,6 +83,8 @@ namespace Melmedex.Core.FileManagement
 
         public void UnregisterFile(DataReference reference, bool deleteFile)
         {
+            // A file is unregistered once for each reference it had: after the first, it has left the project.
+            if (!files.GetDataObjectsByType<FileReference>().Any(f => f.GetDataReference().Equals(reference))) return;
             FileReference file = (FileReference)project.GetDataObject(reference);
             files.Remove(file);
             if (deleteFile && File.Exists(file.Location)) File.Delete(file.Location);

@@ -3,7 +3,13 @@ namespace Melmedex.UI.Views
 {
     public partial class View
     {
-        /// <summary>What the view shows.</summary>
-        public ViewModel Model { get; set; }
+        private ViewModel model;
+
+        /// <summary>What the view shows: a table view shows its table model.</summary>
+        public ViewModel Model
+        {
+            get { return model ?? (this is TableView ? ((TableView)this).TableModel : null); }
+            set { model = value; }
+        }
     }
 }
