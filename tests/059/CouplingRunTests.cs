@@ -112,6 +112,8 @@ namespace Melmedex.Tests.P059
             string log = File.ReadAllText(Directory.GetFiles(project, "scLog.scl*", SearchOption.AllDirectories).Single());
             Assert.Contains("Force Transfer  Convergence", log);
             Assert.Matches("Displacement Transfer  Convergence  \\S+  Converged\\s+\\+=+\\+\\s+\\| Shutdown: Normal", log);
+            // The result file the charts read stays after the run.
+            Assert.Contains("value\tForce Transfer:RMS Change\t", File.ReadAllText(Directory.GetFiles(project, "scResult.scr*", SearchOption.AllDirectories).Single()));
         }
     }
 }

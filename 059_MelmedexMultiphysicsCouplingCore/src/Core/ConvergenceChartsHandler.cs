@@ -109,7 +109,11 @@ namespace Melmedex.MultiphysicsCoupling.Core.Core
 
                 // If a file with the final name already exists it is kept and the working result
                 // file is discarded instead of overwriting it.
-                if (File.Exists(fullScrRenamePath))
+                if (Path.GetFullPath(fullScrRenamePath) == Path.GetFullPath(resultFilePath))
+                {
+                    // The result file already has its final name: it is kept.
+                }
+                else if (File.Exists(fullScrRenamePath))
                 {
                     try
                     {
