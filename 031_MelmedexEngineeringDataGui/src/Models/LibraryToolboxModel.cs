@@ -13,6 +13,7 @@ using Melmedex.Core.Events;
 using Melmedex.Core.Preference.Queries;
 using Melmedex.EngineeringData;
 using Melmedex.EngineeringData.Commands;
+using Melmedex.EngineeringData.Commands.Deportment;
 using Melmedex.EngineeringData.Core;
 using Melmedex.EngineeringData.DataModel;
 using Melmedex.EngineeringData.Gui.Operations;

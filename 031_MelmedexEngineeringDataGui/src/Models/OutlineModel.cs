@@ -27,6 +27,7 @@ using Melmedex.UI.Views;
 using Melmedex.UI.Workspaces;
 using Melmedex.Utilities;
 using Melmedex.EngineeringData.DataProvider;
+using StandardDataEvent = Melmedex.Core.Events.StandardDataEvent;
 
 namespace Melmedex.EngineeringData.Gui.Models
 {

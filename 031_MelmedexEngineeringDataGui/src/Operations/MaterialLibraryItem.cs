@@ -16,6 +16,7 @@ using Melmedex.EngineeringData.Utilities;
 using Melmedex.UI.Attributes;
 using Melmedex.UI.Interfaces;
 using Melmedex.Core.DataModel.ProjectSystem;
+using Melmedex.EngineeringData.Commands.Deportment;
 using Melviren.TabularData;
 using Melmedex.EngineeringData.Gui.Operations;
 using Melmedex.UI.Toolkit.Base;
