@@ -2568,5 +2568,171 @@ namespace Melmedex.EngineeringData.Gui
             Melmedex.Core.Locale.Message.Format("Nearest Neighbor", EmptyArgArray);
             Melmedex.Core.Locale.Message.Format("Radial Basis", EmptyArgArray);
         }
+
+        /// <summary>
+        /// "Curve Fit Results"
+        /// </summary>
+        internal static string CurveFitResults
+        {
+            get
+            {
+                return Melmedex.Core.Locale.Message.Format(
+                    "Curve Fit Results",
+                    EmptyArgArray);
+            }
+        }
+
+        /// <summary>
+        /// "Derive from"
+        /// </summary>
+        internal static string DeriveFrom
+        {
+            get
+            {
+                return Melmedex.Core.Locale.Message.Format(
+                    "Derive from",
+                    EmptyArgArray);
+            }
+        }
+
+        /// <summary>
+        /// "Extended Definition Methods"
+        /// </summary>
+        internal static string ExtendedDefinitionMethods
+        {
+            get
+            {
+                return Melmedex.Core.Locale.Message.Format(
+                    "Extended Definition Methods",
+                    EmptyArgArray);
+            }
+        }
+
+        /// <summary>
+        /// "Fitted Data Results"
+        /// </summary>
+        internal static string FittedDataRegistryResults
+        {
+            get
+            {
+                return Melmedex.Core.Locale.Message.Format(
+                    "Fitted Data Results",
+                    EmptyArgArray);
+            }
+        }
+
+        /// <summary>
+        /// "Response function failed"
+        /// </summary>
+        internal static string ResponseFunctionFailed
+        {
+            get
+            {
+                return Melmedex.Core.Locale.Message.Format(
+                    "Response function failed",
+                    EmptyArgArray);
+            }
+        }
+
+        /// <summary>
+        /// "Response Function Results"
+        /// </summary>
+        internal static string ResponseFunctionRegistryResults
+        {
+            get
+            {
+                return Melmedex.Core.Locale.Message.Format(
+                    "Response Function Results",
+                    EmptyArgArray);
+            }
+        }
+
+        /// <summary>
+        /// "Response Function Results"
+        /// </summary>
+        internal static string ResponseFunctionResults
+        {
+            get
+            {
+                return Melmedex.Core.Locale.Message.Format(
+                    "Response Function Results",
+                    EmptyArgArray);
+            }
+        }
+
+        /// <summary>
+        /// "Response Function Status"
+        /// </summary>
+        internal static string ResponseFunctionStatus
+        {
+            get
+            {
+                return Melmedex.Core.Locale.Message.Format(
+                    "Response Function Status",
+                    EmptyArgArray);
+            }
+        }
+
+        /// <summary>
+        /// "Derive the thermal conductivity from the thermal resistivity"
+        /// </summary>
+        internal static string ThermConductDeriveFromTooltipText
+        {
+            get
+            {
+                return Melmedex.Core.Locale.Message.Format(
+                    "Derive the thermal conductivity from the thermal resistivity",
+                    EmptyArgArray);
+            }
+        }
+
+        /// <summary>
+        /// "Enter the thermal conductivity as a table"
+        /// </summary>
+        internal static string ThermConductTabularDeriveFromTooltipText
+        {
+            get
+            {
+                return Melmedex.Core.Locale.Message.Format(
+                    "Enter the thermal conductivity as a table",
+                    EmptyArgArray);
+            }
+        }
+
+        /// <summary>
+        /// "Derive the thermal resistivity from the thermal conductivity"
+        /// </summary>
+        internal static string ThermResistDeriveFromTooltipText
+        {
+            get
+            {
+                return Melmedex.Core.Locale.Message.Format(
+                    "Derive the thermal resistivity from the thermal conductivity",
+                    EmptyArgArray);
+            }
+        }
+
+        /// <summary>
+        /// "Enter the thermal resistivity as a table"
+        /// </summary>
+        internal static string ThermResistTabularDeriveFromTooltipText
+        {
+            get
+            {
+                return Melmedex.Core.Locale.Message.Format(
+                    "Enter the thermal resistivity as a table",
+                    EmptyArgArray);
+            }
+        }
+
+        /// <summary>
+        /// "A custom model named {0} already exists."
+        /// </summary>
+        internal static string CustomModelAlreadyExists(string name)
+        {
+            return Melmedex.Core.Locale.Message.Format(
+                "A custom model named {0} already exists.",
+                new object[] { name });
+        }
     }
 }

@@ -13,6 +13,8 @@ using Melmedex.UI.Toolkit.Drawing;
 using Melmedex.UI.Views;
 using Melmedex.Utilities;
 using Color = Melmedex.Utilities.Color;
+using Locale = Melmedex.EngineeringData.Gui.Locale;
+using Util = Melmedex.EngineeringData.Gui.Util;
 
 namespace Melmedex.EngineeringData.GUI.DialogBoxes
 {

@@ -25,6 +25,8 @@ namespace Melmedex.EngineeringData.Gui.Models
     using Melmedex.UI.Workspaces;
     using Melmedex.Utilities;
     using Melmedex.Utilities.Table;
+    using Locale = Melmedex.EngineeringData.Gui.Locale;
+    using Util = Melmedex.EngineeringData.Gui.Util;
 
     [TreeModelEntity("Material", true)]
     public partial class DetailModel : TreeTableModel

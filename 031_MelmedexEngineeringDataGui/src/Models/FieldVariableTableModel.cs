@@ -18,6 +18,7 @@ using Melmedex.UI.Workspaces;
 using Melmedex.Utilities.Table;
 using static Melmedex.EngineeringData.Core.Util;
 using EDLocale = Melmedex.EngineeringData.Gui.Locale;
+using Addin = Melmedex.EngineeringData.DataModel.Addin;
 
 namespace Melmedex.EngineeringData.GUI.Models
 {

@@ -22,6 +22,7 @@ using Melmedex.EngineeringData.DataProvider;
 using Melmedex.Core.Units;
 
 using IDataVariable = Melmedex.EngineeringData.Core.IDataVariable;
+using Locale = Melmedex.EngineeringData.Gui.Locale;
 
 namespace Melmedex.EngineeringData.GUI.Models
 {

@@ -12,7 +12,7 @@ using Melmedex.EngineeringData.Utilities.Locking;
 using Melmedex.EngineeringData.DataProvider;
 
 using System.Collections.Generic;
-using static Melmedex.UI.Views.TableModel;
+using Coordinate = Melmedex.UI.Views.TableModel.Coordinate;
 using Melmedex.UI.Views;
 using Melmedex.EngineeringData.Utilities;
 

@@ -16,10 +16,11 @@ using Melmedex.UI.Attributes;
 using Melmedex.UI.Interfaces;
 using Melmedex.UI.Toolkit;
 using Melmedex.UI.Views;
-using static Melmedex.UI.Views.TableModel;
+using Coordinate = Melmedex.UI.Views.TableModel.Coordinate;
 
 using CustomModelTag = Melmedex.EngineeringData.Gui.Models.CustomModelTag;
 using Util = Melmedex.EngineeringData.Gui.Util;
+using Locale = Melmedex.EngineeringData.Gui.Locale;
 
 namespace Melmedex.EngineeringData.GUI.Operations
 {

@@ -14,7 +14,7 @@ using Melmedex.UI.Interfaces;
 using Melmedex.UI.Views;
 using Melmedex.EngineeringData.Core;
 using System.Globalization;
-using static Melmedex.UI.Views.TableModel;
+using Coordinate = Melmedex.UI.Views.TableModel.Coordinate;
 using Melviren.TabularData;
 
 namespace Melmedex.EngineeringData.Gui.Operations

@@ -4,7 +4,7 @@ using Melmedex.EngineeringData.Gui.Models;
 using Melmedex.UI;
 using Melmedex.UI.Attributes;
 using Melmedex.UI.Interfaces;
-using static Melmedex.UI.Views.TableModel;
+using Coordinate = Melmedex.UI.Views.TableModel.Coordinate;
 
 namespace Melmedex.EngineeringData.Gui.Operations
 {

@@ -14,8 +14,9 @@ using Melmedex.UI.Attributes;
 using Melmedex.UI.Interfaces;
 using Melmedex.UI.Toolkit;
 using Melmedex.UI.Views;
-using static Melmedex.UI.Views.TableModel;
+using Coordinate = Melmedex.UI.Views.TableModel.Coordinate;
 using EDCore = Melmedex.EngineeringData.Core;
+using Locale = Melmedex.EngineeringData.Gui.Locale;
 
 namespace Melmedex.EngineeringData.GUI.Operations
 {

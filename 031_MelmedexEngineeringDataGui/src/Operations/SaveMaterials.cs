@@ -12,6 +12,7 @@ namespace Melmedex.EngineeringData.Gui.Operations
     using Melmedex.UI.Dialogs;
     using System.Collections.Generic;
     using System.Windows.Forms;
+    using Addin = Melmedex.EngineeringData.Commands.Addin;
 
     /// <summary>
     /// Implementation of the Save Materials command.

@@ -8,7 +8,7 @@ namespace Melmedex.EngineeringData.Gui.Operations
     using Melmedex.UI;
     using Melmedex.UI.Attributes;
     using Melmedex.UI.Views;
-    using static Melmedex.UI.Views.TableModel;
+    using Coordinate = Melmedex.UI.Views.TableModel.Coordinate;
     using System.Collections.Generic;
     using System.Windows.Forms;
 

@@ -11,7 +11,8 @@ namespace Melmedex.EngineeringData.Gui.Operations
     using Melmedex.UI.Attributes;
     using Melmedex.UI.Dialogs;
     using Melmedex.UI.Views;
-    using static Melmedex.UI.Views.TableModel;
+    using Coordinate = Melmedex.UI.Views.TableModel.Coordinate;
+    using Addin = Melmedex.EngineeringData.Commands.Addin;
     using System.Windows.Forms;
 
     /// <summary>
