@@ -52,6 +52,8 @@ namespace Melmedex.Core.DataSpecs
         ReadPrivateWritePrivate,
         ReadWriteListItem,
         Readonly,
-        Value
+        Value,
+        READONLY,
+        READWRITE
     }
 }

@@ -21,7 +21,8 @@ namespace Melmedex.UI.Toolkit
     public enum GridViewHeaderStyle
     {
         Default,
-        Flat
+        Flat,
+        AutoNumber
     }
 
     /// <summary>A column of a grid view, as its line in the grid's Columns.</summary>

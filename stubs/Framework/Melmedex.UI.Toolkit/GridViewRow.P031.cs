@@ -13,6 +13,23 @@ namespace Melmedex.UI.Toolkit
         {
             public object Tag { get; set; }
             public bool Visible { get; set; } = true;
+
+            public int MinimumWidth { get; set; }
+
+            /// <summary>The header cell of the row or column (its text is the line's text).</summary>
+            public GridViewCell HeaderCell { get { return headerCell ?? (headerCell = new GridViewCell()); } }
+
+            private GridViewCell headerCell;
         }
+
+        /// <summary>How the row headers are labelled (AutoNumber: 1, 2, 3, ...).</summary>
+        public GridViewHeaderStyle RowHeaderStyle { get; set; }
+
+        /// <summary>Number of BeginUpdate calls not yet ended; the stand-in draws nothing either way.</summary>
+        public int UpdateDepth { get; private set; }
+
+        public void BeginUpdate() { UpdateDepth++; }
+
+        public void EndUpdate() { if (UpdateDepth > 0) UpdateDepth--; }
     }
 }

@@ -11,5 +11,8 @@ namespace Melmedex.UI.Toolkit
         public static implicit operator Image(string name) { return name == null ? null : new Image(name); }
 
         public static implicit operator string(Image image) { return image == null ? null : image.Name; }
+
+        /// <summary>An image drawn over another (the stand-in names the pair).</summary>
+        public static Image CreateMergedImage(Image image, Image overlay) { return new Image(image.Name + "+" + overlay.Name); }
     }
 }

@@ -9,7 +9,8 @@ namespace Melmedex.UI.Views
     {
         None = 0,
         Copy = 1,
-        Move = 2
+        Move = 2,
+        Link = 4
     }
 
     /// <summary>A drag over or a drop on a view: what is dragged and the effect the view allows.</summary>
@@ -29,5 +30,8 @@ namespace Melmedex.UI.Views
         public DragData(params object[] items) { this.items = new List<object>(items); }
 
         public object GetData(Type type) { return items.Find(type.IsInstanceOfType); }
+
+        /// <summary>The files dragged from outside (null when no files are dragged).</summary>
+        public List<string> GetFileDropList() { return items.Find(i => i is List<string>) as List<string>; }
     }
 }

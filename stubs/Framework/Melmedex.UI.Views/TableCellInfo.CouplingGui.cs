@@ -24,7 +24,6 @@ namespace Melmedex.UI.Views
     public partial class TreeNodeInfo : TableCellInfo
     {
         public bool IsExpanded { get; set; }
-        public bool FontStrikeOut { get; set; }
         public string StateImage { get; set; }
         public Melmedex.UI.Toolkit.Alignment TextAlignment { get; set; }
     }

@@ -29,7 +29,7 @@ namespace Melmedex.UI.Views
             IsReadOnly = isReadOnly;
         }
 
-        public object Value { get; private set; }
+        public object Value { get; set; }
         public bool IsReadOnly { get; private set; }
     }
 }

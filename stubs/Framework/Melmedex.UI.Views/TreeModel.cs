@@ -33,8 +33,7 @@ namespace Melmedex.UI.Views
             Cells = new List<TableCellInfo>();
         }
 
-        public string ImageName { get; private set; }
-        public string DisplayText { get; set; }
+        public string ImageName { get; set; }
         public List<TableCellInfo> Cells { get; set; }
     }
 

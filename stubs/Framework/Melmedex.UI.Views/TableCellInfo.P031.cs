@@ -1,0 +1,62 @@
+// Stand-in of the host framework (see README): plain working replacement, written from its callers.
+using System.Collections.Generic;
+using Melmedex.UI.Toolkit;
+
+namespace Melmedex.UI.Views
+{
+    public partial class TableCellInfo
+    {
+        /// <summary>A cell spanning rows and columns of the table.</summary>
+        public TableCellInfo(object value, bool isReadOnly, int rowSpan, int columnSpan) : this(value, isReadOnly)
+        {
+            RowSpan = rowSpan;
+            ColumnSpan = columnSpan;
+        }
+
+        public int RowSpan { get; set; }
+
+        public int ColumnSpan { get; set; }
+
+        /// <summary>The text the cell shows (its value's text when not set).</summary>
+        public string DisplayText { get; set; }
+
+        /// <summary>The text an edit of the cell starts with.</summary>
+        public string EditText { get; set; }
+
+        public Image Image { get; set; }
+
+        /// <summary>Names of the small images drawn over the cell.</summary>
+        public string[] Marks { get; set; }
+
+        public bool ShowEditButton { get; set; }
+
+        public Image ButtonImage { get; set; }
+
+        public bool WordWrap { get; set; }
+
+        public bool FontStrikeOut { get; set; }
+    }
+
+    public partial class TreeNodeInfo
+    {
+        public TreeNodeInfo(object tag) : this(tag, (string)null) { }
+
+        public TreeNodeInfo(object spec, object tag, string iconName) : this(tag, iconName) { Spec = spec; }
+
+        public TreeNodeInfo(object spec, object tag, string iconName, object value) : this(spec, tag, iconName) { Value = value; }
+
+        public TreeNodeInfo(object spec, object tag, string iconName, string text, string toolTip) : this(spec, tag, iconName)
+        {
+            DisplayText = text;
+            ToolTipText = toolTip;
+        }
+
+        public string IconName { get { return ImageName; } set { ImageName = value; } }
+
+        /// <summary>The image drawn before the node's text.</summary>
+        public string NodeImage { get; set; }
+
+        /// <summary>The node's children when the model gives them with the node (null: asked from the model).</summary>
+        public IEnumerable<TreeNodeInfo> Children { get; set; }
+    }
+}
