@@ -408,6 +408,7 @@ namespace Melmedex.EngineeringData.DataModel
             context.CommandManager.RegisterAllFromExecutingAssembly();
             TranslationFile.LoadTranslation("Addins/EngineeringData");
             RegisterPlugins();
+            Commands.Addin.Initialize();
         }
 
         /// <summary>Whether the chart plug-ins are registered: the graphing manager is one a process.</summary>

@@ -4,7 +4,7 @@ using Melmedex.Core.DataModel.DataObjects;
 namespace Melmedex.EngineeringData.Commands
 {
     /// <summary>An Engineering Data container: the data objects of its materials and the library that holds them.</summary>
-    public class EDContainer : DataObjectContainer
+    public partial class EDContainer : DataObjectContainer
     {
         public EDContainer(string type) : base(type)
         {

@@ -9,7 +9,7 @@ namespace Melmedex.EngineeringData.Commands
     /// how it may be edited.</summary>
     public class LibraryRecord
     {
-        public DataContainerReference Container { get; set; }
+        public EDContainer Container { get; set; }
         public string DataSourceAsString { get; set; }
         public string DisplayName { get; set; }
         public string Description { get; set; }
@@ -20,6 +20,9 @@ namespace Melmedex.EngineeringData.Commands
         public bool IsCADLibrary { get; set; }
         public bool AllowSaveAs { get; set; }
         public bool IsContainerPopulated { get { return Container != null; } }
+
+        /// <summary>The container whose materials a CAD library came with.</summary>
+        public DataContainerReference AssociatedContainer { get; set; }
     }
 
     /// <summary>A favourite item (a material or property of a library), and the project item it stands for.</summary>
@@ -32,6 +35,8 @@ namespace Melmedex.EngineeringData.Commands
         public EngineeringDataType ItemType { get; set; }
         public bool IsUserItem { get; set; }
         public bool IsDefault { get; set; }
+        public bool IsDefaultSolid { get; set; }
+        public bool IsDefaultFluid { get; set; }
         public DataReference AssociatedItem { get; set; }
     }
 }

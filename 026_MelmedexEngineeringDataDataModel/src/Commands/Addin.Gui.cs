@@ -1,0 +1,35 @@
+// Missing from the first commit (the EngineeringData command assembly): the command add-in's state the GUI add-in
+// (031) reads: whether it has started, its libraries and favourites, and the master material (the definitions of
+// every property the toolbox offers).
+using Melmedex.EngineeringData.DataProvider;
+using Melmedex.EngineeringData.Material;
+
+namespace Melmedex.EngineeringData.Commands
+{
+    public partial class Addin
+    {
+        private static readonly FavoriteManager favorite = new FavoriteManager();
+
+        private static IMaterial masterMaterial;
+
+        /// <summary>Set once the Engineering Data add-in has loaded (its commands registered).</summary>
+        public static bool HasInitialized { get; private set; }
+
+        public static LibraryManager LibraryManager { get { return LibraryManager.Instance; } }
+
+        public static FavoriteManager Favorite { get { return favorite; } }
+
+        /// <summary>The material holding the definition of every property: the data providers' property metadata,
+        /// read once.</summary>
+        public static IMaterial MasterMaterial
+        {
+            get { return masterMaterial ?? (masterMaterial = MigrationAssistant.Get120MaterialPropertyMetadata()); }
+        }
+
+        /// <summary>Called where the Engineering Data add-in loads.</summary>
+        internal static void Initialize()
+        {
+            HasInitialized = true;
+        }
+    }
+}
