@@ -54,6 +54,9 @@ namespace Melmedex.Core.DataSpecs
         Readonly,
         Value,
         READONLY,
-        READWRITE
+        READWRITE,
+        Query,
+        Suppressed,
+        Active
     }
 }

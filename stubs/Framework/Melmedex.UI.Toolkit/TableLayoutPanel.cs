@@ -14,6 +14,7 @@ namespace Melmedex.UI.Toolkit
         Automatic,
         MinSize,
         Weighted = Percent,
+        Fixed = Absolute,
         PERCENTAGE = Percent,
         Relaxed = Percent,
         Constant = Absolute,

@@ -10,12 +10,16 @@ namespace Melmedex.UI.Views
         public TableCellInfo(object value, bool isReadOnly, int rowSpan, int columnSpan) : this(value, isReadOnly)
         {
             RowSpan = rowSpan;
-            ColumnSpan = columnSpan;
+            ColSpan = columnSpan;
         }
 
         public int RowSpan { get; set; }
 
-        public int ColumnSpan { get; set; }
+        public int ColSpan { get; set; }
+
+        public bool ReadOnly { get { return IsReadOnly; } set { IsReadOnly = value; } }
+
+        public string ButtonToolTip { get; set; }
 
         /// <summary>The text the cell shows (its value's text when not set).</summary>
         public string DisplayText { get; set; }

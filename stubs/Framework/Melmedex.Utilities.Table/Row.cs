@@ -4,7 +4,7 @@ namespace Melmedex.Utilities.Table
 {
     public partial class Row
     {
-        public enum RowStyle { NORMAL, READ_ONLY }
+        public enum RowStyle { NORMAL, READ_ONLY, READWRITE, NEW, HEADER, BOLD, TEXTLEFT }
 
         public Row(string label, int index) : this(label, index, RowStyle.NORMAL) { }
 
@@ -22,7 +22,7 @@ namespace Melmedex.Utilities.Table
 
     public partial class Column
     {
-        public enum ColumnSortingMethod { Case_Sensitive, Case_Insensitive, Unsortable, AscendingLowestToHighest, DescendingHighestToLowest }
+        public enum ColumnSortingMethod { Case_Sensitive, Case_Insensitive, Unsortable, AscendingLowestToHighest, DescendingHighestToLowest, Alphanumeric }
 
         public Column(string label, int index)
         {

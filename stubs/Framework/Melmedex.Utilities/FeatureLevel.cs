@@ -6,6 +6,9 @@ namespace Melmedex.Utilities
         Release,
         Beta,
         Preview,
-        Development
+        Development,
+        Dev = Development,
+        FEATURE_DEVELOPMENT = Development,
+        Experimental
     }
 }
