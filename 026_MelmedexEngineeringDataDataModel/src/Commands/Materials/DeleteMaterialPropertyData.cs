@@ -1,0 +1,34 @@
+// Missing from the first commit (the EngineeringData command assembly): written from the calls of the GUI add-in (031).
+using Melmedex.Core.Commands;
+using Melmedex.Core.DataModel;
+using Melmedex.Core.DataModel.DataObjects;
+using Melmedex.EngineeringData.Material;
+
+namespace Melmedex.EngineeringData.Commands
+{
+    /// <summary>Removes a data table from its property.</summary>
+    [Command("DeleteMaterialPropertyData")]
+    public class DeleteMaterialPropertyData : ICommand
+    {
+        [Parameter] public DataReference PropertyData;
+
+        public void Execute(IFullContext context)
+        {
+            Delete(context, PropertyData);
+        }
+
+        internal static void Delete(IFullContext context, DataReference propertyData)
+        {
+            IMaterialPropertyData table = context.Project.TryBind<IMaterialPropertyData>(propertyData);
+            DataReference owner = DataModel.Addin.GetParentRelation(propertyData);
+            if (owner != null) context.Project.TryBind<IMaterialProperty>(owner).MaterialPropertyDatas.Remove(table);
+            DataObject data = context.Project.GetDataObject(propertyData);
+            if (data != null) data.Container.DeleteDataObject(data);
+        }
+
+        public static void InvokeAndWait(IProtectedContext context, DataReference propertyData)
+        {
+            context.InvokeAsync(new DeleteMaterialPropertyData { PropertyData = propertyData }).Wait();
+        }
+    }
+}
