@@ -13,6 +13,12 @@ namespace Melmedex.EngineeringData.Commands
 {
     public static partial class Util
     {
+        /// <summary>The Engineering Data container a reference points at (an error if it is none).</summary>
+        public static EDContainer GetEDContainer(IQueryContext context, DataContainerReference container)
+        {
+            return GetEDContainer(context, container, true);
+        }
+
         /// <summary>Whether the container is an Engineering Data container (the project's, a library, ...).</summary>
         public static bool IsEDContainer(IQueryContext context, DataContainerReference container)
         {

@@ -27,6 +27,7 @@ using Melmedex.UI.Views;
 using Melmedex.UI.Workspaces;
 using Melmedex.Utilities.Table;
 using Point = Melmedex.UI.Toolkit.Drawing.Point;
+using AddToFavorite = Melmedex.EngineeringData.Gui.Operations.AddToFavorite;
 
 namespace Melmedex.EngineeringData.Gui.Models
 {
