@@ -27,6 +27,7 @@ namespace Melmedex.EngineeringData.Gui.Models
     using Melmedex.Utilities.Table;
     using Locale = Melmedex.EngineeringData.Gui.Locale;
     using Util = Melmedex.EngineeringData.Gui.Util;
+    using Addin = Melmedex.EngineeringData.Gui.Addin;
 
     [TreeModelEntity("Material", true)]
     public partial class DetailModel : TreeTableModel

@@ -4,5 +4,7 @@ namespace Melmedex.UI.Views
     public partial interface IToolboxEntry
     {
         bool Enabled { get; set; }
+
+        Melmedex.UI.Toolkit.Image Image { get; }
     }
 }

@@ -41,6 +41,12 @@ namespace Melmedex.UI.Views
         public bool FontStrikeOut { get; set; }
     }
 
+    public partial class TableView
+    {
+        /// <summary>The colour of the column headers.</summary>
+        public static readonly Melmedex.Utilities.Color ColumnLabelColor = new Melmedex.Utilities.Color(225, 225, 225);
+    }
+
     public partial class TreeNodeInfo
     {
         public TreeNodeInfo(object tag) : this(tag, (string)null) { }

@@ -3,6 +3,8 @@ namespace Melmedex.UI.Views
 {
     public partial class TabularDataFilterTableModel
     {
+        public TabularDataFilterTableModel() { }
+
         /// <summary>A filter table shows the filter rows of the tabular data table model that owns it.</summary>
         public TabularDataFilterTableModel(TableModel owner)
         {

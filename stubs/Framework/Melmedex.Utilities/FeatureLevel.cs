@@ -9,6 +9,7 @@ namespace Melmedex.Utilities
         Development,
         Dev = Development,
         FEATURE_DEVELOPMENT = Development,
+        FEATURE_BETA = Beta,
         Experimental
     }
 }

@@ -129,6 +129,18 @@ namespace Melmedex.UI.Views
 
         protected virtual void AdjustSavedUIState(TableView view, bool forModelHook) { }
 
+        /// <summary>The rows and columns are read again from the tabular data: the views showing the model (and its
+        /// filter table when asked) are told.</summary>
+        protected void ClearCacheData(bool rows, bool columns)
+        {
+            NotifyObservers(ViewModelEvent.UPDATE);
+        }
+
+        protected void NotifyFilterTableToRefresh()
+        {
+            if (_filterTable != null) _filterTable.NotifyObservers(ViewModelEvent.UPDATE);
+        }
+
         /// <summary>Called before and after a paste of several values into a sheet.</summary>
         protected virtual void BeginSetBulkValue(ISheetInfo sheet) { }
 
