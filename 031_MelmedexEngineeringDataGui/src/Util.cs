@@ -38,7 +38,7 @@ namespace Melmedex.EngineeringData.Gui
 	/// <summary>
 	/// Defines widely used utility methods for dealing with the UI of the Engineering Data plugins.
 	/// </summary>
-	public abstract class Util
+	public abstract partial class Util
 	{
 		/// <summary>
 		/// The name of the icon to be used when adding something.
