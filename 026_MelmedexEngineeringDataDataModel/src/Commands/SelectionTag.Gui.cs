@@ -12,7 +12,7 @@ namespace Melmedex.EngineeringData
     {
         /// <summary>A property (data) of a material, with the qualifiers of its data: the definition method and the
         /// behavior are read from them.</summary>
-        public SelectionTag(IFullContext context, DataReference propertyDataReference, DataReference propertyDataDataReference,
+        public SelectionTag(IQueryContext context, DataReference propertyDataReference, DataReference propertyDataDataReference,
             IQualifierColl qualifierColl, ESelectionType selectionType)
             : this(propertyDataReference, propertyDataDataReference, selectionType)
         {
@@ -20,21 +20,21 @@ namespace Melmedex.EngineeringData
         }
 
         /// <summary>A variable (column) of the data the parent tag stands for.</summary>
-        public SelectionTag(IFullContext context, SelectionTag parent, DataReference variableDataReference, ESelectionType selectionType)
+        public SelectionTag(IQueryContext context, SelectionTag parent, DataReference variableDataReference, ESelectionType selectionType)
             : this(parent, selectionType)
         {
             VariableDataReference = variableDataReference;
         }
 
         /// <summary>The curve fit of a curve-fit engine on the data the parent tag stands for.</summary>
-        public SelectionTag(IFullContext context, SelectionTag parent, CurveFitRegistry curveFitRegistry)
+        public SelectionTag(IQueryContext context, SelectionTag parent, CurveFitRegistry curveFitRegistry)
             : this(parent, ESelectionType.CurveFit)
         {
             CurveFitRegistry = curveFitRegistry;
         }
 
         /// <summary>A table of a property data (named by its data reference) under a property.</summary>
-        public SelectionTag(IFullContext context, DataReference propertyDataDataReference, DataReference propertyDataReference)
+        public SelectionTag(IQueryContext context, DataReference propertyDataDataReference, DataReference propertyDataReference)
             : this(propertyDataReference, propertyDataDataReference, ESelectionType.NormalSelection)
         {
         }

@@ -88,7 +88,18 @@ namespace Melmedex.EngineeringData
             Tabular = 552,
             TabularDataCell = 560,
             Variable = 568,
-            VariableSelection = 576
+            VariableSelection = 576,
+            AS_DATASETS = 584,
+            AS_REQUESTED = 592,
+            CALCULATED_CURVE_FIT_DATA = 600,
+            CURVE_FIT = 608,
+            CURVE_FIT_ACTIVE_PROP_DATA = 616,
+            CURVE_FIT_HOOK_PROP_DATA = 624,
+            DATA_DEPENDENT = 632,
+            PROPERTY_DATA = 640,
+            PROPERTY_DATA_COLL = 648,
+            RESPONSE_FUNCTION = 656,
+            STANDARD_CURVE_FIT_DATA = 664
         }
 
         public SelectionTag(DataReference propertyDataReference, DataReference propertyDataDataReference, ESelectionType selectionType)
