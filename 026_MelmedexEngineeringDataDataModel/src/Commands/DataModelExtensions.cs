@@ -4,7 +4,9 @@ using Melmedex.EngineeringData.Core;
 using Melmedex.EngineeringData.DataModel;
 using Melmedex.EngineeringData.Material;
 
-namespace Melmedex.EngineeringData.Commands
+// It stands in Melmedex.EngineeringData, so that every Engineering Data namespace sees it (031's detail model imports no
+// Commands namespace).
+namespace Melmedex.EngineeringData
 {
     /// <summary>The data references the add-in keeps for the objects of the material model.</summary>
     public static class DataModelExtensions

@@ -11,6 +11,16 @@ namespace Melviren.TabularData
         Boolean,
         String,
         Double,
-        QuantityType
+        QuantityType,
+        /// <summary>The names of the types as the Engineering Data GUI's variables give them (031).</summary>
+        DVT_boolean = Boolean,
+        DVT_integer = Integer,
+        DVT_uint = UnsignedInteger,
+        DVT_string = String,
+        DVT_double = Double,
+        DOUBLE = Double,
+        /// <summary>A single precision real, and a vector of reals.</summary>
+        DVT_real,
+        DVT_rvec
     }
 }
