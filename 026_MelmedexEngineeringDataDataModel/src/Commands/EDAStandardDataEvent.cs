@@ -1,0 +1,20 @@
+// Missing from the first commit (the EngineeringData command assembly): written from the calls of the GUI add-in (031).
+using Melmedex.Core.DataModel.ProjectSystem;
+using Melmedex.Core.Events;
+
+namespace Melmedex.EngineeringData.Commands
+{
+    /// <summary>An event of the Engineering Data on the "EngineeringData" topic ("EngineeringData:FavoriteChanged",
+    /// "EngineeringData::ContainerPropertyModified"): where it comes from and the container it is about, if any.</summary>
+    public class EDAStandardDataEvent : StandardDataEvent
+    {
+        public EDAStandardDataEvent(string name, string source, DataContainerReference container) : base(name, "EngineeringData")
+        {
+            Source = source;
+            ContainerReference = container;
+            SetData("Container", container);
+        }
+
+        public DataContainerReference ContainerReference { get; private set; }
+    }
+}
