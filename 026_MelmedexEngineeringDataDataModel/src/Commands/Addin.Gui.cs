@@ -1,8 +1,11 @@
 // Missing from the first commit (the EngineeringData command assembly): the command add-in's state the GUI add-in
 // (031) reads: whether it has started, its libraries and favourites, and the master material (the definitions of
 // every property the toolbox offers).
+using Melmedex.Core.Commands;
+using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.EngineeringData.DataProvider;
 using Melmedex.EngineeringData.Material;
+using Melmedex.EngineeringData.Utilities;
 
 namespace Melmedex.EngineeringData.Commands
 {
@@ -24,6 +27,13 @@ namespace Melmedex.EngineeringData.Commands
         public static IMaterial MasterMaterial
         {
             get { return masterMaterial ?? (masterMaterial = MigrationAssistant.Get120MaterialPropertyMetadata()); }
+        }
+
+        /// <summary>Makes the filter stored for an Engineering Data container (its solvers, physics and analyses) the
+        /// active one, which the toolbox and the outline apply; none when the container has no filter.</summary>
+        public static void SetContainerFilters(IFullContext context, DataContainerReference container)
+        {
+            FilterInformation.ActiveContainerFilter = FilterInformation.GetContainerFilter(container);
         }
 
         /// <summary>Called where the Engineering Data add-in loads.</summary>
