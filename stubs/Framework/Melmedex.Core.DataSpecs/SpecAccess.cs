@@ -52,6 +52,11 @@ namespace Melmedex.Core.DataSpecs
         ReadPrivateWritePrivate,
         ReadWriteListItem,
         Readonly,
-        Value
+        Value,
+        READONLY,
+        READWRITE,
+        Query,
+        Suppressed,
+        Active
     }
 }

@@ -6,6 +6,10 @@ namespace Melmedex.Utilities
         Release,
         Beta,
         Preview,
-        Development
+        Development,
+        Dev = Development,
+        FEATURE_DEVELOPMENT = Development,
+        FEATURE_BETA = Beta,
+        Experimental
     }
 }
