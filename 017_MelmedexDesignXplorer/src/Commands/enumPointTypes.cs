@@ -21,6 +21,9 @@ namespace Melmedex.DesignXplorer.Commands
 
         VerifiedCandidatePoint,
 
-        CustomCandidatePoint
+        CustomCandidatePoint,
+
+        // No point type in particular, under the names the callers use.
+        Any = -1, eAnyPoint = Any, Unknown = -2, Invalid = Unknown
     }
 }

@@ -66,7 +66,9 @@ namespace Melmedex.DesignXplorer.DataModel
 		ErrorMessageChanged = 512, /// <summary>Indicates that the parameter set has received a new error message.</summary>
 		DerivedInputExpressionChanged = 1024, /// <summary>Indicates that the input expression of a derived parameter changed.</summary>
 		QuantityChanged = 2048, /// <summary>Passed for engine parameters set change.</summary>
-		DerivedParameterRedefined = 4096 /// <summary>Passed for engine derived parameters set change.</summary>
+		DerivedParameterRedefined = 4096, /// <summary>Passed for engine derived parameters set change.</summary>
+		// Other spellings of these members that the callers name.
+		DerivedParameterCreated = DerivedParametersAdded, DerivedParameterDeleted = DerivedParametersDeleted, ParameterCreated = ParametersAdded
 	}
 
 	/// <summary>

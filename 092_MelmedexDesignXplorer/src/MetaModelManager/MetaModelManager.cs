@@ -155,6 +155,23 @@ namespace Melmedex.DesignXplorer.MetaModelManager {
         History = eChartHistory,
         ConvergenceCriteria = eChartConvergenceCriteria,
         PARAMETER_RELATIONSHIP_CHART_TYPE = eChartParameterRelationship,
+        ResponseChart = eChartResponse, eResponseChart = eChartResponse, ResponseSurface = eChartResponse, ResponsePoint = eChartResponse,
+        ResponseComparison = eChartResponse, ResponsePredictionOrError = eChartResponse, KrigingOutputPredictionOrError = eChartResponse,
+        ConfidenceOnResponse = eChartResponse, TradeoffChart = eChartTradeoff, PARETO = eChartTradeoff,
+        eChartDistribution = eChartDistributions, Correlation = eChartCorrelation, eChartCorrelationMatrix = eChartCorrelation,
+        eChartSpider = eChartSpiderResponses, LocalSensitivityChart = eChartLocalSensitivity, ResponseRanked = eChartSensitivities,
+        NonParSensitivity = eChartSensitivities, CorrelationScatterChart = eChartCorrelationScatter,
+        DesignPointsCurvesChart = eChartDesignPointsCurves, eChartDeterminationMatrix = eChartDetermination,
+        GoodnessOfFit = eChartPredictedvsObserved, eChartPowerPredictedVsObserved = eChartPredictedvsObserved,
+        LinearityError = eChartPredictedvsObserved, DeterminationHistogramChart = eChartDeterminationHistogram,
+        eChartPowerHistogram = eChartDeterminationHistogram, Converge = eChartConvergence, ConvergenceCurves = eChartConvergence,
+        eChartConvergenceCurves = eChartConvergence, IMM3ResultsTableChart = eChartCustom, IMMAdditionalOutputChart = eChartCustom,
+        OptimVariationCompared2 = eChartHistory, ConvertionCriteria = eChartConvergenceCriteria,
+        MCT_CONVERGENCECRITERIA = eChartConvergenceCriteria, ModelMonitoringChart = eChartConvergenceCriteria,
+        ctConvergence = eChartConvergenceCriteria, MCT_PARAMETER_RELATIONSHIP = eChartParameterRelationship,
+        ParameterRelationshipResult = eChartParameterRelationship,
+        // Charts the engine has no type for.
+        eChartContour = eChartUnknown, Difficulty = eChartUnknown, Overquality = eChartUnknown,
     }
     
     public enum enumCorrFuncType {
@@ -183,6 +200,8 @@ namespace Melmedex.DesignXplorer.MetaModelManager {
         eCS_MAXPTS = 2,
         eCS_STOPPED = 3,
         eCS_CONVERGED = 4,
+        // Other spellings of these members that 017 names.
+        eREFINEMENT_STATUS_UNSET = eCS_UNKNOWN,
     }
     
     public enum enumInputPropertyChange {
@@ -243,6 +262,21 @@ namespace Melmedex.DesignXplorer.MetaModelManager {
         Solve_Ok = eMMSOLVE_OK,
         Solve_WithErrors = eMMSOLVE_ERROR,
         Previewed = eMMSOLVE_PREVIEWED,
+        Completed = eMMSOLVE_OK, Converged = eMMSOLVE_OK, Current = eMMSOLVE_OK, FILLED = eMMSOLVE_OK, Interpolated = eMMSOLVE_OK,
+        MMStatus_Complete = eMMSOLVE_OK, Passed = eMMSOLVE_OK, SOLVE_STATUS_VALID = eMMSOLVE_OK, Solved = eMMSOLVE_OK,
+        Success = eMMSOLVE_OK, SuccessAndNonFatalFailures = eMMSOLVE_OK, UPTODATE = eMMSOLVE_OK, UpToDate = eMMSOLVE_OK,
+        Update_Completed = eMMSOLVE_OK, Updated = eMMSOLVE_OK, eSOLVED = eMMSOLVE_OK, eSOLVED_WITH_WARNINGS = eMMSOLVE_OK,
+        eSOLVEUPTODATE = eMMSOLVE_OK, eSolved = eMMSOLVE_OK, evSolveSucceeded = eMMSOLVE_OK, evUpToDate = eMMSOLVE_OK,
+        mmSolveStatusSolved = eMMSOLVE_OK, mmsSolved = eMMSOLVE_OK, mmsUpToDate = eMMSOLVE_OK, mmsUpToDateWithWarnings = eMMSOLVE_OK,
+        mmssSolved = eMMSOLVE_OK, ssUpdated = eMMSOLVE_OK, statusValid = eMMSOLVE_OK, statusImplicitValid = eMMSOLVE_OK,
+        MM_COMPLETED_NO_FEASIBLE_POINT = eMMSOLVE_OK,
+        CompletedWithException = eMMSOLVE_ERROR, DownToDate_with_error = eMMSOLVE_ERROR, SOLVE_STATUS_FAILED = eMMSOLVE_ERROR,
+        enumMM_SS_NOT_VALID = eMMSOLVE_ERROR, NoSolution = eMMSOLVE_ERROR, eSOLVESTOPPEDBYUSAGE = eMMSOLVE_ERROR,
+        mmssInterrupted = eMMSOLVE_ERROR, stCanceled = eMMSOLVE_ERROR,
+        AutoUpdatedOutOfDate = eMMNOT_SOLVED, ManuallyUpdatedOutOfDate = eMMNOT_SOLVED, NONE = eMMNOT_SOLVED, NeedUpdate = eMMNOT_SOLVED,
+        OUTOFDATE = eMMNOT_SOLVED, Outdated = eMMNOT_SOLVED, UpdateRequired = eMMNOT_SOLVED, eSolvedButNotUpToDate = eMMNOT_SOLVED,
+        PARTIALLYSOLVED = eMMNOT_SOLVED, PointsToBeGenerated = eMMSOLVE_POINTS_SUBMITTED,
+        mmssPrecalculationRequested = eMMSOLVE_POINTS_SUBMITTED,
     }
     
     public enum enumMetaModelNature {
@@ -287,6 +321,16 @@ namespace Melmedex.DesignXplorer.MetaModelManager {
         NatureSixSigma = eNatureSampleGenSixSigma,
         mmnSixSigmaAnalysis = eNatureSampleGenSixSigma,
         enumMetaModelNature_ROMBuilder = eNature_RomBuilder,
+        Experiment = eNatureDOE, PublicDOE = eNatureDOE, StandardRsm = eNatureFitting, Standard_RSM = eNatureFitting,
+        MNStandard = eNatureFitting, RBF = eNatureFitting, GeneticAggregation = eNatureFitting, MonteCarlo = eNatureSampleGen,
+        DirectOptimization = eNatureOptimization, OptimizationDirect = eNatureOptimization, MNDirectOptimization = eNatureOptimization,
+        WNStat = eNatureSampleGenSixSigma, MNRomGeneral = eNatureReducedOrderModel,
+        MM_VIRTUAL_FROM_GENERATOR_ROMBUILDER = eNature_RomBuilder,
+        // Kinds of models 017 tells apart by nature that the engine reports under one nature or none: values of
+        // their own outside the natures' range, which no model takes.
+        KrigingV2 = 5101, KrigingV3 = 5102, KrigingUpdate = 5103, NonParamRegression = 5104, NeuralNetwork = 5105,
+        ViaResponsePoint = 5106, NonLinearKriging = 5107, NonLinearRobustGaussianRegression = 5108, ARSM = 5109,
+        VP = 5110, VPR = 5111, HYBR = 5112, SpaceClaim = 5113, GPRTable = 5114, OfflineParametersDifferences = 5115,
     }
     
     public enum enumPolynomType {
@@ -301,5 +345,7 @@ namespace Melmedex.DesignXplorer.MetaModelManager {
     public enum enumSampleGenType {
         eSAMPLE_GEN_LHS = 0,
         eSAMPLE_GEN_WLHS = 1,
+        // Other spellings of these members that 017 names.
+        sampleGenTypeLHS = eSAMPLE_GEN_LHS,
     }
 }

@@ -228,5 +228,7 @@ namespace Melmedex.DesignXplorer.Utils {
 		eCDFPlotTypeExpo = 4,
 		
 		eCDFPlotTypeWeib = 5,
+		// Other spellings of these members that 017 names.
+		enumCdfPlotTypeNormal = eCDFPlotTypeGauss,
 	}
 }

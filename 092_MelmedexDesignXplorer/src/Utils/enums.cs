@@ -23,6 +23,8 @@ namespace Melmedex.DesignXplorer.Utils
         DOECUSTOM = eDOETYPE_USER,
         DOESPARSEGRID = eDOETYPE_SPARSEGRID,
         DOEEXTERNALDATA = eDOETYPE_ExtSamp,
+        DOERANDOMPERTURBATION = eDOETYPE_ExtSamp,
+        DOESYSTEMMATRIX = eDOETYPE_ExtSamp,
     }
 
     /// <summary>
@@ -39,7 +41,14 @@ namespace Melmedex.DesignXplorer.Utils
         eDGTDiscrete  = 0x08,
         eDGTCustom    = 0x10,
         eDGTTemp      = 0x20,
-        eDGTAll       = 0xFF
+        eDGTAll       = 0xFF,
+        // Other spellings of these members that 017 names.
+        AllDesignPoints = eDGTAll, enumDGT_All = eDGTAll, Undefined = eDGTNone,
+        DP = eDGTHard, DesignOfExperiment = eDGTHard, OneShotSimulation = eDGTHard, Factors = eDGTHard,
+        VerificationPoints = eDGTHard, ProgressiveDesigns = eDGTHard, DX_DIRECT_OPTIMIZATION = eDGTHard,
+        DOE = eDGTReference, FULLPARAMETRIC = eDGTDiscrete, MANUAL = eDGTCustom,
+        eResponeSurface = eDGTSoft, DX_RESPONSE_SURFACE = eDGTSoft, DX_GOA_OPTIMIZATION = eDGTSoft,
+        enumDGT_Previous = eDGTTemp,
     }
 
     public enum enumFittingType 
@@ -72,6 +81,8 @@ namespace Melmedex.DesignXplorer.Utils
         ftMultiRSM = eFITTINGTYPE_GRS,
         eFOFTYPE_AUTOMATIC = eFITTINGTYPE_GRS,
         enumFittingType_SigniOptimizer = eFITTINGTYPE_GRS,
+        Manual = eFITTINGTYPE_KRIGING, LeastSquares = eFITTINGTYPE_SRS, HighPrecisionLinear = eFITTINGTYPE_SRS,
+        eFITTING_RBF = eFITTINGTYPE_KRIGING, cPolyhedralProfileOnly = eFITTINGTYPE_KRIGING, NonLinear = eFITTINGTYPE_GRS,
     }
     
     public enum enumNumSampType
