@@ -612,6 +612,11 @@ namespace Melmedex.DesignXplorer.DataModel
         }
 
         /// <summary>
+        /// The settings by name, through get_Setting and put_Setting.
+        /// </summary>
+        public DXMetaModelSettings Setting { get { return new DXMetaModelSettings(this); } }
+
+        /// <summary>
         /// Gets the value of a setting.
         /// </summary>
         /// <param name="bsSetting">Setting id.</param>

@@ -410,7 +410,7 @@ namespace Melmedex.DesignXplorer.DataModel
         /// <param name="reason">The reason to check.</param>
         /// <param name="data">Sets of data needed for the check.</param>
         /// <returns>Whether this reason was checked or not.</returns>
-        public bool CheckCannotRunReasons(CannotRunReasons reason, object[] data)
+        public bool CheckCannotRunReasons(CannotRunReasons reason, params object[] data)
         {
             bool value = false;
 
@@ -805,7 +805,7 @@ namespace Melmedex.DesignXplorer.DataModel
         /// <param name="reason">The reason to check.</param>
         /// <param name="data">Sets of data needed for the check.</param>
         /// <returns>Whether this reason was checked or not.</returns>
-        public bool CheckWarningReasons(WarningReasons reason, object[] data)
+        public bool CheckWarningReasons(WarningReasons reason, params object[] data)
         {
             // Works like CheckCannotRunReasons, but without the method-service hook. Warnings
             // never change CannotRun.

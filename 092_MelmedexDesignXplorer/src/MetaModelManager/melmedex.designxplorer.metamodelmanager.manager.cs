@@ -65,6 +65,11 @@ namespace Melmedex.DesignXplorer.MetaModelManager {
         void put_Setting([In()] [MarshalAs(UnmanagedType.BStr)] string bsSetting, [In()] [MarshalAs(UnmanagedType.Struct)] object pvntVal);
         
         /// <summary>
+        /// IDXMetaModel.Setting[bsSetting], the settings read and written by name as 017 does.
+        /// </summary>
+        DXMetaModelSettings Setting { get; }
+        
+        /// <summary>
         /// IDXMetaModel.get_Curve_Setting (curveID [in],pStep [out],pVal [out])
         /// </summary>
         /// <remarks>
@@ -628,5 +633,19 @@ namespace Melmedex.DesignXplorer.MetaModelManager {
         /// </summary>
         [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
         public virtual extern void Clear();
+    }
+    
+    /// <summary>
+    /// The indexed Setting property of a model: each read or write goes through get_Setting/put_Setting.
+    /// </summary>
+    public sealed class DXMetaModelSettings {
+        private readonly IDXMetaModel _model;
+        
+        public DXMetaModelSettings(IDXMetaModel model) { _model = model; }
+        
+        public object this[string bsSetting] {
+            get { return _model.get_Setting(bsSetting); }
+            set { _model.put_Setting(bsSetting, value); }
+        }
     }
 }

@@ -128,6 +128,10 @@ namespace Melmedex.DesignXplorer.Utils
         double get_Value([In] CIndex lRowIndex1Based, [In] CIndex lColIndex1Based);
         [MethodImpl(MethodImplOptions.InternalCall)]
         void put_Value([In] CIndex lRowIndex1Based, [In] CIndex lColIndex1Based, [In] double pVal);
+        /// <summary>The value at a row and a column (1-based), as get_Value/put_Value.</summary>
+        double this[CIndex lRowIndex1Based, CIndex lColIndex1Based] { [MethodImpl(MethodImplOptions.InternalCall)] get; [MethodImpl(MethodImplOptions.InternalCall)] set; }
+        /// <summary>UBound[dim], as get_UBound.</summary>
+        DXIndexer<CIndex> UBound { [MethodImpl(MethodImplOptions.InternalCall)] get; }
         [MethodImpl(MethodImplOptions.InternalCall)]
         void SaveData([In][MarshalAs(UnmanagedType.IUnknown)] object pUnk);
         [MethodImpl(MethodImplOptions.InternalCall)]
@@ -184,6 +188,8 @@ namespace Melmedex.DesignXplorer.Utils
         double get_Value([In] CIndex lDim1Index1Based, [In] CIndex lDim2Index1Based, [In] CIndex lDim3Index1Based);
         [MethodImpl(MethodImplOptions.InternalCall)]
         void put_Value([In] CIndex lDim1Index1Based, [In] CIndex lDim2Index1Based, [In] CIndex lDim3Index1Based, [In] double pVal);
+        /// <summary>Value[i, j, k] (1-based), as get_Value/put_Value.</summary>
+        DXIndexer<double> Value { [MethodImpl(MethodImplOptions.InternalCall)] get; }
         [MethodImpl(MethodImplOptions.InternalCall)]
         void SaveData([In][MarshalAs(UnmanagedType.IUnknown)] object pUnk);
         [MethodImpl(MethodImplOptions.InternalCall)]

@@ -75,6 +75,10 @@ namespace Melmedex.DesignXplorer.Utils
         [MethodImpl(MethodImplOptions.InternalCall)]
         public virtual extern void put_Value([MarshalAs(UnmanagedType.Struct), System.Runtime.InteropServices.In] object lRowIndex0BasedOrId, [MarshalAs(UnmanagedType.Struct), System.Runtime.InteropServices. In] object lColIndex0BasedOrId, [MarshalAs(UnmanagedType.Struct), System.Runtime.InteropServices.In] object pVal);
 
+        public virtual extern object this[object lRowIndex0BasedOrId, object lColIndex0BasedOrId] { [MethodImpl(MethodImplOptions.InternalCall)] get; [MethodImpl(MethodImplOptions.InternalCall)] set; }
+
+        public virtual extern DXIndexer<object> Value { [MethodImpl(MethodImplOptions.InternalCall)] get; }
+
         public virtual extern string Name {
             [return: MarshalAs(UnmanagedType.BStr)]
             [MethodImpl(MethodImplOptions.InternalCall)]

@@ -155,6 +155,11 @@ namespace Melmedex.DesignXplorer.Utils
         [MethodImpl(MethodImplOptions.InternalCall)]
         void put_Value([MarshalAs(UnmanagedType.Struct), System.Runtime.InteropServices.In] object lRowIndex0BasedOrId, [MarshalAs(UnmanagedType.Struct), System.Runtime.InteropServices. In] object lColIndex0BasedOrId, [MarshalAs(UnmanagedType.Struct), System.Runtime.InteropServices.In] object pVal);
 
+        /// <summary>The value of a row and a column (0-based index or id), as get_Value/put_Value; Value[row, column] the same.</summary>
+        object this[object lRowIndex0BasedOrId, object lColIndex0BasedOrId] { [MethodImpl(MethodImplOptions.InternalCall)] get; [MethodImpl(MethodImplOptions.InternalCall)] set; }
+
+        DXIndexer<object> Value { [MethodImpl(MethodImplOptions.InternalCall)] get; }
+
         string Name {
             [return: MarshalAs(UnmanagedType.BStr)]
             [MethodImpl(MethodImplOptions.InternalCall)]

@@ -38,6 +38,7 @@ namespace Melmedex.DesignXplorer.Utils
 		public extern virtual double get_Value([In] int lDim1Index1Based, [In] int lDim2Index1Based, [In] int lDim3Index1Based);
 		[MethodImpl(MethodImplOptions.InternalCall)]
 		public extern virtual void put_Value([In] int lDim1Index1Based, [In] int lDim2Index1Based, [In] int lDim3Index1Based, [In] double pVal);
+		public extern virtual DXIndexer<double> Value { [MethodImpl(MethodImplOptions.InternalCall)] get; }
 		[MethodImpl(MethodImplOptions.InternalCall)]
 		public extern virtual void SaveData([In] [MarshalAs(UnmanagedType.IUnknown)] object pUnk);
 		[MethodImpl(MethodImplOptions.InternalCall)]

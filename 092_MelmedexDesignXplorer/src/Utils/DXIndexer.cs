@@ -1,0 +1,26 @@
+using System;
+
+namespace Melmedex.DesignXplorer.Utils
+{
+    /// <summary>
+    /// An indexed property of an engine object (matrix.Value[i, j, k], matrix.UBound[dim]) as 017 reads and
+    /// writes it: each access goes through the object's get_ and put_ methods.
+    /// </summary>
+    public sealed class DXIndexer<TValue>
+    {
+        private readonly Func<object[], TValue> _get;
+        private readonly Action<object[], TValue> _put;
+
+        public DXIndexer(Func<object[], TValue> get, Action<object[], TValue> put)
+        {
+            _get = get;
+            _put = put;
+        }
+
+        public TValue this[params object[] indices]
+        {
+            get { return _get(indices); }
+            set { _put(indices, value); }
+        }
+    }
+}
