@@ -1,0 +1,12 @@
+// Stand-in of the host framework (see README): the parts of an entity's name, written from part 017's calls.
+namespace Melmedex.Core.DataModel
+{
+    public partial class DataIdentifier
+    {
+        /// <summary>The name the entity was given; its container adds ":2", ":3", ... when the name is taken.</summary>
+        public string BaseName { get { int i = Name.IndexOf(':'); return i < 0 ? Name : Name.Substring(0, i); } }
+
+        /// <summary>What the container added to the base name (":2"), empty for the first entity of that name.</summary>
+        public string NameQualifier { get { int i = Name.IndexOf(':'); return i < 0 ? "" : Name.Substring(i); } }
+    }
+}

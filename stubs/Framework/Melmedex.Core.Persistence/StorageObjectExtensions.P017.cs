@@ -1,0 +1,61 @@
+// Stand-in of the host framework (see README): the typed values and sub-objects of a stored object, written from
+// part 017's calls. Numbers and booleans are kept as invariant strings, a string collection as one string of its
+// values apart.
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Globalization;
+using System.Linq;
+using Melmedex.Utilities;
+
+namespace Melmedex.Core.Persistence
+{
+    public static class StorageObjectP017Extensions
+    {
+        private const char Separator = '\u001E';
+
+        private static MethodResult<T> TryRead<T>(IStorageObjectReader storage, string key, Func<string, T> parse)
+        {
+            MethodResult<string> text = storage.TryReadString(key);
+            return text.Success && text.ResultObject != null ? new MethodResult<T>(true, parse(text.ResultObject)) : new MethodResult<T>(false, default(T));
+        }
+
+        public static MethodResult<int> TryReadInt32(this IStorageObjectReader storage, string key) { return TryRead(storage, key, s => int.Parse(s, CultureInfo.InvariantCulture)); }
+        public static MethodResult<double> TryReadDouble(this IStorageObjectReader storage, string key) { return TryRead(storage, key, s => double.Parse(s, CultureInfo.InvariantCulture)); }
+        public static MethodResult<bool> TryReadBoolean(this IStorageObjectReader storage, string key) { return TryRead(storage, key, bool.Parse); }
+
+        public static void WriteInt32(this IStorageObjectWriter storage, string key, int value) { storage.WriteString(key, value.ToString(CultureInfo.InvariantCulture)); }
+        public static void WriteDouble(this IStorageObjectWriter storage, string key, double value) { storage.WriteString(key, value.ToString("R", CultureInfo.InvariantCulture)); }
+        public static void WriteBoolean(this IStorageObjectWriter storage, string key, bool value) { storage.WriteString(key, value.ToString()); }
+
+        public static void WriteStringCollection(this IStorageObjectWriter storage, string key, IEnumerable<string> values)
+        {
+            storage.WriteString(key, string.Join(Separator.ToString(), values));
+        }
+
+        public static MethodResult<ReadOnlyCollection<string>> TryReadStringCollection(this IStorageObjectReader storage, string key)
+        {
+            return TryRead(storage, key, s => (s.Length == 0 ? new List<string>() : s.Split(Separator).ToList()).AsReadOnly());
+        }
+
+        public static ReadOnlyCollection<string> ReadStringCollection(this IStorageObjectReader storage, string key)
+        {
+            MethodResult<ReadOnlyCollection<string>> result = storage.TryReadStringCollection(key);
+            if (!result.Success) throw new KeyNotFoundException(storage.Name + " stores no '" + key + "'.");
+            return result.ResultObject;
+        }
+
+        /// <summary>The stored object of that name inside this one.</summary>
+        public static MethodResult<IStorageObjectReader> TryReadSubObject(this IStorageObjectReader storage, string name)
+        {
+            IStorageObjectReader child = storage.Objects.FirstOrDefault(o => o.Name == name);
+            return new MethodResult<IStorageObjectReader>(child != null, child);
+        }
+
+        public static MethodResult<IStorageObjectWriter> TryReadSubObjectForWrites(this IStorageObjectWriter storage, string name)
+        {
+            IStorageObjectWriter child = storage.Objects.FirstOrDefault(o => o.Name == name);
+            return new MethodResult<IStorageObjectWriter>(child != null, child);
+        }
+    }
+}
