@@ -74,9 +74,39 @@ namespace Melmedex.DesignXplorer.ParameterManager
         IDistributionItf get_Item([In, MarshalAs(UnmanagedType.Struct)] object vt_IdOr0BasedIdx);
     }
 
-    /// <summary>The distribution of one uncertain parameter. Its members are not in the code base.</summary>
+    /// <summary>The distribution of one uncertain parameter. Members as 017 calls them.</summary>
     public interface IDistributionItf
     {
+        E_DistType Type { get; set; }
+
+        /// <summary>Which bounds the distribution is read within (both, the pdf's range, ...).</summary>
+        E_BoundType BoundType { get; set; }
+
+        IDistributionAttributesItf DistributionAttributes { get; }
+
+        double Mean { get; }
+
+        double LowerBound { get; }
+
+        double UpperBound { get; }
+
+        /// <summary>The points of the probability density, x and density interleaved, PdfPointsCount pairs.</summary>
+        double[] PdfPoints { get; }
+
+        int PdfPointsCount { get; }
+    }
+
+    /// <summary>The attributes of a distribution (mean, deviation, bounds), by position or by type.</summary>
+    public interface IDistributionAttributesItf
+    {
+        int Count { get; }
+
+        IDistributionAttributeItf this[int index] { get; }
+
+        IDistributionAttributeItf get_DistributionAttributeByType(E_DistAttrType type);
+
+        /// <summary>While true, values are set one at a time without checking them against each other.</summary>
+        bool ManualValidation { get; set; }
     }
 
     /// <summary>An array value. Its members are not in the code base.</summary>

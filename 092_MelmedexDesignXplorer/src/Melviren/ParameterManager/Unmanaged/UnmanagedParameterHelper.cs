@@ -167,7 +167,7 @@ namespace Melviren.ParameterManager.Unmanaged
         /// array-based, vector or unknown containers. The type tests run in order, so continuous
         /// wins over any other interface a container also implements.
         /// </summary>
-        public static object GetParameterValue(IParameterItf iPar)
+        public static object GetParameterValue(this IParameterItf iPar)
         {
             if (iPar == null) return null;
             object val = iPar.ValueContainer;
@@ -217,7 +217,7 @@ namespace Melviren.ParameterManager.Unmanaged
         /// falls back to parsing ToString() with the current culture, so "1,5" vs "1.5" depends on
         /// the thread culture.
         /// </summary>
-        public static void SetParameterValue(IParameterItf iPar, object iExpression)
+        public static void SetParameterValue(this IParameterItf iPar, object iExpression)
         {
             if (iExpression == null) return;
             if (iPar == null) throw new NullReferenceException("Unmanaged parameter is null");
@@ -329,7 +329,7 @@ namespace Melviren.ParameterManager.Unmanaged
         /// match exactly: double for continuous, int for discrete and boolean. A boxed int passed
         /// for a continuous bound throws InvalidCastException.
         /// </summary>
-        public static void SetParameterFields(IParameterItf iPar, object iLowerBound, object iUpperBound, object iInitialValue, object iCurrentValue)
+        public static void SetParameterFields(this IParameterItf iPar, object iLowerBound, object iUpperBound, object iInitialValue, object iCurrentValue)
         {
             if (iPar == null) throw new NullReferenceException("Unmanaged parameter is null");
 
@@ -413,7 +413,7 @@ namespace Melviren.ParameterManager.Unmanaged
             }
         }
 
-        public static void GetParameterBounds(IParameterItf iPar, out double lowerBound, out double upperBound)
+        public static void GetParameterBounds(this IParameterItf iPar, out double lowerBound, out double upperBound)
         {
             // NaN marks "no bounds", for null or non-continuous parameters.
             lowerBound = upperBound = double.NaN;
@@ -429,7 +429,7 @@ namespace Melviren.ParameterManager.Unmanaged
             }
         }
 
-        public static object GetParameterUpperBound(IParameterItf iPar)
+        public static object GetParameterUpperBound(this IParameterItf iPar)
         {
             if (iPar == null) return null;
             object val = iPar.ValueContainer;
@@ -445,7 +445,7 @@ namespace Melviren.ParameterManager.Unmanaged
             return null;
         }
 
-        public static object GetParameterLowerBound(IParameterItf iPar)
+        public static object GetParameterLowerBound(this IParameterItf iPar)
         {
             if (iPar == null) return null;
             object val = iPar.ValueContainer;
@@ -465,7 +465,7 @@ namespace Melviren.ParameterManager.Unmanaged
         /// Continuous gives the stored value, discrete gives the representative value of the
         /// initial level, boolean gives its int initial value, and anything else gives null.
         /// </summary>
-        public static object GetParameterInitialValue(IParameterItf iPar)
+        public static object GetParameterInitialValue(this IParameterItf iPar)
         {
             if (iPar == null) return null;
             object val = iPar.ValueContainer;
@@ -495,33 +495,33 @@ namespace Melviren.ParameterManager.Unmanaged
         /// <summary>
         /// These predicates throw on a null parameter, unlike the getters above.
         /// </summary>
-        public static bool IsInput(IParameterItf iPar)
+        public static bool IsInput(this IParameterItf iPar)
         {
             return iPar.Access == ParameterAccess.eInput;
         }
 
-        public static bool IsOutput(IParameterItf iPar)
+        public static bool IsOutput(this IParameterItf iPar)
         {
             return iPar.Access == ParameterAccess.eOutput;
         }
 
-        public static bool IsEnabled(IParameterItf iPar)
+        public static bool IsEnabled(this IParameterItf iPar)
         {
             return !iPar.Disabled;
         }
 
-        public static bool IsDisabled(IParameterItf iPar)
+        public static bool IsDisabled(this IParameterItf iPar)
         {
             return iPar.Disabled;
         }
 
-        public static bool IsContinuous(IParameterItf iPar)
+        public static bool IsContinuous(this IParameterItf iPar)
         {
             return (iPar.Access == ParameterAccess.eInput &&
                 iPar.Nature == ParameterNature.eNatureContinuous);
         }
 
-        public static bool IsDiscreteOrContinuousUsingLevels(IParameterItf iPar)
+        public static bool IsDiscreteOrContinuousUsingLevels(this IParameterItf iPar)
         {
             return (iPar.Access == ParameterAccess.eInput && ((iPar.Nature == ParameterNature.eNatureDiscrete) ||
                    (iPar.Nature == ParameterNature.eNatureContinuous && iPar.UseLevels)));
@@ -530,7 +530,7 @@ namespace Melviren.ParameterManager.Unmanaged
         /// <summary>
         /// Unlike IsContinuous, access is not checked, so outputs can match.
         /// </summary>
-        public static bool IsContinousUsingLevels(IParameterItf iPar)
+        public static bool IsContinousUsingLevels(this IParameterItf iPar)
         {
             return (iPar.Nature == ParameterNature.eNatureContinuous && iPar.UseLevels);
         }
@@ -538,7 +538,7 @@ namespace Melviren.ParameterManager.Unmanaged
         /// <summary>
         /// Any exception from the container lookup counts as "not discrete".
         /// </summary>
-        public static bool IsDiscrete(IParameterItf iPar)
+        public static bool IsDiscrete(this IParameterItf iPar)
         {
             try
             {
@@ -550,27 +550,27 @@ namespace Melviren.ParameterManager.Unmanaged
             catch { return false; }
         }
 
-        public static bool IsBoolean(IParameterItf iPar)
+        public static bool IsBoolean(this IParameterItf iPar)
         {
             return (iPar.Nature == ParameterNature.eNatureBoolean);
         }
 
-        public static bool IsArrayBased(IParameterItf iPar)
+        public static bool IsArrayBased(this IParameterItf iPar)
         {
             return (iPar.Nature == ParameterNature.eNatureArrayBased);
         }
 
-        public static bool IsDerived(IParameterItf iPar)
+        public static bool IsDerived(this IParameterItf iPar)
         {
             return (iPar.Nature == ParameterNature.eNatureDerived);
         }
 
-        public static bool IsPds(IParameterItf iPar)
+        public static bool IsPds(this IParameterItf iPar)
         {
             return iPar.HasAttribute(ATTRIB_UNCERTAINTY);
         }
 
-        public static bool IsPDSOutput(IParameterItf iPar)
+        public static bool IsPDSOutput(this IParameterItf iPar)
         {
             return iPar.HasAttribute(ATTRIB_PDSOUTPUT);
         }
@@ -579,40 +579,40 @@ namespace Melviren.ParameterManager.Unmanaged
         /// Anything without the Uncertainty attribute counts as an optimization parameter, outputs
         /// included.
         /// </summary>
-        public static bool IsOpt(IParameterItf iPar)
+        public static bool IsOpt(this IParameterItf iPar)
         {
             return !IsPds(iPar);
         }
 
-        public static IContinuousItf GetContinuousItf(IParameterItf iPar)
+        public static IContinuousItf GetContinuousItf(this IParameterItf iPar)
         {
             object val = iPar.ValueContainer;
             IContinuousItf ctItf = val as IContinuousItf;
             return ctItf;
         }
 
-        public static IDiscreteItf GetDiscreteItf(IParameterItf iPar)
+        public static IDiscreteItf GetDiscreteItf(this IParameterItf iPar)
         {
             object val = iPar.ValueContainer;
             IDiscreteItf dcItf = val as IDiscreteItf;
             return dcItf;
         }
 
-        public static IBooleanItf GetBooleanItf(IParameterItf iPar)
+        public static IBooleanItf GetBooleanItf(this IParameterItf iPar)
         {
             object val = iPar.ValueContainer;
             IBooleanItf bItf = val as IBooleanItf;
             return bItf;
         }
 
-        public static IContinuousOutputItf GetContinuousOutputItf(IParameterItf iPar)
+        public static IContinuousOutputItf GetContinuousOutputItf(this IParameterItf iPar)
         {
             object val = iPar.ValueContainer;
             IContinuousOutputItf coItf = val as IContinuousOutputItf;
             return coItf;
         }
 
-        public static IDerivedOutputItf GetDerivedOutputItf(IParameterItf iPar)
+        public static IDerivedOutputItf GetDerivedOutputItf(this IParameterItf iPar)
         {
             object val = iPar.ValueContainer;
             IDerivedOutputItf doItf = val as IDerivedOutputItf;
@@ -623,68 +623,68 @@ namespace Melviren.ParameterManager.Unmanaged
         /// Template bounds are the physical limits and may be infinite. The per-parameter bounds
         /// come from the continuous container instead.
         /// </summary>
-        public static double GetPhysicalLowerBoundForParameter(IParameterItf iPar)
+        public static double GetPhysicalLowerBoundForParameter(this IParameterItf iPar)
         {
             return iPar.Template.LowerBound;
         }
 
-        public static double GetPhysicalUpperBoundForParameter(IParameterItf iPar)
+        public static double GetPhysicalUpperBoundForParameter(this IParameterItf iPar)
         {
             return iPar.Template.UpperBound;
         }
 
 
 
-        public static double GetLowerBoundForContinuousInputParameter(IParameterItf iPar)
+        public static double GetLowerBoundForContinuousInputParameter(this IParameterItf iPar)
         {
             IContinuousItf ctItf = GetContinuousItf(iPar);
             if (ctItf == null) throw new ApplicationException("Parameter doesn't have a Continuous interface");
             return ctItf.LowerBound;
         }
 
-        public static double GetUpperBoundForContinuousInputParameter(IParameterItf iPar)
+        public static double GetUpperBoundForContinuousInputParameter(this IParameterItf iPar)
         {
             IContinuousItf ctItf = GetContinuousItf(iPar);
             if (ctItf == null) throw new ApplicationException("Parameter doesn't have a Continuous interface");
             return ctItf.UpperBound;
         }
 
-        public static void SetLowerBoundForContinuousInputParameter(IParameterItf iPar, double dVal)
+        public static void SetLowerBoundForContinuousInputParameter(this IParameterItf iPar, double dVal)
         {
             IContinuousItf ctItf = GetContinuousItf(iPar);
             if (ctItf == null) throw new ApplicationException("Parameter doesn't have a Continuous interface");
             ctItf.LowerBound = (double)dVal;
         }
 
-        public static void SetUpperBoundForContinuousInputParameter(IParameterItf iPar, double dVal)
+        public static void SetUpperBoundForContinuousInputParameter(this IParameterItf iPar, double dVal)
         {
             IContinuousItf ctItf = GetContinuousItf(iPar);
             if (ctItf == null) throw new ApplicationException("Parameter doesn't have a Continuous interface");
             ctItf.UpperBound = (double)dVal;
         }
 
-        public static void SetCurrentValueForContinuousInputParameter(IParameterItf iPar, double dVal)
+        public static void SetCurrentValueForContinuousInputParameter(this IParameterItf iPar, double dVal)
         {
             IContinuousItf ctItf = GetContinuousItf(iPar);
             if (ctItf == null) throw new ApplicationException("Parameter doesn't have a Continuous interface");
             ctItf.CurrentValue = (double)dVal;
         }
 
-        public static void SetInitialValueForContinuousInputParameter(IParameterItf iPar, double dVal)
+        public static void SetInitialValueForContinuousInputParameter(this IParameterItf iPar, double dVal)
         {
             IContinuousItf ctItf = GetContinuousItf(iPar);
             if (ctItf == null) throw new ApplicationException("Parameter doesn't have a Continuous interface");
             ctItf.InitialValue = (double)dVal;
         }
 
-        public static double GetCurrentValueForContinuousInputParameter(IParameterItf iPar)
+        public static double GetCurrentValueForContinuousInputParameter(this IParameterItf iPar)
         {
             IContinuousItf ctItf = GetContinuousItf(iPar);
             if (ctItf == null) throw new ApplicationException("Parameter doesn't have a Continuous interface");
             return ctItf.CurrentValue;
         }
 
-        public static double GetInitialValueForContinuousInputParameter(IParameterItf iPar)
+        public static double GetInitialValueForContinuousInputParameter(this IParameterItf iPar)
         {
             IContinuousItf ctItf = GetContinuousItf(iPar);
             if (ctItf == null) throw new ApplicationException("Parameter doesn't have a Continuous interface");
@@ -696,7 +696,7 @@ namespace Melviren.ParameterManager.Unmanaged
         /// the attribute is missing, or the value is not a string, so callers cannot tell those
         /// cases apart.
         /// </summary>
-        public static string GetStringAttributeByName(IParameterItf param, string attributeName, string attributeValueName)
+        public static string GetStringAttributeByName(this IParameterItf param, string attributeName, string attributeValueName = null)
         {
             if (param != null && param.HasAttribute(attributeName))
             {
@@ -708,7 +708,7 @@ namespace Melviren.ParameterManager.Unmanaged
             return string.Empty;
         }
 
-        public static void AddOrChangeAttribute<T>(IParameterItf iPar, string attName, string attValueTypeName, T newval)
+        public static void AddOrChangeAttribute<T>(this IParameterItf iPar, string attName, string attValueTypeName, T newval)
             where T : IConvertible
         {
             // A null value goes through the string path and clears to a null string. Only int,
@@ -733,7 +733,7 @@ namespace Melviren.ParameterManager.Unmanaged
             else throw new ApplicationException("Not supported");
         }
 
-        public static ParameterNature GetIntrinsicTypeAttributeValue(IParameterItf param)
+        public static ParameterNature GetIntrinsicTypeAttributeValue(this IParameterItf param)
         {
             string strVal = GetStringAttributeByName(param, ATTRIB_INTRINSICTYPE, ATTRIB_INTRINSICTYPE);
             ParameterNature retval;
