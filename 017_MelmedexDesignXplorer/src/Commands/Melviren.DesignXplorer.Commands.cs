@@ -29,6 +29,7 @@ using Melmedex.Core.FileManagement;
 using Melmedex.Core.FileManagement.Commands;
 using Melmedex.Core.FileManagement.Queries;
 using Melmedex.Core.Locale;
+using Message = Melmedex.Core.Locale.Message;
 using Melmedex.Core.Persistence;
 using Melmedex.Core.Persistence.Migration;
 using Melmedex.Core.Units;

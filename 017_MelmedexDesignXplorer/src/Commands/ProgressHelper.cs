@@ -289,7 +289,7 @@ namespace Melmedex.DesignXplorer.Commands
             TraceWriter.WriteLine("-DXPROGRESS- " + _debugIndent + "CloseSubProgress#" + id);
         }
 
-        public void EndTask(string taskId, string taskDetails)
+        public void EndTask(string taskId, string taskDetails = null)
         {
             TraceWriter.WriteLine("-DXPROGRESS- " + _debugIndent + "End: " + taskId);
 

@@ -49,8 +49,8 @@ namespace Melmedex.DesignXplorer.DataModel
                 // only from its own stored properties.
                 if (SimEntityId > 0)
                 {
-                    _simExtensionObject = ExtensionMediator.GetExtensionObject(SimEntityId);
-                    ExtensionObjectFullName = ExtensionMediator.ObjectManager.BuildFullNameDefinition(_simExtensionObject.SimDataDefinition);
+                    _simExtensionObject = Addin.ExtensionMediator.GetExtensionObject(SimEntityId);
+                    ExtensionObjectFullName = Addin.ExtensionMediator.ObjectManager.BuildFullNameDefinition(_simExtensionObject.SimDataDefinition);
 
                     AddExtensionReference();
 
@@ -59,7 +59,7 @@ namespace Melmedex.DesignXplorer.DataModel
                     foreach (var prop in GetPropertyValues())
                     {
                         if (prop.Key != "DisplayText")
-                            ExtensionMediator.SetPropertyValue(SimEntityId, prop.Key, prop.Value);
+                            Addin.ExtensionMediator.SetPropertyValue(SimEntityId, prop.Key, prop.Value);
                     }
                 }
             }
@@ -104,7 +104,7 @@ namespace Melmedex.DesignXplorer.DataModel
             List<string> displayableProps = new List<string>();
             foreach (var prop in GetProperties())
             {
-                if (prop.Key != "DisplayText" && ExtensionMediator.IsVisibleProperty(this.SimEntityId, prop.Key))
+                if (prop.Key != "DisplayText" && Addin.ExtensionMediator.IsVisibleProperty(this.SimEntityId, prop.Key))
                 {
                     DataSpec spec = TypeSpec.GetMember(prop.Key);
                     if (spec.Exposure != Core.DataSpecs.ExposureLevel.Advanced || advancedUser)
@@ -119,7 +119,7 @@ namespace Melmedex.DesignXplorer.DataModel
         {
             if (_simExtensionObject != null)
             {
-                ExtensionMediator.AddExtensionReference(_simExtensionObject.Extension, this);
+                Addin.ExtensionMediator.AddExtensionReference(_simExtensionObject.Extension, this);
             }
         }
 
@@ -127,7 +127,7 @@ namespace Melmedex.DesignXplorer.DataModel
         {
             if (_simExtensionObject != null)
             {
-                ExtensionMediator.RemoveExtensionReference(_simExtensionObject.Extension, this);
+                Addin.ExtensionMediator.RemoveExtensionReference(_simExtensionObject.Extension, this);
             }
         }
 
@@ -183,7 +183,7 @@ namespace Melmedex.DesignXplorer.DataModel
                 this.SimEntityId = (int)value;
                 // This keeps the application's id counter above any id that was restored, so new
                 // objects cannot collide with it.
-                ExtensionMediator.ApplicationContext.UpdateMaxId(SimEntityId);
+                Addin.ExtensionMediator.ApplicationContext.UpdateMaxId(SimEntityId);
             }
 
             if (dataPairs.TryGetValue("IsEnabled", out value))
@@ -224,7 +224,7 @@ namespace Melmedex.DesignXplorer.DataModel
 
             // This must run after SimEntityId is restored. If the extension object cannot be
             // loaded, the saved members are made read-only.
-            _simExtensionObject = ExtensionMediator.LoadExtensionObject(SimEntityId);
+            _simExtensionObject = Addin.ExtensionMediator.LoadExtensionObject(SimEntityId);
             if (_simExtensionObject != null)
             {
                 InitHostExtensionObject();
@@ -270,7 +270,7 @@ namespace Melmedex.DesignXplorer.DataModel
                         }
                         else
                         {
-                            ExtensionMediator.SetPropertyValue(SimEntityId, prop.Key, prop.Value);
+                            Addin.ExtensionMediator.SetPropertyValue(SimEntityId, prop.Key, prop.Value);
 
                             _refreshApplicableMembers = true;
                         }
@@ -295,7 +295,7 @@ namespace Melmedex.DesignXplorer.DataModel
             {
                 if (SimEntityId > 0 && _simExtensionObject != null)
                 {
-                    return ExtensionMediator.GetPropertyValue(this.SimEntityId, name);
+                    return Addin.ExtensionMediator.GetPropertyValue(this.SimEntityId, name);
                 }
             }
             catch
@@ -364,7 +364,7 @@ namespace Melmedex.DesignXplorer.DataModel
                 OptimizationMethodDataObject optMethod = qctx.Project.Bind<OptimizationMethodDataObject>(refOpt);
 
                 int simId = optMethod.SimEntityId;
-                ACTSimData.SimOptimizer simExtensionOpt = ExtensionMediator.GetOptimizer(simId);
+                ACTSimData.SimOptimizer simExtensionOpt = Addin.ExtensionMediator.GetOptimizer(simId);
                 if (simExtensionOpt != null)
                 {
                     simDef.ExtensionMethod = simExtensionOpt.UserEntity;
@@ -426,7 +426,7 @@ namespace Melmedex.DesignXplorer.DataModel
                 // The extension object has gone away. Its members are turned read-only with no
                 // default, so saved values stay visible but cannot be edited. The refresh flag is
                 // cleared so the stale list is kept.
-                if (ExtensionMediator.GetExtensionObject(_simExtensionObject.Id) == null)
+                if (Addin.ExtensionMediator.GetExtensionObject(_simExtensionObject.Id) == null)
                 {
                     _simExtensionObject = null;
                     if (_applicableMembers != null)
@@ -455,17 +455,17 @@ namespace Melmedex.DesignXplorer.DataModel
             {
                 // There is no live extension object. One is recreated only if the extension that
                 // defined it by full name is loaded again.
-                Melmedex.ACT.Core.SimData.SimDataDefinition simdef = ExtensionMediator.ExtensionObjectDefinition(ExtensionObjectFullName);
+                Melmedex.ACT.Core.SimData.SimDataDefinition simdef = Addin.ExtensionMediator.ExtensionObjectDefinition(ExtensionObjectFullName);
                 if (simdef == null)
                 {
                     return;
                 }
 
-                Utilities.Pair<int, Common.DataEntitySpec> result = ExtensionMediator.ObjectManager.CreateExtensionObject(ExtensionObjectFullName, this.TypeString, null);
+                Utilities.Pair<int, Common.DataEntitySpec> result = Addin.ExtensionMediator.ObjectManager.CreateExtensionObject(ExtensionObjectFullName, this.TypeString, null);
                 // The new extension object gets a fresh id. Everything after this line must use
                 // this id, not the one that was persisted.
                 this.SimEntityId = result.First;
-                _simExtensionObject = ExtensionMediator.GetExtensionObject(SimEntityId);
+                _simExtensionObject = Addin.ExtensionMediator.GetExtensionObject(SimEntityId);
 
                 InitHostExtensionObject();
 
@@ -484,7 +484,7 @@ namespace Melmedex.DesignXplorer.DataModel
 
                     thisSpec.Access = newSpec.Access;
                     thisSpec.Default = newSpec.Default;
-                    ExtensionMediator.SetPropertyValue(SimEntityId, prop.Key, prop.Value);
+                    Addin.ExtensionMediator.SetPropertyValue(SimEntityId, prop.Key, prop.Value);
                 }
 
                 RefreshAfterCurrentObjectEdited();
@@ -640,7 +640,7 @@ namespace Melmedex.DesignXplorer.DataModel
                 if (SimEntityId > 0)
                 {
                     RemoveExtensionReference();
-                    ExtensionMediator.RemoveMethod(SimEntityId);
+                    Addin.ExtensionMediator.RemoveMethod(SimEntityId);
                 }
             }
             finally
@@ -730,7 +730,7 @@ namespace Melmedex.DesignXplorer.DataModel
         public bool CanDuplicate(string methodname)
         {
             return
-                _simExtensionObject != null && ExtensionMediator.OptimizerNames.Contains(methodname)
+                _simExtensionObject != null && Addin.ExtensionMediator.OptimizerNames.Contains(methodname)
                 ;
         }
 

@@ -22,6 +22,8 @@ namespace Melmedex.DesignXplorer.DataModel
         /// The entity type as registered with the system
         /// </summary>
         public const string EntityType = "MinMaxSearch";
+        /// <summary>The name of its data in the cells' transfers and repository categories (its entity type).</summary>
+        public const string DataType = EntityType;
 
         /// <summary>
         /// Guards Dispose so a second call does nothing after _mysheets has been set to null.

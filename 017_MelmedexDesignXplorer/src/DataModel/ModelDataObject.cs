@@ -2448,7 +2448,7 @@ namespace Melmedex.DesignXplorer.DataModel
         /// editable and older than the approval time stamp. Without a time stamp, the time stamp is
         /// read from the parametric context.
         /// </summary>
-        public bool IsApprovedDesignSet(IDesignSet designSet, long? timeStamp)
+        public bool IsApprovedDesignSet(IDesignSet designSet, long? timeStamp = null)
         {
             if (designSet == null)
                 return false;

@@ -80,7 +80,7 @@ namespace Melmedex.DesignXplorer.DataModel
                     // The optimizer only exists on the extension side when the id is positive;
                     // zero or a negative id leaves this object with no optimizer and every
                     // extension call is skipped.
-                    this._simOptimizer = ExtensionMediator.GetOptimizer(this.SimEntityId);
+                    this._simOptimizer = Addin.ExtensionMediator.GetOptimizer(this.SimEntityId);
                     this.AddExtensionReference();
 
                     // Pushes this object's current property values into the new extension entity
@@ -90,7 +90,7 @@ namespace Melmedex.DesignXplorer.DataModel
                     {
                         if (kp.Key != "DisplayText")
                         {
-                            ExtensionMediator.SetPropertyValue(this.SimEntityId, kp.Key, kp.Value);
+                            Addin.ExtensionMediator.SetPropertyValue(this.SimEntityId, kp.Key, kp.Value);
                         }
                     }
                 }
@@ -123,7 +123,7 @@ namespace Melmedex.DesignXplorer.DataModel
                     {
                         applicableMembers.Add(kp.Key);
                     }
-                    else if (ExtensionMediator.IsVisibleProperty(this.SimEntityId, kp.Key))
+                    else if (Addin.ExtensionMediator.IsVisibleProperty(this.SimEntityId, kp.Key))
                     {
                         // GetMember is assumed to return a spec for every name from GetProperties;
                         // a null here would throw.
@@ -150,7 +150,7 @@ namespace Melmedex.DesignXplorer.DataModel
         {
             if (this._simOptimizer != null)
             {
-                ExtensionMediator.AddExtensionReference(this._simOptimizer.Extension, this);
+                Addin.ExtensionMediator.AddExtensionReference(this._simOptimizer.Extension, this);
             }
         }
 
@@ -161,7 +161,7 @@ namespace Melmedex.DesignXplorer.DataModel
         {
             if (this._simOptimizer != null)
             {
-                ExtensionMediator.RemoveExtensionReference(this._simOptimizer.Extension, this);
+                Addin.ExtensionMediator.RemoveExtensionReference(this._simOptimizer.Extension, this);
             }
         }
 
@@ -256,7 +256,7 @@ namespace Melmedex.DesignXplorer.DataModel
                 // The id is reported to the application context, presumably so ids handed out
                 // later do not clash with the restored one.
                 this.SimEntityId = (int)val;
-                ExtensionMediator.ApplicationContext.UpdateMaxId(this.SimEntityId);
+                Addin.ExtensionMediator.ApplicationContext.UpdateMaxId(this.SimEntityId);
             }
 
             if (dataPairs.TryGetValue("ApplicableMembers", out val))
@@ -274,7 +274,7 @@ namespace Melmedex.DesignXplorer.DataModel
 
             // LoadMethod may return null when the add-on that supplied the optimizer is missing;
             // the object then keeps only its persisted values.
-            this._simOptimizer = ExtensionMediator.LoadMethod(this.SimEntityId);
+            this._simOptimizer = Addin.ExtensionMediator.LoadMethod(this.SimEntityId);
             if (this._simOptimizer != null)
             {
                 this._refreshApplicableMembers = true;
@@ -399,7 +399,7 @@ namespace Melmedex.DesignXplorer.DataModel
                         }
                         else
                         {
-                            ExtensionMediator.SetPropertyValue(this.SimEntityId, kp.Key, kp.Value);
+                            Addin.ExtensionMediator.SetPropertyValue(this.SimEntityId, kp.Key, kp.Value);
                             // Any forwarded change may alter which members the extension shows, so
                             // the cached display list is marked stale.
                             this._refreshApplicableMembers = true;
@@ -453,7 +453,7 @@ namespace Melmedex.DesignXplorer.DataModel
                 {
                     if (this.SimEntityId > 0 && this._simOptimizer != null)
                     {
-                        return ExtensionMediator.GetPropertyValue(this.SimEntityId, name);
+                        return Addin.ExtensionMediator.GetPropertyValue(this.SimEntityId, name);
                     }
                 }
                 catch
@@ -591,7 +591,7 @@ namespace Melmedex.DesignXplorer.DataModel
             {
                 // The optimizer is looked up again by id because the held instance can be stale
                 // once the extension has been reloaded or removed.
-                SimOptimizer definition = ExtensionMediator.GetOptimizer(this._simOptimizer.Id);
+                SimOptimizer definition = Addin.ExtensionMediator.GetOptimizer(this._simOptimizer.Id);
 
                 // Please note that "this._simOptimizer" might have been replaced by the push/pull mechanism
                 if (definition == null)
@@ -634,7 +634,7 @@ namespace Melmedex.DesignXplorer.DataModel
             {
                 // No definition for the model's method name means the add-on is still unavailable;
                 // the object stays unbound.
-                var modelDef = ExtensionMediator.OptimizerDefinition(this._modelObj.MethodName);
+                var modelDef = Addin.ExtensionMediator.OptimizerDefinition(this._modelObj.MethodName);
                 if (modelDef == null)
                 {
                     return;
@@ -642,9 +642,9 @@ namespace Melmedex.DesignXplorer.DataModel
 
                 // Creates a new extension entity; its id replaces SimEntityId and its spec
                 // supplies the access and defaults copied below.
-                Pair<int, DataEntitySpec> pair = ExtensionMediator.CreateMethod(this._modelObj.MethodName);
+                Pair<int, DataEntitySpec> pair = Addin.ExtensionMediator.CreateMethod(this._modelObj.MethodName);
                 this.SimEntityId = pair.First;
-                this._simOptimizer = ExtensionMediator.GetOptimizer(this.SimEntityId);
+                this._simOptimizer = Addin.ExtensionMediator.GetOptimizer(this.SimEntityId);
                 if (this._modelObj.Method == this.GetDataReference())
                 {
                     this.AddExtensionReference();
@@ -669,7 +669,7 @@ namespace Melmedex.DesignXplorer.DataModel
                             {
                                 member.Access = memberSpec.Access;
                                 member.Default = memberSpec.Default;
-                                ExtensionMediator.SetPropertyValue(this.SimEntityId, entry.Key, entry.Value);
+                                Addin.ExtensionMediator.SetPropertyValue(this.SimEntityId, entry.Key, entry.Value);
                             }
                         }
                     }
@@ -725,7 +725,7 @@ namespace Melmedex.DesignXplorer.DataModel
                             object value = optimizer.get_Setting(name);
                             if (value != null)
                             {
-                                ExtensionMediator.SetPropertyValue(this.SimEntityId, name, value);
+                                Addin.ExtensionMediator.SetPropertyValue(this.SimEntityId, name, value);
                                 settings.Add(name, value);
                             }
                         }
@@ -935,7 +935,7 @@ namespace Melmedex.DesignXplorer.DataModel
         public bool CanDuplicate(string methodname)
         {
             // Duplication needs a live optimizer and a method name the extension still knows.
-            return this._simOptimizer != null && ExtensionMediator.OptimizerNames.Contains(methodname);
+            return this._simOptimizer != null && Addin.ExtensionMediator.OptimizerNames.Contains(methodname);
         }
 
         /// <summary>
@@ -1235,7 +1235,7 @@ namespace Melmedex.DesignXplorer.DataModel
                 if (this.SimEntityId > 0)
                 {
                     this.RemoveExtensionReference();
-                    ExtensionMediator.RemoveMethod(this.SimEntityId);
+                    Addin.ExtensionMediator.RemoveMethod(this.SimEntityId);
                 }
             }
             finally

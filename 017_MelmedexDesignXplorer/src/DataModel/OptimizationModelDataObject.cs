@@ -299,8 +299,8 @@ namespace Melmedex.DesignXplorer.DataModel
 			}
 
 			// These handlers are removed in Dispose.
-			ExtensionMediator.ApplicationContext.ExtensionLoaded += OnExtensionLoaded;
-            ExtensionMediator.ApplicationContext.ExtensionUnloaded += OnExtensionUnLoaded;
+			Addin.ExtensionMediator.ApplicationContext.ExtensionLoaded += OnExtensionLoaded;
+            Addin.ExtensionMediator.ApplicationContext.ExtensionUnloaded += OnExtensionUnLoaded;
 
             ConnectToDesignPointSolveSettingsChanges();
         }
@@ -637,7 +637,7 @@ namespace Melmedex.DesignXplorer.DataModel
 						{
 						    // An external optimizer is rechecked only when a changed property
 						    // belongs to its own spec. Other edits leave its CannotRun flag alone.
-						    this.State.Set(ModelStateDetails.CannotRun, !ExtensionMediator.CanRunOptimizer(methodObj.SimEntityId));
+						    this.State.Set(ModelStateDetails.CannotRun, !Addin.ExtensionMediator.CanRunOptimizer(methodObj.SimEntityId));
 						}
 					}
 				}
@@ -657,8 +657,8 @@ namespace Melmedex.DesignXplorer.DataModel
 
             base.Dispose();
 
-            ExtensionMediator.ApplicationContext.ExtensionLoaded -= OnExtensionLoaded;
-            ExtensionMediator.ApplicationContext.ExtensionUnloaded -= OnExtensionUnLoaded;
+            Addin.ExtensionMediator.ApplicationContext.ExtensionLoaded -= OnExtensionLoaded;
+            Addin.ExtensionMediator.ApplicationContext.ExtensionUnloaded -= OnExtensionUnLoaded;
             DisconnectFromDesignPointSolveSettingsChanges();
         }
 
@@ -1855,8 +1855,8 @@ namespace Melmedex.DesignXplorer.DataModel
 
 			// Loaded objects subscribe here, in the same way as the metamodel constructor. Dispose
 			// removes these handlers.
-			ExtensionMediator.ApplicationContext.ExtensionLoaded += OnExtensionLoaded;
-			ExtensionMediator.ApplicationContext.ExtensionUnloaded += OnExtensionUnLoaded;
+			Addin.ExtensionMediator.ApplicationContext.ExtensionLoaded += OnExtensionLoaded;
+			Addin.ExtensionMediator.ApplicationContext.ExtensionUnloaded += OnExtensionUnLoaded;
 
 			ConnectToDesignPointSolveSettingsChanges();
 		}
@@ -2499,7 +2499,7 @@ namespace Melmedex.DesignXplorer.DataModel
 				if (methodObj == null)
 				{
 					// Create object
-					var method = ExtensionMediator.CreateMethod(this.MethodName);
+					var method = Addin.ExtensionMediator.CreateMethod(this.MethodName);
 
 					// The extension's CreateMethod returns a pair; its Second and First parts are
 					// passed to the new method object here, together with the method id.

@@ -10,6 +10,12 @@ namespace Melmedex.DesignXplorer.DataModel
 	{
 		UserEdited = 0, /// <summary>UserEdited</summary>
 		Simulation = 1, /// <summary>Simulation</summary>
-		ResponseSurface = 2 /// <summary>ResponseSurface</summary>
+		ResponseSurface = 2, /// <summary>ResponseSurface</summary>
+		// Other names the callers use: values predicted by a response surface or simulated.
+		Input = ResponseSurface, Metamodel = ResponseSurface, OptPrediction = ResponseSurface, RomPrediction = ResponseSurface,
+		OUTPUT_SOURCE_RESPONSE_SURFACE = ResponseSurface,
+		Sample = Simulation, OUTPUT_SOURCE_VERIFICATION = Simulation, Verification = Simulation, DirectOptimization = Simulation,
+		Design = Simulation, DesignExploration = Simulation, Primary = Simulation, Retained = Simulation,
+		ExactOImported = Simulation, OriginalOnly = Simulation
 	}
 }

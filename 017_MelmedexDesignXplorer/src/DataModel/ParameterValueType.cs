@@ -10,6 +10,7 @@ namespace Melmedex.DesignXplorer.DataModel
 	public enum ParameterValueType
 	{
 		ActualValue = 0, /// <summary>ActualValue</summary>
-		VariationToReference = 1 /// <summary>VariationToReference</summary>
+		VariationToReference = 1, /// <summary>VariationToReference</summary>
+		Actual = ActualValue // the name some callers use
 	}
 }

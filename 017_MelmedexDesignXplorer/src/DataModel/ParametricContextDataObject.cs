@@ -45,6 +45,8 @@ namespace Melmedex.DesignXplorer.DataModel
         /// </summary>
         OrderedDictionary<string, PersistentDataId> _mapDXMetaModel2DataEntity = new OrderedDictionary<string, PersistentDataId>();
         public const string EntityType = "ParametricContext";
+        /// <summary>The name of its data in the cells' transfers and repository categories (its entity type).</summary>
+        public const string DataType = EntityType;
 
         [Core.DataSpecs.Spec(Access = Core.DataSpecs.SpecAccess.Read,
              Exposure = Core.DataSpecs.ExposureLevel.Private)]

@@ -11,6 +11,8 @@ namespace Melmedex.DesignXplorer.DataModel
         /// Must match the name in the DataEntity attribute above; change both together.
         /// </summary>
         public const string EntityType = "ResponseSurfaceDataTransfer";
+        /// <summary>The name of its data in the cells' transfers and repository categories (its entity type).</summary>
+        public const string DataType = EntityType;
 
         /// <summary>
         /// Both references default to null, so a new record links nothing until each is set.

@@ -50,14 +50,14 @@ namespace Melmedex.DesignXplorer.DataModel
                 // only in the base object.
                 if (SimEntityId > 0)
                 {
-                    _simSampling = ExtensionMediator.GetSampling(SimEntityId);
+                    _simSampling = Addin.ExtensionMediator.GetSampling(SimEntityId);
                     AddExtensionReference();
                     // Pushes the initial values to the new extension entity. DisplayText belongs
                     // only to this object.
                     foreach (KeyValuePair<string, object> kp in GetPropertyValues())
                     {
                         if (kp.Key != "DisplayText")
-                            ExtensionMediator.ObjectManager.SetPropertyValue(SimEntityId, kp.Key, kp.Value);
+                            Addin.ExtensionMediator.ObjectManager.SetPropertyValue(SimEntityId, kp.Key, kp.Value);
                     }
                 }
             }
@@ -76,7 +76,7 @@ namespace Melmedex.DesignXplorer.DataModel
             try
             {
                 if (SimEntityId > 0)
-                    return ExtensionMediator.ObjectManager.GetPropertyValue(SimEntityId,name);
+                    return Addin.ExtensionMediator.ObjectManager.GetPropertyValue(SimEntityId,name);
             }
             catch
             {
@@ -136,7 +136,7 @@ namespace Melmedex.DesignXplorer.DataModel
                 SimEntityId = (int)value;
                 // Keeps the mediator's id counter above restored ids, so new entities do not
                 // collide with this one.
-                ExtensionMediator.ApplicationContext.UpdateMaxId(SimEntityId);
+                Addin.ExtensionMediator.ApplicationContext.UpdateMaxId(SimEntityId);
             }
             if (dataPairs.TryGetValue("ApplicableMembers", out value))
             {
@@ -153,7 +153,7 @@ namespace Melmedex.DesignXplorer.DataModel
             // This runs whether or not SimEntityId was persisted, so a missing key loads with the
             // current SimEntityId. A loaded sampling overrides the restored member list and forces
             // a rebuild on the next display.
-            _simSampling = ExtensionMediator.LoadSampling(SimEntityId);
+            _simSampling = Addin.ExtensionMediator.LoadSampling(SimEntityId);
 
             if (_simSampling != null)
             {
@@ -227,7 +227,7 @@ namespace Melmedex.DesignXplorer.DataModel
                             DisplayText = (string)kp.Value;
                         else
                         {
-                            ExtensionMediator.ObjectManager.SetPropertyValue(SimEntityId, kp.Key, kp.Value);
+                            Addin.ExtensionMediator.ObjectManager.SetPropertyValue(SimEntityId, kp.Key, kp.Value);
                             _refreshApplicableMembers = true;
                         }
                     }
@@ -281,7 +281,7 @@ namespace Melmedex.DesignXplorer.DataModel
                 {
                     if (prop.Key == LOGFILE)
                         filteredMembers.Add(prop.Key);
-                    else if(ExtensionMediator.IsVisibleProperty(SimEntityId, prop.Key))
+                    else if(Addin.ExtensionMediator.IsVisibleProperty(SimEntityId, prop.Key))
                     {
                         //Remove the advanced properties unless the user asks for them
                         DataSpec dataspec = TypeSpec.GetMember(prop.Key);
@@ -296,13 +296,13 @@ namespace Melmedex.DesignXplorer.DataModel
         public void AddExtensionReference()
         {
             if(_simSampling != null)
-                ExtensionMediator.AddExtensionReference(_simSampling.Extension, this);
+                Addin.ExtensionMediator.AddExtensionReference(_simSampling.Extension, this);
         }
 
         public void RemoveExtensionReference()
         {
             if (_simSampling != null)
-                ExtensionMediator.RemoveExtensionReference(_simSampling.Extension, this);
+                Addin.ExtensionMediator.RemoveExtensionReference(_simSampling.Extension, this);
         }
 
         public string Caption()
@@ -353,7 +353,7 @@ namespace Melmedex.DesignXplorer.DataModel
             if (_simSampling != null)
             {
                 // A null lookup means the extension was unloaded or the entity was removed.
-                if (ExtensionMediator.GetSampling(_simSampling.Id) == null)
+                if (Addin.ExtensionMediator.GetSampling(_simSampling.Id) == null)
                 {
                     // Only the active method holds a reference, so only it releases one.
                     if (_modelObj.Method == GetDataReference())
@@ -383,14 +383,14 @@ namespace Melmedex.DesignXplorer.DataModel
             else
             {
                 //refresh the _simSampling when it is null.
-                SimDataDefinition DXSamplingDef = ExtensionMediator.SamplingDefinition(_modelObj.MethodName);
+                SimDataDefinition DXSamplingDef = Addin.ExtensionMediator.SamplingDefinition(_modelObj.MethodName);
                 // Without a definition for the method the object stays without a sampling.
                 if (DXSamplingDef == null)
                     return;
                 //create the corresponded SimEntity.
-                Pair<int, DataEntitySpec> entityInfo = ExtensionMediator.ObjectManager.CreateSamplingMethod(_modelObj.MethodName);
+                Pair<int, DataEntitySpec> entityInfo = Addin.ExtensionMediator.ObjectManager.CreateSamplingMethod(_modelObj.MethodName);
                 SimEntityId = entityInfo.First;
-                _simSampling = ExtensionMediator.GetSampling(SimEntityId);
+                _simSampling = Addin.ExtensionMediator.GetSampling(SimEntityId);
                 if (_modelObj.Method == GetDataReference())
                     AddExtensionReference();
                 //migrate the properties from old one to new one
@@ -409,7 +409,7 @@ namespace Melmedex.DesignXplorer.DataModel
                             { 
                                 spec1.Access = spec2.Access;
                                 spec1.Default = spec2.Default;
-                                ExtensionMediator.SetPropertyValue(SimEntityId, kp.Key, kp.Value);
+                                Addin.ExtensionMediator.SetPropertyValue(SimEntityId, kp.Key, kp.Value);
                             }
                         }
                     }
@@ -476,7 +476,7 @@ namespace Melmedex.DesignXplorer.DataModel
                                 var value = outputSetting.get_Setting(inputName);
                                 if (value != null)
                                 {
-                                    ExtensionMediator.SetPropertyValue(SimEntityId, inputName, value);
+                                    Addin.ExtensionMediator.SetPropertyValue(SimEntityId, inputName, value);
                                     props.Add(inputName, value);
                                 }
                             }
@@ -604,7 +604,7 @@ namespace Melmedex.DesignXplorer.DataModel
         /// </summary>
         public bool CanDuplicate(string methodname)
         {
-            return _simSampling != null && ExtensionMediator.SamplingNames.Contains(methodname);
+            return _simSampling != null && Addin.ExtensionMediator.SamplingNames.Contains(methodname);
         }
         #endregion IMethodFeature
 
@@ -817,7 +817,7 @@ namespace Melmedex.DesignXplorer.DataModel
                 if (SimEntityId > 0)
                 {
                     RemoveExtensionReference();
-                    ExtensionMediator.RemoveMethod(SimEntityId);
+                    Addin.ExtensionMediator.RemoveMethod(SimEntityId);
                 }
             }
             finally

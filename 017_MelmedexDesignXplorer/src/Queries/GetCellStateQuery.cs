@@ -9,7 +9,7 @@ namespace Melmedex.DesignXplorer.Queries
     public class GetCellStateQuery : IQuery
     {
         /// <summary>Runs the command as its invoker does (callers name the command).</summary>
-        public static Melmedex.ProjectSchematic.Queries.ComponentState InvokeAndWait(Melmedex.Core.Commands.IQueryContext context, Melmedex.Core.DataModel.ProjectSystem.DataContainerReference Container, System.Collections.Generic.Dictionary<string, object> DefaultState)
+        public static Melmedex.ProjectSchematic.Queries.ComponentState InvokeAndWait(Melmedex.Core.Commands.IQueryContext context, Melmedex.Core.DataModel.ProjectSystem.DataContainerReference Container, System.Collections.Generic.Dictionary<string, object> DefaultState = null)
         {
             return GetCellStateInvoker.InvokeAndWait(context, Container, DefaultState);
         }

@@ -19,9 +19,26 @@ namespace Melmedex.DesignXplorer.EvaluationManager
         }
     }
 
-    /// <summary>A set of samples. Its members are not in the code base.</summary>
+    /// <summary>A set of samples: their matrix (a row a sample, a column a parameter), statistics and Pareto fronts. Members as 017 calls them.</summary>
     public interface ISampleSet
     {
+        object ParetoFrontMethod { get; }
+        Melmedex.DesignXplorer.Utils.IDXMatrix2D Matrix { get; set; }
+        object Matrix3D { get; set; }
+        Melmedex.DesignXplorer.Utils.IDXStatistics Statistics { get; }
+        Melmedex.DesignXplorer.ParameterManager.IParameterSetItf ParameterSet { get; set; }
+        enumSampleSetType Type { get; set; }
+        int LHSWgtOpt { get; set; }
+
+        /// <summary>Copies the samples into the matrix given.</summary>
+        void GetMatrix(Melmedex.DesignXplorer.Utils.IDXMatrix2D matrix);
+    }
+
+    /// <summary>Where the samples of a set come from.</summary>
+    public enum enumSampleSetType
+    {
+        sampleSetTypeGenerated,
+        sampleSetTypeMeasuredData,
     }
 
     /// <summary>The evaluation manager of a context. Its members are not in the code base.</summary>
@@ -229,6 +246,16 @@ namespace Melmedex.DesignXplorer.EvaluationManager
     [ComImport, Guid("442137aa-a22b-464c-9cb0-580b99772961"), TypeLibType(TypeLibTypeFlags.FCanCreate), ClassInterface(ClassInterfaceType.None)]
     public class _SampleSetClass : ISampleSet
     {
+        public virtual extern object ParetoFrontMethod { [MethodImpl(MethodImplOptions.InternalCall)] get; }
+        public virtual extern Melmedex.DesignXplorer.Utils.IDXMatrix2D Matrix { [MethodImpl(MethodImplOptions.InternalCall)] get; [MethodImpl(MethodImplOptions.InternalCall)] set; }
+        public virtual extern object Matrix3D { [MethodImpl(MethodImplOptions.InternalCall)] get; [MethodImpl(MethodImplOptions.InternalCall)] set; }
+        public virtual extern Melmedex.DesignXplorer.Utils.IDXStatistics Statistics { [MethodImpl(MethodImplOptions.InternalCall)] get; }
+        public virtual extern Melmedex.DesignXplorer.ParameterManager.IParameterSetItf ParameterSet { [MethodImpl(MethodImplOptions.InternalCall)] get; [MethodImpl(MethodImplOptions.InternalCall)] set; }
+        public virtual extern enumSampleSetType Type { [MethodImpl(MethodImplOptions.InternalCall)] get; [MethodImpl(MethodImplOptions.InternalCall)] set; }
+        public virtual extern int LHSWgtOpt { [MethodImpl(MethodImplOptions.InternalCall)] get; [MethodImpl(MethodImplOptions.InternalCall)] set; }
+
+        [MethodImpl(MethodImplOptions.InternalCall)]
+        public virtual extern void GetMatrix([In, MarshalAs(UnmanagedType.Interface)] Melmedex.DesignXplorer.Utils.IDXMatrix2D matrix);
     }
 
     [ComImport, Guid("1c86b894-72b4-42f0-9a6c-46523df1d705"), TypeLibType(TypeLibTypeFlags.FCanCreate), ClassInterface(ClassInterfaceType.None)]

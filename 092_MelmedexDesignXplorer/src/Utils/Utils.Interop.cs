@@ -15,6 +15,17 @@ namespace Melmedex.DesignXplorer.Utils
         IDesignSet InsertDesignSet(ParameterManager.IParameterSetItf parameterSet, enumDesignGroupType groupType, MetaModelManager.IDXMetaModel metaModel);
 
         IDesignSet InsertDesignSet(ParameterManager.IParameterSetItf parameterSet, enumDesignGroupType groupType, MetaModelManager.IDXMetaModel metaModel, bool notify);
+
+        /// <summary>Counts the model's design points of the groups in the mask that are not solved, and those of them edited by hand.</summary>
+        void GetUnSolvedDesignPointsCount(MetaModelManager.IDXMetaModel metaModel, int typeMask, bool cleanDataForUnusableValuesAlso, out int unsolvedCount, out int editedCount);
+
+        /// <summary>Checks the model's design sets against its parameter set, at a level of checking.</summary>
+        void Validate(MetaModelManager.IDXMetaModel metaModel, int level);
+
+        /// <summary>Removes the model's design sets (from the repository too).</summary>
+        void Remove(object simulationDataRepository, MetaModelManager.IDXMetaModel metaModel);
+
+        void RemoveDesignSet(object simulationDataRepository, IDesignSet designSet);
     }
 
     /// <summary>One design point: parameter values and results. Its members are not in the code base: written from the calls of 017.</summary>
@@ -216,9 +227,37 @@ namespace Melmedex.DesignXplorer.Utils
     {
     }
 
-    /// <summary>One relationship between parameters. Its members are not in the code base.</summary>
+    /// <summary>One relationship between parameters: left expression, relation, right expression. Members as 017 calls them.</summary>
     public interface IParameterRelationship
     {
+        string ID { get; set; }
+
+        /// <summary>The model whose parameters the relationship ties.</summary>
+        string ModelID { get; set; }
+
+        bool Enabled { get; set; }
+
+        Melmedex.DesignXplorer.API.Common.enumParameterRelationshipType Type { get; set; }
+
+        string LeftExpression { get; set; }
+
+        string RightExpression { get; set; }
+
+        /// <summary>The ids the expressions are known by to the expression evaluator.</summary>
+        string LeftExpressionID { get; set; }
+
+        string RightExpressionID { get; set; }
+
+        bool HasConstantLeftExpression { get; set; }
+
+        bool HasConstantRightExpression { get; set; }
+
+        string LeftExpressionCurveID { get; set; }
+
+        string RightExpressionCurveID { get; set; }
+
+        /// <summary>The quantity both expressions measure.</summary>
+        string QuantityName { get; set; }
     }
 
     [ComImport, Guid("6cc4c9cc-9c3c-436d-aae0-777ca32870c3"), TypeLibType(TypeLibTypeFlags.FCanCreate), ClassInterface(ClassInterfaceType.None)]
@@ -299,6 +338,31 @@ namespace Melmedex.DesignXplorer.Utils
     [ComImport, Guid("17d5d6a0-8260-4268-beca-439761e9878c"), TypeLibType(TypeLibTypeFlags.FCanCreate), ClassInterface(ClassInterfaceType.None)]
     public class _DXParameterRelationshipClass : IParameterRelationship
     {
+        public virtual extern string ID { [MethodImpl(MethodImplOptions.InternalCall)] get; [MethodImpl(MethodImplOptions.InternalCall)] set; }
+
+        public virtual extern string ModelID { [MethodImpl(MethodImplOptions.InternalCall)] get; [MethodImpl(MethodImplOptions.InternalCall)] set; }
+
+        public virtual extern bool Enabled { [MethodImpl(MethodImplOptions.InternalCall)] get; [MethodImpl(MethodImplOptions.InternalCall)] set; }
+
+        public virtual extern Melmedex.DesignXplorer.API.Common.enumParameterRelationshipType Type { [MethodImpl(MethodImplOptions.InternalCall)] get; [MethodImpl(MethodImplOptions.InternalCall)] set; }
+
+        public virtual extern string LeftExpression { [MethodImpl(MethodImplOptions.InternalCall)] get; [MethodImpl(MethodImplOptions.InternalCall)] set; }
+
+        public virtual extern string RightExpression { [MethodImpl(MethodImplOptions.InternalCall)] get; [MethodImpl(MethodImplOptions.InternalCall)] set; }
+
+        public virtual extern string LeftExpressionID { [MethodImpl(MethodImplOptions.InternalCall)] get; [MethodImpl(MethodImplOptions.InternalCall)] set; }
+
+        public virtual extern string RightExpressionID { [MethodImpl(MethodImplOptions.InternalCall)] get; [MethodImpl(MethodImplOptions.InternalCall)] set; }
+
+        public virtual extern bool HasConstantLeftExpression { [MethodImpl(MethodImplOptions.InternalCall)] get; [MethodImpl(MethodImplOptions.InternalCall)] set; }
+
+        public virtual extern bool HasConstantRightExpression { [MethodImpl(MethodImplOptions.InternalCall)] get; [MethodImpl(MethodImplOptions.InternalCall)] set; }
+
+        public virtual extern string LeftExpressionCurveID { [MethodImpl(MethodImplOptions.InternalCall)] get; [MethodImpl(MethodImplOptions.InternalCall)] set; }
+
+        public virtual extern string RightExpressionCurveID { [MethodImpl(MethodImplOptions.InternalCall)] get; [MethodImpl(MethodImplOptions.InternalCall)] set; }
+
+        public virtual extern string QuantityName { [MethodImpl(MethodImplOptions.InternalCall)] get; [MethodImpl(MethodImplOptions.InternalCall)] set; }
     }
 
     [ComImport, Guid("533d5ebb-12a2-4026-84a2-44f90e790931"), TypeLibType(TypeLibTypeFlags.FCanCreate), ClassInterface(ClassInterfaceType.None)]

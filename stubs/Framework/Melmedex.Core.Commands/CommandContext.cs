@@ -98,6 +98,7 @@ namespace Melmedex.Core.Commands
             {
                 if (command is ICommand) ((ICommand)command).Execute(context);
                 else if (command is IQuery) ((IQuery)command).Execute(context);
+                else if (command is ISuspendableCommand) foreach (Suspension step in ((ISuspendableCommand)command).Execute(context)) { }
                 else throw new ArgumentException("Neither a command nor a query: " + command.GetType().FullName);
                 return new CommandAsyncResult(null);
             }

@@ -2,7 +2,7 @@
 namespace Melmedex.Core.Commands
 {
     /// <summary>A command that runs in steps and can be suspended between them and resumed.</summary>
-    public interface ISuspendableCommand
+    public partial interface ISuspendableCommand
     {
     }
 }

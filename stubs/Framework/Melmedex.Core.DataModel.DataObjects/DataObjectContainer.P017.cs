@@ -1,12 +1,51 @@
 // Stand-in of the host framework (see README): written from part 017's calls.
 using System;
+using System.Collections.Generic;
 using Melmedex.Core.Commands;
+using Melmedex.Core.DataModel.ProjectSystem;
+using Melmedex.Core.DataSpecs;
 
 namespace Melmedex.Core.DataModel.DataObjects
 {
+    public delegate void EntitiesCreatedHandler(IDataContainer sender, IEnumerable<TypeNamePair> entities);
+
+    public delegate void EntitiesDeletedHandler(IDataContainer sender, IEnumerable<TypeNamePair> entities, Dictionary<TypeNamePair, Dictionary<string, object>> states);
+
+    public delegate void EntityModifiedHandler(IDataContainer sender, TypeNamePair id, string[] propertyNames, string[] memberPaths,
+        Dictionary<string, SpecUsage> propChangeUsages, Dictionary<string, SpecUsage> memberPathChangeUsages, bool isUnderlyingDataModified);
+
     public partial class DataObjectContainer
     {
         /// <summary>The read lock of the container, taken for a command's context.</summary>
         public IDisposable LockForReads(IProtectedContext context) { return LockForReads(); }
+
+        /// <summary>An object joined the container.</summary>
+        public event EntitiesCreatedHandler EntitiesCreated;
+
+        /// <summary>An object left the container.</summary>
+        public event EntitiesDeletedHandler EntitiesDeleted;
+
+        /// <summary>A property of an object of the container was set through the project.</summary>
+        public event EntityModifiedHandler EntityModified;
+
+        private void RaiseEntitiesCreated(DataObject data, string name)
+        {
+            EntitiesCreatedHandler handler = EntitiesCreated;
+            if (handler != null) handler(this, new[] { new TypeNamePair(data.EntityType, name) });
+        }
+
+        private void RaiseEntitiesDeleted(DataObject data)
+        {
+            EntitiesDeletedHandler handler = EntitiesDeleted;
+            if (handler != null) handler(this, new[] { new TypeNamePair(data.EntityType, data.Name) }, new Dictionary<TypeNamePair, Dictionary<string, object>>());
+        }
+
+        internal void RaiseEntityModified(DataObject data, string property)
+        {
+            EntityModifiedHandler handler = EntityModified;
+            if (handler != null)
+                handler(this, new TypeNamePair(data.EntityType, data.Name), new[] { property }, new[] { property },
+                    new Dictionary<string, SpecUsage>(), new Dictionary<string, SpecUsage>(), false);
+        }
     }
 }

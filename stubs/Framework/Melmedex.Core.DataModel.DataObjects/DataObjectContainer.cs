@@ -29,6 +29,7 @@ namespace Melmedex.Core.DataModel.DataObjects
                 string name = data.BaseName ?? data.EntityType;
                 for (int i = 2; objects.Any(o => o.Name == name); i++) name = (data.BaseName ?? data.EntityType) + ":" + i;
                 objects.Add(data);
+                RaiseEntitiesCreated(data, name);
                 return name;
             }
         }
@@ -36,6 +37,7 @@ namespace Melmedex.Core.DataModel.DataObjects
         public void Remove(DataObject data)
         {
             lock (objects) objects.Remove(data);
+            RaiseEntitiesDeleted(data);
         }
 
         public IEnumerable<DataObject> GetAllDataObjects()

@@ -205,6 +205,7 @@ namespace Melmedex.Core.DataModel.ProjectSystem
             if (member is FieldInfo) ((FieldInfo)member).SetValue(data, SpecValue(value, ((FieldInfo)member).FieldType));
             else ((PropertyInfo)member).SetValue(data, SpecValue(value, ((PropertyInfo)member).PropertyType), null);
             DataReference.RaiseEntityModified(reference, property);
+            if (data.Container != null) data.Container.RaiseEntityModified(data, property);
         }
     }
 }

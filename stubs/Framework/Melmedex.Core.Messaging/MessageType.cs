@@ -19,6 +19,11 @@ namespace Melmedex.Core.Messaging
         ExceptionMessage,
         Question,
         Failure,
-        Critical
+        Critical,
+        // Spellings part 017 uses.
+        Fail = Failure,
+        Problem,
+        Text,
+        WorkflowCancel
     }
 }

@@ -2,7 +2,7 @@
 namespace Melmedex.Core.Persistence
 {
     /// <summary>A model the project saves and resumes.</summary>
-    public interface IPersistableModel
+    public partial interface IPersistableModel
     {
     }
 }

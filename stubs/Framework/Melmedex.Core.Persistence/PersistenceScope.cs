@@ -30,6 +30,11 @@ namespace Melmedex.Core.Persistence
         Complete,
         BOTH,
         FILE = File,
-        SessionAndProject
+        SessionAndProject,
+        // Spellings part 017 uses.
+        AppContent,
+        DPStorage,
+        ProjectArchive = Archive,
+        Report
     }
 }

@@ -10,6 +10,9 @@ namespace Melmedex.Core.ProgressMonitoring
         Finished,
         Stopped,
         InProgress = Running,
-        Started
+        Started,
+        // Spellings part 017 uses.
+        Free = NotStarted,
+        Aborted = Stopped
     }
 }

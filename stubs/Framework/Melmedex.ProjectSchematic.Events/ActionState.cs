@@ -18,6 +18,14 @@ namespace Melmedex.ProjectSchematic.Events
         Successful,
         Failure,
         Post,
-        Pre
+        Pre,
+        // Spellings part 017 uses.
+        BeforeAction = Before,
+        Processing = PerformingAction,
+        ProcessingCancelled,
+        Completing,
+        CompletingCancelled,
+        AfterUndo,
+        AfterRedo
     }
 }

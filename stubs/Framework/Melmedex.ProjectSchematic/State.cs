@@ -173,6 +173,14 @@ namespace Melmedex.ProjectSchematic
         DesignedParameterized,
         DesignUnmeshed,
         DesignInProgress,
-        DesignEditingInProgress
+        DesignEditingInProgress,
+        // Spellings part 017 uses.
+        Out_Of_Date = OutOfDate,
+        Update = UpdateRequired,
+        Preview,
+        Problem,
+        Corrupted,
+        CantBeUpdated,
+        CanceledAndUnclean
     }
 }

@@ -6,7 +6,7 @@ using System.Xml.Linq;
 namespace Melmedex.ReportUtility.Interop
 {
     /// <summary>A table of a report. Row 0 holds the column headers; a column's values and a row go in the rows after it.</summary>
-    public class ReportTable : ReportItem
+    public partial class ReportTable : ReportItem
     {
         private readonly List<List<ReportTableValue>> _rows = new List<List<ReportTableValue>> { new List<ReportTableValue>() };
 

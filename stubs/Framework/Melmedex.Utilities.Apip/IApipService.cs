@@ -2,7 +2,7 @@
 namespace Melmedex.Utilities.Apip
 {
     /// <summary>Collects the usage data the host sends.</summary>
-    public interface IApipService
+    public partial interface IApipService
     {
     }
 }

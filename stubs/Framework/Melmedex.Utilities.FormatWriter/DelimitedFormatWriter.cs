@@ -7,7 +7,7 @@ using System.Linq;
 namespace Melmedex.Utilities.FormatWriter
 {
     /// <summary>Writes lines of fields to a text file, separated by a delimiter; comment lines start with '#'.</summary>
-    public class DelimitedFormatWriter : IDisposable
+    public partial class DelimitedFormatWriter : IDisposable
     {
         private readonly TextWriter _writer;
 

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 namespace Melmedex.Utilities.FormatWriter
 {
     /// <summary>The fields of one line of a delimited file.</summary>
-    public class LineFields : List<object>
+    public partial class LineFields : List<object>
     {
         public LineFields() { }
 

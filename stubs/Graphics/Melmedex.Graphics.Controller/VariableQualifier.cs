@@ -1,8 +1,24 @@
 // Stand-in of the host charting library (see README): written from its callers.
+using Melmedex.Core.DataModel;
+
 namespace Melmedex.Graphics.Controller
 {
-    /// <summary>Identifies a variable of a chart.</summary>
+    /// <summary>Identifies a variable of a chart, with a value and a label to show for it (in a group of properties).</summary>
     public class VariableQualifier : IQualifier
     {
+        public VariableQualifier(DataReference variable, string value, string label)
+        {
+            Variable = variable;
+            Value = value;
+            Label = label;
+        }
+
+        public DataReference Variable { get; private set; }
+
+        public string Value { get; private set; }
+
+        public string Label { get; private set; }
+
+        public string PropertyGroup { get; set; }
     }
 }

@@ -11,6 +11,16 @@ namespace Melviren.TabularData
         Boolean,
         String,
         Double,
-        QuantityType
+        QuantityType,
+        // Spellings part 017 uses.
+        Int = Integer,
+        eInt = Integer,
+        Float = Double,
+        Float32,
+        Float64 = Double,
+        eDouble = Double,
+        eFloat = Float32,
+        eString = String,
+        Quantity = QuantityType
     }
 }
