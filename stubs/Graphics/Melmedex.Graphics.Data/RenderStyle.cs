@@ -5,7 +5,7 @@ namespace Melmedex.Graphics.Data
     public partial class RenderStyle
     {
         public enum Axis { X, Y, Z, PRIMARY, AxisSide }
-        public enum LineStyles { None, Solid, POLYLINE, Bar, Dash, DashDot, Dashed, Dot, Invalid, Line, LineStyle_Off, Line_None, LongDash, LongDashDot, LongDashDotDot, Normal, Segments, SolidLine }
+        public enum LineStyles { None, Solid, POLYLINE, Bar, Dash, DashDot, Dashed, Dot, Invalid, Line, LineStyle_Off, Line_None, LongDash, LongDashDot, LongDashDotDot, Normal, Segments, SolidLine, Hatch }
         public enum FillStyles { None, Bar, Fill, Fill_Off, Gradient, NoFill, Outline, Solid, Transparency, eFILLHORZ }
         public enum DotStyles { None, Solid, Circle, Triangle, CIRCLE, Diamond, Disc, DotStyle_Cross, DotStyle_SolidPlus, Ellipse, Invalid, NoDots, Plus, Simple, eSOLID }
     }

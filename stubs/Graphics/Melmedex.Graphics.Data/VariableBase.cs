@@ -4,6 +4,6 @@ namespace Melmedex.Graphics.Data
     public partial class VariableBase
     {
         /// <summary>How a curve takes its data.</summary>
-        public enum VariableStyle { XY, Structured, DESCRIPTOR, None, Line, Dash, Surface, Bar, Bars, Barchart, BarWithArrow, Point }
+        public enum VariableStyle { XY, Structured, DESCRIPTOR, None, Line, Dash, Surface, Bar, Bars, Barchart, BarWithArrow, Point, eBAR, ePIE, Default, Markers }
     }
 }

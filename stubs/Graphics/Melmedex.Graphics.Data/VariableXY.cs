@@ -9,13 +9,13 @@ namespace Melmedex.Graphics.Data
 {
     /// <summary>A curve of a chart: the variables that give its x and y values, and how it is drawn.</summary>
     [DataEntity("VariableXY")]
-    public partial class VariableXY : DataObject
+    public partial class VariableXY : VariableBase
     {
         public VariableXY(string name, DataObjectContainer container) : base(name, container) { }
 
         [Spec] public DataReference XVariable { get; set; }
         [Spec] public DataReference YVariable { get; set; }
-        public VariableBase.VariableStyle Style { get; set; }
+        public VariableBase.VariableStyle StyleType { get; set; }
         public RenderStyle.LineStyles LineStyle { get; set; }
         public RenderStyle.DotStyles DotStyle { get; set; }
         public List<Color> LineColors { get; set; }

@@ -1,0 +1,13 @@
+// Stand-in of the host charting library (see README): written from part 017's calls.
+using Melmedex.Core.DataModel;
+using Melmedex.Core.DataSpecs;
+
+namespace Melmedex.Graphics.Data
+{
+    public partial class VariableXY
+    {
+        /// <summary>The axes of the chart the curve is drawn against (null: the chart's first ones).</summary>
+        [Spec] public DataReference XAxis { get; set; }
+        [Spec] public DataReference YAxis { get; set; }
+    }
+}
