@@ -21,7 +21,7 @@ namespace Melmedex.DesignXplorer.Commands
     public partial class CreateChartCommand
     {
         /// <summary>Runs the command as its invoker does (callers name the command).</summary>
-        public static DataReference InvokeAndWait(IProtectedContext context, DataReference Model, System.String DisplayText, System.Object ChartType, DataReference ResponsePoint)
+        public static DataReference InvokeAndWait(IProtectedContext context, DataReference Model, System.String DisplayText, System.Object ChartType, DataReference ResponsePoint = null)
         {
             return CreateChartInvoker.InvokeAndWait(context, Model, DisplayText, ChartType, ResponsePoint);
         }

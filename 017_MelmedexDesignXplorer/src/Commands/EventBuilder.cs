@@ -33,7 +33,7 @@ namespace Melmedex.DesignXplorer.Commands
         /// <summary>
         /// With no details given, both details and debug details are null.
         /// </summary>
-        public static IEvent BuildStandardMessageEvent(MessageType messageType, string eventName, string eventSource, string message, DataContainerReference containerReference)
+        public static IEvent BuildStandardMessageEvent(MessageType messageType, string eventName, string eventSource, string message, DataContainerReference containerReference = null)
         {
             return BuildStandardMessageEvent(messageType, eventName, eventSource, message, null, containerReference);
         }

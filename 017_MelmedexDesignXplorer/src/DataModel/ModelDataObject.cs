@@ -59,6 +59,14 @@ namespace Melmedex.DesignXplorer.DataModel
             "Sample Generator Six Sigma", "Sample Generator Robust Design", "Optimization Robust Design", "Correlation Matrix", "Reduced Order Model", "ROM Builder", "Unused" })]
         public enumMetaModelNature Nature;
 
+        /// <summary>The names of the model properties read and written by name (the response surface adds FittingType).</summary>
+        public static class PropertyXmlTokens
+        {
+            public const string SolveStatus = "SolveStatus";
+            public const string Nature = "Nature";
+            public const string FittingType = "FittingType";
+        }
+
         [Spec(Label = "Dirty", Access = SpecAccess.Hidden, Exposure = ExposureLevel.Undefined, Group = "Internal")]
         public bool Dirty;
 

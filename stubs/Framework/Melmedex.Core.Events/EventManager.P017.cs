@@ -20,6 +20,12 @@ namespace Melmedex.Core.Events
             Subscribe(observer, new DataFilter(entityType, container, entityName));
         }
 
+        /// <summary>As above, for the entities of a container given by its reference.</summary>
+        public void SubscribeData(IEventObserver observer, string entityType, Melmedex.Core.DataModel.ProjectSystem.DataContainerReference container, string entityName)
+        {
+            SubscribeData(observer, entityType, container == null ? null : container.Name, entityName);
+        }
+
         private class DataFilter : IEventFilter
         {
             private readonly string type, container, name;

@@ -5,5 +5,12 @@ namespace Melmedex.Utilities
     {
         /// <summary>The colour as packed RGBA (alpha in the low byte).</summary>
         public uint ToUInt() { return Rgba; }
+
+        /// <summary>The colour with its red, green and blue darkened by the fraction given (0: the same, 1: black); alpha kept.</summary>
+        public static Color darker(Color color, float fraction)
+        {
+            float keep = 1f - fraction;
+            return new Color(((uint)(color.Red * keep) << 24) | ((uint)(color.Green * keep) << 16) | ((uint)(color.Blue * keep) << 8) | (color.Rgba & 0xFF));
+        }
     }
 }

@@ -9,5 +9,8 @@ namespace Melmedex.Graphics.Data
         /// <summary>The axes of the chart the curve is drawn against (null: the chart's first ones).</summary>
         [Spec] public DataReference XAxis { get; set; }
         [Spec] public DataReference YAxis { get; set; }
+
+        /// <summary>Whether the curve is shown.</summary>
+        [Spec] public bool Enabled { get; set; } = true;
     }
 }
