@@ -40,7 +40,8 @@ namespace Melmedex.DesignXplorer.DataModel
             eInteger,
             eString,
             eOptionString,
-            eFileString
+            eFileString,
+            eIntegers = eInteger // the spelling some callers use
         }
 
         [Spec(OptionLabels = new[] { "Continuous", "Usability", "Discrete" })]

@@ -515,7 +515,9 @@ namespace Melmedex.DesignXplorer.DataModel
         public enum enumConstructionType : int
         {
             eFIXED_NB_MODE = 0,
-            eFIXED_ACCURACY
+            eFIXED_ACCURACY,
+            // Other spellings the callers use.
+            eFIXED_MODE = eFIXED_NB_MODE, FixedNumber = eFIXED_NB_MODE
         }
 
         [SpecAttribute(OptionLabels = new[] { "State Vector", "Multi Fields", "Mixed" })]
