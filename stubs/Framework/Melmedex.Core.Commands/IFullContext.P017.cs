@@ -1,0 +1,9 @@
+// Stand-in of the host framework (see README): written from part 017's calls.
+namespace Melmedex.Core.Commands
+{
+    public partial interface IFullContext
+    {
+        /// <summary>Keeps a value under a key in the session, for later commands (HasData, GetData).</summary>
+        void AddData(string key, object value);
+    }
+}
