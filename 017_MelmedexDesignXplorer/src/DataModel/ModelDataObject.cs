@@ -59,6 +59,14 @@ namespace Melmedex.DesignXplorer.DataModel
             "Sample Generator Six Sigma", "Sample Generator Robust Design", "Optimization Robust Design", "Correlation Matrix", "Reduced Order Model", "ROM Builder", "Unused" })]
         public enumMetaModelNature Nature;
 
+        /// <summary>The names of the model properties read and written by name (the response surface adds FittingType).</summary>
+        public static class PropertyXmlTokens
+        {
+            public const string SolveStatus = "SolveStatus";
+            public const string Nature = "Nature";
+            public const string FittingType = "FittingType";
+        }
+
         [Spec(Label = "Dirty", Access = SpecAccess.Hidden, Exposure = ExposureLevel.Undefined, Group = "Internal")]
         public bool Dirty;
 
@@ -2448,7 +2456,7 @@ namespace Melmedex.DesignXplorer.DataModel
         /// editable and older than the approval time stamp. Without a time stamp, the time stamp is
         /// read from the parametric context.
         /// </summary>
-        public bool IsApprovedDesignSet(IDesignSet designSet, long? timeStamp)
+        public bool IsApprovedDesignSet(IDesignSet designSet, long? timeStamp = null)
         {
             if (designSet == null)
                 return false;

@@ -99,6 +99,7 @@ namespace Melmedex.Core.Commands
                 Notify(context, command, true);
                 if (command is ICommand) ((ICommand)command).Execute(context);
                 else if (command is IQuery) ((IQuery)command).Execute(context);
+                else if (command is ISuspendableCommand) foreach (Suspension step in ((ISuspendableCommand)command).Execute(context)) { }
                 else throw new ArgumentException("Neither a command nor a query: " + command.GetType().FullName);
                 Notify(context, command, false);
                 return new CommandAsyncResult(null);

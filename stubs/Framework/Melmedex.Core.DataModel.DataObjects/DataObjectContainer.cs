@@ -34,6 +34,7 @@ namespace Melmedex.Core.DataModel.DataObjects
                 int at;
                 if (removedAt.TryGetValue(name, out at) && removedAt.Remove(name)) objects.Insert(Math.Min(at, objects.Count), data);
                 else objects.Add(data);
+                RaiseEntitiesCreated(data, name);
                 return name;
             }
         }
@@ -47,6 +48,7 @@ namespace Melmedex.Core.DataModel.DataObjects
                 objects.RemoveAt(at);
                 if (data.Name != null) removedAt[data.Name] = at;
             }
+            RaiseEntitiesDeleted(data);
         }
 
         public System.Collections.ObjectModel.ReadOnlyCollection<DataObject> GetAllDataObjects()

@@ -20,6 +20,11 @@ namespace Melmedex.Core.Messaging
         Question,
         Failure,
         Critical,
-        NoChange
+        NoChange,
+        // Spellings part 017 uses.
+        Problem,
+        Text,
+        WorkflowCancel,
+        Fail = Failure
     }
 }

@@ -33,6 +33,11 @@ namespace Melmedex.Core.Persistence
         SessionAndProject,
         GlobalDesignPoint,
         LocalDesignPoint,
-        ProjectOptions
+        ProjectOptions,
+        // Spellings part 017 uses.
+        AppContent,
+        DPStorage,
+        Report,
+        ProjectArchive = Archive
     }
 }

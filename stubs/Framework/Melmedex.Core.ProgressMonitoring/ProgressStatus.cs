@@ -12,6 +12,9 @@ namespace Melmedex.Core.ProgressMonitoring
         InProgress = Running,
         Started,
         Failed = 6,
-        Ready = 7
+        Ready = 7,
+        // Spellings part 017 uses.
+        Free = NotStarted,
+        Aborted = Stopped
     }
 }

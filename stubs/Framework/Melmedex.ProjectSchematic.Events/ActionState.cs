@@ -22,6 +22,13 @@ namespace Melmedex.ProjectSchematic.Events
         BeforeAction,
         AfterAction,
         CancelAction,
-        FailedAction
+        FailedAction,
+        // Spellings part 017 uses.
+        ProcessingCancelled,
+        Completing,
+        CompletingCancelled,
+        AfterUndo,
+        AfterRedo,
+        Processing = PerformingAction
     }
 }

@@ -185,6 +185,12 @@ namespace Melmedex.ProjectSchematic
         Preview,
         Lumped,
         NotDesigned,
-        NotGenerated
+        NotGenerated,
+        // Spellings part 017 uses.
+        Problem,
+        Corrupted,
+        CantBeUpdated,
+        CanceledAndUnclean,
+        Out_Of_Date = OutOfDate
     }
 }

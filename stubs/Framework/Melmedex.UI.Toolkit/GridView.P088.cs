@@ -8,10 +8,7 @@ namespace Melmedex.UI.Toolkit
 
     public partial class GridView
     {
-        /// <summary>Changes between these calls are shown at once at the end; the stand-in draws nothing.</summary>
-        public void BeginUpdate() { }
 
-        public void EndUpdate() { }
 
         public partial class GridViewLines
         {

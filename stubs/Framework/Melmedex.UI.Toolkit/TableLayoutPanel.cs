@@ -22,7 +22,6 @@ namespace Melmedex.UI.Toolkit
         Pixel = Absolute,
         Manual = Absolute,
         FIT = AutoSize,
-        Fixed = Absolute,
         Fill = Percent
     }
 

@@ -5,8 +5,6 @@ namespace Melmedex.UI.Views
 {
     public partial class TableCellInfo
     {
-        /// <summary>Whether the cell shows a button that runs its edit operation (EditInfo).</summary>
-        public bool ShowEditButton { get; set; }
         public string ButtonText { get; set; }
         public EditInfo EditInfo { get; set; }
     }

@@ -12,6 +12,10 @@ namespace Melviren.TabularData
         String,
         Double,
         QuantityType,
+        /// <summary>A single precision real, and a vector of reals (031); a single precision real (017).</summary>
+        DVT_real,
+        DVT_rvec,
+        Float32,
         /// <summary>The names of the types as the Engineering Data GUI's variables give them (031).</summary>
         DVT_boolean = Boolean,
         DVT_integer = Integer,
@@ -19,8 +23,14 @@ namespace Melviren.TabularData
         DVT_string = String,
         DVT_double = Double,
         DOUBLE = Double,
-        /// <summary>A single precision real, and a vector of reals.</summary>
-        DVT_real,
-        DVT_rvec
+        // Spellings part 017 uses.
+        Int = Integer,
+        eInt = Integer,
+        Float = Double,
+        Float64 = Double,
+        eDouble = Double,
+        eFloat = Float32,
+        eString = String,
+        Quantity = QuantityType
     }
 }
