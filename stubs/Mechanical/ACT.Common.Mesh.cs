@@ -17,9 +17,5 @@ namespace Melmedex.ACT.Common.Mesh
         }
         public dynamic IndependentMesh { get; set; }
         public dynamic NodeIdsPerRefId { get; set; }
-        public dynamic NodeXYZById(object a0)
-        {
-            throw new System.NotImplementedException("MeshWrapper.NodeXYZById");
-        }
     }
 }

@@ -9,7 +9,6 @@ namespace Melmedex.Common.Interop.WBUnitTypes
         AngleData,
         Area,
         DensityUnit,
-        Length,
         LengthData,
         LinearDamping,
         LinearStiffness,
@@ -148,7 +147,8 @@ namespace Melmedex.Common.Interop.WBUnitTypes
         W_Volume_UCT,
         W_WarpingFactor_UCT,
         What_Do_I_Need_to_Do_UCT,
-        wbUCTLength
+        wbUCTLength,
+        Length = W_Distance_UCT
     }
 
     public enum WBUnitSystemType
