@@ -6,11 +6,14 @@ using Melmedex.Common.Interop.DSObjectTypes;
 
 namespace Melmedex.Common.Interop.DSObjects
 {
-    /// <summary>The model object of the tree: its prototypes (one a body). Kept as "model" in the data model's
+    /// <summary>The model object of the tree: its prototypes (one a body) and materials. Kept as "model" in the data model's
     /// InternalObject.</summary>
     public class DSModel
     {
         public List<IDSPrototypeAuto> Prototypes { get; } = new List<IDSPrototypeAuto>();
+
+        /// <summary>The engineering data materials of the model.</summary>
+        public List<object> Materials { get; } = new List<object>();
 
         /// <summary>The model's bounding box (xmin, ymin, zmin, xmax, ymax, zmax) in the model's length unit.</summary>
         public double[] BoundingBox { get; set; }
