@@ -33,6 +33,14 @@ namespace Melmedex.ACT.Common.Mesh
             return element;
         }
 
+        /// <summary>Fills the element and node ids of each topology (ElementIdsPerRefId, NodeIdsPerRefId).</summary>
+        public void BuildGeoMeshCache()
+        {
+            var groups = _elements.Values.GroupBy(e => e.TopoRefId).ToList();
+            ElementIdsPerRefId = groups.ToDictionary(g => g.Key, g => g.Select(e => e.Id).ToList());
+            NodeIdsPerRefId = groups.ToDictionary(g => g.Key, g => g.SelectMany(e => e.NodeIds).Distinct().OrderBy(n => n).ToList());
+        }
+
         public IMeshRegion MeshRegionById(int refId)
         {
             var elements = _elements.Values.Where(e => e.TopoRefId == refId).Cast<IElement>().ToList();

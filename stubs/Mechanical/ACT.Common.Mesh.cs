@@ -6,10 +6,6 @@ namespace Melmedex.ACT.Common.Mesh
     {
         public dynamic AssemblyMesh { get; set; }
         public dynamic InternalObject { get; set; }
-        public dynamic BuildGeoMeshCache()
-        {
-            throw new System.NotImplementedException("MeshWrapper.BuildGeoMeshCache");
-        }
         public dynamic ElementIdsPerRefId { get; set; }
         public dynamic GetElementIdsFromRegionIds(object a0)
         {

@@ -1,0 +1,75 @@
+// Example of part 096, run from the repository: `dotnet build examples/096_LSDYNA/096_LSDYNA.csproj &&
+// mono examples/096_LSDYNA/bin/Debug/096_LSDYNA.exe [folder]`. It plays the structural editor: loads the LSDYNA
+// extension through the ACT core, builds a model of one quadratic tetrahedron, joins the extension's solver to an
+// explicit analysis, checks the analysis and writes the solver's deck into the folder (a new temporary one by default).
+using System;
+using System.IO;
+using Melmedex.ACT.Automation.Mechanical;
+using Melmedex.ACT.Common.Geometry;
+using Melmedex.ACT.Common.Mesh;
+using Melmedex.ACT.Core.SimData;
+using Melmedex.ACT.Interfaces.Geometry;
+using Melmedex.ACT.Interfaces.Mesh;
+using Melmedex.ACT.Mechanical;
+using Melmedex.Common.Interop.DSObjects;
+using Melmedex.Common.Interop.DSWBApplet;
+using Melmedex.Common.Interop.WBUnitTypes;
+
+internal static class Program
+{
+    private static int Main(string[] args)
+    {
+        string folder = args.Length > 0 ? Path.GetFullPath(args[0]) : Path.Combine(Path.GetTempPath(), "lsdyna096_" + Guid.NewGuid().ToString("N"));
+        Directory.CreateDirectory(folder);
+
+        // The mesh: four corners, then the middles of the edges 1-2, 2-3, 3-1, 1-4, 2-4, 3-4.
+        var mesh = new MeshWrapper();
+        double[][] nodes =
+        {
+            new[] { 0.0, 0, 0 }, new[] { 1.0, 0, 0 }, new[] { 0.0, 1, 0 }, new[] { 0.0, 0, 1 },
+            new[] { 0.5, 0, 0 }, new[] { 0.5, 0.5, 0 }, new[] { 0.0, 0.5, 0 },
+            new[] { 0.0, 0, 0.5 }, new[] { 0.5, 0, 0.5 }, new[] { 0.0, 0.5, 0.5 },
+        };
+        for (int i = 0; i < nodes.Length; i++)
+            mesh.AddNode(i + 1, nodes[i][0], nodes[i][1], nodes[i][2]);
+
+        var geometry = new GeoDataWrapper();
+        var assembly = new GeoAssemblyWrapper { Name = "Model" };
+        var part = new GeoPartWrapper { Id = 2, Name = "Block", GeoData = geometry };
+        assembly.Parts.Add(part);
+        geometry.Assemblies.Add(assembly);
+        GeoBodyWrapper body = part.AddBody(1, "Block", GeoBodyTypeEnum.GeoBodySolid, null);
+        mesh.AddElement(1, ElementTypeEnum.kTet10, new[] { 1, 2, 3, 4, 5, 6, 7, 8, 9, 10 }, 1, body);
+
+        var analysis = new Analysis { Name = "Explicit Dynamics", Id = 1, SolverName = "LSDYNA", WorkingDir = folder, MeshData = mesh, GeoData = geometry };
+        var dataModel = new MechanicalDataModel { GeoData = geometry };
+        dataModel.Meshes["Global"] = mesh;
+        dataModel.AnalysisList.Add(analysis);
+        var model = new DSModel { BoundingBox = new[] { 0.0, 0, 0, 1, 1, 1 } };
+        model.Prototypes.Add(new DSPrototype(body.Id));
+        dataModel.InternalObject["model"] = model;
+        dataModel.InternalObject["ds"] = new DSApplication(WBUnitSystemType.W_SI_M_KG_s_UST);
+
+        string extensions = Path.Combine(Path.GetDirectoryName(typeof(Program).Assembly.Location), "extensions");
+        MechanicalApplicationAPI application = MechanicalApplicationAPI.Start(dataModel, extensions);
+        var extension = application.Extension("LSDYNA");
+        if (extension == null)
+        {
+            Console.Error.WriteLine("The LSDYNA extension is not loaded.");
+            return 1;
+        }
+        Console.WriteLine("Reader classes in the extension's scope: {0}",
+            extension.ScriptScope.ContainsVariable("DynaReaderWrapperClass") && extension.ScriptScope.ContainsVariable("BinoutReaderWrapper"));
+        SimSolver solver = application.AddSolver(extension, "LSDYNA", analysis);
+        Console.WriteLine("Solver {0} of extension {1} on analysis '{2}'", solver.Name, extension.Name, analysis.Name);
+
+        int valid = solver.IsAnalysisValid(true);
+        Console.WriteLine("Analysis valid: {0}", valid == 1);
+
+        solver.OnBeforeSolve();
+        string deck = Path.Combine(folder, "input.k");
+        Console.WriteLine("Deck {0}: {1} lines", deck, File.ReadAllLines(deck).Length);
+        Console.Write(File.ReadAllText(deck));
+        return valid == 1 ? 0 : 2;
+    }
+}
