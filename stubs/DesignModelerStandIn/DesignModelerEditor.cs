@@ -195,6 +195,7 @@ namespace Melmedex.DesignModelerStandIn
             var engine = new Engine();
             var output = new List<string>();
             engine.SetValue("DM", new ScriptApi(this, output));
+            engine.SetValue("ag", new AgApi { m = new IcApi(this) });
             try
             {
                 engine.Execute(File.ReadAllText(strFileName));
@@ -339,6 +340,41 @@ namespace Melmedex.DesignModelerStandIn
             _needSaving = (int)ModelState.eActionRequired;
             PublishDMParameters();
             return 0;
+        }
+
+        /// <summary>What a script sees as ag: its m holds the IC engine queries the IC Engine add-in sends.</summary>
+        public class AgApi
+        {
+            public IcApi m;
+        }
+
+        /// <summary>
+        /// The IC engine queries: each writes what the model holds to the file the add-in reads back. The model holds
+        /// no IC engine decomposition (valves, post planes, injectors, material points), so "all_values" and "forte"
+        /// write files without those sections; the named selections are the model's bodies (volumes: solids, surfaces:
+        /// sheets), after a first line with their count.
+        /// </summary>
+        public class IcApi
+        {
+            private readonly DesignModelerEditor _editor;
+
+            public IcApi(DesignModelerEditor editor) { _editor = editor; }
+
+            public void ICGetSolverData(string kind, string path)
+            {
+                var lines = new List<string>();
+                if (kind.StartsWith("ns_"))
+                {
+                    List<string> names = _editor._model.Bodies
+                        .Where(b => kind == "ns_all" || (kind == "ns_volume") == (b.Kind == "solid"))
+                        .Select(b => b.Name).ToList();
+                    lines.Add(names.Count.ToString());
+                    lines.AddRange(names);
+                }
+                string folder = Path.GetDirectoryName(path);
+                if (!string.IsNullOrEmpty(folder)) Directory.CreateDirectory(folder);
+                File.WriteAllLines(path, lines);
+            }
         }
 
         /// <summary>What a script sees as DM.</summary>
