@@ -1,7 +1,7 @@
 // Stand-in of the external DesignModeler program: serves IDesignModelerHelper over .NET remoting and calls the
 // add-in back through IDesignModelerCallbackHelper. It keeps one model (see GeometryModel), opens, attaches,
 // generates, saves and exports it, takes parameter values from the add-in and publishes its own parameters to it,
-// and runs JavaScript through Jint. It draws nothing and has no licence logic.
+// and runs JavaScript through Jint (with the IC Engine add-in's ag.m queries: IcApi). It draws nothing and has no licence logic.
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
