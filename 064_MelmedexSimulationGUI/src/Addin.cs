@@ -919,7 +919,7 @@ namespace Melmedex.Simulation.GUI
                 DataObjectContainer selectedObjectContainer = (DataObjectContainer)CurrentContext.AsQueryContext.Project.GetContainerObject(setupDCR,
                                             SimulationStringConstants.szMagicKey);
                 bool bIsAddItem = false;
-                SystemTypeObject stObject = GetDataObject<SystemTypeObject>(selectedObjectContainer);
+                SystemTypeObject stObject = Core.Addin.GetDataObject<SystemTypeObject>(selectedObjectContainer);
                 if (stObject != null)
                 {
                     if (stObject.SolverType == "MELMEDEX" &&
@@ -1071,7 +1071,7 @@ namespace Melmedex.Simulation.GUI
             {
                 DataObjectContainer selectedObjectContainer = (DataObjectContainer)context.Project.GetContainerObject(entity.Container,
                                             SimulationStringConstants.szMagicKey);
-                SystemTypeObject stObject = GetDataObject<SystemTypeObject>(selectedObjectContainer);
+                SystemTypeObject stObject = Core.Addin.GetDataObject<SystemTypeObject>(selectedObjectContainer);
                 if (stObject != null)
                 {
                     if (stObject.SolverType == "MELMEDEX" &&

@@ -22,9 +22,9 @@ namespace Melmedex.Simulation.GUI
         {
             // With no application client connected there are no editors to close, so the operation
             // does nothing.
-            if (Addin.StaticHelper.ApplicationClient != null)
+            if (Core.Addin.StaticHelper.ApplicationClient != null)
             {
-                Addin.StaticHelper.ApplicationClient.CloseAllHiddenMechanicalEditors(makeReadOnly: false);
+                Core.Addin.StaticHelper.ApplicationClient.CloseAllHiddenMechanicalEditors(makeReadOnly: false);
             }
         }
 

@@ -41,7 +41,7 @@ namespace Melmedex.Simulation.GUI
             if (context.Project.GetContainerType(containerReference) == SimulationStringConstants.szSimulationSetupContainerType)
             {
                 DataObjectContainer dataObjectContainer = (DataObjectContainer)context.Project.GetContainerObject(containerReference, SimulationStringConstants.szMagicKey);
-                SystemTypeObject systemType = Addin.GetDataObject<SystemTypeObject>(dataObjectContainer);
+                SystemTypeObject systemType = Core.Addin.GetDataObject<SystemTypeObject>(dataObjectContainer);
                 // The defaults apply only to customizable design assessment systems on this
                 // solver, the same test IsForDA makes.
                 if ((systemType != null) && (systemType.SolverType == SimulationStringConstants.szSolverTypeMelmedex &&
@@ -160,7 +160,7 @@ namespace Melmedex.Simulation.GUI
   
                 // Classifies the source system to decide which downstream objects to create; the
                 // same classification is repeated for removal so the two stay symmetric.
-                SystemTypeObject systemTypeObject = Addin.GetSystemType(CurrentContext.AsQueryContext, sourceContainerReference);
+                SystemTypeObject systemTypeObject = Core.Addin.GetSystemType(CurrentContext.AsQueryContext, sourceContainerReference);
 
                 string analysisType = systemTypeObject.AnalysisType;
                 string physicsType = systemTypeObject.PhysicsType;
@@ -212,7 +212,7 @@ namespace Melmedex.Simulation.GUI
                 DataContainerReference sourceContainerReference = eventInfo.GetData("Container") as DataContainerReference;
                 DataContainerReference downstreamContainerReference = eventInfo.GetData("DownstreamContainer") as DataContainerReference;
 
-                SystemTypeObject systemTypeObject = Addin.GetSystemType(CurrentContext.AsQueryContext, sourceContainerReference);
+                SystemTypeObject systemTypeObject = Core.Addin.GetSystemType(CurrentContext.AsQueryContext, sourceContainerReference);
 
                 string analysisType = systemTypeObject.AnalysisType;
                 string physicsType = systemTypeObject.PhysicsType;

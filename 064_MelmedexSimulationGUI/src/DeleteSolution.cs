@@ -27,7 +27,7 @@ namespace Melmedex.Simulation.GUI
         {
             // The flag stays set while the deletion runs; an early return or exception inside the
             // using block leaves it true.
-            Addin.StaticHelper._deletingSolutionCell = true;
+            Core.Addin.StaticHelper._deletingSolutionCell = true;
             using (var statusHelper = new StatusBarMessageHelper(context, this,
                 Message.Format("Deleting solution cell...")))
             {
@@ -56,7 +56,7 @@ namespace Melmedex.Simulation.GUI
                 }
 
                 // Refuses to delete while the mechanical editor is busy on this container.
-                Addin.ThrowBusyExceptionIfMechanicalEditorBusy(context.CommandContext, dataContainerReference);
+                Core.Addin.ThrowBusyExceptionIfMechanicalEditorBusy(context.CommandContext, dataContainerReference);
 
                 IEnumerable<DataContainerReference> resultsContainerReferences = context.CommandContext.Project.GetContainersByType(StringConstants.szSimulationResultsContainerType);
                 DataContainerReference resultsContainerReference = null;
@@ -145,11 +145,11 @@ namespace Melmedex.Simulation.GUI
                 // Once its solution is gone, the setup is marked as setup only.
                 if (simulationSetupEntityReference != null)
                 {
-                    Core.Commands.SetIsSetupOnly.InvokeAndWait(context.CommandContext, simulationSetupEntityReference, setupOnlyValue: true);
+                    Core.Commands.SetIsSetupOnlyInvoker.InvokeAndWait(context.CommandContext, simulationSetupEntityReference, true);
                 }
             }
 
-            Addin.StaticHelper._deletingSolutionCell = false;
+            Core.Addin.StaticHelper._deletingSolutionCell = false;
         }
 
         public void GuiItemCallBack(GuiInformationContext guiInformation)
@@ -162,7 +162,7 @@ namespace Melmedex.Simulation.GUI
                 return;
             }
             // Deletion is disabled during design point updates and for coupled containers.
-            if (Addin.IsRunningDesignPointUpdate(queryContext, dataContainerReference) ||
+            if (Core.Addin.IsRunningDesignPointUpdate(queryContext, dataContainerReference) ||
                 Melmedex.ProjectSchematic.Queries.GetCoupledServerContainerQuery.InvokeAndWait(queryContext, dataContainerReference) != null)
             {
                 guiInformation.Enabled = false;

@@ -265,7 +265,7 @@ namespace Melmedex.Simulation.GUI
                 if (container != null)
                 {
                     Melmedex.Core.DataModel.DataObjects.DataObjectContainer dataObjectContainer = (Melmedex.Core.DataModel.DataObjects.DataObjectContainer)guiInformation.QueryContext.Project.GetContainerObject(container, SimulationStringConstants.szMagicKey);
-                    Melmedex.Simulation.Core.DataModel.SystemTypeObject dataObject = Addin.GetDataObject<Melmedex.Simulation.Core.DataModel.SystemTypeObject>(dataObjectContainer);
+                    Melmedex.Simulation.Core.DataModel.SystemTypeObject dataObject = Core.Addin.GetDataObject<Melmedex.Simulation.Core.DataModel.SystemTypeObject>(dataObjectContainer);
                     if ((dataObject != null) && (dataObject.SolverType == "MELMEDEX") && (dataObject.PhysicsType == "Customizable") && (dataObject.AnalysisType == "DesignAssessment"))
                     {
                         visible = true;
@@ -290,7 +290,7 @@ namespace Melmedex.Simulation.GUI
         public void ProcessSelectedFile(IProtectedContext context, DataContainerReference container, string file)
         {
             // Set the new file command, passing in the container ref, and calling the function.
-            SetDesignAssessmentFileCommand.InvokeAndWait(context, container, file);
+            SetDesignAssessmentFileInvoker.InvokeAndWait(context, container, file);
         }
 
         public String GetDefaultAttribFileDirectory()

@@ -59,7 +59,7 @@ namespace Melmedex.Simulation.GUI
                 Export.InvokeAndWait(context.CommandContext, modelContainer, tempFilePath);
 
                 // Import.
-                ImportLegacyDatabase.InvokeAndWait(context.CommandContext, tempFilePath, false, null);
+                ImportLegacyDatabaseInvoker.InvokeAndWait(context.CommandContext, tempFilePath, false, null);
 
                 // Delete temp file.
                 System.IO.File.Delete(tempFilePath);
@@ -104,7 +104,7 @@ namespace Melmedex.Simulation.GUI
             }
 
             // Read the metadata.
-            var metaData = Addin.GetDataObject<Melmedex.Simulation.Core.DataModel.SystemTypeObject>(dataObjectContainer);
+            var metaData = Core.Addin.GetDataObject<Melmedex.Simulation.Core.DataModel.SystemTypeObject>(dataObjectContainer);
             if (metaData == null)
             {
                 guiInformation.Visible = false;

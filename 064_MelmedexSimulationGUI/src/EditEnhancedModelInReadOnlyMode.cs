@@ -33,7 +33,7 @@ namespace Melmedex.Simulation.GUI
         {
             // Opens the cell read-only without running the geometry batch step, and saves the
             // active geometry editor first.
-            EditEnhancedModel.InvokeAndWait(context.CommandContext, dcr, readOnly: true, runDMBatch: false, saveActiveDM: true);
+            EditEnhancedModelInvoker.InvokeAndWait(context.CommandContext, dcr, true, false, true);
         }
 
         /// <summary>

@@ -28,7 +28,7 @@ namespace Melmedex.Simulation.GUI
         protected override void InvokeCommand(GuiOperationContext context, DataContainerReference dcr)
         {
             // The flags passed here match those in EditEnhancedModel.
-            Melmedex.Simulation.Core.Commands.EditModel.InvokeAndWait(context.CommandContext, dcr, true, false, false);
+            Melmedex.Simulation.Core.Commands.EditModelInvoker.InvokeAndWait(context.CommandContext, dcr, true, false, false);
         }
 
         protected override void UpdateGuiInformation(GuiInformationContext guiInformation)

@@ -116,7 +116,7 @@ namespace Melmedex.Simulation.GUI
                         {
                             // there was an issue when data was cleared - starting and editing would populate the required minimum without
                             // the geometry bodies being available without showing a refresh failed exception
-                            StartSimulationEditor.InvokeAndWait(context.CommandContext, dcr, false, true, false);
+                            StartSimulationEditorInvoker.InvokeAndWait(context.CommandContext, dcr, false, true, false);
                         }
 
                         // For an enhanced model, the Model component is refreshed first so the

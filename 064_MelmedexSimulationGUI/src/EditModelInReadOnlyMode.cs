@@ -32,7 +32,7 @@ namespace Melmedex.Simulation.GUI
         {
             // Read-only edit with no geometry batch step, saving the active geometry editor before
             // the cell opens.
-            EditModel.InvokeAndWait(context.CommandContext, dcr, readOnly: true, runDMBatch: false, saveActiveDM: true);
+            EditModelInvoker.InvokeAndWait(context.CommandContext, dcr, true, false, true);
         }
 
         /// <summary>

@@ -25,7 +25,7 @@ namespace Melmedex.Simulation.GUI
         protected override void InvokeCommand(GuiOperationContext context, DataContainerReference containerReference)
         {
             // Unlike the model editors, this command takes an extra flag.
-            Melmedex.Simulation.Core.Commands.EditResult.InvokeAndWait(context.CommandContext, containerReference, true, false, false, false);
+            Melmedex.Simulation.Core.Commands.EditResultInvoker.InvokeAndWait(context.CommandContext, containerReference, true, false, false, false);
         }
 
         protected override void UpdateGuiInformation(GuiInformationContext guiInformation)

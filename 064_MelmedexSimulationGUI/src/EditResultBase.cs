@@ -87,7 +87,7 @@ namespace Melmedex.Simulation.GUI
                         {
                             // there was an issue when data was cleared - starting and editing would populate the required minimum without
                             // the geometry bodies being available without showing a refresh failed exception
-                            StartSimulationEditor.InvokeAndWait(context.CommandContext, resultDataContainer, false, true, false);
+                            StartSimulationEditorInvoker.InvokeAndWait(context.CommandContext, resultDataContainer, false, true, false);
                         }
 
                         try

@@ -26,7 +26,7 @@ namespace Melmedex.Simulation.GUI
         protected override void InvokeCommand(GuiOperationContext context, DataContainerReference containerReference)
         {
             // Unlike the other read-only edits, this one passes allowLaunchServer as false.
-            EditResult.InvokeAndWait(context.CommandContext, containerReference, readOnly: true, runDMBatch: false, saveActiveDM: true, allowLaunchServer: false);
+            EditResultInvoker.InvokeAndWait(context.CommandContext, containerReference, true, false, true, false);
         }
 
         /// <summary>

@@ -25,7 +25,7 @@ namespace Melmedex.Simulation.GUI
         protected override void InvokeCommand(GuiOperationContext context, DataContainerReference containerReference)
         {
             // Read-only edit with no geometry batch step, saving the active geometry editor first.
-            EditSetup.InvokeAndWait(context.CommandContext, containerReference, readOnly: true, runDMBatch: false, saveActiveDM: true);
+            EditSetupInvoker.InvokeAndWait(context.CommandContext, containerReference, true, false, true);
         }
 
         /// <summary>

@@ -98,7 +98,7 @@ namespace Melmedex.Simulation.GUI
                         {
                             // The editor is started on the solution container, with recording off,
                             // before any component refresh.
-                            StartSimulationEditor.InvokeAndWait(context.CommandContext, solutionContainer, false, true, false);
+                            StartSimulationEditorInvoker.InvokeAndWait(context.CommandContext, solutionContainer, false, true, false);
                         }
 
                         try

@@ -26,7 +26,7 @@ namespace Melmedex.Simulation.GUI
         {
             // Waits for the editor launch to finish; the three flags select the read-only start
             // for this solution container.
-            EditSolution.InvokeAndWait(context.CommandContext, containerReference, true, false, true);
+            EditSolutionInvoker.InvokeAndWait(context.CommandContext, containerReference, true, false, true);
         }
 
         protected override void UpdateGuiInformation(GuiInformationContext guiInformation)

@@ -105,7 +105,7 @@ namespace Melmedex.Simulation.GUI
                         {
                             // The editor is started before the refresh, with recording off, so
                             // this step stays out of the recorded command history.
-                            StartSimulationEditor.InvokeAndWait(context.CommandContext, setupContainer, false, true, false);
+                            StartSimulationEditorInvoker.InvokeAndWait(context.CommandContext, setupContainer, false, true, false);
                         }
 
                         try
@@ -206,7 +206,7 @@ namespace Melmedex.Simulation.GUI
         protected override void InvokeCommand(GuiOperationContext context, DataContainerReference containerReference)
         {
             //We have responsibility for opening and closing the editor since we invoked the upstream refreshes.
-            Melmedex.Simulation.Core.Commands.EditSetup.InvokeAndWait(context.CommandContext, containerReference, true, false, false);
+            Melmedex.Simulation.Core.Commands.EditSetupInvoker.InvokeAndWait(context.CommandContext, containerReference, true, false, false);
         }
 
         protected override void UpdateGuiInformation(GuiInformationContext guiInformation)
@@ -236,7 +236,7 @@ namespace Melmedex.Simulation.GUI
 
         protected override void InvokeCommand(GuiOperationContext context, DataContainerReference containerReference)
         {
-            Melmedex.Simulation.Core.Commands.EditSolution.InvokeAndWait(context.CommandContext, containerReference, true, false, false);
+            Melmedex.Simulation.Core.Commands.EditSolutionInvoker.InvokeAndWait(context.CommandContext, containerReference, true, false, false);
         }
 
         protected override void UpdateGuiInformation(GuiInformationContext guiInformation)

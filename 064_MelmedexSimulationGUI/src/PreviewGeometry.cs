@@ -89,13 +89,13 @@ public class PreviewGeometry : IGuiOperation, IGuiOperationContainer
                     // start is kept out of recording.
                     if (simulationConnection.MechanicalApplicationApi == null)
                     {
-                        StartSimulationEditor.InvokeAndWait(context.CommandContext, modelContainerRef, false, true, false);
+                        StartSimulationEditorInvoker.InvokeAndWait(context.CommandContext, modelContainerRef, false, true, false);
                     }
                 }
 
                 try
                 {
-                    Melmedex.Simulation.Core.Commands.PreviewGeometry.InvokeAndWait(context.CommandContext, modelContainerRef);
+                    Melmedex.Simulation.Core.Commands.PreviewGeometryInvoker.InvokeAndWait(context.CommandContext, modelContainerRef);
                 }
                 catch (CommandFailedException ex)
                 {
@@ -116,11 +116,11 @@ public class PreviewGeometry : IGuiOperation, IGuiOperationContainer
             {
                 if (dcr.Type == "Melmedex.Simulation.Core.Addin:SimulationModel")
                 {
-                    EditModel.InvokeAndWait(context.CommandContext, dcr, true, false, false);
+                    EditModelInvoker.InvokeAndWait(context.CommandContext, dcr, true, false, false);
                 }
                 else if (dcr.Type == "Melmedex.Simulation.Core.Addin:SimulationEnhancedModel")
                 {
-                    EditEnhancedModel.InvokeAndWait(context.CommandContext, dcr, true, false, false);
+                    EditEnhancedModelInvoker.InvokeAndWait(context.CommandContext, dcr, true, false, false);
                 }
             }
         }

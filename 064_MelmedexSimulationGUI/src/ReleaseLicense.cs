@@ -55,7 +55,7 @@ public class ReleaseLicense : IGuiOperation, IGuiOperationContainer
 
         // The release targets the container of the MechanicalModel entity, not the solution
         // container that was looked up.
-        Melmedex.Simulation.Core.Commands.ReleaseLicense.InvokeAndWait(context.CommandContext, mechanicalModelRef.Container);
+        Melmedex.Simulation.Core.Commands.ReleaseLicenseInvoker.InvokeAndWait(context.CommandContext, mechanicalModelRef.Container);
     }
 
     /// <summary>

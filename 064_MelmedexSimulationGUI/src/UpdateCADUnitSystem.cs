@@ -28,7 +28,7 @@ namespace Melmedex.Simulation.GUI
                 CommandContext = context.CommandContext,
                 TaskStatus = Message.Format("Update CAD Unit System")
             };
-            Core.Commands.ApplicationControl.UpdateCADUnitSystem.InvokeAndWait(context.CommandContext, ProgressMonitor, container);
+            Core.Commands.ApplicationControl.UpdateCADUnitSystemInvoker.InvokeAndWait(context.CommandContext, container);
         }
 
         /// <summary>

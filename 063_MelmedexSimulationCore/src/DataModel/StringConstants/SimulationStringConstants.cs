@@ -35,5 +35,14 @@ namespace Melmedex.Simulation.Core.DataModel.StringConstants
         public const string ContactToolDirectory = "Contact Tool";
 
         public const string CondensedGeometryDirectory = "Condensed Geometry";
+
+        public const string szSimulationSetupContainerType = "Melmedex.Simulation.Core.Addin:SimulationSetup";
+        public const string szDesignAssessmentSetupSettingsType = DataEntityInternal.DesignAssessmentSetupSettings;
+        public const string szSolverTypeMelmedex = "MELMEDEX";
+        public const string szPhysicsTypeCustomizable = "Customizable";
+        public const string szAnalysisTypeDesignAssessment = "DesignAssessment";
+        public const string szEnvironmentId = "EnvironmentId";
+        public const string szSolveHandlerName = "SolveHandlerName";
+        public const string szDataContainer = "DataContainer";
     }
 }
