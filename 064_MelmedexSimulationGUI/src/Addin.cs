@@ -520,7 +520,7 @@ namespace Melmedex.Simulation.GUI
 
             Dictionary<DataContainerReference, List<DataContainerReference>> dataSourcesForGeometry = new Dictionary<DataContainerReference, List<DataContainerReference>>();
             Dictionary<DataContainerReference, List<DataContainerReference>> dataSourcesForExternalFile = new Dictionary<DataContainerReference, List<DataContainerReference>>();
-            ReadOnlyCollection<DataContainerReference> containers = context.Project.GetContainers();
+            ReadOnlyCollection<DataContainerReference> containers = new List<DataContainerReference>(context.Project.GetContainers()).AsReadOnly();
             // First pass: for every model or setup container (or only the one passed in, when dcr
             // is not null), collect the containers that feed it. These are the containers whose
             // IDs must later be pushed into the consumer. dcrsToUpdate is their union, so a

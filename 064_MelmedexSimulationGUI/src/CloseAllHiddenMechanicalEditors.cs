@@ -24,7 +24,7 @@ namespace Melmedex.Simulation.GUI
             // does nothing.
             if (Core.Addin.StaticHelper.ApplicationClient != null)
             {
-                Core.Addin.StaticHelper.ApplicationClient.CloseAllHiddenMechanicalEditors(makeReadOnly: false);
+                Core.Addin.StaticHelper.ApplicationClient.CloseAllHiddenMechanicalEditors(false);
             }
         }
 

@@ -282,7 +282,7 @@ namespace Melmedex.Simulation.GUI
                                 solvableReference.Container);
 
                         // Use InvokeAndWait to ensure it is complete before continuing
-                        UpdateComponentCommand.InvokeAndWait(context, projectSchematicCell, forceUpdate: true);
+                        UpdateComponentCommand.InvokeAndWait(context, projectSchematicCell, true);
 
                     }
                 }

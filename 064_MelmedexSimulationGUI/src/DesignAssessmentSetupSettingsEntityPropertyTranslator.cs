@@ -220,7 +220,7 @@ class DesignAssessmentSetupSettingsEntityPropertyTranslator : DataReferenceTable
         if (entity.Type == SimulationStringConstants.szDesignAssessmentSetupSettingsType)
         {
             DataObjectContainer toplevelContainer = (DataObjectContainer)context.Project.GetContainerObject(entity.Container, SimulationStringConstants.szMagicKey);
-            Melmedex.Simulation.Core.DataModel.SystemTypeObject systemType = Core.Addin.GetDataObject<Melmedex.Simulation.Core.DataModel.SystemTypeObject>(toplevelContainer);
+            Melmedex.Simulation.Core.DataModel.SystemTypeObject systemType = Melmedex.Simulation.Core.Addin.GetDataObject<Melmedex.Simulation.Core.DataModel.SystemTypeObject>(toplevelContainer);
             if ((systemType != null) &&
                    (systemType.SolverType == SimulationStringConstants.szSolverTypeMelmedex &&
                     systemType.PhysicsType == SimulationStringConstants.szPhysicsTypeCustomizable &&

@@ -59,7 +59,7 @@ public class PreviewGeometry : IGuiOperation, IGuiOperationContainer
         }
 
         // Essentials
-        using (StatusBarMessageHelper message = new StatusBarMessageHelper(context, guiOperation, Locale.Message.Format("Starting Mechanical for Geometry Preview...")))
+        using (StatusBarMessageHelper message = new StatusBarMessageHelper(context, guiOperation, Message.Format("Starting Mechanical for Geometry Preview...")))
         {
             DataReference systemRef = ProjectHierarchyHelpers.GetSystemForContainer(context.CommandContext, dcr);
 

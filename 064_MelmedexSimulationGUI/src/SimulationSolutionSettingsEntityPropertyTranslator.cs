@@ -13,6 +13,7 @@ using static Melmedex.Addins.Infrastructure.StaticHelpers.DataModelHelper;
 using Melmedex.Simulation.Core;
 using Melmedex.Simulation.Core.DataModel;
 using Melmedex.Simulation.Core.DataModel.StringConstants;
+using SimulationSolutionSettings = Melmedex.Simulation.Core.DataModel.SimulationSolutionSettingsEntity;
 
 /// <summary>
 /// Supplies property records for the four solution-process members of SimulationSolutionSettings

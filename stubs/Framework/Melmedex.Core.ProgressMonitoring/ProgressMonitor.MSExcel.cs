@@ -5,7 +5,7 @@ namespace Melmedex.Core.ProgressMonitoring
 {
     public partial class ProgressMonitor
     {
-        public IFullContext CommandContext { get; internal set; }
+        public IFullContext CommandContext { get; set; }
 
         public event ProgressInterruptedHandler ProgressInterrupted;
 

@@ -173,6 +173,9 @@ namespace Melmedex.ProjectSchematic
         DesignedParameterized,
         DesignUnmeshed,
         DesignInProgress,
-        DesignEditingInProgress
+        DesignEditingInProgress,
+        Refreshing,
+        Unfiltered,
+        Blocked
     }
 }

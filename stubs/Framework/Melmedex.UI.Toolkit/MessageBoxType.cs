@@ -12,6 +12,8 @@ namespace Melmedex.UI.Toolkit
         Cancel = 32,
         IconQuestion = 64,
         YesNo = 128,
-        OKCancel = 256
+        OKCancel = 256,
+        Info = Information,
+        Message = Information
     }
 }

@@ -8,6 +8,7 @@ namespace Melmedex.UI
         Separator,
         Container,
         Item,
-        Menu
+        Menu,
+        MenuItem = Item
     }
 }

@@ -1,0 +1,11 @@
+// Stand-in of the host framework (see README): plain working replacement, written from its callers.
+namespace Melmedex.Core.Commands
+{
+    public partial class CommandManager
+    {
+        /// <summary>The arguments of a command or query, by parameter name.</summary>
+        public class ArgDictionary : ArgumentDictionary
+        {
+        }
+    }
+}
