@@ -53,6 +53,8 @@ namespace Melmedex.Addins.Infrastructure.Xml.TemplatesLoader
                 SystemTemplateRecord record = context.TemplateRepository.AddSystemTemplate((string)s.Attribute("Name"))
                     .SetSystemTypeAbbreviation((string)s.Attribute("Abbreviation"))
                     .SetDefaultSystemName((string)s.Attribute("DefaultSystemName"));
+                if (s.Attribute("Physics") != null)
+                    record.SetPhysics(((string)s.Attribute("Physics")).Split(','));
                 XElement[] components = s.Elements("Component").ToArray();
                 record.AddComponentGroup(components.Select(x => (string)x.Attribute("Name")).ToArray(), components.Select(x => (string)x.Attribute("Template")).ToArray());
                 data.Systems.Add(record);

@@ -1,0 +1,49 @@
+using System.IO;
+using System.Linq;
+using Melmedex.Host;
+using Melmedex.Tests.P063;
+using Xunit;
+
+namespace Melmedex.Tests.P064
+{
+    public class SimulationGuiTests
+    {
+        private static readonly string[] Cells =
+        {
+            "Schematic.GetComponent System=$sys Name=Solution -> solutionCell",
+        };
+
+        private static string Run(string answer, out int failed)
+        {
+            var output = new StringWriter();
+            JournalRunner runner = SimulationHost.Start(output);
+            failed = runner.Run(SimulationHost.System.Concat(Cells).Concat(new[]
+            {
+                "gui DeleteSolution select=$solution select=$solutionCell answer=" + answer,
+                "Schematic.GetComponent System=$sys Name=Solution",
+                "Schematic.GetComponent System=$sys Name=Results",
+                "Schematic.GetComponent System=$sys Name=Setup",
+            }));
+            return output.ToString();
+        }
+
+        [Fact]
+        public void DeleteSolutionRemovesTheSolutionAndResultsCellsAfterConfirmation()
+        {
+            string output = Run("OK", out int failed);
+            Assert.True(failed == 0, output);
+            string after = output.Substring(output.IndexOf("> Schematic.GetComponent System=$sys Name=Solution\n"));
+            Assert.Equal(2, after.Split('\n').Count(l => l.Trim() == "Component = null"));
+            Assert.Contains("SimulationSetupCellTemplate", after);
+        }
+
+        [Fact]
+        public void CancellingDeleteSolutionLeavesTheCells()
+        {
+            string output = Run("Cancel", out int failed);
+            Assert.True(failed == 0, output);
+            string after = output.Substring(output.IndexOf("> Schematic.GetComponent System=$sys Name=Solution\n"));
+            Assert.DoesNotContain("Component = null", after);
+        }
+    }
+}
