@@ -79,10 +79,9 @@ namespace Melmedex.Host
                     Load((AddinBase)Activator.CreateInstance(type));
             // The window's workspace is made once the GUI is defined: the GUI add-ins add their views to it.
             UIManager.Instance.EventManager.Publish(new StandardEvent { Name = "WorkspaceCreated" }.SetData("Workspace", Melmedex.UI.Workspaces.Workspace.Default));
-            // The new project is loaded: its entities exist (in its schematic's container, made with it).
+            // The new project is loaded: its entities exist (in the containers the loaded add-ins made).
             FrameworkEvents.Instance.OnEntitiesCreated(new FrameworkEventArgs(Session.CommandManager.RootContext, new StandardEvent()
-                .SetData("CommandContext", Session.CommandManager.RootContext)
-                .SetData("Container", Session.Project.GetStaticContainer(Melmedex.ProjectSchematic.Commands.CreateSchematicCommand.StaticID))));
+                .SetData("CommandContext", Session.CommandManager.RootContext).SetData("Container", Session.Project.GetContainers().FirstOrDefault())));
             // The window opens its workspace once the add-ins are loaded.
             UIManager.Instance.EventManager.Publish(new WorkspaceCreatedEvent(Workspace.Default));
         }
