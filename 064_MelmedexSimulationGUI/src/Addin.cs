@@ -520,7 +520,7 @@ namespace Melmedex.Simulation.GUI
 
             Dictionary<DataContainerReference, List<DataContainerReference>> dataSourcesForGeometry = new Dictionary<DataContainerReference, List<DataContainerReference>>();
             Dictionary<DataContainerReference, List<DataContainerReference>> dataSourcesForExternalFile = new Dictionary<DataContainerReference, List<DataContainerReference>>();
-            ReadOnlyCollection<DataContainerReference> containers = context.Project.GetContainers();
+            ReadOnlyCollection<DataContainerReference> containers = new List<DataContainerReference>(context.Project.GetContainers()).AsReadOnly();
             // First pass: for every model or setup container (or only the one passed in, when dcr
             // is not null), collect the containers that feed it. These are the containers whose
             // IDs must later be pushed into the consumer. dcrsToUpdate is their union, so a
@@ -919,7 +919,7 @@ namespace Melmedex.Simulation.GUI
                 DataObjectContainer selectedObjectContainer = (DataObjectContainer)CurrentContext.AsQueryContext.Project.GetContainerObject(setupDCR,
                                             SimulationStringConstants.szMagicKey);
                 bool bIsAddItem = false;
-                SystemTypeObject stObject = GetDataObject<SystemTypeObject>(selectedObjectContainer);
+                SystemTypeObject stObject = Core.Addin.GetDataObject<SystemTypeObject>(selectedObjectContainer);
                 if (stObject != null)
                 {
                     if (stObject.SolverType == "MELMEDEX" &&
@@ -1071,7 +1071,7 @@ namespace Melmedex.Simulation.GUI
             {
                 DataObjectContainer selectedObjectContainer = (DataObjectContainer)context.Project.GetContainerObject(entity.Container,
                                             SimulationStringConstants.szMagicKey);
-                SystemTypeObject stObject = GetDataObject<SystemTypeObject>(selectedObjectContainer);
+                SystemTypeObject stObject = Core.Addin.GetDataObject<SystemTypeObject>(selectedObjectContainer);
                 if (stObject != null)
                 {
                     if (stObject.SolverType == "MELMEDEX" &&

@@ -191,6 +191,9 @@ namespace Melmedex.ProjectSchematic
         Corrupted,
         CantBeUpdated,
         CanceledAndUnclean,
+        // The Simulation GUI's (064).
+        Unfiltered,
+        Blocked,
         Out_Of_Date = OutOfDate
     }
 }

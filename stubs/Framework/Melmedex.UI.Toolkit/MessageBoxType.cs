@@ -15,6 +15,8 @@ namespace Melmedex.UI.Toolkit
         YesNo = 128,
         OKCancel = 256,
         ERROR = Error,
-        Critical = 512
+        Critical = 512,
+        Info = Information,
+        Message = Information
     }
 }

@@ -9,6 +9,7 @@ namespace Melmedex.UI
         Container,
         Item,
         Menu,
-        Command
+        Command,
+        MenuItem = Item
     }
 }
