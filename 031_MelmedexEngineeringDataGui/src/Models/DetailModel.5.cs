@@ -272,7 +272,7 @@ namespace Melmedex.EngineeringData.Gui.Models
                                     // write lock, without being blocked by this enumeration. The
                                     // lock is taken again when the enumeration resumes, so no
                                     // model data is read while it is released.
-                                    using (ReadLock lck = LockHelper.SuspendContainerLock(CurrentContext.AsQueryContext, _entityRef.Container))
+                                    using (IDisposable lck = LockHelper.SuspendContainerLock(CurrentContext.AsQueryContext, _entityRef.Container))
                                     {
                                         yield return itr;
                                     }
@@ -307,7 +307,7 @@ namespace Melmedex.EngineeringData.Gui.Models
                                             {
                                                 definitionMethodNode.BackColor = TableView.ReadWriteCellColor;
                                             }
-                                            using (ReadLock lck = LockHelper.SuspendContainerLock(CurrentContext.AsQueryContext, _entityRef.Container))
+                                            using (IDisposable lck = LockHelper.SuspendContainerLock(CurrentContext.AsQueryContext, _entityRef.Container))
                                             {
                                                 yield return definitionMethodNode;
                                             }
@@ -365,7 +365,7 @@ namespace Melmedex.EngineeringData.Gui.Models
 
                                         foreach (TreeNodeInfo node in nodes)
                                         {
-                                            using (ReadLock lck = LockHelper.SuspendContainerLock(CurrentContext.AsQueryContext, _entityRef.Container))
+                                            using (IDisposable lck = LockHelper.SuspendContainerLock(CurrentContext.AsQueryContext, _entityRef.Container))
                                             {
                                                 yield return node;
                                             }
@@ -379,7 +379,7 @@ namespace Melmedex.EngineeringData.Gui.Models
                                         IEnumerable<TreeNodeInfo> asRequestPropertyNodes = GetDataSetChildren(CurrentContext.AsQueryContext, tag);
                                         foreach (TreeNodeInfo node in asRequestPropertyNodes)
                                         {
-                                            using (ReadLock lck = LockHelper.SuspendContainerLock(CurrentContext.AsQueryContext, _entityRef.Container))
+                                            using (IDisposable lck = LockHelper.SuspendContainerLock(CurrentContext.AsQueryContext, _entityRef.Container))
                                             {
                                                 yield return node;
                                             }
@@ -397,7 +397,7 @@ namespace Melmedex.EngineeringData.Gui.Models
                                                 {
                                                     curveFitNode.BackColor = TableView.ReadWriteCellColor;
                                                 }
-                                                using (ReadLock lck = LockHelper.SuspendContainerLock(CurrentContext.AsQueryContext, _entityRef.Container))
+                                                using (IDisposable lck = LockHelper.SuspendContainerLock(CurrentContext.AsQueryContext, _entityRef.Container))
                                                 {
                                                     yield return curveFitNode;
                                                 }
@@ -408,7 +408,7 @@ namespace Melmedex.EngineeringData.Gui.Models
                                                 {
                                                     curveFitNode.BackColor = TableView.ReadWriteCellColor;
                                                 }
-                                                using (ReadLock lck = LockHelper.SuspendContainerLock(CurrentContext.AsQueryContext, _entityRef.Container))
+                                                using (IDisposable lck = LockHelper.SuspendContainerLock(CurrentContext.AsQueryContext, _entityRef.Container))
                                                 {
                                                     yield return curveFitNode;
                                                 }
@@ -430,7 +430,7 @@ namespace Melmedex.EngineeringData.Gui.Models
                                                 {
                                                     definitionMethodNode.BackColor = TableView.ReadWriteCellColor;
                                                 }
-                                                using (ReadLock lck = LockHelper.SuspendContainerLock(CurrentContext.AsQueryContext, _entityRef.Container))
+                                                using (IDisposable lck = LockHelper.SuspendContainerLock(CurrentContext.AsQueryContext, _entityRef.Container))
                                                 {
                                                     yield return definitionMethodNode;
                                                 }
@@ -488,7 +488,7 @@ namespace Melmedex.EngineeringData.Gui.Models
                                                         SetCellReadOnly(materialPropertyData, trimmedText, cell, derivefromCell, Material.Utility.IsCZMDebondingModeVariableRO(trimmedText, modeName));
                                                     }
                                                 }
-                                                using (ReadLock lck = LockHelper.SuspendContainerLock(CurrentContext.AsQueryContext, _entityRef.Container))
+                                                using (IDisposable lck = LockHelper.SuspendContainerLock(CurrentContext.AsQueryContext, _entityRef.Container))
                                                 {
                                                     yield return cell;
                                                 }
@@ -504,7 +504,7 @@ namespace Melmedex.EngineeringData.Gui.Models
                                                 {
                                                     cell.BackColor = TableView.ReadWriteCellColor;
                                                 }
-                                                using (ReadLock lck = LockHelper.SuspendContainerLock(CurrentContext.AsQueryContext, _entityRef.Container))
+                                                using (IDisposable lck = LockHelper.SuspendContainerLock(CurrentContext.AsQueryContext, _entityRef.Container))
                                                 {
                                                     yield return cell;
                                                 }
@@ -518,7 +518,7 @@ namespace Melmedex.EngineeringData.Gui.Models
                                                 {
                                                     cell.BackColor = TableView.ReadWriteCellColor;
                                                 }
-                                                using (ReadLock lck = LockHelper.SuspendContainerLock(CurrentContext.AsQueryContext, _entityRef.Container))
+                                                using (IDisposable lck = LockHelper.SuspendContainerLock(CurrentContext.AsQueryContext, _entityRef.Container))
                                                 {
                                                     yield return cell;
                                                 }
@@ -607,7 +607,7 @@ namespace Melmedex.EngineeringData.Gui.Models
                                                 CacheDisplayText(trimmedName, data.DefinitionMethod, data.Behavior, data.QualifierColl.ToString(), node.DisplayText);
 
                                                 node.Cells = CreateAppendixCells(node, CurrentContext.AsQueryContext, tempTag);
-                                                using (ReadLock lck = LockHelper.SuspendContainerLock(CurrentContext.AsQueryContext, _entityRef.Container))
+                                                using (IDisposable lck = LockHelper.SuspendContainerLock(CurrentContext.AsQueryContext, _entityRef.Container))
                                                 {
                                                     yield return node;
                                                 }
@@ -623,7 +623,7 @@ namespace Melmedex.EngineeringData.Gui.Models
                                                 {
                                                     curveFitNode.BackColor = TableView.ReadWriteCellColor;
                                                 }
-                                                using (ReadLock lck = LockHelper.SuspendContainerLock(CurrentContext.AsQueryContext, _entityRef.Container))
+                                                using (IDisposable lck = LockHelper.SuspendContainerLock(CurrentContext.AsQueryContext, _entityRef.Container))
                                                 {
                                                     yield return curveFitNode;
                                                 }
@@ -638,7 +638,7 @@ namespace Melmedex.EngineeringData.Gui.Models
                                             {
                                                 responseFunctionNode.BackColor = TableView.ReadWriteCellColor;
                                             }
-                                            using (ReadLock lck = LockHelper.SuspendContainerLock(CurrentContext.AsQueryContext, _entityRef.Container))
+                                            using (IDisposable lck = LockHelper.SuspendContainerLock(CurrentContext.AsQueryContext, _entityRef.Container))
                                             {
                                                 yield return responseFunctionNode;
                                             }

@@ -3,6 +3,9 @@ namespace Melmedex.Utilities.Table
 {
     public partial class Column
     {
+        /// <summary>A column with no label at the given index.</summary>
+        public Column(int index) : this(string.Empty, index) { }
+
         /// <summary>The filter a column's header offers.</summary>
         public enum ColumnFilter
         {

@@ -17,7 +17,7 @@ namespace Melmedex.Utilities.Table
 
         public string Label { get; private set; }
         public int Index { get; private set; }
-        public RowStyle Style { get; private set; }
+        public RowStyle Style { get; set; }
     }
 
     public partial class Column
