@@ -111,7 +111,7 @@ namespace Melmedex.EngineeringData
 
         public DataReference PropertyDataReference { get; private set; }
         public DataReference PropertyDataDataReference { get; private set; }
-        public ESelectionType SelectionType { get; private set; }
+        public ESelectionType SelectionType { get; set; }
         public SourceKey SourceKey { get; set; }
     }
 }

@@ -14,9 +14,12 @@ namespace Melmedex.Utilities
         {
         }
 
-        public uint Rgba { get; }
-        public byte Red { get { return (byte)(Rgba >> 24); } }
-        public byte Green { get { return (byte)(Rgba >> 16); } }
-        public byte Blue { get { return (byte)(Rgba >> 8); } }
+        /// <summary>Opaque black, its components set one by one (031).</summary>
+        public Color() : this(0xFFu) { }
+
+        public uint Rgba { get; private set; }
+        public byte Red { get { return (byte)(Rgba >> 24); } set { Rgba = (Rgba & 0x00FFFFFFu) | ((uint)value << 24); } }
+        public byte Green { get { return (byte)(Rgba >> 16); } set { Rgba = (Rgba & 0xFF00FFFFu) | ((uint)value << 16); } }
+        public byte Blue { get { return (byte)(Rgba >> 8); } set { Rgba = (Rgba & 0xFFFF00FFu) | ((uint)value << 8); } }
     }
 }

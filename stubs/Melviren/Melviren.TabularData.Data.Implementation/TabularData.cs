@@ -87,6 +87,7 @@ namespace Melviren.TabularData.Data.Implementation
             public bool Dependent { get { return false; } }
             public string Unit { get { return null; } }
             public string QuantityType { get { return null; } }
+            public DatamType DataType { get { return DatamType.String; } }
             public readonly List<string> Values = new List<string>();
         }
 
