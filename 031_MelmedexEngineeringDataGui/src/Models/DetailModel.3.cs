@@ -22,6 +22,8 @@ using Util = Melmedex.EngineeringData.Commands.Util;
 
 namespace Melmedex.EngineeringData.Gui.Models
 {
+	using Addin = Melmedex.EngineeringData.DataModel.Addin;
+
 	public partial class  DetailModel : TreeTableModel 
 	{
     #region other methods

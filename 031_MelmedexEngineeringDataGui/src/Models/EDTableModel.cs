@@ -21,6 +21,8 @@ using Melmedex.UI.Workspaces;
 
 namespace Melmedex.EngineeringData.Gui.Models
 {
+	using Addin = Melmedex.EngineeringData.DataModel.Addin;
+
 	/// <summary>
 	/// Table model for material property data. Its read-only answers are cached per sheet and per
 	/// variable, so anything that can change editability must clear both caches.
