@@ -20,6 +20,9 @@ namespace Melmedex.Tests.P056
             Workbook = Path.Combine(Directory, "calc.xlsx");
             File.WriteAllLines(Workbook, new[] { "sheet Sheet1", "B1 2", "name Length Sheet1!$B$1" });
             Runner = HostRun.Start(Output);
+            // The project takes its directory now; the sessions of other tests make their own.
+            _ = Project.FileManager.RootDirectory;
+            Environment.SetEnvironmentVariable("MELMEDEX_PROJECT_DIR", null);
         }
 
         public string Directory { get; private set; }
