@@ -127,6 +127,9 @@ namespace Melmedex.Tests.P092
             public int CurrentLevelIndex { get; set; }
             public int get_IndexOfLevel(object vtLevel) => (int)vtLevel % 10 == 0 && (int)vtLevel <= 30 ? (int)vtLevel / 10 : -1;
             public object get_LevelByIndex(int lIndex, bool bRepresentative) => bRepresentative ? "level " + lIndex : (object)(lIndex * 10);
+            public int get_NumberOfLevels(bool bRepresentative) => 4;
+            public void AddLevel(object vtLevel) => throw new NotSupportedException();
+            public void ClearLevels() => throw new NotSupportedException();
         }
     }
 }

@@ -479,14 +479,14 @@ namespace Melmedex.DesignXplorer.Commands
                     // For a discrete parameter the cell holds a level index, which is mapped to
                     // the level value.
                     if (enabledInputParam.Parameter.Nature == ParameterNature.Discrete)
-                        dblVal = Convert.ToDouble(enabledInputParam.Parameter.GetDiscreteItf().LevelByIndex[(int)dblVal], CultureInfo.InvariantCulture);
+                        dblVal = Convert.ToDouble(enabledInputParam.Parameter.GetDiscreteItf().get_LevelByIndex((int)dblVal, false), CultureInfo.InvariantCulture);
                 }
                 else if (eDataSource == enumDataSource.eDataSourceInputMatrix)
                 {
                     //Input parameter Id is the second column and output parameter Id is the third column
                     dblArray[col - 1] = dblVal = matrix2DIn.get_Value(lRow, col);
                     if (enabledInputParam.Parameter.Nature == ParameterNature.Discrete)
-                        dblVal = Convert.ToDouble(enabledInputParam.Parameter.GetDiscreteItf().LevelByIndex[(int)dblVal], CultureInfo.InvariantCulture);
+                        dblVal = Convert.ToDouble(enabledInputParam.Parameter.GetDiscreteItf().get_LevelByIndex((int)dblVal, false), CultureInfo.InvariantCulture);
                 }
                 else if (eDataSource == enumDataSource.eDataSourceParameterSet)
                 {

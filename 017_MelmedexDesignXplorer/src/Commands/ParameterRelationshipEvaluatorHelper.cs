@@ -110,7 +110,7 @@ namespace Melmedex.DesignXplorer.Commands
                     point.State = enumPointState.UPTODATE;
                     for (int iCnt = 0; iCnt < _parameterRelationshipSet.Count; ++iCnt)
                     {
-                        IParameterRelationship rel = _parameterRelationshipSet[iCnt];
+                        IParameterRelationship rel = _parameterRelationshipSet.get_Item(iCnt);
                         if ((rel.ModelID == _bsModelID) && rel.Enabled)
                         {
                             double[] sideValue = new double[2];
@@ -245,7 +245,7 @@ namespace Melmedex.DesignXplorer.Commands
                 // update the parameter relationship value
                 for (int iCnt = 0; iCnt < _parameterRelationshipSet.Count; ++iCnt)
                 {
-                    IParameterRelationship rel = _parameterRelationshipSet[iCnt];
+                    IParameterRelationship rel = _parameterRelationshipSet.get_Item(iCnt);
                     if ((rel.ModelID == _bsModelID) && rel.Enabled)
                     {
                         variableListForCreation[rel.LeftExpressionID] = rel.LeftExpression;

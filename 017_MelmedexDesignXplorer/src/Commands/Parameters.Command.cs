@@ -112,7 +112,7 @@ public class CleanCellAndRemovePointsCommand : ICommand
           }
 
           // Attempt to verify old info if the design space is the same, otherwise clean
-          IDXContext dxContext = Addin.SessionManager[modelDataObj.DXContextName];
+          IDXContext dxContext = Addin.SessionManager.Item(modelDataObj.DXContextName);
           // Points are revalidated only when the session's parameter set is the one the model was
           // built on. Otherwise they belong to another design space and are all removed.
           if (dxContext.ParameterSet.ID == modelDataObj.AdaptedObject.ParameterSet.ID)

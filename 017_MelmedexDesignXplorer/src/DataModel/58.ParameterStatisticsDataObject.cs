@@ -185,21 +185,21 @@ namespace Melmedex.DesignXplorer.DataModel
                 // Statistics arrays hold one entry per parameter of the set, in set order, so
                 // outputParameterID picks this parameter's entry.
                 IDXStatistics stats = model.GetStatisticsInUnits(context);
-                Mean = stats.Mean[outputParameterID];
-                StandardDeviation = stats.StandardDeviation[outputParameterID];
-                Skewness = stats.Skewness[outputParameterID];
-                Kurtosis = stats.Kurtosis[outputParameterID];
-                Entropy = stats.ShannonAbs[outputParameterID];
-                SignalNoiseSmall = stats.SNSmall[outputParameterID];
-                SignalNoiseNominal = stats.SNNominal[outputParameterID];
-                SignalNoiseLarge = stats.SNLarge[outputParameterID];
+                Mean = stats.get_Mean(outputParameterID);
+                StandardDeviation = stats.get_StandardDeviation(outputParameterID);
+                Skewness = stats.get_Skewness(outputParameterID);
+                Kurtosis = stats.get_Kurtosis(outputParameterID);
+                Entropy = stats.get_ShannonAbs(outputParameterID);
+                SignalNoiseSmall = stats.get_SNSmall(outputParameterID);
+                SignalNoiseNominal = stats.get_SNNominal(outputParameterID);
+                SignalNoiseLarge = stats.get_SNLarge(outputParameterID);
 
-                SigmaMinimum = stats.SigmaMin[outputParameterID];
-                SigmaMaximum = stats.SigmaMax[outputParameterID];
-                QuantileMinimum = stats.Min[outputParameterID];
-                QuantileMaximum = stats.Max[outputParameterID];
-                ProbabilityMinimum = stats.ProbabilityMin[outputParameterID];
-                ProbabilityMaximum = stats.ProbabilityMax[outputParameterID];
+                SigmaMinimum = stats.get_SigmaMin(outputParameterID);
+                SigmaMaximum = stats.get_SigmaMax(outputParameterID);
+                QuantileMinimum = stats.get_Min(outputParameterID);
+                QuantileMaximum = stats.get_Max(outputParameterID);
+                ProbabilityMinimum = stats.get_ProbabilityMin(outputParameterID);
+                ProbabilityMaximum = stats.get_ProbabilityMax(outputParameterID);
 
                 ParametricTableVariable varParam = null;
                 ParametricTableVariable varProba = null;

@@ -271,9 +271,9 @@ namespace Melmedex.DesignXplorer.DataModel
 
                     // Bounds are widened outward when rounded to float, so that the extreme
                     // samples still lie inside the axis and filter range after the float cast.
-                    var lowerBoundParameter = (float)context.ConvertDataValueToUserValue(collParamDataRef,
+                    var lowerBoundParameter = (float)Addin.ConvertDataValueToUserValue(context, collParamDataRef,
                                                                                          RoundToLowerFloat(lowerBound));
-                    var upperBoundParameter = (float)context.ConvertDataValueToUserValue(collParamDataRef,
+                    var upperBoundParameter = (float)Addin.ConvertDataValueToUserValue(context, collParamDataRef,
                                                                                          RoundToUpperFloat(upperBound));
 
                     propertiesAssigner.Add("BoundsMin", lowerBoundParameter);
@@ -303,7 +303,7 @@ namespace Melmedex.DesignXplorer.DataModel
 
                 // A missing evaluation object leaves IsUpToDate unchanged, so a later update tries
                 // again.
-                DXEvaluationDataObject psObj = context.GetEvaluationObject(Model, "ChartEvaluation");
+                DXEvaluationDataObject psObj = Addin.GetEvaluationObject(context, Model, "ChartEvaluation");
                 if (psObj == null)
                 {
                     // data is not ready
@@ -971,9 +971,9 @@ namespace Melmedex.DesignXplorer.DataModel
                         ppAssigner.Clear();
 
                         var lowerBoundParameter =
-                        (float)context.ConvertDataValueToUserValue(paramRef, RoundToLowerFloat(Cache.ParamMin[i]));
+                        (float)Addin.ConvertDataValueToUserValue(context, paramRef, RoundToLowerFloat(Cache.ParamMin[i]));
                         var upperBoundParameter =
-                            (float)context.ConvertDataValueToUserValue(paramRef, RoundToUpperFloat(Cache.ParamMax[i]));
+                            (float)Addin.ConvertDataValueToUserValue(context, paramRef, RoundToUpperFloat(Cache.ParamMax[i]));
 
                         ppAssigner.Add("BoundsMin", lowerBoundParameter);
 

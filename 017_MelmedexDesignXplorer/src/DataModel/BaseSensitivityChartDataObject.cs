@@ -10,6 +10,7 @@ using Melmedex.DesignXplorer.Commands;
 using Melmedex.DesignXplorer.Utils;
 using Melmedex.Graphics.Commands;
 using Melmedex.Graphics.Data;
+using Melmedex.Graphics.Data.Series;
 using System.Xml.Serialization;
 using Melmedex.Core.Commands;
 using Melmedex.DesignXplorer.ParameterManager;

@@ -12,6 +12,7 @@ using Melmedex.DesignXplorer.EvaluationManager;
 using Melmedex.DesignXplorer.MetaModelManager;
 using Melmedex.Graphics.Commands;
 using Melmedex.Graphics.Data;
+using Melmedex.Graphics.Data.Series;
 using Melmedex.Utilities;
 using Melmedex.DesignXplorer.Queries;
 using Melmedex.DesignXplorer.ParameterManager;

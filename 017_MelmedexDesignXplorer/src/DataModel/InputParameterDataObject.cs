@@ -2117,7 +2117,7 @@ namespace Melmedex.DesignXplorer.DataModel
         // Needed for project history, copy/paste files and the RBF meta model parameters. Rebuild discrete levels from Values 
         // of 'disabled' underlying DE discrete parameter. These values are written on project copy or write. DiscreteLevels array
         // holds the data model nodes corresponding to the discrete level values.
-        internal void BuildDiscreteLevelEntitiesFromDiscreteContainer(IFullContext context, bool lockContainer)
+        internal void BuildDiscreteLevelEntitiesFromDiscreteContainer(IFullContext context, bool lockContainer = true)
         {
             if (AdaptedObject.Nature != (ParameterNature.eNatureDiscrete))
                 return;

@@ -183,7 +183,7 @@ namespace Melmedex.DesignXplorer.DataModel
             if (dataPairs.TryGetValue("DXParameterID", out valueObj))
             {
                 string paramId = (string)valueObj;
-                IDXContext dxcontext = Addin.SessionManager[DXContextName];
+                IDXContext dxcontext = Addin.SessionManager.Item(DXContextName);
                 if (dxcontext.ParameterSet.ID == this.ParameterSetID)
                 {
                     IParameterItf param = dxcontext.ParameterSet[paramId];

@@ -672,12 +672,12 @@ namespace Melmedex.DesignXplorer.DataModel
                             IDiscreteItf disreteItf = UnmanagedParameterHelper.GetDiscreteItf(unmanagedParam);
                             // An integer value not yet among the levels is added first, so
                             // CurrentLevelIndex always points to an existing level.
-                            int newValue = disreteItf.IndexOfLevel[value];
+                            int newValue = disreteItf.get_IndexOfLevel(value);
                             if (newValue == -1)
                             {
                                 disreteItf.AddLevel(Convert.ToInt32(value, CultureInfo.InvariantCulture));
                             }
-                            disreteItf.CurrentLevelIndex = disreteItf.IndexOfLevel[value];
+                            disreteItf.CurrentLevelIndex = disreteItf.get_IndexOfLevel(value);
                     }
                     else
                     {
@@ -701,12 +701,12 @@ namespace Melmedex.DesignXplorer.DataModel
                 {
                     IDiscreteItf disreteItf = UnmanagedParameterHelper.GetDiscreteItf(unmanagedParam);
 
-                    int newValue = disreteItf.IndexOfLevel[value];
+                    int newValue = disreteItf.get_IndexOfLevel(value);
                     if (newValue == -1)
                     {
                         disreteItf.AddLevel(value.ToString());
                     }
-                    disreteItf.CurrentLevelIndex = disreteItf.IndexOfLevel[value];
+                    disreteItf.CurrentLevelIndex = disreteItf.get_IndexOfLevel(value);
                 }
 
                 string oldQuantity = UnmanagedParameterHelper.GetStringAttributeByName(unmanagedParam,

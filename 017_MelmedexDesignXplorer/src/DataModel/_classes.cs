@@ -16,7 +16,7 @@ namespace Melmedex.DesignXplorer.DataModel
             get { return _paramId2Ref.Count > 0; }
         }
 
-        public bool Initialize(IQueryContext context, Melmedex.Core.DataModel.ProjectSystem.DataContainerReference modelContainer, bool lockContainer)
+        public bool Initialize(IQueryContext context, Melmedex.Core.DataModel.ProjectSystem.DataContainerReference modelContainer, bool lockContainer = true)
         {
             if (modelContainer != null)
             {

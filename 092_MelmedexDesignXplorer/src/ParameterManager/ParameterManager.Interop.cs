@@ -136,6 +136,15 @@ namespace Melmedex.DesignXplorer.ParameterManager
         [MethodImpl(MethodImplOptions.InternalCall)]
         [return: MarshalAs(UnmanagedType.Struct)]
         object get_LevelByIndex([In] int lIndex, [In] bool bRepresentative);
+
+        [MethodImpl(MethodImplOptions.InternalCall)]
+        int get_NumberOfLevels([In] bool bRepresentative);
+
+        [MethodImpl(MethodImplOptions.InternalCall)]
+        void AddLevel([In, MarshalAs(UnmanagedType.Struct)] object vtLevel);
+
+        [MethodImpl(MethodImplOptions.InternalCall)]
+        void ClearLevels();
     }
 
     /// <summary>

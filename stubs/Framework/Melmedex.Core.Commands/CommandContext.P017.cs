@@ -23,6 +23,8 @@ namespace Melmedex.Core.Commands
             lock (Session.ContextData) return Session.ContextData.TryGetValue(key, out value) ? value : null;
         }
 
+        public ContainerWriteLock ContainerWriteLockRecursive(DataContainerReference container) { return ContainerWriteLock(container); }
+
         public IDisposable MultiContainerReadLock(IEnumerable<DataContainerReference> containers)
         {
             return new Locks(containers.Select(c => (IDisposable)ContainerReadLock(c)).ToList());

@@ -5,5 +5,8 @@ namespace Melmedex.Core.Commands
     {
         /// <summary>Keeps a value under a key in the session, for later commands (HasData, GetData).</summary>
         void AddData(string key, object value);
+
+        /// <summary>A write lock of the container that the same thread may take again while it holds it.</summary>
+        Melmedex.Core.DataModel.ProjectSystem.ContainerWriteLock ContainerWriteLockRecursive(Melmedex.Core.DataModel.ProjectSystem.DataContainerReference container);
     }
 }

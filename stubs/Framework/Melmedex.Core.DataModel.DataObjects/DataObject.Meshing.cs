@@ -7,12 +7,12 @@ namespace Melmedex.Core.DataModel.DataObjects
     public abstract partial class DataObject
     {
         /// <summary>The values of the object's [Spec] members, by member name (what SetProperties takes).</summary>
-        public IDictionary<string, object> GetProperties()
+        public Melmedex.Utilities.Collections.ReadOnlyDictionary<string, object> GetProperties()
         {
             var values = new Dictionary<string, object>();
             foreach (MemberInfo member in Melmedex.Core.DataSpecs.TypeSpec.GetSpecMembers(GetType()))
                 values[member.Name] = member is FieldInfo ? ((FieldInfo)member).GetValue(this) : ((PropertyInfo)member).GetValue(this, null);
-            return values;
+            return new Melmedex.Utilities.Collections.ReadOnlyDictionary<string, object>(values);
         }
     }
 }

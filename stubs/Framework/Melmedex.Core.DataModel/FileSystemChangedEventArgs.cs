@@ -4,7 +4,7 @@ using System;
 namespace Melmedex.Core.DataModel
 {
     /// <summary>What changed in a watched file or folder.</summary>
-    public class FileSystemChangedEventArgs : EventArgs
+    public partial class FileSystemChangedEventArgs : EventArgs
     {
     }
 }

@@ -2,7 +2,7 @@
 namespace Melmedex.Core.DataModel
 {
     /// <summary>Watches a file or folder and tells its observer when it changes.</summary>
-    public class FileSystemMonitor
+    public partial class FileSystemMonitor
     {
     }
 }

@@ -4,7 +4,7 @@ using System;
 namespace Melmedex.Core.DataSpecs
 {
     /// <summary>A spec of a number type, which compares values of its type.</summary>
-    public class NumberSpec<T> : DataSpec where T : struct, IComparable<T>
+    public partial class NumberSpec<T> : DataSpec where T : struct, IComparable<T>
     {
         public NumberSpec() : base(typeof(T)) { }
 

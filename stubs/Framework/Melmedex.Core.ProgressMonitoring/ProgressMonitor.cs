@@ -31,6 +31,7 @@ namespace Melmedex.Core.ProgressMonitoring
         {
             CompletedWorkUnits += workUnits;
             if (details != null) TaskDetails = details;
+            OnProgressChanged(details);
         }
 
         public void EndTask(string details)
@@ -39,6 +40,6 @@ namespace Melmedex.Core.ProgressMonitoring
             ProgressStatus = ProgressStatus.Finished;
         }
 
-        public IProgressMonitor CreateSubProgressMonitor(double workUnits) { return new ProgressMonitor(); }
+        public IProgressMonitor CreateSubProgressMonitor(double workUnits) { return new ProgressMonitor { Parent = this }; }
     }
 }

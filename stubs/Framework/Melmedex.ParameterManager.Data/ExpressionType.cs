@@ -7,6 +7,10 @@ namespace Melmedex.ParameterManager.Data
         Constant,
         Expression,
         ExcelReferenced,
-        Simple
+        Simple,
+        // Other spellings of an expression of other parameters (017).
+        Derived = Expression,
+        FreeExpression = Expression,
+        Customize = Expression
     }
 }

@@ -35,6 +35,8 @@ namespace Melmedex.Graphics.Commands
         public SetRenderStyle SetFillStyle(RenderStyle.FillStyles fillStyle) { _fillStyle = fillStyle; return this; }
         public SetRenderStyle SetLineColors(IEnumerable<Color> colors) { _lineColors = colors; return this; }
         public SetRenderStyle SetFillColors(IEnumerable<Color> colors) { _fillColors = colors; return this; }
+        public SetRenderStyle SetLineColors(params Color[] colors) { _lineColors = colors; return this; }
+        public SetRenderStyle SetFillColors(params Color[] colors) { _fillColors = colors; return this; }
         public SetRenderStyle SetOutlineColors(IEnumerable<Color> colors) { _outlineColors = colors; return this; }
         public SetRenderStyle SetNumberOfColorBands(int count) { _numColorBands = count; return this; }
         public SetRenderStyle SetSmoothing(bool smoothing) { _smoothing = smoothing; return this; }

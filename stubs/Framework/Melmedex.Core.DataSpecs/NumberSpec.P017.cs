@@ -1,0 +1,9 @@
+// Stand-in of the host framework (see README): plain working replacement, written from its callers.
+namespace Melmedex.Core.DataSpecs
+{
+    public partial class NumberSpec<T> : INumberSpecProperties
+    {
+        object INumberSpecProperties.Min { get { return Min; } }
+        object INumberSpecProperties.Max { get { return Max; } }
+    }
+}
