@@ -70,6 +70,9 @@ namespace Melmedex.Core.DataSpecs
         ReadOnlyPropertyOnly,
         Runtime,
         WritePropertyOnly,
-        Operand
+        Operand,
+        File,
+        PostProcessed,
+        Result
     }
 }

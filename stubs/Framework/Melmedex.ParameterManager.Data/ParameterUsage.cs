@@ -6,6 +6,10 @@ namespace Melmedex.ParameterManager.Data
         Input,
         Output,
         AssignAndOutput,
-        Reserved
+        Reserved,
+        DesignPoint,
+        NotExported,
+        // Other spellings (017).
+        OutputParameter = Output
     }
 }

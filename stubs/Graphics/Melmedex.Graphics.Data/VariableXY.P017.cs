@@ -12,5 +12,9 @@ namespace Melmedex.Graphics.Data
 
         /// <summary>Whether the curve is shown.</summary>
         [Spec] public bool Enabled { get; set; } = true;
+
+        /// <summary>The data variables of the curve's x and y values (the same as XVariable and YVariable).</summary>
+        public DataReference XData { get { return XVariable; } set { XVariable = value; } }
+        public DataReference YData { get { return YVariable; } set { YVariable = value; } }
     }
 }

@@ -7,6 +7,9 @@ namespace Melviren.TabularData
     {
         Dimension_0D,
         Dimension_1D,
-        Dimension_2D
+        Dimension_2D,
+        // Other spellings (017).
+        Scalar = Dimension_0D,
+        DimOne = Dimension_1D
     }
 }

@@ -1,0 +1,12 @@
+// Stand-in of the host framework (see README): plain working replacement, written from its callers.
+namespace Melmedex.Core.Events
+{
+    public partial class StandardDataEvent
+    {
+        /// <summary>The key of the event's data that holds the names of the properties that changed.</summary>
+        public const string DATA_PROPERTIES = "Properties";
+
+        /// <summary>The key of the event's data that holds the context of the command that raised it.</summary>
+        public const string DATA_COMMANDCONTEXT = "CommandContext";
+    }
+}
