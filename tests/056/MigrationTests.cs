@@ -20,6 +20,9 @@ namespace Melmedex.Tests.P056
             public string ReadString(string name) { return Values[name]; }
             public MethodResult<string> TryReadString(string name) { string v; return new MethodResult<string>(Values.TryGetValue(name, out v), v); }
             public void WriteString(string name, string value) { Values[name] = value; }
+            public IStorageObjectWriter CreateSubObject(string name, string subName) { throw new System.NotSupportedException(); }
+            public IStorageObjectWriter CreateSubObject(string name) { throw new System.NotSupportedException(); }
+            public void DeleteSubObject(string name, string subName) { throw new System.NotSupportedException(); }
         }
 
         private static Saved Container(string type, string memberData)

@@ -9,10 +9,10 @@ namespace Melmedex.Graphics.Commands
     {
         /// <summary>Adds the curve and hands it back as the command's output (the stand-in runs it at once).</summary>
         public static Output<DataReference> InvokeAsync(IProtectedContext context, DataReference chart, DataReference xVariable, DataReference yVariable,
-            string name, VariableBase.VariableStyle? style = null)
+            string displayName, VariableBase.VariableStyle? styleType = null)
         {
             Output<DataReference> curve = new Output<DataReference>();
-            curve.Set(InvokeAndWait(context, chart, xVariable, yVariable, name, style));
+            curve.Set(InvokeAndWait(context, chart, xVariable, yVariable, displayName, styleType));
             return curve;
         }
     }

@@ -9,10 +9,10 @@ namespace Melmedex.Graphics.Commands
     public static partial class AddVariableXYToChart
     {
         public static DataReference InvokeAndWait(IProtectedContext context, DataReference chart, DataReference xVariable, DataReference yVariable,
-            string name, VariableBase.VariableStyle? style = null)
+            string displayName, VariableBase.VariableStyle? styleType = null)
         {
             ChartBase owner = context.Project.Bind<ChartBase>(chart);
-            VariableXY curve = new VariableXY("Curve", owner.Container) { XVariable = xVariable, YVariable = yVariable, DisplayText = name, StyleType = style ?? VariableBase.VariableStyle.XY };
+            VariableXY curve = new VariableXY("Curve", owner.Container) { XVariable = xVariable, YVariable = yVariable, DisplayText = displayName, StyleType = styleType ?? VariableBase.VariableStyle.XY };
             DataReference reference = curve.GetDataReference();
             owner.Variables.Add(reference);
             return reference;

@@ -7,6 +7,7 @@ namespace Melmedex.DesignXplorer.Commands.MigrationHandlers
   using Melmedex.Core.Persistence;
   using Melmedex.Core.Persistence.Migration;
   using Melmedex.Utilities;
+  using ScriptSyntaxHelper = Melmedex.Utilities.ScriptSyntaxHelper;
 
   /// <summary>
   /// Handles enable filtering for the Design Points Parallel Variable.

@@ -10,6 +10,7 @@ namespace Melmedex.DesignXplorer.Commands.MigrationHandlers
   using Melmedex.Core.Persistence.Migration;
   using Melmedex.DesignXplorer.OptimizationEngine;
   using Melmedex.Utilities;
+  using ScriptSyntaxHelper = Melmedex.Utilities.ScriptSyntaxHelper;
 
   /// <summary>
   /// Replaces the Alive property of the ParametricGoal entities by a CreationTimeStamp property.

@@ -6,6 +6,7 @@ using System.Text;
 using Melmedex.Core.DataSpecs;
 using Melmedex.Core.DataModel;
 using Melmedex.Utilities;
+using ScriptSyntaxHelper = Melmedex.Utilities.ScriptSyntaxHelper;
 
 namespace Melmedex.DesignXplorer.Commands.MigrationHandlers
 {
