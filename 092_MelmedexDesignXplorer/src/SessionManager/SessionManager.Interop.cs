@@ -98,7 +98,7 @@ namespace Melmedex.DesignXplorer.SessionManager
     {
         string ID { get; }
         bool IsImported { get; }
-        Melmedex.DesignXplorer.ParameterManager.IParameterSetItf ParameterSet { get; }
+        Melmedex.DesignXplorer.ParameterManager.IParameterSetItf ParameterSet { get; set; }
         Melmedex.DesignXplorer.MetaModelManager.IDXMetaModel ActiveMetaModel { get; set; }
         Melmedex.DesignXplorer.MetaModelManager.IDXMetaModelMgr MetaModelManager { get; }
         Melmedex.DesignXplorer.Utils.IDXDesignSetMgr DesignSetManager { get; }
@@ -118,7 +118,7 @@ namespace Melmedex.DesignXplorer.SessionManager
 
         public virtual extern bool IsImported { [MethodImpl(MethodImplOptions.InternalCall)] get; }
 
-        public virtual extern Melmedex.DesignXplorer.ParameterManager.IParameterSetItf ParameterSet { [MethodImpl(MethodImplOptions.InternalCall)] get; }
+        public virtual extern Melmedex.DesignXplorer.ParameterManager.IParameterSetItf ParameterSet { [MethodImpl(MethodImplOptions.InternalCall)] get; [MethodImpl(MethodImplOptions.InternalCall)] set; }
 
         public virtual extern Melmedex.DesignXplorer.MetaModelManager.IDXMetaModel ActiveMetaModel { [MethodImpl(MethodImplOptions.InternalCall)] get; [MethodImpl(MethodImplOptions.InternalCall)] set; }
 

@@ -1,0 +1,14 @@
+// Stand-in of the host framework (see README): plain working replacement, written from its callers.
+using System;
+
+namespace Melmedex.Core.Units
+{
+    public partial class Quantity : IComparable
+    {
+        /// <summary>Compares with another quantity (in this one's unit).</summary>
+        int IComparable.CompareTo(object obj)
+        {
+            return CompareTo((Quantity)obj);
+        }
+    }
+}
