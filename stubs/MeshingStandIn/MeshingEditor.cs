@@ -12,7 +12,7 @@ using Melviren.Meshing.RemoteItf;
 
 namespace Melmedex.MeshingStandIn
 {
-    public class MeshingEditor : MarshalByRefObject, IMeshingHelper
+    public partial class MeshingEditor : MarshalByRefObject, IMeshingHelper
     {
         private const int ModelId = 1, PrototypeId = 2, MeshId = 3;
 
@@ -191,7 +191,12 @@ namespace Melmedex.MeshingStandIn
         public CellUpdateStatus UpdateModel(int modelId) { throw NoLicence("Meshing"); }
         public void CleanModel(int modelId) { throw NoLicence("Clearing the mesh"); }
         public string WriteMeshFile(string workDirectory, string entityType, int dsid) { throw NoLicence("Writing a mesh file"); }
-        public string RunScript(string fileName) { throw NoLicence("Running a script"); }
+        public string RunScript(string fileName)
+        {
+            if (!MechanicalEditorHasLicense())
+                throw NoLicence("Running a script");
+            return RunLicensedScript(File.ReadAllText(fileName));
+        }
         public int AttachToGeometry(string piName, string fileName, int prototypeId, bool allowMeshing, ModelAssemblyFileOptions modelAssemblyFileOptions, out bool breakAssoc) { throw NoLicence("Attaching a geometry"); }
         public int AttachMesh(string fileName, int prototypeId) { throw NoLicence("Attaching a mesh"); }
         public bool AssembleDatabases(ModelAssemblyFileOptions modelAssemblyFileOptions, AssemblyOptions assemblyOptions) { throw NoLicence("Assembling meshes"); }

@@ -22,14 +22,14 @@ namespace Melmedex.Tests.P054
         public static readonly string[] System =
         {
             "Schematic.CreateSystemFromTemplate Template=\"Mesh\" -> sys",
-            "Schematic.GetContainer System=$sys ComponentName=SimulationMeshTemplate -> mesh",
+            "Schematic.GetContainer System=$sys ComponentName=SimulationMeshingModelCellTemplate -> mesh",
         };
 
         /// <summary>The entity of that type in the Mesh cell last created.</summary>
         public static DataReference Entity(JournalRunner runner, string type)
         {
             Project project = runner.Session.Project;
-            DataContainerReference cell = project.GetContainers().Last(c => c.Name.StartsWith("SimulationMeshTemplate", StringComparison.Ordinal));
+            DataContainerReference cell = project.GetContainers().Last(c => c.Name.StartsWith("SimulationMeshingModelCellTemplate", StringComparison.Ordinal));
             return project.GetDataReferencesByType(cell, type).Single();
         }
 

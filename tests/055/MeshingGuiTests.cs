@@ -31,7 +31,7 @@ namespace Melmedex.Tests.P055
             Environment.SetEnvironmentVariable("MELMEDEX_INSTALL_DIR", Path.GetFullPath(Path.Combine(testDirectory, "..", "..", "..", "stubs", "MeshingStandIn", "bin", "Debug")));
             Environment.SetEnvironmentVariable("MELMEDEX_PREF_ShowBetaOptions", null);
             runner = HostRun.Start(output);
-            Run("Schematic.CreateSystemFromTemplate Template=\"Mesh\" -> sys", "Schematic.GetContainer System=$sys ComponentName=SimulationMeshTemplate -> mesh");
+            Run("Schematic.CreateSystemFromTemplate Template=\"Mesh\" -> sys", "Schematic.GetContainer System=$sys ComponentName=SimulationMeshingModelCellTemplate -> mesh");
         }
 
         public void Dispose()
@@ -162,7 +162,7 @@ namespace Melmedex.Tests.P055
         {
             Assert.Equal(1, runner.Run(new[] { "gui \"Preview Assembled Geometry\" select=$mesh" }));
             DataContainerReference upstream = Mesh;
-            Run("Schematic.CreateSystemFromTemplate Template=\"Mesh\" -> sys2", "Schematic.GetContainer System=$sys2 ComponentName=SimulationMeshTemplate -> mesh2");
+            Run("Schematic.CreateSystemFromTemplate Template=\"Mesh\" -> sys2", "Schematic.GetContainer System=$sys2 ComponentName=SimulationMeshingModelCellTemplate -> mesh2");
             DataContainerReference assembly = Project.GetContainersByType("Melmedex.Meshing.Core.Addin:SimulationModel").Last();
             var sources = new Melmedex.ProjectSchematic.SourceContainerDictionary { { "MeshingGeneratedMeshOutputProvider", new List<DataContainerReference> { upstream } } };
             runner.Session.CommandManager.RootContext.InvokeAsync(new Melmedex.Meshing.Core.Commands.ModelSourcesChanged { Container = assembly, SourceContainers = sources }).Wait();
