@@ -941,7 +941,7 @@ namespace Melmedex.ACT.Core
                 try
                 {
                     var type = ScriptScope.GetVariable(className);
-                    obj = ScriptEngine.Operations.CreateInstance(type, infos);
+                    obj = ScriptEngine.Operations.CreateInstance(type, new object[] { infos });
                 }
                 catch (Exception ex)
                 {

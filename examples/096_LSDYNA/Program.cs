@@ -1,9 +1,11 @@
 // Example of part 096, run from the repository: `dotnet build examples/096_LSDYNA/096_LSDYNA.csproj &&
 // mono examples/096_LSDYNA/bin/Debug/096_LSDYNA.exe [folder]`. It plays the structural editor: loads the LSDYNA
 // extension through the ACT core, builds a model of one quadratic tetrahedron, joins the extension's solver to an
-// explicit analysis, checks the analysis and writes the solver's deck into the folder (a new temporary one by default).
+// explicit analysis, checks the analysis, solves it in the folder (a new temporary one by default) with the solver
+// programs' stand-in (stubs/LSDynaStandIn) and reads the results back through the reader the solver names.
 using System;
 using System.IO;
+using System.Linq;
 using Melmedex.ACT.Automation.Mechanical;
 using Melmedex.ACT.Common.Geometry;
 using Melmedex.ACT.Common.Mesh;
@@ -41,7 +43,7 @@ internal static class Program
         GeoBodyWrapper body = part.AddBody(1, "Block", GeoBodyTypeEnum.GeoBodySolid, null);
         mesh.AddElement(1, ElementTypeEnum.kTet10, new[] { 1, 2, 3, 4, 5, 6, 7, 8, 9, 10 }, 1, body);
 
-        var analysis = new Analysis { Name = "Explicit Dynamics", Id = 1, SolverName = "LSDYNA", WorkingDir = folder, MeshData = mesh, GeoData = geometry };
+        var analysis = new Analysis { Name = "Explicit Dynamics", Id = 1, SolverName = "LSDYNA", WorkingDir = folder + Path.DirectorySeparatorChar, MeshData = mesh, GeoData = geometry };
         var dataModel = new MechanicalDataModel { GeoData = geometry };
         dataModel.Meshes["Global"] = mesh;
         dataModel.AnalysisList.Add(analysis);
@@ -66,10 +68,24 @@ internal static class Program
         int valid = solver.IsAnalysisValid(true);
         Console.WriteLine("Analysis valid: {0}", valid == 1);
 
-        solver.OnBeforeSolve();
+        // The solver programs' stand-in is installed beside this program (MELMEDEX/bin/linx64).
+        if (Environment.GetEnvironmentVariable("AWP_ROOT") == null)
+            Environment.SetEnvironmentVariable("AWP_ROOT", Path.GetDirectoryName(typeof(Program).Assembly.Location));
+        if (Environment.GetEnvironmentVariable("MELMEDEX_SYSDIR") == null)
+            Environment.SetEnvironmentVariable("MELMEDEX_SYSDIR", "linx64");
+        bool solved = application.Solve(solver, analysis);
         string deck = Path.Combine(folder, "input.k");
         Console.WriteLine("Deck {0}: {1} lines", deck, File.ReadAllLines(deck).Length);
         Console.Write(File.ReadAllText(deck));
-        return valid == 1 ? 0 : 2;
+        Console.WriteLine("Solved: {0}", solved);
+
+        // The results, read back as the editor reads them: the reader and folders file.actres names.
+        string[] actres = File.ReadAllLines(Path.Combine(folder, "file.actres"));
+        string readerName = actres.First(l => l.StartsWith("READER ")).Substring(7);
+        string[] infos = actres.Where(l => l.StartsWith("READERINFO ")).Select(l => l.Substring(11)).ToArray();
+        var reader = extension.GetReader(readerName, infos);
+        Console.WriteLine("Reader {0}: steps {1}", readerName, string.Join(" ", reader.GetStepValues()));
+        Console.WriteLine("Results: {0}", string.Join(", ", reader.GetResultNames()));
+        return valid == 1 && solved ? 0 : 2;
     }
 }

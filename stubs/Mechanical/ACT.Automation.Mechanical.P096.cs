@@ -13,7 +13,7 @@ using Melmedex.ACT.Interfaces.Common;
 
 namespace Melmedex.ACT.Automation.Mechanical
 {
-    public partial class Analysis : IAnalysis
+    public partial class Analysis : IAnalysis, IDataObjectContainer
     {
         private readonly Dictionary<string, object> _properties = new Dictionary<string, object>();
 
@@ -44,6 +44,11 @@ namespace Melmedex.ACT.Automation.Mechanical
         {
             _properties[name] = value;
         }
+
+        /// <summary>The editor's data objects of the analysis (its settings and the objects under it).</summary>
+        public List<IDataObject> Objects { get; } = new List<IDataObject>();
+
+        public IDataObjectCollection DataObjects { get { return new DataObjectCollection(Objects); } }
 
         public IEnumerable<IUserLoad> LoadObjects { get { return Loads; } }
         public IEnumerable<IUserResult> ResultObjects { get { return Results; } }
@@ -79,5 +84,24 @@ namespace Melmedex.ACT.Automation.Mechanical
         public ObjectLocationEnum ObjectLocation { get { return ObjectLocationEnum.Default; } }
         public IDataModelObject Parent { get { return null; } }
         public ObjectLocationEnum[] SupportedLocations { get { return new ObjectLocationEnum[0]; } }
+    }
+
+    /// <summary>The data objects of an analysis, by id, name and type.</summary>
+    public class DataObjectCollection : IDataObjectCollection
+    {
+        private readonly List<IDataObject> _objects;
+
+        public DataObjectCollection(List<IDataObject> objects)
+        {
+            _objects = objects;
+        }
+
+        public IDataObject GetById(int id) { return _objects.FirstOrDefault(o => o.Id == id); }
+        public IDataObject GetByName(string name) { return _objects.FirstOrDefault(o => o.Name == name); }
+        public IEnumerator<IDataObject> GetEnumerator() { return _objects.GetEnumerator(); }
+        public IList<int> Ids { get { return _objects.Select(o => o.Id).ToList(); } }
+        public IList<IDataObject> List { get { return _objects.ToList(); } }
+        public IList<string> Names { get { return _objects.Select(o => o.Name).ToList(); } }
+        public IList<string> NamesByType(string dataType) { return _objects.Where(o => o.Type == dataType).Select(o => o.Name).ToList(); }
     }
 }

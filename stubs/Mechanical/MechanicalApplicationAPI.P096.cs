@@ -81,6 +81,39 @@ namespace Melmedex.ACT.Mechanical
             return (SimSolver)ApplicationContext.CreateEntityUsingApplicationObject(definition, analysis);
         }
 
+        /// <summary>Solves the analysis with its solver as the editor does. The deck is written first, in the analysis's
+        /// folder (its solver files); the solve runs in a scratch folder under it ("SolverScratch"), where the editor
+        /// copies the solver files, and which is the analysis's working folder and the current directory while the
+        /// solver runs (the program writes there, the core writes file.actres there); then the results are checked and
+        /// the files of the run copied back. True when the solve and the check succeed.</summary>
+        public bool Solve(SimSolver solver, Analysis analysis)
+        {
+            string files = analysis.WorkingDir;
+            string scratch = Path.Combine(files, "SolverScratch") + Path.DirectorySeparatorChar;
+            string previous = Environment.CurrentDirectory;
+            solver.OnBeforeSolve();
+            CopyFiles(files, scratch);
+            analysis.WorkingDir = scratch;
+            Environment.CurrentDirectory = scratch;
+            try
+            {
+                return solver.OnSolve() && solver.OnCheckResults();
+            }
+            finally
+            {
+                Environment.CurrentDirectory = previous;
+                analysis.WorkingDir = files;
+                CopyFiles(scratch, files);
+            }
+        }
+
+        private static void CopyFiles(string from, string to)
+        {
+            Directory.CreateDirectory(to);
+            foreach (string file in Directory.GetFiles(from))
+                File.Copy(file, Path.Combine(to, Path.GetFileName(file)), true);
+        }
+
         public IEnumerable<Type> SupportedObjects
         {
             get { return new[] { typeof(SimSolver) }; }

@@ -1,4 +1,7 @@
 using System.IO;
+using System.Linq;
+using Melmedex.EngineeringData.Core;
+using Melmedex.EngineeringData.Material;
 using Xunit;
 
 namespace Melmedex.Tests.P096
@@ -25,6 +28,49 @@ namespace Melmedex.Tests.P096
                 Assert.Equal("       1       1", deck[elements + 1]);
                 Assert.Equal("       1       2       3       4       5       6       7       9      10       8", deck[elements + 2]);
                 Assert.True(File.Exists(Path.Combine(model.WorkingDir, "part.definition")));
+            }
+        }
+
+        /// <summary>One property of the material, with one row of the named values (value and unit pairs).</summary>
+        private static void AddProperty(IMaterial material, string type, string behavior, string method, params object[] values)
+        {
+            IMaterialProperty property = material.MaterialProperties.AddNew();
+            property.TypeName = type;
+            property.Behavior = behavior;
+            property.DefinitionMethod = method;
+            IVariableTable data = property.MaterialPropertyDatas.AddNew();
+            data.TypeName = type;
+            data.AddRows(1);
+            for (int i = 0; i < values.Length; i += 3)
+                data.Variables.AddNew((string)values[i], true).SetDatum(0, (double)values[i + 1], (string)values[i + 2]);
+        }
+
+        private static string[] Fields(string line)
+        {
+            return line.Split(new[] { ' ' }, System.StringSplitOptions.RemoveEmptyEntries);
+        }
+
+        [Fact]
+        public void TheBodysEngineeringDataMaterialIsWrittenAsItsCardWithAnErosionCardForItsFailure()
+        {
+            using (var model = new LSDynaModel())
+            {
+                IMaterial steel = new MaterialClass { NameInSource = "Steel" };
+                AddProperty(steel, "Density", "", "", "Density", 7850.0, "kg m^-3");
+                AddProperty(steel, "Elasticity", "Isotropic", "", "Young's Modulus", 2e11, "Pa", "Poisson's Ratio", 0.3, "");
+                AddProperty(steel, "Isotropic Hardening", "", "Bilinear", "Yield Strength", 2.5e8, "Pa", "Tangent Modulus", 1.45e9, "Pa");
+                AddProperty(steel, "Principal Strain Failure", "", "", "Maximum Principal Strain", 0.2, "", "Maximum Shear Strain", 0.3, "");
+                model.Model.Materials.Add(steel);
+                model.Body.Material = steel;
+
+                model.Solver.OnBeforeSolve();
+
+                string[] deck = File.ReadAllLines(Path.Combine(model.WorkingDir, "input.k"));
+                int card = System.Array.IndexOf(deck, "*MAT_PLASTIC_KINEMATIC");
+                Assert.True(card > 0, "no material card");
+                Assert.Equal(new[] { "1", "7850", "2E+11", "0.3", "250000000", "1.45E+09", "1" }, Fields(deck[card + 2]).Take(7));
+                int erosion = System.Array.IndexOf(deck, "*MAT_ADD_EROSION");
+                Assert.True(erosion > card, "no erosion card");
             }
         }
     }

@@ -44,7 +44,8 @@ namespace Melmedex.Tests.P096
             Body = part.AddBody(1, "Block", GeoBodyTypeEnum.GeoBodySolid, null);
             Mesh.AddElement(1, ElementTypeEnum.kTet10, new[] { 1, 2, 3, 4, 5, 6, 7, 8, 9, 10 }, 1, Body);
 
-            Analysis = new Analysis { Name = "Explicit Dynamics", Id = 1, SolverName = "LSDYNA", WorkingDir = WorkingDir, MeshData = Mesh, GeoData = Geometry };
+            // The editor's working folders end with a separator.
+            Analysis = new Analysis { Name = "Explicit Dynamics", Id = 1, SolverName = "LSDYNA", WorkingDir = WorkingDir + Path.DirectorySeparatorChar, MeshData = Mesh, GeoData = Geometry };
             DataModel = new MechanicalDataModel();
             DataModel.Meshes["Global"] = Mesh;
             DataModel.GeoData = Geometry;

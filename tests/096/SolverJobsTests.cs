@@ -1,3 +1,4 @@
+using System;
 using System.IO;
 using System.Linq;
 using Melmedex.ACT.Mechanical;
@@ -37,6 +38,51 @@ namespace Melmedex.Tests.P096
                 var application = (MechanicalApplication)((MechanicalExtensionAPI)model.Extension.ExtensionAPI).Application;
                 var error = application.Messages.Single(m => m.Key == "Error").Value;
                 Assert.EndsWith("Clay", error);
+            }
+        }
+
+        /// <summary>The solver programs' stand-in: the tests' folder is the installation (MELMEDEX/bin/linx64).</summary>
+        internal static void WithSolverPrograms(Action run)
+        {
+            Environment.SetEnvironmentVariable("AWP_ROOT", Path.GetDirectoryName(typeof(LSDynaModel).Assembly.Location));
+            Environment.SetEnvironmentVariable("MELMEDEX_SYSDIR", "linx64");
+            try
+            {
+                run();
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("AWP_ROOT", null);
+                Environment.SetEnvironmentVariable("MELMEDEX_SYSDIR", null);
+            }
+        }
+
+        [Fact]
+        public void TheSolverProgramRunsOnTheDeckAndItsResultsAreReadBackThroughTheReaderTheSolverNames()
+        {
+            using (var model = new LSDynaModel())
+            {
+                WithSolverPrograms(() => Assert.True(model.Application.Solve(model.Solver, model.Analysis)));
+
+                string dir = model.WorkingDir;
+                // The program's messages followed into solve.out; the energies of its states into file.gst.
+                Assert.Contains("N o r m a l    t e r m i n a t i o n", File.ReadAllText(Path.Combine(dir, "solve.out")));
+                Assert.True(File.Exists(Path.Combine(dir, "file.gst")));
+                // file.actres names the reader, its folders (the run's) and the steps of the d3plot written.
+                string[] actres = File.ReadAllLines(Path.Combine(dir, "file.actres"));
+                Assert.Equal("READER DynaReaderWrapperClass", actres[2]);
+                string[] infos = actres.Where(l => l.StartsWith("READERINFO ")).Select(l => l.Substring(11)).ToArray();
+                double[] steps = actres.Skip(3 + infos.Length).Select(l => double.Parse(l, System.Globalization.CultureInfo.InvariantCulture)).ToArray();
+                Assert.Equal(0.0, steps.First());
+                Assert.Equal(0.001, steps.Last(), 6);
+
+                var reader = model.Extension.GetReader("DynaReaderWrapperClass", infos);
+                Assert.Equal(steps.Length, reader.GetStepValues().Count());
+                Assert.Equal(steps.Last(), reader.GetStepValues().Last(), 12);
+                reader.SetCurrentStep(P095.Step.BySet(steps.Length));
+                var displacement = new P095.Collector(3);
+                reader.GetValues("U", displacement);
+                Assert.Equal(new[] { 0.0, 0, 0 }, displacement.Values);
             }
         }
     }

@@ -1,0 +1,240 @@
+// Stand-in of the LSDYNA solver programs (lsdyna_sp, lsdyna_dp) that 096's SolverEngine runs (see README). The solver
+// is not rebuilt: this program reads the keyword deck it is given (I=<deck>, in its working directory), takes the
+// model's nodes, solid elements and parts, the end time (*CONTROL_TERMINATION) and the plot interval
+// (*DATABASE_BINARY_D3PLOT), and keeps the model at rest from time 0 to the end time: it computes no motion. After
+// three seconds it writes what the extension reads back: the message file "messag" (also on its standard output),
+// the ASCII "glstat" and "matsum" files of each state, "status.out", and the d3plot family in the layout 095's reader
+// reads (4-byte words for lsdyna_sp, 8-byte for lsdyna_dp). A deck it cannot read ends in an error termination.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+
+namespace LSDynaStandIn
+{
+    public static class Program
+    {
+        internal static readonly CultureInfo Inv = CultureInfo.InvariantCulture;
+
+        public static int Main(string[] args)
+        {
+            string program = args.Length > 0 ? args[0] : "lsdyna_sp";
+            string deck = Argument(args, "I=");
+            using (var messag = new StreamWriter("messag"))
+            {
+                Action<string> say = line => { messag.WriteLine(line); Console.WriteLine(line); };
+                say(" " + program + " (stand-in): " + string.Join(" ", args.Skip(1)));
+                Model model;
+                try
+                {
+                    model = Model.Read(deck);
+                }
+                catch (Exception e)
+                {
+                    say(" *** Error " + e.Message);
+                    say(" E r r o r   t e r m i n a t i o n");
+                    return 1;
+                }
+                say(string.Format(Inv, " input of {0}: {1} nodes, {2} solid elements, {3} parts", deck, model.Nodes.Count, model.Solids.Count, model.Parts.Count));
+                // A run lasts three seconds at least, longer than the editor's default interval (2.5 s) between two
+                // looks at the message file and the program's output, so they are followed as a real run's are.
+                System.Threading.Thread.Sleep(3000);
+                double[] times = model.StateTimes();
+                double step = times.Length > 1 ? times[1] - times[0] : model.EndTime;
+                WriteGlstat(times, step);
+                WriteMatsum(times, model.Parts);
+                new D3plot(program == "lsdyna_dp" ? 8 : 4).Write("d3plot", model, times);
+                File.WriteAllText("status.out", string.Format(Inv, " time {0:E5} of {1:E5}\n", times.Last(), model.EndTime));
+                for (int i = 0; i < times.Length; i++)
+                    say(string.Format(Inv, " write d3plot file  {0,12:E4}", times[i]));
+                say(" N o r m a l    t e r m i n a t i o n");
+            }
+            return 0;
+        }
+
+        /// <summary>The value of an argument "K=v" or "K= v".</summary>
+        private static string Argument(string[] args, string key)
+        {
+            int i = Array.FindIndex(args, a => a.StartsWith(key, StringComparison.OrdinalIgnoreCase));
+            if (i < 0)
+                return null;
+            string value = args[i].Substring(key.Length);
+            return value.Length > 0 || i + 1 >= args.Length ? value : args[i + 1];
+        }
+
+        private static void WriteGlstat(double[] times, double step)
+        {
+            using (var w = new StreamWriter("glstat"))
+            {
+                for (int i = 0; i < times.Length; i++)
+                {
+                    w.WriteLine(" dt of cycle {0} is controlled by the end time", i);
+                    foreach (string label in new[] { "time", "time step", "kinetic energy", "internal energy", "external work", "total energy" })
+                        w.WriteLine(string.Format(Inv, " {0}{1}  {2:E5}", label, new string('.', 30 - label.Length), label == "time" ? times[i] : label == "time step" ? step : 0.0));
+                }
+            }
+        }
+
+        private static void WriteMatsum(double[] times, List<int> parts)
+        {
+            using (var w = new StreamWriter("matsum"))
+            {
+                foreach (double t in times)
+                {
+                    w.WriteLine(string.Format(Inv, " time = {0:E5}", t));
+                    foreach (int part in parts)
+                        w.WriteLine(string.Format(Inv, " mat.#={0,8}   inten=  {1:E4}     kinen=  {1:E4}     eroded_ie=  {1:E4}", part, 0.0));
+                }
+            }
+        }
+    }
+
+    /// <summary>The part of the deck the stand-in uses.</summary>
+    public sealed class Model
+    {
+        public readonly List<int> NodeIds = new List<int>();
+        public readonly List<double[]> Nodes = new List<double[]>();
+        /// <summary>Element id, part id, then its node ids.</summary>
+        public readonly List<int[]> Solids = new List<int[]>();
+        public readonly List<int> Parts = new List<int>();
+        public double EndTime;
+        public double PlotInterval;
+
+        public static Model Read(string path)
+        {
+            if (string.IsNullOrEmpty(path) || !File.Exists(path))
+                throw new FileNotFoundException("the input file does not exist: " + path);
+            var model = new Model();
+            string keyword = null;
+            int row = 0;
+            int[] pending = null;
+            foreach (string raw in File.ReadLines(path))
+            {
+                if (raw.StartsWith("$"))
+                    continue;
+                if (raw.StartsWith("*"))
+                {
+                    keyword = raw.Trim().ToUpperInvariant();
+                    row = 0;
+                    continue;
+                }
+                string[] f = raw.Split(new[] { ' ', ',', '\t' }, StringSplitOptions.RemoveEmptyEntries);
+                if (f.Length == 0)
+                    continue;
+                row++;
+                if (keyword == "*NODE")
+                {
+                    model.NodeIds.Add(int.Parse(f[0], Program.Inv));
+                    model.Nodes.Add(f.Skip(1).Take(3).Select(v => double.Parse(v, Program.Inv)).ToArray());
+                }
+                else if (keyword != null && keyword.StartsWith("*ELEMENT_SOLID"))
+                {
+                    // "eid pid n1 .. n8" on one line, or "eid pid" and the nodes on the next (10-node format).
+                    int[] values = f.Select(v => int.Parse(v, Program.Inv)).ToArray();
+                    if (pending != null)
+                    {
+                        model.Solids.Add(pending.Concat(values).ToArray());
+                        pending = null;
+                    }
+                    else if (values.Length == 2)
+                        pending = values;
+                    else
+                        model.Solids.Add(values);
+                }
+                else if (keyword != null && keyword.StartsWith("*PART") && row == 2)
+                    model.Parts.Add(int.Parse(f[0], Program.Inv));
+                else if (keyword == "*CONTROL_TERMINATION" && row == 1)
+                    model.EndTime = double.Parse(f[0], Program.Inv);
+                else if (keyword == "*DATABASE_BINARY_D3PLOT" && row == 1)
+                    model.PlotInterval = double.Parse(f[0], Program.Inv);
+            }
+            if (model.Nodes.Count == 0)
+                throw new InvalidDataException("the model has no nodes");
+            if (model.EndTime <= 0)
+                throw new InvalidDataException("the end time is not set (*CONTROL_TERMINATION)");
+            return model;
+        }
+
+        /// <summary>Time 0, then every plot interval up to the end time, and the end time.</summary>
+        public double[] StateTimes()
+        {
+            var times = new List<double> { 0.0 };
+            double interval = PlotInterval > 0 ? Math.Max(PlotInterval, EndTime / 1000) : EndTime;
+            for (int k = 1; k * interval < EndTime * (1 - 1e-9); k++)
+                times.Add(k * interval);
+            times.Add(EndTime);
+            return times.ToArray();
+        }
+    }
+
+    /// <summary>
+    /// The d3plot family: the control words, the geometry (nodes, 8-node solids, a 4-node tetrahedron or 10-node
+    /// tetrahedron written as a degenerate hexahedron on its corners), the identifier section with the user ids,
+    /// then a state a time: time, global values (zero), coordinates, displacements are in the coordinates,
+    /// velocities (zero), and for each solid six stresses and the plastic strain (zero: the model is at rest).
+    /// </summary>
+    public sealed class D3plot
+    {
+        private readonly int _wordSize;
+        private BinaryWriter _w;
+
+        public D3plot(int wordSize)
+        {
+            _wordSize = wordSize;
+        }
+
+        private void I(long v) { if (_wordSize == 4) _w.Write((int)v); else _w.Write(v); }
+        private void F(double v) { if (_wordSize == 4) _w.Write((float)v); else _w.Write(v); }
+
+        public void Write(string path, Model model, double[] times)
+        {
+            List<int> parts = model.Parts.Count > 0 ? model.Parts : model.Solids.Select(s => s[1]).Distinct().ToList();
+            int globals = 7 + 6 * parts.Count;
+            var index = new Dictionary<int, int>();
+            for (int n = 0; n < model.NodeIds.Count; n++)
+                index[model.NodeIds[n]] = n + 1;
+            using (_w = new BinaryWriter(File.Create(path)))
+            {
+                _w.Write(new byte[10 * _wordSize]); // title
+                foreach (long v in new long[] { 0, 0, 0, 0 }) I(v); // run time, date, machine, code
+                F(960); // version
+                // ndim, nodes, icode, globals, it, iu, iv, ia, solids, solid materials, 2 unused, values a solid,
+                // beams (none, their materials and values), shells (idem), neiph, neips, maxint, sph (2),
+                // narbs, thick shells (3), ioshl1-4, then 17 words unused here.
+                foreach (long v in new long[] { 4, model.Nodes.Count, 0, globals, 0, 1, 1, 0, model.Solids.Count, parts.Count, 0, 0, 7,
+                    0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 1, 0, 0, 0, 1000, 1000, 0, 0 })
+                    I(v);
+                for (int i = 0; i < 17; i++) I(0);
+                foreach (double[] x in model.Nodes)
+                    foreach (double c in x) F(c);
+                foreach (int[] solid in model.Solids)
+                {
+                    int[] nodes = solid.Skip(2).Select(id => index[id]).ToArray();
+                    if (nodes.Length == 4 || nodes.Length == 10)
+                        nodes = nodes.Take(4).Concat(Enumerable.Repeat(nodes[3], 4)).ToArray();
+                    foreach (int n in nodes.Take(8)) I(n);
+                    I(parts.IndexOf(solid[1]) + 1);
+                }
+                // Identifier section: user numbering of nodes and solids, and of the materials (parts).
+                foreach (long v in new long[] { 0, 0, 0, 0, 0, model.Nodes.Count, model.Solids.Count, 0, 0, 0 }) I(v);
+                for (int i = 0; i < 6; i++) I(0);
+                foreach (int id in model.NodeIds) I(id);
+                foreach (int[] solid in model.Solids) I(solid[0]);
+                foreach (int part in parts) I(part);
+                for (int i = 0; i < parts.Count; i++) I(1);
+                for (int i = 0; i < parts.Count; i++) I(i + 1);
+                foreach (double t in times)
+                {
+                    F(t);
+                    for (int g = 0; g < globals; g++) F(0);
+                    foreach (double[] x in model.Nodes)
+                        foreach (double c in x) F(c);
+                    for (int n = 0; n < 3 * model.Nodes.Count; n++) F(0);
+                    for (int n = 0; n < 7 * model.Solids.Count; n++) F(0);
+                }
+                F(-999999.0);
+            }
+        }
+    }
+}
