@@ -121,11 +121,11 @@ namespace LSDynaSolverExtension
 
         protected void WriteControlHourglass(StreamWriter file)
         {
-            string type = SolverSetting(Solver, "Hourglass Controls", "Hourglass Type");
-            long ihq;
+            // The number of the type chosen, which the type's controller keeps in Id (0: program controlled).
+            long ihq = (long)SolverNumber(Solver, "Hourglass Controls", "Id", 0);
             file.Write(new KWDyna.ControlHourglass
             {
-                ihq = long.TryParse(type, NumberStyles.Integer, CultureInfo.InvariantCulture, out ihq) ? ihq : 1,
+                ihq = ihq > 0 ? ihq : 1,
                 qh = SolverNumber(Solver, "Hourglass Controls", "Hourglass Coefficient", 0.1)
             });
         }

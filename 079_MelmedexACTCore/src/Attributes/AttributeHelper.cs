@@ -445,7 +445,13 @@ namespace Melmedex.ACT.Core.Attributes
                 PropertyInfo propertyControllerClass = tag.GetType().GetProperty("Class");
                 if (propertyControllerClass != null)
                 {
-                    controller = extension.CreateObjectController(propertyControllerClass.GetValue(tag, null) as string, obj);
+                    string className = propertyControllerClass.GetValue(tag, null) as string;
+                    // A property's controller is made for the property of its entity (api, entity, property).
+                    var property = obj as SimProperty;
+                    if (property != null && property.Entity != null)
+                        controller = extension.CreateObjectController(className, property.Entity.UserEntity, obj);
+                    if (controller == null)
+                        controller = extension.CreateObjectController(className, obj);
                     // Runs first so the explicit Callbacks entries run after it and can override
                     // fields set from the controller.
                     InitializeCallbacks(obj, false, controller, tag.GetType(), extension.ScriptScope, extension.ApplicationContext.ApplicationAPI);
