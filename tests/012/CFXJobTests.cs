@@ -304,6 +304,36 @@ namespace Melmedex.Tests.P012
         }
 
         [Fact]
+        public void TheCoupledUpdateRunsTheSolverAsAParticipantOfTheCouplingServiceWhichRefusesWithoutALicence()
+        {
+            GiveTheSetupASolverInputFile();
+            // The coupling service's stand-in is <install>/AFD/bin/afd, built beside the start.
+            Environment.SetEnvironmentVariable("MELMEDEX_INSTALL_DIR", Path.GetDirectoryName(new Uri(typeof(JournalRunner).Assembly.CodeBase).LocalPath));
+            try
+            {
+                Assert.Equal(1, runner.Run(new[]
+                {
+                    "Schematic.CreateSystemFromTemplate Template=\"System Coupling\" -> sc",
+                    "Schematic.GetContainer System=$sc ComponentName=CouplingSetupCellTemplate -> coupling",
+                    "Schematic.GetContainer System=$sc ComponentName=CouplingSolutionCellTemplate -> coupled",
+                    "CFX.AcquireSetupCouplingConnection Container=$setup CouplingServerContainer=$coupled",
+                    "MultiphysicsCoupling.UpdateSetup Container=$coupling",
+                    "Schematic.GetComponent System=$sc Name=CouplingSolutionCellTemplate -> cell",
+                    "Schematic.UpdateComponent Component=$cell",
+                }));
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("MELMEDEX_INSTALL_DIR", null);
+            }
+            // The solver was told where the coupling service listens; its output file says why it did not start.
+            string run = Path.Combine(Solution().GetCellDirectory(runner.Session.CommandManager.RootContext), "duct_001.out");
+            string text = File.ReadAllText(run);
+            Assert.Contains("Coupling service: 127.0.0.1:", text);
+            Assert.Contains("no licence is available to the CFX solver", text);
+        }
+
+        [Fact]
         public void TheCellsMenusImportACaseAndClearTheExecutionControlWhereTheyAreOffered()
         {
             string source = Path.Combine(folder, "duct.cfx");

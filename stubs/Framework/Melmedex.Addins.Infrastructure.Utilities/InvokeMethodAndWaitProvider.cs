@@ -5,13 +5,13 @@ using Melmedex.Core.DataModel.ProjectSystem;
 
 namespace Melmedex.Addins.Infrastructure.Utilities
 {
-    /// <summary>Runs the named command with the container among its arguments, in the current context.</summary>
+    /// <summary>Runs the container's method of that name (the command its add-in offers for that container's type), in the current context.</summary>
     public partial class InvokeMethodAndWaitProvider : IInvokeMethodAndWaitProvider
     {
         public void InvokeAndWait(DataContainerReference container, string commandName, ArgumentDictionary arguments)
         {
             if (!arguments.ContainsKey("Container")) arguments.Add("Container", container);
-            CurrentContext.AsCommandContext.InvokeAsync(commandName, arguments).Wait();
+            CurrentContext.AsCommandContext.InvokeMethodAndWait(container, commandName, arguments);
         }
     }
 }

@@ -5,13 +5,13 @@ using Melmedex.Core.DataModel.ProjectSystem;
 
 namespace Melmedex.Addins.Infrastructure.Utilities
 {
-    /// <summary>Starts the named command with the container among its arguments.</summary>
+    /// <summary>Starts the container's method of that name (the command its add-in offers for that container's type).</summary>
     public partial class InvokeMethodAsyncProvider : IInvokeMethodAsyncProvider
     {
         public ICommandAsyncResultProvider InvokeAsync(IFullContext context, DataContainerReference container, string commandName, ArgumentDictionary arguments)
         {
             if (!arguments.ContainsKey("Container")) arguments.Add("Container", container);
-            return new Result(context.InvokeAsync(commandName, arguments));
+            return new Result(context.InvokeMethodAsync(container, commandName, arguments));
         }
 
         private sealed class Result : ICommandAsyncResultProvider
