@@ -199,7 +199,7 @@ namespace Melmedex.DesignXplorer.Automation
         public Melmedex.DesignXplorer.API.Common.enumSimulationType Type { get { return _internalObject.Type; } }
 
         [PublishedAPI]
-        public Melmedex.DesignXplorer.ParameterManager.ParameterNature Nature { get { return _internalObject.Nature; } }
+        public Melmedex.DesignXplorer.ParameterManager.ParameterNature Nature { get { return (Melmedex.DesignXplorer.ParameterManager.ParameterNature)_internalObject.Nature; } }
 
         /// <summary>
         /// The explicit (double) cast is repeated on each numeric getter below; if the underlying

@@ -609,6 +609,23 @@ namespace Melmedex.DesignXplorer.Commands
             }
         }
 
+        /// <summary>The design sets of the list that are not solved yet, in list order (an empty list for none).</summary>
+        protected static List<IDesignSet> CollectUnsolvedDesignSets(IListCpp pList)
+        {
+            var unsolved = new List<IDesignSet>();
+            if (pList != null)
+            {
+                foreach (IDesignSet designSet in pList)
+                {
+                    if (!designSet.IsSolved)
+                    {
+                        unsolved.Add(designSet);
+                    }
+                }
+            }
+            return unsolved;
+        }
+
         public void OptimizeDesignSetsUpdateOrder(IListCpp pList)
         {
             if (pList == null)

@@ -354,7 +354,7 @@ namespace Melmedex.DesignXplorer.Commands
             {
                 string type = dataObject.GetDataIdentifier().Type;
 
-                if (type == InputParameterDataObject.DataType)
+                if (type == InputParameterDataObject.EntityType)
                 {
                     var srcInput = dataObject as InputParameterDataObject;
                     var newInput = new InputParameterDataObject(srcInput, targetContainer);
@@ -374,7 +374,7 @@ namespace Melmedex.DesignXplorer.Commands
                         }
                     }
                 }
-                else if (type == OutputParameterDataObject.DataType)
+                else if (type == OutputParameterDataObject.EntityType)
                 {
                     var newOutput = new OutputParameterDataObject(dataObject as OutputParameterDataObject, targetContainer);
                 }

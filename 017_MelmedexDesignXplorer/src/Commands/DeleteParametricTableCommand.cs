@@ -51,7 +51,7 @@ namespace Melmedex.DesignXplorer.Commands
         public void Execute(IFullContext context)
         {
             DataModel.EvaluationContainer evaluationContainer = null;
-            List<DataObjects.DataObject> currentObjects = new List<DataObjects.DataObject>();
+            List<DataObject> currentObjects = new List<DataObject>();
             foreach (DataReference reference in this.ParametricTables)
 			{
 				if (!reference.IsAlive)

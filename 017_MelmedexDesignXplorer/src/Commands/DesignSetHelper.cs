@@ -937,7 +937,7 @@ namespace Melmedex.DesignXplorer.Commands
                             {
                                 // discrete value check :
                                 // -> verify that the parameterValue is one the existing discrete
-                                if (inputParam.DiscreteType == InputParameterDataObject.enumDiscreteParameterType.eDiscreteInteger)
+                                if (inputParam.DiscreteType == InputParameterDataObject.enumDiscreteType.eInteger)
                                 {
                                     int integerValue;
                                     if (int.TryParse(inputValueString, out integerValue))

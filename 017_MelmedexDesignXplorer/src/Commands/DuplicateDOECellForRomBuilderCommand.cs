@@ -29,7 +29,7 @@ namespace Melmedex.DesignXplorer.Commands
 
         internal override void PostAddContainerToProject(IFullContext context)
         {
-            CreateDiscreteLevels(context, this.NewContainerObj);
+            BaseCreateCellCommand.CreateDiscreteLevels(context, this.NewContainerObj);
             DataReference dataContext;
             using (((IReadLockContainer)context).ContainerReadLock(this.Container))
             {

@@ -38,7 +38,7 @@ namespace Melmedex.DesignXplorer.Commands
 
         internal override void PostAddContainerToProject(IFullContext context)
         {
-            CreateDiscreteLevels(context, this.NewContainerObj);
+            BaseCreateCellCommand.CreateDiscreteLevels(context, this.NewContainerObj);
             //Change Input type to Uncertainty
             List<DataReference> lstParameters;
             using (NewContainerObj.LockForReads(context))

@@ -735,10 +735,10 @@ namespace Melmedex.DesignXplorer.Commands {
 
                         IParameterItf lParamItf;
                         if (parametersType == "InputParameter") {
-                            lParamItf = paramSetHelper.First(paramType: (int)enumParametersTypes.eInParameter);
+                            lParamItf = paramSetHelper.First((int)enumParametersTypes.eInParameter);
                         }
                         else {
-                            lParamItf = paramSetHelper.First(paramType: (int)enumParametersTypes.eOutParameter);
+                            lParamItf = paramSetHelper.First((int)enumParametersTypes.eOutParameter);
                         }
                         while (lParamItf != null) {
                             DataReference lParamDataRef;

@@ -40,7 +40,7 @@ namespace Melmedex.DesignXplorer.Commands
             // nature, or any unrecognised property name, silently does nothing.
             if ((propertyName == "LowerBound") || (propertyName == "UpperBound"))
             {
-                if (paramObj.Nature == InputParameterNature.NonDiscrete)
+                if (paramObj.Nature == InputParameterDataObject.enumParameterNature.eNatureContinuous)
                 {
                     using (context.ContainerWriteLock(parameter.Container))
                     {

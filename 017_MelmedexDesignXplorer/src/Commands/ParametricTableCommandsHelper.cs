@@ -278,7 +278,7 @@ class ParametricTableCommandsHelper
             {
                 // Level-type discrete parameters take an integer index. Any text that is not an
                 // integer is rejected here rather than stored.
-                if (prp.DiscreteType == InputParameterDataObject.enumParameterDiscreteType.eDTypeLevel)
+                if (prp.DiscreteType == InputParameterDataObject.enumDiscreteType.eInteger)
                 {
                     int idx;
                     if (Int32.TryParse(value, out idx))

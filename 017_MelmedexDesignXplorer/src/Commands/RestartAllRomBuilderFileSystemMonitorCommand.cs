@@ -15,6 +15,12 @@ namespace Melmedex.DesignXplorer.Commands
   public partial class RestartAllRomBuilderFileSystemMonitorCommand :
     ICommand
   {
+    /// <summary>Runs the command as its invoker does (callers name the command).</summary>
+    public static void InvokeAndWait(IProtectedContext context)
+    {
+        RestartAllRomBuilderFsmInvoker.InvokeAndWait(context);
+    }
+
     public void Execute(IFullContext context)
     {
         // Only containers of the DOE type are visited; an empty project does nothing.

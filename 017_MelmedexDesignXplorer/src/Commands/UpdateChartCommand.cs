@@ -97,7 +97,7 @@ namespace Melmedex.DesignXplorer.Commands
         }
 
 
-        public static void InvokeAndWait(Melmedex.Core.Commands.IProtectedContext context, Melmedex.Core.DataModel.DataReference Chart, System.Collections.Generic.List<System.String> ModifiedProperties, System.Boolean Force)
+        public static void InvokeAndWait(Melmedex.Core.Commands.IProtectedContext context, Melmedex.Core.DataModel.DataReference Chart, System.Collections.Generic.List<System.String> ModifiedProperties = null, System.Boolean Force = false)
         {
             UpdateChartCommand command = new UpdateChartCommand();
             command.SetChart(Chart);

@@ -389,7 +389,7 @@ namespace Melmedex.DesignXplorer.DataModel {
                 // counts.
                 foreach ( var outputRef in Melmedex.DesignXplorer.Commands.Addin.GetOutputsFromContainerNoLock( context, Container.ContainerReference ) ) {
                     var obj = magic.GetDataObject<OptimizationCriterionDataObject>( outputRef.Name );
-                    if ( obj.ObjectiveType != enumObjectiveType.Constraint ) {
+                    if ( obj.ObjectiveType != enumGoalType.Constraint ) {
                         var param = context.Project.Bind<DXParameterDataObject>( outputRef );
                         return param.DataUnits;
                     }
@@ -411,7 +411,7 @@ namespace Melmedex.DesignXplorer.DataModel {
 
                 foreach ( var outputRef in Melmedex.DesignXplorer.Commands.Addin.GetOutputsFromContainerNoLock( context, Container.ContainerReference ) ) {
                     var obj = magic.GetDataObject<OptimizationCriterionDataObject>( outputRef.Name );
-                    if ( obj.ObjectiveType != enumObjectiveType.Constraint ) {
+                    if ( obj.ObjectiveType != enumGoalType.Constraint ) {
                         var param = context.Project.Bind<DXParameterDataObject>( outputRef );
                         return param.QuantityName;
                     }

@@ -80,6 +80,11 @@ namespace Melmedex.DesignXplorer.DataModel
         OPT_SeekObjectiveNotSupported = 1UL << 59,
         OPT_LessThanConstraintNotSupported = 1UL << 60,
         OPT_GreaterThanConstraintNotSupported = 1UL << 61,
-        OPT_EqualToConstraintNotSupported = 1UL << 62
+        OPT_EqualToConstraintNotSupported = 1UL << 62,
+
+        // The spellings the version 4 to 5 conversion uses.
+        CannotRunReason_None = None,
+        CannotRunReason_NoDirectOutput = NoDirectOutput,
+        CannotRunReason_DiscreteParamForDOESpecificSchemes = DOE_SparseGridDoesNotSupportDiscrete
     }
 }

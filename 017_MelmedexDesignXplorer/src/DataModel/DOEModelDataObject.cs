@@ -1518,8 +1518,9 @@ namespace Melmedex.DesignXplorer.DataModel
             eCCDTYPE_ROT,
             eCCDTYPE_VIF_OPT,
             eCCDTYPE_G_OPT,
-            eCCDTYPE_AUTO
-
+            eCCDTYPE_AUTO,
+            eCCDTYPE_FACE = eCCDTYPE_FACE_CENT, // the spellings some callers use
+            eCCDTYPE_CIRCUMSCRIBED = eCCDTYPE_ROT
         }
 
         [Melmedex.Core.DataSpecs.SpecAttribute( OptionLabels = new string[] 
@@ -1541,6 +1542,9 @@ namespace Melmedex.DesignXplorer.DataModel
         #region Statics and constants
 
         public const string EntityType = "DOEModel";
+
+        /// <summary>The type string of a DOE model.</summary>
+        public const string DataModelObjectCategory = EntityType;
         public const string MELMEDEX_CCD = "MELMEDEX_CCD", MELMEDEX_OSFD = "MELMEDEX_OSFD", MELMEDEX_BBD = "MELMEDEX_BBD", MELMEDEX_USER = "MELMEDEX_USER", MELMEDEX_CUSTOMOSFD = "MELMEDEX_CUSTOMOSFD", MELMEDEX_SPARSEGRID = "MELMEDEX_SPARSEGRID",
         MELMEDEX_LHS = "MELMEDEX_LHS";
 

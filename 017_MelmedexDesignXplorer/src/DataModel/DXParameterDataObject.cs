@@ -340,7 +340,7 @@ namespace Melmedex.DesignXplorer.DataModel
         /// The full name is "IMID - ProjectDisplayText", or the parameter caption when there is no
         /// project text; otherwise, and whenever no parameter is adapted, just IMID.
         /// </summary>
-        public string GetDisplayName(bool fullName)
+        public string GetDisplayName(bool fullName = false)
         {
             if (fullName && IsLoaded)
             {

@@ -22,6 +22,8 @@ namespace Melmedex.DesignXplorer.DataModel
 		Error = 4, /// <summary>Indicates that the data node encountered an error during the last refresh.</summary>
 		/// <summary>Indicates that the node should be refreshed on the next pass. This is not particularly intuitive to people outside the DesignXplorer team and should not be used by code outside of the team.</summary>
 		RefreshRequired = 8,
+		/// <summary>Indicates that the state does not apply to the entity (a source of values it does not have).</summary>
+		NotApplicable = 16,
 		/// <summary>
 		/// Combined value 5 (1|4); a state holding both OutOfDate and Error compares equal to this
 		/// member.

@@ -1217,8 +1217,8 @@ namespace Melmedex.DesignXplorer.DataModel
         /// <param name="context"></param>
         private void CreateEvaluations(IProtectedContext context)
         {
-            CreateEvaluationCommand.InvokeAndWait(context, Model, Addin.MainEvaluation);
-            CreateEvaluationCommand.InvokeAndWait(context, Model, Addin.ChartEvaluation);
+            CreateEvaluationCommand.InvokeAndWait(context, Model, EntityNames.MainEvaluation);
+            CreateEvaluationCommand.InvokeAndWait(context, Model, EntityNames.ChartEvaluation);
         }
     }
 }

@@ -257,7 +257,7 @@ namespace Melmedex.DesignXplorer.DataModel
 
                                 }
 
-                                if (criterion.Constraint != enumConstraintType.NONE && criterion.ConstraintHandling == enumConstraintHandling.EXCLUDE)
+                                if (criterion.Constraint != enumConstraintType.NONE && criterion.ConstraintHandling == enumConstraintHandlingType.EXCLUDE)
 
                                 {
 

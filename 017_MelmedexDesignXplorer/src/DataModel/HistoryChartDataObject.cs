@@ -523,7 +523,7 @@ namespace Melmedex.DesignXplorer.DataModel
 
                     // Chart
                     // Set the Chart title
-                    if (optimizationCriterion.ObjectiveType != enumObjectiveType.NotDefined ||
+                    if (optimizationCriterion.ObjectiveType != enumGoalType.NotDefined ||
                         optimizationCriterion.ConstraintType != enumConstraintType.Unconstrained)
                     {
                         this._title = Message.Format("History Chart of {0} ({1})", optimizationCriterion.Name, optimizationCriterion.DisplayText);

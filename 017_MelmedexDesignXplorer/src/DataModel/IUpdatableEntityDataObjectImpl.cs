@@ -16,6 +16,9 @@ namespace Melmedex.DesignXplorer.DataModel
     public abstract class IUpdatableEntityDataObjectImpl 
         : DataObject, IUpdatableEntity, IRefreshableEntity
     {
+        /// <summary>The name of the IsUpToDate property.</summary>
+        public const string PropertyIsUpToDate = IUpdatableEntityDataObjectImplEntityProperties.IsUpToDate;
+
         /// <summary>
         /// Setting this true gives UpToDate and setting it false gives OutOfDate, dropping any
         /// other state flags.

@@ -31,7 +31,7 @@ using DiscreteParam = Melmedex.DesignXplorer.ParameterManager.IDiscreteItf;
 namespace Melmedex.DesignXplorer.DataModel
 {
     [DataEntity(InputParameterDataObject.EntityType, MemberApplicabilityHandler = typeof(InputParameterDataObjectMemberApplicabilityHandler), IsParameterizable = false, Exposure = ExposureLevel.Basic)]
-    public class InputParameterDataObject : DXParameterDataObject, IDXTabularData
+    public class InputParameterDataObject : DXParameterDataObject, IDXTabularData, IDXSheetInfo
     {
         #region Public enums
 
@@ -41,7 +41,9 @@ namespace Melmedex.DesignXplorer.DataModel
             eString,
             eOptionString,
             eFileString,
-            eIntegers = eInteger // the spelling some callers use
+            eIntegers = eInteger, // the spellings some callers use
+            eDiscreteTypeDiscrete = eInteger,
+            eDiscreteContinuous = eInteger
         }
 
         [Spec(OptionLabels = new[] { "Continuous", "Usability", "Discrete" })]
@@ -50,7 +52,8 @@ namespace Melmedex.DesignXplorer.DataModel
             eNatureContinuous,
             [Obsolete("Instead of defining a usability parameter, define a continuous parameter with the UseManufacturableValues set to True.")]
             eNatureUsability,   // obsolete in V8
-            eNatureDiscrete
+            eNatureDiscrete,
+            eNatureContinu = eNatureContinuous // the spelling a caller uses
         }
 
         #endregion
@@ -1669,7 +1672,7 @@ namespace Melmedex.DesignXplorer.DataModel
                 {
                     return;
                 }
-                distType = distItf.Type;
+                distType = (API.Common.enumDistributionType)distItf.Type;
             }
 
             switch (distType)

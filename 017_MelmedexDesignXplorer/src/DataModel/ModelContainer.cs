@@ -840,7 +840,7 @@ namespace Melmedex.DesignXplorer.DataModel
 					// The setting read takes Addin.Locker.
 					lock (Addin.Locker)
 					{
-						inconsistentAttributes = (bool) doeModelDataObject.AdaptedObject.GetSetting(Addin.DOE_InconsistentSettingID);
+						inconsistentAttributes = (bool) doeModelDataObject.AdaptedObject.get_Setting("ID_InconsistentDistributionAttributes");
 					}
 
 					doeModelDataObject.State.CheckCannotRunReasons(

@@ -1449,7 +1449,7 @@ namespace Melmedex.DesignXplorer.DataModel
         /// returned. For optimization and DOE models, the method name and the active method
         /// settings are added after the model's own settings.
         /// </summary>
-        public virtual List<Pair<string, string>> GetActivePropertiesCurrentValues(IQueryContext context, bool forceUpdate)
+        public virtual List<Pair<string, string>> GetActivePropertiesCurrentValues(IQueryContext context, bool forceUpdate = false)
         {
             if (forceUpdate || AreModelPropertiesOutOfDate(context))
             {
@@ -1541,7 +1541,7 @@ namespace Melmedex.DesignXplorer.DataModel
             return _modelProperties;
         }
 
-        public virtual List<Pair<string, string>> GetOutputPropertiesCurrentValues(IQueryContext context, bool forceUpdate)
+        public virtual List<Pair<string, string>> GetOutputPropertiesCurrentValues(IQueryContext context, bool forceUpdate = false)
         {
             var newProperties = new List<Pair<string, string>>();
 
@@ -1968,7 +1968,7 @@ namespace Melmedex.DesignXplorer.DataModel
         {
         }
 
-        protected void CreateParametricVariablesForParametricTable(IFullContext context, DataReference table, bool usabilityAreLevelBased, bool hasReportImage)
+        protected void CreateParametricVariablesForParametricTable(IFullContext context, DataReference table, bool usabilityAreLevelBased = false, bool hasReportImage = false)
         {
             IDXTabularData data = context.Project.TryBind<IDXTabularData>(table);
 

@@ -112,6 +112,11 @@ namespace Melmedex.DesignXplorer.DataModel
         IsNotSynchronizedWithParameterSet = 0x2,
 
         /// <summary>
+        /// IsRetained property constant.
+        /// </summary>
+        IsRetained = 0x4,
+
+        /// <summary>
         /// CannotRun property constant.
         /// </summary>
         CannotRun = 0x8,

@@ -493,13 +493,13 @@ namespace Melmedex.DesignXplorer.DataModel
 
 						try
 						{
-							samples = SessionManager.Item(DXContextName).SimulationDataRepository.SamplesCollection.Item(this.InitialSamples).Matrix;
+							samples = Addin.SessionManager.Item(DXContextName).SimulationDataRepository.SamplesCollection.Item(this.InitialSamples).Matrix;
 						}
 						catch (InvalidCastException exc)
 						{
 							TraceWriter.WriteLine("OptimizationModelDataObject: {0}", new Object[] { exc.ToString() });
 							samples = new DXMatrix2D();
-                            SessionManager.Item(DXContextName).SimulationDataRepository.SamplesCollection.Item(this.InitialSamples).GetMatrix(samples);
+                            Addin.SessionManager.Item(DXContextName).SimulationDataRepository.SamplesCollection.Item(this.InitialSamples).GetMatrix(samples);
 						}
 
 						// The sample count is taken as the upper bound of dimension 2 of the

@@ -410,7 +410,7 @@ namespace Melmedex.DesignXplorer.DataModel
                                                         if (discreteLevel == null)
                                                                 return false;
 
-                                                        if (dxInputValue.DiscreteType == DiscreteParameterDataObject.enumManagedParameterType.Int32)
+                                                        if (dxInputValue.DiscreteType == InputParameterDataObject.enumDiscreteType.eInteger)
                                                         {
                                                                 parameterValue = new DiscreteIntegerInputParameterValue((int)discreteLevel.Value, discreteLevel.Index, levelReference);
                                                         }
@@ -938,7 +938,7 @@ namespace Melmedex.DesignXplorer.DataModel
                                                                 DataReference level = param.GetLevelEntity(context, value);
                                                                 DiscreteLevelDataObject levelDataObject = context.Project.Bind<DiscreteLevelDataObject>(level);
 
-                                                                if (param.DiscreteType == DiscreteParameterDataObject.enumManagedParameterType.Int32)
+                                                                if (param.DiscreteType == InputParameterDataObject.enumDiscreteType.eInteger)
                                                                 {
                                                                         inputValues.Add(dataRef, new DiscreteIntegerInputParameterValue((int)levelDataObject.Value, levelDataObject.Index, level));
                                                                 }

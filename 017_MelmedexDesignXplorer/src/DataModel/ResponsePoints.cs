@@ -490,7 +490,7 @@ namespace Melmedex.DesignXplorer.DataModel
 				var par = context.Project.TryBind<InputParameterDataObject>(item.Key);
 				if ((par != null) && (par.Nature == InputParameterDataObject.enumParameterNature.eNatureDiscrete))
 				{
-					if (par.DiscreteType == InputParameterDataObject.enumParameterType.eTypeCategorical)
+					if (par.DiscreteType == InputParameterDataObject.enumDiscreteType.eInteger)
 					{
 						Expressions[item.Key] = Convert.ToInt32(item.Value, CultureInfo.InvariantCulture);
 					}

@@ -32,6 +32,9 @@ namespace Melmedex.DesignXplorer.DataModel
 		/// </summary>
 		public const string EntityType = "ResponseSurfaceModel";
 
+		/// <summary>The name of the fitting type property.</summary>
+		public const string PropertyFittingType = ResponseSurfaceModelDataObjectEntityProperties.FittingType;
+
 		/// <summary>
 		/// The type of response surface.
 		/// </summary>

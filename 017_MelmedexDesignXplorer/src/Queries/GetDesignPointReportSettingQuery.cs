@@ -11,6 +11,12 @@ namespace Melmedex.DesignXplorer.Queries
   [DataEntityMethodForJournaling("Melmedex.DesignXplorer.Commands.Addin", "DesignPointReportSetting", "GetDesignPointReportSetting")]
   public class GetDesignPointReportSettingQuery : IQuery
   {   
+    /// <summary>Runs the query as its invoker does (callers name the query).</summary>
+    public static DataReference InvokeAndWait(IQueryContext context, DataReference Model)
+    {
+      return GetDesignPointReportSettingInvoker.InvokeAndWait(context, Model);
+    }
+
     [Parameter]
     public DataReference Model;
 
@@ -30,7 +36,7 @@ namespace Melmedex.DesignXplorer.Queries
       {
         // Only the first DesignPointReportSetting object is used; if several exist, the rest are
         // ignored.
-        var reportSettingEntity = (ParameterManager.Data.DesignPointReportSettingEntity)dataObjectContainer.GetDataObjectsByType("DesignPointReportSetting").TryFirst();
+        var reportSettingEntity = (Melmedex.ParameterManager.Data.DesignPointReportSettingEntity)dataObjectContainer.GetDataObjectsByType("DesignPointReportSetting").TryFirst();
         if (reportSettingEntity != null)
         {
           Output.SetIfNotNull(DesignPointReportSettingEntity, reportSettingEntity.GetDataReference());

@@ -28,6 +28,14 @@ namespace Melmedex.DesignXplorer.Queries
         "ResponseSurfaceModel", "GetResponsePoints")]
     public partial class GetResponsePointsesQuery : GetPointsBaseQuery, IQuery
     {
+        /// <summary>Runs the query in the calling context (callers name the query).</summary>
+        public static DataReferenceSet InvokeAndWait(IQueryContext context, DataReference Model)
+        {
+            var output = new Output<DataReferenceSet>();
+            new GetResponsePointsesQuery { Model = Model, ResponsePoints = output }.Execute(context);
+            return output.Get();
+        }
+
         /// <summary>
         /// Parent ResponseSurface model
         /// </summary>
