@@ -98,7 +98,7 @@ namespace Melmedex.DesignXplorer.Commands
             }
         }
 
-        protected internal ProgressHelper ProgressHelper { protected get; set; }
+        protected internal ProgressHelper ProgressHelper { get; set; }
         protected internal IFullContext CommandContext { protected get; set; }
 
         public bool UseRemote { get; private set; }

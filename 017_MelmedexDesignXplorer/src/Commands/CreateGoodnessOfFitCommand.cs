@@ -39,7 +39,7 @@ namespace Melmedex.DesignXplorer.Commands
     public class CreateGoodnessOfFitCommand
     {
         /// <summary>Runs the command as its invoker does (callers name the command).</summary>
-        public static DataReference InvokeAndWait(IProtectedContext context, DataReference Model, string DisplayText, Dictionary<DataReference, string> ParameterValues)
+        public static DataReference InvokeAndWait(IProtectedContext context, DataReference Model, string DisplayText = null, Dictionary<DataReference, string> ParameterValues = null)
         {
             return CreateGoodnessOfFitInvoker.InvokeAndWait(context, Model, DisplayText, ParameterValues);
         }

@@ -21,7 +21,7 @@ namespace Melmedex.DesignXplorer.Commands
     public class CreateResponsePointCommand : ICommand
     {
         /// <summary>Runs the command as its invoker does (callers name the command).</summary>
-        public static DataReference InvokeAndWait(IProtectedContext context, DataReference Model, string DisplayText, object ParameterValues)
+        public static DataReference InvokeAndWait(IProtectedContext context, DataReference Model, string DisplayText = null, object ParameterValues = null)
         {
             return CreateResponsePointInvoker.InvokeAndWait(context, Model, DisplayText, ParameterValues);
         }

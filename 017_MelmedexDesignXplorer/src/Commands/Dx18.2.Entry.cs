@@ -477,15 +477,15 @@ namespace Melmedex.DesignXplorer.Commands
       else if (entity.GetType() == typeof(SimExtensionObject))
       {
         var simeEntity = (SimExtensionObject)entity;
-        if (entity.SimDataDefinition.TargetObjectIdentifier.ObjectName == "InputParameter")
+        if (entity.SimDataDefinition.TargetObjectIdentifier.Name == "InputParameter")
         {
           DXCustomDefinition dxObject = new DXCustomDefinition();
           DXUserParameterCustomDefinition usrObject = new DXUserParameterCustomDefinition(simeEntity, dxObject);
 
           entity.BindWithApplication(usrObject, dxObject);
         }
-        else if ((entity.SimDataDefinition.TargetObjectIdentifier.ObjectName == "Objective")
-          || (entity.SimDataDefinition.TargetObjectIdentifier.ObjectName == "Constraint"))
+        else if ((entity.SimDataDefinition.TargetObjectIdentifier.Name == "Objective")
+          || (entity.SimDataDefinition.TargetObjectIdentifier.Name == "Constraint"))
         {
           DXCustomDefinition dxObject = new DXCustomDefinition();
           DXUserOptimizationCriterionCustomDefinition usrObject = new DXUserOptimizationCriterionCustomDefinition(simeEntity, dxObject);

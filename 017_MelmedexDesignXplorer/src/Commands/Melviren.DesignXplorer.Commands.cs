@@ -1327,7 +1327,7 @@ namespace Melmedex.DesignXplorer.Commands {
         /// Update result associated to a given entity. Only if the result is outdated, or if force parameter is true.
         /// Update a solved status of model corresponding to provided result entity. If results have been recomputed, update solved status.
         /// </summary>
-        public static void UpdateResultsAndStatus(IFullContext context, DataReference resultsEntity, List<string> modifiedProperties, bool force) {
+        public static void UpdateResultsAndStatus(IFullContext context, DataReference resultsEntity, List<string> modifiedProperties = null, bool force = false) {
             using (new HierarchicalProfileEntry(context.ProfileId, "UpdateResultsAndStatus")) {
                 Addin.UpdateResults(context, resultsEntity, modifiedProperties, force);
                 EvaluationContainer evalContainer;

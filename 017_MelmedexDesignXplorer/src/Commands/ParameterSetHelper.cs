@@ -242,7 +242,7 @@ namespace Melmedex.DesignXplorer.Commands
                             // The source value container is cast without a type check, so the two
                             // parameters with the same ID are expected to have the same nature.
                             // ChangeNature above makes this hold for the target.
-                            if (valueContainerTo is ContinuousItf)
+                            if (valueContainerTo is IContinuousItf)
                             {
                                 IContinuousItf continuousTo = (IContinuousItf)valueContainerTo;
                                 IContinuousItf continuousFrom = (IContinuousItf)paramFrom.ValueContainer;

@@ -51,6 +51,16 @@ namespace Melmedex.DesignXplorer.Commands
 
         #region Constructors
 
+        /// <summary>A progress helper without native subscribers.</summary>
+        public ProgressHelper(IProgressMonitor monitor, string taskTitle) : this(monitor, taskTitle, new object[0])
+        {
+        }
+
+        /// <summary>A progress helper with one native subscriber (the engine's object whose work it follows).</summary>
+        public ProgressHelper(IProgressMonitor monitor, string taskTitle, object subscriber) : this(monitor, taskTitle, new[] { subscriber })
+        {
+        }
+
         public ProgressHelper(IProgressMonitor monitor, string taskTitle, IEnumerable<object> subscribers)
         {
             _mainMonitor = monitor;

@@ -115,7 +115,7 @@ namespace Melmedex.DesignXplorer.Commands
 
         private readonly bool _registerLicenseContext;
 
-        public UpdateRegister(IQueryContext context, DataContainerReference container, bool registerLicenseContext)
+        public UpdateRegister(IQueryContext context, DataContainerReference container, bool registerLicenseContext = true)
         {
             // Registers first, so a duplicate update throws before any license context is taken.
             Singleton<UpdateMonitor>.Instance.RegisterUpdate(context, container);

@@ -89,7 +89,7 @@ namespace Melmedex.DesignXplorer.Commands
                     ModelDataObject model = context.Project.Bind<ModelDataObject>(container.Model);
                     // Only a model whose parent is a response surface can supply response-surface
                     // outputs; any other model is rejected with the point and model names.
-                    if (!model.HasParent || model.Parent.Nature != DataNature.ResponseSurface)
+                    if (!model.HasParent || model.Parent.Nature != enumMetaModelNature.enumMetaModelNature_ResponseSurface)
                         throw new ArgumentException(Message.Format("Point of name '{0}' cannot be updated for " +
                                                                    "Source={1} from Model '{2}'",
                                                                    Point.Name, Source.ToString(), container.Model.Name));

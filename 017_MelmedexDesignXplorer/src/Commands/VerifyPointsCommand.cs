@@ -11,6 +11,7 @@ using Melmedex.DesignXplorer.EvaluationManager;
 using Melmedex.DesignXplorer.Queries;
 using Melmedex.DesignXplorer.SessionManager;
 using Melmedex.DesignXplorer.Utils;
+using Melmedex.Utilities;
 
 namespace Melmedex.DesignXplorer.Commands
 {
@@ -20,6 +21,12 @@ namespace Melmedex.DesignXplorer.Commands
     {
         /// <summary>Runs the command as its invoker does (callers name the command).</summary>
         public static void InvokeAndWait(Melmedex.Core.Commands.IProtectedContext context, Melmedex.Core.DataModel.DataReference Model, object Points, bool PullFromCacheOnly)
+        {
+            VerifyPointsInvoker.InvokeAndWait(context, Model, Points, PullFromCacheOnly);
+        }
+
+        /// <summary>As above, reporting on the progress monitor given (the context's own, for the callers).</summary>
+        public static void InvokeAndWait(Melmedex.Core.Commands.IProtectedContext context, Melmedex.Core.ProgressMonitoring.IProgressMonitor progressMonitor, Melmedex.Core.DataModel.DataReference Model, object Points, bool PullFromCacheOnly)
         {
             VerifyPointsInvoker.InvokeAndWait(context, Model, Points, PullFromCacheOnly);
         }

@@ -632,7 +632,7 @@ namespace Melmedex.DesignXplorer.DataModel
                     case CannotRunReasons.OPT_TooManyGoalsDefined:
                         return "wb2qh_DXOPTASOsev";
 
-                    case Melmedex.DesignXplorer.MetaModelManager.Enums.CannotRunReasons.ParameterRelationshipNotSupported:
+                    case CannotRunReasons.ParameterRelationshipNotSupported:
                         return "wb2qh_DXOPT_ParamRelNotSup";
                 }
             }

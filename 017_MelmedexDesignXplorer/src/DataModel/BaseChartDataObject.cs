@@ -259,7 +259,7 @@ namespace Melmedex.DesignXplorer.DataModel
 			DisplayParameterFullName = (bool)Singleton<PreferencesHelper>.Instance.GetDXPreference("DX_DisplayParameterFullName");
 		}
 
-		public virtual void Update(IFullContext context, List<string> modifiedProperties)
+		public virtual void Update(IFullContext context, List<string> modifiedProperties = null)
 		{
 			ClearErrorMessage();
 		}
@@ -331,7 +331,7 @@ namespace Melmedex.DesignXplorer.DataModel
 		/// <param name="axisPropertyNames">
 		/// Names of the Axis related properties
 		/// </param>
-		protected void DuplicateGraphicsAxesProperties(IFullContext context, DataReference sourceChart, IEnumerable<string> axisPropertyNames)
+		protected void DuplicateGraphicsAxesProperties(IFullContext context, DataReference sourceChart, params string[] axisPropertyNames)
 		{
 			using (context.ContainerReadLock(sourceChart.Container))
 			{

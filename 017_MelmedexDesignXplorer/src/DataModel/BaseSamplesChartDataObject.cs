@@ -667,7 +667,7 @@ namespace Melmedex.DesignXplorer.DataModel
                 // with 3 front colours the first generated colour gets index 3, the second 2 and
                 // the third 1. Points whose colour is not in the generated set keep -1.
                 int ind = (int)noColors;
-                foreach (Melmedex.Utilities.Color C in Melmedex.Utilities.ChartColors.GradientRedBlue.Generate(noColors))
+                foreach (Melmedex.Utilities.Color C in ChartColors.GradientRedBlue.Generate(noColors))
                 {
                     List<int> colorGroup;
                     if (colorKeys.TryGetValue(C.ToString(), out colorGroup))

@@ -49,6 +49,22 @@ namespace Melmedex.DesignXplorer.DataModel
         }
 
         /// <summary>
+        /// A value without unit (the level of a discrete parameter), stored as its invariant text;
+        /// a null parameter or level is skipped.
+        /// </summary>
+        public void AddValue(Melmedex.Core.DataModel.DataReference parameter, object level)
+        {
+            if (parameter == null || level == null)
+            {
+                return;
+            }
+
+            string text = Convert.ToString(level, CultureInfo.InvariantCulture);
+            ParameterValues[parameter] = text;
+            ParameterValuesOrdered[parameter] = text;
+        }
+
+        /// <summary>
         /// Both values must be non-null or neither is stored, so primary and secondary entries stay
         /// paired.
         /// </summary>

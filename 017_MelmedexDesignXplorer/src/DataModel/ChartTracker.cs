@@ -41,7 +41,7 @@ namespace Melmedex.DesignXplorer.DataModel
             {
                 return;
             }
-            var standardDataEvent = eventInfo as Melmedex.Core.DataModel.StandardDataEvent;
+            var standardDataEvent = eventInfo as Melmedex.Core.Events.StandardDataEvent;
             if (standardDataEvent != null && standardDataEvent.Name == "EntityModified")
             {
                 var context = (IFullContext)standardDataEvent.GetData("CommandContext");

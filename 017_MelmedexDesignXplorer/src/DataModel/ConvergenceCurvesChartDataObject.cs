@@ -608,7 +608,7 @@ namespace Melmedex.DesignXplorer.DataModel
         /// </summary>
         /// <param name="context"></param>
         /// <param name="modifiedProperties"></param>
-        public override void Update(IFullContext context, List<string> modifiedProperties)
+        public override void Update(IFullContext context, List<string> modifiedProperties = null)
         {
             // Any failure marks the chart OutOfDateWithError and is logged before being rethrown,
             // so the caller still sees the exception.

@@ -16,6 +16,7 @@ namespace Melmedex.DesignXplorer.DataModel
         public const string OptimizationModel = OptimizationModelDataObject.EntityType;
         public const string ParameterRelationshipChart = ParameterRelationshipChartDataObject.EntityType;
         public const string ParameterStatistics = ParameterStatisticsDataObject.EntityType;
+        public const string ParametricContext = ParametricContextDataObject.EntityType;
         public const string ParametricTable = ParametricTableDataObject.EntityType;
         public const string ResponsePoint = ResponsePointDataObject.EntityType;
         public const string ResponseSurfaceModel = ResponseSurfaceModelDataObject.EntityType;

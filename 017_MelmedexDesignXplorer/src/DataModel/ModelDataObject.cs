@@ -1918,7 +1918,7 @@ namespace Melmedex.DesignXplorer.DataModel
         /// </summary>
         public IEnumerable<DataReference> Children(IProtectedContext context)
         {
-            var children = AdaptedObject.Children;
+            var children = (IListCpp)AdaptedObject.Children;
 
             if (children != null)
             {

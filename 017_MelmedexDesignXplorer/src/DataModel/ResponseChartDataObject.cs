@@ -276,9 +276,9 @@ namespace Melmedex.DesignXplorer.DataModel
 			// call, before First(OUTPUT) restarts the iteration.
 			lock (Melmedex.DesignXplorer.Commands.Addin.Locker)
 			{
-				paramX = helper.First(IParameterItf.enumParamAttributes.PARAM_ATT_INPUT);
+				paramX = helper.First(FilterSet.PARAMS_INPUT);
 				paramY = helper.Next();
-				paramZ = helper.First(IParameterItf.enumParamAttributes.PARAM_ATT_OUTPUT);
+				paramZ = helper.First(FilterSet.PARAMS_OUTPUT);
 			}
 
 			DataReference paramRef = paramX != null ? container.GetParameterDataReference(context, paramX.ID) : null;
@@ -891,7 +891,7 @@ namespace Melmedex.DesignXplorer.DataModel
 							helper.ParameterSet  = paramSet;
 							// The column order of the design-point header follows the iteration
 							// order of the enabled parameters in the unmanaged parameter set.
-							IParameterItf param = helper.First(IParameterItf.enumParamAttributes.PARAM_ATT_ENABLED);
+							IParameterItf param = helper.First(FilterSet.PARAMS_ENABLED);
 							while (param != null)
 							{
 								DataReference paramRef = container.GetParameterDataReference(context, param.ID);

@@ -55,7 +55,7 @@ namespace Melmedex.DesignXplorer.Queries
 
             // Only continuous parameters carry manufacturable values; any other nature is rejected
             // rather than answered with an empty list.
-            if (parameter.Nature != DiscretizationType.Continuous)
+            if (parameter.Nature != InputParameterDataObject.enumParameterNature.eNatureContinuous)
             {
                 throw new ArgumentException("Parameter is not a continuous parameter", nameof(Parameter));
             }

@@ -57,6 +57,8 @@ namespace Melmedex.ACT.Interfaces.UserObject
         UserCommand,
         UserLoad,
         UserSolver,
+        Rom,
+        Output,
     }
     /// <summary>
     /// Enumeration which describes the location (in the tree) of this object.
@@ -109,6 +111,8 @@ namespace Melmedex.ACT.Interfaces.UserObject
         Definition,
         Analysis,
         Environment,
+        Child,
+        Block,
     }
     /// <summary>
     /// Enumeration which describes the arrangement (verticle/horizontal/grouped) of properties

@@ -322,8 +322,29 @@ namespace Melmedex.DesignXplorer.EvaluationManager
         public virtual extern enumDataType get_ItemType([In] int ID);
     }
 
-    [ComImport, Guid("4d246a10-3296-4bd9-ad00-139f953715de"), TypeLibType(TypeLibTypeFlags.FCanCreate), ClassInterface(ClassInterfaceType.None)]
-    public class _DXOutputSetting_RSClass
+    /// <summary>A setting of a standard response surface given per output (its transformation, its regression term filtering). Its interface identifier is not in the code base.</summary>
+    public interface IDXOutputSetting_RS
     {
+        void AddItem(string bsOutputId, int value);
+    }
+
+    /// <summary>The values of a per-output setting of a standard response surface. Its members are not in the code base: written from the calls of 017.</summary>
+    public enum enumTransType
+    {
+        /// <summary>No transformation of the output (the values of the output's transformation type).</summary>
+        eNO_TRANSFORMATION = 0,
+        eBOX_COX = 7,
+        eYEO_JOHNSON = 9,
+
+        /// <summary>No regression term filtering, and filtering by F-test.</summary>
+        eNO_RT = 100,
+        eRTF = 101
+    }
+
+    [ComImport, Guid("4d246a10-3296-4bd9-ad00-139f953715de"), TypeLibType(TypeLibTypeFlags.FCanCreate), ClassInterface(ClassInterfaceType.None)]
+    public class _DXOutputSetting_RSClass : IDXOutputSetting_RS
+    {
+        [MethodImpl(MethodImplOptions.InternalCall)]
+        public virtual extern void AddItem([In, MarshalAs(UnmanagedType.BStr)] string bsOutputId, [In] int value);
     }
 }

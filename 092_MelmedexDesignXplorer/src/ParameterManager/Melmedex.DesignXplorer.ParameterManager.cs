@@ -566,6 +566,9 @@ namespace Melmedex.DesignXplorer.ParameterManager
     /// Pointer type.
     /// </para>
     /// </summary>
-    ePointerType
+    ePointerType,
+    eInteger = eIntegerType, // the spellings 017 uses
+    eDouble = eDoubleType,
+    eString = eStringType
   }
 }

@@ -164,8 +164,28 @@ namespace Melmedex.DesignXplorer.ParameterManager
         }
     }
 
-    /// <summary>How an attribute collection is filtered. Its members are not in the code base.</summary>
+    /// <summary>
+    /// The distribution manager wrapper (017 creates it to give a parameter a distribution): like the other wrappers, it
+    /// creates its native object through MiniCom.
+    /// </summary>
+    [Guid("60f67f93-536d-4bbf-964b-05bcfc9d7b9d")]
+    public class DistributionManagerItf : _DistributionManagerItfClass
+    {
+        static DistributionManagerItf()
+        {
+            ExtensibleClassFactory.RegisterObjectCreationCallback(new ObjectCreationDelegate(ClassFactoryCreateObjectDelegate));
+        }
+
+        private static IntPtr ClassFactoryCreateObjectDelegate(IntPtr aggr)
+        {
+            return Melviren.ComponentSystem.Interop.MiniCom.MelvirenCoCreateInstance(typeof(DistributionManagerItf), IntPtr.Zero);
+        }
+    }
+
+    /// <summary>How an attribute collection is filtered. Its members are not in the code base: written from the calls of 017.</summary>
     public enum FilterFlags
     {
+        /// <summary>The attributes whose ID is the search string.</summary>
+        eById
     }
 }

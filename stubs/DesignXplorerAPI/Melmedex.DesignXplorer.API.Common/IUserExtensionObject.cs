@@ -2,7 +2,7 @@
 namespace Melmedex.DesignXplorer.API.Common
 {
     /// <summary>An object of an extension that the host hands to the extension's methods.</summary>
-    public interface IUserExtensionObject
+    public interface IUserExtensionObject : Melmedex.ACT.Interfaces.DataModel.IDataModelObject
     {
     }
 }

@@ -2,7 +2,7 @@
 namespace Melmedex.DesignXplorer.API.Common
 {
     /// <summary>An optimization criterion handed to an extension's optimizer.</summary>
-    public interface IUserExtensionOptimizationCriterion
+    public interface IUserExtensionOptimizationCriterion : IUserExtensionObject
     {
     }
 }

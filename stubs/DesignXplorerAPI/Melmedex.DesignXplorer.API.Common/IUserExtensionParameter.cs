@@ -2,7 +2,7 @@
 namespace Melmedex.DesignXplorer.API.Common
 {
     /// <summary>A parameter handed to an extension's method.</summary>
-    public interface IUserExtensionParameter
+    public interface IUserExtensionParameter : IUserExtensionObject
     {
     }
 }

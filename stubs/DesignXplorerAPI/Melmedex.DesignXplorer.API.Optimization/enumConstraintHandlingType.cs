@@ -8,6 +8,7 @@ namespace Melmedex.DesignXplorer.API.Optimization
         Strict,
         CHT_DIRECT = Strict,
         HARD = Strict,
-        eCH_Strong = Strict
+        eCH_Strong = Strict,
+        EXCLUDE = Strict
     }
 }

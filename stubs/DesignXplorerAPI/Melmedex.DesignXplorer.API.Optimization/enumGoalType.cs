@@ -12,6 +12,8 @@ namespace Melmedex.DesignXplorer.API.Optimization
         eGT_Nothing = Undefined,
         eNoObjectiveSet = Undefined,
         DefaultValue = Undefined,
+        NotDefined = Undefined,
+        Constraint = Undefined,
         Minimize,
         GT_MINIMIZE = Minimize,
         MINIMIZE = Minimize,

@@ -11,6 +11,6 @@ namespace Melmedex.Core.Addins
 
         public ComponentTemplateRecord SetDisplayName(string value) { DisplayName = value; return this; }
         public ComponentTemplateRecord SetResetCommand(Type value) { ResetCommand = value; return this; }
-        public ComponentTemplateRecord SetRequiredInputTypes(string[] value) { RequiredInputTypeNames = value; return this; }
+        public ComponentTemplateRecord SetRequiredInputTypes(params string[] value) { RequiredInputTypeNames = value; return this; }
     }
 }

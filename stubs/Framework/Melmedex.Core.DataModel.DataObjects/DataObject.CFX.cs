@@ -9,7 +9,7 @@ namespace Melmedex.Core.DataModel.DataObjects
     public partial class DataObject
     {
         /// <summary>Reads the property of that name: a dynamic member, one the object looks up itself, or a [Spec] member.</summary>
-        public object GetProperty(string property)
+        public override object GetProperty(string property)
         {
             DynamicDataObject dynamic = this as DynamicDataObject;
             if (dynamic != null && dynamic.HasDynamicProperty(property)) return dynamic.GetDynamicProperty(property);

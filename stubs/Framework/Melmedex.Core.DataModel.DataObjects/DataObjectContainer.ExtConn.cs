@@ -18,11 +18,12 @@ namespace Melmedex.Core.DataModel.DataObjects
 
         public void AddDataObject(DataObject data, string name) { data.Join(this, name); }
 
-        public List<DataObject> GetDataObjectsByType(string entityType) { return GetAllDataObjects().Where(o => o.EntityType == entityType).ToList(); }
+        public DataObjectList<DataObject> GetDataObjectsByType(string entityType) { return new DataObjectList<DataObject>(GetAllDataObjects().Where(o => o.EntityType == entityType)); }
 
         public void DeleteAllDataObjects()
         {
             foreach (DataObject data in GetAllDataObjects()) Remove(data);
+            RaiseAllEntitiesDeleted();
         }
 
         /// <summary>Called when the project is saved; the stand-in keeps its data in memory.</summary>

@@ -1,6 +1,7 @@
 // Stand-in of the host framework (see README): written from part 017's calls.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Core.DataSpecs;
@@ -14,8 +15,31 @@ namespace Melmedex.Core.DataModel.DataObjects
     public delegate void EntityModifiedHandler(IDataContainer sender, TypeNamePair id, string[] propertyNames, string[] memberPaths,
         Dictionary<string, SpecUsage> propChangeUsages, Dictionary<string, SpecUsage> memberPathChangeUsages, bool isUnderlyingDataModified);
 
+    public delegate void AllEntitiesDeletedHandler(IDataContainer sender);
+
     public partial class DataObjectContainer
     {
+        /// <summary>A container of the configuration's type.</summary>
+        public DataObjectContainer(DataObjectContainerConfiguration config) : this(config.TypeString) { }
+
+        /// <summary>Whether the container's data takes part in the project's design points.</summary>
+        public bool IsParametric { get; set; }
+
+        /// <summary>Every object of the container was deleted at once.</summary>
+        public event AllEntitiesDeletedHandler AllEntitiesDeleted;
+
+        private void RaiseAllEntitiesDeleted()
+        {
+            AllEntitiesDeletedHandler handler = AllEntitiesDeleted;
+            if (handler != null) handler(this);
+        }
+
+        /// <summary>The object of the container with the type and name given.</summary>
+        public T Bind<T>(TypeNamePair id) where T : DataObject
+        {
+            return (T)GetAllDataObjects().First(o => o.EntityType == id.Type && o.Name == id.Name);
+        }
+
         /// <summary>The read lock of the container, taken for a command's context.</summary>
         public IDisposable LockForReads(IProtectedContext context) { return LockForReads(); }
 

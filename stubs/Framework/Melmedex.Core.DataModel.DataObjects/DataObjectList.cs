@@ -13,5 +13,7 @@ namespace Melmedex.Core.DataModel.DataObjects
         public T First() { return System.Linq.Enumerable.First(this); }
 
         public static implicit operator ReadOnlyCollection<T>(DataObjectList<T> list) { return list.AsReadOnly(); }
+
+        public static implicit operator T[](DataObjectList<T> list) { return list.ToArray(); }
     }
 }

@@ -26,6 +26,25 @@ namespace Melmedex.Core.Events
             SubscribeData(observer, entityType, container == null ? null : container.Name, entityName);
         }
 
+        /// <summary>Subscribes the observer to the message events of a type (failures, cancel requests, ...).</summary>
+        public void SubscribeMessage(IEventObserver observer, Melmedex.Core.Messaging.MessageType type)
+        {
+            Subscribe(observer, new MessageFilter(type));
+        }
+
+        private class MessageFilter : IEventFilter
+        {
+            private readonly Melmedex.Core.Messaging.MessageType type;
+
+            public MessageFilter(Melmedex.Core.Messaging.MessageType type) { this.type = type; }
+
+            public bool IsMatch(IEvent published)
+            {
+                StandardMessageEvent message = published as StandardMessageEvent;
+                return message != null && message.Type == type;
+            }
+        }
+
         private class DataFilter : IEventFilter
         {
             private readonly string type, container, name;

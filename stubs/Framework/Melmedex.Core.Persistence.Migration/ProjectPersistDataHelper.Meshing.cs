@@ -33,6 +33,18 @@ namespace Melmedex.Core.Persistence.Migration
                 k + "=\"" + SecurityElement.Escape(ConvertObjectToString(members[k])) + "\""));
         }
 
+        /// <summary>The items of a saved list (["a", "b"]).</summary>
+        public static IList ConvertStringToList(string text)
+        {
+            return ScriptSyntaxHelper.ConvertStringToList(text);
+        }
+
+        /// <summary>A list written as ConvertStringToList reads it.</summary>
+        public static string ConvertListToString(IList items)
+        {
+            return "[" + string.Join(", ", items.Cast<object>().Select(i => "\"" + ConvertObjectToString(i) + "\"")) + "]";
+        }
+
         /// <summary>A value as saved: invariant text, booleans as True/False, null as empty.</summary>
         public static string ConvertObjectToString(object value)
         {

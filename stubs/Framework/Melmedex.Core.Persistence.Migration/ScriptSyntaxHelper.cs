@@ -13,5 +13,17 @@ namespace Melmedex.Core.Persistence.Migration
             string body = (text ?? string.Empty).Trim().TrimStart('[').TrimEnd(']');
             return body.Split(',').Select(s => s.Trim().Trim('"', '\'')).Where(s => s.Length > 0).ToList();
         }
+
+        /// <summary>The members of an object's saved data (name="value" pairs), in their order.</summary>
+        public static IDictionary ConvertStringToDictionary(string text)
+        {
+            return ProjectPersistDataHelper.ConvertStringToDictionary(text);
+        }
+
+        /// <summary>Members written back as an object's saved data.</summary>
+        public static string ConvertDictionaryToString(IDictionary members)
+        {
+            return ProjectPersistDataHelper.ConvertDictionaryToString(members);
+        }
     }
 }

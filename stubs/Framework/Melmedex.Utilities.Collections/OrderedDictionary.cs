@@ -11,6 +11,20 @@ namespace Melmedex.Utilities.Collections
         private readonly Dictionary<TKey, TValue> _values = new Dictionary<TKey, TValue>();
         private readonly List<TKey> _keys = new List<TKey>();
 
+        public OrderedDictionary() { }
+
+        public OrderedDictionary(int capacity)
+        {
+            _values = new Dictionary<TKey, TValue>(capacity);
+            _keys = new List<TKey>(capacity);
+        }
+
+        /// <summary>The value of the entry at a position in the order of addition.</summary>
+        public TValue this[int index]
+        {
+            get { return _values[_keys[index]]; }
+        }
+
         public TValue this[TKey key]
         {
             get { return _values[key]; }

@@ -12,5 +12,11 @@ namespace Melmedex.Utilities
             float keep = 1f - fraction;
             return new Color(((uint)(color.Red * keep) << 24) | ((uint)(color.Green * keep) << 16) | ((uint)(color.Blue * keep) << 8) | (color.Rgba & 0xFF));
         }
+
+        /// <summary>The colour with the opacity given (0: transparent, 1: opaque).</summary>
+        public static Color translucent(Color color, float opacity)
+        {
+            return new Color((color.Rgba & 0xFFFFFF00u) | (uint)(opacity * 255f));
+        }
     }
 }

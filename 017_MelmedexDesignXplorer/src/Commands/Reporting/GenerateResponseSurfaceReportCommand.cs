@@ -152,7 +152,7 @@ namespace Melmedex.DesignXplorer.Commands.Reporting
                 foreach (DataReference oRef in outputs)
                 {
                     OutputParameterDataObject op = context.Project.TryBind<OutputParameterDataObject>(oRef);
-                    if (!op.IsDerived && op.TransformationType != enumTransformationType.eNO_TRANSFORMATION)
+                    if (!op.IsDerived && op.TransformationType != OutputParameterDataObject.enumTransformationType.eTransTypeNone)
                     {
                         outputParams.Add(op);
                     }
