@@ -98,7 +98,7 @@ namespace Melmedex.DesignXplorer.Commands
             }
         }
 
-        protected internal ProgressHelper ProgressHelper { protected get; set; }
+        protected internal ProgressHelper ProgressHelper { get; set; }
         protected internal IFullContext CommandContext { protected get; set; }
 
         public bool UseRemote { get; private set; }
@@ -607,6 +607,23 @@ namespace Melmedex.DesignXplorer.Commands
 
                 return res;
             }
+        }
+
+        /// <summary>The design sets of the list that are not solved yet, in list order (an empty list for none).</summary>
+        protected static List<IDesignSet> CollectUnsolvedDesignSets(IListCpp pList)
+        {
+            var unsolved = new List<IDesignSet>();
+            if (pList != null)
+            {
+                foreach (IDesignSet designSet in pList)
+                {
+                    if (!designSet.IsSolved)
+                    {
+                        unsolved.Add(designSet);
+                    }
+                }
+            }
+            return unsolved;
         }
 
         public void OptimizeDesignSetsUpdateOrder(IListCpp pList)
