@@ -128,8 +128,12 @@ namespace Melmedex.EngineeringData.Core
             ed.WatchChildren = false;
         }
 
+        /// <summary>Set once the object is disposed (the GUI's tables drop a disposed table they show).</summary>
+        public bool disposed { get; private set; }
+
         public void Dispose()
         {
+            disposed = true;
             Dispose(true);
             GC.SuppressFinalize(this);
         }

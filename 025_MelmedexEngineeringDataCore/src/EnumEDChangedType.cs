@@ -13,6 +13,8 @@ namespace Melmedex.EngineeringData.Core
         VariableCollChanged, VariableCollItemCountDecreased, VariableCollItemCountIncreased, VariableCollNoChange,
         VariableCollParamNull, VariableCollnArgCast,
         datumCollCastedWithNull, datumCollItemObjectAdded, datumCollItemObjectRemoved, datumCollNotModified,
-        datumCollWithNull, datumNotModified, datumRemoved, datumValueChanged
+        datumCollWithNull, datumNotModified, datumRemoved, datumValueChanged,
+        // The name the GUI (031) gives the unchanged state.
+        ED_NOCHANGE = Equal
     }
 }

@@ -180,8 +180,8 @@ namespace Melmedex.EngineeringData.DataModel
         /// <summary>
         /// Reads a different number of lines, if necessary.
         /// </summary>
-        /// <param name="numLines">Number of lines.</param>
-        public void ReadMore(int numLines)
+        /// <param name="numLines">Number of lines (all that are left where negative or not given).</param>
+        public void ReadMore(int numLines = -1)
         {
             // Once the file is closed or fully read there is nothing more to add, so lines already
             // split are left untouched.

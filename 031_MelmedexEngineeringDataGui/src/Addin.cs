@@ -19,6 +19,7 @@ using Melmedex.EngineeringData.Gui.Operations;
 using Melmedex.EngineeringData.GraphGeneration;
 using Melmedex.EngineeringData.Commands;
 using static Melmedex.EngineeringData.Utilities.FilterInformation;
+using Melmedex.ProjectSchematic;
 using Melmedex.ProjectSchematic.Commands;
 using Melmedex.ProjectSchematic.Data;
 using Melmedex.EngineeringData.Utilities.Locking;
@@ -79,6 +80,11 @@ namespace Melmedex.EngineeringData.Gui
         // Local variables to determine if the selection changed on transition to EDW.
         private static bool hasContainerSelectionChanged = false;
         private static DataContainerReference containerInPS = null;
+
+        /// <summary>
+        /// The name the recently used files of Engineering Data are kept under.
+        /// </summary>
+        internal const string ApplicationName = "Engineering Data";
 
         // The static singleton accessible instance.
         public static Addin Instance

@@ -2734,5 +2734,23 @@ namespace Melmedex.EngineeringData.Gui
                 "A custom model named {0} already exists.",
                 new object[] { name });
         }
+
+        /// <summary>
+        /// "Tabular"
+        /// </summary>
+        internal static string Tabular
+        {
+            get
+            {
+                return Melmedex.Core.Locale.Message.Format(
+                    "Tabular",
+                    EmptyArgArray);
+            }
+        }
+
+        /// <summary>
+        /// The name of the HDF5 material file format (as its reader declares it).
+        /// </summary>
+        internal const string Hdf5MaterialFormat = "HDF5";
     }
 }

@@ -10,6 +10,12 @@ namespace Melmedex.EngineeringData.Gui
 {
 	public abstract partial class Util
 	{
+		/// <summary>Whether the event is a data event of an Engineering Data container.</summary>
+		internal static bool IsStandardEventForEDContainer(Melmedex.Core.Events.IEvent eventInfo, out Melmedex.Core.Events.StandardDataEvent dataEvent, bool includeLibraries)
+		{
+			return Commands.Util.IsStandardEventForEDContainer(eventInfo, out dataEvent, includeLibraries);
+		}
+
 		/// <summary>The property that holds a property data (by its container and ID, or by its reference).</summary>
 		internal static DataReference GetOwnerProperty(IQueryContext context, DataContainerReference container, uint propertyDataId)
 		{

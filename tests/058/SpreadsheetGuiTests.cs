@@ -97,7 +97,7 @@ namespace Melmedex.Tests.P058
 
             // Selecting the cell in the schematic shows its outline in the Data view.
             UIManager.Instance.EventManager.Publish(new UISelectionEvent(Schematic(), UISelectionChange.Replace));
-            var tree = (ExcelTreeModel)((DataView)Workspace.Default.GetView("Data")).TableModel.TreeModel;
+            var tree = (ExcelTreeModel)((TreeTableAdapter)((DataView)Workspace.Default.GetView("Data")).TableModel).TreeModel;
             TreeNodeInfo setupNode = tree.GetRoots(Container).Single();
             TreeNodeInfo fileNode = tree.GetChildren(setupNode).Single();
             TreeNodeInfo rangeNode = tree.GetChildren(fileNode).Single();

@@ -18,6 +18,9 @@ namespace Melmedex.EngineeringData.Commands
         /// <summary>Set once the Engineering Data add-in has loaded (its commands registered).</summary>
         public static bool HasInitialized { get; private set; }
 
+        /// <summary>The command add-in once loaded: the GUI hands it the framework's events (Addin.Events.cs).</summary>
+        public static Addin Instance { get; private set; }
+
         public static LibraryManager LibraryManager { get { return LibraryManager.Instance; } }
 
         public static FavoriteManager Favorite { get { return favorite; } }
@@ -40,6 +43,7 @@ namespace Melmedex.EngineeringData.Commands
         internal static void Initialize()
         {
             HasInitialized = true;
+            Instance = new Addin();
         }
     }
 }

@@ -44,6 +44,13 @@ namespace Melmedex.EngineeringData.Commands
         public static DataReference InvokeAndWait(IProtectedContext context, DataReference property, string typeName, string definition, string behavior,
             Dictionary<string, string> qualifiers)
         {
+            return InvokeAndWait(context, property, typeName, definition, behavior, qualifiers, null);
+        }
+
+        /// <summary>The form the GUI (031) invokes; no caller gives the table custom data (the last argument).</summary>
+        public static DataReference InvokeAndWait(IProtectedContext context, DataReference property, string typeName, string definition, string behavior,
+            Dictionary<string, string> qualifiers, Dictionary<string, string> customData)
+        {
             var command = new CreateMaterialPropertyData
             {
                 Property = property, TypeName = typeName, Definition = definition, Behavior = behavior, Qualifiers = qualifiers,

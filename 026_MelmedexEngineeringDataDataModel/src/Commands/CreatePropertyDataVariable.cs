@@ -1,4 +1,5 @@
 // Missing from the first commit (the EngineeringData command assembly): written from the calls of 035, 022 and 040; built into 026, whose add-in registers the commands of its assembly.
+using System.Collections.Generic;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.DataObjects;
@@ -14,6 +15,11 @@ namespace Melmedex.EngineeringData.Commands
     {
         [Parameter] public DataReference PropertyData;
         [Parameter] public string VariableType;
+        /// <summary>The variable's qualifiers (name, qualification).</summary>
+        [Parameter(IsOptional = true)] public Dictionary<string, string> Qualifiers;
+        /// <summary>Data the solver reads of the variable: "Independent" ("True" for a field variable, which the
+        /// table's values depend on), "Quantity Type".</summary>
+        [Parameter(IsOptional = true)] public Dictionary<string, string> CustomData;
         [Parameter(IsOptional = true, IsReturnValue = true)] public Output<DataReference> Variable;
 
         public void Execute(IFullContext context)
@@ -21,7 +27,16 @@ namespace Melmedex.EngineeringData.Commands
             IVariableTable table = context.Project.TryBind<IVariableTable>(PropertyData);
             IDataVariable variable = table.CreateVariable(VariableType);
             variable.TypeName = VariableType;
-            table.AddVariable(variable, true);
+            if (Qualifiers != null)
+                foreach (KeyValuePair<string, string> pair in Qualifiers)
+                {
+                    Melviren.TabularData.IQualifier qualifier = variable.QualifierColl.AddNew();
+                    qualifier.Name = pair.Key;
+                    qualifier.Qualification = pair.Value;
+                }
+            string independent;
+            bool isDependent = CustomData == null || !CustomData.TryGetValue(MaterialPropertyDataCustomData.INDEPENDENT, out independent) || independent != "True";
+            table.AddVariable(variable, isDependent);
             if (table.RowsCount > variable.DatumColl.Count)
                 for (int i = variable.DatumColl.Count; i < table.RowsCount; i++) variable.AddDatum();
             DataObjectContainer container = context.Project.GetDataObject(PropertyData).Container;
@@ -32,7 +47,17 @@ namespace Melmedex.EngineeringData.Commands
 
         public static DataReference InvokeAndWait(IProtectedContext context, DataReference propertyData, string variableType)
         {
-            var command = new CreatePropertyDataVariable { PropertyData = propertyData, VariableType = variableType, Variable = new Output<DataReference>() };
+            return InvokeAndWait(context, propertyData, variableType, null, null);
+        }
+
+        public static DataReference InvokeAndWait(IProtectedContext context, DataReference propertyData, string variableType,
+            Dictionary<string, string> qualifiers, Dictionary<string, string> customData)
+        {
+            var command = new CreatePropertyDataVariable
+            {
+                PropertyData = propertyData, VariableType = variableType, Qualifiers = qualifiers, CustomData = customData,
+                Variable = new Output<DataReference>()
+            };
             context.InvokeAsync(command).Wait();
             return command.Variable.Get();
         }

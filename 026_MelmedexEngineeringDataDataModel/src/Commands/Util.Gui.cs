@@ -19,6 +19,12 @@ namespace Melmedex.EngineeringData.Commands
             return GetEDContainer(context, container, true);
         }
 
+        /// <summary>The Engineering Data container a reference points at, or null.</summary>
+        public static EDContainer GetEDContainer(Project project, DataContainerReference container)
+        {
+            return GetEDContainer(project, container, false);
+        }
+
         /// <summary>Whether the container is an Engineering Data container (the project's, a library, ...).</summary>
         public static bool IsEDContainer(IQueryContext context, DataContainerReference container)
         {

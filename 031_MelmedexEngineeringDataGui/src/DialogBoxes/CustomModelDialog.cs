@@ -4,6 +4,7 @@ using System.Globalization;
 using System.Linq;
 using Melmedex.Core.Locale;
 using static Melmedex.EngineeringData.DataModel.CustomModelRegistry;
+using CustomModelRegistry = Melmedex.EngineeringData.DataModel.CustomModelRegistry;
 using static Melmedex.EngineeringData.Core.Util;
 using Melmedex.EngineeringData.Validation;
 using Melmedex.UI;

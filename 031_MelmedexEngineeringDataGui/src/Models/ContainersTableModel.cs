@@ -562,7 +562,7 @@ namespace Melmedex.EngineeringData.Gui.Models
 						if (!string.IsNullOrEmpty(fileName))
 						{
 							dataSourcePath = DataProviderManager.DiskUtil.CreateSourceStringForLocalFile(fileName, true);
-							if (CreateLibrary.InvokeAndWait(Melmedex.Core.Commands.CurrentContext.AsCommandContext, value, fileName, null) != null)
+							if (Commands.CreateLibrary.InvokeAndWait(Melmedex.Core.Commands.CurrentContext.AsCommandContext, value, fileName, null) != null)
 							{
 								// since we just created a non-CAD library, assume user wants to edit it
 								LibraryRecord newLibrary = Melmedex.EngineeringData.Commands.Addin.LibraryManager.GetRecord(dataSourcePath);
@@ -961,7 +961,7 @@ namespace Melmedex.EngineeringData.Gui.Models
                 LibraryRecord record = _libraries[index - _libraryContainerRow];
                 // Dropping on a library row copies the material into the library's container. The
                 // container is not null here, because OnDragMove allowed the drop.
-                DuplicateMaterial.InvokeAndWait(Melmedex.Core.Commands.CurrentContext.AsCommandContext, entity, record.Container.ContainerReference);
+                Commands.DuplicateMaterial.InvokeAndWait(Melmedex.Core.Commands.CurrentContext.AsCommandContext, entity, record.Container.ContainerReference);
             }
         }
 

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Melviren.ComponentSystem;
+using Melviren.TabularData;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataSpecs;
@@ -245,7 +246,7 @@ namespace Melmedex.EngineeringData.Gui.Models
                                 // definition, not the order in which the properties happen to be
                                 // stored. Add new top-level nodes before this line so they are
                                 // sorted too.
-                                tempList.Sort( Melmedex.EngineeringData.Gui.Models.Util.SortDetailNodesByMetaIndex.GetInstance( CurrentContext.AsQueryContext));
+                                tempList.Sort( Melmedex.EngineeringData.Gui.Util.SortDetailNodesByMetaIndex.GetInstance( CurrentContext.AsQueryContext));
 
                                 // Add these nodes to the list to display.
                                 foreach(TreeNodeInfo itr in tempList)
@@ -361,7 +362,7 @@ namespace Melmedex.EngineeringData.Gui.Models
                                         }
 
                                         // Sort nodes                                    
-                                        nodes.Sort(Melmedex.EngineeringData.Gui.Models.Util.SortDetailNodesByMetaIndex.GetInstance( CurrentContext.AsQueryContext));
+                                        nodes.Sort(Melmedex.EngineeringData.Gui.Util.SortDetailNodesByMetaIndex.GetInstance( CurrentContext.AsQueryContext));
 
                                         foreach (TreeNodeInfo node in nodes)
                                         {
@@ -439,9 +440,9 @@ namespace Melmedex.EngineeringData.Gui.Models
                                             // These maps hold the read-only rules for this
                                             // property and behaviour, keyed by cell text. Each
                                             // rule is applied to matching cells in the loop below.
-                                            Dictionary< string, string> isoElasticReadOnlyMap = LoadIsoElasticRewOnlyMap(tag, materialProperty.TypeName, materialPropertyData.Behavior);
+                                            Dictionary< string, bool> isoElasticReadOnlyMap = LoadIsoElasticRewOnlyMap(tag, materialProperty.TypeName, materialPropertyData.Behavior);
                                             string modeName = CZMDebondingMode(tag, materialProperty.TypeName);
-                                            Dictionary< string, string> bilinearReadOnlyMap = LoadBilinearReadOnlyMap(tag, materialProperty.TypeName, materialPropertyData.DefinitionMethod);
+                                            Dictionary< string, bool> bilinearReadOnlyMap = LoadBilinearReadOnlyMap(tag, materialProperty.TypeName, materialPropertyData.DefinitionMethod);
 
                                             TableCellInfo derivefromCell = null;
                                             // Cells come back in display order. derivefromCell

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
+using Melmedex.Core.DataSpecs;
 using Melmedex.EngineeringData.Commands;
 using Melmedex.EngineeringData.Core;
 using Melmedex.EngineeringData.DataModel;

@@ -10,6 +10,7 @@ namespace Melmedex.EngineeringData.Gui.Models
     using Melmedex.Core.DataModel;
     using Melmedex.Core.DataSpecs;
     using Melmedex.EngineeringData.Commands;
+    using Melmedex.EngineeringData.Commands.Deportment;
     using Melmedex.EngineeringData.Core;
     using Melmedex.EngineeringData.GraphGeneration;
     using Melmedex.EngineeringData.GUI;
@@ -25,6 +26,7 @@ namespace Melmedex.EngineeringData.Gui.Models
     using Melmedex.UI.Workspaces;
     using Melmedex.Utilities;
     using Melmedex.Utilities.Table;
+    using Melviren.TabularData;
     using Locale = Melmedex.EngineeringData.Gui.Locale;
     using Util = Melmedex.EngineeringData.Gui.Util;
     using Addin = Melmedex.EngineeringData.Gui.Addin;

@@ -41,6 +41,11 @@ namespace Melmedex.EngineeringData.Gui.Models
 		/// </summary>
 		internal const string CategoryName = "Engineering Data Items";
 
+		/// <summary>
+		/// Name of the view that shows the toolbox (the operations check it).
+		/// </summary>
+		internal const string Toolbox = "Toolbox";
+
 		#region Members
 		/// <summary>
 		/// Gets the <see cref="LibraryToolboxModel"/> instance for the given <paramref name="workspace"/>.

@@ -1211,7 +1211,7 @@ namespace Melmedex.EngineeringData.Gui.Models
                             // An empty name on the new-material row is rejected, and no material
                             // is created. The flag makes AdjustSavedUIState focus the created
                             // material on the next refresh.
-                            CreateMaterial.InvokeAndWait(CurrentContext.AsCommandContext, this._containerRef, value);
+                            Commands.CreateMaterial.InvokeAndWait(CurrentContext.AsCommandContext, this._containerRef, value);
                             this._newMaterialCreated = true;
                         }
                         else

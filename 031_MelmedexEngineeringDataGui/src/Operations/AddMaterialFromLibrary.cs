@@ -112,7 +112,7 @@ namespace Melmedex.EngineeringData.Gui.Operations
 			// An empty selection leaves the flag false and the entry hidden.
 			if (hasMaterialsSelected)
 			{
-				context.Text = Melmedex.EngineeringData.Gui.Operations.Locale.AddToProject(ContainersTableModel.Instance(context.Workspace).CoordinateInProjectSchematic,
+				context.Text = Melmedex.EngineeringData.Gui.Locale.AddToProject(ContainersTableModel.Instance(context.Workspace).CoordinateInProjectSchematic,
 					ContainersTableModel.Instance(context.Workspace).ContainerLabelInProjectSchematic);
 				context.Visible = context.Enabled = true;
 				return;

@@ -70,7 +70,7 @@ namespace Melmedex.EngineeringData.Gui.Operations
 				{
 					try
 					{
-						DataReference materialDR = CreateMaterial.InvokeAndWait(context, container, item.Name);
+						DataReference materialDR = Commands.CreateMaterial.InvokeAndWait(context, container, item.Name);
 
 						// CreateMaterial returns null for a name already in the container, and the
 						// existing material is then left without a source update.

@@ -31,7 +31,7 @@ namespace Melmedex.EngineeringData.Gui.Operations
             string filePath = string.Empty;
 
             // An empty path means the user cancelled the file selection, so nothing is written.
-            filePath = Util.SelectFile(context.CommandContext, true, out fileName);
+            filePath = Gui.Util.SelectFile(context.CommandContext, true, out fileName);
 
             if (!string.IsNullOrEmpty(filePath))
             {

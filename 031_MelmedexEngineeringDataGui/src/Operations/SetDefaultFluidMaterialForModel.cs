@@ -67,7 +67,7 @@ namespace Melmedex.EngineeringData.Gui.Operations
                 return;
             }
 
-            IEnumerable<DataReference> selections = Util.BaseGUIItemContextCheckForMaterials(context, false);
+            IEnumerable<DataReference> selections = Gui.Util.BaseGUIItemContextCheckForMaterials(context, false);
 
             DataReference containerElement = null;
             foreach (var selection in selections)

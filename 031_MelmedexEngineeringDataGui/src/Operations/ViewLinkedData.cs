@@ -35,7 +35,7 @@ namespace Melmedex.EngineeringData.Gui.Operations
                 return;
             }
 
-            var selections = Util.GetSelectedEntityInOutline(context.View, "Material", false, true);
+            var selections = Gui.Util.GetSelectedEntityInOutline(context.View, "Material", false, true);
 
             if (selections != null && selections.Count > 0)
             {
@@ -52,7 +52,7 @@ namespace Melmedex.EngineeringData.Gui.Operations
                 if (record == null)
                 {
                     // Adding this library which was not opened before but user is trying to view the material source
-                    Util.AddLibrary(context.CommandContext, dataSource.DataItem.DisplayName, source);
+                    Gui.Util.AddLibrary(context.CommandContext, dataSource.DataItem.DisplayName, source);
                 }
 
                 var containerReference = OpenLibrary.InvokeAndWait(context.CommandContext, dataSource.DataItem.DisplayName, source, null, null);
@@ -77,7 +77,7 @@ namespace Melmedex.EngineeringData.Gui.Operations
         {
             // Do not enable the context menu and return if the feature is not enabled
             if (!Addin.HasInitialized || !EditEngineeringData.IsEditingED(context.Workspace) ||
-                !Addin.OutlineViewHasFocus || context.View.Name != "Data")
+                !Gui.Addin.OutlineViewHasFocus || context.View.Name != "Data")
             {
                 context.Visible = context.Enabled = false;
                 return;
@@ -97,7 +97,7 @@ namespace Melmedex.EngineeringData.Gui.Operations
                 return;
             }
 
-            var selections = Util.GetSelectedEntityInOutline(context.View, "Material", false, true);
+            var selections = Gui.Util.GetSelectedEntityInOutline(context.View, "Material", false, true);
 
             if (selections != null && selections.Count > 0)
             {

@@ -17,6 +17,7 @@ namespace Melmedex.Core.DataModel.ProjectSystem
         DataReferenceSet GetDataReferencesByType(DataContainerReference container, string type);
         bool Implements<T>(DataReference reference) where T : class;
         T Bind<T>(DataReference reference) where T : class;
+        T TryBind<T>(DataReference reference) where T : class;
         TypeSpec GetTypeSpec(DataReference reference);
         object GetProperty(DataReference reference, string property);
     }

@@ -4,7 +4,7 @@ namespace Melmedex.UI.Toolkit
     public partial class Dialog
     {
         public enum DialogStartLocation { CenterOwner, CenterScreen, Center, Manual,
-        CenterMainWindow, OwnerCenter
+        CenterMainWindow, OwnerCenter, CenterParent, CenterWindow, Right
     }
 
         /// <summary>Where the dialog opens; the stand-in draws nothing.</summary>

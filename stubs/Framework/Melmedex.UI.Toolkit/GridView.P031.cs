@@ -59,6 +59,13 @@ namespace Melmedex.UI.Toolkit
             }
             return cell;
         }
+
+        /// <summary>The nearest selectable cell in that direction from a selected range (its first cell); the search
+        /// does not wrap round the grid.</summary>
+        public GridViewCell FindAdjacentSelectableCell(GridView.CellRange range, GridViewCellSearchDirection direction, bool wrap)
+        {
+            return FindAdjacentSelectableCell(grid.Cells[range.StartRowIndex, range.StartColumnIndex], direction);
+        }
     }
 
     public partial class GridViewColumn
@@ -85,5 +92,21 @@ namespace Melmedex.UI.Toolkit
     public partial class GridViewContextMenuEventArgs
     {
         public List<GridView.CellRange> SelectedCells { get; set; } = new List<GridView.CellRange>();
+    }
+}
+
+namespace Melmedex.UI.Toolkit
+{
+    public partial class GridView
+    {
+        public partial class GridViewCells
+        {
+            /// <summary>A cell spanning rows and columns: it stands at its first row and column (the stand-in draws no
+            /// span).</summary>
+            public void SetCell(int row, int column, int rowSpan, int columnSpan, GridViewCell cell)
+            {
+                SetCell(row, column, cell);
+            }
+        }
     }
 }

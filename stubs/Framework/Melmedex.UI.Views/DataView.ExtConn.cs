@@ -12,7 +12,6 @@ namespace Melmedex.UI.Views
         }
 
         public ViewControl Control { get { return control; } }
-        public TreeTableAdapter TableModel { get; set; }
         public string TabText { get; set; }
     }
 }

@@ -1,4 +1,5 @@
 // Stand-in of the host framework (see README): plain working replacement, written from its callers.
+using Melmedex.Core.DataSpecs;
 using Melmedex.Utilities;
 
 namespace Melmedex.UI.Views
@@ -8,11 +9,11 @@ namespace Melmedex.UI.Views
         protected TableCellInfo() { }
 
         /// <summary>A cell whose value is edited as the spec says (options, text, a reference).</summary>
-        public TableCellInfo(object spec, object value) : this(value, false) { Spec = spec; }
+        public TableCellInfo(DataSpec spec, object value) : this(value, false) { Spec = spec; }
 
-        public TableCellInfo(object spec, object value, bool isReadOnly) : this(value, isReadOnly) { Spec = spec; }
+        public TableCellInfo(DataSpec spec, object value, bool isReadOnly) : this(value, isReadOnly) { Spec = spec; }
 
-        public object Spec { get; set; }
+        public DataSpec Spec { get; set; }
         public object Tag { get; set; }
         public Color BackColor { get; set; }
         public string ToolTipText { get; set; }

@@ -1,6 +1,7 @@
 // Stand-in of the host framework (see README): plain working replacement, written from its callers.
 using System.Collections.Generic;
 using Melmedex.UI.Toolkit;
+using Melmedex.Core.DataSpecs;
 
 namespace Melmedex.UI.Views
 {
@@ -51,11 +52,11 @@ namespace Melmedex.UI.Views
     {
         public TreeNodeInfo(object tag) : this(tag, (string)null) { }
 
-        public TreeNodeInfo(object spec, object tag, string iconName) : this(tag, iconName) { Spec = spec; }
+        public TreeNodeInfo(DataSpec spec, object tag, string iconName) : this(tag, iconName) { Spec = spec; }
 
-        public TreeNodeInfo(object spec, object tag, string iconName, object value) : this(spec, tag, iconName) { Value = value; }
+        public TreeNodeInfo(DataSpec spec, object tag, string iconName, object value) : this(spec, tag, iconName) { Value = value; }
 
-        public TreeNodeInfo(object spec, object tag, string iconName, string text, string toolTip) : this(spec, tag, iconName)
+        public TreeNodeInfo(DataSpec spec, object tag, string iconName, string text, string toolTip) : this(spec, tag, iconName)
         {
             DisplayText = text;
             ToolTipText = toolTip;
@@ -68,5 +69,18 @@ namespace Melmedex.UI.Views
 
         /// <summary>The node's children when the model gives them with the node (null: asked from the model).</summary>
         public IEnumerable<TreeNodeInfo> Children { get; set; }
+    }
+}
+
+namespace Melmedex.UI.Views
+{
+    /// <summary>A node's cells are a sequence (031 hands them so); the models that build them as a list add to
+    /// it (058).</summary>
+    public static class TreeNodeCells
+    {
+        public static void Add(this IEnumerable<TableCellInfo> cells, TableCellInfo cell)
+        {
+            ((ICollection<TableCellInfo>)cells).Add(cell);
+        }
     }
 }

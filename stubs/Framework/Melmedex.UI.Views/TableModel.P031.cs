@@ -27,5 +27,14 @@ namespace Melmedex.UI.Views
         public virtual bool IsOperationSupported(TableModelOptions operation, Row row, Column column) { return false; }
 
         protected virtual bool SetUnitForColumn(Column column, string value) { return false; }
+
+        /// <summary>The columns the rows are sorted by (their indexes, comma separated; empty: unsorted).</summary>
+        public string SortedColumns { get; set; }
+
+        /// <summary>Whether the view offers to delete a row of the model.</summary>
+        public bool AllowDeleteRow { get; set; } = true;
+
+        /// <summary>The view that showed the model is closing (the model holds nothing to release here).</summary>
+        public virtual void Dispose() { }
     }
 }

@@ -45,7 +45,7 @@ namespace Melmedex.UI.Views
             if (row.Index < 0 || row.Index >= shownNodes.Count) return null;
             TreeNodeInfo node = shownNodes[row.Index];
             if (column.Index == 0) return node;
-            return column.Index - 1 < node.Cells.Count ? node.Cells[column.Index - 1] : null;
+            return node.Cells.ElementAtOrDefault(column.Index - 1);
         }
 
         public override bool SetCellValue(Row row, Column column, string value)

@@ -34,7 +34,8 @@ namespace Melmedex.UI.Views
         }
 
         public string ImageName { get; set; }
-        public List<TableCellInfo> Cells { get; set; }
+        /// <summary>The node's cells after the tree column (the models hand them as a sequence).</summary>
+        public IEnumerable<TableCellInfo> Cells { get; set; }
     }
 
     /// <summary>Shows a tree model in a table: the tree and the object its roots are asked for.</summary>

@@ -5,8 +5,11 @@ namespace Melmedex.UI.Views
 {
     public abstract partial class TreeTableModel
     {
-        /// <summary>The top nodes of the tree.</summary>
-        public virtual IEnumerable<TreeNodeInfo> Nodes { get { return GetChildren(null); } }
+        /// <summary>The node whose children Nodes lists (null: the top nodes).</summary>
+        public TreeNodeInfo Parent { get; protected set; }
+
+        /// <summary>The children of Parent (the top nodes of the tree where it is null).</summary>
+        public virtual IEnumerable<TreeNodeInfo> Nodes { get { return GetChildren(Parent); } }
 
         /// <summary>The tool tips of the columns after the tree column.</summary>
         public virtual List<string> ColumnToolTips { get { return new List<string>(); } }

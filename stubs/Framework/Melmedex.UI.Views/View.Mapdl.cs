@@ -28,6 +28,6 @@ namespace Melmedex.UI.Views
         public CoordinateMapDictionary CoordinateMap { get; } = new CoordinateMapDictionary();
 
         /// <summary>Runs an action of the view under the name the host's undo list shows.</summary>
-        public void InvokeOperation(string name, Action action) { action(); }
+        public void InvokeOperation(string name, OperationDelegate operation) { operation(); }
     }
 }

@@ -7,5 +7,7 @@ namespace Melmedex.UI
     {
         /// <summary>A number as the GUI shows it.</summary>
         public static string GetDisplayString(double value) { return value.ToString("G6", CultureInfo.CurrentCulture); }
+
+        public static string GetDisplayString(int value) { return value.ToString(CultureInfo.CurrentCulture); }
     }
 }

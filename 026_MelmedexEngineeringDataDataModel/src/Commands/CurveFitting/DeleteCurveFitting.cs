@@ -21,7 +21,12 @@ namespace Melmedex.EngineeringData.Commands.CurveFitting
 
         public static void InvokeAndWait(DataReference curveFit)
         {
-            CurrentContext.AsCommandContext.InvokeAsync(new DeleteCurveFitting { CurveFit = curveFit }).Wait();
+            InvokeAndWait(CurrentContext.AsCommandContext, curveFit);
+        }
+
+        public static void InvokeAndWait(IProtectedContext context, DataReference curveFit)
+        {
+            context.InvokeAsync(new DeleteCurveFitting { CurveFit = curveFit }).Wait();
         }
     }
 }

@@ -1,0 +1,144 @@
+// Missing from the first commit (the EngineeringData command assembly): the writing commands the GUI add-in (031)
+// runs (Save Library, Export/Save Materials), written from its calls. A file is written by the reader-writer the data
+// provider manager loaded for the format (MatML for a library opened from a MatML file).
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Melmedex.Core.Commands;
+using Melmedex.Core.DataModel;
+using Melmedex.Core.DataModel.ProjectSystem;
+using Melmedex.EngineeringData.Core;
+using Melmedex.EngineeringData.DataProvider;
+using Melmedex.EngineeringData.Material;
+using Melmedex.EngineeringData.Utilities;
+
+namespace Melmedex.EngineeringData.Commands
+{
+    /// <summary>The formats Engineering Data writes, and the writing of materials in one.</summary>
+    public static class PersistenceUtil
+    {
+        public static List<ReaderWriterDescription> GetInstalledWriters(EngineeringDataType dataType)
+        {
+            return DataProviderManager.GetFormatInformation(dataType).Select(format => new ReaderWriterDescription(format)).ToList();
+        }
+
+        /// <summary>The file of a library's source: the item of a provider's source string ("company::provider::file"),
+        /// or the source itself.</summary>
+        internal static string FileOf(string source)
+        {
+            return DataProviderManager.IsValidDataSourcePath(source) ? DataProviderManager.GetUniqueIDFromDataSourceStr(source) : source;
+        }
+
+        /// <summary>Writes the materials to the file in the format (the first material format where none is named);
+        /// an existing file is replaced, or where <paramref name="replaceEntries"/> only its materials of the same name.</summary>
+        internal static void Write(IEnumerable<IMaterial> materials, string file, string format, string unitSystem, bool replaceEntries)
+        {
+            IMaterialColl collection = new MaterialCollClass();
+            foreach (IMaterial material in materials)
+                collection.Add(material);
+            Write(collection, file, format, unitSystem, replaceEntries);
+        }
+
+        internal static void Write(IMaterialColl materials, string file, string format, string unitSystem, bool replaceEntries)
+        {
+            FormatInformation info = string.IsNullOrEmpty(format) ? null : DataProviderManager.GetFormatInformationByName(format);
+            if (info == null)
+                info = DataProviderManager.GetFormatInformation(EngineeringDataType.Material).First();
+            IReaderWriterItf writer = (IReaderWriterItf)Activator.CreateInstance(info.SupportedByReader);
+            writer.Save(materials, file, replaceEntries, !replaceEntries, false, unitSystem);
+        }
+    }
+
+    [Command("SaveLibrary")]
+    public class SaveLibrary : ICommand
+    {
+        [Parameter] public DataContainerReference Container;
+        /// <summary>Where to write the library; its own file where none is given.</summary>
+        [Parameter(IsOptional = true)] public string FilePath;
+
+        public void Execute(IFullContext context)
+        {
+            EDContainer container = Util.GetEDContainer(context, Container, true);
+            string file = string.IsNullOrEmpty(FilePath) ? PersistenceUtil.FileOf(container.Source) : FilePath;
+            PersistenceUtil.Write(container.Library.GetMaterials(), file, container.Format, string.Empty, false);
+        }
+
+        public static void InvokeAndWait(IProtectedContext context, DataContainerReference container)
+        {
+            InvokeAndWait(context, container, null);
+        }
+
+        public static void InvokeAndWait(IProtectedContext context, DataContainerReference container, string filePath)
+        {
+            context.InvokeAsync(new SaveLibrary { Container = container, FilePath = filePath }).Wait();
+        }
+    }
+
+    /// <summary>Creates a library in a new file (no materials yet) and opens it.</summary>
+    [Command("CreateLibrary")]
+    public class CreateLibrary : ICommand
+    {
+        [Parameter] public string DisplayName;
+        [Parameter] public string FilePath;
+        /// <summary>The file's format (the first material format where none is given).</summary>
+        [Parameter(IsOptional = true)] public string Format;
+        [Parameter(IsOptional = true, IsReturnValue = true)] public Output<DataContainerReference> Container;
+
+        public void Execute(IFullContext context)
+        {
+            string source = DataProviderManager.DiskUtil.CreateSourceStringForLocalFile(FilePath, true);
+            string format = string.IsNullOrEmpty(Format) ? DataProviderManager.GetFormatInformation(EngineeringDataType.Material).First().FormatName : Format;
+            PersistenceUtil.Write(Enumerable.Empty<IMaterial>(), FilePath, format, string.Empty, false);
+            LibraryRecord record = Addin.LibraryManager.AddNormalLibrary(source, DisplayName);
+            var container = new EDContainer(EDContainerInfo.LibraryContainerType) { Source = source, DisplayName = DisplayName, Format = format, Populated = true };
+            context.Project.AddContainer(container, DisplayName, "Engineering Data library");
+            record.Container = container;
+            record.SourceFormat = format;
+            Output.SetIfNotNull(Container, container.ContainerReference);
+        }
+
+        public static DataContainerReference InvokeAndWait(IProtectedContext context, string displayName, string filePath, string format)
+        {
+            var command = new CreateLibrary { DisplayName = displayName, FilePath = filePath, Format = format, Container = new Output<DataContainerReference>() };
+            context.InvokeAsync(command).Wait();
+            return command.Container.Get();
+        }
+    }
+
+    [Command("WriteMaterials")]
+    public class WriteMaterials : ICommand
+    {
+        [Parameter] public DataReferenceSet Materials;
+        [Parameter] public string FilePath;
+        /// <summary>The format the file chooser gave (the first material format where empty).</summary>
+        [Parameter(IsOptional = true)] public string Format;
+        [Parameter(IsOptional = true)] public string UnitSystemName;
+        /// <summary>Whether materials of the same name in an existing file are replaced (the rest of it kept).</summary>
+        [Parameter(IsOptional = true)] public bool OverwriteExistingMaterial = true;
+        [Parameter(IsOptional = true)] public bool ThrowIfMaterialNotFound = true;
+
+        public void Execute(IFullContext context)
+        {
+            List<IMaterial> materials = new List<IMaterial>();
+            foreach (DataReference reference in Materials)
+            {
+                IMaterial material = context.Project.TryBind<IMaterial>(reference);
+                if (material != null)
+                    materials.Add(material);
+                else if (ThrowIfMaterialNotFound)
+                    throw new ArgumentException("No material " + reference + " in the project.");
+            }
+            PersistenceUtil.Write(materials, FilePath, Format, UnitSystemName, OverwriteExistingMaterial && System.IO.File.Exists(FilePath));
+        }
+
+        public static void InvokeAndWait(IProtectedContext context, DataReferenceSet materials, string filePath, string format, string unitSystemName,
+            bool isLibrarySave, bool overwriteExistingMaterial, bool throwIfMaterialNotFound, bool removeParameterizedProperties, bool onlyIfChanged)
+        {
+            context.InvokeAsync(new WriteMaterials
+            {
+                Materials = materials, FilePath = filePath, Format = format, UnitSystemName = unitSystemName,
+                OverwriteExistingMaterial = overwriteExistingMaterial, ThrowIfMaterialNotFound = throwIfMaterialNotFound
+            }).Wait();
+        }
+    }
+}
