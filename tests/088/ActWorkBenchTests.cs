@@ -1,9 +1,12 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using Melmedex.ACT.Core;
 using Melmedex.ACT.Core.Messages;
 using Melmedex.ACT.WorkBench;
+using Melmedex.Core.Commands;
+using Melmedex.Core.DataModel;
 using Melmedex.Host;
 using Melmedex.Tests.Host;
 using Xunit;
@@ -14,7 +17,7 @@ namespace Melmedex.Tests.P088
     /// The ACT add-in of the project run through the start: its commands are found by name, and its
     /// debug mode stays behind the licence check.
     /// </summary>
-    public class ActWorkBenchTests
+    public class ActWorkBenchTests : IDisposable
     {
         private readonly StringWriter output = new StringWriter();
         private readonly JournalRunner runner;
@@ -22,6 +25,12 @@ namespace Melmedex.Tests.P088
         public ActWorkBenchTests()
         {
             runner = HostRun.Start(output);
+        }
+
+        /// <summary>The add-in's applications outlive the session: the workflow extension is unloaded, so the next session loads it again.</summary>
+        public void Dispose()
+        {
+            runner.Run(new[] { "Extensions.UnloadExtension Id=\"Pipeline\"" });
         }
 
         [Fact]
@@ -51,6 +60,11 @@ namespace Melmedex.Tests.P088
                 "<extension version=\"1\" minorversion=\"0\" name=\"Hello\"><guid shortid=\"Hello\">3A7C0E52-5E0B-4C43-9F2B-6D1C2E8A4B11</guid>" +
                 "<script src=\"main.py\" /><interface context=\"Project\" /></extension>");
             File.WriteAllText(Path.Combine(folder, "ACT", "extensions", "Hello", "main.py"), "greeting = 'Hello'\n");
+            // The example's workflow extension Pipeline: a system of a task that makes numbers and one that sums them.
+            string example = Path.Combine(Path.GetDirectoryName(new Uri(typeof(ActWorkBenchTests).Assembly.CodeBase).LocalPath), "../../../examples/act/ACT/extensions");
+            Directory.CreateDirectory(Path.Combine(folder, "ACT", "extensions", "Pipeline"));
+            foreach (string file in new[] { "Pipeline.xml", Path.Combine("Pipeline", "main.py") })
+                File.Copy(Path.Combine(example, file), Path.Combine(folder, "ACT", "extensions", file));
             string project = Path.Combine(folder, "p.wbpj");
             Environment.SetEnvironmentVariable("MELMEDEX_USERDATA", folder);
             try
@@ -109,6 +123,111 @@ namespace Melmedex.Tests.P088
             // Both need the ACT licence, which the licence check refuses: the menu does not offer them.
             Assert.Contains("error at line 5: gui \"Build Binary Extension...\"", text);
             Assert.Contains("error at line 6: gui \"Open App Builder\"", text);
+        }
+
+        /// <summary>The Pipeline extension loaded and its system made from its workflow's task group, with its two cells.</summary>
+        private static readonly string[] PipelineSystem =
+        {
+            "Extensions.LoadExtension Id=\"Pipeline\"",
+            "Schematic.CreateSystemFromTemplate Template=\"PipelineTemplate\" -> sys",
+            "Schematic.GetContainer System=$sys ComponentName=ProducerTemplate -> producer",
+            "Schematic.GetContainer System=$sys ComponentName=ConsumerTemplate -> consumer",
+            "Schematic.GetComponent System=$sys Name=ProducerTemplate -> producerCell",
+            "Schematic.GetComponent System=$sys Name=ConsumerTemplate -> consumerCell",
+            "ACT.GetTransferData Container=$producer -> transfer",
+        };
+
+        private string RunOnPipeline(params string[] lines)
+        {
+            OpenProjectWithExtensions(PipelineSystem.Concat(lines).ToArray());
+            string text = output.ToString();
+            Assert.False(text.Contains("error at line"), text);
+            return text;
+        }
+
+        /// <summary>The workflow's ACT object (the task's properties) in the cell's container.</summary>
+        private DataReference ActObject(string cell)
+        {
+            var project = runner.Session.Project;
+            var container = project.GetContainers().Single(c => c.Name.StartsWith(cell));
+            return project.GetDataReferencesByType(container, "ACTObject").Single();
+        }
+
+        [Fact]
+        public void AWorkflowSystemIsMadeAndItsUpdateRunsTheTaskCallback()
+        {
+            // The cell's update runs the extension's produce() in this process; it hands its numbers on as transfer data.
+            string text = RunOnPipeline("Schematic.UpdateComponent Component=$producerCell",
+                "ACT.GetTransferDataValue TransferData=$transfer Key=Numbers");
+            Assert.Contains("System = System:Schematic#1/Pipeline", text);
+            Assert.Contains("Value = 1,2,3", text);
+        }
+
+        [Fact]
+        public void TheSecondTaskRetrievesTheDataOfTheFirst()
+        {
+            string text = RunOnPipeline("Schematic.UpdateComponent Component=$producerCell",
+                "Schematic.UpdateComponent Component=$consumerCell", "ACT.GetTransferData Container=$consumer -> sum",
+                "ACT.GetTransferDataValue TransferData=$sum Key=Sum", "ACT.GetOutputData Container=$producer");
+            // The consumer's refresh retrieved the producer's transfer data through its connection; its callback summed 1,2,3.
+            Assert.Contains("Value = 6", text);
+            Assert.Contains("Data = {Numbers: [Numbers:ProducerTemplate#2/DynamicDataObject], GeneralTransfer: [GeneralTransfer:ProducerTemplate#2/transferData]}", text);
+        }
+
+        [Fact]
+        public void TransferDataSetByCommandIsWhatTheTaskHandsOn()
+        {
+            string text = RunOnPipeline("ACT.SetTransferDataValue Entity=$transfer PropertyName=Numbers Value=\"4,5\"",
+                "Schematic.UpdateComponent Component=$consumerCell", "ACT.GetTransferData Container=$consumer -> sum",
+                "ACT.GetTransferDataDictionary TransferData=$sum");
+            Assert.Contains("Value = {Sum: 9}", text);
+        }
+
+        [Fact]
+        public void ACustomEntityPropertySetIsTheTasksInputAtTheUpdate()
+        {
+            RunOnPipeline();
+            var context = runner.Session.CommandManager.RootContext;
+            DataReference producer = ActObject("ProducerTemplate");
+            context.InvokeAsync("ACT.SetCustomEntityPropertyValue", new ArgumentDictionary { { "Entity", producer }, { "PropertyName", "Count" }, { "Value", 4 } }).Wait();
+            var count = new Output<object>();
+            context.InvokeAsync("ACT.GetCustomEntityPropertyValue", new ArgumentDictionary { { "Entity", producer }, { "PropertyName", "Count" }, { "Value", count } }).Wait();
+            Assert.Equal(4, count.Get());
+            runner.Run(new[] { "Schematic.UpdateComponent Component=$producerCell", "ACT.GetTransferDataValue TransferData=$transfer Key=Numbers" });
+            Assert.Contains("Value = 1,2,3,4", output.ToString());
+        }
+
+        [Fact]
+        public void DeletingTheSecondTaskReleasesItsConnectionToTheFirst()
+        {
+            string text = RunOnPipeline("ACT.GetCustomEntityPropertyValue Entity=$transfer PropertyName=Guids",
+                "ACT.DeleteComponent Container=$consumer", "ACT.GetCustomEntityPropertyValue Entity=$transfer PropertyName=Guids");
+            Assert.Matches("Value = \\[[0-9a-f-]{36}\\][\\s\\S]*Value = \\[\\]", text);
+        }
+
+        [Fact]
+        public void ResetRunsTheTaskCallbackThatClearsItsData()
+        {
+            string text = RunOnPipeline("Schematic.UpdateComponent Component=$producerCell", "ACT.ResetComponent Container=$producer",
+                "ACT.GetTransferDataDictionary TransferData=$transfer");
+            Assert.Contains("Value = {}", text);
+        }
+
+        [Fact]
+        public void RefreshRetrievesTheDataOfTheSources()
+        {
+            string text = RunOnPipeline("ACT.GetInputData Container=$consumer", "ACT.RefreshComponent Container=$consumer", "ACT.GetInputData Container=$consumer");
+            Assert.Contains("Data = {}", text);
+            Assert.Contains("Data = {GeneralTransfer: [GeneralTransfer:ProducerTemplate#2/transferData]}", text);
+        }
+
+        [Fact]
+        public void ATaskParameterIsCreatedOnTheCell()
+        {
+            RunOnPipeline("ACT.CreateTaskParameter Container=$producer ParameterName=Scale ParameterType=Float ParameterPreString=\"\" ParameterToken=\"\" InitialValue=\"2.5\" IsOutput=false");
+            var project = runner.Session.Project;
+            var container = project.GetContainers().Single(c => c.Name.StartsWith("ProducerTemplate"));
+            Assert.NotEmpty(Melmedex.ParameterManager.Queries.GetAllParametersForContainerQuery.InvokeAndWait(runner.Session.CommandManager.RootContext, container));
         }
     }
 }

@@ -81,6 +81,8 @@ namespace Melmedex.ACT.WorkBench.Schematic
 
         internal void Initialize(ApplicationContext applicationContext)
         {
+            // The project loaded is the add-in's latest load: its templates go to that load's repository.
+            _context = Addin._context;
         }
 
         private void SchematicManager_DesignPointChanged(object sender, DesignPointChangedEventArgs e)

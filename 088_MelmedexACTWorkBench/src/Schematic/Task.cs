@@ -301,7 +301,7 @@ namespace Melmedex.ACT.WorkBench.Schematic
             {
                 // Created lazily, only once a diagram container is attached; until then the plain
                 // dictionary set in InitializeMembers is returned.
-                if (_transferData == null && (_internalObject is DataContainerReference))
+                if (!(_transferData is SchematicTransferData) && (_internalObject is DataContainerReference))
                 {
                     _transferData = new SchematicTransferData(this);
                 }

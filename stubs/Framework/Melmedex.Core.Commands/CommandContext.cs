@@ -5,6 +5,7 @@ using System.Reflection;
 using System.Runtime.ExceptionServices;
 using System.Runtime.CompilerServices;
 using Melmedex.Core.DataModel;
+using Melmedex.Core.DataModel.DataObjects;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Core.Framework;
 using Melmedex.Core.ProgressMonitoring;
@@ -42,6 +43,10 @@ namespace Melmedex.Core.Commands
             object target = Project.GetDataObject(reference);
             DataEntityMethodAttribute entityMethod = ((DataEntityMethodAttribute[])target.GetType().GetCustomAttributes(typeof(DataEntityMethodAttribute), true)).FirstOrDefault(a => a.MethodName == method);
             if (entityMethod != null) return InvokeEntityMethod(entityMethod.CommandType, reference, arguments);
+            // A run-time entity type's method is the command its spec names.
+            Type specMethod;
+            DynamicDataObject dynamic = target as DynamicDataObject;
+            if (dynamic != null && dynamic.TypeSpec.Methods.TryGetValue(method, out specMethod)) return InvokeEntityMethod(specMethod, reference, arguments);
             MethodInfo info = target.GetType().GetMethod(method);
             if (info == null)
             {

@@ -19,6 +19,8 @@ namespace Melmedex.Core.DataModel.DataObjects
         {
             get
             {
+                // An object of a run-time entity type has that type's spec.
+                if (this is DynamicDataObject) return ((DynamicDataObject)this).Spec;
                 if (typeSpec == null)
                 {
                     typeSpec = new Melmedex.Core.DataModel.DataEntitySpec(EntityType) { ObjectType = GetType() };

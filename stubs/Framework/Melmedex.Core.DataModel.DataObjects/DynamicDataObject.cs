@@ -5,7 +5,7 @@ using Melmedex.Core.Units;
 
 namespace Melmedex.Core.DataModel.DataObjects
 {
-    /// <summary>A data object whose properties come from a spec made at run time; each starts at its default.</summary>
+    /// <summary>A data object whose properties come from a spec made at run time; each starts at its default (a list or dictionary without one, empty).</summary>
     public partial class DynamicDataObject : DataObject
     {
         private readonly Dictionary<string, object> _values = new Dictionary<string, object>();
@@ -15,7 +15,7 @@ namespace Melmedex.Core.DataModel.DataObjects
             Spec = spec;
             if (GetType() == typeof(DynamicDataObject)) SetEntityType(spec.TypeName);
             foreach (KeyValuePair<string, DataSpec> member in spec.Members)
-                _values[member.Key] = member.Value.Default;
+                _values[member.Key] = member.Value.NewValue();
         }
 
         public DataEntitySpec Spec { get; private set; }

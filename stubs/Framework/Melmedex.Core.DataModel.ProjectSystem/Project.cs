@@ -200,7 +200,7 @@ namespace Melmedex.Core.DataModel.ProjectSystem
         {
             DataObject data = GetDataObject(reference);
             DynamicDataObject dynamic = data as DynamicDataObject;
-            if (dynamic != null && dynamic.HasDynamicProperty(property)) { dynamic.SetDynamicProperty(property, value); return; }
+            if (dynamic != null && dynamic.HasDynamicProperty(property)) { dynamic.SetDynamicProperty(property, value); dynamic.SignalPropertiesModified(property); return; }
             if (data.DoPropertyChange(property, value)) return;
             MemberInfo member = SpecMember(data, property);
             if (member is FieldInfo) ((FieldInfo)member).SetValue(data, SpecValue(value, ((FieldInfo)member).FieldType));

@@ -19,7 +19,8 @@ namespace Melmedex.Core.Scripting
             private readonly ScriptEngine python = Python.CreateEngine();
             private readonly ScriptScope globals;
 
-            public PythonScriptingEngine() { globals = python.CreateScope(); }
+            /// <summary>The globals are the engine's __main__ module, which the scopes of the add-ins import from.</summary>
+            public PythonScriptingEngine() { globals = Python.CreateModule(python, "__main__"); }
 
             public void Execute(string statements) { python.Execute(statements, globals); }
 
