@@ -222,6 +222,25 @@ namespace Melmedex.Tests.P088
         }
 
         [Fact]
+        public void TheSecondTaskCanUseTheTransferTypeOfTheFirst()
+        {
+            RunOnPipeline();
+            var schematic = Melmedex.ProjectSchematic.Schematic.StaticContainer(runner.Session.Project);
+            var templates = runner.Session.TemplateRepository.ComponentTemplates;
+            var types = new Output<System.Collections.Generic.List<string>>();
+            runner.Session.CommandManager.RootContext.InvokeAsync("ACT.CanTransferDataQuery", new ArgumentDictionary
+            {
+                { "SourceComponentTemplate", Melmedex.ProjectSchematic.Data.ComponentTemplateEntity.For(schematic, templates["ProducerTemplate"]).GetDataReference() },
+                { "TargetComponentTemplate", Melmedex.ProjectSchematic.Data.ComponentTemplateEntity.For(schematic, templates["ConsumerTemplate"]).GetDataReference() },
+                { "SourceSystemProperties", new Melmedex.ProjectSchematic.SystemPropertyDictionary() },
+                { "TargetSystemProperties", new Melmedex.ProjectSchematic.SystemPropertyDictionary() },
+                { "CanUseDataTypes", types },
+            }).Wait();
+            // The producer gives Numbers and the general transfer; the consumer takes only the latter.
+            Assert.Equal(new[] { "GeneralTransfer" }, types.Get());
+        }
+
+        [Fact]
         public void ATaskParameterIsCreatedOnTheCell()
         {
             RunOnPipeline("ACT.CreateTaskParameter Container=$producer ParameterName=Scale ParameterType=Float ParameterPreString=\"\" ParameterToken=\"\" InitialValue=\"2.5\" IsOutput=false");
