@@ -520,7 +520,7 @@ namespace Melmedex.MeshingStandIn
 
         public void InterruptProcessing()
         {
-            throw NotStoodIn();
+            // The editor runs nothing between the add-in's calls (its solves are refused): there is nothing to interrupt.
         }
 
         public void InterruptSolutionOnEnvironment(int envId)
@@ -719,7 +719,7 @@ namespace Melmedex.MeshingStandIn
 
         public void StopProcessing()
         {
-            throw NotStoodIn();
+            // The editor runs nothing between the add-in's calls (its solves are refused): there is nothing to stop.
         }
 
         public void StopSolutionOnEnvironment(int envId)

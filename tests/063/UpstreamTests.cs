@@ -1,0 +1,34 @@
+using System.IO;
+using System.Linq;
+using System.Text.RegularExpressions;
+using Melmedex.Host;
+using Xunit;
+
+namespace Melmedex.Tests.P063
+{
+    public class UpstreamTests
+    {
+        [Fact]
+        public void TheCellsTakeTheirSourcesAndRefreshWhileTheModelsRefreshAndTheSetupsUpdateAreRefusedWithoutTheLicence()
+        {
+            var output = new StringWriter();
+            JournalRunner runner = SimulationHost.Start(output);
+            int failed = runner.Run(SimulationHost.System.Concat(new[]
+            {
+                "Schematic.GetSourcesForContainer Container=$setup -> setupSources",
+                "Schematic.GetSourcesForContainer Container=$solution -> solutionSources",
+                "Mechanical.ModelSourcesChanged Container=$model SourceContainers={}",
+                "Mechanical.SetupSourcesChanged Container=$setup SourceContainers=$setupSources",
+                "Mechanical.SolutionSourcesChanged Container=$solution SourceContainers=$solutionSources",
+                "Mechanical.RefreshSetup Container=$setup",
+                "Mechanical.RefreshSolution Container=$solution",
+                "Mechanical.RefreshResults Container=$results",
+                "Mechanical.RefreshModel Container=$model",
+                "Mechanical.UpdateSetup Container=$setup",
+            }));
+            // The model's refresh and the setup's update open the database in the editor with the licence required.
+            Assert.True(failed == 2, output.ToString());
+            Assert.Equal(2, Regex.Matches(output.ToString(), "failed to open the database: The Mechanical editor does not have a valid license").Count);
+        }
+    }
+}
