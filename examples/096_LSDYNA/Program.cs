@@ -2,7 +2,8 @@
 // mono examples/096_LSDYNA/bin/Debug/096_LSDYNA.exe [folder]`. It plays the structural editor: loads the LSDYNA
 // extension through the ACT core, builds a model of one quadratic tetrahedron, joins the extension's solver to an
 // explicit analysis, checks the analysis, solves it in the folder (a new temporary one by default) with the solver
-// programs' stand-in (stubs/LSDynaStandIn) and reads the results back through the reader the solver names.
+// programs' stand-in (stubs/LSDynaStandIn), reads the results back through the reader the solver names, then
+// solves a small restart of it to a later end time (in the folder's "restart" folder).
 using System;
 using System.IO;
 using System.Linq;
@@ -12,6 +13,7 @@ using Melmedex.ACT.Common.Mesh;
 using Melmedex.ACT.Core.SimData;
 using Melmedex.ACT.Interfaces.Geometry;
 using Melmedex.ACT.Interfaces.Mesh;
+using Melmedex.ACT.Interfaces.UserObject;
 using Melmedex.ACT.Mechanical;
 using Melmedex.Common.Interop.DSObjects;
 using Melmedex.Common.Interop.DSWBApplet;
@@ -86,6 +88,22 @@ internal static class Program
         var reader = extension.GetReader(readerName, infos);
         Console.WriteLine("Reader {0}: steps {1}", readerName, string.Join(" ", reader.GetStepValues()));
         Console.WriteLine("Results: {0}", string.Join(", ", reader.GetResultNames()));
-        return valid == 1 && solved ? 0 : 2;
+
+        // A small restart of the solved analysis, to a later end time: an analysis whose initial conditions are it.
+        string restartFolder = Path.Combine(folder, "restart") + Path.DirectorySeparatorChar;
+        Directory.CreateDirectory(restartFolder);
+        var restart = new Analysis
+        {
+            Name = "Restart", Id = 2, SolverName = "RestartLSDYNA", WorkingDir = restartFolder, MeshData = mesh, GeoData = geometry,
+            InternalObject = new DSEnvironment { InitialConditionAnalysisId = analysis.Id },
+        };
+        dataModel.AnalysisList.Add(restart);
+        SimSolver restartSolver = application.AddSolver(extension, "RestartLSDYNA", restart);
+        restartSolver.Properties.GetByName("Restart Type").Value = "Small Restart";
+        ((ISimPropertyGroup)restartSolver.Properties.GetByName("Step Controls")).Properties.GetByName("Endtime").Value = 0.002;
+        bool restarted = application.Solve(restartSolver, restart);
+        Console.WriteLine("Restarted: {0}; steps {1}", restarted,
+            string.Join(" ", File.ReadAllLines(Path.Combine(restartFolder, "file.actres")).Where(l => !l.Contains(" "))));
+        return valid == 1 && solved && restarted ? 0 : 2;
     }
 }

@@ -3,8 +3,10 @@
 // model's nodes, solid elements and parts, the end time (*CONTROL_TERMINATION) and the plot interval
 // (*DATABASE_BINARY_D3PLOT), and keeps the model at rest from time 0 to the end time: it computes no motion. After
 // three seconds it writes what the extension reads back: the message file "messag" (also on its standard output),
-// the ASCII "glstat" and "matsum" files of each state, "status.out", and the d3plot family in the layout 095's reader
-// reads (4-byte words for lsdyna_sp, 8-byte for lsdyna_dp). A deck it cannot read ends in an error termination.
+// the ASCII "glstat" and "matsum" files of each state, "status.out", the d3plot family in the layout 095's reader
+// reads (4-byte words for lsdyna_sp, 8-byte for lsdyna_dp) and the restart dump "d3dump01" (its own text: the states
+// done and the deck). Given a dump (R=), it restarts: the states done, then new ones up to the end time of the restart
+// deck (I=) where one is given. A deck it cannot read ends in an error termination.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -21,14 +23,30 @@ namespace LSDynaStandIn
         {
             string program = args.Length > 0 ? args[0] : "lsdyna_sp";
             string deck = Argument(args, "I=");
+            string dump = Argument(args, "R=");
             using (var messag = new StreamWriter("messag"))
             {
                 Action<string> say = line => { messag.WriteLine(line); Console.WriteLine(line); };
                 say(" " + program + " (stand-in): " + string.Join(" ", args.Skip(1)));
                 Model model;
+                var times = new List<double>();
                 try
                 {
-                    model = Model.Read(deck);
+                    if (string.IsNullOrEmpty(dump))
+                        model = Model.Read(Lines(deck), true);
+                    else
+                    {
+                        // A restart: the model and the states done from the dump, a new end time from the restart deck.
+                        string[] saved = Lines(dump);
+                        times.AddRange(saved[1].Split(' ').Select(t => double.Parse(t, Inv)));
+                        model = Model.Read(saved.Skip(2), true);
+                        if (!string.IsNullOrEmpty(deck))
+                        {
+                            Model restart = Model.Read(Lines(deck), false);
+                            model.EndTime = restart.EndTime > 0 ? restart.EndTime : model.EndTime;
+                        }
+                        say(string.Format(Inv, " restart from {0} at time {1:E5}", dump, times.Last()));
+                    }
                 }
                 catch (Exception e)
                 {
@@ -40,17 +58,28 @@ namespace LSDynaStandIn
                 // A run lasts three seconds at least, longer than the editor's default interval (2.5 s) between two
                 // looks at the message file and the program's output, so they are followed as a real run's are.
                 System.Threading.Thread.Sleep(3000);
-                double[] times = model.StateTimes();
-                double step = times.Length > 1 ? times[1] - times[0] : model.EndTime;
+                int done = times.Count;
+                times.AddRange(model.StateTimes(done > 0 ? times.Last() : 0.0).Skip(done > 0 ? 1 : 0));
+                double step = times.Count > 1 ? times[1] - times[0] : model.EndTime;
                 WriteGlstat(times, step);
                 WriteMatsum(times, model.Parts);
                 new D3plot(program == "lsdyna_dp" ? 8 : 4).Write("d3plot", model, times);
                 File.WriteAllText("status.out", string.Format(Inv, " time {0:E5} of {1:E5}\n", times.Last(), model.EndTime));
-                for (int i = 0; i < times.Length; i++)
+                for (int i = done; i < times.Count; i++)
                     say(string.Format(Inv, " write d3plot file  {0,12:E4}", times[i]));
+                // The restart dump at the end of the run: the states done and the model.
+                File.WriteAllLines("d3dump01", new[] { "LSDYNA stand-in restart dump", string.Join(" ", times.Select(t => t.ToString("R", Inv))) }
+                    .Concat(model.Lines));
                 say(" N o r m a l    t e r m i n a t i o n");
             }
             return 0;
+        }
+
+        private static string[] Lines(string path)
+        {
+            if (string.IsNullOrEmpty(path) || !File.Exists(path))
+                throw new FileNotFoundException("the input file does not exist: " + path);
+            return File.ReadAllLines(path);
         }
 
         /// <summary>The value of an argument "K=v" or "K= v".</summary>
@@ -63,11 +92,11 @@ namespace LSDynaStandIn
             return value.Length > 0 || i + 1 >= args.Length ? value : args[i + 1];
         }
 
-        private static void WriteGlstat(double[] times, double step)
+        private static void WriteGlstat(List<double> times, double step)
         {
             using (var w = new StreamWriter("glstat"))
             {
-                for (int i = 0; i < times.Length; i++)
+                for (int i = 0; i < times.Count; i++)
                 {
                     w.WriteLine(" dt of cycle {0} is controlled by the end time", i);
                     foreach (string label in new[] { "time", "time step", "kinetic energy", "internal energy", "external work", "total energy" })
@@ -76,7 +105,7 @@ namespace LSDynaStandIn
             }
         }
 
-        private static void WriteMatsum(double[] times, List<int> parts)
+        private static void WriteMatsum(List<double> times, List<int> parts)
         {
             using (var w = new StreamWriter("matsum"))
             {
@@ -101,15 +130,17 @@ namespace LSDynaStandIn
         public double EndTime;
         public double PlotInterval;
 
-        public static Model Read(string path)
+        /// <summary>The deck's lines the model was read from.</summary>
+        public string[] Lines;
+
+        public static Model Read(IEnumerable<string> lines, bool withNodes)
         {
-            if (string.IsNullOrEmpty(path) || !File.Exists(path))
-                throw new FileNotFoundException("the input file does not exist: " + path);
             var model = new Model();
             string keyword = null;
             int row = 0;
             int[] pending = null;
-            foreach (string raw in File.ReadLines(path))
+            model.Lines = lines.ToArray();
+            foreach (string raw in model.Lines)
             {
                 if (raw.StartsWith("$"))
                     continue;
@@ -149,21 +180,22 @@ namespace LSDynaStandIn
                 else if (keyword == "*DATABASE_BINARY_D3PLOT" && row == 1)
                     model.PlotInterval = double.Parse(f[0], Program.Inv);
             }
-            if (model.Nodes.Count == 0)
+            if (withNodes && model.Nodes.Count == 0)
                 throw new InvalidDataException("the model has no nodes");
-            if (model.EndTime <= 0)
+            if (withNodes && model.EndTime <= 0)
                 throw new InvalidDataException("the end time is not set (*CONTROL_TERMINATION)");
             return model;
         }
 
-        /// <summary>Time 0, then every plot interval up to the end time, and the end time.</summary>
-        public double[] StateTimes()
+        /// <summary>The time given, then every plot interval after it up to the end time, and the end time.</summary>
+        public double[] StateTimes(double from)
         {
-            var times = new List<double> { 0.0 };
+            var times = new List<double> { from };
             double interval = PlotInterval > 0 ? Math.Max(PlotInterval, EndTime / 1000) : EndTime;
-            for (int k = 1; k * interval < EndTime * (1 - 1e-9); k++)
-                times.Add(k * interval);
-            times.Add(EndTime);
+            for (int k = 1; from + k * interval < EndTime * (1 - 1e-9); k++)
+                times.Add(from + k * interval);
+            if (EndTime > from)
+                times.Add(EndTime);
             return times.ToArray();
         }
     }
@@ -187,7 +219,7 @@ namespace LSDynaStandIn
         private void I(long v) { if (_wordSize == 4) _w.Write((int)v); else _w.Write(v); }
         private void F(double v) { if (_wordSize == 4) _w.Write((float)v); else _w.Write(v); }
 
-        public void Write(string path, Model model, double[] times)
+        public void Write(string path, Model model, IEnumerable<double> times)
         {
             List<int> parts = model.Parts.Count > 0 ? model.Parts : model.Solids.Select(s => s[1]).Distinct().ToList();
             int globals = 7 + 6 * parts.Count;

@@ -19,6 +19,14 @@ namespace Melmedex.Common.Interop.DSObjects
         public double[] BoundingBox { get; set; }
     }
 
+    /// <summary>The environment of an analysis (its InternalObject): the analysis whose results its initial conditions
+    /// take (a restart's previous run) and the end time of its settings.</summary>
+    public class DSEnvironment
+    {
+        public object InitialConditionAnalysisId { get; set; }
+        public double EndTime { get; set; }
+    }
+
     /// <summary>A collection of tree objects, indexed from 1 as the editor's collections are.</summary>
     public class DSCollection : List<object>, IDSCollectionAuto
     {

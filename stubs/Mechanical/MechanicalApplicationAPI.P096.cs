@@ -78,6 +78,8 @@ namespace Melmedex.ACT.Mechanical
         {
             SimDataDefinition definition = extension.SimulationDataManager.ObjectDefinitions
                 .First(d => d.Name == solverName && typeof(SimSolver).IsAssignableFrom(d.ObjectType));
+            // The editor names an analysis's solver after the solver and its extension ("LSDYNA@LSDYNA").
+            analysis.SolverName = solverName + "@" + extension.Name;
             return (SimSolver)ApplicationContext.CreateEntityUsingApplicationObject(definition, analysis);
         }
 
