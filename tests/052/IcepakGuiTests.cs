@@ -48,6 +48,16 @@ namespace Melmedex.Tests.P052
             Assert.True(failed == 0, output.ToString());
         }
 
+        // The program's exit thread drops its connection; the test waits for it, so that the next Close does not
+        // read the connections while that thread changes them.
+        private void ExitProgram()
+        {
+            Guid connection = ConnectionGuid;
+            Run("Exit Container=$setup");
+            for (int wait = 0; wait < 200 && IceLauncher.GetConnection(connection) != null; wait++) System.Threading.Thread.Sleep(50);
+            Assert.Null(IceLauncher.GetConnection(connection));
+        }
+
         private Project Project { get { return runner.Session.Project; } }
 
         private DataContainerReference Setup { get { return Project.GetContainersByType("Melmedex.IcePak.Core.Addin:SetupContainer").Single(); } }
@@ -75,7 +85,7 @@ namespace Melmedex.Tests.P052
             // The setup holds a model now: an import would overwrite it, so the menu hides both imports.
             Assert.Equal(1, runner.Run(new[] { "gui \"Import Icepak Project\" select=$setup file=" + board }));
             Assert.Equal(1, runner.Run(new[] { "gui \"Import Icepak Project From .tzr\" select=$setup file=" + board }));
-            Run("Exit Container=$setup");
+            ExitProgram();
         }
 
         [Fact]
@@ -88,7 +98,7 @@ namespace Melmedex.Tests.P052
 
             Assert.Equal(new[] { "chip 4", "regulator 2.5" }, File.ReadAllLines(Path.Combine(ProjectDirectory, "model")));
             Assert.False(Directory.Exists(Path.Combine(Path.GetDirectoryName(ProjectDirectory), "board")));
-            Run("Exit Container=$setup");
+            ExitProgram();
         }
 
         [Fact]

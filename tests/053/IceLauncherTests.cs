@@ -92,6 +92,9 @@ namespace Melmedex.Tests.P053
             IceLauncher.Exit(context, cell.GetDataReference());
             Assert.True(connector.RunningProcess.WaitForExit(10000));
             Assert.False(IceLauncher.IsIcepakRunning(cell.ConnectionGuid));
+            // The exit thread drops the connection (waited for, so that Close does not read the connections meanwhile).
+            for (int wait = 0; wait < 200 && IceLauncher.GetConnection(cell.ConnectionGuid) != null; wait++) Thread.Sleep(50);
+            Assert.Null(IceLauncher.GetConnection(cell.ConnectionGuid));
         }
 
         [Fact]

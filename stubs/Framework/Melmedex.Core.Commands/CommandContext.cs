@@ -43,13 +43,14 @@ namespace Melmedex.Core.Commands
             object target = Project.GetDataObject(reference);
             DataEntityMethodAttribute entityMethod = ((DataEntityMethodAttribute[])target.GetType().GetCustomAttributes(typeof(DataEntityMethodAttribute), true)).FirstOrDefault(a => a.MethodName == method);
             if (entityMethod != null) return InvokeEntityMethod(entityMethod.CommandType, reference, arguments);
-            // A run-time entity type's method is the command its spec names.
-            Type specMethod;
-            DynamicDataObject dynamic = target as DynamicDataObject;
-            if (dynamic != null && dynamic.TypeSpec.Methods.TryGetValue(method, out specMethod)) return InvokeEntityMethod(specMethod, reference, arguments);
             MethodInfo info = target.GetType().GetMethod(method);
             if (info == null)
             {
+                // A run-time entity type's method is the command its spec names (where its class declares no such method:
+                // 063's commands call the class's own method under the name they are registered as).
+                Type specMethod;
+                DynamicDataObject dynamic = target as DynamicDataObject;
+                if (dynamic != null && dynamic.TypeSpec.Methods.TryGetValue(method, out specMethod)) return InvokeEntityMethod(specMethod, reference, arguments);
                 // The entity type's method may be a command journaled as that method.
                 Type journaled = JournaledEntityMethod(target, method);
                 if (journaled != null) return InvokeEntityMethod(journaled, reference, arguments);
