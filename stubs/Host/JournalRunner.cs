@@ -295,10 +295,16 @@ namespace Melmedex.Host
             UIManager.IsRunningInteractively = true;
             try
             {
-                // Found once the selection is set: of several operations of that name, the one the selection's menu shows.
-                Type operation = manager.FindOperation(Unquote(tokens[1]));
-                if (!manager.CanInvoke(operation)) throw new InvalidOperationException("The operation '" + tokens[1] + "' is not available for this selection.");
-                manager.InvokeOperation(operation);
+                // The selection's menu shows: an entry an add-in adds to it while it shows runs as it is.
+                ContextMenuManager.Entity entry = manager.ShowContextMenu(view).Entities.FirstOrDefault(e => e.Operation != null && e.Name == Unquote(tokens[1]));
+                if (entry != null) manager.InvokeOperation(entry.Operation);
+                else
+                {
+                    // Found once the selection is set: of several operations of that name, the one the selection's menu shows.
+                    Type operation = manager.FindOperation(Unquote(tokens[1]));
+                    if (!manager.CanInvoke(operation)) throw new InvalidOperationException("The operation '" + tokens[1] + "' is not available for this selection.");
+                    manager.InvokeOperation(operation);
+                }
             }
             finally
             {

@@ -24,12 +24,12 @@ namespace Melmedex.Tests.P059
     /// waits for it; the test plays the two participants' solvers, which connect to the service where scServer.scs says.</summary>
     public class CouplingRunTests
     {
-        private static DataContainerReference Cell(JournalRunner runner, string type)
+        internal static DataContainerReference Cell(JournalRunner runner, string type)
         {
             return runner.Session.Project.GetContainersByType("Melmedex.MultiphysicsCoupling.Core.Addin:" + type).Single();
         }
 
-        private static SystemCouplingParticipant AddParticipant(JournalRunner runner, string name, string sends, string receives)
+        internal static SystemCouplingParticipant AddParticipant(JournalRunner runner, string name, string sends, string receives)
         {
             var container = (DataObjectContainer)runner.Session.Project.GetContainerObject(Cell(runner, "Setup"), "test");
             var output = new SystemCouplingVariable(name + "Out", sends, sends, DataTypeEnumeration.Extensive, container);
@@ -40,7 +40,7 @@ namespace Melmedex.Tests.P059
                 new List<SystemCouplingRegion> { region }, new List<SystemCouplingVariable> { output, input }, true, container);
         }
 
-        private static void CreateTransfer(JournalRunner runner, string name, SystemCouplingParticipant source, SystemCouplingParticipant target)
+        internal static void CreateTransfer(JournalRunner runner, string name, SystemCouplingParticipant source, SystemCouplingParticipant target)
         {
             runner.Session.CommandManager.RootContext.InvokeAsync("MultiphysicsCoupling.CreateDataTransfer", new ArgumentDictionary
             {
@@ -54,7 +54,7 @@ namespace Melmedex.Tests.P059
 
         /// <summary>A participant's solver: connects to the service named in scServer.scs, and at each GO answers its
         /// variable's value computed from the last value transferred to it; returns that last value.</summary>
-        private static double PlaySolver(string projectDirectory, string name, Func<double, double> solve)
+        internal static double PlaySolver(string projectDirectory, string name, Func<double, double> solve)
         {
             string scs = null;
             for (int i = 0; i < 600 && scs == null; i++)

@@ -1,10 +1,13 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Threading.Tasks;
+using Melmedex.Addins.Infrastructure.SystemCouplingDataTransfer.Participants.BaseClasses;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Host;
 using Melmedex.Tests.Host;
+using Melmedex.Tests.P059;
 using Melmedex.UI;
 using Melmedex.UI.Workspaces;
 using Xunit;
@@ -78,6 +81,50 @@ namespace Melmedex.Tests.P060
         }
 
         [Fact]
+        public void AChartsMenuOffersTheVariablesOfTheRunsResultFileToAddAndTheChartsVariablesToRemove()
+        {
+            // A coupled run of two participants (the test plays their solvers) writes the result file the charts read.
+            Environment.SetEnvironmentVariable("MELMEDEX_INSTALL_DIR", Path.GetDirectoryName(new Uri(typeof(JournalRunner).Assembly.CodeBase).LocalPath));
+            try
+            {
+                SystemCouplingParticipant fluid = CouplingRunTests.AddParticipant(runner, "Fluid", "Force", "Incremental Displacement");
+                SystemCouplingParticipant solid = CouplingRunTests.AddParticipant(runner, "Solid", "Incremental Displacement", "Force");
+                // The setup records the system each participant came from: none here, the test plays them.
+                foreach (SystemCouplingParticipant participant in new[] { fluid, solid })
+                    participant.Container.GetDataObjectsByType<Melmedex.MultiphysicsCoupling.Core.DataModel.DataObjects.ParticipantConnectionsDataObject>()
+                        .First().SystemRecords[participant.GetDataReference()] = null;
+                CouplingRunTests.CreateTransfer(runner, "Force Transfer", fluid, solid);
+                CouplingRunTests.CreateTransfer(runner, "Displacement Transfer", solid, fluid);
+                Run("MultiphysicsCoupling.UpdateSetup Container=$setup");
+                string project = runner.Session.Project.FileManager.RootDirectory;
+                Task<double> fluidSolver = Task.Run(() => CouplingRunTests.PlaySolver(project, "Fluid", d => 1 + d / 2));
+                Task<double> solidSolver = Task.Run(() => CouplingRunTests.PlaySolver(project, "Solid", f => f / 2));
+                Run("MultiphysicsCoupling.UpdateSolution Container=$solution");
+                Task.WaitAll(fluidSolver, solidSolver);
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("MELMEDEX_INSTALL_DIR", null);
+            }
+
+            // The run charts its transfers' changes ("Chart"). The chart's menu, as it shows, offers the other variables of
+            // the run's result file by participant and transfer: choosing one adds it to the chart.
+            DataContainerReference solution = runner.Session.Project.GetContainersByType("Melmedex.MultiphysicsCoupling.Core.Addin:Solution").Single();
+            var chart = (Melmedex.MultiphysicsCoupling.Core.DataModel.DataObjects.ConvergenceChartEntity)runner.Session.Project.GetDataObject(
+                runner.Session.Project.GetDataReferencesByType(solution, "ConvergenceChart").Single());
+            var charted = chart.Variables.ToList();
+            Run("gui EditCouplingSetup select=$setup", "gui Sum view=Data select=Chart");
+            DataReference added = chart.Variables.Single(r => !charted.Contains(r));
+            var variable = (Melmedex.MultiphysicsCoupling.Core.DataModel.DataObjects.ChartVariableEntity)runner.Session.Project.GetDataObject(added);
+            Assert.Equal("Fluid:Displacement Transfer:Sum", variable.QualifiedName);
+
+            // Then it offers to remove that variable, by its display text.
+            Run("gui \"" + variable.DisplayText + "\" view=Data select=Chart");
+            Assert.Equal(charted.Count, chart.Variables.Count());
+            Assert.DoesNotContain(added, chart.Variables);
+        }
+
+        [Fact]
         public void CreateSolutionInformationOnTheLogNodeShowsTheChosenLogInItsView()
         {
             string log = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".scl");
@@ -110,6 +157,29 @@ namespace Melmedex.Tests.P060
 
             string project = runner.Session.Project.FileManager.RootDirectory;
             Assert.EndsWith("@127.0.0.1", File.ReadAllText(Directory.GetFiles(project, "scServer.scs", SearchOption.AllDirectories).Single()).Trim());
+            Assert.Contains("Shutdown: Normal", File.ReadAllText(Directory.GetFiles(project, "scLog.scl*", SearchOption.AllDirectories).Single()));
+        }
+
+        [Fact]
+        public void ContinueCalculationOnASuspendedSolutionRunsItsCoupledUpdateAgain()
+        {
+            Environment.SetEnvironmentVariable("MELMEDEX_INSTALL_DIR", Path.GetDirectoryName(new Uri(typeof(JournalRunner).Assembly.CodeBase).LocalPath));
+            try
+            {
+                Run("MultiphysicsCoupling.UpdateSetup Container=$setup", "gui EditCouplingSetup select=$setup");
+                // Offered only for a suspended solution.
+                Assert.Equal(1, runner.Run(new[] { "gui \"Continue Calculation\" view=Data select=Solution" }));
+
+                DataContainerReference solution = runner.Session.Project.GetContainersByType("Melmedex.MultiphysicsCoupling.Core.Addin:Solution").Single();
+                Melmedex.ProjectSchematic.Schematic.ComponentsOf(runner.Session.Project, solution).Single().State =
+                    new Melmedex.ProjectSchematic.Queries.ComponentState(Melmedex.ProjectSchematic.State.Suspended, "");
+                Run("gui \"Continue Calculation\" view=Data select=Solution");
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("MELMEDEX_INSTALL_DIR", null);
+            }
+            string project = runner.Session.Project.FileManager.RootDirectory;
             Assert.Contains("Shutdown: Normal", File.ReadAllText(Directory.GetFiles(project, "scLog.scl*", SearchOption.AllDirectories).Single()));
         }
 
