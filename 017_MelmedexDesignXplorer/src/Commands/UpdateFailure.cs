@@ -52,7 +52,12 @@ namespace Melmedex.DesignXplorer.Commands
             DebugFailure = 0,
             GeneralFailure = 1,
             FatalFailure = 2,
-            NonFatalFailure = 3
+            NonFatalFailure = 3,
+
+            // The kinds of design point failures: a simulation's (its direct outputs) and the
+            // post-calculation's (its derived outputs).
+            Simulation = GeneralFailure,
+            PostCalculation = NonFatalFailure
         }
 
         #endregion

@@ -412,7 +412,7 @@ namespace Melmedex.DesignXplorer.DataModel
                 DataVariables.Add(yDataVariable);
             }
             #endregion * Create variables for convergence abscissa *
-            DataReference varChart = Melmedex.Graphics.Commands.AddVariableXYToChart.InvokeAndWait(context, Chart, xDataVariable, yDataVariable, label);
+            Melmedex.Core.DataModel.DataReference varChart = Melmedex.Graphics.Commands.AddVariableXYToChart.InvokeAndWait(context, Chart, xDataVariable, yDataVariable, label);
             Melmedex.Graphics.Commands.SetRenderStyle setRenderStyle = Melmedex.Graphics.Commands.SetRenderStyle.Create(varChart)
                 .SetLineColors(new Melmedex.Utilities.Color[] { col })
                 .SetLineStyle(lineStyle)

@@ -7,6 +7,7 @@ using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.DataObjects;
 using Melmedex.Core.DataSpecs;
 using Melmedex.Core.Locale;
+using Melmedex.Core.Messaging;
 using Melmedex.DesignXplorer.Commands;
 using Melmedex.DesignXplorer.EvaluationManager;
 using Melmedex.DesignXplorer.MetaModelManager;

@@ -2509,7 +2509,7 @@ namespace Melmedex.DesignXplorer.DataModel
             lock (Addin.Locker)
             {
                 var parametricSet = myParametricContext.ParameterSet;
-                var designSets = (IListCpp)myParametricContext.DesignSetManager.get_DesignSets(AdaptedObject, parametricSet, (int)enumDesignGroupType.enumDGT_All);
+                var designSets = (IListCpp)myParametricContext.AdaptedObject.DesignSetManager.get_DesignSets(AdaptedObject, parametricSet, (int)enumDesignGroupType.enumDGT_All);
                 foreach (IDesignSet designSet in designSets)
                 {
                     if (IsApprovedDesignSet(designSet, timeStamp))

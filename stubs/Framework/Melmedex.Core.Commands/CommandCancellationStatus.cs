@@ -21,6 +21,9 @@ namespace Melmedex.Core.Commands
         CancelQueued,
         Cancelling,
         InterruptQueued,
-        ErasedByUser
+        ErasedByUser,
+        // Other spellings (017).
+        CancelRequested = CancelQueued,
+        Terminating = Aborting
     }
 }

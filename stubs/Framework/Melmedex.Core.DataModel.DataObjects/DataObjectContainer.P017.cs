@@ -34,6 +34,23 @@ namespace Melmedex.Core.DataModel.DataObjects
             if (handler != null) handler(this);
         }
 
+        public object GetProperty(TypeNamePair id, string property)
+        {
+            return Bind<DataObject>(id).GetProperty(property);
+        }
+
+        /// <summary>The properties of an object of the container, by its type and name.</summary>
+        public Melmedex.Utilities.Collections.ReadOnlyDictionary<string, object> GetProperties(TypeNamePair id)
+        {
+            return Bind<DataObject>(id).GetProperties();
+        }
+
+        /// <summary>Whether the container holds an object of that type and name.</summary>
+        public bool HasDataEntity(TypeNamePair id)
+        {
+            return GetAllDataObjects().Any(o => o.EntityType == id.Type && o.Name == id.Name);
+        }
+
         /// <summary>The object of the container with the type and name given.</summary>
         public T Bind<T>(TypeNamePair id) where T : DataObject
         {

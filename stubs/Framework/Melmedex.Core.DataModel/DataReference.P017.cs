@@ -3,7 +3,23 @@ namespace Melmedex.Core.DataModel
 {
     public partial class DataReference
     {
-        /// <summary>What the container added to the entity's base name (":2"), empty for the first entity of that name.</summary>
-        public string NameQualifier { get { int i = Name.IndexOf(':'); return i < 0 ? "" : Name.Substring(i); } }
+        /// <summary>Whether the reference resolves to a data object of the session's project (as IsAlive).</summary>
+        public bool IsBound
+        {
+            get { return IsAlive; }
+        }
+
+        /// <summary>
+        /// What tells the object apart from the others of its base name: for the second and later ones (named
+        /// "Base:N" by their container) " N", for the first an empty string.
+        /// </summary>
+        public string NameQualifier
+        {
+            get
+            {
+                int at = Name == null ? -1 : Name.LastIndexOf(':');
+                return at < 0 ? string.Empty : " " + Name.Substring(at + 1);
+            }
+        }
     }
 }

@@ -3,7 +3,7 @@ using Melmedex.Core.DataModel;
 
 namespace Melmedex.Core.Events
 {
-    public partial class EventManager
+    public partial class EventManager : IEventPublisher
     {
         /// <summary>Publishes an event built as an IEvent (every event is a standard event).</summary>
         public void PublishAndWait(IEvent published)

@@ -20,6 +20,7 @@ namespace Melmedex.Core.Persistence
         public static MethodResult<int> TryReadInt32(this IStorageObjectReader storage, string key) { return TryRead(storage, key, s => int.Parse(s, CultureInfo.InvariantCulture)); }
         public static MethodResult<double> TryReadDouble(this IStorageObjectReader storage, string key) { return TryRead(storage, key, s => double.Parse(s, CultureInfo.InvariantCulture)); }
         public static MethodResult<bool> TryReadBoolean(this IStorageObjectReader storage, string key) { return TryRead(storage, key, bool.Parse); }
+        public static bool ReadBoolean(this IStorageObjectReader storage, string key) { return bool.Parse(storage.ReadString(key)); }
 
         public static void WriteInt32(this IStorageObjectWriter storage, string key, int value) { storage.WriteString(key, value.ToString(CultureInfo.InvariantCulture)); }
         public static void WriteDouble(this IStorageObjectWriter storage, string key, double value) { storage.WriteString(key, value.ToString("R", CultureInfo.InvariantCulture)); }

@@ -6,7 +6,7 @@ namespace Melmedex.Core.ProgressMonitoring
     public partial interface IProgressMonitor
     {
         /// <summary>The context of the command the monitor follows.</summary>
-        IFullContext CommandContext { get; }
+        IFullContext CommandContext { get; set; }
 
         event ProgressInterruptedHandler ProgressInterrupted;
     }

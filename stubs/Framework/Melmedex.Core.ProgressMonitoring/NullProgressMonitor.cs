@@ -4,5 +4,6 @@ namespace Melmedex.Core.ProgressMonitoring
     /// <summary>A progress monitor nobody watches.</summary>
     public partial class NullProgressMonitor : ProgressMonitor
     {
+        public static NullProgressMonitor CreateInstance() { return new NullProgressMonitor(); }
     }
 }

@@ -10,5 +10,11 @@ namespace Melmedex.Core.Units
         {
             return CompareTo((Quantity)obj);
         }
+
+        /// <summary>The value and unit as text, the value written for the format provider given.</summary>
+        public string ToString(IFormatProvider provider)
+        {
+            return Value.ToString(provider) + (string.IsNullOrEmpty(Unit) ? string.Empty : " [" + Unit + "]");
+        }
     }
 }

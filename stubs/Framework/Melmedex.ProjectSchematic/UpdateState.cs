@@ -4,7 +4,7 @@ namespace Melmedex.ProjectSchematic
     /// <summary>The outcome of a component update.</summary>
     public partial class UpdateState
     {
-        public enum StateCode { NotExecuted, Succeeded, Failed, Interrupted, RunningInBackground, Updating, Pending }
+        public enum StateCode { NotExecuted, Succeeded, Failed, Interrupted, RunningInBackground, Updating, Pending, Done = Succeeded }
 
         public StateCode State { get; set; }
 

@@ -5,5 +5,14 @@ namespace Melmedex.Utilities
     {
         /// <summary>Whether the developers' functions are shown: not in this host (a user's installation).</summary>
         public bool EnableDevelopmentFunctionality { get { return false; } }
+
+        /// <summary>Whether the host runs under a test bench: it does not.</summary>
+        public bool IsRunningWithinTestBenchOrArm() { return false; }
+
+        /// <summary>A module's binaries (its "bin/&lt;platform&gt;" folder below its root).</summary>
+        public string GetModuleBinDir(string moduleName)
+        {
+            return System.IO.Path.Combine(GetModuleRoot(moduleName), "bin", Platform);
+        }
     }
 }

@@ -11,5 +11,10 @@ namespace Melmedex.Utilities
         {
             return items == null || index < 0 ? default(T) : items.Skip(index).FirstOrDefault();
         }
+
+        public static T TryItemAt<T>(uint index, IEnumerable<T> items)
+        {
+            return TryItemAt((int)index, items);
+        }
     }
 }

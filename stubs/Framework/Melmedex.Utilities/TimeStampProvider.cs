@@ -8,6 +8,11 @@ namespace Melmedex.Utilities
     {
         private long _top;
 
+        public TimeStampProvider() { }
+
+        /// <summary>A provider whose next stamp follows the one given.</summary>
+        public TimeStampProvider(long top) { _top = top; }
+
         public long Top => Interlocked.Read(ref _top);
 
         public long Next()

@@ -13,6 +13,12 @@ namespace Melmedex.Graphics.Controller
             Label = label;
         }
 
+        /// <summary>A number to show for the variable, as invariant text (017's calls).</summary>
+        public VariableQualifier(DataReference variable, double value, string label)
+            : this(variable, value.ToString(System.Globalization.CultureInfo.InvariantCulture), label)
+        {
+        }
+
         public DataReference Variable { get; private set; }
 
         public string Value { get; private set; }
