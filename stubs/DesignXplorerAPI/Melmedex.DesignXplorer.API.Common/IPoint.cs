@@ -2,7 +2,7 @@
 namespace Melmedex.DesignXplorer.API.Common
 {
     /// <summary>A point of parameter values handed to an extension's method.</summary>
-    public interface IPoint
+    public partial interface IPoint
     {
         enumPointState State { get; set; }
     }

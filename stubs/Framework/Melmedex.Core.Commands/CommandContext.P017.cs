@@ -25,6 +25,8 @@ namespace Melmedex.Core.Commands
 
         public ContainerWriteLock ContainerWriteLockRecursive(DataContainerReference container) { return ContainerWriteLock(container); }
 
+        public ContainerReadLock ContainerReadLockRecursive(DataContainerReference container) { return ContainerReadLock(container); }
+
         public IDisposable MultiContainerReadLock(IEnumerable<DataContainerReference> containers)
         {
             return new Locks(containers.Select(c => (IDisposable)ContainerReadLock(c)).ToList());

@@ -11,10 +11,14 @@ namespace Melmedex.Core.FileManagement
             return designPointName.ToLowerInvariant();
         }
 
-        /// <summary>The working folder of a task that runs in the background (created; kept until removed by name).</summary>
-        public string GetClientWorkingDirectoryPathForBackgroundTask(string taskName)
+        /// <summary>
+        /// The working folder of a task that runs in the background (created, emptied first when asked; kept until removed
+        /// by name).
+        /// </summary>
+        public string GetClientWorkingDirectoryPathForBackgroundTask(string taskName, bool resetContents = false)
         {
             string path = Path.Combine(RootDirectory, DesignPointWorkDirectoryName, "background", taskName);
+            if (resetContents && Directory.Exists(path)) Directory.Delete(path, true);
             Directory.CreateDirectory(path);
             if (!backgroundWorkingDirectories.Contains(taskName)) backgroundWorkingDirectories.Add(taskName);
             return path;
