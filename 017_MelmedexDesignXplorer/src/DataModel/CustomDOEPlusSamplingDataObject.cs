@@ -81,7 +81,7 @@ namespace Melmedex.DesignXplorer.DataModel
         {
             base.Refresh(updateFromSpec);
             // The solver setting is read under the shared lock used for solver access.
-            lock (Implementation.Constants.Locker)
+            lock (Melmedex.DesignXplorer.Commands.Addin.Locker)
             {
                 // Refresh reads ID_MaxDPsPerSurface, while the retrieve methods and
                 // PushNewProperties use ID_CUSTOM_MAX_NUM_SAMPLES.
