@@ -36,7 +36,8 @@ namespace Melmedex.ProjectSchematic.Commands
             DataObjectContainer schematic = Schematic.StaticContainer(context.Project);
             int count = schematic.GetDataObjectsByType<SystemEntity>().Count();
             SystemEntity system = new SystemEntity(Name ?? template.DefaultSystemName ?? Template, "SYS" + (count == 0 ? "" : "-" + count), schematic);
-            system.Properties["SystemType"] = new List<string> { template.SystemType };
+            // A template that names no system type gives its systems its own name as their type.
+            system.Properties["SystemType"] = new List<string> { template.SystemType ?? template.Name };
             system.Properties["AnalysisType"] = new List<string>(template.Physics ?? new string[0]);
             system.Properties["SystemTypeAbbreviation"] = new List<string> { template.SystemTypeAbbreviation };
             system.Properties["UniqueSystemDirectoryName"] = new List<string> { system.DirectoryName };
