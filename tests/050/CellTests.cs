@@ -76,5 +76,22 @@ namespace Melmedex.Tests.P050
             Assert.True(failed == 0, output.ToString());
             Assert.DoesNotContain("/ICE/missing-curve.txt", output.ToString());
         }
+
+        [Fact]
+        public void ADuplicateOfAnIceSystemForAKeyGridIsAnIceSystemOfItsTemplateWithItsOwnMeshCell()
+        {
+            var output = new StringWriter();
+            JournalRunner runner = HostRun.Start(output);
+            int failed = runner.Run(new[]
+            {
+                "Schematic.CreateSystemFromTemplate Template=\"ICEComponentSystemTemplate\" -> sys",
+                "CreateDuplicateICESysCommand SystemIn=$sys -> keygrid",
+                "GetEntityProperty Entity=$keygrid PropertyName=SystemType",
+                "Schematic.GetContainer System=$keygrid ComponentName=\"Mesh\"",
+            });
+            Assert.True(failed == 0, output.ToString());
+            Assert.Contains("Value = ICEComponentSystemTemplate", output.ToString());
+            Assert.Contains("Container = SimulationMeshingModelCellTemplate", output.ToString());
+        }
     }
 }
