@@ -33,6 +33,7 @@ namespace Melmedex.EngineeringData.Core
 		protected bool _useSystemUnit;
 		protected bool _persistUnitChange = true;
 		protected bool _showMaterialsInAlphabetOrder = true;
+		protected bool _revealIndividualTableData = false;
 
 		private Preference()
 		{
@@ -131,6 +132,14 @@ namespace Melmedex.EngineeringData.Core
 			set { _showMaterialsInAlphabetOrder = value; }
 		}
 
+		/// <summary>
+		/// Whether the properties view shows each table of a property data on its own row.
+		/// </summary>
+		public bool RevealIndividualTableData
+		{
+			get { return _revealIndividualTableData; }
+		}
+
 		public bool EnableFilterForAnalysisSystem
 		{
 			get { return (_enableFilter); }
@@ -183,6 +192,7 @@ namespace Melmedex.EngineeringData.Core
 						_useSystemUnit = this.ReadSettingValue(settingSection, "UseSystemUnit", false);
 						_persistUnitChange = this.ReadSettingValue(settingSection, "PersistUnitChange", true);
 						_showMaterialsInAlphabetOrder = this.ReadSettingValue(settingSection, "ShowMaterialsInAlphabetOrder", true);
+						_revealIndividualTableData = this.ReadSettingValue(settingSection, "RevealIndividualTableData", false);
 					}
 				}
 			}

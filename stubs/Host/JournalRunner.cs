@@ -290,7 +290,7 @@ namespace Melmedex.Host
             manager.View = view;
             // The host's menus are used by someone at the screen: the main window is there where a display is.
             FrameWindow frame = manager.MainWindow;
-            if (frame.Window == null && HasDisplay) frame.Window = new System.Windows.Forms.Form { Text = "Host" };
+            if (frame.Window == null && HasDisplay) frame.Window = new HostWindow { Text = "Host" };
             bool interactive = UIManager.IsRunningInteractively;
             UIManager.IsRunningInteractively = true;
             try

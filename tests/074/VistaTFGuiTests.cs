@@ -83,7 +83,7 @@ namespace Melmedex.Tests.P074
             Run("gui \"Import Geometry...\" select=$setup file=" + Path.Combine(input, "impeller.geo"),
                 "Turbo.UpdateThroughflowSetup Container=$setup", "Turbo.UpdateThroughflowSolution Container=$solution");
             FrameWindow frame = (FrameWindow)UIManager.Instance.MainWindow;
-            using (frame.Window = new System.Windows.Forms.Form())
+            using (frame.Window = new HostWindow())
             {
                 Run("gui \"View Solver Output\" select=$solution");
                 frame.Window = null;

@@ -17,4 +17,10 @@ namespace Melmedex.EngineeringData.Commands
 
         public DataContainerReference ContainerReference { get; private set; }
     }
+
+    /// <summary>The names of the Engineering Data events (the GUI raises them as EDAStandardDataEvent).</summary>
+    public static class EngineeringDataEvents
+    {
+        public const string ContainerPropertyModified = "EngineeringData::ContainerPropertyModified";
+    }
 }

@@ -18,6 +18,7 @@ using Melmedex.UI.Interfaces;
 using Melmedex.UI.Toolkit;
 using Melmedex.UI.Views;
 using Melmedex.UI.Workspaces;
+using Melmedex.Utilities.Profiler;
 
 namespace Melmedex.EngineeringData.Gui.Models
 {

@@ -4,6 +4,7 @@ namespace Melmedex.EngineeringData.Gui.Operations
     using Melmedex.UI;
     using Melmedex.UI.Attributes;
     using Melmedex.UI.Interfaces;
+    using Melmedex.UI.Toolkit.WindowManager;
     using Melmedex.UI.Views;
     using Melmedex.UI.Workspaces;
     using Melmedex.EngineeringData.Commands;

@@ -23,7 +23,7 @@ namespace Melmedex.EngineeringData.Material
         IVariableTableColl MaterialPropertyDatas { get; }
         object MutuallyExclusive { get; }
         IMaterialPropertyData IncludePropertyData(IMaterial masterMaterial, string propertyName, string propertyDataName, string definitionMethod, string behavior);
-        IMaterialPropertyData GetMaterialPropertyDataByType(string type, string definitionMethod, string behavior);
+        IMaterialPropertyData GetMaterialPropertyDataByType(string type, string definitionMethod = "", string behavior = "");
         IMaterialPropertyData GetMaterialPropertyDataByQualifier(string type, IQualifierColl qualifierColl = null);
         IMaterialPropertyData GetMaterialPropertyDataByQualifierWithoutOptions(string type, IQualifierColl qualifierColl);
         void Clone(IMaterialProperty anotherProperty);

@@ -371,7 +371,7 @@ namespace Melmedex.EngineeringData.Material
             return newPropertyData as IMaterialPropertyData;
         }
 
-        public IMaterialPropertyData GetMaterialPropertyDataByType(string type, string definitionMethod, string behavior)
+        public IMaterialPropertyData GetMaterialPropertyDataByType(string type, string definitionMethod = "", string behavior = "")
         {
             if (_propertyDataColl == null)
             {

@@ -27,8 +27,6 @@ namespace Melmedex.UI.Toolkit
             public void SetWidth(float width, bool fixedWidth) { Width = (int)width; Resizable = !fixedWidth; }
         }
 
-        public bool Focused { get; set; }
-
         /// <summary>Redraws the grid; the stand-in draws nothing.</summary>
         public void Update() { }
 

@@ -34,6 +34,12 @@ namespace Melmedex.UI.Views
         /// <summary>Whether the view offers to delete a row of the model.</summary>
         public bool AllowDeleteRow { get; set; } = true;
 
+        /// <summary>A cell showing a value's unit, of the units of its quantity.</summary>
+        public static TableCellInfo CreateUnitCell(string quantityType, string unit, bool isReadOnly)
+        {
+            return new TableCellInfo(unit, isReadOnly);
+        }
+
         /// <summary>The view that showed the model is closing (the model holds nothing to release here).</summary>
         public virtual void Dispose() { }
     }

@@ -4,6 +4,12 @@ namespace Melmedex.UI
     /// <summary>The host's main window; the start runs without one (Window is null).</summary>
     public partial class FrameWindow
     {
-        public System.Windows.Forms.Form Window { get; set; }
+        public HostWindow Window { get; set; }
+    }
+
+    /// <summary>The host's top window: a form, with its native handle under the name the add-ins read.</summary>
+    public partial class HostWindow : System.Windows.Forms.Form
+    {
+        public System.IntPtr WindowHandle { get { return Handle; } }
     }
 }

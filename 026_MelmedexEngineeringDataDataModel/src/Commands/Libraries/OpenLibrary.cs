@@ -27,15 +27,7 @@ namespace Melmedex.EngineeringData.Commands
             string source = SourceString(UniqueID, Company, Provider);
             LibraryRecord record = Addin.LibraryManager.AddNormalLibrary(source, DisplayName);
             if (record.Container == null)
-            {
-                var container = new EDContainer(EDContainerInfo.LibraryContainerType) { Source = source, DisplayName = DisplayName };
-                container.Format = DataProviderManager.GetFormat(source, EngineeringDataType.Material);
-                context.Project.AddContainer(container, DisplayName, "Engineering Data library");
-                ReadMaterials.Read(context, container, source);
-                container.Populated = true;
-                record.Container = container;
-                record.SourceFormat = container.Format;
-            }
+                record.CreateContainer(context, DisplayName);
             Output.SetIfNotNull(Container, record.Container.ContainerReference);
         }
 
@@ -99,7 +91,7 @@ namespace Melmedex.EngineeringData.Commands
             Output.SetIfNotNull(Materials, Read(context, container, OpenLibrary.SourceString(UniqueID, Company, Provider)));
         }
 
-        internal static List<DataReference> Read(IFullContext context, EDContainer container, string source)
+        internal static List<DataReference> Read(IQueryContext context, EDContainer container, string source)
         {
             IMaterialColl materials = new MaterialCollClass();
             DataProviderManager.GetDataSourceReader().Load(source, materials, null, false, null);
