@@ -10,6 +10,15 @@ namespace Melmedex.EngineeringData.Gui
 {
 	public abstract partial class Util
 	{
+		/// <summary>The "Data Set Information" qualifier of a table (the core's reading of it).</summary>
+		internal static class DataSetInformation
+		{
+			internal static string Name(Melviren.TabularData.IQualifier qualifier)
+			{
+				return Core.Util.DataSetInformation.Name(qualifier);
+			}
+		}
+
 		/// <summary>Whether the event is a data event of an Engineering Data container.</summary>
 		internal static bool IsStandardEventForEDContainer(Melmedex.Core.Events.IEvent eventInfo, out Melmedex.Core.Events.StandardDataEvent dataEvent, bool includeLibraries)
 		{

@@ -275,7 +275,7 @@ namespace Melmedex.EngineeringData.Gui.Models
 
                         // A value the validity check rejects is highlighted in the same way as an
                         // undefined value.
-                        if (!Util.IsValueCellValid(CurrentContext.AsQueryContext, this.EntityReference, propertyData, variable, 0u))
+                        if (!Util.IsValueCellValid(CurrentContext.AsQueryContext, this.EntityReference, propertyData, variable, 0))
                         {
                             cell.BackColor = TableView.UnderdefinedColor;
                         }
