@@ -7,6 +7,7 @@ using Melmedex.ACT.Core.Messages;
 using Melmedex.ACT.WorkBench;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
+using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Host;
 using Melmedex.Tests.Host;
 using Xunit;
@@ -238,6 +239,26 @@ namespace Melmedex.Tests.P088
             }).Wait();
             // The producer gives Numbers and the general transfer; the consumer takes only the latter.
             Assert.Equal(new[] { "GeneralTransfer" }, types.Get());
+        }
+
+        [Fact]
+        public void ADuplicatedCellIsACopyOfTheOriginal()
+        {
+            RunOnPipeline("ACT.SetTransferDataValue Entity=$transfer PropertyName=Numbers Value=\"4,5\"");
+            var project = runner.Session.Project;
+            var context = runner.Session.CommandManager.RootContext;
+            var system = Melmedex.ProjectSchematic.Schematic.StaticContainer(project).GetDataObjectsByType<Melmedex.ProjectSchematic.Data.SystemEntity>().Single();
+            var copy = new Output<DataContainerReference>();
+            // What the schematic's duplicate hands the task's command: the new system's properties and the containers copied before.
+            context.InvokeAsync("ACT.DuplicateComponent", new ArgumentDictionary { { "Name", "ProducerCopy" }, { "Container", system.ContainsContainers[0] },
+                { "AllSystemProperties", system.Properties }, { "UpstreamContainerMap", new System.Collections.Generic.Dictionary<DataContainerReference, DataContainerReference>() },
+                { "CreatedContainer", copy } }).Wait();
+            var transfer = new Output<DataReference>();
+            context.InvokeAsync("ACT.GetTransferData", new ArgumentDictionary { { "Container", copy.Get() }, { "TransferData", transfer } }).Wait();
+            Assert.NotEqual(system.ContainsContainers[0], transfer.Get().Container);
+            var numbers = new Output<object>();
+            context.InvokeAsync("ACT.GetTransferDataValue", new ArgumentDictionary { { "TransferData", transfer.Get() }, { "Key", "Numbers" }, { "Value", numbers } }).Wait();
+            Assert.Equal("4,5", Convert.ToString(numbers.Get()));
         }
 
         [Fact]

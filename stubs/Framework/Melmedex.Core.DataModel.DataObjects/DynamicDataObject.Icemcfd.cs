@@ -13,9 +13,15 @@ namespace Melmedex.Core.DataModel.DataObjects
             foreach (KeyValuePair<string, DataSpec> member in spec.Members) _values[member.Key] = member.Value.Default;
         }
 
-        /// <summary>A copy of this adapter, with its values, in another container.</summary>
+        /// <summary>A copy of this object (an adapter with its own spec), with its values, in another container.</summary>
         internal DynamicDataObject CopyInto(DataObjectContainer target)
         {
+            if (!(Spec is ParameterAdapterTypeSpec))
+            {
+                var same = new DynamicDataObject(Spec, BaseName, target);
+                foreach (KeyValuePair<string, object> value in _values) same._values[value.Key] = value.Value;
+                return same;
+            }
             var spec = new ParameterAdapterTypeSpec(((ParameterAdapterTypeSpec)Spec).Members["Value"].ValueType, target);
             foreach (KeyValuePair<string, DataSpec> member in Spec.Members) spec.AddMember(member.Key, member.Value);
             var copy = new DynamicDataObject(spec, BaseName);

@@ -98,7 +98,9 @@ namespace Melmedex.ProjectSchematic.Commands
         {
             var systemEntity = context.Project.Bind<SystemEntity>(system);
             string systemType = systemEntity.Properties["SystemType"][0];
-            string templateName = Enumerable.First<KeyValuePair<string, SystemTemplateRecord>>(Session.Current.TemplateRepository.SystemTemplates, t => t.Value.SystemType == systemType).Key;
+            string abbreviation = systemEntity.Properties["SystemTypeAbbreviation"][0];
+            string templateName = Enumerable.First<KeyValuePair<string, SystemTemplateRecord>>(Session.Current.TemplateRepository.SystemTemplates,
+                t => t.Value.SystemType == systemType && t.Value.SystemTypeAbbreviation == abbreviation).Key;
             var create = new CreateSystemFromTemplateCommand { Template = templateName, Name = name, System = new Output<DataReference>() };
             context.InvokeAsync(create).Wait();
             Output.SetIfNotNull(newSystem, create.System.Get());
