@@ -1,6 +1,7 @@
 // Stand-in of the external Simulation editor program (the Meshing editor program started with -DSApplet -port N
 // [-b] [-readonly]): the model of an editor database (a text file of "environment <id>=<physics>|<analysis>|<solver>"
-// lines), opened, queried and closed. No licence can be had: the licence calls answer unlicensed, so the add-in's
+// lines), opened, queried and closed, and the geometry attached to its model (a CAD file in the modeler stand-in's
+// plain format, read by its GeometryModel). No licence can be had: the licence calls answer unlicensed, so the add-in's
 // licence enforcement refuses every start that requires one (solves, scripts, saving) and the editor only shows a
 // database. Calls the add-in's jobs do not make are not stood in and say so.
 using System;
@@ -11,6 +12,7 @@ using System.Threading;
 using Melviren.ModelConverter.RemoteLib;
 using Melviren.ModelConverter.RemoteLib.AddinWorkflow;
 using Melviren.Simulation.RemoteItf;
+using Melmedex.DesignModelerStandIn;
 
 namespace Melmedex.MeshingStandIn
 {
@@ -29,6 +31,8 @@ namespace Melmedex.MeshingStandIn
         private readonly Dictionary<string, object> preferences = new Dictionary<string, object>();
         private List<string[]> filters = new List<string[]>();
         private string database;
+        private GeometryModel geometry;
+        private int meshId;
         private string lastUpdateStatus;
         private int nextId = 2;
         private int locks;
@@ -126,7 +130,17 @@ namespace Melmedex.MeshingStandIn
 
         public int AttachToGeometry(string strPIName, string strFileName, int prototypeId, bool allowMeshing, ModelAssemblyFileOptions modelAssemblyFileOptions, bool fromGeometry, ref bool breakAssoc)
         {
-            throw NotStoodIn();
+            // The model takes the file's unit and bodies; a first attach gives the geometry and its mesh their ids.
+            RequireDatabase();
+            GeometryModel attached = new GeometryModel();
+            attached.Read(strFileName, strFileName);
+            geometry = attached;
+            if (prototypeId == -1)
+            {
+                prototypeId = nextId++;
+                meshId = nextId++;
+            }
+            return prototypeId;
         }
 
         public void ChangeAnalysisType(int envId, string physicsType, string analysisType)
@@ -226,6 +240,7 @@ namespace Melmedex.MeshingStandIn
         public void CloseDSDB()
         {
             database = null;
+            geometry = null;
             environments.Clear();
             parameters.Clear();
         }
@@ -385,7 +400,9 @@ namespace Melmedex.MeshingStandIn
 
         public string GetCADUnitSystem(int modelId)
         {
-            throw NotStoodIn();
+            if (geometry == null)
+                throw new InvalidOperationException("No geometry is attached to the model.");
+            return geometry.LengthUnit;
         }
 
         public WB2CellState GetCellState(int wb2cellType, int idSystem)
@@ -442,7 +459,7 @@ namespace Melmedex.MeshingStandIn
 
         public int GetMeshId(int modelId)
         {
-            throw NotStoodIn();
+            return meshId;
         }
 
         public int GetModelId(int prototypeId)

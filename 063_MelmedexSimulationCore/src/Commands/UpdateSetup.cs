@@ -76,12 +76,12 @@ namespace Melmedex.Simulation.Core.Commands
                     }
 
                     var simModelStorageObject = dataSourceHelper.GetEntity(Container, "MechanicalModel");
-                    var simConnectionDataObject = dataSourceHelper.GetEntity(simModelStorageObject.Container, "SimulationConnection");
+                    var simConnectionDataObject = dataSourceHelper.GetEntity(simulationModelContainer, "SimulationConnection");
 
                     var simConnectionObject = Mechanical.Addin.GetSimulationConnectionObject(context, simConnectionDataObject);
 
                     //2. Start external process and initialize connection if necessary  
-                    ExternalProcessHandlers.StartAndInitializeSimulationWithSettings(context, simModelStorageObject.Container,
+                    ExternalProcessHandlers.StartAndInitializeSimulationWithSettings(context, simulationModelContainer,
                         bIsBatchMode: true, bRequireLicense: true, updateOptions: UpdateOptions);
 
                     // The connection object was fetched before the editor start, so its API is

@@ -73,8 +73,8 @@ namespace Melmedex.Simulation.Core.Commands
             Addin.ThrowBusyExceptionIfMechanicalEditorBusy(context, Container);
 
             DataSourceHelper dataSourceHelper = new DataSourceHelper(context);
-            DataReference modelEntity = dataSourceHelper.GetEntity(Container, "MechanicalModel");
-            DataReference connectionEntity = dataSourceHelper.GetEntity(modelEntity.Container, "SimulationConnection");
+            DataContainerReference modelContainer = dataSourceHelper.GetSourceContainer(Container, "Melmedex.Simulation.Core.Addin:SimulationModel", false);
+            DataReference connectionEntity = dataSourceHelper.GetEntity(modelContainer, "SimulationConnection");
             SimulationConnection connection = Addin.GetSimulationConnectionObject(context, connectionEntity);
             DataReference setupEntity = dataSourceHelper.GetEntity(Container, dataSourceHelper.GetSimulationSetupEntityType(Container));
             bool withCoupling = !string.IsNullOrEmpty(couplingServiceHost);
@@ -96,7 +96,7 @@ namespace Melmedex.Simulation.Core.Commands
 
             // The editor is started in batch mode with the solver licence required: without it the
             // start is refused and the solve does not run.
-            using (new ExternalProcessHandlers.StartAndInitializeSimulationBatchModeHelper(context, modelEntity.Container, true))
+            using (new ExternalProcessHandlers.StartAndInitializeSimulationBatchModeHelper(context, modelContainer, true))
             {
                 status = connection.MechanicalApplicationApi.UpdateSolution(input, ref output);
             }
@@ -108,7 +108,7 @@ namespace Melmedex.Simulation.Core.Commands
                     ? Message.Format("The solution could not be solved.") : output.Messages);
             }
 
-            FinishSolutionAndCleanUpSec(context, Container, modelEntity.Container, connection, output.JobId,
+            FinishSolutionAndCleanUpSec(context, Container, modelContainer, connection, output.JobId,
                 RemainingDownstreamContainers ?? new ReadOnlyCollection<DataContainerReference>(new List<DataContainerReference>()),
                 withCoupling, false, Container.Name, couplingServiceHost, couplingServicePort,
                 couplingLicensingId, couplingLicensingHost, couplingLicensingPort);

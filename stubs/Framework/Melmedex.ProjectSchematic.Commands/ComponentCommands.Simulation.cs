@@ -39,8 +39,17 @@ namespace Melmedex.ProjectSchematic.Commands
     }
 
     /// <summary>Links a cell's data to another cell: the source cell's container becomes a source of the target.</summary>
-    public static partial class CreateTransferConnectionCommand
+    [Command("CreateTransferConnection", Namespace = "Schematic")]
+    public partial class CreateTransferConnectionCommand : ICommand
     {
+        [Parameter] public DataReference Source;
+        [Parameter] public DataReference Target;
+
+        public void Execute(IFullContext context)
+        {
+            AddSourceToComponentCommand.InvokeAndWait(context, Source, Target);
+        }
+
         public static void InvokeAndWait(IProtectedContext context, DataReference sourceComponent, string transferName, DataReference targetComponent)
         {
             AddSourceToComponentCommand.InvokeAndWait(context, sourceComponent, targetComponent);
