@@ -30,5 +30,19 @@ namespace Melmedex.Tests.P063
             Assert.True(failed == 2, output.ToString());
             Assert.Equal(2, Regex.Matches(output.ToString(), "failed to open the database: The Mechanical editor does not have a valid license").Count);
         }
+
+        [Fact]
+        public void TheSetupsAndTheSolutionsUpdateOfASystemWhoseEditorNeverOpenedAreRefusedAtTheLicenceCheck()
+        {
+            var output = new StringWriter();
+            JournalRunner runner = SimulationHost.Start(output);
+            int failed = runner.Run(SimulationHost.System.Concat(new[]
+            {
+                "Mechanical.UpdateSetup Container=$setup",
+                "Mechanical.UpdateSolution Container=$solution",
+            }));
+            Assert.True(failed == 2, output.ToString());
+            Assert.Equal(2, Regex.Matches(output.ToString(), "failed to open the database: The Mechanical editor does not have a valid license").Count);
+        }
     }
 }

@@ -28,9 +28,11 @@ namespace Melmedex.Addins.Infrastructure.StaticHelpers
             SetProperty(context, reference, property, (object)value);
         }
 
-        /// <summary>The data object bound to the interface, or null where it does not implement it.</summary>
+        /// <summary>The data object bound to the interface, or null where there is none or it does not implement it.</summary>
         public static T TryBind<T>(IQueryContext context, DataReference reference) where T : class
         {
+            if (reference == null)
+                return null;
             using (context.ContainerReadLock(reference.Container))
             {
                 return context.Project.Implements<T>(reference) ? context.Project.Bind<T>(reference) : null;

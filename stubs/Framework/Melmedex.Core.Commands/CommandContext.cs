@@ -38,6 +38,8 @@ namespace Melmedex.Core.Commands
 
         public CommandAsyncResult InvokeAsync(ICommandBase command) { return Run(command, this); }
 
+        private static readonly System.Collections.Generic.HashSet<string> JournaledCallsRunning = new System.Collections.Generic.HashSet<string>();
+
         public object InvokeMethodAndWait(DataReference reference, string method, ArgumentDictionary arguments)
         {
             object target = Project.GetDataObject(reference);
@@ -60,6 +62,21 @@ namespace Melmedex.Core.Commands
             // The arguments are named as the method's parameters are, whatever the case of the first letter.
             object[] values = info.GetParameters().Select(p => arguments.Keys.FirstOrDefault(k => string.Equals(k, p.Name, StringComparison.OrdinalIgnoreCase)))
                 .Zip(info.GetParameters(), (key, p) => key != null ? arguments[key] : p.ParameterType == typeof(IFullContext) || p.ParameterType.IsAssignableFrom(GetType()) ? this : Type.Missing).ToArray();
+            // Where the arguments are not the method's, the entity's method is the command journaled as it (a data type's
+            // AcquireDataConnection takes the transfer's arguments through its command).
+            // A command that calls the method of its own entity again reaches the method itself.
+            Type journaledCommand;
+            string call = reference + "." + method;
+            if (values.Zip(info.GetParameters(), (v, p) => v == Type.Missing && !p.HasDefaultValue).Any(missing => missing)
+                && (journaledCommand = JournaledEntityMethod(target, method)) != null && JournaledCallsRunning.Add(call))
+                try
+                {
+                    return InvokeEntityMethod(journaledCommand, reference, arguments);
+                }
+                finally
+                {
+                    JournaledCallsRunning.Remove(call);
+                }
             try
             {
                 return info.Invoke(target, values);

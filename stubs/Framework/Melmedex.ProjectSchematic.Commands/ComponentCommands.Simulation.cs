@@ -38,21 +38,31 @@ namespace Melmedex.ProjectSchematic.Commands
         }
     }
 
-    /// <summary>Links a cell's data to another cell: the source cell's container becomes a source of the target.</summary>
+    /// <summary>Links a cell's data to another cell: the source cell's container becomes the target's source of the
+    /// data type the transfer names, and the target's add-in is told its sources changed.</summary>
     [Command("CreateTransferConnection", Namespace = "Schematic")]
     public partial class CreateTransferConnectionCommand : ICommand
     {
         [Parameter] public DataReference Source;
+        [Parameter] public string TransferName;
         [Parameter] public DataReference Target;
 
         public void Execute(IFullContext context)
         {
-            AddSourceToComponentCommand.InvokeAndWait(context, Source, Target);
+            var source = (ComponentEntity)context.Project.GetDataObject(Source);
+            var target = (ComponentEntity)context.Project.GetDataObject(Target);
+            List<DataContainerReference> list;
+            if (!target.Sources.TryGetValue(TransferName, out list))
+                target.Sources[TransferName] = list = new List<DataContainerReference>();
+            if (list.Contains(source.DataContainer))
+                return;
+            list.Add(source.DataContainer);
+            Schematic.SignalSourcesChanged(context, target);
         }
 
         public static void InvokeAndWait(IProtectedContext context, DataReference sourceComponent, string transferName, DataReference targetComponent)
         {
-            AddSourceToComponentCommand.InvokeAndWait(context, sourceComponent, targetComponent);
+            context.InvokeAsync(new CreateTransferConnectionCommand { Source = sourceComponent, TransferName = transferName, Target = targetComponent }).Wait();
         }
     }
 }
