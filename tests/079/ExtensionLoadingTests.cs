@@ -11,8 +11,17 @@ using Xunit;
 
 namespace Melmedex.Tests.P079
 {
-    public class ExtensionLoadingTests
+    public class ExtensionLoadingTests : IDisposable
     {
+        private HostApplication application;
+
+        /// <summary>The registry of applications is the process's: the test's "Project" application leaves it with the
+        /// test, so that a later session's own "Project" application (088's) is the one registered.</summary>
+        public void Dispose()
+        {
+            if (application != null && ApplicationRepository.GetApplication(application.ContextName) == application) ApplicationRepository.UnregisterApplication(application);
+        }
+
         /// <summary>The application a host hands to the manager (the launcher and the add-ins derive it the same way).</summary>
         private class HostApplication : ApplicationAPI
         {
@@ -67,9 +76,9 @@ namespace Melmedex.Tests.P079
         }
 
         /// <summary>Starts the manager as a host does and loads the extensions of the folder.</summary>
-        private static GeneralManager StartManager(string folder)
+        private GeneralManager StartManager(string folder)
         {
-            var application = new HostApplication();
+            application = new HostApplication();
             var manager = new GeneralManager(application) { SearchExtensions = false };
             application.Manager = manager;
             manager.Initialize();
