@@ -24,6 +24,9 @@ namespace Melmedex.Tests.P012
         public CFXJobTests()
         {
             Directory.CreateDirectory(folder);
+            // The CFX programs' registry (013's application manager) is the process's: a session started before in this
+            // process registered its programs there, and the add-in registers its own (then its file types) as it loads.
+            typeof(Melmedex.CFX.Foundation.FoundationAddin).GetField("_appManager", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
             runner = HostRun.Start(output);
             Assert.True(runner.Run(new[]
             {
@@ -331,6 +334,9 @@ namespace Melmedex.Tests.P012
             string text = File.ReadAllText(run);
             Assert.Contains("Coupling service: 127.0.0.1:", text);
             Assert.Contains("no licence is available to the CFX solver", text);
+            // Where the service ends first, the coupling update asks the solution to stop: here no solver runs any more.
+            DataContainerReference container = Solution().Container.ContainerReference;
+            runner.Session.CommandManager.RootContext.InvokeMethodAndWait(container, "StopWithCoupling", new ArgumentDictionary { { "Container", container } });
         }
 
         [Fact]
@@ -598,6 +604,80 @@ namespace Melmedex.Tests.P012
             runner.Session.Project.SetProperty(solution.GetDataReference(), "State", Melmedex.ProjectSchematic.State.INTERRUPTED);
             Assert.True(runner.Run(new[] { "gui \"Accept Interrupted Solution as Up-to-Date\" select=$solution" }) == 0, output.ToString());
             Assert.Equal(Melmedex.ProjectSchematic.State.UP_TO_DATE, solution.State);
+        }
+
+        [Fact]
+        public void DuplicatingTheCellsCopiesTheSetupsCaseAndTheSolutionsExecutionControl()
+        {
+            string source = Path.Combine(folder, "duct.cfx");
+            File.WriteAllText(source, "CFX case (stand-in)\nFLOW: Flow Analysis 1\nEND\n");
+            // What the schematic's duplicate hands each cell's command: the new system's properties and the cells copied before.
+            Assert.True(runner.Run(new[]
+            {
+                "CFX.ImportSetup Container=$setup FilePath=\"" + source + "\"",
+                "CFX.SetExecutionControl Container=$solution CCL=\"# the solution's own\"",
+                "Schematic.GetSystemPropertiesForContainer Container=$setup -> properties",
+                "CFX.DuplicateCFXCoreContainer Name=\"Setup copy\" Container=$setup UpstreamContainerMap={} AllSystemProperties=$properties",
+                "CFX.DuplicateCFXCoreContainer Name=\"Solution copy\" Container=$solution UpstreamContainerMap={} AllSystemProperties=$properties",
+            }) == 0, output.ToString());
+            Project project = runner.Session.Project;
+            DataContainerReference copy = project.GetContainers().Single(c => c.Name.StartsWith("Setup copy"));
+            var setup = (CFXSetupSource)project.GetDataObject(project.GetDataReferencesByType(copy, "CFXSetupProperties").Single());
+            Assert.Contains("FLOW: Flow Analysis 1", File.ReadAllText((string)project.GetProperty(setup.CaseFile, "Location")));
+            DataContainerReference solutionCopy = project.GetContainers().Single(c => c.Name.StartsWith("Solution copy"));
+            var solution = (CFXSolutionSource)project.GetDataObject(project.GetDataReferencesByType(solutionCopy, "CFXSolutionProperties").Single());
+            Assert.Equal("# the solution's own", solution.ExecutionControlCCL);
+        }
+
+        [Fact]
+        public void ASetupIsResetOnlyWhereItsOpenPreProcessorAnswers()
+        {
+            string comms;
+            Assert.True(RunTalking(new[] { "CFX.EditSetup Container=$setup Interactive=false" }, out comms) == 0, output.ToString());
+            Assert.True(RunTalking(new[] { "CFX.CanResetContainer Container=$setup" }, out comms) == 0, output.ToString());
+            // The pre-processor is asked for a command block: it answers, so it is not busy.
+            Assert.Contains("Command SBLK completed!", comms);
+            Assert.True(runner.Run(new[] { "CFX.ExitExternalApp Container=$setup" }) == 0, output.ToString());
+        }
+
+        [Fact]
+        public void RefreshingAndUpdatingTheSetupLoadItsCaseInThePreProcessorWhichWritesNoSolverInputFileWithoutALicence()
+        {
+            string source = Path.Combine(folder, "duct.cfx");
+            File.WriteAllText(source, "CFX case (stand-in)\nFLOW: Flow Analysis 1\nEND\n");
+            Assert.True(runner.Run(new[] { "CFX.ImportSetup Container=$setup FilePath=\"" + source + "\"" }) == 0, output.ToString());
+            Project project = runner.Session.Project;
+            DataContainerReference container = project.GetContainers().Single(c => c.Name.StartsWith("CFXPhysicsTemplate"));
+            var setup = (CFXSetupSource)project.GetDataObject(project.GetDataReferencesByType(container, "CFXSetupProperties").Single());
+            string saved = (string)project.GetProperty(setup.CaseFile, "Location");
+            string comms;
+            RunTalking(new[] { "CFX.RefreshSetup Container=$setup", "CFX.UpdateSetup Container=$setup" }, out comms);
+            // Each started the pre-processor on the cell's case.
+            Assert.Equal(3, comms.Split(new[] { ">load filename=" + saved }, StringSplitOptions.None).Length);
+            Assert.Null(setup.SolverInputFile);
+        }
+
+        [Fact]
+        public void TheFilesViewImportsACaseOntoTheSchematicAndOffersTheImportOnlyForCFXFiles()
+        {
+            string source = Path.Combine(folder, "pipe.cfx");
+            File.WriteAllText(source, "CFX case (stand-in)\nFLOW: Flow Analysis 1\nEND\n");
+            string other = Path.Combine(folder, "notes.txt");
+            File.WriteAllText(other, "notes");
+            Assert.True(runner.Run(new[]
+            {
+                "Files.GetFileType Name=CFXPreCase -> type",
+                "Files.RegisterFile FilePath=\"" + source + "\" FileType=$type -> case",
+                "gui \"Import onto Schematic\" view=Files select=$case",
+                "Files.RegisterFile FilePath=\"" + other + "\" -> other",
+            }) == 0, output.ToString());
+            Project project = runner.Session.Project;
+            // The case made a CFX system of its own, its setup holding the case.
+            DataContainerReference container = project.GetContainers().Where(c => c.Name.StartsWith("CFXPhysicsTemplate")).Last();
+            Assert.Equal(2, project.GetContainers().Count(c => c.Name.StartsWith("CFXPhysicsTemplate")));
+            Assert.NotNull(project.GetProperty(project.GetDataReferencesByType(container, "CFXSetupProperties").Single(), "CaseFile"));
+            Assert.Equal(1, runner.Run(new[] { "gui \"Import onto Schematic\" view=Files select=$other" }));
+            Assert.Contains("is not available for this selection", output.ToString());
         }
     }
 }

@@ -24,7 +24,9 @@ namespace Melmedex.Core.FileManagement.Commands
         {
             // A file imported from a repository is registered by its RepositoryFileSource entity, given as its type.
             string path = FilePath ?? ((RepositoryFileSourceEntity)context.Project.GetDataObject(FileType)).FilePath;
-            Output.SetIfNotNull(File, context.Project.FileManager.RegisterFile(path, Owner));
+            DataReference file = context.Project.FileManager.RegisterFile(path, Owner);
+            if (FilePath != null && FileType != null) ((DataObjects.FileReference)context.Project.GetDataObject(file)).FileType = FileType;
+            Output.SetIfNotNull(File, file);
         }
 
         public static DataReference InvokeAndWait(IProtectedContext context, string FilePath, DataReference FileType, DataReference Owner)

@@ -9,5 +9,9 @@ namespace Melmedex.Core.FileManagement.DataObjects
         /// <summary>Whether the file is on disk.</summary>
         [Spec]
         public bool Exists { get { return File.Exists(Location); } }
+
+        /// <summary>The file's type, where it was registered with one.</summary>
+        [Spec]
+        public Melmedex.Core.DataModel.DataReference FileType;
     }
 }

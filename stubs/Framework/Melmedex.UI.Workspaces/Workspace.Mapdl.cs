@@ -7,7 +7,7 @@ using Melmedex.UI.Views;
 namespace Melmedex.UI.Workspaces
 {
     /// <summary>
-    /// The window's workspace: its views by name (the schematic, "Data" and "Property"), the
+    /// The window's workspace: its views by name (the schematic, "Data", "Property" and "Files"), the
     /// workpage (layout) it shows, and data the add-ins attach to it.
     /// </summary>
     public partial class Workspace
@@ -25,6 +25,8 @@ namespace Melmedex.UI.Workspaces
             views["ProjectSchematic"] = UIManager.Instance.View;
             views["Data"] = new DataView { Workspace = this };
             views["Property"] = new PropertyView { Workspace = this };
+            // The project's files (012's "Import onto Schematic" runs on the file selected in it).
+            views["Files"] = new View("Files") { Workspace = this };
             CurrentTab = new TabContext("Schematic", null, this);
         }
 
