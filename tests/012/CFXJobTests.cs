@@ -679,5 +679,18 @@ namespace Melmedex.Tests.P012
             Assert.Equal(1, runner.Run(new[] { "gui \"Import onto Schematic\" view=Files select=$other" }));
             Assert.Contains("is not available for this selection", output.ToString());
         }
+
+        [Fact]
+        public void AnExecutionControlConflictOffersTheRunDefinitionsChoicesInPlaceOfEdit()
+        {
+            GiveTheSetupASolverInputFile();
+            CFXSolutionSource solution = Solution();
+            runner.Session.Project.SetProperty(solution.GetDataReference(), "HaveExecutionControlConflict", true);
+            Assert.Equal(1, runner.Run(new[] { "gui \"Edit...\" select=$solution" }));
+            Assert.True(runner.Run(new[] { "gui \"Using execution control from Solution cell always...\" select=$solution" }) == 0, output.ToString());
+            // The choice is kept for the solution's later runs (written after the run is defined).
+            for (int i = 0; i < 100 && solution.ExecutionControlOption != CFXSolutionSource.ExecutionControlSourceEnum.UseExecutionControlFromSolution; i++) System.Threading.Thread.Sleep(100);
+            Assert.Equal(CFXSolutionSource.ExecutionControlSourceEnum.UseExecutionControlFromSolution, solution.ExecutionControlOption);
+        }
     }
 }
