@@ -33,7 +33,7 @@ namespace Melmedex.DesignXplorer.Commands
             var map = new Dictionary<string, string>();
             // Duplicate keys in the parsed string make Add throw instead of silently overwriting
             // an entry.
-            foreach (DictionaryEntry entry in ScriptSyntaxHelper.ConvertStringToDictionary(mapString))
+            foreach (DictionaryEntry entry in (IDictionary)ScriptSyntaxHelper.ConvertStringToDictionary(mapString))
             {
                 map.Add((string)entry.Key, (string)entry.Value);
             }
@@ -41,7 +41,7 @@ namespace Melmedex.DesignXplorer.Commands
 
             var mapString2 = storage.ReadString("map-design-set-to-duplicate");
             var map2 = new Dictionary<string, List<string>>();
-            foreach (DictionaryEntry entry in ScriptSyntaxHelper.ConvertStringToDictionary(mapString2))
+            foreach (DictionaryEntry entry in (IDictionary)ScriptSyntaxHelper.ConvertStringToDictionary(mapString2))
             {
                 // Each value must already be a List<string>; any other type makes the cast throw
                 // an InvalidCastException.

@@ -9,6 +9,7 @@ using Melmedex.Utilities;
 using Melviren.ComponentSystem;
 
 using Melmedex.DesignXplorer.DataModel;
+using DesignSetType = Melmedex.DesignXplorer.MetaModelManager.enumDesignSetType;
 
 namespace Melmedex.DesignXplorer.Commands
 {

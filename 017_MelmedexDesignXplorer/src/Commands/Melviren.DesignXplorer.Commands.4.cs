@@ -60,7 +60,7 @@ namespace Melmedex.DesignXplorer.Commands
             }
 
             Melmedex.DesignXplorer.MetaModelManager.IDXMetaModel modelLCL = context.Project.TryBind<Melmedex.DesignXplorer.MetaModelManager.IDXMetaModel>(Model);
-            if (modelLCL != null && modelLCL.Nature == Melmedex.DesignXplorer.MetaModelManager.MetaModelNature.Manual) //For createCandidatePoint command only Manual meta model can be used. 
+            if (modelLCL != null && modelLCL.Nature == Melmedex.DesignXplorer.MetaModelManager.enumMetaModelNature.Manual) //For createCandidatePoint command only Manual meta model can be used. 
             {
                 Melmedex.DesignXplorer.DataModel.EvaluationContainer container = Melmedex.DesignXplorer.Commands.Addin.GetEvaluationContainerObject(context, Model);
                 if (container == null)

@@ -25,6 +25,12 @@ namespace Melmedex.DesignXplorer.DataModel
     /// </summary>
     public static class DXFrameworkExtensions
     {
+        /// <summary>The entity of that type the container is fed from (Addin.GetSourceEntity, called on the context).</summary>
+        public static DataReference GetSourceEntity(this IQueryContext context, DataContainerReference container, string entityType)
+        {
+            return Addin.GetSourceEntity(context, container, entityType);
+        }
+
 		#region Quantity
 
         /// <summary>

@@ -24,6 +24,7 @@ namespace Melmedex.DesignXplorer.DataModel
     using Melmedex.Graphics.Commands;
     using Melmedex.Graphics.Data;
     using static Melmedex.Graphics.Data.RenderStyle;
+    using static Melmedex.Graphics.Data.VariableBase;
 
     using Melmedex.Utilities;
     using Melmedex.Utilities.FormatWriter;

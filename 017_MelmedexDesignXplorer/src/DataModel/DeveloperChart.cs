@@ -41,7 +41,7 @@ namespace Melmedex.DesignXplorer.DataModel
         MemberApplicabilityHandler = typeof(DeveloperChartDataObjectMemberApplicabilityHandler),
         Exposure = ExposureLevel.Internal,
         IsParameterizable = false)]
-    public class DeveloperChartDataObject : BaseChartDataObject
+    public partial class DeveloperChartDataObject : BaseChartDataObject
     {
         /// <summary>
         /// The Axes of the chart.

@@ -12,6 +12,7 @@ namespace Melmedex.DesignXplorer.DataModel
     using Melmedex.Core.Locale;
     using Melmedex.DesignXplorer.API.Common;
     using Melmedex.Graphics.Commands;
+    using static Melmedex.Graphics.Data.RenderStyle;
     using Melmedex.Utilities;
     using Melmedex.Utilities.Collections;
     using Melmedex.Utilities.FormatWriter;

@@ -1910,7 +1910,7 @@ namespace Melmedex.DesignXplorer.DataModel
 						// always wraps the current goal.
 						if (critDO.AdaptedObject != goal)
 						{
-							this.Container.DeleteAndDisposeDataObjects(critDO);
+							this.Container.DeleteAndDisposeDataObject(critDO);
 
 							critDO = new OptimizationCriterionDataObject(goal, id, this.Container);
 						}

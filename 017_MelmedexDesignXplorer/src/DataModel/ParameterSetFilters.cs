@@ -56,4 +56,14 @@ namespace Melmedex.DesignXplorer.DataModel
             public const int OUTPUT_DERIVED_SIMULATION = FilterSet.PARAMS_OUTPUT;
         }
     }
+
+    public partial class DeveloperChartDataObject
+    {
+        /// <summary>The filters of the parameters the developer chart's axes take: continuous inputs, and outputs.</summary>
+        private enum Type
+        {
+            Continuous = FilterSet.PARAMS_INPUT | FilterSet.PARAMS_ENABLED,
+            OutputParameter = FilterSet.PARAMS_OUTPUT | FilterSet.PARAMS_ENABLED
+        }
+    }
 }

@@ -1945,7 +1945,7 @@ namespace Melmedex.DesignXplorer.DataModel
 
 			var parent = this.Parent as DOEModelDataObject;
 			if (parent != null)
-				doeType = parent.DOEType;
+				doeType = (Utils.enumDOEType)parent.DOEType;
 
 			return doeType;
 		}

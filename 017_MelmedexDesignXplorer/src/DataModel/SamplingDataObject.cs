@@ -18,7 +18,7 @@ namespace Melmedex.DesignXplorer.DataModel
     [DataEntity(SamplingDataObject.EntityType, Exposure = ExposureLevel.Full,
         IsParameterizable = false,
 	    ContainerTypes = "Melmedex.DesignXplorer.Commands.Addin:DOE")]
-    public class SamplingDataObject : DynamicDataObject, ISamplingMethodFeature
+    public class SamplingDataObject : DynamicDataObject, ISamplingMethodFeature, IMethodStateServices
     {
         private bool _isdisposed;
         #region Data Model

@@ -11,6 +11,7 @@ using Melmedex.DesignXplorer.MetaModelManager;
 using Melmedex.DesignXplorer.ParameterManager;
 using Melmedex.DesignXplorer.Utils;
 using Melmedex.Graphics.Commands;
+using static Melmedex.Graphics.Data.RenderStyle;
 using Melmedex.Utilities;
 using Melmedex.Utilities.Collections;
 using Melmedex.Utilities.FormatWriter;

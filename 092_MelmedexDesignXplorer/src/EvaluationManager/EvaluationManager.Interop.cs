@@ -41,14 +41,32 @@ namespace Melmedex.DesignXplorer.EvaluationManager
         sampleSetTypeMeasuredData,
     }
 
-    /// <summary>The evaluation manager of a context. Its members are not in the code base.</summary>
+    /// <summary>The evaluation manager of a context. Its members are not in the code base: written from the calls of 017.</summary>
     public interface IDXEvaluationMgr
     {
+        /// <summary>The evaluator of the name over the repository of the id, created as the options say.</summary>
+        IDXEvaluator get_Evaluator(string name, string repositoryId, enumEvalCreateOptions options);
     }
 
-    /// <summary>The repository of simulation data. Its members are not in the code base.</summary>
+    /// <summary>How an evaluator is created. Its members are not in the code base: written from the calls of 017.</summary>
+    public enum enumEvalCreateOptions
+    {
+        EvalCreate_NoSaveOption
+    }
+
+    /// <summary>The repository of simulation data. Its members are not in the code base: written from the calls of 017.</summary>
     public interface ISimulationDataRepository
     {
+        string ID { get; }
+
+        /// <summary>The sample sets kept, by their number.</summary>
+        ISampleSetCollection SamplesCollection { get; }
+    }
+
+    /// <summary>The sample sets of a repository. Its members are not in the code base: written from the calls of 017.</summary>
+    public interface ISampleSetCollection
+    {
+        ISampleSet Item(int index);
     }
 
     /// <summary>What an evaluation computes. Its members are not in the code base.</summary>
@@ -172,11 +190,16 @@ namespace Melmedex.DesignXplorer.EvaluationManager
     [ComImport, Guid("7b2f6af6-0360-4a4b-9148-703d4705b458"), TypeLibType(TypeLibTypeFlags.FCanCreate), ClassInterface(ClassInterfaceType.None)]
     public class _DXEvaluationMgrClass : IDXEvaluationMgr
     {
+        [MethodImpl(MethodImplOptions.InternalCall)]
+        public virtual extern IDXEvaluator get_Evaluator([In, MarshalAs(UnmanagedType.BStr)] string name, [In, MarshalAs(UnmanagedType.BStr)] string repositoryId, [In] enumEvalCreateOptions options);
     }
 
     [ComImport, Guid("da0fdf5b-c674-4f2e-80d7-39f8903e558c"), TypeLibType(TypeLibTypeFlags.FCanCreate), ClassInterface(ClassInterfaceType.None)]
     public class _SimulationDataRepositoryClass : ISimulationDataRepository
     {
+        public virtual extern string ID { [MethodImpl(MethodImplOptions.InternalCall)] [return: MarshalAs(UnmanagedType.BStr)] get; }
+
+        public virtual extern ISampleSetCollection SamplesCollection { [MethodImpl(MethodImplOptions.InternalCall)] [return: MarshalAs(UnmanagedType.Interface)] get; }
     }
 
     [ComImport, Guid("441a8091-eafb-4cb1-b91a-5569e6b8b10f"), TypeLibType(TypeLibTypeFlags.FCanCreate), ClassInterface(ClassInterfaceType.None)]

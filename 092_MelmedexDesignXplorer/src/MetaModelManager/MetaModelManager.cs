@@ -331,6 +331,16 @@ namespace Melmedex.DesignXplorer.MetaModelManager {
         KrigingV2 = 5101, KrigingV3 = 5102, KrigingUpdate = 5103, NonParamRegression = 5104, NeuralNetwork = 5105,
         ViaResponsePoint = 5106, NonLinearKriging = 5107, NonLinearRobustGaussianRegression = 5108, ARSM = 5109,
         VP = 5110, VPR = 5111, HYBR = 5112, SpaceClaim = 5113, GPRTable = 5114, OfflineParametersDifferences = 5115,
+        Manual = 5116,
+    }
+
+    /// <summary>Where the design sets of a model come from, as bits of a mask (017 names it also as DesignSetType).</summary>
+    [System.Flags]
+    public enum enumDesignSetType {
+        eDesignsFromDOE = 0x01,
+        eDesignsFromRefinements = 0x02,
+        DesignPoint = 0x04,
+        DesignVariation = 0x08,
     }
     
     public enum enumPolynomType {

@@ -6,7 +6,27 @@ using System.Runtime.InteropServices;
 namespace Melmedex.DesignXplorer.ObjectManager
 {
     [ComImport, Guid("9a26c715-f389-4c37-bafe-906d346bedb9"), TypeLibType(TypeLibTypeFlags.FCanCreate), ClassInterface(ClassInterfaceType.None)]
-    public class _ObjectMgrClass
+    public class _ObjectMgrClass : IObjectMgr
     {
+        [MethodImpl(MethodImplOptions.InternalCall)]
+        [return: MarshalAs(UnmanagedType.IUnknown)]
+        public virtual extern object GetObject([In, MarshalAs(UnmanagedType.BStr)] string id);
+
+        [MethodImpl(MethodImplOptions.InternalCall)]
+        [return: MarshalAs(UnmanagedType.Interface)]
+        public virtual extern Melviren.ComponentSystem.IListCpp GetObjectsByType([In, MarshalAs(UnmanagedType.BStr)] string type);
+    }
+
+    /// <summary>The engine's registry of its objects by id. Its interface identifier is not in the code base: members as 017 calls them.</summary>
+    public interface IObjectMgr
+    {
+        object GetObject(string id);
+        Melviren.ComponentSystem.IListCpp GetObjectsByType(string type);
+    }
+
+    /// <summary>An engine object saved under an id that stays the same across sessions. Members as 017 calls them.</summary>
+    public interface IPersistentObject
+    {
+        string PersistentID { get; }
     }
 }

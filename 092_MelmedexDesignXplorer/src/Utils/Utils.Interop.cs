@@ -9,8 +9,8 @@ namespace Melmedex.DesignXplorer.Utils
     /// <summary>The design sets of a context. Not in the code base: written from the calls of 017.</summary>
     public interface IDXDesignSetMgr
     {
-        /// <summary>The design sets of a model and parameter set whose kinds are in the mask, as a list.</summary>
-        object get_DesignSets(MetaModelManager.IDXMetaModel metaModel, ParameterManager.IParameterSetItf parameterSet, uint typeMask);
+        /// <summary>The design sets of a model and parameter set (the set as the engine object it is) whose kinds are in the mask, as a list.</summary>
+        object get_DesignSets(MetaModelManager.IDXMetaModel metaModel, object parameterSet, uint typeMask);
 
         IDesignSet InsertDesignSet(ParameterManager.IParameterSetItf parameterSet, enumDesignGroupType groupType, MetaModelManager.IDXMetaModel metaModel);
 

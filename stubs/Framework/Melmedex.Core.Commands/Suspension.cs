@@ -2,7 +2,7 @@
 namespace Melmedex.Core.Commands
 {
     /// <summary>A point where a suspendable command may be suspended.</summary>
-    public class Suspension
+    public partial class Suspension
     {
     }
 }

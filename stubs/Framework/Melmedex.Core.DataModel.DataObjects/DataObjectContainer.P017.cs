@@ -19,6 +19,21 @@ namespace Melmedex.Core.DataModel.DataObjects
 
     public partial class DataObjectContainer
     {
+        private readonly List<TypeSpec> addedTypeSpecs = new List<TypeSpec>();
+
+        /// <summary>Registers the type of objects the container also holds, beside those of its own add-in.</summary>
+        public void AddTypeSpec(TypeSpec spec) { addedTypeSpecs.Add(spec); }
+
+        /// <summary>The types registered with AddTypeSpec.</summary>
+        public IEnumerable<TypeSpec> AddedTypeSpecs { get { return addedTypeSpecs; } }
+
+        /// <summary>How a new object of the container is named: after its class, or as the caller names it.</summary>
+        public enum ObjectNumberingStyles
+        {
+            ClassName,
+            Explicit
+        }
+
         /// <summary>A container of the configuration's type.</summary>
         public DataObjectContainer(DataObjectContainerConfiguration config) : this(config.TypeString) { }
 

@@ -4,5 +4,7 @@ namespace Melmedex.Core.DataSpecs
     /// <summary>The properties of a member's data spec.</summary>
     public interface IDataSpecProperties
     {
+        /// <summary>Where the member shows (part 017 reads it).</summary>
+        ExposureLevel Exposure { get; }
     }
 }

@@ -57,6 +57,8 @@ namespace Melmedex.Core.DataSpecs
         READWRITE,
         Query,
         Suppressed,
-        Active
+        Active,
+        // Spellings part 017 uses.
+        All = ReadWrite
     }
 }

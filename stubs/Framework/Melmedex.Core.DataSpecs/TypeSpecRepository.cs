@@ -4,7 +4,7 @@ using System;
 namespace Melmedex.Core.DataSpecs
 {
     /// <summary>The registered type specs of the project.</summary>
-    public static class TypeSpecRepository
+    public static partial class TypeSpecRepository
     {
         /// <summary>No spec is registered under the type name.</summary>
         public class TypeSpecNotFoundException : Exception

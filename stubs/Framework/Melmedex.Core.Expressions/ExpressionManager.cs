@@ -69,12 +69,12 @@ namespace Melmedex.Core.Expressions
         }
 
         /// <summary>The variables the variable's expression names.</summary>
-        public ICollection<string> GetVariableReferences(string name)
+        public System.Collections.ObjectModel.ReadOnlyCollection<string> GetVariableReferences(string name)
         {
             object expression;
-            if (!_expressions.TryGetValue(name, out expression) || !(expression is string)) return new List<string>();
+            if (!_expressions.TryGetValue(name, out expression) || !(expression is string)) return new List<string>().AsReadOnly();
             string text = UnitPattern.Replace((string)expression, " ");
-            return _expressions.Keys.Where(other => other != name && Regex.IsMatch(text, @"(?<![\w.])" + Regex.Escape(other) + @"(?![\w.])")).ToList();
+            return _expressions.Keys.Where(other => other != name && Regex.IsMatch(text, @"(?<![\w.])" + Regex.Escape(other) + @"(?![\w.])")).ToList().AsReadOnly();
         }
 
         /// <summary>The variables whose expressions name the variable.</summary>

@@ -13,9 +13,9 @@ namespace Melmedex.Core.FileManagement
 
         /// <summary>
         /// The working folder of a task that runs in the background (created, emptied first when asked; kept until removed
-        /// by name).
+        /// by name). Another task never holds it here, so waiting until it is available returns at once.
         /// </summary>
-        public string GetClientWorkingDirectoryPathForBackgroundTask(string taskName, bool resetContents = false)
+        public string GetClientWorkingDirectoryPathForBackgroundTask(string taskName, bool resetContents = false, bool waitUntilAvailable = false)
         {
             string path = Path.Combine(RootDirectory, DesignPointWorkDirectoryName, "background", taskName);
             if (resetContents && Directory.Exists(path)) Directory.Delete(path, true);

@@ -18,5 +18,10 @@ namespace Melmedex.Core.Persistence.Migration
             foreach (XmlElement child in element.ChildNodes.OfType<XmlElement>().Where(e => e.Name == name && e.GetAttribute("sub-name") == subName).ToList())
                 element.RemoveChild(child);
         }
+
+        public System.Collections.Generic.IEnumerable<StorageValue> Values
+        {
+            get { return element.Attributes.OfType<XmlAttribute>().Where(a => a.Name != "sub-name").Select(a => new StorageValue(a.Name, a.Value)).ToList(); }
+        }
     }
 }

@@ -10,4 +10,13 @@ namespace Melmedex.Core.Persistence
         /// <summary>Removes the child objects of that name and sub-name.</summary>
         void DeleteSubObject(string name, string subName);
     }
+
+    /// <summary>A named value of a stored object.</summary>
+    public class StorageValue
+    {
+        public StorageValue(string name, string value) { Name = name; Value = value; }
+
+        public string Name { get; private set; }
+        public string Value { get; private set; }
+    }
 }

@@ -11,6 +11,20 @@ namespace Melmedex.Core.Persistence
 {
     public static class StorageObjectP017Extensions
     {
+        extension(IStorageObjectWriter storage)
+        {
+            /// <summary>The object's named values (objects of a project file only).</summary>
+            public IEnumerable<StorageValue> Values
+            {
+                get
+                {
+                    var xml = storage as Melmedex.Core.Persistence.Migration.XmlStorageObject;
+                    if (xml == null) throw new NotSupportedException(storage.GetType().Name + " cannot list its values.");
+                    return xml.Values;
+                }
+            }
+        }
+
         private static MethodResult<T> TryRead<T>(IStorageObjectReader storage, string key, Func<string, T> parse)
         {
             MethodResult<string> text = storage.TryReadString(key);
@@ -31,6 +45,13 @@ namespace Melmedex.Core.Persistence
         {
             IStorageObjectReader child = storage.Objects.FirstOrDefault(o => o.Name == name);
             return new MethodResult<IStorageObjectReader>(child != null, child);
+        }
+
+        /// <summary>The stored object of that name and sub-name inside this one, to be written to.</summary>
+        public static MethodResult<IStorageObjectWriter> TryReadSubObject(this IStorageObjectWriter storage, string name, string subName)
+        {
+            IStorageObjectWriter child = storage.Objects.FirstOrDefault(o => o.Name == name && o.SubName == subName);
+            return new MethodResult<IStorageObjectWriter>(child != null, child);
         }
 
         public static MethodResult<IStorageObjectWriter> TryReadSubObjectForWrites(this IStorageObjectWriter storage, string name)

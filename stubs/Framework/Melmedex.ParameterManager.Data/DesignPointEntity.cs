@@ -12,11 +12,12 @@ namespace Melmedex.ParameterManager.Data
     {
         public DesignPointEntity(string name, DataObjectContainer container) : base(name, container) { }
 
-        /// <summary>The design point whose values the project shows: the base design point.</summary>
+        /// <summary>The design point whose values the project shows: the one made active, else the base design point.</summary>
         public static DesignPointEntity Active(Project project)
         {
             DataObjectContainer parameters = ParameterEntity.Parameters(project);
-            return parameters.GetDataObjectsByType<DesignPointEntity>().FirstOrDefault() ?? new DesignPointEntity("DP0", parameters);
+            var points = parameters.GetDataObjectsByType<DesignPointEntity>();
+            return points.FirstOrDefault(d => d.IsActive) ?? points.FirstOrDefault() ?? new DesignPointEntity("DP0", parameters);
         }
     }
 }

@@ -7,7 +7,7 @@ using Melmedex.ParameterManager.Data;
 
 namespace Melmedex.ParameterManager.Queries
 {
-    /// <summary>The entity of a container a parameter is defined on, with the property it exposes.</summary>
+    /// <summary>The entity of a container (of any container where none is given) a parameter is defined on, with the property it exposes.</summary>
     [Query("GetParameterizedEntityProperties", Namespace = "Parameters")]
     public partial class GetParameterizedEntityPropertiesQuery : IQuery
     {
@@ -24,7 +24,7 @@ namespace Melmedex.ParameterManager.Queries
         {
             ParameterEntity parameter = context.Project.Bind<ParameterEntity>(Parameter);
             ParameterizedEntityPropertiesCollection properties = new ParameterizedEntityPropertiesCollection();
-            if (parameter.Entity != null && Container.Equals(parameter.Entity.Container))
+            if (parameter.Entity != null && (Container == null || Container.Equals(parameter.Entity.Container)))
                 properties.Add(parameter.Entity, new List<string> { parameter.Property });
             Output.SetIfNotNull(Properties, properties);
         }

@@ -4,5 +4,8 @@ namespace Melmedex.UI
     /// <summary>How a suspended command resumes: within a GUI operation. The stand-in's commands never suspend.</summary>
     public partial class ResumeWithinGuiOperation
     {
+        public ResumeWithinGuiOperation() { }
+
+        public ResumeWithinGuiOperation(GuiActionScope scope) { }
     }
 }

@@ -2,7 +2,7 @@
 namespace Melmedex.Utilities
 {
     /// <summary>Hands out colours in turn from a palette, starting again after the last.</summary>
-    public class ColorWheel
+    public partial class ColorWheel
     {
         public static readonly Color[] BrightPastel =
         {

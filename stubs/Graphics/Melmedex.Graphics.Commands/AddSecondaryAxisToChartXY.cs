@@ -8,7 +8,7 @@ namespace Melmedex.Graphics.Commands
     /// <summary>Adds a second continuous axis (top or right) to an XY chart.</summary>
     public static class AddSecondaryAxisToChartXY
     {
-        public static DataReference InvokeAndWait(IProtectedContext context, DataReference chart, RenderStyle.Axis direction, string caption)
+        public static DataReference InvokeAndWait(IProtectedContext context, DataReference chart, RenderStyle.Axis direction, string caption, object options = null)
         {
             ChartBase owner = context.Project.Bind<ChartBase>(chart);
             AxisContinuous added = new AxisContinuous("AxisContinuous", owner.Container, direction) { DisplayText = caption };

@@ -9,7 +9,7 @@ namespace Melmedex.Graphics.Commands
     public static partial class AddVariableXYZToChart
     {
         public static DataReference InvokeAndWait(IProtectedContext context, DataReference chart, DataReference xVariable, DataReference yVariable,
-            DataReference zVariable, string name, VariableBase.VariableStyle style)
+            DataReference zVariable, string name, VariableBase.VariableStyle style = VariableBase.VariableStyle.Surface)
         {
             ChartBase owner = context.Project.Bind<ChartBase>(chart);
             VariableXYZ surface = new VariableXYZ("Surface", owner.Container)

@@ -60,6 +60,7 @@ namespace Melviren.TabularData.Data.Implementation
         public class Sheet : ISheet
         {
             public string Name { get; set; }
+            public string Description { get; set; }
             public IQualifierIter QualifierList { get { return null; } }
             public readonly List<Column> Columns = new List<Column>();
 

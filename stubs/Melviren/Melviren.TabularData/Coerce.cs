@@ -9,7 +9,7 @@ namespace Melviren.TabularData
         /// <summary>Tells whether an item is left out.</summary>
         public delegate bool Exclude<T>(T item);
 
-        public static IEnumerable<IVariableInfo> ToEnumerable(IVariableInfoIter iter)
+        public static IEnumerable<IVariableInfo> ToEnumerable(this IVariableInfoIter iter)
         {
             return ToEnumerable(iter, null);
         }
@@ -21,7 +21,7 @@ namespace Melviren.TabularData
                 if (exclude == null || !exclude(iter.Current)) yield return iter.Current;
         }
 
-        public static IEnumerable<ISheetInfo> ToEnumerable(ISheetInfoIter iter)
+        public static IEnumerable<ISheetInfo> ToEnumerable(this ISheetInfoIter iter)
         {
             iter.Reset();
             while (iter.MoveNext()) yield return iter.Current;

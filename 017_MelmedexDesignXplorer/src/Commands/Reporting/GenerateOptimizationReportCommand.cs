@@ -594,7 +594,7 @@ namespace Melmedex.DesignXplorer.Commands.Reporting
                     // Only parameters with a target or a defined objective get a column in the
                     // rating-range table; discrete inputs are skipped below because they have no
                     // continuous range.
-                    if (goal.Target || goal.Objective != enumGoalType.GT_UNDEFINED_GOAL)
+                    if (goal.Target || goal.Objective != enumGoalId.eGI_Nothing)
                     {
                         string name = dxparam.DisplayText;
                         if (!string.IsNullOrEmpty(dxparam.Units))
