@@ -3,8 +3,8 @@ using Melmedex.Core.DataSpecs;
 
 namespace Melmedex.Core.DataModel
 {
-    /// <summary>An entity's spec is the spec of a structure of its members.</summary>
-    public partial class DataEntitySpec : StructSpec
+    /// <summary>An entity's spec is the spec of a type: a structure of its members, made at run time.</summary>
+    public partial class DataEntitySpec : TypeSpec
     {
     }
 }

@@ -21,10 +21,11 @@ namespace Melmedex.Core.DataModel
         /// <summary>The commands run as methods of an object of the type, by method name.</summary>
         public IDictionary<string, Type> Methods { get { return methods; } }
 
+        /// <summary>The member's spec: one added to the type, else one set on it (the spec of a class's [Spec] member).</summary>
         public DataSpec GetMember(string name)
         {
             DataSpec spec;
-            if (!Members.TryGetValue(name, out spec)) throw new MissingMemberException(TypeName, name);
+            if (!Members.TryGetValue(name, out spec) && !MemberSpecs.TryGetValue(name, out spec)) throw new MissingMemberException(TypeName, name);
             return spec;
         }
 

@@ -6,10 +6,12 @@ namespace Melmedex.Core.DataModel
 {
     public partial class DataReference
     {
-        /// <summary>The spec of the entity type the reference points at.</summary>
-        public DataSpec GetTypeSpec(IQueryContext context)
+        /// <summary>The spec of the entity the reference points at: its object's spec (the [Spec] members of its class with
+        /// their labels, or the spec of its run-time type); where the project holds no such object, the spec of its type.</summary>
+        public DataEntitySpec GetTypeSpec(IQueryContext context)
         {
-            return DataSpec.OfType(Type);
+            if (context.Project.HasDataEntity(this)) return (DataEntitySpec)context.Project.GetDataObject(this).TypeSpec;
+            return DataEntitySpec.OfType(Type);
         }
     }
 }

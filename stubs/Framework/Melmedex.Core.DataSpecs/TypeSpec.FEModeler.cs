@@ -17,11 +17,13 @@ namespace Melmedex.Core.DataSpecs
             return shared.GetOrAdd(type, t => new TypeSpec(t, t.Name));
         }
 
-        /// <summary>The spec of the [Spec] member: an OptionSpec for a string[] member, else a DataSpec of its value type.</summary>
+        /// <summary>The spec of the [Spec] member: an OptionSpec for a string[] member, else a DataSpec of its value type (a
+        /// type made at run time has the specs set on it).</summary>
         public override DataSpec GetMember(string name)
         {
             DataSpec dynamic;
             if (DynamicMembers != null && DynamicMembers.TryGetValue(name, out dynamic)) return dynamic;
+            if (SystemType == null) return base.GetMember(name);
             return members.GetOrAdd(name, n =>
             {
                 MemberInfo member = GetSpecMembers(SystemType).FirstOrDefault(m => m.Name == n);
