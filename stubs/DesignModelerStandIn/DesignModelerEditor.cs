@@ -1,7 +1,7 @@
 // Stand-in of the external DesignModeler program: serves IDesignModelerHelper over .NET remoting and calls the
 // add-in back through IDesignModelerCallbackHelper. It keeps one model (see GeometryModel), opens, attaches,
 // generates, saves and exports it, takes parameter values from the add-in and publishes its own parameters to it,
-// and runs JavaScript through Jint (with the IC Engine add-in's ag.m queries: IcApi). It draws nothing and has no licence logic.
+// and runs JavaScript through Jint (with the IC Engine add-in's ag.m queries and key-grid steps: IcApi). It draws nothing and has no licence logic.
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -374,6 +374,21 @@ namespace Melmedex.DesignModelerStandIn
                 string folder = Path.GetDirectoryName(path);
                 if (!string.IsNullOrEmpty(folder)) Directory.CreateDirectory(folder);
                 File.WriteAllLines(path, lines);
+            }
+
+            /// <summary>
+            /// A step of the key-grid decomposition the add-in runs at a crank angle (ICEDecompGeom): 1 starts it, 3 or 4
+            /// splits the topology (several bodies or one), 5, 6 or 7 the chamber (yes, program controlled, no), 2 ends it
+            /// and builds the model again. The add-in closes the editor between the steps, so each step is kept in the
+            /// model and saved with it; an unknown step is refused.
+            /// </summary>
+            public void ICKeyGridFunction(int step)
+            {
+                if (step < 1 || step > 7) throw new ArgumentException("Unknown key-grid function " + step + ".");
+                if (step == 1) _editor._model.KeyGrid.Clear();
+                _editor._model.KeyGrid.Add(step);
+                if (step == 2 && _editor.Changed(() => { }) != 0) return;
+                _editor.DoSave("");
             }
         }
 

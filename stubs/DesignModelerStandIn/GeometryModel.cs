@@ -6,6 +6,7 @@
 //   sheet <name> <a> <b>               a surface body
 //   line <name> <a>                    a line body
 //   source <path> [<plug-in>]          (in a model file) a CAD file the model attaches and takes bodies and parameters from
+//   keygrid <step> ...                 the IC engine key-grid steps of the model's last decomposition (IcApi.ICKeyGridFunction)
 // A CAD file attached to the model is read the same way; a STEP file gives one solid per MANIFOLD_SOLID_BREP entity,
 // and an export to STEP writes one such entity a solid; an ASCII STL file gives one solid per "solid" block.
 using System;
@@ -50,6 +51,7 @@ namespace Melmedex.DesignModelerStandIn
         public readonly List<Parameter> Parameters = new List<Parameter>();
         public readonly List<Body> Bodies = new List<Body>();
         public readonly List<Source> Sources = new List<Source>();
+        public readonly List<int> KeyGrid = new List<int>();
 
         /// <summary>Reads a model file (or an attached CAD file) into the model; the file's parameters and bodies are added.</summary>
         public void Read(string path, string fromSource)
@@ -88,6 +90,9 @@ namespace Melmedex.DesignModelerStandIn
                     case "source":
                         if (fromSource == null) Sources.Add(new Source { Path = w[1], PlugIn = w.Length > 2 ? w[2] : "" });
                         break;
+                    case "keygrid":
+                        if (fromSource == null) KeyGrid.AddRange(w.Skip(1).Select(int.Parse));
+                        break;
                 }
             }
         }
@@ -118,6 +123,7 @@ namespace Melmedex.DesignModelerStandIn
             lines.AddRange(Sources.Select(s => "source " + s.Path + (string.IsNullOrEmpty(s.PlugIn) ? "" : " " + s.PlugIn)));
             lines.AddRange(Parameters.Select(p => "parameter " + p.Name + " " + p.Value.ToString("R", CultureInfo.InvariantCulture) + (p.Unit.Length > 0 ? " " + p.Unit : "")));
             lines.AddRange(Bodies.Where(b => b.Source == null).Select(b => (b.Kind == "solid" ? "box" : b.Kind) + " " + b.Name + " " + string.Join(" ", b.Edges)));
+            if (KeyGrid.Count > 0) lines.Add("keygrid " + string.Join(" ", KeyGrid));
             Directory.CreateDirectory(Path.GetDirectoryName(Path.GetFullPath(path)));
             File.WriteAllLines(path, lines);
         }
@@ -145,6 +151,7 @@ namespace Melmedex.DesignModelerStandIn
             Parameters.Clear();
             Bodies.Clear();
             Sources.Clear();
+            KeyGrid.Clear();
         }
     }
 }

@@ -43,6 +43,22 @@ namespace Melmedex.Tests.P050
         }
 
         [Fact]
+        public void TheIceSolverSetupCellNeedsAttentionWhileItsMeshIsNotUpToDate()
+        {
+            // The schematic asks the cell's status query with the state it keeps (the query reads it as its default).
+            var output = new StringWriter();
+            JournalRunner runner = HostRun.Start(output);
+            int failed = runner.Run(new[]
+            {
+                "Schematic.CreateSystemFromTemplate Template=\"ICEComponentSystemTemplateForte\" -> sys",
+                "Schematic.GetComponent System=$sys Name=\"ICE Solver Setup\" -> cell",
+                "Schematic.GetSystemComponentState Component=$cell",
+            });
+            Assert.True(failed == 0, output.ToString());
+            Assert.Contains("State = NeedsAttention (Input data is missing.)", output.ToString());
+        }
+
+        [Fact]
         public void ALiftCurveIsKeptInTheCellsDesignPointFolderAndADuplicateCellKeepsIt()
         {
             string curve = Path.Combine(Path.GetTempPath(), "lift-" + Guid.NewGuid().ToString("N") + ".txt");

@@ -30,5 +30,39 @@ namespace Melmedex.Tests.P050
 
             Assert.Equal(new[] { "1", "cylinder" }, File.ReadAllLines(file));
         }
+
+        [Fact]
+        public void ADecompositionAtACrankAngleSendsTheKeyGridStepsOfItsTopologyAndChamberSplitToTheGeometryEditor()
+        {
+            string testDirectory = Path.GetDirectoryName(new Uri(typeof(GeometryScriptTests).Assembly.CodeBase).LocalPath);
+            Environment.SetEnvironmentVariable("MELMEDEX_INSTALL_DIR", Path.GetFullPath(Path.Combine(testDirectory, "..", "..", "..", "stubs", "DesignModelerStandIn", "bin", "Debug")));
+            try
+            {
+                Melmedex.DesignModeler.Core.Addin.SetCommandContext(null);
+                string part = Path.Combine(Path.GetTempPath(), "engine-" + Guid.NewGuid().ToString("N") + ".x_t");
+                File.WriteAllLines(part, new[] { "box cylinder 1 2 3" });
+                var output = new StringWriter();
+                JournalRunner runner = HostRun.Start(output);
+                Assert.True(runner.Run(new[]
+                {
+                    "Schematic.CreateSystemFromTemplate Template=\"ICEComponentSystemTemplateForte\" -> sys",
+                    "Schematic.GetContainer System=$sys ComponentName=\"ICE Solver Setup\" -> setup",
+                    "Schematic.GetContainer System=$sys ComponentName=\"Geometry\" -> geom",
+                    "DesignModeler.SetCADFile GeometryContainer=$geom FilePath=\"" + part + "\"",
+                    "DesignModeler.EditGeometry GeometryContainer=$geom Interactive=true",
+                    "DesignModeler.Save GeometryContainer=$geom",
+                    "ICEngine.ICEDecompGeom contRef=$setup crankAngle=30 topotype=\"Topology Option=Single;Chamber Decomposition=Program Controlled\"",
+                    "DesignModeler.GetGeometryFile Container=$geom -> file",
+                }) == 0, output.ToString());
+
+                // The editor is closed between the steps; the model it saved holds them: start, one body, chamber split by the program, end.
+                string model = output.ToString().Split('\n').Last(l => l.Contains("GeometryFilePath = ")).Split('=')[1].Trim();
+                Assert.Contains("keygrid 1 4 6 2", File.ReadAllLines(model));
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("MELMEDEX_INSTALL_DIR", null);
+            }
+        }
     }
 }

@@ -2,6 +2,8 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Threading;
+using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Host;
@@ -12,6 +14,22 @@ namespace Melmedex.Tests.P091
 {
     public class RunTests
     {
+        /// <summary>A Forte system whose cell's folder holds the project a first launch saved (behind the Meshing
+        /// editor's licence check, which the first launch's save of the ICE Solver Setup's settings meets).</summary>
+        private static string SavedProject(JournalRunner runner, StringWriter output)
+        {
+            Assert.True(runner.Run(new[]
+            {
+                "Schematic.CreateSystemFromTemplate Template=\"ICEComponentSystemTemplateForte\" -> sys",
+                "Schematic.GetContainer System=$sys ComponentName=\"Forte\" -> forte",
+            }) == 0, output.ToString());
+            Project project = runner.Session.Project;
+            string folder = project.FileManager.GetAddinDirectoryPath(project.FileManager.DesignPointWorkDirectoryName, "SYS", "Forte", false);
+            Directory.CreateDirectory(folder);
+            File.WriteAllLines(Path.Combine(folder, "ForteProject.ftsim"), new[] { "set_engine_speed" });
+            return folder;
+        }
+
         [Fact]
         public void ALaunchOfASavedProjectRunsTheSimulationToCompletionThenSavesAndClosesTheSession()
         {
@@ -21,18 +39,8 @@ namespace Melmedex.Tests.P091
             {
                 var output = new StringWriter();
                 JournalRunner runner = HostRun.Start(output);
-                Assert.True(runner.Run(new[]
-                {
-                    "Schematic.CreateSystemFromTemplate Template=\"ICEComponentSystemTemplateForte\" -> sys",
-                    "Schematic.GetContainer System=$sys ComponentName=\"Forte\" -> forte",
-                }) == 0, output.ToString());
+                string folder = SavedProject(runner, output);
                 Project project = runner.Session.Project;
-
-                // Behind the Meshing editor's licence check: a first launch had the ICE Solver Setup's settings saved
-                // through the editor and left the session's project in the cell's folder.
-                string folder = project.FileManager.GetAddinDirectoryPath(project.FileManager.DesignPointWorkDirectoryName, "SYS", "Forte", false);
-                Directory.CreateDirectory(folder);
-                File.WriteAllLines(Path.Combine(folder, "ForteProject.ftsim"), new[] { "set_engine_speed" });
 
                 Assert.True(runner.Run(new[] { "LaunchForteSessionFresh Container=$forte Component=11" }) == 0, output.ToString());
 
@@ -45,6 +53,41 @@ namespace Melmedex.Tests.P091
                 Assert.True(session == null || session.WaitForExit(20000), "the session did not exit");
                 // The session saved its project with the run it was given.
                 Assert.Contains(File.ReadAllLines(Path.Combine(folder, "ForteProject.ftsim")), l => l.StartsWith("prepare_run", StringComparison.Ordinal));
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("AWP_ROOT182", null);
+            }
+        }
+
+        [Fact]
+        public void StopRunningSolutionStopsTheRunTheLaunchWaitsOn()
+        {
+            string testDirectory = Path.GetDirectoryName(new Uri(typeof(RunTests).Assembly.CodeBase).LocalPath);
+            Environment.SetEnvironmentVariable("AWP_ROOT182", Path.GetFullPath(Path.Combine(testDirectory, "..", "..", "..", "stubs", "ForteStandIn", "bin", "Debug")));
+            try
+            {
+                var output = new StringWriter();
+                JournalRunner runner = HostRun.Start(output);
+                string folder = SavedProject(runner, output);
+                string run = Path.Combine(folder, "ForteProject.analysis", "Nominal");
+                IFullContext context = runner.Session.CommandManager.RootContext;
+                Project project = runner.Session.Project;
+                DataContainerReference forte = project.GetContainers().Single(c => project.GetContainerType(c) == "Melmedex.ForteAddin.Addin:ForteSetupContainer");
+
+                // The launch waits on its run; the stop comes from another thread while it waits, as from the host's menu.
+                var launch = new Thread(() => context.InvokeAsync("LaunchForteSessionFresh", new ArgumentDictionary { { "Container", forte }, { "Component", 11 } }).Wait());
+                launch.Start();
+                var clock = Stopwatch.StartNew();
+                while (!File.Exists(Path.Combine(run, "RUNNING")) && clock.Elapsed < TimeSpan.FromSeconds(60)) Thread.Sleep(50);
+                var status = new Melmedex.ForteAddin.Queries.GetSolutionStatus { Container = forte, Status = new Output<int>() };
+                context.InvokeAsync(status).Wait();
+                Assert.True(runner.Run(new[] { "StopRunningSolution Container=$forte" }) == 0, output.ToString());
+                launch.Join();
+
+                Assert.Equal(1, status.Status.Get());
+                Assert.True(File.Exists(Path.Combine(run, "STOPPED")), output.ToString());
+                Assert.False(File.Exists(Path.Combine(run, "COMPLETE")));
             }
             finally
             {

@@ -174,6 +174,10 @@ namespace Melmedex.Fluent.Data
         [Spec(Usage = SpecUsage.Local)]
         public bool RemoteRunOnLinux { get; set; }
 
+        /// <summary>How the solution is initialized (the IC Engine add-in sets it on its systems' setup).</summary>
+        [Spec(Usage = SpecUsage.Local)]
+        public string Initialization { get; set; }
+
         /// <summary>Copies the launch settings of another cell.</summary>
         public void CopyFrom(RunSettings other)
         {

@@ -21,10 +21,8 @@ namespace Melmedex.ForteAddin.Commands
         {
             string forteFilePath = "";
 
-            forteFilePath = Addin.GetForteSetupDirPath("ForteProject.ftsim", context, Container);
-
-            // The setup directory is the folder holding ForteProject.ftsim, not the file itself.
-            forteFilePath = Path.GetDirectoryName(forteFilePath);
+            // The project's analysis folder, where the launch runs "Nominal" and waits on its markers.
+            forteFilePath = Addin.GetForteSetupDirPath("ForteProject.analysis", context, Container);
 
             if (Directory.Exists(forteFilePath))
             {
@@ -34,9 +32,9 @@ namespace Melmedex.ForteAddin.Commands
                 // only when a "Nominal" subfolder exists.
                 foreach (var dir in parentDirectory.GetDirectories("Nominal"))
                 {
-                    // The RUNNING marker is looked up in the setup folder itself, not inside
-                    // "Nominal"; with no marker, no STOP file is written.
-                    var runningfiles = parentDirectory.GetFiles("RUNNING");
+                    // The RUNNING marker is looked up in the run's folder; with no marker, no
+                    // STOP file is written.
+                    var runningfiles = dir.GetFiles("RUNNING");
                     foreach (var runningFile in runningfiles)
                     {
 

@@ -4,8 +4,8 @@ using Melmedex.Core.DataModel.ProjectSystem;
 
 namespace Melmedex.ForteAddin.Queries
 {
-    /// <summary>Whether the Forte setup cell's run goes on: 1 while its RUNNING marker is in the setup folder (the
-    /// folder of ForteProject.ftsim) and the run has written neither COMPLETE nor STOPPED, else 0.</summary>
+    /// <summary>Whether the Forte setup cell's run goes on: 1 while its RUNNING marker is in the run's folder (where the
+    /// launch waits on it) and the run has written neither COMPLETE nor STOPPED, else 0.</summary>
     [Query("GetSolutionStatus")]
     public class GetSolutionStatus : IQuery
     {
@@ -17,7 +17,7 @@ namespace Melmedex.ForteAddin.Queries
 
         public void Execute(IQueryContext context)
         {
-            string folder = Path.GetDirectoryName(Addin.GetForteSetupDirPath("ForteProject.ftsim", CurrentContext.AsCommandContext, Container));
+            string folder = Path.Combine(Addin.GetForteSetupDirPath("ForteProject.analysis", CurrentContext.AsCommandContext, Container), "Nominal");
             bool running = File.Exists(Path.Combine(folder, "RUNNING")) && !File.Exists(Path.Combine(folder, "COMPLETE")) && !File.Exists(Path.Combine(folder, "STOPPED"));
             Output.SetIfNotNull(Status, running ? 1 : 0);
         }
