@@ -261,6 +261,89 @@ namespace Melmedex.Tests.P088
             Assert.Equal("4,5", Convert.ToString(numbers.Get()));
         }
 
+        /// <summary>
+        /// The system of the Pipeline's task with a job (RemoteSum: its solver sums 1..4), made and updated with the
+        /// solver program found where the start finds it, and with the update option given (null: the default).
+        /// </summary>
+        private string UpdateTheSolverTask(string updateOption, string solverFolder = null, string pendingWait = null)
+        {
+            string[] setup = { "Extensions.LoadExtension Id=\"Pipeline\"", "Schematic.CreateSystemFromTemplate Template=\"RemoteSumTemplate\" -> remote",
+                "Schematic.GetComponent System=$remote Name=SolverTemplate -> solverCell", "Schematic.GetContainer System=$remote ComponentName=SolverTemplate -> solver" };
+            string[] update = { "Schematic.UpdateComponent Component=$solverCell", "ACT.GetTransferData Container=$solver -> solved",
+                "ACT.GetTransferDataValue TransferData=$solved Key=Sum" };
+            string tests = Path.GetDirectoryName(new Uri(typeof(ActWorkBenchTests).Assembly.CodeBase).LocalPath);
+            var settings = new System.Collections.Generic.Dictionary<string, string> { { "AWP_ROOT182", solverFolder ?? Path.GetFullPath(Path.Combine(tests, "../../../stubs/MelmedexSolver/bin/Debug")) },
+                { "MELMEDEX_SYSDIR", "linx64" }, { "MELMEDEX_PENDING_UPDATE_WAIT", pendingWait } };
+            foreach (var setting in settings) Environment.SetEnvironmentVariable(setting.Key, setting.Value);
+            try
+            {
+                OpenProjectWithExtensions(setup);
+                if (updateOption != null)
+                {
+                    // The cell's solve settings, as its properties set them.
+                    var project = runner.Session.Project;
+                    var container = project.GetContainers().Single(c => c.Name.StartsWith("SolverTemplate"));
+                    DataReference settingsEntity = project.GetDataReferencesByType(container, "ComponentSolveSettings").Single();
+                    runner.Session.CommandManager.RootContext.InvokeAsync("ACT.SetCustomEntityPropertyValue", new ArgumentDictionary { { "Entity", settingsEntity },
+                        { "PropertyName", "UpdateOption" }, { "Value", Enum.Parse(typeof(Melmedex.JobManager.Data.JobRunMode), updateOption) } }).Wait();
+                }
+                runner.Run(update);
+            }
+            finally
+            {
+                foreach (var setting in settings) Environment.SetEnvironmentVariable(setting.Key, null);
+            }
+            return output.ToString();
+        }
+
+        /// <summary>The working folder of the solver task's job (where its input, output and commands files go).</summary>
+        private string SolverJobFolder()
+        {
+            return Directory.GetDirectories(runner.Session.Project.FileManager.ProjectFilesDirectoryPath, "ACT", SearchOption.AllDirectories).Single();
+        }
+
+        [Fact]
+        public void ATaskWithAJobIsUpdatedInTheBackgroundAndReconnected()
+        {
+            string text = UpdateTheSolverTask(null);
+            // The solver program ran on the input the task wrote; the reconnect read its output, and the files went.
+            Assert.False(text.Contains("error at line"), text);
+            Assert.Contains("Value = 10", text);
+            Assert.False(File.Exists(Path.Combine(SolverJobFolder(), "sum.out")));
+        }
+
+        [Fact]
+        public void ATaskWithAJobIsSolvedByTheRemoteSolveManagerOrInProcess()
+        {
+            string text = UpdateTheSolverTask("UseRsmConfiguration");
+            Assert.False(text.Contains("error at line"), text);
+            Assert.Contains("Value = 10", text);
+            // The job's program for the solve manager: this platform's application (mono) and its arguments.
+            string commands = File.ReadAllText(Path.Combine(SolverJobFolder(), "commands.xml"));
+            Assert.Contains("mono", commands);
+            Assert.Contains("sum.inp", commands);
+        }
+
+        [Fact]
+        public void ALocalUpdateOfATaskWithAJobRunsItsCallbackInProcess()
+        {
+            // No solver program: the task's update callback sums in this process.
+            string text = UpdateTheSolverTask("Local", Path.GetTempPath());
+            Assert.False(text.Contains("error at line"), text);
+            Assert.Contains("Value = 10", text);
+        }
+
+        [Fact]
+        public void AnUpdateStillPendingIsStoppedAndTheTaskCancelled()
+        {
+            // No solver program where the job names it: no output comes back, and the host interrupts the update.
+            string text = UpdateTheSolverTask(null, Path.GetTempPath(), "1");
+            Assert.Contains("The update was interrupted", text);
+            // The task's cancellation callback ran, and the job's files went.
+            Assert.Contains("Value = -1", text);
+            Assert.False(File.Exists(Path.Combine(SolverJobFolder(), "sum.inp")));
+        }
+
         [Fact]
         public void ATaskParameterIsCreatedOnTheCell()
         {

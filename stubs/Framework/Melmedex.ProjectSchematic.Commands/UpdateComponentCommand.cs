@@ -27,7 +27,14 @@ namespace Melmedex.ProjectSchematic.Commands
                 // The host hands the cell's update command the options of the update (the defaults here).
                 FieldInfo options = update.GetType().GetFields().FirstOrDefault(f => f.FieldType == typeof(UpdateOptions));
                 if (options != null) options.SetValue(update, new UpdateOptions());
-                return context.InvokeAsync(update);
+                // An update that goes on in the background hands back its state: the host follows a pending one.
+                FieldInfo state = update.GetType().GetFields().FirstOrDefault(f => f.FieldType == typeof(Output<UpdateState>));
+                Output<UpdateState> updateState = new Output<UpdateState>();
+                if (state != null) state.SetValue(update, updateState);
+                CommandAsyncResult result = context.InvokeAsync(update);
+                if (result.Error == null && updateState.IsSet && updateState.Get().State == UpdateState.StateCode.Pending)
+                    FollowPendingUpdate(context, component, updateState.Get());
+                return result;
             }
             catch (Exception e)
             {

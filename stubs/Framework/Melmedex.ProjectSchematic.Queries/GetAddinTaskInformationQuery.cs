@@ -6,7 +6,7 @@ namespace Melmedex.ProjectSchematic.Queries
 {
     /// <summary>
     /// What an add-in left with a background update (UpdateState.AddinBackgroundTaskInfo), by the key
-    /// the schematic gave it. The stand-in's schematic runs no update in the background, so it holds none.
+    /// the schematic gave it when the update went pending (UpdateComponentCommand follows it).
     /// </summary>
     public static partial class GetAddinTaskInformationQuery
     {
@@ -15,6 +15,11 @@ namespace Melmedex.ProjectSchematic.Queries
         public static Dictionary<string, string> InvokeAndWait(IQueryContext context, string key)
         {
             lock (information) return information[key];
+        }
+
+        internal static void Add(string key, Dictionary<string, string> taskInformation)
+        {
+            lock (information) information[key] = taskInformation;
         }
     }
 }

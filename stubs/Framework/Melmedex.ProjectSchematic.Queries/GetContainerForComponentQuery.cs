@@ -18,7 +18,9 @@ namespace Melmedex.ProjectSchematic.Queries
 
         public void Execute(IQueryContext context)
         {
-            Output.SetIfNotNull(Container, context.Project.Bind<ComponentEntity>(Component).DataContainer);
+            // Of another data object (a cell's background task), the cell's container it lives in.
+            ComponentEntity cell = context.Project.GetDataObject(Component) as ComponentEntity;
+            Output.SetIfNotNull(Container, cell != null ? cell.DataContainer : Component.Container);
         }
 
         public static DataContainerReference InvokeAndWait(IQueryContext context, DataReference Component)

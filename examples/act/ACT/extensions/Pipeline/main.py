@@ -17,3 +17,30 @@ def consume(task):
         total += sum(int(n) for n in source.UserTask.TransferData["Numbers"].split(","))
     task.Properties["Sum"].Value = total
     task.TransferData["Sum"] = total
+
+# The task whose update runs a solver program (its rsmjob): the input file holds the sum of 1..Count,
+# which the solver writes to its output as the parameter SUM.
+from System.IO import File
+
+def show_sum(task, total):
+    task.Properties["Sum"].Value = total
+    task.TransferData["Sum"] = total
+
+def solve_here(task):
+    # Updated in the project's process (update option Local).
+    show_sum(task, sum(range(1, task.Properties["Count"].Value + 1)))
+
+def write_input(task, inputFiles):
+    File.WriteAllText(inputFiles[0], "SUM = " + "+".join(str(i) for i in range(1, task.Properties["Count"].Value + 1)) + "\n")
+
+def job_done(task, outputFiles):
+    return File.Exists(outputFiles[0]) and "SUM" in File.ReadAllText(outputFiles[0])
+
+def job_cancelled(task, inputFiles, outputFiles):
+    # The update was stopped before the solver's output came back.
+    show_sum(task, -1)
+
+def read_output(task, outputFiles):
+    for line in File.ReadAllLines(outputFiles[0]):
+        if "PARAMETER SUM =" in line:
+            show_sum(task, int(float(line.split("=")[1])))
