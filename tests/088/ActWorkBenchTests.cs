@@ -345,6 +345,31 @@ namespace Melmedex.Tests.P088
         }
 
         [Fact]
+        public void TheSignalsOfATaskTellTheTasksDownstream()
+        {
+            string text = RunOnPipeline("Schematic.UpdateComponent Component=$producerCell", "ACT.RefreshComponent Container=$consumer",
+                "Schematic.GetModifiedUpstreamContainers Container=$consumer", "ACT.SignalTaskOutputsGenerated Container=$producer",
+                "Schematic.GetModifiedUpstreamContainers Container=$consumer", "ACT.RefreshComponent Container=$consumer",
+                "ACT.SignalTaskModified Container=$producer", "Schematic.GetModifiedUpstreamContainers Container=$consumer");
+            // Up to date after the refresh; the producer's new outputs, then its modification, make it a changed source again.
+            Assert.Matches("ModifiedContainers = \\[\\][\\s\\S]*ModifiedContainers = \\[ProducerTemplate#2\\][\\s\\S]*ModifiedContainers = \\[ProducerTemplate#2\\]", text);
+            Assert.Equal(3, text.Split(new[] { "ModifiedContainers = " }, StringSplitOptions.None).Length - 1);
+        }
+
+        [Fact]
+        public void AContainerMethodIsInvokedByItsName()
+        {
+            // A task's container offers no Edit: the ACT log tells so. An AQWA model's Reset is the command its type offers.
+            string text = RunOnPipeline("ACT.InvokeContainerMethod Container=$producer CommandName=Edit", "Extensions.SynchronizeLog Action=Get Status=Ok Message=\"1000\"",
+                "Schematic.CreateSystemFromTemplate Template=\"Hydrodynamic Diffraction (AQWA)\" -> aqwa",
+                "Schematic.GetContainer System=$aqwa ComponentName=AQWAModelCellTemplate -> model", "ACT.InvokeContainerMethod Container=$model CommandName=Reset");
+            Assert.Contains("Error attempting to invoke method Edit on ProducerTemplate#2.  Method does not exist!", text);
+            var project = runner.Session.Project;
+            DataReference model = project.GetDataReferencesByType(project.GetContainers().Single(c => c.Name.StartsWith("AQWAModelCellTemplate")), "AqwaModel").Single();
+            Assert.Equal(1, project.GetProperty(model, "RefreshChanges"));
+        }
+
+        [Fact]
         public void ATaskParameterIsCreatedOnTheCell()
         {
             RunOnPipeline("ACT.CreateTaskParameter Container=$producer ParameterName=Scale ParameterType=Float ParameterPreString=\"\" ParameterToken=\"\" InitialValue=\"2.5\" IsOutput=false");
