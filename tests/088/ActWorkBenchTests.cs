@@ -369,6 +369,28 @@ namespace Melmedex.Tests.P088
             Assert.Equal(1, project.GetProperty(model, "RefreshChanges"));
         }
 
+        /// <summary>The Pipeline extension's GUID: the wizard commands know an extension by it.</summary>
+        private const string PipelineGuid = "5B0D7E3A-2C41-4F7B-8E61-0A9C3D2F7B14";
+
+        [Fact]
+        public void AWizardOfAnExtensionGoesThroughItsStepsWhereTheHostRunsInteractively()
+        {
+            // The host runs the wizard commands from its screen (its start page and wizard pane), not from a journal.
+            bool interactive = Melmedex.UI.UIManager.IsRunningInteractively;
+            Melmedex.UI.UIManager.IsRunningInteractively = true;
+            try
+            {
+                RunOnPipeline("Wizard.StartWizard ExtensionId=\"" + PipelineGuid + "\" WizardName=\"Setup\"", "Wizard.ActivateNextStep",
+                    "Wizard.ActivatePreviousStep", "Wizard.ExitCurrentWizard");
+            }
+            finally
+            {
+                Melmedex.UI.UIManager.IsRunningInteractively = interactive;
+            }
+            var extension = ApplicationRepository.GetApplication("Project").ApplicationContext.Extensions.Single(e => string.Equals(e.UniqueId, PipelineGuid, StringComparison.OrdinalIgnoreCase));
+            Assert.Equal(new object[] { "show Start", "show Finish", "show Start" }, ((System.Collections.IEnumerable)extension.ScriptScope.GetVariable("wizard_steps")).Cast<object>());
+        }
+
         [Fact]
         public void ATaskParameterIsCreatedOnTheCell()
         {

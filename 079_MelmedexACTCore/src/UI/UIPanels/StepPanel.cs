@@ -25,6 +25,7 @@ namespace Melmedex.ACT.Core.UI.UIPanels
     /// <summary>
     /// StepPanel class
     /// </summary>
+    [UIComponent]
     public class StepPanel : PanelComponentRenderer, IDisposable
     {
         private Step _step;

@@ -44,3 +44,12 @@ def read_output(task, outputFiles):
     for line in File.ReadAllLines(outputFiles[0]):
         if "PARAMETER SUM =" in line:
             show_sum(task, int(float(line.split("=")[1])))
+
+# The wizard's steps: what each shown or updated step did, in order.
+wizard_steps = []
+
+def wizard_show(step):
+    wizard_steps.append("show " + step.Name)
+
+def wizard_update(step):
+    wizard_steps.append("update " + step.Name)
