@@ -392,6 +392,39 @@ namespace Melmedex.Tests.P088
         }
 
         [Fact]
+        public void AWorkflowOfTheBuilderIsPublishedAsAnExtensionWhoseSystemIsMade()
+        {
+            string folder = OpenProjectWithExtensions();
+            // The builder's blocks: a task group and one task, named in the properties view.
+            var group = new Melmedex.ACT.WorkBench.Schematic.UI.TaskGroupBuilderBlock();
+            group.GetProperties()["Name"].SetValue("Chain");
+            group.GetProperties()["Abbreviation"].SetValue("CHN");
+            var task = new Melmedex.ACT.WorkBench.Schematic.UI.TaskBuilderBlock();
+            task.GetProperties()["Name"].SetValue("Link");
+            task.GetProperties()["Application Path"].SetValue(Path.Combine(folder, "tools", "link.exe"));
+            Environment.SetEnvironmentVariable("MELMEDEX_USERDATA", folder);
+            try
+            {
+                var guid = new Output<Guid>();
+                runner.Session.CommandManager.RootContext.InvokeAsync("ACT.PublishWorkflow", new ArgumentDictionary { { "Name", "Chain" },
+                    { "WorkflowBlocks", new System.Collections.Generic.List<object> { group, task } }, { "ExtensionGUID", guid } }).Wait();
+                Assert.True(File.Exists(Path.Combine(folder, "ACT", "extensions", "Chain.xml")));
+                // The published script references the host's core assembly by a name the framework stand-in does not have:
+                // the extension's load reports it, and its workflow is there all the same.
+                runner.Run(new[] { "Extensions.LoadExtension Id=\"" + guid.Get() + "\"" });
+                int failed = runner.Run(new[] { "Schematic.CreateSystemFromTemplate Template=\"ChainTemplate\" -> chain",
+                    "Schematic.GetContainer System=$chain ComponentName=LinkTemplate" });
+                Assert.True(failed == 0, output.ToString());
+                Assert.Contains("Container = LinkTemplate#", output.ToString());
+                runner.Run(new[] { "Extensions.UnloadExtension Id=\"" + guid.Get() + "\"" });
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("MELMEDEX_USERDATA", null);
+            }
+        }
+
+        [Fact]
         public void ATaskParameterIsCreatedOnTheCell()
         {
             RunOnPipeline("ACT.CreateTaskParameter Container=$producer ParameterName=Scale ParameterType=Float ParameterPreString=\"\" ParameterToken=\"\" InitialValue=\"2.5\" IsOutput=false");
