@@ -274,6 +274,8 @@ namespace Melmedex.Tests.P088
             string tests = Path.GetDirectoryName(new Uri(typeof(ActWorkBenchTests).Assembly.CodeBase).LocalPath);
             var settings = new System.Collections.Generic.Dictionary<string, string> { { "AWP_ROOT182", solverFolder ?? Path.GetFullPath(Path.Combine(tests, "../../../stubs/MelmedexSolver/bin/Debug")) },
                 { "MELMEDEX_SYSDIR", "linx64" }, { "MELMEDEX_PENDING_UPDATE_WAIT", pendingWait } };
+            // The start's own settings (HostRun sets MELMEDEX_SYSDIR) come back after the test.
+            var before = settings.ToDictionary(setting => setting.Key, setting => Environment.GetEnvironmentVariable(setting.Key));
             foreach (var setting in settings) Environment.SetEnvironmentVariable(setting.Key, setting.Value);
             try
             {
@@ -291,7 +293,7 @@ namespace Melmedex.Tests.P088
             }
             finally
             {
-                foreach (var setting in settings) Environment.SetEnvironmentVariable(setting.Key, null);
+                foreach (var setting in before) Environment.SetEnvironmentVariable(setting.Key, setting.Value);
             }
             return output.ToString();
         }
