@@ -261,6 +261,171 @@ namespace Melmedex.Tests.P088
             Assert.Equal("4,5", Convert.ToString(numbers.Get()));
         }
 
+        /// <summary>
+        /// The system of the Pipeline's task with a job (RemoteSum: its solver sums 1..4), made and updated with the
+        /// solver program found where the start finds it, and with the update option given (null: the default).
+        /// </summary>
+        private string UpdateTheSolverTask(string updateOption, string solverFolder = null, string pendingWait = null)
+        {
+            string[] setup = { "Extensions.LoadExtension Id=\"Pipeline\"", "Schematic.CreateSystemFromTemplate Template=\"RemoteSumTemplate\" -> remote",
+                "Schematic.GetComponent System=$remote Name=SolverTemplate -> solverCell", "Schematic.GetContainer System=$remote ComponentName=SolverTemplate -> solver" };
+            string[] update = { "Schematic.UpdateComponent Component=$solverCell", "ACT.GetTransferData Container=$solver -> solved",
+                "ACT.GetTransferDataValue TransferData=$solved Key=Sum" };
+            string tests = Path.GetDirectoryName(new Uri(typeof(ActWorkBenchTests).Assembly.CodeBase).LocalPath);
+            var settings = new System.Collections.Generic.Dictionary<string, string> { { "AWP_ROOT182", solverFolder ?? Path.GetFullPath(Path.Combine(tests, "../../../stubs/MelmedexSolver/bin/Debug")) },
+                { "MELMEDEX_SYSDIR", "linx64" }, { "MELMEDEX_PENDING_UPDATE_WAIT", pendingWait } };
+            // The start's own settings (HostRun sets MELMEDEX_SYSDIR) come back after the test.
+            var before = settings.ToDictionary(setting => setting.Key, setting => Environment.GetEnvironmentVariable(setting.Key));
+            foreach (var setting in settings) Environment.SetEnvironmentVariable(setting.Key, setting.Value);
+            try
+            {
+                OpenProjectWithExtensions(setup);
+                if (updateOption != null)
+                {
+                    // The cell's solve settings, as its properties set them.
+                    var project = runner.Session.Project;
+                    var container = project.GetContainers().Single(c => c.Name.StartsWith("SolverTemplate"));
+                    DataReference settingsEntity = project.GetDataReferencesByType(container, "ComponentSolveSettings").Single();
+                    runner.Session.CommandManager.RootContext.InvokeAsync("ACT.SetCustomEntityPropertyValue", new ArgumentDictionary { { "Entity", settingsEntity },
+                        { "PropertyName", "UpdateOption" }, { "Value", Enum.Parse(typeof(Melmedex.JobManager.Data.JobRunMode), updateOption) } }).Wait();
+                }
+                runner.Run(update);
+            }
+            finally
+            {
+                foreach (var setting in before) Environment.SetEnvironmentVariable(setting.Key, setting.Value);
+            }
+            return output.ToString();
+        }
+
+        /// <summary>The working folder of the solver task's job (where its input, output and commands files go).</summary>
+        private string SolverJobFolder()
+        {
+            return Directory.GetDirectories(runner.Session.Project.FileManager.ProjectFilesDirectoryPath, "ACT", SearchOption.AllDirectories).Single();
+        }
+
+        [Fact]
+        public void ATaskWithAJobIsUpdatedInTheBackgroundAndReconnected()
+        {
+            string text = UpdateTheSolverTask(null);
+            // The solver program ran on the input the task wrote; the reconnect read its output, and the files went.
+            Assert.False(text.Contains("error at line"), text);
+            Assert.Contains("Value = 10", text);
+            Assert.False(File.Exists(Path.Combine(SolverJobFolder(), "sum.out")));
+        }
+
+        [Fact]
+        public void ATaskWithAJobIsSolvedByTheRemoteSolveManagerOrInProcess()
+        {
+            string text = UpdateTheSolverTask("UseRsmConfiguration");
+            Assert.False(text.Contains("error at line"), text);
+            Assert.Contains("Value = 10", text);
+            // The job's program for the solve manager: this platform's application (mono) and its arguments.
+            string commands = File.ReadAllText(Path.Combine(SolverJobFolder(), "commands.xml"));
+            Assert.Contains("mono", commands);
+            Assert.Contains("sum.inp", commands);
+        }
+
+        [Fact]
+        public void ALocalUpdateOfATaskWithAJobRunsItsCallbackInProcess()
+        {
+            // No solver program: the task's update callback sums in this process.
+            string text = UpdateTheSolverTask("Local", Path.GetTempPath());
+            Assert.False(text.Contains("error at line"), text);
+            Assert.Contains("Value = 10", text);
+        }
+
+        [Fact]
+        public void AnUpdateStillPendingIsStoppedAndTheTaskCancelled()
+        {
+            // No solver program where the job names it: no output comes back, and the host interrupts the update.
+            string text = UpdateTheSolverTask(null, Path.GetTempPath(), "1");
+            Assert.Contains("The update was interrupted", text);
+            // The task's cancellation callback ran, and the job's files went.
+            Assert.Contains("Value = -1", text);
+            Assert.False(File.Exists(Path.Combine(SolverJobFolder(), "sum.inp")));
+        }
+
+        [Fact]
+        public void TheSignalsOfATaskTellTheTasksDownstream()
+        {
+            string text = RunOnPipeline("Schematic.UpdateComponent Component=$producerCell", "ACT.RefreshComponent Container=$consumer",
+                "Schematic.GetModifiedUpstreamContainers Container=$consumer", "ACT.SignalTaskOutputsGenerated Container=$producer",
+                "Schematic.GetModifiedUpstreamContainers Container=$consumer", "ACT.RefreshComponent Container=$consumer",
+                "ACT.SignalTaskModified Container=$producer", "Schematic.GetModifiedUpstreamContainers Container=$consumer");
+            // Up to date after the refresh; the producer's new outputs, then its modification, make it a changed source again.
+            Assert.Matches("ModifiedContainers = \\[\\][\\s\\S]*ModifiedContainers = \\[ProducerTemplate#2\\][\\s\\S]*ModifiedContainers = \\[ProducerTemplate#2\\]", text);
+            Assert.Equal(3, text.Split(new[] { "ModifiedContainers = " }, StringSplitOptions.None).Length - 1);
+        }
+
+        [Fact]
+        public void AContainerMethodIsInvokedByItsName()
+        {
+            // A task's container offers no Edit: the ACT log tells so. An AQWA model's Reset is the command its type offers.
+            string text = RunOnPipeline("ACT.InvokeContainerMethod Container=$producer CommandName=Edit", "Extensions.SynchronizeLog Action=Get Status=Ok Message=\"1000\"",
+                "Schematic.CreateSystemFromTemplate Template=\"Hydrodynamic Diffraction (AQWA)\" -> aqwa",
+                "Schematic.GetContainer System=$aqwa ComponentName=AQWAModelCellTemplate -> model", "ACT.InvokeContainerMethod Container=$model CommandName=Reset");
+            Assert.Contains("Error attempting to invoke method Edit on ProducerTemplate#2.  Method does not exist!", text);
+            var project = runner.Session.Project;
+            DataReference model = project.GetDataReferencesByType(project.GetContainers().Single(c => c.Name.StartsWith("AQWAModelCellTemplate")), "AqwaModel").Single();
+            Assert.Equal(1, project.GetProperty(model, "RefreshChanges"));
+        }
+
+        /// <summary>The Pipeline extension's GUID: the wizard commands know an extension by it.</summary>
+        private const string PipelineGuid = "5B0D7E3A-2C41-4F7B-8E61-0A9C3D2F7B14";
+
+        [Fact]
+        public void AWizardOfAnExtensionGoesThroughItsStepsWhereTheHostRunsInteractively()
+        {
+            // The host runs the wizard commands from its screen (its start page and wizard pane), not from a journal.
+            bool interactive = Melmedex.UI.UIManager.IsRunningInteractively;
+            Melmedex.UI.UIManager.IsRunningInteractively = true;
+            try
+            {
+                RunOnPipeline("Wizard.StartWizard ExtensionId=\"" + PipelineGuid + "\" WizardName=\"Setup\"", "Wizard.ActivateNextStep",
+                    "Wizard.ActivatePreviousStep", "Wizard.ExitCurrentWizard");
+            }
+            finally
+            {
+                Melmedex.UI.UIManager.IsRunningInteractively = interactive;
+            }
+            var extension = ApplicationRepository.GetApplication("Project").ApplicationContext.Extensions.Single(e => string.Equals(e.UniqueId, PipelineGuid, StringComparison.OrdinalIgnoreCase));
+            Assert.Equal(new object[] { "show Start", "show Finish", "show Start" }, ((System.Collections.IEnumerable)extension.ScriptScope.GetVariable("wizard_steps")).Cast<object>());
+        }
+
+        [Fact]
+        public void AWorkflowOfTheBuilderIsPublishedAsAnExtensionWhoseSystemIsMade()
+        {
+            string folder = OpenProjectWithExtensions();
+            // The builder's blocks: a task group and one task, named in the properties view.
+            var group = new Melmedex.ACT.WorkBench.Schematic.UI.TaskGroupBuilderBlock();
+            group.GetProperties()["Name"].SetValue("Chain");
+            group.GetProperties()["Abbreviation"].SetValue("CHN");
+            var task = new Melmedex.ACT.WorkBench.Schematic.UI.TaskBuilderBlock();
+            task.GetProperties()["Name"].SetValue("Link");
+            task.GetProperties()["Application Path"].SetValue(Path.Combine(folder, "tools", "link.exe"));
+            Environment.SetEnvironmentVariable("MELMEDEX_USERDATA", folder);
+            try
+            {
+                var guid = new Output<Guid>();
+                runner.Session.CommandManager.RootContext.InvokeAsync("ACT.PublishWorkflow", new ArgumentDictionary { { "Name", "Chain" },
+                    { "WorkflowBlocks", new System.Collections.Generic.List<object> { group, task } }, { "ExtensionGUID", guid } }).Wait();
+                Assert.True(File.Exists(Path.Combine(folder, "ACT", "extensions", "Chain.xml")));
+                // The published script references the host's core assembly by a name the framework stand-in does not have:
+                // the extension's load reports it, and its workflow is there all the same.
+                runner.Run(new[] { "Extensions.LoadExtension Id=\"" + guid.Get() + "\"" });
+                int failed = runner.Run(new[] { "Schematic.CreateSystemFromTemplate Template=\"ChainTemplate\" -> chain",
+                    "Schematic.GetContainer System=$chain ComponentName=LinkTemplate" });
+                Assert.True(failed == 0, output.ToString());
+                Assert.Contains("Container = LinkTemplate#", output.ToString());
+                runner.Run(new[] { "Extensions.UnloadExtension Id=\"" + guid.Get() + "\"" });
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("MELMEDEX_USERDATA", null);
+            }
+        }
+
         [Fact]
         public void ATaskParameterIsCreatedOnTheCell()
         {
