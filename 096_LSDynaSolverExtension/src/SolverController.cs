@@ -2219,6 +2219,8 @@ namespace LSDynaSolverExtension
             var cmdargs = string.Format(sysargsTemplate, awpRootEnvironmentVariableName);
             var command = Environment.ExpandEnvironmentVariables(cmdargs);
             command = command + "l2a.exe";
+            if (PlatformID.Unix == Environment.OSVersion.Platform)
+                command = command.Replace('\\', Path.DirectorySeparatorChar);
             StartProc(command, "binout0000");
         }
         #endregion

@@ -323,7 +323,8 @@ namespace LSDynaSolverExtension
                     Environment.SetEnvironmentVariable("MPI_ROOT", mpiPath, EnvironmentVariableTarget.Process);
                     string mpiroot2 = Environment.ExpandEnvironmentVariables("%MPI_ROOT%\\bin\\");
                     string mpirun = mpiroot2 + "mpiexec.exe";
-                    return mpirun;
+                    // On Unix the same folder, written with the platform's separator.
+                    return PlatformID.Unix == Environment.OSVersion.Platform ? mpirun.Replace('\\', Path.DirectorySeparatorChar) : mpirun;
                 }
                 return "mpirun";
             }

@@ -2,8 +2,9 @@
 // mono examples/096_LSDYNA/bin/Debug/096_LSDYNA.exe [folder]`. It plays the structural editor: loads the LSDYNA
 // extension through the ACT core, builds a model of one quadratic tetrahedron, joins the extension's solver to an
 // explicit analysis, checks the analysis, solves it in the folder (a new temporary one by default) with the solver
-// programs' stand-in (stubs/LSDynaStandIn), reads the results back through the reader the solver names, then
-// solves a small restart of it to a later end time (in the folder's "restart" folder).
+// programs' stand-in (stubs/LSDynaStandIn), reads the results back through the reader the solver names, solves it
+// again as MPP (in the folder's "mpp" folder), then solves a small restart of it to a later end time (in the
+// folder's "restart" folder).
 using System;
 using System.IO;
 using System.Linq;
@@ -89,6 +90,16 @@ internal static class Program
         Console.WriteLine("Reader {0}: steps {1}", readerName, string.Join(" ", reader.GetStepValues()));
         Console.WriteLine("Results: {0}", string.Join(", ", reader.GetResultNames()));
 
+        // The same model solved as MPP: the MPI launcher runs the MPP program, whose binout l2a turns into the ASCII files.
+        string mppFolder = Path.Combine(folder, "mpp") + Path.DirectorySeparatorChar;
+        Directory.CreateDirectory(mppFolder);
+        var mppAnalysis = new Analysis { Name = "Explicit Dynamics (MPP)", Id = 3, SolverName = "LSDYNA", WorkingDir = mppFolder, MeshData = mesh, GeoData = geometry };
+        dataModel.AnalysisList.Add(mppAnalysis);
+        SimSolver mppSolver = application.AddSolver(extension, "LSDYNA", mppAnalysis);
+        ((ISimPropertyGroup)mppSolver.Properties.GetByName("Memory Management")).Properties.GetByName("Processing Type").Value = "MPP";
+        bool mppSolved = application.Solve(mppSolver, mppAnalysis);
+        Console.WriteLine("Solved as MPP: {0}; {1}", mppSolved, File.ReadAllLines(Path.Combine(mppFolder, "solve.out")).First());
+
         // A small restart of the solved analysis, to a later end time: an analysis whose initial conditions are it.
         string restartFolder = Path.Combine(folder, "restart") + Path.DirectorySeparatorChar;
         Directory.CreateDirectory(restartFolder);
@@ -104,6 +115,6 @@ internal static class Program
         bool restarted = application.Solve(restartSolver, restart);
         Console.WriteLine("Restarted: {0}; steps {1}", restarted,
             string.Join(" ", File.ReadAllLines(Path.Combine(restartFolder, "file.actres")).Where(l => !l.Contains(" "))));
-        return valid == 1 && solved && restarted ? 0 : 2;
+        return valid == 1 && solved && mppSolved && restarted ? 0 : 2;
     }
 }

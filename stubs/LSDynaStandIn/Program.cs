@@ -1,4 +1,5 @@
-// Stand-in of the LSDYNA solver programs (lsdyna_sp, lsdyna_dp) that 096's SolverEngine runs (see README). The solver
+// Stand-in of the LSDYNA solver programs (lsdyna_sp, lsdyna_dp, the MPP lsdyna_mpp_*.exe, and l2a.exe) that 096's
+// SolverEngine runs (see README). The solver
 // is not rebuilt: this program reads the keyword deck it is given (I=<deck>, in its working directory), takes the
 // model's nodes, solid elements and parts, the end time (*CONTROL_TERMINATION) and the plot interval
 // (*DATABASE_BINARY_D3PLOT), and keeps the model at rest from time 0 to the end time: it computes no motion. After
@@ -6,7 +7,10 @@
 // the ASCII "glstat" and "matsum" files of each state, "status.out", the d3plot family in the layout 095's reader
 // reads (4-byte words for lsdyna_sp, 8-byte for lsdyna_dp) and the restart dump "d3dump01" (its own text: the states
 // done and the deck). Given a dump (R=), it restarts: the states done, then new ones up to the end time of the restart
-// deck (I=) where one is given. A deck it cannot read ends in an error termination.
+// deck (I=) where one is given; its message file is then numbered after the ones already in the folder (messag01
+// after messag, mes010000 after mes0000). A deck it cannot read ends in an error termination. The MPP programs write the message file
+// "mes0000" and, in place of the ASCII files, "binout0000" (its own text: each ASCII file after a line
+// "binout <name>"), which l2a.exe splits back into the ASCII files.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -22,9 +26,15 @@ namespace LSDynaStandIn
         public static int Main(string[] args)
         {
             string program = args.Length > 0 ? args[0] : "lsdyna_sp";
+            if (program.StartsWith("l2a"))
+                return L2a(args.Length > 1 ? args[1] : "binout0000");
             string deck = Argument(args, "I=");
             string dump = Argument(args, "R=");
-            using (var messag = new StreamWriter("messag"))
+            bool mpp = program.Contains("_mpp_");
+            int run = string.IsNullOrEmpty(dump) ? 0 : Directory.GetFiles(".", mpp ? "mes*0000" : "messag*").Length;
+            string number = run > 0 ? run.ToString("00", Inv) : "";
+            string messagName = mpp ? "mes" + number + "0000" : "messag" + number;
+            using (var messag = new StreamWriter(messagName))
             {
                 Action<string> say = line => { messag.WriteLine(line); Console.WriteLine(line); };
                 say(" " + program + " (stand-in): " + string.Join(" ", args.Skip(1)));
@@ -63,7 +73,11 @@ namespace LSDynaStandIn
                 double step = times.Count > 1 ? times[1] - times[0] : model.EndTime;
                 WriteGlstat(times, step);
                 WriteMatsum(times, model.Parts);
-                new D3plot(program == "lsdyna_dp" ? 8 : 4).Write("d3plot", model, times);
+                if (mpp)
+                    File.WriteAllLines("binout0000", new[] { "glstat", "matsum" }.SelectMany(a => new[] { "binout " + a }.Concat(File.ReadAllLines(a))));
+                foreach (string ascii in mpp ? new[] { "glstat", "matsum" } : new string[0])
+                    File.Delete(ascii);
+                new D3plot(program.Contains("_dp") ? 8 : 4).Write("d3plot", model, times);
                 File.WriteAllText("status.out", string.Format(Inv, " time {0:E5} of {1:E5}\n", times.Last(), model.EndTime));
                 for (int i = done; i < times.Count; i++)
                     say(string.Format(Inv, " write d3plot file  {0,12:E4}", times[i]));
@@ -72,6 +86,26 @@ namespace LSDynaStandIn
                     .Concat(model.Lines));
                 say(" N o r m a l    t e r m i n a t i o n");
             }
+            return 0;
+        }
+
+        /// <summary>l2a: the ASCII files of a binout file, each under its name.</summary>
+        private static int L2a(string binout)
+        {
+            StreamWriter ascii = null;
+            foreach (string line in Lines(binout))
+            {
+                if (line.StartsWith("binout "))
+                {
+                    if (ascii != null)
+                        ascii.Close();
+                    ascii = new StreamWriter(line.Substring(7));
+                }
+                else if (ascii != null)
+                    ascii.WriteLine(line);
+            }
+            if (ascii != null)
+                ascii.Close();
             return 0;
         }
 

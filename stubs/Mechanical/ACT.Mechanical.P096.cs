@@ -176,7 +176,8 @@ namespace Melmedex.Common.Interop.WBPropertyBrowsing
 
 namespace Melmedex.ACT.Mechanical
 {
-    public partial class MechanicalExtensionAPI
+    /// <summary>The editor's application, as 096's messages reach it through the application-typed API.</summary>
+    public partial class MechanicalExtensionAPI : Melmedex.ACT.Interfaces.Common.IApplicationExtAPI<Melmedex.ACT.Interfaces.Common.IMechanicalApplication>
     {
         /// <summary>The licence server of the solvers: the stand-in always refuses.</summary>
         public bool HaveAnyLicense()

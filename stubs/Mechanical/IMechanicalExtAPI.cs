@@ -34,9 +34,8 @@ namespace Melmedex.ACT.Interfaces.Mechanical
         IAnalysis Analysis { get; }
     }
 
-    /// <summary>The custom solver object of an analysis.</summary>
-    public partial interface IMechanicalUserSolver : IUserSolver
+    /// <summary>The custom solver object of an analysis (an object of the analysis, as 096's controllers take it).</summary>
+    public partial interface IMechanicalUserSolver : IUserSolver, IMechanicalUserObject
     {
-        IAnalysis Analysis { get; }
     }
 }

@@ -31,5 +31,39 @@ namespace Melmedex.Tests.P096
                 Assert.Equal("2", deck[card + 2].Split(new[] { ' ' }, System.StringSplitOptions.RemoveEmptyEntries)[0]);
             }
         }
+
+        [Fact]
+        public void TheStepControlsKeepTheEndTimeInTheAnalysisAndShowTheMassScalingTimeStepOnlyWhenItIsOn()
+        {
+            using (var model = new LSDynaModel())
+            {
+                var environment = new Melmedex.Common.Interop.DSObjects.DSEnvironment();
+                model.Analysis.InternalObject = environment;
+                var group = (ISimPropertyGroup)model.Solver.Properties.GetByName("Step Controls");
+                var endTime = (SimProperty)group.Properties.GetByName("Endtime");
+                var massScaling = (SimProperty)group.Properties.GetByName("Automatic Mass Scaling");
+                var timeStep = (SimProperty)group.Properties.GetByName("Time Step Size");
+
+                endTime.Value = 0.005;
+                Assert.True(endTime.Validate());
+                Assert.Equal(0.005, environment.EndTime);
+                Assert.Equal("0.005", model.Solver.GetAttributeValue("endtime").ToString());
+
+                massScaling.OnActivateProperty(true, 0, 0, 0, 0);
+                Assert.Equal(new[] { "No", "Yes" }, massScaling.Options);
+                massScaling.Value = "Yes";
+                massScaling.Validate();
+                Assert.True(timeStep.Visible);
+                timeStep.Value = 1e-6;
+                model.Solver.OnBeforeSolve();
+                string[] deck = File.ReadAllLines(Path.Combine(model.WorkingDir, "input.k"));
+                int card = System.Array.IndexOf(deck, "*CONTROL_TIMESTEP");
+                Assert.Equal(-1e-6, double.Parse(deck[card + 2].Split(new[] { ' ' }, System.StringSplitOptions.RemoveEmptyEntries)[4], System.Globalization.CultureInfo.InvariantCulture));
+
+                massScaling.Value = "No";
+                massScaling.Validate();
+                Assert.False(timeStep.Visible);
+            }
+        }
     }
 }

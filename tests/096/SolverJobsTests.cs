@@ -54,6 +54,27 @@ namespace Melmedex.Tests.P096
             {
                 Environment.SetEnvironmentVariable("AWP_ROOT", null);
                 Environment.SetEnvironmentVariable("MELMEDEX_SYSDIR", null);
+                // The MPI folder an MPP solve sets.
+                Environment.SetEnvironmentVariable("MPI_ROOT", null);
+            }
+        }
+
+        [Fact]
+        public void AnMppSolveRunsTheMppProgramThroughTheMpiLauncherAndReadsItsEnergiesFromItsBinout()
+        {
+            using (var model = new LSDynaModel())
+            {
+                var memory = (Melmedex.ACT.Interfaces.UserObject.ISimPropertyGroup)model.Solver.Properties.GetByName("Memory Management");
+                memory.Properties.GetByName("Processing Type").Value = "MPP";
+
+                WithSolverPrograms(() => Assert.True(model.Application.Solve(model.Solver, model.Analysis)));
+
+                // The MPP program's message file (mes0000) followed into solve.out; the energies of the ASCII files
+                // l2a wrote from its binout into file.gst (a row at the end time).
+                string solveOut = File.ReadAllText(Path.Combine(model.WorkingDir, "solve.out"));
+                Assert.StartsWith(" lsdyna_mpp_sp_impi.exe (stand-in)", solveOut);
+                Assert.Contains("N o r m a l    t e r m i n a t i o n", solveOut);
+                Assert.Contains(File.ReadAllLines(Path.Combine(model.WorkingDir, "file.gst")), l => l.Trim().StartsWith("0.001 "));
             }
         }
 

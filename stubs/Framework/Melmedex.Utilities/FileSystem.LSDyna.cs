@@ -6,11 +6,12 @@ namespace Melmedex.Utilities
 {
     public static partial class FileSystem
     {
-        /// <summary>Moves a file; null when it moved, else the reason it did not.</summary>
+        /// <summary>Moves a file (making the target's folder); null when it moved, else the reason it did not.</summary>
         public static string MoveFile(string source, string target)
         {
             try
             {
+                Directory.CreateDirectory(Path.GetDirectoryName(target));
                 File.Move(source, target);
                 return null;
             }
