@@ -4,7 +4,7 @@
 // explicit analysis, checks the analysis, solves it in the folder (a new temporary one by default) with the solver
 // programs' stand-in (stubs/LSDynaStandIn), reads the results back through the reader the solver names, solves it
 // again as MPP (in the folder's "mpp" folder), then solves a small restart of it to a later end time (in the
-// folder's "restart" folder).
+// folder's "restart" folder) and a full restart (in "fullrestart"). The end time is set through its controller.
 using System;
 using System.IO;
 using System.Linq;
@@ -46,7 +46,8 @@ internal static class Program
         GeoBodyWrapper body = part.AddBody(1, "Block", GeoBodyTypeEnum.GeoBodySolid, null);
         mesh.AddElement(1, ElementTypeEnum.kTet10, new[] { 1, 2, 3, 4, 5, 6, 7, 8, 9, 10 }, 1, body);
 
-        var analysis = new Analysis { Name = "Explicit Dynamics", Id = 1, SolverName = "LSDYNA", WorkingDir = folder + Path.DirectorySeparatorChar, MeshData = mesh, GeoData = geometry };
+        var environment = new DSEnvironment();
+        var analysis = new Analysis { Name = "Explicit Dynamics", Id = 1, SolverName = "LSDYNA", WorkingDir = folder + Path.DirectorySeparatorChar, MeshData = mesh, GeoData = geometry, InternalObject = environment };
         var dataModel = new MechanicalDataModel { GeoData = geometry };
         dataModel.Meshes["Global"] = mesh;
         dataModel.AnalysisList.Add(analysis);
@@ -67,6 +68,15 @@ internal static class Program
             extension.ScriptScope.ContainsVariable("DynaReaderWrapperClass") && extension.ScriptScope.ContainsVariable("BinoutReaderWrapper"));
         SimSolver solver = application.AddSolver(extension, "LSDYNA", analysis);
         Console.WriteLine("Solver {0} of extension {1} on analysis '{2}'", solver.Name, extension.Name, analysis.Name);
+
+        // The step controls as the details view runs their controllers: the end time goes to the analysis settings.
+        var stepControls = (ISimPropertyGroup)solver.Properties.GetByName("Step Controls");
+        var endTime = (SimProperty)stepControls.Properties.GetByName("Endtime");
+        endTime.Value = 0.001;
+        endTime.Validate();
+        var massScaling = (SimProperty)stepControls.Properties.GetByName("Automatic Mass Scaling");
+        massScaling.OnActivateProperty(true, 0, 0, 0, 0);
+        Console.WriteLine("End time of the analysis settings: {0}; mass scaling options: {1}", environment.EndTime, string.Join(", ", massScaling.Options));
 
         int valid = solver.IsAnalysisValid(true);
         Console.WriteLine("Analysis valid: {0}", valid == 1);
@@ -115,6 +125,21 @@ internal static class Program
         bool restarted = application.Solve(restartSolver, restart);
         Console.WriteLine("Restarted: {0}; steps {1}", restarted,
             string.Join(" ", File.ReadAllLines(Path.Combine(restartFolder, "file.actres")).Where(l => !l.Contains(" "))));
-        return valid == 1 && solved && mppSolved && restarted ? 0 : 2;
+
+        // A full restart: its deck holds the model again, and it goes on from the dump to the later end time.
+        string fullFolder = Path.Combine(folder, "fullrestart") + Path.DirectorySeparatorChar;
+        Directory.CreateDirectory(fullFolder);
+        var full = new Analysis
+        {
+            Name = "Full Restart", Id = 4, SolverName = "RestartLSDYNA", WorkingDir = fullFolder, MeshData = mesh, GeoData = geometry,
+            InternalObject = new DSEnvironment { InitialConditionAnalysisId = analysis.Id },
+        };
+        dataModel.AnalysisList.Add(full);
+        SimSolver fullSolver = application.AddSolver(extension, "RestartLSDYNA", full);
+        fullSolver.Properties.GetByName("Restart Type").Value = "Full Restart";
+        ((ISimPropertyGroup)fullSolver.Properties.GetByName("Step Controls")).Properties.GetByName("Endtime").Value = 0.002;
+        bool fullRestarted = application.Solve(fullSolver, full);
+        Console.WriteLine("Full restart: {0}; {1}", fullRestarted, File.ReadAllLines(Path.Combine(fullFolder, "solve.out")).First());
+        return valid == 1 && solved && mppSolved && restarted && fullRestarted ? 0 : 2;
     }
 }
