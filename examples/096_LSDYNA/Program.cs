@@ -3,8 +3,9 @@
 // extension through the ACT core, builds a model of one quadratic tetrahedron, joins the extension's solver to an
 // explicit analysis, checks the analysis, solves it in the folder (a new temporary one by default) with the solver
 // programs' stand-in (stubs/LSDynaStandIn), reads the results back through the reader the solver names, solves it
-// again as MPP (in the folder's "mpp" folder), then solves a small restart of it to a later end time (in the
-// folder's "restart" folder) and a full restart (in "fullrestart"). The end time is set through its controller.
+// again as MPP (in the folder's "mpp" folder), writes the files of a remote solve ("remote"), then solves a small
+// restart of it to a later end time (in the folder's "restart" folder) and a full restart (in "fullrestart"). The
+// end time is set through its controller.
 using System;
 using System.IO;
 using System.Linq;
@@ -109,6 +110,18 @@ internal static class Program
         ((ISimPropertyGroup)mppSolver.Properties.GetByName("Memory Management")).Properties.GetByName("Processing Type").Value = "MPP";
         bool mppSolved = application.Solve(mppSolver, mppAnalysis);
         Console.WriteLine("Solved as MPP: {0}; {1}", mppSolved, File.ReadAllLines(Path.Combine(mppFolder, "solve.out")).First());
+
+        // The deck of a solve on a remote site (097's SolveProcessSiteType.SolveOnRsm): the job's commands.xml and SecInput.txt.
+        string remoteFolder = Path.Combine(folder, "remote") + Path.DirectorySeparatorChar;
+        Directory.CreateDirectory(remoteFolder);
+        var remote = new Analysis
+        {
+            Name = "Explicit Dynamics (remote)", Id = 5, SolverName = "LSDYNA", WorkingDir = remoteFolder, MeshData = mesh, GeoData = geometry,
+            InternalObject = new DSEnvironment { SolveProcessSite = 4 },
+        };
+        dataModel.AnalysisList.Add(remote);
+        application.AddSolver(extension, "LSDYNA", remote).OnBeforeSolve();
+        Console.WriteLine("Remote job files: commands.xml {0}, SecInput.txt {1}", File.Exists(Path.Combine(remoteFolder, "commands.xml")), File.Exists(Path.Combine(remoteFolder, "SecInput.txt")));
 
         // A small restart of the solved analysis, to a later end time: an analysis whose initial conditions are it.
         string restartFolder = Path.Combine(folder, "restart") + Path.DirectorySeparatorChar;

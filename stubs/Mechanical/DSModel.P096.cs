@@ -20,11 +20,13 @@ namespace Melmedex.Common.Interop.DSObjects
     }
 
     /// <summary>The environment of an analysis (its InternalObject): the analysis whose results its initial conditions
-    /// take (a restart's previous run) and the end time of its settings.</summary>
+    /// take (a restart's previous run), the end time of its settings and where it is solved (the number of 097's
+    /// SolveProcessSiteType; none is this machine).</summary>
     public class DSEnvironment
     {
         public object InitialConditionAnalysisId { get; set; }
         public double EndTime { get; set; }
+        public object SolveProcessSite { get; set; }
     }
 
     /// <summary>A collection of tree objects, indexed from 1 as the editor's collections are.</summary>

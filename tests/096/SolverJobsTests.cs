@@ -41,6 +41,28 @@ namespace Melmedex.Tests.P096
             }
         }
 
+        [Fact]
+        public void ASolveOnARemoteSiteWritesTheJobsCommandsAndItsSolverInputWithoutTheLocalArguments()
+        {
+            using (var model = new LSDynaModel())
+            {
+                // Solved through the remote solve manager (097's SolveProcessSiteType.SolveOnRsm).
+                model.Analysis.InternalObject = new Melmedex.Common.Interop.DSObjects.DSEnvironment { SolveProcessSite = 4 };
+
+                model.Solver.OnBeforeSolve();
+
+                string commands = File.ReadAllText(Path.Combine(model.WorkingDir, "commands.xml"));
+                Assert.Contains("<cores>1</cores>", commands);
+                Assert.Contains("<command name=\"LS-DYNA Solver\">", commands);
+                // The solver's input: its arguments without the local CPU count, which the remote site sets.
+                string[] input = File.ReadAllLines(Path.Combine(model.WorkingDir, "SecInput.txt"));
+                string arguments = input[System.Array.IndexOf(input, "Arguments") + 1];
+                Assert.Contains("I=input.k", arguments);
+                Assert.DoesNotContain("NCPU", arguments);
+                Assert.Equal(model.Analysis.WorkingDir, model.Solver.GetAttributeValue("AnalysisWorkingDir"));
+            }
+        }
+
         /// <summary>The solver programs' stand-in: the tests' folder is the installation (MELMEDEX/bin/linx64).</summary>
         internal static void WithSolverPrograms(Action run)
         {
