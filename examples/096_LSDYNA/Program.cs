@@ -78,6 +78,9 @@ internal static class Program
         var massScaling = (SimProperty)stepControls.Properties.GetByName("Automatic Mass Scaling");
         massScaling.OnActivateProperty(true, 0, 0, 0, 0);
         Console.WriteLine("End time of the analysis settings: {0}; mass scaling options: {1}", environment.EndTime, string.Join(", ", massScaling.Options));
+        var solverType = (SimProperty)((ISimPropertyGroup)solver.Properties.GetByName("Solver Controls")).Properties.GetByName("Solver Type");
+        solverType.OnActivateProperty(true, 0, 0, 0, 0);
+        Console.WriteLine("Solver types: {0}", string.Join(", ", solverType.Options));
 
         int valid = solver.IsAnalysisValid(true);
         Console.WriteLine("Analysis valid: {0}", valid == 1);

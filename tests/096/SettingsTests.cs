@@ -33,6 +33,31 @@ namespace Melmedex.Tests.P096
         }
 
         [Fact]
+        public void TheSolverTypeShowsTheThermalControlsForACoupledAnalysisWhoseSolutionTheDeckAsksFor()
+        {
+            using (var model = new LSDynaModel())
+            {
+                var type = (SimProperty)((ISimPropertyGroup)model.Solver.Properties.GetByName("Solver Controls")).Properties.GetByName("Solver Type");
+                string[] thermal = { "Thermal Step Controls", "Thermal Solver Controls", "Thermal Nonlinear Controls" };
+
+                type.OnActivateProperty(true, 0, 0, 0, 0);
+                Assert.Equal(new[] { "Program Controlled", "Structural Analysis Only", "Coupled Structural Thermal Analysis" }, type.Options);
+                type.Value = "Coupled Structural Thermal Analysis";
+                type.Validate();
+                Assert.All(thermal, g => Assert.True(model.Solver.Properties.GetByName(g).Visible));
+                model.Solver.OnBeforeSolve();
+                string[] deck = File.ReadAllLines(Path.Combine(model.WorkingDir, "input.k"));
+                int card = System.Array.IndexOf(deck, "*CONTROL_SOLUTION");
+                Assert.Equal("2", deck[card + 2].Split(new[] { ' ' }, System.StringSplitOptions.RemoveEmptyEntries)[0]);
+
+                // Program controlled shows them only for a model with thermal loads (none here).
+                type.Value = "Program Controlled";
+                type.Validate();
+                Assert.All(thermal, g => Assert.False(model.Solver.Properties.GetByName(g).Visible));
+            }
+        }
+
+        [Fact]
         public void TheStepControlsKeepTheEndTimeInTheAnalysisAndShowTheMassScalingTimeStepOnlyWhenItIsOn()
         {
             using (var model = new LSDynaModel())
