@@ -1,16 +1,15 @@
 // Stand-in of the LSDYNA solver programs (lsdyna_sp, lsdyna_dp, the MPP lsdyna_mpp_*.exe, and l2a.exe) that 096's
-// SolverEngine runs (see README). The solver
-// is not rebuilt: this program reads the keyword deck it is given (I=<deck>, in its working directory), takes the
-// model's nodes, solid elements and parts, the end time (*CONTROL_TERMINATION) and the plot interval
-// (*DATABASE_BINARY_D3PLOT), and keeps the model at rest from time 0 to the end time: it computes no motion. After
-// three seconds it writes what the extension reads back: the message file "messag" (also on its standard output),
-// the ASCII "glstat" and "matsum" files of each state, "status.out", the d3plot family in the layout 095's reader
-// reads (4-byte words for lsdyna_sp, 8-byte for lsdyna_dp) and the restart dump "d3dump01" (its own text: the states
-// done and the deck). Given a dump (R=), it restarts: the states done, then new ones up to the end time of the restart
-// deck (I=) where one is given; its message file is then numbered after the ones already in the folder (messag01
-// after messag, mes010000 after mes0000). A deck it cannot read ends in an error termination. The MPP programs write the message file
-// "mes0000" and, in place of the ASCII files, "binout0000" (its own text: each ASCII file after a line
-// "binout <name>"), which l2a.exe splits back into the ASCII files.
+// SolverEngine runs (see README). The solver is not rebuilt: this program reads the keyword deck it is given (I=<deck>,
+// in its working directory), takes the model's nodes, solid elements and parts, the end time (*CONTROL_TERMINATION) and
+// the plot interval (*DATABASE_BINARY_D3PLOT), and keeps the model at rest from time 0 to the end time: it computes no
+// motion. After three seconds it writes what the extension reads back: the message file "messag" (also on its standard
+// output), the ASCII "glstat" and "matsum" files of each state, "status.out", the d3plot family in the layout 095's
+// reader reads (4-byte words for lsdyna_sp, 8-byte for lsdyna_dp) and the restart dump "d3dump01" (its own text: the
+// states done and the deck). Given a dump (R=), it restarts: the states done, then new ones up to the end time of the
+// restart deck (I=) where one is given; its message file is then numbered after the ones already in the folder
+// (messag01 after messag, mes010000 after mes0000). A deck it cannot read ends in an error termination. The MPP
+// programs write the message file "mes0000" and, in place of the ASCII files, "binout0000" (its own text: each ASCII
+// file after a line "binout <name>"), which l2a.exe splits back into the ASCII files.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -74,9 +73,11 @@ namespace LSDynaStandIn
                 WriteGlstat(times, step);
                 WriteMatsum(times, model.Parts);
                 if (mpp)
+                {
                     File.WriteAllLines("binout0000", new[] { "glstat", "matsum" }.SelectMany(a => new[] { "binout " + a }.Concat(File.ReadAllLines(a))));
-                foreach (string ascii in mpp ? new[] { "glstat", "matsum" } : new string[0])
-                    File.Delete(ascii);
+                    File.Delete("glstat");
+                    File.Delete("matsum");
+                }
                 new D3plot(program.Contains("_dp") ? 8 : 4).Write("d3plot", model, times);
                 File.WriteAllText("status.out", string.Format(Inv, " time {0:E5} of {1:E5}\n", times.Last(), model.EndTime));
                 for (int i = done; i < times.Count; i++)
