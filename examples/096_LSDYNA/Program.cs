@@ -2,8 +2,10 @@
 // mono examples/096_LSDYNA/bin/Debug/096_LSDYNA.exe [folder]`. It plays the structural editor: loads the LSDYNA
 // extension through the ACT core, builds a model of one quadratic tetrahedron, joins the extension's solver to an
 // explicit analysis, checks the analysis, solves it in the folder (a new temporary one by default) with the solver
-// programs' stand-in (stubs/LSDynaStandIn), reads the results back through the reader the solver names, then
-// solves a small restart of it to a later end time (in the folder's "restart" folder).
+// programs' stand-in (stubs/LSDynaStandIn), reads the results back through the reader the solver names, solves it
+// again as MPP (in the folder's "mpp" folder), writes the files of a remote solve ("remote"), then solves a small
+// restart of it to a later end time (in the folder's "restart" folder) and a full restart (in "fullrestart"). The
+// end time is set through its controller.
 using System;
 using System.IO;
 using System.Linq;
@@ -45,7 +47,8 @@ internal static class Program
         GeoBodyWrapper body = part.AddBody(1, "Block", GeoBodyTypeEnum.GeoBodySolid, null);
         mesh.AddElement(1, ElementTypeEnum.kTet10, new[] { 1, 2, 3, 4, 5, 6, 7, 8, 9, 10 }, 1, body);
 
-        var analysis = new Analysis { Name = "Explicit Dynamics", Id = 1, SolverName = "LSDYNA", WorkingDir = folder + Path.DirectorySeparatorChar, MeshData = mesh, GeoData = geometry };
+        var environment = new DSEnvironment();
+        var analysis = new Analysis { Name = "Explicit Dynamics", Id = 1, SolverName = "LSDYNA", WorkingDir = folder + Path.DirectorySeparatorChar, MeshData = mesh, GeoData = geometry, InternalObject = environment };
         var dataModel = new MechanicalDataModel { GeoData = geometry };
         dataModel.Meshes["Global"] = mesh;
         dataModel.AnalysisList.Add(analysis);
@@ -66,6 +69,18 @@ internal static class Program
             extension.ScriptScope.ContainsVariable("DynaReaderWrapperClass") && extension.ScriptScope.ContainsVariable("BinoutReaderWrapper"));
         SimSolver solver = application.AddSolver(extension, "LSDYNA", analysis);
         Console.WriteLine("Solver {0} of extension {1} on analysis '{2}'", solver.Name, extension.Name, analysis.Name);
+
+        // The step controls as the details view runs their controllers: the end time goes to the analysis settings.
+        var stepControls = (ISimPropertyGroup)solver.Properties.GetByName("Step Controls");
+        var endTime = (SimProperty)stepControls.Properties.GetByName("Endtime");
+        endTime.Value = 0.001;
+        endTime.Validate();
+        var massScaling = (SimProperty)stepControls.Properties.GetByName("Automatic Mass Scaling");
+        massScaling.OnActivateProperty(true, 0, 0, 0, 0);
+        Console.WriteLine("End time of the analysis settings: {0}; mass scaling options: {1}", environment.EndTime, string.Join(", ", massScaling.Options));
+        var solverType = (SimProperty)((ISimPropertyGroup)solver.Properties.GetByName("Solver Controls")).Properties.GetByName("Solver Type");
+        solverType.OnActivateProperty(true, 0, 0, 0, 0);
+        Console.WriteLine("Solver types: {0}", string.Join(", ", solverType.Options));
 
         int valid = solver.IsAnalysisValid(true);
         Console.WriteLine("Analysis valid: {0}", valid == 1);
@@ -89,6 +104,28 @@ internal static class Program
         Console.WriteLine("Reader {0}: steps {1}", readerName, string.Join(" ", reader.GetStepValues()));
         Console.WriteLine("Results: {0}", string.Join(", ", reader.GetResultNames()));
 
+        // The same model solved as MPP: the MPI launcher runs the MPP program, whose binout l2a turns into the ASCII files.
+        string mppFolder = Path.Combine(folder, "mpp") + Path.DirectorySeparatorChar;
+        Directory.CreateDirectory(mppFolder);
+        var mppAnalysis = new Analysis { Name = "Explicit Dynamics (MPP)", Id = 3, SolverName = "LSDYNA", WorkingDir = mppFolder, MeshData = mesh, GeoData = geometry };
+        dataModel.AnalysisList.Add(mppAnalysis);
+        SimSolver mppSolver = application.AddSolver(extension, "LSDYNA", mppAnalysis);
+        ((ISimPropertyGroup)mppSolver.Properties.GetByName("Memory Management")).Properties.GetByName("Processing Type").Value = "MPP";
+        bool mppSolved = application.Solve(mppSolver, mppAnalysis);
+        Console.WriteLine("Solved as MPP: {0}; {1}", mppSolved, File.ReadAllLines(Path.Combine(mppFolder, "solve.out")).First());
+
+        // The deck of a solve on a remote site (097's SolveProcessSiteType.SolveOnRsm): the job's commands.xml and SecInput.txt.
+        string remoteFolder = Path.Combine(folder, "remote") + Path.DirectorySeparatorChar;
+        Directory.CreateDirectory(remoteFolder);
+        var remote = new Analysis
+        {
+            Name = "Explicit Dynamics (remote)", Id = 5, SolverName = "LSDYNA", WorkingDir = remoteFolder, MeshData = mesh, GeoData = geometry,
+            InternalObject = new DSEnvironment { SolveProcessSite = 4 },
+        };
+        dataModel.AnalysisList.Add(remote);
+        application.AddSolver(extension, "LSDYNA", remote).OnBeforeSolve();
+        Console.WriteLine("Remote job files: commands.xml {0}, SecInput.txt {1}", File.Exists(Path.Combine(remoteFolder, "commands.xml")), File.Exists(Path.Combine(remoteFolder, "SecInput.txt")));
+
         // A small restart of the solved analysis, to a later end time: an analysis whose initial conditions are it.
         string restartFolder = Path.Combine(folder, "restart") + Path.DirectorySeparatorChar;
         Directory.CreateDirectory(restartFolder);
@@ -104,6 +141,21 @@ internal static class Program
         bool restarted = application.Solve(restartSolver, restart);
         Console.WriteLine("Restarted: {0}; steps {1}", restarted,
             string.Join(" ", File.ReadAllLines(Path.Combine(restartFolder, "file.actres")).Where(l => !l.Contains(" "))));
-        return valid == 1 && solved && restarted ? 0 : 2;
+
+        // A full restart: its deck holds the model again, and it goes on from the dump to the later end time.
+        string fullFolder = Path.Combine(folder, "fullrestart") + Path.DirectorySeparatorChar;
+        Directory.CreateDirectory(fullFolder);
+        var full = new Analysis
+        {
+            Name = "Full Restart", Id = 4, SolverName = "RestartLSDYNA", WorkingDir = fullFolder, MeshData = mesh, GeoData = geometry,
+            InternalObject = new DSEnvironment { InitialConditionAnalysisId = analysis.Id },
+        };
+        dataModel.AnalysisList.Add(full);
+        SimSolver fullSolver = application.AddSolver(extension, "RestartLSDYNA", full);
+        fullSolver.Properties.GetByName("Restart Type").Value = "Full Restart";
+        ((ISimPropertyGroup)fullSolver.Properties.GetByName("Step Controls")).Properties.GetByName("Endtime").Value = 0.002;
+        bool fullRestarted = application.Solve(fullSolver, full);
+        Console.WriteLine("Full restart: {0}; {1}", fullRestarted, File.ReadAllLines(Path.Combine(fullFolder, "solve.out")).First());
+        return valid == 1 && solved && mppSolved && restarted && fullRestarted ? 0 : 2;
     }
 }

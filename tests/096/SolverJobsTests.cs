@@ -41,6 +41,28 @@ namespace Melmedex.Tests.P096
             }
         }
 
+        [Fact]
+        public void ASolveOnARemoteSiteWritesTheJobsCommandsAndItsSolverInputWithoutTheLocalArguments()
+        {
+            using (var model = new LSDynaModel())
+            {
+                // Solved through the remote solve manager (097's SolveProcessSiteType.SolveOnRsm).
+                model.Analysis.InternalObject = new Melmedex.Common.Interop.DSObjects.DSEnvironment { SolveProcessSite = 4 };
+
+                model.Solver.OnBeforeSolve();
+
+                string commands = File.ReadAllText(Path.Combine(model.WorkingDir, "commands.xml"));
+                Assert.Contains("<cores>1</cores>", commands);
+                Assert.Contains("<command name=\"LS-DYNA Solver\">", commands);
+                // The solver's input: its arguments without the local CPU count, which the remote site sets.
+                string[] input = File.ReadAllLines(Path.Combine(model.WorkingDir, "SecInput.txt"));
+                string arguments = input[System.Array.IndexOf(input, "Arguments") + 1];
+                Assert.Contains("I=input.k", arguments);
+                Assert.DoesNotContain("NCPU", arguments);
+                Assert.Equal(model.Analysis.WorkingDir, model.Solver.GetAttributeValue("AnalysisWorkingDir"));
+            }
+        }
+
         /// <summary>The solver programs' stand-in: the tests' folder is the installation (MELMEDEX/bin/linx64).</summary>
         internal static void WithSolverPrograms(Action run)
         {
@@ -54,6 +76,27 @@ namespace Melmedex.Tests.P096
             {
                 Environment.SetEnvironmentVariable("AWP_ROOT", null);
                 Environment.SetEnvironmentVariable("MELMEDEX_SYSDIR", null);
+                // The MPI folder an MPP solve sets.
+                Environment.SetEnvironmentVariable("MPI_ROOT", null);
+            }
+        }
+
+        [Fact]
+        public void AnMppSolveRunsTheMppProgramThroughTheMpiLauncherAndReadsItsEnergiesFromItsBinout()
+        {
+            using (var model = new LSDynaModel())
+            {
+                var memory = (Melmedex.ACT.Interfaces.UserObject.ISimPropertyGroup)model.Solver.Properties.GetByName("Memory Management");
+                memory.Properties.GetByName("Processing Type").Value = "MPP";
+
+                WithSolverPrograms(() => Assert.True(model.Application.Solve(model.Solver, model.Analysis)));
+
+                // The MPP program's message file (mes0000) followed into solve.out; the energies of the ASCII files
+                // l2a wrote from its binout into file.gst (a row at the end time).
+                string solveOut = File.ReadAllText(Path.Combine(model.WorkingDir, "solve.out"));
+                Assert.StartsWith(" lsdyna_mpp_sp_impi.exe (stand-in)", solveOut);
+                Assert.Contains("N o r m a l    t e r m i n a t i o n", solveOut);
+                Assert.Contains(File.ReadAllLines(Path.Combine(model.WorkingDir, "file.gst")), l => l.Trim().StartsWith("0.001 "));
             }
         }
 
