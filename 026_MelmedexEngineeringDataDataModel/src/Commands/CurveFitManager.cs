@@ -17,6 +17,9 @@ namespace Melmedex.EngineeringData.Commands
 
         public static CurveFitManager Instance { get { return _instance; } }
 
+        /// <summary>Held by callers while they list and compare the registered fits.</summary>
+        public static readonly object ClassLock = new object();
+
         public void Register(CurveFitRegistry registry)
         {
             lock (_registry) _registry.Add(registry);
@@ -30,6 +33,16 @@ namespace Melmedex.EngineeringData.Commands
                 return null;
             lock (_registry)
                 return _registry.FirstOrDefault(r => r.Option.Type == table.TypeName && (r.Option.Definition ?? "") == (table.DefinitionMethod ?? ""));
+        }
+
+        /// <summary>The fits registered for the type of the property data, whatever their definition.</summary>
+        public IEnumerable<CurveFitOption> GetAvailableFits(IProtectedContext context, DataReference property, DataReference propertyData)
+        {
+            IVariableTable table = context.Project.TryBind<IVariableTable>(propertyData);
+            if (table == null)
+                return Enumerable.Empty<CurveFitOption>();
+            lock (_registry)
+                return _registry.Where(r => r.Option.Type == table.TypeName).Select(r => r.Option).ToList();
         }
 
         /// <summary>The engine registered under that name and kind (such as "MELMEDEX", "hyper"), or null.</summary>

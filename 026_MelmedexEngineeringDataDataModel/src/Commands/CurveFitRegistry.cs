@@ -21,5 +21,8 @@ namespace Melmedex.EngineeringData.Commands
         public string Type { get; set; }
         public string Definition { get; set; }
         public ICurveFit CurveFit { get; set; }
+
+        /// <summary>The property types whose data the fit reads as its test data.</summary>
+        public System.Collections.Generic.List<string> Dependencies { get; } = new System.Collections.Generic.List<string>();
     }
 }

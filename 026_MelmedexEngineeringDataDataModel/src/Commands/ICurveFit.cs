@@ -29,5 +29,9 @@ namespace Melmedex.EngineeringData.Commands
         /// <summary>Fills the chartable property with the curves of a curve fit's coefficients at one temperature.</summary>
         void GetChartableData(string functionName, string unitSystem, ITabularData curveFitTabularData, ISheetInfo curveFitSheetInfo, Quantity temperature,
             ITabularData chartableData, double minXRange, double maxXRange, double minYRange, double maxYRange);
+
+        /// <summary>Fits the curve fit's coefficients to the experimental sheets.</summary>
+        void GetFittedData(string functionName, string unitSystem, ITabularData curveFitTabularData, ISheetInfo curveFitSheetInfo,
+            System.Collections.Generic.List<ISheetInfo> experimentalData);
     }
 }

@@ -1199,7 +1199,7 @@ namespace Melmedex.EngineeringData.Gui.Models
 							if (cadContainer != null && modelView.CoordinateMap.ContainsKey(cadContainer))
 							{
 								List<string> coordinateMaps = new List<string>();
-								foreach (Coordinate coord in modelView.CoordinateMap[cadContainer])
+								foreach (Melmedex.UI.Coordinate coord in modelView.CoordinateMap[cadContainer])
 								{
 									coordinateMaps.Add(IDManager.GetAlphabeticLabelFromCoordinate(coord));
 								}

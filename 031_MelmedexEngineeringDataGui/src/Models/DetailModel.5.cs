@@ -229,8 +229,8 @@ namespace Melmedex.EngineeringData.Gui.Models
                                 }
 
                                 // Check to see if there are any field variables for this material, and add property if yes.
-                                EntityReference matDataRef = EngineeringData.DataModel.Addin.GetMaterialDataReference( _material );
-                                Dictionary<string, Commands.Table.FieldVariableModel> FVList;
+                                DataReference matDataRef = EngineeringData.DataModel.Addin.GetMaterialDataReference( _material );
+                                Dictionary<string, EngineeringData.DataModel.FieldVariableDataObject> FVList;
                                 // The field-variables row is added only when the material has an
                                 // entry with at least one key. An entry with no keys adds nothing.
                                 if (EngineeringData.DataModel.Addin.FieldVariableDict.TryGetValue(matDataRef,out FVList) )
@@ -444,13 +444,13 @@ namespace Melmedex.EngineeringData.Gui.Models
                                             string modeName = CZMDebondingMode(tag, materialProperty.TypeName);
                                             Dictionary< string, bool> bilinearReadOnlyMap = LoadBilinearReadOnlyMap(tag, materialProperty.TypeName, materialPropertyData.DefinitionMethod);
 
-                                            TableCellInfo derivefromCell = null;
+                                            TreeNodeInfo derivefromCell = null;
                                             // Cells come back in display order. derivefromCell
                                             // holds the most recent Derive from or Debonding
                                             // Interface Mode cell, and only cells after it see it,
                                             // so the controlling cell has to come before the cells
                                             // it governs.
-                                            foreach (TableCellInfo cell in GetPropertyDataChildren(CurrentContext.AsQueryContext, tag))
+                                            foreach (TreeNodeInfo cell in GetPropertyDataChildren(CurrentContext.AsQueryContext, tag))
                                             {
                                                 if (!IsReadOnly)
                                                 {
@@ -499,7 +499,7 @@ namespace Melmedex.EngineeringData.Gui.Models
                                             // and response function cells come last, so the row
                                             // order at this level is fixed by the order of these
                                             // loops.
-                                            foreach (TableCellInfo cell in CreateCurveFitCells(CurrentContext.AsQueryContext, tag))
+                                            foreach (TreeNodeInfo cell in CreateCurveFitCells(CurrentContext.AsQueryContext, tag))
                                             {
                                                 if (!IsReadOnly)
                                                 {
@@ -513,7 +513,7 @@ namespace Melmedex.EngineeringData.Gui.Models
 
 
                                             // Level 4: Show Response Function nodes
-                                            foreach (TableCellInfo cell in CreateResponseFunctionCells(CurrentContext.AsQueryContext, tag))
+                                            foreach (TreeNodeInfo cell in CreateResponseFunctionCells(CurrentContext.AsQueryContext, tag))
                                             {
                                                 if (!IsReadOnly)
                                                 {
@@ -533,7 +533,7 @@ namespace Melmedex.EngineeringData.Gui.Models
                                         {
                                             IMaterialProperty property = CurrentContext.AsQueryContext.Project.Bind<IMaterialProperty>(tag.PropertyDataReference);
                                             TreeNodeInfo adhocPropertyNode;
-                                            QualifierCollHelper adHocQualifiersList = null;
+                                            IQualifierColl adHocQualifiersList = null;
                                             for (int counter = 0; counter < property.MaterialPropertyDatas.Count; counter++)
                                             {
                                                 IVariableTable data = property.MaterialPropertyDatas.Get(counter);

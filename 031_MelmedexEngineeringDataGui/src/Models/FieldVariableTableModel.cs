@@ -17,6 +17,7 @@ using Melmedex.UI.Views;
 using Melmedex.UI.Workspaces;
 using Melmedex.Utilities.Table;
 using static Melmedex.EngineeringData.Core.Util;
+using Standard = Melmedex.Core.Commands.Standard;
 using EDLocale = Melmedex.EngineeringData.Gui.Locale;
 using Addin = Melmedex.EngineeringData.DataModel.Addin;
 

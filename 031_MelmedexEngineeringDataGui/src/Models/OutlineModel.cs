@@ -28,6 +28,7 @@ using Melmedex.UI.Workspaces;
 using Melmedex.Utilities;
 using Melmedex.EngineeringData.DataProvider;
 using StandardDataEvent = Melmedex.Core.Events.StandardDataEvent;
+using TypedValue = Melmedex.EngineeringData.Core.IDatum;
 
 namespace Melmedex.EngineeringData.Gui.Models
 {
