@@ -435,12 +435,8 @@ namespace Melmedex.EngineeringData.DataModel
                 if (Commands.CurveFitManager.Instance.GetCurveFit(type, definition) != null)
                     continue;
                 Commands.ICurveFit curveFit = CreatePlugin(directory, node) as Commands.ICurveFit;
-                if (curveFit == null)
-                    continue;
-                Commands.CurveFitRegistry registry = new Commands.CurveFitRegistry(type, definition, curveFit);
-                if (node.Attributes["dependencies"] != null)
-                    registry.Option.Dependencies.AddRange(node.Attributes["dependencies"].Value.Split(new[] { ';' }, System.StringSplitOptions.RemoveEmptyEntries));
-                Commands.CurveFitManager.Instance.Register(registry);
+                if (curveFit != null)
+                    Commands.CurveFitManager.Instance.Register(new Commands.CurveFitRegistry(type, definition, curveFit));
             }
             if (chartPluginsRegistered)
                 return;

@@ -55,4 +55,13 @@ namespace Melmedex.EngineeringData.Gui
 			return Melmedex.EngineeringData.Core.Util.ShowAsTabularDataOnly(varTable);
 		}
 	}
+
+	/// <summary>The GUI's Util helpers its operations call on a view.</summary>
+	internal static class UtilViewExtensions
+	{
+		internal static DataContainerReference GetSelectedEDContainer(this Melmedex.UI.Views.View view)
+		{
+			return Util.GetSelectedEDContainer(view);
+		}
+	}
 }

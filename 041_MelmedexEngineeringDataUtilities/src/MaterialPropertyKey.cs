@@ -38,6 +38,12 @@ namespace Melmedex.EngineeringData.Utilities
         {
         }
 
+        /// <summary>The key of the property data the reference names (the GUI's detail model passes the property too).</summary>
+        public MaterialPropertyKey(Melmedex.Core.Commands.IQueryContext context, Melmedex.Core.DataModel.DataReference property, Melmedex.Core.DataModel.DataReference propertyData)
+            : this(context.Project.TryBind<Melmedex.EngineeringData.Material.IMaterialPropertyData>(propertyData))
+        {
+        }
+
         /// <summary>
         /// Uses the table Name as type name, while HasSameTypeName and MatchesVariableTable compare
         /// against TypeName.

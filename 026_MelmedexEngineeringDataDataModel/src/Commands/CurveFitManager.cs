@@ -5,6 +5,7 @@ using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
 using Melmedex.EngineeringData.Core;
 using Melmedex.EngineeringData.Utilities;
+using Melviren.ComponentSystem;
 using Melviren.TabularData;
 
 namespace Melmedex.EngineeringData.Commands
@@ -35,14 +36,31 @@ namespace Melmedex.EngineeringData.Commands
                 return _registry.FirstOrDefault(r => r.Option.Type == table.TypeName && (r.Option.Definition ?? "") == (table.DefinitionMethod ?? ""));
         }
 
-        /// <summary>The fits registered for the type of the property data, whatever their definition.</summary>
+        /// <summary>The fits the registered engines can make of the property data: one option for each type and
+        /// definition an engine names, with the test-data property types it reads.</summary>
         public IEnumerable<CurveFitOption> GetAvailableFits(IProtectedContext context, DataReference property, DataReference propertyData)
         {
-            IVariableTable table = context.Project.TryBind<IVariableTable>(propertyData);
-            if (table == null)
-                return Enumerable.Empty<CurveFitOption>();
+            List<ICurveFit> engines;
             lock (_registry)
-                return _registry.Where(r => r.Option.Type == table.TypeName).Select(r => r.Option).ToList();
+                engines = _registry.Select(r => r.Option.CurveFit).Distinct().ToList();
+            List<CurveFitOption> fits = new List<CurveFitOption>();
+            foreach (ICurveFit engine in engines)
+            {
+                IListCpp dependencies, types, definitions;
+                bool canFixSeeds;
+                if (!engine.CanFitData(context, property, propertyData, out dependencies, out types, out definitions, out canFixSeeds))
+                    continue;
+                for (int i = 0; i < types.Count; i++)
+                {
+                    if (fits.Any(f => f.Type == (string)types[i] && f.Definition == (string)definitions[i]))
+                        continue;
+                    CurveFitOption option = new CurveFitOption { Type = (string)types[i], Definition = (string)definitions[i], CurveFit = engine };
+                    for (int d = 0; d < dependencies.Count; d++)
+                        option.Dependencies.Add((string)dependencies[d]);
+                    fits.Add(option);
+                }
+            }
+            return fits;
         }
 
         /// <summary>The engine registered under that name and kind (such as "MELMEDEX", "hyper"), or null.</summary>

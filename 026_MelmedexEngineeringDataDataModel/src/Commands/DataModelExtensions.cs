@@ -18,5 +18,24 @@ namespace Melmedex.EngineeringData
         public static DataReference GetPropertyDataReference(this IMaterialProperty property) { return DataModel.Addin.GetPropertyDataReference(property); }
 
         public static DataReference GetParentRelation(this DataReference child) { return DataModel.Addin.GetParentRelation(child); }
+
+        /// <summary>The field variables of a table: its independent variables (temperature, ...), which its values
+        /// depend on.</summary>
+        public static System.Collections.Generic.List<Melviren.TabularData.IVariable> GetFieldVariables(this IVariableTable table)
+        {
+            var variables = new System.Collections.Generic.List<Melviren.TabularData.IVariable>();
+            for (int i = 0; i < table.Independents.Count; i++)
+                variables.Add(table.Independents.Get(i));
+            return variables;
+        }
+
+        /// <summary>The field variables of all the tables of a property.</summary>
+        public static System.Collections.Generic.List<Melviren.TabularData.IVariable> GetFieldVariables(this IMaterialProperty property)
+        {
+            var variables = new System.Collections.Generic.List<Melviren.TabularData.IVariable>();
+            foreach (IVariableTable table in property.MaterialPropertyDatas)
+                variables.AddRange(table.GetFieldVariables());
+            return variables;
+        }
     }
 }

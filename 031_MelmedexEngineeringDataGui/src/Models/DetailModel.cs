@@ -30,6 +30,7 @@ namespace Melmedex.EngineeringData.Gui.Models
     using Locale = Melmedex.EngineeringData.Gui.Locale;
     using Util = Melmedex.EngineeringData.Gui.Util;
     using Addin = Melmedex.EngineeringData.Gui.Addin;
+    using Color = Melmedex.UI.Toolkit.Drawing.Color;
 
     [TreeModelEntity("Material", true)]
     public partial class DetailModel : TreeTableModel

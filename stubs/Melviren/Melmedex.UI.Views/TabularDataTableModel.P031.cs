@@ -27,6 +27,24 @@ namespace Melmedex.UI.Views
                 return ToDictionary(variable.QualifierList);
             }
 
+            /// <summary>The name that tells the variable from the sheet's others: its name, with its qualifiers where
+            /// another variable of the sheet has that name.</summary>
+            public static string GetUniqueName(ITabularData data, ISheetInfo sheet, IVariableInfo variable)
+            {
+                int sameName = 0;
+                IVariableInfoIter variables = data.GetVariableInfoIter(sheet);
+                while (variables != null && variables.MoveNext())
+                    if (variables.Current.Name == variable.Name)
+                        sameName++;
+                Dictionary<string, string> qualifiers = GetQualifiersDictionary(variable);
+                if (sameName <= 1 || qualifiers == null || qualifiers.Count == 0)
+                    return variable.Name;
+                List<string> parts = new List<string>();
+                foreach (KeyValuePair<string, string> qualifier in qualifiers)
+                    parts.Add(qualifier.Key + "=" + qualifier.Value);
+                return variable.Name + " [" + string.Join(", ", parts) + "]";
+            }
+
             private static Dictionary<string, string> ToDictionary(IQualifierIter qualifiers)
             {
                 if (qualifiers == null)
