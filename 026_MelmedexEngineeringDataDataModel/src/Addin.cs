@@ -111,6 +111,7 @@ namespace Melmedex.EngineeringData.DataModel
                             throw new ArgumentException("DataReference already exists for Property " + dataRef.Name);
                         }
                         materialPropertyDict[id] = dataRef;
+                        ((MaterialPropertyDataObject) dataObj).AdaptedObject.DataReference = dataRef;
                         break;
 
                     case "MaterialPropertyData":
@@ -120,6 +121,9 @@ namespace Melmedex.EngineeringData.DataModel
                             throw new ArgumentException("DataReference already exists for PropertyData " + dataRef.Name);
                         }
                         materialPropertyDataDict[id] = dataRef;
+                        IMaterialPropertyData table = ((VariableTableDataObject) dataObj).AdaptedObject as IMaterialPropertyData;
+                        if (table != null)
+                            table.DataReference = dataRef;
                         break;
 
                     case "MaterialVariable":

@@ -63,5 +63,14 @@ namespace Melmedex.EngineeringData.Gui
 		{
 			return Util.GetSelectedEDContainer(view);
 		}
+
+		/// <summary>Whether a parameter exposes one of the table's variables.</summary>
+		internal static bool GetPropertyIsParameterized(this Melmedex.EngineeringData.Material.IMaterialPropertyData data)
+		{
+			foreach (IDataVariable variable in data.Variables)
+				if (Util.IsParameterized(CurrentContext.AsQueryContext, variable))
+					return true;
+			return false;
+		}
 	}
 }

@@ -19,6 +19,12 @@ namespace Melmedex.EngineeringData
 
         public static DataReference GetParentRelation(this DataReference child) { return DataModel.Addin.GetParentRelation(child); }
 
+        /// <summary>Gives the table the definition method of that name.</summary>
+        public static void SetDefinitionMethodByName(this IVariableTable table, string definitionMethod)
+        {
+            table.DefinitionMethod = definitionMethod;
+        }
+
         /// <summary>The field variables of a table: its independent variables (temperature, ...), which its values
         /// depend on.</summary>
         public static System.Collections.Generic.List<Melviren.TabularData.IVariable> GetFieldVariables(this IVariableTable table)

@@ -23,6 +23,15 @@ namespace Melmedex.EngineeringData.Material
         protected static readonly object IdCounterLock = new Object();
         static uint _idCounter = 1;
 
+        /// <summary>The reference the Engineering Data add-in keeps for the table's data object.</summary>
+        public Melmedex.Core.DataModel.DataReference DataReference { get; set; }
+
+        /// <summary>The variable the table's value rows show: its first dependent variable, or null.</summary>
+        public IDataVariable DefaultVariable
+        {
+            get { return Dependents.Count > 0 ? Dependents.Get(0) : null; }
+        }
+
         public MaterialPropertyDataClass()
         {
         }

@@ -1,0 +1,31 @@
+// Missing from the first commit: what the Engineering Data GUI (031) reads of a property, written from its calls.
+namespace Melmedex.EngineeringData.Material
+{
+    public partial interface IMaterialProperty
+    {
+        /// <summary>The reference the Engineering Data add-in keeps for the property's data object.</summary>
+        Melmedex.Core.DataModel.DataReference DataReference { get; set; }
+
+        /// <summary>The table of the property's active qualifiers (its definition and behaviour).</summary>
+        IMaterialPropertyData ActiveMaterialPropertyData { get; }
+    }
+
+    public partial interface IMaterialPropertyData
+    {
+        /// <summary>The reference the Engineering Data add-in keeps for the table's data object.</summary>
+        Melmedex.Core.DataModel.DataReference DataReference { get; set; }
+
+        /// <summary>The variable the table's value rows show: its first dependent variable, or null.</summary>
+        Melmedex.EngineeringData.Core.IDataVariable DefaultVariable { get; }
+    }
+
+    public partial class MaterialPropertyClass
+    {
+        public Melmedex.Core.DataModel.DataReference DataReference { get; set; }
+
+        public IMaterialPropertyData ActiveMaterialPropertyData
+        {
+            get { return GetMaterialPropertyDataByQualifier(TypeName, QualifierColl); }
+        }
+    }
+}
