@@ -55,4 +55,22 @@ namespace Melmedex.EngineeringData.Gui
 			return Melmedex.EngineeringData.Core.Util.ShowAsTabularDataOnly(varTable);
 		}
 	}
+
+	/// <summary>The GUI's Util helpers its operations call on a view.</summary>
+	internal static class UtilViewExtensions
+	{
+		internal static DataContainerReference GetSelectedEDContainer(this Melmedex.UI.Views.View view)
+		{
+			return Util.GetSelectedEDContainer(view);
+		}
+
+		/// <summary>Whether a parameter exposes one of the table's variables.</summary>
+		internal static bool GetPropertyIsParameterized(this Melmedex.EngineeringData.Material.IMaterialPropertyData data)
+		{
+			foreach (IDataVariable variable in data.Variables)
+				if (Util.IsParameterized(CurrentContext.AsQueryContext, variable))
+					return true;
+			return false;
+		}
+	}
 }

@@ -5,6 +5,7 @@ using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
 using Melmedex.EngineeringData.Core;
 using Melmedex.EngineeringData.Utilities;
+using Melviren.ComponentSystem;
 using Melviren.TabularData;
 
 namespace Melmedex.EngineeringData.Commands
@@ -16,6 +17,9 @@ namespace Melmedex.EngineeringData.Commands
         private readonly List<CurveFitRegistry> _registry = new List<CurveFitRegistry>();
 
         public static CurveFitManager Instance { get { return _instance; } }
+
+        /// <summary>Held by callers while they list and compare the registered fits.</summary>
+        public static readonly object ClassLock = new object();
 
         public void Register(CurveFitRegistry registry)
         {
@@ -30,6 +34,33 @@ namespace Melmedex.EngineeringData.Commands
                 return null;
             lock (_registry)
                 return _registry.FirstOrDefault(r => r.Option.Type == table.TypeName && (r.Option.Definition ?? "") == (table.DefinitionMethod ?? ""));
+        }
+
+        /// <summary>The fits the registered engines can make of the property data: one option for each type and
+        /// definition an engine names, with the test-data property types it reads.</summary>
+        public IEnumerable<CurveFitOption> GetAvailableFits(IProtectedContext context, DataReference property, DataReference propertyData)
+        {
+            List<ICurveFit> engines;
+            lock (_registry)
+                engines = _registry.Select(r => r.Option.CurveFit).Distinct().ToList();
+            List<CurveFitOption> fits = new List<CurveFitOption>();
+            foreach (ICurveFit engine in engines)
+            {
+                IListCpp dependencies, types, definitions;
+                bool canFixSeeds;
+                if (!engine.CanFitData(context, property, propertyData, out dependencies, out types, out definitions, out canFixSeeds))
+                    continue;
+                for (int i = 0; i < types.Count; i++)
+                {
+                    if (fits.Any(f => f.Type == (string)types[i] && f.Definition == (string)definitions[i]))
+                        continue;
+                    CurveFitOption option = new CurveFitOption { Type = (string)types[i], Definition = (string)definitions[i], CurveFit = engine };
+                    for (int d = 0; d < dependencies.Count; d++)
+                        option.Dependencies.Add((string)dependencies[d]);
+                    fits.Add(option);
+                }
+            }
+            return fits;
         }
 
         /// <summary>The engine registered under that name and kind (such as "MELMEDEX", "hyper"), or null.</summary>
