@@ -30,7 +30,8 @@ namespace Melmedex.MeshingStandIn
         private readonly Dictionary<string, string> cellIds = new Dictionary<string, string>();
         private readonly Dictionary<string, object> preferences = new Dictionary<string, object>();
         private List<string[]> filters = new List<string[]>();
-        private string database;
+        // The editor starts with a new, unnamed database (empty); null once it is closed.
+        private string database = "";
         private GeometryModel geometry;
         private int meshId;
         private string lastUpdateStatus;
@@ -229,7 +230,8 @@ namespace Melmedex.MeshingStandIn
 
         public void ClearProjectScratchDirectory(int envId)
         {
-            throw NotStoodIn();
+            // The stand-in writes nothing to a scratch directory: there is nothing to clear.
+            RequireDatabase();
         }
 
         public void ClearRemoteJobInformation(int environmentId)
@@ -295,7 +297,7 @@ namespace Melmedex.MeshingStandIn
 
         public void DisposeAssemblyOutput(ModelAssemblyOutput assemblyOutput, ModelAssemblyFileOptions assemblyFileOptions)
         {
-            throw NotStoodIn();
+            // The stand-in assembles nothing, so an assembly leaves nothing to free.
         }
 
         public void DoSelectiveUpdate()
@@ -315,7 +317,16 @@ namespace Melmedex.MeshingStandIn
 
         public void EditSetup(int envId)
         {
-            throw NotStoodIn();
+            // The window shows the analysis.
+            ShowEnvironment(envId);
+        }
+
+        private void ShowEnvironment(int envId)
+        {
+            RequireDatabase();
+            if (!environments.ContainsKey(envId))
+                throw new ArgumentException("The model has no analysis " + envId + ".");
+            windowShown = true;
         }
 
         public WB2ExportDBResult ExportDB(WB2ExportDBArgs args)
@@ -330,7 +341,11 @@ namespace Melmedex.MeshingStandIn
 
         public void ExportGeometryASM(string simFileName)
         {
-            throw NotStoodIn();
+            // The attached geometry's bodies, written as the modeler stand-in hands geometry on.
+            RequireDatabase();
+            if (geometry == null)
+                throw new InvalidOperationException("No geometry is attached to the model.");
+            geometry.Export(simFileName);
         }
 
         public void ExportJournalASM(string simFileName)
@@ -552,7 +567,7 @@ namespace Melmedex.MeshingStandIn
 
         public bool IsDSDBOpen(string strDSDBFile)
         {
-            return database != null && string.Equals(Path.GetFullPath(database), Path.GetFullPath(strDSDBFile), StringComparison.Ordinal);
+            return !string.IsNullOrEmpty(database) && string.Equals(Path.GetFullPath(database), Path.GetFullPath(strDSDBFile), StringComparison.Ordinal);
         }
 
         public bool IsMechanicalDatabaseModified()
@@ -623,7 +638,9 @@ namespace Melmedex.MeshingStandIn
 
         public void RemoveExternalEnhancedModel(int externalEnhancedModelType)
         {
-            throw NotStoodIn();
+            // The stand-in's model never takes an external enhanced model (CreateExternalEnhancedModel is not stood
+            // in): there is none to remove.
+            RequireDatabase();
         }
 
         public void RemoveExternalFieldData(int id)
@@ -691,7 +708,8 @@ namespace Melmedex.MeshingStandIn
 
         public void SetGenerateInputFile(int envId, bool bGenerate)
         {
-            throw NotStoodIn();
+            // The stand-in writes no solver input file (its solves are refused without a licence): nothing to set.
+            RequireDatabase();
         }
 
         public void SetModelDirectory(int modelId, string strDirectory)
@@ -806,12 +824,16 @@ namespace Melmedex.MeshingStandIn
 
         public CellUpdateStatus UpdateResults(int envId)
         {
-            throw NotStoodIn();
+            // Results are evaluated from a solve, which the editor cannot run without a licence.
+            RequireDatabase();
+            return CellUpdateStatus.Failure;
         }
 
         public CellUpdateStatus UpdateSetup(int envId, string licenseStatsId, string heldLicenseId)
         {
-            throw NotStoodIn();
+            // Writing the solver's input needs a licence, which the editor does not have.
+            RequireDatabase();
+            return CellUpdateStatus.Error;
         }
 
         public void UpdateSetupUsingSimulationParameters(int envId)
@@ -831,7 +853,8 @@ namespace Melmedex.MeshingStandIn
 
         public void ValidateMechanicalIsNotCurrentlySolvingAndDoesNotHavePendingResults(int environmentId)
         {
-            throw NotStoodIn();
+            // Nothing solves in the stand-in, so no solve runs and no results wait to be read.
+            RequireDatabase();
         }
 
         public void VerifyLicensingState(int envId)
@@ -846,7 +869,8 @@ namespace Melmedex.MeshingStandIn
 
         public void ViewResults(int answersetId)
         {
-            throw NotStoodIn();
+            // The window shows the analysis whose results these are (nothing is solved: they are empty).
+            ShowEnvironment(answersetId - ResultIdOffset);
         }
 
         public void WaitForRemotingInitialization()

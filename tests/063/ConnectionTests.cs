@@ -29,5 +29,26 @@ namespace Melmedex.Tests.P063
             Assert.Null(RetrieveSimulationDataInvoker.InvokeAndWait(context, entity, key));
             ReleaseSimulationDataConnectionInvoker.InvokeAndWait(context, entity, key);
         }
+
+        [Fact]
+        public void ACoupledSolutionUpdatesWithTheCouplingServiceBehindTheLicenceCheckAndIsStopped()
+        {
+            var output = new StringWriter();
+            JournalRunner runner = SimulationHost.Start(output);
+            int failed = runner.Run(SimulationHost.System.Concat(new[]
+            {
+                "Schematic.CreateSystemFromTemplate Template=\"System Coupling\" -> coupling",
+                "Schematic.GetContainer System=$coupling ComponentName=CouplingSolutionCellTemplate -> coupled",
+                "Mechanical.AcquireSetupCouplingConnection Container=$setup CouplingServerContainer=$coupled",
+                "Schematic.GetCoupledClientContainers Container=$coupled",
+                // The coupled update's command and arguments as the coupling system's update runs them on each client.
+                "Mechanical.UpdateWithCoupling Container=$solution CouplingServiceHost=localhost CouplingServicePort=50000",
+                "Mechanical.StopWithCoupling Container=$solution",
+                "Mechanical.ReleaseSetupCouplingConnection Container=$setup CouplingServerContainer=$coupled",
+            }));
+            Assert.True(failed == 1, output.ToString());
+            Assert.Contains("SimulationSolutionCellTemplate", output.ToString().Substring(output.ToString().IndexOf("> Schematic.GetCoupledClientContainers")));
+            Assert.Contains("failed to open the database: The Mechanical editor does not have a valid license", output.ToString());
+        }
     }
 }

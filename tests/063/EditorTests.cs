@@ -25,6 +25,22 @@ namespace Melmedex.Tests.P063
         }
 
         [Fact]
+        public void TheAttachedGeometryIsExported()
+        {
+            var output = new StringWriter();
+            JournalRunner runner = SimulationHost.Start(output);
+            string file = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName(), "bracket.geo");
+            int failed = runner.Run(SimulationHost.System.Concat(SimulationHost.GeometryAttached()).Concat(new[]
+            {
+                "Mechanical.ExportGeometry Model=$model FilePath=\"" + file + "\"",
+                "Mechanical.ExitSimulationEditor Container=$model SaveDatabase=false",
+            }));
+            Assert.True(failed == 0, output.ToString());
+            Assert.Contains("body Upright solid", File.ReadAllText(file));
+            Directory.Delete(Path.GetDirectoryName(file), true);
+        }
+
+        [Fact]
         public void AStartThatRequiresTheLicenceIsRefused()
         {
             var output = new StringWriter();

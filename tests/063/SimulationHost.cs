@@ -29,6 +29,26 @@ namespace Melmedex.Tests.P063
             "Schematic.GetContainer System=$sys ComponentName=Results -> results",
         };
 
+        /// <summary>Journal lines, after <see cref="System"/>, that link an updated Geometry cell (a CAD file of the
+        /// modeler stand-in's) to $model and open the editor, whose refresh of the model attaches the geometry.</summary>
+        public static string[] GeometryAttached()
+        {
+            string testDirectory = Path.GetDirectoryName(new Uri(typeof(SimulationHost).Assembly.CodeBase).LocalPath);
+            string cadFile = Path.GetFullPath(Path.Combine(testDirectory, "..", "..", "..", "examples", "designmodeler", "bracket.x_t"));
+            return new[]
+            {
+                "Schematic.CreateSystemFromTemplate Template=Geometry -> geometrySystem",
+                "Schematic.GetContainer System=$geometrySystem ComponentName=GeometryCellTemplate -> geometry",
+                "Schematic.GetComponent System=$geometrySystem Name=GeometryCellTemplate -> geometryCell",
+                "DesignModeler.SetCADFile GeometryContainer=$geometry FilePath=\"" + cadFile + "\"",
+                "DesignModeler.UpdateGeometry Container=$geometry",
+                "Schematic.GetComponent System=$sys Name=Model -> modelCell",
+                "Schematic.CreateTransferConnection Source=$geometryCell TransferName=Geometry Target=$modelCell",
+                "Mechanical.StartSimulationEditor ModelContainer=$model IsBatchMode=false RequireLicense=false StartReadOnly=false",
+                "Mechanical.RefreshModel Container=$model",
+            };
+        }
+
         /// <summary>The last cell made from the component template.</summary>
         public static DataContainerReference Cell(JournalRunner runner, string template)
         {

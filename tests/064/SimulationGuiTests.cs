@@ -38,6 +38,37 @@ namespace Melmedex.Tests.P064
         }
 
         [Fact]
+        public void EditOnTheModelAndTheSetupShowsThemInTheOpenEditor()
+        {
+            var output = new StringWriter();
+            JournalRunner runner = SimulationHost.Start(output);
+            int failed = runner.Run(SimulationHost.System.Concat(SimulationHost.GeometryAttached()).Concat(new[]
+            {
+                "Mechanical.AddSimulationBranches Container=$setup",
+                "gui EditModel select=$model",
+                "gui EditSetup select=$setup",
+                "Mechanical.ExitSimulationEditor Container=$model SaveDatabase=false",
+            }));
+            // The editor's failures are published as messages, not thrown.
+            Assert.True(failed == 0 && !output.ToString().Contains("ID_MechanicalError"), output.ToString());
+        }
+
+        [Fact]
+        public void EditInReadOnlyModeStartsTheEditorReadOnlyOnceTheNormalOneIsClosed()
+        {
+            var output = new StringWriter();
+            JournalRunner runner = SimulationHost.Start(output);
+            int failed = runner.Run(SimulationHost.System.Concat(SimulationHost.GeometryAttached()).Concat(new[]
+            {
+                "Mechanical.ExitSimulationEditor Container=$model SaveDatabase=false",
+                "gui EditModelInReadOnlyMode select=$model",
+                "Mechanical.ExitSimulationEditor Container=$model SaveDatabase=false",
+            }));
+            // Offered only while no editor runs in normal mode.
+            Assert.True(failed == 0 && !output.ToString().Contains("ID_MechanicalError"), output.ToString());
+        }
+
+        [Fact]
         public void CancellingDeleteSolutionLeavesTheCells()
         {
             string output = Run("Cancel", out int failed);

@@ -16,14 +16,18 @@ namespace Melmedex.Core.Commands
         {
             DataObject data = target as DataObject;
             if (data == null) return null;
-            string key = data.EntityType + "." + method;
+            // Where two add-ins journal a method of the same entity type, the one of the entity's container type is meant.
+            string containerType = data.Container != null ? data.Container.Type : null;
+            string key = containerType + "/" + data.EntityType + "." + method;
             lock (journaledEntityMethods)
             {
                 Type found;
                 if (!journaledEntityMethods.TryGetValue(key, out found))
                     journaledEntityMethods[key] = found = AppDomain.CurrentDomain.GetAssemblies().SelectMany(LoadableTypes)
-                        .FirstOrDefault(t => t.GetCustomAttributes(typeof(DataEntityMethodForJournalingAttribute), false)
-                            .Cast<DataEntityMethodForJournalingAttribute>().Any(a => a.EntityType == data.EntityType && a.MethodName == method));
+                        .Select(t => new { Type = t, Journaled = t.GetCustomAttributes(typeof(DataEntityMethodForJournalingAttribute), false)
+                            .Cast<DataEntityMethodForJournalingAttribute>().Where(a => a.EntityType == data.EntityType && a.MethodName == method).ToList() })
+                        .Where(t => t.Journaled.Count > 0).OrderBy(t => t.Journaled.Any(a => a.ContainerType == containerType) ? 0 : 1)
+                        .Select(t => t.Type).FirstOrDefault();
                 return found;
             }
         }

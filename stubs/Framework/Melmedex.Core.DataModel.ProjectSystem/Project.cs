@@ -41,6 +41,9 @@ namespace Melmedex.Core.DataModel.ProjectSystem
                 DataContainerReference reference = new DataContainerReference((name ?? container.Type) + "#" + (++nextId), name);
                 container.ContainerReference = reference;
                 containers.Add(new KeyValuePair<DataContainerReference, IDataContainer>(reference, container));
+                // Outputs the container signals itself are the project's too (the cells downstream see them).
+                DataObjectContainer objects = container as DataObjectContainer;
+                if (objects != null) objects.OutputsGenerated += (sender, e) => RecordOutputsGenerated(reference);
                 return reference;
             }
         }

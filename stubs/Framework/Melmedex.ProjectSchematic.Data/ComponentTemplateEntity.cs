@@ -17,6 +17,7 @@ namespace Melmedex.ProjectSchematic.Data
             List<IList<string>> rows = (record.OutputTypes ?? new string[0]).Select(t => (IList<string>)new List<string> { t }).ToList();
             OutputTypes = new ReadOnlyDictionary<string, object>(new Dictionary<string, object> { { "OutputTypes", rows } });
             ValidationCodes = record.ValidationCodes;
+            RequiredInputTypes = (record.RequiredInputTypes ?? new RequiredInput[0][]).Select(set => set.Select(i => new Dictionary<string, object> { { "Type", i.Type }, { "MaxNumberOfInputs", i.Count } }).ToList()).ToList();
         }
 
         [Spec]
