@@ -355,7 +355,9 @@ namespace Melmedex.MeshingStandIn
 
         public void ExportMeshASM(string simFileName)
         {
-            throw NotStoodIn();
+            // The stand-in meshes nothing: an attached model has no mesh to write.
+            RequireDatabase();
+            throw new InvalidOperationException("The model has no mesh to export: it has not been meshed.");
         }
 
         public void ExportTopologyOptimizationModelFiles(int envId, string pmdbFile, string stlFile)
@@ -900,7 +902,8 @@ namespace Melmedex.MeshingStandIn
 
         public string WriteMELMEDEXInputFile(int envId, string workDirectory, string fileName)
         {
-            throw NotStoodIn();
+            RequireDatabase();
+            throw NoLicence("Writing the solver input file");
         }
 
         public string WriteMechdat(int envId, List<RBDOptions> rbdOptions)

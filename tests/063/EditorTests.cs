@@ -25,17 +25,23 @@ namespace Melmedex.Tests.P063
         }
 
         [Fact]
-        public void TheAttachedGeometryIsExported()
+        public void TheAttachedGeometryIsExportedWhileTheSolverInputAndTheDatabaseAreNotWithoutTheLicence()
         {
             var output = new StringWriter();
             JournalRunner runner = SimulationHost.Start(output);
             string file = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName(), "bracket.geo");
-            int failed = runner.Run(SimulationHost.System.Concat(SimulationHost.GeometryAttached()).Concat(new[]
+            int failed = SimulationHost.RunWithEditorErrors(runner, SimulationHost.System.Concat(SimulationHost.GeometryAttached()).Concat(new[]
             {
                 "Mechanical.ExportGeometry Model=$model FilePath=\"" + file + "\"",
+                "Mechanical.AddSimulationBranches Container=$setup",
+                "Mechanical.ExportSetupData Setup=$setup SetupDataType=InputFile Path=\"" + file + ".dat\"",
+                "Mechanical.Export Model=$model FilePath=\"" + file + ".mechdat\"",
                 "Mechanical.ExitSimulationEditor Container=$model SaveDatabase=false",
-            }));
-            Assert.True(failed == 0, output.ToString());
+            }), output);
+            // The input file's export fails; the database's export writes its failure out.
+            Assert.True(failed == 1, output.ToString());
+            Assert.Contains("Writing the solver input file needs a Mechanical licence", output.ToString());
+            Assert.Contains("Unable to save database as", output.ToString());
             Assert.Contains("body Upright solid", File.ReadAllText(file));
             Directory.Delete(Path.GetDirectoryName(file), true);
         }

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using Melmedex.Core.DataModel;
@@ -47,6 +48,22 @@ namespace Melmedex.Tests.P063
                 "Mechanical.StartSimulationEditor ModelContainer=$model IsBatchMode=false RequireLicense=false StartReadOnly=false",
                 "Mechanical.RefreshModel Container=$model",
             };
+        }
+
+        /// <summary>Runs the lines with the failures of the editor's calls (which the add-in writes to the error stream
+        /// where it goes on) in the output.</summary>
+        public static int RunWithEditorErrors(JournalRunner runner, IEnumerable<string> lines, StringWriter output)
+        {
+            TextWriter error = Console.Error;
+            Console.SetError(output);
+            try
+            {
+                return runner.Run(lines);
+            }
+            finally
+            {
+                Console.SetError(error);
+            }
         }
 
         /// <summary>The last cell made from the component template.</summary>

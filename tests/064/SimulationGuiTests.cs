@@ -42,14 +42,14 @@ namespace Melmedex.Tests.P064
         {
             var output = new StringWriter();
             JournalRunner runner = SimulationHost.Start(output);
-            int failed = runner.Run(SimulationHost.System.Concat(SimulationHost.GeometryAttached()).Concat(new[]
+            int failed = SimulationHost.RunWithEditorErrors(runner, SimulationHost.System.Concat(SimulationHost.GeometryAttached()).Concat(new[]
             {
                 "Mechanical.AddSimulationBranches Container=$setup",
                 "gui EditModel select=$model",
                 "gui EditSetup select=$setup",
                 "Mechanical.ExitSimulationEditor Container=$model SaveDatabase=false",
-            }));
-            // The editor's failures are published as messages, not thrown.
+            }), output);
+            // The editor's failures are written out, not thrown.
             Assert.True(failed == 0 && !output.ToString().Contains("ID_MechanicalError"), output.ToString());
         }
 
@@ -58,12 +58,12 @@ namespace Melmedex.Tests.P064
         {
             var output = new StringWriter();
             JournalRunner runner = SimulationHost.Start(output);
-            int failed = runner.Run(SimulationHost.System.Concat(SimulationHost.GeometryAttached()).Concat(new[]
+            int failed = SimulationHost.RunWithEditorErrors(runner, SimulationHost.System.Concat(SimulationHost.GeometryAttached()).Concat(new[]
             {
                 "Mechanical.ExitSimulationEditor Container=$model SaveDatabase=false",
                 "gui EditModelInReadOnlyMode select=$model",
                 "Mechanical.ExitSimulationEditor Container=$model SaveDatabase=false",
-            }));
+            }), output);
             // Offered only while no editor runs in normal mode.
             Assert.True(failed == 0 && !output.ToString().Contains("ID_MechanicalError"), output.ToString());
         }
