@@ -38,6 +38,37 @@ namespace Melmedex.Tests.P064
         }
 
         [Fact]
+        public void EditOnTheModelAndTheSetupShowsThemInTheOpenEditor()
+        {
+            var output = new StringWriter();
+            JournalRunner runner = SimulationHost.Start(output);
+            int failed = SimulationHost.RunWithEditorErrors(runner, SimulationHost.System.Concat(SimulationHost.GeometryAttached()).Concat(new[]
+            {
+                "Mechanical.AddSimulationBranches Container=$setup",
+                "gui EditModel select=$model",
+                "gui EditSetup select=$setup",
+                "Mechanical.ExitSimulationEditor Container=$model SaveDatabase=false",
+            }), output);
+            // The editor's failures are written out, not thrown.
+            Assert.True(failed == 0 && !output.ToString().Contains("ID_MechanicalError"), output.ToString());
+        }
+
+        [Fact]
+        public void EditInReadOnlyModeStartsTheEditorReadOnlyOnceTheNormalOneIsClosed()
+        {
+            var output = new StringWriter();
+            JournalRunner runner = SimulationHost.Start(output);
+            int failed = SimulationHost.RunWithEditorErrors(runner, SimulationHost.System.Concat(SimulationHost.GeometryAttached()).Concat(new[]
+            {
+                "Mechanical.ExitSimulationEditor Container=$model SaveDatabase=false",
+                "gui EditModelInReadOnlyMode select=$model",
+                "Mechanical.ExitSimulationEditor Container=$model SaveDatabase=false",
+            }), output);
+            // Offered only while no editor runs in normal mode.
+            Assert.True(failed == 0 && !output.ToString().Contains("ID_MechanicalError"), output.ToString());
+        }
+
+        [Fact]
         public void CancellingDeleteSolutionLeavesTheCells()
         {
             string output = Run("Cancel", out int failed);
