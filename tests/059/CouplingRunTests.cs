@@ -115,5 +115,50 @@ namespace Melmedex.Tests.P059
             // The result file the charts read stays after the run.
             Assert.Contains("value\tForce Transfer:RMS Change\t", File.ReadAllText(Directory.GetFiles(project, "scResult.scr*", SearchOption.AllDirectories).Single()));
         }
+
+        [Fact]
+        public void SolverSystemsLinkedToTheSetupByTheirCouplingDataAreUpdatedWithTheCouplingSolution()
+        {
+            Environment.SetEnvironmentVariable("MELMEDEX_INSTALL_DIR", Path.GetDirectoryName(new Uri(typeof(JournalRunner).Assembly.CodeBase).LocalPath));
+            var output = new StringWriter();
+            JournalRunner runner = HostRun.Start(output);
+            try
+            {
+                Assert.True(runner.Run(new[]
+                {
+                    "Schematic.CreateSystemFromTemplate Template=\"System Coupling\" -> sc",
+                    "Schematic.GetContainer System=$sc ComponentName=CouplingSolutionCellTemplate -> solution",
+                    "Schematic.GetComponent System=$sc Name=CouplingSetupCellTemplate -> setup",
+                    "Schematic.CreateSystemFromTemplate Template=CFX -> cfx",
+                    "Schematic.GetComponent System=$cfx Name=CFXPhysicsTemplate -> cfxsetup",
+                    "Schematic.CreateSystemFromTemplate Template=\"Static Structural\" -> structural",
+                    "Schematic.GetComponent System=$structural Name=Setup -> structuralsetup",
+                    "Schematic.CreateTransferConnection Source=$cfxsetup TransferName=SystemCouplingSetupData Target=$setup",
+                    "Schematic.CreateTransferConnection Source=$structuralsetup TransferName=SystemCouplingSetupData Target=$setup",
+                    "Schematic.GetCoupledClientContainers Container=$solution",
+                }) == 0, output.ToString());
+                // Each setup's coupling data (found under its data type) joined its system's solution to the coupling solution.
+                Assert.Matches(@"Clients = \[CFXResultsTemplate#\d+, SimulationSolutionCellTemplate#\d+\]", output.ToString());
+
+                // The coupled update runs the service and both solutions' coupled updates; CFX writes no solver input without
+                // the pre-processor's licence, the service ends, and stopping the clients fails at CFX, which has no
+                // StopWithCoupling.
+                Assert.Equal(1, runner.Run(new[]
+                {
+                    "Schematic.GetContainer System=$sc ComponentName=CouplingSetupCellTemplate -> setupcontainer",
+                    "MultiphysicsCoupling.UpdateSetup Container=$setupcontainer",
+                    "Schematic.GetComponent System=$sc Name=CouplingSolutionCellTemplate -> cell",
+                    "Schematic.UpdateComponent Component=$cell",
+                }));
+                Assert.Contains("CFXSolutionContainer.StopWithCoupling", output.ToString());
+                string project = runner.Session.Project.FileManager.RootDirectory;
+                Assert.Contains("Shutdown: Normal", File.ReadAllText(Directory.GetFiles(project, "scLog.scl*", SearchOption.AllDirectories).Single()));
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("MELMEDEX_INSTALL_DIR", null);
+                runner.Exit();
+            }
+        }
     }
 }

@@ -14,7 +14,7 @@ namespace Melmedex.Addins.Infrastructure.Xml.TemplatesLoader
     ///   &lt;ComponentTemplate Name=".." CreatingCommand="type" UpdateCommand="type" ... OutputTypes="a b"&gt;
     ///     &lt;Input Type=".." Count="1"/&gt; &lt;QuickHelp State=".." Id=".."/&gt;
     ///   &lt;/ComponentTemplate&gt;
-    ///   &lt;SystemTemplate Name=".." Abbreviation=".." DefaultSystemName=".."&gt;
+    ///   &lt;SystemTemplate Name=".." Abbreviation=".." DefaultSystemName=".." [Physics Solver PhysicsType AnalysisType]=".."&gt;
     ///     &lt;Component Name="shown name" Template="component template name"/&gt; ...
     ///   &lt;/SystemTemplate&gt;
     /// &lt;/Templates&gt;
@@ -55,6 +55,8 @@ namespace Melmedex.Addins.Infrastructure.Xml.TemplatesLoader
                     .SetDefaultSystemName((string)s.Attribute("DefaultSystemName"));
                 if (s.Attribute("Physics") != null)
                     record.SetPhysics(((string)s.Attribute("Physics")).Split(','));
+                foreach (string property in new[] { "Solver", "PhysicsType", "AnalysisType" })
+                    if (s.Attribute(property) != null) record.Properties[property] = (string)s.Attribute(property);
                 XElement[] components = s.Elements("Component").ToArray();
                 record.AddComponentGroup(components.Select(x => (string)x.Attribute("Name")).ToArray(), components.Select(x => (string)x.Attribute("Template")).ToArray());
                 data.Systems.Add(record);
