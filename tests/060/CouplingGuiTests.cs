@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Threading.Tasks;
@@ -213,6 +214,27 @@ namespace Melmedex.Tests.P060
 
             Run("gui DeleteDataTransfer view=Data select=\"Data Transfer\"");
             Assert.Equal("Data Transfer:2", runner.Session.Project.GetDataReferencesByType(setup, "DataTransfer").Single().Name);
+        }
+
+        [Fact]
+        public void ADataTransfersSettingIsEditedInItsCellOfTheDetailView()
+        {
+            DataContainerReference setup = runner.Session.Project.GetContainersByType("Melmedex.MultiphysicsCoupling.Core.Addin:Setup").Single();
+            Run("gui EditCouplingSetup select=$setup", "gui \"Create Data Transfer\" view=Data select=\"Data Transfers\"");
+            // The transfer is selected in the outline (the host publishes the view's selection): the detail view shows it.
+            var outline = (Melmedex.UI.Views.TableView)Workspace.Default.GetView("Data", false);
+            var tree = (Melmedex.UI.Views.TreeTableAdapter)outline.TableModel;
+            outline.Selected.Clear();
+            IEnumerable<Melmedex.UI.Views.TreeNodeInfo> Nodes(Melmedex.UI.Views.TreeModel model, IEnumerable<Melmedex.UI.Views.TreeNodeInfo> nodes) =>
+                nodes.SelectMany(n => new[] { n }.Concat(Nodes(model, model.GetChildren(n))));
+            outline.Selected.Add(Nodes(tree.TreeModel, tree.TreeModel.GetRoots(tree.TreeContext)).Single(n => n.DisplayText == "Data Transfer").Tag);
+            UIManager.Instance.EventManager.Publish(new UISelectionEvent(outline, UISelectionChange.Replace));
+
+            // Typing in the RMS Convergence Target cell (under Data Transfer Control, expanded) sets the transfer's settings.
+            var detail = (Melmedex.UI.Views.TreeTableModel)((Melmedex.UI.Views.TableView)Workspace.Default.GetView("Property", false)).TableModel;
+            Assert.True(detail.SetCellData(Nodes(detail, detail.GetRoots(null)).Single(n => n.DisplayText == "RMS Convergence Target"), 0, "0.005"));
+            DataReference settings = runner.Session.Project.GetDataReferencesByType(setup, "DataTransferSettings").Single();
+            Assert.Equal(0.005, (double)runner.Session.Project.GetProperty(settings, "ConvergenceTarget"));
         }
     }
 }

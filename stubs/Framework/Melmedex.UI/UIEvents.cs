@@ -50,7 +50,8 @@ namespace Melmedex.UI
 
         public UISelectionEvent(View view, UISelectionChange change)
         {
-            Name = "Selection";
+            Name = "Selection Changed";
+            Topic = "SELECTION";
             View = view;
             this.change = change;
         }
