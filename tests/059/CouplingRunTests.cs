@@ -141,8 +141,8 @@ namespace Melmedex.Tests.P059
                 Assert.Matches(@"Clients = \[CFXResultsTemplate#\d+, SimulationSolutionCellTemplate#\d+\]", output.ToString());
 
                 // The coupled update runs the service and both solutions' coupled updates; CFX writes no solver input without
-                // the pre-processor's licence, the service ends, and stopping the clients fails at CFX, which has no
-                // StopWithCoupling.
+                // the pre-processor's licence, the service ends, both clients are stopped, and the run is taken as the
+                // service's unexpected end (the start has no channel for its shutdown code).
                 Assert.Equal(1, runner.Run(new[]
                 {
                     "Schematic.GetContainer System=$sc ComponentName=CouplingSetupCellTemplate -> setupcontainer",
@@ -150,7 +150,7 @@ namespace Melmedex.Tests.P059
                     "Schematic.GetComponent System=$sc Name=CouplingSolutionCellTemplate -> cell",
                     "Schematic.UpdateComponent Component=$cell",
                 }));
-                Assert.Contains("CFXSolutionContainer.StopWithCoupling", output.ToString());
+                Assert.Contains("The SC Service crashed or ended unexpectedly", output.ToString());
                 string project = runner.Session.Project.FileManager.RootDirectory;
                 Assert.Contains("Shutdown: Normal", File.ReadAllText(Directory.GetFiles(project, "scLog.scl*", SearchOption.AllDirectories).Single()));
             }

@@ -388,6 +388,8 @@ namespace Melmedex.Tests.P088
             finally
             {
                 Melmedex.UI.UIManager.IsRunningInteractively = interactive;
+                // The wizard's panels started the process's browser and its channel: stopped as the renderer's end stops them.
+                Melmedex.ACT.Core.UI.BrowserConnector.StopBrowserExecutable();
             }
             var extension = ApplicationRepository.GetApplication("Project").ApplicationContext.Extensions.Single(e => string.Equals(e.UniqueId, PipelineGuid, StringComparison.OrdinalIgnoreCase));
             Assert.Equal(new object[] { "show Start", "show Finish", "show Start" }, ((System.Collections.IEnumerable)extension.ScriptScope.GetVariable("wizard_steps")).Cast<object>());

@@ -78,15 +78,20 @@ namespace Melmedex.Tests.P090
             File.WriteAllText(Path.Combine(rom, "temp.txt"), "0 0 10 20\n10 0 30 40\n");
         }
 
+        private HostApplication _host;
+
+        /// <summary>The registry of applications is the process's: the test's "Project" application leaves it with the
+        /// test, so that a later session's own "Project" application (088's) is the one registered.</summary>
         public void Dispose()
         {
             Directory.Delete(_folder, true);
+            if (_host != null && ApplicationRepository.GetApplication(_host.ContextName) == _host) ApplicationRepository.UnregisterApplication(_host);
         }
 
         /// <summary>Starts the host's ACT core and the ROMViewer application in it, as the launcher does.</summary>
         private ApplicationController StartViewer()
         {
-            var host = new HostApplication();
+            var host = _host = new HostApplication();
             var manager = new GeneralManager(host) { SearchExtensions = false };
             host.Manager = manager;
             manager.Initialize();
