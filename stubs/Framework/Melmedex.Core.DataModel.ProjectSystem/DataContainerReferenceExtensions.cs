@@ -21,7 +21,7 @@ namespace Melmedex.Core.DataModel.ProjectSystem
             if (type == null)
                 throw new MissingMethodException(containerType, method);
             var command = (CommandAttribute)Attribute.GetCustomAttribute(type, typeof(CommandAttribute));
-            string name = command == null ? method : command.Name ?? type.Name;
+            string name = command == null ? method : command.Name ?? DocumentCommandAttribute.NameOf(type);
             if (command != null && command.Namespace != null) name = command.Namespace + "." + name;
             context.InvokeAsync(name, arguments).Wait();
         }
