@@ -433,13 +433,13 @@ namespace Melmedex.IceUtils
                         }
                         else if (line == "REFRESH_INPUT_DONE")
                         {
-                            _waiting.Set();
                             _refreshInput = true;
+                            _waiting.Set();
                         }
                         else if (line == "REFRESH_INPUT_CANCELED")
                         {
-                            _waiting.Set();
                             _refreshInput = false;
+                            _waiting.Set();
                         }
                         else if (line == "ICEPAK_BUSY")
                         {

@@ -99,9 +99,12 @@ namespace Melmedex.Tests.P003
                 Assert.True(session.Invoke<bool>("MAPDL.IsMelmedexRunning", "IsRunning", "Container", container));
                 Assert.Throws<Melmedex.Core.Commands.ApplicationBusyException>(() => session.Invoke("MAPDL.UpdateSetup_", "Container", container));
 
+                System.Guid connection = session.Setup(container).ConnectionGuid;
                 session.Invoke("MAPDL.Exit", "Container", container);
 
                 Assert.False(session.Invoke<bool>("MAPDL.IsMelmedexRunning", "IsRunning", "Container", container));
+                // The exit handler drops the connection on its own thread: waited for, so that unloading the add-in does not read the connections meanwhile.
+                for (int wait = 0; wait < 200 && Melmedex.MELMEDEX.Commands.Connection.GetConnection(connection) != null; wait++) System.Threading.Thread.Sleep(50);
                 Assert.Contains("LENGTH = 10", File.ReadAllText(Path.Combine(session.WorkingDirectory(container), "file.log")));
             }
         }

@@ -53,31 +53,32 @@ namespace Melmedex.Tests.P077
         }
     }
 
-    public class BrowserTests
+    public class BrowserTests : IDisposable
     {
-        private static int _port;
-        private static readonly BrowserHost Host = new BrowserHost();
+        private readonly BrowserHost Host = new BrowserHost();
+        private TcpChannel _channel;
 
         /// <summary>
         /// Publishes the host on a remoting channel of this process, as the ACT core's
         /// BrowserConnector does, and returns the port the browser is told.
         /// </summary>
-        private static int Publish()
+        private int Publish()
         {
-            lock (Host)
-            {
-                if (_port == 0)
-                {
-                    IDictionary props = new Hashtable { ["port"] = 0, ["name"] = "ACTBrowserContainer" };
-                    var serverProvider = new BinaryServerFormatterSinkProvider { TypeFilterLevel = TypeFilterLevel.Full };
-                    var channel = new TcpChannel(props, new BinaryClientFormatterSinkProvider(), serverProvider);
-                    ChannelServices.RegisterChannel(channel, false);
-                    _port = new Uri(((ChannelDataStore)channel.ChannelData).ChannelUris[0]).Port;
-                    RemotingServices.Marshal(Host, "ACTBrowserContainer.rem", typeof(IACTBrowserHost));
-                }
-                Host.Registered = new ManualResetEventSlim();
-                return _port;
-            }
+            IDictionary props = new Hashtable { ["port"] = 0, ["name"] = "ACTBrowserContainer" };
+            var serverProvider = new BinaryServerFormatterSinkProvider { TypeFilterLevel = TypeFilterLevel.Full };
+            _channel = new TcpChannel(props, new BinaryClientFormatterSinkProvider(), serverProvider);
+            ChannelServices.RegisterChannel(_channel, false);
+            RemotingServices.Marshal(Host, "ACTBrowserContainer.rem", typeof(IACTBrowserHost));
+            return new Uri(((ChannelDataStore)_channel.ChannelData).ChannelUris[0]).Port;
+        }
+
+        /// <summary>The channel and the published host are the process's: the ACT core's own browser takes them next.</summary>
+        public void Dispose()
+        {
+            if (_channel == null) return;
+            _channel.StopListening(null);
+            RemotingServices.Disconnect(Host);
+            ChannelServices.UnregisterChannel(_channel);
         }
 
         private static string BrowserExecutable
