@@ -71,6 +71,8 @@ namespace Melmedex.ACT.Browser
       {
         if (parent.HasExited)
           break;
+        // Mono returns from WaitForExit at once for a process that is not its child.
+        Thread.Sleep(1000);
       }
       Controller.Close();
     }

@@ -30,6 +30,19 @@ namespace Melmedex.Tests.P051
             Directory.Delete(input, true);
         }
 
+        // The program's exit thread drops its connection; the test waits for it, so that the next Close does not
+        // read the connections while that thread changes them.
+        private void ExitProgram()
+        {
+            Guid connection = ConnectionGuid;
+            IceConnector connector = IceLauncher.GetConnection(connection);
+            Run("Exit Container=$setup");
+            // Waiting on the process also raises its exit event where no thread has raised it yet.
+            Assert.True(connector.RunningProcess.WaitForExit(30000));
+            for (int wait = 0; wait < 600 && IceLauncher.GetConnection(connection) != null; wait++) System.Threading.Thread.Sleep(50);
+            Assert.Null(IceLauncher.GetConnection(connection));
+        }
+
         private void Run(params string[] lines)
         {
             int failed = runner.Run(lines);
@@ -76,8 +89,7 @@ namespace Melmedex.Tests.P051
             Assert.Equal(new[] { "chip 4", "regulator 2.5" }, File.ReadAllLines(Path.Combine(ProjectDirectory, "model")));
             Assert.Contains("IcepakBusy = False", output.ToString());
 
-            Run("Exit Container=$setup");
-            Assert.True(connector.RunningProcess.WaitForExit(10000));
+            ExitProgram();
             Assert.False(IceLauncher.IsIcepakRunning(ConnectionGuid));
         }
 
@@ -99,7 +111,7 @@ namespace Melmedex.Tests.P051
             Assert.Contains("UpdateState = Succeeded", output.ToString());
             Assert.Contains("State = UpToDate", output.ToString());
             Assert.Equal(new[] { "chip 2", "regulator 1.25" }, File.ReadAllLines(Path.Combine(ProjectDirectory, "IcepakProj.cfd.dat")));
-            Run("Exit Container=$setup");
+            ExitProgram();
         }
     
         [Fact]
@@ -113,7 +125,7 @@ namespace Melmedex.Tests.P051
             Assert.Equal(Melmedex.ProjectSchematic.State.UpdateRequired, state.SetupState);
             Assert.Equal(Melmedex.ProjectSchematic.State.UpdateRequired, state.SolutionState);
             Assert.False(File.Exists(Path.Combine(ProjectDirectory, "IcepakProj.cfd.dat")));
-            Run("Exit Container=$setup");
+            ExitProgram();
         }
     }
 }

@@ -53,8 +53,11 @@ namespace Melmedex.Tests.P052
         private void ExitProgram()
         {
             Guid connection = ConnectionGuid;
+            IceConnector connector = IceLauncher.GetConnection(connection);
             Run("Exit Container=$setup");
-            for (int wait = 0; wait < 200 && IceLauncher.GetConnection(connection) != null; wait++) System.Threading.Thread.Sleep(50);
+            // Waiting on the process also raises its exit event where no thread has raised it yet.
+            Assert.True(connector.RunningProcess.WaitForExit(30000));
+            for (int wait = 0; wait < 600 && IceLauncher.GetConnection(connection) != null; wait++) System.Threading.Thread.Sleep(50);
             Assert.Null(IceLauncher.GetConnection(connection));
         }
 

@@ -91,6 +91,7 @@ namespace Melmedex.ACT.Core.UI
             }
 
             _process = null;
+            _browserHost.Registered = false;
 
             if (_serverChannel != null)
             {
