@@ -506,7 +506,7 @@ namespace Melmedex.DesignXplorer.DataModel
       o1.AllowPromoteRow = true;
       o1.HasUpdateOrder = true;
       AddSheet(o1);
-      CreateParametricVariablesForParametricTable(context, tableRef, createOutputsDerivedParameters: true);
+      CreateParametricVariablesForParametricTable(context, tableRef);
       o1.TriggerRefreshPropertyValues(); // force read of output parameters table
       // The design points table is added directly rather than wrapped in PresentationSheetInfo
       // like the two matrices.

@@ -536,13 +536,13 @@ namespace Melmedex.DesignXplorer.DataModel
                             // The bound is assigned only when it actually changes, so an unchanged
                             // limit does not touch the spec.
                             if (intspec.Min == null || (int)intspec.Min != newvalue)
-                                (intspec as Core.DataSpecs.NumberSpec<int>).Min = newvalue;
+                                intspec.Min = newvalue;
                         }
 
                         if (tempprop.Attributes.Contains("max") && int.TryParse(tempprop.Attributes["max"].ToString(), out newvalue))
                         {
                             if (intspec.Max == null || (int)intspec.Max != newvalue)
-                                (intspec as Core.DataSpecs.NumberSpec<int>).Max = newvalue;
+                                intspec.Max = newvalue;
                         }
 
                         //update default value

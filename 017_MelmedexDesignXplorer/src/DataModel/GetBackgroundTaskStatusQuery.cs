@@ -38,7 +38,7 @@ namespace Melmedex.DesignXplorer.DataModel
             DataIdentifier taskId = DataIdentifier.Parse(taskInfo["TaskId"]);
             string containerTypeName = taskInfo["ContainerType"];
 
-            DataContainerReference container = context.Project.GetContainersByType(containerTypeName).FirstOrDefault(cr => cr.Name == taskId.Container);
+            DataContainerReference container = context.Project.GetContainersByType(containerTypeName).FirstOrDefault(cr => cr.Name == taskId.NameQualifier);
             if (container == null)
             {
                 Output.SetIfNotNull(IsComplete, true);

@@ -67,7 +67,7 @@ namespace Melmedex.DesignXplorer.DataModel
         public GoodnessOfFitDataObject(string name, DataObjectContainer container)
             : base(name, container)
         {
-            EventManager.FrameworkInstance.SubscribeData(this, "ParametricTable", null, null);
+            EventManager.FrameworkInstance.SubscribeData(this, "ParametricTable", (string)null, null);
         }
 
         private bool _stillAtPreviousVersion = false;

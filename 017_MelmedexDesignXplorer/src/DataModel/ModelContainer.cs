@@ -763,8 +763,8 @@ namespace Melmedex.DesignXplorer.DataModel
 							// Fix old files where the creation timestamp would be wrong:
 							// Criteria of type RangeMinimize(The criterion in DS) and SeekTarget(The constraint in DS)
 							// were not given their creation timestamp up until a bugfix in 14.5
-							if ((criterionDataObject.CreationTimeStamp == 0) && (criterionDataObject.ObjectiveType != DXAPIOptim.enumOptimizationObjectiveType.RangeMinimize)
-								&& (criterionDataObject.ConstraintType != DXAPIOptim.enumOptimizationConstraintType.SeekTarget))
+							if ((criterionDataObject.CreationTimeStamp == 0) && (criterionDataObject.ObjectiveType != DXAPIOptim.enumGoalType.RangeMinimize)
+								&& (criterionDataObject.ConstraintType != DXAPIOptim.enumConstraintType.SeekTarget))
 							{
 								criterionDataObject.CreationTimeStamp = nextTimeStamp++;
 							}
@@ -1449,8 +1449,8 @@ namespace Melmedex.DesignXplorer.DataModel
 						oGoalObj.TriggerRefreshPropertyValues();
 						// This test holds for every criterion except one that is both
 						// RangeMinimize and SeekTarget.
-						if ((oGoalObj.ObjectiveType != DXAPIOptim.enumOptimizationObjectiveType.RangeMinimize)
-							|| (oGoalObj.ConstraintType != DXAPIOptim.enumOptimizationConstraintType.SeekTarget))
+						if ((oGoalObj.ObjectiveType != DXAPIOptim.enumGoalType.RangeMinimize)
+							|| (oGoalObj.ConstraintType != DXAPIOptim.enumConstraintType.SeekTarget))
 						{
 							if (oGoalObj.CreationTimeStamp == 0) // Criterion is new, give it a timestamp
 							{

@@ -2595,7 +2595,7 @@ namespace Melmedex.DesignXplorer.DataModel
                 properties = context.Project.GetProperties(GetDataReference());
             }
 
-            foreach (string name in GetApplicableMembers(TypeSpec, GetDataReference(), null, context))
+            foreach (string name in GetApplicableMembers((TypeSpec)TypeSpec, GetDataReference(), null, context))
             {
                 dataAccumulator.AddData(DataKeys.BuildKey(key, name),
                     properties[name], true);

@@ -715,7 +715,7 @@ namespace Melmedex.DesignXplorer.DataModel
                 case "ConstraintHandling":
                     lock (Addin.Locker)
                     {
-                        AdaptedObject.ConstraintHandling = (int)propertyValue;
+                        AdaptedObject.ConstraintHandling = (enumConstraintHandlingType)(int)propertyValue;
                     }
                     break;
                 case "TradeOff":

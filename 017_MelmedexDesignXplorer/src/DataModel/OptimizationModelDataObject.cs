@@ -1892,7 +1892,7 @@ namespace Melmedex.DesignXplorer.DataModel
 			int paramOptimCount = parameterOptimObjSet.Count;
 			for (int i = 0; i < paramOptimCount; i++)
 			{
-				IDXGoal goal = parameterOptimObjSet.get_Item(i) as IDXGoal;
+				IDXGoal goal = parameterOptimObjSet[i] as IDXGoal;
 				OptimizationCriterionDataObject critDO;
 				using (((IWriteLockContainer)context).ContainerWriteLock(this.Container.ContainerReference))
 				{

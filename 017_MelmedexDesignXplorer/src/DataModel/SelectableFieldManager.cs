@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Melmedex.Core.DataModel.DataObjects;
 using System.IO;
+using Melmedex.Rom.Data;
 using Melmedex.DesignXplorer.ParameterManager;
 using System.Text.RegularExpressions;
 using Melmedex.Utilities;

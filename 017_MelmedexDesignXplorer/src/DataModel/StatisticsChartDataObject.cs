@@ -148,7 +148,7 @@ namespace Melmedex.DesignXplorer.DataModel
 
             // add secondary axis
             YRightAxis = AddSecondaryAxisToChartXY.InvokeAndWait(context, Chart,
-                Melmedex.Graphics.Data.RenderStyle.Axis.AxisSide.Right,
+                Melmedex.Graphics.Data.RenderStyle.Axis.YRight,
                 Message.Format("Cumulative Distribution [%]"));
 
             // get axis references and set properties

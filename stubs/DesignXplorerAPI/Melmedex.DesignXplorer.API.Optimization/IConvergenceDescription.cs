@@ -21,5 +21,7 @@ namespace Melmedex.DesignXplorer.API.Optimization
         string get_CurveLabel(int idxCurve);
 
         enumCurveType get_CurveType(int idxCurve);
+
+        Melviren.ComponentSystem.IListCpp IndexOfCurvesSupportingFeasibility { get; }
     }
 }

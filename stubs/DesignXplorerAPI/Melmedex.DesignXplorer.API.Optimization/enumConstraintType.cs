@@ -34,6 +34,7 @@ namespace Melmedex.DesignXplorer.API.Optimization
         Between = InsideBounds,
         Interval = InsideBounds,
         eCT_Window = InsideBounds,
-        BetweenOrBelow
+        BetweenOrBelow,
+        SeekTarget
     }
 }

@@ -31,6 +31,7 @@ namespace Melmedex.DesignXplorer.API.Optimization
         SEEK = SeekTarget,
         TargetValue = SeekTarget,
         eGT_Target = SeekTarget,
-        eObjectiveSeek = SeekTarget
+        eObjectiveSeek = SeekTarget,
+        RangeMinimize
     }
 }

@@ -11,6 +11,12 @@ namespace Melmedex.Core.Units
             return CompareTo((Quantity)obj);
         }
 
+        /// <summary>A quantity given as text ("1 [m]"), as a spec's bounds hold it.</summary>
+        public static explicit operator Quantity(string text)
+        {
+            return text == null ? null : new Quantity(text);
+        }
+
         /// <summary>The value and unit as text, the value written for the format provider given.</summary>
         public string ToString(IFormatProvider provider)
         {
