@@ -18,7 +18,7 @@ namespace Melmedex.DesignXplorer.Commands
     [DataEntityMethodForJournaling("Melmedex.DesignXplorer.Commands.Addin:ResponseSurface", "ResponseSurfaceModel", "CreateChart")]
     [DataEntityMethodForJournaling("Melmedex.DesignXplorer.Commands.Addin:Correlation", "CorrelationModel", "CreateChart")]
     [DataEntityMethodForJournaling("Melmedex.DesignXplorer.Commands.Addin:DOE", "DOEModel", "CreateChart")]
-    public partial class CreateChartCommand
+    public partial class CreateChartCommand : ICommand
     {
         /// <summary>Runs the command as its invoker does (callers name the command).</summary>
         public static DataReference InvokeAndWait(IProtectedContext context, DataReference Model, System.String DisplayText, System.Object ChartType, DataReference ResponsePoint = null)

@@ -15,7 +15,7 @@ namespace Melmedex.DesignXplorer.Commands
        Namespace = "Parameters",
        Exposure = Melmedex.Core.DataSpecs.ExposureLevel.Hard)]
     [Melmedex.Core.Commands.DataEntityMethodForJournaling("Melmedex.DesignXplorer.Commands.Addin:Evaluate", "GoodnessOfFit", "CreateChart")]
-    public class CreateGoodnessOfFitChartCommand
+    public class CreateGoodnessOfFitChartCommand : ICommand
     {
         /// <summary>Runs the command as its invoker does (callers name the command).</summary>
         public static DataReference InvokeAndWait(IProtectedContext context, DataReference GoodnessOfFit, string DisplayText, object ChartType)

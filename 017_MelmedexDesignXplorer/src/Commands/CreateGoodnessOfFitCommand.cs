@@ -36,7 +36,7 @@ namespace Melmedex.DesignXplorer.Commands
         Namespace = "Parameters",
         Exposure = ExposureLevel.Hidden), ]
     [DataEntityMethodForJournaling("Melmedex.DesignXplorer.Commands.Addin:ResponseSurface", "ResponseSurfaceModel", "CreateGoodnessOfFit")]
-    public class CreateGoodnessOfFitCommand
+    public class CreateGoodnessOfFitCommand : ICommand
     {
         /// <summary>Runs the command as its invoker does (callers name the command).</summary>
         public static DataReference InvokeAndWait(IProtectedContext context, DataReference Model, string DisplayText = null, Dictionary<DataReference, string> ParameterValues = null)

@@ -6,7 +6,7 @@ using Locale = Melmedex.Core.Locale;
 namespace Melmedex.DesignXplorer.Commands
 {
     [Command("CreateParameterStatistics", Namespace = "Parameters", Exposure = ExposureLevel.Public)]
-    public class CreateParameterStatisticsCommand
+    public class CreateParameterStatisticsCommand : ICommand
     {
         /// <summary>Runs the command as its invoker does (callers name the command).</summary>
         public static DataReference InvokeAndWait(IProtectedContext context, DataReference Model, DataReference Parameter, string Name)

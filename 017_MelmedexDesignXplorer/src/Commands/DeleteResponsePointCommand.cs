@@ -31,7 +31,7 @@ namespace Melmedex.DesignXplorer.Commands
     /// </example>
     [Command("DeleteResponsePoint", Namespace = "Parameters", Exposure = ExposureLevel.Undocumented)]
     [DataEntityMethodForJournaling("Melmedex.DesignXplorer.Commands.Addin:ResponseSurface", "ResponseSurfaceModel", "DeleteResponsePoints")]
-    public class DeleteResponsePointCommand
+    public class DeleteResponsePointCommand : ICommand
     {
         /// <summary>Runs the command as its invoker does (callers name the command).</summary>
         public static void InvokeAndWait(IProtectedContext context, DataReference Model, object ResponsePoints)

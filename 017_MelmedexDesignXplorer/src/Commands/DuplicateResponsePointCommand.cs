@@ -14,7 +14,7 @@ namespace Melmedex.DesignXplorer.Commands
     [Command("DuplicateResponsePoint", Namespace = "Parameters",
         Exposure = Melmedex.Core.DataSpecs.ExposureLevel.Public)]
     [DataEntityMethodForJournaling("Melmedex.DesignXplorer.Commands.Addin:ResponseSurface", "ResponseSurfaceModel", "DuplicateResponsePoint")]
-    public class DuplicateResponsePointCommand
+    public class DuplicateResponsePointCommand : ICommand
     {
         /// <summary>Runs the command as its invoker does (callers name the command).</summary>
         public static DataReference InvokeAndWait(IProtectedContext context, DataReference Model, DataReference ResponsePoint, DataReference TargetModel, bool? DuplicateCharts, string DisplayText)

@@ -52,7 +52,7 @@ namespace Melmedex.DesignXplorer.Commands
   [DataEntityMethodForJournaling("Melmedex.DesignXplorer.Commands.Addin:DOE", "DistributionChart", "ExportData")]
   [DataEntityMethodForJournaling("Melmedex.DesignXplorer.Commands.Addin:Evaluate", "ParametricTable", "ExportData")]
   [CommandAttributeExtension("Melmedex.Core.CodeGeneration.AttributeAdd:26")]
-  public class ExportDataCommand : ExportCommandBaseClass
+  public class ExportDataCommand : ExportCommandBaseClass, ICommand
   { 
     /// <summary>
     /// The entity containing the data to export.

@@ -4,7 +4,7 @@ namespace Melmedex.DesignXplorer.Commands
 {
     [Melmedex.Core.Commands.Command("ImportFile", Namespace = "Parameters", Exposure = Melmedex.Core.DataSpecs.ExposureLevel.Protected)]
     [Melmedex.Core.DataModel.ProjectSystem.DataContainerMethodForJournaling("Melmedex.DesignXplorer.Commands.Addin:ReducedOrderModel", "ImportFile")]
-    public partial class ImportROMCommand
+    public partial class ImportROMCommand : Melmedex.Core.Commands.ICommand
     {
         [Melmedex.Core.Commands.Parameter]
         public Core.DataModel.ProjectSystem.DataContainerReference Container;

@@ -12,7 +12,7 @@ using Melmedex.Core.DataModel.DataObjects;
 namespace Melmedex.DesignXplorer.Commands
 {
     [ Melmedex.Core.Commands.Command( "RunEvaluation" , Namespace = "Parameters" , Exposure = Melmedex.Core.DataSpecs.ExposureLevel.Usable ) ]
-    public partial class RunEvaluationCommand
+    public partial class RunEvaluationCommand : ICommand
     {
         /// <summary>Runs the command as its invoker does (callers name the command).</summary>
         public static Melmedex.Core.DataModel.DataReference InvokeAndWait(Melmedex.Core.Commands.IProtectedContext context, Melmedex.Core.DataModel.DataReference Evaluation)

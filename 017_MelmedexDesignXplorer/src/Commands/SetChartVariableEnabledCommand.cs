@@ -13,7 +13,7 @@ namespace Melmedex.DesignXplorer.Commands
     [Command("SetChartVariableEnabled", Namespace = "Parameters")]
     [DataEntityMethodForJournaling("Melmedex.DesignXplorer.Commands.Addin:Evaluate", "CorrelationScatterChart", "EnableVariable")]
     [DataEntityMethodForJournaling("Melmedex.DesignXplorer.Commands.Addin:Evaluate", "ConvergenceCriteriaChart", "EnableVariable")]
-    public class SetChartVariableEnabledCommand
+    public class SetChartVariableEnabledCommand : ICommand
     {
         /// <summary>
         /// Enable or disable a variable in a chart. This command is currently limited to the CorrelationScatter chart,

@@ -14,7 +14,7 @@ namespace Melmedex.DesignXplorer.Commands
     /// </summary>
     [Command("SetChartVariablesEnabled", Namespace = "Parameters")]
     [DataEntityMethodForJournaling("Melmedex.DesignXplorer.Commands.Addin:Evaluate", "ConvergenceCriteriaChart", "EnableVariables")]
-    public class SetChartVariablesEnabledCommand
+    public class SetChartVariablesEnabledCommand : ICommand
     {
         /// <summary>Runs the command as its invoker does (callers name the command).</summary>
         public static void InvokeAndWait(IProtectedContext context, DataReference Chart, List<DataReference> Variables, bool IsEnabled)

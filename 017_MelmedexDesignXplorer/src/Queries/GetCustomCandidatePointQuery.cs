@@ -16,7 +16,7 @@ namespace Melmedex.DesignXplorer.Queries
     /// </summary>
     [Query("GetCustomCandidatePoint", Namespace = "Parameters")]
     [DataEntityMethodForJournaling("Melmedex.DesignXplorer.Commands.Addin:Optimization", "OptimizationModel", "GetCustomCandidatePoint")]
-    public class GetCustomCandidatePointQuery : GetPointBaseQuery
+    public class GetCustomCandidatePointQuery : GetPointBaseQuery, IQuery
     {
         /// <summary>
         /// Parent Optimization model.

@@ -17,7 +17,7 @@ namespace Melmedex.DesignXplorer.Commands.Reporting
     /// Add Correlation Section to report for a given report authoring context using arguments
     /// </summary>
     [Command("GenerateCorrelationReport")]
-    public class GenerateCorrelationReportCommand : GenerateReportBaseClass
+    public class GenerateCorrelationReportCommand : GenerateReportBaseClass, ICommand
     {
         /// <summary>
         /// Authors the report section for a model correlation.

@@ -19,7 +19,7 @@ namespace Melmedex.DesignXplorer.Commands.Reporting
     /// Command to generate the Optimization Report section.
     /// </summary>
     [Command("GenerateOptimizationReport")]
-    public class GenerateOptimizationReportCommand : GenerateReportBaseClass
+    public class GenerateOptimizationReportCommand : GenerateReportBaseClass, ICommand
     {
         /// <summary>
         /// Set while building the objectives table and read by GetGoalValues, so the objectives

@@ -21,7 +21,7 @@ namespace Melmedex.DesignXplorer.Commands.Reporting
     /// Callback command to build the reporting data of a Response Surface component.
     /// </summary>
     [Command("GenerateResponseSurfaceReport")]
-    public class GenerateResponseSurfaceReportCommand : GenerateReportBaseClass
+    public class GenerateResponseSurfaceReportCommand : GenerateReportBaseClass, ICommand
     {
         protected override void PopulateComponentSection(IFullContext context, DataReference component, ModelDataObject modelObject, ReportSection section)
         {
