@@ -22,6 +22,7 @@ namespace Melmedex.Tests.P063
                 "Mechanical.ResetModel Container=$model",
                 "Mechanical.CleanSolution Container=$solution",
                 "Mechanical.CleanContainer Container=$model",
+                "Mechanical.DeletingContainer Container=$results",
             }));
             Assert.True(failed == 0, output.ToString());
             var project = runner.Session.Project;

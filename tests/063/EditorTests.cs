@@ -1,5 +1,6 @@
 using System.IO;
 using System.Linq;
+using Melmedex.Core.DataModel;
 using Melmedex.Host;
 using Xunit;
 
@@ -44,6 +45,39 @@ namespace Melmedex.Tests.P063
             Assert.Contains("Unable to save database as", output.ToString());
             Assert.Contains("body Upright solid", File.ReadAllText(file));
             Directory.Delete(Path.GetDirectoryName(file), true);
+        }
+
+        [Fact]
+        public void TheSolutionAndTheResultsAreEditedInTheOpenEditor()
+        {
+            var output = new StringWriter();
+            JournalRunner runner = SimulationHost.Start(output);
+            int failed = SimulationHost.RunWithEditorErrors(runner, SimulationHost.System.Concat(SimulationHost.GeometryAttached()).Concat(new[]
+            {
+                "Mechanical.AddSimulationBranches Container=$setup",
+                "Mechanical.EditSolution Container=$solution",
+                "Mechanical.EditResult Container=$results",
+                "Mechanical.ExitSimulationEditor Container=$model SaveDatabase=false",
+            }), output);
+            // The editor's failures (an analysis it does not hold) are written out, not thrown.
+            Assert.True(failed == 0 && !output.ToString().Contains("ID_MechanicalError"), output.ToString());
+        }
+
+        [Fact]
+        public void TheGeometrysPreviewInTheOpenEditorAssemblesTheModelAsAPreview()
+        {
+            // With no editor open, the preview opens the database in batch mode with the licence required: refused.
+            var output = new StringWriter();
+            JournalRunner runner = SimulationHost.Start(output);
+            int failed = runner.Run(SimulationHost.System.Concat(SimulationHost.GeometryAttached().Take(8)).Concat(new[]
+            {
+                "Mechanical.PreviewGeometry Container=$model",
+                "Mechanical.ExitSimulationEditor Container=$model SaveDatabase=false",
+            }));
+            Assert.True(failed == 0, output.ToString());
+            var project = runner.Session.Project;
+            DataReference assembly = Assert.Single(project.GetDataReferencesByType(SimulationHost.Cell(runner, "SimulationModelCellTemplate"), "GeneralModelAssemblyProperties"));
+            Assert.True((bool)project.GetProperty(assembly, "LastAssemblyWasPreview"));
         }
 
         [Fact]

@@ -1,7 +1,9 @@
+using System;
 using System.IO;
 using System.Linq;
 using Melmedex.Host;
 using Melmedex.Tests.P063;
+using Melmedex.Utilities;
 using Xunit;
 
 namespace Melmedex.Tests.P064
@@ -66,6 +68,71 @@ namespace Melmedex.Tests.P064
             }), output);
             // Offered only while no editor runs in normal mode.
             Assert.True(failed == 0 && !output.ToString().Contains("ID_MechanicalError"), output.ToString());
+        }
+
+        [Fact]
+        public void EditOnTheSolutionAndTheResultsShowsThemInTheOpenEditor()
+        {
+            var output = new StringWriter();
+            JournalRunner runner = SimulationHost.Start(output);
+            int failed = SimulationHost.RunWithEditorErrors(runner, SimulationHost.System.Concat(SimulationHost.GeometryAttached()).Concat(new[]
+            {
+                "Mechanical.AddSimulationBranches Container=$setup",
+                "gui EditSolution select=$solution",
+                "gui EditResult select=$results",
+                "Mechanical.ExitSimulationEditor Container=$model SaveDatabase=false",
+            }), output);
+            Assert.True(failed == 0 && !output.ToString().Contains("ID_MechanicalError"), output.ToString());
+        }
+
+        [Fact]
+        public void DuplicateAllAnalysesIsOfferedOnAModelAnotherSharesDataFromAndIsRefusedAtTheLicenceCheck()
+        {
+            var output = new StringWriter();
+            JournalRunner runner = SimulationHost.Start(output);
+            Environment.SetEnvironmentVariable("MELMEDEX_PREF_ShowBetaOptions", "true");
+            try
+            {
+                int failed = SimulationHost.RunWithEditorErrors(runner, SimulationHost.System.Concat(SimulationHost.GeometryAttached()).Concat(new[]
+                {
+                    "Mechanical.ExitSimulationEditor Container=$model SaveDatabase=false",
+                    "Schematic.CreateSystemFromTemplate Template=\"Static Structural\" -> sys2",
+                    "Schematic.GetComponent System=$sys2 Name=Model -> modelCell2",
+                    "Schematic.CreateSharesConnection Component=$modelCell2 System=$sys2 SharedComponent=$modelCell SharedSystem=$sys",
+                    // Not offered on a shared model.
+                    "gui \"Duplicate All Analyses (Beta)\" select=$model select=$modelCell",
+                    "Schematic.DeleteSharesConnection Component=$modelCell2",
+                    "gui \"Duplicate All Analyses (Beta)\" select=$model select=$modelCell",
+                }), output);
+                Assert.True(failed == 2, output.ToString());
+                Assert.Contains("is not available for this selection", output.ToString());
+                Assert.Contains("failed to open the database: The Mechanical editor does not have a valid license", output.ToString());
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("MELMEDEX_PREF_ShowBetaOptions", null);
+            }
+        }
+
+        [Fact]
+        public void OpenSystemDirectoryShowsTheSystemsFolder()
+        {
+            var output = new StringWriter();
+            JournalRunner runner = SimulationHost.Start(output);
+            Environment.SetEnvironmentVariable("MELMEDEX_PREF_ShowBetaOptions", "true");
+            try
+            {
+                int opened = FileSystem.OpenedFolders.Count;
+                int failed = runner.Run(SimulationHost.System.Concat(new[] { "gui \"Open System Directory (Beta)\" select=$sys" }));
+                Assert.True(failed == 0 && FileSystem.OpenedFolders.Count == opened + 1, output.ToString());
+                string folder = FileSystem.OpenedFolders.Last();
+                Assert.True(Directory.Exists(folder));
+                Assert.Equal("dp0", Path.GetFileName(Path.GetDirectoryName(folder)));
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("MELMEDEX_PREF_ShowBetaOptions", null);
+            }
         }
 
         [Fact]

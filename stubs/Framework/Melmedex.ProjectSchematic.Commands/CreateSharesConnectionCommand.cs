@@ -7,7 +7,7 @@ namespace Melmedex.ProjectSchematic.Commands
 {
     /// <summary>
     /// Makes a cell share the cell of another system: the cell then stands for the other cell's container,
-    /// which its system holds too.
+    /// which its system holds too, and shares its data from the other cell.
     /// </summary>
     [Command("CreateSharesConnection", Namespace = "Schematic")]
     public partial class CreateSharesConnectionCommand : ICommand
@@ -24,6 +24,7 @@ namespace Melmedex.ProjectSchematic.Commands
             SystemEntity system = context.Project.Bind<SystemEntity>(System);
             system.ContainsContainers.Remove(cell.DataContainer);
             cell.DataContainer = shared.DataContainer;
+            cell.DataSharedFrom = SharedComponent;
             if (!system.ContainsContainers.Contains(shared.DataContainer)) system.ContainsContainers.Add(shared.DataContainer);
         }
 

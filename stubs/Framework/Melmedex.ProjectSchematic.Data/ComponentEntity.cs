@@ -27,6 +27,10 @@ namespace Melmedex.ProjectSchematic.Data
         [Spec]
         public DataReference System;
 
+        /// <summary>The cell whose data this cell shares (set by CreateSharesConnection), or null.</summary>
+        [Spec]
+        public DataReference DataSharedFrom;
+
         public SourceContainerDictionary Sources;
     }
 }
