@@ -1,6 +1,5 @@
 using System.IO;
 using System.Linq;
-using Melmedex.Core.DataModel;
 using Melmedex.Host;
 using Xunit;
 
@@ -64,7 +63,7 @@ namespace Melmedex.Tests.P063
         }
 
         [Fact]
-        public void TheGeometrysPreviewInTheOpenEditorAssemblesTheModelAsAPreview()
+        public void TheGeometrysPreviewInTheOpenEditorAttachesTheGeometrySoTheSetupsBranchesAreCreated()
         {
             // With no editor open, the preview opens the database in batch mode with the licence required: refused.
             var output = new StringWriter();
@@ -72,12 +71,11 @@ namespace Melmedex.Tests.P063
             int failed = runner.Run(SimulationHost.System.Concat(SimulationHost.GeometryAttached().Take(8)).Concat(new[]
             {
                 "Mechanical.PreviewGeometry Container=$model",
+                "Mechanical.AddSimulationBranches Container=$setup",
                 "Mechanical.ExitSimulationEditor Container=$model SaveDatabase=false",
             }));
+            // Without the geometry the branches are refused ("Geometry must be attached before branches can be created").
             Assert.True(failed == 0, output.ToString());
-            var project = runner.Session.Project;
-            DataReference assembly = Assert.Single(project.GetDataReferencesByType(SimulationHost.Cell(runner, "SimulationModelCellTemplate"), "GeneralModelAssemblyProperties"));
-            Assert.True((bool)project.GetProperty(assembly, "LastAssemblyWasPreview"));
         }
 
         [Fact]
