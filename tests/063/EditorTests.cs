@@ -47,6 +47,38 @@ namespace Melmedex.Tests.P063
         }
 
         [Fact]
+        public void TheSolutionAndTheResultsAreEditedInTheOpenEditor()
+        {
+            var output = new StringWriter();
+            JournalRunner runner = SimulationHost.Start(output);
+            int failed = SimulationHost.RunWithEditorErrors(runner, SimulationHost.System.Concat(SimulationHost.GeometryAttached()).Concat(new[]
+            {
+                "Mechanical.AddSimulationBranches Container=$setup",
+                "Mechanical.EditSolution Container=$solution",
+                "Mechanical.EditResult Container=$results",
+                "Mechanical.ExitSimulationEditor Container=$model SaveDatabase=false",
+            }), output);
+            // The editor's failures (an analysis it does not hold) are written out, not thrown.
+            Assert.True(failed == 0 && !output.ToString().Contains("ID_MechanicalError"), output.ToString());
+        }
+
+        [Fact]
+        public void TheGeometrysPreviewInTheOpenEditorAttachesTheGeometrySoTheSetupsBranchesAreCreated()
+        {
+            // With no editor open, the preview opens the database in batch mode with the licence required: refused.
+            var output = new StringWriter();
+            JournalRunner runner = SimulationHost.Start(output);
+            int failed = runner.Run(SimulationHost.System.Concat(SimulationHost.GeometryAttached().Take(8)).Concat(new[]
+            {
+                "Mechanical.PreviewGeometry Container=$model",
+                "Mechanical.AddSimulationBranches Container=$setup",
+                "Mechanical.ExitSimulationEditor Container=$model SaveDatabase=false",
+            }));
+            // Without the geometry the branches are refused ("Geometry must be attached before branches can be created").
+            Assert.True(failed == 0, output.ToString());
+        }
+
+        [Fact]
         public void AStartThatRequiresTheLicenceIsRefused()
         {
             var output = new StringWriter();
