@@ -1,10 +1,10 @@
 // Example of part 096, run from the repository: `dotnet build examples/096_LSDYNA/096_LSDYNA.csproj &&
-// mono examples/096_LSDYNA/bin/Debug/096_LSDYNA.exe [folder]`. It plays the structural editor: loads the LSDYNA
+// MONO_IOMAP=all mono examples/096_LSDYNA/bin/Debug/096_LSDYNA.exe [folder]`. It plays the structural editor: loads the LSDYNA
 // extension through the ACT core, builds a model of one quadratic tetrahedron, joins the extension's solver to an
 // explicit analysis, checks the analysis, solves it in the folder (a new temporary one by default) with the solver
-// programs' stand-in (stubs/LSDynaStandIn), reads the results back through the reader the solver names, solves it
-// again as MPP (in the folder's "mpp" folder), writes the files of a remote solve ("remote"), then solves a small
-// restart of it to a later end time (in the folder's "restart" folder) and a full restart (in "fullrestart"). The
+// programs' stand-in (stubs/LSDynaStandIn) with its results at 10 points (the output controls), reads them back
+// through the reader the solver names, solves it again as MPP in double precision (in the folder's "mpp" folder),
+// writes the files of a remote solve ("remote"), then solves a small restart of it to a later end time (in the folder's "restart" folder) and a full restart (in "fullrestart"). The
 // end time is set through its controller.
 using System;
 using System.IO;
@@ -82,6 +82,18 @@ internal static class Program
         solverType.OnActivateProperty(true, 0, 0, 0, 0);
         Console.WriteLine("Solver types: {0}", string.Join(", ", solverType.Options));
 
+        // The output controls: the results at 10 equally spaced points, the value shown once that is chosen.
+        var outputControls = (ISimPropertyGroup)solver.Properties.GetByName("Output Controls");
+        var resultsAt = (SimProperty)outputControls.Properties.GetByName("Calculate Results At");
+        resultsAt.OnActivateProperty(true, 0, 0, 0, 0);
+        resultsAt.Value = "Equally Spaced Points";
+        resultsAt.Validate();
+        outputControls.Properties.GetByName("--- Value").Value = 10;
+        Console.WriteLine("Results at: {0}; points shown: {1}", string.Join(", ", resultsAt.Options), outputControls.Properties.GetByName("--- Value").Visible);
+        var precision = (SimProperty)((ISimPropertyGroup)solver.Properties.GetByName("Solver Controls")).Properties.GetByName("Solver Precision");
+        precision.OnActivateProperty(true, 0, 0, 0, 0);
+        Console.WriteLine("Solver precisions: {0}", string.Join(", ", precision.Options));
+
         int valid = solver.IsAnalysisValid(true);
         Console.WriteLine("Analysis valid: {0}", valid == 1);
 
@@ -111,8 +123,9 @@ internal static class Program
         dataModel.AnalysisList.Add(mppAnalysis);
         SimSolver mppSolver = application.AddSolver(extension, "LSDYNA", mppAnalysis);
         ((ISimPropertyGroup)mppSolver.Properties.GetByName("Memory Management")).Properties.GetByName("Processing Type").Value = "MPP";
+        ((ISimPropertyGroup)mppSolver.Properties.GetByName("Solver Controls")).Properties.GetByName("Solver Precision").Value = "Solver Precision Double";
         bool mppSolved = application.Solve(mppSolver, mppAnalysis);
-        Console.WriteLine("Solved as MPP: {0}; {1}", mppSolved, File.ReadAllLines(Path.Combine(mppFolder, "solve.out")).First());
+        Console.WriteLine("Solved as MPP in double precision: {0}; {1}", mppSolved, File.ReadAllLines(Path.Combine(mppFolder, "solve.out")).First());
 
         // The deck of a solve on a remote site (097's SolveProcessSiteType.SolveOnRsm): the job's commands.xml and SecInput.txt.
         string remoteFolder = Path.Combine(folder, "remote") + Path.DirectorySeparatorChar;

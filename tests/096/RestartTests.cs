@@ -27,6 +27,12 @@ namespace Melmedex.Tests.P096
             return solver;
         }
 
+        /// <summary>The states of the d3plot to the time given: the output controls' 20 a run (every 5e-5 s here).</summary>
+        private static double[] States(double endTime)
+        {
+            return Enumerable.Range(0, (int)System.Math.Round(endTime / 5e-5) + 1).Select(i => System.Math.Round(i * 5e-5, 6)).ToArray();
+        }
+
         private static double[] Steps(Analysis analysis)
         {
             return File.ReadAllLines(Path.Combine(analysis.WorkingDir, "file.actres")).Skip(5)
@@ -51,7 +57,7 @@ namespace Melmedex.Tests.P096
                 string[] deck = File.ReadAllLines(Path.Combine(restart.WorkingDir, "restart_input.k"));
                 int termination = System.Array.IndexOf(deck, "*CONTROL_TERMINATION");
                 Assert.StartsWith("     0.002", deck[termination + 2]);
-                Assert.Equal(new[] { 0, 0.001, 0.002 }, Steps(restart));
+                Assert.Equal(States(0.002), Steps(restart));
             }
         }
 
@@ -75,7 +81,7 @@ namespace Melmedex.Tests.P096
                 string[] deck = File.ReadAllLines(Path.Combine(full.WorkingDir, "restart_input.k"));
                 Assert.Contains("*STRESS_INITIALIZATION", deck);
                 Assert.Contains("*NODE", deck);
-                Assert.Equal(new[] { 0, 0.001, 0.002 }, Steps(full));
+                Assert.Equal(States(0.002), Steps(full));
                 // The restart's message file (messag01) followed into solve.out, with the arguments each restart type gives.
                 string fullOut = File.ReadAllText(Path.Combine(full.WorkingDir, "solve.out"));
                 Assert.Contains("R=d3dump01 I=restart_input.k", fullOut);
@@ -84,7 +90,7 @@ namespace Melmedex.Tests.P096
                 string simpleOut = File.ReadAllText(Path.Combine(simple.WorkingDir, "solve.out"));
                 Assert.Contains("R=d3dump01", simpleOut);
                 Assert.DoesNotContain("I=", simpleOut);
-                Assert.Equal(new[] { 0, 0.001 }, Steps(simple));
+                Assert.Equal(States(0.001), Steps(simple));
             }
         }
     }

@@ -90,5 +90,54 @@ namespace Melmedex.Tests.P096
                 Assert.False(timeStep.Visible);
             }
         }
+
+        [Fact]
+        public void TheResultsAreWrittenAndReadBackAtTheEquallySpacedPointsChosenWithTheStressesAndStrainsAskedFor()
+        {
+            using (var model = new LSDynaModel())
+            {
+                var output = (ISimPropertyGroup)model.Solver.Properties.GetByName("Output Controls");
+                var at = (SimProperty)output.Properties.GetByName("Calculate Results At");
+                var points = output.Properties.GetByName("--- Value");
+
+                at.OnActivateProperty(true, 0, 0, 0, 0);
+                Assert.Equal(new[] { "Program Controlled", "Equally Spaced Points", "Time String" }, at.Options);
+                at.Value = "Equally Spaced Points";
+                at.Validate();
+                Assert.True(points.Visible);
+                Assert.False(output.Properties.GetByName("Time").Visible);
+                points.Value = 4;
+                output.Properties.GetByName("Strain").Value = "No";
+                SolverJobsTests.WithSolverPrograms(() => Assert.True(model.Application.Solve(model.Solver, model.Analysis)));
+
+                // The d3plot's interval is the end time over the points; the extent asks for stresses, not strains.
+                string[] deck = File.ReadAllLines(Path.Combine(model.WorkingDir, "input.k"));
+                string[] plot = deck[System.Array.IndexOf(deck, "*DATABASE_BINARY_D3PLOT") + 2].Split(new[] { ' ' }, System.StringSplitOptions.RemoveEmptyEntries);
+                Assert.Equal(0.00025, double.Parse(plot[0], System.Globalization.CultureInfo.InvariantCulture));
+                string[] extent = deck[System.Array.IndexOf(deck, "*DATABASE_EXTENT_BINARY") + 2].Split(new[] { ' ' }, System.StringSplitOptions.RemoveEmptyEntries);
+                Assert.Equal(new[] { "0", "1" }, extent.Skip(3).Take(2));
+                var reader = model.Extension.GetReader("DynaReaderWrapperClass", new[] { model.WorkingDir });
+                Assert.Equal(new[] { 0, 0.00025, 0.0005, 0.00075, 0.001 }, reader.GetStepValues().Select(t => System.Math.Round(t, 6)));
+            }
+        }
+
+        [Fact]
+        public void ADoublePrecisionSolveRunsTheDoublePrecisionProgramWhoseResultsAreReadBack()
+        {
+            using (var model = new LSDynaModel())
+            {
+                var precision = (SimProperty)((ISimPropertyGroup)model.Solver.Properties.GetByName("Solver Controls")).Properties.GetByName("Solver Precision");
+
+                precision.OnActivateProperty(true, 0, 0, 0, 0);
+                Assert.Equal(new[] { "Program Controlled", "Solver Precision Single", "Solver Precision Double" }, precision.Options);
+                precision.Value = "Solver Precision Double";
+                SolverJobsTests.WithSolverPrograms(() => Assert.True(model.Application.Solve(model.Solver, model.Analysis)));
+
+                Assert.StartsWith(" lsdyna_dp (stand-in)", File.ReadAllText(Path.Combine(model.WorkingDir, "solve.out")));
+                // Its d3plot holds 8-byte words: the reader finds the states to the end time.
+                var reader = model.Extension.GetReader("DynaReaderWrapperClass", new[] { model.WorkingDir });
+                Assert.Equal(0.001, reader.GetStepValues().Last(), 6);
+            }
+        }
     }
 }
