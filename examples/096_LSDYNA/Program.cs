@@ -4,8 +4,9 @@
 // explicit analysis, checks the analysis, solves it in the folder (a new temporary one by default) with the solver
 // programs' stand-in (stubs/LSDynaStandIn) with its results at 10 points (the output controls), reads them back
 // through the reader the solver names, solves it again as MPP in double precision (in the folder's "mpp" folder),
-// writes the files of a remote solve ("remote"), then solves a small restart of it to a later end time (in the folder's "restart" folder) and a full restart (in "fullrestart"). The
-// end time is set through its controller.
+// writes the files of a remote solve ("remote"), then solves a small restart of it to a later end time (in the
+// folder's "restart" folder; its type set through its controller, which switches the editor's menu filters) and a
+// full restart (in "fullrestart"). The end time is set through its controller.
 using System;
 using System.IO;
 using System.Linq;
@@ -17,8 +18,11 @@ using Melmedex.ACT.Interfaces.Geometry;
 using Melmedex.ACT.Interfaces.Mesh;
 using Melmedex.ACT.Interfaces.UserObject;
 using Melmedex.ACT.Mechanical;
+using Melmedex.Common.Interop.DSGUIState;
 using Melmedex.Common.Interop.DSObjects;
+using Melmedex.Common.Interop.DSObjectsAuto;
 using Melmedex.Common.Interop.DSWBApplet;
+using Melmedex.Common.Interop.WBGUIDriver;
 using Melmedex.Common.Interop.WBUnitTypes;
 
 internal static class Program
@@ -47,7 +51,7 @@ internal static class Program
         GeoBodyWrapper body = part.AddBody(1, "Block", GeoBodyTypeEnum.GeoBodySolid, null);
         mesh.AddElement(1, ElementTypeEnum.kTet10, new[] { 1, 2, 3, 4, 5, 6, 7, 8, 9, 10 }, 1, body);
 
-        var environment = new DSEnvironment();
+        var environment = new DSEnvironment { ID = 1 };
         var analysis = new Analysis { Name = "Explicit Dynamics", Id = 1, SolverName = "LSDYNA", WorkingDir = folder + Path.DirectorySeparatorChar, MeshData = mesh, GeoData = geometry, InternalObject = environment };
         var dataModel = new MechanicalDataModel { GeoData = geometry };
         dataModel.Meshes["Global"] = mesh;
@@ -55,7 +59,11 @@ internal static class Program
         var model = new DSModel { BoundingBox = new[] { 0.0, 0, 0, 1, 1, 1 } };
         model.Prototypes.Add(new DSPrototype(body.Id));
         dataModel.InternalObject["model"] = model;
-        dataModel.InternalObject["ds"] = new DSApplication(WBUnitSystemType.W_SI_M_KG_s_UST);
+        // The editor's GUI driver (its menus ask the filters the extension sets up) and its tree.
+        var guiDriver = new WBGUIDriver();
+        dataModel.InternalObject["ds"] = new DSApplication(WBUnitSystemType.W_SI_M_KG_s_UST) { GUIState = new DSGUIState { GUIDriver = guiDriver } };
+        var tree = new DSTreeRoot();
+        dataModel.InternalObject["tree"] = tree;
 
         string extensions = Path.Combine(Path.GetDirectoryName(typeof(Program).Assembly.Location), "extensions");
         MechanicalApplicationAPI application = MechanicalApplicationAPI.Start(dataModel, extensions);
@@ -133,7 +141,7 @@ internal static class Program
         var remote = new Analysis
         {
             Name = "Explicit Dynamics (remote)", Id = 5, SolverName = "LSDYNA", WorkingDir = remoteFolder, MeshData = mesh, GeoData = geometry,
-            InternalObject = new DSEnvironment { SolveProcessSite = 4 },
+            InternalObject = new DSEnvironment { ID = 5, SolveProcessSite = 4 },
         };
         dataModel.AnalysisList.Add(remote);
         application.AddSolver(extension, "LSDYNA", remote).OnBeforeSolve();
@@ -145,11 +153,18 @@ internal static class Program
         var restart = new Analysis
         {
             Name = "Restart", Id = 2, SolverName = "RestartLSDYNA", WorkingDir = restartFolder, MeshData = mesh, GeoData = geometry,
-            InternalObject = new DSEnvironment { InitialConditionAnalysisId = analysis.Id },
+            InternalObject = new DSEnvironment { ID = 2, InitialConditionAnalysisId = analysis.Id },
         };
         dataModel.AnalysisList.Add(restart);
         SimSolver restartSolver = application.AddSolver(extension, "RestartLSDYNA", restart);
-        restartSolver.Properties.GetByName("Restart Type").Value = "Small Restart";
+        // The restart type through its controller: 097's filters hide the loads from the editor's menus while the
+        // small restart is the analysis active in the tree (the editor's GUI driver asks the filters).
+        tree.FirstActiveBranch = new DSBranch { Environment = restart.InternalObject };
+        var restartType = (SimProperty)restartSolver.Properties.GetByName("Restart Type");
+        restartType.Value = "Small Restart";
+        restartType.Validate();
+        Console.WriteLine("Force shown in the small restart's menus: {0}",
+            guiDriver.MenuListener.IsVisible("/toolbarList/toolbar[@stringid='ID_Loads']/button[@stringid='ID_EnvironmentInsertStructuralLoadForce']"));
         ((ISimPropertyGroup)restartSolver.Properties.GetByName("Step Controls")).Properties.GetByName("Endtime").Value = 0.002;
         bool restarted = application.Solve(restartSolver, restart);
         Console.WriteLine("Restarted: {0}; steps {1}", restarted,
@@ -161,7 +176,7 @@ internal static class Program
         var full = new Analysis
         {
             Name = "Full Restart", Id = 4, SolverName = "RestartLSDYNA", WorkingDir = fullFolder, MeshData = mesh, GeoData = geometry,
-            InternalObject = new DSEnvironment { InitialConditionAnalysisId = analysis.Id },
+            InternalObject = new DSEnvironment { ID = 4, InitialConditionAnalysisId = analysis.Id },
         };
         dataModel.AnalysisList.Add(full);
         SimSolver fullSolver = application.AddSolver(extension, "RestartLSDYNA", full);

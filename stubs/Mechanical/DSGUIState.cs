@@ -6,4 +6,9 @@ namespace Melmedex.Common.Interop.DSGUIState
     {
         dynamic GUIDriver { get; set; }
     }
+
+    public class DSGUIState : IDSGUIState
+    {
+        public dynamic GUIDriver { get; set; }
+    }
 }

@@ -21,9 +21,13 @@ namespace Melmedex.Common.Interop.DSObjects
 
     /// <summary>The environment of an analysis (its InternalObject): the analysis whose results its initial conditions
     /// take (a restart's previous run), the end time of its settings and where it is solved (the number of 097's
-    /// SolveProcessSiteType; none is this machine).</summary>
-    public class DSEnvironment
+    /// SolveProcessSiteType; none is this machine), and its id in the tree (the one the GUI filters register).</summary>
+    public class DSEnvironment : IDSEnvironmentAuto
     {
+        public dynamic ID { get; set; }
+        public dynamic AnswerSet { get; set; }
+        public dynamic AnalysisSettings { get; set; }
+        public dynamic Parent { get; set; }
         public object InitialConditionAnalysisId { get; set; }
         public double EndTime { get; set; }
         public object SolveProcessSite { get; set; }

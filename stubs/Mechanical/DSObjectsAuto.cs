@@ -146,6 +146,37 @@ namespace Melmedex.Common.Interop.DSObjectsAuto
         dynamic MeshControlGroup { get; set; }
     }
 
+    /// <summary>The tree's root, kept as "tree" in the data model's InternalObject: the branch (analysis) active in the
+    /// tree. It imports no source assemblies and finds no objects by id: those calls are not stood in.</summary>
+    public class DSTreeRoot : IDSTreeRootAuto
+    {
+        public dynamic ActiveObjectIDs { get; set; }
+        public dynamic FirstActiveBranch { get; set; }
+        public dynamic StateEngineObject { get; set; }
+
+        public dynamic GetObject(object a0)
+        {
+            throw new System.NotSupportedException("The editor's stand-in finds no tree object by id.");
+        }
+
+        public dynamic GetImportedSourceAssemblyDisplayNames(object a0)
+        {
+            throw new System.NotSupportedException("The editor's stand-in imports no source assemblies.");
+        }
+
+        public dynamic GetImportedSourceAssemblyInternalNames()
+        {
+            throw new System.NotSupportedException("The editor's stand-in imports no source assemblies.");
+        }
+    }
+
+    /// <summary>A branch of the tree (an analysis): its environment.</summary>
+    public class DSBranch : IDSBranchAuto
+    {
+        public dynamic Environment { get; set; }
+        public dynamic MeshControlGroup { get; set; }
+    }
+
     public partial interface IDSBodyInteractionAuto
     {
         dynamic ComponentSelection { get; set; }

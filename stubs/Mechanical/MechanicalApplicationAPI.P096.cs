@@ -47,9 +47,12 @@ namespace Melmedex.ACT.Mechanical
             get { return new List<string> { "text", "float", "integer", "select", "scoping" }.AsReadOnly(); }
         }
 
+        /// <summary>The editor's user interface, the one every extension's API hands on.</summary>
+        public MechanicalUserInterface UserInterface { get; } = new MechanicalUserInterface();
+
         protected override ExtensionAPI CreateExtensionApi(Extension extension)
         {
-            return new MechanicalExtensionAPI(ApplicationContext, extension, DataModel);
+            return new MechanicalExtensionAPI(ApplicationContext, extension, DataModel) { UserInterface = UserInterface };
         }
 
         /// <summary>Starts the extension manager in the editor's context and loads the extensions of the folder.</summary>

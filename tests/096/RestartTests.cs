@@ -3,7 +3,12 @@ using System.Linq;
 using Melmedex.ACT.Automation.Mechanical;
 using Melmedex.ACT.Core.SimData;
 using Melmedex.ACT.Interfaces.UserObject;
+using Melmedex.ACT.Mechanical;
+using Melmedex.Common.Interop.DSGUIState;
 using Melmedex.Common.Interop.DSObjects;
+using Melmedex.Common.Interop.DSObjectsAuto;
+using Melmedex.Common.Interop.DSWBApplet;
+using Melmedex.Common.Interop.WBGUIDriver;
 using Xunit;
 
 namespace Melmedex.Tests.P096
@@ -91,6 +96,55 @@ namespace Melmedex.Tests.P096
                 Assert.Contains("R=d3dump01", simpleOut);
                 Assert.DoesNotContain("I=", simpleOut);
                 Assert.Equal(States(0.001), Steps(simple));
+            }
+        }
+
+        [Fact]
+        public void ASmallRestartHidesTheLoadsOfItsAnalysisFromTheEditorsMenusAndAFullRestartOnlyTheStrainsAndShowsThemElsewhere()
+        {
+            using (var model = new LSDynaModel())
+            {
+                // The editor's GUI driver, whose menu listener 097's filters join, and its tree with the restart active.
+                var driver = new WBGUIDriver();
+                ((DSApplication)model.DataModel.InternalObject["ds"]).GUIState = new DSGUIState { GUIDriver = driver };
+                var tree = new DSTreeRoot();
+                model.DataModel.InternalObject["tree"] = tree;
+                Analysis restart;
+                var type = (SimProperty)Restart(model, 2, "Simple Restart", out restart).Properties.GetByName("Restart Type");
+                restart.InternalObject.ID = 12;
+                tree.FirstActiveBranch = new DSBranch { Environment = restart.InternalObject };
+                WBMenuListener menus = driver.MenuListener;
+                var application = (MechanicalApplicationWithFilter)((MechanicalExtensionAPI)model.Extension.ExtensionAPI).Application;
+                string force = "/toolbarList/toolbar[@stringid='ID_Loads']/button[@stringid='ID_EnvironmentInsertStructuralLoadForce']";
+                string strain = "/toolbarList/toolbar[@stringid='ID_Strain']/button[@stringid='ID_Strain']";
+                // 097's filter states are made once for the editor's process (by the solvers' oninit, here without a
+                // GUI driver): this editor makes its own, and the ones found are put back.
+                var states = new[] { "UiFiltering", "restartUiFiltering" }.Select(n => typeof(MechanicalTools.MechanicalApplicationExtension)
+                    .GetField(n, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static)).ToArray();
+                object[] found = states.Select(f => f.GetValue(null)).ToArray();
+                try
+                {
+                    foreach (var state in states)
+                        state.SetValue(null, null);
+                    type.Value = "Small Restart";
+                    type.Validate();
+                    Assert.False(menus.IsVisible(force));
+                    Assert.False(application.IsFilterEnabled("MainFilter", restart));
+                    tree.FirstActiveBranch = new DSBranch { Environment = new DSEnvironment { ID = 11 } };
+                    Assert.True(menus.IsVisible(force));
+
+                    tree.FirstActiveBranch = new DSBranch { Environment = restart.InternalObject };
+                    type.Value = "Full Restart";
+                    type.Validate();
+                    Assert.True(menus.IsVisible(force));
+                    Assert.False(menus.IsVisible(strain));
+                    Assert.True(application.IsFilterEnabled("MainFilter", restart));
+                }
+                finally
+                {
+                    for (int i = 0; i < states.Length; i++)
+                        states[i].SetValue(null, found[i]);
+                }
             }
         }
     }
