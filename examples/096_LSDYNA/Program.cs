@@ -98,6 +98,17 @@ internal static class Program
         resultsAt.Validate();
         outputControls.Properties.GetByName("--- Value").Value = 10;
         Console.WriteLine("Results at: {0}; points shown: {1}", string.Join(", ", resultsAt.Options), outputControls.Properties.GetByName("--- Value").Visible);
+        // The time history outputs: the nodal data at 100 points (the global data and the others always asked for).
+        var historyControls = (ISimPropertyGroup)solver.Properties.GetByName("Time History Output Controls");
+        var historyAt = (SimProperty)historyControls.Properties.GetByName("Calculate Time History At");
+        historyAt.Value = "Equally Spaced Points";
+        historyAt.Validate();
+        historyControls.Properties.GetByName("--- Value").Value = 100;
+        var firstOutput = (SimProperty)historyControls.Properties.GetByName("Output1");
+        firstOutput.OnActivateProperty(true, 0, 0, 0, 0);
+        firstOutput.Value = "Nodal Data";
+        firstOutput.Validate();
+        Console.WriteLine("Time history outputs: {0}; next shown: {1}", string.Join(", ", firstOutput.Options), historyControls.Properties.GetByName("Output2").Visible);
         var precision = (SimProperty)((ISimPropertyGroup)solver.Properties.GetByName("Solver Controls")).Properties.GetByName("Solver Precision");
         precision.OnActivateProperty(true, 0, 0, 0, 0);
         Console.WriteLine("Solver precisions: {0}", string.Join(", ", precision.Options));

@@ -139,5 +139,42 @@ namespace Melmedex.Tests.P096
                 Assert.Equal(0.001, reader.GetStepValues().Last(), 6);
             }
         }
+
+        [Fact]
+        public void TheTimeHistoryOutputsChosenOneAfterAnotherAreAskedForAtTheEquallySpacedPointsWithTheOnesAlwaysWritten()
+        {
+            using (var model = new LSDynaModel())
+            {
+                var group = (ISimPropertyGroup)model.Solver.Properties.GetByName("Time History Output Controls");
+                var at = (SimProperty)group.Properties.GetByName("Calculate Time History At");
+                var first = (SimProperty)group.Properties.GetByName("Output1");
+                var second = (SimProperty)group.Properties.GetByName("Output2");
+
+                at.OnActivateProperty(true, 0, 0, 0, 0);
+                Assert.Equal(new[] { "No", "Equally Spaced Points" }, at.Options);
+                at.Value = "Equally Spaced Points";
+                at.Validate();
+                Assert.True(first.Visible);
+                Assert.False(second.Visible);
+                group.Properties.GetByName("--- Value").Value = 10;
+                first.OnActivateProperty(true, 0, 0, 0, 0);
+                first.Value = "Wall Forces";
+                first.Validate();
+                Assert.True(second.Visible);
+                second.OnActivateProperty(true, 0, 0, 0, 0);
+                Assert.Equal("No", second.Options[0]);
+                Assert.DoesNotContain("Wall Forces", second.Options);
+                Assert.Contains("Global Data", second.Options);
+                model.Solver.OnBeforeSolve();
+
+                // The output chosen, and the global data always asked for, every end time over the points.
+                string[] deck = File.ReadAllLines(Path.Combine(model.WorkingDir, "input.k"));
+                foreach (string card in new[] { "*DATABASE_RWFORC", "*DATABASE_GLSTAT" })
+                {
+                    string dt = deck[System.Array.IndexOf(deck, card) + 2].Split(new[] { ' ' }, System.StringSplitOptions.RemoveEmptyEntries)[0];
+                    Assert.Equal(0.0001, double.Parse(dt, System.Globalization.CultureInfo.InvariantCulture), 12);
+                }
+            }
+        }
     }
 }
