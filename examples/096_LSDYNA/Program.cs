@@ -3,7 +3,7 @@
 // extension through the ACT core, builds a model of one quadratic tetrahedron, joins the extension's solver to an
 // explicit analysis, checks the analysis, solves it in the folder (a new temporary one by default) with the solver
 // programs' stand-in (stubs/LSDynaStandIn) with its results at 10 points (the output controls), reads them back
-// through the reader the solver names, solves it again as MPP in double precision (in the folder's "mpp" folder),
+// through the reader the solver names, solves it again as MPP in double precision in millimetres (in "mpp"),
 // writes the files of a remote solve ("remote"), then solves a small restart of it to a later end time (in the
 // folder's "restart" folder; its type set through its controller, which switches the editor's menu filters) and a
 // full restart (in "fullrestart"). The end time is set through its controller.
@@ -142,9 +142,16 @@ internal static class Program
         dataModel.AnalysisList.Add(mppAnalysis);
         SimSolver mppSolver = application.AddSolver(extension, "LSDYNA", mppAnalysis);
         ((ISimPropertyGroup)mppSolver.Properties.GetByName("Memory Management")).Properties.GetByName("Processing Type").Value = "MPP";
-        ((ISimPropertyGroup)mppSolver.Properties.GetByName("Solver Controls")).Properties.GetByName("Solver Precision").Value = "Solver Precision Double";
+        var mppControls = (ISimPropertyGroup)mppSolver.Properties.GetByName("Solver Controls");
+        mppControls.Properties.GetByName("Solver Precision").Value = "Solver Precision Double";
+        // Its deck in millimetres (the unit systems its controller lists).
+        var unitSystem = (SimProperty)mppControls.Properties.GetByName("Unit System");
+        unitSystem.OnActivateProperty(true, 0, 0, 0, 0);
+        unitSystem.Value = "nmm";
+        Console.WriteLine("Unit systems: {0}", string.Join(", ", unitSystem.Options));
         bool mppSolved = application.Solve(mppSolver, mppAnalysis);
-        Console.WriteLine("Solved as MPP in double precision: {0}; {1}", mppSolved, File.ReadAllLines(Path.Combine(mppFolder, "solve.out")).First());
+        Console.WriteLine("Solved as MPP in double precision: {0}; {1}; units {2}", mppSolved, File.ReadAllLines(Path.Combine(mppFolder, "solve.out")).First(),
+            File.ReadAllLines(Path.Combine(mppFolder, "file.actunits"))[0]);
 
         // The deck of a solve on a remote site (097's SolveProcessSiteType.SolveOnRsm): the job's commands.xml and SecInput.txt.
         string remoteFolder = Path.Combine(folder, "remote") + Path.DirectorySeparatorChar;

@@ -20,6 +20,9 @@ namespace Melmedex.Tests.P096
     /// </summary>
     internal sealed class LSDynaModel : IDisposable
     {
+        // The solver sets the editor's user unit system (the process's) to the one it writes the deck in.
+        private readonly string _userUnitSystem = Melmedex.Core.Units.UnitsManager.UserUnitSystem;
+
         public LSDynaModel()
         {
             WorkingDir = Path.Combine(Path.GetTempPath(), "lsdyna096_" + Guid.NewGuid().ToString("N"));
@@ -74,6 +77,7 @@ namespace Melmedex.Tests.P096
 
         public void Dispose()
         {
+            Melmedex.Core.Units.UnitsManager.SetUserUnitSystem(_userUnitSystem);
             Directory.Delete(WorkingDir, true);
         }
     }

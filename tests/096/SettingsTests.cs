@@ -176,5 +176,26 @@ namespace Melmedex.Tests.P096
                 }
             }
         }
+
+        [Fact]
+        public void TheDeckIsWrittenInTheUnitSystemChosenWhichTheReaderIsTold()
+        {
+            using (var model = new LSDynaModel())
+            {
+                var units = (SimProperty)((ISimPropertyGroup)model.Solver.Properties.GetByName("Solver Controls")).Properties.GetByName("Unit System");
+
+                units.OnActivateProperty(true, 0, 0, 0, 0);
+                Assert.Equal(new[] { "nmm", "µmks", "Bft", "Bin", "mks", "cgs" }, units.Options);
+                units.Value = "nmm";
+                units.Validate();
+                model.Solver.OnBeforeSolve();
+
+                // The node at x = 1 m is at 1000 mm; the reader's units are those of MPa.
+                string[] deck = File.ReadAllLines(Path.Combine(model.WorkingDir, "input.k"));
+                string node = deck.Skip(System.Array.IndexOf(deck, "*NODE")).First(l => l.Trim().StartsWith("2 "));
+                Assert.Equal(1000.0, double.Parse(node.Split(new[] { ' ' }, System.StringSplitOptions.RemoveEmptyEntries)[1], System.Globalization.CultureInfo.InvariantCulture));
+                Assert.Equal("SOLV_MPA", File.ReadAllLines(Path.Combine(model.WorkingDir, "file.actunits"))[0]);
+            }
+        }
     }
 }

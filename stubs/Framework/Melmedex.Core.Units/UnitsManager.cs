@@ -47,6 +47,8 @@ namespace Melmedex.Core.Units
             _systems["NMM_STANDARD"] = new Dictionary<string, string>(_systems["NMM"]);
             // The metric (m, kg, s) solver unit system a project starts in.
             _systems["DS_SOLV_MKS"] = new Dictionary<string, string>(_systems["SI"]);
+            // The millimetre (mm, t, s) solver unit system.
+            _systems["DS_SOLV_NMM"] = new Dictionary<string, string>(_systems["NMM"]);
         }
 
         private static void Add(string quantity, string name, double factor, double offset)
