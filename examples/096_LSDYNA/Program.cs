@@ -113,6 +113,14 @@ internal static class Program
         precision.OnActivateProperty(true, 0, 0, 0, 0);
         Console.WriteLine("Solver precisions: {0}", string.Join(", ", precision.Options));
 
+        // The memory given to the program by hand (MEMORY=200M on its command line).
+        var memoryManagement = (ISimPropertyGroup)solver.Properties.GetByName("Memory Management");
+        var allocation = (SimProperty)memoryManagement.Properties.GetByName("Memory Allocation");
+        allocation.OnActivateProperty(true, 0, 0, 0, 0);
+        allocation.Value = "Manual";
+        allocation.Validate();
+        memoryManagement.Properties.GetByName("--- Value").Value = 200;
+
         int valid = solver.IsAnalysisValid(true);
         Console.WriteLine("Analysis valid: {0}", valid == 1);
 
@@ -125,7 +133,7 @@ internal static class Program
         string deck = Path.Combine(folder, "input.k");
         Console.WriteLine("Deck {0}: {1} lines", deck, File.ReadAllLines(deck).Length);
         Console.Write(File.ReadAllText(deck));
-        Console.WriteLine("Solved: {0}", solved);
+        Console.WriteLine("Solved: {0}; {1}", solved, File.ReadAllLines(Path.Combine(folder, "solve.out"))[0]);
 
         // The results, read back as the editor reads them: the reader and folders file.actres names.
         string[] actres = File.ReadAllLines(Path.Combine(folder, "file.actres"));

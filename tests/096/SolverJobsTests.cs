@@ -128,5 +128,26 @@ namespace Melmedex.Tests.P096
                 Assert.Equal(new[] { 0.0, 0, 0 }, displacement.Values);
             }
         }
+
+        [Fact]
+        public void TheMemoryAllocatedByHandIsGivenToTheSolverProgram()
+        {
+            using (var model = new LSDynaModel())
+            {
+                var memory = (Melmedex.ACT.Interfaces.UserObject.ISimPropertyGroup)model.Solver.Properties.GetByName("Memory Management");
+                var allocation = (Melmedex.ACT.Core.SimData.SimProperty)memory.Properties.GetByName("Memory Allocation");
+
+                allocation.OnActivateProperty(true, 0, 0, 0, 0);
+                Assert.Equal(new[] { "Program Controlled", "Manual" }, allocation.Options);
+                allocation.Value = "Manual";
+                allocation.Validate();
+                Assert.True(memory.Properties.GetByName("--- Value").Visible);
+                memory.Properties.GetByName("--- Value").Value = 200;
+                WithSolverPrograms(() => Assert.True(model.Application.Solve(model.Solver, model.Analysis)));
+
+                // The program's arguments, as it echoes them into its messages.
+                Assert.Contains("MEMORY=200M", File.ReadAllLines(Path.Combine(model.WorkingDir, "solve.out"))[0]);
+            }
+        }
     }
 }
