@@ -1,11 +1,12 @@
 // Example of part 096, run from the repository: `dotnet build examples/096_LSDYNA/096_LSDYNA.csproj &&
-// mono examples/096_LSDYNA/bin/Debug/096_LSDYNA.exe [folder]`. It plays the structural editor: loads the LSDYNA
+// MONO_IOMAP=all mono examples/096_LSDYNA/bin/Debug/096_LSDYNA.exe [folder]`. It plays the structural editor: loads the LSDYNA
 // extension through the ACT core, builds a model of one quadratic tetrahedron, joins the extension's solver to an
 // explicit analysis, checks the analysis, solves it in the folder (a new temporary one by default) with the solver
-// programs' stand-in (stubs/LSDynaStandIn), reads the results back through the reader the solver names, solves it
-// again as MPP (in the folder's "mpp" folder), writes the files of a remote solve ("remote"), then solves a small
-// restart of it to a later end time (in the folder's "restart" folder) and a full restart (in "fullrestart"). The
-// end time is set through its controller.
+// programs' stand-in (stubs/LSDynaStandIn) with its results at 10 points (the output controls), reads them back
+// through the reader the solver names, solves it again as MPP in double precision in millimetres (in "mpp"),
+// writes the files of a remote solve ("remote"), then solves a small restart of it to a later end time (in the
+// folder's "restart" folder; its type set through its controller, which switches the editor's menu filters) and a
+// full restart (in "fullrestart"). The end time is set through its controller.
 using System;
 using System.IO;
 using System.Linq;
@@ -17,8 +18,11 @@ using Melmedex.ACT.Interfaces.Geometry;
 using Melmedex.ACT.Interfaces.Mesh;
 using Melmedex.ACT.Interfaces.UserObject;
 using Melmedex.ACT.Mechanical;
+using Melmedex.Common.Interop.DSGUIState;
 using Melmedex.Common.Interop.DSObjects;
+using Melmedex.Common.Interop.DSObjectsAuto;
 using Melmedex.Common.Interop.DSWBApplet;
+using Melmedex.Common.Interop.WBGUIDriver;
 using Melmedex.Common.Interop.WBUnitTypes;
 
 internal static class Program
@@ -47,7 +51,7 @@ internal static class Program
         GeoBodyWrapper body = part.AddBody(1, "Block", GeoBodyTypeEnum.GeoBodySolid, null);
         mesh.AddElement(1, ElementTypeEnum.kTet10, new[] { 1, 2, 3, 4, 5, 6, 7, 8, 9, 10 }, 1, body);
 
-        var environment = new DSEnvironment();
+        var environment = new DSEnvironment { ID = 1 };
         var analysis = new Analysis { Name = "Explicit Dynamics", Id = 1, SolverName = "LSDYNA", WorkingDir = folder + Path.DirectorySeparatorChar, MeshData = mesh, GeoData = geometry, InternalObject = environment };
         var dataModel = new MechanicalDataModel { GeoData = geometry };
         dataModel.Meshes["Global"] = mesh;
@@ -55,7 +59,11 @@ internal static class Program
         var model = new DSModel { BoundingBox = new[] { 0.0, 0, 0, 1, 1, 1 } };
         model.Prototypes.Add(new DSPrototype(body.Id));
         dataModel.InternalObject["model"] = model;
-        dataModel.InternalObject["ds"] = new DSApplication(WBUnitSystemType.W_SI_M_KG_s_UST);
+        // The editor's GUI driver (its menus ask the filters the extension sets up) and its tree.
+        var guiDriver = new WBGUIDriver();
+        dataModel.InternalObject["ds"] = new DSApplication(WBUnitSystemType.W_SI_M_KG_s_UST) { GUIState = new DSGUIState { GUIDriver = guiDriver } };
+        var tree = new DSTreeRoot();
+        dataModel.InternalObject["tree"] = tree;
 
         string extensions = Path.Combine(Path.GetDirectoryName(typeof(Program).Assembly.Location), "extensions");
         MechanicalApplicationAPI application = MechanicalApplicationAPI.Start(dataModel, extensions);
@@ -82,6 +90,37 @@ internal static class Program
         solverType.OnActivateProperty(true, 0, 0, 0, 0);
         Console.WriteLine("Solver types: {0}", string.Join(", ", solverType.Options));
 
+        // The output controls: the results at 10 equally spaced points, the value shown once that is chosen.
+        var outputControls = (ISimPropertyGroup)solver.Properties.GetByName("Output Controls");
+        var resultsAt = (SimProperty)outputControls.Properties.GetByName("Calculate Results At");
+        resultsAt.OnActivateProperty(true, 0, 0, 0, 0);
+        resultsAt.Value = "Equally Spaced Points";
+        resultsAt.Validate();
+        outputControls.Properties.GetByName("--- Value").Value = 10;
+        Console.WriteLine("Results at: {0}; points shown: {1}", string.Join(", ", resultsAt.Options), outputControls.Properties.GetByName("--- Value").Visible);
+        // The time history outputs: the nodal data at 100 points (the global data and the others always asked for).
+        var historyControls = (ISimPropertyGroup)solver.Properties.GetByName("Time History Output Controls");
+        var historyAt = (SimProperty)historyControls.Properties.GetByName("Calculate Time History At");
+        historyAt.Value = "Equally Spaced Points";
+        historyAt.Validate();
+        historyControls.Properties.GetByName("--- Value").Value = 100;
+        var firstOutput = (SimProperty)historyControls.Properties.GetByName("Output1");
+        firstOutput.OnActivateProperty(true, 0, 0, 0, 0);
+        firstOutput.Value = "Nodal Data";
+        firstOutput.Validate();
+        Console.WriteLine("Time history outputs: {0}; next shown: {1}", string.Join(", ", firstOutput.Options), historyControls.Properties.GetByName("Output2").Visible);
+        var precision = (SimProperty)((ISimPropertyGroup)solver.Properties.GetByName("Solver Controls")).Properties.GetByName("Solver Precision");
+        precision.OnActivateProperty(true, 0, 0, 0, 0);
+        Console.WriteLine("Solver precisions: {0}", string.Join(", ", precision.Options));
+
+        // The memory given to the program by hand (MEMORY=200M on its command line).
+        var memoryManagement = (ISimPropertyGroup)solver.Properties.GetByName("Memory Management");
+        var allocation = (SimProperty)memoryManagement.Properties.GetByName("Memory Allocation");
+        allocation.OnActivateProperty(true, 0, 0, 0, 0);
+        allocation.Value = "Manual";
+        allocation.Validate();
+        memoryManagement.Properties.GetByName("--- Value").Value = 200;
+
         int valid = solver.IsAnalysisValid(true);
         Console.WriteLine("Analysis valid: {0}", valid == 1);
 
@@ -94,7 +133,7 @@ internal static class Program
         string deck = Path.Combine(folder, "input.k");
         Console.WriteLine("Deck {0}: {1} lines", deck, File.ReadAllLines(deck).Length);
         Console.Write(File.ReadAllText(deck));
-        Console.WriteLine("Solved: {0}", solved);
+        Console.WriteLine("Solved: {0}; {1}", solved, File.ReadAllLines(Path.Combine(folder, "solve.out"))[0]);
 
         // The results, read back as the editor reads them: the reader and folders file.actres names.
         string[] actres = File.ReadAllLines(Path.Combine(folder, "file.actres"));
@@ -111,8 +150,16 @@ internal static class Program
         dataModel.AnalysisList.Add(mppAnalysis);
         SimSolver mppSolver = application.AddSolver(extension, "LSDYNA", mppAnalysis);
         ((ISimPropertyGroup)mppSolver.Properties.GetByName("Memory Management")).Properties.GetByName("Processing Type").Value = "MPP";
+        var mppControls = (ISimPropertyGroup)mppSolver.Properties.GetByName("Solver Controls");
+        mppControls.Properties.GetByName("Solver Precision").Value = "Solver Precision Double";
+        // Its deck in millimetres (the unit systems its controller lists).
+        var unitSystem = (SimProperty)mppControls.Properties.GetByName("Unit System");
+        unitSystem.OnActivateProperty(true, 0, 0, 0, 0);
+        unitSystem.Value = "nmm";
+        Console.WriteLine("Unit systems: {0}", string.Join(", ", unitSystem.Options));
         bool mppSolved = application.Solve(mppSolver, mppAnalysis);
-        Console.WriteLine("Solved as MPP: {0}; {1}", mppSolved, File.ReadAllLines(Path.Combine(mppFolder, "solve.out")).First());
+        Console.WriteLine("Solved as MPP in double precision: {0}; {1}; units {2}", mppSolved, File.ReadAllLines(Path.Combine(mppFolder, "solve.out")).First(),
+            File.ReadAllLines(Path.Combine(mppFolder, "file.actunits"))[0]);
 
         // The deck of a solve on a remote site (097's SolveProcessSiteType.SolveOnRsm): the job's commands.xml and SecInput.txt.
         string remoteFolder = Path.Combine(folder, "remote") + Path.DirectorySeparatorChar;
@@ -120,7 +167,7 @@ internal static class Program
         var remote = new Analysis
         {
             Name = "Explicit Dynamics (remote)", Id = 5, SolverName = "LSDYNA", WorkingDir = remoteFolder, MeshData = mesh, GeoData = geometry,
-            InternalObject = new DSEnvironment { SolveProcessSite = 4 },
+            InternalObject = new DSEnvironment { ID = 5, SolveProcessSite = 4 },
         };
         dataModel.AnalysisList.Add(remote);
         application.AddSolver(extension, "LSDYNA", remote).OnBeforeSolve();
@@ -132,11 +179,18 @@ internal static class Program
         var restart = new Analysis
         {
             Name = "Restart", Id = 2, SolverName = "RestartLSDYNA", WorkingDir = restartFolder, MeshData = mesh, GeoData = geometry,
-            InternalObject = new DSEnvironment { InitialConditionAnalysisId = analysis.Id },
+            InternalObject = new DSEnvironment { ID = 2, InitialConditionAnalysisId = analysis.Id },
         };
         dataModel.AnalysisList.Add(restart);
         SimSolver restartSolver = application.AddSolver(extension, "RestartLSDYNA", restart);
-        restartSolver.Properties.GetByName("Restart Type").Value = "Small Restart";
+        // The restart type through its controller: 097's filters hide the loads from the editor's menus while the
+        // small restart is the analysis active in the tree (the editor's GUI driver asks the filters).
+        tree.FirstActiveBranch = new DSBranch { Environment = restart.InternalObject };
+        var restartType = (SimProperty)restartSolver.Properties.GetByName("Restart Type");
+        restartType.Value = "Small Restart";
+        restartType.Validate();
+        Console.WriteLine("Force shown in the small restart's menus: {0}",
+            guiDriver.MenuListener.IsVisible("/toolbarList/toolbar[@stringid='ID_Loads']/button[@stringid='ID_EnvironmentInsertStructuralLoadForce']"));
         ((ISimPropertyGroup)restartSolver.Properties.GetByName("Step Controls")).Properties.GetByName("Endtime").Value = 0.002;
         bool restarted = application.Solve(restartSolver, restart);
         Console.WriteLine("Restarted: {0}; steps {1}", restarted,
@@ -148,7 +202,7 @@ internal static class Program
         var full = new Analysis
         {
             Name = "Full Restart", Id = 4, SolverName = "RestartLSDYNA", WorkingDir = fullFolder, MeshData = mesh, GeoData = geometry,
-            InternalObject = new DSEnvironment { InitialConditionAnalysisId = analysis.Id },
+            InternalObject = new DSEnvironment { ID = 4, InitialConditionAnalysisId = analysis.Id },
         };
         dataModel.AnalysisList.Add(full);
         SimSolver fullSolver = application.AddSolver(extension, "RestartLSDYNA", full);

@@ -3,7 +3,12 @@ using System.Linq;
 using Melmedex.ACT.Automation.Mechanical;
 using Melmedex.ACT.Core.SimData;
 using Melmedex.ACT.Interfaces.UserObject;
+using Melmedex.ACT.Mechanical;
+using Melmedex.Common.Interop.DSGUIState;
 using Melmedex.Common.Interop.DSObjects;
+using Melmedex.Common.Interop.DSObjectsAuto;
+using Melmedex.Common.Interop.DSWBApplet;
+using Melmedex.Common.Interop.WBGUIDriver;
 using Xunit;
 
 namespace Melmedex.Tests.P096
@@ -25,6 +30,12 @@ namespace Melmedex.Tests.P096
             solver.Properties.GetByName("Restart Type").Value = type;
             ((ISimPropertyGroup)solver.Properties.GetByName("Step Controls")).Properties.GetByName("Endtime").Value = 0.002;
             return solver;
+        }
+
+        /// <summary>The states of the d3plot to the time given: the output controls' 20 a run (every 5e-5 s here).</summary>
+        private static double[] States(double endTime)
+        {
+            return Enumerable.Range(0, (int)System.Math.Round(endTime / 5e-5) + 1).Select(i => System.Math.Round(i * 5e-5, 6)).ToArray();
         }
 
         private static double[] Steps(Analysis analysis)
@@ -51,7 +62,7 @@ namespace Melmedex.Tests.P096
                 string[] deck = File.ReadAllLines(Path.Combine(restart.WorkingDir, "restart_input.k"));
                 int termination = System.Array.IndexOf(deck, "*CONTROL_TERMINATION");
                 Assert.StartsWith("     0.002", deck[termination + 2]);
-                Assert.Equal(new[] { 0, 0.001, 0.002 }, Steps(restart));
+                Assert.Equal(States(0.002), Steps(restart));
             }
         }
 
@@ -75,7 +86,7 @@ namespace Melmedex.Tests.P096
                 string[] deck = File.ReadAllLines(Path.Combine(full.WorkingDir, "restart_input.k"));
                 Assert.Contains("*STRESS_INITIALIZATION", deck);
                 Assert.Contains("*NODE", deck);
-                Assert.Equal(new[] { 0, 0.001, 0.002 }, Steps(full));
+                Assert.Equal(States(0.002), Steps(full));
                 // The restart's message file (messag01) followed into solve.out, with the arguments each restart type gives.
                 string fullOut = File.ReadAllText(Path.Combine(full.WorkingDir, "solve.out"));
                 Assert.Contains("R=d3dump01 I=restart_input.k", fullOut);
@@ -84,7 +95,56 @@ namespace Melmedex.Tests.P096
                 string simpleOut = File.ReadAllText(Path.Combine(simple.WorkingDir, "solve.out"));
                 Assert.Contains("R=d3dump01", simpleOut);
                 Assert.DoesNotContain("I=", simpleOut);
-                Assert.Equal(new[] { 0, 0.001 }, Steps(simple));
+                Assert.Equal(States(0.001), Steps(simple));
+            }
+        }
+
+        [Fact]
+        public void ASmallRestartHidesTheLoadsOfItsAnalysisFromTheEditorsMenusAndAFullRestartOnlyTheStrainsAndShowsThemElsewhere()
+        {
+            using (var model = new LSDynaModel())
+            {
+                // The editor's GUI driver, whose menu listener 097's filters join, and its tree with the restart active.
+                var driver = new WBGUIDriver();
+                ((DSApplication)model.DataModel.InternalObject["ds"]).GUIState = new DSGUIState { GUIDriver = driver };
+                var tree = new DSTreeRoot();
+                model.DataModel.InternalObject["tree"] = tree;
+                Analysis restart;
+                var type = (SimProperty)Restart(model, 2, "Simple Restart", out restart).Properties.GetByName("Restart Type");
+                restart.InternalObject.ID = 12;
+                tree.FirstActiveBranch = new DSBranch { Environment = restart.InternalObject };
+                WBMenuListener menus = driver.MenuListener;
+                var application = (MechanicalApplicationWithFilter)((MechanicalExtensionAPI)model.Extension.ExtensionAPI).Application;
+                string force = "/toolbarList/toolbar[@stringid='ID_Loads']/button[@stringid='ID_EnvironmentInsertStructuralLoadForce']";
+                string strain = "/toolbarList/toolbar[@stringid='ID_Strain']/button[@stringid='ID_Strain']";
+                // 097's filter states are made once for the editor's process (by the solvers' oninit, here without a
+                // GUI driver): this editor makes its own, and the ones found are put back.
+                var states = new[] { "UiFiltering", "restartUiFiltering" }.Select(n => typeof(MechanicalTools.MechanicalApplicationExtension)
+                    .GetField(n, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static)).ToArray();
+                object[] found = states.Select(f => f.GetValue(null)).ToArray();
+                try
+                {
+                    foreach (var state in states)
+                        state.SetValue(null, null);
+                    type.Value = "Small Restart";
+                    type.Validate();
+                    Assert.False(menus.IsVisible(force));
+                    Assert.False(application.IsFilterEnabled("MainFilter", restart));
+                    tree.FirstActiveBranch = new DSBranch { Environment = new DSEnvironment { ID = 11 } };
+                    Assert.True(menus.IsVisible(force));
+
+                    tree.FirstActiveBranch = new DSBranch { Environment = restart.InternalObject };
+                    type.Value = "Full Restart";
+                    type.Validate();
+                    Assert.True(menus.IsVisible(force));
+                    Assert.False(menus.IsVisible(strain));
+                    Assert.True(application.IsFilterEnabled("MainFilter", restart));
+                }
+                finally
+                {
+                    for (int i = 0; i < states.Length; i++)
+                        states[i].SetValue(null, found[i]);
+                }
             }
         }
     }

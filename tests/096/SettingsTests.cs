@@ -90,5 +90,112 @@ namespace Melmedex.Tests.P096
                 Assert.False(timeStep.Visible);
             }
         }
+
+        [Fact]
+        public void TheResultsAreWrittenAndReadBackAtTheEquallySpacedPointsChosenWithTheStressesAndStrainsAskedFor()
+        {
+            using (var model = new LSDynaModel())
+            {
+                var output = (ISimPropertyGroup)model.Solver.Properties.GetByName("Output Controls");
+                var at = (SimProperty)output.Properties.GetByName("Calculate Results At");
+                var points = output.Properties.GetByName("--- Value");
+
+                at.OnActivateProperty(true, 0, 0, 0, 0);
+                Assert.Equal(new[] { "Program Controlled", "Equally Spaced Points", "Time String" }, at.Options);
+                at.Value = "Equally Spaced Points";
+                at.Validate();
+                Assert.True(points.Visible);
+                Assert.False(output.Properties.GetByName("Time").Visible);
+                points.Value = 4;
+                output.Properties.GetByName("Strain").Value = "No";
+                SolverJobsTests.WithSolverPrograms(() => Assert.True(model.Application.Solve(model.Solver, model.Analysis)));
+
+                // The d3plot's interval is the end time over the points; the extent asks for stresses, not strains.
+                string[] deck = File.ReadAllLines(Path.Combine(model.WorkingDir, "input.k"));
+                string[] plot = deck[System.Array.IndexOf(deck, "*DATABASE_BINARY_D3PLOT") + 2].Split(new[] { ' ' }, System.StringSplitOptions.RemoveEmptyEntries);
+                Assert.Equal(0.00025, double.Parse(plot[0], System.Globalization.CultureInfo.InvariantCulture));
+                string[] extent = deck[System.Array.IndexOf(deck, "*DATABASE_EXTENT_BINARY") + 2].Split(new[] { ' ' }, System.StringSplitOptions.RemoveEmptyEntries);
+                Assert.Equal(new[] { "0", "1" }, extent.Skip(3).Take(2));
+                var reader = model.Extension.GetReader("DynaReaderWrapperClass", new[] { model.WorkingDir });
+                Assert.Equal(new[] { 0, 0.00025, 0.0005, 0.00075, 0.001 }, reader.GetStepValues().Select(t => System.Math.Round(t, 6)));
+            }
+        }
+
+        [Fact]
+        public void ADoublePrecisionSolveRunsTheDoublePrecisionProgramWhoseResultsAreReadBack()
+        {
+            using (var model = new LSDynaModel())
+            {
+                var precision = (SimProperty)((ISimPropertyGroup)model.Solver.Properties.GetByName("Solver Controls")).Properties.GetByName("Solver Precision");
+
+                precision.OnActivateProperty(true, 0, 0, 0, 0);
+                Assert.Equal(new[] { "Program Controlled", "Solver Precision Single", "Solver Precision Double" }, precision.Options);
+                precision.Value = "Solver Precision Double";
+                SolverJobsTests.WithSolverPrograms(() => Assert.True(model.Application.Solve(model.Solver, model.Analysis)));
+
+                Assert.StartsWith(" lsdyna_dp (stand-in)", File.ReadAllText(Path.Combine(model.WorkingDir, "solve.out")));
+                // Its d3plot holds 8-byte words: the reader finds the states to the end time.
+                var reader = model.Extension.GetReader("DynaReaderWrapperClass", new[] { model.WorkingDir });
+                Assert.Equal(0.001, reader.GetStepValues().Last(), 6);
+            }
+        }
+
+        [Fact]
+        public void TheTimeHistoryOutputsChosenOneAfterAnotherAreAskedForAtTheEquallySpacedPointsWithTheOnesAlwaysWritten()
+        {
+            using (var model = new LSDynaModel())
+            {
+                var group = (ISimPropertyGroup)model.Solver.Properties.GetByName("Time History Output Controls");
+                var at = (SimProperty)group.Properties.GetByName("Calculate Time History At");
+                var first = (SimProperty)group.Properties.GetByName("Output1");
+                var second = (SimProperty)group.Properties.GetByName("Output2");
+
+                at.OnActivateProperty(true, 0, 0, 0, 0);
+                Assert.Equal(new[] { "No", "Equally Spaced Points" }, at.Options);
+                at.Value = "Equally Spaced Points";
+                at.Validate();
+                Assert.True(first.Visible);
+                Assert.False(second.Visible);
+                group.Properties.GetByName("--- Value").Value = 10;
+                first.OnActivateProperty(true, 0, 0, 0, 0);
+                first.Value = "Wall Forces";
+                first.Validate();
+                Assert.True(second.Visible);
+                second.OnActivateProperty(true, 0, 0, 0, 0);
+                Assert.Equal("No", second.Options[0]);
+                Assert.DoesNotContain("Wall Forces", second.Options);
+                Assert.Contains("Global Data", second.Options);
+                model.Solver.OnBeforeSolve();
+
+                // The output chosen, and the global data always asked for, every end time over the points.
+                string[] deck = File.ReadAllLines(Path.Combine(model.WorkingDir, "input.k"));
+                foreach (string card in new[] { "*DATABASE_RWFORC", "*DATABASE_GLSTAT" })
+                {
+                    string dt = deck[System.Array.IndexOf(deck, card) + 2].Split(new[] { ' ' }, System.StringSplitOptions.RemoveEmptyEntries)[0];
+                    Assert.Equal(0.0001, double.Parse(dt, System.Globalization.CultureInfo.InvariantCulture), 12);
+                }
+            }
+        }
+
+        [Fact]
+        public void TheDeckIsWrittenInTheUnitSystemChosenWhichTheReaderIsTold()
+        {
+            using (var model = new LSDynaModel())
+            {
+                var units = (SimProperty)((ISimPropertyGroup)model.Solver.Properties.GetByName("Solver Controls")).Properties.GetByName("Unit System");
+
+                units.OnActivateProperty(true, 0, 0, 0, 0);
+                Assert.Equal(new[] { "nmm", "µmks", "Bft", "Bin", "mks", "cgs" }, units.Options);
+                units.Value = "nmm";
+                units.Validate();
+                model.Solver.OnBeforeSolve();
+
+                // The node at x = 1 m is at 1000 mm; the reader's units are those of MPa.
+                string[] deck = File.ReadAllLines(Path.Combine(model.WorkingDir, "input.k"));
+                string node = deck.Skip(System.Array.IndexOf(deck, "*NODE")).First(l => l.Trim().StartsWith("2 "));
+                Assert.Equal(1000.0, double.Parse(node.Split(new[] { ' ' }, System.StringSplitOptions.RemoveEmptyEntries)[1], System.Globalization.CultureInfo.InvariantCulture));
+                Assert.Equal("SOLV_MPA", File.ReadAllLines(Path.Combine(model.WorkingDir, "file.actunits"))[0]);
+            }
+        }
     }
 }
