@@ -5,6 +5,7 @@ using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.EngineeringData.Core;
+using Melmedex.EngineeringData.Gui.Models;
 
 namespace Melmedex.EngineeringData.Gui
 {
@@ -53,6 +54,51 @@ namespace Melmedex.EngineeringData.Gui
 		internal static bool ShowAsTabularDataOnly(IVariableTable varTable)
 		{
 			return Melmedex.EngineeringData.Core.Util.ShowAsTabularDataOnly(varTable);
+		}
+
+		/// <summary>The suppression column of a property data's row: whether it (or its property) is suppressed.</summary>
+		internal static string DetermineEntitySuppressionStatus(IQueryContext context, Material.IMaterialPropertyData data, string propertyName)
+		{
+			return (data != null && data.DataReference != null && Commands.Util.IsEntitySuppressed(context, data.DataReference, true)).ToString();
+		}
+
+		/// <summary>Whether the qualifier is one of the table's own.</summary>
+		internal static bool IsOwnedQualifier(Melviren.TabularData.IQualifier qualifier, IVariableTable data)
+		{
+			return data.QualifierColl != null && data.QualifierColl.GetByName(qualifier.Name) != null;
+		}
+
+		/// <summary>Whether the property's qualifiers are all shown (those still at their default too): the preference
+		/// to reveal each table.</summary>
+		internal static bool ExtractQualifiersVisibilityFlags(IVariableTable data)
+		{
+			return Melmedex.EngineeringData.Core.Preference.Instance.RevealIndividualTableData;
+		}
+
+		/// <summary>The "Derive from" cell of a table: the option it derives from.</summary>
+		internal static Melmedex.UI.Views.TableCellInfo CreateNodeForDeriveFrom(IQueryContext context, Melmedex.EngineeringData.SelectionTag tag)
+		{
+			return new Melmedex.UI.Views.TableCellInfo(new Melmedex.Core.DataSpecs.StringSpec(), tag) { Tag = tag, Value = Models.QualifierTypeDefinitionMethodHelper.GetActiveTableName(tag.Qualifier) };
+		}
+
+		/// <summary>Whether a fitted curve is checked against its data before its rows are shown.</summary>
+		internal static bool DataCurveRequiresValidationTest(Material.IMaterialPropertyData data)
+		{
+			return data != null && data.FitStatus == Models.FitStatus.Fitted;
+		}
+
+		/// <summary>Whether a qualifier chooses a response function.</summary>
+		internal static bool IsResponseFunctionDependent(IList<Melviren.TabularData.IQualifier> qualifiers)
+		{
+			foreach (Melviren.TabularData.IQualifier qualifier in qualifiers)
+				if (qualifier.Qualification != null && qualifier.Qualification.IndexOf("Response Function", System.StringComparison.OrdinalIgnoreCase) >= 0)
+					return true;
+			return false;
+		}
+
+		internal static string GetString(IList<string> values)
+		{
+			return string.Join(",", values);
 		}
 	}
 

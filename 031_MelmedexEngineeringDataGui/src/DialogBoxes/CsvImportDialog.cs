@@ -92,7 +92,7 @@ namespace Melmedex.EngineeringData.GUI.DialogBoxes
 					return;
 				}
 
-				GridViewCell currentSelected = _importGridView.Table.SelectedCells.LastOrDefault();
+				GridViewCell currentSelected = _importGridView.Table.SelectedCells.LastOrDefault() as GridViewCell;
 				if (currentSelected == null)
 				{
 					return;

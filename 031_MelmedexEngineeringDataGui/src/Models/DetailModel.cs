@@ -1143,7 +1143,7 @@ namespace Melmedex.EngineeringData.Gui.Models
                                 // This adds the "Derive From" cell, with all custom handling, validation, etc.
                                 if ((dataTag.PropertyDataReference.Container == "File_Linear_Material_Container") ||
                                     (dataTag.PropertyDataReference.Container == "File_Nonlinear_Material_Container") ||
-                                    (String.Equals(dataTag.PropertyDataReference.Container, "Control_Points_Linear_Material.xml", StringComparison.OrdinalIgnoreCase)) ||
+                                    (String.Equals(dataTag.PropertyDataReference.Container.Name, "Control_Points_Linear_Material.xml", StringComparison.OrdinalIgnoreCase)) ||
                                     (CurrentContext.AsQueryContext.Project.GetContainerType(dataTag.PropertyDataReference.Container) == Melmedex.EngineeringData.Commands.Addin.EngineeringDataContainerType))
                                 {
                                     yield return Util.CreateNodeForDeriveFrom(context, dataTag);
@@ -1394,7 +1394,7 @@ namespace Melmedex.EngineeringData.Gui.Models
                                 // This adds the "Derive From" cell, with all custom handling, validation, etc.
                                 if ((dataTag.PropertyDataReference.Container == "File_Linear_Material_Container") ||
                                     (dataTag.PropertyDataReference.Container == "File_Nonlinear_Material_Container") ||
-                                    (String.Equals(dataTag.PropertyDataReference.Container, "Control_Points_Linear_Material.xml", StringComparison.OrdinalIgnoreCase)) ||
+                                    (String.Equals(dataTag.PropertyDataReference.Container.Name, "Control_Points_Linear_Material.xml", StringComparison.OrdinalIgnoreCase)) ||
                                     (CurrentContext.AsQueryContext.Project.GetContainerType(dataTag.PropertyDataReference.Container) == Melmedex.EngineeringData.Commands.Addin.EngineeringDataContainerType))
                                 {
                                     yield return Util.CreateNodeForDeriveFrom(context, dataTag);

@@ -532,7 +532,7 @@ namespace Melmedex.EngineeringData.Gui.Models
 				{
 					// With filtering on, the rows counted are those of the last sheet in the
 					// filtered data, not the unfiltered RowsCount.
-					IFilterTabularData filterTabularData = (this._tabularData as IFilterTabularData).FilterSheet(sheet, base.TabularDataFilterString);
+					IFilterTabularData filterTabularData = (this._tabularData as IFilterTabularData).FilterSheet(sheet, base.TabularDataFilterString) as IFilterTabularData;
 					ISheetInfoIter sheetInfoIter = filterTabularData.GetSheetInfoIter();
 					ISheetInfo sheetInfo = null;
 					while (sheetInfoIter.MoveNext())

@@ -303,7 +303,7 @@ namespace Melmedex.EngineeringData.Gui.Operations
                         foreach (IMaterialPropertyData metaMaterialPropertyData in metaMaterialProperty.MaterialPropertyDatas)
                         {
                             IVariableTable vt = metaMaterialPropertyData as IVariableTable;
-                            IMaterialPropertyData materialPropertyData = matProp.MaterialPropertyDatas.GetByQualifier(vt.TypeName, vt.QualifierColl, false, true);
+                            IMaterialPropertyData materialPropertyData = matProp.MaterialPropertyDatas.GetByQualifier(vt.TypeName, vt.QualifierColl, false, true) as IMaterialPropertyData;
                             if (materialPropertyData == null)
                             {
                                 bNewPropertyDataFound = true;

@@ -226,7 +226,7 @@ namespace Melmedex.EngineeringData.Gui.Operations
             switch (matlProperty.TypeName)
             {
                 case "Drucker-Prager":
-                    foreach (var d in matlProperty.MaterialPropertyDatas)
+                    foreach (IVariableTable d in matlProperty.MaterialPropertyDatas)
                         if (d.TypeName == "Softening")
                             return false;
                     return true;

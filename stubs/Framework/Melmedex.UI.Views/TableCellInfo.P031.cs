@@ -69,6 +69,9 @@ namespace Melmedex.UI.Views
 
         /// <summary>The node's children when the model gives them with the node (null: asked from the model).</summary>
         public IEnumerable<TreeNodeInfo> Children { get; set; }
+
+        /// <summary>The texts the node's values are shown as.</summary>
+        public Melmedex.Utilities.StringLookup Lookup { get; set; }
     }
 }
 

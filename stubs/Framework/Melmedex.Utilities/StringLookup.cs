@@ -20,6 +20,9 @@ namespace Melmedex.Utilities
             }
         }
 
+        /// <summary>Values and the texts they are shown as.</summary>
+        public Dictionary<string, string> ValueMap { get; set; }
+
         public string GetString(string id)
         {
             string text;
