@@ -413,6 +413,10 @@ namespace Melmedex.EngineeringData.DataModel
             TranslationFile.LoadTranslation("Addins/EngineeringData");
             RegisterPlugins();
             Commands.Addin.Initialize();
+            // The Engineering Data system and its cell (the command assembly's templates).
+            if (!context.TemplateRepository.ComponentTemplates.ContainsKey("EngDataCellTemplate"))
+                Melmedex.Addins.Infrastructure.Xml.TemplatesLoader.TemplatesProcessor.LoadAndRegisterTemplatesFromFileWithoutSchemaValidation(context,
+                    System.IO.Path.Combine(Melmedex.Utilities.ApplicationConfiguration.DefaultConfiguration.GetModuleRoot("Addins/EngineeringData"), "EngineeringDataTemplates.xml"));
         }
 
         /// <summary>Whether the chart plug-ins are registered: the graphing manager is one a process.</summary>
