@@ -276,6 +276,7 @@ namespace Melmedex.EngineeringData.Gui
         public override void Unload(AddinUnloadContext context)
         {
             Addin._frameworkEventHandler.Dispose();
+            Addin._frameworkEventHandler = null;
             context.CommandManager.UnregisterAllFromAssembly(Assembly.GetAssembly(typeof(GraphingController)));
         }
 

@@ -37,6 +37,7 @@ namespace Melmedex.Host
 
         private readonly TextWriter output;
         private readonly Dictionary<string, LineResult> kept = new Dictionary<string, LineResult>();
+        private Melmedex.UI.Views.View activeView;
 
         public JournalRunner(TextWriter output)
         {
@@ -76,7 +77,7 @@ namespace Melmedex.Host
             foreach (Assembly assembly in parts) AddInOrder(assembly, parts, ordered);
             foreach (Assembly assembly in ordered)
                 foreach (Type type in LoadableTypes(assembly).Where(IsAddin).OrderBy(t => t.FullName))
-                    Load((AddinBase)Activator.CreateInstance(type));
+                    Load(Construct(type));
             // The window's workspace is made once the GUI is defined: the GUI add-ins add their views to it.
             UIManager.Instance.EventManager.Publish(new StandardEvent { Name = "WorkspaceCreated" }.SetData("Workspace", Melmedex.UI.Workspaces.Workspace.Default));
             // The new project is loaded: its entities exist (in the containers the loaded add-ins made).
@@ -84,6 +85,34 @@ namespace Melmedex.Host
                 .SetData("CommandContext", Session.CommandManager.RootContext).SetData("Container", Session.Project.GetContainers().FirstOrDefault())));
             // The window opens its workspace once the add-ins are loaded.
             UIManager.Instance.EventManager.Publish(new WorkspaceCreatedEvent(Workspace.Default));
+        }
+
+        /// <summary>The add-in objects made in the process, by class, with the session they were made for.</summary>
+        private static readonly Dictionary<Type, KeyValuePair<AddinBase, Session>> made = new Dictionary<Type, KeyValuePair<AddinBase, Session>>();
+
+        /// <summary>
+        /// A new object of the add-in class. The host makes each add-in once a process: an add-in that refuses a second
+        /// object (031's) is, in a session started after another in the same process (as the tests start them), unloaded
+        /// from the session it was made for and loaded again.
+        /// </summary>
+        private AddinBase Construct(Type type)
+        {
+            lock (made)
+            {
+                KeyValuePair<AddinBase, Session> earlier;
+                try
+                {
+                    AddinBase addin = (AddinBase)Activator.CreateInstance(type);
+                    made[type] = new KeyValuePair<AddinBase, Session>(addin, Session);
+                    return addin;
+                }
+                catch (TargetInvocationException) when (made.TryGetValue(type, out earlier))
+                {
+                    earlier.Key.Unload(new AddinUnloadContext(earlier.Value));
+                    made[type] = new KeyValuePair<AddinBase, Session>(earlier.Key, Session);
+                    return earlier.Key;
+                }
+            }
         }
 
         private static void AddInOrder(Assembly assembly, List<Assembly> parts, List<Assembly> ordered)
@@ -286,8 +315,13 @@ namespace Melmedex.Host
                         throw new ArgumentException("A gui line takes select=, view=, file= and answer=, not '" + pair.Key + "'.");
                 }
             }
-            // The operation runs in the view its menu was opened in.
+            // The operation runs in the view its menu was opened in: opening the menu there makes that view the active one.
             manager.View = view;
+            if (view != activeView)
+            {
+                FrameworkEvents.Instance.UIEvents.OnActiveViewChanged(new FrameworkEventArgs(Session.CommandManager.RootContext, new ActiveViewChangedEvent(activeView, view)));
+                activeView = view;
+            }
             // The host's menus are used by someone at the screen: the main window is there where a display is.
             FrameWindow frame = manager.MainWindow;
             if (frame.Window == null && HasDisplay) frame.Window = new HostWindow { Text = "Host" };

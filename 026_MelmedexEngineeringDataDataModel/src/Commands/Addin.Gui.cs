@@ -39,9 +39,11 @@ namespace Melmedex.EngineeringData.Commands
             FilterInformation.ActiveContainerFilter = FilterInformation.GetContainerFilter(container);
         }
 
-        /// <summary>Called where the Engineering Data add-in loads.</summary>
+        /// <summary>Called where the Engineering Data add-in loads: the data providers (the formats and sources the
+        /// libraries are read from) start in the application's language.</summary>
         internal static void Initialize()
         {
+            Melmedex.EngineeringData.DataProvider.DataProviderManager.Initialize(Melmedex.Utilities.ApplicationConfiguration.GetMelmedexLocaleEnvironment(), true);
             HasInitialized = true;
             Instance = new Addin();
         }

@@ -31,10 +31,15 @@ namespace Melmedex.EngineeringData.Commands
             Output.SetIfNotNull(Container, record.Container.ContainerReference);
         }
 
-        /// <summary>The data source string of a provider's item; the unique ID itself when no company is given.</summary>
+        /// <summary>The data source string of a provider's item; the unique ID itself when no company is given. A file
+        /// read from disk joins the disk provider's files the first time.</summary>
         internal static string SourceString(string uniqueID, string company, string provider)
         {
-            return string.IsNullOrEmpty(company) ? uniqueID : DataProviderManager.CreateSourceString(company, provider, uniqueID);
+            if (string.IsNullOrEmpty(company))
+                return uniqueID;
+            string source = DataProviderManager.CreateSourceString(company, provider, uniqueID);
+            DataProviderManager.DiskUtil.CheckAndAddToDiskProvider(source);
+            return source;
         }
 
         public static DataContainerReference InvokeAndWait(IProtectedContext context, string displayName, string uniqueID, string company, string provider)

@@ -1,0 +1,85 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using Melmedex.Core.DataModel;
+using Melmedex.Core.DataModel.ProjectSystem;
+using Melmedex.EngineeringData.Gui.Models;
+using Melmedex.EngineeringData.Material;
+using Melmedex.Host;
+using Melmedex.Tests.Host;
+using Melmedex.UI.Views;
+using Melmedex.UI.Workspaces;
+using Xunit;
+
+namespace Melmedex.Tests.P031
+{
+    /// <summary>The Engineering Data GUI's menu operations on an Engineering Data cell of a new project.</summary>
+    public sealed class EngineeringDataGuiTests : IDisposable
+    {
+        private readonly StringWriter output = new StringWriter();
+        private readonly JournalRunner runner;
+        private readonly string repository;
+
+        public EngineeringDataGuiTests()
+        {
+            runner = HostRun.Start(output);
+            repository = Path.GetFullPath(Path.Combine(Path.GetDirectoryName(new Uri(typeof(EngineeringDataGuiTests).Assembly.CodeBase).LocalPath), "../../.."));
+        }
+
+        private static readonly string[] NewCell =
+        {
+            "Schematic.CreateSystemFromTemplate Template=\"EngineeringData\" -> sys",
+            "Schematic.GetContainer System=$sys ComponentName=EngDataCellTemplate -> ed",
+            "CreateMaterial Container=$ed Name=\"Structural Steel\" -> steel",
+            "gui \"Edit...\" select=$ed",
+        };
+
+        private DataContainerReference Cell
+        {
+            get { return runner.Session.Project.GetContainersByType("Melmedex.EngineeringData.Commands.Addin:Engineering Data").Single(); }
+        }
+
+        [Fact]
+        public void EditOpensTheEngineeringDataWorkspaceOnTheCellAndListsItsMaterials()
+        {
+            Assert.Equal(0, runner.Run(NewCell));
+            Assert.Equal("EngineeringDataWorkpage", Workspace.Default.Layout);
+            OutlineModel outline = (OutlineModel)((TableView)Workspace.Default.GetView("Data")).TableModel;
+            Assert.Equal(Cell, outline.Container);
+            List<string> texts = outline.GetRows().SelectMany(r => outline.GetColumns().Select(c => outline.GetCellData(r, c)))
+                .Where(cell => cell != null && cell.Value != null).Select(cell => cell.Value.ToString()).ToList();
+            Assert.Contains("Structural Steel", texts);
+        }
+
+        [Fact]
+        public void ImportReadsALibraryFileAndAMaterialIsDuplicatedAndDeleted()
+        {
+            string library = Path.Combine(repository, "examples/EngineeringData/data/Validation_Library.xml");
+            Assert.Equal(0, runner.Run(NewCell.Concat(new[]
+            {
+                "gui \"Import Engineering Data ...\" view=Data select=$ed file=\"" + library + "\"",
+                "gui \"Duplicate Material\" view=Data select=$steel",
+                "gui \"Delete Material\" view=Data select=$steel answer=Yes",
+            }).ToArray()));
+            Assert.Equal(new[] { "Test Steel", "Test Copper", "Bad Steel", "Copy of Structural Steel" }, MaterialNames());
+        }
+
+        private IEnumerable<string> MaterialNames()
+        {
+            return Melmedex.EngineeringData.Commands.GetMaterials.InvokeAndWait(runner.Session.CommandManager.RootContext, Cell, "")
+                .Select(m => runner.Session.Project.TryBind<IMaterial>(m).DisplayName);
+        }
+
+        /// <summary>The workspace leaves the Engineering Data workpage and forgets the GUI's models of it.</summary>
+        public void Dispose()
+        {
+            Workspace.Default.RemoveCustomData("Melmedex.EngineeringData.IsEditing");
+            Workspace.Default.RemoveCustomData("Melmedex.EngineeringData.IsViewingSlaveEDCellSet");
+            var remove = typeof(Workspace).GetMethods().Single(m => m.Name == "RemoveCustomData" && m.IsGenericMethod);
+            foreach (Type model in typeof(OutlineModel).Assembly.GetTypes().Where(t => t.IsClass && !t.IsAbstract && !t.ContainsGenericParameters))
+                remove.MakeGenericMethod(model).Invoke(Workspace.Default, null);
+            Workspace.Default.Reset();
+        }
+    }
+}
