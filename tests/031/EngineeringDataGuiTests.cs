@@ -65,6 +65,23 @@ namespace Melmedex.Tests.P031
             Assert.Equal(new[] { "Test Steel", "Test Copper", "Bad Steel", "Copy of Structural Steel" }, MaterialNames());
         }
 
+        [Fact]
+        public void FilterEngineeringDataTurnsTheAnalysisFilterOnAndOff()
+        {
+            bool before = Melmedex.EngineeringData.Core.Preference.Instance.EnableFilterForAnalysisSystem;
+            try
+            {
+                Assert.Equal(0, runner.Run(NewCell.Concat(new[] { "gui \"Filter Engineering Data\" view=Data select=$ed" }).ToArray()));
+                Assert.Equal(!before, Melmedex.EngineeringData.Core.Preference.Instance.EnableFilterForAnalysisSystem);
+                Assert.Equal(0, runner.Run(new[] { "gui \"Filter Engineering Data\" view=Data select=$ed" }));
+                Assert.Equal(before, Melmedex.EngineeringData.Core.Preference.Instance.EnableFilterForAnalysisSystem);
+            }
+            finally
+            {
+                Melmedex.EngineeringData.Core.Preference.Instance.EnableFilterForAnalysisSystem = before;
+            }
+        }
+
         private IEnumerable<string> MaterialNames()
         {
             return Melmedex.EngineeringData.Commands.GetMaterials.InvokeAndWait(runner.Session.CommandManager.RootContext, Cell, "")
