@@ -33,11 +33,23 @@ namespace Melmedex.ACT.Core
         }
 
         /// <summary>
-        /// Adds the extensions a resumed project carries (its extensions folder) and those of the
-        /// project's default folder.
+        /// Adds the extensions a resumed project carries (its extensions folder, each package
+        /// unpacked into the temporary folder and read from there) and those of the project's
+        /// default folder.
         /// </summary>
         public void ResumeProject(string extensionsFolder, string defaultFolder, string temporaryFolder)
         {
+            if (Directory.Exists(extensionsFolder))
+            {
+                Directory.CreateDirectory(temporaryFolder);
+                foreach (string package in Directory.GetFiles(extensionsFolder, "*.wbex"))
+                {
+                    string copy = Path.Combine(temporaryFolder, Path.GetFileName(package));
+                    File.Copy(package, copy, true);
+                    ExtractBinaryExtension(copy, Path.Combine(temporaryFolder, Path.GetFileNameWithoutExtension(package)));
+                }
+                extensionsFolder = temporaryFolder;
+            }
             InitializeExtensionsFromFolder(extensionsFolder);
             InitializeExtensionsFromFolder(defaultFolder);
         }

@@ -155,6 +155,24 @@ namespace Melmedex.Tests.P088
         }
 
         [Fact]
+        public void ASavedProjectBringsItsExtensionsWhenOpenedAgain()
+        {
+            string folder = OpenProjectWithExtensions(PipelineSystem);
+            string project = Path.Combine(folder, "p.wbpj");
+            runner.Run(new[] { "Project.Save FilePath=" + project + " Overwrite=true" });
+            // The project keeps a copy of the extension it uses: the user folder's goes, the opened project loads its own.
+            Directory.Delete(Path.Combine(folder, "ACT", "extensions", "Pipeline"), true);
+            File.Delete(Path.Combine(folder, "ACT", "extensions", "Pipeline.xml"));
+            int failed = runner.Run(new[] { "Project.Open FilePath=" + project, "Schematic.CreateSystemFromTemplate Template=\"PipelineTemplate\" -> sys",
+                "Schematic.GetComponent System=$sys Name=ProducerTemplate -> cell", "Schematic.UpdateComponent Component=$cell",
+                "Schematic.GetContainer System=$sys ComponentName=ProducerTemplate -> producer", "ACT.GetTransferData Container=$producer -> data",
+                "ACT.GetTransferDataValue TransferData=$data Key=Numbers" });
+            Assert.True(failed == 0, output.ToString());
+            Assert.Contains("Value = 1,2,3", output.ToString());
+            Assert.Contains(ApplicationRepository.GetApplication("Project").ApplicationContext.Extensions, e => e.Name == "Pipeline");
+        }
+
+        [Fact]
         public void AWorkflowSystemIsMadeAndItsUpdateRunsTheTaskCallback()
         {
             // The cell's update runs the extension's produce() in this process; it hands its numbers on as transfer data.
@@ -393,6 +411,81 @@ namespace Melmedex.Tests.P088
             }
             var extension = ApplicationRepository.GetApplication("Project").ApplicationContext.Extensions.Single(e => string.Equals(e.UniqueId, PipelineGuid, StringComparison.OrdinalIgnoreCase));
             Assert.Equal(new object[] { "show Start", "show Finish", "show Start" }, ((System.Collections.IEnumerable)extension.ScriptScope.GetVariable("wizard_steps")).Cast<object>());
+        }
+
+        [Fact]
+        public void TheStartPageOpenedFromAJournalListsTheWizardsOfTheExtensions()
+        {
+            try
+            {
+                // Outside the host's screen a wizard does not start, not even one no extension has; the start page opens.
+                RunOnPipeline("Wizard.StartWizard ExtensionId=\"Nope\" WizardName=\"None\"", "Wizard.OpenStartPage");
+                var start = (Melmedex.ACT.Core.UI.Panels.StartPageUIPanel)Addin.WizardContainer.CurrentPanel;
+                var list = start.WizardStartPageUIPanel.GetComponent<Melmedex.ACT.Core.UI.HTMLRenderer.ComponentListComponentRenderer>("List");
+                Assert.Contains(list.GetComponents().OfType<Melmedex.ACT.Core.UI.HTMLRenderer.WizardDefinitionComponentRenderer>(), w => w.WizardDefinition.BaseDataModel.Name == "Setup");
+            }
+            finally
+            {
+                Melmedex.ACT.Core.UI.BrowserConnector.StopBrowserExecutable();
+            }
+        }
+
+        [Fact]
+        public void TheWizardPaneIsAttachedToARemotePageServer()
+        {
+            OpenProjectWithExtensions();
+            var opened = new System.Threading.ManualResetEventSlim();
+            var received = new System.Collections.Concurrent.BlockingCollection<string>();
+            var page = new Page();
+            Fleck.IWebSocketConnection connection = null;
+            // The web socket client is the installation's (Framework/bin/Win64 under AWP_ROOT182, laid out by the solver's stand-in).
+            string root = Environment.GetEnvironmentVariable("AWP_ROOT182");
+            string tests = Path.GetDirectoryName(new Uri(typeof(ActWorkBenchTests).Assembly.CodeBase).LocalPath);
+            Environment.SetEnvironmentVariable("AWP_ROOT182", Path.GetFullPath(Path.Combine(tests, "../../../stubs/MelmedexSolver/bin/Debug")));
+            using (var server = new Fleck.WebSocketServer(0, "ws://127.0.0.1"))
+            {
+                server.Start(remote => { connection = remote; remote.OnOpen = opened.Set; remote.OnMessage = received.Add; });
+                var socket = (System.Net.Sockets.Socket)typeof(Fleck.SocketWrapper).GetField("_socket", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(server.ListenerSocket);
+                try
+                {
+                    int failed = runner.Run(new[] { "Wizard.AttachToRemote Url=\"ws://127.0.0.1:" + ((System.Net.IPEndPoint)socket.LocalEndPoint).Port + "/ACT\"" });
+                    Assert.True(failed == 0, output.ToString());
+                    Assert.True(opened.Wait(TimeSpan.FromSeconds(30)), output.ToString());
+                    // What the remote server sends reaches the pane's pages, and what a page sends goes on to the server.
+                    Addin.WizardContainer.Service.AddConnection(page);
+                    connection.Send("from the server");
+                    string message;
+                    Assert.True(page.Received.TryTake(out message, TimeSpan.FromSeconds(30)));
+                    Assert.Equal("from the server", message);
+                    Addin.WizardContainer.Service.OnMessageReceived(page, "from the page");
+                    Assert.True(received.TryTake(out message, TimeSpan.FromSeconds(30)));
+                    Assert.Equal("from the page", message);
+                }
+                finally
+                {
+                    Environment.SetEnvironmentVariable("AWP_ROOT182", root);
+                    // The pane's client is closed, the page taken off, and the browser its pane started stopped.
+                    Addin.WizardContainer.Service.Client = null;
+                    Addin.WizardContainer.Service.CloseConnection(page);
+                    Melmedex.ACT.Core.UI.BrowserConnector.StopBrowserExecutable();
+                }
+            }
+        }
+
+        /// <summary>A page of the wizard pane as its web service sees it: what the service sends it is kept.</summary>
+        private class Page : Fleck.IWebSocketConnection, Fleck.IWebSocketConnectionInfo
+        {
+            public System.Collections.Concurrent.BlockingCollection<string> Received { get; } = new System.Collections.Concurrent.BlockingCollection<string>();
+            public Action OnOpen { get; set; }
+            public Action OnClose { get; set; }
+            public Action<string> OnMessage { get; set; }
+            public Action<Exception> OnError { get; set; }
+            public bool IsAvailable { get { return false; } }
+            public Fleck.IWebSocketConnectionInfo ConnectionInfo { get { return this; } }
+            public Guid Id { get; } = Guid.NewGuid();
+            public string Path { get { return "/"; } }
+            public void Send(string message) { Received.Add(message); }
+            public void Close() { }
         }
 
         [Fact]

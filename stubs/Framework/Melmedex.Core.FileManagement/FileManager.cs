@@ -105,6 +105,8 @@ namespace Melmedex.Core.FileManagement
         /// <summary>Moves the file into the project's backup directory.</summary>
         public bool MoveFileToBackup(string path)
         {
+            // No such file: nothing is moved.
+            if (!File.Exists(path)) return false;
             string backup = BackupPath(path);
             if (File.Exists(backup)) File.Delete(backup);
             File.Move(path, backup);

@@ -1,13 +1,14 @@
 // Stand-in of the host framework (see README): plain working replacement, written from its callers.
 using System.IO;
 using Melmedex.Core.Commands;
+using Melmedex.Core.Persistence.Migration;
 using Melmedex.Core.ProgressMonitoring;
 
 namespace Melmedex.Core.Persistence.Commands
 {
     /// <summary>
     /// Opens a project file (.wbpj) in place of the current project. The host's project content
-    /// is not rebuilt: the session's project is emptied and takes the file as its own.
+    /// is not rebuilt: the session's project is emptied and takes the file as its own; the add-ins load what they saved in it.
     /// </summary>
     [Command("Open", Namespace = "Project")]
     public partial class OpenCommand : ICommand
@@ -18,7 +19,15 @@ namespace Melmedex.Core.Persistence.Commands
         public void Execute(IFullContext context)
         {
             if (!File.Exists(FilePath)) throw new FileNotFoundException("No project file " + FilePath + ".", FilePath);
+            XmlStorageObject addins = ReadAddins(FilePath);
+            Publish(context, "ProjectReplaceRequested");
             context.Project.Clear();
+            if (addins != null)
+            {
+                context.Project.FileManager.ProjectFilePath = FilePath;
+                Publish(context, "ProjectOpenRequested");
+                LoadAddins(context, addins);
+            }
             context.Project.FileManager.Opened(context, FilePath);
         }
 

@@ -1,13 +1,16 @@
 // Stand-in of the host framework (see README): plain working replacement, written from its callers.
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
+using System.Xml;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.ProjectSystem;
+using Melmedex.Core.Persistence.Migration;
 
 namespace Melmedex.Core.Persistence.Commands
 {
-    /// <summary>Saves the project: here, a list of its containers and their data objects in project.txt in the project directory (or FilePath).</summary>
+    /// <summary>Saves the project: here, a list of its containers and their data objects, and what each add-in saves, as XML in project.txt in the project directory (or FilePath).</summary>
     [Command("Save", Namespace = "Project")]
     public partial class SaveCommand : ICommand
     {
@@ -21,13 +24,16 @@ namespace Melmedex.Core.Persistence.Commands
         {
             string path = FilePath ?? Path.Combine(context.Project.FileManager.RootDirectory, "project.txt");
             if (File.Exists(path) && !Overwrite && FilePath != null) throw new IOException(path + " exists.");
-            List<string> lines = new List<string>();
+            var document = new XmlDocument();
+            var root = new XmlStorageObject((XmlElement)document.AppendChild(document.CreateElement("Project")));
             foreach (DataContainerReference container in context.Project.GetContainers())
             {
-                lines.Add(container + " " + context.Project.GetContainerType(container));
-                foreach (DataReference data in context.Project.GetAllDataReferences(container)) lines.Add("  " + data);
+                IStorageObjectWriter listed = root.CreateSubObject("Container", container.ToString());
+                listed.WriteString("type", context.Project.GetContainerType(container));
+                listed.WriteStringCollection("Data", context.Project.GetAllDataReferences(container).Select(data => data.ToString()));
             }
-            File.WriteAllLines(path, lines);
+            SaveAddins(context, root);
+            document.Save(path);
             // A project file has its project's files folder beside it (<name>_files).
             if (FilePath != null) Directory.CreateDirectory(FileManagement.FileManager.GetProjectFilesDirectory(path));
             if (FilePath != null) context.Project.FileManager.SavedAs(context, path);

@@ -18,7 +18,8 @@ namespace Melmedex.Core.Persistence.Migration
         public ReadOnlyCollection<string> ReadStringCollection(string key)
         {
             XmlElement list = Collection(key);
-            if (list == null) throw new KeyNotFoundException(Name + " stores no '" + key + "'.");
+            // An object that stores no such list has an empty one (an add-in writes a list only where it has items).
+            if (list == null) return new List<string>().AsReadOnly();
             return list.ChildNodes.OfType<XmlElement>().Select(e => e.InnerText).ToList().AsReadOnly();
         }
 
