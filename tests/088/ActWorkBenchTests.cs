@@ -420,8 +420,10 @@ namespace Melmedex.Tests.P088
             {
                 // Outside the host's screen a wizard does not start, not even one no extension has; the start page opens.
                 RunOnPipeline("Wizard.StartWizard ExtensionId=\"Nope\" WizardName=\"None\"", "Wizard.OpenStartPage");
-                var start = (Melmedex.ACT.Core.UI.Panels.StartPageUIPanel)Addin.WizardContainer.CurrentPanel;
-                var list = start.WizardStartPageUIPanel.GetComponent<Melmedex.ACT.Core.UI.HTMLRenderer.ComponentListComponentRenderer>("List");
+                // The ACT start page, or its wizards' page where a wizard ended last.
+                var shown = Addin.WizardContainer.CurrentPanel;
+                var wizards = shown as Melmedex.ACT.Core.UI.Panels.WizardStartPageUIPanel ?? ((Melmedex.ACT.Core.UI.Panels.StartPageUIPanel)shown).WizardStartPageUIPanel;
+                var list = wizards.GetComponent<Melmedex.ACT.Core.UI.HTMLRenderer.ComponentListComponentRenderer>("List");
                 Assert.Contains(list.GetComponents().OfType<Melmedex.ACT.Core.UI.HTMLRenderer.WizardDefinitionComponentRenderer>(), w => w.WizardDefinition.BaseDataModel.Name == "Setup");
             }
             finally

@@ -1,10 +1,11 @@
 // Stand-in of the host framework (see README): plain working replacement, written from its callers.
-using System;
-using System.IO;
+using System.Collections.Generic;
 using System.Linq;
 using System.Xml;
 using Melmedex.Core.Addins;
 using Melmedex.Core.Commands;
+using Melmedex.Core.DataModel;
+using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Core.Events;
 using Melmedex.Core.Framework;
 using Melmedex.Core.Persistence.Migration;
@@ -17,6 +18,39 @@ namespace Melmedex.Core.Persistence.Commands
     public partial class SaveCommand
     {
         internal static readonly PersistenceScope[] AddinScopes = { PersistenceScope.DesignPoint, PersistenceScope.GlobalDesignPoint };
+
+        /// <summary>The project's containers and their data objects, one a line.</summary>
+        internal static List<string> Listing(Project project)
+        {
+            List<string> lines = new List<string>();
+            foreach (DataContainerReference container in project.GetContainers())
+            {
+                lines.Add(container + " " + project.GetContainerType(container));
+                foreach (DataReference data in project.GetAllDataReferences(container)) lines.Add("  " + data);
+            }
+            return lines;
+        }
+
+        /// <summary>The containers and data objects a project file lists, one a line; null for a file the stand-in did not save.</summary>
+        internal static List<string> Listing(string projectFile)
+        {
+            XmlStorageObject root;
+            try
+            {
+                root = XmlStorageReader.CreateFromXmlFile(projectFile).RootStorageObject;
+            }
+            catch (XmlException)
+            {
+                return null;
+            }
+            List<string> lines = new List<string>();
+            foreach (XmlStorageObject container in root.Objects.Cast<XmlStorageObject>().Where(o => o.Name == "Container"))
+            {
+                lines.Add(container.SubName + " " + container.ReadString("type"));
+                lines.AddRange(container.ReadStringCollection("Data").Select(data => "  " + data));
+            }
+            return lines;
+        }
 
         private static void SaveAddins(IFullContext context, XmlStorageObject root)
         {

@@ -26,13 +26,14 @@ namespace Melmedex.Core.Persistence.Commands
             if (File.Exists(path) && !Overwrite && FilePath != null) throw new IOException(path + " exists.");
             var document = new XmlDocument();
             var root = new XmlStorageObject((XmlElement)document.AppendChild(document.CreateElement("Project")));
+            // The add-ins save first: what they register while they save is in the project's list.
+            SaveAddins(context, root);
             foreach (DataContainerReference container in context.Project.GetContainers())
             {
                 IStorageObjectWriter listed = root.CreateSubObject("Container", container.ToString());
                 listed.WriteString("type", context.Project.GetContainerType(container));
                 listed.WriteStringCollection("Data", context.Project.GetAllDataReferences(container).Select(data => data.ToString()));
             }
-            SaveAddins(context, root);
             document.Save(path);
             // A project file has its project's files folder beside it (<name>_files).
             if (FilePath != null) Directory.CreateDirectory(FileManagement.FileManager.GetProjectFilesDirectory(path));

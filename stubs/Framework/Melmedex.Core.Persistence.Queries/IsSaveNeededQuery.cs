@@ -16,13 +16,8 @@ namespace Melmedex.Core.Persistence.Queries
             IQueryContext context = CurrentContext.AsQueryContext;
             string projectFile = context.Project.FileManager.GetProjectFilePath();
             if (!File.Exists(projectFile)) return true;
-            List<string> lines = new List<string>();
-            foreach (DataContainerReference container in context.Project.GetContainers())
-            {
-                lines.Add(container + " " + context.Project.GetContainerType(container));
-                foreach (DataReference data in context.Project.GetAllDataReferences(container)) lines.Add("  " + data);
-            }
-            return !File.ReadAllLines(projectFile).SequenceEqual(lines);
+            List<string> saved = Melmedex.Core.Persistence.Commands.SaveCommand.Listing(projectFile);
+            return saved == null || !saved.SequenceEqual(Melmedex.Core.Persistence.Commands.SaveCommand.Listing(context.Project));
         }
     }
 }
