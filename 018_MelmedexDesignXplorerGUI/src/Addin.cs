@@ -19,16 +19,14 @@ using Melmedex.Core.Locale;
 using Melmedex.DesignXplorer.Commands;
 using Melmedex.DesignXplorer.DataModel;
 using Melmedex.DesignXplorer.MetaModelManager;
-using Melmedex.DesignXplorer.MetaModelManager.Queries;
 using Melmedex.DesignXplorer.Queries;
-using Melmedex.DesignXplorer.Tables;
 
 using Melmedex.UI;
 using Melmedex.UI.Command;
 using Melmedex.UI.Interfaces;
 using Melmedex.UI.QuickHelpGui;
 using Melmedex.UI.Views;
-using Melmedex.UI.Views.TableModel;
+using static Melmedex.UI.Views.TableModel;
 using Melmedex.UI.Workspaces;
 using Melmedex.UI.Toolkit;
 

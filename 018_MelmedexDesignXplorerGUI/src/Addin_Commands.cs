@@ -3,7 +3,8 @@ namespace Melmedex.DesignXplorer.GUI
 	using Melmedex.UI.Attributes;
 	using Melmedex.UI;
 	using Melmedex.UI.Interfaces;
-	using Melmedex.UI.Views.TableModel;
+	using static Melmedex.UI.Views.TableModel;
+	using Coordinate = Melmedex.UI.Views.TableModel.Coordinate;
 	using System;
 	using System.Collections.Generic;
 	using Melmedex.Core.DataModel;
@@ -15,7 +16,6 @@ namespace Melmedex.DesignXplorer.GUI
 	using System.Collections.ObjectModel;
 	using System.Linq;
 	using Melmedex.Utilities;
-	using Melmedex.DesignXplorer.PublicAPIs;
 	using Melviren.ParameterManager.Unmanaged;
 	
     [ApplicableView("TabularDataView")]

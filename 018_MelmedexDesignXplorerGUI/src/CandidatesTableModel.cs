@@ -1,6 +1,7 @@
 namespace Melmedex.DesignXplorer.GUI
 {
 	using System;
+	using EventArgs = System.EventArgs;
 	using System.Collections.Generic;
 	using System.Collections.ObjectModel;
 	using System.Globalization;
@@ -17,7 +18,6 @@ namespace Melmedex.DesignXplorer.GUI
 	using Melmedex.DesignXplorer.API.Optimization;
 	using Melmedex.DesignXplorer.Commands;
 	using Melmedex.DesignXplorer.DataModel;
-	using Melmedex.DesignXplorer.GUI.GUIOperations;
 	using Melmedex.ParameterManager.Gui;
 	using Melmedex.ParameterManager.Models;
 	using Melmedex.UI;

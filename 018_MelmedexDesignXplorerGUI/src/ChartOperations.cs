@@ -1,6 +1,5 @@
 #region Using directives
 
-using Melviren.Ariel.Interop.ARWrap;
 using Melmedex.Core;
 using Melmedex.Core.Build;
 using Melmedex.Core.Commands;
@@ -9,13 +8,9 @@ using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Core.Locale;
 using Melmedex.Core.SchemaDefinition;
-using Melmedex.DesignXplorer.AddinAriel;
 using Melmedex.DesignXplorer.Commands;
-using Melmedex.DesignXplorer.Commands.WorkbenchQueries;
 using Melmedex.DesignXplorer.DataModel;
 using Melmedex.DesignXplorer.GUI;
-using Melmedex.DesignXplorer.Parameters;
-using Melmedex.DesignXplorer.ProjectSchematic.DSPointAdd;
 using Melmedex.UI;
 using Melmedex.UI.Attributes;
 using Melmedex.UI.Charts;

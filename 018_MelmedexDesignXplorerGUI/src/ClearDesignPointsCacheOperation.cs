@@ -2,7 +2,6 @@ using Melmedex.Core.Locale;
 using Melmedex.Core.Messaging;
 using Melmedex.DesignXplorer.Commands;
 using Melmedex.DesignXplorer.DataModel;
-using Melmedex.DesignXplorer.Setup;
 using Melmedex.ParameterManager;
 using Melmedex.UI;
 using Melmedex.UI.Dialogs;

@@ -8,14 +8,12 @@ namespace Melmedex.DesignXplorer.GUI
     using Melmedex.Core.Messaging;
     using Melmedex.UI.Dialogs;
     using Melmedex.UI.Toolkit;
-    using Melmedex.DesignXplorer.ParameterDefinition;
     using Melmedex.ParameterManager;
     using Melmedex.Core.DataModel.ProjectSystem;
     using Melmedex.UI.Interfaces;
     using Melmedex.Core.Commands.Standard;
     using Melmedex.ProjectSchematic.Queries;
     using Melmedex.ProjectSchematic;
-    using Melmedex.DesignXplorer.Studies;
     using Melmedex.ProjectSchematic.Commands;
     using Melmedex.ProjectSchematic.View;
 

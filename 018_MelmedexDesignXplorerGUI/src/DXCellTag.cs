@@ -1,7 +1,6 @@
 using Melviren.TabularData;
 using Melmedex.Core.DataModel;
 using Melmedex.DesignXplorer.DataModel;
-using Melmedex.DesignXplorer.UI.Editor;
 using Melmedex.DesignXplorer.Utils;
 
 namespace Melmedex.DesignXplorer.GUI

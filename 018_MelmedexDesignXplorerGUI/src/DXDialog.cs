@@ -1,4 +1,3 @@
-using Melviren.Ariel.Interop.AIDE;
 using Melmedex.UI;
 using Melmedex.UI.Controls;
 using Melmedex.UI.Toolkit;

@@ -22,7 +22,6 @@ using Melmedex.UI.Views;
 using Melmedex.UI.Workspaces;
 using Melmedex.Utilities;
 using Melmedex.Core.Locale;
-using Melmedex.DesignXplorer.PublicAPIs;
 
 namespace Melmedex.DesignXplorer.GUI
 {

@@ -4,9 +4,8 @@ using System.Collections.Generic;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.Locale;
 
-using Melmedex.DesignXplorer.Tables;
 
-using Melmedex.UI.Views.TableModel;
+using static Melmedex.UI.Views.TableModel;
 
 namespace Melmedex.DesignXplorer.GUI
 {

@@ -1,13 +1,9 @@
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.DesignXplorer.DataModel;
-using Melmedex.DesignXplorer.ParameterDefinition;
-using Melmedex.DesignXplorer.Photon;
-using Melmedex.DesignXplorer.Photon.Core;
 using Melmedex.Core.Commands;
 using Melmedex.Core.Events;
 using Melmedex.Core.Locale;
-using Melmedex.DesignXplorer.Progress;
 using Melmedex.Graphics.Views;
 using Melmedex.UI;
 using Melmedex.UI.Interfaces;

@@ -1,7 +1,6 @@
 #region Using directives
 
 using System;
-using Melviren.Ariel.Interop.ARWrap;
 using Melmedex.Core;
 using Melmedex.Core.Build;
 using Melmedex.Core.Commands;
@@ -10,13 +9,9 @@ using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Core.Locale;
 using Melmedex.Core.SchemaDefinition;
-using Melmedex.DesignXplorer.AddinAriel;
 using Melmedex.DesignXplorer.Commands;
-using Melmedex.DesignXplorer.Commands.WorkbenchQueries;
 using Melmedex.DesignXplorer.DataModel;
 using Melmedex.DesignXplorer.GUI;
-using Melmedex.DesignXplorer.Parameters;
-using Melmedex.DesignXplorer.ProjectSchematic.DSPointAdd;
 using Melmedex.UI;
 using Melmedex.UI.Attributes;
 using Melmedex.UI.Charts;

@@ -3,7 +3,6 @@
 using System;
 using System.ComponentModel;
 using System.Text;
-using Melviren.Ariel.Interop.ARWrap;
 using Melviren.TabularData;
 using Melmedex.Core;
 using Melmedex.Core.Build;
@@ -24,7 +23,8 @@ using Melmedex.UI.Toolkit;
 using Melmedex.UI.Toolkit.Base;
 using Melmedex.UI.Toolkit.Drawing;
 using Melmedex.UI.Views;
-using Melmedex.UI.Views.TableModel;
+using static Melmedex.UI.Views.TableModel;
+using Coordinate = Melmedex.UI.Views.TableModel.Coordinate;
 using Melmedex.Utilities;
 using Message = Melmedex.Core.Locale.Message;
 

@@ -13,7 +13,6 @@ using Melmedex.Core.SchemaDefinition;
 using Melmedex.DesignXplorer.Commands;
 using Melmedex.DesignXplorer.DataModel;
 using Melmedex.DesignXplorer.GUI;
-using Melmedex.DesignXplorer.ProjectSchematic;
 using Melmedex.UI;
 using Melmedex.UI.Attributes;
 using Melmedex.UI.Charts;

@@ -2,7 +2,6 @@
 
 using System.Collections.Generic;
 using System.ComponentModel;
-using Melviren.Ariel.Interop.ARWrap;
 using Melmedex.Core;
 using Melmedex.Core.Build;
 using Melmedex.Core.Commands;
@@ -10,11 +9,9 @@ using Melmedex.Core.Commands.Standard;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.Locale;
 using Melmedex.Core.SchemaDefinition;
-using Melmedex.DesignXplorer.AddinAriel;
 using Melmedex.DesignXplorer.Commands;
 using Melmedex.DesignXplorer.DataModel;
 using Melmedex.DesignXplorer.GUI;
-using Melmedex.DesignXplorer.ProjectSchematic.DSPointAdd;
 using Melmedex.UI;
 using Melmedex.UI.Attributes;
 using Melmedex.UI.Charts;
@@ -22,7 +19,6 @@ using Melmedex.UI.Controls;
 using Melmedex.UI.Interfaces;
 using Melmedex.UI.Views;
 using System.Windows;
-using Melmedex.DesignXplorer.DataModel.ResponseSurface;
 using DSPointAddTagList = System.Collections.Generic.List<Melmedex.DesignXplorer.ProjectSchematic.DSPointAdd.DSPointAddTag>;
 #endregion
 

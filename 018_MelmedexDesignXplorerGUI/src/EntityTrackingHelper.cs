@@ -6,7 +6,8 @@ using System.Collections.ObjectModel;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.DataObjects;
-using Melviren.Utilities;
+using Melmedex.Core.DataModel.ProjectSystem;
+using ProjectSystem = Melmedex.Core.DataModel.ProjectSystem;
 
 namespace Melmedex.DesignXplorer.GUI
 {

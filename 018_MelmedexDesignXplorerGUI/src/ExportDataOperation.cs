@@ -10,9 +10,8 @@ using Melmedex.UI;
 using Melmedex.UI.Attributes;
 using Melmedex.UI.Interfaces;
 using Melmedex.UI.Views;
-using Melmedex.UI.Views.TableModel;
+using static Melmedex.UI.Views.TableModel;
 using Melmedex.Graphics.Views;
-using Melviren.ParameterManager.Gui;
 using Melmedex.DesignXplorer.GUI.Synchronizers;
 
 namespace Melmedex.DesignXplorer.GUI

@@ -12,7 +12,6 @@ using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
 using Melmedex.DesignXplorer.DataModel;
 using Melmedex.Core.DataSpecs;
-using Melmedex.Top;
 using Melmedex.DesignXplorer.Commands;
 using Melmedex.UI;
 

@@ -3,7 +3,6 @@ using Melmedex.Core.Locale;
 using Melmedex.Core.Object.Query;
 using Melmedex.Core.ProgressMonitoring;
 using Melmedex.DesignXplorer.Commands;
-using Melmedex.DesignXplorer.Model;
 using Melmedex.ProjectSchematic.UI.Core;
 using Melmedex.UI;
 using Melmedex.UI.Design;

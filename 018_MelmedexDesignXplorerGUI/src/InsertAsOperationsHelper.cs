@@ -22,7 +22,7 @@ namespace Melmedex.DesignXplorer.GUI
     using Melmedex.ParameterManager.Queries;
     using Melmedex.UI;
     using Melmedex.UI.Views;
-    using Melmedex.UI.Views.TableModel;
+    using static Melmedex.UI.Views.TableModel;
 
     internal static class InsertAsOperationsHelper
     {

@@ -17,7 +17,7 @@ using Melmedex.UI.Attributes;
 using Melmedex.UI.Interfaces;
 using Melmedex.UI.Views;
 using Melmedex.UI.Views.TreeControl;
-using Melmedex.UI.Views.TableModel;
+using static Melmedex.UI.Views.TableModel;
 using Melmedex.UI.Workspaces;
 
 namespace Melmedex.DesignXplorer.GUI

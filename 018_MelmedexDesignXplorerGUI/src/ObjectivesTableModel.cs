@@ -14,7 +14,6 @@ using Melmedex.DesignXplorer.DataModel;
 using Melmedex.Core.ObjectModel;
 using Melmedex.Core.ObjectModel.Properties;
 using Melmedex.DesignXplorer.Queries;
-using Melmedex.DesignXplorer.Types;
 using Melmedex.UI;
 using Melmedex.UI.Toolkit;
 using Melmedex.UI.Views;

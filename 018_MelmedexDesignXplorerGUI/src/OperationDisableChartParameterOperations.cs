@@ -11,7 +11,6 @@ namespace Melmedex.DesignXplorer.GUI
     using Melmedex.UI;
     using Melmedex.UI.Views;
     using Melmedex.Graphics.Views;
-    using Melmedex.DesignXplorer.ParameterDefinition;
     using Melmedex.DesignXplorer.GUI.Synchronizers;
 
     /// <summary>

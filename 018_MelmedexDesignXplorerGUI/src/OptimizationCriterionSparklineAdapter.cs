@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using Melmedex.UI.Graphics.ChartPane;
 
-using Melviren.Graphics;
 using Melmedex.Core.Graphics;
 using Melviren.ComponentSystem;
 using Melmedex.DesignXplorer.OptimizationEngine;
@@ -18,7 +17,6 @@ using Melmedex.UI.Views;
 using Melmedex.Utilities.Table;
 using Melmedex.Core.Commands;
 using Melmedex.DesignXplorer.Commands;
-using Melviren.DesignXplorer.Commands.ConfigureCommands;
 using Melmedex.DesignXplorer.DataModel;
 
 namespace Melmedex.DesignXplorer.GUI

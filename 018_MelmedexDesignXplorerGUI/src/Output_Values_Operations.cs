@@ -10,7 +10,9 @@ using Melmedex.DesignXplorer.DataModel;
 using Melmedex.DesignXplorer.Commands;
 using Melmedex.UI;
 using Melmedex.Core.DataModel;
-using Melmedex.UI.Views.TableModel;
+using static Melmedex.UI.Views.TableModel;
+using Coordinate = Melmedex.UI.Views.TableModel.Coordinate;
+using Attributes = Melmedex.UI.Attributes;
 
 #endregion
 

@@ -8,7 +8,6 @@ using Melmedex.DesignXplorer.DataModel;
 using SparklineLimitTypes = Melmedex.DesignXplorer.SparklineLimitTypes;
 using SparklineCurve = Melmedex.DesignXplorer.SparklineCurve;
 using Melmedex.Utilities;
-using Melmedex.DesignXplorer.Utilities;
 using Melmedex.DesignXplorer.Interop;
 
 namespace Melmedex.DesignXplorer.GUI

@@ -22,8 +22,6 @@ using Melmedex.UI.Views;
 using Melmedex.Utilities;
 using Melmedex.Utilities.Table;
 using Melmedex.UI.Graphics.ChartPane;
-using Melmedex.DesignXplorer.Solvers;
-using Melmedex.DesignXplorer.DataModel.ImportExport;
 using Melmedex.ParameterManager.ParameterManaging;
 using ISimulationSetup = Melmedex.DesignXplorer.DesignExploration.Analysis.ISimulationSetup;
 using Melmedex.Core.UI.Mapping;

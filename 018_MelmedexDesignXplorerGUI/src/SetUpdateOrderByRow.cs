@@ -5,7 +5,8 @@ using Melmedex.DesignXplorer.Commands;
 using Melmedex.UI;
 using Melmedex.UI.Attributes;
 using Melmedex.UI.Views;
-using Melmedex.UI.Views.TableModel;
+using static Melmedex.UI.Views.TableModel;
+using Coordinate = Melmedex.UI.Views.TableModel.Coordinate;
 
 namespace Melmedex.DesignXplorer.GUI
 {

@@ -15,7 +15,6 @@ using Melmedex.DesignXplorer.Commands;
 using Melmedex.DesignXplorer.DataModel;
 
 using Message = Melmedex.Core.Locale.Message;
-using Melmedex.DesignXplorer.Utilities;
 
 namespace Melmedex.DesignXplorer.GUI
 {

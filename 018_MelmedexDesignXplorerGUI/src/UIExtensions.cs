@@ -5,7 +5,7 @@ using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.ProjectSchematic;
 using Melmedex.ProjectSchematic.View;
 using Melmedex.UI.Views;
-using Melmedex.UI.Views.TableModel;
+using static Melmedex.UI.Views.TableModel;
 using Melmedex.UI.Workspaces;
 
 namespace Melmedex.DesignXplorer.GUI

@@ -14,7 +14,6 @@ using Melmedex.UI.Dialogs;
 using Melmedex.UI.Toolkit;
 using Melmedex.UI.Views;
 using Melmedex.DesignXplorer.Commands;
-using Melmedex.DesignXplorer.Data;
 using Interfaces = Melmedex.UI.Interfaces;
 
 namespace Melmedex.DesignXplorer.GUI

@@ -8,7 +8,6 @@ using Melmedex.Core.FileManagement.Queries;
 using Melmedex.Core.Locale;
 using Melmedex.Core.Messaging;
 using Melmedex.Core.ProgressMonitoring;
-using Melmedex.DesignXplorer.Data;
 using Melmedex.DesignXplorer.DataModel;
 using Melmedex.DesignXplorer.Commands;
 using Melmedex.UI.Views;

@@ -1,5 +1,4 @@
 using Melmedex.Core.Locale;
-using Melmedex.DesignXplorer.Data;
 using Melmedex.UI;
 using Melmedex.UI.Attributes;
 

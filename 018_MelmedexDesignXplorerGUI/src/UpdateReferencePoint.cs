@@ -15,8 +15,6 @@ using Melmedex.UI.Dialogs;
 using Melmedex.UI.Toolkit;
 using Melmedex.UI.Views;
 using Melmedex.DesignXplorer.Commands;
-using Melmedex.DesignXplorer.Data;
-using Melmedex.DesignXplorer.Data.Remote;
 using Melmedex.ParameterManager;
 using Interfaces = Melmedex.UI.Interfaces;
 

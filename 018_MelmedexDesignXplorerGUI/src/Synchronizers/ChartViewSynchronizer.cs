@@ -10,7 +10,6 @@ using Melmedex.Core.Locale;
 
 using Melmedex.DesignXplorer.Interop;
 using Melmedex.DesignXplorer.DataModel;
-using Melmedex.DesignXplorer.PublicAPIs;
 using Melmedex.DesignXplorer.API.Common;
 using Melmedex.DesignXplorer.Commands;
 using Melmedex.DesignXplorer.Queries;

@@ -4,7 +4,7 @@ using System;
 namespace Melmedex.UI.Attributes
 {
     /// <summary>Shows the operation only while the selection holds an object of the type.</summary>
-    [AttributeUsage(AttributeTargets.Class)]
+    [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
     public partial class ToggleVisibilityAttribute : Attribute
     {
         public ToggleVisibilityAttribute(Type selectionType) { SelectionType = selectionType; }

@@ -34,7 +34,9 @@ namespace Melmedex.UI.Views
     {
         None,
         Copy,
-        Paste
+        Paste,
+        CopyColumn2,
+        LimitedProperties
     }
 
     public partial class TreeModelClipboardOperationArgs

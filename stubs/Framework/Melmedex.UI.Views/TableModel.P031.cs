@@ -29,7 +29,7 @@ namespace Melmedex.UI.Views
         protected virtual bool SetUnitForColumn(Column column, string value) { return false; }
 
         /// <summary>The columns the rows are sorted by (their indexes, comma separated; empty: unsorted).</summary>
-        public string SortedColumns { get; set; }
+        protected virtual string SortedColumns { get; set; }
 
         /// <summary>Whether the view offers to delete a row of the model.</summary>
         public bool AllowDeleteRow { get; set; } = true;

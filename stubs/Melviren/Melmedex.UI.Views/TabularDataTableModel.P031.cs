@@ -8,7 +8,7 @@ namespace Melmedex.UI.Views
     public abstract partial class TabularDataTableModel
     {
         /// <summary>Whether the value is the tabular data's mark of a missing value.</summary>
-        protected static bool IsUndefinedValue(double value)
+        protected virtual bool IsUndefinedValue(double value)
         {
             return Melmedex.EngineeringData.Core.Util.IsUndefinedValue(value);
         }

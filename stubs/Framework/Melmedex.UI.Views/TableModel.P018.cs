@@ -1,0 +1,37 @@
+// Stand-in of the host framework (see README): plain working replacement, written from its callers (018's table models).
+using Melmedex.Utilities.Table;
+
+namespace Melmedex.UI.Views
+{
+    public abstract partial class TableModel
+    {
+        /// <summary>The user clicked the icon button of a cell.</summary>
+        public virtual void OnIconButtonClick(Row row, Column column, TableCellInfo cellData) { }
+
+        /// <summary>Values pasted over a range starting at the cell; true where the model took them.</summary>
+        public virtual bool SetRangeValue(Row row, Column column, string[,] values) { return false; }
+
+        protected virtual bool ValidateNewValue(Row row, Column column, object[,] values) { return true; }
+
+        /// <summary>Says which clipboard operation the selection allows.</summary>
+        public virtual void GetCopyOption(ClipboardOperationArgs args) { }
+    }
+
+    /// <summary>Asks a table model whether its selection can be copied.</summary>
+    public partial class ClipboardOperationArgs
+    {
+        public ClipboardOption AllowedOperation { get; set; }
+    }
+
+    public abstract partial class TreeModel
+    {
+        /// <summary>What the user typed through a node's edit button; the model returns the cell's new text.</summary>
+        public virtual string OnEditButtonClick(TreeNodeInfo node, int column, string value) { return value; }
+    }
+
+    public abstract partial class TreeTableModel
+    {
+        /// <summary>The column the nodes are grouped by (-1: none).</summary>
+        protected virtual int GroupByColumn { get { return -1; } }
+    }
+}
