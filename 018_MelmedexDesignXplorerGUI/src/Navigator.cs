@@ -21,6 +21,7 @@ using Melmedex.DesignXplorer.Commands;
 using Melmedex.DesignXplorer.Queries;
 
 using Melmedex.UI.Views;
+using Melmedex.Graphics.Controller;
 using Melmedex.UI.Toolkit;
 using Melmedex.UI;
 
