@@ -1,5 +1,10 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Reflection;
+using Melmedex.Core.Preference.Queries;
+using Melmedex.DesignXplorer.Commands;
+using Melviren.ParameterManager.Unmanaged;
 using Melmedex.Tests.Host;
 using Xunit;
 
@@ -8,21 +13,36 @@ namespace Melmedex.Tests.P017
     public class DesignXplorerTests
     {
         [Fact]
-        public void ASystemFromItsTemplateMakesItsFirstCellUpToTheNativeEngine()
+        public void ASystemFromItsTemplateMakesItsFirstCellThroughTheEngineUpToItsEvaluationContainer()
         {
-            StringWriter output = new StringWriter();
-            int failed = HostRun.Start(output).Run(new[]
+            var defaults = new Dictionary<string, object>(GetPreferenceValueQuery.TypedDefaults);
+            try
             {
-                "Schematic.CreateSystemFromTemplate Template=\"Response Surface\" -> rs",
-            });
+                StringWriter output = new StringWriter();
+                int failed = HostRun.Start(output).Run(new[]
+                {
+                    "Parameters.GenerateDXPreferenceFile ExportDirectory=\"" + Path.GetTempPath() + "\"",
+                    "Schematic.CreateSystemFromTemplate Template=\"Response Surface\" -> rs",
+                });
 
-            // The add-in's template names its DOE cell's creating command, which runs until 092 asks for the engine.
-            Assert.Equal(1, failed);
-            Assert.Contains("COMException: Class not registered: Melmedex.DesignXplorer.ParameterManager.ParameterManagerItf", output.ToString());
+                // The DOE cell's command makes its context and model in the engine's stand-in (served by MiniCom), and
+                // stops where the model's design points table looks for its evaluation container.
+                Assert.Equal(1, failed);
+                Assert.Contains("error at line 2", output.ToString());
+                Assert.Contains("EvaluationContainer is null for Model DOEModel:", output.ToString());
+            }
+            finally
+            {
+                // The engine's session and parameter manager, and the preferences' defaults, as they were.
+                typeof(Addin).GetMethod("ClearManagers", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, null);
+                UnmanagedParameterHelper.Clear();
+                GetPreferenceValueQuery.TypedDefaults.Clear();
+                foreach (var d in defaults) GetPreferenceValueQuery.TypedDefaults[d.Key] = d.Value;
+            }
         }
 
         [Fact]
-        public void AReducedOrderModelIsMadeWithoutTheEngineAndItsImportStopsThere()
+        public void AReducedOrderModelIsMadeWithoutTheEngineAndItsImportStopsAtTheEnginesImport()
         {
             string features = Environment.GetEnvironmentVariable("MELMEDEX_FEATURES");
             Environment.SetEnvironmentVariable("MELMEDEX_FEATURES", "DesignXplorer.ExportRomDatabase");
@@ -41,10 +61,12 @@ namespace Melmedex.Tests.P017
 
                 Assert.Equal(1, failed);
                 Assert.Contains("error at line 3", output.ToString());
-                Assert.Contains("COMException: Class not registered", output.ToString());
+                // The engine's stand-in has no session import (the COM call's E_NOTIMPL).
+                Assert.Contains("NotImplementedException", output.ToString());
             }
             finally
             {
+                typeof(Addin).GetMethod("ClearManagers", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, null);
                 Environment.SetEnvironmentVariable("MELMEDEX_FEATURES", features);
             }
         }

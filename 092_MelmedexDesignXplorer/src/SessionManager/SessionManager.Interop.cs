@@ -1,4 +1,4 @@
-// Interop declarations of the native engine that the rest of this assembly names and no file held: interfaces declared from the members of the coclass that implements them (their interface identifiers are not in the code base), and coclasses under the class identifier of the wrapper that derives from them.
+// Interop declarations of the native engine that the rest of this assembly names and no file held: interfaces declared from the members of the coclass that implements them (their interface identifiers are not in the code base: the [Guid]s are made from their names, as COM interop needs one to call through an interface), and coclasses under the class identifier of the wrapper that derives from them.
 using System;
 using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
@@ -6,6 +6,7 @@ using System.Runtime.InteropServices;
 namespace Melmedex.DesignXplorer.SessionManager
 {
     /// <summary>The session manager: its design exploration contexts, their persistence and the design-set cache. Its interface identifier is not in the code base.</summary>
+    [Guid("e760edb7-fcfb-5729-bddb-eb1c4c08f3ed")]
     public interface IDXSessionMgr
     {
         [MethodImpl(MethodImplOptions.InternalCall)]
@@ -94,6 +95,7 @@ namespace Melmedex.DesignXplorer.SessionManager
     }
 
     /// <summary>One design exploration context of the session. Its members are not in the code base: written from the calls of 017.</summary>
+    [Guid("48c78449-9d27-50b0-9a94-7a5b6f629883")]
     public interface IDXContext
     {
         string ID { get; }

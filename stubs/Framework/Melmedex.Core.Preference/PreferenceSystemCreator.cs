@@ -28,9 +28,9 @@ namespace Melmedex.Core.Preference
             category.Preferences.Add(new XElement("Preference", new XAttribute("name", name), new XAttribute("label", label),
                 new XAttribute("default", Convert.ToString(spec.Default) ?? string.Empty),
                 new XAttribute("kind", spec is OptionSpec ? "option" : spec is BooleanSpec ? "flag" : "text")));
-            // A preference that is not set has its definition's default.
+            // A preference that is not set has its definition's default (an option's value is the array of its chosen option).
             if (spec.Default != null && !Melmedex.Core.Preference.Queries.GetPreferenceValueQuery.TypedDefaults.ContainsKey(name))
-                Melmedex.Core.Preference.Queries.GetPreferenceValueQuery.TypedDefaults[name] = spec.Default;
+                Melmedex.Core.Preference.Queries.GetPreferenceValueQuery.TypedDefaults[name] = spec is OptionSpec ? new[] { Convert.ToString(spec.Default) } : spec.Default;
         }
 
         /// <summary>Writes &lt;Name&gt;.xml into the given folder.</summary>

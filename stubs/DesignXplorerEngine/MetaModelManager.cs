@@ -1,0 +1,118 @@
+// Stand-in of the native engine's meta-model manager (see Engine.cs): a context's models (DOE, response surface, ...)
+// by ID with their nature, parameter set, settings by name and parent and children.
+using System.Collections.Generic;
+using Melmedex.DesignXplorer.EvaluationManager;
+using Melmedex.DesignXplorer.MetaModelManager;
+using Melmedex.DesignXplorer.ParameterManager;
+using Melmedex.DesignXplorer.SessionManager;
+using Melmedex.DesignXplorer.Utils;
+using Melviren.ComponentSystem;
+using static Melmedex.Stubs.DesignXplorerEngine.Engine;
+
+namespace Melmedex.Stubs.DesignXplorerEngine
+{
+    public class MetaModelMgr : IDXMetaModelMgr
+    {
+        private readonly MetaModelCollection _models = new MetaModelCollection();
+        private int _next;
+
+        public IDXMetaModelCollection MetaModels => _models;
+        public object SampleSetCollection => throw Unused();
+        public IDXSettings Catalogue => throw Unused();
+        public bool UnitTestMode { get; set; }
+        public IDXMetaModel get_MetaModel(object Index0BasedOrID) => _models[Index0BasedOrID];
+        public void Clear() => _models.Clear();
+        public IDXMetaModel Add(enumMetaModelNature enature, object pDXContext)
+        {
+            MetaModel model = new MetaModel(enature + "_" + (++_next), enature, (IDXContext)pDXContext);
+            _models.Add(model);
+            return model;
+        }
+        public bool CanRun(IDXMetaModel pMetaModel) => pMetaModel.CanRun();
+        public bool CanInsert(enumMetaModelNature eNatureOfChild, IDXMetaModel pParent) => throw Unused();
+        public int get_Count(enumMetaModelNature enature) => _models.Items.FindAll(m => m.Nature == enature).Count;
+        public void Remove(string bsMetaModelId) => _models.Remove(bsMetaModelId);
+        public object get_Children(IDXMetaModel pMetaModel) => pMetaModel.Children;
+        public void OnParameterSetChange(IDXMetaModel pMetaModel) => pMetaModel.OnParameterSetChange(null);
+    }
+
+    public class MetaModelCollection : IDXMetaModelCollection
+    {
+        internal readonly List<IDXMetaModel> Items = new List<IDXMetaModel>();
+
+        public int Count => Items.Count;
+        public IDXMetaModel this[object Index0BasedOrID] => Item(Items, Index0BasedOrID, m => m.ID);
+        public void Add(IDXMetaModel pIMetaModel) => Items.Add(pIMetaModel);
+        public void Remove(object Index0BasedOrID) => Items.Remove(this[Index0BasedOrID]);
+        public void Clear() => Items.Clear();
+    }
+
+    public class MetaModel : IDXMetaModel
+    {
+        private readonly Dictionary<string, object> _settings = new Dictionary<string, object>();
+        private readonly MetaModelCollection _children = new MetaModelCollection();
+        private readonly IDXContext _context;
+        private ICalculateDesignSetHelper _calculateDesignSetHelper;
+
+        internal MetaModel(string id, enumMetaModelNature nature, IDXContext context)
+        {
+            ID = id;
+            Nature = nature;
+            _context = context;
+            ParameterSet = context.ParameterSet;
+            if (nature == enumMetaModelNature.enumDOE)
+                foreach (var d in DOEDefaults) _settings[d.Key] = d.Value;
+        }
+
+        /// <summary>A new DOE's settings: an automatic central composite design (standard template); space filling by
+        /// maximum entropy, 10 samples of 10 cycles at most; seed 0.</summary>
+        private static readonly Dictionary<string, object> DOEDefaults = new Dictionary<string, object>
+        {
+            { "ID_CCD_TYPE", 6 }, { "ID_CCD_TEMPLATE_TYPE", 0 }, { "ID_OSFD_TYPE", 3 }, { "ID_OSFD_MAX_NUM_CYCLES", 10 },
+            { "ID_OSFD_SAMPLES_TYPE", 0 }, { "ID_OSFD_NUM_SAMPLES", 10 }, { "ID_CUSTOM_MAX_NUM_SAMPLES", 10 }, { "ID_DOE_SEED_VALUE", 0 },
+        };
+
+        public string ID { get; }
+        public string Caption { get; set; }
+        public DXMetaModelSettings Setting => new DXMetaModelSettings(this);
+        public IDXMetaModel Parent { get; set; }
+        public enumMMSolveStatus SolveStatus { get; set; }
+        public enumMetaModelNature Nature { get; set; }
+        public IParameterSetItf ParameterSet { get; set; }
+        public IDXMetaModel Child { set { _children.Add(value); value.Parent = this; } }
+        public object Children => _children;
+        public object Context => _context;
+        public long TimeStamp { get; set; }
+        public ICalculateDesignSetHelper CalculateDesignSetHelper { set => _calculateDesignSetHelper = value; }
+        public object get_Setting(string bsSetting)
+        {
+            _settings.TryGetValue(bsSetting, out object value);
+            return value;
+        }
+        public void put_Setting(string bsSetting, object pvntVal) => _settings[bsSetting] = pvntVal;
+        public void get_Curve_Setting(int curveID, out IListCpp pStep, out IListCpp pVal) => throw Unused();
+        public void put_Curve_Setting(int nbConvergenceCurves, IListCpp idxFeasibility) => throw Unused();
+        public bool CanRun() => ParameterSet != null;
+        public void Init(object pDXContext) => throw Unused();
+        public void Evaluate(IEvaluationObject pInVal) => throw Unused();
+        public void Clean() => throw Unused();
+        public void RemoveChild(object Index0BasedOrId) => _children.Remove(Index0BasedOrId);
+        public void DestroyData() => throw Unused();
+        public void OnParameterSetChange(object pUnk) { }
+        public void Save(object pUnk) => throw Unused();
+        public void Resume(object pUnk) => throw Unused();
+        public bool CanPlot(enumChartType Type) => throw Unused();
+        public void CalculateDesignSets(object vntVal) => throw Unused();
+        public object PreviewInit() => throw Unused();
+        public void Preview() => throw Unused();
+        public object RunInit() => throw Unused();
+        public IListCpp Run() => throw Unused();
+        public void Refresh(object vntVal) => throw Unused();
+        public void OnAddDesignSet(IDesignSet pDesignSet) => throw Unused();
+        public void OnRemoveDesignSet(IDesignSet pDesignSet) => throw Unused();
+        public void PostMigrate() => throw Unused();
+        public void get_ParameterRelationshipCurves(string bsCurveID, out IListCpp pStep, out IListCpp pVal) => throw Unused();
+        public void Export(string dir, string fName, string fFormat, double ver) => throw Unused();
+        public bool BasedOnSameDataTransfer(object vntDataTransfer) => throw Unused();
+    }
+}

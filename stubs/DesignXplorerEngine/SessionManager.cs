@@ -1,0 +1,78 @@
+// Stand-in of the native engine's session manager and contexts (see Engine.cs): a session keeps its contexts by ID and
+// the helpers and preferences the host hands it; a context keeps its parameter set, preferences and time stamps.
+using System.Collections.Generic;
+using System.Runtime.InteropServices;
+using Melmedex.DesignXplorer.EvaluationManager;
+using Melmedex.DesignXplorer.MetaModelManager;
+using Melmedex.DesignXplorer.OptimizationEngine;
+using Melmedex.DesignXplorer.ParameterManager;
+using Melmedex.DesignXplorer.SessionManager;
+using Melmedex.DesignXplorer.Utils;
+using static Melmedex.Stubs.DesignXplorerEngine.Engine;
+
+namespace Melmedex.Stubs.DesignXplorerEngine
+{
+    [Guid("fc63eed9-41fe-43e9-8982-bf49059d1895")]
+    public class SessionMgr : IDXSessionMgr
+    {
+        private readonly List<DXContext> _contexts = new List<DXContext>();
+
+        public int Count => _contexts.Count;
+        public IDerivedParameterEvaluatorHelper DerivedParameterEvaluatorHelper { get; set; }
+        public IDXSettings Preferences { get; set; }
+        public string DumpDesignSetCache => throw Unused();
+        public int DesignSetCacheCount => throw Unused();
+        public IUnitConverterHelper UnitConverterHelper { get; set; }
+        public IDXDesignSetCache DesignSetCache => throw Unused();
+        public IDXOptimizerFactory OptimizerFactory { get; set; }
+        public IDXSamplingFactory SamplingFactory { get; set; }
+        public IParameterRelationshipEvaluatorHelper ParameterRelationshipEvaluatorHelper { get; set; }
+        /// <summary>The engine's own objects are made with each context.</summary>
+        public void CreateMainObjects() { }
+        public IDXContext Item(object Index0BasedOrID) => Engine.Item(_contexts, Index0BasedOrID, c => c.ID);
+        public IDXContext Add(string bsID)
+        {
+            DXContext context = new DXContext(bsID);
+            _contexts.Add(context);
+            return context;
+        }
+        public void Clear() => _contexts.Clear();
+        public void Save(string bsFileName) => throw Unused();
+        public void Resume(string bsFileName) => throw Unused();
+        public void Remove(string bsID) => _contexts.RemoveAll(c => c.ID == bsID);
+        public void DumpDesignSetCacheToFile(string bsFilename) => throw Unused();
+        public void ClearDesignSetCache() => throw Unused();
+        public void Push(IParameterSetItf pParamSet, IDesignSet pDesignSet) => throw Unused();
+        public bool Pull(IParameterSetItf pParamSet, IDesignSet pDesignSet) => throw Unused();
+        public bool CanPull(IParameterSetItf pParamSet, IDesignSet pDesignSet) => throw Unused();
+        public void SaveDesignSetCache(string bsFilename) => throw Unused();
+        public void ResumeDesignSetCache(string bsFilename) => throw Unused();
+        public void Export(string bsFileName, IDXMetaModel pMetaModel) => throw Unused();
+        public IDXContext Import(string bsFileName) => throw Unused();
+        /// <summary>The engine's configuration: nothing to load in the stand-in.</summary>
+        public void ConfigureDXCore() { }
+    }
+
+    [Guid("a300a0c6-d2c8-400d-8745-6e022c831629")]
+    public class DXContext : IDXContext
+    {
+        private long _timeStamp;
+
+        public DXContext() { }
+        internal DXContext(string id) { ID = id; }
+
+        public string ID { get; }
+        public bool IsImported => false;
+        public IParameterSetItf ParameterSet { get; set; }
+        public IDXMetaModel ActiveMetaModel { get; set; }
+        public IDXMetaModelMgr MetaModelManager { get; } = new MetaModelMgr();
+        public IDXDesignSetMgr DesignSetManager => throw Unused();
+        public IDXEvaluationMgr EvaluationManager => throw Unused();
+        public ISimulationDataRepository SimulationDataRepository => throw Unused();
+        public IDXOptimizationEngineMgr OptimizationEngineManager => throw Unused();
+        public IDXSettings Preferences { get; set; }
+        public ITimeStampProviderHelper TimeStampProviderHelper { get; set; }
+        public long NextTimeStamp() => ++_timeStamp;
+        public long TopTimeStamp() => _timeStamp;
+    }
+}
