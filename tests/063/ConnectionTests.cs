@@ -50,5 +50,25 @@ namespace Melmedex.Tests.P063
             Assert.Contains("SimulationSolutionCellTemplate", output.ToString().Substring(output.ToString().IndexOf("> Schematic.GetCoupledClientContainers")));
             Assert.Contains("failed to open the database: The Mechanical editor does not have a valid license", output.ToString());
         }
+
+        [Fact]
+        public void AModelIsCoupledToAClientAndReleasedFromIt()
+        {
+            var output = new StringWriter();
+            JournalRunner runner = SimulationHost.Start(output);
+            int failed = runner.Run(SimulationHost.System.Concat(new[]
+            {
+                "Schematic.CreateSystemFromTemplate Template=\"Static Structural\" -> other",
+                "Schematic.GetContainer System=$other ComponentName=Setup -> client",
+                "Mechanical.AcquireModelCouplingConnection Container=$model CouplingClientContainer=$client",
+                "Schematic.GetCoupledClientContainers Container=$model",
+                "Mechanical.ReleaseModelCouplingConnection Container=$model CouplingClientContainer=$client ShouldDeleteCouplingConnection=true",
+                "Schematic.GetCoupledClientContainers Container=$model",
+            }));
+            Assert.True(failed == 0, output.ToString());
+            string[] listed = output.ToString().Split(new[] { "> Schematic.GetCoupledClientContainers" }, StringSplitOptions.None);
+            Assert.Contains("SimulationSetupCellTemplate", listed[1].Split('>')[0]);
+            Assert.DoesNotContain("SimulationSetupCellTemplate", listed[2]);
+        }
     }
 }

@@ -35,7 +35,7 @@ namespace Melmedex.Simulation.Core.Commands
             {
                 // Waits for the coupling between that container and the client container to be
                 // deleted before returning.
-                DeleteContainerCouplingCommand.InvokeAndWait(context, otherSystemReference, CouplingClientContainer);
+                DeleteContainerCouplingCommand.InvokeAndWait(context, CouplingClientContainer, otherSystemReference);
             }
         }
 

@@ -14,7 +14,10 @@ namespace Melmedex.ProjectSchematic.Queries
 
         public static Dictionary<string, string> InvokeAndWait(IQueryContext context, string key)
         {
-            lock (information) return information[key];
+            Dictionary<string, string> taskInformation;
+            lock (information)
+                if (information.TryGetValue(key, out taskInformation)) return taskInformation;
+            throw new CommandFailedException("No add-in task information is kept under the key " + key + ".");
         }
 
         internal static void Add(string key, Dictionary<string, string> taskInformation)
