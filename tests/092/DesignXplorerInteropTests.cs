@@ -12,11 +12,10 @@ namespace Melmedex.Tests.P092
     public class DesignXplorerInteropTests
     {
         [Fact]
-        public void SessionManagerIsCreatedThroughMiniComAndStopsAtTheLicence()
+        public void SessionManagerIsCreatedThroughMiniComAndTheLicenceStaysRefused()
         {
-            // The wrapper asks MiniCom for its own class; with no engine here that fails, and the licence reports a failure.
-            var error = Assert.Throws<COMException>(() => new SessionMgr());
-            Assert.Contains(typeof(_SessionMgrClass).GUID.ToString(), error.Message);
+            // The wrapper asks MiniCom for its own class, which the engine's stand-in serves; the licence still reports a failure.
+            Assert.NotNull(new SessionMgr());
             Assert.True(NativeMethods.HasDesignXplorerLicenseFailure());
         }
 

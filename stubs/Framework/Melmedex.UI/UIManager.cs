@@ -3,6 +3,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
+using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Core.Framework;
 using Melmedex.ProjectSchematic.View;
 using Melmedex.UI.Attributes;
@@ -72,6 +73,13 @@ namespace Melmedex.UI
         /// <summary>As CanInvoke; the item starts hidden unless shownUnlessHidden (then its callback must show it).</summary>
         private bool CanInvoke(Type operation, bool shownUnlessHidden)
         {
+            // An item that names container types shows only for a selected container of one of them.
+            List<string> types = operation.GetCustomAttributes(typeof(ToggleVisibilityContainerTypeAttribute), true).Cast<ToggleVisibilityContainerTypeAttribute>().Select(a => a.ContainerType).ToList();
+            if (types.Count > 0)
+            {
+                DataContainerReference selected = View == null ? null : View.GetSingleUISelection<DataContainerReference>();
+                if (selected == null || !types.Contains(selected.Type)) return false;
+            }
             IGuiOperationContainer container = Activator.CreateInstance(operation) as IGuiOperationContainer;
             if (container == null) return shownUnlessHidden;
             GuiInformationContext information = new GuiInformationContext(View, Session.Current.CommandManager.RootContext);
