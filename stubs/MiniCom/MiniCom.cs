@@ -24,7 +24,15 @@ namespace Melviren.ComponentSystem.Interop
             Type server = FindServer(type.GUID);
             if (server == null)
                 throw new COMException("Class not registered: " + type.FullName + " {" + type.GUID + "}", ClassNotRegistered);
-            return Marshal.GetIUnknownForObject(Activator.CreateInstance(server));
+            object engineObject = Activator.CreateInstance(server);
+            IntPtr unknown = Marshal.GetIUnknownForObject(engineObject);
+            // Mono frees a managed object's COM wrapper when it finalizes the object, in any order with the runtime
+            // wrappers over it, and then crashes releasing it (at the unloading of an application domain, as the
+            // tests' runner does). A native engine's object lives while it is referenced: this one is kept, once more
+            // referenced, until the program ends.
+            GC.SuppressFinalize(engineObject);
+            Marshal.AddRef(unknown);
+            return unknown;
         }
 
         private static Type FindServer(Guid clsid)
