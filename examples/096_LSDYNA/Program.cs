@@ -6,7 +6,8 @@
 // through the reader the solver names, solves it again as MPP in double precision in millimetres (in "mpp"),
 // writes the files of a remote solve ("remote"), then solves a small restart of it to a later end time (in the
 // folder's "restart" folder; its type set through its controller, which switches the editor's menu filters) and a
-// full restart (in "fullrestart"). The end time is set through its controller.
+// full restart (in "fullrestart"). The end time is set through its controller. The body's keywords typed by the
+// user give its material; the menu writes the deck to a file chosen and reads the MPP run's d3plot back in.
 using System;
 using System.IO;
 using System.Linq;
@@ -24,6 +25,7 @@ using Melmedex.Common.Interop.DSObjectsAuto;
 using Melmedex.Common.Interop.DSWBApplet;
 using Melmedex.Common.Interop.WBGUIDriver;
 using Melmedex.Common.Interop.WBUnitTypes;
+using Melmedex.UI.Toolkit;
 
 internal static class Program
 {
@@ -121,6 +123,9 @@ internal static class Program
         allocation.Validate();
         memoryManagement.Properties.GetByName("--- Value").Value = 200;
 
+        // Keywords the user typed under the body (a commands object): its material, renumbered to the body's part.
+        ((DSPrototype)model.Prototypes[0]).CommandEditors.Add(new DSCommandEditor { Text = "*MAT_ELASTIC\n        99    7850.0     2e+11       0.3\n" });
+
         int valid = solver.IsAnalysisValid(true);
         Console.WriteLine("Analysis valid: {0}", valid == 1);
 
@@ -129,6 +134,11 @@ internal static class Program
             Environment.SetEnvironmentVariable("AWP_ROOT", Path.GetDirectoryName(typeof(Program).Assembly.Location));
         if (Environment.GetEnvironmentVariable("MELMEDEX_SYSDIR") == null)
             Environment.SetEnvironmentVariable("MELMEDEX_SYSDIR", "linx64");
+        // The menu's Write Input File: the deck to the file chosen in the save dialog.
+        var api = (Melmedex.ACT.Interfaces.Mechanical.IMechanicalExtAPI)extension.ExtensionAPI;
+        DialogAnswers.Add(Path.Combine(folder, "written.k"));
+        LSDynaSolverExtension.MenuUtils.OnClickWriteInputFile(api, analysis);
+        Console.WriteLine("Written by the menu: {0}", File.Exists(Path.Combine(folder, "written.k")));
         bool solved = application.Solve(solver, analysis);
         string deck = Path.Combine(folder, "input.k");
         Console.WriteLine("Deck {0}: {1} lines", deck, File.ReadAllLines(deck).Length);
@@ -210,6 +220,12 @@ internal static class Program
         ((ISimPropertyGroup)fullSolver.Properties.GetByName("Step Controls")).Properties.GetByName("Endtime").Value = 0.002;
         bool fullRestarted = application.Solve(fullSolver, full);
         Console.WriteLine("Full restart: {0}; {1}", fullRestarted, File.ReadAllLines(Path.Combine(fullFolder, "solve.out")).First());
+
+        // The menu's Read Result File: the warning ignored, the MPP run's d3plot chosen, indexed for the editor.
+        DialogAnswers.Add("Ignore");
+        DialogAnswers.Add(Path.Combine(mppFolder, "d3plot"));
+        LSDynaSolverExtension.MenuUtils.OnReadResultFile(api, analysis);
+        Console.WriteLine("Results read from {0}", environment.ResultFile);
         return valid == 1 && solved && mppSolved && restarted && fullRestarted ? 0 : 2;
     }
 }

@@ -78,7 +78,8 @@ namespace Melmedex.ACT.Automation.Mechanical
         public IResultReader GetResultsData() { throw new NotSupportedException("The editor's own result reader is not stood in."); }
         public void GenerateMesh() { throw new NotSupportedException("The editor stand-in does not mesh: the host gives the mesh."); }
         public void Solve(bool wait) { throw new NotSupportedException("The editor stand-in solves through the solver's callbacks only."); }
-        public void WriteInputFile(string filename) { throw new NotSupportedException("The editor stand-in writes input files through the solver's callbacks only."); }
+        /// <summary>Writes the input of the analysis's solver to the file, as the editor does: through the solver's callbacks.</summary>
+        public void WriteInputFile(string filename) { ((Melmedex.ACT.Mechanical.User.MechanicalUserSolver)Solver).WriteInputFile(filename); }
 
         public ObjectTypeEnum ObjectType { get { return ObjectTypeEnum.Analysis; } }
         public ObjectLocationEnum ObjectLocation { get { return ObjectLocationEnum.Default; } }

@@ -21,7 +21,7 @@ namespace Melmedex.Common.Interop.DSObjects
 
     /// <summary>The environment of an analysis (its InternalObject): the analysis whose results its initial conditions
     /// take (a restart's previous run), the end time of its settings and where it is solved (the number of 097's
-    /// SolveProcessSiteType; none is this machine), and its id in the tree (the one the GUI filters register).</summary>
+    /// SolveProcessSiteType; none is this machine), its id in the tree (the one the GUI filters register) and its result file.</summary>
     public class DSEnvironment : IDSEnvironmentAuto
     {
         public dynamic ID { get; set; }
@@ -31,6 +31,9 @@ namespace Melmedex.Common.Interop.DSObjects
         public object InitialConditionAnalysisId { get; set; }
         public double EndTime { get; set; }
         public object SolveProcessSite { get; set; }
+
+        /// <summary>The result file the editor reads the analysis's results from (one read by hand).</summary>
+        public string ResultFile { get; set; }
     }
 
     /// <summary>A collection of tree objects, indexed from 1 as the editor's collections are.</summary>
@@ -40,6 +43,13 @@ namespace Melmedex.Common.Interop.DSObjects
         {
             get { return this[index - 1]; }
         }
+    }
+
+    /// <summary>A commands object of the tree: keyword text the user typed under a body (in its prototype's CommandEditors).</summary>
+    public class DSCommandEditor : IDSCommandEditorAuto
+    {
+        public dynamic Suppressed { get; set; } = false;
+        public dynamic Text { get; set; }
     }
 
     /// <summary>The prototype of a body: how it is idealized (stiffness, geometry type, thickness, ...).</summary>

@@ -246,5 +246,12 @@ namespace Melmedex.ACT.Mechanical.User
         }
 
         public IAnalysis Analysis { get; private set; }
+
+        /// <summary>The deck generated (onbeforesolve) and handed to the file (onwriteinputfile).</summary>
+        internal void WriteInputFile(string filename)
+        {
+            Entity.OnBeforeSolve();
+            Entity.OnWriteInputFile(filename);
+        }
     }
 }

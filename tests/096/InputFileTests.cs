@@ -73,5 +73,34 @@ namespace Melmedex.Tests.P096
                 Assert.True(erosion > card, "no erosion card");
             }
         }
+
+        [Fact]
+        public void TheKeywordsTypedUnderABodyGiveItsPartTheirMaterialAndHourglassRenumberedToThePart()
+        {
+            using (var model = new LSDynaModel())
+            {
+                var prototype = (Melmedex.Common.Interop.DSObjects.DSPrototype)model.Model.Prototypes[0];
+                // A suppressed commands object is not read; of the others the last card of each kind is kept.
+                prototype.CommandEditors.Add(new Melmedex.Common.Interop.DSObjects.DSCommandEditor { Suppressed = true, Text = "*MAT_RIGID\n        77    7850.0\n" });
+                prototype.CommandEditors.Add(new Melmedex.Common.Interop.DSObjects.DSCommandEditor
+                {
+                    Text = "*MAT_ELASTIC\n$      mid        ro         e        pr\n        99    7850.0     2e+11       0.3\n*HOURGLASS\n        88         4       0.1\n",
+                });
+
+                model.Solver.OnBeforeSolve();
+
+                string[] deck = File.ReadAllLines(Path.Combine(model.WorkingDir, "input.k"));
+                Assert.DoesNotContain("*MAT_RIGID", deck);
+                int material = System.Array.IndexOf(deck, "*MAT_ELASTIC");
+                Assert.True(material > 0, "no material card");
+                // The comment is dropped and the card's id is the part's.
+                Assert.Equal("         1    7850.0     2e+11       0.3", deck[material + 1]);
+                int hourglass = System.Array.IndexOf(deck, "*HOURGLASS");
+                Assert.Equal("         1         4       0.1", deck[hourglass + 1]);
+                int part = System.Array.IndexOf(deck, "*PART");
+                // The part names the snippet's material and hourglass.
+                Assert.Equal(new[] { "1", "1", "1", "0", "1" }, Fields(deck[part + 4]).Take(5));
+            }
+        }
     }
 }
