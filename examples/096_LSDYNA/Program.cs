@@ -3,7 +3,8 @@
 // extension through the ACT core, builds a model of one quadratic tetrahedron, joins the extension's solver to an
 // explicit analysis, checks the analysis, solves it in the folder (a new temporary one by default) with the solver
 // programs' stand-in (stubs/LSDynaStandIn) with its results at 10 points (the output controls), reads them back
-// through the reader the solver names, solves it again as MPP in double precision in millimetres (in "mpp"),
+// through the reader the solver names, solves it again as MPP in double precision in millimetres with the memory of
+// each process given (in "mpp"),
 // writes the files of a remote solve ("remote"), then solves a small restart of it to a later end time (in the
 // folder's "restart" folder; its type set through its controller, which switches the editor's menu filters) and a
 // full restart (in "fullrestart"). The end time is set through its controller. The body's keywords typed by the
@@ -159,7 +160,11 @@ internal static class Program
         var mppAnalysis = new Analysis { Name = "Explicit Dynamics (MPP)", Id = 3, SolverName = "LSDYNA", WorkingDir = mppFolder, MeshData = mesh, GeoData = geometry };
         dataModel.AnalysisList.Add(mppAnalysis);
         SimSolver mppSolver = application.AddSolver(extension, "LSDYNA", mppAnalysis);
-        ((ISimPropertyGroup)mppSolver.Properties.GetByName("Memory Management")).Properties.GetByName("Processing Type").Value = "MPP";
+        var processingType = (ISimPropertyGroup)((ISimPropertyGroup)mppSolver.Properties.GetByName("Memory Management")).Properties.GetByName("Processing Type");
+        processingType.Value = "MPP";
+        // The memory of each process by hand (MEMORY2=100M).
+        processingType.Properties.GetByName("Per Process Memory Allocation").Value = "Manual";
+        processingType.Properties.GetByName("--- Value").Value = 100;
         var mppControls = (ISimPropertyGroup)mppSolver.Properties.GetByName("Solver Controls");
         mppControls.Properties.GetByName("Solver Precision").Value = "Solver Precision Double";
         // Its deck in millimetres (the unit systems its controller lists).

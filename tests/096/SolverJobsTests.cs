@@ -149,5 +149,28 @@ namespace Melmedex.Tests.P096
                 Assert.Contains("MEMORY=200M", File.ReadAllLines(Path.Combine(model.WorkingDir, "solve.out"))[0]);
             }
         }
+
+        [Fact]
+        public void TheMemoryOfEachProcessOfAnMppSolveAllocatedByHandIsGivenToTheMppProgram()
+        {
+            using (var model = new LSDynaModel())
+            {
+                var memory = (Melmedex.ACT.Interfaces.UserObject.ISimPropertyGroup)model.Solver.Properties.GetByName("Memory Management");
+                var processing = (Melmedex.ACT.Interfaces.UserObject.ISimPropertyGroup)memory.Properties.GetByName("Processing Type");
+                processing.Value = "MPP";
+                var allocation = (Melmedex.ACT.Core.SimData.SimProperty)processing.Properties.GetByName("Per Process Memory Allocation");
+                var value = (Melmedex.ACT.Core.SimData.SimProperty)processing.Properties.GetByName("--- Value");
+
+                allocation.OnActivateProperty(true, 0, 0, 0, 0);
+                Assert.Equal(new[] { "Program Controlled", "Manual" }, allocation.Options);
+                Assert.False(value.Displayed);
+                allocation.Value = "Manual";
+                Assert.True(value.Displayed);
+                value.Value = 100;
+                WithSolverPrograms(() => Assert.True(model.Application.Solve(model.Solver, model.Analysis)));
+
+                Assert.Contains("MEMORY2=100M", File.ReadAllLines(Path.Combine(model.WorkingDir, "solve.out"))[0]);
+            }
+        }
     }
 }
