@@ -3,10 +3,12 @@
 // extension through the ACT core, builds a model of one quadratic tetrahedron, joins the extension's solver to an
 // explicit analysis, checks the analysis, solves it in the folder (a new temporary one by default) with the solver
 // programs' stand-in (stubs/LSDynaStandIn) with its results at 10 points (the output controls), reads them back
-// through the reader the solver names, solves it again as MPP in double precision in millimetres (in "mpp"),
+// through the reader the solver names, solves it again as MPP in double precision in millimetres with the memory of
+// each process given (in "mpp"),
 // writes the files of a remote solve ("remote"), then solves a small restart of it to a later end time (in the
 // folder's "restart" folder; its type set through its controller, which switches the editor's menu filters) and a
-// full restart (in "fullrestart"). The end time is set through its controller.
+// full restart (in "fullrestart"). The end time is set through its controller. The body's keywords typed by the
+// user give its material; the menu writes the deck to a file chosen and reads the MPP run's d3plot back in.
 using System;
 using System.IO;
 using System.Linq;
@@ -24,6 +26,7 @@ using Melmedex.Common.Interop.DSObjectsAuto;
 using Melmedex.Common.Interop.DSWBApplet;
 using Melmedex.Common.Interop.WBGUIDriver;
 using Melmedex.Common.Interop.WBUnitTypes;
+using Melmedex.UI.Toolkit;
 
 internal static class Program
 {
@@ -121,6 +124,9 @@ internal static class Program
         allocation.Validate();
         memoryManagement.Properties.GetByName("--- Value").Value = 200;
 
+        // Keywords the user typed under the body (a commands object): its material, renumbered to the body's part.
+        ((DSPrototype)model.Prototypes[0]).CommandEditors.Add(new DSCommandEditor { Text = "*MAT_ELASTIC\n        99    7850.0     2e+11       0.3\n" });
+
         int valid = solver.IsAnalysisValid(true);
         Console.WriteLine("Analysis valid: {0}", valid == 1);
 
@@ -129,6 +135,11 @@ internal static class Program
             Environment.SetEnvironmentVariable("AWP_ROOT", Path.GetDirectoryName(typeof(Program).Assembly.Location));
         if (Environment.GetEnvironmentVariable("MELMEDEX_SYSDIR") == null)
             Environment.SetEnvironmentVariable("MELMEDEX_SYSDIR", "linx64");
+        // The menu's Write Input File: the deck to the file chosen in the save dialog.
+        var api = (Melmedex.ACT.Interfaces.Mechanical.IMechanicalExtAPI)extension.ExtensionAPI;
+        DialogAnswers.Add(Path.Combine(folder, "written.k"));
+        LSDynaSolverExtension.MenuUtils.OnClickWriteInputFile(api, analysis);
+        Console.WriteLine("Written by the menu: {0}", File.Exists(Path.Combine(folder, "written.k")));
         bool solved = application.Solve(solver, analysis);
         string deck = Path.Combine(folder, "input.k");
         Console.WriteLine("Deck {0}: {1} lines", deck, File.ReadAllLines(deck).Length);
@@ -149,7 +160,11 @@ internal static class Program
         var mppAnalysis = new Analysis { Name = "Explicit Dynamics (MPP)", Id = 3, SolverName = "LSDYNA", WorkingDir = mppFolder, MeshData = mesh, GeoData = geometry };
         dataModel.AnalysisList.Add(mppAnalysis);
         SimSolver mppSolver = application.AddSolver(extension, "LSDYNA", mppAnalysis);
-        ((ISimPropertyGroup)mppSolver.Properties.GetByName("Memory Management")).Properties.GetByName("Processing Type").Value = "MPP";
+        var processingType = (ISimPropertyGroup)((ISimPropertyGroup)mppSolver.Properties.GetByName("Memory Management")).Properties.GetByName("Processing Type");
+        processingType.Value = "MPP";
+        // The memory of each process by hand (MEMORY2=100M).
+        processingType.Properties.GetByName("Per Process Memory Allocation").Value = "Manual";
+        processingType.Properties.GetByName("--- Value").Value = 100;
         var mppControls = (ISimPropertyGroup)mppSolver.Properties.GetByName("Solver Controls");
         mppControls.Properties.GetByName("Solver Precision").Value = "Solver Precision Double";
         // Its deck in millimetres (the unit systems its controller lists).
@@ -210,6 +225,12 @@ internal static class Program
         ((ISimPropertyGroup)fullSolver.Properties.GetByName("Step Controls")).Properties.GetByName("Endtime").Value = 0.002;
         bool fullRestarted = application.Solve(fullSolver, full);
         Console.WriteLine("Full restart: {0}; {1}", fullRestarted, File.ReadAllLines(Path.Combine(fullFolder, "solve.out")).First());
+
+        // The menu's Read Result File: the warning ignored, the MPP run's d3plot chosen, indexed for the editor.
+        DialogAnswers.Add("Ignore");
+        DialogAnswers.Add(Path.Combine(mppFolder, "d3plot"));
+        LSDynaSolverExtension.MenuUtils.OnReadResultFile(api, analysis);
+        Console.WriteLine("Results read from {0}", environment.ResultFile);
         return valid == 1 && solved && mppSolved && restarted && fullRestarted ? 0 : 2;
     }
 }
