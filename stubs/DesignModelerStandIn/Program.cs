@@ -1,7 +1,7 @@
 // Stand-in of the external DesignModeler program (started as <install>/aisol/.workbench -AGApplet -port N [-b]).
 // It connects back to the add-in over Melviren.IPC.Remoting, serves IDesignModelerHelper and calls the add-in's
 // IDesignModelerCallbackHelper. As the installation's launcher it starts the other applets built beside it
-// (-FEModeler: the FE Modeler editor's stand-in).
+// (-FEModeler: the FE Modeler editor's stand-in; -MeshingMode and -DSApplet: the Meshing editor's stand-in).
 using System;
 using System.IO;
 using System.Threading;
@@ -21,6 +21,8 @@ namespace Melmedex.DesignModelerStandIn
             string here = Path.GetDirectoryName(typeof(Program).Assembly.Location);
             if (Array.IndexOf(args, "-FEModeler") >= 0 && File.Exists(Path.Combine(here, "FEModelerEditor.exe")))
                 return AppDomain.CurrentDomain.ExecuteAssembly(Path.Combine(here, "FEModelerEditor.exe"), args);
+            if ((Array.IndexOf(args, "-MeshingMode") >= 0 || Array.IndexOf(args, "-DSApplet") >= 0) && File.Exists(Path.Combine(here, "MeshingEditor.exe")))
+                return AppDomain.CurrentDomain.ExecuteAssembly(Path.Combine(here, "MeshingEditor.exe"), args);
             if (port == 0 || Array.IndexOf(args, "-AGApplet") < 0)
             {
                 Console.Error.WriteLine("usage: .workbench -AGApplet -port N [-b]");

@@ -89,5 +89,25 @@ namespace Melmedex.Tests.P050
             Assert.Equal(new[] { "1", "fluid" }, File.ReadAllLines(names));
             Assert.Equal(File.ReadAllText(mesh), File.ReadAllText(keyGrid));
         }
+
+        [Fact]
+        public void TheKeyGridUpdateOfADuplicatedIceSystemStopsAtTheMeshingEditorsLicence()
+        {
+            var output = new StringWriter();
+            JournalRunner runner = Start(output);
+            int failed = runner.Run(new[]
+            {
+                "Schematic.CreateSystemFromTemplate Template=\"ICEComponentSystemTemplate\" -> fluent",
+                "CreateDuplicateICESysCommand SystemIn=$fluent -> keygrid",
+                "Schematic.GetContainer System=$keygrid ComponentName=\"ICE Solver Setup\" -> copy",
+                "ICEngine.ICECopyFile contRef=$copy iFilePath=\"" + SettingsTests.SolverSettingsFile() + "\"",
+                "ICEngine.UpdateICESetupComponent Container=$copy",
+            });
+
+            // The copy's defaults ask the mesher for the model's named selections before its key grids are updated.
+            Assert.Equal(1, failed);
+            Assert.Contains("error at line 5", output.ToString());
+            Assert.Contains("The Meshing editor does not have a valid license", output.ToString());
+        }
     }
 }

@@ -94,5 +94,43 @@ namespace Melmedex.Tests.P091
                 Environment.SetEnvironmentVariable("AWP_ROOT182", null);
             }
         }
+
+        [Fact]
+        public void AFreshLaunchSavesTheIceSolverSetupsForteInputAndRunsTheProjectTheSessionBuildsFromIt()
+        {
+            string testDirectory = Path.GetDirectoryName(new Uri(typeof(RunTests).Assembly.CodeBase).LocalPath);
+            string stubs = Path.GetFullPath(Path.Combine(testDirectory, "..", "..", "..", "stubs"));
+            Environment.SetEnvironmentVariable("AWP_ROOT182", Path.Combine(stubs, "ForteStandIn", "bin", "Debug"));
+            // The ICE Solver Setup's update asks the geometry editor for the engine's data.
+            Environment.SetEnvironmentVariable("MELMEDEX_INSTALL_DIR", Path.Combine(stubs, "DesignModelerStandIn", "bin", "Debug"));
+            try
+            {
+                var output = new StringWriter();
+                JournalRunner runner = HostRun.Start(output);
+                Assert.True(runner.Run(new[]
+                {
+                    "Schematic.CreateSystemFromTemplate Template=\"ICEComponentSystemTemplateForte\" -> sys",
+                    "Schematic.GetContainer System=$sys ComponentName=\"ICE Solver Setup\" -> setup",
+                    "Schematic.GetContainer System=$sys ComponentName=\"Forte\" -> forte",
+                    "ICEngine.ICECopyFile contRef=$setup iFilePath=\"" + Melmedex.Tests.P050.SettingsTests.SolverSettingsFile() + "\"",
+                    "ICEngine.UpdateICESetupComponent Container=$setup",
+                    "SendSaveCommandToICE Container=$forte",
+                    "LaunchForteSessionFresh Container=$forte Component=11",
+                }) == 0, output.ToString());
+
+                Project project = runner.Session.Project;
+                string folder = project.FileManager.GetAddinDirectoryPath(project.FileManager.DesignPointWorkDirectoryName, "SYS", "Forte", false);
+                Assert.True(File.Exists(Path.Combine(folder, "ForteProject.analysis", "Nominal", "COMPLETE")), output.ToString());
+                DataContainerReference cell = project.GetContainers().Single(c => project.GetContainerType(c) == "Melmedex.ForteAddin.Addin:ForteSetupContainer");
+                DataReference setup = project.GetDataReferencesByType(cell, "ForteSetupData")[0];
+                Process session = Process.GetProcesses().FirstOrDefault(p => p.Id == (int)project.GetProperty(setup, "ProcessId"));
+                Assert.True(session == null || session.WaitForExit(30000), "the session did not exit");
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("AWP_ROOT182", null);
+                Environment.SetEnvironmentVariable("MELMEDEX_INSTALL_DIR", null);
+            }
+        }
     }
 }

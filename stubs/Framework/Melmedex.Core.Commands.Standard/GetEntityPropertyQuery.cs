@@ -1,4 +1,6 @@
 // Stand-in of the host framework (see README): plain working replacement, written from its callers.
+using System;
+using System.Collections.Generic;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
 
@@ -19,8 +21,16 @@ namespace Melmedex.Core.Commands.Standard
 
         public void Execute(IQueryContext context)
         {
+            object value;
             using (context.ContainerReadLock(Entity.Container))
-                Output.SetIfNotNull(Value, context.Project.GetProperty(Entity, PropertyName));
+                value = context.Project.GetProperty(Entity, PropertyName);
+            // A dictionary or list is handed out as a copy: what the caller changes reaches the entity only through SetEntityProperty.
+            Type type = value == null ? null : value.GetType();
+            if (type != null && type.IsGenericType && type.GetGenericTypeDefinition() == typeof(Dictionary<,>))
+                value = Activator.CreateInstance(type, value, type.GetProperty("Comparer").GetValue(value));
+            else if (type != null && type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>))
+                value = Activator.CreateInstance(type, value);
+            Output.SetIfNotNull(Value, value);
         }
 
         public static object InvokeAndWait(IQueryContext context, DataReference entity, string propertyName)

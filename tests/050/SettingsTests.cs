@@ -1,0 +1,50 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using Melmedex.Core.DataModel;
+using Melmedex.Core.DataModel.ProjectSystem;
+using Melmedex.Host;
+using Melmedex.Tests.Host;
+using Xunit;
+
+namespace Melmedex.Tests.P050
+{
+    public class SettingsTests
+    {
+        /// <summary>The geometry's solver settings file (engine, valves) that the settings commands read, as ICECopyFile takes it.</summary>
+        internal static string SolverSettingsFile()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "ice-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            string file = Path.Combine(folder, "icSolverSettings.txt");
+            File.WriteAllLines(file, new[]
+            {
+                "crank_radius 0.045", "connecting_rod_length 0.145", "piston_pin_offset 0", "min_valve_lift 0.0002",
+                "cylinder_axis ( 0 0 1 )", "cylinder_axis_origin ( 0 0 0 )", "reference_mesh_size 0.0012", "setup_valve_list",
+                "  1  1  invalve-1  lift  350  580  0  0  0  0  1", "  2  1  exvalve-1  lift  130  380  0  0  0  0  1", "",
+            });
+            return file;
+        }
+
+        [Fact]
+        public void SettingsReadFromAnXmlFileAreMergedIntoTheIceSolverSetupsSettings()
+        {
+            string xml = Path.Combine(Path.GetDirectoryName(SolverSettingsFile()), "settings.xml");
+            File.WriteAllText(xml, "<root><basic_settings><property id=\"Number_of_Cycles\" value=\"2\" /></basic_settings></root>");
+            var output = new StringWriter();
+            JournalRunner runner = HostRun.Start(output);
+            Assert.True(runner.Run(new[]
+            {
+                "Schematic.CreateSystemFromTemplate Template=\"ICEComponentSystemTemplateForte\" -> sys",
+                "Schematic.GetContainer System=$sys ComponentName=\"ICE Solver Setup\" -> setup",
+                "ICEngine.ICECopyFile contRef=$setup iFilePath=\"" + SolverSettingsFile() + "\"",
+                "ICEngine.ICEReadSetupSetting contRef=$setup filePath=\"" + xml + "\"",
+            }) == 0, output.ToString());
+
+            Project project = runner.Session.Project;
+            DataReference setup = project.GetContainers().SelectMany(c => project.GetDataReferencesByType(c, "ICESetupData")).First();
+            Assert.Equal("2", ((Dictionary<string, string>)project.GetProperty(setup, "BasicSettings"))["Number of Cycles"]);
+        }
+    }
+}
