@@ -21,14 +21,18 @@ namespace Melmedex.Tests.Host
             Environment.SetEnvironmentVariable("MELMEDEX_SYSDIR", "linx64");
             // The installation the add-in reads the program's default settings from (aisol/AUTODYN/linx64 there).
             Environment.SetEnvironmentVariable("AWP_ROOT", directory);
-            // The sessions of the tests that ran before end first, as the host ends before it starts again.
+            // The sessions of the tests that ran before end first, as the host ends before it starts again (its add-ins unloaded).
             JournalRunner[] ended;
             lock (started)
             {
                 ended = finished.ToArray();
                 finished.Clear();
             }
-            foreach (JournalRunner earlier in ended) earlier.Exit();
+            foreach (JournalRunner earlier in ended)
+            {
+                earlier.Exit();
+                earlier.UnloadAddins();
+            }
             JournalRunner runner = new JournalRunner(output);
             lock (started) started.Add(runner);
             runner.LoadAddins(directory);
