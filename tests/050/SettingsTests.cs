@@ -46,5 +46,28 @@ namespace Melmedex.Tests.P050
             DataReference setup = project.GetContainers().SelectMany(c => project.GetDataReferencesByType(c, "ICESetupData")).First();
             Assert.Equal("2", ((Dictionary<string, string>)project.GetProperty(setup, "BasicSettings"))["Number of Cycles"]);
         }
+
+        [Fact]
+        public void AProfileFilesFieldsAreReadIntoTheIceSolverSetupAndAProfileOfANameItHoldsIsNotReadAgain()
+        {
+            string folder = Path.GetDirectoryName(SolverSettingsFile());
+            string first = Path.Combine(folder, "valve.prof"), second = Path.Combine(folder, "valve-late.prof");
+            File.WriteAllLines(first, new[] { "((valve transient 3 0)", "(angle", "0 10 20", ")", "(lift", "0.1 0.2 0.3", "))" });
+            File.WriteAllLines(second, new[] { "((valve transient 3 0)", "(angle", "0 10 20", ")", "(lift", "0.5 0.6 0.7", "))" });
+            var output = new StringWriter();
+            JournalRunner runner = HostRun.Start(output);
+            Assert.True(runner.Run(new[]
+            {
+                "Schematic.CreateSystemFromTemplate Template=\"ICEComponentSystemTemplateForte\" -> sys",
+                "Schematic.GetContainer System=$sys ComponentName=\"ICE Solver Setup\" -> setup",
+                "ICEngine.ICEReadProfileFile contRef=$setup filepath=\"" + first + "\" option=0",
+                "ICEngine.ICEReadProfileFile contRef=$setup filepath=\"" + second + "\" option=0",
+            }) == 0, output.ToString());
+
+            Project project = runner.Session.Project;
+            DataReference setup = project.GetContainers().SelectMany(c => project.GetDataReferencesByType(c, "ICESetupData")).First();
+            Assert.Equal(new[] { "valve angle", "valve lift" }, (List<string>)project.GetProperty(setup, "Profiles"));
+            Assert.Equal(new[] { 0.1, 0.2, 0.3 }, ((Dictionary<string, List<double>>)project.GetProperty(setup, "ProfileData"))["valve lift"]);
+        }
     }
 }
