@@ -1,5 +1,8 @@
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using Melmedex.Core.Commands;
+using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.DataObjects;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Host;
@@ -35,6 +38,29 @@ namespace Melmedex.Tests.P063
             Assert.Equal(0, runner.Run(new[] { "Mechanical.AbandonSolution Entity=$solutionType" }));
             Assert.Empty(project.GetDataReferencesByType(solution, "SolutionRSMTask"));
             Assert.Contains("job-63", Melmedex.JobManager.JobManager.Instance.CancelledJobs);
+        }
+
+        [Fact]
+        public void StoppingASolvesTaskReconnectsTheSolutionAndTakesTheTask()
+        {
+            var output = new StringWriter();
+            JournalRunner runner = SimulationHost.Start(output);
+            // A solve that went pending on the remote solve manager had started the editor (which makes the model's
+            // entity) and left its task; the schematic stops the task by its Stop method. No task information is kept
+            // under the key (the refused solve left none), so no job is aborted, and the reconnect finishes the solution.
+            int failed = runner.Run(SimulationHost.System.Concat(new[]
+            {
+                "Mechanical.StartSimulationEditor ModelContainer=$model IsBatchMode=false RequireLicense=false StartReadOnly=false",
+                "Mechanical.ExitSimulationEditor Container=$model SaveDatabase=false",
+            }));
+            Assert.True(failed == 0, output.ToString());
+            Project project = runner.Session.Project;
+            DataContainerReference solution = SimulationHost.Cell(runner, "SimulationSolutionCellTemplate");
+            var task = new SolutionRSMTask("Solve", (DataObjectContainer)project.GetContainerObject(solution, "task")) { JobId = "job-64" };
+            runner.Session.CommandManager.RootContext.InvokeMethodAndWait(task.GetDataReference(), "Stop", new ArgumentDictionary
+                { { "InterruptType", CommandCancellationStatus.Cancelling }, { "AllToStop", new List<string> { "solve" } } });
+            Assert.Empty(project.GetDataReferencesByType(solution, "SolutionRSMTask"));
+            Assert.DoesNotContain("job-64", Melmedex.JobManager.JobManager.Instance.CancelledJobs);
         }
     }
 }
