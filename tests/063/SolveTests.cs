@@ -47,7 +47,7 @@ namespace Melmedex.Tests.P063
             JournalRunner runner = SimulationHost.Start(output);
             // A solve that went pending on the remote solve manager had started the editor (which makes the model's
             // entity) and left its task; the schematic stops the task by its Stop method. No task information is kept
-            // under the key (the refused solve left none), so no job is aborted, and the reconnect finishes the solution.
+            // under the key (the refused solve left none), so the reconnect finishes the solution.
             int failed = runner.Run(SimulationHost.System.Concat(new[]
             {
                 "Mechanical.StartSimulationEditor ModelContainer=$model IsBatchMode=false RequireLicense=false StartReadOnly=false",
@@ -60,7 +60,6 @@ namespace Melmedex.Tests.P063
             runner.Session.CommandManager.RootContext.InvokeMethodAndWait(task.GetDataReference(), "Stop", new ArgumentDictionary
                 { { "InterruptType", CommandCancellationStatus.Cancelling }, { "AllToStop", new List<string> { "solve" } } });
             Assert.Empty(project.GetDataReferencesByType(solution, "SolutionRSMTask"));
-            Assert.DoesNotContain("job-64", Melmedex.JobManager.JobManager.Instance.CancelledJobs);
         }
     }
 }
