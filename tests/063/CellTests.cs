@@ -37,6 +37,28 @@ namespace Melmedex.Tests.P063
         }
 
         [Fact]
+        public void TheModelAndSetupAreDuplicatedAsTheSchematicsDuplicateRunsTheirCommands()
+        {
+            var output = new StringWriter();
+            JournalRunner runner = SimulationHost.Start(output);
+            // The schematic hands each cell's duplicate command the system's properties and the copies made upstream of it;
+            // the model's duplicate tells the Meshing add-in its duplicate type, and the setup's reads the system's attributes.
+            int failed = runner.Run(SimulationHost.System.Concat(new[]
+            {
+                "Schematic.GetSystemPropertiesForContainer Container=$model -> properties",
+                "Mechanical.DuplicateModel Name=\"Model copy\" Container=$model UpstreamContainerMap={} CanDestroySourceData=false AllSystemProperties=$properties -> modelCopy",
+                "Mechanical.DuplicateSetup Name=\"Setup copy\" Container=$setup UpstreamContainerMap={$model: $modelCopy} CanDestroySourceData=false AllSystemProperties=$properties -> setupCopy",
+            }));
+            Assert.True(failed == 0, output.ToString());
+            var project = runner.Session.Project;
+            DataContainerReference model = SimulationHost.Cell(runner, "Model copy"), setup = SimulationHost.Cell(runner, "Setup copy");
+            Assert.Equal("Melmedex.Simulation.Core.Addin:SimulationModel", project.GetContainerType(model));
+            Assert.Single(project.GetDataReferencesByType(model, "SimulationConnection"));
+            Assert.Equal("Melmedex.Simulation.Core.Addin:SimulationSetup", project.GetContainerType(setup));
+            Assert.Single(project.GetDataReferencesByType(setup, "MechanicalSystemType"));
+        }
+
+        [Fact]
         public void ASolutionResetOfAnotherCellIsRefused()
         {
             var output = new StringWriter();

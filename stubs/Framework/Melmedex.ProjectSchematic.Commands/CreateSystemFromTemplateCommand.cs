@@ -41,8 +41,12 @@ namespace Melmedex.ProjectSchematic.Commands
             system.Properties["AnalysisType"] = new List<string>(template.Physics ?? new string[0]);
             system.Properties["SystemTypeAbbreviation"] = new List<string> { template.SystemTypeAbbreviation };
             system.Properties["UniqueSystemDirectoryName"] = new List<string> { system.DirectoryName };
+            // The template's attributes (physics, analysis, solver) are the system's attributes and properties.
             foreach (KeyValuePair<string, string> property in template.Properties)
+            {
                 system.Properties[property.Key] = new List<string> { property.Value };
+                system.Attributes[property.Key] = property.Value;
+            }
             var made = new List<KeyValuePair<ComponentEntity, ComponentTemplateRecord>>();
             foreach (KeyValuePair<string, string> entry in template.ComponentGroups.SelectMany(g => g.Value.Select((t, i) => new KeyValuePair<string, string>(t, i < g.Key.Length ? g.Key[i] : t))))
             {
