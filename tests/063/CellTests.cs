@@ -37,17 +37,20 @@ namespace Melmedex.Tests.P063
         }
 
         [Fact]
-        public void TheModelAndSetupAreDuplicatedAsTheSchematicsDuplicateRunsTheirCommands()
+        public void TheCellsAreDuplicatedAsTheSchematicsDuplicateRunsTheirCommands()
         {
             var output = new StringWriter();
             JournalRunner runner = SimulationHost.Start(output);
             // The schematic hands each cell's duplicate command the system's properties and the copies made upstream of it;
-            // the model's duplicate tells the Meshing add-in its duplicate type, and the setup's reads the system's attributes.
+            // the model's duplicate tells the Meshing add-in its duplicate type, the setup's reads the system's attributes, and
+            // the solution's and results' make their system type from the system's (SystemName, a template attribute).
             int failed = runner.Run(SimulationHost.System.Concat(new[]
             {
                 "Schematic.GetSystemPropertiesForContainer Container=$model -> properties",
                 "Mechanical.DuplicateModel Name=\"Model copy\" Container=$model UpstreamContainerMap={} CanDestroySourceData=false AllSystemProperties=$properties -> modelCopy",
                 "Mechanical.DuplicateSetup Name=\"Setup copy\" Container=$setup UpstreamContainerMap={$model: $modelCopy} CanDestroySourceData=false AllSystemProperties=$properties -> setupCopy",
+                "Mechanical.DuplicateSolution Name=\"Solution copy\" Container=$solution UpstreamContainerMap={$model: $modelCopy, $setup: $setupCopy} CanDestroySourceData=false AllSystemProperties=$properties -> solutionCopy",
+                "Mechanical.DuplicateResults Name=\"Results copy\" Container=$results UpstreamContainerMap={$model: $modelCopy, $setup: $setupCopy, $solution: $solutionCopy} CanDestroySourceData=false AllSystemProperties=$properties",
             }));
             Assert.True(failed == 0, output.ToString());
             var project = runner.Session.Project;
@@ -56,6 +59,8 @@ namespace Melmedex.Tests.P063
             Assert.Single(project.GetDataReferencesByType(model, "SimulationConnection"));
             Assert.Equal("Melmedex.Simulation.Core.Addin:SimulationSetup", project.GetContainerType(setup));
             Assert.Single(project.GetDataReferencesByType(setup, "MechanicalSystemType"));
+            foreach (string copy in new[] { "Solution copy", "Results copy" })
+                Assert.Equal("Static Structural", project.GetProperty(project.GetDataReferencesByType(SimulationHost.Cell(runner, copy), "MechanicalSystemType").Single(), "Id"));
         }
 
         [Fact]

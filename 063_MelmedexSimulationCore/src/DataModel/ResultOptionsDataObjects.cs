@@ -33,6 +33,9 @@ namespace Melmedex.Simulation.Core.DataModel
 
 		public SimulationImportOptionsForResult(string name, DataObjectContainer container) : base(name, container)
 		{
+			// The rigid transform starts at its specs' defaults (no offset, no rotation).
+			RigidTransform = new RigidTransformOptionsForSimulation();
+			RigidTransform.Reset();
 		}
 
 		public virtual void Reset()

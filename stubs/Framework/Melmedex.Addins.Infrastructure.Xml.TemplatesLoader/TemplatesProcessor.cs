@@ -1,5 +1,6 @@
 // Stand-in of the host framework (see README): plain working replacement, written from its callers.
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Xml.Linq;
 using Melmedex.Core.Addins;
@@ -55,8 +56,12 @@ namespace Melmedex.Addins.Infrastructure.Xml.TemplatesLoader
                     .SetDefaultSystemName((string)s.Attribute("DefaultSystemName"));
                 if (s.Attribute("Physics") != null)
                     record.SetPhysics(((string)s.Attribute("Physics")).Split(','));
-                foreach (string property in new[] { "Solver", "PhysicsType", "AnalysisType" })
+                foreach (string property in new[] { "Solver", "SolverType", "PhysicsType", "AnalysisType", "SystemName" })
                     if (s.Attribute(property) != null) record.Properties[property] = (string)s.Attribute(property);
+                // A template that names its system type (SystemName) registers it with its analysis, physics and solver.
+                if (s.Attribute("SystemName") != null)
+                    data.SystemClasses.Add(new SystemClass((string)s.Attribute("SystemName"), null, null, null, null, record.Name, null, false, null,
+                        new Dictionary<string, string> { { "AnalysisType", (string)s.Attribute("AnalysisType") }, { "PhysicsType", (string)s.Attribute("PhysicsType") }, { "SolverType", (string)s.Attribute("SolverType") ?? (string)s.Attribute("Solver") } }));
                 XElement[] components = s.Elements("Component").ToArray();
                 record.AddComponentGroup(components.Select(x => (string)x.Attribute("Name")).ToArray(), components.Select(x => (string)x.Attribute("Template")).ToArray());
                 data.Systems.Add(record);
