@@ -1,7 +1,9 @@
 using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
+using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Host;
+using Melmedex.Simulation.Core.DataModel;
 using Xunit;
 
 namespace Melmedex.Tests.P063
@@ -44,6 +46,35 @@ namespace Melmedex.Tests.P063
             }));
             // Without the geometry the branches are refused ("Geometry must be attached before branches can be created").
             Assert.True(failed == 0, output.ToString());
+        }
+
+        [Fact]
+        public void TheModelTakesAnEngineeringDataAndAMeshCellsDataButAMeshWithoutGeometryGivesNoBranches()
+        {
+            var output = new StringWriter();
+            JournalRunner runner = SimulationHost.Start(output);
+            // The schematic's links from an Engineering Data cell (026) and a Mesh cell (054) to the model: the model
+            // acquires each cell's data connection and records it.
+            int failed = runner.Run(SimulationHost.System.Concat(new[]
+            {
+                "Schematic.GetComponent System=$sys Name=Model -> modelCell",
+                "Schematic.CreateSystemFromTemplate Template=EngineeringData -> materials",
+                "Schematic.GetComponent System=$materials Name=EngDataCellTemplate -> materialsCell",
+                "Schematic.CreateTransferConnection Source=$materialsCell TransferName=EngineeringData Target=$modelCell",
+                "Schematic.CreateSystemFromTemplate Template=Mesh -> meshSystem",
+                "Schematic.GetComponent System=$meshSystem Name=SimulationMeshingModelCellTemplate -> meshCell",
+                "Schematic.CreateTransferConnection Source=$meshCell TransferName=MeshingMesh Target=$modelCell",
+                "Mechanical.StartSimulationEditor ModelContainer=$model IsBatchMode=false RequireLicense=false StartReadOnly=false",
+                "Mechanical.RefreshModel Container=$model",
+                "Mechanical.ExitSimulationEditor Container=$model SaveDatabase=false",
+            }));
+            Assert.True(failed == 1, output.ToString());
+            Assert.Contains("Geometry must be attached before branches can be created", output.ToString());
+            var project = runner.Session.Project;
+            DataContainerReference model = SimulationHost.Cell(runner, "SimulationModelCellTemplate");
+            var connections = (ContainerConnections)project.GetDataObject(project.GetDataReferencesByType(model, "ContainerConnections").Single());
+            Assert.Equal(new[] { "EngDataCellTemplate", "SimulationMeshingModelCellTemplate" },
+                connections.Connections.Keys.Select(c => c.Name.Split('#')[0]).OrderBy(n => n, System.StringComparer.Ordinal));
         }
 
         [Fact]
