@@ -49,12 +49,13 @@ namespace Melmedex.Tests.P063
         }
 
         [Fact]
-        public void TheModelTakesAnEngineeringDataAndAMeshCellsDataButAMeshWithoutGeometryGivesNoBranches()
+        public void TheModelTakesAMeshCellsDataButAMeshWithoutGeometryGivesNoBranches()
         {
             var output = new StringWriter();
             JournalRunner runner = SimulationHost.Start(output);
-            // The schematic's links from an Engineering Data cell (026) and a Mesh cell (054) to the model: the model
-            // acquires each cell's data connection and records it.
+            // The schematic's links from an Engineering Data cell (026) and a Mesh cell (054) to the model: both are its
+            // sources, and the model acquires the mesh's data connection and records it (the Engineering Data cell holds
+            // no EngineeringData entity to connect to).
             int failed = runner.Run(SimulationHost.System.Concat(new[]
             {
                 "Schematic.GetComponent System=$sys Name=Model -> modelCell",
@@ -64,17 +65,18 @@ namespace Melmedex.Tests.P063
                 "Schematic.CreateSystemFromTemplate Template=Mesh -> meshSystem",
                 "Schematic.GetComponent System=$meshSystem Name=SimulationMeshingModelCellTemplate -> meshCell",
                 "Schematic.CreateTransferConnection Source=$meshCell TransferName=MeshingMesh Target=$modelCell",
+                "Schematic.GetSourcesForContainer Container=$model",
                 "Mechanical.StartSimulationEditor ModelContainer=$model IsBatchMode=false RequireLicense=false StartReadOnly=false",
                 "Mechanical.RefreshModel Container=$model",
                 "Mechanical.ExitSimulationEditor Container=$model SaveDatabase=false",
             }));
             Assert.True(failed == 1, output.ToString());
+            Assert.Matches("Sources = {EngineeringData: \\[EngDataCellTemplate#\\d+\\], MeshingMesh: \\[SimulationMeshingModelCellTemplate#", output.ToString());
             Assert.Contains("Geometry must be attached before branches can be created", output.ToString());
             var project = runner.Session.Project;
             DataContainerReference model = SimulationHost.Cell(runner, "SimulationModelCellTemplate");
             var connections = (ContainerConnections)project.GetDataObject(project.GetDataReferencesByType(model, "ContainerConnections").Single());
-            Assert.Equal(new[] { "EngDataCellTemplate", "SimulationMeshingModelCellTemplate" },
-                connections.Connections.Keys.Select(c => c.Name.Split('#')[0]).OrderBy(n => n, System.StringComparer.Ordinal));
+            Assert.Equal("SimulationMeshingModelCellTemplate", connections.Connections.Keys.Single().Name.Split('#')[0]);
         }
 
         [Fact]
