@@ -215,7 +215,7 @@ namespace Melmedex.Host
                 keep = tokens[arrow + 1];
                 tokens.RemoveRange(arrow, 2);
             }
-            LineResult result = tokens[0] == "gui" ? RunGuiOperation(tokens) : RunCommand(tokens);
+            LineResult result = tokens[0] == "gui" ? RunGuiOperation(tokens) : tokens[0] == "select" ? RunSelection(tokens) : RunCommand(tokens);
             if (keep != null) kept[keep] = result;
         }
 
@@ -293,6 +293,8 @@ namespace Melmedex.Host
             UIManager manager = UIManager.Instance;
             Melmedex.UI.Views.View schematic = manager.View, view = schematic;
             schematic.Selected.Clear();
+            // The schematic shows in the host's window: its control, not focused while a menu of another view is used.
+            if (schematic.Control == null) schematic.Control = new Control();
             DialogAnswers.Clear();
             foreach (string token in tokens.Skip(2))
             {
@@ -349,9 +351,45 @@ namespace Melmedex.Host
             return new LineResult();
         }
 
-        /// <summary>In a view showing a tree, a text selects the object of the node of that text; else the value itself.</summary>
+        /// <summary>
+        /// A click in a view, as the user selects there: view= names the view (else the schematic), each select= adds
+        /// to its selection, and the add-ins hear that the selection changed.
+        /// </summary>
+        private LineResult RunSelection(List<string> tokens)
+        {
+            Melmedex.UI.Views.View view = UIManager.Instance.View;
+            view.Selected.Clear();
+            foreach (KeyValuePair<string, string> pair in tokens.Skip(1).Select(SplitArgument))
+            {
+                if (pair.Key == "view")
+                {
+                    view = Workspace.Default.GetView(Unquote(pair.Value), true);
+                    if (view == null) throw new ArgumentException("The workspace has no view '" + pair.Value + "'.");
+                    view.Selected.Clear();
+                }
+                else if (pair.Key == "select") view.Selected.Add(SelectedIn(view, Convert(pair.Value, typeof(object))));
+                else throw new ArgumentException("A select line takes view= and select=, not '" + pair.Key + "'.");
+            }
+            bool interactive = UIManager.IsRunningInteractively;
+            UIManager.IsRunningInteractively = true;
+            try
+            {
+                EventManager.FrameworkInstance.PublishAndWait(new UISelectionEvent(view, UISelectionChange.Replace));
+            }
+            finally
+            {
+                UIManager.IsRunningInteractively = interactive;
+            }
+            output.WriteLine("  selected " + view.Selected.Count);
+            return new LineResult();
+        }
+
+        /// <summary>In a view showing a tree, a text selects the object of the node of that text; in the toolbox the
+        /// entry of that text; else the value itself.</summary>
         private static object SelectedIn(Melmedex.UI.Views.View view, object value)
         {
+            Melmedex.UI.Views.ToolboxView toolbox = view as Melmedex.UI.Views.ToolboxView;
+            if (value is string && toolbox != null) return toolbox.Entries.FirstOrDefault(e => e.Text == (string)value) ?? value;
             Melmedex.UI.Views.TableView table = view as Melmedex.UI.Views.TableView;
             Melmedex.UI.Views.TreeTableAdapter adapter = table == null ? null : table.TableModel as Melmedex.UI.Views.TreeTableAdapter;
             if (!(value is string) || adapter == null || adapter.TreeModel == null) return value;

@@ -17,7 +17,9 @@
 //   gui "Delete File" select=$setup view=Data select=$mesh answer=OK
 //       view= runs the operation in that view of the workspace (Data, Property) instead of the
 //       schematic; the select= that follow it select in that view (in a view showing a tree, a
-//       quoted text selects the node of that text).
+//       quoted text selects the node of that text; in the toolbox the entry of that text).
+//   select view=Property select="Density"
+//       a click in a view: sets its selection the same way, and the add-ins hear of the change.
 //
 // Values: $name / $name.Output, "quoted text", {Key: Value, ...} for dictionaries, and for a
 // parameter of type object an enum member as EnumType.Member, a number, true/false or text.

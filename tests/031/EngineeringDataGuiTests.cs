@@ -82,6 +82,63 @@ namespace Melmedex.Tests.P031
             }
         }
 
+        [Fact]
+        public void IncludePropertyAddsTheToolboxEntrysPropertyToTheSelectedMaterial()
+        {
+            Assert.Equal(0, runner.Run(NewCell.Concat(new[]
+            {
+                "select view=Data select=$steel",
+                "gui \"Include Property\" view=Data select=$steel view=Toolbox select=\"Density\"",
+            }).ToArray()));
+            List<string> properties = new List<string>();
+            foreach (IMaterialProperty property in Material("Structural Steel").MaterialProperties) properties.Add(property.TypeName);
+            Assert.Contains("Density", properties);
+        }
+
+        [Fact]
+        public void ExportEngineeringDataWritesTheCellsMaterialsToAMatMLFileThatReadsBack()
+        {
+            string file = Path.Combine(Path.GetTempPath(), "p031-export-" + Guid.NewGuid().ToString("N") + ".xml");
+            try
+            {
+                Assert.Equal(0, runner.Run(NewCell.Concat(new[]
+                {
+                    "gui \"Import Engineering Data ...\" view=Data select=$ed file=\"" + Path.Combine(repository, "examples/EngineeringData/data/Validation_Library.xml") + "\"",
+                    "gui \"Export Engineering Data ...\" view=Data select=$ed file=\"" + file + "\"",
+                }).ToArray()));
+                IMaterialColl read = new MaterialCollClass();
+                Melmedex.EngineeringData.DataProvider.DataProviderManager.GetDataSourceReader().Load(
+                    Melmedex.EngineeringData.DataProvider.DataProviderManager.DiskUtil.CreateSourceStringForLocalFile(file, true), read, null, false, null);
+                List<IMaterial> materials = new List<IMaterial>();
+                foreach (IMaterial material in read) materials.Add(material);
+                Assert.Equal(new[] { "Structural Steel", "Test Steel", "Test Copper", "Bad Steel" }, materials.Select(m => m.DisplayName));
+                Assert.Equal(Material("Test Steel").MaterialProperties.Count, materials.Single(m => m.DisplayName == "Test Steel").MaterialProperties.Count);
+            }
+            finally
+            {
+                File.Delete(file);
+            }
+        }
+
+        [Fact]
+        public void SelectingAPropertyChartsItsDataInTheChartsView()
+        {
+            Assert.Equal(0, runner.Run(NewCell.Concat(new[]
+            {
+                "gui \"Import Engineering Data ...\" view=Data select=$ed file=\"" + Path.Combine(repository, "examples/EngineeringData/data/Validation_Library.xml") + "\"",
+                "select view=Data select=\"Test Steel\"",
+                "select view=Property select=\"Density\"",
+            }).ToArray()));
+            ChartView charts = (ChartView)Workspace.Default.GetView("Charts");
+            Assert.NotNull(charts.Model);
+        }
+
+        private IMaterial Material(string name)
+        {
+            return Melmedex.EngineeringData.Commands.GetMaterials.InvokeAndWait(runner.Session.CommandManager.RootContext, Cell, "")
+                .Select(m => runner.Session.Project.TryBind<IMaterial>(m)).Single(m => m.DisplayName == name);
+        }
+
         private IEnumerable<string> MaterialNames()
         {
             return Melmedex.EngineeringData.Commands.GetMaterials.InvokeAndWait(runner.Session.CommandManager.RootContext, Cell, "")

@@ -33,10 +33,12 @@ namespace Melmedex.EngineeringData.Commands
         }
 
         /// <summary>Makes the filter stored for an Engineering Data container (its solvers, physics and analyses) the
-        /// active one, which the toolbox and the outline apply; none when the container has no filter.</summary>
+        /// active one, which the toolbox and the outline apply; the all-empty filter ("no selection": nothing filtered)
+        /// when the container has no filter.</summary>
         public static void SetContainerFilters(IFullContext context, DataContainerReference container)
         {
-            FilterInformation.ActiveContainerFilter = FilterInformation.GetContainerFilter(container);
+            FilterInformation.FilterData none = new FilterInformation.FilterData(string.Empty, string.Empty, string.Empty);
+            FilterInformation.ActiveContainerFilter = FilterInformation.GetContainerFilter(container) ?? new FilterDataColl { { none, none } };
         }
 
         /// <summary>Called where the Engineering Data add-in loads: the data providers (the formats and sources the

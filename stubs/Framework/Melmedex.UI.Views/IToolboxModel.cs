@@ -3,11 +3,12 @@ using System;
 
 namespace Melmedex.UI.Views
 {
-    /// <summary>The model of a toolbox view: its entries, and what dropping on it or double-clicking an entry does.</summary>
+    /// <summary>The model of a toolbox view: its entries, when it is active, and what dropping on it or double-clicking an entry does.</summary>
     public interface IToolboxModel
     {
         IToolboxEntry[] Entries { get; }
         event EventHandler RequestedRefresh;
+        bool IsActive(ToolboxView toolboxView);
         void OnDragDrop(DragEventArgs args, ToolboxView toolboxView);
         bool OnDragEnter(DragEventArgs args, ToolboxView toolboxView);
         void OnEntryDoubleClicked(IToolboxEntry entry, ToolboxView toolboxView);

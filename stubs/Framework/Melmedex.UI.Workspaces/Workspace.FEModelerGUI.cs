@@ -33,6 +33,8 @@ namespace Melmedex.UI.Workspaces
         public void Reset()
         {
             hiddenViews.Clear();
+            foreach (string name in workpageMadeViews) views.Remove(name);
+            workpageMadeViews.Clear();
             Layout = "Schematic";
             CurrentTab = new TabContext("Schematic", null, this);
         }

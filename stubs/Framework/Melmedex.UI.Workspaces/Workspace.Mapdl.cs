@@ -80,6 +80,7 @@ namespace Melmedex.UI.Workspaces
             if (!WorkpageExists(name)) throw new InvalidOperationException("No workpage '" + name + "'.");
             Workspace workspace = Default;
             workspace.Layout = name;
+            workspace.AddWorkpageViews(name);
             workspace.CurrentTab = new TabContext(name, source, workspace);
             UIManager.Instance.EventManager.Publish(new ActiveLayoutChangedEvent(workspace, name));
             UIManager.Instance.EventManager.Publish(new ActiveTabContextChangedEvent(workspace.CurrentTab, workspace.GetView("Data")));

@@ -18,6 +18,25 @@ namespace Melmedex.UI.Workspaces
 
         public static T GetCurrentCustomData<T>() { return GetCurrentCustomData<T>(null); }
 
+        /// <summary>The views made for a workpage (see AddWorkpageViews); Reset takes them away.</summary>
+        private readonly System.Collections.Generic.List<string> workpageMadeViews = new System.Collections.Generic.List<string>();
+
+        /// <summary>Makes the views the workpage lists that the workspace lacks, as the host does when it shows the
+        /// workpage: a view class registered under the name, the toolbox, or a plain view of that name.</summary>
+        private void AddWorkpageViews(string workpage)
+        {
+            System.Collections.Generic.List<string> names;
+            if (!workpageViews.TryGetValue(workpage, out names)) return;
+            foreach (string name in names)
+            {
+                if (GetView(name, true) != null) continue;
+                System.Type type = Melmedex.UI.Views.ViewRegistry.Find(name);
+                RegisterView(name, type != null ? (Melmedex.UI.Views.View)System.Activator.CreateInstance(type, name)
+                    : name == "Toolbox" ? new Melmedex.UI.Views.ToolboxView() : new Melmedex.UI.Views.View(name));
+                workpageMadeViews.Add(name);
+            }
+        }
+
         /// <summary>Hides a view of the workspace (its pane closes; the view stays).</summary>
         public void HideView(string name) { hiddenViews.Add(name); }
     }

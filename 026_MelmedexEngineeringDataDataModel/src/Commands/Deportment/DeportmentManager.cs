@@ -36,6 +36,9 @@ namespace Melmedex.EngineeringData.Commands.Deportment
                         {
                             var entry = new ToolboxMaterialProperty(property.TypeName, table.DefinitionMethod ?? string.Empty,
                                 table.Behavior ?? string.Empty, table.QualifierColl == null ? string.Empty : table.QualifierColl.ToString());
+                            // Named as the table's full name is (LocaleHelper): its definition's affix, the behavior before.
+                            entry.MethodAffix = table.DefinitionAffix;
+                            entry.BehaviorAffix = "prefix";
                             IQualifier source = table.QualifierColl == null ? null : table.QualifierColl.GetByName("source");
                             if (source != null && !string.IsNullOrEmpty(source.Qualification)) entry.Target.Add(source.Qualification);
                             category.Properties.Add(entry);

@@ -1,6 +1,6 @@
 // Missing from the first commit (the EngineeringData command assembly): the writing commands the GUI add-in (031)
-// runs (Save Library, Export/Save Materials), written from its calls. A file is written by the reader-writer the data
-// provider manager loaded for the format (MatML for a library opened from a MatML file).
+// runs (Save Library, Export/Save Materials), written from its calls. A file is written by the writer that
+// EngineeringData.config (beside this assembly) lists for the format, by assembly file and class name.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -17,9 +17,22 @@ namespace Melmedex.EngineeringData.Commands
     /// <summary>The formats Engineering Data writes, and the writing of materials in one.</summary>
     public static class PersistenceUtil
     {
+        /// <summary>The writers EngineeringData.config lists under Persistence (the readers of the data provider manager
+        /// only read); each writes materials and libraries.</summary>
         public static List<ReaderWriterDescription> GetInstalledWriters(EngineeringDataType dataType)
         {
-            return DataProviderManager.GetFormatInformation(dataType).Select(format => new ReaderWriterDescription(format)).ToList();
+            return WriterEntries().Select(node => new ReaderWriterDescription { Name = node.Attributes["format"].Value,
+                Format = node.Attributes["format"].Value, Extension = node.Attributes["extension"].Value }).ToList();
+        }
+
+        private static IEnumerable<System.Xml.XmlNode> WriterEntries()
+        {
+            string configFile = System.IO.Path.Combine(System.IO.Path.GetDirectoryName(typeof(PersistenceUtil).Assembly.Location), "EngineeringData.config");
+            if (!System.IO.File.Exists(configFile))
+                return Enumerable.Empty<System.Xml.XmlNode>();
+            System.Xml.XmlDocument doc = new System.Xml.XmlDocument { XmlResolver = null };
+            doc.Load(configFile);
+            return doc.SelectNodes("/EngineeringData/Persistence/Writer[@enabled=\"true\"]").Cast<System.Xml.XmlNode>();
         }
 
         /// <summary>The file of a library's source: the item of a provider's source string ("company::provider::file"),
@@ -29,7 +42,7 @@ namespace Melmedex.EngineeringData.Commands
             return DataProviderManager.IsValidDataSourcePath(source) ? DataProviderManager.GetUniqueIDFromDataSourceStr(source) : source;
         }
 
-        /// <summary>Writes the materials to the file in the format (the first material format where none is named);
+        /// <summary>Writes the materials to the file in the format (the first writer's where none is named);
         /// an existing file is replaced, or where <paramref name="replaceEntries"/> only its materials of the same name.</summary>
         internal static void Write(IEnumerable<IMaterial> materials, string file, string format, string unitSystem, bool replaceEntries)
         {
@@ -41,10 +54,10 @@ namespace Melmedex.EngineeringData.Commands
 
         internal static void Write(IMaterialColl materials, string file, string format, string unitSystem, bool replaceEntries)
         {
-            FormatInformation info = string.IsNullOrEmpty(format) ? null : DataProviderManager.GetFormatInformationByName(format);
-            if (info == null)
-                info = DataProviderManager.GetFormatInformation(EngineeringDataType.Material).First();
-            IReaderWriterItf writer = (IReaderWriterItf)Activator.CreateInstance(info.SupportedByReader);
+            List<System.Xml.XmlNode> writers = WriterEntries().ToList();
+            System.Xml.XmlNode entry = writers.FirstOrDefault(node => node.Attributes["format"].Value == format) ?? writers.First();
+            string assemblyFile = System.IO.Path.Combine(System.IO.Path.GetDirectoryName(typeof(PersistenceUtil).Assembly.Location), entry.Attributes["assembly"].Value);
+            IReaderWriterItf writer = (IReaderWriterItf)System.Reflection.Assembly.LoadFrom(assemblyFile).CreateInstance(entry.Attributes["class"].Value);
             writer.Save(materials, file, replaceEntries, !replaceEntries, false, unitSystem);
         }
     }
