@@ -384,17 +384,29 @@ namespace Melmedex.Host
             return new LineResult();
         }
 
-        /// <summary>In a view showing a tree, a text selects the object of the node of that text; in the toolbox the
-        /// entry of that text; else the value itself.</summary>
+        /// <summary>In a view showing a tree, a text selects the object of the node of that text; in a table the object of
+        /// the cell of that text; in the toolbox the entry of that text; else the value itself.</summary>
         private static object SelectedIn(Melmedex.UI.Views.View view, object value)
         {
             Melmedex.UI.Views.ToolboxView toolbox = view as Melmedex.UI.Views.ToolboxView;
             if (value is string && toolbox != null) return toolbox.Entries.FirstOrDefault(e => e.Text == (string)value) ?? value;
             Melmedex.UI.Views.TableView table = view as Melmedex.UI.Views.TableView;
             Melmedex.UI.Views.TreeTableAdapter adapter = table == null ? null : table.TableModel as Melmedex.UI.Views.TreeTableAdapter;
-            if (!(value is string) || adapter == null || adapter.TreeModel == null) return value;
-            Melmedex.UI.Views.TreeModel tree = adapter.TreeModel;
-            Queue<Melmedex.UI.Views.TreeNodeInfo> nodes = new Queue<Melmedex.UI.Views.TreeNodeInfo>(tree.GetRoots(adapter.TreeContext));
+            Melmedex.UI.Views.TreeTableModel treeTable = table == null ? null : table.TableModel as Melmedex.UI.Views.TreeTableModel;
+            if (value is string && table != null && table.TableModel != null && adapter == null && treeTable == null)
+            {
+                // A table: the tag of the cell showing that text (a click on it selects its row's object).
+                Melmedex.UI.Views.TableModel model = table.TableModel;
+                foreach (var row in model.GetRows())
+                    foreach (var column in model.GetColumns())
+                    {
+                        Melmedex.UI.Views.TableCellInfo cell = model.GetCellData(row, column);
+                        if (cell != null && cell.Tag != null && cell.Value as string == (string)value) return cell.Tag;
+                    }
+            }
+            if (!(value is string) || ((adapter == null || adapter.TreeModel == null) && treeTable == null)) return value;
+            Melmedex.UI.Views.TreeModel tree = adapter != null ? adapter.TreeModel : treeTable;
+            Queue<Melmedex.UI.Views.TreeNodeInfo> nodes = new Queue<Melmedex.UI.Views.TreeNodeInfo>(adapter != null ? tree.GetRoots(adapter.TreeContext) : treeTable.Nodes);
             while (nodes.Count > 0)
             {
                 Melmedex.UI.Views.TreeNodeInfo node = nodes.Dequeue();

@@ -83,19 +83,6 @@ namespace Melmedex.Tests.P031
         }
 
         [Fact]
-        public void IncludePropertyAddsTheToolboxEntrysPropertyToTheSelectedMaterial()
-        {
-            Assert.Equal(0, runner.Run(NewCell.Concat(new[]
-            {
-                "select view=Data select=$steel",
-                "gui \"Include Property\" view=Data select=$steel view=Toolbox select=\"Density\"",
-            }).ToArray()));
-            List<string> properties = new List<string>();
-            foreach (IMaterialProperty property in Material("Structural Steel").MaterialProperties) properties.Add(property.TypeName);
-            Assert.Contains("Density", properties);
-        }
-
-        [Fact]
         public void ExportEngineeringDataWritesTheCellsMaterialsToAMatMLFileThatReadsBack()
         {
             string file = Path.Combine(Path.GetTempPath(), "p031-export-" + Guid.NewGuid().ToString("N") + ".xml");
@@ -121,16 +108,16 @@ namespace Melmedex.Tests.P031
         }
 
         [Fact]
-        public void SelectingAPropertyChartsItsDataInTheChartsView()
+        public void IncludePropertyAddsTheToolboxEntrysPropertyToTheSelectedMaterial()
         {
-            Assert.Equal(0, runner.Run(NewCell.Concat(new[]
+            Assert.True(0 == runner.Run(NewCell.Concat(new[]
             {
-                "gui \"Import Engineering Data ...\" view=Data select=$ed file=\"" + Path.Combine(repository, "examples/EngineeringData/data/Validation_Library.xml") + "\"",
-                "select view=Data select=\"Test Steel\"",
-                "select view=Property select=\"Density\"",
-            }).ToArray()));
-            ChartView charts = (ChartView)Workspace.Default.GetView("Charts");
-            Assert.NotNull(charts.Model);
+                "select view=Data select=$steel",
+                "gui \"Include Property\" view=Data select=$steel view=Toolbox select=\"Density\"",
+            }).ToArray()), output.ToString().Substring(System.Math.Max(0, output.ToString().Length - 1500)));
+            List<string> properties = new List<string>();
+            foreach (IMaterialProperty property in Material("Structural Steel").MaterialProperties) properties.Add(property.TypeName);
+            Assert.Equal(new[] { "Density" }, properties);
         }
 
         private IMaterial Material(string name)

@@ -14,9 +14,10 @@ namespace Melmedex.EngineeringData.Commands
 {
     public static partial class Util
     {
-        /// <summary>The material that holds a property, or the property of a property data.</summary>
+        /// <summary>The material that holds a property or property data (a material its own).</summary>
         public static DataReference GetOwnerMaterial(IQueryContext context, DataReference propertyOrData)
         {
+            if (propertyOrData != null && propertyOrData.Type == "Material") return propertyOrData;
             DataReference owner = DataModel.Addin.GetParentRelation(propertyOrData);
             return owner != null && owner.Type != "Material" ? DataModel.Addin.GetParentRelation(owner) : owner;
         }
