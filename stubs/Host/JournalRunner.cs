@@ -239,7 +239,7 @@ namespace Melmedex.Host
                 keep = tokens[arrow + 1];
                 tokens.RemoveRange(arrow, 2);
             }
-            LineResult result = tokens[0] == "gui" ? RunGuiOperation(tokens) : RunCommand(tokens);
+            LineResult result = tokens[0] == "gui" ? RunGuiOperation(tokens) : tokens[0] == "select" ? RunSelection(tokens) : RunCommand(tokens);
             if (keep != null) kept[keep] = result;
         }
 
@@ -317,6 +317,8 @@ namespace Melmedex.Host
             UIManager manager = UIManager.Instance;
             Melmedex.UI.Views.View schematic = manager.View, view = schematic;
             schematic.Selected.Clear();
+            // The schematic shows in the host's window: its control, not focused while a menu of another view is used.
+            if (schematic.Control == null) schematic.Control = new Control();
             DialogAnswers.Clear();
             foreach (string token in tokens.Skip(2))
             {
@@ -373,14 +375,62 @@ namespace Melmedex.Host
             return new LineResult();
         }
 
-        /// <summary>In a view showing a tree, a text selects the object of the node of that text; else the value itself.</summary>
+        /// <summary>
+        /// A click in a view, as the user selects there: view= names the view (else the schematic), each select= adds
+        /// to its selection, and the add-ins hear that the selection changed.
+        /// </summary>
+        private LineResult RunSelection(List<string> tokens)
+        {
+            Melmedex.UI.Views.View view = UIManager.Instance.View;
+            view.Selected.Clear();
+            foreach (KeyValuePair<string, string> pair in tokens.Skip(1).Select(SplitArgument))
+            {
+                if (pair.Key == "view")
+                {
+                    view = Workspace.Default.GetView(Unquote(pair.Value), true);
+                    if (view == null) throw new ArgumentException("The workspace has no view '" + pair.Value + "'.");
+                    view.Selected.Clear();
+                }
+                else if (pair.Key == "select") view.Selected.Add(SelectedIn(view, Convert(pair.Value, typeof(object))));
+                else throw new ArgumentException("A select line takes view= and select=, not '" + pair.Key + "'.");
+            }
+            bool interactive = UIManager.IsRunningInteractively;
+            UIManager.IsRunningInteractively = true;
+            try
+            {
+                EventManager.FrameworkInstance.PublishAndWait(new UISelectionEvent(view, UISelectionChange.Replace));
+            }
+            finally
+            {
+                UIManager.IsRunningInteractively = interactive;
+            }
+            output.WriteLine("  selected " + view.Selected.Count);
+            return new LineResult();
+        }
+
+        /// <summary>In a view showing a tree, a text selects the object of the node of that text; in a table the object of
+        /// the cell of that text; in the toolbox the entry of that text; else the value itself.</summary>
         private static object SelectedIn(Melmedex.UI.Views.View view, object value)
         {
+            Melmedex.UI.Views.ToolboxView toolbox = view as Melmedex.UI.Views.ToolboxView;
+            if (value is string && toolbox != null) return toolbox.Entries.FirstOrDefault(e => e.Text == (string)value) ?? value;
             Melmedex.UI.Views.TableView table = view as Melmedex.UI.Views.TableView;
             Melmedex.UI.Views.TreeTableAdapter adapter = table == null ? null : table.TableModel as Melmedex.UI.Views.TreeTableAdapter;
-            if (!(value is string) || adapter == null || adapter.TreeModel == null) return value;
-            Melmedex.UI.Views.TreeModel tree = adapter.TreeModel;
-            Queue<Melmedex.UI.Views.TreeNodeInfo> nodes = new Queue<Melmedex.UI.Views.TreeNodeInfo>(tree.GetRoots(adapter.TreeContext));
+            Melmedex.UI.Views.TreeTableModel treeTable = table == null ? null : table.TableModel as Melmedex.UI.Views.TreeTableModel;
+            if (value is string && table != null && table.TableModel != null && adapter == null && treeTable == null)
+            {
+                // A table: the tag of the cell showing that text (a click on it selects its row's object).
+                Melmedex.UI.Views.TableModel model = table.TableModel;
+                foreach (var row in model.GetRows())
+                    foreach (var column in model.GetColumns())
+                    {
+                        Melmedex.UI.Views.TableCellInfo cell = model.GetCellData(row, column);
+                        if (cell != null && cell.Tag != null && cell.Value as string == (string)value) return cell.Tag;
+                    }
+            }
+            if (!(value is string) || ((adapter == null || adapter.TreeModel == null) && treeTable == null)) return value;
+            Melmedex.UI.Views.TreeModel tree = adapter != null ? adapter.TreeModel : treeTable;
+            Queue<Melmedex.UI.Views.TreeNodeInfo> nodes = new Queue<Melmedex.UI.Views.TreeNodeInfo>(adapter != null ? tree.GetRoots(adapter.TreeContext) : treeTable.Nodes);
             while (nodes.Count > 0)
             {
                 Melmedex.UI.Views.TreeNodeInfo node = nodes.Dequeue();
