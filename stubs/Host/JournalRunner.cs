@@ -108,34 +108,10 @@ namespace Melmedex.Host
                 }
                 catch (TargetInvocationException) when (made.TryGetValue(type, out earlier))
                 {
-                    if (!unloaded.Remove(earlier.Key)) earlier.Key.Unload(new AddinUnloadContext(earlier.Value));
+                    earlier.Key.Unload(new AddinUnloadContext(earlier.Value));
                     made[type] = new KeyValuePair<AddinBase, Session>(earlier.Key, Session);
                     return earlier.Key;
                 }
-            }
-        }
-
-        /// <summary>The add-in objects their session unloaded when it ended.</summary>
-        private static readonly HashSet<AddinBase> unloaded = new HashSet<AddinBase>();
-
-        /// <summary>
-        /// Unloads the session's add-ins, the last loaded first, as the host does when it closes: what an add-in keeps
-        /// for its session in statics (014's callback context) goes with it, so that a session started after it in
-        /// the same process (as the tests start them) does not use it.
-        /// </summary>
-        public void UnloadAddins()
-        {
-            foreach (AddinBase addin in Enumerable.Reverse(Session.Addins.ToList()))
-            {
-                try
-                {
-                    addin.Unload(new AddinUnloadContext(Session));
-                }
-                catch (Exception e)
-                {
-                    output.WriteLine("error unloading add-in " + addin.GetType().FullName + ": " + Describe(e));
-                }
-                lock (made) unloaded.Add(addin);
             }
         }
 

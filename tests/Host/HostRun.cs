@@ -21,18 +21,17 @@ namespace Melmedex.Tests.Host
             Environment.SetEnvironmentVariable("MELMEDEX_SYSDIR", "linx64");
             // The installation the add-in reads the program's default settings from (aisol/AUTODYN/linx64 there).
             Environment.SetEnvironmentVariable("AWP_ROOT", directory);
-            // The sessions of the tests that ran before end first, as the host ends before it starts again (its add-ins unloaded).
+            // The sessions of the tests that ran before end first, as the host ends before it starts again.
             JournalRunner[] ended;
             lock (started)
             {
                 ended = finished.ToArray();
                 finished.Clear();
             }
-            foreach (JournalRunner earlier in ended)
-            {
-                earlier.Exit();
-                earlier.UnloadAddins();
-            }
+            foreach (JournalRunner earlier in ended) earlier.Exit();
+            // 014 keeps the callback context of the session that started its modeler until its add-in unloads, which the
+            // host does at its end: a new session in this process must not reach the ended session's project through it.
+            Melmedex.DesignModeler.Core.Addin.SetCommandContext(null);
             JournalRunner runner = new JournalRunner(output);
             lock (started) started.Add(runner);
             runner.LoadAddins(directory);
