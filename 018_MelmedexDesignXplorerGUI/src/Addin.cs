@@ -9,9 +9,7 @@ using System.Text;
 
 using Melmedex.Core.Addins;
 using Melmedex.Core.Commands;
-using Melmedex.Core.Commands.Workbench;
 using Melmedex.Core.DataModel;
-using Melmedex.Core.DataModel.DataTransfer;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Core.Events;
 using Melmedex.Core.Locale;
@@ -22,9 +20,7 @@ using Melmedex.DesignXplorer.MetaModelManager;
 using Melmedex.DesignXplorer.Queries;
 
 using Melmedex.UI;
-using Melmedex.UI.Command;
 using Melmedex.UI.Interfaces;
-using Melmedex.UI.QuickHelpGui;
 using Melmedex.UI.Views;
 using static Melmedex.UI.Views.TableModel;
 using Melmedex.UI.Workspaces;

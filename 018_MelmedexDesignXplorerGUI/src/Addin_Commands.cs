@@ -74,7 +74,7 @@ namespace Melmedex.DesignXplorer.GUI
                     // enumeration.
                     foreach (KeyValuePair<DataReference, List<int>> pair in sheetRowToDelete)
                     {
-                        DeleteParametricTableRowCommand.InvokeAndWait(context.CommandContext, pair.Key, pair.Value);
+                        DeleteParametricTableRowInvoker.InvokeAndWait(context.CommandContext, pair.Key, pair.Value);
                     }
                 }
             }
@@ -329,7 +329,7 @@ namespace Melmedex.DesignXplorer.GUI
 				dRefsOfType = datas.FindAll(dref => dref.Type == "OptimizationCriterion");
 				if (dRefsOfType.Count > 0)
 				{
-					DeleteOptimizationCriteriaCommand.InvokeAndWait(context.CommandContext,
+					DeleteOptimizationCriteriaInvoker.InvokeAndWait(context.CommandContext,
 						Addin.SelectedModel(context.Workspace), dRefsOfType);
 					foreach (DataReference d in dRefsOfType)
 						datas.Remove(d);
@@ -338,7 +338,7 @@ namespace Melmedex.DesignXplorer.GUI
 				dRefsOfType = datas.FindAll(dref => dref.Type == "ParameterRelationship");
 				if (dRefsOfType.Count > 0)
 				{
-					DeleteParameterRelationshipCommand.InvokeAndWait(context.CommandContext,
+					DeleteParameterRelationshipsInvoker.InvokeAndWait(context.CommandContext,
 						Addin.SelectedModel(context.Workspace), dRefsOfType);
 					foreach (DataReference d in dRefsOfType)
 						datas.Remove(d);
@@ -425,7 +425,7 @@ namespace Melmedex.DesignXplorer.GUI
 					List<DataReference> dRefsOfType = datas.FindAll(dref => dref.Type == "OptimizationCriterion");
 					if (dRefsOfType.Count > 0)
 					{
-						DeleteOptimizationCriteriaCommand.InvokeAndWait(context.CommandContext,
+						DeleteOptimizationCriteriaInvoker.InvokeAndWait(context.CommandContext,
 							Addin.SelectedModel(context.Workspace), dRefsOfType);
 						foreach (DataReference d in dRefsOfType)
 							datas.Remove(d);
@@ -434,7 +434,7 @@ namespace Melmedex.DesignXplorer.GUI
 					dRefsOfType = datas.FindAll(dref => dref.Type == "ParameterRelationship");
 					if (dRefsOfType.Count > 0)
 					{
-						DeleteParameterRelationshipCommand.InvokeAndWait(context.CommandContext,
+						DeleteParameterRelationshipsInvoker.InvokeAndWait(context.CommandContext,
 							Addin.SelectedModel(context.Workspace), dRefsOfType);
 					}
 			}
@@ -554,7 +554,7 @@ namespace Melmedex.DesignXplorer.GUI
                 {
                     foreach (KeyValuePair<DataReference, List<int>> pair in sheetRowToDelete)
                     {
-                        DeleteParametricTableRowCommand.InvokeAndWait(context.CommandContext, pair.Key, pair.Value);
+                        DeleteParametricTableRowInvoker.InvokeAndWait(context.CommandContext, pair.Key, pair.Value);
                     }
                 }
             }

@@ -18,7 +18,6 @@ namespace Melmedex.DesignXplorer.GUI
 	using Melmedex.DesignXplorer.API.Optimization;
 	using Melmedex.DesignXplorer.Commands;
 	using Melmedex.DesignXplorer.DataModel;
-	using Melmedex.ParameterManager.Gui;
 	using Melmedex.ParameterManager.Models;
 	using Melmedex.UI;
 	using Melmedex.UI.Toolkit;
@@ -279,7 +278,7 @@ namespace Melmedex.DesignXplorer.GUI
 					}
 					else
 					{
-						SetVariationReferencePointCommand.InvokeAndWait(CurrentContext.AsCommandContext, _metaModelRef, pointTag.Point, pointTag.Source);
+						SetVariationReferencePointInvoker.InvokeAndWait(CurrentContext.AsCommandContext, _metaModelRef, pointTag.Point, pointTag.Source);
 						RefreshData();
 						return true;
 					}

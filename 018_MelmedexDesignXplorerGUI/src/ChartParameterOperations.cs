@@ -1,25 +1,18 @@
 #region Using directives
 
 using Melmedex.Core;
-using Melmedex.Core.Build;
 using Melmedex.Core.Commands;
-using Melmedex.Core.Commons;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Core.Locale;
-using Melmedex.Core.SchemaDefinition;
 using Melmedex.DesignXplorer.Commands;
 using Melmedex.DesignXplorer.DataModel;
 using Melmedex.DesignXplorer.GUI;
 using Melmedex.UI;
 using Melmedex.UI.Attributes;
-using Melmedex.UI.Charts;
-using Melmedex.UI.Controls;
 using Melmedex.UI.Interfaces;
-using Melmedex.UI.ProgressInterfaces;
 using Melmedex.UI.Toolkit;
 using Melmedex.UI.Toolkit.Drawing;
-using Melmedex.UI.Toolkit.Primitives;
 using Melmedex.UI.Views;
 using Melmedex.Utilities;
 

@@ -6,7 +6,6 @@ using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.DataObjects;
 using Melmedex.Core.DataModel.ProjectSystem;
-using Melmedex.Core.Helpers;
 using Melmedex.Core.Locale;
 using Melmedex.Core.ProgressMonitoring;
 using Melmedex.DesignXplorer.Commands;
@@ -14,7 +13,6 @@ using Melmedex.DesignXplorer.DataModel;
 using Melmedex.DesignXplorer.MetaModelManager;
 using Melmedex.ParameterManager;
 using Melmedex.ParameterManager.Queries;
-using Melmedex.ParameterManager.XmlAdapters;
 using Melmedex.Utilities;
 using Melmedex.UI;
 using Melmedex.UI.Attributes;
@@ -24,12 +22,6 @@ using Melmedex.UI.Views;
 using static Melmedex.UI.Views.TableModel;
 using Coordinate = Melmedex.UI.Views.TableModel.Coordinate;
 using Melmedex.Graphics;
-using Melmedex.Graphics.Axes;
-using Melmedex.Graphics.Charts;
-using Melmedex.Graphics.Plots;
-using Melmedex.Graphics.Renderers;
-using Melmedex.Graphics.Series;
-using Melmedex.Graphics.Views;
 
 namespace Melmedex.DesignXplorer.GUI
 {
@@ -109,7 +101,7 @@ namespace Melmedex.DesignXplorer.GUI
                             {
                                 // Yes imports all points with range expansion and skips the
                                 // non-expanding import below.
-                                ImportDesignPointsCommand.InvokeAndWait(context.CommandContext, monitor, model, new List<DataReference>(allDesignPoints), true);
+                                ImportDesignPointsInvoker.InvokeAndWait(context.CommandContext, monitor, model, new List<DataReference>(allDesignPoints), true);
                                 return;
                             }
                         }
@@ -134,7 +126,7 @@ namespace Melmedex.DesignXplorer.GUI
 
                     // fallback when there is no message to ask the user
                     // or if when message was asked the user requested to copy without expanding the ranges
-                    ImportDesignPointsCommand.InvokeAndWait(context.CommandContext, monitor, model, new List<DataReference>(allDesignPoints), false);
+                    ImportDesignPointsInvoker.InvokeAndWait(context.CommandContext, monitor, model, new List<DataReference>(allDesignPoints), false);
                 }
             }
         }

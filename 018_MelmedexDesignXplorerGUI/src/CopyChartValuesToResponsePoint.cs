@@ -1,6 +1,5 @@
 namespace Melmedex.DesignXplorer.GUI
 {
-    using Melmedex.Graphics.Views;
     using Melmedex.UI.Attributes;
 
     /// <summary>

@@ -4,7 +4,6 @@ using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.DesignXplorer.Commands;
 using Melmedex.DesignXplorer.DataModel;
 using Melmedex.ParameterManager.Models;
-using Melmedex.ParameterManager.Presentation;
 using Melmedex.ProjectSchematic.View;
 using Melmedex.UI;
 using Melmedex.UI.Attributes;
@@ -50,7 +49,7 @@ namespace Melmedex.DesignXplorer.GUI
       // For now, we only list DOE type
       foreach (DataContainerReference component in db.Project.GetContainersByType("Melmedex.DesignXplorer.Commands.Addin:DOE"))
       {
-        DataReference doeModel = Addin.GetMetaModelFromContainer(db, component);
+        DataReference doeModel = Commands.Addin.GetMetaModelFromContainer(db, component);
         if (doeModel == null || doeModel.IsAlive == false)
           continue;
 
@@ -131,7 +130,7 @@ namespace Melmedex.DesignXplorer.GUI
           if (result == DialogResult.Yes)
           {
             // true widens the DOE parameter ranges so every selected point is imported.
-            ImportDesignPointsCommand.InvokeAndWait(context.CommandContext, _doeModel, pointsToTransfer, true);
+            ImportDesignPointsInvoker.InvokeAndWait(context.CommandContext, _doeModel, pointsToTransfer, true);
             return;
           }
         }
@@ -148,7 +147,7 @@ namespace Melmedex.DesignXplorer.GUI
       }
 
       // false imports without widening ranges, leaving out points outside them.
-      ImportDesignPointsCommand.InvokeAndWait(context.CommandContext, _doeModel, pointsToTransfer, false);
+      ImportDesignPointsInvoker.InvokeAndWait(context.CommandContext, _doeModel, pointsToTransfer, false);
     }
   }
 

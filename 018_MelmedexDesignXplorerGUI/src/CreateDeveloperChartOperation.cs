@@ -28,11 +28,11 @@ namespace Melmedex.DesignXplorer.GUI
       Melmedex.Core.DataModel.ProjectSystem.DataContainerReference InteractionValuesContainer = (pView as ProjectSchematicView).GetSingleUISelection<Melmedex.Core.DataModel.ProjectSystem.DataContainerReference>();
       // The selection may be null or not a ResponseSurface here, since Invoke does not repeat the
       // visibility checks.
-      DataReference metaModel = Addin.GetMetaModelFromContainer(context.CommandContext, InteractionValuesContainer);
+      DataReference metaModel = Commands.Addin.GetMetaModelFromContainer(context.CommandContext, InteractionValuesContainer);
       DataReferenceSet sampleSet = GetResponsePointsesQuery.InvokeAndWait(context.CommandContext, metaModel);
 
       // Only the first response point set is charted; an empty set would fail at this index.
-      CreateDeveloperChartCommand.InvokeAndWait(context.CommandContext, metaModel, "Developer Chart", sampleSet[0]);
+      CreateDeveloperChartInvoker.InvokeAndWait(context.CommandContext, metaModel, "Developer Chart", sampleSet[0]);
     }
 
     /// <summary>

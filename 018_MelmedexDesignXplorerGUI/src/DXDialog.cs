@@ -1,11 +1,7 @@
 using Melmedex.UI;
-using Melmedex.UI.Controls;
 using Melmedex.UI.Toolkit;
 using Melmedex.UI.Toolkit.Base;
-using Melmedex.UI.Toolkit.Base.Lzo;
 using Melmedex.UI.Toolkit.Drawing;
-using Melmedex.UI.Toolkit.Primitives;
-using Melmedex.UI.Workspace;
 
 namespace Melmedex.DesignXplorer.GUI
 {

@@ -27,7 +27,6 @@ using Melmedex.DesignXplorer.Queries;
 using Melmedex.DesignXplorer.Utils;
 
 using Melmedex.ParameterManager.Models;
-using Melmedex.ParameterManager.Gui;
 using Melmedex.ParameterManager.Data;
 
 namespace Melmedex.DesignXplorer.GUI
@@ -474,7 +473,7 @@ namespace Melmedex.DesignXplorer.GUI
 
                         if (rowsToBeDeleted.Count > 0)
                         {
-                            DeleteParametricTableRowCommand.InvokeAndWait(Core.Commands.CurrentContext.AsCommandContext,
+                            DeleteParametricTableRowInvoker.InvokeAndWait(Core.Commands.CurrentContext.AsCommandContext,
                                 parametricTableData.GetDataReference(), rowsToBeDeleted);
                             result = true;
                         }
@@ -1899,7 +1898,7 @@ namespace Melmedex.DesignXplorer.GUI
 
                     _indexHelper.SaveSelectionTableIndex(row.Index, column.Index);
 
-                    SetParametricTableCellValueCommand.InvokeAndWait(
+                    SetParametricTableCellValueInvoker.InvokeAndWait(
                         Core.Commands.CurrentContext.AsCommandContext,
                         parametricTableData.GetDataReference(),
                         rowSheetIndex,
@@ -1910,7 +1909,7 @@ namespace Melmedex.DesignXplorer.GUI
                 }
                 else if (canChangeUpdateOrderDataForTable)
                 {
-                    SetRowUpdateOrderCommand.InvokeAndWait(
+                    SetRowUpdateOrderInvoker.InvokeAndWait(
                         Core.Commands.CurrentContext.AsCommandContext, parametricTableData.GetDataReference(),
                         rowSheetIndex, Convert.ToDouble(value, CultureInfo.InvariantCulture));
                     return true;
@@ -1972,7 +1971,7 @@ namespace Melmedex.DesignXplorer.GUI
 
                         // The column passed to the command is one less again, so the sheet column
                         // index excludes the leading name column.
-                        SetParametricTableCellValueCommand.InvokeAndWait(Core.Commands.CurrentContext.AsCommandContext,
+                        SetParametricTableCellValueInvoker.InvokeAndWait(Core.Commands.CurrentContext.AsCommandContext,
                                                             parametricTableData.GetDataReference(),
                                                             rowSheetIndex,
                                                             column.Index - 1,
@@ -2003,7 +2002,7 @@ namespace Melmedex.DesignXplorer.GUI
                             {
                                 var floatingPtVal = Convert.ToDouble(value, CultureInfo.InvariantCulture);
                                 var quantityValue = new Quantity(floatingPtVal, ((DXParameterDataObject)foMeta).Units);
-                                SetParametricTableCellValueCommand.InvokeAndWait(Core.Commands.CurrentContext.AsCommandContext,
+                                SetParametricTableCellValueInvoker.InvokeAndWait(Core.Commands.CurrentContext.AsCommandContext,
                                                                     parametricTableData.GetDataReference(),
                                                                     rowSheetIndex,
                                                                     column.Index - 1,
@@ -2121,7 +2120,7 @@ namespace Melmedex.DesignXplorer.GUI
                             }
                             else
                             {
-                                SetDiscreteLevelValueCommand.InvokeAndWait(Core.Commands.CurrentContext.AsCommandContext,
+                                SetDiscreteLevelValueInvoker.InvokeAndWait(Core.Commands.CurrentContext.AsCommandContext,
                                                                            inputParameterData.DiscreteLevels[row.Index - 1], newLevel);
                             }
 

@@ -213,7 +213,7 @@ namespace Melmedex.DesignXplorer.GUI
 				var selectedComponent = projectSchematic.GetSingleUISelection<DataContainerReference>();
                 if (selectedComponent != null && selectedComponent.IsAlive)
 				{
-					return (DataReference)Addin.GetMetaModelFromContainer(CurrentContext.AsQueryContext, selectedComponent);
+					return (DataReference)Commands.Addin.GetMetaModelFromContainer(CurrentContext.AsQueryContext, selectedComponent);
 				}
 			    return null;
 			}

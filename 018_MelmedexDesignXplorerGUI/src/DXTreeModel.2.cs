@@ -373,7 +373,7 @@ namespace Melmedex.DesignXplorer.GUI
             {
                 DataReference model = tag.GetOutlineEntity();
                 ComponentState state = GetCellStateQuery.InvokeAndWait(context, model.Container, null);
-                WarningData warningData = GetWarningQuery.InvokeAndWait(context, model.Container);
+                WarningData warningData = GetWarningInvoker.InvokeAndWait(context, model.Container);
                 _modelState = state.State;
                 info.StateImage = GetStateIcon(_modelState);
                 string quickHelpId = string.Empty;
@@ -1102,7 +1102,7 @@ namespace Melmedex.DesignXplorer.GUI
                 {
                     // A failure caused by an ArgumentException is taken to mean the candidates
                     // chart does not exist yet. Any other failure is rethrown.
-                    chart = GetChartQuery.InvokeAndWait(context, _selectedModel, DXFrameworkExtensions.ChartTypes.Candidates.ToString());
+                    chart = GetChartInvoker.InvokeAndWait(context, _selectedModel, DXFrameworkExtensions.ChartTypes.Candidates.ToString());
                 }
                 catch (CommandFailedException ex)
                 {
@@ -1534,7 +1534,7 @@ namespace Melmedex.DesignXplorer.GUI
                 EvaluationContainer container = Melmedex.DesignXplorer.Commands.Addin.GetEvaluationContainerObject(context, model);
                 if (container != null)
                 {
-                    DataReference chart = GetConvergenceChartQuery.InvokeAndWait(context, model);
+                    DataReference chart = GetConvergenceChartInvoker.InvokeAndWait(context, model);
                     if (chart != null && chart.IsAlive)
                     {
                         return chart;
@@ -1964,7 +1964,7 @@ namespace Melmedex.DesignXplorer.GUI
                             {
                                 selectedResponsePoint = null;
                             }
-                            UpdateResponsePointCommand.InvokeAndWait(context, newRp, true);
+                            UpdateResponsePointInvoker.InvokeAndWait(context, newRp, true);
                         }
                     });
                 }
@@ -1997,7 +1997,7 @@ namespace Melmedex.DesignXplorer.GUI
                             {
                                 selectedEntity = null;
                             }
-                            UpdateGoodnessOfFitCommand.InvokeAndWait(context, newGoodnessOfFit, true);
+                            UpdateGoodnessOfFitInvoker.InvokeAndWait(context, newGoodnessOfFit, true);
                         }
                     });
                 }
@@ -2035,7 +2035,7 @@ namespace Melmedex.DesignXplorer.GUI
                         // target.
                         if (sourceRP == targetResponsePoint)
                             targetResponsePoint = null;
-                        newChart = DuplicateResponsePointChartCommand.InvokeAndWait(context, sourceRP, sourceChart, targetResponsePoint);
+                        newChart = DuplicateResponsePointChartInvoker.InvokeAndWait(context, sourceRP, sourceChart, targetResponsePoint);
                     }
                     else
                     {
@@ -2264,7 +2264,7 @@ namespace Melmedex.DesignXplorer.GUI
                     // bool.Parse throws on anything other than "True" or "False", ignoring case.
                     if (bool.Parse(value))
                     {
-                        PublishParameterCommand.InvokeAndWait(CurrentContext.AsCommandContext, _selectedModel, entity);
+                        PublishParameterInvoker.InvokeAndWait(CurrentContext.AsCommandContext, _selectedModel, entity);
                     }
                     else
                     {

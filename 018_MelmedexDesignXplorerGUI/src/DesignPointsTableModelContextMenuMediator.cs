@@ -4,14 +4,11 @@ using Melmedex.DesignXplorer.DataModel;
 using Melmedex.Core.Commands;
 using Melmedex.Core.Events;
 using Melmedex.Core.Locale;
-using Melmedex.Graphics.Views;
 using Melmedex.UI;
 using Melmedex.UI.Interfaces;
 using Melmedex.UI.Views;
 using GuiOperation = Melmedex.UI.GuiOperation;
-using Project = Melmedex.Core.DataModel.Project;
 using Melmedex.Utilities;
-using Melmedex.Utilities.Reporting;
 using Melmedex.Core.ProgressMonitoring;
 
 namespace Melmedex.DesignXplorer.GUI

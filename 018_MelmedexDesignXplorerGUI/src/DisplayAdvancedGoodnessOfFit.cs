@@ -5,7 +5,6 @@ using System.ComponentModel;
 using System.Text;
 using Melviren.TabularData;
 using Melmedex.Core;
-using Melmedex.Core.Build;
 using Melmedex.Core.Commands;
 using Melmedex.Core.Commands.Standard;
 using Melmedex.Core.DataModel;
@@ -17,7 +16,6 @@ using Melmedex.DesignXplorer.DataModel;
 using Melmedex.DesignXplorer.MetaModelManager;
 using Melmedex.UI;
 using Melmedex.UI.Attributes;
-using Melmedex.UI.Charts;
 using Melmedex.UI.Interfaces;
 using Melmedex.UI.Toolkit;
 using Melmedex.UI.Toolkit.Base;
@@ -141,7 +139,7 @@ namespace Melmedex.DesignXplorer.GUI
 
             // The metamodel is looked up from the parameter's container, not the goodness of
             // fit's, to get its solve status.
-            var metaModel = Addin.GetMetaModelFromContainer(context.QueryContext, parameter.Container);
+            var metaModel = Commands.Addin.GetMetaModelFromContainer(context.QueryContext, parameter.Container);
 
             using (context.QueryContext.ContainerReadLock(goodnessOfFit.Container))
             {

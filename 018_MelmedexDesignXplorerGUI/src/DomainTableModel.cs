@@ -279,7 +279,7 @@ namespace Melmedex.DesignXplorer.GUI
             {
                 // Inputs are copied out under the read lock; the list is then used again under
                 // separate lock scopes below.
-                expList.AddRange(Addin.GetInputsFromContainerNoLock(context, _metaModelRef.Container));
+                expList.AddRange(Commands.Addin.GetInputsFromContainerNoLock(context, _metaModelRef.Container));
             }
 
             var inputCount = expList.Count;

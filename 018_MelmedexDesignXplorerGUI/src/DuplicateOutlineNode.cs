@@ -3,23 +3,18 @@
 using System.Collections.Generic;
 using System.ComponentModel;
 using Melmedex.Core;
-using Melmedex.Core.Build;
 using Melmedex.Core.Commands;
 using Melmedex.Core.Commands.Standard;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.Locale;
-using Melmedex.Core.SchemaDefinition;
 using Melmedex.DesignXplorer.Commands;
 using Melmedex.DesignXplorer.DataModel;
 using Melmedex.DesignXplorer.GUI;
 using Melmedex.UI;
 using Melmedex.UI.Attributes;
-using Melmedex.UI.Charts;
-using Melmedex.UI.Controls;
 using Melmedex.UI.Interfaces;
 using Melmedex.UI.Views;
 using System.Windows;
-using DSPointAddTagList = System.Collections.Generic.List<Melmedex.DesignXplorer.ProjectSchematic.DSPointAdd.DSPointAddTag>;
 #endregion
 
 namespace Melmedex.DesignXplorer.GUI
@@ -41,7 +36,7 @@ namespace Melmedex.DesignXplorer.GUI
             // This list is changed while the method runs; handled tags are removed so later type
             // filters do not pick them again.
             List<IDXTreeNodeTag> selectedTags = context.View.GetSelection<IDXTreeNodeTag>().Items;
-            var evalContainer = Addin.GetEvaluationContainerReference(context.CommandContext, Addin.SelectedModel(context.Workspace).Container.Name);
+            var evalContainer = Commands.Addin.GetEvaluationContainerReference(context.CommandContext, Addin.SelectedModel(context.Workspace).Container.Name);
             bool isSelectionSet = false;
             Tag selectionTag = null;
 
@@ -60,7 +55,7 @@ namespace Melmedex.DesignXplorer.GUI
                 DataReference responsePoint = (DataReference)GetEntityPropertyQuery.InvokeAndWait(context.CommandContext, tag.Outline.Entity, "ResponsePoint");
                 DataReference chart;
                 if (responsePoint != null)
-                    chart = DuplicateResponsePointChartCommand.InvokeAndWait(context.CommandContext, responsePoint, tag.Outline.Entity,
+                    chart = DuplicateResponsePointChartInvoker.InvokeAndWait(context.CommandContext, responsePoint, tag.Outline.Entity,
                         null, null);
                 else
                     chart = DuplicateChartCommand.InvokeAndWait(context.CommandContext, Addin.SelectedModel(context.Workspace), tag.Outline.Entity, null, null, null);
@@ -100,7 +95,7 @@ namespace Melmedex.DesignXplorer.GUI
                     {
                         selectionTag = null;
                     }
-                    UpdateGoodnessOfFitCommand.InvokeAndWait(context.CommandContext, goodnessOfFit, true);
+                    UpdateGoodnessOfFitInvoker.InvokeAndWait(context.CommandContext, goodnessOfFit, true);
 
                 }
                 selectedTags.Remove(tag);
@@ -123,7 +118,7 @@ namespace Melmedex.DesignXplorer.GUI
                     {
                         selectionTag = null;
                     }
-                    UpdateResponsePointCommand.InvokeAndWait(context.CommandContext, responsePoint, true);
+                    UpdateResponsePointInvoker.InvokeAndWait(context.CommandContext, responsePoint, true);
 
                 }
             }
@@ -160,7 +155,7 @@ namespace Melmedex.DesignXplorer.GUI
         {
             if (!context.Visible) return;
 
-            var evalContainer = Addin.GetEvaluationContainerReference(context.QueryContext, Addin.SelectedModel(context.Workspace).Container.Name);
+            var evalContainer = Commands.Addin.GetEvaluationContainerReference(context.QueryContext, Addin.SelectedModel(context.Workspace).Container.Name);
             using (context.QueryContext.MultiContainerReadLock(Addin.SelectedModel(context.Workspace).Container, evalContainer))
             {
                 int nbOutlineNode = 0;

@@ -11,7 +11,6 @@ using Melmedex.UI.Attributes;
 using Melmedex.UI.Interfaces;
 using Melmedex.UI.Views;
 using static Melmedex.UI.Views.TableModel;
-using Melmedex.Graphics.Views;
 using Melmedex.DesignXplorer.GUI.Synchronizers;
 
 namespace Melmedex.DesignXplorer.GUI
@@ -180,7 +179,7 @@ namespace Melmedex.DesignXplorer.GUI
 
                     if (!string.IsNullOrEmpty(filename))
                     {
-                        ExportDataCommand.InvokeAndWait(context.CommandContext, gfitTabModel.GoodnessOfFit, filename);
+                        ExportDataInvoker.InvokeAndWait(context.CommandContext, gfitTabModel.GoodnessOfFit, filename);
                     }
                 }
 
@@ -203,7 +202,7 @@ namespace Melmedex.DesignXplorer.GUI
 
                             foreach (DataReference entity in selectedReferences)
                             {
-                                ExportDataCommand.InvokeAndWait(context.CommandContext, entity, filename, overwrite);
+                                ExportDataInvoker.InvokeAndWait(context.CommandContext, entity, filename, overwrite);
                                 overwrite = true;
                             }
                         }
@@ -237,7 +236,7 @@ namespace Melmedex.DesignXplorer.GUI
 
                         if (!string.IsNullOrEmpty(filename))
                         {
-                            ExportDataCommand.InvokeAndWait(context.CommandContext, cf, filename);
+                            ExportDataInvoker.InvokeAndWait(context.CommandContext, cf, filename);
                         }
                     }
                 }

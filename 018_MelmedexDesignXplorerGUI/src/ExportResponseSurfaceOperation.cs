@@ -10,16 +10,12 @@ using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.DesignXplorer.Commands;
 using Melmedex.DesignXplorer.DataModel;
 using Melmedex.DesignXplorer.Utils;
-using Melmedex.Graphics.Views;
 using Melmedex.Core.Commands.Standard;
 using Melmedex.Utilities;
-using Melmedex.JobManager.Utils;
 using Melmedex.Core.DataModel.DataObjects;
 using static Melmedex.UI.Views.TableModel;
 using Melmedex.Core.Locale;
-using Melmedex.Core.DataModel.Expression;
 using Melmedex.Core.DataModel;
-using Melmedex.ProjectSchematic.XmlAdapters;
 using System.IO;
 
 namespace Melmedex.DesignXplorer.GUI
@@ -40,10 +36,10 @@ namespace Melmedex.DesignXplorer.GUI
             {
                 return;
             }
-            DataReference metaModel = Addin.GetMetaModelFromContainer(context.CommandContext, container);
+            DataReference metaModel = Commands.Addin.GetMetaModelFromContainer(context.CommandContext, container);
             enumFittingType fittingType = (enumFittingType)GetEntityPropertyQuery.InvokeAndWait(context.CommandContext, metaModel, "FittingType");
 
-            var inputsRef = Addin.GetInputsFromContainerNoLock(context.CommandContext, container);
+            var inputsRef = Commands.Addin.GetInputsFromContainerNoLock(context.CommandContext, container);
 
             bool hasDiscreteVariables = false;
 
@@ -123,7 +119,7 @@ namespace Melmedex.DesignXplorer.GUI
 
                 // Remembers the chosen folder for later export dialogs.
                 OptionsHelper.SetExportUIFolder(saveExportFolder);
-                ExportResponseSurfaceCommand.InvokeAndWait(context.CommandContext, metaModel, Path.Combine(saveExportFolder, fileName), saveExportFormat, maxPredictionLimit);
+                ExportResponseSurfaceInvoker.InvokeAndWait(context.CommandContext, metaModel, Path.Combine(saveExportFolder, fileName), saveExportFormat, maxPredictionLimit);
             }   
         }
 
@@ -149,7 +145,7 @@ namespace Melmedex.DesignXplorer.GUI
             
 
             
-            Melmedex.Core.DataModel.DataReference metaModel = Addin.GetMetaModelFromContainer(context.QueryContext, container);
+            Melmedex.Core.DataModel.DataReference metaModel = Commands.Addin.GetMetaModelFromContainer(context.QueryContext, container);
             bool isMetaModelSolved = (enumMMSolveStatus)GetEntityPropertyQuery.InvokeAndWait(context.QueryContext, metaModel, "SolveStatus") == enumMMSolveStatus.Solved;
             bool isValidResponseSurfaceType = false;
             enumFittingType fittingType = (enumFittingType)GetEntityPropertyQuery.InvokeAndWait(context.QueryContext, metaModel, "FittingType");

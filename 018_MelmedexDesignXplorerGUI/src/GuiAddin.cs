@@ -22,7 +22,7 @@ namespace Melmedex.DesignXplorer.GUI
     public void Invoke(GuiOperationContext context)
     {
       // Imported contexts have no live session cache to dump.
-      if (Addin.HasNonImportedContext == false)
+      if (Commands.Addin.HasNonImportedContext == false)
         return;
 
       string targetFile;
@@ -33,7 +33,7 @@ namespace Melmedex.DesignXplorer.GUI
         try
         {
           // Failures are swallowed so a developer dump can never interrupt the session.
-          Addin.SessionManager.DumpDesignSetCacheToFile(targetFile);
+          Commands.Addin.SessionManager.DumpDesignSetCacheToFile(targetFile);
         }
         catch (Exception)
         {
@@ -43,7 +43,7 @@ namespace Melmedex.DesignXplorer.GUI
 
     public void GuiItemCallBack(GuiInformationContext context)
     {
-      if (Melmedex.Utilities.Features.Current.GetFeatureState("DesignXplorer.DumpDesignSetCache").IsEnabled == false || Addin.HasNonImportedContext == false)
+      if (Melmedex.Utilities.Features.Current.GetFeatureState("DesignXplorer.DumpDesignSetCache").IsEnabled == false || Commands.Addin.HasNonImportedContext == false)
         context.Visible = false;
     }
   }
@@ -54,14 +54,14 @@ namespace Melmedex.DesignXplorer.GUI
   {
     public void Invoke(GuiOperationContext context)
     {
-      if (Addin.HasNonImportedContext == false)
+      if (Commands.Addin.HasNonImportedContext == false)
         return;
 
       // Starts empty so the dialog still opens, with an empty body, when reading the cache throws.
       string text = string.Empty;
       try
       {
-        text = Addin.SessionManager.DumpDesignSetCache;
+        text = Commands.Addin.SessionManager.DumpDesignSetCache;
       }
       catch (Exception)
       {
@@ -77,7 +77,7 @@ namespace Melmedex.DesignXplorer.GUI
 
     public void GuiItemCallBack(GuiInformationContext context)
     {
-      if (Melmedex.Utilities.Features.Current.GetFeatureState("DesignXplorer.DumpDesignSetCache").IsEnabled == false || Addin.HasNonImportedContext == false)
+      if (Melmedex.Utilities.Features.Current.GetFeatureState("DesignXplorer.DumpDesignSetCache").IsEnabled == false || Commands.Addin.HasNonImportedContext == false)
         context.Visible = false;
     }
   }
@@ -88,7 +88,7 @@ namespace Melmedex.DesignXplorer.GUI
   {
     public void Invoke(GuiOperationContext context)
     {
-      if (Addin.HasNonImportedContext == false)
+      if (Commands.Addin.HasNonImportedContext == false)
         return;
 
       string path = Melviren.ParameterManager.Gui.ExportDataToCsvFileHelper.ShowExportDialog(context);
@@ -107,7 +107,7 @@ namespace Melmedex.DesignXplorer.GUI
 
     public void GuiItemCallBack(GuiInformationContext context)
     {
-      if (Melmedex.Utilities.Features.Current.GetFeatureState("DesignXplorer.DumpLinkDictionary").IsEnabled == false || Addin.HasNonImportedContext == false)
+      if (Melmedex.Utilities.Features.Current.GetFeatureState("DesignXplorer.DumpLinkDictionary").IsEnabled == false || Commands.Addin.HasNonImportedContext == false)
         context.Visible = false;
     }
   }
@@ -131,8 +131,8 @@ namespace Melmedex.DesignXplorer.GUI
       {
         // The chosen folder is remembered as the next default export folder.
         OptionsHelper.SetExportUIFolder(Path.GetDirectoryName(fileName));
-        DataReference metaModel = Addin.GetMetaModelFromContainer(context.CommandContext, container);
-        ExportROMCommand.InvokeAndWait(context.CommandContext, metaModel, fileName);
+        DataReference metaModel = Commands.Addin.GetMetaModelFromContainer(context.CommandContext, container);
+        ExportInvoker.InvokeAndWait(context.CommandContext, metaModel, fileName);
       }
     }
 
@@ -158,7 +158,7 @@ namespace Melmedex.DesignXplorer.GUI
       context.Visible = true;
 
       DataContainerReference container = context.View.GetSingleUISelection<DataContainerReference>();
-      DataReference metaModel = Addin.GetMetaModelFromContainer(context.QueryContext, container);
+      DataReference metaModel = Commands.Addin.GetMetaModelFromContainer(context.QueryContext, container);
 
       context.Enabled = ((enumMMSolveStatus)GetEntityPropertyQuery.InvokeAndWait(context.QueryContext, metaModel, "SolveStatus") == enumMMSolveStatus.Valid);
     }
@@ -166,14 +166,14 @@ namespace Melmedex.DesignXplorer.GUI
 
   [GuiOperation("Import a ROM database", ImageName = "Unknown"), RecentlyUsedFiles("DesignXplorerROMFileType", FileFilter = "DesignXplorer ROM databases (*.dxrs)|*.dxrs| All Files(*)|*", ImageName = "DesignXplorer"), ContextMenuEntry(Priority = 12.1f),
     Visibility(AttributeOptions.CheckCompatibleUI)]
-  public class ImportRomDatabase : Melmedex.UI.Standard.RecentlyUsedFilesOperation
+  public class ImportRomDatabase : Melmedex.UI.RecentlyUsedFilesOperation
   {
     public override void Invoke(GuiOperationContext context)
     {
       // Picks the first selected ReducedOrderModel container; the visibility callback ensures one
       // exists.
       DataContainerReference container = GetSelectedContainerByEntityType(context.View, context.Project, "Melmedex.DesignXplorer.Commands.Addin:ReducedOrderModel");
-      ImportROMCommand.InvokeAndWait(context.CommandContext, container, GetPath());
+      ImportFileInvoker.InvokeAndWait(context.CommandContext, container, GetPath());
     }
 
     public override void GuiItemCallBack(GuiInformationContext context)

@@ -6,36 +6,24 @@ using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.DataObjects;
 using Melmedex.Core.DataModel.ProjectSystem;
-using Melmedex.Core.Helpers;
 using Melmedex.Core.Locale;
 using Melmedex.Core.ProgressMonitoring;
 using Melmedex.DesignXplorer.Commands;
 using Melmedex.DesignXplorer.DataModel;
 using Melmedex.DesignXplorer.MetaModelManager;
 using Melmedex.DesignXplorer.Utils;
-using Melmedex.JobManager.Utils;
 using Melmedex.ParameterManager;
-using Melmedex.ParameterManager.Expression;
 using Melmedex.ParameterManager.Queries;
-using Melmedex.ParameterManager.XmlAdapters;
 using Melmedex.Utilities;
 using Melmedex.UI;
 using Melmedex.UI.Attributes;
 using Melmedex.UI.Interfaces;
 using Melmedex.UI.Toolkit;
 using Melmedex.UI.Views;
-using Melmedex.UI.Views.Attributes;
 using static Melmedex.UI.Views.TableModel;
-using Melmedex.Core.Helpers.ExcelHelper;
 using Melmedex.Graphics;
-using Melmedex.Graphics.Axes;
-using Melmedex.Graphics.Charts;
-using Melmedex.Graphics.Plots;
-using Melmedex.Graphics.Renderers;
-using Melmedex.Graphics.Series;
 
 using Melmedex.ProjectSchematic;
-using Melmedex.Graphics.Views;
 
 namespace Melmedex.DesignXplorer.GUI
 {
@@ -111,7 +99,7 @@ namespace Melmedex.DesignXplorer.GUI
             OperationEnabled = false;
             IComponentSelection selection = _view.GetSingleUISelection<IComponentSelection>();
             // A container that failed to load never offers import.
-            if (null != selection && Addin.ContainerFailedToLoad(selection.Container))
+            if (null != selection && Commands.Addin.ContainerFailedToLoad(selection.Container))
             {
                 return;
             }
@@ -201,7 +189,7 @@ namespace Melmedex.DesignXplorer.GUI
                     {
                         OperationVisible = false;
                     }
-                    modelRef = Addin.GetMetaModelFromContainer(_queryContext, container);
+                    modelRef = Commands.Addin.GetMetaModelFromContainer(_queryContext, container);
                 }
             }
 

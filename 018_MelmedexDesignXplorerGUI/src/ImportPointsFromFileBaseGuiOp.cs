@@ -1,14 +1,8 @@
 using Melmedex.Core.DataModel;
 using Melmedex.Core.Locale;
-using Melmedex.Core.Object.Query;
 using Melmedex.Core.ProgressMonitoring;
 using Melmedex.DesignXplorer.Commands;
-using Melmedex.ProjectSchematic.UI.Core;
 using Melmedex.UI;
-using Melmedex.UI.Design;
-using Melmedex.UI.Dialog;
-using Melmedex.UI.Dialog.UserInputCollection;
-using Melmedex.UI.Graphics;
 using Melmedex.UI.Standard;
 using Melmedex.UI.Toolkit;
 
@@ -63,7 +57,7 @@ namespace Melmedex.DesignXplorer.GUI
 							ImportRefinementPointsFromFileCommand.InvokeAndWait(context.CommandContext, progressMonitor, model, GetPath());
 							break;
 						case enumPointTypes.enumVerificationPoints:
-							ImportVerificationPointsFromFileCommand.InvokeAndWait(context.CommandContext, progressMonitor, model, GetPath());
+							ImportVerificationPointsFromFileInvoker.InvokeAndWait(context.CommandContext, progressMonitor, model, GetPath());
 							break;
 					}
 				}

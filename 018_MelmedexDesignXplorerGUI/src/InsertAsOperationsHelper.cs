@@ -17,7 +17,6 @@ namespace Melmedex.DesignXplorer.GUI
     using Melmedex.DesignXplorer.GUI.Synchronizers;
     using Melmedex.DesignXplorer.MetaModelManager;
     using Melmedex.DesignXplorer.ParameterManager;
-    using Melmedex.Graphics.Views;
     using Melmedex.ParameterManager.Commands;
     using Melmedex.ParameterManager.Queries;
     using Melmedex.UI;
@@ -149,8 +148,8 @@ namespace Melmedex.DesignXplorer.GUI
                             return false;
                         }
 
-                        EvaluationContainer evaluationContainer = Addin.GetEvaluationContainerObject(context, sourceModel);
-                        DataReference designPointTable = Addin.GetDesignPointsTable(context, sourceModel, evaluationContainer);
+                        EvaluationContainer evaluationContainer = Commands.Addin.GetEvaluationContainerObject(context, sourceModel);
+                        DataReference designPointTable = Commands.Addin.GetDesignPointsTable(context, sourceModel, evaluationContainer);
 
                         IEnumerable<object> cells = view.GetSelection<object>().Items;
 
@@ -671,7 +670,7 @@ namespace Melmedex.DesignXplorer.GUI
                     // point. Any further selections are ignored.
                     foreach (var chartPoint in chartDataModelAccess.GetSelectedChartPointQualifiers(context.CommandContext))
                     {
-                        SetParametersInResponsePointCommand.InvokeAndWait(context.CommandContext, dataObject.ResponsePoint, chartPoint.ParameterValues);
+                        SetParametersInResponsePointInvoker.InvokeAndWait(context.CommandContext, dataObject.ResponsePoint, chartPoint.ParameterValues);
                         break;
                     }
                 }
@@ -706,7 +705,7 @@ namespace Melmedex.DesignXplorer.GUI
                 {
                     rsParameterValues = new Dictionary<DataReference, string>(parameterValues.Count);
 
-                    EvaluationContainer rsModelContainer = Addin.GetEvaluationContainerObject(context, rsModel);
+                    EvaluationContainer rsModelContainer = Commands.Addin.GetEvaluationContainerObject(context, rsModel);
 
                     using (context.ContainerReadLock(model.Container))
                     {
@@ -733,7 +732,7 @@ namespace Melmedex.DesignXplorer.GUI
             List<DataReference> dxInputs;
             using (context.ContainerReadLock(model.Container))
             {
-                dxInputs = Addin.GetInputsFromContainerNoLock(context, model.Container);
+                dxInputs = Commands.Addin.GetInputsFromContainerNoLock(context, model.Container);
             }
 
             foreach (var dxInput in dxInputs)
@@ -783,7 +782,7 @@ namespace Melmedex.DesignXplorer.GUI
 
                 if (parameterDataObject != null)
                 {
-                    DataReference projParameter = Addin.GetProjectParameterFromIParameterItf(context, parameterDataObject.AdaptedObject);
+                    DataReference projParameter = Commands.Addin.GetProjectParameterFromIParameterItf(context, parameterDataObject.AdaptedObject);
 
                     if (projParameter != null)
                     {
@@ -898,7 +897,7 @@ namespace Melmedex.DesignXplorer.GUI
                 {
                     rsParameterValues = new Dictionary<DataReference, string>(parameterValues.Count);
 
-                    EvaluationContainer rsModelContainer = Addin.GetEvaluationContainerObject(context, rsModel);
+                    EvaluationContainer rsModelContainer = Commands.Addin.GetEvaluationContainerObject(context, rsModel);
                     if (rsModelContainer == null)
                     {
                         return;
@@ -920,20 +919,20 @@ namespace Melmedex.DesignXplorer.GUI
             List<DataReference> rsInputs;
             using (context.ContainerReadLock(rsModel.Container))
             {
-                rsInputs = Addin.GetInputsFromContainerNoLock(context, rsModel.Container);
+                rsInputs = Commands.Addin.GetInputsFromContainerNoLock(context, rsModel.Container);
             }
 
-            EvaluationContainer rsEvalContainer = Addin.GetEvaluationContainerObject(context, rsModel);
+            EvaluationContainer rsEvalContainer = Commands.Addin.GetEvaluationContainerObject(context, rsModel);
             DataReference parametricTable = null;
             // Refinement points go into the response surface's design point table. Verification
             // points go into its VerificationPoints table.
             if (insertType == enumPointTypes.Refinement)
             {
-                parametricTable = Addin.GetDesignPointsTable(context, rsModel, rsEvalContainer);
+                parametricTable = Commands.Addin.GetDesignPointsTable(context, rsModel, rsEvalContainer);
             }
             else if (insertType == enumPointTypes.Verification)
             {
-                parametricTable = Addin.GetParametricTable(context, rsModel, "VerificationPoints", rsEvalContainer);
+                parametricTable = Commands.Addin.GetParametricTable(context, rsModel, "VerificationPoints", rsEvalContainer);
             }
 
             if (parametricTable == null)
@@ -966,7 +965,7 @@ namespace Melmedex.DesignXplorer.GUI
 
                     if (inputParameter.Enabled)
                     {
-                        SetParametricTableCellValueCommand.InvokeAndWait(context, progressMonitor, parametricTable, rowId, columnId, rsParameterValues[rsInput]);
+                        SetParametricTableCellValueInvoker.InvokeAndWait(context, progressMonitor, parametricTable, rowId, columnId, rsParameterValues[rsInput]);
                         columnId++;
                     }
                 }

@@ -3,6 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using Melmedex.Core;
+using Locale = Melmedex.Core.Locale;
 using Melmedex.Core.Commands;
 using Melmedex.Core.Commands.Standard;
 using Melmedex.Core.DataModel;
@@ -16,7 +17,6 @@ using Melmedex.UI;
 using Melmedex.UI.Attributes;
 using Melmedex.UI.Interfaces;
 using Melmedex.UI.Views;
-using Melmedex.UI.Views.TreeControl;
 using static Melmedex.UI.Views.TableModel;
 using Melmedex.UI.Workspaces;
 

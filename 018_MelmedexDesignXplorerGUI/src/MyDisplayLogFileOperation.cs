@@ -2,11 +2,9 @@
 using System;
 using System.ComponentModel;
 using Melmedex.Core;
-using Melmedex.Core.Build;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.Locale;
-using Melmedex.Core.SchemaDefinition;
 using Melmedex.DesignXplorer.Commands;
 using Melmedex.DesignXplorer.DataModel;
 using Melmedex.DesignXplorer.GUI;
@@ -14,9 +12,6 @@ using Melmedex.ProjectSchematic.Queries;
 using Melmedex.ProjectSchematic.View;
 using Melmedex.UI;
 using Melmedex.UI.Attributes;
-using Melmedex.UI.Charts;
-using Melmedex.UI.Controls;
-using Melmedex.UI.Toolkit.Base.Lzo;
 using System.Web;
 
 #endregion
@@ -39,7 +34,7 @@ namespace Melmedex.DesignXplorer.GUI
             var componentContainer = psView.GetSingleUISelection<DataContainerReference>();
             if (componentContainer == null) return;
 
-            var metaModel = Addin.GetMetaModelFromContainer(context.CommandContext, componentContainer);
+            var metaModel = Commands.Addin.GetMetaModelFromContainer(context.CommandContext, componentContainer);
             if (metaModel == null) return;
 
             // Only metamodels that bind ISupportLogFile can show a log; the rest are skipped.

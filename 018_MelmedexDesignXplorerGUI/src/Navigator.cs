@@ -900,7 +900,7 @@ namespace Melmedex.DesignXplorer.GUI
                     }
                     else if (pair.First.Type == "GoodnessOfFit")
                     {
-                        SetParameterInGoodnessOfFitCommand.InvokeAndWait(CurrentContext.AsCommandContext, pair.First, 
+                        SetParameterInGoodnessOfFitInvoker.InvokeAndWait(CurrentContext.AsCommandContext, pair.First, 
                             pair.Second, value);
                         return true;
                     }
@@ -929,7 +929,7 @@ namespace Melmedex.DesignXplorer.GUI
                     tmp = properties["VariableIsEnabled"];
                     if (tmp != null && ((Dictionary<DataReference, bool>)tmp).ContainsKey(paramOrVariable))
                     {
-                        SetChartVariableEnabledCommand.InvokeAndWait(CurrentContext.AsCommandContext, _chart, paramOrVariable, 
+                        SetChartVariableEnabledInvoker.InvokeAndWait(CurrentContext.AsCommandContext, _chart, paramOrVariable, 
                             bool.Parse(value));
                         NotifyUpdateToObservers("OneParameterEnabledStateChanged");
                         return true;
@@ -947,7 +947,7 @@ namespace Melmedex.DesignXplorer.GUI
                     {
                         if (_chart.Type == "ConvergenceCriteriaChart")
                         {
-                            SetChartVariableEnabledCommand.InvokeAndWait(CurrentContext.AsCommandContext, 
+                            SetChartVariableEnabledInvoker.InvokeAndWait(CurrentContext.AsCommandContext, 
                                 _chart, (DataReference)null, bool.Parse(value));
                         }
                         else
@@ -1178,7 +1178,7 @@ namespace Melmedex.DesignXplorer.GUI
                 }
                 else
                 {
-                    string temp = Addin.ConvertDataValueToUserValue(CurrentContext.AsQueryContext, param, dataValue)
+                    string temp = Commands.Addin.ConvertDataValueToUserValue(CurrentContext.AsQueryContext, param, dataValue)
                         .ToString("R", CultureInfo.InvariantCulture);
                     userValue = temp;
                 }
@@ -1212,14 +1212,14 @@ namespace Melmedex.DesignXplorer.GUI
                     lock (Addin.Locker)
                         UnmanagedParameterHelper.GetParameterBounds(parameterCore, out min, out max);
                     // Convert in data units to user bounds
-                    contInputSpec.Min = Addin.ConvertDataValueToUserValue(CurrentContext.AsQueryContext, param, min);
-                    contInputSpec.Max = Addin.ConvertDataValueToUserValue(CurrentContext.AsQueryContext, param, max);
+                    contInputSpec.Min = Commands.Addin.ConvertDataValueToUserValue(CurrentContext.AsQueryContext, param, min);
+                    contInputSpec.Max = Commands.Addin.ConvertDataValueToUserValue(CurrentContext.AsQueryContext, param, max);
 
                     // The slider is offered only for editable cells.
                     if (!paramValIsReadOnly)
                         contInputSpec.Presentation = "Slider";
 
-                    userValue = Addin.ConvertDataValueToUserValue(CurrentContext.AsQueryContext, param, dataValue)
+                    userValue = Commands.Addin.ConvertDataValueToUserValue(CurrentContext.AsQueryContext, param, dataValue)
                         .ToString("R", CultureInfo.InvariantCulture);
 
                     return contInputSpec;
@@ -1236,7 +1236,7 @@ namespace Melmedex.DesignXplorer.GUI
                             RealSpec<double> parameter1Spec = new RealSpec<double>();
                             parameter1Spec.Access = SpecAccess.ReadOnly;
                             parameter1Spec.Group = _strInputParameters;
-                            userValue = Addin.ConvertDataValueToUserValue(CurrentContext.AsQueryContext, param, dataValue)
+                            userValue = Commands.Addin.ConvertDataValueToUserValue(CurrentContext.AsQueryContext, param, dataValue)
                                 .ToString("R", CultureInfo.InvariantCulture);
                             return parameter1Spec;
                         }
@@ -1320,7 +1320,7 @@ namespace Melmedex.DesignXplorer.GUI
                 RealSpec<double> parameter1Spec = new RealSpec<double>();
                 parameter1Spec.Access = SpecAccess.ReadOnly; // Disabled parameters are read-only.
                 parameter1Spec.Group = _strInputParameters;
-                userValue = Addin.ConvertDataValueToUserValue(CurrentContext.AsQueryContext, param, dataValue)
+                userValue = Commands.Addin.ConvertDataValueToUserValue(CurrentContext.AsQueryContext, param, dataValue)
                     .ToString("R", CultureInfo.InvariantCulture);
                 return parameter1Spec;
             }

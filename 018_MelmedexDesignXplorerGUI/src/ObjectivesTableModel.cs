@@ -11,8 +11,6 @@ using Melmedex.Core.Events;
 using Melmedex.Core.Locale;
 using Melmedex.DesignXplorer.Commands;
 using Melmedex.DesignXplorer.DataModel;
-using Melmedex.Core.ObjectModel;
-using Melmedex.Core.ObjectModel.Properties;
 using Melmedex.DesignXplorer.Queries;
 using Melmedex.UI;
 using Melmedex.UI.Toolkit;
@@ -165,7 +163,7 @@ namespace Melmedex.DesignXplorer.GUI
                 // An empty value is ignored, so nothing is created when no parameter was chosen.
                 if (!string.IsNullOrEmpty(value))
                 {
-                    EvaluationContainer evalCont = Addin.GetEvaluationContainerObject(CurrentContext.AsCommandContext, _metaModelRef);
+                    EvaluationContainer evalCont = Commands.Addin.GetEvaluationContainerObject(CurrentContext.AsCommandContext, _metaModelRef);
                     if (evalCont != null)
                     {
                         DataReference pref = evalCont.GetParameterDataReference(CurrentContext.AsQueryContext, value);
@@ -210,7 +208,7 @@ namespace Melmedex.DesignXplorer.GUI
 
             IQueryContext context = CurrentContext.AsQueryContext;
 
-            EvaluationContainer evalCont = Addin.GetEvaluationContainerObject(context, _metaModelRef);
+            EvaluationContainer evalCont = Commands.Addin.GetEvaluationContainerObject(context, _metaModelRef);
 
             // Columns: 0 name, 1 parameter, 2-3 objective type and target, 4-6 constraint type and
             // two bounds.
@@ -261,7 +259,7 @@ namespace Melmedex.DesignXplorer.GUI
                 // Criteria consume a parameter, so don't offer those to combo
                 // Gather up enabled input and all output parameters
                 List<DataReference> uncriteriaParamRefs = new List<DataReference>();
-                foreach (DataReference paramRef in Addin.GetInputsFromContainerNoLock(context, _metaModelRef.Container))
+                foreach (DataReference paramRef in Commands.Addin.GetInputsFromContainerNoLock(context, _metaModelRef.Container))
                 {
                     // Disabled inputs are left out of the combo, while every output parameter is
                     // offered.
@@ -270,7 +268,7 @@ namespace Melmedex.DesignXplorer.GUI
                         uncriteriaParamRefs.Add(paramRef);
                 }
 
-                uncriteriaParamRefs.AddRange(Addin.GetOutputsFromContainerNoLock(context, _metaModelRef.Container));
+                uncriteriaParamRefs.AddRange(Commands.Addin.GetOutputsFromContainerNoLock(context, _metaModelRef.Container));
 
                 // evalCont can be null; then no criterion rows are filled and those rows keep null
                 // cells.

@@ -16,7 +16,6 @@ namespace Melmedex.DesignXplorer.GUI
     using Melmedex.UI;
     using Melmedex.Utilities;
     using Melmedex.ProjectSchematic;
-    using Melmedex.Graphics.Views;
     using Melmedex.ProjectSchematic.View;
     using Melmedex.Utilities.Collections;
     using Melmedex.Core.DataModel;

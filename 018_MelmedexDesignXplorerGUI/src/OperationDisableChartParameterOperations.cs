@@ -10,7 +10,6 @@ namespace Melmedex.DesignXplorer.GUI
     using Melmedex.Core.Locale;
     using Melmedex.UI;
     using Melmedex.UI.Views;
-    using Melmedex.Graphics.Views;
     using Melmedex.DesignXplorer.GUI.Synchronizers;
 
     /// <summary>

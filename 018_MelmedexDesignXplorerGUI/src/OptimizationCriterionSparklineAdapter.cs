@@ -1,17 +1,11 @@
 using System.Collections.Generic;
-using Melmedex.UI.Graphics.ChartPane;
 
-using Melmedex.Core.Graphics;
 using Melviren.ComponentSystem;
 using Melmedex.DesignXplorer.OptimizationEngine;
 using Melmedex.UI.Toolkit.Drawing;
 using Melmedex.UI.Toolkit;
 using Melmedex.Utilities;
-using Melmedex.Core.DataModel.Properties;
 using Melmedex.Core.DataModel.DataObjects;
-using Melmedex.Core.DataModel.DataObjects.Extensions;
-using Melmedex.Core.UI;
-using Melmedex.Core.UI.Mapping;
 using Melmedex.Core.DataModel;
 using Melmedex.UI.Views;
 using Melmedex.Utilities.Table;

@@ -11,7 +11,6 @@ using Melmedex.DesignXplorer.Commands;
 using Melmedex.DesignXplorer.DataModel;
 using Melmedex.DesignXplorer.ParameterManager;
 using Melmedex.ParameterManager.Data;
-using Melmedex.ParameterManager.Gui;
 using Melmedex.ParameterManager.Models;
 using Melmedex.UI;
 using Melmedex.UI.Toolkit;
@@ -280,7 +279,7 @@ namespace Melmedex.DesignXplorer.GUI
                 return;
 
             var cont = CurrentContext.AsQueryContext;
-            EvaluationContainer realEvalContainer = Addin.GetEvaluationContainerObject(cont, _metaModelRef);
+            EvaluationContainer realEvalContainer = Commands.Addin.GetEvaluationContainerObject(cont, _metaModelRef);
             // There is no evaluation container (happens when DX analysis is dropped out of the system)
             if (realEvalContainer == null)
                 return;
@@ -359,7 +358,7 @@ namespace Melmedex.DesignXplorer.GUI
                 // enabled input gets a row even without a criterion, but an output gets a row only
                 // when it has a defined criterion. A criterion counts as alive, and gets a study
                 // row, only if it has an objective or a constraint.
-                foreach (DataReference paramRef in Addin.GetInputsFromContainerNoLock(cont, _metaModelRef.Container))
+                foreach (DataReference paramRef in Commands.Addin.GetInputsFromContainerNoLock(cont, _metaModelRef.Container))
                 {
                     bool enabled = (bool)CurrentContext.AsQueryContext.Project.GetProperty(paramRef, "Enabled");
                     if (!enabled)
@@ -380,7 +379,7 @@ namespace Melmedex.DesignXplorer.GUI
                     }
                 }
 
-                foreach (DataReference paramRef in Addin.GetOutputsFromContainerNoLock(cont, _metaModelRef.Container))
+                foreach (DataReference paramRef in Commands.Addin.GetOutputsFromContainerNoLock(cont, _metaModelRef.Container))
                 {
                     if (modelCont.TryGetDataObject<OptimizationCriterionDataObject>(new TypeNamePair("OptimizationCriterion", paramRef.Name), out outputCriterion)
                         && outputCriterion.IsDefined)
@@ -556,7 +555,7 @@ namespace Melmedex.DesignXplorer.GUI
 
                 // Bounds of the output parameters, computed once per parameter
                 var boundsCache = new System.Collections.Generic.Dictionary<IParameterItf, Pair<double, double>>();
-                ParameterSetDataBaseObserver observer = Addin.ParameterSetObserver;
+                ParameterSetDataBaseObserver observer = Commands.Addin.ParameterSetObserver;
 
                 foreach (Pair<DataReference, System.Collections.Generic.List<OutputSource>> pair in candidatesAndSources)
                 {
@@ -653,7 +652,7 @@ namespace Melmedex.DesignXplorer.GUI
                                     lowerBound = criterion.GetLowerBound(true);
                                     upperBound = criterion.GetUpperBound(true);
                                 }
-                                double userValue = Addin.ConvertDataValueToUserValue(context, variable.GetDataReference(), parameterValue);
+                                double userValue = Commands.Addin.ConvertDataValueToUserValue(context, variable.GetDataReference(), parameterValue);
                                 parameterValue = userValue;
                             }
 

@@ -7,7 +7,6 @@ using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.UI.Views;
 using Melmedex.UI.Workspaces;
 using Melmedex.UI.Toolkit;
-using Melmedex.UI.Widgets;
 using Melmedex.DesignXplorer.DataModel;
 using Melmedex.UI;
 

@@ -87,7 +87,7 @@ namespace Melmedex.DesignXplorer.GUI
                         return null;
                     // The optimization method comes from the container's meta model. Its optimizer
                     // definition decides which operators are offered.
-                    var metaModel = Addin.GetMetaModelFromContainerNoLock(Melmedex.Core.Commands.CurrentContext.AsQueryContext, obj.Container.ContainerReference);
+                    var metaModel = Commands.Addin.GetMetaModelFromContainerNoLock(Melmedex.Core.Commands.CurrentContext.AsQueryContext, obj.Container.ContainerReference);
                     var optMethod = (Melmedex.Core.DataModel.DataReference)Melmedex.Core.Commands.CurrentContext.AsQueryContext.Project.GetProperty(metaModel, "Method");
                     var optMethodFeature = Melmedex.Core.Commands.CurrentContext.AsQueryContext.Project.Bind<IOptimizationMethodFeature>(optMethod);
                     var operatorType = BuildSpecOperatorOption(parameterRelationship, optMethodFeature.GetOptimizerDefinition());
@@ -149,9 +149,9 @@ namespace Melmedex.DesignXplorer.GUI
                             // With no quantity name, the parsed quantity is shown in its own unit.
                             // Otherwise it is converted to the user's unit for that quantity.
                             if (string.IsNullOrEmpty(parameter.LeftExpressionQuantityName))
-                                propertyValue = Addin.GetDisplayString(quantity);
+                                propertyValue = Commands.Addin.GetDisplayString(quantity);
                             else
-                                propertyValue = Addin.GetDisplayString(quantity.ConvertToUserUnit(parameter.LeftExpressionQuantityName));
+                                propertyValue = Commands.Addin.GetDisplayString(quantity.ConvertToUserUnit(parameter.LeftExpressionQuantityName));
                         }
                     }
                     StringSpec spec = new StringSpec()
@@ -175,9 +175,9 @@ namespace Melmedex.DesignXplorer.GUI
                             // Same as the left value: shown in its own unit without a quantity
                             // name, else converted to the user's unit.
                             if (string.IsNullOrEmpty(parameter.RightExpressionQuantityName))
-                                propertyValue = Addin.GetDisplayString(quantity);
+                                propertyValue = Commands.Addin.GetDisplayString(quantity);
                             else
-                                propertyValue = Addin.GetDisplayString(quantity.ConvertToUserUnit(parameter.RightExpressionQuantityName));
+                                propertyValue = Commands.Addin.GetDisplayString(quantity.ConvertToUserUnit(parameter.RightExpressionQuantityName));
                         }
                     }
                     StringSpec spec = new StringSpec()

@@ -5,8 +5,6 @@ using Melmedex.Core.Commands;
 using Melviren.ComponentSystem;
 
 using Melmedex.DesignXplorer.DataModel;
-using SparklineLimitTypes = Melmedex.DesignXplorer.SparklineLimitTypes;
-using SparklineCurve = Melmedex.DesignXplorer.SparklineCurve;
 using Melmedex.Utilities;
 using Melmedex.DesignXplorer.Interop;
 

@@ -20,7 +20,6 @@ using Melmedex.Utilities;
 using Melmedex.Utilities.Collections;
 using Melmedex.Utilities.Table;
 using System.Collections.Generic;
-using Melmedex.Utilities.Parsers;
 using System.Globalization;
 
 namespace Melmedex.DesignXplorer.GUI

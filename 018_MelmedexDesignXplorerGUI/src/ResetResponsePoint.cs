@@ -107,7 +107,7 @@ namespace Melmedex.DesignXplorer.GUI
 
                 // Every response point receives the same value map, one command per point.
                 foreach (DataReference responsePointRef in selectedResponsePoint)
-                    SetParametersInResponsePointCommand.InvokeAndWait(context.CommandContext, responsePointRef, parameterValues);
+                    SetParametersInResponsePointInvoker.InvokeAndWait(context.CommandContext, responsePointRef, parameterValues);
             }
         }
 

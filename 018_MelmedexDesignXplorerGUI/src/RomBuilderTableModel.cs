@@ -5,8 +5,6 @@ using System.Linq;
 
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.DataObjects;
-using Melmedex.Core.DataModel.DataObjects.Extensions;
-using Melmedex.Core.DataModel.ImportExport;
 using Melmedex.Core.DataSpecs;
 using Melmedex.Core.Events;
 using Melmedex.Core.Locale;
@@ -14,17 +12,10 @@ using Melmedex.Core.Commands;
 using Melmedex.Core.Commands.Standard;
 using Melmedex.Graphics;
 using Melmedex.UI;
-using Melmedex.UI.Interact;
-using Melmedex.UI.Interact.Commands;
 using Melmedex.UI.Toolkit;
-using Melmedex.UI.Toolkit.Util;
 using Melmedex.UI.Views;
 using Melmedex.Utilities;
 using Melmedex.Utilities.Table;
-using Melmedex.UI.Graphics.ChartPane;
-using Melmedex.ParameterManager.ParameterManaging;
-using ISimulationSetup = Melmedex.DesignXplorer.DesignExploration.Analysis.ISimulationSetup;
-using Melmedex.Core.UI.Mapping;
 using Melmedex.DesignXplorer.DataModel;
 
 namespace Melmedex.DesignXplorer.GUI

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Melmedex.Core;
 using Melmedex.Core.Commands;
 using Melmedex.Core.Events;
-using Melmedex.Core.Diagnostics;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.UI.Toolkit;

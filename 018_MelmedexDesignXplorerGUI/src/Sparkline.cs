@@ -3,10 +3,8 @@ using System.Collections.Generic;
 using System.Linq;
 
 using Melmedex.Core;
-using Melmedex.Core.Graphics;
 using Melmedex.Core.Locale;
 using Melmedex.ParameterManager;
-using Melmedex.ParameterManager.ParameterManaging;
 using Melmedex.Utilities;
 using Melmedex.UI.Toolkit;
 using Melmedex.UI.Toolkit.Drawing;

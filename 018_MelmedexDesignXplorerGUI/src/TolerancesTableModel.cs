@@ -217,7 +217,7 @@ namespace Melmedex.DesignXplorer.GUI
             {
                 // Outputs are read without a lock of their own, which is why the container read
                 // lock is taken first.
-                List<DataReference> outputParametersAll = new List<DataReference>(Addin.GetOutputsFromContainerNoLock(context, _metaModelRef.Container));
+                List<DataReference> outputParametersAll = new List<DataReference>(Commands.Addin.GetOutputsFromContainerNoLock(context, _metaModelRef.Container));
                 foreach (DataReference dataRef in outputParametersAll)
                 {
                     // Derived outputs are left out; only direct outputs are listed.

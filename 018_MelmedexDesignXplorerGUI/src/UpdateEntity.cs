@@ -72,7 +72,7 @@ namespace Melmedex.DesignXplorer.GUI
 
                     if (responsePoint.GetIsOutOfDate())
                     {
-                        UpdateResponsePointCommand.InvokeAndWait(
+                        UpdateResponsePointInvoker.InvokeAndWait(
                             context.CommandContext, 
                             progressMonitor, 
                             sourceReference, 
@@ -96,7 +96,7 @@ namespace Melmedex.DesignXplorer.GUI
                         {
                             if (((IUpdatableEntityDataObjectImpl)goodnessOfFit).GetIsOutOfDate())
                             {
-                                UpdateGoodnessOfFitCommand.InvokeAndWait(
+                                UpdateGoodnessOfFitInvoker.InvokeAndWait(
                                     context.CommandContext, 
                                     progressMonitor,
                                     sourceReference, 

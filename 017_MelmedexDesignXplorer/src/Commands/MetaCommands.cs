@@ -16,7 +16,8 @@ namespace Melmedex.DesignXplorer.Commands
         ZAxis = 0x0003,
         XTopAxis = 0x0004,
         YRightAxis = 0x0005,
-        SweepAxis = 0x0006
+        SweepAxis = 0x0006,
+        X = XAxis, Y = YAxis, Z = ZAxis, Sweep = SweepAxis, ExtraX = XTopAxis, ExtraY = YRightAxis
     }
 
 

@@ -24,6 +24,11 @@ namespace Melmedex.DesignXplorer.Commands
         CustomCandidatePoint,
 
         // No point type in particular, under the names the callers use.
-        Any = -1, eAnyPoint = Any, Unknown = -2, Invalid = Unknown
+        Any = -1, eAnyPoint = Any, Unknown = -2, Invalid = Unknown,
+
+        // The point types under the names the GUI's insert and import operations use.
+        Standard = DesignPoint, enumDesignPoints = DesignPoint, Refinement = RefinementPoint, enumRefinementPoints = RefinementPoint,
+        Verification = VerificationPoint, enumVerificationPoints = VerificationPoint, ExploreRsAtThisPoint = ResponsePoint,
+        ResponseGradient = ResponsePoint, UpdateDesignPoint = VerifiedCandidatePoint, Custom = CustomCandidatePoint
     }
 }

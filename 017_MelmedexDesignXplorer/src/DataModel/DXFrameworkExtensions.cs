@@ -23,7 +23,7 @@ namespace Melmedex.DesignXplorer.DataModel
     /// <summary>
     /// Collection of useful extension methods available in DX.
     /// </summary>
-    public static class DXFrameworkExtensions
+    public static partial class DXFrameworkExtensions
     {
         /// <summary>The entity of that type the container is fed from (Addin.GetSourceEntity, called on the context).</summary>
         public static DataReference GetSourceEntity(this IQueryContext context, DataContainerReference container, string entityType)

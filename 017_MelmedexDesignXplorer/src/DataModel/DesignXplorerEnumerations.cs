@@ -33,7 +33,8 @@ namespace Melmedex.DesignXplorer.DataModel
 		/// Combined value 6 (2|4); check for the Error bit when up-to-date status alone is not
 		/// enough.
 		/// </summary>
-		UpToDateWithError = (UpToDate|Error) /// <summary>Indicates that the entity is up-to-date but that an error state has been encountered. This is not a desirable state for the entity to be in and may indicate a problem that the user should examine.</summary>
+		UpToDateWithError = (UpToDate|Error), /// <summary>Indicates that the entity is up-to-date but that an error state has been encountered. This is not a desirable state for the entity to be in and may indicate a problem that the user should examine.</summary>
+		Conditionally = 32, Updatable = OutOfDate, Failed = Error
 	}
 
 	/// <summary>
@@ -70,7 +71,8 @@ namespace Melmedex.DesignXplorer.DataModel
 		QuantityChanged = 2048, /// <summary>Passed for engine parameters set change.</summary>
 		DerivedParameterRedefined = 4096, /// <summary>Passed for engine derived parameters set change.</summary>
 		// Other spellings of these members that the callers name.
-		DerivedParameterCreated = DerivedParametersAdded, DerivedParameterDeleted = DerivedParametersDeleted, ParameterCreated = ParametersAdded
+		DerivedParameterCreated = DerivedParametersAdded, DerivedParameterDeleted = DerivedParametersDeleted, ParameterCreated = ParametersAdded,
+		NON_PARAMETRIC_CHANGE_DONE = NonParametricChange
 	}
 
 	/// <summary>

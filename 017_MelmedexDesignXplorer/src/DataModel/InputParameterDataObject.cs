@@ -53,7 +53,8 @@ namespace Melmedex.DesignXplorer.DataModel
             [Obsolete("Instead of defining a usability parameter, define a continuous parameter with the UseManufacturableValues set to True.")]
             eNatureUsability,   // obsolete in V8
             eNatureDiscrete,
-            eNatureContinu = eNatureContinuous // the spelling a caller uses
+            eNatureContinu = eNatureContinuous, // the spelling a caller uses
+            Continuous = eNatureContinuous, CONTINUOUS = eNatureContinuous, Range = eNatureContinuous, Default = eNatureContinuous, Discrete = eNatureDiscrete, DISCRETE = eNatureDiscrete
         }
 
         #endregion

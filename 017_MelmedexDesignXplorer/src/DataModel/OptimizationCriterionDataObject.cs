@@ -217,7 +217,8 @@ namespace Melmedex.DesignXplorer.DataModel
             /// than all other objectives. When this value is associated with an objective, it means that it is
             /// significantly more important than all other objectives.
             /// </summary>
-            eGI_HighImportant = 4003
+            eGI_HighImportant = 4003,
+            HIGH = eGI_HighImportant, LOW = eGI_LowImportant
         }
         /// <summary>
         /// For any single goal, this is the importance of that goal relative to all other goals on the project

@@ -186,6 +186,7 @@ namespace Melmedex.DesignXplorer.DataModel
 			E_Screening = 0,
 			E_OSF,
 			E_ConstrainedSampling,
+			SCREENING = E_Screening, OPTIMAL_SPACEFILLING = E_OSF, CONSTRAINED_SAMPLING = E_ConstrainedSampling
 		}
 
 		[Spec(Label="Type of Initial Sampling", Default = enumTypeOfInitialSampling.E_Screening, Group = "Optimization", Exposure = ExposureLevel.Organizer)]

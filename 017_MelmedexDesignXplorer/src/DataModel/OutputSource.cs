@@ -16,6 +16,7 @@ namespace Melmedex.DesignXplorer.DataModel
 		OUTPUT_SOURCE_RESPONSE_SURFACE = ResponseSurface,
 		Sample = Simulation, OUTPUT_SOURCE_VERIFICATION = Simulation, Verification = Simulation, DirectOptimization = Simulation,
 		Design = Simulation, DesignExploration = Simulation, Primary = Simulation, Retained = Simulation,
-		ExactOImported = Simulation, OriginalOnly = Simulation
+		ExactOImported = Simulation, OriginalOnly = Simulation,
+		Preferred = 3, Configured = Preferred, ROP = ResponseSurface
 	}
 }

@@ -11,6 +11,7 @@ namespace Melmedex.DesignXplorer.DataModel
 	{
 		ActualValue = 0, /// <summary>ActualValue</summary>
 		VariationToReference = 1, /// <summary>VariationToReference</summary>
-		Actual = ActualValue // the name some callers use
+		Actual = ActualValue, // the name some callers use
+		Reference = VariationToReference
 	}
 }

@@ -86,6 +86,7 @@ namespace Melmedex.DesignXplorer.DataModel
 		CanBeOutputParameter = 2, /// <summary>CanBeOutputParameter</summary>
 		CanBeDesignPoints = 4, /// <summary>CanBeDesignPoints</summary>
 		CanBeUnassigned = 8, /// <summary>CanBeUnassigned</summary>
-		CanBeAllInputParameters = 16 /// <summary>CanBeAllInputParameters</summary>
+		CanBeAllInputParameters = 16, /// <summary>CanBeAllInputParameters</summary>
+		Input = CanBeInputParameter, Output = CanBeOutputParameter, Ordinate = CanBeDesignPoints, OptionalAssignment = CanBeUnassigned, ParameterNotAssigned = CanBeAllInputParameters
 	}
 }

@@ -379,7 +379,8 @@ namespace Melmedex.DesignXplorer.DataModel
 			/// <summary>
 			/// Manual refinement.
 			/// </summary>
-			eREFINEMENT_MANUAL = 3
+			eREFINEMENT_MANUAL = 3,
+			AUTO = eREFINEMENT_AUTO, MANUAL = eREFINEMENT_MANUAL, Manual = eREFINEMENT_MANUAL
 		}
 
 		/// <summary>

@@ -12,7 +12,6 @@ using Melmedex.UI;
 using Melmedex.UI.Views;
 using Melmedex.UI.Toolkit;
 
-using Melmedex.Graphics.Views;
 using Melmedex.Graphics.Model;
 using Melmedex.Graphics.Controller;
 using Melmedex.ParameterManager.Models;

@@ -18,7 +18,6 @@ using Melmedex.UI;
 using Melmedex.UI.Views;
 
 using Melmedex.Utilities;
-using Melmedex.Graphics.Views;
 using Melmedex.Graphics.Model;
 using Melmedex.ParameterManager.Models;
 

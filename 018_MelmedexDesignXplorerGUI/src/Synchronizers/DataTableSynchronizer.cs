@@ -4,14 +4,9 @@ using Melmedex.Core;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.Events;
-using Melmedex.Core.Extensions;
-using Melmedex.Core.Objects;
 using Melmedex.UI;
-using Melmedex.UI.Controls;
-using Melmedex.UI.Controls.Data;
 using Melmedex.UI.Toolkit;
 using Melmedex.UI.Views;
-using Melmedex.UI.Utilities;
 using Melmedex.DesignXplorer.DataModel;
 
 namespace Melmedex.DesignXplorer.GUI.Synchronizers

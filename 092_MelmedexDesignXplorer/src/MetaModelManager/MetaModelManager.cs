@@ -172,6 +172,7 @@ namespace Melmedex.DesignXplorer.MetaModelManager {
         ParameterRelationshipResult = eChartParameterRelationship,
         // Charts the engine has no type for.
         eChartContour = eChartUnknown, Difficulty = eChartUnknown, Overquality = eChartUnknown,
+        kPostProcessing = 23, CandidatePoints = eChartCandidates,
     }
     
     public enum enumCorrFuncType {
@@ -277,6 +278,7 @@ namespace Melmedex.DesignXplorer.MetaModelManager {
         OUTOFDATE = eMMNOT_SOLVED, Outdated = eMMNOT_SOLVED, UpdateRequired = eMMNOT_SOLVED, eSolvedButNotUpToDate = eMMNOT_SOLVED,
         PARTIALLYSOLVED = eMMNOT_SOLVED, PointsToBeGenerated = eMMSOLVE_POINTS_SUBMITTED,
         mmssPrecalculationRequested = eMMSOLVE_POINTS_SUBMITTED,
+        NotYetSolved = eMMNOT_SOLVED, UP_TO_DATE = eMMSOLVE_OK, Valid = eMMSOLVE_OK,
     }
     
     public enum enumMetaModelNature {

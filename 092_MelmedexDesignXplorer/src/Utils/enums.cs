@@ -49,6 +49,7 @@ namespace Melmedex.DesignXplorer.Utils
         DOE = eDGTReference, FULLPARAMETRIC = eDGTDiscrete, MANUAL = eDGTCustom,
         eResponeSurface = eDGTSoft, DX_RESPONSE_SURFACE = eDGTSoft, DX_GOA_OPTIMIZATION = eDGTSoft,
         enumDGT_Previous = eDGTTemp,
+        ResponseSurface = eDGTSoft,
     }
 
     public enum enumFittingType 
@@ -83,6 +84,7 @@ namespace Melmedex.DesignXplorer.Utils
         enumFittingType_SigniOptimizer = eFITTINGTYPE_GRS,
         Manual = eFITTINGTYPE_KRIGING, LeastSquares = eFITTINGTYPE_SRS, HighPrecisionLinear = eFITTINGTYPE_SRS,
         eFITTING_RBF = eFITTINGTYPE_KRIGING, cPolyhedralProfileOnly = eFITTINGTYPE_KRIGING, NonLinear = eFITTINGTYPE_GRS,
+        ManualPolynomialRegression = 6, StandardPolynomialRegression = eFITTINGTYPE_SRS, ManualKrigingFitting = eFITTINGTYPE_KRIGING, MarsFitting = eFITTINGTYPE_MARS, KERNEL = eFITTINGTYPE_KRIGING, Kriging = eFITTINGTYPE_KRIGING, HOSSBOX = eFITTINGTYPE_SRS, ENHANCED_HOSSBOX = eFITTINGTYPE_MARS, AGGREGATION = eFITTINGTYPE_GRS, AutoSizing = eFITTINGTYPE_GRS, NEURAL_NETWORK = eFITTINGTYPE_NN, SPARSE_GRID = eFITTINGTYPE_SPARSEGRID,
     }
     
     public enum enumNumSampType

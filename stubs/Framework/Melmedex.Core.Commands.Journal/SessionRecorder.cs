@@ -11,13 +11,17 @@ namespace Melmedex.Core.Commands.Journal
 
         public SessionRecorder(IWriteStructuredSession writer) { this.writer = writer; }
 
-        public void CommandExecuted(string commandName, IDictionary<string, object> arguments)
+        public void CommandExecuted(JournalCommand command)
         {
+            string commandName = command.Name;
+            IDictionary<string, object> arguments = command.Arguments;
             JournalLineDetail detail = new JournalLineDetail { CommandName = commandName };
             foreach (KeyValuePair<string, object> argument in arguments.Where(a => !(a.Value is IOutput)))
                 detail.Arguments[argument.Key] = System.Convert.ToString(argument.Value, System.Globalization.CultureInfo.InvariantCulture);
             string text = commandName + "(" + string.Join(", ", detail.Arguments.Select(a => a.Key + "=" + a.Value)) + ")";
             writer.WriteCommand(text, detail);
         }
+
+        public void SessionCompleted() { }
     }
 }

@@ -2,6 +2,7 @@
 using System;
 using System.Collections.Generic;
 using System.Reflection;
+using Melmedex.Core.Commands.Journal;
 
 namespace Melmedex.Core.Commands
 {
@@ -35,13 +36,15 @@ namespace Melmedex.Core.Commands
             }
             if (!before)
                 foreach (ISessionObserver observer in manager.SessionObservers.ToArray())
-                    observer.CommandExecuted(attribute != null && attribute.Namespace != null ? attribute.Namespace + "." + name : name, arguments);
+                    observer.CommandExecuted(new JournalCommand(attribute != null && attribute.Namespace != null ? attribute.Namespace + "." + name : name, arguments));
         }
     }
 
     public partial class CommandManager
     {
         internal List<ISessionObserver> SessionObservers { get; } = new List<ISessionObserver>();
+
+        public void AddSessionObserver(ISessionObserver observer) { SessionObservers.Add(observer); }
         internal List<IActivityObserver> ActivityObservers { get; } = new List<IActivityObserver>();
     }
 }

@@ -1,4 +1,6 @@
 // Stand-in of the host framework (see README): plain working replacement, written from its callers.
+using Melmedex.Core.Commands.Journal;
+
 namespace Melmedex.Core.Commands
 {
     public partial interface IFullContext

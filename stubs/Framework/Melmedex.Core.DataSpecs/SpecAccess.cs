@@ -59,6 +59,7 @@ namespace Melmedex.Core.DataSpecs
         Suppressed,
         Active,
         // Spellings part 017 uses.
-        All = ReadWrite
+        All = ReadWrite,
+        OpenDefault = 200, ViewModel = 201, Editable = Writable, NONE = None
     }
 }

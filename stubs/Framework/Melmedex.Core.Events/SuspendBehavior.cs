@@ -5,6 +5,7 @@ namespace Melmedex.Core.Events
     public enum SuspendBehavior
     {
         Full,
-        Queue
+        Queue,
+        Keep
     }
 }

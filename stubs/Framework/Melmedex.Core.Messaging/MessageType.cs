@@ -25,6 +25,7 @@ namespace Melmedex.Core.Messaging
         Problem,
         Text,
         WorkflowCancel,
+        Stop,
         Fail = Failure
     }
 }

@@ -15,6 +15,7 @@ namespace Melmedex.Core.ProgressMonitoring
         Ready = 7,
         // Spellings part 017 uses.
         Free = NotStarted,
-        Aborted = Stopped
+        Aborted = Stopped,
+        Canceled = Cancelled
     }
 }

@@ -9,7 +9,8 @@ namespace Melmedex.ProjectSchematic.Commands
     public enum UpdateContinuation
     {
         Stop,
-        Continue
+        Continue,
+        Wait
     }
 
     public static partial class UpdateComponentCommand

@@ -194,6 +194,7 @@ namespace Melmedex.ProjectSchematic
         // The Simulation GUI's (064).
         Unfiltered,
         Blocked,
-        Out_Of_Date = OutOfDate
+        Out_Of_Date = OutOfDate,
+        ConditionallyUpdatable = 1002, NotReady = 1003, UnsatisfiedDependencies = 1004, Updatable = 1005, Updateable = Updatable, UpstreamChangesPending = UpstreamPending
     }
 }

@@ -3,7 +3,7 @@ namespace Melmedex.UI.Toolkit.Drawing
 {
     /// <summary>Text measuring: the stand-in draws nothing, so text is measured from the font's size (an average
     /// character is half the size wide, a line 1.5 times the size high, in pixels at 96 dpi).</summary>
-    public static partial class Graphics
+    public partial class Graphics
     {
         public static SizeF MeasureStringWithNonspecificGraphics(string text, Font font)
         {

@@ -53,7 +53,8 @@ namespace Melmedex.UI.Toolkit
         North = TopCenter,
         NorthWest = TopLeft,
         MiddleCenter = Center,
-        Middle = Center
+        Middle = Center,
+        MIDDLE_RIGHT = MiddleRight, RightCenter = MiddleRight
     }
 
     public partial class Label

@@ -12,6 +12,7 @@ namespace Melmedex.UI.Toolkit
         Retry,
         Ignore,
         Create = OK,
-        Ok = OK
+        Ok = OK,
+        CANCEL = Cancel, YES = Yes
     }
 }

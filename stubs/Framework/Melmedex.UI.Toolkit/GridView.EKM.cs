@@ -15,7 +15,8 @@ namespace Melmedex.UI.Toolkit
         DisplayedColumns,
         ColumnHeader,
         NotSet,
-        Fixed
+        Fixed,
+        ColumnContent, ColumnsRows, NONE = None, FILL = Fill
     }
 
     public enum GridViewHeaderStyle

@@ -10,6 +10,7 @@ namespace Melmedex.UI.Toolkit
         AbortRetryIgnore,
         Cancel = 100,
         ByDefault = 4,
-        Ok = OK
+        Ok = OK,
+        OkCancel = OKCancel
     }
 }

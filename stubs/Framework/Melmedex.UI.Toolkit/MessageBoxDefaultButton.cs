@@ -6,6 +6,7 @@ namespace Melmedex.UI.Toolkit
     {
         Button1,
         Button2,
-        Button3
+        Button3,
+        BUTTON1 = Button1, BUTTON2 = Button2
     }
 }

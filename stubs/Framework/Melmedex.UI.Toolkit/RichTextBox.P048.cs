@@ -34,7 +34,8 @@ namespace Melmedex.UI.Toolkit
         Close = 4,
         FixedSingle = 8,
         CenterOnParent = 16,
-        CalculateSizeToContent = 32
+        CalculateSizeToContent = 32,
+        Resizable = Resizing
     }
 
     public partial class Dialog

@@ -11,10 +11,21 @@ namespace Melmedex.UI.Views
         /// <summary>Values pasted over a range starting at the cell; true where the model took them.</summary>
         public virtual bool SetRangeValue(Row row, Column column, string[,] values) { return false; }
 
+        /// <summary>Values pasted cell by cell over a selection; true where the model took them.</summary>
+        public virtual bool SetRangeValue(System.Collections.Generic.List<CellInsertionValue> values) { return false; }
+
         protected virtual bool ValidateNewValue(Row row, Column column, object[,] values) { return true; }
 
         /// <summary>Says which clipboard operation the selection allows.</summary>
         public virtual void GetCopyOption(ClipboardOperationArgs args) { }
+    }
+
+    /// <summary>A value pasted into one cell.</summary>
+    public partial class CellInsertionValue
+    {
+        public Row Row { get; set; }
+        public Column Column { get; set; }
+        public string Value { get; set; }
     }
 
     /// <summary>Asks a table model whether its selection can be copied.</summary>

@@ -10,6 +10,7 @@ namespace Melmedex.UI
         Item,
         Menu,
         Command,
+        Heading,
         MenuItem = Item
     }
 }

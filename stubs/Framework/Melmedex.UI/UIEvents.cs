@@ -40,7 +40,8 @@ namespace Melmedex.UI
         Clear,
         Replace,
         Add,
-        Remove
+        Remove,
+        Activated
     }
 
     /// <summary>The selection of a view changed.</summary>

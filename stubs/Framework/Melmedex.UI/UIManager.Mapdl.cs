@@ -8,12 +8,20 @@ namespace Melmedex.UI
     public partial class UIManager
     {
         /// <summary>The GUI's events (selection, layout, tabs), for the observers the add-ins subscribe.</summary>
-        public EventManager EventManager { get; } = new EventManager();
+        public UIEventManager EventManager { get; } = new UIEventManager();
 
         public object ActiveWindow { get { return MainWindow; } }
 
         public IEnumerable<Workspace> AllWorkspaces { get { return new[] { Workspace.Default }; } }
 
         public Workspace GetActiveWorkspace() { return Workspace.Default; }
+    }
+}
+
+namespace Melmedex.UI
+{
+    /// <summary>The GUI's event manager (the framework's event manager, under the name GUI code gives it).</summary>
+    public class UIEventManager : EventManager
+    {
     }
 }

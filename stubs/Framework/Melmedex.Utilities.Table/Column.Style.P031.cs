@@ -3,7 +3,7 @@ namespace Melmedex.Utilities.Table
 {
     public partial class Column
     {
-        public enum ColumnStyle { NORMAL, TEXTLEFT, TEXT }
+        public enum ColumnStyle { NORMAL, TEXTLEFT, TEXT, GroupBoundary, STRING = TEXT, Text = TEXT }
 
         public ColumnStyle Style { get; set; }
 

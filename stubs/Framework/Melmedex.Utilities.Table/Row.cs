@@ -4,7 +4,7 @@ namespace Melmedex.Utilities.Table
 {
     public partial class Row
     {
-        public enum RowStyle { NORMAL, READ_ONLY, READWRITE, NEW, HEADER, BOLD, TEXTLEFT }
+        public enum RowStyle { NORMAL, READ_ONLY, READWRITE, NEW, HEADER, BOLD, TEXTLEFT, SpanTitle, GroupBoundary, Group, Footer, HEADER_2, NewRow = NEW, None = NORMAL }
 
         public Row(string label, int index) : this(label, index, RowStyle.NORMAL) { }
 
@@ -22,7 +22,7 @@ namespace Melmedex.Utilities.Table
 
     public partial class Column
     {
-        public enum ColumnSortingMethod { Case_Sensitive, Case_Insensitive, Unsortable, AscendingLowestToHighest, DescendingHighestToLowest, Alphanumeric }
+        public enum ColumnSortingMethod { Case_Sensitive, Case_Insensitive, Unsortable, AscendingLowestToHighest, DescendingHighestToLowest, Alphanumeric, Global, PerDataBlock, String = Case_Sensitive, StringWithNumericSupport = Alphanumeric }
 
         public Column(string label, int index)
         {

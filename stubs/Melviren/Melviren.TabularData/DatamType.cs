@@ -31,6 +31,7 @@ namespace Melviren.TabularData
         eDouble = Double,
         eFloat = Float32,
         eString = String,
-        Quantity = QuantityType
+        Quantity = QuantityType,
+        text = String, real = Double, integer = Integer, extended_integer = Integer
     }
 }

@@ -1,0 +1,16 @@
+namespace Melmedex.DesignXplorer.DataModel
+{
+    /// <summary>The names the GUI compares entity types and table names with (each member's name is the type's or table's).</summary>
+    public static partial class DXFrameworkExtensions
+    {
+        public enum ModelType { DOEModel, ResponseSurfaceModel, OptimizationModel, CorrelationModel, SixSigmaModel, ROModel }
+
+        public enum TableType { DesignPoints, ResponsePoints, VerificationPoints, RawDataTable }
+
+        public enum ObjectType { ResponsePoint, GoodnessOfFit, MinMaxSearch, ParameterRelationship, CandidatesChart, ConvergenceCurvesChart, DesignPointReportSetting }
+
+        public enum ChartTypes { Candidates, CandidatesChart, ConvergenceCriteriaChart, ConvergenceCurvesChart, HistoryChart, ParameterRelationshipChart, StatisticsChart }
+
+        public enum ParameterType { InputParameter, OutputParameter, OptimizationCriterion, ParameterRelationship, ROMVariable }
+    }
+}
