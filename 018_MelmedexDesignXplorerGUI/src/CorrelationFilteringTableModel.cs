@@ -8,6 +8,7 @@ using Melmedex.Core.DataSpecs;
 using Melmedex.Core.DataModel.DataObjects;
 using Melmedex.Core.Events;
 using Melmedex.Core.Locale;
+using Melmedex.UI;
 using Melmedex.UI.Toolkit;
 using Melmedex.UI.Views;
 using Melmedex.Utilities;

@@ -13,7 +13,7 @@ namespace Melmedex.DesignXplorer.GUI
     /// Outline, table and chart tags may point at different entities; each Has... check also
     /// requires the entity to still be alive.
     /// </summary>
-    public class DXTreeNodeTag : IDXTreeNodeTag
+    public partial class DXTreeNodeTag : IDXTreeNodeTag
     {
         #region Public Properties
 

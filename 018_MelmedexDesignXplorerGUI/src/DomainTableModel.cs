@@ -14,6 +14,7 @@ using Melmedex.Core.Locale;
 using Melmedex.DesignXplorer.Commands;
 using Melmedex.DesignXplorer.DataModel;
 using Melmedex.DesignXplorer.Queries;
+using Melmedex.UI;
 using Melmedex.UI.Toolkit;
 using Melmedex.UI.Views;
 using Melmedex.Utilities;

@@ -368,8 +368,8 @@ namespace Melmedex.DesignXplorer.GUI
                     if (modelCont.TryGetDataObject<OptimizationCriterionDataObject>(new TypeNamePair("OptimizationCriterion", paramRef.Name), out inputCriterion)
                         && inputCriterion.IsDefined)
                     {
-                        if (inputCriterion.ObjectiveType != OptimizationCriterionDataObject.enumObjectiveType.NONE
-                            || inputCriterion.ConstraintType != OptimizationCriterionDataObject.enumConstraintType.NONE)
+                        if (inputCriterion.ObjectiveType != enumGoalType.NONE
+                            || inputCriterion.ConstraintType != enumConstraintType.NONE)
                         {
                             aliveCriteria.Add(inputCriterion);
                         }
@@ -384,8 +384,8 @@ namespace Melmedex.DesignXplorer.GUI
                     if (modelCont.TryGetDataObject<OptimizationCriterionDataObject>(new TypeNamePair("OptimizationCriterion", paramRef.Name), out outputCriterion)
                         && outputCriterion.IsDefined)
                     {
-                        if (outputCriterion.ObjectiveType != OptimizationCriterionDataObject.enumObjectiveType.NONE
-                            || outputCriterion.ConstraintType != OptimizationCriterionDataObject.enumConstraintType.NONE)
+                        if (outputCriterion.ObjectiveType != enumGoalType.NONE
+                            || outputCriterion.ConstraintType != enumConstraintType.NONE)
                         {
                             aliveCriteria.Add(outputCriterion);
                         }
@@ -851,8 +851,8 @@ namespace Melmedex.DesignXplorer.GUI
             OptimizationCriterionDataObject a, OptimizationCriterionDataObject b)
         {
             // An objective is always more important than a constraint
-            bool aHasObjective = a.ObjectiveType != OptimizationCriterionDataObject.enumObjectiveType.NONE;
-            bool bHasObjective = b.ObjectiveType != OptimizationCriterionDataObject.enumObjectiveType.NONE;
+            bool aHasObjective = a.ObjectiveType != enumGoalType.NONE;
+            bool bHasObjective = b.ObjectiveType != enumGoalType.NONE;
             if (aHasObjective != bHasObjective)
             {
                 if (bHasObjective)
@@ -867,8 +867,8 @@ namespace Melmedex.DesignXplorer.GUI
             }
 
             // An enabled constraint is always more important than a disabled constraint
-            bool aHasConstraint = a.ConstraintType != OptimizationCriterionDataObject.enumConstraintType.NONE;
-            bool bHasConstraint = b.ConstraintType != OptimizationCriterionDataObject.enumConstraintType.NONE;
+            bool aHasConstraint = a.ConstraintType != enumConstraintType.NONE;
+            bool bHasConstraint = b.ConstraintType != enumConstraintType.NONE;
             if (aHasConstraint != bHasConstraint)
             {
                 if (bHasConstraint)

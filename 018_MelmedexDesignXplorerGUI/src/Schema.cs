@@ -18,3 +18,12 @@ namespace Melmedex.DesignXplorer.GUI
         public const string _RomBuilder = "RomBuilder";
     }
 }
+
+namespace Melmedex.DesignXplorer.GUI
+{
+    public partial class DXTreeNodeTag
+    {
+        /// <summary>What became of the outline's selected tag (the source of the data table's synchronization events).</summary>
+        public enum DXTreeNodeTagStatus { Selected, Cleared }
+    }
+}

@@ -8,6 +8,7 @@ using Melmedex.Core.DataSpecs;
 using Melmedex.Core.Events;
 using Melmedex.Core.Locale;
 using Melmedex.Utilities;
+using Melmedex.UI;
 using Melmedex.UI.Views;
 using Melmedex.Core.Commands.Standard;
 using Melmedex.Core.Commands;

@@ -11,6 +11,10 @@ namespace Melmedex.DesignXplorer.DataModel
 
         public enum ChartTypes { Candidates, CandidatesChart, ConvergenceCriteriaChart, ConvergenceCurvesChart, HistoryChart, ParameterRelationshipChart, StatisticsChart }
 
+        public enum EvaluationKeyWord { MainEvaluation, _ParametricTable }
+
+        public enum SubsetType { DesignPointsStatus }
+
         public enum ParameterType { InputParameter, OutputParameter, OptimizationCriterion, ParameterRelationship, ROMVariable }
     }
 }

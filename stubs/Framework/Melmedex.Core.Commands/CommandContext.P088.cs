@@ -45,6 +45,8 @@ namespace Melmedex.Core.Commands
         internal List<ISessionObserver> SessionObservers { get; } = new List<ISessionObserver>();
 
         public void AddSessionObserver(ISessionObserver observer) { SessionObservers.Add(observer); }
+
+        public void RemoveSessionObserver(ISessionObserver observer) { SessionObservers.Remove(observer); }
         internal List<IActivityObserver> ActivityObservers { get; } = new List<IActivityObserver>();
     }
 }

@@ -11,21 +11,22 @@ namespace Melmedex.ParameterManager.Models
     /// the setting keeps (container name, then design point, then image name and path).</summary>
     public class ReportImageManagerBase
     {
-        private string _imageName;
+        /// <summary>The report image the module's setting chooses (read by FetchReportImageNameAndPaths).</summary>
+        public string ReportImageName { get; private set; }
         private Dictionary<DataReference, string> _paths = new Dictionary<DataReference, string>();
 
         /// <summary>Reads the image name the module's report setting chooses and that image's path of each design point.</summary>
         public void FetchReportImageNameAndPaths(DataObjectContainer moduleData)
         {
             _paths = new Dictionary<DataReference, string>();
-            var setting = moduleData.GetDataObjectsByType("DesignPointReportSetting").FirstOrDefault() as DesignPointReportSettingEntity;
-            _imageName = setting == null ? null : setting.DesignPointReportImage;
-            if (setting == null) return;
+            var setting = moduleData == null ? null : moduleData.GetDataObjectsByType("DesignPointReportSetting").FirstOrDefault() as DesignPointReportSettingEntity;
+            ReportImageName = setting == null ? DesignPointReportSettingEntity.DefaultReportImageName : setting.DesignPointReportImage;
+            if (moduleData == null || setting == null) return;
             foreach (var container in setting.ReportImagePaths.Values)
                 foreach (var point in container)
                 {
                     string path;
-                    if (point.Value.TryGetValue(_imageName, out path)) _paths[point.Key] = path;
+                    if (point.Value.TryGetValue(ReportImageName, out path)) _paths[point.Key] = path;
                 }
         }
 

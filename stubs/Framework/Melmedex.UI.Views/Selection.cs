@@ -7,6 +7,6 @@ namespace Melmedex.UI.Views
     public partial class Selection<T>
     {
         public Selection(IEnumerable<T> items) { Items = items.ToList(); }
-        public IList<T> Items { get; private set; }
+        public List<T> Items { get; private set; }
     }
 }

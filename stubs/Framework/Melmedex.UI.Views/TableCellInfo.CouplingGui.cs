@@ -26,7 +26,6 @@ namespace Melmedex.UI.Views
     {
         public bool IsExpanded { get; set; }
         public string StateImage { get; set; }
-        public Melmedex.UI.Toolkit.Alignment TextAlignment { get; set; }
     }
 
     /// <summary>What a clipboard operation may do with a tree's selection.</summary>

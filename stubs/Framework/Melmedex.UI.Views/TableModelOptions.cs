@@ -5,6 +5,7 @@ namespace Melmedex.UI.Views
     public enum TableModelOptions
     {
         Create,
-        DeleteColumn
+        DeleteColumn,
+        CanDeleteKey, CanFillSeries, CanFillValues, CanUseClipboardPaste
     }
 }

@@ -17,6 +17,9 @@ namespace Melmedex.UI.Workspaces
 
         public static void RemoveCustomDataFromCurrentWorkspace(string key) { Default.RemoveCustomData(key); }
 
+        /// <summary>The views every workpage shows: the outline (Data) and the properties.</summary>
+        public static List<string> CommonViews { get { return new List<string> { "Data", "Property" }; } }
+
         public static void CreateWorkpage(string name, List<string> viewNames)
         {
             CreateWorkpage(name, viewNames.ToArray());

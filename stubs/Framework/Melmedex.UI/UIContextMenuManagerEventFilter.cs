@@ -6,6 +6,6 @@ namespace Melmedex.UI
     /// <summary>Lets through the context menu's events.</summary>
     public partial class UIContextMenuManagerEventFilter : IEventFilter
     {
-        public bool IsMatch(IEvent eventinfo) { return eventinfo is UIContextMenuManagerEvent; }
+        public bool IsMatch(IEvent eventinfo) { UIContextMenuManagerEvent menu = eventinfo as UIContextMenuManagerEvent; return menu != null && (type == null || menu.EventType == type); }
     }
 }

@@ -21,7 +21,7 @@ namespace Melmedex.UI
 namespace Melmedex.UI
 {
     /// <summary>The GUI's event manager (the framework's event manager, under the name GUI code gives it).</summary>
-    public class UIEventManager : EventManager
+    public partial class UIEventManager : EventManager
     {
     }
 }

@@ -1,0 +1,42 @@
+// Stand-in of the host framework (see README): plain working replacement, written from its callers (018's add-in).
+using System;
+using System.Collections.Generic;
+using Melmedex.Core.Events;
+
+namespace Melmedex.UI
+{
+    public partial class UIManager
+    {
+        /// <summary>The callbacks that decide, per toolbar button, whether the button is hidden (the stand-in has no toolbar to hide it in).</summary>
+        public Dictionary<string, List<Action<GuiInformationContext>>> ToolbarButtonInvisibilityCallbacks { get; } = new Dictionary<string, List<Action<GuiInformationContext>>>();
+
+        public void RegisterToolbarButtonInvisibilityCallback(List<string> buttonNames, Action<GuiInformationContext> callback)
+        {
+            foreach (string name in buttonNames)
+            {
+                List<Action<GuiInformationContext>> callbacks;
+                if (!ToolbarButtonInvisibilityCallbacks.TryGetValue(name, out callbacks))
+                    ToolbarButtonInvisibilityCallbacks[name] = callbacks = new List<Action<GuiInformationContext>>();
+                callbacks.Add(callback);
+            }
+        }
+    }
+
+    /// <summary>The names of the project toolbar's buttons.</summary>
+    public static class ToolbarButtonNames
+    {
+        public const string Import = "Import";
+        public const string Reconnect = "Reconnect";
+        public const string RefreshProject = "RefreshProject";
+        public const string UpdateAllDesignPoints = "UpdateAllDesignPoints";
+        public const string UpdateProject = "UpdateProject";
+    }
+
+    public partial class UIEventManager
+    {
+        public void SubscribeTopics(IEventObserver observer, string[] topics)
+        {
+            foreach (string topic in topics) SubscribeTopic(observer, topic);
+        }
+    }
+}
