@@ -212,7 +212,7 @@ namespace Melmedex.DesignXplorer.GUI
                         {
                             OperationEnabled = true;
                             ModelSupportsExpandRanges = true;
-                            DataReference containerRef = Addin.GetSourceEntity(_queryContext, modelRef.Container, "ParametricContext");
+                            DataReference containerRef = Commands.Addin.GetSourceEntity(_queryContext, modelRef.Container, "ParametricContext");
                             if (containerRef != null)
                             {
                                 ParametricContextDataObject parametricContext = ((Core.IExecutionContext)_queryContext).Project.Bind<ParametricContextDataObject>(containerRef);

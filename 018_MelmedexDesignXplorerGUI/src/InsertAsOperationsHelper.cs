@@ -142,7 +142,7 @@ namespace Melmedex.DesignXplorer.GUI
                     // verification points table cannot be verified again.
                     if (insertType == enumPointTypes.ExploreRsAtThisPoint || insertType == enumPointTypes.Refinement || insertType == enumPointTypes.Verification)
                     {
-                        DataReference sourceModel = Addin.GetSourceEntity(context, dxTableModel.MetaModel.Container, "ResponseSurfaceModel");
+                        DataReference sourceModel = Commands.Addin.GetSourceEntity(context, dxTableModel.MetaModel.Container, "ResponseSurfaceModel");
                         if (sourceModel == null)
                         {
                             return false;
@@ -235,7 +235,7 @@ namespace Melmedex.DesignXplorer.GUI
                     case enumPointTypes.ExploreRsAtThisPoint:
                     case enumPointTypes.Refinement:
                     case enumPointTypes.Verification:
-                        DataReference sourceModel = Addin.GetSourceEntity(context, dataObject.Model.Container, "ResponseSurfaceModel");
+                        DataReference sourceModel = Commands.Addin.GetSourceEntity(context, dataObject.Model.Container, "ResponseSurfaceModel");
                         if (sourceModel == null)
                         {
                             return false;
@@ -628,7 +628,7 @@ namespace Melmedex.DesignXplorer.GUI
                     return false;
                 }
 
-                DataReference sourceModel = Addin.GetSourceEntity(context, dataObject.Model.Container, "ResponseSurfaceModel");
+                DataReference sourceModel = Commands.Addin.GetSourceEntity(context, dataObject.Model.Container, "ResponseSurfaceModel");
                 if (sourceModel == null)
                 {
                     return false;
@@ -691,7 +691,7 @@ namespace Melmedex.DesignXplorer.GUI
             }
             else
             {
-                rsModel = Addin.GetSourceEntity(context, model.Container, "ResponseSurfaceModel");
+                rsModel = Commands.Addin.GetSourceEntity(context, model.Container, "ResponseSurfaceModel");
                 rsParameterValues = null;
 
                 if (rsModel == null)
@@ -844,7 +844,7 @@ namespace Melmedex.DesignXplorer.GUI
 
             // Refinement is not allowed when the parametric context has direct custom outputs.
             // Otherwise it requires the source response surface to use manual refinement.
-            DataReference paramCtxtContainer = Addin.GetSourceEntity(context, model.Container, "ParametricContext");
+            DataReference paramCtxtContainer = Commands.Addin.GetSourceEntity(context, model.Container, "ParametricContext");
             if (paramCtxtContainer != null)
             {
                 var paramCtxDO = context.Project.TryBind<ParametricContextDataObject>(paramCtxtContainer);
@@ -854,7 +854,7 @@ namespace Melmedex.DesignXplorer.GUI
                 }
             }
 
-            DataReference rsModel = Addin.GetSourceEntity(context, model.Container, "ResponseSurfaceModel");
+            DataReference rsModel = Commands.Addin.GetSourceEntity(context, model.Container, "ResponseSurfaceModel");
             if (rsModel != null)
             {
                 using (context.ContainerReadLock(rsModel.Container))
@@ -887,7 +887,7 @@ namespace Melmedex.DesignXplorer.GUI
                 // The rest of this block repeats the remapping in
                 // ConvertFromChildModelToResponseSurfaceModel, but it also returns if the
                 // evaluation container is missing.
-                rsModel = Addin.GetSourceEntity(context, model.Container, "ResponseSurfaceModel");
+                rsModel = Commands.Addin.GetSourceEntity(context, model.Container, "ResponseSurfaceModel");
                 if (rsModel == null)
                 {
                     return;

@@ -1191,7 +1191,7 @@ namespace Melmedex.DesignXplorer.GUI
             bool levelsUsed;
             ParameterNature nature;
             // Lock the parameter manager while accessing it to fetch info
-            lock (Addin.Locker)
+            lock (Commands.Addin.Locker)
             {
                 enabled = !parameterCore.Disabled;
                 levelsUsed = parameterCore.UseLevels;
@@ -1209,7 +1209,7 @@ namespace Melmedex.DesignXplorer.GUI
                     double min;
                     double max;
                     // Lock the parameter manager while accessing it to fetch info
-                    lock (Addin.Locker)
+                    lock (Commands.Addin.Locker)
                         UnmanagedParameterHelper.GetParameterBounds(parameterCore, out min, out max);
                     // Convert in data units to user bounds
                     contInputSpec.Min = Commands.Addin.ConvertDataValueToUserValue(CurrentContext.AsQueryContext, param, min);

@@ -1,6 +1,7 @@
 using System;
 using System.Globalization;
 using Melmedex.Core;
+using Locale = Melmedex.Core.Locale;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.DataObjects;

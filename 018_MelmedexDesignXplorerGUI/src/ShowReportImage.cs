@@ -13,6 +13,7 @@ using Melmedex.ParameterManager.Models;
 using Melmedex.UI;
 using Melmedex.UI.Attributes;
 using Melmedex.UI.Interfaces;
+using Melmedex.UI.Views;
 using Melmedex.Utilities;
 
 namespace Melmedex.DesignXplorer.GUI

@@ -2,6 +2,7 @@ using System;
 using System.Diagnostics;
 using Melmedex.Core;
 using Melmedex.Core.Commands;
+using Melmedex.Core.Commands.Standard;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.Events;
 using Melmedex.UI;

@@ -32,6 +32,11 @@ namespace Melmedex.Core.Commands
             return new Locks(containers.Select(c => (IDisposable)ContainerReadLock(c)).ToList());
         }
 
+        public IDisposable MultiContainerReadLock(params DataContainerReference[] containers)
+        {
+            return MultiContainerReadLock((IEnumerable<DataContainerReference>)containers);
+        }
+
         private sealed class Locks : IDisposable
         {
             private readonly List<IDisposable> _locks;

@@ -21,5 +21,7 @@ namespace Melmedex.Core.Commands
 
         /// <summary>The read locks of several containers at once.</summary>
         IDisposable MultiContainerReadLock(IEnumerable<DataContainerReference> containers);
+
+        IDisposable MultiContainerReadLock(params DataContainerReference[] containers);
     }
 }

@@ -45,6 +45,8 @@ namespace Melmedex.UI.Toolkit
         /// <summary>A blank image of that size.</summary>
         public Image(Drawing.Size size) { Name = "image"; Size = size; }
 
+        public Image(int width, int height) : this(new Drawing.Size(width, height)) { }
+
         public Drawing.Size Size { get; private set; }
 
         public void Dispose() { }

@@ -17,3 +17,28 @@ namespace Melmedex.UI.Views
         public Melmedex.UI.Toolkit.Alignment TextAlignment { get; set; }
     }
 }
+
+namespace Melmedex.UI.Views
+{
+    /// <summary>A cell showing a check box (its value the check) with a text.</summary>
+    public class CheckBoxTableCellInfo : TableCellInfo
+    {
+        public CheckBoxTableCellInfo(bool isChecked, bool isReadOnly, string text) : this(isChecked, isReadOnly) { DisplayText = text; }
+
+        private CheckBoxTableCellInfo(bool isChecked, bool isReadOnly) : base((object)isChecked, isReadOnly) { }
+    }
+
+    /// <summary>A cell showing an icon button; IconCellID names the image the button shows in full.</summary>
+    public class IconTableCellInfo : TableCellInfo
+    {
+        public IconTableCellInfo(Melmedex.UI.Toolkit.Image image, string iconCellId = null) : base((object)null, true)
+        {
+            Image = image;
+            IconCellID = iconCellId;
+        }
+
+        public string IconCellID { get; private set; }
+
+        public string ImagePath { get; set; }
+    }
+}

@@ -5,6 +5,12 @@ namespace Melmedex.UI.Views
 {
     public abstract partial class TableModel
     {
+        /// <summary>The column the rows are grouped by (-1: none).</summary>
+        protected int _groupBy = -1;
+
+        /// <summary>An empty cell that takes no edits, shared by the rows that have nothing to show.</summary>
+        protected static readonly TableCellInfo EmptyReadOnlyCell = new TableCellInfo(string.Empty, true);
+
         /// <summary>The user clicked the icon button of a cell.</summary>
         public virtual void OnIconButtonClick(Row row, Column column, TableCellInfo cellData) { }
 
@@ -18,6 +24,24 @@ namespace Melmedex.UI.Views
 
         /// <summary>Says which clipboard operation the selection allows.</summary>
         public virtual void GetCopyOption(ClipboardOperationArgs args) { }
+    }
+
+    /// <summary>A value typed or pasted into a cell that its spec does not take as it is: the model's ValidateNewValue
+    /// says what is committed in its place (ValueToCommit; null commits nothing).</summary>
+    public partial class ExceptionalCellEdit
+    {
+        public enum ExceptionType { OutOfRange, UseManufacturableValue }
+
+        public ExceptionalCellEdit(ExceptionType exception, object userInput, object valueToCommit)
+        {
+            Exception = exception;
+            UserInput = userInput;
+            ValueToCommit = valueToCommit;
+        }
+
+        public ExceptionType Exception { get; private set; }
+        public object UserInput { get; private set; }
+        public object ValueToCommit { get; set; }
     }
 
     /// <summary>A value pasted into one cell.</summary>

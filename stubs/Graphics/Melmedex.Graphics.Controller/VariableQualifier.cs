@@ -10,6 +10,7 @@ namespace Melmedex.Graphics.Controller
         {
             Variable = variable;
             Value = value;
+            StringValue = value;
             Label = label;
         }
 
@@ -17,6 +18,7 @@ namespace Melmedex.Graphics.Controller
         public VariableQualifier(DataReference variable, double value, string label)
             : this(variable, value.ToString(System.Globalization.CultureInfo.InvariantCulture), label)
         {
+            StringValue = null;
         }
 
         public DataReference Variable { get; private set; }
@@ -26,5 +28,13 @@ namespace Melmedex.Graphics.Controller
         public string Label { get; private set; }
 
         public string PropertyGroup { get; set; }
+
+        /// <summary>The value given as text; null where it was given as a number (018's navigator).</summary>
+        public string StringValue { get; private set; }
+
+        /// <summary>The variable and its label, under the names 018's navigator reads.</summary>
+        public DataReference DataReference { get { return Variable; } }
+
+        public string DisplayText { get { return Label; } }
     }
 }

@@ -21,5 +21,11 @@ namespace Melmedex.UI.Views
         protected virtual bool SetBulkValueInSingleCommand { get { return false; } }
 
         protected virtual bool ShowUnitRowForSheet(ISheetInfo sheet) { return true; }
+
+        /// <summary>Whether the table takes no edits.</summary>
+        protected bool _isReadOnly;
+
+        /// <summary>Whether the table shows a row of units under its header.</summary>
+        protected bool ShowUnitRow { get; set; } = true;
     }
 }

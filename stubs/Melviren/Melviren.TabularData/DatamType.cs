@@ -32,6 +32,6 @@ namespace Melviren.TabularData
         eFloat = Float32,
         eString = String,
         Quantity = QuantityType,
-        text = String, real = Double, integer = Integer, extended_integer = Integer
+        text = String, real = Double, integer = Integer, extended_integer = 10
     }
 }
