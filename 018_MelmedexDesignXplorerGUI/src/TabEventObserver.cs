@@ -1,5 +1,6 @@
 using System;
 using Melmedex.UI;
+using Melmedex.UI.Workspaces;
 using Melmedex.Core.Events;
 using Melmedex.Utilities;
 using Melmedex.DesignXplorer.Commands;

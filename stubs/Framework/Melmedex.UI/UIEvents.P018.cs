@@ -3,7 +3,6 @@ using System;
 using System.Linq;
 using Melmedex.Core.Events;
 using Melmedex.UI.Views;
-using Melmedex.UI.Workspaces;
 
 namespace Melmedex.UI
 {
@@ -20,22 +19,6 @@ namespace Melmedex.UI
 
         public int TransactionLevel { get; private set; }
         public object Source { get; private set; }
-    }
-
-    /// <summary>A tab (workpage) of the workspace was created.</summary>
-    public class TabContextCreatedEvent : StandardEvent
-    {
-        public TabContextCreatedEvent(TabContext tab) { Name = "TabContextCreated"; Topic = "Workspace"; Tab = tab; }
-
-        public TabContext Tab { get; private set; }
-    }
-
-    /// <summary>A tab (workpage) of the workspace is about to close.</summary>
-    public class TabContextAboutToCloseEvent : StandardEvent
-    {
-        public TabContextAboutToCloseEvent(TabContext tab) { Name = "TabContextClolsed"; Topic = "Workspace"; Tab = tab; }
-
-        public TabContext Tab { get; private set; }
     }
 
     /// <summary>Matches the changes of the active view (to or from the view, where one is given).</summary>
