@@ -14,6 +14,7 @@ using Melmedex.Core.Locale;
 using Melmedex.DesignXplorer.Commands;
 using Melmedex.DesignXplorer.DataModel;
 using Melmedex.DesignXplorer.Queries;
+using Melmedex.UI;
 using Melmedex.UI.Toolkit;
 using Melmedex.UI.Views;
 using Melmedex.Utilities;
@@ -279,7 +280,7 @@ namespace Melmedex.DesignXplorer.GUI
             {
                 // Inputs are copied out under the read lock; the list is then used again under
                 // separate lock scopes below.
-                expList.AddRange(Addin.GetInputsFromContainerNoLock(context, _metaModelRef.Container));
+                expList.AddRange(Commands.Addin.GetInputsFromContainerNoLock(context, _metaModelRef.Container));
             }
 
             var inputCount = expList.Count;

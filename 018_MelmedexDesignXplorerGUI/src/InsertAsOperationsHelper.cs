@@ -17,7 +17,6 @@ namespace Melmedex.DesignXplorer.GUI
     using Melmedex.DesignXplorer.GUI.Synchronizers;
     using Melmedex.DesignXplorer.MetaModelManager;
     using Melmedex.DesignXplorer.ParameterManager;
-    using Melmedex.Graphics.Views;
     using Melmedex.ParameterManager.Commands;
     using Melmedex.ParameterManager.Queries;
     using Melmedex.UI;
@@ -143,14 +142,14 @@ namespace Melmedex.DesignXplorer.GUI
                     // verification points table cannot be verified again.
                     if (insertType == enumPointTypes.ExploreRsAtThisPoint || insertType == enumPointTypes.Refinement || insertType == enumPointTypes.Verification)
                     {
-                        DataReference sourceModel = Addin.GetSourceEntity(context, dxTableModel.MetaModel.Container, "ResponseSurfaceModel");
+                        DataReference sourceModel = Commands.Addin.GetSourceEntity(context, dxTableModel.MetaModel.Container, "ResponseSurfaceModel");
                         if (sourceModel == null)
                         {
                             return false;
                         }
 
-                        EvaluationContainer evaluationContainer = Addin.GetEvaluationContainerObject(context, sourceModel);
-                        DataReference designPointTable = Addin.GetDesignPointsTable(context, sourceModel, evaluationContainer);
+                        EvaluationContainer evaluationContainer = Commands.Addin.GetEvaluationContainerObject(context, sourceModel);
+                        DataReference designPointTable = Commands.Addin.GetDesignPointsTable(context, sourceModel, evaluationContainer);
 
                         IEnumerable<object> cells = view.GetSelection<object>().Items;
 
@@ -236,7 +235,7 @@ namespace Melmedex.DesignXplorer.GUI
                     case enumPointTypes.ExploreRsAtThisPoint:
                     case enumPointTypes.Refinement:
                     case enumPointTypes.Verification:
-                        DataReference sourceModel = Addin.GetSourceEntity(context, dataObject.Model.Container, "ResponseSurfaceModel");
+                        DataReference sourceModel = Commands.Addin.GetSourceEntity(context, dataObject.Model.Container, "ResponseSurfaceModel");
                         if (sourceModel == null)
                         {
                             return false;
@@ -629,7 +628,7 @@ namespace Melmedex.DesignXplorer.GUI
                     return false;
                 }
 
-                DataReference sourceModel = Addin.GetSourceEntity(context, dataObject.Model.Container, "ResponseSurfaceModel");
+                DataReference sourceModel = Commands.Addin.GetSourceEntity(context, dataObject.Model.Container, "ResponseSurfaceModel");
                 if (sourceModel == null)
                 {
                     return false;
@@ -671,7 +670,7 @@ namespace Melmedex.DesignXplorer.GUI
                     // point. Any further selections are ignored.
                     foreach (var chartPoint in chartDataModelAccess.GetSelectedChartPointQualifiers(context.CommandContext))
                     {
-                        SetParametersInResponsePointCommand.InvokeAndWait(context.CommandContext, dataObject.ResponsePoint, chartPoint.ParameterValues);
+                        SetParametersInResponsePointInvoker.InvokeAndWait(context.CommandContext, dataObject.ResponsePoint, chartPoint.ParameterValues);
                         break;
                     }
                 }
@@ -692,7 +691,7 @@ namespace Melmedex.DesignXplorer.GUI
             }
             else
             {
-                rsModel = Addin.GetSourceEntity(context, model.Container, "ResponseSurfaceModel");
+                rsModel = Commands.Addin.GetSourceEntity(context, model.Container, "ResponseSurfaceModel");
                 rsParameterValues = null;
 
                 if (rsModel == null)
@@ -706,7 +705,7 @@ namespace Melmedex.DesignXplorer.GUI
                 {
                     rsParameterValues = new Dictionary<DataReference, string>(parameterValues.Count);
 
-                    EvaluationContainer rsModelContainer = Addin.GetEvaluationContainerObject(context, rsModel);
+                    EvaluationContainer rsModelContainer = Commands.Addin.GetEvaluationContainerObject(context, rsModel);
 
                     using (context.ContainerReadLock(model.Container))
                     {
@@ -733,7 +732,7 @@ namespace Melmedex.DesignXplorer.GUI
             List<DataReference> dxInputs;
             using (context.ContainerReadLock(model.Container))
             {
-                dxInputs = Addin.GetInputsFromContainerNoLock(context, model.Container);
+                dxInputs = Commands.Addin.GetInputsFromContainerNoLock(context, model.Container);
             }
 
             foreach (var dxInput in dxInputs)
@@ -783,7 +782,7 @@ namespace Melmedex.DesignXplorer.GUI
 
                 if (parameterDataObject != null)
                 {
-                    DataReference projParameter = Addin.GetProjectParameterFromIParameterItf(context, parameterDataObject.AdaptedObject);
+                    DataReference projParameter = Commands.Addin.GetProjectParameterFromIParameterItf(context, parameterDataObject.AdaptedObject);
 
                     if (projParameter != null)
                     {
@@ -845,7 +844,7 @@ namespace Melmedex.DesignXplorer.GUI
 
             // Refinement is not allowed when the parametric context has direct custom outputs.
             // Otherwise it requires the source response surface to use manual refinement.
-            DataReference paramCtxtContainer = Addin.GetSourceEntity(context, model.Container, "ParametricContext");
+            DataReference paramCtxtContainer = Commands.Addin.GetSourceEntity(context, model.Container, "ParametricContext");
             if (paramCtxtContainer != null)
             {
                 var paramCtxDO = context.Project.TryBind<ParametricContextDataObject>(paramCtxtContainer);
@@ -855,7 +854,7 @@ namespace Melmedex.DesignXplorer.GUI
                 }
             }
 
-            DataReference rsModel = Addin.GetSourceEntity(context, model.Container, "ResponseSurfaceModel");
+            DataReference rsModel = Commands.Addin.GetSourceEntity(context, model.Container, "ResponseSurfaceModel");
             if (rsModel != null)
             {
                 using (context.ContainerReadLock(rsModel.Container))
@@ -888,7 +887,7 @@ namespace Melmedex.DesignXplorer.GUI
                 // The rest of this block repeats the remapping in
                 // ConvertFromChildModelToResponseSurfaceModel, but it also returns if the
                 // evaluation container is missing.
-                rsModel = Addin.GetSourceEntity(context, model.Container, "ResponseSurfaceModel");
+                rsModel = Commands.Addin.GetSourceEntity(context, model.Container, "ResponseSurfaceModel");
                 if (rsModel == null)
                 {
                     return;
@@ -898,7 +897,7 @@ namespace Melmedex.DesignXplorer.GUI
                 {
                     rsParameterValues = new Dictionary<DataReference, string>(parameterValues.Count);
 
-                    EvaluationContainer rsModelContainer = Addin.GetEvaluationContainerObject(context, rsModel);
+                    EvaluationContainer rsModelContainer = Commands.Addin.GetEvaluationContainerObject(context, rsModel);
                     if (rsModelContainer == null)
                     {
                         return;
@@ -920,20 +919,20 @@ namespace Melmedex.DesignXplorer.GUI
             List<DataReference> rsInputs;
             using (context.ContainerReadLock(rsModel.Container))
             {
-                rsInputs = Addin.GetInputsFromContainerNoLock(context, rsModel.Container);
+                rsInputs = Commands.Addin.GetInputsFromContainerNoLock(context, rsModel.Container);
             }
 
-            EvaluationContainer rsEvalContainer = Addin.GetEvaluationContainerObject(context, rsModel);
+            EvaluationContainer rsEvalContainer = Commands.Addin.GetEvaluationContainerObject(context, rsModel);
             DataReference parametricTable = null;
             // Refinement points go into the response surface's design point table. Verification
             // points go into its VerificationPoints table.
             if (insertType == enumPointTypes.Refinement)
             {
-                parametricTable = Addin.GetDesignPointsTable(context, rsModel, rsEvalContainer);
+                parametricTable = Commands.Addin.GetDesignPointsTable(context, rsModel, rsEvalContainer);
             }
             else if (insertType == enumPointTypes.Verification)
             {
-                parametricTable = Addin.GetParametricTable(context, rsModel, "VerificationPoints", rsEvalContainer);
+                parametricTable = Commands.Addin.GetParametricTable(context, rsModel, "VerificationPoints", rsEvalContainer);
             }
 
             if (parametricTable == null)
@@ -966,7 +965,7 @@ namespace Melmedex.DesignXplorer.GUI
 
                     if (inputParameter.Enabled)
                     {
-                        SetParametricTableCellValueCommand.InvokeAndWait(context, progressMonitor, parametricTable, rowId, columnId, rsParameterValues[rsInput]);
+                        SetParametricTableCellValueInvoker.InvokeAndWait(context, progressMonitor, parametricTable, rowId, columnId, rsParameterValues[rsInput]);
                         columnId++;
                     }
                 }

@@ -1,6 +1,7 @@
 using System;
 using System.Globalization;
 using Melmedex.Core;
+using Locale = Melmedex.Core.Locale;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.DataObjects;
@@ -11,7 +12,6 @@ using Melmedex.DesignXplorer.Commands;
 using Melmedex.DesignXplorer.DataModel;
 using Melmedex.DesignXplorer.ParameterManager;
 using Melmedex.ParameterManager.Data;
-using Melmedex.ParameterManager.Gui;
 using Melmedex.ParameterManager.Models;
 using Melmedex.UI;
 using Melmedex.UI.Toolkit;
@@ -280,7 +280,7 @@ namespace Melmedex.DesignXplorer.GUI
                 return;
 
             var cont = CurrentContext.AsQueryContext;
-            EvaluationContainer realEvalContainer = Addin.GetEvaluationContainerObject(cont, _metaModelRef);
+            EvaluationContainer realEvalContainer = Commands.Addin.GetEvaluationContainerObject(cont, _metaModelRef);
             // There is no evaluation container (happens when DX analysis is dropped out of the system)
             if (realEvalContainer == null)
                 return;
@@ -359,7 +359,7 @@ namespace Melmedex.DesignXplorer.GUI
                 // enabled input gets a row even without a criterion, but an output gets a row only
                 // when it has a defined criterion. A criterion counts as alive, and gets a study
                 // row, only if it has an objective or a constraint.
-                foreach (DataReference paramRef in Addin.GetInputsFromContainerNoLock(cont, _metaModelRef.Container))
+                foreach (DataReference paramRef in Commands.Addin.GetInputsFromContainerNoLock(cont, _metaModelRef.Container))
                 {
                     bool enabled = (bool)CurrentContext.AsQueryContext.Project.GetProperty(paramRef, "Enabled");
                     if (!enabled)
@@ -369,8 +369,8 @@ namespace Melmedex.DesignXplorer.GUI
                     if (modelCont.TryGetDataObject<OptimizationCriterionDataObject>(new TypeNamePair("OptimizationCriterion", paramRef.Name), out inputCriterion)
                         && inputCriterion.IsDefined)
                     {
-                        if (inputCriterion.ObjectiveType != OptimizationCriterionDataObject.enumObjectiveType.NONE
-                            || inputCriterion.ConstraintType != OptimizationCriterionDataObject.enumConstraintType.NONE)
+                        if (inputCriterion.ObjectiveType != enumGoalType.NONE
+                            || inputCriterion.ConstraintType != enumConstraintType.NONE)
                         {
                             aliveCriteria.Add(inputCriterion);
                         }
@@ -380,13 +380,13 @@ namespace Melmedex.DesignXplorer.GUI
                     }
                 }
 
-                foreach (DataReference paramRef in Addin.GetOutputsFromContainerNoLock(cont, _metaModelRef.Container))
+                foreach (DataReference paramRef in Commands.Addin.GetOutputsFromContainerNoLock(cont, _metaModelRef.Container))
                 {
                     if (modelCont.TryGetDataObject<OptimizationCriterionDataObject>(new TypeNamePair("OptimizationCriterion", paramRef.Name), out outputCriterion)
                         && outputCriterion.IsDefined)
                     {
-                        if (outputCriterion.ObjectiveType != OptimizationCriterionDataObject.enumObjectiveType.NONE
-                            || outputCriterion.ConstraintType != OptimizationCriterionDataObject.enumConstraintType.NONE)
+                        if (outputCriterion.ObjectiveType != enumGoalType.NONE
+                            || outputCriterion.ConstraintType != enumConstraintType.NONE)
                         {
                             aliveCriteria.Add(outputCriterion);
                         }
@@ -556,7 +556,7 @@ namespace Melmedex.DesignXplorer.GUI
 
                 // Bounds of the output parameters, computed once per parameter
                 var boundsCache = new System.Collections.Generic.Dictionary<IParameterItf, Pair<double, double>>();
-                ParameterSetDataBaseObserver observer = Addin.ParameterSetObserver;
+                ParameterSetDataBaseObserver observer = Commands.Addin.ParameterSetObserver;
 
                 foreach (Pair<DataReference, System.Collections.Generic.List<OutputSource>> pair in candidatesAndSources)
                 {
@@ -653,7 +653,7 @@ namespace Melmedex.DesignXplorer.GUI
                                     lowerBound = criterion.GetLowerBound(true);
                                     upperBound = criterion.GetUpperBound(true);
                                 }
-                                double userValue = Addin.ConvertDataValueToUserValue(context, variable.GetDataReference(), parameterValue);
+                                double userValue = Commands.Addin.ConvertDataValueToUserValue(context, variable.GetDataReference(), parameterValue);
                                 parameterValue = userValue;
                             }
 
@@ -852,8 +852,8 @@ namespace Melmedex.DesignXplorer.GUI
             OptimizationCriterionDataObject a, OptimizationCriterionDataObject b)
         {
             // An objective is always more important than a constraint
-            bool aHasObjective = a.ObjectiveType != OptimizationCriterionDataObject.enumObjectiveType.NONE;
-            bool bHasObjective = b.ObjectiveType != OptimizationCriterionDataObject.enumObjectiveType.NONE;
+            bool aHasObjective = a.ObjectiveType != enumGoalType.NONE;
+            bool bHasObjective = b.ObjectiveType != enumGoalType.NONE;
             if (aHasObjective != bHasObjective)
             {
                 if (bHasObjective)
@@ -868,8 +868,8 @@ namespace Melmedex.DesignXplorer.GUI
             }
 
             // An enabled constraint is always more important than a disabled constraint
-            bool aHasConstraint = a.ConstraintType != OptimizationCriterionDataObject.enumConstraintType.NONE;
-            bool bHasConstraint = b.ConstraintType != OptimizationCriterionDataObject.enumConstraintType.NONE;
+            bool aHasConstraint = a.ConstraintType != enumConstraintType.NONE;
+            bool bHasConstraint = b.ConstraintType != enumConstraintType.NONE;
             if (aHasConstraint != bHasConstraint)
             {
                 if (bHasConstraint)

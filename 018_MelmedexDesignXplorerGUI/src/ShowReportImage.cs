@@ -8,13 +8,12 @@ using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Core.Units;
 using Melmedex.DesignXplorer.DataModel;
 using Melmedex.DesignXplorer.GUI.Synchronizers;
-using Melmedex.Graphics.Views;
 using Melmedex.ParameterManager.Data;
-using Melmedex.ParameterManager.Gui;
 using Melmedex.ParameterManager.Models;
 using Melmedex.UI;
 using Melmedex.UI.Attributes;
 using Melmedex.UI.Interfaces;
+using Melmedex.UI.Views;
 using Melmedex.Utilities;
 
 namespace Melmedex.DesignXplorer.GUI

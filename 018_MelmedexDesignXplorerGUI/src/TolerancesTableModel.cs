@@ -8,6 +8,7 @@ using Melmedex.Core.DataSpecs;
 using Melmedex.Core.Events;
 using Melmedex.Core.Locale;
 using Melmedex.Utilities;
+using Melmedex.UI;
 using Melmedex.UI.Views;
 using Melmedex.Core.Commands.Standard;
 using Melmedex.Core.Commands;
@@ -217,7 +218,7 @@ namespace Melmedex.DesignXplorer.GUI
             {
                 // Outputs are read without a lock of their own, which is why the container read
                 // lock is taken first.
-                List<DataReference> outputParametersAll = new List<DataReference>(Addin.GetOutputsFromContainerNoLock(context, _metaModelRef.Container));
+                List<DataReference> outputParametersAll = new List<DataReference>(Commands.Addin.GetOutputsFromContainerNoLock(context, _metaModelRef.Container));
                 foreach (DataReference dataRef in outputParametersAll)
                 {
                     // Derived outputs are left out; only direct outputs are listed.

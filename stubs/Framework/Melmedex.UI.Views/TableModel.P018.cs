@@ -5,16 +5,51 @@ namespace Melmedex.UI.Views
 {
     public abstract partial class TableModel
     {
+        /// <summary>The column the rows are grouped by (-1: none).</summary>
+        protected int _groupBy = -1;
+
+        /// <summary>An empty cell that takes no edits, shared by the rows that have nothing to show.</summary>
+        protected static readonly TableCellInfo EmptyReadOnlyCell = new TableCellInfo(string.Empty, true);
+
         /// <summary>The user clicked the icon button of a cell.</summary>
         public virtual void OnIconButtonClick(Row row, Column column, TableCellInfo cellData) { }
 
         /// <summary>Values pasted over a range starting at the cell; true where the model took them.</summary>
         public virtual bool SetRangeValue(Row row, Column column, string[,] values) { return false; }
 
+        /// <summary>Values pasted cell by cell over a selection; true where the model took them.</summary>
+        public virtual bool SetRangeValue(System.Collections.Generic.List<CellInsertionValue> values) { return false; }
+
         protected virtual bool ValidateNewValue(Row row, Column column, object[,] values) { return true; }
 
         /// <summary>Says which clipboard operation the selection allows.</summary>
         public virtual void GetCopyOption(ClipboardOperationArgs args) { }
+    }
+
+    /// <summary>A value typed or pasted into a cell that its spec does not take as it is: the model's ValidateNewValue
+    /// says what is committed in its place (ValueToCommit; null commits nothing).</summary>
+    public partial class ExceptionalCellEdit
+    {
+        public enum ExceptionType { OutOfRange, UseManufacturableValue }
+
+        public ExceptionalCellEdit(ExceptionType exception, object userInput, object valueToCommit)
+        {
+            Exception = exception;
+            UserInput = userInput;
+            ValueToCommit = valueToCommit;
+        }
+
+        public ExceptionType Exception { get; private set; }
+        public object UserInput { get; private set; }
+        public object ValueToCommit { get; set; }
+    }
+
+    /// <summary>A value pasted into one cell.</summary>
+    public partial class CellInsertionValue
+    {
+        public Row Row { get; set; }
+        public Column Column { get; set; }
+        public string Value { get; set; }
     }
 
     /// <summary>Asks a table model whether its selection can be copied.</summary>
