@@ -136,6 +136,7 @@ namespace Melmedex.DesignXplorer.Utils
     }
 
     /// <summary>A table of design values with named rows and columns. Its interface identifier is not in the code base.</summary>
+    [Guid("a9d77250-ee38-5c2a-8776-05533140af1b")]
     public interface IDXDataTable
     {
         [MethodImpl(MethodImplOptions.InternalCall)]

@@ -38,7 +38,9 @@ namespace Melmedex.Core.DataModel.ProjectSystem
         {
             lock (containers)
             {
-                DataContainerReference reference = new DataContainerReference((name ?? container.Type) + "#" + (++nextId), name);
+                // A name made from another container's unique name (it holds its '#') is unique already: kept as given.
+                string unique = name != null && name.Contains("#") && !containers.Any(p => p.Key.Name == name) ? name : (name ?? container.Type) + "#" + (++nextId);
+                DataContainerReference reference = new DataContainerReference(unique, name);
                 container.ContainerReference = reference;
                 containers.Add(new KeyValuePair<DataContainerReference, IDataContainer>(reference, container));
                 // Outputs the container signals itself are the project's too (the cells downstream see them).
@@ -163,7 +165,7 @@ namespace Melmedex.Core.DataModel.ProjectSystem
             return found;
         }
 
-        public bool Implements<T>(DataReference reference) where T : class { return GetDataObject(reference) is T; }
+        public bool Implements<T>(DataReference reference) where T : class { return GetDataObject(reference).Bind<T>() != null; }
 
         public T Bind<T>(DataReference reference) where T : class
         {
