@@ -62,14 +62,29 @@ namespace Melmedex.Stubs.DesignXplorerEngine
             ParameterSet = context.ParameterSet;
             if (nature == enumMetaModelNature.enumDOE)
                 foreach (var d in DOEDefaults) _settings[d.Key] = d.Value;
+            if (nature == enumMetaModelNature.eNatureCorrelationMatrix)
+                foreach (var d in CorrelationDefaults) _settings[d.Key] = d.Value;
         }
 
-        /// <summary>A new DOE's settings: an automatic central composite design (standard template); space filling by
-        /// maximum entropy, 10 samples of 10 cycles at most; seed 0.</summary>
+        /// <summary>A new DOE's settings: an automatic central composite design (standard template), no design point yet,
+        /// no inconsistent distribution attributes (the inputs' distributions are not in the stand-in);
+        /// space filling by maximum entropy, 10 samples of 10 cycles at most; seed 0.</summary>
         private static readonly Dictionary<string, object> DOEDefaults = new Dictionary<string, object>
         {
+            { "ID_MethodName", "MELMEDEX_CCD" }, { "ID_DPsCount", 0 }, { "ID_InconsistentDistributionAttributes", false },
             { "ID_CCD_TYPE", 6 }, { "ID_CCD_TEMPLATE_TYPE", 0 }, { "ID_OSFD_TYPE", 3 }, { "ID_OSFD_MAX_NUM_CYCLES", 10 },
             { "ID_OSFD_SAMPLES_TYPE", 0 }, { "ID_OSFD_NUM_SAMPLES", 10 }, { "ID_CUSTOM_MAX_NUM_SAMPLES", 10 }, { "ID_DOE_SEED_VALUE", 0 },
+        };
+
+        /// <summary>A new correlation's settings: Spearman on 100 samples, reusing those generated, stopping once the mean
+        /// and standard deviation are accurate to 1% and 2% (checked every 10 samples), none generated yet; inputs filtered
+        /// by correlation and R2 contribution over a relevance of 0.5, 10 major inputs at most.</summary>
+        private static readonly Dictionary<string, object> CorrelationDefaults = new Dictionary<string, object>
+        {
+            { "ID_LINEAR_CORRELATION_TYPE", 1 }, { "ID_NUMBERSAMPLES", 100 }, { "ID_EXECUTE_ALL_SIMULATIONS", 1 },
+            { "ID_MEAN_VALUE_ACCURACY", 0.01 }, { "ID_STANDARD_DEV_ACCURACY", 0.02 }, { "ID_CONVERGENCE_CHECK_FREQUENCY", 10 },
+            { "ID_SAMPLESETSIZE", 0 }, { "ID_RESTARTMODE", 1 }, { "ID_RELEVANCE_THRESHOLD", 0.5 }, { "ID_CORRELATIONFILTERING", 1 },
+            { "ID_R2CONTRIBUTIONTIONFILTERING", 1 }, { "ID_MAXNUMMAJORINPUTS", 10 },
         };
 
         public string ID { get; }
