@@ -64,6 +64,8 @@ namespace Melmedex.Stubs.DesignXplorerEngine
                 foreach (var d in DOEDefaults) _settings[d.Key] = d.Value;
             if (nature == enumMetaModelNature.eNatureCorrelationMatrix)
                 foreach (var d in CorrelationDefaults) _settings[d.Key] = d.Value;
+            if (nature == enumMetaModelNature.eNatureOptimization)
+                foreach (var d in OptimizationDefaults) _settings[d.Key] = d.Value;
         }
 
         /// <summary>A new DOE's settings: an automatic central composite design (standard template), no design point yet,
@@ -85,6 +87,26 @@ namespace Melmedex.Stubs.DesignXplorerEngine
             { "ID_MEAN_VALUE_ACCURACY", 0.01 }, { "ID_STANDARD_DEV_ACCURACY", 0.02 }, { "ID_CONVERGENCE_CHECK_FREQUENCY", 10 },
             { "ID_SAMPLESETSIZE", 0 }, { "ID_RESTARTMODE", 1 }, { "ID_RELEVANCE_THRESHOLD", 0.5 }, { "ID_CORRELATIONFILTERING", 1 },
             { "ID_R2CONTRIBUTIONTIONFILTERING", 1 }, { "ID_MAXNUMMAJORINPUTS", 10 },
+        };
+
+        /// <summary>A new optimization's settings: screening (1000 samples; 100 initial, 10 by LHS, 200 screening samples,
+        /// 10 starting points, 100 samples an iteration), Pareto 70%, mutation 0.01, crossover 0.98, convergence 0.0001%,
+        /// 20 iterations, 60 evaluations, 10 domain reductions keeping 40% (0.1%), tolerance 1e-6, seed 1, 10 cycles,
+        /// central differences, one-point crossover, Gray encoding, screening for the initial samples, 3 candidates at
+        /// most; nothing run yet.</summary>
+        private static readonly Dictionary<string, object> OptimizationDefaults = new Dictionary<string, object>
+        {
+            { "ID_MethodName", "MELMEDEX_SCREENING" }, { "ID_NumberOfSamplesScreening", 1000 }, { "ID_NumberOfInitialSamples", 100 },
+            { "ID_NumberOfLHSInitialSamples", 10 }, { "ID_NumberOfScreeningSamples", 200 }, { "ID_NumberOfStartingPoints", 10 },
+            { "ID_NumSamplesPerIter", 100 }, { "ID_ParetoPercentage", 70.0 }, { "ID_MutationProbability", 0.01 },
+            { "ID_CrossoverProbability", 0.98 }, { "ID_MaxConvPercentage", 0.0001 }, { "ID_MaxNumIterations", 20 },
+            { "ID_MaxNumEvaluations", 60 }, { "ID_MaxNumDomainReductions", 10 }, { "ID_MaxNumberReductionPerIteration", 40 },
+            { "ID_PercentageOfDomainReductions", 0.1 }, { "ID_ConvergenceTolerance", 0.000001 }, { "ID_RandomGeneratorSeed", 1 },
+            { "ID_MaxNumCycles", 10 }, { "ID_DerivativeApproximation", 0 }, { "ID_TypeOfDiscCrossover", 0 },
+            { "ID_TypeOfDiscEncoding", 1 }, { "ID_InitialSamples", 0 }, { "ID_TypeOfInitialSampling", 0 }, { "ID_SampleSetSize", 0 },
+            { "ID_CurrentIteration", 0 }, { "ID_NumEvaluations", 0 }, { "ID_NumberOfDomainReductions", 0 }, { "ID_NumDuplicates", 0 },
+            { "ID_NumFailures", 0 }, { "ID_CurrentParetoPercentage", 0.0 }, { "ID_CurrentStabilityPercentage", 0.0 },
+            { "ID_MaxNumCandidates", 3 }, { "ID_NumCandidates", 0 },
         };
 
         public string ID { get; }

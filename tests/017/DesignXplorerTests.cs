@@ -13,7 +13,7 @@ namespace Melmedex.Tests.P017
     public class DesignXplorerTests
     {
         [Fact]
-        public void ASystemFromItsTemplateMakesItsFirstCellThroughTheEngineUpToItsEvaluationContainer()
+        public void ACorrelationSystemIsMadeThroughTheEngineAndAResponseSurfacesSecondCellStopsAtItsContainerType()
         {
             var defaults = new Dictionary<string, object>(GetPreferenceValueQuery.TypedDefaults);
             try
@@ -22,14 +22,17 @@ namespace Melmedex.Tests.P017
                 int failed = HostRun.Start(output).Run(new[]
                 {
                     "Parameters.GenerateDXPreferenceFile ExportDirectory=\"" + Path.GetTempPath() + "\"",
+                    "Schematic.CreateSystemFromTemplate Template=\"Correlation Matrix\" -> corr",
                     "Schematic.CreateSystemFromTemplate Template=\"Response Surface\" -> rs",
                 });
 
-                // The DOE cell's command makes its context and model in the engine's stand-in (served by MiniCom), and
-                // stops where the model's design points table looks for its evaluation container.
+                // The correlation cell's context, model (the engine's default settings) and evaluation container are made;
+                // the response surface's DOE cell too, and its second cell is told its kind by a name the start does not
+                // give it.
                 Assert.Equal(1, failed);
-                Assert.Contains("error at line 2", output.ToString());
-                Assert.Contains("EvaluationContainer is null for Model DOEModel:", output.ToString());
+                Assert.Contains("/Parameters Correlation", output.ToString());
+                Assert.Contains("error at line 3", output.ToString());
+                Assert.Contains("unknown container type", output.ToString());
             }
             finally
             {
