@@ -198,6 +198,22 @@ namespace Melmedex.Host
 
         private bool exited;
 
+        /// <summary>The host closes: its add-ins are unloaded, the last loaded first.</summary>
+        public void UnloadAddins()
+        {
+            foreach (AddinBase addin in Enumerable.Reverse(Session.Addins.ToList()))
+            {
+                try
+                {
+                    AddinManager.UnloadAddinObject(addin);
+                }
+                catch (Exception e)
+                {
+                    output.WriteLine("error unloading add-in " + addin.GetType().FullName + ": " + Describe(e));
+                }
+            }
+        }
+
         private static string Describe(Exception e)
         {
             while (e is TargetInvocationException && e.InnerException != null) e = e.InnerException;
@@ -329,10 +345,13 @@ namespace Melmedex.Host
             UIManager.IsRunningInteractively = true;
             try
             {
+                // In the toolbox, the entry of that text is double-clicked.
+                Melmedex.UI.Views.ToolboxView toolbox = view as Melmedex.UI.Views.ToolboxView;
                 // The selection's menu shows: an entry an add-in adds to it while it shows runs as it is.
-                ContextMenuManager.Entity entry = manager.ShowContextMenu(view).Entities.FirstOrDefault(e => e.Operation != null && e.Name == Unquote(tokens[1]));
+                bool clicked = toolbox != null && toolbox.DoubleClickEntry(Unquote(tokens[1]));
+                ContextMenuManager.Entity entry = clicked ? null : manager.ShowContextMenu(view).Entities.FirstOrDefault(e => e.Operation != null && e.Name == Unquote(tokens[1]));
                 if (entry != null) manager.InvokeOperation(entry.Operation);
-                else
+                else if (!clicked)
                 {
                     // Found once the selection is set: of several operations of that name, the one the selection's menu shows.
                     Type operation = manager.FindOperation(Unquote(tokens[1]));

@@ -42,6 +42,7 @@ namespace Melmedex.Host
             runner.LoadAddins(Path.GetDirectoryName(typeof(Program).Assembly.Location));
             int failed = runner.Run(File.ReadAllLines(args[0]));
             runner.Exit();
+            runner.UnloadAddins();
             return failed;
         }
     }

@@ -110,6 +110,10 @@ namespace Melmedex.Tests.P088
             // The licence check stands behind the remote query too.
             Assert.False(services.GetDebugModeQuery());
             services.ReloadExtensionsCommand();
+            // A command of the project run by its name from there: its output comes back by name.
+            var outputs = services.ExecuteJournalCommand("Extensions.SynchronizeLog", new System.Collections.Generic.Dictionary<string, object>
+                { { "Action", SynchronizeAction.Get }, { "Status", LogStatus.Ok }, { "Message", "1000" } }, new System.Collections.Generic.List<string> { "Content" });
+            Assert.Contains("sent from another program", (string)outputs["Content"]);
         }
 
         [Fact]
@@ -124,6 +128,45 @@ namespace Melmedex.Tests.P088
             // Both need the ACT licence, which the licence check refuses: the menu does not offer them.
             Assert.Contains("error at line 5: gui \"Build Binary Extension...\"", text);
             Assert.Contains("error at line 6: gui \"Open App Builder\"", text);
+        }
+
+        [Fact]
+        public void AnExtensionIsBuiltInstalledAndUninstalled()
+        {
+            string folder = OpenProjectWithExtensions();
+            string built = Path.Combine(folder, "built"), installed = Path.Combine(folder, "installed");
+            Directory.CreateDirectory(built);
+            // The scripted extension is built as a binary one, installed into another folder and uninstalled there.
+            int failed = runner.Run(new[] { "Extensions.BuildBinaryExtension Id=\"Hello\" OutputFolder=\"" + built + "\" SecurityOption=0",
+                "Extensions.InstallExtension ExtensionFileName=\"" + Path.Combine(built, "Hello.wbex") + "\" InstallFolder=\"" + installed + "\"" });
+            Assert.True(failed == 0, output.ToString());
+            Assert.True(File.Exists(Path.Combine(installed, "Hello.wbex")));
+            failed = runner.Run(new[] { "Extensions.UninstallExtension Id=\"Hello\" Format=\"Binary\"", "Extensions.UninstallExtension Id=\"Hello\" Format=\"Binary\"" });
+            Assert.False(File.Exists(Path.Combine(installed, "Hello.wbex")));
+            Assert.Equal(1, failed);
+            Assert.Contains("Unable to find extension.", output.ToString());
+        }
+
+        [Fact]
+        public void ALoadedExtensionReloadedRunsItsChangedScript()
+        {
+            string folder = OpenProjectWithExtensions("Extensions.LoadExtension Id=\"Hello\"");
+            File.WriteAllText(Path.Combine(folder, "ACT", "extensions", "Hello", "main.py"), "greeting = 'Hello again'\n");
+            int failed = runner.Run(new[] { "Extensions.ReloadOneExtension Id=\"Hello\"" });
+            Assert.True(failed == 0, output.ToString());
+            var extension = ApplicationRepository.GetApplication("Project").ApplicationContext.Extensions.Single(e => e.Name == "Hello");
+            Assert.Equal("Hello again", (string)extension.ScriptScope.GetVariable("greeting"));
+            runner.Run(new[] { "Extensions.UnloadExtension Id=\"Hello\"" });
+        }
+
+        [Fact]
+        public void ThePreferenceFileOfACTIsWritten()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "p088-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            int failed = runner.Run(new[] { "Extensions.GenerateACTPreferenceFile ExportDirectory=\"" + folder + "\"" });
+            Assert.True(failed == 0, output.ToString());
+            Assert.Contains("ACT_DebugMode", File.ReadAllText(Path.Combine(folder, "ACTPreferences.xml")));
         }
 
         /// <summary>The Pipeline extension loaded and its system made from its workflow's task group, with its two cells.</summary>
@@ -191,6 +234,27 @@ namespace Melmedex.Tests.P088
             // The consumer's refresh retrieved the producer's transfer data through its connection; its callback summed 1,2,3.
             Assert.Contains("Value = 6", text);
             Assert.Contains("Data = {Numbers: [Numbers:ProducerTemplate#2/DynamicDataObject], GeneralTransfer: [GeneralTransfer:ProducerTemplate#2/transferData]}", text);
+        }
+
+        [Fact]
+        public void TheTransferDataIsRetrievedOnlyThroughAConnectionItGave()
+        {
+            string text = RunOnPipeline("ACT.SetTransferDataDictionary Entity=$transfer Value={Numbers: \"7,8\"}", "ACT.GetTransferDataValue TransferData=$transfer Key=Numbers");
+            Assert.Contains("Value = 7,8", text);
+            var context = runner.Session.CommandManager.RootContext;
+            var project = runner.Session.Project;
+            DataReference transfer = project.GetDataReferencesByType(project.GetContainers().Single(c => c.Name.StartsWith("ProducerTemplate")), "GeneralTransfer").Single();
+            // The generic connection (043 registers a command of the same name: it runs through 088's own invoker) gives a
+            // key that retrieves the entity; a key it did not give retrieves nothing.
+            Guid key = Melmedex.ACT.WorkBench.Schematic.Commands.AcquireGenericTransferDataConnectionCommand.InvokeAndWait(context, transfer, "Guid");
+            Func<Guid, DataReference> retrieve = k =>
+            {
+                var data = new Output<DataReference>();
+                context.InvokeAsync("ACT.RetrieveData", new ArgumentDictionary { { "Entity", transfer }, { "ConnectionKey", k }, { "Data", data } }).Wait();
+                return data.Get();
+            };
+            Assert.Equal(transfer, retrieve(key));
+            Assert.Null(retrieve(Guid.NewGuid()));
         }
 
         [Fact]
@@ -389,6 +453,16 @@ namespace Melmedex.Tests.P088
             Assert.Equal(1, project.GetProperty(model, "RefreshChanges"));
         }
 
+        [Fact]
+        public void ACallbackIsRunAsACommand()
+        {
+            OpenProjectWithExtensions();
+            var root = runner.Session.CommandManager.RootContext;
+            object ranIn = null;
+            root.InvokeAsync("ACT.ExecuteCallback", new ArgumentDictionary { { "Action", (Action)(() => ranIn = CurrentContext.AsCommandContext) } }).Wait();
+            Assert.NotNull(ranIn);
+        }
+
         /// <summary>The Pipeline extension's GUID: the wizard commands know an extension by it.</summary>
         private const string PipelineGuid = "5B0D7E3A-2C41-4F7B-8E61-0A9C3D2F7B14";
 
@@ -401,7 +475,7 @@ namespace Melmedex.Tests.P088
             try
             {
                 RunOnPipeline("Wizard.StartWizard ExtensionId=\"" + PipelineGuid + "\" WizardName=\"Setup\"", "Wizard.ActivateNextStep",
-                    "Wizard.ActivatePreviousStep", "Wizard.ExitCurrentWizard");
+                    "Wizard.ActivatePreviousStep", "Wizard.StopCurrentWizardOnExit", "Wizard.ExitCurrentWizard");
             }
             finally
             {
@@ -520,6 +594,33 @@ namespace Melmedex.Tests.P088
             finally
             {
                 Environment.SetEnvironmentVariable("MELMEDEX_USERDATA", null);
+            }
+        }
+
+        [Fact]
+        public void AWorkflowDesignedInTheBuilderIsPublishedFromItsToolbar()
+        {
+            string folder = OpenProjectWithExtensions();
+            var workspace = Melmedex.UI.Workspaces.Workspace.Default;
+            string layout = workspace.Layout;
+            Environment.SetEnvironmentVariable("MELMEDEX_USERDATA", folder);
+            try
+            {
+                // The toolbox opens the builder and adds its blocks; the builder's toolbar publishes them under the name typed.
+                int failed = runner.Run(new[] { "gui \"Define new workflow...\" view=Toolbox", "gui \"Add a task...\" view=Toolbox",
+                    "gui \"Add a task group...\" view=Toolbox", "gui \"Add a task...\" view=Toolbox",
+                    "gui \"Publish Workflow\" view=ACTWorkflowBuilder answer=\"Workflow Name=Designed;Publish\"" });
+                // No task before its group: the toolbox does not offer it.
+                Assert.Equal(1, failed);
+                Assert.Contains("error at line 2", output.ToString());
+                var builder = (Melmedex.ACT.WorkBench.Schematic.UI.WorkflowBuilderView)workspace.GetView("ACTWorkflowBuilder");
+                Assert.Equal(new[] { "New Task Group", "New Task" }, builder.GetWorkflowBlocks().Cast<Melmedex.ACT.WorkBench.Schematic.UI.WorkflowBuilderBlock>().Select(b => b.Text));
+                Assert.True(File.Exists(Path.Combine(folder, "ACT", "extensions", "Designed.xml")));
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("MELMEDEX_USERDATA", null);
+                workspace.Layout = layout;
             }
         }
 

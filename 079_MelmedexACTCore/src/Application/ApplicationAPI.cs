@@ -195,6 +195,8 @@ namespace Melmedex.ACT.Core.Application
             foreach (ExtensionAPI api in _extensionApis.Values)
                 api.CleanUp();
             _extensionApis.Clear();
+            // The renderer ends with the application: the browser program of its panels stops.
+            _uiRenderer?.Dispose();
         }
 
         /// <summary>

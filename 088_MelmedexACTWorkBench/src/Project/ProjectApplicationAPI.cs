@@ -85,6 +85,29 @@ namespace Melmedex.ACT.WorkBench.Project
             get { return ProjectControls.AsReadOnly(); }
         }
 
+        /// <summary>
+        /// Runs a command of the project by its name (Namespace.Name) with its arguments; each name
+        /// of vars receives the command's output of that name.
+        /// </summary>
+        public override void ExecuteCommand(string cmd, Dictionary<string, object> args, Dictionary<string, object> vars, bool record)
+        {
+            var session = Melmedex.Core.Framework.Session.Current;
+            Type type = session.CommandManager.FindCommandType(cmd);
+            var arguments = new Melmedex.Core.Commands.ArgumentDictionary();
+            if (args != null) foreach (var arg in args) arguments[arg.Key] = arg.Value;
+            var outputs = new Dictionary<string, Melmedex.Core.Commands.IOutput>();
+            foreach (string name in vars == null ? new List<string>() : vars.Keys.ToList())
+            {
+                var member = Melmedex.Core.Commands.CommandManager.GetParameters(type).First(m => m.Name == name);
+                var holder = (Melmedex.Core.Commands.IOutput)Activator.CreateInstance(member is System.Reflection.FieldInfo
+                    ? ((System.Reflection.FieldInfo)member).FieldType : ((System.Reflection.PropertyInfo)member).PropertyType);
+                arguments[name] = holder;
+                outputs[name] = holder;
+            }
+            InternalCurrentContext.InvokeAsync(cmd, arguments).Wait();
+            foreach (var output in outputs) vars[output.Key] = output.Value.Value;
+        }
+
         public override IObjectManager ObjectManager
         {
             get { return ObjectMgr; }

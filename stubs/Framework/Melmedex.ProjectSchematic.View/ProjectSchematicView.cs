@@ -9,6 +9,8 @@ namespace Melmedex.ProjectSchematic.View
         public ProjectSchematicView()
         {
             Images = new Dictionary<string, string> { { "busy", "busy" } };
+            // The schematic's control (the stand-in draws nothing), shown.
+            Control = new Melmedex.UI.Toolkit.UserControl();
         }
 
         public Dictionary<string, string> Images { get; private set; }

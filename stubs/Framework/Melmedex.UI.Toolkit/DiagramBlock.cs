@@ -6,7 +6,8 @@ namespace Melmedex.UI.Toolkit
     {
         public Diagram ParentDiagram { get; internal set; }
 
-        /// <summary>Drops the block's cached size so that it is measured again; the stand-in caches none.</summary>
-        private void MarkCachedSizeInavlid() { }
+        /// <summary>Drops the block's cached size so that it is measured again; the stand-in caches none. (Not private:
+        /// callers find it by reflection on the block's own class.)</summary>
+        internal void MarkCachedSizeInavlid() { }
     }
 }

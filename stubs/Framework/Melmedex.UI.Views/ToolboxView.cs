@@ -1,6 +1,7 @@
 // Stand-in of the host framework (see README): plain working replacement, written from its callers.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using Melmedex.UI.Toolkit;
 
 namespace Melmedex.UI.Views
@@ -8,8 +9,38 @@ namespace Melmedex.UI.Views
     /// <summary>The toolbox: the entries of the active toolbox models, by group.</summary>
     public partial class ToolboxView : View
     {
+        public ToolboxView(string name) : base(name) { }
+
         public Dictionary<string, bool> ExpandedGroups { get; } = new Dictionary<string, bool>();
 
         public void SetIsExpanded(string group, bool expanded) { ExpandedGroups[group] = expanded; }
+
+        /// <summary>
+        /// A double-click on the enabled entry of that text (the toolbox has the focus meanwhile): the active toolbox
+        /// model showing it (a class of the loaded assemblies marked [ToolboxModel], one for the workspace) runs it.
+        /// False where no active model shows such an entry.
+        /// </summary>
+        public bool DoubleClickEntry(string text)
+        {
+            Workspace.Focus(this);
+            try
+            {
+                foreach (Type type in AppDomain.CurrentDomain.GetAssemblies().Where(a => !a.IsDynamic).SelectMany(a => { try { return a.GetTypes(); } catch (System.Reflection.ReflectionTypeLoadException e) { return e.Types.Where(t => t != null).ToArray(); } })
+                    .Where(t => t.IsDefined(typeof(ToolboxModelAttribute), false) && typeof(IToolboxModel2).IsAssignableFrom(t)))
+                {
+                    var model = (IToolboxModel2)typeof(Workspaces.Workspace).GetMethod("GetCustomData", Type.EmptyTypes).MakeGenericMethod(type).Invoke(Workspace, null);
+                    if (!model.IsActive(this)) continue;
+                    IToolboxEntry entry = model.Entries.FirstOrDefault(e => e.Text == text && e.Enabled);
+                    if (entry == null) continue;
+                    model.OnEntryDoubleClicked(entry, this);
+                    return true;
+                }
+                return false;
+            }
+            finally
+            {
+                Workspace.Focus(null);
+            }
+        }
     }
 }

@@ -11,12 +11,12 @@ namespace Melmedex.UI.Views
     {
         private Workspace workspace;
 
-        /// <summary>The workspace the view is in; the host's schematic view is in the window's workspace.</summary>
+        /// <summary>The workspace the view is in; the host's schematic view, and a view not put in one yet, are in the window's workspace.</summary>
         public Workspace Workspace
         {
             get
             {
-                if (workspace == null && ReferenceEquals(this, UIManager.Instance.View)) workspace = Workspace.Default;
+                if (workspace == null) workspace = Workspace.Default;
                 return workspace;
             }
             set { workspace = value; }

@@ -27,6 +27,7 @@ namespace Melmedex.UI.Workspaces
             views["Property"] = new PropertyView { Workspace = this };
             // The project's files (012's "Import onto Schematic" runs on the file selected in it).
             views["Files"] = new View("Files") { Workspace = this };
+            views["Toolbox"] = new ToolboxView("Toolbox") { Workspace = this };
             CurrentTab = new TabContext("Schematic", null, this);
         }
 
@@ -35,7 +36,7 @@ namespace Melmedex.UI.Workspaces
 
         public string Layout { get; set; }
         public TabContext CurrentTab { get; set; }
-        public View ActiveView { get { return GetView(CurrentTab.AssociatedLayout == "Schematic" ? "ProjectSchematic" : "Data"); } }
+        public View ActiveView { get { return focused ?? GetView(CurrentTab.AssociatedLayout == "Schematic" ? "ProjectSchematic" : "Data"); } }
 
         public View GetView(string name) { return GetView(name, false); }
 

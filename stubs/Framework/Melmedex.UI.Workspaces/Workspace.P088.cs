@@ -12,6 +12,14 @@ namespace Melmedex.UI.Workspaces
 
         public PageManager PageManager { get; } = new PageManager();
 
+        private View focused;
+
+        /// <summary>The workspace's tabs.</summary>
+        internal Melmedex.UI.Toolkit.TabControl2 Tabs { get; } = new Melmedex.UI.Toolkit.TabControl2();
+
+        /// <summary>Gives the view the focus (it is the active view); null gives it back to the current tab's view.</summary>
+        public void Focus(View view) { focused = view; }
+
         /// <summary>Puts a view in a pane of the workspace: the view joins the workspace's views.</summary>
         public void AddViewToPane(Pane pane, View view)
         {
@@ -37,8 +45,17 @@ namespace Melmedex.UI.Workspaces
     {
         private Melmedex.UI.Toolkit.Tab2 tab;
 
-        /// <summary>The tab that shows the context.</summary>
-        public Melmedex.UI.Toolkit.Tab2 Tab { get { return tab ?? (tab = new Melmedex.UI.Toolkit.Tab2(Label ?? AssociatedLayout)); } }
+        /// <summary>The tab that shows the context, one of its workspace's tabs.</summary>
+        public Melmedex.UI.Toolkit.Tab2 Tab
+        {
+            get
+            {
+                if (tab != null) return tab;
+                tab = new Melmedex.UI.Toolkit.Tab2(Label ?? AssociatedLayout) { ParentTabControl = Workspace.Tabs };
+                Workspace.Tabs.Tabs.Add(tab);
+                return tab;
+            }
+        }
     }
 
     /// <summary>The pages of a workspace and their toolbox pane.</summary>

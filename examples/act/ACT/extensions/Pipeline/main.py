@@ -10,6 +10,10 @@ def reset(task):
     task.Properties["Made"].Value = ""
     task.TransferData.Clear()
 
+def report(task, report):
+    # The project's report shows the numbers made.
+    report.AddReportText("Numbers").Text = "Made: " + task.Properties["Made"].Value
+
 def consume(task):
     # The sum of the numbers the source tasks made.
     total = 0
