@@ -140,11 +140,14 @@ namespace Melmedex.ACT.Core
         }
 
         /// <summary>
-        /// Reads a binary extension file into a definition, which is not added; null when the
-        /// file is no binary extension.
+        /// Reads an extension file (binary, or a scripted extension's XML) into a definition, which is
+        /// not added; null when the file is no extension.
         /// </summary>
         public IExtensionDefinition ReadExtensionFile(string filename)
         {
+            // A scripted extension's XML file (one a packed extension holds) is read as the scripted folders' are.
+            if (Path.GetExtension(filename).ToLowerInvariant() != ".wbex")
+                return ReadScriptedExtension(filename);
             try
             {
                 using (var zip = new ZipFile(filename))

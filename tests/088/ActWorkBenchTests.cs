@@ -606,16 +606,20 @@ namespace Melmedex.Tests.P088
             Environment.SetEnvironmentVariable("MELMEDEX_USERDATA", folder);
             try
             {
-                // The toolbox opens the builder and adds its blocks; the builder's toolbar publishes them under the name typed.
+                // The toolbox opens the builder and adds its blocks.
                 int failed = runner.Run(new[] { "gui \"Define new workflow...\" view=Toolbox", "gui \"Add a task...\" view=Toolbox",
-                    "gui \"Add a task group...\" view=Toolbox", "gui \"Add a task...\" view=Toolbox",
-                    "gui \"Publish Workflow\" view=ACTWorkflowBuilder answer=\"Workflow Name=Designed;Publish\"" });
+                    "gui \"Add a task group...\" view=Toolbox", "gui \"Add a task...\" view=Toolbox" });
                 // No task before its group: the toolbox does not offer it.
                 Assert.Equal(1, failed);
                 Assert.Contains("error at line 2", output.ToString());
                 var builder = (Melmedex.ACT.WorkBench.Schematic.UI.WorkflowBuilderView)workspace.GetView("ACTWorkflowBuilder");
-                Assert.Equal(new[] { "New Task Group", "New Task" }, builder.GetWorkflowBlocks().Cast<Melmedex.ACT.WorkBench.Schematic.UI.WorkflowBuilderBlock>().Select(b => b.Text));
-                Assert.True(File.Exists(Path.Combine(folder, "ACT", "extensions", "Designed.xml")));
+                var blocks = builder.GetWorkflowBlocks().Cast<Melmedex.ACT.WorkBench.Schematic.UI.WorkflowBuilderBlock>().ToList();
+                Assert.Equal(new[] { "New Task Group", "New Task" }, blocks.Select(b => b.Text));
+                // The task's program, as the properties view sets it; the builder's toolbar publishes the blocks under the name typed.
+                blocks[1].SetProperty("Application Path", Path.Combine(folder, "tools", "link.exe"));
+                failed = runner.Run(new[] { "gui \"Publish Workflow\" view=ACTWorkflowBuilder answer=\"Workflow Name=Designed;Publish\"" });
+                Assert.True(failed == 0, output.ToString());
+                Assert.True(File.Exists(Path.Combine(folder, "ACT", "extensions", "Designed.xml")), output.ToString());
             }
             finally
             {
