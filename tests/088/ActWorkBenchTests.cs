@@ -258,6 +258,16 @@ namespace Melmedex.Tests.P088
         }
 
         [Fact]
+        public void TheReportOfATaskIsWhatItsCallbackWrites()
+        {
+            RunOnPipeline("Schematic.UpdateComponent Component=$producerCell");
+            var report = new Melmedex.ReportUtility.Interop.Report(Path.Combine(Path.GetTempPath(), "p088-report.html"));
+            var container = runner.Session.Project.GetContainers().Single(c => c.Name.StartsWith("ProducerTemplate"));
+            runner.Session.CommandManager.RootContext.InvokeAsync("ACT.CreateComponentReportContent", new ArgumentDictionary { { "Container", container }, { "ReportObject", report } }).Wait();
+            Assert.Contains("Made: 1,2,3", report.GenerateReportXml());
+        }
+
+        [Fact]
         public void TransferDataSetByCommandIsWhatTheTaskHandsOn()
         {
             string text = RunOnPipeline("ACT.SetTransferDataValue Entity=$transfer PropertyName=Numbers Value=\"4,5\"",

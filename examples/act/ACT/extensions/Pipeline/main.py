@@ -10,10 +10,6 @@ def reset(task):
     task.Properties["Made"].Value = ""
     task.TransferData.Clear()
 
-def edit(task):
-    # The task's Edit... (its cell's menu) marks what it made.
-    task.Properties["Made"].Value = "edited"
-
 def report(task, report):
     # The project's report shows the numbers made.
     report.AddReportText("Numbers").Text = "Made: " + task.Properties["Made"].Value
