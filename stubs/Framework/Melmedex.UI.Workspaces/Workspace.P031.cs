@@ -22,7 +22,7 @@ namespace Melmedex.UI.Workspaces
         private readonly System.Collections.Generic.List<string> workpageMadeViews = new System.Collections.Generic.List<string>();
 
         /// <summary>Makes the views the workpage lists that the workspace lacks, as the host does when it shows the
-        /// workpage: a view class registered under the name, the toolbox, or a plain view of that name.</summary>
+        /// workpage: a view class registered under the name, or a plain view of that name (the toolbox stands from the start).</summary>
         private void AddWorkpageViews(string workpage)
         {
             System.Collections.Generic.List<string> names;
@@ -31,8 +31,7 @@ namespace Melmedex.UI.Workspaces
             {
                 if (GetView(name, true) != null) continue;
                 System.Type type = Melmedex.UI.Views.ViewRegistry.Find(name);
-                RegisterView(name, type != null ? (Melmedex.UI.Views.View)System.Activator.CreateInstance(type, name)
-                    : name == "Toolbox" ? new Melmedex.UI.Views.ToolboxView() : new Melmedex.UI.Views.View(name));
+                RegisterView(name, type != null ? (Melmedex.UI.Views.View)System.Activator.CreateInstance(type, name) : new Melmedex.UI.Views.View(name));
                 workpageMadeViews.Add(name);
             }
         }
