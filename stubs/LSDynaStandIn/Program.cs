@@ -24,6 +24,8 @@ namespace LSDynaStandIn
 
         public static int Main(string[] args)
         {
+            // The start, less the coarseness of the file system's clock that stamps the files written after it.
+            DateTime start = DateTime.UtcNow.AddMilliseconds(-50);
             string program = args.Length > 0 ? args[0] : "lsdyna_sp";
             if (program.StartsWith("l2a"))
                 return L2a(args.Length > 1 ? args[1] : "binout0000");
@@ -64,9 +66,13 @@ namespace LSDynaStandIn
                     return 1;
                 }
                 say(string.Format(Inv, " input of {0}: {1} nodes, {2} solid elements, {3} parts", deck, model.Nodes.Count, model.Solids.Count, model.Parts.Count));
-                // A run lasts three seconds at least, longer than the editor's default interval (2.5 s) between two
-                // looks at the message file and the program's output, so they are followed as a real run's are.
+                // A run lasts three seconds at least, longer than the editor's interval (2 s) between two looks at the
+                // message file and the program's output, and, as a real run lasts minutes, until the editor follows its
+                // output (a "solve.out" of this run in its folder that holds it; half a minute at most): on a loaded
+                // machine the editor's threads that follow it may start late.
                 System.Threading.Thread.Sleep(3000);
+                for (int waited = 0; waited < 30000 && !Followed(start); waited += 100)
+                    System.Threading.Thread.Sleep(100);
                 int done = times.Count;
                 times.AddRange(model.StateTimes(done > 0 ? times.Last() : 0.0).Skip(done > 0 ? 1 : 0));
                 double step = times.Count > 1 ? times[1] - times[0] : model.EndTime;
@@ -108,6 +114,12 @@ namespace LSDynaStandIn
             if (ascii != null)
                 ascii.Close();
             return 0;
+        }
+
+        private static bool Followed(DateTime start)
+        {
+            var solveOut = new FileInfo("solve.out");
+            return solveOut.Exists && solveOut.LastWriteTimeUtc >= start && solveOut.Length > 0;
         }
 
         private static string[] Lines(string path)

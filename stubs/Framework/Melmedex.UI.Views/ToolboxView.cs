@@ -15,32 +15,31 @@ namespace Melmedex.UI.Views
 
         public void SetIsExpanded(string group, bool expanded) { ExpandedGroups[group] = expanded; }
 
-        /// <summary>The entries the toolbox shows: those of the workspace's active toolbox models (the classes marked
-        /// [ToolboxModel], one a workspace).</summary>
+        /// <summary>The workspace's toolbox models: those of the classes of the loaded assemblies marked
+        /// [ToolboxModel], one a workspace.</summary>
+        private IEnumerable<object> Models()
+        {
+            var getModel = typeof(Melmedex.UI.Workspaces.Workspace).GetMethod("GetCustomData", Type.EmptyTypes);
+            foreach (System.Reflection.Assembly assembly in AppDomain.CurrentDomain.GetAssemblies().Where(a => !a.IsDynamic))
+            {
+                Type[] types;
+                try { types = assembly.GetTypes(); }
+                catch (System.Reflection.ReflectionTypeLoadException e) { types = Array.FindAll(e.Types, t => t != null); }
+                foreach (Type type in types)
+                    if (type.IsDefined(typeof(ToolboxModelAttribute), false))
+                        yield return getModel.MakeGenericMethod(type).Invoke(Workspace, null);
+            }
+        }
+
+        /// <summary>The entries the toolbox shows: those of the workspace's active toolbox models.</summary>
         public IEnumerable<IToolboxEntry> Entries
         {
-            get
-            {
-                var getModel = typeof(Melmedex.UI.Workspaces.Workspace).GetMethod("GetCustomData", Type.EmptyTypes);
-                foreach (System.Reflection.Assembly assembly in AppDomain.CurrentDomain.GetAssemblies())
-                {
-                    Type[] types;
-                    try { types = assembly.GetTypes(); }
-                    catch (System.Reflection.ReflectionTypeLoadException e) { types = Array.FindAll(e.Types, t => t != null); }
-                    foreach (Type type in types)
-                    {
-                        if (!type.IsDefined(typeof(ToolboxModelAttribute), false)) continue;
-                        IToolboxModel model = getModel.MakeGenericMethod(type).Invoke(Workspace, null) as IToolboxModel;
-                        if (model != null && model.IsActive(this) && model.Entries != null)
-                            foreach (IToolboxEntry entry in model.Entries) yield return entry;
-                    }
-                }
-            }
+            get { return Models().OfType<IToolboxModel>().Where(m => m.IsActive(this) && m.Entries != null).SelectMany(m => m.Entries); }
         }
 
         /// <summary>
         /// A double-click on the enabled entry of that text (the toolbox has the focus meanwhile): the active toolbox
-        /// model showing it (a class of the loaded assemblies marked [ToolboxModel], one for the workspace) runs it.
+        /// model showing it runs it.
         /// False where no active model shows such an entry.
         /// </summary>
         public bool DoubleClickEntry(string text)
@@ -48,10 +47,8 @@ namespace Melmedex.UI.Views
             Workspace.Focus(this);
             try
             {
-                foreach (Type type in AppDomain.CurrentDomain.GetAssemblies().Where(a => !a.IsDynamic).SelectMany(a => { try { return a.GetTypes(); } catch (System.Reflection.ReflectionTypeLoadException e) { return e.Types.Where(t => t != null).ToArray(); } })
-                    .Where(t => t.IsDefined(typeof(ToolboxModelAttribute), false) && typeof(IToolboxModel2).IsAssignableFrom(t)))
+                foreach (IToolboxModel2 model in Models().OfType<IToolboxModel2>())
                 {
-                    var model = (IToolboxModel2)typeof(Workspaces.Workspace).GetMethod("GetCustomData", Type.EmptyTypes).MakeGenericMethod(type).Invoke(Workspace, null);
                     if (!model.IsActive(this)) continue;
                     IToolboxEntry entry = model.Entries.FirstOrDefault(e => e.Text == text && e.Enabled);
                     if (entry == null) continue;
