@@ -14,6 +14,10 @@ def report(task, report):
     # The project's report shows the numbers made.
     report.AddReportText("Numbers").Text = "Made: " + task.Properties["Made"].Value
 
+def edit(task):
+    # The task's Edit... (its cell's menu): the task is set to make twice as many numbers.
+    task.Properties["Count"].Value = 2 * task.Properties["Count"].Value
+
 def consume(task):
     # The sum of the numbers the source tasks made.
     total = 0
