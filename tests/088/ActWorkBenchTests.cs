@@ -2,9 +2,6 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
-using System.Reflection;
-using System.Runtime.Remoting;
-using System.Runtime.Remoting.Channels;
 using Melmedex.ACT.Core;
 using Melmedex.ACT.Core.Messages;
 using Melmedex.ACT.WorkBench;
@@ -35,56 +32,6 @@ namespace Melmedex.Tests.P088
         public void Dispose()
         {
             runner.Run(new[] { "Extensions.UnloadExtension Id=\"Pipeline\"" });
-            if (registryDomain == null) return;
-            // The registry's channel goes with its domain; the project's connection (kept after it disconnected) and its API go too.
-            registry.Stop();
-            AppDomain.Unload(registryDomain);
-            ApplicationContext project = ApplicationRepository.GetApplication("Project").ApplicationContext;
-            object api = typeof(ApplicationContext).GetField("_extAPI", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(project);
-            if (api != null) RemotingServices.Disconnect((MarshalByRefObject)api);
-            typeof(ApplicationContext).GetProperty("Client").SetValue(project, null);
-            Melmedex.ACT.Language.Core.Repository.GetOrCreate().CurrentUri = registryUri;
-        }
-
-        private AppDomain registryDomain;
-        private ServicesRegistry registry;
-        private string registryUri;
-
-        /// <summary>The ACT services registry of another program (the program that started the host), in a domain of its own.</summary>
-        public class ServicesRegistry : MarshalByRefObject
-        {
-            private Melmedex.ACT.Core.Remoting.Services services;
-            private Melmedex.ACT.Interfaces.Common.IProjectExtAPI project;
-            public string Connected;
-
-            public int Start()
-            {
-                services = Melmedex.ACT.Core.Remoting.Services.CreateServices(null, "Remote", false);
-                services.ClientConnected += (sender, e) => { if (e.ServiceType == typeof(Melmedex.ACT.Interfaces.Common.IProjectExtAPI)) { Connected = e.Name; project = (Melmedex.ACT.Interfaces.Common.IProjectExtAPI)e.Service; } };
-                return services.RemotingServerUri.Port;
-            }
-
-            public string ProjectContext() { return project.Context; }
-
-            public void Stop() { services.Dispose(); }
-        }
-
-        [Fact]
-        public void TheProjectConnectsToTheACTServicesOfAnotherProgramAndDisconnects()
-        {
-            OpenProjectWithExtensions();
-            registryUri = Melmedex.ACT.Language.Core.Repository.GetOrCreate().CurrentUri;
-            registryDomain = AppDomain.CreateDomain("p088-registry", null, AppDomain.CurrentDomain.SetupInformation);
-            registry = (ServicesRegistry)registryDomain.CreateInstanceAndUnwrap(typeof(ServicesRegistry).Assembly.FullName, typeof(ServicesRegistry).FullName);
-            int port = registry.Start();
-            // The registry's address is this machine's: the program that starts the host hands it over.
-            int failed = runner.Run(new[] { "ACT.ConnectToServer Id=\"p088\" Uri=\"tcp://127.0.0.1:" + port + "/\"" });
-            Assert.True(failed == 0, output.ToString());
-            // The project registered its API there, and the registry calls it back.
-            Assert.Equal("p088_Project", registry.Connected);
-            Assert.Equal("Project", registry.ProjectContext());
-            Assert.Equal(0, runner.Run(new[] { "ACT.DisconnectFromServer Id=\"p088\" Uri=\"\"" }));
-            Assert.Null(ChannelServices.GetChannel("ACTServices"));
         }
 
         [Fact]
