@@ -494,9 +494,10 @@ namespace Melmedex.ICEngine
         {
             foreach (DataReference component in components)
             {
+                string name = (string)GetEntityPropertyQuery.InvokeAndWait(context, component, "DisplayName");
                 // An exact name match is used so that "ICE Solver Setup" is not treated as the ICE
                 // component.
-                if (component.Name.Equals("ICE"))
+                if (name.Equals("ICE"))
                 {
                     DataContainerReference iceCont = GetContainerForComponentQuery.InvokeAndWait(context, component);
                     DataReference dataRef;
@@ -506,7 +507,7 @@ namespace Melmedex.ICEngine
                     }
                     dataRef.EntityModified += new EventHandler<EntityModifiedEventArgs>(this.iceRef_EntityModified);
                 }
-                if (component.Name.Contains("Geometry"))
+                if (name.Contains("Geometry"))
                 {
                     DataContainerReference geomCont = GetContainerForComponentQuery.InvokeAndWait(context, component);
                     DataReference dataRef;
@@ -516,7 +517,7 @@ namespace Melmedex.ICEngine
                     }
                     dataRef.EntityModified += new EventHandler<EntityModifiedEventArgs>(this.geomRef_EntityModified);
                 }
-                if (component.Name.Contains("Results"))
+                if (name.Contains("Results"))
                 {
                     DataContainerReference resultsCont = GetContainerForComponentQuery.InvokeAndWait(context, component);
                     DataReference dataRef;
@@ -538,7 +539,8 @@ namespace Melmedex.ICEngine
         {
             foreach (DataReference component in components)
             {
-                if (component.Name.Contains("Geometry"))
+                string name = (string)GetEntityPropertyQuery.InvokeAndWait(context, component, "DisplayName");
+                if (name.Contains("Geometry"))
                 {
                     DataContainerReference geomCont = GetContainerForComponentQuery.InvokeAndWait(context, component);
                     DataReference geomRef;
@@ -550,7 +552,7 @@ namespace Melmedex.ICEngine
                 }
                 // This excludes "ICE Solver Setup" so that only the solver "Setup" component gets
                 // launcher defaults.
-                if (component.Name.Contains("Setup") && !component.Name.Contains("ICE"))
+                if (name.Contains("Setup") && !name.Contains("ICE"))
                 {
                     DataContainerReference setupCont = GetContainerForComponentQuery.InvokeAndWait(context, component);
                     DataReference setupRef;
@@ -560,7 +562,7 @@ namespace Melmedex.ICEngine
                     }
                     this.ResetICEngineSetupProperties(setupRef, context);
                 }
-                if (component.Name.Contains("Results"))
+                if (name.Contains("Results"))
                 {
                     DataContainerReference resultsCont = GetContainerForComponentQuery.InvokeAndWait(context, component);
                     DataReference resultsRef;

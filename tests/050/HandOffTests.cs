@@ -53,5 +53,25 @@ namespace Melmedex.Tests.P050
             context.InvokeMethodAndWait(entity, "RetrieveData", new ArgumentDictionary { { "Entity", entity }, { "ConnectionKey", Guid.NewGuid() }, { "Data", data } });
             Assert.Null(data.Get());
         }
+    
+
+        [Fact]
+        public void DeletingTheCouplingOfTheIceSolverSetupToItsMeshEndsTheMeshAsItsSource()
+        {
+            var output = new StringWriter();
+            JournalRunner runner = HostRun.Start(output);
+            Assert.True(runner.Run(new[]
+            {
+                "Schematic.CreateSystemFromTemplate Template=\"ICEComponentSystemTemplateForte\" -> sys",
+                "Schematic.GetContainer System=$sys ComponentName=\"ICE Solver Setup\" -> setup",
+                "Schematic.GetContainer System=$sys ComponentName=\"Mesh\" -> mesh",
+                "Schematic.GetSourcesForContainer Container=$setup",
+                "ICEngine.DeleteCoupling CouplingServerContainer=$mesh CouplingClientContainer=$setup",
+                "Schematic.GetSourcesForContainer Container=$setup",
+            }) == 0, output.ToString());
+            string[] sources = output.ToString().Split('\n').Where(l => l.Trim().StartsWith("Sources = ")).ToArray();
+            Assert.Contains("SimulationMeshingModelCellTemplate#", sources[0]);
+            Assert.DoesNotContain("SimulationMeshingModelCellTemplate#", sources[1]);
+        }
     }
 }

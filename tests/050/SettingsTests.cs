@@ -69,5 +69,52 @@ namespace Melmedex.Tests.P050
             Assert.Equal(new[] { "valve angle", "valve lift" }, (List<string>)project.GetProperty(setup, "Profiles"));
             Assert.Equal(new[] { 0.1, 0.2, 0.3 }, ((Dictionary<string, List<double>>)project.GetProperty(setup, "ProfileData"))["valve lift"]);
         }
+    
+
+        [Fact]
+        public void RemovingAProfileFileDeletesItsCopyInTheIceFolderAndDropsTheProfilesListedWithoutAFile()
+        {
+            string first = Path.Combine(Path.GetDirectoryName(SolverSettingsFile()), "valve.prof");
+            File.WriteAllLines(first, new[] { "((valve transient 3 0)", "(angle", "0 10 20", ")", "(lift", "0.1 0.2 0.3", "))" });
+            var output = new StringWriter();
+            JournalRunner runner = HostRun.Start(output);
+            Assert.True(runner.Run(new[]
+            {
+                "Schematic.CreateSystemFromTemplate Template=\"ICEComponentSystemTemplateForte\" -> sys",
+                "Schematic.GetContainer System=$sys ComponentName=\"ICE Solver Setup\" -> setup",
+                "ICEngine.ICECopyFile contRef=$setup iFilePath=\"" + first + "\"",
+                "ICEngine.ICEReadProfileFile contRef=$setup filepath=\"" + first + "\" option=0",
+                "ICEngine.ICERemoveProfileFile contRef=$setup filename=\"valve.prof\" option=0",
+            }) == 0, output.ToString());
+
+            Project project = runner.Session.Project;
+            DataReference setup = project.GetContainers().SelectMany(c => project.GetDataReferencesByType(c, "ICESetupData")).First();
+            Assert.Empty((List<string>)project.GetProperty(setup, "Profiles"));
+            Assert.False(File.Exists(Path.Combine(project.FileManager.GetAddinDirectoryPath(project.FileManager.DesignPointWorkDirectoryName, "SYS", "ICE", true), "valve.prof")));
+            Assert.True(File.Exists(first));
+        }
+
+        [Fact]
+        public void DefaultTimeStepsRefineTheValveEventsAndEachInjectionIntoTheTimeStepProfile()
+        {
+            var output = new StringWriter();
+            JournalRunner runner = HostRun.Start(output);
+            Assert.True(runner.Run(new[]
+            {
+                "Schematic.CreateSystemFromTemplate Template=\"ICEComponentSystemTemplateForte\" -> sys",
+                "Schematic.GetContainer System=$sys ComponentName=\"ICE Solver Setup\" -> setup",
+                "ICEngine.ICECopyFile contRef=$setup iFilePath=\"" + SolverSettingsFile() + "\"",
+                "ICEngine.ICESetDefaultTimeSteps contRef=$setup nameToInjectionDescpt={inj-1: \"Start CA=700;End CA=710;\"}",
+            }) == 0, output.ToString());
+
+            Project project = runner.Session.Project;
+            DataReference setup = project.GetContainers().SelectMany(c => project.GetDataReferencesByType(c, "ICESetupData")).First();
+            var events = (Dictionary<string, List<double>>)project.GetProperty(setup, "TimeStepEvents");
+            Assert.Equal(new[] { 700, 10, 0.05 }, events["inj-1-unsteady-ca"]);
+            var profile = (Dictionary<string, List<double>>)project.GetProperty(setup, "ProfileData");
+            Assert.Equal(0.05, profile["TIMESTEP Size"][profile["TIMESTEP Angle"].IndexOf(700)]);
+            Assert.Equal(0.25, profile["TIMESTEP Size"][profile["TIMESTEP Angle"].IndexOf(710)]);
+            Assert.True(events.Count > 1, output.ToString());
+        }
     }
 }
