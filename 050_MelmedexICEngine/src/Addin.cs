@@ -494,10 +494,9 @@ namespace Melmedex.ICEngine
         {
             foreach (DataReference component in components)
             {
-                string name = (string)GetEntityPropertyQuery.InvokeAndWait(context, component, "DisplayName");
                 // An exact name match is used so that "ICE Solver Setup" is not treated as the ICE
                 // component.
-                if (name.Equals("ICE"))
+                if (component.Name.Equals("ICE"))
                 {
                     DataContainerReference iceCont = GetContainerForComponentQuery.InvokeAndWait(context, component);
                     DataReference dataRef;
@@ -507,7 +506,7 @@ namespace Melmedex.ICEngine
                     }
                     dataRef.EntityModified += new EventHandler<EntityModifiedEventArgs>(this.iceRef_EntityModified);
                 }
-                if (name.Contains("Geometry"))
+                if (component.Name.Contains("Geometry"))
                 {
                     DataContainerReference geomCont = GetContainerForComponentQuery.InvokeAndWait(context, component);
                     DataReference dataRef;
@@ -517,7 +516,7 @@ namespace Melmedex.ICEngine
                     }
                     dataRef.EntityModified += new EventHandler<EntityModifiedEventArgs>(this.geomRef_EntityModified);
                 }
-                if (name.Contains("Results"))
+                if (component.Name.Contains("Results"))
                 {
                     DataContainerReference resultsCont = GetContainerForComponentQuery.InvokeAndWait(context, component);
                     DataReference dataRef;
@@ -539,8 +538,7 @@ namespace Melmedex.ICEngine
         {
             foreach (DataReference component in components)
             {
-                string name = (string)GetEntityPropertyQuery.InvokeAndWait(context, component, "DisplayName");
-                if (name.Contains("Geometry"))
+                if (component.Name.Contains("Geometry"))
                 {
                     DataContainerReference geomCont = GetContainerForComponentQuery.InvokeAndWait(context, component);
                     DataReference geomRef;
@@ -552,7 +550,7 @@ namespace Melmedex.ICEngine
                 }
                 // This excludes "ICE Solver Setup" so that only the solver "Setup" component gets
                 // launcher defaults.
-                if (name.Contains("Setup") && !name.Contains("ICE"))
+                if (component.Name.Contains("Setup") && !component.Name.Contains("ICE"))
                 {
                     DataContainerReference setupCont = GetContainerForComponentQuery.InvokeAndWait(context, component);
                     DataReference setupRef;
@@ -562,7 +560,7 @@ namespace Melmedex.ICEngine
                     }
                     this.ResetICEngineSetupProperties(setupRef, context);
                 }
-                if (name.Contains("Results"))
+                if (component.Name.Contains("Results"))
                 {
                     DataContainerReference resultsCont = GetContainerForComponentQuery.InvokeAndWait(context, component);
                     DataReference resultsRef;

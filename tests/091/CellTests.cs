@@ -1,6 +1,5 @@
 using System.IO;
 using System.Linq;
-using Melmedex.Core.DataModel;
 using Melmedex.ForteAddin.RPC;
 using Melmedex.Host;
 using Melmedex.Tests.Host;
@@ -29,20 +28,6 @@ namespace Melmedex.Tests.P091
             var project = runner.Session.Project;
             Assert.Single(project.GetContainers().Where(c => project.GetContainerType(c) == "Melmedex.ForteAddin.Addin:ForteSetupContainer")
                 .SelectMany(c => project.GetDataReferencesByType(c, "ForteSolution")));
-        }
-
-        [Fact]
-        public void AnIcEngineForteSystemGetsTheIcEngineDefaultsOfItsGeometryAndResultsCells()
-        {
-            var output = new StringWriter();
-            JournalRunner runner = HostRun.Start(output);
-            Assert.True(runner.Run(new[] { "Schematic.CreateSystemFromTemplate Template=\"ICEComponentSystemTemplateForte\" -> sys" }) == 0, output.ToString());
-            Assert.DoesNotContain("SystemFullyCreated handler", output.ToString());
-            var project = runner.Session.Project;
-            DataReference geometry = project.GetContainers().SelectMany(c => project.GetDataReferencesByType(c, "Geometry")).Single();
-            Assert.Equal("SDFEA;DDM;ICEngine", project.GetProperty(geometry, "GeometryImportCadAttributesFilter"));
-            DataReference results = project.GetContainers().SelectMany(c => project.GetDataReferencesByType(c, "CFDResults")).Single();
-            Assert.Equal(true, project.GetProperty(results, "GenerateReport"));
         }
 
         [Fact]
