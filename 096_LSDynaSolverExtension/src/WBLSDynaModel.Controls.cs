@@ -113,8 +113,10 @@ namespace LSDynaSolverExtension
 
         protected void WriteControlDamping(StreamWriter file)
         {
-            // Global mass damping only when the solver asks for it.
-            double damping = SolverNumber(Solver, "Damping Controls", "Global Damping Coefficient", 0);
+            // Global mass damping only when the solver asks for it (its controller shows the magnitude then).
+            if (SolverSetting(Solver, "Damping Controls", "Global Damping") != ID_YesPropertyValue)
+                return;
+            double damping = SolverNumber(Solver, "Damping Controls", "Magnitude", 0);
             if (damping > 0)
                 file.Write(new KWDamping.DampingGlobal { valdmp = damping });
         }

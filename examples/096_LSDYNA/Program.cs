@@ -92,6 +92,14 @@ internal static class Program
         var solverType = (SimProperty)((ISimPropertyGroup)solver.Properties.GetByName("Solver Controls")).Properties.GetByName("Solver Type");
         solverType.OnActivateProperty(true, 0, 0, 0, 0);
         Console.WriteLine("Solver types: {0}", string.Join(", ", solverType.Options));
+        // Global damping on, its magnitude (shown then) written as *DAMPING_GLOBAL.
+        var dampingControls = (ISimPropertyGroup)solver.Properties.GetByName("Damping Controls");
+        var damping = (SimProperty)dampingControls.Properties.GetByName("Global Damping");
+        damping.OnActivateProperty(true, 0, 0, 0, 0);
+        damping.Value = "Yes";
+        damping.Validate();
+        dampingControls.Properties.GetByName("Magnitude").Value = 0.05;
+        Console.WriteLine("Global damping: {0}; magnitude shown: {1}", string.Join(", ", damping.Options), dampingControls.Properties.GetByName("Magnitude").Visible);
 
         // The output controls: the results at 10 equally spaced points, the value shown once that is chosen.
         var outputControls = (ISimPropertyGroup)solver.Properties.GetByName("Output Controls");

@@ -92,6 +92,37 @@ namespace Melmedex.Tests.P096
         }
 
         [Fact]
+        public void GlobalDampingShowsItsMagnitudeOnlyWhenOnAndIsWrittenInTheDeckThen()
+        {
+            using (var model = new LSDynaModel())
+            {
+                var group = (ISimPropertyGroup)model.Solver.Properties.GetByName("Damping Controls");
+                var damping = (SimProperty)group.Properties.GetByName("Global Damping");
+                var magnitude = group.Properties.GetByName("Magnitude");
+
+                damping.OnActivateProperty(true, 0, 0, 0, 0);
+                Assert.Equal(new[] { "No", "Yes" }, damping.Options);
+                damping.Value = "Yes";
+                damping.Validate();
+                Assert.True(magnitude.Visible);
+                Assert.False(magnitude.ReadOnly);
+                magnitude.Value = 0.05;
+                model.Solver.OnBeforeSolve();
+                string[] deck = File.ReadAllLines(Path.Combine(model.WorkingDir, "input.k"));
+                int card = System.Array.IndexOf(deck, "*DAMPING_GLOBAL");
+                Assert.Equal(0.05, double.Parse(deck[card + 2].Split(new[] { ' ' }, System.StringSplitOptions.RemoveEmptyEntries)[1], System.Globalization.CultureInfo.InvariantCulture));
+
+                // Off, the magnitude is hidden and kept, and no card is written.
+                damping.Value = "No";
+                damping.Validate();
+                Assert.False(magnitude.Visible);
+                Assert.True(magnitude.ReadOnly);
+                model.Solver.OnBeforeSolve();
+                Assert.DoesNotContain("*DAMPING_GLOBAL", File.ReadAllLines(Path.Combine(model.WorkingDir, "input.k")));
+            }
+        }
+
+        [Fact]
         public void TheResultsAreWrittenAndReadBackAtTheEquallySpacedPointsChosenWithTheStressesAndStrainsAskedFor()
         {
             using (var model = new LSDynaModel())
