@@ -153,7 +153,8 @@ namespace LSDynaSolverExtension
         {
             file.Write(new KWDyna.ControlThermalTimeStep
             {
-                ts = SolverSetting(Solver, "Thermal Step Controls", "Time Step") == ID_Fixed ? 0 : 1,
+                // A variable step unless automatic time stepping is off (its controller's No).
+                ts = SolverSetting(Solver, "Thermal Step Controls", "Automatic Time Stepping") == ID_NoPropertyValue ? 0 : 1,
                 tip = 0.5,
                 its = SolverNumber(Solver, "Thermal Step Controls", "Initial Time Step", 0),
                 tmin = SolverNumber(Solver, "Thermal Step Controls", "Minimum Time Step", 0),

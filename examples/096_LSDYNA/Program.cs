@@ -100,6 +100,13 @@ internal static class Program
         damping.Validate();
         dampingControls.Properties.GetByName("Magnitude").Value = 0.05;
         Console.WriteLine("Global damping: {0}; magnitude shown: {1}", string.Join(", ", damping.Options), dampingControls.Properties.GetByName("Magnitude").Visible);
+        // The thermal steps (written for a thermal model only): a fixed step, its bounds read-only then.
+        var thermalSteps = (ISimPropertyGroup)solver.Properties.GetByName("Thermal Step Controls");
+        var automaticStepping = (SimProperty)thermalSteps.Properties.GetByName("Automatic Time Stepping");
+        automaticStepping.OnActivateProperty(true, 0, 0, 0, 0);
+        automaticStepping.Value = "No";
+        automaticStepping.Validate();
+        Console.WriteLine("Thermal automatic time stepping: {0}; maximum step read-only: {1}", string.Join(", ", automaticStepping.Options), thermalSteps.Properties.GetByName("Maximum Time Step").ReadOnly);
 
         // The output controls: the results at 10 equally spaced points, the value shown once that is chosen.
         var outputControls = (ISimPropertyGroup)solver.Properties.GetByName("Output Controls");

@@ -123,6 +123,45 @@ namespace Melmedex.Tests.P096
         }
 
         [Fact]
+        public void TheThermalAutomaticTimeSteppingChosenIsTheThermalTimeStepCardsTypeWithItsBoundsReadOnlyWhenOff()
+        {
+            using (var model = new LSDynaModel())
+            {
+                var solverType = ((ISimPropertyGroup)model.Solver.Properties.GetByName("Solver Controls")).Properties.GetByName("Solver Type");
+                solverType.Value = "Coupled Structural Thermal Analysis";
+                var group = (ISimPropertyGroup)model.Solver.Properties.GetByName("Thermal Step Controls");
+                var automatic = (SimProperty)group.Properties.GetByName("Automatic Time Stepping");
+                group.Properties.GetByName("Minimum Time Step").Value = 1e-4;
+                group.Properties.GetByName("Maximum Time Step").Value = 0.01;
+
+                automatic.OnActivateProperty(true, 0, 0, 0, 0);
+                Assert.Equal(new[] { "No", "Yes" }, automatic.Options);
+                automatic.Value = "Yes";
+                automatic.Validate();
+                Assert.False(group.Properties.GetByName("Maximum Time Step").ReadOnly);
+                model.Solver.OnBeforeSolve();
+                string[] card = ThermalTimeStepCard(model);
+                Assert.Equal("1", card[0]);
+                Assert.Equal(1e-4, double.Parse(card[3], System.Globalization.CultureInfo.InvariantCulture));
+                Assert.Equal(0.01, double.Parse(card[4], System.Globalization.CultureInfo.InvariantCulture));
+
+                automatic.Value = "No";
+                automatic.Validate();
+                Assert.True(group.Properties.GetByName("Minimum Time Step").ReadOnly);
+                Assert.True(group.Properties.GetByName("Maximum Time Step").ReadOnly);
+                Assert.False(group.Properties.GetByName("Initial Time Step").ReadOnly);
+                model.Solver.OnBeforeSolve();
+                Assert.Equal("0", ThermalTimeStepCard(model)[0]);
+            }
+        }
+
+        private static string[] ThermalTimeStepCard(LSDynaModel model)
+        {
+            string[] deck = File.ReadAllLines(Path.Combine(model.WorkingDir, "input.k"));
+            return deck[System.Array.IndexOf(deck, "*CONTROL_THERMAL_TIMESTEP") + 2].Split(new[] { ' ' }, System.StringSplitOptions.RemoveEmptyEntries);
+        }
+
+        [Fact]
         public void TheResultsAreWrittenAndReadBackAtTheEquallySpacedPointsChosenWithTheStressesAndStrainsAskedFor()
         {
             using (var model = new LSDynaModel())
