@@ -113,8 +113,10 @@ namespace LSDynaSolverExtension
 
         protected void WriteControlDamping(StreamWriter file)
         {
-            // Global mass damping only when the solver asks for it.
-            double damping = SolverNumber(Solver, "Damping Controls", "Global Damping Coefficient", 0);
+            // Global mass damping only when the solver asks for it (its controller shows the magnitude then).
+            if (SolverSetting(Solver, "Damping Controls", "Global Damping") != ID_YesPropertyValue)
+                return;
+            double damping = SolverNumber(Solver, "Damping Controls", "Magnitude", 0);
             if (damping > 0)
                 file.Write(new KWDamping.DampingGlobal { valdmp = damping });
         }
@@ -151,7 +153,8 @@ namespace LSDynaSolverExtension
         {
             file.Write(new KWDyna.ControlThermalTimeStep
             {
-                ts = SolverSetting(Solver, "Thermal Step Controls", "Time Step") == ID_Fixed ? 0 : 1,
+                // A variable step unless automatic time stepping is off (its controller's No).
+                ts = SolverSetting(Solver, "Thermal Step Controls", "Automatic Time Stepping") == ID_NoPropertyValue ? 0 : 1,
                 tip = 0.5,
                 its = SolverNumber(Solver, "Thermal Step Controls", "Initial Time Step", 0),
                 tmin = SolverNumber(Solver, "Thermal Step Controls", "Minimum Time Step", 0),

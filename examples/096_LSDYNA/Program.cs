@@ -92,6 +92,21 @@ internal static class Program
         var solverType = (SimProperty)((ISimPropertyGroup)solver.Properties.GetByName("Solver Controls")).Properties.GetByName("Solver Type");
         solverType.OnActivateProperty(true, 0, 0, 0, 0);
         Console.WriteLine("Solver types: {0}", string.Join(", ", solverType.Options));
+        // Global damping on, its magnitude (shown then) written as *DAMPING_GLOBAL.
+        var dampingControls = (ISimPropertyGroup)solver.Properties.GetByName("Damping Controls");
+        var damping = (SimProperty)dampingControls.Properties.GetByName("Global Damping");
+        damping.OnActivateProperty(true, 0, 0, 0, 0);
+        damping.Value = "Yes";
+        damping.Validate();
+        dampingControls.Properties.GetByName("Magnitude").Value = 0.05;
+        Console.WriteLine("Global damping: {0}; magnitude shown: {1}", string.Join(", ", damping.Options), dampingControls.Properties.GetByName("Magnitude").Visible);
+        // The thermal steps (written for a thermal model only): a fixed step, its bounds read-only then.
+        var thermalSteps = (ISimPropertyGroup)solver.Properties.GetByName("Thermal Step Controls");
+        var automaticStepping = (SimProperty)thermalSteps.Properties.GetByName("Automatic Time Stepping");
+        automaticStepping.OnActivateProperty(true, 0, 0, 0, 0);
+        automaticStepping.Value = "No";
+        automaticStepping.Validate();
+        Console.WriteLine("Thermal automatic time stepping: {0}; maximum step read-only: {1}", string.Join(", ", automaticStepping.Options), thermalSteps.Properties.GetByName("Maximum Time Step").ReadOnly);
 
         // The output controls: the results at 10 equally spaced points, the value shown once that is chosen.
         var outputControls = (ISimPropertyGroup)solver.Properties.GetByName("Output Controls");
