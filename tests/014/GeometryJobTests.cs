@@ -75,8 +75,10 @@ namespace Melmedex.Tests.P014
         {
             var output = new StringWriter();
             JournalRunner runner = GeometryHost.Start(output);
+            // The modeler programs this test starts (not those of other programs or tests on the machine).
+            var running = System.Diagnostics.Process.GetProcesses().Where(IsModeler).Select(p => p.Id).ToList();
             Assert.Equal(0, runner.Run(GeometryHost.WithFile(GeometryHost.Bracket()).Concat(new[] { "DesignModeler.EditGeometry GeometryContainer=$geom Interactive=true" })));
-            var modelers = System.Diagnostics.Process.GetProcesses().Where(IsModeler).ToList();
+            var modelers = System.Diagnostics.Process.GetProcesses().Where(p => IsModeler(p) && !running.Contains(p.Id)).ToList();
             Assert.NotEmpty(modelers);
             Assert.Equal(0, runner.Run(new[] { "DesignModeler.Exit GeometryContainer=$geom" }));
             Assert.All(modelers, p => Assert.True(p.WaitForExit(30000)));
