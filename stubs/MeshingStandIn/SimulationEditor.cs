@@ -33,6 +33,7 @@ namespace Melmedex.MeshingStandIn
         // The editor starts with a new, unnamed database (empty); null once it is closed.
         private string database = "";
         private GeometryModel geometry;
+        private readonly List<string> materialFiles = new List<string>();
         private int meshId;
         private string lastUpdateStatus;
         private int nextId = 2;
@@ -126,7 +127,13 @@ namespace Melmedex.MeshingStandIn
 
         public void AttachToEngineeringData(List<string> fileNames, bool validateNoPendingResultsInMechanical)
         {
-            throw NotStoodIn();
+            // The model takes its materials from the files (the Engineering Data cells' materials).
+            RequireDatabase();
+            string missing = fileNames.FirstOrDefault(file => !File.Exists(file));
+            if (missing != null)
+                throw new FileNotFoundException("The material file does not exist.", missing);
+            materialFiles.Clear();
+            materialFiles.AddRange(fileNames);
         }
 
         public int AttachToGeometry(string strPIName, string strFileName, int prototypeId, bool allowMeshing, ModelAssemblyFileOptions modelAssemblyFileOptions, bool fromGeometry, ref bool breakAssoc)
@@ -243,6 +250,7 @@ namespace Melmedex.MeshingStandIn
         {
             database = null;
             geometry = null;
+            materialFiles.Clear();
             environments.Clear();
             parameters.Clear();
         }

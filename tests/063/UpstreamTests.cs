@@ -2,6 +2,7 @@ using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
 using Melmedex.Core.DataModel.ProjectSystem;
+using Melmedex.Core.FileManagement.DataObjects;
 using Melmedex.Host;
 using Melmedex.Simulation.Core.DataModel;
 using Xunit;
@@ -46,6 +47,32 @@ namespace Melmedex.Tests.P063
             }));
             // Without the geometry the branches are refused ("Geometry must be attached before branches can be created").
             Assert.True(failed == 0, output.ToString());
+        }
+
+        [Fact]
+        public void TheModelTakesTheMaterialsOfALinkedEngineeringDataCell()
+        {
+            var output = new StringWriter();
+            JournalRunner runner = SimulationHost.Start(output);
+            int failed = runner.Run(SimulationHost.System.Concat(SimulationHost.GeometryAttached()).Concat(new[]
+            {
+                "Schematic.CreateSystemFromTemplate Template=EngineeringData -> materials",
+                "Schematic.GetContainer System=$materials ComponentName=EngDataCellTemplate -> materialsContainer",
+                "Schematic.GetComponent System=$materials Name=EngDataCellTemplate -> materialsCell",
+                "CreateMaterial Container=$materialsContainer Name=\"Structural Steel\"",
+                "Schematic.CreateTransferConnection Source=$materialsCell TransferName=EngineeringData Target=$modelCell",
+                "Mechanical.RefreshModel Container=$model",
+                "Mechanical.ExitSimulationEditor Container=$model SaveDatabase=false",
+            }));
+            Assert.True(failed == 0, output.ToString());
+            var project = runner.Session.Project;
+            DataContainerReference model = SimulationHost.Cell(runner, "SimulationModelCellTemplate");
+            var connections = (ContainerConnections)project.GetDataObject(project.GetDataReferencesByType(model, "ContainerConnections").Single());
+            Assert.Contains(connections.Connections, c => c.Key.Name.StartsWith("EngDataCellTemplate") && c.Value.Values.Single().ContainsKey("material"));
+            // The refresh copies the cell's material file for the model (and hands it to the editor).
+            var materialFiles = project.GetContainers().SelectMany(c => project.GetAllDataReferences(c)).Select(project.GetDataObject)
+                .OfType<FileReference>().Where(f => f.Containers.Contains(model) && f.Location.EndsWith(".engd")).ToList();
+            Assert.Contains("<Name>Structural Steel</Name>", File.ReadAllText(materialFiles.Single().Location));
         }
 
         [Fact]

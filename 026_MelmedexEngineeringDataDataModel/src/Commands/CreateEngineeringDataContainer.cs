@@ -6,7 +6,8 @@ using Melmedex.EngineeringData.Utilities;
 
 namespace Melmedex.EngineeringData.Commands
 {
-    /// <summary>Creates the container of an Engineering Data cell: an empty Engineering Data container of the project.</summary>
+    /// <summary>Creates the container of an Engineering Data cell: an empty Engineering Data container of the project,
+    /// with the EngineeringData entity that hands its materials on.</summary>
     [Command("CreateEngineeringDataContainer")]
     public class CreateEngineeringDataContainer : ICommand
     {
@@ -17,6 +18,7 @@ namespace Melmedex.EngineeringData.Commands
         {
             var container = new EDContainer(EDContainerInfo.ProjectContainerType) { DisplayName = Name, Populated = true };
             Output.SetIfNotNull(CreatedContainer, context.Project.AddContainer(container, Name, "EngineeringData"));
+            new EngineeringDataTransfer(container);
         }
     }
 }

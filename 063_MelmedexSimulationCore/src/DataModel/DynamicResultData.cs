@@ -72,6 +72,7 @@ namespace Melmedex.Simulation.Core.DataModel
         public ProjectSchematic.State FindAnswersState;
         public bool AttentionRequired;
         public bool ParameterValueModified;
+        public bool IsModifiedDueToDesignPointZeroOnlyDataChange;
 
         public DynamicResultsObject(DataEntitySpec spec, string name, DataObjectContainer cont)
             : base(spec, name, cont)
