@@ -1,9 +1,9 @@
 // Stand-in of the external Simulation editor program (the Meshing editor program started with -DSApplet -port N
 // [-b] [-readonly]): the model of an editor database (a text file of "environment <id>=<physics>|<analysis>|<solver>"
 // lines), opened, queried and closed, and the geometry attached to its model (a CAD file in the modeler stand-in's
-// plain format, read by its GeometryModel). No licence can be had: the licence calls answer unlicensed, so the add-in's
-// licence enforcement refuses every start that requires one (solves, scripts, saving) and the editor only shows a
-// database. Calls the add-in's jobs do not make are not stood in and say so.
+// plain format, read by its GeometryModel) and the material files attached to it. No licence can be had: the licence
+// calls answer unlicensed, so the add-in's licence enforcement refuses every start that requires one (solves, scripts,
+// saving) and the editor only shows a database. Calls the add-in's jobs do not make are not stood in and say so.
 using System;
 using System.Collections.Generic;
 using System.IO;

@@ -81,8 +81,7 @@ namespace Melmedex.Tests.P063
             var output = new StringWriter();
             JournalRunner runner = SimulationHost.Start(output);
             // The schematic's links from an Engineering Data cell (026) and a Mesh cell (054) to the model: both are its
-            // sources, and the model acquires the mesh's data connection and records it (the Engineering Data cell holds
-            // no EngineeringData entity to connect to).
+            // sources, and the model acquires and records their data connections.
             int failed = runner.Run(SimulationHost.System.Concat(new[]
             {
                 "Schematic.GetComponent System=$sys Name=Model -> modelCell",
@@ -103,7 +102,7 @@ namespace Melmedex.Tests.P063
             var project = runner.Session.Project;
             DataContainerReference model = SimulationHost.Cell(runner, "SimulationModelCellTemplate");
             var connections = (ContainerConnections)project.GetDataObject(project.GetDataReferencesByType(model, "ContainerConnections").Single());
-            Assert.Equal("SimulationMeshingModelCellTemplate", connections.Connections.Keys.Single().Name.Split('#')[0]);
+            Assert.Equal(new[] { "EngDataCellTemplate", "SimulationMeshingModelCellTemplate" }, connections.Connections.Keys.Select(c => c.Name.Split('#')[0]).OrderBy(n => n));
         }
 
         [Fact]
