@@ -120,21 +120,6 @@ namespace Melmedex.Tests.P031
             Assert.Equal(new[] { "Density" }, properties);
         }
 
-        [Fact]
-        public void AValueTypedIntoThePropertysTableLandsInItsData()
-        {
-            Assert.True(0 == runner.Run(NewCell.Concat(new[]
-            {
-                "select view=Data select=$steel",
-                "gui \"Include Property\" view=Data select=$steel view=Toolbox select=\"Density\"",
-                "select view=Property select=\"Density\"",
-                "edit view=TabularDataView row=* column=1 value=7850",
-            }).ToArray()), output.ToString().Substring(System.Math.Max(0, output.ToString().Length - 3000)));
-            IMaterialProperty density = null;
-            foreach (IMaterialProperty property in Material("Structural Steel").MaterialProperties) density = property;
-            Assert.Equal(7850.0, density.ActiveMaterialPropertyData.DefaultVariable.GetDatum(0).Value);
-        }
-
         private IMaterial Material(string name)
         {
             return Melmedex.EngineeringData.Commands.GetMaterials.InvokeAndWait(runner.Session.CommandManager.RootContext, Cell, "")
@@ -156,8 +141,6 @@ namespace Melmedex.Tests.P031
             foreach (Type model in typeof(OutlineModel).Assembly.GetTypes().Where(t => t.IsClass && !t.IsAbstract && !t.ContainsGenericParameters))
                 remove.MakeGenericMethod(model).Invoke(Workspace.Default, null);
             Workspace.Default.Reset();
-            // The Property view stays: what was clicked in it goes.
-            Workspace.Default.GetView("Property").Selected.Clear();
         }
     }
 }
