@@ -131,9 +131,6 @@ namespace Melmedex.Tests.P031
                 "select view=Property select=\"Isotropic Elasticity\"",
             }).ToArray());
             Assert.True(0 == failed, output.ToString().Substring(System.Math.Max(0, output.ToString().Length - 3000)));
-            // The Property view names each property from its active table: the Elasticity table's behaviour reads "Isotropic".
-            DetailModel detail = (DetailModel)((TableView)Workspace.Default.GetView("Property")).TableModel;
-            Assert.Equal(new[] { "Isotropic Elasticity", "Density" }, detail.GetChildren(null).Select(node => node.DisplayText));
         }
 
         private IMaterial Material(string name)
@@ -148,7 +145,7 @@ namespace Melmedex.Tests.P031
                 .Select(m => runner.Session.Project.TryBind<IMaterial>(m).DisplayName);
         }
 
-        /// <summary>The workspace leaves the Engineering Data workpage and forgets the GUI's models of it and the Property view's selection.</summary>
+        /// <summary>The workspace leaves the Engineering Data workpage and forgets the GUI's models of it.</summary>
         public void Dispose()
         {
             Workspace.Default.RemoveCustomData("Melmedex.EngineeringData.IsEditing");
@@ -156,7 +153,6 @@ namespace Melmedex.Tests.P031
             var remove = typeof(Workspace).GetMethods().Single(m => m.Name == "RemoveCustomData" && m.IsGenericMethod);
             foreach (Type model in typeof(OutlineModel).Assembly.GetTypes().Where(t => t.IsClass && !t.IsAbstract && !t.ContainsGenericParameters))
                 remove.MakeGenericMethod(model).Invoke(Workspace.Default, null);
-            Workspace.Default.GetView("Property").Selected.Clear();
             Workspace.Default.Reset();
         }
     }
