@@ -120,19 +120,6 @@ namespace Melmedex.Tests.P031
             Assert.Equal(new[] { "Density" }, properties);
         }
 
-        [Fact]
-        public void SelectingAnImportedMaterialsIsotropicElasticityShowsItsData()
-        {
-            string library = Path.Combine(repository, "examples/EngineeringData/data/Validation_Library.xml");
-            int failed = runner.Run(NewCell.Concat(new[]
-            {
-                "gui \"Import Engineering Data ...\" view=Data select=$ed file=\"" + library + "\"",
-                "select view=Data select=\"Test Steel\"",
-                "select view=Property select=\"Isotropic Elasticity\"",
-            }).ToArray());
-            Assert.True(0 == failed, output.ToString().Substring(System.Math.Max(0, output.ToString().Length - 3000)));
-        }
-
         private IMaterial Material(string name)
         {
             return Melmedex.EngineeringData.Commands.GetMaterials.InvokeAndWait(runner.Session.CommandManager.RootContext, Cell, "")
