@@ -365,6 +365,8 @@ namespace Melmedex.Host
             {
                 manager.View = schematic;
                 UIManager.IsRunningInteractively = interactive;
+                // The line's answers go with it: one its operation did not take answers no later dialog.
+                DialogAnswers.Clear();
             }
             output.WriteLine("  done");
             return new LineResult();
