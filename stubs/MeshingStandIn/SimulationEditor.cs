@@ -1,9 +1,9 @@
 // Stand-in of the external Simulation editor program (the Meshing editor program started with -DSApplet -port N
 // [-b] [-readonly]): the model of an editor database (a text file of "environment <id>=<physics>|<analysis>|<solver>"
 // lines), opened, queried and closed, and the geometry attached to its model (a CAD file in the modeler stand-in's
-// plain format, read by its GeometryModel) and the material files attached to it. No licence can be had: the licence
-// calls answer unlicensed, so the add-in's licence enforcement refuses every start that requires one (solves, scripts,
-// saving) and the editor only shows a database. Calls the add-in's jobs do not make are not stood in and say so.
+// plain format, read by its GeometryModel). No licence can be had: the licence calls answer unlicensed, so the add-in's
+// licence enforcement refuses every start that requires one (solves, scripts, saving) and the editor only shows a
+// database. Calls the add-in's jobs do not make are not stood in and say so.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -33,7 +33,6 @@ namespace Melmedex.MeshingStandIn
         // The editor starts with a new, unnamed database (empty); null once it is closed.
         private string database = "";
         private GeometryModel geometry;
-        private readonly List<string> materialFiles = new List<string>();
         private int meshId;
         private string lastUpdateStatus;
         private int nextId = 2;
@@ -127,13 +126,11 @@ namespace Melmedex.MeshingStandIn
 
         public void AttachToEngineeringData(List<string> fileNames, bool validateNoPendingResultsInMechanical)
         {
-            // The model takes its materials from the files (the Engineering Data cells' materials).
+            // The model takes its materials from the files (the Engineering Data cells' materials): they must exist.
             RequireDatabase();
             string missing = fileNames.FirstOrDefault(file => !File.Exists(file));
             if (missing != null)
                 throw new FileNotFoundException("The material file does not exist.", missing);
-            materialFiles.Clear();
-            materialFiles.AddRange(fileNames);
         }
 
         public int AttachToGeometry(string strPIName, string strFileName, int prototypeId, bool allowMeshing, ModelAssemblyFileOptions modelAssemblyFileOptions, bool fromGeometry, ref bool breakAssoc)
@@ -250,7 +247,6 @@ namespace Melmedex.MeshingStandIn
         {
             database = null;
             geometry = null;
-            materialFiles.Clear();
             environments.Clear();
             parameters.Clear();
         }

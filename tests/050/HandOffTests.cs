@@ -53,7 +53,6 @@ namespace Melmedex.Tests.P050
             context.InvokeMethodAndWait(entity, "RetrieveData", new ArgumentDictionary { { "Entity", entity }, { "ConnectionKey", Guid.NewGuid() }, { "Data", data } });
             Assert.Null(data.Get());
         }
-    
 
         [Fact]
         public void DeletingTheCouplingOfTheIceSolverSetupToItsMeshEndsTheMeshAsItsSource()

@@ -69,7 +69,6 @@ namespace Melmedex.Tests.P050
             Assert.Equal(new[] { "valve angle", "valve lift" }, (List<string>)project.GetProperty(setup, "Profiles"));
             Assert.Equal(new[] { 0.1, 0.2, 0.3 }, ((Dictionary<string, List<double>>)project.GetProperty(setup, "ProfileData"))["valve lift"]);
         }
-    
 
         [Fact]
         public void RemovingAProfileFileDeletesItsCopyInTheIceFolderAndDropsTheProfilesListedWithoutAFile()
