@@ -115,5 +115,71 @@ namespace Melmedex.Tests.P050
             Assert.Equal(0.25, profile["TIMESTEP Size"][profile["TIMESTEP Angle"].IndexOf(710)]);
             Assert.True(events.Count > 1, output.ToString());
         }
+
+        /// <summary>The Forte settings ask the geometry editor for the injectors: it runs from the modeler stand-in's installation.</summary>
+        private static JournalRunner StartWithModeler(StringWriter output, params string[] lines)
+        {
+            string testDirectory = Path.GetDirectoryName(new Uri(typeof(SettingsTests).Assembly.CodeBase).LocalPath);
+            Environment.SetEnvironmentVariable("MELMEDEX_INSTALL_DIR", Path.GetFullPath(Path.Combine(testDirectory, "..", "..", "..", "stubs", "DesignModelerStandIn", "bin", "Debug")));
+            try
+            {
+                JournalRunner runner = HostRun.Start(output);
+                Assert.True(runner.Run(new[]
+                {
+                    "Schematic.CreateSystemFromTemplate Template=\"ICEComponentSystemTemplateForte\" -> sys",
+                    "Schematic.GetContainer System=$sys ComponentName=\"ICE Solver Setup\" -> setup",
+                    "ICEngine.ICECopyFile contRef=$setup iFilePath=\"" + SolverSettingsFile() + "\"",
+                }.Concat(lines)) == 0, output.ToString());
+                return runner;
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("MELMEDEX_INSTALL_DIR", null);
+            }
+        }
+
+        [Fact]
+        public void InitializedForteSettingsTakeTheEnginesDefaultsAndAMeshSizeFromTheSolverSettingsFile()
+        {
+            JournalRunner runner = StartWithModeler(new StringWriter(), "ICEngine.ICEInitializeSettings contRef=$setup");
+
+            Project project = runner.Session.Project;
+            DataReference setup = project.GetContainers().SelectMany(c => project.GetDataReferencesByType(c, "ICESetupData")).First();
+            string settings = (string)project.GetProperty(setup, "BasicSettingsForte");
+            Assert.Contains("engine_speed=1900", settings);
+            Assert.Contains("global_mesh_size=4.8;", settings);
+        }
+
+        [Fact]
+        public void SavingTheBcSettingsOfAForteSystemWritesTheForteJournalOfItsSurfaceMeshAndSettings()
+        {
+            JournalRunner runner = StartWithModeler(new StringWriter(), "ICEngine.ICEInitializeSettings contRef=$setup", "ICEngine.ICESaveBCSettingFile contRef=$setup");
+
+            Project project = runner.Session.Project;
+            string ice = project.FileManager.GetAddinDirectoryPath(project.FileManager.DesignPointWorkDirectoryName, "SYS", "ICE", true);
+            string[] journal = File.ReadAllLines(Path.Combine(ice, "ForteJournalICE.ftrpl"));
+            Assert.StartsWith("load_fluent file=\"" + Path.Combine(ice, "ice-surface-mesh.msh") + "\"", journal[0]);
+            Assert.Contains(journal, l => l.Contains("parameter=\"cafin\"") && l.Contains("value=\"720\""));
+            Assert.True(File.Exists(Path.Combine(ice, "ice-setup-settings.txt")));
+        }
+
+        [Fact]
+        public void WrittenSetupSettingsHoldTheSettingsReadBefore()
+        {
+            string xml = Path.Combine(Path.GetDirectoryName(SolverSettingsFile()), "settings.xml"), written = Path.ChangeExtension(xml, ".out.xml");
+            File.WriteAllText(xml, "<root><basic_settings><property id=\"Number_of_Cycles\" value=\"2\" /></basic_settings></root>");
+            var output = new StringWriter();
+            JournalRunner runner = HostRun.Start(output);
+            Assert.True(runner.Run(new[]
+            {
+                "Schematic.CreateSystemFromTemplate Template=\"ICEComponentSystemTemplateForte\" -> sys",
+                "Schematic.GetContainer System=$sys ComponentName=\"ICE Solver Setup\" -> setup",
+                "ICEngine.ICECopyFile contRef=$setup iFilePath=\"" + SolverSettingsFile() + "\"",
+                "ICEngine.ICEReadSetupSetting contRef=$setup filePath=\"" + xml + "\"",
+                "ICEngine.ICEWriteSetupSetting contRef=$setup filepath=\"" + written + "\"",
+            }) == 0, output.ToString());
+
+            Assert.Contains("<property id=\"Number_of_Cycles\" value=\"2\"", File.ReadAllText(written));
+        }
     }
 }
