@@ -47,5 +47,32 @@ namespace Melmedex.Tests.P050
             Assert.True(failed == 0, output.ToString());
             Assert.Contains("Value = ICE-1/ICE/" + Path.GetFileName(first), output.ToString());
         }
+
+        [Fact]
+        public void TheCrankAngleDialogWhoseUpdateRunsTheKeyGridUpdaterIsRefusedAtTheMeshingEditorsLicence()
+        {
+            string testDirectory = Path.GetDirectoryName(new Uri(typeof(GuiTests).Assembly.CodeBase).LocalPath);
+            Environment.SetEnvironmentVariable("MELMEDEX_INSTALL_DIR", Path.GetFullPath(Path.Combine(testDirectory, "..", "..", "..", "stubs", "MeshingStandIn", "bin", "Debug")));
+            try
+            {
+                var output = new StringWriter();
+                JournalRunner runner = HostRun.Start(output);
+                int failed = runner.Run(new[]
+                {
+                    "Schematic.CreateSystemFromTemplate Template=\"ICEComponentSystemTemplate\" -> sys",
+                    "Schematic.GetContainer System=$sys ComponentName=\"ICE Solver Setup\" -> setup",
+                    "ICEngine.ICECopyFile contRef=$setup iFilePath=\"" + SettingsTests.SolverSettingsFile() + "\"",
+                    "gui \"Set Values\" select=$setup",
+                });
+
+                // The dialog asks the mesher for the key grid's mesh details as it opens.
+                string text = output.ToString();
+                Assert.True(failed == 1 && text.Contains("error at line 4") && text.Contains("The Meshing editor does not have a valid license"), text);
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("MELMEDEX_INSTALL_DIR", null);
+            }
+        }
     }
 }
