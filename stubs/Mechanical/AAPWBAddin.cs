@@ -6,4 +6,10 @@ namespace Melmedex.Common.Interop.AAPWBAddin
     {
         dynamic CurrentBranch { get; set; }
     }
+
+    /// <summary>The editor's add-in object (the extension API's internal object): the branch (analysis) current in its tree.</summary>
+    public class AAPWBAddin : IAAPWBAddin
+    {
+        public dynamic CurrentBranch { get; set; }
+    }
 }

@@ -83,7 +83,8 @@ namespace Melmedex.ACT.Automation.Mechanical
 
         public ObjectTypeEnum ObjectType { get { return ObjectTypeEnum.Analysis; } }
         public ObjectLocationEnum ObjectLocation { get { return ObjectLocationEnum.Default; } }
-        public IDataModelObject Parent { get { return null; } }
+        /// <summary>The data model the analysis is in (set by the host that adds it).</summary>
+        public IDataModelObject Parent { get; set; }
         public ObjectLocationEnum[] SupportedLocations { get { return new ObjectLocationEnum[0]; } }
     }
 

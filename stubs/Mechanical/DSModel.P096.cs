@@ -6,11 +6,17 @@ using Melmedex.Common.Interop.DSObjectTypes;
 
 namespace Melmedex.Common.Interop.DSObjects
 {
-    /// <summary>The model object of the tree: its prototypes (one a body) and materials. Kept as "model" in the data model's
-    /// InternalObject.</summary>
+    /// <summary>The model object of the tree: its prototypes (one a body), materials, remote points and springs. Kept as
+    /// "model" in the data model's InternalObject.</summary>
     public class DSModel
     {
         public List<IDSPrototypeAuto> Prototypes { get; } = new List<IDSPrototypeAuto>();
+
+        /// <summary>The remote points of the model (each also in the tree's objects by its id).</summary>
+        public List<DSRemotePoint> RemotePoints { get; } = new List<DSRemotePoint>();
+
+        /// <summary>The springs of the model's connections.</summary>
+        public List<DSSpring> Springs { get; } = new List<DSSpring>();
 
         /// <summary>The engineering data materials of the model.</summary>
         public List<object> Materials { get; } = new List<object>();
@@ -104,5 +110,145 @@ namespace Melmedex.Common.Interop.DSObjects
         {
             return 0;
         }
+    }
+
+    /// <summary>A remote point: its location (in the editor's unit system), the geometry it is scoped to (its references;
+    /// none for a point on nothing) and the reference of the node the editor's independent mesh has for it.</summary>
+    public class DSRemotePoint : IDSRemotePointAuto, IDSRemotePoint, IDSAttached
+    {
+        public DSRemotePoint(int id)
+        {
+            ID = id;
+            Name = "Remote Point";
+            LocationX = 0.0; LocationY = 0.0; LocationZ = 0.0;
+            ComponentXActiveOrInactive = DOFActiveOrInactive.DOFActive;
+            ComponentYActiveOrInactive = DOFActiveOrInactive.DOFActive;
+            ComponentZActiveOrInactive = DOFActiveOrInactive.DOFActive;
+            RotationXActiveOrInactive = DOFActiveOrInactive.DOFActive;
+            RotationYActiveOrInactive = DOFActiveOrInactive.DOFActive;
+            RotationZActiveOrInactive = DOFActiveOrInactive.DOFActive;
+            CoordinateSystemSelection = 0;
+            GloballyAvailable = false;
+            PinballSize = 0.0;
+            State = eObjectState.OS_NOT_SOLVED_N_TO_DATE;
+        }
+
+        public dynamic ID { get; set; }
+        public dynamic ComponentXActiveOrInactive { get; set; }
+        public dynamic ComponentYActiveOrInactive { get; set; }
+        public dynamic ComponentZActiveOrInactive { get; set; }
+        public dynamic CoordinateSystemSelection { get; set; }
+        public dynamic GloballyAvailable { get; set; }
+        public dynamic LocationX { get; set; }
+        public dynamic LocationY { get; set; }
+        public dynamic LocationZ { get; set; }
+        public dynamic Name { get; set; }
+        public dynamic PinballSize { get; set; }
+        public dynamic RotationXActiveOrInactive { get; set; }
+        public dynamic RotationYActiveOrInactive { get; set; }
+        public dynamic RotationZActiveOrInactive { get; set; }
+        public dynamic State { get; set; }
+
+        /// <summary>The ids of the geometry (bodies, faces, ...) the point is scoped to.</summary>
+        public List<int> GeometryIds { get; } = new List<int>();
+
+        /// <summary>The reference of the point's node in the editor's independent mesh.</summary>
+        public uint MeshNodeReferenceId { get; set; }
+
+        public dynamic getMeshNodeReferenceID<T0>(ref T0 a0)
+        {
+            a0 = (T0)(object)MeshNodeReferenceId;
+            return 0;
+        }
+
+        /// <summary>The point is not used to scope its objects directly to its nodes.</summary>
+        public dynamic isUsedForDirectScoping<T0>(ref T0 a0)
+        {
+            a0 = (T0)(object)(sbyte)0;
+            return 0;
+        }
+
+        public dynamic GetReferences(object a0, object a1)
+        {
+            return new DSReferences(GeometryIds);
+        }
+
+        /// <summary>The point is attached to geometry (the type given stays as it is).</summary>
+        public dynamic getAttachmentType<T1>(object a0, ref T1 a1)
+        {
+            return 0;
+        }
+    }
+
+    /// <summary>The geometry references of an attached object, indexed from 1 as the editor's collections are.</summary>
+    public class DSReferences
+    {
+        private readonly List<int> _ids;
+
+        public DSReferences(List<int> ids)
+        {
+            _ids = ids;
+        }
+
+        public int Count
+        {
+            get { return _ids.Count; }
+        }
+
+        public DSReference this[uint index]
+        {
+            get { return new DSReference { GeomReferenceId = _ids[(int)index - 1] }; }
+        }
+    }
+
+    public class DSReference
+    {
+        public int GeomReferenceId { get; set; }
+    }
+
+    /// <summary>A spring between two remote points (the ids of the tree's remote points at its reference and mobile
+    /// ends): its type and behaviour (097's SpringTypeEnum/SpringBehaviorEnum), stiffness, damping and free length in
+    /// the editor's unit system. "valid" as its state is an active spring.</summary>
+    public class DSSpring : IDSSpringAuto
+    {
+        public DSSpring(int id)
+        {
+            ID = id;
+            Name = "Spring";
+            State = "valid";
+            Suppressed = false;
+            CommandEditors = new DSCollection();
+            ReferenceAppliedBy = DSRemoteApplicationType.Remote;
+            MobileAppliedBy = DSRemoteApplicationType.Remote;
+            ReferenceCoordinateSystemSelection = 0;
+            MobileCoordinateSystemSelection = 0;
+            SpringLength = 0.0;
+            SpringLongStiffness = 0.0;
+            SpringLongDamping = 0.0;
+            SpringTorsStiffness = 0.0;
+            SpringTorsDamping = 0.0;
+        }
+
+        public dynamic ID { get; set; }
+        public dynamic Name { get; set; }
+        public dynamic State { get; set; }
+        public dynamic CommandEditors { get; set; }
+        public dynamic MobileAppliedBy { get; set; }
+        public dynamic MobileCoordinateSystemSelection { get; set; }
+        public dynamic MobileRemotePointSelection { get; set; }
+        public dynamic ReferenceAppliedBy { get; set; }
+        public dynamic ReferenceCoordinateSystemSelection { get; set; }
+        public dynamic ReferenceRemotePointSelection { get; set; }
+        public dynamic SpringBehavior { get; set; }
+        public dynamic SpringLength { get; set; }
+        public dynamic SpringLongDamping { get; set; }
+        public dynamic SpringLongStiffness { get; set; }
+        public dynamic SpringNonlinLongStiffness { get; set; }
+        public dynamic SpringPreloadType { get; set; }
+        public dynamic SpringScopingType { get; set; }
+        public dynamic SpringTorsDamping { get; set; }
+        public dynamic SpringTorsStiffness { get; set; }
+        public dynamic SpringType { get; set; }
+        public dynamic Suppressed { get; set; }
     }
 }

@@ -154,9 +154,13 @@ namespace Melmedex.Common.Interop.DSObjectsAuto
         public dynamic FirstActiveBranch { get; set; }
         public dynamic StateEngineObject { get; set; }
 
+        /// <summary>The tree's objects by their id (the host adds those it looks up by id, e.g. remote points).</summary>
+        public System.Collections.Generic.Dictionary<uint, object> Objects { get; } = new System.Collections.Generic.Dictionary<uint, object>();
+
         public dynamic GetObject(object a0)
         {
-            throw new System.NotSupportedException("The editor's stand-in finds no tree object by id.");
+            object found;
+            return Objects.TryGetValue(System.Convert.ToUInt32(a0), out found) ? found : null;
         }
 
         public dynamic GetImportedSourceAssemblyDisplayNames(object a0)
@@ -168,6 +172,12 @@ namespace Melmedex.Common.Interop.DSObjectsAuto
         {
             throw new System.NotSupportedException("The editor's stand-in imports no source assemblies.");
         }
+    }
+
+    /// <summary>The mesh controls of a branch: the assembly mesh.</summary>
+    public class DSMeshControlGroup : IDSMeshControlGroupAuto
+    {
+        public dynamic AssemblyMesh { get; set; }
     }
 
     /// <summary>A branch of the tree (an analysis): its environment.</summary>

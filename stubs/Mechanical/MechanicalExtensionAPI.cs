@@ -69,8 +69,14 @@ namespace Melmedex.ACT.Mechanical
     /// The editor's data model: geometry, meshes, analyses, user objects and coordinate systems kept in memory.
     /// InternalObject holds the DS objects by key ("ds", "tree", "model").
     /// </summary>
-    public partial class MechanicalDataModel : IMechanicalDataModel
+    public partial class MechanicalDataModel : IMechanicalDataModel, Melmedex.ACT.Interfaces.DataModel.IDataModelObject
     {
+        // The data model is the parent of its analyses (their Parent).
+        public ObjectTypeEnum ObjectType { get { return ObjectTypeEnum.DataModel; } }
+        public ObjectLocationEnum ObjectLocation { get { return ObjectLocationEnum.Default; } }
+        public Melmedex.ACT.Interfaces.DataModel.IDataModelObject Parent { get { return null; } }
+        public ObjectLocationEnum[] SupportedLocations { get { return new ObjectLocationEnum[0]; } }
+
         public MechanicalDataModel()
         {
             InternalObject = new Dictionary<string, object>();

@@ -10,10 +10,6 @@ namespace Melmedex.Common.Interop.WBUnitTypes
         Area,
         DensityUnit,
         LengthData,
-        LinearDamping,
-        LinearStiffness,
-        RotationalDamping,
-        RotationalStiffness,
         Time,
         Torque,
         UCT_AREA,
@@ -148,7 +144,11 @@ namespace Melmedex.Common.Interop.WBUnitTypes
         W_WarpingFactor_UCT,
         What_Do_I_Need_to_Do_UCT,
         wbUCTLength,
-        Length = W_Distance_UCT
+        Length = W_Distance_UCT,
+        LinearDamping = W_TranslationalDamping_UCT,
+        LinearStiffness = W_Stiffness_UCT,
+        RotationalDamping = W_RotationalDamping_UCT,
+        RotationalStiffness = W_RotationalStiffness_UCT
     }
 
     public enum WBUnitSystemType

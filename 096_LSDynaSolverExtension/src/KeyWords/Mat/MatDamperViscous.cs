@@ -16,6 +16,8 @@ namespace LSDynaSolverExtension.KeyWords.Mat
 
         public double DC { get; set; }
 
+        public string unused { get; set; }
+
         private List<string> _options = new List<string>();
         static readonly List<Tuple<Type, string, int>> Mydef;
 
@@ -24,7 +26,8 @@ namespace LSDynaSolverExtension.KeyWords.Mat
             Mydef = new List<Tuple<Type, string, int>>
             {
                 Tuple.Create(typeof (Int64), "ID", 10),
-                Tuple.Create(typeof (Double), "DC", 10)
+                Tuple.Create(typeof (Double), "DC", 10),
+                Tuple.Create(typeof (string), "unused", 60)
             };
         }
 
@@ -49,7 +52,8 @@ namespace LSDynaSolverExtension.KeyWords.Mat
             return new List<Tuple<Func<object>, string, int>>
             {
                 Tuple.Create(new Func<object>(  ()=> ID), "ID", 10),
-                Tuple.Create(new Func<object>(  ()=> DC), "DC", 10)
+                Tuple.Create(new Func<object>(  ()=> DC), "DC", 10),
+                Tuple.Create(new Func<object>(  ()=> unused), "unused", 60)
             };
         }
     }

@@ -17,6 +17,7 @@ namespace LSDynaSolverExtension.KeyWords.Mat
         public long lcfd { get; set; }
         public double ku { get; set; }
         public double ctf { get; set; }
+        public string unused { get; set; }
 
         private List<string> _options = new List<string>();
         static readonly List<Tuple<Type, string, int>> Mydef;
@@ -28,7 +29,8 @@ namespace LSDynaSolverExtension.KeyWords.Mat
                 Tuple.Create(typeof (Int64), "ID", 10),
                 Tuple.Create(typeof (Int64), "lcfd", 10),
                 Tuple.Create(typeof (Double), "ku", 10),
-                Tuple.Create(typeof (Double), "ctf", 10)
+                Tuple.Create(typeof (Double), "ctf", 10),
+                Tuple.Create(typeof (string), "unused", 40)
             };
         }
 
@@ -55,7 +57,8 @@ namespace LSDynaSolverExtension.KeyWords.Mat
                 Tuple.Create(new Func<object>(  ()=> ID), "ID", 10),
                 Tuple.Create(new Func<object>(  ()=> lcfd), "lcfd", 10),
                 Tuple.Create(new Func<object>(  ()=> ku), "ku", 10),
-                Tuple.Create(new Func<object>(  ()=> ctf), "ctf", 10)
+                Tuple.Create(new Func<object>(  ()=> ctf), "ctf", 10),
+                Tuple.Create(new Func<object>(  ()=> unused), "unused", 40)
             };
         }
     }

@@ -16,6 +16,7 @@ namespace LSDynaSolverExtension.KeyWords.Mat
 
         public long lcd { get; set; }
         public long lcr { get; set; }
+        public string unused { get; set; }
 
         private List<string> _options = new List<string>();
         static readonly List<Tuple<Type, string, int>> Mydef;
@@ -26,7 +27,8 @@ namespace LSDynaSolverExtension.KeyWords.Mat
             {
                 Tuple.Create(typeof (Int64), "ID", 10),
                 Tuple.Create(typeof (Int64), "lcd", 10),
-                Tuple.Create(typeof (Int64), "lcr", 10)
+                Tuple.Create(typeof (Int64), "lcr", 10),
+                Tuple.Create(typeof (string), "unused", 50)
             };
         }
 
@@ -52,7 +54,8 @@ namespace LSDynaSolverExtension.KeyWords.Mat
             {
                 Tuple.Create(new Func<object>(  ()=> ID), "ID", 10),
                 Tuple.Create(new Func<object>(  ()=> lcd), "lcd", 10),
-                Tuple.Create(new Func<object>(  ()=> lcr), "lcr", 10)
+                Tuple.Create(new Func<object>(  ()=> lcr), "lcr", 10),
+                Tuple.Create(new Func<object>(  ()=> unused), "unused", 50)
             };
         }
     }
