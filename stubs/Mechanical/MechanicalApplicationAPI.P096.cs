@@ -1,7 +1,7 @@
 // Stand-in of the structural editor as a host of the ACT core (see README): the application the extension manager
 // is started with in the "Mechanical" context, over the in-memory model the host (the example, the tests) builds.
 // Each extension gets a MechanicalExtensionAPI over that model; a solver of an extension is joined to an analysis
-// of the model as the editor joins it (a MechanicalUserSolver over the core's solver entity).
+// of the model as the editor joins it (a MechanicalUserSolver over the core's solver entity), a load likewise.
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -86,6 +86,15 @@ namespace Melmedex.ACT.Mechanical
             return (SimSolver)ApplicationContext.CreateEntityUsingApplicationObject(definition, analysis);
         }
 
+        /// <summary>Inserts a load (an object) of the extension's definition in the analysis, as the editor does from its
+        /// toolbar: the analysis's user load over the core's load entity.</summary>
+        public SimLoad AddLoad(Extension extension, string loadName, Analysis analysis)
+        {
+            SimDataDefinition definition = extension.SimulationDataManager.ObjectDefinitions
+                .First(d => d.Name == loadName && typeof(SimLoad).IsAssignableFrom(d.ObjectType));
+            return (SimLoad)ApplicationContext.CreateEntityUsingApplicationObject(definition, analysis);
+        }
+
         /// <summary>Solves the analysis with its solver as the editor does. The deck is written first, in the analysis's
         /// folder (its solver files); the solve runs in a scratch folder under it ("SolverScratch"), where the editor
         /// copies the solver files, and which is the analysis's working folder and the current directory while the
@@ -145,9 +154,17 @@ namespace Melmedex.ACT.Mechanical
         public void BindEntityWithExistingObject(SimEntity entity, object applicationObject)
         {
             var analysis = (Analysis)applicationObject;
+            var load = entity as SimLoad;
+            if (load != null)
+            {
+                var userLoad = new MechanicalUserLoad(load, analysis);
+                entity.BindWithApplication(userLoad, new MechanicalEntity(entity, this, analysis));
+                analysis.Loads.Add(userLoad);
+                return;
+            }
             var solver = entity as SimSolver;
             if (solver == null)
-                throw new NotSupportedException("The editor stand-in joins solvers only: " + entity.GetType().Name);
+                throw new NotSupportedException("The editor stand-in joins solvers and loads only: " + entity.GetType().Name);
             var userSolver = new MechanicalUserSolver(solver, analysis);
             entity.BindWithApplication(userSolver, new MechanicalEntity(entity, this, analysis));
             analysis.Solver = userSolver;
@@ -167,7 +184,7 @@ namespace Melmedex.ACT.Mechanical
         }
     }
 
-    /// <summary>The editor's object an entity of an extension is bound to (the analysis of a solver).</summary>
+    /// <summary>The editor's object an entity of an extension is bound to (the analysis of a solver or load).</summary>
     public partial class MechanicalEntity : IApplicationEntity
     {
         private readonly Analysis _analysis;
