@@ -8,7 +8,8 @@
 // writes the files of a remote solve ("remote"), then solves a small restart of it to a later end time (in the
 // folder's "restart" folder; its type set through its controller, which switches the editor's menu filters) and a
 // full restart (in "fullrestart"). The end time is set through its controller. The body's keywords typed by the
-// user give its material; the menu writes the deck to a file chosen and reads the MPP run's d3plot back in.
+// user give its material; the menu writes the deck to a file chosen and reads the MPP run's d3plot back in. Last, a
+// spring with damping and a rigid body force (in "springs").
 using System;
 using System.IO;
 using System.Linq;
@@ -246,6 +247,44 @@ internal static class Program
         DialogAnswers.Add(Path.Combine(mppFolder, "d3plot"));
         LSDynaSolverExtension.MenuUtils.OnReadResultFile(api, analysis);
         Console.WriteLine("Results read from {0}", environment.ResultFile);
+        // A spring with damping from a grounded remote point to one on the body (the editor's independent mesh has a
+        // node for each), written to the deck of an analysis in "springs"; a rigid body force inserted in it, whose
+        // controller lists its components.
+        string springFolder = Path.Combine(folder, "springs") + Path.DirectorySeparatorChar;
+        Directory.CreateDirectory(springFolder);
+        var springs = new Analysis { Name = "Springs", Id = 6, SolverName = "LSDYNA", WorkingDir = springFolder, MeshData = mesh, GeoData = geometry, Parent = dataModel };
+        dataModel.AnalysisList.Add(springs);
+        var assemblyMesh = new Melmedex.Common.Interop.MelvirenStdObjects.AssemblyMesh();
+        assemblyMesh.IndependentMesh.NodeIdsByReference[1] = 11;
+        assemblyMesh.IndependentMesh.NodeIdsByReference[2] = 12;
+        ((MechanicalExtensionAPI)extension.ExtensionAPI).InternalObject = new Melmedex.Common.Interop.AAPWBAddin.AAPWBAddin
+        {
+            CurrentBranch = new DSBranch { MeshControlGroup = new DSMeshControlGroup { AssemblyMesh = assemblyMesh } },
+        };
+        var independent = new MeshWrapper();
+        independent.AddNode(11, 0, 0, 2);
+        independent.AddNode(12, 0, 0, 1);
+        mesh.IndependentMesh = independent;
+        var ground = new DSRemotePoint(21) { Name = "Ground", LocationZ = 2.0, MeshNodeReferenceId = 1 };
+        var onBody = new DSRemotePoint(22) { Name = "Block", LocationZ = 1.0, MeshNodeReferenceId = 2 };
+        onBody.GeometryIds.Add(body.Id);
+        foreach (var point in new[] { ground, onBody })
+        {
+            model.RemotePoints.Add(point);
+            tree.Objects[(uint)point.ID] = point;
+        }
+        model.Springs.Add(new DSSpring(31)
+        {
+            SpringType = MechanicalTools.SpringTypeEnum.LongitudinalSpring, SpringBehavior = MechanicalTools.SpringBehaviorEnum.LinearSpring,
+            SpringLongStiffness = 1000.0, SpringLongDamping = 5.0, SpringLength = 1.0, ReferenceRemotePointSelection = 21, MobileRemotePointSelection = 22,
+        });
+        application.AddSolver(extension, "LSDYNA", springs).OnBeforeSolve();
+        Console.WriteLine("Spring and damper: {0}", string.Join(", ", File.ReadAllLines(Path.Combine(springFolder, "input.k"))
+            .Where(l => l == "*MAT_SPRING_ELASTIC" || l == "*MAT_DAMPER_VISCOUS" || l == "*ELEMENT_DISCRETE")));
+        var force = application.AddLoad(extension, "Rigid Body Force", springs);
+        var component = (SimProperty)force.Properties.GetByName("Component");
+        component.OnActivateProperty(true, 0, 0, 0, 0);
+        Console.WriteLine("Rigid body force components: {0}", string.Join(", ", component.Options));
         return valid == 1 && solved && mppSolved && restarted && fullRestarted ? 0 : 2;
     }
 }
