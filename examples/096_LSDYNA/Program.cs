@@ -9,7 +9,7 @@
 // folder's "restart" folder; its type set through its controller, which switches the editor's menu filters) and a
 // full restart (in "fullrestart"). The end time is set through its controller. The body's keywords typed by the
 // user give its material; the menu writes the deck to a file chosen and reads the MPP run's d3plot back in. Last, a
-// spring with damping and a rigid body force (in "springs").
+// spring with damping and a rigid body force (in "springs"), and a dynamic relaxation refused for want of a licence.
 using System;
 using System.IO;
 using System.Linq;
@@ -285,6 +285,11 @@ internal static class Program
         var component = (SimProperty)force.Properties.GetByName("Component");
         component.OnActivateProperty(true, 0, 0, 0, 0);
         Console.WriteLine("Rigid body force components: {0}", string.Join(", ", component.Options));
+        // A dynamic relaxation is offered where the object's canadd allows: the solver licence is refused here.
+        var relaxation = extension.SimulationDataManager.ObjectDefinitions.Single(d => d.Name == "DynamicRelaxation");
+        var canAdd = new Melmedex.ACT.Core.Callbacks.CanAdd(application);
+        canAdd.Initialize(extension.ScriptScope, relaxation.CallbackNameCanAdd, extension.ScriptEngine.Operations);
+        Console.WriteLine("Dynamic relaxation offered: {0}", canAdd.Invoke(springs, relaxation.Name));
         return valid == 1 && solved && mppSolved && restarted && fullRestarted ? 0 : 2;
     }
 }
