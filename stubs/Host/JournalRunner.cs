@@ -352,7 +352,10 @@ namespace Melmedex.Host
                 // The selection's menu shows: an entry an add-in adds to it while it shows runs as it is.
                 bool clicked = toolbox != null && toolbox.DoubleClickEntry(Unquote(tokens[1]));
                 ContextMenuManager.Entity entry = clicked ? null : manager.ShowContextMenu(view).Entities.FirstOrDefault(e => e.Operation != null && e.Name == Unquote(tokens[1]));
+                // Else a button of that text on a toolbar of the main window is clicked.
+                Control button = clicked || entry != null ? null : manager.ToolbarManager.ToolBars.SelectMany(t => t.Controls).FirstOrDefault(c => c is Button && c.Text == Unquote(tokens[1]));
                 if (entry != null) manager.InvokeOperation(entry.Operation);
+                else if (button != null) button.PerformClick();
                 else if (!clicked)
                 {
                     // Found once the selection is set: of several operations of that name, the one the selection's menu shows.

@@ -65,15 +65,12 @@ namespace Melmedex.Tests.P088
         private string OpenProjectWithExtensions(params string[] lines)
         {
             string folder = Path.Combine(Path.GetTempPath(), "p088-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(Path.Combine(folder, "ACT", "extensions", "Hello"));
-            File.WriteAllText(Path.Combine(folder, "ACT", "extensions", "Hello.xml"),
-                "<extension version=\"1\" minorversion=\"0\" name=\"Hello\"><guid shortid=\"Hello\">3A7C0E52-5E0B-4C43-9F2B-6D1C2E8A4B11</guid>" +
-                "<script src=\"main.py\" /><interface context=\"Project\" /></extension>");
-            File.WriteAllText(Path.Combine(folder, "ACT", "extensions", "Hello", "main.py"), "greeting = 'Hello'\n");
-            // The example's workflow extension Pipeline: a system of a task that makes numbers and one that sums them.
+            // The example's extensions: Hello (a toolbar whose button reloads the extensions), and the workflow extension
+            // Pipeline: a system of a task that makes numbers and one that sums them.
             string example = Path.Combine(Path.GetDirectoryName(new Uri(typeof(ActWorkBenchTests).Assembly.CodeBase).LocalPath), "../../../examples/act/ACT/extensions");
+            Directory.CreateDirectory(Path.Combine(folder, "ACT", "extensions", "Hello"));
             Directory.CreateDirectory(Path.Combine(folder, "ACT", "extensions", "Pipeline"));
-            foreach (string file in new[] { "Pipeline.xml", Path.Combine("Pipeline", "main.py") })
+            foreach (string file in new[] { "Hello.xml", Path.Combine("Hello", "main.py"), "Pipeline.xml", Path.Combine("Pipeline", "main.py") })
                 File.Copy(Path.Combine(example, file), Path.Combine(folder, "ACT", "extensions", file));
             string project = Path.Combine(folder, "p.wbpj");
             Environment.SetEnvironmentVariable("MELMEDEX_USERDATA", folder);
@@ -154,6 +151,30 @@ namespace Melmedex.Tests.P088
             Assert.False(File.Exists(Path.Combine(installed, "Hello.wbex")));
             Assert.Equal(1, failed);
             Assert.Contains("Unable to find extension.", output.ToString());
+        }
+
+        [Fact]
+        public void TheButtonOfAnExtensionsToolbarRunsItsCallbackFromTheHostsScreen()
+        {
+            // Once the host's screen shows its views, the project's ACT application is no longer in batch: as it was after.
+            var project = ApplicationRepository.GetApplication("Project");
+            bool batch = project == null || project.IsBatch;
+            try
+            {
+                // Loaded from the Extensions menu, Hello's toolbar shows; its button reloads the extensions (its callback's
+                // ExtAPI.ReloadExtensions, run by the host's GUI as its operation ACTUICall).
+                OpenProjectWithExtensions("gui \"Manage Extensions...\" answer=\"select=Hello (menu);menu=Load;Close\"",
+                    "Extensions.SynchronizeLog Action=Clear Status=Ok Message=\"\"", "gui \"Reload the extensions\"",
+                    "Extensions.SynchronizeLog Action=Get Status=Ok Message=\"1000\" -> log");
+                string text = output.ToString();
+                Assert.False(text.Contains("error at line"), text);
+                Assert.Contains("Extension Hello loaded for context Project", text.Substring(text.LastIndexOf("SynchronizeLog")));
+            }
+            finally
+            {
+                runner.Run(new[] { "Extensions.UnloadExtension Id=\"Hello\"" });
+                typeof(Melmedex.ACT.Core.Application.ApplicationAPI).GetProperty("IsBatch").SetValue(ApplicationRepository.GetApplication("Project"), batch);
+            }
         }
 
         [Fact]

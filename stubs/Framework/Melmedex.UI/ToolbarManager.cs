@@ -22,6 +22,9 @@ namespace Melmedex.UI
             return toolbars[name];
         }
 
+        /// <summary>The toolbars the main window shows (the start clicks their buttons).</summary>
+        public IEnumerable<Control> ToolBars { get { return toolbars.Values; } }
+
         public void RemoveToolBar(string name)
         {
             toolbars.Remove(name);
