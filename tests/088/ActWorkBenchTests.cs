@@ -44,6 +44,15 @@ namespace Melmedex.Tests.P088
         }
 
         [Fact]
+        public void TheEditCallbackSignalsTheTaskModifiedToTheTasksDownstream()
+        {
+            string text = RunOnPipeline("Schematic.UpdateComponent Component=$producerCell", "ACT.RefreshComponent Container=$consumer",
+                "gui \"Edit...\" select=$producer", "Schematic.GetModifiedUpstreamContainers Container=$consumer");
+            // The callback's task.SignalModified() (ACT.SignalTaskModified) makes the producer a changed source of the consumer.
+            Assert.Matches("ModifiedContainers = \\[ProducerTemplate#\\d+\\]", text);
+        }
+
+        [Fact]
         public void DebugModeIsRefusedByTheLicenceCheck()
         {
             int failed = runner.Run(new[] { "Extensions.GetDebugMode -> debug" });

@@ -17,6 +17,8 @@ def report(task, report):
 def edit(task):
     # The task's Edit... (its cell's menu): the task is set to make twice as many numbers.
     task.Properties["Count"].Value = 2 * task.Properties["Count"].Value
+    # The task is changed: the tasks downstream are told (their source is modified).
+    task.SignalModified()
 
 def consume(task):
     # The sum of the numbers the source tasks made.
