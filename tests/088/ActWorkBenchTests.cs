@@ -392,6 +392,18 @@ namespace Melmedex.Tests.P088
             Assert.Equal("4,5", Convert.ToString(numbers.Get()));
         }
 
+        [Fact]
+        public void ACopiedSystemsCellsAreDuplicatesOfTheOriginals()
+        {
+            // The schematic's copy of the system duplicates each cell through its template's duplicate command (ACT.DuplicateComponent).
+            string text = RunOnPipeline("ACT.SetTransferDataValue Entity=$transfer PropertyName=Numbers Value=\"4,5\"", "Schematic.CopySystem System=$sys -> copy",
+                "Schematic.GetContainer System=$copy ComponentName=ProducerTemplate -> producerCopy", "ACT.GetTransferData Container=$producerCopy -> copied",
+                "ACT.GetTransferDataValue TransferData=$copied Key=Numbers");
+            Assert.Contains("Value = 4,5", text);
+            var project = runner.Session.Project;
+            Assert.Equal(2, project.GetContainers().Count(c => c.Name.StartsWith("ProducerTemplate")));
+        }
+
         /// <summary>
         /// The system of the Pipeline's task with a job (RemoteSum: its solver sums 1..4), made and updated with the
         /// solver program found where the start finds it, and with the update option given (null: the default).

@@ -1,14 +1,18 @@
 // Stand-in of the host framework (see README): plain working replacement, written from its callers.
+using System;
 using System.Collections.Generic;
 using System.Linq;
+using Melmedex.Core.Addins;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.DataObjects;
+using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.ProjectSchematic.Data;
 
 namespace Melmedex.ProjectSchematic.Commands
 {
-    /// <summary>Duplicates a system as a new one whose cells are the listed cells of the original, shared.</summary>
+    /// <summary>Duplicates a system as a new one whose cells are the listed cells of the original, shared, and
+    /// duplicates of the others.</summary>
     [Command("CopySystem", Namespace = "Schematic")]
     public partial class CopySystemCommand : ICommand
     {
@@ -24,13 +28,47 @@ namespace Melmedex.ProjectSchematic.Commands
             DataObjectContainer schematic = Schematic.StaticContainer(context.Project);
             int count = schematic.GetDataObjectsByType<SystemEntity>().Count();
             var copy = new SystemEntity(string.IsNullOrEmpty(Name) ? "Copy of " + source.BaseName : Name, "SYS-" + count, schematic);
+            var copied = new Dictionary<DataContainerReference, DataContainerReference>();
             foreach (DataReference shared in ComponentsToShare ?? new List<DataReference>())
             {
                 ComponentEntity cell = context.Project.Bind<ComponentEntity>(shared);
                 copy.ContainsContainers.Add(cell.DataContainer);
                 new ComponentEntity(cell.BaseName, cell.DataContainer, schematic).System = copy.GetDataReference();
+                copied[cell.DataContainer] = cell.DataContainer;
+            }
+            // The other cells are duplicated in their order by their templates' duplicate commands, each given the
+            // cells copied before it (its sources among them are the copies) and the new system's properties.
+            foreach (KeyValuePair<string, List<string>> property in source.Properties)
+                copy.Properties[property.Key] = new List<string>(property.Value);
+            copy.Properties["UniqueSystemDirectoryName"] = new List<string> { copy.DirectoryName };
+            foreach (DataContainerReference container in source.ContainsContainers.Where(c => !copied.ContainsKey(c)).ToList())
+            {
+                ComponentEntity cell = schematic.GetDataObjectsByType<ComponentEntity>().FirstOrDefault(c => c.DataContainer.Equals(container) && System.Equals(c.System));
+                ComponentTemplateRecord template;
+                if (cell == null || !context.Session.TemplateRepository.ComponentTemplates.TryGetValue(cell.BaseName, out template) || template.DuplicateContainerCommand == null) continue;
+                var created = new Output<DataContainerReference>();
+                ICommandBase duplicate = (ICommandBase)Activator.CreateInstance(template.DuplicateContainerCommand);
+                SetDeclared(duplicate, "Name", cell.BaseName);
+                SetDeclared(duplicate, "Container", container);
+                SetDeclared(duplicate, "UpstreamContainerMap", new Dictionary<DataContainerReference, DataContainerReference>(copied));
+                SetDeclared(duplicate, "AllSystemProperties", copy.Properties);
+                SetDeclared(duplicate, "CreatedContainer", created);
+                context.InvokeAsync(duplicate).Wait();
+                copied[container] = created.Get();
+                copy.ContainsContainers.Add(created.Get());
+                var duplicated = new ComponentEntity(cell.BaseName, created.Get(), schematic) { System = copy.GetDataReference(), DisplayName = cell.DisplayName, Template = cell.Template };
+                foreach (KeyValuePair<string, List<DataContainerReference>> sources in cell.Sources)
+                    duplicated.Sources[sources.Key] = sources.Value.Select(c => copied.ContainsKey(c) ? copied[c] : c).ToList();
+                if (duplicated.Sources.Count > 0) Schematic.SignalSourcesChanged(context, duplicated);
             }
             Output.SetIfNotNull(NewSystem, copy.GetDataReference());
+        }
+
+        /// <summary>Sets a parameter where the command declares it (the duplicate commands declare what they take).</summary>
+        private static void SetDeclared(ICommandBase command, string name, object value)
+        {
+            var field = command.GetType().GetField(name);
+            if (field != null) field.SetValue(command, value);
         }
 
         public static CommandAsyncResult InvokeAsync(IProtectedContext context, DataReference System, List<DataReference> ComponentsToShare, PositionType Position, DataReference PositionTarget)
