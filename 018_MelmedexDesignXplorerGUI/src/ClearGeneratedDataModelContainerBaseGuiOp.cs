@@ -16,6 +16,7 @@ namespace Melmedex.DesignXplorer.GUI
     using Melmedex.ProjectSchematic;
     using Melmedex.ProjectSchematic.Commands;
     using Melmedex.ProjectSchematic.View;
+    using ProgressMonitor = Melmedex.UI.ProgressMonitor;
 
     /// <summary>
     /// Base operation to clear all generated data for a Design Exploration component.

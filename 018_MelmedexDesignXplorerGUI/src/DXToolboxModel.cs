@@ -185,7 +185,7 @@ namespace Melmedex.DesignXplorer.GUI
             // Notify of refresh
             if (RequestedRefresh != null)
             {
-                RequestedRefresh(this, new EventArgs());
+                RequestedRefresh(this, new System.EventArgs());
             }
 		}
 

@@ -15,6 +15,7 @@ using Melmedex.UI.Attributes;
 using Melmedex.UI.Interfaces;
 using Melmedex.UI.Toolkit;
 using Melmedex.UI.Views;
+using Coordinate = Melmedex.UI.Views.TableModel.Coordinate;
 using Melmedex.Utilities;
 using Message = Melmedex.Core.Locale.Message;
 #endregion

@@ -11,6 +11,7 @@ using Melmedex.UI.Attributes;
 using Melmedex.UI.Interfaces;
 using Melmedex.UI.Views;
 using static Melmedex.UI.Views.TableModel;
+using Coordinate = Melmedex.UI.Views.TableModel.Coordinate;
 using Melviren.ParameterManager.Gui;
 using Melmedex.DesignXplorer.GUI.Synchronizers;
 

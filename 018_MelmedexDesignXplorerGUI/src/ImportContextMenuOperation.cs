@@ -21,6 +21,7 @@ using Melmedex.UI.Interfaces;
 using Melmedex.UI.Toolkit;
 using Melmedex.UI.Views;
 using static Melmedex.UI.Views.TableModel;
+using Coordinate = Melmedex.UI.Views.TableModel.Coordinate;
 using Melmedex.Graphics;
 
 using Melmedex.ProjectSchematic;

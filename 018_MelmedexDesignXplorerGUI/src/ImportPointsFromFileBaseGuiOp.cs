@@ -5,6 +5,7 @@ using Melmedex.DesignXplorer.Commands;
 using Melmedex.UI;
 using Melmedex.UI.Standard;
 using Melmedex.UI.Toolkit;
+using ProgressMonitor = Melmedex.UI.ProgressMonitor;
 
 namespace Melmedex.DesignXplorer.GUI
 {

@@ -22,6 +22,8 @@ namespace Melmedex.DesignXplorer.GUI
     using Melmedex.UI;
     using Melmedex.UI.Views;
     using static Melmedex.UI.Views.TableModel;
+    using Coordinate = Melmedex.UI.Views.TableModel.Coordinate;
+    using ProgressMonitor = Melmedex.UI.ProgressMonitor;
 
     internal static class InsertAsOperationsHelper
     {

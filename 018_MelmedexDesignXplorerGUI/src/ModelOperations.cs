@@ -19,6 +19,7 @@ using Melmedex.UI.Attributes;
 using Melmedex.UI.Interfaces;
 using Melmedex.UI.Views;
 using static Melmedex.UI.Views.TableModel;
+using Coordinate = Melmedex.UI.Views.TableModel.Coordinate;
 using Melmedex.UI.Workspaces;
 
 namespace Melmedex.DesignXplorer.GUI

@@ -20,6 +20,7 @@ namespace Melmedex.DesignXplorer.GUI
     using Melmedex.Utilities.Collections;
     using Melmedex.Core.DataModel;
     using Melviren.ComponentSystem;
+    using ProgressMonitor = Melmedex.UI.ProgressMonitor;
 
 
     /// <summary>

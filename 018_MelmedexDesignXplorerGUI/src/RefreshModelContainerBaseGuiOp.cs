@@ -6,6 +6,7 @@ using Melmedex.ProjectSchematic.Queries;
 using Melmedex.ProjectSchematic.View;
 using Melmedex.UI;
 using Melmedex.UI.Interfaces;
+using ProgressMonitor = Melmedex.UI.ProgressMonitor;
 
 namespace Melmedex.DesignXplorer.GUI
 {

@@ -9,6 +9,7 @@ using Melmedex.Utilities;
 using Melmedex.UI.Toolkit;
 using Melmedex.UI.Toolkit.Drawing;
 using Melmedex.DesignXplorer.DataModel;
+using Color = Melmedex.UI.Toolkit.Drawing.Color;
 
 namespace Melmedex.DesignXplorer.GUI
 {

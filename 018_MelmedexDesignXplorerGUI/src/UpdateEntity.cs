@@ -15,6 +15,7 @@ using Melmedex.UI.Toolkit;
 using Melmedex.UI.Views;
 using Melmedex.DesignXplorer.Commands;
 using Interfaces = Melmedex.UI.Interfaces;
+using ProgressMonitor = Melmedex.UI.ProgressMonitor;
 
 namespace Melmedex.DesignXplorer.GUI
 {

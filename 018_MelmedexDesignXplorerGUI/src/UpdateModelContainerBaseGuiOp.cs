@@ -19,6 +19,7 @@ using Melmedex.Utilities;
 using Melmedex.ParameterManager;
 using AddInRom = Melmedex.DesignXplorer.Commands.Addin;
 using Interfaces = Melmedex.UI.Interfaces;
+using ProgressMonitor = Melmedex.UI.ProgressMonitor;
 
 
 namespace Melmedex.DesignXplorer.GUI

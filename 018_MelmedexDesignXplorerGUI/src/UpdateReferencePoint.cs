@@ -17,6 +17,7 @@ using Melmedex.UI.Views;
 using Melmedex.DesignXplorer.Commands;
 using Melmedex.ParameterManager;
 using Interfaces = Melmedex.UI.Interfaces;
+using ProgressMonitor = Melmedex.UI.ProgressMonitor;
 
 namespace Melmedex.DesignXplorer.GUI
 {

@@ -29,6 +29,12 @@ namespace Melmedex.DesignXplorer.DataModel
 
         public static Color UnfeasibleSamplesColor { get { return new Color(255f, 0f, 0f, 255f); } }
 
+        public static Color DarkGray { get { return DarkGrayArray[0]; } }
+
+        public static Color FeasibleColor { get { return FeasibleSamplesColor; } }
+
+        public static Color UnfeasibleColor { get { return UnfeasibleSamplesColor; } }
+
         public static Color ConstraintColor { get { return new Color(255f, 99f, 71f, 255f); } }
 
         public static Color TargetColor { get { return new Color(0f, 100f, 0f, 255f); } }

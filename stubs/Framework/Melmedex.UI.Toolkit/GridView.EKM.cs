@@ -172,7 +172,7 @@ namespace Melmedex.UI.Toolkit
         {
             SelectedCells.Clear();
             if (cell != null) SelectedCells.Add(cell);
-            SelectedCellsChanged?.Invoke(this, new GridViewSelectedCellsChangedEventArgs(SelectedCells));
+            SelectedCellsChanged?.Invoke(this, new GridViewSelectedCellsChangedEventArgs(SelectedCells.ConvertAll<GridView.CellRange>(c => c)));
         }
 
         /// <summary>A user selects the cell that shows the text; " (open)" after it double-clicks the cell, and

@@ -16,7 +16,7 @@ namespace Melmedex.UI.Toolkit
             Cells = new GridViewCells(this);
         }
 
-        public List<CellRange> SelectedCells { get; } = new List<CellRange>();
+        public List<GridViewCell> SelectedCells { get; } = new List<GridViewCell>();
 
         public partial class CellRange
         {

@@ -17,5 +17,14 @@ namespace Melmedex.UI.Views
         }
 
         public bool TryGetValue(DataReference system, out List<Coordinate> coordinates) { return Systems.TryGetValue(system, out coordinates); }
+
+        /// <summary>The cells of a container or of a system (018 asks with either).</summary>
+        public bool TryGetValue(object containerOrSystem, out List<Coordinate> coordinates)
+        {
+            coordinates = null;
+            if (containerOrSystem is DataContainerReference container) return base.TryGetValue(container, out coordinates);
+            if (containerOrSystem is DataReference system) return Systems.TryGetValue(system, out coordinates);
+            return false;
+        }
     }
 }

@@ -3,15 +3,11 @@ namespace Melmedex.UI.Views
 {
     public partial class DataView
     {
-        private readonly ViewControl control = new ViewControl();
+        private readonly Melmedex.UI.Toolkit.Control control = new Melmedex.UI.Toolkit.Control { Visible = false };
 
-        /// <summary>The view's window (no real window in the start).</summary>
-        public sealed class ViewControl
-        {
-            public bool Visible { get; set; }
-        }
-
-        public ViewControl Control { get { return control; } }
+        /// <summary>The view's window (no real window in the start; hidden until shown). 018 reads it as the
+        /// grid it is.</summary>
+        public Melmedex.UI.Toolkit.Control Control { get { return control; } }
         public string TabText { get; set; }
     }
 }
