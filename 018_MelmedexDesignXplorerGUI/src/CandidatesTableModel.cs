@@ -643,7 +643,7 @@ namespace Melmedex.DesignXplorer.GUI
 			_goal.TriggerRefreshPropertyValues();
             // A parameter counts as having an objective when either its objective type or its
             // constraint type is set to something other than the default.
-            this.HasDefinedObjective = _goal.ObjectiveType != enumGoalType.DefaultValue || _goal.ConstraintType != enumGoalType.DefaultValue;
+            this.HasDefinedObjective = _goal.ObjectiveType != enumGoalType.DefaultValue || _goal.ConstraintType != enumConstraintType.DefaultValue;
             //part of code to be used for composites, if we find input parameters with constraint.
             if (Melviren.ParameterManager.Unmanaged.UnmanagedParameterHelper.IsInput(adb.AdaptedObject)) 
             {

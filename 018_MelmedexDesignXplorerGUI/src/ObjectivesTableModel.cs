@@ -17,6 +17,7 @@ using Melmedex.UI.Toolkit;
 using Melmedex.UI.Views;
 using Melmedex.Utilities.Table;
 using Melmedex.DesignXplorer.ParameterManager;
+using OptimizationCriterionConstraintType = Melmedex.DesignXplorer.API.Optimization.enumConstraintType;
 
 namespace Melmedex.DesignXplorer.GUI
 {

@@ -12,6 +12,7 @@ using Melmedex.Utilities.Table;
 using Melmedex.Core.Commands;
 using Melmedex.DesignXplorer.Commands;
 using Melmedex.DesignXplorer.DataModel;
+using Melmedex.DesignXplorer.API.Optimization;
 
 namespace Melmedex.DesignXplorer.GUI
 {
@@ -40,15 +41,15 @@ namespace Melmedex.DesignXplorer.GUI
 
                 // Constraint values are converted from user units to data units so they match the
                 // convergence values.
-                if (optimizationCriterion.ConstraintType == DX.DisplayEnum_Constraint_Type.DisplayEnum_Constraint_LE)
+                if (optimizationCriterion.ConstraintType == enumConstraintType.LessThan)
                 {
                     Limits.Add(SparklineLimitTypes.LessThan, (float)optimizationCriterion.ConvertUserUnitAsDataUnit(optimizationCriterion.ConstraintFirstValue));
                 }
-                else if (optimizationCriterion.ConstraintType == DX.DisplayEnum_Constraint_Type.DisplayEnum_Constraint_GE)
+                else if (optimizationCriterion.ConstraintType == enumConstraintType.GreaterThan)
                 {
                     Limits.Add(SparklineLimitTypes.GreaterThan, (float)optimizationCriterion.ConvertUserUnitAsDataUnit(optimizationCriterion.ConstraintFirstValue));
                 }
-                else if (optimizationCriterion.ConstraintType == DX.DisplayEnum_Constraint_Type.DisplayEnum_Constraint_BETWEEN)
+                else if (optimizationCriterion.ConstraintType == enumConstraintType.InsideBounds)
                 {
                     float constraintLines = (float)optimizationCriterion.ConvertUserUnitAsDataUnit(optimizationCriterion.ConstraintFirstValue);
                     float constraintWidth = (float)optimizationCriterion.ConvertUserUnitAsDataUnit(optimizationCriterion.ConstraintSecondValue);
@@ -59,14 +60,14 @@ namespace Melmedex.DesignXplorer.GUI
                     Limits.Add(SparklineLimitTypes.LessThan, constraintLines < constraintWidth ? constraintWidth : constraintLines);
                     Limits.Add(SparklineLimitTypes.GreaterThan, constraintLines < constraintWidth ? constraintLines : constraintWidth);
                 }
-                else if (optimizationCriterion.ConstraintType == DX.DisplayEnum_Constraint_Type.DisplayEnum_Constraint_AROUND)
+                else if (optimizationCriterion.ConstraintType == enumConstraintType.EqualTo)
                 {
                     // A NearThan limit still widens the Y range, but the sparkline does not use it
                     // for feasibility.
                     Limits.Add(SparklineLimitTypes.NearThan, (float)optimizationCriterion.ConvertUserUnitAsDataUnit(optimizationCriterion.ConstraintFirstValue));
                 }
 
-                if (optimizationCriterion.ObjectiveType == DX.DisplayEnum_Objective_Type.DisplayEnum_Objective_TARGET)
+                if (optimizationCriterion.ObjectiveType == enumGoalType.SeekTarget)
                 {
                     Targets.Add((float)optimizationCriterion.ConvertUserUnitAsDataUnit(optimizationCriterion.ObjectiveTargetValue));
                 }

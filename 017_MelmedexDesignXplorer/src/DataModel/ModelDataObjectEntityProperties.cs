@@ -170,6 +170,7 @@ namespace Melmedex.DesignXplorer.DataModel
         /// IsPending property constant.
         /// </summary>
         IsPending = 0x2000,
+        HasRunningDownstreamTask = IsPending,
 
         /// <summary>
         /// HasOutOfDateMinMaxSearch property constant.

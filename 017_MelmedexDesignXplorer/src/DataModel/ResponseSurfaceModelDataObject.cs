@@ -380,7 +380,7 @@ namespace Melmedex.DesignXplorer.DataModel
 			/// Manual refinement.
 			/// </summary>
 			eREFINEMENT_MANUAL = 3,
-			AUTO = eREFINEMENT_AUTO, MANUAL = eREFINEMENT_MANUAL, Manual = eREFINEMENT_MANUAL
+			AUTO = eREFINEMENT_AUTO, MANUAL = eREFINEMENT_MANUAL, Manual = eREFINEMENT_MANUAL, Custom = eREFINEMENT_MANUAL, Refinement = eREFINEMENT_MANUAL
 		}
 
 		/// <summary>

@@ -12,6 +12,7 @@ namespace Melmedex.DesignXplorer.API.Optimization
         NoConstraint = Undefined,
         Unconstrained = Undefined,
         eCT_Nothing = Undefined,
+        DefaultValue = Undefined,
         LessThan,
         CT_UPPER_BOUND = LessThan,
         LESS_THAN = LessThan,
@@ -34,6 +35,7 @@ namespace Melmedex.DesignXplorer.API.Optimization
         Between = InsideBounds,
         Interval = InsideBounds,
         eCT_Window = InsideBounds,
+        Range = InsideBounds,
         BetweenOrBelow,
         SeekTarget
     }

@@ -22,3 +22,15 @@ namespace Melmedex.ProjectSchematic.Commands
         }
     }
 }
+
+namespace Melmedex.ProjectSchematic.Commands
+{
+    public static partial class UpdateComponentCommand
+    {
+        /// <summary>Updates the cell (not forced), then does what the continuation says (018's update).</summary>
+        public static CommandAsyncResult InvokeAsync(IProtectedContext parent, IProgressMonitor progressMonitor, DataReference component, bool updateUpstream, UpdateContinuation postUpdateAction)
+        {
+            return InvokeAsync(parent, progressMonitor, component, updateUpstream, false, postUpdateAction);
+        }
+    }
+}

@@ -27,6 +27,12 @@ namespace Melmedex.UI.Dialogs
         public MessageDialog(MessageType type, string caption, string text, string details, MessageDialogButtons buttons)
             : this(type, caption, string.IsNullOrEmpty(details) ? text : text + Environment.NewLine + details, buttons) { }
 
+        /// <summary>A message whose default button (the one Enter presses) is given (018).</summary>
+        public MessageDialog(MessageType type, string caption, string text, string details, MessageDialogButtons buttons, MessageBoxDefaultButton defaultButton)
+            : this(type, caption, text, details, buttons) { DefaultButton = defaultButton; }
+
+        public MessageBoxDefaultButton DefaultButton { get; private set; }
+
         public MessageDialog(MessageType type, string caption, string text, MessageDialogButtons buttons, MessageDialogButtonAlignment alignment)
             : this(type, caption, text, buttons) { }
 

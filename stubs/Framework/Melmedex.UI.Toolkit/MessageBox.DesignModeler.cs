@@ -8,5 +8,11 @@ namespace Melmedex.UI.Toolkit
         {
             return Show(null, text, "", MessageBoxType.Information, MessageBoxButtons.OK);
         }
+
+        /// <summary>A notice over a window, with an OK button (018).</summary>
+        public static DialogResult Show(object owner, string text)
+        {
+            return Show(owner, text, "", MessageBoxType.Information, MessageBoxButtons.OK);
+        }
     }
 }

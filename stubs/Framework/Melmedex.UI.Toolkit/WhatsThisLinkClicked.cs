@@ -16,3 +16,16 @@ namespace Melmedex.UI.Toolkit
         public event WhatsThisLinkClickedEventDelegate WhatsThisLinkClicked;
     }
 }
+
+namespace Melmedex.UI.Toolkit
+{
+    /// <summary>The "what's this" popup: the help text of a quick help id shown at a point of a control. The stand-in
+    /// draws nothing; it prints the id it would show.</summary>
+    public class WhatsThis
+    {
+        public void Show(string quickHelpId, Control control, Melmedex.UI.Toolkit.Drawing.Point position)
+        {
+            System.Console.WriteLine("what's this: " + quickHelpId);
+        }
+    }
+}

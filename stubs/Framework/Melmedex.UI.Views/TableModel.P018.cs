@@ -24,6 +24,12 @@ namespace Melmedex.UI.Views
 
         /// <summary>Says which clipboard operation the selection allows.</summary>
         public virtual void GetCopyOption(ClipboardOperationArgs args) { }
+
+        public partial class Coordinate
+        {
+            /// <summary>The widget the cell shows (its tag the model's object); null for a plain cell.</summary>
+            public Melmedex.UI.Toolkit.WidgetBase Widget { get; set; }
+        }
     }
 
     /// <summary>A value typed or pasted into a cell that its spec does not take as it is: the model's ValidateNewValue

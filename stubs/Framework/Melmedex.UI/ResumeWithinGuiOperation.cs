@@ -9,3 +9,14 @@ namespace Melmedex.UI
         public ResumeWithinGuiOperation(GuiActionScope scope) { }
     }
 }
+
+namespace Melmedex.UI
+{
+    public partial class ResumeWithinGuiOperation
+    {
+        /// <summary>Resumes as an operation of that class (remote, in its own process).</summary>
+        public ResumeWithinGuiOperation(Melmedex.Core.Commands.OpClass operationClass) { OperationClass = operationClass; }
+
+        public Melmedex.Core.Commands.OpClass OperationClass { get; private set; }
+    }
+}
