@@ -21,6 +21,7 @@ namespace Melmedex.DesignXplorer.GUI
     using Melmedex.Core.DataModel;
     using Melviren.ComponentSystem;
     using ProgressMonitor = Melmedex.UI.ProgressMonitor;
+    using ModelNature = Melmedex.DesignXplorer.MetaModelManager.enumMetaModelNature;
 
 
     /// <summary>

@@ -177,7 +177,7 @@ namespace Melmedex.DesignXplorer.Commands
             return context.InvokeAsync(Name, apiInvoker._args);
         }
 
-        public static void InvokeAndWait(IProtectedContext context, DataReference Data, string FileName, bool AppendMode)
+        public static void InvokeAndWait(IProtectedContext context, DataReference Data, string FileName, bool AppendMode = false)
         {
             var apiInvoker = new ExportDataInvoker();
             apiInvoker.SetData(Data);

@@ -154,8 +154,8 @@ namespace Melmedex.DesignXplorer.Commands
                                                         /*!< The model on which the duplicated chart is created.
  If this parameter is not set, the model of the source chart is used. */ DataReference TargetModel, 
                                                         /*!< Parent TargetResponsePoint of the chart.
- If this parameter is not set, the response point of the source chart is used if applicable. */ DataReference TargetResponsePoint, 
-                                                        /*!< Displayed name of the chart. If not specified, a default name is applied, depending on the value of ChartType. */ String DisplayText)
+ If this parameter is not set, the response point of the source chart is used if applicable. */ DataReference TargetResponsePoint = null, 
+                                                        /*!< Displayed name of the chart. If not specified, a default name is applied, depending on the value of ChartType. */ String DisplayText = null)
         {
             DuplicateChartCommand ___cmd___ = new DuplicateChartCommand();
             ___cmd___.SetModel(Model);

@@ -29,7 +29,7 @@ namespace Melmedex.DesignXplorer.Commands
     public class DuplicateGoodnessOfFitCommand : ICommand
     {
         /// <summary>Runs the command as its invoker does (callers name the command).</summary>
-        public static Melmedex.Core.DataModel.DataReference InvokeAndWait(Melmedex.Core.Commands.IProtectedContext context, Melmedex.Core.DataModel.DataReference Model, Melmedex.Core.DataModel.DataReference GoodnessOfFit, Melmedex.Core.DataModel.DataReference TargetModel, string DisplayText)
+        public static Melmedex.Core.DataModel.DataReference InvokeAndWait(Melmedex.Core.Commands.IProtectedContext context, Melmedex.Core.DataModel.DataReference Model, Melmedex.Core.DataModel.DataReference GoodnessOfFit, Melmedex.Core.DataModel.DataReference TargetModel, string DisplayText = null)
         {
             return DuplicateGoodnessOfFitInvoker.InvokeAndWait(context, Model, GoodnessOfFit, TargetModel, DisplayText);
         }

@@ -39,7 +39,7 @@ namespace Melmedex.DesignXplorer.Commands
 		}
 	
 		public static  DataReference
-			InvokeAndWait(IProtectedContext context, DataReference ResponsePoint, DataReference Chart, DataReference TargetResponsePoint, string DisplayText)
+			InvokeAndWait(IProtectedContext context, DataReference ResponsePoint, DataReference Chart, DataReference TargetResponsePoint, string DisplayText = null)
 		{
 			var invoker = new DuplicateResponsePointChartInvoker();
 			invoker.SetResponsePoint(ResponsePoint);

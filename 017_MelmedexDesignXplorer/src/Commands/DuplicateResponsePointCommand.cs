@@ -17,7 +17,7 @@ namespace Melmedex.DesignXplorer.Commands
     public class DuplicateResponsePointCommand : ICommand
     {
         /// <summary>Runs the command as its invoker does (callers name the command).</summary>
-        public static DataReference InvokeAndWait(IProtectedContext context, DataReference Model, DataReference ResponsePoint, DataReference TargetModel, bool? DuplicateCharts, string DisplayText)
+        public static DataReference InvokeAndWait(IProtectedContext context, DataReference Model, DataReference ResponsePoint, DataReference TargetModel, bool? DuplicateCharts, string DisplayText = null)
         {
             return DuplicateResponsePointInvoker.InvokeAndWait(context, Model, ResponsePoint, TargetModel, DuplicateCharts, DisplayText);
         }

@@ -143,7 +143,7 @@ namespace Melmedex.DesignXplorer.Commands
 		}
 
 		[GeneratedCode("Melmedex.Core.CodeGeneration", "0.0")]
-		public static void InvokeAndWait(IProtectedContext context, Melmedex.Core.DataModel.DataReference Model, System.Collections.Generic.IEnumerable<Melmedex.Core.DataModel.DataReference> Entities, global::System.String FileName, global::System.Boolean AppendMode)
+		public static void InvokeAndWait(IProtectedContext context, Melmedex.Core.DataModel.DataReference Model, System.Collections.Generic.IEnumerable<Melmedex.Core.DataModel.DataReference> Entities, global::System.String FileName, global::System.Boolean AppendMode = false)
 		{
 			var command = new ExportModelDataCommand();
 			command.SetModel(Model);

@@ -36,7 +36,7 @@ namespace Melmedex.DesignXplorer.Commands
     public class SetOutputValuesEditableCommand : ICommand
     {
         /// <summary>Runs the command as its invoker does (callers name the command).</summary>
-        public static void InvokeAndWait(IProtectedContext context, Melmedex.Core.DataModel.DataReference ParametricTable, bool Editable, object RowIndices)
+        public static void InvokeAndWait(IProtectedContext context, Melmedex.Core.DataModel.DataReference ParametricTable, bool Editable, object RowIndices = null)
         {
             SetOutputValuesEditableInvoker.InvokeAndWait(context, ParametricTable, Editable, RowIndices);
         }

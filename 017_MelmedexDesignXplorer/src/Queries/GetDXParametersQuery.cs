@@ -34,7 +34,7 @@ namespace Melmedex.DesignXplorer.Queries
     public class GetDXParametersQuery : IQuery
     {
         /// <summary>Runs the command as its invoker does (callers name the command).</summary>
-        public static DataReferenceSet InvokeAndWait(IQueryContext context, DataReference Model, bool? InputParameters)
+        public static DataReferenceSet InvokeAndWait(IQueryContext context, DataReference Model, bool? InputParameters = null)
         {
             return GetDXParametersInvoker.InvokeAndWait(context, Model, InputParameters);
         }

@@ -9,6 +9,7 @@ using Melmedex.UI;
 using Melmedex.UI.Toolkit;
 using Melmedex.UI.Views;
 using Melmedex.DesignXplorer.DataModel;
+using InternalName = Melmedex.DesignXplorer.Commands.EntityNames;
 
 namespace Melmedex.DesignXplorer.GUI.Synchronizers
 {

@@ -324,7 +324,7 @@ namespace Melmedex.DesignXplorer.MetaModelManager {
         mmnSixSigmaAnalysis = eNatureSampleGenSixSigma,
         enumMetaModelNature_ROMBuilder = eNature_RomBuilder,
         Experiment = eNatureDOE, PublicDOE = eNatureDOE, StandardRsm = eNatureFitting, Standard_RSM = eNatureFitting,
-        MNStandard = eNatureFitting, RBF = eNatureFitting, GeneticAggregation = eNatureFitting, MonteCarlo = eNatureSampleGen,
+        MNStandard = eNatureFitting, TrueMetamodel = eNatureFitting, RBF = eNatureFitting, GeneticAggregation = eNatureFitting, MonteCarlo = eNatureSampleGen,
         DirectOptimization = eNatureOptimization, OptimizationDirect = eNatureOptimization, MNDirectOptimization = eNatureOptimization,
         WNStat = eNatureSampleGenSixSigma, MNRomGeneral = eNatureReducedOrderModel,
         MM_VIRTUAL_FROM_GENERATOR_ROMBUILDER = eNature_RomBuilder,

@@ -9,7 +9,7 @@ namespace Melmedex.Core.DataModel.ProjectSystem
         public DataReference TryGetDataReference(DataIdentifier identifier) { return GetDataReference(identifier); }
     }
 
-    public static class DataContainerExtensions
+    public static partial class DataContainerExtensions
     {
         /// <summary>Whether the container holds an entity of that type and name.</summary>
         public static bool HasDataEntity(this IDataContainer container, TypeNamePair entity)

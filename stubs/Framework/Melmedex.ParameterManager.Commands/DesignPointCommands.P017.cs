@@ -95,6 +95,7 @@ namespace Melmedex.ParameterManager.Commands
                     point.Activate(context.Project);
                     point.ReadValues(context.Project);
                     point.IsUpToDate = true;
+                    point.HasBeenSolved = true;
                 }
                 catch (Exception)
                 {

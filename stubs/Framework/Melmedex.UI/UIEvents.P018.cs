@@ -9,7 +9,7 @@ namespace Melmedex.UI
     /// <summary>A GUI transaction starts ("Start") or ends ("End"): its nesting level and the operation it runs for.</summary>
     public class GuiTransactionEvent : StandardEvent
     {
-        public GuiTransactionEvent(string name, int transactionLevel, object source)
+        public GuiTransactionEvent(string name, int transactionLevel, string source)
         {
             Name = name;
             Topic = "GuiTransaction";
@@ -18,7 +18,7 @@ namespace Melmedex.UI
         }
 
         public int TransactionLevel { get; private set; }
-        public object Source { get; private set; }
+        public string Source { get; private set; }
     }
 
     /// <summary>Matches the changes of the active view (to or from the view, where one is given).</summary>

@@ -34,7 +34,7 @@ namespace Melmedex.UI
 
     public partial class UIEventManager
     {
-        public void SubscribeTopics(IEventObserver observer, string[] topics)
+        public void SubscribeTopics(IEventObserver observer, System.Collections.Generic.IEnumerable<string> topics)
         {
             foreach (string topic in topics) SubscribeTopic(observer, topic);
         }

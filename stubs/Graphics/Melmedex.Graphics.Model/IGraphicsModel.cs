@@ -13,7 +13,8 @@ namespace Melmedex.Graphics.Model
         string Title { get; }
         void Touch();
         Pair<uint, uint> ViewportGridSize();
-        IGraphicsController Controller(IProtectedContext context, uint x, uint y);
+        /// <summary>The controller of the scene at that place of the grid (the first scene where none is given).</summary>
+        IGraphicsController Controller(IProtectedContext context, uint x = 0, uint y = 0);
         void OnDetached();
     }
 }
