@@ -404,7 +404,7 @@ namespace Melmedex.DesignXplorer.GUI
                                     // came from in its note.
                                     string noteOnCreatedPoint = Message.Format("Created from {0} / {1}", modelName, pointName);
 
-                                    IDictionary<DataReference, string> values = selectedPoint.GetParameterValues(writableOnly: true);
+                                    IDictionary<DataReference, string> values = selectedPoint.GetParameterValues(inputsOnly: true);
                                     // If any selected point has no writable values, the whole
                                     // operation stops. Points that were already created stay, and
                                     // no summary message is posted.
@@ -457,7 +457,7 @@ namespace Melmedex.DesignXplorer.GUI
                         {
                             if (selectedRows.Add(coordinate.Row) && dxTableModel.CanPromoteRow(coordinate.Row))
                             {
-                                IDictionary<DataReference, string> values = dxTableModel.GetParameterValues(coordinate.Row, writableOnly: true);
+                                IDictionary<DataReference, string> values = dxTableModel.GetParameterValues(coordinate.Row, inputsOnly: true);
                                 if (values == null)
                                 {
                                     // This return happens before any insertion, so a single

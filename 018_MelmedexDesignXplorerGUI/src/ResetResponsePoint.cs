@@ -76,7 +76,7 @@ namespace Melmedex.DesignXplorer.GUI
             if (selectedResponsePoint.Count > 0)
             {
                 // Retrieve the Model the RPs belong to
-                DataContainerReference modelContainer = context.Workspace.SelectedModel().Container;
+                DataContainerReference modelContainer = context.Workspace.GetDXSelectedModel().Container;
 
                 IList<DataReference> parameterInputsRefs = DesignXplorer.Commands.Addin.GetInputsFromContainerNoLock(context.CommandContext, modelContainer);
 

@@ -281,6 +281,14 @@ namespace Melmedex.DesignXplorer.Commands
             context.InvokeAsync(Name, invoker._args).Wait();
         }
 
+        public static void InvokeAndWait(Melmedex.Core.Commands.IProtectedContext context, Melmedex.Core.ProgressMonitoring.IProgressMonitor progressMonitor, TDataReference GoodnessOfFit, bool Force)
+        {
+            var invoker = new UpdateGoodnessOfFitInvoker();
+            invoker.SetGoodnessOfFit(GoodnessOfFit);
+            invoker.SetForce(Force);
+            Melmedex.Core.Commands.CommandExtensions.InvokeAsync(context, progressMonitor, Name, invoker._args).Wait();
+        }
+
         private Melmedex.Core.Commands.ArgumentDictionary _args;
 
         public static UpdateGoodnessOfFitInvoker Create()

@@ -246,6 +246,14 @@ namespace Melmedex.DesignXplorer.Commands
             context.InvokeAsync(Name, invoker._args).Wait();
         }
 
+        public static void InvokeAndWait(Melmedex.Core.Commands.IProtectedContext context, Melmedex.Core.ProgressMonitoring.IProgressMonitor progressMonitor, Melmedex.Core.DataModel.DataReference Model, string FileName)
+        {
+            var invoker = new ImportVerificationPointsFromFileInvoker();
+            invoker.SetModel(Model);
+            invoker.SetFileName(FileName);
+            Melmedex.Core.Commands.CommandExtensions.InvokeAsync(context, progressMonitor, Name, invoker._args).Wait();
+        }
+
         public static ImportVerificationPointsFromFileInvoker Create()
         {
             return new ImportVerificationPointsFromFileInvoker();
@@ -362,6 +370,15 @@ namespace Melmedex.DesignXplorer.Commands
             invoker.SetDesignPoints(DesignPoints);
             invoker.SetExpandRanges(ExpandRanges);
             context.InvokeAsync(Name, invoker._args).Wait();
+        }
+
+        public static void InvokeAndWait(Melmedex.Core.Commands.IProtectedContext context, Melmedex.Core.ProgressMonitoring.IProgressMonitor progressMonitor, Melmedex.Core.DataModel.DataReference Model, System.Collections.Generic.List<Melmedex.Core.DataModel.DataReference> DesignPoints, bool ExpandRanges)
+        {
+            var invoker = new ImportDesignPointsInvoker();
+            invoker.SetModel(Model);
+            invoker.SetDesignPoints(DesignPoints);
+            invoker.SetExpandRanges(ExpandRanges);
+            Melmedex.Core.Commands.CommandExtensions.InvokeAsync(context, progressMonitor, Name, invoker._args).Wait();
         }
 
         public static ImportDesignPointsInvoker Create()

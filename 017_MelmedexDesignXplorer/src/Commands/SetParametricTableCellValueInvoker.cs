@@ -35,6 +35,21 @@ namespace Melmedex.DesignXplorer.Commands
      invoker.SetValue(Value);
      context.InvokeAsync(Name, invoker._args).Wait();
    }
+
+   public static void InvokeAndWait(IProtectedContext context,
+                                    Melmedex.Core.ProgressMonitoring.IProgressMonitor progressMonitor,
+                                    Melmedex.Core.DataModel.DataReference ParametricTable,
+                                    int RowIndex,
+                                    int ColumnIndex,
+                                    string Value) 
+   {
+     var invoker = new SetParametricTableCellValueInvoker();
+     invoker.SetParametricTable(ParametricTable);
+     invoker.SetRowIndex(RowIndex);
+     invoker.SetColumnIndex(ColumnIndex);
+     invoker.SetValue(Value);
+     context.InvokeAsync(progressMonitor, Name, invoker._args).Wait();
+   }
  
    public static SetParametricTableCellValueInvoker Create() 
    {

@@ -34,6 +34,12 @@ namespace Melmedex.DesignXplorer.Commands
     [DataEntityMethodForJournaling("Melmedex.DesignXplorer.Commands.Addin:ResponseSurface", "ParametricTable", "UpdateRows")]
     public class UpdateParametricTableRowCommand : ICommand
     {
+        /// <summary>Runs the command under the progress monitor, as its generated invoker does.</summary>
+        public static CommandAsyncResult InvokeAsync(IProtectedContext context, Melmedex.Core.ProgressMonitoring.IProgressMonitor progressMonitor, DataReference ParametricTable, IEnumerable<int> Indices)
+        {
+            return context.InvokeAsync(progressMonitor, new UpdateParametricTableRowCommand { ParametricTable = ParametricTable, Indices = Indices });
+        }
+
         /// <summary>
         /// Table on which to update rows.
         /// </summary>

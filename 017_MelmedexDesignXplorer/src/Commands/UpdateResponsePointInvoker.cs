@@ -39,6 +39,14 @@ namespace Melmedex.DesignXplorer.Commands
 			invoker.SetForce(Force);
 			context.InvokeAsync(Name, invoker._args).Wait();
 		}
+
+		public static  void InvokeAndWait(IProtectedContext context, Melmedex.Core.ProgressMonitoring.IProgressMonitor progressMonitor, DataReference ResponsePoint, bool Force)
+		{
+			var invoker = new UpdateResponsePointInvoker();
+			invoker.SetResponsePoint(ResponsePoint);
+			invoker.SetForce(Force);
+			context.InvokeAsync(progressMonitor, Name, invoker._args).Wait();
+		}
 	
 		public static UpdateResponsePointInvoker Create()
 		{

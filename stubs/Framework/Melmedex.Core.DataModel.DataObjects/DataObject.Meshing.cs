@@ -1,10 +1,11 @@
-// Stand-in of the host framework (see README): plain working replacement, written from its callers.
+// Stand-in of the host framework (see README): plain working replacement, written from its callers (a data
+// object's properties; 018 reads them of any property object).
 using System.Collections.Generic;
 using System.Reflection;
 
 namespace Melmedex.Core.DataModel.DataObjects
 {
-    public abstract partial class DataObject
+    public abstract partial class PropertyObject
     {
         /// <summary>The values of the object's [Spec] members, by member name (what SetProperties takes).</summary>
         public Melmedex.Utilities.Collections.ReadOnlyDictionary<string, object> GetProperties()

@@ -24,5 +24,11 @@ namespace Melmedex.UI
         {
             if (visible) Entities.Add(new Entity { Type = type, Name = name, Priority = priority, Operation = guiOperation });
         }
+
+        /// <summary>An entry with a check mark and a tooltip (018's copy-to-DOE entries); the stand-in shows neither.</summary>
+        public void AddDynamicEntity(MenuEntityType type, string name, bool singleton, string image, ImageLibrary library, float priority, IEnumerable<string> location, IGuiOperation guiOperation, bool visible, bool isChecked, string toolTip, bool enabled)
+        {
+            AddDynamicEntity(type, name, singleton, image, library, priority, location, guiOperation, visible, enabled);
+        }
     }
 }

@@ -31,7 +31,7 @@ namespace Melmedex.Utilities.Table
         }
 
         public string Label { get; private set; }
-        public int Index { get; private set; }
+        public int Index { get; set; }
         public ColumnSortingMethod SortingMethod { get; set; }
         public bool IsSortable { get; set; }
     }
