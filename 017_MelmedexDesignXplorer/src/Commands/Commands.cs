@@ -213,6 +213,15 @@ namespace Melmedex.DesignXplorer.Commands {
             ((IQueryContext)context).InvokeAsync(Name,invoker._args).Wait();
             return OutputValues.Get();
         }
+        public static Melmedex.Utilities.Collections.ReadOnlyDictionary<DataReference, object> InvokeAndWait(IProtectedContext context, Melmedex.Core.ProgressMonitoring.IProgressMonitor progressMonitor, DataReference Point, object Source) {
+            UpdatePointInvoker invoker = new UpdatePointInvoker();
+            invoker.SetPoint(Point);
+            invoker.SetSource(Source);
+            Output<Melmedex.Utilities.Collections.ReadOnlyDictionary<DataReference, object>> OutputValues = new Output<Melmedex.Utilities.Collections.ReadOnlyDictionary<DataReference, object>>();
+            invoker.SetOutputValues(OutputValues);
+            Melmedex.Core.Commands.CommandExtensions.InvokeAsync(context, progressMonitor, Name, invoker._args).Wait();
+            return OutputValues.Get();
+        }
         public static UpdatePointInvoker Create() {
             return new UpdatePointInvoker();
         }

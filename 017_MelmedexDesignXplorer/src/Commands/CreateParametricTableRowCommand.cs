@@ -101,7 +101,7 @@ namespace Melmedex.DesignXplorer.Commands
         }
 
         [GeneratedCode("Melmedex.Core.CodeGeneration", "0.0")]
-        public static void InvokeAndWait(IProtectedContext context, DataReference ParametricTable, List<string> RowValues)
+        public static void InvokeAndWait(IProtectedContext context, DataReference ParametricTable, List<string> RowValues = null)
         {
             CreateParametricTableRowCommand command = Create(ParametricTable, RowValues);
             InvokeConfiguration configuration = new InvokeConfiguration();

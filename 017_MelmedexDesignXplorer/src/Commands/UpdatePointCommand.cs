@@ -37,6 +37,12 @@ namespace Melmedex.DesignXplorer.Commands
             return UpdatePointInvoker.InvokeAndWait(context, Point, Source);
         }
 
+        /// <summary>The same under the caller's progress monitor.</summary>
+        public static Melmedex.Utilities.Collections.ReadOnlyDictionary<DataReference, object> InvokeAndWait(IProtectedContext context, Melmedex.Core.ProgressMonitoring.IProgressMonitor progressMonitor, DataReference Point, object Source)
+        {
+            return UpdatePointInvoker.InvokeAndWait(context, progressMonitor, Point, Source);
+        }
+
         /// <summary>
         /// DataReference of the Point to update.
         /// </summary>

@@ -6,5 +6,8 @@ namespace Melmedex.Core.Commands
         public void WaitForSuspendOrComplete() { WaitForSuspendOrComplete(null, -1, true); }
 
         public void WaitForSuspendOrComplete(Melmedex.UI.ResumeWithinGuiOperation resume) { WaitForSuspendOrComplete(resume, -1, true); }
+
+        /// <summary>Waits at most the timeout (-1: without limit), throwing the command's error (018).</summary>
+        public void WaitForSuspendOrComplete(Melmedex.UI.ResumeWithinGuiOperation resume, int timeout) { WaitForSuspendOrComplete(resume, timeout, true); }
     }
 }

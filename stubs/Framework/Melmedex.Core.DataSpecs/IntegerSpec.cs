@@ -4,7 +4,8 @@ namespace Melmedex.Core.DataSpecs
     public partial class IntegerSpec<T> : DataSpec
     {
         public IntegerSpec() : base(typeof(T)) { }
-        public object Min { get; set; }
-        public object Max { get; set; }
+        /// <summary>The bounds, of the spec's type (null: none); typed dynamic so callers compare them with values.</summary>
+        public dynamic Min { get; set; }
+        public dynamic Max { get; set; }
     }
 }
