@@ -44,7 +44,7 @@ namespace Melmedex.DesignXplorer.GUI
         public DataReference SheetEntity
         {
             // Uses the unwrapped sheet; throws if that sheet is not a DataObject.
-            get { return (Sheet as DataObjects.DataObject).GetDataReference(); }
+            get { return (Sheet as Core.DataModel.DataObjects.DataObject).GetDataReference(); }
         }
 
         public DataReference RowEntity { get; private set; }

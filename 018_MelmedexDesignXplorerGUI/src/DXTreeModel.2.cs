@@ -1369,7 +1369,7 @@ namespace Melmedex.DesignXplorer.GUI
                     node.DisplayText = (string)context.Project.GetProperty(criterionRef, "DisplayText");
                     node.Cells = new List<TableCellInfo>(2)
                     {
-                       cell = new TableCellInfo(string.Empty, true){ Tag = tag} 
+                       (cell = new TableCellInfo(string.Empty, true){ Tag = tag}) 
                     };
                     OptimizationCriterionDataObject optCritDO = context.Project.TryBind<OptimizationCriterionDataObject>(criterionRef);
                     if (optCritDO != null && optCritDO.IsLoaded)
@@ -1379,7 +1379,7 @@ namespace Melmedex.DesignXplorer.GUI
                         cell.Tag = tag;
                         cell.Image = GetSparklineImage(context, optCritDO, 'C');
                         node.Cells.Add(cell);
-                        TableCellInfo messageCell = BuildParameterErrorMessageCell(optCritDO.Parameter);
+                        TableCellInfo messageCell = BuildParameterErrorMessageCell(optCritDO.Parameter as ParameterManager.IParameterItf);
                         if (messageCell != null)
                             node.Cells.Add(messageCell);
                     }
@@ -1406,7 +1406,7 @@ namespace Melmedex.DesignXplorer.GUI
                     bool isEditable = _selectedModel.Container == relationshipRef.Container;
                     node.Cells = new List<TableCellInfo>(2)
                     {
-                        cell = new TableCellInfo(enabled, !isEditable){ Tag = tag} 
+                        (cell = new TableCellInfo(enabled, !isEditable){ Tag = tag}) 
                     };
                     ParameterRelationshipDataObject relationship = context.Project.TryBind<ParameterRelationshipDataObject>(relationshipRef);
                     if (relationship != null)
@@ -2294,7 +2294,7 @@ namespace Melmedex.DesignXplorer.GUI
                     // cell shows text. A negative column is the node's own information button.
                     if (column >= 0)
                     {
-                        TableCellInfo cell = node.Cells[column];
+                        TableCellInfo cell = node.Cells.ElementAt(column);
                         if (cell.ButtonImage == _warningImage)
                         {
                             whatsThis.Show(metaModelTag.QuickWarningId, dataView.Control, position);

@@ -354,15 +354,15 @@ namespace Melmedex.DesignXplorer.DataModel
         }
 
         /// <summary>
-        /// For example "P1 (mm) ", with a trailing space after the unit.
+        /// For example "P1 (mm) ", with a trailing space after the unit; withCR puts the unit on a line of its own.
         /// </summary>
-        public string GetDisplayNameWithUnit(bool fullName)
+        public string GetDisplayNameWithUnit(bool fullName = false, bool withCR = false)
         {
             var name = GetDisplayName(fullName);
             if (string.IsNullOrEmpty(Units))
                 return name;
             else
-                return name + " (" + Units + ") ";
+                return name + (withCR ? "\n(" : " (") + Units + ") ";
         }
     }
 }

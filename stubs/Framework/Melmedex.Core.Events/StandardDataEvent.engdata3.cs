@@ -7,9 +7,9 @@ namespace Melmedex.Core.Events
     public partial class StandardDataEvent
     {
         /// <summary>The data objects the event is about (its "Entities" data).</summary>
-        public IDataReferenceSet GetDataEntities()
+        public DataReferenceSet GetDataEntities()
         {
-            return GetData("Entities") as IDataReferenceSet ?? new DataReferenceSet(GetData("Entities") as IEnumerable<DataReference> ?? new DataReference[0]);
+            return GetData("Entities") as DataReferenceSet ?? new DataReferenceSet(GetData("Entities") as IEnumerable<DataReference> ?? new DataReference[0]);
         }
     }
 }

@@ -38,5 +38,12 @@ namespace Melmedex.UI
         {
             foreach (string topic in topics) SubscribeTopic(observer, topic);
         }
+
+        /// <summary>Subscribes the observer to the data events of the entities of a type, in a container (by name), of a
+        /// name (null matches any); the GUI's event manager takes the container by its name.</summary>
+        public new void SubscribeData(IEventObserver observer, string entityType, string container, string entityName = null)
+        {
+            base.SubscribeData(observer, entityType, container, entityName);
+        }
     }
 }

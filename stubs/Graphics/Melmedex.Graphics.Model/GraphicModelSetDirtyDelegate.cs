@@ -2,5 +2,5 @@
 namespace Melmedex.Graphics.Model
 {
     /// <summary>Raised by a graphics model whose scenes must be redrawn.</summary>
-    public delegate void GraphicModelSetDirtyDelegate(IGraphicsModel model);
+    public delegate void GraphicModelSetDirtyDelegate();
 }

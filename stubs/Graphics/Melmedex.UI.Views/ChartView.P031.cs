@@ -4,12 +4,11 @@ using Melmedex.UI.Toolkit.Drawing;
 
 namespace Melmedex.UI.Views
 {
-    [RegisterView("Charts", ViewCategory.Output)]
     public partial class ChartView
     {
         public ChartView() { }
 
-        /// <summary>The view of the host's "Charts" pane (the workpages that list it).</summary>
+        /// <summary>A view of the host's "Charts" pane (the workpages that list it; see Melmedex.Graphics.Views.ChartView).</summary>
         public ChartView(string name) : base(name) { }
 
         /// <summary>The message shown in place of the charts, or null.</summary>
