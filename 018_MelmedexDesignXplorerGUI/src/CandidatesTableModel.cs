@@ -18,6 +18,7 @@ namespace Melmedex.DesignXplorer.GUI
 	using Melmedex.DesignXplorer.API.Optimization;
 	using Melmedex.DesignXplorer.Commands;
 	using Melmedex.DesignXplorer.DataModel;
+	using Melmedex.DesignXplorer.GUI.GUIOperations;
 	using Melmedex.ParameterManager.Models;
 	using Melmedex.UI;
 	using Melmedex.UI.Toolkit;

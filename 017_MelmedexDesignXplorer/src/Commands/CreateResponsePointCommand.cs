@@ -26,6 +26,20 @@ namespace Melmedex.DesignXplorer.Commands
             return CreateResponsePointInvoker.InvokeAndWait(context, Model, DisplayText, ParameterValues);
         }
 
+        /// <summary>
+        /// Runs the command under the caller's progress monitor (018's "Insert as Response Point"). With no values, a
+        /// response point to base the new one on is duplicated into the model instead.
+        /// </summary>
+        public static DataReference InvokeAndWait(IProtectedContext context, Melmedex.Core.ProgressMonitoring.IProgressMonitor progressMonitor, DataReference model,
+            DataReference basedOnResponsePoint = null, System.Collections.Generic.IDictionary<DataReference, string> parameterValues = null)
+        {
+            if (basedOnResponsePoint != null && parameterValues == null)
+                return DuplicateResponsePointCommand.InvokeAndWait(context, model, basedOnResponsePoint, model, false);
+            var command = new CreateResponsePointCommand { Model = model, ParameterValues = parameterValues, CreatedResponsePoint = new Output<DataReference>() };
+            context.InvokeAsync(progressMonitor, command).Wait();
+            return command.CreatedResponsePoint.Get();
+        }
+
         [Parameter]
         public DataReference Model;
         [Parameter(IsOptional = true)]
