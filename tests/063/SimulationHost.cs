@@ -30,9 +30,20 @@ namespace Melmedex.Tests.P063
             "Schematic.GetContainer System=$sys ComponentName=Results -> results",
         };
 
-        /// <summary>Journal lines, after <see cref="System"/>, that link an updated Geometry cell (a CAD file of the
-        /// modeler stand-in's) to $model and open the editor, whose refresh of the model attaches the geometry.</summary>
+        /// <summary>Journal lines, after <see cref="System"/>, that link an updated Geometry cell to $model and open the
+        /// editor, whose refresh of the model attaches the geometry.</summary>
         public static string[] GeometryAttached()
+        {
+            return GeometryLinked().Concat(new[]
+            {
+                "Mechanical.StartSimulationEditor ModelContainer=$model IsBatchMode=false RequireLicense=false StartReadOnly=false",
+                "Mechanical.RefreshModel Container=$model",
+            }).ToArray();
+        }
+
+        /// <summary>Journal lines, after <see cref="System"/>, that link an updated Geometry cell (a CAD file of the
+        /// modeler stand-in's) to $model (as $modelCell).</summary>
+        public static string[] GeometryLinked()
         {
             string testDirectory = Path.GetDirectoryName(new Uri(typeof(SimulationHost).Assembly.CodeBase).LocalPath);
             string cadFile = Path.GetFullPath(Path.Combine(testDirectory, "..", "..", "..", "examples", "designmodeler", "bracket.x_t"));
@@ -45,8 +56,6 @@ namespace Melmedex.Tests.P063
                 "DesignModeler.UpdateGeometry Container=$geometry",
                 "Schematic.GetComponent System=$sys Name=Model -> modelCell",
                 "Schematic.CreateTransferConnection Source=$geometryCell TransferName=Geometry Target=$modelCell",
-                "Mechanical.StartSimulationEditor ModelContainer=$model IsBatchMode=false RequireLicense=false StartReadOnly=false",
-                "Mechanical.RefreshModel Container=$model",
             };
         }
 

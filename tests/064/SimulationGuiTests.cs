@@ -56,6 +56,17 @@ namespace Melmedex.Tests.P064
         }
 
         [Fact]
+        public void EditOnASetupWhoseModelIsToBeRefreshedStartsTheEditorWithTheLicenceRequiredAndIsRefused()
+        {
+            var output = new StringWriter();
+            JournalRunner runner = SimulationHost.Start(output);
+            // The linked geometry is not yet taken up: Edit... refreshes the model first, in an editor that needs the licence.
+            int failed = runner.Run(SimulationHost.System.Concat(SimulationHost.GeometryLinked()).Concat(new[] { "gui EditSetup select=$setup" }));
+            Assert.True(failed == 1, output.ToString());
+            Assert.Contains("failed to open the database: The Mechanical editor does not have a valid license", output.ToString());
+        }
+
+        [Fact]
         public void EditInReadOnlyModeStartsTheEditorReadOnlyOnceTheNormalOneIsClosed()
         {
             var output = new StringWriter();

@@ -20,7 +20,7 @@ namespace Melmedex.ProjectSchematic.Queries
         {
             ComponentTemplateRecord template;
             if (cell.State.State != ProjectSchematic.State.Unknown || !Melmedex.Core.Framework.Session.Current.TemplateRepository.ComponentTemplates.TryGetValue(cell.BaseName, out template) || template.ComponentStatusQuery == null)
-                return cell.State;
+                return KeptState(context, cell);
             IQuery query = (IQuery)Activator.CreateInstance(template.ComponentStatusQuery);
             FieldInfo container = query.GetType().GetFields().FirstOrDefault(f => f.FieldType == typeof(DataContainerReference));
             FieldInfo state = query.GetType().GetFields().FirstOrDefault(f => f.FieldType == typeof(Output<ComponentState>));
