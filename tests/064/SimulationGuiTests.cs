@@ -82,6 +82,24 @@ namespace Melmedex.Tests.P064
         }
 
         [Fact]
+        public void EditSetupInReadOnlyModeFindsNoAnalysisInTheDatabaseTheUnlicensedEditorNeverSaved()
+        {
+            var output = new StringWriter();
+            JournalRunner runner = SimulationHost.Start(output);
+            int failed = SimulationHost.RunWithEditorErrors(runner, SimulationHost.System.Concat(SimulationHost.GeometryAttached()).Concat(new[]
+            {
+                "Mechanical.AddSimulationBranches Container=$setup",
+                "gui EditSetup select=$setup",
+                "Mechanical.ExitSimulationEditor Container=$model SaveDatabase=false",
+                "gui EditSetupInReadOnlyMode select=$setup",
+                "Mechanical.ExitSimulationEditor Container=$model SaveDatabase=false",
+            }), output);
+            // The read-only editor opens the model's database, which only a licensed save writes.
+            Assert.True(failed == 0, output.ToString());
+            Assert.Contains("Unable to edit setup. The model has no analysis", output.ToString());
+        }
+
+        [Fact]
         public void EditOnTheSolutionAndTheResultsShowsThemInTheOpenEditor()
         {
             var output = new StringWriter();

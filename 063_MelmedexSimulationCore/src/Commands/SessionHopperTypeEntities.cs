@@ -71,9 +71,9 @@ public enum SimulationStartMode
     Normal,
     BatchMode,
     NinjaMode,
-    // The names other callers give the same modes, and the read-only start (Addin.IsReadOnlyMode).
+    // The names other callers give the same modes; a read-only start is a UI start with StartAsReadOnly (Addin.IsReadOnlyMode).
     UI = Normal,
     Batch = BatchMode,
-    READONLY = 3,
+    READONLY = Normal,
 }
 }
