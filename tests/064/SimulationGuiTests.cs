@@ -56,6 +56,17 @@ namespace Melmedex.Tests.P064
         }
 
         [Fact]
+        public void EditOnASetupWhoseModelIsToBeRefreshedStartsTheEditorWithTheLicenceRequiredAndIsRefused()
+        {
+            var output = new StringWriter();
+            JournalRunner runner = SimulationHost.Start(output);
+            // The linked geometry is not yet taken up: Edit... refreshes the model first, in an editor that needs the licence.
+            int failed = runner.Run(SimulationHost.System.Concat(SimulationHost.GeometryLinked()).Concat(new[] { "gui EditSetup select=$setup" }));
+            Assert.True(failed == 1, output.ToString());
+            Assert.Contains("failed to open the database: The Mechanical editor does not have a valid license", output.ToString());
+        }
+
+        [Fact]
         public void EditInReadOnlyModeStartsTheEditorReadOnlyOnceTheNormalOneIsClosed()
         {
             var output = new StringWriter();
@@ -68,6 +79,24 @@ namespace Melmedex.Tests.P064
             }), output);
             // Offered only while no editor runs in normal mode.
             Assert.True(failed == 0 && !output.ToString().Contains("ID_MechanicalError"), output.ToString());
+        }
+
+        [Fact]
+        public void EditSetupInReadOnlyModeFindsNoAnalysisInTheDatabaseTheUnlicensedEditorNeverSaved()
+        {
+            var output = new StringWriter();
+            JournalRunner runner = SimulationHost.Start(output);
+            int failed = SimulationHost.RunWithEditorErrors(runner, SimulationHost.System.Concat(SimulationHost.GeometryAttached()).Concat(new[]
+            {
+                "Mechanical.AddSimulationBranches Container=$setup",
+                "gui EditSetup select=$setup",
+                "Mechanical.ExitSimulationEditor Container=$model SaveDatabase=false",
+                "gui EditSetupInReadOnlyMode select=$setup",
+                "Mechanical.ExitSimulationEditor Container=$model SaveDatabase=false",
+            }), output);
+            // The read-only editor opens the model's database, which only a licensed save writes.
+            Assert.True(failed == 0, output.ToString());
+            Assert.Contains("Unable to edit setup. The model has no analysis", output.ToString());
         }
 
         [Fact]
