@@ -51,7 +51,7 @@ namespace Melmedex.Tests.P011
                 Console.SetOut(console);
             }
             Project project = runner.Session.Project;
-            DataContainerReference container = project.GetContainers().Single(c => c.Name.StartsWith("CFDPostTemplate"));
+            DataContainerReference container = TemplateCells.Of(project, "CFDPostTemplate").Single();
             CFDResultsSource source = (CFDResultsSource)project.GetDataObject(project.GetDataReferencesByType(container, "CFDResults").Single());
             // The stand-in connected back and said it is ready; the editor is open.
             Assert.True(source.EditorOpen());

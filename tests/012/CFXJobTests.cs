@@ -45,7 +45,7 @@ namespace Melmedex.Tests.P012
         private CFXSolutionSource Solution()
         {
             Project project = runner.Session.Project;
-            DataContainerReference container = project.GetContainers().Single(c => c.Name.StartsWith("CFXResultsTemplate"));
+            DataContainerReference container = TemplateCells.Of(project, "CFXResultsTemplate").Single();
             return (CFXSolutionSource)project.GetDataObject(project.GetDataReferencesByType(container, "CFXSolutionProperties").Single());
         }
 
@@ -58,7 +58,7 @@ namespace Melmedex.Tests.P012
             string def = Path.Combine(folder, "duct.def");
             File.WriteAllText(def, "CFX solver input (stand-in)\nFLOW: Flow Analysis 1\n  SOLVER CONTROL:\n    Maximum Number of Iterations = 100\n  END\nEND\n");
             Project project = runner.Session.Project;
-            DataContainerReference container = project.GetContainers().Single(c => c.Name.StartsWith("CFXPhysicsTemplate"));
+            DataContainerReference container = TemplateCells.Of(project, "CFXPhysicsTemplate").Single();
             var setup = (CFXSetupSource)project.GetDataObject(project.GetDataReferencesByType(container, "CFXSetupProperties").Single());
             var context = runner.Session.CommandManager.RootContext;
             setup.SolverInputFile = RegisterFileCommand.InvokeAndWait(context, def, null, GetFileTypeQuery.InvokeAndWait(context, "CFXSolverInput"));
@@ -148,7 +148,7 @@ namespace Melmedex.Tests.P012
             File.WriteAllText(source, "CFX case (stand-in)\nFLOW: Flow Analysis 1\nEND\n");
             Assert.True(runner.Run(new[] { "CFX.ImportSetup Container=$setup FilePath=\"" + source + "\"" }) == 0, output.ToString());
             Project project = runner.Session.Project;
-            DataContainerReference container = project.GetContainers().Single(c => c.Name.StartsWith("CFXPhysicsTemplate"));
+            DataContainerReference container = TemplateCells.Of(project, "CFXPhysicsTemplate").Single();
             var setup = (CFXSetupSource)project.GetDataObject(project.GetDataReferencesByType(container, "CFXSetupProperties").Single());
             Assert.NotNull(setup.CaseFile);
             string saved = (string)project.GetProperty(setup.CaseFile, "Location");
@@ -272,9 +272,9 @@ namespace Melmedex.Tests.P012
             }) == 0, output.ToString());
             Project project = runner.Session.Project;
             // Each file makes a CFX system of its own.
-            Assert.Equal(3, project.GetContainers().Count(c => c.Name.StartsWith("CFXPhysicsTemplate")));
-            Assert.Equal(3, project.GetContainers().Count(c => c.Name.StartsWith("CFXResultsTemplate")));
-            Assert.Single(project.GetContainers().Where(c => c.Name.StartsWith("CFXResultsTemplate"))
+            Assert.Equal(3, TemplateCells.Of(project, "CFXPhysicsTemplate").Count());
+            Assert.Equal(3, TemplateCells.Of(project, "CFXResultsTemplate").Count());
+            Assert.Single(TemplateCells.Of(project, "CFXResultsTemplate")
                 .SelectMany(c => project.GetDataReferencesByType(c, "CFXSolutionProperties"))
                 .Where(r => project.GetProperty(r, "ResultsFile") != null));
         }
@@ -359,7 +359,7 @@ namespace Melmedex.Tests.P012
             }) == 0, output.ToString());
             Assert.Equal("", runner.Session.Project.GetProperty(Solution().GetDataReference(), "ExecutionControlCCL"));
             Project project = runner.Session.Project;
-            DataContainerReference container = project.GetContainers().Single(c => c.Name.StartsWith("CFXPhysicsTemplate"));
+            DataContainerReference container = TemplateCells.Of(project, "CFXPhysicsTemplate").Single();
             Assert.NotNull(((CFXSetupSource)project.GetDataObject(project.GetDataReferencesByType(container, "CFXSetupProperties").Single())).CaseFile);
         }
 
@@ -371,7 +371,7 @@ namespace Melmedex.Tests.P012
             Assert.True(runner.Run(new[] { "CFX.ImportSetup Container=$setup FilePath=\"" + source + "\"" }) == 0, output.ToString());
             // The setup as the pre-processor's physics check leaves a valid case.
             Project project = runner.Session.Project;
-            DataContainerReference container = project.GetContainers().Single(c => c.Name.StartsWith("CFXPhysicsTemplate"));
+            DataContainerReference container = TemplateCells.Of(project, "CFXPhysicsTemplate").Single();
             project.SetProperty(project.GetDataReferencesByType(container, "CFXSetupProperties").Single(), "State", Melmedex.ProjectSchematic.State.Up2Date);
             Assert.Equal(1, runner.Run(new[]
             {
@@ -392,8 +392,9 @@ namespace Melmedex.Tests.P012
             Assert.True(RunTalking(new[] { "CFX.ImportSetup Container=$setup FilePath=\"" + source + "\"" }, out comms) == 0, output.ToString());
             // The parameter manager takes the published parameters as operations of their own.
             Project project = runner.Session.Project;
+            DataContainerReference setup = TemplateCells.Of(project, "CFXPhysicsTemplate").Single();
             Func<ParameterEntity[]> parameters = () => ParameterEntity.Parameters(project).GetDataObjectsByType<ParameterEntity>()
-                .Where(p => p.Entity != null && p.Entity.Container.Name.StartsWith("CFXPhysicsTemplate")).OrderBy(p => p.Description).ToArray();
+                .Where(p => p.Entity != null && p.Entity.Container.Name == setup.Name).OrderBy(p => p.Description).ToArray();
             for (int i = 0; i < 100 && parameters().Length < 2; i++) System.Threading.Thread.Sleep(100);
             ParameterEntity[] published = parameters();
             Assert.Equal(new[] { "Inlet Velocity", "Pressure Drop" }, published.Select(p => p.Description));
@@ -413,7 +414,7 @@ namespace Melmedex.Tests.P012
             string def = GiveTheSetupASolverInputFile();
             Project project = runner.Session.Project;
             var context = runner.Session.CommandManager.RootContext;
-            DataContainerReference container = project.GetContainers().Single(c => c.Name.StartsWith("CFXPhysicsTemplate"));
+            DataContainerReference container = TemplateCells.Of(project, "CFXPhysicsTemplate").Single();
             DataReference provider = project.GetDataReferencesByType(container, "CFXSetup").Single();
             Func<System.Collections.Generic.Dictionary<Guid, string>> connections =
                 () => (System.Collections.Generic.Dictionary<Guid, string>)project.GetProperty(provider, "DataConnections");
@@ -448,8 +449,8 @@ namespace Melmedex.Tests.P012
             string source = Path.Combine(folder, "duct.cfx");
             File.WriteAllText(source, "CFX case (stand-in)\nFLOW: Flow Analysis 1\nEND\n");
             Project project = runner.Session.Project;
-            DataContainerReference setupContainer = project.GetContainers().Single(c => c.Name.StartsWith("CFXPhysicsTemplate"));
-            DataContainerReference solutionContainer = project.GetContainers().Single(c => c.Name.StartsWith("CFXResultsTemplate"));
+            DataContainerReference setupContainer = TemplateCells.Of(project, "CFXPhysicsTemplate").Single();
+            DataContainerReference solutionContainer = TemplateCells.Of(project, "CFXResultsTemplate").Single();
             Invoke("CFX.ImportRepositorySetup", new ArgumentDictionary { { "Container", setupContainer }, { "File", RepositoryFile(source) } });
             var setup = (CFXSetupSource)project.GetDataObject(project.GetDataReferencesByType(setupContainer, "CFXSetupProperties").Single());
             Assert.NotNull(setup.CaseFile);
@@ -481,7 +482,7 @@ namespace Melmedex.Tests.P012
             }, out comms) == 0, output.ToString());
             // The pre-processor opened the cell's case; the report gives the setup's state.
             Assert.Matches("Parse CCL no ACLE,>load filename=.*" + Path.DirectorySeparatorChar + "duct\\.cfx, mode=cfx", comms);
-            Assert.Contains("SourceDataObject status for CFXPhysicsTemplate Source", comms);
+            Assert.Contains("SourceDataObject status for Setup Source", comms);
             // Reinitializing is offered only where the setup has initial CCL; it resets the setup to be refreshed with it.
             Assert.Equal(1, runner.Run(new[] { "gui \"Reinitialize\" select=$setup" }));
             Assert.True(runner.Run(new[]
@@ -490,7 +491,7 @@ namespace Melmedex.Tests.P012
                 "gui \"Reinitialize\" select=$setup",
             }) == 0, output.ToString());
             Project project = runner.Session.Project;
-            DataContainerReference container = project.GetContainers().Single(c => c.Name.StartsWith("CFXPhysicsTemplate"));
+            DataContainerReference container = TemplateCells.Of(project, "CFXPhysicsTemplate").Single();
             var setup = (CFXSetupSource)project.GetDataObject(project.GetDataReferencesByType(container, "CFXSetupProperties").Single());
             Assert.True(setup.UseInitCCL);
             Assert.Equal("FLOW: Flow Analysis 1", setup.InitCCL);
@@ -530,7 +531,7 @@ namespace Melmedex.Tests.P012
             Assert.True(comms.Contains("Define Solver Run," + def), comms);
             // The results make a CFX system of their own.
             Project project = runner.Session.Project;
-            Assert.Equal(2, project.GetContainers().Count(c => c.Name.StartsWith("CFXResultsTemplate")));
+            Assert.Equal(2, TemplateCells.Of(project, "CFXResultsTemplate").Count());
             Assert.False(File.Exists(Path.Combine(cache, "duct_001.res")));
         }
 
@@ -647,7 +648,7 @@ namespace Melmedex.Tests.P012
             File.WriteAllText(source, "CFX case (stand-in)\nFLOW: Flow Analysis 1\nEND\n");
             Assert.True(runner.Run(new[] { "CFX.ImportSetup Container=$setup FilePath=\"" + source + "\"" }) == 0, output.ToString());
             Project project = runner.Session.Project;
-            DataContainerReference container = project.GetContainers().Single(c => c.Name.StartsWith("CFXPhysicsTemplate"));
+            DataContainerReference container = TemplateCells.Of(project, "CFXPhysicsTemplate").Single();
             var setup = (CFXSetupSource)project.GetDataObject(project.GetDataReferencesByType(container, "CFXSetupProperties").Single());
             string saved = (string)project.GetProperty(setup.CaseFile, "Location");
             string comms;
@@ -673,8 +674,8 @@ namespace Melmedex.Tests.P012
             }) == 0, output.ToString());
             Project project = runner.Session.Project;
             // The case made a CFX system of its own, its setup holding the case.
-            DataContainerReference container = project.GetContainers().Where(c => c.Name.StartsWith("CFXPhysicsTemplate")).Last();
-            Assert.Equal(2, project.GetContainers().Count(c => c.Name.StartsWith("CFXPhysicsTemplate")));
+            DataContainerReference container = TemplateCells.Of(project, "CFXPhysicsTemplate").Last();
+            Assert.Equal(2, TemplateCells.Of(project, "CFXPhysicsTemplate").Count());
             Assert.NotNull(project.GetProperty(project.GetDataReferencesByType(container, "CFXSetupProperties").Single(), "CaseFile"));
             Assert.Equal(1, runner.Run(new[] { "gui \"Import onto Schematic\" view=Files select=$other" }));
             Assert.Contains("is not available for this selection", output.ToString());

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using Melmedex.Core.Preference.Queries;
 using Melmedex.DesignXplorer.Commands;
@@ -13,13 +14,14 @@ namespace Melmedex.Tests.P017
     public class DesignXplorerTests
     {
         [Fact]
-        public void ACorrelationSystemIsMadeThroughTheEngineAndAResponseSurfacesSecondCellStopsAtItsContainerType()
+        public void ACorrelationSystemAndAResponseSurfaceSystemAreMadeThroughTheEngine()
         {
             var defaults = new Dictionary<string, object>(GetPreferenceValueQuery.TypedDefaults);
             try
             {
                 StringWriter output = new StringWriter();
-                int failed = HostRun.Start(output).Run(new[]
+                var runner = HostRun.Start(output);
+                int failed = runner.Run(new[]
                 {
                     "Parameters.GenerateDXPreferenceFile ExportDirectory=\"" + Path.GetTempPath() + "\"",
                     "Schematic.CreateSystemFromTemplate Template=\"Correlation Matrix\" -> corr",
@@ -27,12 +29,11 @@ namespace Melmedex.Tests.P017
                 });
 
                 // The correlation cell's context, model (the engine's default settings) and evaluation container are made;
-                // the response surface's DOE cell too, and its second cell is told its kind by a name the start does not
-                // give it.
-                Assert.Equal(1, failed);
+                // the response surface's DOE cell too, and its second cell, told its kind by its name in the system.
+                Assert.True(failed == 0, output.ToString());
                 Assert.Contains("/Parameters Correlation", output.ToString());
-                Assert.Contains("error at line 3", output.ToString());
-                Assert.Contains("unknown container type", output.ToString());
+                var project = runner.Session.Project;
+                Assert.Equal("Melmedex.DesignXplorer.Commands.Addin:ResponseSurface", project.GetContainerType(TemplateCells.Of(project, "DXResponseSurfaceCellTemplate").Single()));
             }
             finally
             {

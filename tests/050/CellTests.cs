@@ -107,7 +107,7 @@ namespace Melmedex.Tests.P050
             });
             Assert.True(failed == 0, output.ToString());
             Assert.Contains("Value = ICEComponentSystemTemplate", output.ToString());
-            Assert.Contains("Container = SimulationMeshingModelCellTemplate", output.ToString());
+            Assert.Contains("Container = Mesh#", output.ToString());
         }
     }
 }

@@ -69,8 +69,8 @@ namespace Melmedex.Tests.P050
                 "Schematic.GetSourcesForContainer Container=$setup",
             }) == 0, output.ToString());
             string[] sources = output.ToString().Split('\n').Where(l => l.Trim().StartsWith("Sources = ")).ToArray();
-            Assert.Contains("SimulationMeshingModelCellTemplate#", sources[0]);
-            Assert.DoesNotContain("SimulationMeshingModelCellTemplate#", sources[1]);
+            Assert.Contains("Mesh#", sources[0]);
+            Assert.DoesNotContain("Mesh#", sources[1]);
         }
     }
 }

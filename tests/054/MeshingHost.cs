@@ -29,7 +29,7 @@ namespace Melmedex.Tests.P054
         public static DataReference Entity(JournalRunner runner, string type)
         {
             Project project = runner.Session.Project;
-            DataContainerReference cell = project.GetContainers().Last(c => c.Name.StartsWith("SimulationMeshingModelCellTemplate", StringComparison.Ordinal));
+            DataContainerReference cell = TemplateCells.Of(project, "SimulationMeshingModelCellTemplate").Last();
             return project.GetDataReferencesByType(cell, type).Single();
         }
 

@@ -138,7 +138,7 @@ namespace Melmedex.Tests.P059
                     "Schematic.GetCoupledClientContainers Container=$solution",
                 }) == 0, output.ToString());
                 // Each setup's coupling data (found under its data type) joined its system's solution to the coupling solution.
-                Assert.Matches(@"Clients = \[CFXResultsTemplate#\d+, SimulationSolutionCellTemplate#\d+\]", output.ToString());
+                Assert.Matches(@"Clients = \[Solution#\d+, Solution#\d+\]", output.ToString());
 
                 // The coupled update runs the service and both solutions' coupled updates; CFX writes no solver input without
                 // the pre-processor's licence, the service ends, both clients are stopped, and the run is taken as the

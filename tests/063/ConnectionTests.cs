@@ -47,7 +47,7 @@ namespace Melmedex.Tests.P063
                 "Mechanical.ReleaseSetupCouplingConnection Container=$setup CouplingServerContainer=$coupled",
             }));
             Assert.True(failed == 1, output.ToString());
-            Assert.Contains("SimulationSolutionCellTemplate", output.ToString().Substring(output.ToString().IndexOf("> Schematic.GetCoupledClientContainers")));
+            Assert.Contains("Solution#", output.ToString().Substring(output.ToString().IndexOf("> Schematic.GetCoupledClientContainers")));
             Assert.Contains("failed to open the database: The Mechanical editor does not have a valid license", output.ToString());
         }
 
@@ -67,8 +67,8 @@ namespace Melmedex.Tests.P063
             }));
             Assert.True(failed == 0, output.ToString());
             string[] listed = output.ToString().Split(new[] { "> Schematic.GetCoupledClientContainers" }, StringSplitOptions.None);
-            Assert.Contains("SimulationSetupCellTemplate", listed[1].Split('>')[0]);
-            Assert.DoesNotContain("SimulationSetupCellTemplate", listed[2]);
+            Assert.Contains("Setup#", listed[1].Split('>')[0]);
+            Assert.DoesNotContain("Setup#", listed[2]);
         }
     }
 }

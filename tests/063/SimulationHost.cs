@@ -66,10 +66,11 @@ namespace Melmedex.Tests.P063
             }
         }
 
-        /// <summary>The last cell made from the component template.</summary>
+        /// <summary>The last cell made from the component template, or else the last container of that name (a copy).</summary>
         public static DataContainerReference Cell(JournalRunner runner, string template)
         {
-            return runner.Session.Project.GetContainers().Last(c => c.Name.StartsWith(template, StringComparison.Ordinal));
+            var cells = TemplateCells.Of(runner.Session.Project, template);
+            return cells.Any() ? cells.Last() : runner.Session.Project.GetContainers().Last(c => c.Name.StartsWith(template, StringComparison.Ordinal));
         }
     }
 }

@@ -68,7 +68,7 @@ namespace Melmedex.Tests.P063
             var project = runner.Session.Project;
             DataContainerReference model = SimulationHost.Cell(runner, "SimulationModelCellTemplate");
             var connections = (ContainerConnections)project.GetDataObject(project.GetDataReferencesByType(model, "ContainerConnections").Single());
-            Assert.Contains(connections.Connections, c => c.Key.Name.StartsWith("EngDataCellTemplate") && c.Value.Values.Single().ContainsKey("material"));
+            Assert.Contains(connections.Connections, c => c.Key.Name.StartsWith("Engineering Data#") && c.Value.Values.Single().ContainsKey("material"));
             // The refresh copies the cell's material file for the model (and hands it to the editor).
             var materialFiles = project.GetContainers().SelectMany(c => project.GetAllDataReferences(c)).Select(project.GetDataObject)
                 .OfType<FileReference>().Where(f => f.Containers.Contains(model) && f.Location.EndsWith(".engd")).ToList();
@@ -97,12 +97,12 @@ namespace Melmedex.Tests.P063
                 "Mechanical.ExitSimulationEditor Container=$model SaveDatabase=false",
             }));
             Assert.True(failed == 1, output.ToString());
-            Assert.Matches("Sources = {EngineeringData: \\[EngDataCellTemplate#\\d+\\], MeshingMesh: \\[SimulationMeshingModelCellTemplate#", output.ToString());
+            Assert.Matches("Sources = {EngineeringData: \\[Engineering Data#\\d+\\], MeshingMesh: \\[Mesh#", output.ToString());
             Assert.Contains("Geometry must be attached before branches can be created", output.ToString());
             var project = runner.Session.Project;
             DataContainerReference model = SimulationHost.Cell(runner, "SimulationModelCellTemplate");
             var connections = (ContainerConnections)project.GetDataObject(project.GetDataReferencesByType(model, "ContainerConnections").Single());
-            Assert.Equal(new[] { "EngDataCellTemplate", "SimulationMeshingModelCellTemplate" }, connections.Connections.Keys.Select(c => c.Name.Split('#')[0]).OrderBy(n => n));
+            Assert.Equal(new[] { "Engineering Data", "Mesh" }, connections.Connections.Keys.Select(c => c.Name.Split('#')[0]).OrderBy(n => n));
         }
 
         [Fact]

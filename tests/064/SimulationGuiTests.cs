@@ -36,7 +36,7 @@ namespace Melmedex.Tests.P064
             Assert.True(failed == 0, output);
             string after = output.Substring(output.IndexOf("> Schematic.GetComponent System=$sys Name=Solution\n"));
             Assert.Equal(2, after.Split('\n').Count(l => l.Trim() == "Component = null"));
-            Assert.Contains("SimulationSetupCellTemplate", after);
+            Assert.Matches(@"Component = Component:Schematic#\d+/Setup\n", after);
         }
 
         [Fact]

@@ -202,7 +202,7 @@ namespace Melmedex.Tests.P088
         private DataReference ActObject(string cell)
         {
             var project = runner.Session.Project;
-            var container = project.GetContainers().Single(c => c.Name.StartsWith(cell));
+            var container = TemplateCells.Of(project, cell).Single();
             return project.GetDataReferencesByType(container, "ACTObject").Single();
         }
 
@@ -242,7 +242,7 @@ namespace Melmedex.Tests.P088
                 "ACT.GetTransferDataValue TransferData=$sum Key=Sum", "ACT.GetOutputData Container=$producer");
             // The consumer's refresh retrieved the producer's transfer data through its connection; its callback summed 1,2,3.
             Assert.Contains("Value = 6", text);
-            Assert.Contains("Data = {Numbers: [Numbers:ProducerTemplate#2/DynamicDataObject], GeneralTransfer: [GeneralTransfer:ProducerTemplate#2/transferData]}", text);
+            Assert.Contains("Data = {Numbers: [Numbers:Producer#2/DynamicDataObject], GeneralTransfer: [GeneralTransfer:Producer#2/transferData]}", text);
         }
 
         [Fact]
@@ -252,7 +252,7 @@ namespace Melmedex.Tests.P088
             Assert.Contains("Value = 7,8", text);
             var context = runner.Session.CommandManager.RootContext;
             var project = runner.Session.Project;
-            DataReference transfer = project.GetDataReferencesByType(project.GetContainers().Single(c => c.Name.StartsWith("ProducerTemplate")), "GeneralTransfer").Single();
+            DataReference transfer = project.GetDataReferencesByType(TemplateCells.Of(project, "ProducerTemplate").Single(), "GeneralTransfer").Single();
             // The generic connection (043 registers a command of the same name: it runs through 088's own invoker) gives a
             // key that retrieves the entity; a key it did not give retrieves nothing.
             Guid key = Melmedex.ACT.WorkBench.Schematic.Commands.AcquireGenericTransferDataConnectionCommand.InvokeAndWait(context, transfer, "Guid");
@@ -271,7 +271,7 @@ namespace Melmedex.Tests.P088
         {
             RunOnPipeline("Schematic.UpdateComponent Component=$producerCell");
             var report = new Melmedex.ReportUtility.Interop.Report(Path.Combine(Path.GetTempPath(), "p088-report.html"));
-            var container = runner.Session.Project.GetContainers().Single(c => c.Name.StartsWith("ProducerTemplate"));
+            var container = TemplateCells.Of(runner.Session.Project, "ProducerTemplate").Single();
             runner.Session.CommandManager.RootContext.InvokeAsync("ACT.CreateComponentReportContent", new ArgumentDictionary { { "Container", container }, { "ReportObject", report } }).Wait();
             Assert.Contains("Made: 1,2,3", report.GenerateReportXml());
         }
@@ -320,7 +320,7 @@ namespace Melmedex.Tests.P088
         {
             string text = RunOnPipeline("ACT.GetInputData Container=$consumer", "ACT.RefreshComponent Container=$consumer", "ACT.GetInputData Container=$consumer");
             Assert.Contains("Data = {}", text);
-            Assert.Contains("Data = {GeneralTransfer: [GeneralTransfer:ProducerTemplate#2/transferData]}", text);
+            Assert.Contains("Data = {GeneralTransfer: [GeneralTransfer:Producer#2/transferData]}", text);
         }
 
         [Fact]
@@ -385,7 +385,7 @@ namespace Melmedex.Tests.P088
                 {
                     // The cell's solve settings, as its properties set them.
                     var project = runner.Session.Project;
-                    var container = project.GetContainers().Single(c => c.Name.StartsWith("SolverTemplate"));
+                    var container = TemplateCells.Of(project, "SolverTemplate").Single();
                     DataReference settingsEntity = project.GetDataReferencesByType(container, "ComponentSolveSettings").Single();
                     runner.Session.CommandManager.RootContext.InvokeAsync("ACT.SetCustomEntityPropertyValue", new ArgumentDictionary { { "Entity", settingsEntity },
                         { "PropertyName", "UpdateOption" }, { "Value", Enum.Parse(typeof(Melmedex.JobManager.Data.JobRunMode), updateOption) } }).Wait();
@@ -455,7 +455,7 @@ namespace Melmedex.Tests.P088
                 "Schematic.GetModifiedUpstreamContainers Container=$consumer", "ACT.RefreshComponent Container=$consumer",
                 "ACT.SignalTaskModified Container=$producer", "Schematic.GetModifiedUpstreamContainers Container=$consumer");
             // Up to date after the refresh; the producer's new outputs, then its modification, make it a changed source again.
-            Assert.Matches("ModifiedContainers = \\[\\][\\s\\S]*ModifiedContainers = \\[ProducerTemplate#2\\][\\s\\S]*ModifiedContainers = \\[ProducerTemplate#2\\]", text);
+            Assert.Matches("ModifiedContainers = \\[\\][\\s\\S]*ModifiedContainers = \\[Producer#2\\][\\s\\S]*ModifiedContainers = \\[Producer#2\\]", text);
             Assert.Equal(3, text.Split(new[] { "ModifiedContainers = " }, StringSplitOptions.None).Length - 1);
         }
 
@@ -466,9 +466,9 @@ namespace Melmedex.Tests.P088
             string text = RunOnPipeline("ACT.InvokeContainerMethod Container=$producer CommandName=Edit", "Extensions.SynchronizeLog Action=Get Status=Ok Message=\"1000\"",
                 "Schematic.CreateSystemFromTemplate Template=\"Hydrodynamic Diffraction (AQWA)\" -> aqwa",
                 "Schematic.GetContainer System=$aqwa ComponentName=AQWAModelCellTemplate -> model", "ACT.InvokeContainerMethod Container=$model CommandName=Reset");
-            Assert.Contains("Error attempting to invoke method Edit on ProducerTemplate#2.  Method does not exist!", text);
+            Assert.Contains("Error attempting to invoke method Edit on Producer#2.  Method does not exist!", text);
             var project = runner.Session.Project;
-            DataReference model = project.GetDataReferencesByType(project.GetContainers().Single(c => c.Name.StartsWith("AQWAModelCellTemplate")), "AqwaModel").Single();
+            DataReference model = project.GetDataReferencesByType(TemplateCells.Of(project, "AQWAModelCellTemplate").Single(), "AqwaModel").Single();
             Assert.Equal(1, project.GetProperty(model, "RefreshChanges"));
         }
 
@@ -607,7 +607,7 @@ namespace Melmedex.Tests.P088
                 int failed = runner.Run(new[] { "Schematic.CreateSystemFromTemplate Template=\"ChainTemplate\" -> chain",
                     "Schematic.GetContainer System=$chain ComponentName=LinkTemplate" });
                 Assert.True(failed == 0, output.ToString());
-                Assert.Contains("Container = LinkTemplate#", output.ToString());
+                Assert.Contains("Container = Link#", output.ToString());
                 runner.Run(new[] { "Extensions.UnloadExtension Id=\"" + guid.Get() + "\"" });
             }
             finally
@@ -652,7 +652,7 @@ namespace Melmedex.Tests.P088
         {
             RunOnPipeline("ACT.CreateTaskParameter Container=$producer ParameterName=Scale ParameterType=Float ParameterPreString=\"\" ParameterToken=\"\" InitialValue=\"2.5\" IsOutput=false");
             var project = runner.Session.Project;
-            var container = project.GetContainers().Single(c => c.Name.StartsWith("ProducerTemplate"));
+            var container = TemplateCells.Of(project, "ProducerTemplate").Single();
             Assert.NotEmpty(Melmedex.ParameterManager.Queries.GetAllParametersForContainerQuery.InvokeAndWait(runner.Session.CommandManager.RootContext, container));
         }
     }

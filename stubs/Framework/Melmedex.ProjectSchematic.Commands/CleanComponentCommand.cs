@@ -19,7 +19,7 @@ namespace Melmedex.ProjectSchematic.Commands
         {
             ComponentEntity cell = context.Project.Bind<ComponentEntity>(Component);
             ComponentTemplateRecord template;
-            if (!context.Session.TemplateRepository.ComponentTemplates.TryGetValue(cell.BaseName, out template) || template.CleanCommand == null)
+            if (!context.Session.TemplateRepository.ComponentTemplates.TryGetValue(Schematic.TemplateName(cell), out template) || template.CleanCommand == null)
                 return;
             ICommandBase command = (ICommandBase)Activator.CreateInstance(template.CleanCommand);
             System.Reflection.MemberInfo container = CommandManager.GetParameters(template.CleanCommand).First(m => m.Name == "Container");

@@ -28,7 +28,7 @@ namespace Melmedex.ProjectSchematic.Commands
             {
                 ComponentEntity cell = context.Project.Bind<ComponentEntity>(shared);
                 copy.ContainsContainers.Add(cell.DataContainer);
-                new ComponentEntity(cell.BaseName, cell.DataContainer, schematic).System = copy.GetDataReference();
+                new ComponentEntity(cell.BaseName, cell.DataContainer, schematic) { System = copy.GetDataReference(), Template = cell.Template };
             }
             Output.SetIfNotNull(NewSystem, copy.GetDataReference());
         }

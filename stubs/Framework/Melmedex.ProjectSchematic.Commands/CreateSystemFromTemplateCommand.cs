@@ -57,12 +57,13 @@ namespace Melmedex.ProjectSchematic.Commands
                     // A cell whose add-in is not installed keeps its place in the system, shown as not installed.
                     DataContainerReference missing = context.Project.AddContainer(new DataObjectContainer(componentName), componentName, "not installed");
                     system.ContainsContainers.Add(missing);
-                    new ComponentEntity(componentName, missing, schematic) { System = system.GetDataReference(), State = new ComponentState(State.NotInstalled, ""), DisplayName = entry.Value };
+                    new ComponentEntity(entry.Value, missing, schematic) { System = system.GetDataReference(), State = new ComponentState(State.NotInstalled, ""), DisplayName = entry.Value };
                     continue;
                 }
                 Output<DataContainerReference> created = new Output<DataContainerReference>();
                 ICommandBase create = (ICommandBase)Activator.CreateInstance(component.CreatingCommand);
-                SetParameter(create, "Name", componentName);
+                // The creating command is handed the cell's text in the system ("Setup", "Response Surface"), as the cell is named.
+                SetParameter(create, "Name", entry.Value);
                 SetParameter(create, "CreatedContainer", created);
                 DataReference componentTemplate = ComponentTemplateEntity.For(schematic, component).GetDataReference();
                 if (create.GetType().GetField("FromTemplate") != null) SetParameter(create, "FromTemplate", componentTemplate);
@@ -70,7 +71,7 @@ namespace Melmedex.ProjectSchematic.Commands
                 if (create.GetType().GetField("AllSystemProperties") != null) SetParameter(create, "AllSystemProperties", system.Properties);
                 context.InvokeAsync(create).Wait();
                 system.ContainsContainers.Add(created.Get());
-                ComponentEntity cell = new ComponentEntity(componentName, created.Get(), schematic);
+                ComponentEntity cell = new ComponentEntity(entry.Value, created.Get(), schematic);
                 cell.System = system.GetDataReference();
                 cell.DisplayName = entry.Value;
                 cell.Template = componentTemplate;

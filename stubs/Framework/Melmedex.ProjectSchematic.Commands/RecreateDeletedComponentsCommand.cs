@@ -22,7 +22,7 @@ namespace Melmedex.ProjectSchematic.Commands
             {
                 if (cell.DataContainer != null && context.Project.HasContainer(cell.DataContainer))
                     continue;
-                var template = context.Session.TemplateRepository.ComponentTemplates[cell.BaseName];
+                var template = context.Session.TemplateRepository.ComponentTemplates[Schematic.TemplateName(cell)];
                 var created = new Output<DataContainerReference>();
                 ICommandBase create = (ICommandBase)Activator.CreateInstance(template.CreatingCommand);
                 create.GetType().GetField("Name")?.SetValue(create, cell.BaseName);

@@ -19,7 +19,7 @@ namespace Melmedex.ProjectSchematic.Commands
         {
             ComponentEntity cell = context.Project.Bind<ComponentEntity>(Component);
             ComponentTemplateRecord template;
-            if (!context.Session.TemplateRepository.ComponentTemplates.TryGetValue(cell.BaseName, out template) || template.RefreshCommand == null)
+            if (!context.Session.TemplateRepository.ComponentTemplates.TryGetValue(Schematic.TemplateName(cell), out template) || template.RefreshCommand == null)
                 return;
             ICommandBase refresh = (ICommandBase)Activator.CreateInstance(template.RefreshCommand);
             System.Reflection.MemberInfo container = CommandManager.GetParameters(template.RefreshCommand).First(m => m.Name == "Container");

@@ -19,7 +19,7 @@ namespace Melmedex.ProjectSchematic.Commands
         {
             ComponentEntity cell = context.Project.Bind<ComponentEntity>(Component);
             ComponentTemplateRecord template;
-            if (!context.Session.TemplateRepository.ComponentTemplates.TryGetValue(cell.BaseName, out template) || template.ResetCommand == null)
+            if (!context.Session.TemplateRepository.ComponentTemplates.TryGetValue(Schematic.TemplateName(cell), out template) || template.ResetCommand == null)
                 return;
             ICommandBase command = (ICommandBase)Activator.CreateInstance(template.ResetCommand);
             System.Reflection.MemberInfo container = CommandManager.GetParameters(template.ResetCommand).First(m => m.Name == "Container");

@@ -20,7 +20,7 @@ namespace Melmedex.ProjectSchematic.Commands
             {
                 IFullContext context = (IFullContext)parent;
                 ComponentEntity cell = context.Project.Bind<ComponentEntity>(component);
-                ComponentTemplateRecord template = context.Session.TemplateRepository.ComponentTemplates[cell.BaseName];
+                ComponentTemplateRecord template = context.Session.TemplateRepository.ComponentTemplates[Schematic.TemplateName(cell)];
                 ICommandBase update = (ICommandBase)Activator.CreateInstance(template.UpdateCommand);
                 FieldInfo container = update.GetType().GetFields().First(f => f.FieldType == typeof(DataContainerReference));
                 container.SetValue(update, cell.DataContainer);

@@ -23,7 +23,7 @@ namespace Melmedex.ProjectSchematic.Queries
         {
             ComponentEntity cell = context.Project.Bind<ComponentEntity>(Component);
             ComponentTemplateRecord template;
-            bool can = context.Session.TemplateRepository.ComponentTemplates.TryGetValue(cell.BaseName, out template) && template.UpdateCommand != null;
+            bool can = context.Session.TemplateRepository.ComponentTemplates.TryGetValue(Schematic.TemplateName(cell), out template) && template.UpdateCommand != null;
             if (can)
             {
                 State state = GetComponentStateQuery.InvokeAndWait(context, Component).State;

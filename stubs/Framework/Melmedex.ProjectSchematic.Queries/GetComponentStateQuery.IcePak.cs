@@ -19,7 +19,7 @@ namespace Melmedex.ProjectSchematic.Queries
         private static ComponentState StateOf(IQueryContext context, ComponentEntity cell)
         {
             ComponentTemplateRecord template;
-            if (cell.State.State != ProjectSchematic.State.Unknown || !Melmedex.Core.Framework.Session.Current.TemplateRepository.ComponentTemplates.TryGetValue(cell.BaseName, out template) || template.ComponentStatusQuery == null)
+            if (cell.State.State != ProjectSchematic.State.Unknown || !Melmedex.Core.Framework.Session.Current.TemplateRepository.ComponentTemplates.TryGetValue(Melmedex.ProjectSchematic.Schematic.TemplateName(cell), out template) || template.ComponentStatusQuery == null)
                 return cell.State;
             IQuery query = (IQuery)Activator.CreateInstance(template.ComponentStatusQuery);
             FieldInfo container = query.GetType().GetFields().FirstOrDefault(f => f.FieldType == typeof(DataContainerReference));

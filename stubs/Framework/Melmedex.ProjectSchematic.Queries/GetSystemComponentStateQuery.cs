@@ -24,7 +24,7 @@ namespace Melmedex.ProjectSchematic.Queries
         {
             ComponentEntity cell = context.Project.Bind<ComponentEntity>(Component);
             ComponentTemplateRecord template;
-            if (!Melmedex.Core.Framework.Session.Current.TemplateRepository.ComponentTemplates.TryGetValue(cell.BaseName, out template) || template.ComponentStatusQuery == null)
+            if (!Melmedex.Core.Framework.Session.Current.TemplateRepository.ComponentTemplates.TryGetValue(Melmedex.ProjectSchematic.Schematic.TemplateName(cell), out template) || template.ComponentStatusQuery == null)
             {
                 Output.SetIfNotNull(State, cell.State);
                 return;
