@@ -1,6 +1,7 @@
 // Stand-in of the native engine's meta-model manager (see Engine.cs): a context's models (DOE, response surface, ...)
 // by ID with their nature, parameter set, settings by name and parent and children.
 using System.Collections.Generic;
+using System.Linq;
 using Melmedex.DesignXplorer.EvaluationManager;
 using Melmedex.DesignXplorer.MetaModelManager;
 using Melmedex.DesignXplorer.ParameterManager;
@@ -123,6 +124,13 @@ namespace Melmedex.Stubs.DesignXplorerEngine
         public ICalculateDesignSetHelper CalculateDesignSetHelper { set => _calculateDesignSetHelper = value; }
         public object get_Setting(string bsSetting)
         {
+            // The state of the model's design points is read from them: edited ones, and unsolved ones whose outputs are
+            // to be typed in (a custom DOE's).
+            if (bsSetting == "ID_DPS_EDITED" || bsSetting == "ID_HAS_UNSOLVED_EDITABLE_DPS")
+            {
+                var sets = ((DesignSetMgr)_context.DesignSetManager).Of(this, 0xFF);
+                return bsSetting == "ID_DPS_EDITED" ? sets.Any(s => s.Edited) : sets.Any(s => !s.IsSolved && s.OutputValuesEditable);
+            }
             _settings.TryGetValue(bsSetting, out object value);
             return value;
         }

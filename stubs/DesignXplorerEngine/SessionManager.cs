@@ -66,7 +66,7 @@ namespace Melmedex.Stubs.DesignXplorerEngine
         public IParameterSetItf ParameterSet { get; set; }
         public IDXMetaModel ActiveMetaModel { get; set; }
         public IDXMetaModelMgr MetaModelManager { get; } = new MetaModelMgr();
-        public IDXDesignSetMgr DesignSetManager => throw Unused();
+        public IDXDesignSetMgr DesignSetManager { get; } = new DesignSetMgr();
         public IDXEvaluationMgr EvaluationManager => throw Unused();
         public ISimulationDataRepository SimulationDataRepository => throw Unused();
         public IDXOptimizationEngineMgr OptimizationEngineManager => throw Unused();

@@ -46,6 +46,38 @@ namespace Melmedex.Tests.P017
         }
 
         [Fact]
+        public void ADesignOfExperimentsWithoutInputParametersIsNotUpdated()
+        {
+            var defaults = new Dictionary<string, object>(GetPreferenceValueQuery.TypedDefaults);
+            try
+            {
+                StringWriter output = new StringWriter();
+                int failed = HostRun.Start(output).Run(new[]
+                {
+                    "Parameters.GenerateDXPreferenceFile ExportDirectory=\"" + Path.GetTempPath() + "\"",
+                    "Schematic.CreateSystemFromTemplate Template=\"Response Surface\" -> rs",
+                    "Schematic.GetComponent System=$rs Name=\"Design of Experiments\" -> doe",
+                    "Schematic.UpdateComponent Component=$doe",
+                    "Schematic.GetContainer System=$rs ComponentName=\"Design of Experiments\" -> doec",
+                    "Parameters.GetCellState Container=$doec",
+                });
+
+                // The cell's update (UpdateComponentSuspendable) refreshes the DOE model from the engine's design points
+                // and asks it whether it can run: a design of no input parameter is unfulfilled, so nothing is generated
+                // and the cell still asks for action.
+                Assert.True(failed == 0, output.ToString());
+                Assert.Contains("State = ActionRequired (wb2qh_DXDOEunf)", output.ToString());
+            }
+            finally
+            {
+                typeof(Addin).GetMethod("ClearManagers", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, null);
+                UnmanagedParameterHelper.Clear();
+                GetPreferenceValueQuery.TypedDefaults.Clear();
+                foreach (var d in defaults) GetPreferenceValueQuery.TypedDefaults[d.Key] = d.Value;
+            }
+        }
+
+        [Fact]
         public void AReducedOrderModelIsMadeWithoutTheEngineAndItsImportStopsAtTheEnginesImport()
         {
             string features = Environment.GetEnvironmentVariable("MELMEDEX_FEATURES");

@@ -167,9 +167,7 @@ namespace Melmedex.DesignXplorer.EvaluationManager
         Settings,
         TESTCASE,
         Table,
-        Tabular,
         Unknown,
-        VECTOR_TABLE,
         double_t,
         dreMatrix3D,
         eRET_ENABLEDPTS,
@@ -179,7 +177,10 @@ namespace Melmedex.DesignXplorer.EvaluationManager
         eReturnTypeDesignSetList,
         enumEvaluatorReturnDesignSets,
         enumModelRespOnSampleData,
-        evaluatorReturnTypeSixSigma
+        evaluatorReturnTypeSixSigma,
+        // 017 asks for a table as Tabular (goodness of fit) or VECTOR_TABLE (design points), and RunEvaluationCommand
+        // reads it as Table.
+        Tabular = Table, VECTOR_TABLE = Table
     }
 
     /// <summary>The type of one item of evaluator initialisation data. Its members are not in the code base.</summary>

@@ -66,7 +66,8 @@ namespace Melmedex.Core.DataModel.DataObjects
             return false;
         }
 
-        /// <summary>Writes a property that the object keeps elsewhere; false lets the project write the [Spec] member.</summary>
+        /// <summary>Takes a property's new value (true: taken, the project writes only a [Spec] field of that name); false lets
+        /// the project write the [Spec] member.</summary>
         protected internal virtual bool DoPropertyChange(string propertyName, object propertyValue)
         {
             return false;

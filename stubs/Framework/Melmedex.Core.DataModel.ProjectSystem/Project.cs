@@ -206,7 +206,14 @@ namespace Melmedex.Core.DataModel.ProjectSystem
             DataObject data = GetDataObject(reference);
             DynamicDataObject dynamic = data as DynamicDataObject;
             if (dynamic != null && dynamic.HasDynamicProperty(property)) { dynamic.SetDynamicProperty(property, value); dynamic.SignalPropertiesModified(property); return; }
-            if (data.DoPropertyChange(property, value)) return;
+            if (data.DoPropertyChange(property, value))
+            {
+                // True: the object took the value (017's evaluation object hands it to its engine object, or takes it as
+                // it is) and reads it back from its [Spec] field, which the project writes.
+                FieldInfo accepted = TypeSpec.GetSpecMembers(data.GetType()).FirstOrDefault(m => m.Name == property) as FieldInfo;
+                if (accepted != null) accepted.SetValue(data, SpecValue(value, accepted.FieldType));
+                return;
+            }
             MemberInfo member = SpecMember(data, property);
             if (member is FieldInfo) ((FieldInfo)member).SetValue(data, SpecValue(value, ((FieldInfo)member).FieldType));
             else ((PropertyInfo)member).SetValue(data, SpecValue(value, ((PropertyInfo)member).PropertyType), null);

@@ -74,6 +74,7 @@ namespace Melmedex.ProjectSchematic.Commands
                 ComponentEntity cell = new ComponentEntity(entry.Value, created.Get(), schematic);
                 cell.System = system.GetDataReference();
                 cell.DisplayName = entry.Value;
+                cell.DisplayText = entry.Value;
                 cell.Template = componentTemplate;
                 // Each input type the cell needs comes from the nearest cell before it that gives that type.
                 foreach (RequiredInput input in (component.RequiredInputTypes ?? new RequiredInput[0][]).SelectMany(i => i))

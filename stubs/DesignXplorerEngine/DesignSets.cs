@@ -1,0 +1,111 @@
+// Stand-in of the native engine's design sets (see Engine.cs): a context keeps its design points, each of a model and
+// a group (DOE, response surface, custom, ...), with its parameter values, results state and tags.
+using System.Collections.Generic;
+using System.Linq;
+using Melmedex.DesignXplorer.MetaModelManager;
+using Melmedex.DesignXplorer.ParameterManager;
+using Melmedex.DesignXplorer.Utils;
+using Melviren.ComponentSystem;
+using static Melmedex.Stubs.DesignXplorerEngine.Engine;
+
+namespace Melmedex.Stubs.DesignXplorerEngine
+{
+    public class DesignSetMgr : IDXDesignSetMgr
+    {
+        private readonly List<DesignSet> _sets = new List<DesignSet>();
+        private int _next;
+
+        internal IEnumerable<DesignSet> Of(IDXMetaModel metaModel, uint typeMask) =>
+            _sets.Where(s => s.MetaModelID == metaModel.ID && !s.IsRemoved && ((uint)s.DesignGroupType & typeMask) != 0);
+
+        public object get_DesignSets(IDXMetaModel metaModel, object parameterSet, uint typeMask)
+        {
+            VariantColl list = new VariantColl();
+            foreach (DesignSet set in Of(metaModel, typeMask)) list.Add(set);
+            return list;
+        }
+
+        public IDesignSet InsertDesignSet(IParameterSetItf parameterSet, enumDesignGroupType groupType, IDXMetaModel metaModel) =>
+            InsertDesignSet(parameterSet, groupType, metaModel, true);
+
+        public IDesignSet InsertDesignSet(IParameterSetItf parameterSet, enumDesignGroupType groupType, IDXMetaModel metaModel, bool notify)
+        {
+            DesignSet set = new DesignSet("DS" + (++_next), metaModel.ID, groupType, parameterSet);
+            _sets.Add(set);
+            return set;
+        }
+
+        /// <summary>The model's points of the groups in the mask that are not solved, and how many of those were edited.</summary>
+        public void GetUnSolvedDesignPointsCount(IDXMetaModel metaModel, int typeMask, bool cleanDataForUnusableValuesAlso, out int unsolvedCount, out int editedCount)
+        {
+            List<DesignSet> unsolved = Of(metaModel, (uint)typeMask).Where(s => !s.IsSolved).ToList();
+            unsolvedCount = unsolved.Count;
+            editedCount = unsolved.Count(s => s.Edited);
+        }
+
+        public void Validate(IDXMetaModel metaModel, int level) => throw Unused();
+
+        public void Remove(object simulationDataRepository, IDXMetaModel metaModel) => _sets.RemoveAll(s => s.MetaModelID == metaModel.ID);
+
+        public void RemoveDesignSet(object simulationDataRepository, IDesignSet designSet) => _sets.Remove((DesignSet)designSet);
+    }
+
+    public class DesignSet : IDesignSet
+    {
+        private readonly Dictionary<string, object> _values = new Dictionary<string, object>();
+        private readonly Dictionary<string, object> _tags = new Dictionary<string, object>();
+        private readonly IParameterSetItf _parameterSet;
+
+        internal DesignSet(string id, string metaModelId, enumDesignGroupType groupType, IParameterSetItf parameterSet)
+        {
+            ID = id;
+            Name = id;
+            MetaModelID = metaModelId;
+            DesignGroupType = groupType;
+            _parameterSet = parameterSet;
+        }
+
+        public string ID { get; }
+        public string Name { get; set; }
+        public string Caption { get; set; }
+        public string Comments { get; set; }
+        public string MetaModelID { get; }
+        public enumDesignGroupType DesignGroupType { get; set; }
+        public double UpdateOrder { get; set; }
+        public long TimeStamp { get; set; }
+        public int InputCount => throw Unused();
+        public int DerivedCount => throw Unused();
+        /// <summary>Solved once its direct and derived outputs are.</summary>
+        public bool IsSolved => DirectOutputsSolved && DerivedOutputsSolved;
+        public bool IsRemoved { get; set; }
+        public bool Failed { get; set; }
+        public string FailureMessage { get; set; }
+        public bool DirectOutputsSolved { get; set; }
+        public bool DerivedOutputsSolved { get; set; }
+        public bool DerivedOutputsFailed { get; set; }
+        public bool OutputValuesEditable { get; set; }
+        public bool AllEditableOutputValuesSet => throw Unused();
+        public bool PulledFromCache => false;
+        public object GetParameterValue(string parameterId)
+        {
+            _values.TryGetValue(parameterId, out object value);
+            return value;
+        }
+        /// <summary>A value set after the point was made is an edit.</summary>
+        public void SetParameterValue(string parameterId, object value)
+        {
+            Edited |= _values.ContainsKey(parameterId);
+            _values[parameterId] = value;
+        }
+        internal bool Edited { get; private set; }
+        public bool IsContained(IParameterSetItf parameterSet) => parameterSet == _parameterSet;
+        public bool HasTag(string tag) => _tags.ContainsKey(tag);
+        public object GetTag(string tag)
+        {
+            _tags.TryGetValue(tag, out object value);
+            return value;
+        }
+        public void AddTag(string tag, object value) => _tags[tag] = value;
+        public void RemoveTag(string tag) => _tags.Remove(tag);
+    }
+}
