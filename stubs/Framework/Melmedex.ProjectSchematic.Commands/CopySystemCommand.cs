@@ -33,7 +33,7 @@ namespace Melmedex.ProjectSchematic.Commands
             {
                 ComponentEntity cell = context.Project.Bind<ComponentEntity>(shared);
                 copy.ContainsContainers.Add(cell.DataContainer);
-                new ComponentEntity(cell.BaseName, cell.DataContainer, schematic).System = copy.GetDataReference();
+                new ComponentEntity(cell.BaseName, cell.DataContainer, schematic) { System = copy.GetDataReference(), Template = cell.Template };
                 copied[cell.DataContainer] = cell.DataContainer;
             }
             // The other cells are duplicated in their order by their templates' duplicate commands, each given the
@@ -45,7 +45,7 @@ namespace Melmedex.ProjectSchematic.Commands
             {
                 ComponentEntity cell = schematic.GetDataObjectsByType<ComponentEntity>().FirstOrDefault(c => c.DataContainer.Equals(container) && System.Equals(c.System));
                 ComponentTemplateRecord template;
-                if (cell == null || !context.Session.TemplateRepository.ComponentTemplates.TryGetValue(cell.BaseName, out template) || template.DuplicateContainerCommand == null) continue;
+                if (cell == null || !context.Session.TemplateRepository.ComponentTemplates.TryGetValue(Schematic.TemplateName(cell), out template) || template.DuplicateContainerCommand == null) continue;
                 var created = new Output<DataContainerReference>();
                 ICommandBase duplicate = (ICommandBase)Activator.CreateInstance(template.DuplicateContainerCommand);
                 SetDeclared(duplicate, "Name", cell.BaseName);
