@@ -49,7 +49,7 @@ namespace Melmedex.Tests.P088
             string text = RunOnPipeline("Schematic.UpdateComponent Component=$producerCell", "ACT.RefreshComponent Container=$consumer",
                 "gui \"Edit...\" select=$producer", "Schematic.GetModifiedUpstreamContainers Container=$consumer");
             // The callback's task.SignalModified() (ACT.SignalTaskModified) makes the producer a changed source of the consumer.
-            Assert.Matches("ModifiedContainers = \\[ProducerTemplate#\\d+\\]", text);
+            Assert.Matches("ModifiedContainers = \\[Producer#\\d+\\]", text);
         }
 
         [Fact]
@@ -401,7 +401,7 @@ namespace Melmedex.Tests.P088
                 "ACT.GetTransferDataValue TransferData=$copied Key=Numbers");
             Assert.Contains("Value = 4,5", text);
             var project = runner.Session.Project;
-            Assert.Equal(2, project.GetContainers().Count(c => c.Name.StartsWith("ProducerTemplate")));
+            Assert.Equal(2, TemplateCells.Of(project, "ProducerTemplate").Count());
         }
 
         /// <summary>

@@ -5,12 +5,11 @@ namespace Melmedex.UI.Toolkit
 {
     public static partial class FileDialog
     {
-        /// <summary>The file picker with a chosen filter: the file comes from DialogAnswers ("Cancel" cancels); the filter stays the one given.</summary>
+        /// <summary>The file picker with a chosen filter, owned by a toolkit window (the host's window too, taken as one):
+        /// the one picker with a list of filters.</summary>
         public static DialogResult ShowOpenDialog(Window owner, string directoryName, string filter, int filterIndex, out string fileName, out int selectedFilterIndex)
         {
-            fileName = null;
-            selectedFilterIndex = filterIndex;
-            return ShowOpenDialog(owner, directoryName, filter, filterIndex, ref fileName);
+            return ShowOpenDialog((object)owner, directoryName, filter, filterIndex, out fileName, out selectedFilterIndex);
         }
     }
 }
