@@ -22,7 +22,9 @@ namespace Melmedex.UI.Workspaces
         public Workspace()
         {
             Layout = "Schematic";
+            // The host's schematic view shows in the window's workspace (the one a new session opens).
             views["ProjectSchematic"] = UIManager.Instance.View;
+            UIManager.Instance.View.Workspace = this;
             views["Data"] = new DataView { Workspace = this };
             views["Property"] = new PropertyView { Workspace = this };
             // The project's files (012's "Import onto Schematic" runs on the file selected in it).
@@ -31,8 +33,27 @@ namespace Melmedex.UI.Workspaces
             CurrentTab = new TabContext("Schematic", null, this);
         }
 
-        /// <summary>The workspace of the host's window.</summary>
-        public static Workspace Default { get { return defaultWorkspace ?? (defaultWorkspace = new Workspace()); } }
+        /// <summary>The workspace of the host's window. The window is the session's: a session started after another
+        /// (as the tests start them in one process) opens a new workspace, so no view, selection, model or attached
+        /// data of an ended session is seen in it (the workpages the add-ins defined stay known).</summary>
+        public static Workspace Default
+        {
+            get
+            {
+                lock (workpages)
+                {
+                    Melmedex.Core.Framework.Session session = Melmedex.Core.Framework.Session.Current;
+                    if (defaultWorkspace == null || defaultWorkspaceSession != session)
+                    {
+                        defaultWorkspace = new Workspace();
+                        defaultWorkspaceSession = session;
+                    }
+                    return defaultWorkspace;
+                }
+            }
+        }
+
+        private static Melmedex.Core.Framework.Session defaultWorkspaceSession;
 
         public string Layout { get; set; }
         public TabContext CurrentTab { get; set; }
