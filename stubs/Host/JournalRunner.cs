@@ -231,7 +231,7 @@ namespace Melmedex.Host
                 keep = tokens[arrow + 1];
                 tokens.RemoveRange(arrow, 2);
             }
-            LineResult result = tokens[0] == "gui" ? RunGuiOperation(tokens) : tokens[0] == "select" ? RunSelection(tokens) : RunCommand(tokens);
+            LineResult result = tokens[0] == "gui" ? RunGuiOperation(tokens) : tokens[0] == "select" ? RunSelection(tokens) : tokens[0] == "edit" ? RunEdit(tokens) : RunCommand(tokens);
             if (keep != null) kept[keep] = result;
         }
 
@@ -402,6 +402,24 @@ namespace Melmedex.Host
                 UIManager.IsRunningInteractively = interactive;
             }
             output.WriteLine("  selected " + view.Selected.Count);
+            return new LineResult();
+        }
+
+        /// <summary>
+        /// Text typed into a cell of a table view, as the user edits it: view= names the view, row= the row's label,
+        /// column= the column's number (from 0), value= the text; the view hands it to its table model.
+        /// </summary>
+        private LineResult RunEdit(List<string> tokens)
+        {
+            Dictionary<string, string> arguments = tokens.Skip(1).Select(SplitArgument).ToDictionary(p => p.Key, p => Unquote(p.Value));
+            Melmedex.UI.Views.TableView table = Workspace.Default.GetView(arguments["view"], true) as Melmedex.UI.Views.TableView;
+            if (table == null || table.TableModel == null) throw new ArgumentException("The workspace has no table view '" + arguments["view"] + "'.");
+            Melmedex.UI.Views.TableModel model = table.TableModel;
+            var row = model.GetRows().FirstOrDefault(r => r.Label == arguments["row"]);
+            var column = model.GetColumns().FirstOrDefault(c => c.Index == int.Parse(arguments["column"]));
+            if (row == null || column == null) throw new ArgumentException("The view '" + arguments["view"] + "' has no such cell (rows: " + string.Join(", ", model.GetRows().Select(r => r.Label)) + "; " + model.GetColumns().Count + " columns).");
+            if (!model.SetCellValue(row, column, arguments["value"])) throw new InvalidOperationException("The cell takes no edit.");
+            output.WriteLine("  set");
             return new LineResult();
         }
 

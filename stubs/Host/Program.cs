@@ -21,6 +21,9 @@
 //       in the toolbox the entry of that text).
 //   select view=Property select="Density"
 //       a click in a view: sets its selection the same way, and the add-ins hear of the change.
+//   edit view=TabularDataView row=* column=1 value=7850
+//       text typed into a table view's cell (row: the row's label, column: its number from 0): the
+//       view hands it to its table model.
 //
 // Values: $name / $name.Output, "quoted text", {Key: Value, ...} for dictionaries, and for a
 // parameter of type object an enum member as EnumType.Member, a number, true/false or text.

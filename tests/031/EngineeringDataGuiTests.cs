@@ -120,6 +120,37 @@ namespace Melmedex.Tests.P031
             Assert.Equal(new[] { "Density" }, properties);
         }
 
+        [Fact]
+        public void SelectingAnImportedMaterialsIsotropicElasticityShowsItsData()
+        {
+            string library = Path.Combine(repository, "examples/EngineeringData/data/Validation_Library.xml");
+            int failed = runner.Run(NewCell.Concat(new[]
+            {
+                "gui \"Import Engineering Data ...\" view=Data select=$ed file=\"" + library + "\"",
+                "select view=Data select=\"Test Steel\"",
+                "select view=Property select=\"Isotropic Elasticity\"",
+            }).ToArray());
+            Assert.True(0 == failed, output.ToString().Substring(System.Math.Max(0, output.ToString().Length - 3000)));
+            // The Property view names each property from its active table: the Elasticity table's behaviour reads "Isotropic".
+            DetailModel detail = (DetailModel)((TableView)Workspace.Default.GetView("Property")).TableModel;
+            Assert.Equal(new[] { "Isotropic Elasticity", "Density" }, detail.GetChildren(null).Select(node => node.DisplayText));
+        }
+
+        [Fact]
+        public void AValueTypedIntoThePropertysTableLandsInItsData()
+        {
+            Assert.True(0 == runner.Run(NewCell.Concat(new[]
+            {
+                "select view=Data select=$steel",
+                "gui \"Include Property\" view=Data select=$steel view=Toolbox select=\"Density\"",
+                "select view=Property select=\"Density\"",
+                "edit view=TabularDataView row=* column=1 value=7850",
+            }).ToArray()), output.ToString().Substring(System.Math.Max(0, output.ToString().Length - 3000)));
+            IMaterialProperty density = null;
+            foreach (IMaterialProperty property in Material("Structural Steel").MaterialProperties) density = property;
+            Assert.Equal(7850.0, density.ActiveMaterialPropertyData.DefaultVariable.GetDatum(0).Value);
+        }
+
         private IMaterial Material(string name)
         {
             return Melmedex.EngineeringData.Commands.GetMaterials.InvokeAndWait(runner.Session.CommandManager.RootContext, Cell, "")

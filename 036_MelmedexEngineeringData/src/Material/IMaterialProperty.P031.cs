@@ -6,7 +6,8 @@ namespace Melmedex.EngineeringData.Material
         /// <summary>The reference the Engineering Data add-in keeps for the property's data object.</summary>
         Melmedex.Core.DataModel.DataReference DataReference { get; set; }
 
-        /// <summary>The table of the property's active qualifiers (its definition and behaviour).</summary>
+        /// <summary>The table of the property's own type under its active qualifiers (its definition and behaviour), found as
+        /// GetMaterialPropertyDataByType finds it: a table's further qualifiers (its "Derive from", ...) need not be asked for.</summary>
         IMaterialPropertyData ActiveMaterialPropertyData { get; }
     }
 
@@ -25,7 +26,7 @@ namespace Melmedex.EngineeringData.Material
 
         public IMaterialPropertyData ActiveMaterialPropertyData
         {
-            get { return GetMaterialPropertyDataByQualifier(TypeName, QualifierColl); }
+            get { return GetMaterialPropertyDataByType(TypeName); }
         }
     }
 }

@@ -24,9 +24,18 @@ namespace Melmedex.UI.Views
         protected bool _useSingleUnitForColumn = true;
         protected TabularDataFilterTableModel _filterTable;
 
+        /// <summary>The model hears the GUI's events of the session it is made in (see Receive).</summary>
         protected TabularDataTableModel()
         {
             UIState = new TableViewUIState();
+            EventManager.FrameworkInstance.Subscribe(this);
+        }
+
+        /// <summary>A selection goes to DoProcessSelection; the views showing the model are told where it changed.</summary>
+        public override void Receive(IEvent eventInformation)
+        {
+            if (eventInformation is Melmedex.UI.UISelectionEvent && DoProcessSelection(eventInformation))
+                NotifyObservers(ViewModelEvent.UPDATE);
         }
 
         protected TabularDataTableModel(DataReference tabularDataRef, ISheetInfo sheet) : this()
