@@ -151,6 +151,18 @@ namespace Melmedex.Tests.P031
             Assert.Equal(7850.0, density.ActiveMaterialPropertyData.DefaultVariable.GetDatum(0).Value);
         }
 
+        [Fact]
+        public void AClickInTheSchematicBeforeEditLeavesTheChartsOfThePropertyViewToItsClicks()
+        {
+            // The graphing controller 031 makes at the first event it hears has the workspace's chart view.
+            Assert.True(0 == runner.Run(new[] { NewCell[0], NewCell[1], "select select=$ed" }.Concat(NewCell.Skip(2)).Concat(new[]
+            {
+                "select view=Data select=$steel",
+                "gui \"Include Property\" view=Data select=$steel view=Toolbox select=\"Density\"",
+                "select view=Property select=\"Density\"",
+            }).ToArray()), output.ToString().Substring(System.Math.Max(0, output.ToString().Length - 1500)));
+        }
+
         private IMaterial Material(string name)
         {
             return Melmedex.EngineeringData.Commands.GetMaterials.InvokeAndWait(runner.Session.CommandManager.RootContext, Cell, "")

@@ -30,6 +30,14 @@ namespace Melmedex.UI.Workspaces
             // The project's files (012's "Import onto Schematic" runs on the file selected in it).
             views["Files"] = new View("Files") { Workspace = this };
             views["Toolbox"] = new ToolboxView("Toolbox") { Workspace = this };
+            // The host's own chart and tabular data panes (view classes registered under these names) are in the
+            // workspace from the start, as the views above; a workpage that lists them shows them.
+            foreach (string name in new[] { "Charts", "TabularDataView" })
+            {
+                Type type = ViewRegistry.Find(name);
+                if (type != null) views[name] = (View)Activator.CreateInstance(type, name);
+                if (type != null) views[name].Workspace = this;
+            }
             CurrentTab = new TabContext("Schematic", null, this);
         }
 
