@@ -48,11 +48,11 @@ namespace Melmedex.ProjectSchematic.Commands
                 if (cell == null || !context.Session.TemplateRepository.ComponentTemplates.TryGetValue(Schematic.TemplateName(cell), out template) || template.DuplicateContainerCommand == null) continue;
                 var created = new Output<DataContainerReference>();
                 ICommandBase duplicate = (ICommandBase)Activator.CreateInstance(template.DuplicateContainerCommand);
-                SetDeclared(duplicate, "Name", cell.BaseName);
-                SetDeclared(duplicate, "Container", container);
-                SetDeclared(duplicate, "UpstreamContainerMap", new Dictionary<DataContainerReference, DataContainerReference>(copied));
-                SetDeclared(duplicate, "AllSystemProperties", copy.Properties);
-                SetDeclared(duplicate, "CreatedContainer", created);
+                CreateSystemFromTemplateCommand.SetParameter(duplicate, "Name", cell.BaseName);
+                CreateSystemFromTemplateCommand.SetParameter(duplicate, "Container", container);
+                CreateSystemFromTemplateCommand.SetParameter(duplicate, "UpstreamContainerMap", new Dictionary<DataContainerReference, DataContainerReference>(copied));
+                CreateSystemFromTemplateCommand.SetParameter(duplicate, "AllSystemProperties", copy.Properties);
+                CreateSystemFromTemplateCommand.SetParameter(duplicate, "CreatedContainer", created);
                 context.InvokeAsync(duplicate).Wait();
                 copied[container] = created.Get();
                 copy.ContainsContainers.Add(created.Get());
@@ -65,12 +65,6 @@ namespace Melmedex.ProjectSchematic.Commands
         }
 
         /// <summary>Sets a parameter where the command declares it (the duplicate commands declare what they take).</summary>
-        private static void SetDeclared(ICommandBase command, string name, object value)
-        {
-            var field = command.GetType().GetField(name);
-            if (field != null) field.SetValue(command, value);
-        }
-
         public static CommandAsyncResult InvokeAsync(IProtectedContext context, DataReference System, List<DataReference> ComponentsToShare, PositionType Position, DataReference PositionTarget)
         {
             return context.InvokeAsync(new CopySystemCommand { System = System, ComponentsToShare = ComponentsToShare, Position = Position, PositionTarget = PositionTarget });

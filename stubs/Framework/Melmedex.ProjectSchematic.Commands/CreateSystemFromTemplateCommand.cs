@@ -100,11 +100,12 @@ namespace Melmedex.ProjectSchematic.Commands
         }
 
         /// <summary>Sets the creating command's parameter, a field or a property.</summary>
-        private static void SetParameter(ICommandBase command, string name, object value)
+        /// <summary>Sets a creating or duplicating command's argument, a field or a property, where the command declares it.</summary>
+        internal static void SetParameter(ICommandBase command, string name, object value)
         {
             var field = command.GetType().GetField(name);
             if (field != null) field.SetValue(command, value);
-            else command.GetType().GetProperty(name).SetValue(command, value, null);
+            else if (command.GetType().GetProperty(name) != null) command.GetType().GetProperty(name).SetValue(command, value, null);
         }
     }
 }

@@ -47,8 +47,8 @@ namespace Melmedex.ProjectSchematic.Commands
             }
             Output<DataContainerReference> created = new Output<DataContainerReference>();
             ICommandBase create = (ICommandBase)Activator.CreateInstance(template.CreatingCommand);
-            SetParameter(create, "Name", template.Name);
-            SetParameter(create, "CreatedContainer", created);
+            CreateSystemFromTemplateCommand.SetParameter(create, "Name", template.Name);
+            CreateSystemFromTemplateCommand.SetParameter(create, "CreatedContainer", created);
             context.InvokeAsync(create).Wait();
             system.ContainsContainers.Add(created.Get());
             ComponentEntity cell = new ComponentEntity(Name ?? template.Name, created.Get(), schematic);
@@ -66,13 +66,6 @@ namespace Melmedex.ProjectSchematic.Commands
         public static void InvokeAndWait(IFullContext context, DataReference System, DataReference ComponentTemplate, string Name, DataReference After, Output<DataReference> Component)
         {
             context.InvokeAsync(new InsertComponentAfterCommand { System = System, ComponentTemplate = ComponentTemplate, Name = Name, After = After, Component = Component }).Wait();
-        }
-
-        private static void SetParameter(ICommandBase command, string name, object value)
-        {
-            var field = command.GetType().GetField(name);
-            if (field != null) field.SetValue(command, value);
-            else if (command.GetType().GetProperty(name) != null) command.GetType().GetProperty(name).SetValue(command, value, null);
         }
     }
 }

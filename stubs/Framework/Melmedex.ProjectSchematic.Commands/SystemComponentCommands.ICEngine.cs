@@ -27,11 +27,11 @@ namespace Melmedex.ProjectSchematic.Commands
             DataObjectContainer schematic = Schematic.StaticContainer(context.Project);
             var created = new Output<DataContainerReference>();
             var create = (ICommandBase)Activator.CreateInstance(record.CreatingCommand);
-            SetParameter(create, "Name", name);
-            SetParameter(create, "CreatedContainer", created);
-            SetParameter(create, "FromTemplate", template);
-            SetParameter(create, "System", system);
-            SetParameter(create, "AllSystemProperties", properties);
+            CreateSystemFromTemplateCommand.SetParameter(create, "Name", name);
+            CreateSystemFromTemplateCommand.SetParameter(create, "CreatedContainer", created);
+            CreateSystemFromTemplateCommand.SetParameter(create, "FromTemplate", template);
+            CreateSystemFromTemplateCommand.SetParameter(create, "System", system);
+            CreateSystemFromTemplateCommand.SetParameter(create, "AllSystemProperties", properties);
             context.InvokeAsync(create).Wait();
             var cell = new ComponentEntity(name, created.Get(), schematic) { System = system, Template = template };
             foreach (DataReference source in sourceComponents ?? new DataReference[0])
@@ -43,14 +43,6 @@ namespace Melmedex.ProjectSchematic.Commands
                 list.Add(sourceCell.DataContainer);
             }
             Output.SetIfNotNull(component, cell.GetDataReference());
-        }
-
-        private static void SetParameter(ICommandBase command, string name, object value)
-        {
-            var field = command.GetType().GetField(name);
-            if (field != null) { field.SetValue(command, value); return; }
-            var property = command.GetType().GetProperty(name);
-            if (property != null) property.SetValue(command, value, null);
         }
     }
 
