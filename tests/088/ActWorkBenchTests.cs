@@ -131,6 +131,98 @@ namespace Melmedex.Tests.P088
             Assert.Contains("sent from another program", (string)outputs["Content"]);
         }
 
+        /// <summary>The ACT services registry of another program (the program that started the host), in a domain of its own.</summary>
+        public class ServicesRegistry : MarshalByRefObject
+        {
+            private Melmedex.ACT.Core.Remoting.Services services;
+            private Melmedex.ACT.Interfaces.Common.IProjectExtAPI project;
+            public string Connected;
+
+            public int Start()
+            {
+                services = Melmedex.ACT.Core.Remoting.Services.CreateServices(null, "Remote", false);
+                services.ClientConnected += (sender, e) => { if (e.ServiceType == typeof(Melmedex.ACT.Interfaces.Common.IProjectExtAPI)) { Connected = e.Name; project = (Melmedex.ACT.Interfaces.Common.IProjectExtAPI)e.Service; } };
+                return services.RemotingServerUri.Port;
+            }
+
+            public string ProjectContext() { return project.Context; }
+
+            public void Stop() { services.Dispose(); }
+        }
+
+        /// <summary>A table of the process's remoting runtime: its published objects and services (by URI), its well-known services.</summary>
+        private static System.Collections.Hashtable RemotingTable(Type type, string name)
+        {
+            return (System.Collections.Hashtable)type.GetField(name, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null);
+        }
+
+        [Fact]
+        public void TheProjectConnectsToTheACTServicesOfAnotherProgramAndDisconnects()
+        {
+            OpenProjectWithExtensions();
+            ApplicationContext project = ApplicationRepository.GetApplication("Project").ApplicationContext;
+            var repository = Melmedex.ACT.Language.Core.Repository.GetOrCreate();
+            var remoteRepositories = (System.Collections.IDictionary)typeof(Melmedex.ACT.Language.Core.Repository).GetField("RemoteRepositories", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(repository);
+            string currentUri = repository.CurrentUri;
+            var knownRepositories = remoteRepositories.Keys.Cast<object>().ToList();
+            // The connection's services are process-wide: what it publishes goes after the test, and what others published
+            // under the same names before it (the services of another test's peer) comes back.
+            System.Collections.Hashtable published = RemotingTable(typeof(System.Runtime.Remoting.RemotingServices), "uri_hash");
+            System.Collections.Hashtable wellKnown = RemotingTable(typeof(System.Runtime.Remoting.RemotingConfiguration), "wellKnownServiceEntries");
+            System.Collections.Hashtable publishedBefore, wellKnownBefore = new System.Collections.Hashtable(wellKnown);
+            lock (published)
+            {
+                publishedBefore = new System.Collections.Hashtable(published);
+                published.Remove("IServicesRegistration");
+                published.Remove("RemoteRepository");
+            }
+            AppDomain domain = AppDomain.CreateDomain("p088-registry", null, AppDomain.CurrentDomain.SetupInformation);
+            ServicesRegistry registry = null;
+            try
+            {
+                registry = (ServicesRegistry)domain.CreateInstanceAndUnwrap(typeof(ServicesRegistry).Assembly.FullName, typeof(ServicesRegistry).FullName);
+                int port = registry.Start();
+                // The registry's address is this machine's: the program that starts the host hands it over.
+                int failed = runner.Run(new[] { "ACT.ConnectToServer Id=\"p088\" Uri=\"tcp://127.0.0.1:" + port + "/\"" });
+                Assert.True(failed == 0, output.ToString());
+                // The project registered its API there, and the registry calls it back.
+                Assert.Equal("p088_Project", registry.Connected);
+                Assert.Equal("Project", registry.ProjectContext());
+                Assert.Equal(0, runner.Run(new[] { "ACT.DisconnectFromServer Id=\"p088\" Uri=\"\"" }));
+                Assert.Null(System.Runtime.Remoting.Channels.ChannelServices.GetChannel("ACTServices"));
+            }
+            finally
+            {
+                if (registry != null) registry.Stop();
+                AppDomain.Unload(domain);
+                var channel = System.Runtime.Remoting.Channels.ChannelServices.GetChannel("ACTServices");
+                if (channel != null) System.Runtime.Remoting.Channels.ChannelServices.UnregisterChannel(channel);
+                // 079's disconnect keeps its connection (Client) and the services' instance when the disconnect did not run:
+                // the next connection of the process makes new ones.
+                typeof(ApplicationContext).GetProperty("Client").SetValue(project, null);
+                typeof(Melmedex.ACT.Core.Remoting.Services).GetField("Instance", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
+                lock (published)
+                {
+                    foreach (System.Collections.DictionaryEntry entry in new System.Collections.Hashtable(published))
+                    {
+                        if (publishedBefore.ContainsKey(entry.Key)) continue;
+                        var field = entry.Value.GetType().GetField("_serverObject", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+                        var served = field == null ? null : field.GetValue(entry.Value) as MarshalByRefObject;
+                        if (served != null) System.Runtime.Remoting.RemotingServices.Disconnect(served);
+                        published.Remove(entry.Key);
+                    }
+                    foreach (System.Collections.DictionaryEntry entry in publishedBefore) published[entry.Key] = entry.Value;
+                }
+                lock (wellKnown)
+                {
+                    wellKnown.Clear();
+                    foreach (System.Collections.DictionaryEntry entry in wellKnownBefore) wellKnown[entry.Key] = entry.Value;
+                }
+                foreach (object uri in remoteRepositories.Keys.Cast<object>().Except(knownRepositories).ToList()) remoteRepositories.Remove(uri);
+                repository.CurrentUri = currentUri;
+            }
+        }
+
         [Fact]
         public void TheExtensionsMenuListsTheExtensionsAndRefusesTheLicensedEntries()
         {
@@ -542,6 +634,32 @@ namespace Melmedex.Tests.P088
             {
                 Melmedex.UI.UIManager.IsRunningInteractively = interactive;
                 // The wizard's panels started the process's browser and its channel: stopped as the renderer's end stops them.
+                Melmedex.ACT.Core.UI.BrowserConnector.StopBrowserExecutable();
+            }
+            var extension = ApplicationRepository.GetApplication("Project").ApplicationContext.Extensions.Single(e => string.Equals(e.UniqueId, PipelineGuid, StringComparison.OrdinalIgnoreCase));
+            Assert.Equal(new object[] { "show Start", "show Finish", "show Start" }, ((System.Collections.IEnumerable)extension.ScriptScope.GetVariable("wizard_steps")).Cast<object>());
+        }
+
+        [Fact]
+        public void AnotherProgramOfThisMachineStepsThroughTheWizardOverRemoting()
+        {
+            bool interactive = Melmedex.UI.UIManager.IsRunningInteractively;
+            Melmedex.UI.UIManager.IsRunningInteractively = true;
+            try
+            {
+                RunOnPipeline("Wizard.StartWizard ExtensionId=\"" + PipelineGuid + "\" WizardName=\"Setup\"");
+                // The wizards' data and steps of the add-in's remoting services, called from this machine (with no wizard of their own to copy).
+                string portFile = Path.Combine(Path.GetTempPath(), "OBRITEC_" + Process.GetCurrentProcess().Id + ".port");
+                var services = (IQCServices)Activator.GetObject(typeof(IQCServices), "tcp://127.0.0.1:" + int.Parse(File.ReadAllText(portFile).Trim()) + "/QCServices.rem");
+                Assert.NotEmpty(services.GetWizardsData());
+                services.ActivateNextWizardStep(null);
+                services.ActivatePreviousWizardStep(null);
+                services.StopCurrentWizardOnExit();
+                services.ExitCurrentWizard();
+            }
+            finally
+            {
+                Melmedex.UI.UIManager.IsRunningInteractively = interactive;
                 Melmedex.ACT.Core.UI.BrowserConnector.StopBrowserExecutable();
             }
             var extension = ApplicationRepository.GetApplication("Project").ApplicationContext.Extensions.Single(e => string.Equals(e.UniqueId, PipelineGuid, StringComparison.OrdinalIgnoreCase));
