@@ -69,6 +69,7 @@ namespace ForteStandIn
                 case "about":
                     return "<about><name value=\"project\"/><value><path value=\"" + SecurityElement.Escape(projectPath) + "\"/></value></about>";
                 case "save":
+                case "save_as":
                     if (!string.IsNullOrEmpty(file)) projectPath = file;
                     if (string.IsNullOrEmpty(projectPath)) return Error("save: the session has no project file");
                     Directory.CreateDirectory(Path.GetDirectoryName(Path.GetFullPath(projectPath)));

@@ -59,6 +59,43 @@ namespace Melmedex.Tests.P050
         }
 
         [Fact]
+        public void AnIceSolverSetupMarkedModifiedByItsCellCommandIsAChangedSourceOfTheForteCell()
+        {
+            var output = new StringWriter();
+            JournalRunner runner = HostRun.Start(output);
+            int failed = runner.Run(new[]
+            {
+                "Schematic.CreateSystemFromTemplate Template=\"ICEComponentSystemTemplateForte\" -> sys",
+                "Schematic.GetContainer System=$sys ComponentName=\"ICE Solver Setup\" -> setup",
+                "Schematic.GetContainer System=$sys ComponentName=\"Forte\" -> forte",
+                "GetModifiedUpstreamContainers Container=$forte",
+                "ICEngine.ICEUpdateComponentCell contRef=$setup command=Modified",
+                "GetModifiedUpstreamContainers Container=$forte",
+            });
+            Assert.True(failed == 0, output.ToString());
+            Assert.Contains("ModifiedContainers = []", output.ToString());
+            Assert.Contains("ModifiedContainers = [ICE Solver Setup#", output.ToString());
+        }
+
+        [Fact]
+        public void ActivatingForteOnAnIceSystemPutsTheForteCellsInPlaceOfFluents()
+        {
+            var output = new StringWriter();
+            JournalRunner runner = HostRun.Start(output);
+            int failed = runner.Run(new[]
+            {
+                "Schematic.CreateSystemFromTemplate Template=\"ICEComponentSystemTemplate\" -> sys",
+                "Schematic.GetContainer System=$sys ComponentName=\"ICE\" -> ice",
+                "ActivateICESolverCommand Container=$ice Solver=eForte ForteSim=eICAutoMesh",
+                "Schematic.GetContainer System=$sys ComponentName=\"Forte\"",
+                "Schematic.GetContainer System=$sys ComponentName=\"Setup\"",
+            });
+            Assert.True(failed == 1, output.ToString());
+            Assert.Contains("Container = Forte#", output.ToString());
+            Assert.Contains("has no component 'Setup'", output.ToString());
+        }
+
+        [Fact]
         public void ALiftCurveIsKeptInTheCellsDesignPointFolderAndADuplicateCellKeepsIt()
         {
             string curve = Path.Combine(Path.GetTempPath(), "lift-" + Guid.NewGuid().ToString("N") + ".txt");

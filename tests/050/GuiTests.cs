@@ -49,6 +49,27 @@ namespace Melmedex.Tests.P050
         }
 
         [Fact]
+        public void ReplaceGeometryCustomizationFileFromTheIceCellsMenuTakesTheChosenFile()
+        {
+            string first = Path.Combine(Path.GetTempPath(), "geom-a-" + Guid.NewGuid().ToString("N") + ".js");
+            string second = Path.Combine(Path.GetTempPath(), "geom-b-" + Guid.NewGuid().ToString("N") + ".js");
+            File.WriteAllText(first, "// a");
+            File.WriteAllText(second, "// b");
+            var output = new StringWriter();
+            JournalRunner runner = HostRun.Start(output);
+            int failed = runner.Run(new[]
+            {
+                "ICEngine.CreateICEComponent Name=\"ICE\" -> ice",
+                "GetICEComponentProperties Container=$ice -> data",
+                "ICEngine.AddGeometryCustomizationFile GeometryCustomizationFilePath=\"" + first + "\"",
+                "gui \"Replace Geometry Customization File\" select=$ice file=" + second,
+                "GetEntityProperty Entity=$data PropertyName=GeometryJScriptFilePath",
+            });
+            Assert.True(failed == 0, output.ToString());
+            Assert.Contains("Value = " + second, output.ToString());
+        }
+
+        [Fact]
         public void TheCrankAngleDialogWhoseUpdateRunsTheKeyGridUpdaterIsRefusedAtTheMeshingEditorsLicence()
         {
             string testDirectory = Path.GetDirectoryName(new Uri(typeof(GuiTests).Assembly.CodeBase).LocalPath);

@@ -91,6 +91,20 @@ namespace Melmedex.Tests.P050
         }
 
         [Fact]
+        public void SavingTheKeyGridMeshOfASetupWithKeyGridsAsksTheMeshingEditorForItsStateAndIsRefusedAtItsLicence()
+        {
+            var output = new StringWriter();
+            JournalRunner runner = Start(output);
+            Project project = runner.Session.Project;
+            DataReference setup = project.GetContainers().SelectMany(c => project.GetDataReferencesByType(c, "ICESetupData")).First();
+            project.SetProperty(setup, "ICKeyGridOption", Melmedex.ICEngine.Data.enumYN.eICYes);
+
+            int failed = runner.Run(new[] { "ICEngine.ICESaveMSHFile contRef=$setup" });
+
+            Assert.True(failed == 1 && output.ToString().Contains("The Meshing editor does not have a valid license"), output.ToString());
+        }
+
+        [Fact]
         public void TheKeyGridUpdateOfADuplicatedIceSystemStopsAtTheMeshingEditorsLicence()
         {
             var output = new StringWriter();

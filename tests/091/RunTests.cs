@@ -31,7 +31,7 @@ namespace Melmedex.Tests.P091
         }
 
         [Fact]
-        public void ALaunchOfASavedProjectRunsTheSimulationToCompletionThenSavesAndClosesTheSession()
+        public void AnUpdateOfTheForteCellWithASavedProjectRunsTheSimulationToCompletionThenSavesAndClosesTheSession()
         {
             string testDirectory = Path.GetDirectoryName(new Uri(typeof(RunTests).Assembly.CodeBase).LocalPath);
             Environment.SetEnvironmentVariable("AWP_ROOT182", Path.GetFullPath(Path.Combine(testDirectory, "..", "..", "..", "stubs", "ForteStandIn", "bin", "Debug")));
@@ -42,7 +42,7 @@ namespace Melmedex.Tests.P091
                 string folder = SavedProject(runner, output);
                 Project project = runner.Session.Project;
 
-                Assert.True(runner.Run(new[] { "LaunchForteSessionFresh Container=$forte Component=11" }) == 0, output.ToString());
+                Assert.True(runner.Run(new[] { "UpdateForteSetupComponent Container=$forte" }) == 0, output.ToString());
 
                 string run = Path.Combine(folder, "ForteProject.analysis", "Nominal");
                 Assert.True(File.Exists(Path.Combine(run, "COMPLETE")), output.ToString());
@@ -58,6 +58,24 @@ namespace Melmedex.Tests.P091
             {
                 Environment.SetEnvironmentVariable("AWP_ROOT182", null);
             }
+        }
+
+        [Fact]
+        public void AResetOfTheForteCellEmptiesItsFolderAndForgetsItsSavedProject()
+        {
+            var output = new StringWriter();
+            JournalRunner runner = HostRun.Start(output);
+            string folder = SavedProject(runner, output);
+            Directory.CreateDirectory(Path.Combine(folder, "ForteProject.analysis", "Nominal"));
+            Project project = runner.Session.Project;
+            DataContainerReference cell = project.GetContainers().Single(c => project.GetContainerType(c) == "Melmedex.ForteAddin.Addin:ForteSetupContainer");
+            DataReference setup = project.GetDataReferencesByType(cell, "ForteSetupData")[0];
+            project.SetProperty(setup, "IsSavedProject", true);
+
+            Assert.True(runner.Run(new[] { "ResetForteSetupComponentCommand Container=$forte" }) == 0, output.ToString());
+
+            Assert.Empty(Directory.GetFileSystemEntries(folder));
+            Assert.False((bool)project.GetProperty(setup, "IsSavedProject"));
         }
 
         [Fact]

@@ -70,6 +70,11 @@ namespace Melmedex.ICEngine.Data
             }
         }
 
+        [SpecAttribute(Label = "Geometry Customization File", Group = "Setup", Exposure = ExposureLevel.Minimal, Access = SpecAccess.Private, Usage = SpecUsage.Default, Default = "")]
+        public string GeometryJScriptFilePath;
+        [SpecAttribute(Label = "Mesh Customization File", Group = "Setup", Exposure = ExposureLevel.Minimal, Access = SpecAccess.Private, Usage = SpecUsage.Default, Default = "")]
+        public string MeshJScriptFilePath;
+
         //solver selector.
         [SpecAttribute(Label = "Solver", Group = "Solver Setup", Exposure = ExposureLevel.Minimal, Access = SpecAccess.Private, Usage = SpecUsage.Default, Default = ICESolverType.eFluent)]
         public ICESolverType ICSolver;
