@@ -6,6 +6,7 @@ using System.Threading;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.ProjectSystem;
+using Melmedex.ForteAddin.RPC;
 using Melmedex.Host;
 using Melmedex.Tests.Host;
 using Xunit;
@@ -53,6 +54,44 @@ namespace Melmedex.Tests.P091
                 Assert.True(session == null || session.WaitForExit(20000), "the session did not exit");
                 // The session saved its project with the run it was given.
                 Assert.Contains(File.ReadAllLines(Path.Combine(folder, "ForteProject.ftsim")), l => l.StartsWith("prepare_run", StringComparison.Ordinal));
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("AWP_ROOT182", null);
+            }
+        }
+
+        [Fact]
+        public void EditOnTheForteCellOpensASessionOnItsSavedProjectThatClosesWithTheWorkspace()
+        {
+            string testDirectory = Path.GetDirectoryName(new Uri(typeof(RunTests).Assembly.CodeBase).LocalPath);
+            Environment.SetEnvironmentVariable("AWP_ROOT182", Path.GetFullPath(Path.Combine(testDirectory, "..", "..", "..", "stubs", "ForteStandIn", "bin", "Debug")));
+            try
+            {
+                var output = new StringWriter();
+                JournalRunner runner = HostRun.Start(output);
+                string folder = SavedProject(runner, output);
+                Project project = runner.Session.Project;
+                DataContainerReference cell = project.GetContainers().Single(c => project.GetContainerType(c) == "Melmedex.ForteAddin.Addin:ForteSetupContainer");
+                DataReference setup = project.GetDataReferencesByType(cell, "ForteSetupData")[0];
+
+                Assert.True(runner.Run(new[] { "gui \"Edit...\" select=$forte" }) == 0, output.ToString());
+
+                // The session stays open for the user, on the cell's project, until the workspace closes.
+                using (Process session = Process.GetProcessById((int)project.GetProperty(setup, "ProcessId")))
+                {
+                    try
+                    {
+                        var about = new RemoteConnection { _portid = (int)project.GetProperty(setup, "Portid") }.invokeMethod("about path=\"/project\"");
+                        Assert.Contains(about.Output.Nodes, n => n.Attributes.Any(a => a.Value == Path.Combine(folder, "ForteProject.ftsim")));
+                        Melmedex.ForteAddin.Addin.exitForte(runner.Session.CommandManager.RootContext);
+                        Assert.True(session.WaitForExit(20000), "the session did not exit");
+                    }
+                    finally
+                    {
+                        if (!session.HasExited) session.Kill();
+                    }
+                }
             }
             finally
             {
