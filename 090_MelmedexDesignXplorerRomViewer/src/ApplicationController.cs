@@ -65,6 +65,11 @@ namespace Melmedex.DesignXplorer.RomViewer
             if (DataModelController != null) DataModelController.Dispose();
             DataModelController = new DataModelController(Api, _application.GetDataModelByName(Constants.AppDataModelName));
             DataModelController.Resume();
+            // Started on a ROM folder (the ROM Builder cell's "Open in ROM Viewer": -romfolder <folder>, handed on by
+            // the launcher), a new project opens that folder's ROM.
+            int romFolder = _application.Args == null ? -1 : _application.Args.IndexOf("-romfolder");
+            if (DataModelController.AnalysisController == null && romFolder >= 0 && romFolder + 1 < _application.Args.Count)
+                DataModelController.CreateAnalysis(_application.Args[romFolder + 1], null);
             _modified = false;
         }
 

@@ -1,7 +1,8 @@
 // Stand-in of the external DesignModeler program (started as <install>/aisol/.workbench -AGApplet -port N [-b]).
 // It connects back to the add-in over Melviren.IPC.Remoting, serves IDesignModelerHelper and calls the add-in's
 // IDesignModelerCallbackHelper. As the installation's launcher it starts the other applets built beside it
-// (-FEModeler: the FE Modeler editor's stand-in; -MeshingMode and -DSApplet: the Meshing editor's stand-in).
+// (-FEModeler: the FE Modeler editor's stand-in; -MeshingMode and -DSApplet: the Meshing editor's stand-in), and
+// runs a command in the installation's environment (-cmd <program> <arguments>: 018 starts the ACT launcher so).
 using System;
 using System.IO;
 using System.Threading;
@@ -14,6 +15,15 @@ namespace Melmedex.DesignModelerStandIn
     {
         public static int Main(string[] args)
         {
+            if (args.Length > 1 && args[0] == "-cmd")
+            {
+                var command = new System.Diagnostics.ProcessStartInfo(args[1], string.Join(" ", Array.ConvertAll(args, a => "\"" + a + "\""), 2, args.Length - 2)) { UseShellExecute = false };
+                using (System.Diagnostics.Process program = System.Diagnostics.Process.Start(command))
+                {
+                    program.WaitForExit();
+                    return program.ExitCode;
+                }
+            }
             int port = 0;
             for (int i = 0; i + 1 < args.Length; i++)
                 if (args[i] == "-port")

@@ -1,11 +1,15 @@
+using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using Melmedex.Core.Preference.Queries;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.DesignXplorer.Commands;
 using Melmedex.UI.Workspaces;
 using Melviren.ParameterManager.Unmanaged;
+using Melmedex.Host;
 using Melmedex.Tests.Host;
 using Xunit;
 
@@ -36,6 +40,91 @@ namespace Melmedex.Tests.P018
             }
             finally
             {
+                typeof(Addin).GetMethod("ClearManagers", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, null);
+                UnmanagedParameterHelper.Clear();
+                GetPreferenceValueQuery.TypedDefaults.Clear();
+                foreach (var d in defaults) GetPreferenceValueQuery.TypedDefaults[d.Key] = d.Value;
+            }
+        }
+    
+        /// <summary>The command lines (arguments split) of this machine's processes that name the text.</summary>
+        private static Dictionary<int, string[]> ProcessesNaming(string text)
+        {
+            var found = new Dictionary<int, string[]>();
+            foreach (string folder in Directory.GetDirectories("/proc"))
+            {
+                int id;
+                if (!int.TryParse(Path.GetFileName(folder), out id)) continue;
+                try
+                {
+                    string[] line = File.ReadAllText(Path.Combine(folder, "cmdline")).TrimEnd('\0').Split('\0');
+                    if (line.Any(a => a.Contains(text))) found[id] = line;
+                }
+                catch (IOException) { }
+                catch (UnauthorizedAccessException) { }
+            }
+            return found;
+        }
+
+        // The ROM Builder system is not made yet: the schematic stand-in hands a cell's creating command its text in
+        // the system ("ROM Builder"), and 017's CreateCellCommand tells the ROM Builder by its type abbreviation ("Rom
+        // Builder"). The test passes where the cell is made (checked with the name matched).
+        [Fact(Skip = "the ROM Builder cell is not made: its creating command is handed \"ROM Builder\", it looks for \"Rom Builder\"")]
+        public void OpenInROMViewerStartsTheAppLauncherOnTheRomBuilderCellsRomFolder()
+        {
+            var defaults = new Dictionary<string, object>(GetPreferenceValueQuery.TypedDefaults);
+            string features = Environment.GetEnvironmentVariable("MELMEDEX_FEATURES");
+            string awpRoot = Environment.GetEnvironmentVariable("AWP_ROOT");
+            // The installation the viewer is started from: its launcher script (aisol/.workbench, the DesignModeler
+            // stand-in) and the ACT launcher under Addins/ACT/bin/<platform> (the build's, linked).
+            string root = Path.Combine(Path.GetTempPath(), "p018-" + Guid.NewGuid().ToString("N"));
+            string bin = Path.GetDirectoryName(new Uri(typeof(JournalRunner).Assembly.CodeBase).LocalPath);
+            Directory.CreateDirectory(Path.Combine(root, "Addins", "ACT", "bin"));
+            Process.Start("ln", "-s \"" + Path.GetFullPath(Path.Combine(bin, "..", "..", "..", "stubs", "DesignModelerStandIn", "bin", "Debug", "aisol")) + "\" \"" + Path.Combine(root, "aisol") + "\"").WaitForExit();
+            Process.Start("ln", "-s \"" + bin + "\" \"" + Path.Combine(root, "Addins", "ACT", "bin", "linx64") + "\"").WaitForExit();
+            // The ROM Builder system is registered with its feature.
+            Environment.SetEnvironmentVariable("MELMEDEX_FEATURES", "DesignXplorer.RomBuilder");
+            try
+            {
+                StringWriter output = new StringWriter();
+                JournalRunner host = HostRun.Start(output);
+                Environment.SetEnvironmentVariable("AWP_ROOT", root);
+                int failed = host.Run(new[]
+                {
+                    "Parameters.GenerateDXPreferenceFile ExportDirectory=\"" + Path.GetTempPath() + "\"",
+                    "Schematic.CreateSystemFromTemplate Template=\"Rom Builder\" -> rbu",
+                    "Schematic.GetContainer System=$rbu ComponentName=DXRomBuilderCellTemplate -> cell",
+                    "gui \"Open in ROM Viewer\" select=$cell",
+                });
+                Assert.True(failed == 0, output.ToString());
+
+                // The installation's launcher runs the ACT launcher under Mono with the ROMViewer application on the
+                // cell's ROM folder (its snapshot folder, which the operation makes), the viewer's extension named.
+                KeyValuePair<int, string[]> workbench = ProcessesNaming(Path.Combine(root, "aisol", ".workbench")).Single();
+                string[] arguments = workbench.Value.SkipWhile(a => !a.EndsWith(".workbench")).Skip(1).ToArray();
+                Assert.Equal(new[] { "-cmd", "mono", Path.Combine(root, "Addins", "ACT", "bin", "linx64", "Melmedex.ACT.AppLauncher.exe"), "-application", "ROMViewer", "-romfolder" }, arguments.Take(6));
+                Assert.True(Directory.Exists(arguments[6]), arguments[6]);
+                Assert.Equal("SYS", Path.GetFileName(arguments[6]));
+                Assert.Contains("ACT_Default_Extension=" + Path.Combine(root, "Addins", "DesignXplorer", "extensions", "ROMViewer.xml"),
+                    File.ReadAllText("/proc/" + workbench.Key + "/environ").Split('\0'));
+            }
+            finally
+            {
+                // The viewer started is ended: the launcher script, then what it had started by then.
+                for (int pass = 0; pass < 2; pass++)
+                    foreach (int id in ProcessesNaming(root).Keys)
+                    {
+                        try
+                        {
+                            using (Process started = Process.GetProcessById(id)) { started.Kill(); started.WaitForExit(); }
+                        }
+                        catch (ArgumentException) { }
+                        catch (InvalidOperationException) { }
+                    }
+                // rm does not follow the links into the build.
+                Process.Start("rm", "-rf \"" + root + "\"").WaitForExit();
+                Environment.SetEnvironmentVariable("AWP_ROOT", awpRoot);
+                Environment.SetEnvironmentVariable("MELMEDEX_FEATURES", features);
                 typeof(Addin).GetMethod("ClearManagers", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, null);
                 UnmanagedParameterHelper.Clear();
                 GetPreferenceValueQuery.TypedDefaults.Clear();

@@ -89,7 +89,7 @@ namespace Melmedex.Tests.P090
         }
 
         /// <summary>Starts the host's ACT core and the ROMViewer application in it, as the launcher does.</summary>
-        private ApplicationController StartViewer()
+        private ApplicationController StartViewer(List<string> arguments = null)
         {
             var host = _host = new HostApplication();
             var manager = new GeneralManager(host) { SearchExtensions = false };
@@ -100,7 +100,7 @@ namespace Melmedex.Tests.P090
             manager.LoadExtension(ExtensionHelper.ExtensionDefinitions(manager.ExtensionManager).Single());
 
             ApplicationsManager applications = manager.MainContext.ApplicationsManager;
-            applications.StartApplication(applications.ApplicationDefinitions.Single(), null);
+            applications.StartApplication(applications.ApplicationDefinitions.Single(), null, arguments);
             return (ApplicationController)applications.CurrentApplication.Controller;
         }
 
@@ -115,6 +115,17 @@ namespace Melmedex.Tests.P090
             var inputs = (Melmedex.ACT.Core.SimData.SimPropertyGroup)analysis.UserObject.Properties["InputParameters"];
             Assert.Equal(new[] { "length", "load" }, inputs.Properties.Cast<Melmedex.ACT.Core.SimData.SimProperty>().Select(p => p.Name));
             Assert.NotNull(analysis.UserObject.Properties["Tools"]);
+        }
+    
+        [Fact]
+        public void TheViewerStartedOnARomFolderOpensItsRom()
+        {
+            // The launcher hands its unknown arguments to the application: 018's "Open in ROM Viewer" passes -romfolder.
+            string rom = Path.Combine(_folder, "rom");
+            ApplicationController controller = StartViewer(new List<string> { "-romfolder", rom });
+
+            Assert.Equal(rom, controller.DataModelController.AnalysisController.RomProjectPath);
+            Assert.Equal(new[] { "length", "load" }, controller.DataModelController.AnalysisController.InputParameters.Select(p => p.ParameterShortId));
         }
     }
 }
