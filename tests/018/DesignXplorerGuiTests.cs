@@ -47,6 +47,50 @@ namespace Melmedex.Tests.P018
             }
         }
     
+        [Fact]
+        public void TheWorkpagesUpdatePreviewRefreshAndClearReachTheCoreOnACorrelationCellThatCanNotRun()
+        {
+            var defaults = new Dictionary<string, object>(GetPreferenceValueQuery.TypedDefaults);
+            // The session's messages and message boxes are written to the console.
+            TextWriter console = Console.Out;
+            StringWriter output = new StringWriter();
+            Console.SetOut(output);
+            try
+            {
+                HostRun.Start(output).Run(new[]
+                {
+                    "Parameters.GenerateDXPreferenceFile ExportDirectory=\"" + Path.GetTempPath() + "\"",
+                    "Schematic.CreateSystemFromTemplate Template=\"Correlation Matrix\" -> corr",
+                    "Schematic.GetContainer System=$corr ComponentName=DXCorrelationCellTemplate -> cell",
+                    "gui EditModelContainer select=$cell",
+                    "gui Update select=$cell view=Data select=\"Parameters Correlation\"",
+                    "gui Preview select=$cell view=Data select=\"Parameters Correlation\"",
+                    "gui Refresh select=$cell view=Data select=\"Parameters Correlation\"",
+                    "gui \"Clear Generated Data\" select=$cell view=Data select=\"Parameters Correlation\" answer=OK",
+                });
+                string text = output.ToString();
+
+                // No parameter reaches the cell: the outline's Update and Preview reach the core's update and preview,
+                // which refuse the cell; Refresh is offered only to a cell that can be updated.
+                Assert.Contains("[Melmedex.DesignXplorer.Commands.UpdateComponentSuspendableCommand] The component Parameters Correlation can't be updated.", text);
+                Assert.Contains("[Melmedex.DesignXplorer.Commands.CreateDesignPointsPreviewCommand] The component Parameters Correlation can't be updated.", text);
+                Assert.Contains("error at line 7", text);
+                Assert.Contains("The operation 'Refresh' is not available for this selection.", text);
+                // Clear Generated Data asks first, then cleans the cell.
+                Assert.Contains("message [Question] : This operation will delete the component's generated data.", text);
+                Assert.DoesNotContain("error at line 5", text);
+                Assert.DoesNotContain("error at line 6", text);
+            }
+            finally
+            {
+                Console.SetOut(console);
+                typeof(Addin).GetMethod("ClearManagers", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, null);
+                UnmanagedParameterHelper.Clear();
+                GetPreferenceValueQuery.TypedDefaults.Clear();
+                foreach (var d in defaults) GetPreferenceValueQuery.TypedDefaults[d.Key] = d.Value;
+            }
+        }
+
         /// <summary>The command lines (arguments split) of this machine's processes that name the text.</summary>
         private static Dictionary<int, string[]> ProcessesNaming(string text)
         {

@@ -28,10 +28,10 @@ namespace Melmedex.ProjectSchematic.Queries
                 return cell.State;
             container.SetValue(query, cell.DataContainer);
             state.SetValue(query, new Output<ComponentState>());
-            // A status query that takes the schematic's default state gets the kept one.
+            // A status query that takes the schematic's default state gets the kept one (its state and quick help).
             FieldInfo defaultState = query.GetType().GetField("DefaultState");
             if (defaultState != null && defaultState.FieldType == typeof(Dictionary<string, object>))
-                defaultState.SetValue(query, new Dictionary<string, object> { { "State", cell.State.State } });
+                defaultState.SetValue(query, new Dictionary<string, object> { { "State", cell.State.State }, { "ComponentQuickHelpId", cell.State.ComponentQuickHelpId } });
             else if (defaultState != null && defaultState.FieldType == typeof(ComponentState))
                 defaultState.SetValue(query, cell.State);
             context.InvokeAsync(query).Wait();

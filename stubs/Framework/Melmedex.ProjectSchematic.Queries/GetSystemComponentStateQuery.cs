@@ -34,9 +34,10 @@ namespace Melmedex.ProjectSchematic.Queries
             template.ComponentStatusQuery.GetField("Container").SetValue(query, cell.DataContainer);
             template.ComponentStatusQuery.GetField("State").SetValue(query, state);
             var defaultState = template.ComponentStatusQuery.GetField("DefaultState");
-            // The recorded state, as the query takes it: the state itself, or a dictionary holding it under "State".
+            // The recorded state, as the query takes it: the state itself, or a dictionary holding it under "State" (and its
+            // quick help under "ComponentQuickHelpId").
             if (defaultState.FieldType == typeof(ComponentState)) defaultState.SetValue(query, cell.State);
-            else defaultState.SetValue(query, new Dictionary<string, object> { { "State", cell.State.State } });
+            else defaultState.SetValue(query, new Dictionary<string, object> { { "State", cell.State.State }, { "ComponentQuickHelpId", cell.State.ComponentQuickHelpId } });
             context.InvokeAsync(query).Wait();
             Output.SetIfNotNull(State, state.Get());
         }
