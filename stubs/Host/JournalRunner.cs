@@ -78,8 +78,9 @@ namespace Melmedex.Host
             foreach (Assembly assembly in ordered)
                 foreach (Type type in LoadableTypes(assembly).Where(IsAddin).OrderBy(t => t.FullName))
                     Load(Construct(type));
-            // The window's workspace is made once the GUI is defined: the GUI add-ins add their views to it.
-            UIManager.Instance.EventManager.Publish(new StandardEvent { Name = "WorkspaceCreated" }.SetData("Workspace", Melmedex.UI.Workspaces.Workspace.Default));
+            // The window's workspace is made once the GUI is defined: the GUI add-ins add their views to it (an event of the
+            // "Workspace" topic, which 018's add-in subscribes to).
+            UIManager.Instance.EventManager.Publish(new StandardEvent { Name = "WorkspaceCreated", Topic = "Workspace" }.SetData("Workspace", Melmedex.UI.Workspaces.Workspace.Default));
             // The new project is loaded: its entities exist (in the containers the loaded add-ins made).
             FrameworkEvents.Instance.OnEntitiesCreated(new FrameworkEventArgs(Session.CommandManager.RootContext, new StandardEvent()
                 .SetData("CommandContext", Session.CommandManager.RootContext).SetData("Container", Session.Project.GetContainers().FirstOrDefault())));
