@@ -41,6 +41,7 @@ namespace Melmedex.ProjectSchematic.Commands
             system.Properties["AnalysisType"] = new List<string>(template.Physics ?? new string[0]);
             system.Properties["SystemTypeAbbreviation"] = new List<string> { template.SystemTypeAbbreviation };
             system.Properties["UniqueSystemDirectoryName"] = new List<string> { system.DirectoryName };
+            system.IsParametric = template.IsParametric;
             // The template's attributes (physics, analysis, solver) are the system's attributes and properties.
             foreach (KeyValuePair<string, string> property in template.Properties)
             {
