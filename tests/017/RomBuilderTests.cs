@@ -27,7 +27,7 @@ namespace Melmedex.Tests.P017
         }
 
         [Fact]
-        public void ARomBuilderSystemMakesItsDesignOfExperimentsAndStopsAtItsBuilderCellsName()
+        public void ARomBuilderSystemMakesItsDesignOfExperimentsAndItsBuilderCell()
         {
             var defaults = new Dictionary<string, object>(GetPreferenceValueQuery.TypedDefaults);
             string features = Environment.GetEnvironmentVariable("MELMEDEX_FEATURES");
@@ -39,14 +39,13 @@ namespace Melmedex.Tests.P017
                 {
                     "Parameters.GenerateDXPreferenceFile ExportDirectory=\"" + Path.GetTempPath() + "\"",
                     "Schematic.CreateSystemFromTemplate Template=\"Rom Builder\" -> rb",
+                    "Schematic.GetContainer System=$rb ComponentName=\"ROM Builder\" -> builder",
                 });
 
                 // The DOE cell is made by CreateDOECellForRomBuilder (its model, design points table and selectable
-                // field context). The builder cell's CreateCell tells its kind by the name "Rom Builder" (the
-                // template's abbreviation), while the system names it "ROM Builder" (its text in the system).
-                Assert.Equal(1, failed);
-                Assert.Contains("error at line 2", output.ToString());
-                Assert.Contains("unknown container type", output.ToString());
+                // field context); the builder cell's CreateCell tells its kind by the name "ROM Builder".
+                Assert.True(failed == 0, output.ToString());
+                Assert.Contains("Container = ROM Builder#", output.ToString());
             }
             finally
             {

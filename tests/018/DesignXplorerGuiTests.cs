@@ -110,10 +110,7 @@ namespace Melmedex.Tests.P018
             return found;
         }
 
-        // The ROM Builder system is not made yet: the schematic stand-in hands a cell's creating command its text in
-        // the system ("ROM Builder"), and 017's CreateCellCommand tells the ROM Builder by its type abbreviation ("Rom
-        // Builder"). The test passes where the cell is made (checked with the name matched).
-        [Fact(Skip = "the ROM Builder cell is not made: its creating command is handed \"ROM Builder\", it looks for \"Rom Builder\"")]
+        [Fact]
         public void OpenInROMViewerStartsTheAppLauncherOnTheRomBuilderCellsRomFolder()
         {
             var defaults = new Dictionary<string, object>(GetPreferenceValueQuery.TypedDefaults);

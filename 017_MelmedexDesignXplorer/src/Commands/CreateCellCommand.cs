@@ -19,8 +19,8 @@ namespace Melmedex.DesignXplorer.Commands
             get
             {
                 // The type is chosen from the cell name by prefix match, and the order of the
-                // checks matters only if one prefix begins another. The match is case-sensitive
-                // and uses the current culture.
+                // checks matters only if one prefix begins another. The ROM builder's match ignores
+                // case: the cell's text is "ROM Builder", its type abbreviation "Rom Builder".
                 if (this.Name.StartsWith("Response Surface"))
                     return "Melmedex.DesignXplorer.Commands.Addin:ResponseSurface";
                 else if (this.Name.StartsWith("Optimization"))
@@ -29,7 +29,7 @@ namespace Melmedex.DesignXplorer.Commands
                     return "Melmedex.DesignXplorer.Commands.Addin:Correlation";
                 else if (this.Name.StartsWith("Six Sigma Analysis"))
                     return "Melmedex.DesignXplorer.Commands.Addin:SixSigma";
-                else if (this.Name.StartsWith("Rom Builder"))
+                else if (this.Name.StartsWith("Rom Builder", StringComparison.OrdinalIgnoreCase))
                     return "Melmedex.DesignXplorer.Commands.Addin:RomBuilder";
                 else
                     throw new Exception("unknown container type");
