@@ -163,6 +163,56 @@ namespace Melmedex.Tests.P031
             }).ToArray()), output.ToString().Substring(System.Math.Max(0, output.ToString().Length - 1500)));
         }
 
+        [Fact]
+        public void ThePropertyRowsSuppressionCheckBoxSuppressesTheProperty()
+        {
+            Assert.True(0 == runner.Run(NewCell.Concat(new[]
+            {
+                "select view=Data select=$steel",
+                "gui \"Include Property\" view=Data select=$steel view=Toolbox select=\"Density\"",
+                "edit view=Property row=\"Density\" column=3 value=True",
+            }).ToArray()), output.ToString().Substring(System.Math.Max(0, output.ToString().Length - 3000)));
+            List<bool> suppressed = new List<bool>();
+            foreach (IMaterialProperty property in Material("Structural Steel").MaterialProperties) suppressed.Add(property.Suppressed);
+            Assert.Equal(new[] { true }, suppressed);
+        }
+
+        [Fact]
+        public void SelectingAPropertyShowsItsChartFromTheChartPlugins()
+        {
+            string library = Path.Combine(repository, "examples/EngineeringData/data/Validation_Library.xml");
+            Assert.True(0 == runner.Run(NewCell.Concat(new[]
+            {
+                "gui \"Import Engineering Data ...\" view=Data select=$ed file=\"" + library + "\"",
+                "select view=Data select=\"Test Steel\"",
+                "select view=Property select=\"Isotropic Elasticity\"",
+            }).ToArray()), output.ToString().Substring(System.Math.Max(0, output.ToString().Length - 3000)));
+            // The Property view's row of the Elasticity data: the chart controller shows the chart a plug-in made of it.
+            ChartView charts = (ChartView)Workspace.Default.GetView("Charts");
+            DataReference chart = charts.Model.Scene(runner.Session.CommandManager.RootContext, 0, 0);
+            Assert.NotEmpty(runner.Session.Project.Bind<Melmedex.Graphics.Data.ChartXY>(chart).Variables);
+        }
+
+        [Fact]
+        public void SetAsDefaultMakesAnImportedMaterialAProjectDefault()
+        {
+            string library = Path.Combine(repository, "examples/EngineeringData/data/Validation_Library.xml");
+            try
+            {
+                Assert.True(0 == runner.Run(NewCell.Concat(new[]
+                {
+                    "gui \"Import Engineering Data ...\" view=Data select=$ed file=\"" + library + "\"",
+                    "gui \"Set as Default\" view=Data select=\"Test Steel\"",
+                }).ToArray()), output.ToString().Substring(System.Math.Max(0, output.ToString().Length - 3000)));
+                Assert.Contains("Test Steel", Melmedex.EngineeringData.Commands.Addin.Favorite.DefaultMaterials.Select(item => item.Name));
+            }
+            finally
+            {
+                foreach (var item in Melmedex.EngineeringData.Commands.Addin.Favorite.Materials.Where(item => item.Name == "Test Steel").ToList())
+                    Melmedex.EngineeringData.Commands.Addin.Favorite.RemoveItem(item.Source, item.Name, item.ItemType);
+            }
+        }
+
         private IMaterial Material(string name)
         {
             return Melmedex.EngineeringData.Commands.GetMaterials.InvokeAndWait(runner.Session.CommandManager.RootContext, Cell, "")

@@ -38,18 +38,51 @@ namespace Melmedex.EngineeringData.Commands
         }
 
         /// <summary>The registry of the key; the first request creates it, and so does a request after its chart or
-        /// chart data left the project (such as with the project it was made in).</summary>
+        /// chart data left the project (such as with the project it was made in). A registry it creates has its chart
+        /// ("Registry will guarantee that there's a valid Chart object", as the chart controller reads it): the key's
+        /// plug-in makes it, unless the request comes from that making itself.</summary>
         public GraphGeneratorRegistry GetRegistry(SourceKey sourceKey)
         {
             if (sourceKey == null)
                 return null;
+            GraphGeneratorRegistry registry;
             lock (_registries)
             {
-                GraphGeneratorRegistry registry;
-                if (!_registries.TryGetValue(sourceKey, out registry) || (registry.Chart != null && !registry.Chart.IsAlive)
-                    || (registry.ChartableDataReference != null && !registry.ChartableDataReference.IsAlive))
-                    _registries[sourceKey] = registry = new GraphGeneratorRegistry();
-                return registry;
+                if (_registries.TryGetValue(sourceKey, out registry) && (registry.Chart == null || registry.Chart.IsAlive)
+                    && (registry.ChartableDataReference == null || registry.ChartableDataReference.IsAlive))
+                    return registry;
+                _registries[sourceKey] = registry = new GraphGeneratorRegistry();
+                if (_generating.Contains(sourceKey))
+                    return registry;
+            }
+            Addin.Graphing.CreateGraphCommand.DoCreateGraph(Melmedex.Core.Commands.CurrentContext.AsCommandContext, sourceKey);
+            return registry;
+        }
+
+        /// <summary>The keys whose charts are being made.</summary>
+        private readonly HashSet<SourceKey> _generating = new HashSet<SourceKey>();
+
+        /// <summary>Marks the key's chart as being made until the result is disposed.</summary>
+        internal System.IDisposable Generating(SourceKey sourceKey)
+        {
+            lock (_registries)
+                if (!_generating.Add(sourceKey))
+                    return new Generation(null, null);
+            return new Generation(this, sourceKey);
+        }
+
+        private sealed class Generation : System.IDisposable
+        {
+            private readonly GraphingManager _manager;
+            private readonly SourceKey _key;
+
+            public Generation(GraphingManager manager, SourceKey key) { _manager = manager; _key = key; }
+
+            public void Dispose()
+            {
+                if (_manager != null)
+                    lock (_manager._registries)
+                        _manager._generating.Remove(_key);
             }
         }
 

@@ -1,5 +1,6 @@
 // Missing from the first commit (the EngineeringData command assembly): the rest of the selection tag, written from
 // the calls of the GUI add-in (031): the tags its detail, table and chart views put on their rows and cells.
+using System.Linq;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
 using Melmedex.EngineeringData.Commands;
@@ -11,12 +12,28 @@ namespace Melmedex.EngineeringData
     public partial class SelectionTag
     {
         /// <summary>A property (data) of a material, with the qualifiers of its data: the definition method and the
-        /// behavior are read from them.</summary>
+        /// behavior are read from them. The detail view hands a property row its references from the top down (the
+        /// material, then the property) and no kind (NotApplicable): the tag is then the property's (kind Property),
+        /// with the property's active data. A tag of a property data has the first chart source key of that data (the
+        /// chart controller shows the chart of the source key of the tag selected in the Property view).</summary>
         public SelectionTag(IQueryContext context, DataReference propertyDataReference, DataReference propertyDataDataReference,
             IQualifierColl qualifierColl, ESelectionType selectionType)
             : this(propertyDataReference, propertyDataDataReference, selectionType)
         {
             QualifierColl = qualifierColl;
+            if (selectionType == ESelectionType.NotApplicable && propertyDataDataReference != null
+                && propertyDataDataReference.Type == DataModel.MaterialPropertyDataObject.EntityType)
+            {
+                PropertyDataReference = propertyDataDataReference;
+                SelectionType = ESelectionType.Property;
+                Melmedex.EngineeringData.Material.IMaterialProperty property = context.Project.TryBind<Melmedex.EngineeringData.Material.IMaterialProperty>(propertyDataDataReference);
+                Melmedex.EngineeringData.Material.IMaterialPropertyData active = property == null ? null : property.ActiveMaterialPropertyData;
+                PropertyDataDataReference = active == null ? null : DataModel.Addin.GetPropertyDataDataReference(active);
+            }
+            IProtectedContext protectedContext = context as IProtectedContext;
+            if (PropertyDataDataReference != null && PropertyDataDataReference.Type == DataModel.MaterialPropertyDataDataObject.EntityType
+                && protectedContext != null)
+                SourceKey = GraphingManager.Instance.GetSourceKeysForSourceData(protectedContext, PropertyDataDataReference, true).FirstOrDefault();
         }
 
         /// <summary>A variable (column) of the data the parent tag stands for.</summary>

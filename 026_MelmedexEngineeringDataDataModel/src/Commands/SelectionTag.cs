@@ -53,7 +53,9 @@ namespace Melmedex.EngineeringData
             MatPropData = 272,
             MatPropDatas = 280,
             MatPropQualifier = 288,
-            Material = 296,
+            // A property row's suppression is set under this name (the detail model's SetSuppressionCell) and its
+            // cells are made under Property: one kind under two names.
+            Material = Property,
             MaterialPropertyDataSet = 304,
             Meta = 312,
             MultiSelect = 320,

@@ -17,7 +17,8 @@ namespace Melmedex.EngineeringData.Commands
                     IChartPlugin plugin = Commands.GraphingManager.Instance.GetChartPlugin(context, sourceKey);
                     if (plugin == null)
                         throw new InvalidOperationException("No chart plug-in charts " + sourceKey + ".");
-                    plugin.UpdateChart(context, sourceKey);
+                    using (Commands.GraphingManager.Instance.Generating(sourceKey))
+                        plugin.UpdateChart(context, sourceKey);
                 }
             }
         }
