@@ -213,6 +213,38 @@ namespace Melmedex.Tests.P031
             }
         }
 
+        [Fact]
+        public void AMaterialOfAnOpenedLibraryIsAddedToTheProjectAndToTheFavourites()
+        {
+            string library = Path.Combine(repository, "examples/EngineeringData/data/Validation_Library.xml");
+            var libraries = Melmedex.EngineeringData.Commands.Addin.LibraryManager.NormalLibrariesSorted.ToList();
+            try
+            {
+                Assert.True(0 == runner.Run(NewCell.Concat(new[]
+                {
+                    "OpenLibrary DisplayName=\"Validation\" UniqueID=\"" + library + "\" Company=MELMEDEX Provider=Disk -> lib",
+                    "gui \"Engineering Data Sources\" view=Data select=$ed",
+                    "select view=\"Resource Filter\" select=$lib",
+                    "select view=Data select=\"Test Steel\"",
+                    "gui \"Add Material To Project\" view=Data select=\"Test Steel\"",
+                    "gui \"Add to Favorites\" view=Data select=\"Test Steel\"",
+                }).ToArray()), output.ToString().Substring(System.Math.Max(0, output.ToString().Length - 3000)));
+                Assert.Equal(new[] { "Structural Steel", "Test Steel" }, MaterialNames());
+                Assert.Contains("Test Steel", Melmedex.EngineeringData.Commands.Addin.Favorite.Materials.Select(item => item.Name));
+            }
+            finally
+            {
+                // The sources pane closes again (the GUI keeps its state in a static flag that the next Edit... reads).
+                if (Melmedex.EngineeringData.Gui.Operations.EngDataSourcesButton.isEngDataSourcesLoaded())
+                    runner.Run(new[] { "gui \"Engineering Data Sources\" view=Data select=$ed" });
+                Assert.False(Melmedex.EngineeringData.Gui.Operations.EngDataSourcesButton.isEngDataSourcesLoaded());
+                foreach (var record in Melmedex.EngineeringData.Commands.Addin.LibraryManager.NormalLibrariesSorted.Except(libraries).ToList())
+                    Melmedex.EngineeringData.Commands.Addin.LibraryManager.Remove(runner.Session.CommandManager.RootContext, record);
+                foreach (var item in Melmedex.EngineeringData.Commands.Addin.Favorite.Materials.Where(item => item.Name == "Test Steel").ToList())
+                    Melmedex.EngineeringData.Commands.Addin.Favorite.RemoveItem(item.Source, item.Name, item.ItemType);
+            }
+        }
+
         private IMaterial Material(string name)
         {
             return Melmedex.EngineeringData.Commands.GetMaterials.InvokeAndWait(runner.Session.CommandManager.RootContext, Cell, "")

@@ -16,7 +16,9 @@ namespace Melmedex.UI.Toolkit.WindowManager
     {
         public void Show(Pane pane)
         {
-            if (pane.View != null) pane.View.Visible = true;
+            if (pane.View == null) return;
+            pane.View.Visible = true;
+            if (pane.View.Workspace != null) pane.View.Workspace.UnhideView(pane.View.Name);
         }
     }
 }

@@ -38,5 +38,8 @@ namespace Melmedex.UI.Workspaces
 
         /// <summary>Hides a view of the workspace (its pane closes; the view stays).</summary>
         public void HideView(string name) { hiddenViews.Add(name); }
+
+        /// <summary>Shows a hidden view again (its pane was shown).</summary>
+        internal void UnhideView(string name) { hiddenViews.Remove(name); }
     }
 }
