@@ -151,11 +151,12 @@ namespace LSDynaSolverExtension
                             // Parsed with the invariant culture, so the decimal point is a period
                             // whatever the machine locale is.
                             var timevalue = Convert.ToDouble(timestring, myCI);
-                            // A time marker with no record before it leaves currenttime unchanged,
+                            // A time marker with no record before it (none filed, none gathered: a
+                            // block of one material is still gathered) leaves currenttime unchanged,
                             // so a file whose first block has no records gets its first real time
                             // stored as 0.0, and a later block keyed by a repeated time overwrites
                             // the earlier one.
-                            if (o.Count > 0)
+                            if (o.Count > 0 || alllines.Any())
                             {
                                 if (alllines.Any())
                                 {

@@ -156,11 +156,14 @@ internal static class Program
         DialogAnswers.Add(Path.Combine(folder, "written.k"));
         LSDynaSolverExtension.MenuUtils.OnClickWriteInputFile(api, analysis);
         Console.WriteLine("Written by the menu: {0}", File.Exists(Path.Combine(folder, "written.k")));
+        // A kinetic energy chart of the whole model under the solution information, filled from the program's glstat.
+        environment.ResultCharts.Add(new DSResultChart { ID = 31, ResultChartType = (int)MechanicalTools.ResultChartTypeEnum.KineticEnergy });
         bool solved = application.Solve(solver, analysis);
         string deck = Path.Combine(folder, "input.k");
         Console.WriteLine("Deck {0}: {1} lines", deck, File.ReadAllLines(deck).Length);
         Console.Write(File.ReadAllText(deck));
         Console.WriteLine("Solved: {0}; {1}", solved, File.ReadAllLines(Path.Combine(folder, "solve.out"))[0]);
+        Console.WriteLine("Chart's history (file.nlh): {0}", string.Join(" | ", File.ReadAllLines(Path.Combine(folder, "file.nlh")).Where(l => l.Contains("RESULT_TRACKER_"))));
 
         // The results, read back as the editor reads them: the reader and folders file.actres names.
         string[] actres = File.ReadAllLines(Path.Combine(folder, "file.actres"));

@@ -2,7 +2,7 @@
 // SolverEngine runs (see README). The solver is not rebuilt: this program reads the keyword deck it is given (I=<deck>,
 // in its working directory), takes the model's nodes, solid elements and parts, the end time (*CONTROL_TERMINATION) and
 // the plot interval (*DATABASE_BINARY_D3PLOT), and keeps the model at rest from time 0 to the end time: it computes no
-// motion. After three seconds it writes what the extension reads back: the message file "messag" (also on its standard
+// motion. Once the editor follows its output, it writes what the extension reads back: the message file "messag" (also on its standard
 // output), the ASCII "glstat" and "matsum" files of each state, "status.out", the d3plot family in the layout 095's
 // reader reads (4-byte words for lsdyna_sp, 8-byte for lsdyna_dp) and the restart dump "d3dump01" (its own text: the
 // states done and the deck). Given a dump (R=), it restarts: the states done, then new ones up to the end time of the
@@ -66,11 +66,9 @@ namespace LSDynaStandIn
                     return 1;
                 }
                 say(string.Format(Inv, " input of {0}: {1} nodes, {2} solid elements, {3} parts", deck, model.Nodes.Count, model.Solids.Count, model.Parts.Count));
-                // A run lasts three seconds at least, longer than the editor's interval (2 s) between two looks at the
-                // message file and the program's output, and, as a real run lasts minutes, until the editor follows its
-                // output (a "solve.out" of this run in its folder that holds it; half a minute at most): on a loaded
-                // machine the editor's threads that follow it may start late.
-                System.Threading.Thread.Sleep(3000);
+                // As a real run lasts minutes, a run lasts until the editor follows its output (a "solve.out" of this
+                // run in its folder that holds it; half a minute at most): on a loaded machine the editor's threads that
+                // follow it may start late.
                 for (int waited = 0; waited < 30000 && !Followed(start); waited += 100)
                     System.Threading.Thread.Sleep(100);
                 int done = times.Count;
@@ -160,7 +158,13 @@ namespace LSDynaStandIn
                 {
                     w.WriteLine(string.Format(Inv, " time = {0:E5}", t));
                     foreach (int part in parts)
-                        w.WriteLine(string.Format(Inv, " mat.#={0,8}   inten=  {1:E4}     kinen=  {1:E4}     eroded_ie=  {1:E4}", part, 0.0));
+                    {
+                        // A material's record: its energies, momenta, rigid body velocities and hourglass energy.
+                        w.WriteLine(string.Format(Inv, " mat.#={0,8}   inten=  {1:E4}     kinen=  {1:E4}     eroded_ie=  {1:E4}     eroded_ke=  {1:E4}", part, 0.0));
+                        w.WriteLine(string.Format(Inv, "               x-mom=  {0:E4}     y-mom=  {0:E4}     z-mom=  {0:E4}", 0.0));
+                        w.WriteLine(string.Format(Inv, "               x-rbv=  {0:E4}     y-rbv=  {0:E4}     z-rbv=  {0:E4}", 0.0));
+                        w.WriteLine(string.Format(Inv, "               hgeng=  {0:E4}", 0.0));
+                    }
                 }
             }
         }

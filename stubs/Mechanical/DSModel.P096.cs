@@ -27,7 +27,8 @@ namespace Melmedex.Common.Interop.DSObjects
 
     /// <summary>The environment of an analysis (its InternalObject): the analysis whose results its initial conditions
     /// take (a restart's previous run), the end time of its settings and where it is solved (the number of 097's
-    /// SolveProcessSiteType; none is this machine), its id in the tree (the one the GUI filters register) and its result file.</summary>
+    /// SolveProcessSiteType; none is this machine), its id in the tree (the one the GUI filters register), its result file
+    /// and the result charts (trackers) of its solution information.</summary>
     public class DSEnvironment : IDSEnvironmentAuto
     {
         public dynamic ID { get; set; }
@@ -40,6 +41,32 @@ namespace Melmedex.Common.Interop.DSObjects
 
         /// <summary>The result file the editor reads the analysis's results from (one read by hand).</summary>
         public string ResultFile { get; set; }
+
+        /// <summary>The result charts the user inserted under the analysis's solution information.</summary>
+        public List<object> ResultCharts { get; } = new List<object>();
+    }
+
+    /// <summary>A result chart (tracker) of the solution information: the result it follows and where (no geometry: the
+    /// whole model).</summary>
+    public class DSResultChart : IDSResultChartAuto
+    {
+        public int ID { get; set; }
+        public dynamic ResultChartType { get; set; }
+        public bool Suppressed { get; set; }
+        public dynamic BeamConnectionSelection { get; set; }
+        public dynamic BoundaryConditionSelection { get; set; }
+        public dynamic ComponentSelection { get; set; }
+        public dynamic ContactRegionID { get; set; }
+        public dynamic ContactSide { get; set; }
+        public dynamic GeometryDefineBy { get; set; }
+        public dynamic LocationCoordinateSystem { get; set; }
+        public dynamic LocationMethod { get; set; }
+        public dynamic NormalOrientation { get; set; }
+        public dynamic RemotePointSelection { get; set; }
+        public dynamic ScopedType { get; set; }
+        public dynamic ShearOrientation { get; set; }
+        public dynamic SpringConnectionSelection { get; set; }
+        public dynamic UseCNDFileForContactTracker { get; set; }
     }
 
     /// <summary>A collection of tree objects, indexed from 1 as the editor's collections are.</summary>

@@ -100,6 +100,25 @@ namespace Melmedex.Tests.P096
         }
 
         [Fact]
+        public void APrestressFromAStaticAnalysisWhoseResultFileIsMissingIsReported()
+        {
+            using (var model = new LSDynaModel())
+            {
+                // The static analysis (the editor's own solver) whose results prestress the explicit one: not solved.
+                string folder = Path.Combine(model.WorkingDir, "static") + Path.DirectorySeparatorChar;
+                Directory.CreateDirectory(folder);
+                model.DataModel.AnalysisList.Add(new Analysis { Name = "Static Structural", Id = 7, SolverName = "MELMEDEX", WorkingDir = folder, MeshData = model.Mesh, GeoData = model.Geometry });
+                model.Analysis.InternalObject = new DSEnvironment { ID = 1, InitialConditionAnalysisId = 7 };
+
+                model.Solver.OnBeforeSolve();
+
+                var application = (MechanicalApplication)((MechanicalExtensionAPI)model.Extension.ExtensionAPI).Application;
+                Assert.Contains(application.Messages, m => m.Key == "Error" && m.Value == "Cannot Found Melmedex Result File");
+                Assert.False(File.Exists(Path.Combine(model.WorkingDir, "input.sif")));
+            }
+        }
+
+        [Fact]
         public void ASmallRestartHidesTheLoadsOfItsAnalysisFromTheEditorsMenusAndAFullRestartOnlyTheStrainsAndShowsThemElsewhere()
         {
             using (var model = new LSDynaModel())

@@ -130,6 +130,28 @@ namespace Melmedex.Tests.P096
         }
 
         [Fact]
+        public void AKineticEnergyChartOfTheWholeModelIsFilledFromTheProgramsGlobalStatisticsIntoTheHistoryFile()
+        {
+            using (var model = new LSDynaModel())
+            {
+                // A chart the user inserted under the analysis's solution information, scoped to no geometry.
+                var environment = new Melmedex.Common.Interop.DSObjects.DSEnvironment { ID = 1 };
+                environment.ResultCharts.Add(new Melmedex.Common.Interop.DSObjects.DSResultChart { ID = 31, ResultChartType = (int)MechanicalTools.ResultChartTypeEnum.KineticEnergy });
+                model.Analysis.InternalObject = environment;
+
+                WithSolverPrograms(() => Assert.True(model.Application.Solve(model.Solver, model.Analysis)));
+
+                // file.nlh: the chart's column, and a row (time, energy) for each state the program wrote in glstat.
+                string[] nlh = File.ReadAllLines(Path.Combine(model.WorkingDir, "file.nlh"));
+                Assert.Contains("<COLUMN ID=\"        2\">RESULT_TRACKER_31</COLUMN>", nlh);
+                string[][] rows = nlh.SkipWhile(l => l != "<COLDATA>").Skip(1).TakeWhile(l => l != "</COLDATA>")
+                    .Select(l => l.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries)).ToArray();
+                Assert.Equal(21, rows.Length);
+                Assert.Equal(new[] { "0.001", "0" }, rows.Last());
+            }
+        }
+
+        [Fact]
         public void TheMemoryAllocatedByHandIsGivenToTheSolverProgram()
         {
             using (var model = new LSDynaModel())
