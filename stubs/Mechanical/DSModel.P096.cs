@@ -28,7 +28,7 @@ namespace Melmedex.Common.Interop.DSObjects
     /// <summary>The environment of an analysis (its InternalObject): the analysis whose results its initial conditions
     /// take (a restart's previous run), the end time of its settings and where it is solved (the number of 097's
     /// SolveProcessSiteType; none is this machine), its id in the tree (the one the GUI filters register), its result file
-    /// and the result charts (trackers) of its solution information.</summary>
+    /// and its solution information (the interval between looks at a solve, the result charts (trackers)).</summary>
     public class DSEnvironment : IDSEnvironmentAuto
     {
         public dynamic ID { get; set; }
@@ -41,6 +41,10 @@ namespace Melmedex.Common.Interop.DSObjects
 
         /// <summary>The result file the editor reads the analysis's results from (one read by hand).</summary>
         public string ResultFile { get; set; }
+
+        /// <summary>The seconds between two looks of the editor at a running solve (its solution information's update
+        /// interval).</summary>
+        public double SolutionUpdateInterval { get; set; } = 2.5;
 
         /// <summary>The result charts the user inserted under the analysis's solution information.</summary>
         public List<object> ResultCharts { get; } = new List<object>();

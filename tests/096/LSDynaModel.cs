@@ -48,7 +48,12 @@ namespace Melmedex.Tests.P096
             Mesh.AddElement(1, ElementTypeEnum.kTet10, new[] { 1, 2, 3, 4, 5, 6, 7, 8, 9, 10 }, 1, Body);
 
             // The editor's working folders end with a separator.
-            Analysis = new Analysis { Name = "Explicit Dynamics", Id = 1, SolverName = "LSDYNA", WorkingDir = WorkingDir + Path.DirectorySeparatorChar, MeshData = Mesh, GeoData = Geometry };
+            // The editor looks at a running solve every second (the solution information's update interval).
+            Analysis = new Analysis
+            {
+                Name = "Explicit Dynamics", Id = 1, SolverName = "LSDYNA", WorkingDir = WorkingDir + Path.DirectorySeparatorChar, MeshData = Mesh, GeoData = Geometry,
+                InternalObject = new DSEnvironment { ID = 1, SolutionUpdateInterval = 1 },
+            };
             DataModel = new MechanicalDataModel();
             DataModel.Meshes["Global"] = Mesh;
             DataModel.GeoData = Geometry;

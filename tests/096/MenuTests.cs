@@ -36,8 +36,7 @@ namespace Melmedex.Tests.P096
         {
             using (var model = new LSDynaModel())
             {
-                var environment = new DSEnvironment { ID = 1 };
-                model.Analysis.InternalObject = environment;
+                var environment = (DSEnvironment)model.Analysis.InternalObject;
                 SolverJobsTests.WithSolverPrograms(() => Assert.True(model.Application.Solve(model.Solver, model.Analysis)));
                 // The results of a run elsewhere: the d3plot family in a folder of its own.
                 string results = Path.Combine(model.WorkingDir, "elsewhere");

@@ -23,7 +23,7 @@ namespace Melmedex.Tests.P096
             restart = new Analysis
             {
                 Name = "Restart", Id = id, SolverName = "RestartLSDYNA", WorkingDir = folder, MeshData = model.Mesh, GeoData = model.Geometry,
-                InternalObject = new DSEnvironment { InitialConditionAnalysisId = model.Analysis.Id },
+                InternalObject = new DSEnvironment { InitialConditionAnalysisId = model.Analysis.Id, SolutionUpdateInterval = 1 },
             };
             model.DataModel.AnalysisList.Add(restart);
             var solver = model.Application.AddSolver(model.Extension, "RestartLSDYNA", restart);
@@ -108,7 +108,7 @@ namespace Melmedex.Tests.P096
                 string folder = Path.Combine(model.WorkingDir, "static") + Path.DirectorySeparatorChar;
                 Directory.CreateDirectory(folder);
                 model.DataModel.AnalysisList.Add(new Analysis { Name = "Static Structural", Id = 7, SolverName = "MELMEDEX", WorkingDir = folder, MeshData = model.Mesh, GeoData = model.Geometry });
-                model.Analysis.InternalObject = new DSEnvironment { ID = 1, InitialConditionAnalysisId = 7 };
+                ((DSEnvironment)model.Analysis.InternalObject).InitialConditionAnalysisId = 7;
 
                 model.Solver.OnBeforeSolve();
 

@@ -62,8 +62,7 @@ namespace Melmedex.Tests.P096
         {
             using (var model = new LSDynaModel())
             {
-                var environment = new Melmedex.Common.Interop.DSObjects.DSEnvironment();
-                model.Analysis.InternalObject = environment;
+                var environment = (Melmedex.Common.Interop.DSObjects.DSEnvironment)model.Analysis.InternalObject;
                 var group = (ISimPropertyGroup)model.Solver.Properties.GetByName("Step Controls");
                 var endTime = (SimProperty)group.Properties.GetByName("Endtime");
                 var massScaling = (SimProperty)group.Properties.GetByName("Automatic Mass Scaling");

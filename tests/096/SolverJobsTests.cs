@@ -47,7 +47,7 @@ namespace Melmedex.Tests.P096
             using (var model = new LSDynaModel())
             {
                 // Solved through the remote solve manager (097's SolveProcessSiteType.SolveOnRsm).
-                model.Analysis.InternalObject = new Melmedex.Common.Interop.DSObjects.DSEnvironment { SolveProcessSite = 4 };
+                ((Melmedex.Common.Interop.DSObjects.DSEnvironment)model.Analysis.InternalObject).SolveProcessSite = 4;
 
                 model.Solver.OnBeforeSolve();
 
@@ -135,9 +135,8 @@ namespace Melmedex.Tests.P096
             using (var model = new LSDynaModel())
             {
                 // A chart the user inserted under the analysis's solution information, scoped to no geometry.
-                var environment = new Melmedex.Common.Interop.DSObjects.DSEnvironment { ID = 1 };
+                var environment = (Melmedex.Common.Interop.DSObjects.DSEnvironment)model.Analysis.InternalObject;
                 environment.ResultCharts.Add(new Melmedex.Common.Interop.DSObjects.DSResultChart { ID = 31, ResultChartType = (int)MechanicalTools.ResultChartTypeEnum.KineticEnergy });
-                model.Analysis.InternalObject = environment;
 
                 WithSolverPrograms(() => Assert.True(model.Application.Solve(model.Solver, model.Analysis)));
 
