@@ -23,7 +23,7 @@ namespace Melmedex.Tests.P096
             restart = new Analysis
             {
                 Name = "Restart", Id = id, SolverName = "RestartLSDYNA", WorkingDir = folder, MeshData = model.Mesh, GeoData = model.Geometry,
-                InternalObject = new DSEnvironment { InitialConditionAnalysisId = model.Analysis.Id },
+                InternalObject = new DSEnvironment { InitialConditionAnalysisId = model.Analysis.Id, SolutionUpdateInterval = 1 },
             };
             model.DataModel.AnalysisList.Add(restart);
             var solver = model.Application.AddSolver(model.Extension, "RestartLSDYNA", restart);
@@ -96,6 +96,25 @@ namespace Melmedex.Tests.P096
                 Assert.Contains("R=d3dump01", simpleOut);
                 Assert.DoesNotContain("I=", simpleOut);
                 Assert.Equal(States(0.001), Steps(simple));
+            }
+        }
+
+        [Fact]
+        public void APrestressFromAStaticAnalysisWhoseResultFileIsMissingIsReported()
+        {
+            using (var model = new LSDynaModel())
+            {
+                // The static analysis (the editor's own solver) whose results prestress the explicit one: not solved.
+                string folder = Path.Combine(model.WorkingDir, "static") + Path.DirectorySeparatorChar;
+                Directory.CreateDirectory(folder);
+                model.DataModel.AnalysisList.Add(new Analysis { Name = "Static Structural", Id = 7, SolverName = "MELMEDEX", WorkingDir = folder, MeshData = model.Mesh, GeoData = model.Geometry });
+                ((DSEnvironment)model.Analysis.InternalObject).InitialConditionAnalysisId = 7;
+
+                model.Solver.OnBeforeSolve();
+
+                var application = (MechanicalApplication)((MechanicalExtensionAPI)model.Extension.ExtensionAPI).Application;
+                Assert.Contains(application.Messages, m => m.Key == "Error" && m.Value == "Cannot Found Melmedex Result File");
+                Assert.False(File.Exists(Path.Combine(model.WorkingDir, "input.sif")));
             }
         }
 

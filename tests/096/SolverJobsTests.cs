@@ -47,7 +47,7 @@ namespace Melmedex.Tests.P096
             using (var model = new LSDynaModel())
             {
                 // Solved through the remote solve manager (097's SolveProcessSiteType.SolveOnRsm).
-                model.Analysis.InternalObject = new Melmedex.Common.Interop.DSObjects.DSEnvironment { SolveProcessSite = 4 };
+                ((Melmedex.Common.Interop.DSObjects.DSEnvironment)model.Analysis.InternalObject).SolveProcessSite = 4;
 
                 model.Solver.OnBeforeSolve();
 
@@ -126,6 +126,27 @@ namespace Melmedex.Tests.P096
                 var displacement = new P095.Collector(3);
                 reader.GetValues("U", displacement);
                 Assert.Equal(new[] { 0.0, 0, 0 }, displacement.Values);
+            }
+        }
+
+        [Fact]
+        public void AKineticEnergyChartOfTheWholeModelIsFilledFromTheProgramsGlobalStatisticsIntoTheHistoryFile()
+        {
+            using (var model = new LSDynaModel())
+            {
+                // A chart the user inserted under the analysis's solution information, scoped to no geometry.
+                var environment = (Melmedex.Common.Interop.DSObjects.DSEnvironment)model.Analysis.InternalObject;
+                environment.ResultCharts.Add(new Melmedex.Common.Interop.DSObjects.DSResultChart { ID = 31, ResultChartType = (int)MechanicalTools.ResultChartTypeEnum.KineticEnergy });
+
+                WithSolverPrograms(() => Assert.True(model.Application.Solve(model.Solver, model.Analysis)));
+
+                // file.nlh: the chart's column, and a row (time, energy) for each state the program wrote in glstat.
+                string[] nlh = File.ReadAllLines(Path.Combine(model.WorkingDir, "file.nlh"));
+                Assert.Contains("<COLUMN ID=\"        2\">RESULT_TRACKER_31</COLUMN>", nlh);
+                string[][] rows = nlh.SkipWhile(l => l != "<COLDATA>").Skip(1).TakeWhile(l => l != "</COLDATA>")
+                    .Select(l => l.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries)).ToArray();
+                Assert.Equal(21, rows.Length);
+                Assert.Equal(new[] { "0.001", "0" }, rows.Last());
             }
         }
 
