@@ -398,7 +398,10 @@ namespace Melmedex.Host
             UIManager.IsRunningInteractively = true;
             try
             {
-                EventManager.FrameworkInstance.PublishAndWait(new UISelectionEvent(view, UISelectionChange.Replace));
+                UISelectionEvent selection = new UISelectionEvent(view, UISelectionChange.Replace);
+                EventManager.FrameworkInstance.PublishAndWait(selection);
+                // The add-ins that follow the selection through the framework's UI events (012, 064) hear it there.
+                FrameworkEvents.Instance.UIEvents.OnSelectionChanged(new FrameworkEventArgs(Session.CommandManager.RootContext, selection));
             }
             finally
             {

@@ -1,6 +1,7 @@
 using System.IO;
 using System.Linq;
 using Melmedex.Host;
+using Melmedex.Simulation.Core.DataModel;
 using Xunit;
 
 namespace Melmedex.Tests.P063
@@ -88,6 +89,23 @@ namespace Melmedex.Tests.P063
                 "Mechanical.StartSimulationEditor ModelContainer=$model IsBatchMode=true RequireLicense=true StartReadOnly=false",
             })));
             Assert.Contains("does not have a valid license", output.ToString());
+        }
+
+        [Fact]
+        public void ReleasingTheLicenceSavesFirstAndIsRefusedSoTheEditorIsClosedWithoutSaving()
+        {
+            var output = new StringWriter();
+            JournalRunner runner = SimulationHost.Start(output);
+            int failed = runner.Run(SimulationHost.System.Concat(new[]
+            {
+                "Mechanical.StartSimulationEditor ModelContainer=$model IsBatchMode=false RequireLicense=false StartReadOnly=false",
+                "Mechanical.ReleaseLicense Model=$model",
+                "Mechanical.CloseSimulationEditor Container=$model",
+            }));
+            Assert.True(failed == 1, output.ToString());
+            Assert.Contains("Unable to save the Mechanical database for Model", output.ToString());
+            var connection = (SimulationConnection)runner.Session.Project.GetDataObject(runner.Session.Project.GetDataReferencesByType(SimulationHost.Cell(runner, "SimulationModelCellTemplate"), "SimulationConnection").Single());
+            Assert.False(connection.IsRunning());
         }
     }
 }

@@ -42,5 +42,29 @@ namespace Melmedex.Tests.P063
             Assert.Empty(context.Project.GetDataReferencesByType(model.Container, "ParameterAdapter"));
             Assert.Equal(0, runner.Run(new[] { "Mechanical.ExitSimulationEditor Container=$model SaveDatabase=false" }));
         }
+
+        [Fact]
+        public void ACadParameterTheEditorChangedIsSetOnTheProjectsInputParameterAndAnOutputIsRefused()
+        {
+            var output = new StringWriter();
+            JournalRunner runner = SimulationHost.Start(output);
+            Assert.True(runner.Run(SimulationHost.System.Concat(SimulationHost.GeometryAttached())) == 0, output.ToString());
+            IFullContext context = runner.Session.CommandManager.RootContext;
+            var sources = new DataSourceHelper(context);
+            DataReference model = sources.GetEntity(SimulationHost.Cell(runner, "SimulationModelCellTemplate"), "MechanicalModel");
+            DataReference connection = sources.GetEntity(model.Container, "SimulationConnection");
+            int modelId = (int)context.Project.GetProperty(model, "ModelId");
+
+            // The command the editor's CAD parameter event runs, on a published input and a published output.
+            var input = new Output<DataReference>();
+            CreateParameterInvoker.InvokeAndWait(context, "Count", "c1", modelId, ParameterAccess.eSimulationParameterInput,
+                ParameterType.eSimulationParameterInteger, 2, "", input, connection, "", "", null, null);
+            CreateParameterInvoker.InvokeAndWait(context, "Mass", "m1", modelId, ParameterAccess.eSimulationParameterOutput,
+                ParameterType.eSimulationParameterInteger, 1, "", new Output<DataReference>(), connection, "", "", null, null);
+            SetCADParameterInvoker.InvokeAndWait(context, "c1", 3, connection);
+            Assert.Equal(3, context.Project.GetProperty(input.Get(), "Value"));
+            Assert.ThrowsAny<Exception>(() => SetCADParameterInvoker.InvokeAndWait(context, "m1", 3, connection));
+            Assert.Equal(0, runner.Run(new[] { "Mechanical.ExitSimulationEditor Container=$model SaveDatabase=false" }));
+        }
     }
 }

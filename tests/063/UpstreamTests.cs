@@ -1,6 +1,7 @@
 using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
+using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Core.FileManagement.DataObjects;
 using Melmedex.Host;
@@ -117,6 +118,27 @@ namespace Melmedex.Tests.P063
             }));
             Assert.True(failed == 2, output.ToString());
             Assert.Equal(2, Regex.Matches(output.ToString(), "failed to open the database: The Mechanical editor does not have a valid license").Count);
+        }
+
+        [Fact]
+        public void TheSetupsDataForADownstreamSystemRegistersTheSolverInputWhileItsSimulationFileIsNotSavedWithoutTheLicence()
+        {
+            var output = new StringWriter();
+            JournalRunner runner = SimulationHost.Start(output);
+            int failed = SimulationHost.RunWithEditorErrors(runner, SimulationHost.System.Concat(SimulationHost.GeometryAttached()).Concat(new[]
+            {
+                "Mechanical.AddSimulationBranches Container=$setup",
+                "Mechanical.WriteSetupData Setup=$setup SetupDataType=InputFile",
+                "Mechanical.WriteSetupData Setup=$setup SetupDataType=SimulationFile",
+                "Mechanical.ExitSimulationEditor Container=$model SaveDatabase=false",
+            }), output);
+            // The input file is the one the setup's update writes; the simulation file's save is refused and written out.
+            Assert.True(failed == 0, output.ToString());
+            Assert.Contains("Saving the database needs a Mechanical licence", output.ToString());
+            var project = runner.Session.Project;
+            DataReference setupFile = project.GetDataReferencesByType(SimulationHost.Cell(runner, "SimulationSetupCellTemplate"), "SimulationSetupFile").Single(f => f.Name == "InputFile");
+            var input = (DataReference)project.GetProperty(setupFile, "TransferFile");
+            Assert.EndsWith(Path.Combine("SYS", "MECH", "ds.dat"), (string)project.GetProperty(input, "Location"));
         }
     }
 }

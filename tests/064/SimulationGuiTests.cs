@@ -1,8 +1,13 @@
 using System;
 using System.IO;
 using System.Linq;
+using Melmedex.Core.Commands;
+using Melmedex.Core.DataModel;
+using Melmedex.Core.DataModel.ProjectSystem;
+using Melmedex.Core.DataSpecs;
 using Melmedex.Host;
 using Melmedex.Tests.P063;
+using Melmedex.UI;
 using Melmedex.Utilities;
 using Xunit;
 
@@ -171,6 +176,30 @@ namespace Melmedex.Tests.P064
             Assert.True(failed == 0, output);
             string after = output.Substring(output.IndexOf("> Schematic.GetComponent System=$sys Name=Solution\n"));
             Assert.DoesNotContain("Component = null", after);
+        }
+
+        [Fact]
+        public void SelectingTheSolutionCellShowsItsSolutionProcessInThePropertiesThroughTheAddinsTranslator()
+        {
+            var output = new StringWriter();
+            JournalRunner runner = SimulationHost.Start(output);
+            Assert.True(runner.Run(SimulationHost.System.Concat(Cells).Concat(new[] { "select select=$solutionCell" })) == 0, output.ToString());
+            IQueryContext context = runner.Session.CommandManager.RootContext;
+            DataContainerReference solution = SimulationHost.Cell(runner, "SimulationSolutionCellTemplate");
+            try
+            {
+                DataReference settings = context.Project.GetDataReferencesByType(solution, "SimulationSolutionSettings").Single();
+                var translator = DataReferenceTableModel.GetPropertyTranslator(solution);
+                PropertyRecord record = translator.GetPropertyRecord(context, settings, "UpdateOption", null, 0);
+                var spec = (OptionSpec)record.Spec;
+                Assert.Equal(new[] { "Solution Process", "Update Option" }, new[] { spec.Group, spec.Label });
+                Assert.Contains("Submit to Remote Solve Manager", spec.Options);
+                Assert.Equal(new[] { context.GetProperty<string>(settings, "UpdateOption") }, record.Values);
+            }
+            finally
+            {
+                DataReferenceTableModel.UnregisterPropertyTranslator(solution);
+            }
         }
     }
 }
