@@ -5,6 +5,8 @@ using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Core.DataSpecs;
+using Melmedex.Core.FileManagement;
+using Melmedex.Core.FileManagement.DataObjects;
 using Melmedex.Host;
 using Melmedex.Tests.P063;
 using Melmedex.UI;
@@ -200,6 +202,42 @@ namespace Melmedex.Tests.P064
             {
                 DataReferenceTableModel.UnregisterPropertyTranslator(solution);
             }
+        }
+
+        [Fact]
+        public void AUserDefinedAssessmentFileIsCopiedToTheDesignAssessmentSetupAndTheMenuIsNotOfferedOnAStructuralOne()
+        {
+            var output = new StringWriter();
+            JournalRunner runner = SimulationHost.Start(output);
+            string testDirectory = Path.GetDirectoryName(new Uri(typeof(SimulationGuiTests).Assembly.CodeBase).LocalPath);
+            string file = Path.GetFullPath(Path.Combine(testDirectory, "..", "..", "..", "examples", "simulation", "assessment.xml"));
+            int failed;
+            try
+            {
+                failed = runner.Run(SimulationHost.System.Concat(new[]
+                {
+                    "gui \"User Defined\" select=$setup file=\"" + file + "\"",
+                    "Schematic.CreateSystemFromTemplate Template=\"Design Assessment\" -> da",
+                    "Schematic.GetContainer System=$da ComponentName=Setup -> daSetup",
+                    "gui \"User Defined\" select=$daSetup file=\"" + file + "\"",
+                }));
+            }
+            finally
+            {
+                RecentlyUsedFilesManager.DeleteFile(file, "Design Assessment Files");
+            }
+            Assert.True(failed == 1, output.ToString());
+            Assert.Contains("is not available for this selection", output.ToString());
+            IQueryContext context = runner.Session.CommandManager.RootContext;
+            DataContainerReference setup = SimulationHost.Cell(runner, "SimulationSetupCellTemplate");
+            DataReference settings = context.Project.GetDataReferencesByType(setup, "DesignAssessmentSetupSettingsType").Single();
+            Assert.Equal(new[] { "UserDefined", "assessment.xml" }, new[] { context.GetProperty<string>(settings, "SolverTarget"), context.GetProperty<string>(settings, "UserAttributeFile") });
+            // The copy in the system's folder is the setup's file.
+            var copy = context.Project.GetContainers().SelectMany(c => context.Project.GetAllDataReferences(c)).Select(context.Project.GetDataObject)
+                .OfType<FileReference>().Single(f => f.Containers.Contains(setup));
+            string systemDirectory = Melmedex.ProjectSchematic.Queries.GetUniqueSystemDirectoryNameForContainerQuery.InvokeAndWait(context, setup);
+            Assert.EndsWith(Path.Combine(systemDirectory, "MECH", "assessment.xml"), copy.Location);
+            Assert.True(File.Exists(copy.Location));
         }
     }
 }

@@ -94,6 +94,12 @@ namespace Melmedex.Core.Commands
                 if (!string.IsNullOrEmpty(attribute.DeprecatedAlias)) parameters[attribute.DeprecatedAlias] = m;
             }
             FillDefaults(command, parameters.Values);
+            // A field named by its scripting description alone ([CommandParameter("Setup")], 063's generated commands) is one too.
+            foreach (FieldInfo f in type.GetFields(BindingFlags.Public | BindingFlags.Instance))
+            {
+                var described = (Melmedex.Core.Scripting.Description.CommandParameterAttribute)Attribute.GetCustomAttribute(f, typeof(Melmedex.Core.Scripting.Description.CommandParameterAttribute));
+                if (described != null && described.Name != null && !parameters.ContainsValue(f)) parameters[described.Name] = f;
+            }
             foreach (KeyValuePair<string, object> argument in arguments ?? new ArgumentDictionary())
             {
                 MemberInfo member;
