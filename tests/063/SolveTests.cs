@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -60,6 +61,21 @@ namespace Melmedex.Tests.P063
             runner.Session.CommandManager.RootContext.InvokeMethodAndWait(task.GetDataReference(), "Stop", new ArgumentDictionary
                 { { "InterruptType", CommandCancellationStatus.Cancelling }, { "AllToStop", new List<string> { "solve" } } });
             Assert.Empty(project.GetDataReferencesByType(solution, "SolutionRSMTask"));
+        }
+
+        [Fact]
+        public void ASolvesTaskStatusIsLookedUpUnderTheKeyOnlyAPendingSolveLeaves()
+        {
+            var output = new StringWriter();
+            JournalRunner runner = SimulationHost.Start(output);
+            Assert.True(runner.Run(SimulationHost.System) == 0, output.ToString());
+            Project project = runner.Session.Project;
+            DataContainerReference solution = SimulationHost.Cell(runner, "SimulationSolutionCellTemplate");
+            var task = new SolutionRSMTask("Solve", (DataObjectContainer)project.GetContainerObject(solution, "task")) { JobId = "job-65" };
+            // The schematic asks a pending solve's task for its status by the key it gave the update; the refused solve left none.
+            Exception failure = Assert.ThrowsAny<Exception>(() => runner.Session.CommandManager.RootContext.InvokeMethodAndWait(task.GetDataReference(), "GetStatus",
+                new ArgumentDictionary { { "AddinTaskInfoKey", "solve" } }));
+            Assert.Contains("No add-in task information is kept under the key solve", failure.ToString());
         }
     }
 }
