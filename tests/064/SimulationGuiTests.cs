@@ -5,6 +5,7 @@ using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Core.DataSpecs;
+using Melmedex.Core.Events;
 using Melmedex.Core.FileManagement;
 using Melmedex.Core.FileManagement.DataObjects;
 using Melmedex.Host;
@@ -238,6 +239,36 @@ namespace Melmedex.Tests.P064
             string systemDirectory = Melmedex.ProjectSchematic.Queries.GetUniqueSystemDirectoryNameForContainerQuery.InvokeAndWait(context, setup);
             Assert.EndsWith(Path.Combine(systemDirectory, "MECH", "assessment.xml"), copy.Location);
             Assert.True(File.Exists(copy.Location));
+        }
+
+        [Fact]
+        public void TransferToADesignValidationSystemIsOfferedOnATopologyOptimizationsResultsAndTellsWhatItNeedsUpstream()
+        {
+            var output = new StringWriter();
+            JournalRunner runner = SimulationHost.Start(output);
+            var messages = new System.Collections.Concurrent.ConcurrentQueue<string>();
+            EventHandler<EventPublishedArgs> listen = (sender, e) => { if (e.Event is StandardMessageEvent) messages.Enqueue(e.Event.ToString()); };
+            EventManager.FrameworkInstance.Published += listen;
+            int failed;
+            try
+            {
+                failed = runner.Run(SimulationHost.System.Concat(new[]
+                {
+                    "gui \"Transfer to Design Validation System...\" select=$results",
+                    "Schematic.CreateSystemFromTemplate Template=\"Topology Optimization\" -> to",
+                    "Schematic.GetContainer System=$to ComponentName=Results -> toResults",
+                    "Schematic.GetComponent System=$to Name=Results -> toResultsCell",
+                    "gui \"Transfer to Design Validation System...\" select=$toResults select=$toResultsCell",
+                }));
+            }
+            finally
+            {
+                EventManager.FrameworkInstance.Published -= listen;
+            }
+            // Not offered on a structural system's results; the optimization has no upstream system to duplicate.
+            Assert.True(failed == 1, output.ToString());
+            Assert.Contains("is not available for this selection", output.ToString());
+            Assert.Contains(messages, m => m.Contains("In order to create a Validation System, the Topology Optimization system must"));
         }
     }
 }
