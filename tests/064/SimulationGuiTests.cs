@@ -1,8 +1,16 @@
 using System;
 using System.IO;
 using System.Linq;
+using Melmedex.Core.Commands;
+using Melmedex.Core.DataModel;
+using Melmedex.Core.DataModel.ProjectSystem;
+using Melmedex.Core.DataSpecs;
+using Melmedex.Core.Events;
+using Melmedex.Core.FileManagement;
+using Melmedex.Core.FileManagement.DataObjects;
 using Melmedex.Host;
 using Melmedex.Tests.P063;
+using Melmedex.UI;
 using Melmedex.Utilities;
 using Xunit;
 
@@ -171,6 +179,96 @@ namespace Melmedex.Tests.P064
             Assert.True(failed == 0, output);
             string after = output.Substring(output.IndexOf("> Schematic.GetComponent System=$sys Name=Solution\n"));
             Assert.DoesNotContain("Component = null", after);
+        }
+
+        [Fact]
+        public void SelectingTheSolutionCellShowsItsSolutionProcessInThePropertiesThroughTheAddinsTranslator()
+        {
+            var output = new StringWriter();
+            JournalRunner runner = SimulationHost.Start(output);
+            Assert.True(runner.Run(SimulationHost.System.Concat(Cells).Concat(new[] { "select select=$solutionCell" })) == 0, output.ToString());
+            IQueryContext context = runner.Session.CommandManager.RootContext;
+            DataContainerReference solution = SimulationHost.Cell(runner, "SimulationSolutionCellTemplate");
+            try
+            {
+                DataReference settings = context.Project.GetDataReferencesByType(solution, "SimulationSolutionSettings").Single();
+                var translator = DataReferenceTableModel.GetPropertyTranslator(solution);
+                PropertyRecord record = translator.GetPropertyRecord(context, settings, "UpdateOption", null, 0);
+                var spec = (OptionSpec)record.Spec;
+                Assert.Equal(new[] { "Solution Process", "Update Option" }, new[] { spec.Group, spec.Label });
+                Assert.Contains("Submit to Remote Solve Manager", spec.Options);
+                Assert.Equal(new[] { context.GetProperty<string>(settings, "UpdateOption") }, record.Values);
+            }
+            finally
+            {
+                DataReferenceTableModel.UnregisterPropertyTranslator(solution);
+            }
+        }
+
+        [Fact]
+        public void AUserDefinedAssessmentFileIsCopiedToTheDesignAssessmentSetupAndTheMenuIsNotOfferedOnAStructuralOne()
+        {
+            var output = new StringWriter();
+            JournalRunner runner = SimulationHost.Start(output);
+            string testDirectory = Path.GetDirectoryName(new Uri(typeof(SimulationGuiTests).Assembly.CodeBase).LocalPath);
+            string file = Path.GetFullPath(Path.Combine(testDirectory, "..", "..", "..", "examples", "simulation", "assessment.xml"));
+            int failed;
+            try
+            {
+                failed = runner.Run(SimulationHost.System.Concat(new[]
+                {
+                    "gui \"User Defined\" select=$setup file=\"" + file + "\"",
+                    "Schematic.CreateSystemFromTemplate Template=\"Design Assessment\" -> da",
+                    "Schematic.GetContainer System=$da ComponentName=Setup -> daSetup",
+                    "gui \"User Defined\" select=$daSetup file=\"" + file + "\"",
+                }));
+            }
+            finally
+            {
+                RecentlyUsedFilesManager.DeleteFile(file, "Design Assessment Files");
+            }
+            Assert.True(failed == 1, output.ToString());
+            Assert.Contains("is not available for this selection", output.ToString());
+            IQueryContext context = runner.Session.CommandManager.RootContext;
+            DataContainerReference setup = SimulationHost.Cell(runner, "SimulationSetupCellTemplate");
+            DataReference settings = context.Project.GetDataReferencesByType(setup, "DesignAssessmentSetupSettingsType").Single();
+            Assert.Equal(new[] { "UserDefined", "assessment.xml" }, new[] { context.GetProperty<string>(settings, "SolverTarget"), context.GetProperty<string>(settings, "UserAttributeFile") });
+            // The copy in the system's folder is the setup's file.
+            var copy = context.Project.GetContainers().SelectMany(c => context.Project.GetAllDataReferences(c)).Select(context.Project.GetDataObject)
+                .OfType<FileReference>().Single(f => f.Containers.Contains(setup));
+            string systemDirectory = Melmedex.ProjectSchematic.Queries.GetUniqueSystemDirectoryNameForContainerQuery.InvokeAndWait(context, setup);
+            Assert.EndsWith(Path.Combine(systemDirectory, "MECH", "assessment.xml"), copy.Location);
+            Assert.True(File.Exists(copy.Location));
+        }
+
+        [Fact]
+        public void TransferToADesignValidationSystemIsOfferedOnATopologyOptimizationsResultsAndTellsWhatItNeedsUpstream()
+        {
+            var output = new StringWriter();
+            JournalRunner runner = SimulationHost.Start(output);
+            var messages = new System.Collections.Concurrent.ConcurrentQueue<string>();
+            EventHandler<EventPublishedArgs> listen = (sender, e) => { if (e.Event is StandardMessageEvent) messages.Enqueue(e.Event.ToString()); };
+            EventManager.FrameworkInstance.Published += listen;
+            int failed;
+            try
+            {
+                failed = runner.Run(SimulationHost.System.Concat(new[]
+                {
+                    "gui \"Transfer to Design Validation System...\" select=$results",
+                    "Schematic.CreateSystemFromTemplate Template=\"Topology Optimization\" -> to",
+                    "Schematic.GetContainer System=$to ComponentName=Results -> toResults",
+                    "Schematic.GetComponent System=$to Name=Results -> toResultsCell",
+                    "gui \"Transfer to Design Validation System...\" select=$toResults select=$toResultsCell",
+                }));
+            }
+            finally
+            {
+                EventManager.FrameworkInstance.Published -= listen;
+            }
+            // Not offered on a structural system's results; the optimization has no upstream system to duplicate.
+            Assert.True(failed == 1, output.ToString());
+            Assert.Contains("is not available for this selection", output.ToString());
+            Assert.Contains(messages, m => m.Contains("In order to create a Validation System, the Topology Optimization system must"));
         }
     }
 }
