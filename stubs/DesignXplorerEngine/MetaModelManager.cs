@@ -1,5 +1,6 @@
 // Stand-in of the native engine's meta-model manager (see Engine.cs): a context's models (DOE, response surface, ...)
 // by ID with their nature, parameter set, settings by name and parent and children.
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using Melmedex.DesignXplorer.EvaluationManager;
@@ -148,10 +149,51 @@ namespace Melmedex.Stubs.DesignXplorerEngine
         public void Resume(object pUnk) => throw Unused();
         public bool CanPlot(enumChartType Type) => throw Unused();
         public void CalculateDesignSets(object vntVal) => throw Unused();
-        public object PreviewInit() => throw Unused();
-        public void Preview() => throw Unused();
-        public object RunInit() => throw Unused();
-        public IListCpp Run() => throw Unused();
+        public object PreviewInit() => null;
+        /// <summary>A DOE's preview places its design points inside its enabled inputs' bounds (see Sampling); the points
+        /// it had are kept where they are the same.</summary>
+        public void Preview()
+        {
+            if (Nature != enumMetaModelNature.enumDOE) throw Unused();
+            List<IParameterItf> inputs = Enumerable.Range(0, ParameterSet.Count).Select(i => ParameterSet[i])
+                .Where(p => p.Access == ParameterAccess.eInput && !p.Disabled && p.ValueContainer is IContinuousItf).ToList();
+            List<double[]> coded = Sampling.Points(get_Setting("ID_MethodName") as string, inputs.Count,
+                Convert.ToInt32(get_Setting("ID_OSFD_NUM_SAMPLES") ?? 10), Convert.ToInt32(get_Setting("ID_DOE_SEED_VALUE") ?? 0));
+            List<double[]> values = coded.Select(point => point.Select((x, i) =>
+            {
+                IContinuousItf range = (IContinuousItf)inputs[i].ValueContainer;
+                return range.LowerBound + (x + 1) / 2 * (range.UpperBound - range.LowerBound);
+            }).ToArray()).ToList();
+            DesignSetMgr sets = (DesignSetMgr)_context.DesignSetManager;
+            List<DesignSet> previous = sets.Of(this, (uint)enumDesignGroupType.eDGTHard).ToList();
+            bool same = previous.Count == values.Count && previous.Select((set, n) => inputs.Select((p, i) => Equals(set.GetParameterValue(p.ID), values[n][i])).All(e => e)).All(e => e);
+            if (!same)
+            {
+                foreach (DesignSet set in previous) sets.RemoveDesignSet(null, set);
+                foreach (double[] point in values)
+                {
+                    IDesignSet set = sets.InsertDesignSet(ParameterSet, enumDesignGroupType.eDGTHard, this);
+                    for (int i = 0; i < inputs.Count; i++) set.SetParameterValue(inputs[i].ID, point[i]);
+                }
+                _submitted.Clear();
+            }
+            _settings["ID_DPsCount"] = values.Count;
+            SolveStatus = enumMMSolveStatus.eMMSOLVE_PREVIEWED;
+        }
+        public object RunInit() => null;
+        /// <summary>A DOE's run hands back its unsolved design points for the host to calculate, once; it is solved when
+        /// none is left, failed when some are still unsolved after their calculation.</summary>
+        public IListCpp Run()
+        {
+            if (Nature != enumMetaModelNature.enumDOE) throw Unused();
+            VariantColl unsolved = new VariantColl();
+            List<DesignSet> open = ((DesignSetMgr)_context.DesignSetManager).Of(this, 0xFF).Where(s => !s.IsSolved).ToList();
+            foreach (DesignSet set in open.Where(s => _submitted.Add(s.ID))) unsolved.Add(set);
+            SolveStatus = unsolved.Count > 0 ? enumMMSolveStatus.mmssPrecalculationRequested
+                : open.Count > 0 ? enumMMSolveStatus.eMMSOLVE_ERROR : enumMMSolveStatus.eMMSOLVE_OK;
+            return unsolved;
+        }
+        private readonly HashSet<string> _submitted = new HashSet<string>();
         public void Refresh(object vntVal) => throw Unused();
         public void OnAddDesignSet(IDesignSet pDesignSet) => throw Unused();
         public void OnRemoveDesignSet(IDesignSet pDesignSet) => throw Unused();

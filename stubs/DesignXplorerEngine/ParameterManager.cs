@@ -162,7 +162,8 @@ namespace Melmedex.Stubs.DesignXplorerEngine
         /// <summary>An input's continuous value and bounds (from its template), an output's value, a derived output's equation.</summary>
         public object ValueContainer => _value;
         public IParameterTemplateItf Template => _template;
-        public IDistributionItf Distribution { get => throw Unused(); set => throw Unused(); }
+        /// <summary>An input's distribution (uncertainty): none until one is given.</summary>
+        public IDistributionItf Distribution { get; set; }
         public ParameterNature Nature { get; private set; }
         public ParameterAccess Access => _template.ParameterAccess;
         public string Expression { get; set; }
@@ -172,7 +173,8 @@ namespace Melmedex.Stubs.DesignXplorerEngine
         public bool Dirty { get; set; }
         public string ExpressionID { get; set; }
         public bool Disabled { get; set; }
-        public bool UseLevels { get => throw Unused(); set => throw Unused(); }
+        /// <summary>Whether a continuous input takes only its levels (manufacturable values).</summary>
+        public bool UseLevels { get => _value is Continuous c && c.UseLevels; set => ((Continuous)_value).UseLevels = value; }
         public bool IsDuplicate => false;
         public string DuplicateID => throw Unused();
         public void DetachDistribution() => throw Unused();

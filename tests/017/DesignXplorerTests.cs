@@ -3,8 +3,15 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using Melmedex.Core.DataModel;
 using Melmedex.Core.Preference.Queries;
 using Melmedex.DesignXplorer.Commands;
+using Melmedex.DesignXplorer.DataModel;
+using Melmedex.DesignXplorer.MetaModelManager;
+using Melmedex.DesignXplorer.ParameterManager;
+using Melmedex.DesignXplorer.SessionManager;
+using Melmedex.DesignXplorer.Utils;
+using Melviren.ComponentSystem;
 using Melviren.ParameterManager.Unmanaged;
 using Melmedex.Tests.Host;
 using Xunit;
@@ -75,6 +82,76 @@ namespace Melmedex.Tests.P017
                 GetPreferenceValueQuery.TypedDefaults.Clear();
                 foreach (var d in defaults) GetPreferenceValueQuery.TypedDefaults[d.Key] = d.Value;
             }
+        }
+
+        [Fact]
+        public void ADesignOfExperimentsPlacesItsPointsInsideTheInputsBoundsAndStopsAtTheEnginesExtrema()
+        {
+            var defaults = new Dictionary<string, object>(GetPreferenceValueQuery.TypedDefaults);
+            string input = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".inp");
+            File.WriteAllText(input, "LENGTH = 10\nWIDTH = 2\nAREA = LENGTH*WIDTH\n");
+            DropParameterSetListeners();
+            try
+            {
+                StringWriter output = new StringWriter();
+                var runner = HostRun.Start(output);
+                int failed = runner.Run(new[]
+                {
+                    "Parameters.GenerateDXPreferenceFile ExportDirectory=\"" + Path.GetTempPath() + "\"",
+                    "MAPDL.CreateSetupContainer Name=Beam -> setup",
+                    "MAPDL.AddInputFile SetupContainer=$setup FilePath=\"" + input + "\" -> input",
+                    "MAPDL.PublishMapdlParameter Entity=$input Name=LENGTH",
+                    "MAPDL.PublishMapdlParameter Entity=$input Name=WIDTH",
+                    "MAPDL.PublishMapdlParameter Entity=$input Name=AREA IsDirectOutput=true",
+                    "Schematic.CreateSystemFromTemplate Template=\"Response Surface\" -> rs",
+                    "Schematic.GetComponent System=$rs Name=\"Design of Experiments\" -> doe",
+                    "Schematic.UpdateComponent Component=$doe",
+                });
+
+                // The host's parameters reach the DOE (two inputs, ranged 10% about their values, and an output); its
+                // preview places the central composite design's 9 points inside those ranges. The update then stops
+                // where 017 asks the engine for the outputs' extrema (MetaModel.Evaluate), which its stand-in has not.
+                Assert.True(failed == 1, output.ToString());
+                Assert.Contains("error at line 9", output.ToString());
+                Assert.Contains("stand-in: Evaluate", output.ToString());
+                var project = runner.Session.Project;
+                DataReference modelReference = project.GetDataReferencesByType(TemplateCells.Of(project, "DXDOECellTemplate").Single(), "DOEModel").Single();
+                IDXMetaModel model = project.Bind<DOEModelDataObject>(modelReference).AdaptedObject;
+                List<IParameterItf> inputs = Enumerable.Range(0, model.ParameterSet.Count).Select(i => model.ParameterSet[i])
+                    .Where(p => p.Access == ParameterAccess.eInput).ToList();
+                Assert.Equal(2, inputs.Count);
+                IListCpp points = (IListCpp)((IDXContext)model.Context).DesignSetManager.get_DesignSets(model, null, 0xFF);
+                Assert.Equal(9, points.Count);
+                foreach (IParameterItf parameter in inputs)
+                {
+                    IContinuousItf range = (IContinuousItf)parameter.ValueContainer;
+                    Assert.True(range.LowerBound < range.UpperBound);
+                    for (int i = 0; i < points.Count; i++)
+                    {
+                        double value = (double)((IDesignSet)points[i]).GetParameterValue(parameter.ID);
+                        Assert.InRange(value, range.LowerBound, range.UpperBound);
+                    }
+                }
+            }
+            finally
+            {
+                File.Delete(input);
+                typeof(Addin).GetMethod("ClearManagers", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, null);
+                UnmanagedParameterHelper.Clear();
+                DropParameterSetListeners();
+                GetPreferenceValueQuery.TypedDefaults.Clear();
+                foreach (var d in defaults) GetPreferenceValueQuery.TypedDefaults[d.Key] = d.Value;
+            }
+        }
+
+        /// <summary>The DX contexts of ended sessions stay listeners of 017's parameter synchronizer (the host disposes
+        /// them when their project closes; the sessions of tests end without that): they would be told of this
+        /// session's parameters and look for their cells in this project.</summary>
+        private static void DropParameterSetListeners()
+        {
+            Type synchronizer = typeof(Addin).Assembly.GetType("Melmedex.DesignXplorer.DataModel.UnmanagedParameterSynchronizer");
+            object instance = synchronizer.BaseType.GetProperty("Instance", BindingFlags.Public | BindingFlags.Static).GetValue(null, null);
+            synchronizer.GetField("OnParameterSetChanged", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(instance, null);
         }
 
         [Fact]

@@ -30,6 +30,8 @@ namespace Melmedex.Core.DataModel.DataObjects
         /// <summary>Tells the framework's listeners that the named properties of this object changed.</summary>
         public void SignalPropertyChanges(params string[] propertyNames)
         {
+            // An object of a container not yet in the project (017 fills a cell's container before adding it) has no listeners.
+            if (Container == null || Container.ContainerReference == null) return;
             StandardEvent changed = new StandardDataEvent()
                 .SetData("Entity", GetDataReference())
                 .SetData("Properties", new ReadOnlyCollection<string>(propertyNames));

@@ -4,6 +4,7 @@ namespace Melmedex.ParameterManager.Data
     public partial class ParameterEntity
     {
         /// <summary>The quantity of the parameter's value: its QuantityName.</summary>
+        [Melmedex.Core.DataSpecs.Spec]
         public string ValueQuantityName
         {
             get { return QuantityName; }

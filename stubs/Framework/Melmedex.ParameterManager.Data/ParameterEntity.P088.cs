@@ -6,6 +6,7 @@ namespace Melmedex.ParameterManager.Data
     public partial class ParameterEntity
     {
         /// <summary>The spec of the parameter's value: that of the entity property it stands for (text where it has none).</summary>
+        [Spec]
         public DataSpec ValueSpec
         {
             get

@@ -33,7 +33,7 @@ namespace Melmedex.ParameterManager.Data
 
         public static DataObjectContainer Parameters(Project project)
         {
-            return (DataObjectContainer)project.GetContainerObject(project.GetStaticContainer("ParameterManager"), "parameters");
+            return (DataObjectContainer)project.GetContainerObject(project.GetStaticContainer("Parameters"), "parameters");
         }
     }
 }
