@@ -162,8 +162,18 @@ namespace Melmedex.Stubs.DesignXplorerEngine
         /// <summary>An input's continuous value and bounds (from its template), an output's value, a derived output's equation.</summary>
         public object ValueContainer => _value;
         public IParameterTemplateItf Template => _template;
-        /// <summary>An input's distribution (uncertainty): none until one is given.</summary>
-        public IDistributionItf Distribution { get; set; }
+        /// <summary>An input's distribution (uncertainty): none until one is given; one not yet fitted is placed on the
+        /// input's range.</summary>
+        public IDistributionItf Distribution
+        {
+            get => _distribution;
+            set
+            {
+                _distribution = value;
+                if (value is Distribution d && _value is Continuous c) d.PlaceOn(c.LowerBound, c.UpperBound);
+            }
+        }
+        private IDistributionItf _distribution;
         public ParameterNature Nature { get; private set; }
         public ParameterAccess Access => _template.ParameterAccess;
         public string Expression { get; set; }

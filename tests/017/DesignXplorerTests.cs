@@ -144,6 +144,55 @@ namespace Melmedex.Tests.P017
             }
         }
 
+        [Fact]
+        public void ASixSigmaAnalysisSystemGivesItsInputsANormalDistributionOnTheirRanges()
+        {
+            var defaults = new Dictionary<string, object>(GetPreferenceValueQuery.TypedDefaults);
+            string input = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".inp");
+            File.WriteAllText(input, "LENGTH = 10\nWIDTH = 2\nAREA = LENGTH*WIDTH\n");
+            DropParameterSetListeners();
+            try
+            {
+                StringWriter output = new StringWriter();
+                var runner = HostRun.Start(output);
+                int failed = runner.Run(new[]
+                {
+                    "Parameters.GenerateDXPreferenceFile ExportDirectory=\"" + Path.GetTempPath() + "\"",
+                    "MAPDL.CreateSetupContainer Name=Beam -> setup",
+                    "MAPDL.AddInputFile SetupContainer=$setup FilePath=\"" + input + "\" -> input",
+                    "MAPDL.PublishMapdlParameter Entity=$input Name=LENGTH",
+                    "MAPDL.PublishMapdlParameter Entity=$input Name=WIDTH",
+                    "MAPDL.PublishMapdlParameter Entity=$input Name=AREA IsDirectOutput=true",
+                    "Schematic.CreateSystemFromTemplate Template=\"Six Sigma Analysis\" -> ssa",
+                });
+
+                // The Six Sigma DOE makes its inputs uncertain: the engine's distribution manager gives each a normal
+                // distribution, placed on the input's range (mean in its middle, three deviations to either bound),
+                // whose mean and deviation the input reads back through the engine's distribution helper.
+                Assert.True(failed == 0, output.ToString());
+                var project = runner.Session.Project;
+                List<DataReference> inputRefs = project.GetDataReferencesByType(TemplateCells.Of(project, "DXDOECellForSixSigmaTemplate").Single(), "InputParameter").ToList();
+                Assert.Equal(2, inputRefs.Count);
+                foreach (DataReference inputRef in inputRefs)
+                {
+                    IParameterItf parameter = project.Bind<InputParameterDataObject>(inputRef).AdaptedObject;
+                    IContinuousItf range = (IContinuousItf)parameter.ValueContainer;
+                    Assert.Equal(E_DistType.eDistType_Normal, parameter.Distribution.Type);
+                    Assert.Equal((range.LowerBound + range.UpperBound) / 2, (double)project.GetProperty(inputRef, "Mean"), 9);
+                    Assert.Equal((range.UpperBound - range.LowerBound) / 6, (double)project.GetProperty(inputRef, "StandardDeviation"), 9);
+                }
+            }
+            finally
+            {
+                File.Delete(input);
+                typeof(Addin).GetMethod("ClearManagers", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, null);
+                UnmanagedParameterHelper.Clear();
+                DropParameterSetListeners();
+                GetPreferenceValueQuery.TypedDefaults.Clear();
+                foreach (var d in defaults) GetPreferenceValueQuery.TypedDefaults[d.Key] = d.Value;
+            }
+        }
+
         /// <summary>The DX contexts of ended sessions stay listeners of 017's parameter synchronizer (the host disposes
         /// them when their project closes; the sessions of tests end without that): they would be told of this
         /// session's parameters and look for their cells in this project.</summary>

@@ -1,4 +1,4 @@
-// Interop declarations of the native engine that the rest of this assembly names and no file held: interfaces declared from the members of the coclass that implements them (their interface identifiers are not in the code base), and coclasses under the class identifier of the wrapper that derives from them.
+// Interop declarations of the native engine that the rest of this assembly names and no file held: interfaces declared from the members of the coclass that implements them (their interface identifiers are not in the code base: where the jobs call through one, its [Guid] is made from its name, as COM interop needs one), and coclasses under the class identifier of the wrapper that derives from them.
 using System;
 using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
@@ -45,6 +45,7 @@ namespace Melmedex.DesignXplorer.ParameterManager
     }
 
     /// <summary>The distributions of uncertain parameters. Its interface identifier is not in the code base.</summary>
+    [Guid("eb54b7b2-7c39-58c8-8f43-f9dfa644e84b")]
     public interface IDistributionManagerItf
     {
         [return: MarshalAs(UnmanagedType.Interface)]
