@@ -73,7 +73,8 @@ namespace Melmedex.Stubs.DesignXplorerEngine
         public enumDesignGroupType DesignGroupType { get; set; }
         public double UpdateOrder { get; set; }
         public long TimeStamp { get; set; }
-        public int InputCount => throw Unused();
+        /// <summary>The inputs of its parameter set.</summary>
+        public int InputCount => Enumerable.Range(0, _parameterSet.Count).Count(i => _parameterSet[i].Access != ParameterAccess.eOutput);
         public int DerivedCount => throw Unused();
         /// <summary>Solved once its direct and derived outputs are.</summary>
         public bool IsSolved => DirectOutputsSolved && DerivedOutputsSolved;
@@ -98,6 +99,7 @@ namespace Melmedex.Stubs.DesignXplorerEngine
             _values[parameterId] = value;
         }
         internal bool Edited { get; private set; }
+        internal IReadOnlyDictionary<string, object> Values => _values;
         public bool IsContained(IParameterSetItf parameterSet) => parameterSet == _parameterSet;
         public bool HasTag(string tag) => _tags.ContainsKey(tag);
         public object GetTag(string tag)

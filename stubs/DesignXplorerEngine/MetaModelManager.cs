@@ -119,7 +119,16 @@ namespace Melmedex.Stubs.DesignXplorerEngine
         public enumMetaModelNature Nature { get; set; }
         public IParameterSetItf ParameterSet { get; set; }
         public IDXMetaModel Child { set { _children.Add(value); value.Parent = this; } }
-        public object Children => _children;
+        /// <summary>The child models, as a list (017 reads it as one).</summary>
+        public object Children
+        {
+            get
+            {
+                VariantColl list = new VariantColl();
+                foreach (IDXMetaModel child in _children.Items) list.Add(child);
+                return list;
+            }
+        }
         public object Context => _context;
         public long TimeStamp { get; set; }
         public ICalculateDesignSetHelper CalculateDesignSetHelper { set => _calculateDesignSetHelper = value; }
@@ -140,7 +149,32 @@ namespace Melmedex.Stubs.DesignXplorerEngine
         public void put_Curve_Setting(int nbConvergenceCurves, IListCpp idxFeasibility) => throw Unused();
         public bool CanRun() => ParameterSet != null;
         public void Init(object pDXContext) => throw Unused();
-        public void Evaluate(IEvaluationObject pInVal) => throw Unused();
+        /// <summary>The outputs' extrema over the model's solved design points, as a matrix of two rows per output (the
+        /// point of its least value, then of its greatest) and a column per parameter, the inputs then the outputs, each in
+        /// the set's order: an output's own column holds its minimum and maximum. No matrix while no point is solved.</summary>
+        public void Evaluate(IEvaluationObject pInVal)
+        {
+            if (pInVal.EvaluationType != enumEvaluatorAddlFlag.Extrema || pInVal.ReturnType != enumEvaluatorReturnType.Matrix) throw Unused();
+            IParameterSetItf set = pInVal.ParameterSet ?? ParameterSet;
+            List<IParameterItf> all = Enumerable.Range(0, set.Count).Select(i => set[i]).ToList();
+            List<IParameterItf> columns = all.Where(p => p.Access != ParameterAccess.eOutput).Concat(all.Where(p => p.Access == ParameterAccess.eOutput)).ToList();
+            List<IParameterItf> outputs = columns.Where(p => p.Access == ParameterAccess.eOutput).ToList();
+            List<DesignSet> solved = ((DesignSetMgr)_context.DesignSetManager).Of(this, 0xFF).Where(s => s.IsSolved && !s.Failed).ToList();
+            pInVal.MatrixObject = null;
+            if (solved.Count == 0) return;
+            DXMatrix2D matrix = new DXMatrix2D();
+            matrix.Create(2 * outputs.Count, columns.Count);
+            for (int k = 0; k < outputs.Count; k++)
+            {
+                List<DesignSet> ordered = solved.OrderBy(s => Convert.ToDouble(s.GetParameterValue(outputs[k].ID))).ToList();
+                for (int c = 0; c < columns.Count; c++)
+                {
+                    matrix.put_Value(2 * k + 1, c + 1, Convert.ToDouble(ordered.First().GetParameterValue(columns[c].ID) ?? double.NaN));
+                    matrix.put_Value(2 * k + 2, c + 1, Convert.ToDouble(ordered.Last().GetParameterValue(columns[c].ID) ?? double.NaN));
+                }
+            }
+            pInVal.MatrixObject = matrix;
+        }
         public void Clean() => throw Unused();
         public void RemoveChild(object Index0BasedOrId) => _children.Remove(Index0BasedOrId);
         public void DestroyData() => throw Unused();

@@ -1,6 +1,10 @@
 // Stand-in of the native engine's session manager and contexts (see Engine.cs): a session keeps its contexts by ID and
 // the helpers and preferences the host hands it; a context keeps its parameter set, preferences and time stamps.
+using System;
 using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Linq;
 using System.Runtime.InteropServices;
 using Melmedex.DesignXplorer.EvaluationManager;
 using Melmedex.DesignXplorer.MetaModelManager;
@@ -21,7 +25,7 @@ namespace Melmedex.Stubs.DesignXplorerEngine
         public IDerivedParameterEvaluatorHelper DerivedParameterEvaluatorHelper { get; set; }
         public IDXSettings Preferences { get; set; }
         public string DumpDesignSetCache => throw Unused();
-        public int DesignSetCacheCount => throw Unused();
+        public int DesignSetCacheCount => _designSetCache.Count;
         public IUnitConverterHelper UnitConverterHelper { get; set; }
         public IDXDesignSetCache DesignSetCache => throw Unused();
         public IDXOptimizerFactory OptimizerFactory { get; set; }
@@ -42,10 +46,22 @@ namespace Melmedex.Stubs.DesignXplorerEngine
         public void Remove(string bsID) => _contexts.RemoveAll(c => c.ID == bsID);
         public void DumpDesignSetCacheToFile(string bsFilename) => throw Unused();
         public void ClearDesignSetCache() => throw Unused();
-        public void Push(IParameterSetItf pParamSet, IDesignSet pDesignSet) => throw Unused();
+        /// <summary>The design-set cache: the values of each solved design set pushed, one entry for the same values of its
+        /// inputs (the last pushed).</summary>
+        public void Push(IParameterSetItf pParamSet, IDesignSet pDesignSet)
+        {
+            var inputs = new HashSet<string>();
+            for (int i = 0; i < pParamSet.Count; i++) if (pParamSet[i].Access != ParameterAccess.eOutput) inputs.Add(pParamSet[i].ID);
+            var values = ((DesignSet)pDesignSet).Values.ToDictionary(v => v.Key, v => v.Value);
+            _designSetCache.RemoveAll(c => inputs.All(id => c.ContainsKey(id) && values.ContainsKey(id) && Equals(c[id], values[id])));
+            _designSetCache.Add(values);
+        }
+        private readonly List<Dictionary<string, object>> _designSetCache = new List<Dictionary<string, object>>();
         public bool Pull(IParameterSetItf pParamSet, IDesignSet pDesignSet) => throw Unused();
         public bool CanPull(IParameterSetItf pParamSet, IDesignSet pDesignSet) => throw Unused();
-        public void SaveDesignSetCache(string bsFilename) => throw Unused();
+        /// <summary>Writes the cache as text: a line per design set, its parameters' "ID=value" separated by tabs.</summary>
+        public void SaveDesignSetCache(string bsFilename) =>
+            File.WriteAllLines(bsFilename, _designSetCache.Select(c => string.Join("\t", c.Select(v => v.Key + "=" + Convert.ToString(v.Value, CultureInfo.InvariantCulture)))));
         public void ResumeDesignSetCache(string bsFilename) => throw Unused();
         public void Export(string bsFileName, IDXMetaModel pMetaModel) => throw Unused();
         public IDXContext Import(string bsFileName) => throw Unused();

@@ -85,7 +85,7 @@ namespace Melmedex.Tests.P017
         }
 
         [Fact]
-        public void ADesignOfExperimentsPlacesItsPointsInsideTheInputsBoundsAndStopsAtTheEnginesExtrema()
+        public void ADesignOfExperimentsPlacesItsPointsInsideTheInputsBoundsAndCalculatesThemThroughTheHostsDesignPoints()
         {
             var defaults = new Dictionary<string, object>(GetPreferenceValueQuery.TypedDefaults);
             string input = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".inp");
@@ -105,33 +105,44 @@ namespace Melmedex.Tests.P017
                     "MAPDL.PublishMapdlParameter Entity=$input Name=AREA IsDirectOutput=true",
                     "Schematic.CreateSystemFromTemplate Template=\"Response Surface\" -> rs",
                     "Schematic.GetComponent System=$rs Name=\"Design of Experiments\" -> doe",
-                    "Schematic.UpdateComponent Component=$doe",
                 });
+                // The solver that gives AREA its value is not run by a design point's update: the output is given as the
+                // expression of the inputs that the host's parameter manager evaluates (as an add-in's parameter made
+                // with its expression is).
+                var project = runner.Session.Project;
+                Melmedex.ParameterManager.Data.ParameterEntity.Parameters(project).GetDataObjectsByType<Melmedex.ParameterManager.Data.ParameterEntity>()
+                    .Single(p => p.Description == "AREA").Expression = "LENGTH*WIDTH";
+                failed += runner.Run(new[] { "Schematic.UpdateComponent Component=$doe" });
 
                 // The host's parameters reach the DOE (two inputs, ranged 10% about their values, and an output); its
-                // preview places the central composite design's 9 points inside those ranges. The update then stops
-                // where 017 asks the engine for the outputs' extrema (MetaModel.Evaluate), which its stand-in has not.
-                Assert.True(failed == 1, output.ToString());
-                Assert.Contains("error at line 9", output.ToString());
-                Assert.Contains("stand-in: Evaluate", output.ToString());
-                var project = runner.Session.Project;
+                // preview places the central composite design's 9 points inside those ranges, each calculated through a
+                // design point of the host; the output's bounds are the engine's extrema of the points' values.
+                Assert.True(failed == 0, output.ToString());
                 DataReference modelReference = project.GetDataReferencesByType(TemplateCells.Of(project, "DXDOECellTemplate").Single(), "DOEModel").Single();
                 IDXMetaModel model = project.Bind<DOEModelDataObject>(modelReference).AdaptedObject;
                 List<IParameterItf> inputs = Enumerable.Range(0, model.ParameterSet.Count).Select(i => model.ParameterSet[i])
                     .Where(p => p.Access == ParameterAccess.eInput).ToList();
                 Assert.Equal(2, inputs.Count);
+                IParameterItf area = Enumerable.Range(0, model.ParameterSet.Count).Select(i => model.ParameterSet[i]).Single(p => p.Access == ParameterAccess.eOutput);
                 IListCpp points = (IListCpp)((IDXContext)model.Context).DesignSetManager.get_DesignSets(model, null, 0xFF);
                 Assert.Equal(9, points.Count);
-                foreach (IParameterItf parameter in inputs)
+                var areas = new List<double>();
+                for (int i = 0; i < points.Count; i++)
                 {
-                    IContinuousItf range = (IContinuousItf)parameter.ValueContainer;
-                    Assert.True(range.LowerBound < range.UpperBound);
-                    for (int i = 0; i < points.Count; i++)
+                    IDesignSet point = (IDesignSet)points[i];
+                    Assert.True(point.IsSolved);
+                    foreach (IParameterItf parameter in inputs)
                     {
-                        double value = (double)((IDesignSet)points[i]).GetParameterValue(parameter.ID);
-                        Assert.InRange(value, range.LowerBound, range.UpperBound);
+                        IContinuousItf range = (IContinuousItf)parameter.ValueContainer;
+                        Assert.InRange((double)point.GetParameterValue(parameter.ID), range.LowerBound, range.UpperBound);
                     }
+                    areas.Add((double)point.GetParameterValue(area.ID));
+                    Assert.Equal((double)point.GetParameterValue(inputs[0].ID) * (double)point.GetParameterValue(inputs[1].ID), areas[i], 9);
                 }
+                DataReference outputParameter = project.GetDataReferencesByType(modelReference.Container, "OutputParameter").Single();
+                Assert.Equal(areas.Min(), Convert.ToDouble(project.GetProperty(outputParameter, "LowerBound")), 9);
+                Assert.Equal(areas.Max(), Convert.ToDouble(project.GetProperty(outputParameter, "UpperBound")), 9);
+                Assert.True(areas.Max() > areas.Min());
             }
             finally
             {

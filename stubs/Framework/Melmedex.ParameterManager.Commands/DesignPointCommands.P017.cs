@@ -1,11 +1,15 @@
 // Stand-in of the host framework (see README): plain working replacement, written from its callers.
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.DataObjects;
+using Melmedex.Core.DataModel.ProjectSystem;
+using Melmedex.Core.Expressions;
 using Melmedex.Core.ProgressMonitoring;
+using Melmedex.Core.Units;
 using Melmedex.ParameterManager.Data;
 
 namespace Melmedex.ParameterManager.Commands
@@ -36,6 +40,7 @@ namespace Melmedex.ParameterManager.Commands
             foreach (var value in values) point.CurrentValues[value.Key] = value.Value;
             if (point == DesignPointEntity.Active(context.Project)) point.Activate(context.Project);
             point.IsUpToDate = false;
+            point.StateOfParameters = DesignPointState.NeedsUpdate;
         }
     }
 
@@ -65,9 +70,10 @@ namespace Melmedex.ParameterManager.Commands
         ContinueSilently
     }
 
-    /// <summary>Updates design points one after the other: each is made active, the project's parameters are read back into
-    /// it, and the point that was active before is active again at the end. The output is the background session the update
-    /// goes on in: none, as this host updates them in the foreground.</summary>
+    /// <summary>Updates design points one after the other: each is made active, an output parameter given as an expression of
+    /// the inputs (by their names) takes its value, the project's parameters are read back into it, up to date (else failed,
+    /// with the error), and the point that was active before is active again at the end. Components are not updated. The
+    /// output is the background session the update goes on in: none, as this host updates them in the foreground.</summary>
     public class UpdateAllDesignPointsCommand
     {
         private List<DataReference> designPoints = new List<DataReference>();
@@ -93,18 +99,37 @@ namespace Melmedex.ParameterManager.Commands
                 try
                 {
                     point.Activate(context.Project);
+                    EvaluateOutputExpressions(context.Project);
                     point.ReadValues(context.Project);
                     point.IsUpToDate = true;
                     point.HasBeenSolved = true;
+                    point.StateOfParameters = DesignPointState.UpToDate;
+                    foreach (DataReference parameter in point.CurrentValues.Keys) point.ParameterStatus[parameter] = DesignPointState.UpToDate;
+                    point.ErrorsOnLastUpdate.Clear();
                 }
-                catch (Exception)
+                catch (Exception e)
                 {
+                    point.StateOfParameters = DesignPointState.Failed;
+                    point.ErrorsOnLastUpdate[reference] = e.Message;
                     if (errorBehavior == UpdateErrorBehavior.Stop) throw;
                 }
             }
             previous.Activate(context.Project);
             output.Set(null);
             return output;
+        }
+
+        private static void EvaluateOutputExpressions(Project project)
+        {
+            var parameters = ParameterEntity.Parameters(project).GetDataObjectsByType<ParameterEntity>().ToList();
+            var inputs = new Dictionary<string, object>();
+            foreach (ParameterEntity input in parameters.Where(p => !p.IsOutput))
+            {
+                object value = ParameterValues.Get(project, input);
+                inputs[input.Description] = value is Quantity ? ((Quantity)value).Value : Convert.ToDouble(value, CultureInfo.InvariantCulture);
+            }
+            foreach (ParameterEntity output in parameters.Where(p => p.IsOutput && !string.IsNullOrEmpty(p.Expression)))
+                ParameterValues.Set(project, output, Convert.ToString(new ExpressionEvaluator().Evaluate(output.Expression, inputs), CultureInfo.InvariantCulture));
         }
     }
 }

@@ -30,6 +30,20 @@ namespace Melmedex.ParameterManager.Data
         [Spec]
         public Dictionary<DataReference, object> CurrentValues = new Dictionary<DataReference, object>();
 
+        /// <summary>Whether the design point's values are up to date, and each parameter's state in it (017 reads them).</summary>
+        [Spec]
+        public DesignPointState StateOfParameters;
+
+        [Spec]
+        public Dictionary<DataReference, DesignPointState> ParameterStatus = new Dictionary<DataReference, DesignPointState>();
+
+        /// <summary>Why a parameter, or the design point's last update, failed.</summary>
+        [Spec]
+        public Dictionary<DataReference, string> ParameterErrors = new Dictionary<DataReference, string>();
+
+        [Spec]
+        public Dictionary<DataReference, string> ErrorsOnLastUpdate = new Dictionary<DataReference, string>();
+
         /// <summary>Reads every parameter's value from the project into this design point.</summary>
         internal void ReadValues(Project project)
         {
