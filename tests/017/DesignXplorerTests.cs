@@ -90,7 +90,6 @@ namespace Melmedex.Tests.P017
             var defaults = new Dictionary<string, object>(GetPreferenceValueQuery.TypedDefaults);
             string input = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".inp");
             File.WriteAllText(input, "LENGTH = 10\nWIDTH = 2\nAREA = LENGTH*WIDTH\n");
-            DropParameterSetListeners();
             try
             {
                 StringWriter output = new StringWriter();
@@ -149,7 +148,6 @@ namespace Melmedex.Tests.P017
                 File.Delete(input);
                 typeof(Addin).GetMethod("ClearManagers", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, null);
                 UnmanagedParameterHelper.Clear();
-                DropParameterSetListeners();
                 GetPreferenceValueQuery.TypedDefaults.Clear();
                 foreach (var d in defaults) GetPreferenceValueQuery.TypedDefaults[d.Key] = d.Value;
             }
@@ -161,7 +159,6 @@ namespace Melmedex.Tests.P017
             var defaults = new Dictionary<string, object>(GetPreferenceValueQuery.TypedDefaults);
             string input = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".inp");
             File.WriteAllText(input, "LENGTH = 10\nWIDTH = 2\nAREA = LENGTH*WIDTH\n");
-            DropParameterSetListeners();
             try
             {
                 StringWriter output = new StringWriter();
@@ -198,20 +195,9 @@ namespace Melmedex.Tests.P017
                 File.Delete(input);
                 typeof(Addin).GetMethod("ClearManagers", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, null);
                 UnmanagedParameterHelper.Clear();
-                DropParameterSetListeners();
                 GetPreferenceValueQuery.TypedDefaults.Clear();
                 foreach (var d in defaults) GetPreferenceValueQuery.TypedDefaults[d.Key] = d.Value;
             }
-        }
-
-        /// <summary>The DX contexts of ended sessions stay listeners of 017's parameter synchronizer (the host disposes
-        /// them when their project closes; the sessions of tests end without that): they would be told of this
-        /// session's parameters and look for their cells in this project.</summary>
-        private static void DropParameterSetListeners()
-        {
-            Type synchronizer = typeof(Addin).Assembly.GetType("Melmedex.DesignXplorer.DataModel.UnmanagedParameterSynchronizer");
-            object instance = synchronizer.BaseType.GetProperty("Instance", BindingFlags.Public | BindingFlags.Static).GetValue(null, null);
-            synchronizer.GetField("OnParameterSetChanged", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(instance, null);
         }
 
         [Fact]
