@@ -116,6 +116,7 @@ namespace Melmedex.Tests.P018
             var defaults = new Dictionary<string, object>(GetPreferenceValueQuery.TypedDefaults);
             string features = Environment.GetEnvironmentVariable("MELMEDEX_FEATURES");
             string awpRoot = Environment.GetEnvironmentVariable("AWP_ROOT");
+            string path = Environment.GetEnvironmentVariable("PATH");
             // The installation the viewer is started from: its launcher script (aisol/.workbench, the DesignModeler
             // stand-in) and the ACT launcher under Addins/ACT/bin/<platform> (the build's, linked).
             string root = Path.Combine(Path.GetTempPath(), "p018-" + Guid.NewGuid().ToString("N"));
@@ -123,6 +124,11 @@ namespace Melmedex.Tests.P018
             Directory.CreateDirectory(Path.Combine(root, "Addins", "ACT", "bin"));
             Process.Start("ln", "-s \"" + Path.GetFullPath(Path.Combine(bin, "..", "..", "..", "stubs", "DesignModelerStandIn", "bin", "Debug", "aisol")) + "\" \"" + Path.Combine(root, "aisol") + "\"").WaitForExit();
             Process.Start("ln", "-s \"" + bin + "\" \"" + Path.Combine(root, "Addins", "ACT", "bin", "linx64") + "\"").WaitForExit();
+            // The "mono" that the launcher script runs keeps its arguments (a line each) and its environment.
+            string mono = Path.Combine(root, "path", "mono");
+            Directory.CreateDirectory(Path.GetDirectoryName(mono));
+            File.WriteAllText(mono, "#!/bin/sh\nenv > \"$0.env\"\nprintf '%s\\n' \"$@\" > \"$0.tmp\"\nmv \"$0.tmp\" \"$0.args\"\n");
+            Process.Start("chmod", "+x \"" + mono + "\"").WaitForExit();
             // The ROM Builder system is registered with its feature.
             Environment.SetEnvironmentVariable("MELMEDEX_FEATURES", "DesignXplorer.RomBuilder");
             try
@@ -130,6 +136,7 @@ namespace Melmedex.Tests.P018
                 StringWriter output = new StringWriter();
                 JournalRunner host = HostRun.Start(output);
                 Environment.SetEnvironmentVariable("AWP_ROOT", root);
+                Environment.SetEnvironmentVariable("PATH", Path.GetDirectoryName(mono) + ":" + path);
                 int failed = host.Run(new[]
                 {
                     "Parameters.GenerateDXPreferenceFile ExportDirectory=\"" + Path.GetTempPath() + "\"",
@@ -141,16 +148,16 @@ namespace Melmedex.Tests.P018
 
                 // The installation's launcher runs the ACT launcher under Mono with the ROMViewer application on the
                 // cell's ROM folder (its snapshot folder, which the operation makes), the viewer's extension named.
-                KeyValuePair<int, string[]> workbench = ProcessesNaming(Path.Combine(root, "aisol", ".workbench")).Single();
-                string[] arguments = workbench.Value.SkipWhile(a => !a.EndsWith(".workbench")).Skip(1).ToArray();
-                Assert.Equal(new[] { "-cmd", "mono", Path.Combine(root, "Addins", "ACT", "bin", "linx64", "Melmedex.ACT.AppLauncher.exe"), "-application", "ROMViewer", "-romfolder" }, arguments.Take(6));
-                Assert.True(Directory.Exists(arguments[6]), arguments[6]);
-                Assert.Equal("SYS", Path.GetFileName(arguments[6]));
-                Assert.Contains("ACT_Default_Extension=" + Path.Combine(root, "Addins", "DesignXplorer", "extensions", "ROMViewer.xml"),
-                    File.ReadAllText("/proc/" + workbench.Key + "/environ").Split('\0'));
+                for (int wait = 0; wait < 600 && !File.Exists(mono + ".args"); wait++) System.Threading.Thread.Sleep(100);
+                string[] arguments = File.ReadAllLines(mono + ".args");
+                Assert.Equal(new[] { Path.Combine(root, "Addins", "ACT", "bin", "linx64", "Melmedex.ACT.AppLauncher.exe"), "-application", "ROMViewer", "-romfolder" }, arguments.Take(4));
+                Assert.True(Directory.Exists(arguments[4]), arguments[4]);
+                Assert.Equal("SYS", Path.GetFileName(arguments[4]));
+                Assert.Contains("ACT_Default_Extension=" + Path.Combine(root, "Addins", "DesignXplorer", "extensions", "ROMViewer.xml"), File.ReadAllLines(mono + ".env"));
             }
             finally
             {
+                Environment.SetEnvironmentVariable("PATH", path);
                 // The viewer started is ended: the launcher script, then what it had started by then.
                 for (int pass = 0; pass < 2; pass++)
                     foreach (int id in ProcessesNaming(root).Keys)

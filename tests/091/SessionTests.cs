@@ -2,7 +2,7 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
-using System.Net;
+using System.Reflection;
 using System.Net.Sockets;
 using System.Threading;
 using Melmedex.Core.DataModel;
@@ -23,11 +23,6 @@ namespace Melmedex.Tests.P091
             string folder = Path.Combine(Path.GetTempPath(), "forte-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(folder);
             string project = Path.Combine(folder, "ForteProject.ftsim");
-            var free = new TcpListener(IPAddress.Loopback, 0);
-            free.Start();
-            int port = ((IPEndPoint)free.LocalEndpoint).Port;
-            free.Stop();
-
             var output = new StringWriter();
             JournalRunner runner = HostRun.Start(output);
             Assert.True(runner.Run(new[]
@@ -39,13 +34,16 @@ namespace Melmedex.Tests.P091
             DataContainerReference cell = model.GetContainers().Single(c => model.GetContainerType(c) == "Melmedex.ForteAddin.Addin:ForteSetupContainer");
             DataReference setup = model.GetDataReferencesByType(cell, "ForteSetupData")[0];
 
-            // The session as the launch starts it, serving its project on the port kept in the cell.
+            // The session as the launch starts it, serving its project on the port kept in the cell: the first one from
+            // 28900 up that no session answers on (outside the range the system hands out to this host's own sockets).
+            int port = (int)typeof(Melmedex.ForteAddin.Addin).GetMethod("GetValidPort", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, null);
             var start = new ProcessStartInfo("/bin/sh", "\"" + launcher + "\" AMG \"-DLoadProject=" + project + "\" \"-DFORTE_SETUP_PORT=" + port + "\"") { UseShellExecute = false };
             using (Process session = Process.Start(start))
             {
                 try
                 {
-                    for (int i = 0; i < 100 && !Answers(port); i++) Thread.Sleep(100);
+                    for (int i = 0; i < 600 && !session.HasExited && !Answers(port); i++) Thread.Sleep(100);
+                    Assert.False(session.HasExited, "the session ended at its start");
                     model.SetProperty(setup, "Portid", port);
                     model.SetProperty(setup, "IsSavedProject", true);
 

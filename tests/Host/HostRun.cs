@@ -28,7 +28,15 @@ namespace Melmedex.Tests.Host
                 ended = finished.ToArray();
                 finished.Clear();
             }
-            foreach (JournalRunner earlier in ended) earlier.Exit();
+            foreach (JournalRunner earlier in ended)
+            {
+                earlier.Exit();
+                // The project folder the session made for itself in the temporary folder goes with it: every missing
+                // file looked up there (Mono's IOMAP) reads the whole temporary folder, which would grow test by test.
+                string root = earlier.Session.Project.FileManager.RootDirectory;
+                if (Path.GetFileName(root).StartsWith("MelmedexProject-"))
+                    try { Directory.Delete(root, true); } catch (IOException) { } catch (UnauthorizedAccessException) { }
+            }
             // 014 keeps the callback context of the session that started its modeler until its add-in unloads, which the
             // host does at its end: a new session in this process must not reach the ended session's project through it.
             Melmedex.DesignModeler.Core.Addin.SetCommandContext(null);
