@@ -1,6 +1,9 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using Melmedex.Core.DataModel;
+using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Host;
 using Melmedex.Tests.Host;
 using Xunit;
@@ -145,6 +148,58 @@ namespace Melmedex.Tests.P050
             Assert.True(failed == 0, output.ToString());
             Assert.Contains("Value = ICEComponentSystemTemplate", output.ToString());
             Assert.Contains("Container = Mesh#", output.ToString());
+        }
+
+        [Fact]
+        public void TheResetOfAnIceSolverSetupSelectedInTheSchematicClearsItsCrankAngleMeshesAndTheirKeyGridFiles()
+        {
+            // The reset finds the setup it works on as the one selected in the schematic (its cell's menu), as the host has it.
+            string mesh = Path.Combine(Path.GetTempPath(), "engine-" + Guid.NewGuid().ToString("N") + ".msh");
+            File.WriteAllLines(mesh, new[] { "(2 3)", "(12 (0 1 4 0))" });
+            var output = new StringWriter();
+            JournalRunner runner = HostRun.Start(output);
+            try
+            {
+                int failed = runner.Run(new[]
+                {
+                    "Schematic.CreateSystemFromTemplate Template=\"ICEComponentSystemTemplateForte\" -> sys",
+                    "Schematic.GetContainer System=$sys ComponentName=\"ICE Solver Setup\" -> setup",
+                    "Schematic.GetComponent System=$sys Name=\"ICE Solver Setup\" -> cell",
+                    "ICEngine.ICECopyMSHFile contRef=$setup iFilePath=\"" + mesh + "\" iCrankAngle=30",
+                    "select select=$setup",
+                    "Schematic.ResetComponent Component=$cell",
+                });
+                Assert.True(failed == 0, output.ToString());
+            }
+            finally
+            {
+                Melmedex.UI.UIManager.Instance.View.Selected.Clear();
+            }
+
+            Project project = runner.Session.Project;
+            DataReference setup = project.GetContainers().SelectMany(c => project.GetDataReferencesByType(c, "ICESetupData")).First();
+            Assert.Empty((Dictionary<double, string>)project.GetProperty(setup, "CAMeshFile"));
+            string keyGrids = Path.Combine(project.FileManager.GetAddinDirectoryPath(project.FileManager.DesignPointWorkDirectoryName, "SYS", "ICE", true), "KeyGrids");
+            Assert.False(File.Exists(Path.Combine(keyGrids, "CA-30-keygrid.msh")));
+        }
+
+        [Fact]
+        public void TheRefreshOfAnIceSolverSetupWhoseMeshIsUnchangedSignalsItRefreshedForTheForteCell()
+        {
+            var output = new StringWriter();
+            JournalRunner runner = HostRun.Start(output);
+            int failed = runner.Run(new[]
+            {
+                "Schematic.CreateSystemFromTemplate Template=\"ICEComponentSystemTemplateForte\" -> sys",
+                "Schematic.GetContainer System=$sys ComponentName=\"ICE Solver Setup\" -> setup",
+                "Schematic.GetComponent System=$sys Name=\"ICE Solver Setup\" -> cell",
+                "Schematic.GetContainer System=$sys ComponentName=\"Forte\" -> forte",
+                "ICEngine.ICEUpdateComponentCell contRef=$setup command=Modified",
+                "Schematic.RefreshComponent Component=$cell",
+                "GetModifiedUpstreamContainers Container=$forte",
+            });
+            Assert.True(failed == 0, output.ToString());
+            Assert.Contains("ModifiedContainers = []", output.ToString());
         }
     }
 }

@@ -64,5 +64,43 @@ namespace Melmedex.Tests.P050
                 Environment.SetEnvironmentVariable("MELMEDEX_INSTALL_DIR", null);
             }
         }
+
+        [Fact]
+        public void ACrankAngleUpdateWhoseGeometryIsNotUpToDateAfterwardsDecomposesItAgainAtThatAngle()
+        {
+            string testDirectory = Path.GetDirectoryName(new Uri(typeof(GeometryScriptTests).Assembly.CodeBase).LocalPath);
+            Environment.SetEnvironmentVariable("MELMEDEX_INSTALL_DIR", Path.GetFullPath(Path.Combine(testDirectory, "..", "..", "..", "stubs", "DesignModelerStandIn", "bin", "Debug")));
+            try
+            {
+                Melmedex.DesignModeler.Core.Addin.SetCommandContext(null);
+                string part = Path.Combine(Path.GetTempPath(), "engine-" + Guid.NewGuid().ToString("N") + ".x_t");
+                File.WriteAllLines(part, new[] { "box cylinder 1 2 3" });
+                var output = new StringWriter();
+                JournalRunner runner = HostRun.Start(output);
+                Assert.True(runner.Run(new[]
+                {
+                    "Schematic.CreateSystemFromTemplate Template=\"ICEComponentSystemTemplateForte\" -> sys",
+                    "Schematic.GetContainer System=$sys ComponentName=\"ICE Solver Setup\" -> setup",
+                    "Schematic.GetContainer System=$sys ComponentName=\"Geometry\" -> geom",
+                    "DesignModeler.SetCADFile GeometryContainer=$geom FilePath=\"" + part + "\"",
+                    "DesignModeler.EditGeometry GeometryContainer=$geom Interactive=true",
+                    "DesignModeler.Save GeometryContainer=$geom",
+                    "select select=$setup",
+                    "ICEngine.ICESendCAUpdateCommnadToGeom contRef=$setup CrankAngle=30 topoType=\"Topology Option=Single;Chamber Decomposition=Program Controlled\" decompOption=0",
+                    "DesignModeler.GetGeometryFile Container=$geom -> file",
+                }) == 0, output.ToString());
+
+                // The geometry cell is not up to date after the update (option 0 tries it first): the command reports the
+                // geometry reset and the saved model holds the decomposition's key-grid steps.
+                Assert.Contains("lResetGeom = True", output.ToString());
+                string model = output.ToString().Split('\n').Last(l => l.Contains("GeometryFilePath = ")).Split('=')[1].Trim();
+                Assert.Contains("keygrid 1 4 6 2", File.ReadAllLines(model));
+            }
+            finally
+            {
+                Melmedex.UI.UIManager.Instance.View.Selected.Clear();
+                Environment.SetEnvironmentVariable("MELMEDEX_INSTALL_DIR", null);
+            }
+        }
     }
 }

@@ -123,5 +123,29 @@ namespace Melmedex.Tests.P050
             Assert.Contains("error at line 5", output.ToString());
             Assert.Contains("The Meshing editor does not have a valid license", output.ToString());
         }
+
+        [Fact]
+        public void AMeshUpdateAtACrankAngleSentForTheSelectedSetupIsRefusedAtTheMeshingEditorsLicence()
+        {
+            // The key-grid updater sends it for the setup the host has selected (without one the command finds no setup).
+            var output = new StringWriter();
+            JournalRunner runner = Start(output);
+            int failed;
+            try
+            {
+                failed = runner.Run(new[]
+                {
+                    "select select=$setup",
+                    "ICEngine.ICESendUpdateCommnadToMesh contRef=$setup crankAngle=30 resetOption=0 meshSettings=\"Mesh Size=2\"",
+                });
+            }
+            finally
+            {
+                Melmedex.UI.UIManager.Instance.View.Selected.Clear();
+            }
+
+            string text = output.ToString();
+            Assert.True(failed == 1 && text.Contains("error at line 2") && text.Contains("The Meshing editor does not have a valid license"), text);
+        }
     }
 }
