@@ -80,6 +80,22 @@ namespace Melmedex.Tests.P063
         }
 
         [Fact]
+        public void UpdatingTheCadUnitsTakesTheAttachedGeometrysUnitSystemFromTheOpenEditorToTheModel()
+        {
+            var output = new StringWriter();
+            JournalRunner runner = SimulationHost.Start(output);
+            int failed = runner.Run(SimulationHost.System.Concat(SimulationHost.GeometryAttached()).Concat(new[]
+            {
+                // As the GUI add-in's (hidden) Update CAD Units runs it.
+                "Mechanical.UpdateCADUnitSystem Container=$model",
+                "GetCADUnitsSystem Model=$model",
+                "Mechanical.ExitSimulationEditor Container=$model SaveDatabase=false",
+            }));
+            Assert.True(failed == 0, output.ToString());
+            Assert.Contains("UnitsSystem = mm", output.ToString());
+        }
+
+        [Fact]
         public void AStartThatRequiresTheLicenceIsRefused()
         {
             var output = new StringWriter();

@@ -206,6 +206,35 @@ namespace Melmedex.Tests.P064
         }
 
         [Fact]
+        public void ReleaseLicenseOnAPendingSolutionWhoseBatchEditorWaitsSavesFirstAndIsRefused()
+        {
+            var output = new StringWriter();
+            JournalRunner runner = SimulationHost.Start(output);
+            Assert.True(runner.Run(SimulationHost.System.Concat(Cells).Concat(new[]
+            {
+                "Mechanical.StartSimulationEditor ModelContainer=$model IsBatchMode=true RequireLicense=false StartReadOnly=false",
+                // Offered only on a pending solution.
+                "gui \"Release License\" select=$solution select=$solutionCell",
+            })) == 1, output.ToString());
+            // A solve sent to the remote solve manager leaves its cell pending while the batch editor waits; the refused
+            // solve leaves none, so the test marks the cell pending as the schematic would.
+            IFullContext context = runner.Session.CommandManager.RootContext;
+            DataContainerReference solution = SimulationHost.Cell(runner, "SimulationSolutionCellTemplate");
+            DataReference component = Melmedex.ProjectSchematic.Queries.GetComponentsForContainerQuery.InvokeAndWait(context, solution, true)[0];
+            context.Project.Bind<Melmedex.ProjectSchematic.Data.ComponentEntity>(component).State =
+                new Melmedex.ProjectSchematic.Queries.ComponentState(Melmedex.ProjectSchematic.State.Pending, "");
+            int failed = runner.Run(new[]
+            {
+                "gui \"Release License\" select=$solution select=$solutionCell",
+                "Mechanical.CloseSimulationEditor Container=$model",
+            });
+            // The release saves the database first: refused without the licence.
+            Assert.True(failed == 1, output.ToString());
+            Assert.Contains("Unable to save the Mechanical database for Model", output.ToString());
+            Assert.Single(output.ToString().Split('\n'), l => l.Contains("is not available for this selection"));
+        }
+
+        [Fact]
         public void AUserDefinedAssessmentFileIsCopiedToTheDesignAssessmentSetupAndTheMenuIsNotOfferedOnAStructuralOne()
         {
             var output = new StringWriter();

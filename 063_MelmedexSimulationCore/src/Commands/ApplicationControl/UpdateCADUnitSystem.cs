@@ -21,7 +21,7 @@ namespace Melmedex.Simulation.Core.Commands.ApplicationControl
        Namespace = "Mechanical"
    )]
     [DataContainerMethodForJournaling("Melmedex.Simulation.Core.Addin:SimulationModel", "UpdateCADUnitSystem")]
-    public class UpdateCADUnitSystem
+    public class UpdateCADUnitSystem : ICommand
     {
         [Parameter]
         public DataContainerReference Container;
