@@ -107,6 +107,25 @@ namespace Melmedex.Tests.P063
         }
 
         [Fact]
+        public void TheMeshLinkedToTheModelIsGeneratedBehindTheMeshingEditorsLicenceCheckAndIsRefused()
+        {
+            var output = new StringWriter();
+            JournalRunner runner = SimulationHost.Start(output);
+            // A Mesh cell (054) meshing the updated geometry hands its generated mesh to the model: the schematic updates
+            // the Mesh cell first, which starts the Meshing editor with the licence required.
+            int failed = runner.Run(SimulationHost.System.Concat(SimulationHost.GeometryLinked().Take(6)).Concat(new[]
+            {
+                "Schematic.CreateSystemFromTemplate Template=Mesh -> meshSystem",
+                "Schematic.GetComponent System=$meshSystem Name=SimulationMeshingModelCellTemplate -> meshCell",
+                "Schematic.CreateTransferConnection Source=$geometryCell TransferName=Geometry Target=$meshCell",
+                "Schematic.CreateTransferConnection Source=$meshCell TransferName=MeshingMesh Target=$modelCell",
+                "Schematic.UpdateComponent Component=$meshCell",
+            }));
+            Assert.True(failed == 1, output.ToString());
+            Assert.Contains("The Meshing editor does not have a valid license", output.ToString());
+        }
+
+        [Fact]
         public void TheSetupsAndTheSolutionsUpdateOfASystemWhoseEditorNeverOpenedAreRefusedAtTheLicenceCheck()
         {
             var output = new StringWriter();
