@@ -235,6 +235,27 @@ namespace Melmedex.Tests.P064
         }
 
         [Fact]
+        public void PreviewAssembledGeometryIsOfferedOnAModelAssembledFromAnExternalModelAndIsRefusedAtTheLicenceCheck()
+        {
+            var output = new StringWriter();
+            JournalRunner runner = SimulationHost.Start(output);
+            int failed = runner.Run(SimulationHost.System.Concat(new[]
+            {
+                "Schematic.GetComponent System=$sys Name=Model -> modelCell",
+                // Not offered on a model no external model is assembled into.
+                "gui \"Preview Assembled Geometry\" select=$model select=$modelCell",
+                "Schematic.CreateSystemFromTemplate Template=\"External Model\" -> externalModel",
+                "Schematic.GetComponent System=$externalModel Name=Setup -> externalModelCell",
+                "Schematic.CreateTransferConnection Source=$externalModelCell TransferName=ExternalModelOutputProvider Target=$modelCell",
+                // The preview starts the editor with the licence required.
+                "gui \"Preview Assembled Geometry\" select=$model select=$modelCell",
+            }));
+            Assert.True(failed == 2, output.ToString());
+            Assert.Contains("is not available for this selection", output.ToString());
+            Assert.Contains("failed to open the database: The Mechanical editor does not have a valid license", output.ToString());
+        }
+
+        [Fact]
         public void AUserDefinedAssessmentFileIsCopiedToTheDesignAssessmentSetupAndTheMenuIsNotOfferedOnAStructuralOne()
         {
             var output = new StringWriter();
