@@ -21,8 +21,26 @@ namespace Melmedex.Common.Interop.DSObjects
         /// <summary>The engineering data materials of the model.</summary>
         public List<object> Materials { get; } = new List<object>();
 
+        /// <summary>The layered section models imported from a composite pre-processor (DSExternalEnhancedModel).</summary>
+        public List<object> ImportedCompositeModels { get; } = new List<object>();
+
         /// <summary>The model's bounding box (xmin, ymin, zmin, xmax, ymax, zmax) in the model's length unit.</summary>
         public double[] BoundingBox { get; set; }
+    }
+
+    /// <summary>An imported layered section model: the files its upstream system handed on (one its composite
+    /// definitions, ACPCompositeDefinitions.h5), given as a 1-based string collection.</summary>
+    public class DSExternalEnhancedModel : IDSExternalEnhancedModelAuto, IDSExternalEnhancedModel
+    {
+        public List<string> OutputFiles { get; } = new List<string>();
+
+        public dynamic Suppressed { get; set; } = false;
+
+        public dynamic getOutputFiles<T0>(ref T0 a0)
+        {
+            a0 = (T0)(object)new Melmedex.Common.Interop.MelvirenCoreObjects.MelvirenBSTRColl(OutputFiles);
+            return null;
+        }
     }
 
     /// <summary>The environment of an analysis (its InternalObject): the analysis whose results its initial conditions

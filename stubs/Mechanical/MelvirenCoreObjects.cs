@@ -62,6 +62,21 @@ namespace Melmedex.Common.Interop.MelvirenCoreObjects
         string this[uint index] { get; }
     }
 
+    /// <summary>A string collection, indexed from 1.</summary>
+    public class MelvirenBSTRColl : IMelvirenBSTRColl
+    {
+        private readonly List<string> _items;
+
+        public MelvirenBSTRColl(IEnumerable<string> items)
+        {
+            _items = new List<string>(items);
+        }
+
+        public uint Count { get { return (uint)_items.Count; } }
+
+        public string this[uint index] { get { return _items[(int)index - 1]; } }
+    }
+
     public partial interface IMelvirenDoubleColl
     {
         uint Count { get; }

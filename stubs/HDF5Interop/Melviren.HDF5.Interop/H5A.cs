@@ -1,5 +1,5 @@
-// Plain stand-in of the host's HDF5 interop (see README): no HDF5 library is in this build, so files are
-// recognised by their signature and opening one fails with NotSupportedException.
+// Plain stand-in of the host's HDF5 interop (see README): files are opened and read through the native "hdf5.dll"
+// stand-in (over the system's HDF5 library); without that library opening one fails with NotSupportedException.
 using System;
 
 namespace Melviren.HDF5.Interop
@@ -13,11 +13,12 @@ namespace Melviren.HDF5.Interop
 
         public static H5AttributeId Open(H5GroupId groupId, string name)
         {
-            throw new NotSupportedException("No HDF5 library in this build.");
+            return new H5AttributeId(Native.Check(Native.H5Aopen(groupId.Id, name, 0), "H5Aopen"));
         }
 
         public static void Close(H5AttributeId attributeId)
         {
+            Native.H5Aclose(attributeId.Id);
         }
 
         public static partial class UTF8
