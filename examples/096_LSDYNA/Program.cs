@@ -281,13 +281,27 @@ internal static class Program
             SpringType = MechanicalTools.SpringTypeEnum.LongitudinalSpring, SpringBehavior = MechanicalTools.SpringBehaviorEnum.LinearSpring,
             SpringLongStiffness = 1000.0, SpringLongDamping = 5.0, SpringLength = 1.0, ReferenceRemotePointSelection = 21, MobileRemotePointSelection = 22,
         });
-        application.AddSolver(extension, "LSDYNA", springs).OnBeforeSolve();
+        var springsSolver = application.AddSolver(extension, "LSDYNA", springs);
+        springsSolver.OnBeforeSolve();
         Console.WriteLine("Spring and damper: {0}", string.Join(", ", File.ReadAllLines(Path.Combine(springFolder, "input.k"))
             .Where(l => l == "*MAT_SPRING_ELASTIC" || l == "*MAT_DAMPER_VISCOUS" || l == "*ELEMENT_DISCRETE")));
         var force = application.AddLoad(extension, "Rigid Body Force", springs);
         var component = (SimProperty)force.Properties.GetByName("Component");
         component.OnActivateProperty(true, 0, 0, 0, 0);
         Console.WriteLine("Rigid body force components: {0}", string.Join(", ", component.Options));
+        // The force on the body, its magnitude a table of times and forces (in N, the current unit of Force): written
+        // as the load's curve and *LOAD_RIGID_BODY.
+        force.Properties.GetByName("Geometry").Value = new Melmedex.ACT.Core.Utilities.SelectionInfo { Ids = new int[] { body.Id } };
+        var magnitudeTable = (SimPropertyTable)force.Properties.GetByName("Magnitude");
+        foreach (double[] row in new[] { new[] { 0.0, 0 }, new[] { 0.001, 250 } })
+        {
+            magnitudeTable.AddRow();
+            magnitudeTable.Properties.GetByName("Time").Value = row[0];
+            magnitudeTable.Properties.GetByName("Magnitude").Value = row[1];
+            magnitudeTable.SaveActiveRow();
+        }
+        springsSolver.OnBeforeSolve();
+        Console.WriteLine("Rigid body force written: {0}", File.ReadAllLines(Path.Combine(springFolder, "input.k")).Contains("*LOAD_RIGID_BODY"));
         // A dynamic relaxation is offered where the object's canadd allows: the solver licence is refused here.
         var relaxation = extension.SimulationDataManager.ObjectDefinitions.Single(d => d.Name == "DynamicRelaxation");
         var canAdd = new Melmedex.ACT.Core.Callbacks.CanAdd(application);

@@ -301,7 +301,10 @@ namespace Melmedex.ACT.Core.SimData
             get
             {
                 var quantity = _value as SimQuantity;
-                return quantity != null && quantity.Value != null ? quantity.Value.Unit : "";
+                if (quantity != null && quantity.Value != null)
+                    return quantity.Value.Unit;
+                // A number of a property with a quantity is in the current unit of that quantity.
+                return HasUnit && _application != null ? _application.GetExtensionApi(_extension).GetCurrentUnitFromQuantityName(QuantityName) : "";
             }
         }
 

@@ -40,12 +40,13 @@ namespace Melmedex.Core.Units
             Add("Specific Volume", "m^3 kg^-1", 1, 0); Add("Specific Energy", "J kg^-1", 1, 0);
             Add("Stiffness", "N m^-1", 1, 0); Add("Stiffness", "N mm^-1", 1e3, 0);
             Add("Translational Damping", "N s m^-1", 1, 0); Add("Translational Damping", "N s mm^-1", 1e3, 0);
+            Add("Force", "N", 1, 0); Add("Force", "kN", 1e3, 0); Add("Moment", "N m", 1, 0); Add("Moment", "N mm", 1e-3, 0);
             System("SI", "Temperature:K", "Length:m", "Mass:kg", "Time:s", "Density:kg m^-3", "Stress:Pa", "Pressure:Pa", "Velocity:m s^-1",
                 "Strain:m m^-1", "Thermal Expansion:K^-1", "Thermal Conductivity:W m^-1 C^-1", "Specific Heat:J kg^-1 C^-1", "Angle:radian", "Frequency:Hz",
-                "Specific Volume:m^3 kg^-1", "Specific Energy:J kg^-1", "Stiffness:N m^-1", "Translational Damping:N s m^-1");
+                "Specific Volume:m^3 kg^-1", "Specific Energy:J kg^-1", "Stiffness:N m^-1", "Translational Damping:N s m^-1", "Force:N", "Moment:N m");
             System("NMM", "Temperature:C", "Length:mm", "Mass:t", "Time:s", "Density:tonne mm^-3", "Stress:MPa", "Pressure:MPa",
                 "Velocity:mm s^-1", "Strain:m m^-1", "Thermal Expansion:C^-1", "Angle:radian", "Frequency:Hz", "Stiffness:N mm^-1",
-                "Translational Damping:N s mm^-1");
+                "Translational Damping:N s mm^-1", "Force:N", "Moment:N mm");
             // The named unit system of millimetres, tonnes and seconds that FE Modeler cells default to.
             _systems["NMM_STANDARD"] = new Dictionary<string, string>(_systems["NMM"]);
             // The metric (m, kg, s) solver unit system a project starts in.
