@@ -8,7 +8,7 @@ namespace Melviren.HDF5.Interop
     {
         public static bool Exists(H5GroupId groupId, string name)
         {
-            throw new NotSupportedException("No HDF5 library in this build.");
+            throw new NotSupportedException("The HDF5 interop stand-in does not hand this call on.");
         }
 
         public static H5AttributeId Open(H5GroupId groupId, string name)
@@ -25,7 +25,7 @@ namespace Melviren.HDF5.Interop
         {
             public static void Read(H5AttributeId attributeId, ref string[] values)
             {
-                throw new NotSupportedException("No HDF5 library in this build.");
+                throw new NotSupportedException("The HDF5 interop stand-in does not hand this call on.");
             }
         }
     }

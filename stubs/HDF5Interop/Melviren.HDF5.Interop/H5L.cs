@@ -1,5 +1,6 @@
-// Plain stand-in of the host's HDF5 interop (see README): no HDF5 library is in this build, so files are
-// recognised by their signature and opening one fails with NotSupportedException.
+// Plain stand-in of the host's HDF5 interop (see README): files are opened and read through the native "hdf5.dll"
+// stand-in (over the system's HDF5 library); without that library opening one fails with NotSupportedException.
+// These calls (links, tables) are not handed on: they refuse.
 using System;
 using System.Collections.Generic;
 
@@ -9,12 +10,12 @@ namespace Melviren.HDF5.Interop
     {
         public static bool DatasetExists(H5GroupId groupId, string name)
         {
-            throw new NotSupportedException("No HDF5 library in this build.");
+            throw new NotSupportedException("The HDF5 interop stand-in does not hand this call on.");
         }
 
         public static void GetLinkNamesByType(H5GroupId groupId, List<string> names, H5I.ObjectType type)
         {
-            throw new NotSupportedException("No HDF5 library in this build.");
+            throw new NotSupportedException("The HDF5 interop stand-in does not hand this call on.");
         }
     }
 }

@@ -45,7 +45,7 @@ namespace Melviren.HDF5.Interop
                 available = false;
             }
             if (!available)
-                throw new NotSupportedException("No HDF5 library in this build: cannot open " + what);
+                throw new NotSupportedException("No HDF5 library on this machine: cannot open " + what);
         }
 
         /// <summary>The handle, or an HDF5Exception naming the call that failed.</summary>
