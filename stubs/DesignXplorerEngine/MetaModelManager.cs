@@ -82,13 +82,13 @@ namespace Melmedex.Stubs.DesignXplorerEngine
 
         /// <summary>A new correlation's settings: Spearman on 100 samples, reusing those generated, stopping once the mean
         /// and standard deviation are accurate to 1% and 2% (checked every 10 samples), none generated yet; inputs filtered
-        /// by correlation and R2 contribution over a relevance of 0.5, 10 major inputs at most.</summary>
+        /// by correlation and R2 contribution over a relevance of 0.5, 10 major inputs at most; not converged.</summary>
         private static readonly Dictionary<string, object> CorrelationDefaults = new Dictionary<string, object>
         {
             { "ID_LINEAR_CORRELATION_TYPE", 1 }, { "ID_NUMBERSAMPLES", 100 }, { "ID_EXECUTE_ALL_SIMULATIONS", 1 },
             { "ID_MEAN_VALUE_ACCURACY", 0.01 }, { "ID_STANDARD_DEV_ACCURACY", 0.02 }, { "ID_CONVERGENCE_CHECK_FREQUENCY", 10 },
             { "ID_SAMPLESETSIZE", 0 }, { "ID_RESTARTMODE", 1 }, { "ID_RELEVANCE_THRESHOLD", 0.5 }, { "ID_CORRELATIONFILTERING", 1 },
-            { "ID_R2CONTRIBUTIONTIONFILTERING", 1 }, { "ID_MAXNUMMAJORINPUTS", 10 },
+            { "ID_R2CONTRIBUTIONTIONFILTERING", 1 }, { "ID_MAXNUMMAJORINPUTS", 10 }, { "ID_CONVERGED", 0 },
         };
 
         /// <summary>A new optimization's settings: screening (1000 samples; 100 initial, 10 by LHS, 200 screening samples,
@@ -184,14 +184,17 @@ namespace Melmedex.Stubs.DesignXplorerEngine
         public bool CanPlot(enumChartType Type) => throw Unused();
         public void CalculateDesignSets(object vntVal) => throw Unused();
         public object PreviewInit() => null;
-        /// <summary>A DOE's preview places its design points inside its enabled inputs' bounds (see Sampling); the points
-        /// it had are kept where they are the same.</summary>
+        /// <summary>A DOE's preview places its design points inside its enabled inputs' bounds (see Sampling); a
+        /// correlation's places its number of samples as a Latin hypercube (seed 0); the points it had are kept where they
+        /// are the same.</summary>
         public void Preview()
         {
-            if (Nature != enumMetaModelNature.enumDOE) throw Unused();
+            bool correlation = Nature == enumMetaModelNature.eNatureCorrelationMatrix;
+            if (Nature != enumMetaModelNature.enumDOE && !correlation) throw Unused();
             List<IParameterItf> inputs = Enumerable.Range(0, ParameterSet.Count).Select(i => ParameterSet[i])
                 .Where(p => p.Access == ParameterAccess.eInput && !p.Disabled && p.ValueContainer is IContinuousItf).ToList();
-            List<double[]> coded = Sampling.Points(get_Setting("ID_MethodName") as string, inputs.Count,
+            List<double[]> coded = correlation ? Sampling.Points("LHS", inputs.Count, Convert.ToInt32(get_Setting("ID_NUMBERSAMPLES")), 0)
+                : Sampling.Points(get_Setting("ID_MethodName") as string, inputs.Count,
                 Convert.ToInt32(get_Setting("ID_OSFD_NUM_SAMPLES") ?? 10), Convert.ToInt32(get_Setting("ID_DOE_SEED_VALUE") ?? 0));
             List<double[]> values = coded.Select(point => point.Select((x, i) =>
             {
@@ -215,16 +218,29 @@ namespace Melmedex.Stubs.DesignXplorerEngine
             SolveStatus = enumMMSolveStatus.eMMSOLVE_PREVIEWED;
         }
         public object RunInit() => null;
-        /// <summary>A DOE's run hands back its unsolved design points for the host to calculate, once; it is solved when
-        /// none is left, failed when some are still unsolved after their calculation.</summary>
+        /// <summary>A DOE's or correlation's run hands back its unsolved design points for the host to calculate, once; it
+        /// is solved when none is left, failed when some are still unsolved after their calculation. A correlation then
+        /// gives its sample set's size and whether it converged (see Statistics.Converged).</summary>
         public IListCpp Run()
         {
-            if (Nature != enumMetaModelNature.enumDOE) throw Unused();
+            bool correlation = Nature == enumMetaModelNature.eNatureCorrelationMatrix;
+            if (Nature != enumMetaModelNature.enumDOE && !correlation) throw Unused();
             VariantColl unsolved = new VariantColl();
-            List<DesignSet> open = ((DesignSetMgr)_context.DesignSetManager).Of(this, 0xFF).Where(s => !s.IsSolved).ToList();
+            List<DesignSet> all = ((DesignSetMgr)_context.DesignSetManager).Of(this, 0xFF).ToList();
+            List<DesignSet> open = all.Where(s => !s.IsSolved).ToList();
             foreach (DesignSet set in open.Where(s => _submitted.Add(s.ID))) unsolved.Add(set);
             SolveStatus = unsolved.Count > 0 ? enumMMSolveStatus.mmssPrecalculationRequested
                 : open.Count > 0 ? enumMMSolveStatus.eMMSOLVE_ERROR : enumMMSolveStatus.eMMSOLVE_OK;
+            if (correlation && unsolved.Count == 0)
+            {
+                List<DesignSet> solved = all.Where(s => s.IsSolved && !s.Failed).ToList();
+                _settings["ID_SAMPLESETSIZE"] = solved.Count;
+                List<IParameterItf> outputs = Enumerable.Range(0, ParameterSet.Count).Select(i => ParameterSet[i]).Where(p => p.Access == ParameterAccess.eOutput).ToList();
+                bool converged = Statistics.Converged(outputs.Select(o => solved.Select(s => Convert.ToDouble(s.GetParameterValue(o.ID))).ToList()).ToList(),
+                    Convert.ToInt32(_settings["ID_CONVERGENCE_CHECK_FREQUENCY"]), Convert.ToDouble(_settings["ID_MEAN_VALUE_ACCURACY"]),
+                    Convert.ToDouble(_settings["ID_STANDARD_DEV_ACCURACY"]));
+                _settings["ID_CONVERGED"] = converged ? 1 : 0;
+            }
             return unsolved;
         }
         private readonly HashSet<string> _submitted = new HashSet<string>();

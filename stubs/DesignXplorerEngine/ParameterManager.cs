@@ -187,7 +187,8 @@ namespace Melmedex.Stubs.DesignXplorerEngine
         public bool UseLevels { get => _value is Continuous c && c.UseLevels; set => ((Continuous)_value).UseLevels = value; }
         public bool IsDuplicate => false;
         public string DuplicateID => throw Unused();
-        public void DetachDistribution() => throw Unused();
+        /// <summary>The input is certain again: it has no distribution.</summary>
+        public void DetachDistribution() => _distribution = null;
         public void ChangeNature(ParameterNature newNature)
         {
             Nature = newNature;

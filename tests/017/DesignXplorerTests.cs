@@ -154,6 +154,66 @@ namespace Melmedex.Tests.P017
         }
 
         [Fact]
+        public void ACorrelationsUpdateCalculatesItsSamplesThroughTheHostsDesignPointsAndGivesItsSampleSetSize()
+        {
+            var defaults = new Dictionary<string, object>(GetPreferenceValueQuery.TypedDefaults);
+            string input = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".inp");
+            File.WriteAllText(input, "LENGTH = 10\nWIDTH = 2\nAREA = LENGTH*WIDTH\n");
+            try
+            {
+                StringWriter output = new StringWriter();
+                var runner = HostRun.Start(output);
+                int failed = runner.Run(new[]
+                {
+                    "Parameters.GenerateDXPreferenceFile ExportDirectory=\"" + Path.GetTempPath() + "\"",
+                    "MAPDL.CreateSetupContainer Name=Beam -> setup",
+                    "MAPDL.AddInputFile SetupContainer=$setup FilePath=\"" + input + "\" -> input",
+                    "MAPDL.PublishMapdlParameter Entity=$input Name=LENGTH",
+                    "MAPDL.PublishMapdlParameter Entity=$input Name=WIDTH",
+                    "MAPDL.PublishMapdlParameter Entity=$input Name=AREA IsDirectOutput=true",
+                    "Schematic.CreateSystemFromTemplate Template=\"Correlation Matrix\" -> corr",
+                    "Schematic.GetComponent System=$corr Name=\"Parameters Correlation\" -> cc",
+                });
+                var project = runner.Session.Project;
+                Melmedex.ParameterManager.Data.ParameterEntity.Parameters(project).GetDataObjectsByType<Melmedex.ParameterManager.Data.ParameterEntity>()
+                    .Single(p => p.Description == "AREA").Expression = "LENGTH*WIDTH";
+                failed += runner.Run(new[] { "Schematic.UpdateComponent Component=$cc" });
+
+                // The update previews the correlation's samples (its number of samples, a Latin hypercube inside the inputs'
+                // ranges), each calculated through a design point of the host; the model's properties, its convergence
+                // among them, are read from the engine's settings, and the size of the sample set is given back.
+                Assert.True(failed == 0, output.ToString());
+                DataReference modelReference = project.GetDataReferencesByType(TemplateCells.Of(project, "DXCorrelationCellTemplate").Single(), "CorrelationModel").Single();
+                IDXMetaModel model = project.Bind<ModelDataObject>(modelReference).AdaptedObject;
+                List<IParameterItf> parameters = Enumerable.Range(0, model.ParameterSet.Count).Select(i => model.ParameterSet[i]).ToList();
+                List<IParameterItf> inputs = parameters.Where(p => p.Access == ParameterAccess.eInput).ToList();
+                IParameterItf area = parameters.Single(p => p.Access == ParameterAccess.eOutput);
+                IListCpp points = (IListCpp)((IDXContext)model.Context).DesignSetManager.get_DesignSets(model, null, 0xFF);
+                Assert.Equal(100, points.Count);
+                for (int i = 0; i < points.Count; i++)
+                {
+                    IDesignSet point = (IDesignSet)points[i];
+                    Assert.True(point.IsSolved);
+                    foreach (IParameterItf parameter in inputs)
+                    {
+                        IContinuousItf range = (IContinuousItf)parameter.ValueContainer;
+                        Assert.InRange((double)point.GetParameterValue(parameter.ID), range.LowerBound, range.UpperBound);
+                    }
+                    Assert.Equal((double)point.GetParameterValue(inputs[0].ID) * (double)point.GetParameterValue(inputs[1].ID), (double)point.GetParameterValue(area.ID), 9);
+                }
+                Assert.Equal(100, project.GetProperty(modelReference, "SampleSetSize"));
+            }
+            finally
+            {
+                File.Delete(input);
+                typeof(Addin).GetMethod("ClearManagers", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, null);
+                UnmanagedParameterHelper.Clear();
+                GetPreferenceValueQuery.TypedDefaults.Clear();
+                foreach (var d in defaults) GetPreferenceValueQuery.TypedDefaults[d.Key] = d.Value;
+            }
+        }
+
+        [Fact]
         public void ASixSigmaAnalysisSystemGivesItsInputsANormalDistributionOnTheirRanges()
         {
             var defaults = new Dictionary<string, object>(GetPreferenceValueQuery.TypedDefaults);
@@ -189,6 +249,12 @@ namespace Melmedex.Tests.P017
                     Assert.Equal((range.LowerBound + range.UpperBound) / 2, (double)project.GetProperty(inputRef, "Mean"), 9);
                     Assert.Equal((range.UpperBound - range.LowerBound) / 6, (double)project.GetProperty(inputRef, "StandardDeviation"), 9);
                 }
+
+                // An input made a design variable again is certain: the engine's parameter loses its distribution.
+                project.SetProperty(inputRefs[0], "Type", Melmedex.DesignXplorer.API.Common.enumSimulationType.DesignVariable);
+                Assert.Null(project.Bind<InputParameterDataObject>(inputRefs[0]).AdaptedObject.Distribution);
+                Assert.Equal(Melmedex.DesignXplorer.API.Common.enumSimulationType.DesignVariable, project.GetProperty(inputRefs[0], "Type"));
+                Assert.NotNull(project.Bind<InputParameterDataObject>(inputRefs[1]).AdaptedObject.Distribution);
             }
             finally
             {
