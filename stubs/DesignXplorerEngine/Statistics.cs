@@ -1,5 +1,5 @@
-// Stand-in of the native engine's sample statistics (see Engine.cs): a sample's mean and standard deviation, whether a
-// correlation's samples have converged, and the linear correlation of two samples (Pearson, or Spearman on the ranks).
+// Stand-in of the native engine's sample statistics (see Engine.cs): a sample's mean and standard deviation, and whether a
+// correlation's samples have converged.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -31,39 +31,6 @@ namespace Melmedex.Stubs.DesignXplorerEngine
                 if (Math.Abs(deviation - StandardDeviation(before)) > deviationAccuracy * deviation) return false;
             }
             return true;
-        }
-
-        /// <summary>The linear correlation of two samples of the same size: Pearson's of the values, or Spearman's (type 1)
-        /// of their ranks (ties take their mean rank); NaN where one sample does not vary.</summary>
-        internal static double Correlation(IList<double> x, IList<double> y, int type)
-        {
-            if (type == 1)
-            {
-                x = Ranks(x);
-                y = Ranks(y);
-            }
-            double mx = Mean(x), my = Mean(y), sxy = 0, sxx = 0, syy = 0;
-            for (int i = 0; i < x.Count; i++)
-            {
-                sxy += (x[i] - mx) * (y[i] - my);
-                sxx += (x[i] - mx) * (x[i] - mx);
-                syy += (y[i] - my) * (y[i] - my);
-            }
-            return sxx == 0 || syy == 0 ? double.NaN : sxy / Math.Sqrt(sxx * syy);
-        }
-
-        private static IList<double> Ranks(IList<double> x)
-        {
-            int[] order = Enumerable.Range(0, x.Count).OrderBy(i => x[i]).ToArray();
-            double[] ranks = new double[x.Count];
-            for (int a = 0; a < order.Length;)
-            {
-                int b = a;
-                while (b + 1 < order.Length && x[order[b + 1]] == x[order[a]]) b++;
-                for (int k = a; k <= b; k++) ranks[order[k]] = (a + b) / 2.0 + 1;
-                a = b + 1;
-            }
-            return ranks;
         }
     }
 }
