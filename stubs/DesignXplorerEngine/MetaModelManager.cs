@@ -24,10 +24,13 @@ namespace Melmedex.Stubs.DesignXplorerEngine
         public bool UnitTestMode { get; set; }
         public IDXMetaModel get_MetaModel(object Index0BasedOrID) => _models[Index0BasedOrID];
         public void Clear() => _models.Clear();
+        /// <summary>A new model of the nature; the context's active model (the one its cell's sources give) is its parent.</summary>
         public IDXMetaModel Add(enumMetaModelNature enature, object pDXContext)
         {
             MetaModel model = new MetaModel(enature + "_" + (++_next), enature, (IDXContext)pDXContext);
             _models.Add(model);
+            IDXMetaModel parent = ((IDXContext)pDXContext).ActiveMetaModel;
+            if (parent != null) parent.Child = model;
             return model;
         }
         public bool CanRun(IDXMetaModel pMetaModel) => pMetaModel.CanRun();
@@ -68,7 +71,36 @@ namespace Melmedex.Stubs.DesignXplorerEngine
                 foreach (var d in CorrelationDefaults) _settings[d.Key] = d.Value;
             if (nature == enumMetaModelNature.eNatureOptimization)
                 foreach (var d in OptimizationDefaults) _settings[d.Key] = d.Value;
+            // An optimization's goals, none yet.
+            if (nature == enumMetaModelNature.eNatureOptimization) _settings["ID_GoalSet"] = new DXSettings();
+            if (nature == enumMetaModelNature.eNatureFitting)
+                foreach (var d in FittingDefaults) _settings[d.Key] = d.Value;
+            // A new Six Sigma analysis: Latin hypercube sampling of 10000 samples (017's default).
+            if (nature == enumMetaModelNature.eNatureSampleGenSixSigma)
+            {
+                _settings["ID_SampleGenType"] = 0;
+                _settings["ID_NumberSamples"] = 10000;
+            }
         }
+
+        /// <summary>A new response surface's settings (017's own defaults where its properties have them): genetic
+        /// aggregation (variable kernel, 3 cells, seed 0, 12 generations, final display, no screening), manual refinement
+        /// (5 points for kriging, 200 for genetic aggregation, -1 an iteration, 5% predicted error, crowding distance 2%),
+        /// sparse grid at 5% to depth 4 with 1000 points, no verification points (1 if asked), no min-max search; nothing
+        /// refined or converged yet, no point of a DOE with a fixed input, the log file not edited.</summary>
+        private static readonly Dictionary<string, object> FittingDefaults = new Dictionary<string, object>
+        {
+            { "ID_MetaModelType", 5 }, { "ID_KernelVariationType", 0 }, { "ID_NumberOfCells", 3 }, { "ID_GRS_ScreeningMode", false },
+            { "ID_GRS_Seed", 0 }, { "ID_GRS_MaxNumGenerations", 12 }, { "ID_GRS_LevelOfDisplay", 1 }, { "ID_RefinementType", 3 },
+            { "ID_MaxNumRefinementPointsKriging", 5 }, { "ID_GAMaxNumRefinementPoints", 200 }, { "ID_MaxPredRelativeError", 5.0 },
+            { "ID_CurrentPredictedRelativeError", 0.0 }, { "ID_NumRefinementPoints", 0 }, { "ID_MaximumRelativeError", 5.0 },
+            { "ID_MaximumDepth", 4 }, { "ID_MaxNumRefinementPointsSparseGrid", 1000 }, { "ID_CurrentRelativeError", 0.0 },
+            { "ID_ErrorMinimizationCriteria", 0 }, { "ID_OutputVarCombinations", 0 }, { "ID_CrowdingDistSeparationPercentage", 2.0 },
+            { "ID_GACrowdingDistSeparationPercentage", 2.0 }, { "ID_RunVerificationDPs", 0 }, { "ID_NumberVerificationDPs", 1 },
+            { "ID_GARefinementStatusType", 0 }, { "ID_GARefinementOutType", 0 }, { "ID_GRS_MaxNumberRefinementPointsPerIteration", -1 },
+            { "ID_Converged", 0 }, { "ID_MinMaxSearchEnabled", false }, { "ID_MinMaxSearchUpToDate", false },
+            { "ID_HAS_DOE_WITH_FIXED_INPUT_PARAMETER", false }, { "ID_MinVPsPerSurface", 0 }, { "ID_LogFileEdited", false },
+        };
 
         /// <summary>A new DOE's settings: an automatic central composite design (standard template), no design point yet,
         /// no inconsistent distribution attributes (the inputs' distributions are not in the stand-in);
@@ -141,8 +173,33 @@ namespace Melmedex.Stubs.DesignXplorerEngine
                 var sets = ((DesignSetMgr)_context.DesignSetManager).Of(this, 0xFF);
                 return bsSetting == "ID_DPS_EDITED" ? sets.Any(s => s.Edited) : sets.Any(s => !s.IsSolved && s.OutputValuesEditable);
             }
+            // The model's design points, as a list.
+            if (bsSetting == "ID_DesignPoints") return _context.DesignSetManager.get_DesignSets(this, null, 0xFF);
+            // A response surface needs as many points as its polynomial has terms (see Polynomial).
+            if (bsSetting == "ID_MinDPsPerSurface") return Polynomial.Terms(Inputs().Count);
             _settings.TryGetValue(bsSetting, out object value);
             return value;
+        }
+
+        /// <summary>The enabled continuous inputs, in the parameter set's order.</summary>
+        private List<IParameterItf> Inputs() => Enumerable.Range(0, ParameterSet.Count).Select(i => ParameterSet[i])
+            .Where(p => p.Access == ParameterAccess.eInput && !p.Disabled && p.ValueContainer is IContinuousItf).ToList();
+
+        /// <summary>A response surface's polynomial of each output, by the output's ID.</summary>
+        private readonly Dictionary<string, Polynomial> _fits = new Dictionary<string, Polynomial>();
+
+        /// <summary>A response surface's fit: a polynomial per output on the parent's solved design points.</summary>
+        private void Fit()
+        {
+            List<IParameterItf> inputs = Inputs();
+            List<DesignSet> points = ((DesignSetMgr)_context.DesignSetManager).Of(Parent, 0xFF).Where(s => s.IsSolved && !s.Failed).ToList();
+            double[] lower = inputs.Select(p => ((IContinuousItf)p.ValueContainer).LowerBound).ToArray();
+            double[] upper = inputs.Select(p => ((IContinuousItf)p.ValueContainer).UpperBound).ToArray();
+            List<double[]> x = points.Select(s => inputs.Select(p => Convert.ToDouble(s.GetParameterValue(p.ID))).ToArray()).ToList();
+            _fits.Clear();
+            foreach (IParameterItf output in Enumerable.Range(0, ParameterSet.Count).Select(i => ParameterSet[i]).Where(p => p.Access == ParameterAccess.eOutput))
+                _fits[output.ID] = new Polynomial(lower, upper, x, points.Select(s => Convert.ToDouble(s.GetParameterValue(output.ID))).ToList());
+            SolveStatus = enumMMSolveStatus.eMMSOLVE_OK;
         }
         public void put_Setting(string bsSetting, object pvntVal) => _settings[bsSetting] = pvntVal;
         public void get_Curve_Setting(int curveID, out IListCpp pStep, out IListCpp pVal) => throw Unused();
@@ -151,9 +208,35 @@ namespace Melmedex.Stubs.DesignXplorerEngine
         public void Init(object pDXContext) => throw Unused();
         /// <summary>The outputs' extrema over the model's solved design points, as a matrix of two rows per output (the
         /// point of its least value, then of its greatest) and a column per parameter, the inputs then the outputs, each in
-        /// the set's order: an output's own column holds its minimum and maximum. No matrix while no point is solved.</summary>
+        /// the set's order: an output's own column holds its minimum and maximum. No matrix while no point is solved.
+        /// A design points table (evaluation DOE, a table) takes the model's design points and its parent's, a verification
+        /// points table (ResidualVectorsOnVPs) the model's own hard ones (a response surface's: none are generated); a response
+        /// points table (evaluation Verification) takes the model's response points (its soft design points), their outputs the
+        /// response surface's at their inputs (none before its fit).</summary>
         public void Evaluate(IEvaluationObject pInVal)
         {
+            bool verification = pInVal.EvaluationType == enumEvaluatorAddlFlag.ResidualVectorsOnVPs;
+            if ((pInVal.EvaluationType == enumEvaluatorAddlFlag.DOE || verification) && pInVal.ReturnType == enumEvaluatorReturnType.Table)
+            {
+                DesignSetMgr manager = (DesignSetMgr)_context.DesignSetManager;
+                VariantColl sets = new VariantColl();
+                foreach (DesignSet s in (Parent == null || verification ? new DesignSet[0] : manager.Of(Parent, 0xFF)).Concat(manager.Of(this, verification ? (uint)enumDesignGroupType.eDGTHard : 0xFF))) sets.Add(s);
+                pInVal.DataTable.Init(sets, 0, ParameterSet);
+                return;
+            }
+            if (pInVal.EvaluationType == enumEvaluatorAddlFlag.Verification && pInVal.ReturnType == enumEvaluatorReturnType.Table)
+            {
+                List<IParameterItf> inputs = Inputs();
+                VariantColl points = new VariantColl();
+                foreach (DesignSet point in ((DesignSetMgr)_context.DesignSetManager).Of(this, (uint)enumDesignGroupType.eDGTSoft))
+                {
+                    double[] x = inputs.Select(p => Convert.ToDouble(point.GetParameterValue(p.ID))).ToArray();
+                    foreach (var fit in _fits) point.SetParameterValue(fit.Key, fit.Value.Evaluate(x));
+                    points.Add(point);
+                }
+                pInVal.DataTable.Init(points, 0, ParameterSet);
+                return;
+            }
             if (pInVal.EvaluationType != enumEvaluatorAddlFlag.Extrema || pInVal.ReturnType != enumEvaluatorReturnType.Matrix) throw Unused();
             IParameterSetItf set = pInVal.ParameterSet ?? ParameterSet;
             List<IParameterItf> all = Enumerable.Range(0, set.Count).Select(i => set[i]).ToList();
@@ -181,7 +264,8 @@ namespace Melmedex.Stubs.DesignXplorerEngine
         public void OnParameterSetChange(object pUnk) { }
         public void Save(object pUnk) => throw Unused();
         public void Resume(object pUnk) => throw Unused();
-        public bool CanPlot(enumChartType Type) => throw Unused();
+        /// <summary>No convergence curves: the stand-in refines nothing and keeps no convergence history.</summary>
+        public bool CanPlot(enumChartType Type) => Type == enumChartType.ConvergenceCurves ? false : throw Unused();
         public void CalculateDesignSets(object vntVal) => throw Unused();
         public object PreviewInit() => null;
         /// <summary>A DOE's preview places its design points inside its enabled inputs' bounds (see Sampling); a
@@ -189,6 +273,8 @@ namespace Melmedex.Stubs.DesignXplorerEngine
         /// are the same.</summary>
         public void Preview()
         {
+            // A response surface has no points of its own to place (no refinement in the stand-in).
+            if (Nature == enumMetaModelNature.eNatureFitting) return;
             bool correlation = Nature == enumMetaModelNature.eNatureCorrelationMatrix;
             if (Nature != enumMetaModelNature.enumDOE && !correlation) throw Unused();
             List<IParameterItf> inputs = Enumerable.Range(0, ParameterSet.Count).Select(i => ParameterSet[i])
@@ -218,11 +304,16 @@ namespace Melmedex.Stubs.DesignXplorerEngine
             SolveStatus = enumMMSolveStatus.eMMSOLVE_PREVIEWED;
         }
         public object RunInit() => null;
-        /// <summary>A DOE's or correlation's run hands back its unsolved design points for the host to calculate, once; it
+        /// <summary>A response surface's run fits it (see Fit). A DOE's or correlation's run hands back its unsolved design points for the host to calculate, once; it
         /// is solved when none is left, failed when some are still unsolved after their calculation. A correlation then
         /// gives its sample set's size and whether it converged (see Statistics.Converged).</summary>
         public IListCpp Run()
         {
+            if (Nature == enumMetaModelNature.eNatureFitting)
+            {
+                Fit();
+                return new VariantColl();
+            }
             bool correlation = Nature == enumMetaModelNature.eNatureCorrelationMatrix;
             if (Nature != enumMetaModelNature.enumDOE && !correlation) throw Unused();
             VariantColl unsolved = new VariantColl();

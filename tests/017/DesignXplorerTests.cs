@@ -154,6 +154,62 @@ namespace Melmedex.Tests.P017
         }
 
         [Fact]
+        public void AResponseSurfaceIsTheChildOfItsDesignOfExperimentsAndIsFittedOnItsPoints()
+        {
+            var defaults = new Dictionary<string, object>(GetPreferenceValueQuery.TypedDefaults);
+            string input = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".inp");
+            File.WriteAllText(input, "LENGTH = 10\nWIDTH = 2\nAREA = LENGTH*WIDTH\n");
+            try
+            {
+                StringWriter output = new StringWriter();
+                var runner = HostRun.Start(output);
+                int failed = runner.Run(new[]
+                {
+                    "Parameters.GenerateDXPreferenceFile ExportDirectory=\"" + Path.GetTempPath() + "\"",
+                    "MAPDL.CreateSetupContainer Name=Beam -> setup",
+                    "MAPDL.AddInputFile SetupContainer=$setup FilePath=\"" + input + "\" -> input",
+                    "MAPDL.PublishMapdlParameter Entity=$input Name=LENGTH",
+                    "MAPDL.PublishMapdlParameter Entity=$input Name=WIDTH",
+                    "MAPDL.PublishMapdlParameter Entity=$input Name=AREA IsDirectOutput=true",
+                    "Schematic.CreateSystemFromTemplate Template=\"Response Surface\" -> rs",
+                });
+                var project = runner.Session.Project;
+                Melmedex.ParameterManager.Data.ParameterEntity.Parameters(project).GetDataObjectsByType<Melmedex.ParameterManager.Data.ParameterEntity>()
+                    .Single(p => p.Description == "AREA").Expression = "LENGTH*WIDTH";
+                failed += runner.Run(new[]
+                {
+                    "Schematic.GetComponent System=$rs Name=\"Design of Experiments\" -> doe",
+                    "Schematic.UpdateComponent Component=$doe",
+                    "Schematic.GetComponent System=$rs Name=\"Response Surface\" -> rsc",
+                    "Schematic.UpdateComponent Component=$rsc",
+                    "Schematic.GetContainer System=$rs ComponentName=\"Response Surface\" -> rscc",
+                    "Parameters.GetModel Container=$rscc -> rsm",
+                    "Parameters.CreateResponsePoint Model=$rsm -> rp",
+                });
+
+                // The response surface is the DOE model's child (the cell's sources, connected as the system is made); the
+                // DOE's update calculates its points, the response surface's update fits a polynomial per output on them
+                // (the fit's result is not reached: the cell holds no input parameter, so a response point has no inputs),
+                // and a response point is made, one of the response surface's own design points.
+                Assert.True(failed == 0, output.ToString());
+                DataReference modelReference = project.GetDataReferencesByType(TemplateCells.Of(project, "DXResponseSurfaceCellTemplate").Single(), "ResponseSurfaceModel").Single();
+                IDXMetaModel model = project.Bind<ModelDataObject>(modelReference).AdaptedObject;
+                Assert.Equal(enumMetaModelNature.eNatureDOE, model.Parent.Nature);
+                Assert.Equal(enumMMSolveStatus.eMMSOLVE_OK, model.SolveStatus);
+                IListCpp responsePoints = (IListCpp)((IDXContext)model.Context).DesignSetManager.get_DesignSets(model, null, (uint)enumDesignGroupType.eDGTSoft);
+                Assert.Equal(1, responsePoints.Count);
+            }
+            finally
+            {
+                File.Delete(input);
+                typeof(Addin).GetMethod("ClearManagers", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, null);
+                UnmanagedParameterHelper.Clear();
+                GetPreferenceValueQuery.TypedDefaults.Clear();
+                foreach (var d in defaults) GetPreferenceValueQuery.TypedDefaults[d.Key] = d.Value;
+            }
+        }
+
+        [Fact]
         public void ACorrelationsUpdateCalculatesItsSamplesThroughTheHostsDesignPointsAndGivesItsSampleSetSize()
         {
             var defaults = new Dictionary<string, object>(GetPreferenceValueQuery.TypedDefaults);

@@ -7,10 +7,10 @@ namespace Melmedex.Core.Addins
     {
         public string DisplayName { get; private set; }
         public Type ResetCommand { get; private set; }
-        public string[] RequiredInputTypeNames { get; private set; }
 
         public ComponentTemplateRecord SetDisplayName(string value) { DisplayName = value; return this; }
         public ComponentTemplateRecord SetResetCommand(Type value) { ResetCommand = value; return this; }
-        public ComponentTemplateRecord SetRequiredInputTypes(params string[] value) { RequiredInputTypeNames = value; return this; }
+        /// <summary>One input set: each of the types once (the host connects a new system's cells by them).</summary>
+        public ComponentTemplateRecord SetRequiredInputTypes(params string[] value) { return SetRequiredInputTypes(new[] { value }); }
     }
 }
