@@ -347,6 +347,22 @@ namespace Melmedex.Tests.P088
         }
 
         [Fact]
+        public void AWorkflowsCellsAndTheirDataComeBackWithTheOpenedProject()
+        {
+            string folder = OpenProjectWithExtensions(PipelineSystem.Concat(new[] { "Schematic.UpdateComponent Component=$producerCell" }).ToArray());
+            string project = Path.Combine(folder, "p.wbpj");
+            // The opened project's containers are read from its file: the producer's numbers are there, and the consumer
+            // takes them through its connection and sums them.
+            int failed = runner.Run(new[] { "Project.Save FilePath=" + project + " Overwrite=true", "Project.Open FilePath=" + project,
+                "ACT.GetTransferDataValue TransferData=$transfer Key=Numbers", "Schematic.UpdateComponent Component=$consumerCell",
+                "Schematic.GetContainer System=$sys ComponentName=ConsumerTemplate -> consumer",
+                "ACT.GetTransferData Container=$consumer -> sum", "ACT.GetTransferDataValue TransferData=$sum Key=Sum" });
+            Assert.True(failed == 0, output.ToString());
+            Assert.Contains("Value = 1,2,3", output.ToString());
+            Assert.Contains("Value = 6", output.ToString());
+        }
+
+        [Fact]
         public void AWorkflowSystemIsMadeAndItsUpdateRunsTheTaskCallback()
         {
             // The cell's update runs the extension's produce() in this process; it hands its numbers on as transfer data.

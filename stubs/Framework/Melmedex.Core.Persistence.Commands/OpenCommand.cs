@@ -7,8 +7,8 @@ using Melmedex.Core.ProgressMonitoring;
 namespace Melmedex.Core.Persistence.Commands
 {
     /// <summary>
-    /// Opens a project file (.wbpj) in place of the current project. The host's project content
-    /// is not rebuilt: the session's project is emptied and takes the file as its own; the add-ins load what they saved in it.
+    /// Opens a project file (.wbpj) in place of the current project: the session's project is emptied and takes the
+    /// file as its own; the add-ins load what they saved in it, and the project's containers are made again from it.
     /// </summary>
     [Command("Open", Namespace = "Project")]
     public partial class OpenCommand : ICommand
@@ -27,6 +27,7 @@ namespace Melmedex.Core.Persistence.Commands
                 context.Project.FileManager.ProjectFilePath = FilePath;
                 Publish(context, "ProjectOpenRequested");
                 LoadAddins(context, addins);
+                ProjectContents.Load(context, FilePath);
             }
             context.Project.FileManager.Opened(context, FilePath);
         }

@@ -10,7 +10,7 @@ using Melmedex.Core.Persistence.Migration;
 
 namespace Melmedex.Core.Persistence.Commands
 {
-    /// <summary>Saves the project: here, a list of its containers and their data objects, and what each add-in saves, as XML in project.txt in the project directory (or FilePath).</summary>
+    /// <summary>Saves the project: here, a list of its containers and their data objects, what each add-in saves, and the containers with their objects' data (ProjectContents), as XML in project.txt in the project directory (or FilePath).</summary>
     [Command("Save", Namespace = "Project")]
     public partial class SaveCommand : ICommand
     {
@@ -34,6 +34,7 @@ namespace Melmedex.Core.Persistence.Commands
                 listed.WriteString("type", context.Project.GetContainerType(container));
                 listed.WriteStringCollection("Data", context.Project.GetAllDataReferences(container).Select(data => data.ToString()));
             }
+            ProjectContents.Write(context.Project, document.DocumentElement);
             document.Save(path);
             // A project file has its project's files folder beside it (<name>_files).
             if (FilePath != null) Directory.CreateDirectory(FileManagement.FileManager.GetProjectFilesDirectory(path));

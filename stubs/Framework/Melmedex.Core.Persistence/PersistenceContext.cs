@@ -10,12 +10,11 @@ namespace Melmedex.Core.Persistence
 
         public Project Project { get; private set; }
 
-        /// <summary>Gives a loaded container a new reference; container ids are not saved.</summary>
+        /// <summary>Gives a loaded container the key (reason) its add-in opens it with; it keeps its reference (the
+        /// add-ins go on using the one they were handed, and the schematic's cells name it).</summary>
         public DataContainerReference ReKeyContainer(DataContainerReference reference, string reason)
         {
-            IDataContainer container = Project.GetContainerObject(reference, reason);
-            Project.RemoveContainer(reference);
-            return Project.AddContainer(container, reference.BaseName, reason);
+            return reference;
         }
     }
 }

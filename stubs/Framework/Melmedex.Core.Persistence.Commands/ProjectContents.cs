@@ -1,0 +1,318 @@
+// Stand-in of the host framework (see README): plain working replacement, written from its callers.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+using System.Reflection;
+using System.Runtime.CompilerServices;
+using System.Runtime.Serialization;
+using System.Xml;
+using Melmedex.Core.Addins;
+using Melmedex.Core.Commands;
+using Melmedex.Core.DataModel.DataObjects;
+using Melmedex.Core.DataModel.ProjectSystem;
+using Melmedex.Core.DataSpecs;
+using Melmedex.Core.Framework;
+
+namespace Melmedex.Core.Persistence.Commands
+{
+    /// <summary>
+    /// The project's containers and their data objects in the project file (its element "Contents"). Each object is
+    /// written with its data (Members), as a graph: an object met again is a reference to where it was first written; a
+    /// container is written as its name, the project as itself; delegates (event handlers), the session, add-ins,
+    /// remoting objects and objects of the runtime's and scripting engine's own assemblies that are not serializable are
+    /// not written. Opening the file makes each container again through the add-in that owns its type
+    /// (the add-in class named before ':'), under its saved reference, and its objects with their fields.
+    /// </summary>
+    internal sealed class ProjectContents
+    {
+        private readonly Project project;
+        private readonly Dictionary<object, int> ids = new Dictionary<object, int>(new SameObject());
+        private readonly Dictionary<int, object> objects = new Dictionary<int, object>();
+
+        private ProjectContents(Project project) { this.project = project; }
+
+        internal static void Write(Project project, XmlElement root)
+        {
+            var contents = new ProjectContents(project);
+            XmlElement element = Append(root, "Contents");
+            var written = new List<KeyValuePair<XmlElement, DataObject>>();
+            // Every object has its number before any is written: a field naming an object of any container refers to it.
+            foreach (DataContainerReference reference in project.GetContainers())
+            {
+                IDataContainer container = project.GetContainerObject(reference, (string)null);
+                XmlElement listed = Append(element, "Container");
+                listed.SetAttribute("name", reference.Name);
+                if (reference.BaseName != null) listed.SetAttribute("base", reference.BaseName);
+                listed.SetAttribute("type", container.Type);
+                string staticId = project.StaticIdOf(reference);
+                if (staticId != null) listed.SetAttribute("static", staticId);
+                DataObjectContainer held = container as DataObjectContainer;
+                if (held == null) continue;
+                foreach (DataObject data in held.GetAllDataObjects())
+                {
+                    XmlElement item = Append(listed, "Object");
+                    item.SetAttribute("type", data.GetType().AssemblyQualifiedName);
+                    item.SetAttribute("id", contents.Number(data).ToString(CultureInfo.InvariantCulture));
+                    written.Add(new KeyValuePair<XmlElement, DataObject>(item, data));
+                }
+            }
+            foreach (var item in written) contents.WriteFields(item.Key, item.Value);
+        }
+
+        /// <summary>Opens the project file's containers: each owner add-in's OnContainerLoad is run for its containers, then an
+        /// add-in whose saved version is older than its own migrates the project's data.</summary>
+        internal static void Load(IFullContext context, string projectFile)
+        {
+            var document = new XmlDocument();
+            document.Load(projectFile);
+            var persistence = new PersistenceContext(context.Project) { CommandContext = context };
+            foreach (var restored in Read(context.Project, document.DocumentElement).Where(r => r.Value != null))
+                restored.Value.OnContainerLoad(context.Project.GetContainerObject(restored.Key, (string)null), restored.Key, persistence);
+            foreach (PersistableAddinBase addin in Session.Current.Addins.OfType<PersistableAddinBase>().Where(a => a.PersistedVersion != null && a.PersistedVersion < a.Version))
+                foreach (PersistenceScope scope in new[] { PersistenceScope.Project, PersistenceScope.GlobalDesignPoint, PersistenceScope.DesignPoint, PersistenceScope.LocalDesignPoint })
+                    addin.Migrate(persistence, scope);
+        }
+
+        /// <summary>Makes the file's containers again in the project; gives each with the add-in owning its type.</summary>
+        internal static List<KeyValuePair<DataContainerReference, PersistableAddinBase>> Read(Project project, XmlElement root)
+        {
+            var restored = new List<KeyValuePair<DataContainerReference, PersistableAddinBase>>();
+            XmlElement element = root["Contents"];
+            if (element == null) return restored;
+            var contents = new ProjectContents(project);
+            var filled = new List<KeyValuePair<XmlElement, DataObject>>();
+            foreach (XmlElement listed in element.GetElementsByTagName("Container").Cast<XmlElement>().Where(e => e.ParentNode == element))
+            {
+                string type = listed.GetAttribute("type");
+                int colon = type.IndexOf(':');
+                PersistableAddinBase owner = colon < 0 ? null : Session.Current.Addins.OfType<PersistableAddinBase>().FirstOrDefault(a => a.GetType().FullName == type.Substring(0, colon));
+                IDataContainer container = null;
+                if (owner != null)
+                {
+                    try { container = owner.CreateContainer(type); }
+                    catch (NotSupportedException) { }
+                }
+                if (container == null) container = new DataObjectContainer(type);
+                var reference = new DataContainerReference(listed.GetAttribute("name"), listed.HasAttribute("base") ? listed.GetAttribute("base") : null);
+                project.RestoreContainer(container, reference, listed.HasAttribute("static") ? listed.GetAttribute("static") : null);
+                restored.Add(new KeyValuePair<DataContainerReference, PersistableAddinBase>(reference, owner));
+                foreach (XmlElement item in listed.ChildNodes.OfType<XmlElement>())
+                {
+                    var data = (DataObject)FormatterServices.GetUninitializedObject(ResolveType(item.GetAttribute("type")));
+                    contents.objects[int.Parse(item.GetAttribute("id"), CultureInfo.InvariantCulture)] = data;
+                    filled.Add(new KeyValuePair<XmlElement, DataObject>(item, data));
+                }
+            }
+            foreach (var item in filled)
+            {
+                contents.ReadFields(item.Key, item.Value);
+                DataObjectContainer held = item.Value.Container;
+                if (held != null) held.Restore(item.Value);
+            }
+            return restored;
+        }
+
+        private int Number(object value)
+        {
+            int id = ids.Count + 1;
+            ids[value] = id;
+            return id;
+        }
+
+        private static XmlElement Append(XmlElement parent, string name)
+        {
+            return (XmlElement)parent.AppendChild(parent.OwnerDocument.CreateElement(name));
+        }
+
+        /// <summary>What is written of an object: all fields of the framework's and the runtime's types; of an add-in's types
+        /// their public fields and [Spec] members (the data they declare; their private links to the add-in's run-time
+        /// objects are not the project's). Delegates (event handlers) are not written.</summary>
+        private static IEnumerable<MemberInfo> Members(Type type)
+        {
+            for (Type level = type; level != null && level != typeof(object); level = level.BaseType)
+            {
+                bool whole = level.Assembly == typeof(DataObject).Assembly || IsRuntimeType(level);
+                const BindingFlags declared = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
+                foreach (FieldInfo field in level.GetFields(declared))
+                    if (!typeof(Delegate).IsAssignableFrom(field.FieldType) && (whole || field.IsPublic || Attribute.IsDefined(field, typeof(SpecAttribute)))) yield return field;
+                if (whole) continue;
+                foreach (PropertyInfo property in level.GetProperties(declared))
+                    if (Attribute.IsDefined(property, typeof(SpecAttribute)) && property.CanRead && property.CanWrite && property.GetIndexParameters().Length == 0) yield return property;
+            }
+        }
+
+        private static string MemberKey(MemberInfo member) { return member.DeclaringType.Name + "." + member.Name; }
+
+        private void WriteFields(XmlElement element, object value)
+        {
+            foreach (MemberInfo member in Members(value.GetType()))
+            {
+                XmlElement written = Append(element, "f");
+                written.SetAttribute("n", MemberKey(member));
+                FieldInfo field = member as FieldInfo;
+                WriteValue(written, field != null ? field.GetValue(value) : ((PropertyInfo)member).GetValue(value, null));
+            }
+        }
+
+        private void ReadFields(XmlElement element, object value)
+        {
+            Dictionary<string, MemberInfo> members = Members(value.GetType()).GroupBy(MemberKey).ToDictionary(g => g.Key, g => g.First());
+            foreach (XmlElement written in element.ChildNodes.OfType<XmlElement>().Where(e => e.Name == "f"))
+            {
+                MemberInfo member;
+                if (!members.TryGetValue(written.GetAttribute("n"), out member)) continue;
+                FieldInfo field = member as FieldInfo;
+                if (field != null) field.SetValue(value, ReadValue(written));
+                else ((PropertyInfo)member).SetValue(value, ReadValue(written), null);
+            }
+        }
+
+        /// <summary>Plain values, written as text.</summary>
+        private static bool IsText(Type type)
+        {
+            return type.IsPrimitive || type.IsEnum || type == typeof(string) || type == typeof(decimal) || type == typeof(DateTime) || type == typeof(Guid)
+                || type == typeof(TimeSpan) || type == typeof(Version) || type == typeof(Uri);
+        }
+
+        /// <summary>Types of the runtime and of the scripting engine: written only as plain values or collections.</summary>
+        private static bool IsRuntimeType(Type type)
+        {
+            string assembly = type.Assembly.GetName().Name;
+            return assembly == "mscorlib" || assembly == "netstandard" || assembly.StartsWith("System", StringComparison.Ordinal) || assembly.StartsWith("Microsoft.", StringComparison.Ordinal)
+                || assembly.StartsWith("IronPython", StringComparison.Ordinal) || assembly.StartsWith("Mono.", StringComparison.Ordinal);
+        }
+
+        private static bool IsCollection(Type type)
+        {
+            return typeof(IEnumerable).IsAssignableFrom(type) && type.GetConstructor(Type.EmptyTypes) != null
+                && (typeof(IDictionary).IsAssignableFrom(type) || type.GetMethods().Any(m => m.Name == "Add" && m.GetParameters().Length == 1));
+        }
+
+        private static bool IsSkipped(Type type)
+        {
+            return typeof(Delegate).IsAssignableFrom(type) || typeof(MarshalByRefObject).IsAssignableFrom(type) || typeof(AddinBase).IsAssignableFrom(type)
+                || type == typeof(Session) || type.IsPointer || type == typeof(IntPtr) || type == typeof(UIntPtr) || typeof(MemberInfo).IsAssignableFrom(type) && !typeof(Type).IsAssignableFrom(type)
+                || IsRuntimeType(type) && !type.IsSerializable && !typeof(Type).IsAssignableFrom(type);
+        }
+
+        private void WriteValue(XmlElement element, object value)
+        {
+            if (value == null) { element.SetAttribute("null", "1"); return; }
+            int id;
+            Type type = value.GetType();
+            IDataContainer container = value as IDataContainer;
+            if (container != null)
+            {
+                if (container.ContainerReference != null) element.SetAttribute("container", container.ContainerReference.Name);
+                else element.SetAttribute("null", "1");
+                return;
+            }
+            if (value is Project) { element.SetAttribute("project", "1"); return; }
+            if (!type.IsValueType && ids.TryGetValue(value, out id)) { element.SetAttribute("ref", id.ToString(CultureInfo.InvariantCulture)); return; }
+            if (IsSkipped(type)) { element.SetAttribute("null", "1"); return; }
+            if (value is Type) { element.SetAttribute("typeof", ((Type)value).AssemblyQualifiedName); return; }
+            element.SetAttribute("type", type.AssemblyQualifiedName);
+            if (IsText(type)) { element.SetAttribute("text", Text(value)); return; }
+            if (!type.IsValueType && type != typeof(string)) element.SetAttribute("id", Number(value).ToString(CultureInfo.InvariantCulture));
+            IDictionary dictionary = value as IDictionary;
+            if (dictionary != null && (type.IsArray || IsCollection(type)))
+            {
+                foreach (DictionaryEntry entry in dictionary)
+                {
+                    XmlElement pair = Append(element, "e");
+                    WriteValue(Append(pair, "k"), entry.Key);
+                    WriteValue(Append(pair, "v"), entry.Value);
+                }
+            }
+            else if (type.IsArray || IsCollection(type))
+            {
+                foreach (object item in (IEnumerable)value) WriteValue(Append(element, "i"), item);
+            }
+            else WriteFields(element, value);
+        }
+
+        private object ReadValue(XmlElement element)
+        {
+            if (element.HasAttribute("null")) return null;
+            if (element.HasAttribute("container"))
+            {
+                DataContainerReference reference = project.GetContainers().FirstOrDefault(c => c.Name == element.GetAttribute("container"));
+                return reference == null ? null : project.GetContainerObject(reference, (string)null);
+            }
+            if (element.HasAttribute("project")) return project;
+            if (element.HasAttribute("ref")) return objects[int.Parse(element.GetAttribute("ref"), CultureInfo.InvariantCulture)];
+            if (element.HasAttribute("typeof")) return ResolveType(element.GetAttribute("typeof"));
+            Type type = ResolveType(element.GetAttribute("type"));
+            if (IsText(type)) return Parse(type, element.GetAttribute("text"));
+            List<XmlElement> items = element.ChildNodes.OfType<XmlElement>().ToList();
+            object value;
+            if (type.IsArray)
+            {
+                Array array = Array.CreateInstance(type.GetElementType(), items.Count);
+                Register(element, array);
+                for (int i = 0; i < items.Count; i++) array.SetValue(ReadValue(items[i]), i);
+                return array;
+            }
+            if (IsCollection(type))
+            {
+                value = Activator.CreateInstance(type, true);
+                Register(element, value);
+                IDictionary dictionary = value as IDictionary;
+                MethodInfo add = dictionary != null ? null : type.GetMethods().First(m => m.Name == "Add" && m.GetParameters().Length == 1);
+                foreach (XmlElement item in items)
+                {
+                    if (dictionary != null) dictionary[ReadValue(item["k"])] = ReadValue(item["v"]);
+                    else add.Invoke(value, new[] { ReadValue(item) });
+                }
+                return value;
+            }
+            value = type == typeof(object) ? new object() : FormatterServices.GetUninitializedObject(type);
+            Register(element, value);
+            ReadFields(element, value);
+            // A container's reference is the project's own (its add-ins compare them as objects).
+            DataContainerReference container = value as DataContainerReference;
+            if (container != null) Register(element, value = project.GetContainers().FirstOrDefault(c => c.Equals(container)) ?? value);
+            return value;
+        }
+
+        private void Register(XmlElement element, object value)
+        {
+            if (element.HasAttribute("id")) objects[int.Parse(element.GetAttribute("id"), CultureInfo.InvariantCulture)] = value;
+        }
+
+        private static string Text(object value)
+        {
+            if (value is DateTime) return ((DateTime)value).ToBinary().ToString(CultureInfo.InvariantCulture);
+            if (value is double) return ((double)value).ToString("R", CultureInfo.InvariantCulture);
+            if (value is float) return ((float)value).ToString("R", CultureInfo.InvariantCulture);
+            return Convert.ToString(value, CultureInfo.InvariantCulture);
+        }
+
+        private static object Parse(Type type, string text)
+        {
+            if (type == typeof(string)) return text;
+            if (type.IsEnum) return Enum.Parse(type, text);
+            if (type == typeof(DateTime)) return DateTime.FromBinary(long.Parse(text, CultureInfo.InvariantCulture));
+            if (type == typeof(Guid)) return new Guid(text);
+            if (type == typeof(TimeSpan)) return TimeSpan.Parse(text, CultureInfo.InvariantCulture);
+            if (type == typeof(Version)) return new Version(text);
+            if (type == typeof(Uri)) return new Uri(text, UriKind.RelativeOrAbsolute);
+            return Convert.ChangeType(text, type, CultureInfo.InvariantCulture);
+        }
+
+        /// <summary>A type by its assembly-qualified name, its assemblies among those loaded (add-ins are loaded from their files).</summary>
+        private static Type ResolveType(string name)
+        {
+            return Type.GetType(name, assembly => AppDomain.CurrentDomain.GetAssemblies().FirstOrDefault(a => a.FullName == assembly.FullName)
+                ?? AppDomain.CurrentDomain.GetAssemblies().FirstOrDefault(a => a.GetName().Name == assembly.Name) ?? Assembly.Load(assembly), null, true);
+        }
+
+        private sealed class SameObject : IEqualityComparer<object>
+        {
+            public new bool Equals(object x, object y) { return ReferenceEquals(x, y); }
+            public int GetHashCode(object value) { return RuntimeHelpers.GetHashCode(value); }
+        }
+    }
+}
