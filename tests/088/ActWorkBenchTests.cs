@@ -363,6 +363,26 @@ namespace Melmedex.Tests.P088
         }
 
         [Fact]
+        public void AProjectSavedByAnOlderAddinIsMigratedWhenOpened()
+        {
+            string folder = OpenProjectWithExtensions(PipelineSystem);
+            string project = Path.Combine(folder, "p.wbpj");
+            runner.Run(new[] { "Project.Save FilePath=" + project + " Overwrite=true" });
+            // The project as version 4.1 of the add-in saved it: its tasks' containers have no generic transfer entity.
+            var document = new System.Xml.XmlDocument();
+            document.Load(project);
+            ((System.Xml.XmlElement)document.SelectSingleNode("/Project/Addins/Addin[@sub-name='Melmedex.ACT.WorkBench.Addin']")).SetAttribute("version", "4.1");
+            foreach (System.Xml.XmlNode entity in document.SelectNodes("/Project/Contents/Container/Object[starts-with(@type, 'Melmedex.ACT.WorkBenchData.Schematic.Data.GenericTransferEntity,')]").Cast<System.Xml.XmlNode>().ToList())
+                entity.ParentNode.RemoveChild(entity);
+            document.Save(project);
+            // The add-in's migration gives each task of a template with generic transfer its entity again.
+            int failed = runner.Run(new[] { "Project.Open FilePath=" + project, "Schematic.GetContainer System=$sys ComponentName=ConsumerTemplate -> consumer",
+                "ACT.GetTransferData Container=$consumer -> migrated" });
+            Assert.True(failed == 0, output.ToString());
+            Assert.Matches("TransferData = GeneralTransfer:Consumer#\\d+/transferData", output.ToString());
+        }
+
+        [Fact]
         public void AWorkflowSystemIsMadeAndItsUpdateRunsTheTaskCallback()
         {
             // The cell's update runs the extension's produce() in this process; it hands its numbers on as transfer data.
