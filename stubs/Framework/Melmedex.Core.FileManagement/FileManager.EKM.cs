@@ -73,11 +73,13 @@ namespace Melmedex.Core.FileManagement
             get { return new DataReferenceSet(CurrentRepositoryFiles().GetAllDataObjects().Select(f => f.GetDataReference())); }
         }
 
-        /// <summary>The container of the files imported into the project: a new one once the project was emptied (replaced).</summary>
+        /// <summary>The container of the files imported into the project: a new one once the project was emptied (replaced),
+        /// an opened project's own (made again from its file).</summary>
         private DataObjectContainer CurrentRepositoryFiles()
         {
-            if (repositoryFiles.ContainerReference != null && !project.GetContainers().Contains(repositoryFiles.ContainerReference))
-                repositoryFiles = new DataObjectContainer("RepositoryFiles");
+            Melmedex.Core.DataModel.ProjectSystem.DataContainerReference held = project.GetContainersByType("RepositoryFiles").FirstOrDefault();
+            if (held != null) repositoryFiles = (DataObjectContainer)project.GetContainerObject(held, "repositoryfiles");
+            else if (repositoryFiles.ContainerReference != null) repositoryFiles = new DataObjectContainer("RepositoryFiles");
             return repositoryFiles;
         }
 

@@ -48,8 +48,11 @@ namespace Melmedex.Core.FileManagement
         {
             get
             {
-                // A project that was emptied (replaced by another) has lost the container: a new one joins it.
-                if (files.ContainerReference != null && !project.GetContainers().Contains(files.ContainerReference)) files = new DataObjectContainer("FileManager");
+                // A project that was emptied (replaced by another) has lost the container: a new one joins it; an opened
+                // project has its own (made again from its file).
+                DataContainerReference held = project.GetContainersByType("FileManager").FirstOrDefault();
+                if (held != null) files = (DataObjectContainer)project.GetContainerObject(held, "files");
+                else if (files.ContainerReference != null) files = new DataObjectContainer("FileManager");
                 if (files.ContainerReference == null) project.AddContainer(files, "FileManager", "files");
                 return files.ContainerReference;
             }
