@@ -82,13 +82,13 @@ namespace Melmedex.Stubs.DesignXplorerEngine
 
         /// <summary>A new correlation's settings: Spearman on 100 samples, reusing those generated, stopping once the mean
         /// and standard deviation are accurate to 1% and 2% (checked every 10 samples), none generated yet; inputs filtered
-        /// by correlation and R2 contribution over a relevance of 0.5, 10 major inputs at most.</summary>
+        /// by correlation and R2 contribution over a relevance of 0.5, 10 major inputs at most; not converged (nothing run).</summary>
         private static readonly Dictionary<string, object> CorrelationDefaults = new Dictionary<string, object>
         {
             { "ID_LINEAR_CORRELATION_TYPE", 1 }, { "ID_NUMBERSAMPLES", 100 }, { "ID_EXECUTE_ALL_SIMULATIONS", 1 },
             { "ID_MEAN_VALUE_ACCURACY", 0.01 }, { "ID_STANDARD_DEV_ACCURACY", 0.02 }, { "ID_CONVERGENCE_CHECK_FREQUENCY", 10 },
             { "ID_SAMPLESETSIZE", 0 }, { "ID_RESTARTMODE", 1 }, { "ID_RELEVANCE_THRESHOLD", 0.5 }, { "ID_CORRELATIONFILTERING", 1 },
-            { "ID_R2CONTRIBUTIONTIONFILTERING", 1 }, { "ID_MAXNUMMAJORINPUTS", 10 },
+            { "ID_R2CONTRIBUTIONTIONFILTERING", 1 }, { "ID_MAXNUMMAJORINPUTS", 10 }, { "ID_CONVERGED", 0 },
         };
 
         /// <summary>A new optimization's settings: screening (1000 samples; 100 initial, 10 by LHS, 200 screening samples,
@@ -175,13 +175,30 @@ namespace Melmedex.Stubs.DesignXplorerEngine
             }
             pInVal.MatrixObject = matrix;
         }
-        public void Clean() => throw Unused();
+        /// <summary>Cleans the model's generated data after its design points are removed (017's clean of a cell removes
+        /// them itself): not solved again, and the points it had handed out to be calculated are forgotten, so a next run
+        /// hands out its new ones.</summary>
+        public void Clean()
+        {
+            SolveStatus = enumMMSolveStatus.eMMNOT_SOLVED;
+            _submitted.Clear();
+        }
         public void RemoveChild(object Index0BasedOrId) => _children.Remove(Index0BasedOrId);
         public void DestroyData() => throw Unused();
         public void OnParameterSetChange(object pUnk) { }
         public void Save(object pUnk) => throw Unused();
         public void Resume(object pUnk) => throw Unused();
-        public bool CanPlot(enumChartType Type) => throw Unused();
+        /// <summary>The charts a model plots, as 017 tells them (a chart's type "depends on the type of Model"): a response
+        /// surface its spider, local sensitivity and response charts; a correlation its correlation and determination
+        /// matrices and its correlation scatter. No other in the stand-in.</summary>
+        public bool CanPlot(enumChartType Type)
+        {
+            if (Nature == enumMetaModelNature.eNatureFitting)
+                return Type == enumChartType.eChartSpiderResponses || Type == enumChartType.eChartLocalSensitivity || Type == enumChartType.eChartResponse;
+            if (Nature == enumMetaModelNature.eNatureCorrelationMatrix)
+                return Type == enumChartType.eChartCorrelation || Type == enumChartType.eChartDetermination || Type == enumChartType.eChartCorrelationScatter;
+            return false;
+        }
         public void CalculateDesignSets(object vntVal) => throw Unused();
         public object PreviewInit() => null;
         /// <summary>A DOE's preview places its design points inside its enabled inputs' bounds (see Sampling); the points

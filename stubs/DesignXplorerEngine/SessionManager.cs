@@ -84,11 +84,22 @@ namespace Melmedex.Stubs.DesignXplorerEngine
         public IDXMetaModelMgr MetaModelManager { get; } = new MetaModelMgr();
         public IDXDesignSetMgr DesignSetManager { get; } = new DesignSetMgr();
         public IDXEvaluationMgr EvaluationManager => throw Unused();
-        public ISimulationDataRepository SimulationDataRepository => throw Unused();
+        /// <summary>The context's repository of simulation data (which 017 hands back when it removes a model's design sets).</summary>
+        public ISimulationDataRepository SimulationDataRepository => _repository ?? (_repository = new SimulationDataRepository { ID = ID });
+        private SimulationDataRepository _repository;
         public IDXOptimizationEngineMgr OptimizationEngineManager => throw Unused();
         public IDXSettings Preferences { get; set; }
         public ITimeStampProviderHelper TimeStampProviderHelper { get; set; }
         public long NextTimeStamp() => ++_timeStamp;
         public long TopTimeStamp() => _timeStamp;
+    }
+
+    /// <summary>A context's repository of simulation data, named after its context; the sample sets it keeps (an
+    /// optimization's initial samples) are not in the stand-in.</summary>
+    [Guid("da0fdf5b-c674-4f2e-80d7-39f8903e558c")]
+    public class SimulationDataRepository : ISimulationDataRepository
+    {
+        public string ID { get; internal set; }
+        public ISampleSetCollection SamplesCollection => throw Unused();
     }
 }

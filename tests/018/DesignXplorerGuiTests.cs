@@ -76,14 +76,51 @@ namespace Melmedex.Tests.P018
                 Assert.Contains("[Melmedex.DesignXplorer.Commands.CreateDesignPointsPreviewCommand] The component Parameters Correlation can't be updated.", text);
                 Assert.Contains("error at line 7", text);
                 Assert.Contains("The operation 'Refresh' is not available for this selection.", text);
-                // Clear Generated Data asks first, then cleans the cell.
+                // Clear Generated Data asks first, then cleans the cell (the engine's model cleaned after its design
+                // points are removed).
                 Assert.Contains("message [Question] : This operation will delete the component's generated data.", text);
                 Assert.DoesNotContain("error at line 5", text);
                 Assert.DoesNotContain("error at line 6", text);
+                Assert.DoesNotContain("error at line 8", text);
             }
             finally
             {
                 Console.SetOut(console);
+                typeof(Addin).GetMethod("ClearManagers", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, null);
+                UnmanagedParameterHelper.Clear();
+                GetPreferenceValueQuery.TypedDefaults.Clear();
+                foreach (var d in defaults) GetPreferenceValueQuery.TypedDefaults[d.Key] = d.Value;
+            }
+        }
+
+        [Fact]
+        public void ASchematicSelectionOfTheCorrelationCellSetsTheWorkpagesModelAndInsertChartAddsACorrelationScatter()
+        {
+            var defaults = new Dictionary<string, object>(GetPreferenceValueQuery.TypedDefaults);
+            try
+            {
+                StringWriter output = new StringWriter();
+                int failed = HostRun.Start(output).Run(new[]
+                {
+                    "Parameters.GenerateDXPreferenceFile ExportDirectory=\"" + Path.GetTempPath() + "\"",
+                    "Schematic.CreateSystemFromTemplate Template=\"Correlation Matrix\" -> corr",
+                    "Schematic.GetContainer System=$corr ComponentName=DXCorrelationCellTemplate -> cell",
+                    "gui EditModelContainer select=$cell",
+                    "select select=$cell",
+                    "gui InsertCorrelationScatterChartOperation view=Data select=Charts",
+                    "Parameters.GetModel Container=$cell -> model",
+                    "Parameters.GetChart Model=$model Name=CorrelationScatter",
+                });
+
+                // The schematic's selection of the cell makes its model the workpage's: the outline shows its charts
+                // group, where the correlation model's Insert Correlation Scatter makes that chart.
+                Assert.True(failed == 0, output.ToString());
+                Assert.Contains("Chart = CorrelationScatterChart:DXParameters Correlation", output.ToString());
+            }
+            finally
+            {
+                // The workspace (the process's) keeps no model of this session.
+                Melmedex.DesignXplorer.GUI.UIExtensions.SetDXSelectedModel(Workspace.Default, null);
                 typeof(Addin).GetMethod("ClearManagers", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, null);
                 UnmanagedParameterHelper.Clear();
                 GetPreferenceValueQuery.TypedDefaults.Clear();

@@ -23,10 +23,13 @@ namespace Melmedex.UI.Views
     {
         public TableCellInfo(object value) : this(value, false) { }
 
+        /// <summary>A cell of a value holds a text spec of its own (its group, label and access set by the table's model,
+        /// 018), read-only as the cell is.</summary>
         public TableCellInfo(object value, bool isReadOnly)
         {
             Value = value;
             IsReadOnly = isReadOnly;
+            Spec = new Melmedex.Core.DataSpecs.StringSpec { Access = isReadOnly ? Melmedex.Core.DataSpecs.SpecAccess.ReadOnly : Melmedex.Core.DataSpecs.SpecAccess.Writable };
         }
 
         public object Value { get; set; }
