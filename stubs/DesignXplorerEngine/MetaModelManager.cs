@@ -258,14 +258,30 @@ namespace Melmedex.Stubs.DesignXplorerEngine
             }
             pInVal.MatrixObject = matrix;
         }
-        public void Clean() => throw Unused();
+        /// <summary>Cleans the model's generated data after its design points are removed (017's clean of a cell removes
+        /// them itself): not solved again, and the points it had handed out to be calculated are forgotten, so a next run
+        /// hands out its new ones.</summary>
+        public void Clean()
+        {
+            SolveStatus = enumMMSolveStatus.eMMNOT_SOLVED;
+            _submitted.Clear();
+        }
         public void RemoveChild(object Index0BasedOrId) => _children.Remove(Index0BasedOrId);
         public void DestroyData() => throw Unused();
         public void OnParameterSetChange(object pUnk) { }
         public void Save(object pUnk) => throw Unused();
         public void Resume(object pUnk) => throw Unused();
-        /// <summary>No convergence curves: the stand-in refines nothing and keeps no convergence history.</summary>
-        public bool CanPlot(enumChartType Type) => Type == enumChartType.ConvergenceCurves ? false : throw Unused();
+        /// <summary>The charts a model plots, as 017 tells them (a chart's type "depends on the type of Model"): a response
+        /// surface its spider, local sensitivity and response charts; a correlation its correlation and determination
+        /// matrices and its correlation scatter. No other in the stand-in.</summary>
+        public bool CanPlot(enumChartType Type)
+        {
+            if (Nature == enumMetaModelNature.eNatureFitting)
+                return Type == enumChartType.eChartSpiderResponses || Type == enumChartType.eChartLocalSensitivity || Type == enumChartType.eChartResponse;
+            if (Nature == enumMetaModelNature.eNatureCorrelationMatrix)
+                return Type == enumChartType.eChartCorrelation || Type == enumChartType.eChartDetermination || Type == enumChartType.eChartCorrelationScatter;
+            return false;
+        }
         public void CalculateDesignSets(object vntVal) => throw Unused();
         public object PreviewInit() => null;
         /// <summary>A DOE's preview places its design points inside its enabled inputs' bounds (see Sampling); a
