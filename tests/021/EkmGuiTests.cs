@@ -42,10 +42,6 @@ namespace Melmedex.Tests.P021
             foreach (string name in ConnectionFactory.GetConnectionNames()) runner.Run(new[] { "RemoveConnection Name=" + name });
             RepositoryModel.Instance.ResetSettings();
             runner.Exit();
-            // The add-in's observer of the window's events (process-wide) leaves with its session.
-            var observers = (System.Collections.Generic.List<System.Collections.Generic.KeyValuePair<Melmedex.Core.Events.IEventObserver, Melmedex.Core.Events.IEventFilter>>)typeof(Melmedex.Core.Events.EventManager)
-                .GetField("observers", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(Melmedex.UI.UIManager.Instance.EventManager);
-            lock (observers) observers.RemoveAll(p => p.Key.GetType().Name == "GuiEventObserver");
             webFront.Close();
             Directory.Delete(root, true);
         }

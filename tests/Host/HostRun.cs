@@ -46,11 +46,6 @@ namespace Melmedex.Tests.Host
             Type synchronizer = typeof(Melmedex.DesignXplorer.Commands.Addin).Assembly.GetType("Melmedex.DesignXplorer.DataModel.UnmanagedParameterSynchronizer");
             object instance = synchronizer.BaseType.GetProperty("Instance", BindingFlags.Public | BindingFlags.Static).GetValue(null, null);
             synchronizer.GetField("OnParameterSetChanged", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(instance, null);
-            // 018's add-in makes a selection mediator for the window's workspace each time a session opens it, and
-            // disposes it when the window closes, which the ended sessions of tests do not: it would follow the
-            // selections of later sessions (on the GUI's event manager, which the process keeps).
-            Melmedex.DesignXplorer.GUI.SchematicSelectionMediator mediator = Melmedex.UI.Workspaces.Workspace.Default.GetCustomData<Melmedex.DesignXplorer.GUI.SchematicSelectionMediator>();
-            if (mediator != null) mediator.Dispose();
             JournalRunner runner = new JournalRunner(output);
             lock (started) started.Add(runner);
             runner.LoadAddins(directory);

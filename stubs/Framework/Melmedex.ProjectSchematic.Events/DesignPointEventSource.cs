@@ -5,19 +5,8 @@ namespace Melmedex.ProjectSchematic.Events
 {
     public partial class DesignPointEventSource
     {
-        private static DesignPointEventSource source;
-        private static Melmedex.Core.Framework.Session owner;
-
-        /// <summary>The host's source: a new session (a new host) starts with a new one, without the listeners of the last.</summary>
-        public static DesignPointEventSource GetEventSource()
-        {
-            if (owner != Melmedex.Core.Framework.Session.Current)
-            {
-                owner = Melmedex.Core.Framework.Session.Current;
-                source = new DesignPointEventSource();
-            }
-            return source;
-        }
+        /// <summary>The host's source: the session's (a new session starts with a new one).</summary>
+        public static DesignPointEventSource GetEventSource() { return Melmedex.Core.Framework.Session.Current.Own<DesignPointEventSource>(); }
 
         public event EventHandler<UpdateEventArgs> Update;
     }

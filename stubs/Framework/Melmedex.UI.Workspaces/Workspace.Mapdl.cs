@@ -12,7 +12,6 @@ namespace Melmedex.UI.Workspaces
     /// </summary>
     public partial class Workspace
     {
-        private static Workspace defaultWorkspace;
         private static readonly List<string> workpages = new List<string>();
         private readonly Dictionary<string, View> views = new Dictionary<string, View>();
         private readonly List<object> customData = new List<object>();
@@ -44,24 +43,7 @@ namespace Melmedex.UI.Workspaces
         /// <summary>The workspace of the host's window. The window is the session's: a session started after another
         /// (as the tests start them in one process) opens a new workspace, so no view, selection, model or attached
         /// data of an ended session is seen in it (the workpages the add-ins defined stay known).</summary>
-        public static Workspace Default
-        {
-            get
-            {
-                lock (workpages)
-                {
-                    Melmedex.Core.Framework.Session session = Melmedex.Core.Framework.Session.Current;
-                    if (defaultWorkspace == null || defaultWorkspaceSession != session)
-                    {
-                        defaultWorkspace = new Workspace();
-                        defaultWorkspaceSession = session;
-                    }
-                    return defaultWorkspace;
-                }
-            }
-        }
-
-        private static Melmedex.Core.Framework.Session defaultWorkspaceSession;
+        public static Workspace Default { get { return Melmedex.Core.Framework.Session.Current.Own<Workspace>(); } }
 
         public string Layout { get; set; }
         public TabContext CurrentTab { get; set; }

@@ -7,8 +7,8 @@ namespace Melmedex.UI
 {
     public partial class UIManager
     {
-        /// <summary>The GUI's events (selection, layout, tabs), for the observers the add-ins subscribe.</summary>
-        public UIEventManager EventManager { get; } = new UIEventManager();
+        /// <summary>The GUI's events (selection, layout, tabs), for the observers the add-ins subscribe: the session's.</summary>
+        public UIEventManager EventManager { get { return Melmedex.Core.Framework.Session.Current.Own<UIEventManager>(); } }
 
         public object ActiveWindow { get { return MainWindow; } }
 
