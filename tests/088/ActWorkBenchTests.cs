@@ -383,6 +383,34 @@ namespace Melmedex.Tests.P088
         }
 
         [Fact]
+        public void AProjectSavedUnderTheAddinsFormerNamespaceIsMigratedByItsHandlers()
+        {
+            string folder = OpenProjectWithExtensions(PipelineSystem.Concat(new[] { "Schematic.UpdateComponent Component=$producerCell" }).ToArray());
+            string project = Path.Combine(folder, "p.wbpj");
+            runner.Run(new[] { "Project.Save FilePath=" + project + " Overwrite=true" });
+            // The project as the add-in saved it under its former name (version 3.0): its entry, the add-in list and its
+            // tasks' container type name the former namespace.
+            const string current = "Melmedex.ACT.WorkBench.Addin", former = "Melmedex.OBRITEC.Core.Addin";
+            var document = new System.Xml.XmlDocument();
+            document.Load(project);
+            var addins = (System.Xml.XmlElement)document.SelectSingleNode("/Project/Addins");
+            var addin = (System.Xml.XmlElement)addins.SelectSingleNode("Addin[@sub-name='" + current + "']");
+            addin.SetAttribute("sub-name", former);
+            addin.SetAttribute("version", "3.0");
+            addins.SetAttribute("addin-list", addins.GetAttribute("addin-list").Replace(current, former));
+            foreach (System.Xml.XmlElement container in document.SelectNodes("/Project/Contents/Container[@type='" + current + ":ACTCustomComponentContainerType']"))
+                container.SetAttribute("type", former + ":ACTCustomComponentContainerType");
+            document.Save(project);
+            // The add-in's namespace and container type handlers give the add-in its entry and its containers back: the
+            // consumer's task takes the producer's numbers and sums them.
+            int failed = runner.Run(new[] { "Project.Open FilePath=" + project, "Schematic.UpdateComponent Component=$consumerCell",
+                "Schematic.GetContainer System=$sys ComponentName=ConsumerTemplate -> consumer",
+                "ACT.GetTransferData Container=$consumer -> sum", "ACT.GetTransferDataValue TransferData=$sum Key=Sum" });
+            Assert.True(failed == 0, output.ToString());
+            Assert.Contains("Value = 6", output.ToString());
+        }
+
+        [Fact]
         public void AWorkflowSystemIsMadeAndItsUpdateRunsTheTaskCallback()
         {
             // The cell's update runs the extension's produce() in this process; it hands its numbers on as transfer data.

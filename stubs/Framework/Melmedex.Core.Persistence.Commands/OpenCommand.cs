@@ -1,5 +1,6 @@
 // Stand-in of the host framework (see README): plain working replacement, written from its callers.
 using System.IO;
+using System.Xml;
 using Melmedex.Core.Commands;
 using Melmedex.Core.Persistence.Migration;
 using Melmedex.Core.ProgressMonitoring;
@@ -8,7 +9,8 @@ namespace Melmedex.Core.Persistence.Commands
 {
     /// <summary>
     /// Opens a project file (.wbpj) in place of the current project: the session's project is emptied and takes the
-    /// file as its own; the add-ins load what they saved in it, and the project's containers are made again from it.
+    /// file as its own; the session's migration handlers bring an older file to the current form (in memory), the add-ins load what they
+    /// saved in it, and the project's containers are made again from it.
     /// </summary>
     [Command("Open", Namespace = "Project")]
     public partial class OpenCommand : ICommand
@@ -19,15 +21,17 @@ namespace Melmedex.Core.Persistence.Commands
         public void Execute(IFullContext context)
         {
             if (!File.Exists(FilePath)) throw new FileNotFoundException("No project file " + FilePath + ".", FilePath);
-            XmlStorageObject addins = ReadAddins(FilePath);
+            XmlDocument document = ReadProject(FilePath);
+            XmlStorageObject addins = document == null ? null : (XmlStorageObject)new XmlStorageObject(document.DocumentElement).ReadSubObject("Addins");
             Publish(context, "ProjectReplaceRequested");
             context.Project.Clear();
             if (addins != null)
             {
                 context.Project.FileManager.ProjectFilePath = FilePath;
                 Publish(context, "ProjectOpenRequested");
+                Migrate(context, document);
                 LoadAddins(context, addins);
-                ProjectContents.Load(context, FilePath);
+                ProjectContents.Load(context, document);
             }
             context.Project.FileManager.Opened(context, FilePath);
         }

@@ -10,6 +10,7 @@ using System.Runtime.Serialization;
 using System.Xml;
 using Melmedex.Core.Addins;
 using Melmedex.Core.Commands;
+using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.DataObjects;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Core.DataSpecs;
@@ -63,10 +64,8 @@ namespace Melmedex.Core.Persistence.Commands
 
         /// <summary>Opens the project file's containers: each owner add-in's OnContainerLoad is run for its containers, then an
         /// add-in whose saved version is older than its own migrates the project's data.</summary>
-        internal static void Load(IFullContext context, string projectFile)
+        internal static void Load(IFullContext context, XmlDocument document)
         {
-            var document = new XmlDocument();
-            document.Load(projectFile);
             var persistence = new PersistenceContext(context.Project) { CommandContext = context };
             foreach (var restored in Read(context.Project, document.DocumentElement).Where(r => r.Value != null))
                 restored.Value.OnContainerLoad(context.Project.GetContainerObject(restored.Key, (string)null), restored.Key, persistence);
@@ -112,6 +111,31 @@ namespace Melmedex.Core.Persistence.Commands
                 if (held != null) held.Restore(item.Value);
             }
             return restored;
+        }
+
+        /// <summary>The containers (name and type) and their data objects (their references) the file's contents name, as
+        /// SaveCommand.Listing gives a project's; null where the file has no contents.</summary>
+        internal static List<string> Listing(XmlElement root)
+        {
+            XmlElement element = root["Contents"];
+            if (element == null) return null;
+            var lines = new List<string>();
+            foreach (XmlElement listed in element.ChildNodes.OfType<XmlElement>())
+            {
+                var container = new DataContainerReference(listed.GetAttribute("name"), null);
+                lines.Add(container + " " + listed.GetAttribute("type"));
+                foreach (XmlElement item in listed.ChildNodes.OfType<XmlElement>())
+                    lines.Add("  " + new DataReference(container, WrittenText(item, "Name"), WrittenText(item, "EntityType"), null));
+            }
+            return lines;
+        }
+
+        /// <summary>The text written for a DataObject property (its field, as WriteFields names it).</summary>
+        private static string WrittenText(XmlElement item, string property)
+        {
+            string key = MemberKey(typeof(DataObject).GetField("<" + property + ">k__BackingField", BindingFlags.Instance | BindingFlags.NonPublic));
+            XmlElement written = item.ChildNodes.OfType<XmlElement>().First(f => f.GetAttribute("n") == key);
+            return written.HasAttribute("null") ? null : written.GetAttribute("text");
         }
 
         private int Number(object value)

@@ -1,4 +1,5 @@
 // Stand-in of the host framework (see README): plain working replacement, written from its callers.
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Xml;
@@ -14,7 +15,7 @@ namespace Melmedex.Core.Persistence.Commands
 {
     /// <summary>An add-in's own data in the project file: the object "Addins" holds one object an add-in (its sub-name the
     /// add-in's class, its version the add-in's), written by the add-in's Save and read by its Load for the design point's
-    /// scopes.</summary>
+    /// scopes; its string "addin-list" names them.</summary>
     public partial class SaveCommand
     {
         internal static readonly PersistenceScope[] AddinScopes = { PersistenceScope.DesignPoint, PersistenceScope.GlobalDesignPoint };
@@ -31,25 +32,19 @@ namespace Melmedex.Core.Persistence.Commands
             return lines;
         }
 
-        /// <summary>The containers and data objects a project file lists, one a line; null for a file the stand-in did not save.</summary>
+        /// <summary>The containers and data objects a project file's contents name, one a line; null for a file the stand-in did not save.</summary>
         internal static List<string> Listing(string projectFile)
         {
-            XmlStorageObject root;
+            var document = new XmlDocument();
             try
             {
-                root = XmlStorageReader.CreateFromXmlFile(projectFile).RootStorageObject;
+                document.Load(projectFile);
             }
             catch (XmlException)
             {
                 return null;
             }
-            List<string> lines = new List<string>();
-            foreach (XmlStorageObject container in root.Objects.Cast<XmlStorageObject>().Where(o => o.Name == "Container"))
-            {
-                lines.Add(container.SubName + " " + container.ReadString("type"));
-                lines.AddRange(container.ReadStringCollection("Data").Select(data => "  " + data));
-            }
-            return lines;
+            return ProjectContents.Listing(document.DocumentElement);
         }
 
         private static void SaveAddins(IFullContext context, XmlStorageObject root)
@@ -62,22 +57,62 @@ namespace Melmedex.Core.Persistence.Commands
                 storage.Version = addin.Version;
                 foreach (PersistenceScope scope in AddinScopes) addin.Save(storage, persistence, scope);
             }
+            // The add-ins' names in one string, as the migration handlers read them.
+            addins.WriteString("addin-list", "[" + string.Join(", ", addins.Objects.Select(a => "\"" + a.SubName + "\"")) + "]");
         }
     }
 
     public partial class OpenCommand
     {
-        /// <summary>The project file's add-in objects; null for a file the stand-in did not save (it opens as an empty project).</summary>
-        private static XmlStorageObject ReadAddins(string path)
+        /// <summary>The project file; null for a file the stand-in did not save (it opens as an empty project).</summary>
+        private static XmlDocument ReadProject(string path)
         {
+            var document = new XmlDocument();
             try
             {
-                return XmlStorageReader.CreateFromXmlFile(path).RootStorageObject.ReadSubObject("Addins") as XmlStorageObject;
+                document.Load(path);
             }
             catch (XmlException)
             {
                 return null;
             }
+            return document.DocumentElement["Addins"] == null ? null : document;
+        }
+
+        /// <summary>
+        /// Brings the file of a project saved by older add-ins to the current form (in memory), before the add-ins read it: each
+        /// handler of the session's migration manager runs where the file's version of the add-in its name begins with
+        /// ("Owner.Addin:Name") is older than the handler's target and than that add-in, where it is loaded. A visiting handler is shown the file's stored objects
+        /// (it visits an object's children where it answers true); a container type change renames the type of the
+        /// file's containers of the old type.
+        /// </summary>
+        private static void Migrate(IFullContext context, XmlDocument document)
+        {
+            // The file's version of each add-in, where that add-in (if loaded) is newer: a file an add-in saved in its own version is current.
+            Dictionary<string, Version> older = document.DocumentElement["Addins"].ChildNodes.OfType<XmlElement>().Where(a => a.HasAttribute("version"))
+                .GroupBy(a => a.GetAttribute("sub-name")).ToDictionary(g => g.Key, g => new Version(g.First().GetAttribute("version")))
+                .Where(a => Session.Current.Addins.OfType<PersistableAddinBase>().All(loaded => loaded.GetType().FullName != a.Key || a.Value < loaded.Version)).ToDictionary(a => a.Key, a => a.Value);
+            Version version;
+            List<MigrationHandler> handlers = Session.Current.MigrationManager.Handlers.Values.Where(h => h.TargetPersistableModelVersion != null
+                && h.Name.Contains(":") && older.TryGetValue(h.Name.Substring(0, h.Name.IndexOf(':')), out version) && version < h.TargetPersistableModelVersion).ToList();
+            var visitor = new XmlStorageVisitorContext(new PersistenceContext(context.Project) { CommandContext = context });
+            foreach (MigrationHandler handler in handlers)
+            {
+                if (handler is MigrationHandlerBase)
+                    foreach (IStorageObjectWriter stored in new XmlStorageObject(document.DocumentElement).Objects.ToList()) Visit((MigrationHandlerBase)handler, stored, visitor);
+                var retyped = handler as MigrationHandlerForContainerTypeChange;
+                XmlElement contents = document.DocumentElement["Contents"];
+                if (retyped != null && contents != null)
+                    foreach (XmlElement container in contents.ChildNodes.OfType<XmlElement>().Where(c => c.GetAttribute("type") == retyped.OldContainerType))
+                        container.SetAttribute("type", retyped.NewContainerType);
+            }
+        }
+
+        private static void Visit(MigrationHandlerBase handler, IStorageObjectWriter stored, XmlStorageVisitorContext visitor)
+        {
+            if (handler.Visit(stored, visitor))
+                foreach (IStorageObjectWriter child in stored.Objects.ToList()) Visit(handler, child, visitor);
+            handler.EndVisit(stored, visitor);
         }
 
         private static void Publish(IFullContext context, string name)

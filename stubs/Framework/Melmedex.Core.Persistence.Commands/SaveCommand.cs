@@ -10,7 +10,7 @@ using Melmedex.Core.Persistence.Migration;
 
 namespace Melmedex.Core.Persistence.Commands
 {
-    /// <summary>Saves the project: here, a list of its containers and their data objects, what each add-in saves, and the containers with their objects' data (ProjectContents), as XML in project.txt in the project directory (or FilePath).</summary>
+    /// <summary>Saves the project: here, what each add-in saves and the containers with their objects' data (ProjectContents), as XML in project.txt in the project directory (or FilePath).</summary>
     [Command("Save", Namespace = "Project")]
     public partial class SaveCommand : ICommand
     {
@@ -26,14 +26,8 @@ namespace Melmedex.Core.Persistence.Commands
             if (File.Exists(path) && !Overwrite && FilePath != null) throw new IOException(path + " exists.");
             var document = new XmlDocument();
             var root = new XmlStorageObject((XmlElement)document.AppendChild(document.CreateElement("Project")));
-            // The add-ins save first: what they register while they save is in the project's list.
+            // The add-ins save first: what they register while they save is in the project's contents.
             SaveAddins(context, root);
-            foreach (DataContainerReference container in context.Project.GetContainers())
-            {
-                IStorageObjectWriter listed = root.CreateSubObject("Container", container.ToString());
-                listed.WriteString("type", context.Project.GetContainerType(container));
-                listed.WriteStringCollection("Data", context.Project.GetAllDataReferences(container).Select(data => data.ToString()));
-            }
             ProjectContents.Write(context.Project, document.DocumentElement);
             document.Save(path);
             // A project file has its project's files folder beside it (<name>_files).
