@@ -537,6 +537,8 @@ namespace Melmedex.Host
             if (raw.StartsWith("$"))
             {
                 object value = Resolve(raw);
+                // A container kept before the project was opened again is the opened project's container of that name.
+                if (value is DataContainerReference) value = Session.Project.GetContainers().FirstOrDefault(c => c.Equals(value)) ?? value;
                 if (value == null || target.IsInstanceOfType(value)) return value;
                 return TypeDescriptor.GetConverter(target).ConvertFromInvariantString(Format(value));
             }

@@ -411,6 +411,18 @@ namespace Melmedex.Tests.P088
         }
 
         [Fact]
+        public void AContainerKeptBeforeTheProjectIsOpenedAgainIsRefreshedInTheOpenedProject()
+        {
+            string folder = OpenProjectWithExtensions(PipelineSystem.Concat(new[] { "Schematic.UpdateComponent Component=$producerCell" }).ToArray());
+            string project = Path.Combine(folder, "p.wbpj");
+            // $consumer was kept before the Open: the line gets the opened project's container of that name.
+            int failed = runner.Run(new[] { "Project.Save FilePath=" + project + " Overwrite=true", "Project.Open FilePath=" + project,
+                "ACT.RefreshComponent Container=$consumer", "ACT.GetInputData Container=$consumer" });
+            Assert.True(failed == 0, output.ToString());
+            Assert.Matches("Data = \\{GeneralTransfer: \\[GeneralTransfer:Producer#\\d+/transferData\\]\\}", output.ToString());
+        }
+
+        [Fact]
         public void AWorkflowSystemIsMadeAndItsUpdateRunsTheTaskCallback()
         {
             // The cell's update runs the extension's produce() in this process; it hands its numbers on as transfer data.
