@@ -325,6 +325,8 @@ namespace Melmedex.Host
                         view = Melmedex.UI.Workspaces.Workspace.Default.GetView(Unquote(pair.Value), true);
                         if (view == null) throw new ArgumentException("The workspace has no view '" + pair.Value + "'.");
                         view.Selected.Clear();
+                        // The properties view shows the properties of the cell selected in the schematic.
+                        if (view is Melmedex.UI.Views.PropertyView) ((Melmedex.UI.Views.PropertyView)view).ShowPropertiesOf(schematic);
                         break;
                     case "file":
                     case "answer":
@@ -442,6 +444,14 @@ namespace Melmedex.Host
             Melmedex.UI.Views.TableView table = view as Melmedex.UI.Views.TableView;
             Melmedex.UI.Views.TreeTableAdapter adapter = table == null ? null : table.TableModel as Melmedex.UI.Views.TreeTableAdapter;
             Melmedex.UI.Views.TreeTableModel treeTable = table == null ? null : table.TableModel as Melmedex.UI.Views.TreeTableModel;
+            if (value is string && table != null && table.TableModel == null)
+            {
+                // A table shown in the view's grid (the properties of a cell): the grid cell showing that text.
+                for (int row = 0; row < table.GridView.RowCount; row++)
+                    for (int column = 0; column < table.GridView.ColumnCount; column++)
+                        if (table.GridView.Cells[row, column] != null && table.GridView.Cells[row, column].Text == (string)value)
+                            return new Melmedex.UI.Views.TableModel.Coordinate { View = table, Row = row, Column = column, ViewRowIndex = row, ViewColumnIndex = column };
+            }
             if (value is string && table != null && table.TableModel != null && adapter == null && treeTable == null)
             {
                 // A table: the tag of the cell showing that text (a click on it selects its row's object).

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using Melmedex.Host;
 using Melmedex.Tests.Host;
 using Xunit;
@@ -93,6 +94,44 @@ namespace Melmedex.Tests.P050
             finally
             {
                 Environment.SetEnvironmentVariable("MELMEDEX_INSTALL_DIR", null);
+            }
+        }
+        [Fact]
+        public void OpenFileOnTheIceCellsLiftCurveRowOpensTheFileInTheTextViewer()
+        {
+            string curve = Path.Combine(Path.GetTempPath(), "lift-" + Guid.NewGuid().ToString("N") + ".txt");
+            File.WriteAllLines(curve, new[] { "0 0", "90 5", "180 0" });
+            string testDirectory = Path.GetDirectoryName(new Uri(typeof(GuiTests).Assembly.CodeBase).LocalPath);
+            string viewer = Path.GetFullPath(Path.Combine(testDirectory, "..", "..", "..", "stubs", "TextViewerStandIn", "bin", "Debug"));
+            Environment.SetEnvironmentVariable("SystemRoot", viewer);
+            try
+            {
+                var output = new StringWriter();
+                JournalRunner runner = HostRun.Start(output);
+                int failed = runner.Run(new[]
+                {
+                    "Schematic.CreateSystemFromTemplate Template=\"ICEComponentSystemTemplate\" -> sys",
+                    "Schematic.GetContainer System=$sys ComponentName=\"ICE\" -> ice",
+                    "ICEngine.AddLiftCurve LiftCurvePath=\"" + curve + "\"",
+                });
+                Assert.True(failed == 0, output.ToString());
+
+                // The Properties view shows the ICE cell's rows; the click on the lift curve's value selects that cell.
+                var project = runner.Session.Project;
+                string shown = (string)project.GetProperty(project.GetContainers().SelectMany(c => project.GetDataReferencesByType(c, "ICEData")).First(), "LiftCurvePath");
+                Assert.True(runner.Run(new[] { "gui \"Open File...\" select=$ice view=Property select=\"" + shown + "\"" }) == 0, output.ToString());
+
+                string opened = Path.Combine(runner.Session.Project.FileManager.GetActiveDesignPointDirectoryPath(), shown);
+                string log = Path.Combine(viewer, "system32", "notepad.log");
+                for (int i = 0; i < 200 && !(File.Exists(log) && File.ReadAllText(log).Contains(Path.GetFullPath(opened) + "\t3 lines")); i++)
+                    System.Threading.Thread.Sleep(50);
+                Assert.True(File.Exists(log) && File.ReadAllText(log).Contains(Path.GetFullPath(opened) + "\t3 lines"), "The text viewer did not record " + opened);
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("SystemRoot", null);
+                // The menu keeps the file of its last check in a static field: no later session's menu opens it.
+                typeof(Melmedex.ICEngine.GUI.OpenMyFileGuiOperation).GetField("_filePath", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, "");
             }
         }
     }
