@@ -31,6 +31,8 @@ fi
 mkdir -p stubs/Host/bin/Debug/ekm-example stubs/Host/bin/Debug/act-example
 # The web browser the EKM web client opens in stands in as echo: it prints the page it is given.
 export MELMEDEX_BROWSER="${MELMEDEX_BROWSER:-echo}"
+# The IC Engine add-in's Open File... starts %SystemRoot%\system32\notepad.exe: the text viewer's stand-in.
+export SystemRoot="${SystemRoot:-$PWD/stubs/TextViewerStandIn/bin/Debug}"
 # The CFDPost add-in starts its post-processor from this path: the post-processor's stand-in, built next to Host.exe.
 export WB_CFX_CFDPOST_PATH="${WB_CFX_CFDPOST_PATH:-$PWD/stubs/Host/bin/Debug/cfx5post.exe}"
 exec mono stubs/Host/bin/Debug/Host.exe "$@"
