@@ -134,5 +134,33 @@ namespace Melmedex.Tests.P050
                 typeof(Melmedex.ICEngine.GUI.OpenMyFileGuiOperation).GetField("_filePath", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, "");
             }
         }
+        [Fact]
+        public void SolverSetupGoesOnOnlyWithItsMeshUpToDateAndIsThenRefusedAtTheMeshingEditorsLicence()
+        {
+            string testDirectory = Path.GetDirectoryName(new Uri(typeof(GuiTests).Assembly.CodeBase).LocalPath);
+            Environment.SetEnvironmentVariable("MELMEDEX_INSTALL_DIR", Path.GetFullPath(Path.Combine(testDirectory, "..", "..", "..", "stubs", "MeshingStandIn", "bin", "Debug")));
+            try
+            {
+                var output = new StringWriter();
+                JournalRunner runner = HostRun.Start(output);
+                int failed = runner.Run(new[]
+                {
+                    "Schematic.CreateSystemFromTemplate Template=\"ICEComponentSystemTemplateForte\" -> sys",
+                    "Schematic.GetContainer System=$sys ComponentName=\"ICE Solver Setup\" -> setup",
+                    "gui \"Solver Setup...\" select=$setup",
+                });
+                // The Mesh cell is not up to date (its update is refused at the Meshing editor's licence): the menu does nothing.
+                Assert.True(failed == 0 && !output.ToString().Contains("license"), output.ToString());
+
+                // Behind that check, with the Mesh cell up to date, it asks the mesher for the mesh's state.
+                Melmedex.ProjectSchematic.Schematic.Components(runner.Session.Project).Single(c => c.DisplayName == "Mesh").State.State = Melmedex.ProjectSchematic.State.UpToDate;
+                failed = runner.Run(new[] { "gui \"Solver Setup...\" select=$setup" });
+                Assert.True(failed == 1 && output.ToString().Contains("The Meshing editor does not have a valid license"), output.ToString());
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("MELMEDEX_INSTALL_DIR", null);
+            }
+        }
     }
 }

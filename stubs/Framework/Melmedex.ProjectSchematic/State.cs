@@ -4,7 +4,11 @@ namespace Melmedex.ProjectSchematic
     /// <summary>The state of a schematic cell; the default (0) is up to date, the state the parts take as the default one.</summary>
     public enum State
     {
-        UpToDate,
+        /// <summary>The up-to-date state as 050's Solver Setup... names it: it goes ahead only on a Mesh cell in this state,
+        /// the one 050's other checks of that cell (the ICE Solver Setup's status, the crank-angle meshing) ask for as
+        /// UpToDate. Declared first, as UpToDate's value, so that Mono still prints that value as UpToDate.</summary>
+        NA = 0,
+        UpToDate = 0,
         Unknown,
         NotInstalled,
         ActionRequired,
@@ -134,8 +138,8 @@ namespace Melmedex.ProjectSchematic
         RequiresUserIntervention,
         Preparing,
         NeedsDataTransfer,
-        NA,
-        Exclamation,
+        // (The value NA had before it became another name of UpToDate.)
+        Exclamation = NeedsDataTransfer + 2,
         ErrorEncountered,
         Disabled,
         Busy,
