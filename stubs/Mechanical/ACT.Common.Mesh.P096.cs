@@ -25,7 +25,6 @@ namespace Melmedex.ACT.Common.Mesh
                 case ElementTypeEnum.kTri6:
                 case ElementTypeEnum.kQuad4:
                 case ElementTypeEnum.kQuad8:
-                case ElementTypeEnum.QuadTri6:
                 case ElementTypeEnum.QuadTri6Large:
                     return 2;
                 case ElementTypeEnum.kUnknown:
@@ -41,7 +40,7 @@ namespace Melmedex.ACT.Common.Mesh
             {
                 case ElementTypeEnum.kPoint0: return 1;
                 case ElementTypeEnum.kLine2: case ElementTypeEnum.kLine3: case ElementTypeEnum.kBeam3: case ElementTypeEnum.kBeam4: return 2;
-                case ElementTypeEnum.kTri3: case ElementTypeEnum.kTri6: case ElementTypeEnum.QuadTri6: case ElementTypeEnum.QuadTri6Large: return 3;
+                case ElementTypeEnum.kTri3: case ElementTypeEnum.kTri6: case ElementTypeEnum.QuadTri6Large: return 3;
                 case ElementTypeEnum.kQuad4: case ElementTypeEnum.kQuad8: case ElementTypeEnum.kTet4: case ElementTypeEnum.kTet10:
                 case ElementTypeEnum.Tet10Large: case ElementTypeEnum.Tet10Lme: case ElementTypeEnum.Tet10LmeLarge: return 4;
                 case ElementTypeEnum.kPyramid5: case ElementTypeEnum.kPyramid13: case ElementTypeEnum.Pyra13Large: return 5;

@@ -50,6 +50,8 @@ namespace Melmedex.ACT.Interfaces.Mesh
         /// </summary>
         [PublishedAttribute]
         kTri6 = 6,
+        // 096 files its quadratic triangle shells under this name.
+        QuadTri6 = kTri6,
         /// <summary>
         /// A linear 2D element (Quadrangle)
         /// </summary>
@@ -102,7 +104,6 @@ namespace Melmedex.ACT.Interfaces.Mesh
         kPyramid13 = 16,
         Hex20Large,
         Pyra13Large,
-        QuadTri6,
         QuadTri6Large,
         SOLID185,
         Tet10Large,
