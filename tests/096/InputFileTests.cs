@@ -75,6 +75,33 @@ namespace Melmedex.Tests.P096
         }
 
         [Fact]
+        public void AnIdealGasIsWrittenAsANullMaterialWithItsEquationOfStateWhichItsPartNames()
+        {
+            using (var model = new LSDynaModel())
+            {
+                IMaterial air = new MaterialClass { NameInSource = "Air" };
+                AddProperty(air, "Density", "", "", "Density", 1.2, "kg m^-3");
+                AddProperty(air, "Ideal Gas EOS", "", "", "Adiabatic Exponent γ", 1.4, "", "Specific Internal Energy", 2.5e5, "J kg^-1");
+                model.Model.Materials.Add(air);
+                model.Body.Material = air;
+
+                model.Solver.OnBeforeSolve();
+
+                string[] deck = File.ReadAllLines(Path.Combine(model.WorkingDir, "input.k"));
+                int card = System.Array.IndexOf(deck, "*MAT_NULL");
+                Assert.True(card > 0, string.Join("\n", deck));
+                // The gas is a linear polynomial: C4 = C5 = gamma - 1, E0 the internal energy of a unit volume.
+                int eos = System.Array.IndexOf(deck, "*EOS_LINEAR_POLYNOMIAL");
+                Assert.True(eos > card, string.Join("\n", deck));
+                Assert.Equal(new[] { "1", "0", "0", "0", "0", "0.4", "0.4", "0" }, Fields(deck[eos + 2]));
+                Assert.Equal("300000", Fields(deck[eos + 4])[0]);
+                // The part names the material's id as its equation of state's.
+                int part = System.Array.IndexOf(deck, "*PART", eos);
+                Assert.Equal(new[] { "1", "1", "1", "1" }, Fields(deck[part + 4]).Take(4));
+            }
+        }
+
+        [Fact]
         public void TheKeywordsTypedUnderABodyGiveItsPartTheirMaterialAndHourglassRenumberedToThePart()
         {
             using (var model = new LSDynaModel())
