@@ -175,7 +175,18 @@ namespace Melmedex.MeshingStandIn
 
         public bool ChangeParameterValues(int modelId, List<string> paramIDs, List<object> paramValues)
         {
-            throw NotStoodIn();
+            // The model's published inputs take the values; false (errors) when one is not an input of the model.
+            RequireDatabase();
+            bool noErrors = true;
+            for (int i = 0; i < paramIDs.Count; i++)
+            {
+                CreateParameterArgs parameter = parameters.FirstOrDefault(p => p.id == paramIDs[i]);
+                if (parameter == null || parameter.access != SimulationParameterAccess.eSimulationParameterInput)
+                    noErrors = false;
+                else
+                    parameter.Value = paramValues[i];
+            }
+            return noErrors;
         }
 
         public void ChangePhysicsType(int envId, List<string> physicsTypeList)
@@ -495,7 +506,17 @@ namespace Melmedex.MeshingStandIn
 
         public List<string> GetParameterUnits(int modelId, List<string> parameterIDs)
         {
-            throw NotStoodIn();
+            // The units of the parameters the model published (parameters are published by edits, which need a licence).
+            RequireDatabase();
+            var units = new List<string>();
+            foreach (string id in parameterIDs)
+            {
+                CreateParameterArgs parameter = parameters.FirstOrDefault(p => p.id == id);
+                if (parameter == null)
+                    throw new ArgumentException("The model has published no parameter " + id + ".");
+                units.Add(parameter.Unit ?? "");
+            }
+            return units;
         }
 
         public List<string> GetPrerequisiteFiles(int environmentId)

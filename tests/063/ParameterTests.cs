@@ -8,7 +8,10 @@ using Melmedex.Core.Units;
 using Melmedex.Host;
 using Melmedex.Simulation.Core.Commands;
 using Melmedex.Simulation.Core.Commands.Parameters;
+using Melmedex.Simulation.Core;
 using Melmedex.Simulation.Core.DataModel.Parameters;
+using Melmedex.ParameterManager.Commands;
+using Melviren.Simulation.RemoteItf;
 using Xunit;
 
 namespace Melmedex.Tests.P063
@@ -16,7 +19,7 @@ namespace Melmedex.Tests.P063
     public class ParameterTests
     {
         [Fact]
-        public void AParameterTheEditorPublishesIsCreatedOnceSetAsAnOutputAndRemoved()
+        public void AParameterTheEditorPublishesBehindItsLicenceIsCreatedOnceSetAsAnOutputAndRemoved()
         {
             var output = new StringWriter();
             JournalRunner runner = SimulationHost.Start(output);
@@ -24,22 +27,55 @@ namespace Melmedex.Tests.P063
             IFullContext context = runner.Session.CommandManager.RootContext;
             var sources = new DataSourceHelper(context);
             DataReference model = sources.GetEntity(SimulationHost.Cell(runner, "SimulationModelCellTemplate"), "MechanicalModel");
-            DataReference connection = sources.GetEntity(model.Container, "SimulationConnection");
             int modelId = (int)context.Project.GetProperty(model, "ModelId");
 
-            // The commands the editor's parameter events run (the unlicensed editor publishes none: its edits are refused).
-            var created = new Output<DataReference>();
-            CreateParameterInvoker.InvokeAndWait(context, "Length", "p1", modelId, ParameterAccess.eSimulationParameterOutput,
-                ParameterType.eSimulationParameterDouble, 1.5, "m", created, connection, "Length", "", null, null);
-            Assert.Single(context.Project.GetDataReferencesByType(model.Container, "ParameterAdapter"));
+            // The editor publishes a parameter on an edit (a script here), which needs its licence: refused.
+            string script = Path.GetFullPath(Path.Combine(Path.GetDirectoryName(new Uri(typeof(ParameterTests).Assembly.CodeBase).LocalPath), "..", "..", "..", "examples", "simulation", "script.py"));
+            Assert.Equal(1, runner.Run(new[] { "Mechanical.RunScript FilePath=\"" + script + "\" IsMeshing=false" }));
+            Assert.Contains("Running a script needs a Mechanical licence", output.ToString());
+
+            // Behind the check: the editor's parameter events, raised on the add-in's handlers as a licensed editor raises them.
+            SimulationEventHandlers events = Addin.GetSimulationEventHandlers(model.Container);
+            var published = new CreateParameterArgs { Name = "Length", id = "p1", folderDSId = modelId, access = SimulationParameterAccess.eSimulationParameterOutput,
+                type = SimulationParameterType.eSimulationParameterDouble, Value = 1.5, Unit = "m", QuantityName = "Length" };
+            events.OnCreateParameter(null, published);
+            DataReference created = Assert.Single(context.Project.GetDataReferencesByType(model.Container, "ParameterAdapter"));
+            DataReference connection = sources.GetEntity(model.Container, "SimulationConnection");
             Assert.ThrowsAny<Exception>(() => CreateParameterInvoker.InvokeAndWait(context, "Length", "p1", modelId, ParameterAccess.eSimulationParameterOutput,
                 ParameterType.eSimulationParameterDouble, 1.5, "m", new Output<DataReference>(), connection, "Length", "", null, null));
 
-            SetOutputParameter.InvokeAndWait(context, "p1", 2.5, "m", modelId, connection);
-            Assert.Equal(2.5, ((Quantity)context.Project.GetProperty(created.Get(), "Value")).Value);
+            published.Value = 2.5;
+            events.OnOutputParameterChanged(null, published);
+            Assert.Equal(2.5, ((Quantity)context.Project.GetProperty(created, "Value")).Value);
 
-            RemoveParameter.InvokeAndWait(context, "p1", connection);
+            events.OnRemoveParameter(null, published);
             Assert.Empty(context.Project.GetDataReferencesByType(model.Container, "ParameterAdapter"));
+            Assert.Equal(0, runner.Run(new[] { "Mechanical.ExitSimulationEditor Container=$model SaveDatabase=false" }));
+        }
+
+        [Fact]
+        public void ANewValueOfAPublishedInputIsHeardAndTheModelsRefreshAsksTheEditorWhichPublishedNone()
+        {
+            var output = new StringWriter();
+            JournalRunner runner = SimulationHost.Start(output);
+            Assert.True(runner.Run(SimulationHost.System.Concat(SimulationHost.GeometryAttached())) == 0, output.ToString());
+            IFullContext context = runner.Session.CommandManager.RootContext;
+            var sources = new DataSourceHelper(context);
+            DataReference model = sources.GetEntity(SimulationHost.Cell(runner, "SimulationModelCellTemplate"), "MechanicalModel");
+            int modelId = (int)context.Project.GetProperty(model, "ModelId");
+
+            // An input published as a licensed editor would (the unlicensed one publishes none), then given a value on the project.
+            Addin.GetSimulationEventHandlers(model.Container).OnCreateParameter(null, new CreateParameterArgs { Name = "Count", id = "c1", folderDSId = modelId,
+                access = SimulationParameterAccess.eSimulationParameterInput, type = SimulationParameterType.eSimulationParameterInteger, Value = 2 });
+            DataReference adapter = Assert.Single(context.Project.GetDataReferencesByType(model.Container, "ParameterAdapter"));
+            SetParameterCommand.InvokeAndWait(context, (DataReference)context.Project.GetProperty(adapter, "FrameworkParameterReference"), "3");
+            Assert.Equal(3, context.Project.GetProperty(adapter, "Value"));
+            Assert.True((bool)context.Project.GetProperty(adapter, "IsParameterValueModified"));
+            Assert.True((bool)context.Project.GetProperty(model, "ParameterValueModified"));
+
+            // The model's refresh pushes the value to the open editor, which has published no such parameter.
+            Assert.Equal(1, SimulationHost.RunWithEditorErrors(runner, new[] { "Mechanical.RefreshModel Container=$model" }, output));
+            Assert.Contains("The model has published no parameter c1", output.ToString());
             Assert.Equal(0, runner.Run(new[] { "Mechanical.ExitSimulationEditor Container=$model SaveDatabase=false" }));
         }
 

@@ -1,8 +1,13 @@
 // Stand-in of the host framework (see README): plain working replacement, written from its callers.
 using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
 using System.Globalization;
+using Melmedex.Addins.Infrastructure.Events;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
+using Melmedex.Core.DataSpecs;
+using Melmedex.Core.Events;
 using Melmedex.ParameterManager.Data;
 
 namespace Melmedex.ParameterManager.Commands
@@ -29,6 +34,13 @@ namespace Melmedex.ParameterManager.Commands
             if (!(current is string) && double.TryParse(Expression, NumberStyles.Float, CultureInfo.InvariantCulture, out number))
                 value = current == null || current is double ? (object)number : Convert.ChangeType(number, current.GetType(), CultureInfo.InvariantCulture);
             context.Project.SetProperty(parameter.Entity, parameter.Property, value);
+            // The framework tells its listeners which property of the entity changed, and how it is used (an input's).
+            StandardEvent changed = new StandardDataEvent()
+                .SetData("Entity", parameter.Entity)
+                .SetData("Properties", new ReadOnlyCollection<string>(new[] { parameter.Property }))
+                .SetData("PropertyChangeUsages", new Melmedex.Utilities.Collections.ReadOnlyDictionary<string, SpecUsage>(
+                    new Dictionary<string, SpecUsage> { { parameter.Property, SpecUsage.Input } }));
+            FrameworkEvents.Instance.OnEntityModified(new FrameworkEventArgs(context, changed));
         }
 
         public static void InvokeAndWait(IProtectedContext context, DataReference Parameter, string Expression)
