@@ -102,5 +102,45 @@ namespace Melmedex.Tests.P063
             Assert.ThrowsAny<Exception>(() => SetCADParameterInvoker.InvokeAndWait(context, "m1", 3, connection));
             Assert.Equal(0, runner.Run(new[] { "Mechanical.ExitSimulationEditor Container=$model SaveDatabase=false" }));
         }
+
+        [Fact]
+        public void TheCadParametersOfAGeometryCellInAMechanicalSystemAreAskedForBehindTheLicenceCheck()
+        {
+            // A system of a Geometry cell and the Simulation cells: an ACT workflow of external tasks (examples/simulation/ACT).
+            string folder = Path.Combine(Path.GetTempPath(), "p063-" + Guid.NewGuid().ToString("N"));
+            string example = Path.Combine(Path.GetDirectoryName(new Uri(typeof(ParameterTests).Assembly.CodeBase).LocalPath), "..", "..", "..", "examples");
+            Directory.CreateDirectory(Path.Combine(folder, "ACT", "extensions", "Structural"));
+            File.Copy(Path.Combine(example, "simulation", "ACT", "extensions", "Structural.xml"), Path.Combine(folder, "ACT", "extensions", "Structural.xml"));
+            var output = new StringWriter();
+            JournalRunner runner = SimulationHost.Start(output);
+            Environment.SetEnvironmentVariable("MELMEDEX_USERDATA", folder);
+            try
+            {
+                // Opening the project sets the ACT add-in up for it: it reads the extensions of the user folder.
+                Assert.True(runner.Run(new[]
+                {
+                    "Project.Save FilePath=\"" + Path.Combine(folder, "p.wbpj") + "\" Overwrite=true",
+                    "Project.Open FilePath=\"" + Path.Combine(folder, "p.wbpj") + "\"",
+                    "Extensions.LoadExtension Id=\"Structural\"",
+                    "Schematic.CreateSystemFromTemplate Template=\"StructuralWithGeometryTemplate\" -> sys",
+                    "Schematic.GetContainer System=$sys ComponentName=Geometry -> geometry",
+                    "Schematic.GetContainer System=$sys ComponentName=Model -> model",
+                    "DesignModeler.SetCADFile GeometryContainer=$geometry FilePath=\"" + Path.Combine(example, "designmodeler", "bracket.x_t") + "\"",
+                    // The editor's start makes the model's entity, which the CAD parameters' refresh reads.
+                    "Mechanical.StartSimulationEditor ModelContainer=$model IsBatchMode=false RequireLicense=false StartReadOnly=false",
+                    "Mechanical.ExitSimulationEditor Container=$model SaveDatabase=false",
+                }) == 0, output.ToString());
+
+                // The modeler's Update CAD asks the Mechanical system's model for the CAD parameters: it refreshes the
+                // model in an editor started in batch mode with the licence required, refused.
+                Assert.Equal(1, runner.Run(new[] { "DesignModeler.UpdateCAD Container=$geometry" }));
+                Assert.Contains("The Mechanical editor does not have a valid license", output.ToString());
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("MELMEDEX_USERDATA", null);
+                Directory.Delete(folder, true);
+            }
+        }
     }
 }
