@@ -29,6 +29,7 @@ namespace Melmedex.MeshingStandIn
         private readonly Dictionary<int, string> captions = new Dictionary<int, string>();
         private readonly Dictionary<string, string> cellIds = new Dictionary<string, string>();
         private readonly Dictionary<string, object> preferences = new Dictionary<string, object>();
+        private readonly Dictionary<int, string> externalData = new Dictionary<int, string>();
         private List<string[]> filters = new List<string[]>();
         // The editor starts with a new, unnamed database (empty); null once it is closed.
         private string database = "";
@@ -259,6 +260,7 @@ namespace Melmedex.MeshingStandIn
             database = null;
             geometry = null;
             environments.Clear();
+            externalData.Clear();
             parameters.Clear();
         }
 
@@ -287,7 +289,15 @@ namespace Melmedex.MeshingStandIn
 
         public int CreateExternalFieldData(string physics, string analysis, string solver, string dataIdentifier, string sourceDim, int envId, string fileName, string licenseStatsId, string heldLicenseId)
         {
-            throw NotStoodIn();
+            // The analysis takes an external data load read from the file (the file of a load imported into the setup).
+            RequireDatabase();
+            if (!environments.ContainsKey(envId))
+                throw new ArgumentException("The model has no analysis " + envId + ".");
+            if (!string.IsNullOrEmpty(fileName) && !File.Exists(fileName))
+                throw new FileNotFoundException("The external data file does not exist.", fileName);
+            int id = nextId++;
+            externalData[id] = envId + "|" + dataIdentifier + "|" + fileName;
+            return id;
         }
 
         public int CreateMultiphysicsBranch(string analysisType, List<string> physicsType, string solverType, int modelId)
@@ -641,6 +651,7 @@ namespace Melmedex.MeshingStandIn
             // A database that does not exist yet is a new one: the editor starts it empty.
             database = strDSDBFile;
             environments.Clear();
+            externalData.Clear();
             parameters.Clear();
             if (File.Exists(strDSDBFile))
                 foreach (string line in File.ReadAllLines(strDSDBFile))

@@ -31,6 +31,24 @@ namespace Melmedex.Tests.P063
         }
 
         [Fact]
+        public void AnExternalLoadImportedWhileTheEditorIsOpenIsTakenByItsAnalysis()
+        {
+            var output = new StringWriter();
+            JournalRunner runner = SimulationHost.Start(output);
+            string testDirectory = Path.GetDirectoryName(new Uri(typeof(ImportTests).Assembly.CodeBase).LocalPath);
+            string file = Path.GetFullPath(Path.Combine(testDirectory, "..", "..", "..", "examples", "extload", "loads.csv"));
+            int failed = runner.Run(SimulationHost.System.Concat(SimulationHost.GeometryAttached()).Concat(new[]
+            {
+                "Mechanical.ImportExternalLoad Setup=$setup FilePath=\"" + file + "\"",
+                "Mechanical.ExitSimulationEditor Container=$model SaveDatabase=false",
+            }));
+            Assert.True(failed == 0, output.ToString());
+            var setup = (DataObjectContainer)runner.Session.Project.GetContainerObject(SimulationHost.Cell(runner, "SimulationSetupCellTemplate"), SimulationStringConstants.szMagicKey);
+            // The editor's analysis took the load: it has the editor's id.
+            Assert.NotEqual(-1, Assert.Single(setup.GetDataObjectsByType<DynamicSetupObject>().Single().ListExternalLoads).Id);
+        }
+
+        [Fact]
         public void ALegacyDatabasesImportIsRefusedAtTheEditorsLicenceCheck()
         {
             var output = new StringWriter();
