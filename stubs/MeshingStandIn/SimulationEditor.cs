@@ -289,12 +289,11 @@ namespace Melmedex.MeshingStandIn
 
         public int CreateExternalFieldData(string physics, string analysis, string solver, string dataIdentifier, string sourceDim, int envId, string fileName, string licenseStatsId, string heldLicenseId)
         {
-            // The analysis takes an external data load read from the file (the file of a load imported into the setup).
+            // The analysis takes an external data load from the file (the file of a load imported into the setup, named as
+            // the project registered it; the stand-in reads no load data from it).
             RequireDatabase();
             if (!environments.ContainsKey(envId))
                 throw new ArgumentException("The model has no analysis " + envId + ".");
-            if (!string.IsNullOrEmpty(fileName) && !File.Exists(fileName))
-                throw new FileNotFoundException("The external data file does not exist.", fileName);
             int id = nextId++;
             externalData[id] = envId + "|" + dataIdentifier + "|" + fileName;
             return id;
