@@ -29,6 +29,7 @@ namespace Melmedex.MeshingStandIn
         private readonly Dictionary<int, string> captions = new Dictionary<int, string>();
         private readonly Dictionary<string, string> cellIds = new Dictionary<string, string>();
         private readonly Dictionary<string, object> preferences = new Dictionary<string, object>();
+        private readonly Dictionary<int, string> externalData = new Dictionary<int, string>();
         private List<string[]> filters = new List<string[]>();
         // The editor starts with a new, unnamed database (empty); null once it is closed.
         private string database = "";
@@ -175,7 +176,18 @@ namespace Melmedex.MeshingStandIn
 
         public bool ChangeParameterValues(int modelId, List<string> paramIDs, List<object> paramValues)
         {
-            throw NotStoodIn();
+            // The model's published inputs take the values; false (errors) when one is not an input of the model.
+            RequireDatabase();
+            bool noErrors = true;
+            for (int i = 0; i < paramIDs.Count; i++)
+            {
+                CreateParameterArgs parameter = parameters.FirstOrDefault(p => p.id == paramIDs[i]);
+                if (parameter == null || parameter.access != SimulationParameterAccess.eSimulationParameterInput)
+                    noErrors = false;
+                else
+                    parameter.Value = paramValues[i];
+            }
+            return noErrors;
         }
 
         public void ChangePhysicsType(int envId, List<string> physicsTypeList)
@@ -248,6 +260,7 @@ namespace Melmedex.MeshingStandIn
             database = null;
             geometry = null;
             environments.Clear();
+            externalData.Clear();
             parameters.Clear();
         }
 
@@ -276,7 +289,14 @@ namespace Melmedex.MeshingStandIn
 
         public int CreateExternalFieldData(string physics, string analysis, string solver, string dataIdentifier, string sourceDim, int envId, string fileName, string licenseStatsId, string heldLicenseId)
         {
-            throw NotStoodIn();
+            // The analysis takes an external data load from the file (the file of a load imported into the setup, named as
+            // the project registered it; the stand-in reads no load data from it).
+            RequireDatabase();
+            if (!environments.ContainsKey(envId))
+                throw new ArgumentException("The model has no analysis " + envId + ".");
+            int id = nextId++;
+            externalData[id] = envId + "|" + dataIdentifier + "|" + fileName;
+            return id;
         }
 
         public int CreateMultiphysicsBranch(string analysisType, List<string> physicsType, string solverType, int modelId)
@@ -495,7 +515,17 @@ namespace Melmedex.MeshingStandIn
 
         public List<string> GetParameterUnits(int modelId, List<string> parameterIDs)
         {
-            throw NotStoodIn();
+            // The units of the parameters the model published (parameters are published by edits, which need a licence).
+            RequireDatabase();
+            var units = new List<string>();
+            foreach (string id in parameterIDs)
+            {
+                CreateParameterArgs parameter = parameters.FirstOrDefault(p => p.id == id);
+                if (parameter == null)
+                    throw new ArgumentException("The model has published no parameter " + id + ".");
+                units.Add(parameter.Unit ?? "");
+            }
+            return units;
         }
 
         public List<string> GetPrerequisiteFiles(int environmentId)
@@ -620,6 +650,7 @@ namespace Melmedex.MeshingStandIn
             // A database that does not exist yet is a new one: the editor starts it empty.
             database = strDSDBFile;
             environments.Clear();
+            externalData.Clear();
             parameters.Clear();
             if (File.Exists(strDSDBFile))
                 foreach (string line in File.ReadAllLines(strDSDBFile))
