@@ -3,7 +3,7 @@ namespace Melmedex.Core.DataModel
 {
     public partial class DataIdentifier
     {
-        /// <summary>The identifier as a type and name pair; the stand-in's identifiers carry no type.</summary>
+        /// <summary>The identifier as a type and name pair; its type is left out, so a container finds the object by name.</summary>
         public TypeNamePair GetTypeNamePair() { return new TypeNamePair(null, Name); }
     }
 }

@@ -4,6 +4,6 @@ namespace Melmedex.Core.DataModel
     public partial class DataReference
     {
         /// <summary>A reference to an object by its identifier alone, not yet bound to a container.</summary>
-        public static DataReference CreateUnbound(DataIdentifier id) { return new DataReference(null, id.Name, null, id.Name); }
+        public static DataReference CreateUnbound(DataIdentifier id) { return new DataReference(null, id.Name, id.Type, id.Name) { DataIdentifier = id }; }
     }
 }

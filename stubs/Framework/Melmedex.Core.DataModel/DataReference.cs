@@ -10,7 +10,7 @@ namespace Melmedex.Core.DataModel
         public DataReference(DataContainerReference container, string name, string type, string baseName)
         {
             Container = container;
-            DataIdentifier = new DataIdentifier(name) { Container = container };
+            DataIdentifier = new DataIdentifier(container?.Name, type, name) { Container = container };
             Type = type;
             BaseName = baseName;
         }

@@ -13,6 +13,9 @@ namespace Melmedex.Graphics.Data
         /// <summary>Whether the curve is shown.</summary>
         [Spec] public bool Enabled { get; set; } = true;
 
+        /// <summary>The curve's 1-based place among the chart's curves, the order they are drawn in.</summary>
+        [Spec] public int RelativeOrder { get; set; }
+
         /// <summary>The data variables of the curve's x and y values (the same as XVariable and YVariable).</summary>
         public DataReference XData { get { return XVariable; } set { XVariable = value; } }
         public DataReference YData { get { return YVariable; } set { YVariable = value; } }
