@@ -187,10 +187,11 @@ namespace Melmedex.Tests.P017
                     "Parameters.CreateResponsePoint Model=$rsm -> rp",
                 });
 
-                // The response surface is the DOE model's child (the cell's sources, connected as the system is made); the
-                // DOE's update calculates its points, the response surface's update fits a polynomial per output on them
-                // (the fit's result is not reached: the cell holds no input parameter, so a response point has no inputs),
-                // and a response point is made, one of the response surface's own design points.
+                // The response surface is the DOE model's child (the cell's sources, connected as the system is made, and
+                // the DOE cell's parameters copied to it); the DOE's update calculates its points, the response surface's
+                // update fits a polynomial per output on them, and a response point is made, one of the response
+                // surface's own design points: its inputs the parameters' current values, its output the fit's value there
+                // (the polynomial of second order holds LENGTH*WIDTH exactly).
                 Assert.True(failed == 0, output.ToString());
                 DataReference modelReference = project.GetDataReferencesByType(TemplateCells.Of(project, "DXResponseSurfaceCellTemplate").Single(), "ResponseSurfaceModel").Single();
                 IDXMetaModel model = project.Bind<ModelDataObject>(modelReference).AdaptedObject;
@@ -198,6 +199,11 @@ namespace Melmedex.Tests.P017
                 Assert.Equal(enumMMSolveStatus.eMMSOLVE_OK, model.SolveStatus);
                 IListCpp responsePoints = (IListCpp)((IDXContext)model.Context).DesignSetManager.get_DesignSets(model, null, (uint)enumDesignGroupType.eDGTSoft);
                 Assert.Equal(1, responsePoints.Count);
+                IDesignSet point = (IDesignSet)responsePoints[0];
+                List<IParameterItf> parameters = Enumerable.Range(0, model.ParameterSet.Count).Select(i => model.ParameterSet[i]).ToList();
+                List<double> inputs = parameters.Where(p => p.Access == ParameterAccess.eInput).Select(p => Convert.ToDouble(point.GetParameterValue(p.ID))).ToList();
+                Assert.Equal(new[] { 10.0, 2.0 }, inputs.OrderByDescending(v => v));
+                Assert.Equal(20.0, Convert.ToDouble(point.GetParameterValue(parameters.Single(p => p.Access == ParameterAccess.eOutput).ID)), 9);
             }
             finally
             {

@@ -82,6 +82,8 @@ namespace Melmedex.Core.DataModel.DataObjects
                 if (!DoPropertyLookup(member.Name, out value)) continue;
                 var field = member as FieldInfo;
                 var property = member as PropertyInfo;
+                // A lookup giving another type than the member's (e.g. the adapted object's own enum) leaves it as it is.
+                if (value != null && !(field != null ? field.FieldType : property.PropertyType).IsInstanceOfType(value)) continue;
                 if (field != null && !field.IsInitOnly) field.SetValue(this, value);
                 else if (property != null && property.CanWrite) property.SetValue(this, value, null);
             }

@@ -192,6 +192,7 @@ namespace Melmedex.Core.DataModel.ProjectSystem
         public object GetProperty(DataReference reference, string property)
         {
             DataObject data = GetDataObject(reference);
+            (data as AdapterDataObject)?.RefreshOnFirstRead();
             DynamicDataObject dynamic = data as DynamicDataObject;
             if (dynamic != null && dynamic.HasDynamicProperty(property)) return dynamic.GetDynamicProperty(property);
             object looked;
