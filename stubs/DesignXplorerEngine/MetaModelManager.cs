@@ -272,12 +272,13 @@ namespace Melmedex.Stubs.DesignXplorerEngine
         public void Save(object pUnk) => throw Unused();
         public void Resume(object pUnk) => throw Unused();
         /// <summary>The charts a model plots, as 017 tells them (a chart's type "depends on the type of Model"): a response
-        /// surface its spider, local sensitivity and response charts; a correlation its correlation and determination
-        /// matrices and its correlation scatter. No other in the stand-in.</summary>
+        /// surface its spider, local sensitivity, response and predicted vs observed (goodness of fit) charts; a correlation
+        /// its correlation and determination matrices and its correlation scatter. No other in the stand-in.</summary>
         public bool CanPlot(enumChartType Type)
         {
             if (Nature == enumMetaModelNature.eNatureFitting)
-                return Type == enumChartType.eChartSpiderResponses || Type == enumChartType.eChartLocalSensitivity || Type == enumChartType.eChartResponse;
+                return Type == enumChartType.eChartSpiderResponses || Type == enumChartType.eChartLocalSensitivity || Type == enumChartType.eChartResponse
+                    || Type == enumChartType.eChartPredictedvsObserved;
             if (Nature == enumMetaModelNature.eNatureCorrelationMatrix)
                 return Type == enumChartType.eChartCorrelation || Type == enumChartType.eChartDetermination || Type == enumChartType.eChartCorrelationScatter;
             return false;
