@@ -128,6 +128,48 @@ namespace Melmedex.Tests.P018
             }
         }
 
+        [Fact]
+        public void DisplayFileInfoInTheFilesViewShowsTheRomBuildersInformationOfASnapshotFile()
+        {
+            var defaults = new Dictionary<string, object>(GetPreferenceValueQuery.TypedDefaults);
+            string features = Environment.GetEnvironmentVariable("MELMEDEX_FEATURES");
+            string dir = Path.Combine(Path.GetTempPath(), "p018-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            // A design point's snapshot in the snapshot API's form, and a file of another kind.
+            string snapshot = Path.Combine(dir, "DP0.snp"), other = Path.Combine(dir, "DP0.txt");
+            File.WriteAllText(snapshot, "component\tTemperature\tnodes\t3\n1\t20\n2\t21\n3\t22\n");
+            File.WriteAllText(other, "text");
+            // The operation is offered with the ROM Builder feature; its snapshots are in the snapshot API's form (*.snp).
+            Environment.SetEnvironmentVariable("MELMEDEX_FEATURES", "DesignXplorer.RomBuilder,DesignXplorer.RomApi");
+            TextWriter console = Console.Out;
+            StringWriter output = new StringWriter();
+            Console.SetOut(output);
+            try
+            {
+                int failed = HostRun.Start(output).Run(new[]
+                {
+                    "gui \"Display File Info\" view=Files select=\"" + snapshot + "\"",
+                    "gui \"Display File Info\" view=Files select=\"" + other + "\"",
+                });
+                string text = output.ToString();
+
+                // A snapshot file selected in the Files view: the ROM builder is asked for its information, which the
+                // dialog shows; another file is not offered the operation.
+                Assert.True(text.Contains("dialog: File Info: DP0.snp"), text);
+                Assert.DoesNotContain("error at line 1", text);
+                Assert.Contains("The operation '\"Display File Info\"' is not available for this selection.", text);
+                Assert.Equal(1, failed);
+            }
+            finally
+            {
+                Console.SetOut(console);
+                Directory.Delete(dir, true);
+                Environment.SetEnvironmentVariable("MELMEDEX_FEATURES", features);
+                GetPreferenceValueQuery.TypedDefaults.Clear();
+                foreach (var d in defaults) GetPreferenceValueQuery.TypedDefaults[d.Key] = d.Value;
+            }
+        }
+
         /// <summary>The command lines (arguments split) of this machine's processes that name the text.</summary>
         private static Dictionary<int, string[]> ProcessesNaming(string text)
         {

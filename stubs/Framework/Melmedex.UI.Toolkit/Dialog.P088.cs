@@ -6,7 +6,12 @@ namespace Melmedex.UI.Toolkit
         /// <summary>Raised when the dialog is shown.</summary>
         public event System.EventHandler<EventArgs> VisibilityChanged;
 
-        /// <summary>Shows the dialog modeless over its owner.</summary>
-        public void Show(object owner) { Show(); }
+        /// <summary>Shows the dialog modeless over its owner; the start, which draws none, prints its title (018's
+        /// reports and file information).</summary>
+        public void Show(object owner)
+        {
+            System.Console.WriteLine("dialog: " + Text);
+            Show();
+        }
     }
 }
