@@ -24,7 +24,9 @@ namespace Melmedex.Stubs.DesignXplorerEngine
         public int Count => _contexts.Count;
         public IDerivedParameterEvaluatorHelper DerivedParameterEvaluatorHelper { get; set; }
         public IDXSettings Preferences { get; set; }
-        public string DumpDesignSetCache => throw Unused();
+        /// <summary>The design-set cache as text: an entry a line, its values by parameter ID (018's developer views).</summary>
+        public string DumpDesignSetCache => string.Join(Environment.NewLine, _designSetCache.Select((c, i) => "DesignSet " + (i + 1) + ": "
+            + string.Join(", ", c.Select(v => v.Key + " = " + Convert.ToString(v.Value, CultureInfo.InvariantCulture)))));
         public int DesignSetCacheCount => _designSetCache.Count;
         public IUnitConverterHelper UnitConverterHelper { get; set; }
         public IDXDesignSetCache DesignSetCache => throw Unused();
@@ -44,7 +46,7 @@ namespace Melmedex.Stubs.DesignXplorerEngine
         public void Save(string bsFileName) => throw Unused();
         public void Resume(string bsFileName) => throw Unused();
         public void Remove(string bsID) => _contexts.RemoveAll(c => c.ID == bsID);
-        public void DumpDesignSetCacheToFile(string bsFilename) => throw Unused();
+        public void DumpDesignSetCacheToFile(string bsFilename) => File.WriteAllText(bsFilename, DumpDesignSetCache + Environment.NewLine);
         public void ClearDesignSetCache() => throw Unused();
         /// <summary>The design-set cache: the values of each solved design set pushed, one entry for the same values of its
         /// inputs (the last pushed).</summary>

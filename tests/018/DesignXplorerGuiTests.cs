@@ -170,6 +170,51 @@ namespace Melmedex.Tests.P018
             }
         }
 
+        [Fact]
+        public void DumpDesignPointsCacheToFileWritesTheEnginesCacheOfTheDesignOfExperimentsPoints()
+        {
+            var defaults = new Dictionary<string, object>(GetPreferenceValueQuery.TypedDefaults);
+            string features = Environment.GetEnvironmentVariable("MELMEDEX_FEATURES");
+            string input = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".inp"), dump = Path.ChangeExtension(input, ".txt");
+            File.WriteAllText(input, "LENGTH = 10\nWIDTH = 2\nAREA = LENGTH*WIDTH\n");
+            // The developer views are offered with their feature.
+            Environment.SetEnvironmentVariable("MELMEDEX_FEATURES", "DesignXplorer.DumpDesignSetCache");
+            try
+            {
+                StringWriter output = new StringWriter();
+                int failed = HostRun.Start(output).Run(new[]
+                {
+                    "Parameters.GenerateDXPreferenceFile ExportDirectory=\"" + Path.GetTempPath() + "\"",
+                    "MAPDL.CreateSetupContainer Name=Beam -> setup",
+                    "MAPDL.AddInputFile SetupContainer=$setup FilePath=\"" + input + "\" -> input",
+                    "MAPDL.PublishMapdlParameter Entity=$input Name=LENGTH",
+                    "MAPDL.PublishMapdlParameter Entity=$input Name=WIDTH",
+                    "MAPDL.PublishMapdlParameter Entity=$input Name=AREA IsDirectOutput=true",
+                    "Schematic.CreateSystemFromTemplate Template=\"Response Surface\" -> rs",
+                    "Schematic.GetComponent System=$rs Name=\"Design of Experiments\" -> doe",
+                    "Schematic.UpdateComponent Component=$doe",
+                    "Schematic.GetContainer System=$rs ComponentName=\"Design of Experiments\" -> doec",
+                    "gui \"Dump DX Design Points Cache to File\" select=$doec file=\"" + dump + "\"",
+                });
+                Assert.True(failed == 0, output.ToString());
+
+                // The DOE's 9 calculated points are in the engine's design-set cache, which the file lists.
+                string[] lines = File.ReadAllLines(dump);
+                Assert.Equal(9, lines.Length);
+                Assert.StartsWith("DesignSet 1: ", lines[0]);
+            }
+            finally
+            {
+                File.Delete(input);
+                File.Delete(dump);
+                Environment.SetEnvironmentVariable("MELMEDEX_FEATURES", features);
+                typeof(Addin).GetMethod("ClearManagers", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, null);
+                UnmanagedParameterHelper.Clear();
+                GetPreferenceValueQuery.TypedDefaults.Clear();
+                foreach (var d in defaults) GetPreferenceValueQuery.TypedDefaults[d.Key] = d.Value;
+            }
+        }
+
         /// <summary>The command lines (arguments split) of this machine's processes that name the text.</summary>
         private static Dictionary<int, string[]> ProcessesNaming(string text)
         {
