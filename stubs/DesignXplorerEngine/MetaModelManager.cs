@@ -127,7 +127,7 @@ namespace Melmedex.Stubs.DesignXplorerEngine
         /// 10 starting points, 100 samples an iteration), Pareto 70%, mutation 0.01, crossover 0.98, convergence 0.0001%,
         /// 20 iterations, 60 evaluations, 10 domain reductions keeping 40% (0.1%), tolerance 1e-6, seed 1, 10 cycles,
         /// central differences, one-point crossover, Gray encoding, screening for the initial samples, 3 candidates at
-        /// most; nothing run yet.</summary>
+        /// most; nothing run yet (its convergence status 0: not known, as 017's model reads it).</summary>
         private static readonly Dictionary<string, object> OptimizationDefaults = new Dictionary<string, object>
         {
             { "ID_MethodName", "MELMEDEX_SCREENING" }, { "ID_NumberOfSamplesScreening", 1000 }, { "ID_NumberOfInitialSamples", 100 },
@@ -140,7 +140,7 @@ namespace Melmedex.Stubs.DesignXplorerEngine
             { "ID_TypeOfDiscEncoding", 1 }, { "ID_InitialSamples", 0 }, { "ID_TypeOfInitialSampling", 0 }, { "ID_SampleSetSize", 0 },
             { "ID_CurrentIteration", 0 }, { "ID_NumEvaluations", 0 }, { "ID_NumberOfDomainReductions", 0 }, { "ID_NumDuplicates", 0 },
             { "ID_NumFailures", 0 }, { "ID_CurrentParetoPercentage", 0.0 }, { "ID_CurrentStabilityPercentage", 0.0 },
-            { "ID_MaxNumCandidates", 3 }, { "ID_NumCandidates", 0 },
+            { "ID_MaxNumCandidates", 3 }, { "ID_NumCandidates", 0 }, { "ID_ConvergenceStatus", 0 },
         };
 
         public string ID { get; }

@@ -215,6 +215,38 @@ namespace Melmedex.Tests.P018
             }
         }
 
+        [Fact]
+        public void ASchematicSelectionOfADirectOptimizationCellShowsItsOptimizationTable()
+        {
+            var defaults = new Dictionary<string, object>(GetPreferenceValueQuery.TypedDefaults);
+            try
+            {
+                StringWriter output = new StringWriter();
+                int failed = HostRun.Start(output).Run(new[]
+                {
+                    "Parameters.GenerateDXPreferenceFile ExportDirectory=\"" + Path.GetTempPath() + "\"",
+                    "Schematic.CreateSystemFromTemplate Template=\"Direct Optimization\" -> dop",
+                    "Schematic.GetContainer System=$dop ComponentName=Optimization -> cell",
+                    "gui EditModelContainer select=$cell",
+                    "select select=$cell",
+                });
+
+                // The table view shows the optimization of the selected cell; its method, not run, has no convergence
+                // status yet.
+                Assert.True(failed == 0, output.ToString());
+                Assert.Equal("OptimizationTableModel", Workspace.Default.GetView("TabularDataView").Model.GetType().Name);
+                Assert.Equal("OptimizationModel", Melmedex.DesignXplorer.GUI.UIExtensions.GetDXSelectedModel(Workspace.Default).Type);
+            }
+            finally
+            {
+                Melmedex.DesignXplorer.GUI.UIExtensions.SetDXSelectedModel(Workspace.Default, null);
+                typeof(Addin).GetMethod("ClearManagers", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, null);
+                UnmanagedParameterHelper.Clear();
+                GetPreferenceValueQuery.TypedDefaults.Clear();
+                foreach (var d in defaults) GetPreferenceValueQuery.TypedDefaults[d.Key] = d.Value;
+            }
+        }
+
         /// <summary>The command lines (arguments split) of this machine's processes that name the text.</summary>
         private static Dictionary<int, string[]> ProcessesNaming(string text)
         {
