@@ -128,6 +128,125 @@ namespace Melmedex.Tests.P018
             }
         }
 
+        [Fact]
+        public void DisplayFileInfoInTheFilesViewShowsTheRomBuildersInformationOfASnapshotFile()
+        {
+            var defaults = new Dictionary<string, object>(GetPreferenceValueQuery.TypedDefaults);
+            string features = Environment.GetEnvironmentVariable("MELMEDEX_FEATURES");
+            string dir = Path.Combine(Path.GetTempPath(), "p018-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            // A design point's snapshot in the snapshot API's form, and a file of another kind.
+            string snapshot = Path.Combine(dir, "DP0.snp"), other = Path.Combine(dir, "DP0.txt");
+            File.WriteAllText(snapshot, "component\tTemperature\tnodes\t3\n1\t20\n2\t21\n3\t22\n");
+            File.WriteAllText(other, "text");
+            // The operation is offered with the ROM Builder feature; its snapshots are in the snapshot API's form (*.snp).
+            Environment.SetEnvironmentVariable("MELMEDEX_FEATURES", "DesignXplorer.RomBuilder,DesignXplorer.RomApi");
+            TextWriter console = Console.Out;
+            StringWriter output = new StringWriter();
+            Console.SetOut(output);
+            try
+            {
+                int failed = HostRun.Start(output).Run(new[]
+                {
+                    "gui \"Display File Info\" view=Files select=\"" + snapshot + "\"",
+                    "gui \"Display File Info\" view=Files select=\"" + other + "\"",
+                });
+                string text = output.ToString();
+
+                // A snapshot file selected in the Files view: the ROM builder is asked for its information, which the
+                // dialog shows; another file is not offered the operation.
+                Assert.True(text.Contains("dialog: File Info: DP0.snp"), text);
+                Assert.DoesNotContain("error at line 1", text);
+                Assert.Contains("The operation '\"Display File Info\"' is not available for this selection.", text);
+                Assert.Equal(1, failed);
+            }
+            finally
+            {
+                Console.SetOut(console);
+                Directory.Delete(dir, true);
+                Environment.SetEnvironmentVariable("MELMEDEX_FEATURES", features);
+                GetPreferenceValueQuery.TypedDefaults.Clear();
+                foreach (var d in defaults) GetPreferenceValueQuery.TypedDefaults[d.Key] = d.Value;
+            }
+        }
+
+        [Fact]
+        public void DumpDesignPointsCacheToFileWritesTheEnginesCacheOfTheDesignOfExperimentsPoints()
+        {
+            var defaults = new Dictionary<string, object>(GetPreferenceValueQuery.TypedDefaults);
+            string features = Environment.GetEnvironmentVariable("MELMEDEX_FEATURES");
+            string input = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".inp"), dump = Path.ChangeExtension(input, ".txt");
+            File.WriteAllText(input, "LENGTH = 10\nWIDTH = 2\nAREA = LENGTH*WIDTH\n");
+            // The developer views are offered with their feature.
+            Environment.SetEnvironmentVariable("MELMEDEX_FEATURES", "DesignXplorer.DumpDesignSetCache");
+            try
+            {
+                StringWriter output = new StringWriter();
+                int failed = HostRun.Start(output).Run(new[]
+                {
+                    "Parameters.GenerateDXPreferenceFile ExportDirectory=\"" + Path.GetTempPath() + "\"",
+                    "MAPDL.CreateSetupContainer Name=Beam -> setup",
+                    "MAPDL.AddInputFile SetupContainer=$setup FilePath=\"" + input + "\" -> input",
+                    "MAPDL.PublishMapdlParameter Entity=$input Name=LENGTH",
+                    "MAPDL.PublishMapdlParameter Entity=$input Name=WIDTH",
+                    "MAPDL.PublishMapdlParameter Entity=$input Name=AREA IsDirectOutput=true",
+                    "Schematic.CreateSystemFromTemplate Template=\"Response Surface\" -> rs",
+                    "Schematic.GetComponent System=$rs Name=\"Design of Experiments\" -> doe",
+                    "Schematic.UpdateComponent Component=$doe",
+                    "Schematic.GetContainer System=$rs ComponentName=\"Design of Experiments\" -> doec",
+                    "gui \"Dump DX Design Points Cache to File\" select=$doec file=\"" + dump + "\"",
+                });
+                Assert.True(failed == 0, output.ToString());
+
+                // The DOE's 9 calculated points are in the engine's design-set cache, which the file lists.
+                string[] lines = File.ReadAllLines(dump);
+                Assert.Equal(9, lines.Length);
+                Assert.StartsWith("DesignSet 1: ", lines[0]);
+            }
+            finally
+            {
+                File.Delete(input);
+                File.Delete(dump);
+                Environment.SetEnvironmentVariable("MELMEDEX_FEATURES", features);
+                typeof(Addin).GetMethod("ClearManagers", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, null);
+                UnmanagedParameterHelper.Clear();
+                GetPreferenceValueQuery.TypedDefaults.Clear();
+                foreach (var d in defaults) GetPreferenceValueQuery.TypedDefaults[d.Key] = d.Value;
+            }
+        }
+
+        [Fact]
+        public void ASchematicSelectionOfADirectOptimizationCellShowsItsOptimizationTable()
+        {
+            var defaults = new Dictionary<string, object>(GetPreferenceValueQuery.TypedDefaults);
+            try
+            {
+                StringWriter output = new StringWriter();
+                int failed = HostRun.Start(output).Run(new[]
+                {
+                    "Parameters.GenerateDXPreferenceFile ExportDirectory=\"" + Path.GetTempPath() + "\"",
+                    "Schematic.CreateSystemFromTemplate Template=\"Direct Optimization\" -> dop",
+                    "Schematic.GetContainer System=$dop ComponentName=Optimization -> cell",
+                    "gui EditModelContainer select=$cell",
+                    "select select=$cell",
+                });
+
+                // The table view shows the optimization of the selected cell; its method, not run, has no convergence
+                // status yet.
+                Assert.True(failed == 0, output.ToString());
+                Assert.Equal("OptimizationTableModel", Workspace.Default.GetView("TabularDataView").Model.GetType().Name);
+                Assert.Equal("OptimizationModel", Melmedex.DesignXplorer.GUI.UIExtensions.GetDXSelectedModel(Workspace.Default).Type);
+            }
+            finally
+            {
+                Melmedex.DesignXplorer.GUI.UIExtensions.SetDXSelectedModel(Workspace.Default, null);
+                typeof(Addin).GetMethod("ClearManagers", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, null);
+                UnmanagedParameterHelper.Clear();
+                GetPreferenceValueQuery.TypedDefaults.Clear();
+                foreach (var d in defaults) GetPreferenceValueQuery.TypedDefaults[d.Key] = d.Value;
+            }
+        }
+
         /// <summary>The command lines (arguments split) of this machine's processes that name the text.</summary>
         private static Dictionary<int, string[]> ProcessesNaming(string text)
         {
