@@ -194,6 +194,21 @@ namespace Melmedex.Host
             exited = true;
             Session.FrameworkEvents.OnSessionExiting(new FrameworkEventArgs(Session.CommandManager.RootContext,
                 new StandardEvent().SetData(EventArgumentIds.CommandContext, Session.CommandManager.RootContext)));
+            // The project closes with the host: its data objects are disposed (017's models then leave the ACT
+            // application context's extension events, which outlive the session).
+            Project project = Session.Project;
+            foreach (DataContainerReference container in project.GetContainers().ToList())
+                foreach (Melmedex.Core.DataModel.DataReference reference in project.GetAllDataReferences(container))
+                {
+                    try
+                    {
+                        (project.GetDataObject(reference) as IDisposable)?.Dispose();
+                    }
+                    catch (Exception e)
+                    {
+                        output.WriteLine("error disposing " + reference + ": " + Describe(e));
+                    }
+                }
             Singleton<ProcessMonitor>.Instance.KillAll();
         }
 
