@@ -35,7 +35,7 @@ namespace Melmedex.Graphics.Commands
 
     public static class CreateXYZChart
     {
-        /// <summary>A 3D chart with its three continuous axes (the two flags, logarithmic x and y, are kept on the axes).</summary>
+        /// <summary>A 3D chart with its three continuous axes and its legend (the two flags, logarithmic x and y, are kept on the axes).</summary>
         public static DataReference InvokeAndWait(IProtectedContext context, string name, string title, string xAxisLabel, string yAxisLabel,
             string zAxisLabel, bool xLogarithmic, bool yLogarithmic)
         {
@@ -44,6 +44,7 @@ namespace Melmedex.Graphics.Commands
             chart.XAxis = new AxisContinuous("XAxis", container, RenderStyle.Axis.X) { DisplayText = xAxisLabel, Logarithmic = xLogarithmic }.GetDataReference();
             chart.YAxis = new AxisContinuous("YAxis", container, RenderStyle.Axis.Y) { DisplayText = yAxisLabel, Logarithmic = yLogarithmic }.GetDataReference();
             chart.ZAxis = new AxisContinuous("ZAxis", container, RenderStyle.Axis.Z) { DisplayText = zAxisLabel }.GetDataReference();
+            chart.Legend = new Legend("Legend", container).GetDataReference();
             return chart.GetDataReference();
         }
     }

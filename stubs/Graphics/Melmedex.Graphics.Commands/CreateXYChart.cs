@@ -6,7 +6,7 @@ using Melmedex.Graphics.Data;
 
 namespace Melmedex.Graphics.Commands
 {
-    /// <summary>Creates an XY chart with its two axes in the project's graphics container.</summary>
+    /// <summary>Creates an XY chart with its two axes and its legend in the project's graphics container.</summary>
     public static partial class CreateXYChart
     {
         /// <summary>The id of the static container that holds the charts.</summary>
@@ -18,6 +18,7 @@ namespace Melmedex.Graphics.Commands
             ChartXY chart = new ChartXY(name, container) { Title = title, IsPersistent = true };
             chart.XAxis = new AxisContinuous("XAxis", container, RenderStyle.Axis.X) { DisplayText = xAxisLabel }.GetDataReference();
             chart.YAxis = new AxisContinuous("YAxis", container, RenderStyle.Axis.Y) { DisplayText = yAxisLabel }.GetDataReference();
+            chart.Legend = new Legend("Legend", container).GetDataReference();
             return chart.GetDataReference();
         }
     }

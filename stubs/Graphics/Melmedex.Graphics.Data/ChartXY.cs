@@ -5,7 +5,7 @@ using Melmedex.Core.DataSpecs;
 
 namespace Melmedex.Graphics.Data
 {
-    /// <summary>An XY chart with its two axes.</summary>
+    /// <summary>An XY chart with its two axes and its legend.</summary>
     [DataEntity("ChartXY")]
     public partial class ChartXY : ChartBase
     {
@@ -13,5 +13,6 @@ namespace Melmedex.Graphics.Data
 
         [Spec] public DataReference XAxis { get; set; }
         [Spec] public DataReference YAxis { get; set; }
+        [Spec] public DataReference Legend { get; set; }
     }
 }

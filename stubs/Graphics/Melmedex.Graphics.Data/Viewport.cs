@@ -1,8 +1,12 @@
 // Stand-in of the host charting library (see README): written from part 017's calls.
+using Melmedex.Core.DataModel.DataObjects;
+using Melmedex.Core.DataSpecs;
+
 namespace Melmedex.Graphics.Data
 {
-    /// <summary>The place of a chart's piece (its legend, ...) in the chart: the values its properties take.</summary>
-    public static class Viewport
+    /// <summary>The place of a chart's piece (its legend, ...) in the chart: its alignment and size.</summary>
+    [DataEntity("Viewport")]
+    public class Viewport : DataObject
     {
         [System.Flags]
         public enum Alignments
@@ -22,5 +26,11 @@ namespace Melmedex.Graphics.Data
             Absolute,
             Relative
         }
+
+        public Viewport(string name, DataObjectContainer container) : base(name, container) { }
+
+        [Spec] public Alignments Alignment { get; set; }
+        [Spec] public AbsoluteOrRelative DefinedAsAbsoluteOrRelative { get; set; }
+        [Spec] public float Height { get; set; }
     }
 }
