@@ -210,7 +210,7 @@ namespace Melmedex.Stubs.DesignXplorerEngine
         /// point of its least value, then of its greatest) and a column per parameter, the inputs then the outputs, each in
         /// the set's order: an output's own column holds its minimum and maximum. No matrix while no point is solved.
         /// A design points table (evaluation DOE, a table) takes the model's design points and its parent's, a verification
-        /// points table (ResidualVectorsOnVPs) the model's own hard ones (a response surface's: none are generated); a response
+        /// points table (ResidualVectorsOnVPs) the model's own hard ones (a response surface's verification points); a response
         /// points table (evaluation Verification) takes the model's response points (its soft design points), their outputs the
         /// response surface's at their inputs (none before its fit).</summary>
         public void Evaluate(IEvaluationObject pInVal)
@@ -321,20 +321,34 @@ namespace Melmedex.Stubs.DesignXplorerEngine
             SolveStatus = enumMMSolveStatus.eMMSOLVE_PREVIEWED;
         }
         public object RunInit() => null;
-        /// <summary>A response surface's run fits it (see Fit). A DOE's or correlation's run hands back its unsolved design points for the host to calculate, once; it
+        /// <summary>A response surface's run fits it (see Fit); asked for verification points (ID_RunVerificationDPs), it
+        /// places their number (ID_NumberVerificationDPs) inside its inputs' bounds as a Latin hypercube (seed 0), its own hard
+        /// design points, once, and hands them back as a DOE does. A DOE's or correlation's run hands back its unsolved design points for the host to calculate, once; it
         /// is solved when none is left, failed when some are still unsolved after their calculation. A correlation then
         /// gives its sample set's size and whether it converged (see Statistics.Converged).</summary>
         public IListCpp Run()
         {
+            DesignSetMgr manager = (DesignSetMgr)_context.DesignSetManager;
             if (Nature == enumMetaModelNature.eNatureFitting)
             {
                 Fit();
-                return new VariantColl();
+                if (Convert.ToInt32(get_Setting("ID_RunVerificationDPs")) != 1) return new VariantColl();
+                List<IParameterItf> inputs = Inputs();
+                if (!manager.Of(this, (uint)enumDesignGroupType.eDGTHard).Any())
+                    foreach (double[] point in Sampling.Points("LHS", inputs.Count, Convert.ToInt32(get_Setting("ID_NumberVerificationDPs")), 0))
+                    {
+                        IDesignSet set = manager.InsertDesignSet(ParameterSet, enumDesignGroupType.eDGTHard, this);
+                        for (int i = 0; i < inputs.Count; i++)
+                        {
+                            IContinuousItf range = (IContinuousItf)inputs[i].ValueContainer;
+                            set.SetParameterValue(inputs[i].ID, range.LowerBound + (point[i] + 1) / 2 * (range.UpperBound - range.LowerBound));
+                        }
+                    }
             }
             bool correlation = Nature == enumMetaModelNature.eNatureCorrelationMatrix;
-            if (Nature != enumMetaModelNature.enumDOE && !correlation) throw Unused();
+            if (Nature != enumMetaModelNature.enumDOE && !correlation && Nature != enumMetaModelNature.eNatureFitting) throw Unused();
             VariantColl unsolved = new VariantColl();
-            List<DesignSet> all = ((DesignSetMgr)_context.DesignSetManager).Of(this, 0xFF).ToList();
+            List<DesignSet> all = manager.Of(this, Nature == enumMetaModelNature.eNatureFitting ? (uint)enumDesignGroupType.eDGTHard : 0xFF).ToList();
             List<DesignSet> open = all.Where(s => !s.IsSolved).ToList();
             foreach (DesignSet set in open.Where(s => _submitted.Add(s.ID))) unsolved.Add(set);
             SolveStatus = unsolved.Count > 0 ? enumMMSolveStatus.mmssPrecalculationRequested

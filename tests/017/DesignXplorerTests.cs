@@ -216,6 +216,73 @@ namespace Melmedex.Tests.P017
         }
 
         [Fact]
+        public void AResponseSurfaceAskedForVerificationPointsPlacesThemInsideTheInputsBoundsAndCalculatesThem()
+        {
+            var defaults = new Dictionary<string, object>(GetPreferenceValueQuery.TypedDefaults);
+            string input = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".inp");
+            File.WriteAllText(input, "LENGTH = 10\nWIDTH = 2\nAREA = LENGTH*WIDTH\n");
+            try
+            {
+                StringWriter output = new StringWriter();
+                var runner = HostRun.Start(output);
+                int failed = runner.Run(new[]
+                {
+                    "Parameters.GenerateDXPreferenceFile ExportDirectory=\"" + Path.GetTempPath() + "\"",
+                    "MAPDL.CreateSetupContainer Name=Beam -> setup",
+                    "MAPDL.AddInputFile SetupContainer=$setup FilePath=\"" + input + "\" -> input",
+                    "MAPDL.PublishMapdlParameter Entity=$input Name=LENGTH",
+                    "MAPDL.PublishMapdlParameter Entity=$input Name=WIDTH",
+                    "MAPDL.PublishMapdlParameter Entity=$input Name=AREA IsDirectOutput=true",
+                    "Schematic.CreateSystemFromTemplate Template=\"Response Surface\" -> rs",
+                });
+                var project = runner.Session.Project;
+                Melmedex.ParameterManager.Data.ParameterEntity.Parameters(project).GetDataObjectsByType<Melmedex.ParameterManager.Data.ParameterEntity>()
+                    .Single(p => p.Description == "AREA").Expression = "LENGTH*WIDTH";
+                DataReference modelReference = project.GetDataReferencesByType(TemplateCells.Of(project, "DXResponseSurfaceCellTemplate").Single(), "ResponseSurfaceModel").Single();
+                project.SetProperty(modelReference, "GenerateVerificationPoints", true);
+                project.SetProperty(modelReference, "NumberVerificationPoints", 3);
+                failed += runner.Run(new[]
+                {
+                    "Schematic.GetComponent System=$rs Name=\"Design of Experiments\" -> doe",
+                    "Schematic.UpdateComponent Component=$doe",
+                    "Schematic.GetComponent System=$rs Name=\"Response Surface\" -> rsc",
+                    "Schematic.UpdateComponent Component=$rsc",
+                });
+
+                // The response surface's update places its 3 verification points inside the inputs' ranges, its own
+                // hard design points, and has them calculated through the host's design points (AREA = LENGTH*WIDTH).
+                Assert.True(failed == 0, output.ToString());
+                IDXMetaModel model = project.Bind<ModelDataObject>(modelReference).AdaptedObject;
+                Assert.Equal(enumMMSolveStatus.eMMSOLVE_OK, model.SolveStatus);
+                IListCpp sets = (IListCpp)((IDXContext)model.Context).DesignSetManager.get_DesignSets(model, null, (uint)enumDesignGroupType.eDGTHard);
+                List<IDesignSet> points = Enumerable.Range(0, sets.Count).Select(i => (IDesignSet)sets[i]).ToList();
+                Assert.Equal(3, points.Count);
+                List<IParameterItf> parameters = Enumerable.Range(0, model.ParameterSet.Count).Select(i => model.ParameterSet[i]).ToList();
+                foreach (IDesignSet point in points)
+                {
+                    Assert.True(point.IsSolved);
+                    double product = 1;
+                    foreach (IParameterItf parameter in parameters.Where(p => p.Access == ParameterAccess.eInput))
+                    {
+                        IContinuousItf range = (IContinuousItf)parameter.ValueContainer;
+                        double value = Convert.ToDouble(point.GetParameterValue(parameter.ID));
+                        Assert.InRange(value, range.LowerBound, range.UpperBound);
+                        product *= value;
+                    }
+                    Assert.Equal(product, Convert.ToDouble(point.GetParameterValue(parameters.Single(p => p.Access == ParameterAccess.eOutput).ID)), 9);
+                }
+            }
+            finally
+            {
+                File.Delete(input);
+                typeof(Addin).GetMethod("ClearManagers", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, null);
+                UnmanagedParameterHelper.Clear();
+                GetPreferenceValueQuery.TypedDefaults.Clear();
+                foreach (var d in defaults) GetPreferenceValueQuery.TypedDefaults[d.Key] = d.Value;
+            }
+        }
+
+        [Fact]
         public void ACorrelationsUpdateCalculatesItsSamplesThroughTheHostsDesignPointsAndGivesItsSampleSetSize()
         {
             var defaults = new Dictionary<string, object>(GetPreferenceValueQuery.TypedDefaults);
