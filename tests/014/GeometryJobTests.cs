@@ -23,6 +23,21 @@ namespace Melmedex.Tests.P014
         }
 
         [Fact]
+        public void TheRefreshOfACellWithoutAFileLeavesItNeedingAttention()
+        {
+            var output = new StringWriter();
+            JournalRunner runner = GeometryHost.Start(output);
+            int failed = runner.Run(GeometryHost.WithFile(null).Take(2).Concat(new[]
+            {
+                "DesignModeler.RefreshGeometry Container=$geom",
+                "DesignModeler.DesignModelerGeomDataStatusQuery Container=$geom",
+            }));
+            runner.Exit();
+            Assert.True(failed == 0, output.ToString());
+            Assert.Equal("Attention", GeometryHost.Printed(output.ToString(), "State"));
+        }
+
+        [Fact]
         public void EditAttachesTheFileInTheModelerWhichPublishesTheFilteredParameters()
         {
             var output = new StringWriter();

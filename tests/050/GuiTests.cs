@@ -152,10 +152,15 @@ namespace Melmedex.Tests.P050
                 // The Mesh cell is not up to date (its update is refused at the Meshing editor's licence): the menu does nothing.
                 Assert.True(failed == 0 && !output.ToString().Contains("license"), output.ToString());
 
-                // Behind that check, with the Mesh cell up to date, it asks the mesher for the mesh's state.
-                Melmedex.ProjectSchematic.Schematic.Components(runner.Session.Project).Single(c => c.DisplayName == "Mesh").State.State = Melmedex.ProjectSchematic.State.UpToDate;
-                failed = runner.Run(new[] { "gui \"Solver Setup...\" select=$setup" });
-                Assert.True(failed == 1 && output.ToString().Contains("The Meshing editor does not have a valid license"), output.ToString());
+                // Behind that check, with the Mesh cell made up to date as the key-grid updater makes it after restoring a
+                // generated key grid, it asks the mesher for the mesh's state.
+                failed = runner.Run(new[]
+                {
+                    "Schematic.GetContainer System=$sys ComponentName=\"Mesh\" -> mesh",
+                    "ICEngine.ICEUpdateComponentCell contRef=$mesh command=UpToDate",
+                    "gui \"Solver Setup...\" select=$setup",
+                });
+                Assert.True(failed == 1 && output.ToString().Contains("error at line 3") && output.ToString().Contains("The Meshing editor does not have a valid license"), output.ToString());
             }
             finally
             {

@@ -97,7 +97,7 @@ public class RefreshGeometry : ICommand
             Addin.ParameterUpdateResult paramsGeometry = Addin.PushParametersToGeometryEditor(context, geomDataRef);
             if (!paramsGeometry.ParameterUpdateSucceeded)
             {
-                Addin.SetState(context, geomDataRef, Melmedex.ProjectSchematic.State.AttentionRequired, "State");
+                Addin.SetState(context, geomDataRef, Melmedex.ProjectSchematic.State.eAttentionRequired, "State");
 
                 // throwing a new type of exception that contains a warningtype
                 string details = Message.Format("RefreshFailed") +
@@ -565,7 +565,7 @@ public class RefreshGeometry : ICommand
         }
         else
         {
-            Addin.SetState(context, geomDataRef, Melmedex.ProjectSchematic.State.AttentionRequired, "ObjectState");
+            Addin.SetState(context, geomDataRef, Melmedex.ProjectSchematic.State.eAttentionRequired, "ObjectState");
         }
 
         // This throw comes after the state has been set but before SignalRefreshed, so a failed

@@ -92,6 +92,7 @@ namespace Melmedex.Core.DataModel.ProjectSystem
             RecordOutputsGenerated(container);
             DataObjectContainer objects = FindContainer(container) as DataObjectContainer;
             if (objects != null) objects.SignalOutputsGenerated();
+            if (!IsModified(container)) KeepCellState(container, Melmedex.ProjectSchematic.State.Unknown, Melmedex.ProjectSchematic.State.UpToDate);
         }
     }
 }

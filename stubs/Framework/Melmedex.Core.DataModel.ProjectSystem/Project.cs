@@ -91,6 +91,7 @@ namespace Melmedex.Core.DataModel.ProjectSystem
         public void SignalModified(DataContainerReference container)
         {
             lock (containers) modified.Add(container);
+            KeepCellState(container, Melmedex.ProjectSchematic.State.UpToDate, Melmedex.ProjectSchematic.State.Unknown);
         }
 
         /// <summary>Marks the container's data as taken up again.</summary>
