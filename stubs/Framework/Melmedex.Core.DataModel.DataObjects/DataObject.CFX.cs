@@ -16,7 +16,8 @@ namespace Melmedex.Core.DataModel.DataObjects
             if (dynamic != null && dynamic.HasDynamicProperty(property)) return dynamic.GetDynamicProperty(property);
             object looked;
             if (DoPropertyLookup(property, out looked)) return looked;
-            MemberInfo member = GetType().GetMember(property, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance).FirstOrDefault(m => m is FieldInfo || m is PropertyInfo);
+            MemberInfo member = Melmedex.Core.DataSpecs.TypeSpec.GetSpecMembers(GetType()).FirstOrDefault(m => m.Name == property)
+                ?? GetType().GetMember(property, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance).FirstOrDefault(m => m is FieldInfo || m is PropertyInfo);
             if (member == null) throw new MissingMemberException(EntityType, property);
             return member is FieldInfo ? ((FieldInfo)member).GetValue(this) : ((PropertyInfo)member).GetValue(this, null);
         }

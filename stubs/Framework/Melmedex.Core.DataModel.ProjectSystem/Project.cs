@@ -192,14 +192,7 @@ namespace Melmedex.Core.DataModel.ProjectSystem
         /// <summary>Reads the [Spec] member of that name.</summary>
         public object GetProperty(DataReference reference, string property)
         {
-            DataObject data = GetDataObject(reference);
-            (data as AdapterDataObject)?.RefreshOnFirstRead();
-            DynamicDataObject dynamic = data as DynamicDataObject;
-            if (dynamic != null && dynamic.HasDynamicProperty(property)) return dynamic.GetDynamicProperty(property);
-            object looked;
-            if (data.DoPropertyLookup(property, out looked)) return looked;
-            MemberInfo member = SpecMember(data, property);
-            return member is FieldInfo ? ((FieldInfo)member).GetValue(data) : ((PropertyInfo)member).GetValue(data, null);
+            return GetDataObject(reference).GetProperty(property);
         }
 
         /// <summary>Writes the [Spec] member of that name.</summary>
