@@ -1,10 +1,13 @@
 // Stand-in of the host framework (see README): plain working replacement, written from its callers.
 using System;
 using System.Collections;
+using System.Collections.Generic;
 using System.Collections.ObjectModel;
+using System.Linq;
 using System.Reflection;
 using Melmedex.Addins.Infrastructure.Events;
 using Melmedex.Core.Commands;
+using Melmedex.Core.DataSpecs;
 using Melmedex.Core.Events;
 
 namespace Melmedex.Core.DataModel.DataObjects
@@ -30,11 +33,22 @@ namespace Melmedex.Core.DataModel.DataObjects
         /// <summary>Tells the framework's listeners that the named properties of this object changed.</summary>
         public void SignalPropertyChanges(params string[] propertyNames)
         {
+            SignalPropertyChanges((IEnumerable<string>)propertyNames);
+        }
+
+        /// <summary>Tells the framework's listeners that the named properties of this object changed, and how they are used
+        /// where a usage is given (SetParameter's change of an input's property).</summary>
+        public void SignalPropertyChanges(IEnumerable<string> propertyNames, SpecUsage? usage = null)
+        {
             // An object of a container not yet in the project (017 fills a cell's container before adding it) has no listeners.
             if (Container == null || Container.ContainerReference == null) return;
+            string[] names = propertyNames.ToArray();
             StandardEvent changed = new StandardDataEvent()
                 .SetData("Entity", GetDataReference())
-                .SetData("Properties", new ReadOnlyCollection<string>(propertyNames));
+                .SetData("Properties", new ReadOnlyCollection<string>(names));
+            if (usage != null)
+                changed.SetData("PropertyChangeUsages", new Melmedex.Utilities.Collections.ReadOnlyDictionary<string, SpecUsage>(
+                    names.ToDictionary(name => name, name => usage.Value)));
             FrameworkEvents.Instance.OnEntityModified(new FrameworkEventArgs(CurrentContext.AsCommandContext, changed));
         }
     }

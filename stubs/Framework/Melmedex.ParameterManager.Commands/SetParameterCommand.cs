@@ -1,13 +1,9 @@
 // Stand-in of the host framework (see README): plain working replacement, written from its callers.
 using System;
-using System.Collections.Generic;
-using System.Collections.ObjectModel;
 using System.Globalization;
-using Melmedex.Addins.Infrastructure.Events;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataSpecs;
-using Melmedex.Core.Events;
 using Melmedex.ParameterManager.Data;
 
 namespace Melmedex.ParameterManager.Commands
@@ -35,12 +31,7 @@ namespace Melmedex.ParameterManager.Commands
                 value = current == null || current is double ? (object)number : Convert.ChangeType(number, current.GetType(), CultureInfo.InvariantCulture);
             context.Project.SetProperty(parameter.Entity, parameter.Property, value);
             // The framework tells its listeners which property of the entity changed, and how it is used (an input's).
-            StandardEvent changed = new StandardDataEvent()
-                .SetData("Entity", parameter.Entity)
-                .SetData("Properties", new ReadOnlyCollection<string>(new[] { parameter.Property }))
-                .SetData("PropertyChangeUsages", new Melmedex.Utilities.Collections.ReadOnlyDictionary<string, SpecUsage>(
-                    new Dictionary<string, SpecUsage> { { parameter.Property, SpecUsage.Input } }));
-            FrameworkEvents.Instance.OnEntityModified(new FrameworkEventArgs(context, changed));
+            context.Project.GetDataObject(parameter.Entity).SignalPropertyChanges(new[] { parameter.Property }, SpecUsage.Input);
         }
 
         public static void InvokeAndWait(IProtectedContext context, DataReference Parameter, string Expression)
