@@ -40,12 +40,6 @@ namespace Melmedex.Tests.Host
             // 014 keeps the callback context of the session that started its modeler until its add-in unloads, which the
             // host does at its end: a new session in this process must not reach the ended session's project through it.
             Melmedex.DesignModeler.Core.Addin.SetCommandContext(null);
-            // 017's DX contexts listen to its parameter synchronizer until their project closes, which the host does at its
-            // end and the ended sessions of tests do not: they would be told of a new session's parameters and look for
-            // their cells in its project.
-            Type synchronizer = typeof(Melmedex.DesignXplorer.Commands.Addin).Assembly.GetType("Melmedex.DesignXplorer.DataModel.UnmanagedParameterSynchronizer");
-            object instance = synchronizer.BaseType.GetProperty("Instance", BindingFlags.Public | BindingFlags.Static).GetValue(null, null);
-            synchronizer.GetField("OnParameterSetChanged", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(instance, null);
             JournalRunner runner = new JournalRunner(output);
             lock (started) started.Add(runner);
             runner.LoadAddins(directory);
