@@ -19,6 +19,8 @@ namespace Melmedex.MeshingStandIn
     public class SimulationEditor : MarshalByRefObject, ISimulationHelper
     {
         private const int ModelId = 1, ResultIdOffset = 1000;
+        // The unit system a new database is made with (metric: m, kg, N, s).
+        private const string DatabaseUnitSystem = "WBUST_StandardMKS";
 
         private readonly bool batch;
         private readonly bool readOnly;
@@ -426,7 +428,11 @@ namespace Melmedex.MeshingStandIn
 
         public List<FluidSolidInterface> GetAllFluidSolidInterfaceNames(int environmentId)
         {
-            throw NotStoodIn();
+            RequireDatabase();
+            if (!environments.ContainsKey(environmentId))
+                throw new InvalidOperationException("The model has no analysis " + environmentId + ".");
+            // The stand-in's analyses take no loads, so none has a fluid solid interface.
+            return new List<FluidSolidInterface>();
         }
 
         public List<string> GetAllNamedSelectionNames()
@@ -555,7 +561,11 @@ namespace Melmedex.MeshingStandIn
 
         public string GetUnitSystem(int environmentId)
         {
-            throw NotStoodIn();
+            RequireDatabase();
+            if (!environments.ContainsKey(environmentId))
+                throw new InvalidOperationException("The model has no analysis " + environmentId + ".");
+            // Nothing changes the units of a database: its analyses keep those it was made with.
+            return DatabaseUnitSystem;
         }
 
         public bool HasCADParameter(int modelId, List<string> paramIDs)

@@ -382,6 +382,16 @@ namespace Melmedex.DesignModeler.Core.DataModel
         public bool IsGeomCellRefreshing;
 
         /// <summary>
+        /// Cleared with the cell's other session values when the cell is cleaned up (its reset).
+        /// </summary>
+        [Spec(
+            Usage = SpecUsage.Required,
+            Access = SpecAccess.ReadWrite,
+            IsPersistent = false,
+            Exposure = ExposureLevel.Hidden)]
+        public bool isBusy;
+
+        /// <summary>
         /// This holds the batch state for SpaceClaim only. It is set through IsDMRunningInBatchMode
         /// and is not persisted.
         /// </summary>
