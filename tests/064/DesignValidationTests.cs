@@ -51,6 +51,8 @@ namespace Melmedex.Tests.P064
             }
             finally
             {
+                // The ACT add-in's applications outlive the session: the next session loads the workflow again.
+                runner.Run(new[] { "Extensions.UnloadExtension Id=\"Structural\"" });
                 Environment.SetEnvironmentVariable("MELMEDEX_USERDATA", null);
                 Directory.Delete(folder, true);
             }
