@@ -30,6 +30,14 @@ namespace Melmedex.Stubs.DesignXplorerEngine
                     _values.Add(_columns.Select(set.GetParameterValue).ToArray());
                 }
         }
+        /// <summary>Rows of values by name, the columns named (a goodness of fit's measures by output).</summary>
+        internal void Init(IEnumerable<string> rows, IEnumerable<string> columns, IEnumerable<object[]> values)
+        {
+            Clear();
+            _rows.AddRange(rows);
+            _columns.AddRange(columns);
+            _values.AddRange(values);
+        }
         public int DimRow => _rows.Count;
         public int DimCol => _columns.Count;
         private int Row(object idxOrId) => idxOrId is string s ? _rows.IndexOf(s) : System.Convert.ToInt32(idxOrId);

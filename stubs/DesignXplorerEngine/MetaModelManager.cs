@@ -237,6 +237,17 @@ namespace Melmedex.Stubs.DesignXplorerEngine
                 pInVal.DataTable.Init(points, 0, ParameterSet);
                 return;
             }
+            if ((pInVal.EvaluationType == enumEvaluatorAddlFlag.BasicGOF || pInVal.EvaluationType == enumEvaluatorAddlFlag.VPGOF
+                || pInVal.EvaluationType == enumEvaluatorAddlFlag.CVGOF) && pInVal.ReturnType == enumEvaluatorReturnType.Output)
+            {
+                GoodnessOfFitTable(pInVal);
+                return;
+            }
+            if (pInVal.EvaluationType == enumEvaluatorAddlFlag.OPTIMIZER_SET || pInVal.EvaluationType == enumEvaluatorAddlFlag.VERIFICATION_SET)
+            {
+                PredictedAndObserved(pInVal);
+                return;
+            }
             if (pInVal.EvaluationType != enumEvaluatorAddlFlag.Extrema || pInVal.ReturnType != enumEvaluatorReturnType.Matrix) throw Unused();
             IParameterSetItf set = pInVal.ParameterSet ?? ParameterSet;
             List<IParameterItf> all = Enumerable.Range(0, set.Count).Select(i => set[i]).ToList();
@@ -258,6 +269,69 @@ namespace Melmedex.Stubs.DesignXplorerEngine
             }
             pInVal.MatrixObject = matrix;
         }
+        /// <summary>A response surface's goodness of fit (see GoodnessOfFit) in the table given: a row per measure and a column
+        /// per output fitted, its predicted values against those observed at the points the fit was made on (BasicGOF), at
+        /// the model's verification points (VPGOF: its own solved hard points) or, for cross-validation (CVGOF), at each of
+        /// the fit's points left out of a fit on the others. No rows without such points.</summary>
+        private void GoodnessOfFitTable(IEvaluationObject evaluation)
+        {
+            List<IParameterItf> inputs = Inputs();
+            double[] lower = inputs.Select(p => ((IContinuousItf)p.ValueContainer).LowerBound).ToArray();
+            double[] upper = inputs.Select(p => ((IContinuousItf)p.ValueContainer).UpperBound).ToArray();
+            List<DesignSet> points = FitPoints(evaluation.EvaluationType == enumEvaluatorAddlFlag.VPGOF);
+            List<double[]> x = points.Select(s => inputs.Select(p => Convert.ToDouble(s.GetParameterValue(p.ID))).ToArray()).ToList();
+            List<double[]> measures = new List<double[]>();
+            foreach (var fit in _fits)
+            {
+                List<double> y = points.Select(s => Convert.ToDouble(s.GetParameterValue(fit.Key))).ToList();
+                List<double> predicted = evaluation.EvaluationType == enumEvaluatorAddlFlag.CVGOF
+                    ? x.Select((xi, i) => new Polynomial(lower, upper, x.Where((_, j) => j != i).ToList(), y.Where((_, j) => j != i).ToList()).Evaluate(xi)).ToList()
+                    : x.Select(xi => fit.Value.Evaluate(xi)).ToList();
+                if (points.Count > 0) measures.Add(GoodnessOfFit.Of(y, predicted, Polynomial.Terms(inputs.Count)));
+            }
+            ((DXDataTable)evaluation.DataTable).Init(points.Count > 0 ? GoodnessOfFit.Measures : new string[0], _fits.Keys,
+                points.Count > 0 ? GoodnessOfFit.Measures.Select((_, m) => measures.Select(c => (object)c[m]).ToArray()) : new object[0][]);
+        }
+        /// <summary>A response surface's solved points: those it was fitted on (its parent's) or its verification points (its
+        /// own hard ones).</summary>
+        private List<DesignSet> FitPoints(bool verification)
+        {
+            DesignSetMgr manager = (DesignSetMgr)_context.DesignSetManager;
+            return (verification ? manager.Of(this, (uint)enumDesignGroupType.eDGTHard) : manager.Of(Parent, 0xFF)).Where(s => s.IsSolved && !s.Failed).ToList();
+        }
+
+        /// <summary>A response surface's points, those it was fitted on (OPTIMIZER_SET) or its verification points
+        /// (VERIFICATION_SET): as a list, or as a matrix of a row per point and two columns per output fitted, its observed
+        /// value then the fit's there (none without such points).</summary>
+        private void PredictedAndObserved(IEvaluationObject evaluation)
+        {
+            List<DesignSet> points = FitPoints(evaluation.EvaluationType == enumEvaluatorAddlFlag.VERIFICATION_SET);
+            if (evaluation.ReturnType == enumEvaluatorReturnType.LISTCPP)
+            {
+                VariantColl list = new VariantColl();
+                foreach (DesignSet point in points) list.Add(point);
+                evaluation.DesignSetList = list;
+                return;
+            }
+            if (evaluation.ReturnType != enumEvaluatorReturnType.MATRIXOBJECT) throw Unused();
+            evaluation.MatrixObject = null;
+            if (points.Count == 0) return;
+            List<IParameterItf> inputs = Inputs();
+            DXMatrix2D matrix = new DXMatrix2D();
+            matrix.Create(points.Count, 2 * _fits.Count);
+            for (int r = 0; r < points.Count; r++)
+            {
+                double[] x = inputs.Select(p => Convert.ToDouble(points[r].GetParameterValue(p.ID))).ToArray();
+                int c = 0;
+                foreach (var fit in _fits)
+                {
+                    matrix.put_Value(r + 1, ++c, Convert.ToDouble(points[r].GetParameterValue(fit.Key)));
+                    matrix.put_Value(r + 1, ++c, fit.Value.Evaluate(x));
+                }
+            }
+            evaluation.MatrixObject = matrix;
+        }
+
         /// <summary>Cleans the model's generated data after its design points are removed (017's clean of a cell removes
         /// them itself): not solved again, and the points it had handed out to be calculated are forgotten, so a next run
         /// hands out its new ones.</summary>

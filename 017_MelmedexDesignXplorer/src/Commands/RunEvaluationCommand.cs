@@ -130,6 +130,7 @@ namespace Melmedex.DesignXplorer.Commands
                                 SetDesignSetFromResponsePoint( context , dxEval , dxEval.InputData );
                                 break;
                             case enumEvaluatorAddlFlag.GoodnessOfFit:
+                            case enumEvaluatorAddlFlag.BasicGOF: case enumEvaluatorAddlFlag.VPGOF: case enumEvaluatorAddlFlag.CVGOF:
                             case enumEvaluatorAddlFlag.RSMPostGoodnessOfFit:
                             case enumEvaluatorAddlFlag.ROMParticlePostGoodnessOfFit:
                                 SetFromGoodnessOfFit( context , dxEval , dxEval.InputData );

@@ -149,7 +149,6 @@ namespace Melmedex.DesignXplorer.EvaluationManager
         EvalReturn_SampleSet,
         Float,
         LISTCPP,
-        MATRIX,
         MATRIXOBJECT,
         MULTIPLE_RESULTS,
         Matrix,
@@ -178,9 +177,10 @@ namespace Melmedex.DesignXplorer.EvaluationManager
         enumEvaluatorReturnDesignSets,
         enumModelRespOnSampleData,
         evaluatorReturnTypeSixSigma,
-        // 017 asks for a table as Tabular (goodness of fit) or VECTOR_TABLE (design points), and RunEvaluationCommand
-        // reads it as Table.
-        Tabular = Table, VECTOR_TABLE = Table
+        // 017 asks for a table as VECTOR_TABLE (design points), which RunEvaluationCommand reads as Table; a goodness of
+        // fit's measures as Tabular (input the goodness of fit, output its table), which it reads as Output; its chart asks
+        // for the predicted and observed values as MATRIX and reads them as MATRIXOBJECT.
+        Tabular = Output, VECTOR_TABLE = Table, MATRIX = MATRIXOBJECT
     }
 
     /// <summary>The type of one item of evaluator initialisation data. Its members are not in the code base.</summary>

@@ -1,0 +1,91 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using Melmedex.Core.DataModel;
+using Melmedex.Core.Preference.Queries;
+using Melmedex.DesignXplorer.Commands;
+using Melmedex.DesignXplorer.DataModel;
+using Melviren.ParameterManager.Unmanaged;
+using Melmedex.Host;
+using Melmedex.Tests.Host;
+using Xunit;
+
+namespace Melmedex.Tests.P017
+{
+    public class ResponseSurfaceFitTests
+    {
+        /// <summary>Runs the lines on a response surface system over an input file's LENGTH and WIDTH, its AREA an output
+        /// given as the expression of the inputs; the test then reads the project.</summary>
+        private static void OnResponseSurface(string area, string[] lines, Action<JournalRunner, string, int> check)
+        {
+            var defaults = new Dictionary<string, object>(GetPreferenceValueQuery.TypedDefaults);
+            string input = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".inp");
+            File.WriteAllText(input, "LENGTH = 10\nWIDTH = 2\nAREA = LENGTH*WIDTH\n");
+            try
+            {
+                StringWriter output = new StringWriter();
+                var runner = HostRun.Start(output);
+                int failed = runner.Run(new[]
+                {
+                    "Parameters.GenerateDXPreferenceFile ExportDirectory=\"" + Path.GetTempPath() + "\"",
+                    "MAPDL.CreateSetupContainer Name=Beam -> setup",
+                    "MAPDL.AddInputFile SetupContainer=$setup FilePath=\"" + input + "\" -> input",
+                    "MAPDL.PublishMapdlParameter Entity=$input Name=LENGTH",
+                    "MAPDL.PublishMapdlParameter Entity=$input Name=WIDTH",
+                    "MAPDL.PublishMapdlParameter Entity=$input Name=AREA IsDirectOutput=true",
+                    "Schematic.CreateSystemFromTemplate Template=\"Response Surface\" -> rs",
+                });
+                Melmedex.ParameterManager.Data.ParameterEntity.Parameters(runner.Session.Project).GetDataObjectsByType<Melmedex.ParameterManager.Data.ParameterEntity>()
+                    .Single(p => p.Description == "AREA").Expression = area;
+                failed += runner.Run(lines);
+                check(runner, output.ToString(), failed);
+            }
+            finally
+            {
+                File.Delete(input);
+                typeof(Addin).GetMethod("ClearManagers", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, null);
+                UnmanagedParameterHelper.Clear();
+                GetPreferenceValueQuery.TypedDefaults.Clear();
+                foreach (var d in defaults) GetPreferenceValueQuery.TypedDefaults[d.Key] = d.Value;
+            }
+        }
+
+        private static readonly string[] FitLines =
+        {
+            "Schematic.GetComponent System=$rs Name=\"Design of Experiments\" -> doe",
+            "Schematic.UpdateComponent Component=$doe",
+            "Schematic.GetComponent System=$rs Name=\"Response Surface\" -> rsc",
+            "Schematic.UpdateComponent Component=$rsc",
+            "Schematic.GetContainer System=$rs ComponentName=\"Response Surface\" -> rscc",
+            "Parameters.GetModel Container=$rscc -> rsm",
+        };
+
+        [Fact]
+        public void AGoodnessOfFitGivesTheFitsMeasuresOnItsLearningPointsAndByCrossValidation()
+        {
+            OnResponseSurface("LENGTH*LENGTH*WIDTH", FitLines.Concat(new[] { "Parameters.CreateGoodnessOfFit Model=$rsm -> gof" }).ToArray(), (runner, output, failed) =>
+            {
+                // The goodness of fit's evaluations fill its tables: a row per measure (coefficient of determination,
+                // adjusted, maximum relative residual, root mean square error, ...) and a column per output. The second
+                // order fit does not hold LENGTH*LENGTH*WIDTH exactly: its coefficient of determination is below 1 and its
+                // error above 0 on the learning points, and greater on each point left out (cross-validation); there is no
+                // verification point.
+                Assert.True(failed == 0, output);
+                var project = runner.Session.Project;
+                DataReference gofRef = project.GetContainers().SelectMany(c => project.GetDataReferencesByType(c, "GoodnessOfFit")).Single();
+                GoodnessOfFitDataObject gof = project.Bind<GoodnessOfFitDataObject>(gofRef);
+                Assert.True(gof.IsUpToDate);
+                ParametricTableDataObject learning = project.Bind<ParametricTableDataObject>(gof.GOFTable);
+                ParametricTableDataObject crossValidation = project.Bind<ParametricTableDataObject>(gof.CVGOFTable);
+                Assert.Equal(7, learning.AdaptedObject.DimRow);
+                Assert.Equal(1, learning.AdaptedObject.DimCol);
+                Assert.InRange((double)learning.GetValue(0, 0), 0.9, 1 - 1e-9);
+                Assert.True((double)learning.GetValue(3, 0) > 0);
+                Assert.True((double)crossValidation.GetValue(3, 0) > (double)learning.GetValue(3, 0));
+                Assert.Equal(0, project.Bind<ParametricTableDataObject>(gof.VPGOFTable).AdaptedObject.DimRow);
+            });
+        }
+    }
+}
