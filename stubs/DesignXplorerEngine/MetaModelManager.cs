@@ -208,7 +208,8 @@ namespace Melmedex.Stubs.DesignXplorerEngine
         public void Init(object pDXContext) => throw Unused();
         /// <summary>The outputs' extrema over the model's solved design points, as a matrix of two rows per output (the
         /// point of its least value, then of its greatest) and a column per parameter, the inputs then the outputs, each in
-        /// the set's order: an output's own column holds its minimum and maximum. No matrix while no point is solved.
+        /// the set's order: an output's own column holds its minimum and maximum. No matrix while no point is solved; a response surface whose min-max
+        /// search is up to date gives the extrema it found (see SearchMinMax).
         /// A design points table (evaluation DOE, a table) takes the model's design points and its parent's, a verification
         /// points table (ResidualVectorsOnVPs) the model's own hard ones (a response surface's verification points); a response
         /// points table (evaluation Verification) takes the model's response points (its soft design points), their outputs the
@@ -253,6 +254,11 @@ namespace Melmedex.Stubs.DesignXplorerEngine
             List<IParameterItf> all = Enumerable.Range(0, set.Count).Select(i => set[i]).ToList();
             List<IParameterItf> columns = all.Where(p => p.Access != ParameterAccess.eOutput).Concat(all.Where(p => p.Access == ParameterAccess.eOutput)).ToList();
             List<IParameterItf> outputs = columns.Where(p => p.Access == ParameterAccess.eOutput).ToList();
+            if (Nature == enumMetaModelNature.eNatureFitting && true.Equals(get_Setting("ID_MinMaxSearchUpToDate")))
+            {
+                pInVal.MatrixObject = SearchedExtrema(columns, outputs);
+                return;
+            }
             List<DesignSet> solved = ((DesignSetMgr)_context.DesignSetManager).Of(this, 0xFF).Where(s => s.IsSolved && !s.Failed).ToList();
             pInVal.MatrixObject = null;
             if (solved.Count == 0) return;
@@ -292,6 +298,76 @@ namespace Melmedex.Stubs.DesignXplorerEngine
             ((DXDataTable)evaluation.DataTable).Init(points.Count > 0 ? GoodnessOfFit.Measures : new string[0], _fits.Keys,
                 points.Count > 0 ? GoodnessOfFit.Measures.Select((_, m) => measures.Select(c => (object)c[m]).ToArray()) : new object[0][]);
         }
+        /// <summary>A response surface's min-max search: by output, the inputs of its least and of its greatest value on the
+        /// fit inside the inputs' ranges.</summary>
+        private readonly Dictionary<string, double[][]> _extrema = new Dictionary<string, double[][]>();
+
+        /// <summary>The min-max search (see Run): from its number of initial samples (a Latin hypercube, seed 0) the number of
+        /// start points of least (greatest) fitted value are each taken to a local least (greatest) value inside the ranges
+        /// (see CompassSearch); the best of those is the output's minimum (maximum).</summary>
+        private void SearchMinMax()
+        {
+            List<IParameterItf> inputs = Inputs();
+            double[] lower = inputs.Select(p => ((IContinuousItf)p.ValueContainer).LowerBound).ToArray();
+            double[] upper = inputs.Select(p => ((IContinuousItf)p.ValueContainer).UpperBound).ToArray();
+            List<double[]> initial = Sampling.Points("LHS", inputs.Count, Convert.ToInt32(get_Setting("ID_NumberInitialPoints") ?? 100), 0)
+                .Select(c => c.Select((x, i) => lower[i] + (x + 1) / 2 * (upper[i] - lower[i])).ToArray()).ToList();
+            int starts = Convert.ToInt32(get_Setting("ID_NumberStartPoints") ?? 3);
+            _extrema.Clear();
+            if (initial.Count == 0) return;
+            foreach (var fit in _fits)
+                _extrema[fit.Key] = new[] { 1.0, -1.0 }.Select(sign =>
+                {
+                    Func<double[], double> f = x => sign * fit.Value.Evaluate(x);
+                    return initial.OrderBy(f).Take(starts).Select(x => CompassSearch(x, f, lower, upper)).OrderBy(f).First();
+                }).ToArray();
+            _settings["ID_MinMaxSearchUpToDate"] = true;
+        }
+
+        /// <summary>A local least value inside the bounds: a step along each input either way is taken while it lowers the
+        /// value, the step halved when none does, from a quarter of each range down to a millionth of it.</summary>
+        private static double[] CompassSearch(double[] start, Func<double[], double> f, double[] lower, double[] upper)
+        {
+            double[] x = (double[])start.Clone();
+            double value = f(x);
+            for (double step = 0.25; step > 1e-6;)
+            {
+                bool moved = false;
+                for (int i = 0; i < x.Length; i++)
+                    foreach (double side in new[] { -1.0, 1.0 })
+                    {
+                        double[] y = (double[])x.Clone();
+                        y[i] = Math.Min(upper[i], Math.Max(lower[i], y[i] + side * step * (upper[i] - lower[i])));
+                        double v = f(y);
+                        if (v < value) { x = y; value = v; moved = true; }
+                    }
+                if (!moved) step /= 2;
+            }
+            return x;
+        }
+
+        /// <summary>The extrema the min-max search found, as the matrix of Evaluate's extrema: the point of each output's
+        /// least value then of its greatest, the inputs' values there and the fit's outputs.</summary>
+        private DXMatrix2D SearchedExtrema(List<IParameterItf> columns, List<IParameterItf> outputs)
+        {
+            List<IParameterItf> inputs = Inputs();
+            DXMatrix2D matrix = new DXMatrix2D();
+            matrix.Create(2 * outputs.Count, columns.Count);
+            for (int k = 0; k < outputs.Count; k++)
+                for (int side = 0; side < 2; side++)
+                {
+                    double[] x = _extrema.TryGetValue(outputs[k].ID, out double[][] found) ? found[side] : null;
+                    for (int c = 0; c < columns.Count; c++)
+                    {
+                        int input = inputs.FindIndex(p => p.ID == columns[c].ID);
+                        double value = x == null ? double.NaN : input >= 0 ? x[input]
+                            : _fits.TryGetValue(columns[c].ID, out Polynomial fit) ? fit.Evaluate(x) : double.NaN;
+                        matrix.put_Value(2 * k + 1 + side, c + 1, value);
+                    }
+                }
+            return matrix;
+        }
+
         /// <summary>A response surface's solved points: those it was fitted on (its parent's) or its verification points (its
         /// own hard ones).</summary>
         private List<DesignSet> FitPoints(bool verification)
@@ -339,6 +415,7 @@ namespace Melmedex.Stubs.DesignXplorerEngine
         {
             SolveStatus = enumMMSolveStatus.eMMNOT_SOLVED;
             _submitted.Clear();
+            if (Nature == enumMetaModelNature.eNatureFitting) _settings["ID_MinMaxSearchUpToDate"] = false;
         }
         public void RemoveChild(object Index0BasedOrId) => _children.Remove(Index0BasedOrId);
         public void DestroyData() => throw Unused();
@@ -395,7 +472,8 @@ namespace Melmedex.Stubs.DesignXplorerEngine
             SolveStatus = enumMMSolveStatus.eMMSOLVE_PREVIEWED;
         }
         public object RunInit() => null;
-        /// <summary>A response surface's run fits it (see Fit); asked for verification points (ID_RunVerificationDPs), it
+        /// <summary>A response surface's run fits it (see Fit) and, its min-max search enabled (ID_MinMaxSearchEnabled), searches
+        /// each output's extrema on the fit (see SearchMinMax), which its extrema then are; asked for verification points (ID_RunVerificationDPs), it
         /// places their number (ID_NumberVerificationDPs) inside its inputs' bounds as a Latin hypercube (seed 0), its own hard
         /// design points, once, and hands them back as a DOE does. A DOE's or correlation's run hands back its unsolved design points for the host to calculate, once; it
         /// is solved when none is left, failed when some are still unsolved after their calculation. A correlation then
@@ -406,6 +484,8 @@ namespace Melmedex.Stubs.DesignXplorerEngine
             if (Nature == enumMetaModelNature.eNatureFitting)
             {
                 Fit();
+                _settings["ID_MinMaxSearchUpToDate"] = false;
+                if (true.Equals(get_Setting("ID_MinMaxSearchEnabled"))) SearchMinMax();
                 if (Convert.ToInt32(get_Setting("ID_RunVerificationDPs")) != 1) return new VariantColl();
                 List<IParameterItf> inputs = Inputs();
                 if (!manager.Of(this, (uint)enumDesignGroupType.eDGTHard).Any())

@@ -18,7 +18,7 @@ namespace Melmedex.Tests.P017
     {
         /// <summary>Runs the lines on a response surface system over an input file's LENGTH and WIDTH, its AREA an output
         /// given as the expression of the inputs; the test then reads the project.</summary>
-        private static void OnResponseSurface(string area, string[] lines, Action<JournalRunner, string, int> check)
+        private static void OnResponseSurface(string area, string[] lines, Action<JournalRunner, StringWriter, int> check)
         {
             var defaults = new Dictionary<string, object>(GetPreferenceValueQuery.TypedDefaults);
             string input = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".inp");
@@ -40,7 +40,7 @@ namespace Melmedex.Tests.P017
                 Melmedex.ParameterManager.Data.ParameterEntity.Parameters(runner.Session.Project).GetDataObjectsByType<Melmedex.ParameterManager.Data.ParameterEntity>()
                     .Single(p => p.Description == "AREA").Expression = area;
                 failed += runner.Run(lines);
-                check(runner, output.ToString(), failed);
+                check(runner, output, failed);
             }
             finally
             {
@@ -72,7 +72,7 @@ namespace Melmedex.Tests.P017
                 // order fit does not hold LENGTH*LENGTH*WIDTH exactly: its coefficient of determination is below 1 and its
                 // error above 0 on the learning points, and greater on each point left out (cross-validation); there is no
                 // verification point.
-                Assert.True(failed == 0, output);
+                Assert.True(failed == 0, output.ToString());
                 var project = runner.Session.Project;
                 DataReference gofRef = project.GetContainers().SelectMany(c => project.GetDataReferencesByType(c, "GoodnessOfFit")).Single();
                 GoodnessOfFitDataObject gof = project.Bind<GoodnessOfFitDataObject>(gofRef);
@@ -85,6 +85,28 @@ namespace Melmedex.Tests.P017
                 Assert.True((double)learning.GetValue(3, 0) > 0);
                 Assert.True((double)crossValidation.GetValue(3, 0) > (double)learning.GetValue(3, 0));
                 Assert.Equal(0, project.Bind<ParametricTableDataObject>(gof.VPGOFTable).AdaptedObject.DimRow);
+            });
+        }
+
+        [Fact]
+        public void UpdateOutputBoundsFromMinMaxGivesTheOutputsTheResponseSurfacesExtremaInsideTheInputsRanges()
+        {
+            OnResponseSurface("LENGTH*WIDTH", FitLines, (runner, output, failed) =>
+            {
+                // The response surface's update runs its min-max search (enabled by default), which finds each output's
+                // least and greatest value on the fit inside the inputs' ranges (LENGTH 9..11, WIDTH 1.8..2.2): AREA's are
+                // at the ranges' corners, 16.2 and 24.2, outside the DOE's points (its factorial points lie inside the
+                // ranges). The command makes them the bounds of the response surface cell's output again.
+                var project = runner.Session.Project;
+                DataReference area = project.GetDataReferencesByType(TemplateCells.Of(project, "DXResponseSurfaceCellTemplate").Single(), "OutputParameter").Single();
+                project.SetProperties(area, new Dictionary<string, object> { { "LowerBound", 0.0 }, { "UpperBound", 100.0 }, { "CalculatedExtremum", false } });
+                failed += runner.Run(new[] { "Parameters.UpdateOutputBoundsFromMinMax Model=$rsm" });
+                Assert.True(failed == 0, output.ToString());
+                Assert.Equal(16.2, Convert.ToDouble(project.GetProperty(area, "LowerBound")), 6);
+                Assert.Equal(24.2, Convert.ToDouble(project.GetProperty(area, "UpperBound")), 6);
+                Assert.True((bool)project.GetProperty(area, "CalculatedExtremum"));
+                DataReference doeArea = project.GetDataReferencesByType(TemplateCells.Of(project, "DXDOECellTemplate").Single(), "OutputParameter").Single();
+                Assert.True(Convert.ToDouble(project.GetProperty(doeArea, "LowerBound")) > 16.2 + 1e-3);
             });
         }
     }
