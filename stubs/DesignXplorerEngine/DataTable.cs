@@ -1,5 +1,5 @@
 // Stand-in of the native engine's data table (see Engine.cs): rows of values by column, the columns the parameters of
-// the set it was initialised with and the rows the design sets of the list it was given (their values read from them).
+// the set it was initialised with (inputs, then outputs) and the rows the design sets of the list it was given (their values read from them).
 using System.Collections.Generic;
 using System.Linq;
 using System.Runtime.InteropServices;
@@ -21,15 +21,30 @@ namespace Melmedex.Stubs.DesignXplorerEngine
         {
             Clear();
             InitialObject = pData;
-            for (int i = 0; pParameterSet != null && i < pParameterSet.Count; i++) _columns.Add(pParameterSet[i].ID);
+            _parameterSet = pParameterSet;
+            // The inputs' columns, then the outputs' (017 indexes a table's columns so).
+            for (int output = 0; output < 2; output++)
+                for (int i = 0; pParameterSet != null && i < pParameterSet.Count; i++)
+                    if ((pParameterSet[i].Access == ParameterAccess.eOutput) == (output == 1)) _columns.Add(pParameterSet[i].ID);
             if (pData is IListCpp sets)
                 for (int i = 0; i < sets.Count; i++)
                 {
                     IDesignSet set = (IDesignSet)sets[i];
                     _rows.Add(set.ID);
                     _values.Add(_columns.Select(set.GetParameterValue).ToArray());
+                    _sets.Add(set);
                 }
         }
+
+        /// <summary>The design points of the rows of a table of design points (a row added to it is a new one, of the
+        /// manual group, in the model it was filled for: a response surface's refinement point).</summary>
+        private readonly List<IDesignSet> _sets = new List<IDesignSet>();
+        private IParameterSetItf _parameterSet;
+        internal MetaModel Owner { get; set; }
+
+        /// <summary>A row's design point's update order, its "Update Order" column.</summary>
+        private const string UpdateOrderColumn = "Update Order";
+        private IDesignSet SetOf(int row) => row < _sets.Count ? _sets[row] : null;
         /// <summary>Rows of values by name, the columns named (a goodness of fit's measures by output).</summary>
         internal void Init(IEnumerable<string> rows, IEnumerable<string> columns, IEnumerable<object[]> values)
         {
@@ -46,8 +61,21 @@ namespace Melmedex.Stubs.DesignXplorerEngine
         public void put_NameRow(object lRowIndex0BasedOrId, string pVal) => _rows[Row(lRowIndex0BasedOrId)] = pVal;
         public string get_NameCol(object lColIndex0BasedOrId) => _columns[Col(lColIndex0BasedOrId)];
         public void put_NameCol(object lColIndex0BasedOrId, string pVal) => _columns[Col(lColIndex0BasedOrId)] = pVal;
-        public object get_Value(object lRowIndex0BasedOrId, object lColIndex0BasedOrId) => _values[Row(lRowIndex0BasedOrId)][Col(lColIndex0BasedOrId)];
-        public void put_Value(object lRowIndex0BasedOrId, object lColIndex0BasedOrId, object pVal) => _values[Row(lRowIndex0BasedOrId)][Col(lColIndex0BasedOrId)] = pVal;
+        public object get_Value(object lRowIndex0BasedOrId, object lColIndex0BasedOrId) =>
+            UpdateOrderColumn.Equals(lColIndex0BasedOrId) && SetOf(Row(lRowIndex0BasedOrId)) != null ? SetOf(Row(lRowIndex0BasedOrId)).UpdateOrder
+            : _values[Row(lRowIndex0BasedOrId)][Col(lColIndex0BasedOrId)];
+        /// <summary>A value of a row of a design point is that design point's too.</summary>
+        public void put_Value(object lRowIndex0BasedOrId, object lColIndex0BasedOrId, object pVal)
+        {
+            IDesignSet set = SetOf(Row(lRowIndex0BasedOrId));
+            if (UpdateOrderColumn.Equals(lColIndex0BasedOrId) && set != null)
+            {
+                set.UpdateOrder = System.Convert.ToDouble(pVal);
+                return;
+            }
+            _values[Row(lRowIndex0BasedOrId)][Col(lColIndex0BasedOrId)] = pVal;
+            set?.SetParameterValue(_columns[Col(lColIndex0BasedOrId)], pVal);
+        }
         public object this[object lRowIndex0BasedOrId, object lColIndex0BasedOrId]
         {
             get => get_Value(lRowIndex0BasedOrId, lColIndex0BasedOrId);
@@ -58,13 +86,16 @@ namespace Melmedex.Stubs.DesignXplorerEngine
         public object InitialObject { get; private set; }
         public void AddRow(bool bPullOutputsFromCache)
         {
-            _rows.Add(_rows.Count.ToString());
+            IDesignSet set = Owner == null ? null : Owner.InsertManualPoint(_parameterSet);
+            _rows.Add(set?.ID ?? _rows.Count.ToString());
             _values.Add(new object[_columns.Count]);
+            if (set != null) _sets.Add(set);
         }
         public void RemoveRow(int lRowIndex)
         {
             _rows.RemoveAt(lRowIndex);
             _values.RemoveAt(lRowIndex);
+            if (lRowIndex < _sets.Count) _sets.RemoveAt(lRowIndex);
         }
         public bool IsReadOnly { get; set; }
         public void Clear()
@@ -72,6 +103,7 @@ namespace Melmedex.Stubs.DesignXplorerEngine
             _rows.Clear();
             _columns.Clear();
             _values.Clear();
+            _sets.Clear();
             InitialObject = null;
         }
         public void CopyTo(IDXDataTable pOther)
@@ -82,6 +114,8 @@ namespace Melmedex.Stubs.DesignXplorerEngine
             other._rows.AddRange(_rows);
             other._columns.AddRange(_columns);
             other._values.AddRange(_values.Select(v => (object[])v.Clone()));
+            other._sets.AddRange(_sets);
+            other._parameterSet = _parameterSet;
         }
         public string get_RowId(int lRowIndex0Based) => _rows[lRowIndex0Based];
         public string get_ColumnId(int lColIndex0Based) => _columns[lColIndex0Based];

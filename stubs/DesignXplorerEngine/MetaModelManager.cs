@@ -188,11 +188,13 @@ namespace Melmedex.Stubs.DesignXplorerEngine
         /// <summary>A response surface's polynomial of each output, by the output's ID.</summary>
         private readonly Dictionary<string, Polynomial> _fits = new Dictionary<string, Polynomial>();
 
-        /// <summary>A response surface's fit: a polynomial per output on the parent's solved design points.</summary>
+        /// <summary>A response surface's fit: a polynomial per output on the parent's solved design points and its own solved
+        /// refinement points (manual ones, added to its design points table; their number is ID_NumRefinementPoints).</summary>
         private void Fit()
         {
             List<IParameterItf> inputs = Inputs();
-            List<DesignSet> points = ((DesignSetMgr)_context.DesignSetManager).Of(Parent, 0xFF).Where(s => s.IsSolved && !s.Failed).ToList();
+            List<DesignSet> points = FitPoints(false);
+            _settings["ID_NumRefinementPoints"] = points.Count(s => s.MetaModelID == ID);
             double[] lower = inputs.Select(p => ((IContinuousItf)p.ValueContainer).LowerBound).ToArray();
             double[] upper = inputs.Select(p => ((IContinuousItf)p.ValueContainer).UpperBound).ToArray();
             List<double[]> x = points.Select(s => inputs.Select(p => Convert.ToDouble(s.GetParameterValue(p.ID))).ToArray()).ToList();
@@ -221,8 +223,10 @@ namespace Melmedex.Stubs.DesignXplorerEngine
             {
                 DesignSetMgr manager = (DesignSetMgr)_context.DesignSetManager;
                 VariantColl sets = new VariantColl();
-                foreach (DesignSet s in (Parent == null || verification ? new DesignSet[0] : manager.Of(Parent, 0xFF)).Concat(manager.Of(this, verification ? (uint)enumDesignGroupType.eDGTHard : 0xFF))) sets.Add(s);
+                foreach (DesignSet s in (Parent == null || verification ? new DesignSet[0] : manager.Of(Parent, 0xFF)).Concat(manager.Of(this, verification ? (uint)enumDesignGroupType.eDGTHard
+                    : Nature == enumMetaModelNature.eNatureFitting ? (uint)enumDesignGroupType.eDGTCustom : 0xFF))) sets.Add(s);
                 pInVal.DataTable.Init(sets, 0, ParameterSet);
+                if (!verification) ((DXDataTable)pInVal.DataTable).Owner = this;
                 return;
             }
             if (pInVal.EvaluationType == enumEvaluatorAddlFlag.Verification && pInVal.ReturnType == enumEvaluatorReturnType.Table)
@@ -373,8 +377,14 @@ namespace Melmedex.Stubs.DesignXplorerEngine
         private List<DesignSet> FitPoints(bool verification)
         {
             DesignSetMgr manager = (DesignSetMgr)_context.DesignSetManager;
-            return (verification ? manager.Of(this, (uint)enumDesignGroupType.eDGTHard) : manager.Of(Parent, 0xFF)).Where(s => s.IsSolved && !s.Failed).ToList();
+            return (verification ? manager.Of(this, (uint)enumDesignGroupType.eDGTHard)
+                : manager.Of(Parent, 0xFF).Concat(manager.Of(this, (uint)enumDesignGroupType.eDGTCustom))).Where(s => s.IsSolved && !s.Failed).ToList();
         }
+
+        /// <summary>A row added to the model's design points table: a new design point of the manual group (a response
+        /// surface's refinement point, calculated at its next run).</summary>
+        internal IDesignSet InsertManualPoint(IParameterSetItf parameterSet) =>
+            _context.DesignSetManager.InsertDesignSet(parameterSet ?? ParameterSet, enumDesignGroupType.eDGTCustom, this);
 
         /// <summary>A response surface's points, those it was fitted on (OPTIMIZER_SET) or its verification points
         /// (VERIFICATION_SET): as a list, or as a matrix of a row per point and two columns per output fitted, its observed
@@ -475,7 +485,7 @@ namespace Melmedex.Stubs.DesignXplorerEngine
         /// <summary>A response surface's run fits it (see Fit) and, its min-max search enabled (ID_MinMaxSearchEnabled), searches
         /// each output's extrema on the fit (see SearchMinMax), which its extrema then are; asked for verification points (ID_RunVerificationDPs), it
         /// places their number (ID_NumberVerificationDPs) inside its inputs' bounds as a Latin hypercube (seed 0), its own hard
-        /// design points, once, and hands them back as a DOE does. A DOE's or correlation's run hands back its unsolved design points for the host to calculate, once; it
+        /// design points, once, and hands them back as a DOE does, with its unsolved refinement points. A DOE's or correlation's run hands back its unsolved design points for the host to calculate, once; it
         /// is solved when none is left, failed when some are still unsolved after their calculation. A correlation then
         /// gives its sample set's size and whether it converged (see Statistics.Converged).</summary>
         public IListCpp Run()
@@ -486,9 +496,8 @@ namespace Melmedex.Stubs.DesignXplorerEngine
                 Fit();
                 _settings["ID_MinMaxSearchUpToDate"] = false;
                 if (true.Equals(get_Setting("ID_MinMaxSearchEnabled"))) SearchMinMax();
-                if (Convert.ToInt32(get_Setting("ID_RunVerificationDPs")) != 1) return new VariantColl();
                 List<IParameterItf> inputs = Inputs();
-                if (!manager.Of(this, (uint)enumDesignGroupType.eDGTHard).Any())
+                if (Convert.ToInt32(get_Setting("ID_RunVerificationDPs")) == 1 && !manager.Of(this, (uint)enumDesignGroupType.eDGTHard).Any())
                     foreach (double[] point in Sampling.Points("LHS", inputs.Count, Convert.ToInt32(get_Setting("ID_NumberVerificationDPs")), 0))
                     {
                         IDesignSet set = manager.InsertDesignSet(ParameterSet, enumDesignGroupType.eDGTHard, this);
@@ -502,7 +511,7 @@ namespace Melmedex.Stubs.DesignXplorerEngine
             bool correlation = Nature == enumMetaModelNature.eNatureCorrelationMatrix;
             if (Nature != enumMetaModelNature.enumDOE && !correlation && Nature != enumMetaModelNature.eNatureFitting) throw Unused();
             VariantColl unsolved = new VariantColl();
-            List<DesignSet> all = manager.Of(this, Nature == enumMetaModelNature.eNatureFitting ? (uint)enumDesignGroupType.eDGTHard : 0xFF).ToList();
+            List<DesignSet> all = manager.Of(this, Nature == enumMetaModelNature.eNatureFitting ? (uint)(enumDesignGroupType.eDGTHard | enumDesignGroupType.eDGTCustom) : 0xFF).ToList();
             List<DesignSet> open = all.Where(s => !s.IsSolved).ToList();
             foreach (DesignSet set in open.Where(s => _submitted.Add(s.ID))) unsolved.Add(set);
             SolveStatus = unsolved.Count > 0 ? enumMMSolveStatus.mmssPrecalculationRequested

@@ -7,6 +7,11 @@ using Melmedex.Core.DataModel;
 using Melmedex.Core.Preference.Queries;
 using Melmedex.DesignXplorer.Commands;
 using Melmedex.DesignXplorer.DataModel;
+using Melmedex.DesignXplorer.MetaModelManager;
+using Melmedex.DesignXplorer.ParameterManager;
+using Melmedex.DesignXplorer.SessionManager;
+using Melmedex.DesignXplorer.Utils;
+using Melviren.ComponentSystem;
 using Melviren.ParameterManager.Unmanaged;
 using Melmedex.Host;
 using Melmedex.Tests.Host;
@@ -107,6 +112,36 @@ namespace Melmedex.Tests.P017
                 Assert.True((bool)project.GetProperty(area, "CalculatedExtremum"));
                 DataReference doeArea = project.GetDataReferencesByType(TemplateCells.Of(project, "DXDOECellTemplate").Single(), "OutputParameter").Single();
                 Assert.True(Convert.ToDouble(project.GetProperty(doeArea, "LowerBound")) > 16.2 + 1e-3);
+            });
+        }
+
+        [Fact]
+        public void ARefinementPointAddedToTheResponseSurfacesTableIsCalculatedAndFittedAtItsUpdate()
+        {
+            OnResponseSurface("LENGTH*LENGTH*WIDTH", FitLines.Concat(new[]
+            {
+                "Parameters.GetParametricTable Model=$rsm Name=DesignPoints -> rpt",
+                "Parameters.CreateParametricTableRow ParametricTable=$rpt",
+                "Parameters.SetParametricTableCellValue ParametricTable=$rpt RowIndex=9 ColumnIndex=0 Value=9.5",
+                "Parameters.SetParametricTableCellValue ParametricTable=$rpt RowIndex=9 ColumnIndex=1 Value=1.9",
+                "Schematic.UpdateComponent Component=$rsc",
+            }).ToArray(), (runner, output, failed) =>
+            {
+                // The response surface's refinement points table (manual refinement, its default) lists the DOE's 9
+                // points; a row added to it is a refinement point (LENGTH 9.5, WIDTH 1.9), which the response surface's
+                // next update has calculated through the host's design points and fits with the DOE's points.
+                Assert.True(failed == 0, output.ToString());
+                var project = runner.Session.Project;
+                DataReference modelReference = project.GetDataReferencesByType(TemplateCells.Of(project, "DXResponseSurfaceCellTemplate").Single(), "ResponseSurfaceModel").Single();
+                Assert.Equal(1, project.GetProperty(modelReference, "NumberRefinementPoints"));
+                IDXMetaModel model = project.Bind<ModelDataObject>(modelReference).AdaptedObject;
+                IListCpp sets = (IListCpp)((IDXContext)model.Context).DesignSetManager.get_DesignSets(model, null, (uint)enumDesignGroupType.eDGTCustom);
+                IDesignSet point = (IDesignSet)sets[0];
+                Assert.True(point.IsSolved);
+                List<IParameterItf> parameters = Enumerable.Range(0, model.ParameterSet.Count).Select(i => model.ParameterSet[i]).ToList();
+                Assert.Equal(9.5 * 9.5 * 1.9, Convert.ToDouble(point.GetParameterValue(parameters.Single(p => p.Access == ParameterAccess.eOutput).ID)), 9);
+                Assert.Equal(10, project.Bind<ParametricTableDataObject>(project.GetContainers()
+                    .SelectMany(c => project.GetDataReferencesByType(c, "ParametricTable")).Single(t => t.DataIdentifier.Name == "DesignPoints" && t.Container.ToString().Contains("Response Surface"))).AdaptedObject.DimRow);
             });
         }
     }
