@@ -212,7 +212,8 @@ namespace Melmedex.Stubs.DesignXplorerEngine
         /// A design points table (evaluation DOE, a table) takes the model's design points and its parent's, a verification
         /// points table (ResidualVectorsOnVPs) the model's own hard ones (a response surface's verification points); a response
         /// points table (evaluation Verification) takes the model's response points (its soft design points), their outputs the
-        /// response surface's at their inputs (none before its fit).</summary>
+        /// response surface's at their inputs (none before its fit). A response chart's grid (WriteBackMatrix) takes the fit's
+        /// values of an output at its rows, its design points (DESIGN_POINTS) the model's hard design sets.</summary>
         public void Evaluate(IEvaluationObject pInVal)
         {
             bool verification = pInVal.EvaluationType == enumEvaluatorAddlFlag.ResidualVectorsOnVPs;
@@ -235,6 +236,29 @@ namespace Melmedex.Stubs.DesignXplorerEngine
                     points.Add(point);
                 }
                 pInVal.DataTable.Init(points, 0, ParameterSet);
+                return;
+            }
+            if (pInVal.EvaluationType == enumEvaluatorAddlFlag.DESIGN_POINTS && pInVal.ReturnType == enumEvaluatorReturnType.DESIGN_SET)
+            {
+                // The model's design points (its hard design sets), as a response chart shows them.
+                VariantColl points = new VariantColl();
+                foreach (DesignSet point in ((DesignSetMgr)_context.DesignSetManager).Of(this, (uint)enumDesignGroupType.eDGTHard)) points.Add(point);
+                pInVal.DesignSetList = points;
+                return;
+            }
+            if (pInVal.EvaluationType == enumEvaluatorAddlFlag.WriteBackMatrix && pInVal.ReturnType == enumEvaluatorReturnType.RealSingle)
+            {
+                // A response chart's grid: a row a point, a column a parameter of the set in its order; the fit of the
+                // output asked for at each row's inputs is handed back as a matrix of one column.
+                IDXMatrix2D grid = pInVal.MatrixObject;
+                List<IParameterItf> parameters = Enumerable.Range(0, ParameterSet.Count).Select(i => ParameterSet[i]).ToList();
+                List<int> inputColumns = Inputs().Select(p => parameters.FindIndex(q => q.ID == p.ID) + 1).ToList();
+                Polynomial fit = _fits[pInVal.OutputParameterID];
+                int rows = grid.get_UBound(2);
+                DXMatrix2D values = new DXMatrix2D();
+                values.Create(rows, 1);
+                for (int r = 1; r <= rows; r++) values.put_Value(r, 1, fit.Evaluate(inputColumns.Select(c => grid.get_Value(r, c)).ToArray()));
+                pInVal.MatrixObject = values;
                 return;
             }
             if (pInVal.EvaluationType != enumEvaluatorAddlFlag.Extrema || pInVal.ReturnType != enumEvaluatorReturnType.Matrix) throw Unused();

@@ -155,7 +155,7 @@ namespace Melmedex.DesignXplorer.MetaModelManager {
         History = eChartHistory,
         ConvergenceCriteria = eChartConvergenceCriteria,
         PARAMETER_RELATIONSHIP_CHART_TYPE = eChartParameterRelationship,
-        ResponseChart = eChartResponse, eResponseChart = eChartResponse, ResponseSurface = eChartResponse, ResponsePoint = eChartResponse,
+        ResponseChart = eChartResponse, ResponseSurface = eChartResponse, ResponsePoint = eChartResponse,
         ResponseComparison = eChartResponse, ResponsePredictionOrError = eChartResponse, KrigingOutputPredictionOrError = eChartResponse,
         ConfidenceOnResponse = eChartResponse, TradeoffChart = eChartTradeoff, PARETO = eChartTradeoff,
         eChartDistribution = eChartDistributions, Correlation = eChartCorrelation, eChartCorrelationMatrix = eChartCorrelation,
@@ -173,6 +173,8 @@ namespace Melmedex.DesignXplorer.MetaModelManager {
         // Charts the engine has no type for.
         eChartContour = eChartUnknown, Difficulty = eChartUnknown, Overquality = eChartUnknown,
         kPostProcessing = 23, CandidatePoints = eChartCandidates,
+        // The chart only an automatically refined response surface plots (017's CanPlot), not the response chart.
+        eResponseChart = 24,
     }
     
     public enum enumCorrFuncType {

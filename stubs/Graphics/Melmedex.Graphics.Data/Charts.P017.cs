@@ -25,6 +25,9 @@ namespace Melmedex.Graphics.Data
         public ChartPie(string name, DataObjectContainer container) : base(name, container) { }
 
         [Spec] public bool ShowPercentages { get; set; }
+
+        /// <summary>The data variable of the slices' labels.</summary>
+        [Spec] public DataReference DivisionLabels { get; set; }
     }
 
     /// <summary>A 3D chart with its three axes.</summary>

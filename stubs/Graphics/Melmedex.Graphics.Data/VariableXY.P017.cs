@@ -10,6 +10,9 @@ namespace Melmedex.Graphics.Data
         [Spec] public DataReference XAxis { get; set; }
         [Spec] public DataReference YAxis { get; set; }
 
+        /// <summary>The curve's name in the legend (the name it is added to the chart with).</summary>
+        [Spec] public string Label { get { return DisplayText; } set { DisplayText = value; } }
+
         /// <summary>Whether the curve is shown.</summary>
         [Spec] public bool Enabled { get; set; } = true;
 

@@ -15,5 +15,10 @@ namespace Melmedex.Graphics.Data
         [Spec] public DataReference YVariable { get; set; }
         [Spec] public DataReference ZVariable { get; set; }
         public VariableBase.VariableStyle StyleType { get; set; }
+
+        /// <summary>The surface's name in the legend, whether it is shown and whether the legend lists it.</summary>
+        [Spec] public string Label { get { return DisplayText; } set { DisplayText = value; } }
+        [Spec] public bool Enabled { get; set; } = true;
+        [Spec] public bool IsIncludedInLegend { get; set; } = true;
     }
 }
