@@ -297,7 +297,8 @@ namespace Melmedex.Stubs.DesignXplorerEngine
         public void Resume(object pUnk) => throw Unused();
         /// <summary>The charts a model plots, as 017 tells them (a chart's type "depends on the type of Model"): a response
         /// surface its spider, local sensitivity, response and predicted vs observed (goodness of fit) charts; a correlation
-        /// its correlation and determination matrices and its correlation scatter. No other in the stand-in.</summary>
+        /// its correlation and determination matrices and its correlation scatter; a DOE its design points' parallel and
+        /// design point vs parameter charts. No other in the stand-in.</summary>
         public bool CanPlot(enumChartType Type)
         {
             if (Nature == enumMetaModelNature.eNatureFitting)
@@ -305,6 +306,8 @@ namespace Melmedex.Stubs.DesignXplorerEngine
                     || Type == enumChartType.eChartPredictedvsObserved;
             if (Nature == enumMetaModelNature.eNatureCorrelationMatrix)
                 return Type == enumChartType.eChartCorrelation || Type == enumChartType.eChartDetermination || Type == enumChartType.eChartCorrelationScatter;
+            if (Nature == enumMetaModelNature.enumDOE)
+                return Type == enumChartType.eChartDesignPointsParallel || Type == enumChartType.eChartDesignPointsCurves;
             return false;
         }
         public void CalculateDesignSets(object vntVal) => throw Unused();

@@ -581,6 +581,15 @@ namespace Melmedex.Host
                 }
                 return entries;
             }
+            if (raw.StartsWith("[") && raw.EndsWith("]"))
+            {
+                Type sequence = target.GetInterfaces().Concat(new[] { target }).FirstOrDefault(i => i.IsGenericType && i.GetGenericTypeDefinition() == typeof(IEnumerable<>));
+                if (sequence == null || target == typeof(string)) throw new FormatException(raw + " is not a value of " + target.Name + ".");
+                Type kind = sequence.GetGenericArguments()[0];
+                IList items = (IList)Activator.CreateInstance(typeof(List<>).MakeGenericType(kind));
+                foreach (string entry in SplitEntries(raw.Substring(1, raw.Length - 2))) items.Add(Convert(entry, kind));
+                return items;
+            }
             string text = Unquote(raw);
             if (target == typeof(string)) return text;
             if (target == typeof(object)) return IsQuoted(raw) ? text : Loose(text);

@@ -25,7 +25,7 @@
 //       text typed into a table view's cell (row: the row's label, column: its number from 0): the
 //       view hands it to its table model.
 //
-// Values: $name / $name.Output, "quoted text", {Key: Value, ...} for dictionaries, and for a
+// Values: $name / $name.Output, "quoted text", {Key: Value, ...} for dictionaries, [Value,...] for lists, and for a
 // parameter of type object an enum member as EnumType.Member, a number, true/false or text.
 // Other values are converted to the parameter's type (numbers, booleans, enum members by name).
 // An error is printed with its line number and line; the run goes on, and the exit code is the

@@ -6,7 +6,8 @@ using Melmedex.Core.DataModel.DataObjects;
 
 namespace Melmedex.Core.Commands
 {
-    /// <summary>Base of the commands that delete entities: DoExecute deletes them and gives back the deleted objects.</summary>
+    /// <summary>Base of the commands that delete entities: DoExecute gives back the objects to delete (017's charts: the chart
+    /// and the data variables it owns, "returned for deletion by the caller"), which are then deleted.</summary>
     public abstract class DeletionCommand : IUndoRedo
     {
         /// <summary>The objects the last run deleted.</summary>
@@ -17,6 +18,7 @@ namespace Melmedex.Core.Commands
         public void Execute(IFullContext context)
         {
             DeletedObjects = DoExecute(context).ToList();
+            foreach (DataObject deleted in DeletedObjects) deleted.Container?.Remove(deleted);
         }
 
         /// <summary>The stand-in keeps no undo history: a deletion can't be undone.</summary>

@@ -1,4 +1,6 @@
 // Stand-in of the host charting library (see README): the charting commands, written from part 017's calls.
+using System.Collections.Generic;
+using System.Linq;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.DataObjects;
@@ -6,7 +8,7 @@ using Melmedex.Graphics.Data;
 
 namespace Melmedex.Graphics.Commands
 {
-    /// <summary>Deletes a chart and its series.</summary>
+    /// <summary>Deletes a chart, its series and the parts it was made with (axes, legend and its viewport, render style).</summary>
     public static class DeleteChart
     {
         public static void InvokeAndWait(IProtectedContext context, DataReference chart)
@@ -15,6 +17,18 @@ namespace Melmedex.Graphics.Commands
             foreach (DataReference variable in owner.Variables.ToArray())
             {
                 RemoveVariableFromChart.InvokeAndWait(context, variable);
+            }
+            List<DataReference> parts = new List<DataReference>();
+            ChartXY xy = owner as ChartXY;
+            if (xy != null)
+            {
+                parts.AddRange(new[] { xy.Style, xy.XAxis, xy.YAxis, xy.Legend, (xy as ChartXYZ)?.ZAxis });
+                if (xy.Legend != null) parts.Add(context.Project.Bind<Legend>(xy.Legend)?.Viewport);
+            }
+            foreach (DataReference part in parts.Where(p => p != null))
+            {
+                DataObject removed = context.Project.TryBind<DataObject>(part);
+                removed?.Container?.Remove(removed);
             }
             owner.Container.Remove(owner);
         }

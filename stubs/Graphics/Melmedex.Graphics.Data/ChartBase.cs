@@ -10,18 +10,12 @@ namespace Melmedex.Graphics.Data
     [DataEntity("Chart")]
     public partial class ChartBase : DataObject
     {
-        public ChartBase(string name, DataObjectContainer container) : base(name, container)
-        {
-            Style = new RenderStyle("RenderStyle", container).GetDataReference();
-        }
+        public ChartBase(string name, DataObjectContainer container) : base(name, container) { }
 
         [Spec] public string Title { get; set; }
 
         /// <summary>False for charts that are rebuilt from their data and not saved with the project.</summary>
         [Spec] public bool IsPersistent { get; set; }
-
-        /// <summary>The chart's render style (a RenderStyle of the same container), as its variables have theirs.</summary>
-        [Spec] public DataReference Style { get; set; }
 
         /// <summary>The curves of the chart.</summary>
         public List<DataReference> Variables { get; } = new List<DataReference>();

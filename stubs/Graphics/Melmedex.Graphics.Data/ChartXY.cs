@@ -9,10 +9,16 @@ namespace Melmedex.Graphics.Data
     [DataEntity("ChartXY")]
     public partial class ChartXY : ChartBase
     {
-        public ChartXY(string name, DataObjectContainer container) : base(name, container) { }
+        public ChartXY(string name, DataObjectContainer container) : base(name, container)
+        {
+            Style = new RenderStyle("RenderStyle", container).GetDataReference();
+        }
 
         [Spec] public DataReference XAxis { get; set; }
         [Spec] public DataReference YAxis { get; set; }
         [Spec] public DataReference Legend { get; set; }
+
+        /// <summary>The chart's render style (a RenderStyle of the same container), as its curves have theirs.</summary>
+        [Spec] public DataReference Style { get; set; }
     }
 }
