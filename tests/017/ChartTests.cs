@@ -63,7 +63,7 @@ namespace Melmedex.Tests.P017
             }
         }
 
-        /// <summary>The charts of that entity type in the DX evaluation containers, in the order they were made.</summary>
+        /// <summary>The charts of that entity type in the DX evaluation containers.</summary>
         private static List<DataReference> Charts(JournalRunner runner, string type)
         {
             var project = runner.Session.Project;
@@ -103,9 +103,11 @@ namespace Melmedex.Tests.P017
                 Assert.Equal(1.1 * at, x.Max(), 6);
                 for (int i = 0; i < x.Count; i++) Assert.Equal(x[i] * other, y[i], 6);
 
-                // Its graphics chart is still there, the duplicate's (and its axes) are gone.
+                // Its graphics charts (2D and 3D) are still there, the duplicate's are gone with their axes.
                 Assert.NotNull(project.TryBind<ChartXY>(chart.ChartXY));
-                Assert.Equal(2, project.GetAllDataReferences(chart.ChartXY.Container).Count(r => r.Type == "ChartXY" || r.Type == "ChartXYZ"));
+                List<DataReference> graphics = project.GetAllDataReferences(chart.ChartXY.Container).ToList();
+                Assert.Equal(2, graphics.Count(r => r.Type == "ChartXY" || r.Type == "ChartXYZ"));
+                Assert.Equal(5, graphics.Count(r => r.Type == "AxisContinuous"));
             });
         }
 
