@@ -13,5 +13,9 @@ namespace Melmedex.Graphics.Data
         [Spec] public string Label { get; set; }
         /// <summary>The colour behind the axis's title.</summary>
         [Spec] public Color TitleBackgroundColor { get; set; }
+        /// <summary>The axis's title (the caption it is made with).</summary>
+        [Spec] public string Label { get { return DisplayText; } set { DisplayText = value; } }
+        /// <summary>Whether the axis is in use (a response chart's 3D axes: an input swept along it).</summary>
+        [Spec] public bool Usability { get; set; } = true;
     }
 }
