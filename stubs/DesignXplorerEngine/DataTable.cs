@@ -38,8 +38,16 @@ namespace Melmedex.Stubs.DesignXplorerEngine
         public void put_NameRow(object lRowIndex0BasedOrId, string pVal) => _rows[Row(lRowIndex0BasedOrId)] = pVal;
         public string get_NameCol(object lColIndex0BasedOrId) => _columns[Col(lColIndex0BasedOrId)];
         public void put_NameCol(object lColIndex0BasedOrId, string pVal) => _columns[Col(lColIndex0BasedOrId)] = pVal;
-        public object get_Value(object lRowIndex0BasedOrId, object lColIndex0BasedOrId) => _values[Row(lRowIndex0BasedOrId)][Col(lColIndex0BasedOrId)];
-        public void put_Value(object lRowIndex0BasedOrId, object lColIndex0BasedOrId, object pVal) => _values[Row(lRowIndex0BasedOrId)][Col(lColIndex0BasedOrId)] = pVal;
+        /// <summary>A cell's value; a row of a design set also has its update order, under "Update Order" (not a column).</summary>
+        public object get_Value(object lRowIndex0BasedOrId, object lColIndex0BasedOrId) =>
+            UpdateOrderOf(lColIndex0BasedOrId) ? ((IDesignSet)((IListCpp)InitialObject)[Row(lRowIndex0BasedOrId)]).UpdateOrder
+            : _values[Row(lRowIndex0BasedOrId)][Col(lColIndex0BasedOrId)];
+        public void put_Value(object lRowIndex0BasedOrId, object lColIndex0BasedOrId, object pVal)
+        {
+            if (UpdateOrderOf(lColIndex0BasedOrId)) ((IDesignSet)((IListCpp)InitialObject)[Row(lRowIndex0BasedOrId)]).UpdateOrder = System.Convert.ToDouble(pVal);
+            else _values[Row(lRowIndex0BasedOrId)][Col(lColIndex0BasedOrId)] = pVal;
+        }
+        private bool UpdateOrderOf(object column) => column as string == "Update Order" && !_columns.Contains("Update Order") && InitialObject is IListCpp;
         public object this[object lRowIndex0BasedOrId, object lColIndex0BasedOrId]
         {
             get => get_Value(lRowIndex0BasedOrId, lColIndex0BasedOrId);

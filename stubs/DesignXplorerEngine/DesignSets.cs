@@ -75,7 +75,8 @@ namespace Melmedex.Stubs.DesignXplorerEngine
         public long TimeStamp { get; set; }
         /// <summary>The inputs of its parameter set.</summary>
         public int InputCount => Enumerable.Range(0, _parameterSet.Count).Count(i => _parameterSet[i].Access != ParameterAccess.eOutput);
-        public int DerivedCount => throw Unused();
+        /// <summary>The derived outputs of its parameter set.</summary>
+        public int DerivedCount => Enumerable.Range(0, _parameterSet.Count).Count(i => _parameterSet[i].Nature == ParameterNature.eNatureDerived);
         /// <summary>Solved once its direct and derived outputs are.</summary>
         public bool IsSolved => DirectOutputsSolved && DerivedOutputsSolved;
         public bool IsRemoved { get; set; }
@@ -85,7 +86,9 @@ namespace Melmedex.Stubs.DesignXplorerEngine
         public bool DerivedOutputsSolved { get; set; }
         public bool DerivedOutputsFailed { get; set; }
         public bool OutputValuesEditable { get; set; }
-        public bool AllEditableOutputValuesSet => throw Unused();
+        /// <summary>Whether each output of its parameter set has a value (a point whose outputs are typed in, or imported).</summary>
+        public bool AllEditableOutputValuesSet => Enumerable.Range(0, _parameterSet.Count).Select(i => _parameterSet[i])
+            .Where(p => p.Access == ParameterAccess.eOutput).All(p => GetParameterValue(p.ID) != null);
         public bool PulledFromCache => false;
         public object GetParameterValue(string parameterId)
         {

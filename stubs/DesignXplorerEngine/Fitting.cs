@@ -32,6 +32,11 @@ namespace Melmedex.Stubs.DesignXplorerEngine
             _coefficients = Solve(normal, m);
         }
 
+        /// <summary>The inputs' ranges and the coefficients, in the order of the terms (see Row).</summary>
+        internal double[] Lower => _lower;
+        internal double[] Upper => _upper;
+        internal double[] Coefficients => _coefficients;
+
         internal double Evaluate(double[] x) => Row(x).Zip(_coefficients, (a, b) => a * b).Sum();
 
         private double[] Row(double[] x)

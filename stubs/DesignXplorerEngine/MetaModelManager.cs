@@ -371,7 +371,53 @@ namespace Melmedex.Stubs.DesignXplorerEngine
         public void OnRemoveDesignSet(IDesignSet pDesignSet) => throw Unused();
         public void PostMigrate() => throw Unused();
         public void get_ParameterRelationshipCurves(string bsCurveID, out IListCpp pStep, out IListCpp pVal) => throw Unused();
-        public void Export(string dir, string fName, string fFormat, double ver) => throw Unused();
+        /// <summary>Writes a fitted response surface: as DXROM, the file fName.dxrom in dir; as FMU, the files 017 packs into
+        /// the archive (modelDescription.xml, the FMI 2.0 description of the inputs and outputs, License.txt and data.dxrom).
+        /// The ROM data is text: the inputs (ID, caption, lower and upper bound), then each output (ID, caption) with the
+        /// coefficients of its polynomial (constant, linear, then squares and cross products of the inputs scaled to -1..1).
+        /// No other format in the stand-in.</summary>
+        public void Export(string dir, string fName, string fFormat, double ver)
+        {
+            if (fFormat != "DXROM" && fFormat != "FMU") throw Unused();
+            if (SolveStatus != enumMMSolveStatus.eMMSOLVE_OK || _fits.Count == 0) throw new InvalidOperationException("The response surface is not fitted.");
+            List<IParameterItf> inputs = Inputs();
+            List<IParameterItf> outputs = Enumerable.Range(0, ParameterSet.Count).Select(i => ParameterSet[i]).Where(p => _fits.ContainsKey(p.ID)).ToList();
+            var culture = System.Globalization.CultureInfo.InvariantCulture;
+            var rom = new System.Text.StringBuilder();
+            rom.AppendLine("DXROM " + ver.ToString(culture));
+            rom.AppendLine("inputs " + inputs.Count);
+            Polynomial any = _fits.Values.First();
+            for (int i = 0; i < inputs.Count; i++)
+                rom.AppendLine(inputs[i].ID + "\t" + inputs[i].Caption + "\t" + any.Lower[i].ToString("R", culture) + "\t" + any.Upper[i].ToString("R", culture));
+            rom.AppendLine("outputs " + outputs.Count);
+            foreach (IParameterItf output in outputs)
+                rom.AppendLine(output.ID + "\t" + output.Caption + "\t" + string.Join("\t", _fits[output.ID].Coefficients.Select(c => c.ToString("R", culture))));
+            if (fFormat == "DXROM")
+            {
+                System.IO.File.WriteAllText(System.IO.Path.Combine(dir, fName + ".dxrom"), rom.ToString());
+                return;
+            }
+            System.IO.File.WriteAllText(System.IO.Path.Combine(dir, "data.dxrom"), rom.ToString());
+            System.IO.File.WriteAllText(System.IO.Path.Combine(dir, "License.txt"), "Response surface " + fName + " exported by the design-exploration engine's stand-in.\n");
+            int reference = 0;
+            var variables = new System.Xml.Linq.XElement("ModelVariables");
+            foreach (IParameterItf p in inputs.Concat(outputs))
+            {
+                bool input = p.Access == ParameterAccess.eInput;
+                var real = new System.Xml.Linq.XElement("Real");
+                if (input) real.Add(new System.Xml.Linq.XAttribute("start", Convert.ToString(((IContinuousItf)p.ValueContainer).LowerBound / 2 + ((IContinuousItf)p.ValueContainer).UpperBound / 2, culture)));
+                variables.Add(new System.Xml.Linq.XElement("ScalarVariable", new System.Xml.Linq.XAttribute("name", p.Caption ?? p.ID),
+                    new System.Xml.Linq.XAttribute("valueReference", reference++), new System.Xml.Linq.XAttribute("causality", input ? "input" : "output"),
+                    new System.Xml.Linq.XAttribute("variability", "continuous"), real));
+            }
+            var structure = new System.Xml.Linq.XElement("ModelStructure", new System.Xml.Linq.XElement("Outputs",
+                outputs.Select((o, k) => new System.Xml.Linq.XElement("Unknown", new System.Xml.Linq.XAttribute("index", inputs.Count + k + 1)))));
+            new System.Xml.Linq.XDocument(new System.Xml.Linq.XElement("fmiModelDescription",
+                new System.Xml.Linq.XAttribute("fmiVersion", "2.0"), new System.Xml.Linq.XAttribute("modelName", fName),
+                new System.Xml.Linq.XAttribute("guid", "{" + Guid.NewGuid() + "}"), new System.Xml.Linq.XAttribute("numberOfEventIndicators", 0),
+                new System.Xml.Linq.XElement("CoSimulation", new System.Xml.Linq.XAttribute("modelIdentifier", "DXFMUVersion1")),
+                variables, structure)).Save(System.IO.Path.Combine(dir, "modelDescription.xml"));
+        }
         public bool BasedOnSameDataTransfer(object vntDataTransfer) => throw Unused();
     }
 }

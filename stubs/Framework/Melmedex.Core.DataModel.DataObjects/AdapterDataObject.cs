@@ -18,5 +18,21 @@ namespace Melmedex.Core.DataModel.DataObjects
             try { RefreshPropertyValues(); propertiesRefreshed = true; }
             finally { refreshing = false; }
         }
+
+        /// <summary>Told that properties changed, the adapter reads those [Spec] members again from its lookups (017 signals
+        /// its model's SolveStatus after a run and then reads its field), leaving a member whose lookup gives another type.</summary>
+        internal void RefreshSignalled(string[] propertyNames)
+        {
+            foreach (System.Reflection.MemberInfo member in Melmedex.Core.DataSpecs.TypeSpec.GetSpecMembers(GetType()))
+            {
+                object value;
+                if (System.Array.IndexOf(propertyNames, member.Name) < 0 || !DoPropertyLookup(member.Name, out value)) continue;
+                var field = member as System.Reflection.FieldInfo;
+                var property = member as System.Reflection.PropertyInfo;
+                if (value != null && !(field != null ? field.FieldType : property.PropertyType).IsInstanceOfType(value)) continue;
+                if (field != null && !field.IsInitOnly) field.SetValue(this, value);
+                else if (property != null && property.CanWrite) property.SetValue(this, value, null);
+            }
+        }
     }
 }

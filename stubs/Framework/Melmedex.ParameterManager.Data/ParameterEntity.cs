@@ -11,7 +11,7 @@ namespace Melmedex.ParameterManager.Data
     public partial class ParameterEntity : DataObject
     {
         public ParameterEntity(string description, DataReference entity, string property, bool isOutput, DataObjectContainer container)
-            : base(description, container)
+            : base(NextName(container), container)
         {
             Description = description;
             Entity = entity;
@@ -30,6 +30,19 @@ namespace Melmedex.ParameterManager.Data
 
         [Spec]
         public bool IsOutput;
+
+        /// <summary>The host names its parameters P1, P2, ... in the order they are made (017 reads a parameter's name as
+        /// its id, which its CSV files name, e.g. "P1"); the user's name is the description.</summary>
+        private static string NextName(DataObjectContainer container)
+        {
+            int last = 0;
+            foreach (ParameterEntity parameter in container.GetDataObjectsByType<ParameterEntity>())
+            {
+                int number;
+                if (parameter.Name.StartsWith("P") && int.TryParse(parameter.Name.Substring(1), out number) && number > last) last = number;
+            }
+            return "P" + (last + 1);
+        }
 
         public static DataObjectContainer Parameters(Project project)
         {

@@ -1,0 +1,126 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using Melmedex.Core.Preference.Queries;
+using Melmedex.DesignXplorer.Commands;
+using Melviren.ParameterManager.Unmanaged;
+using Melmedex.Tests.Host;
+using Xunit;
+
+namespace Melmedex.Tests.P017
+{
+    /// <summary>Parametric tables, CSV export and import, response surface export (issue 15, jobs b and h): on a Response
+    /// Surface system whose DOE and response surface are updated, AREA = LENGTH*WIDTH.</summary>
+    public class TableAndExportTests
+    {
+        [Fact]
+        public void AResponsePointsTableIsWrittenAsCsvAndReadBackAsAVerificationPoint()
+        {
+            string folder = NewFolder();
+            try
+            {
+                string csv = Path.Combine(folder, "points.csv");
+                StringWriter output = new StringWriter();
+                int failed = Run(output, folder,
+                    "Parameters.ExportData Data=$rpt FileName=\"" + csv + "\"",
+                    "Parameters.ImportDataFromFile Model=$rsm FileName=\"" + csv + "\" PointType=VerificationPoint",
+                    "Parameters.GetParametricTable Model=$rsm Name=VerificationPoints -> vpt",
+                    "GetEntityProperty Entity=$vpt PropertyName=DimRow");
+
+                // The response point's row is written under a header of the parameters' ids (the host names them P1,
+                // P2, ... in the order they are made: LENGTH, WIDTH, AREA), inputs then outputs, AREA the fit's value
+                // (20 at LENGTH 10, WIDTH 2); read back, it is the response surface's one verification point.
+                Assert.True(failed == 0, output.ToString());
+                string[] lines = File.ReadAllLines(csv).Where(l => !l.StartsWith("#")).ToArray();
+                Assert.Equal("Name,P1,P2,P3", lines[0]);
+                string[] values = lines[1].Split(',');
+                Assert.Equal(new[] { 10.0, 2.0, 20.0 }, values.Skip(1).Select(v => System.Math.Round(double.Parse(v, CultureInfo.InvariantCulture), 9)));
+                Assert.Contains("GetEntityProperty Entity=$vpt PropertyName=DimRow" + Environment.NewLine + "  Value = 1", output.ToString());
+            }
+            finally
+            {
+                Directory.Delete(folder, true);
+            }
+        }
+
+        [Fact]
+        public void AFittedResponseSurfaceIsExportedAsADxromFileAndAsAnFmuUpToTheRomRuntime()
+        {
+            string folder = NewFolder();
+            try
+            {
+                StringWriter output = new StringWriter();
+                int failed = Run(output, folder,
+                    "Parameters.ExportResponseSurface Model=$rsm FilePath=\"" + Path.Combine(folder, "rs.dxrom") + "\" FileFormat=DXROM",
+                    "Parameters.ExportResponseSurface Model=$rsm FilePath=\"" + Path.Combine(folder, "rs.fmu") + "\" FileFormat=FMU");
+
+                // The DXROM file holds each output's polynomial: AREA's constant term is its value at the middle of the
+                // inputs' ranges (10 x 2). The FMU's files are written (its model description: the two inputs and the
+                // output), and its archive stops where it takes the installation's ROM runtime library.
+                Assert.Equal(1, failed);
+                Assert.Contains("libDXROM.so", output.ToString());
+                string area = File.ReadAllLines(Path.Combine(folder, "rs.dxrom")).Single(l => l.StartsWith("P3\t"));
+                Assert.Equal(20.0, double.Parse(area.Split('\t')[2], CultureInfo.InvariantCulture), 9);
+                var variables = System.Xml.Linq.XDocument.Load(Path.Combine(folder, "modelDescription.xml")).Descendants("ScalarVariable").ToList();
+                Assert.Equal(new[] { "input", "input", "output" }, variables.Select(v => (string)v.Attribute("causality")));
+            }
+            finally
+            {
+                Directory.Delete(folder, true);
+            }
+        }
+
+        /// <summary>Runs the lines after an updated Response Surface system ($rsm its model, $rp a response point, $rpt the
+        /// response points table), in a folder of its own; gives the output and the folder.</summary>
+        private static int Run(StringWriter output, string folder, params string[] lines)
+        {
+            var defaults = new Dictionary<string, object>(GetPreferenceValueQuery.TypedDefaults);
+            string input = Path.Combine(folder, "beam.inp");
+            File.WriteAllText(input, "LENGTH = 10\nWIDTH = 2\nAREA = LENGTH*WIDTH\n");
+            try
+            {
+                var runner = HostRun.Start(output);
+                int failed = runner.Run(new[]
+                {
+                    "Parameters.GenerateDXPreferenceFile ExportDirectory=\"" + folder + "\"",
+                    "MAPDL.CreateSetupContainer Name=Beam -> setup",
+                    "MAPDL.AddInputFile SetupContainer=$setup FilePath=\"" + input + "\" -> input",
+                    "MAPDL.PublishMapdlParameter Entity=$input Name=LENGTH",
+                    "MAPDL.PublishMapdlParameter Entity=$input Name=WIDTH",
+                    "MAPDL.PublishMapdlParameter Entity=$input Name=AREA IsDirectOutput=true",
+                    "Schematic.CreateSystemFromTemplate Template=\"Response Surface\" -> rs",
+                });
+                Melmedex.ParameterManager.Data.ParameterEntity.Parameters(runner.Session.Project).GetDataObjectsByType<Melmedex.ParameterManager.Data.ParameterEntity>()
+                    .Single(p => p.Description == "AREA").Expression = "LENGTH*WIDTH";
+                return failed + runner.Run(new[]
+                {
+                    "Schematic.GetComponent System=$rs Name=\"Design of Experiments\" -> doe",
+                    "Schematic.UpdateComponent Component=$doe",
+                    "Schematic.GetComponent System=$rs Name=\"Response Surface\" -> rsc",
+                    "Schematic.UpdateComponent Component=$rsc",
+                    "Schematic.GetContainer System=$rs ComponentName=\"Response Surface\" -> rscc",
+                    "Parameters.GetModel Container=$rscc -> rsm",
+                    "Parameters.CreateResponsePoint Model=$rsm -> rp",
+                    "Parameters.GetParametricTable Model=$rsm Name=ResponsePoints -> rpt",
+                }.Concat(lines));
+            }
+            finally
+            {
+                typeof(Addin).GetMethod("ClearManagers", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, null);
+                UnmanagedParameterHelper.Clear();
+                GetPreferenceValueQuery.TypedDefaults.Clear();
+                foreach (var d in defaults) GetPreferenceValueQuery.TypedDefaults[d.Key] = d.Value;
+            }
+        }
+
+        private static string NewFolder()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "dx-" + Guid.NewGuid());
+            Directory.CreateDirectory(folder);
+            return folder;
+        }
+    }
+}
