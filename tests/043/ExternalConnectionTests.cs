@@ -201,15 +201,17 @@ namespace Melmedex.Tests.P043
         {
             Assert.Equal(0, Run("ReadConfiguration Container=$ec FilePath=" + Configuration("<Rule Type=\"PreString\">area =</Rule>", Script(Square))));
             // The design of experiments keeps its design points in an evaluation container, one
-            // object a parameter, named after the parameter.
+            // object a parameter, named after the parameter (the host names its parameters P1, P2, ...).
             DataObjectContainer evaluation = new DataObjectContainer("DesignExploration:Evaluate");
             Project.AddContainer(evaluation, "Evaluate", "test");
             DataEntitySpec points = new DataEntitySpec("DesignPoints");
             points.AddMember("VariableData", new ListSpec<double>());
-            new DynamicDataObject(points, "DesignPointsParallel_Area", evaluation).SetProperty("VariableData", new List<double> { 1, 4 });
-            new DynamicDataObject(points, "DesignPointsParallel_Length", evaluation).SetProperty("VariableData", new List<double> { 1.5, 2.5 });
+            var context = runner.Session.CommandManager.RootContext;
+            Func<string, string> parameterName = name => GetParametersForEntityPropertyQuery.InvokeAndWait(context, Adapter(name), "Value")[0].Name;
+            new DynamicDataObject(points, "DesignPointsParallel_" + parameterName("Area"), evaluation).SetProperty("VariableData", new List<double> { 1, 4 });
+            new DynamicDataObject(points, "DesignPointsParallel_" + parameterName("Length"), evaluation).SetProperty("VariableData", new List<double> { 1.5, 2.5 });
 
-            Assert.Equal(new[] { "1.5", "2.5" }, GetDOEParameterValuesInvoker.InvokeAndWait(runner.Session.CommandManager.RootContext, Adapter("Length")));
+            Assert.Equal(new[] { "1.5", "2.5" }, GetDOEParameterValuesInvoker.InvokeAndWait(context, Adapter("Length")));
         }
 
         [Fact]
