@@ -77,8 +77,9 @@ namespace Melmedex.Stubs.DesignXplorerEngine
         public int InputCount => Enumerable.Range(0, _parameterSet.Count).Count(i => _parameterSet[i].Access != ParameterAccess.eOutput);
         /// <summary>The derived outputs of its parameter set.</summary>
         public int DerivedCount => Enumerable.Range(0, _parameterSet.Count).Count(i => _parameterSet[i].Nature == ParameterNature.eNatureDerived);
-        /// <summary>Solved once its direct and derived outputs are.</summary>
-        public bool IsSolved => DirectOutputsSolved && DerivedOutputsSolved;
+        /// <summary>Solved once its direct and derived outputs are (a set of no derived output, once its direct outputs are:
+        /// 017's import of a point with its outputs sets only those).</summary>
+        public bool IsSolved => DirectOutputsSolved && (DerivedOutputsSolved || DerivedCount == 0);
         public bool IsRemoved { get; set; }
         public bool Failed { get; set; }
         public string FailureMessage { get; set; }

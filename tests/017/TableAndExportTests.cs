@@ -24,7 +24,7 @@ namespace Melmedex.Tests.P017
             {
                 string csv = Path.Combine(folder, "points.csv");
                 StringWriter output = new StringWriter();
-                int failed = Run(output, folder,
+                int failed = Run(output, folder, out var project,
                     "Parameters.ExportData Data=$rpt FileName=\"" + csv + "\"",
                     "Parameters.ImportDataFromFile Model=$rsm FileName=\"" + csv + "\" PointType=VerificationPoint",
                     "Parameters.GetParametricTable Model=$rsm Name=VerificationPoints -> vpt",
@@ -53,7 +53,7 @@ namespace Melmedex.Tests.P017
             try
             {
                 StringWriter output = new StringWriter();
-                int failed = Run(output, folder,
+                int failed = Run(output, folder, out var project,
                     "Parameters.ExportResponseSurface Model=$rsm FilePath=\"" + Path.Combine(folder, "rs.dxrom") + "\" FileFormat=DXROM",
                     "Parameters.ExportResponseSurface Model=$rsm FilePath=\"" + Path.Combine(folder, "rs.fmu") + "\" FileFormat=FMU");
 
@@ -73,9 +73,67 @@ namespace Melmedex.Tests.P017
             }
         }
 
-        /// <summary>Runs the lines after an updated Response Surface system ($rsm its model, $rp a response point, $rpt the
-        /// response points table), in a folder of its own; gives the output and the folder.</summary>
-        private static int Run(StringWriter output, string folder, params string[] lines)
+        [Fact]
+        public void ACsvFileIsReadIntoTheDesignOfExperimentsAsASolvedDesignPoint()
+        {
+            string folder = NewFolder();
+            try
+            {
+                string csv = Path.Combine(folder, "points.csv");
+                File.WriteAllText(csv, "# Design points\nName,P1,P2,P3\nDP,10.5,2.1,22.05\n");
+                StringWriter output = new StringWriter();
+                int failed = Run(output, folder, out var project,
+                    "Schematic.GetContainer System=$rs ComponentName=\"Design of Experiments\" -> doec",
+                    "Parameters.GetModel Container=$doec -> doem",
+                    "Parameters.ImportDataFromFile Model=$doem FileName=\"" + csv + "\" PointType=DesignPoint");
+
+                // The line's inputs and output (by the parameters' ids) are one more design point of the DOE, solved
+                // with the output the file gives.
+                Assert.True(failed == 0, output.ToString());
+                Melmedex.Core.DataModel.DataReference modelReference = project.GetDataReferencesByType(TemplateCells.Of(project, "DXDOECellTemplate").Single(), "DOEModel").Single();
+                var model = project.Bind<Melmedex.DesignXplorer.DataModel.DOEModelDataObject>(modelReference).AdaptedObject;
+                var parameters = Enumerable.Range(0, model.ParameterSet.Count).Select(i => model.ParameterSet[i]).ToList();
+                var sets = (Melviren.ComponentSystem.IListCpp)((Melmedex.DesignXplorer.SessionManager.IDXContext)model.Context).DesignSetManager.get_DesignSets(model, null, 0xFF);
+                var imported = Enumerable.Range(0, sets.Count).Select(i => (Melmedex.DesignXplorer.Utils.IDesignSet)sets[i])
+                    .Single(d => Convert.ToDouble(d.GetParameterValue(parameters.Single(p => p.Caption.EndsWith("LENGTH")).ID)) == 10.5);
+                Assert.Equal(10, sets.Count);
+                Assert.True(imported.IsSolved);
+                Assert.Equal(22.05, Convert.ToDouble(imported.GetParameterValue(parameters.Single(p => p.Caption.EndsWith("AREA")).ID)), 9);
+            }
+            finally
+            {
+                Directory.Delete(folder, true);
+            }
+        }
+
+        [Fact]
+        public void ApprovingTheGeneratedDataStampsTheApprovalAndKeepsTheCellUpToDate()
+        {
+            string folder = NewFolder();
+            try
+            {
+                StringWriter output = new StringWriter();
+                int failed = Run(output, folder, out var project,
+                    "Schematic.GetContainer System=$rs ComponentName=\"Design of Experiments\" -> doec",
+                    "Parameters.ApproveGeneratedData Container=$doec",
+                    "Parameters.GetCellState Container=$doec");
+
+                // The parametric context takes the approval's time stamp (its design points made before it count as
+                // approved); the updated cell stays up to date.
+                Assert.True(failed == 0, output.ToString());
+                var context = project.GetDataReferencesByType(TemplateCells.Of(project, "DXDOECellTemplate").Single(), "ParametricContext").Single();
+                Assert.True(Convert.ToInt64(project.GetProperty(context, "ApprovedGeneratedDataTimeStamp")) > 0);
+                Assert.Contains("State = UpToDate", output.ToString());
+            }
+            finally
+            {
+                Directory.Delete(folder, true);
+            }
+        }
+
+        /// <summary>Runs the lines after an updated Response Surface system ($rs, $rsm its model, $rp a response point, $rpt the
+        /// response points table), its files in the folder; gives the number of failed lines and the project.</summary>
+        private static int Run(StringWriter output, string folder, out Melmedex.Core.DataModel.ProjectSystem.Project project, params string[] lines)
         {
             var defaults = new Dictionary<string, object>(GetPreferenceValueQuery.TypedDefaults);
             string input = Path.Combine(folder, "beam.inp");
@@ -83,6 +141,7 @@ namespace Melmedex.Tests.P017
             try
             {
                 var runner = HostRun.Start(output);
+                project = runner.Session.Project;
                 int failed = runner.Run(new[]
                 {
                     "Parameters.GenerateDXPreferenceFile ExportDirectory=\"" + folder + "\"",
@@ -93,7 +152,7 @@ namespace Melmedex.Tests.P017
                     "MAPDL.PublishMapdlParameter Entity=$input Name=AREA IsDirectOutput=true",
                     "Schematic.CreateSystemFromTemplate Template=\"Response Surface\" -> rs",
                 });
-                Melmedex.ParameterManager.Data.ParameterEntity.Parameters(runner.Session.Project).GetDataObjectsByType<Melmedex.ParameterManager.Data.ParameterEntity>()
+                Melmedex.ParameterManager.Data.ParameterEntity.Parameters(project).GetDataObjectsByType<Melmedex.ParameterManager.Data.ParameterEntity>()
                     .Single(p => p.Description == "AREA").Expression = "LENGTH*WIDTH";
                 return failed + runner.Run(new[]
                 {
