@@ -43,6 +43,7 @@ namespace Melmedex.Core.DataModel.DataObjects
             // An object of a container not yet in the project (017 fills a cell's container before adding it) has no listeners.
             if (Container == null || Container.ContainerReference == null) return;
             string[] names = propertyNames.ToArray();
+            (this as AdapterDataObject)?.RefreshSignalled(names);
             StandardEvent changed = new StandardDataEvent()
                 .SetData("Entity", GetDataReference())
                 .SetData("Properties", new ReadOnlyCollection<string>(names));
