@@ -9,8 +9,6 @@ namespace Melmedex.Graphics.Data
     {
         /// <summary>Whether grid lines are drawn from the axis.</summary>
         [Spec] public bool ShowGrid { get; set; } = true;
-        /// <summary>The axis's title (a goodness of fit's predicted vs observed chart names its axes).</summary>
-        [Spec] public string Label { get; set; }
         /// <summary>The colour behind the axis's title.</summary>
         [Spec] public Color TitleBackgroundColor { get; set; }
         /// <summary>The axis's title (the caption it is made with).</summary>

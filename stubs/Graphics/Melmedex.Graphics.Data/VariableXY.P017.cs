@@ -16,9 +16,6 @@ namespace Melmedex.Graphics.Data
         /// <summary>Whether the curve is shown.</summary>
         [Spec] public bool Enabled { get; set; } = true;
 
-        /// <summary>The curve's name in the chart's legend.</summary>
-        [Spec] public string Label { get; set; }
-
         /// <summary>The curve's 1-based place among the chart's curves, the order they are drawn in.</summary>
         [Spec] public int RelativeOrder { get; set; }
 
