@@ -417,10 +417,9 @@ namespace Melmedex.Host
             try
             {
                 UISelectionEvent selection = new UISelectionEvent(view, UISelectionChange.Replace);
-                EventManager.FrameworkInstance.PublishAndWait(selection);
                 // The GUI add-ins that follow the selection on the GUI's event manager (018's and 046's schematic
-                // mediators) hear it there.
-                UIManager.Instance.EventManager.PublishAndWait(selection);
+                // mediators) hear it there too, as it hears the session's.
+                EventManager.FrameworkInstance.PublishAndWait(selection);
                 // The add-ins that follow the selection through the framework's UI events (012, 064) hear it there.
                 FrameworkEvents.Instance.UIEvents.OnSelectionChanged(new FrameworkEventArgs(Session.CommandManager.RootContext, selection));
             }

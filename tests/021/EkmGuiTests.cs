@@ -141,7 +141,8 @@ namespace Melmedex.Tests.P021
             SavedProject();
             Run("SaveToRepository RepositoryFolderPath=\"/My Data\"");
             string opened = Path.Combine(root, "opened");
-            Run("gui \"Open from Repository\" answer=\"Repository=/My Data; select=Pump.wbpz; Project Location=" + opened + "; Open\" answer=No");
+            // The project being replaced (a repository project) is offered to be sent first: not sent.
+            Run("gui \"Open from Repository\" answer=\"Repository=/My Data; select=Pump.wbpz; Project Location=" + opened + "; Open\" answer=No answer=Cancel");
             Assert.Equal(Path.Combine(opened, "Pump.wbpj"), runner.Session.Project.FileManager.GetProjectFilePath());
             Assert.Equal("/My Data/Pump.wbpz", RepositoryModel.Instance.Setting.FilePath);
 

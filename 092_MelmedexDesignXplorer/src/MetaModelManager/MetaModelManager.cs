@@ -155,7 +155,7 @@ namespace Melmedex.DesignXplorer.MetaModelManager {
         History = eChartHistory,
         ConvergenceCriteria = eChartConvergenceCriteria,
         PARAMETER_RELATIONSHIP_CHART_TYPE = eChartParameterRelationship,
-        ResponseChart = eChartResponse, eResponseChart = eChartResponse, ResponseSurface = eChartResponse, ResponsePoint = eChartResponse,
+        ResponseChart = eChartResponse, ResponseSurface = eChartResponse, ResponsePoint = eChartResponse,
         ResponseComparison = eChartResponse, ResponsePredictionOrError = eChartResponse, KrigingOutputPredictionOrError = eChartResponse,
         ConfidenceOnResponse = eChartResponse, TradeoffChart = eChartTradeoff, PARETO = eChartTradeoff,
         eChartDistribution = eChartDistributions, Correlation = eChartCorrelation, eChartCorrelationMatrix = eChartCorrelation,
@@ -173,6 +173,9 @@ namespace Melmedex.DesignXplorer.MetaModelManager {
         // Charts the engine has no type for.
         eChartContour = eChartUnknown, Difficulty = eChartUnknown, Overquality = eChartUnknown,
         kPostProcessing = 23, CandidatePoints = eChartCandidates,
+        // The response surface's chart of its automated refinement (017: only such a surface plots it), not its response
+        // chart (eChartResponse, which every response surface plots): a value of its own, which no model plots.
+        eResponseChart = 101,
     }
     
     public enum enumCorrFuncType {

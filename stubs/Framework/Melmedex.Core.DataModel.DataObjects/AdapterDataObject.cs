@@ -18,5 +18,22 @@ namespace Melmedex.Core.DataModel.DataObjects
             try { RefreshPropertyValues(); propertiesRefreshed = true; }
             finally { refreshing = false; }
         }
+
+        /// <summary>A change the object signals of some of its properties refills those [Spec] members from their lookups (as
+        /// RefreshPropertyValues does for all of them): 017's model reads its solve status field after its run signalled it.</summary>
+        internal void RefreshSignalled(string[] propertyNames)
+        {
+            if (refreshing) return;
+            foreach (System.Reflection.MemberInfo member in Melmedex.Core.DataSpecs.TypeSpec.GetSpecMembers(GetType()))
+            {
+                object value;
+                if (System.Array.IndexOf(propertyNames, member.Name) < 0 || !DoPropertyLookup(member.Name, out value)) continue;
+                var field = member as System.Reflection.FieldInfo;
+                var property = member as System.Reflection.PropertyInfo;
+                if (value != null && !(field != null ? field.FieldType : property.PropertyType).IsInstanceOfType(value)) continue;
+                if (field != null && !field.IsInitOnly) field.SetValue(this, value);
+                else if (property != null && property.CanWrite) property.SetValue(this, value, null);
+            }
+        }
     }
 }

@@ -32,6 +32,7 @@ namespace Melmedex.Core.DataModel.DataObjects
         {
             // An object of a container not yet in the project (017 fills a cell's container before adding it) has no listeners.
             if (Container == null || Container.ContainerReference == null) return;
+            (this as AdapterDataObject)?.RefreshSignalled(propertyNames);
             StandardEvent changed = new StandardDataEvent()
                 .SetData("Entity", GetDataReference())
                 .SetData("Properties", new ReadOnlyCollection<string>(propertyNames));

@@ -28,7 +28,7 @@ namespace Melmedex.Core.Events
             lock (observers) observers.RemoveAll(p => p.Key == observer);
         }
 
-        private void Deliver(IEvent published)
+        internal void Deliver(IEvent published)
         {
             List<KeyValuePair<IEventObserver, IEventFilter>> matching;
             lock (observers) matching = observers.Where(p => (p.Value == null || p.Value.IsMatch(published)) && !IsSuspended(p.Key)).ToList();

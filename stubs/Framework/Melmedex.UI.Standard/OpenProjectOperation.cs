@@ -14,10 +14,8 @@ namespace Melmedex.UI.Standard
         {
             string path = null;
             if (FileDialog.ShowOpenDialog(null, null, "Project Files (*.wbpj)|*.wbpj", 0, ref path) != DialogResult.OK) return;
-            // The UI's observers hear that the current project is about to be replaced, then that it was.
-            UIManager.Instance.EventManager.PublishAndWait(new ProjectRelatedEvent("ProjectReplaceRequested"));
+            // The UI's observers hear from the command that the current project is about to be replaced, then that it was.
             OpenCommand.InvokeAndWait(context.CommandContext, path);
-            UIManager.Instance.EventManager.PublishAndWait(new ProjectRelatedEvent("ProjectReplaced"));
         }
     }
 }

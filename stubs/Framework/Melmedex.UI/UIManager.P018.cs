@@ -34,6 +34,23 @@ namespace Melmedex.UI
 
     public partial class UIEventManager
     {
+        /// <summary>The GUI's event queue hears what the session's event manager publishes (the core's events, as 013's and
+        /// 031's observers take them: on the GUI's queue when interactive, else on the core's); the stand-in hands them on
+        /// at once, on the publisher's thread. What is published on the GUI's stays on the GUI's.</summary>
+        public UIEventManager()
+        {
+            Melmedex.Core.Framework.Session.Current.EventManager.Subscribe(new CoreEventRelay(this), null);
+        }
+
+        private class CoreEventRelay : IEventObserver
+        {
+            private readonly UIEventManager gui;
+
+            public CoreEventRelay(UIEventManager gui) { this.gui = gui; }
+
+            public void Receive(IEvent published) { gui.Deliver(published); }
+        }
+
         public void SubscribeTopics(IEventObserver observer, System.Collections.Generic.IEnumerable<string> topics)
         {
             foreach (string topic in topics) SubscribeTopic(observer, topic);
