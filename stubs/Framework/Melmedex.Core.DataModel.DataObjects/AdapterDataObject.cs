@@ -23,6 +23,7 @@ namespace Melmedex.Core.DataModel.DataObjects
         /// its model's SolveStatus after a run and then reads its field), leaving a member whose lookup gives another type.</summary>
         internal void RefreshSignalled(string[] propertyNames)
         {
+            if (refreshing) return;
             foreach (System.Reflection.MemberInfo member in Melmedex.Core.DataSpecs.TypeSpec.GetSpecMembers(GetType()))
             {
                 object value;
