@@ -407,8 +407,12 @@ namespace Melmedex.Stubs.DesignXplorerEngine
 
         /// <summary>A row added to the model's design points table: a new design point of the manual group (a response
         /// surface's refinement point, calculated at its next run).</summary>
-        internal IDesignSet InsertManualPoint(IParameterSetItf parameterSet) =>
-            _context.DesignSetManager.InsertDesignSet(parameterSet ?? ParameterSet, enumDesignGroupType.eDGTCustom, this);
+        /// <summary>A point added by hand: the model is not solved again until its next run has calculated it.</summary>
+        internal IDesignSet InsertManualPoint(IParameterSetItf parameterSet)
+        {
+            SolveStatus = enumMMSolveStatus.eMMNOT_SOLVED;
+            return _context.DesignSetManager.InsertDesignSet(parameterSet ?? ParameterSet, enumDesignGroupType.eDGTCustom, this);
+        }
 
         /// <summary>A response surface's points, those it was fitted on (OPTIMIZER_SET) or its verification points
         /// (VERIFICATION_SET): as a list, or as a matrix of a row per point and two columns per output fitted, its observed

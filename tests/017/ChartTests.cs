@@ -79,23 +79,26 @@ namespace Melmedex.Tests.P017
                 "Parameters.UpdateChart Chart=$chart",
                 "Parameters.DuplicateChart Model=$rsm Chart=$chart -> copy",
                 "Parameters.UpdateChart Chart=$copy",
-                "Parameters.DeleteChart Model=$rsm Charts=[$copy]",
             }, (runner, output) =>
             {
                 var project = runner.Session.Project;
-                // The duplicate was a second response chart; deleted, only the first is left.
-                DataReference chartRef = Charts(runner, "ResponseChart").Single();
-                Assert.Contains("CreatedChart = " + chartRef, output);
-                string copy = output.Split('\n').SkipWhile(l => !l.StartsWith("> Parameters.DuplicateChart")).Skip(1).First().Trim();
-                Assert.StartsWith("CreatedChart = ResponseChart:", copy);
-                Assert.NotEqual("CreatedChart = " + chartRef, copy);
+                // The duplicate is a second response chart; deleted, it is gone with its graphics charts and their axes.
+                Func<string, DataReference> made = line => Charts(runner, "ResponseChart").Single(c => output.Split('\n')
+                    .SkipWhile(l => !l.StartsWith(line)).Skip(1).First().Trim() == "CreatedChart = " + c);
+                DataReference chartRef = made("> Parameters.CreateChart"), copyRef = made("> Parameters.DuplicateChart");
+                Assert.NotEqual(chartRef, copyRef);
+                ResponseChartDataObject copy = project.Bind<ResponseChartDataObject>(copyRef);
+                DataReference[] copyGraphics = { copy.ChartXY, copy.ChartXYZ };
+                List<DataReference> copyAxes = copyGraphics.Select(g => project.Bind<ChartXY>(g)).SelectMany(g => new[] { g.XAxis, g.YAxis }).ToList();
+                Assert.Equal(0, runner.Run(new[] { "Parameters.DeleteChart Model=$rsm Charts=[$copy]" }));
+                Assert.DoesNotContain(copyRef, Charts(runner, "ResponseChart"));
 
                 // The chart's curve is the fit (which holds AREA = LENGTH*WIDTH exactly) on a grid across its first input's
                 // range, the other input at the response point's value.
                 ResponseChartDataObject chart = project.Bind<ResponseChartDataObject>(chartRef);
                 Assert.True(chart.IsUpToDate);
                 string xName = chart.Axes[ChartAxes.XAxis].Name;
-                double other = xName == "LENGTH" ? 2 : 10, at = xName == "LENGTH" ? 10 : 2;
+                double other = xName == "P1" ? 2 : 10, at = xName == "P1" ? 10 : 2;
                 IList<double> x = project.Bind<VariableDataObjectDouble>(chart.ChartXY_DataVariables[0]).VariableData;
                 IList<double> y = project.Bind<VariableDataObjectDouble>(chart.ChartXY_DataVariables[1]).VariableData;
                 Assert.True(x.Count > 2);
@@ -103,11 +106,9 @@ namespace Melmedex.Tests.P017
                 Assert.Equal(1.1 * at, x.Max(), 6);
                 for (int i = 0; i < x.Count; i++) Assert.Equal(x[i] * other, y[i], 6);
 
-                // Its graphics charts (2D and 3D) are still there, the duplicate's are gone with their axes.
+                // Its graphics charts are still there, the duplicate's are gone with their axes.
                 Assert.NotNull(project.TryBind<ChartXY>(chart.ChartXY));
-                List<DataReference> graphics = project.GetAllDataReferences(chart.ChartXY.Container).ToList();
-                Assert.Equal(2, graphics.Count(r => r.Type == "ChartXY" || r.Type == "ChartXYZ"));
-                Assert.Equal(5, graphics.Count(r => r.Type == "AxisContinuous"));
+                Assert.All(copyGraphics.Concat(copyAxes), r => Assert.DoesNotContain(r, project.GetAllDataReferences(r.Container)));
             });
         }
 
@@ -118,13 +119,13 @@ namespace Melmedex.Tests.P017
             {
                 "Parameters.CreateChart Model=$rsm ChartType=eChartSpider ResponsePoint=$rp -> spider",
                 "Parameters.UpdateChart Chart=$spider",
-                "Parameters.GetDXParameter Model=$rsm Name=AREA -> area",
+                "Parameters.GetDXParameter Model=$rsm Name=P3 -> area",
                 "Parameters.SetChartParameterEnabled Chart=$spider Parameter=$area IsEnabled=false",
             }, (runner, output) =>
             {
                 var project = runner.Session.Project;
                 SpiderChartDataObject spider = project.Bind<SpiderChartDataObject>(Charts(runner, "SpiderChart").Single());
-                DataReference area = spider.DataVariables.Keys.Single(p => p.Name == "AREA");
+                DataReference area = spider.DataVariables.Keys.Single(p => p.Name == "P3");
                 Assert.True(spider.IsUpToDate);
 
                 // Disabled, AREA's axis is hidden; enabled again (the list form), it is shown.
