@@ -52,7 +52,7 @@ namespace Melmedex.Stubs.DesignXplorerEngine
         public void Clear() => Items.Clear();
     }
 
-    public class MetaModel : IDXMetaModel
+    public partial class MetaModel : IDXMetaModel
     {
         private readonly Dictionary<string, object> _settings = new Dictionary<string, object>();
         private readonly MetaModelCollection _children = new MetaModelCollection();
@@ -177,6 +177,8 @@ namespace Melmedex.Stubs.DesignXplorerEngine
             if (bsSetting == "ID_DesignPoints") return _context.DesignSetManager.get_DesignSets(this, null, 0xFF);
             // A response surface needs as many points as its polynomial has terms (see Polynomial).
             if (bsSetting == "ID_MinDPsPerSurface") return Polynomial.Terms(Inputs().Count);
+            // An optimization's goals, a goal per parameter (see Optimization.cs).
+            if (bsSetting == "ID_GoalSet" && Nature == enumMetaModelNature.eNatureOptimization) return Goals();
             _settings.TryGetValue(bsSetting, out object value);
             return value;
         }
@@ -215,6 +217,12 @@ namespace Melmedex.Stubs.DesignXplorerEngine
         /// response surface's at their inputs (none before its fit).</summary>
         public void Evaluate(IEvaluationObject pInVal)
         {
+            // An optimization's candidates (see Optimization.cs).
+            if (pInVal.EvaluationType == enumEvaluatorAddlFlag.enumOptimizerCandidatePointEval)
+            {
+                EvaluateCandidates(pInVal);
+                return;
+            }
             bool verification = pInVal.EvaluationType == enumEvaluatorAddlFlag.ResidualVectorsOnVPs;
             if ((pInVal.EvaluationType == enumEvaluatorAddlFlag.DOE || verification) && pInVal.ReturnType == enumEvaluatorReturnType.Table)
             {
@@ -292,6 +300,11 @@ namespace Melmedex.Stubs.DesignXplorerEngine
         {
             // A response surface has no points of its own to place (no refinement in the stand-in).
             if (Nature == enumMetaModelNature.eNatureFitting) return;
+            if (Nature == enumMetaModelNature.eNatureOptimization)
+            {
+                PreviewOptimization();
+                return;
+            }
             bool correlation = Nature == enumMetaModelNature.eNatureCorrelationMatrix;
             if (Nature != enumMetaModelNature.enumDOE && !correlation) throw Unused();
             List<IParameterItf> inputs = Enumerable.Range(0, ParameterSet.Count).Select(i => ParameterSet[i])
@@ -329,6 +342,7 @@ namespace Melmedex.Stubs.DesignXplorerEngine
         public IListCpp Run()
         {
             DesignSetMgr manager = (DesignSetMgr)_context.DesignSetManager;
+            if (Nature == enumMetaModelNature.eNatureOptimization) return RunOptimization();
             if (Nature == enumMetaModelNature.eNatureFitting)
             {
                 Fit();

@@ -178,7 +178,8 @@ namespace Melmedex.Stubs.DesignXplorerEngine
         public ParameterAccess Access => _template.ParameterAccess;
         public string Expression { get; set; }
         public string ID { get; }
-        public IAttributeCollectionItf Attributes => throw Unused();
+        /// <summary>The parameter's attributes (see Attributes.cs).</summary>
+        public IAttributeCollectionItf Attributes => AttributeCollection.Of(_attributes);
         public string Caption { get; set; }
         public bool Dirty { get; set; }
         public string ExpressionID { get; set; }

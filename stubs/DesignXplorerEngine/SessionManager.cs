@@ -59,8 +59,24 @@ namespace Melmedex.Stubs.DesignXplorerEngine
             _designSetCache.Add(values);
         }
         private readonly List<Dictionary<string, object>> _designSetCache = new List<Dictionary<string, object>>();
-        public bool Pull(IParameterSetItf pParamSet, IDesignSet pDesignSet) => throw Unused();
-        public bool CanPull(IParameterSetItf pParamSet, IDesignSet pDesignSet) => throw Unused();
+        /// <summary>The cache's entry of the same inputs' values as the design set's, if any.</summary>
+        private Dictionary<string, object> Cached(IParameterSetItf pParamSet, IDesignSet pDesignSet)
+        {
+            var inputs = new List<string>();
+            for (int i = 0; i < pParamSet.Count; i++) if (pParamSet[i].Access != ParameterAccess.eOutput) inputs.Add(pParamSet[i].ID);
+            return _designSetCache.LastOrDefault(c => inputs.All(id => c.ContainsKey(id) && Equals(c[id], pDesignSet.GetParameterValue(id))));
+        }
+        /// <summary>A design set of calculated inputs takes the cached values: it is solved.</summary>
+        public bool Pull(IParameterSetItf pParamSet, IDesignSet pDesignSet)
+        {
+            Dictionary<string, object> cached = Cached(pParamSet, pDesignSet);
+            if (cached == null) return false;
+            foreach (var value in cached) pDesignSet.SetParameterValue(value.Key, value.Value);
+            pDesignSet.DirectOutputsSolved = true;
+            pDesignSet.DerivedOutputsSolved = true;
+            return true;
+        }
+        public bool CanPull(IParameterSetItf pParamSet, IDesignSet pDesignSet) => Cached(pParamSet, pDesignSet) != null;
         /// <summary>Writes the cache as text: a line per design set, its parameters' "ID=value" separated by tabs.</summary>
         public void SaveDesignSetCache(string bsFilename) =>
             File.WriteAllLines(bsFilename, _designSetCache.Select(c => string.Join("\t", c.Select(v => v.Key + "=" + Convert.ToString(v.Value, CultureInfo.InvariantCulture)))));

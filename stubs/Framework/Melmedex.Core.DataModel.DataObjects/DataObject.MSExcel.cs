@@ -28,7 +28,10 @@ namespace Melmedex.Core.DataModel.DataObjects
                     {
                         System.Type type = member is FieldInfo f ? f.FieldType : ((PropertyInfo)member).PropertyType;
                         SpecAttribute spec = (SpecAttribute)System.Attribute.GetCustomAttribute(member, typeof(SpecAttribute));
-                        DataSpec memberSpec = type == typeof(Melmedex.Core.Units.Quantity) ? new QuantitySpec(member.Name) : type == typeof(string[]) ? new OptionSpec() : new DataSpec(member.Name);
+                        // An enum member is chosen from its options, its members' names (017 reads an optimization
+                        // criterion's importance labels from its option spec).
+                        DataSpec memberSpec = type == typeof(Melmedex.Core.Units.Quantity) ? new QuantitySpec(member.Name) : type == typeof(string[]) ? new OptionSpec()
+                            : type.IsEnum ? new OptionSpec { Options = System.Enum.GetNames(type), OptionLabels = System.Enum.GetNames(type) } : new DataSpec(member.Name);
                         memberSpec.Label = spec.Label;
                         memberSpec.Exposure = spec.Exposure;
                         memberSpec.Usage = spec.Usage;

@@ -6,9 +6,13 @@ namespace Melmedex.Core.DataModel.DataObjects
 {
     public partial class DataObjectContainer
     {
+        /// <summary>The object of the type by its name (or base name); none is a DataEntityNotFoundException, which 017
+        /// catches where it makes the object (an optimization's criterion of a parameter).</summary>
         public T GetDataObject<T>(string name) where T : DataObject
         {
-            return GetAllDataObjects().OfType<T>().FirstOrDefault(o => o.Name == name) ?? GetAllDataObjects().OfType<T>().FirstOrDefault(o => o.BaseName == name);
+            T found = GetAllDataObjects().OfType<T>().FirstOrDefault(o => o.Name == name) ?? GetAllDataObjects().OfType<T>().FirstOrDefault(o => o.BaseName == name);
+            if (found == null) throw new DataEntityNotFoundException("The container " + Name + " has no " + typeof(T).Name + " " + name + ".");
+            return found;
         }
 
         public string GetTypeString() { return Type; }

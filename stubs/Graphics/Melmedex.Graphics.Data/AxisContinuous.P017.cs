@@ -9,6 +9,8 @@ namespace Melmedex.Graphics.Data
     {
         /// <summary>Whether grid lines are drawn from the axis.</summary>
         [Spec] public bool ShowGrid { get; set; } = true;
+        /// <summary>The axis's title (an optimization criterion's history names its axes).</summary>
+        [Spec] public string Label { get; set; }
         /// <summary>The colour behind the axis's title.</summary>
         [Spec] public Color TitleBackgroundColor { get; set; }
     }

@@ -13,6 +13,9 @@ namespace Melmedex.Graphics.Data
         /// <summary>Whether the curve is shown.</summary>
         [Spec] public bool Enabled { get; set; } = true;
 
+        /// <summary>The curve's name (an optimization criterion's history names its curves).</summary>
+        [Spec] public string Label { get; set; }
+
         /// <summary>The curve's 1-based place among the chart's curves, the order they are drawn in.</summary>
         [Spec] public int RelativeOrder { get; set; }
 
