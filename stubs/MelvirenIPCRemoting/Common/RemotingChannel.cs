@@ -53,13 +53,20 @@ namespace Melviren.IPC.Remoting.Common
             return Activator.GetObject(type, "tcp://127.0.0.1:" + port + "/" + ObjectUri(port, publishedAs));
         }
 
+        private readonly System.Collections.Generic.List<MarshalByRefObject> _published = new System.Collections.Generic.List<MarshalByRefObject>();
+
         public ObjRef Publish(MarshalByRefObject obj, Type type)
         {
-            return RemotingServices.Marshal(obj, ObjectUri(Port, type));
+            ObjRef published = RemotingServices.Marshal(obj, ObjectUri(Port, type));
+            _published.Add(obj);
+            return published;
         }
 
+        /// <summary>Closes the channel and withdraws what it published: a later channel given the same port publishes anew.</summary>
         public void Dispose()
         {
+            foreach (MarshalByRefObject obj in _published) RemotingServices.Disconnect(obj);
+            _published.Clear();
             ChannelServices.UnregisterChannel(_channel);
         }
     }
