@@ -232,7 +232,7 @@ namespace Melmedex.Host
 
         private static string Describe(Exception e)
         {
-            while (e is TargetInvocationException && e.InnerException != null) e = e.InnerException;
+            while ((e is TargetInvocationException || e is CommandFailedException) && e.InnerException != null) e = e.InnerException;
             return e.GetType().Name + ": " + e.Message;
         }
 

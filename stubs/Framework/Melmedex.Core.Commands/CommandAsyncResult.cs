@@ -4,7 +4,8 @@ using System.Runtime.ExceptionServices;
 
 namespace Melmedex.Core.Commands
 {
-    /// <summary>The outcome of an invocation. Commands run at once on the caller's thread; Wait rethrows a failure.</summary>
+    /// <summary>The outcome of an invocation. Commands run at once on the caller's thread; Wait throws a failure as the command's
+    /// failure (CommandFailedException, the cause its inner exception), which its callers catch.</summary>
     public partial class CommandAsyncResult
     {
         public CommandAsyncResult(Exception error) { Error = error; }
@@ -13,7 +14,8 @@ namespace Melmedex.Core.Commands
 
         public void Wait()
         {
-            if (Error != null) ExceptionDispatchInfo.Capture(Error).Throw();
+            if (Error is CommandFailedException) ExceptionDispatchInfo.Capture(Error).Throw();
+            if (Error != null) throw new CommandFailedException(Error.Message, Error);
         }
     }
 }
