@@ -97,7 +97,7 @@ namespace Melmedex.Tests.P003
 
                 session.Invoke("MAPDL.Edit", "Container", container, "Interactive", false, "LoadInputFiles", true);
                 Assert.True(session.Invoke<bool>("MAPDL.IsMelmedexRunning", "IsRunning", "Container", container));
-                Assert.Throws<Melmedex.Core.Commands.ApplicationBusyException>(() => session.Invoke("MAPDL.UpdateSetup_", "Container", container));
+                Assert.IsType<Melmedex.Core.Commands.ApplicationBusyException>(Assert.Throws<Melmedex.Core.Commands.CommandFailedException>(() => session.Invoke("MAPDL.UpdateSetup_", "Container", container)).InnerException);
 
                 System.Guid connection = session.Setup(container).ConnectionGuid;
                 session.Invoke("MAPDL.Exit", "Container", container);
