@@ -1,8 +1,6 @@
 // Stand-in of Melviren.IPC.Remoting (outside code): one TCP remoting channel a connection, on 127.0.0.1.
 using System;
 using System.Collections;
-using System.Net;
-using System.Net.Sockets;
 using System.Runtime.Remoting;
 using System.Runtime.Remoting.Channels;
 using System.Runtime.Remoting.Channels.Tcp;
@@ -22,19 +20,17 @@ namespace Melviren.IPC.Remoting.Common
 
         public RemotingChannel()
         {
-            var probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            Port = ((IPEndPoint)probe.LocalEndpoint).Port;
-            probe.Stop();
-
+            // The channel binds a free port itself (port 0) and reads it back: a port probed and let go may be taken
+            // by another connection before the channel binds it.
             IDictionary props = new Hashtable();
-            props["name"] = "melviren-ipc-" + Port;
-            props["port"] = Port;
+            props["name"] = "melviren-ipc-" + Guid.NewGuid().ToString("N");
+            props["port"] = 0;
             props["bindTo"] = "127.0.0.1";
             props["machineName"] = "127.0.0.1";
             var server = new BinaryServerFormatterSinkProvider { TypeFilterLevel = TypeFilterLevel.Full };
             _channel = new TcpChannel(props, new BinaryClientFormatterSinkProvider(), server);
             ChannelServices.RegisterChannel(_channel, false);
+            Port = new Uri(((ChannelDataStore)_channel.ChannelData).ChannelUris[0]).Port;
         }
 
         public static string ObjectUri(int port, Type type)
