@@ -13,7 +13,9 @@ namespace Melmedex.Addins.Infrastructure.DataTransfer
         /// <summary>Grants a consumer a connection to the provider's data.</summary>
         public void AcquireDataConnection(string DataType, Output<Guid> ConnectionKey)
         {
-            Output.SetIfNotNull(ConnectionKey, AcquireDataConnection(DataType));
+            Guid key = AcquireDataConnection(DataType);
+            DataConnections.Add(key);
+            Output.SetIfNotNull(ConnectionKey, key);
         }
 
         /// <summary>The connection a consumer of the given data type gets.</summary>
@@ -35,10 +37,11 @@ namespace Melmedex.Addins.Infrastructure.DataTransfer
             Output.SetIfNotNull(TransferData, TransferDataObject);
         }
 
-        /// <summary>Ends a consumer's connection; the provider keeps no per-consumer state.</summary>
+        /// <summary>Ends a consumer's connection: the provider no longer counts it among its connections.</summary>
         /// <remarks>Providers may hide it from scripts (a protected override); the host still calls it by name.</remarks>
         protected virtual void ReleaseDataConnection(Guid ConnectionKey)
         {
+            DataConnections.Remove(ConnectionKey);
         }
     }
 }

@@ -1,4 +1,5 @@
 // Stand-in of the host framework (see README): plain working replacement, written from its callers.
+using System;
 using System.Collections.Generic;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.DataObjects;
@@ -13,13 +14,14 @@ namespace Melmedex.Addins.Infrastructure.DataTransfer
 
         protected DataTransferProvider(string name, DataObjectContainer container) : base(name, container)
         {
-            DataConnections = new List<DataReference>();
+            DataConnections = new List<Guid>();
         }
 
         /// <summary>The data object handed on.</summary>
         public DataReference TransferDataObject;
 
-        /// <summary>The consumers connected to this provider.</summary>
-        public List<DataReference> DataConnections;
+        /// <summary>The connections granted to consumers and not yet released: a key for each (AcquireDataConnection adds
+        /// it, ReleaseDataConnection removes it); the parts read how many consumers take the provider's data.</summary>
+        public List<Guid> DataConnections;
     }
 }
