@@ -41,6 +41,8 @@ namespace Melmedex.Stubs.DesignXplorerEngine
         private readonly List<IDesignSet> _sets = new List<IDesignSet>();
         private IParameterSetItf _parameterSet;
         internal MetaModel Owner { get; set; }
+        /// <summary>The group of the design point a row added to the table makes (a verification points table's: hard).</summary>
+        internal enumDesignGroupType NewRowGroup { get; set; } = enumDesignGroupType.eDGTCustom;
 
         /// <summary>A row's design point's update order, its "Update Order" column.</summary>
         private const string UpdateOrderColumn = "Update Order";
@@ -63,7 +65,7 @@ namespace Melmedex.Stubs.DesignXplorerEngine
         public void put_NameCol(object lColIndex0BasedOrId, string pVal) => _columns[Col(lColIndex0BasedOrId)] = pVal;
         public object get_Value(object lRowIndex0BasedOrId, object lColIndex0BasedOrId) =>
             UpdateOrderColumn.Equals(lColIndex0BasedOrId) && SetOf(Row(lRowIndex0BasedOrId)) != null ? SetOf(Row(lRowIndex0BasedOrId)).UpdateOrder
-            : _values[Row(lRowIndex0BasedOrId)][Col(lColIndex0BasedOrId)];
+            : _values[Row(lRowIndex0BasedOrId)][Col(lColIndex0BasedOrId)] ?? double.NaN;
         /// <summary>A value of a row of a design point is that design point's too.</summary>
         public void put_Value(object lRowIndex0BasedOrId, object lColIndex0BasedOrId, object pVal)
         {
@@ -86,7 +88,7 @@ namespace Melmedex.Stubs.DesignXplorerEngine
         public object InitialObject { get; private set; }
         public void AddRow(bool bPullOutputsFromCache)
         {
-            IDesignSet set = Owner == null ? null : Owner.InsertManualPoint(_parameterSet);
+            IDesignSet set = Owner == null ? null : Owner.InsertManualPoint(_parameterSet, NewRowGroup);
             _rows.Add(set?.ID ?? _rows.Count.ToString());
             _values.Add(new object[_columns.Count]);
             if (set != null) _sets.Add(set);

@@ -235,7 +235,9 @@ namespace Melmedex.Stubs.DesignXplorerEngine
                 foreach (DesignSet s in (Parent == null || verification ? new DesignSet[0] : manager.Of(Parent, 0xFF)).Concat(manager.Of(this, verification ? (uint)enumDesignGroupType.eDGTHard
                     : Nature == enumMetaModelNature.eNatureFitting ? (uint)enumDesignGroupType.eDGTCustom : 0xFF))) sets.Add(s);
                 pInVal.DataTable.Init(sets, 0, ParameterSet);
-                if (!verification) ((DXDataTable)pInVal.DataTable).Owner = this;
+                ((DXDataTable)pInVal.DataTable).Owner = this;
+                // A row added to a verification points table is a verification point (a hard design set of the model).
+                if (verification) ((DXDataTable)pInVal.DataTable).NewRowGroup = enumDesignGroupType.eDGTHard;
                 return;
             }
             if (pInVal.EvaluationType == enumEvaluatorAddlFlag.Verification && pInVal.ReturnType == enumEvaluatorReturnType.Table)
@@ -283,6 +285,24 @@ namespace Melmedex.Stubs.DesignXplorerEngine
                 values.Create(rows, 1);
                 for (int r = 1; r <= rows; r++) values.put_Value(r, 1, fit.Evaluate(inputColumns.Select(c => grid.get_Value(r, c)).ToArray()));
                 pInVal.MatrixObject = values;
+                return;
+            }
+            if ((pInVal.EvaluationType == enumEvaluatorAddlFlag.MinSearch || pInVal.EvaluationType == enumEvaluatorAddlFlag.MaxSearch)
+                && pInVal.ReturnType == enumEvaluatorReturnType.Table)
+            {
+                // A response surface's min (max) design points table: a row per output, the point of its least (greatest)
+                // value the min-max search found (see SearchMinMax), the inputs there and the fit's outputs; none before it.
+                List<IParameterItf> inputs = Inputs();
+                int side = pInVal.EvaluationType == enumEvaluatorAddlFlag.MinSearch ? 0 : 1;
+                VariantColl points = new VariantColl();
+                foreach (var found in _extrema)
+                {
+                    DesignSet point = new DesignSet((side == 0 ? "Min" : "Max") + found.Key, ID, enumDesignGroupType.eDGTSoft, ParameterSet);
+                    for (int i = 0; i < inputs.Count; i++) point.SetParameterValue(inputs[i].ID, found.Value[side][i]);
+                    foreach (var fit in _fits) point.SetParameterValue(fit.Key, fit.Value.Evaluate(found.Value[side]));
+                    points.Add(point);
+                }
+                pInVal.DataTable.Init(points, 0, ParameterSet);
                 return;
             }
             if (pInVal.EvaluationType != enumEvaluatorAddlFlag.Extrema || pInVal.ReturnType != enumEvaluatorReturnType.Matrix) throw Unused();
@@ -416,10 +436,10 @@ namespace Melmedex.Stubs.DesignXplorerEngine
         /// <summary>A row added to the model's design points table: a new design point of the manual group (a response
         /// surface's refinement point, calculated at its next run).</summary>
         /// <summary>A point added by hand: the model is not solved again until its next run has calculated it.</summary>
-        internal IDesignSet InsertManualPoint(IParameterSetItf parameterSet)
+        internal IDesignSet InsertManualPoint(IParameterSetItf parameterSet, enumDesignGroupType group = enumDesignGroupType.eDGTCustom)
         {
             SolveStatus = enumMMSolveStatus.eMMNOT_SOLVED;
-            return _context.DesignSetManager.InsertDesignSet(parameterSet ?? ParameterSet, enumDesignGroupType.eDGTCustom, this);
+            return _context.DesignSetManager.InsertDesignSet(parameterSet ?? ParameterSet, group, this);
         }
 
         /// <summary>A response surface's points, those it was fitted on (OPTIMIZER_SET) or its verification points

@@ -334,7 +334,7 @@ namespace Melmedex.Host
                 switch (pair.Key)
                 {
                     case "select":
-                        view.Selected.Add(SelectedIn(view, Convert(pair.Value, typeof(object))));
+                        Select(view, Convert(pair.Value, typeof(object)));
                         break;
                     case "view":
                         view = Melmedex.UI.Workspaces.Workspace.Default.GetView(Unquote(pair.Value), true);
@@ -409,7 +409,7 @@ namespace Melmedex.Host
                     if (view == null) throw new ArgumentException("The workspace has no view '" + pair.Value + "'.");
                     view.Selected.Clear();
                 }
-                else if (pair.Key == "select") view.Selected.Add(SelectedIn(view, Convert(pair.Value, typeof(object))));
+                else if (pair.Key == "select") Select(view, Convert(pair.Value, typeof(object)));
                 else throw new ArgumentException("A select line takes view= and select=, not '" + pair.Key + "'.");
             }
             bool interactive = UIManager.IsRunningInteractively;
@@ -439,8 +439,9 @@ namespace Melmedex.Host
         {
             Dictionary<string, string> arguments = tokens.Skip(1).Select(SplitArgument).ToDictionary(p => p.Key, p => Unquote(p.Value));
             Melmedex.UI.Views.TableView table = Workspace.Default.GetView(arguments["view"], true) as Melmedex.UI.Views.TableView;
-            if (table == null || table.TableModel == null) throw new ArgumentException("The workspace has no table view '" + arguments["view"] + "'.");
-            Melmedex.UI.Views.TableModel model = table.TableModel;
+            // The table the view shows (a model set as the view's model, as 018's property view is given its table).
+            Melmedex.UI.Views.TableModel model = table == null ? null : table.Model as Melmedex.UI.Views.TableModel;
+            if (model == null) throw new ArgumentException("The workspace has no table view '" + arguments["view"] + "'.");
             var row = model.GetRows().FirstOrDefault(r => r.Label == arguments["row"]);
             var column = model.GetColumns().FirstOrDefault(c => c.Index == int.Parse(arguments["column"]));
             if (row == null || column == null) throw new ArgumentException("The view '" + arguments["view"] + "' has no such cell (rows: " + string.Join(", ", model.GetRows().Select(r => r.Label)) + "; " + model.GetColumns().Count + " columns).");
@@ -474,7 +475,17 @@ namespace Melmedex.Host
                     foreach (var column in model.GetColumns())
                     {
                         Melmedex.UI.Views.TableCellInfo cell = model.GetCellData(row, column);
-                        if (cell != null && cell.Tag != null && cell.Value as string == (string)value) return cell.Tag;
+                        if (cell != null && cell.Tag != null && cell.Value as string == (string)value)
+                            return new TableCellSelection
+                            {
+                                Tag = cell.Tag,
+                                // The cell's place (the view shows the columns' header row above the model's rows) and its tag.
+                                Coordinate = new Melmedex.UI.Views.TableModel.Coordinate
+                                {
+                                    View = table, Row = row.Index, Column = column.Index, ViewRowIndex = row.Index + 1, ViewColumnIndex = column.Index,
+                                    Widget = new Melmedex.UI.Toolkit.WidgetBase { Tag = cell.Tag }
+                                }
+                            };
                     }
             }
             if (!(value is string) || ((adapter == null || adapter.TreeModel == null) && treeTable == null)) return value;
@@ -487,6 +498,26 @@ namespace Melmedex.Host
                 foreach (Melmedex.UI.Views.TreeNodeInfo child in tree.GetChildren(node)) nodes.Enqueue(child);
             }
             return value;
+        }
+
+        /// <summary>A click on a table's cell selects the cell's tag (its row's object) and the cell's coordinate.</summary>
+        private sealed class TableCellSelection
+        {
+            public object Tag;
+            public Melmedex.UI.Views.TableModel.Coordinate Coordinate;
+        }
+
+        /// <summary>Adds what a select= selects in the view (see SelectedIn).</summary>
+        private static void Select(Melmedex.UI.Views.View view, object value)
+        {
+            object selected = SelectedIn(view, value);
+            TableCellSelection cell = selected as TableCellSelection;
+            if (cell == null) view.Selected.Add(selected);
+            else
+            {
+                view.Selected.Add(cell.Tag);
+                view.Selected.Add(cell.Coordinate);
+            }
         }
 
         /// <summary>Whether windows can be opened (on Unix: an X display is set).</summary>

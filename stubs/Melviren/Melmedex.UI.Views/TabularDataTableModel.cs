@@ -199,16 +199,18 @@ namespace Melmedex.UI.Views
             return count;
         }
 
+        /// <summary>The rows of the sheets, one after another, counted from 1 (row 0 is the columns' header row, before the
+        /// first sheet: 018's table model maps its rows to its sheets so).</summary>
         public override List<Row> GetRows()
         {
             var rows = new List<Row>();
             if (_sheets == null) return rows;
             foreach (ISheetInfo sheet in _sheets)
             {
-                if (ShowHeaderRowForEachSheet) rows.Add(new Row(TranslateText(sheet.Name), rows.Count, Row.RowStyle.READ_ONLY));
+                if (ShowHeaderRowForEachSheet) rows.Add(new Row(TranslateText(sheet.Name), rows.Count + 1, Row.RowStyle.READ_ONLY));
                 int values = CountValues(sheet);
-                for (int i = 0; i < values; i++) rows.Add(new Row((i + 1).ToString(), rows.Count));
-                if (AllowAddNewRow(sheet)) rows.Add(new Row("*", rows.Count));
+                for (int i = 0; i < values; i++) rows.Add(new Row((i + 1).ToString(), rows.Count + 1));
+                if (AllowAddNewRow(sheet)) rows.Add(new Row("*", rows.Count + 1));
             }
             return rows;
         }
@@ -230,7 +232,7 @@ namespace Melmedex.UI.Views
         {
             valueIndex = -1;
             if (_sheets == null) return null;
-            int start = 0;
+            int start = 1;
             foreach (ISheetInfo sheet in _sheets)
             {
                 int header = ShowHeaderRowForEachSheet ? 1 : 0;
@@ -256,7 +258,7 @@ namespace Melmedex.UI.Views
             IVariableDataIter iter = _tabularData.GetVariableDataIter(sheet, variable);
             for (int i = 0; i <= valueIndex; i++) iter.MoveNext();
             var cell = new TableCellInfo(iter.IsUndefinedValue() ? string.Empty : iter.GetAsString(), IsValueCellReadOnly(sheet, variable, iter, valueIndex));
-            CustomizeDataCell(sheet, variable, iter, row.Index, cell);
+            CustomizeDataCell(sheet, variable, iter, valueIndex, cell);
             return cell;
         }
 
