@@ -17,7 +17,7 @@
 //   gui "Delete File" select=$setup view=Data select=$mesh answer=OK
 //       view= runs the operation in that view of the workspace (Data, Property) instead of the
 //       schematic; the select= that follow it select in that view (in a view showing a tree, a
-//       quoted text selects the node of that text, in a table the object of the cell of that text,
+//       quoted text selects the node of that text, in a table the object of the cell of that text and the cell,
 //       in the toolbox the entry of that text).
 //   select view=Property select="Density"
 //       a click in a view: sets its selection the same way, and the add-ins hear of the change.
