@@ -130,5 +130,35 @@ namespace Melmedex.Tests.P018
                 File.Delete(csv);
             }
         }
+
+        [Fact]
+        public void TheUpdateOrderColumnIsShownOnRequestAndDeleteRemovesTheSelectedResponsePoint()
+        {
+            int failed;
+            string[] columns = null;
+            string text = Run(new[]
+            {
+                "select view=Data select=\"Refinement Points\"",
+                "gui \"Toggle Update Order Column Visibility\" view=TabularDataView select=\"11\"",
+                "gui \"Set Update Order by Row\" view=TabularDataView select=\"11\"",
+            }, out failed);
+            var table = (Melmedex.UI.Views.TableModel)Workspace.Default.GetView("TabularDataView").Model;
+            columns = table.GetColumns().Select(c => c.Label).ToArray();
+            Assert.True(failed == 0, text);
+            // The design points' update order, right after their names.
+            Assert.Equal(5, columns.Length);
+            Assert.DoesNotContain("P", columns[1]);
+
+            // A session of its own (the first one ends as the next starts).
+            HostRun.TestEnded();
+            text = Run(new[]
+            {
+                "select view=Data select=\"Response Points\"",
+                "gui \"Delete\" view=TabularDataView select=\"10\"",
+            }, out failed);
+            Assert.True(failed == 0, text);
+            // Only the table's new row is left.
+            Assert.Equal(new[] { string.Empty }, TableRows());
+        }
     }
 }
