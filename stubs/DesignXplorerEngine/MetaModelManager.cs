@@ -173,6 +173,8 @@ namespace Melmedex.Stubs.DesignXplorerEngine
                 var sets = ((DesignSetMgr)_context.DesignSetManager).Of(this, 0xFF);
                 return bsSetting == "ID_DPS_EDITED" ? sets.Any(s => s.Edited) : sets.Any(s => !s.IsSolved && s.OutputValuesEditable);
             }
+            // The number of the model's design points whose update failed (a report's summary of its points).
+            if (bsSetting == "ID_FailedDPsCount") return ((DesignSetMgr)_context.DesignSetManager).Of(this, 0xFF).Count(s => s.Failed);
             // The model's design points, as a list.
             if (bsSetting == "ID_DesignPoints") return _context.DesignSetManager.get_DesignSets(this, null, 0xFF);
             // A response surface needs as many points as its polynomial has terms (see Polynomial).

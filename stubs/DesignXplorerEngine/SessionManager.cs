@@ -101,7 +101,8 @@ namespace Melmedex.Stubs.DesignXplorerEngine
         public IDXMetaModel ActiveMetaModel { get; set; }
         public IDXMetaModelMgr MetaModelManager { get; } = new MetaModelMgr();
         public IDXDesignSetMgr DesignSetManager { get; } = new DesignSetMgr();
-        public IDXEvaluationMgr EvaluationManager => throw Unused();
+        public IDXEvaluationMgr EvaluationManager => _evaluationManager ?? (_evaluationManager = new EvaluationMgr(this));
+        private EvaluationMgr _evaluationManager;
         /// <summary>The context's repository of simulation data (which 017 hands back when it removes a model's design sets).</summary>
         public ISimulationDataRepository SimulationDataRepository => _repository ?? (_repository = new SimulationDataRepository { ID = ID });
         private SimulationDataRepository _repository;

@@ -1,0 +1,115 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using Melmedex.Core.Preference.Queries;
+using Melmedex.DesignXplorer.Commands;
+using Melviren.ParameterManager.Unmanaged;
+using Melmedex.Tests.Host;
+using Xunit;
+
+namespace Melmedex.Tests.P017
+{
+    /// <summary>Reports (issue 15, job h) on a Response Surface system whose DOE is updated (AREA = LENGTH*WIDTH).</summary>
+    public class ReportTests
+    {
+        [Fact]
+        public void TheAdvancedGoodnessOfFitReportGivesTheFitsTermsAndMeasures()
+        {
+            string folder = NewFolder();
+            try
+            {
+                StringWriter output = new StringWriter();
+                int failed = Run(output, folder,
+                    "Schematic.GetComponent System=$rs Name=\"Response Surface\" -> rsc",
+                    "Schematic.UpdateComponent Component=$rsc",
+                    "Schematic.GetContainer System=$rs ComponentName=\"Response Surface\" -> rscc",
+                    "Parameters.GetModel Container=$rscc -> rsm",
+                    "Parameters.CreateGoodnessOfFit Model=$rsm -> gof",
+                    "Parameters.GetDXParameter Model=$rsm Name=P3 -> area",
+                    "Parameters.CreateAdvancedGoodnessofFitReport GoodnessOfFit=$gof Parameter=$area PlainTextFormat=true");
+
+                // AREA = LENGTH*WIDTH on LENGTH 9..11 and WIDTH 1.8..2.2, the inputs scaled to -1..1: 20 + 2 z1 + 2 z2 +
+                // 0.2 z1 z2, fitted exactly on the DOE's 9 points.
+                Assert.True(failed == 0, output.ToString());
+                string text = output.ToString();
+                Assert.Contains("Report = Full second order polynomial of P3 on 9 points", text);
+                foreach (string line in new[] { "1\t20", "P1\t2", "P2\t2", "P1*P2\t0.2", "CoefficientOfDetermination\t1" })
+                    Assert.Contains(Environment.NewLine + line + Environment.NewLine, text.Replace("\r\n", "\n").Replace("\n", Environment.NewLine));
+            }
+            finally
+            {
+                Directory.Delete(folder, true);
+            }
+        }
+
+        [Fact]
+        public void TheProjectReportRunsTheDesignOfExperimentsReportWhichCopiesTheStatusIcons()
+        {
+            string folder = NewFolder();
+            try
+            {
+                string report = Path.Combine(folder, "report", "Report.html");
+                StringWriter output = new StringWriter();
+                Run(output, folder, "Reporting.GenerateReport FilePath=\"" + report + "\"");
+
+                // The host's report hands itself to the DOE cell's report command, which copies the design point status
+                // icons beside the report (its tables' cells name them). It then stops at its matrix of experiments:
+                // the DOE's design points table has no rows in the engine's stand-in (see README, 017 note).
+                string images = Path.Combine(folder, "report", "Report_images");
+                foreach (string icon in new[] { "updateFailed-UpdateRequired.png", "lightningYellow.png", "ApprovedStatusIcon.png" })
+                    Assert.True(File.Exists(Path.Combine(images, icon)), output.ToString());
+            }
+            finally
+            {
+                Directory.Delete(folder, true);
+            }
+        }
+
+        /// <summary>Runs the lines after an updated DOE of a Response Surface system ($rs) on LENGTH and WIDTH, AREA =
+        /// LENGTH*WIDTH, its files in the folder; gives the number of failed lines.</summary>
+        private static int Run(StringWriter output, string folder, params string[] lines)
+        {
+            var defaults = new Dictionary<string, object>(GetPreferenceValueQuery.TypedDefaults);
+            string input = Path.Combine(folder, "beam.inp");
+            File.WriteAllText(input, "LENGTH = 10\nWIDTH = 2\nAREA = LENGTH*WIDTH\n");
+            try
+            {
+                var runner = HostRun.Start(output);
+                var project = runner.Session.Project;
+                int failed = runner.Run(new[]
+                {
+                    "Parameters.GenerateDXPreferenceFile ExportDirectory=\"" + folder + "\"",
+                    "MAPDL.CreateSetupContainer Name=Beam -> setup",
+                    "MAPDL.AddInputFile SetupContainer=$setup FilePath=\"" + input + "\" -> input",
+                    "MAPDL.PublishMapdlParameter Entity=$input Name=LENGTH",
+                    "MAPDL.PublishMapdlParameter Entity=$input Name=WIDTH",
+                    "MAPDL.PublishMapdlParameter Entity=$input Name=AREA IsDirectOutput=true",
+                    "Schematic.CreateSystemFromTemplate Template=\"Response Surface\" -> rs",
+                });
+                Melmedex.ParameterManager.Data.ParameterEntity.Parameters(project).GetDataObjectsByType<Melmedex.ParameterManager.Data.ParameterEntity>()
+                    .Single(p => p.Description == "AREA").Expression = "LENGTH*WIDTH";
+                return failed + runner.Run(new[]
+                {
+                    "Schematic.GetComponent System=$rs Name=\"Design of Experiments\" -> doe",
+                    "Schematic.UpdateComponent Component=$doe",
+                }.Concat(lines));
+            }
+            finally
+            {
+                typeof(Addin).GetMethod("ClearManagers", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, null);
+                UnmanagedParameterHelper.Clear();
+                GetPreferenceValueQuery.TypedDefaults.Clear();
+                foreach (var d in defaults) GetPreferenceValueQuery.TypedDefaults[d.Key] = d.Value;
+            }
+        }
+
+        private static string NewFolder()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "dx-" + Guid.NewGuid());
+            Directory.CreateDirectory(folder);
+            return folder;
+        }
+    }
+}
