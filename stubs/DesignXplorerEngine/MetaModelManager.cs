@@ -285,31 +285,51 @@ namespace Melmedex.Stubs.DesignXplorerEngine
                 pInVal.MatrixObject = values;
                 return;
             }
-            if (pInVal.EvaluationType != enumEvaluatorAddlFlag.Extrema || pInVal.ReturnType != enumEvaluatorReturnType.Matrix) throw Unused();
-            IParameterSetItf set = pInVal.ParameterSet ?? ParameterSet;
-            List<IParameterItf> all = Enumerable.Range(0, set.Count).Select(i => set[i]).ToList();
-            List<IParameterItf> columns = all.Where(p => p.Access != ParameterAccess.eOutput).Concat(all.Where(p => p.Access == ParameterAccess.eOutput)).ToList();
-            List<IParameterItf> outputs = columns.Where(p => p.Access == ParameterAccess.eOutput).ToList();
-            if (Nature == enumMetaModelNature.eNatureFitting && true.Equals(get_Setting("ID_MinMaxSearchUpToDate")))
+            if ((pInVal.EvaluationType == enumEvaluatorAddlFlag.MinSearch || pInVal.EvaluationType == enumEvaluatorAddlFlag.MaxSearch)
+                && pInVal.ReturnType == enumEvaluatorReturnType.Table)
             {
-                pInVal.MatrixObject = SearchedExtrema(columns, outputs);
+                // A response surface's min (max) design points table: a solved point per output at its least (greatest)
+                // value, the extrema's rows (none before a point is solved).
+                DXMatrix2D found = ExtremaMatrix(ParameterSet, out List<IParameterItf> tableColumns, out List<IParameterItf> tableOutputs);
+                VariantColl extrema = new VariantColl();
+                for (int k = 0; found != null && k < tableOutputs.Count; k++)
+                {
+                    DesignSet point = new DesignSet((pInVal.EvaluationType == enumEvaluatorAddlFlag.MinSearch ? "Min" : "Max") + "_" + tableOutputs[k].ID,
+                        ID, enumDesignGroupType.eDGTSoft, ParameterSet) { DirectOutputsSolved = true, DerivedOutputsSolved = true };
+                    int row = 2 * k + (pInVal.EvaluationType == enumEvaluatorAddlFlag.MinSearch ? 1 : 2);
+                    for (int c = 0; c < tableColumns.Count; c++) point.SetParameterValue(tableColumns[c].ID, found.get_Value(row, c + 1));
+                    extrema.Add(point);
+                }
+                pInVal.DataTable.Init(extrema, 0, ParameterSet);
                 return;
             }
+            if (pInVal.EvaluationType != enumEvaluatorAddlFlag.Extrema || pInVal.ReturnType != enumEvaluatorReturnType.Matrix) throw Unused();
+            pInVal.MatrixObject = ExtremaMatrix(pInVal.ParameterSet ?? ParameterSet, out _, out _);
+        }
+
+        /// <summary>The extrema's matrix (see Evaluate), null while no point is solved.</summary>
+        private DXMatrix2D ExtremaMatrix(IParameterSetItf set, out List<IParameterItf> columns, out List<IParameterItf> outputs)
+        {
+            List<IParameterItf> all = Enumerable.Range(0, set.Count).Select(i => set[i]).ToList();
+            columns = all.Where(p => p.Access != ParameterAccess.eOutput).Concat(all.Where(p => p.Access == ParameterAccess.eOutput)).ToList();
+            outputs = columns.Where(p => p.Access == ParameterAccess.eOutput).ToList();
+            if (Nature == enumMetaModelNature.eNatureFitting && true.Equals(get_Setting("ID_MinMaxSearchUpToDate")))
+                return SearchedExtrema(columns, outputs);
             List<DesignSet> solved = ((DesignSetMgr)_context.DesignSetManager).Of(this, 0xFF).Where(s => s.IsSolved && !s.Failed).ToList();
-            pInVal.MatrixObject = null;
-            if (solved.Count == 0) return;
+            if (solved.Count == 0) return null;
             DXMatrix2D matrix = new DXMatrix2D();
             matrix.Create(2 * outputs.Count, columns.Count);
             for (int k = 0; k < outputs.Count; k++)
             {
-                List<DesignSet> ordered = solved.OrderBy(s => Convert.ToDouble(s.GetParameterValue(outputs[k].ID))).ToList();
+                string output = outputs[k].ID;
+                List<DesignSet> ordered = solved.OrderBy(s => Convert.ToDouble(s.GetParameterValue(output))).ToList();
                 for (int c = 0; c < columns.Count; c++)
                 {
                     matrix.put_Value(2 * k + 1, c + 1, Convert.ToDouble(ordered.First().GetParameterValue(columns[c].ID) ?? double.NaN));
                     matrix.put_Value(2 * k + 2, c + 1, Convert.ToDouble(ordered.Last().GetParameterValue(columns[c].ID) ?? double.NaN));
                 }
             }
-            pInVal.MatrixObject = matrix;
+            return matrix;
         }
         /// <summary>A response surface's goodness of fit (see GoodnessOfFit) in the table given: a row per measure and a column
         /// per output fitted, its predicted values against those observed at the points the fit was made on (BasicGOF), at

@@ -19,7 +19,7 @@ namespace Melmedex.Tests.P017
     {
         /// <summary>Runs the lines on a response surface fitted on its DOE (AREA = LENGTH*WIDTH, LENGTH 10 and WIDTH 2) with
         /// a response point at the parameters' values, then hands the runner to the check.</summary>
-        private static void OnAFittedResponseSurface(string[] lines, Action<JournalRunner, string> check)
+        internal static void OnAFittedResponseSurface(string[] lines, Action<JournalRunner, string> check)
         {
             var defaults = new Dictionary<string, object>(GetPreferenceValueQuery.TypedDefaults);
             string input = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".inp");
@@ -64,7 +64,7 @@ namespace Melmedex.Tests.P017
         }
 
         /// <summary>The charts of that entity type in the DX evaluation containers.</summary>
-        private static List<DataReference> Charts(JournalRunner runner, string type)
+        internal static List<DataReference> Charts(JournalRunner runner, string type)
         {
             var project = runner.Session.Project;
             return project.GetContainersByType("Melmedex.DesignXplorer.Commands.Addin:Evaluate").SelectMany(c => project.GetDataReferencesByType(c, type)).ToList();

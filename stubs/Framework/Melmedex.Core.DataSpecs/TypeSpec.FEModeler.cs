@@ -17,7 +17,8 @@ namespace Melmedex.Core.DataSpecs
             return shared.GetOrAdd(type, t => new TypeSpec(t, t.Name));
         }
 
-        /// <summary>The spec of the [Spec] member: an OptionSpec for a string[] member, else a DataSpec of its value type (a
+        /// <summary>The spec of the [Spec] member: an OptionSpec for a string[] member, a DataReferenceSpec or ListSpec of
+        /// references for a reference or a list of them, else a DataSpec of its value type (a
         /// type made at run time has the specs set on it).</summary>
         public override DataSpec GetMember(string name)
         {
@@ -29,6 +30,10 @@ namespace Melmedex.Core.DataSpecs
                 MemberInfo member = GetSpecMembers(SystemType).FirstOrDefault(m => m.Name == n);
                 if (member == null) return null;
                 Type valueType = member is FieldInfo ? ((FieldInfo)member).FieldType : ((PropertyInfo)member).PropertyType;
+                // A reference's spec is a reference spec, a list of references' a list spec of them (017 skips such members
+                // when it copies a chart's properties to its duplicate).
+                if (valueType == typeof(Melmedex.Core.DataModel.DataReference) || valueType == typeof(System.Collections.Generic.List<Melmedex.Core.DataModel.DataReference>))
+                    return ElementSpecs.Of(valueType);
                 return valueType == typeof(string[]) ? new OptionSpec() : new DataSpec(valueType);
             });
         }

@@ -21,7 +21,7 @@ namespace Melmedex.Graphics.Commands
         public static DataReference InvokeAndWait(IProtectedContext context, string name, string title, DataReference labels,
             MultiAxisChart.ChartStyle style = MultiAxisChart.ChartStyle.Parallel)
         {
-            return new MultiAxisChart(name, ChartContainer.Of(context)) { Title = title, IsPersistent = true, Labels = labels, Style = style }.GetDataReference();
+            return new MultiAxisChart(name, ChartContainer.Of(context)) { Title = title, IsPersistent = true, Labels = labels, MultiAxisStyle = style }.GetDataReference();
         }
     }
 

@@ -25,6 +25,8 @@ namespace Melmedex.Graphics.Commands
                 parts.AddRange(new[] { xy.Style, xy.XAxis, xy.YAxis, xy.Legend, (xy as ChartXYZ)?.ZAxis });
                 if (xy.Legend != null) parts.Add(context.Project.Bind<Legend>(xy.Legend)?.Viewport);
             }
+            if (owner is MultiAxisChart multiAxis) parts.AddRange(new[] { multiAxis.Style, multiAxis.Legend });
+            if (owner is ChartPie pie) parts.AddRange(new[] { pie.Style, pie.Legend });
             foreach (DataReference part in parts.Where(p => p != null))
             {
                 DataObject removed = context.Project.TryBind<DataObject>(part);

@@ -12,19 +12,32 @@ namespace Melmedex.Graphics.Data
     {
         public enum ChartStyle { Parallel, Spider }
 
-        public MultiAxisChart(string name, DataObjectContainer container) : base(name, container) { }
+        public MultiAxisChart(string name, DataObjectContainer container) : base(name, container)
+        {
+            Style = new RenderStyle("RenderStyle", container).GetDataReference();
+            Legend = new Legend("Legend", container).GetDataReference();
+        }
 
         [Spec] public DataReference Labels { get; set; }
-        [Spec] public ChartStyle Style { get; set; }
+        /// <summary>Parallel or spider (the chart's render style and legend are Style and Legend, as of every chart 017 duplicates).</summary>
+        [Spec] public ChartStyle MultiAxisStyle { get; set; }
+        [Spec] public DataReference Style { get; set; }
+        [Spec] public DataReference Legend { get; set; }
     }
 
     /// <summary>A pie chart.</summary>
     [DataEntity("ChartPie")]
     public class ChartPie : ChartBase
     {
-        public ChartPie(string name, DataObjectContainer container) : base(name, container) { }
+        public ChartPie(string name, DataObjectContainer container) : base(name, container)
+        {
+            Style = new RenderStyle("RenderStyle", container).GetDataReference();
+            Legend = new Legend("Legend", container).GetDataReference();
+        }
 
         [Spec] public bool ShowPercentages { get; set; }
+        [Spec] public DataReference Style { get; set; }
+        [Spec] public DataReference Legend { get; set; }
 
         /// <summary>The data variable of the slices' labels.</summary>
         [Spec] public DataReference DivisionLabels { get; set; }
