@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using Melmedex.Core.Commands.Standard;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.Preference.Queries;
 using Melmedex.DesignXplorer.Commands;
@@ -79,6 +80,18 @@ namespace Melmedex.Tests.P017
                 List<Pair<string, string>> optimizers = project.Bind<IMethodWrapper>(optimization).GetMethodsList();
                 Assert.Equal("Walk@DXMethods", optimizers.Last().First);
                 Assert.Contains(optimizers, m => m.First == "MELMEDEX_SCREENING");
+
+                // Choosing the extension's sampling sets the DOE's MethodName, as the journal's SetEntityProperty does: the
+                // DOE handles the change by swapping in a sampling object for it, whose extension entity 017 binds to its
+                // DXUserSampling; choosing a built-in method again swaps that one back in.
+                var context = runner.Session.CommandManager.RootContext;
+                SetEntityPropertyCommand.InvokeAndWait(context, doe, "MethodName", "Cloud@DXMethods");
+                var model = project.Bind<DOEModelDataObject>(doe);
+                SamplingDataObject sampling = project.Bind<SamplingDataObject>(model.Method);
+                Assert.Equal("Cloud@DXMethods", sampling.MethodType);
+                Assert.IsType<DXUserSampling>(Addin.ExtensionMediator.GetSampling(sampling.SimEntityId).UserEntity);
+                SetEntityPropertyCommand.InvokeAndWait(context, doe, "MethodName", "MELMEDEX_CCD");
+                Assert.IsType<CCDMethodDataObject>(project.GetDataObject(model.Method));
 
                 // Unloaded, the extension's definitions leave 017's registry (which outlives the session).
                 runner.Run(new[] { "Extensions.UnloadExtension Id=\"DXMethods\"" });

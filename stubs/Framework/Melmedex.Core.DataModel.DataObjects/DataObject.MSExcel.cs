@@ -53,5 +53,11 @@ namespace Melmedex.Core.DataModel.DataObjects
 
         /// <summary>Called after properties of the object changed, with their new values.</summary>
         protected virtual void HandlePropertyChanges(ReadOnlyDictionary<string, object> propertyChanges) { ProcessMemberChanges(propertyChanges); }
+
+        /// <summary>Lets the object handle changes of its properties once they are written (the project calls it).</summary>
+        internal void HandleWrittenPropertyChanges(IDictionary<string, object> propertyChanges)
+        {
+            HandlePropertyChanges(new ReadOnlyDictionary<string, object>(propertyChanges));
+        }
     }
 }

@@ -15,10 +15,20 @@ namespace Melmedex.Core.DataModel.ProjectSystem
             return AddContainer(container, name, key.ToString());
         }
 
+        /// <summary>Writes the members, then lets the object handle the batch of changes, as the host does: once for the
+        /// batch, with the new values, after they are written (017's DOE takes a new MethodName's method object, a DOEType
+        /// change of the same batch first), while the container is held for writing (056's and 063's objects suspend
+        /// that lock for the commands and queries they run from there).</summary>
         public void SetProperties(DataReference reference, IDictionary<string, object> values)
         {
-            foreach (KeyValuePair<string, object> value in values)
-                SetProperty(reference, value.Key, value.Value);
+            DataObject data = GetDataObject(reference);
+            var written = new Dictionary<string, object>();
+            using (data.Container == null ? null : data.Container.LockForWrites(null))
+            {
+                foreach (KeyValuePair<string, object> value in values)
+                    written[value.Key] = WriteProperty(reference, data, value.Key, value.Value);
+                data.HandleWrittenPropertyChanges(written);
+            }
         }
 
         /// <summary>The object's properties by name: its [Spec] members, or its dynamic properties.</summary>

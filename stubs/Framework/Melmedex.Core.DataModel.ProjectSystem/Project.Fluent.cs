@@ -9,7 +9,7 @@ namespace Melmedex.Core.DataModel.ProjectSystem
         /// <summary>Writes several [Spec] members of the data object, by name.</summary>
         public void SetProperties(DataReference reference, Dictionary<string, object> properties)
         {
-            foreach (KeyValuePair<string, object> property in properties) SetProperty(reference, property.Key, property.Value);
+            SetProperties(reference, (IDictionary<string, object>)properties);
         }
     }
 }

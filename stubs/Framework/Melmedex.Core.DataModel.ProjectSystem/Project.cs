@@ -195,25 +195,32 @@ namespace Melmedex.Core.DataModel.ProjectSystem
             return GetDataObject(reference).GetProperty(property);
         }
 
-        /// <summary>Writes the [Spec] member of that name.</summary>
+        /// <summary>Writes the [Spec] member of that name (a batch of one change, see SetProperties).</summary>
         public void SetProperty(DataReference reference, string property, object value)
         {
-            DataObject data = GetDataObject(reference);
+            SetProperties(reference, (IDictionary<string, object>)new Dictionary<string, object> { { property, value } });
+        }
+
+        /// <summary>Writes one member of the object; gives the value written.</summary>
+        private object WriteProperty(DataReference reference, DataObject data, string property, object value)
+        {
             DynamicDataObject dynamic = data as DynamicDataObject;
-            if (dynamic != null && dynamic.HasDynamicProperty(property)) { dynamic.SetDynamicProperty(property, value); dynamic.SignalPropertiesModified(property); return; }
+            if (dynamic != null && dynamic.HasDynamicProperty(property)) { dynamic.SetDynamicProperty(property, value); dynamic.SignalPropertiesModified(property); return value; }
             if (data.DoPropertyChange(property, value))
             {
                 // True: the object took the value (017's evaluation object hands it to its engine object, or takes it as
                 // it is) and reads it back from its [Spec] field, which the project writes.
                 FieldInfo accepted = TypeSpec.GetSpecMembers(data.GetType()).FirstOrDefault(m => m.Name == property) as FieldInfo;
-                if (accepted != null) accepted.SetValue(data, SpecValue(value, accepted.FieldType));
-                return;
+                if (accepted != null) accepted.SetValue(data, value = SpecValue(value, accepted.FieldType));
+                return value;
             }
             MemberInfo member = SpecMember(data, property);
+            value = SpecValue(value, member is FieldInfo ? ((FieldInfo)member).FieldType : ((PropertyInfo)member).PropertyType);
             if (member is FieldInfo) ((FieldInfo)member).SetValue(data, SpecValue(value, ((FieldInfo)member).FieldType));
             else ((PropertyInfo)member).SetValue(data, SpecValue(value, ((PropertyInfo)member).PropertyType), null);
             DataReference.RaiseEntityModified(reference, property);
             if (data.Container != null) data.Container.RaiseEntityModified(data, property);
+            return value;
         }
     }
 }
