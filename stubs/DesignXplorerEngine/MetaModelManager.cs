@@ -133,7 +133,7 @@ namespace Melmedex.Stubs.DesignXplorerEngine
             { "ID_MethodName", "MELMEDEX_SCREENING" }, { "ID_NumberOfSamplesScreening", 1000 }, { "ID_NumberOfInitialSamples", 100 },
             { "ID_NumberOfLHSInitialSamples", 10 }, { "ID_NumberOfScreeningSamples", 200 }, { "ID_NumberOfStartingPoints", 10 },
             { "ID_NumSamplesPerIter", 100 }, { "ID_ParetoPercentage", 70.0 }, { "ID_MutationProbability", 0.01 },
-            { "ID_CrossoverProbability", 0.98 }, { "ID_MaxConvPercentage", 0.0001 }, { "ID_MaxNumIterations", 20 },
+            { "ID_CrossoverProbability", 0.98 }, { "ID_StabilityCriterion", 2.0 }, { "ID_MaxConvPercentage", 0.0001 }, { "ID_MaxNumIterations", 20 },
             { "ID_MaxNumEvaluations", 60 }, { "ID_MaxNumDomainReductions", 10 }, { "ID_MaxNumberReductionPerIteration", 40 },
             { "ID_PercentageOfDomainReductions", 0.1 }, { "ID_ConvergenceTolerance", 0.000001 }, { "ID_RandomGeneratorSeed", 1 },
             { "ID_MaxNumCycles", 10 }, { "ID_DerivativeApproximation", 0 }, { "ID_TypeOfDiscCrossover", 0 },

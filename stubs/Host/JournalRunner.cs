@@ -285,13 +285,18 @@ namespace Melmedex.Host
                 if (!string.IsNullOrEmpty(attribute.DeprecatedAlias)) parameters[attribute.DeprecatedAlias] = member;
             }
             ArgumentDictionary arguments = new ArgumentDictionary();
+            string value = null;
             foreach (string token in tokens.Skip(1))
             {
                 KeyValuePair<string, string> pair = SplitArgument(token);
                 MemberInfo member;
                 if (!parameters.TryGetValue(pair.Key, out member)) throw new ArgumentException(name + " has no parameter '" + pair.Key + "'.");
                 arguments[pair.Key] = Convert(pair.Value, MemberType(member));
+                // A value assigned to an entity's property is of that property's type, as the host's scripting
+                // converts what a script assigns (a text names an enum's member, a number a double's value).
+                if (type == typeof(Melmedex.Core.Commands.Standard.SetEntityPropertyCommand) && pair.Key == "Value") value = pair.Value;
             }
+            if (value != null) arguments["Value"] = Convert(value, PropertyType((Melmedex.Core.DataModel.DataReference)arguments["Entity"], (string)arguments["PropertyName"]));
             LineResult result = new LineResult();
             IOutput returnValue = null;
             foreach (MemberInfo member in parameters.Values.Distinct())
@@ -493,6 +498,14 @@ namespace Melmedex.Host
         private static bool HasDisplay
         {
             get { return Environment.OSVersion.Platform != PlatformID.Unix || !string.IsNullOrEmpty(Environment.GetEnvironmentVariable("DISPLAY")); }
+        }
+
+        /// <summary>The type of an entity's property (object where the entity's class has no member of that name).</summary>
+        private Type PropertyType(Melmedex.Core.DataModel.DataReference entity, string property)
+        {
+            Melmedex.Core.DataModel.DataObjects.DataObject data = Session.Project.GetDataObject(entity);
+            MemberInfo member = Melmedex.Core.DataSpecs.TypeSpec.GetSpecMembers(data.GetType()).FirstOrDefault(m => m.Name == property);
+            return member == null ? typeof(object) : MemberType(member);
         }
 
         private static Type MemberType(MemberInfo member)

@@ -27,7 +27,9 @@
 //
 // Values: $name / $name.Output, "quoted text", {Key: Value, ...} for dictionaries, [Value,...] for lists, and for a
 // parameter of type object an enum member as EnumType.Member, a number, true/false or text.
-// Other values are converted to the parameter's type (numbers, booleans, enum members by name).
+// Other values are converted to the parameter's type (numbers, booleans, enum members by name); the Value of
+// SetEntityProperty Entity=$x PropertyName=Name Value=... to the type of that entity's property, as the host's
+// scripting converts what a script assigns.
 // An error is printed with its line number and line; the run goes on, and the exit code is the
 // number of failed lines.
 using System;

@@ -4,7 +4,7 @@ using Melmedex.Core.DataModel;
 
 namespace Melmedex.Core.Commands.Standard
 {
-    public static partial class SetEntityPropertyCommand
+    public partial class SetEntityPropertyCommand
     {
         /// <summary>Sets the property; the stand-in sets it at once and gives the finished result.</summary>
         public static CommandAsyncResult InvokeAsync(IProtectedContext context, DataReference entity, string propertyName, object value)

@@ -4,7 +4,7 @@ using Melmedex.Core.DataModel;
 
 namespace Melmedex.Core.Commands.Standard
 {
-    public static partial class SetEntityPropertyCommand
+    public partial class SetEntityPropertyCommand
     {
         public static void InvokeAndWait(DataReference entity, string propertyName, object value)
         {

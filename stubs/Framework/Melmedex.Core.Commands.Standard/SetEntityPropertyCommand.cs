@@ -5,7 +5,7 @@ using Melmedex.Core.DataModel;
 namespace Melmedex.Core.Commands.Standard
 {
     /// <summary>Sets a property of an entity.</summary>
-    public static partial class SetEntityPropertyCommand
+    public partial class SetEntityPropertyCommand
     {
         public static void InvokeAndWait(IProtectedContext context, DataReference entity, string propertyName, object value)
         {

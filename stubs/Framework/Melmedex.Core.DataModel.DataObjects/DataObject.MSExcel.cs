@@ -53,5 +53,11 @@ namespace Melmedex.Core.DataModel.DataObjects
 
         /// <summary>Called after properties of the object changed, with their new values.</summary>
         protected virtual void HandlePropertyChanges(ReadOnlyDictionary<string, object> propertyChanges) { ProcessMemberChanges(propertyChanges); }
+
+        /// <summary>Lets the object handle one property's change (the project calls it where the object took the value).</summary>
+        internal void HandlePropertyChange(string property, object value)
+        {
+            HandlePropertyChanges(new ReadOnlyDictionary<string, object>(new Dictionary<string, object> { { property, value } }));
+        }
     }
 }

@@ -7,7 +7,7 @@ namespace Melmedex.Core.DataModel.DataObjects
     {
         public bool HasDataObject(DataReference reference)
         {
-            return reference != null && GetAllDataObjects().Any(o => o.Name == reference.Name);
+            return reference != null && GetAllDataObjects().Any(o => o.Name == reference.Name && o.EntityType == reference.Type);
         }
 
         public void DeleteDataObjectsByType<T>() where T : DataObject

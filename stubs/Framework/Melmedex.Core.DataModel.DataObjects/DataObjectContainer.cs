@@ -13,7 +13,7 @@ namespace Melmedex.Core.DataModel.DataObjects
     {
         private readonly List<DataObject> objects = new List<DataObject>();
 
-        /// <summary>Where each removed object stood: an object made again under its name takes its place (its identity).</summary>
+        /// <summary>Where each removed object stood: an object made again under its type and name takes its place (its identity).</summary>
         private readonly Dictionary<string, int> removedAt = new Dictionary<string, int>();
 
         public DataObjectContainer(string type) { Type = type; }
@@ -30,9 +30,12 @@ namespace Melmedex.Core.DataModel.DataObjects
             lock (objects)
             {
                 string name = data.BaseName ?? data.EntityType;
-                for (int i = 2; objects.Any(o => o.Name == name); i++) name = (data.BaseName ?? data.EntityType) + ":" + i;
+                // A name is unique among the objects of its type: objects of other types may share it (017 names a
+                // parameter's optimization criterion after the parameter and finds it by its type and name).
+                for (int i = 2; objects.Any(o => o.Name == name && o.EntityType == data.EntityType); i++) name = (data.BaseName ?? data.EntityType) + ":" + i;
                 int at;
-                if (removedAt.TryGetValue(name, out at) && removedAt.Remove(name)) objects.Insert(Math.Min(at, objects.Count), data);
+                string place = data.EntityType + "/" + name;
+                if (removedAt.TryGetValue(place, out at) && removedAt.Remove(place)) objects.Insert(Math.Min(at, objects.Count), data);
                 else objects.Add(data);
                 RaiseEntitiesCreated(data, name);
                 return name;
@@ -46,7 +49,7 @@ namespace Melmedex.Core.DataModel.DataObjects
                 int at = objects.IndexOf(data);
                 if (at < 0) return;
                 objects.RemoveAt(at);
-                if (data.Name != null) removedAt[data.Name] = at;
+                if (data.Name != null) removedAt[data.EntityType + "/" + data.Name] = at;
             }
             RaiseEntitiesDeleted(data);
         }

@@ -42,17 +42,17 @@ namespace Melmedex.Core.DataModel.ProjectSystem
             return container != null && FindContainer(container) != null;
         }
 
-        /// <summary>The id under which a saved project finds the object again: its container and name.</summary>
+        /// <summary>The id under which a saved project finds the object again: its container, name and type.</summary>
         public PersistentDataId GetPersistentId(DataReference reference)
         {
-            return new PersistentDataId(reference.Container.Name + "|" + reference.Name);
+            return new PersistentDataId(reference.Container.Name + "|" + reference.Name + "|" + reference.Type);
         }
 
         public DataReference GetPersistedDataReference(PersistentDataId id)
         {
             string[] parts = id.Id.Split('|');
             DataContainerReference container = GetContainers().First(c => c.Name == parts[0]);
-            return GetDataObject(new DataReference(container, parts[1], null, null)).GetDataReference();
+            return GetDataObject(new DataReference(container, parts[1], parts.Length > 2 ? parts[2] : null, null)).GetDataReference();
         }
 
         /// <summary>When the container's data last changed, in ticks; its creation until it changes.</summary>

@@ -39,7 +39,7 @@ namespace Melmedex.Core.DataModel.ProjectSystem
         public bool HasDataEntity(DataReference reference)
         {
             if (FindContainer(reference.Container) == null) throw new ProjectDataNotFoundException("The project has no container " + reference.Container + ".");
-            return Objects(reference.Container).Any(o => o.Name == reference.Name);
+            return Objects(reference.Container).Any(o => o.Name == reference.Name && o.EntityType == reference.Type);
         }
     }
 }

@@ -161,7 +161,7 @@ namespace Melmedex.Core.DataModel.ProjectSystem
         public DataObject GetDataObject(DataReference reference)
         {
             if (reference == null) throw new ArgumentNullException("reference");
-            DataObject found = Objects(reference.Container).FirstOrDefault(o => o.Name == reference.Name);
+            DataObject found = Objects(reference.Container).FirstOrDefault(o => o.Name == reference.Name && (reference.Type == null || o.EntityType == reference.Type));
             if (found == null) throw new DataEntityNotFoundException("The project has no data object " + reference + ".");
             return found;
         }
@@ -207,6 +207,8 @@ namespace Melmedex.Core.DataModel.ProjectSystem
                 // it is) and reads it back from its [Spec] field, which the project writes.
                 FieldInfo accepted = TypeSpec.GetSpecMembers(data.GetType()).FirstOrDefault(m => m.Name == property) as FieldInfo;
                 if (accepted != null) accepted.SetValue(data, SpecValue(value, accepted.FieldType));
+                // The object then handles the change (017's optimization model takes the method object of a new MethodName).
+                data.HandlePropertyChange(property, value);
                 return;
             }
             MemberInfo member = SpecMember(data, property);

@@ -23,7 +23,7 @@ namespace Melmedex.Core.DataModel
 
         public bool Equals(DataReference other)
         {
-            return other != null && Equals(Container, other.Container) && Name == other.Name;
+            return other != null && Equals(Container, other.Container) && Name == other.Name && Type == other.Type;
         }
 
         public override bool Equals(object obj) { return Equals(obj as DataReference); }
