@@ -206,8 +206,16 @@ namespace Melmedex.Stubs.DesignXplorerEngine
             SolveStatus = enumMMSolveStatus.eMMSOLVE_OK;
         }
         public void put_Setting(string bsSetting, object pvntVal) => _settings[bsSetting] = pvntVal;
-        public void get_Curve_Setting(int curveID, out IListCpp pStep, out IListCpp pVal) => throw Unused();
-        public void put_Curve_Setting(int nbConvergenceCurves, IListCpp idxFeasibility) => throw Unused();
+        /// <summary>A convergence curve of the method: the stand-in's run screens its samples in one pass (see RunOptimization),
+        /// with no iterations, so each of the method's curves has no points.</summary>
+        public void get_Curve_Setting(int curveID, out IListCpp pStep, out IListCpp pVal)
+        {
+            pStep = new VariantColl();
+            pVal = new VariantColl();
+        }
+        /// <summary>The number of convergence curves the method monitors.</summary>
+        public void put_Curve_Setting(int nbConvergenceCurves, IListCpp idxFeasibility) => _curveCount = nbConvergenceCurves;
+        private int _curveCount;
         public bool CanRun() => ParameterSet != null;
         public void Init(object pDXContext) => throw Unused();
         /// <summary>The outputs' extrema over the model's solved design points, as a matrix of two rows per output (the
@@ -481,6 +489,9 @@ namespace Melmedex.Stubs.DesignXplorerEngine
                 return Type == enumChartType.eChartCorrelation || Type == enumChartType.eChartDetermination || Type == enumChartType.eChartCorrelationScatter;
             if (Nature == enumMetaModelNature.enumDOE)
                 return Type == enumChartType.eChartDesignPointsParallel || Type == enumChartType.eChartDesignPointsCurves;
+            // An optimization's method monitors its convergence (its goals' histories, see RunOptimization).
+            if (Nature == enumMetaModelNature.eNatureOptimization)
+                return Type == enumChartType.eChartConvergenceCriteria;
             return false;
         }
         public void CalculateDesignSets(object vntVal) => throw Unused();

@@ -83,6 +83,25 @@ namespace Melmedex.Tests.P017
                 }
                 Assert.Equal(areas.OrderBy(a => a), areas);
                 Assert.InRange(areas[0], 10.5 * 1.8, 10.7 * 1.85);
+
+                // The model's other methods, chosen by their name from the journal: the model takes that method's object
+                // and its update runs (the engine stand-in screens the samples whatever the method), no licence refused.
+                foreach (string method in new[] { "MOGA", "NLPQL", "MISQP", "ASO", "AMO" })
+                {
+                    failed = runner.Run(new[]
+                    {
+                        "SetEntityProperty Entity=$om PropertyName=MethodName Value=MELMEDEX_" + method,
+                        "Schematic.UpdateComponent Component=$o",
+                    });
+                    Assert.True(failed == 0, method + ": " + output);
+                    Assert.Equal(method, project.Bind<OptimizationModelDataObject>(modelReference).Method.Type.Replace("Optimization", "").ToUpperInvariant());
+                    foreach (DataReference candidate in GetCandidatePointsQuery.InvokeAndWait(runner.Session.CommandManager.RootContext, modelReference))
+                    {
+                        DesignSetWrapper predicted;
+                        Assert.True(project.Bind<PointDataObject>(candidate).TryGetDesignSet(OutputSource.ResponseSurface, out predicted));
+                        Assert.True(Convert.ToDouble(predicted.DesignSet.GetParameterValue(length)) >= 10.5, method);
+                    }
+                }
             }
             finally
             {

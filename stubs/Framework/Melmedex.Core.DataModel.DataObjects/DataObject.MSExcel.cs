@@ -29,9 +29,11 @@ namespace Melmedex.Core.DataModel.DataObjects
                         System.Type type = member is FieldInfo f ? f.FieldType : ((PropertyInfo)member).PropertyType;
                         SpecAttribute spec = (SpecAttribute)System.Attribute.GetCustomAttribute(member, typeof(SpecAttribute));
                         // An enum member is chosen from its options, its members' names (017 reads an optimization
-                        // criterion's importance labels from its option spec).
+                        // criterion's importance labels from its option spec); an int member's spec is an integer's (017
+                        // bounds its optimization methods' sample counts on it).
                         DataSpec memberSpec = type == typeof(Melmedex.Core.Units.Quantity) ? new QuantitySpec(member.Name) : type == typeof(string[]) ? new OptionSpec()
-                            : type.IsEnum ? new OptionSpec { Options = System.Enum.GetNames(type), OptionLabels = System.Enum.GetNames(type) } : new DataSpec(member.Name);
+                            : type.IsEnum ? new OptionSpec { Options = System.Enum.GetNames(type), OptionLabels = System.Enum.GetNames(type) }
+                            : type == typeof(int) ? new IntegerSpec<int>() : new DataSpec(member.Name);
                         memberSpec.Label = spec.Label;
                         memberSpec.Exposure = spec.Exposure;
                         memberSpec.Usage = spec.Usage;
