@@ -112,5 +112,52 @@ namespace Melmedex.Tests.P017
                 foreach (var d in defaults) GetPreferenceValueQuery.TypedDefaults[d.Key] = d.Value;
             }
         }
+
+        [Fact]
+        public void AParameterRelationshipIsMadeDuplicatedAndDeletedFromTheJournal()
+        {
+            var defaults = new Dictionary<string, object>(GetPreferenceValueQuery.TypedDefaults);
+            string input = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".inp");
+            File.WriteAllText(input, "LENGTH = 10\nWIDTH = 2\nAREA = LENGTH*WIDTH\n");
+            try
+            {
+                StringWriter output = new StringWriter();
+                var runner = HostRun.Start(output);
+                int failed = runner.Run(new[]
+                {
+                    "Parameters.GenerateDXPreferenceFile ExportDirectory=\"" + Path.GetTempPath() + "\"",
+                    "MAPDL.CreateSetupContainer Name=Beam -> setup",
+                    "MAPDL.AddInputFile SetupContainer=$setup FilePath=\"" + input + "\" -> input",
+                    "MAPDL.PublishMapdlParameter Entity=$input Name=LENGTH",
+                    "MAPDL.PublishMapdlParameter Entity=$input Name=WIDTH",
+                    "Schematic.CreateSystemFromTemplate Template=\"Goal-Driven Optimization\" -> gdo",
+                    "Schematic.GetContainer System=$gdo ComponentName=Optimization -> oc",
+                    "Parameters.GetModel Container=$oc -> om",
+                    "Parameters.CreateParameterRelationship Model=$om LeftExpression=P1 RightExpression=\"P2*5\" Type=LessThanOrEqualTo -> relationship",
+                    "Parameters.DuplicateParameterRelationship ParameterRelationship=$relationship -> copy",
+                    "Parameters.DeleteParameterRelationships Model=$om ParameterRelationships=[$copy]",
+                });
+
+                // The relationship stands in the optimization's container, enabled, with its expressions and type; its copy
+                // was made beside it and is gone.
+                Assert.True(failed == 0, output.ToString());
+                var project = runner.Session.Project;
+                DataReference modelReference = project.GetDataReferencesByType(TemplateCells.Of(project, "DXOptimizationCellTemplate_GDO").Single(), "OptimizationModel").Single();
+                ParameterRelationshipDataObject relationship = project.Bind<ParameterRelationshipDataObject>(
+                    project.GetDataReferencesByType(modelReference.Container, "ParameterRelationship").Single());
+                Assert.Equal("P1", relationship.LeftExpression);
+                Assert.Equal("P2*5", relationship.RightExpression);
+                Assert.Equal(Melmedex.DesignXplorer.API.Common.enumParameterRelationshipType.LessThanOrEqualTo, relationship.RelationshipType);
+                Assert.True(relationship.Enabled);
+            }
+            finally
+            {
+                File.Delete(input);
+                typeof(Addin).GetMethod("ClearManagers", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, null);
+                UnmanagedParameterHelper.Clear();
+                GetPreferenceValueQuery.TypedDefaults.Clear();
+                foreach (var d in defaults) GetPreferenceValueQuery.TypedDefaults[d.Key] = d.Value;
+            }
+        }
     }
 }
