@@ -161,7 +161,7 @@ namespace Melmedex.Core.DataModel.ProjectSystem
         public DataObject GetDataObject(DataReference reference)
         {
             if (reference == null) throw new ArgumentNullException("reference");
-            DataObject found = Objects(reference.Container).FirstOrDefault(o => o.Name == reference.Name);
+            DataObject found = Objects(reference.Container).FirstOrDefault(o => o.Name == reference.Name && (reference.Type == null || o.EntityType == reference.Type));
             if (found == null) throw new DataEntityNotFoundException("The project has no data object " + reference + ".");
             return found;
         }
