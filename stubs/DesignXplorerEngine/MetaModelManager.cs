@@ -215,9 +215,8 @@ namespace Melmedex.Stubs.DesignXplorerEngine
             pStep = new VariantColl();
             pVal = new VariantColl();
         }
-        /// <summary>The number of convergence curves the method monitors.</summary>
-        public void put_Curve_Setting(int nbConvergenceCurves, IListCpp idxFeasibility) => _curveCount = nbConvergenceCurves;
-        private int _curveCount;
+        /// <summary>The number of convergence curves the method monitors: the stand-in's curves have no points (above).</summary>
+        public void put_Curve_Setting(int nbConvergenceCurves, IListCpp idxFeasibility) { }
         public bool CanRun() => ParameterSet != null;
         public void Init(object pDXContext) => throw Unused();
         /// <summary>The outputs' extrema over the model's solved design points, as a matrix of two rows per output (the

@@ -41,7 +41,9 @@ namespace Melmedex.Tests.P047
             FluentCommunicator communicator = new FluentCommunicator(setup, runner.Session.CommandManager.RootContext);
 
             Task<bool> start = Task.Run(() => communicator.StartClient(true, LauncherEditMode.DoNotShowEditor, true, null, new List<string>(), null));
-            while (!File.Exists(launcher + ".pid") || File.ReadAllText(launcher + ".pid").Trim().Length == 0) Thread.Sleep(50);
+            var clock = Stopwatch.StartNew();
+            while ((!File.Exists(launcher + ".pid") || File.ReadAllText(launcher + ".pid").Trim().Length == 0) && !start.IsCompleted
+                && clock.Elapsed < TimeSpan.FromSeconds(60)) Thread.Sleep(50);
             string pid = File.ReadAllText(launcher + ".pid").Trim();
             string[] address = communicator.LaunchInfo.AppArguments.ToString().Split(' ').First(a => a.StartsWith("-cmd-port:")).Split(':');
             using (TcpClient command = new TcpClient(address[2], int.Parse(address[1])))

@@ -216,8 +216,8 @@ namespace Melmedex.Core.DataModel.ProjectSystem
             }
             MemberInfo member = SpecMember(data, property);
             value = SpecValue(value, member is FieldInfo ? ((FieldInfo)member).FieldType : ((PropertyInfo)member).PropertyType);
-            if (member is FieldInfo) ((FieldInfo)member).SetValue(data, SpecValue(value, ((FieldInfo)member).FieldType));
-            else ((PropertyInfo)member).SetValue(data, SpecValue(value, ((PropertyInfo)member).PropertyType), null);
+            if (member is FieldInfo) ((FieldInfo)member).SetValue(data, value);
+            else ((PropertyInfo)member).SetValue(data, value, null);
             DataReference.RaiseEntityModified(reference, property);
             if (data.Container != null) data.Container.RaiseEntityModified(data, property);
             return value;
