@@ -4,6 +4,6 @@ namespace Melmedex.Addins.Infrastructure.DataTransfer
     /// <summary>The entity type name under which a container's transfer providers are found.</summary>
     public static partial class DataTransferProviderType
     {
-        public const string ReferenceType = "DataTransferProvider";
+        public const string ReferenceType = "DataTransferProviderType";
     }
 }
