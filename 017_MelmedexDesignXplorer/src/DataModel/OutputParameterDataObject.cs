@@ -592,6 +592,8 @@ namespace Melmedex.DesignXplorer.DataModel
 
                 case "IgnoreForFiltering":
 
+                    // The new value is the one written to the parameter (the field still holds the old one here).
+                    IgnoreForFiltering = (bool)propertyValue;
                     var lockObj2 = Melmedex.DesignXplorer.Commands.Addin.Locker;
                     lock (lockObj2)
                     {
@@ -642,6 +644,7 @@ namespace Melmedex.DesignXplorer.DataModel
 
                 case "EnableAutoRefinement":
 
+                    EnableAutoRefinement = (bool)propertyValue;
                     var lockObj4 = Melmedex.DesignXplorer.Commands.Addin.Locker;
                     lock (lockObj4)
                     {

@@ -26,6 +26,8 @@ namespace Melmedex.Utilities.FormatWriter
 
         public void WriteLineFields(LineFields fields)
         {
+            // A null line separates blocks of lines (017's chart exports): an empty line.
+            if (fields == null) { _writer.WriteLine(); return; }
             string line = string.Join(Delimiter, fields.Select(Format));
             _writer.WriteLine(fields is CommentedLineFields ? "# " + line : line);
         }
