@@ -572,6 +572,7 @@ namespace Melmedex.Stubs.DesignXplorerEngine
             if (Nature == enumMetaModelNature.eNatureFitting)
             {
                 Fit();
+                LogFit();
                 _settings["ID_MinMaxSearchUpToDate"] = false;
                 if (true.Equals(get_Setting("ID_MinMaxSearchEnabled"))) SearchMinMax();
                 List<IParameterItf> inputs = Inputs();

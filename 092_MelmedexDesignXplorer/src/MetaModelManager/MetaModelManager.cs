@@ -325,7 +325,9 @@ namespace Melmedex.DesignXplorer.MetaModelManager {
         NatureSixSigma = eNatureSampleGenSixSigma,
         mmnSixSigmaAnalysis = eNatureSampleGenSixSigma,
         enumMetaModelNature_ROMBuilder = eNature_RomBuilder,
-        Experiment = eNatureDOE, PublicDOE = eNatureDOE, StandardRsm = eNatureFitting, Standard_RSM = eNatureFitting,
+        // A response surface's charts are made on its response point (017's response surface hands its new response point
+        // to ChartBuilder "to add charts manually"): the nature ChartBuilder names ViaResponsePoint.
+        Experiment = eNatureDOE, PublicDOE = eNatureDOE, ViaResponsePoint = eNatureFitting, Standard_RSM = eNatureFitting,
         MNStandard = eNatureFitting, TrueMetamodel = eNatureFitting, RBF = eNatureFitting, GeneticAggregation = eNatureFitting, MonteCarlo = eNatureSampleGen,
         DirectOptimization = eNatureOptimization, OptimizationDirect = eNatureOptimization, MNDirectOptimization = eNatureOptimization,
         WNStat = eNatureSampleGenSixSigma, MNRomGeneral = eNatureReducedOrderModel,
@@ -333,7 +335,7 @@ namespace Melmedex.DesignXplorer.MetaModelManager {
         // Kinds of models 017 tells apart by nature that the engine reports under one nature or none: values of
         // their own outside the natures' range, which no model takes.
         KrigingV2 = 5101, KrigingV3 = 5102, KrigingUpdate = 5103, NonParamRegression = 5104, NeuralNetwork = 5105,
-        ViaResponsePoint = 5106, NonLinearKriging = 5107, NonLinearRobustGaussianRegression = 5108, ARSM = 5109,
+        StandardRsm = 5106, NonLinearKriging = 5107, NonLinearRobustGaussianRegression = 5108, ARSM = 5109,
         VP = 5110, VPR = 5111, HYBR = 5112, SpaceClaim = 5113, GPRTable = 5114, OfflineParametersDifferences = 5115,
         Manual = 5116,
     }
