@@ -19,8 +19,8 @@ namespace Melmedex.Tests.P017
                 // The response surface's update runs its min-max search (AREA = LENGTH*WIDTH, LENGTH 9..11, WIDTH 1.8..2.2)
                 // and fills its min and max design points tables: a solved point per output at its least (greatest) value.
                 var project = runner.Session.Project;
-                Func<string, IDXDataTable> table = name => project.Bind<ParametricTableDataObject>(project.GetDataReferencesByType(
-                    ChartTests.Charts(runner, "ResponseChart").First().Container, "ParametricTable").Single(t => t.Name == name)).AdaptedObject;
+                Func<string, IDXDataTable> table = name => project.Bind<ParametricTableDataObject>(project.GetContainers()
+                    .SelectMany(c => project.GetDataReferencesByType(c, "ParametricTable")).Single(t => t.Name == name)).AdaptedObject;
                 IDXDataTable min = table("MinDesignPoints"), max = table("MaxDesignPoints");
                 Assert.Equal(1, min.DimRow);
                 Assert.Equal(1, max.DimRow);
