@@ -237,6 +237,22 @@ namespace Melmedex.Stubs.DesignXplorerEngine
                 EvaluateCandidates(pInVal);
                 return;
             }
+            // A correlation's correlation and determination matrices (see Correlation.cs).
+            if (Nature == enumMetaModelNature.eNatureCorrelationMatrix && pInVal.ReturnType == enumEvaluatorReturnType.Table
+                && (pInVal.EvaluationType == enumEvaluatorAddlFlag.ResponseCorrelationSensitivity || pInVal.EvaluationType == enumEvaluatorAddlFlag.GOF_ResidualVectorsOnDPs))
+            {
+                CorrelationTable(pInVal);
+                return;
+            }
+            // An optimization's candidate points table: its candidates of the last run, best first.
+            if (Nature == enumMetaModelNature.eNatureOptimization && pInVal.EvaluationType == enumEvaluatorAddlFlag.Evaluation
+                && pInVal.ReturnType == enumEvaluatorReturnType.Table)
+            {
+                VariantColl candidates = new VariantColl();
+                foreach (IDesignSet candidate in _candidates) candidates.Add(candidate);
+                pInVal.DataTable.Init(candidates, 0, ParameterSet);
+                return;
+            }
             bool verification = pInVal.EvaluationType == enumEvaluatorAddlFlag.ResidualVectorsOnVPs;
             if ((pInVal.EvaluationType == enumEvaluatorAddlFlag.DOE || verification) && pInVal.ReturnType == enumEvaluatorReturnType.Table)
             {
@@ -511,9 +527,10 @@ namespace Melmedex.Stubs.DesignXplorerEngine
                 return Type == enumChartType.eChartCorrelation || Type == enumChartType.eChartDetermination || Type == enumChartType.eChartCorrelationScatter;
             if (Nature == enumMetaModelNature.enumDOE)
                 return Type == enumChartType.eChartDesignPointsParallel || Type == enumChartType.eChartDesignPointsCurves;
-            // An optimization's method monitors its convergence (its goals' histories, see RunOptimization).
+            // An optimization's method monitors its convergence (its goals' histories, see RunOptimization) and its
+            // parameter relationships.
             if (Nature == enumMetaModelNature.eNatureOptimization)
-                return Type == enumChartType.eChartConvergenceCriteria;
+                return Type == enumChartType.eChartConvergenceCriteria || Type == enumChartType.eChartParameterRelationship;
             return false;
         }
         public void CalculateDesignSets(object vntVal) => throw Unused();
@@ -611,7 +628,19 @@ namespace Melmedex.Stubs.DesignXplorerEngine
         public void OnAddDesignSet(IDesignSet pDesignSet) => throw Unused();
         public void OnRemoveDesignSet(IDesignSet pDesignSet) => throw Unused();
         public void PostMigrate() => throw Unused();
-        public void get_ParameterRelationshipCurves(string bsCurveID, out IListCpp pStep, out IListCpp pVal) => throw Unused();
+        /// <summary>A relationship's side's values at the samples the last run kept (see KeepRelationships), by the curve ID
+        /// 017 gave it; no points before.</summary>
+        public void get_ParameterRelationshipCurves(string bsCurveID, out IListCpp pStep, out IListCpp pVal)
+        {
+            pStep = new VariantColl();
+            pVal = new VariantColl();
+            if (bsCurveID == null || !_relationshipCurves.TryGetValue(bsCurveID, out List<double> values)) return;
+            for (int n = 0; n < values.Count; n++)
+            {
+                pStep.Add(n + 1);
+                pVal.Add(values[n]);
+            }
+        }
         /// <summary>Writes a fitted response surface: as DXROM, the file fName.dxrom in dir; as FMU, the files 017 packs into
         /// the archive (modelDescription.xml, the FMI 2.0 description of the inputs and outputs, License.txt and data.dxrom).
         /// The ROM data is text: the inputs (ID, caption, lower and upper bound), then each output (ID, caption) with the

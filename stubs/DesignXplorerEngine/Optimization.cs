@@ -48,6 +48,7 @@ namespace Melmedex.Stubs.DesignXplorerEngine
                     IDXGoal goal = (IDXGoal)goals.get_Setting(inputs[i].ID);
                     return goal.LowerBound + (x + 1) / 2 * (goal.UpperBound - goal.LowerBound);
                 }).ToArray()).ToList();
+            values = KeepRelationships(values, inputs);
             _samples = values.Select(v => inputs.Select((p, i) => new { p.ID, Value = v[i] }).ToDictionary(e => e.ID, e => e.Value)).ToList();
             if (Parent == null)
             {
@@ -147,6 +148,43 @@ namespace Melmedex.Stubs.DesignXplorerEngine
         }
 
         private readonly List<IDesignSet> _candidates = new List<IDesignSet>();
+
+        /// <summary>The samples that keep the model's enabled parameter relationships (the set 017 pushed as
+        /// ID_ParameterRelationshipSet), as the session's relationship evaluator (017's) finds them: a point it leaves
+        /// of an invalid input breaks one. All of them without relationships or evaluator.</summary>
+        private List<double[]> KeepRelationships(List<double[]> values, List<IParameterItf> inputs)
+        {
+            IParameterRelationshipSet relationships = get_Setting("ID_ParameterRelationshipSet") as IParameterRelationshipSet;
+            IParameterRelationshipEvaluatorHelper evaluator = ((DXContext)_context).Session?.ParameterRelationshipEvaluatorHelper;
+            if (relationships == null || evaluator == null || !Enumerable.Range(0, relationships.Count).Any(i => relationships.get_Item(i).ModelID == ID && relationships.get_Item(i).Enabled))
+                return values;
+            List<string> ids = inputs.Select(p => Melviren.ParameterManager.Unmanaged.UnmanagedParameterHelper.GetStringAttributeByName(p, "immutableID", "immutableID")).ToList();
+            VariantColl points = new VariantColl();
+            foreach (double[] value in values) points.Add(new RelationshipPoint(ids.Select((id, i) => new { id, v = value[i] }).ToDictionary(e => e.id, e => (object)e.v)));
+            evaluator.Initialize(ID, ParameterSet, relationships);
+            try
+            {
+                evaluator.Evaluate(points);
+            }
+            finally
+            {
+                evaluator.Clear();
+            }
+            List<int> kept = Enumerable.Range(0, values.Count).Where(n => ((RelationshipPoint)points[n]).State != Melmedex.DesignXplorer.API.Common.enumPointState.INVALIDINPUT).ToList();
+            _relationshipCurves.Clear();
+            for (int i = 0; i < relationships.Count; i++)
+            {
+                IParameterRelationship relationship = relationships.get_Item(i);
+                if (relationship.ModelID != ID || !relationship.Enabled) continue;
+                foreach (var side in new[] { new { Curve = relationship.LeftExpressionCurveID, Value = relationship.LeftExpressionID },
+                    new { Curve = relationship.RightExpressionCurveID, Value = relationship.RightExpressionID } })
+                    if (side.Curve != null) _relationshipCurves[side.Curve] = kept.Select(n => Convert.ToDouble(((RelationshipPoint)points[n]).get_Value(side.Value))).ToList();
+            }
+            return kept.Select(n => values[n]).ToList();
+        }
+
+        /// <summary>Each side of the enabled relationships at the samples kept, by its curve ID.</summary>
+        private readonly Dictionary<string, List<double>> _relationshipCurves = new Dictionary<string, List<double>>();
 
         /// <summary>The candidates of the last run, best first.</summary>
         private void EvaluateCandidates(IEvaluationObject evaluation)

@@ -38,7 +38,7 @@ namespace Melmedex.Stubs.DesignXplorerEngine
         public IDXContext Item(object Index0BasedOrID) => Engine.Item(_contexts, Index0BasedOrID, c => c.ID);
         public IDXContext Add(string bsID)
         {
-            DXContext context = new DXContext(bsID);
+            DXContext context = new DXContext(bsID) { Session = this };
             _contexts.Add(context);
             return context;
         }
@@ -109,6 +109,8 @@ namespace Melmedex.Stubs.DesignXplorerEngine
         public IDXOptimizationEngineMgr OptimizationEngineManager => throw Unused();
         public IDXSettings Preferences { get; set; }
         public ITimeStampProviderHelper TimeStampProviderHelper { get; set; }
+        /// <summary>The session the context was added to (its helpers: the relationship evaluator).</summary>
+        internal SessionMgr Session { get; set; }
         public long NextTimeStamp() => ++_timeStamp;
         public long TopTimeStamp() => _timeStamp;
     }

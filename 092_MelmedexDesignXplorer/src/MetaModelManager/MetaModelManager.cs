@@ -326,9 +326,12 @@ namespace Melmedex.DesignXplorer.MetaModelManager {
         mmnSixSigmaAnalysis = eNatureSampleGenSixSigma,
         enumMetaModelNature_ROMBuilder = eNature_RomBuilder,
         Experiment = eNatureDOE, PublicDOE = eNatureDOE, StandardRsm = eNatureFitting, Standard_RSM = eNatureFitting,
-        MNStandard = eNatureFitting, TrueMetamodel = eNatureFitting, RBF = eNatureFitting, GeneticAggregation = eNatureFitting, MonteCarlo = eNatureSampleGen,
-        DirectOptimization = eNatureOptimization, OptimizationDirect = eNatureOptimization, MNDirectOptimization = eNatureOptimization,
-        WNStat = eNatureSampleGenSixSigma, MNRomGeneral = eNatureReducedOrderModel,
+        // The natures of 017's table evaluations (EvaluationHelper), told by the tables each fills: MNDirectOptimization a
+        // DOE's design points only, MNStandard a response surface's, RBF an optimization's raw data and candidates,
+        // MNRomGeneral a correlation's matrices and samples, WNStat a Six Sigma analysis's probability tables.
+        MNStandard = eNatureFitting, TrueMetamodel = eNatureFitting, RBF = eNatureOptimization, GeneticAggregation = eNatureFitting, MonteCarlo = eNatureSampleGen,
+        DirectOptimization = eNatureOptimization, OptimizationDirect = eNatureOptimization, MNDirectOptimization = eNatureDOE,
+        WNStat = eNatureSampleGenSixSigma, MNRomGeneral = eNatureCorrelationMatrix,
         MM_VIRTUAL_FROM_GENERATOR_ROMBUILDER = eNature_RomBuilder,
         // Kinds of models 017 tells apart by nature that the engine reports under one nature or none: values of
         // their own outside the natures' range, which no model takes.

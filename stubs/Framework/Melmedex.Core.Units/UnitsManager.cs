@@ -112,7 +112,8 @@ namespace Melmedex.Core.Units
 
         public static double ConvertUnit(double value, string fromUnit, string toUnit, string quantityType)
         {
-            if (fromUnit == toUnit)
+            // No unit, whether given as null or empty (a unitless parameter's DX units), is the same unit.
+            if (fromUnit == toUnit || string.IsNullOrEmpty(fromUnit) && string.IsNullOrEmpty(toUnit))
                 return value;
             UnitDef from = Find(fromUnit, quantityType), to = Find(toUnit, quantityType);
             if (from == null || to == null || from.Quantity != to.Quantity)
