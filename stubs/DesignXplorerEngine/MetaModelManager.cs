@@ -244,6 +244,13 @@ namespace Melmedex.Stubs.DesignXplorerEngine
                 CorrelationTable(pInVal);
                 return;
             }
+            // A correlation scatter's trend lines are not computed by the stand-in: it answers as an evaluation that
+            // failed (return type Unknown), which 017 reads as such and leaves the chart's trend lines as they were.
+            if (pInVal.EvaluationType == enumEvaluatorAddlFlag.dpsStatisticsTrendLines)
+            {
+                pInVal.ReturnType = enumEvaluatorReturnType.Unknown;
+                return;
+            }
             // An optimization's candidate points table: its candidates of the last run, best first.
             if (Nature == enumMetaModelNature.eNatureOptimization && pInVal.EvaluationType == enumEvaluatorAddlFlag.Evaluation
                 && pInVal.ReturnType == enumEvaluatorReturnType.Table)

@@ -55,8 +55,7 @@ namespace Melmedex.Tests.P017
                 Run(output, folder, "Reporting.GenerateReport FilePath=\"" + report + "\"");
 
                 // The host's report hands itself to the DOE cell's report command, which copies the design point status
-                // icons beside the report (its tables' cells name them). It then stops at its matrix of experiments:
-                // the DOE's design points table has no rows in the engine's stand-in (see README, 017 note).
+                // icons beside the report (its tables' cells name them).
                 string images = Path.Combine(folder, "report", "Report_images");
                 foreach (string icon in new[] { "updateFailed-UpdateRequired.png", "lightningYellow.png", "ApprovedStatusIcon.png" })
                     Assert.True(File.Exists(Path.Combine(images, icon)), output.ToString());

@@ -19,10 +19,12 @@ namespace Melmedex.DesignXplorer.DataModel
         public const int DesignPoints = FilterSet.PARAMS_ENABLED;
     }
 
-    /// <summary>The filters of the parameters a chart's axes take by default.</summary>
+    /// <summary>The filters of the parameters a chart's axes take by default: dpsInputPara the design points' enabled
+    /// parameters, inputs then outputs (the correlation scatter walks them for the columns of either axis's parameter,
+    /// input or output, and takes the first, an input, as its horizontal axis), dpsOutputPara the enabled outputs.</summary>
     public static class enumParameterType
     {
-        public const int dpsInputPara = FilterSet.PARAMS_INPUT | FilterSet.PARAMS_ENABLED;
+        public const int dpsInputPara = FilterSet.PARAMS_ENABLED;
         public const int dpsOutputPara = FilterSet.PARAMS_OUTPUT | FilterSet.PARAMS_ENABLED;
     }
 

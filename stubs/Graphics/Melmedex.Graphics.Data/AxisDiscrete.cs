@@ -18,5 +18,8 @@ namespace Melmedex.Graphics.Data
 
         /// <summary>The data variable that holds the labels, one a position.</summary>
         [Spec] public DataReference Labels { get; set; }
+
+        /// <summary>The axis's title (017's design point vs parameter chart sets it).</summary>
+        [Spec] public string Label { get { return DisplayText; } set { DisplayText = value; } }
     }
 }
