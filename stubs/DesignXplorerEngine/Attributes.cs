@@ -9,6 +9,7 @@ using static Melmedex.Stubs.DesignXplorerEngine.Engine;
 namespace Melmedex.Stubs.DesignXplorerEngine
 {
     /// <summary>The attributes of a parameter: its values "attribute/value" grouped by attribute.</summary>
+    [Serializable]
     public class AttributeCollection : IAttributeCollectionItf
     {
         private readonly List<ParameterAttribute> _attributes;
@@ -29,6 +30,7 @@ namespace Melmedex.Stubs.DesignXplorerEngine
             new AttributeCollection(_attributes.Where(a => (a.ID == bsSearchString) != vbInverse));
     }
 
+    [Serializable]
     public class ParameterAttribute : IAttributeItf
     {
         private readonly List<AttributeValue> _values;
@@ -51,6 +53,7 @@ namespace Melmedex.Stubs.DesignXplorerEngine
     }
 
     /// <summary>A named value of an attribute; its container gives it as its type's interface.</summary>
+    [Serializable]
     public class AttributeValue : IAttributeValueItf, IDoubleTypeItf, IIntegerTypeItf, IStringTypeItf
     {
         internal AttributeValue(string name, object value)

@@ -1,5 +1,6 @@
 // Stand-in of the native engine's data table (see Engine.cs): rows of values by column, the columns the parameters of
 // the set it was initialised with (inputs, then outputs) and the rows the design sets of the list it was given (their values read from them).
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Runtime.InteropServices;
@@ -11,6 +12,7 @@ using static Melmedex.Stubs.DesignXplorerEngine.Engine;
 namespace Melmedex.Stubs.DesignXplorerEngine
 {
     [Guid("8c7ccf8f-c24e-4b69-8acf-661e0d19f190")]
+    [Serializable]
     public class DXDataTable : IDXDataTable, IExportableObject
     {
         private readonly List<string> _rows = new List<string>();

@@ -1,5 +1,6 @@
 // Stand-in of the native engine's design sets (see Engine.cs): a context keeps its design points, each of a model and
 // a group (DOE, response surface, custom, ...), with its parameter values, results state and tags.
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using Melmedex.DesignXplorer.MetaModelManager;
@@ -10,10 +11,15 @@ using static Melmedex.Stubs.DesignXplorerEngine.Engine;
 
 namespace Melmedex.Stubs.DesignXplorerEngine
 {
+    [Serializable]
     public class DesignSetMgr : IDXDesignSetMgr
     {
         private readonly List<DesignSet> _sets = new List<DesignSet>();
         private int _next;
+        /// <summary>The session of the context (its design sets are numbered across the session's contexts).</summary>
+        [NonSerialized] internal SessionMgr Session;
+
+        internal IEnumerable<DesignSet> All => _sets;
 
         internal IEnumerable<DesignSet> Of(IDXMetaModel metaModel, uint typeMask) =>
             _sets.Where(s => s.MetaModelID == metaModel.ID && !s.IsRemoved && ((uint)s.DesignGroupType & typeMask) != 0);
@@ -30,7 +36,9 @@ namespace Melmedex.Stubs.DesignXplorerEngine
 
         public IDesignSet InsertDesignSet(IParameterSetItf parameterSet, enumDesignGroupType groupType, IDXMetaModel metaModel, bool notify)
         {
-            DesignSet set = new DesignSet("DS" + (++_next), metaModel.ID, groupType, parameterSet);
+            // Its ID ("DS" and its number in the session) is one of no other set of the session's contexts (the object
+            // manager finds it by ID).
+            DesignSet set = new DesignSet("DS" + (Session != null ? ++Session.NextDesignSet : ++_next), metaModel.ID, groupType, parameterSet);
             _sets.Add(set);
             return set;
         }
@@ -50,6 +58,7 @@ namespace Melmedex.Stubs.DesignXplorerEngine
         public void RemoveDesignSet(object simulationDataRepository, IDesignSet designSet) => _sets.Remove((DesignSet)designSet);
     }
 
+    [Serializable]
     public class DesignSet : IDesignSet
     {
         private readonly Dictionary<string, object> _values = new Dictionary<string, object>();

@@ -11,6 +11,7 @@ using Melmedex.DesignXplorer.Utils;
 namespace Melmedex.Stubs.DesignXplorerEngine
 {
     [Guid("f8cdd1d7-fa28-4c7d-b6be-7c66ddab1b8e")]
+    [Serializable]
     public class DXDistributionHelper : IDXDistributionHelper
     {
         private E_DistType _type;

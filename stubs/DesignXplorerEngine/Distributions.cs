@@ -15,6 +15,7 @@ using A = Melmedex.DesignXplorer.ParameterManager.E_DistAttrType;
 namespace Melmedex.Stubs.DesignXplorerEngine
 {
     [Guid("60f67f93-536d-4bbf-964b-05bcfc9d7b9d")]
+    [Serializable]
     public class DistributionManager : IDistributionManagerItf
     {
         private readonly List<Distribution> _items = new List<Distribution>();
@@ -31,6 +32,7 @@ namespace Melmedex.Stubs.DesignXplorerEngine
         public IDistributionItf get_Item(object vt_IdOr0BasedIdx) => throw Unused();
     }
 
+    [Serializable]
     public class Distribution : IDistributionItf
     {
         /// <summary>Points of the density handed for its chart.</summary>
@@ -98,6 +100,7 @@ namespace Melmedex.Stubs.DesignXplorerEngine
         }
     }
 
+    [Serializable]
     public class DistributionAttributes : IDistributionAttributesItf
     {
         private readonly Distribution _owner;
@@ -134,6 +137,7 @@ namespace Melmedex.Stubs.DesignXplorerEngine
         public bool ManualValidation { get; set; }
     }
 
+    [Serializable]
     public class DistributionAttribute : IDistributionAttributeItf
     {
         private readonly DistributionAttributes _owner;

@@ -1,5 +1,6 @@
 // Stand-in of the native engine's evaluation object (see Engine.cs): what an evaluation is asked on (design sets, a
 // parameter set and values, a table, a sample set) and gives back (matrices, statistics), kept as given.
+using System;
 using System.Runtime.InteropServices;
 using Melmedex.DesignXplorer.EvaluationManager;
 using Melmedex.DesignXplorer.ParameterManager;
@@ -10,6 +11,7 @@ using static Melmedex.Stubs.DesignXplorerEngine.Engine;
 namespace Melmedex.Stubs.DesignXplorerEngine
 {
     [Guid("48068602-770a-49c4-b57a-5d0e879a7cb6")]
+    [Serializable]
     public class EvaluationObject : IEvaluationObject
     {
         public IDXMatrix2D MatrixObject { get; set; }

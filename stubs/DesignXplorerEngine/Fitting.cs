@@ -7,6 +7,7 @@ using System.Linq;
 
 namespace Melmedex.Stubs.DesignXplorerEngine
 {
+    [Serializable]
     internal class Polynomial
     {
         private readonly double[] _lower, _upper, _coefficients;

@@ -1,5 +1,6 @@
 // Stand-in of the native engine's two-dimensional matrix (see Engine.cs): values by row and column, both 1-based, made
 // with its rows and columns (Create); as 017 reads it, dimension 1's bound is the column count, dimension 2's the row count.
+using System;
 using System.Runtime.InteropServices;
 using Melmedex.DesignXplorer.Utils;
 using static Melmedex.Stubs.DesignXplorerEngine.Engine;
@@ -7,6 +8,7 @@ using static Melmedex.Stubs.DesignXplorerEngine.Engine;
 namespace Melmedex.Stubs.DesignXplorerEngine
 {
     [Guid("b3541b18-1a08-4de8-a660-fe0234f8f7d0")]
+    [Serializable]
     public class DXMatrix2D : IDXMatrix2D
     {
         private double[,] _values = new double[0, 0];

@@ -13,10 +13,13 @@ using static Melmedex.Stubs.DesignXplorerEngine.Engine;
 
 namespace Melmedex.Stubs.DesignXplorerEngine
 {
+    [Serializable]
     public class MetaModelMgr : IDXMetaModelMgr
     {
         private readonly MetaModelCollection _models = new MetaModelCollection();
         private int _next;
+        /// <summary>The session of the context (its models are numbered across the session's contexts).</summary>
+        [NonSerialized] internal SessionMgr Session;
 
         public IDXMetaModelCollection MetaModels => _models;
         public object SampleSetCollection => throw Unused();
@@ -27,7 +30,9 @@ namespace Melmedex.Stubs.DesignXplorerEngine
         /// <summary>A new model of the nature; the context's active model (the one its cell's sources give) is its parent.</summary>
         public IDXMetaModel Add(enumMetaModelNature enature, object pDXContext)
         {
-            MetaModel model = new MetaModel(enature + "_" + (++_next), enature, (IDXContext)pDXContext);
+            // Its ID (its nature and number in the session) is one of no other model of the session's contexts (the object
+            // manager finds it by ID).
+            MetaModel model = new MetaModel(enature + "_" + (Session != null ? ++Session.NextMetaModel : ++_next), enature, (IDXContext)pDXContext);
             _models.Add(model);
             IDXMetaModel parent = ((IDXContext)pDXContext).ActiveMetaModel;
             if (parent != null) parent.Child = model;
@@ -41,6 +46,7 @@ namespace Melmedex.Stubs.DesignXplorerEngine
         public void OnParameterSetChange(IDXMetaModel pMetaModel) => pMetaModel.OnParameterSetChange(null);
     }
 
+    [Serializable]
     public class MetaModelCollection : IDXMetaModelCollection
     {
         internal readonly List<IDXMetaModel> Items = new List<IDXMetaModel>();
@@ -50,13 +56,31 @@ namespace Melmedex.Stubs.DesignXplorerEngine
         public void Add(IDXMetaModel pIMetaModel) => Items.Add(pIMetaModel);
         public void Remove(object Index0BasedOrID) => Items.Remove(this[Index0BasedOrID]);
         public void Clear() => Items.Clear();
+
+        // A model the add-in made itself (017's ROM Builder model) is not the engine's to write: 017 makes it again as it
+        // opens the project. It is set aside while the collection is written.
+        [NonSerialized]
+        private List<KeyValuePair<int, IDXMetaModel>> _aside;
+        [System.Runtime.Serialization.OnSerializing]
+        private void SetAsideForeignModels(System.Runtime.Serialization.StreamingContext context)
+        {
+            _aside = Items.Select((m, i) => new KeyValuePair<int, IDXMetaModel>(i, m)).Where(p => !(p.Value is MetaModel)).ToList();
+            Items.RemoveAll(m => !(m is MetaModel));
+        }
+        [System.Runtime.Serialization.OnSerialized]
+        private void PutBackForeignModels(System.Runtime.Serialization.StreamingContext context)
+        {
+            foreach (var p in _aside) Items.Insert(p.Key, p.Value);
+        }
     }
 
+    [Serializable]
     public partial class MetaModel : IDXMetaModel
     {
         private readonly Dictionary<string, object> _settings = new Dictionary<string, object>();
         private readonly MetaModelCollection _children = new MetaModelCollection();
         private readonly IDXContext _context;
+        [NonSerialized]
         private ICalculateDesignSetHelper _calculateDesignSetHelper;
 
         internal MetaModel(string id, enumMetaModelNature nature, IDXContext context)

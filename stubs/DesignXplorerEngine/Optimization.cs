@@ -198,6 +198,7 @@ namespace Melmedex.Stubs.DesignXplorerEngine
 
     /// <summary>A goal of an optimization on one of its parameters: its objective and constraint with their values and
     /// importance, and an input's bounds and starting value (its range's, at first).</summary>
+    [Serializable]
     public class OptimizationGoal : IDXGoal
     {
         internal OptimizationGoal(IParameterItf parameter)

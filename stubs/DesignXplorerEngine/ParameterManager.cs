@@ -3,21 +3,42 @@
 // and the parameters' attributes.
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Runtime.InteropServices;
+using System.Runtime.Serialization.Formatters.Binary;
 using Melmedex.DesignXplorer.ParameterManager;
 using static Melmedex.Stubs.DesignXplorerEngine.Engine;
 
 namespace Melmedex.Stubs.DesignXplorerEngine
 {
     [Guid("275480e2-6bab-4e40-be1f-bdf101e8ba4a")]
+    [Serializable]
     public class ParameterManager : IParameterManagerItf
     {
-        internal readonly ParameterTemplates Templates = new ParameterTemplates();
-        internal readonly ParameterSets Sets;
-        internal int NextParameter;
+        /// <summary>The engine's parameter manager is one for the process: each instance made works on the same templates,
+        /// sets and parameter count (017 makes one where it saves, resumes or clears them).</summary>
+        [Serializable]
+        private class Data
+        {
+            internal readonly ParameterTemplates Templates = new ParameterTemplates();
+            internal ParameterSets Sets;
+            internal int NextParameter;
+        }
+        private static Data _data;
+        private static Data Shared
+        {
+            get
+            {
+                if (_data == null) _data = new Data { Sets = new ParameterSets(new ParameterManager()) };
+                return _data;
+            }
+        }
+        internal ParameterTemplates Templates => Shared.Templates;
+        internal ParameterSets Sets => Shared.Sets;
+        internal int NextParameter { get => Shared.NextParameter; set => Shared.NextParameter = value; }
 
-        public ParameterManager() { Sets = new ParameterSets(this); }
+        public ParameterManager() { }
 
         public IParameterSetsItf ParameterSets => Sets;
         public IParameterTemplatesItf ParameterTemplates => Templates;
@@ -32,14 +53,24 @@ namespace Melmedex.Stubs.DesignXplorerEngine
         }
         public bool DBIsDirty => throw Unused();
         public string ActiveFileName => throw Unused();
-        public bool ContainsParameterData => throw Unused();
+        /// <summary>Whether the manager holds a parameter set.</summary>
+        public bool ContainsParameterData => Sets.Count > 0;
         public void Dump(string bsFileName) => throw Unused();
-        public void Save(string bsFilePath) => throw Unused();
-        public void Resume(string bsFilePath) => throw Unused();
+        /// <summary>Writes the templates, sets and parameters (the runtime's binary form).</summary>
+        public void Save(string bsFilePath)
+        {
+            using (FileStream file = File.Create(bsFilePath)) new BinaryFormatter().Serialize(file, Shared);
+        }
+        /// <summary>The manager's templates, sets and parameters become those of the file.</summary>
+        public void Resume(string bsFilePath)
+        {
+            using (FileStream file = File.OpenRead(bsFilePath)) _data = (Data)new BinaryFormatter().Deserialize(file);
+        }
         public IParameterSetItf get_FloatingParameterSet(string bsId) => throw Unused();
         public void DeleteDuplicateParameter(string bsParamId) => throw Unused();
     }
 
+    [Serializable]
     public class ParameterSets : IParameterSetsItf
     {
         private readonly ParameterManager _manager;
@@ -56,12 +87,18 @@ namespace Melmedex.Stubs.DesignXplorerEngine
             return set;
         }
         public void Remove(object vnt0BasedIdxOrId) => Items.Remove((ParameterSet)this[vnt0BasedIdxOrId]);
-        public void Clear() => Items.Clear();
+        /// <summary>No set is left, nor a parameter: the parameters' count starts again.</summary>
+        public void Clear()
+        {
+            Items.Clear();
+            _manager.NextParameter = 0;
+        }
         public IParameterSetItf ResumeParameterSetXML(string bsXML, int lEncoding) => throw Unused();
         public IParameterSetItf CreateLegacyParameterSet(string bsCode, string bsId) => throw Unused();
         public string SynchronizeSets(string bsParamSetId, string bsSetXML) => throw Unused();
     }
 
+    [Serializable]
     public class ParameterSet : IParameterSetItf
     {
         private readonly ParameterManager _manager;
@@ -108,6 +145,7 @@ namespace Melmedex.Stubs.DesignXplorerEngine
         public IParameterItf DuplicateParameter(IParameterItf pParamItfFrom, IParameterSetItf pParamSetItfTo) => throw Unused();
     }
 
+    [Serializable]
     public class ParameterTemplates : IParameterTemplatesItf
     {
         private readonly List<ParameterTemplate> _items = new List<ParameterTemplate>();
@@ -126,6 +164,7 @@ namespace Melmedex.Stubs.DesignXplorerEngine
         public IParameterTemplateItf ResumeTemplateXML(string bsXMLStr) => throw Unused();
     }
 
+    [Serializable]
     public class ParameterTemplate : IParameterTemplateItf
     {
         internal ParameterTemplate(string id) { ID = id; }
@@ -137,6 +176,7 @@ namespace Melmedex.Stubs.DesignXplorerEngine
         public string get_XML() => throw Unused();
     }
 
+    [Serializable]
     public class Parameter : IParameterItf
     {
         private Dictionary<string, object> _attributes = new Dictionary<string, object>();
@@ -214,6 +254,7 @@ namespace Melmedex.Stubs.DesignXplorerEngine
         }
     }
 
+    [Serializable]
     public class Continuous : IContinuousItf, ICloneable
     {
         private List<double> _levels = new List<double>();
@@ -244,6 +285,7 @@ namespace Melmedex.Stubs.DesignXplorerEngine
         public void RemoveLevel(int index) => _levels.RemoveAt(index);
     }
 
+    [Serializable]
     public class ContinuousOutput : IContinuousOutputItf, ICloneable
     {
         public object Clone() => MemberwiseClone();
@@ -252,6 +294,7 @@ namespace Melmedex.Stubs.DesignXplorerEngine
         public ParameterAccess Access => ParameterAccess.eOutput;
     }
 
+    [Serializable]
     public class DerivedOutput : IDerivedOutputItf, ICloneable
     {
         public object Clone() => MemberwiseClone();

@@ -1,6 +1,7 @@
 // Stand-in of the native engine's parameter relationship set (see Engine.cs): the relationships 017 pushes to an
 // optimization model before its run; an optimization without relationships pushes an empty set. The relationships
 // themselves are not in the stand-in.
+using System;
 using System.Collections.Generic;
 using System.Runtime.InteropServices;
 using Melmedex.DesignXplorer.Utils;
@@ -9,6 +10,7 @@ using static Melmedex.Stubs.DesignXplorerEngine.Engine;
 namespace Melmedex.Stubs.DesignXplorerEngine
 {
     [Guid("533d5ebb-12a2-4026-84a2-44f90e790931")]
+    [Serializable]
     public class ParameterRelationshipSet : IParameterRelationshipSet
     {
         private readonly List<IParameterRelationship> _relationships = new List<IParameterRelationship>();

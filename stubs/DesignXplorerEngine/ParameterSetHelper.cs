@@ -1,6 +1,7 @@
 // Stand-in of the native engine's parameter-set helper (see Engine.cs): counts and a cursor over the parameters of a
 // set by filter bits (input 0x2, output 0x4: a parameter of one of the kinds asked; enabled 0x100, editable 0x200: all
 // the states asked). Derived outputs are computed by the host's evaluator, not here.
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Runtime.InteropServices;
@@ -12,6 +13,7 @@ using static Melmedex.Stubs.DesignXplorerEngine.Engine;
 namespace Melmedex.Stubs.DesignXplorerEngine
 {
     [Guid("34605138-4629-4d95-8d0d-716e3c92ced4")]
+    [Serializable]
     public class DXParameterSetHelper : IDXParameterSetHelper
     {
         private List<IParameterItf> _cursor = new List<IParameterItf>();

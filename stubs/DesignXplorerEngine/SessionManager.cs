@@ -5,7 +5,10 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Runtime.InteropServices;
+using System.Runtime.Serialization;
+using System.Runtime.Serialization.Formatters.Binary;
 using Melmedex.DesignXplorer.EvaluationManager;
 using Melmedex.DesignXplorer.MetaModelManager;
 using Melmedex.DesignXplorer.OptimizationEngine;
@@ -17,9 +20,24 @@ using static Melmedex.Stubs.DesignXplorerEngine.Engine;
 namespace Melmedex.Stubs.DesignXplorerEngine
 {
     [Guid("fc63eed9-41fe-43e9-8982-bf49059d1895")]
+    [Serializable]
     public class SessionMgr : IDXSessionMgr
     {
-        private readonly List<DXContext> _contexts = new List<DXContext>();
+        private List<DXContext> _contexts = new List<DXContext>();
+        /// <summary>The sessions made, whose objects the object manager finds by ID (see ObjectMgr).</summary>
+        internal static readonly List<WeakReference> Sessions = new List<WeakReference>();
+
+        public SessionMgr()
+        {
+            lock (Sessions)
+            {
+                Sessions.RemoveAll(s => !s.IsAlive);
+                Sessions.Add(new WeakReference(this));
+            }
+        }
+        internal IEnumerable<DXContext> Contexts => _contexts;
+        /// <summary>The last numbers given to a design set and a model of the session's contexts.</summary>
+        internal int NextDesignSet, NextMetaModel;
 
         public int Count => _contexts.Count;
         public IDerivedParameterEvaluatorHelper DerivedParameterEvaluatorHelper { get; set; }
@@ -40,14 +58,95 @@ namespace Melmedex.Stubs.DesignXplorerEngine
         {
             DXContext context = new DXContext(bsID);
             _contexts.Add(context);
+            Join(context);
             return context;
         }
         public void Clear() => _contexts.Clear();
-        public void Save(string bsFileName) => throw Unused();
-        public void Resume(string bsFileName) => throw Unused();
+        /// <summary>Writes the contexts (their models, settings, fits and design sets) and the design-set cache in the
+        /// runtime's binary form; a parameter set is written as its ID in the parameter manager (saved on its own, see
+        /// ParameterManager.Save), its parameters by their set's and their own ID.</summary>
+        public void Save(string bsFileName)
+        {
+            // The engine's objects handed back to it through COM are held as the runtime's wrappers over them: each is held
+            // as itself, to be written.
+            var seen = new HashSet<object>(ReferenceComparer.Instance);
+            foreach (DXContext context in _contexts) Unwrap(context, seen);
+            using (FileStream file = File.Create(bsFileName))
+                Formatter().Serialize(file, new object[] { _contexts, _designSetCache, NextDesignSet, NextMetaModel });
+        }
+        /// <summary>The contexts and cache become those of the file, their parameter sets taken from the parameter manager.</summary>
+        public void Resume(string bsFileName)
+        {
+            object[] saved;
+            using (FileStream file = File.OpenRead(bsFileName)) saved = (object[])Formatter().Deserialize(file);
+            _contexts = (List<DXContext>)saved[0];
+            foreach (DXContext context in _contexts)
+            {
+                context.Preferences = Preferences;
+                Join(context);
+            }
+            NextDesignSet = (int)saved[2];
+            NextMetaModel = (int)saved[3];
+            _designSetCache.Clear();
+            _designSetCache.AddRange((List<Dictionary<string, object>>)saved[1]);
+        }
+        /// <summary>The context's design sets and models are numbered in the session.</summary>
+        private void Join(DXContext context)
+        {
+            ((DesignSetMgr)context.DesignSetManager).Session = this;
+            ((MetaModelMgr)context.MetaModelManager).Session = this;
+        }
+        /// <summary>Replaces, in the engine object's fields and in the lists, dictionaries and arrays they hold, each COM
+        /// wrapper over an engine object by that object.</summary>
+        private static object Unwrap(object value, HashSet<object> seen)
+        {
+            if (value == null || value is string || value.GetType().IsPrimitive || value.GetType().IsEnum) return value;
+            if (System.Runtime.Remoting.RemotingServices.IsTransparentProxy(value) || Marshal.IsComObject(value))
+            {
+                IntPtr unknown = Marshal.GetIUnknownForObject(value);
+                object real;
+                try { real = Marshal.GetObjectForIUnknown(unknown); }
+                finally { Marshal.Release(unknown); }
+                if (real == null || System.Runtime.Remoting.RemotingServices.IsTransparentProxy(real) || Marshal.IsComObject(real)) return value;
+                value = real;
+            }
+            if (!seen.Add(value)) return value;
+            if (value is Array array)
+            {
+                for (int i = 0; i < array.Length; i++) array.SetValue(Unwrap(array.GetValue(i), seen), i);
+            }
+            else if (value is System.Collections.IDictionary dictionary)
+            {
+                foreach (object key in dictionary.Keys.Cast<object>().ToList()) dictionary[key] = Unwrap(dictionary[key], seen);
+            }
+            else if (value is System.Collections.IList list && !list.IsFixedSize && !list.IsReadOnly)
+            {
+                for (int i = 0; i < list.Count; i++) list[i] = Unwrap(list[i], seen);
+            }
+            else if (value.GetType().Assembly == typeof(SessionMgr).Assembly)
+            {
+                for (Type type = value.GetType(); type != null; type = type.BaseType)
+                    foreach (FieldInfo field in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                        if (!field.IsNotSerialized) field.SetValue(value, Unwrap(field.GetValue(value), seen));
+            }
+            return value;
+        }
+        private class ReferenceComparer : IEqualityComparer<object>
+        {
+            internal static readonly ReferenceComparer Instance = new ReferenceComparer();
+            public new bool Equals(object x, object y) => ReferenceEquals(x, y);
+            public int GetHashCode(object obj) => System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode(obj);
+        }
+        private static BinaryFormatter Formatter()
+        {
+            var selector = new SurrogateSelector();
+            selector.AddSurrogate(typeof(ParameterSet), new StreamingContext(StreamingContextStates.All), new ParameterReference());
+            selector.AddSurrogate(typeof(Parameter), new StreamingContext(StreamingContextStates.All), new ParameterReference());
+            return new BinaryFormatter { SurrogateSelector = selector };
+        }
         public void Remove(string bsID) => _contexts.RemoveAll(c => c.ID == bsID);
         public void DumpDesignSetCacheToFile(string bsFilename) => File.WriteAllText(bsFilename, DumpDesignSetCache + Environment.NewLine);
-        public void ClearDesignSetCache() => throw Unused();
+        public void ClearDesignSetCache() => _designSetCache.Clear();
         /// <summary>The design-set cache: the values of each solved design set pushed, one entry for the same values of its
         /// inputs (the last pushed).</summary>
         public void Push(IParameterSetItf pParamSet, IDesignSet pDesignSet)
@@ -80,7 +179,14 @@ namespace Melmedex.Stubs.DesignXplorerEngine
         /// <summary>Writes the cache as text: a line per design set, its parameters' "ID=value" separated by tabs.</summary>
         public void SaveDesignSetCache(string bsFilename) =>
             File.WriteAllLines(bsFilename, _designSetCache.Select(c => string.Join("\t", c.Select(v => v.Key + "=" + Convert.ToString(v.Value, CultureInfo.InvariantCulture)))));
-        public void ResumeDesignSetCache(string bsFilename) => throw Unused();
+        /// <summary>Reads the cache as SaveDesignSetCache writes it (values read back as numbers where they are).</summary>
+        public void ResumeDesignSetCache(string bsFilename)
+        {
+            _designSetCache.Clear();
+            foreach (string line in File.ReadAllLines(bsFilename).Where(l => l.Length > 0))
+                _designSetCache.Add(line.Split('\t').Select(v => v.Split(new[] { '=' }, 2)).ToDictionary(v => v[0],
+                    v => double.TryParse(v[1], NumberStyles.Float, CultureInfo.InvariantCulture, out double d) ? (object)d : v[1]));
+        }
         public void Export(string bsFileName, IDXMetaModel pMetaModel) => throw Unused();
         public IDXContext Import(string bsFileName) => throw Unused();
         /// <summary>The engine's configuration: nothing to load in the stand-in.</summary>
@@ -88,6 +194,7 @@ namespace Melmedex.Stubs.DesignXplorerEngine
     }
 
     [Guid("a300a0c6-d2c8-400d-8745-6e022c831629")]
+    [Serializable]
     public class DXContext : IDXContext
     {
         private long _timeStamp;
@@ -102,12 +209,16 @@ namespace Melmedex.Stubs.DesignXplorerEngine
         public IDXMetaModelMgr MetaModelManager { get; } = new MetaModelMgr();
         public IDXDesignSetMgr DesignSetManager { get; } = new DesignSetMgr();
         public IDXEvaluationMgr EvaluationManager => _evaluationManager ?? (_evaluationManager = new EvaluationMgr(this));
-        private EvaluationMgr _evaluationManager;
+        [NonSerialized] private EvaluationMgr _evaluationManager;
         /// <summary>The context's repository of simulation data (which 017 hands back when it removes a model's design sets).</summary>
         public ISimulationDataRepository SimulationDataRepository => _repository ?? (_repository = new SimulationDataRepository { ID = ID });
         private SimulationDataRepository _repository;
         public IDXOptimizationEngineMgr OptimizationEngineManager => throw Unused();
+        /// <summary>The preferences the host hands the context (of its own values, not written with the session: a resumed
+        /// context takes the session's).</summary>
+        [field: NonSerialized]
         public IDXSettings Preferences { get; set; }
+        [field: NonSerialized]
         public ITimeStampProviderHelper TimeStampProviderHelper { get; set; }
         public long NextTimeStamp() => ++_timeStamp;
         public long TopTimeStamp() => _timeStamp;
@@ -116,9 +227,52 @@ namespace Melmedex.Stubs.DesignXplorerEngine
     /// <summary>A context's repository of simulation data, named after its context; the sample sets it keeps (an
     /// optimization's initial samples) are not in the stand-in.</summary>
     [Guid("da0fdf5b-c674-4f2e-80d7-39f8903e558c")]
+    [Serializable]
     public class SimulationDataRepository : ISimulationDataRepository
     {
         public string ID { get; internal set; }
         public ISampleSetCollection SamplesCollection => throw Unused();
+    }
+}
+
+namespace Melmedex.Stubs.DesignXplorerEngine
+{
+    /// <summary>A session's parameter set or parameter written as a reference to the parameter manager's (by the set's ID
+    /// and the parameter's), and read back as that object of the manager.</summary>
+    internal class ParameterReference : ISerializationSurrogate
+    {
+        public void GetObjectData(object obj, SerializationInfo info, StreamingContext context)
+        {
+            info.SetType(typeof(Resolved));
+            ParameterSets sets = new ParameterManager().Sets;
+            if (obj is ParameterSet set) info.AddValue("Set", set.ID);
+            else
+            {
+                info.AddValue("Set", sets.Items.FirstOrDefault(s => s.Items.Contains((Parameter)obj))?.ID);
+                info.AddValue("Parameter", ((Parameter)obj).ID);
+            }
+        }
+        public object SetObjectData(object obj, SerializationInfo info, StreamingContext context, ISurrogateSelector selector) => obj;
+
+        [Serializable]
+        private class Resolved : ISerializable, IObjectReference
+        {
+            private readonly string _set;
+            private readonly string _parameter;
+
+            private Resolved(SerializationInfo info, StreamingContext context)
+            {
+                _set = info.GetString("Set");
+                foreach (SerializationEntry entry in info) if (entry.Name == "Parameter") _parameter = (string)entry.Value;
+            }
+            public void GetObjectData(SerializationInfo info, StreamingContext context) => throw Unused();
+            public object GetRealObject(StreamingContext context)
+            {
+                List<ParameterSet> sets = new ParameterManager().Sets.Items;
+                ParameterSet set = sets.FirstOrDefault(s => s.ID == _set);
+                if (_parameter == null) return set;
+                return (set ?? sets.FirstOrDefault(s => s.Items.Any(p => p.ID == _parameter)))?.Items.FirstOrDefault(p => p.ID == _parameter);
+            }
+        }
     }
 }

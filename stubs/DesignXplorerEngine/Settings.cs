@@ -1,4 +1,5 @@
 // Stand-in of the native engine's settings set (see Engine.cs): values by key, in the order they were first set.
+using System;
 using System.Collections.Generic;
 using System.Runtime.InteropServices;
 using Melmedex.DesignXplorer.Utils;
@@ -7,6 +8,7 @@ using static Melmedex.Stubs.DesignXplorerEngine.Engine;
 namespace Melmedex.Stubs.DesignXplorerEngine
 {
     [Guid("2b00bae5-51e7-45db-9750-5eba69dcc886")]
+    [Serializable]
     public class DXSettings : IDXSettings
     {
         private readonly List<string> _keys = new List<string>();

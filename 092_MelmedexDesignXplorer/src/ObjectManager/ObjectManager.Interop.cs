@@ -18,13 +18,16 @@ namespace Melmedex.DesignXplorer.ObjectManager
     }
 
     /// <summary>The engine's registry of its objects by id. Its interface identifier is not in the code base: members as 017 calls them.</summary>
+    [Guid("3200e5be-52c9-4adb-8e61-fd01bb53eba2")]
     public interface IObjectMgr
     {
+        [return: MarshalAs(UnmanagedType.IUnknown)]
         object GetObject(string id);
         Melviren.ComponentSystem.IListCpp GetObjectsByType(string type);
     }
 
     /// <summary>An engine object saved under an id that stays the same across sessions. Members as 017 calls them.</summary>
+    [Guid("e1546b92-be3a-4002-8664-6736de602ace")]
     public interface IPersistentObject
     {
         string PersistentID { get; }

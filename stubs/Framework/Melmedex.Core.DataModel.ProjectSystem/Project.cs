@@ -59,12 +59,22 @@ namespace Melmedex.Core.DataModel.ProjectSystem
 
         public void Clear()
         {
+            List<DataObjectContainer> closed;
             lock (containers)
             {
+                closed = containers.Select(p => p.Value).OfType<DataObjectContainer>().ToList();
                 containers.Clear();
                 staticContainers.Clear();
                 modified.Clear();
                 significant.Clear();
+            }
+            // The project's containers shut down with it, as a removed one does (017's end their objects' subscriptions).
+            // The objects of an opened project are made without their constructors here: one that fails to shut down
+            // is left as it is.
+            foreach (DataObjectContainer objects in closed)
+            {
+                try { objects.ShutdownContainer(); }
+                catch (Exception e) { System.Diagnostics.Trace.WriteLine("Shutting down " + objects.ContainerReference + ": " + e.Message); }
             }
         }
 

@@ -14,11 +14,11 @@ using Melmedex.Core.Persistence.Migration;
 namespace Melmedex.Core.Persistence.Commands
 {
     /// <summary>An add-in's own data in the project file: the object "Addins" holds one object an add-in (its sub-name the
-    /// add-in's class, its version the add-in's), written by the add-in's Save and read by its Load for the design point's
-    /// scopes; its string "addin-list" names them.</summary>
+    /// add-in's class, its version the add-in's), written by the add-in's Save and read by its Load for the project's scope
+    /// and the design point's; its string "addin-list" names them.</summary>
     public partial class SaveCommand
     {
-        internal static readonly PersistenceScope[] AddinScopes = { PersistenceScope.DesignPoint, PersistenceScope.GlobalDesignPoint };
+        internal static readonly PersistenceScope[] AddinScopes = { PersistenceScope.Project, PersistenceScope.DesignPoint, PersistenceScope.GlobalDesignPoint };
 
         /// <summary>The project's containers and their data objects, one a line.</summary>
         internal static List<string> Listing(Project project)
@@ -122,10 +122,13 @@ namespace Melmedex.Core.Persistence.Commands
             Melmedex.Core.Events.EventManager.FrameworkInstance.PublishAndWait(published);
         }
 
-        /// <summary>Each add-in loads what it saved in the project file (an add-in that saved nothing is not called).</summary>
+        /// <summary>Each add-in clears what it holds, then loads what it saved in the project file (an add-in that saved nothing is not called to load).</summary>
         private static void LoadAddins(IFullContext context, XmlStorageObject addins)
         {
             var persistence = new PersistenceContext(context.Project) { CommandContext = context };
+            // Each add-in first clears what it holds of the project it replaces.
+            foreach (PersistableAddinBase addin in Session.Current.Addins.OfType<PersistableAddinBase>())
+                foreach (PersistenceScope scope in SaveCommand.AddinScopes) addin.Clear(persistence, scope);
             foreach (PersistableAddinBase addin in Session.Current.Addins.OfType<PersistableAddinBase>())
             {
                 var storage = addins.Objects.Cast<XmlStorageObject>().FirstOrDefault(o => o.SubName == addin.GetType().FullName);

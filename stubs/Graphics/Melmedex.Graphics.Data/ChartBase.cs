@@ -17,7 +17,7 @@ namespace Melmedex.Graphics.Data
         /// <summary>False for charts that are rebuilt from their data and not saved with the project.</summary>
         [Spec] public bool IsPersistent { get; set; }
 
-        /// <summary>The curves of the chart (a property of the chart: 017 reads it among a chart's properties to duplicate it).</summary>
-        [Spec] public List<DataReference> Variables { get; } = new List<DataReference>();
+        /// <summary>The curves of the chart (a property of the chart: 017 reads it among a chart's properties to duplicate it; saved with the project).</summary>
+        [Spec] public List<DataReference> Variables { get; private set; } = new List<DataReference>();
     }
 }

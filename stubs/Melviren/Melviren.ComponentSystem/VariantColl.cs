@@ -5,6 +5,7 @@ using System.Collections.Generic;
 namespace Melviren.ComponentSystem
 {
     /// <summary>A list of values of any kind.</summary>
+    [System.Serializable]
     public partial class VariantColl : IListCpp
     {
         private readonly List<object> _items = new List<object>();

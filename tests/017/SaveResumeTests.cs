@@ -1,0 +1,53 @@
+using System;
+using System.IO;
+using System.Linq;
+using Melmedex.DesignXplorer.ObjectManager;
+using Melmedex.DesignXplorer.Utils;
+using Xunit;
+
+namespace Melmedex.Tests.P017
+{
+    public class SaveResumeTests
+    {
+        [Fact]
+        public void AProjectSavedAndOpenedTwiceResumesItsDesignPointsInTheEngineAndItsChartCanBeDeleted()
+        {
+            string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".wbpj");
+            try
+            {
+                ChartTests.OnAFittedResponseSurface(new[]
+                {
+                    "Parameters.CreateChart Model=$rsm ChartType=eChartResponse ResponsePoint=$rp -> chart",
+                    "Parameters.UpdateChart Chart=$chart",
+                }, (runner, output) =>
+                {
+                    // The engine's design points by their IDs (DS1, ... numbered in the session): solved, with their inputs.
+                    Func<string[]> points = () => Enumerable.Range(1, 30).Select(i => new ObjectMgr().GetObject("DS" + i) as IDesignSet)
+                        .Where(d => d != null).Select(d => d.ID + " " + d.IsSolved + " " + d.GetParameterValue("P1") + " " + d.GetParameterValue("P2")).ToArray();
+                    string[] saved = points();
+                    Assert.True(saved.Length >= 9, string.Join("\n", saved));
+
+                    // Saved, then opened twice in the session (017 clears its session and preferences before each open);
+                    // the opened project's chart is deleted.
+                    Assert.Equal(0, runner.Run(new[]
+                    {
+                        "Project.Save FilePath=\"" + file + "\" Overwrite=true",
+                        "Project.Open FilePath=\"" + file + "\"",
+                        "Project.Open FilePath=\"" + file + "\"",
+                        "Parameters.DeleteChart Model=$rsm Charts=[$chart]",
+                    }));
+                    Assert.Equal(saved, points());
+                    string chart = output.Split('\n').SkipWhile(l => !l.StartsWith("> Parameters.CreateChart")).ElementAt(1).Trim();
+                    Assert.StartsWith("CreatedChart = ResponseChart:", chart);
+                    Assert.DoesNotContain(chart, ChartTests.Charts(runner, "ResponseChart").Select(c => "CreatedChart = " + c));
+                });
+            }
+            finally
+            {
+                File.Delete(file);
+                string files = Path.ChangeExtension(file, null) + "_files";
+                if (Directory.Exists(files)) Directory.Delete(files, true);
+            }
+        }
+    }
+}
