@@ -33,6 +33,7 @@ namespace Melmedex.Stubs.DesignXplorerEngine
     /// <summary>A relationship between parameters, as 017 sets it: its model, its expressions (and the IDs they are
     /// known by to the expression evaluator), its type, quantity and curves.</summary>
     [Guid("17d5d6a0-8260-4268-beca-439761e9878c")]
+    [Serializable]
     public class ParameterRelationship : IParameterRelationship
     {
         public string ID { get; set; }

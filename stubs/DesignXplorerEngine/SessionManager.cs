@@ -93,6 +93,7 @@ namespace Melmedex.Stubs.DesignXplorerEngine
         /// <summary>The context's design sets and models are numbered in the session.</summary>
         private void Join(DXContext context)
         {
+            context.Session = this;
             ((DesignSetMgr)context.DesignSetManager).Session = this;
             ((MetaModelMgr)context.MetaModelManager).Session = this;
         }
@@ -221,6 +222,7 @@ namespace Melmedex.Stubs.DesignXplorerEngine
         [field: NonSerialized]
         public ITimeStampProviderHelper TimeStampProviderHelper { get; set; }
         /// <summary>The session the context was added to (its helpers: the relationship evaluator).</summary>
+        [field: NonSerialized]
         internal SessionMgr Session { get; set; }
         public long NextTimeStamp() => ++_timeStamp;
         public long TopTimeStamp() => _timeStamp;
