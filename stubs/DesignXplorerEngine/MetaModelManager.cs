@@ -315,6 +315,11 @@ namespace Melmedex.Stubs.DesignXplorerEngine
                 GoodnessOfFitTable(pInVal);
                 return;
             }
+            if (pInVal.EvaluationType == enumEvaluatorAddlFlag.DesignPoints && pInVal.ReturnType == enumEvaluatorReturnType.Output)
+            {
+                EvaluatePoint(pInVal.DesignSet);
+                return;
+            }
             if (pInVal.EvaluationType == enumEvaluatorAddlFlag.OPTIMIZER_SET || pInVal.EvaluationType == enumEvaluatorAddlFlag.VERIFICATION_SET)
             {
                 PredictedAndObserved(pInVal);

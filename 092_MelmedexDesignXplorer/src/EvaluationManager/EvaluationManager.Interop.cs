@@ -92,12 +92,9 @@ namespace Melmedex.DesignXplorer.EvaluationManager
         EvalType_Fusion,
         Evaluation,
         Extrema,
-        GOF_ResidualVectorsOnDPs,
-        GVF_ResidualVectorsOnVPs,
         GoodnessOfFit,
         GoodnessOfFitMatrix,
         METAMODEL_NONPARAMETRIC,
-        MainEval,
         MajorInputParameters,
         MaxSearch,
         MinSearch,
@@ -124,7 +121,6 @@ namespace Melmedex.DesignXplorer.EvaluationManager
         RspctPts,
         SparseData,
         Update,
-        UploadUserPts_ResidualVectorsOnVPs,
         VERIFICATION_SET,
         VPGOF,
         Verification,
@@ -135,7 +131,15 @@ namespace Melmedex.DesignXplorer.EvaluationManager
         enumSixSigmaSpecifyXGetY,
         enumSixSigmaSpecifyYGetX,
         evaluatorAddlFlagWithoutDuplication,
-        sensitivity
+        sensitivity,
+        // 017's updater asks a goodness of fit's tables (its input the goodness of fit, its output the table, as
+        // RunEvaluationCommand binds BasicGOF, VPGOF and CVGOF) by the names of what they measure: the learning points'
+        // table as GOF_ResidualVectorsOnDPs, the verification points' as GVF_ResidualVectorsOnVPs, the cross-validation's
+        // as UploadUserPts_ResidualVectorsOnVPs. It asks an out-of-date response point's outputs as MainEval (its input
+        // the response point), which RunEvaluationCommand reads as DesignPoints: the point's design set evaluated and
+        // copied back to it, which is then up to date (no other caller asks DesignPoints).
+        GOF_ResidualVectorsOnDPs = BasicGOF, GVF_ResidualVectorsOnVPs = VPGOF, UploadUserPts_ResidualVectorsOnVPs = CVGOF,
+        MainEval = DesignPoints
     }
 
     /// <summary>What an evaluation returns. Its members are not in the code base: written from the calls of 017.</summary>
@@ -167,7 +171,6 @@ namespace Melmedex.DesignXplorer.EvaluationManager
         TESTCASE,
         Table,
         Unknown,
-        double_t,
         dreMatrix3D,
         eRET_ENABLEDPTS,
         eRET_SWEEPPOINT,
@@ -179,8 +182,10 @@ namespace Melmedex.DesignXplorer.EvaluationManager
         evaluatorReturnTypeSixSigma,
         // 017 asks for a table as VECTOR_TABLE (design points), which RunEvaluationCommand reads as Table; a goodness of
         // fit's measures as Tabular (input the goodness of fit, output its table), which it reads as Output; its chart asks
-        // for the predicted and observed values as MATRIX and reads them as MATRIXOBJECT.
-        Tabular = Output, VECTOR_TABLE = Table, MATRIX = MATRIXOBJECT
+        // for the predicted and observed values as MATRIX and reads them as MATRIXOBJECT. Its updater asks a goodness of
+        // fit's tables and a response point's outputs as double_t (the goodness of fit, or the response point, in): the
+        // Output of RunEvaluationCommand, whose GoodnessOfFit and DesignPoints branches bind them.
+        Tabular = Output, VECTOR_TABLE = Table, MATRIX = MATRIXOBJECT, double_t = Output
     }
 
     /// <summary>The type of one item of evaluator initialisation data. Its members are not in the code base.</summary>
