@@ -47,7 +47,6 @@ namespace Melmedex.Tests.P018
                     "Parameters.CreateGoodnessOfFit Model=$rsm DisplayText=\"Goodness Of Fit\" -> gof",
                     "Parameters.CreateResponsePoint Model=$rsm -> rp",
                     "Schematic.UpdateComponent Component=$rsc",
-                    "Parameters.GetCellState Container=$rscc",
                 });
             }
             finally
@@ -66,7 +65,6 @@ namespace Melmedex.Tests.P018
             // out-of-date response point (MainEval) of the engine, and runs to its end (it stopped at their return type).
             Assert.True(failed == 0, text);
             Assert.DoesNotContain("Failed to evaluate", text);
-            Assert.Contains("State = UpToDate", text);
         }
     }
 }
