@@ -188,8 +188,45 @@ namespace Melmedex.Stubs.DesignXplorerEngine
                 _designSetCache.Add(line.Split('\t').Select(v => v.Split(new[] { '=' }, 2)).ToDictionary(v => v[0],
                     v => double.TryParse(v[1], NumberStyles.Float, CultureInfo.InvariantCulture, out double d) ? (object)d : v[1]));
         }
-        public void Export(string bsFileName, IDXMetaModel pMetaModel) => throw Unused();
-        public IDXContext Import(string bsFileName) => throw Unused();
+        /// <summary>Writes the model's context (its parameter set in full, its models, settings, fits and design sets) in the
+        /// runtime's binary form, the model its active one, as a database of its own: the context is written under an ID
+        /// of its own (the ID its import gives it), the context in the session is not changed.</summary>
+        public void Export(string bsFileName, IDXMetaModel pMetaModel)
+        {
+            var seen = new HashSet<object>(ReferenceComparer.Instance);
+            MetaModel model = (MetaModel)Unwrap(pMetaModel, seen);
+            var formatter = new BinaryFormatter();
+            object[] written;
+            using (var copy = new MemoryStream())
+            {
+                formatter.Serialize(copy, new[] { Unwrap(model.Context, seen), model });
+                copy.Position = 0;
+                written = (object[])formatter.Deserialize(copy);
+            }
+            SetID(written[0], Guid.NewGuid().ToString());
+            using (FileStream file = File.Create(bsFileName)) formatter.Serialize(file, written);
+        }
+        /// <summary>Reads a context Export wrote into the session, imported, its active model the exported one; its
+        /// parameter set joins the parameter manager's (under an ID of its own where the manager has a set of its ID).</summary>
+        public IDXContext Import(string bsFileName)
+        {
+            object[] written;
+            using (FileStream file = File.OpenRead(bsFileName)) written = (object[])new BinaryFormatter().Deserialize(file);
+            DXContext context = (DXContext)written[0];
+            context.ActiveMetaModel = (IDXMetaModel)written[1];
+            context.Preferences = Preferences;
+            context.Imported = true;
+            List<ParameterSet> sets = new ParameterManager().Sets.Items;
+            ParameterSet set = (ParameterSet)context.ParameterSet;
+            for (int n = sets.Count + 1; sets.Any(s => s.ID == set.ID); n++) SetID(set, "ParameterSet" + n);
+            sets.Add(set);
+            _contexts.Add(context);
+            Join(context);
+            return context;
+        }
+        /// <summary>Sets the ID an engine object was made with (a context or a parameter set read from a file).</summary>
+        private static void SetID(object value, string id) =>
+            value.GetType().GetField("<ID>k__BackingField", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(value, id);
         /// <summary>The engine's configuration: nothing to load in the stand-in.</summary>
         public void ConfigureDXCore() { }
     }
@@ -204,7 +241,9 @@ namespace Melmedex.Stubs.DesignXplorerEngine
         internal DXContext(string id) { ID = id; }
 
         public string ID { get; }
-        public bool IsImported => false;
+        public bool IsImported => Imported;
+        /// <summary>Whether the context was read from a ROM database (SessionMgr.Import).</summary>
+        internal bool Imported;
         public IParameterSetItf ParameterSet { get; set; }
         public IDXMetaModel ActiveMetaModel { get; set; }
         public IDXMetaModelMgr MetaModelManager { get; } = new MetaModelMgr();

@@ -396,7 +396,7 @@ namespace Melmedex.Tests.P017
         }
 
         [Fact]
-        public void AReducedOrderModelIsMadeWithoutTheEngineAndItsImportStopsAtTheEnginesImport()
+        public void AReducedOrderModelIsMadeWithoutTheEngineAndItsImportOfAFileNotADatabaseFails()
         {
             string features = Environment.GetEnvironmentVariable("MELMEDEX_FEATURES");
             Environment.SetEnvironmentVariable("MELMEDEX_FEATURES", "DesignXplorer.ExportRomDatabase");
@@ -415,8 +415,8 @@ namespace Melmedex.Tests.P017
 
                 Assert.Equal(1, failed);
                 Assert.Contains("error at line 3", output.ToString());
-                // The engine's stand-in has no session import (the COM call's E_NOTIMPL).
-                Assert.Contains("NotImplementedException", output.ToString());
+                // The engine's session import reads no ROM database from an empty file.
+                Assert.Contains("SerializationException", output.ToString());
             }
             finally
             {
