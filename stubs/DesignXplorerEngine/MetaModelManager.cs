@@ -254,6 +254,8 @@ namespace Melmedex.Stubs.DesignXplorerEngine
         /// values of an output at its rows, its design points (DESIGN_POINTS) the model's hard design sets.</summary>
         public void Evaluate(IEvaluationObject pInVal)
         {
+            // A Six Sigma analysis's sample set and probability tables (see SixSigma.cs).
+            if (Nature == enumMetaModelNature.eNatureSampleGenSixSigma && EvaluateSixSigma(pInVal)) return;
             // An optimization's candidates (see Optimization.cs).
             if (pInVal.EvaluationType == enumEvaluatorAddlFlag.enumOptimizerCandidatePointEval)
             {
@@ -561,6 +563,8 @@ namespace Melmedex.Stubs.DesignXplorerEngine
             // parameter relationships.
             if (Nature == enumMetaModelNature.eNatureOptimization)
                 return Type == enumChartType.eChartConvergenceCriteria || Type == enumChartType.eChartParameterRelationship;
+            // A Six Sigma analysis its parameters' statistics charts (see SixSigma.cs).
+            if (Nature == enumMetaModelNature.eNatureSampleGenSixSigma) return Type == enumChartType.eChartStatistics;
             return false;
         }
         public void CalculateDesignSets(object vntVal) => throw Unused();
@@ -572,6 +576,8 @@ namespace Melmedex.Stubs.DesignXplorerEngine
         {
             // A response surface has no points of its own to place (no refinement in the stand-in).
             if (Nature == enumMetaModelNature.eNatureFitting) return;
+            // Nor a Six Sigma analysis (its samples are drawn as it runs, see SixSigma.cs).
+            if (Nature == enumMetaModelNature.eNatureSampleGenSixSigma) return;
             if (Nature == enumMetaModelNature.eNatureOptimization)
             {
                 PreviewOptimization();
@@ -616,6 +622,7 @@ namespace Melmedex.Stubs.DesignXplorerEngine
         {
             DesignSetMgr manager = (DesignSetMgr)_context.DesignSetManager;
             if (Nature == enumMetaModelNature.eNatureOptimization) return RunOptimization();
+            if (Nature == enumMetaModelNature.eNatureSampleGenSixSigma) return RunSixSigma();
             if (Nature == enumMetaModelNature.eNatureFitting)
             {
                 Fit();

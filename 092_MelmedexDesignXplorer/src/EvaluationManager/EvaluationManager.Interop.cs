@@ -175,12 +175,14 @@ namespace Melmedex.DesignXplorer.EvaluationManager
         eReturnTypeDesignSet,
         eReturnTypeDesignSetList,
         enumEvaluatorReturnDesignSets,
-        enumModelRespOnSampleData,
-        evaluatorReturnTypeSixSigma,
         // 017 asks for a table as VECTOR_TABLE (design points), which RunEvaluationCommand reads as Table; a goodness of
         // fit's measures as Tabular (input the goodness of fit, output its table), which it reads as Output; its chart asks
         // for the predicted and observed values as MATRIX and reads them as MATRIXOBJECT.
-        Tabular = Output, VECTOR_TABLE = Table, MATRIX = MATRIXOBJECT
+        Tabular = Output, VECTOR_TABLE = Table, MATRIX = MATRIXOBJECT,
+        // A Six Sigma analysis's probability tables (enumModelRespOnSampleData) are tables given as the input and filled
+        // (Table); its sample set (evaluatorReturnTypeSixSigma) is asked with no input (Output, of an evaluation type that
+        // takes none) and read from the evaluation object's SampleSet.
+        enumModelRespOnSampleData = Table, evaluatorReturnTypeSixSigma = Output
     }
 
     /// <summary>The type of one item of evaluator initialisation data. Its members are not in the code base.</summary>
