@@ -201,8 +201,14 @@ namespace Melmedex.Stubs.DesignXplorerEngine
             if (bsSetting == "ID_FailedDPsCount") return ((DesignSetMgr)_context.DesignSetManager).Of(this, 0xFF).Count(s => s.Failed);
             // The model's design points, as a list.
             if (bsSetting == "ID_DesignPoints") return _context.DesignSetManager.get_DesignSets(this, null, 0xFF);
-            // A response surface needs as many points as its polynomial has terms (see Polynomial).
-            if (bsSetting == "ID_MinDPsPerSurface") return Polynomial.Terms(Inputs().Count);
+            // The design points a surface has (017 compares them with what its fitting needs): a response surface's, its
+            // parent's and its own refinement points; another model's, its own. No discrete input splits them here.
+            if (bsSetting == "ID_MinDPsPerSurface")
+            {
+                var manager = (DesignSetMgr)_context.DesignSetManager;
+                return (Nature == enumMetaModelNature.eNatureFitting && Parent != null
+                    ? manager.Of(Parent, 0xFF).Concat(manager.Of(this, (uint)enumDesignGroupType.eDGTCustom)) : manager.Of(this, 0xFF)).Count();
+            }
             // An optimization's goals, a goal per parameter (see Optimization.cs).
             if (bsSetting == "ID_GoalSet" && Nature == enumMetaModelNature.eNatureOptimization) return Goals();
             _settings.TryGetValue(bsSetting, out object value);

@@ -144,5 +144,23 @@ namespace Melmedex.Tests.P017
                     .SelectMany(c => project.GetDataReferencesByType(c, "ParametricTable")).Single(t => t.DataIdentifier.Name == "DesignPoints" && t.Container.ToString().Contains("Response Surface"))).AdaptedObject.DimRow);
             });
         }
+
+        [Fact]
+        public void APolynomialResponseSurfaceOnEnoughPointsOfItsDesignOfExperimentsIsUpdated()
+        {
+            OnResponseSurface("LENGTH*WIDTH", new[]
+            {
+                FitLines[0], FitLines[1], FitLines[4], FitLines[5],
+                "SetEntityProperty Entity=$rsm PropertyName=FittingType Value=ePOLYNOMIAL",
+                FitLines[2], FitLines[3],
+                "Parameters.GetCellState Container=$rscc",
+            }, (runner, output, failed) =>
+            {
+                // A full second order polynomial of 2 inputs asks more than 2n + n(n-1)/2 + 2 = 7 points of the DOE
+                // (017's RS_QRSNotEnoughSamples on the engine's ID_MinDPsPerSurface): its central composite design has 9.
+                Assert.True(failed == 0, output.ToString());
+                Assert.Contains("State = UpToDate", output.ToString());
+            });
+        }
     }
 }

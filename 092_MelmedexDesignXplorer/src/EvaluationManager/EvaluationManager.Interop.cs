@@ -347,6 +347,7 @@ namespace Melmedex.DesignXplorer.EvaluationManager
     }
 
     /// <summary>A setting of a standard response surface given per output (its transformation, its regression term filtering). Its interface identifier is not in the code base.</summary>
+    [Guid("1187dccf-050a-53a5-ab3e-da6a3737c285")]
     public interface IDXOutputSetting_RS
     {
         void AddItem(string bsOutputId, int value);
