@@ -20,12 +20,11 @@ namespace Melmedex.Core.Persistence.Commands
 {
     /// <summary>
     /// The project's containers and their data objects in the project file (its element "Contents"). Each object is
-    /// written with its data (Members) and the data pairs it adds (AugmentPersistedData), as a graph: an object met again
-    /// is a reference to where it was first written; a container is written as its name, the project as itself; delegates
-    /// (event handlers), the session, add-ins, remoting objects and objects of the runtime's and scripting engine's own
-    /// assemblies that are not serializable are not written. Opening the file makes each container again through the
-    /// add-in that owns its type (the add-in class named before ':'), under its saved reference, and its objects with their
-    /// fields; once the containers are loaded, each object takes back its data pairs (ProcessAugmentedPersistedData).
+    /// written with its data (Members), as a graph: an object met again is a reference to where it was first written; a
+    /// container is written as its name, the project as itself; delegates (event handlers), the session, add-ins,
+    /// remoting objects and objects of the runtime's and scripting engine's own assemblies that are not serializable are
+    /// not written. Opening the file makes each container again through the add-in that owns its type
+    /// (the add-in class named before ':'), under its saved reference, and its objects with their fields.
     /// </summary>
     internal sealed class ProjectContents
     {
@@ -35,9 +34,8 @@ namespace Melmedex.Core.Persistence.Commands
 
         private ProjectContents(Project project) { this.project = project; }
 
-        internal static void Write(IFullContext context, XmlElement root)
+        internal static void Write(Project project, XmlElement root)
         {
-            Project project = context.Project;
             var contents = new ProjectContents(project);
             XmlElement element = Append(root, "Contents");
             var written = new List<KeyValuePair<XmlElement, DataObject>>();
@@ -61,14 +59,7 @@ namespace Melmedex.Core.Persistence.Commands
                     written.Add(new KeyValuePair<XmlElement, DataObject>(item, data));
                 }
             }
-            foreach (var item in written)
-            {
-                contents.WriteFields(item.Key, item.Value);
-                // An object adds its own data pairs to what is persisted of it (its AugmentPersistedData).
-                var pairs = new Dictionary<string, object>();
-                item.Value.AugmentPersistedData(pairs, context);
-                if (pairs.Count > 0) contents.WriteValue(Append(item.Key, "augmented"), pairs);
-            }
+            foreach (var item in written) contents.WriteFields(item.Key, item.Value);
         }
 
         /// <summary>Opens the project file's containers: each owner add-in's OnContainerLoad is run for its containers, then an
@@ -76,20 +67,15 @@ namespace Melmedex.Core.Persistence.Commands
         internal static void Load(IFullContext context, XmlDocument document)
         {
             var persistence = new PersistenceContext(context.Project) { CommandContext = context };
-            var augmented = new List<KeyValuePair<DataObject, Dictionary<string, object>>>();
-            foreach (var restored in Read(context.Project, document.DocumentElement, augmented).Where(r => r.Value != null))
+            foreach (var restored in Read(context.Project, document.DocumentElement).Where(r => r.Value != null))
                 restored.Value.OnContainerLoad(context.Project.GetContainerObject(restored.Key, (string)null), restored.Key, persistence);
-            // Once their containers are loaded, the objects take back the data pairs they added when saved.
-            foreach (var pairs in augmented)
-                pairs.Key.ProcessAugmentedPersistedData(new Melmedex.Utilities.Collections.ReadOnlyDictionary<string, object>(pairs.Value), context);
             foreach (PersistableAddinBase addin in Session.Current.Addins.OfType<PersistableAddinBase>().Where(a => a.PersistedVersion != null && a.PersistedVersion < a.Version))
                 foreach (PersistenceScope scope in new[] { PersistenceScope.Project, PersistenceScope.GlobalDesignPoint, PersistenceScope.DesignPoint, PersistenceScope.LocalDesignPoint })
                     addin.Migrate(persistence, scope);
         }
 
         /// <summary>Makes the file's containers again in the project; gives each with the add-in owning its type.</summary>
-        internal static List<KeyValuePair<DataContainerReference, PersistableAddinBase>> Read(Project project, XmlElement root,
-            List<KeyValuePair<DataObject, Dictionary<string, object>>> augmented)
+        internal static List<KeyValuePair<DataContainerReference, PersistableAddinBase>> Read(Project project, XmlElement root)
         {
             var restored = new List<KeyValuePair<DataContainerReference, PersistableAddinBase>>();
             XmlElement element = root["Contents"];
@@ -114,10 +100,6 @@ namespace Melmedex.Core.Persistence.Commands
                 foreach (XmlElement item in listed.ChildNodes.OfType<XmlElement>())
                 {
                     var data = (DataObject)FormatterServices.GetUninitializedObject(ResolveType(item.GetAttribute("type")));
-                    // The fields such an object does not have written are as its constructor leaves them: its collections empty.
-                    if (AddsOwnData(data.GetType()))
-                        foreach (FieldInfo field in AllFields(data.GetType()).Except(Members(data.GetType()).OfType<FieldInfo>()))
-                            if (IsCollection(field.FieldType)) field.SetValue(data, Activator.CreateInstance(field.FieldType, true));
                     contents.objects[int.Parse(item.GetAttribute("id"), CultureInfo.InvariantCulture)] = data;
                     filled.Add(new KeyValuePair<XmlElement, DataObject>(item, data));
                 }
@@ -125,8 +107,6 @@ namespace Melmedex.Core.Persistence.Commands
             foreach (var item in filled)
             {
                 contents.ReadFields(item.Key, item.Value);
-                if (item.Key["augmented"] != null)
-                    augmented.Add(new KeyValuePair<DataObject, Dictionary<string, object>>(item.Value, (Dictionary<string, object>)contents.ReadValue(item.Key["augmented"])));
                 DataObjectContainer held = item.Value.Container;
                 if (held != null) held.Restore(item.Value);
             }
@@ -172,33 +152,19 @@ namespace Melmedex.Core.Persistence.Commands
 
         /// <summary>What is written of an object: all fields of the framework's and the runtime's types; of an add-in's types
         /// their public fields and [Spec] members (the data they declare; their private links to the add-in's run-time
-        /// objects are not the project's), only the [Spec] members of a data object that adds its own data pairs (it takes the
-        /// rest back from them). Delegates (event handlers) are not written.</summary>
+        /// objects are not the project's). Delegates (event handlers) are not written.</summary>
         private static IEnumerable<MemberInfo> Members(Type type)
         {
-            bool own = AddsOwnData(type);
             for (Type level = type; level != null && level != typeof(object); level = level.BaseType)
             {
                 bool whole = level.Assembly == typeof(DataObject).Assembly || IsRuntimeType(level);
                 const BindingFlags declared = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
                 foreach (FieldInfo field in level.GetFields(declared))
-                    if (!typeof(Delegate).IsAssignableFrom(field.FieldType) && (whole || field.IsPublic && !own || Attribute.IsDefined(field, typeof(SpecAttribute)))) yield return field;
+                    if (!typeof(Delegate).IsAssignableFrom(field.FieldType) && (whole || field.IsPublic || Attribute.IsDefined(field, typeof(SpecAttribute)))) yield return field;
                 if (whole) continue;
                 foreach (PropertyInfo property in level.GetProperties(declared))
                     if (Attribute.IsDefined(property, typeof(SpecAttribute)) && property.CanRead && property.CanWrite && property.GetIndexParameters().Length == 0) yield return property;
             }
-        }
-
-        /// <summary>A data object that adds its own data to what is saved of it (overrides AugmentPersistedData).</summary>
-        private static bool AddsOwnData(Type type)
-        {
-            return typeof(DataObject).IsAssignableFrom(type) && type.GetMethod("AugmentPersistedData").DeclaringType != typeof(DataObject);
-        }
-
-        private static IEnumerable<FieldInfo> AllFields(Type type)
-        {
-            for (Type level = type; level != null && level != typeof(object); level = level.BaseType)
-                foreach (FieldInfo field in level.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)) yield return field;
         }
 
         private static string MemberKey(MemberInfo member) { return member.DeclaringType.Name + "." + member.Name; }
