@@ -23,9 +23,11 @@ namespace Melmedex.Stubs.DesignXplorerEngine
             List<double[]> columns = parameters.Select(p => solved.Select(s => Convert.ToDouble(s.GetParameterValue(p.ID))).ToArray()).ToList();
             bool determination = evaluation.EvaluationType == enumEvaluatorAddlFlag.GOF_ResidualVectorsOnDPs;
             bool pearson = Convert.ToInt32(get_Setting("ID_LINEAR_CORRELATION_TYPE") ?? 1) == 2;
+            // Spearman's correlation is Pearson's of the columns' ranks.
+            List<double[]> correlated = determination || pearson ? columns : columns.Select(Ranks).ToList();
             List<string> ids = solved.Count == 0 ? new List<string>() : parameters.Select(p => p.ID).ToList();
             ((DXDataTable)evaluation.DataTable).Init(ids, parameters.Select(p => p.ID), ids.Select((_, r) => columns.Select((c, k) =>
-                (object)(determination ? QuadraticDetermination(columns[r], c) : pearson ? Pearson(columns[r], c) : Pearson(Ranks(columns[r]), Ranks(c)))).ToArray()));
+                (object)(determination ? QuadraticDetermination(columns[r], c) : Pearson(correlated[r], correlated[k]))).ToArray()));
         }
 
         private static double Pearson(double[] x, double[] y)

@@ -156,7 +156,9 @@ namespace Melmedex.Stubs.DesignXplorerEngine
         {
             IParameterRelationshipSet relationships = get_Setting("ID_ParameterRelationshipSet") as IParameterRelationshipSet;
             IParameterRelationshipEvaluatorHelper evaluator = ((DXContext)_context).Session?.ParameterRelationshipEvaluatorHelper;
-            if (relationships == null || evaluator == null || !Enumerable.Range(0, relationships.Count).Any(i => relationships.get_Item(i).ModelID == ID && relationships.get_Item(i).Enabled))
+            List<IParameterRelationship> enabled = relationships == null ? new List<IParameterRelationship>()
+                : Enumerable.Range(0, relationships.Count).Select(i => relationships.get_Item(i)).Where(r => r.ModelID == ID && r.Enabled).ToList();
+            if (evaluator == null || enabled.Count == 0)
                 return values;
             List<string> ids = inputs.Select(p => Melviren.ParameterManager.Unmanaged.UnmanagedParameterHelper.GetStringAttributeByName(p, "immutableID", "immutableID")).ToList();
             VariantColl points = new VariantColl();
@@ -172,10 +174,8 @@ namespace Melmedex.Stubs.DesignXplorerEngine
             }
             List<int> kept = Enumerable.Range(0, values.Count).Where(n => ((RelationshipPoint)points[n]).State != Melmedex.DesignXplorer.API.Common.enumPointState.INVALIDINPUT).ToList();
             _relationshipCurves.Clear();
-            for (int i = 0; i < relationships.Count; i++)
+            foreach (IParameterRelationship relationship in enabled)
             {
-                IParameterRelationship relationship = relationships.get_Item(i);
-                if (relationship.ModelID != ID || !relationship.Enabled) continue;
                 foreach (var side in new[] { new { Curve = relationship.LeftExpressionCurveID, Value = relationship.LeftExpressionID },
                     new { Curve = relationship.RightExpressionCurveID, Value = relationship.RightExpressionID } })
                     if (side.Curve != null) _relationshipCurves[side.Curve] = kept.Select(n => Convert.ToDouble(((RelationshipPoint)points[n]).get_Value(side.Value))).ToList();

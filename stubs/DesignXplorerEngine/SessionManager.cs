@@ -56,7 +56,7 @@ namespace Melmedex.Stubs.DesignXplorerEngine
         public IDXContext Item(object Index0BasedOrID) => Engine.Item(_contexts, Index0BasedOrID, c => c.ID);
         public IDXContext Add(string bsID)
         {
-            DXContext context = new DXContext(bsID) { Session = this };
+            DXContext context = new DXContext(bsID);
             _contexts.Add(context);
             Join(context);
             return context;
