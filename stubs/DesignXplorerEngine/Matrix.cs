@@ -31,7 +31,7 @@ namespace Melmedex.Stubs.DesignXplorerEngine
             get => get_Value(lRowIndex1Based, lColIndex1Based);
             set => put_Value(lRowIndex1Based, lColIndex1Based, value);
         }
-        public DXIndexer<int> UBound => new DXIndexer<int>(i => get_UBound(System.Convert.ToInt32(i[0])), (i, v) => throw Unused());
+        public DXBoundIndexer UBound => new DXBoundIndexer(i => get_UBound(System.Convert.ToInt32(i[0])));
         public void SaveData(object pUnk) => throw Unused();
         public void ResumeData(object pUnk) => throw Unused();
         public object Array { get => throw Unused(); set => throw Unused(); }

@@ -4,7 +4,8 @@
 // Its sample set (a row a sample, a column an enabled input then an output) gives the statistics of each parameter
 // (mean, standard deviation, skewness, excess kurtosis, extremes, entropy, signal-noise ratios, the probabilities and
 // sigma levels of the extremes); its probability tables give a parameter's cumulative probability and sigma level at a
-// value, or the value at a probability (or sigma level), on the samples' empirical distribution.
+// value, or the value at a probability (or sigma level), on the samples' empirical distribution; a parameter's histogram
+// (its samples binned) and sigma sample points (its samples with their empirical sigma levels) draw its statistics chart.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -63,25 +64,27 @@ namespace Melmedex.Stubs.DesignXplorerEngine
             return (lo + hi) / 2;
         }
 
-        /// <summary>The sample set (evaluatorAddlFlagWithoutDuplication) or a parameter's probability table (its values
-        /// given, or default ones) or inverse probability table (probabilities or sigma levels given, or default ones); false
-        /// for another evaluation.</summary>
+        /// <summary>The sample set (evaluatorAddlFlagWithoutDuplication), its statistics (E_REQUEST_STATISTICS_DATA) or a
+        /// parameter's probability table (its values given, or default ones) or inverse probability table (probabilities or
+        /// sigma levels given, or default ones); false for another evaluation.</summary>
         private bool EvaluateSixSigma(IEvaluationObject evaluation)
         {
             bool direct = evaluation.EvaluationType == enumEvaluatorAddlFlag.enumSixSigmaSpecifyXGetY || evaluation.EvaluationType == enumEvaluatorAddlFlag.CandidatePoint_Probability;
             bool inverse = evaluation.EvaluationType == enumEvaluatorAddlFlag.enumSixSigmaSpecifyYGetX || evaluation.EvaluationType == enumEvaluatorAddlFlag.CandidatePoint_InverseProbability;
-            if (!direct && !inverse && evaluation.EvaluationType != enumEvaluatorAddlFlag.evaluatorAddlFlagWithoutDuplication) return false;
+            bool statistics = evaluation.EvaluationType == enumEvaluatorAddlFlag.E_REQUEST_STATISTICS_DATA;
+            if (!direct && !inverse && !statistics && evaluation.EvaluationType != enumEvaluatorAddlFlag.evaluatorAddlFlagWithoutDuplication) return false;
             if (_sixSigmaSamples == null) throw new InvalidOperationException("The Six Sigma analysis has not run.");
             List<IParameterItf> columns = Inputs().Concat(Enumerable.Range(0, ParameterSet.Count).Select(i => ParameterSet[i])
                 .Where(p => _sixSigmaSamples.ContainsKey(p.ID) && p.Access == ParameterAccess.eOutput)).ToList();
-            if (evaluation.EvaluationType == enumEvaluatorAddlFlag.evaluatorAddlFlagWithoutDuplication)
+            if (evaluation.EvaluationType == enumEvaluatorAddlFlag.evaluatorAddlFlagWithoutDuplication || statistics)
             {
                 DXMatrix2D matrix = new DXMatrix2D();
                 int n = _sixSigmaSamples.Values.First().Length;
                 matrix.Create(n, columns.Count);
                 for (int c = 0; c < columns.Count; c++)
                     for (int r = 0; r < n; r++) matrix.put_Value(r + 1, c + 1, _sixSigmaSamples[columns[c].ID][r]);
-                evaluation.SampleSet = new SampleSet { ParameterSet = ParameterSet, Matrix = matrix };
+                SampleSet set = new SampleSet { ParameterSet = ParameterSet, Matrix = matrix };
+                if (statistics) evaluation.Statistics = set.Statistics; else evaluation.SampleSet = set;
                 return true;
             }
             double[] sorted = _sixSigmaSamples[evaluation.OutputParameterID].OrderBy(v => v).ToArray();
@@ -222,7 +225,24 @@ namespace Melmedex.Stubs.DesignXplorerEngine
         public int OutputVariablesCount { get => throw Unused(); set => throw Unused(); }
         public IDXMatrix2D Samples { get => throw Unused(); set => throw Unused(); }
         public void Compute(int evalType) => throw Unused();
-        public object get_Histogram(int lIndex0Based) => throw Unused();
+        /// <summary>The samples binned in Sturges' number of classes of equal width (one of width 1 around a constant): a row
+        /// a class, its middle and the fraction of the samples in it.</summary>
+        public object get_Histogram(int lIndex0Based)
+        {
+            double[] x = _sorted[lIndex0Based];
+            int classes = (int)Math.Ceiling(Math.Log(x.Length, 2)) + 1;
+            double width = (x[x.Length - 1] - x[0]) / classes, lo = x[0];
+            if (!(width > 0)) { width = 1; lo = x[0] - (classes - 1) / 2.0 - 0.5; }
+            DXMatrix2D histogram = new DXMatrix2D();
+            histogram.Create(classes, 2);
+            for (int c = 0; c < classes; c++) histogram.put_Value(c + 1, 1, lo + (c + 0.5) * width);
+            foreach (double v in x)
+            {
+                int c = Math.Min(Math.Max((int)((v - lo) / width), 0), classes - 1);
+                histogram.put_Value(c + 1, 2, histogram.get_Value(c + 1, 2) + 1.0 / x.Length);
+            }
+            return histogram;
+        }
         public object get_Cdf(int lIndex0Based) => throw Unused();
         public void Save(object pUnk) => throw Unused();
         public void Resume(object pUnk) => throw Unused();
@@ -251,8 +271,23 @@ namespace Melmedex.Stubs.DesignXplorerEngine
         public IDXMatrix2D Samples3D { get => throw Unused(); set => throw Unused(); }
         public void Compute3D(int evalType) => throw Unused();
         public IDXStatisticsSettings StatisticsSettings3D { get => throw Unused(); set => throw Unused(); }
-        public void TransformSigma(enumCdfPlotTypes CdfPlotType, IDXMatrix2D Sigma) => throw Unused();
-        public void GetSigmaSamplePoints(int lIndex0Based, IDXMatrix2D pMatrix) => throw Unused();
+        /// <summary>The sigma levels of the second column turned into cumulative probabilities of the plot type (normal only).</summary>
+        public void TransformSigma(enumCdfPlotTypes CdfPlotType, IDXMatrix2D Sigma)
+        {
+            if (CdfPlotType != enumCdfPlotTypes.eCDFPlotTypeGauss) throw Unused();
+            for (int r = 1; r <= Sigma.get_UBound(2); r++) Sigma.put_Value(r, 2, DistributionMath.NormalCdf(Sigma.get_Value(r, 2)));
+        }
+        /// <summary>The samples in ascending order, each with the sigma level of its empirical probability (the k-th at k/(n+1)).</summary>
+        public void GetSigmaSamplePoints(int lIndex0Based, IDXMatrix2D pMatrix)
+        {
+            double[] x = _sorted[lIndex0Based];
+            pMatrix.Create(x.Length, 2);
+            for (int k = 1; k <= x.Length; k++)
+            {
+                pMatrix.put_Value(k, 1, x[k - 1]);
+                pMatrix.put_Value(k, 2, SigmaLevel(k / (x.Length + 1.0)));
+            }
+        }
         public bool CanAddQuantToTable(int lIndex0Based, double dVal) => throw Unused();
         public bool CanAddProbToTable(int lIndex0Based, double dVal) => throw Unused();
         public bool CanAddSigmaToTable(int lIndex0Based, double dVal) => throw Unused();

@@ -151,7 +151,6 @@ namespace Melmedex.DesignXplorer.EvaluationManager
         ESTIMATION,
         Error,
         EvalReturn_SampleSet,
-        Float,
         LISTCPP,
         MATRIXOBJECT,
         MULTIPLE_RESULTS,
@@ -186,8 +185,9 @@ namespace Melmedex.DesignXplorer.EvaluationManager
         Tabular = Output, VECTOR_TABLE = Table, MATRIX = MATRIXOBJECT, double_t = Output,
         // A Six Sigma analysis's probability tables (enumModelRespOnSampleData) are tables given as the input and filled
         // (Table); its sample set (evaluatorReturnTypeSixSigma) is asked with no input (Output, of an evaluation type that
-        // takes none) and read from the evaluation object's SampleSet.
-        enumModelRespOnSampleData = Table, evaluatorReturnTypeSixSigma = Output
+        // takes none) and read from the evaluation object's SampleSet. A parameter's statistics chart asks its statistics
+        // (E_REQUEST_STATISTICS_DATA, no input) as Float and reads them from the evaluation object's Statistics: Output too.
+        enumModelRespOnSampleData = Table, evaluatorReturnTypeSixSigma = Output, Float = Output
     }
 
     /// <summary>The type of one item of evaluator initialisation data. Its members are not in the code base.</summary>

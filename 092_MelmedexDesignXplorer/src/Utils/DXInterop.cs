@@ -131,7 +131,7 @@ namespace Melmedex.DesignXplorer.Utils
         /// <summary>The value at a row and a column (1-based), as get_Value/put_Value.</summary>
         double this[CIndex lRowIndex1Based, CIndex lColIndex1Based] { [MethodImpl(MethodImplOptions.InternalCall)] get; [MethodImpl(MethodImplOptions.InternalCall)] set; }
         /// <summary>UBound[dim], as get_UBound.</summary>
-        DXIndexer<CIndex> UBound { [MethodImpl(MethodImplOptions.InternalCall)] get; }
+        DXBoundIndexer UBound { [MethodImpl(MethodImplOptions.InternalCall)] get; }
         [MethodImpl(MethodImplOptions.InternalCall)]
         void SaveData([In][MarshalAs(UnmanagedType.IUnknown)] object pUnk);
         [MethodImpl(MethodImplOptions.InternalCall)]

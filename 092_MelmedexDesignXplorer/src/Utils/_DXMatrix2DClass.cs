@@ -40,7 +40,7 @@ namespace Melmedex.DesignXplorer.Utils
 		[MethodImpl(MethodImplOptions.InternalCall)]
 		public extern virtual void put_Value([In] int lRowIndex1Based, [In] int lColIndex1Based, [In] double pVal);
 		public extern virtual double this[int lRowIndex1Based, int lColIndex1Based] { [MethodImpl(MethodImplOptions.InternalCall)] get; [MethodImpl(MethodImplOptions.InternalCall)] set; }
-		public extern virtual DXIndexer<int> UBound { [MethodImpl(MethodImplOptions.InternalCall)] get; }
+		public extern virtual DXBoundIndexer UBound { [MethodImpl(MethodImplOptions.InternalCall)] get; }
 		[MethodImpl(MethodImplOptions.InternalCall)]
 		public extern virtual void SaveData([In] [MarshalAs(UnmanagedType.IUnknown)] object pUnk);
 		[MethodImpl(MethodImplOptions.InternalCall)]
