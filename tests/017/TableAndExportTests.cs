@@ -47,25 +47,20 @@ namespace Melmedex.Tests.P017
         }
 
         [Fact]
-        public void AFittedResponseSurfaceIsExportedAsADxromFileAndAsAnFmuUpToTheRomRuntime()
+        public void AFittedResponseSurfaceIsExportedAsADxromFile()
         {
             string folder = NewFolder();
             try
             {
                 StringWriter output = new StringWriter();
                 int failed = Run(output, folder, out var project,
-                    "Parameters.ExportResponseSurface Model=$rsm FilePath=\"" + Path.Combine(folder, "rs.dxrom") + "\" FileFormat=DXROM",
-                    "Parameters.ExportResponseSurface Model=$rsm FilePath=\"" + Path.Combine(folder, "rs.fmu") + "\" FileFormat=FMU");
+                    "Parameters.ExportResponseSurface Model=$rsm FilePath=\"" + Path.Combine(folder, "rs.dxrom") + "\" FileFormat=DXROM");
 
                 // The DXROM file holds each output's polynomial: AREA's constant term is its value at the middle of the
-                // inputs' ranges (10 x 2). The FMU's files are written (its model description: the two inputs and the
-                // output), and its archive stops where it takes the installation's ROM runtime library.
-                Assert.Equal(1, failed);
-                Assert.Contains("libDXROM.so", output.ToString());
+                // inputs' ranges (10 x 2). (The FMU: FmuExportTests.)
+                Assert.True(failed == 0, output.ToString());
                 string area = File.ReadAllLines(Path.Combine(folder, "rs.dxrom")).Single(l => l.StartsWith("P3\t"));
                 Assert.Equal(20.0, double.Parse(area.Split('\t')[2], CultureInfo.InvariantCulture), 9);
-                var variables = System.Xml.Linq.XDocument.Load(Path.Combine(folder, "modelDescription.xml")).Descendants("ScalarVariable").ToList();
-                Assert.Equal(new[] { "input", "input", "output" }, variables.Select(v => (string)v.Attribute("causality")));
             }
             finally
             {
@@ -133,7 +128,7 @@ namespace Melmedex.Tests.P017
 
         /// <summary>Runs the lines after an updated Response Surface system ($rs, $rsm its model, $rp a response point, $rpt the
         /// response points table), its files in the folder; gives the number of failed lines and the project.</summary>
-        private static int Run(StringWriter output, string folder, out Melmedex.Core.DataModel.ProjectSystem.Project project, params string[] lines)
+        internal static int Run(StringWriter output, string folder, out Melmedex.Core.DataModel.ProjectSystem.Project project, params string[] lines)
         {
             var defaults = new Dictionary<string, object>(GetPreferenceValueQuery.TypedDefaults);
             string input = Path.Combine(folder, "beam.inp");
@@ -175,7 +170,7 @@ namespace Melmedex.Tests.P017
             }
         }
 
-        private static string NewFolder()
+        internal static string NewFolder()
         {
             string folder = Path.Combine(Path.GetTempPath(), "dx-" + Guid.NewGuid());
             Directory.CreateDirectory(folder);
