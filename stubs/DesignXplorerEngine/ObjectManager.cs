@@ -1,5 +1,5 @@
 // Stand-in of the native engine's object manager (see Engine.cs): finds the engine's objects by their ID in the
-// sessions made (their contexts, the contexts' parameter sets, models and design sets).
+// sessions made (their contexts, the contexts' parameter sets, models, design sets and optimization goals).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -24,7 +24,8 @@ namespace Melmedex.Stubs.DesignXplorerEngine
                 if (context.ID == id) return context;
                 if (context.ParameterSet?.ID == id) return context.ParameterSet;
                 object found = ((MetaModelCollection)context.MetaModelManager.MetaModels).Items.FirstOrDefault(m => m.ID == id)
-                    ?? (object)((DesignSetMgr)context.DesignSetManager).All.FirstOrDefault(d => d.ID == id);
+                    ?? (object)((DesignSetMgr)context.DesignSetManager).All.FirstOrDefault(d => d.ID == id)
+                    ?? ((MetaModelCollection)context.MetaModelManager.MetaModels).Items.OfType<MetaModel>().Select(m => m.GoalByPersistentID(id)).FirstOrDefault(g => g != null);
                 if (found != null) return found;
             }
             return null;

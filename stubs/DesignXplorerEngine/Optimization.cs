@@ -29,9 +29,13 @@ namespace Melmedex.Stubs.DesignXplorerEngine
             for (int i = goals.Count - 1; i >= 0; i--)
                 if (parameters.All(p => p.ID != goals.get_Key(i))) goals.RemoveSetting(goals.get_Key(i));
             foreach (IParameterItf parameter in parameters.Where(p => !goals.get_Exists(p.ID)))
-                goals.put_Setting(parameter.ID, new OptimizationGoal(parameter));
+                goals.put_Setting(parameter.ID, new OptimizationGoal(parameter) { MetaModelID = ID });
             return goals;
         }
+
+        /// <summary>The goal of the persistent ID among the model's goals, or null.</summary>
+        internal OptimizationGoal GoalByPersistentID(string id) => _settings.TryGetValue("ID_GoalSet", out object goals) && goals is DXSettings set
+            ? Enumerable.Range(0, set.Count).Select(i => set[i]).OfType<OptimizationGoal>().FirstOrDefault(g => g.PersistentID == id) : null;
 
         /// <summary>The screening's samples, each its inputs' and outputs' values by parameter ID.</summary>
         private List<Dictionary<string, double>> _samples = new List<Dictionary<string, double>>();
@@ -237,8 +241,12 @@ namespace Melmedex.Stubs.DesignXplorerEngine
     /// <summary>A goal of an optimization on one of its parameters: its objective and constraint with their values and
     /// importance, and an input's bounds and starting value (its range's, at first).</summary>
     [Serializable]
-    public class OptimizationGoal : IDXGoal
+    public class OptimizationGoal : IDXGoal, Melmedex.DesignXplorer.ObjectManager.IPersistentObject
     {
+        /// <summary>The goal's ID in the session (017 saves it and finds the goal again by it): its model's ID and its own.</summary>
+        public string PersistentID => MetaModelID + "." + ID;
+        internal string MetaModelID;
+
         internal OptimizationGoal(IParameterItf parameter)
         {
             Parameter = parameter;

@@ -38,6 +38,9 @@ namespace Melmedex.Tests.P043
         public void Dispose()
         {
             Directory.Delete(folder, true);
+            // The add-in's list of the GUI operations a configuration copied (a static one, which every connection container's
+            // save reads) goes with the test that filled it.
+            ((System.Collections.Generic.List<string>)typeof(Melmedex.ExternalConnectionAddin.Addin).GetField("GuiOperations", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null)).Clear();
         }
 
         private string Write(string name, string text)

@@ -21,8 +21,11 @@ namespace Melmedex.Core.DataModel.DataObjects
             EntityType = entity != null && entity.Name != null ? entity.Name : GetType().Name;
         }
 
-        /// <summary>True while the object is in a container of the project.</summary>
-        public bool IsLoaded { get { return Container != null; } }
+        /// <summary>True while the object is in a container of the project and, an adapter, holds its adapted object (017's
+        /// opened objects are loaded once their hooks bind their engine objects).</summary>
+        public bool IsLoaded { get { return Container != null && HoldsAdaptedObject; } }
+
+        internal virtual bool HoldsAdaptedObject { get { return true; } }
 
         internal void Rename(string baseName) { BaseName = baseName; }
 

@@ -41,5 +41,15 @@ namespace Melmedex.Core.DataModel.DataObjects
 
         /// <summary>Takes the object's own data back from what was saved with the project.</summary>
         public virtual void ProcessAugmentedPersistedData(ReadOnlyDictionary<string, object> dataPairs, IProtectedContext context) { }
+
+        /// <summary>The data pairs an opened object added when saved, until it takes them back (its container's Load).</summary>
+        internal Dictionary<string, object> PersistedPairs;
+
+        internal void TakeBackPersistedPairs(IProtectedContext context)
+        {
+            Dictionary<string, object> pairs = PersistedPairs;
+            PersistedPairs = null;
+            if (pairs != null) ProcessAugmentedPersistedData(new ReadOnlyDictionary<string, object>(pairs), context);
+        }
     }
 }

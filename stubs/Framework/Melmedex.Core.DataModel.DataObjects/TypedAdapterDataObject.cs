@@ -17,6 +17,8 @@ namespace Melmedex.Core.DataModel.DataObjects
 
         public T AdaptedObject { get; private set; }
 
+        internal override bool HoldsAdaptedObject { get { return AdaptedObject != null; } }
+
         /// <summary>Puts back the adapted object, e.g. after an undo.</summary>
         protected void RestoreAdaptedObject(T adaptedObject) { AdaptedObject = adaptedObject; }
 

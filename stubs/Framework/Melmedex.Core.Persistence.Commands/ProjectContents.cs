@@ -20,11 +20,14 @@ namespace Melmedex.Core.Persistence.Commands
 {
     /// <summary>
     /// The project's containers and their data objects in the project file (its element "Contents"). Each object is
-    /// written with its data (Members), as a graph: an object met again is a reference to where it was first written; a
-    /// container is written as its name, the project as itself; delegates (event handlers), the session, add-ins,
-    /// remoting objects and objects of the runtime's and scripting engine's own assemblies that are not serializable are
-    /// not written. Opening the file makes each container again through the add-in that owns its type
-    /// (the add-in class named before ':'), under its saved reference, and its objects with their fields.
+    /// written with its data (Members) and the data pairs it adds (AugmentPersistedData), as a graph: an object met again
+    /// is a reference to where it was first written; a container is written as its name, the project as itself; delegates
+    /// (event handlers), the session, add-ins, remoting objects and objects of the runtime's and scripting engine's own
+    /// assemblies that are not serializable are not written; a container writes its own data (its Save). Opening the file
+    /// makes each container again through the add-in that owns its type (the add-in class named before ':'), under its
+    /// saved reference, and its objects with their fields (an object that adds its own data pairs is made by its (name,
+    /// container) constructor); then each container is loaded (the owner's OnContainerLoad, then the container's Load, in
+    /// which each of its objects takes back its data pairs: ProcessAugmentedPersistedData).
     /// </summary>
     internal sealed class ProjectContents
     {
@@ -34,8 +37,10 @@ namespace Melmedex.Core.Persistence.Commands
 
         private ProjectContents(Project project) { this.project = project; }
 
-        internal static void Write(Project project, XmlElement root)
+        internal static void Write(IFullContext context, XmlElement root)
         {
+            Project project = context.Project;
+            var persistence = new PersistenceContext(project) { CommandContext = context };
             var contents = new ProjectContents(project);
             XmlElement element = Append(root, "Contents");
             var written = new List<KeyValuePair<XmlElement, DataObject>>();
@@ -51,6 +56,8 @@ namespace Melmedex.Core.Persistence.Commands
                 if (staticId != null) listed.SetAttribute("static", staticId);
                 DataObjectContainer held = container as DataObjectContainer;
                 if (held == null) continue;
+                // The container's own data (its Save), read back by its Load.
+                held.Save(new Migration.XmlStorageObject(Append(listed, "Storage")), persistence);
                 foreach (DataObject data in held.GetAllDataObjects())
                 {
                     XmlElement item = Append(listed, "Object");
@@ -59,7 +66,14 @@ namespace Melmedex.Core.Persistence.Commands
                     written.Add(new KeyValuePair<XmlElement, DataObject>(item, data));
                 }
             }
-            foreach (var item in written) contents.WriteFields(item.Key, item.Value);
+            foreach (var item in written)
+            {
+                contents.WriteFields(item.Key, item.Value);
+                // An object adds its own data pairs to what is persisted of it (its AugmentPersistedData).
+                var pairs = new Dictionary<string, object>();
+                item.Value.AugmentPersistedData(pairs, context);
+                if (pairs.Count > 0) contents.WriteValue(Append(item.Key, "augmented"), pairs);
+            }
         }
 
         /// <summary>Opens the project file's containers: each owner add-in's OnContainerLoad is run for its containers, then an
@@ -67,8 +81,18 @@ namespace Melmedex.Core.Persistence.Commands
         internal static void Load(IFullContext context, XmlDocument document)
         {
             var persistence = new PersistenceContext(context.Project) { CommandContext = context };
-            foreach (var restored in Read(context.Project, document.DocumentElement).Where(r => r.Value != null))
-                restored.Value.OnContainerLoad(context.Project.GetContainerObject(restored.Key, (string)null), restored.Key, persistence);
+            List<XmlElement> listed = document.DocumentElement["Contents"] == null ? new List<XmlElement>()
+                : document.DocumentElement["Contents"].ChildNodes.OfType<XmlElement>().ToList();
+            // Each container is loaded once all are made: its owner's OnContainerLoad runs just before the container's Load,
+            // in which its objects take back their data pairs.
+            foreach (var restored in Read(context.Project, document.DocumentElement))
+            {
+                IDataContainer container = context.Project.GetContainerObject(restored.Key, (string)null);
+                if (restored.Value != null) restored.Value.OnContainerLoad(container, restored.Key, persistence);
+                DataObjectContainer held = container as DataObjectContainer;
+                XmlElement storage = listed.Where(l => l.GetAttribute("name") == restored.Key.Name).Select(l => l["Storage"]).FirstOrDefault();
+                if (held != null) held.Load(new Migration.XmlStorageObject(storage ?? (XmlElement)document.CreateElement("Storage")), persistence);
+            }
             foreach (PersistableAddinBase addin in Session.Current.Addins.OfType<PersistableAddinBase>().Where(a => a.PersistedVersion != null && a.PersistedVersion < a.Version))
                 foreach (PersistenceScope scope in new[] { PersistenceScope.Project, PersistenceScope.GlobalDesignPoint, PersistenceScope.DesignPoint, PersistenceScope.LocalDesignPoint })
                     addin.Migrate(persistence, scope);
@@ -97,9 +121,25 @@ namespace Melmedex.Core.Persistence.Commands
                 var reference = new DataContainerReference(listed.GetAttribute("name"), listed.HasAttribute("base") ? listed.GetAttribute("base") : null);
                 project.RestoreContainer(container, reference, listed.HasAttribute("static") ? listed.GetAttribute("static") : null);
                 restored.Add(new KeyValuePair<DataContainerReference, PersistableAddinBase>(reference, owner));
-                foreach (XmlElement item in listed.ChildNodes.OfType<XmlElement>())
+                DataObjectContainer held = container as DataObjectContainer;
+                foreach (XmlElement item in listed.ChildNodes.OfType<XmlElement>().Where(e => e.Name == "Object"))
                 {
-                    var data = (DataObject)FormatterServices.GetUninitializedObject(ResolveType(item.GetAttribute("type")));
+                    Type objectType = ResolveType(item.GetAttribute("type"));
+                    // An object that adds its own data is made as the host makes it, by its (name, container) constructor
+                    // (017's parametric context makes its parameter caches there); the others without a constructor.
+                    ConstructorInfo made = held == null || !AddsOwnData(objectType) ? null : objectType.GetConstructor(
+                        BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, new[] { typeof(string), typeof(DataObjectContainer) }, null);
+                    DataObject data;
+                    if (made != null) data = (DataObject)made.Invoke(new object[] { WrittenText(item, "BaseName"), held });
+                    else
+                    {
+                        data = (DataObject)FormatterServices.GetUninitializedObject(objectType);
+                        // The fields such an object does not have written are as its constructor leaves them: its collections empty.
+                        if (AddsOwnData(objectType))
+                            foreach (FieldInfo field in AllFields(objectType).Except(Members(objectType).OfType<FieldInfo>()))
+                                if (IsCollection(field.FieldType)) field.SetValue(data, Activator.CreateInstance(field.FieldType, true));
+                        if (held != null) held.Restore(data);
+                    }
                     contents.objects[int.Parse(item.GetAttribute("id"), CultureInfo.InvariantCulture)] = data;
                     filled.Add(new KeyValuePair<XmlElement, DataObject>(item, data));
                 }
@@ -107,8 +147,7 @@ namespace Melmedex.Core.Persistence.Commands
             foreach (var item in filled)
             {
                 contents.ReadFields(item.Key, item.Value);
-                DataObjectContainer held = item.Value.Container;
-                if (held != null) held.Restore(item.Value);
+                if (item.Key["augmented"] != null) item.Value.PersistedPairs = (Dictionary<string, object>)contents.ReadValue(item.Key["augmented"]);
             }
             return restored;
         }
@@ -124,7 +163,7 @@ namespace Melmedex.Core.Persistence.Commands
             {
                 var container = new DataContainerReference(listed.GetAttribute("name"), null);
                 lines.Add(container + " " + listed.GetAttribute("type"));
-                foreach (XmlElement item in listed.ChildNodes.OfType<XmlElement>())
+                foreach (XmlElement item in listed.ChildNodes.OfType<XmlElement>().Where(e => e.Name == "Object"))
                     lines.Add("  " + new DataReference(container, WrittenText(item, "Name"), WrittenText(item, "EntityType"), null));
             }
             return lines;
@@ -152,19 +191,33 @@ namespace Melmedex.Core.Persistence.Commands
 
         /// <summary>What is written of an object: all fields of the framework's and the runtime's types; of an add-in's types
         /// their public fields and [Spec] members (the data they declare; their private links to the add-in's run-time
-        /// objects are not the project's). Delegates (event handlers) are not written.</summary>
+        /// objects are not the project's), only the [Spec] members of a data object that adds its own data pairs (it takes the
+        /// rest, its adapted object too, back from them). Delegates (event handlers) are not written.</summary>
         private static IEnumerable<MemberInfo> Members(Type type)
         {
+            bool own = AddsOwnData(type);
             for (Type level = type; level != null && level != typeof(object); level = level.BaseType)
             {
                 bool whole = level.Assembly == typeof(DataObject).Assembly || IsRuntimeType(level);
                 const BindingFlags declared = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
                 foreach (FieldInfo field in level.GetFields(declared))
-                    if (!typeof(Delegate).IsAssignableFrom(field.FieldType) && (whole || field.IsPublic || Attribute.IsDefined(field, typeof(SpecAttribute)))) yield return field;
+                    if (!typeof(Delegate).IsAssignableFrom(field.FieldType) && (whole && !(own && field.Name == "<AdaptedObject>k__BackingField") || field.IsPublic && !own || Attribute.IsDefined(field, typeof(SpecAttribute)))) yield return field;
                 if (whole) continue;
                 foreach (PropertyInfo property in level.GetProperties(declared))
                     if (Attribute.IsDefined(property, typeof(SpecAttribute)) && property.CanRead && property.CanWrite && property.GetIndexParameters().Length == 0) yield return property;
             }
+        }
+
+        /// <summary>A data object that adds its own data to what is saved of it (overrides AugmentPersistedData).</summary>
+        private static bool AddsOwnData(Type type)
+        {
+            return typeof(DataObject).IsAssignableFrom(type) && type.GetMethod("AugmentPersistedData").DeclaringType != typeof(DataObject);
+        }
+
+        private static IEnumerable<FieldInfo> AllFields(Type type)
+        {
+            for (Type level = type; level != null && level != typeof(object); level = level.BaseType)
+                foreach (FieldInfo field in level.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)) yield return field;
         }
 
         private static string MemberKey(MemberInfo member) { return member.DeclaringType.Name + "." + member.Name; }

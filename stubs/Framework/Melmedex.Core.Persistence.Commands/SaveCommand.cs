@@ -28,7 +28,7 @@ namespace Melmedex.Core.Persistence.Commands
             var root = new XmlStorageObject((XmlElement)document.AppendChild(document.CreateElement("Project")));
             // The add-ins save first: what they register while they save is in the project's contents.
             SaveAddins(context, root);
-            ProjectContents.Write(context.Project, document.DocumentElement);
+            ProjectContents.Write(context, document.DocumentElement);
             document.Save(path);
             // A project file has its project's files folder beside it (<name>_files).
             if (FilePath != null) Directory.CreateDirectory(FileManagement.FileManager.GetProjectFilesDirectory(path));
