@@ -76,15 +76,15 @@ namespace Melmedex.Core.Persistence.Commands
             }
         }
 
-        /// <summary>Opens the project file's containers: each owner add-in's OnContainerLoad is run for its containers, then an
-        /// add-in whose saved version is older than its own migrates the project's data.</summary>
+        /// <summary>Opens the project file's containers: for each, its owner add-in's OnContainerLoad, then the container's Load;
+        /// then an add-in whose saved version is older than its own migrates the project's data.</summary>
         internal static void Load(IFullContext context, XmlDocument document)
         {
             var persistence = new PersistenceContext(context.Project) { CommandContext = context };
             List<XmlElement> listed = document.DocumentElement["Contents"] == null ? new List<XmlElement>()
                 : document.DocumentElement["Contents"].ChildNodes.OfType<XmlElement>().ToList();
-            // Each container is loaded once all are made: its owner's OnContainerLoad runs just before the container's Load,
-            // in which its objects take back their data pairs.
+            // Each container is loaded once all are made: its owner's OnContainerLoad runs just before the container's Load
+            // (017: "called just before container's Load method"), in which its objects take back their data pairs.
             foreach (var restored in Read(context.Project, document.DocumentElement))
             {
                 IDataContainer container = context.Project.GetContainerObject(restored.Key, (string)null);
