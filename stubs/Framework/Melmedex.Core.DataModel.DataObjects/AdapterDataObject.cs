@@ -6,16 +6,17 @@ namespace Melmedex.Core.DataModel.DataObjects
     {
         protected AdapterDataObject(string name, DataObjectContainer container) : base(name, container) { }
 
-        private bool propertiesRefreshed, refreshing;
+        private bool refreshing;
 
-        /// <summary>The first read of a property fills the object's [Spec] members from its lookups (RefreshPropertyValues), as
-        /// the host does before its first read: a copy made from another object's adapted object (017's parameters of a
-        /// cell's sources) holds what the adapted object gives.</summary>
-        internal void RefreshOnFirstRead()
+        /// <summary>Each read of a property fills the object's [Spec] members from its lookups (RefreshPropertyValues), as the
+        /// host does (017's TriggerRefreshPropertyValues reads DisplayText to refresh a table after each evaluation): a copy made
+        /// from another object's adapted object (017's parameters of a cell's sources) holds what the adapted object gives, a
+        /// table its adapted table's DimRow/DimCol.</summary>
+        internal void RefreshOnRead()
         {
-            if (propertiesRefreshed || refreshing) return;
+            if (refreshing) return;
             refreshing = true;
-            try { RefreshPropertyValues(); propertiesRefreshed = true; }
+            try { RefreshPropertyValues(); }
             finally { refreshing = false; }
         }
 

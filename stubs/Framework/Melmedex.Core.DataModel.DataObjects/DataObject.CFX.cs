@@ -11,7 +11,7 @@ namespace Melmedex.Core.DataModel.DataObjects
         /// <summary>Reads the property of that name: a dynamic member, one the object looks up itself, or a [Spec] member.</summary>
         public override object GetProperty(string property)
         {
-            (this as AdapterDataObject)?.RefreshOnFirstRead();
+            (this as AdapterDataObject)?.RefreshOnRead();
             DynamicDataObject dynamic = this as DynamicDataObject;
             if (dynamic != null && dynamic.HasDynamicProperty(property)) return dynamic.GetDynamicProperty(property);
             object looked;
