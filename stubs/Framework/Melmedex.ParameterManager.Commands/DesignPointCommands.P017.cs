@@ -41,6 +41,8 @@ namespace Melmedex.ParameterManager.Commands
             if (point == DesignPointEntity.Active(context.Project)) point.Activate(context.Project);
             point.IsUpToDate = false;
             point.StateOfParameters = DesignPointState.NeedsUpdate;
+            // Each of its parameters is in that state (017 reads a parameter's state with its value).
+            foreach (DataReference parameter in point.CurrentValues.Keys) point.ParameterStatus[parameter] = point.StateOfParameters;
         }
     }
 

@@ -44,11 +44,15 @@ namespace Melmedex.ParameterManager.Data
         [Spec]
         public Dictionary<DataReference, string> ErrorsOnLastUpdate = new Dictionary<DataReference, string>();
 
-        /// <summary>Reads every parameter's value from the project into this design point.</summary>
+        /// <summary>Reads every parameter's value from the project into this design point, each in the point's state (017 reads
+        /// a parameter's state with its value: the base design point, found again by a later DOE's point at its inputs, had none).</summary>
         internal void ReadValues(Project project)
         {
             foreach (ParameterEntity parameter in ParameterEntity.Parameters(project).GetDataObjectsByType<ParameterEntity>())
+            {
                 CurrentValues[parameter.GetDataReference()] = ParameterValues.Get(project, parameter);
+                ParameterStatus[parameter.GetDataReference()] = StateOfParameters;
+            }
         }
 
         /// <summary>Makes this design point the active one: its input values go into the project.</summary>
