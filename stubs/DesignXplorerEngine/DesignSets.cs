@@ -37,8 +37,9 @@ namespace Melmedex.Stubs.DesignXplorerEngine
         public IDesignSet InsertDesignSet(IParameterSetItf parameterSet, enumDesignGroupType groupType, IDXMetaModel metaModel, bool notify)
         {
             // Its ID ("DS" and its number in the session) is one of no other set of the session's contexts (the object
-            // manager finds it by ID).
-            DesignSet set = new DesignSet("DS" + (Session != null ? ++Session.NextDesignSet : ++_next), metaModel.ID, groupType, parameterSet);
+            // manager finds it by ID); its name is that number (017 reads a point's name as an integer).
+            int number = Session != null ? ++Session.NextDesignSet : ++_next;
+            DesignSet set = new DesignSet("DS" + number, metaModel.ID, groupType, parameterSet) { Name = number.ToString(System.Globalization.CultureInfo.InvariantCulture) };
             _sets.Add(set);
             return set;
         }
@@ -68,7 +69,6 @@ namespace Melmedex.Stubs.DesignXplorerEngine
         internal DesignSet(string id, string metaModelId, enumDesignGroupType groupType, IParameterSetItf parameterSet)
         {
             ID = id;
-            Name = id;
             MetaModelID = metaModelId;
             DesignGroupType = groupType;
             _parameterSet = parameterSet;
