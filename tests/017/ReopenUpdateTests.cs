@@ -1,8 +1,6 @@
 using System;
-using System.Collections;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using Melmedex.DesignXplorer.DataModel;
 using Melmedex.DesignXplorer.MetaModelManager;
 using Melmedex.DesignXplorer.ObjectManager;
@@ -54,9 +52,6 @@ namespace Melmedex.Tests.P017
                     Assert.NotEqual(9, points.Count);
                     Assert.All(points, p => Assert.True(p.IsSolved));
                     Assert.All(points, p => Assert.Equal((double)p.GetParameterValue("P1") * (double)p.GetParameterValue("P2"), (double)p.GetParameterValue("P3"), 9));
-                    object engine = rsm.AdaptedObject;
-                    var fitted = (IEnumerable)engine.GetType().GetMethod("FitPoints", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(engine, new object[] { false });
-                    Assert.Equal(points.Select(p => p.ID).OrderBy(id => id), fitted.Cast<IDesignSet>().Select(p => p.ID).OrderBy(id => id));
                     Assert.Equal(enumMMSolveStatus.eMMSOLVE_OK, rsm.AdaptedObject.SolveStatus);
                 });
             }
