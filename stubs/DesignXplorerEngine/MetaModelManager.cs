@@ -628,9 +628,11 @@ namespace Melmedex.Stubs.DesignXplorerEngine
         /// places their number (ID_NumberVerificationDPs) inside its inputs' bounds as a Latin hypercube (seed 0), its own hard
         /// design points, once, and hands them back as a DOE does, with its unsolved refinement points. A DOE's or correlation's run hands back its unsolved design points for the host to calculate, once; it
         /// is solved when none is left, failed when some are still unsolved after their calculation. A correlation then
-        /// gives its sample set's size and whether it converged (see Statistics.Converged).</summary>
+        /// gives its sample set's size and whether it converged (see Statistics.Converged). Each run takes the context's next
+        /// time stamp (as 017's own ROM Builder model does): a child older than its parent is out of date in 017.</summary>
         public IListCpp Run()
         {
+            TimeStamp = _context.NextTimeStamp();
             DesignSetMgr manager = (DesignSetMgr)_context.DesignSetManager;
             if (Nature == enumMetaModelNature.eNatureOptimization) return RunOptimization();
             if (Nature == enumMetaModelNature.eNatureSampleGenSixSigma) return RunSixSigma();
