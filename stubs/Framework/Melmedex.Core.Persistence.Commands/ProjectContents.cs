@@ -191,8 +191,8 @@ namespace Melmedex.Core.Persistence.Commands
 
         /// <summary>What is written of an object: all fields of the framework's and the runtime's types; of an add-in's types
         /// their public fields and [Spec] members (the data they declare; their private links to the add-in's run-time
-        /// objects are not the project's), only the [Spec] members of a data object that adds its own data pairs (it takes the
-        /// rest, its adapted object too, back from them). Delegates (event handlers) are not written.</summary>
+        /// objects are not the project's); of a data object that adds its own data pairs, the framework's fields but its adapted
+        /// object, and its add-in's [Spec] members only (it takes the rest, its adapted object too, back from its pairs). Delegates (event handlers) are not written.</summary>
         private static IEnumerable<MemberInfo> Members(Type type)
         {
             bool own = AddsOwnData(type);
