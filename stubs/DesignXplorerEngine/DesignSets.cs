@@ -20,6 +20,8 @@ namespace Melmedex.Stubs.DesignXplorerEngine
         [NonSerialized] internal SessionMgr Session;
 
         internal IEnumerable<DesignSet> All => _sets;
+        /// <summary>The groups of design points: all but the soft one, a response surface's response points.</summary>
+        internal const uint DesignPointGroups = 0xFF & ~(uint)enumDesignGroupType.eDGTSoft;
 
         internal IEnumerable<DesignSet> Of(IDXMetaModel metaModel, uint typeMask) =>
             _sets.Where(s => s.MetaModelID == metaModel.ID && !s.IsRemoved && ((uint)s.DesignGroupType & typeMask) != 0);
@@ -44,10 +46,15 @@ namespace Melmedex.Stubs.DesignXplorerEngine
             return set;
         }
 
-        /// <summary>The model's points of the groups in the mask that are not solved, and how many of those were edited.</summary>
+        /// <summary>The model's points of the kinds in the mask (017's enumDesignSetType: its refinement points, the manual
+        /// group, or those of its design of experiments, the other groups) that are not solved, and how many of those were
+        /// edited. Response points (the soft group) are no design points.</summary>
         public void GetUnSolvedDesignPointsCount(IDXMetaModel metaModel, int typeMask, bool cleanDataForUnusableValuesAlso, out int unsolvedCount, out int editedCount)
         {
-            List<DesignSet> unsolved = Of(metaModel, (uint)typeMask).Where(s => !s.IsSolved).ToList();
+            const int refinements = (int)enumDesignSetType.eDesignsFromRefinements;
+            uint groups = ((typeMask & refinements) != 0 ? (uint)enumDesignGroupType.eDGTCustom : 0)
+                | ((typeMask & ~refinements) != 0 ? DesignPointGroups & ~(uint)enumDesignGroupType.eDGTCustom : 0);
+            List<DesignSet> unsolved = Of(metaModel, groups).Where(s => !s.IsSolved).ToList();
             unsolvedCount = unsolved.Count;
             editedCount = unsolved.Count(s => s.Edited);
         }

@@ -194,7 +194,7 @@ namespace Melmedex.Stubs.DesignXplorerEngine
             // to be typed in (a custom DOE's).
             if (bsSetting == "ID_DPS_EDITED" || bsSetting == "ID_HAS_UNSOLVED_EDITABLE_DPS")
             {
-                var sets = ((DesignSetMgr)_context.DesignSetManager).Of(this, 0xFF);
+                var sets = ((DesignSetMgr)_context.DesignSetManager).Of(this, DesignSetMgr.DesignPointGroups);
                 return bsSetting == "ID_DPS_EDITED" ? sets.Any(s => s.Edited) : sets.Any(s => !s.IsSolved && s.OutputValuesEditable);
             }
             // The number of the model's design points whose update failed (a report's summary of its points).

@@ -42,10 +42,9 @@ namespace Melmedex.Tests.P018
                     "Schematic.GetContainer System=$rs ComponentName=\"Response Surface\" -> rscc",
                     "Parameters.GetModel Container=$rscc -> rsm",
                     "SetEntityProperty Entity=$rsm PropertyName=FittingType Value=NonRegressive",
-                    "Schematic.UpdateComponent Component=$rsc",
                     "Parameters.CreateGoodnessOfFit Model=$rsm DisplayText=\"Goodness Of Fit\" -> gof",
-                    // A response point makes the cell out of date; its update sets its tables up again (017 reads each
-                    // goodness of fit table's DisplayText to refresh its DimRow/DimCol from the engine's measures).
+                    // The cell's update sets the goodness of fit's tables up (017 reads each goodness of fit table's
+                    // DisplayText to refresh its DimRow/DimCol from the engine's measures).
                     "Parameters.CreateResponsePoint Model=$rsm -> rp",
                     "Schematic.UpdateComponent Component=$rsc",
                     "gui EditModelContainer select=$rscc",

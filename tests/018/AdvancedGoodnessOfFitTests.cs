@@ -43,7 +43,6 @@ namespace Melmedex.Tests.P018
                     "Schematic.GetContainer System=$rs ComponentName=\"Response Surface\" -> rscc",
                     "Parameters.GetModel Container=$rscc -> rsm",
                     "SetEntityProperty Entity=$rsm PropertyName=FittingType Value=NonRegressive",
-                    "Schematic.UpdateComponent Component=$rsc",
                     "Parameters.CreateGoodnessOfFit Model=$rsm DisplayText=\"Goodness Of Fit\" -> gof",
                     "Parameters.CreateResponsePoint Model=$rsm -> rp",
                     "Schematic.UpdateComponent Component=$rsc",

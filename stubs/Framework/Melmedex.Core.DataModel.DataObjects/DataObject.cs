@@ -34,7 +34,15 @@ namespace Melmedex.Core.DataModel.DataObjects
         /// <summary>The container the object is in; setting it moves the object into another one.</summary>
         public DataObjectContainer Container { get { return container; } set { SetContainerInternally(value); } }
 
-        public DataReference GetDataReference() { return new DataReference(Container.ContainerReference, Name, EntityType, BaseName); }
+        private DataReference reference;
+
+        /// <summary>The object's reference: one instance while the object keeps its container and name, as the host hands
+        /// out (017's observers compare the entity of a data event with the reference they hold by identity).</summary>
+        public DataReference GetDataReference()
+        {
+            DataReference current = new DataReference(Container.ContainerReference, Name, EntityType, BaseName);
+            return reference != null && reference.Equals(current) && reference.BaseName == current.BaseName ? reference : (reference = current);
+        }
 
         /// <summary>Adds the object's own data to what is saved with the project.</summary>
         public virtual void AugmentPersistedData(IDictionary<string, object> dataPairs, IProtectedContext context) { }

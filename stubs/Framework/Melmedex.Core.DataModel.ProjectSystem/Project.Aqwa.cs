@@ -29,7 +29,16 @@ namespace Melmedex.Core.DataModel.ProjectSystem
                     written[value.Key] = WriteProperty(reference, data, value.Key, value.Value);
                 data.HandleWrittenPropertyChanges(written);
             }
+            // The host's data event of the change, to the observers of its session (017's cell refreshes its model on a
+            // changed input parameter: a DOE whose bounds changed is to be updated).
+            if (OwningSession != null)
+                OwningSession.EventManager.PublishAndWait(new Melmedex.Core.Events.StandardDataEvent("EntityModified", "Data")
+                    .SetData("Entity", data.GetDataReference()).SetData("Properties", new System.Collections.ObjectModel.ReadOnlyCollection<string>(written.Keys.ToList()))
+                    .SetData("CommandContext", OwningSession.CommandManager.RootContext));
         }
+
+        /// <summary>The session whose project this is.</summary>
+        internal Melmedex.Core.Framework.Session OwningSession;
 
         /// <summary>The object's properties by name: its [Spec] members, or its dynamic properties.</summary>
         public Melmedex.Utilities.Collections.ReadOnlyDictionary<string, object> GetProperties(DataReference reference)

@@ -6,10 +6,11 @@ namespace Melmedex.Core.Events
 {
     public partial class StandardDataEvent
     {
-        /// <summary>The data objects the event is about (its "Entities" data).</summary>
+        /// <summary>The data objects the event is about (its "Entities" data, or its one "Entity").</summary>
         public DataReferenceSet GetDataEntities()
         {
-            return GetData("Entities") as DataReferenceSet ?? new DataReferenceSet(GetData("Entities") as IEnumerable<DataReference> ?? new DataReference[0]);
+            DataReference entity = GetData("Entity") as DataReference;
+            return GetData("Entities") as DataReferenceSet ?? new DataReferenceSet(GetData("Entities") as IEnumerable<DataReference> ?? (entity != null ? new[] { entity } : new DataReference[0]));
         }
     }
 }

@@ -15,7 +15,7 @@ namespace Melmedex.Core.Framework
 
         public Session()
         {
-            Project = new Project();
+            Project = new Project { OwningSession = this };
             CommandManager = new CommandManager(this);
             FileTypeRepository = new FileTypeRepository();
             TemplateRepository = new TemplateRepository();

@@ -287,7 +287,9 @@ namespace Melmedex.Core.Persistence.Commands
                 return;
             }
             if (value is Project) { element.SetAttribute("project", "1"); return; }
-            if (!type.IsValueType && ids.TryGetValue(value, out id)) { element.SetAttribute("ref", id.ToString(CultureInfo.InvariantCulture)); return; }
+            // A data reference (and its identifier) is a value, one instance standing for an object wherever it is held: written
+            // whole each time.
+            if (!type.IsValueType && !(value is DataReference || value is DataIdentifier) && ids.TryGetValue(value, out id)) { element.SetAttribute("ref", id.ToString(CultureInfo.InvariantCulture)); return; }
             if (IsSkipped(type)) { element.SetAttribute("null", "1"); return; }
             if (value is Type) { element.SetAttribute("typeof", ((Type)value).AssemblyQualifiedName); return; }
             element.SetAttribute("type", type.AssemblyQualifiedName);

@@ -7,6 +7,7 @@ using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.ProjectSchematic.Data;
+using Melmedex.ProjectSchematic.Queries;
 using Melmedex.ProjectSchematic.Update;
 
 namespace Melmedex.ProjectSchematic.Commands
@@ -21,6 +22,10 @@ namespace Melmedex.ProjectSchematic.Commands
                 IFullContext context = (IFullContext)parent;
                 ComponentEntity cell = context.Project.Bind<ComponentEntity>(component);
                 ComponentTemplateRecord template = context.Session.TemplateRepository.ComponentTemplates[Schematic.TemplateName(cell)];
+                // A cell that tells its own state and is up to date is not updated again, unless the update is forced.
+                if (!forceUpdate && template.ComponentStatusQuery != null &&
+                    GetComponentStateQuery.InvokeAndWait(context, component).State == State.UpToDate)
+                    return new CommandAsyncResult(null);
                 ICommandBase update = (ICommandBase)Activator.CreateInstance(template.UpdateCommand);
                 FieldInfo container = update.GetType().GetFields().First(f => f.FieldType == typeof(DataContainerReference));
                 container.SetValue(update, cell.DataContainer);
