@@ -40,8 +40,10 @@ namespace Melmedex.Core.DataModel.DataObjects
         /// out (017's observers compare the entity of a data event with the reference they hold by identity).</summary>
         public DataReference GetDataReference()
         {
-            DataReference current = new DataReference(Container.ContainerReference, Name, EntityType, BaseName);
-            return reference != null && reference.Equals(current) && reference.BaseName == current.BaseName ? reference : (reference = current);
+            Melmedex.Core.DataModel.ProjectSystem.DataContainerReference held = Container.ContainerReference;
+            if (reference == null || !Equals(reference.Container, held) || reference.Name != Name || reference.Type != EntityType || reference.BaseName != BaseName)
+                reference = new DataReference(held, Name, EntityType, BaseName);
+            return reference;
         }
 
         /// <summary>Adds the object's own data to what is saved with the project.</summary>
