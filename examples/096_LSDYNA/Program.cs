@@ -9,7 +9,8 @@
 // folder's "restart" folder; its type set through its controller, which switches the editor's menu filters) and a
 // full restart (in "fullrestart"). The end time is set through its controller. The body's keywords typed by the
 // user give its material; the menu writes the deck to a file chosen and reads the MPP run's d3plot back in. Last, a
-// spring with damping and a rigid body force (in "springs"), and a dynamic relaxation refused for want of a licence.
+// spring with damping and a rigid body force (in "springs"), a dynamic relaxation refused for want of a licence, and
+// an aluminium of the engineering data solved in millimetres (MPP, "nmm") and centimetres ("cgs"), each deck in its units.
 using System;
 using System.IO;
 using System.Linq;
@@ -307,6 +308,46 @@ internal static class Program
         var canAdd = new Melmedex.ACT.Core.Callbacks.CanAdd(application);
         canAdd.Initialize(extension.ScriptScope, relaxation.CallbackNameCanAdd, extension.ScriptEngine.Operations);
         Console.WriteLine("Dynamic relaxation offered: {0}", canAdd.Invoke(springs, relaxation.Name));
-        return valid == 1 && solved && mppSolved && restarted && fullRestarted ? 0 : 2;
+
+        // The body's material from the engineering data in place of the typed keywords: an aluminium of density
+        // 2700 kg m^-3, solved as MPP in millimetres (in "nmm") and in centimetres (in "cgs"), each deck in its units.
+        ((DSPrototype)model.Prototypes[0]).CommandEditors.Clear();
+        var aluminium = new Melmedex.EngineeringData.Material.MaterialClass { NameInSource = "Aluminium" };
+        AddProperty(aluminium, "Density", "", "", "Density", 2700.0, "kg m^-3");
+        AddProperty(aluminium, "Elasticity", "Isotropic", "", "Young's Modulus", 7e10, "Pa", "Poisson's Ratio", 0.33, "");
+        AddProperty(aluminium, "Isotropic Hardening", "", "Bilinear", "Yield Strength", 2.8e8, "Pa", "Tangent Modulus", 5e8, "Pa");
+        model.Materials.Add(aluminium);
+        body.Material = aluminium;
+        bool unitsSolved = true;
+        foreach (var units in new[] { new { Name = "nmm", Id = 7, Type = "MPP" }, new { Name = "cgs", Id = 8, Type = "SMP" } })
+        {
+            string unitsFolder = Path.Combine(folder, units.Name) + Path.DirectorySeparatorChar;
+            Directory.CreateDirectory(unitsFolder);
+            var unitsAnalysis = new Analysis { Name = "Explicit Dynamics (" + units.Name + ")", Id = units.Id, SolverName = "LSDYNA", WorkingDir = unitsFolder, MeshData = mesh, GeoData = geometry, Parent = dataModel };
+            dataModel.AnalysisList.Add(unitsAnalysis);
+            SimSolver unitsSolver = application.AddSolver(extension, "LSDYNA", unitsAnalysis);
+            ((ISimPropertyGroup)((ISimPropertyGroup)unitsSolver.Properties.GetByName("Memory Management")).Properties.GetByName("Processing Type")).Value = units.Type;
+            ((ISimPropertyGroup)unitsSolver.Properties.GetByName("Solver Controls")).Properties.GetByName("Unit System").Value = units.Name;
+            bool unitsSolve = application.Solve(unitsSolver, unitsAnalysis);
+            unitsSolved &= unitsSolve;
+            string[] unitsDeck = File.ReadAllLines(Path.Combine(unitsFolder, "input.k"));
+            Console.WriteLine("Solved in {0} ({1}): {2}; *MAT_PLASTIC_KINEMATIC {3}", units.Name, units.Type, unitsSolve,
+                unitsDeck.SkipWhile(l => l != "*MAT_PLASTIC_KINEMATIC").Skip(2).FirstOrDefault());
+        }
+        return valid == 1 && solved && mppSolved && restarted && fullRestarted && unitsSolved ? 0 : 2;
+    }
+
+    /// <summary>One property of the material, with one row of the named values (value and unit pairs).</summary>
+    private static void AddProperty(Melmedex.EngineeringData.Material.IMaterial material, string type, string behavior, string method, params object[] values)
+    {
+        var property = material.MaterialProperties.AddNew();
+        property.TypeName = type;
+        property.Behavior = behavior;
+        property.DefinitionMethod = method;
+        var data = property.MaterialPropertyDatas.AddNew();
+        data.TypeName = type;
+        data.AddRows(1);
+        for (int i = 0; i < values.Length; i += 3)
+            data.Variables.AddNew((string)values[i], true).SetDatum(0, (double)values[i + 1], (string)values[i + 2]);
     }
 }

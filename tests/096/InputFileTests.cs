@@ -1,5 +1,7 @@
 using System.IO;
 using System.Linq;
+using Melmedex.ACT.Core.SimData;
+using Melmedex.ACT.Interfaces.UserObject;
 using Melmedex.EngineeringData.Core;
 using Melmedex.EngineeringData.Material;
 using Xunit;
@@ -71,6 +73,34 @@ namespace Melmedex.Tests.P096
                 Assert.Equal(new[] { "1", "7850", "2E+11", "0.3", "250000000", "1.45E+09", "1" }, Fields(deck[card + 2]).Take(7));
                 int erosion = System.Array.IndexOf(deck, "*MAT_ADD_EROSION");
                 Assert.True(erosion > card, "no erosion card");
+            }
+        }
+
+        [Theory]
+        [InlineData("nmm", 2.7e-09, 1000.0)]
+        [InlineData("cgs", 2.7, 100.0)]
+        public void TheDeckIsInTheUnitsOfTheUnitSystemChosen(string unitSystem, double density, double x)
+        {
+            using (var model = new LSDynaModel())
+            {
+                IMaterial aluminium = new MaterialClass { NameInSource = "Aluminium" };
+                AddProperty(aluminium, "Density", "", "", "Density", 2700.0, "kg m^-3");
+                AddProperty(aluminium, "Elasticity", "Isotropic", "", "Young's Modulus", 7e10, "Pa", "Poisson's Ratio", 0.33, "");
+                AddProperty(aluminium, "Isotropic Hardening", "", "Bilinear", "Yield Strength", 2.8e8, "Pa", "Tangent Modulus", 5e8, "Pa");
+                model.Model.Materials.Add(aluminium);
+                model.Body.Material = aluminium;
+                var units = (SimProperty)((ISimPropertyGroup)model.Solver.Properties.GetByName("Solver Controls")).Properties.GetByName("Unit System");
+                units.Value = unitSystem;
+                units.Validate();
+
+                model.Solver.OnBeforeSolve();
+
+                string[] deck = File.ReadAllLines(Path.Combine(model.WorkingDir, "input.k"));
+                int card = System.Array.IndexOf(deck, "*MAT_PLASTIC_KINEMATIC");
+                Assert.True(card > 0, "no material card");
+                Assert.Equal(density, double.Parse(Fields(deck[card + 2])[1], System.Globalization.CultureInfo.InvariantCulture), 15);
+                string node = deck.Skip(System.Array.IndexOf(deck, "*NODE")).First(l => l.Trim().StartsWith("2 "));
+                Assert.Equal(x, double.Parse(Fields(node)[1], System.Globalization.CultureInfo.InvariantCulture));
             }
         }
 

@@ -47,12 +47,31 @@ namespace Melmedex.Core.Units
             System("NMM", "Temperature:C", "Length:mm", "Mass:t", "Time:s", "Density:tonne mm^-3", "Stress:MPa", "Pressure:MPa",
                 "Velocity:mm s^-1", "Strain:m m^-1", "Thermal Expansion:C^-1", "Angle:radian", "Frequency:Hz", "Stiffness:N mm^-1",
                 "Translational Damping:N s mm^-1", "Force:N", "Moment:N mm");
+            System("CGS", "Temperature:C", "Length:cm", "Mass:g", "Time:s", "Density:g cm^-3", "Stress:dyne cm^-2", "Pressure:dyne cm^-2",
+                "Velocity:cm s^-1", "Strain:m m^-1", "Thermal Expansion:C^-1", "Thermal Conductivity:erg s^-1 cm^-1 C^-1", "Specific Heat:erg g^-1 C^-1",
+                "Angle:radian", "Frequency:Hz", "Specific Volume:cm^3 g^-1", "Specific Energy:erg g^-1", "Stiffness:dyne cm^-1",
+                "Translational Damping:dyne s cm^-1", "Force:dyne", "Moment:dyne cm");
+            System("UMKS", "Temperature:C", "Length:µm", "Mass:kg", "Time:s", "Density:kg µm^-3", "Stress:MPa", "Pressure:MPa",
+                "Velocity:µm s^-1", "Strain:m m^-1", "Thermal Expansion:C^-1", "Thermal Conductivity:pW µm^-1 C^-1", "Specific Heat:pJ kg^-1 C^-1",
+                "Angle:radian", "Frequency:Hz", "Specific Volume:µm^3 kg^-1", "Specific Energy:pJ kg^-1", "Stiffness:µN µm^-1",
+                "Translational Damping:µN s µm^-1", "Force:µN", "Moment:µN µm");
+            System("BFT", "Temperature:F", "Length:ft", "Mass:slug", "Time:s", "Density:slug ft^-3", "Stress:lbf ft^-2", "Pressure:lbf ft^-2",
+                "Velocity:ft s^-1", "Strain:m m^-1", "Thermal Expansion:F^-1", "Thermal Conductivity:lbf s^-1 F^-1", "Specific Heat:ft lbf slug^-1 F^-1",
+                "Angle:radian", "Frequency:Hz", "Specific Volume:ft^3 slug^-1", "Specific Energy:ft lbf slug^-1", "Stiffness:lbf ft^-1",
+                "Translational Damping:lbf s ft^-1", "Force:lbf", "Moment:lbf ft");
+            System("BIN", "Temperature:F", "Length:in", "Mass:lbf s^2 in^-1", "Time:s", "Density:lbf s^2 in^-4", "Stress:psi", "Pressure:psi",
+                "Velocity:in s^-1", "Strain:m m^-1", "Thermal Expansion:F^-1", "Thermal Conductivity:lbf s^-1 F^-1", "Specific Heat:in^2 s^-2 F^-1",
+                "Angle:radian", "Frequency:Hz", "Specific Volume:in^4 lbf^-1 s^-2", "Specific Energy:in^2 s^-2", "Stiffness:lbf in^-1",
+                "Translational Damping:lbf s in^-1", "Force:lbf", "Moment:lbf in");
             // The named unit system of millimetres, tonnes and seconds that FE Modeler cells default to.
             _systems["NMM_STANDARD"] = new Dictionary<string, string>(_systems["NMM"]);
             // The metric (m, kg, s) solver unit system a project starts in.
             _systems["DS_SOLV_MKS"] = new Dictionary<string, string>(_systems["SI"]);
             // The millimetre (mm, t, s) solver unit system.
             _systems["DS_SOLV_NMM"] = new Dictionary<string, string>(_systems["NMM"]);
+            // The other solver unit systems (centimetres, micrometres, feet, inches), as the analysis settings name them.
+            foreach (string name in new[] { "CGS", "UMKS", "BFT", "BIN" })
+                _systems["DS_SOLV_" + name] = new Dictionary<string, string>(_systems[name]);
         }
 
         private static void Add(string quantity, string name, double factor, double offset)
@@ -116,7 +135,10 @@ namespace Melmedex.Core.Units
             if (fromUnit == toUnit || string.IsNullOrEmpty(fromUnit) && string.IsNullOrEmpty(toUnit))
                 return value;
             UnitDef from = Find(fromUnit, quantityType), to = Find(toUnit, quantityType);
-            if (from == null || to == null || from.Quantity != to.Quantity)
+            // A unit not in the table is converted as a product of powers of units ("lbf s^2 in^-4").
+            if (from == null || to == null)
+                return new Quantity(value, fromUnit).GetCompoundConvertedValue(toUnit);
+            if (from.Quantity != to.Quantity)
                 throw new ArgumentException(string.Format("Cannot convert from [{0}] to [{1}]", fromUnit, toUnit));
             return (value * from.Factor + from.Offset - to.Offset) / to.Factor;
         }
