@@ -32,7 +32,7 @@ record = invoke(field(field(field(panel, '_editorManagerPanel'), '_editorPanel')
 invoke(record, 'StartRecording')
 Console.WriteLine('recording')
 end = time.time() + 30
-while len(list(record.Entities)) == 0 and time.time() < end:
+while len(list(record.Entities)) < 2 and time.time() < end:
     time.sleep(0.1)
 invoke(record, 'StopRecording')
 Console.WriteLine('recorded: ' + list(callbacks.Entities)[0].Code)

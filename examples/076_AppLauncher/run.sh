@@ -23,7 +23,7 @@ MELMEDEX_USERDATA="$userdata" mono "$launcher" -batch -script_test "$here/newpro
 MELMEDEX_USERDATA="$userdata" xvfb-run -a mono "$launcher" -nosg -ide -feature_UICreation -project "$userdata/Pump.actpj" -script_test "$here/appbuilder.py" -stop_after_script
 unzip -l "$userdata/Pump.wbex"
 # A product (stubs/ACTProductStandIn) opens the App Builder on Pump.actpj over .NET remoting on 127.0.0.1: the
-# App Builder records a callback from the product's journal (the product runs "flow = 3") and reloads it there.
+# App Builder records a callback from the product's journal (the product runs two commands, a line each) and reloads it there.
 dotnet build "$root/stubs/ACTProductStandIn/ACTProductStandIn.csproj" -nologo -v q
-MELMEDEX_USERDATA="$userdata" xvfb-run -a mono "$root/stubs/ACTProductStandIn/bin/Debug/ACTProductStandIn.exe" -command "flow = 3" \
+MELMEDEX_USERDATA="$userdata" xvfb-run -a mono "$root/stubs/ACTProductStandIn/bin/Debug/ACTProductStandIn.exe" -command "flow = 3" -command "grade = 'A4'" \
   "$launcher" -nosg -project "$userdata/Pump.actpj" -script_test "$here/record.py" -stop_after_script

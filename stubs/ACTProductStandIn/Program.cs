@@ -98,7 +98,7 @@ internal static class Program
                     foreach (string command in commands)
                     {
                         Console.WriteLine("product runs: " + command);
-                        manager.Recorder.JournalCode.AddCommand(command.Split(' ')[0], command);
+                        manager.Recorder.JournalCode.AddCommand(command.Split(' ')[0], command + Environment.NewLine);
                     }
                 }
             };

@@ -55,7 +55,7 @@ record = invoke(field(field(field(panel, '_editorManagerPanel'), '_editorPanel')
 invoke(record, 'StartRecording')
 Console.WriteLine('recording')
 end = time.time() + 30
-while len(list(record.Entities)) == 0 and time.time() < end:
+while len(list(record.Entities)) < 2 and time.time() < end:
     time.sleep(0.1)
 invoke(record, 'StopRecording')
 Console.WriteLine('recorded: ' + list(callbacks.Entities)[0].Code)
@@ -84,8 +84,8 @@ CallbackWebObject.OnCallbackCalled(field(field(field(panel, '_toolbar'), '_reloa
             File.WriteAllText(Path.Combine(_folder, "record.py"), Script);
             string tests = Path.GetDirectoryName(typeof(RecordingTests).Assembly.Location);
             string product = Path.GetFullPath(Path.Combine(tests, "..", "..", "..", "stubs", "ACTProductStandIn", "bin", "Debug", "ACTProductStandIn.exe"));
-            // The product opens the App Builder with the project and the script, and runs a command while it records.
-            var start = new ProcessStartInfo("mono", "\"" + product + "\" -command \"flow = 3\" \"" + Path.Combine(tests, "Melmedex.ACT.AppLauncher.exe") +
+            // The product opens the App Builder with the project and the script, and runs two commands while it records.
+            var start = new ProcessStartInfo("mono", "\"" + product + "\" -command \"flow = 3\" -command \"grade = 'A4'\" \"" + Path.Combine(tests, "Melmedex.ACT.AppLauncher.exe") +
                 "\" -nosg -project \"" + pump.FilePath + "\" -script_test \"" + Path.Combine(_folder, "record.py") + "\" -stop_after_script")
             {
                 UseShellExecute = false,
@@ -103,7 +103,8 @@ CallbackWebObject.OnCallbackCalled(field(field(field(panel, '_toolbar'), '_reloa
 
             Assert.Contains("connected to Workbench", output);
             Assert.Contains("product runs: flow = 3", output);
-            Assert.Contains("recorded: flow = 3", output);
+            // Each command is a line of the recorded code.
+            Assert.Contains("recorded: flow = 3" + Environment.NewLine + "grade = 'A4'" + Environment.NewLine, output);
             Assert.Contains("saved True", output);
             // Reload gave the product the extension the App Builder edits, and the product loaded it.
             Assert.Contains("product's App Builder extension (loaded):", output);
