@@ -71,6 +71,28 @@ namespace Melmedex.Tests.P050
         }
 
         [Fact]
+        public void ReplaceMeshCustomizationFileFromTheIceCellsMenuTakesTheChosenFile()
+        {
+            string first = Path.Combine(Path.GetTempPath(), "mesh-a-" + Guid.NewGuid().ToString("N") + ".js");
+            string second = Path.Combine(Path.GetTempPath(), "mesh-b-" + Guid.NewGuid().ToString("N") + ".js");
+            File.WriteAllText(first, "// a");
+            File.WriteAllText(second, "// b");
+            var output = new StringWriter();
+            JournalRunner runner = HostRun.Start(output);
+            int failed = runner.Run(new[]
+            {
+                "ICEngine.CreateICEComponent Name=\"ICE\" -> ice",
+                "GetICEComponentProperties Container=$ice -> data",
+                "ICEngine.AddMeshCustomizationFile MeshCustomizationFilePath=\"" + first + "\"",
+                "gui \"Replace Mesh Customization File\" select=$ice file=" + second,
+                "GetEntityProperty Entity=$data PropertyName=MeshJScriptFilePath",
+            });
+            Assert.True(failed == 0, output.ToString());
+            Assert.Contains("Value = " + second, output.ToString());
+            Assert.DoesNotContain("Value = " + first, output.ToString());
+        }
+
+        [Fact]
         public void TheCrankAngleDialogWhoseUpdateRunsTheKeyGridUpdaterIsRefusedAtTheMeshingEditorsLicence()
         {
             string testDirectory = Path.GetDirectoryName(new Uri(typeof(GuiTests).Assembly.CodeBase).LocalPath);

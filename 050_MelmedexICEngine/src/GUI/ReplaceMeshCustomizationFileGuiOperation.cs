@@ -28,13 +28,13 @@ namespace Melmedex.ICEngine.GUI
             string meshData = fileData.SelectedPath;
             if (!string.IsNullOrEmpty(meshData))
             {
-                AddGeometryCustomizationFileCommand.InvokeAndWait(context.CommandContext, meshData);
+                AddMeshCustomizationFileCommand.InvokeAndWait(context.CommandContext, meshData);
             }
 		}
 
         /// <summary>
-        /// Visible for this add-in's containers and never enabled, because Enabled is set to true
-        /// on no path.
+        /// Shown for this add-in's containers, and enabled once the container holds a mesh script
+        /// path, since this command replaces an existing file.
         /// </summary>
         void IGuiOperationContainer.GuiItemCallBack(GuiInformationContext context)
         {
@@ -50,10 +50,9 @@ namespace Melmedex.ICEngine.GUI
                     DataReference dataRef;
                     using (qctx.ContainerReadLock(sel.Container))
                     {
-                        // The reference is read under the container read lock but not used
-                        // afterwards; indexing [0] still throws when the container has no
-                        // "ICEData" reference.
+                        // Indexing [0] throws when the container has no "ICEData" reference.
                         dataRef = qctx.Project.GetDataReferencesByType(sel.Container, "ICEData")[0];
+                        context.Enabled = !string.IsNullOrEmpty((string)qctx.Project.GetProperty(dataRef, "MeshJScriptFilePath"));
                     }
                 }
             }
