@@ -373,8 +373,8 @@ namespace Melmedex.ICEngine
         /// <summary>
         /// Parses a parenthesised profile file. A line where the running counts reach two '(' and
         /// one ')' names a profile, with its first token after the last '('. Later lines that open
-        /// a field name it, and each field is stored as "&lt;profile&gt; &lt;field&gt;". The
-        /// bracket counters carry across lines and reset when they balance.
+        /// a field name it, and each field's data is stored as "&lt;profile&gt; &lt;field&gt;", listed
+        /// with ";&lt;file&gt;" after it. The bracket counters carry across lines and reset when they balance.
         /// </summary>
         internal static void readProfileNames(string iPath)
         {
@@ -482,7 +482,7 @@ namespace Melmedex.ICEngine
                 }
                 // The values are re-read from the file per field by scanning the file again.
                 readProfileDataProfFile(lSavedProfNames[fCounter], iPath, ref lValues);
-                lTempProfNames.Add(lSavedProfNames[fCounter]);
+                lTempProfNames.Add(lSavedProfNames[fCounter] + ";" + iPath);
                 if (lValues.Count <= 0)
                 {
                     ICUtility.lErrorMessage = "Please check file format";

@@ -141,6 +141,10 @@ using System.Linq;
                 {
                     newproFilesList.Add(proFilesList[i]);
                 }
+                else if (firSplit.Length >= 2)
+                {
+                    RemoveProfileDataFromName(firSplit[0]);
+                }
             }
 
             for (int i = 0; i < proFilesList1.Count; i++)

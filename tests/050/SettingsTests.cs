@@ -66,15 +66,17 @@ namespace Melmedex.Tests.P050
 
             Project project = runner.Session.Project;
             DataReference setup = project.GetContainers().SelectMany(c => project.GetDataReferencesByType(c, "ICESetupData")).First();
-            Assert.Equal(new[] { "valve angle", "valve lift" }, (List<string>)project.GetProperty(setup, "Profiles"));
+            Assert.Equal(new[] { "valve angle;" + first, "valve lift;" + first }, (List<string>)project.GetProperty(setup, "Profiles"));
             Assert.Equal(new[] { 0.1, 0.2, 0.3 }, ((Dictionary<string, List<double>>)project.GetProperty(setup, "ProfileData"))["valve lift"]);
         }
 
         [Fact]
-        public void RemovingAProfileFileDeletesItsCopyInTheIceFolderAndDropsTheProfilesListedWithoutAFile()
+        public void RemovingOneOfTwoProfileFilesDeletesItsCopyAndLeavesOnlyTheOthersProfilesInTheWrittenSettings()
         {
-            string first = Path.Combine(Path.GetDirectoryName(SolverSettingsFile()), "valve.prof");
+            string folder = Path.GetDirectoryName(SolverSettingsFile());
+            string first = Path.Combine(folder, "valve.prof"), second = Path.Combine(folder, "cam.prof"), written = Path.Combine(folder, "settings.xml");
             File.WriteAllLines(first, new[] { "((valve transient 3 0)", "(angle", "0 10 20", ")", "(lift", "0.1 0.2 0.3", "))" });
+            File.WriteAllLines(second, new[] { "((cam transient 3 0)", "(angle", "0 10 20", ")", "(lift", "0.5 0.6 0.7", "))" });
             var output = new StringWriter();
             JournalRunner runner = HostRun.Start(output);
             Assert.True(runner.Run(new[]
@@ -83,12 +85,17 @@ namespace Melmedex.Tests.P050
                 "Schematic.GetContainer System=$sys ComponentName=\"ICE Solver Setup\" -> setup",
                 "ICEngine.ICECopyFile contRef=$setup iFilePath=\"" + first + "\"",
                 "ICEngine.ICEReadProfileFile contRef=$setup filepath=\"" + first + "\" option=0",
+                "ICEngine.ICEReadProfileFile contRef=$setup filepath=\"" + second + "\" option=0",
                 "ICEngine.ICERemoveProfileFile contRef=$setup filename=\"valve.prof\" option=0",
+                "ICEngine.ICEWriteSetupSetting contRef=$setup filepath=\"" + written + "\"",
             }) == 0, output.ToString());
 
             Project project = runner.Session.Project;
             DataReference setup = project.GetContainers().SelectMany(c => project.GetDataReferencesByType(c, "ICESetupData")).First();
-            Assert.Empty((List<string>)project.GetProperty(setup, "Profiles"));
+            Assert.Equal(new[] { "cam angle;" + second, "cam lift;" + second }, (List<string>)project.GetProperty(setup, "Profiles"));
+            string settings = File.ReadAllText(written);
+            Assert.Contains("<cam-lift>", settings);
+            Assert.DoesNotContain("valve-", settings);
             Assert.False(File.Exists(Path.Combine(project.FileManager.GetAddinDirectoryPath(project.FileManager.DesignPointWorkDirectoryName, "SYS", "ICE", true), "valve.prof")));
             Assert.True(File.Exists(first));
         }
