@@ -39,6 +39,13 @@ namespace Melmedex.Host
         private readonly Dictionary<string, LineResult> kept = new Dictionary<string, LineResult>();
         private Melmedex.UI.Views.View activeView;
 
+        /// <summary>The framework stand-in is the host's core assembly: a reference to it by its name (Melviren.Core, as a
+        /// published workflow's script adds it) resolves to the stand-in.</summary>
+        static JournalRunner()
+        {
+            AppDomain.CurrentDomain.AssemblyResolve += (sender, args) => new AssemblyName(args.Name).Name == "Melviren.Core" ? typeof(AddinBase).Assembly : null;
+        }
+
         public JournalRunner(TextWriter output)
         {
             this.output = output;

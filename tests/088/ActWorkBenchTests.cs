@@ -820,30 +820,40 @@ namespace Melmedex.Tests.P088
         }
 
         [Fact]
-        public void AWorkflowOfTheBuilderIsPublishedAsAnExtensionWhoseSystemIsMade()
+        public void AWorkflowOfTheBuilderIsPublishedAsAnExtensionWhoseSystemIsMadeAndUpdated()
         {
             string folder = OpenProjectWithExtensions();
-            // The builder's blocks: a task group and one task, named in the properties view.
+            // The tasks' program: it notes each run beside itself.
+            string program = Path.Combine(folder, "tools", "link.exe");
+            Directory.CreateDirectory(Path.GetDirectoryName(program));
+            var built = new Microsoft.CSharp.CSharpCodeProvider().CompileAssemblyFromSource(new System.CodeDom.Compiler.CompilerParameters { GenerateExecutable = true, OutputAssembly = program },
+                "class Link { static void Main() { System.IO.File.AppendAllText(System.AppDomain.CurrentDomain.BaseDirectory + \"runs.txt\", \"run\\n\"); } }");
+            Assert.False(built.Errors.HasErrors);
+            // The builder's blocks: a task group and two tasks, named in the properties view.
             var group = new Melmedex.ACT.WorkBench.Schematic.UI.TaskGroupBuilderBlock();
             group.GetProperties()["Name"].SetValue("Chain");
             group.GetProperties()["Abbreviation"].SetValue("CHN");
-            var task = new Melmedex.ACT.WorkBench.Schematic.UI.TaskBuilderBlock();
-            task.GetProperties()["Name"].SetValue("Link");
-            task.GetProperties()["Application Path"].SetValue(Path.Combine(folder, "tools", "link.exe"));
+            var blocks = new System.Collections.Generic.List<object> { group };
+            foreach (string name in new[] { "Link", "Ring" })
+            {
+                var task = new Melmedex.ACT.WorkBench.Schematic.UI.TaskBuilderBlock();
+                task.GetProperties()["Name"].SetValue(name);
+                task.GetProperties()["Application Path"].SetValue(program);
+                blocks.Add(task);
+            }
             Environment.SetEnvironmentVariable("MELMEDEX_USERDATA", folder);
             try
             {
                 var guid = new Output<Guid>();
                 runner.Session.CommandManager.RootContext.InvokeAsync("ACT.PublishWorkflow", new ArgumentDictionary { { "Name", "Chain" },
-                    { "WorkflowBlocks", new System.Collections.Generic.List<object> { group, task } }, { "ExtensionGUID", guid } }).Wait();
+                    { "WorkflowBlocks", blocks }, { "ExtensionGUID", guid } }).Wait();
                 Assert.True(File.Exists(Path.Combine(folder, "ACT", "extensions", "Chain.xml")));
-                // The published script references the host's core assembly by a name the framework stand-in does not have:
-                // the extension's load reports it, and its workflow is there all the same.
-                runner.Run(new[] { "Extensions.LoadExtension Id=\"" + guid.Get() + "\"" });
+                // The published script references the host's core assembly (the framework stand-in) and loads; each task's update runs the program.
                 int failed = runner.Run(new[] { "Schematic.CreateSystemFromTemplate Template=\"ChainTemplate\" -> chain",
-                    "Schematic.GetContainer System=$chain ComponentName=LinkTemplate" });
+                    "Schematic.GetComponent System=$chain Name=LinkTemplate -> link", "Schematic.GetComponent System=$chain Name=RingTemplate -> ring",
+                    "Schematic.UpdateComponent Component=$link", "Schematic.UpdateComponent Component=$ring" });
                 Assert.True(failed == 0, output.ToString());
-                Assert.Contains("Container = Link#", output.ToString());
+                Assert.Equal(2, File.ReadAllLines(Path.Combine(folder, "tools", "runs.txt")).Length);
                 runner.Run(new[] { "Extensions.UnloadExtension Id=\"" + guid.Get() + "\"" });
             }
             finally

@@ -5,6 +5,7 @@ namespace Melmedex.Core.DataSpecs
 {
     public partial class ListSpec<T> : DataSpec
     {
-        public ListSpec() : base(typeof(List<T>)) { }
+        /// <summary>A list member starts empty.</summary>
+        public ListSpec() : base(typeof(List<T>)) { Default = new List<T>(); }
     }
 }
