@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using Melmedex.ACT.Core.CustomApplication;
 using Melmedex.ACT.Core.Messages;
 using Melmedex.ACT.Core.UI;
@@ -11,9 +12,9 @@ using Melmedex.DesignXplorer.RomViewer.Utils;
 namespace Melmedex.DesignXplorer.RomViewer
 {
     /// <summary>
-    /// The controller of the ROMViewer application: the custom-application host creates it with the
-    /// application (data model class) and every other controller reaches the panel, the data model
-    /// and the project commands through it.
+    /// The controller of the ROMViewer application: the custom-application host creates it, as the
+    /// extension's class, with the extension's API and the application, and every other controller
+    /// reaches the panel, the data model and the project commands through it.
     /// </summary>
     public class ApplicationController
     {
@@ -21,7 +22,7 @@ namespace Melmedex.DesignXplorer.RomViewer
         private SimPropertyFactory _simPropertyFactory;
         private bool _modified;
 
-        public ApplicationController(Application application)
+        public ApplicationController(ICustomAppExtAPI api, Application application)
         {
             _application = application;
         }
@@ -66,10 +67,14 @@ namespace Melmedex.DesignXplorer.RomViewer
             DataModelController = new DataModelController(Api, _application.GetDataModelByName(Constants.AppDataModelName));
             DataModelController.Resume();
             // Started on a ROM folder (the ROM Builder cell's "Open in ROM Viewer": -romfolder <folder>, handed on by
-            // the launcher), a new project opens that folder's ROM.
+            // the launcher), a new project opens that folder's ROM on the folder's mesh file.
             int romFolder = _application.Args == null ? -1 : _application.Args.IndexOf("-romfolder");
             if (DataModelController.AnalysisController == null && romFolder >= 0 && romFolder + 1 < _application.Args.Count)
-                DataModelController.CreateAnalysis(_application.Args[romFolder + 1], null);
+            {
+                string folder = _application.Args[romFolder + 1];
+                DataModelController.CreateAnalysis(folder, Directory.EnumerateFiles(folder)
+                    .FirstOrDefault(file => Constants.AppSupportedMeshFile.Contains(Path.GetExtension(file))));
+            }
             _modified = false;
         }
 

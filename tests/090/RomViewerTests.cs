@@ -58,13 +58,14 @@ namespace Melmedex.Tests.P090
         public RomViewerTests()
         {
             Directory.CreateDirectory(Path.Combine(_folder, "ROMViewer"));
-            // The viewer's application: its controller class and the "ROMModel" data model.
+            // The viewer's application: its controller class (in its assembly) and the "ROMModel" data model.
             File.WriteAllText(Path.Combine(_folder, "ROMViewer.xml"),
                 "<extension version=\"1\" minorversion=\"0\" name=\"ROMViewer\">\n" +
                 "  <author>Tests</author>\n" +
+                "  <assembly src=\"" + typeof(ApplicationController).Assembly.Location + "\" namespace=\"Melmedex.DesignXplorer.RomViewer\" />\n" +
                 "  <interface context=\"Project\" />\n" +
                 "  <application name=\"ROMModel\" version=\"1\" context=\"Project\" projectExtName=\"romvwr\"\n" +
-                "      class=\"Melmedex.DesignXplorer.RomViewer.ApplicationController, Melmedex.DesignXplorer.RomViewer\">\n" +
+                "      class=\"Melmedex.DesignXplorer.RomViewer.ApplicationController\">\n" +
                 "    <datamodel name=\"ROMModel\">\n" +
                 "      <userobject name=\"Analysis\" version=\"1\" />\n" +
                 "      <userobject name=\"HistoryManager\" version=\"1\" />\n" +
