@@ -181,8 +181,8 @@ namespace Melmedex.ACT.Core.SimData
             set
             {
                 _controller = value;
-                if (_controller != null && _extension != null)
-                    AttributeHelper.InitializeCallbacks(this, false, _controller, typeof(PropertyBase), _extension.ScriptScope, _application);
+                if (_controller != null)
+                    AttributeHelper.InitializeCallbacks(this, false, _controller, typeof(PropertyBase), _extension == null ? null : _extension.ScriptScope, _application);
             }
         }
 
