@@ -168,14 +168,15 @@ namespace Melmedex.ACT.Interfaces.UserObject
         Never,
 		[PublishedAttribute]
         OnlyActive,
-        /// <summary>
-        /// Always shown (the ROM viewer's input, result and tool groups).
-        /// </summary>
-		[PublishedAttribute]
-        REQUIRED,
         // Collapsed under its group (the workbench add-in, 088).
         Collapse,
-        Hide = Hidden
+        Hide = Hidden,
+        /// <summary>
+        /// Always shown: the group's caption over its properties in the panel, as MainPanel (the ROM viewer's
+        /// input, result and tool groups).
+        /// </summary>
+		[PublishedAttribute]
+        REQUIRED = MainPanel
     }
     /// <summary>
     /// Enumeration which describes the frequency in which an object should be set to
