@@ -402,12 +402,18 @@ namespace Melmedex.ACT.AppLauncher
     }
 
     /// <summary>
-    /// Runs synchronously on the calling thread, with no marshalling.
+    /// Runs synchronously on the calling thread, with no marshalling, one callback at a time: an application's
+    /// workflow shows its first panel on its own thread while the project's loaded callback runs.
     /// </summary>
     public override void CBCallDelegate(System.Action action)
     {
-      action();
+      lock (_callbackLock)
+      {
+        action();
+      }
     }
+
+    private readonly object _callbackLock = new object();
 
     /// <summary>
     /// A new list is built on every read, so callers cannot change the shared set.
