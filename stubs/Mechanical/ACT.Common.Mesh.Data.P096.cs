@@ -1,5 +1,6 @@
 // Stand-in of the structural editor's mesh (see README): the in-memory mesh of a model, its nodes, elements and
-// the regions of the bodies they were meshed on, as the ACT interfaces see them, with the members 096 calls.
+// the regions of the bodies they were meshed on, as the ACT interfaces see them, with the members 096 calls, and
+// the exterior faces of a mesh read from a file (stubs/ACTWB1) that 086 draws for 090.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -12,6 +13,7 @@ namespace Melmedex.ACT.Common.Mesh
     {
         private readonly SortedDictionary<int, NodeWrapper> _nodes = new SortedDictionary<int, NodeWrapper>();
         private readonly SortedDictionary<int, ElementWrapper> _elements = new SortedDictionary<int, ElementWrapper>();
+        private readonly List<Tuple<int, int[]>> _exteriorFaces = new List<Tuple<int, int[]>>();
 
         /// <summary>The length unit of the coordinates.</summary>
         public string Unit { get; set; } = "m";
@@ -88,10 +90,25 @@ namespace Melmedex.ACT.Common.Mesh
             return _elements.Values.Where(e => e.NodeIds.Contains(nodeId)).ToList();
         }
 
-        public int[] GetTri3ExteriorFaces(out int[] elements) { throw new NotSupportedException("The mesh stand-in has no exterior faces."); }
-        public int[] GetTri6ExteriorFaces(out int[] elements) { throw new NotSupportedException("The mesh stand-in has no exterior faces."); }
-        public int[] GetQuad4ExteriorFaces(out int[] elements) { throw new NotSupportedException("The mesh stand-in has no exterior faces."); }
-        public int[] GetQuad8ExteriorFaces(out int[] elements) { throw new NotSupportedException("The mesh stand-in has no exterior faces."); }
+        /// <summary>Adds an exterior face of an element: its nodes (corners first), as a mesh read from a file gives them (090).</summary>
+        public void AddExteriorFace(int elementId, int[] nodeIds)
+        {
+            _exteriorFaces.Add(Tuple.Create(elementId, nodeIds));
+        }
+
+        public int[] GetTri3ExteriorFaces(out int[] elements) { return ExteriorFaces(3, out elements); }
+        public int[] GetTri6ExteriorFaces(out int[] elements) { return ExteriorFaces(6, out elements); }
+        public int[] GetQuad4ExteriorFaces(out int[] elements) { return ExteriorFaces(4, out elements); }
+        public int[] GetQuad8ExteriorFaces(out int[] elements) { return ExteriorFaces(8, out elements); }
+
+        /// <summary>The exterior faces of that many nodes, their nodes one after another, and each face's element
+        /// (with 0 after it: the stand-in keeps no face numbers); null when there is none.</summary>
+        private int[] ExteriorFaces(int nodeCount, out int[] elements)
+        {
+            var faces = _exteriorFaces.Where(f => f.Item2.Length == nodeCount).ToList();
+            elements = faces.Count == 0 ? null : faces.SelectMany(f => new[] { f.Item1, 0 }).ToArray();
+            return faces.Count == 0 ? null : faces.SelectMany(f => f.Item2).ToArray();
+        }
     }
 
     /// <summary>A node of the in-memory mesh.</summary>
