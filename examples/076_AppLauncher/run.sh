@@ -18,6 +18,13 @@ awp="$userdata/awp"
 mkdir -p "$awp/Graphics/Fonts" "$awp/Graphics/Textures" "$awp/Graphics/DebugControl"
 touch "$awp/Graphics/DebugControl/Graphics.ini"
 MELMEDEX_USERDATA="$userdata" AWP_ROOT="$awp" TMPDIR="$userdata" xvfb-run -a mono "$launcher" -application Contours
+# The ROM viewer (090) on the ROM folder rom/ (two inputs, a field on the cells of its mesh blocks.cas), started as
+# 018's "Open in ROM Viewer" starts it (its extension in ACT_Default_Extension); romviewer.py plays the user: two
+# inputs set and evaluated, a second evaluation, the first shown again from the history, a length out of its range.
+dotnet build "$root/090_MelmedexDesignXplorerRomViewer/Melmedex.DesignXplorer.RomViewer.csproj" -nologo -v q
+MELMEDEX_USERDATA="$userdata" AWP_ROOT="$awp" TMPDIR="$userdata" \
+  ACT_Default_Extension="$root/090_MelmedexDesignXplorerRomViewer/bin/Debug/extensions/ROMViewer.xml" \
+  xvfb-run -a mono "$launcher" -application ROMViewer -romfolder "$here/rom" -script_test "$here/romviewer.py" -stop_after_script
 # The App Builder (-ide) on a new project: edited, saved and built as Pump.wbex (appbuilder.py).
 MELMEDEX_USERDATA="$userdata" mono "$launcher" -batch -script_test "$here/newproject.py" -stop_after_script
 MELMEDEX_USERDATA="$userdata" xvfb-run -a mono "$launcher" -nosg -ide -feature_UICreation -project "$userdata/Pump.actpj" -script_test "$here/appbuilder.py" -stop_after_script
