@@ -1,15 +1,19 @@
 // Stand-in of the host's Melviren.TabularData.Data.Implementation.TabularData (not in the code base), written
 // from its callers: plain in-memory tabular data, a list of sheets each holding named columns of values.
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
+using Melmedex.EngineeringData.Core;
 
 namespace Melviren.TabularData.Data.Implementation
 {
-    public partial class TabularData : ITabularData
+    public partial class TabularData : ITabularDataWrite
     {
         protected readonly List<Sheet> _sheets = new List<Sheet>();
+        private readonly IQualifierColl _qualifiers = new QualifierCollClass();
 
         public string Name { get; set; }
+        public string Description { get; set; }
 
         public ISheetInfoIter GetSheetInfoIter()
         {
@@ -31,7 +35,7 @@ namespace Melviren.TabularData.Data.Implementation
 
         public ISheet AddSheet(string name, IQualifierIter p_qualifiers)
         {
-            Sheet sheet = new Sheet { Name = name };
+            Sheet sheet = new Sheet { Name = name, Qualifiers = QualifierCollHelper.CreateQualifierColl(p_qualifiers) };
             _sheets.Add(sheet);
             return sheet;
         }
@@ -51,6 +55,12 @@ namespace Melviren.TabularData.Data.Implementation
             return Find(p_sheetinfo)?.Columns.FirstOrDefault();
         }
 
+        public void SetName(string p_name) { Name = p_name; }
+        public void SetDescription(string p_desc) { Description = p_desc; }
+        public void AddQualifier(IQualifier qualifier) { _qualifiers.Add(qualifier); }
+        public void ChangeQualifier(string p_qname, string p_newQualification) { _qualifiers.GetByName(p_qname).Qualification = p_newQualification; }
+        public void RemoveQualifier(string p_qname) { _qualifiers.Remove(_qualifiers.GetByName(p_qname)); }
+
         protected Sheet Find(ISheetInfo info)
         {
             return info == null ? null : (info as Sheet) ?? _sheets.FirstOrDefault(s => s.Name == info.Name);
@@ -61,7 +71,8 @@ namespace Melviren.TabularData.Data.Implementation
         {
             public string Name { get; set; }
             public string Description { get; set; }
-            public IQualifierIter QualifierList { get { return null; } }
+            public IQualifierColl Qualifiers = new QualifierCollClass();
+            public IQualifierIter QualifierList { get { return Qualifiers.Iterator; } }
             public readonly List<Column> Columns = new List<Column>();
 
             public void ChangeQualifier(string p_qname, string p_newQualification)
@@ -70,7 +81,16 @@ namespace Melviren.TabularData.Data.Implementation
 
             public IVariable GetVariable(IVariableInfo p_variableinfo)
             {
-                return null;
+                return Columns.FirstOrDefault(c => c.Name == p_variableinfo.Name);
+            }
+
+            /// <summary>Adds a column with an empty value in each row.</summary>
+            public IVariable AddVariable(string name, IQualifierIter p_qualifiers)
+            {
+                Column column = new Column { Name = name };
+                column.Values.AddRange(new string[Columns.Count == 0 ? 0 : Columns[0].Values.Count]);
+                Columns.Add(column);
+                return column;
             }
 
             /// <summary>Inserts an empty row at index, or appends it where index is negative.</summary>
@@ -81,15 +101,28 @@ namespace Melviren.TabularData.Data.Implementation
             }
         }
 
-        public class Column : IVariableInfo
+        /// <summary>A column: its values kept as text. A column of a filtered sheet writes each value into the source's
+        /// column at its row there too.</summary>
+        public class Column : IVariable
         {
             public string Name { get; set; }
             public IQualifierIter QualifierList { get { return null; } }
-            public bool Dependent { get { return false; } }
+            public bool Dependent { get; private set; }
             public string Unit { get { return null; } }
             public string QuantityType { get { return null; } }
             public DatamType DataType { get { return DatamType.String; } }
             public readonly List<string> Values = new List<string>();
+            internal IVariable Source;
+            internal readonly List<int> SourceRows = new List<int>();
+
+            public void SetDependent(bool dependent) { Dependent = dependent; }
+            public void SetDoubleData(uint index, double data) { SetStringData(index, data.ToString("R", CultureInfo.InvariantCulture)); }
+
+            public void SetStringData(uint index, string data)
+            {
+                Values[(int)index] = data;
+                if (Source != null) Source.SetStringData((uint)SourceRows[(int)index], data);
+            }
         }
 
         /// <summary>Iterates a list: sheets, columns or the values of a column.</summary>

@@ -7,6 +7,7 @@ namespace Melviren.TabularData
     public partial interface ISheet : ISheetInfo
     {
         void AddRow(int index);
+        IVariable AddVariable(string name, IQualifierIter p_qualifiers);
         void ChangeQualifier(string p_qname, string p_newQualification);
         IVariable GetVariable(IVariableInfo p_variableinfo);
     }
