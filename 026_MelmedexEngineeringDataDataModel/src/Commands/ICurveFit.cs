@@ -18,6 +18,9 @@ namespace Melmedex.EngineeringData.Commands
         bool CanFitData(IProtectedContext commandContext, DataReference tableDataRef, DataReference sheetDataRef, out IListCpp dependencies,
             out IListCpp types, out IListCpp definitions, out bool canFixSeeds);
 
+        /// <summary>Sets the form the engine fits: the sheet's name and its Definition qualifier.</summary>
+        void AddFunction(ISheetInfo inputData, string functionName);
+
         /// <summary>Fills the chartable property with the curves of the coefficients of one row of the input table.</summary>
         void GetChartableData(string functionName, string unitSystem, ISheetInfo inputData, ISortedVariableTable row, ITabularData chartableData,
             double minXRange, double maxXRange, double minYRange, double maxYRange);

@@ -3,14 +3,18 @@ using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.DataObjects;
 using Melmedex.EngineeringData.DataModel;
-using Melmedex.EngineeringData.Material;
+using Melmedex.EngineeringData.Core;
+using Melviren.TabularData;
 
 namespace Melmedex.EngineeringData.Commands.CurveFitting
 {
-    /// <summary>Makes a curve fit for a property data table: an empty property of the fitted type holds its coefficients.</summary>
+    /// <summary>Makes a curve fit for a property data table: its table of the fitted type holds the coefficients, with
+    /// the columns the curve-fit engine (022) reads and writes, and the GUI (031) shows (SolveCurveFitting adds the rows).</summary>
     [Command("CreateCurveFitting")]
     public class CreateCurveFitting : ICommand
     {
+        public static readonly string[] Columns = { "Temperature", "Coefficent Name", "Quantity Type", "Seed Value", "Fix Seed Value", "Calculated Value", "Calculated Unit" };
+
         [Parameter] public DataReference PropertyData;
         [Parameter] public string TypeName;
         [Parameter(IsOptional = true)] public string Definition;
@@ -19,11 +23,12 @@ namespace Melmedex.EngineeringData.Commands.CurveFitting
         public void Execute(IFullContext context)
         {
             DataObjectContainer container = context.Project.GetDataObject(PropertyData).Container;
-            IMaterialProperty fitted = new MaterialPropertyClass();
-            fitted.TypeName = TypeName;
-            fitted.DefinitionMethod = Definition ?? "";
-            var fittedData = new MaterialPropertyDataObject(fitted, container);
-            var curveFit = new CurveFitDataObject(fittedData.GetDataReference(), (MaterialPropertyClass)fitted, container);
+            var fitted = new FilterTabularData { Name = TypeName };
+            ISheet sheet = fitted.AddSheet(TypeName, QualifierCollHelper.CreateQualifierColl(Definition ?? "", "").Iterator);
+            foreach (string column in Columns)
+                sheet.AddVariable(column, null);
+            var fittedData = new CurveFitDataDataObject(fitted, TypeName, container);
+            var curveFit = new CurveFitDataObject(fittedData.GetDataReference(), fitted, container);
             DataModel.Addin.AddParentRelation(curveFit.GetDataReference(), PropertyData);
             CurveFitRegistry registry = CurveFitManager.Instance.GetRegisteredCurveFitter(PropertyData);
             if (registry != null) registry.CurveFittedDataReference = curveFit.GetDataReference();

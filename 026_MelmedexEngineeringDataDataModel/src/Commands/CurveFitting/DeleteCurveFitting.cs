@@ -5,7 +5,7 @@ using Melmedex.EngineeringData.DataModel;
 
 namespace Melmedex.EngineeringData.Commands.CurveFitting
 {
-    /// <summary>Deletes a curve fit and the property that holds its coefficients.</summary>
+    /// <summary>Deletes a curve fit and the table that holds its coefficients.</summary>
     [Command("DeleteCurveFitting")]
     public class DeleteCurveFitting : ICommand
     {
@@ -16,6 +16,7 @@ namespace Melmedex.EngineeringData.Commands.CurveFitting
             var curveFit = (CurveFitDataObject)context.Project.GetDataObject(CurveFit);
             curveFit.PrepareForDeletion(curveFit.Container);
             DataModel.Addin.RemoveParentRelation(CurveFit);
+            curveFit.Container.DeleteDataObject(context.Project.GetDataObject(curveFit.CurveFitData));
             curveFit.Container.DeleteDataObject(curveFit);
         }
 
