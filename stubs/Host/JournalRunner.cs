@@ -664,9 +664,11 @@ namespace Melmedex.Host
             return text;
         }
 
-        /// <summary>$name is the kept line's main output, $name.Output one of its outputs.</summary>
+        /// <summary>$name is the kept line's main output, $name.Output one of its outputs; $name[1] the second item of it.</summary>
         private object Resolve(string raw)
         {
+            if (raw.EndsWith("]") && raw.Contains("["))
+                return ((IEnumerable)Resolve(raw.Substring(0, raw.LastIndexOf('[')))).Cast<object>().ElementAt(int.Parse(raw.Substring(raw.LastIndexOf('[') + 1).TrimEnd(']')));
             string[] parts = raw.Substring(1).Split(new[] { '.' }, 2);
             LineResult result;
             if (!kept.TryGetValue(parts[0], out result)) throw new KeyNotFoundException("Nothing is kept as $" + parts[0] + ".");

@@ -8,7 +8,7 @@
 //       alias) with named arguments, prints its outputs and keeps them under the name after "->".
 //   Autodyn.GetSetupStatus Container=$setup DefaultState={State: State.UpToDate}
 //       $setup is the kept line's main output (its return value, or its only output);
-//       $setup.CreatedContainer is one named output of it.
+//       $setup.CreatedContainer is one named output of it; $tables[0] the first item of a kept list or set.
 //   gui "Import Model..." select=$setup file=/path/model.ad answer=No
 //       runs a GUI add-in's operation by its menu text (or class name) the way the host's menus
 //       do: select= sets the view's selection (repeatable), and each file= or answer= is the
