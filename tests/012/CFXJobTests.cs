@@ -179,6 +179,31 @@ namespace Melmedex.Tests.P012
         }
 
         [Fact]
+        public void AResultsFileNamedRelativeToTheCurrentFolderIsImportedWithItsRunsOutputFile()
+        {
+            string local = "cfx-" + Guid.NewGuid().ToString("N");
+            Directory.CreateDirectory(local);
+            try
+            {
+                File.WriteAllText(Path.Combine(local, "fan_001.res"), "CFX results (stand-in)\nFLOW: Fan Flow\nEND\n");
+                File.WriteAllText(Path.Combine(local, "fan_001.out"), "CFX solver run fan_001\n");
+                Assert.True(runner.Run(new[]
+                {
+                    "CFX.ImportSolution Container=$solution FilePath=\"" + local + "/fan_001.res\"",
+                    "CFXCoreAddin.GetSolutionInformationFile Setup=$setup",
+                }) == 0, output.ToString());
+                // Both files were copied into the solution cell's folder; the run's output file is the solution's information.
+                string cell = Solution().GetCellDirectory(runner.Session.CommandManager.RootContext);
+                Assert.Equal(Path.Combine(cell, "fan_001.res"), (string)runner.Session.Project.GetProperty(Solution().ResultsFile, "Location"));
+                Assert.Contains("File = " + Path.Combine(cell, "fan_001.out"), output.ToString());
+            }
+            finally
+            {
+                Directory.Delete(local, true);
+            }
+        }
+
+        [Fact]
         public void UpdatingTheSolutionRunsTheSolverOnTheSetupsInputFileWhichRefusesWithoutALicence()
         {
             GiveTheSetupASolverInputFile();
@@ -618,8 +643,12 @@ namespace Melmedex.Tests.P012
                 "CFX.ImportSetup Container=$setup FilePath=\"" + source + "\"",
                 "CFX.SetExecutionControl Container=$solution CCL=\"# the solution's own\"",
                 "Schematic.GetSystemPropertiesForContainer Container=$setup -> properties",
-                "CFX.DuplicateCFXCoreContainer Name=\"Setup copy\" Container=$setup UpstreamContainerMap={} AllSystemProperties=$properties",
+                "CFX.DuplicateCFXCoreContainer Name=\"Setup copy\" Container=$setup UpstreamContainerMap={} AllSystemProperties=$properties -> setupcopy",
                 "CFX.DuplicateCFXCoreContainer Name=\"Solution copy\" Container=$solution UpstreamContainerMap={} AllSystemProperties=$properties",
+                // The copy's case is its own: it stays when the original is reset.
+                "CFX.ExitExternalApp Container=$setup",
+                "CFX.ResetContainer Container=$setup",
+                "CFX.SendCommand Container=$setupcopy Command=\"FLOW: Flow Analysis 1\"",
             }) == 0, output.ToString());
             Project project = runner.Session.Project;
             DataContainerReference copy = project.GetContainers().Single(c => c.Name.StartsWith("Setup copy"));
@@ -656,6 +685,25 @@ namespace Melmedex.Tests.P012
             // Each started the pre-processor on the cell's case.
             Assert.Equal(3, comms.Split(new[] { ">load filename=" + saved }, StringSplitOptions.None).Length);
             Assert.Null(setup.SolverInputFile);
+        }
+
+        [Fact]
+        public void RefreshingASetupWithInitialCCLEditsItWithThatCCLThenClosesThePreProcessor()
+        {
+            string source = Path.Combine(folder, "fan.cfx");
+            File.WriteAllText(source, "CFX case (stand-in)\nFLOW: Fan Flow\nEND\n");
+            Assert.True(runner.Run(new[] { "CFX.ImportSetup Container=$setup FilePath=\"" + source + "\"" }) == 0, output.ToString());
+            string comms;
+            Assert.True(RunTalking(new[]
+            {
+                "CFX.SetInitCCL Container=$setup Command=\"FLOW: Fan Flow\"",
+                "CFX.RefreshSetup Container=$setup",
+            }, out comms) == 0, output.ToString());
+            // The initial CCL was sent (refused without the licence), and the pre-processor was closed on the setup.
+            Assert.Contains("Parse CCL,FLOW: Fan Flow", comms);
+            Project project = runner.Session.Project;
+            DataContainerReference container = TemplateCells.Of(project, "CFXPhysicsTemplate").Single();
+            Assert.False(((CFXSetupSource)project.GetDataObject(project.GetDataReferencesByType(container, "CFXSetupProperties").Single())).EditorOpen());
         }
 
         [Fact]

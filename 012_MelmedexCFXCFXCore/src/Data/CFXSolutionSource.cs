@@ -1766,7 +1766,7 @@ namespace Melmedex.CFX.CFXCore.Data
 
             // Data transferred so we must also update the sandbox files.
             String localResultsFile = Path.GetFullPath(localFile);
-            String localDir = Path.GetDirectoryName(localFile);
+            String localDir = Path.GetDirectoryName(localResultsFile);
             String targetDir = this.GetCellDirectory(context);
             String sandboxResultsFile = Path.Combine(targetDir, Path.GetFileName(localFile));
             ResultsFileHelper helper = new ResultsFileHelper(localResultsFile);

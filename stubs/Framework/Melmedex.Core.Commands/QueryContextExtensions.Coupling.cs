@@ -10,9 +10,10 @@ namespace Melmedex.Core.Commands
             return (IExecutionContext)context;
         }
 
-        /// <summary>Runs the command the container's add-in offers under the method name.</summary>
+        /// <summary>Runs the command the container's add-in offers under the method name, on that container.</summary>
         public static void InvokeMethodAndWait(this IQueryContext context, DataContainerReference container, string method, ArgumentDictionary arguments)
         {
+            if (!arguments.ContainsKey("Container")) arguments["Container"] = container;
             container.InvokeMethodAndWait(context, method, arguments);
         }
     }

@@ -14,15 +14,15 @@ namespace Melmedex.Core.DataModel.DataObjects
                 null, new object[] { name, inContainer }, null);
         }
 
-        /// <summary>Copies the [Spec] values of the source object onto its copy.</summary>
+        /// <summary>Copies the [Spec] values of the source object onto its copy, its references mapped as the replication maps them.</summary>
         public virtual void UpdateDataObject(DataObject destObj, DataObject srcObj)
         {
             foreach (MemberInfo member in TypeSpec.GetSpecMembers(srcObj.GetType()))
             {
                 var field = member as FieldInfo;
                 var property = member as PropertyInfo;
-                if (field != null) field.SetValue(destObj, field.GetValue(srcObj));
-                else if (property.CanRead && property.CanWrite) property.SetValue(destObj, property.GetValue(srcObj, null), null);
+                if (field != null) field.SetValue(destObj, Map(field.GetValue(srcObj), containerMap));
+                else if (property.CanRead && property.CanWrite) property.SetValue(destObj, Map(property.GetValue(srcObj, null), containerMap), null);
             }
         }
     }

@@ -3,10 +3,8 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel.ProjectSystem;
-using Melmedex.Core.DataSpecs;
 
 namespace Melmedex.Core.DataModel.DataObjects
 {
@@ -20,6 +18,7 @@ namespace Melmedex.Core.DataModel.DataObjects
         private readonly DataObjectContainer source;
         private readonly DataObjectContainer target;
         private readonly Project project;
+        private IDictionary<DataContainerReference, DataContainerReference> containerMap;
 
         public StandardDataObjectReplicator(DataObjectContainer source, DataObjectContainer target, Project project)
             : base(source, target, project)
@@ -35,20 +34,12 @@ namespace Melmedex.Core.DataModel.DataObjects
             using (context.ContainerWriteLock(target.ContainerReference))
             {
                 target.DeleteDataObjects(target.GetAllDataObjects());
+                this.containerMap = containerMap;
+                // Each copy is made and filled through CreateDataObject and UpdateDataObject, which an add-in's replicator overrides.
                 var copies = source.GetAllDataObjects().Select(o => new KeyValuePair<DataObject, DataObject>(o, o.GetType() == typeof(DynamicDataObject) ? ((DynamicDataObject)o).CopyInto(target) :
-                    (DataObject)Activator.CreateInstance(o.GetType(), BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance, null, new object[] { o.BaseName, target }, null))).ToList();
+                    CreateDataObject(target, o.EntityType, o.BaseName, o))).Where(c => c.Value != null).ToList();
                 foreach (var copy in copies)
-                {
-                    foreach (MemberInfo member in TypeSpec.GetSpecMembers(copy.Key.GetType()))
-                    {
-                        var field = member as FieldInfo;
-                        var property = member as PropertyInfo;
-                        if (property != null && (!property.CanRead || !property.CanWrite)) continue;
-                        object value = Map(field != null ? field.GetValue(copy.Key) : property.GetValue(copy.Key, null), containerMap);
-                        if (field != null) field.SetValue(copy.Value, value);
-                        else property.SetValue(copy.Value, value, null);
-                    }
-                }
+                    UpdateDataObject(copy.Value, copy.Key);
             }
         }
 
@@ -67,6 +58,14 @@ namespace Melmedex.Core.DataModel.DataObjects
             {
                 var copy = (IList)Activator.CreateInstance(value.GetType());
                 foreach (object item in list) copy.Add(Map(item, containerMap));
+                return copy;
+            }
+            // A dictionary is the copy's own too, as the data model copies a value (an add-in's duplicate may clear it).
+            var dictionary = value as IDictionary;
+            if (dictionary != null && value.GetType().IsGenericType)
+            {
+                var copy = (IDictionary)Activator.CreateInstance(value.GetType());
+                foreach (DictionaryEntry entry in dictionary) copy.Add(Map(entry.Key, containerMap), Map(entry.Value, containerMap));
                 return copy;
             }
             return value;
