@@ -296,7 +296,7 @@ namespace Melmedex.Host
                 // converts what a script assigns (a text names an enum's member, a number a double's value).
                 if (type == typeof(Melmedex.Core.Commands.Standard.SetEntityPropertyCommand) && pair.Key == "Value") value = pair.Value;
             }
-            if (value != null) arguments["Value"] = Convert(value, PropertyType((Melmedex.Core.DataModel.DataReference)arguments["Entity"], (string)arguments["PropertyName"]));
+            if (value != null) arguments["Value"] = PropertyValue(value, (Melmedex.Core.DataModel.DataReference)arguments["Entity"], (string)arguments["PropertyName"]);
             LineResult result = new LineResult();
             IOutput returnValue = null;
             foreach (MemberInfo member in parameters.Values.Distinct())
@@ -531,12 +531,17 @@ namespace Melmedex.Host
             get { return Environment.OSVersion.Platform != PlatformID.Unix || !string.IsNullOrEmpty(Environment.GetEnvironmentVariable("DISPLAY")); }
         }
 
-        /// <summary>The type of an entity's property (object where the entity's class has no member of that name).</summary>
-        private Type PropertyType(Melmedex.Core.DataModel.DataReference entity, string property)
+        /// <summary>A value of an entity's property's type (object where the entity's class has no member of that name); a
+        /// quantity is "0.25 [s]" or a number in the unit of the property's quantity, as the host's scripting reads one.</summary>
+        private object PropertyValue(string raw, Melmedex.Core.DataModel.DataReference entity, string property)
         {
             Melmedex.Core.DataModel.DataObjects.DataObject data = Session.Project.GetDataObject(entity);
             MemberInfo member = Melmedex.Core.DataSpecs.TypeSpec.GetSpecMembers(data.GetType()).FirstOrDefault(m => m.Name == property);
-            return member == null ? typeof(object) : MemberType(member);
+            Type type = member == null ? typeof(object) : MemberType(member);
+            if (type != typeof(Melmedex.Core.Units.Quantity) || raw.StartsWith("$")) return Convert(raw, type);
+            var quantity = new Melmedex.Core.Units.Quantity(Unquote(raw));
+            var spec = (Melmedex.Core.DataSpecs.SpecAttribute)Attribute.GetCustomAttribute(member, typeof(Melmedex.Core.DataSpecs.SpecAttribute));
+            return quantity.HasUnit || spec == null ? quantity : new Melmedex.Core.Units.Quantity(quantity.Value, Melmedex.Core.Units.UnitsManager.GetUserUnitForQuantity(spec.QuantityName));
         }
 
         private static Type MemberType(MemberInfo member)

@@ -68,7 +68,8 @@ double ToDouble(const std::string& s)
 }
 
 // The result file, one record a line, fields separated by tabs:
-//   mode  static|transient
+//   mode  static|transient   (the run's analysis; either file is read whole, so its post-processing mode is 2,
+//                             static: 061 reads mode 1 as a file in its check-in/check-out window)
 //   level <name> <parent level or NULL> <level data name>...
 //   chart <chartable data name> <level it is recorded at>
 //   entry <level> <index of the parent level's entry, -1 at the root> <level data value>...
@@ -87,7 +88,7 @@ void Read(ResultFile& f)
         auto c = SplitTabs(line);
         r.records++;
         if (c[0] == "mode" && c.size() == 2)
-            r.mode = c[1] == "transient" ? 1 : c[1] == "static" ? 2 : -1;
+            r.mode = c[1] == "transient" || c[1] == "static" ? 2 : -1;
         else if (c[0] == "level" && c.size() >= 3)
         {
             Level& l = r.levels[c[1]];

@@ -96,12 +96,42 @@ namespace Melmedex.Tests.P059
                 "MultiphysicsCoupling.AddExpertSettingsProperty ExpertSettings=$expert Property=DiagnosticLevel",
                 "MultiphysicsCoupling.SetExpertSettingsProperty ExpertSettings=$expert Property=DiagnosticLevel Value=2",
                 "MultiphysicsCoupling.GetExpertSettingsProperty ExpertSettings=$expert Property=DiagnosticLevel",
+                "MultiphysicsCoupling.AddExpertSettingsProperty ExpertSettings=$expert Property=RestartFromLastCouplingStep",
+                "MultiphysicsCoupling.SetExpertSettingsProperty ExpertSettings=$expert Property=RestartFromLastCouplingStep Value=true",
                 "MultiphysicsCoupling.SetExpertSettingsProperty ExpertSettings=$expert Property=NoSuchSetting Value=1",
             });
 
+            // Each setting takes the options the metadata file lists, its first one too.
             Assert.Equal(1, failed);
             Assert.Contains("Value = 2", output.ToString());
             Assert.Contains("Unrecognized Property : NoSuchSetting", output.ToString());
+        }
+
+        [Fact]
+        public void AConnectionTheCouplingRulesRefuseIsNotKeptAmongTheSetupsSources()
+        {
+            var output = new StringWriter();
+            JournalRunner runner = StartWithSystem(output);
+
+            // Two CFX setups may not feed one coupling setup; a Static Structural setup may join the first.
+            int failed = runner.Run(new[]
+            {
+                "Schematic.GetComponent System=$sc Name=CouplingSetupCellTemplate -> setupcell",
+                "Schematic.CreateSystemFromTemplate Template=CFX -> cfx",
+                "Schematic.GetComponent System=$cfx Name=CFXPhysicsTemplate -> cfxsetup",
+                "Schematic.CreateSystemFromTemplate Template=CFX -> cfx2",
+                "Schematic.GetComponent System=$cfx2 Name=CFXPhysicsTemplate -> cfxsetup2",
+                "Schematic.CreateSystemFromTemplate Template=\"Static Structural\" -> structural",
+                "Schematic.GetComponent System=$structural Name=Setup -> structuralsetup",
+                "Schematic.CreateTransferConnection Source=$cfxsetup TransferName=SystemCouplingSetupData Target=$setupcell",
+                "Schematic.CreateTransferConnection Source=$cfxsetup2 TransferName=SystemCouplingSetupData Target=$setupcell",
+                "Schematic.CreateTransferConnection Source=$structuralsetup TransferName=SystemCouplingSetupData Target=$setupcell",
+            });
+
+            Assert.Equal(1, failed);
+            Assert.Contains("does not currently support this set of connections", output.ToString());
+            var sources = Melmedex.ProjectSchematic.Queries.GetSourcesForContainerQuery.InvokeAndWait(runner.Session.CommandManager.RootContext, Cell(runner, "Setup"));
+            Assert.Equal(2, sources["SystemCouplingSetupData"].Count);
         }
 
         [Fact]

@@ -29,13 +29,16 @@ namespace Melmedex.Tests.P059
             return runner.Session.Project.GetContainersByType("Melmedex.MultiphysicsCoupling.Core.Addin:" + type).Single();
         }
 
-        internal static SystemCouplingParticipant AddParticipant(JournalRunner runner, string name, string sends, string receives)
+        internal static SystemCouplingParticipant AddParticipant(JournalRunner runner, string name, string sends, string receives, bool transient = false)
         {
             var container = (DataObjectContainer)runner.Session.Project.GetContainerObject(Cell(runner, "Setup"), "test");
             var output = new SystemCouplingVariable(name + "Out", sends, sends, DataTypeEnumeration.Extensive, container);
             var input = new SystemCouplingVariable(name + "In", receives, receives, DataTypeEnumeration.Extensive, container);
             var region = new SystemCouplingRegion(name + "Region", name + " wall", TopologyType.Surface,
                 new List<SystemCouplingVariable> { output }, new List<SystemCouplingVariable> { input }, container);
+            if (transient)
+                return new SystemCouplingTransientCoSimulationParticipant(name, name, UnitSystemType.MKSKelvin, new UnitSystemBaseUnitsType(UnitSystemType.MKSKelvin),
+                    new List<SystemCouplingRegion> { region }, new List<SystemCouplingVariable> { output, input }, true, new List<double>(), new List<int>(), container);
             return new SystemCouplingSteadyCoSimulationParticipant(name, name, UnitSystemType.MKSKelvin, new UnitSystemBaseUnitsType(UnitSystemType.MKSKelvin),
                 new List<SystemCouplingRegion> { region }, new List<SystemCouplingVariable> { output, input }, true, container);
         }
@@ -114,6 +117,54 @@ namespace Melmedex.Tests.P059
             Assert.Matches("Displacement Transfer  Convergence  \\S+  Converged\\s+\\+=+\\+\\s+\\| Shutdown: Normal", log);
             // The result file the charts read stays after the run.
             Assert.Contains("value\tForce Transfer:RMS Change\t", File.ReadAllText(Directory.GetFiles(project, "scResult.scr*", SearchOption.AllDirectories).Single()));
+        }
+
+        [Fact]
+        public void ATransientCouplingSetUpFromAJournalStepsToItsEndTime()
+        {
+            Environment.SetEnvironmentVariable("MELMEDEX_INSTALL_DIR", Path.GetDirectoryName(new Uri(typeof(JournalRunner).Assembly.CodeBase).LocalPath));
+            var output = new StringWriter();
+            JournalRunner runner = HostRun.Start(output);
+            try
+            {
+                Assert.True(runner.Run(new[]
+                {
+                    "Schematic.CreateSystemFromTemplate Template=\"System Coupling\" -> sc",
+                    "Schematic.GetContainer System=$sc ComponentName=CouplingSetupCellTemplate -> setup",
+                    "Schematic.GetContainer System=$sc ComponentName=CouplingSolutionCellTemplate -> solution",
+                }) == 0, output.ToString());
+                SystemCouplingParticipant fluid = AddParticipant(runner, "Fluid", "Force", "Incremental Displacement", true);
+                SystemCouplingParticipant solid = AddParticipant(runner, "Solid", "Incremental Displacement", "Force", true);
+                CreateTransfer(runner, "Force Transfer", fluid, solid);
+                CreateTransfer(runner, "Displacement Transfer", solid, fluid);
+                // The step size a number in its quantity's unit (s), the end time with its unit.
+                Assert.True(runner.Run(new[]
+                {
+                    "MultiphysicsCoupling.GetAnalysisSettings Container=$setup -> analysis",
+                    "SetEntityProperty Entity=$analysis PropertyName=AnalysisType Value=Transient",
+                    "SetEntityProperty Entity=$analysis PropertyName=StepSize Value=0.25",
+                    "SetEntityProperty Entity=$analysis PropertyName=DurationDefinedBy Value=EndTime",
+                    "SetEntityProperty Entity=$analysis PropertyName=EndTime Value=\"1 [s]\"",
+                    "MultiphysicsCoupling.UpdateSetup Container=$setup",
+                }) == 0, output.ToString());
+
+                string project = runner.Session.Project.FileManager.RootDirectory;
+                Task<double> fluidSolver = Task.Run(() => PlaySolver(project, "Fluid", d => 1 + d / 2));
+                Task<double> solidSolver = Task.Run(() => PlaySolver(project, "Solid", f => f / 2));
+                Assert.True(runner.Run(new[] { "MultiphysicsCoupling.UpdateSolution Container=$solution" }) == 0, output.ToString());
+                Assert.InRange(solidSolver.Result, 4.0 / 3 - 0.02, 4.0 / 3 + 0.02);
+                fluidSolver.Wait();
+                // Four steps of 0.25 s to the end time of 1 s.
+                string log = File.ReadAllText(Directory.GetFiles(project, "scLog.scl*", SearchOption.AllDirectories).Single());
+                Assert.Contains("Analysis: Transient", log);
+                Assert.Contains("COUPLING STEP 4", log);
+                Assert.DoesNotContain("COUPLING STEP 5", log);
+                Assert.Contains("Shutdown: Normal", log);
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("MELMEDEX_INSTALL_DIR", null);
+            }
         }
 
         [Fact]

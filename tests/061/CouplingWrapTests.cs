@@ -25,11 +25,11 @@ namespace Melmedex.Tests.P061
             return path;
         }
 
-        // Two coupling steps (times 0.5, 1) of two and one iterations; the chartable is recorded per iteration.
+        // A transient run's two coupling steps (times 0.5, 1) of two and one iterations; the chartable is recorded per iteration.
         private string ResultFile(string quantity)
         {
             return Write("run.scr", string.Join("\n",
-                "mode\tstatic",
+                "mode\ttransient",
                 "level\tStep\tNULL\tTime",
                 "level\tIteration\tStep\tNumber",
                 "chart\t" + quantity + "\tIteration",

@@ -39,7 +39,7 @@ namespace Melmedex.ProjectSchematic.Commands
     }
 
     /// <summary>Links a cell's data to another cell: the source cell's container becomes the target's source of the
-    /// data type the transfer names, and the target's add-in is told its sources changed.</summary>
+    /// data type the transfer names, and the target's add-in is told its sources changed (a link it refuses is taken back).</summary>
     [Command("CreateTransferConnection", Namespace = "Schematic")]
     public partial class CreateTransferConnectionCommand : ICommand
     {
@@ -57,7 +57,15 @@ namespace Melmedex.ProjectSchematic.Commands
             if (list.Contains(source.DataContainer))
                 return;
             list.Add(source.DataContainer);
-            Schematic.SignalSourcesChanged(context, target);
+            try
+            {
+                Schematic.SignalSourcesChanged(context, target);
+            }
+            catch
+            {
+                list.Remove(source.DataContainer);
+                throw;
+            }
         }
 
         public static void InvokeAndWait(IProtectedContext context, DataReference sourceComponent, string transferName, DataReference targetComponent)
