@@ -578,7 +578,8 @@ namespace Melmedex.Stubs.DesignXplorerEngine
             if (Nature == enumMetaModelNature.eNatureSampleGenSixSigma) return Type == enumChartType.eChartStatistics;
             return false;
         }
-        public void CalculateDesignSets(object vntVal) => throw Unused();
+        /// <summary>The design sets calculated by the host, through the helper 017 gave the model.</summary>
+        public void CalculateDesignSets(object vntVal) => _calculateDesignSetHelper.CalculateDesignSets((IListCpp)vntVal);
         public object PreviewInit() => null;
         /// <summary>A DOE's preview places its design points inside its enabled inputs' bounds (see Sampling); a
         /// correlation's places its number of samples as a Latin hypercube (seed 0); the points it had are kept where they

@@ -73,8 +73,8 @@ namespace Melmedex.Stubs.DesignXplorerEngine
             SolveStatus = enumMMSolveStatus.eMMSOLVE_PREVIEWED;
         }
 
-        /// <summary>A goal-driven optimization places its samples (see PreviewOptimization) and evaluates them on its parent's fit; a direct one hands its unsolved
-        /// design points back for the host to calculate, once, and takes their values once none is left. The samples are
+        /// <summary>A goal-driven optimization places its samples (see PreviewOptimization) and evaluates them on its parent's fit; a direct one has
+        /// the host calculate its unsolved design points (through 017's helper, else handed back, once) and takes their values once none is left. The samples are
         /// then ranked and the best become the candidates.</summary>
         private IListCpp RunOptimization()
         {
@@ -97,6 +97,12 @@ namespace Melmedex.Stubs.DesignXplorerEngine
             {
                 List<DesignSet> all = manager.Of(this, (uint)enumDesignGroupType.eDGTHard).ToList();
                 foreach (DesignSet set in all.Where(s => !s.IsSolved && _submitted.Add(s.ID))) unsolved.Add(set);
+                // The host calculates them through the helper 017 gave the run (its cell's update), as it does a candidate.
+                if (unsolved.Count > 0 && _calculateDesignSetHelper != null)
+                {
+                    CalculateDesignSets(unsolved);
+                    unsolved.Clear();
+                }
                 if (unsolved.Count > 0)
                 {
                     SolveStatus = enumMMSolveStatus.mmssPrecalculationRequested;
