@@ -50,7 +50,13 @@ namespace Melmedex.Core.DataModel.DataObjects
         {
             DynamicDataObject dynamic = this as DynamicDataObject;
             if (dynamic != null && dynamic.HasDynamicProperty(property)) dynamic.SetDynamicProperty(property, value);
-            else SetProperties(new Dictionary<string, object> { { property, value } });
+            else
+            {
+                // An object that takes the value itself (017's optimization criterion hands a bound to its engine goal)
+                // takes it first, then its [Spec] member is written, as the project's SetProperty does.
+                DoPropertyChange(property, value);
+                SetProperties(new Dictionary<string, object> { { property, value } });
+            }
         }
 
         /// <summary>Called after properties of the object changed, with their new values.</summary>
