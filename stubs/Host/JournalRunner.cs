@@ -84,6 +84,8 @@ namespace Melmedex.Host
             // The new project is loaded: its entities exist (in the containers the loaded add-ins made).
             FrameworkEvents.Instance.OnEntitiesCreated(new FrameworkEventArgs(Session.CommandManager.RootContext, new StandardEvent()
                 .SetData("CommandContext", Session.CommandManager.RootContext).SetData("Container", Session.Project.GetContainers().FirstOrDefault())));
+            // As an opened project is (ProjectReplaced2): the ACT add-in (088) sets itself up for it and reads the user's extensions.
+            EventManager.FrameworkInstance.PublishAndWait(new StandardEvent { Topic = "Project", Name = "ProjectReplaced2" }.SetData("CommandContext", Session.CommandManager.RootContext));
             // The window opens its workspace once the add-ins are loaded.
             UIManager.Instance.EventManager.Publish(new WorkspaceCreatedEvent(Workspace.Default));
         }
