@@ -99,7 +99,9 @@ namespace Melmedex.Stubs.DesignXplorerEngine
         public bool IsRemoved { get; set; }
         public bool Failed { get; set; }
         public string FailureMessage { get; set; }
-        public bool DirectOutputsSolved { get; set; }
+        /// <summary>Solved, the point has no edit left to take into account (its outputs are those of its values).</summary>
+        public bool DirectOutputsSolved { get => _directOutputsSolved; set { _directOutputsSolved = value; Edited &= !value; } }
+        private bool _directOutputsSolved;
         public bool DerivedOutputsSolved { get; set; }
         public bool DerivedOutputsFailed { get; set; }
         public bool OutputValuesEditable { get; set; }
