@@ -92,6 +92,25 @@ namespace Melmedex.Tests.P052
         }
 
         [Fact]
+        public void ImportOfAProjectFolderThatIsGoneTellsTheUserWhy()
+        {
+            TextWriter console = Console.Out;
+            StringWriter shown = new StringWriter();
+            Console.SetOut(shown);
+            try
+            {
+                Run("gui \"Import Icepak Project\" select=$setup file=" + Path.Combine(input, "gone"));
+            }
+            finally
+            {
+                Console.SetOut(console);
+            }
+            // The error the add-in publishes is shown, as the host's message view shows it.
+            Assert.Contains("The specified project does not exist", shown.ToString());
+            Assert.False(File.Exists(Path.Combine(ProjectDirectory, "model")));
+        }
+
+        [Fact]
         public void ImportFromTzrUnpacksTheArchiveIntoTheProjectFolder()
         {
             string archive = Path.Combine(input, "board.tzr");

@@ -13,7 +13,8 @@ namespace Melmedex.Core.Events
 
         public void PublishAndWait(StandardEvent published)
         {
-            if (published is StandardMessageEvent) Console.WriteLine(published);
+            // Each message for the user (error, warning, information), as the host's message view shows it.
+            if (published is StandardMessageEvent || published is StandardErrorEvent) Console.WriteLine(published);
             if (Published != null) Published(this, new EventPublishedArgs(published));
         }
     }
