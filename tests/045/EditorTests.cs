@@ -35,6 +35,26 @@ namespace Melmedex.Tests.P045
         }
 
         [Fact]
+        public void EditRunAgainOnACellWhoseEditorWasJustClosedOpensANewEditor()
+        {
+            var output = new StringWriter();
+            JournalRunner runner = FEModelerHost.Start(output);
+            int failed = runner.Run(FEModelerHost.WithMesh(FEModelerHost.PlateMesh()).Concat(new[]
+            {
+                "FEModeler.Edit Container=$setup Interactive=true",
+                "FEModeler.Exit Container=$setup Option=ExitWithoutSaving",
+            }));
+            Assert.True(failed == 0, output.ToString());
+            // The exit has let the editor's connection go: its data object is gone with it.
+            Assert.Empty(runner.Session.Project.GetDataReferencesByType(FEModelerHost.Setup(runner.Session.Project), "FEMEditorConnection"));
+
+            failed = runner.Run(new[] { "FEModeler.Edit Container=$setup Interactive=true", "FEModeler.EditorStatus Container=$setup" });
+            runner.Run(new[] { "FEModeler.Exit Container=$setup Option=ExitWithoutSaving" });
+            Assert.True(failed == 0, output.ToString());
+            Assert.Contains("Running = True", output.ToString());
+        }
+
+        [Fact]
         public void AScriptRunsInTheEditorOnTheImportedModel()
         {
             var output = new StringWriter();

@@ -6,10 +6,10 @@ namespace Melviren.IPC.Remoting.Server
 {
     public partial class ServerToClientConnection
     {
-        /// <summary>Raised by nothing in this stand-in: the caller sees the client go through ClientProcess.Exited.</summary>
-#pragma warning disable CS0067
+        /// <summary>Raised as the connection goes (its first Dispose), before it is closed; a client that ends by itself is seen through ClientProcess.Exited.</summary>
         public event DisconnectingEventHandler OnDisconnectingConnection;
-#pragma warning restore CS0067
+
+        private bool _disposed;
 
         /// <summary>
         /// Stops listening (a client left without its server ends itself); the client process is killed
@@ -29,6 +29,11 @@ namespace Melviren.IPC.Remoting.Server
 
         public void Dispose()
         {
+            if (!_disposed)
+            {
+                _disposed = true;
+                OnDisconnectingConnection?.Invoke(this, new DisconnectingEventArgs());
+            }
             Close();
         }
     }
