@@ -125,6 +125,14 @@ namespace Melmedex.Tests.P055
             Assert.Equal(typeof(DisplayICEngineMeshDialogOperation), PropertyEditActionRegistry.GetAction("MechanicalSystemType", "ICEngineMeshSettings"));
         }
 
+        [Fact]
+        public void SetValuesTicksAutomaticallySetupOnEditNamedByTheLabelBesideIt()
+        {
+            Run("gui DisplayICEngineMeshDialogOperation select=$mesh answer=\"Automatically Setup On Edit=true; OK\"");
+
+            Assert.Equal(true, Project.GetProperty(SystemType, "ICEngineAutoSetup"));
+        }
+
         private static T Input<T>(Control control, string name) where T : Control
         {
             return (T)(Equals(control.Tag, name) ? control : control.Controls.Select(c => Input<T>(c, name)).FirstOrDefault(c => c != null));

@@ -44,6 +44,9 @@ namespace Melmedex.UI.Toolkit
 
     public partial class CheckBox
     {
+        /// <summary>A user ticks a check box named by its own text or by the label beside it.</summary>
+        public override bool AcceptsInput { get { return Enabled && Visible; } }
+
         /// <summary>A user ticks (true) or clears (false) the box.</summary>
         public override void Enter(string value) { CheckState = bool.Parse(value) ? CheckState.Checked : CheckState.Unchecked; }
     }
