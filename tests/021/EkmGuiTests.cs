@@ -136,6 +136,25 @@ namespace Melmedex.Tests.P021
         }
 
         [Fact]
+        public void TheSaveDialogIsBuiltWithoutAnErrorBox()
+        {
+            Run(Connect());
+            TextWriter console = Console.Out;
+            StringWriter shown = new StringWriter();
+            Console.SetOut(shown);
+            try
+            {
+                // As "Save to Repository" makes it (once a process), with a connection open.
+                new Melmedex.EKM.Dialogs.SaveToEkmDialog();
+            }
+            finally
+            {
+                Console.SetOut(console);
+            }
+            Assert.DoesNotContain("message [Error]", shown.ToString());
+        }
+
+        [Fact]
         public void AProjectIsOpenedFromTheRepositoryBrowserAndAnImportedFileGetsItsChanges()
         {
             SavedProject();

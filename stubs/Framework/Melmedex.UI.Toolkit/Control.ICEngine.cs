@@ -131,10 +131,11 @@ namespace Melmedex.UI.Toolkit
 
         public void DeleteItemAt(int index) { Items.RemoveAt(index); }
 
+        /// <summary>Empties the list; the selection changes (and says so) only where an item was selected.</summary>
         public void Clear()
         {
             Items.Clear();
-            SelectedIndex = -1;
+            if (SelectedIndex != -1) SelectedIndex = -1;
         }
     }
 
