@@ -23,11 +23,13 @@ export MELMEDEX_INSTALL_DIR="${MELMEDEX_INSTALL_DIR:-$PWD/stubs/DesignModelerSta
 # The ICEM CFD add-in starts the mesher $ICEM_ACN/icemcfd.exe: its stand-in, built next to Host.exe.
 export ICEM_ACN="${ICEM_ACN:-$PWD/stubs/Host/bin/Debug}"
 # The EKM add-ins' repository server is the connector's stand-in: its servers live in EKM_SERVER_ROOT,
-# a new folder each run holding the example's account, and the example's project goes beside Host.exe.
+# a new folder each run holding the example's account, and the example's projects go beside Host.exe,
+# in a folder new each run too (the repository's project is opened into a folder that is not there yet).
 if [ -z "${EKM_SERVER_ROOT:-}" ]; then
   export EKM_SERVER_ROOT="$(mktemp -d)"
   cp examples/ekm/users.txt "$EKM_SERVER_ROOT/"
 fi
+rm -rf stubs/Host/bin/Debug/ekm-example
 mkdir -p stubs/Host/bin/Debug/ekm-example stubs/Host/bin/Debug/act-example
 # The web browser the EKM web client opens in stands in as echo: it prints the page it is given.
 export MELMEDEX_BROWSER="${MELMEDEX_BROWSER:-echo}"
