@@ -55,7 +55,7 @@ namespace Melmedex.Tests.P051
             string board = Path.Combine(input, "board");
             Directory.CreateDirectory(board);
             File.WriteAllText(Path.Combine(board, "model"), model);
-            Run("Schematic.CreateSystemFromTemplate Template=Icepak",
+            Run("Schematic.CreateSystemFromTemplate Template=Icepak -> sys",
                 "Schematic.GetContainer System=Icepak ComponentName=IcePakSetupCellTemplate -> setup",
                 "Schematic.GetContainer System=Icepak ComponentName=IcePakSolutionCellTemplate -> solution",
                 "Import Container=$setup FilePath=" + board);
@@ -114,6 +114,19 @@ namespace Melmedex.Tests.P051
             ExitProgram();
         }
     
+        [Fact]
+        public void TheSetupCellsUpdateWaitsForTheProgramSoTheSolutionUpdatesStraightAfter()
+        {
+            ImportBoard();
+            Run("Schematic.GetComponent System=$sys Name=IcePakSetupCellTemplate -> setupcell", "Edit Container=$setup",
+                "Schematic.UpdateComponent Component=$setupcell", "UpdateSolutionContainer Container=$solution", "GetIcePakCellState Container=$solution");
+
+            Assert.Contains("UpdateState = Succeeded", output.ToString());
+            Assert.Contains("State = UpToDate", output.ToString());
+            Assert.Equal(new[] { "chip 2", "regulator 1.25" }, File.ReadAllLines(Path.Combine(ProjectDirectory, "IcepakProj.cfd.dat")));
+            ExitProgram();
+        }
+
         [Fact]
         public void ASolveTheProgramCannotDoLeavesTheCellsToBeUpdatedAndWritesNoResults()
         {

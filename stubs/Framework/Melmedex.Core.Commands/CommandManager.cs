@@ -46,7 +46,9 @@ namespace Melmedex.Core.Commands
         private void Register(Type type, CommandAttribute attribute)
         {
             string ns = attribute.Namespace ?? NamespaceAttribute.Of(type);
-            foreach (string name in new[] { attribute.Name ?? DocumentCommandAttribute.NameOf(type), attribute.DeprecatedAlias })
+            // A query named by its class answers to that name without "Query" too, as its invokers and status queries name it.
+            string bare = attribute.Name == null && typeof(IQuery).IsAssignableFrom(type) && type.Name.EndsWith("Query") ? type.Name.Substring(0, type.Name.Length - 5) : null;
+            foreach (string name in new[] { attribute.Name ?? DocumentCommandAttribute.NameOf(type), attribute.DeprecatedAlias, bare })
             {
                 if (string.IsNullOrEmpty(name)) continue;
                 Add(name, type);

@@ -13,10 +13,11 @@ namespace Melmedex.ProjectSchematic.Commands
     public static partial class UpdateComponentCommand
     {
         /// <summary>
-        /// Follows an update that went pending: what the add-in left with it is kept under a key, the query its
-        /// background task names (StandaloneStatusQuery) is polled until the task is complete, and then the task's
-        /// Reconnect method takes the results back. An update still pending after MELMEDEX_PENDING_UPDATE_WAIT
-        /// seconds (600 where unset) is interrupted: the task's Stop method runs, and the update fails.
+        /// Follows an update that went pending or goes on updating in the background: what the add-in left with it is
+        /// kept under a key, the query its background task names (StandaloneStatusQuery) is polled until the task is
+        /// complete, and then the task's Reconnect method takes the results back. An update still pending after
+        /// MELMEDEX_PENDING_UPDATE_WAIT seconds (600 where unset) is interrupted: the task's Stop method runs, and the
+        /// update fails.
         /// </summary>
         private static void FollowPendingUpdate(IFullContext context, DataReference component, UpdateState state)
         {

@@ -32,12 +32,12 @@ namespace Melmedex.ProjectSchematic.Commands
                 // The host hands the cell's update command the options of the update (the defaults here).
                 FieldInfo options = update.GetType().GetFields().FirstOrDefault(f => f.FieldType == typeof(UpdateOptions));
                 if (options != null) options.SetValue(update, new UpdateOptions());
-                // An update that goes on in the background hands back its state: the host follows a pending one.
+                // An update that goes on in the background hands back its state: the host follows one left pending or updating.
                 FieldInfo state = update.GetType().GetFields().FirstOrDefault(f => f.FieldType == typeof(Output<UpdateState>));
                 Output<UpdateState> updateState = new Output<UpdateState>();
                 if (state != null) state.SetValue(update, updateState);
                 CommandAsyncResult result = context.InvokeAsync(update);
-                if (result.Error == null && updateState.IsSet && updateState.Get().State == UpdateState.StateCode.Pending)
+                if (result.Error == null && updateState.IsSet && (updateState.Get().State == UpdateState.StateCode.Pending || updateState.Get().State == UpdateState.StateCode.Updating))
                     FollowPendingUpdate(context, component, updateState.Get());
                 return result;
             }
