@@ -26,7 +26,7 @@ using Melmedex.Utilities;
 
 namespace Melmedex.Host
 {
-    public class JournalRunner
+    public partial class JournalRunner
     {
         /// <summary>What one journal line produced: its outputs by name and its main output.</summary>
         private sealed class LineResult
@@ -247,7 +247,7 @@ namespace Melmedex.Host
                 keep = tokens[arrow + 1];
                 tokens.RemoveRange(arrow, 2);
             }
-            LineResult result = tokens[0] == "gui" ? RunGuiOperation(tokens) : tokens[0] == "select" ? RunSelection(tokens) : tokens[0] == "edit" ? RunEdit(tokens) : RunCommand(tokens);
+            LineResult result = tokens[0] == "gui" ? RunGuiOperation(tokens) : tokens[0] == "select" ? RunSelection(tokens) : tokens[0] == "edit" ? RunEdit(tokens) : tokens[0] == "drag" ? RunDrag(tokens) : RunCommand(tokens);
             if (keep != null) kept[keep] = result;
         }
 

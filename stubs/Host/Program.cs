@@ -24,6 +24,11 @@
 //   edit view=TabularDataView row=* column=1 value=7850
 //       text typed into a table view's cell (row: the row's label, column: its number from 0): the
 //       view hands it to its table model.
+//   drag select=$setup view=Data select="second" onto="first"
+//   drag view=Toolbox select="Density" to=Data onto="Structural Steel"
+//       a drag with the mouse: select= and view= as in a gui line give what is dragged, to= the view dropped on (else
+//       the same) and onto= its node or row (its text or a kept value). The view calls its model's OnDragEnter and
+//       OnDragMove, then OnDragDrop where the model set a drop effect (else the line fails: the drop is refused).
 //
 // Values: $name / $name.Output, "quoted text", {Key: Value, ...} for dictionaries, [Value,...] for lists, and for a
 // parameter of type object an enum member as EnumType.Member, a number, true/false or text.
