@@ -4,7 +4,9 @@ using System.Linq;
 using Melmedex.Core.Addins;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.ProjectSystem;
+using Melmedex.Host;
 using Melmedex.MELMEDEX.GUI;
+using Melmedex.Tests.Host;
 using Melmedex.Tests.P003;
 using Melmedex.UI;
 using Melmedex.UI.Interfaces;
@@ -131,6 +133,36 @@ namespace Melmedex.Tests.P004
 
                 Assert.False(session.Invoke<bool>("MAPDL.IsMelmedexRunning", "IsRunning", "Container", container));
             }
+        }
+
+        [Fact]
+        public void AnInputFileDroppedOnAnotherInTheOutlineIsReadBeforeItByTheSolver()
+        {
+            string solver = Path.GetDirectoryName(new Uri(typeof(GuiOperationTests).Assembly.CodeBase).LocalPath) + "/../../../stubs/MelmedexSolver/bin/Debug";
+            Environment.SetEnvironmentVariable("AWP_ROOT182", Path.GetFullPath(solver));
+            var output = new StringWriter();
+            JournalRunner runner = HostRun.Start(output);
+            string folder = runner.Session.Project.FileManager.RootDirectory;
+            File.WriteAllText(Path.Combine(folder, "first.inp"), "FIRST = 1\n");
+            File.WriteAllText(Path.Combine(folder, "second.inp"), "SECOND = 2\n");
+            Assert.Equal(0, runner.Run(new[]
+            {
+                "Schematic.CreateSystemFromTemplate Template=APDL -> sys",
+                "Schematic.GetContainer System=$sys ComponentName=MELMEDEXSetupCellTemplate -> setup",
+                "MAPDL.AddInputFile SetupContainer=$setup FilePath=\"" + Path.Combine(folder, "first.inp") + "\" -> first",
+                "MAPDL.AddInputFile SetupContainer=$setup FilePath=\"" + Path.Combine(folder, "second.inp") + "\" -> second",
+            }));
+            var setup = runner.Session.Project.GetContainersByType("Melmedex.MELMEDEX.Core.Addin:MELMEDEXSetup").Single();
+            // "Edit..." shows the outline, behind its licence check.
+            UIManager.Instance.View.Selected.Clear();
+            UIManager.Instance.View.Selected.Add(setup);
+            new Edit().Invoke(new GuiOperationContext(UIManager.Instance.View, runner.Session.CommandManager.RootContext));
+
+            int failed = runner.Run(new[] { "drag select=$setup view=Data select=$second onto=$first", "MAPDL.UpdateSetup_ Container=$setup" });
+            Assert.True(failed == 0, output.ToString());
+            string log = File.ReadAllText(Path.Combine(runner.Session.Project.FileManager.GetActiveAddinDirectoryPath(
+                Melmedex.ProjectSchematic.Queries.GetUniqueSystemDirectoryNameForContainerQuery.InvokeAndWait(runner.Session.CommandManager.RootContext, setup), "MELMEDEX"), "file.log"));
+            Assert.True(log.IndexOf("SECOND = 2") >= 0 && log.IndexOf("SECOND = 2") < log.IndexOf("FIRST = 1"), log);
         }
 
         [Fact]

@@ -4,7 +4,8 @@ namespace Melmedex.UI.Views
     /// <summary>The outline view of a workpage; it shows a tree (through its adapter).</summary>
     public partial class DataView : TableView
     {
-        public TreeTableAdapter Model { get; set; }
+        /// <summary>The tree the view shows: the table model it shows, an adapter over the tree.</summary>
+        public TreeTableAdapter Model { get { return TableModel as TreeTableAdapter; } set { TableModel = value; } }
 
         public void UnhookViewModel(ViewModel model)
         {
