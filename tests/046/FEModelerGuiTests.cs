@@ -68,6 +68,47 @@ namespace Melmedex.Tests.P046
             Assert.Empty(Model().InputMeshes);
         }
 
+        /// <summary>Two meshes in the outline (Manage Input Meshes), shown by their file names.</summary>
+        private string[] TwoMeshesInTheOutline()
+        {
+            string plate = FEModelerHost.PlateMesh(), strip = Path.Combine(Path.GetDirectoryName(plate), "strip-" + Path.GetFileName(plate));
+            File.Copy(plate, strip);
+            Assert.Equal(0, runner.Run(new[]
+            {
+                "FEModeler.AddMeshFile Container=$setup FilePath=\"" + plate + "\" ModelType=Abaqus",
+                "FEModeler.AddMeshFile Container=$setup FilePath=\"" + strip + "\" ModelType=Abaqus",
+                "gui \"Manage Input Meshes\" select=$setup",
+            }));
+            return new[] { Path.GetFileNameWithoutExtension(plate), Path.GetFileNameWithoutExtension(strip) };
+        }
+
+        [Fact]
+        public void AMeshDroppedOnAnotherInTheOutlineComesBeforeItInTheEditor()
+        {
+            string[] meshes = TwoMeshesInTheOutline();
+            int failed = runner.Run(new[]
+            {
+                "drag select=$setup view=Data select=\"" + meshes[1] + "\" onto=\"" + meshes[0] + "\"",
+                "FEModeler.Edit Container=$setup Interactive=true",
+                "FEModeler.GetFEMModel Container=$setup Name=Model -> model",
+                "GetEntityProperty Entity=$model PropertyName=AvailableGeometries",
+                "FEModeler.Exit Container=$setup Option=ExitWithoutSaving",
+            });
+            Assert.True(failed == 0, output.ToString());
+            // The editor read the dropped mesh first.
+            Assert.Contains("Value = [{Name: " + meshes[1] + ", Type: TriangleType}, {Name: " + meshes[0] + ",", output.ToString());
+        }
+
+        [Fact]
+        public void AMeshDroppedOnItselfIsRefusedAndTheOrderStays()
+        {
+            string[] meshes = TwoMeshesInTheOutline();
+            var before = Model().InputMeshes.ToList();
+            Assert.Equal(1, runner.Run(new[] { "drag select=$setup view=Data select=\"" + meshes[1] + "\" onto=\"" + meshes[1] + "\"" }));
+            Assert.Contains("refuses the drop", output.ToString());
+            Assert.Equal(before, Model().InputMeshes);
+        }
+
         [Fact]
         public void ThePickedFilterDecidesTheReaderAndAFileOfNoFilterIsRefused()
         {
