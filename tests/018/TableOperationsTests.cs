@@ -40,7 +40,7 @@ namespace Melmedex.Tests.P018
             };
         }
 
-        private static string Run(string[] lines, out int failed)
+        internal static string Run(string[] lines, out int failed)
         {
             var defaults = new Dictionary<string, object>(GetPreferenceValueQuery.TypedDefaults);
             string input = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".inp");
