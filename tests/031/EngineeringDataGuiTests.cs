@@ -121,6 +121,16 @@ namespace Melmedex.Tests.P031
         }
 
         [Fact]
+        public void APropertyDraggedFromTheToolboxOntoAMaterialIsIncludedInIt()
+        {
+            Assert.True(0 == runner.Run(NewCell.Concat(new[] { "drag view=Toolbox select=\"Density\" to=Data onto=\"Structural Steel\"" }).ToArray()),
+                output.ToString().Substring(System.Math.Max(0, output.ToString().Length - 1500)));
+            List<string> properties = new List<string>();
+            foreach (IMaterialProperty property in Material("Structural Steel").MaterialProperties) properties.Add(property.TypeName);
+            Assert.Equal(new[] { "Density" }, properties);
+        }
+
+        [Fact]
         public void SelectingAnImportedMaterialsIsotropicElasticityShowsItsData()
         {
             string library = Path.Combine(repository, "examples/EngineeringData/data/Validation_Library.xml");
