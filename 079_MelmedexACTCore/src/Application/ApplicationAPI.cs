@@ -259,6 +259,7 @@ namespace Melmedex.ACT.Core.Application
         /// </summary>
         public virtual void InitUIForExtension(Extension extension)
         {
+            extension.InitUserInterface();
         }
 
         /// <summary>
