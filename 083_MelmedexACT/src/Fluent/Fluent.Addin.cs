@@ -663,6 +663,7 @@ namespace Melmedex.ACT.Fluent
         public void Initialize(ApplicationContext context)
         {
             _applicationContext = context;
+            Log.NewMessagePosted += Log_NewMessagePosted;
             
             // Replace UIRenderer
             _uiRenderer = new FluentRenderer(_applicationContext);
