@@ -15,46 +15,10 @@ namespace Melmedex.Tests.P090
     {
         private readonly string _folder = Path.Combine(Path.GetTempPath(), "p090l-" + Guid.NewGuid().ToString("N"));
 
-        /// <summary>The user's acts on the page, and what the scene shows.</summary>
-        private const string Script = @"import clr
-clr.AddReference('Melmedex.ACT.Core')
-clr.AddReference('Melviren.SceneGraph')
-from System import Console
-from System.Collections.Generic import List
-from System.Reflection import BindingFlags
-from System.Threading import Thread
-from Melmedex.ACT.Core import ApplicationRepository
-from Melmedex.ACT.Core.UI.HTMLRenderer import CallbackWebObject, CallWebObject
-from Melviren.SceneGraph.Nodes import SurfacePlot
-
-def call(callback, *args):
-    web = CallWebObject()
-    web.Args = List[object](args)
-    CallbackWebObject.OnCallbackCalled(callback.Id, web)
-
-def line(group, name):
-    for item in group.Properties:
-        found = item if item.Name == name else line(item, name) if item.Properties is not None else None
-        if found is not None:
-            return found
-
-def enter(name, value):
-    component = panel.AnalysisPanelController.Component
-    data = component.GetType().BaseType.GetField('_data', BindingFlags.NonPublic | BindingFlags.Instance).GetValue(component)
-    call(line(data.RootProperty, name).ValueChanged, value)
-
-def plots(node):
-    found = [node] if isinstance(node, SurfacePlot) else []
-    for child in node.Children:
-        found += plots(child)
-    return found
-
-def shown():
-    entry = panel.SceneGraphController.DisplayedResult
-    drawn = ' '.join('%g' % r for plot in plots(entry.View.RootNode) for r in plot.FrontResults)
-    Console.WriteLine('shown %s: values %s; faces %s' % (entry.Caption, ' '.join('%g' % v for v in entry.Result.Result.Values), drawn))
-
-applications = ApplicationRepository.GetApplication('AppLauncher').ApplicationContext.ApplicationsManager
+        /// <summary>The user's acts on the page and what the scene shows, as the example's script (examples/076_AppLauncher/
+        /// romviewer.py) plays them: its helpers, then a wait for the viewer's panel.</summary>
+        private static readonly string Script = File.ReadAllText(Path.Combine(Path.GetDirectoryName(typeof(LauncherTests).Assembly.Location),
+            "../../../examples/076_AppLauncher/romviewer.py")).Split(new[] { "applications = " }, 2, StringSplitOptions.None)[0] + @"applications = ApplicationRepository.GetApplication('AppLauncher').ApplicationContext.ApplicationsManager
 for i in range(300):
     viewer = applications.CurrentApplication.Controller if applications.CurrentApplication is not None else None
     panel = viewer.MainPanelController if viewer is not None else None
@@ -126,7 +90,7 @@ try:
             string output = RunViewer("    enter('length', '0.5')\n    enter('load', '50')\n    enter('FieldList', 'temp')\n    shown()\n");
 
             // Midway between the four snapshots: their mean, on the cell, drawn on each of its six faces.
-            Assert.Contains("shown Result_1 (Temperature: 0.5: 50): values 25; faces 25 25 25 25 25 25", output);
+            Assert.Contains("shown Result_1 (Temperature: 0.5: 50): ROM values 25; on the mesh faces 25 25 25 25 25 25", output);
         }
 
         [Fact]
@@ -137,9 +101,9 @@ try:
                                       "    history = panel.MainToolbarController.HistoryList\n    Console.WriteLine('history: ' + '; '.join(history.Items))\n" +
                                       "    call(history.Selected, 0)\n    shown()\n");
 
-            Assert.Contains("shown Result_2 (Temperature: 0: 100): values 30; faces 30 30 30 30 30 30", output);
+            Assert.Contains("shown Result_2 (Temperature: 0: 100): ROM values 30; on the mesh faces 30 30 30 30 30 30", output);
             Assert.Contains("history: Result_1 (Temperature: 1: 0); Result_2 (Temperature: 0: 100)", output);
-            Assert.Contains("shown Result_1 (Temperature: 1: 0): values 20; faces 20 20 20 20 20 20", output);
+            Assert.Contains("shown Result_1 (Temperature: 1: 0): ROM values 20; on the mesh faces 20 20 20 20 20 20", output);
         }
     }
 }

@@ -26,7 +26,8 @@ namespace Melmedex.Core.DataModel.ProjectSystem
             context.InvokeAsync(name, arguments).Wait();
         }
 
-        private static Type[] SafeTypes(Assembly assembly)
+        /// <summary>The assembly's types that load.</summary>
+        internal static Type[] SafeTypes(Assembly assembly)
         {
             try { return assembly.GetTypes(); }
             catch (ReflectionTypeLoadException e) { return e.Types.Where(t => t != null).ToArray(); }

@@ -2,7 +2,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Core.Framework;
 using Melmedex.UI.Views;
@@ -44,12 +43,9 @@ namespace Melmedex.UI.Workspaces
             DataContainerReference cell = GetView("ProjectSchematic").GetSingleUISelection<DataContainerReference>();
             if (cell == null) return;
             HashSet<string> types = new HashSet<string>(Session.Current.Project.GetAllDataReferences(cell).Select(r => r.Type));
-            Type model = AppDomain.CurrentDomain.GetAssemblies().Where(a => !a.IsDynamic).SelectMany(a =>
-            {
-                try { return a.GetTypes(); }
-                catch (ReflectionTypeLoadException e) { return e.Types.Where(t => t != null).ToArray(); }
-            }).FirstOrDefault(t => t.IsDefined(typeof(TreeModelAttribute), false)
-                && t.GetCustomAttributes(typeof(TreeModelEntityAttribute), false).Cast<TreeModelEntityAttribute>().Any(a => types.Contains(a.EntityType)));
+            Type model = AppDomain.CurrentDomain.GetAssemblies().Where(a => !a.IsDynamic).SelectMany(DataContainerReferenceExtensions.SafeTypes)
+                .FirstOrDefault(t => t.IsDefined(typeof(TreeModelAttribute), false)
+                    && t.GetCustomAttributes(typeof(TreeModelEntityAttribute), false).Cast<TreeModelEntityAttribute>().Any(a => types.Contains(a.EntityType)));
             if (model != null) outline.TableModel = new TreeTableAdapter { TreeModel = (TreeModel)Activator.CreateInstance(model, true), TreeContext = cell };
         }
 
