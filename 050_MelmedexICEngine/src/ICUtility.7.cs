@@ -261,8 +261,9 @@ namespace Melmedex.ICEngine
         /// <summary>
         /// Imports the first non-blank header of a transient table. Its first token becomes the
         /// table name, and each token on the next non-blank line becomes a column. Each column is
-        /// stored as "&lt;table&gt; &lt;column&gt;" in the "Profiles" list and the "ProfileData"
-        /// map. Errors are reported through lErrorMessage rather than by exceptions.
+        /// stored as "&lt;table&gt; &lt;column&gt;" in the "ProfileData" map, and listed with
+        /// ";&lt;file&gt;" after it in the "Profiles" list. Errors are reported through lErrorMessage
+        /// rather than by exceptions.
         /// </summary>
         internal static void readTransientTable(string iPath)
         {
@@ -355,7 +356,7 @@ namespace Melmedex.ICEngine
                 readProfileDataTrTable(lSavedProfNames[fCounter], iPath, ref lProfileValues);
                 // The name is added before its values are checked. An empty column therefore
                 // aborts the whole import, and neither property is saved.
-                lTempProfNames.Add(lSavedProfNames[fCounter]);
+                lTempProfNames.Add(lSavedProfNames[fCounter] + ";" + iPath);
                 if (lProfileValues.Count <= 0)
                 {
                     ICUtility.lErrorMessage = "Please check file format";
@@ -700,7 +701,7 @@ namespace Melmedex.ICEngine
             // unchanged.
             for (int i = 0; i < iColumnNames.Count; i++)
             {
-                lTempProfNames.Add(lSavedProfNames[i]);
+                lTempProfNames.Add(lSavedProfNames[i] + ";" + iPath);
                 if (lValues[i].Count <= 0)
                 {
                     ICUtility.lErrorMessage = "Please check file format";

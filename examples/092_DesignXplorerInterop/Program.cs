@@ -1,5 +1,6 @@
 // Example of part 092, run from this folder: `dotnet build && mono bin/Debug/092_DesignXplorerInterop.exe`.
-// The native engine is not here: creating its objects fails, and the licence service reports a failure.
+// The engine is its stand-in (stubs/DesignXplorerEngine), built beside the example; the licence service is asked only
+// where the engine fails.
 using System;
 using System.Runtime.InteropServices;
 using Melmedex.DesignXplorer.Interop;

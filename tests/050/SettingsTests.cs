@@ -101,6 +101,38 @@ namespace Melmedex.Tests.P050
         }
 
         [Fact]
+        public void RemovingATransientTableAndACsvFileLeavesOnlyTheOtherTablesProfilesInTheWrittenSettings()
+        {
+            string folder = Path.GetDirectoryName(SolverSettingsFile());
+            string inlet = Path.Combine(folder, "inlet.tab"), outlet = Path.Combine(folder, "outlet.tab"), csv = Path.Combine(folder, "swirl.csv");
+            string written = Path.Combine(folder, "settings.xml");
+            File.WriteAllLines(inlet, new[] { "inlet", "angle lift", "0 0.1", "10 0.2" });
+            File.WriteAllLines(outlet, new[] { "outlet", "angle lift", "0 0.5", "10 0.6" });
+            File.WriteAllLines(csv, new[] { "angle,ratio", "0,1.5", "10,1.6" });
+            var output = new StringWriter();
+            JournalRunner runner = HostRun.Start(output);
+            Assert.True(runner.Run(new[]
+            {
+                "Schematic.CreateSystemFromTemplate Template=\"ICEComponentSystemTemplateForte\" -> sys",
+                "Schematic.GetContainer System=$sys ComponentName=\"ICE Solver Setup\" -> setup",
+                "ICEngine.ICEReadProfileFile contRef=$setup filepath=\"" + inlet + "\" option=1",
+                "ICEngine.ICEReadProfileFile contRef=$setup filepath=\"" + outlet + "\" option=1",
+                "ICEngine.ICEReadProfileFile contRef=$setup filepath=\"" + csv + "\" option=2 ProfileName=\"swirl\" ColumnNames=[]",
+                "ICEngine.ICERemoveProfileFile contRef=$setup filename=\"inlet.tab\" option=1",
+                "ICEngine.ICERemoveProfileFile contRef=$setup filename=\"swirl.csv\" option=1",
+                "ICEngine.ICEWriteSetupSetting contRef=$setup filepath=\"" + written + "\"",
+            }) == 0, output.ToString());
+
+            Project project = runner.Session.Project;
+            DataReference setup = project.GetContainers().SelectMany(c => project.GetDataReferencesByType(c, "ICESetupData")).First();
+            Assert.Equal(new[] { "outlet angle;" + outlet, "outlet lift;" + outlet }, (List<string>)project.GetProperty(setup, "Profiles"));
+            string settings = File.ReadAllText(written);
+            Assert.Contains("<outlet-lift>", settings);
+            Assert.DoesNotContain("inlet-", settings);
+            Assert.DoesNotContain("swirl-", settings);
+        }
+
+        [Fact]
         public void DefaultTimeStepsRefineTheValveEventsAndEachInjectionIntoTheTimeStepProfile()
         {
             var output = new StringWriter();

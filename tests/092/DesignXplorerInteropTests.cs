@@ -1,5 +1,7 @@
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
 using System.Runtime.InteropServices;
 using Melmedex.DesignXplorer.Interop;
 using Melmedex.DesignXplorer.ParameterManager;
@@ -17,6 +19,22 @@ namespace Melmedex.Tests.P092
             // The wrapper asks MiniCom for its own class, which the engine's stand-in serves; the licence still reports a failure.
             Assert.NotNull(new SessionMgr());
             Assert.True(NativeMethods.HasDesignXplorerLicenseFailure());
+        }
+
+        [Fact]
+        public void TheExampleRunsOverTheEngineBesideIt()
+        {
+            // The example run from its own build folder, as the README runs it: the engine's stand-in is laid out there.
+            string example = Path.Combine(Path.GetDirectoryName(typeof(DesignXplorerInteropTests).Assembly.Location),
+                "../../../examples/092_DesignXplorerInterop/bin/Debug/092_DesignXplorerInterop.exe");
+            var start = new ProcessStartInfo("mono", "\"" + example + "\"") { UseShellExecute = false, RedirectStandardOutput = true };
+            using (Process process = Process.Start(start))
+            {
+                string output = process.StandardOutput.ReadToEnd();
+                Assert.True(process.WaitForExit(60000), "the example did not end");
+                Assert.Contains("Parameter value: 2.5", output);
+                Assert.Equal(0, process.ExitCode);
+            }
         }
 
         [Fact]
