@@ -2,7 +2,8 @@
 // program (stubs/FluentSolverNative's libFluentSolver.so, loaded into the process's global scope, where the add-in's
 // `__Internal` imports find it) starts the add-in as the solver does (FluentAddin.StartAddin, or StartAddinBatch with
 // -batch), then runs a journal, a line a step:
-//   press <toolbar> <button>   presses a button of the solver's toolbars (the helper library stand-in's);
+//   press <toolbar> <button>   presses a button of the solver's toolbars (the helper library stand-in's); each
+//         file=<path> after it answers the next file or folder dialog the press opens, in order;
 //   gui                        prints the solver's window: toolbars, buttons, panels;
 //   ; ...                      a comment;
 //   anything else              a line typed at the solver's console (Scheme, or TUI through ti-menu-load-string).
@@ -32,6 +33,9 @@ internal static class Program
 
     [DllImport("Melmedex.ACT.FluentLib")]
     private static extern int pressToolbarButton(string toolbar, string name);
+
+    [DllImport("Melmedex.ACT.FluentLib")]
+    private static extern void answerDialog([MarshalAs(UnmanagedType.LPWStr)] string path);
 
     private static int Main(string[] args)
     {
@@ -67,8 +71,12 @@ internal static class Program
             string[] words = text.Split(' ');
             if (words[0] == "gui")
                 Console.Write(Marshal.PtrToStringAnsi(describeGui()));
-            else if (words[0] == "press" && words.Length == 3)
+            else if (words[0] == "press" && words.Length >= 3)
+            {
+                foreach (string file in words.Skip(3).Where(w => w.StartsWith("file=")))
+                    answerDialog(file.Substring(5));
                 Console.WriteLine("press {0}/{1}: {2}", words[1], words[2], pressToolbarButton(words[1], words[2]) == 1 ? "done" : "no such button");
+            }
             else
                 CX_Console(text);
         }

@@ -2,8 +2,10 @@
  * solver's toolbars and their buttons, its web panels and dialogs, and its UI thread. It draws nothing: it keeps
  * the toolbars, buttons (with the function a press calls), panels and dialogs (with the page each shows) it is
  * given, and the clipboard's text. The solver's window is the caller's thread here, so
- * invokeUIThread runs the action at once, before it returns. Strings come as UTF-16 (BSTR or LPWStr). The
- * solver's side of the window: describeGui lists what is shown, pressToolbarButton presses a button. */
+ * invokeUIThread runs the action at once, before it returns. Strings come as UTF-16 (BSTR or LPWStr). The file
+ * and folder dialogs (selectFile, selectFileToSave, selectFolder) are answered by the user's answers (answerDialog),
+ * in order, and cancelled (null) where none is left. The solver's side of the window: describeGui lists what is
+ * shown, answerDialog gives the answer of the next dialog, pressToolbarButton presses a button. */
 #include <stdint.h>
 #include <stdio.h>
 #include <stdlib.h>
@@ -119,6 +121,32 @@ EXPORT void navigateTo(const uint16_t *name, const uint16_t *page, const uint16_
     snprintf((*at)->detail, sizeof (*at)->detail, " page \"%s\" socket \"%s\" port %d", p, s, port);
 }
 
+/* A path the user gives a dialog, kept as the BSTR the dialog answers (the runtime frees it): its length in bytes,
+ * then its UTF-16 text and a 0. */
+static uint16_t *answers[32];
+static int answered, asked;
+
+/* The next dialog's answer, or null (cancelled). */
+static uint16_t *dialog(void) { return asked < answered ? answers[asked++] : NULL; }
+
+EXPORT uint16_t *selectFile(const uint16_t *caption, const uint16_t *dir, const uint16_t *filter)
+{
+    (void)caption; (void)dir; (void)filter;
+    return dialog();
+}
+
+EXPORT uint16_t *selectFileToSave(const uint16_t *caption, const uint16_t *dir, const uint16_t *filter)
+{
+    (void)caption; (void)dir; (void)filter;
+    return dialog();
+}
+
+EXPORT uint16_t *selectFolder(const uint16_t *caption, const uint16_t *dir)
+{
+    (void)caption; (void)dir;
+    return dialog();
+}
+
 EXPORT void copyToClipboard(const uint16_t *text) { to_utf8(text, clipboard, sizeof clipboard); }
 
 /* The solver's window, a line an item: toolbar "name" "caption", button "toolbar/name" "caption" icon "..."
@@ -134,11 +162,24 @@ EXPORT const char *describeGui(void)
     return description;
 }
 
-/* A press of the button: its function is called. 0 where the toolbar has no such button. */
+/* The user's answer of the next dialog the next press opens. */
+EXPORT void answerDialog(const uint16_t *path)
+{
+    size_t n = 0;
+    while (path[n]) n++;
+    uint32_t *b = malloc(4 + 2 * (n + 1));
+    *b = (uint32_t)(2 * n);
+    memcpy(b + 1, path, 2 * (n + 1));
+    if (answered < 32) answers[answered++] = (uint16_t *)(b + 1);
+}
+
+/* A press of the button: its function is called (0 where the toolbar has no such button); the answers its dialogs
+ * did not take are dropped. */
 EXPORT int pressToolbarButton(const char *toolbar, const char *name)
 {
     item **at = find("button", toolbar, name);
-    if (!*at || !(*at)->call) return 0;
-    (*at)->call();
-    return 1;
+    int pressed = *at && (*at)->call;
+    if (pressed) (*at)->call();
+    answered = asked = 0;
+    return pressed;
 }

@@ -6,12 +6,15 @@
  * variables (rp-var-define, rpgetvar, rpsetvar); the text interface (ti-menu-load-string: menu commands
  * file/read-case, file/write-case, define/models/energy?, and Scheme expressions); and cases (read-case and
  * write-case: a case file holds the rp variables as one Scheme list; writing runs the subr %act-on-write-case
- * first, reading runs %act-on-read-case after). Each object is laid out as the add-in decodes it on Linux: the
- * value in the first 16 bytes (a pair's two pointers, a double, a 64-bit integer), the type tag as a 32-bit value
- * at byte 20, a string's or symbol's text from byte 24; the empty list is the null pointer. An error is printed
- * as "Error: ..." and the string's answer is #f. Nothing is ever freed. Loaded into the global scope of the
- * process (the solver's program) before the add-in, so that `__Internal` finds these symbols. CX_Console, the
- * solver's console, interprets a typed line and prints its value. */
+ * first, reading runs %act-on-read-case after); UDF libraries (%open-udf-library: a library is a folder holding
+ * its compiled functions, libudf.so, which is checked and the library kept as opened; update-user-function-list-cache
+ * answers the libraries opened: the stand-in lists no functions in them). Each object is laid out as the add-in
+ * decodes it on Linux: the value in the first 16 bytes (a pair's two pointers, a double, a 64-bit integer), the type
+ * tag as a 32-bit value at byte 20, a string's or symbol's text from byte 24; the empty list is the null pointer. A
+ * procedure given too few arguments is an error like any other. An error is printed as "Error: ..." and the
+ * string's answer is #f. Nothing is ever freed. Loaded into the global scope of the process (the solver's program)
+ * before the add-in, so that `__Internal` finds these symbols. CX_Console, the solver's console, interprets a typed
+ * line and prints its value. */
 #include <setjmp.h>
 #include <stdarg.h>
 #include <stddef.h>
@@ -55,8 +58,9 @@ static obj *cons(obj *car, obj *cdr)
     return o;
 }
 
-#define car(x) ((x)->u.p.car)
-#define cdr(x) ((x)->u.p.cdr)
+static obj *pair(obj *x);
+#define car(x) (pair(x)->u.p.car)
+#define cdr(x) (pair(x)->u.p.cdr)
 #define is(x, t) ((x) && (x)->tag == (t))
 
 static obj *string_n(const char *s, size_t n, int tag)
@@ -105,6 +109,13 @@ static void error(const char *format, ...)
     printf("Error: %s\n", text);
     fflush(stdout);
     longjmp(*on_error, 1);
+}
+
+/* A part of the empty list is asked for where a procedure or form is given too few arguments. */
+static obj *pair(obj *x)
+{
+    if (!x) error("too few arguments");
+    return x;
 }
 
 /* ---- reading ---- */
@@ -472,7 +483,7 @@ static obj *p_read_case(obj *a)
     if (!is(car(a), T_STRING)) error("read-case: not a file name");
     reader r = { slurp(car(a)->text) };
     for (obj *l = read_form(&r); l; l = cdr(l)) {
-        p_rp_var_define(cons(car(car(l)), NULL));
+        p_rp_var_define(cons(car(car(l)), cons(NULL, NULL)));
         cdr(rpvar(car(car(l)))) = cdr(car(l));
     }
     printf("Reading \"%s\"...\nDone.\n", car(a)->text);
@@ -480,6 +491,23 @@ static obj *p_read_case(obj *a)
     hook("%act-on-read-case");
     return TRUE_;
 }
+
+static obj *udf_libraries;
+
+static obj *p_open_udf_library(obj *a)
+{
+    if (!is(car(a), T_STRING)) error("open-udf-library: not a library name");
+    char *file = malloc(strlen(car(a)->text) + 12);
+    FILE *f = fopen(strcat(strcpy(file, car(a)->text), "/libudf.so"), "rb");
+    if (!f) error("open-udf-library: cannot open %s", file);
+    fclose(f);
+    udf_libraries = cons(car(a), udf_libraries);
+    printf("Opening library \"%s\"...\nDone.\n", car(a)->text);
+    fflush(stdout);
+    return TRUE_;
+}
+
+static obj *p_update_user_function_list_cache(obj *a) { (void)a; return udf_libraries; }
 
 /* ---- the text interface: a line of menu commands (a menu path and its arguments) and Scheme expressions ---- */
 
@@ -541,7 +569,8 @@ static void init(void)
         { "display", p_display }, { "newline", p_newline }, { "load-file", p_load_file },
         { "rp-var-define", p_rp_var_define }, { "rpgetvar", p_rpgetvar }, { "rpsetvar", p_rpsetvar },
         { "read-case", p_read_case }, { "write-case", p_write_case }, { "%set-energy", p_set_energy },
-        { "ti-menu-load-string", p_ti_menu_load_string },
+        { "ti-menu-load-string", p_ti_menu_load_string }, { "%open-udf-library", p_open_udf_library },
+        { "update-user-function-list-cache", p_update_user_function_list_cache },
     };
     for (size_t i = 0; i < sizeof prims / sizeof *prims; i++) {
         obj *p = make(T_PRIM, 0);

@@ -38,7 +38,7 @@ namespace Melmedex.Tests.P083
             Directory.Delete(_folder, true);
         }
 
-        private void WriteExtension(bool loadAsDefault, string python)
+        private void WriteExtension(bool loadAsDefault, string python, string simdata = "")
         {
             string extensions = Path.Combine(_folder, "ACT", "extensions");
             Directory.CreateDirectory(Path.Combine(extensions, "Tools"));
@@ -52,7 +52,7 @@ namespace Melmedex.Tests.P083
                 "      <entry name=\"Send\" caption=\"Send\"><callbacks><onclick>send</onclick></callbacks></entry>\n" +
                 "      <entry name=\"Again\" caption=\"Send again\"><callbacks><onclick>send</onclick></callbacks></entry>\n" +
                 "    </toolbar>\n" +
-                "  </interface>\n" +
+                "  </interface>\n" + simdata +
                 "</extension>\n");
             if (python != null)
                 File.WriteAllText(Path.Combine(extensions, "Tools", "main.py"), python);
@@ -121,6 +121,62 @@ namespace Melmedex.Tests.P083
             Assert.True(read > 0, output);
             Assert.DoesNotContain("toolbar \"Solver\"", output.Substring(0, read));
             Assert.Contains("toolbar \"Solver\" \"Solver tools\"\n", output.Substring(read));
+        }
+
+        [Fact]
+        public void ACaseHoldingAVariableAnExtensionDefinedIsReadInASessionThatHasNotDefinedIt()
+        {
+            string cas = Path.Combine(_folder, "probe.cas");
+            RunSolver("(rp-var-define 'probe/count 0 'integer #f)", "(rpsetvar 'probe/count 3)", "file/write-case " + cas);
+
+            string output = RunSolver("file/read-case " + cas, "(rpgetvar 'probe/count)");
+
+            Assert.Contains("> (rpgetvar 'probe/count)\n3\n", output);
+        }
+
+        [Fact]
+        public void ABuiltInGivenTooFewArgumentsAtTheConsoleIsReportedAndTheSolverGoesOn()
+        {
+            string output = RunSolver("(cons 1)", "(+ 1 2)");
+
+            Assert.Contains("> (cons 1)\nError: too few arguments\n#f\n", output);
+            Assert.Contains("> (+ 1 2)\n3\n", output);
+        }
+
+        [Fact]
+        public void AnExtensionsFileAndFolderDialogsTakeTheUsersAnswersInOrder()
+        {
+            WriteExtension(true,
+                "def send(obj):\n" +
+                "    renderer = ExtAPI.UserInterface.UIRenderer\n" +
+                "    answers = [renderer.ShowFileOpenDialog('Meshes|*.msh', ''), renderer.ShowSaveDialog('Cases|*.cas', ''),\n" +
+                "               renderer.ShowFolderOpenDialog(''), renderer.ShowFileOpenDialog('', '')]\n" +
+                "    ExtAPI.Application.LogInfo('answers %r\\n' % (answers,))\n");
+
+            string output = RunSolver("press Solver Send file=/data/pipe.msh file=/data/pipe.cas file=/data");
+
+            // The fourth dialog has no answer left: cancelled.
+            Assert.Contains("answers ['/data/pipe.msh', '/data/pipe.cas', '/data', None]\n", output);
+        }
+
+        [Fact]
+        public void AnExtensionsUdfLibraryIsOpenedAsItLoadsAndOneNotBuiltIsRefused()
+        {
+            string release = Melmedex.Utilities.ApplicationConfiguration.DefaultConfiguration.VersionInfo.VersionString;
+            string udf = Path.Combine(_folder, "ACT", "extensions", "Tools", "udf");
+            Directory.CreateDirectory(Path.Combine(udf, "probe_" + release));
+            File.WriteAllText(Path.Combine(udf, "probe_" + release, "libudf.so"), "");
+            Directory.CreateDirectory(Path.Combine(udf, "unbuilt_" + release));
+            File.WriteAllText(Path.Combine(udf, "unbuilt_" + release, "probe.c"), "");
+            WriteExtension(true, null,
+                "  <simdata context=\"Fluent\">\n    <udf folder=\"udf/probe\" />\n    <udf folder=\"udf/unbuilt\" />\n  </simdata>\n");
+
+            string output = RunSolver("(update-user-function-list-cache)");
+
+            string probe = udf + "/probe_" + release, unbuilt = udf + "/unbuilt_" + release;
+            Assert.Contains("Opening library \"" + probe + "\"...\nDone.\n", output);
+            Assert.Contains("Error: open-udf-library: cannot open " + unbuilt + "/libudf.so\n", output);
+            Assert.Contains("> (update-user-function-list-cache)\n(\"" + probe + "\")\n", output);
         }
 
         [Fact]

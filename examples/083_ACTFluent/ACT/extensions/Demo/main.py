@@ -12,3 +12,17 @@ def send(obj):
         answers.append(str(e))
     for answer in answers:
         ExtAPI.Application.LogInfo("Demo: %r\n" % (answer,))
+
+# A count the extension keeps in an rp variable of its own, saved with the case.
+def count(obj):
+    scheme = ExtAPI.Application.ScriptByName("Scheme")
+    scheme.SendCommand("(rp-var-define 'demo/count 0 'integer #f)", False)
+    scheme.SendCommand("(rpsetvar 'demo/count (+ (rpgetvar 'demo/count) 1))", False)
+    ExtAPI.Application.LogInfo("Demo: count %r\n" % (scheme.SendCommand("(rpgetvar 'demo/count)", False),))
+
+# The solver's file and folder dialogs: a mesh to open, a case to save, a folder.
+def files(obj):
+    renderer = ExtAPI.UserInterface.UIRenderer
+    answers = [renderer.ShowFileOpenDialog("Meshes|*.msh", ""), renderer.ShowSaveDialog("Cases|*.cas", ""),
+               renderer.ShowFolderOpenDialog("")]
+    ExtAPI.Application.LogInfo("Demo: %r\n" % (answers,))
