@@ -456,20 +456,27 @@ namespace Melmedex.Host
             // The table the view shows (a model set as the view's model, as 018's property view is given its table).
             Melmedex.UI.Views.TableModel model = table == null ? null : table.Model as Melmedex.UI.Views.TableModel;
             if (model == null) throw new ArgumentException("The workspace has no table view '" + arguments["view"] + "'.");
-            var row = model.GetRows().FirstOrDefault(r => r.Label == arguments["row"]);
+            // A row as the user reads it: its label, or where it shows none, the text of its first cell.
+            var first = model.GetColumns().FirstOrDefault();
+            Func<Melmedex.Utilities.Table.Row, string> text = r => !string.IsNullOrEmpty(r.Label) || first == null ? r.Label : model.GetCellData(r, first)?.Value as string;
+            var row = model.GetRows().FirstOrDefault(r => text(r) == arguments["row"]);
             var column = model.GetColumns().FirstOrDefault(c => c.Index == int.Parse(arguments["column"]));
-            if (row == null || column == null) throw new ArgumentException("The view '" + arguments["view"] + "' has no such cell (rows: " + string.Join(", ", model.GetRows().Select(r => r.Label)) + "; " + model.GetColumns().Count + " columns).");
+            if (row == null || column == null) throw new ArgumentException("The view '" + arguments["view"] + "' has no such cell (rows: " + string.Join(", ", model.GetRows().Select(text)) + "; " + model.GetColumns().Count + " columns).");
             if (!model.SetCellValue(row, column, arguments["value"])) throw new InvalidOperationException("The cell takes no edit.");
             output.WriteLine("  set");
             return new LineResult();
         }
 
         /// <summary>In a view showing a tree, a text selects the object of the node of that text; in a table the object of
-        /// the cell of that text; in the toolbox the entry of that text; else the value itself.</summary>
+        /// the cell of that text; in the toolbox the entry of that text; in a diagram the block's cell of that text; else
+        /// the value itself.</summary>
         private static object SelectedIn(Melmedex.UI.Views.View view, object value)
         {
             Melmedex.UI.Views.ToolboxView toolbox = view as Melmedex.UI.Views.ToolboxView;
             if (value is string && toolbox != null) return toolbox.Entries.FirstOrDefault(e => e.Text == (string)value) ?? value;
+            Diagram diagram = view.ChildControls.OfType<Diagram>().FirstOrDefault();
+            if (value is string && diagram != null)
+                return diagram.Blocks.OfType<DiagramGridBlock>().SelectMany(b => b.Cells).OfType<DiagramGridBlockTextCell>().FirstOrDefault(c => c.Text == (string)value) ?? value;
             Melmedex.UI.Views.TableView table = view as Melmedex.UI.Views.TableView;
             Melmedex.UI.Views.TreeTableAdapter adapter = table == null ? null : table.TableModel as Melmedex.UI.Views.TreeTableAdapter;
             Melmedex.UI.Views.TreeTableModel treeTable = table == null ? null : table.TableModel as Melmedex.UI.Views.TreeTableModel;
@@ -526,6 +533,9 @@ namespace Melmedex.Host
         {
             object selected = SelectedIn(view, value);
             TableCellSelection cell = selected as TableCellSelection;
+            // A click on a block's cell selects it in its block.
+            DiagramGridBlockCell block = selected as DiagramGridBlockCell;
+            if (block != null) block.Block.SelectCells(block);
             if (cell == null) view.Selected.Add(selected);
             else
             {

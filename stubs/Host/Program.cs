@@ -18,12 +18,13 @@
 //       view= runs the operation in that view of the workspace (Data, Property) instead of the
 //       schematic; the select= that follow it select in that view (in a view showing a tree, a
 //       quoted text selects the node of that text, in a table the object of the cell of that text and the cell,
-//       in the toolbox the entry of that text).
+//       in the toolbox the entry of that text, in a diagram the block's cell of that text, which the click selects in
+//       its block).
 //   select view=Property select="Density"
 //       a click in a view: sets its selection the same way, and the add-ins hear of the change.
 //   edit view=TabularDataView row=* column=1 value=7850
-//       text typed into a table view's cell (row: the row's label, column: its number from 0): the
-//       view hands it to its table model.
+//       text typed into a table view's cell (row: the row's label, or its first cell's text where it has no label;
+//       column: its number from 0): the view hands it to its table model.
 //   drag select=$setup view=Data select="second" onto="first"
 //   drag view=Toolbox select="Density" to=Data onto="Structural Steel"
 //       a drag with the mouse: select= and view= as in a gui line give what is dragged, to= the view dropped on (else

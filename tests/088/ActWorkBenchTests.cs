@@ -880,11 +880,13 @@ namespace Melmedex.Tests.P088
                 var builder = (Melmedex.ACT.WorkBench.Schematic.UI.WorkflowBuilderView)workspace.GetView("ACTWorkflowBuilder");
                 var blocks = builder.GetWorkflowBlocks().Cast<Melmedex.ACT.WorkBench.Schematic.UI.WorkflowBuilderBlock>().ToList();
                 Assert.Equal(new[] { "New Task Group", "New Task" }, blocks.Select(b => b.Text));
-                // The task's program, as the properties view sets it; the builder's toolbar publishes the blocks under the name typed.
-                blocks[1].SetProperty("Application Path", Path.Combine(folder, "tools", "link.exe"));
-                failed = runner.Run(new[] { "gui \"Publish Workflow\" view=ACTWorkflowBuilder answer=\"Workflow Name=Designed;Publish\"" });
+                // The task's block clicked, its program typed into the builder's properties pane; the builder's toolbar
+                // publishes the blocks under the name typed.
+                failed = runner.Run(new[] { "select view=ACTWorkflowBuilder select=\"New Task\"",
+                    "edit view=ACTWorkflowProperties row=\"Application Path\" column=1 value=\"" + Path.Combine(folder, "tools", "link.exe") + "\"",
+                    "gui \"Publish Workflow\" view=ACTWorkflowBuilder answer=\"Workflow Name=Designed;Publish\"" });
                 Assert.True(failed == 0, output.ToString());
-                Assert.True(File.Exists(Path.Combine(folder, "ACT", "extensions", "Designed.xml")), output.ToString());
+                Assert.Contains("link.exe", File.ReadAllText(Path.Combine(folder, "ACT", "extensions", "Designed.xml")));
             }
             finally
             {

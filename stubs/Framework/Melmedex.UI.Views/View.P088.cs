@@ -14,6 +14,9 @@ namespace Melmedex.UI.Views
         /// <summary>Sets the view up once it is created; the stand-in draws nothing.</summary>
         protected virtual void Initialize() { }
 
+        /// <summary>Runs the view's Initialize as its workspace puts it in a pane.</summary>
+        internal void InitializeInPane() { Initialize(); }
+
         /// <summary>Sets the view up once it is put in its workspace.</summary>
         protected internal virtual void InitializeForWorkspace() { }
     }

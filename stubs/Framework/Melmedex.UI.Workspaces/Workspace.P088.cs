@@ -20,11 +20,12 @@ namespace Melmedex.UI.Workspaces
         /// <summary>Gives the view the focus (it is the active view); null gives it back to the current tab's view.</summary>
         public void Focus(View view) { focused = view; }
 
-        /// <summary>Puts a view in a pane of the workspace: the view joins the workspace's views.</summary>
+        /// <summary>Puts a view in a pane of the workspace: the view joins the workspace's views and is set up there.</summary>
         public void AddViewToPane(Pane pane, View view)
         {
             view.Workspace = this;
             views[view.ViewName ?? view.Name] = view;
+            view.InitializeInPane();
             var control = view.Control;
             if (control != null && !pane.Controls.Contains(control)) pane.Controls.Add(control);
         }
