@@ -30,7 +30,7 @@ namespace Melmedex.Core.Units
             Add("Frequency", "Hz", 1, 0);
             Add("Density", "kg m^-3", 1, 0); Add("Density", "g cm^-3", 1e3, 0); Add("Density", "tonne mm^-3", 1e12, 0);
             Add("Stress", "Pa", 1, 0); Add("Stress", "MPa", 1e6, 0); Add("Stress", "GPa", 1e9, 0); Add("Stress", "psi", 6894.757293168, 0);
-            Add("Pressure", "Pa", 1, 0); Add("Pressure", "MPa", 1e6, 0); Add("Pressure", "GPa", 1e9, 0);
+            Add("Pressure", "Pa", 1, 0); Add("Pressure", "MPa", 1e6, 0); Add("Pressure", "GPa", 1e9, 0); Add("Pressure", "psi", 6894.757293168, 0);
             Add("Stress", "kPa", 1e3, 0); Add("Pressure", "kPa", 1e3, 0);
             Add("Velocity", "m s^-1", 1, 0); Add("Velocity", "mm s^-1", 1e-3, 0);
             Add("Strain", "m m^-1", 1, 0);
@@ -45,7 +45,8 @@ namespace Melmedex.Core.Units
                 "Strain:m m^-1", "Thermal Expansion:K^-1", "Thermal Conductivity:W m^-1 C^-1", "Specific Heat:J kg^-1 C^-1", "Angle:radian", "Frequency:Hz",
                 "Specific Volume:m^3 kg^-1", "Specific Energy:J kg^-1", "Stiffness:N m^-1", "Translational Damping:N s m^-1", "Force:N", "Moment:N m");
             System("NMM", "Temperature:C", "Length:mm", "Mass:t", "Time:s", "Density:tonne mm^-3", "Stress:MPa", "Pressure:MPa",
-                "Velocity:mm s^-1", "Strain:m m^-1", "Thermal Expansion:C^-1", "Angle:radian", "Frequency:Hz", "Stiffness:N mm^-1",
+                "Velocity:mm s^-1", "Strain:m m^-1", "Thermal Expansion:C^-1", "Thermal Conductivity:mW mm^-1 C^-1", "Specific Heat:mJ t^-1 C^-1",
+                "Angle:radian", "Frequency:Hz", "Specific Volume:mm^3 t^-1", "Specific Energy:mJ t^-1", "Stiffness:N mm^-1",
                 "Translational Damping:N s mm^-1", "Force:N", "Moment:N mm");
             System("CGS", "Temperature:C", "Length:cm", "Mass:g", "Time:s", "Density:g cm^-3", "Stress:dyne cm^-2", "Pressure:dyne cm^-2",
                 "Velocity:cm s^-1", "Strain:m m^-1", "Thermal Expansion:C^-1", "Thermal Conductivity:erg s^-1 cm^-1 C^-1", "Specific Heat:erg g^-1 C^-1",
@@ -97,7 +98,9 @@ namespace Melmedex.Core.Units
 
         public static ReadOnlyCollection<string> GetQuantityNamesForUnit(string unit)
         {
-            return _units.Where(u => u.Name == unit).Select(u => u.Quantity).Distinct().ToList().AsReadOnly();
+            // The table's quantities of the unit, then those a unit system gives it ("slug ft^-3" for Density).
+            return _units.Where(u => u.Name == unit).Select(u => u.Quantity)
+                .Concat(_systems.Values.SelectMany(s => s.Where(p => p.Value == unit).Select(p => p.Key))).Distinct().ToList().AsReadOnly();
         }
 
         public static bool IsValidQuantityName(string quantityName)
