@@ -207,8 +207,12 @@ namespace LSDynaStandIn
                 row++;
                 if (keyword == "*NODE")
                 {
+                    // Fixed columns (id 8, x, y, z 16 each) as the solver reads them, unless parted by commas.
+                    // A blank field is 0.
+                    if (!raw.Contains(","))
+                        f = new[] { 0, 8, 24, 40 }.Select(c => raw.Length > c ? raw.Substring(c, Math.Min(c == 0 ? 8 : 16, raw.Length - c)).Trim() : "").ToArray();
                     model.NodeIds.Add(int.Parse(f[0], Program.Inv));
-                    model.Nodes.Add(f.Skip(1).Take(3).Select(v => double.Parse(v, Program.Inv)).ToArray());
+                    model.Nodes.Add(f.Skip(1).Take(3).Select(v => v == "" ? 0 : double.Parse(v, Program.Inv)).ToArray());
                 }
                 else if (keyword != null && keyword.StartsWith("*ELEMENT_SOLID"))
                 {
