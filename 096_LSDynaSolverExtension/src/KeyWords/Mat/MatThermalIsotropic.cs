@@ -24,6 +24,7 @@ namespace LSDynaSolverExtension.KeyWords.Mat
         public string unused1 { get; set; }
         public double hc { get; set; }
         public double tc { get; set; }
+        public string unused2 { get; set; }
 
         private List<string> _options = new List<string>();
         static readonly List<Tuple<Type, string, int>> Mydef;
@@ -40,7 +41,8 @@ namespace LSDynaSolverExtension.KeyWords.Mat
                 Tuple.Create(typeof (Double), "hlat", 10),
                 Tuple.Create(typeof (string), "unused1", 20),
                 Tuple.Create(typeof (Double), "hc", 10),
-                Tuple.Create(typeof (Double), "tc", 10)
+                Tuple.Create(typeof (Double), "tc", 10),
+                Tuple.Create(typeof (string), "unused2", 60)
             };
         }
 
@@ -96,7 +98,8 @@ namespace LSDynaSolverExtension.KeyWords.Mat
                 Tuple.Create(new Func<object>(  ()=> hlat), "hlat", 10),
                 Tuple.Create(new Func<object>(  ()=> unused1), "unused1", 20),
                 Tuple.Create(new Func<object>(  ()=> hc), "hc", 10),
-                Tuple.Create(new Func<object>(  ()=> tc), "tc", 10)
+                Tuple.Create(new Func<object>(  ()=> tc), "tc", 10),
+                Tuple.Create(new Func<object>(  ()=> unused2), "unused2", 60)
             };
         }
     }
