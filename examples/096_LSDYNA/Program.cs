@@ -10,7 +10,8 @@
 // full restart (in "fullrestart"). The end time is set through its controller. The body's keywords typed by the
 // user give its material; the menu writes the deck to a file chosen and reads the MPP run's d3plot back in. Last, a
 // spring with damping and a rigid body force (in "springs"), a dynamic relaxation refused for want of a licence, and
-// an aluminium of the engineering data solved in millimetres (MPP, "nmm") and centimetres ("cgs"), each deck in its units.
+// an aluminium of the engineering data solved in millimetres (MPP, "nmm"), centimetres ("cgs") and micrometres ("µmks"),
+// each deck in its units; then the decks of an argon, a thermal steel and a concrete in their units ("materials").
 using System;
 using System.IO;
 using System.Linq;
@@ -310,7 +311,8 @@ internal static class Program
         Console.WriteLine("Dynamic relaxation offered: {0}", canAdd.Invoke(springs, relaxation.Name));
 
         // The body's material from the engineering data in place of the typed keywords: an aluminium of density
-        // 2700 kg m^-3, solved as MPP in millimetres (in "nmm") and in centimetres (in "cgs"), each deck in its units.
+        // 2700 kg m^-3, solved as MPP in millimetres (in "nmm"), in centimetres (in "cgs") and in micrometres (in "µmks",
+        // where the coordinates in metres fill their columns), each deck in its units.
         ((DSPrototype)model.Prototypes[0]).CommandEditors.Clear();
         var aluminium = new Melmedex.EngineeringData.Material.MaterialClass { NameInSource = "Aluminium" };
         AddProperty(aluminium, "Density", "", "", "Density", 2700.0, "kg m^-3");
@@ -319,7 +321,7 @@ internal static class Program
         model.Materials.Add(aluminium);
         body.Material = aluminium;
         bool unitsSolved = true;
-        foreach (var units in new[] { new { Name = "nmm", Id = 7, Type = "MPP" }, new { Name = "cgs", Id = 8, Type = "SMP" } })
+        foreach (var units in new[] { new { Name = "nmm", Id = 7, Type = "MPP" }, new { Name = "cgs", Id = 8, Type = "SMP" }, new { Name = "µmks", Id = 9, Type = "SMP" } })
         {
             string unitsFolder = Path.Combine(folder, units.Name) + Path.DirectorySeparatorChar;
             Directory.CreateDirectory(unitsFolder);
@@ -333,6 +335,51 @@ internal static class Program
             string[] unitsDeck = File.ReadAllLines(Path.Combine(unitsFolder, "input.k"));
             Console.WriteLine("Solved in {0} ({1}): {2}; *MAT_PLASTIC_KINEMATIC {3}", units.Name, units.Type, unitsSolve,
                 unitsDeck.SkipWhile(l => l != "*MAT_PLASTIC_KINEMATIC").Skip(2).FirstOrDefault());
+        }
+
+        // The decks of other materials (in "materials"): an argon (an ideal gas) in millimetres, its internal energy a
+        // unit volume's; a steel of density 15.2315 slug ft^-3 (7850 kg m^-3) in a coupled thermal analysis in
+        // millimetres, with its thermal card; a concrete in inches, the factor of its stresses to MPa on its card.
+        string materialsFolder = Path.Combine(folder, "materials") + Path.DirectorySeparatorChar;
+        Directory.CreateDirectory(materialsFolder);
+        var materialsAnalysis = new Analysis { Name = "Materials", Id = 10, SolverName = "LSDYNA", WorkingDir = materialsFolder, MeshData = mesh, GeoData = geometry, Parent = dataModel };
+        dataModel.AnalysisList.Add(materialsAnalysis);
+        SimSolver materialsSolver = application.AddSolver(extension, "LSDYNA", materialsAnalysis);
+        var materialsControls = (ISimPropertyGroup)materialsSolver.Properties.GetByName("Solver Controls");
+        var argon = new Melmedex.EngineeringData.Material.MaterialClass { NameInSource = "Argon" };
+        AddProperty(argon, "Density", "", "", "Density", 1.6, "kg m^-3");
+        AddProperty(argon, "Ideal Gas EOS", "", "", "Adiabatic Exponent γ", 1.67, "", "Specific Internal Energy", 2e5, "J kg^-1");
+        var steel = new Melmedex.EngineeringData.Material.MaterialClass { NameInSource = "Steel" };
+        AddProperty(steel, "Density", "", "", "Density", 15.2315, "slug ft^-3");
+        AddProperty(steel, "Elasticity", "Isotropic", "", "Young's Modulus", 2.1e11, "Pa", "Poisson's Ratio", 0.3, "");
+        AddProperty(steel, "Isotropic Hardening", "", "Bilinear", "Yield Strength", 2.5e8, "Pa", "Tangent Modulus", 1.45e9, "Pa");
+        AddProperty(steel, "Specific Heat", "", "", "Specific Heat", 434.0, "J kg^-1 C^-1");
+        AddProperty(steel, "Thermal Conductivity", "", "", "Thermal Conductivity", 60.5, "W m^-1 C^-1");
+        var concrete = new Melmedex.EngineeringData.Material.MaterialClass { NameInSource = "Concrete" };
+        AddProperty(concrete, "Density", "", "", "Density", 2300.0, "kg m^-3");
+        AddProperty(concrete, "Concrete EC2", "", "", "Compressive Strength", 3e7, "Pa", "Tensile Stress to cause Cracking", 3e6, "Pa",
+            "Fraction of Reinforcment in X-Axis", 0.01, "", "Fraction of Reinforcment in Y-Axis", 0.01, "", "Young's Modulus of Reinforcement", 2e11, "Pa",
+            "Poisson's Ratio of Reinforcement", 0.3, "", "Ultimate Stress of Reinforcement", 5e8, "Pa", "Strain to fully open a crack", 0.0025, "",
+            "Maximum friction shear stress on crack planes", 1e6, "Pa", "Maximum through-thickness shear stress after cracking", 1e6, "Pa",
+            "Strain parameter for aggregate interlock", 0.001, "", "Young's Modulus of Concrete", 3e10, "Pa", "Poisson's Ratio of Concrete", 0.2, "");
+        foreach (string[] qualifier in new[] { new[] { "Concrete Aggregate Type", "Siliceous" }, new[] { "Type of Reinforcement", "Hot rolled reinforcing steel" } })
+        {
+            var added = concrete.GetPropertyByType("Concrete EC2").MaterialPropertyDatas.Get(0).QualifierColl.AddNew();
+            added.Name = qualifier[0];
+            added.Qualification = qualifier[1];
+        }
+        foreach (var material in new[] { new { Material = argon, Units = "nmm", Card = "*EOS_LINEAR_POLYNOMIAL", Line = 4 },
+            new { Material = steel, Units = "nmm", Card = "*MAT_PLASTIC_KINEMATIC", Line = 2 }, new { Material = steel, Units = "nmm", Card = "*MAT_THERMAL_ISOTROPIC", Line = 4 },
+            new { Material = concrete, Units = "Bin", Card = "*MAT_CONCRETE_EC2", Line = 2 } })
+        {
+            model.Materials.Clear();
+            model.Materials.Add(material.Material);
+            body.Material = material.Material;
+            materialsControls.Properties.GetByName("Unit System").Value = material.Units;
+            materialsControls.Properties.GetByName("Solver Type").Value = material.Material == steel ? "Coupled Structural Thermal Analysis" : "Program Controlled";
+            materialsSolver.OnBeforeSolve();
+            Console.WriteLine("{0} in {1}: {2} {3}", material.Material.NameInSource, material.Units, material.Card,
+                File.ReadAllLines(Path.Combine(materialsFolder, "input.k")).SkipWhile(l => l != material.Card).Skip(material.Line).FirstOrDefault());
         }
         return valid == 1 && solved && mppSolved && restarted && fullRestarted && unitsSolved ? 0 : 2;
     }

@@ -105,6 +105,61 @@ namespace Melmedex.Tests.P096
         }
 
         [Fact]
+        public void ADensityInAUnitOnlyAUnitSystemNamesIsConvertedToTheDecksUnits()
+        {
+            using (var model = new LSDynaModel())
+            {
+                // 15.2315 slug ft^-3, a unit of the feet system that no quantity table lists: 7850 kg m^-3.
+                IMaterial steel = new MaterialClass { NameInSource = "Steel" };
+                AddProperty(steel, "Density", "", "", "Density", 15.2315, "slug ft^-3");
+                AddProperty(steel, "Elasticity", "Isotropic", "", "Young's Modulus", 2.1e11, "Pa", "Poisson's Ratio", 0.3, "");
+                AddProperty(steel, "Isotropic Hardening", "", "Bilinear", "Yield Strength", 2.5e8, "Pa", "Tangent Modulus", 1.45e9, "Pa");
+                model.Model.Materials.Add(steel);
+                model.Body.Material = steel;
+
+                model.Solver.OnBeforeSolve();
+
+                string[] deck = File.ReadAllLines(Path.Combine(model.WorkingDir, "input.k"));
+                int card = System.Array.IndexOf(deck, "*MAT_PLASTIC_KINEMATIC");
+                Assert.Equal(7850, double.Parse(Fields(deck[card + 2])[1], System.Globalization.CultureInfo.InvariantCulture), 0);
+            }
+        }
+
+        [Fact]
+        public void AConcreteInInchesHasTheFactorOfItsStressesToMegapascals()
+        {
+            using (var model = new LSDynaModel())
+            {
+                IMaterial concrete = new MaterialClass { NameInSource = "Concrete" };
+                AddProperty(concrete, "Density", "", "", "Density", 2300.0, "kg m^-3");
+                AddProperty(concrete, "Concrete EC2", "", "", "Compressive Strength", 3e7, "Pa", "Tensile Stress to cause Cracking", 3e6, "Pa",
+                    "Fraction of Reinforcment in X-Axis", 0.01, "", "Fraction of Reinforcment in Y-Axis", 0.01, "",
+                    "Young's Modulus of Reinforcement", 2e11, "Pa", "Poisson's Ratio of Reinforcement", 0.3, "", "Ultimate Stress of Reinforcement", 5e8, "Pa",
+                    "Strain to fully open a crack", 0.0025, "", "Maximum friction shear stress on crack planes", 1e6, "Pa",
+                    "Maximum through-thickness shear stress after cracking", 1e6, "Pa", "Strain parameter for aggregate interlock", 0.001, "",
+                    "Young's Modulus of Concrete", 3e10, "Pa", "Poisson's Ratio of Concrete", 0.2, "");
+                IVariableTable data = concrete.GetPropertyByType("Concrete EC2").MaterialPropertyDatas.Get(0);
+                foreach (string[] qualifier in new[] { new[] { "Concrete Aggregate Type", "Siliceous" }, new[] { "Type of Reinforcement", "Hot rolled reinforcing steel" } })
+                {
+                    var added = data.QualifierColl.AddNew();
+                    added.Name = qualifier[0];
+                    added.Qualification = qualifier[1];
+                }
+                model.Model.Materials.Add(concrete);
+                model.Body.Material = concrete;
+                ((ISimPropertyGroup)model.Solver.Properties.GetByName("Solver Controls")).Properties.GetByName("Unit System").Value = "Bin";
+
+                model.Solver.OnBeforeSolve();
+
+                // UNITC: a psi in MPa (its 10 columns).
+                string[] deck = File.ReadAllLines(Path.Combine(model.WorkingDir, "input.k"));
+                int card = System.Array.IndexOf(deck, "*MAT_CONCRETE_EC2");
+                Assert.True(card > 0, "no material card");
+                Assert.Equal(0.0068948, double.Parse(Fields(deck[card + 2])[5], System.Globalization.CultureInfo.InvariantCulture), 7);
+            }
+        }
+
+        [Fact]
         public void AnIdealGasIsWrittenAsANullMaterialWithItsEquationOfStateWhichItsPartNames()
         {
             using (var model = new LSDynaModel())
@@ -128,6 +183,56 @@ namespace Melmedex.Tests.P096
                 // The part names the material's id as its equation of state's.
                 int part = System.Array.IndexOf(deck, "*PART", eos);
                 Assert.Equal(new[] { "1", "1", "1", "1" }, Fields(deck[part + 4]).Take(4));
+            }
+        }
+
+        [Fact]
+        public void AnIdealGasInMillimetresHasTheInternalEnergyOfAUnitVolumeInMegapascals()
+        {
+            using (var model = new LSDynaModel())
+            {
+                IMaterial argon = new MaterialClass { NameInSource = "Argon" };
+                AddProperty(argon, "Density", "", "", "Density", 1.6, "kg m^-3");
+                AddProperty(argon, "Ideal Gas EOS", "", "", "Adiabatic Exponent γ", 1.67, "", "Specific Internal Energy", 2e5, "J kg^-1");
+                model.Model.Materials.Add(argon);
+                model.Body.Material = argon;
+                ((ISimPropertyGroup)model.Solver.Properties.GetByName("Solver Controls")).Properties.GetByName("Unit System").Value = "nmm";
+
+                model.Solver.OnBeforeSolve();
+
+                // 2e5 J kg^-1 times 1.6 kg m^-3: 3.2e5 Pa.
+                string[] deck = File.ReadAllLines(Path.Combine(model.WorkingDir, "input.k"));
+                int eos = System.Array.IndexOf(deck, "*EOS_LINEAR_POLYNOMIAL");
+                Assert.Equal(0.32, double.Parse(Fields(deck[eos + 4])[0], System.Globalization.CultureInfo.InvariantCulture), 12);
+            }
+        }
+
+        [Fact]
+        public void ACoupledThermalSteelInMillimetresHasItsThermalCardWithItsHeatCapacityAndConductivity()
+        {
+            using (var model = new LSDynaModel())
+            {
+                IMaterial steel = new MaterialClass { NameInSource = "Steel" };
+                AddProperty(steel, "Density", "", "", "Density", 7850.0, "kg m^-3");
+                AddProperty(steel, "Elasticity", "Isotropic", "", "Young's Modulus", 2.1e11, "Pa", "Poisson's Ratio", 0.3, "");
+                AddProperty(steel, "Isotropic Hardening", "", "Bilinear", "Yield Strength", 2.5e8, "Pa", "Tangent Modulus", 1.45e9, "Pa");
+                AddProperty(steel, "Specific Heat", "", "", "Specific Heat", 434.0, "J kg^-1 C^-1");
+                AddProperty(steel, "Thermal Conductivity", "", "", "Thermal Conductivity", 60.5, "W m^-1 C^-1");
+                model.Model.Materials.Add(steel);
+                model.Body.Material = steel;
+                var controls = (ISimPropertyGroup)model.Solver.Properties.GetByName("Solver Controls");
+                controls.Properties.GetByName("Solver Type").Value = "Coupled Structural Thermal Analysis";
+                controls.Properties.GetByName("Unit System").Value = "nmm";
+
+                model.Solver.OnBeforeSolve();
+
+                // Its second card: the heat capacity in mJ t^-1 C^-1, the conductivity in mW mm^-1 C^-1.
+                string[] deck = File.ReadAllLines(Path.Combine(model.WorkingDir, "input.k"));
+                int card = System.Array.IndexOf(deck, "*MAT_THERMAL_ISOTROPIC");
+                Assert.True(card > 0, "no thermal card");
+                double[] second = Fields(deck[card + 4]).Select(f => double.Parse(f, System.Globalization.CultureInfo.InvariantCulture)).ToArray();
+                Assert.Equal(4.34e8, second[0], 0);
+                Assert.Equal(60.5, second[1], 12);
             }
         }
 

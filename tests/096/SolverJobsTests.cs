@@ -130,6 +130,21 @@ namespace Melmedex.Tests.P096
         }
 
         [Fact]
+        public void AModelInMetresIsSolvedInMicrometresWithItsCoordinatesFillingTheirColumns()
+        {
+            using (var model = new LSDynaModel())
+            {
+                ((Melmedex.ACT.Interfaces.UserObject.ISimPropertyGroup)model.Solver.Properties.GetByName("Solver Controls")).Properties.GetByName("Unit System").Value = "µmks";
+
+                WithSolverPrograms(() => Assert.True(model.Application.Solve(model.Solver, model.Analysis)));
+
+                // Node 2 at 1 m: 1000000 µm, its 16 columns full.
+                Assert.Contains(File.ReadAllLines(Path.Combine(model.WorkingDir, "input.k")), l => l.StartsWith("       21000000.0"));
+                Assert.Contains("N o r m a l    t e r m i n a t i o n", File.ReadAllText(Path.Combine(model.WorkingDir, "solve.out")));
+            }
+        }
+
+        [Fact]
         public void AKineticEnergyChartOfTheWholeModelIsFilledFromTheProgramsGlobalStatisticsIntoTheHistoryFile()
         {
             using (var model = new LSDynaModel())
