@@ -160,11 +160,65 @@ namespace Melmedex.Tests.P059
                 Assert.Contains("COUPLING STEP 4", log);
                 Assert.DoesNotContain("COUPLING STEP 5", log);
                 Assert.Contains("Shutdown: Normal", log);
+                // Each step's result at its end time.
+                Assert.Equal(new[] { "0.25", "0.5", "0.75", "1" }, File.ReadAllLines(Directory.GetFiles(project, "scResult.scr*", SearchOption.AllDirectories).Single())
+                    .Where(l => l.StartsWith("entry\tCouplingStep\t", StringComparison.Ordinal)).Select(l => l.Split('\t')[3]));
             }
             finally
             {
                 Environment.SetEnvironmentVariable("MELMEDEX_INSTALL_DIR", null);
             }
+        }
+
+        [Fact]
+        public void TimesGivenInAnotherUnitAreWrittenToTheCouplingInputFileInSeconds()
+        {
+            Environment.SetEnvironmentVariable("MELMEDEX_INSTALL_DIR", Path.GetDirectoryName(new Uri(typeof(JournalRunner).Assembly.CodeBase).LocalPath));
+            var output = new StringWriter();
+            JournalRunner runner = HostRun.Start(output);
+            try
+            {
+                Assert.True(runner.Run(new[]
+                {
+                    "Schematic.CreateSystemFromTemplate Template=\"System Coupling\" -> sc",
+                    "Schematic.GetContainer System=$sc ComponentName=CouplingSetupCellTemplate -> setup",
+                    "Schematic.GetContainer System=$sc ComponentName=CouplingSolutionCellTemplate -> solution",
+                    "MultiphysicsCoupling.GetAnalysisSettings Container=$setup -> analysis",
+                    "SetEntityProperty Entity=$analysis PropertyName=AnalysisType Value=Transient",
+                    "SetEntityProperty Entity=$analysis PropertyName=StepSize Value=\"250 [ms]\"",
+                    "SetEntityProperty Entity=$analysis PropertyName=DurationDefinedBy Value=EndTime",
+                    "SetEntityProperty Entity=$analysis PropertyName=EndTime Value=\"1500 [ms]\"",
+                    "MultiphysicsCoupling.UpdateSetup Container=$setup",
+                    "MultiphysicsCoupling.UpdateSolution Container=$solution",
+                }) == 0, output.ToString());
+                var analysis = System.Xml.Linq.XDocument.Load(Directory.GetFiles(runner.Session.Project.FileManager.RootDirectory, "*.sci", SearchOption.AllDirectories).Single()).Root.Element("Analysis");
+                Assert.Equal("1.5", analysis.Element("Duration").Element("Time").Value);
+                Assert.Equal("0.25", analysis.Element("Step").Element("Size").Value);
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("MELMEDEX_INSTALL_DIR", null);
+            }
+        }
+
+        [Fact]
+        public void ASolutionIsNotUpdatedWhileItsSetupNeedsAttention()
+        {
+            var output = new StringWriter();
+            JournalRunner runner = HostRun.Start(output);
+            // A transient setup whose end time is left undefined needs attention.
+            Assert.Equal(1, runner.Run(new[]
+            {
+                "Schematic.CreateSystemFromTemplate Template=\"System Coupling\" -> sc",
+                "Schematic.GetContainer System=$sc ComponentName=CouplingSetupCellTemplate -> setup",
+                "MultiphysicsCoupling.GetAnalysisSettings Container=$setup -> analysis",
+                "SetEntityProperty Entity=$analysis PropertyName=AnalysisType Value=Transient",
+                "SetEntityProperty Entity=$analysis PropertyName=DurationDefinedBy Value=EndTime",
+                "MultiphysicsCoupling.UpdateSetup Container=$setup",
+                "Schematic.GetComponent System=$sc Name=CouplingSolutionCellTemplate -> cell",
+                "Schematic.UpdateComponent Component=$cell",
+            }));
+            Assert.Contains("Solution is not updated: Setup needs attention.", output.ToString());
         }
 
         [Fact]

@@ -171,8 +171,8 @@ namespace Melmedex.MultiphysicsCoupling.Core.Core
             }
             else if (settings.DurationDefinedBy == DurationType.EndTime)
             {
-                // Written with unit category Time and unit s, so EndTime is taken as seconds.
-                AddElementAndTextNode(duration, "Time", settings.EndTime.Value.ToString(CultureInfo.InvariantCulture), "PropType", "UCat", "Unt", "double", "Time", "s", "This input is only required if Duration Option=1");
+                // Written with unit category Time and unit s, so EndTime is written in seconds.
+                AddElementAndTextNode(duration, "Time", settings.EndTime.GetConvertedValue("s").ToString(CultureInfo.InvariantCulture), "PropType", "UCat", "Unt", "double", "Time", "s", "This input is only required if Duration Option=1");
             }
             analysis.AppendChild(duration);
             XmlElement step = SCIFile.CreateElement(string.Empty, "Step", string.Empty);
@@ -181,11 +181,11 @@ namespace Melmedex.MultiphysicsCoupling.Core.Core
             // This method writes whatever the settings hold and does not check that.
             AddElementAndTextNode(step, "MaximumIterations", settings.MaximumIteration.ToString(CultureInfo.InvariantCulture), "PropType", "int", "For single coupling iteration, both MinimumIterations and MaximumIterations should be 1");
             AddElementAndTextNode(step, "MinimumIterations", settings.MinimumIteration.ToString(CultureInfo.InvariantCulture), "PropType", "int", string.Empty);
-            // Step size is written only for transient analyses. StepSize.Value is read only here,
-            // so it may be empty for other analysis types.
+            // Step size is written only for transient analyses, in seconds. StepSize is read only
+            // here, so it may be empty for other analysis types.
             if (settings.AnalysisType == CoupledAnalysisType.Transient)
             {
-                AddElementAndTextNode(step, "Size", settings.StepSize.Value.ToString(CultureInfo.InvariantCulture), "PropType", "UCat", "Unt", "double", "Time", "s", string.Empty);
+                AddElementAndTextNode(step, "Size", settings.StepSize.GetConvertedValue("s").ToString(CultureInfo.InvariantCulture), "PropType", "UCat", "Unt", "double", "Time", "s", string.Empty);
             }
             // The Step Option number is the same integer as AnalysisType, so the two stay equal in
             // the output.

@@ -1,5 +1,6 @@
 // Stand-in of the host framework (see README): plain working replacement, written from its callers.
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using Melmedex.Core.Addins;
@@ -22,6 +23,10 @@ namespace Melmedex.ProjectSchematic.Commands
                 IFullContext context = (IFullContext)parent;
                 ComponentEntity cell = context.Project.Bind<ComponentEntity>(component);
                 ComponentTemplateRecord template = context.Session.TemplateRepository.ComponentTemplates[Schematic.TemplateName(cell)];
+                // A cell that needs attention, or is downstream of one, is not updated: the update says why.
+                ComponentEntity attention = CellNeedingAttention(context, cell, new HashSet<ComponentEntity>());
+                if (attention != null)
+                    throw new UserReadableFailureException(cell.DisplayText + " is not updated: " + attention.DisplayText + " needs attention.");
                 // A cell that tells its own state and is up to date is not updated again, unless the update is forced.
                 if (!forceUpdate && template.ComponentStatusQuery != null &&
                     GetComponentStateQuery.InvokeAndWait(context, component).State == State.UpToDate)
