@@ -245,9 +245,8 @@ namespace Melmedex.Tests.P059
                 // Each setup's coupling data (found under its data type) joined its system's solution to the coupling solution.
                 Assert.Matches(@"Clients = \[Solution#\d+, Solution#\d+\]", output.ToString());
 
-                // The coupled update runs the service and both solutions' coupled updates; CFX writes no solver input without
-                // the pre-processor's licence, the service ends, both clients are stopped, and the run is taken as the
-                // service's unexpected end (the start has no channel for its shutdown code).
+                // The setups gave no participant, so the setup defines no data transfer and needs attention: the coupled
+                // update is not run.
                 Assert.Equal(1, runner.Run(new[]
                 {
                     "Schematic.GetContainer System=$sc ComponentName=CouplingSetupCellTemplate -> setupcontainer",
@@ -255,9 +254,7 @@ namespace Melmedex.Tests.P059
                     "Schematic.GetComponent System=$sc Name=CouplingSolutionCellTemplate -> cell",
                     "Schematic.UpdateComponent Component=$cell",
                 }));
-                Assert.Contains("The SC Service crashed or ended unexpectedly", output.ToString());
-                string project = runner.Session.Project.FileManager.RootDirectory;
-                Assert.Contains("Shutdown: Normal", File.ReadAllText(Directory.GetFiles(project, "scLog.scl*", SearchOption.AllDirectories).Single()));
+                Assert.Contains("Solution is not updated: Setup needs attention.", output.ToString());
             }
             finally
             {
