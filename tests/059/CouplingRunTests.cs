@@ -32,8 +32,9 @@ namespace Melmedex.Tests.P059
         internal static SystemCouplingParticipant AddParticipant(JournalRunner runner, string name, string sends, string receives, bool transient = false)
         {
             var container = (DataObjectContainer)runner.Session.Project.GetContainerObject(Cell(runner, "Setup"), "test");
-            var output = new SystemCouplingVariable(name + "Out", sends, sends, DataTypeEnumeration.Extensive, container);
-            var input = new SystemCouplingVariable(name + "In", receives, receives, DataTypeEnumeration.Extensive, container);
+            // A variable's physical type as a solver gives it: an incremental displacement is a Length (063's structural setup).
+            var output = new SystemCouplingVariable(name + "Out", sends, PhysicalType(sends), DataTypeEnumeration.Extensive, container);
+            var input = new SystemCouplingVariable(name + "In", receives, PhysicalType(receives), DataTypeEnumeration.Extensive, container);
             var region = new SystemCouplingRegion(name + "Region", name + " wall", TopologyType.Surface,
                 new List<SystemCouplingVariable> { output }, new List<SystemCouplingVariable> { input }, container);
             if (transient)
@@ -41,6 +42,11 @@ namespace Melmedex.Tests.P059
                     new List<SystemCouplingRegion> { region }, new List<SystemCouplingVariable> { output, input }, true, new List<double>(), new List<int>(), container);
             return new SystemCouplingSteadyCoSimulationParticipant(name, name, UnitSystemType.MKSKelvin, new UnitSystemBaseUnitsType(UnitSystemType.MKSKelvin),
                 new List<SystemCouplingRegion> { region }, new List<SystemCouplingVariable> { output, input }, true, container);
+        }
+
+        private static string PhysicalType(string variable)
+        {
+            return variable == "Incremental Displacement" ? "Length" : variable;
         }
 
         internal static void CreateTransfer(JournalRunner runner, string name, SystemCouplingParticipant source, SystemCouplingParticipant target)
@@ -245,8 +251,19 @@ namespace Melmedex.Tests.P059
                 // Each setup's coupling data (found under its data type) joined its system's solution to the coupling solution.
                 Assert.Matches(@"Clients = \[Solution#\d+, Solution#\d+\]", output.ToString());
 
-                // The setups gave no participant, so the setup defines no data transfer and needs attention: the coupled
-                // update is not run.
+                // The setups' participants are written behind their solvers' licences: the test adds and plays them, with a
+                // data transfer each way, so the setup is valid.
+                SystemCouplingParticipant fluid = AddParticipant(runner, "Fluid", "Force", "Incremental Displacement");
+                SystemCouplingParticipant solid = AddParticipant(runner, "Solid", "Incremental Displacement", "Force");
+                CreateTransfer(runner, "Force Transfer", fluid, solid);
+                CreateTransfer(runner, "Displacement Transfer", solid, fluid);
+                string project = runner.Session.Project.FileManager.RootDirectory;
+                Task<double> fluidSolver = Task.Run(() => PlaySolver(project, "Fluid", d => 1 + d / 2));
+                Task<double> solidSolver = Task.Run(() => PlaySolver(project, "Solid", f => f / 2));
+
+                // The coupled update runs the service, which steps the participants to convergence, and both solutions' coupled
+                // updates; CFX writes no solver input without the pre-processor's licence, so the update ends in an error: that
+                // client's, or the service's unexpected end if the service ends first (the start has no channel for its shutdown code).
                 Assert.Equal(1, runner.Run(new[]
                 {
                     "Schematic.GetContainer System=$sc ComponentName=CouplingSetupCellTemplate -> setupcontainer",
@@ -254,7 +271,10 @@ namespace Melmedex.Tests.P059
                     "Schematic.GetComponent System=$sc Name=CouplingSolutionCellTemplate -> cell",
                     "Schematic.UpdateComponent Component=$cell",
                 }));
-                Assert.Contains("Solution is not updated: Setup needs attention.", output.ToString());
+                Task.WaitAll(fluidSolver, solidSolver);
+                Assert.Contains("CoupledUpdateErroredException", output.ToString());
+                Assert.Matches("Displacement Transfer  Convergence  \\S+  Converged\\s+\\+=+\\+\\s+\\| Shutdown: Normal",
+                    File.ReadAllText(Directory.GetFiles(project, "scLog.scl*", SearchOption.AllDirectories).Single()));
             }
             finally
             {

@@ -81,6 +81,27 @@ namespace Melmedex.Tests.P060
             Assert.Empty(runner.Session.Project.GetDataReferencesByType(solution, "ConvergenceChart"));
         }
 
+        /// <summary>A valid setup: two participants whose solvers the test plays, a data transfer each way, the setup
+        /// updated; returns the solvers, which answer once the coupling service runs.</summary>
+        private Task[] SetUpTwoPlayedParticipants()
+        {
+            SystemCouplingParticipant fluid = CouplingRunTests.AddParticipant(runner, "Fluid", "Force", "Incremental Displacement");
+            SystemCouplingParticipant solid = CouplingRunTests.AddParticipant(runner, "Solid", "Incremental Displacement", "Force");
+            // The setup records the system each participant came from: none here, the test plays them.
+            foreach (SystemCouplingParticipant participant in new[] { fluid, solid })
+                participant.Container.GetDataObjectsByType<Melmedex.MultiphysicsCoupling.Core.DataModel.DataObjects.ParticipantConnectionsDataObject>()
+                    .First().SystemRecords[participant.GetDataReference()] = null;
+            CouplingRunTests.CreateTransfer(runner, "Force Transfer", fluid, solid);
+            CouplingRunTests.CreateTransfer(runner, "Displacement Transfer", solid, fluid);
+            Run("MultiphysicsCoupling.UpdateSetup Container=$setup");
+            string project = runner.Session.Project.FileManager.RootDirectory;
+            return new Task[]
+            {
+                Task.Run(() => CouplingRunTests.PlaySolver(project, "Fluid", d => 1 + d / 2)),
+                Task.Run(() => CouplingRunTests.PlaySolver(project, "Solid", f => f / 2)),
+            };
+        }
+
         [Fact]
         public void AChartsMenuOffersTheVariablesOfTheRunsResultFileToAddAndTheChartsVariablesToRemove()
         {
@@ -88,20 +109,9 @@ namespace Melmedex.Tests.P060
             Environment.SetEnvironmentVariable("MELMEDEX_INSTALL_DIR", Path.GetDirectoryName(new Uri(typeof(JournalRunner).Assembly.CodeBase).LocalPath));
             try
             {
-                SystemCouplingParticipant fluid = CouplingRunTests.AddParticipant(runner, "Fluid", "Force", "Incremental Displacement");
-                SystemCouplingParticipant solid = CouplingRunTests.AddParticipant(runner, "Solid", "Incremental Displacement", "Force");
-                // The setup records the system each participant came from: none here, the test plays them.
-                foreach (SystemCouplingParticipant participant in new[] { fluid, solid })
-                    participant.Container.GetDataObjectsByType<Melmedex.MultiphysicsCoupling.Core.DataModel.DataObjects.ParticipantConnectionsDataObject>()
-                        .First().SystemRecords[participant.GetDataReference()] = null;
-                CouplingRunTests.CreateTransfer(runner, "Force Transfer", fluid, solid);
-                CouplingRunTests.CreateTransfer(runner, "Displacement Transfer", solid, fluid);
-                Run("MultiphysicsCoupling.UpdateSetup Container=$setup");
-                string project = runner.Session.Project.FileManager.RootDirectory;
-                Task<double> fluidSolver = Task.Run(() => CouplingRunTests.PlaySolver(project, "Fluid", d => 1 + d / 2));
-                Task<double> solidSolver = Task.Run(() => CouplingRunTests.PlaySolver(project, "Solid", f => f / 2));
+                Task[] solvers = SetUpTwoPlayedParticipants();
                 Run("MultiphysicsCoupling.UpdateSolution Container=$solution");
-                Task.WaitAll(fluidSolver, solidSolver);
+                Task.WaitAll(solvers);
             }
             finally
             {
@@ -154,7 +164,9 @@ namespace Melmedex.Tests.P060
         {
             // The coupling service's stand-in is <install>/AFD/bin/afd, built beside the start.
             Environment.SetEnvironmentVariable("MELMEDEX_INSTALL_DIR", Path.GetDirectoryName(new Uri(typeof(JournalRunner).Assembly.CodeBase).LocalPath));
-            Run("MultiphysicsCoupling.UpdateSetup Container=$setup", "gui EditCouplingSetup select=$setup", "gui Update view=Data select=Solution");
+            Task[] solvers = SetUpTwoPlayedParticipants();
+            Run("gui EditCouplingSetup select=$setup", "gui Update view=Data select=Solution");
+            Task.WaitAll(solvers);
 
             string project = runner.Session.Project.FileManager.RootDirectory;
             Assert.EndsWith("@127.0.0.1", File.ReadAllText(Directory.GetFiles(project, "scServer.scs", SearchOption.AllDirectories).Single()).Trim());
@@ -167,7 +179,8 @@ namespace Melmedex.Tests.P060
             Environment.SetEnvironmentVariable("MELMEDEX_INSTALL_DIR", Path.GetDirectoryName(new Uri(typeof(JournalRunner).Assembly.CodeBase).LocalPath));
             try
             {
-                Run("MultiphysicsCoupling.UpdateSetup Container=$setup", "gui EditCouplingSetup select=$setup");
+                Task[] solvers = SetUpTwoPlayedParticipants();
+                Run("gui EditCouplingSetup select=$setup");
                 // Offered only for a suspended solution.
                 Assert.Equal(1, runner.Run(new[] { "gui \"Continue Calculation\" view=Data select=Solution" }));
 
@@ -175,6 +188,7 @@ namespace Melmedex.Tests.P060
                 Melmedex.ProjectSchematic.Schematic.ComponentsOf(runner.Session.Project, solution).Single().State =
                     new Melmedex.ProjectSchematic.Queries.ComponentState(Melmedex.ProjectSchematic.State.Suspended, "");
                 Run("gui \"Continue Calculation\" view=Data select=Solution");
+                Task.WaitAll(solvers);
             }
             finally
             {
