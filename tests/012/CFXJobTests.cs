@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Threading.Tasks;
 using Melmedex.CFX.CFXCore.Data;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
@@ -339,9 +340,17 @@ namespace Melmedex.Tests.P012
             Environment.SetEnvironmentVariable("MELMEDEX_INSTALL_DIR", Path.GetDirectoryName(new Uri(typeof(JournalRunner).Assembly.CodeBase).LocalPath));
             try
             {
+                Assert.Equal(0, runner.Run(new[] { "Schematic.CreateSystemFromTemplate Template=\"System Coupling\" -> sc" }));
+                // A valid coupling setup: two participants the test plays, a data transfer each way (as tests/059 gives them).
+                var fluid = P059.CouplingRunTests.AddParticipant(runner, "Fluid", "Force", "Incremental Displacement");
+                var solid = P059.CouplingRunTests.AddParticipant(runner, "Solid", "Incremental Displacement", "Force");
+                P059.CouplingRunTests.CreateTransfer(runner, "Force Transfer", fluid, solid);
+                P059.CouplingRunTests.CreateTransfer(runner, "Displacement Transfer", solid, fluid);
+                string project = runner.Session.Project.FileManager.RootDirectory;
+                Task<double> fluidSolver = Task.Run(() => P059.CouplingRunTests.PlaySolver(project, "Fluid", d => 1 + d / 2));
+                Task<double> solidSolver = Task.Run(() => P059.CouplingRunTests.PlaySolver(project, "Solid", f => f / 2));
                 Assert.Equal(1, runner.Run(new[]
                 {
-                    "Schematic.CreateSystemFromTemplate Template=\"System Coupling\" -> sc",
                     "Schematic.GetContainer System=$sc ComponentName=CouplingSetupCellTemplate -> coupling",
                     "Schematic.GetContainer System=$sc ComponentName=CouplingSolutionCellTemplate -> coupled",
                     "CFX.AcquireSetupCouplingConnection Container=$setup CouplingServerContainer=$coupled",
@@ -349,6 +358,7 @@ namespace Melmedex.Tests.P012
                     "Schematic.GetComponent System=$sc Name=CouplingSolutionCellTemplate -> cell",
                     "Schematic.UpdateComponent Component=$cell",
                 }));
+                Task.WaitAll(fluidSolver, solidSolver);
             }
             finally
             {
