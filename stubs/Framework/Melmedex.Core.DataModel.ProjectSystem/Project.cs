@@ -222,12 +222,16 @@ namespace Melmedex.Core.DataModel.ProjectSystem
                 // it is) and reads it back from its [Spec] field, which the project writes.
                 FieldInfo accepted = TypeSpec.GetSpecMembers(data.GetType()).FirstOrDefault(m => m.Name == property) as FieldInfo;
                 if (accepted != null) accepted.SetValue(data, value = SpecValue(value, accepted.FieldType));
-                return value;
             }
-            MemberInfo member = SpecMember(data, property);
-            value = SpecValue(value, member is FieldInfo ? ((FieldInfo)member).FieldType : ((PropertyInfo)member).PropertyType);
-            if (member is FieldInfo) ((FieldInfo)member).SetValue(data, value);
-            else ((PropertyInfo)member).SetValue(data, value, null);
+            else
+            {
+                MemberInfo member = SpecMember(data, property);
+                value = SpecValue(value, member is FieldInfo ? ((FieldInfo)member).FieldType : ((PropertyInfo)member).PropertyType);
+                if (member is FieldInfo) ((FieldInfo)member).SetValue(data, value);
+                else ((PropertyInfo)member).SetValue(data, value, null);
+            }
+            // Taken either way, the change reaches the entity's and its container's observers (017's optimization
+            // rechecks its goals on a criterion's ObjectiveType, which the criterion's DoPropertyChange takes).
             DataReference.RaiseEntityModified(reference, property);
             if (data.Container != null) data.Container.RaiseEntityModified(data, property);
             return value;
