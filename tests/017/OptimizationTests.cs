@@ -93,5 +93,71 @@ namespace Melmedex.Tests.P017
                 foreach (var d in defaults) GetPreferenceValueQuery.TypedDefaults[d.Key] = d.Value;
             }
         }
+
+        [Fact]
+        public void AfterASecondUpdateTheCandidatesStillComeBestFirst()
+        {
+            var defaults = new Dictionary<string, object>(GetPreferenceValueQuery.TypedDefaults);
+            string input = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".inp");
+            File.WriteAllText(input, "LENGTH = 10\nWIDTH = 2\nAREA = LENGTH*WIDTH\n");
+            try
+            {
+                StringWriter output = new StringWriter();
+                var runner = HostRun.Start(output);
+                int failed = runner.Run(new[]
+                {
+                    "Parameters.GenerateDXPreferenceFile ExportDirectory=\"" + Path.GetTempPath() + "\"",
+                    "MAPDL.CreateSetupContainer Name=Beam -> setup",
+                    "MAPDL.AddInputFile SetupContainer=$setup FilePath=\"" + input + "\" -> input",
+                    "MAPDL.PublishMapdlParameter Entity=$input Name=LENGTH",
+                    "MAPDL.PublishMapdlParameter Entity=$input Name=WIDTH",
+                    "MAPDL.PublishMapdlParameter Entity=$input Name=AREA IsDirectOutput=true",
+                    "Schematic.CreateSystemFromTemplate Template=\"Goal-Driven Optimization\" -> gdo",
+                });
+                var project = runner.Session.Project;
+                Melmedex.ParameterManager.Data.ParameterEntity.Parameters(project).GetDataObjectsByType<Melmedex.ParameterManager.Data.ParameterEntity>()
+                    .Single(p => p.Description == "AREA").Expression = "LENGTH*WIDTH";
+                failed += runner.Run(new[]
+                {
+                    "Schematic.GetComponent System=$gdo Name=\"Design of Experiments\" -> doe",
+                    "Schematic.UpdateComponent Component=$doe",
+                    "Schematic.GetComponent System=$gdo Name=\"Response Surface\" -> rs",
+                    "Schematic.UpdateComponent Component=$rs",
+                    "Schematic.GetContainer System=$gdo ComponentName=Optimization -> oc",
+                    "Parameters.GetModel Container=$oc -> om",
+                    "Parameters.GetDXParameter Model=$om Name=P3 -> area",
+                    "Parameters.CreateOptimizationCriterion Parameter=$area -> objective",
+                    "SetEntityProperty Entity=$objective PropertyName=ObjectiveType Value=Minimize",
+                    "Schematic.GetComponent System=$gdo Name=Optimization -> o",
+                    "Schematic.UpdateComponent Component=$o",
+                    "SetEntityProperty Entity=$om PropertyName=MethodName Value=MELMEDEX_MOGA",
+                    "Schematic.UpdateComponent Component=$o",
+                });
+
+                // The second update (another method) makes its candidates again; they come back the least area first, as
+                // the engine ranks them.
+                Assert.True(failed == 0, output.ToString());
+                DataReference modelReference = project.GetDataReferencesByType(TemplateCells.Of(project, "DXOptimizationCellTemplate_GDO").Single(), "OptimizationModel").Single();
+                string area = project.Bind<OptimizationCriterionDataObject>(project.GetDataReferencesByType(modelReference.Container, "OptimizationCriterion")
+                    .Single(c => c.Name == "P3")).AdaptedObject.Parameter.ID;
+                List<double> areas = new List<double>();
+                foreach (DataReference candidate in GetCandidatePointsQuery.InvokeAndWait(runner.Session.CommandManager.RootContext, modelReference))
+                {
+                    DesignSetWrapper predicted;
+                    Assert.True(project.Bind<PointDataObject>(candidate).TryGetDesignSet(OutputSource.ResponseSurface, out predicted));
+                    areas.Add(Convert.ToDouble(predicted.DesignSet.GetParameterValue(area)));
+                }
+                Assert.Equal(3, areas.Count);
+                Assert.Equal(areas.OrderBy(a => a), areas);
+            }
+            finally
+            {
+                File.Delete(input);
+                typeof(Addin).GetMethod("ClearManagers", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, null);
+                UnmanagedParameterHelper.Clear();
+                GetPreferenceValueQuery.TypedDefaults.Clear();
+                foreach (var d in defaults) GetPreferenceValueQuery.TypedDefaults[d.Key] = d.Value;
+            }
+        }
     }
 }

@@ -3,7 +3,17 @@ namespace Melmedex.Core.DataModel
 {
     public partial class DataIdentifier
     {
-        /// <summary>What tells objects of the same name apart: the name of their container.</summary>
-        public string NameQualifier { get { return Container != null ? Container.Name : ContainerName; } }
+        /// <summary>
+        /// What tells the object apart from the others of its base name: for the second and later ones (named
+        /// "Base:N" by their container) " N", for the first an empty string.
+        /// </summary>
+        public string NameQualifier
+        {
+            get
+            {
+                int at = Name == null ? -1 : Name.LastIndexOf(':');
+                return at < 0 ? string.Empty : " " + Name.Substring(at + 1);
+            }
+        }
     }
 }

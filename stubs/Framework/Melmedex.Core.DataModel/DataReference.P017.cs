@@ -9,17 +9,10 @@ namespace Melmedex.Core.DataModel
             get { return IsAlive; }
         }
 
-        /// <summary>
-        /// What tells the object apart from the others of its base name: for the second and later ones (named
-        /// "Base:N" by their container) " N", for the first an empty string.
-        /// </summary>
+        /// <summary>What tells the object apart from the others of its base name (its identifier's).</summary>
         public string NameQualifier
         {
-            get
-            {
-                int at = Name == null ? -1 : Name.LastIndexOf(':');
-                return at < 0 ? string.Empty : " " + Name.Substring(at + 1);
-            }
+            get { return DataIdentifier.NameQualifier; }
         }
     }
 }
