@@ -1,5 +1,6 @@
 // Stand-in of the native engine's data table (see Engine.cs): rows of values by column, the columns the parameters of
 // the set it was initialised with (inputs, then outputs) and the rows the design sets of the list it was given (their values read from them).
+// A table is kept by the session it is made in, under an ID of its own (saved and resumed with it, see SessionMgr).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -13,8 +14,11 @@ namespace Melmedex.Stubs.DesignXplorerEngine
 {
     [Guid("8c7ccf8f-c24e-4b69-8acf-661e0d19f190")]
     [Serializable]
-    public class DXDataTable : IDXDataTable, IExportableObject
+    public class DXDataTable : IDXDataTable, IExportableObject, Melmedex.DesignXplorer.ObjectManager.IPersistentObject
     {
+        public DXDataTable() { SessionMgr.Last?.Tables.Add(this); }
+        /// <summary>The table's ID in its session (017 saves it and finds the table again by it).</summary>
+        public string PersistentID { get; } = "DataTable." + Guid.NewGuid();
         private readonly List<string> _rows = new List<string>();
         private readonly List<string> _columns = new List<string>();
         private readonly List<object[]> _values = new List<object[]>();

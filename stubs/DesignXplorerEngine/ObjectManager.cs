@@ -1,5 +1,5 @@
 // Stand-in of the native engine's object manager (see Engine.cs): finds the engine's objects by their ID in the
-// sessions made (their contexts, the contexts' parameter sets, models, design sets and optimization goals).
+// sessions made (their data tables, contexts, the contexts' parameter sets, models, design sets and optimization goals).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -19,6 +19,8 @@ namespace Melmedex.Stubs.DesignXplorerEngine
         {
             List<SessionMgr> sessions;
             lock (SessionMgr.Sessions) sessions = SessionMgr.Sessions.Select(s => s.Target as SessionMgr).Where(s => s != null).Reverse().ToList();
+            DXDataTable table = sessions.SelectMany(s => s.Tables).FirstOrDefault(t => t.PersistentID == id);
+            if (table != null) return table;
             foreach (DXContext context in sessions.SelectMany(s => s.Contexts))
             {
                 if (context.ID == id) return context;

@@ -36,6 +36,9 @@ namespace Melmedex.Stubs.DesignXplorerEngine
             }
         }
         internal IEnumerable<DXContext> Contexts => _contexts;
+        /// <summary>The data tables made while the session is the last made (see DXDataTable), written and read with it.</summary>
+        internal List<DXDataTable> Tables = new List<DXDataTable>();
+        internal static SessionMgr Last { get { lock (Sessions) return Sessions.Select(s => s.Target as SessionMgr).LastOrDefault(s => s != null); } }
         /// <summary>The last numbers given to a design set and a model of the session's contexts.</summary>
         internal int NextDesignSet, NextMetaModel;
 
@@ -61,8 +64,12 @@ namespace Melmedex.Stubs.DesignXplorerEngine
             Join(context);
             return context;
         }
-        public void Clear() => _contexts.Clear();
-        /// <summary>Writes the contexts (their models, settings, fits and design sets) and the design-set cache in the
+        public void Clear()
+        {
+            _contexts.Clear();
+            Tables.Clear();
+        }
+        /// <summary>Writes the contexts (their models, settings, fits and design sets), the data tables and the design-set cache in the
         /// runtime's binary form; a parameter set is written as its ID in the parameter manager (saved on its own, see
         /// ParameterManager.Save), its parameters by their set's and their own ID.</summary>
         public void Save(string bsFileName)
@@ -71,10 +78,11 @@ namespace Melmedex.Stubs.DesignXplorerEngine
             // as itself, to be written.
             var seen = new HashSet<object>(ReferenceComparer.Instance);
             foreach (DXContext context in _contexts) Unwrap(context, seen);
+            foreach (DXDataTable table in Tables) Unwrap(table, seen);
             using (FileStream file = File.Create(bsFileName))
-                Formatter().Serialize(file, new object[] { _contexts, _designSetCache, NextDesignSet, NextMetaModel });
+                Formatter().Serialize(file, new object[] { _contexts, _designSetCache, NextDesignSet, NextMetaModel, Tables });
         }
-        /// <summary>The contexts and cache become those of the file, their parameter sets taken from the parameter manager.</summary>
+        /// <summary>The contexts, tables and cache become those of the file, their parameter sets taken from the parameter manager.</summary>
         public void Resume(string bsFileName)
         {
             object[] saved;
@@ -87,6 +95,7 @@ namespace Melmedex.Stubs.DesignXplorerEngine
             }
             NextDesignSet = (int)saved[2];
             NextMetaModel = (int)saved[3];
+            Tables = (List<DXDataTable>)saved[4];
             _designSetCache.Clear();
             _designSetCache.AddRange((List<Dictionary<string, object>>)saved[1]);
         }

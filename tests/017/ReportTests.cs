@@ -66,6 +66,30 @@ namespace Melmedex.Tests.P017
             }
         }
 
+        [Fact]
+        public void AnOpenedProjectsReportRunsTheDesignOfExperimentsReportOnItsDesignPointsTable()
+        {
+            string folder = NewFolder();
+            try
+            {
+                StringWriter output = new StringWriter();
+                string project = Path.Combine(folder, "dx.wbpj"), report = Path.Combine(folder, "report", "Report.html");
+                int failed = Run(output, folder,
+                    "Project.Save FilePath=\"" + project + "\" Overwrite=true",
+                    "Project.Open FilePath=\"" + project + "\"",
+                    "Reporting.GenerateReport FilePath=\"" + report + "\"");
+
+                // The opened DOE's design points table is the engine's saved one (resumed with its session): the report
+                // links its matrix of experiments to it and runs to its end.
+                Assert.True(failed == 0, output.ToString());
+                Assert.Contains("Matrix of Experiments (Response Surface system)", File.ReadAllText(report));
+            }
+            finally
+            {
+                Directory.Delete(folder, true);
+            }
+        }
+
         /// <summary>Runs the lines after an updated DOE of a Response Surface system ($rs) on LENGTH and WIDTH, AREA =
         /// LENGTH*WIDTH, its files in the folder; gives the number of failed lines.</summary>
         private static int Run(StringWriter output, string folder, params string[] lines)

@@ -26,8 +26,9 @@ namespace Melmedex.DesignXplorer.ObjectManager
         Melviren.ComponentSystem.IListCpp GetObjectsByType(string type);
     }
 
-    /// <summary>An engine object saved under an id that stays the same across sessions. Members as 017 calls them.</summary>
-    [Guid("e1546b92-be3a-4002-8664-6736de602ace")]
+    /// <summary>An engine object saved under an id that stays the same across sessions (asked of an engine object's
+    /// wrapper, as 017 does of a data table's). Members as 017 calls them.</summary>
+    [ComImport, Guid("e1546b92-be3a-4002-8664-6736de602ace"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
     public interface IPersistentObject
     {
         string PersistentID { get; }
