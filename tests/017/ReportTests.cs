@@ -75,14 +75,20 @@ namespace Melmedex.Tests.P017
                 StringWriter output = new StringWriter();
                 string project = Path.Combine(folder, "dx.wbpj"), report = Path.Combine(folder, "report", "Report.html");
                 int failed = Run(output, folder,
+                    "Schematic.GetComponent System=$rs Name=\"Response Surface\" -> rsc",
+                    "Schematic.UpdateComponent Component=$rsc",
                     "Project.Save FilePath=\"" + project + "\" Overwrite=true",
                     "Project.Open FilePath=\"" + project + "\"",
                     "Reporting.GenerateReport FilePath=\"" + report + "\"");
 
-                // The opened DOE's design points table is the engine's saved one (resumed with its session): the report
-                // links its matrix of experiments to it and runs to its end.
+                // The opened DOE's design points table is the engine's saved one (resumed with its session), and the open
+                // sets the cells' tables up again (their columns): the report writes its matrix of experiments with its
+                // columns, the response surface's min-max tables, and runs to its end.
                 Assert.True(failed == 0, output.ToString());
-                Assert.Contains("Matrix of Experiments (Response Surface system)", File.ReadAllText(report));
+                string written = File.ReadAllText(report);
+                Assert.Contains("Matrix of Experiments (Response Surface system)", written);
+                Assert.Contains("P1 - LENGTH", written);
+                Assert.Contains("Output Parameter Minimums", written);
             }
             finally
             {

@@ -50,17 +50,17 @@ namespace Melmedex.Core.FileManagement
         }
 
         /// <summary>The project of the project file has been opened (ProjectReplaced, then ProjectReplaced2 once every
-        /// add-in has taken the new project).</summary>
+        /// add-in has taken the new project), their source the open command (its add-ins' reload on open reads it).</summary>
         public void Opened(IProtectedContext context, string projectFile)
         {
             ProjectFilePath = projectFile;
-            PublishProjectEvent(context, "ProjectReplaced", false);
-            PublishProjectEvent(context, "ProjectReplaced2", false);
+            PublishProjectEvent(context, "ProjectReplaced", false, "OpenCommand");
+            PublishProjectEvent(context, "ProjectReplaced2", false, "OpenCommand");
         }
 
-        private static void PublishProjectEvent(IProtectedContext context, string name, bool isSaveAs)
+        private static void PublishProjectEvent(IProtectedContext context, string name, bool isSaveAs, string source = null)
         {
-            StandardEvent published = new StandardEvent { Topic = "Project", Name = name };
+            StandardEvent published = new StandardEvent { Topic = "Project", Name = name, Source = source };
             published.SetData("CommandContext", context).SetData("IsSaveAs", isSaveAs);
             EventManager.FrameworkInstance.PublishAndWait(published);
         }
