@@ -66,6 +66,38 @@ namespace Melmedex.Tests.P017
             }
         }
 
+        [Fact]
+        public void AnOpenedProjectsReportRunsTheDesignOfExperimentsReportOnItsDesignPointsTable()
+        {
+            string folder = NewFolder();
+            try
+            {
+                StringWriter output = new StringWriter();
+                string project = Path.Combine(folder, "dx.wbpj"), report = Path.Combine(folder, "report", "Report.html");
+                int failed = Run(output, folder,
+                    "Schematic.GetComponent System=$rs Name=\"Response Surface\" -> rsc",
+                    "Schematic.UpdateComponent Component=$rsc",
+                    "Schematic.CreateSystemFromTemplate Template=\"Direct Optimization\"",
+                    "Project.Save FilePath=\"" + project + "\" Overwrite=true",
+                    "Project.Open FilePath=\"" + project + "\"",
+                    "Reporting.GenerateReport FilePath=\"" + report + "\"");
+
+                // The opened DOE's design points table is the engine's saved one (resumed with its session), and the open
+                // sets the cells' tables up again (their columns): the report writes its matrix of experiments with its
+                // columns, the response surface's min-max tables, and runs to its end past a Direct Optimization never
+                // updated (a model not solved is not reported).
+                Assert.True(failed == 0, output.ToString());
+                string written = File.ReadAllText(report);
+                Assert.Contains("Matrix of Experiments (Response Surface system)", written);
+                Assert.Contains("P1 - LENGTH", written);
+                Assert.Contains("Output Parameter Minimums", written);
+            }
+            finally
+            {
+                Directory.Delete(folder, true);
+            }
+        }
+
         /// <summary>Runs the lines after an updated DOE of a Response Surface system ($rs) on LENGTH and WIDTH, AREA =
         /// LENGTH*WIDTH, its files in the folder; gives the number of failed lines.</summary>
         private static int Run(StringWriter output, string folder, params string[] lines)

@@ -277,10 +277,12 @@ namespace Melmedex.DesignXplorer.MetaModelManager {
         enumMM_SS_NOT_VALID = eMMSOLVE_ERROR, NoSolution = eMMSOLVE_ERROR, eSOLVESTOPPEDBYUSAGE = eMMSOLVE_ERROR,
         mmssInterrupted = eMMSOLVE_ERROR, stCanceled = eMMSOLVE_ERROR,
         AutoUpdatedOutOfDate = eMMNOT_SOLVED, ManuallyUpdatedOutOfDate = eMMNOT_SOLVED, NONE = eMMNOT_SOLVED, NeedUpdate = eMMNOT_SOLVED,
-        OUTOFDATE = eMMNOT_SOLVED, Outdated = eMMNOT_SOLVED, UpdateRequired = eMMNOT_SOLVED, eSolvedButNotUpToDate = eMMNOT_SOLVED,
+        OUTOFDATE = eMMNOT_SOLVED, Outdated = eMMNOT_SOLVED, eSolvedButNotUpToDate = eMMNOT_SOLVED,
         PARTIALLYSOLVED = eMMNOT_SOLVED, PointsToBeGenerated = eMMSOLVE_POINTS_SUBMITTED,
         mmssPrecalculationRequested = eMMSOLVE_POINTS_SUBMITTED,
         NotYetSolved = eMMNOT_SOLVED, UP_TO_DATE = eMMSOLVE_OK, Valid = eMMSOLVE_OK,
+        // A model solved before and out of date since: the engine gives no such solve status (its model state tells it).
+        UpdateRequired = -1,
     }
     
     public enum enumMetaModelNature {
