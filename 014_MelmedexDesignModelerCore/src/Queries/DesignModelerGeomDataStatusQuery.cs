@@ -50,9 +50,8 @@ namespace Melmedex.DesignModeler.Core.Queries
                 case Melmedex.ProjectSchematic.State.eAttentionRequired:
                 case Melmedex.ProjectSchematic.State.eNeedsAttention:
                     // A new geometry's state (5) stays once a file is attached (the attach sets a state outside these):
-                    // with a geometry the cell is to be updated, and up to date once its update generated its outputs.
+                    // with a geometry the cell is to be updated.
                     state = string.IsNullOrEmpty(geometry.GeometryFilePath) && !geometry.IsRunning ? Melmedex.ProjectSchematic.State.Attention
-                        : context.Project.GetOutputsLastGeneratedTime(Container) > 0 ? Melmedex.ProjectSchematic.State.UpToDate
                         : Melmedex.ProjectSchematic.State.NotUpToDate;
                     break;
                 case Melmedex.ProjectSchematic.State.eUpdateFailure:
