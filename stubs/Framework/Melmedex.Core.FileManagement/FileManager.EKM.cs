@@ -46,6 +46,7 @@ namespace Melmedex.Core.FileManagement
         {
             bool isSaveAs = Path.GetFullPath(projectFile) != (ProjectFilePath == null ? null : Path.GetFullPath(ProjectFilePath));
             ProjectFilePath = projectFile;
+            OpenedListing = null;
             PublishProjectEvent(context, "ProjectSaved", isSaveAs);
         }
 
@@ -56,7 +57,12 @@ namespace Melmedex.Core.FileManagement
             ProjectFilePath = projectFile;
             PublishProjectEvent(context, "ProjectReplaced", false, "OpenCommand");
             PublishProjectEvent(context, "ProjectReplaced2", false, "OpenCommand");
+            OpenedListing = Melmedex.Core.Persistence.Commands.SaveCommand.Listing(CurrentContext.AsQueryContext.Project);
         }
+
+        /// <summary>The project as the open left it, the add-ins' set-up on open included: what a save is needed against
+        /// until the next save.</summary>
+        internal System.Collections.Generic.List<string> OpenedListing { get; private set; }
 
         private static void PublishProjectEvent(IProtectedContext context, string name, bool isSaveAs, string source = null)
         {

@@ -16,7 +16,7 @@ namespace Melmedex.Core.Persistence.Queries
             IQueryContext context = CurrentContext.AsQueryContext;
             string projectFile = context.Project.FileManager.GetProjectFilePath();
             if (!File.Exists(projectFile)) return true;
-            List<string> saved = Melmedex.Core.Persistence.Commands.SaveCommand.Listing(projectFile);
+            List<string> saved = context.Project.FileManager.OpenedListing ?? Melmedex.Core.Persistence.Commands.SaveCommand.Listing(projectFile);
             return saved == null || !saved.SequenceEqual(Melmedex.Core.Persistence.Commands.SaveCommand.Listing(context.Project));
         }
     }
