@@ -197,7 +197,11 @@ static void write_form(obj *x, FILE *out)
     case T_TRUE: fputs("#t", out); break;
     case T_FALSE: fputs("#f", out); break;
     case T_FIXNUM: fprintf(out, "%lld", (long long)x->u.fix); break;
-    case T_FLONUM: fprintf(out, "%.17g", x->u.num); break;
+    case T_FLONUM: { /* a real is written as one, an integral one too (5.), so it is read back as a real */
+        char text[32];
+        snprintf(text, sizeof text, "%.17g", x->u.num);
+        fputs(text, out); if (!strpbrk(text, ".en")) fputc('.', out); break;
+    }
     case T_SYMBOL: fputs(x->text, out); break;
     case T_STRING:
         fputc('"', out);
@@ -483,6 +487,7 @@ static obj *p_read_case(obj *a)
     if (!is(car(a), T_STRING)) error("read-case: not a file name");
     reader r = { slurp(car(a)->text) };
     for (obj *l = read_form(&r); l; l = cdr(l)) {
+        if (!is(l, T_PAIR) || !is(car(l), T_PAIR)) error("read-case: %s is not a case file", car(a)->text);
         p_rp_var_define(cons(car(car(l)), cons(NULL, NULL)));
         cdr(rpvar(car(car(l)))) = cdr(car(l));
     }

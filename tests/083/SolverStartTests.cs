@@ -135,6 +135,33 @@ namespace Melmedex.Tests.P083
         }
 
         [Fact]
+        public void ARealVariableWithAnIntegralValueIsReadBackFromTheCaseAsARealByTheExtensionsPython()
+        {
+            string cas = Path.Combine(_folder, "rate.cas");
+            WriteExtension(true,
+                "def send(obj):\n" +
+                "    scheme = ExtAPI.Application.ScriptByName('Scheme')\n" +
+                "    ExtAPI.Application.LogInfo('rate %r\\n' % (scheme.SendCommand(\"(rpgetvar 'probe/rate)\", False),))\n");
+
+            string output = RunSolver("(rp-var-define 'probe/rate 5.0 'real #f)", "file/write-case " + cas,
+                "file/read-case " + cas, "press Solver Send");
+
+            Assert.Contains("rate 5.0\n", output);
+        }
+
+        [Fact]
+        public void AFileThatIsNoCaseAndStartsWithANumberIsRefusedAndTheSolverGoesOn()
+        {
+            string rates = Path.Combine(_folder, "rates.txt");
+            File.WriteAllText(rates, "1.25 2.5 0.75\n");
+
+            string output = RunSolver("file/read-case " + rates, "(+ 1 2)");
+
+            Assert.Contains("Error: read-case: " + rates + " is not a case file\n#f\n", output);
+            Assert.Contains("> (+ 1 2)\n3\n", output);
+        }
+
+        [Fact]
         public void ABuiltInGivenTooFewArgumentsAtTheConsoleIsReportedAndTheSolverGoesOn()
         {
             string output = RunSolver("(cons 1)", "(+ 1 2)");
