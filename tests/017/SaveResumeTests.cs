@@ -3,6 +3,7 @@ using System.IO;
 using System.Linq;
 using Melmedex.DesignXplorer.ObjectManager;
 using Melmedex.DesignXplorer.Utils;
+using Melmedex.Tests.Host;
 using Xunit;
 
 namespace Melmedex.Tests.P017
@@ -47,6 +48,66 @@ namespace Melmedex.Tests.P017
                 File.Delete(file);
                 string files = Path.ChangeExtension(file, null) + "_files";
                 if (Directory.Exists(files)) Directory.Delete(files, true);
+            }
+        }
+
+        [Fact]
+        public void AnOpenReadsTheColourPreferenceSavedWithTheProjectBackAsAColour()
+        {
+            string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".wbpj");
+            try
+            {
+                ChartTests.OnAFittedResponseSurface(new[] { "Project.Save FilePath=\"" + file + "\" Overwrite=true" }, (runner, output) =>
+                {
+                    // The open compares the preferences saved with the project with the current ones (017 traces a failure).
+                    var trace = new StringWriter();
+                    TextWriter error = Console.Error;
+                    Console.SetError(trace);
+                    try
+                    {
+                        Assert.Equal(0, runner.Run(new[] { "Project.Open FilePath=\"" + file + "\"" }));
+                    }
+                    finally
+                    {
+                        Console.SetError(error);
+                    }
+                    Assert.DoesNotContain("Exception in ApplyPreferencesCommand", trace.ToString());
+                });
+            }
+            finally
+            {
+                File.Delete(file);
+                string files = Path.ChangeExtension(file, null) + "_files";
+                if (Directory.Exists(files)) Directory.Delete(files, true);
+            }
+        }
+
+        [Fact]
+        public void AProjectSavedByOneStartIsOpenedByALaterStartWithItsUpdatedDesignOfExperiments()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "p017-" + Guid.NewGuid().ToString("N"));
+            string file = Path.Combine(folder, "saved.wbpj");
+            Environment.SetEnvironmentVariable("MELMEDEX_PROJECT_DIR", Path.Combine(folder, "project"));
+            try
+            {
+                ChartTests.OnAFittedResponseSurface(new[] { "Project.Save FilePath=\"" + file + "\" Overwrite=true" }, (runner, output) =>
+                {
+                    // A later start in the same project folder: its add-ins' load makes containers before the open reads the file's.
+                    runner.Exit();
+                    var later = new StringWriter();
+                    Assert.True(HostRun.Start(later).Run(new[]
+                    {
+                        "Project.Open FilePath=\"" + file + "\"",
+                        "Schematic.GetContainer System=SYS ComponentName=\"Design of Experiments\" -> doec",
+                        "Parameters.GetCellState Container=$doec",
+                    }) == 0, later.ToString());
+                    Assert.Contains("State = UpToDate", later.ToString());
+                });
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("MELMEDEX_PROJECT_DIR", null);
+                Directory.Delete(folder, true);
             }
         }
     }

@@ -126,6 +126,15 @@ namespace Melmedex.Tests.P043
         }
 
         [Fact]
+        public void SetParameterGivesTheConnectionsInputItsValue()
+        {
+            // The parameter manager's change is heard by the add-ins (063's listener reads an Access the connection's adapter has not).
+            Assert.Equal(0, Run("ReadConfiguration Container=$ec FilePath=" + Configuration("<Rule Type=\"PreString\">area =</Rule>", Script(Square)),
+                "Parameters.GetParametersForContainer Container=$ec -> parameters", "Parameters.SetParameter Parameter=$parameters[0] Expression=3"));
+            Assert.Equal(3.0, Project.GetProperty(Adapter("Length"), "Value"));
+        }
+
+        [Fact]
         public void AParameterWithoutAPrefixRuleIsRejected()
         {
             string configuration = Configuration("", Script(Square));

@@ -17,6 +17,9 @@ namespace Melmedex.Core.DataModel.ProjectSystem
             lock (containers)
             {
                 container.ContainerReference = reference;
+                // The open replaces the project's contents: a container made before it under that name (017's load makes
+                // the Parameters and Schematic containers of a new start) gives way to the file's.
+                containers.RemoveAll(p => p.Key.Equals(reference));
                 containers.Add(new System.Collections.Generic.KeyValuePair<DataContainerReference, IDataContainer>(reference, container));
                 if (staticId != null) staticContainers[staticId] = reference;
                 // Containers made later are named past the restored ones.
