@@ -32,6 +32,7 @@ namespace Melmedex.Tests.P088
         public void Dispose()
         {
             runner.Run(new[] { "Extensions.UnloadExtension Id=\"Pipeline\"" });
+            if (chain.HasValue) runner.Run(new[] { "Extensions.UnloadExtension Id=\"" + chain + "\"" });
         }
 
         [Fact]
@@ -819,15 +820,19 @@ namespace Melmedex.Tests.P088
             public void Close() { }
         }
 
-        [Fact]
-        public void AWorkflowOfTheBuilderIsPublishedAsAnExtensionWhoseSystemIsMadeAndUpdated()
+        /// <summary>The extension Chain's id once published (unloaded with the test).</summary>
+        private Guid? chain;
+
+        /// <summary>The builder's workflow published as the extension Chain into a new user folder (it stays loaded), its
+        /// system made (cells $link and $ring, the first's container $linkContainer), then the lines run; the tasks'
+        /// program notes each run, its arguments a line, in the folder's tools/runs.txt.</summary>
+        private string RunOnChain(params string[] lines)
         {
             string folder = OpenProjectWithExtensions();
-            // The tasks' program: it notes each run beside itself.
             string program = Path.Combine(folder, "tools", "link.exe");
             Directory.CreateDirectory(Path.GetDirectoryName(program));
             var built = new Microsoft.CSharp.CSharpCodeProvider().CompileAssemblyFromSource(new System.CodeDom.Compiler.CompilerParameters { GenerateExecutable = true, OutputAssembly = program },
-                "class Link { static void Main() { System.IO.File.AppendAllText(System.AppDomain.CurrentDomain.BaseDirectory + \"runs.txt\", \"run\\n\"); } }");
+                "class Link { static void Main(string[] args) { System.IO.File.AppendAllText(System.AppDomain.CurrentDomain.BaseDirectory + \"runs.txt\", string.Join(\" \", args) + \"\\n\"); } }");
             Assert.False(built.Errors.HasErrors);
             // The builder's blocks: a task group and two tasks, named in the properties view.
             var group = new Melmedex.ACT.WorkBench.Schematic.UI.TaskGroupBuilderBlock();
@@ -848,18 +853,44 @@ namespace Melmedex.Tests.P088
                 runner.Session.CommandManager.RootContext.InvokeAsync("ACT.PublishWorkflow", new ArgumentDictionary { { "Name", "Chain" },
                     { "WorkflowBlocks", blocks }, { "ExtensionGUID", guid } }).Wait();
                 Assert.True(File.Exists(Path.Combine(folder, "ACT", "extensions", "Chain.xml")));
-                // The published script references the host's core assembly (the framework stand-in) and loads; each task's update runs the program.
+                // The published script references the host's core assembly (the framework stand-in) and loads.
                 int failed = runner.Run(new[] { "Schematic.CreateSystemFromTemplate Template=\"ChainTemplate\" -> chain",
                     "Schematic.GetComponent System=$chain Name=LinkTemplate -> link", "Schematic.GetComponent System=$chain Name=RingTemplate -> ring",
-                    "Schematic.UpdateComponent Component=$link", "Schematic.UpdateComponent Component=$ring" });
+                    "Schematic.GetContainer System=$chain ComponentName=LinkTemplate -> linkContainer" }.Concat(lines).ToArray());
+                chain = guid.Get();
                 Assert.True(failed == 0, output.ToString());
-                Assert.Equal(2, File.ReadAllLines(Path.Combine(folder, "tools", "runs.txt")).Length);
-                runner.Run(new[] { "Extensions.UnloadExtension Id=\"" + guid.Get() + "\"" });
             }
             finally
             {
                 Environment.SetEnvironmentVariable("MELMEDEX_USERDATA", null);
             }
+            return folder;
+        }
+
+        [Fact]
+        public void AWorkflowOfTheBuilderIsPublishedAsAnExtensionWhoseSystemIsMadeAndUpdated()
+        {
+            // Each task's update runs the program.
+            string folder = RunOnChain("Schematic.UpdateComponent Component=$link", "Schematic.UpdateComponent Component=$ring");
+            Assert.Equal(2, File.ReadAllLines(Path.Combine(folder, "tools", "runs.txt")).Length);
+        }
+
+        [Fact]
+        public void AnArgumentAddedToAPublishedTaskFromItsCellIsInItsArguments()
+        {
+            // The cell's "Add command line argument..." dialog: the value typed is added to the task's list of arguments.
+            RunOnChain("gui \"Add command line argument...\" select=$linkContainer answer=\"Value=7;Add\"");
+            var args = Melmedex.Core.Commands.Standard.GetEntityPropertyQuery.InvokeAndWait(ActObject("LinkTemplate"), "Args");
+            Assert.Equal(new[] { "7" }, args as System.Collections.Generic.IEnumerable<string>);
+        }
+
+        [Fact]
+        public void TheArgumentsSetOnAPublishedTasksDataAreGivenToItsProgram()
+        {
+            string folder = RunOnChain();
+            Melmedex.Core.Commands.Standard.SetEntityPropertyCommand.InvokeAndWait(ActObject("LinkTemplate"), "Args", new System.Collections.Generic.List<string> { "7", "6", "20" });
+            runner.Run(new[] { "Schematic.UpdateComponent Component=$link" });
+            Assert.Equal(new[] { "7 6 20" }, File.ReadAllLines(Path.Combine(folder, "tools", "runs.txt")));
         }
 
         [Fact]

@@ -68,6 +68,7 @@ namespace Melmedex.ACT.Core.SimData
         private static readonly Dictionary<string, Type> _typesByName = new Dictionary<string, Type>(StringComparer.OrdinalIgnoreCase)
         {
             { "string", typeof(string) },
+            { "text", typeof(string) },
             { "double", typeof(double) },
             { "float", typeof(double) },
             { "int", typeof(int) },
