@@ -248,12 +248,16 @@ namespace com.melmedex.ingress.client.api
             state.CheckedOutBy = null;
         }
 
-        /// <summary>Releases the check-out and puts back the content of the last version.</summary>
+        /// <summary>Releases the check-out and puts back the content of the last version, and its modification time.</summary>
         public void UndoCheckout(ModelObject obj, bool recursive)
         {
             ObjectState state = Server.State(obj.Path);
             if (!state.Versioned || state.CheckedOutBy != User) throw new ConnectorException(obj.Path + " is not checked out by " + User + ".");
-            if (state.VersionContent != null) File.WriteAllBytes(Server.ToLocal(obj.Path), state.VersionContent);
+            if (state.VersionContent != null)
+            {
+                File.WriteAllBytes(Server.ToLocal(obj.Path), state.VersionContent);
+                File.SetLastWriteTimeUtc(Server.ToLocal(obj.Path), state.VersionModified);
+            }
             state.CheckedOutBy = null;
         }
 
@@ -276,6 +280,7 @@ namespace com.melmedex.ingress.client.api
             state.Version++;
             string local = Server.ToLocal(path);
             state.VersionContent = File.Exists(local) ? File.ReadAllBytes(local) : null;
+            state.VersionModified = File.GetLastWriteTimeUtc(local);
             state.History.Add(new VersionHistoryItem { Version = "1." + state.Version, Username = User, Date = DateTime.Now, Comment = comment });
         }
 

@@ -118,6 +118,7 @@ namespace com.melmedex.ingress.client.api
         internal string LockedBy;
         internal int Version;
         internal byte[] VersionContent;
+        internal DateTime VersionModified;
         internal readonly List<VersionHistoryItem> History = new List<VersionHistoryItem>();
         internal readonly Dictionary<string, Variant> Properties = new Dictionary<string, Variant>();
     }

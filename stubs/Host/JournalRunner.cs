@@ -468,15 +468,16 @@ namespace Melmedex.Host
         }
 
         /// <summary>In a view showing a tree, a text selects the object of the node of that text; in a table the object of
-        /// the cell of that text; in the toolbox the entry of that text; in a diagram the block's cell of that text; else
-        /// the value itself.</summary>
+        /// the cell of that text; in the toolbox the entry of that text; in a diagram the block's cell of that text (a text
+        /// no block shows is refused); else the value itself.</summary>
         private static object SelectedIn(Melmedex.UI.Views.View view, object value)
         {
             Melmedex.UI.Views.ToolboxView toolbox = view as Melmedex.UI.Views.ToolboxView;
             if (value is string && toolbox != null) return toolbox.Entries.FirstOrDefault(e => e.Text == (string)value) ?? value;
             Diagram diagram = view.ChildControls.OfType<Diagram>().FirstOrDefault();
             if (value is string && diagram != null)
-                return diagram.Blocks.OfType<DiagramGridBlock>().SelectMany(b => b.Cells).OfType<DiagramGridBlockTextCell>().FirstOrDefault(c => c.Text == (string)value) ?? value;
+                return diagram.Blocks.OfType<DiagramGridBlock>().SelectMany(b => b.Cells).OfType<DiagramGridBlockTextCell>().FirstOrDefault(c => c.Text == (string)value)
+                    ?? throw new ArgumentException("The diagram shows no block '" + value + "'.");
             Melmedex.UI.Views.TableView table = view as Melmedex.UI.Views.TableView;
             Melmedex.UI.Views.TreeTableAdapter adapter = table == null ? null : table.TableModel as Melmedex.UI.Views.TreeTableAdapter;
             Melmedex.UI.Views.TreeTableModel treeTable = table == null ? null : table.TableModel as Melmedex.UI.Views.TreeTableModel;
@@ -575,7 +576,7 @@ namespace Melmedex.Host
             return new KeyValuePair<string, string>(token.Substring(0, equals), token.Substring(equals + 1));
         }
 
-        /// <summary>Splits at blanks outside quotes and braces.</summary>
+        /// <summary>Splits at blanks outside quotes, braces and brackets.</summary>
         private static List<string> Tokenize(string text)
         {
             List<string> tokens = new List<string>();
@@ -585,8 +586,8 @@ namespace Melmedex.Host
             foreach (char c in text)
             {
                 if (c == '"') quoted = !quoted;
-                else if (!quoted && c == '{') depth++;
-                else if (!quoted && c == '}') depth--;
+                else if (!quoted && (c == '{' || c == '[')) depth++;
+                else if (!quoted && (c == '}' || c == ']')) depth--;
                 if (char.IsWhiteSpace(c) && !quoted && depth == 0)
                 {
                     if (current.Length > 0) tokens.Add(current.ToString());
@@ -594,7 +595,7 @@ namespace Melmedex.Host
                 }
                 else current.Append(c);
             }
-            if (quoted || depth != 0) throw new FormatException("Unclosed quote or brace.");
+            if (quoted || depth != 0) throw new FormatException("Unclosed quote, brace or bracket.");
             if (current.Length > 0) tokens.Add(current.ToString());
             return tokens;
         }

@@ -185,6 +185,21 @@ namespace Melmedex.Tests.P020
         }
 
         [Fact]
+        public void AnUndoneCheckOutLeavesTheProjectOnTheRepositoryUnchanged()
+        {
+            SavedProject();
+            // The project went up an hour ago, its setting says so.
+            DateTime saved = DateTime.UtcNow.AddHours(-1);
+            saved = new DateTime(saved.Year, saved.Month, saved.Day, saved.Hour, saved.Minute, saved.Second, DateTimeKind.Utc);
+            File.SetLastWriteTimeUtc(ServerFile("Pump.wbpz"), saved);
+            RepositoryModel.Instance.Setting.RepositoryTime = saved;
+
+            Run("AddToVersionControl RepositoryPath=" + Archive, "CheckOut RepositoryPath=" + Archive, "CheckIn RepositoryPath=" + Archive,
+                "CheckOut RepositoryPath=" + Archive, "UndoCheckOut RepositoryPath=" + Archive);
+            Assert.Contains("has not changed", Fail("GetChangesFromRepository"));
+        }
+
+        [Fact]
         public void AlertsAndTheEmailAddressAreKeptForTheUser()
         {
             SavedProject();

@@ -1,4 +1,7 @@
+using System;
 using System.IO;
+using System.IO.Compression;
+using System.Linq;
 using Xunit;
 
 namespace Melmedex.Tests.Host
@@ -37,6 +40,59 @@ namespace Melmedex.Tests.Host
             Assert.Equal(1, failed);
             Assert.Contains("Component = AutodynSetup:Old#1/Old", output.ToString());
             Assert.Contains("$old has no output NoSuchOutput", output.ToString());
+        }
+
+        [Fact]
+        public void AListWithBlanksAfterItsCommasIsOneValue()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "list-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            try
+            {
+                File.WriteAllText(Path.Combine(folder, "angle.txt"), "0");
+                File.WriteAllText(Path.Combine(folder, "share.txt"), "1");
+                StringWriter output = new StringWriter();
+                int failed = HostRun.Start(output).Run(new[]
+                {
+                    "Files.CreateArchiveFile ArchivePath=\"" + Path.Combine(folder, "a.zip") + "\" RootFolder=\"" + folder + "\" Files=[\"" +
+                        Path.Combine(folder, "angle.txt") + "\", \"" + Path.Combine(folder, "share.txt") + "\"]",
+                });
+
+                Assert.True(failed == 0, output.ToString());
+                using (ZipArchive archive = ZipFile.OpenRead(Path.Combine(folder, "a.zip")))
+                    Assert.Equal(new[] { "angle.txt", "share.txt" }, archive.Entries.Select(e => e.FullName));
+            }
+            finally
+            {
+                Directory.Delete(folder, true);
+            }
+        }
+
+        [Fact]
+        public void ASelectionOfATextNoBlockOfTheDiagramShowsIsRefused()
+        {
+            var workspace = Melmedex.UI.Workspaces.Workspace.Default;
+            string layout = workspace.Layout;
+            try
+            {
+                // The workflow builder of the ACT add-in (088).
+                StringWriter output = new StringWriter();
+                int failed = HostRun.Start(output).Run(new[]
+                {
+                    "gui \"Define new workflow...\" view=Toolbox",
+                    "gui \"Add a task group...\" view=Toolbox",
+                    "select view=ACTWorkflowBuilder select=\"New Task Group\"",
+                    "select view=ACTWorkflowBuilder select=\"Stray\"",
+                });
+
+                Assert.True(failed == 1, output.ToString());
+                Assert.Contains("error at line 4", output.ToString());
+                Assert.Contains("The diagram shows no block 'Stray'.", output.ToString());
+            }
+            finally
+            {
+                workspace.Layout = layout;
+            }
         }
     }
 }
