@@ -151,6 +151,29 @@ namespace Melmedex.Tests.P059
         }
 
         [Fact]
+        public void AStepAndAnEndTimeInDifferentUnitsAreComparedInOneUnit()
+        {
+            var output = new StringWriter();
+            JournalRunner runner = StartWithSystem(output);
+
+            // 250 ms up to 1.5 s is six steps; a step of 0.9 s goes past an end time of 500 ms.
+            Assert.True(runner.Run(new[]
+            {
+                "MultiphysicsCoupling.GetAnalysisSettings Container=$setup -> analysis",
+                "SetEntityProperty Entity=$analysis PropertyName=AnalysisType Value=Transient",
+                "SetEntityProperty Entity=$analysis PropertyName=DurationDefinedBy Value=EndTime",
+                "SetEntityProperty Entity=$analysis PropertyName=StepSize Value=\"250 [ms]\"",
+                "SetEntityProperty Entity=$analysis PropertyName=EndTime Value=\"1.5 [s]\"",
+                "GetEntityProperty Entity=$analysis PropertyName=Errors",
+                "SetEntityProperty Entity=$analysis PropertyName=StepSize Value=\"0.9 [s]\"",
+                "SetEntityProperty Entity=$analysis PropertyName=EndTime Value=\"500 [ms]\"",
+                "GetEntityProperty Entity=$analysis PropertyName=Errors",
+            }) == 0, output.ToString());
+            Assert.Equal(new[] { "Value = {}", "Value = {EndTime: End time must be greater or equal to start time (0) plus step size (0.9): 0.9.}" },
+                output.ToString().Split('\n').Select(l => l.Trim()).Where(l => l.StartsWith("Value = ", System.StringComparison.Ordinal)));
+        }
+
+        [Fact]
         public void ADataTransferJoinsTwoParticipantsIsSuppressedAndDeleted()
         {
             var output = new StringWriter();

@@ -189,6 +189,17 @@ namespace Melmedex.Tests.P059
                     "Schematic.CreateSystemFromTemplate Template=\"System Coupling\" -> sc",
                     "Schematic.GetContainer System=$sc ComponentName=CouplingSetupCellTemplate -> setup",
                     "Schematic.GetContainer System=$sc ComponentName=CouplingSolutionCellTemplate -> solution",
+                }) == 0, output.ToString());
+                // A data transfer each way, so the setup needs no attention and the coupled run goes.
+                SystemCouplingParticipant fluid = AddParticipant(runner, "Fluid", "Force", "Incremental Displacement", true);
+                SystemCouplingParticipant solid = AddParticipant(runner, "Solid", "Incremental Displacement", "Force", true);
+                CreateTransfer(runner, "Force Transfer", fluid, solid);
+                CreateTransfer(runner, "Displacement Transfer", solid, fluid);
+                string project = runner.Session.Project.FileManager.RootDirectory;
+                Task<double> fluidSolver = Task.Run(() => PlaySolver(project, "Fluid", d => 1 + d / 2));
+                Task<double> solidSolver = Task.Run(() => PlaySolver(project, "Solid", f => f / 2));
+                Assert.True(runner.Run(new[]
+                {
                     "MultiphysicsCoupling.GetAnalysisSettings Container=$setup -> analysis",
                     "SetEntityProperty Entity=$analysis PropertyName=AnalysisType Value=Transient",
                     "SetEntityProperty Entity=$analysis PropertyName=StepSize Value=\"250 [ms]\"",
@@ -197,7 +208,8 @@ namespace Melmedex.Tests.P059
                     "MultiphysicsCoupling.UpdateSetup Container=$setup",
                     "MultiphysicsCoupling.UpdateSolution Container=$solution",
                 }) == 0, output.ToString());
-                var analysis = System.Xml.Linq.XDocument.Load(Directory.GetFiles(runner.Session.Project.FileManager.RootDirectory, "*.sci", SearchOption.AllDirectories).Single()).Root.Element("Analysis");
+                Task.WaitAll(fluidSolver, solidSolver);
+                var analysis = System.Xml.Linq.XDocument.Load(Directory.GetFiles(project, "*.sci", SearchOption.AllDirectories).Single()).Root.Element("Analysis");
                 Assert.Equal("1.5", analysis.Element("Duration").Element("Time").Value);
                 Assert.Equal("0.25", analysis.Element("Step").Element("Size").Value);
             }
@@ -212,15 +224,18 @@ namespace Melmedex.Tests.P059
         {
             var output = new StringWriter();
             JournalRunner runner = HostRun.Start(output);
-            // A transient setup whose end time is left undefined needs attention.
+            // A transient setup whose end time is left undefined needs attention. UpdateSolution run directly stops on the
+            // solution's state (upstream unprocessed) without an error.
             Assert.Equal(1, runner.Run(new[]
             {
                 "Schematic.CreateSystemFromTemplate Template=\"System Coupling\" -> sc",
                 "Schematic.GetContainer System=$sc ComponentName=CouplingSetupCellTemplate -> setup",
+                "Schematic.GetContainer System=$sc ComponentName=CouplingSolutionCellTemplate -> solution",
                 "MultiphysicsCoupling.GetAnalysisSettings Container=$setup -> analysis",
                 "SetEntityProperty Entity=$analysis PropertyName=AnalysisType Value=Transient",
                 "SetEntityProperty Entity=$analysis PropertyName=DurationDefinedBy Value=EndTime",
                 "MultiphysicsCoupling.UpdateSetup Container=$setup",
+                "MultiphysicsCoupling.UpdateSolution Container=$solution",
                 "Schematic.GetComponent System=$sc Name=CouplingSolutionCellTemplate -> cell",
                 "Schematic.UpdateComponent Component=$cell",
             }));

@@ -165,7 +165,7 @@ namespace Melmedex.MultiphysicsCoupling.Core.Rules
 
             // The tolerance scales with the step size, so for a step of 0.01 s comparisons allow
             // 1e-07 s of rounding.
-            double tolerance = 1e-05 * analysisSettings.StepSize.Value;
+            double tolerance = 1e-05 * analysisSettings.StepSize.GetConvertedValue("s");
 
             double restartStartTime = 0.0;
 
@@ -235,15 +235,15 @@ namespace Melmedex.MultiphysicsCoupling.Core.Rules
                 return false;
             }
 
-            double endTime = analysisSettings.EndTime.Value;
+            double endTime = analysisSettings.EndTime.GetConvertedValue("s");
             // For example, a restart time of 2.0 s and a step of 0.5 s need an end time of at
             // least 2.5 s, less the tolerance.
-            double startTimePlusStep = analysisSettings.StepSize.Value + restartStartTime;
+            double startTimePlusStep = analysisSettings.StepSize.GetConvertedValue("s") + restartStartTime;
             if (endTime < startTimePlusStep - tolerance)
             {
                 analysisSettings.Errors.Add("EndTime",
                                              Message.Format("End time must be greater or equal to start time ({0}) plus step size ({1}): {2}.",
-                                                            restartStartTime, analysisSettings.StepSize.Value, restartStartTime + analysisSettings.StepSize.Value));
+                                                            restartStartTime, analysisSettings.StepSize.GetConvertedValue("s"), startTimePlusStep));
                 return false;
             }
 
@@ -257,7 +257,7 @@ namespace Melmedex.MultiphysicsCoupling.Core.Rules
             Quantity lastTime = GetParticipantsEndTime(systemCouplingParticipants, out lastTimeIndex);
 
             // Check the End time against the initial and end times of the participants
-            if (initialTime != null && analysisSettings.EndTime.Value < initialTime.Value)
+            if (initialTime != null && endTime < initialTime.Value)
             {
                 analysisSettings.Errors.Add("EndTime",
                                              Message.Format("The specified end time must be greater than the initial time specified by {0}: {1}.",
@@ -265,7 +265,7 @@ namespace Melmedex.MultiphysicsCoupling.Core.Rules
                 return false;
             }
 
-            if (lastTime != null && analysisSettings.EndTime.Value > lastTime.Value)
+            if (lastTime != null && endTime > lastTime.Value)
             {
                 analysisSettings.Errors.Add("EndTime",
                                              Message.Format("The specified end time cannot be greater than the end time specified by {0}: {1}.", 

@@ -37,5 +37,20 @@ namespace Melmedex.ProjectSchematic.Queries
             context.InvokeAsync(query).Wait();
             return ((Output<ComponentState>)state.GetValue(query)).Get() ?? cell.State;
         }
+
+        /// <summary>Whether a cell upstream of this one needs attention (the walk of UpdateComponentCommand's, over the cells' own states).</summary>
+        private static bool UpstreamNeedsAttention(IQueryContext context, ComponentEntity cell, HashSet<ComponentEntity> seen)
+        {
+            foreach (DataContainerReference source in cell.Sources.Values.SelectMany(s => s).Distinct())
+                foreach (ComponentEntity upstream in Schematic.ComponentsOf(context.Project, source))
+                {
+                    if (!seen.Add(upstream)) continue;
+                    ProjectSchematic.State state = StateOf(context, upstream).State;
+                    if (state == ProjectSchematic.State.Attention || state == ProjectSchematic.State.NeedsAttention || state == ProjectSchematic.State.AttentionRequired ||
+                        UpstreamNeedsAttention(context, upstream, seen))
+                        return true;
+                }
+            return false;
+        }
     }
 }

@@ -20,7 +20,9 @@ namespace Melmedex.ProjectSchematic.Queries
 
         public void Execute(IQueryContext context)
         {
-            Output.SetIfNotNull(State, StateOf(context, context.Project.Bind<ComponentEntity>(Component)));
+            ComponentEntity cell = context.Project.Bind<ComponentEntity>(Component);
+            // A cell downstream of one that needs attention has its upstream data unprocessed.
+            Output.SetIfNotNull(State, UpstreamNeedsAttention(context, cell, new HashSet<ComponentEntity>()) ? new ComponentState(ProjectSchematic.State.UpstreamUnprocessed, "") : StateOf(context, cell));
         }
 
         public static ComponentState InvokeAndWait(IQueryContext context, DataReference Component)
