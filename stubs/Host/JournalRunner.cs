@@ -659,6 +659,8 @@ namespace Melmedex.Host
             }
             string text = Unquote(raw);
             if (target == typeof(string)) return text;
+            // A container by its name (as printed): the project's, as a later start's journal finds an opened project's.
+            if (target == typeof(DataContainerReference)) return Session.Project.GetContainers().First(c => c.Name == text);
             if (target == typeof(object)) return IsQuoted(raw) ? text : Loose(text);
             if (target.IsEnum) return Enum.Parse(target, text, true);
             return TypeDescriptor.GetConverter(target).ConvertFromInvariantString(text);

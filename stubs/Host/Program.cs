@@ -32,7 +32,8 @@
 //       OnDragMove, then OnDragDrop where the model set a drop effect (else the line fails: the drop is refused).
 //
 // Values: $name / $name.Output, "quoted text", {Key: Value, ...} for dictionaries, [Value,...] for lists, and for a
-// parameter of type object an enum member as EnumType.Member, a number, true/false or text.
+// parameter of type object an enum member as EnumType.Member, a number, true/false or text; for a container, its name
+// as printed (Container=Analysis#1: the project's container of that name, as a later start's journal finds it).
 // Other values are converted to the parameter's type (numbers, booleans, enum members by name); the Value of
 // SetEntityProperty Entity=$x PropertyName=Name Value=... to the type of that entity's property, as the host's
 // scripting converts what a script assigns.

@@ -39,5 +39,32 @@ namespace Melmedex.Tests.P005
             Assert.True((bool)AqwaHost.Property(project, model, "AqwaModel", "ImportFile"));
             runner.Exit();
         }
+
+        [Fact]
+        public void AProjectWithAnImportedDatabaseIsSavedAndOpenedWithItsFile()
+        {
+            string directory = Path.Combine(Path.GetTempPath(), "aqwa-import-" + System.Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(directory);
+            string database = Path.Combine(directory, "ship.aqdb");
+            File.WriteAllLines(database, new[] { "model=OLD", "geometry=hull", "meshed=False", "analysis=Hydrodynamic Diffraction|Required|Required|Required|A4||False" });
+            string file = Path.Combine(directory, "ship.wbpj");
+
+            var output = new StringWriter();
+            JournalRunner runner = AqwaHost.Start(output);
+            int failed = runner.Run(new[]
+            {
+                "AQWA.ImportAqwaDatabase FilePath=\"" + database + "\"",
+                "Project.Save FilePath=\"" + file + "\" Overwrite=true",
+                "Project.Open FilePath=\"" + file + "\"",
+            });
+
+            // The save keeps the model's file as registered (the base design point's), so the open finds it.
+            Assert.True(failed == 0, output.ToString());
+            Project project = runner.Session.Project;
+            DataContainerReference model = project.GetContainersByType("Melmedex.AQWA.CoreAddin:AqwaModel").First();
+            var reference = (DataReference)AqwaHost.Property(project, model, "AqwaModel", "FileReference");
+            Assert.Contains("geometry=hull", File.ReadAllLines((string)project.GetProperty(reference, "Location")));
+            runner.Exit();
+        }
     }
 }

@@ -2,9 +2,12 @@ using System;
 using System.IO;
 using System.Linq;
 using Melmedex.Core.Commands;
+using Melmedex.Core.DataModel.DataObjects;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Core.FileManagement.DataObjects;
+using Melmedex.Host;
 using Melmedex.MSExcel.DataModel;
+using Melmedex.Tests.Host;
 using Xunit;
 
 namespace Melmedex.Tests.P056
@@ -136,6 +139,29 @@ namespace Melmedex.Tests.P056
             Assert.Single(c.Component("Analysis").GetDataObjectsByType<MSExcelSetupDataObject>());
             // After the reset the setup takes a workbook again.
             Assert.NotNull(c.FileOf("Analysis"));
+        }
+
+        [Fact]
+        public void ResetInALaterStartDropsTheOpenedProjectsWorkbook()
+        {
+            var c = new SpreadsheetComponent();
+            string file = Path.Combine(c.Directory, "calc.wbpj");
+            Assert.Equal(0, c.Run(
+                "MSExcel.CreateComponent Name=Analysis -> analysis",
+                "MSExcel.GetExcelSetup Container=$analysis -> setup",
+                "MSExcel.AddFile Setup=$setup FilePath=\"" + c.Workbook + "\"",
+                "Project.Save FilePath=\"" + file + "\" Overwrite=true"));
+            c.Runner.Exit();
+
+            // A later start opens the project: its registered files are the opened project's, and the reset drops the workbook.
+            JournalRunner later = HostRun.Start(c.Output);
+            Assert.Equal(0, later.Run(new[] { "Project.Open FilePath=\"" + file + "\"" }));
+            DataContainerReference analysis = later.Session.Project.GetContainersByType("Melmedex.MSExcel.Core.Addin:Analysis").Single();
+            MSExcelFileDataObject opened = ((DataObjectContainer)later.Session.Project.GetContainerObject(analysis, "test")).GetDataObjectsByType<MSExcelFileDataObject>().Single();
+            string copy = ((FileReference)later.Session.Project.GetDataObject(opened.FileReference)).Location;
+            Assert.True(File.Exists(copy));
+            Assert.Equal(0, later.Run(new[] { "MSExcel.ResetComponent Container=" + analysis.Name }));
+            Assert.False(File.Exists(copy), c.Output.ToString());
         }
 
         [Fact]

@@ -25,7 +25,7 @@ namespace Melmedex.Core.FileManagement
 
         public string BaseDesignPointName
         {
-            get { return "DP0"; }
+            get { return "0"; }
         }
 
         public string ProjectFilesBackupDirectoryPath

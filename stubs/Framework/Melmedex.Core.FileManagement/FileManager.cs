@@ -50,17 +50,27 @@ namespace Melmedex.Core.FileManagement
             {
                 // A project that was emptied (replaced by another) has lost the container: a new one joins it; an opened
                 // project has its own (made again from its file).
+                if (Files.ContainerReference == null) project.AddContainer(files, "FileManager", "files");
+                return files.ContainerReference;
+            }
+        }
+
+        /// <summary>The project's container of registered files, where it has one (an opened project has its own, made again
+        /// from its file); else a new one, not yet in the project.</summary>
+        private DataObjectContainer Files
+        {
+            get
+            {
                 DataContainerReference held = project.GetContainersByType("FileManager").FirstOrDefault();
                 if (held != null) files = (DataObjectContainer)project.GetContainerObject(held, "files");
                 else if (files.ContainerReference != null) files = new DataObjectContainer("FileManager");
-                if (files.ContainerReference == null) project.AddContainer(files, "FileManager", "files");
-                return files.ContainerReference;
+                return files;
             }
         }
 
         public ReadOnlyCollection<DataReference> CurrentFiles
         {
-            get { return files.GetAllDataObjects().Select(f => f.GetDataReference()).ToList().AsReadOnly(); }
+            get { return Files.GetAllDataObjects().Select(f => f.GetDataReference()).ToList().AsReadOnly(); }
         }
 
         /// <summary>The directory of one add-in in one system (created on request).</summary>
@@ -87,7 +97,7 @@ namespace Melmedex.Core.FileManagement
         public void UnregisterFile(DataReference reference, bool deleteFile)
         {
             // A file is unregistered once for each reference it had: after the first, it has left the project.
-            if (!files.GetDataObjectsByType<FileReference>().Any(f => f.GetDataReference().Equals(reference))) return;
+            if (!Files.GetDataObjectsByType<FileReference>().Any(f => f.GetDataReference().Equals(reference))) return;
             FileReference file = (FileReference)project.GetDataObject(reference);
             files.Remove(file);
             if (deleteFile && File.Exists(file.Location)) File.Delete(file.Location);
@@ -96,7 +106,7 @@ namespace Melmedex.Core.FileManagement
         /// <summary>True when a registered file is no longer on disk.</summary>
         public bool HasFilesToRepair()
         {
-            return files.GetDataObjectsByType<FileReference>().Any(f => !File.Exists(f.Location));
+            return Files.GetDataObjectsByType<FileReference>().Any(f => !File.Exists(f.Location));
         }
 
         /// <summary>Copies the file into the project's backup directory, keeping it in place.</summary>
