@@ -126,6 +126,22 @@ namespace Melmedex.Tests.P043
         }
 
         [Fact]
+        public void ALaterStartUpdatesTheOpenedConnectionInTheProjectsFilesFolder()
+        {
+            string project = Path.Combine(folder, "connection.wbpj");
+            Assert.Equal(0, Run("gui \"Read Configuration\" select=$ec file=" + Configuration("<Rule Type=\"PreString\">area =</Rule>", Script(Square)),
+                "Project.Save FilePath=\"" + project + "\" Overwrite=true"));
+            runner.Exit();
+
+            // A later start, with a project folder of its own, opens the project: it works where the save put its files.
+            runner = HostRun.Start(output);
+            Assert.Equal(0, runner.Run(new[] { "Project.Open FilePath=\"" + project + "\"" }));
+            Assert.Equal(0, runner.Run(new[] { "UpdateExternalConnection Container=" + Container.Name }));
+
+            Assert.Equal(6.25, Project.GetProperty(Adapter("Area"), "Value"));
+        }
+
+        [Fact]
         public void AParameterWithoutAPrefixRuleIsRejected()
         {
             string configuration = Configuration("", Script(Square));

@@ -11,6 +11,8 @@ namespace Melmedex.Tests.Host
     public static class HostRun
     {
         private static readonly List<JournalRunner> started = new List<JournalRunner>(), finished = new List<JournalRunner>();
+        // The project folder each session started with (an open moves the project to its file's folder).
+        private static readonly Dictionary<JournalRunner, string> roots = new Dictionary<JournalRunner, string>();
 
         public static JournalRunner Start(TextWriter output)
         {
@@ -33,9 +35,10 @@ namespace Melmedex.Tests.Host
                 earlier.Exit();
                 // The project folder the session made for itself in the temporary folder goes with it: every missing
                 // file looked up there (Mono's IOMAP) reads the whole temporary folder, which would grow test by test.
-                string root = earlier.Session.Project.FileManager.RootDirectory;
-                if (Path.GetFileName(root).StartsWith("MelmedexProject-"))
-                    try { Directory.Delete(root, true); } catch (IOException) { } catch (UnauthorizedAccessException) { }
+                foreach (string root in new[] { roots[earlier], earlier.Session.Project.FileManager.RootDirectory })
+                    if (Path.GetFileName(root).StartsWith("MelmedexProject-") && Directory.Exists(root))
+                        try { Directory.Delete(root, true); } catch (IOException) { } catch (UnauthorizedAccessException) { }
+                lock (started) roots.Remove(earlier);
             }
             // 014 keeps the callback context of the session that started its modeler until its add-in unloads, which the
             // host does at its end: a new session in this process must not reach the ended session's project through it.
@@ -43,6 +46,7 @@ namespace Melmedex.Tests.Host
             JournalRunner runner = new JournalRunner(output);
             lock (started) started.Add(runner);
             runner.LoadAddins(directory);
+            lock (started) roots[runner] = runner.Session.Project.FileManager.RootDirectory;
             return runner;
         }
 

@@ -13,7 +13,8 @@ namespace Melmedex.Core.FileManagement
 {
     /// <summary>
     /// The project's files: a directory on disk (MELMEDEX_PROJECT_DIR, else a new one under the
-    /// temp directory) and a container of the files registered with the project.
+    /// temp directory; an opened project's, the &lt;name&gt;_files folder beside its file) and a container of the files
+    /// registered with the project.
     /// </summary>
     public partial class FileManager
     {
@@ -38,6 +39,19 @@ namespace Melmedex.Core.FileManagement
                 }
                 return rootDirectory;
             }
+            internal set { Directory.CreateDirectory(rootDirectory = value); }
+        }
+
+        /// <summary>Copies the project's files (its directory's folders and files) into the folder beside its project file.</summary>
+        internal void CopyFilesTo(string directory)
+        {
+            string root = Path.GetFullPath(RootDirectory).TrimEnd(Path.DirectorySeparatorChar), target = Path.GetFullPath(directory).TrimEnd(Path.DirectorySeparatorChar);
+            Directory.CreateDirectory(target);
+            if (root == target) return;
+            foreach (string folder in Directory.GetDirectories(root, "*", SearchOption.AllDirectories).Where(f => f != target && !f.StartsWith(target + Path.DirectorySeparatorChar)))
+                Directory.CreateDirectory(target + folder.Substring(root.Length));
+            foreach (string file in Directory.GetFiles(root, "*", SearchOption.AllDirectories).Where(f => !f.StartsWith(target + Path.DirectorySeparatorChar)))
+                File.Copy(file, target + file.Substring(root.Length), true);
         }
 
         /// <summary>The design point's working directory under the project directory.</summary>

@@ -9,7 +9,7 @@ namespace Melmedex.Core.Persistence.Commands
 {
     /// <summary>
     /// Opens a project file (.wbpj) in place of the current project: the session's project is emptied and takes the
-    /// file as its own; the session's migration handlers bring an older file to the current form (in memory), the add-ins load what they
+    /// file as its own, its files folder the one beside the file (&lt;name&gt;_files); the session's migration handlers bring an older file to the current form (in memory), the add-ins load what they
     /// saved in it, and the project's containers are made again from it.
     /// </summary>
     [Command("Open", Namespace = "Project")]
@@ -28,6 +28,13 @@ namespace Melmedex.Core.Persistence.Commands
             if (addins != null)
             {
                 context.Project.FileManager.ProjectFilePath = FilePath;
+                // The project works in its files folder beside its file, where its save put them; the paths saved of the
+                // folder it was in are read as of this one.
+                string saved = document.DocumentElement.GetAttribute("files"), folder = Path.GetFullPath(FileManagement.FileManager.GetProjectFilesDirectory(FilePath));
+                context.Project.FileManager.RootDirectory = folder;
+                if (saved.Length > 0 && saved != folder)
+                    foreach (XmlNode node in document.SelectNodes("//@*|//text()"))
+                        node.Value = node.Value == saved ? folder : node.Value.Replace(saved + Path.DirectorySeparatorChar, folder + Path.DirectorySeparatorChar);
                 Publish(context, "ProjectOpenRequested");
                 Migrate(context, document);
                 LoadAddins(context, addins);

@@ -29,9 +29,11 @@ namespace Melmedex.Core.Persistence.Commands
             // The add-ins save first: what they register while they save is in the project's contents.
             SaveAddins(context, root);
             ProjectContents.Write(context, document.DocumentElement);
+            // A project file has its project's files folder beside it (<name>_files): the save copies them there, and the
+            // file names the folder they were in (its open reads what was saved of that folder as of its own).
+            if (FilePath != null) document.DocumentElement.SetAttribute("files", Path.GetFullPath(context.Project.FileManager.RootDirectory).TrimEnd(Path.DirectorySeparatorChar));
             document.Save(path);
-            // A project file has its project's files folder beside it (<name>_files).
-            if (FilePath != null) Directory.CreateDirectory(FileManagement.FileManager.GetProjectFilesDirectory(path));
+            if (FilePath != null) context.Project.FileManager.CopyFilesTo(FileManagement.FileManager.GetProjectFilesDirectory(path));
             if (FilePath != null) context.Project.FileManager.SavedAs(context, path);
             context.Project.EventSource.OnPersistenceStateChanged(context.Project, PersistenceActions.SaveCompleted);
         }
