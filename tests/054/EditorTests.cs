@@ -37,6 +37,24 @@ namespace Melmedex.Tests.P054
         }
 
         [Fact]
+        public void AnOpenedProjectsCellIsEditedAndTheProjectSavedAgain()
+        {
+            var output = new StringWriter();
+            JournalRunner runner = MeshingHost.Start(output);
+            string folder = Path.Combine(Path.GetTempPath(), "p054-" + System.Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            string project = Path.Combine(folder, "mesh.wbpj");
+            // The open makes the cell's objects by their constructors (the editor's lock of its connection), their saved data read over them.
+            int failed = runner.Run(MeshingHost.System.Concat(new[]
+            {
+                "Project.Save FilePath=" + project + " Overwrite=true", "Project.Open FilePath=" + project,
+                "Meshing.EditModel Container=$mesh Interactive=true", "Meshing.ExitMeshingEditor Container=$mesh SaveDatabase=false",
+                "Project.Save FilePath=" + project + " Overwrite=true",
+            }));
+            Assert.True(failed == 0, output.ToString());
+        }
+
+        [Fact]
         public void ScriptsAndUpdatesStopAtTheEditorsLicence()
         {
             var output = new StringWriter();

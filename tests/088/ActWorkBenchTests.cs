@@ -70,6 +70,20 @@ namespace Melmedex.Tests.P088
             Assert.Contains("Enabled = False", output.ToString());
         }
 
+        [Fact]
+        public void ANewProjectIsSavedWithTheExtensionItUses()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "p088-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            string packed = Path.Combine(Path.GetDirectoryName(new Uri(typeof(ActWorkBenchTests).Assembly.CodeBase).LocalPath), "../../../examples/act/Greeter.zip");
+            // The start has opened no project: the new project's version is the add-in's own.
+            int failed = runner.Run(new[] { "Extensions.InstallExtension ExtensionFileName=\"" + packed + "\" Binary=false InstallFolder=\"" + Path.Combine(folder, "installed") + "\"",
+                "Extensions.LoadExtension Id=\"Greeter\"", "Project.Save FilePath=" + Path.Combine(folder, "p.wbpj") + " Overwrite=true",
+                "Extensions.UnloadExtension Id=\"Greeter\"", "Extensions.UninstallExtension Id=\"Greeter\"" });
+            Assert.True(failed == 0, output.ToString());
+            Assert.Contains("<Item>Greeter|", File.ReadAllText(Path.Combine(folder, "p.wbpj")));
+        }
+
         /// <summary>A user folder whose ACT/extensions holds the scripted extension Hello, and a project file saved there.</summary>
         private string OpenProjectWithExtensions(params string[] lines)
         {

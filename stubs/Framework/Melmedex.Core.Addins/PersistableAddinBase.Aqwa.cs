@@ -9,8 +9,9 @@ namespace Melmedex.Core.Addins
 {
     public abstract partial class PersistableAddinBase
     {
-        /// <summary>The add-in version the loaded project was saved with; none before a project is loaded.</summary>
-        public Version PersistedVersion { get; set; }
+        /// <summary>The add-in version the loaded project was saved with; a new project's is the add-in's own.</summary>
+        public Version PersistedVersion { get { return persistedVersion ?? Version; } set { persistedVersion = value; } }
+        private Version persistedVersion;
 
         /// <summary>Brings a loaded older project's data up to this add-in's version.</summary>
         public virtual void Migrate(PersistenceContext context, PersistenceScope scope) { }

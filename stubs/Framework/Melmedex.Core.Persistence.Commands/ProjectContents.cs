@@ -25,8 +25,8 @@ namespace Melmedex.Core.Persistence.Commands
     /// (event handlers), the session, add-ins, remoting objects and objects of the runtime's and scripting engine's own
     /// assemblies that are not serializable are not written; a container writes its own data (its Save). Opening the file
     /// makes each container again through the add-in that owns its type (the add-in class named before ':'), under its
-    /// saved reference, and its objects with their fields (an object that adds its own data pairs is made by its (name,
-    /// container) constructor); then each container is loaded (the owner's OnContainerLoad, then the container's Load, in
+    /// saved reference, and its objects by their (name, container) constructors, their saved fields read over what the
+    /// constructors set; then each container is loaded (the owner's OnContainerLoad, then the container's Load, in
     /// which each of its objects takes back its data pairs: ProcessAugmentedPersistedData).
     /// </summary>
     internal sealed class ProjectContents
@@ -122,12 +122,14 @@ namespace Melmedex.Core.Persistence.Commands
                 project.RestoreContainer(container, reference, listed.HasAttribute("static") ? listed.GetAttribute("static") : null);
                 restored.Add(new KeyValuePair<DataContainerReference, PersistableAddinBase>(reference, owner));
                 DataObjectContainer held = container as DataObjectContainer;
+                var saved = new List<DataObject>();
                 foreach (XmlElement item in listed.ChildNodes.OfType<XmlElement>().Where(e => e.Name == "Object"))
                 {
                     Type objectType = ResolveType(item.GetAttribute("type"));
-                    // An object that adds its own data is made as the host makes it, by its (name, container) constructor
-                    // (017's parametric context makes its parameter caches there); the others without a constructor.
-                    ConstructorInfo made = held == null || !AddsOwnData(objectType) ? null : objectType.GetConstructor(
+                    // Each object is made as its add-in makes it, by its (name, container) constructor (the fields that
+                    // only the constructor sets, 017's parameter caches, 054's editor lock); one without such a
+                    // constructor is made without one.
+                    ConstructorInfo made = held == null ? null : objectType.GetConstructor(
                         BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, new[] { typeof(string), typeof(DataObjectContainer) }, null);
                     DataObject data;
                     if (made != null) data = (DataObject)made.Invoke(new object[] { WrittenText(item, "BaseName"), held });
@@ -138,11 +140,13 @@ namespace Melmedex.Core.Persistence.Commands
                         if (AddsOwnData(objectType))
                             foreach (FieldInfo field in AllFields(objectType).Except(Members(objectType).OfType<FieldInfo>()))
                                 if (IsCollection(field.FieldType)) field.SetValue(data, Activator.CreateInstance(field.FieldType, true));
-                        if (held != null) held.Restore(data);
                     }
+                    saved.Add(data);
                     contents.objects[int.Parse(item.GetAttribute("id"), CultureInfo.InvariantCulture)] = data;
                     filled.Add(new KeyValuePair<XmlElement, DataObject>(item, data));
                 }
+                // The container holds the file's objects, in their saved order: not those their constructors made besides.
+                if (held != null) held.Restore(saved);
             }
             foreach (var item in filled)
             {
