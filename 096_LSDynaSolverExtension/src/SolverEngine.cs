@@ -642,6 +642,9 @@ namespace LSDynaSolverExtension
                 }
 
                 solveDelegate.EndInvoke(solveResult);//Call EndInvoke to retrieve the results.            
+                // The solve is over: a late event of the message file would open solve.out again (FileMode.Create),
+                // emptying the one the results check copies.
+                fsWatcher.Dispose();
                 // _terminate is volatile so the monitor loops see this. The EndInvoke calls can
                 // block for up to one interval while a loop sleeps.
                 _terminate = true;//Setting to true to terminate the inner thread.            
