@@ -33,6 +33,9 @@ rm -rf stubs/Host/bin/Debug/ekm-example
 mkdir -p stubs/Host/bin/Debug/ekm-example stubs/Host/bin/Debug/act-example
 # The web browser the EKM web client opens in stands in as echo: it prints the page it is given.
 export MELMEDEX_BROWSER="${MELMEDEX_BROWSER:-echo}"
+# The ACT console and debugger (079) search the Lib of $ALBION_THIRDPARTY/IronPython/<version>: its stand-in, built next
+# to Host.exe.
+export ALBION_THIRDPARTY="${ALBION_THIRDPARTY:-$PWD/stubs/Host/bin/Debug/ThirdParty}"
 # The IC Engine add-in's Open File... starts %SystemRoot%\system32\notepad.exe: the text viewer's stand-in.
 export SystemRoot="${SystemRoot:-$PWD/stubs/TextViewerStandIn/bin/Debug}"
 # The CFDPost add-in starts its post-processor from this path: the post-processor's stand-in, built next to Host.exe.

@@ -4,6 +4,8 @@ using System.IO;
 using System.Linq;
 using Melmedex.ACT.Core;
 using Melmedex.ACT.Core.Messages;
+using Melmedex.ACT.Core.UI;
+using Melmedex.ACT.Core.UI.HTMLRenderer;
 using Melmedex.ACT.WorkBench;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
@@ -937,6 +939,29 @@ namespace Melmedex.Tests.P088
             {
                 Environment.SetEnvironmentVariable("MELMEDEX_USERDATA", null);
                 workspace.Layout = layout;
+            }
+        }
+
+        [Fact]
+        public void TheConsoleEvaluatesALineAndTheDebuggerOpens()
+        {
+            int failed = runner.Run(new[] { "gui \"View ACT Console\"", "gui \"Open ACT Debugger\"" });
+            var renderer = ((Melmedex.ACT.Core.Application.ApplicationAPI)ApplicationRepository.GetApplication("Project")).UIRenderer;
+            var console = (UIContainer)renderer.GetContainer("ACTConsole");
+            try
+            {
+                Assert.True(failed == 0, output.ToString());
+                var panel = (Melmedex.ACT.Core.UI.UIPanels.Console.ConsoleUIPanel)console.CurrentPanel;
+                // The line typed into the console's editor, as its page sends it.
+                string execute = panel.GetComponent<EditorComponentRenderer>("Editor").GetData<EditorWebObject>().ExecuteCommand.Id;
+                CallbackWebObject.OnCallbackCalled(execute, new CallWebObject { Args = new System.Collections.Generic.List<object> { new Newtonsoft.Json.Linq.JArray("answer = 6 * 7") } });
+                Assert.Equal(42, (int)panel.Scope.GetVariable("answer"));
+            }
+            finally
+            {
+                // Closed: the next session may open them again.
+                console?.Hide();
+                (renderer.GetContainer("ACTDebugger") as UIContainer)?.Hide();
             }
         }
 

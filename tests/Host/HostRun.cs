@@ -23,6 +23,9 @@ namespace Melmedex.Tests.Host
             Environment.SetEnvironmentVariable("MELMEDEX_SYSDIR", "linx64");
             // The installation the add-in reads the program's default settings from (aisol/AUTODYN/linx64 there).
             Environment.SetEnvironmentVariable("AWP_ROOT", directory);
+            // The ACT console and debugger search the Lib of ThirdParty/IronPython/<version>, laid out beside the start.
+            if (Environment.GetEnvironmentVariable("ALBION_THIRDPARTY") == null)
+                Environment.SetEnvironmentVariable("ALBION_THIRDPARTY", Path.Combine(directory, "ThirdParty"));
             // The sessions of the tests that ran before end first, as the host ends before it starts again.
             JournalRunner[] ended;
             lock (started)

@@ -108,7 +108,7 @@ namespace Melmedex.ACT.Core.UI.UIPanels.Console
             };
 
             _historyPopupMenu =
-                (PopupMenuComponentRenderer) AddIndependantComponent(popupDefinition);
+                (PopupMenuComponentRenderer) AddIndependantComponent(popupDefinition, true);
             _historyPopupMenu.MenuWidth = 100;
 
             // Each handler reads the popup's Tag, which ShowIOStreamPopupMenu stores as a list of
