@@ -91,9 +91,7 @@ namespace Melmedex.ACT.Core
         /// </summary>
         public IExtensionDefinition AddExtensionFromFile(string filename)
         {
-            ExtensionDefinition definition = Path.GetExtension(filename).ToLowerInvariant() == ".wbex"
-                ? (ExtensionDefinition)ReadExtensionFile(filename)
-                : ReadScriptedExtension(filename);
+            var definition = (ExtensionDefinition)ReadExtensionFile(filename);
             if (definition == null || !_manager.CheckDefinition(definition))
                 return null;
             _definitions.Add(definition);
@@ -140,20 +138,22 @@ namespace Melmedex.ACT.Core
         }
 
         /// <summary>
-        /// Reads an extension file (binary, or a scripted extension's XML) into a definition, which is
-        /// not added; null when the file is no extension.
+        /// Reads an extension file (binary, a package of a scripted extension: a zip of its XML and folder, or a scripted
+        /// extension's XML) into a definition, which is not added; null when the file is no extension.
         /// </summary>
         public IExtensionDefinition ReadExtensionFile(string filename)
         {
             // A scripted extension's XML file (one a packed extension holds) is read as the scripted folders' are.
-            if (Path.GetExtension(filename).ToLowerInvariant() != ".wbex")
+            if (Path.GetExtension(filename).ToLowerInvariant() == ".xml")
                 return ReadScriptedExtension(filename);
             try
             {
                 using (var zip = new ZipFile(filename))
                 {
                     string folder = Path.Combine(Path.GetDirectoryName(Path.GetFullPath(filename)), Path.GetFileNameWithoutExtension(filename));
-                    var definition = new ExtensionDefinition(filename, folder, "wbex", ReadEntry(zip, XmlEntry), _contextName);
+                    // A package's XML is its extension's: the one XML entry beside the extension's folder.
+                    string xml = ReadEntry(zip, XmlEntry) ?? ReadEntry(zip, zip.Cast<ZipEntry>().Select(entry => entry.Name).FirstOrDefault(name => !name.Contains("/") && name.EndsWith(".xml", StringComparison.OrdinalIgnoreCase)));
+                    var definition = new ExtensionDefinition(filename, folder, "wbex", xml, _contextName);
                     definition.SetScriptBlocks(ReadEntry(zip, ScriptBlocksEntry));
                     definition.WBVersion = ReadEntry(zip, VersionEntry);
                     return Read(definition, false);
@@ -176,18 +176,19 @@ namespace Melmedex.ACT.Core
         }
 
         /// <summary>
-        /// Unpacks the folder of a binary extension.
+        /// Unpacks the folder of a binary extension; a package whole (its extension's folder in it).
         /// </summary>
         public void ExtractBinaryExtension(string filename, string folder)
         {
             Directory.CreateDirectory(folder);
+            string prefix = Path.GetExtension(filename).ToLowerInvariant() == ".wbex" ? FilesFolder : "";
             using (var zip = new ZipFile(filename))
             {
                 foreach (ZipEntry entry in zip)
                 {
-                    if (!entry.IsFile || !entry.Name.StartsWith(FilesFolder, StringComparison.Ordinal))
+                    if (!entry.IsFile || !entry.Name.StartsWith(prefix, StringComparison.Ordinal))
                         continue;
-                    string target = Path.GetFullPath(Path.Combine(folder, entry.Name.Substring(FilesFolder.Length)));
+                    string target = Path.GetFullPath(Path.Combine(folder, entry.Name.Substring(prefix.Length)));
                     if (!target.StartsWith(Path.GetFullPath(folder), StringComparison.Ordinal))
                         continue;
                     Directory.CreateDirectory(Path.GetDirectoryName(target));

@@ -87,6 +87,28 @@ namespace Melmedex.Tests.P088
             Assert.Contains("<Item>Greeter|", File.ReadAllText(Path.Combine(folder, "p.wbpj")));
         }
 
+        [Fact]
+        public void APackageGivenAsBinaryIsInstalledAndItsScriptRuns()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "p088-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            // The package of the Extensions menu's "Install Extension Package..." (*.extz), which installs it as binary.
+            string package = Path.Combine(folder, "Greeter.extz");
+            File.Copy(Path.Combine(Path.GetDirectoryName(new Uri(typeof(ActWorkBenchTests).Assembly.CodeBase).LocalPath), "../../../examples/act/Greeter.zip"), package);
+            int failed = runner.Run(new[] { "Extensions.InstallExtension ExtensionFileName=\"" + package + "\" Binary=true InstallFolder=\"" + Path.Combine(folder, "installed") + "\"",
+                "Extensions.LoadExtension Id=\"Greeter\"" });
+            try
+            {
+                Assert.True(failed == 0, output.ToString());
+                var greeter = ApplicationRepository.GetApplication("Project").ApplicationContext.Extensions.Single(e => e.Name == "Greeter");
+                Assert.Equal("Hello from an installed extension", (string)greeter.ScriptScope.GetVariable("greeting"));
+            }
+            finally
+            {
+                runner.Run(new[] { "Extensions.UnloadExtension Id=\"Greeter\"", "Extensions.UninstallExtension Id=\"Greeter\"" });
+            }
+        }
+
         /// <summary>A user folder whose ACT/extensions holds the scripted extension Hello, and a project file saved there.</summary>
         private string OpenProjectWithExtensions(params string[] lines)
         {
