@@ -4,6 +4,8 @@ using System.IO;
 using System.Linq;
 using Melmedex.ACT.Core;
 using Melmedex.ACT.Core.Messages;
+using Melmedex.ACT.Core.UI;
+using Melmedex.ACT.Core.UI.HTMLRenderer;
 using Melmedex.ACT.WorkBench;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
@@ -83,6 +85,28 @@ namespace Melmedex.Tests.P088
                 "Extensions.UnloadExtension Id=\"Greeter\"", "Extensions.UninstallExtension Id=\"Greeter\"" });
             Assert.True(failed == 0, output.ToString());
             Assert.Contains("<Item>Greeter|", File.ReadAllText(Path.Combine(folder, "p.wbpj")));
+        }
+
+        [Fact]
+        public void APackageGivenAsBinaryIsInstalledAndItsScriptRuns()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "p088-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            // The package of the Extensions menu's "Install Extension Package..." (*.extz), which installs it as binary.
+            string package = Path.Combine(folder, "Greeter.extz");
+            File.Copy(Path.Combine(Path.GetDirectoryName(new Uri(typeof(ActWorkBenchTests).Assembly.CodeBase).LocalPath), "../../../examples/act/Greeter.zip"), package);
+            int failed = runner.Run(new[] { "Extensions.InstallExtension ExtensionFileName=\"" + package + "\" Binary=true InstallFolder=\"" + Path.Combine(folder, "installed") + "\"",
+                "Extensions.LoadExtension Id=\"Greeter\"" });
+            try
+            {
+                Assert.True(failed == 0, output.ToString());
+                var greeter = ApplicationRepository.GetApplication("Project").ApplicationContext.Extensions.Single(e => e.Name == "Greeter");
+                Assert.Equal("Hello from an installed extension", (string)greeter.ScriptScope.GetVariable("greeting"));
+            }
+            finally
+            {
+                runner.Run(new[] { "Extensions.UnloadExtension Id=\"Greeter\"", "Extensions.UninstallExtension Id=\"Greeter\"" });
+            }
         }
 
         /// <summary>A user folder whose ACT/extensions holds the scripted extension Hello, and a project file saved there.</summary>
@@ -937,6 +961,29 @@ namespace Melmedex.Tests.P088
             {
                 Environment.SetEnvironmentVariable("MELMEDEX_USERDATA", null);
                 workspace.Layout = layout;
+            }
+        }
+
+        [Fact]
+        public void TheConsoleEvaluatesALineAndTheDebuggerOpens()
+        {
+            int failed = runner.Run(new[] { "gui \"View ACT Console\"", "gui \"Open ACT Debugger\"" });
+            var renderer = ((Melmedex.ACT.Core.Application.ApplicationAPI)ApplicationRepository.GetApplication("Project")).UIRenderer;
+            var console = (UIContainer)renderer.GetContainer("ACTConsole");
+            try
+            {
+                Assert.True(failed == 0, output.ToString());
+                var panel = (Melmedex.ACT.Core.UI.UIPanels.Console.ConsoleUIPanel)console.CurrentPanel;
+                // The line typed into the console's editor, as its page sends it.
+                string execute = panel.GetComponent<EditorComponentRenderer>("Editor").GetData<EditorWebObject>().ExecuteCommand.Id;
+                CallbackWebObject.OnCallbackCalled(execute, new CallWebObject { Args = new System.Collections.Generic.List<object> { new Newtonsoft.Json.Linq.JArray("answer = 6 * 7") } });
+                Assert.Equal(42, (int)panel.Scope.GetVariable("answer"));
+            }
+            finally
+            {
+                // Closed: the next session may open them again.
+                console?.Hide();
+                (renderer.GetContainer("ACTDebugger") as UIContainer)?.Hide();
             }
         }
 
