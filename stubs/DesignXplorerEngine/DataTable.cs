@@ -89,7 +89,7 @@ namespace Melmedex.Stubs.DesignXplorerEngine
             get => get_Value(lRowIndex0BasedOrId, lColIndex0BasedOrId);
             set => put_Value(lRowIndex0BasedOrId, lColIndex0BasedOrId, value);
         }
-        public DXIndexer<object> Value => new DXIndexer<object>(i => get_Value(i[0], i[1]), (i, v) => put_Value(i[0], i[1], v));
+        public DXValueIndexer Value => new DXValueIndexer(i => get_Value(i[0], i[1]), (i, v) => put_Value(i[0], i[1], v));
         public string Name { get; set; }
         public object InitialObject { get; private set; }
         public void AddRow(bool bPullOutputsFromCache)
@@ -99,8 +99,10 @@ namespace Melmedex.Stubs.DesignXplorerEngine
             _values.Add(new object[_columns.Count]);
             if (set != null) _sets.Add(set);
         }
+        /// <summary>The design point of a row removed from a table of design points goes with it.</summary>
         public void RemoveRow(int lRowIndex)
         {
+            if (Owner != null && SetOf(lRowIndex) != null) ((Melmedex.DesignXplorer.SessionManager.IDXContext)Owner.Context).DesignSetManager.RemoveDesignSet(null, SetOf(lRowIndex));
             _rows.RemoveAt(lRowIndex);
             _values.RemoveAt(lRowIndex);
             if (lRowIndex < _sets.Count) _sets.RemoveAt(lRowIndex);

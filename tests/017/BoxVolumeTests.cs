@@ -18,7 +18,7 @@ namespace Melmedex.Tests.P017
     /// <summary>
     /// A box's inputs BLEN, BWID and BHGT (P1, P2, P3) and its volume BVOL = BLEN*BWID*BHGT (P4), which the host's design
     /// points compute: a direct optimization, an optimization after a bound's change, an extension's sampling in a new
-    /// project and a refinement row given its output.
+    /// project, a refinement row given its output, and one deleted.
     /// </summary>
     public class BoxVolumeTests
     {
@@ -145,6 +145,36 @@ namespace Melmedex.Tests.P017
 
         /// <summary>The lines that give the inputs of the model $name the ranges 3 to 5, 2 to 4 and 1 to 3: its parameters' bounds
         /// (a DOE's), or its input criteria's (a direct optimization's search domain, which widens its parameters').</summary>
+        [Fact]
+        public void ARowDeletedFromARefinementTableGoesAndItsUndoPutsItsValuesBack()
+        {
+            Run(new[]
+            {
+                "Schematic.CreateSystemFromTemplate Template=\"Response Surface\" -> rs",
+                "Schematic.GetComponent System=$rs Name=\"Design of Experiments\" -> doe",
+                "Schematic.UpdateComponent Component=$doe",
+                "Schematic.GetContainer System=$rs ComponentName=\"Response Surface\" -> rscc",
+                "Parameters.GetModel Container=$rscc -> rsm",
+                "Parameters.GetParametricTable Model=$rsm Name=DesignPoints -> t",
+                "Parameters.CreateParametricTableRow ParametricTable=$t",
+                "Parameters.SetParametricTableRowValues ParametricTable=$t RowIndex=15 RowValues=[\"4.2\", \"3.1\", \"2.1\", \"27.342\"]",
+            }, (runner, text) =>
+            {
+                // The table's cells are read through COM (issue 73): the deleted row goes with its design point, and its
+                // undo adds it again at the end with its values.
+                var context = runner.Session.CommandManager.RootContext;
+                var project = runner.Session.Project;
+                DataReference table = GetParametricTableQuery.InvokeAndWait(context, project.GetDataReferencesByType(
+                    TemplateCells.Of(project, "DXResponseSurfaceCellTemplate").Single(), "ResponseSurfaceModel").Single(), "DesignPoints");
+                var delete = new DeleteParametricTableRowCommand { ParametricTable = table, Indices = new[] { 15 } };
+                context.InvokeAsync(delete).Wait();
+                var rows = project.Bind<ParametricTableDataObject>(table);
+                Assert.Equal(15, rows.DimRow);
+                delete.Undo(context);
+                Assert.Equal(new[] { 4.2, 3.1, 2.1, 27.342 }, Enumerable.Range(0, 4).Select(c => Convert.ToDouble(rows.GetValue(15, c))));
+            });
+        }
+
         private static IEnumerable<string> Bounds(string name)
         {
             for (int i = 1; i <= 3; i++)

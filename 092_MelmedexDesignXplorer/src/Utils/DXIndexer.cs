@@ -35,4 +35,10 @@ namespace Melmedex.DesignXplorer.Utils
         {
         }
     }
+
+    /// <summary>A data table's Value[row, column], of no type arguments for the same reason.</summary>
+    public sealed class DXValueIndexer : DXIndexer<object>
+    {
+        public DXValueIndexer(Func<object[], object> get, Action<object[], object> put) : base(get, put) { }
+    }
 }

@@ -77,7 +77,7 @@ namespace Melmedex.DesignXplorer.Utils
 
         public virtual extern object this[object lRowIndex0BasedOrId, object lColIndex0BasedOrId] { [MethodImpl(MethodImplOptions.InternalCall)] get; [MethodImpl(MethodImplOptions.InternalCall)] set; }
 
-        public virtual extern DXIndexer<object> Value { [MethodImpl(MethodImplOptions.InternalCall)] get; }
+        public virtual extern DXValueIndexer Value { [MethodImpl(MethodImplOptions.InternalCall)] get; }
 
         public virtual extern string Name {
             [return: MarshalAs(UnmanagedType.BStr)]

@@ -170,7 +170,7 @@ namespace Melmedex.DesignXplorer.Utils
         /// <summary>The value of a row and a column (0-based index or id), as get_Value/put_Value; Value[row, column] the same.</summary>
         object this[object lRowIndex0BasedOrId, object lColIndex0BasedOrId] { [MethodImpl(MethodImplOptions.InternalCall)] get; [MethodImpl(MethodImplOptions.InternalCall)] set; }
 
-        DXIndexer<object> Value { [MethodImpl(MethodImplOptions.InternalCall)] get; }
+        DXValueIndexer Value { [MethodImpl(MethodImplOptions.InternalCall)] get; }
 
         string Name {
             [return: MarshalAs(UnmanagedType.BStr)]
