@@ -83,6 +83,9 @@ namespace Melmedex.Stubs.DesignXplorerEngine
             }
             _values[Row(lRowIndex0BasedOrId)][Col(lColIndex0BasedOrId)] = pVal;
             set?.SetParameterValue(_columns[Col(lColIndex0BasedOrId)], pVal);
+            // An output typed into an editable row: the row is solved once each of its outputs has a value (as 017's import).
+            if (set != null && set.OutputValuesEditable && _parameterSet?[_columns[Col(lColIndex0BasedOrId)]]?.Access == ParameterAccess.eOutput)
+                set.DirectOutputsSolved = set.AllEditableOutputValuesSet;
         }
         public object this[object lRowIndex0BasedOrId, object lColIndex0BasedOrId]
         {

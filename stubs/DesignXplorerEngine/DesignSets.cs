@@ -104,7 +104,9 @@ namespace Melmedex.Stubs.DesignXplorerEngine
         private bool _directOutputsSolved;
         public bool DerivedOutputsSolved { get; set; }
         public bool DerivedOutputsFailed { get; set; }
-        public bool OutputValuesEditable { get; set; }
+        /// <summary>Outputs made calculated again are to be calculated (the values typed into them are not).</summary>
+        public bool OutputValuesEditable { get => _outputValuesEditable; set { if (_outputValuesEditable && !value) DirectOutputsSolved = false; _outputValuesEditable = value; } }
+        private bool _outputValuesEditable;
         /// <summary>Whether each output of its parameter set has a value (a point whose outputs are typed in, or imported).</summary>
         public bool AllEditableOutputValuesSet => Enumerable.Range(0, _parameterSet.Count).Select(i => _parameterSet[i])
             .Where(p => p.Access == ParameterAccess.eOutput).All(p => GetParameterValue(p.ID) != null);

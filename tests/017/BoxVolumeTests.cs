@@ -18,7 +18,8 @@ namespace Melmedex.Tests.P017
     /// <summary>
     /// A box's inputs BLEN, BWID and BHGT (P1, P2, P3) and its volume BVOL = BLEN*BWID*BHGT (P4), which the host's design
     /// points compute: a direct optimization, an optimization after a bound's change, an extension's sampling in a new
-    /// project, a refinement row given its output, and one deleted.
+    /// project, refinement rows given their outputs or deleted, a maximum matrix, and a candidate verified or inserted as a
+    /// custom one from the workpage.
     /// </summary>
     public class BoxVolumeTests
     {
@@ -174,6 +175,91 @@ namespace Melmedex.Tests.P017
                 Assert.Equal(new[] { 4.2, 3.1, 2.1, 27.342 }, Enumerable.Range(0, 4).Select(c => Convert.ToDouble(rows.GetValue(15, c))));
             });
         }
+
+        [Fact]
+        public void TheMaximumMatrixIsTheTableOfMaximums()
+        {
+            Run(Surface.Concat(new[] { "Parameters.GetMaximumMatrix Model=$rsm" }),
+                (runner, text) => Assert.Contains("EvaluateContainer/MaxDesignPoints", text));
+        }
+
+        [Fact]
+        public void AnOutputTypedIntoAnEditableRowIsKeptByTheUpdateAndCalculatedOnceTheRowIsCalculatedAgain()
+        {
+            Run(Surface.Concat(new[]
+            {
+                "Parameters.GetParametricTable Model=$rsm Name=DesignPoints -> t",
+                "Parameters.CreateParametricTableRow ParametricTable=$t",
+                "Parameters.SetParametricTableRowValues ParametricTable=$t RowIndex=15 RowValues=[\"4.2\", \"3.1\", \"2.1\", \"27.342\"]",
+                "Parameters.SetOutputValuesEditable ParametricTable=$t Editable=true RowIndices=[15]",
+                "Parameters.SetParametricTableCellValue ParametricTable=$t RowIndex=15 ColumnIndex=3 Value=30",
+                "Schematic.UpdateComponent Component=$rsc",
+                "Parameters.GetParametricTableRowValues ParametricTable=$t RowIndex=15",
+                "Parameters.SetOutputValuesEditable ParametricTable=$t Editable=false",
+                "Schematic.UpdateComponent Component=$rsc",
+                "Parameters.GetParametricTableRowValues ParametricTable=$t RowIndex=15",
+            }), (runner, text) =>
+            {
+                Assert.Contains("RowValues = [4.2, 3.1, 2.1, 30]", text);
+                Assert.Contains("RowValues = [4.2, 3.1, 2.1, 27.342]", text);
+            });
+        }
+
+        [Fact]
+        public void ACandidateVerifiedFromTheWorkpageIsCalculatedByTheHost()
+        {
+            Run(Optimized.Concat(new[] { "gui \"Verify by Design Point Update\" view=TabularDataView select=\"Candidate Point 1\"" }), (runner, text) =>
+            {
+                DesignSetWrapper set;
+                Assert.True(FirstCandidate(runner).TryGetDesignSet(OutputSource.Simulation, out set));
+                Assert.True(set.DesignSet.IsSolved);
+            });
+        }
+
+        [Fact]
+        public void ACandidateIsInsertedAsACustomOne()
+        {
+            Run(Optimized.Concat(new[] { "gui \"Insert as Custom Candidate Point\" view=TabularDataView select=\"Candidate Point 1\"" }), (runner, text) =>
+                Assert.Single(GetCustomCandidatePointsQuery.InvokeAndWait(runner.Session.CommandManager.RootContext, GoalDriven(runner))));
+        }
+
+        /// <summary>A Response Surface system whose DOE and response surface are updated ($rsm its model, $rsc its cell).</summary>
+        private static readonly string[] Surface =
+        {
+            "Schematic.CreateSystemFromTemplate Template=\"Response Surface\" -> rs",
+            "Schematic.GetComponent System=$rs Name=\"Design of Experiments\" -> doe",
+            "Schematic.UpdateComponent Component=$doe",
+            "Schematic.GetComponent System=$rs Name=\"Response Surface\" -> rsc",
+            "Schematic.UpdateComponent Component=$rsc",
+            "Schematic.GetContainer System=$rs ComponentName=\"Response Surface\" -> rscc",
+            "Parameters.GetModel Container=$rscc -> rsm",
+        };
+
+        /// <summary>A Goal-Driven Optimization of the largest BLEN, updated, its candidate points shown in its workpage.</summary>
+        private static readonly string[] Optimized =
+        {
+            "Schematic.CreateSystemFromTemplate Template=\"Goal-Driven Optimization\" -> gdo",
+            "Schematic.GetComponent System=$gdo Name=\"Design of Experiments\" -> doe",
+            "Schematic.UpdateComponent Component=$doe",
+            "Schematic.GetComponent System=$gdo Name=\"Response Surface\" -> rs",
+            "Schematic.UpdateComponent Component=$rs",
+            "Schematic.GetContainer System=$gdo ComponentName=Optimization -> oc",
+            "Parameters.GetModel Container=$oc -> om",
+            "Parameters.GetDXParameter Model=$om Name=P1 -> len",
+            "Parameters.CreateOptimizationCriterion Parameter=$len -> objective",
+            "SetEntityProperty Entity=$objective PropertyName=ObjectiveType Value=Maximize",
+            "Schematic.GetComponent System=$gdo Name=Optimization -> o",
+            "Schematic.UpdateComponent Component=$o",
+            "gui EditModelContainer select=$oc",
+            "select select=$oc",
+            "select view=Data select=\"Candidate Points\"",
+        };
+
+        private static DataReference GoalDriven(JournalRunner runner) => runner.Session.Project.GetDataReferencesByType(
+            TemplateCells.Of(runner.Session.Project, "DXOptimizationCellTemplate_GDO").Single(), "OptimizationModel").Single();
+
+        private static PointDataObject FirstCandidate(JournalRunner runner) => runner.Session.Project.Bind<PointDataObject>(
+            GetCandidatePointsQuery.InvokeAndWait(runner.Session.CommandManager.RootContext, GoalDriven(runner)).First());
 
         private static IEnumerable<string> Bounds(string name)
         {

@@ -17,6 +17,6 @@ namespace Melmedex.DesignXplorer.DataModel
 		Sample = Simulation, OUTPUT_SOURCE_VERIFICATION = Simulation, Verification = Simulation, DirectOptimization = Simulation,
 		Design = Simulation, DesignExploration = Simulation, Primary = Simulation, Retained = Simulation,
 		ExactOImported = Simulation, OriginalOnly = Simulation,
-		Preferred = 3, Configured = Preferred, ROP = ResponseSurface
+		Preferred = Simulation, Configured = Preferred, ROP = ResponseSurface
 	}
 }

@@ -12,6 +12,6 @@ namespace Melmedex.DesignXplorer.DataModel
 		ActualValue = 0, /// <summary>ActualValue</summary>
 		VariationToReference = 1, /// <summary>VariationToReference</summary>
 		Actual = ActualValue, // the name some callers use
-		Reference = VariationToReference
+		Reference = ActualValue
 	}
 }

@@ -59,7 +59,7 @@ namespace Melmedex.DesignXplorer.Queries
                 throw new ArgumentException("Invalid data reference", "Model");
             }
 
-            var maximumMatrixTable = Addin.GetOrCopyParametricTable(context, Model, "MinDesignPoints", ParametricTable, null);
+            var maximumMatrixTable = Addin.GetOrCopyParametricTable(context, Model, "MaxDesignPoints", ParametricTable, null);
             Output.SetIfNotNull(MaximumMatrixTable, maximumMatrixTable);
         }
 

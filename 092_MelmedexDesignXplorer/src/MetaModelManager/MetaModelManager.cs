@@ -342,7 +342,8 @@ namespace Melmedex.DesignXplorer.MetaModelManager {
         KrigingV2 = 5101, KrigingV3 = 5102, KrigingUpdate = 5103, NonParamRegression = 5104, NeuralNetwork = 5105,
         StandardRsm = 5106, NonLinearKriging = 5107, NonLinearRobustGaussianRegression = 5108, ARSM = 5109,
         VP = 5110, VPR = 5111, HYBR = 5112, SpaceClaim = 5113, GPRTable = 5114, OfflineParametersDifferences = 5115,
-        Manual = 5116,
+        // The model CreateCustomCandidatePoint takes (a method of the optimization model): an optimization.
+        Manual = eNatureOptimization,
     }
 
     /// <summary>Where the design sets of a model come from, as bits of a mask (017 names it also as DesignSetType).</summary>
