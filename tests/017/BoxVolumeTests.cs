@@ -18,7 +18,8 @@ namespace Melmedex.Tests.P017
     /// <summary>
     /// A box's inputs BLEN, BWID and BHGT (P1, P2, P3) and its volume BVOL = BLEN*BWID*BHGT (P4), which the host's design
     /// points compute: a direct optimization, an optimization after a bound's change, an extension's sampling in a new
-    /// project and a refinement row given its output.
+    /// project, refinement rows given their outputs or deleted, a maximum matrix, and a candidate verified or inserted as a
+    /// custom one from the workpage.
     /// </summary>
     public class BoxVolumeTests
     {
@@ -145,6 +146,121 @@ namespace Melmedex.Tests.P017
 
         /// <summary>The lines that give the inputs of the model $name the ranges 3 to 5, 2 to 4 and 1 to 3: its parameters' bounds
         /// (a DOE's), or its input criteria's (a direct optimization's search domain, which widens its parameters').</summary>
+        [Fact]
+        public void ARowDeletedFromARefinementTableGoesAndItsUndoPutsItsValuesBack()
+        {
+            Run(new[]
+            {
+                "Schematic.CreateSystemFromTemplate Template=\"Response Surface\" -> rs",
+                "Schematic.GetComponent System=$rs Name=\"Design of Experiments\" -> doe",
+                "Schematic.UpdateComponent Component=$doe",
+                "Schematic.GetContainer System=$rs ComponentName=\"Response Surface\" -> rscc",
+                "Parameters.GetModel Container=$rscc -> rsm",
+                "Parameters.GetParametricTable Model=$rsm Name=DesignPoints -> t",
+                "Parameters.CreateParametricTableRow ParametricTable=$t",
+                "Parameters.SetParametricTableRowValues ParametricTable=$t RowIndex=15 RowValues=[\"4.2\", \"3.1\", \"2.1\", \"27.342\"]",
+            }, (runner, text) =>
+            {
+                // The table's cells are read through COM (issue 73): the deleted row goes with its design point, and its
+                // undo adds it again at the end with its values.
+                var context = runner.Session.CommandManager.RootContext;
+                var project = runner.Session.Project;
+                DataReference table = GetParametricTableQuery.InvokeAndWait(context, project.GetDataReferencesByType(
+                    TemplateCells.Of(project, "DXResponseSurfaceCellTemplate").Single(), "ResponseSurfaceModel").Single(), "DesignPoints");
+                var delete = new DeleteParametricTableRowCommand { ParametricTable = table, Indices = new[] { 15 } };
+                context.InvokeAsync(delete).Wait();
+                var rows = project.Bind<ParametricTableDataObject>(table);
+                Assert.Equal(15, rows.DimRow);
+                delete.Undo(context);
+                Assert.Equal(new[] { 4.2, 3.1, 2.1, 27.342 }, Enumerable.Range(0, 4).Select(c => Convert.ToDouble(rows.GetValue(15, c))));
+            });
+        }
+
+        [Fact]
+        public void TheMaximumMatrixIsTheTableOfMaximums()
+        {
+            Run(Surface.Concat(new[] { "Parameters.GetMaximumMatrix Model=$rsm" }),
+                (runner, text) => Assert.Contains("EvaluateContainer/MaxDesignPoints", text));
+        }
+
+        [Fact]
+        public void AnOutputTypedIntoAnEditableRowIsKeptByTheUpdateAndCalculatedOnceTheRowIsCalculatedAgain()
+        {
+            Run(Surface.Concat(new[]
+            {
+                "Parameters.GetParametricTable Model=$rsm Name=DesignPoints -> t",
+                "Parameters.CreateParametricTableRow ParametricTable=$t",
+                "Parameters.SetParametricTableRowValues ParametricTable=$t RowIndex=15 RowValues=[\"4.2\", \"3.1\", \"2.1\", \"27.342\"]",
+                "Parameters.SetOutputValuesEditable ParametricTable=$t Editable=true RowIndices=[15]",
+                "Parameters.SetParametricTableCellValue ParametricTable=$t RowIndex=15 ColumnIndex=3 Value=30",
+                "Schematic.UpdateComponent Component=$rsc",
+                "Parameters.GetParametricTableRowValues ParametricTable=$t RowIndex=15",
+                "Parameters.SetOutputValuesEditable ParametricTable=$t Editable=false",
+                "Schematic.UpdateComponent Component=$rsc",
+                "Parameters.GetParametricTableRowValues ParametricTable=$t RowIndex=15",
+            }), (runner, text) =>
+            {
+                Assert.Contains("RowValues = [4.2, 3.1, 2.1, 30]", text);
+                Assert.Contains("RowValues = [4.2, 3.1, 2.1, 27.342]", text);
+            });
+        }
+
+        [Fact]
+        public void ACandidateVerifiedFromTheWorkpageIsCalculatedByTheHost()
+        {
+            Run(Optimized.Concat(new[] { "gui \"Verify by Design Point Update\" view=TabularDataView select=\"Candidate Point 1\"" }), (runner, text) =>
+            {
+                DesignSetWrapper set;
+                Assert.True(FirstCandidate(runner).TryGetDesignSet(OutputSource.Simulation, out set));
+                Assert.True(set.DesignSet.IsSolved);
+            });
+        }
+
+        [Fact]
+        public void ACandidateIsInsertedAsACustomOne()
+        {
+            Run(Optimized.Concat(new[] { "gui \"Insert as Custom Candidate Point\" view=TabularDataView select=\"Candidate Point 1\"" }), (runner, text) =>
+                Assert.Single(GetCustomCandidatePointsQuery.InvokeAndWait(runner.Session.CommandManager.RootContext, GoalDriven(runner))));
+        }
+
+        /// <summary>A Response Surface system whose DOE and response surface are updated ($rsm its model, $rsc its cell).</summary>
+        private static readonly string[] Surface =
+        {
+            "Schematic.CreateSystemFromTemplate Template=\"Response Surface\" -> rs",
+            "Schematic.GetComponent System=$rs Name=\"Design of Experiments\" -> doe",
+            "Schematic.UpdateComponent Component=$doe",
+            "Schematic.GetComponent System=$rs Name=\"Response Surface\" -> rsc",
+            "Schematic.UpdateComponent Component=$rsc",
+            "Schematic.GetContainer System=$rs ComponentName=\"Response Surface\" -> rscc",
+            "Parameters.GetModel Container=$rscc -> rsm",
+        };
+
+        /// <summary>A Goal-Driven Optimization of the largest BLEN, updated, its candidate points shown in its workpage.</summary>
+        private static readonly string[] Optimized =
+        {
+            "Schematic.CreateSystemFromTemplate Template=\"Goal-Driven Optimization\" -> gdo",
+            "Schematic.GetComponent System=$gdo Name=\"Design of Experiments\" -> doe",
+            "Schematic.UpdateComponent Component=$doe",
+            "Schematic.GetComponent System=$gdo Name=\"Response Surface\" -> rs",
+            "Schematic.UpdateComponent Component=$rs",
+            "Schematic.GetContainer System=$gdo ComponentName=Optimization -> oc",
+            "Parameters.GetModel Container=$oc -> om",
+            "Parameters.GetDXParameter Model=$om Name=P1 -> len",
+            "Parameters.CreateOptimizationCriterion Parameter=$len -> objective",
+            "SetEntityProperty Entity=$objective PropertyName=ObjectiveType Value=Maximize",
+            "Schematic.GetComponent System=$gdo Name=Optimization -> o",
+            "Schematic.UpdateComponent Component=$o",
+            "gui EditModelContainer select=$oc",
+            "select select=$oc",
+            "select view=Data select=\"Candidate Points\"",
+        };
+
+        private static DataReference GoalDriven(JournalRunner runner) => runner.Session.Project.GetDataReferencesByType(
+            TemplateCells.Of(runner.Session.Project, "DXOptimizationCellTemplate_GDO").Single(), "OptimizationModel").Single();
+
+        private static PointDataObject FirstCandidate(JournalRunner runner) => runner.Session.Project.Bind<PointDataObject>(
+            GetCandidatePointsQuery.InvokeAndWait(runner.Session.CommandManager.RootContext, GoalDriven(runner)).First());
+
         private static IEnumerable<string> Bounds(string name)
         {
             for (int i = 1; i <= 3; i++)
