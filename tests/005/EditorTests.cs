@@ -40,6 +40,24 @@ namespace Melmedex.Tests.P005
         }
 
         [Fact]
+        public void OpeningAProjectEndsTheEditorOfTheProjectItReplaces()
+        {
+            string file = Path.Combine(Path.GetTempPath(), "aqwa-open-" + System.Guid.NewGuid().ToString("N"), "p.wbpj");
+            Directory.CreateDirectory(Path.GetDirectoryName(file));
+            var output = new StringWriter();
+            JournalRunner runner = AqwaHost.Start(output);
+            runner.Run(AqwaHost.DiffractionSystem.Concat(new[] { "Project.Save FilePath=\"" + file + "\" Overwrite=true", "AQWA.EditModel Container=$model" }));
+            Project project = runner.Session.Project;
+            string hash = (string)AqwaHost.Property(project, AqwaHost.Container(project, "AqwaModel"), "AqwaModel", "ModelHash");
+            var managers = (System.Collections.IDictionary)typeof(CoreAddin).GetField("_addinConMgrDic", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+            Process editor = ((CoreAddin.AddinConnectionManager)managers[hash])._AQWAConnection.ClientProcess;
+
+            // The open tells the add-ins first (ProjectAboutToReplace): the editor of the replaced project exits.
+            Assert.Equal(0, runner.Run(new[] { "Project.Open FilePath=\"" + file + "\"" }));
+            Assert.True(editor.WaitForExit(10000));
+        }
+
+        [Fact]
         public void UpdateStopsAtTheMissingLicence()
         {
             var output = new StringWriter();

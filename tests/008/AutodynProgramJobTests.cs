@@ -161,6 +161,20 @@ namespace Melmedex.Tests.P008
         }
 
         [Fact]
+        public void TheProjectSavedWhileTheModelIsEditedHoldsTheModel()
+        {
+            Run("Schematic.CreateSystemFromTemplate Template=AUTODYN",
+                "Schematic.GetContainer System=Autodyn ComponentName=AUTODYN_Solution -> setup",
+                "Autodyn.Edit Container=$setup",
+                "Project.Save FilePath=" + Path.Combine(input, "p.wbpj") + " Overwrite=true");
+
+            // The save told the add-ins first (ProjectAboutToSave): the program saved its model, which the project holds.
+            Assert.Contains("model_0.ad", RegisteredFiles);
+            Assert.Single(Directory.GetFiles(Path.Combine(input, "p_files"), "model_0.ad", SearchOption.AllDirectories));
+            Run("Autodyn.Exit SolutionDataContainer=$setup");
+        }
+
+        [Fact]
         public void UpdateOpensTheModelTheAnalysisSolvesItAndCleanRemovesTheResults()
         {
             Import(Write("slab_1.ad", "cycles=0"));

@@ -455,7 +455,7 @@ namespace Melmedex.Tests.P088
                 "ACT.GetTransferDataValue TransferData=$sum Key=Sum", "ACT.GetOutputData Container=$producer");
             // The consumer's refresh retrieved the producer's transfer data through its connection; its callback summed 1,2,3.
             Assert.Contains("Value = 6", text);
-            Assert.Contains("Data = {Numbers: [Numbers:Producer#3/DynamicDataObject], GeneralTransfer: [GeneralTransfer:Producer#3/transferData]}", text);
+            Assert.Contains("Data = {Numbers: [Numbers:Producer#4/DynamicDataObject], GeneralTransfer: [GeneralTransfer:Producer#4/transferData]}", text);
         }
 
         [Fact]
@@ -533,7 +533,7 @@ namespace Melmedex.Tests.P088
         {
             string text = RunOnPipeline("ACT.GetInputData Container=$consumer", "ACT.RefreshComponent Container=$consumer", "ACT.GetInputData Container=$consumer");
             Assert.Contains("Data = {}", text);
-            Assert.Contains("Data = {GeneralTransfer: [GeneralTransfer:Producer#3/transferData]}", text);
+            Assert.Contains("Data = {GeneralTransfer: [GeneralTransfer:Producer#4/transferData]}", text);
         }
 
         [Fact]
@@ -680,7 +680,7 @@ namespace Melmedex.Tests.P088
                 "Schematic.GetModifiedUpstreamContainers Container=$consumer", "ACT.RefreshComponent Container=$consumer",
                 "ACT.SignalTaskModified Container=$producer", "Schematic.GetModifiedUpstreamContainers Container=$consumer");
             // Up to date after the refresh; the producer's new outputs, then its modification, make it a changed source again.
-            Assert.Matches("ModifiedContainers = \\[\\][\\s\\S]*ModifiedContainers = \\[Producer#3\\][\\s\\S]*ModifiedContainers = \\[Producer#3\\]", text);
+            Assert.Matches("ModifiedContainers = \\[\\][\\s\\S]*ModifiedContainers = \\[Producer#4\\][\\s\\S]*ModifiedContainers = \\[Producer#4\\]", text);
             Assert.Equal(3, text.Split(new[] { "ModifiedContainers = " }, StringSplitOptions.None).Length - 1);
         }
 
@@ -691,7 +691,7 @@ namespace Melmedex.Tests.P088
             string text = RunOnPipeline("ACT.InvokeContainerMethod Container=$producer CommandName=Edit", "Extensions.SynchronizeLog Action=Get Status=Ok Message=\"1000\"",
                 "Schematic.CreateSystemFromTemplate Template=\"Hydrodynamic Diffraction (AQWA)\" -> aqwa",
                 "Schematic.GetContainer System=$aqwa ComponentName=AQWAModelCellTemplate -> model", "ACT.InvokeContainerMethod Container=$model CommandName=Reset");
-            Assert.Contains("Error attempting to invoke method Edit on Producer#3.  Method does not exist!", text);
+            Assert.Contains("Error attempting to invoke method Edit on Producer#4.  Method does not exist!", text);
             var project = runner.Session.Project;
             DataReference model = project.GetDataReferencesByType(TemplateCells.Of(project, "AQWAModelCellTemplate").Single(), "AqwaModel").Single();
             Assert.Equal(1, project.GetProperty(model, "RefreshChanges"));

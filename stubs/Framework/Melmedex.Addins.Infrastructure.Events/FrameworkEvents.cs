@@ -1,5 +1,7 @@
 // Stand-in of the host framework (see README): plain working replacement, written from its callers.
 using System;
+using Melmedex.Core.Commands;
+using Melmedex.Core.Events;
 
 namespace Melmedex.Addins.Infrastructure.Events
 {
@@ -24,6 +26,19 @@ namespace Melmedex.Addins.Infrastructure.Events
         public void OnSessionExiting(FrameworkEventArgs e)
         {
             if (SessionExiting != null) SessionExiting(this, e);
+        }
+
+        /// <summary>Tells the add-ins of a project or system event, as the host does: published to the framework's
+        /// observers, then raised here as the event of its name (if this class has one) with the command's context. A
+        /// listener that throws stops the command that raised it (a busy editor refuses the save, the open, the deletion).</summary>
+        internal void Raise(IFullContext context, StandardEvent raised)
+        {
+            EventManager.FrameworkInstance.PublishAndWait(raised);
+            EventHandler<FrameworkEventArgs> listeners = raised.Name == "ProjectAboutToSave" ? ProjectAboutToSave
+                : raised.Name == "ProjectSaved" ? ProjectSaved : raised.Name == "ProjectAboutToReplace" ? ProjectAboutToReplace
+                : raised.Name == "ProjectReplaced" ? ProjectReplaced : raised.Name == "SystemFullyCreated" ? SystemFullyCreated
+                : raised.Name == "SystemAboutToDelete" ? SystemAboutToDelete : null;
+            if (listeners != null) listeners(this, new FrameworkEventArgs(context, raised));
         }
     }
 }

@@ -24,6 +24,8 @@ namespace Melmedex.Core.Persistence.Commands
             XmlDocument document = ReadProject(FilePath);
             XmlStorageObject addins = document == null ? null : (XmlStorageObject)new XmlStorageObject(document.DocumentElement).ReadSubObject("Addins");
             Publish(context, "ProjectReplaceRequested");
+            // The add-ins let go of the project it replaces (its editors close; a busy one refuses).
+            Publish(context, "ProjectAboutToReplace");
             context.Project.Clear();
             if (addins != null)
             {

@@ -117,9 +117,9 @@ namespace Melmedex.Core.Persistence.Commands
 
         private static void Publish(IFullContext context, string name)
         {
-            StandardEvent published = new StandardEvent { Topic = "Project", Name = name };
+            StandardEvent published = new StandardEvent { Topic = "Project", Name = name, Source = "OpenCommand" };
             published.SetData("CommandContext", context);
-            Melmedex.Core.Events.EventManager.FrameworkInstance.PublishAndWait(published);
+            Melmedex.Addins.Infrastructure.Events.FrameworkEvents.Instance.Raise(context, published);
         }
 
         /// <summary>Each add-in clears what it holds, then loads what it saved in the project file (an add-in that saved nothing is not called to load).</summary>

@@ -3,9 +3,11 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Xml;
+using Melmedex.Addins.Infrastructure.Events;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.ProjectSystem;
+using Melmedex.Core.Events;
 using Melmedex.Core.Persistence.Migration;
 
 namespace Melmedex.Core.Persistence.Commands
@@ -24,6 +26,8 @@ namespace Melmedex.Core.Persistence.Commands
         {
             string path = FilePath ?? Path.Combine(context.Project.FileManager.RootDirectory, "project.txt");
             if (File.Exists(path) && !Overwrite && FilePath != null) throw new IOException(path + " exists.");
+            // The add-ins hear that the save begins (an editor saves its model into the project; a busy one refuses).
+            FrameworkEvents.Instance.Raise(context, new StandardEvent { Topic = "Project", Name = "ProjectAboutToSave" }.SetData("CommandContext", context));
             var document = new XmlDocument();
             var root = new XmlStorageObject((XmlElement)document.AppendChild(document.CreateElement("Project")));
             // The add-ins save first: what they register while they save is in the project's contents.
