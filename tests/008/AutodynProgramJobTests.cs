@@ -175,6 +175,20 @@ namespace Melmedex.Tests.P008
         }
 
         [Fact]
+        public void ADeletedSystemsModelLeavesTheProjectsFiles()
+        {
+            Run("Schematic.CreateSystemFromTemplate Template=AUTODYN -> sys",
+                "Schematic.GetContainer System=$sys ComponentName=AUTODYN_Solution -> setup",
+                "Autodyn.Edit Container=$setup", "Autodyn.SaveSetup Container=$setup", "Autodyn.Exit SolutionDataContainer=$setup");
+            Assert.Contains("model_0.ad", RegisteredFiles);
+
+            // The deletion tells the add-ins first (SystemAboutToDelete): the setup unregisters its model.
+            SystemEntity system = Schematic.StaticContainer(Project).GetDataObjectsByType<SystemEntity>().Single();
+            Melmedex.ProjectSchematic.Commands.DeleteSystemCommand.InvokeAndWait(runner.Session.CommandManager.RootContext, system.GetDataReference());
+            Assert.DoesNotContain("model_0.ad", RegisteredFiles);
+        }
+
+        [Fact]
         public void UpdateOpensTheModelTheAnalysisSolvesItAndCleanRemovesTheResults()
         {
             Import(Write("slab_1.ad", "cycles=0"));

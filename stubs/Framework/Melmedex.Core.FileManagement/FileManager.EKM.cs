@@ -68,7 +68,7 @@ namespace Melmedex.Core.FileManagement
         {
             StandardEvent published = new StandardEvent { Topic = "Project", Name = name, Source = source };
             published.SetData("CommandContext", context).SetData("IsSaveAs", isSaveAs);
-            EventManager.FrameworkInstance.PublishAndWait(published);
+            Melmedex.Addins.Infrastructure.Events.FrameworkEvents.Instance.Raise(context as IFullContext, published);
         }
     
         private DataObjectContainer repositoryFiles = new DataObjectContainer("RepositoryFiles");

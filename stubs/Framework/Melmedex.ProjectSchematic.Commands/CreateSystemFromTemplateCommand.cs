@@ -91,6 +91,8 @@ namespace Melmedex.ProjectSchematic.Commands
                     Schematic.SignalSourcesChanged(context, cell);
             Output.SetIfNotNull(System, system.GetDataReference());
             Events.SchematicEventSource.GetEventSource().OnSystemFullyCreated(context, system.GetDataReference());
+            Melmedex.Addins.Infrastructure.Events.FrameworkEvents.Instance.Raise(context, new Melmedex.Core.Events.SystemFullyCreatedEvent("Project.CreateSystemFromTemplateCommand")
+                { Topic = "Project", Name = "SystemFullyCreated" }.SetData("CommandContext", context).SetData("System", system.GetDataReference()));
         }
 
         public static DataReference InvokeAndWait(IFullContext context, DataReference template, string name)

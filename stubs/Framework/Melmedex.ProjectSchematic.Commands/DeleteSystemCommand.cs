@@ -13,6 +13,9 @@ namespace Melmedex.ProjectSchematic.Commands
         {
             var entity = (SystemEntity)context.Project.GetDataObject(system);
             var schematic = Schematic.StaticContainer(context.Project);
+            // The add-ins hear which containers go before they go (a busy editor refuses the deletion).
+            Melmedex.Addins.Infrastructure.Events.FrameworkEvents.Instance.Raise(context as IFullContext, new Melmedex.Core.Events.StandardEvent { Topic = "Project", Name = "SystemAboutToDelete" }
+                .SetData("CommandContext", context).SetData("DataContainers", entity.ContainsContainers.AsReadOnly()));
             foreach (var container in entity.ContainsContainers.ToList())
             {
                 foreach (ComponentEntity component in Schematic.ComponentsOf(context.Project, container))
