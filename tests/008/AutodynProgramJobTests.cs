@@ -161,6 +161,34 @@ namespace Melmedex.Tests.P008
         }
 
         [Fact]
+        public void TheProjectSavedWhileTheModelIsEditedHoldsTheModel()
+        {
+            Run("Schematic.CreateSystemFromTemplate Template=AUTODYN",
+                "Schematic.GetContainer System=Autodyn ComponentName=AUTODYN_Solution -> setup",
+                "Autodyn.Edit Container=$setup",
+                "Project.Save FilePath=" + Path.Combine(input, "p.wbpj") + " Overwrite=true");
+
+            // The save told the add-ins first (ProjectAboutToSave): the program saved its model, which the project holds.
+            Assert.Contains("model_0.ad", RegisteredFiles);
+            Assert.Single(Directory.GetFiles(Path.Combine(input, "p_files"), "model_0.ad", SearchOption.AllDirectories));
+            Run("Autodyn.Exit SolutionDataContainer=$setup");
+        }
+
+        [Fact]
+        public void ADeletedSystemsModelLeavesTheProjectsFiles()
+        {
+            Run("Schematic.CreateSystemFromTemplate Template=AUTODYN -> sys",
+                "Schematic.GetContainer System=$sys ComponentName=AUTODYN_Solution -> setup",
+                "Autodyn.Edit Container=$setup", "Autodyn.SaveSetup Container=$setup", "Autodyn.Exit SolutionDataContainer=$setup");
+            Assert.Contains("model_0.ad", RegisteredFiles);
+
+            // The deletion tells the add-ins first (SystemAboutToDelete): the setup unregisters its model.
+            SystemEntity system = Schematic.StaticContainer(Project).GetDataObjectsByType<SystemEntity>().Single();
+            Melmedex.ProjectSchematic.Commands.DeleteSystemCommand.InvokeAndWait(runner.Session.CommandManager.RootContext, system.GetDataReference());
+            Assert.DoesNotContain("model_0.ad", RegisteredFiles);
+        }
+
+        [Fact]
         public void UpdateOpensTheModelTheAnalysisSolvesItAndCleanRemovesTheResults()
         {
             Import(Write("slab_1.ad", "cycles=0"));
