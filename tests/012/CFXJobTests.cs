@@ -399,6 +399,14 @@ namespace Melmedex.Tests.P012
         }
 
         [Fact]
+        public void AnItemTheSolutionsMenuDoesNotShowIsRefused()
+        {
+            // "Copy Backup to new Solution" shows only on a solved solution with a backup results file.
+            Assert.Equal(1, runner.Run(new[] { "gui \"Copy Backup to new Solution\" select=$solution" }));
+            Assert.Contains("'\"Copy Backup to new Solution\"' is not available for this selection", output.ToString());
+        }
+
+        [Fact]
         public void TheSolutionsUpdateAsksThePreProcessorToWriteTheSolverInputFileWhichItRefuses()
         {
             string source = Path.Combine(folder, "duct.cfx");

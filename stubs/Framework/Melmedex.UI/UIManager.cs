@@ -67,7 +67,34 @@ namespace Melmedex.UI
         /// <summary>Sets up the operation's menu item; false where it would not be shown or enabled.</summary>
         public bool CanInvoke(Type operation)
         {
-            return CanInvoke(operation, true);
+            return CanInvoke(operation, !OnlyShows(operation));
+        }
+
+        /// <summary>
+        /// Whether the item's callback is one that only ever shows it (sets it visible, never hidden nor from a value, as
+        /// 012's and 018's that say their item stays hidden otherwise): its item starts hidden, so it is on the menu only
+        /// where the callback shows it. Read from the callback's code, where it sets the item's Visible. An item whose
+        /// visibility its attributes toggle by the selection is given to its callback as they leave it (shown here).
+        /// </summary>
+        private static bool OnlyShows(Type operation)
+        {
+            Type[] toggles = { typeof(ToggleVisibilityAttribute), typeof(ToggleVisibilityContainerTypeAttribute), typeof(ToggleVisibilityEntityTypeAttribute), typeof(ToggleVisibilityImplementsAttribute) };
+            if (!typeof(IGuiOperationContainer).IsAssignableFrom(operation) || toggles.Any(t => operation.IsDefined(t, true))) return false;
+            MethodInfo callback = operation.GetInterfaceMap(typeof(IGuiOperationContainer)).TargetMethods[0];
+            byte[] il = callback.GetMethodBody()?.GetILAsByteArray() ?? new byte[0];
+            bool shows = false;
+            for (int i = 1; i + 4 < il.Length; i++)
+            {
+                // A call (0x28) or callvirt (0x6F) of GuiInformationContext.set_Visible, after ldc.i4.1 (0x17) where it shows.
+                if (il[i] != 0x28 && il[i] != 0x6F) continue;
+                MethodBase called;
+                try { called = callback.Module.ResolveMethod(BitConverter.ToInt32(il, i + 1)); }
+                catch (Exception) { continue; }
+                if (called.Name != "set_Visible" || called.DeclaringType != typeof(GuiInformationContext)) continue;
+                if (il[i - 1] != 0x17) return false;
+                shows = true;
+            }
+            return shows;
         }
 
         /// <summary>As CanInvoke; the item starts hidden unless shownUnlessHidden (then its callback must show it).</summary>
