@@ -600,7 +600,7 @@ namespace Melmedex.Host
             return tokens;
         }
 
-        /// <summary>Splits a dictionary's body at commas outside quotes and braces.</summary>
+        /// <summary>Splits a dictionary's or list's body at commas outside quotes, braces and brackets.</summary>
         private static IEnumerable<string> SplitEntries(string body)
         {
             StringBuilder current = new StringBuilder();
@@ -609,8 +609,8 @@ namespace Melmedex.Host
             foreach (char c in body)
             {
                 if (c == '"') quoted = !quoted;
-                else if (!quoted && c == '{') depth++;
-                else if (!quoted && c == '}') depth--;
+                else if (!quoted && (c == '{' || c == '[')) depth++;
+                else if (!quoted && (c == '}' || c == ']')) depth--;
                 if (c == ',' && !quoted && depth == 0)
                 {
                     yield return current.ToString().Trim();
@@ -654,7 +654,8 @@ namespace Melmedex.Host
                 Type sequence = target.GetInterfaces().Concat(new[] { target }).FirstOrDefault(i => i.IsGenericType && i.GetGenericTypeDefinition() == typeof(IEnumerable<>));
                 if (sequence == null || target == typeof(string)) throw new FormatException(raw + " is not a value of " + target.Name + ".");
                 Type kind = sequence.GetGenericArguments()[0];
-                IList items = (IList)Activator.CreateInstance(typeof(List<>).MakeGenericType(kind));
+                // A list of the parameter's own type where it is one (a DataReferenceSet), else a List.
+                IList items = (IList)Activator.CreateInstance(typeof(IList).IsAssignableFrom(target) && target.GetConstructor(Type.EmptyTypes) != null ? target : typeof(List<>).MakeGenericType(kind));
                 foreach (string entry in SplitEntries(raw.Substring(1, raw.Length - 2))) items.Add(Convert(entry, kind));
                 return items;
             }

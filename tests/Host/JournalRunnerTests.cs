@@ -69,6 +69,35 @@ namespace Melmedex.Tests.Host
         }
 
         [Fact]
+        public void KeptReferencesInAListAreASetAndListsInsideAValueStayWhole()
+        {
+            string file = Path.Combine(Path.GetTempPath(), "materials-" + Guid.NewGuid().ToString("N") + ".xml");
+            try
+            {
+                StringWriter output = new StringWriter();
+                int failed = HostRun.Start(output).Run(new[]
+                {
+                    "Schematic.CreateSystemFromTemplate Template=\"EngineeringData\" -> sys",
+                    "Schematic.GetContainer System=$sys ComponentName=EngDataCellTemplate -> ed",
+                    "CreateMaterial Container=$ed Name=\"Steel A\" -> a",
+                    "CreateMaterial Container=$ed Name=\"Steel B\" -> b",
+                    // WriteMaterials takes a DataReferenceSet; ConsolidateMaterials a dictionary of lists.
+                    "WriteMaterials Materials=[$a, $b] FilePath=\"" + file + "\"",
+                    "ConsolidateMaterials Materials={$a: [$a, $b]}",
+                    "GetMaterials Container=$ed",
+                });
+
+                Assert.True(failed == 0, output.ToString());
+                Assert.Contains("Steel B", File.ReadAllText(file));
+                Assert.DoesNotContain("Steel B", output.ToString().Substring(output.ToString().LastIndexOf("> GetMaterials")));
+            }
+            finally
+            {
+                File.Delete(file);
+            }
+        }
+
+        [Fact]
         public void ASelectionOfATextNoBlockOfTheDiagramShowsIsRefused()
         {
             var workspace = Melmedex.UI.Workspaces.Workspace.Default;
