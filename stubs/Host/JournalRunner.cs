@@ -377,6 +377,9 @@ namespace Melmedex.Host
             if (frame.Window == null && HasDisplay) frame.Window = new HostWindow { Text = "Host" };
             bool interactive = UIManager.IsRunningInteractively;
             UIManager.IsRunningInteractively = true;
+            // The view the line names is the workspace's active view while its menu shows and its item runs, as the view
+            // a user right-clicks is.
+            if (view != schematic) Workspace.Default.Focus(view);
             try
             {
                 // In the toolbox, the entry of that text is double-clicked.
@@ -398,6 +401,7 @@ namespace Melmedex.Host
             }
             finally
             {
+                if (view != schematic) Workspace.Default.Focus(null);
                 manager.View = schematic;
                 UIManager.IsRunningInteractively = interactive;
                 // The line's answers go with it: one its operation did not take answers no later dialog.

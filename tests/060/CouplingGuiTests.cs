@@ -231,6 +231,19 @@ namespace Melmedex.Tests.P060
         }
 
         [Fact]
+        public void TheWorkpagesViewMenuOffersTheSystemCouplingChart()
+        {
+            Run("gui EditCouplingSetup select=$setup", "gui \"System Coupling Chart\"");
+        }
+
+        [Fact]
+        public void ReadRestartPointsIsOfferedOnCouplingInitializationInThePropertyView()
+        {
+            Run("gui EditCouplingSetup select=$setup", "select view=Data select=\"Analysis Settings\"",
+                "gui \"Read restart points\" view=Property select=\"Coupling Initialization\" answer=OK");
+        }
+
+        [Fact]
         public void ADataTransfersSettingIsEditedInItsCellOfTheDetailView()
         {
             DataContainerReference setup = runner.Session.Project.GetContainersByType("Melmedex.MultiphysicsCoupling.Core.Addin:Setup").Single();

@@ -86,15 +86,15 @@ namespace Melmedex.UI.Workspaces
             if (!workpages.Contains(name)) workpages.Add(name);
         }
 
-        /// <summary>Shows the workpage for the source (a tab of it), its outline shown; the add-ins hear of the new tab.</summary>
-        public static void ActivateWorkpage(string name, object source, string sourceType)
+        /// <summary>Shows the workpage for the source (a tab of it, kept by the owner), its outline shown; the add-ins hear of the new tab.</summary>
+        public static void ActivateWorkpage(string name, object source, string owner)
         {
             if (!WorkpageExists(name)) throw new InvalidOperationException("No workpage '" + name + "'.");
             Workspace workspace = Default;
             workspace.Layout = name;
             workspace.AddWorkpageViews(name);
             ((DataView)workspace.GetView("Data")).Control.Visible = true;
-            workspace.CurrentTab = new TabContext(name, source, workspace);
+            workspace.CurrentTab = new TabContext(name, source, workspace) { Owner = owner };
             UIManager.Instance.EventManager.Publish(new ActiveLayoutChangedEvent(workspace, name));
             UIManager.Instance.EventManager.Publish(new ActiveTabContextChangedEvent(workspace.CurrentTab, workspace.GetView("Data")));
         }
