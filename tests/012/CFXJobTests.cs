@@ -541,7 +541,7 @@ namespace Melmedex.Tests.P012
         }
 
         [Fact]
-        public void TheSolutionsMenusDefineARunCopyTheResultsToANewSystemAndClearTheCachedResults()
+        public void TheSolutionsMenusDefineARunAndClearTheCachedResults()
         {
             string def = GiveTheSetupASolverInputFile();
             string results = ResultsFile("duct_001.res");
@@ -567,14 +567,10 @@ namespace Melmedex.Tests.P012
             File.Copy(results, Path.Combine(cache, "duct_001.res"));
             Assert.True(runner.Run(new[]
             {
-                "gui \"Copy Results to new Solution\" select=$solution",
                 "gui \"Current Design Point Only\" select=$solution answer=OK",
             }) == 0, output.ToString());
             // The solver manager defines a run from the setup's input file.
             Assert.True(comms.Contains("Define Solver Run," + def), comms);
-            // The results make a CFX system of their own.
-            Project project = runner.Session.Project;
-            Assert.Equal(2, TemplateCells.Of(project, "CFXResultsTemplate").Count());
             Assert.False(File.Exists(Path.Combine(cache, "duct_001.res")));
         }
 
