@@ -14,8 +14,8 @@
 //   ICEPAK_BUSY                      -> "ICEPAK_BUSY 0"
 //   TITLE,"text"                     shows the title (printed)
 //   CLOSE                            ends the program
-// It sends LOADING_DONE once the project is loaded. Run as "icepak -batch <project dir>" it solves
-// and exits. A solve sums the blocks' power and writes <project>.cfd.cas (the blocks),
+// It sends LOADING_DONE once the project is loaded. Run as "icepak -batch [<project dir>]" it solves
+// and exits (the current directory by default: the job's, where the solve manager runs it). A solve sums the blocks' power and writes <project>.cfd.cas (the blocks),
 // <project>.cfd.dat (the temperature rise at 0.5 K/W each block), <project>.loadsummary,
 // <project>.loads and <project>.uns_done in the project folder.
 using System;
@@ -112,11 +112,12 @@ namespace IcepakStandIn
                     Send("ARCHIVE");
                     break;
                 case "SOLVE":
-                    // The job (its batch command line in launcher.txt) is written for every solve;
-                    // DO_NOT_START leaves the run to the solution cell.
+                    // The job (its batch command line in launcher.txt, run in the job's folder: no folder named, so a
+                    // project opened elsewhere solves its own) is written for every solve; DO_NOT_START leaves the run
+                    // to the solution cell.
                     Save();
                     File.WriteAllText(Path.Combine(project, "job"), "solve " + Name + Environment.NewLine);
-                    File.WriteAllText(Path.Combine(project, "launcher.txt"), "-batch \"" + project + "\"" + Environment.NewLine);
+                    File.WriteAllText(Path.Combine(project, "launcher.txt"), "-batch" + Environment.NewLine);
                     if (message.StartsWith("DO_NOT_START") || Solve())
                         Send("SOLUTION_DONE " + Name + " " + Name);
                     else

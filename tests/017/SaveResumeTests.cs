@@ -1,6 +1,9 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
+using Melmedex.DesignXplorer.Commands;
+using Melmedex.Utilities;
 using Melmedex.DesignXplorer.ObjectManager;
 using Melmedex.DesignXplorer.Utils;
 using Melmedex.Tests.Host;
@@ -76,6 +79,43 @@ namespace Melmedex.Tests.P017
             }
             finally
             {
+                File.Delete(file);
+                string files = Path.ChangeExtension(file, null) + "_files";
+                if (Directory.Exists(files)) Directory.Delete(files, true);
+            }
+        }
+
+        [Fact]
+        public void AColourPreferenceSetAtTheStartIsReadAsAColourByTheOpensComparison()
+        {
+            string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".wbpj");
+            // 017 reads the preferences once a process (the start's): they are read again, as a later start reads them.
+            FieldInfo cache = typeof(PreferencesHelper).GetField("_dxPreferences", BindingFlags.NonPublic | BindingFlags.Instance);
+            Environment.SetEnvironmentVariable("MELMEDEX_PREF_DX_ColorResponseSurfaceOutputValues", "200,40,10,255");
+            try
+            {
+                ChartTests.OnAFittedResponseSurface(new[] { "Project.Save FilePath=\"" + file + "\" Overwrite=true" }, (runner, output) =>
+                {
+                    cache.SetValue(PreferencesHelper.Instance, null);
+                    var trace = new StringWriter();
+                    TextWriter error = Console.Error;
+                    Console.SetError(trace);
+                    try
+                    {
+                        Assert.Equal(0, runner.Run(new[] { "Project.Open FilePath=\"" + file + "\"" }));
+                    }
+                    finally
+                    {
+                        Console.SetError(error);
+                    }
+                    Assert.DoesNotContain("Exception in ApplyPreferencesCommand", trace.ToString());
+                    Assert.Equal(200, ((Color)PreferencesHelper.Instance.GetDXPreference("DX_ColorResponseSurfaceOutputValues")).Red);
+                });
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("MELMEDEX_PREF_DX_ColorResponseSurfaceOutputValues", null);
+                cache.SetValue(PreferencesHelper.Instance, null);
                 File.Delete(file);
                 string files = Path.ChangeExtension(file, null) + "_files";
                 if (Directory.Exists(files)) Directory.Delete(files, true);

@@ -15,7 +15,7 @@ namespace Melmedex.Tests.P051
     {
         private readonly string input = Path.Combine(Path.GetTempPath(), "icepak-051-" + Guid.NewGuid().ToString("N"));
         private readonly StringWriter output = new StringWriter();
-        private readonly JournalRunner runner;
+        private JournalRunner runner;
 
         public IcepakJobTests()
         {
@@ -125,6 +125,28 @@ namespace Melmedex.Tests.P051
             Assert.Contains("State = UpToDate", output.ToString());
             Assert.Equal(new[] { "chip 2", "regulator 1.25" }, File.ReadAllLines(Path.Combine(ProjectDirectory, "IcepakProj.cfd.dat")));
             ExitProgram();
+        }
+
+        [Fact]
+        public void ALaterStartSolvesTheOpenedProjectInItsFilesFolder()
+        {
+            string project = Path.Combine(input, "board.wbpj");
+            ImportBoard();
+            Run("Schematic.GetComponent System=$sys Name=IcePakSetupCellTemplate -> setupcell", "Edit Container=$setup",
+                "Schematic.UpdateComponent Component=$setupcell");
+            ExitProgram();
+            Run("Project.Save FilePath=\"" + project + "\" Overwrite=true");
+            string first = ProjectDirectory;
+            runner.Exit();
+            // The first start's folder is gone (a cleaned temporary folder); a later start opens the project and solves it.
+            Directory.Delete(first, true);
+            runner = HostRun.Start(output);
+            Run("Project.Open FilePath=\"" + project + "\"", "Schematic.GetContainer System=Icepak ComponentName=IcePakSolutionCellTemplate -> solution");
+            Assert.StartsWith(Path.Combine(input, "board_files"), ProjectDirectory);
+            File.Delete(Path.Combine(ProjectDirectory, "IcepakProj.cfd.dat"));
+            Run("UpdateSolutionContainer Container=$solution");
+
+            Assert.Equal(new[] { "chip 2", "regulator 1.25" }, File.ReadAllLines(Path.Combine(ProjectDirectory, "IcepakProj.cfd.dat")));
         }
 
         [Fact]

@@ -49,6 +49,8 @@ namespace Melmedex.Addins.Infrastructure.Solving.SolverTaskObjects
                     ? custom : SecPluginExecutables.GetExecutable(creator.SecPluginNames.First());
             psi.Arguments = arguments.ToString();
             psi.UseShellExecute = false;
+            // The solver runs in its task's directory where the add-in names none.
+            if (string.IsNullOrEmpty(psi.WorkingDirectory)) psi.WorkingDirectory = task.WorkingDirectory;
 
             task.Process = Process.Start(psi);
             task.Process.EnableRaisingEvents = true;
