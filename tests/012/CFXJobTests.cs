@@ -740,6 +740,42 @@ namespace Melmedex.Tests.P012
         }
 
         [Fact]
+        public void TheFilesViewImportsAResultsFileOntoTheSchematicAsANewSystem()
+        {
+            Assert.True(runner.Run(new[]
+            {
+                "Files.GetFileType Name=CFXSolverResults -> type",
+                "Files.RegisterFile FilePath=\"" + ResultsFile("pipe_001.res") + "\" FileType=$type -> results",
+                "gui \"Import onto Schematic\" view=Files select=$results",
+            }) == 0, output.ToString());
+            Project project = runner.Session.Project;
+            DataContainerReference container = TemplateCells.Of(project, "CFXResultsTemplate").Last();
+            Assert.NotNull(project.GetProperty(project.GetDataReferencesByType(container, "CFXSolutionProperties").Single(), "ResultsFile"));
+        }
+
+        [Fact]
+        public void AnalyzeResultsOnASolutionWithResultsInsertsAResultsCellAfterItAndEditsIt()
+        {
+            string directory = Path.GetDirectoryName(new Uri(typeof(JournalRunner).Assembly.CodeBase).LocalPath);
+            Environment.SetEnvironmentVariable("WB_CFX_CFDPOST_PATH", Path.Combine(directory, "cfx5post.exe"));
+            try
+            {
+                Assert.True(runner.Run(new[]
+                {
+                    "CFX.ImportSolution Container=$solution FilePath=\"" + ResultsFile("duct_001.res") + "\"",
+                    "gui \"Analyze Results\" select=$solution",
+                }) == 0, output.ToString());
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("WB_CFX_CFDPOST_PATH", null);
+            }
+            Project project = runner.Session.Project;
+            DataContainerReference post = TemplateCells.Of(project, "CFDPostTemplate").Single();
+            Assert.True(((Melmedex.CFX.CFDPost.Data.CFDResultsSource)project.GetDataObject(project.GetDataReferencesByType(post, "CFDResults").Single())).EditorOpen());
+        }
+
+        [Fact]
         public void AnExecutionControlConflictOffersTheRunDefinitionsChoicesInPlaceOfEdit()
         {
             GiveTheSetupASolverInputFile();

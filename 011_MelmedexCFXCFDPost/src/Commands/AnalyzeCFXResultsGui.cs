@@ -51,16 +51,16 @@ namespace Melmedex.CFX.CFDPost.Commands
       {
         throw new Exception("Could not bind to CellEntity as expected!");
       }
-      EditResultsAnalysisInvoker.InvokeAndWait(context.CommandContext, exampleSystemEntity.Container.ContainerReference, true);
+      EditResultsAnalysisInvoker.InvokeAndWait(context.CommandContext, exampleSystemEntity.DataContainer, true);
     }
 
     /// <summary>
-    /// Shown only when a CFX Results container is selected in the schematic.
+    /// Shown only when a CFX solution container is selected in the schematic.
     /// </summary>
     public void GuiItemCallBack(GuiInformationContext guiInformation)
     {
       View view = guiInformation.Workspace.GetView("ProjectSchematic");
-      guiInformation.Visible = (view != null && UIHelpers.GetSelectedContainerByEntityType(view, guiInformation.QueryContext.Project, "Melmedex.CFX.CFXCore.CFXCoreAddin:CFX Results") != null);
+      guiInformation.Visible = (view != null && UIHelpers.GetSelectedContainerByEntityType(view, guiInformation.QueryContext.Project, "Melmedex.CFX.CFXCore.CFXCoreAddin:CFXSolutionContainer") != null);
     }
   }
 }

@@ -88,9 +88,12 @@ namespace Melmedex.Core.DataModel.ProjectSystem
                 {
                     DataObjectContainer container = new DataObjectContainer(id);
                     staticContainers[id] = reference = AddContainer(container, id, "static");
-                    // The schematic lists the session's system templates.
+                    // The schematic lists the session's system templates and cell templates.
                     if (id == CreateSchematicCommand.StaticID)
+                    {
                         foreach (string template in Session.Current.TemplateRepository.SystemTemplates.Keys) new TemplateEntity(template, container);
+                        foreach (var template in Session.Current.TemplateRepository.ComponentTemplates.Values) ComponentTemplateEntity.For(container, template);
+                    }
                     OnStaticContainerCreated(id, reference);
                 }
                 return reference;

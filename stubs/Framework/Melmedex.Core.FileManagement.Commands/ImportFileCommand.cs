@@ -7,12 +7,15 @@ using Melmedex.Core.ProgressMonitoring;
 
 namespace Melmedex.Core.FileManagement.Commands
 {
-    /// <summary>Imports a file into a new system: runs the import command of the file's type with the file's path.</summary>
+    /// <summary>Imports a file into a new system: runs the import command of the file's type (given, else found by its extension) with the file's path.</summary>
     public static class ImportFileCommand
     {
         public static void InvokeAndWait(IProtectedContext context, IProgressMonitor progressMonitor, string filePath, DataReference fileType)
         {
-            FileTypeTemplate template = Session.Current.FileTypeRepository.FindTemplateOfFile(filePath);
+            // The given file type's template; the file's extension is searched only where none is given.
+            FileTypeTemplate template;
+            if (fileType == null) template = Session.Current.FileTypeRepository.FindTemplateOfFile(filePath);
+            else Session.Current.FileTypeRepository.Templates.TryGetValue(fileType.Name, out template);
             if (template == null || template.ImportCommand == null)
                 throw new InvalidOperationException("No import command for the file " + filePath + ".");
             object command = Activator.CreateInstance(template.ImportCommand, true);

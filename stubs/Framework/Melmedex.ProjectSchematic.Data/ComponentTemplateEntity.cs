@@ -8,8 +8,8 @@ using Melmedex.Utilities.Collections;
 
 namespace Melmedex.ProjectSchematic.Data
 {
-    /// <summary>A component template as the schematic's data: its name and its output types ("OutputTypes": one row a type).</summary>
-    [DataEntity("ComponentTemplate")]
+    /// <summary>A component template as the schematic's data (a "CellTemplate", as 013 finds it): its name and its output types ("OutputTypes": one row a type).</summary>
+    [DataEntity("CellTemplate")]
     public partial class ComponentTemplateEntity : DataObject
     {
         public ComponentTemplateEntity(ComponentTemplateRecord record, DataObjectContainer container) : base(record.Name, container)
