@@ -91,6 +91,7 @@ namespace Melmedex.Tests.P017
             string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".wbpj");
             // 017 reads the preferences once a process (the start's): they are read again, as a later start reads them.
             FieldInfo cache = typeof(PreferencesHelper).GetField("_dxPreferences", BindingFlags.NonPublic | BindingFlags.Instance);
+            object read = cache.GetValue(PreferencesHelper.Instance);
             Environment.SetEnvironmentVariable("MELMEDEX_PREF_DX_ColorResponseSurfaceOutputValues", "200,40,10,255");
             try
             {
@@ -115,7 +116,7 @@ namespace Melmedex.Tests.P017
             finally
             {
                 Environment.SetEnvironmentVariable("MELMEDEX_PREF_DX_ColorResponseSurfaceOutputValues", null);
-                cache.SetValue(PreferencesHelper.Instance, null);
+                cache.SetValue(PreferencesHelper.Instance, read);
                 File.Delete(file);
                 string files = Path.ChangeExtension(file, null) + "_files";
                 if (Directory.Exists(files)) Directory.Delete(files, true);
