@@ -943,6 +943,13 @@ namespace Melmedex.EngineeringData.DataProvider
                 + "<Qualifier name=\"Variable Type\">Dependent</Qualifier></ParameterValue>"
                 + "<ParameterValue parameter=\"pa66\" format=\"string\">"
                 + "<Data>Gasket Model</Data></ParameterValue></PropertyData>"
+                /*COLOR: the Appearance property's Color table, a material's colour*/
+                + "<PropertyData property=\"prColor\" minOccurances=\"1\" maxOccurances=\"1\">"
+                + "<Data format=\"string\">-</Data>"
+                + "<ParameterValue parameter=\"paRed\" format=\"float\"><Data>-1</Data><Qualifier name=\"Variable Type\">Dependent</Qualifier></ParameterValue>"
+                + "<ParameterValue parameter=\"paGreen\" format=\"float\"><Data>-1</Data><Qualifier name=\"Variable Type\">Dependent</Qualifier></ParameterValue>"
+                + "<ParameterValue parameter=\"paBlue\" format=\"float\"><Data>-1</Data><Qualifier name=\"Variable Type\">Dependent</Qualifier></ParameterValue>"
+                + "<ParameterValue parameter=\"pa66\" format=\"string\"><Data>Appearance</Data></ParameterValue></PropertyData>"
                 + "</BulkDetails></Material>"
 
                 + "<Metadata>"
@@ -1082,6 +1089,10 @@ namespace Melmedex.EngineeringData.DataProvider
                 + "<PropertyDetails id=\"pr60\"><Name>Transverse Shear</Name><Unitless/></PropertyDetails>"
                 + "<PropertyDetails id=\"pr61\"><Name>Steam Table</Name><Unitless/></PropertyDetails>"
                 + "<PropertyDetails id=\"pr62\"><Name>Gasket Parameters</Name><Unitless/></PropertyDetails>"
+                + "<PropertyDetails id=\"prColor\"><Name>Color</Name><Unitless/></PropertyDetails>"
+                + "<ParameterDetails id=\"paRed\"><Name>Red</Name><Unitless/></ParameterDetails>"
+                + "<ParameterDetails id=\"paGreen\"><Name>Green</Name><Unitless/></ParameterDetails>"
+                + "<ParameterDetails id=\"paBlue\"><Name>Blue</Name><Unitless/></ParameterDetails>"
                 + "</Metadata></MatML_Doc></Materials>"
 
                 + "<Loads>"

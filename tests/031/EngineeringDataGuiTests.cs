@@ -255,6 +255,16 @@ namespace Melmedex.Tests.P031
             }
         }
 
+        [Fact]
+        public void AColourTypedIntoTheOutlineIsTheMaterialsAndShown()
+        {
+            Assert.True(0 == runner.Run(NewCell.Concat(new[] { "edit view=Data row=1 column=1 value=\"255 128 0\"" }).ToArray()),
+                output.ToString().Substring(System.Math.Max(0, output.ToString().Length - 1500)));
+            OutlineModel outline = (OutlineModel)((TableView)Workspace.Default.GetView("Data")).TableModel;
+            var shown = (Melmedex.Utilities.Color)outline.GetCellData(outline.GetRows().ElementAt(1), outline.GetColumns().ElementAt(1)).Value;
+            Assert.Equal(new[] { 255, 128, 0 }, new[] { (int)shown.Red, (int)shown.Green, (int)shown.Blue });
+        }
+
         private IMaterial Material(string name)
         {
             return Melmedex.EngineeringData.Commands.GetMaterials.InvokeAndWait(runner.Session.CommandManager.RootContext, Cell, "")

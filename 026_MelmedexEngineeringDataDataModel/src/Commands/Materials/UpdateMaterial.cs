@@ -104,6 +104,8 @@ namespace Melmedex.EngineeringData.Commands
 
         public void Execute(IFullContext context)
         {
+            if (context.Project.TryBind<IMaterial>(Material).GetPropertyByType("Appearance") == null)
+                CreateMaterialProperty.InvokeAndWait(context, Material, "Appearance", null, null);
             Utility.SetColor(context.Project.TryBind<IMaterial>(Material), new Melmedex.Utilities.Color(Red, Green, Blue));
         }
 
