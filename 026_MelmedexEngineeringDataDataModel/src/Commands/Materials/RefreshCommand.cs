@@ -25,11 +25,12 @@ namespace Melmedex.EngineeringData.Commands
                     if (upstream == null) continue;
                     foreach (IMaterial material in upstream.Library.GetMaterials())
                     {
-                        IMaterial old = container.Library.GetMaterialByName(material.DisplayName);
-                        if (old != null) container.Library.GetMaterials().Remove(old);
+                        DataModel.MaterialDataObject old = CreateMaterial.FindByName(container, material.DisplayName);
+                        if (old != null) new DeleteMaterial { Material = old.GetDataReference() }.Execute(context);
                         IMaterial copy = new MaterialClass(material);
                         copy.DisplayName = material.DisplayName;
                         container.Library.GetMaterials().Add(copy);
+                        new DataModel.MaterialDataObject(copy, container);
                     }
                 }
             context.Project.SignalRefreshed(Container);
