@@ -265,6 +265,32 @@ namespace Melmedex.Tests.P031
             Assert.Equal(new[] { 255, 128, 0 }, new[] { (int)shown.Red, (int)shown.Green, (int)shown.Blue });
         }
 
+        [Fact]
+        public void RemoveFromListTakesALibraryOffTheResourceFilter()
+        {
+            string library = Path.Combine(Path.GetTempPath(), "p031-woods-" + Guid.NewGuid().ToString("N") + ".xml");
+            File.Copy(Path.Combine(repository, "examples/EngineeringData/data/Validation_Library.xml"), library);
+            try
+            {
+                Assert.True(0 == runner.Run(NewCell.Concat(new[]
+                {
+                    "OpenLibrary DisplayName=\"Woods\" UniqueID=\"" + library + "\" Company=MELMEDEX Provider=Disk",
+                    "gui \"Engineering Data Sources\" view=Data select=$ed",
+                    "gui \"Remove from List\" view=\"Resource Filter\" select=\"Woods\"",
+                    "gui \"Engineering Data Sources\" view=Data select=$ed",
+                }).ToArray()), output.ToString().Substring(System.Math.Max(0, output.ToString().Length - 1500)));
+                Assert.DoesNotContain("Woods", Melmedex.EngineeringData.Commands.Addin.LibraryManager.NormalLibrariesSorted.Select(record => record.DisplayName));
+            }
+            finally
+            {
+                if (Melmedex.EngineeringData.Gui.Operations.EngDataSourcesButton.isEngDataSourcesLoaded())
+                    runner.Run(new[] { "gui \"Engineering Data Sources\" view=Data select=$ed" });
+                foreach (var record in Melmedex.EngineeringData.Commands.Addin.LibraryManager.NormalLibrariesSorted.Where(record => record.DisplayName == "Woods").ToList())
+                    Melmedex.EngineeringData.Commands.Addin.LibraryManager.Remove(runner.Session.CommandManager.RootContext, record);
+                File.Delete(library);
+            }
+        }
+
         private IMaterial Material(string name)
         {
             return Melmedex.EngineeringData.Commands.GetMaterials.InvokeAndWait(runner.Session.CommandManager.RootContext, Cell, "")

@@ -69,6 +69,7 @@ namespace Melmedex.EngineeringData.Commands
                 {
                     DataSourceAsString = dataSource,
                     DisplayName = displayName,
+                    Description = string.Empty,
                     IsUserRecord = true,
                     IsSourceReadOnly = IsReadOnlyFile(dataSource),
                     AllowSaveAs = true
