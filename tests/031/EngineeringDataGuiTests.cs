@@ -291,6 +291,41 @@ namespace Melmedex.Tests.P031
             }
         }
 
+        [Fact]
+        public void DefaultSolidMaterialOnAFavouriteIsSetThenTakenOff()
+        {
+            string library = Path.Combine(repository, "examples/EngineeringData/data/Validation_Library.xml");
+            var favorites = Melmedex.EngineeringData.Commands.Addin.Favorite;
+            var libraries = Melmedex.EngineeringData.Commands.Addin.LibraryManager.NormalLibrariesSorted.ToList();
+            DataContainerReference favoritesContainer = favorites.ContainerReference;
+            try
+            {
+                Assert.Equal(0, runner.Run(NewCell.Concat(new[]
+                {
+                    "OpenLibrary DisplayName=\"Validation\" UniqueID=\"" + library + "\" Company=MELMEDEX Provider=Disk -> lib",
+                    "gui \"Engineering Data Sources\" view=Data select=$ed",
+                    "select view=\"Resource Filter\" select=$lib",
+                    "gui \"Add to Favorites\" view=Data select=\"Test Steel\"",
+                    "LoadFavoriteItems",
+                    "select view=\"Resource Filter\" select=\"Favorites\"",
+                    "gui \"Default Solid Material\" view=Data select=\"Test Steel\"",
+                }).ToArray()));
+                Assert.Equal("Test Steel", favorites.GetDefaultSolidItem(Melmedex.EngineeringData.Utilities.EngineeringDataType.Material).Name);
+                Assert.Equal(0, runner.Run(new[] { "gui \"Default Solid Material\" view=Data select=\"Test Steel\"" }));
+                Assert.Null(favorites.GetDefaultSolidItem(Melmedex.EngineeringData.Utilities.EngineeringDataType.Material));
+            }
+            finally
+            {
+                if (Melmedex.EngineeringData.Gui.Operations.EngDataSourcesButton.isEngDataSourcesLoaded())
+                    runner.Run(new[] { "gui \"Engineering Data Sources\" view=Data select=$ed" });
+                foreach (var record in Melmedex.EngineeringData.Commands.Addin.LibraryManager.NormalLibrariesSorted.Except(libraries).ToList())
+                    Melmedex.EngineeringData.Commands.Addin.LibraryManager.Remove(runner.Session.CommandManager.RootContext, record);
+                foreach (var item in favorites.Materials.Where(item => item.Name == "Test Steel").ToList())
+                    favorites.RemoveItem(item.Source, item.Name, item.ItemType);
+                favorites.ContainerReference = favoritesContainer;
+            }
+        }
+
         private IMaterial Material(string name)
         {
             return Melmedex.EngineeringData.Commands.GetMaterials.InvokeAndWait(runner.Session.CommandManager.RootContext, Cell, "")

@@ -153,6 +153,11 @@ namespace Melmedex.EngineeringData.Commands
             string id = context.Project.TryBind<IMaterial>(Material).DataTransferID;
             if (IsDefault) container.DefaultSolidMaterial = id;
             else if (container.DefaultSolidMaterial == id) container.DefaultSolidMaterial = null;
+            // A favourite's material: the favourite item is (or is no longer) the default the favourites' menu reads.
+            ItemRecord favorite = Addin.Favorite.GetItem(Material);
+            if (favorite != null)
+                foreach (ItemRecord item in Addin.Favorite.Materials)
+                    if (IsDefault || item == favorite) item.IsDefaultSolid = IsDefault && item == favorite;
         }
 
         public static void InvokeAndWait(IProtectedContext context, DataReference material, bool isDefault)
@@ -174,6 +179,11 @@ namespace Melmedex.EngineeringData.Commands
             string id = context.Project.TryBind<IMaterial>(Material).DataTransferID;
             if (IsDefault) container.DefaultFluidMaterial = id;
             else if (container.DefaultFluidMaterial == id) container.DefaultFluidMaterial = null;
+            // A favourite's material: the favourite item is (or is no longer) the default the favourites' menu reads.
+            ItemRecord favorite = Addin.Favorite.GetItem(Material);
+            if (favorite != null)
+                foreach (ItemRecord item in Addin.Favorite.Materials)
+                    if (IsDefault || item == favorite) item.IsDefaultFluid = IsDefault && item == favorite;
         }
 
         public static void InvokeAndWait(IProtectedContext context, DataReference material, bool isDefault)
