@@ -3,6 +3,7 @@ using System.Linq;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.EngineeringData.Commands;
+using Melmedex.EngineeringData.DataModel;
 using Melmedex.EngineeringData.Material;
 using Melmedex.Host;
 using Melmedex.Tests.Host;
@@ -35,6 +36,23 @@ namespace Melmedex.Tests.P026
             DataContainerReference downstream = runner.Session.Project.GetContainersByType("Melmedex.EngineeringData.Commands.Addin:Engineering Data").Last();
             DataReference material = GetMaterials.InvokeAndWait(runner.Session.CommandManager.RootContext, downstream, "").Single();
             Assert.Equal("Density", runner.Session.Project.TryBind<IMaterial>(material).MaterialProperties.Get(0).TypeName);
+        }
+
+        [Fact]
+        public void APropertyMadeWithAUserMatQualifierIsACustomModel()
+        {
+            JournalRunner runner = HostRun.Start(TextWriter.Null);
+            string name = "Spruce UM" + System.Guid.NewGuid().ToString("N");
+            Assert.Equal(0, runner.Run(new[]
+            {
+                "Schematic.CreateSystemFromTemplate Template=\"EngineeringData\" -> sys",
+                "Schematic.GetContainer System=$sys ComponentName=EngDataCellTemplate -> ed",
+                "CreateMaterial Container=$ed Name=\"Spruce\" -> spruce",
+                "CreateMaterialProperty Material=$spruce TypeName=\"" + name + "\" Qualifiers={UserMat: USER}",
+            }));
+            CustomModelRegistry.CustomModel model = CustomModelRegistry.Instance().GetModel(name);
+            Assert.NotNull(model);
+            CustomModelRegistry.Instance().RemoveModel(model);
         }
     }
 }

@@ -46,6 +46,14 @@ namespace Melmedex.EngineeringData.Commands
             {
                 property = material.MaterialProperties.AddNew();
                 property.TypeName = TypeName;
+                // A custom model's property carries the "UserMat" qualifier itself: its data object registers it.
+                string userMat;
+                if (qualifiers.TryGetValue("UserMat", out userMat))
+                {
+                    IQualifier qualifier = property.QualifierColl.AddNew();
+                    qualifier.Name = "UserMat";
+                    qualifier.Qualification = userMat;
+                }
                 propertyReference = Wrap(container, property);
             }
             else
