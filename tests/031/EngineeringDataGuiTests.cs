@@ -255,6 +255,77 @@ namespace Melmedex.Tests.P031
             }
         }
 
+        [Fact]
+        public void AColourTypedIntoTheOutlineIsTheMaterialsAndShown()
+        {
+            Assert.True(0 == runner.Run(NewCell.Concat(new[] { "edit view=Data row=1 column=1 value=\"255 128 0\"" }).ToArray()),
+                output.ToString().Substring(System.Math.Max(0, output.ToString().Length - 1500)));
+            OutlineModel outline = (OutlineModel)((TableView)Workspace.Default.GetView("Data")).TableModel;
+            var shown = (Melmedex.Utilities.Color)outline.GetCellData(outline.GetRows().ElementAt(1), outline.GetColumns().ElementAt(1)).Value;
+            Assert.Equal(new[] { 255, 128, 0 }, new[] { (int)shown.Red, (int)shown.Green, (int)shown.Blue });
+        }
+
+        [Fact]
+        public void RemoveFromListTakesALibraryOffTheResourceFilter()
+        {
+            string library = Path.Combine(Path.GetTempPath(), "p031-woods-" + Guid.NewGuid().ToString("N") + ".xml");
+            File.Copy(Path.Combine(repository, "examples/EngineeringData/data/Validation_Library.xml"), library);
+            try
+            {
+                Assert.True(0 == runner.Run(NewCell.Concat(new[]
+                {
+                    "OpenLibrary DisplayName=\"Woods\" UniqueID=\"" + library + "\" Company=MELMEDEX Provider=Disk",
+                    "gui \"Engineering Data Sources\" view=Data select=$ed",
+                    "gui \"Remove from List\" view=\"Resource Filter\" select=\"Woods\"",
+                    "gui \"Engineering Data Sources\" view=Data select=$ed",
+                }).ToArray()), output.ToString().Substring(System.Math.Max(0, output.ToString().Length - 1500)));
+                Assert.DoesNotContain("Woods", Melmedex.EngineeringData.Commands.Addin.LibraryManager.NormalLibrariesSorted.Select(record => record.DisplayName));
+            }
+            finally
+            {
+                if (Melmedex.EngineeringData.Gui.Operations.EngDataSourcesButton.isEngDataSourcesLoaded())
+                    runner.Run(new[] { "gui \"Engineering Data Sources\" view=Data select=$ed" });
+                foreach (var record in Melmedex.EngineeringData.Commands.Addin.LibraryManager.NormalLibrariesSorted.Where(record => record.DisplayName == "Woods").ToList())
+                    Melmedex.EngineeringData.Commands.Addin.LibraryManager.Remove(runner.Session.CommandManager.RootContext, record);
+                File.Delete(library);
+            }
+        }
+
+        [Fact]
+        public void DefaultSolidMaterialOnAFavouriteIsSetThenTakenOff()
+        {
+            string library = Path.Combine(repository, "examples/EngineeringData/data/Validation_Library.xml");
+            var favorites = Melmedex.EngineeringData.Commands.Addin.Favorite;
+            var libraries = Melmedex.EngineeringData.Commands.Addin.LibraryManager.NormalLibrariesSorted.ToList();
+            DataContainerReference favoritesContainer = favorites.ContainerReference;
+            try
+            {
+                Assert.Equal(0, runner.Run(NewCell.Concat(new[]
+                {
+                    "OpenLibrary DisplayName=\"Validation\" UniqueID=\"" + library + "\" Company=MELMEDEX Provider=Disk -> lib",
+                    "gui \"Engineering Data Sources\" view=Data select=$ed",
+                    "select view=\"Resource Filter\" select=$lib",
+                    "gui \"Add to Favorites\" view=Data select=\"Test Steel\"",
+                    "LoadFavoriteItems",
+                    "select view=\"Resource Filter\" select=\"Favorites\"",
+                    "gui \"Default Solid Material\" view=Data select=\"Test Steel\"",
+                }).ToArray()));
+                Assert.Equal("Test Steel", favorites.GetDefaultSolidItem(Melmedex.EngineeringData.Utilities.EngineeringDataType.Material).Name);
+                Assert.Equal(0, runner.Run(new[] { "gui \"Default Solid Material\" view=Data select=\"Test Steel\"" }));
+                Assert.Null(favorites.GetDefaultSolidItem(Melmedex.EngineeringData.Utilities.EngineeringDataType.Material));
+            }
+            finally
+            {
+                if (Melmedex.EngineeringData.Gui.Operations.EngDataSourcesButton.isEngDataSourcesLoaded())
+                    runner.Run(new[] { "gui \"Engineering Data Sources\" view=Data select=$ed" });
+                foreach (var record in Melmedex.EngineeringData.Commands.Addin.LibraryManager.NormalLibrariesSorted.Except(libraries).ToList())
+                    Melmedex.EngineeringData.Commands.Addin.LibraryManager.Remove(runner.Session.CommandManager.RootContext, record);
+                foreach (var item in favorites.Materials.Where(item => item.Name == "Test Steel").ToList())
+                    favorites.RemoveItem(item.Source, item.Name, item.ItemType);
+                favorites.ContainerReference = favoritesContainer;
+            }
+        }
+
         private IMaterial Material(string name)
         {
             return Melmedex.EngineeringData.Commands.GetMaterials.InvokeAndWait(runner.Session.CommandManager.RootContext, Cell, "")
