@@ -22,6 +22,8 @@
 //       its block).
 //   select view=Property select="Density"
 //       a click in a view: sets its selection the same way, and the add-ins hear of the change.
+//   select view=Charts select=$chart point=0
+//       point= clicks that point (from 0) of the chart the view shows, on what select= names there: its controller hears it.
 //   edit view=TabularDataView row=* column=1 value=7850
 //       text typed into a table view's cell (row: the row's label, or its first cell's text where it has no label;
 //       column: its number from 0): the view hands it to its table model.
