@@ -13,11 +13,11 @@ using Xunit;
 
 namespace Melmedex.Tests.P018
 {
-    /// <summary>A point picked on a chart in the Charts view, and an operation run on it (issue 81).</summary>
+    /// <summary>A point picked on a chart in the Charts view, and an operation of the chart run on it (issue 81).</summary>
     public class ChartPointTests
     {
         [Fact]
-        public void APointPickedOnAnOptimizationsSamplesChartIsInsertedAsACustomCandidatePoint()
+        public void ADesignPointPickedOnAResponseChartIsExploredAsAResponsePoint()
         {
             var defaults = new Dictionary<string, object>(GetPreferenceValueQuery.TypedDefaults);
             string input = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".inp");
@@ -34,31 +34,29 @@ namespace Melmedex.Tests.P018
                     "MAPDL.PublishMapdlParameter Entity=$input Name=LENGTH",
                     "MAPDL.PublishMapdlParameter Entity=$input Name=WIDTH",
                     "MAPDL.PublishMapdlParameter Entity=$input Name=AREA IsDirectOutput=true",
-                    "Schematic.CreateSystemFromTemplate Template=\"Goal-Driven Optimization\" -> gdo",
-                    "Schematic.GetComponent System=$gdo Name=\"Design of Experiments\" -> doe",
+                    "Schematic.CreateSystemFromTemplate Template=\"Response Surface\" -> rs",
+                    "Schematic.GetComponent System=$rs Name=\"Design of Experiments\" -> doe",
                     "Schematic.UpdateComponent Component=$doe",
-                    "Schematic.GetComponent System=$gdo Name=\"Response Surface\" -> rs",
-                    "Schematic.UpdateComponent Component=$rs",
-                    "Schematic.GetContainer System=$gdo ComponentName=Optimization -> oc",
-                    "Parameters.GetModel Container=$oc -> om",
-                    "Parameters.GetDXParameter Model=$om Name=P1 -> len",
-                    "Parameters.CreateOptimizationCriterion Parameter=$len -> objective",
-                    "SetEntityProperty Entity=$objective PropertyName=ObjectiveType Value=Maximize",
-                    "Schematic.GetComponent System=$gdo Name=Optimization -> o",
-                    "Schematic.UpdateComponent Component=$o",
-                    "gui EditModelContainer select=$oc",
-                    "select select=$oc",
-                    "Parameters.CreateChart Model=$om ChartType=eChartSamples -> samples",
-                    "Parameters.UpdateChart Chart=$samples",
-                    "GetEntityProperty Entity=$samples PropertyName=DisplayText -> text",
+                    "Schematic.GetComponent System=$rs Name=\"Response Surface\" -> rsc",
+                    "Schematic.UpdateComponent Component=$rsc",
+                    "Schematic.GetContainer System=$rs ComponentName=\"Response Surface\" -> rscc",
+                    "Parameters.GetModel Container=$rscc -> rsm",
+                    "Parameters.CreateResponsePoint Model=$rsm -> rp",
+                    "Parameters.CreateChart Model=$rsm ChartType=eChartResponse ResponsePoint=$rp -> response",
+                    "Parameters.UpdateChart Chart=$response",
+                    "GetEntityProperty Entity=$response PropertyName=ChartXY_DOEVariable -> doepoints",
+                    "GetEntityProperty Entity=$response PropertyName=DisplayText -> text",
+                    "gui EditModelContainer select=$rscc",
+                    "select select=$rscc",
                     "select view=Data select=$text",
-                    "select view=Charts select=$samples point=0",
-                    "gui \"Insert as Custom Candidate Point\" view=Charts",
+                    "select view=Charts select=$doepoints point=2",
+                    "gui \"Explore Response Surface at Point\" view=Charts",
+                    "Parameters.GetResponsePoints Model=$rsm -> points",
                 });
                 Assert.True(failed == 0, output.ToString());
-                var project = runner.Session.Project;
-                var model = project.GetDataReferencesByType(TemplateCells.Of(project, "DXOptimizationCellTemplate_GDO").Single(), "OptimizationModel").Single();
-                Assert.Single(GetCustomCandidatePointsQuery.InvokeAndWait(runner.Session.CommandManager.RootContext, model));
+                // The response surface's own response point, and the one made at the picked DOE point.
+                Assert.Equal(2, GetResponsePointsesQuery.InvokeAndWait(runner.Session.CommandManager.RootContext,
+                    runner.Session.Project.GetDataReferencesByType(TemplateCells.Of(runner.Session.Project, "DXResponseSurfaceCellTemplate").Single(), "ResponseSurfaceModel").Single()).Count);
             }
             finally
             {
