@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.Globalization;
 using System.IO;
 using System.Linq;
@@ -217,6 +218,79 @@ namespace Melmedex.Tests.P059
             {
                 Environment.SetEnvironmentVariable("MELMEDEX_INSTALL_DIR", null);
             }
+        }
+
+        /// <summary>A coupling of two participants and their transfers, its setup updated (and its solution run, if asked),
+        /// saved in a folder of its own; then a later start, Host.exe in a process of its own as the user starts it (this
+        /// process's add-ins keep the earlier start's coupling components), opens it and runs its solution.</summary>
+        private static void RunTheSolutionOfACouplingSavedByAnEarlierStart(bool runBeforeSave)
+        {
+            string directory = Path.GetDirectoryName(new Uri(typeof(JournalRunner).Assembly.CodeBase).LocalPath);
+            Environment.SetEnvironmentVariable("MELMEDEX_INSTALL_DIR", directory);
+            string folder = Path.Combine(Path.GetTempPath(), "p059-" + Guid.NewGuid().ToString("N")), file = Path.Combine(folder, "coupling.wbpj");
+            Directory.CreateDirectory(folder);
+            var output = new StringWriter();
+            JournalRunner runner = HostRun.Start(output);
+            try
+            {
+                Assert.True(runner.Run(new[]
+                {
+                    "Schematic.CreateSystemFromTemplate Template=\"System Coupling\" -> sc",
+                    "Schematic.GetContainer System=$sc ComponentName=CouplingSetupCellTemplate -> setup",
+                    "Schematic.GetContainer System=$sc ComponentName=CouplingSolutionCellTemplate -> solution",
+                }) == 0, output.ToString());
+                SystemCouplingParticipant fluid = AddParticipant(runner, "Fluid", "Force", "Incremental Displacement");
+                SystemCouplingParticipant solid = AddParticipant(runner, "Solid", "Incremental Displacement", "Force");
+                CreateTransfer(runner, "Force Transfer", fluid, solid);
+                CreateTransfer(runner, "Displacement Transfer", solid, fluid);
+                Assert.True(runner.Run(new[] { "MultiphysicsCoupling.UpdateSetup Container=$setup" }) == 0, output.ToString());
+                if (runBeforeSave)
+                {
+                    string project = runner.Session.Project.FileManager.RootDirectory;
+                    Task.Run(() => PlaySolver(project, "Fluid", d => 1 + d / 2));
+                    Task<double> solidSolver = Task.Run(() => PlaySolver(project, "Solid", f => f / 2));
+                    Assert.True(runner.Run(new[] { "MultiphysicsCoupling.UpdateSolution Container=$solution" }) == 0, output.ToString());
+                    solidSolver.Wait();
+                }
+                Assert.True(runner.Run(new[] { "Project.Save FilePath=\"" + file + "\" Overwrite=true" }) == 0, output.ToString());
+                File.WriteAllLines(Path.Combine(folder, "later.journal"), new[]
+                {
+                    "Project.Open FilePath=\"" + file + "\"", "MultiphysicsCoupling.UpdateSolution Container=" + Cell(runner, "Solution").Name,
+                });
+            }
+            finally
+            {
+                runner.Exit();
+            }
+            // The solvers look for the service's address in the opened project's files, where an earlier run left its own.
+            string opened = Path.Combine(folder, "coupling_files");
+            foreach (string earlier in Directory.GetFiles(opened, "scServer.scs", SearchOption.AllDirectories)) File.Delete(earlier);
+            Task<double> laterSolid = Task.Run(() => PlaySolver(opened, "Solid", f => f / 2));
+            Task.Run(() => PlaySolver(opened, "Fluid", d => 1 + d / 2));
+            var start = new ProcessStartInfo("mono", "\"" + Path.Combine(directory, "Host.exe") + "\" \"" + Path.Combine(folder, "later.journal") + "\"")
+            {
+                UseShellExecute = false, RedirectStandardOutput = true,
+            };
+            using (Process later = Process.Start(start))
+            {
+                string printed = later.StandardOutput.ReadToEnd();
+                later.WaitForExit();
+                Environment.SetEnvironmentVariable("MELMEDEX_INSTALL_DIR", null);
+                Assert.True(later.ExitCode == 0, printed);
+            }
+            Assert.InRange(laterSolid.Result, 4.0 / 3 - 0.02, 4.0 / 3 + 0.02);
+        }
+
+        [Fact]
+        public void ACouplingSavedAfterItsRunIsRunAgainByALaterStart()
+        {
+            RunTheSolutionOfACouplingSavedByAnEarlierStart(true);
+        }
+
+        [Fact]
+        public void ACouplingSavedBeforeItsFirstRunIsRunByALaterStart()
+        {
+            RunTheSolutionOfACouplingSavedByAnEarlierStart(false);
         }
 
         [Fact]

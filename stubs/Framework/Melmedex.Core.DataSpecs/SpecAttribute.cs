@@ -9,7 +9,8 @@ namespace Melmedex.Core.DataSpecs
     {
         public SpecAccess Access { get; set; }
         public ExposureLevel Exposure { get; set; }
-        public bool IsPersistent { get; set; }
+        /// <summary>Whether the project keeps the member when saved: so unless marked otherwise.</summary>
+        public bool IsPersistent { get; set; } = true;
         public bool IsParameterizable { get; set; }
         public SpecUsage Usage { get; set; }
         public Type SpecType { get; set; }

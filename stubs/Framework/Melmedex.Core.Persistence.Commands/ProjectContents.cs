@@ -23,7 +23,8 @@ namespace Melmedex.Core.Persistence.Commands
     /// written with its data (Members) and the data pairs it adds (AugmentPersistedData), as a graph: an object met again
     /// is a reference to where it was first written; a container is written as its name, the project as itself; delegates
     /// (event handlers), the session, add-ins, remoting objects and objects of the runtime's and scripting engine's own
-    /// assemblies that are not serializable are not written; a container writes its own data (its Save). Opening the file
+    /// assemblies that are not serializable are not written; a container writes its own data (its Save) and is listed with
+    /// what it has not yet taken up from upstream (its pending refresh). Opening the file
     /// makes each container again through the add-in that owns its type (the add-in class named before ':'), under its
     /// saved reference, and its objects by their (name, container) constructors, their saved fields read over what the
     /// constructors set; then each container is loaded (the owner's OnContainerLoad, then the container's Load, in
@@ -54,6 +55,8 @@ namespace Melmedex.Core.Persistence.Commands
                 listed.SetAttribute("type", container.Type);
                 string staticId = project.StaticIdOf(reference);
                 if (staticId != null) listed.SetAttribute("static", staticId);
+                // What the container has not yet taken up from upstream: the first refresh after an open takes it up.
+                listed.SetAttribute("pending", string.Join(" ", project.PendingRefresh(reference)));
                 DataObjectContainer held = container as DataObjectContainer;
                 if (held == null) continue;
                 // The container's own data (its Save), read back by its Load.
@@ -120,6 +123,7 @@ namespace Melmedex.Core.Persistence.Commands
                 if (container == null) container = new DataObjectContainer(type);
                 var reference = new DataContainerReference(listed.GetAttribute("name"), listed.HasAttribute("base") ? listed.GetAttribute("base") : null);
                 project.RestoreContainer(container, reference, listed.HasAttribute("static") ? listed.GetAttribute("static") : null);
+                if (listed.HasAttribute("pending")) project.RestorePendingRefresh(reference, listed.GetAttribute("pending").Split(' ').Select(t => long.Parse(t, CultureInfo.InvariantCulture)).ToArray());
                 restored.Add(new KeyValuePair<DataContainerReference, PersistableAddinBase>(reference, owner));
                 DataObjectContainer held = container as DataObjectContainer;
                 var saved = new List<DataObject>();
@@ -196,7 +200,8 @@ namespace Melmedex.Core.Persistence.Commands
         /// <summary>What is written of an object: all fields of the framework's and the runtime's types; of an add-in's types
         /// their public fields and [Spec] members (the data they declare; their private links to the add-in's run-time
         /// objects are not the project's); of a data object that adds its own data pairs, the framework's fields but its adapted
-        /// object, and its add-in's [Spec] members only (it takes the rest, its adapted object too, back from its pairs). Delegates (event handlers) are not written.</summary>
+        /// object, and its add-in's [Spec] members only (it takes the rest, its adapted object too, back from its pairs). Delegates (event handlers) and
+        /// members whose [Spec] is marked IsPersistent = false are not written.</summary>
         private static IEnumerable<MemberInfo> Members(Type type)
         {
             bool own = AddsOwnData(type);
@@ -205,11 +210,17 @@ namespace Melmedex.Core.Persistence.Commands
                 bool whole = level.Assembly == typeof(DataObject).Assembly || IsRuntimeType(level);
                 const BindingFlags declared = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
                 foreach (FieldInfo field in level.GetFields(declared))
-                    if (!typeof(Delegate).IsAssignableFrom(field.FieldType) && (whole && !(own && field.Name == "<AdaptedObject>k__BackingField") || field.IsPublic && !own || Attribute.IsDefined(field, typeof(SpecAttribute)))) yield return field;
+                    if (!typeof(Delegate).IsAssignableFrom(field.FieldType) && Persistent(field) && (whole && !(own && field.Name == "<AdaptedObject>k__BackingField") || field.IsPublic && !own || Attribute.IsDefined(field, typeof(SpecAttribute)))) yield return field;
                 if (whole) continue;
                 foreach (PropertyInfo property in level.GetProperties(declared))
-                    if (Attribute.IsDefined(property, typeof(SpecAttribute)) && property.CanRead && property.CanWrite && property.GetIndexParameters().Length == 0) yield return property;
+                    if (Attribute.IsDefined(property, typeof(SpecAttribute)) && Persistent(property) && property.CanRead && property.CanWrite && property.GetIndexParameters().Length == 0) yield return property;
             }
+        }
+
+        private static bool Persistent(MemberInfo member)
+        {
+            SpecAttribute spec = (SpecAttribute)Attribute.GetCustomAttribute(member, typeof(SpecAttribute));
+            return spec == null || spec.IsPersistent;
         }
 
         /// <summary>A data object that adds its own data to what is saved of it (overrides AugmentPersistedData).</summary>
