@@ -257,28 +257,29 @@ namespace Melmedex.Tests.P059
                 {
                     "Project.Open FilePath=\"" + file + "\"", "MultiphysicsCoupling.UpdateSolution Container=" + Cell(runner, "Solution").Name,
                 });
+                runner.Exit();
+                // The solvers look for the service's address in the opened project's files, where an earlier run left its own.
+                string opened = Path.Combine(folder, "coupling_files");
+                foreach (string earlier in Directory.GetFiles(opened, "scServer.scs", SearchOption.AllDirectories)) File.Delete(earlier);
+                Task<double> laterSolid = Task.Run(() => PlaySolver(opened, "Solid", f => f / 2));
+                Task.Run(() => PlaySolver(opened, "Fluid", d => 1 + d / 2));
+                var start = new ProcessStartInfo("mono", "\"" + Path.Combine(directory, "Host.exe") + "\" \"" + Path.Combine(folder, "later.journal") + "\"")
+                {
+                    UseShellExecute = false, RedirectStandardOutput = true,
+                };
+                using (Process later = Process.Start(start))
+                {
+                    string printed = later.StandardOutput.ReadToEnd();
+                    later.WaitForExit();
+                    Assert.True(later.ExitCode == 0, printed);
+                }
+                Assert.InRange(laterSolid.Result, 4.0 / 3 - 0.02, 4.0 / 3 + 0.02);
             }
             finally
             {
-                runner.Exit();
-            }
-            // The solvers look for the service's address in the opened project's files, where an earlier run left its own.
-            string opened = Path.Combine(folder, "coupling_files");
-            foreach (string earlier in Directory.GetFiles(opened, "scServer.scs", SearchOption.AllDirectories)) File.Delete(earlier);
-            Task<double> laterSolid = Task.Run(() => PlaySolver(opened, "Solid", f => f / 2));
-            Task.Run(() => PlaySolver(opened, "Fluid", d => 1 + d / 2));
-            var start = new ProcessStartInfo("mono", "\"" + Path.Combine(directory, "Host.exe") + "\" \"" + Path.Combine(folder, "later.journal") + "\"")
-            {
-                UseShellExecute = false, RedirectStandardOutput = true,
-            };
-            using (Process later = Process.Start(start))
-            {
-                string printed = later.StandardOutput.ReadToEnd();
-                later.WaitForExit();
                 Environment.SetEnvironmentVariable("MELMEDEX_INSTALL_DIR", null);
-                Assert.True(later.ExitCode == 0, printed);
+                try { Directory.Delete(folder, true); } catch (IOException) { }
             }
-            Assert.InRange(laterSolid.Result, 4.0 / 3 - 0.02, 4.0 / 3 + 0.02);
         }
 
         [Fact]
