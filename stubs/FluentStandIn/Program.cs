@@ -5,7 +5,7 @@
 // with <reply>#t</reply> or <reply>#f</reply>. Every expression it gets is written to its transcript
 // (Solution.trn in its working directory, announced once as a <file> message) and handed back as a
 // <journal> line. It knows the workbench expressions the add-in sends: (cx-lock-ui #t|#f),
-// (err-protect (wb-set-in-batch-mode #t)), (wb-try-release-acle), (wb-get-acle) and (exit); and the
+// (err-protect (wb-set-in-batch-mode #t)), (wb-try-release-acle), (wb-get-acle), (cx-set-app-title "t") and (exit); and the
 // solver's own: (load "file.scm"), (read-case "f.cas"), (read-case-data "f.cas") (with f.dat beside it),
 // (read-data "f.dat"), (write-case-data "f.cas") and (iterate n). A case or data file is a text file of
 // "key value" lines (a data file holds its iteration count and last residuals). It holds no licence, so
@@ -85,6 +85,8 @@ namespace FluentStandIn
             {
                 case "load":
                     return File.Exists(argument) ? "#t" : "#f";
+                case "cx-set-app-title":
+                    return "#t";
                 case "read-case":
                     return ReadCase(argument, null) ? "#t" : "#f";
                 case "read-case-data":

@@ -63,5 +63,21 @@ namespace Melmedex.Tests.P047
             Assert.Equal("(err-protect (wb-set-in-batch-mode #t))\n(wb-get-acle)\n(exit)\n", transcript);
             Assert.Contains(Path.Combine("Setup-1", "Fluent", "Solution.trn"), Transcript(project, setup));
         }
+
+        [Fact]
+        public void TheRunningSolverTakesItsWindowsTitle()
+        {
+            StringWriter output = new StringWriter();
+            JournalRunner runner = Start(output);
+            int failed = runner.Run(new[]
+            {
+                "Fluent.CreateSetup Name=Setup -> setup",
+                "Fluent.Edit Container=$setup Interactive=false",
+                "Fluent.UpdateAppTitle Container=$setup Title=\"A:Manifold run 1\"",
+                "Fluent.Stop Container=$setup",
+            });
+
+            Assert.True(failed == 0, output.ToString());
+        }
     }
 }
