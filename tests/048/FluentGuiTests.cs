@@ -193,6 +193,24 @@ namespace Melmedex.Tests.P048
         }
 
         [Fact]
+        public void TheOutlinesMenuMakesAResidualAndAUserDefinedChart()
+        {
+            string directory = Melmedex.Fluent.Commands.Utilities.GetFluentDirectory(runner.Session.CommandManager.RootContext, Cell(Melmedex.Fluent.Addin.SolutionContainerType));
+            FluentStandIn.Program.Iterate(Path.Combine(directory, "Solution.trn"), 0, 4);
+            int failed = runner.Run(new[]
+            {
+                "gui \"Show Solution Monitoring\" select=$fsolution",
+                "gui \"Create Residual Monitor Chart\" view=Data select=\"Solution Monitors\"",
+                "gui \"Create User Defined Monitor Chart\" view=Data select=\"Solution Monitors\"",
+            });
+            Assert.True(failed == 0, output.ToString());
+            // The menu's residual chart beside the default one, filled from the transcript; the user-defined chart.
+            ConvergenceChartEntity[] charts = Solution().Container.GetDataObjectsByType<ConvergenceChartEntity>().ToArray();
+            Assert.Equal(new[] { "Residual", "Residual", "UserDefined" }, charts.Select(c => c.ChartType.ToString()));
+            Assert.Equal(new double[] { 1, 2, 3, 4 }, charts[1].GetVariables().First().XValues);
+        }
+
+        [Fact]
         public void FilesAreTypedByTheirExtensionsAndTheDialogsFilterThem()
         {
             FileTypeManager types = FileTypeManager.Instance;

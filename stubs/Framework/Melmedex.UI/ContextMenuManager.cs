@@ -20,9 +20,11 @@ namespace Melmedex.UI
 
         public List<Entity> Entities { get; private set; }
 
+        /// <summary>An entry of the menu. The host shows every entry added: 048 passes false for `visible` to each entry its
+        /// outline's menus offer (its charts and their variables).</summary>
         public void AddDynamicEntity(MenuEntityType type, string name, bool singleton, string image, ImageLibrary library, float priority, IEnumerable<string> location = null, IGuiOperation guiOperation = null, bool visible = true, bool enabled = true)
         {
-            if (visible) Entities.Add(new Entity { Type = type, Name = name, Priority = priority, Operation = guiOperation });
+            Entities.Add(new Entity { Type = type, Name = name, Priority = priority, Operation = guiOperation });
         }
 
         /// <summary>An entry with a check mark and a tooltip (018's copy-to-DOE entries); the stand-in shows neither.</summary>
