@@ -211,6 +211,20 @@ namespace Melmedex.Tests.P048
         }
 
         [Fact]
+        public void UpdateConvergenceChartReadsTheTranscriptIntoTheShownChart()
+        {
+            string transcript = Path.Combine(Melmedex.Fluent.Commands.Utilities.GetFluentDirectory(runner.Session.CommandManager.RootContext, Cell(Melmedex.Fluent.Addin.SolutionContainerType)), "Solution.trn");
+            FluentStandIn.Program.Iterate(transcript, 0, 2);
+            Assert.Equal(0, runner.Run(new[] { "gui \"Show Solution Monitoring\" select=$fsolution" }));
+            FluentStandIn.Program.Iterate(transcript, 2, 2);
+            // The operation as the host runs it, in the workpage's outline.
+            var update = (Melmedex.UI.Interfaces.IGuiOperation)Activator.CreateInstance(typeof(Melmedex.Fluent.Gui.UpdateMonitorChart), true);
+            update.Invoke(new Melmedex.UI.GuiOperationContext(Melmedex.UI.Workspaces.Workspace.Default.GetView("Data"), runner.Session.CommandManager.RootContext));
+            ConvergenceChartEntity residuals = Solution().Container.GetDataObjectsByType<ConvergenceChartEntity>().Single();
+            Assert.Equal(new double[] { 1, 2, 3, 4 }, residuals.GetVariables().First().XValues);
+        }
+
+        [Fact]
         public void FilesAreTypedByTheirExtensionsAndTheDialogsFilterThem()
         {
             FileTypeManager types = FileTypeManager.Instance;

@@ -7,7 +7,7 @@ namespace Melmedex.UI.Workspaces
     {
         public static void CreateWorkpage(Workspace workspace, string name, List<string> viewNames)
         {
-            CreateWorkpage(name, viewNames.ToArray());
+            CreateWorkpage(name, viewNames);
         }
 
         public static void ActivateWorkpage(Workspace workspace, string name, object source, string sourceType)
