@@ -189,5 +189,22 @@ namespace Melmedex.Tests.P050
                 Environment.SetEnvironmentVariable("MELMEDEX_INSTALL_DIR", null);
             }
         }
+
+        [Fact]
+        public void TheSolverSettingsDialogSetsAFullEngineCombustion()
+        {
+            var output = new StringWriter();
+            JournalRunner runner = HostRun.Start(output);
+            int failed = runner.Run(new[]
+            {
+                "Schematic.CreateSystemFromTemplate Template=\"ICEComponentSystemTemplateForte\" -> sys",
+                "Schematic.GetContainer System=$sys ComponentName=\"ICE\" -> ice",
+                "gui \"Set ICE Solver\" select=$ice answer=\"Simulation Type=Combustion;Combustion Solution Type=Full engine;OK\"",
+                "GetICEComponentProperties Container=$ice -> data",
+                "GetEntityProperty Entity=$data PropertyName=ICCombustionSimulationType",
+            });
+            Assert.True(failed == 0, output.ToString());
+            Assert.Contains("Value = eICFullEngineFullCycle", output.ToString());
+        }
     }
 }

@@ -149,9 +149,11 @@ namespace Melmedex.UI.Toolkit
             get { return selectedIndex; }
             set
             {
+                // The index already selected is no change: the combo raises none.
+                bool changed = value != selectedIndex;
                 selectedIndex = value;
                 if (value >= 0 && value < Items.Count) base.Text = Items[value];
-                SelectionChanged?.Invoke(this, new ComboBoxSelectionChangedEventArgs(value));
+                if (changed) SelectionChanged?.Invoke(this, new ComboBoxSelectionChangedEventArgs(value));
             }
         }
 
