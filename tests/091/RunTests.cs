@@ -3,6 +3,7 @@ using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Threading;
+using System.Threading.Tasks;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.ProjectSystem;
@@ -96,6 +97,37 @@ namespace Melmedex.Tests.P091
             finally
             {
                 Environment.SetEnvironmentVariable("AWP_ROOT182", null);
+            }
+        }
+
+        [Fact]
+        public void APreSavedProjectOpensInTheLauncherOfItsForteVersionUntilTheSessionCloses()
+        {
+            string testDirectory = Path.GetDirectoryName(new Uri(typeof(RunTests).Assembly.CodeBase).LocalPath);
+            Environment.SetEnvironmentVariable("REACTION_DIR", Path.GetFullPath(Path.Combine(testDirectory, "..", "..", "..", "stubs", "ForteStandIn", "bin", "Debug", "reaction")));
+            try
+            {
+                var output = new StringWriter();
+                JournalRunner runner = HostRun.Start(output);
+                string folder = SavedProject(runner, output);
+                Project project = runner.Session.Project;
+                DataContainerReference forte = project.GetContainers().Single(c => project.GetContainerType(c) == "Melmedex.ForteAddin.Addin:ForteSetupContainer");
+                DataReference setup = project.GetDataReferencesByType(forte, "ForteSetupData")[0];
+
+                // The command waits for the session it started ($REACTION_DIR/forte40141_win64/bin/run_forte.bat) to close.
+                Task launch = Task.Run(() => runner.Session.CommandManager.RootContext.InvokeAsync("LaunchForteSessionPreSaved", new ArgumentDictionary { { "Container", forte } }).Wait());
+                Response about = null;
+                for (int i = 0; i < 600 && about == null && !launch.IsCompleted; i++)
+                    try { about = new RemoteConnection { _portid = (int)project.GetProperty(setup, "Portid") }.invokeMethod("about path=\"/project\""); }
+                    catch (Exception) { Thread.Sleep(100); }
+                Assert.True(about != null, output + "" + launch.Exception);
+                new RemoteConnection { _portid = (int)project.GetProperty(setup, "Portid") }.invokeMethod("exit path=\"/project\"");
+                Assert.True(launch.Wait(20000), "the command did not end with the session");
+                Assert.Contains(about.Output.Nodes, n => n.Attributes.Any(a => a.Value == Path.Combine(folder, "ForteProject.ftsim")));
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("REACTION_DIR", null);
             }
         }
 

@@ -31,6 +31,8 @@ namespace Melmedex.ForteAddin.Data
 		public string ForteMPIargs;
 		[Spec(Label = "Mesh Last Modified Time", Group = "Inputs", Usage = SpecUsage.Input, Default = "", IsPersistent = true, Exposure = ExposureLevel.Advanced)]
 		public string MeshLastModifiedTime;
+		[Spec(Label = "Forte version", Group = "Inputs", Usage = SpecUsage.Input, Default = "40141", IsPersistent = true, Exposure = ExposureLevel.Advanced)]
+		public string ForteVersionNumber;
 		private DataReference _dataFile;
 		#region spec properties
 		
