@@ -193,6 +193,38 @@ namespace Melmedex.Tests.P048
         }
 
         [Fact]
+        public void TheOutlinesMenuMakesAResidualAndAUserDefinedChart()
+        {
+            string directory = Melmedex.Fluent.Commands.Utilities.GetFluentDirectory(runner.Session.CommandManager.RootContext, Cell(Melmedex.Fluent.Addin.SolutionContainerType));
+            FluentStandIn.Program.Iterate(Path.Combine(directory, "Solution.trn"), 0, 4);
+            int failed = runner.Run(new[]
+            {
+                "gui \"Show Solution Monitoring\" select=$fsolution",
+                "gui \"Create Residual Monitor Chart\" view=Data select=\"Solution Monitors\"",
+                "gui \"Create User Defined Monitor Chart\" view=Data select=\"Solution Monitors\"",
+            });
+            Assert.True(failed == 0, output.ToString());
+            // The menu's residual chart beside the default one, filled from the transcript; the user-defined chart.
+            ConvergenceChartEntity[] charts = Solution().Container.GetDataObjectsByType<ConvergenceChartEntity>().ToArray();
+            Assert.Equal(new[] { "Residual", "Residual", "UserDefined" }, charts.Select(c => c.ChartType.ToString()));
+            Assert.Equal(new double[] { 1, 2, 3, 4 }, charts[1].GetVariables().First().XValues);
+        }
+
+        [Fact]
+        public void UpdateConvergenceChartReadsTheTranscriptIntoTheShownChart()
+        {
+            string transcript = Path.Combine(Melmedex.Fluent.Commands.Utilities.GetFluentDirectory(runner.Session.CommandManager.RootContext, Cell(Melmedex.Fluent.Addin.SolutionContainerType)), "Solution.trn");
+            FluentStandIn.Program.Iterate(transcript, 0, 2);
+            Assert.Equal(0, runner.Run(new[] { "gui \"Show Solution Monitoring\" select=$fsolution" }));
+            FluentStandIn.Program.Iterate(transcript, 2, 2);
+            // The operation as the host runs it, in the workpage's outline.
+            var update = (Melmedex.UI.Interfaces.IGuiOperation)Activator.CreateInstance(typeof(Melmedex.Fluent.Gui.UpdateMonitorChart), true);
+            update.Invoke(new Melmedex.UI.GuiOperationContext(Melmedex.UI.Workspaces.Workspace.Default.GetView("Data"), runner.Session.CommandManager.RootContext));
+            ConvergenceChartEntity residuals = Solution().Container.GetDataObjectsByType<ConvergenceChartEntity>().Single();
+            Assert.Equal(new double[] { 1, 2, 3, 4 }, residuals.GetVariables().First().XValues);
+        }
+
+        [Fact]
         public void FilesAreTypedByTheirExtensionsAndTheDialogsFilterThem()
         {
             FileTypeManager types = FileTypeManager.Instance;
