@@ -16,7 +16,9 @@ namespace Melmedex.UI.Toolkit
         public PrebuiltDialog(DialogButtons buttons)
         {
             Buttons = buttons;
-            OkButton = new Button();
+            // The OK button is one of the dialog's own buttons: a dialog that clears AcceptButton still has it.
+            OkButton = new Button { Text = "OK" };
+            Controls.Add(OkButton);
             AcceptButton = OkButton;
             if (buttons == DialogButtons.OKCancel)
             {

@@ -25,7 +25,13 @@ namespace Melmedex.UI.Toolkit
             var args = new WindowCloseEventArgs();
             OnBeforeClose(args);
             BeforeClose?.Invoke(this, args);
-            if (args.InterruptClose) return;
+            if (args.InterruptClose)
+            {
+                // A dialog kept open has no result yet: it waits for its next answer.
+                Dialog dialog = this as Dialog;
+                if (dialog != null && dialog.IsShowing) dialog.DialogResult = DialogResult.None;
+                return;
+            }
             IsShown = false;
             OnClosed();
         }
