@@ -430,7 +430,7 @@ namespace Melmedex.Host
                 else if (pair.Key == "select") Select(view, Convert(pair.Value, typeof(object)));
                 // A click on the n-th point (from 0) of the chart the view shows, on what select= named there: the chart's
                 // controller hears it as the host's chart tells it.
-                else if (pair.Key == "point") ((Melmedex.DesignXplorer.GUI.Synchronizers.ChartController)((Melmedex.UI.Views.ChartView)view).Model.Controller(Session.CommandManager.RootContext)).OnContextChange(view.Selected.OfType<Melmedex.Core.DataModel.DataReference>().LastOrDefault(), new Melmedex.Graphics.Controller.DataPointQualifier(uint.Parse(pair.Value), null));
+                else if (pair.Key == "point") ((Melmedex.UI.Views.ChartView)view).Model.Controller(Session.CommandManager.RootContext).OnContextChange(view.Selected.OfType<Melmedex.Core.DataModel.DataReference>().LastOrDefault(), new Melmedex.Graphics.Controller.DataPointQualifier(uint.Parse(pair.Value), null));
                 else throw new ArgumentException("A select line takes view= and select=, not '" + pair.Key + "'.");
             }
             bool interactive = UIManager.IsRunningInteractively;

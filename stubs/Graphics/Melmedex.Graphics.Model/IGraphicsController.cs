@@ -6,5 +6,8 @@ namespace Melmedex.Graphics.Model
     {
         /// <summary>The controller was taken off the view's controller stack.</summary>
         void OnDetached();
+
+        /// <summary>The user clicked the point the qualifier names on what the view shows (current): the host's chart tells it so.</summary>
+        Melmedex.Core.DataModel.DataReference OnContextChange(Melmedex.Core.DataModel.DataReference p_current, Melmedex.Graphics.Controller.IQualifier p_qualifier);
     }
 }
