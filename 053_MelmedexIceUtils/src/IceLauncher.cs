@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Collections.Concurrent;
 using System.Diagnostics;
 using System.Net.Sockets;
 using System.Runtime.InteropServices;
@@ -25,10 +26,10 @@ namespace Melmedex.IceUtils
         #region Instance Variables
 
         /// <summary>
-        /// Static table from guid to connector. Every access in this class is unsynchronised, and
-        /// the exit handler removes entries from a process event thread.
+        /// Static table from guid to connector. The exit handler removes entries from a process event
+        /// thread, so the table is a concurrent one.
         /// </summary>
-        static Dictionary<Guid, IceConnector> _connections = new Dictionary<Guid, IceConnector>();
+        static ConcurrentDictionary<Guid, IceConnector> _connections = new ConcurrentDictionary<Guid, IceConnector>();
 
         #endregion
 
@@ -47,7 +48,7 @@ namespace Melmedex.IceUtils
             if (connector == null)
             {
                 connector = new IceGUIConnector(connectionGuid, setupDataRef, resultDataRef, context);
-                _connections.Add(connector.Guid, connector);
+                _connections.TryAdd(connector.Guid, connector);
 
                 // Save the connector's GUID on the target component so we can retrieve it later.
                 using (context.ContainerWriteLock(setupDataRef.Container))
@@ -108,7 +109,7 @@ namespace Melmedex.IceUtils
                 connector.Close();
                 // The entry is removed here directly. The exit handler may also try to remove it
                 // when the process ends.
-                _connections.Remove(connector.Guid);
+                _connections.TryRemove(connector.Guid, out _);
             }
             else if (command == "Cancel")
             {
@@ -177,7 +178,7 @@ namespace Melmedex.IceUtils
                         if (state.Command == "SOLVE")
                             _connector.SetState("SOLVE_CANCEL", "", State.UpdateRequired, State.UpdateRequired);
                         _connector.DisconnectEvent();
-                        _connections.Remove(_connector.Guid);
+                        _connections.TryRemove(_connector.Guid, out _);
                         Console.WriteLine("IcePak Addin: IcePak Process Exited and connection is terminated successfully");
                         break;
                     }
