@@ -147,6 +147,24 @@ namespace Melmedex.Tests.P031
         }
 
         [Fact]
+        public void APropertyWhoseOwnTableIsDeletedGoesWithItsOtherTables()
+        {
+            Assert.True(0 == runner.Run(NewCell.Concat(new[]
+            {
+                "CreateMaterialProperty Material=$steel TypeName=\"Coefficient of Thermal Expansion\" -> cte",
+                "CreateMaterialPropertyData Property=$cte TypeName=\"Zero-Thermal-Strain Reference Temperature\"",
+                "CreateMaterialProperty Material=$steel TypeName=\"Density\"",
+            }).ToArray()), output.ToString());
+            IMaterialProperty cte = Material("Structural Steel").GetPropertyByType("Coefficient of Thermal Expansion");
+            Melmedex.EngineeringData.Commands.DeleteMaterialPropertyData.InvokeAndWait(runner.Session.CommandManager.RootContext,
+                Melmedex.EngineeringData.DataModel.Addin.GetPropertyDataDataReference(cte.ActiveMaterialPropertyData));
+            Assert.True(0 == runner.Run(new[] { "select view=Data select=$steel" }), output.ToString().Substring(System.Math.Max(0, output.ToString().Length - 3000)));
+            DetailModel detail = (DetailModel)((TableView)Workspace.Default.GetView("Property")).TableModel;
+            Assert.Contains("Density", detail.GetChildren(null).Select(node => node.DisplayText));
+            Assert.Null(Material("Structural Steel").GetPropertyByType("Coefficient of Thermal Expansion"));
+        }
+
+        [Fact]
         public void AValueTypedIntoThePropertysTableLandsInItsData()
         {
             Assert.True(0 == runner.Run(NewCell.Concat(new[]

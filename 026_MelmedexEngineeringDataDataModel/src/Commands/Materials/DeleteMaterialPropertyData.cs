@@ -6,7 +6,8 @@ using Melmedex.EngineeringData.Material;
 
 namespace Melmedex.EngineeringData.Commands
 {
-    /// <summary>Removes a data table from its property.</summary>
+    /// <summary>Removes a data table from its property, and the property with the tables it still has when none of its
+    /// own type is left (as DeleteMaterialProperty removes a property with its last table).</summary>
     [Command("DeleteMaterialPropertyData")]
     public class DeleteMaterialPropertyData : ICommand
     {
@@ -14,7 +15,10 @@ namespace Melmedex.EngineeringData.Commands
 
         public void Execute(IFullContext context)
         {
+            DataReference owner = DataModel.Addin.GetParentRelation(PropertyData);
             Delete(context, PropertyData);
+            if (owner != null && context.Project.TryBind<IMaterialProperty>(owner).ActiveMaterialPropertyData == null)
+                new DeleteMaterialProperty { Property = owner }.Execute(context);
         }
 
         internal static void Delete(IFullContext context, DataReference propertyData)
