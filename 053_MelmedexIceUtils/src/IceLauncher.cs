@@ -161,8 +161,8 @@ namespace Melmedex.IceUtils
 
         /// <summary>
         /// Runs on the process's exit event. If a solve was in progress, it is reported as
-        /// cancelled so that cells become UpdateRequired. The loop stops right after Remove because
-        /// changing the dictionary invalidates the enumeration.
+        /// cancelled so that cells become UpdateRequired. The loop stops right after Remove: one
+        /// connector runs the process.
         /// </summary>
         public static void IceProcess_Exited(Object sender, EventArgs e)
         {

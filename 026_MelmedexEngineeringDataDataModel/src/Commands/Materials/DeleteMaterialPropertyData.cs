@@ -15,19 +15,20 @@ namespace Melmedex.EngineeringData.Commands
 
         public void Execute(IFullContext context)
         {
-            DataReference owner = DataModel.Addin.GetParentRelation(PropertyData);
-            Delete(context, PropertyData);
+            DataReference owner = Delete(context, PropertyData);
             if (owner != null && context.Project.TryBind<IMaterialProperty>(owner).ActiveMaterialPropertyData == null)
                 new DeleteMaterialProperty { Property = owner }.Execute(context);
         }
 
-        internal static void Delete(IFullContext context, DataReference propertyData)
+        /// <summary>Removes the table and gives the property it was removed from.</summary>
+        internal static DataReference Delete(IFullContext context, DataReference propertyData)
         {
             IMaterialPropertyData table = context.Project.TryBind<IMaterialPropertyData>(propertyData);
             DataReference owner = DataModel.Addin.GetParentRelation(propertyData);
             if (owner != null) context.Project.TryBind<IMaterialProperty>(owner).MaterialPropertyDatas.Remove(table);
             DataObject data = context.Project.GetDataObject(propertyData);
             if (data != null) data.Container.DeleteDataObject(data);
+            return owner;
         }
 
         public static void InvokeAndWait(IProtectedContext context, DataReference propertyData)
