@@ -55,7 +55,7 @@ namespace Melmedex.ACT.Core
         }
 
         /// <summary>
-        /// Adds the extensions of a folder (its .xml and .wbex files).
+        /// Adds the extensions of a folder (its .xml and .wbex files, and the packages installed there: .extz).
         /// </summary>
         public void InitializeExtensionsFromFolder(string folder)
         {
@@ -66,7 +66,7 @@ namespace Melmedex.ACT.Core
             foreach (string file in Directory.GetFiles(folder).OrderBy(file => file, StringComparer.Ordinal))
             {
                 string extension = Path.GetExtension(file).ToLowerInvariant();
-                if (extension == ".xml" || extension == ".wbex")
+                if (extension == ".xml" || extension == ".wbex" || extension == ".extz")
                     AddExtensionFromFile(file);
             }
         }

@@ -109,6 +109,19 @@ namespace Melmedex.Tests.P088
             }
         }
 
+        [Fact]
+        public void APackageInstalledFromTheMenuIsFoundAgainByTheReload()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "p088-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            string package = Path.Combine(folder, "Greeter.extz");
+            File.Copy(Path.Combine(Path.GetDirectoryName(new Uri(typeof(ActWorkBenchTests).Assembly.CodeBase).LocalPath), "../../../examples/act/Greeter.zip"), package);
+            // The menu installs the package into the user's ACT/extensions, which the reload reads again.
+            OpenProjectWithExtensions("gui \"Install Extension Package...\" file=" + package, "Extensions.ReloadAllExtensions",
+                "Extensions.LoadExtension Id=\"Greeter\"", "Extensions.UnloadExtension Id=\"Greeter\"", "Extensions.UninstallExtension Id=\"Greeter\"");
+            Assert.DoesNotContain("error at line", output.ToString());
+        }
+
         /// <summary>A user folder whose ACT/extensions holds the scripted extension Hello, and a project file saved there.</summary>
         private string OpenProjectWithExtensions(params string[] lines)
         {
