@@ -991,6 +991,11 @@ namespace Melmedex.Tests.P088
                 string execute = panel.GetComponent<EditorComponentRenderer>("Editor").GetData<EditorWebObject>().ExecuteCommand.Id;
                 CallbackWebObject.OnCallbackCalled(execute, new CallWebObject { Args = new System.Collections.Generic.List<object> { new Newtonsoft.Json.Linq.JArray("answer = 6 * 7") } });
                 Assert.Equal(42, (int)panel.Scope.GetVariable("answer"));
+                // A print is the line's output, which the console shows: it runs the line on the scope with an executor of
+                // the debug engine (the console makes it so).
+                var api = (Melmedex.ACT.Core.Application.ApplicationAPI)ApplicationRepository.GetApplication("Project");
+                var result = api.ApplicationContext.Manager.CreatePythonScriptExecutor(true).Execute("print('six times seven')", panel.Scope);
+                Assert.Equal("six times seven", result.Output?.Trim());
             }
             finally
             {

@@ -103,9 +103,10 @@ namespace Melmedex.ACT.Core.Application
         }
 
         /// <summary>
-        /// A script scope of the context's engine, kept under its name.
+        /// A script scope of the context's engine, kept under its name; by default of the debug engine, the one the
+        /// console runs its lines on.
         /// </summary>
-        public ScriptScope CreateScriptScope(string name, bool debug = false)
+        public ScriptScope CreateScriptScope(string name, bool debug = true)
         {
             Manager manager = ApplicationContext.Manager;
             return manager.CreateOrUseModule(manager.GetScriptEngine(debug), name).Scope;
