@@ -627,7 +627,7 @@ namespace Melmedex.Stubs.DesignXplorerEngine
         /// <summary>A response surface's run fits it (see Fit) and, its min-max search enabled (ID_MinMaxSearchEnabled), searches
         /// each output's extrema on the fit (see SearchMinMax), which its extrema then are; asked for verification points (ID_RunVerificationDPs), it
         /// places their number (ID_NumberVerificationDPs) inside its inputs' bounds as a Latin hypercube (seed 0), its own hard
-        /// design points, once, and hands them back as a DOE does, with its unsolved refinement points. A DOE's or correlation's run hands back its unsolved design points for the host to calculate, once; it
+        /// design points, once, and hands them back as a DOE does, with its unsolved refinement points. A DOE's or correlation's run hands back its unsolved design points for the host to calculate, once (again once one solved is to be calculated again); it
         /// is solved when none is left, failed when some are still unsolved after their calculation. A correlation then
         /// gives its sample set's size and whether it converged (see Statistics.Converged). Each run takes the context's next
         /// time stamp (as 017's own ROM Builder model does): a child older than its parent is out of date in 017.</summary>
@@ -660,6 +660,8 @@ namespace Melmedex.Stubs.DesignXplorerEngine
             VariantColl unsolved = new VariantColl();
             List<DesignSet> all = manager.Of(this, Nature == enumMetaModelNature.eNatureFitting ? (uint)(enumDesignGroupType.eDGTHard | enumDesignGroupType.eDGTCustom) : 0xFF).ToList();
             List<DesignSet> open = all.Where(s => !s.IsSolved).ToList();
+            // A point solved since it was handed out is handed out again once it is to be calculated again.
+            _submitted.RemoveWhere(id => all.Any(s => s.ID == id && s.IsSolved));
             foreach (DesignSet set in open.Where(s => _submitted.Add(s.ID))) unsolved.Add(set);
             SolveStatus = unsolved.Count > 0 ? enumMMSolveStatus.mmssPrecalculationRequested
                 : open.Count > 0 ? enumMMSolveStatus.eMMSOLVE_ERROR : enumMMSolveStatus.eMMSOLVE_OK;

@@ -206,6 +206,30 @@ namespace Melmedex.Tests.P017
         }
 
         [Fact]
+        public void ARowCalculatedBeforeItsOutputsWereTypedIsCalculatedAgainOnceTheyAreSetAsCalculated()
+        {
+            Run(Surface.Concat(new[]
+            {
+                "Parameters.GetParametricTable Model=$rsm Name=DesignPoints -> t",
+                "Parameters.CreateParametricTableRow ParametricTable=$t",
+                "Parameters.SetParametricTableRowValues ParametricTable=$t RowIndex=15 RowValues=[\"4.2\", \"3.1\", \"2.1\", \"30\"]",
+                "Schematic.UpdateComponent Component=$rsc",
+                "Parameters.SetOutputValuesEditable ParametricTable=$t Editable=true RowIndices=[15]",
+                "Parameters.SetParametricTableCellValue ParametricTable=$t RowIndex=15 ColumnIndex=3 Value=30",
+                "Schematic.UpdateComponent Component=$rsc",
+                "Parameters.SetOutputValuesEditable ParametricTable=$t Editable=false",
+                "Schematic.UpdateComponent Component=$rsc",
+                "Parameters.GetParametricTableRowValues ParametricTable=$t RowIndex=15",
+                "Parameters.GetCellState Container=$rscc",
+            }), (runner, text) =>
+            {
+                // The engine hands the row to the host a second time (it had been calculated once): not left unsolved.
+                Assert.Contains("RowValues = [4.2, 3.1, 2.1, 27.342]", text);
+                Assert.StartsWith("State = UpToDate", text.Substring(text.LastIndexOf("State = ")));
+            });
+        }
+
+        [Fact]
         public void ACandidateVerifiedFromTheWorkpageIsCalculatedByTheHost()
         {
             Run(Optimized.Concat(new[] { "gui \"Verify by Design Point Update\" view=TabularDataView select=\"Candidate Point 1\"" }), (runner, text) =>
