@@ -72,6 +72,7 @@ namespace Melmedex.Stubs.DesignXplorerEngine
         private readonly Dictionary<string, object> _values = new Dictionary<string, object>();
         private readonly Dictionary<string, object> _tags = new Dictionary<string, object>();
         private readonly IParameterSetItf _parameterSet;
+        private readonly HashSet<string> _current;
 
         internal DesignSet(string id, string metaModelId, enumDesignGroupType groupType, IParameterSetItf parameterSet)
         {
@@ -79,6 +80,10 @@ namespace Melmedex.Stubs.DesignXplorerEngine
             MetaModelID = metaModelId;
             DesignGroupType = groupType;
             _parameterSet = parameterSet;
+            // A new point is at its inputs' current values (017 reads a new custom candidate's inputs from it).
+            for (int i = 0; i < parameterSet.Count; i++)
+                if (parameterSet[i].ValueContainer is IContinuousItf input) _values[parameterSet[i].ID] = input.CurrentValue;
+            _current = new HashSet<string>(_values.Keys);
         }
 
         public string ID { get; }
@@ -116,10 +121,10 @@ namespace Melmedex.Stubs.DesignXplorerEngine
             _values.TryGetValue(parameterId, out object value);
             return value;
         }
-        /// <summary>A value set after the point was made is an edit.</summary>
+        /// <summary>A value set after the point was made is an edit (not the first one given an input at its current value).</summary>
         public void SetParameterValue(string parameterId, object value)
         {
-            Edited |= _values.ContainsKey(parameterId);
+            Edited |= !_current.Remove(parameterId) && _values.ContainsKey(parameterId);
             _values[parameterId] = value;
         }
         internal bool Edited { get; private set; }

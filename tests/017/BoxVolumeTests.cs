@@ -247,6 +247,22 @@ namespace Melmedex.Tests.P017
                 Assert.Single(GetCustomCandidatePointsQuery.InvokeAndWait(runner.Session.CommandManager.RootContext, GoalDriven(runner))));
         }
 
+        [Fact]
+        public void ACustomCandidateMadeWithSomeInputsHasThemAndTheOthersAtTheirCurrentValues()
+        {
+            Run(Optimized.Concat(new[]
+            {
+                "Parameters.CreateCustomCandidatePoint Model=$om Expressions={$len: \"4.5\"} -> custom",
+                "Parameters.GetPointParameterValues Point=$custom",
+            }), (runner, text) =>
+            {
+                string values = text.Substring(text.LastIndexOf("ParameterValues = "));
+                Assert.Contains("/P1: 4.5, ", values);
+                Assert.Contains("/P2: 3, ", values);
+                Assert.Contains("/P3: 2}", values);
+            });
+        }
+
         /// <summary>A Response Surface system whose DOE and response surface are updated ($rsm its model, $rsc its cell).</summary>
         private static readonly string[] Surface =
         {
