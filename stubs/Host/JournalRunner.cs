@@ -429,8 +429,15 @@ namespace Melmedex.Host
                 }
                 else if (pair.Key == "select") Select(view, Convert(pair.Value, typeof(object)));
                 // A click on the n-th point (from 0) of the chart the view shows, on what select= named there: the chart's
-                // controller hears it as the host's chart tells it.
-                else if (pair.Key == "point") ((Melmedex.UI.Views.ChartView)view).Model.Controller(Session.CommandManager.RootContext).OnContextChange(view.Selected.OfType<Melmedex.Core.DataModel.DataReference>().LastOrDefault(), new Melmedex.Graphics.Controller.DataPointQualifier(uint.Parse(pair.Value), null));
+                // controller hears it as the host's chart tells it, with the point's place (a curve's x and y there).
+                else if (pair.Key == "point")
+                {
+                    var picked = view.Selected.OfType<Melmedex.Core.DataModel.DataReference>().LastOrDefault();
+                    var curve = picked == null ? null : Session.Project.TryBind<Melmedex.Graphics.Data.VariableXY>(picked);
+                    var place = curve == null ? null : new Melmedex.Graphics.Controller.PositionQualifier(new[] { curve.XVariable, curve.YVariable }
+                        .Select(v => System.Convert.ToDouble(((System.Collections.IList)Session.Project.GetProperty(v, "VariableData"))[int.Parse(pair.Value)])).ToArray());
+                    ((Melmedex.UI.Views.ChartView)view).Model.Controller(Session.CommandManager.RootContext).OnContextChange(picked, new Melmedex.Graphics.Controller.DataPointQualifier(uint.Parse(pair.Value), place));
+                }
                 else throw new ArgumentException("A select line takes view= and select=, not '" + pair.Key + "'.");
             }
             bool interactive = UIManager.IsRunningInteractively;

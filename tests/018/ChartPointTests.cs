@@ -19,6 +19,36 @@ namespace Melmedex.Tests.P018
         [Fact]
         public void ADesignPointPickedOnAResponseChartIsExploredAsAResponsePoint()
         {
+            Run(new[]
+            {
+                "GetEntityProperty Entity=$response PropertyName=ChartXY_DOEVariable -> doepoints",
+                "select view=Charts select=$doepoints point=2",
+                "gui \"Explore Response Surface at Point\" view=Charts",
+            }, (runner, text) =>
+                // The response surface's own response point, and the one made at the picked DOE point.
+                Assert.Equal(2, GetResponsePointsesQuery.InvokeAndWait(runner.Session.CommandManager.RootContext,
+                    runner.Session.Project.GetDataReferencesByType(TemplateCells.Of(runner.Session.Project, "DXResponseSurfaceCellTemplate").Single(), "ResponseSurfaceModel").Single()).Count));
+        }
+
+        [Fact]
+        public void APointPickedOnAResponseCurveIsInsertedAsAVerificationPoint()
+        {
+            Run(new[]
+            {
+                "GetEntityProperty Entity=$response PropertyName=ChartXY_Variables -> curves",
+                "select view=Charts select=$curves[0] point=4",
+                "gui \"Insert as Verification Point\" view=Charts",
+                "Parameters.GetParametricTable Model=$rsm Name=VerificationPoints -> verification",
+                "Parameters.GetParametricTableRowValues ParametricTable=$verification RowIndex=0",
+            }, (runner, text) =>
+                // The fifth of the curve's 25 points along LENGTH's range (9 to 11), WIDTH at the response point's value.
+                Assert.Contains("RowValues = [9.33333333333333, 2, ", text));
+        }
+
+        /// <summary>Runs the lines after a response chart ($response) of an updated response surface ($rsm) of LENGTH and
+        /// WIDTH (10 and 2) is shown in the Charts view; no line may fail.</summary>
+        private static void Run(string[] lines, Action<Melmedex.Host.JournalRunner, string> check)
+        {
             var defaults = new Dictionary<string, object>(GetPreferenceValueQuery.TypedDefaults);
             string input = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".inp");
             File.WriteAllText(input, "LENGTH = 10\nWIDTH = 2\nAREA = LENGTH*WIDTH\n");
@@ -44,19 +74,13 @@ namespace Melmedex.Tests.P018
                     "Parameters.CreateResponsePoint Model=$rsm -> rp",
                     "Parameters.CreateChart Model=$rsm ChartType=eChartResponse ResponsePoint=$rp -> response",
                     "Parameters.UpdateChart Chart=$response",
-                    "GetEntityProperty Entity=$response PropertyName=ChartXY_DOEVariable -> doepoints",
                     "GetEntityProperty Entity=$response PropertyName=DisplayText -> text",
                     "gui EditModelContainer select=$rscc",
                     "select select=$rscc",
                     "select view=Data select=$text",
-                    "select view=Charts select=$doepoints point=2",
-                    "gui \"Explore Response Surface at Point\" view=Charts",
-                    "Parameters.GetResponsePoints Model=$rsm -> points",
-                });
+                }.Concat(lines));
                 Assert.True(failed == 0, output.ToString());
-                // The response surface's own response point, and the one made at the picked DOE point.
-                Assert.Equal(2, GetResponsePointsesQuery.InvokeAndWait(runner.Session.CommandManager.RootContext,
-                    runner.Session.Project.GetDataReferencesByType(TemplateCells.Of(runner.Session.Project, "DXResponseSurfaceCellTemplate").Single(), "ResponseSurfaceModel").Single()).Count);
+                check(runner, output.ToString());
             }
             finally
             {
