@@ -177,6 +177,38 @@ namespace Melmedex.Tests.P017
         }
 
         [Fact]
+        public void TwoRowsDeletedTogetherFromARefinementTableAreBothPutBackByTheUndo()
+        {
+            Run(new[]
+            {
+                "Schematic.CreateSystemFromTemplate Template=\"Response Surface\" -> rs",
+                "Schematic.GetComponent System=$rs Name=\"Design of Experiments\" -> doe",
+                "Schematic.UpdateComponent Component=$doe",
+                "Schematic.GetContainer System=$rs ComponentName=\"Response Surface\" -> rscc",
+                "Parameters.GetModel Container=$rscc -> rsm",
+                "Parameters.GetParametricTable Model=$rsm Name=DesignPoints -> t",
+                "Parameters.CreateParametricTableRow ParametricTable=$t",
+                "Parameters.SetParametricTableRowValues ParametricTable=$t RowIndex=15 RowValues=[\"4.2\", \"3.1\", \"2.1\", \"27.342\"]",
+                "Parameters.CreateParametricTableRow ParametricTable=$t",
+                "Parameters.SetParametricTableRowValues ParametricTable=$t RowIndex=16 RowValues=[\"3.2\", \"2.9\", \"1.9\", \"17.632\"]",
+            }, (runner, text) =>
+            {
+                // The undo adds a row for each row deleted, at the end, the last deleted first: the table has 17 rows again.
+                var context = runner.Session.CommandManager.RootContext;
+                var project = runner.Session.Project;
+                DataReference table = GetParametricTableQuery.InvokeAndWait(context, project.GetDataReferencesByType(
+                    TemplateCells.Of(project, "DXResponseSurfaceCellTemplate").Single(), "ResponseSurfaceModel").Single(), "DesignPoints");
+                var delete = new DeleteParametricTableRowCommand { ParametricTable = table, Indices = new[] { 15, 16 } };
+                context.InvokeAsync(delete).Wait();
+                delete.Undo(context);
+                var rows = project.Bind<ParametricTableDataObject>(table);
+                Assert.Equal(17, rows.DimRow);
+                Assert.Equal(new[] { 3.2, 2.9, 1.9, 17.632, 4.2, 3.1, 2.1, 27.342 },
+                    new[] { 15, 16 }.SelectMany(r => Enumerable.Range(0, 4).Select(c => Convert.ToDouble(rows.GetValue(r, c)))));
+            });
+        }
+
+        [Fact]
         public void TheMaximumMatrixIsTheTableOfMaximums()
         {
             Run(Surface.Concat(new[] { "Parameters.GetMaximumMatrix Model=$rsm" }),

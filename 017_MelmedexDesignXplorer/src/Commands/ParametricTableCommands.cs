@@ -126,9 +126,10 @@ namespace Melmedex.DesignXplorer.Commands
             {
                 // Restored rows are appended at the end rather than put back at their old
                 // positions; the new index is recorded before AddRow so Redo knows which rows to
-                // remove.
+                // remove. The row count is signalled after each row, as Execute does.
                 _undoindices.Add(dataObject.DimRow);
                 dataObject.AddRow();
+                Addin.UpdateResultsAndStatus(context, ParametricTable, new List<string>(1) { "DimRow" }, true);
                 lock (Addin.Locker)
                 {
                     for (int col = 0; col < _deleteddesignpoints[r].Count; col++)
