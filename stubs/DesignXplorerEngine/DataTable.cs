@@ -102,10 +102,15 @@ namespace Melmedex.Stubs.DesignXplorerEngine
             _values.Add(new object[_columns.Count]);
             if (set != null) _sets.Add(set);
         }
-        /// <summary>The design point of a row removed from a table of design points goes with it.</summary>
+        /// <summary>The design point of a row removed from a table of design points goes with it: the model is not solved
+        /// again until its next run (as for a row added, see MetaModel.InsertManualPoint).</summary>
         public void RemoveRow(int lRowIndex)
         {
-            if (Owner != null && SetOf(lRowIndex) != null) ((Melmedex.DesignXplorer.SessionManager.IDXContext)Owner.Context).DesignSetManager.RemoveDesignSet(null, SetOf(lRowIndex));
+            if (Owner != null && SetOf(lRowIndex) != null)
+            {
+                ((Melmedex.DesignXplorer.SessionManager.IDXContext)Owner.Context).DesignSetManager.RemoveDesignSet(null, SetOf(lRowIndex));
+                Owner.SolveStatus = Melmedex.DesignXplorer.MetaModelManager.enumMMSolveStatus.eMMNOT_SOLVED;
+            }
             _rows.RemoveAt(lRowIndex);
             _values.RemoveAt(lRowIndex);
             if (lRowIndex < _sets.Count) _sets.RemoveAt(lRowIndex);

@@ -144,6 +144,26 @@ namespace Melmedex.Tests.P017
             }), (runner, text) => Assert.StartsWith("State = UpToDate", text.Substring(text.LastIndexOf("State = "))));
         }
 
+        [Fact]
+        public void ARefinementRowDeletedIsLeftOutOfTheResponseSurfacesNextFit()
+        {
+            Run(Surface.Concat(new[]
+            {
+                "Parameters.GetParametricTable Model=$rsm Name=DesignPoints -> t",
+                "Parameters.CreateParametricTableRow ParametricTable=$t",
+                "Parameters.SetParametricTableRowValues ParametricTable=$t RowIndex=15 RowValues=[\"4.2\", \"3.1\", \"2.1\", \"27.342\"]",
+                "Schematic.UpdateComponent Component=$rsc",
+                "Parameters.DeleteParametricTableRow ParametricTable=$t Indices=[15]",
+                "Schematic.UpdateComponent Component=$rsc",
+            }), (runner, text) =>
+            {
+                // The delete leaves the response surface out of date: its update fits it on the DOE's points alone.
+                var project = runner.Session.Project;
+                Assert.Equal(0, project.GetProperty(project.GetDataReferencesByType(
+                    TemplateCells.Of(project, "DXResponseSurfaceCellTemplate").Single(), "ResponseSurfaceModel").Single(), "NumberRefinementPoints"));
+            });
+        }
+
         /// <summary>The lines that give the inputs of the model $name the ranges 3 to 5, 2 to 4 and 1 to 3: its parameters' bounds
         /// (a DOE's), or its input criteria's (a direct optimization's search domain, which widens its parameters').</summary>
         [Fact]
