@@ -144,6 +144,26 @@ namespace Melmedex.Tests.P017
             }), (runner, text) => Assert.StartsWith("State = UpToDate", text.Substring(text.LastIndexOf("State = "))));
         }
 
+        [Fact]
+        public void ARefinementRowDeletedIsLeftOutOfTheResponseSurfacesNextFit()
+        {
+            Run(Surface.Concat(new[]
+            {
+                "Parameters.GetParametricTable Model=$rsm Name=DesignPoints -> t",
+                "Parameters.CreateParametricTableRow ParametricTable=$t",
+                "Parameters.SetParametricTableRowValues ParametricTable=$t RowIndex=15 RowValues=[\"4.2\", \"3.1\", \"2.1\", \"27.342\"]",
+                "Schematic.UpdateComponent Component=$rsc",
+                "Parameters.DeleteParametricTableRow ParametricTable=$t Indices=[15]",
+                "Schematic.UpdateComponent Component=$rsc",
+            }), (runner, text) =>
+            {
+                // The delete leaves the response surface out of date: its update fits it on the DOE's points alone.
+                var project = runner.Session.Project;
+                Assert.Equal(0, project.GetProperty(project.GetDataReferencesByType(
+                    TemplateCells.Of(project, "DXResponseSurfaceCellTemplate").Single(), "ResponseSurfaceModel").Single(), "NumberRefinementPoints"));
+            });
+        }
+
         /// <summary>The lines that give the inputs of the model $name the ranges 3 to 5, 2 to 4 and 1 to 3: its parameters' bounds
         /// (a DOE's), or its input criteria's (a direct optimization's search domain, which widens its parameters').</summary>
         [Fact]
@@ -173,6 +193,38 @@ namespace Melmedex.Tests.P017
                 Assert.Equal(15, rows.DimRow);
                 delete.Undo(context);
                 Assert.Equal(new[] { 4.2, 3.1, 2.1, 27.342 }, Enumerable.Range(0, 4).Select(c => Convert.ToDouble(rows.GetValue(15, c))));
+            });
+        }
+
+        [Fact]
+        public void TwoRowsDeletedTogetherFromARefinementTableAreBothPutBackByTheUndo()
+        {
+            Run(new[]
+            {
+                "Schematic.CreateSystemFromTemplate Template=\"Response Surface\" -> rs",
+                "Schematic.GetComponent System=$rs Name=\"Design of Experiments\" -> doe",
+                "Schematic.UpdateComponent Component=$doe",
+                "Schematic.GetContainer System=$rs ComponentName=\"Response Surface\" -> rscc",
+                "Parameters.GetModel Container=$rscc -> rsm",
+                "Parameters.GetParametricTable Model=$rsm Name=DesignPoints -> t",
+                "Parameters.CreateParametricTableRow ParametricTable=$t",
+                "Parameters.SetParametricTableRowValues ParametricTable=$t RowIndex=15 RowValues=[\"4.2\", \"3.1\", \"2.1\", \"27.342\"]",
+                "Parameters.CreateParametricTableRow ParametricTable=$t",
+                "Parameters.SetParametricTableRowValues ParametricTable=$t RowIndex=16 RowValues=[\"3.2\", \"2.9\", \"1.9\", \"17.632\"]",
+            }, (runner, text) =>
+            {
+                // The undo adds a row for each row deleted, at the end, the last deleted first: the table has 17 rows again.
+                var context = runner.Session.CommandManager.RootContext;
+                var project = runner.Session.Project;
+                DataReference table = GetParametricTableQuery.InvokeAndWait(context, project.GetDataReferencesByType(
+                    TemplateCells.Of(project, "DXResponseSurfaceCellTemplate").Single(), "ResponseSurfaceModel").Single(), "DesignPoints");
+                var delete = new DeleteParametricTableRowCommand { ParametricTable = table, Indices = new[] { 15, 16 } };
+                context.InvokeAsync(delete).Wait();
+                delete.Undo(context);
+                var rows = project.Bind<ParametricTableDataObject>(table);
+                Assert.Equal(17, rows.DimRow);
+                Assert.Equal(new[] { 3.2, 2.9, 1.9, 17.632, 4.2, 3.1, 2.1, 27.342 },
+                    new[] { 15, 16 }.SelectMany(r => Enumerable.Range(0, 4).Select(c => Convert.ToDouble(rows.GetValue(r, c)))));
             });
         }
 
