@@ -296,8 +296,11 @@ namespace Melmedex.Tests.P031
                     "gui \"Engineering Data Sources\" view=Data select=$ed",
                     "gui \"Remove from List\" view=\"Resource Filter\" select=\"Woods\"",
                     "gui \"Engineering Data Sources\" view=Data select=$ed",
+                    "gui \"Engineering Data Sources\" view=Data select=$ed",
                 }).ToArray()), output.ToString().Substring(System.Math.Max(0, output.ToString().Length - 1500)));
                 Assert.DoesNotContain("Woods", Melmedex.EngineeringData.Commands.Addin.LibraryManager.NormalLibrariesSorted.Select(record => record.DisplayName));
+                TableModel filter = ((TableView)Workspace.Default.GetView("Resource Filter")).TableModel;
+                Assert.DoesNotContain("Woods", filter.GetRows().SelectMany(r => filter.GetColumns().Select(c => filter.GetCellData(r, c))).Select(cell => cell == null ? null : cell.Value as string));
             }
             finally
             {

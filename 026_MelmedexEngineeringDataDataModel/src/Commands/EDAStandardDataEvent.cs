@@ -4,11 +4,11 @@ using Melmedex.Core.Events;
 
 namespace Melmedex.EngineeringData.Commands
 {
-    /// <summary>An event of the Engineering Data on the "EngineeringData" topic ("EngineeringData:FavoriteChanged",
+    /// <summary>An event of the Engineering Data on the "Data" topic, as the GUI's models read it ("EngineeringData:FavoriteChanged",
     /// "EngineeringData::ContainerPropertyModified"): where it comes from and the container it is about, if any.</summary>
     public class EDAStandardDataEvent : StandardDataEvent
     {
-        public EDAStandardDataEvent(string name, string source, DataContainerReference container) : base(name, "EngineeringData")
+        public EDAStandardDataEvent(string name, string source, DataContainerReference container) : base(name, "Data")
         {
             Source = source;
             ContainerReference = container;
