@@ -165,6 +165,19 @@ namespace Melmedex.Tests.P031
         }
 
         [Fact]
+        public void DeleteMaterialPropertyOnAClickedPropertyRowDeletesTheProperty()
+        {
+            Assert.True(0 == runner.Run(NewCell.Concat(new[]
+            {
+                "select view=Data select=$steel",
+                "gui \"Include Property\" view=Data select=$steel view=Toolbox select=\"Density\"",
+                "select view=Property select=\"Density\"",
+                "gui \"Delete Material Property\" view=Property select=\"Density\"",
+            }).ToArray()), output.ToString().Substring(System.Math.Max(0, output.ToString().Length - 3000)));
+            Assert.Null(Material("Structural Steel").GetPropertyByType("Density"));
+        }
+
+        [Fact]
         public void AValueTypedIntoThePropertysTableLandsInItsData()
         {
             Assert.True(0 == runner.Run(NewCell.Concat(new[]

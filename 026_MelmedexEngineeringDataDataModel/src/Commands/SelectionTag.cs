@@ -49,9 +49,11 @@ namespace Melmedex.EngineeringData
             HighlightDependent = 240,
             IndependentVariableOffset = 248,
             MATERIAL = 256,
-            MatProp = 264,
-            MatPropData = 272,
-            MatPropDatas = 280,
+            // The Property view's rows under the names 031's Delete Material Property reads them by: a property row (the
+            // property and its first table), a property data row (the property and that table), a data collection row.
+            MatProp = PROPERTY,
+            MatPropData = PROPERTY_DATA,
+            MatPropDatas = PROPERTY_DATA_COLL,
             MatPropQualifier = 288,
             // A property row's suppression is set under this name (the detail model's SetSuppressionCell) and its
             // cells are made under Property: one kind under two names.
