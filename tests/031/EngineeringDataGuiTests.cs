@@ -178,6 +178,40 @@ namespace Melmedex.Tests.P031
         }
 
         [Fact]
+        public void IncludeCustomModelGivesTheModelsCoefficientsTheirUnitsAndValues()
+        {
+            string name = "Kovar F" + Guid.NewGuid().ToString("N");
+            var registry = Melmedex.EngineeringData.DataModel.CustomModelRegistry.Instance();
+            Assert.True(0 == runner.Run(NewCell.Take(3).Concat(new[]
+            {
+                "CreateMaterial Container=$ed Name=\"Tantalum\" -> tantalum",
+                "CreateMaterialProperty Material=$tantalum TypeName=\"" + name + "\" Qualifiers={UserMat: USER}",
+            }).ToArray()), output.ToString());
+            // The model as the custom model dialog gives it: a stress in Pa and a dimensionless constant (no units).
+            var model = new Melmedex.EngineeringData.DataModel.CustomModelRegistry.CustomModel { ModelName = name, ModelType = "USER" };
+            model.Coefficients.Add(new Melmedex.EngineeringData.DataModel.CustomModelRegistry.CustomVariable { Index = 1, Name = "E1", Quantity = "Stress", Units = "Pa", Data = 1.4e11 });
+            model.Coefficients.Add(new Melmedex.EngineeringData.DataModel.CustomModelRegistry.CustomVariable { Index = 2, Name = "N1", Quantity = "Dimensionless", Data = 0.3 });
+            registry.ReplaceModel(registry.GetModel(name), model);
+            try
+            {
+                Assert.True(0 == runner.Run(new[]
+                {
+                    "gui \"Edit...\" select=$ed",
+                    "select view=Data select=$steel",
+                    "gui \"Include Custom Model\" view=Data select=$steel view=Toolbox select=\"" + name + "\"",
+                }), output.ToString().Substring(System.Math.Max(0, output.ToString().Length - 3000)));
+                IMaterialPropertyData coefficients = Material("Structural Steel").GetPropertyByType(name).GetMaterialPropertyDataByType("Model Coefficients", "", "");
+                var constants = new[] { coefficients.Dependents.GetByName("E1"), coefficients.Dependents.GetByName("N1") };
+                Assert.Equal(new[] { "Pa", "" }, constants.Select(v => v.Unit));
+                Assert.Equal(new[] { 1.4e11, 0.3 }, constants.Select(v => v.GetDatum(0, false).Value));
+            }
+            finally
+            {
+                registry.RemoveModel(registry.GetModel(name));
+            }
+        }
+
+        [Fact]
         public void AValueTypedIntoThePropertysTableLandsInItsData()
         {
             Assert.True(0 == runner.Run(NewCell.Concat(new[]

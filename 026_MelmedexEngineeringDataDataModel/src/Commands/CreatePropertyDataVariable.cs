@@ -18,7 +18,7 @@ namespace Melmedex.EngineeringData.Commands
         /// <summary>The variable's qualifiers (name, qualification).</summary>
         [Parameter(IsOptional = true)] public Dictionary<string, string> Qualifiers;
         /// <summary>Data the solver reads of the variable: "Independent" ("True" for a field variable, which the
-        /// table's values depend on), "Quantity Type".</summary>
+        /// table's values depend on), "Quantity Type", "Units", "Data" (its value).</summary>
         [Parameter(IsOptional = true)] public Dictionary<string, string> CustomData;
         [Parameter(IsOptional = true, IsReturnValue = true)] public Output<DataReference> Variable;
 
@@ -34,11 +34,24 @@ namespace Melmedex.EngineeringData.Commands
                     qualifier.Name = pair.Key;
                     qualifier.Qualification = pair.Value;
                 }
-            string independent;
+            string independent, units, quantity;
+            if (CustomData != null && CustomData.TryGetValue(MaterialPropertyDataCustomData.QUANTITY_TYPE, out quantity))
+                variable.QuantityType = quantity;
+            // A variable given no units and no field units qualifier has none (a dimensionless one of a custom model).
+            if (CustomData != null && (CustomData.TryGetValue(MaterialPropertyDataCustomData.UNITS, out units)
+                    || variable.GetQualifierByName(Melviren.TabularData.Constants.FieldUnitsName) == null))
+                variable.DefaultUnits = units ?? string.Empty;
             bool isDependent = CustomData == null || !CustomData.TryGetValue(MaterialPropertyDataCustomData.INDEPENDENT, out independent) || independent != "True";
             table.AddVariable(variable, isDependent);
             if (table.RowsCount > variable.DatumColl.Count)
                 for (int i = variable.DatumColl.Count; i < table.RowsCount; i++) variable.AddDatum();
+            string data;
+            // The value of a custom model's variable, in the table's first row.
+            if (CustomData != null && CustomData.TryGetValue(MaterialPropertyDataCustomData.DATA, out data))
+            {
+                if (table.RowsCount == 0) table.AddRows(1);
+                variable.SetDoubleData(0, double.Parse(data, System.Globalization.CultureInfo.InvariantCulture));
+            }
             DataObjectContainer container = context.Project.GetDataObject(PropertyData).Container;
             var dataObject = new MaterialVariableDataObject(variable as IMaterialVariable, container);
             DataModel.Addin.AddParentRelation(dataObject.GetDataReference(), PropertyData);
