@@ -165,6 +165,53 @@ namespace Melmedex.Tests.P031
         }
 
         [Fact]
+        public void DeleteMaterialPropertyOnAClickedPropertyRowDeletesTheProperty()
+        {
+            Assert.True(0 == runner.Run(NewCell.Concat(new[]
+            {
+                "select view=Data select=$steel",
+                "gui \"Include Property\" view=Data select=$steel view=Toolbox select=\"Density\"",
+                "select view=Property select=\"Density\"",
+                "gui \"Delete Material Property\" view=Property select=\"Density\"",
+            }).ToArray()), output.ToString().Substring(System.Math.Max(0, output.ToString().Length - 3000)));
+            Assert.Null(Material("Structural Steel").GetPropertyByType("Density"));
+        }
+
+        [Fact]
+        public void IncludeCustomModelGivesTheModelsCoefficientsTheirUnitsAndValues()
+        {
+            string name = "Kovar F" + Guid.NewGuid().ToString("N");
+            var registry = Melmedex.EngineeringData.DataModel.CustomModelRegistry.Instance();
+            Assert.True(0 == runner.Run(NewCell.Take(3).Concat(new[]
+            {
+                "CreateMaterial Container=$ed Name=\"Tantalum\" -> tantalum",
+                "CreateMaterialProperty Material=$tantalum TypeName=\"" + name + "\" Qualifiers={UserMat: USER}",
+            }).ToArray()), output.ToString());
+            // The model as the custom model dialog gives it: a stress in Pa and a dimensionless constant (no units).
+            var model = new Melmedex.EngineeringData.DataModel.CustomModelRegistry.CustomModel { ModelName = name, ModelType = "USER" };
+            model.Coefficients.Add(new Melmedex.EngineeringData.DataModel.CustomModelRegistry.CustomVariable { Index = 1, Name = "E1", Quantity = "Stress", Units = "Pa", Data = 1.4e11 });
+            model.Coefficients.Add(new Melmedex.EngineeringData.DataModel.CustomModelRegistry.CustomVariable { Index = 2, Name = "N1", Quantity = "Dimensionless", Data = 0.3 });
+            registry.ReplaceModel(registry.GetModel(name), model);
+            try
+            {
+                Assert.True(0 == runner.Run(new[]
+                {
+                    "gui \"Edit...\" select=$ed",
+                    "select view=Data select=$steel",
+                    "gui \"Include Custom Model\" view=Data select=$steel view=Toolbox select=\"" + name + "\"",
+                }), output.ToString().Substring(System.Math.Max(0, output.ToString().Length - 3000)));
+                IMaterialPropertyData coefficients = Material("Structural Steel").GetPropertyByType(name).GetMaterialPropertyDataByType("Model Coefficients", "", "");
+                var constants = new[] { coefficients.Dependents.GetByName("E1"), coefficients.Dependents.GetByName("N1") };
+                Assert.Equal(new[] { "Pa", "" }, constants.Select(v => v.Unit));
+                Assert.Equal(new[] { 1.4e11, 0.3 }, constants.Select(v => v.GetDatum(0, false).Value));
+            }
+            finally
+            {
+                registry.RemoveModel(registry.GetModel(name));
+            }
+        }
+
+        [Fact]
         public void AValueTypedIntoThePropertysTableLandsInItsData()
         {
             Assert.True(0 == runner.Run(NewCell.Concat(new[]
@@ -296,8 +343,11 @@ namespace Melmedex.Tests.P031
                     "gui \"Engineering Data Sources\" view=Data select=$ed",
                     "gui \"Remove from List\" view=\"Resource Filter\" select=\"Woods\"",
                     "gui \"Engineering Data Sources\" view=Data select=$ed",
+                    "gui \"Engineering Data Sources\" view=Data select=$ed",
                 }).ToArray()), output.ToString().Substring(System.Math.Max(0, output.ToString().Length - 1500)));
                 Assert.DoesNotContain("Woods", Melmedex.EngineeringData.Commands.Addin.LibraryManager.NormalLibrariesSorted.Select(record => record.DisplayName));
+                TableModel filter = ((TableView)Workspace.Default.GetView("Resource Filter")).TableModel;
+                Assert.DoesNotContain("Woods", filter.GetRows().SelectMany(r => filter.GetColumns().Select(c => filter.GetCellData(r, c))).Select(cell => cell == null ? null : cell.Value as string));
             }
             finally
             {
