@@ -237,6 +237,21 @@ namespace Melmedex.Tests.P060
         }
 
         [Fact]
+        public void TheSystemCouplingChartHidesTheChartViewAndShowsItAgain()
+        {
+            // The add-in builds its chart view once a process, in the first window's workspace: this session's window is
+            // made anew, as the start makes it, so that the add-in builds the view in it.
+            typeof(Melmedex.MultiphysicsCoupling.GUI.Addin).GetField("rootsceneview", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
+            UIManager.Instance.EventManager.Publish(new Melmedex.Core.Events.StandardEvent { Name = "WorkspaceCreated", Topic = "Workspace" }.SetData("Workspace", Workspace.Default));
+            Run("gui EditCouplingSetup select=$setup", "gui \"System Coupling Chart\"");
+            var chart = Workspace.Default.GetView("SystemCoupling.Scene", true);
+            Assert.False(chart.Visible);
+
+            Run("gui \"System Coupling Chart\"");
+            Assert.True(chart.Visible);
+        }
+
+        [Fact]
         public void ReadRestartPointsIsOfferedOnCouplingInitializationInThePropertyView()
         {
             Run("gui EditCouplingSetup select=$setup", "select view=Data select=\"Analysis Settings\"",

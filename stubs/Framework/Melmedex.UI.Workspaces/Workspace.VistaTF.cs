@@ -14,6 +14,12 @@ namespace Melmedex.UI.Workspaces
 
         public static void ActivateWorkspace(string name) { activeWorkspace = name; }
 
-        public static void ActivateView(string name) { activeView = name; }
+        /// <summary>Makes the view the active one, shown again where it was hidden.</summary>
+        public static void ActivateView(string name)
+        {
+            activeView = name;
+            Melmedex.UI.Views.View view = Default.GetView(name, true);
+            if (view != null) view.Visible = true;
+        }
     }
 }
