@@ -640,8 +640,13 @@ namespace Melmedex.Host
                 // A container kept before the project was opened again is the opened project's container of that name.
                 if (value is DataContainerReference) value = Session.Project.GetContainers().FirstOrDefault(c => c.Equals(value)) ?? value;
                 if (value == null || target.IsInstanceOfType(value)) return value;
+                // A kept list given whole to a list parameter: its items, as [$list[0], $list[1], ...] gives them.
+                if (value is IEnumerable && !(value is string) && target != typeof(string) && typeof(IEnumerable).IsAssignableFrom(target))
+                    return Convert("[" + string.Join(", ", ((IEnumerable)value).Cast<object>().Select((item, i) => raw + "[" + i + "]")) + "]", target);
                 return TypeDescriptor.GetConverter(target).ConvertFromInvariantString(Format(value));
             }
+            // A dictionary or list where the slot takes any value: one of texts to values, a list of values.
+            if (target == typeof(object) && (raw.StartsWith("{") || raw.StartsWith("[") && raw.EndsWith("]"))) target = raw.StartsWith("{") ? typeof(Dictionary<string, object>) : typeof(List<object>);
             if (raw.StartsWith("{"))
             {
                 Type dictionary = target.GetInterfaces().Concat(new[] { target }).FirstOrDefault(i => i.IsGenericType && i.GetGenericTypeDefinition() == typeof(IDictionary<,>));

@@ -483,6 +483,13 @@ namespace Melmedex.Tests.P088
         }
 
         [Fact]
+        public void AListInTheTransferDataDictionaryIsKeptAsAList()
+        {
+            string text = RunOnPipeline("ACT.SetTransferDataDictionary Entity=$transfer Value={Numbers: [7, 8]}", "ACT.GetTransferDataValue TransferData=$transfer Key=Numbers");
+            Assert.Contains("Value = [7, 8]", text);
+        }
+
+        [Fact]
         public void TheTransferDataIsRetrievedOnlyThroughAConnectionItGave()
         {
             string text = RunOnPipeline("ACT.SetTransferDataDictionary Entity=$transfer Value={Numbers: \"7,8\"}", "ACT.GetTransferDataValue TransferData=$transfer Key=Numbers");

@@ -98,6 +98,34 @@ namespace Melmedex.Tests.Host
         }
 
         [Fact]
+        public void AKeptListIsGivenWholeToAListParameter()
+        {
+            string file = Path.Combine(Path.GetTempPath(), "materials-" + Guid.NewGuid().ToString("N") + ".xml");
+            try
+            {
+                StringWriter output = new StringWriter();
+                int failed = HostRun.Start(output).Run(new[]
+                {
+                    "Schematic.CreateSystemFromTemplate Template=\"EngineeringData\" -> sys",
+                    "Schematic.GetContainer System=$sys ComponentName=EngDataCellTemplate -> ed",
+                    "CreateMaterial Container=$ed Name=\"Steel A\"",
+                    "CreateMaterial Container=$ed Name=\"Steel B\"",
+                    // GetMaterials keeps a List; WriteMaterials takes a DataReferenceSet.
+                    "GetMaterials Container=$ed -> all",
+                    "WriteMaterials Materials=$all FilePath=\"" + file + "\"",
+                });
+
+                Assert.True(failed == 0, output.ToString());
+                Assert.Contains("Steel A", File.ReadAllText(file));
+                Assert.Contains("Steel B", File.ReadAllText(file));
+            }
+            finally
+            {
+                File.Delete(file);
+            }
+        }
+
+        [Fact]
         public void ASelectionOfATextNoBlockOfTheDiagramShowsIsRefused()
         {
             var workspace = Melmedex.UI.Workspaces.Workspace.Default;
