@@ -94,6 +94,18 @@ namespace Melmedex.Tests.P048
         }
 
         [Fact]
+        public void ARunningSolverTakesItsSystemsIdAsTitleWhenTheSchematicIsDrawnAnew()
+        {
+            Assert.Equal(0, runner.Run(new[] { "gui \"Import Fluent Case\" select=$fsetup file=\"" + File_("pipe.cas") + "\"", "gui \"Edit...\" select=$fsetup" }));
+            SetupData setup = Setup();
+            // A system made: the schematic is drawn anew, its first system is A.
+            int failed = runner.Run(new[] { "Schematic.CreateSystemFromTemplate Template=FLUENT", "Fluent.Stop Container=$fsetup" });
+            Assert.True(failed == 0, output.ToString());
+            string transcript = File.ReadAllText(Path.Combine(Path.GetDirectoryName(setup.CaseFile), "Solution.trn"));
+            Assert.Contains("(cx-set-app-title \"A\")", transcript);
+        }
+
+        [Fact]
         public void RegistersAndUnregistersTheMeshersUpdateJournal()
         {
             File.WriteAllText(File_("mesh.jou"), "/mesh/auto-mesh\n");

@@ -16,7 +16,7 @@ namespace Melmedex.Addins.Infrastructure.StaticHelpers
             return container != null && project.GetContainerType(container) == containerType ? container : null;
         }
 
-        /// <summary>The labels of the schematic cells the container is shown in, e.g. "A" or "A, B".</summary>
+        /// <summary>The labels of the schematic cells the container is shown in, e.g. "A2" or "A2, B2".</summary>
         public static string GetIdForContainer(View view, DataContainerReference container)
         {
             List<Coordinate> coordinates;

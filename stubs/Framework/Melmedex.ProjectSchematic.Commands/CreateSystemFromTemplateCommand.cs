@@ -93,6 +93,7 @@ namespace Melmedex.ProjectSchematic.Commands
             Events.SchematicEventSource.GetEventSource().OnSystemFullyCreated(context, system.GetDataReference());
             Melmedex.Addins.Infrastructure.Events.FrameworkEvents.Instance.Raise(context, new Melmedex.Core.Events.SystemFullyCreatedEvent("Project.CreateSystemFromTemplateCommand")
                 { Topic = "Project", Name = "SystemFullyCreated" }.SetData("CommandContext", context).SetData("System", system.GetDataReference()));
+            View.ProjectSchematicView.Refresh(context);
         }
 
         public static DataReference InvokeAndWait(IFullContext context, DataReference template, string name)

@@ -23,6 +23,7 @@ namespace Melmedex.ProjectSchematic.Commands
                 context.Project.RemoveContainer(container);
             }
             schematic.Remove(entity);
+            View.ProjectSchematicView.Refresh(context);
         }
     }
 }

@@ -1,5 +1,10 @@
 // Stand-in of the host framework (see README): plain working replacement, written from its callers.
+using System;
 using System.Collections.Generic;
+using Melmedex.Addins.Infrastructure.Events;
+using Melmedex.Core.Commands;
+using Melmedex.ProjectSchematic.Data;
+using Melmedex.UI;
 
 namespace Melmedex.ProjectSchematic.View
 {
@@ -14,5 +19,41 @@ namespace Melmedex.ProjectSchematic.View
         }
 
         public Dictionary<string, string> Images { get; private set; }
+
+        /// <summary>
+        /// The host's schematic drawn anew, as it is once systems are made, moved or removed: each system a column (A, B,
+        /// ... in the order the schematic holds them), its cells the rows under its title row; then the add-ins told of
+        /// the refresh from the view the user works in (the toolbox where a system is made from it), on the GUI's events
+        /// and as the framework's UI event. A listener that fails is reported: what the schematic did stays done.
+        /// </summary>
+        internal static void Refresh(IProtectedContext context)
+        {
+            ProjectSchematicView view = (ProjectSchematicView)UIManager.Instance.View;
+            view.CoordinateMap.Clear();
+            view.CoordinateMap.Systems.Clear();
+            int column = 0;
+            foreach (SystemEntity system in Schematic.StaticContainer(context.Project).GetDataObjectsByType<SystemEntity>())
+            {
+                List<Coordinate> cells = view.CoordinateMap.Systems[system.GetDataReference()] = new List<Coordinate>();
+                for (int row = 0; row < system.ContainsContainers.Count; row++)
+                {
+                    cells.Add(new Coordinate(column, row + 1));
+                    List<Coordinate> shown;
+                    if (!view.CoordinateMap.TryGetValue(system.ContainsContainers[row], out shown)) view.CoordinateMap[system.ContainsContainers[row]] = shown = new List<Coordinate>();
+                    shown.Add(cells[row]);
+                }
+                column++;
+            }
+            ViewRefreshedEvent refreshed = new ViewRefreshedEvent(view) { Source = Melmedex.UI.Workspaces.Workspace.Default.ActiveView.Name };
+            try
+            {
+                UIManager.Instance.EventManager.Publish(refreshed);
+                FrameworkEvents.Instance.UIEvents.OnViewRefreshed(new FrameworkEventArgs(context as IFullContext, refreshed));
+            }
+            catch (Exception e)
+            {
+                Console.Error.WriteLine("View Refreshed listener failed: " + e.GetType().Name + ": " + e.Message);
+            }
+        }
     }
 }

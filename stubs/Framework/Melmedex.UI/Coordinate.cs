@@ -16,13 +16,14 @@ namespace Melmedex.UI
 
     public static partial class IDManager
     {
-        /// <summary>The label of the cell's system column: A, B, ... Z, AA, ...</summary>
+        /// <summary>The label of the cell: its system column's (A, B, ... Z, AA, ...) and its row's number from 1 (the system's
+        /// title row): A1, A2, ...</summary>
         public static string GetAlphabeticLabelFromCoordinate(Coordinate coordinate)
         {
             string letters = string.Empty;
             for (int column = coordinate.Column + 1; column > 0; column = (column - 1) / 26)
                 letters = (char)('A' + (column - 1) % 26) + letters;
-            return letters;
+            return letters + (coordinate.Row + 1);
         }
     }
 }

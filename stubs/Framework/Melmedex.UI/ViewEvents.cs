@@ -7,7 +7,7 @@ namespace Melmedex.UI
     /// <summary>A view was drawn anew.</summary>
     public partial class ViewRefreshedEvent : StandardEvent
     {
-        public ViewRefreshedEvent(View view) { View = view; Name = "ViewRefreshed"; }
+        public ViewRefreshedEvent(View view) { View = view; Name = "View Refreshed"; }
         public View View { get; private set; }
     }
 
