@@ -29,6 +29,7 @@ namespace Melmedex.MeshingStandIn
         private readonly List<CreateParameterArgs> parameters = new List<CreateParameterArgs>();
         private readonly Dictionary<int, string> directories = new Dictionary<int, string>();
         private readonly Dictionary<int, string> captions = new Dictionary<int, string>();
+        private readonly Dictionary<int, string> objectCellIds = new Dictionary<int, string>();
         private readonly Dictionary<string, string> cellIds = new Dictionary<string, string>();
         private readonly Dictionary<string, object> preferences = new Dictionary<string, object>();
         private readonly Dictionary<int, string> externalData = new Dictionary<int, string>();
@@ -171,9 +172,11 @@ namespace Melmedex.MeshingStandIn
             captions[objectId] = newCaption;
         }
 
+        /// <summary>The object shows the id of its cell in the schematic (A2, ...).</summary>
         public bool ChangeObjectCellId(int objectId, string newCellId)
         {
-            throw NotStoodIn();
+            objectCellIds[objectId] = newCellId;
+            return true;
         }
 
         public bool ChangeParameterValues(int modelId, List<string> paramIDs, List<object> paramValues)

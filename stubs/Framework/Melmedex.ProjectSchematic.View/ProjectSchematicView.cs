@@ -28,7 +28,8 @@ namespace Melmedex.ProjectSchematic.View
         /// </summary>
         internal static void Refresh(IProtectedContext context)
         {
-            ProjectSchematicView view = (ProjectSchematicView)UIManager.Instance.View;
+            // The schematic of the window's workspace (the GUI's current view is the one a menu runs in).
+            ProjectSchematicView view = (ProjectSchematicView)Melmedex.UI.Workspaces.Workspace.Default.GetView("ProjectSchematic");
             view.CoordinateMap.Clear();
             view.CoordinateMap.Systems.Clear();
             int column = 0;
@@ -44,7 +45,7 @@ namespace Melmedex.ProjectSchematic.View
                 }
                 column++;
             }
-            ViewRefreshedEvent refreshed = new ViewRefreshedEvent(view) { Source = Melmedex.UI.Workspaces.Workspace.Default.ActiveView.Name };
+            ViewRefreshedEvent refreshed = new ViewRefreshedEvent(view) { Source = view.Workspace.ActiveView.Name };
             try
             {
                 UIManager.Instance.EventManager.Publish(refreshed);
