@@ -128,6 +128,20 @@ namespace Melmedex.Tests.P051
         }
 
         [Fact]
+        public void ASecondSolveKeepsTheResultsItWrites()
+        {
+            ImportBoard();
+            Run("Schematic.GetComponent System=$sys Name=IcePakSetupCellTemplate -> setupcell", "Edit Container=$setup",
+                "Schematic.UpdateComponent Component=$setupcell", "UpdateSolutionContainer Container=$solution",
+                "UpdateSolutionContainer Container=$solution");
+
+            // The second solve's results replace the first's in the project (unregistered, not deleted) and stay on disk.
+            Assert.True(File.Exists(Path.Combine(ProjectDirectory, "IcepakProj.cfd.dat")));
+            Assert.False(Project.FileManager.HasFilesToRepair());
+            ExitProgram();
+        }
+
+        [Fact]
         public void ALaterStartSolvesTheOpenedProjectInItsFilesFolder()
         {
             string project = Path.Combine(input, "board.wbpj");

@@ -4,7 +4,7 @@ using Melmedex.Core.DataModel;
 
 namespace Melmedex.Core.FileManagement.Commands
 {
-    /// <summary>Removes a file from the project, deleting it on disk when asked.</summary>
+    /// <summary>Removes a file from the project, deleting it on disk only when DeleteFile asks it (ForceDelete alone keeps it).</summary>
     [Command("UnregisterFile", Namespace = "Files")]
     public partial class UnregisterFileCommand : ICommand
     {
@@ -19,7 +19,7 @@ namespace Melmedex.Core.FileManagement.Commands
 
         public void Execute(IFullContext context)
         {
-            context.Project.FileManager.UnregisterFile(Reference, DeleteFile || ForceDelete);
+            context.Project.FileManager.UnregisterFile(Reference, DeleteFile);
         }
 
         public static void InvokeAndWait(IProtectedContext context, DataReference reference, bool deleteFile, bool forceDelete)
