@@ -189,6 +189,23 @@ namespace Melmedex.Tests.P008
         }
 
         [Fact]
+        public void ADuplicatedSystemsCopyEditsAModelOfItsOwn()
+        {
+            Run("Schematic.CreateSystemFromTemplate Template=AUTODYN -> sys",
+                "Schematic.GetContainer System=$sys ComponentName=AUTODYN_Solution -> setup",
+                "Autodyn.Edit Container=$setup", "Autodyn.SaveSetup Container=$setup", "Autodyn.Exit SolutionDataContainer=$setup");
+            string original = WorkingDirectory;
+
+            // The copy (SystemFullyCreated from the copy) is given a copy of the model in its own folder, which its editor saves.
+            Run("Schematic.CopySystem System=$sys -> copy", "Schematic.GetContainer System=$copy ComponentName=AUTODYN_Solution -> copysetup",
+                "Autodyn.Edit Container=$copysetup", "Autodyn.SaveSetup Container=$copysetup", "Autodyn.Exit SolutionDataContainer=$copysetup");
+
+            Assert.NotEqual(original, WorkingDirectory);
+            Assert.Equal("model_0.ad", Path.GetFileName(Setup.FileName.Replace('\\', '/')));
+            Assert.True(File.Exists(Setup.FileName));
+        }
+
+        [Fact]
         public void UpdateOpensTheModelTheAnalysisSolvesItAndCleanRemovesTheResults()
         {
             Import(Write("slab_1.ad", "cycles=0"));

@@ -62,6 +62,9 @@ namespace Melmedex.ProjectSchematic.Commands
                 if (duplicated.Sources.Count > 0) Schematic.SignalSourcesChanged(context, duplicated);
             }
             Output.SetIfNotNull(NewSystem, copy.GetDataReference());
+            // The add-ins hear of the copy as of a new system (their copy's files are theirs to make).
+            Melmedex.Addins.Infrastructure.Events.FrameworkEvents.Instance.Raise(context, new Melmedex.Core.Events.SystemFullyCreatedEvent("Project.CopySystemCommand")
+                { Topic = "Project", Name = "SystemFullyCreated" }.SetData("CommandContext", context).SetData("System", copy.GetDataReference()));
         }
 
         /// <summary>Sets a parameter where the command declares it (the duplicate commands declare what they take).</summary>
