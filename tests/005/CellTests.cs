@@ -34,5 +34,28 @@ namespace Melmedex.Tests.P005
             DataContainerReference setup = project.GetContainersByType("Melmedex.AQWA.CoreAddin:AqwaSetup").First();
             Assert.Equal("Hydrodynamic Diffraction", AqwaHost.Property(project, setup, "AqwaSetup", "ResultType"));
         }
+
+        [Fact]
+        public void TheSetupSolutionAndResultsCellsAreDuplicatedWithHashesOfTheirOwn()
+        {
+            var output = new StringWriter();
+            JournalRunner runner = AqwaHost.Start(output);
+            int failed = runner.Run(AqwaHost.DiffractionSystem.Concat(new[]
+            {
+                "AQWA.CloneSetup Container=$setup Name=Setup UpstreamContainerMap={} -> setupcopy",
+                "AQWA.CloneSolution Container=$solution Name=Solution UpstreamContainerMap={} -> solutioncopy",
+                "AQWA.CloneResults Container=$results Name=Results UpstreamContainerMap={} -> resultscopy",
+            }));
+
+            Assert.True(failed == 0, output.ToString());
+            Project project = runner.Session.Project;
+            // Each copy has a stable hash of its own and records its original's (a model hash only the model has).
+            foreach (string type in new[] { "AqwaSetup", "AqwaSolution", "AqwaResults" })
+            {
+                DataContainerReference[] cells = project.GetContainersByType("Melmedex.AQWA.CoreAddin:" + type).ToArray();
+                Assert.NotEqual(AqwaHost.Property(project, cells[0], type, "StableHash"), AqwaHost.Property(project, cells[1], type, "StableHash"));
+                Assert.Equal(AqwaHost.Property(project, cells[0], type, "StableHash"), AqwaHost.Property(project, cells[1], type, "OldStableHash"));
+            }
+        }
     }
 }
