@@ -49,7 +49,7 @@ namespace Melmedex.Tests.P005
 
             Assert.True(failed == 0, output.ToString());
             Project project = runner.Session.Project;
-            // Each copy has a stable hash of its own and records its original's (a model hash only the model has).
+            // Each copy has a stable hash of its own and records its original's.
             foreach (string type in new[] { "AqwaSetup", "AqwaSolution", "AqwaResults" })
             {
                 DataContainerReference[] cells = project.GetContainersByType("Melmedex.AQWA.CoreAddin:" + type).ToArray();

@@ -71,11 +71,14 @@ namespace Melmedex.AQWA.Commands
 					stableHash = DataModelHelper.GetProperty<string>(context, resultDataRef, "StableHash");
 				}
 				string newStableHash = "";
+				string newModelHash = "";
 				// The new stable hash is the first 8 characters of a GUID plus "Results", for
 				// example "3f2a9c1bResults".
 				newStableHash = Guid.NewGuid().ToString().Substring(0, 8) + "Results";
+				newModelHash = Guid.NewGuid().ToString();
 				if (resultDataRef2 != null)
 				{
+					DataModelHelper.SetProperty(context, resultDataRef2, "ModelHash", newModelHash);
 					DataModelHelper.SetProperty(context, resultDataRef2, "OldStableHash", stableHash);
 					DataModelHelper.SetProperty(context, resultDataRef2, "StableHash", newStableHash);
 					// The two states are written crosswise: the source's SavedState becomes the

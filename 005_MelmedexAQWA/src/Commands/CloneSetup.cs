@@ -93,11 +93,14 @@ namespace Melmedex.AQWA.Commands
                 }
                 Guid MyGuid= System.Guid.NewGuid();
                 // The stable hash is the first 8 characters of a GUID plus "Setup", for example
-                // "3f2a9c1bSetup" (a setup has no model hash: the model's clone gives the model its own).
+                // "3f2a9c1bSetup"; the model hash is a full GUID, so it never matches the
+                // source's.
                 string NewSetupHash = (MyGuid.ToString()).Substring(0, 8) + "Setup";
+                string NewModelHash = System.Guid.NewGuid().ToString();
 
                 if (newSetup != null)
                 {
+                    DataModelHelper.SetProperty<string>(context, newSetup, "ModelHash", NewModelHash);
                     DataModelHelper.SetProperty<string>(context, newSetup, "OldStableHash", OldOldHash);
                     DataModelHelper.SetProperty<string>(context, newSetup, "StableHash", NewSetupHash);
                     DataModelHelper.SetProperty<string>(context, newSetup, "CopiedFromHash", OldHash);

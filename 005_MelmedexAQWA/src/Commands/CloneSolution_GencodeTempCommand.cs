@@ -62,14 +62,16 @@ namespace Melmedex.AQWA.Commands {
         if (existingDyntemModelHash.Length == 0)
           existingDyntemModelHash = context.GetProperty<string>(srcAQWA, "StableHash");
 
-        string newStableHash;
+        string newDyntemModelHash, newStableHash;
 
+        newDyntemModelHash = System.Guid.NewGuid().ToString();
         // The stable hash is the first 8 characters of a fresh GUID followed by "Solution", for
         // example "3f2a9c1bSolution", so every copy gets its own identifier.
         newStableHash = System.Guid.NewGuid().ToString().Substring(0, 8) + "Solution";
 
         if (targetAQWA != null) {
-          // The target records where it came from, while its StableHash is new (it has no model hash).
+          context.SetProperty<string>(targetAQWA, "ModelHash", newDyntemModelHash);
+          // The target records where it came from, while ModelHash and StableHash are new.
           context.SetProperty<string>(targetAQWA, "OldStableHash", existingDyntemModelHash);
           context.SetProperty<string>(targetAQWA, "StableHash", newStableHash);
 

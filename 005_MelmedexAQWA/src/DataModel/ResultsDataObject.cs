@@ -66,6 +66,8 @@ namespace Melmedex.AQWA.DataModel
 
         public string OldStableHash;
 
+        public string ModelHash;
+
         public bool ParameterValueModified;
 
         public ResultsDataObject(String name, DataObjectContainer container)

@@ -61,6 +61,8 @@ namespace Melmedex.AQWA.DataModel
         public bool StaticOnly;
 
         public string OldStableHash;
+
+        public string ModelHash;
         
         [SpecAttribute(
             Exposure=ExposureLevel.Hidden,

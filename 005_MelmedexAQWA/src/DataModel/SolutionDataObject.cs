@@ -46,6 +46,8 @@ namespace Melmedex.AQWA.DataModel
 
         public string OldStableHash;
 
+        public string ModelHash;
+
         [SpecAttribute(
             Default=null,
             Access=SpecAccess.Read,
