@@ -65,6 +65,7 @@ namespace Melmedex.ProjectSchematic.Commands
             // The add-ins hear of the copy as of a new system (their copy's files are theirs to make).
             Melmedex.Addins.Infrastructure.Events.FrameworkEvents.Instance.Raise(context, new Melmedex.Core.Events.SystemFullyCreatedEvent("Project.CopySystemCommand")
                 { Topic = "Project", Name = "SystemFullyCreated" }.SetData("CommandContext", context).SetData("System", copy.GetDataReference()));
+            View.ProjectSchematicView.Refresh(context);
         }
 
         /// <summary>Sets a parameter where the command declares it (the duplicate commands declare what they take).</summary>
