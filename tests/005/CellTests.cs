@@ -57,5 +57,28 @@ namespace Melmedex.Tests.P005
                 Assert.Equal(AqwaHost.Property(project, cells[0], type, "StableHash"), AqwaHost.Property(project, cells[1], type, "OldStableHash"));
             }
         }
+
+        [Fact]
+        public void AWholeSystemIsDuplicatedItsCopyEditedAndTheProjectSaved()
+        {
+            string file = Path.Combine(Path.GetTempPath(), "aqwa-copy-" + System.Guid.NewGuid().ToString("N") + ".wbpj");
+            var output = new StringWriter();
+            JournalRunner runner = AqwaHost.Start(output);
+            // The copy's handler reads the system's geometry cell; the copy's commands find their system by its base name.
+            int failed = runner.Run(AqwaHost.DiffractionSystem.Concat(new[]
+            {
+                "Schematic.CopySystem System=$sys -> copy",
+                "Schematic.GetContainer System=$copy ComponentName=AQWAModelCellTemplate -> copymodel",
+                "AQWA.EditModel Container=$copymodel",
+                "AQWA.SendCommand Container=$copymodel Command=\"WBScript.Save();\"",
+                "AQWA.ExitCommand Container=$copymodel",
+                "Project.Save FilePath=\"" + file + "\" Overwrite=true",
+            }));
+
+            Assert.True(failed == 0, output.ToString());
+            Assert.Equal(2, runner.Session.Project.GetContainersByType("Melmedex.AQWA.CoreAddin:AqwaModel").Count());
+            Assert.True(File.Exists(file));
+            runner.Exit();
+        }
     }
 }

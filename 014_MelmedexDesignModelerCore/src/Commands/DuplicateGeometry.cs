@@ -289,7 +289,7 @@ namespace Melmedex.DesignModeler.Core.Commands
                 duplicateGeometryDataObjectRef,
                 duplicateGeomDataObjectRef,
                 "GeometryImportFlattenAssembly");
-            DuplicatePropertyData<double>(
+            DuplicatePropertyData<bool>(
                 context, duplicateGeometryDataObjectRef,
                 duplicateGeomDataObjectRef,
                 "GeometryImportSpaceClaimExplodeUnsharedComponents");

@@ -27,7 +27,8 @@ namespace Melmedex.ProjectSchematic.Commands
             SystemEntity source = context.Project.Bind<SystemEntity>(System);
             DataObjectContainer schematic = Schematic.StaticContainer(context.Project);
             int count = schematic.GetDataObjectsByType<SystemEntity>().Count();
-            var copy = new SystemEntity(string.IsNullOrEmpty(Name) ? "Copy of " + source.BaseName : Name, "SYS-" + count, schematic);
+            // The copy keeps the base name its template gave the original ("Copy of" is only the schematic's display text).
+            var copy = new SystemEntity(string.IsNullOrEmpty(Name) ? source.BaseName : Name, "SYS-" + count, schematic);
             var copied = new Dictionary<DataContainerReference, DataContainerReference>();
             foreach (DataReference shared in ComponentsToShare ?? new List<DataReference>())
             {
