@@ -85,7 +85,11 @@ namespace Melmedex.Stubs.DesignXplorerEngine
             set?.SetParameterValue(_columns[Col(lColIndex0BasedOrId)], pVal);
             // An output typed into an editable row: the row is solved once each of its outputs has a value (as 017's import).
             if (set != null && set.OutputValuesEditable && _parameterSet?[_columns[Col(lColIndex0BasedOrId)]]?.Access == ParameterAccess.eOutput)
+            {
                 set.DirectOutputsSolved = set.AllEditableOutputValuesSet;
+                // The model is fitted again with the typed value (as after a row added or removed).
+                if (Owner != null) Owner.SolveStatus = Melmedex.DesignXplorer.MetaModelManager.enumMMSolveStatus.eMMNOT_SOLVED;
+            }
         }
         public object this[object lRowIndex0BasedOrId, object lColIndex0BasedOrId]
         {

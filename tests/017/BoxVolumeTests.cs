@@ -268,6 +268,7 @@ namespace Melmedex.Tests.P017
                 "Schematic.UpdateComponent Component=$rsc",
                 "Parameters.SetOutputValuesEditable ParametricTable=$t Editable=true RowIndices=[15]",
                 "Parameters.SetParametricTableCellValue ParametricTable=$t RowIndex=15 ColumnIndex=3 Value=30",
+                "Parameters.GetCellState Container=$rscc",
                 "Schematic.UpdateComponent Component=$rsc",
                 "Parameters.SetOutputValuesEditable ParametricTable=$t Editable=false",
                 "Schematic.UpdateComponent Component=$rsc",
@@ -275,7 +276,9 @@ namespace Melmedex.Tests.P017
                 "Parameters.GetCellState Container=$rscc",
             }), (runner, text) =>
             {
-                // The engine hands the row to the host a second time (it had been calculated once): not left unsolved.
+                // The typed output leaves the surface to be fitted again; set back as calculated, the engine hands the row
+                // to the host a second time (it had been calculated once): not left unsolved.
+                Assert.Contains("State = Update", text);
                 Assert.Contains("RowValues = [4.2, 3.1, 2.1, 27.342]", text);
                 Assert.StartsWith("State = UpToDate", text.Substring(text.LastIndexOf("State = ")));
             });
