@@ -38,5 +38,31 @@ namespace Melmedex.Tests.P005
             Assert.Empty(ParameterEntity.Parameters(project).GetDataObjectsByType<ParameterEntity>());
             runner.Exit();
         }
+
+        [Fact]
+        public void AModelHoldingAParameterIsCopiedWithItsSystem()
+        {
+            string directory = Path.Combine(Path.GetTempPath(), "aqwa-parameter-copy-" + System.Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(directory);
+            string database = Path.Combine(directory, "ship.aqdb");
+            File.WriteAllLines(database, new[] { "model=OLD", "geometry=hull", "meshed=False" });
+            File.WriteAllText(Path.Combine(directory, "create.js"), "WBScript.Parameter('DRAFT', 'Draft', 3.5, 'm', false);");
+
+            var output = new StringWriter();
+            JournalRunner runner = AqwaHost.Start(output);
+            int failed = runner.Run(new[]
+            {
+                "AQWA.ImportAqwaDatabase FilePath=\"" + database + "\"",
+                "AQWA.RunScript FilePath=\"" + Path.Combine(directory, "create.js") + "\"",
+                "Schematic.GetContainer System=SYS ComponentName=AQWAModelCellTemplate -> model",
+                "Schematic.GetMasterComponentForContainer Container=$model -> cell",
+                "Schematic.GetSystemForComponent Component=$cell -> sys",
+                "Schematic.CopySystem System=$sys",
+                "Project.Save FilePath=\"" + Path.Combine(directory, "copied.wbpj") + "\" Overwrite=true",
+            });
+            Assert.True(failed == 0, output.ToString());
+            Assert.Equal(2, runner.Session.Project.GetContainersByType("Melmedex.AQWA.CoreAddin:AqwaResults").Count());
+            runner.Exit();
+        }
     }
 }

@@ -10,6 +10,9 @@ namespace Melmedex.Core.DataModel.DataObjects
         /// <summary>A new data object of the source object's type in the container; null leaves it out of the copy.</summary>
         public virtual DataObject CreateDataObject(DataObjectContainer inContainer, string type, string name, DataObject fromObject)
         {
+            // A run-time object of an add-in's type made only from its spec (005's parameter adapter) is copied as such.
+            if (fromObject is DynamicDataObject && fromObject.GetType().GetConstructor(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance,
+                null, new[] { typeof(string), typeof(DataObjectContainer) }, null) == null) return ((DynamicDataObject)fromObject).CopyInto(inContainer);
             return (DataObject)Activator.CreateInstance(fromObject.GetType(), BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance,
                 null, new object[] { name, inContainer }, null);
         }
