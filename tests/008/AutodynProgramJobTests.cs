@@ -206,6 +206,38 @@ namespace Melmedex.Tests.P008
         }
 
         [Fact]
+        public void ASystemCopiedAfterAnotherIsDeletedCopiesTheModelIntoAFolderOfItsOwn()
+        {
+            Run("Schematic.CreateSystemFromTemplate Template=AUTODYN Name=\"Pier 7\" -> sys",
+                "Schematic.GetContainer System=$sys ComponentName=AUTODYN_Solution -> setup",
+                "Autodyn.Edit Container=$setup", "Autodyn.SaveSetup Container=$setup", "Autodyn.Exit SolutionDataContainer=$setup",
+                "Schematic.CopySystem System=$sys -> first", "Schematic.CopySystem System=$sys");
+            Melmedex.ProjectSchematic.Commands.DeleteSystemCommand.InvokeAndWait(runner.Session.CommandManager.RootContext,
+                Schematic.StaticContainer(Project).GetDataObjectsByType<SystemEntity>().ElementAt(1).GetDataReference());
+            Run("Schematic.CopySystem System=$sys");
+
+            // The original and its two copies left: each model in its own folder.
+            string[] models = Project.GetContainersByType("Melmedex.AUTODYN.DataModel.Addin:AUTODYN_Solution").Select(c => CommandUtilities.GetSolutionDataObjectFromContainerRef(Project, c).FileName).ToArray();
+            Assert.Equal(3, models.Distinct().Count());
+        }
+
+        [Fact]
+        public void AfterACopyTheOriginalsNameFindsTheOriginalAndTheCopysNewNameTheCopy()
+        {
+            Run("Schematic.CreateSystemFromTemplate Template=AUTODYN Name=\"Pier 7\" -> sys",
+                "Schematic.GetContainer System=$sys ComponentName=AUTODYN_Solution -> setup",
+                "Schematic.CopySystem System=$sys -> copy",
+                "Schematic.GetContainer System=$copy ComponentName=AUTODYN_Solution -> copysetup",
+                "Schematic.GetContainer System=\"Pier 7\" ComponentName=AUTODYN_Solution -> named",
+                "Schematic.RenameSystem System=$copy NewName=\"Pier 8\"",
+                "Schematic.GetContainer System=\"Pier 8\" ComponentName=AUTODYN_Solution -> renamed");
+            string text = output.ToString();
+            System.Func<string, string> kept = name => System.Text.RegularExpressions.Regex.Match(text, "-> " + name + "\n  Container = (\\S+)").Groups[1].Value;
+            Assert.Equal(kept("setup"), kept("named"));
+            Assert.Equal(kept("copysetup"), kept("renamed"));
+        }
+
+        [Fact]
         public void UpdateOpensTheModelTheAnalysisSolvesItAndCleanRemovesTheResults()
         {
             Import(Write("slab_1.ad", "cycles=0"));

@@ -253,5 +253,20 @@ namespace Melmedex.Tests.P059
             DataReference info = runner.Session.Project.GetDataReferencesByType(Cell(runner, "Solution"), "SolutionInformation").Single(r => r.BaseName == "Log");
             Assert.Contains("Coupling iteration 1 converged", (string)runner.Session.Project.GetProperty(info, "Text"));
         }
+
+        [Fact]
+        public void ACopiedCouplingSystemHasASetupAndASolutionOfItsOwn()
+        {
+            var output = new StringWriter();
+            JournalRunner runner = StartWithSystem(output);
+
+            // The copy's setup makes its connections as it is told its sources (none), as a new system's does.
+            Assert.True(runner.Run(new[]
+            {
+                "Schematic.CopySystem System=$sc -> copy",
+                "Schematic.GetContainer System=$copy ComponentName=CouplingSolutionCellTemplate -> copysolution",
+                "Schematic.GetCoupledClientContainers Container=$copysolution",
+            }) == 0, output.ToString());
+        }
     }
 }

@@ -26,9 +26,9 @@ namespace Melmedex.ProjectSchematic.Commands
         {
             SystemEntity source = context.Project.Bind<SystemEntity>(System);
             DataObjectContainer schematic = Schematic.StaticContainer(context.Project);
-            int count = schematic.GetDataObjectsByType<SystemEntity>().Count();
-            // The copy keeps the base name its template gave the original ("Copy of" is only the schematic's display text).
-            var copy = new SystemEntity(string.IsNullOrEmpty(Name) ? source.BaseName : Name, "SYS-" + count, schematic);
+            // The copy keeps the base name its template gave the original; the schematic shows it as "Copy of ..." (its display text).
+            var copy = new SystemEntity(string.IsNullOrEmpty(Name) ? source.BaseName : Name, CreateSystemFromTemplateCommand.FreeDirectoryName(schematic), schematic);
+            if (string.IsNullOrEmpty(Name)) copy.DisplayText = "Copy of " + source.DisplayText;
             var copied = new Dictionary<DataContainerReference, DataContainerReference>();
             foreach (DataReference shared in ComponentsToShare ?? new List<DataReference>())
             {
@@ -42,6 +42,7 @@ namespace Melmedex.ProjectSchematic.Commands
             foreach (KeyValuePair<string, List<string>> property in source.Properties)
                 copy.Properties[property.Key] = new List<string>(property.Value);
             copy.Properties["UniqueSystemDirectoryName"] = new List<string> { copy.DirectoryName };
+            var duplicates = new List<ComponentEntity>();
             foreach (DataContainerReference container in source.ContainsContainers.Where(c => !copied.ContainsKey(c)).ToList())
             {
                 ComponentEntity cell = schematic.GetDataObjectsByType<ComponentEntity>().FirstOrDefault(c => c.DataContainer.Equals(container) && System.Equals(c.System));
@@ -60,8 +61,12 @@ namespace Melmedex.ProjectSchematic.Commands
                 var duplicated = new ComponentEntity(cell.BaseName, created.Get(), schematic) { System = copy.GetDataReference(), DisplayName = cell.DisplayName, Template = cell.Template };
                 foreach (KeyValuePair<string, List<DataContainerReference>> sources in cell.Sources)
                     duplicated.Sources[sources.Key] = sources.Value.Select(c => copied.ContainsKey(c) ? copied[c] : c).ToList();
-                if (duplicated.Sources.Count > 0) Schematic.SignalSourcesChanged(context, duplicated);
+                duplicates.Add(duplicated);
             }
+            // Each copied cell is told its sources (none too), in order, once the system's cells are all made, as a new
+            // system's cells are (059's setup makes its connections then, and finds its solution).
+            foreach (ComponentEntity duplicated in duplicates)
+                Schematic.SignalSourcesChanged(context, duplicated);
             Output.SetIfNotNull(NewSystem, copy.GetDataReference());
             // The add-ins hear of the copy as of a new system (their copy's files are theirs to make).
             Melmedex.Addins.Infrastructure.Events.FrameworkEvents.Instance.Raise(context, new Melmedex.Core.Events.SystemFullyCreatedEvent("Project.CopySystemCommand")

@@ -34,8 +34,7 @@ namespace Melmedex.ProjectSchematic.Commands
             if (!context.Session.TemplateRepository.SystemTemplates.TryGetValue(Template, out template))
                 throw new CommandArgumentException("No system template named '" + Template + "'.");
             DataObjectContainer schematic = Schematic.StaticContainer(context.Project);
-            int count = schematic.GetDataObjectsByType<SystemEntity>().Count();
-            SystemEntity system = new SystemEntity(Name ?? template.DefaultSystemName ?? Template, "SYS" + (count == 0 ? "" : "-" + count), schematic);
+            SystemEntity system = new SystemEntity(Name ?? template.DefaultSystemName ?? Template, FreeDirectoryName(schematic), schematic);
             // A template that names no system type gives its systems its own name as their type.
             system.Properties["SystemType"] = new List<string> { template.SystemType ?? template.Name };
             system.Properties["AnalysisType"] = new List<string>(template.Physics ?? new string[0]);
@@ -103,7 +102,15 @@ namespace Melmedex.ProjectSchematic.Commands
             return command.System.Get();
         }
 
-        /// <summary>Sets the creating command's parameter, a field or a property.</summary>
+        /// <summary>A directory name no system of the schematic has: "SYS", "SYS-1", ... from the number of systems on.</summary>
+        internal static string FreeDirectoryName(DataObjectContainer schematic)
+        {
+            List<SystemEntity> systems = schematic.GetDataObjectsByType<SystemEntity>().ToList();
+            int count = systems.Count;
+            while (systems.Any(s => s.DirectoryName == "SYS" + (count == 0 ? "" : "-" + count))) count++;
+            return "SYS" + (count == 0 ? "" : "-" + count);
+        }
+
         /// <summary>Sets a creating or duplicating command's argument, a field or a property, where the command declares it.</summary>
         internal static void SetParameter(ICommandBase command, string name, object value)
         {

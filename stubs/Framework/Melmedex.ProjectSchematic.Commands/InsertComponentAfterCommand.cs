@@ -41,10 +41,7 @@ namespace Melmedex.ProjectSchematic.Commands
             ComponentEntity after = context.Project.Bind<ComponentEntity>(After);
             SystemEntity system = System != null ? context.Project.Bind<SystemEntity>(System) : null;
             if (system == null)
-            {
-                int count = schematic.GetDataObjectsByType<SystemEntity>().Count();
-                system = new SystemEntity(Name ?? template.Name, "SYS" + (count == 0 ? "" : "-" + count), schematic);
-            }
+                system = new SystemEntity(Name ?? template.Name, CreateSystemFromTemplateCommand.FreeDirectoryName(schematic), schematic);
             Output<DataContainerReference> created = new Output<DataContainerReference>();
             ICommandBase create = (ICommandBase)Activator.CreateInstance(template.CreatingCommand);
             CreateSystemFromTemplateCommand.SetParameter(create, "Name", template.Name);

@@ -8,8 +8,8 @@ using Melmedex.ProjectSchematic.Data;
 namespace Melmedex.ProjectSchematic.Queries
 {
     /// <summary>
-    /// The container of one cell of a system, as a journal reaches it: the system by its reference, its name or its
-    /// directory name, the cell by its component name.
+    /// The container of one cell of a system, as a journal reaches it: the system by its reference, its name (as the
+    /// schematic shows it: its display text) or its directory name, the cell by its component name.
     /// </summary>
     [Query("GetContainer", Namespace = "Schematic")]
     public partial class GetContainerQuery : IQuery
@@ -27,7 +27,7 @@ namespace Melmedex.ProjectSchematic.Queries
         {
             DataReference reference = System as DataReference;
             SystemEntity system = reference != null ? context.Project.Bind<SystemEntity>(reference)
-                : Schematic.StaticContainer(context.Project).GetDataObjectsByType<SystemEntity>().LastOrDefault(s => s.BaseName == (string)System || s.DirectoryName == (string)System);
+                : Schematic.StaticContainer(context.Project).GetDataObjectsByType<SystemEntity>().LastOrDefault(s => s.DisplayText == (string)System || s.DirectoryName == (string)System);
             if (system == null) throw new CommandArgumentException("No system is named '" + System + "'.");
             ComponentEntity cell = Schematic.Components(context.Project).FirstOrDefault(c => Schematic.IsNamed(context.Project, c, ComponentName) && system.ContainsContainers.Contains(c.DataContainer));
             if (cell == null) throw new CommandArgumentException("The system '" + System + "' has no component '" + ComponentName + "'.");
