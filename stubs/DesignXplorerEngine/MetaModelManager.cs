@@ -323,6 +323,13 @@ namespace Melmedex.Stubs.DesignXplorerEngine
                 GoodnessOfFitTable(pInVal);
                 return;
             }
+            // One point updated from the response surface (017's UpdatePoint): the fit's outputs at its inputs, it solved.
+            if (pInVal.EvaluationType == enumEvaluatorAddlFlag.EVALUATOR_ADDL_FLAG_UPDATE_POINT && pInVal.DesignSet is DesignSet updated)
+            {
+                EvaluatePoint(updated);
+                updated.DirectOutputsSolved = updated.DerivedOutputsSolved = true;
+                return;
+            }
             if (pInVal.EvaluationType == enumEvaluatorAddlFlag.DesignPoints && pInVal.ReturnType == enumEvaluatorReturnType.Output)
             {
                 EvaluatePoint(pInVal.DesignSet);

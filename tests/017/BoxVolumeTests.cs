@@ -318,6 +318,16 @@ namespace Melmedex.Tests.P017
             });
         }
 
+        [Fact]
+        public void ACustomCandidateOfAResponseSurfaceOptimizationHasTheSurfacesOutputs()
+        {
+            Run(Optimized.Concat(new[]
+            {
+                "Parameters.CreateCustomCandidatePoint Model=$om Expressions={$len: \"4.5\"} -> custom",
+                "Parameters.GetPointParameterValues Point=$custom Source=ResponseSurface",
+            }), (runner, text) => Assert.Contains("/P4: ", text.Substring(text.LastIndexOf("ParameterValues = "))));
+        }
+
         /// <summary>A Response Surface system whose DOE and response surface are updated ($rsm its model, $rsc its cell).</summary>
         private static readonly string[] Surface =
         {

@@ -102,8 +102,8 @@ namespace Melmedex.DesignXplorer.Commands
                     ModelDataObject responseSurface = model.Parent;
 
                     enumMMSolveStatus solveStatus = responseSurface.SolveStatus;
-                    // Evaluation runs only when the surface's solve status is one of the two
-                    // out-of-date states; otherwise the stored outputs are kept.
+                    // Evaluation runs only when the surface is fitted (updated automatically or
+                    // manually, its points out of date); otherwise the stored outputs are kept.
                     if (solveStatus == enumMMSolveStatus.ManuallyUpdatedOutOfDate ||
                         solveStatus == enumMMSolveStatus.AutoUpdatedOutOfDate)
                     {

@@ -276,7 +276,9 @@ namespace Melmedex.DesignXplorer.MetaModelManager {
         CompletedWithException = eMMSOLVE_ERROR, DownToDate_with_error = eMMSOLVE_ERROR, SOLVE_STATUS_FAILED = eMMSOLVE_ERROR,
         enumMM_SS_NOT_VALID = eMMSOLVE_ERROR, NoSolution = eMMSOLVE_ERROR, eSOLVESTOPPEDBYUSAGE = eMMSOLVE_ERROR,
         mmssInterrupted = eMMSOLVE_ERROR, stCanceled = eMMSOLVE_ERROR,
-        AutoUpdatedOutOfDate = eMMNOT_SOLVED, ManuallyUpdatedOutOfDate = eMMNOT_SOLVED, NONE = eMMNOT_SOLVED, NeedUpdate = eMMNOT_SOLVED,
+        // A fitted surface (auto or manually updated) whose points are out of date: 017 evaluates a point on it.
+        AutoUpdatedOutOfDate = eMMSOLVE_OK, ManuallyUpdatedOutOfDate = eMMSOLVE_OK,
+        NONE = eMMNOT_SOLVED, NeedUpdate = eMMNOT_SOLVED,
         OUTOFDATE = eMMNOT_SOLVED, Outdated = eMMNOT_SOLVED, eSolvedButNotUpToDate = eMMNOT_SOLVED,
         PARTIALLYSOLVED = eMMNOT_SOLVED, PointsToBeGenerated = eMMSOLVE_POINTS_SUBMITTED,
         mmssPrecalculationRequested = eMMSOLVE_POINTS_SUBMITTED,

@@ -44,12 +44,13 @@ namespace Melmedex.DesignXplorer.Utils
         eDGTAll       = 0xFF,
         // Other spellings of these members that 017 names.
         AllDesignPoints = eDGTAll, enumDGT_All = eDGTAll, Undefined = eDGTNone,
-        DP = eDGTHard, DesignOfExperiment = eDGTHard, OneShotSimulation = eDGTHard, Factors = eDGTHard,
+        DP = eDGTHard, OneShotSimulation = eDGTHard, Factors = eDGTHard,
         VerificationPoints = eDGTHard, ProgressiveDesigns = eDGTHard, DX_DIRECT_OPTIMIZATION = eDGTHard,
         DOE = eDGTReference, FULLPARAMETRIC = eDGTDiscrete, MANUAL = eDGTCustom,
         eResponeSurface = eDGTSoft, DX_RESPONSE_SURFACE = eDGTSoft, DX_GOA_OPTIMIZATION = eDGTSoft,
         enumDGT_Previous = eDGTTemp,
-        ResponseSurface = eDGTSoft,
+        // A point's design set of the response surface's values (as an optimization's candidates): soft, as 017 reads it.
+        ResponseSurface = eDGTSoft, DesignOfExperiment = eDGTSoft,
     }
 
     public enum enumFittingType 
