@@ -4,6 +4,7 @@ namespace Melmedex.DesignXplorer.GUI
 	using EventArgs = System.EventArgs;
 	using System.Collections.Generic;
 	using System.Globalization;
+	using System.Linq;
 	using Melmedex.Core.Commands;
 	using Melmedex.Core.DataModel;
 	using Melmedex.Core.DataModel.DataObjects;
@@ -52,7 +53,9 @@ namespace Melmedex.DesignXplorer.GUI
 				_evalContainer.CandidateVariationsCalculated += new EventHandler(CandidateVariationsCalculatedDelegate);
 			}
 
-			DataReferenceSet candidateRefs = GetCandidatePointsQuery.InvokeAndWait(context, _metaModelRef);
+			// The optimization's candidates, then the custom candidates.
+			IEnumerable<DataReference> candidateRefs = GetCandidatePointsQuery.InvokeAndWait(context, _metaModelRef)
+				.Concat(GetCustomCandidatePointsQuery.InvokeAndWait(context, _metaModelRef));
 
 			using (context.ContainerReadLock(_metaModelRef.Container))
 			{

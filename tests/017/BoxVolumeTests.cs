@@ -328,6 +328,23 @@ namespace Melmedex.Tests.P017
             }), (runner, text) => Assert.Contains("/P4: ", text.Substring(text.LastIndexOf("ParameterValues = "))));
         }
 
+        [Fact]
+        public void ACustomCandidateIsVerifiedFromTheCandidatesTable()
+        {
+            Run(Optimized.Concat(new[]
+            {
+                "Parameters.CreateCustomCandidatePoint Model=$om Expressions={$len: \"4.5\"} -> custom",
+                "select view=Data select=\"Candidate Points\"",
+                "gui \"Verify by Design Point Update\" view=TabularDataView select=\"Custom Candidate Point\"",
+            }), (runner, text) =>
+            {
+                DesignSetWrapper set;
+                Assert.True(runner.Session.Project.Bind<PointDataObject>(GetCustomCandidatePointsQuery.InvokeAndWait(
+                    runner.Session.CommandManager.RootContext, GoalDriven(runner)).Single()).TryGetDesignSet(OutputSource.Simulation, out set));
+                Assert.True(set.DesignSet.IsSolved);
+            });
+        }
+
         /// <summary>A Response Surface system whose DOE and response surface are updated ($rsm its model, $rsc its cell).</summary>
         private static readonly string[] Surface =
         {
