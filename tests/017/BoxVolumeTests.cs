@@ -345,6 +345,13 @@ namespace Melmedex.Tests.P017
             });
         }
 
+        [Fact]
+        public void TheCandidateValuesOfAResponseSurfaceOptimizationHaveTheSurfacesOutputs()
+        {
+            Run(Optimized.Concat(new[] { "Parameters.GetCandidateValues Model=$om Index=0" }), (runner, text) =>
+                Assert.Contains("/P4: ", text.Substring(text.LastIndexOf("CandidateValues = "))));
+        }
+
         /// <summary>A Response Surface system whose DOE and response surface are updated ($rsm its model, $rsc its cell).</summary>
         private static readonly string[] Surface =
         {

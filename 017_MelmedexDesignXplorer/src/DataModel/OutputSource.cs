@@ -14,8 +14,10 @@ namespace Melmedex.DesignXplorer.DataModel
 		// Other names the callers use: values predicted by a response surface or simulated.
 		Input = ResponseSurface, Metamodel = ResponseSurface, OptPrediction = ResponseSurface, RomPrediction = ResponseSurface,
 		OUTPUT_SOURCE_RESPONSE_SURFACE = ResponseSurface,
-		Sample = Simulation, OUTPUT_SOURCE_VERIFICATION = Simulation, Verification = Simulation, DirectOptimization = Simulation,
-		Design = Simulation, DesignExploration = Simulation, Primary = Simulation, Retained = Simulation,
+		// A (custom) candidate's values of an optimization over a response surface (GetCandidateValues, GetCustomCandidateValues).
+		Verification = ResponseSurface, Retained = ResponseSurface,
+		Sample = Simulation, OUTPUT_SOURCE_VERIFICATION = Simulation, DirectOptimization = Simulation,
+		Design = Simulation, DesignExploration = Simulation, Primary = Simulation,
 		ExactOImported = Simulation, OriginalOnly = Simulation,
 		Preferred = Simulation, Configured = Preferred, ROP = ResponseSurface
 	}
