@@ -48,11 +48,14 @@ namespace Melmedex.Stubs.DesignXplorerEngine
 
         /// <summary>The model's points of the kinds in the mask (017's enumDesignSetType: its refinement points, the manual
         /// group, or those of its design of experiments, the other groups) that are not solved, and how many of those were
-        /// edited. Response points (the soft group) are no design points.</summary>
+        /// edited. Response points (the soft group) are no design points; a response surface's verification points (its
+        /// hard group) are its own, as its refinement points are (its update calculates both).</summary>
         public void GetUnSolvedDesignPointsCount(IDXMetaModel metaModel, int typeMask, bool cleanDataForUnusableValuesAlso, out int unsolvedCount, out int editedCount)
         {
             const int refinements = (int)enumDesignSetType.eDesignsFromRefinements;
-            uint groups = ((typeMask & refinements) != 0 ? (uint)enumDesignGroupType.eDGTCustom : 0)
+            uint own = (uint)enumDesignGroupType.eDGTCustom
+                | (metaModel.Nature == enumMetaModelNature.eNatureFitting ? (uint)enumDesignGroupType.eDGTHard : 0);
+            uint groups = ((typeMask & refinements) != 0 ? own : 0)
                 | ((typeMask & ~refinements) != 0 ? DesignPointGroups & ~(uint)enumDesignGroupType.eDGTCustom : 0);
             List<DesignSet> unsolved = Of(metaModel, groups).Where(s => !s.IsSolved).ToList();
             unsolvedCount = unsolved.Count;

@@ -45,6 +45,26 @@ namespace Melmedex.Tests.P018
                 Assert.Contains("RowValues = [9.33333333333333, 2, ", text));
         }
 
+        [Fact]
+        public void AVerificationPointInsertedFromAResponseCurveIsCalculatedByTheSurfacesUpdate()
+        {
+            Run(new[]
+            {
+                "GetEntityProperty Entity=$response PropertyName=ChartXY_Variables -> curves",
+                "select view=Charts select=$curves[0] point=4",
+                "gui \"Insert as Verification Point\" view=Charts",
+                "Parameters.GetCellState Container=$rscc",
+                "Schematic.UpdateComponent Component=$rsc",
+                "Parameters.GetParametricTable Model=$rsm Name=VerificationPoints -> verification",
+                "Parameters.GetParametricTableRowValues ParametricTable=$verification RowIndex=0",
+            }, (runner, text) =>
+            {
+                // Out of date once the point is inserted; its update calculates the point's output.
+                Assert.StartsWith("State = Update", text.Substring(text.LastIndexOf("State = ")));
+                Assert.DoesNotContain("NaN", text.Substring(text.LastIndexOf("RowValues = ")));
+            });
+        }
+
         /// <summary>Runs the lines after a response chart ($response) of an updated response surface ($rsm) of LENGTH and
         /// WIDTH (10 and 2) is shown in the Charts view; no line may fail.</summary>
         private static void Run(string[] lines, Action<Melmedex.Host.JournalRunner, string> check)
