@@ -325,7 +325,7 @@ namespace Melmedex.Tests.P017
             {
                 "Parameters.CreateCustomCandidatePoint Model=$om Expressions={$len: \"4.5\"} -> custom",
                 "Parameters.GetPointParameterValues Point=$custom Source=ResponseSurface",
-            }), (runner, text) => Assert.Contains("/P4: ", text.Substring(text.LastIndexOf("ParameterValues = "))));
+            }), (runner, text) => Assert.Contains("/P4: 27}", text.Substring(text.LastIndexOf("ParameterValues = "))));
         }
 
         [Fact]
