@@ -39,6 +39,64 @@ namespace Melmedex.Tests.P026
         }
 
         [Fact]
+        public void AnEngineeringDataCellOfASavedProjectTakesMaterialsWhenOpened()
+        {
+            JournalRunner runner = HostRun.Start(TextWriter.Null);
+            string file = Path.Combine(Path.GetTempPath(), System.Guid.NewGuid() + ".wbpj");
+            try
+            {
+                Assert.Equal(0, runner.Run(new[]
+                {
+                    "Schematic.CreateSystemFromTemplate Template=\"EngineeringData\" -> sys",
+                    "Schematic.GetContainer System=$sys ComponentName=EngDataCellTemplate -> ed",
+                    "CreateMaterial Container=$ed Name=\"Bronze C93\"",
+                    "Project.Save FilePath=\"" + file + "\" Overwrite=true",
+                    "Project.Open FilePath=\"" + file + "\"",
+                    "CreateMaterial Container=$ed Name=\"Zinc Z5\"",
+                }));
+                DataContainerReference cell = runner.Session.Project.GetContainersByType("Melmedex.EngineeringData.Commands.Addin:Engineering Data").Single();
+                Assert.Equal(new[] { "Bronze C93", "Zinc Z5" }, GetMaterials.InvokeAndWait(runner.Session.CommandManager.RootContext, cell, "").Select(m => m.Name));
+            }
+            finally
+            {
+                File.Delete(file);
+                if (Directory.Exists(Path.ChangeExtension(file, null) + "_files")) Directory.Delete(Path.ChangeExtension(file, null) + "_files", true);
+            }
+        }
+
+        [Fact]
+        public void ACustomModelWrittenToAFileIsReadBackWithTheMaterialsAfterIt()
+        {
+            JournalRunner runner = HostRun.Start(TextWriter.Null);
+            string name = "Birch UM" + System.Guid.NewGuid().ToString("N");
+            string file = Path.Combine(Path.GetTempPath(), name + ".xml");
+            try
+            {
+                Assert.Equal(0, runner.Run(new[]
+                {
+                    "Schematic.CreateSystemFromTemplate Template=\"EngineeringData\" -> sys",
+                    "Schematic.GetContainer System=$sys ComponentName=EngDataCellTemplate -> ed",
+                    "CreateMaterial Container=$ed Name=\"Birch\" -> birch",
+                    "CreateMaterialProperty Material=$birch TypeName=\"" + name + "\" Qualifiers={UserMat: USER} -> model",
+                    "CreateMaterialPropertyData Property=$model TypeName=\"Model Coefficients\" Qualifiers={UserMat: USER}",
+                    "CreateMaterial Container=$ed Name=\"Zinc Z5\" -> zinc",
+                    "WriteMaterials Materials=[$birch, $zinc] FilePath=\"" + file + "\"",
+                    "OpenLibrary DisplayName=\"Foundry\" UniqueID=\"" + file + "\" Company=MELMEDEX Provider=Disk",
+                }));
+                DataContainerReference foundry = runner.Session.Project.GetContainers().Single(c => c.Name.StartsWith("Foundry"));
+                Assert.Equal(new[] { "Birch", "Zinc Z5" }, GetMaterials.InvokeAndWait(runner.Session.CommandManager.RootContext, foundry, "").Select(m => m.Name));
+            }
+            finally
+            {
+                foreach (string model in new[] { name, name + "1" })
+                    if (CustomModelRegistry.Instance().GetModel(model) != null) CustomModelRegistry.Instance().RemoveModel(CustomModelRegistry.Instance().GetModel(model));
+                foreach (var record in Melmedex.EngineeringData.Commands.Addin.LibraryManager.NormalLibrariesSorted.Where(r => r.DisplayName == "Foundry").ToList())
+                    Melmedex.EngineeringData.Commands.Addin.LibraryManager.Remove(runner.Session.CommandManager.RootContext, record);
+                File.Delete(file);
+            }
+        }
+
+        [Fact]
         public void APropertyMadeWithAUserMatQualifierIsACustomModel()
         {
             JournalRunner runner = HostRun.Start(TextWriter.Null);

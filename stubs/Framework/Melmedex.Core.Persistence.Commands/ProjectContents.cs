@@ -25,8 +25,8 @@ namespace Melmedex.Core.Persistence.Commands
     /// (event handlers), the session, add-ins, remoting objects and objects of the runtime's and scripting engine's own
     /// assemblies that are not serializable are not written; a container writes its own data (its Save) and is listed with
     /// what it has not yet taken up from upstream (its pending refresh). Opening the file
-    /// makes each container again through the add-in that owns its type (the add-in class named before ':'), under its
-    /// saved reference, and its objects by their (name, container) constructors, their saved fields read over what the
+    /// makes each container again through the add-in that owns its type (the add-in class named before ':'; one no add-in
+    /// makes, as the class it was saved as), under its saved reference, and its objects by their (name, container) constructors, their saved fields read over what the
     /// constructors set; then each container is loaded (the owner's OnContainerLoad, then the container's Load, in
     /// which each of its objects takes back its data pairs: ProcessAugmentedPersistedData).
     /// </summary>
@@ -53,6 +53,7 @@ namespace Melmedex.Core.Persistence.Commands
                 listed.SetAttribute("name", reference.Name);
                 if (reference.BaseName != null) listed.SetAttribute("base", reference.BaseName);
                 listed.SetAttribute("type", container.Type);
+                listed.SetAttribute("class", container.GetType().AssemblyQualifiedName);
                 string staticId = project.StaticIdOf(reference);
                 if (staticId != null) listed.SetAttribute("static", staticId);
                 // What the container has not yet taken up from upstream: the first refresh after an open takes it up.
@@ -120,7 +121,9 @@ namespace Melmedex.Core.Persistence.Commands
                     try { container = owner.CreateContainer(type); }
                     catch (NotSupportedException) { }
                 }
-                if (container == null) container = new DataObjectContainer(type);
+                // One no add-in makes is made again as the class it was saved as, by its (type) constructor where it has one.
+                ConstructorInfo typed = listed.HasAttribute("class") ? ResolveType(listed.GetAttribute("class")).GetConstructor(new[] { typeof(string) }) : null;
+                if (container == null) container = typed != null ? (IDataContainer)typed.Invoke(new object[] { type }) : new DataObjectContainer(type);
                 var reference = new DataContainerReference(listed.GetAttribute("name"), listed.HasAttribute("base") ? listed.GetAttribute("base") : null);
                 project.RestoreContainer(container, reference, listed.HasAttribute("static") ? listed.GetAttribute("static") : null);
                 if (listed.HasAttribute("pending")) project.RestorePendingRefresh(reference, listed.GetAttribute("pending").Split(' ').Select(t => long.Parse(t, CultureInfo.InvariantCulture)).ToArray());

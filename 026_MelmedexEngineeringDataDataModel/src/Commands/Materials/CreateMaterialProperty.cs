@@ -11,7 +11,8 @@ namespace Melmedex.EngineeringData.Commands
 {
     /// <summary>Adds a property of a type to a material (or gives the one it has), with a first data table of the
     /// definition, behavior and qualifiers given; the table's variables are those of the master material's
-    /// definition of that table where it has one.</summary>
+    /// definition of that table where it has one. A custom model's ("UserMat" qualifier) has none: its tables are its
+    /// "Model Coefficients" and "Model State Variables", which the GUI adds.</summary>
     [Command("CreateMaterialProperty")]
     public class CreateMaterialProperty : ICommand
     {
@@ -60,8 +61,11 @@ namespace Melmedex.EngineeringData.Commands
             {
                 propertyReference = DataModel.Addin.GetPropertyDataReference(property);
             }
-            DataReference table = CreateMaterialPropertyData.InvokeAndWait(context, propertyReference, TypeName, Definition, Behavior, qualifiers);
-            CopyMasterTable(context.Project.TryBind<IMaterialPropertyData>(table), qualifiers);
+            if (!qualifiers.ContainsKey("UserMat"))
+            {
+                DataReference table = CreateMaterialPropertyData.InvokeAndWait(context, propertyReference, TypeName, Definition, Behavior, qualifiers);
+                CopyMasterTable(context.Project.TryBind<IMaterialPropertyData>(table), qualifiers);
+            }
             Output.SetIfNotNull(Property, propertyReference);
         }
 

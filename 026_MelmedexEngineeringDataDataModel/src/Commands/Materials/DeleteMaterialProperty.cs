@@ -8,7 +8,7 @@ using Melmedex.EngineeringData.Material;
 namespace Melmedex.EngineeringData.Commands
 {
     /// <summary>Removes the tables of a definition and behavior from a property (every table when none is given), and
-    /// the property with its last table.</summary>
+    /// the property, with the tables it still has, once none of its own type is left.</summary>
     [Command("DeleteMaterialProperty")]
     public class DeleteMaterialProperty : ICommand
     {
@@ -29,7 +29,8 @@ namespace Melmedex.EngineeringData.Commands
                 if (tableReference != null) DeleteMaterialPropertyData.Delete(context, tableReference);
                 else property.MaterialPropertyDatas.Remove(table);
             }
-            if (property.MaterialPropertyDatas.Count > 0) return;
+            foreach (IMaterialPropertyData t in property.MaterialPropertyDatas)
+                if (t.TypeName == property.TypeName) return;
             EDContainer container = Util.GetEDContainer(context, Property.Container, true);
             var data = (MaterialPropertyDataObject)context.Project.GetDataObject(Property);
             DataReference material = DataModel.Addin.GetParentRelation(Property);
