@@ -58,6 +58,9 @@ namespace Melmedex.Host
         /// <summary>Loads the host's own add-ins, then every add-in class of the part assemblies in the directory, referenced assemblies first.</summary>
         public void LoadAddins(string directory)
         {
+            // The host loads its add-ins with its GUI up: interactively (a GUI add-in makes its UI event handlers then).
+            bool interactive = UIManager.IsRunningInteractively;
+            UIManager.IsRunningInteractively = true;
             Load(new ProjectSchematicAddin());
             Load(new ParameterManagerAddin());
             // The host's own File menu: open, save and save as.
@@ -85,6 +88,7 @@ namespace Melmedex.Host
             foreach (Assembly assembly in ordered)
                 foreach (Type type in LoadableTypes(assembly).Where(IsAddin).OrderBy(t => t.FullName))
                     Load(Construct(type));
+            UIManager.IsRunningInteractively = interactive;
             // The window's workspace is made once the GUI is defined: the GUI add-ins add their views to it (an event of the
             // "Workspace" topic, which 018's add-in subscribes to).
             UIManager.Instance.EventManager.Publish(new StandardEvent { Name = "WorkspaceCreated", Topic = "Workspace" }.SetData("Workspace", Melmedex.UI.Workspaces.Workspace.Default));

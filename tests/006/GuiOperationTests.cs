@@ -46,5 +46,19 @@ namespace Melmedex.Tests.P006
             Assert.True(failed == 0, output.ToString());
             Assert.Equal(Path.GetDirectoryName(database), RecentlyUsedFilesManager.GetLastDirectory("AQWA:ActivateSetupFileLoading"));
         }
+
+        [Fact]
+        public void TheCellsOfANewSystemTakeTheirIdsInTheSchematic()
+        {
+            var output = new StringWriter();
+            JournalRunner runner = AqwaHost.Start(output);
+            int failed = runner.Run(AqwaHost.DiffractionSystem);
+
+            // The GUI add-in, loaded as with the GUI up, hears the schematic drawn anew with the system in it.
+            Assert.True(failed == 0, output.ToString());
+            var project = runner.Session.Project;
+            var model = project.GetDataReferencesByType(AqwaHost.Container(project, "AqwaModel"), "AqwaModel").Single();
+            Assert.Equal("A3", project.GetProperty(model, "coordinate"));
+        }
     }
 }

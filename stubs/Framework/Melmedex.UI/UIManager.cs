@@ -27,7 +27,8 @@ namespace Melmedex.UI
 
         public static UIManager Instance { get { return instance; } }
 
-        /// <summary>False in the start: no one sits at a window, dialogs take their answers from DialogAnswers.</summary>
+        /// <summary>False in the start (dialogs take their answers from DialogAnswers) but while it loads the add-ins, as the
+        /// host with its GUI up, and while a gui or select line runs.</summary>
         public static bool IsRunningInteractively { get; set; }
 
         public FrameWindow MainWindow { get; set; }
