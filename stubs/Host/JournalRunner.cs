@@ -654,6 +654,9 @@ namespace Melmedex.Host
                 // A kept list given whole to a list parameter: its items, as [$list[0], $list[1], ...] gives them.
                 if (value is IEnumerable && !(value is string) && target != typeof(string) && typeof(IEnumerable).IsAssignableFrom(target))
                     return Convert("[" + string.Join(", ", ((IEnumerable)value).Cast<object>().Select((item, i) => raw + "[" + i + "]")) + "]", target);
+                // One kept value given to a list parameter of its kind: a list of one, as [$value] gives it.
+                if (target.GetInterfaces().Concat(new[] { target }).Any(i => i.IsGenericType && i.GetGenericTypeDefinition() == typeof(IEnumerable<>) && i.GetGenericArguments()[0].IsInstanceOfType(value)))
+                    return Convert("[" + raw + "]", target);
                 return TypeDescriptor.GetConverter(target).ConvertFromInvariantString(Format(value));
             }
             // A dictionary or list where the slot takes any value: one of texts to values, a list of values.

@@ -126,6 +126,30 @@ namespace Melmedex.Tests.Host
         }
 
         [Fact]
+        public void OneKeptValueGivenToAListParameterIsAListOfOne()
+        {
+            string file = Path.Combine(Path.GetTempPath(), "materials-" + Guid.NewGuid().ToString("N") + ".xml");
+            try
+            {
+                StringWriter output = new StringWriter();
+                int failed = HostRun.Start(output).Run(new[]
+                {
+                    "Schematic.CreateSystemFromTemplate Template=\"EngineeringData\" -> sys",
+                    "Schematic.GetContainer System=$sys ComponentName=EngDataCellTemplate -> ed",
+                    "CreateMaterial Container=$ed Name=\"Steel A\" -> a",
+                    "WriteMaterials Materials=$a FilePath=\"" + file + "\"",
+                });
+
+                Assert.True(failed == 0, output.ToString());
+                Assert.Contains("Steel A", File.ReadAllText(file));
+            }
+            finally
+            {
+                File.Delete(file);
+            }
+        }
+
+        [Fact]
         public void ASelectionOfATextNoBlockOfTheDiagramShowsIsRefused()
         {
             var workspace = Melmedex.UI.Workspaces.Workspace.Default;
