@@ -92,6 +92,17 @@ namespace Melmedex.Tests.P052
         }
 
         [Fact]
+        public void TheRunningProgramTakesItsSystemsIdWhenTheSchematicsCellsChange()
+        {
+            Run("Import Container=$setup FilePath=" + Path.Combine(input, "board"), "Edit Container=$setup");
+            IceConnector connector = IceLauncher.GetConnection(ConnectionGuid);
+            // Another system made: the schematic's coordinate map changes, and the program's title takes the id (A).
+            Run("Schematic.CreateSystemFromTemplate Template=\"System Coupling\"");
+            Assert.Equal("A", connector.SystemCoordinate);
+            ExitProgram();
+        }
+
+        [Fact]
         public void ImportOfAProjectFolderThatIsGoneTellsTheUserWhy()
         {
             TextWriter console = Console.Out;

@@ -1,6 +1,7 @@
 // Stand-in of the host framework (see README): plain working replacement, written from its callers.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using Melmedex.Addins.Infrastructure.Events;
 using Melmedex.Core.Commands;
 using Melmedex.ProjectSchematic.Data;
@@ -23,13 +24,15 @@ namespace Melmedex.ProjectSchematic.View
         /// <summary>
         /// The host's schematic drawn anew, as it is once systems are made, moved or removed: each system a column (A, B,
         /// ... in the order the schematic holds them), its cells the rows under its title row; then the add-ins told of
-        /// the refresh from the view the user works in (the toolbox where a system is made from it), on the GUI's events
-        /// and as the framework's UI event. A listener that fails is reported: what the schematic did stays done.
+        /// the refresh (and of a change of the map) from the view the user works in (the toolbox where a system is made
+        /// from it), on the GUI's events and as the framework's UI event. A listener that fails is reported: what the
+        /// schematic did stays done.
         /// </summary>
         internal static void Refresh(IProtectedContext context)
         {
             // The schematic of the window's workspace (the GUI's current view is the one a menu runs in).
             ProjectSchematicView view = (ProjectSchematicView)Melmedex.UI.Workspaces.Workspace.Default.GetView("ProjectSchematic");
+            var before = view.CoordinateMap.ToDictionary(p => p.Key, p => p.Value);
             view.CoordinateMap.Clear();
             view.CoordinateMap.Systems.Clear();
             int column = 0;
@@ -46,6 +49,20 @@ namespace Melmedex.ProjectSchematic.View
                 column++;
             }
             ViewRefreshedEvent refreshed = new ViewRefreshedEvent(view) { Source = view.Workspace.ActiveView.Name };
+            // A container shown in other cells than before (one made, copied or removed, or another's letters moved): the
+            // coordinate map changed, told first, as the refresh is.
+            List<Coordinate> was;
+            if (before.Count != view.CoordinateMap.Count || view.CoordinateMap.Any(p => !before.TryGetValue(p.Key, out was) || !was.SequenceEqual(p.Value)))
+                try
+                {
+                    ViewCoordinateMapChangedEvent changed = new ViewCoordinateMapChangedEvent(view) { Source = refreshed.Source };
+                    UIManager.Instance.EventManager.Publish(changed);
+                    FrameworkEvents.Instance.UIEvents.OnViewCoordinateMapChanged(new FrameworkEventArgs(context as IFullContext, changed));
+                }
+                catch (Exception e)
+                {
+                    Console.Error.WriteLine("View Coordinate Map Changed listener failed: " + e.GetType().Name + ": " + e.Message);
+                }
             try
             {
                 UIManager.Instance.EventManager.Publish(refreshed);

@@ -69,7 +69,7 @@ namespace Melmedex.UI
     {
         public ViewCoordinateMapChangedEvent(View view)
         {
-            Name = "ViewCoordinateMapChanged";
+            Name = "View Coordinate Map Changed";
             View = view;
         }
 
