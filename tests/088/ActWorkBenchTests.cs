@@ -1013,6 +1013,20 @@ namespace Melmedex.Tests.P088
         }
 
         [Fact]
+        public void TheConsoleClosedByItsWindowOpensAgain()
+        {
+            var renderer = ((Melmedex.ACT.Core.Application.ApplicationAPI)ApplicationRepository.GetApplication("Project")).UIRenderer;
+            Assert.True(runner.Run(new[] { "gui \"View ACT Console\"" }) == 0, output.ToString());
+            // The close button of the console's window.
+            var console = renderer.GetContainer("ACTConsole");
+            ((Melmedex.UI.Toolkit.Dialog)console.GetType().GetField("_dialog", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(console)).Close();
+
+            int failed = runner.Run(new[] { "gui \"View ACT Console\"" });
+            Assert.True(failed == 0, output.ToString());
+            ((UIContainer)renderer.GetContainer("ACTConsole")).Hide();
+        }
+
+        [Fact]
         public void ATaskParameterIsCreatedOnTheCell()
         {
             RunOnPipeline("ACT.CreateTaskParameter Container=$producer ParameterName=Scale ParameterType=Float ParameterPreString=\"\" ParameterToken=\"\" InitialValue=\"2.5\" IsOutput=false");

@@ -225,6 +225,8 @@ namespace Melmedex.ACT.Core.UI
             _isDisposed = true;
             if (_service != null)
                 WSServer.GetServer(Renderer.ApplicationContext.Name).UnregisterService(Name);
+            // The window is gone: its renderer no longer holds it, so one of its name can be opened again.
+            Renderer.RemoveContainer(this);
         }
     }
 }
