@@ -32,7 +32,7 @@ namespace Melmedex.ProjectSchematic.View
         {
             // The schematic of the window's workspace (the GUI's current view is the one a menu runs in).
             ProjectSchematicView view = (ProjectSchematicView)Melmedex.UI.Workspaces.Workspace.Default.GetView("ProjectSchematic");
-            var before = view.CoordinateMap.ToDictionary(p => p.Key, p => p.Value);
+            var before = view.CoordinateMap.ToList();
             view.CoordinateMap.Clear();
             view.CoordinateMap.Systems.Clear();
             int column = 0;
@@ -49,10 +49,9 @@ namespace Melmedex.ProjectSchematic.View
                 column++;
             }
             ViewRefreshedEvent refreshed = new ViewRefreshedEvent(view) { Source = view.Workspace.ActiveView.Name };
-            // A container shown in other cells than before (one made, copied or removed, or another's letters moved): the
-            // coordinate map changed, told first, as the refresh is.
-            List<Coordinate> was;
-            if (before.Count != view.CoordinateMap.Count || view.CoordinateMap.Any(p => !before.TryGetValue(p.Key, out was) || !was.SequenceEqual(p.Value)))
+            // A container shown in other cells than before (one made, copied or removed, another's letters moved, or the
+            // containers another project's): the coordinate map changed, told first, as the refresh is.
+            if (before.Count != view.CoordinateMap.Count || before.Any(p => !view.CoordinateMap.Any(q => ReferenceEquals(q.Key, p.Key) && q.Value.SequenceEqual(p.Value))))
                 try
                 {
                     ViewCoordinateMapChangedEvent changed = new ViewCoordinateMapChangedEvent(view) { Source = refreshed.Source };
