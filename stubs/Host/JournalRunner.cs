@@ -58,6 +58,9 @@ namespace Melmedex.Host
         /// <summary>Loads the host's own add-ins, then every add-in class of the part assemblies in the directory, referenced assemblies first.</summary>
         public void LoadAddins(string directory)
         {
+            // The host loads its add-ins with its GUI up: interactively (a GUI add-in makes its UI event handlers then).
+            bool interactive = UIManager.IsRunningInteractively;
+            UIManager.IsRunningInteractively = true;
             Load(new ProjectSchematicAddin());
             Load(new ParameterManagerAddin());
             // The host's own File menu: open, save and save as.
@@ -85,6 +88,7 @@ namespace Melmedex.Host
             foreach (Assembly assembly in ordered)
                 foreach (Type type in LoadableTypes(assembly).Where(IsAddin).OrderBy(t => t.FullName))
                     Load(Construct(type));
+            UIManager.IsRunningInteractively = interactive;
             // The window's workspace is made once the GUI is defined: the GUI add-ins add their views to it (an event of the
             // "Workspace" topic, which 018's add-in subscribes to).
             UIManager.Instance.EventManager.Publish(new StandardEvent { Name = "WorkspaceCreated", Topic = "Workspace" }.SetData("Workspace", Melmedex.UI.Workspaces.Workspace.Default));
@@ -650,6 +654,9 @@ namespace Melmedex.Host
                 // A kept list given whole to a list parameter: its items, as [$list[0], $list[1], ...] gives them.
                 if (value is IEnumerable && !(value is string) && target != typeof(string) && typeof(IEnumerable).IsAssignableFrom(target))
                     return Convert("[" + string.Join(", ", ((IEnumerable)value).Cast<object>().Select((item, i) => raw + "[" + i + "]")) + "]", target);
+                // One kept value given to a list parameter of its kind: a list of one, as [$value] gives it.
+                if (target.GetInterfaces().Concat(new[] { target }).Any(i => i.IsGenericType && i.GetGenericTypeDefinition() == typeof(IEnumerable<>) && i.GetGenericArguments()[0].IsInstanceOfType(value)))
+                    return Convert("[" + raw + "]", target);
                 return TypeDescriptor.GetConverter(target).ConvertFromInvariantString(Format(value));
             }
             // A dictionary or list where the slot takes any value: one of texts to values, a list of values.
