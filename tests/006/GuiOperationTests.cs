@@ -1,3 +1,4 @@
+using System;
 using System.IO;
 using System.Linq;
 using Melmedex.Core.Events;
@@ -52,10 +53,17 @@ namespace Melmedex.Tests.P006
         {
             var output = new StringWriter();
             JournalRunner runner = AqwaHost.Start(output);
-            int failed = runner.Run(AqwaHost.DiffractionSystem);
+            var errors = new StringWriter();
+            TextWriter stderr = Console.Error;
+            Console.SetError(errors);
+            int failed;
+            try { failed = runner.Run(AqwaHost.DiffractionSystem); }
+            finally { Console.SetError(stderr); }
 
-            // The GUI add-in, loaded as with the GUI up, hears the schematic drawn anew with the system in it.
+            // The GUI add-in, loaded as with the GUI up, hears the schematic drawn anew with the system in it; its refresh
+            // handler reads the model's geometry from the system's Geometry cell.
             Assert.True(failed == 0, output.ToString());
+            Assert.DoesNotContain("listener failed", errors.ToString());
             var project = runner.Session.Project;
             var model = project.GetDataReferencesByType(AqwaHost.Container(project, "AqwaModel"), "AqwaModel").Single();
             Assert.Equal("A3", project.GetProperty(model, "coordinate"));
