@@ -321,7 +321,12 @@ namespace Melmedex.Host
                 result.Outputs[member.Name] = holder;
                 if (((ParameterAttribute)Attribute.GetCustomAttribute(member, typeof(ParameterAttribute))).IsReturnValue) returnValue = holder;
             }
-            Session.CommandManager.RootContext.InvokeAsync(name, arguments).Wait();
+            // A command run while an add-in's workpage is open runs in the host's interactive session that shows it (the
+            // GUI's add-ins hear its events in their workspaces), as a script run in the host's GUI does.
+            bool interactive = UIManager.IsRunningInteractively;
+            UIManager.IsRunningInteractively = interactive || Workspace.Default.Layout != "Schematic";
+            try { Session.CommandManager.RootContext.InvokeAsync(name, arguments).Wait(); }
+            finally { UIManager.IsRunningInteractively = interactive; }
             if (returnValue == null && result.Outputs.Count == 1) returnValue = (IOutput)result.Outputs.Values.Single();
             if (returnValue != null) result.Main = returnValue.Value;
             foreach (KeyValuePair<string, object> pair in result.Outputs.ToList())

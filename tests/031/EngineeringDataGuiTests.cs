@@ -374,6 +374,34 @@ namespace Melmedex.Tests.P031
         }
 
         [Fact]
+        public void ALibraryOpenedWhileTheSourcesAreClosedIsListedWhenTheyOpenAgain()
+        {
+            string library = Path.Combine(Path.GetTempPath(), "p031-timbers-" + Guid.NewGuid().ToString("N") + ".xml");
+            File.Copy(Path.Combine(repository, "examples/EngineeringData/data/Validation_Library.xml"), library);
+            try
+            {
+                Assert.True(0 == runner.Run(NewCell.Concat(new[]
+                {
+                    "gui \"Engineering Data Sources\" view=Data select=$ed",
+                    "select view=\"Resource Filter\" select=\"Favorites\"",
+                    "gui \"Engineering Data Sources\" view=Data select=$ed",
+                    "OpenLibrary DisplayName=\"Timbers\" UniqueID=\"" + library + "\" Company=MELMEDEX Provider=Disk",
+                    "gui \"Engineering Data Sources\" view=Data select=$ed",
+                }).ToArray()), output.ToString().Substring(System.Math.Max(0, output.ToString().Length - 1500)));
+                TableModel filter = ((TableView)Workspace.Default.GetView("Resource Filter")).TableModel;
+                Assert.Contains("Timbers", filter.GetRows().SelectMany(r => filter.GetColumns().Select(c => filter.GetCellData(r, c))).Select(cell => cell == null ? null : cell.Value as string));
+            }
+            finally
+            {
+                if (Melmedex.EngineeringData.Gui.Operations.EngDataSourcesButton.isEngDataSourcesLoaded())
+                    runner.Run(new[] { "gui \"Engineering Data Sources\" view=Data select=$ed" });
+                foreach (var record in Melmedex.EngineeringData.Commands.Addin.LibraryManager.NormalLibrariesSorted.Where(record => record.DisplayName == "Timbers").ToList())
+                    Melmedex.EngineeringData.Commands.Addin.LibraryManager.Remove(runner.Session.CommandManager.RootContext, record);
+                File.Delete(library);
+            }
+        }
+
+        [Fact]
         public void DefaultSolidMaterialOnAFavouriteIsSetThenTakenOff()
         {
             string library = Path.Combine(repository, "examples/EngineeringData/data/Validation_Library.xml");

@@ -28,6 +28,8 @@ namespace Melmedex.EngineeringData.Commands
             LibraryRecord record = Addin.LibraryManager.AddNormalLibrary(source, DisplayName);
             if (record.Container == null)
                 record.CreateContainer(context, DisplayName);
+            // The sources list the new library (as the GUI's own adds of a library tell them).
+            context.EventManager.PublishAndWait(new EDAStandardDataEvent("EngineeringData:FavoriteChanged", "EngineeringData", null));
             Output.SetIfNotNull(Container, record.Container.ContainerReference);
         }
 
