@@ -122,8 +122,11 @@ namespace Melmedex.Core.Persistence.Commands
                     catch (NotSupportedException) { }
                 }
                 // One no add-in makes is made again as the class it was saved as, by its (type) constructor where it has one.
-                ConstructorInfo typed = listed.HasAttribute("class") ? ResolveType(listed.GetAttribute("class")).GetConstructor(new[] { typeof(string) }) : null;
-                if (container == null) container = typed != null ? (IDataContainer)typed.Invoke(new object[] { type }) : new DataObjectContainer(type);
+                if (container == null)
+                {
+                    ConstructorInfo typed = listed.HasAttribute("class") ? ResolveType(listed.GetAttribute("class")).GetConstructor(new[] { typeof(string) }) : null;
+                    container = typed != null ? (IDataContainer)typed.Invoke(new object[] { type }) : new DataObjectContainer(type);
+                }
                 var reference = new DataContainerReference(listed.GetAttribute("name"), listed.HasAttribute("base") ? listed.GetAttribute("base") : null);
                 project.RestoreContainer(container, reference, listed.HasAttribute("static") ? listed.GetAttribute("static") : null);
                 if (listed.HasAttribute("pending")) project.RestorePendingRefresh(reference, listed.GetAttribute("pending").Split(' ').Select(t => long.Parse(t, CultureInfo.InvariantCulture)).ToArray());
