@@ -241,6 +241,31 @@ namespace Melmedex.Tests.P031
         }
 
         [Fact]
+        public void AMaterialsTypedValueIsKeptInTheSavedProjectWhenItIsOpened()
+        {
+            string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".wbpj");
+            try
+            {
+                Assert.Equal(0, runner.Run(NewCell.Concat(new[]
+                {
+                    "CreateMaterialProperty Material=$steel TypeName=\"Density\"",
+                    "select view=Data select=$steel",
+                    "select view=Property select=\"Density\"",
+                    "edit view=TabularDataView row=* column=1 value=8760",
+                    "Project.Save FilePath=\"" + file + "\" Overwrite=true",
+                    "Project.Open FilePath=\"" + file + "\"",
+                }).ToArray()));
+                IMaterialProperty density = Material("Structural Steel").MaterialProperties.Get(0);
+                Assert.Equal(8760.0, density.ActiveMaterialPropertyData.DefaultVariable.GetDatum(0).Value);
+            }
+            finally
+            {
+                File.Delete(file);
+                if (Directory.Exists(Path.ChangeExtension(file, null) + "_files")) Directory.Delete(Path.ChangeExtension(file, null) + "_files", true);
+            }
+        }
+
+        [Fact]
         public void AClickInTheSchematicBeforeEditLeavesTheChartsOfThePropertyViewToItsClicks()
         {
             // The graphing controller 031 makes at the first event it hears has the workspace's chart view.

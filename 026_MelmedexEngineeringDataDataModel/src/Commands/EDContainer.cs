@@ -1,5 +1,13 @@
 // Missing from the first commit (the EngineeringData command assembly): written from the calls of 035, 022 and 040; built into 026, whose add-in registers the commands of its assembly.
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.DataObjects;
+using Melmedex.Core.Persistence;
+using Melmedex.EngineeringData.Core;
+using Melmedex.EngineeringData.DataModel;
+using Melmedex.EngineeringData.Material;
 
 namespace Melmedex.EngineeringData.Commands
 {
@@ -12,5 +20,72 @@ namespace Melmedex.EngineeringData.Commands
         }
 
         public ILibrary Library { get; private set; }
+
+        /// <summary>The project keeps the container's materials as MatML (the writer's ProjectSave) and the names of their data
+        /// objects (and of their properties, property data and variables) in the order <see cref="Walk"/> visits them.</summary>
+        public override void Save(IStorageObjectWriter projectStorage, PersistenceContext context)
+        {
+            base.Save(projectStorage, context);
+            IMaterialColl materials = new MaterialCollClass();
+            foreach (MaterialDataObject data in GetDataObjectsByType<MaterialDataObject>()) materials.Add(data.AdaptedObject);
+            string file = Path.GetTempFileName();
+            IReaderWriterItf writer = PersistenceUtil.Writer(null);
+            writer.GetType().GetMethod("ProjectSave").Invoke(writer, new object[] { materials, file, string.Empty });
+            projectStorage.WriteStringCollection("MatML", new[] { File.ReadAllText(file) });
+            File.Delete(file);
+            projectStorage.WriteStringCollection("DataObjects", Walk(materials).Select(core => ReferenceOf(core.Key)).Select(r => r == null ? "" : r.Type + "/" + r.Name));
+        }
+
+        /// <summary>The data objects, opened without their core objects, take back those the saved MatML reads into (Reassign...),
+        /// with their parents; the materials are the library's again.</summary>
+        public override void Load(IStorageObjectReader projectStorage, PersistenceContext context)
+        {
+            base.Load(projectStorage, context);
+            var saved = projectStorage.TryReadStringCollection("MatML");
+            if (!saved.Success) return;
+            IMaterialColl materials = new MaterialCollClass();
+            PersistenceUtil.Writer(null).LoadXml(saved.ResultObject[0], materials, null, null, null);
+            IList<string> names = projectStorage.ReadStringCollection("DataObjects");
+            var restored = new Dictionary<object, DataObject>();
+            int i = 0;
+            foreach (KeyValuePair<object, object> core in Walk(materials))
+            {
+                string name = i < names.Count ? names[i++] : "";
+                DataObject data = GetAllDataObjects().FirstOrDefault(o => o.EntityType + "/" + o.Name == name);
+                if (data == null) continue;
+                if (data is MaterialDataObject) ((MaterialDataObject)data).ReassignMaterial((IMaterial)core.Key);
+                else if (data is MaterialPropertyDataObject) ((MaterialPropertyDataObject)data).ReassignProperty((IMaterialProperty)core.Key);
+                else if (data is VariableTableDataObject) ((VariableTableDataObject)data).ReassignVariableTable((IVariableTable)core.Key);
+                else if (data is VariableDataObject) ((VariableDataObject)data).ReassignVariable((IDataVariable)core.Key);
+                if (core.Value != null && restored.ContainsKey(core.Value)) DataModel.Addin.AddParentRelation(data.GetDataReference(), restored[core.Value].GetDataReference());
+                restored[core.Key] = data;
+            }
+            foreach (IMaterial material in materials) Library.GetMaterials().Add(material);
+        }
+
+        /// <summary>Each material, its properties, their data and the data's variables, each with its parent (none for a material).</summary>
+        private static IEnumerable<KeyValuePair<object, object>> Walk(IMaterialColl materials)
+        {
+            foreach (IMaterial material in materials)
+            {
+                yield return new KeyValuePair<object, object>(material, null);
+                foreach (IMaterialProperty property in material.MaterialProperties)
+                {
+                    yield return new KeyValuePair<object, object>(property, material);
+                    foreach (IVariableTable data in property.MaterialPropertyDatas)
+                    {
+                        yield return new KeyValuePair<object, object>(data, property);
+                        foreach (IDataVariable variable in data.AllVariables) yield return new KeyValuePair<object, object>(variable, data);
+                    }
+                }
+            }
+        }
+
+        private static DataReference ReferenceOf(object core)
+        {
+            if (core is IMaterial) return DataModel.Addin.GetMaterialDataReference((IMaterial)core);
+            if (core is IMaterialProperty) return DataModel.Addin.GetPropertyDataReference((IMaterialProperty)core);
+            return core is IVariableTable ? DataModel.Addin.GetPropertyDataDataReference((IVariableTable)core) : DataModel.Addin.GetVariableDataReference((IDataVariable)core);
+        }
     }
 }

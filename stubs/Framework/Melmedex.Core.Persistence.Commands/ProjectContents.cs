@@ -205,8 +205,9 @@ namespace Melmedex.Core.Persistence.Commands
 
         /// <summary>What is written of an object: all fields of the framework's and the runtime's types; of an add-in's types
         /// their public fields and [Spec] members (the data they declare; their private links to the add-in's run-time
-        /// objects are not the project's); of a data object that adds its own data pairs, the framework's fields but its adapted
-        /// object, and its add-in's [Spec] members only (it takes the rest, its adapted object too, back from its pairs). Delegates (event handlers) and
+        /// objects are not the project's); of a data object, the framework's fields but its adapted object, which its add-in gives
+        /// it back (from the object's own data pairs, or its container's Load); of a data object that adds its own data pairs,
+        /// its add-in's [Spec] members only (it takes the rest back from its pairs). Delegates (event handlers) and
         /// members whose [Spec] is marked IsPersistent = false are not written.</summary>
         private static IEnumerable<MemberInfo> Members(Type type)
         {
@@ -216,7 +217,7 @@ namespace Melmedex.Core.Persistence.Commands
                 bool whole = level.Assembly == typeof(DataObject).Assembly || IsRuntimeType(level);
                 const BindingFlags declared = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
                 foreach (FieldInfo field in level.GetFields(declared))
-                    if (!typeof(Delegate).IsAssignableFrom(field.FieldType) && Persistent(field) && (whole && !(own && field.Name == "<AdaptedObject>k__BackingField") || field.IsPublic && !own || Attribute.IsDefined(field, typeof(SpecAttribute)))) yield return field;
+                    if (!typeof(Delegate).IsAssignableFrom(field.FieldType) && Persistent(field) && (whole && field.Name != "<AdaptedObject>k__BackingField" || field.IsPublic && !own || Attribute.IsDefined(field, typeof(SpecAttribute)))) yield return field;
                 if (whole) continue;
                 foreach (PropertyInfo property in level.GetProperties(declared))
                     if (Attribute.IsDefined(property, typeof(SpecAttribute)) && Persistent(property) && property.CanRead && property.CanWrite && property.GetIndexParameters().Length == 0) yield return property;

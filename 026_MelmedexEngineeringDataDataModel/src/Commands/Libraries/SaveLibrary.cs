@@ -54,11 +54,16 @@ namespace Melmedex.EngineeringData.Commands
 
         internal static void Write(IMaterialColl materials, string file, string format, string unitSystem, bool replaceEntries)
         {
+            Writer(format).Save(materials, file, replaceEntries, !replaceEntries, false, unitSystem);
+        }
+
+        /// <summary>The writer of the format (the first writer where none is named).</summary>
+        internal static IReaderWriterItf Writer(string format)
+        {
             List<System.Xml.XmlNode> writers = WriterEntries().ToList();
             System.Xml.XmlNode entry = writers.FirstOrDefault(node => node.Attributes["format"].Value == format) ?? writers.First();
             string assemblyFile = System.IO.Path.Combine(System.IO.Path.GetDirectoryName(typeof(PersistenceUtil).Assembly.Location), entry.Attributes["assembly"].Value);
-            IReaderWriterItf writer = (IReaderWriterItf)System.Reflection.Assembly.LoadFrom(assemblyFile).CreateInstance(entry.Attributes["class"].Value);
-            writer.Save(materials, file, replaceEntries, !replaceEntries, false, unitSystem);
+            return (IReaderWriterItf)System.Reflection.Assembly.LoadFrom(assemblyFile).CreateInstance(entry.Attributes["class"].Value);
         }
     }
 
