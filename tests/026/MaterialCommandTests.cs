@@ -97,6 +97,38 @@ namespace Melmedex.Tests.P026
         }
 
         [Fact]
+        public void MaterialsWrittenIntoAnExistingFileAreReadBackWithItsOwn()
+        {
+            JournalRunner runner = HostRun.Start(TextWriter.Null);
+            string file = Path.Combine(Path.GetTempPath(), System.Guid.NewGuid() + ".xml");
+            try
+            {
+                Assert.Equal(0, runner.Run(new[]
+                {
+                    "Schematic.CreateSystemFromTemplate Template=\"EngineeringData\" -> sys",
+                    "Schematic.GetContainer System=$sys ComponentName=EngDataCellTemplate -> ed",
+                    "CreateMaterial Container=$ed Name=\"Tin Bronze T9\" -> tin",
+                    "SetMaterialColor Material=$tin Red=205 Green=127 Blue=50",
+                    "CreateMaterial Container=$ed Name=\"Nickel Silver NS4\" -> nickel",
+                    "SetMaterialColor Material=$nickel Red=192 Green=192 Blue=192",
+                    "WriteMaterials Materials=[$tin] FilePath=\"" + file + "\"",
+                    "WriteMaterials Materials=[$nickel] FilePath=\"" + file + "\"",
+                    "OpenLibrary DisplayName=\"Alloys\" UniqueID=\"" + file + "\" Company=MELMEDEX Provider=Disk",
+                }));
+                DataContainerReference alloys = runner.Session.Project.GetContainers().Single(c => c.Name.StartsWith("Alloys"));
+                var read = GetMaterials.InvokeAndWait(runner.Session.CommandManager.RootContext, alloys, "");
+                Assert.Equal(new[] { "Tin Bronze T9", "Nickel Silver NS4" }, read.Select(m => m.Name));
+                Assert.Equal(new[] { 205, 192 }, read.Select(m => (int)Utility.GetColor(runner.Session.Project.TryBind<IMaterial>(m)).Red));
+            }
+            finally
+            {
+                foreach (var record in Melmedex.EngineeringData.Commands.Addin.LibraryManager.NormalLibrariesSorted.Where(r => r.DisplayName == "Alloys").ToList())
+                    Melmedex.EngineeringData.Commands.Addin.LibraryManager.Remove(runner.Session.CommandManager.RootContext, record);
+                File.Delete(file);
+            }
+        }
+
+        [Fact]
         public void APropertyMadeWithAUserMatQualifierIsACustomModel()
         {
             JournalRunner runner = HostRun.Start(TextWriter.Null);

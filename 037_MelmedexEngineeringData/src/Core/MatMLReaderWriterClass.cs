@@ -592,6 +592,10 @@ namespace Melmedex.EngineeringData.Core
             }            
 
             SharedXmlWriteData sharedData = new SharedXmlWriteData(pMaterialColl, this,writerDocument, unitSystem, applyScaleOffset, writeScaleOffset, writeLocalizedNames);
+            // The new ids go on after those the Metadata already holds (of the existing file written into, or of an
+            // earlier call's materials in this document), so no id is given twice.
+            sharedData.FirstVariableNumber = NextIdNumber(metadata, "ParameterDetails", "pa");
+            sharedData.FirstVariableTableNumber = NextIdNumber(metadata, "PropertyDetails", "pr");
 
             List<ThreadXmlWriteData> threadList = new List<ThreadXmlWriteData>();
 
@@ -636,9 +640,11 @@ namespace Melmedex.EngineeringData.Core
                     throw new Exception("Write failed.", threadList[nIndex].FailedException);
                 } else
                 {
+                    // Materials go before a Metadata the document already holds (MatML keeps it last), where the
+                    // reader looks for them.
                     foreach (XmlElement child in threadList[nIndex].MaterialList)
                     {
-                        matmleleminternal.AppendChild(child);
+                        matmleleminternal.InsertBefore(child, metadataExists ? null : metadata);
                     }
 
                     foreach (XmlElement metaday in threadList[nIndex].MetadataElements)
@@ -696,6 +702,23 @@ namespace Melmedex.EngineeringData.Core
                 pParentElem.AppendChild(lookupIds);
             }
 
+        }
+
+        /// <summary>
+        /// One past the highest number of the details elements' ids of the prefix ("pa3" gives 4), 0 where there are none.
+        /// </summary>
+        private static int NextIdNumber(XmlElement metadata, string detailsName, string prefix)
+        {
+            int next = 0, number;
+            foreach (XmlElement details in metadata.SelectNodes(detailsName))
+            {
+                string id = details.GetAttribute("id");
+                if (id.StartsWith(prefix, StringComparison.Ordinal) && int.TryParse(id.Substring(prefix.Length), out number))
+                {
+                    next = Math.Max(next, number + 1);
+                }
+            }
+            return next;
         }
 
         /// <summary>
@@ -984,7 +1007,7 @@ namespace Melmedex.EngineeringData.Core
 
             string sUniqueXMLvarableTableID;
             // The contains check, the id from the current count and the add all run under one
-            // lock. This gives ids "pr0", "pr1", ... with no gaps or duplicates across workers.
+            // lock. This gives ids "pr0", "pr1", ... (after the document's own) with no gaps or duplicates across workers.
             // Every table with the same TypeName reuses the same id.
             lock (threadData.SharedData.VariableTablesLock)
             {
@@ -2161,14 +2184,18 @@ namespace Melmedex.EngineeringData.Core
                 get { return _UnitSystem; }
             }
 
+            /// <summary>The numbers the ids of this write start from: past those the document already holds.</summary>
+            internal int FirstVariableTableNumber;
+            internal int FirstVariableNumber;
+
             internal int VariableTablesCount
             {
-                get { return m_VariableTables.Count; }
+                get { return FirstVariableTableNumber + m_VariableTables.Count; }
             }
 
             internal int VariablesCount
             {
-                get { return m_Variables.Count; }
+                get { return FirstVariableNumber + m_Variables.Count; }
             }
 
             internal IMaterialColl MaterialColl { get { return m_MaterialColl; } }
