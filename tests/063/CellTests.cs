@@ -64,6 +64,26 @@ namespace Melmedex.Tests.P063
         }
 
         [Fact]
+        public void TheCellIdsOfAModelFedBySolutionDataAreUpdatedWhenTheSchematicChanges()
+        {
+            var output = new StringWriter();
+            JournalRunner runner = SimulationHost.Start(output);
+            var errors = new StringWriter();
+            // A setup fed by another system's solution data: each schematic change hands its model the cells' new ids
+            // (UpdateCellId), and the coordinate map's later listeners run.
+            int failed = SimulationHost.RunWithEditorErrors(runner, SimulationHost.System.Concat(new[]
+            {
+                "Schematic.GetComponent System=$sys Name=Solution -> solutionCell",
+                "Schematic.CreateSystemFromTemplate Template=\"Static Structural\" -> sys2",
+                "Schematic.GetComponent System=$sys2 Name=Setup -> setupCell2",
+                "Schematic.CreateTransferConnection Source=$solutionCell TransferName=SimulationSolutionDataInternal Target=$setupCell2",
+                "Schematic.CreateSystemFromTemplate Template=\"Static Structural\" -> sys3",
+            }), errors);
+            Assert.True(failed == 0, output.ToString());
+            Assert.DoesNotContain("listener failed", errors.ToString());
+        }
+
+        [Fact]
         public void ASolutionResetOfAnotherCellIsRefused()
         {
             var output = new StringWriter();

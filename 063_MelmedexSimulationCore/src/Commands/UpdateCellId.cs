@@ -18,7 +18,7 @@ namespace Melmedex.Simulation.Core.Commands
         Namespace = "Mechanical"
     )]
     [DataContainerMethodForJournaling("Melmedex.Simulation.Core.Addin:SimulationModel", "UpdateCellId")]
-    public class UpdateCellId
+    public class UpdateCellId : ICommand
     {
         /// <summary>
         ///  Model container
