@@ -55,6 +55,27 @@ namespace Melmedex.Tests.P045
         }
 
         [Fact]
+        public void TheRunningEditorIsTitledWithItsSystemAndCellAfterTheSchematicChanges()
+        {
+            var output = new StringWriter();
+            JournalRunner runner = FEModelerHost.Start(output);
+            // A system made while the editor runs moves the schematic's ids: the GUI add-in gives the editor its title
+            // and its cell's id (SetEditorTitle).
+            int failed = runner.Run(FEModelerHost.WithMesh(FEModelerHost.PlateMesh()).Concat(new[]
+            {
+                "FEModeler.Edit Container=$setup Interactive=true",
+                "Schematic.CreateSystemFromTemplate Template=Geometry",
+            }));
+            var project = runner.Session.Project;
+            var connection = (Melmedex.FEModeler.Core.DataModel.EditorConnection)project.GetDataObject(project.GetDataReferencesByType(FEModelerHost.Setup(project), "FEMEditorConnection").Single());
+            string title = connection.CallEditorMember<string>("EditorTitle"), coordinate = connection.CallEditorMember<string>("CellCoordinate");
+            runner.Run(new[] { "FEModeler.Exit Container=$setup Option=ExitWithoutSaving" });
+            Assert.True(failed == 0, output.ToString());
+            Assert.Equal("Finite Element Modeler", title);
+            Assert.Equal("A2", coordinate);
+        }
+
+        [Fact]
         public void AScriptRunsInTheEditorOnTheImportedModel()
         {
             var output = new StringWriter();

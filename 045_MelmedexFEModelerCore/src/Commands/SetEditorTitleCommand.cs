@@ -44,8 +44,8 @@ namespace Melmedex.FEModeler.Core.Commands
             if (!editorIsRunning)
                 return;
             
-            connection.CallEditorMember("EditorTitle", this.Title);
-            connection.CallEditorMember("CellCoordinate", this.Coordinate);
+            connection.CallEditorMember("EditorTitle", new object[] { this.Title });
+            connection.CallEditorMember("CellCoordinate", new object[] { this.Coordinate });
 
         }
         
