@@ -59,6 +59,26 @@ namespace Melmedex.Tests.P005
         }
 
         [Fact]
+        public void ASystemNamedAsItIsMadeIsEditedAndTheProjectSaved()
+        {
+            string file = Path.Combine(Path.GetTempPath(), "aqwa-named-" + System.Guid.NewGuid().ToString("N") + ".wbpj");
+            var output = new StringWriter();
+            JournalRunner runner = AqwaHost.Start(output);
+            // The name given shows in the schematic; the AQWA commands still find the system as one of theirs.
+            int failed = runner.Run(new[]
+            {
+                "Schematic.CreateSystemFromTemplate Template=\"Hydrodynamic Diffraction (AQWA)\" Name=\"Jetty\"",
+                "Schematic.GetContainer System=\"Jetty\" ComponentName=AQWAModelCellTemplate -> model",
+                "AQWA.EditModel Container=$model",
+                "AQWA.ExitCommand Container=$model",
+                "Project.Save FilePath=\"" + file + "\" Overwrite=true",
+            });
+
+            Assert.True(failed == 0, output.ToString());
+            runner.Exit();
+        }
+
+        [Fact]
         public void AWholeSystemIsDuplicatedItsCopyEditedAndTheProjectSaved()
         {
             string file = Path.Combine(Path.GetTempPath(), "aqwa-copy-" + System.Guid.NewGuid().ToString("N") + ".wbpj");

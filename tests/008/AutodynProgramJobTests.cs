@@ -89,7 +89,7 @@ namespace Melmedex.Tests.P008
             Import(model);
 
             SystemEntity system = Schematic.StaticContainer(Project).GetDataObjectsByType<SystemEntity>().Single();
-            Assert.Equal("AUTODYN", system.BaseName);
+            Assert.Equal("AUTODYN", system.DisplayText);
             Assert.Contains("NameDictionary = {Setup: AUTODYN, Analysis: AUTODYN}", output.ToString());
             Assert.Equal("blast_2.ad", Path.GetFileName(Setup.FileName.Replace('\\', '/')));
             Assert.Equal("cycles=20", File.ReadAllText(Setup.FileName));

@@ -34,7 +34,9 @@ namespace Melmedex.ProjectSchematic.Commands
             if (!context.Session.TemplateRepository.SystemTemplates.TryGetValue(Template, out template))
                 throw new CommandArgumentException("No system template named '" + Template + "'.");
             DataObjectContainer schematic = Schematic.StaticContainer(context.Project);
-            SystemEntity system = new SystemEntity(Name ?? template.DefaultSystemName ?? Template, FreeDirectoryName(schematic), schematic);
+            // The system keeps its template's name (005 finds AQWA systems by "AQW"); a given name is the name the schematic shows.
+            SystemEntity system = new SystemEntity(template.DefaultSystemName ?? Template, FreeDirectoryName(schematic), schematic);
+            if (Name != null) system.DisplayText = Name;
             // A template that names no system type gives its systems its own name as their type.
             system.Properties["SystemType"] = new List<string> { template.SystemType ?? template.Name };
             system.Properties["AnalysisType"] = new List<string>(template.Physics ?? new string[0]);
