@@ -255,7 +255,7 @@ namespace Melmedex.Tests.P059
         }
 
         [Fact]
-        public void ACopiedCouplingSystemHasASetupAndASolutionOfItsOwn()
+        public void ACopiedCouplingSystemHasASetupWithTheOriginalsSettingsAndASolutionOfItsOwn()
         {
             var output = new StringWriter();
             JournalRunner runner = StartWithSystem(output);
@@ -263,10 +263,17 @@ namespace Melmedex.Tests.P059
             // The copy's setup makes its connections as it is told its sources (none), as a new system's does.
             Assert.True(runner.Run(new[]
             {
+                "MultiphysicsCoupling.GetAnalysisSettings Container=$setup -> analysis",
+                "SetEntityProperty Entity=$analysis PropertyName=AnalysisType Value=Transient",
+                "SetEntityProperty Entity=$analysis PropertyName=StepSize Value=\"50 [ms]\"",
                 "Schematic.CopySystem System=$sc -> copy",
                 "Schematic.GetContainer System=$copy ComponentName=CouplingSolutionCellTemplate -> copysolution",
                 "Schematic.GetCoupledClientContainers Container=$copysolution",
             }) == 0, output.ToString());
+            Project project = runner.Session.Project;
+            DataReference copied = project.GetDataReferencesByType(project.GetContainersByType("Melmedex.MultiphysicsCoupling.Core.Addin:Setup").Last(), "AnalysisSettings").Single();
+            Assert.Equal("Transient", project.GetProperty(copied, "AnalysisType").ToString());
+            Assert.Equal("50 [ms]", project.GetProperty(copied, "StepSize").ToString());
         }
     }
 }

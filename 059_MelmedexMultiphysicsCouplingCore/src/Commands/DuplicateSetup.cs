@@ -5,6 +5,7 @@ namespace Melmedex.MultiphysicsCoupling.Core.Commands
 	using System.Collections.Generic;
 	using Melmedex.Addins.Infrastructure.CommandUtilities;
 	using Melmedex.Core.Commands;
+	using Melmedex.Core.DataModel.DataObjects;
 	using Melmedex.Core.DataSpecs;
 	
     [Command("DuplicateSetup", Namespace = "MultiphysicsCoupling",
@@ -61,11 +62,14 @@ namespace Melmedex.MultiphysicsCoupling.Core.Commands
 
 
 		/// <summary>
-		/// The duplicate is a new setup cell of the same system made the way the schematic makes one.
+		/// The duplicate is a new setup cell of the same system made the way the schematic makes one, its data objects
+		/// replicated from the original's (its settings), as 005's CloneModel replicates its model's.
 		/// </summary>
 		public override void ExecuteCommand(IFullContext context)
 		{
 			CreateSetupContainerInvoker.InvokeAndWait(context, this.Name, Melmedex.ProjectSchematic.Schematic.SystemOf(context.Project, this.Container).GetDataReference(), this.CreatedContainer, this.AllSystemProperties);
+			new StandardDataObjectReplicator((DataObjectContainer)context.Project.GetContainerObject(this.Container, SCConstants.MagicKey),
+				(DataObjectContainer)context.Project.GetContainerObject(this.CreatedContainer.Get(), SCConstants.MagicKey), context.Project).LockAndReplicateAll(context, this.UpstreamContainerMap);
 		}
 	}			            
 }
