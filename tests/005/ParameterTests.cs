@@ -61,7 +61,11 @@ namespace Melmedex.Tests.P005
                 "Project.Save FilePath=\"" + Path.Combine(directory, "copied.wbpj") + "\" Overwrite=true",
             });
             Assert.True(failed == 0, output.ToString());
-            Assert.Equal(2, runner.Session.Project.GetContainersByType("Melmedex.AQWA.CoreAddin:AqwaResults").Count());
+            Project project = runner.Session.Project;
+            Assert.Equal(2, project.GetContainersByType("Melmedex.AQWA.CoreAddin:AqwaResults").Count());
+            // The copy's model publishes the parameter too: a parameter of its own, on the copy's object.
+            DataContainerReference copyModel = project.GetContainersByType("Melmedex.AQWA.CoreAddin:AqwaModel").Last();
+            Assert.Single(ParameterEntity.Parameters(project).GetDataObjectsByType<ParameterEntity>(), p => p.Entity != null && copyModel.Equals(p.Entity.Container));
             runner.Exit();
         }
     }

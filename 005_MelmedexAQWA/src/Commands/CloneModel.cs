@@ -56,6 +56,8 @@ namespace Melmedex.AQWA.Commands
                 dor.LockAndReplicateAll(context, UpstreamContainerMap);
 
                 DataContainerReference newContainer = outputContainer.Get();
+                // The parameters the model's data objects publish are the copy's too, as the other duplicates give theirs.
+                DuplicateParametersForContainerCommand.InvokeAndWait(context, Container, newContainer);
 
                 // clone the container connections
                 ContainerConnections conenctionscontainerSource = ContainerConnections.GetContainerConnections(context, Container);
