@@ -198,13 +198,26 @@ namespace Melmedex.Host
         }
 
         /// <summary>
-        /// Tells the add-ins that the session ends, then ends the programs they started and left running and waits
-        /// until they are gone. A session ends once.
+        /// Closes the host's window: asks the add-ins (ApplicationAboutToExit; a refusal, the exception of a busy editor or
+        /// of one without its licence, is shown as the host shows it, and the start, its journal ended, goes on), tells them
+        /// that the session ends, then ends the programs they started and left running and waits until they are gone. A
+        /// session ends once.
         /// </summary>
         public void Exit()
         {
             if (exited) return;
             exited = true;
+            StandardEvent aboutToExit = new StandardEvent { Topic = "Project", Name = "ApplicationAboutToExit" }
+                .SetData(EventArgumentIds.CommandContext, Session.CommandManager.RootContext);
+            try
+            {
+                UIManager.Instance.EventManager.Publish(aboutToExit);
+                Session.FrameworkEvents.UIEvents.OnApplicationAboutToExit(new FrameworkEventArgs(Session.CommandManager.RootContext, aboutToExit));
+            }
+            catch (Exception e)
+            {
+                output.WriteLine("exit refused: " + Describe(e));
+            }
             Session.FrameworkEvents.OnSessionExiting(new FrameworkEventArgs(Session.CommandManager.RootContext,
                 new StandardEvent().SetData(EventArgumentIds.CommandContext, Session.CommandManager.RootContext)));
             // The project closes with the host: its data objects are disposed (017's models then leave the ACT
@@ -536,13 +549,17 @@ namespace Melmedex.Host
             if (!(value is string) || ((adapter == null || adapter.TreeModel == null) && treeTable == null)) return value;
             Melmedex.UI.Views.TreeModel tree = adapter != null ? adapter.TreeModel : treeTable;
             Queue<Melmedex.UI.Views.TreeNodeInfo> nodes = new Queue<Melmedex.UI.Views.TreeNodeInfo>(adapter != null ? tree.GetRoots(adapter.TreeContext) : treeTable.Nodes);
+            // A model may give rows again under any row (made anew: a row is known by its text and tag): a row seen is not
+            // searched again, and a text that no row shows ends the line.
+            HashSet<string> seen = new HashSet<string>();
             while (nodes.Count > 0)
             {
                 Melmedex.UI.Views.TreeNodeInfo node = nodes.Dequeue();
                 if (node.DisplayText == (string)value) return node.Tag;
+                if (!seen.Add(node.DisplayText + "\n" + node.Tag)) continue;
                 foreach (Melmedex.UI.Views.TreeNodeInfo child in tree.GetChildren(node)) nodes.Enqueue(child);
             }
-            return value;
+            throw new ArgumentException("The tree shows no row '" + value + "'.");
         }
 
         /// <summary>A click on a table's cell selects the cell's tag (its row's object) and the cell's coordinate.</summary>

@@ -467,6 +467,21 @@ namespace Melmedex.Tests.P031
                 .Select(m => runner.Session.Project.TryBind<IMaterial>(m).DisplayName);
         }
 
+        [Fact]
+        public void ASelectOfATextThatNoPropertyRowShowsEndsItsLineWithAnError()
+        {
+            Assert.Equal(0, runner.Run(NewCell.Concat(new[]
+            {
+                "select view=Data select=$steel",
+                "gui \"Include Property\" view=Data select=$steel view=Toolbox select=\"Density\"",
+            }).ToArray()));
+            // The detail model gives its property rows again under any row: the search must still end.
+            var select = System.Threading.Tasks.Task.Run(() => runner.Run(new[] { "select view=Property select=\"Hardness\"" }));
+            Assert.True(select.Wait(60000), "the select line has not ended");
+            Assert.Equal(1, select.Result);
+            Assert.Contains("The tree shows no row 'Hardness'.", output.ToString());
+        }
+
         /// <summary>The workspace leaves the Engineering Data workpage and forgets the GUI's models of it.</summary>
         public void Dispose()
         {

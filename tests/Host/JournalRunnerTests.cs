@@ -2,12 +2,27 @@ using System;
 using System.IO;
 using System.IO.Compression;
 using System.Linq;
+using Melmedex.Host;
 using Xunit;
 
 namespace Melmedex.Tests.Host
 {
     public class JournalRunnerTests
     {
+        [Fact]
+        public void TheStartEndsAsTheHostsWindowClosesAndTheFluentGuiStopsItsRunningSolver()
+        {
+            StringWriter output = new StringWriter();
+            JournalRunner runner = Melmedex.Tests.P047.FluentJobTests.Start(output);
+            Assert.Equal(0, runner.Run(new[] { "Fluent.CreateSetup Name=Setup -> setup", "Fluent.Edit Container=$setup Interactive=true" }));
+            string transcript = Melmedex.Tests.P047.FluentJobTests.Transcript(runner.Session.Project, Melmedex.Tests.P047.FluentJobTests.Setup(runner.Session.Project));
+
+            runner.Exit();
+
+            // 048 stops the solver on ApplicationAboutToExit (it is told to exit) before the start ends the programs left.
+            Assert.EndsWith("(exit)\n", File.ReadAllText(transcript));
+        }
+
         [Fact]
         public void AFailedLineIsReportedWithItsNumberAndTheRunGoesOn()
         {
