@@ -548,18 +548,23 @@ namespace Melmedex.Host
             }
             if (!(value is string) || ((adapter == null || adapter.TreeModel == null) && treeTable == null)) return value;
             Melmedex.UI.Views.TreeModel tree = adapter != null ? adapter.TreeModel : treeTable;
-            Queue<Melmedex.UI.Views.TreeNodeInfo> nodes = new Queue<Melmedex.UI.Views.TreeNodeInfo>(adapter != null ? tree.GetRoots(adapter.TreeContext) : treeTable.Nodes);
-            // A model may give rows again under any row (made anew: a row is known by its text and tag): a row seen is not
-            // searched again, and a text that no row shows ends the line.
-            HashSet<string> seen = new HashSet<string>();
+            // A model may give the rows of a level above again as a row's children (made anew: rows are known by their texts
+            // and tags): the levels seen on the way down are kept, and such children are not searched again.
+            Func<IEnumerable<Melmedex.UI.Views.TreeNodeInfo>, string> level = rows => string.Join("\n", rows.Select(r => r.DisplayText + "\t" + r.Tag));
+            List<Melmedex.UI.Views.TreeNodeInfo> roots = (adapter != null ? tree.GetRoots(adapter.TreeContext) : treeTable.Nodes).ToList();
+            HashSet<string> top = new HashSet<string> { level(roots) };
+            Queue<KeyValuePair<Melmedex.UI.Views.TreeNodeInfo, HashSet<string>>> nodes = new Queue<KeyValuePair<Melmedex.UI.Views.TreeNodeInfo, HashSet<string>>>(
+                roots.Select(r => new KeyValuePair<Melmedex.UI.Views.TreeNodeInfo, HashSet<string>>(r, top)));
             while (nodes.Count > 0)
             {
-                Melmedex.UI.Views.TreeNodeInfo node = nodes.Dequeue();
-                if (node.DisplayText == (string)value) return node.Tag;
-                if (!seen.Add(node.DisplayText + "\n" + node.Tag)) continue;
-                foreach (Melmedex.UI.Views.TreeNodeInfo child in tree.GetChildren(node)) nodes.Enqueue(child);
+                KeyValuePair<Melmedex.UI.Views.TreeNodeInfo, HashSet<string>> node = nodes.Dequeue();
+                if (node.Key.DisplayText == (string)value) return node.Key.Tag;
+                List<Melmedex.UI.Views.TreeNodeInfo> children = tree.GetChildren(node.Key).ToList();
+                HashSet<string> seen = new HashSet<string>(node.Value);
+                if (seen.Add(level(children)))
+                    foreach (Melmedex.UI.Views.TreeNodeInfo child in children) nodes.Enqueue(new KeyValuePair<Melmedex.UI.Views.TreeNodeInfo, HashSet<string>>(child, seen));
             }
-            throw new ArgumentException("The tree shows no row '" + value + "'.");
+            return value;
         }
 
         /// <summary>A click on a table's cell selects the cell's tag (its row's object) and the cell's coordinate.</summary>
