@@ -198,13 +198,26 @@ namespace Melmedex.Host
         }
 
         /// <summary>
-        /// Tells the add-ins that the session ends, then ends the programs they started and left running and waits
-        /// until they are gone. A session ends once.
+        /// Closes the host's window: asks the add-ins (ApplicationAboutToExit; a refusal, the exception of a busy editor or
+        /// of one without its licence, is shown as the host shows it, and the start, its journal ended, goes on), tells them
+        /// that the session ends, then ends the programs they started and left running and waits until they are gone. A
+        /// session ends once.
         /// </summary>
         public void Exit()
         {
             if (exited) return;
             exited = true;
+            StandardEvent aboutToExit = new StandardEvent { Topic = "Project", Name = "ApplicationAboutToExit" }
+                .SetData(EventArgumentIds.CommandContext, Session.CommandManager.RootContext);
+            try
+            {
+                UIManager.Instance.EventManager.Publish(aboutToExit);
+                Session.FrameworkEvents.UIEvents.OnApplicationAboutToExit(new FrameworkEventArgs(Session.CommandManager.RootContext, aboutToExit));
+            }
+            catch (Exception e)
+            {
+                output.WriteLine("exit refused: " + Describe(e));
+            }
             Session.FrameworkEvents.OnSessionExiting(new FrameworkEventArgs(Session.CommandManager.RootContext,
                 new StandardEvent().SetData(EventArgumentIds.CommandContext, Session.CommandManager.RootContext)));
             // The project closes with the host: its data objects are disposed (017's models then leave the ACT
@@ -535,12 +548,21 @@ namespace Melmedex.Host
             }
             if (!(value is string) || ((adapter == null || adapter.TreeModel == null) && treeTable == null)) return value;
             Melmedex.UI.Views.TreeModel tree = adapter != null ? adapter.TreeModel : treeTable;
-            Queue<Melmedex.UI.Views.TreeNodeInfo> nodes = new Queue<Melmedex.UI.Views.TreeNodeInfo>(adapter != null ? tree.GetRoots(adapter.TreeContext) : treeTable.Nodes);
+            // A model may give the rows of a level above again as a row's children (made anew: rows are known by their texts
+            // and tags): the levels seen on the way down are kept, and such children are not searched again.
+            Func<IEnumerable<Melmedex.UI.Views.TreeNodeInfo>, string> level = rows => string.Join("\n", rows.Select(r => r.DisplayText + "\t" + r.Tag));
+            List<Melmedex.UI.Views.TreeNodeInfo> roots = (adapter != null ? tree.GetRoots(adapter.TreeContext) : treeTable.Nodes).ToList();
+            HashSet<string> top = new HashSet<string> { level(roots) };
+            Queue<KeyValuePair<Melmedex.UI.Views.TreeNodeInfo, HashSet<string>>> nodes = new Queue<KeyValuePair<Melmedex.UI.Views.TreeNodeInfo, HashSet<string>>>(
+                roots.Select(r => new KeyValuePair<Melmedex.UI.Views.TreeNodeInfo, HashSet<string>>(r, top)));
             while (nodes.Count > 0)
             {
-                Melmedex.UI.Views.TreeNodeInfo node = nodes.Dequeue();
-                if (node.DisplayText == (string)value) return node.Tag;
-                foreach (Melmedex.UI.Views.TreeNodeInfo child in tree.GetChildren(node)) nodes.Enqueue(child);
+                KeyValuePair<Melmedex.UI.Views.TreeNodeInfo, HashSet<string>> node = nodes.Dequeue();
+                if (node.Key.DisplayText == (string)value) return node.Key.Tag;
+                List<Melmedex.UI.Views.TreeNodeInfo> children = tree.GetChildren(node.Key).ToList();
+                HashSet<string> seen = new HashSet<string>(node.Value);
+                if (seen.Add(level(children)))
+                    foreach (Melmedex.UI.Views.TreeNodeInfo child in children) nodes.Enqueue(new KeyValuePair<Melmedex.UI.Views.TreeNodeInfo, HashSet<string>>(child, seen));
             }
             return value;
         }
