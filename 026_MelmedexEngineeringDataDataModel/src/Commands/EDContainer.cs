@@ -47,11 +47,12 @@ namespace Melmedex.EngineeringData.Commands
             PersistenceUtil.Writer(null).LoadXml(saved.ResultObject[0], materials, null, null, null);
             IList<string> names = projectStorage.ReadStringCollection("DataObjects");
             var restored = new Dictionary<object, DataObject>();
+            ILookup<string, DataObject> byName = GetAllDataObjects().ToLookup(o => o.EntityType + "/" + o.Name);
             int i = 0;
             foreach (KeyValuePair<object, object> core in Walk(materials))
             {
                 string name = i < names.Count ? names[i++] : "";
-                DataObject data = GetAllDataObjects().FirstOrDefault(o => o.EntityType + "/" + o.Name == name);
+                DataObject data = byName[name].FirstOrDefault();
                 if (data == null) continue;
                 if (data is MaterialDataObject) ((MaterialDataObject)data).ReassignMaterial((IMaterial)core.Key);
                 else if (data is MaterialPropertyDataObject) ((MaterialPropertyDataObject)data).ReassignProperty((IMaterialProperty)core.Key);
