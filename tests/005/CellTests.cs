@@ -100,5 +100,27 @@ namespace Melmedex.Tests.P005
             Assert.True(File.Exists(file));
             runner.Exit();
         }
+
+        [Fact]
+        public void ASystemCopiedWithANameIsEditedAndTheProjectSaved()
+        {
+            string file = Path.Combine(Path.GetTempPath(), "aqwa-named-copy-" + System.Guid.NewGuid().ToString("N") + ".wbpj");
+            var output = new StringWriter();
+            JournalRunner runner = AqwaHost.Start(output);
+            // The name given shows in the schematic; the AQWA commands still find the copy as one of their systems.
+            int failed = runner.Run(AqwaHost.DiffractionSystem.Concat(new[]
+            {
+                "Schematic.CopySystem System=$sys Name=\"Slipway East\" -> copy",
+                "Schematic.GetContainer System=\"Slipway East\" ComponentName=AQWAModelCellTemplate -> copymodel",
+                "AQWA.EditModel Container=$copymodel",
+                "AQWA.SendCommand Container=$copymodel Command=\"WBScript.Save();\"",
+                "AQWA.ExitCommand Container=$copymodel",
+                "Project.Save FilePath=\"" + file + "\" Overwrite=true",
+            }));
+
+            Assert.True(failed == 0, output.ToString());
+            Assert.True(File.Exists(file));
+            runner.Exit();
+        }
     }
 }

@@ -8,7 +8,7 @@ namespace Melmedex.ProjectSchematic.Commands
 {
     public partial class CopySystemCommand
     {
-        /// <summary>The new system's name (empty: the original's).</summary>
+        /// <summary>The name the schematic shows for the new system (empty: "Copy of " and the original's).</summary>
         [Parameter(IsOptional = true)] public string Name;
 
         /// <summary>Copies the system and waits for it; returns the new system.</summary>

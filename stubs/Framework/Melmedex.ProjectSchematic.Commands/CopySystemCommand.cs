@@ -26,9 +26,10 @@ namespace Melmedex.ProjectSchematic.Commands
         {
             SystemEntity source = context.Project.Bind<SystemEntity>(System);
             DataObjectContainer schematic = Schematic.StaticContainer(context.Project);
-            // The copy keeps the base name its template gave the original; the schematic shows it as "Copy of ..." (its display text).
-            var copy = new SystemEntity(string.IsNullOrEmpty(Name) ? source.BaseName : Name, CreateSystemFromTemplateCommand.FreeDirectoryName(schematic), schematic);
-            if (string.IsNullOrEmpty(Name)) copy.DisplayText = "Copy of " + source.DisplayText;
+            // The copy keeps the base name its template gave the original (005 finds AQWA systems by "AQW"); the schematic
+            // shows it as the given name, else as "Copy of ..." (its display text).
+            var copy = new SystemEntity(source.BaseName, CreateSystemFromTemplateCommand.FreeDirectoryName(schematic), schematic);
+            copy.DisplayText = string.IsNullOrEmpty(Name) ? "Copy of " + source.DisplayText : Name;
             var copied = new Dictionary<DataContainerReference, DataContainerReference>();
             foreach (DataReference shared in ComponentsToShare ?? new List<DataReference>())
             {
