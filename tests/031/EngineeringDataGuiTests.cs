@@ -266,6 +266,32 @@ namespace Melmedex.Tests.P031
         }
 
         [Fact]
+        public void APropertyIncludedWithoutAValueInTheSavedProjectTakesAValueTypedAfterItIsOpened()
+        {
+            string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".wbpj");
+            try
+            {
+                Assert.True(0 == runner.Run(NewCell.Concat(new[]
+                {
+                    "drag view=Toolbox select=\"Density\" to=Data onto=\"Structural Steel\"",
+                    "Project.Save FilePath=\"" + file + "\" Overwrite=true",
+                    "Project.Open FilePath=\"" + file + "\"",
+                    "gui \"Edit...\" select=$ed",
+                    "select view=Data select=\"Structural Steel\"",
+                    "select view=Property select=\"Density\"",
+                    "edit view=TabularDataView row=* column=1 value=2750",
+                }).ToArray()), output.ToString().Substring(System.Math.Max(0, output.ToString().Length - 3000)));
+                IMaterialProperty density = Material("Structural Steel").MaterialProperties.Get(0);
+                Assert.Equal(2750.0, density.ActiveMaterialPropertyData.DefaultVariable.GetDatum(0).Value);
+            }
+            finally
+            {
+                File.Delete(file);
+                if (Directory.Exists(Path.ChangeExtension(file, null) + "_files")) Directory.Delete(Path.ChangeExtension(file, null) + "_files", true);
+            }
+        }
+
+        [Fact]
         public void AClickInTheSchematicBeforeEditLeavesTheChartsOfThePropertyViewToItsClicks()
         {
             // The graphing controller 031 makes at the first event it hears has the workspace's chart view.

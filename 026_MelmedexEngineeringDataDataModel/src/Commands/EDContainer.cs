@@ -8,6 +8,8 @@ using Melmedex.Core.Persistence;
 using Melmedex.EngineeringData.Core;
 using Melmedex.EngineeringData.DataModel;
 using Melmedex.EngineeringData.Material;
+using Melmedex.Units.DataModel;
+using Melmedex.Units.Queries;
 
 namespace Melmedex.EngineeringData.Commands
 {
@@ -30,7 +32,9 @@ namespace Melmedex.EngineeringData.Commands
             foreach (MaterialDataObject data in GetDataObjectsByType<MaterialDataObject>()) materials.Add(data.AdaptedObject);
             string file = Path.GetTempFileName();
             IReaderWriterItf writer = PersistenceUtil.Writer(null);
-            writer.GetType().GetMethod("ProjectSave").Invoke(writer, new object[] { materials, file, string.Empty });
+            // In the project's unit system, as 031's export writes the cell: with none, a variable without data keeps no unit.
+            var unitSystem = context.Project.Bind<UnitSystemEntity>(GetProjectUnitSystemQuery.InvokeAndWait(context.CommandContext));
+            writer.GetType().GetMethod("ProjectSave").Invoke(writer, new object[] { materials, file, unitSystem == null ? string.Empty : unitSystem.UnitSystemName });
             projectStorage.WriteStringCollection("MatML", new[] { File.ReadAllText(file) });
             File.Delete(file);
             projectStorage.WriteStringCollection("DataObjects", Walk(materials).Select(core => ReferenceOf(core.Key)).Select(r => r == null ? "" : r.Type + "/" + r.Name));
