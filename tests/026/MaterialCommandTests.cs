@@ -65,6 +65,38 @@ namespace Melmedex.Tests.P026
         }
 
         [Fact]
+        public void TheVariablesOfAnOpenedProjectsTableAreTheOnesTheirDataObjectsName()
+        {
+            JournalRunner runner = HostRun.Start(TextWriter.Null);
+            string file = Path.Combine(Path.GetTempPath(), System.Guid.NewGuid() + ".wbpj");
+            try
+            {
+                Assert.Equal(0, runner.Run(new[]
+                {
+                    "Schematic.CreateSystemFromTemplate Template=\"EngineeringData\" -> sys",
+                    "Schematic.GetContainer System=$sys ComponentName=EngDataCellTemplate -> ed",
+                    "CreateMaterial Container=$ed Name=\"Rubber\" -> rubber",
+                    "CreateMaterialProperty Material=$rubber TypeName=\"Uniaxial Test Data\" -> uni",
+                    "GetEntityProperty Entity=$uni PropertyName=PropertyDataColl -> unidata",
+                    "CreatePropertyDataVariable PropertyData=$unidata[0] VariableType=Temperature Qualifiers={\"Field Units\": C} CustomData={Independent: True}",
+                    "Project.Save FilePath=\"" + file + "\" Overwrite=true",
+                    "Project.Open FilePath=\"" + file + "\"",
+                }));
+                DataContainerReference cell = runner.Session.Project.GetContainersByType("Melmedex.EngineeringData.Commands.Addin:Engineering Data").Single();
+                IMaterial rubber = runner.Session.Project.TryBind<IMaterial>(GetMaterials.InvokeAndWait(runner.Session.CommandManager.RootContext, cell, "").Single());
+                var variables = new System.Collections.Generic.List<Melmedex.EngineeringData.Core.IDataVariable>();
+                foreach (Melmedex.EngineeringData.Core.IDataVariable variable in rubber.MaterialProperties.Get(0).ActiveMaterialPropertyData.AllVariables) variables.Add(variable);
+                // Each variable's data object is named after it (less the ":n" that keeps a name unique in the container).
+                Assert.Equal(variables.Select(v => v.Name), variables.Select(v => Melmedex.EngineeringData.DataModel.Addin.GetVariableDataReference(v).Name.Split(':')[0]));
+            }
+            finally
+            {
+                File.Delete(file);
+                if (Directory.Exists(Path.ChangeExtension(file, null) + "_files")) Directory.Delete(Path.ChangeExtension(file, null) + "_files", true);
+            }
+        }
+
+        [Fact]
         public void ACustomModelWrittenToAFileIsReadBackWithTheMaterialsAfterIt()
         {
             JournalRunner runner = HostRun.Start(TextWriter.Null);

@@ -1,4 +1,5 @@
 // Missing from the first commit (the EngineeringData command assembly): written from the calls of 035, 022 and 040; built into 026, whose add-in registers the commands of its assembly.
+using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -8,6 +9,7 @@ using Melmedex.Core.Persistence;
 using Melmedex.EngineeringData.Core;
 using Melmedex.EngineeringData.DataModel;
 using Melmedex.EngineeringData.Material;
+using Melviren.ComponentSystem;
 
 namespace Melmedex.EngineeringData.Commands
 {
@@ -64,22 +66,31 @@ namespace Melmedex.EngineeringData.Commands
             foreach (IMaterial material in materials) Library.GetMaterials().Add(material);
         }
 
-        /// <summary>Each material, its properties, their data and the data's variables, each with its parent (none for a material).</summary>
+        /// <summary>Each material, its properties, their data and the data's variables, each with its parent (none for a material),
+        /// each level in the order of its names: the MatML read back gives them in another order than they were made in (a
+        /// table's Temperature, first when typed, comes last).</summary>
         private static IEnumerable<KeyValuePair<object, object>> Walk(IMaterialColl materials)
         {
-            foreach (IMaterial material in materials)
+            foreach (IMaterial material in ByName<IMaterial>(materials, m => m.DisplayName))
             {
                 yield return new KeyValuePair<object, object>(material, null);
-                foreach (IMaterialProperty property in material.MaterialProperties)
+                foreach (IMaterialProperty property in ByName<IMaterialProperty>(material.MaterialProperties, p => p.Name))
                 {
                     yield return new KeyValuePair<object, object>(property, material);
-                    foreach (IVariableTable data in property.MaterialPropertyDatas)
+                    foreach (IVariableTable data in ByName<IVariableTable>(property.MaterialPropertyDatas, d => d.Name))
                     {
                         yield return new KeyValuePair<object, object>(data, property);
-                        foreach (IDataVariable variable in data.AllVariables) yield return new KeyValuePair<object, object>(variable, data);
+                        foreach (IDataVariable variable in ByName<IDataVariable>(data.AllVariables, v => v.Name)) yield return new KeyValuePair<object, object>(variable, data);
                     }
                 }
             }
+        }
+
+        private static IEnumerable<T> ByName<T>(ICollectionCpp items, Func<T, string> name)
+        {
+            var list = new List<T>();
+            for (IEnumeratorCpp item = items.GetEnumerator(); item.MoveNext(); ) list.Add((T)item.Current);
+            return list.OrderBy(name, StringComparer.Ordinal);
         }
 
         private static DataReference ReferenceOf(object core)
