@@ -68,5 +68,42 @@ namespace Melmedex.Tests.P005
             Assert.Single(ParameterEntity.Parameters(project).GetDataObjectsByType<ParameterEntity>(), p => p.Entity != null && copyModel.Equals(p.Entity.Container));
             runner.Exit();
         }
+
+        [Fact]
+        public void AParameterRemovedInACopiedModelsEditorIsTheCopysOnly()
+        {
+            string directory = Path.Combine(Path.GetTempPath(), "aqwa-parameter-copy-remove-" + System.Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(directory);
+            string database = Path.Combine(directory, "dolphin.aqdb");
+            File.WriteAllLines(database, new[] { "model=OLD", "geometry=hull", "meshed=False" });
+
+            var output = new StringWriter();
+            JournalRunner runner = AqwaHost.Start(output);
+            int failed = runner.Run(new[]
+            {
+                "AQWA.ImportAqwaDatabase FilePath=\"" + database + "\"",
+                "Schematic.GetContainer System=SYS ComponentName=AQWAModelCellTemplate -> model",
+                "AQWA.EditModel Container=$model",
+                "AQWA.SendCommand Container=$model Command=\"WBScript.Parameter('HEAVE', 'Heave', 1.75, 'm', false); WBScript.Parameter('YAW', 'Yaw', 12, 'deg', false); WBScript.Save();\"",
+                "AQWA.ExitCommand Container=$model",
+                "Schematic.GetMasterComponentForContainer Container=$model -> cell",
+                "Schematic.GetSystemForComponent Component=$cell -> sys",
+                "Schematic.CopySystem System=$sys -> copy",
+                "Schematic.GetContainer System=$copy ComponentName=AQWAModelCellTemplate -> copymodel",
+                "AQWA.EditModel Container=$copymodel",
+                "AQWA.SendCommand Container=$copymodel Command=\"WBScript.RemoveParameter('YAW'); WBScript.Save();\"",
+                "AQWA.ExitCommand Container=$copymodel",
+            });
+            Assert.True(failed == 0, output.ToString());
+            Project project = runner.Session.Project;
+            DataContainerReference model = project.GetContainersByType("Melmedex.AQWA.CoreAddin:AqwaModel").First();
+            DataContainerReference copyModel = project.GetContainersByType("Melmedex.AQWA.CoreAddin:AqwaModel").Last();
+            var parameters = ParameterEntity.Parameters(project).GetDataObjectsByType<ParameterEntity>().Where(p => p.Entity != null).ToList();
+            // The copy's YAW is gone, with its object in the copy's model; the original keeps both of its parameters.
+            Assert.Equal(new[] { "Heave", "Yaw" }, parameters.Where(p => model.Equals(p.Entity.Container)).Select(p => p.Description).OrderBy(d => d));
+            Assert.Equal(new[] { "Heave" }, parameters.Where(p => copyModel.Equals(p.Entity.Container)).Select(p => p.Description));
+            Assert.Equal(new[] { "HEAVE" }, project.GetDataReferencesByType(copyModel, "ParameterAdapter").Select(a => a.Name));
+            runner.Exit();
+        }
     }
 }

@@ -8,6 +8,7 @@ using Melmedex.ParameterManager.Commands;
 using Melmedex.ParameterManager;
 using Melmedex.Core.Commands;
 using Melmedex.AQWA.DataModel;
+using Melmedex.AQWA.DataModel.Parameters;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.DataObjects;
 using Melmedex.Addins.Infrastructure;
@@ -103,6 +104,14 @@ namespace Melmedex.AQWA.Commands
 
                     sinkEntity.SetProperty(context, "ModelHash", modelFilesHash);
                     sinkEntity.SetProperty(context, "StableHash", modelHash);
+                    // Each of the copy's parameter adapters stands for the copy's parameter in the copy's model (named by its own
+                    // stable hash, as the copy's editor names it), as CreateParameter ties an adapter to its parameter and model.
+                    foreach (DynamicParameterObject adapter in dataObjectContainerDestSource.GetDataObjectsByType<DynamicParameterObject>())
+                    {
+                        adapter.ParamDataRef = GetParametersForEntityPropertyQuery.InvokeAndWait(context, adapter.GetDataReference(), "Value").FirstOrDefault();
+                        DataModelHelper.SetProperty<DataReference>(context, adapter.GetDataReference(), "FrameworkParameterReference", adapter.ParamDataRef);
+                        DataModelHelper.SetProperty<string>(context, adapter.GetDataReference(), "FolderDSId", modelHash);
+                    }
                     // LeaveHashes is set after both hashes so the copy keeps these fresh values
                     // rather than having them recomputed.
                     sinkEntity.SetProperty(context, "LeaveHashes", true);
