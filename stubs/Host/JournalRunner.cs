@@ -597,7 +597,8 @@ namespace Melmedex.Host
         }
 
         /// <summary>A value of an entity's property's type (object where the entity's class has no member of that name); a
-        /// quantity is "0.25 [s]" or a number in the unit of the property's quantity, as the host's scripting reads one.</summary>
+        /// quantity is "0.25 [s]" or a number in the unit of the property's quantity (as is where its spec names none), as
+        /// the host's scripting reads one.</summary>
         private object PropertyValue(string raw, Melmedex.Core.DataModel.DataReference entity, string property)
         {
             Melmedex.Core.DataModel.DataObjects.DataObject data = Session.Project.GetDataObject(entity);
@@ -606,7 +607,7 @@ namespace Melmedex.Host
             if (type != typeof(Melmedex.Core.Units.Quantity) || raw.StartsWith("$")) return Convert(raw, type);
             var quantity = new Melmedex.Core.Units.Quantity(Unquote(raw));
             var spec = (Melmedex.Core.DataSpecs.SpecAttribute)Attribute.GetCustomAttribute(member, typeof(Melmedex.Core.DataSpecs.SpecAttribute));
-            return quantity.HasUnit || spec == null ? quantity : new Melmedex.Core.Units.Quantity(quantity.Value, Melmedex.Core.Units.UnitsManager.GetUserUnitForQuantity(spec.QuantityName));
+            return quantity.HasUnit || spec == null || string.IsNullOrEmpty(spec.QuantityName) ? quantity : new Melmedex.Core.Units.Quantity(quantity.Value, Melmedex.Core.Units.UnitsManager.GetUserUnitForQuantity(spec.QuantityName));
         }
 
         private static Type MemberType(MemberInfo member)

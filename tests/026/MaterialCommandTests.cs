@@ -161,6 +161,27 @@ namespace Melmedex.Tests.P026
         }
 
         [Fact]
+        public void APoissonsRatioGivenAsABareNumberHoldsIt()
+        {
+            JournalRunner runner = HostRun.Start(TextWriter.Null);
+            Assert.Equal(0, runner.Run(new[]
+            {
+                "Schematic.CreateSystemFromTemplate Template=\"EngineeringData\" -> sys",
+                "Schematic.GetContainer System=$sys ComponentName=EngDataCellTemplate -> ed",
+                "CreateMaterial Container=$ed Name=\"Tin Plate TP1\" -> tin",
+                "CreateMaterialProperty Material=$tin TypeName=\"Isotropic Elasticity\" -> elasticity",
+                "GetEntityProperty Entity=$elasticity PropertyName=PropertyDataColl -> data",
+                "GetEntityProperty Entity=$data[0] PropertyName=DependentColl -> variables",
+                "SetEntityProperty Entity=$variables[1] PropertyName=ParameterValue Value=0.3",
+            }));
+            DataContainerReference cell = runner.Session.Project.GetContainersByType("Melmedex.EngineeringData.Commands.Addin:Engineering Data").Single();
+            IMaterial tin = runner.Session.Project.TryBind<IMaterial>(GetMaterials.InvokeAndWait(runner.Session.CommandManager.RootContext, cell, "").Single());
+            var variables = new System.Collections.Generic.List<Melmedex.EngineeringData.Core.IDataVariable>();
+            foreach (Melmedex.EngineeringData.Core.IDataVariable variable in tin.MaterialProperties.Get(0).ActiveMaterialPropertyData.AllVariables) variables.Add(variable);
+            Assert.Equal(0.3, variables.Single(v => v.Name == "Poisson's Ratio").GetDatum(0).Value);
+        }
+
+        [Fact]
         public void APropertyMadeWithAUserMatQualifierIsACustomModel()
         {
             JournalRunner runner = HostRun.Start(TextWriter.Null);
