@@ -339,6 +339,19 @@ namespace Melmedex.AqwaEditorStandIn
                     handlers.OnOutputParameterChanged(null, p);
             }
 
+            /// <summary>The user gives a defined parameter a new value (in its unit) and the add-in hears of the change.</summary>
+            public void SetParameterValue(string id, double value)
+            {
+                CreateParameterArgs p;
+                if (!_editor._parameters.TryGetValue(id, out p))
+                    return;
+                p.Value = value;
+                if (p.access == AQWAParameterAccess.eAQWAParameterOutput)
+                    _editor._parameterHandlers.OnOutputParameterChanged(null, p);
+                else
+                    _editor._parameterHandlers.OnCADParameterValueChanged(null, p);
+            }
+
             public void RemoveParameter(string id)
             {
                 CreateParameterArgs p;

@@ -105,5 +105,34 @@ namespace Melmedex.Tests.P005
             Assert.Equal(new[] { "HEAVE" }, project.GetDataReferencesByType(copyModel, "ParameterAdapter").Select(a => a.Name));
             runner.Exit();
         }
+
+        [Fact]
+        public void AValueChangedInTheEditorIsTheProjectParametersValue()
+        {
+            string directory = Path.Combine(Path.GetTempPath(), "aqwa-parameter-value-" + System.Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(directory);
+            string database = Path.Combine(directory, "caisson.aqdb");
+            File.WriteAllLines(database, new[] { "model=OLD", "geometry=hull", "meshed=False" });
+
+            var output = new StringWriter();
+            JournalRunner runner = AqwaHost.Start(output);
+            int failed = runner.Run(new[]
+            {
+                "AQWA.ImportAqwaDatabase FilePath=\"" + database + "\"",
+                "Schematic.GetContainer System=SYS ComponentName=AQWAModelCellTemplate -> model",
+                "AQWA.EditModel Container=$model",
+                "AQWA.SendCommand Container=$model Command=\"WBScript.Parameter('SURGE', 'Surge', 0.8, 'm', false); WBScript.Parameter('PITCH', 'Pitch', 4.5, 'deg', false); WBScript.Parameter('DRIFT', 'Drift', 0.3, 'm', true);\"",
+                "AQWA.SendCommand Container=$model Command=\"WBScript.SetParameterValue('PITCH', 7.25); WBScript.SetParameterValue('DRIFT', 0.45);\"",
+                "AQWA.ExitCommand Container=$model",
+            });
+            Assert.True(failed == 0, output.ToString());
+            Project project = runner.Session.Project;
+            var parameters = ParameterEntity.Parameters(project).GetDataObjectsByType<ParameterEntity>().ToDictionary(p => p.Description);
+            // The new values stand on the model's parameter objects (compared as text: a quantity's shows its unit too).
+            Assert.Equal("7.25 [deg]", project.GetProperty(parameters["Pitch"].Entity, "Value").ToString());
+            Assert.Equal("0.45 [m]", project.GetProperty(parameters["Drift"].Entity, "Value").ToString());
+            Assert.Equal("0.8 [m]", project.GetProperty(parameters["Surge"].Entity, "Value").ToString());
+            runner.Exit();
+        }
     }
 }
