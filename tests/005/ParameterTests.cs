@@ -1,6 +1,12 @@
 using System.IO;
 using System.Linq;
+using System.Reflection;
+using Melmedex.AQWA;
+using Melmedex.AQWA.Commands.Parameters;
+using Melmedex.Core.Commands;
+using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.ProjectSystem;
+using Melmedex.Core.Units;
 using Melmedex.Host;
 using Melmedex.ParameterManager.Data;
 using Xunit;
@@ -104,6 +110,53 @@ namespace Melmedex.Tests.P005
             Assert.Equal(new[] { "Heave" }, parameters.Where(p => copyModel.Equals(p.Entity.Container)).Select(p => p.Description));
             Assert.Equal(new[] { "HEAVE" }, project.GetDataReferencesByType(copyModel, "ParameterAdapter").Select(a => a.Name));
             runner.Exit();
+        }
+
+        [Fact]
+        public void AParametersValueSetInTheParameterManagerIsAQuantityWhichTheSetupsRefreshSendsToTheEditor()
+        {
+            string directory = Path.Combine(Path.GetTempPath(), "aqwa-parameter-set-" + System.Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(directory);
+            string database = Path.Combine(directory, "caisson.aqdb");
+            File.WriteAllLines(database, new[] { "model=OLD", "geometry=hull", "meshed=False" });
+
+            var output = new StringWriter();
+            JournalRunner runner = AqwaHost.Start(output);
+            int failed = runner.Run(new[]
+            {
+                "AQWA.ImportAqwaDatabase FilePath=\"" + database + "\"",
+                "Schematic.GetContainer System=SYS ComponentName=AQWAModelCellTemplate -> model",
+                "Schematic.GetContainer System=SYS ComponentName=AQWASetupCellTemplate -> setup",
+                "AQWA.EditModel Container=$model",
+                "AQWA.SendCommand Container=$model Command=\"WBScript.Parameter('SURGE', 'Surge', 0.8, 'm', false); WBScript.Parameter('PITCH', 'Pitch', 4.5, 'deg', false); WBScript.Save();\"",
+                "AQWA.ExitCommand Container=$model",
+                "Parameters.GetParametersForContainer Container=$model -> parameters",
+                "Parameters.SetParameter Parameter=$parameters[0] Expression=\"1.25 [m]\"",
+                "Parameters.SetParameter Parameter=$parameters[1] Expression=2",
+                "Parameters.SetParameter Parameter=$parameters[1] Expression=\"7.25 [deg]\"",
+            });
+            Assert.True(failed == 0, output.ToString());
+            Project project = runner.Session.Project;
+            DataContainerReference model = project.GetContainersByType("Melmedex.AQWA.CoreAddin:AqwaModel").Single();
+            // The adapters hold quantities (a bare number in the parameter's unit), not the expressions' text.
+            var values = project.GetDataReferencesByType(model, "ParameterAdapter").ToDictionary(a => a.Name, a => (Quantity)project.GetProperty(a, "Value"));
+            Assert.Equal("1.25 [m]", values["SURGE"].ToString());
+            Assert.Equal("7.25 [deg]", values["PITCH"].ToString());
+
+            // The setup's refresh starts the editor and sends it the values, in its units.
+            Assert.True(runner.Run(new[] { "AQWA.RefreshSetup Container=$setup" }) == 0, output.ToString());
+            DataReference modelObject = project.GetDataReferencesByType(model, "AqwaModel").Single();
+            var managers = (System.Collections.IDictionary)typeof(CoreAddin).GetField("_addinConMgrDic", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+            var editor = ((CoreAddin.AddinConnectionManager)managers[(string)project.GetProperty(modelObject, "ModelHash")])._melvirenHelper;
+            Assert.Equal(1.25, System.Convert.ToDouble(editor.GetOutPutparam("SURGE").Value));
+            Assert.Equal(7.25, System.Convert.ToDouble(editor.GetOutPutparam("PITCH").Value));
+
+            // A value the editor changes, twice, as its CAD parameter event sets it.
+            IFullContext context = runner.Session.CommandManager.RootContext;
+            SetCADParameterInvoker.InvokeAndWait(context, "PITCH", 8.5, modelObject);
+            SetCADParameterInvoker.InvokeAndWait(context, "PITCH", 9.75, modelObject);
+            Assert.Equal("9.75 [deg]", project.GetProperty(project.GetDataReferencesByType(model, "ParameterAdapter").Single(a => a.Name == "PITCH"), "Value").ToString());
+            runner.Run(new[] { "AQWA.ExitCommand Container=$model" });
         }
     }
 }

@@ -4,6 +4,7 @@ using System.Globalization;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataSpecs;
+using Melmedex.Core.Units;
 using Melmedex.ParameterManager.Data;
 
 namespace Melmedex.ParameterManager.Commands
@@ -27,7 +28,14 @@ namespace Melmedex.ParameterManager.Commands
             object current = context.Project.GetProperty(parameter.Entity, parameter.Property);
             object value = Expression;
             double number;
-            if (!(current is string) && double.TryParse(Expression, NumberStyles.Float, CultureInfo.InvariantCulture, out number))
+            // A quantity's expression is evaluated into a quantity: a bare number is in the parameter's unit.
+            Quantity quantity = current as Quantity;
+            if (quantity != null)
+            {
+                Quantity parsed = Quantity.Parse(Expression);
+                value = parsed.HasUnit ? parsed : new Quantity(parsed.Value, quantity.Unit);
+            }
+            else if (!(current is string) && double.TryParse(Expression, NumberStyles.Float, CultureInfo.InvariantCulture, out number))
                 value = current == null || current is double ? (object)number : Convert.ChangeType(number, current.GetType(), CultureInfo.InvariantCulture);
             context.Project.SetProperty(parameter.Entity, parameter.Property, value);
             // The framework tells its listeners which property of the entity changed, and how it is used (an input's).
