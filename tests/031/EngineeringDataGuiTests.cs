@@ -185,7 +185,7 @@ namespace Melmedex.Tests.P031
                 "CreateMaterialProperty Material=$steel TypeName=\"Coefficient of Thermal Expansion\" -> cte",
                 "CreateMaterialPropertyData Property=$cte TypeName=\"Zero-Thermal-Strain Reference Temperature\"",
                 "select view=Data select=$steel",
-                "select view=Property select=\"Isotropic Coefficient of Thermal Expansion Secant\"",
+                "select view=Property select=\"Coefficient of Thermal Expansion\"",
                 "gui \"Delete Material Property\" view=Property select=\"Isotropic Coefficient of Thermal Expansion Secant\"",
             }).ToArray()), output.ToString().Substring(System.Math.Max(0, output.ToString().Length - 3000)));
             Assert.Null(Material("Structural Steel").GetPropertyByType("Coefficient of Thermal Expansion"));
@@ -283,6 +283,37 @@ namespace Melmedex.Tests.P031
                 }).ToArray()), output.ToString().Substring(System.Math.Max(0, output.ToString().Length - 3000)));
                 IMaterialProperty density = Material("Structural Steel").MaterialProperties.Get(0);
                 Assert.Equal(2750.0, density.ActiveMaterialPropertyData.DefaultVariable.GetDatum(0).Value);
+            }
+            finally
+            {
+                File.Delete(file);
+                if (Directory.Exists(Path.ChangeExtension(file, null) + "_files")) Directory.Delete(Path.ChangeExtension(file, null) + "_files", true);
+            }
+        }
+
+        [Fact]
+        public void ACoefficientOfThermalExpansionAndASpecificHeatGivenToAMaterialAreKeptInTheSavedProjectWhenItIsOpened()
+        {
+            string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".wbpj");
+            try
+            {
+                Assert.True(0 == runner.Run(NewCell.Concat(new[]
+                {
+                    "CreateMaterial Container=$ed Name=\"Tin Plate TP1\" -> tin",
+                    "CreateMaterialProperty Material=$tin TypeName=\"Coefficient of Thermal Expansion\" -> cte",
+                    "GetEntityProperty Entity=$cte PropertyName=PropertyDataColl -> ctedata",
+                    "GetEntityProperty Entity=$ctedata[0] PropertyName=DependentColl -> ctevar",
+                    "SetEntityProperty Entity=$ctevar[0] PropertyName=ParameterValue Value=\"1.2e-5 [C^-1]\"",
+                    "CreateMaterialProperty Material=$tin TypeName=\"Specific Heat\" -> cp",
+                    "GetEntityProperty Entity=$cp PropertyName=PropertyDataColl -> cpdata",
+                    "GetEntityProperty Entity=$cpdata[0] PropertyName=DependentColl -> cpvar",
+                    "SetEntityProperty Entity=$cpvar[0] PropertyName=ParameterValue Value=\"385 [J kg^-1 C^-1]\"",
+                    "Project.Save FilePath=\"" + file + "\" Overwrite=true",
+                    "Project.Open FilePath=\"" + file + "\"",
+                }).ToArray()), output.ToString().Substring(System.Math.Max(0, output.ToString().Length - 3000)));
+                IMaterial tin = Material("Tin Plate TP1");
+                Assert.Equal(1.2e-5, tin.GetPropertyByType("Coefficient of Thermal Expansion").ActiveMaterialPropertyData.DefaultVariable.GetDatum(0).Value, 15);
+                Assert.Equal(385.0, tin.GetPropertyByType("Specific Heat").ActiveMaterialPropertyData.DefaultVariable.GetDatum(0).Value);
             }
             finally
             {
