@@ -185,7 +185,7 @@ namespace Melmedex.Tests.P031
                 "CreateMaterialProperty Material=$steel TypeName=\"Coefficient of Thermal Expansion\" -> cte",
                 "CreateMaterialPropertyData Property=$cte TypeName=\"Zero-Thermal-Strain Reference Temperature\"",
                 "select view=Data select=$steel",
-                "select view=Property select=\"Coefficient of Thermal Expansion\"",
+                "select view=Property select=\"Isotropic Coefficient of Thermal Expansion Secant\"",
                 "gui \"Delete Material Property\" view=Property select=\"Isotropic Coefficient of Thermal Expansion Secant\"",
             }).ToArray()), output.ToString().Substring(System.Math.Max(0, output.ToString().Length - 3000)));
             Assert.Null(Material("Structural Steel").GetPropertyByType("Coefficient of Thermal Expansion"));
