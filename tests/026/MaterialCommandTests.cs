@@ -97,6 +97,37 @@ namespace Melmedex.Tests.P026
         }
 
         [Fact]
+        public void AMaterialSavedWithAPropertyWithoutDataBesideAnotherOpensWithTheOthersValues()
+        {
+            JournalRunner runner = HostRun.Start(TextWriter.Null);
+            string file = Path.Combine(Path.GetTempPath(), System.Guid.NewGuid() + ".wbpj");
+            try
+            {
+                Assert.Equal(0, runner.Run(new[]
+                {
+                    "Schematic.CreateSystemFromTemplate Template=\"EngineeringData\" -> sys",
+                    "Schematic.GetContainer System=$sys ComponentName=EngDataCellTemplate -> ed",
+                    "CreateMaterial Container=$ed Name=\"Fatigue Bar FB12\" -> fatigue",
+                    "CreateMaterialProperty Material=$fatigue TypeName=\"Alternating Stress\"",
+                    "CreateMaterialProperty Material=$fatigue TypeName=\"Isotropic Elasticity\" -> elasticity",
+                    "GetEntityProperty Entity=$elasticity PropertyName=PropertyDataColl -> data",
+                    "GetEntityProperty Entity=$data[0] PropertyName=DependentColl -> variables",
+                    "SetEntityProperty Entity=$variables[0] PropertyName=ParameterValue Value=\"1.9e11 [Pa]\"",
+                    "Project.Save FilePath=\"" + file + "\" Overwrite=true",
+                    "Project.Open FilePath=\"" + file + "\"",
+                }));
+                DataContainerReference cell = runner.Session.Project.GetContainersByType("Melmedex.EngineeringData.Commands.Addin:Engineering Data").Single();
+                IMaterial fatigue = runner.Session.Project.TryBind<IMaterial>(GetMaterials.InvokeAndWait(runner.Session.CommandManager.RootContext, cell, "").Single());
+                Assert.Equal(1.9e11, fatigue.GetPropertyByType("Isotropic Elasticity").ActiveMaterialPropertyData.DefaultVariable.GetDatum(0).Value);
+            }
+            finally
+            {
+                File.Delete(file);
+                if (Directory.Exists(Path.ChangeExtension(file, null) + "_files")) Directory.Delete(Path.ChangeExtension(file, null) + "_files", true);
+            }
+        }
+
+        [Fact]
         public void ACustomModelWrittenToAFileIsReadBackWithTheMaterialsAfterIt()
         {
             JournalRunner runner = HostRun.Start(TextWriter.Null);

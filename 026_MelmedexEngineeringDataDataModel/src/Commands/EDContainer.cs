@@ -80,6 +80,8 @@ namespace Melmedex.EngineeringData.Commands
                 yield return new KeyValuePair<object, object>(material, null);
                 foreach (IMaterialProperty property in ByName<IMaterialProperty>(material.MaterialProperties, p => p.Name))
                 {
+                    // The MatML holds a property only through its data: one without data is not read back, so not named either.
+                    if (property.MaterialPropertyDatas.Count == 0) continue;
                     yield return new KeyValuePair<object, object>(property, material);
                     foreach (IVariableTable data in ByName<IVariableTable>(property.MaterialPropertyDatas, d => d.Name))
                     {
