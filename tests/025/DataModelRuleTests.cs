@@ -23,6 +23,16 @@ namespace Melmedex.Tests.P025
             Assert.Equal(5, new DatumClass(5, "[undefval]").GetConvertedDatum("SI", "Temperature").Value);
         }
 
+        [Fact]
+        public void DatumInACompoundUnitOfANonSIUnitSystemConvertsToSI()
+        {
+            // A Steinberg Guinan dG/dT as DS_SOLV_NMM writes it, and a CTE as DS_SOLV_BIN does (per degree F: no offset).
+            IDatum dGdT = new DatumClass(-9.976, "MPa C^-1").GetConvertedDatum("DS_SOLV_MKS", "Stress Per Temperature");
+            Assert.Equal(-9.976e6, dGdT.Value, 3);
+            Assert.Equal("Pa K^-1", dGdT.Unit);
+            Assert.Equal(1.7e-5, new DatumClass(1.7e-5 / 1.8, "F^-1").GetConvertedDatum("DS_SOLV_MKS", "InvTemp1").Value, 12);
+        }
+
         private static IVariableTable ModulusOverTemperature()
         {
             IMaterialProperty property = new MaterialPropertyClass();

@@ -323,6 +323,42 @@ namespace Melmedex.Tests.P031
         }
 
         [Fact]
+        public void ABHCurveWrittenInMillimetresIsReadBackWithItsFluxDensityInTeslaAndItsFieldIntensityInAmperesPerMillimetre()
+        {
+            string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".xml");
+            var libraries = Melmedex.EngineeringData.Commands.Addin.LibraryManager.NormalLibrariesSorted.ToList();
+            try
+            {
+                Assert.True(0 == runner.Run(NewCell.Concat(new[]
+                {
+                    "CreateMaterial Container=$ed Name=\"Silicon Steel SS14\" -> sisteel",
+                    "CreateMaterialProperty Material=$sisteel TypeName=\"B-H Curve\"",
+                    "select view=Data select=$sisteel",
+                    "select view=Property select=\"B-H Curve\"",
+                    "edit view=TabularDataView row=1 column=0 value=1200",
+                    "edit view=TabularDataView row=1 column=1 value=1.45",
+                    "WriteMaterials Materials=[$sisteel] FilePath=\"" + file + "\" UnitSystemName=\"DS_SOLV_NMM\"",
+                    "OpenLibrary DisplayName=\"Magnets\" UniqueID=\"" + file + "\" Company=MELMEDEX Provider=Disk",
+                }).ToArray()), output.ToString().Substring(System.Math.Max(0, output.ToString().Length - 3000)));
+                DataContainerReference magnets = runner.Session.Project.GetContainers().Single(c => c.Name.StartsWith("Magnets"));
+                var curve = Melmedex.EngineeringData.Commands.GetMaterials.InvokeAndWait(runner.Session.CommandManager.RootContext, magnets, "")
+                    .Select(m => runner.Session.Project.TryBind<IMaterial>(m)).Single().GetPropertyByType("B-H Curve").ActiveMaterialPropertyData;
+                var b = curve.GetVariableByType("Magnetic Flux Density").GetDatum(0);
+                var h = curve.GetVariableByType("Magnetic Field Intensity").GetDatum(0);
+                Assert.Equal(1.45, b.Value, 9);
+                Assert.Equal("T", b.Unit);
+                Assert.Equal(1.2, h.Value, 9);
+                Assert.Equal("A mm^-1", h.Unit);
+            }
+            finally
+            {
+                foreach (var record in Melmedex.EngineeringData.Commands.Addin.LibraryManager.NormalLibrariesSorted.Except(libraries).ToList())
+                    Melmedex.EngineeringData.Commands.Addin.LibraryManager.Remove(runner.Session.CommandManager.RootContext, record);
+                File.Delete(file);
+            }
+        }
+
+        [Fact]
         public void AClickInTheSchematicBeforeEditLeavesTheChartsOfThePropertyViewToItsClicks()
         {
             // The graphing controller 031 makes at the first event it hears has the workspace's chart view.

@@ -5,12 +5,13 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
+using System.Linq;
 
 namespace Melmedex.Core.Units
 {
     public partial class Quantity
     {
-        // name -> (factor to SI, offset to SI, dimension vector: m, kg, s, K, rad)
+        // name -> (factor to SI, offset to SI, dimension vector: m, kg, s, K, rad, A)
         private static readonly Dictionary<string, Tuple<double, double, int[]>> Factors = new Dictionary<string, Tuple<double, double, int[]>>
         {
             { "m", U(1, 1, 0, 0, 0, 0) }, { "cm", U(0.01, 1, 0, 0, 0, 0) }, { "mm", U(0.001, 1, 0, 0, 0, 0) },
@@ -24,11 +25,12 @@ namespace Melmedex.Core.Units
             { "W", U(1, 2, 1, -3, 0, 0) }, { "kW", U(1000, 2, 1, -3, 0, 0) }, { "HP", U(745.69987158, 2, 1, -3, 0, 0) },
             { "N", U(1, 1, 1, -2, 0, 0) }, { "µN", U(1e-6, 1, 1, -2, 0, 0) }, { "dyne", U(1e-5, 1, 1, -2, 0, 0) }, { "lbf", U(4.4482216152605, 1, 1, -2, 0, 0) },
             { "MPa", U(1e6, -1, 1, -2, 0, 0) }, { "erg", U(1e-7, 2, 1, -2, 0, 0) }, { "mJ", U(1e-3, 2, 1, -2, 0, 0) }, { "mW", U(1e-3, 2, 1, -3, 0, 0) }, { "pJ", U(1e-12, 2, 1, -2, 0, 0) }, { "pW", U(1e-12, 2, 1, -3, 0, 0) }, { "%", U(0.01, 0, 0, 0, 0, 0) },
+            { "A", U(1, 0, 0, 0, 0, 0, 0, 1) }, { "T", U(1, 0, 1, -2, 0, 0, 0, -1) },
         };
 
-        private static Tuple<double, double, int[]> U(double factor, int m, int kg, int s, int k, int rad, double offset = 0)
+        private static Tuple<double, double, int[]> U(double factor, int m, int kg, int s, int k, int rad, double offset = 0, int a = 0)
         {
-            return Tuple.Create(factor, offset, new[] { m, kg, s, k, rad });
+            return Tuple.Create(factor, offset, new[] { m, kg, s, k, rad, a });
         }
 
         /// <summary>The value in another unit of the same dimensions, either unit a product of powers of units.</summary>
@@ -43,9 +45,17 @@ namespace Melmedex.Core.Units
             return (Value * fromFactor + fromOffset - toOffset) / toFactor;
         }
 
+        /// <summary>Whether the two units, each a product of powers of units, are of the same dimensions.</summary>
+        internal static bool SameDimensions(string unit, string other)
+        {
+            double factor, offset;
+            try { return Parse(unit, out factor, out offset).SequenceEqual(Parse(other, out factor, out offset)); }
+            catch (ArgumentException) { return false; }
+        }
+
         private static int[] Parse(string unit, out double factor, out double offset)
         {
-            int[] dim = new int[5];
+            int[] dim = new int[6];
             factor = 1;
             offset = 0;
             string[] parts = (unit ?? "").Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
