@@ -559,7 +559,10 @@ namespace Melmedex.Host
             {
                 KeyValuePair<Melmedex.UI.Views.TreeNodeInfo, HashSet<string>> node = nodes.Dequeue();
                 if (node.Key.DisplayText == (string)value) return node.Key.Tag;
-                List<Melmedex.UI.Views.TreeNodeInfo> children = tree.GetChildren(node.Key).ToList();
+                // A tree table lists a row's children as the tree does when the row is expanded: its Nodes, the row its Parent.
+                if (treeTable != null) treeTable.Parent = node.Key;
+                List<Melmedex.UI.Views.TreeNodeInfo> children = (treeTable != null ? treeTable.Nodes : tree.GetChildren(node.Key)).ToList();
+                if (treeTable != null) treeTable.Parent = null;
                 HashSet<string> seen = new HashSet<string>(node.Value);
                 if (seen.Add(level(children)))
                     foreach (Melmedex.UI.Views.TreeNodeInfo child in children) nodes.Enqueue(new KeyValuePair<Melmedex.UI.Views.TreeNodeInfo, HashSet<string>>(child, seen));

@@ -323,6 +323,26 @@ namespace Melmedex.Tests.P031
         }
 
         [Fact]
+        public void ValuesTypedIntoTheTablesOnTheRowsBelowACoefficientOfThermalExpansionsRowLandInItsData()
+        {
+            // The property's row holds no table: its two tables are on its rows below, listed when it is expanded.
+            Assert.True(0 == runner.Run(NewCell.Concat(new[]
+            {
+                "CreateMaterial Container=$ed Name=\"Nickel Strip NS6\" -> nickel",
+                "CreateMaterialProperty Material=$nickel TypeName=\"Coefficient of Thermal Expansion\"",
+                "CreateMaterialProperty Material=$nickel TypeName=\"Specific Heat\"",
+                "select view=Data select=$nickel",
+                "select view=Property select=\"Coefficient of Thermal Expansion\"",
+                "edit view=TabularDataView row=* column=1 value=1.3e-5",
+                "select view=Property select=\"Reference Temperature\"",
+                "edit view=TabularDataView row=\"Reference Temperature\" column=0 value=22",
+            }).ToArray()), output.ToString().Substring(System.Math.Max(0, output.ToString().Length - 3000)));
+            IMaterialProperty cte = Material("Nickel Strip NS6").GetPropertyByType("Coefficient of Thermal Expansion");
+            Assert.Equal(1.3e-5, cte.ActiveMaterialPropertyData.DefaultVariable.GetDatum(0).Value, 15);
+            Assert.Equal(22.0, ((IMaterialPropertyData)cte.MaterialPropertyDatas.Get(1)).DefaultVariable.GetDatum(0).Value);
+        }
+
+        [Fact]
         public void AClickInTheSchematicBeforeEditLeavesTheChartsOfThePropertyViewToItsClicks()
         {
             // The graphing controller 031 makes at the first event it hears has the workspace's chart view.

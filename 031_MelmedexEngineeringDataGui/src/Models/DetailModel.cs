@@ -1438,7 +1438,7 @@ namespace Melmedex.EngineeringData.Gui.Models
                     MaterialPropertyKey key;
                     IResponseFunction respFunction;
 
-                    IMaterialPropertyData propData = CurrentContext.AsQueryContext.Project.TryBind<IMaterialPropertyData>(selectionTag.PropertyDataReference);
+                    IMaterialPropertyData propData = CurrentContext.AsQueryContext.Project.TryBind<IMaterialPropertyData>(selectionTag.PropertyDataDataReference);
                     // Properties not depending on a response function produce no cells.
                     if (!Util.IsResponseFunctionDependent(propData.ActiveQualifierEntriesList))
                     {

@@ -5,8 +5,8 @@ namespace Melmedex.UI.Views
 {
     public abstract partial class TreeTableModel
     {
-        /// <summary>The node whose children Nodes lists (null: the top nodes).</summary>
-        public TreeNodeInfo Parent { get; protected set; }
+        /// <summary>The node whose children Nodes lists (null: the top nodes); the tree sets it to a node it expands.</summary>
+        public TreeNodeInfo Parent { get; set; }
 
         /// <summary>The children of Parent (the top nodes of the tree where it is null).</summary>
         public virtual IEnumerable<TreeNodeInfo> Nodes { get { return GetChildren(Parent); } }
