@@ -35,6 +35,9 @@ namespace Melmedex.AqwaEditorStandIn
 
         public readonly ManualResetEvent Closed = new ManualResetEvent(false);
 
+        /// <summary>Stops the editor's connection answering the add-in's pings.</summary>
+        public Action StopAnswering;
+
         public void Attach(IAQWACallbackHelper callbacks, IAQWAParameterEventHandlers parameterHandlers)
         {
             _callbacks = callbacks;
@@ -307,6 +310,8 @@ namespace Melmedex.AqwaEditorStandIn
 
         public int WB2CloseAQWAWB()
         {
+            // Told to close, the editor is gone for the add-in before it replies, though its process ends a moment later.
+            StopAnswering();
             Closed.Set();
             return 0;
         }

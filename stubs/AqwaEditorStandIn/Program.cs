@@ -23,6 +23,7 @@ namespace Melmedex.AqwaEditorStandIn
 
             var editor = new AqwaEditor();
             var connection = new ClientToServerConnection(port);
+            editor.StopAnswering = connection.Close;
             connection.MarshalObject(editor, typeof(IAQWAHelper));
             connection.Connect();
             editor.Attach((IAQWACallbackHelper)connection.Connect(typeof(IAQWACallbackHelper)),

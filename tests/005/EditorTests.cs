@@ -40,6 +40,17 @@ namespace Melmedex.Tests.P005
         }
 
         [Fact]
+        public void AnEditorToldToExitIsNotRunningFromThenOn()
+        {
+            var output = new StringWriter();
+            JournalRunner runner = AqwaHost.Start(output);
+            runner.Run(AqwaHost.DiffractionSystem.Concat(new[] { "AQWA.EditModel Container=$model" }));
+            // Asked at once, before the editor's process has ended.
+            Assert.Equal(0, runner.Run(new[] { "AQWA.ExitCommand Container=$model", "AQWA.EditorStatus Container=$model" }));
+            Assert.Contains("Running = False", output.ToString());
+        }
+
+        [Fact]
         public void OpeningAProjectEndsTheEditorOfTheProjectItReplaces()
         {
             string file = Path.Combine(Path.GetTempPath(), "aqwa-open-" + System.Guid.NewGuid().ToString("N"), "p.wbpj");
