@@ -559,10 +559,15 @@ namespace Melmedex.Host
             {
                 KeyValuePair<Melmedex.UI.Views.TreeNodeInfo, HashSet<string>> node = nodes.Dequeue();
                 if (node.Key.DisplayText == (string)value) return node.Key.Tag;
-                // A tree table lists a row's children as the tree does when the row is expanded: its Nodes, the row its Parent.
-                if (treeTable != null) treeTable.Parent = node.Key;
-                List<Melmedex.UI.Views.TreeNodeInfo> children = (treeTable != null ? treeTable.Nodes : tree.GetChildren(node.Key)).ToList();
-                if (treeTable != null) treeTable.Parent = null;
+                List<Melmedex.UI.Views.TreeNodeInfo> children;
+                if (treeTable == null) children = tree.GetChildren(node.Key).ToList();
+                else
+                {
+                    // A tree table lists a row's children as the tree does when the row is expanded: its Nodes, the row its Parent.
+                    treeTable.Parent = node.Key;
+                    children = treeTable.Nodes.ToList();
+                    treeTable.Parent = null;
+                }
                 HashSet<string> seen = new HashSet<string>(node.Value);
                 if (seen.Add(level(children)))
                     foreach (Melmedex.UI.Views.TreeNodeInfo child in children) nodes.Enqueue(new KeyValuePair<Melmedex.UI.Views.TreeNodeInfo, HashSet<string>>(child, seen));
