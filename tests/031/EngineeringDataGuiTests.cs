@@ -359,6 +359,46 @@ namespace Melmedex.Tests.P031
         }
 
         [Fact]
+        public void AResistivityAndAHyperelasticD1WrittenInMillimetresAreConvertedAndReadBackWithTheirUnits()
+        {
+            // 027 names ohm m and Pa^-1 without a quantity: the variables take those of their units.
+            string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".xml");
+            var libraries = Melmedex.EngineeringData.Commands.Addin.LibraryManager.NormalLibrariesSorted.ToList();
+            try
+            {
+                Assert.True(0 == runner.Run(NewCell.Concat(new[]
+                {
+                    "CreateMaterial Container=$ed Name=\"Thermo Wire TW5\" -> wire",
+                    "CreateMaterialProperty Material=$wire TypeName=\"Resistivity\" -> rho",
+                    "GetEntityProperty Entity=$rho PropertyName=PropertyDataColl -> rhodata",
+                    "GetEntityProperty Entity=$rhodata[0] PropertyName=DependentColl -> rhovar",
+                    "SetEntityProperty Entity=$rhovar[0] PropertyName=ParameterValue Value=\"1.7e-8 [ohm m]\"",
+                    "CreateMaterialProperty Material=$wire TypeName=\"Mooney-Rivlin\" Definition=\"2 Parameter\" -> mr",
+                    "GetEntityProperty Entity=$mr PropertyName=PropertyDataColl -> mrdata",
+                    "GetEntityProperty Entity=$mrdata[0] PropertyName=DependentColl -> mrvars",
+                    "SetEntityProperty Entity=$mrvars[2] PropertyName=ParameterValue Value=\"2.5e-9 [Pa^-1]\"",
+                    "WriteMaterials Materials=[$wire] FilePath=\"" + file + "\" UnitSystemName=\"DS_SOLV_NMM\"",
+                    "OpenLibrary DisplayName=\"Wires\" UniqueID=\"" + file + "\" Company=MELMEDEX Provider=Disk",
+                }).ToArray()), output.ToString().Substring(System.Math.Max(0, output.ToString().Length - 3000)));
+                DataContainerReference wires = runner.Session.Project.GetContainers().Single(c => c.Name.StartsWith("Wires"));
+                IMaterial wire = Melmedex.EngineeringData.Commands.GetMaterials.InvokeAndWait(runner.Session.CommandManager.RootContext, wires, "")
+                    .Select(m => runner.Session.Project.TryBind<IMaterial>(m)).Single();
+                var resistivity = wire.GetPropertyByType("Resistivity").ActiveMaterialPropertyData.GetVariableByType("Resistivity").GetDatum(0);
+                var d1 = wire.GetPropertyByType("Mooney-Rivlin").ActiveMaterialPropertyData.GetVariableByType("Incompressibility Parameter D1").GetDatum(0);
+                Assert.Equal(1.7e-5, resistivity.Value, 15);
+                Assert.Equal("ohm mm", resistivity.Unit);
+                Assert.Equal(2.5e-3, d1.Value, 12);
+                Assert.Equal("MPa^-1", d1.Unit);
+            }
+            finally
+            {
+                foreach (var record in Melmedex.EngineeringData.Commands.Addin.LibraryManager.NormalLibrariesSorted.Except(libraries).ToList())
+                    Melmedex.EngineeringData.Commands.Addin.LibraryManager.Remove(runner.Session.CommandManager.RootContext, record);
+                File.Delete(file);
+            }
+        }
+
+        [Fact]
         public void ValuesTypedIntoTheTablesOnTheRowsBelowACoefficientOfThermalExpansionsRowLandInItsData()
         {
             // The property's row holds no table: its two tables are on its rows below, listed when it is expanded.

@@ -37,6 +37,9 @@ namespace Melmedex.Core.Units
             Add("Shock Velocity", "s m^-1", 1, 0); Add("Shock Velocity", "s mm^-1", 1e3, 0); Add("Magnetic Field Intensity", "A m^-1", 1, 0); Add("Magnetic Flux Density", "T", 1, 0);
             // 027's Steinberg Guinan dG/dT (Pa K^-1) names no quantity: its variable takes that of its unit (025's Variable.QuantityType).
             Add("Stress Per Temperature", "Pa K^-1", 1, 0);
+            // So do its Resistivity, Seebeck Coefficient, Fracture Energy Gf, hyperelastic D1 and Viscoelastic Decay Constant.
+            Add("Electrical Resistivity", "ohm m", 1, 0); Add("Seebeck Coefficient", "V C^-1", 1, 0); Add("Fracture Energy", "J m^-2", 1, 0);
+            Add("Inverse Stress", "Pa^-1", 1, 0); Add("Decay Constant", "s^-1", 1, 0);
             Add("Strain", "m m^-1", 1, 0);
             Add("InvTemp1", "C^-1", 1, 0); Add("InvTemp1", "K^-1", 1, 0);
             Add("Thermal Conductivity", "W m^-1 C^-1", 1, 0);
@@ -48,32 +51,38 @@ namespace Melmedex.Core.Units
             System("SI", "Temperature:K", "Length:m", "Mass:kg", "Time:s", "Density:kg m^-3", "Stress:Pa", "Pressure:Pa", "Velocity:m s^-1",
                 "Strain:m m^-1", "InvTemp1:K^-1", "Thermal Conductivity:W m^-1 C^-1", "Specific Heat Capacity:J kg^-1 C^-1", "Angle:radian", "Frequency:Hz",
                 "Specific Volume:m^3 kg^-1", "Specific Energy:J kg^-1", "Stiffness:N m^-1", "Translational Damping:N s m^-1", "Force:N", "Moment:N m",
-                "Shock Velocity:s m^-1", "Magnetic Field Intensity:A m^-1", "Stress Per Temperature:Pa K^-1", "Magnetic Flux Density:T");
+                "Shock Velocity:s m^-1", "Magnetic Field Intensity:A m^-1", "Stress Per Temperature:Pa K^-1", "Magnetic Flux Density:T",
+                "Electrical Resistivity:ohm m", "Seebeck Coefficient:V C^-1", "Fracture Energy:J m^-2", "Inverse Stress:Pa^-1", "Decay Constant:s^-1");
             System("NMM", "Temperature:C", "Length:mm", "Mass:t", "Time:s", "Density:tonne mm^-3", "Stress:MPa", "Pressure:MPa",
                 "Velocity:mm s^-1", "Strain:m m^-1", "InvTemp1:C^-1", "Thermal Conductivity:mW mm^-1 C^-1", "Specific Heat Capacity:mJ t^-1 C^-1",
                 "Angle:radian", "Frequency:Hz", "Specific Volume:mm^3 t^-1", "Specific Energy:mJ t^-1", "Stiffness:N mm^-1",
                 "Translational Damping:N s mm^-1", "Force:N", "Moment:N mm", "Shock Velocity:s mm^-1", "Stress Per Temperature:MPa C^-1",
-                "Magnetic Field Intensity:A mm^-1", "Magnetic Flux Density:T");
+                "Magnetic Field Intensity:A mm^-1", "Magnetic Flux Density:T",
+                "Electrical Resistivity:ohm mm", "Seebeck Coefficient:V C^-1", "Fracture Energy:mJ mm^-2", "Inverse Stress:MPa^-1", "Decay Constant:s^-1");
             System("CGS", "Temperature:C", "Length:cm", "Mass:g", "Time:s", "Density:g cm^-3", "Stress:dyne cm^-2", "Pressure:dyne cm^-2",
                 "Velocity:cm s^-1", "Strain:m m^-1", "InvTemp1:C^-1", "Thermal Conductivity:erg s^-1 cm^-1 C^-1", "Specific Heat Capacity:erg g^-1 C^-1",
                 "Angle:radian", "Frequency:Hz", "Specific Volume:cm^3 g^-1", "Specific Energy:erg g^-1", "Stiffness:dyne cm^-1",
                 "Translational Damping:dyne s cm^-1", "Force:dyne", "Moment:dyne cm", "Shock Velocity:s cm^-1", "Stress Per Temperature:dyne cm^-2 C^-1",
-                "Magnetic Field Intensity:A cm^-1", "Magnetic Flux Density:T");
+                "Magnetic Field Intensity:A cm^-1", "Magnetic Flux Density:T",
+                "Electrical Resistivity:ohm cm", "Seebeck Coefficient:V C^-1", "Fracture Energy:erg cm^-2", "Inverse Stress:cm^2 dyne^-1", "Decay Constant:s^-1");
             System("UMKS", "Temperature:C", "Length:µm", "Mass:kg", "Time:s", "Density:kg µm^-3", "Stress:MPa", "Pressure:MPa",
                 "Velocity:µm s^-1", "Strain:m m^-1", "InvTemp1:C^-1", "Thermal Conductivity:pW µm^-1 C^-1", "Specific Heat Capacity:pJ kg^-1 C^-1",
                 "Angle:radian", "Frequency:Hz", "Specific Volume:µm^3 kg^-1", "Specific Energy:pJ kg^-1", "Stiffness:µN µm^-1",
                 "Translational Damping:µN s µm^-1", "Force:µN", "Moment:µN µm", "Shock Velocity:s µm^-1", "Stress Per Temperature:MPa C^-1",
-                "Magnetic Field Intensity:A µm^-1", "Magnetic Flux Density:T");
+                "Magnetic Field Intensity:A µm^-1", "Magnetic Flux Density:T",
+                "Electrical Resistivity:ohm µm", "Seebeck Coefficient:V C^-1", "Fracture Energy:pJ µm^-2", "Inverse Stress:MPa^-1", "Decay Constant:s^-1");
             System("BFT", "Temperature:F", "Length:ft", "Mass:slug", "Time:s", "Density:slug ft^-3", "Stress:lbf ft^-2", "Pressure:lbf ft^-2",
                 "Velocity:ft s^-1", "Strain:m m^-1", "InvTemp1:F^-1", "Thermal Conductivity:lbf s^-1 F^-1", "Specific Heat Capacity:ft lbf slug^-1 F^-1",
                 "Angle:radian", "Frequency:Hz", "Specific Volume:ft^3 slug^-1", "Specific Energy:ft lbf slug^-1", "Stiffness:lbf ft^-1",
                 "Translational Damping:lbf s ft^-1", "Force:lbf", "Moment:lbf ft", "Shock Velocity:s ft^-1", "Stress Per Temperature:lbf ft^-2 F^-1",
-                "Magnetic Field Intensity:A ft^-1", "Magnetic Flux Density:T");
+                "Magnetic Field Intensity:A ft^-1", "Magnetic Flux Density:T",
+                "Electrical Resistivity:ohm ft", "Seebeck Coefficient:V F^-1", "Fracture Energy:ft lbf ft^-2", "Inverse Stress:ft^2 lbf^-1", "Decay Constant:s^-1");
             System("BIN", "Temperature:F", "Length:in", "Mass:lbf s^2 in^-1", "Time:s", "Density:lbf s^2 in^-4", "Stress:psi", "Pressure:psi",
                 "Velocity:in s^-1", "Strain:m m^-1", "InvTemp1:F^-1", "Thermal Conductivity:lbf s^-1 F^-1", "Specific Heat Capacity:in^2 s^-2 F^-1",
                 "Angle:radian", "Frequency:Hz", "Specific Volume:in^4 lbf^-1 s^-2", "Specific Energy:in^2 s^-2", "Stiffness:lbf in^-1",
                 "Translational Damping:lbf s in^-1", "Force:lbf", "Moment:lbf in", "Shock Velocity:s in^-1", "Stress Per Temperature:psi F^-1",
-                "Magnetic Field Intensity:A in^-1", "Magnetic Flux Density:T");
+                "Magnetic Field Intensity:A in^-1", "Magnetic Flux Density:T",
+                "Electrical Resistivity:ohm in", "Seebeck Coefficient:V F^-1", "Fracture Energy:in lbf in^-2", "Inverse Stress:psi^-1", "Decay Constant:s^-1");
             // The named unit system of millimetres, tonnes and seconds that FE Modeler cells default to.
             _systems["NMM_STANDARD"] = new Dictionary<string, string>(_systems["NMM"]);
             // The metric (m, kg, s) solver unit system a project starts in.
