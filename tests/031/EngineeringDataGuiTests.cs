@@ -322,33 +322,22 @@ namespace Melmedex.Tests.P031
             }
         }
 
-        [Fact]
-        public void ABHCurveWrittenInMillimetresIsReadBackWithItsFluxDensityInTeslaAndItsFieldIntensityInAmperesPerMillimetre()
+        /// <summary>Runs the lines in a new cell, writes the material they keep as $<paramref name="material"/> in
+        /// DS_SOLV_NMM, opens that file as a library and checks its material; then takes the library off again.</summary>
+        private void CheckWrittenInMillimetresAndOpened(string material, string[] lines, Action<IMaterial> check)
         {
             string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".xml");
             var libraries = Melmedex.EngineeringData.Commands.Addin.LibraryManager.NormalLibrariesSorted.ToList();
             try
             {
-                Assert.True(0 == runner.Run(NewCell.Concat(new[]
+                Assert.True(0 == runner.Run(NewCell.Concat(lines).Concat(new[]
                 {
-                    "CreateMaterial Container=$ed Name=\"Silicon Steel SS14\" -> sisteel",
-                    "CreateMaterialProperty Material=$sisteel TypeName=\"B-H Curve\"",
-                    "select view=Data select=$sisteel",
-                    "select view=Property select=\"B-H Curve\"",
-                    "edit view=TabularDataView row=1 column=0 value=1200",
-                    "edit view=TabularDataView row=1 column=1 value=1.45",
-                    "WriteMaterials Materials=[$sisteel] FilePath=\"" + file + "\" UnitSystemName=\"DS_SOLV_NMM\"",
-                    "OpenLibrary DisplayName=\"Magnets\" UniqueID=\"" + file + "\" Company=MELMEDEX Provider=Disk",
+                    "WriteMaterials Materials=[$" + material + "] FilePath=\"" + file + "\" UnitSystemName=\"DS_SOLV_NMM\"",
+                    "OpenLibrary DisplayName=\"Millimetres\" UniqueID=\"" + file + "\" Company=MELMEDEX Provider=Disk",
                 }).ToArray()), output.ToString().Substring(System.Math.Max(0, output.ToString().Length - 3000)));
-                DataContainerReference magnets = runner.Session.Project.GetContainers().Single(c => c.Name.StartsWith("Magnets"));
-                var curve = Melmedex.EngineeringData.Commands.GetMaterials.InvokeAndWait(runner.Session.CommandManager.RootContext, magnets, "")
-                    .Select(m => runner.Session.Project.TryBind<IMaterial>(m)).Single().GetPropertyByType("B-H Curve").ActiveMaterialPropertyData;
-                var b = curve.GetVariableByType("Magnetic Flux Density").GetDatum(0);
-                var h = curve.GetVariableByType("Magnetic Field Intensity").GetDatum(0);
-                Assert.Equal(1.45, b.Value, 9);
-                Assert.Equal("T", b.Unit);
-                Assert.Equal(1.2, h.Value, 9);
-                Assert.Equal("A mm^-1", h.Unit);
+                DataContainerReference library = runner.Session.Project.GetContainers().Single(c => c.Name.StartsWith("Millimetres"));
+                check(Melmedex.EngineeringData.Commands.GetMaterials.InvokeAndWait(runner.Session.CommandManager.RootContext, library, "")
+                    .Select(m => runner.Session.Project.TryBind<IMaterial>(m)).Single());
             }
             finally
             {
@@ -359,43 +348,52 @@ namespace Melmedex.Tests.P031
         }
 
         [Fact]
+        public void ABHCurveWrittenInMillimetresIsReadBackWithItsFluxDensityInTeslaAndItsFieldIntensityInAmperesPerMillimetre()
+        {
+            CheckWrittenInMillimetresAndOpened("sisteel", new[]
+            {
+                "CreateMaterial Container=$ed Name=\"Silicon Steel SS14\" -> sisteel",
+                "CreateMaterialProperty Material=$sisteel TypeName=\"B-H Curve\"",
+                "select view=Data select=$sisteel",
+                "select view=Property select=\"B-H Curve\"",
+                "edit view=TabularDataView row=1 column=0 value=1200",
+                "edit view=TabularDataView row=1 column=1 value=1.45",
+            }, steel =>
+            {
+                var curve = steel.GetPropertyByType("B-H Curve").ActiveMaterialPropertyData;
+                var b = curve.GetVariableByType("Magnetic Flux Density").GetDatum(0);
+                var h = curve.GetVariableByType("Magnetic Field Intensity").GetDatum(0);
+                Assert.Equal(1.45, b.Value, 9);
+                Assert.Equal("T", b.Unit);
+                Assert.Equal(1.2, h.Value, 9);
+                Assert.Equal("A mm^-1", h.Unit);
+            });
+        }
+
+        [Fact]
         public void AResistivityAndAHyperelasticD1WrittenInMillimetresAreConvertedAndReadBackWithTheirUnits()
         {
             // 027 names ohm m and Pa^-1 without a quantity: the variables take those of their units.
-            string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".xml");
-            var libraries = Melmedex.EngineeringData.Commands.Addin.LibraryManager.NormalLibrariesSorted.ToList();
-            try
+            CheckWrittenInMillimetresAndOpened("wire", new[]
             {
-                Assert.True(0 == runner.Run(NewCell.Concat(new[]
-                {
-                    "CreateMaterial Container=$ed Name=\"Thermo Wire TW5\" -> wire",
-                    "CreateMaterialProperty Material=$wire TypeName=\"Resistivity\" -> rho",
-                    "GetEntityProperty Entity=$rho PropertyName=PropertyDataColl -> rhodata",
-                    "GetEntityProperty Entity=$rhodata[0] PropertyName=DependentColl -> rhovar",
-                    "SetEntityProperty Entity=$rhovar[0] PropertyName=ParameterValue Value=\"1.7e-8 [ohm m]\"",
-                    "CreateMaterialProperty Material=$wire TypeName=\"Mooney-Rivlin\" Definition=\"2 Parameter\" -> mr",
-                    "GetEntityProperty Entity=$mr PropertyName=PropertyDataColl -> mrdata",
-                    "GetEntityProperty Entity=$mrdata[0] PropertyName=DependentColl -> mrvars",
-                    "SetEntityProperty Entity=$mrvars[2] PropertyName=ParameterValue Value=\"2.5e-9 [Pa^-1]\"",
-                    "WriteMaterials Materials=[$wire] FilePath=\"" + file + "\" UnitSystemName=\"DS_SOLV_NMM\"",
-                    "OpenLibrary DisplayName=\"Wires\" UniqueID=\"" + file + "\" Company=MELMEDEX Provider=Disk",
-                }).ToArray()), output.ToString().Substring(System.Math.Max(0, output.ToString().Length - 3000)));
-                DataContainerReference wires = runner.Session.Project.GetContainers().Single(c => c.Name.StartsWith("Wires"));
-                IMaterial wire = Melmedex.EngineeringData.Commands.GetMaterials.InvokeAndWait(runner.Session.CommandManager.RootContext, wires, "")
-                    .Select(m => runner.Session.Project.TryBind<IMaterial>(m)).Single();
+                "CreateMaterial Container=$ed Name=\"Thermo Wire TW5\" -> wire",
+                "CreateMaterialProperty Material=$wire TypeName=\"Resistivity\" -> rho",
+                "GetEntityProperty Entity=$rho PropertyName=PropertyDataColl -> rhodata",
+                "GetEntityProperty Entity=$rhodata[0] PropertyName=DependentColl -> rhovar",
+                "SetEntityProperty Entity=$rhovar[0] PropertyName=ParameterValue Value=\"1.7e-8 [ohm m]\"",
+                "CreateMaterialProperty Material=$wire TypeName=\"Mooney-Rivlin\" Definition=\"2 Parameter\" -> mr",
+                "GetEntityProperty Entity=$mr PropertyName=PropertyDataColl -> mrdata",
+                "GetEntityProperty Entity=$mrdata[0] PropertyName=DependentColl -> mrvars",
+                "SetEntityProperty Entity=$mrvars[2] PropertyName=ParameterValue Value=\"2.5e-9 [Pa^-1]\"",
+            }, wire =>
+            {
                 var resistivity = wire.GetPropertyByType("Resistivity").ActiveMaterialPropertyData.GetVariableByType("Resistivity").GetDatum(0);
                 var d1 = wire.GetPropertyByType("Mooney-Rivlin").ActiveMaterialPropertyData.GetVariableByType("Incompressibility Parameter D1").GetDatum(0);
                 Assert.Equal(1.7e-5, resistivity.Value, 15);
                 Assert.Equal("ohm mm", resistivity.Unit);
                 Assert.Equal(2.5e-3, d1.Value, 12);
                 Assert.Equal("MPa^-1", d1.Unit);
-            }
-            finally
-            {
-                foreach (var record in Melmedex.EngineeringData.Commands.Addin.LibraryManager.NormalLibrariesSorted.Except(libraries).ToList())
-                    Melmedex.EngineeringData.Commands.Addin.LibraryManager.Remove(runner.Session.CommandManager.RootContext, record);
-                File.Delete(file);
-            }
+            });
         }
 
         [Fact]
