@@ -56,6 +56,7 @@ namespace ACTLSDynaReader
                 lspost.reader.BinoutReader* t = _reader;
                 if (t != null)
                 {
+                    _reader = null;
                     NativeMethods.BinoutDestroy(t);
                     NativeMethods.Delete((void*)t);
                 }
