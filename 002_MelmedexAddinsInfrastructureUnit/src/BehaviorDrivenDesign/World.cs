@@ -88,9 +88,15 @@ namespace Melmedex.Addins.Infrastructure.UnitTestUtilities.BehaviorDrivenDesign
             var constructorInfo = type.GetConstructor( Type.GetTypeArray( args ) );
             var newThen = (Then)constructorInfo.Invoke( args );
 
-            newThen.VerifyThat( this );
-            // Reached only if VerifyThat returns without throwing.
-            newThen.Dispose(  );
+            try
+            {
+                newThen.VerifyThat( this );
+            }
+            finally
+            {
+                // Runs whether or not VerifyThat throws.
+                newThen.Dispose(  );
+            }
         }
 
         #endregion
