@@ -84,7 +84,10 @@ namespace Melmedex.MELMEDEX.Commands
         {
             // Runs before the derived constructor body, so the connection is registered even if
             // that body throws; a Guid clash cannot happen with Guid.NewGuid.
-            ConnectionDictionary.Add(this.Guid, this);
+            lock (connectionDictionary)
+            {
+                ConnectionDictionary.Add(this.Guid, this);
+            }
         }
 
         #region Public Properties
@@ -217,7 +220,10 @@ namespace Melmedex.MELMEDEX.Commands
         {
             Connection result = null;
             // Returns null for an unknown Guid or one already removed after exit.
-            connectionDictionary.TryGetValue(connectionGuid, out result);
+            lock (connectionDictionary)
+            {
+                connectionDictionary.TryGetValue(connectionGuid, out result);
+            }
             return result;
         }
 
@@ -418,25 +424,45 @@ namespace Melmedex.MELMEDEX.Commands
         internal static void RemoveConnection(Guid connectionGuid)
         {
             // Removing an unknown Guid does nothing.
-            if (connectionDictionary.ContainsKey(connectionGuid))
+            lock (connectionDictionary)
             {
-                connectionDictionary.Remove(connectionGuid);
+                if (connectionDictionary.ContainsKey(connectionGuid))
+                {
+                    connectionDictionary.Remove(connectionGuid);
+                }
             }
         }
 
         internal static bool ConnectionsAlive()
         {
-            // GetContainerForConnection may return null here, and then ContainerReference throws.
-            // The registry must not change during the loop, or enumeration throws.
-            foreach (Guid connectionGuid in connectionDictionary.Keys)
+            // GetContainerForConnection may return null here; such connections are checked without
+            // a container lock.
+            // A snapshot of the registry is taken so changes during the loop do not break enumeration.
+            List<KeyValuePair<Guid, Connection>> snapshot;
+            lock (connectionDictionary)
             {
-                DataObjectContainer container = GetContainerForConnection(connectionGuid);
+                snapshot = connectionDictionary.ToList();
+            }
+
+            foreach (KeyValuePair<Guid, Connection> entry in snapshot)
+            {
+                DataObjectContainer container = GetContainerForConnection(entry.Key);
+
+                if (container == null)
+                {
+                    if (entry.Value.IsAlive())
+                    {
+                        return true;
+                    }
+
+                    continue;
+                }
 
                 // IsAlive reads container data for batch connections, so it is called under a read
                 // lock on the container.
                 using (CurrentContext.AsQueryContext.ContainerReadLock(container.ContainerReference))
                 {
-                    if (connectionDictionary[connectionGuid].IsAlive())
+                    if (entry.Value.IsAlive())
                     {
                         return true;
                     }
@@ -454,9 +480,12 @@ namespace Melmedex.MELMEDEX.Commands
             // Copied first because ProcessExited, raised by Kill, removes entries, which would
             // break enumeration of the live dictionary.
             List<Connection> connectionCopy = new List<Connection>();
-			foreach (Connection connection in connectionDictionary.Values)
+            lock (connectionDictionary)
             {
-                connectionCopy.Add(connection);
+                foreach (Connection connection in connectionDictionary.Values)
+                {
+                    connectionCopy.Add(connection);
+                }
             }
 
             foreach (Connection connection in connectionCopy)
@@ -472,7 +501,10 @@ namespace Melmedex.MELMEDEX.Commands
             }
 
             // Cleared afterwards so connections whose processes were already gone are dropped too.
-            connectionDictionary.Clear();
+            lock (connectionDictionary)
+            {
+                connectionDictionary.Clear();
+            }
 		}
 
         /// <summary>
@@ -553,9 +585,12 @@ namespace Melmedex.MELMEDEX.Commands
                 this.ConnectionTerminated(sender, e);
             }
 
-            // Runs on a thread-pool thread, so it can race with other registry access, which is a
+            // Runs on a thread-pool thread, so registry access is locked, as the registry is a
             // plain Dictionary.
-            Connection.connectionDictionary.Remove(this.Guid);
+            lock (Connection.connectionDictionary)
+            {
+                Connection.connectionDictionary.Remove(this.Guid);
+            }
         }
     }
 }
