@@ -38,6 +38,22 @@ namespace Melmedex.Tests.P003
         }
 
         [Fact]
+        public void PublishingANameTheInputFileLacksNamesItInTheError()
+        {
+            using (var session = new MapdlSession())
+            {
+                DataContainerReference container = session.CreateSetup();
+                DataReference input = AddModel(session, container);
+
+                // The file's variable is LENGTH; the name must match it exactly.
+                var error = Assert.ThrowsAny<System.Exception>(() => session.Invoke("MAPDL.PublishMapdlParameter", "Entity", input, "Name", "Length"));
+
+                Assert.Contains("'Length'", error.Message);
+                Assert.Empty(GetParametersForContainerQuery.InvokeAndWait(session.Context, container));
+            }
+        }
+
+        [Fact]
         public void UpdateRunsTheSolverInBatchAndReadsOutputParametersBack()
         {
             using (var session = new MapdlSession())

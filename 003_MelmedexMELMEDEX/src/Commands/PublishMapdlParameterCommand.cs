@@ -69,9 +69,13 @@ namespace Melmedex.MELMEDEX.Commands
                 throw new InvalidOperationException();
             }
 
-            // Find returns null when no parameter has this base name, and the next line
-            // dereferences it, so Name must match an existing BaseName exactly, including case.
+            // Find returns null when no parameter has this base name, and the command then
+            // stops, so Name must match an existing BaseName exactly, including case.
             var param = entity.Parameters.Find(dr => dr.BaseName == this.Name);
+            if (param == null)
+            {
+                throw new InvalidOperationException("No parameter named '" + this.Name + "' exists in the input file.");
+            }
             // The parameter's own BaseName is passed as the display name, so the published
             // parameter keeps the variable's name from the input file.
             CreateParameterCommand.InvokeAndWait((IProtectedContext)context, param, "Value", null, this.IsDirectOutput, null, param.BaseName);
