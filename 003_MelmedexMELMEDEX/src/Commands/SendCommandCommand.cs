@@ -80,15 +80,20 @@ namespace Melmedex.MELMEDEX.Commands
                 }
             }
 
-            string[] commands = Command.Split(new[] { "\r\n", "\n" }, StringSplitOptions.None);
-            foreach (var command in commands)
+            try
             {
-                conn.SendCommand(command);
+                string[] commands = Command.Split(new[] { "\r\n", "\n" }, StringSplitOptions.None);
+                foreach (var command in commands)
+                {
+                    conn.SendCommand(command);
+                }
             }
-
-            if (launchedHere)
+            finally
             {
-                conn.CloseConnection();
+                if (launchedHere)
+                {
+                    conn.CloseConnection();
+                }
             }
         }
 
