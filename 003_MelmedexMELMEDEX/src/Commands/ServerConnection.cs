@@ -150,6 +150,7 @@ namespace Melmedex.MELMEDEX.Commands
             if (this.client == null)
             {
                 // start the listen thread for returning events from MELMEDEX
+                melmedexConnected.Reset();
                 ListenForMELMEDEX();
 
                 // start MELMEDEX
@@ -361,8 +362,7 @@ namespace Melmedex.MELMEDEX.Commands
             {
                 Console.Error.WriteLine("Caught error in connection thread: {0}", e.Message);
                 Console.Error.WriteLine("Stack trace: {0}", e.StackTrace);
-                // Rethrown after logging, so the error still surfaces on the callback thread.
-                throw;
+                // Logged only, as an unhandled exception on the callback thread would end the process.
             }
         }
 
