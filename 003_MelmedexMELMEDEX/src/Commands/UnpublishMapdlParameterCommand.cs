@@ -55,6 +55,8 @@ InputFileDataObject inputfile_entity = DataModelHelper.TryBind<InputFileDataObje
 if (inputfile_entity is null)
   throw new System.InvalidOperationException();
 DataReference parameter_entity = inputfile_entity.Parameters.Find((Melmedex.Core.DataModel.DataReference dr) => dr.BaseName == Name);
+if (parameter_entity is null)
+  throw new System.InvalidOperationException("No parameter named '" + Name + "' exists in the input file.");
 DataReferenceSet param_man_value_props = GetParametersForEntityPropertyQuery.InvokeAndWait((Melmedex.Core.Commands.IQueryContext)context, parameter_entity, "Value");
 foreach (DataReference tmp_ref in param_man_value_props)
 {
