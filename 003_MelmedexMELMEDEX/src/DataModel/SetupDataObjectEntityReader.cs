@@ -22,7 +22,7 @@ namespace Melmedex.MELMEDEX.DataModel
         {
             if (entityReference.Type != TypeString)
             {
-                throw new ArgumentException("entityReference", "Expected entity of type SetupDataObject, got " + entityReference.DataIdentifier);
+                throw new ArgumentException("Expected entity of type SetupDataObject, got " + entityReference.Type, "entityReference");
             }
 
             _entity = entityReference;
