@@ -21,7 +21,7 @@ namespace Melmedex.MELMEDEX.DataModel
         {
             if (entityReference.Type != TypeString)
             {
-                throw new ArgumentException("entityReference", "Expected entity of type SolverDataDataObject, got " + entityReference.DataIdentifier);
+                throw new ArgumentException("Expected entity of type SolverDataDataObject, got " + entityReference.DataIdentifier, "entityReference");
             }
 
             _entity = entityReference;
