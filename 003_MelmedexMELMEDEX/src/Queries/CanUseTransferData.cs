@@ -150,7 +150,7 @@ namespace Melmedex.MELMEDEX.Queries
             this.CanUseDataTypes.Set(this.transferDataTypes);
         }
         if (solver != null)
-          solver.Clear();
+          solver = null;
         if (this.SourceSystemProperties.TryGetValue("AnalysisType", out solver))
         {
           if (solver[0] == "DesignAssessment")
