@@ -31,6 +31,19 @@ namespace Melmedex.Tests.P003
         }
 
         [Fact]
+        public void GetSetupStateWithoutADefaultStateAsksForARefreshOfAnEmptySetup()
+        {
+            using (var session = new MapdlSession())
+            {
+                DataContainerReference container = session.CreateSetup();
+
+                ComponentState empty = session.Invoke<ComponentState>("MAPDL.GetSetupState", "State", "Container", container);
+
+                Assert.Equal(State.RefreshRequired, empty.State);
+            }
+        }
+
+        [Fact]
         public void GetSetupPropertiesAndGetMapdlInputFileFindTheEntities()
         {
             using (var session = new MapdlSession())

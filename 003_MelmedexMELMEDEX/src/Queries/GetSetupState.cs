@@ -43,8 +43,13 @@ namespace Melmedex.MELMEDEX.Queries
         /// <param name="context">The execution context.</param>
         public void Execute(IQueryContext context)
         {
-            MelmedexState state;
-            state = (MelmedexState)DefaultState["State"];
+            MelmedexState state = default(MelmedexState);
+            object defaultStateValue = null;
+            bool hasDefaultState = DefaultState != null && DefaultState.TryGetValue("State", out defaultStateValue) && defaultStateValue != null;
+            if (hasDefaultState)
+            {
+                state = (MelmedexState)defaultStateValue;
+            }
 
             DataReference monikerRef = Melmedex.MELMEDEX.Core.Addin.GetMelmedexDataReferenceFromContainerByType("MapdlSetup", Container);
             if (monikerRef != null && State != null)
@@ -59,6 +64,11 @@ namespace Melmedex.MELMEDEX.Queries
                 if (!inputFilesExist)
                 {
                     State.Set(new ComponentState(MelmedexState.RefreshRequired, "wb2qh_ANsetup_ra"));
+                    return;
+                }
+
+                if (!hasDefaultState)
+                {
                     return;
                 }
 
