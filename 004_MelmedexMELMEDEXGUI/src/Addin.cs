@@ -268,7 +268,7 @@ namespace Melmedex.MELMEDEX.GUI
                             {
                                 TreeModel = treeModel
                             };
-                        adapter.TreeContext = melmedexContainerRef;
+                        treeTableAdapter.TreeContext = melmedexContainerRef;
                         treeModel.TreeTableAdapter = treeTableAdapter;
                         dataViewer.Model = treeTableAdapter;
                         // Label example: cell id "A" with system caption "Static" gives "Schematic
