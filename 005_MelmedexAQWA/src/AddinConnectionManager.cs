@@ -87,6 +87,7 @@ namespace Melmedex.AQWA
                 private IFullContext _context;
                 private DataReference _modelRef;
                 private bool _disposed = true;
+                private AddinConnectionManager _blockedManager;
 
                 public BlockCellStateEventsHelper(IFullContext context, DataContainerReference modelContainer)
                 {
@@ -99,7 +100,8 @@ namespace Melmedex.AQWA
                     // has nothing to release.
                     if (CoreAddin._addinConMgrDic.ContainsKey(modelHash))
                     {
-                        CoreAddin._addinConMgrDic[modelHash].BlockStateEvents = true;
+                        _blockedManager = CoreAddin._addinConMgrDic[modelHash];
+                        _blockedManager.BlockStateEvents = true;
                     }
                 }
 
@@ -122,10 +124,10 @@ namespace Melmedex.AQWA
                         // model data, so a helper that is never disposed keeps its count raised.
                         if (disposing)
                         {
-                            string modelHash = DataModelHelper.GetProperty<string>(_context, _modelRef, "ModelHash");
-                            if (CoreAddin._addinConMgrDic.ContainsKey(modelHash))
+                            if (_blockedManager != null)
                             {
-                                CoreAddin._addinConMgrDic[modelHash].BlockStateEvents = false;
+                                _blockedManager.BlockStateEvents = false;
+                                _blockedManager = null;
                             }
                         }
                     }
