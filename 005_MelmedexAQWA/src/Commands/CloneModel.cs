@@ -41,9 +41,11 @@ namespace Melmedex.AQWA.Commands
 
             if (outputContainer != null)
             {
-                // CreatedContainer is set unconditionally, so it must be supplied even though it
-                // is declared optional.
-                CreatedContainer.Set(outputContainer.Get());
+                // CreatedContainer is optional and is only set when the caller supplies it.
+                if (CreatedContainer != null)
+                {
+                    CreatedContainer.Set(outputContainer.Get());
+                }
 
                 DataSourceHelper dsh = new DataSourceHelper(context);
 
@@ -199,7 +201,7 @@ namespace Melmedex.AQWA.Commands
                 if (upstreamContainerMap.ContainsKey(connection.Container))
                 {
                     // shall match first returned - as single entity
-                    IEnumerable<DataReference> dataReference = context.GetDataReferencesByType(connection.Container, connection.DataType);
+                    IEnumerable<DataReference> dataReference = context.GetDataReferencesByType(upstreamContainerMap[connection.Container], connection.DataType);
                     if (dataReference != null && !ListOperations.IsEmpty(dataReference))
                     {
                         DataReference entity = ListOperations.First(dataReference);
