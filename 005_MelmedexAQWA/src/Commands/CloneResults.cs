@@ -38,7 +38,7 @@ namespace Melmedex.AQWA.Commands
 		{
 			Output<DataContainerReference> output = new Output<DataContainerReference>();
 			CreateResultsCellInvoker.InvokeAndWait(context, Name, output);
-			if (output != null)
+			if (CreatedContainer != null)
 			{
 				CreatedContainer.Set(output.Get());
 			}
