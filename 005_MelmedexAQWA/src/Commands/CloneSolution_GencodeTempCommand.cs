@@ -59,7 +59,7 @@ namespace Melmedex.AQWA.Commands {
         // An empty OldStableHash means the source has no earlier hash, so its current StableHash
         // is carried over as the origin of the copy.
         string existingDyntemModelHash = context.GetProperty<string>(srcAQWA, "OldStableHash");
-        if (existingDyntemModelHash.Length == 0)
+        if (string.IsNullOrEmpty(existingDyntemModelHash))
           existingDyntemModelHash = context.GetProperty<string>(srcAQWA, "StableHash");
 
         string newDyntemModelHash, newStableHash;
