@@ -78,12 +78,14 @@ namespace Melmedex.AQWA.Commands {
       // A value of 1 tells SetSolutionCoordinate to apply the coordinate.
       int applyCoordinate = 1;
 
-      DataReference solutionAQWA = helper.GetEntity(sourceSolutionContainer, "AqwaSolution");
-      string solutionCoordinate = context.GetProperty<string>(solutionAQWA, "coordinate");
+      if (sourceSolutionContainer != null) {
+        DataReference solutionAQWA = helper.GetEntity(sourceSolutionContainer, "AqwaSolution");
+        string solutionCoordinate = context.GetProperty<string>(solutionAQWA, "coordinate");
 
-      // A coordinate of "??" means the solution has none yet, so nothing is applied.
-      if (!solutionCoordinate.Equals("??"))
-        SetSolutionCoordinate.InvokeAndWait(context, sourceSolutionContainer, applyCoordinate, solutionCoordinate);
+        // A coordinate of "??" means the solution has none yet, so nothing is applied.
+        if (!solutionCoordinate.Equals("??"))
+          SetSolutionCoordinate.InvokeAndWait(context, sourceSolutionContainer, applyCoordinate, solutionCoordinate);
+      }
 
       // Outputs are signalled for both setup and solution after registration, so dependent cells
       // pick up the change.
