@@ -63,7 +63,8 @@ namespace Melmedex.AQWA.Commands
         public void ValidateArguments(IFullContext context)
         {
             string containerType = context.Project.GetContainerType(Container);
-            if (containerType.Equals("Melmedex.AQWA.CoreAddin:AqwaModel") == false)
+            if (containerType != "Melmedex.AQWA.CoreAddin:AqwaModel" && containerType != "Melmedex.AQWA.CoreAddin:AqwaSetup"
+                && containerType != "Melmedex.AQWA.CoreAddin:AqwaResults" && containerType != "Melmedex.AQWA.CoreAddin:AqwaSolution")
             {
                 throw new InvalidOperationException(Message.Format("Invalid Parameter Argument: The container type does not match the expected type."));
             }
