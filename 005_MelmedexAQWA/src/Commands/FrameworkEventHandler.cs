@@ -274,8 +274,8 @@ namespace Melmedex.AQWA.Commands
 
                             // The geometry container's modification time is read here and used
                             // below to realign GeomUpdate and GeomUsedUpdate. It needs geomRef to
-                            // be non-null, so the copied system must contain a geometry container.
-                            long geomUpdate = commandContext.Project.GetLastModificationTime(geomRef.Container);
+                            // be non-null; a system without its own geometry container keeps its stamps.
+                            long geomUpdate = geomRef != null ? commandContext.Project.GetLastModificationTime(geomRef.Container) : 0;
                             string aqDB = DataModelHelper.GetProperty<string>(commandContext, modelRef, "DuplicateFiles");
                             leaveHashes = DataModelHelper.GetProperty<bool>(commandContext, modelRef, "LeaveHashes");
                             if (aqDB.Length > 0)
@@ -404,7 +404,7 @@ namespace Melmedex.AQWA.Commands
                                 // The geometry stamps are moved to the new geometry time only when
                                 // the model had already used the latest geometry (used ==
                                 // current). A pending geometry change stays pending.
-                                if (geomUpdate1 == geomUpdate2)
+                                if (geomRef != null && geomUpdate1 == geomUpdate2)
                                 {
                                     DataModelHelper.SetProperty<long>(commandContext, modelRef, "GeomUpdate",
                                         geomUpdate);
@@ -910,12 +910,14 @@ namespace Melmedex.AQWA.Commands
 
         /// <summary>
         /// Restores editor state after updates and then clears the update flag. The flag is cleared
-        /// only if nothing above throws.
+        /// even if anything above throws.
         /// </summary>
         private void frameworkEvents_AllUpdatesCompleted(object sender, FrameworkEventArgs e)
         {
             new DataSourceHelper(e.Context);		
 
+            try
+            {
             //  foreach AQWA container
             foreach (DataContainerReference aqwaContainerRef in
                 e.Context.Project.GetContainersByType("Melmedex.AQWA.CoreAddin:AqwaModel"))
@@ -947,6 +949,9 @@ namespace Melmedex.AQWA.Commands
                     }
                 }
             }
+            }
+            finally
+            {
             // Clearing the snapshot makes the next update start with no entries.
             aqwaEditorRunningBeforeUpdate.Clear();
 
@@ -954,6 +959,7 @@ namespace Melmedex.AQWA.Commands
 	        {
                 CoreAddin._IsDPUpdateGoingOn = false;
 	        }
+            }
         }
 
         private void frameworkEvents_DesignPointAboutToChange(object sender, FrameworkEventArgs e)
@@ -972,6 +978,8 @@ namespace Melmedex.AQWA.Commands
                 // those changes do not mark cells modified.
                 CoreAddin._ignoreStateEvents = true;
             }
+            try
+            {
 
                 DataReference dpRef = ParameterManager.Queries.GetActiveDesignPointQuery.InvokeAndWait(e.Context);
 
@@ -1032,10 +1040,14 @@ namespace Melmedex.AQWA.Commands
                 }//using (new AddinConnectionManager.BlockCellStateEventsHelper(e.Context, modelRef.Container))
             }
 
+            }
+            finally
+            {
             lock (CoreAddin._stateEventFlagLock)
             {
-                // This reset is skipped if anything above throws, and the flag then stays set.
+                // This reset also runs when anything above throws.
                 CoreAddin._ignoreStateEvents = false;
+            }
             }
         }
 
