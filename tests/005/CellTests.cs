@@ -36,6 +36,17 @@ namespace Melmedex.Tests.P005
         }
 
         [Fact]
+        public void TheSolutionsStateIsQueriedWithoutADefault()
+        {
+            var output = new StringWriter();
+            JournalRunner runner = AqwaHost.Start(output);
+            int failed = runner.Run(AqwaHost.DiffractionSystem.Concat(new[] { "AQWA.GetAnalysisState Container=$solution" }));
+
+            Assert.True(failed == 0, output.ToString());
+            Assert.Contains("State = UpToDate", output.ToString());
+        }
+
+        [Fact]
         public void TheSetupSolutionAndResultsCellsAreDuplicatedWithHashesOfTheirOwn()
         {
             var output = new StringWriter();

@@ -33,10 +33,12 @@ namespace Melmedex.AQWA.Commands
 
         public void Execute(IQueryContext context)
         {
-            // DefaultState is marked optional but is indexed here without a check, so a call that
-            // omits it, or a dictionary without a "State" key, fails before any lookup; the value
-            // must be a State.
-            State defState = (State)DefaultState["State"];
+            // DefaultState is optional; when it is omitted or has no "State" key the type's default
+            // is used. A supplied value must be a State.
+            State defState = default(State);
+            object stateValue;
+            if (DefaultState != null && DefaultState.TryGetValue("State", out stateValue))
+                defState = (State)stateValue;
             DataReference dr = ContainerHelper.GetAnalysisObjectDataReference(context, Container);
             // The state is only computed when the caller asked for the return value, which saves
             // the lookup work otherwise.
