@@ -288,9 +288,11 @@ namespace Melmedex.AQWA.Commands.HelperClasses
             DataReference modelDataRef = sourceHelper.GetEntity(Container, "AqwaModel");
             string MDLhash = DataModelHelper.GetProperty<string>(context, modelDataRef, "ModelHash");
             CoreAddin.AddinConnectionManager _addinConMgr;
-            // TryGetValue leaves the manager null for an unknown hash, and the next use then
-            // throws.
-            CoreAddin._addinConMgrDic.TryGetValue(MDLhash, out _addinConMgr);
+            // An unknown hash means no connection manager is registered for this model.
+            if (!CoreAddin._addinConMgrDic.TryGetValue(MDLhash, out _addinConMgr) || _addinConMgr == null)
+            {
+                throw new InvalidOperationException(Message.Format("No connection to AQWA is available for this model."));
+            }
             string StableHash = DataModelHelper.GetProperty<string>(context, modelDataRef, "StableHash");
 
             List<string> parameterNames = new List<string>();
