@@ -445,7 +445,7 @@ namespace Melmedex.AQWA.Commands.HelperClasses
 			foreach (DataContainerReference aDCREntity in containersDeclaringThisContainerAsInput)
 			{
 				StateSignaling.SignalRefreshed(context, aDCREntity);
-				SignalRefreshedOnImmediateDownstreamContainers(context, container, GetImmediateDownstreamContainerType(context, aDCREntity));
+				SignalRefreshedOnImmediateDownstreamContainers(context, aDCREntity, GetImmediateDownstreamContainerType(context, aDCREntity));
 			}
 		}
 
