@@ -41,6 +41,26 @@ namespace Melmedex.Tests.P005
         }
 
         [Fact]
+        public void ADatabaseWhoseExtensionIsInCapitalsIsImported()
+        {
+            string directory = Path.Combine(Path.GetTempPath(), "aqwa-import-" + System.Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(directory);
+            string database = Path.Combine(directory, "SHIP.AQDB");
+            File.WriteAllLines(database, new[] { "model=OLD", "geometry=hull", "meshed=False", "analysis=Hydrodynamic Diffraction|Required|Required|Required|A4||False" });
+
+            var output = new StringWriter();
+            JournalRunner runner = AqwaHost.Start(output);
+            int failed = runner.Run(new[] { "AQWA.ImportAqwaDatabase FilePath=\"" + database + "\"" });
+
+            Assert.True(failed == 0, output.ToString());
+            Project project = runner.Session.Project;
+            DataContainerReference model = project.GetContainersByType("Melmedex.AQWA.CoreAddin:AqwaModel").First();
+            var file = (DataReference)AqwaHost.Property(project, model, "AqwaModel", "FileReference");
+            Assert.Equal(File.ReadAllLines(database), File.ReadAllLines((string)project.GetProperty(file, "Location")));
+            runner.Exit();
+        }
+
+        [Fact]
         public void AProjectWithAnImportedDatabaseIsSavedAndOpenedWithItsFile()
         {
             string directory = Path.Combine(Path.GetTempPath(), "aqwa-import-" + System.Guid.NewGuid().ToString("N"));

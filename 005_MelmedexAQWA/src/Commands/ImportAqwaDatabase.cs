@@ -91,7 +91,7 @@ namespace Melmedex.AQWA.Commands
 				string fileextension = System.IO.Path.GetExtension(FilePath);
 
 
-				if (FilePath.Length > 0 && FilePath.EndsWith(".aqdb"))
+				if (FilePath.Length > 0 && FilePath.EndsWith(".aqdb", System.StringComparison.OrdinalIgnoreCase))
 				{
 					file_ref_aqdb = CoreAddin.GetAQWAFileTypeRef(context, ".aqdb");
 				}
@@ -256,6 +256,10 @@ namespace Melmedex.AQWA.Commands
 					}
 					System.IO.File.Copy(FilePath, targetDir, true);
 				}
+				else
+				{
+					throw new CommandArgumentException("File does not exist.");
+				}
 
 					fileRef = RegisterFileCommand.InvokeAndWait(context, targetDir, null, file_ref_aqdb);
 					AssociateFileWithContainerCommand.InvokeAndWait(context, fileRef, sysModelDsc);
@@ -265,9 +269,12 @@ namespace Melmedex.AQWA.Commands
 
 
 					// register mesh file
-					file_ref_mesh = RegisterFileCommand.InvokeAndWait(context, aqMesh, null, file_ref_mesh);
-					AssociateFileWithContainerCommand.InvokeAndWait(context, file_ref_mesh, sysModelDsc);
-					DataModelHelper.SetProperty<DataReference>(context, modelObject, "FileReferenceMesh", file_ref_mesh);
+					if (System.IO.File.Exists(aqMesh))
+					{
+						file_ref_mesh = RegisterFileCommand.InvokeAndWait(context, aqMesh, null, file_ref_mesh);
+						AssociateFileWithContainerCommand.InvokeAndWait(context, file_ref_mesh, sysModelDsc);
+						DataModelHelper.SetProperty<DataReference>(context, modelObject, "FileReferenceMesh", file_ref_mesh);
+					}
 
 					DataModelHelper.SetProperty<string>(context, modelObject, "Directory", projectBaseDir);
 
