@@ -32,9 +32,12 @@ namespace Melmedex.AQWA.Commands
 
     public void Execute(IQueryContext context)
     {
-      // DefaultState must hold a "State" entry of type State; a null dictionary, a missing key or
-      // another type throws here, before any result lookup happens.
-      Melmedex.ProjectSchematic.State defaultState = (Melmedex.ProjectSchematic.State)DefaultState["State"];
+      // DefaultState may hold a "State" entry of type State; a null dictionary or a missing key gives
+      // the type's default value, and another type throws here, before any result lookup happens.
+      object defaultStateValue;
+      Melmedex.ProjectSchematic.State defaultState = DefaultState != null && DefaultState.TryGetValue("State", out defaultStateValue)
+        ? (Melmedex.ProjectSchematic.State)defaultStateValue
+        : default(Melmedex.ProjectSchematic.State);
       DataReference resultReference = ContainerHelper.GetResultObjectDataReference(context, Container);
       // Nothing is computed when no State output was supplied, since there would be nowhere to put
       // the result.
