@@ -102,7 +102,11 @@ namespace Melmedex.AQWA.Commands
         {
             Set<Connection> actualConnections = new Set<Connection>();
 
-            // Throws if SourceContainers is null, since this parameter is optional.
+            // SourceContainers may be null, since this parameter is optional.
+            if (SourceContainers == null)
+            {
+                return actualConnections;
+            }
             foreach (string dataType in SourceContainers.Keys)
             {
                 foreach (DataContainerReference container in SourceContainers[dataType])
