@@ -64,9 +64,9 @@ namespace Melmedex.AQWA.Commands
 			// Runs against the raw argument, before Execute. A null type from the project would
 			// throw here rather than give the error below.
 			string containerType = context.Project.GetContainerType(Container);
-            // String.Equals(string) is ordinal and case-sensitive. Only the exact model type name
-            // passes.
-            if (!containerType.Equals("Melmedex.AQWA.CoreAddin:AqwaModel"))
+            // String.Equals(string) is ordinal and case-sensitive. Only the exact model or results
+            // type name passes.
+            if (!containerType.Equals("Melmedex.AQWA.CoreAddin:AqwaModel") && !containerType.Equals("Melmedex.AQWA.CoreAddin:AqwaResults"))
             {
                 // InvalidOperationException stops the command before Execute touches the editor or
                 // solver.
