@@ -87,8 +87,12 @@ namespace Melmedex.AQWA.Commands
             // coordinate property.
             if (da != null)
             {
-                // The identifier is stored before any editor work. A later early return, or a
-                // disconnected editor, still leaves the new value on the setup.
+                // A push request with a missing or over-long identifier stores nothing, so the
+                // setup and the editor stay in step.
+                if (ForceUpdate == 1 && (NewCoord == null || NewCoord.Length > 3))
+                    return;
+                // The identifier is stored before any editor work. A disconnected editor still
+                // leaves the new value on the setup.
                 DataModelHelper.SetProperty<string>(context, aqwaSetup, "coordinate", NewCoord);
                 if (ForceUpdate == 1)
                 {
@@ -106,12 +110,6 @@ namespace Melmedex.AQWA.Commands
                     // All three checks must pass: a manager exists, it has a connection, and the
                     // editor client reports running and connected.
                     bool isConnected = mgr != null && mgr._AQWAConnection != null && mgr._AQWAConnection.IsClientRunningAndConnected();
-                    // Identifiers longer than three characters are stored on the setup, but they
-                    // are never sent to the editor. This check runs after the stored value is
-                    // written, so it cannot undo that write. A null NewCoord fails here when
-                    // ForceUpdate is 1.
-                    if (NewCoord.Length > 3)
-                        return;
                     if (isConnected)
                     {
                         // This sends the identifier live. It is skipped silently when the editor
