@@ -86,14 +86,15 @@ namespace Melmedex.AQWA.Commands
                 {
                     // The model hash keys the add-in's per-editor connection managers. It is read
                     // only when a push is requested.
-                    string modelHashId = DataModelHelper.GetProperty<string>(context, da, "ModelHash");
+                    string modelHashId = da != null ? DataModelHelper.GetProperty<string>(context, da, "ModelHash") : null;
                     // The solution's stable hash tells the editor which component receives the
                     // identifier.
                     string solutionStableHashId = DataModelHelper.GetProperty<string>(context, solution, "StableHash");
 
-                    CoreAddin.AddinConnectionManager mgr;
+                    CoreAddin.AddinConnectionManager mgr = null;
                     // TryGetValue leaves mgr null when no editor session exists for this model.
-                    CoreAddin._addinConMgrDic.TryGetValue(modelHashId, out mgr);
+                    if (modelHashId != null)
+                        CoreAddin._addinConMgrDic.TryGetValue(modelHashId, out mgr);
                     // All three checks must pass before the editor is called. Otherwise the push
                     // is skipped silently.
                     bool isConnected = mgr != null && mgr._AQWAConnection != null && mgr._AQWAConnection.IsClientRunningAndConnected();
