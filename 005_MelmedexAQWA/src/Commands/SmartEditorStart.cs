@@ -58,6 +58,13 @@ namespace Melmedex.AQWA.Commands
                         }
                     }
                 }
+                if (drModel == null)
+                {
+                    string message = "Cannot edit system with no Model data!";
+                    var msgEvent = new StandardMessageEvent(MessageType.Error, "onMessage", "AQWA", "AQWA " + message, "AQWA");
+                    EventManager.FrameworkInstance.PublishAndWait(msgEvent);
+                    return;
+                }
             }
             // The system is resolved from setupContainer, which may now be the upstream solution
             // rather than the selected container.
@@ -67,7 +74,7 @@ namespace Melmedex.AQWA.Commands
             DataContainerReference drAQWASolution = ContainerHelper.GetAQWADataContainerReferenceByContainerType("Melmedex.AQWA.CoreAddin:AqwaSolution", context, drSystem);
             dsh.GetEntity(drAQWASolution, "AqwaSolution");
 
-            // drModel.Container throws if no model was found either directly or upstream.
+            // drModel was found either directly or upstream at this point.
             List<DataContainerReference> downstreamContainers = ContainerHelper.GetDownstreamReferencingAQWAContainers(context, drModel.Container, drAQWASetup);
             //Need to check ALL HDR containers that use this DB, to verify that none are intermodel connections
             foreach (DataContainerReference dcr in downstreamContainers)
