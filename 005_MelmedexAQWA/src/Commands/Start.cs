@@ -68,7 +68,7 @@ namespace Melmedex.AQWA.Commands
                 return;
             }
 
-            if (aqwaConnection != null)
+            if (workbenchConnection != null)
             {
                 workbenchConnection.Set(aqwaConnection);
             }
