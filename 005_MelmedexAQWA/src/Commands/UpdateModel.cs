@@ -161,10 +161,9 @@ namespace Melmedex.AQWA.Commands
                                     {
                                         if ((context.Project.GetContainerType(v3) == "Melmedex.AQWA.CoreAddin:AqwaSolution"))
                                         {
-                                            // This reads Geometry from the setup container v1
-                                            // rather than from the solution container v3 that was
-                                            // just matched.
-                                            geometry = dataSourceHelper.GetEntity(v1, "Geometry");                                           
+                                            // This reads Geometry from the solution container v3
+                                            // that was just matched.
+                                            geometry = dataSourceHelper.GetEntity(v3, "Geometry");
                                         }
                                     }
                                 }
