@@ -375,9 +375,9 @@ namespace Melmedex.AQWA
             if (aqdbFilesWritten && filePath.Length != 0)
             {
                 string folderpath = System.IO.Path.GetDirectoryName(filePath);
-                // The folder checked is the one named after the full database file name, for
-                // example C:\dir\SYS.aqdb next to the file; it is deleted with its contents.
-                folderpath = folderpath + "\\" + System.IO.Path.GetFileName(filePath);
+                // The folder checked is the one named after the database file without its extension,
+                // for example C:\dir\SYS next to C:\dir\SYS.aqdb; it is deleted with its contents.
+                folderpath = folderpath + "\\" + System.IO.Path.GetFileNameWithoutExtension(filePath);
                 if (System.IO.File.Exists(filePath))
                     System.IO.File.Delete(filePath);
                 if (System.IO.Directory.Exists(folderpath))
@@ -401,14 +401,13 @@ namespace Melmedex.AQWA
             context.FileTypeRepository.RegisterFileTypeTemplate(extensionTypes[8], null, extensionTypeIDs[8], "file", null, new string[] { "pac" });            // wbjn
             context.FileTypeRepository.RegisterFileTypeTemplate(extensionTypes[9], null, extensionTypeIDs[9], "file", null, new string[] { "hyd" });            // wbjn
             context.FileTypeRepository.RegisterFileTypeTemplate(extensionTypes[10], null, extensionTypeIDs[10], "file", null, new string[] { "dat" });            // wbjn
-            // The PLD and PLS entries reuse the DAT type name while keeping their own display
-            // names and extensions.
-            context.FileTypeRepository.RegisterFileTypeTemplate(extensionTypes[10], null, extensionTypeIDs[11], "file", null, new string[] { "pld" });            // wbjn
-            context.FileTypeRepository.RegisterFileTypeTemplate(extensionTypes[10], null, extensionTypeIDs[12], "file", null, new string[] { "pls" });            // wbjn
+            // The PLD and PLS entries use their own type names, display names and extensions.
+            context.FileTypeRepository.RegisterFileTypeTemplate(extensionTypes[11], null, extensionTypeIDs[11], "file", null, new string[] { "pld" });            // wbjn
+            context.FileTypeRepository.RegisterFileTypeTemplate(extensionTypes[12], null, extensionTypeIDs[12], "file", null, new string[] { "pls" });            // wbjn
 
-            // The XML output is registered under the PLD type name, and the last display name in
-            // the list is not used.
-            context.FileTypeRepository.RegisterFileTypeTemplate(extensionTypes[11], null, Message.Format("External Data output File"), null, null, new string[] { "xml" });            // wbjn
+            // The XML output is registered under the external load output type name, the name
+            // UpdateSolution looks it up by.
+            context.FileTypeRepository.RegisterFileTypeTemplate("ExternalLoadOuputXmlFileType", null, Message.Format("External Data output File"), null, null, new string[] { "xml" });            // wbjn
         }
 
         /// <summary>
