@@ -72,9 +72,8 @@ namespace Melmedex.AQWA
         public static IFullContext Context
         {
             get { return CoreAddin._commandContext; }
-            // The setter assigns to its own value parameter, so writing Context leaves the stored
-            // context unchanged; SetCommandContext is what actually stores it.
-            set { value = CoreAddin._commandContext; }
+            // The setter stores the context, as SetCommandContext does.
+            set { CoreAddin._commandContext = value; }
         }
 
 		/// <summary>
