@@ -81,10 +81,10 @@ namespace Melmedex.AQWA.DataModel
                 {
                     if (this.Connections[container][upstreamEntity].ContainsKey(dataType))
                     {
-                        // When the list holds one entry the whole data type is dropped without
-                        // checking that it is the given guid, so removing an unknown guid can
-                        // still clear the last connection.
-                        if (this.Connections[container][upstreamEntity][dataType].Count == 1)
+                        // When the list holds only the given guid the whole data type is dropped;
+                        // otherwise only that guid is removed from the list, if present.
+                        if (this.Connections[container][upstreamEntity][dataType].Count == 1
+                            && this.Connections[container][upstreamEntity][dataType].Contains(connectionGuid))
                         {
                             this.Connections[container][upstreamEntity].Remove(dataType);
                         }
