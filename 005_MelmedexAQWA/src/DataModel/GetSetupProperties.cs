@@ -48,22 +48,28 @@ namespace Melmedex.AQWA.DataModel
 			// allows.
 			if (container != null)
 			{
-				// These assignments happen outside the read lock, which was released after the
+				// These assignments happen under the container lock, taken again after the
 				// lookup.
+				string physicsType = CoreAddin.GetPhysicsTypeString(context, Container);
+				string analysisType = CoreAddin.GetAnalysisTypeString(context, Container);
+				DataReference dataReference = null;
+				using (context.ContainerReadLock(Container))
+				{
 				SetupDataObject setupDO = container.GetDataObjectsByType<SetupDataObject>().GetSingleItem();
 				
 				//Synchronize the properties with the associated support objects	
 				
 				//Synchronize the physics type
-				setupDO.PhysicsType = CoreAddin.GetPhysicsTypeString(context, Container);
+				setupDO.PhysicsType = physicsType;
 
 				//Synchronize the solver type
 				setupDO.SolverType = "AQWA";
 
 				//Synchronize the analysis type
-				setupDO.AnalysisType = CoreAddin.GetAnalysisTypeString(context, Container);
+				setupDO.AnalysisType = analysisType;
 					
-				DataReference dataReference = setupDO.GetDataReference();
+				dataReference = setupDO.GetDataReference();
+				}
 
 				// The reference is to the same Setup object that was just updated, not a copy.
 				Output.SetIfNotNull(PropertiesEntity, dataReference);
