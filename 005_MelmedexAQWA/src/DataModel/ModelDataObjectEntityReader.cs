@@ -13,7 +13,7 @@ namespace Melmedex.AQWA.DataModel
         {
             if (entityReference.Type != TypeString)
             {
-                throw new System.ArgumentException("entityReference", "Expected entity of type ModelDataObject, got " + entityReference.DataIdentifier);
+                throw new System.ArgumentException("Expected entity of type ModelDataObject, got " + entityReference.Type, "entityReference");
             }
             _entity = entityReference;
             _project = project;
