@@ -32,8 +32,8 @@ namespace Melmedex.AQWA.DataModel.Parameters
             if (entityReference.Type != TypeString)
             {
                 throw new System.ArgumentException(
-                    "entityReference", 
-                    "Expected entity of type DynamicParameterObject, got " + entityReference.DataIdentifier);
+                    "Expected entity of type DynamicParameterObject, got " + entityReference.Type,
+                    "entityReference");
             }
         
             // This is protected so the writer shares the same checked reference instead of storing
