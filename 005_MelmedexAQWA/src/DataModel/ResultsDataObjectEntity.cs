@@ -16,7 +16,7 @@ namespace Melmedex.AQWA.DataModel
 		public ResultsDataObjectEntityReader(DataReference entityReference, IReadDataModel project)
 		{
 			if (entityReference.Type != TypeString)
-				throw new ArgumentException("entityReference", "Expected entity of type ResultsDataObject, got " + entityReference.DataIdentifier);
+				throw new ArgumentException("Expected entity of type ResultsDataObject, got " + entityReference.Type, "entityReference");
 
 			this._entity = entityReference;
 			this._project = project;
