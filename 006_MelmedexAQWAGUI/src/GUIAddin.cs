@@ -86,6 +86,12 @@ namespace Melmedex.AQWA.GUI
                 }
             }
 
+            if (_coreAddinEvtHandler != null)
+            {
+                Melmedex.Core.Events.EventManager.FrameworkInstance.Unsubscribe((IEventObserver)_coreAddinEvtHandler);
+                _coreAddinEvtHandler = null;
+            }
+
             Console.WriteLine("AQWA: Melmedex.AQWA.GUI: Unload Finished");
         }
         
