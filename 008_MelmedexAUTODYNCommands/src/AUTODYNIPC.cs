@@ -173,8 +173,8 @@ namespace Melmedex.AUTODYN.Commands
                 Int32 iTimeOut = 60;//seconds;
                 string sTimeOut = System.Environment.GetEnvironmentVariable("AUTODYN_IPC_TIMEOUT");
                 // The upper-case variable wins; the lower-case spelling is read only when the
-                // upper-case one is unset. A non-numeric value throws and is swallowed by the
-                // catch below unless its source is the IPC library.
+                // upper-case one is unset. A non-numeric value throws and is passed on by the
+                // catch below.
                 if (sTimeOut == null)
                 {
                     sTimeOut = System.Environment.GetEnvironmentVariable("autodyn_ipc_timeout");
@@ -209,6 +209,7 @@ namespace Melmedex.AUTODYN.Commands
                 {
                     throw new WarningException("Interprocess Communications failed to establish with the AUTODYN Application.\nYou may have to close the application by hand.");
                 }
+                throw;
             }
         }
 
@@ -358,9 +359,10 @@ namespace Melmedex.AUTODYN.Commands
                             }
                             break;
                         case "ADNM":
-                            // This exception is caught at the end of the loop and dropped, so it
-                            // only ends handling of this message.
-                            throw new Exception("No mesh was transfered from the linked analysis");
+                            // The user is told that no mesh came from the linked analysis.
+                            StandardMessageEvent eveNoMesh = new StandardMessageEvent(MessageType.Error, "Error", "AUTODYN", "No mesh was transfered from the linked analysis", "");
+                            EventManager.FrameworkInstance.PublishAndWait(eveNoMesh);
+                            break;
                         case "ADF":
                             DataReference dataFileType = null;
                             DataReference dataFileRef = null;
@@ -419,7 +421,7 @@ namespace Melmedex.AUTODYN.Commands
                             break;
                         case "PROG":
                             AUTODYNSolutionDataObject solProg = Utilities.GetSolutionDataObjectFromContainerRef(context.Project, ipc.GetSolutionDCR());
-                            double dVal = Convert.ToDouble(message);
+                            double dVal = Convert.ToDouble(message, CultureInfo.InvariantCulture);
                             solProg.dProgress = dVal;
                             // Progress is pushed only when it has grown by more than 0.99 since
                             // the last push. For example, at dLastDip 10 a value of 10.5 is stored
@@ -428,9 +430,9 @@ namespace Melmedex.AUTODYN.Commands
                             // null access throws and the update is dropped.
                             if ((dVal - ipc.dLastDip) > 0.99 && (ipc._progMon.ProgressStatus == (ProgressStatus.Running)))
                             {
+                                ipc._progMon.UpdateTask((dVal - ipc.dLastDip), null);
                                 string output = Message.Format("{0}% Complete", ipc._progMon.CompletedWorkUnits.ToString());
                                 ipc._progMon.TaskDetails = output;
-                                ipc._progMon.UpdateTask((dVal - ipc.dLastDip), null);
                                 ipc.dLastDip = dVal;
                             }
                             break;
@@ -1146,7 +1148,7 @@ namespace Melmedex.AUTODYN.Commands
 
         public void StartAUTODYNWithFile(string FileName, string dir, bool bUseDoublePrecision)
         {
-            string arguments = "-i" + GetIPCPort(true) + " -w -f " + FileName;
+            string arguments = "-i" + GetIPCPort(true) + " -w -f \"" + FileName + "\"";
             StartAUTODYNProcess(bUseDoublePrecision, arguments, dir);
         }
 
@@ -1187,6 +1189,11 @@ namespace Melmedex.AUTODYN.Commands
             if (IsIPCOpen())
             {
                 Console.WriteLine("Attempt to StartUserAUTODYNWithFile while AUTODYN is already running.");
+                if (Utilities.GetRemoveRequestCount() > 0)
+                {
+                    RemovePortFile();
+                    Utilities.DelRemoveRequest();
+                }
                 return; //no need to exit
             }
 

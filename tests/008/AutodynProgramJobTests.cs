@@ -130,7 +130,7 @@ namespace Melmedex.Tests.P008
             Run("Autodyn.Edit Container=$setup");
             AUTODYNIPC link = Link;
             Assert.True(link.IsIPCOpen());
-            Assert.Contains("-f " + Setup.FileName, link.AUTODYNProcess.StartInfo.Arguments);
+            Assert.Contains("-f \"" + Setup.FileName + "\"", link.AUTODYNProcess.StartInfo.Arguments);
             Assert.Equal(State.Ready, Setup._solutionState.State);
 
             Run("Autodyn.SaveSetup Container=$setup");
