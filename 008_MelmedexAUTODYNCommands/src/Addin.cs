@@ -417,6 +417,7 @@ namespace Melmedex.AUTODYN.Commands
                 {
                     // Each editor is asked to exit before its link is stopped and its folder
                     // watcher killed.
+                    it.Current.Value._mreExitComplete = new ManualResetEvent(false);
                     it.Current.Value.SendMessageToAd("AD:", "Exit");
                     it.Current.Value.StopIPC();
 
@@ -424,7 +425,6 @@ namespace Melmedex.AUTODYN.Commands
                     // Waits at most 10 seconds (10000 ms) per editor for the exit event; any
                     // failure moves on to the next editor so one stuck editor cannot block
                     // shutdown.
-                    it.Current.Value._mreExitComplete = new ManualResetEvent(false);
                     it.Current.Value._mreExitComplete.WaitOne(10000);
                 }
                 catch (Exception)
@@ -442,10 +442,8 @@ namespace Melmedex.AUTODYN.Commands
         {
             if (_meshFileRef == null)
             {
-                Output<DataReference> output = new Output<DataReference>();
-
                 context.Session.FileTypeRepository.RegisterFileTypeTemplate("Setup File", typeof(Melmedex.Core.FileManagement.Commands.OpenFileCommand), "Setup File", null, null, new[] { "fedb" });
-                _meshFileRef = output.Get();
+                _meshFileRef = Melmedex.Core.FileManagement.Queries.GetFileTypeQuery.InvokeAndWait(context, "Setup File");
             }
 
 
