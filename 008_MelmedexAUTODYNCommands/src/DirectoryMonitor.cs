@@ -53,13 +53,14 @@ namespace Melmedex.AUTODYN.Commands
             {
                 Output<DataReference> result = new Output<DataReference>();
                 DataReference DataRef = null;
-                // Registration blocks until done; any failure is swallowed so the watcher's event
+                // Registration blocks until done; any failure is logged and not rethrown so the watcher's event
                 // thread is not brought down.
                 RegisterFileCommand.InvokeAndWait(_context, e.FullPath, null, DataRef);
                 return;
             }
             catch (Exception ex)
             {
+                System.Diagnostics.Trace.TraceError("Failed to register file {0}: {1}", e.FullPath, ex);
             }
         }
 
