@@ -87,11 +87,13 @@ namespace Melmedex.AUTODYN.Commands
                             Boolean bFoundFile = false;
                             String tempString = (String)context.Project.GetProperty(dataRef, "Location");
                             String[] tempString2 = tempString.Split('\\');
+                            if (tempString2.Length > tempArray.Length)
+                                bFoundFile = true;
                             // Walks the trailing path segments of this file's location against the
                             // same trailing segments of the model file's full path, ignoring case
                             // with invariant culture. The flag is set on any mismatch, so a file
                             // is taken only when every compared segment matches.
-                            for (int i = tempString2.Length; i > 0; i--)
+                            for (int i = Math.Min(tempString2.Length, tempArray.Length); i > 0; i--)
                             {
                                 if (!tempArray[tempArray.Length - i].ToLower(CultureInfo.InvariantCulture).
                                                                      Equals(tempString2[tempString2.Length - i].ToLower(CultureInfo.InvariantCulture)))
@@ -191,6 +193,7 @@ namespace Melmedex.AUTODYN.Commands
                 }
 
                 // Start new session of AUTODYN
+                Boolean bEditorStarted = false;
                 if((solnDataObject.FileName != "") && (solnDataObject.FileName != null))
                 {
                     string strOpenFilePath = null;
@@ -209,6 +212,7 @@ namespace Melmedex.AUTODYN.Commands
 	                    
                         autoeditor.bStartedWithFile = true;
                         StartAUTODYNWithFileForSolution(solnDataObject, strOpenFilePath, autoeditor, fullSystemDirectory);
+                        bEditorStarted = true;
                     }
                     else if (solnDataObject.FileReference != null)
                     {
@@ -238,6 +242,7 @@ namespace Melmedex.AUTODYN.Commands
 
                             autoeditor.bStartedWithFile = true;
                             StartAUTODYNWithFileForSolution(solnDataObject, strOpenFilePath, autoeditor, fullSystemDirectory);
+                            bEditorStarted = true;
                         }
                     }
                     else if(solnDataObject.CAERepReference != null)
@@ -256,6 +261,7 @@ namespace Melmedex.AUTODYN.Commands
                             
                             autoeditor.bStartedWithFile = true;
                             StartAUTODYNWithFileForSolutionWithState(solnDataObject, strOpenFilePath, autoeditor, fullSystemDirectory, Melmedex.ProjectSchematic.State.Result);
+                            bEditorStarted = true;
                         }
                         else
                         {
@@ -281,7 +287,8 @@ namespace Melmedex.AUTODYN.Commands
                     // Blocks until the editor signals that its startup window appeared; sending
                     // the file before that point would reach a session not yet ready to process
                     // it.
-                    autoeditor._mreAvsStartup.WaitOne();
+                    if (bEditorStarted)
+                        autoeditor._mreAvsStartup.WaitOne();
                     // But add some delay 
                     // This is due to the delay in AUTODYN starting up and the time it takes for 
                     // the startup sequence to process the first message. This seems to split 
@@ -531,7 +538,7 @@ namespace Melmedex.AUTODYN.Commands
 		}
 
 		/// <summary>
-		/// Sets the solution cell of the IPC's container to UpToDate, both in the project and in
+		/// Sets the solution cell of the IPC's container to the requested state, both in the project and in
 		/// the data object, and marks the state updated.
 		/// </summary>
 		private void SetSolutionState(AUTODYNSolutionDataObject solnDataObject,
@@ -540,8 +547,8 @@ namespace Melmedex.AUTODYN.Commands
 								  AUTODYNIPC ipc)
 		{
 			Addin.SetSolutionState(CurrentContext.AsWriteContext, SolutionStateType.eSolutionState,
-									  Melmedex.ProjectSchematic.State.UpToDate, ipc.GetSolutionDCR());
-			solnDataObject._solutionState.State = Melmedex.ProjectSchematic.State.UpToDate;
+									  schematicState, ipc.GetSolutionDCR());
+			solnDataObject._solutionState.State = schematicState;
 			Utilities.SetStatesUpdated(CurrentContext.AsWriteContext, ipc.GetSolutionDCR());
 		}
     }

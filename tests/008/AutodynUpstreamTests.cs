@@ -131,7 +131,7 @@ namespace Melmedex.Tests.P008
             Run("Autodyn.Edit Container=$setup");
             string workingDirectory = project.FileManager.GetActiveAddinDirectoryPath("SYS", "ATD");
             Assert.True(File.Exists(Path.Combine(workingDirectory, "AssemblyMesh.bin")));
-            Assert.Equal(State.UpToDate, setup._solutionState.State);
+            Assert.Equal(State.Ready, setup._solutionState.State);
 
             // The mesh changes while the program is open: it is sent the new mesh and reports back.
             setup._solutionState.State = State.Ready;
