@@ -157,9 +157,9 @@ namespace Melmedex.AUTODYN.Commands
                 {
                     solutionData.Directory = contPath;
                 }
-                // The guard dereferences ipcManager before the later null check, so that check
-                // does not protect this call.
-                if (ipcManager._ipcinter != null)
+                // The guard checks ipcManager for null before reading its interface, so a system
+                // with no solver session is skipped here.
+                if (ipcManager != null && ipcManager._ipcinter != null)
                 {
                     ipcManager.SetCWD(contPath);
                 }
@@ -554,9 +554,9 @@ namespace Melmedex.AUTODYN.Commands
 
             Addin.SetSolutionState(context, SolutionStateType.eSolutionState,
                 ProjectSchematic.State.Invalidated, container);
-            // This line dereferences solutionData outside the null check above, so it assumes a
-            // solution object was found.
-            solutionData._solutionState.State = ProjectSchematic.State.Invalidated;
+            // The stored state is reset only when a solution object was found.
+            if (solutionData != null)
+                solutionData._solutionState.State = ProjectSchematic.State.Invalidated;
             Utilities.SetStatesUpdated(context, container);
         }
 
