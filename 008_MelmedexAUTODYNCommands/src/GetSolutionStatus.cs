@@ -54,7 +54,7 @@ namespace Melmedex.AUTODYN.Commands
             }
 
             // Initialise the return status with the default state
-            ProjectSchematic.State state = (ProjectSchematic.State)this.DefaultState["State"];
+            ProjectSchematic.State state = this.DefaultState != null ? (ProjectSchematic.State)this.DefaultState["State"] : ProjectSchematic.State.NoData;
             ProjectSchematic.Queries.ComponentState status = new ProjectSchematic.Queries.ComponentState(state, string.Empty);
 
             AUTODYNSolutionDataObject refdata = Utilities.GetSolutionDataObjectFromContainerRef(context.Project, Container);
