@@ -41,6 +41,7 @@ namespace Melmedex.AUTODYN.Commands
                        , "Import of legacy database failed"
                        , null);
                 EventManager.FrameworkInstance.PublishAndWait(msgEvent);
+                return;
             }
 
             DataContainerReference autodynStaticContainer = context.Project.GetStaticContainer(CreateSchematicCommand.StaticID);

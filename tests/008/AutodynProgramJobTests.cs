@@ -103,6 +103,14 @@ namespace Melmedex.Tests.P008
         }
 
         [Fact]
+        public void ALegacyImportOfAFileThatIsNoModelMakesNoSystem()
+        {
+            Run("Autodyn.ImportLegacyDatabase FilePath=" + Write("blast_1.txt", "cycles=20"));
+
+            Assert.Empty(Schematic.StaticContainer(Project).GetDataObjectsByType<SystemEntity>());
+        }
+
+        [Fact]
         public void ImportTakesSetupFilesAndNumberedFilesButNoOtherKind()
         {
             Import(Write("plate.ad", "cycles=0"));
