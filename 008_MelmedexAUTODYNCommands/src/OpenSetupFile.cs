@@ -64,9 +64,12 @@ namespace Melmedex.AUTODYN.Commands
                 }
                 else if (FilePath != string.Empty)
                 {
-                    string extension_n = ext.Remove(0, 1);
+                    string extension_n = ext.Length > 1 ? ext.Remove(0, 1) : string.Empty;
                     int a;
-                    a = Convert.ToInt32(extension_n);
+                    if (!int.TryParse(extension_n, out a) || a < 0 || a > 999)
+                    {
+                        throw new CommandArgumentException("Invalid file type.");
+                    }
                     if (a >= 0 && a <= 999)
                     {
                         string extension = "." + extension_n;
@@ -145,7 +148,7 @@ namespace Melmedex.AUTODYN.Commands
                         string destFileName = directory;
                         string FileNameEnd = Path.GetFileName(FilePath);
                         destFileName = destFileName + "\\" + FileNameEnd;
-                        if (File.Exists(FilePath))
+                        if (File.Exists(FilePath) && !string.Equals(Path.GetFullPath(FilePath), Path.GetFullPath(destFileName), StringComparison.OrdinalIgnoreCase))
                         {
                             File.Copy(FilePath, destFileName, true);
                         }
@@ -171,6 +174,7 @@ namespace Melmedex.AUTODYN.Commands
             catch (Exception e)
             {
                 Console.WriteLine(e.Message);
+                throw;
             }
         }
         #region Generated code

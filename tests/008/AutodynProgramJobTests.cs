@@ -126,8 +126,19 @@ namespace Melmedex.Tests.P008
             Run("Autodyn.Import MeshDataContainer=$setup FilePath=" + numbered);
             Assert.Equal("plate.012", Path.GetFileName(Setup.FileName.Replace('\\', '/')));
 
-            Run("Autodyn.Import MeshDataContainer=$setup FilePath=" + Write("plate.txt", "text"));
+            Assert.Equal(1, runner.Run(new[] { "Autodyn.Import MeshDataContainer=$setup FilePath=" + Write("plate.txt", "text") }));
             Assert.Equal("plate.012", Path.GetFileName(Setup.FileName.Replace('\\', '/')));
+        }
+
+        [Fact]
+        public void ImportingTheSetupsOwnModelAgainKeepsTheModel()
+        {
+            Import(Write("dome_1.ad", "cycles=4"));
+
+            Run("Autodyn.Import MeshDataContainer=$setup FilePath=" + Setup.FileName);
+
+            Assert.Equal("cycles=4", File.ReadAllText(Setup.FileName));
+            Assert.Contains("dome_1.ad", RegisteredFiles);
         }
 
         [Fact]
