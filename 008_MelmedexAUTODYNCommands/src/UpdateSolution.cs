@@ -95,7 +95,9 @@ namespace Melmedex.AUTODYN.Commands
                 }
 
                 ipc.MonitorNewCAERepEvent.WaitOne();
+                var monitorEvent = ipc.MonitorNewCAERepEvent;
                 ipc.MonitorNewCAERepEvent = null;
+                monitorEvent.Dispose();
 
                 // Clear the solution state
                 var solutionState = Melmedex.ProjectSchematic.State.FullyDefined;
