@@ -109,16 +109,19 @@ namespace Melmedex.AUTODYN.Commands
         //Static function to return the results data object from a data object container
         public static AUTODYNResultsDataObject GetResultsDataObjectFromContainer(DataObjectContainer dataObjContainer)
         {
-            // Unlike the other getters, this one enumerates without taking the container's read
+            // Like the other getters, this one enumerates while holding the container's read
             // lock.
             AUTODYNResultsDataObject resDataObject = null;
 
-            foreach (DataObject dataObject in dataObjContainer.GetAllDataObjects())
+            using (dataObjContainer.LockForReads())
             {
-                resDataObject = dataObject as AUTODYNResultsDataObject;
-                if (resDataObject != null)
-                    break;
-            }            
+                foreach (DataObject dataObject in dataObjContainer.GetAllDataObjects())
+                {
+                    resDataObject = dataObject as AUTODYNResultsDataObject;
+                    if (resDataObject != null)
+                        break;
+                }
+            }
             return resDataObject;
         }
 
