@@ -451,6 +451,10 @@ namespace Melmedex.AUTODYN.DataModel
                 // cache, and generated .bin representation files can be trimmed here.
 
                 AUTODYNSolutionDataObject solution = GetSolutionDataObjectFromContainerRef(context.Project, dcr);
+                if (solution == null)
+                {
+                    continue;
+                }
                 // These names are the files to keep: the solution's own document file plus fixed
                 // representation and material files. Every other file under the add-in's "ATD"
                 // directory, searched recursively, goes into the returned skip list.
