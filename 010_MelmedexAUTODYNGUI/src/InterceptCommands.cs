@@ -149,11 +149,14 @@ namespace Melmedex.AUTODYN.GUI
             }
           }
           // When the solution holds no AutodynSetup reference, dataRef stays null here.
-          AUTODYNIPC ipc = AUTODYN.Commands.Addin.GetIPCForReference(context.QueryContext, dataRef);
-          // The item is hidden while an editor session is open for this setup, so a second one
-          // cannot be started from the menu.
-          if (ipc.IsIPCOpen())
-            makeMenuItemVisible = false;
+          if (dataRef != null)
+          {
+            AUTODYNIPC ipc = AUTODYN.Commands.Addin.GetIPCForReference(context.QueryContext, dataRef);
+            // The item is hidden while an editor session is open for this setup, so a second one
+            // cannot be started from the menu.
+            if (ipc.IsIPCOpen())
+              makeMenuItemVisible = false;
+          }
         }
       }
 
