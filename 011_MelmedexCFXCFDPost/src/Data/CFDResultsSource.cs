@@ -424,10 +424,13 @@ namespace Melmedex.CFX.CFDPost.Data
                         _deletedResultsIDs.Add(existingLink.ID);
                         _deletedResultsIDs.Add(existingLink.SecondID);
                     }
-                    existingLink.ReleaseDataConnection(context);
-                    using (context.ContainerWriteLock(Container.ContainerReference))
+                    if (existingLink != null)
                     {
-                        Container.DeleteDataObject(existingLink);
+                        existingLink.ReleaseDataConnection(context);
+                        using (context.ContainerWriteLock(Container.ContainerReference))
+                        {
+                            Container.DeleteDataObject(existingLink);
+                        }
                     }
                 }
             }
@@ -1220,6 +1223,10 @@ namespace Melmedex.CFX.CFDPost.Data
             {
                 results = (Melmedex.Core.DataModel.DataReference)context.Project.GetProperty(cfxSolution, "TransferFile");
             }
+            if (results == null)
+            {
+                return;
+            }
             using (context.ContainerReadLock(results.Container))
             {
                 location = (String)context.Project.GetProperty(results, "Location");
@@ -1778,6 +1785,8 @@ namespace Melmedex.CFX.CFDPost.Data
                 }
             }
 
+            try
+            {
             int commandResponseTimeout = CUEApplicationProxy.ApplicationResponseTimeout;
             if (noGui || dedicatedAppProvided)
             {
@@ -1839,13 +1848,16 @@ namespace Melmedex.CFX.CFDPost.Data
                 // when cfd-post started with state from previous update.
                 SaveState(context);
             }
-
+            }
+            finally
+            {
             // The batch proxy is handed back here, and Update releases its own batch proxy in its
             // finally block.
             if (noGui)
             {
                 Melmedex.CFX.Foundation.FoundationAddin.AppManager.ReturnProxy(Proxy);
                 Proxy = null;
+            }
             }
         }
 
