@@ -136,21 +136,25 @@ namespace Melmedex.CFX.CFXCore.App
                 // This runs on a worker thread (threadArg from a thread start), so the proxy's
                 // context is pushed for the polling loop and popped afterwards.
                 CurrentContext.Push(Context);
-
-                bool dirExists = false;
-                // Polls every 100 ms until the run directory appears. It gives up early if the
-                // proxy stops running, its data is released, or the solution source reports the
-                // run is no longer going. The file is then loaded only while still Running.
-                do
+                try
                 {
-                    System.Threading.Thread.Sleep(100);
-                    dirExists = System.IO.Directory.Exists(file);
+                    bool dirExists = false;
+                    // Polls every 100 ms until the run directory appears. It gives up early if the
+                    // proxy stops running, its data is released, or the solution source reports the
+                    // run is no longer going. The file is then loaded only while still Running.
+                    do
+                    {
+                        System.Threading.Thread.Sleep(100);
+                        dirExists = System.IO.Directory.Exists(file);
+                    }
+                    while (Running && !dirExists && AcquiredData != null && ((CFXSolutionSource)AcquiredData).IsRunning());
                 }
-                while (Running && !dirExists && AcquiredData != null && ((CFXSolutionSource)AcquiredData).IsRunning());
-
-                // If an exception escapes the loop, this Pop is skipped and the pushed context
-                // stays on the stack.
-                CurrentContext.Pop();
+                finally
+                {
+                    // The Pop runs even if an exception escapes the loop, so the pushed context
+                    // never stays on the stack.
+                    CurrentContext.Pop();
+                }
 
                 if (Running)
                 {
