@@ -62,6 +62,7 @@ namespace Melmedex.CFX.CFXCore
     private DownloadInformationComponentSolveSettingsEntityPropertyTranslator propertyTranslator;
     private OutputsGeneratedListener outputsGeneratedListener;
     private DesignPointFileRemapObserver obs;
+    private FrameworkEvents guiEvents;
 
     public override Version Version
     {
@@ -277,6 +278,12 @@ namespace Melmedex.CFX.CFXCore
 
       obs.Unsubscribe();
 
+      if (guiEvents != null)
+      {
+        guiEvents.UIEvents.SelectionChanged -= UIEvents_SelectionChanged;
+        guiEvents = null;
+      }
+
       context.CommandManager.UnregisterAllFromAssembly(Assembly.GetExecutingAssembly());
     }
 
@@ -343,6 +350,7 @@ namespace Melmedex.CFX.CFXCore
       FrameworkEvents fMgr = FrameworkEvents.Instance;
 
       fMgr.UIEvents.SelectionChanged += UIEvents_SelectionChanged;
+      guiEvents = fMgr;
 
       Factory<IApplicabilityEvaluator>.RegisterType(
         typeof(CFXSetupSourceApplicabilityFilterEvaluator),
