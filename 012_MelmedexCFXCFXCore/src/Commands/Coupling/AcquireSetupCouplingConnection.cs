@@ -72,10 +72,10 @@ namespace Melmedex.CFX.CFXCore.Commands.Coupling
 
             // The persisted XML lists solver endpoints already coupled; it is passed on so the
             // rebuild skips them.
-            var ignoreList = StaticHelpers.DataModelHelper.TryBind<PersistedSystemCouplingData>(context, ignoreListReference);
+            var ignoreList = ignoreListReference != null ? StaticHelpers.DataModelHelper.TryBind<PersistedSystemCouplingData>(context, ignoreListReference) : null;
 
             // exclude solver endpoints already coupled with System Coupling system
-            if (!string.IsNullOrEmpty(ignoreList.Xml))
+            if (ignoreList != null && !string.IsNullOrEmpty(ignoreList.Xml))
             {
                 // When the XML is null or empty, no participant is rebuilt at all, so the command
                 // ends with the coupling created but no rebuilt participant.
