@@ -107,9 +107,15 @@ namespace Melmedex.CFX.CFXCore.Commands
             context.ProgressMonitor.BeginTask(operation, 4, state);
             context.ProgressMonitor.TaskStatus = operation;
 
-            // If ImportSetup throws, EndTask is never reached.
-            CFXInput.ImportSetup(context, FilePath);
-            context.ProgressMonitor.EndTask(state);
+            // If ImportSetup throws, EndTask is still reached.
+            try
+            {
+                CFXInput.ImportSetup(context, FilePath);
+            }
+            finally
+            {
+                context.ProgressMonitor.EndTask(state);
+            }
 
             // Now make sure our input references the case file
             CFXCaseFile = CFXInput.CaseFile;
