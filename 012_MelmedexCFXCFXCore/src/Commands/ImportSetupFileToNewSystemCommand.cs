@@ -37,6 +37,8 @@ namespace Melmedex.CFX.CFXCore.Commands
             // The task is 100 units in total: 10 go to creating the system and the other 90 go to
             // the sub-monitor handed to the Setup import.
             context.ProgressMonitor.BeginTask(message, 100, info);
+            try
+            {
             context.ProgressMonitor.TaskDetails = Message.Format("Create new system");
             context.ProgressMonitor.TaskStatus = message;
 
@@ -47,7 +49,7 @@ namespace Melmedex.CFX.CFXCore.Commands
             context.ProgressMonitor.UpdateTask(10, info);
             ComponentEntity setupEntity;
             // Without a system there is nothing to import into, so the method returns here and
-            // EndTask is never called for the task begun above.
+            // the task begun above is ended in the finally block.
             if (systemRef == null)
                 return;
 
@@ -58,7 +60,11 @@ namespace Melmedex.CFX.CFXCore.Commands
             CFXCore.Commands.ImportSetupInvoker.InvokeAndWait(
                 context, context.ProgressMonitor.CreateSubProgressMonitor(90), setupEntity.DataContainer, FilePath);
 
-            context.ProgressMonitor.EndTask(info);
+            }
+            finally
+            {
+                context.ProgressMonitor.EndTask(info);
+            }
         }
 
         // Note: This is a command intended to be executed by a Galaxy user
