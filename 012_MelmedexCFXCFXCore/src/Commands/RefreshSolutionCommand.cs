@@ -69,18 +69,17 @@ namespace Melmedex.CFX.CFXCore.Commands
                 if (RepositoryFilesToRefresh != null && RepositoryFilesToRefresh.Count > 0)
                 {
                     // The 'as' cast gives null when the current results object is not a
-                    // CFXSolverRun, and the next line then dereferences that null.
+                    // CFXSolverRun, and such results are treated as not being in the list.
                     var sourceCfxSolverRun = cntr.GetDataObject(source.CurrentResultsRef) as CFXSolverRun;
                     // The reset only happens when the current run's repository file is one of
                     // those requested. Otherwise the command finishes with no change.
-                    if (RepositoryFilesToRefresh.Contains(sourceCfxSolverRun.RepositoryFile))
+                    if (sourceCfxSolverRun != null && RepositoryFilesToRefresh.Contains(sourceCfxSolverRun.RepositoryFile))
                     {
                         // The existing solution data is cleared before the re-import, so the
                         // imported results replace the old ones instead of merging with them.
                         source.ResetData(context);
-                        // Only the first requested file's external source is followed, even when
-                        // several files are listed or the match was on a later entry.
-                        var ExportRefRef = Melmedex.Core.Commands.Standard.GetEntityPropertyQuery.InvokeAndWait(RepositoryFilesToRefresh[0],"ExternalSource") as DataReference;
+                        // The external source of the matched repository file is followed.
+                        var ExportRefRef = Melmedex.Core.Commands.Standard.GetEntityPropertyQuery.InvokeAndWait(sourceCfxSolverRun.RepositoryFile,"ExternalSource") as DataReference;
                         //ExportRefRef should be the dataReference to the CFXRun container of the appropriate file.
                         ImportRepositorySolutionInvoker.InvokeAndWait(context,Container, ExportRefRef);
                     }
