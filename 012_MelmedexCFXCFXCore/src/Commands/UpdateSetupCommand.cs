@@ -35,8 +35,14 @@ namespace Melmedex.CFX.CFXCore.Commands
             if (setup.UseInitCCL)
             {
                 EditSetupCommand.InvokeAndWait(Container, false);
-                setup.Update(context);
-                context.InvokeMethodAndWait(Container, "Exit", new ArgumentDictionary());
+                try
+                {
+                    setup.Update(context);
+                }
+                finally
+                {
+                    context.InvokeMethodAndWait(Container, "Exit", new ArgumentDictionary());
+                }
             }
             else
             {
