@@ -471,6 +471,7 @@ namespace Melmedex.CFX.CFXCore.Data
                     break;
                 }
             }
+            if (setupProvider == null)
             {
                 IFullContext fullContext = null;
                 if (context.AllowDataWrite)
@@ -1400,7 +1401,7 @@ namespace Melmedex.CFX.CFXCore.Data
         {
             BackupFiles(context);
             DataReference caseFileRef = null;
-            using (context.ContainerReadLock(Container.ContainerReference))
+            using (context.ContainerWriteLock(Container.ContainerReference))
             {
                 caseFileRef = CaseFile;
                 // Reset all the DataTransferProviders.
