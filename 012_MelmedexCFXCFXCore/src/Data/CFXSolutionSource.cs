@@ -1002,9 +1002,8 @@ namespace Melmedex.CFX.CFXCore.Data
 
             // refresh the running editor if required
             DataReference setupData = GetUpstreamSetup(context);
-            // setupData is used without a null check when an editor is open, so this assumes a
-            // setup is linked.
-            if (EditorOpen()) // update Exec Ctrl File Path
+            // The editor is refreshed only when a setup is linked.
+            if (EditorOpen() && setupData != null) // update Exec Ctrl File Path
             {
                 DataReference inputFile;
                 using (context.ContainerReadLock(setupData.Container))
