@@ -51,9 +51,9 @@ namespace Melmedex.CFX.CFXCore.Data
         /// </summary>
         public void Reset()
         {
-            // Only Xml is cleared. ParticipantName keeps whatever value it had, so a reset object
-            // can still carry a participant name while its launch Xml is empty.
+            // Both Xml and ParticipantName are cleared back to their default values.
             this.Xml = string.Empty;
+            this.ParticipantName = string.Empty;
         }
     }
 }
