@@ -63,7 +63,7 @@ namespace Melmedex.CFX.CFXCore.Queries
 			ComponentSolveSettingsEntity componentSolveSettingsDataObject = BaseGetComponentSolveSettingsQuery.GetComponentSolveSettingsDataObject(context, container);
 			if (componentSolveSettingsDataObject != null)
 			{	
-				if (componentSolveSettingsDataObject.UpdateOption == JobRunMode.SolveViaRem3DContinue)
+				if (componentSolveSettingsDataObject.UpdateOption == JobRunMode.SolveViaRem3DContinue || componentSolveSettingsDataObject.UpdateOption == JobRunMode.SolveViaRemFLContinue)
 				{
 					Output.SetIfNotNull<string>( RsmQueue, componentSolveSettingsDataObject.ConfiguredQueue );
 				}
