@@ -43,20 +43,25 @@ namespace Melmedex.CFX.CFXCore.Utils
             // The call blocks until the external tool exits.
             var exitCode = cueAppRunner.Join();
             // On a non-zero exit code nothing is loaded, and any temporary file that was written
-            // is left on disk.
-            if(exitCode == 0)
+            // is removed.
+            try
             {
-                string cclSource;
-                using (var fs = new FileStream(tempFile, FileMode.Open))
+                if(exitCode == 0)
                 {
-                    using (var sr = new StreamReader(fs))
+                    string cclSource;
+                    using (var fs = new FileStream(tempFile, FileMode.Open))
                     {
-                        cclSource = sr.ReadToEnd();
+                        using (var sr = new StreamReader(fs))
+                        {
+                            cclSource = sr.ReadToEnd();
+                        }
                     }
+                    cclapi.LoadCCLData(cclSource);
                 }
-                cclapi.LoadCCLData(cclSource);
-                // The temporary file is deleted only after a successful load, so if LoadCCLData
-                // throws, the file stays.
+            }
+            finally
+            {
+                // The temporary file is deleted whether or not the load succeeds.
                 if(File.Exists(tempFile))
                 {
                     File.Delete(tempFile);
