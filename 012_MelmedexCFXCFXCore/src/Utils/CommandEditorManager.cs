@@ -34,8 +34,11 @@ namespace Melmedex.CFX.CFXCore.Utils
         {
             get
             {
-                // Returns a snapshot copy, taken without the lock.
-                return _commandEditorMap.Keys.ToList();
+                // Returns a snapshot copy, taken under the lock.
+                lock (_commandEditorMap)
+                {
+                    return _commandEditorMap.Keys.ToList();
+                }
             }
         }
 
@@ -93,7 +96,7 @@ namespace Melmedex.CFX.CFXCore.Utils
                 Directory.CreateDirectory(workingDirectory);
                 // The key is the run directory, not the temp working directory, so a repeat
                 // request for the same run is detected.
-                Process proc = LaunchCommandEditor("cfx5control", workingDirectory, args);
+                Process proc = LaunchCommandEditor("cfx5control", Path.Combine(workingDirectory, "cfx5control"), args);
                 AddActiveEditor(fullRunDirectory, proc);
             }
         }
@@ -132,7 +135,7 @@ namespace Melmedex.CFX.CFXCore.Utils
                 {
                     // A null process, which LaunchCommandEditor returns when the editor has
                     // already exited, is never stored.
-                    if (IsValidProcessToAdd(proc))
+                    if (!_commandEditorMap.ContainsKey(editorTarget) && IsValidProcessToAdd(proc))
                     {
                         _commandEditorMap.Add(editorTarget, proc);
                     }
