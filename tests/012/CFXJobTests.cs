@@ -611,6 +611,25 @@ namespace Melmedex.Tests.P012
         }
 
         [Fact]
+        public void ARunWhoseRunInformationIsCutShortStillGivesTheSolutionItsResultsFile()
+        {
+            GiveTheSetupASolverInputFile();
+            Assert.Equal(1, runner.Run(new[]
+            {
+                "Schematic.GetComponent System=$sys Name=CFXResultsTemplate -> cell",
+                "Schematic.UpdateComponent Component=$cell",
+            }));
+            CFXSolutionSource solution = Solution();
+            string cell = solution.GetCellDirectory(runner.Session.CommandManager.RootContext);
+            // The run stopped while writing its conclusion: the file tool's run information does not close it.
+            File.WriteAllText(Path.Combine(cell, "duct_001.res"), "CFX results (stand-in)\nFLOW: Flow Analysis 1\nEND\nRUN CONCLUSION INFORMATION:\n  Reason for Exit = ERROR\n");
+            var task = new Melmedex.Addins.Infrastructure.Solving.Data.SolverMultimodeForegroundTask("SolverForegroundTask", solution, solution, true) { WorkingDirectory = cell };
+            Assert.True(solution.OnTaskReconnect(task, CommandCancellationStatus.NotCancelled).Succeeded);
+            task.Container.Remove(task);
+            Assert.Equal(Path.Combine(cell, "duct_001.res"), (string)runner.Session.Project.GetProperty(solution.ResultsFile, "Location"));
+        }
+
+        [Fact]
         public void TheSolutionsMenuClearsTheRunsItsCurrentResultsDoNotUse()
         {
             string first = ResultsFile("duct_001.res");

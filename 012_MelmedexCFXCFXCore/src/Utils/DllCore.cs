@@ -103,8 +103,16 @@ namespace Melmedex.CFX.CFXCore.Utils
             string resInfoOutput = ExtractInfo(RESFileName, "-read-runinfo");
             if (!string.IsNullOrEmpty(resInfoOutput))
             {
-                _runInfoCCL = new Melviren.CCL.CCLAPI();
-                _runInfoCCL.LoadCCLData(resInfoOutput);
+                var runInfoCCL = new Melviren.CCL.CCLAPI();
+                try
+                {
+                    runInfoCCL.LoadCCLData(resInfoOutput);
+                    _runInfoCCL = runInfoCCL;
+                }
+                catch (Melviren.CCL.CCLAPIException cclEx)
+                {
+                    System.Console.Write("CCL Exception reading run info:\n" + cclEx.ToString() + "\n");
+                }
             }
         }
         /// <summary>
@@ -155,6 +163,10 @@ namespace Melmedex.CFX.CFXCore.Utils
             {
                 var stdErr = runner.GetSTDERR().ReadToEnd();
                 System.Console.WriteLine("cfx5dfile failed with exit code " + resultCode + ":\n" + stdErr);
+                if (System.IO.File.Exists(tempFile))
+                {
+                    System.IO.File.Delete(tempFile);
+                }
             }
             else if (System.IO.File.Exists(tempFile))
             {
@@ -163,8 +175,8 @@ namespace Melmedex.CFX.CFXCore.Utils
                 {
                     extractedInfo = tr.ReadToEnd();
                 }
-                // Removed only on success; on a non-zero exit any temp file the tool wrote is left
-                // in place.
+                // Removed once read; on a non-zero exit any temp file the tool wrote is removed
+                // unread.
                 System.IO.File.Delete(tempFile);
 
                 return extractedInfo;
