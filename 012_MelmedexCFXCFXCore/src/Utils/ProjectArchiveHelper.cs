@@ -69,9 +69,9 @@ namespace Melmedex.CFX.CFXCore.Utils
                 }
             }
 
-            // When result files are part of the archive, skip the solver run files,
+            // When result files are not part of the archive, skip the solver run files,
             // except the current results if they are kept for design point duplication.
-            if ((archiveType & FileCategory.ResultFiles) == FileCategory.ResultFiles)
+            if ((archiveType & FileCategory.ResultFiles) != FileCategory.ResultFiles)
             {
                 foreach (var solutionContainerReference in CurrentContext.AsQueryContext.Project.GetContainersByType("Melmedex.CFX.CFXCore.CFXCoreAddin:CFXSolutionContainer"))
                 {
