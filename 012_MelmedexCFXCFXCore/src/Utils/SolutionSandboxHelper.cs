@@ -188,7 +188,7 @@ namespace Melmedex.CFX.CFXCore.Utils
             // Replace rather than a prefix test, so the source root found anywhere in the path is
             // removed.
             string relativeDir = sourceDir.Replace(_sourcePath, "");
-            if (relativeDir == sourceDir)
+            if (relativeDir == sourceDir || (relativeDir.Length > 0 && relativeDir[0] != Path.DirectorySeparatorChar))
             {
                 // Files outside the source root go flat into the sandbox root.
                 relativeDir = "";
