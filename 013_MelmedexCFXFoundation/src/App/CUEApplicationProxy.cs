@@ -276,8 +276,9 @@ namespace Melmedex.CFX.Foundation.App
             if (newclient != null)
             {
                 _activeAppChannel = new Melmedex.CFX.Foundation.CUEProtocol.CUEProtocol(newclient);
-                // The listener reference is dropped once the single expected connection has been
-                // accepted. The listening socket itself is not closed here.
+                // The listener is closed and its reference dropped once the single expected
+                // connection has been accepted.
+                _extsock.Close();
                 _extsock = null;
                 lock (_startupSyncObj)
                 {
@@ -890,12 +891,13 @@ namespace Melmedex.CFX.Foundation.App
 
             _requestingALCERelease = true;
             string errorMsg = "";
-            // The previous readiness is captured before the lock is taken. It is restored
+            // The previous readiness is captured once the lock is taken. It is restored
             // afterwards, so this release does not leave the sender permanently blocked or wrongly
             // unblocked.
-            bool prevReadyToSend = _isReadyToSend; // Record whether we could send anything
+            bool prevReadyToSend;
             lock (_cmdSyncObj)
             {
+                prevReadyToSend = _isReadyToSend; // Record whether we could send anything
                 // Instruct the program to wait until the app tells us it is ready
                 _isReadyToSend = false;
                 try
