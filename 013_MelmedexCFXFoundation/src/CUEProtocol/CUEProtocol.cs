@@ -58,8 +58,13 @@ namespace Melmedex.CFX.Foundation.CUEProtocol
 
             byte[] codeB = new byte[4];
             // A single Receive may return fewer bytes than asked for even on a live socket; here a
-            // partial read is treated as an error rather than retried.
-            int count = _sock.Receive(codeB, codeB.Length, SocketFlags.None);
+            // partial read is retried until the field is full or the peer closes.
+            int count = 0;
+            int n;
+            while (count < codeB.Length && (n = _sock.Receive(codeB, count, codeB.Length - count, SocketFlags.None)) > 0)
+            {
+                count += n;
+            }
 
             if( count < codeB.Length )
             {
@@ -70,7 +75,11 @@ namespace Melmedex.CFX.Foundation.CUEProtocol
             string code = System.Text.Encoding.UTF8.GetString(codeB);
       
             byte[] lenB = new byte[4];
-            count = _sock.Receive(lenB, lenB.Length,SocketFlags.None);
+            count = 0;
+            while (count < lenB.Length && (n = _sock.Receive(lenB, count, lenB.Length - count, SocketFlags.None)) > 0)
+            {
+                count += n;
+            }
             if (count < lenB.Length)
             {
                 throw new Exception("short read");
