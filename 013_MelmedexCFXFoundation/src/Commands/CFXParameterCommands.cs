@@ -261,7 +261,7 @@ namespace Melmedex.CFX.Foundation.Commands
                 if (paramObject == null)
                 {
                     ErrorMessage.showMessage(context, Melmedex.Core.Messaging.MessageType.Error, "SetCFXParameterValue",
-                        Message.Format("Could not locate ParameterAdapter object for parameter {0}", Param.QuantValue),
+                        Message.Format("Could not locate ParameterAdapter object for parameter {0}", Param.Name),
                         Message.Format("A parameter message must be provided to the SetCFXParameterValue \ncommand in order to set a parameter value."));
                     return;
                 }
