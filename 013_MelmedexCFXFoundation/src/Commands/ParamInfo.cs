@@ -517,6 +517,7 @@ namespace Melmedex.CFX.Foundation.Commands
                 if (p_check == null || p_check[ParamUtils.c_lastValue] == null ||
                         LastAppliedValue == null ||
                         (string)p_check[ParamUtils.c_quantityNameValue] != QuantityName ||
+                        ((Quantity)p_check[ParamUtils.c_lastValue]).Unit != LastAppliedValue.Unit ||
                         ((Quantity)p_check[ParamUtils.c_lastValue]).CompareTo(LastAppliedValue)!=0)
                 {
                     results.Add(ParamUtils.c_lastValue, LastAppliedValue);
