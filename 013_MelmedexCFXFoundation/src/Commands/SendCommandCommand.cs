@@ -75,9 +75,15 @@ namespace Melmedex.CFX.Foundation.Commands
                 ArgumentDictionary editArgs = new ArgumentDictionary();
                 editArgs.Add("Interactive", false);
                 context.InvokeMethodAndWait(Container, "Edit", editArgs);
-                container.SendCCL(Command);
-                ArgumentDictionary exitArgs = new ArgumentDictionary();
-                context.InvokeMethodAndWait(Container, "Exit", exitArgs);
+                try
+                {
+                    container.SendCCL(Command);
+                }
+                finally
+                {
+                    ArgumentDictionary exitArgs = new ArgumentDictionary();
+                    context.InvokeMethodAndWait(Container, "Exit", exitArgs);
+                }
             }
             else
                 container.SendCCL(Command);
