@@ -47,8 +47,8 @@ namespace Melmedex.CFX.Foundation.Data
             }
 
             // Got to normalize the path for proper comparison
-            string fullPath = System.IO.Path.GetFullPath( this.Path );
-            string otherFullPath = System.IO.Path.GetFullPath( other.Path );
+            string fullPath = NormalizePath( this.Path );
+            string otherFullPath = NormalizePath( other.Path );
 
             // Two entries are equal only when the archive option, the downstream flag, the
             // directory flag and the normalized path all match.
@@ -73,7 +73,19 @@ namespace Melmedex.CFX.Foundation.Data
 
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            unchecked
+            {
+                int hash = this.ArchiveOption.GetHashCode();
+                hash = ( hash * 397 ) ^ this.RequiredForDownstreamInput.GetHashCode();
+                hash = ( hash * 397 ) ^ this.IsDirectory.GetHashCode();
+                hash = ( hash * 397 ) ^ ( NormalizePath( this.Path ) ?? string.Empty ).GetHashCode();
+                return hash;
+            }
+        }
+
+        private static string NormalizePath( string path )
+        {
+            return string.IsNullOrEmpty( path ) ? path : System.IO.Path.GetFullPath( path );
         }
 
         #endregion IEquatable members
