@@ -27,9 +27,9 @@ namespace Melmedex.CFX.Foundation.Data
             // Rejects references of any other Type before any property lookup can run.
             if (entityReference.Type != TypeString)
             {
-                throw new ArgumentException("entityReference",
-                                            "Expected entity of type TransferDataObject, got " +
-                                            entityReference.DataIdentifier);
+                throw new ArgumentException("Expected entity of type TransferDataObject, got " +
+                                            entityReference.DataIdentifier,
+                                            "entityReference");
             }
             
             _entity = entityReference;
