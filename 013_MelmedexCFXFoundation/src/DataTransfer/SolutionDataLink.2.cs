@@ -29,9 +29,9 @@ namespace Melmedex.CFX.Foundation.DataTransfer
             // here on Type.
             if (entityReference.Type != TypeString)
             {
-                throw new ArgumentException("entityReference",
-                                            "Expected entity of type SolutionDataLink, got " +
-                                            entityReference.DataIdentifier);
+                throw new ArgumentException("Expected entity of type SolutionDataLink, got " +
+                                            entityReference.DataIdentifier,
+                                            "entityReference");
             }
             
             _entity = entityReference;
