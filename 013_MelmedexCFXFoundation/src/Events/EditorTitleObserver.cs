@@ -358,7 +358,7 @@ namespace Melmedex.CFX.Foundation.Events
             /// </summary>
             public void Unsubscribe()
             {
-                if (UIManager.Instance != null && UIManager.Instance.EventManager != null)
+                if (EventManager.FrameworkInstance != null)
                 {
                     EventManager.FrameworkInstance.Unsubscribe(this);
                 }
