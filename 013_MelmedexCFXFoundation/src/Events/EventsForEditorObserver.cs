@@ -94,7 +94,7 @@ namespace Melmedex.CFX.Foundation.Events
                 else
                 {
                     //has to be UI, may have an issue but just unsubscribe to the UI Queue
-                    if (UI.UIManager.IsRunningInteractively && UI.UIManager.Instance.EventManager != null)
+                    if (UI.UIManager.IsRunningInteractively && UI.UIManager.Instance != null && UI.UIManager.Instance.EventManager != null)
                     {
                         UI.UIManager.Instance.EventManager.Unsubscribe(this);
                     }
