@@ -76,8 +76,7 @@ namespace Melmedex.CFX.Foundation
 
             // Translations are loaded here before the design point handler is attached.
             LoadTimeInitializer.LoadTranslation();
-            // Attached on load and never detached in Unload, so the handler keeps this instance
-            // alive for as long as the framework event source lives.
+            // Attached on load and detached in Unload.
             FrameworkEvents.Instance.DesignPointAboutToChange += this.FrameworkEventsDPAboutToChange;
 
             // Load translations for text defined in non-Gui assemblies
@@ -101,6 +100,7 @@ namespace Melmedex.CFX.Foundation
         /// <param name="context">A <see cref="AddinUnloadContext" /> object.</param>
         public override void Unload(AddinUnloadContext context)
         {
+            FrameworkEvents.Instance.DesignPointAboutToChange -= this.FrameworkEventsDPAboutToChange;
             // Stops every solver session before the commands are unregistered, so no session is
             // left running against commands that no longer exist. The false argument is the
             // opposite of the design point path.
