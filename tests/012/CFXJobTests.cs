@@ -119,6 +119,14 @@ namespace Melmedex.Tests.P012
         }
 
         [Fact]
+        public void ACellStateWorseThanTheSetupsOwnIsTheOneGiven()
+        {
+            // The setup's own state (a new one needs verifying) is better than a failed update's: the failure is kept.
+            Assert.True(runner.Run(new[] { "CFX.GetCellState Container=$setup DefaultState={State: State.ErrorFailure}" }) == 0, output.ToString());
+            Assert.Contains("State = ErrorFailure", output.ToString());
+        }
+
+        [Fact]
         public void EditingTheSetupStartsThePreProcessorWhichRefusesLicensedChanges()
         {
             string comms;

@@ -102,7 +102,7 @@ namespace Melmedex.CFX.Foundation.Queries
 
                         // Every matching data object overwrites returnVal, so the last one
                         // enumerated decides the result.
-                        returnVal.State = state;
+                        returnVal.State = stateToReturn;
                         returnVal.ComponentQuickHelpId = quickHelpID;
 
                         System.Console.WriteLine("Help ID for {0} is {1}.", Container.ToString(), quickHelpID);
