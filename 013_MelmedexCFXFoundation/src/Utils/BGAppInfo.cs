@@ -165,8 +165,8 @@ namespace Melmedex.CFX.Foundation.Utils
         }
 
         /// <summary>
-        /// Prepends the tool root to PATH, for example "R" plus an existing "X" gives "R;X". The
-        /// ';' separator is used on every platform.
+        /// Prepends the tool root to PATH, for example "R" plus an existing "X" gives "R;X" on
+        /// Windows. The platform's path separator is used.
         /// </summary>
         public virtual void SetEnvironmentVariables(StringDictionary envVars)
         {
@@ -185,7 +185,7 @@ namespace Melmedex.CFX.Foundation.Utils
             }
             else
             {
-                value = GetRoot(System.Environment.OSVersion.Platform) + ';' + path;
+                value = GetRoot(System.Environment.OSVersion.Platform) + System.IO.Path.PathSeparator + path;
             }
 
             envVars.Add("PATH", value);
