@@ -27,9 +27,9 @@ namespace Melmedex.CFX.Foundation.Utils
         try
         {
           var statcontents = File.ReadAllText ("/proc/" + proc.Id + "/stat");
-          var processStatFields = statcontents.Trim ().Split (' ');
-          // The third field is the state letter; any state other than 'Z' makes this return false.
-          hasExited = (processStatFields [2] == "Z");
+          var processStatFields = statcontents.Substring (statcontents.LastIndexOf (')') + 1).Trim ().Split (' ');
+          // The state letter follows the closing parenthesis of the command name; any state other than 'Z' makes this return false.
+          hasExited = (processStatFields [0] == "Z");
         }
         catch (FileNotFoundException)
         {
