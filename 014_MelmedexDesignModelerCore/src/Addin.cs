@@ -1503,7 +1503,7 @@ namespace Melmedex.DesignModeler.Core
                 suffix = filename.Substring(index + 1).ToUpper();
                 // A suffix starting with a digit is treated as a version number. "3DM" and "3DXML"
                 // are the only digit-led extensions kept as they are.
-                if (Char.IsDigit(suffix[0]) && (suffix != "3DM" && suffix != "3DXML"))
+                if (suffix.Length > 0 && Char.IsDigit(suffix[0]) && (suffix != "3DM" && suffix != "3DXML"))
                 {
                     /* Unfortunately we can't exclude 3DM becuaue we'll get fooled 
                      * by cases like "box3.dm."
@@ -2931,7 +2931,7 @@ namespace Melmedex.DesignModeler.Core
                 {
                     // Without a base, imperial lengths build on BIN_STANDARD and all others on
                     // MKS_STANDARD.
-                    if (LengthUnit == "in" || LengthUnit == "ft" || LengthUnit == "miles")
+                    if (LengthUnit == "in" || LengthUnit == "ft" || LengthUnit == "mi")
                         BaseUnitSystemName = "BIN_STANDARD";
                     else
                         BaseUnitSystemName = "MKS_STANDARD";
