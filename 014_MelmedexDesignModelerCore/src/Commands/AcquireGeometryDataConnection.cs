@@ -32,6 +32,10 @@ namespace Melmedex.DesignModeler.Core.Commands
             DMGeometryTransferDataArgs transferDataArgs = new DMGeometryTransferDataArgs();
             transferDataArgs.DataType = this.DataType;
             ITransferData transfertData = DataModelHelper.TryBind<ITransferData>(context, this.Entity);
+            if (transfertData == null)
+            {
+                throw new InvalidOperationException("The entity does not support transfer data.");
+            }
             var key = transfertData.AcquireDataConnection(context, transferDataArgs);
             if ((this.ConnectionKey != null))
             {
