@@ -58,7 +58,10 @@ namespace Melmedex.DesignModeler.Core.Commands
             if ( isSCDOC && !isSCAddinMode )
             {
                 //In Workbench mode, other addins (e.g. meshing) cannot launch SC. Hence the meshing on the geometry would be never complete.
-                DMIsRunning.Set( true );
+                if ( DMIsRunning != null )
+                {
+                    DMIsRunning.Set( true );
+                }
 
                 // plugInName may be null when the caller does not bind the return value.
                 if ( plugInName != null )
