@@ -23,7 +23,7 @@ public class ChangeParameterCommandEntityReader
 	public ChangeParameterCommandEntityReader(DataReference entityReference, IReadDataModel project)
     {
 		if (entityReference.Type != TypeString)
-			throw new ArgumentException("entityReference", "Expected entity of type ChangeParameterCommand, got " + entityReference.DataIdentifier);
+			throw new ArgumentException("Expected entity of type ChangeParameterCommand, got " + entityReference.Type, "entityReference");
 		_entity = entityReference;
 		_project = project;
     }
