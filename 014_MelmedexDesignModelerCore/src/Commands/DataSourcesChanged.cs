@@ -306,15 +306,22 @@ namespace Melmedex.DesignModeler.Core.Commands
                 Directory.CreateDirectory(newDir);
             }
 
-            // File.Copy throws if the target exists, so a second release into the same cell fails
-            // unless the earlier copy was removed.
+            // An earlier copy in the same folder is kept, and this one gets a numbered name.
+            int suffix = 1;
+            while (File.Exists(newLocation))
+            {
+                newLocation = newDir + Path.DirectorySeparatorChar + uniqueName + "_" + suffix + ext;
+                suffix++;
+            }
+
             File.Copy(currentFileLocation, newLocation);
             return newLocation;
         }
 
         private void UpdatePrirezaLinkedDataSource(IFullContext context, DataReference outputFile, string fileLocation, string newLocation)
         {
-            string uniqueName = Addin.GetUniqueSystemDirectoryForContainer(context, this.Container);
+            // Named after the copy, so a numbered copy's linked project gets the same number.
+            string uniqueName = Path.GetFileNameWithoutExtension(newLocation);
             bool isANSYSCADFile = PrirezaTransferUtility.IsPrirezaCADFile(fileLocation);
             if (isANSYSCADFile)
             {
