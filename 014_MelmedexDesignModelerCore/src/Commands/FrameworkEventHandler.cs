@@ -441,6 +441,7 @@ namespace Melmedex.DesignModeler.Core.Commands
                         string newFileName = newSaveFilePrefix + ".agdb-" + i.ToString("00");
                         if (System.IO.File.Exists(tmpFileName))
                         {
+                            System.IO.File.Delete(newFileName);
                             System.IO.File.Move(tmpFileName, newFileName);
                         }
                     }
@@ -516,10 +517,11 @@ namespace Melmedex.DesignModeler.Core.Commands
                         if (toDataRef != null)
                         {
                             Addin.UpdateGeometryDataObjectProperties(e.Context, geometryContainer, toDataRef);
+                            filePath = DataModelHelper.GetProperty<string>(e.Context, geometryRef, DataModelStrings.GeometryFilePath);
                         }
 
-                        // A running editor reopens the file path that was read before the
-                        // properties were updated, and then registers its files again.
+                        // A running editor reopens the current file path, and then registers its
+                        // files again.
                         if (isRunning)
                         {
                             GeometryDataObject geometryDataObject =
