@@ -36,10 +36,15 @@ namespace Melmedex.DesignModeler.Core.Commands
 
                 DataModelHelper.SetProperty<bool>(context, geometryReference, "IsGeneratingModel", true);
 
-                geometry.GeometryEditor.Generate();
-
-                // Not in a finally block, so if Generate throws, IsGeneratingModel stays true.
-                DataModelHelper.SetProperty<bool>(context, geometryReference, "IsGeneratingModel", false);
+                try
+                {
+                    geometry.GeometryEditor.Generate();
+                }
+                finally
+                {
+                    // In a finally block, so IsGeneratingModel is cleared even if Generate throws.
+                    DataModelHelper.SetProperty<bool>(context, geometryReference, "IsGeneratingModel", false);
+                }
             }
         }
     }
