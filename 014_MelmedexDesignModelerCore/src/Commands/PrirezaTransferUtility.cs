@@ -38,40 +38,49 @@ namespace Melmedex.DesignModeler.Core.Commands
             // The original is kept in a backup file because the StreamWriter below truncates
             // newLocation while its contents are still being read.
             File.Copy(newLocation, tempFile, true);
-            StreamReader sr = new StreamReader(tempFile);
-            StreamWriter sw = new StreamWriter(newLocation);
-            System.IO.FileInfo fileLocationInfo = new FileInfo(fileLocation);
-            System.IO.FileInfo newLocationInfo = new FileInfo(newLocation);
-            // A relative project path in the file resolves against the source file's directory, so
-            // the working directory is switched here and restored at the end.
-            Environment.CurrentDirectory = fileLocationInfo.DirectoryName;
-
-            String line = "";
-            while ((line = sr.ReadLine()) != null)
+            StreamReader sr = null;
+            StreamWriter sw = null;
+            try
             {
-                if (line.Contains("DesktopProjectRelPath"))
+                sr = new StreamReader(tempFile);
+                sw = new StreamWriter(newLocation);
+                System.IO.FileInfo fileLocationInfo = new FileInfo(fileLocation);
+                System.IO.FileInfo newLocationInfo = new FileInfo(newLocation);
+                // A relative project path in the file resolves against the source file's directory, so
+                // the working directory is switched here and restored at the end.
+                Environment.CurrentDirectory = fileLocationInfo.DirectoryName;
+
+                String line = "";
+                while ((line = sr.ReadLine()) != null)
                 {
-                    // Takes everything after the first '=' and strips the quotes, so
-                    // "\tDesktopProjectRelPath='a/p.wbpj'" yields "a/p.wbpj".
-                    String filePath = line.Substring(line.IndexOf("=") + 1);
-                    filePath = filePath.Replace("'", "");
-                    FileInfo prirezaProjectFile = new FileInfo(filePath);
-                    String projType = System.IO.Path.GetExtension(prirezaProjectFile.FullName);
-                    string newFileName = uniqueSystemName + projType;
-                    string newFilePath = newLocationInfo.DirectoryName + System.IO.Path.DirectorySeparatorChar + newFileName;
-                    // Copy without overwrite throws if the target name already exists; the streams
-                    // and the working directory are then left as they are.
-                    File.Copy(prirezaProjectFile.FullName, newFilePath);
-                    // Rewritten line is tab-indented and holds only the bare new file name, so it
-                    // resolves relative to the rewritten file.
-                    line = "\tDesktopProjectRelPath='" + newFileName + "'";
+                    if (line.Contains("DesktopProjectRelPath"))
+                    {
+                        // Takes everything after the first '=' and strips the quotes, so
+                        // "\tDesktopProjectRelPath='a/p.wbpj'" yields "a/p.wbpj".
+                        String filePath = line.Substring(line.IndexOf("=") + 1);
+                        filePath = filePath.Replace("'", "");
+                        FileInfo prirezaProjectFile = new FileInfo(filePath);
+                        String projType = System.IO.Path.GetExtension(prirezaProjectFile.FullName);
+                        string newFileName = uniqueSystemName + projType;
+                        string newFilePath = newLocationInfo.DirectoryName + System.IO.Path.DirectorySeparatorChar + newFileName;
+                        // Copy without overwrite throws if the target name already exists.
+                        File.Copy(prirezaProjectFile.FullName, newFilePath);
+                        // Rewritten line is tab-indented and holds only the bare new file name, so it
+                        // resolves relative to the rewritten file.
+                        line = "\tDesktopProjectRelPath='" + newFileName + "'";
+                    }
+                    sw.WriteLine(line);
                 }
-                sw.WriteLine(line);
             }
-            sw.Close();
-            sr.Close();
-            File.Delete(tempFile);
-            Environment.CurrentDirectory = oldCd;
+            finally
+            {
+                if (sw != null)
+                    sw.Close();
+                if (sr != null)
+                    sr.Close();
+                File.Delete(tempFile);
+                Environment.CurrentDirectory = oldCd;
+            }
         }
 
         /// <summary>
@@ -167,8 +176,9 @@ namespace Melmedex.DesignModeler.Core.Commands
             DataReference activePrirezaFileRef = PrirezaTransferUtility.GetActivePrirezaFile(context, geomDataRef);
             var registeredInfo = Melmedex.Addins.Infrastructure.StaticHelpers.DataModelHelper.GetProperty<Dictionary<DataReference, RegisteredFileInfo>>(context, geomDataRef, "RegisteredExternalFilesInfo");
             RegisteredFileInfo info = null;
-            // activePrirezaFileRef is null when nothing is registered; TryGetValue then throws
-            // ArgumentNullException.
+            // activePrirezaFileRef is null when nothing is registered; there is then nothing to do.
+            if (activePrirezaFileRef == null)
+                return;
             if (registeredInfo.TryGetValue(activePrirezaFileRef, out info))
             {
                 registeredInfo.Remove(activePrirezaFileRef);
