@@ -212,7 +212,7 @@ public class RefreshGeometry : ICommand
                             bool isAlreadyRunning = gdo.IsRunning;
                             if (!isAlreadyRunning)
                             {
-                                EditGeometry.InvokeAndWait(context, Container, false, false, "");
+                                EditGeometry.InvokeAndWait(context, Container, false, gdo.IsSpaceClaimGeometry, "");
                             }
 
                             // Returning here ends the whole command, not just this item. State
