@@ -56,9 +56,17 @@ namespace Melmedex.DesignModeler.Core.Commands
             // When doing refresh via automation, workbench or double click geom cell, calls BackgroundOperation suspend first. 
             if (running)
             {
-                // Throws before anything is suspended, but the refreshing flag stays true unless
-                // the caller disposes this instance.
-                Addin.throwExceptionIfGeometryAppBusy(_context, geometryDataObjectRef);
+                // Throws before anything is suspended; the refreshing flag is reset before the
+                // exception leaves the constructor.
+                try
+                {
+                    Addin.throwExceptionIfGeometryAppBusy(_context, geometryDataObjectRef);
+                }
+                catch
+                {
+                    _context.SetProperty(_geometryDataObjectRef, "IsGeomCellRefreshing", false);
+                    throw;
+                }
                 // keep GeometryApplication started when GeometryApplication startup
                 _leaveDMOpen = true;
                 // suspend BackgroundOperation
