@@ -72,7 +72,7 @@ namespace Melmedex.DesignModeler.Core.Commands
 
             // if we found the TransferData, remove the ties between it and the transfer
             // data entity.
-            if (td != null)
+            if (tdRef != null)
             {
                 // A return of zero means no keys remain and the object must be torn down; any
                 // other count leaves it in place.
