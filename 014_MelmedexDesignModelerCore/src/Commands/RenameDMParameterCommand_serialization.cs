@@ -73,7 +73,7 @@ namespace Melmedex.DesignModeler.Core.Commands {
 		public RenameDMParameterCommandEntityReader(DataReference entityReference, Melmedex.Core.DataModel.ProjectSystem.IReadDataModel project)
 		{
 			if (entityReference.Type != TypeString)
-				throw new ArgumentException("entityReference", "Expected entity of type RenameDMParameterCommand, got " + entityReference.DataIdentifier);
+				throw new ArgumentException("Expected entity of type RenameDMParameterCommand, got " + entityReference.Type, "entityReference");
 			this._entity = entityReference;
 			this._project = project;
 		}
