@@ -205,7 +205,8 @@ namespace Melmedex.DesignModeler.Core.Commands
                 {
                     if (teamcenterInstallationInformation != null &&
                         teamcenterInstallationInformation.ConfigurationCollection != null &&
-                        teamcenterInstallationInformation.ConfigurationCollection.ConfigCount >= 0 &&
+                        teamcenterInstallationInformation.ConfigurationCollection.ConfigCount > 0 &&
+                        teamcenterInstallationInformation.ConfigurationCollection.SelectedConfigurationDefinition != null &&
                         teamcenterInstallationInformation.ConfigurationCollection.SelectedConfigurationDefinition.ServerCount >= 0 &&
                         teamcenterInstallationInformation.ConfigurationCollection.SelectedConfigurationDefinition.SelectedServerDefinition != null)
                     {
@@ -340,6 +341,9 @@ namespace Melmedex.DesignModeler.Core.Commands
                 this.InstallInformationPopulated = false;
             }
         }
+
+        private System.IO.ErrorEventHandler _ExecuteErrorHandler;
+        private EventHandler _ExecuteSuccessHandler;
 
         private Process TeamcenterImportProcess;
         public DataReceivedEventHandler ErrorDataReceivedEvent;
@@ -487,6 +491,11 @@ namespace Melmedex.DesignModeler.Core.Commands
             {
                 ReportError(Message.Format("Teamcenter user password must be provided."));
                 return false;
+            }
+
+            if (String.IsNullOrEmpty(DatasetName))
+            {
+                DatasetName = DatasetNameDefault;
             }
 
             if (TeamcenterUtilities.IsNullEmptyOrSpaces(DatasetName))
@@ -684,6 +693,11 @@ namespace Melmedex.DesignModeler.Core.Commands
         /// </summary>
         public void Execute(IFullContext context)
         {
+            this.ErrorHandler -= _ExecuteErrorHandler;
+            this.SuccessHandler -= _ExecuteSuccessHandler;
+            _ExecuteErrorHandler = null;
+            _ExecuteSuccessHandler = null;
+
             if (ApplicationConfiguration.DefaultConfiguration.IsUnix)
             {
                 ReportError(Message.Format("Platform not supported."));
@@ -695,17 +709,18 @@ namespace Melmedex.DesignModeler.Core.Commands
                 return;
             }
 
-            // Each Execute adds another pair of delegates, so reusing one instance publishes
-            // messages once per earlier run.
-            this.ErrorHandler += delegate(object sender, System.IO.ErrorEventArgs e)
+            // Each Execute replaces the pair of delegates attached by the previous run.
+            _ExecuteErrorHandler = delegate(object sender, System.IO.ErrorEventArgs e)
             {
                 this.TeamcenterProcessErrored(sender, e, context);
             };
+            this.ErrorHandler += _ExecuteErrorHandler;
 
-            this.SuccessHandler += delegate(object sender, EventArgs e)
+            _ExecuteSuccessHandler = delegate(object sender, EventArgs e)
             {
                 this.TeamcenterProcessSucceeded(sender, e, context);
             };
+            this.SuccessHandler += _ExecuteSuccessHandler;
 
             ((IQueryContext)context).ProgressMonitor.CanInterrupt = false;
             ((IQueryContext)context).ProgressMonitor.CanAbort = false;
@@ -832,6 +847,7 @@ namespace Melmedex.DesignModeler.Core.Commands
                     {
                         ErrorString = teamcenterAssembly.GetErrorMessage();
                         detailedErrorMessage = teamcenterAssembly.GetDetailedErrorMessage();
+                        teamcenterAssembly.Logout();
                         throw (new Exception(ErrorString));
                     }
 
