@@ -57,6 +57,22 @@ namespace Melmedex.Tests.P014
         }
 
         [Fact]
+        public void ASetFileWithoutAPathReloadsAndKeepsTheCellsParameters()
+        {
+            var output = new StringWriter();
+            JournalRunner runner = GeometryHost.Start(output);
+            int failed = runner.Run(GeometryHost.WithFile(GeometryHost.Bracket()).Concat(new[]
+            {
+                "DesignModeler.EditGeometry GeometryContainer=$geom Interactive=true",
+                "DesignModeler.SetCADFile GeometryContainer=$geom FilePath=\"\"",
+                "DesignModeler.DesignModelerParameterQuery QueryContainer=$geom",
+            }));
+            runner.Exit();
+            Assert.True(failed == 0, output.ToString());
+            Assert.Contains("DS_Thickness", GeometryHost.Printed(output.ToString(), "Output"));
+        }
+
+        [Fact]
         public void TheEditedModelIsSavedIntoTheProjectAndExportedWithTheScriptsBody()
         {
             var output = new StringWriter();

@@ -159,7 +159,7 @@ namespace Melmedex.DesignModeler.Core.Commands
                 /// </remarks>
 
                 // Act on Different file name 
-                if (!String.IsNullOrEmpty(previousGeomFilePath) && previousGeomFilePath != FilePath)
+                if (!String.IsNullOrEmpty(previousGeomFilePath) && !String.IsNullOrEmpty(FilePath) && previousGeomFilePath != FilePath)
                 {
                     // Old parameters are cleared on any path change, even if the old file is not
                     // unregistered below.
