@@ -162,7 +162,11 @@ namespace Melmedex.DesignModeler.Core.Commands
                             geometryConnectionObject.ResetGeometryEditorStatusData();
                         }
                     }
-                    catch { }
+                    catch
+                    {
+                        geometryConnectionObject.ResetGeometryEditorStatusData();
+                        throw;
+                    }
                 }
                 else
                 {
