@@ -46,7 +46,15 @@ namespace Melmedex.DesignModeler.Core.Commands
                 _leaveEditorOpen = true;
                 // Runs before the refreshing flag is set, so if this throws the editor is never
                 // marked as refreshing.
-                Addin.throwExceptionIfGeometryAppBusy(_context, _geometryDataObjectRef);
+                try
+                {
+                    Addin.throwExceptionIfGeometryAppBusy(_context, _geometryDataObjectRef);
+                }
+                catch
+                {
+                    StaticHelpers.DataModelHelper.SetProperty(_context, _geometryDataObjectRef, Constants.Property.IsGeomCellUpdating, false);
+                    throw;
+                }
                 geomDataObj.GeometryEditor.SetGeometryCellRefreshing(true);
             }
         }
