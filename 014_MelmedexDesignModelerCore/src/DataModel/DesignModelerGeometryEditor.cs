@@ -811,6 +811,7 @@ namespace Melmedex.DesignModeler.Core.DataModel
             catch (ApplicationException e)
             {
                 StandardErrorEvent error = new StandardErrorEvent("TransferFileException", "BladeEditor", Message.Format(e.Message), null);
+                EventManager.FrameworkInstance.PublishAndWait(error);
                 return null;
             }
         }
