@@ -720,11 +720,13 @@ namespace Melmedex.DesignModeler.Core.DataModel
                                 // behind it may have exited. Any exception from the remote call or
                                 // the process lookup is treated as not running.
                                 int pid = localGeoAppConnectionObject.SpaceClaimHelper.GetProcessId();
-                                Process process = Process.GetProcessById(pid);
-                                if (process.HasExited)
+                                using (Process process = Process.GetProcessById(pid))
                                 {
-                                    // SC crashed and is not running
-                                    bReturnValue = false;
+                                    if (process.HasExited)
+                                    {
+                                        // SC crashed and is not running
+                                        bReturnValue = false;
+                                    }
                                 }
                             }
                             catch (Exception)
