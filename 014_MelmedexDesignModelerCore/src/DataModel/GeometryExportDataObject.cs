@@ -90,7 +90,7 @@ namespace Melmedex.DesignModeler.Core.DataModel
         public void ResetSignal()
         {
             // Reset state
-            IsDataUpToDate = false;
+            IsDataUpToDate = true;
         }
 
         /// <summary>
