@@ -23,11 +23,11 @@ namespace Melmedex.DesignModeler.Core.DataModel
             get
             {
                 SpaceClaimCallbackHelper result = null;
-                // The field name hides the type, hence System.Guid. Parsing throws when Guid is
+                // The field name hides the type, hence System.Guid. Parsing fails when Guid is
                 // still its null default or malformed, so the lookup never runs then.
-                System.Guid guidKey = new System.Guid(Guid);
+                System.Guid guidKey;
 
-                if (Addin.StaticHelper._SpaceClaimCallbackHelpers.TryGetValue(guidKey, out result))
+                if (System.Guid.TryParse(Guid, out guidKey) && Addin.StaticHelper._SpaceClaimCallbackHelpers.TryGetValue(guidKey, out result))
                 {
                     return result;
                 }
