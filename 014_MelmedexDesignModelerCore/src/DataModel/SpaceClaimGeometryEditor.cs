@@ -62,11 +62,12 @@ namespace Melmedex.DesignModeler.Core.DataModel
             try
             {
                 int pid = gaco.SpaceClaimHelper.GetProcessId();
-                Process p = Process.GetProcessById(pid);
-
-                if (p.HasExited)
+                using (Process p = Process.GetProcessById(pid))
                 {
-                    isRunning = false;
+                    if (p.HasExited)
+                    {
+                        isRunning = false;
+                    }
                 }
             }
             catch (Exception)
