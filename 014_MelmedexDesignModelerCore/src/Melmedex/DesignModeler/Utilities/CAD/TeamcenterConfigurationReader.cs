@@ -53,10 +53,10 @@ namespace Melmedex.DesignModeler.Utilities.CAD
 
             XmlNodeList xmlNodes = this.configurationXMLDoc.SelectNodes("/root/config");
 
-            // The message has a {0} placeholder but no arguments are supplied.
+            // The {0} placeholder is filled with the location the document was loaded from.
             if (xmlNodes.Count <= 0)
             {
-                Exception Ex = new Exception(Message.Format("The configuration file {0} does not contain any valid Teamcenter configuration.", new Object[] { }));
+                Exception Ex = new Exception(Message.Format("The configuration file {0} does not contain any valid Teamcenter configuration.", new Object[] { this.configurationXMLDoc.BaseURI }));
                 throw Ex;
             }
 
@@ -179,15 +179,15 @@ namespace Melmedex.DesignModeler.Utilities.CAD
 
         private bool ReadT2T4Configuration(TeamcenterConfiguration tcConfig, Version version)
         {
-            // This never becomes true, so ReadTCDATAConfiguration is still tried even after
-            // servers were added here.
+            // This becomes true once servers are added here, so ReadTCDATAConfiguration is then
+            // skipped.
             bool returnValue = false;
 
             try
             {
                 XmlNode serversNode = this.configurationXMLDoc.SelectSingleNode("/root/config[@id='" + tcConfig.ID + "']/data/TcCSEnvironsT2andT4Component/environs");
                 string serverName = (string)serversNode.Attributes["value"].InnerText;
-                tcConfig.AddTeamcenterServers(serverName, version, true);
+                returnValue = tcConfig.AddTeamcenterServers(serverName, version, true) != null;
             }
             catch (Exception)
             {
