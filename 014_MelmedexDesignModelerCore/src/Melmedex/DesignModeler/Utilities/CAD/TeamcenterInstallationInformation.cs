@@ -18,8 +18,8 @@ namespace Melmedex.DesignModeler.Utilities.CAD
         public TeamcenterConfigurationCollection()
         {
             _TeamcenterConfigurationsDefinitions = new System.Collections.Generic.List<TeamcenterConfiguration>();
-            // Three-state cache: -1 means not checked, 0 invalid, 1 valid. AddConfiguration does
-            // not reset it, so a collection that was checked keeps its old answer.
+            // Three-state cache: -1 means not checked, 0 invalid, 1 valid. AddConfiguration
+            // resets it, so the next IsValid checks again.
             IsValidConfigurationCollectionInternal = -1;
         }
 
@@ -43,6 +43,7 @@ namespace Melmedex.DesignModeler.Utilities.CAD
         public void AddConfiguration(TeamcenterConfiguration TeamcenterConfig)
         {
             _TeamcenterConfigurationsDefinitions.Add(TeamcenterConfig);
+            IsValidConfigurationCollectionInternal = -1;
         }
 
         /// <summary>
@@ -518,9 +519,9 @@ namespace Melmedex.DesignModeler.Utilities.CAD
         {
             // Compares only the Major parts, so any version whose Major is 8000 or more counts as
             // Unified, including the 8.3 constant (8000.1.0.0). Throws NullReferenceException when
-            // no version has been read yet, because TeamcenterVersionInternal stays null until
+            // no version can be read, because Version stays null until
             // ReadConfiguration succeeds.
-            return TeamcenterVersionInternal.Major >= TEAMCENTER_UNIFIED.Major;
+            return Version.Major >= TEAMCENTER_UNIFIED.Major;
         }
 
         public static Boolean IsTeamcenterUnified(System.Version TeamcenterVersion)
@@ -887,8 +888,7 @@ namespace Melmedex.DesignModeler.Utilities.CAD
             // again here.
             if (TeamcenterConfigurationCollectionInternal == null)
                 ReadConfiguration();
-            // The collection caches its own result, so a later AddConfiguration does not change
-            // the answer.
+            // The answer is cached here, so a later AddConfiguration does not change it.
             if (TeamcenterConfigurationCollectionInternal == null || !TeamcenterConfigurationCollectionInternal.IsValid(this.ErrorHandler))
             {
                 IsValidInstallInformationInternal = 0;
