@@ -426,7 +426,7 @@ namespace Melmedex.DesignModeler.Utilities.CAD
         // Start server if it is IIOP local server
         public void StartIIOPServer()
         {
-            if (_ServerType != TeamcenterServerType.LOCAL && _ServerType == TeamcenterServerType.IIOP)
+            if (_ServerType != TeamcenterServerType.LOCAL && _ServerType != TeamcenterServerType.ADVANCED)
                 return;
 
             // Nothing is launched without a working directory to find start_imr.bat.
@@ -458,6 +458,8 @@ namespace Melmedex.DesignModeler.Utilities.CAD
                 // Wait for start.bat to launch iona
                 Thread.Sleep(3000);
             }
+
+            process.Dispose();
         }
     }
 
