@@ -339,12 +339,13 @@ namespace Melmedex.DesignModeler.Utilities.CAD
             }
             try
             {
-                // If creating the key also failed, nothing is written, yet the method still
-                // returns true.
-                if (TeamcenterRegistryKey != null)
+                // If creating the key also failed, nothing is written and the method returns
+                // false.
+                if (TeamcenterRegistryKey == null)
                 {
-                    TeamcenterRegistryKey.SetValue(preferenceName, preferenceValue);
+                    return false;
                 }
+                TeamcenterRegistryKey.SetValue(preferenceName, preferenceValue);
             }
             catch
             {
@@ -458,9 +459,14 @@ namespace Melmedex.DesignModeler.Utilities.CAD
 					if (ItemName.StartsWith("'"))
 					{
 						ItemName = ItemName.Substring(1);
+						bool closed = ItemName.EndsWith("'");
+						if (closed)
+						{
+							ItemName = ItemName.Substring(0, ItemName.Length - 1);
+						}
 						// When no closing quote is found, every remaining token is joined into the
 						// name. The outer loop then ends because i has reached the last index.
-						while (i + 1 < ConnectionPair.Length)
+						while (!closed && i + 1 < ConnectionPair.Length)
 						{
 							// The index is advanced inside the inner loop, so the tokens used for
 							// the name are not examined again as PRN=, PH= or PRH= by the outer
@@ -492,12 +498,11 @@ namespace Melmedex.DesignModeler.Utilities.CAD
                 }
 
 
-                // Parsing stops as soon as both name and revision hold visible text. PH= and PRH=
-                // tokens placed after both of them are never read, so ItemUID and ItemRevisionUID
-                // are filled only when they appear earlier. Example: "PN=X PRN=A PH=123" leaves
-                // ItemUID empty.
+                // Parsing stops as soon as name, revision and both UIDs hold visible text.
                 if(!TeamcenterUtilities.IsNullEmptyOrSpaces(ItemName) &&
-                !TeamcenterUtilities.IsNullEmptyOrSpaces(ItemRevision))
+                !TeamcenterUtilities.IsNullEmptyOrSpaces(ItemRevision) &&
+                !TeamcenterUtilities.IsNullEmptyOrSpaces(ItemUID) &&
+                !TeamcenterUtilities.IsNullEmptyOrSpaces(ItemRevisionUID))
                     break;
             }
         }
