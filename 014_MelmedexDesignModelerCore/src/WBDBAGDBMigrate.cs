@@ -549,11 +549,10 @@ namespace Melmedex.DesignModeler.Core
                 if ((xmlAttr = geometryImportNode.Attributes["DoSmartUpdate"]) != null)
                 {
                     string transformedData = xmlAttr.InnerText;
-                    // This option starts as true and "1" sets it to true again, so the value
-                    // written is true whatever text is stored.
-                    if (transformedData.Equals("1"))
+                    // Only "0" turns smart update off; any other value leaves it on.
+                    if (transformedData.Equals("0"))
                     {
-                        doSmartUpdate = true;
+                        doSmartUpdate = false;
                     }
                     preferences.Add("GeometryImportSmartUpdate", doSmartUpdate);
                 }
@@ -766,11 +765,10 @@ namespace Melmedex.DesignModeler.Core
                 if ((xmlAttr = geometryImportNode.Attributes["ImportDecomposeDisjointFaces"]) != null)
                 {
                     string transformedData = xmlAttr.InnerText;
-                    // This option starts as true and "1" sets it to true again, so the value
-                    // written is always true.
-                    if (transformedData.Equals("1"))
+                    // Only "0" turns decomposition off; any other value leaves it on.
+                    if (transformedData.Equals("0"))
                     {
-                        decomposeDisjointFaces = true;
+                        decomposeDisjointFaces = false;
                     }
                     preferences.Add("GeometryImportDecomposeDisjointFaces", decomposeDisjointFaces);
                 }
