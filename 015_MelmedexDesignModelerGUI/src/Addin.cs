@@ -345,8 +345,8 @@ namespace Melmedex.DesignModeler.GUI
             IReadDataModel project = context.QueryContext.Project;
             bool isRunning = false;
 
-            // The value comes from the last selected geometry container that was checked, not from
-            // any of them. A running container followed by a stopped one gives false. Exceptions
+            // The value is true once any selected geometry container that was checked is running,
+            // and later stopped containers do not clear it. Exceptions
             // are swallowed, so a failing container leaves the previous value in place.
             foreach (DataContainerReference tmpDCR in view.GetSelection<DataContainerReference>().Items) {
                 try {
@@ -358,7 +358,7 @@ namespace Melmedex.DesignModeler.GUI
                             // The bind result is used without a null check. A null throws inside
                             // the try and is swallowed.
                             geomDO = project.Bind<Melmedex.DesignModeler.Core.DataModel.GeometryDataObject>(dref);
-                            isRunning = geomDO.IsRunning;
+                            isRunning = isRunning || geomDO.IsRunning;
                             break;
                         }
                     }
