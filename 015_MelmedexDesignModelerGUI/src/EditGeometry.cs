@@ -152,10 +152,11 @@ namespace Melmedex.DesignModeler.GUI
                     {
                         // Using correct visibility options triggers an exception in PS
                         DialogResult performRefresh = MessageBox.Show(((Melmedex.UI.FrameWindow)UIManager.Instance.MainWindow).Window, Message.Format("UpstreamDataModified"), "MELMEDEX Workbench", MessageBoxType.Question, MessageBoxButtons.YesNoCancel);
-                        // Only No skips the refresh. Cancel and Yes both continue and leave the
-                        // refresh on.
+                        // No skips the refresh, Cancel stops the edit and Yes leaves the refresh on.
                         if (performRefresh == DialogResult.No)
                             generateGeometryData = false;
+                        else if (performRefresh == DialogResult.Cancel)
+                            return;
                     }
                 }
 
@@ -189,10 +190,10 @@ namespace Melmedex.DesignModeler.GUI
                 Melmedex.DesignModeler.Core.Commands.EditGeometry.InvokeAndWait(context.CommandContext, container, true, lockProject, "");
 
                 // The refresh after editing needs all three conditions: no earlier refresh, not
-                // declined or suppressed, and stale parameters.
+                // declined or suppressed, and stale parameters or a confirmed refresh prompt.
                 if (!geometryDataWasUpdated)
                     if (generateGeometryData)
-                        if (geometryOutOfDate)
+                        if (geometryOutOfDate || (onlyUpdateComponentParameters && !launchEditorWithoutUpdatingGeometryData))
                             RefreshGeometryInvoker.InvokeAndWait(context.CommandContext, container, null);
 
                 // set systemid parameter of geometry after editing it
