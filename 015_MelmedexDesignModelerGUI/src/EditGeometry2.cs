@@ -145,7 +145,9 @@ namespace Melmedex.DesignModeler.GUI
                     {
                         // Using correct visibility options triggers an exception in PS
                         DialogResult performRefresh = MessageBox.Show(((Melmedex.UI.FrameWindow)UIManager.Instance.MainWindow).Window, Message.Format("UpstreamDataModified"), "MELMEDEX Workbench", MessageBoxType.Question, MessageBoxButtons.YesNoCancel);
-                        // Only No turns the refresh off. Cancel continues the same way as Yes.
+                        // No turns the refresh off. Cancel stops the edit.
+                        if (performRefresh == DialogResult.Cancel)
+                            return;
                         if (performRefresh == DialogResult.No)
                             generateGeometryData = false;
                     }
@@ -179,10 +181,10 @@ namespace Melmedex.DesignModeler.GUI
                 // At this point geometry file may have been included in the redefined upstream refresh...
                 Melmedex.DesignModeler.Core.Commands.EditGeometry.InvokeAndWait(context.CommandContext, container, true, lockProject, "");
 
-                // Refreshes only if not yet refreshed, not declined, and parameters are stale.
+                // Refreshes only if not yet refreshed, not declined, and parameters are stale or the refresh prompt was confirmed.
                 if (!geometryDataWasUpdated)
                     if (generateGeometryData)
-                        if (geometryOutOfDate)
+                        if (geometryOutOfDate || (onlyUpdateComponentParameters && !launchEditorWithoutUpdatingGeometryData))
                             RefreshGeometryInvoker.InvokeAndWait(context.CommandContext, container, null);
 
                 // set systemid parameter of geometry after editing it
