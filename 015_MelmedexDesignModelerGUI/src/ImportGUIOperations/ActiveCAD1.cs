@@ -73,9 +73,8 @@ namespace Melmedex.DesignModeler.GUI.ImportGUIOperations
         {
             try
             {
-                // If fetching or querying the manager throws, the method returns before the
-                // counter reset below. The collections from the previous refresh are then left in
-                // place.
+                // If fetching or querying the manager throws, the collections are cleared and the
+                // counter is reset before the method returns.
                 _plugInMgr = Core.Addin.GetPluginMgr();
                 if (_plugInMgr != null)
                 {
@@ -84,7 +83,7 @@ namespace Melmedex.DesignModeler.GUI.ImportGUIOperations
 
                     // Both collections are cleared before the call, so a call that fills nothing
                     // leaves null rather than the previous list. A null list makes SetNextNonDMCAD
-                    // return without touching the slot.
+                    // mark the slot empty.
                     _collCAD = null;
                     _isBusyCollection = null;
                     // Method returns the list of CAD connections
@@ -94,6 +93,9 @@ namespace Melmedex.DesignModeler.GUI.ImportGUIOperations
             catch (System.Exception)
             {
                 // Nothing to handle case when DesignModeler is closed. Use DMPlugin as default.
+                _collCAD = null;
+                _isBusyCollection = null;
+                _lastNonDMCADIndex = 0;
                 return;
             }
             //Initialize the lastNonDMCADIndex counter which allows us to skip the DM CAD names
@@ -108,6 +110,7 @@ namespace Melmedex.DesignModeler.GUI.ImportGUIOperations
         {
             if (_collCAD == null)
             {
+                nIndex = -1;
                 return;
             }
 
@@ -172,13 +175,14 @@ namespace Melmedex.DesignModeler.GUI.ImportGUIOperations
 
             try
             {
-                // A failure here only hides the entry. The nIndex check below still runs on
-                // whatever the slot held before.
+                // A failure here hides the entry and ends the callback.
                 SetNextNonDMCAD(context);
             }
             catch (System.Exception)
             {
                 context.Visible = false;
+                context.Enabled = false;
+                return;
             }
 
             if (nIndex == -1)
@@ -369,11 +373,12 @@ namespace Melmedex.DesignModeler.GUI.ImportGUIOperations
 
             try
             {
-                // While any DesignModeler session is busy, nothing is refreshed. The base call
-                // then still runs, and the slot may be shown again from the previous scan.
+                // While any DesignModeler session is busy, nothing is refreshed and the entry
+                // stays hidden.
                 if (Addin.IsAnyDMBusy(context))
                 {
                     context.Visible = false;
+                    return;
                 }
                 else
                 {
