@@ -101,6 +101,7 @@ namespace Melmedex.DesignModeler.GUI.ReplaceGUIOperations
         {
             if (_collCAD == null)
             {
+                nIndex = -1;
                 return;
             }
 
@@ -165,6 +166,7 @@ namespace Melmedex.DesignModeler.GUI.ReplaceGUIOperations
             catch (System.Exception)
             {
                 context.Visible = false;
+                return;
             }
 
             // Unlike the Import menu, an empty slot is only hidden here. Enabled keeps the Replace
@@ -337,11 +339,11 @@ namespace Melmedex.DesignModeler.GUI.ReplaceGUIOperations
             {
                 try
                 {
-                    // While DesignModeler is busy, no refresh is done, and the base call reuses
-                    // the previous scan state.
+                    // While DesignModeler is busy, no refresh is done, and the entry is hidden.
                     if (Addin.IsAnyDMBusy(context))
                     {
                         context.Visible = false;
+                        return;
                     }
                     else
                     {
