@@ -53,12 +53,19 @@ namespace Melmedex.DesignModeler.GUI
                     return;
 
                 Melmedex.UI.Standard.SaveProjectOperation saveOperation = new SaveProjectOperation();
-                // A new handler is added on every save attempt and never removed, so handlers pile
-                // up on the project's event source.
-                context.Project.EventSource.PersistenceStateChanged += new EventHandler<PersistenceActionsEventArgs>(SaveOperationCompleted);
+                // A handler is added for this save attempt and removed once the save returns.
+                EventHandler<PersistenceActionsEventArgs> saveHandler = new EventHandler<PersistenceActionsEventArgs>(SaveOperationCompleted);
+                context.Project.EventSource.PersistenceStateChanged += saveHandler;
                 // The handler must run during this call for the flag test below to see the save;
                 // only SaveCompleted sets the flag.
-                saveOperation.Invoke(context);
+                try
+                {
+                    saveOperation.Invoke(context);
+                }
+                finally
+                {
+                    context.Project.EventSource.PersistenceStateChanged -= saveHandler;
+                }
                 
                 //if save operation is successful then proceed to the teamcenter dialog else show an error
                 if (projectSaveSuccess)
