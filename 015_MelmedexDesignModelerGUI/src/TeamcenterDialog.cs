@@ -418,7 +418,7 @@ namespace Melmedex.DesignModeler.GUI
 
             for (; i < this.tableLayoutPanelArchive.RowCount; i++)
             {
-                for (int j = 0; j < this.tableLayoutPanelAdvanced.ColumnCount; j++)
+                for (int j = 0; j < this.tableLayoutPanelArchive.ColumnCount; j++)
                 {
                     this.tableLayoutPanelArchive.SetCell(new Label(" "), i, j);
                 }
@@ -1134,6 +1134,7 @@ namespace Melmedex.DesignModeler.GUI
             {
                 this.saveProjectArchiveToTeamcenter.TeamcenterServerPath = teamcenterInstallationInformation.ConfigurationCollection.SelectedConfigurationDefinition.SelectedServerDefinition.Path;
             }
+            this.SSLCACertificateFile = this.textBoxSSLCACertificateFile.Text;
             this.saveProjectArchiveToTeamcenter.SSLCACertificateFile = this.SSLCACertificateFile;
             this.saveProjectArchiveToTeamcenter.TeamcenterUserName = this.textBoxUser.Text;
             this.saveProjectArchiveToTeamcenter.TeamcenterUserPassword = this.textBoxPassword.Text;
@@ -1143,19 +1144,27 @@ namespace Melmedex.DesignModeler.GUI
             this.saveProjectArchiveToTeamcenter.TeamcenterDiscriminator = TeamcenterUtilities.GetFromRegistry("TeamcenterDiscriminator");
             this.saveProjectArchiveToTeamcenter.ItemName = this.comboBoxItemName.Text;
             this.saveProjectArchiveToTeamcenter.ItemUID = string.Empty;
-            // Item and revision UIDs are looked up by combo index in the connection list. They
-            // stay empty for typed-in values or when there is no list.
-            if (teamcenterConnectionDataList != null && comboBoxItemName.SelectedIndex >= 0 &&
-                comboBoxItemName.SelectedIndex < teamcenterConnectionDataList.Count)
+            // Item and revision UIDs are looked up by the selected text in the connection list.
+            // They stay empty for typed-in values or when there is no list.
+            int connectionIndex = -1;
+            if (teamcenterConnectionDataList != null && comboBoxItemName.SelectedIndex >= 0)
             {
-                this.saveProjectArchiveToTeamcenter.ItemUID = teamcenterConnectionDataList[comboBoxItemName.SelectedIndex].ItemUID;
+                connectionIndex = teamcenterConnectionDataList.FindIndex(item => item.ItemName == comboBoxItemName.Text);
+            }
+            if (connectionIndex >= 0)
+            {
+                this.saveProjectArchiveToTeamcenter.ItemUID = teamcenterConnectionDataList[connectionIndex].ItemUID;
             }
             this.saveProjectArchiveToTeamcenter.ItemRevision = this.comboBoxItemRevision.Text;
             this.saveProjectArchiveToTeamcenter.ItemRevisionUID = string.Empty;
-            if (teamcenterConnectionDataList != null && comboBoxItemRevision.SelectedIndex >= 0 &&
-                comboBoxItemRevision.SelectedIndex < teamcenterConnectionDataList.Count)
+            connectionIndex = -1;
+            if (teamcenterConnectionDataList != null && comboBoxItemRevision.SelectedIndex >= 0)
             {
-                this.saveProjectArchiveToTeamcenter.ItemRevisionUID = teamcenterConnectionDataList[comboBoxItemRevision.SelectedIndex].ItemRevisionUID;
+                connectionIndex = teamcenterConnectionDataList.FindIndex(item => item.ItemName == comboBoxItemName.Text && item.ItemRevision == comboBoxItemRevision.Text);
+            }
+            if (connectionIndex >= 0)
+            {
+                this.saveProjectArchiveToTeamcenter.ItemRevisionUID = teamcenterConnectionDataList[connectionIndex].ItemRevisionUID;
             }
             this.saveProjectArchiveToTeamcenter.ItemSequence = this.textBoxSequence.Text;
             this.saveProjectArchiveToTeamcenter.DatasetDescription = this.textBoxDescription.Text;
@@ -1291,6 +1300,7 @@ namespace Melmedex.DesignModeler.GUI
             // only if it is still in range.
             TeamcenterUtilities.SaveToRegistry("DatasetRevision", this.comboBoxDatasetRevision.SelectedIndex);
             TeamcenterUtilities.SaveToRegistry("TeamcenterServer", this.comboBoxTeamcenterServers.Text);
+            this.SSLCACertificateFile = this.textBoxSSLCACertificateFile.Text;
             TeamcenterUtilities.SaveToRegistry("TeamcenterSSLCACertificateFile", this.SSLCACertificateFile);
         }
 
