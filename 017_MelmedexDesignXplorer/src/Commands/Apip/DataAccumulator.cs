@@ -54,7 +54,7 @@ namespace Melmedex.DesignXplorer.Commands.Apip
             object obj;
             // By default a key may only be set again to an equal value; pass false to overwrite.
             if (overwriteIsNotPermitted && _data.TryGetValue(dataKey, out obj) && !object.Equals(obj, dataValue))
-                throw new ArgumentException(string.Format("The key '{0}' is already associated to data equals to {1}, this key cannot be used to store another value.", dataKey, obj.ToString()), "dataKey");
+                throw new ArgumentException(string.Format("The key '{0}' is already associated to data equals to {1}, this key cannot be used to store another value.", dataKey, obj?.ToString()), "dataKey");
 
             _data[dataKey] = dataValue;
         }
