@@ -102,6 +102,46 @@ namespace Melmedex.Tests.P017
         }
 
         [Fact]
+        public void ACsvLineWithoutAllItsInputsIsReportedAndNoPointIsRead()
+        {
+            string folder = NewFolder();
+            try
+            {
+                string csv = Path.Combine(folder, "points.csv");
+                File.WriteAllText(csv, "Name,P1,P2,P3\nDP,10.5\n");
+                StringWriter output = new StringWriter(), messages = new StringWriter();
+                TextWriter console = Console.Out;
+                Console.SetOut(messages);
+                int failed;
+                Melmedex.Core.DataModel.ProjectSystem.Project project;
+                try
+                {
+                    failed = Run(output, folder, out project,
+                        "Schematic.GetContainer System=$rs ComponentName=\"Design of Experiments\" -> doec",
+                        "Parameters.GetModel Container=$doec -> doem",
+                        "Parameters.ImportDataFromFile Model=$doem FileName=\"" + csv + "\" PointType=DesignPoint");
+                }
+                finally
+                {
+                    Console.SetOut(console);
+                }
+
+                // The line gives LENGTH (P1) but not WIDTH (P2): the file is refused with the line's error (a message
+                // for the user), the DOE keeps its nine points.
+                Assert.True(failed == 0, output.ToString());
+                Assert.Contains("line 2: value is not specified for the parameter P2.", messages.ToString());
+                Melmedex.Core.DataModel.DataReference modelReference = project.GetDataReferencesByType(TemplateCells.Of(project, "DXDOECellTemplate").Single(), "DOEModel").Single();
+                var model = project.Bind<Melmedex.DesignXplorer.DataModel.DOEModelDataObject>(modelReference).AdaptedObject;
+                var sets = (Melviren.ComponentSystem.IListCpp)((Melmedex.DesignXplorer.SessionManager.IDXContext)model.Context).DesignSetManager.get_DesignSets(model, null, 0xFF);
+                Assert.Equal(9, sets.Count);
+            }
+            finally
+            {
+                Directory.Delete(folder, true);
+            }
+        }
+
+        [Fact]
         public void ApprovingTheGeneratedDataStampsTheApprovalAndKeepsTheCellUpToDate()
         {
             string folder = NewFolder();

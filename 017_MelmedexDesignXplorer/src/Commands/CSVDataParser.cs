@@ -112,6 +112,8 @@ namespace Melmedex.DesignXplorer.Commands
                 HeaderLineIsMissing = true;
                 return false;
             }
+            if (_errors.Count > 0)
+                return false;
             // header line was read
             InputParameterData = new Dictionary<object, string>();
             OutputParameterData = new Dictionary<object, string>();
@@ -124,8 +126,8 @@ namespace Melmedex.DesignXplorer.Commands
                 foreach (string imid in _paramInfo.EnabledInputsIMID)
                 {
                     // Only input values need to be present on every line; a line shorter than the
-                    // header makes this lookup throw instead of producing an error.
-                    if (String.IsNullOrEmpty(fields[_dataIndexFromHeader[imid]]))
+                    // header produces an error.
+                    if (_dataIndexFromHeader[imid] >= fields.Length || String.IsNullOrEmpty(fields[_dataIndexFromHeader[imid]]))
                     {
                         _errors.Add(Message.Format("line {0}: value is not specified for the parameter {1}.", LineNumber, imid));
                         return false;
@@ -176,7 +178,7 @@ namespace Melmedex.DesignXplorer.Commands
                     // GetInputValuesDictionary.
                     InputParameterData.Add(
                         _paramInfo.EnabledInputDataReferences[i],
-                        fields[_dataIndexFromHeader[imid]]
+                        _dataIndexFromHeader[imid] < fields.Length ? fields[_dataIndexFromHeader[imid]] : String.Empty
                         );
                     i++;
                 }
@@ -211,8 +213,10 @@ namespace Melmedex.DesignXplorer.Commands
                 else
                 {
                     // Continuous values use the invariant culture, so "1.5" is read the same
-                    // everywhere, and a text that is not a number throws.
-                    double numericValue = Convert.ToDouble(entry.Value, CultureInfo.InvariantCulture);
+                    // everywhere, and a text that is not a number makes the whole result null.
+                    double numericValue;
+                    if (!double.TryParse(entry.Value, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out numericValue))
+                        return null;
                     Quantity quantity = new Quantity(numericValue, (string)paramProps["DataUnits"]);
                     valueData = quantity;
                 }
@@ -226,8 +230,8 @@ namespace Melmedex.DesignXplorer.Commands
         {
             List<string> fields = new List<string>(line.Split(','));
             // Trailing empty fields are dropped, so "P1,P2,," becomes two fields; a line of commas
-            // only leaves an empty list and the next index throws.
-            while (String.IsNullOrEmpty(fields[fields.Count - 1]))
+            // only leaves an empty list.
+            while (fields.Count > 0 && String.IsNullOrEmpty(fields[fields.Count - 1]))
                 fields.RemoveAt(fields.Count - 1);
             return fields.ToArray();
         }
@@ -272,11 +276,9 @@ namespace Melmedex.DesignXplorer.Commands
                 // but this criterion is not sufficient to detect if the header is valid,
                 // need further more checks
                 List<string> errors = new List<string>();
-                // These flags are set before the content checks, so a rejected header candidate
-                // still leaves LineIsDataHeader and HasNameColumn true.
-                LineIsDataHeader = true;
-                HasNameColumn = hasNameColumn;
-                HeaderProvidesOutputValues = false;
+                // These flags are set only once the content checks pass, so a rejected header
+                // candidate leaves the previous header's state in place.
+                bool headerProvidesOutputValues = false;
                 int inputDataValuesCount = 0;
                 int outputDataValuesCount = 0;
                 foreach (string imid in IMIDFields)
@@ -305,10 +307,16 @@ namespace Melmedex.DesignXplorer.Commands
                         errors.Add(Message.Format(
                             "line {0}: data are provided only for {1} of the {2} output parameters. Data should be provided for all or none of the output parameters.",
                             LineNumber, outputDataValuesCount, outputParametersCount));
-                    HeaderProvidesOutputValues = true;
+                    headerProvidesOutputValues = true;
                 }
+                List<string> indexedIMIDFields = IMIDFields.Where(imid => !_paramInfo.DerivedOutputsIMID.Contains(imid)).ToList();
+                if (indexedIMIDFields.Distinct().Count() != indexedIMIDFields.Count)
+                    errors.Add(Message.Format("line {0}: a parameter appears more than once in the header.", LineNumber));
                 if (errors.Count == 0)
                 {
+                    LineIsDataHeader = true;
+                    HasNameColumn = hasNameColumn;
+                    HeaderProvidesOutputValues = headerProvidesOutputValues;
                     // return header
                     _dataIndexFromHeader = new Dictionary<string, int>(IMIDFields.Count);
                     // The column index counts derived columns as well, so each IMID keeps the
