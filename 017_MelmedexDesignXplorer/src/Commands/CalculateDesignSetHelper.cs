@@ -834,6 +834,7 @@ namespace Melmedex.DesignXplorer.Commands
             catch (Exception e)
             {
                 TraceWriter.WriteLine("%%%%%%%%%%%%%% " + e.ToString());
+                throw;
             }
             finally
             {
@@ -924,6 +925,7 @@ namespace Melmedex.DesignXplorer.Commands
             catch (Exception e)
             {
                 TraceWriter.WriteLine("%%%%%%%%%%%%%% " + e.ToString());
+                throw;
             }
             finally
             {
