@@ -63,6 +63,7 @@ namespace Melmedex.DesignXplorer.Commands
                 }
                 catch (Exception ex)
                 {
+                    Failures.Add(new UpdateFailure(string.Empty, ex, UpdateFailure.Types.DebugFailure));
                     TraceWriter.WriteLine("%%%%%%%%%%%%%% " + ex.ToString());
                 }
 
