@@ -515,7 +515,10 @@ namespace Melmedex.DesignXplorer.Commands
                     Addin.SaveDesignSetCache(context);
                     context.EventManager.PublishAndWait(new DXModelUpdatedEvent(Model, "UpdateCellCommand"));
                 }
-                _newResult = null;
+                if (_newResult == dps)
+                {
+                    _newResult = null;
+                }
             }
         }
         #endregion
