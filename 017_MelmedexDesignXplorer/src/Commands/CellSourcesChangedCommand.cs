@@ -109,14 +109,17 @@ namespace Melmedex.DesignXplorer.Commands
                 cellDataContainer.StartDiscreteLevelSynchronizer(parametricContextContainerReference);
 
                 //get the selected meta model
-                KeyValuePair<string, List<DataContainerReference>> dictionaryItem = SourceContainers.First(x => x.Key != ParametricContextDataObject.DataType && x.Key != "SelectableFieldContext");
-                string binSourcesType = dictionaryItem.Key;
-                DataContainerReference binSourcesContainer = dictionaryItem.Value[0];
-                using (context.ContainerReadLock(binSourcesContainer))
+                KeyValuePair<string, List<DataContainerReference>> dictionaryItem = SourceContainers.FirstOrDefault(x => x.Key != ParametricContextDataObject.DataType && x.Key != "SelectableFieldContext");
+                if (dictionaryItem.Key != null)
                 {
-                    var dataReference = context.Project.GetDataReferencesByType(binSourcesContainer, binSourcesType).First();
-                    var metaModel = context.Project.Bind<IDXMetaModel>(dataReference);
-                    pc.AdaptedObject.ActiveMetaModel = metaModel;
+                    string binSourcesType = dictionaryItem.Key;
+                    DataContainerReference binSourcesContainer = dictionaryItem.Value[0];
+                    using (context.ContainerReadLock(binSourcesContainer))
+                    {
+                        var dataReference = context.Project.GetDataReferencesByType(binSourcesContainer, binSourcesType).First();
+                        var metaModel = context.Project.Bind<IDXMetaModel>(dataReference);
+                        pc.AdaptedObject.ActiveMetaModel = metaModel;
+                    }
                 }
             }
             else if (SourceContainers.Count == 0)
