@@ -78,14 +78,14 @@ namespace Melmedex.DesignXplorer.Commands
                         bool deleteFoundDesignPoints = true;
                         // The cast assumes the "Nature" property is always present and holds an
                         // enumMetaModelNature; a missing key or another type throws, and the catch
-                        // below swallows it.
+                        // below passes it on to the caller.
                         enumMetaModelNature Nature = (enumMetaModelNature)firstProperties["Nature"];
                         switch (Nature)
                         {
                             case enumMetaModelNature.DOE:
                                 // The as-cast assumes a DOE nature always comes with a
                                 // DOEModelDataObject; if it does not, the null reference is
-                                // swallowed by the catch below and nothing is cleaned.
+                                // passed on by the catch below and nothing is cleaned.
                                 if ((firstMDO as DOEModelDataObject).IsCustom(context))
                                 {
                                     // Custom DOE is not only a list of DP, so it should not be deleted in cascade when a Parameter Change ShowWarningMessageAtLoading = 1 (ex Parameter Change)
@@ -199,6 +199,7 @@ namespace Melmedex.DesignXplorer.Commands
                 }
                 catch (Exception)
                 {
+                    throw;
                 }
                 finally
                 {

@@ -875,8 +875,9 @@ namespace Melmedex.DesignXplorer.DataModel
                     }
 
                     // Chart features are deleted even when the list is empty, unlike the other
-                    // kinds, which are only deleted when present.
-                    DeleteChartCommand.InvokeAndWait(context, Model, ChartFeatures);
+                    // kinds, which are only deleted when present. A copy is handed on, as the
+                    // command takes each chart out of ChartFeatures.
+                    DeleteChartCommand.InvokeAndWait(context, Model, ChartFeatures.ToList());
 
                     if (candidatePoints.Count > 0)
                     {
