@@ -112,13 +112,17 @@ namespace Melmedex.DesignXplorer.Commands
             // both give the int 3000 and the level stores that int, not the text.
             if (inputParameter.DiscreteType == InputParameterDataObject.enumDiscreteType.eInteger)
             {
-                // Only FormatException is turned into an argument error; an out-of-range value
-                // such as "5000000000" raises OverflowException, which passes through unchanged.
+                // FormatException and OverflowException (an out-of-range value such as "5000000000")
+                // are both turned into an argument error.
                 try
                 {
                     Value = Convert.ToInt32(Value, System.Globalization.CultureInfo.InvariantCulture);
                 }
                 catch (FormatException)
+                {
+                    throw new ArgumentException("The value is invalid for a discrete parameter level. This discrete parameter accepts only integer values.", "Value");
+                }
+                catch (OverflowException)
                 {
                     throw new ArgumentException("The value is invalid for a discrete parameter level. This discrete parameter accepts only integer values.", "Value");
                 }
