@@ -60,7 +60,7 @@ namespace Melmedex.DesignXplorer.Commands
             {
                 throw new System.ArgumentException(Locale.Message.Format("EvaluationContainer is null for Model {0}", Model), "Model");
             }
-            if (container.HasDataEntity(new TypeNamePair("ParameterStatistics", container.Name)))
+            if (container.HasDataEntity(new TypeNamePair("ParameterStatistics", Name)))
             {
                 throw new System.Exception(
                     Locale.Message.Format("{0} ParameterStatistics entity already exists in the container '{1}'",
