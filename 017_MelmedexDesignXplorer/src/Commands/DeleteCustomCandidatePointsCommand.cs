@@ -74,10 +74,9 @@ namespace Melmedex.DesignXplorer.Commands
                 {
                     ccp.DetachAll(context);
                     dataObjects.Add(ccp);
-                    // The reference point is cleared only when its First is this very reference
-                    // instance (ReferenceEquals), not merely an equal reference.
+                    // The reference point is cleared when its First is equal to this reference.
                     if (evaluationContainer.VariationReferencePoint != null &&
-                        object.ReferenceEquals(evaluationContainer.VariationReferencePoint.First, dataRef))
+                        object.Equals(evaluationContainer.VariationReferencePoint.First, dataRef))
                     {
                         evaluationContainer.ClearVariationReferencePoint();
                     }
