@@ -102,7 +102,7 @@ namespace Melmedex.DesignXplorer.Commands
             using (context.ContainerReadLock(scDataContainer))
             {
                 //find the solve settings and modify the partial update
-                dpSettingsDataReference = context.Project.GetDataReferencesByType(scDataContainer, "DesignPointSolveSettings").First();
+                dpSettingsDataReference = context.Project.GetDataReferencesByType(scDataContainer, "DesignPointSolveSettings").FirstOrDefault();
             }
 
             if (dpSettingsDataReference != null)
