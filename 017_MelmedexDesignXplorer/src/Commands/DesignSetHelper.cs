@@ -120,13 +120,18 @@ namespace Melmedex.DesignXplorer.Commands
             {
                 lock (Addin.Locker)
                 {
+                    if (_disabledValues != null)
+                    {
+                        return _disabledValues;
+                    }
+
                     // parameter set may be null
                     if (_parameterSet == null)
                     {
                         throw new NullReferenceException("_parameterSet");
                     }
 
-                    _disabledValues = new Dictionary<DataReference, object>();
+                    Dictionary<DataReference, object> disabledValues = new Dictionary<DataReference, object>();
 
                     int count = _parameterSet.Count;
                     for (int i = 0; i < count; ++i)
@@ -137,9 +142,11 @@ namespace Melmedex.DesignXplorer.Commands
                             double initialValue = Convert.ToDouble(managedParameter.GetParameterInitialValue());
                             LightParameter<DataReference> dsParameter = GetManagedParameter(managedParameter);
                             Quantity quantity = new Quantity(initialValue, dsParameter.Unit);
-                            _disabledValues.Add(dsParameter.Parameter, quantity);
+                            disabledValues.Add(dsParameter.Parameter, quantity);
                         }
                     }
+
+                    _disabledValues = disabledValues;
                 }
             }
 
@@ -294,7 +301,7 @@ namespace Melmedex.DesignXplorer.Commands
             bool derivedOutputsSolved = true;
 
             ReadOnlyDictionary<string, object> properties = null;
-            Dictionary<DataReference, DesignPointState> stateOfParametersNotSerializable = null;
+            Dictionary<DataReference, DesignPointState> stateOfParametersNotSerializable = new Dictionary<DataReference, DesignPointState>();
 
             if (coreDesignPoint.IsAlive)
             {
@@ -414,7 +421,7 @@ namespace Melmedex.DesignXplorer.Commands
                                         // the managed and the unmanaged parameter at the same
                                         // index i, and the raw value is stored. Any other failure
                                         // is rethrown.
-                                        if (oldQuantityName == null)
+                                        if (string.IsNullOrEmpty(oldQuantityName))
                                         {
                                             // AddOrChangeStringAttribute (PCon + E30 parameters)                                    
                                             managedParameter.AddOrChangeStringAttribute("WB2Units", "WB2Units", quantity.Unit);
@@ -502,8 +509,8 @@ namespace Melmedex.DesignXplorer.Commands
                 // message is built only when the set has not failed or has no message.
                 if (!designSet.Failed || designSet.FailureMessage.Length == 0)  // "designSet.Failed" will defined if the solve direct outputs has failed
                 {
-                    // These branches read stateOfParametersNotSerializable without a null check.
-                    // It is null when the design point was not alive.
+                    // These branches read stateOfParametersNotSerializable, which is empty when
+                    // the design point was not alive.
                     if (stateOfParametersNotSerializable.Values.Any(v => v == DesignPointState.None || v == DesignPointState.OutOfDate || v == DesignPointState.MisbehavedOnRead))
                     {
                         // failure occurs
