@@ -118,7 +118,7 @@ namespace Melmedex.DesignXplorer.Commands
             Output.SetIfNotNull(CreatedResponsePoint, createdDesignPoint);
 
             // duplicate response point depending charts
-            bool duplicateCharts = DuplicateCharts.GetValueOrDefault(true);
+            bool duplicateCharts = DuplicateCharts.GetValueOrDefault(false);
             if (duplicateCharts)
             {
                     Dictionary<DataReference, string> chartFeatures = new Dictionary<DataReference, string>();
