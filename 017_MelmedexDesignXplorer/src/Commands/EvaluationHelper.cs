@@ -52,6 +52,17 @@ namespace Melmedex.DesignXplorer.Commands
             get { lock (_locker) return _objects.Count > 0; }
         }
 
+        private bool HasObjectToUpdateOrStop()
+        {
+            lock (_locker)
+            {
+                if (_objects.Count > 0)
+                    return true;
+                _isRunning = false;
+                return false;
+            }
+        }
+
         /// <summary>
         /// A null context throws, while a null entity is ignored without queuing anything. The
         /// callback context is created at once, so the queued request keeps its own context after
@@ -68,16 +79,19 @@ namespace Melmedex.DesignXplorer.Commands
                 return;
             }
             PushObject(new ObjectToUpdate(inContext.CreateCallbackContext(), inModel, inEntity, inPropsModified));
-            // The check and the later assignment are separate locked steps rather than one, so two
-            // callers arriving together can both see false and both drain the queue.
-            if (IsRunning)
-                return;
-            // Work queued by the loop itself, directly or from another caller, is picked up by the
-            // same loop before the flag is cleared.
-            IsRunning = true;
+            // The check and the assignment are one locked step, so only one of two callers
+            // arriving together drains the queue.
+            lock (_locker)
+            {
+                if (_isRunning)
+                    return;
+                // Work queued by the loop itself, directly or from another caller, is picked up by the
+                // same loop before the flag is cleared.
+                _isRunning = true;
+            }
             try
             {
-                while (HasObjectToUpdate)
+                while (HasObjectToUpdateOrStop())
                 {
                     // Disposing the request disposes its callback context, which happens even when
                     // the handler throws.
@@ -150,9 +164,10 @@ namespace Melmedex.DesignXplorer.Commands
                     }
                 }
             }
-            finally
+            catch
             {
                 IsRunning = false;
+                throw;
             }
         }
 
@@ -265,14 +280,13 @@ namespace Melmedex.DesignXplorer.Commands
                     }
 
                     // The min/max search lookup runs even after a fit-quality match. With no
-                    // search object the method returns before running the matched evaluation.
+                    // search object the min and max tables are not evaluated.
                     DataReference msDO;
                     using (context.ContainerReadLock(model.Container))
                     {
                         msDO = context.Project.GetDataReferencesByType(model.Container, "MinMaxSearch").FirstOrDefault();
                     }
-                    if (msDO == null)
-                        return;
+                    if (msDO != null)
                     using (context.ContainerReadLock(model.Container))
                     {
                         // The Enabled property is cast straight to bool, so a null or non-bool
