@@ -78,9 +78,13 @@ namespace Melmedex.DesignXplorer.Commands
                 return false;
             }
 
-            // The list passed in is replaced, not appended to, so rows the caller already put
-            // there are dropped.
-            chartRows = new List<LineFields>(chartData.ExportData(context));
+            // Rows are appended to the list passed in, so rows the caller already put
+            // there are kept.
+            if (chartRows == null)
+            {
+                chartRows = new List<LineFields>();
+            }
+            chartRows.AddRange(chartData.ExportData(context));
             return true;
         }
 
@@ -279,7 +283,7 @@ namespace Melmedex.DesignXplorer.Commands
             if (headerLine.Any())
             {
 
-                LineFields firstLine = csvList.First();
+                LineFields firstLine = csvList.FirstOrDefault();
                 // When rows have more fields than the header, one empty cell is added on the left
                 // so the headers line up with the data columns.
                 if (firstLine != null && firstLine.Count > headerLine.Count)
