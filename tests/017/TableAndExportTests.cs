@@ -142,6 +142,32 @@ namespace Melmedex.Tests.P017
         }
 
         [Fact]
+        public void AResponseChartIsWrittenAsCsvThroughItsModelAsItIsOnItsOwn()
+        {
+            string folder = NewFolder();
+            try
+            {
+                string own = Path.Combine(folder, "chart.csv"), model = Path.Combine(folder, "model.csv");
+                StringWriter output = new StringWriter();
+                int failed = Run(output, folder, out var project,
+                    "Parameters.CreateChart Model=$rsm ChartType=eChartResponse ResponsePoint=$rp -> chart",
+                    "Parameters.UpdateChart Chart=$chart",
+                    "Parameters.ExportData Data=$chart FileName=\"" + own + "\"",
+                    "Parameters.ExportModelData Model=$rsm Entities=[$chart] FileName=\"" + model + "\"");
+
+                // The model's export of the chart holds the chart's rows, as the chart's own export does.
+                Assert.True(failed == 0, output.ToString());
+                string[] rows = File.ReadAllLines(own).Where(l => !l.StartsWith("#")).ToArray();
+                Assert.NotEmpty(rows);
+                Assert.Equal(rows, File.ReadAllLines(model).Where(l => !l.StartsWith("#")).ToArray());
+            }
+            finally
+            {
+                Directory.Delete(folder, true);
+            }
+        }
+
+        [Fact]
         public void ApprovingTheGeneratedDataStampsTheApprovalAndKeepsTheCellUpToDate()
         {
             string folder = NewFolder();

@@ -104,7 +104,7 @@ namespace Melmedex.DesignXplorer.Commands
 				}
 				else
 				{
-					hasData |= GetChartData(context, Model, ref chartData);
+					hasData |= GetChartData(context, entity, ref chartData);
 				}
 			}
 			
