@@ -57,7 +57,7 @@ namespace Melmedex.DesignXplorer.Commands
             {
                 // arguments checking
                 if (String.IsNullOrEmpty(this.FileName))
-                    throw new ArgumentNullException(this.FileName);
+                    throw new ArgumentNullException("FileName");
                 if (!Utilities.FileSystem.DoesFileExist(this.FileName))
                     throw new ArgumentException(Message.Format("File {0} does not exist.", this.FileName), "FileName");
                 if (this.Model == null)
@@ -68,7 +68,7 @@ namespace Melmedex.DesignXplorer.Commands
                 if (this.PointType != enumPointTypes.DesignPoint &&
                     this.PointType != enumPointTypes.RefinementPoint &&
                     this.PointType != enumPointTypes.VerificationPoint)
-                    throw new ArgumentException("PointType", Message.Format("PointType value is not supported by the command yet."));
+                    throw new ArgumentException(Message.Format("PointType value is not supported by the command yet."), "PointType");
                             
                 _metamodel = model.AdaptedObject;
                 
