@@ -38,8 +38,8 @@ namespace Melmedex.DesignXplorer.Commands
                     // The argument name passed here is the Model parameter, so callers see the
                     // rejection attributed to the model reference.
                     throw new ArgumentNullException(
-                        Melmedex.Core.Locale.Message.Format("This command is only applicable to custom Design of Experiments."),
-                        "Model");
+                        "Model",
+                        Melmedex.Core.Locale.Message.Format("This command is only applicable to custom Design of Experiments."));
                 }
             }
 
