@@ -21,7 +21,7 @@ namespace Melmedex.MELMEDEX.Core.DataTransfer
         {
             if (entityReference.Type != TypeString)
             {
-                throw new ArgumentException("entityReference", "Expected entity of type MELMEDEXResultsTransferHandler, got " + entityReference.DataIdentifier);
+                throw new ArgumentException("Expected entity of type MELMEDEXResultsTransferHandler, got " + entityReference.DataIdentifier, "entityReference");
             }
 
             _entity = entityReference;
