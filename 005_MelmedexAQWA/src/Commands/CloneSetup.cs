@@ -41,10 +41,9 @@ namespace Melmedex.AQWA.Commands
             //Create new Setup container
             Output<DataContainerReference> output = new Output<DataContainerReference>();
             CreateSetupCellInvoker.InvokeAndWait(context, Name, output);
-            if (output != null)
+            if (CreatedContainer != null)
             {
-                // CreatedContainer is optional, yet Set is called on it whenever output exists, so
-                // callers are expected to supply it.
+                // CreatedContainer is optional and is only set when the caller supplies it.
                 CreatedContainer.Set(output.Get());
             }
 
