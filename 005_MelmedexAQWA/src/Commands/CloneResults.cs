@@ -66,7 +66,7 @@ namespace Melmedex.AQWA.Commands
 				// OldStableHash takes priority so a clone of a clone keeps pointing back to the
 				// first source; StableHash is only used when OldStableHash is empty.
 				string stableHash = DataModelHelper.GetProperty<string>(context, resultDataRef, "OldStableHash");
-				if (stableHash.Length == 0)
+				if (string.IsNullOrEmpty(stableHash))
 				{
 					stableHash = DataModelHelper.GetProperty<string>(context, resultDataRef, "StableHash");
 				}
