@@ -19,7 +19,7 @@ namespace Melmedex.AQWA.DataModel
         {
             if (entityReference.Type != TypeString)
             {
-                throw new ArgumentException("Expected entity of type SolutionDataObject, got " + entityReference.DataIdentifier, "entityReference");
+                throw new ArgumentException("Expected entity of type SolutionDataObject, got " + entityReference.Type, "entityReference");
             }
             _entity = entityReference;
             _project = project;
