@@ -27,7 +27,7 @@ namespace Melmedex.AQWA.DataModel
         {
             if ((entityReference.Type != TypeString))
             {
-                throw new System.ArgumentException(("Expected entity of type ContainerConnections, got " + entityReference.DataIdentifier), "entityReference");
+                throw new System.ArgumentException(("Expected entity of type ContainerConnections, got " + entityReference.Type), "entityReference");
             }
             _entity = entityReference;
             _project = project;
