@@ -16,7 +16,7 @@ namespace Melmedex.AQWA.DataModel
 		public SetupDataObjectEntityReader(DataReference entityReference, IReadDataModel project)
 		{
 			if (entityReference.Type != TypeString)
-				throw new ArgumentException("Expected entity of type SetupDataObject, got " + entityReference.DataIdentifier, "entityReference");
+				throw new ArgumentException("Expected entity of type SetupDataObject, got " + entityReference.Type, "entityReference");
 
 			this._entity = entityReference;
 			this._project = project;
