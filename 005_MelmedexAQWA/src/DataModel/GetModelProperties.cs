@@ -39,12 +39,17 @@ namespace Melmedex.AQWA.DataModel
                 // The same single ModelDataObject that GetModelQuery returns is used here.
                 var model = container.GetDataObjectsByType<ModelDataObject>().GetSingleItem();
                 DataReference result = model.GetDataReference();
-                // These assignments happen after the read lock is released, and they change the
-                // model on every call to this query.
-                model.PhysicsType = CoreAddin.GetPhysicsTypeString(context, Container);
+                // These assignments happen under the container lock, and they change the model on
+                // every call to this query.
+                string physicsType = CoreAddin.GetPhysicsTypeString(context, Container);
+                string analysisType = CoreAddin.GetAnalysisTypeString(context, Container);
+                using (context.ContainerReadLock(Container))
+                {
+                model.PhysicsType = physicsType;
                 // The solver is always reported as AQWA, whatever the container holds.
                 model.SolverType = "AQWA";
-                model.AnalysisType = CoreAddin.GetAnalysisTypeString(context, Container);
+                model.AnalysisType = analysisType;
+                }
 
                 // PropertiesEntity is optional and stays unset when the container is missing, so
                 // the properties view may get nothing back.
