@@ -35,12 +35,17 @@ namespace Melmedex.AQWA.DataModel
                 // If the cast fails, no object is updated and the optional output stays unset.
                 ResultsDataObject res = Melmedex.Utilities.ListOperations.GetSingleItem(srcCont.GetDataObjectsByType<ResultsDataObject>());
                 DataReference propDR = res.GetDataReference();
-                // These are written on every call and overwrite whatever values were stored
-                // before.
-                res.PhysicsType = CoreAddin.GetPhysicsTypeString(context, Container);
+                // These are written on every call, under the container lock, and overwrite whatever
+                // values were stored before.
+                string physicsType = CoreAddin.GetPhysicsTypeString(context, Container);
+                string analysisType = CoreAddin.GetAnalysisTypeString(context, Container);
+                using (context.ContainerReadLock(Container))
+                {
+                res.PhysicsType = physicsType;
                 // The solver type is always the fixed string "AQWA", whatever the container holds.
                 res.SolverType = "AQWA";
-                res.AnalysisType = CoreAddin.GetAnalysisTypeString(context, Container);
+                res.AnalysisType = analysisType;
+                }
                 PropertiesEntity.SetIfNotNull(propDR);
             }
         }
