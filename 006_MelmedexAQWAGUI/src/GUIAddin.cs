@@ -75,15 +75,11 @@ namespace Melmedex.AQWA.GUI
         public override void Unload(AddinUnloadContext context)
         {
             Console.WriteLine("AQWA: Melmedex.AQWA.GUI: Unload Started");
-            if (UIManager.IsRunningInteractively)
+            if (m_UIEventHandler != null)
             {
-                if (UIManager.Instance != null)
-                if (UIManager.Instance.EventManager != null)
-                {
-                    // This only drops the reference; the handlers it attached to the framework
-                    // events stay attached.
-                    m_UIEventHandler=null;
-                }
+                // The handlers it attached to the framework events are detached with it.
+                m_UIEventHandler.Detach();
+                m_UIEventHandler=null;
             }
 
             if (_coreAddinEvtHandler != null)

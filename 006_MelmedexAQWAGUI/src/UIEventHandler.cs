@@ -18,7 +18,7 @@ using Melmedex.Core.Locale;
 namespace Melmedex.AQWA.GUI
 {
     /// <summary>
-    /// Attaches to the framework events in its constructor; nothing here detaches them.
+    /// Attaches to the framework events in its constructor; Detach detaches them.
     /// </summary>
     internal class UIEventHandler
     {
@@ -30,6 +30,15 @@ namespace Melmedex.AQWA.GUI
             fe.UIEvents.ViewCoordinateMapChanged += frameworkEvents_ViewCoordinateMapChanged;
             FrameworkEvents.Instance.SystemAboutToDelete += Instance_SystemAboutToDelete;
              
+        }
+
+        internal void Detach()
+        {
+            FrameworkEvents fe = FrameworkEvents.Instance;
+            fe.UIEvents.ApplicationAboutToExit -= frameworkEvents_ApplicationAboutToExit;
+            fe.UIEvents.ViewRefreshed -= frameworkEvents_ViewRefreshed;
+            fe.UIEvents.ViewCoordinateMapChanged -= frameworkEvents_ViewCoordinateMapChanged;
+            FrameworkEvents.Instance.SystemAboutToDelete -= Instance_SystemAboutToDelete;
         }
 
         private void frameworkEvents_ViewRefreshed(object sender, FrameworkEventArgs e)
