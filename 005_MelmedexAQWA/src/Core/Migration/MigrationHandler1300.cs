@@ -55,10 +55,10 @@ namespace Melmedex.AQWA.Core.Migration
 								DirectoryInfo directoryInfo = new DirectoryInfo(activeAddinDirectoryPath);
 								foreach (FileInfo fileInfo in directoryInfo.GetFiles())
 								{
-									// The extension test is case-sensitive, so ".AQDB" is not
-									// matched; a name ending ".aqdb.mesh" has extension ".mesh"
+									// The extension test ignores case, so ".AQDB" is matched
+									// too; a name ending ".aqdb.mesh" has extension ".mesh"
 									// and never matches here.
-									if (fileInfo.Extension == ".aqdb" && modelDataObject.FileReference == null)
+									if (string.Equals(fileInfo.Extension, ".aqdb", StringComparison.OrdinalIgnoreCase) && modelDataObject.FileReference == null)
 									{
 										DataReference dataReference = RegisterFileCommand.InvokeAndWait(context.CommandContext, fileInfo.FullName, null, null);
 										modelDataObject.FileReference = dataReference;
