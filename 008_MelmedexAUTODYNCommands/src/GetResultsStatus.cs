@@ -70,7 +70,7 @@ namespace Melmedex.AUTODYN.Commands
 
                 AUTODYNSolutionDataObject solDataObj = Utilities.GetSolutionDataObjectFromContainerRef(context.Project, solutionCellRef);
 
-                State pDefaultState = (State)DefaultState["State"];
+                State pDefaultState = DefaultState != null ? (State)DefaultState["State"] : SchematicState.NoData;
                 ComponentState componentState = new ComponentState(pDefaultState, "");
                 ComponentState solverState = new ComponentState();
                 ComponentState dispState = new ComponentState();
