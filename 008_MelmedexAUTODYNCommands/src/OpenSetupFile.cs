@@ -98,7 +98,7 @@ namespace Melmedex.AUTODYN.Commands
                         string destFileName = directory;
                         string FileNameEnd = Path.GetFileName(FilePath);
                         destFileName = destFileName + "\\"+ FileNameEnd;
-                        if(File.Exists(FilePath))
+                        if(File.Exists(FilePath) && !string.Equals(Path.GetFullPath(FilePath), Path.GetFullPath(destFileName), StringComparison.OrdinalIgnoreCase))
                         {
                             File.Copy(FilePath, destFileName, true);
                         }
@@ -126,7 +126,7 @@ namespace Melmedex.AUTODYN.Commands
                         string destFileName = directory;
                         string FileNameEnd = Path.GetFileName(FilePath);
                         destFileName = destFileName + "\\" + FileNameEnd;
-                        if (File.Exists(FilePath))
+                        if (File.Exists(FilePath) && !string.Equals(Path.GetFullPath(FilePath), Path.GetFullPath(destFileName), StringComparison.OrdinalIgnoreCase))
                         {
                             File.Copy(FilePath, destFileName, true);
                         }
