@@ -1139,6 +1139,10 @@ namespace Melmedex.CFX.CFDPost.Data
 
             String fileName = "";
             Melmedex.Core.DataModel.DataReference dataFile = Melmedex.Addins.Infrastructure.StaticHelpers.DataModelHelper.GetProperty<Melmedex.Core.DataModel.DataReference>(context, result, "TransferFile");
+            if (dataFile == null)
+            {
+                return;
+            }
             fileName = Melmedex.Addins.Infrastructure.StaticHelpers.DataModelHelper.GetProperty<String>(context, dataFile, "Location");
 
             if (link.CheckLastLoadedFileAndUpdate(checkLastLoaded, fileName, ""))
