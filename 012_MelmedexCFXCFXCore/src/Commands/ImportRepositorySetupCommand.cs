@@ -105,9 +105,15 @@ namespace Melmedex.CFX.CFXCore.Commands
             context.ProgressMonitor.TaskStatus = operation;
 
             // The import must finish before the repository file is registered. If it throws, the
-            // file is not registered or linked, and EndTask is skipped.
-            CFXInput.ImportSetup(context, filepath);
-            context.ProgressMonitor.EndTask(state);
+            // file is not registered or linked, and EndTask is still reached.
+            try
+            {
+                CFXInput.ImportSetup(context, filepath);
+            }
+            finally
+            {
+                context.ProgressMonitor.EndTask(state);
+            }
 
             // Now make sure our input references the case file
             CFXCaseFile = CFXInput.CaseFile;
