@@ -120,7 +120,12 @@ namespace Melmedex.CFX.Foundation.CUEProtocol
         private bool ReadUntilKey(string key)
         {
             byte[] keyB = new byte[key.Length];
-            int count = _sock.Receive(keyB, keyB.Length, SocketFlags.None);
+            int count = 0;
+            int n;
+            while (count < keyB.Length && (n = _sock.Receive(keyB, count, keyB.Length - count, SocketFlags.None)) > 0)
+            {
+                count += n;
+            }
 
             if (count < keyB.Length)
             {
