@@ -888,7 +888,8 @@ namespace Melmedex.DesignModeler.Utilities.CAD
             // again here.
             if (TeamcenterConfigurationCollectionInternal == null)
                 ReadConfiguration();
-            // The answer is cached here, so a later AddConfiguration does not change it.
+            // The answer is cached here. AddConfiguration resets it, so the next IsValid checks
+            // again.
             if (TeamcenterConfigurationCollectionInternal == null || !TeamcenterConfigurationCollectionInternal.IsValid(this.ErrorHandler))
             {
                 IsValidInstallInformationInternal = 0;
@@ -988,6 +989,7 @@ namespace Melmedex.DesignModeler.Utilities.CAD
                 TeamcenterConfigurationCollectionInternal = new TeamcenterConfigurationCollection();
             }
             TeamcenterConfigurationCollectionInternal.AddConfiguration(TeamcenterConfig);
+            IsValidInstallInformationInternal = -1;
         }
 
         // Object members
