@@ -385,10 +385,11 @@ namespace Melmedex.DesignModeler.Utilities.CAD
             }
             try
             {
-                if (TeamcenterRegistryKey != null)
+                if (TeamcenterRegistryKey == null)
                 {
-                    TeamcenterRegistryKey.SetValue(preferenceName, preferenceValue);
+                    return false;
                 }
+                TeamcenterRegistryKey.SetValue(preferenceName, preferenceValue);
             }
             catch
             {
