@@ -69,8 +69,8 @@ namespace Melmedex.DesignModeler.GUI.ReplaceGUIOperations
             try
             {
                 _plugInMgr = null;
-                // If this throws, the method returns before the counter reset, and the previous
-                // collections stay in use.
+                // If this throws, the collections are cleared and the counter is reset before the
+                // method returns.
                 _plugInMgr = Core.Addin.GetPluginMgr();
                 if (_plugInMgr != null)
                 {
@@ -88,6 +88,9 @@ namespace Melmedex.DesignModeler.GUI.ReplaceGUIOperations
             catch (System.Exception)
             {
                 // Nothing to handle case when DesignModeler is closed. Use DMPlugin as default.
+                _collCAD = null;
+                _isBusyCollection = null;
+                _lastNonDMCADIndex = 0;
                 return;
             }
             //Initialize the lastNonDMCADIndex counter which allows us to skip the DM CAD names
