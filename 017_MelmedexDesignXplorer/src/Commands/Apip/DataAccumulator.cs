@@ -42,7 +42,7 @@ namespace Melmedex.DesignXplorer.Commands.Apip
                 // A counter key must hold a boxed int; another type throws rather than being
                 // overwritten.
                 if (!(obj is int))
-                    throw new ArgumentException(string.Format("The key '{0}' is already associated to data of the {1} type, this key cannot be used to store a counter value.", dataKey, obj.GetType().ToString()), "dataKey");
+                    throw new ArgumentException(string.Format("The key '{0}' is already associated to data of the {1} type, this key cannot be used to store a counter value.", dataKey, obj?.GetType().ToString()), "dataKey");
             }
             else
                 obj = 0;
@@ -101,7 +101,7 @@ namespace Melmedex.DesignXplorer.Commands.Apip
                 // The list type must match T exactly; a List<double> key rejects an int value.
                 l = obj as List<T>;
                 if (l == null)
-                    throw new ArgumentException(string.Format("The key '{0}' is already associated to a value of the {1} type, this key cannot be used to store a list of values of the {2} type.", dataKey, obj.GetType().ToString(), typeof(T).ToString()), "dataKey");
+                    throw new ArgumentException(string.Format("The key '{0}' is already associated to a value of the {1} type, this key cannot be used to store a list of values of the {2} type.", dataKey, obj?.GetType().ToString(), typeof(T).ToString()), "dataKey");
             }
             else
             {
