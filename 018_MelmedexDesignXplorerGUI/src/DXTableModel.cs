@@ -2095,7 +2095,7 @@ namespace Melmedex.DesignXplorer.GUI
                                 // not used.
                                 Convert.ToInt32(value, CultureInfo.InvariantCulture);
                             }
-                            catch (FormatException)
+                            catch (Exception ex) when (ex is FormatException || ex is OverflowException)
                             {
                                 StringBuilder dataIssueBuilder = new StringBuilder();
                                 dataIssueBuilder.AppendLine(Melmedex.Core.Locale.Message.Format("The value {0} is invalid for a discrete parameter level. ", value));
