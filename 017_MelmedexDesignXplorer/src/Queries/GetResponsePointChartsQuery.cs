@@ -61,10 +61,9 @@ namespace Melmedex.DesignXplorer.Queries
           // TryBind yields null for references that do not bind to a BaseChartDataObject; those
           // are skipped rather than failing the query.
           chart = context.Project.TryBind<BaseChartDataObject>(dataReference);
-          // Only response-point-dependent charts are kept, and the match is by reference identity,
-          // so a chart qualifies only when its ResponsePoint is the very DataReference object
-          // passed in, not an equal copy.
-          if (chart != null && chart.IsResponsePointDependent && object.ReferenceEquals(chart.ResponsePoint,ResponsePoint))
+          // Only response-point-dependent charts are kept, those whose ResponsePoint is equal to
+          // the one passed in.
+          if (chart != null && chart.IsResponsePointDependent && object.Equals(chart.ResponsePoint,ResponsePoint))
           {
             charts.Add(chart.GetDataReference());
           }
