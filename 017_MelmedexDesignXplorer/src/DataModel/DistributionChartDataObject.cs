@@ -485,9 +485,9 @@ namespace Melmedex.DesignXplorer.DataModel
                     // If the behavior below is to change, then this check should be removed.  Everything
                     // above is still appropriate however to ensure you have the right context data.
                     var parameterReference = (DataReference)modificationEvent.GetData("Entity");
-                    // Events are matched by reference identity, not by value. An event for any
-                    // other parameter instance throws instead of refreshing the chart.
-                    if (!ReferenceEquals(parameterReference, Parameter))
+                    // Events are matched by value. An event for any other parameter throws
+                    // instead of refreshing the chart.
+                    if (!Equals(parameterReference, Parameter))
                     {
                         throw new InvalidOperationException("Unexpected parameter entity");
                     }
