@@ -21,7 +21,7 @@ namespace Melmedex.DesignModeler.Core.DataModel
         {
             if (entityReference.Type != TypeString)
             {
-                throw new ArgumentException("entityReference", "Expected entity of type BladeGeometryDataObject, got " + entityReference.DataIdentifier);
+                throw new ArgumentException("Expected entity of type BladeGeometryDataObject, got " + entityReference.DataIdentifier, "entityReference");
             }
             _entity = entityReference;
             _project = project;
