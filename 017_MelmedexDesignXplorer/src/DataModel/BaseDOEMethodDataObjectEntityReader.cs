@@ -19,7 +19,7 @@ namespace Melmedex.DesignXplorer.DataModel
         public BaseDOEMethodDataObjectEntityReader (DataReference entityReference, IReadDataModel project)
         {
             if (entityReference.Type != TypeString)
-                throw new System.ArgumentException("entityReference", "Expected entity of type BaseDOEMethodDataObject, got " + entityReference.DataIdentifier);
+                throw new System.ArgumentException("Expected entity of type BaseDOEMethodDataObject, got " + entityReference.DataIdentifier, "entityReference");
 
             _entity = entityReference;
             _project = project;

@@ -19,8 +19,8 @@ namespace Melmedex.DesignXplorer.DataModel
 		public BaseMonitoringChartDataObjectEntityReader(DataReference entityReference, IReadDataModel project)
 		{
 			if (entityReference.Type != TypeString)
-				throw new ArgumentException("entityReference", "Expected entity of type " + TypeString + ", got " +
-					entityReference.DataIdentifier);
+				throw new ArgumentException("Expected entity of type " + TypeString + ", got " +
+					entityReference.DataIdentifier, "entityReference");
 			_entity = entityReference;
 			_project = project;
 		}

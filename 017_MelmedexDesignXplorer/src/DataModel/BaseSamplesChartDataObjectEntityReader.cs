@@ -15,7 +15,7 @@ namespace Melmedex.DesignXplorer.DataModel
         {
             if (entityReference.Type != TypeString)
             {
-                throw new ArgumentException("entityReference", "Expected entity of type BaseSamplesChartDataObject, got " + entityReference.DataIdentifier);
+                throw new ArgumentException("Expected entity of type BaseSamplesChartDataObject, got " + entityReference.DataIdentifier, "entityReference");
             }
             _entity = entityReference;
             _project = project;

@@ -19,7 +19,7 @@ namespace Melmedex.DesignXplorer.DataModel
         public DesignPointsCurvesDataObjectEntityReader(DataReference entityReference, IReadDataModel project)
         {
             if (entityReference.Type != TypeString)
-                throw new ArgumentException("entityReference", "Expected entity of type DesignPointsCurvesDataObject, got " + entityReference.DataIdentifier);
+                throw new ArgumentException("Expected entity of type DesignPointsCurvesDataObject, got " + entityReference.DataIdentifier, "entityReference");
             this._entity = entityReference;
             this._project = project;
         }

@@ -35,7 +35,7 @@ namespace Melmedex.DesignXplorer.DataModel
             if (entityReference.Type != TypeString)
             {
                 // The message reports the reference's DataIdentifier, not its Type.
-                throw new global::System.ArgumentException("entityReference", "Expected entity of type DesignPointsParallelChartDataObject, got " + entityReference.DataIdentifier);
+                throw new global::System.ArgumentException("Expected entity of type DesignPointsParallelChartDataObject, got " + entityReference.DataIdentifier, "entityReference");
             }
 
             this._entity = entityReference;

@@ -31,7 +31,7 @@ namespace Melmedex.DesignXplorer.DataModel
         {
             if (entityReference.Type != TypeString)
             {
-                throw new global::System.ArgumentException("entityReference", "Expected entity of type DeterminationHistogramChartDataObject, got " + entityReference.DataIdentifier);
+                throw new global::System.ArgumentException("Expected entity of type DeterminationHistogramChartDataObject, got " + entityReference.DataIdentifier, "entityReference");
             }
 
             this._entity = entityReference;

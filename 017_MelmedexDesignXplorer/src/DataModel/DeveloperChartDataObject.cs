@@ -32,7 +32,7 @@ namespace Melmedex.DesignXplorer.DataModel
         {
             if (entityReference.Type != TypeString)
             {
-                throw new global::System.ArgumentException("entityReference", "Expected entity of type DeveloperChartDataObject, got " + entityReference.DataIdentifier);
+                throw new global::System.ArgumentException("Expected entity of type DeveloperChartDataObject, got " + entityReference.DataIdentifier, "entityReference");
             }
 
             this._entity = entityReference;

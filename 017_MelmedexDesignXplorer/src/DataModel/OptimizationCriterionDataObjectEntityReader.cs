@@ -22,7 +22,7 @@ namespace Melmedex.DesignXplorer.DataModel
         {
             if (entityReference.Type != TypeString)
             {
-                throw new System.ArgumentException("entityReference", "Expected entity of type OptimizationCriterionDataObject, got " + entityReference.DataIdentifier);
+                throw new System.ArgumentException("Expected entity of type OptimizationCriterionDataObject, got " + entityReference.DataIdentifier, "entityReference");
             }
             
             _entity = entityReference;            

@@ -17,7 +17,7 @@ namespace Melmedex.DesignXplorer.DataModel
         {
             if (entityReference.Type != TypeString)
             {
-                throw new ArgumentException("entityReference", "Expected entity of type ParameterRelationshipDataObject, got " + entityReference.DataIdentifier);
+                throw new ArgumentException("Expected entity of type ParameterRelationshipDataObject, got " + entityReference.DataIdentifier, "entityReference");
             }
 
             _entity = entityReference;

@@ -19,7 +19,7 @@ namespace Melmedex.DesignXplorer.DataModel
 		{
 			if (entityReference.Type != TypeString)
 			{
-				throw new ArgumentException("entityReference", "Expected entity of type ResponseChartDataObject, got " + entityReference.DataIdentifier.ToString());
+				throw new ArgumentException("Expected entity of type ResponseChartDataObject, got " + entityReference.DataIdentifier.ToString(), "entityReference");
 			}
 			_entity = entityReference;
 			_project = project;

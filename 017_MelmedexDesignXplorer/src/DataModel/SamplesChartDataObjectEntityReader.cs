@@ -16,7 +16,7 @@ namespace Melmedex.DesignXplorer.DataModel
         {
             if (entityReference.Type != "SamplesChartDataObject")
             {
-                throw new ArgumentException("entityReference", "Expected entity of type SamplesChartDataObject, got " + entityReference.DataIdentifier);
+                throw new ArgumentException("Expected entity of type SamplesChartDataObject, got " + entityReference.DataIdentifier, "entityReference");
             }
             this._entity = entityReference;
             this._project = project;

@@ -16,7 +16,7 @@ namespace Melmedex.DesignXplorer.DataModel
         {
             if (entityReference.Type != TypeString)
             {
-                throw new System.ArgumentException("entityReference", "Expected entity of type " + TypeString + ", got " + entityReference.DataIdentifier);
+                throw new System.ArgumentException("Expected entity of type " + TypeString + ", got " + entityReference.DataIdentifier, "entityReference");
             }
             _entity = entityReference;
             _project = project;
