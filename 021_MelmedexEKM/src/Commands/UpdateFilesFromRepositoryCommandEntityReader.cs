@@ -32,7 +32,7 @@ namespace Melmedex.EKM.Commands
         {
             if (entityReference.Type != TypeString)
             {
-                throw new System.ArgumentException("entityReference", "Expected entity of type UpdateFilesFromRepositoryCommand, got " + entityReference.DataIdentifier);
+                throw new System.ArgumentException("Expected entity of type UpdateFilesFromRepositoryCommand, got " + entityReference.DataIdentifier, "entityReference");
             }
             _entity = entityReference;
             _project = project;
