@@ -40,8 +40,8 @@ namespace Melmedex.FEModeler.Core.DataModel {
         public InternalModelObjectEntityReader(Melmedex.Core.DataModel.DataReference entityReference, Melmedex.Core.DataModel.ProjectSystem.IReadDataModel project) {
             // Check entity type.
             if ((entityReference.Type != TypeString)) {
-                throw new System.ArgumentException("entityReference", ("Expected entity of type InternalModelObject, got " 
-                                + entityReference.DataIdentifier));
+                throw new System.ArgumentException(("Expected entity of type InternalModelObject, got " 
+                                + entityReference.DataIdentifier), "entityReference");
                                 }
             
             // Initialize wrapper members.
