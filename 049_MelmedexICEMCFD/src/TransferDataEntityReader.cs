@@ -35,7 +35,7 @@ namespace Melmedex.ICEMCFD
 		{
 			if (entityReference.Type != TypeString)
 			{
-				throw new ArgumentException("entityReference", "Expected entity of type TransferData, got " + entityReference.DataIdentifier);
+				throw new ArgumentException("Expected entity of type TransferData, got " + entityReference.DataIdentifier, "entityReference");
 			}
 			_entity = entityReference;
 			_project = project;
