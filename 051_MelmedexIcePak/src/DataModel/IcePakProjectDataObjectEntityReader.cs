@@ -18,7 +18,7 @@ namespace Melmedex.IcePak.DataModel
         {
             if (entityReference.Type != TypeString)
             {
-                throw new ArgumentException("entityReference", "Expected entity of type IcePakProjectDataObject, got " + entityReference.DataIdentifier);
+                throw new ArgumentException("Expected entity of type IcePakProjectDataObject, got " + entityReference.DataIdentifier, "entityReference");
             }
             this._entity = entityReference;
             this._project = project;

@@ -17,7 +17,7 @@ namespace Melmedex.IcePak.DataModel
         {
             if (entityReference.Type != TypeString)
             {
-                throw new ArgumentException("entityReference", "Expected entity of type PrirezaHeatLossDataObject, got " + entityReference.DataIdentifier);
+                throw new ArgumentException("Expected entity of type PrirezaHeatLossDataObject, got " + entityReference.DataIdentifier, "entityReference");
             }
             this._entity = entityReference;
             this._project = project;
