@@ -26,7 +26,7 @@ namespace Melmedex.Meshing.Core.DataModel
         {
             if (entityReference.Type != TypeString)
             {
-                throw new ArgumentException("entityReference", "Expected entity of type SystemTypeObject, got " + entityReference.DataIdentifier);
+                throw new ArgumentException("Expected entity of type SystemTypeObject, got " + entityReference.DataIdentifier, "entityReference");
             }
             _entity = entityReference;
             _project = project;
