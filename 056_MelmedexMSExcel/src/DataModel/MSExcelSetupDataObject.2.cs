@@ -34,7 +34,7 @@ namespace Melmedex.MSExcel.DataModel
         {
             if (entityReference.Type != "MSExcelSetupDataObject")
             {
-                throw new System.ArgumentException("entityReference", "Expected entity of type MSExcelSetupDataObject, got " + entityReference.DataIdentifier);
+                throw new System.ArgumentException("Expected entity of type MSExcelSetupDataObject, got " + entityReference.DataIdentifier, "entityReference");
             }
 
             _entity = entityReference;

@@ -34,7 +34,7 @@ namespace Melmedex.MSExcel.Queries
         {
             if (entityReference.Type != "GetFileQuery")
             {
-                throw new System.ArgumentException("entityReference", "Expected entity of type GetFileQuery, got " + entityReference.DataIdentifier);
+                throw new System.ArgumentException("Expected entity of type GetFileQuery, got " + entityReference.DataIdentifier, "entityReference");
             }
 
             _entity = entityReference;
