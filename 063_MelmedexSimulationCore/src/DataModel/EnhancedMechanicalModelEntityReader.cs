@@ -23,7 +23,7 @@ namespace Melmedex.Simulation.Core.DataModel
 		public EnhancedMechanicalModelEntityReader(DataReference entityReference, IReadDataModel project)
 		{
 			if (entityReference.Type != TypeString)
-				throw new ArgumentException("entityReference", "Expected entity of type EnhancedMechanicalModel, got " + entityReference.DataIdentifier);
+				throw new ArgumentException("Expected entity of type EnhancedMechanicalModel, got " + entityReference.DataIdentifier, "entityReference");
 			_entity = entityReference;
 			_project = project;
 		}

@@ -23,7 +23,7 @@ namespace Melmedex.Simulation.Core.DataModel
 		public GeneratedMeshDataObjectEntityReader(DataReference entityReference, IReadDataModel project)
 		{
 			if (entityReference.Type != TypeString)
-				throw new ArgumentException("entityReference", "Expected entity of type GeneratedMeshDataObject, got " + entityReference.DataIdentifier);
+				throw new ArgumentException("Expected entity of type GeneratedMeshDataObject, got " + entityReference.DataIdentifier, "entityReference");
 			_entity = entityReference;
 			_project = project;
 		}

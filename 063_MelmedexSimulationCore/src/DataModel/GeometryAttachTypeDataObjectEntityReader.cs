@@ -24,7 +24,7 @@ namespace Melmedex.Simulation.Core.DataModel
 		public GeometryAttachTypeDataObjectEntityReader(DataReference entityReference, IReadDataModel project)
 		{
 			if (entityReference.Type != TypeString)
-				throw new ArgumentException("entityReference", "Expected entity of type GeometryAttachTypeDataObject, got " + entityReference.DataIdentifier);
+				throw new ArgumentException("Expected entity of type GeometryAttachTypeDataObject, got " + entityReference.DataIdentifier, "entityReference");
 			_entity = entityReference;
 			_project = project;
 		}

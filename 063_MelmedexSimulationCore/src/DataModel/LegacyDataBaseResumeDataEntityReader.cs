@@ -25,7 +25,7 @@ namespace Melmedex.Simulation.Core.DataModel
 		public LegacyDataBaseResumeDataEntityReader(DataReference entityReference, IReadDataModel project)
 		{
 			if (entityReference.Type != TypeString)
-				throw new ArgumentException("entityReference", "Expected entity of type LegacyDataBaseResumeData, got " + entityReference.DataIdentifier);
+				throw new ArgumentException("Expected entity of type LegacyDataBaseResumeData, got " + entityReference.DataIdentifier, "entityReference");
 			_entity = entityReference;
 			_project = project;
 		}
