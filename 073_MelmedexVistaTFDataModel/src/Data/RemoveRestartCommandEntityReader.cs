@@ -15,7 +15,7 @@ namespace Melmedex.VistaTF.DataModel.Data
         public RemoveRestartCommandEntityReader(Melmedex.Core.DataModel.DataReference entityReference, Melmedex.Core.DataModel.ProjectSystem.IReadDataModel project)
         {
             if (entityReference.Type != TypeString) {
-                throw new System.ArgumentException("entityReference", "Expected entity of type RemoveRestartCommand, got " + entityReference.DataIdentifier);
+                throw new System.ArgumentException("Expected entity of type RemoveRestartCommand, got " + entityReference.DataIdentifier, "entityReference");
             }
             _entity = entityReference;
             _project = project;
