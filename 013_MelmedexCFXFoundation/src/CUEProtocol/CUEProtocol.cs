@@ -59,12 +59,7 @@ namespace Melmedex.CFX.Foundation.CUEProtocol
             byte[] codeB = new byte[4];
             // A single Receive may return fewer bytes than asked for even on a live socket; here a
             // partial read is retried until the field is full or the peer closes.
-            int count = 0;
-            int n;
-            while (count < codeB.Length && (n = _sock.Receive(codeB, count, codeB.Length - count, SocketFlags.None)) > 0)
-            {
-                count += n;
-            }
+            int count = ReceiveFully(codeB);
 
             if( count < codeB.Length )
             {
@@ -75,11 +70,7 @@ namespace Melmedex.CFX.Foundation.CUEProtocol
             string code = System.Text.Encoding.UTF8.GetString(codeB);
       
             byte[] lenB = new byte[4];
-            count = 0;
-            while (count < lenB.Length && (n = _sock.Receive(lenB, count, lenB.Length - count, SocketFlags.None)) > 0)
-            {
-                count += n;
-            }
+            count = ReceiveFully(lenB);
             if (count < lenB.Length)
             {
                 throw new Exception("short read");
@@ -120,12 +111,7 @@ namespace Melmedex.CFX.Foundation.CUEProtocol
         private bool ReadUntilKey(string key)
         {
             byte[] keyB = new byte[key.Length];
-            int count = 0;
-            int n;
-            while (count < keyB.Length && (n = _sock.Receive(keyB, count, keyB.Length - count, SocketFlags.None)) > 0)
-            {
-                count += n;
-            }
+            int count = ReceiveFully(keyB);
 
             if (count < keyB.Length)
             {
@@ -142,6 +128,20 @@ namespace Melmedex.CFX.Foundation.CUEProtocol
             }
 
             return true;
+        }
+
+        /// <summary>
+        /// Receives until the buffer is full or the peer closes, and returns the bytes read.
+        /// </summary>
+        private int ReceiveFully(byte[] buffer)
+        {
+            int count = 0;
+            int n;
+            while (count < buffer.Length && (n = _sock.Receive(buffer, count, buffer.Length - count, SocketFlags.None)) > 0)
+            {
+                count += n;
+            }
+            return count;
         }
 
         private string ReadLongString(Socket sock, int length)
