@@ -52,7 +52,7 @@ namespace Melmedex.DesignXplorer.Commands
             // An empty string is rejected the same way as null.
             if (string.IsNullOrEmpty(FileName))
             {
-                throw new ArgumentNullException(FileName);
+                throw new ArgumentNullException(nameof(FileName));
             }
 
             // The file is checked before the model, so a missing file is reported even when the
