@@ -233,13 +233,14 @@ namespace Melmedex.DesignXplorer.Commands
                             catch (Exception ex)
                             {
                                 Console.WriteLine(ex.ToString());
+                                designList[iRow - lowerRow] = Pair.Make(true, items.Second);
                             }
                         }
                     };
-                    // Each parallel action touches only its own expression manager and only reads
-                    // designList, so the rows of one batch do not share mutable state. A failure
-                    // in ModifyVariables is only written to the console, so that row is read
-                    // afterwards with its previous variable values.
+                    // Each parallel action touches only its own expression manager and only its
+                    // own designList entry, so the rows of one batch do not share mutable state. A
+                    // failure in ModifyVariables is written to the console and marks that row as
+                    // invalid.
                     Parallel.For(lowerRow, Math.Min(iNoOfRows + 1, lowerRow + _iNumExpMgr), parallelActions);
                 }
                 #endregion
@@ -513,7 +514,7 @@ namespace Melmedex.DesignXplorer.Commands
                 ++col;
             }
 
-            if (_lFlags != -1)
+            if (_lFlags != -1 && !(eDataSource == enumDataSource.eDataSourceInputMatrix && Evaluator == null))
             {
                 IDXMatrix2D matrixResults = null;
                 int iIndex = 1;
