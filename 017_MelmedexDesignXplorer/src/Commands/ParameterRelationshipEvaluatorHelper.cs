@@ -89,6 +89,10 @@ namespace Melmedex.DesignXplorer.Commands
                         catch (Exception ex)
                         {
                             Console.WriteLine(ex.ToString());
+                            lock (Addin.Locker)
+                            {
+                                (pPoints[iDesignRow] as IPoint).State = enumPointState.INVALIDINPUT;
+                            }
                         }
                     }
                 });
