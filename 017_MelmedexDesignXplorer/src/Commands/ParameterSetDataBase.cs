@@ -26,15 +26,18 @@ namespace Melmedex.DesignXplorer.Commands
         /// <summary>
         /// Default Consructor
         /// </summary>
-        public ParameterSetDataBase() { }
+        public ParameterSetDataBase()
+        {
+            _linkToDesignPoint = new Dictionary<string, List<DataReference>>();
+            _linkToDesignSet = new Dictionary<DataReference, List<IDesignSet>>();
+        }
 
         /// <summary>
         /// Constructor
         /// </summary>
         public ParameterSetDataBase(DataReferenceSet designPointsSet)
         {
-            // Both maps are created only here; after the parameterless constructor they stay null
-            // and every member that touches them throws.
+            // Both maps are created here, as in the parameterless constructor.
             _linkToDesignPoint = new Dictionary<string, List<DataReference>>();
             _linkToDesignSet = new Dictionary<DataReference, List<IDesignSet>>();
 
@@ -435,7 +438,10 @@ namespace Melmedex.DesignXplorer.Commands
                             // Add throws if this point is already a key, for example when two
                             // entries resolve to the same point or Load runs on a map that is not
                             // empty.
-                            _linkToDesignSet.Add(designPoint, designSet);
+                            if (designPoint != null)
+                            {
+                                _linkToDesignSet.Add(designPoint, designSet);
+                            }
                         }
                     }
                 }
