@@ -346,15 +346,25 @@ namespace Melmedex.DesignXplorer.Commands
                 Dictionary<DataReference, object> values;
                 foreach (DataReference item in dbSet)
                 {
-                    // Only points not yet cached are read and matched. Points already cached keep
-                    // their stored values. Every point still has its design set dictionary
-                    // updated.
-                    if (!_dpValues.ContainsKey(item))
+                    // Points not yet cached are read and matched. Points already cached are read
+                    // again and matched again when their input values changed. Every point still
+                    // has its design set dictionary updated.
+                    values = context.Project.GetProperty(item, "CurrentValues") as Dictionary<DataReference, object>;
+                    Dictionary<DataReference, object> cachedValues;
+                    if (!_dpValues.TryGetValue(item, out cachedValues))
                     {
-                        values = context.Project.GetProperty(item, "CurrentValues") as Dictionary<DataReference, object>;
                         _dpValues.Add(item, values);
                         _dataBase.AddDesignPoint(item);
                         CheckForLinkOnlyDesignPoint(context, item, _dsValues);
+                    }
+                    else
+                    {
+                        _dpValues[item] = values;
+                        if (!DesignSetHelper.AreInputParameterValuesEqual(cachedValues, values))
+                        {
+                            _dataBase.DeleteLinkToDesignSet(item);
+                            CheckForLinkOnlyDesignPoint(context, item, _dsValues);
+                        }
                     }
                     _dataBase.UpdateDesignSetDictionary(item);
                 }
