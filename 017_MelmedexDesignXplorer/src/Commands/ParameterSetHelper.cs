@@ -46,27 +46,25 @@ namespace Melmedex.DesignXplorer.Commands
                         if (curValue != 0)
                         {
                             // Set lower and upper bounds less and more than the current value on 10% but still inside limits
-                            double lowerBound = curValue - curValue * 0.1;
+                            double lowerBound = curValue - Math.Abs(curValue) * 0.1;
                             if (lowerBound < inputLowerBound)
                             {
                                 lowerBound = inputLowerBound;
                             }
 
-                            double upperBound = curValue + curValue * 0.1;
+                            double upperBound = curValue + Math.Abs(curValue) * 0.1;
                             if (upperBound > inputUpperBound)
                             {
                                 upperBound = inputUpperBound;
                             }
 
-                            // A negative value makes lowerBound the larger number, since 10% of a
-                            // negative value moves it the other way; e.g. -50 gives lowerBound -45
-                            // and upperBound -55, so the two are swapped to keep LowerBound below
-                            // UpperBound. The template limits are applied before the swap, so for
-                            // negative values each clamp acts on the opposite end.
+                            // The 10% step uses the absolute value, so lowerBound stays below
+                            // upperBound for negative values too; e.g. -50 gives lowerBound -55
+                            // and upperBound -45, and each template limit is applied to its own end.
                             if (curValue < 0)
                             {
-                                icontinuous.UpperBound = lowerBound;
-                                icontinuous.LowerBound = upperBound;
+                                icontinuous.UpperBound = upperBound;
+                                icontinuous.LowerBound = lowerBound;
                             }
                             else
                             {
