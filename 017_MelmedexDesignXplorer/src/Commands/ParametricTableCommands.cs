@@ -50,9 +50,12 @@ namespace Melmedex.DesignXplorer.Commands
 
             // A read-only table is left untouched, and no undo data is recorded.
             if (dataObject.IsReadOnly)
+            {
+                _deleteddesignpoints = new List<List<string>>();
                 return;
+            }
 
-            List<int> sortedIndices = new List<int>(Indices);
+            List<int> sortedIndices = new List<int>(new HashSet<int>(Indices));
             int curRowCount = dataObject.DimRow;
 
             // Every index is checked before any row is removed, so an out-of-range index leaves
