@@ -573,14 +573,13 @@ namespace Melmedex.DesignXplorer.Commands
                             if (pageNeedsToBeUpdated.Contains("ALL_BUT_CHARTS"))
                             {
                                 evalContainer.ForceUpdateAllResults(context, null, false);
-                                // The marker is dropped after the first evaluation container that
-                                // handles it, so only that container gets the full refresh. Later
-                                // containers in this loop see only the chart types that remain in
-                                // the list.
-                                pageNeedsToBeUpdated.Remove("ALL_BUT_CHARTS");
+                                // The marker stays in the list so that every evaluation container
+                                // gets the full refresh. It is skipped as a result type below.
                             }
                             foreach (string resultTypeToUpdate in pageNeedsToBeUpdated)
                             {
+                                if (resultTypeToUpdate == "ALL_BUT_CHARTS")
+                                    continue;
                                 // update always for new colors.
                                 evalContainer.UpdateResultsByType(context, resultTypeToUpdate, true);
                             }
