@@ -138,13 +138,15 @@ namespace Melmedex.DesignXplorer.Commands
         /// </summary>
         private void _progressmonitor_ProgressCancelled(IProgressMonitor monitor)
         {
-            monitor.CommandContext.SetCommandCancellationStatus(CommandCancellationStatus.Cancelled);
+            if (monitor.CommandContext != null)
+                monitor.CommandContext.SetCommandCancellationStatus(CommandCancellationStatus.Cancelled);
             OnProgressCancelled(monitor);
         }
 
         private void _progressmonitor_ProgressInterrupted(IProgressMonitor monitor)
         {
-            monitor.CommandContext.SetCommandCancellationStatus(CommandCancellationStatus.Interrupted);
+            if (monitor.CommandContext != null)
+                monitor.CommandContext.SetCommandCancellationStatus(CommandCancellationStatus.Interrupted);
             OnProgressCancelled(monitor);
         }
 
