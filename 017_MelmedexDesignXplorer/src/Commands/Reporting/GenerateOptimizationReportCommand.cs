@@ -236,6 +236,9 @@ namespace Melmedex.DesignXplorer.Commands.Reporting
 
 
                 // fill the dictionaries
+                _goalId2DisplayText.Clear();
+                _constrId2DisplayText.Clear();
+                _importanceId2DisplayText.Clear();
                 _goalId2DisplayText.Add(enumGoalType.GT_UNDEFINED_GOAL, string.Empty);
                 _goalId2DisplayText.Add(enumGoalType.GT_MINIMIZE, Locale.Message.Format("Minimize"));
                 _goalId2DisplayText.Add(enumGoalType.GT_MAXIMIZE, Locale.Message.Format("Maximize"));
@@ -611,10 +614,14 @@ namespace Melmedex.DesignXplorer.Commands.Reporting
                         if (outputParameter != null)
                         {
                             // The range comes from the dictionary filled while rating candidates,
-                            // so an output parameter must have been rated at least once before
-                            // reaching this point.
-                            double zmin = actualMinimumsMaximums[dxparam].First;
-                            double zmax = actualMinimumsMaximums[dxparam].Second;
+                            // or from the parameter's own bounds when it was never rated.
+                            if (!actualMinimumsMaximums.TryGetValue(dxparam, out var minmax) || minmax == null)
+                            {
+                                minmax = new Pair<double, double>(outputParameter.LowerBound, outputParameter.UpperBound);
+                            }
+
+                            double zmin = minmax.First;
+                            double zmax = minmax.Second;
 
                             colTitleCell.AddRange(ProcessRatings(goal, zmin, zmax));
                         }
