@@ -74,9 +74,9 @@ namespace Melmedex.DesignXplorer.Commands.Reporting
         return string.Empty;
       }
 
-      // The images folder has no extension, so this returns its last segment. The result is
+      // This returns the last segment of the images folder path, dots included. The result is
       // relative to the report folder, e.g. "Report_images\pie".
-      string reportImagesDirName = Path.GetFileNameWithoutExtension(ReportImagesDirectoryPath);
+      string reportImagesDirName = Path.GetFileName(ReportImagesDirectoryPath);
       string imagePath = Path.Combine(reportImagesDirName, imageName);
       return imagePath;
     }
