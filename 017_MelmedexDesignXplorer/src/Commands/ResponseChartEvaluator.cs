@@ -470,9 +470,9 @@ namespace Melmedex.DesignXplorer.Commands
                             for (int j = 0; j < input1.Levels.Count; j++)
                             {
                                 evalMatrix.put_Value(j + 1, (i + 1), j);
-                                // For a discrete input, xvalues holds the level index, not the
-                                // level value.
-                                xvalues.Add(j);
+                                // For a discrete input, xvalues holds the level value, while the
+                                // matrix holds the level index.
+                                xvalues.Add(input1.Levels[j]);
                             }
                         }
                         else
