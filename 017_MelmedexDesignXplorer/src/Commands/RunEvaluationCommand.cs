@@ -221,7 +221,8 @@ namespace Melmedex.DesignXplorer.Commands
                 // A table counts as up to date only when no design set record reports IsSolved
                 // false; an empty table, or one whose records are not design sets, stays up to
                 // date.
-                if ( dxEval.ReturnType == enumEvaluatorReturnType.Table )
+                if ( dxEval.ReturnType == enumEvaluatorReturnType.Table &&
+                    dxEval.OutputData != null && dxEval.OutputData.Type == "ParametricTable" )
                 {
                     var pt = context.Project.TryBind< ParametricTableDataObject >( dxEval.OutputData );
                     pt.TriggerRefreshPropertyValues();
