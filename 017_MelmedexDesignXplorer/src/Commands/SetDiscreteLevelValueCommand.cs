@@ -89,6 +89,10 @@ namespace Melmedex.DesignXplorer.Commands
                 {
                     throw new ArgumentException("The value is invalid for a discrete parameter level. This discrete parameter accepts only integer values.", "Value");
                 }
+                catch (System.InvalidCastException)
+                {
+                    throw new ArgumentException("The value is invalid for a discrete parameter level. This discrete parameter accepts only integer values.", "Value");
+                }
             }
             else if ((inputParam.DiscreteType == InputParameterDataObject.enumDiscreteType.eString) && (!(Value is string)))
             {
