@@ -97,9 +97,9 @@ namespace Melmedex.DesignXplorer.Commands
                     int dimRow = parametricTableDataObject.DimRow;
                     foreach (var rowIndex in RowIndices)
                     {
-                        // Only the upper bound is checked here; a negative index is not rejected
-                        // by this test and goes straight to the list indexer.
-                        if (rowIndex >= dimRow)
+                        // Both bounds are checked here, so an index outside the table never
+                        // reaches the list indexer.
+                        if (rowIndex < 0 || rowIndex >= dimRow)
                             throw new ArgumentException(Melmedex.Core.Locale.Message.Format("Index {0} is out of range (dimRow={1}).", rowIndex, dimRow));
 
                         var designSet = designSetList[rowIndex] as Utils.IDesignSet;
