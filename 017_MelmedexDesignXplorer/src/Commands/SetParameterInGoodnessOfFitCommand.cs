@@ -67,6 +67,8 @@ namespace Melmedex.DesignXplorer.Commands
             using (context.ContainerReadLock(GoodnessOfFit.Container))
             {
                 gof = context.Project.TryBind<GoodnessOfFitDataObject>(GoodnessOfFit);
+                if (gof == null)
+                    return;
                 // Old state is read under the container read lock so it matches what the change
                 // replaces; Undo relies on these two fields.
                 _wasUpToDate = (bool)((PropertyObject)gof).GetProperty("IsUpToDate");
