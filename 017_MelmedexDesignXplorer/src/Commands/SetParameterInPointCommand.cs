@@ -76,6 +76,11 @@ namespace Melmedex.DesignXplorer.Commands
                 throw new ArgumentNullException("Expression");
             }
 
+            if (Parameter == null)
+            {
+                throw new ArgumentNullException("Parameter");
+            }
+
             Melmedex.DesignXplorer.DataModel.PointDataObject pointEntity =
                 context.Project.TryBind<Melmedex.DesignXplorer.DataModel.PointDataObject>(Point);
 
