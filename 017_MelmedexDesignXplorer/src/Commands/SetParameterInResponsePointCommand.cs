@@ -53,6 +53,8 @@ namespace Melmedex.DesignXplorer.Commands
 			using (context.ContainerReadLock(ResponsePoint.Container))
 			{
 				rp = context.Project.TryBind<ResponsePointDataObject>(ResponsePoint);
+				if (rp == null)
+					return;
 				_wasUpToDate = (bool)rp.GetProperty("IsUpToDate");
 				_oldExpression = rp.Expressions[Parameter];
 			}
