@@ -92,6 +92,10 @@ namespace Melmedex.DesignXplorer.Commands
             using (context.ContainerReadLock(GoodnessOfFit.Container))
             {
                 gof = context.Project.TryBind<GoodnessOfFitDataObject>(GoodnessOfFit);
+                if (gof == null)
+                {
+                    return;
+                }
                 _wasUpToDate = (bool) gof.GetProperty("IsUpToDate");
 
                 // Cleared so that running Execute again on the same command replaces the snapshot
@@ -122,7 +126,7 @@ namespace Melmedex.DesignXplorer.Commands
             {
                 foreach (var expression in expressions)
                 {
-                    InputParameterDataObject para = context.Project.Bind<InputParameterDataObject>(expression.Key);
+                    InputParameterDataObject para = context.Project.TryBind<InputParameterDataObject>(expression.Key);
 
                     // Keys that do not bind or are not discrete parameters are skipped silently,
                     // so mixed dictionaries only apply their discrete entries.
