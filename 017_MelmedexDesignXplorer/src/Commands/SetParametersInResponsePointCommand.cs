@@ -58,6 +58,9 @@ namespace Melmedex.DesignXplorer.Commands
             {
                 var responsePoint = context.Project.TryBind<ResponsePointDataObject>(ResponsePoint);
 
+                if (responsePoint == null)
+                    return;
+
                 _wasUpToDate = responsePoint.GetProperty<bool>("IsUpToDate");
 
                 // Cleared first because Dictionary.Add throws on a duplicate key, which would
@@ -69,6 +72,10 @@ namespace Melmedex.DesignXplorer.Commands
                     // Invariant culture keeps the decimal separator fixed (for example "2.01"), so
                     // Undo can parse the saved text regardless of the user's locale.
                     var expression = Convert.ToString(rec.Value, CultureInfo.InvariantCulture);
+                    // Continuous values are stored in data units, so the unit is kept with the text.
+                    var parameter = context.Project.TryBind<InputParameterDataObject>(rec.Key);
+                    if (parameter != null && !parameter.IsDiscrete && !string.IsNullOrEmpty(parameter.DataUnits))
+                        expression += " [" + parameter.DataUnits + "]";
                     _oldExpressions.Add(rec.Key, expression);
                 }
             }
@@ -88,6 +95,8 @@ namespace Melmedex.DesignXplorer.Commands
             if (responsePoint == null)
                 return;
 
+            var pending = new List<Action>();
+
             foreach (var rec in expressions)
             {
                 InputParameterDataObject inputParameter =
@@ -102,7 +111,7 @@ namespace Melmedex.DesignXplorer.Commands
                     {
                         value = Convert.ToInt32(rec.Value);
 
-                        responsePoint.Expressions[rec.Key] = rec.Value;
+                        pending.Add(() => responsePoint.Expressions[rec.Key] = rec.Value);
                     }
                     else
                     {
@@ -144,14 +153,17 @@ namespace Melmedex.DesignXplorer.Commands
 
                         value = doubleValue;
 
-                        responsePoint.Expressions[rec.Key] = doubleValue;
+                        pending.Add(() => responsePoint.Expressions[rec.Key] = doubleValue);
                     }
 
                     // The adapted object receives the converted value: an int for discrete
                     // parameters, a double in data units otherwise.
-                    responsePoint.AdaptedObject.SetParameterValue(inputParameter.AdaptedObject.ID, value);
+                    pending.Add(() => responsePoint.AdaptedObject.SetParameterValue(inputParameter.AdaptedObject.ID, value));
                 }
             }
+
+            foreach (var apply in pending)
+                apply();
 
             // The update runs once, after all parameters are set, so the outputs are evaluated
             // against the complete new input set.
