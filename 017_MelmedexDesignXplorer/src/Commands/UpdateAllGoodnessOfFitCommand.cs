@@ -45,9 +45,9 @@ namespace Melmedex.DesignXplorer.Commands
 
                       EvaluationContainer eval = Addin.GetEvaluationContainerObject(context, Model);
 
-                      // Flags are cleared while holding only a read lock; the updates run after it
+                      // Flags are cleared while holding a write lock; the updates run after it
                       // is released.
-                      using (context.ContainerReadLock(eval.ContainerReference))
+                      using (context.ContainerWriteLock(eval.ContainerReference))
                       {
                           foreach (GoodnessOfFitDataObject gof in eval.GetDataObjectsByType<GoodnessOfFitDataObject>())
                           {
