@@ -215,7 +215,7 @@ namespace Melmedex.DesignXplorer.Commands {
             command.SetContainer(Container);
             var result = new Output<Melmedex.ProjectSchematic.UpdateState>();
             command.SetUpdateState(result);
-            invokeConfiguration = invokeConfiguration.Clone();
+            invokeConfiguration = invokeConfiguration == null ? new InvokeConfiguration() : invokeConfiguration.Clone();
             invokeConfiguration.WillBeWaitedFor = true;
             CurrentContext.AsCommandContext.InvokeAsync(invokeConfiguration, command).Wait();
             return result.Get();
@@ -333,7 +333,7 @@ namespace Melmedex.DesignXplorer.Commands {
             command.SetContainer(Container);
             var result = new Output<Melmedex.ProjectSchematic.UpdateState>();
             command.SetUpdateState(result);
-            invokeConfiguration = invokeConfiguration.Clone();
+            invokeConfiguration = invokeConfiguration == null ? new InvokeConfiguration() : invokeConfiguration.Clone();
             invokeConfiguration.WillBeWaitedFor = true;
             context.InvokeAsync(invokeConfiguration, command).Wait();
             return result.Get();
