@@ -66,6 +66,7 @@ namespace Melmedex.DesignXplorer.Commands
                 lock (_proxyLock)
                 {
                     CalculateDesignSetHelper helper;
+                    Reload();
                     if (!_activeHelpers.TryGetValue(model.GetDataReference(), out helper))
                     {
                         helper = new CalculateDesignSetHelperCommandOnly(model.GetDataReference());
