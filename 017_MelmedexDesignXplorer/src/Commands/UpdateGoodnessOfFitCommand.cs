@@ -55,9 +55,10 @@ namespace Melmedex.DesignXplorer.Commands
             if (GoodnessOfFit == null)
                 throw new ArgumentNullException("GoodnessOfFit");
             
-            // The result of TryBind is used without a null check, so the reference must resolve to
-            // a GoodnessOfFitDataObject in this project.
+            // The reference must resolve to a GoodnessOfFitDataObject in this project.
             var goodnessOfFit = context.Project.TryBind<DataModel.GoodnessOfFitDataObject>(GoodnessOfFit);
+            if (goodnessOfFit == null)
+                throw new ArgumentException("The reference does not resolve to a goodness of fit in the project.", "GoodnessOfFit");
 
             // Test if the GoodnessOfFit is already updated.
             if (goodnessOfFit.GetIsUpToDate() && !Force)
