@@ -71,8 +71,8 @@ namespace Melmedex.DesignXplorer.Commands
             if (null == container)
                 throw new NullReferenceException("EvaluationContainer");
 
-            // The response-surface branch never sets OutputValues, so callers asking for that
-            // source get null.
+            // The response-surface branch sets OutputValues after the point has been evaluated
+            // and its variations recalculated.
             if (Source == OutputSource.ResponseSurface)
             {
                 // When the query reports the point cannot be updated, the command returns quietly
@@ -126,6 +126,8 @@ namespace Melmedex.DesignXplorer.Commands
                 EvaluationContainer evaluationContainer = point.Container as EvaluationContainer;
                 if (evaluationContainer != null)
                     evaluationContainer.RecalculateVariations(context, point);
+                Output.SetIfNotNull(OutputValues,
+                    GetPointParameterValuesQuery.InvokeAndWait(context, Point, Source, ParameterValueType.ActualValue));
             }
             else if (Source == OutputSource.Simulation)
             {
