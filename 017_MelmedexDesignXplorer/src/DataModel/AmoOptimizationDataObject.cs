@@ -67,7 +67,7 @@ namespace Melmedex.DesignXplorer.DataModel
         /// A measure of how much the candidate designs delta in terms of objective function values are accepted between iterations, expressed as a percent. 
         /// If this criterion is satisfied and the pareto front stability criterion is also satisfied, the optimization will stop.
         /// </summary>
-        [Spec(Label = "Convergence Stability Percentage", Default = 2, Min = 0, Max = 100, Group = "Optimization", Exposure = ExposureLevel.Low, ExpressionAllowed = false)]
+        [Spec(Label = "Convergence Stability Percentage", Default = 0, Min = 0, Max = 100, Group = "Optimization", Exposure = ExposureLevel.Low, ExpressionAllowed = false)]
         public Double StabilityCriterion;
 
         /// <summary>
@@ -863,6 +863,9 @@ namespace Melmedex.DesignXplorer.DataModel
                     case "ParetoPercentage":
                         this.ParetoPercentage = (double)pair.Value;
                         break;
+                    case "StabilityCriterion":
+                        this.StabilityCriterion = (double)pair.Value;
+                        break;
                     case "MutationProbability":
                         this.MutationProbability = (double)pair.Value;
                         break;
@@ -895,10 +898,6 @@ namespace Melmedex.DesignXplorer.DataModel
                         break;
                 }
             }
-            // StabilityCriterion is forced to 0 after every dictionary read, whatever the
-            // dictionary held; no case above reads it, so a stored value here never survives this
-            // method.
-            this.StabilityCriterion = 0;
             base.RetrievePropertiesValuesFromDictionary(allModelProperties);
         }
 
