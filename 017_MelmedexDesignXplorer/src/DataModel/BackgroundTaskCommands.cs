@@ -35,11 +35,14 @@ namespace Melmedex.DesignXplorer.DataModel
                 // The helper is removed before the write lock is taken, so that call runs outside
                 // the lock.
                 Singleton<UpdateDesignPointsProxy>.Instance.RemoveHelper( modelDataObject );
-                // The lock is on the model's container, covering both the task flag and the model
-                // state changes.
-                using ( context.ContainerWriteLock( updateModelRef.Container ) )
+                // The task flag is written under a lock on the entity's own container, and the
+                // model state changes under a lock on the model's container.
+                using ( context.ContainerWriteLock( Entity.Container ) )
                 {
                     context.Project.SetProperty( Entity, "IsCompleted", true );
+                }
+                using ( context.ContainerWriteLock( updateModelRef.Container ) )
+                {
                     // Clearing the pending state lets the model stop showing an update in
                     // progress.
                     modelDataObject.State.Unset( ModelStateDetails.IsPending );
