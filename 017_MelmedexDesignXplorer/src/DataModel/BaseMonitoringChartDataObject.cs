@@ -232,6 +232,7 @@ namespace Melmedex.DesignXplorer.DataModel
                 var value = IdxFeasibility[idxUnfeas];
                 IdxFeasibilityCurves.Add((int)value);
             }
+            List<Melmedex.Core.DataModel.DataReference> unfeasibleGroupKeys = new List<Melmedex.Core.DataModel.DataReference>(nFeasibilityCurves);
             for (int idxUnfeas = 0; idxUnfeas < nFeasibilityCurves; idxUnfeas++)
             {
 
@@ -283,8 +284,13 @@ namespace Melmedex.DesignXplorer.DataModel
                 // GroupCurve, so the unfeasible curve is toggled together with its criterion's
                 // group.
                 GroupCurve[CurveVariables[offset]].Add(CurveReference);
-                SetVariableEnabled(context, CurveVariables[offset], true);
+                unfeasibleGroupKeys.Add(CurveVariables[offset]);
                 #endregion * Create variables for convergence abscissa *
+            }
+
+            foreach (Melmedex.Core.DataModel.DataReference groupKey in unfeasibleGroupKeys)
+            {
+                SetVariableEnabled(context, groupKey, true);
             }
 
             // Resolved (all variables are created and can be accessed from the data model)
@@ -738,6 +744,7 @@ namespace Melmedex.DesignXplorer.DataModel
                             GroupCurveListDatabase.Remove(curve);
                         }
                     }
+                    PropertiesDisplayed = PropertiesDisplayed.ToDictionary(p => p.Key > iRecover ? p.Key - 1 : p.Key, p => p.Value);
                 }
                 else
                 {
@@ -766,9 +773,9 @@ namespace Melmedex.DesignXplorer.DataModel
                     String unit = String.Empty;
                     String quantity = String.Empty;
 
-                    // This limit uses the current count after any later curves were removed, and
+                    // This limit uses the count before any curves were removed, and
                     // it splits regular curves from unfeasible ones for unit lookup.
-                    int nLimit = (CurveVariables.Count - nFeasibilityCurves);
+                    int nLimit = (nVariables - nFeasibilityCurves);
 
                     if (iRecover < nLimit)
                     {
