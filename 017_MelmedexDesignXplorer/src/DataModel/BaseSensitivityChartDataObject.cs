@@ -404,7 +404,7 @@ namespace Melmedex.DesignXplorer.DataModel
 
 				if(Bar_DataVariables != null)
 				{
-					// Only the data objects for the plain bars and the pie series are collected
+					// Only the data objects for the bars and the pie series are collected
 					// here. The chart series themselves go with their charts.
 					objectsToDelete.AddRange(
 							Bar_DataVariables.Values
@@ -413,6 +413,17 @@ namespace Melmedex.DesignXplorer.DataModel
 
 					Bar_DataVariables.Clear();
 					Bar_DataVariables = null;
+				}
+
+				if(Bar_ManufDataVariables != null)
+				{
+					objectsToDelete.AddRange(
+							Bar_ManufDataVariables.Values
+								.Select(dataRef => context.Project.Bind<VariableDataObjectDouble>(dataRef))
+								.Where(dataVar => dataVar != null));
+
+					Bar_ManufDataVariables.Clear();
+					Bar_ManufDataVariables = null;
 				}
 				
 				if(Pie_DataVariables != null)
