@@ -20,8 +20,8 @@ namespace Melmedex.DesignXplorer.DataModel
     public class CandidatesDataCache : SamplesDataCacheDefaultImpl
     {
         /// <summary>
-        /// Returns false even when base.ScanChanges reports a change, so callers never see this
-        /// override report one; it only raises the update flags for this cache.
+        /// Returns true when base.ScanChanges reports a change, after raising the update flags
+        /// for this cache.
         /// </summary>
         public override bool ScanChanges(BaseSamplesChartDataObject chart, List<string> modifiedProperties)
         {
@@ -42,10 +42,13 @@ namespace Melmedex.DesignXplorer.DataModel
 
                 if (modifiedProperties.Contains("CandidatesColoringMethod"))
                 {
-                    // An empty colour list makes GenerateColorsAndLabels treat colours as missing;
+                    // An empty label list makes GenerateColorsAndLabels rebuild labels and colours;
                     // candidate colours depend on the colouring method.
+                    SamplesLabels = new List<string>();
                     SamplesColors = new List<Color>();
                 }
+
+                return true;
             }
 
             return false;
