@@ -550,10 +550,10 @@ namespace Melmedex.DesignXplorer.DataModel
                         {
                             // When both bounds are known and the default falls outside them, the
                             // default moves to the midpoint rather than the nearer bound. For
-                            // example, Min 2 and Max 9 give 0.5 * 11 = 5.5.
+                            // example, Min 2 and Max 9 give 11 / 2 = 5 with integer division.
                             if (intspec.Min != null && intspec.Max != null && ((int)intspec.Default < (int)intspec.Min || (int)intspec.Default > (int)intspec.Max))
                             {
-                                intspec.Default = 0.5 * ((int)intspec.Min + (int)intspec.Max);
+                                intspec.Default = (int)(((long)(int)intspec.Min + (int)intspec.Max) / 2);
                             }
                             else if (intspec.Min != null && (int)intspec.Default < (int)intspec.Min)
                             {
