@@ -83,9 +83,9 @@ namespace Melmedex.DesignXplorer.DataModel
             // The solver setting is read under the shared lock used for solver access.
             lock (Melmedex.DesignXplorer.Commands.Addin.Locker)
             {
-                // Refresh reads ID_MaxDPsPerSurface, while the retrieve methods and
-                // PushNewProperties use ID_CUSTOM_MAX_NUM_SAMPLES.
-                TotalNumSamp = (int)ModelObj.AdaptedObject.Setting[KeyWords.ID_MaxDPsPerSurface];
+                // Refresh reads ID_CUSTOM_MAX_NUM_SAMPLES, as the retrieve methods and
+                // PushNewProperties do.
+                TotalNumSamp = (int)ModelObj.AdaptedObject.Setting[KeyWords.ID_CUSTOM_MAX_NUM_SAMPLES];
             }
 
             // A zero read from the solver is raised to 1 so the value stays within the Min = 1
