@@ -110,10 +110,10 @@ namespace Melmedex.DesignXplorer.DataModel
                 // NumberOfLevels are just reflections of ManufacturableValues when UseManufacturableValues is true.
                 // It is not necessary to trigger DP Update.
                 bool bDirty = propertyNames.Any( ( string propName ) => {
-                    // The condition is true only for a NumberOfLevels change while manufacturable
-                    // values are off. Every other property name, including the two
-                    // ManufacturableValues names, leaves the model clean.
-                    return propName != "ManufacturableValues" && propName != "UseManufacturableValues" && ( !bUseManufacturable && ( propName == "NumberOfLevels" ) );
+                    // The condition is true for every property name except the two
+                    // ManufacturableValues names, and except NumberOfLevels while manufacturable
+                    // values are on.
+                    return propName != "ManufacturableValues" && propName != "UseManufacturableValues" && ( !bUseManufacturable || ( propName != "NumberOfLevels" ) );
                 } );
 
                 if( bDirty )
@@ -382,8 +382,11 @@ namespace Melmedex.DesignXplorer.DataModel
 
             // A new delegate is built for the same instance method. It compares equal to the one
             // added in InitExtensionEvents, so the subscription is actually removed.
-            Commands.Addin.ExtensionMediator.ApplicationContext.ExtensionLoaded -= new System.EventHandler<ExtensionEventArgs>( OnExtensionLoaded );
-            Commands.Addin.ExtensionMediator.ApplicationContext.ExtensionUnloaded -= new System.EventHandler<ExtensionEventArgs>( OnExtensionUnLoaded );
+            if( Commands.Addin.ExtensionMediator != null )
+            {
+                Commands.Addin.ExtensionMediator.ApplicationContext.ExtensionLoaded -= new System.EventHandler<ExtensionEventArgs>( OnExtensionLoaded );
+                Commands.Addin.ExtensionMediator.ApplicationContext.ExtensionUnloaded -= new System.EventHandler<ExtensionEventArgs>( OnExtensionUnLoaded );
+            }
 
             DisconnectFromDesignPointSolveSettingsChanges();
         }
@@ -979,9 +982,9 @@ namespace Melmedex.DesignXplorer.DataModel
 
             using( Container.LockForWrites( context ) )
             {
-                // A null reference means a plain migration or creation. That flag tells
+                // A non-null reference means a migration or duplication. That flag tells
                 // ResetMethodNoLock whether a custom-plus-sampling method should refresh fully.
-                ResetMethodNoLock( modelToDuplicate == null );
+                ResetMethodNoLock( modelToDuplicate != null );
             }
 
             object solveLock = Commands.Addin.Locker;
@@ -1134,8 +1137,7 @@ namespace Melmedex.DesignXplorer.DataModel
 
         private void InitExtensionEvents()
         {
-            // With no mediator, no handlers are attached, but Dispose still dereferences the
-            // mediator.
+            // With no mediator, no handlers are attached.
             if( Commands.Addin.ExtensionMediator == null )
                 return;
 
@@ -1429,8 +1431,8 @@ namespace Melmedex.DesignXplorer.DataModel
             if( CurrentContext.IsWriteContext )
             {
                 IFullContext context = CurrentContext.AsWriteContext;
-                // Method is dereferenced without a null check.
-                if( Method.Type == "SamplingMethod" )
+                // A model without a bound method skips the refresh.
+                if( ( Method != null ) && ( Method.Type == "SamplingMethod" ) )
                 {
                     // The refresh runs in a callback context under the container write lock.
                     using( IFullContext callbackContext = context.CreateCallbackContext() )
