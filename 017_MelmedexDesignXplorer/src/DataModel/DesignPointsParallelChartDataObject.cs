@@ -365,20 +365,23 @@ namespace Melmedex.DesignXplorer.DataModel
                             {
                                 List<int>            selectedPointIndexes = new List<int>();
 
-                                IListCpp          lstCPP = (IListCpp)table.InitialObject;
-                                int               index = 0;
-                                // Records the row positions of solved points. A single unsolved
-                                // point makes allPointsSolved false.
-                                foreach (IDesignSet designSet in lstCPP)
+                                lock (Addin.Locker)
                                 {
-                                    if (designSet.IsSolved)
+                                    IListCpp          lstCPP = (IListCpp)table.InitialObject;
+                                    int               index = 0;
+                                    // Records the row positions of solved points. A single unsolved
+                                    // point makes allPointsSolved false.
+                                    foreach (IDesignSet designSet in lstCPP)
                                     {
-                                        selectedPointIndexes.Add(index);
-                                    }
-                                    else
-                                        allPointsSolved = false;
+                                        if (designSet.IsSolved)
+                                        {
+                                            selectedPointIndexes.Add(index);
+                                        }
+                                        else
+                                            allPointsSolved = false;
 
-                                    ++index;
+                                        ++index;
+                                    }
                                 }
 
                                 this.SupportEnablingOutput = (selectedPointIndexes.Count != 0);
