@@ -47,7 +47,7 @@ namespace Melmedex.DesignXplorer.DataModel
         }
 
         public SelectableFieldDataObject(SelectableFieldDataObject refDataObject, DataObjectContainer owningContainer)
-            : base(refDataObject.Container.Name, owningContainer)
+            : base(refDataObject.Name, owningContainer)
         {
             FieldInfo = refDataObject.FieldInfo;
             FieldName = refDataObject.FieldName;
