@@ -450,7 +450,7 @@ namespace Melmedex.DesignXplorer.DataModel
                 // 2 holds one row per input plus a final full-model row, so its upper bound must
                 // be InputParameters.Count + 1. Dimension 3 is indexed by output. If the shape
                 // does not match, the chart stays out of date and nothing is drawn.
-                if (yAxis >= upper0 || upper1 != (InputParameters.Count + 1) || upper2 != 2)
+                if (yAxis < 0 || yAxis >= upper0 || upper1 != (InputParameters.Count + 1) || upper2 != 2)
                 {
                     // something wrong...
                     return;
