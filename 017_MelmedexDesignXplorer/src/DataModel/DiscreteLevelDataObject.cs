@@ -75,8 +75,9 @@ namespace Melmedex.DesignXplorer.DataModel
 		public override void AugmentPersistedData(System.Collections.Generic.IDictionary<string, object> dataPairs, IProtectedContext context)
 		{
 			dataPairs.Add("ValueType", (int)_valueType);
-			// Saved as text, so an integer 3 is stored as "3"; _value must not be null here.
-			dataPairs.Add("Value", _value.ToString());
+			// Saved as text, so an integer 3 is stored as "3"; a null value is not saved.
+			if (_value != null)
+				dataPairs.Add("Value", _value.ToString());
 		}
 
 		public override void ProcessAugmentedPersistedData(ReadOnlyDictionary<string, object> dataPairs, IProtectedContext context)
