@@ -60,6 +60,8 @@ namespace Melmedex.DesignXplorer.DataModel
                                 var owner =
                                     _container.GetParameterDataObject(tmpContext, level.ParameterID) as
                                     InputParameterDataObject;
+                                if (owner == null)
+                                    continue;
                                 DiscreteLevelDataObject level2;
                                 // The write lock is held only while the copy is built. The
                                 // insertion and value update run outside it.
@@ -175,6 +177,8 @@ namespace Melmedex.DesignXplorer.DataModel
                         return;
                     var owner = _container.GetParameterDataObject(tmpContext, level.ParameterID) as
                                                                 InputParameterDataObject;
+                    if (owner == null || owner.DiscreteLevels.Count <= level.Index)
+                        return;
                     // The local copy is found by position, so the level lists of both containers
                     // must already be aligned.
                     DiscreteLevelDataObject index = tmpContext.Project.TryBind<DiscreteLevelDataObject>(owner.DiscreteLevels[level.Index]);
@@ -189,9 +193,9 @@ namespace Melmedex.DesignXplorer.DataModel
                         {
                             owner.SignalPropertyChanges("DiscreteLevels", "NumberOfLevels");
                         }
+                        TraceWriter.WriteLine("DiscreteLevelSynchronizer({0}): {1} {2} \n[Index={3}, Value={4}, Parameter={5}]",
+                                        _container.Name, entity.ToString(), evt.Name, index.Index.ToString(), index.Value.ToString(), index.Parameter.ToString());
                     }
-                    TraceWriter.WriteLine("DiscreteLevelSynchronizer({0}): {1} {2} \n[Index={3}, Value={4}, Parameter={5}]",
-                                    _container.Name, entity.ToString(), evt.Name, index.Index.ToString(), index.Value.ToString(), index.Parameter.ToString());
                 }
                 else
                 {
