@@ -637,7 +637,7 @@ namespace Melmedex.DesignXplorer.DataModel
                     // Column 0 of each row is the step written by ExportData, read back with the
                     // invariant culture so parsing does not depend on the user's locale.
                     int val = Convert.ToInt32(line[0], System.Globalization.CultureInfo.InvariantCulture);
-                    if ((int)variable.XData[j] == val)
+                    if (j < variable.DataCount && (int)variable.XData[j] == val)
                     {
                         line.AddObject(variable.YData[j]);
                         j++;
