@@ -126,7 +126,7 @@ namespace Melmedex.DesignXplorer.DataModel
         public override void RetrieveReadOnlyPropertiesValues(IDXMetaModel metamodel)
         {
             base.RetrieveReadOnlyPropertiesValues(metamodel);
-            this.SampType = (enumNumSampType)metamodel.get_Setting("ID_OSFSD_SAMPLES_TYPE");
+            this.SampType = (enumNumSampType)metamodel.get_Setting("ID_OSFD_SAMPLES_TYPE");
             this.NumSamp = (int)metamodel.get_Setting("ID_OSFD_NUM_SAMPLES");
 
             this.RandomGeneratorSeed = (int)metamodel.get_Setting("ID_DOE_SEED_VALUE");
