@@ -727,9 +727,9 @@ namespace Melmedex.DesignXplorer.DataModel
             }
 
             // The matrix layout needs exactly one column per output plus one, and at least two
-            // columns per input plus one. Otherwise column indexes or block positions would run
+            // rows per input plus one. Otherwise column indexes or block positions would run
             // past the data, so the refresh stops without writing anything.
-            if (this._sensitivityCurves.get_UBound(2) < inputCount * 2 + 1 || this._sensitivityCurves.get_UBound(1) != outputCount + 1)
+            if (this._sensitivityCurves.get_UBound(1) < inputCount * 2 + 1 || this._sensitivityCurves.get_UBound(2) != outputCount + 1)
             {
                 return false;
             }
