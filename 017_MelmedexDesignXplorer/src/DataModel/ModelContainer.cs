@@ -788,6 +788,8 @@ namespace Melmedex.DesignXplorer.DataModel
 					}
 				}
 				
+			}
+
 				// Migrate parameters that has incorrect member BaseLineValue
 				// (this migration is applied for the projects which were created with DXS version earlier than 18.1 
 				//  or with DXS 17.2 because BaselineValue in DXS 17.2 is calculated by an incorrect algorithm 
@@ -807,6 +809,8 @@ namespace Melmedex.DesignXplorer.DataModel
 					}
 				}
 
+			if (addinPersistedVersion < new Version(16, 2))
+			{
 				OptimizationModelDataObject optimizationModelDataObject = modelDataObject as OptimizationModelDataObject;
 				if (optimizationModelDataObject != null)
 				{
