@@ -1570,6 +1570,11 @@ namespace Melmedex.DesignXplorer.DataModel
 
                     if (null != methodFeature)
                     {
+                        using (context.ContainerReadLock(methodDataRef.Container))
+                        {
+                            properties = context.Project.GetProperties(methodDataRef);
+                        }
+
                         dataObjectTypeSpec = methodDataRef.GetTypeSpec(context);
 
                         foreach (var propertyName in methodFeature.GetActiveProperties(properties))
@@ -2400,7 +2405,7 @@ namespace Melmedex.DesignXplorer.DataModel
         public void RefreshState_ProcessSolveStatusChanges()
         {
             // Consider that the model has more recent data when the TimeStamp of its parent is more recent than its own
-            switch (SolveStatus)
+            switch (AdaptedObject.SolveStatus)
             {
                 case enumMMSolveStatus.NotSolved:
                     State.Unset(ModelStateDetails.IsPreviewed | ModelStateDetails.RunHasFailed);
