@@ -1196,7 +1196,7 @@ namespace Melmedex.DesignXplorer.DataModel
                             // The second element is handed on as data[1]. That case triggers the
                             // warning only for a DOE model, a response-surface model, or one of
                             // the two named optimizers.
-                            CheckWarningReasons(WarningReasons.ImportantNumberOfInput, new object[] { tempDataCache.EnabledInputCount, doeModel.DOEType });
+                            CheckWarningReasons(WarningReasons.ImportantNumberOfInput, new object[] { tempDataCache.EnabledInputCount, doeModel });
                             CheckCannotRunReasons(CannotRunReasons.DOE_UserDefinedOSFHasNotEnoughSamples, new object[] { doeModel.NumSamp, doeModel.DOEType, doeModel.SampType, tempDataCache.EnabledInputCount });
 
                             // Partial update is looked up from the project settings each time. It
