@@ -650,7 +650,7 @@ namespace Melmedex.DesignXplorer.DataModel
                     {
                         //Ensure StartingValue is on the grid if AllowedValues is set to SnapToGrid.
                         double valueInUserUnits = (double)propertyValue;
-                        if (IsNotOnGrid(StartingValue))
+                        if (IsNotOnGrid(valueInUserUnits))
                             SnapToGrid(ref valueInUserUnits); 
                         double valueInDataUnits = ConvertUserUnitAsDataUnit(valueInUserUnits);
                         AdaptedObject.InitialValue = FindClosestValueNoLock(valueInDataUnits,
