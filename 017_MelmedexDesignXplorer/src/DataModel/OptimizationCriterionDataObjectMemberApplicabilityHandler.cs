@@ -40,7 +40,7 @@ namespace Melmedex.DesignXplorer.DataModel
 				if (isInput)
 				{
 					isBasicParameter = !UnmanagedParameterHelper.IsDiscreteOrContinuousUsingLevels(parameter);
-					isProperContinuous = !UnmanagedParameterHelper.IsContinuous(parameter);
+					isProperContinuous = UnmanagedParameterHelper.IsContinuous(parameter);
 				}
 			}
 
