@@ -188,6 +188,7 @@ namespace Melmedex.DesignXplorer.DataModel
                 // included, so the saved list covers every member that could be shown, whatever
                 // the current preference.
                 this._applicableMembers = this.GetApplicableMembers(true);
+                this._refreshApplicableMembers = true;
             }
             if (this._applicableMembers != null)
             {
