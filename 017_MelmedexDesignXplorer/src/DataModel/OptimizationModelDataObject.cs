@@ -1483,7 +1483,7 @@ namespace Melmedex.DesignXplorer.DataModel
 		/// <see cref="ModelDataObject.RefreshState_OnParameterRelationshipDataCacheChanged"/>
 		protected override void RefreshState_OnParameterRelationshipDataCacheChanged(object sender, PropertiesChangedEventArgs e)
 		{
-			base.RefreshState_OnParameterDataCacheChanged(sender, e);
+			base.RefreshState_OnParameterRelationshipDataCacheChanged(sender, e);
 
 			var data = sender as Pair<ParameterRelationshipDataCache, DataObjectContainer>;
 			// Relationship caches are shared. Only events for this model's container are handled.
