@@ -369,6 +369,8 @@ namespace Melmedex.DesignXplorer.DataModel
             }
 
             double maxbPredErrInDataUnits = (double)maxPredErrAttributeValue;
+            DataUnits = GetDataUnitsNoLock();
+            Units = GetUnitsNoLock();
             // The error is a difference of values, so it is converted as a tolerance, without any
             // offset. For example, 1 K of error stays 1 °C, although 300 K would become 26.85 °C.
             double maxbPredErrInDisplayUnits = ConvertDataToleranceUnitAsUserToleranceUnit(maxbPredErrInDataUnits);
@@ -658,7 +660,7 @@ namespace Melmedex.DesignXplorer.DataModel
                     var lockObj5 = Melmedex.DesignXplorer.Commands.Addin.Locker;
                     lock (lockObj5)
                     {
-                        if ((double)propertyValue > 0)
+                        if (propertyValue != null && (double)propertyValue > 0)
                         {
                             SetToleranceNoLock((double)propertyValue);
                         }
