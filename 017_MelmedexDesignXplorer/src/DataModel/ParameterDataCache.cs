@@ -320,9 +320,8 @@ namespace Melmedex.DesignXplorer.DataModel
                     // recount.
                     if (propertyNames.Any(propName => (string.Equals(propName,"LowerBound") || string.Equals(propName,"UpperBound"))))
                     {
-                        // The indexer adds an entry for any input, even a disabled or discrete
-                        // one. Such an entry stays until the next full refresh clears the
-                        // dictionary.
+                        // Only inputs already registered by a full refresh are updated, so a
+                        // disabled or discrete input gets no entry here.
                         CheckInputRange(sender, id);
                         CheckNumberofLevels(sender, id);
                         // The snapshot was taken at the last full refresh, so the event carries
@@ -395,6 +394,8 @@ namespace Melmedex.DesignXplorer.DataModel
             // the trace all call the public getters, and this keeps them from recursing into
             // another refresh.
             _isRefreshing = true;
+            try
+            {
 
             // The snapshot is taken before the fields are reset, so that the comparison after
             // recomputing sees the old values.
@@ -607,8 +608,16 @@ namespace Melmedex.DesignXplorer.DataModel
             // Tracing comes before clearing _isRefreshing, so ToString reads the fields without
             // triggering another refresh.
             this.WriteTrace(reason);
-
-            _isRefreshing = false;
+            }
+            catch
+            {
+                _isRefreshed = false;
+                throw;
+            }
+            finally
+            {
+                _isRefreshing = false;
+            }
         }
 
         /// <summary>
@@ -698,7 +707,11 @@ namespace Melmedex.DesignXplorer.DataModel
             ReadOnlyDictionary<string, object> properties = container.GetProperties(id);
             double lowerBound = (double)properties["LowerBound"];
             double upperBound = (double)properties["UpperBound"];
-            _isRangeValidByInput[container.GetDataObject(id).GetDataReference()] = !ApproximatelyEqual(lowerBound, upperBound, 0.0000000001);
+            DataReference reference = container.GetDataObject(id).GetDataReference();
+            if (_isRangeValidByInput.ContainsKey(reference))
+            {
+                _isRangeValidByInput[reference] = !ApproximatelyEqual(lowerBound, upperBound, 0.0000000001);
+            }
         }
 
         private void CheckNumberofLevels(IDataContainer sender, TypeNamePair id)
