@@ -557,7 +557,7 @@ namespace Melmedex.DesignXplorer.DataModel
         {
             // A parameter counts as used only when it appears as a complete token between these
             // delimiters, so an id that is a prefix of another name does not match it.
-            string[] delimiters = new[] { "+", "-", "/", "*", "^", "[", "]", "(", ")", "=", "<", ">", "%", "|", "&", "~", "!", ":", " " };
+            string[] delimiters = new[] { "+", "-", "/", "*", "^", "[", "]", "(", ")", "=", "<", ">", "%", "|", "&", "~", "!", ":", " ", "," };
 
             // With StringSplitOptions.None, adjacent delimiters yield empty entries, so "a + b"
             // splits into "a", "", "", "b". This only matters for the Contains test, which matches
