@@ -65,7 +65,7 @@ namespace Melmedex.DesignXplorer.DataModel
       IOptimizationMethodFeature feature = context.Project.TryBind<IOptimizationMethodFeature>(optimization.Method);
       // Optimization methods that report history per iteration label the X axis by iterations, and
       // all others by points.
-      string label = (feature.HistoryChartDescriptionOnXAxis() == HistoryChartDataObject.XAxisDescription.ByIteration) ? _strNumberIterations : _strNumberPoints;
+      string label = (feature != null && feature.HistoryChartDescriptionOnXAxis() == HistoryChartDataObject.XAxisDescription.ByIteration) ? _strNumberIterations : _strNumberPoints;
 
       // Setup the properties for the left and right expressions
       var dictionaryLeft = new Dictionary<string, object>(3);
