@@ -195,6 +195,8 @@ namespace Melmedex.DesignXplorer.DataModel
                 propName == "RightExpression" ||
                 propName == "LeftExpressionQuantityName" ||
                 propName == "RightExpressionQuantityName" ||
+                propName == "LeftExpressionUnitName" ||
+                propName == "RightExpressionUnitName" ||
                 propName == "RelationshipType" ||
                 propName == "ErrorMessage" ||
                 propName == "IsFeasible");
@@ -343,8 +345,8 @@ namespace Melmedex.DesignXplorer.DataModel
                 PropertiesHaveChanged?.Invoke(
                         pair, new PropertiesChangedEventArgs(context, changes));
             }
-            // _isRefreshed is never set to true in this class, so unless it is set elsewhere the
-            // trace reports a failed refresh.
+            // The refresh completed, so the trace dumps the current state.
+            _isRefreshed = true;
             WriteTrace(reason);
         }
         
