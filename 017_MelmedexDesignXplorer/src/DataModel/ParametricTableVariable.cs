@@ -235,7 +235,8 @@ namespace Melmedex.DesignXplorer.DataModel
         else if (_paramitf != null)
           _spec = BuildParameterDataSpec(_paramObj, DisplayWithManufacturableFilter);
 
-        _spec.Access = IsReadOnly?SpecAccess.ReadOnly:SpecAccess.Input;
+        if (_spec != null)
+          _spec.Access = IsReadOnly?SpecAccess.ReadOnly:SpecAccess.Input;
         return _spec;
       }
     }
@@ -459,7 +460,8 @@ namespace Melmedex.DesignXplorer.DataModel
             {
               return DXDataTable.get_NameRow(Iter);
             }
-            var value = (double)DXDataTable.get_Value(Iter, _paramIndex);
+            var cell = DXDataTable.get_Value(Iter, _paramIndex);
+            var value = cell == null ? Double.NaN : (double)cell;
             // The "R" format with invariant culture gives text that parses back to the same
             // double.
             return value.ToString("R", CultureInfo.InvariantCulture);
