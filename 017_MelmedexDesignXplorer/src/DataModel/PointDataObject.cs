@@ -1262,11 +1262,10 @@ namespace Melmedex.DesignXplorer.DataModel
                                 yield return inputRef;
                         }
 
-                        // Assumes that when any output values exist, a user-edited entry is among
-                        // them. Otherwise the indexer throws.
+                        // Every source holds the same output keys, so the first entry lists them.
                         if (OutputValues.Count > 0)
                         {
-                                foreach (DataReference outputRef in OutputValues[OutputSource.UserEdited].Keys)
+                                foreach (DataReference outputRef in OutputValues.Values.First().Keys)
                                 {
                                         yield return outputRef;
                                 }
