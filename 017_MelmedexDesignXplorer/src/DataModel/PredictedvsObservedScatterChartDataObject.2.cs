@@ -629,7 +629,7 @@ namespace Melmedex.DesignXplorer.DataModel
                 ModelDataObject model = context.Project.TryBind<ModelDataObject>(this.Model);
                 model.Evaluate(adapterEM);
 
-                if (adapterEM.ReturnType == enumEvaluatorReturnType.MATRIXOBJECT)
+                if (adapterEM.ReturnType == enumEvaluatorReturnType.MATRIXOBJECT || adapterEM.ReturnType == enumEvaluatorReturnType.MATRIX)
                     returnValue = adapterEM.MatrixObject;
                 else if (adapterEM.ReturnType == enumEvaluatorReturnType.LISTCPP)
                     returnValue = adapterEM.DesignSetList;
@@ -694,13 +694,13 @@ namespace Melmedex.DesignXplorer.DataModel
                             dataDict.Add("VariableData", obsDataPoints);
                             dataDict.Add("Quantity", quantity);
                             dataDict.Add("Units", unit);
-                            context.Project.SetProperties(predVariableRef, dataDict);
+                            context.Project.SetProperties(obsVariableRef, dataDict);
 
                             dataDict.Clear();
                             dataDict.Add("VariableData", predDataPoints);
                             dataDict.Add("Quantity", quantity);
                             dataDict.Add("Units", unit);
-                            context.Project.SetProperties(obsVariableRef, dataDict);
+                            context.Project.SetProperties(predVariableRef, dataDict);
                         }
                         else
                         {
@@ -913,8 +913,8 @@ namespace Melmedex.DesignXplorer.DataModel
                 }
 
                 qualifier.SetDisabledInputParameterValuesNoLock(context, this.Model.Container);
-                qualifier.ValuesOutputSource = OutputSource.Simulation;
-                qualifier.SecondaryValuesOutputSource = OutputSource.ResponseSurface;
+                qualifier.ValuesOutputSource = OutputSource.ResponseSurface;
+                qualifier.SecondaryValuesOutputSource = OutputSource.Simulation;
                 return qualifier;
             }
         }
