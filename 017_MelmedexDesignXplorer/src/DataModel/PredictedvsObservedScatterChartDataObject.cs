@@ -220,6 +220,7 @@ namespace Melmedex.DesignXplorer.DataModel
             {
                 #region Identity line
                 // Two variables, one for X and one for Y of the identity line.
+                this.DiagonalLine_DataVariables = new List<DataReference>();
                 for (int idxID = 0; idxID < 2; idxID++)
                 {
                     VariableDataObjectDouble diagLine = new VariableDataObjectDouble("DiagonalLine", evalContainer);
@@ -508,7 +509,7 @@ namespace Melmedex.DesignXplorer.DataModel
                 Dictionary<string, object> parameters = new Dictionary<string, object>(3);
                 // The same two values go to X and Y, which draws the line from (min, min) to (max,
                 // max).
-                List<double> dataPoints = new List<double>(new double[] { min, max });
+                List<double> dataPoints = (min <= max) ? new List<double>(new double[] { min, max }) : new List<double>();
                 parameters.Add("VariableData", dataPoints);
                 parameters.Add("Quantity", widgetQuantity);
                 parameters.Add("Units", widgetUnits);
