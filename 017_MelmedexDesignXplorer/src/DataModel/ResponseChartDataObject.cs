@@ -2156,6 +2156,7 @@ namespace Melmedex.DesignXplorer.DataModel
 		void Update2DSlicesManufDataVariables(IFullContext context, ChartParameter xParam, ChartParameter sweepParam, IList<double> xpts, IList<double> ypts, IList<double> zpts)
 		{
 			Resize2DManufVariablesList(context, sweepParam.LevelsCount);
+			ChartParameter outputParam = new ChartParameter(context, ChartAxes.YAxis, Axes[ChartAxes.YAxis], this);
 
 			Dictionary<string, object> dict = new Dictionary<string, object>(3);
 			using (context.ContainerWriteLock(Container.ContainerReference))
@@ -2183,8 +2184,8 @@ namespace Melmedex.DesignXplorer.DataModel
 					// Y
 					dict.Clear();
 					dict.Add("VariableData", sliceYPoints);
-					dict.Add("Quantity", sweepParam.QuantityName);
-					dict.Add("Units", sweepParam.Unit);
+					dict.Add("Quantity", outputParam.QuantityName);
+					dict.Add("Units", outputParam.Unit);
 					context.Project.SetProperties(ChartXY_ManufDataVariables[2 * level + 1], dict);
 
 					double sliceValue = ypts[levelStride];
