@@ -108,9 +108,10 @@ namespace Melmedex.DesignXplorer.DataModel
 					break;
 
 				case "IsUpToDate":
-					// Setting IsUpToDate here changes only _state, not the IsUpToDate field,
-					// unlike the State setter, which keeps both in step.
+					// Setting IsUpToDate here changes both _state and the IsUpToDate field,
+					// like the State setter, which keeps both in step.
 					_state = (bool)propertyValue ? UpdatableEntityState.UpToDate : UpdatableEntityState.OutOfDate;
+					IsUpToDate = (bool)propertyValue;
 					break;
 
 				default:
