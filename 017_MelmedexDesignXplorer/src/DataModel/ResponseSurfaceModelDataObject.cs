@@ -1315,6 +1315,8 @@ namespace Melmedex.DesignXplorer.DataModel
 						// Get the output lower and upper bound
 						double lowerBound = outputParameter.GetLowerBound(true);
 						double upperBound = outputParameter.GetUpperBound(true);
+						if (upperBound == lowerBound)
+							continue;
 						// The error is normalized with respect to the output range.
 						double percentageError = predictedError / (upperBound - lowerBound);
 						// Rounding
@@ -1653,10 +1655,8 @@ namespace Melmedex.DesignXplorer.DataModel
 		/// <param name="e">The properties changed in the parameters cache</param>
 		protected override void RefreshState_OnParameterRefinementDataCacheChanged(object sender, PropertiesChangedEventArgs e)
 		{
-			// This calls the parameter data cache handler of the base class, not the refinement
-			// cache handler. The sender here is a Pair, so that handler receives an object of a
-			// different type than it does from its usual caller.
-			base.RefreshState_OnParameterDataCacheChanged(sender, e);
+			// This calls the refinement cache handler of the base class. The sender here is a Pair.
+			base.RefreshState_OnParameterRefinementDataCacheChanged(sender, e);
 
 			var pair = sender as Pair<ParameterRefinementDataCache, DataObjectContainer>;
 			// Refinement cache notifications are raised per container, so only the notification
