@@ -52,9 +52,13 @@ namespace Melmedex.DesignXplorer.DataModel
                     RomBuilderUtilities.ConfParam confParm = new RomBuilderUtilities.ConfParam();
                     confParm.name = dxParam.Caption;
                     // The caption is cut after the first " - "; when the separator is absent
-                    // IndexOf returns -1 and the +3 drops the first two characters, so "P1 -
-                    // Length" becomes "Length" but "Length" becomes "ngth".
-                    confParm.name = confParm.name.Substring(confParm.name.IndexOf(" - ") + 3);
+                    // the caption is kept whole, so "P1 -
+                    // Length" becomes "Length" and "Length" stays "Length".
+                    int separatorIndex = confParm.name.IndexOf(" - ");
+                    if (separatorIndex >= 0)
+                    {
+                        confParm.name = confParm.name.Substring(separatorIndex + 3);
+                    }
                     // The bounds are written straight into the min and max fields of the new
                     // entry.
                     UnmanagedParameterHelper.GetParameterBounds(dxParam, out confParm.min, out confParm.max);
@@ -383,29 +387,40 @@ namespace Melmedex.DesignXplorer.DataModel
                     };
             }
 
-            myProcess.Start();
-
-            if (output != null)
+            try
             {
-                // Asynchronous reading must start after Start and before waiting, or the handlers
-                // never receive lines.
-                myProcess.BeginOutputReadLine();
-                myProcess.BeginErrorReadLine();
+                myProcess.Start();
+
+                if (output != null)
+                {
+                    // Asynchronous reading must start after Start and before waiting, or the handlers
+                    // never receive lines.
+                    myProcess.BeginOutputReadLine();
+                    myProcess.BeginErrorReadLine();
+                }
+
+                // Waiting here also lets the asynchronous output reads finish before the writer is
+                // used further.
+                myProcess.WaitForExit();
+
+                return myProcess.ExitCode;
             }
-
-            // Waiting here also lets the asynchronous output reads finish before the writer is
-            // used further.
-            myProcess.WaitForExit();
-
-
-            if (workingDirectory == null)
+            finally
             {
-                // Only the folder created here is removed; a directory passed in by the caller is
-                // left in place.
-                Directory.Delete(myProcess.StartInfo.WorkingDirectory, true);
+                try
+                {
+                    if (workingDirectory == null)
+                    {
+                        // Only the folder created here is removed; a directory passed in by the caller is
+                        // left in place.
+                        Directory.Delete(myProcess.StartInfo.WorkingDirectory, true);
+                    }
+                }
+                finally
+                {
+                    myProcess.Dispose();
+                }
             }
-
-            return myProcess.ExitCode;
         }
 
         #endregion
