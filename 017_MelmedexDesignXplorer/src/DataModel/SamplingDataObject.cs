@@ -95,7 +95,10 @@ namespace Melmedex.DesignXplorer.DataModel
             // Saving always stores the advanced member list when a sampling exists, so a project
             // reloaded without the extension can still hide all spec-driven settings.
             if (_simSampling != null)
+            {
                 _applicableMembers = GetApplicableMembers(true);
+                _advancedUser = true;
+            }
             if (_applicableMembers != null)
             {
                 foreach (string member in _applicableMembers)
