@@ -136,9 +136,9 @@ namespace Melmedex.DesignXplorer.DataModel
 
                     List<string> fieldGrp = new List<string> { prefix + ' ' + fieldName };
 
-                    // The field name is inserted into the pattern unescaped and unanchored at the
-                    // end, so "X-v" also gathers "Y-vel".
-                    Regex searchOtherInPrototype = new Regex("^[XYZ]{1,2}-" + fieldName);
+                    // The field name is inserted into the pattern escaped and anchored at the
+                    // end, so "X-v" gathers "Y-v" but not "Y-vel".
+                    Regex searchOtherInPrototype = new Regex("^[XYZ]{1,2}-" + Regex.Escape(fieldName) + "$");
                     List<string> others = arrayNames.Where(f => searchOtherInPrototype.Match(f).Success).ToList();
 
                     foreach (string field in others)
