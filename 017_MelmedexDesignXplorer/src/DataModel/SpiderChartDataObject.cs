@@ -125,9 +125,9 @@ namespace Melmedex.DesignXplorer.DataModel
             {
                 // First and Next share cursor state inside the helper, so every call is made under
                 // Addin.Locker; the loop ends when Next returns null.
-                dxParameter = parameterSetHelper.First(DesignXplorerSupport.DesignXplorerJobAction.OPTIMIZATIONCANDIDATE |
-                                                       DesignXplorerSupport.DesignXplorerJobAction.OPTIMIZATIONORIGINAL |
-                                                       DesignXplorerSupport.DesignXplorerJobAction.OPTIMIZATIONUPDATE);
+                dxParameter = parameterSetHelper.First(DesignXplorerSupport.DesignXplorerJobAction.OUTPUT_RESPONSESURFACE |
+                                                       DesignXplorerSupport.DesignXplorerJobAction.OUTPUT_SIMULATION |
+                                                       DesignXplorerSupport.DesignXplorerJobAction.OUTPUT_DERIVED_SIMULATION);
             }
 
             while (dxParameter != null)
