@@ -320,14 +320,12 @@ namespace Melmedex.DesignXplorer.DataModel
                 int nRows = hist.UBound[2];
                 List<double> xData = new List<double>(nRows);
                 List<double> yData = new List<double>(nRows);
-                // The axis maximum starts at 1.0 and then takes the largest bin position or
-                // density, so the left axis never goes below 1. Bin positions count too, which can
-                // stretch the axis when x values are large.
+                // The axis maximum starts at 1.0 and then takes the largest density, so the left
+                // axis never goes below 1.
                 double ymax = 1.0;
                 for (int i = 1; i <= nRows; i++)
                 {
                     double val = hist[i, 1];
-                    ymax = System.Math.Max(ymax, val);
                     xData.Add(val);
                 }
                 // Bin width taken from the first two bin positions, so the bins must be evenly
@@ -390,18 +388,16 @@ namespace Melmedex.DesignXplorer.DataModel
                                 for (int i = 1; i <= nRows; i++)
                                 {
                                     double val = sampleList[i, 1];
-                                    // Log-normal samples must be positive. The loop stops at the
-                                    // first value that is not positive, so only the leading run of
-                                    // positive samples is used. The sample list therefore needs to
-                                    // be in ascending order for this to skip only the low tail.
+                                    // Log-normal samples must be positive. Values that are not
+                                    // positive are skipped, so only positive samples are used.
                                     if (!(val > 0))
-                                        break;
+                                        continue;
                                     double logval = System.Math.Log(val);
                                     logmean += logval;
                                     ydataA.Add(logval);
                                 }
-                                // If the first sample is not positive, the count is zero and the
-                                // mean and deviation come out as NaN.
+                                // If no sample is positive, the count is zero and the mean and
+                                // deviation come out as NaN.
                                 logmean /= ydataA.Count;
                                 double sigma2 = ydataA.Sum(t => (t - logmean) * (t - logmean));
                                 // This is the population standard deviation of the logs, dividing
@@ -604,9 +600,9 @@ namespace Melmedex.DesignXplorer.DataModel
                     evalProperties["VariableData"] = XPointsPDF;
                     context.Project.SetProperties(PDFApproximate_DataVariables[0], evalProperties);
 
-                    // The CDF approximation shares x values with the PDF points. If infinite
-                    // densities were dropped, those x values hold fewer entries than cdfDataFunc.
-                    evalProperties["VariableData"] = XPointsPDF;
+                    // The CDF approximation uses the sample x values when a fit exists, and the
+                    // single placeholder point otherwise, so it matches cdfDataFunc.
+                    evalProperties["VariableData"] = noApprox ? XPointsPDF : XdataCDFfit;
                     context.Project.SetProperties(CDFApproximate_DataVariables[0], evalProperties);
 
                     context.Project.SetProperty(PDF_DataVariables[1], "VariableData", yData);
