@@ -30,6 +30,7 @@ namespace Melmedex.DesignXplorer.DataModel
                 Iter = -1;
                 return;
             }
+            Iter             = -1;
             _xcount          = xlist.Count;
             _ylist           = ylist;
             _previous_ylist  = previous_ylist;
@@ -52,9 +53,9 @@ namespace Melmedex.DesignXplorer.DataModel
         {
             if ( _ylist == null )
                 return Message.Format("No data");
-            // Reads the current y list directly, bypassing the cache, so a row past the end of a
-            // shortened list throws here instead of returning the cached value.
-            Object val = _ylist[Iter];
+            // Reads through GetValue, so a row past the end of a shortened list returns the
+            // cached value.
+            Object val = GetValue();
             if ( val is Double )
                 return ( ( Double ) val ).ToString( "R" );
             return Convert.ToString( val );
