@@ -1008,7 +1008,7 @@ namespace Melmedex.DesignXplorer.DataModel
                     }
 
                     // the error message can change even when the value does not
-                    string errorMessage = string.Empty;
+                    string errorMessage = (string)props["ErrorMessage"];
                     if (modifiedProperties.Contains("ErrorMessage"))
                     {
                         errorMessage = (string)props["ErrorMessage"];
@@ -1216,9 +1216,10 @@ namespace Melmedex.DesignXplorer.DataModel
                     List<string> allVariables = new List<string>();
                     // Breadth-first walk over dependents: each round collects the dependents of
                     // the current round's variables, so transitive dependents of the modified
-                    // parameter are reached. The walk keeps no visited set, so it ends only when a
-                    // round finds no further dependents.
+                    // parameter are reached. Each variable is queued at most once, so the walk ends
+                    // when a round finds no new dependents.
                     List<string> tmpAllVariables = new List<string>(manager.GetDependentVariables(modifiedParameter.Name));
+                    HashSet<string> visited = new HashSet<string>(tmpAllVariables);
                     while (tmpAllVariables.Count > 0)
                     {
                         foreach (string var in tmpAllVariables)
@@ -1232,7 +1233,13 @@ namespace Melmedex.DesignXplorer.DataModel
                                 impactedDerivedOutputs.Add(var);
                             }
 
-                            allVariables.AddRange(manager.GetDependentVariables(var));
+                            foreach (string dependent in manager.GetDependentVariables(var))
+                            {
+                                if (visited.Add(dependent))
+                                {
+                                    allVariables.Add(dependent);
+                                }
+                            }
                         }
                         tmpAllVariables = allVariables;
                         allVariables = new List<string>();
