@@ -47,10 +47,13 @@ namespace Melmedex.DesignXplorer.Queries
                 // comes from whichever method the model currently uses.
                 var optimization2 = context.Project.TryBind<IOptimizationMethodFeature>(method);
 
-                var result = optimization2.GetConvergenceChart();
+                if (optimization2 != null)
+                {
+                    var result = optimization2.GetConvergenceChart();
 
-                // ConvergenceChart is set only for a non-null chart.
-                ConvergenceChart.SetIfNotNull(result);
+                    // ConvergenceChart is set only for a non-null chart.
+                    ConvergenceChart.SetIfNotNull(result);
+                }
             }
         }
     }
