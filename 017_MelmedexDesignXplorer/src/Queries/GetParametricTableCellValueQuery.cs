@@ -89,8 +89,8 @@ namespace Melmedex.DesignXplorer.Queries
                     ColumnIndex.ToString(System.Globalization.CultureInfo.InvariantCulture)));
 
             string cellValue;
-            // Any failure while reading the cell is logged and yields an empty string instead of
-            // failing the query, so callers cannot tell an empty cell from a read error.
+            // Any failure while reading the cell is logged and then passed on to the caller, so a
+            // read error is never reported as an empty cell.
             try
             {
                 cellValue = help.GetCellValue(context, this.RowIndex, this.ColumnIndex);
@@ -99,6 +99,7 @@ namespace Melmedex.DesignXplorer.Queries
             {
                 cellValue = String.Empty;
                 TraceWriter.WriteLine("GetParametricTableCellValueQuery: {0}", ex.ToString());
+                throw;
             }
             // CellValue may be null when the caller does not bind a return value, so the result is
             // set only if an output is present.
