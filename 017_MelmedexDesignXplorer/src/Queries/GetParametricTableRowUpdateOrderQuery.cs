@@ -71,6 +71,7 @@ namespace Melmedex.DesignXplorer.Queries
             catch (Exception e)
             {
                 TraceWriter.WriteLine("{0}: {1}", this.ToString(), e.ToString());
+                throw;
             }
 
             Output.SetIfNotNull(UpdateOrder, updateOrderValue);
