@@ -71,6 +71,7 @@ namespace Melmedex.DesignXplorer.Queries
 
                     if (value == null)
                     {
+                        values.Add(null);
                         continue;
                     }
 
