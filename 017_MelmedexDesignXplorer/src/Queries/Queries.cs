@@ -552,7 +552,7 @@ namespace Melmedex.DesignXplorer.Queries
             case MMM.enumMetaModelNature.VPR:
             {
             
-            _State =
+            _State = _State &&
             CanDisplayModelChartQuery.InvokeAndWait
             (context
             , 
