@@ -240,6 +240,8 @@ namespace Melmedex.DesignXplorer.GUI
 				// Only discrete and continuous parameters can have their levels deleted.
 				// Ignore them otherwise.
 				InputParameterDataObject param = context.QueryContext.Project.TryBind<InputParameterDataObject>(parameter);
+				if (param == null)
+					return;
 				// A discrete parameter must keep at least one level and a continuous one using
 				// levels at least two. With 3 continuous levels and 2 selected, 3 - 2 = 1 < 2, so
 				// the entry stays hidden.
@@ -453,7 +455,7 @@ namespace Melmedex.DesignXplorer.GUI
 				foreach (EntityCellTag item in context.View.GetSelection<EntityCellTag>().Items)
 				{
 					visibleCount++;
-					if (item != null)
+					if (item != null && item.Entity != null)
 					{
 						// Any other entity type disables the whole entry, so a mixed selection
 						// cannot be deleted partly.
