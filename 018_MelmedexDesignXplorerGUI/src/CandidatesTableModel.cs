@@ -558,6 +558,9 @@ namespace Melmedex.DesignXplorer.GUI
 			_candidatesEventFilter = null;
 			_linkEventFilter = null;
 			_relationshipsVisibilityEventFilter = null;
+			if (_evalContainer != null)
+				_evalContainer.CandidateVariationsCalculated -= new EventHandler(CandidateVariationsCalculatedDelegate);
+			_evalContainer = null;
 			// Dispose drops the filters and unsubscribes, and tolerates a null event manager.
 			if (UIManager.Instance.EventManager != null)
 				UIManager.Instance.EventManager.Unsubscribe(this);
