@@ -91,13 +91,13 @@ namespace Melmedex.DesignXplorer.GUI
                                 Message.Format("MELMEDEX DesignXplorer"),
                                 MessageBoxType.Question,
                                 MessageBoxButtons.YesNoCancel,
-                                MessageBoxDefaultButton.BUTTON2);
+                                MessageBoxDefaultButton.Button2);
 
                             // Cancel stops the whole operation without importing anything.
-                            if (result == DialogResult.CANCEL)
+                            if (result == DialogResult.Cancel)
                                 return;
 
-                            if (result == DialogResult.YES)
+                            if (result == DialogResult.Yes)
                             {
                                 // Yes imports all points with range expansion and skips the
                                 // non-expanding import below.
@@ -115,11 +115,11 @@ namespace Melmedex.DesignXplorer.GUI
                                 Message.Format("MELMEDEX DesignXplorer"),
                                 MessageBoxType.Question,
                                 MessageBoxButtons.OKCancel,
-                                MessageBoxDefaultButton.BUTTON1);
+                                MessageBoxDefaultButton.Button1);
 
                             // Cancel here also aborts; OK falls through to the non-expanding
                             // import.
-                            if (result == DialogResult.CANCEL)
+                            if (result == DialogResult.Cancel)
                                 return;
                         }
                     }
