@@ -236,7 +236,7 @@ namespace Melmedex.DesignXplorer.GUI
                             else if (dataRef.Type == "ParametricTable")
                             {
                                 var modifiedProps = (ReadOnlyCollection<string>)ev.GetData("Properties");
-                                if (modifiedProps.Contains("DimRow"))
+                                if (modifiedProps.Contains("DimRow") || modifiedProps.Contains("DimCol"))
                                 {
                                     fullRefresh = true;
                                 }
@@ -538,7 +538,7 @@ namespace Melmedex.DesignXplorer.GUI
                                     }
                                 }
 
-                                if ((cellPasteValue.Row.Index <= _indexHelper.LastRowTableIndexOfSheet(sheet)) && (cellPasteValue.Row.Index + rowOffset >= 0))
+                                if ((cellPasteValue.Row.Index < _indexHelper.LastRowTableIndexOfSheet(sheet)) && (cellPasteValue.Row.Index + rowOffset >= 0))
                                 {
                                     levelsToBeDeleted.Add(cellPasteValue.Row.Index + rowOffset);
                                 }
