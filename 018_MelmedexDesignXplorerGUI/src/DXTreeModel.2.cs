@@ -70,7 +70,7 @@ namespace Melmedex.DesignXplorer.GUI
                     {
                         DataReference model = tag.GetOutlineEntity();
                         if (model == null)
-                            return null;
+                            return new TreeNodeInfo[0];
                         using (context.ContainerReadLock(model.Container))
                         {
                             // _hasParent is cached here and later read while the input parameter
@@ -145,7 +145,7 @@ namespace Melmedex.DesignXplorer.GUI
                                         }
                                         return GetSystemsNodes(context, true, _inputSystems);
                                     }
-                                    return null;
+                                    return new TreeNodeInfo[0];
                                 }
                             case DXTreeModel.DXParamOutputNodeTag:
                                 if (_selectedModel.Type == DXFrameworkExtensions.ModelType.ROModel.ToString())
@@ -160,7 +160,7 @@ namespace Melmedex.DesignXplorer.GUI
                                         _outputSystems = container.GetOutputFilteredSystems(context);
                                         return GetSystemsNodes(context, false, _outputSystems);
                                     }
-                                    return null;
+                                    return new TreeNodeInfo[0];
                                 }
                         }
                     }
@@ -175,7 +175,7 @@ namespace Melmedex.DesignXplorer.GUI
                 }
             }
             // An unknown tag, a missing system id or no selected model yields an empty list rather
-            // than null. The model and container branches above can still return null.
+            // than null. The model and container branches above also return an empty list.
             return new TreeNodeInfo[0];
         }
 
