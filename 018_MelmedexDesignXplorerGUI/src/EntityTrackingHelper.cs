@@ -50,7 +50,8 @@ namespace Melmedex.DesignXplorer.GUI
 
             // The sheet is kept in its given form, possibly wrapped, while the underlying data
             // object is what gets tracked.
-            _sheets.Add(sheet);
+            if (!_sheets.Contains(sheet))
+                _sheets.Add(sheet);
 
             var s = sheet as Melmedex.DesignXplorer.DataModel.PresentationSheetInfo;
             if (s != null)
