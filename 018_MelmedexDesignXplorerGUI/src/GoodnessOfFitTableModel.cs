@@ -51,8 +51,11 @@ namespace Melmedex.DesignXplorer.GUI
 
                 SetData();
             
-            // This dereferences _metaModelRef, so it expects the bound object to carry a model.
-            UIManager.Instance.EventManager.SubscribeData(this, _metaModelRef.Type, _metaModelRef.Container.Name, null);
+            // This dereferences _metaModelRef, so it is skipped when the bound object carries no model.
+            if (_metaModelRef != null)
+            {
+                UIManager.Instance.EventManager.SubscribeData(this, _metaModelRef.Type, _metaModelRef.Container.Name, null);
+            }
 
             UIManager.Instance.EventManager.SubscribeData(this, gof.ScatterChart.Type, gof.ScatterChart.Container.Name, gof.ScatterChart.Name);
 
