@@ -184,11 +184,12 @@ namespace Melmedex.DesignXplorer.GUI
                 if (container != null)
                 {
                     IComponentSelection scomp = _view.GetSingleUISelection<IComponentSelection>();
-                    // Sets visible to false for a sharing slave, though it is still false at this
-                    // point and later steps can set it true.
+                    // Sets visible to false for a sharing slave and stops, so later steps cannot
+                    // set it true.
                     if (scomp != null && scomp.IsSharingSlave())
                     {
                         OperationVisible = false;
+                        return;
                     }
                     modelRef = Commands.Addin.GetMetaModelFromContainer(_queryContext, container);
                 }
