@@ -423,9 +423,13 @@ namespace Melmedex.DesignXplorer.GUI
                                             InsertPointToResponseSurfaceModel(context.CommandContext, progressMonitor, tableModel.MetaModel, values, insertType);
                                             break;
                                         case enumPointTypes.Standard:
-                                            designPointCreated_modelDataRef = CreateDesignPointInProject(context.CommandContext, progressMonitor, tableModel.MetaModel, values, noteOnCreatedPoint);
-                                            designPointCreated = true;
-                                            designPointQuantity++;
+                                            DataReference createdDesignPoint = CreateDesignPointInProject(context.CommandContext, progressMonitor, tableModel.MetaModel, values, noteOnCreatedPoint);
+                                            if (createdDesignPoint != null)
+                                            {
+                                                designPointCreated_modelDataRef = createdDesignPoint;
+                                                designPointCreated = true;
+                                                designPointQuantity++;
+                                            }
                                             break;
                                         case enumPointTypes.Custom:
                                             CreateCustomCandidate(context.CommandContext, progressMonitor, tableModel.MetaModel, values);
@@ -490,9 +494,13 @@ namespace Melmedex.DesignXplorer.GUI
                                         InsertPointToResponseSurfaceModel(context.CommandContext, progressMonitor, dxTableModel.MetaModel, values, insertType);
                                         break;
                                     case enumPointTypes.Standard:
-                                        designPointCreated_modelDataRef = CreateDesignPointInProject(context.CommandContext, progressMonitor, dxTableModel.MetaModel, values, noteOnCreatedPoint);
-                                        designPointCreated = true;
-                                        designPointQuantity++;
+                                        DataReference createdDesignPoint = CreateDesignPointInProject(context.CommandContext, progressMonitor, dxTableModel.MetaModel, values, noteOnCreatedPoint);
+                                        if (createdDesignPoint != null)
+                                        {
+                                            designPointCreated_modelDataRef = createdDesignPoint;
+                                            designPointCreated = true;
+                                            designPointQuantity++;
+                                        }
                                         break;
                                     case enumPointTypes.Custom:
                                         CreateCustomCandidate(context.CommandContext, progressMonitor, dxTableModel.MetaModel, values);
@@ -561,9 +569,13 @@ namespace Melmedex.DesignXplorer.GUI
                                         CreateCustomCandidate(context.CommandContext, progressMonitor, dataObject.Model, chartPointQualifier.ParameterValuesOrdered);
                                         break;
                                     case enumPointTypes.Standard:
-                                        designPointCreated_modelDataRef = CreateDesignPointInProject(context.CommandContext, progressMonitor, dataObject.Model, chartPointQualifier.ParameterValues, chartPointQualifier.Text);
-                                        designPointCreated = true;
-                                        designPointQuantity++;
+                                        DataReference createdDesignPoint = CreateDesignPointInProject(context.CommandContext, progressMonitor, dataObject.Model, chartPointQualifier.ParameterValues, chartPointQualifier.Text);
+                                        if (createdDesignPoint != null)
+                                        {
+                                            designPointCreated_modelDataRef = createdDesignPoint;
+                                            designPointCreated = true;
+                                            designPointQuantity++;
+                                        }
                                         break;
                                 }
 
@@ -581,8 +593,8 @@ namespace Melmedex.DesignXplorer.GUI
 
                 // A single summary is posted for all design points. It names the point when
                 // exactly one was created and gives the count otherwise.
-                // designPointCreated_modelDataRef holds the last point created, and is null if
-                // that creation failed.
+                // designPointCreated_modelDataRef holds the last point that was created
+                // successfully; failed creations are not counted.
                 if (designPointCreated)
                 {
                     // DP message
