@@ -102,7 +102,7 @@ namespace Melmedex.DesignXplorer.GUI
             context.Enabled = false;
 
             DataReference modelRef = Addin.SelectedModel(context.Workspace);
-            if (modelRef.Type != "CorrelationModel")
+            if (modelRef == null || modelRef.Type != "CorrelationModel")
             {
                 context.Visible = false;
                 return;
@@ -237,7 +237,7 @@ namespace Melmedex.DesignXplorer.GUI
             context.Enabled = false;
 
             DataReference modelRef = Addin.SelectedModel(context.Workspace);
-            if (modelRef.Type != "ResponseSurfaceModel")
+            if (modelRef == null || modelRef.Type != "ResponseSurfaceModel")
             {
                 context.Visible = false;
                 return;
