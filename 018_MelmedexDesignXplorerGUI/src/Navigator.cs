@@ -263,10 +263,10 @@ namespace Melmedex.DesignXplorer.GUI
                     // All input and output parameters
                     
                     Dictionary<DataReference, Pair<string, bool>> inputsAndOutputs = null;
-                    // The parameter list is only needed for axis options, enable toggles or
-                    // response point rows. Skipping the query otherwise avoids the lookup and the
-                    // lock.
-                    if (supportAxes || supportEnablingInput || supportEnablingOutput || rp != null)
+                    // The parameter list is only needed for axis options, enable toggles, response
+                    // point rows or picked point rows. Skipping the query otherwise avoids the
+                    // lookup and the lock.
+                    if (supportAxes || supportEnablingInput || supportEnablingOutput || rp != null || _rpQual != null)
                     {
                         inputsAndOutputs = new Dictionary<DataReference, Pair<string, bool>>();
                         DataReferenceSet drs = GetDXParametersQuery.InvokeAndWait(CurrentContext.AsQueryContext, MetaModel);
