@@ -444,15 +444,15 @@ namespace Melmedex.DesignXplorer.GUI
             string typeText = Melmedex.Core.Locale.Message.FormatWithContext("Melviren.DesignXplorer.Commands", "Allowed Values", new object[0]);
 
             Dictionary<string, string> allowedValueNames = new Dictionary<string, string>();
-            if (criterion.AllowedValues == enumAllowedContinuousValues.Any || isDirectOptimization || (!paramObj.UseManufacturableValues))
+            if (criterion.AllowedValues == enumAllowedContinuousValues.Any || isDirectOptimization || paramObj == null || (!paramObj.UseManufacturableValues))
             {
                 allowedValueNames.Add(enumAllowedContinuousValues.Any.ToString(), _strAny);
             }
-            if (criterion.AllowedValues == enumAllowedContinuousValues.Manufacturable || isDirectOptimization || paramObj.UseManufacturableValues)
+            if (criterion.AllowedValues == enumAllowedContinuousValues.Manufacturable || isDirectOptimization || (paramObj != null && paramObj.UseManufacturableValues))
             {
                 allowedValueNames.Add(enumAllowedContinuousValues.Manufacturable.ToString(), _strManufacturableValues);
             }
-            if (criterion.AllowedValues == enumAllowedContinuousValues.SnapToGrid || isDirectOptimization || (!paramObj.UseManufacturableValues))
+            if (criterion.AllowedValues == enumAllowedContinuousValues.SnapToGrid || isDirectOptimization || paramObj == null || (!paramObj.UseManufacturableValues))
             {
                 allowedValueNames.Add(enumAllowedContinuousValues.SnapToGrid.ToString(), _strSnapToGrid);
             }
