@@ -300,8 +300,8 @@ namespace Melmedex.DesignXplorer.GUI
                         // regardless of "constraint type", so use the order appropriate for the constraint type.
                         if (critDO.ConstraintType == OptimizationCriterionConstraintType.Range)
                         {
-                            _cells[criteriaRow, 5] = Buildcell(critRef, critDO, "ConstraintSecondValue", true, critDO.ConstraintSecondValue, null);
-                            _cells[criteriaRow, 6] = Buildcell(critRef, critDO, "ConstraintFirstValue", true, critDO.ConstraintFirstValue, null);
+                            _cells[criteriaRow, 5] = Buildcell(critRef, critDO, "ConstraintFirstValue", true, critDO.ConstraintFirstValue, null);
+                            _cells[criteriaRow, 6] = Buildcell(critRef, critDO, "ConstraintSecondValue", true, critDO.ConstraintSecondValue, null);
                         }
                         else
                         {
@@ -349,10 +349,10 @@ namespace Melmedex.DesignXplorer.GUI
         }
 
         /// <summary>
-        /// Static, so it is shared by every instance of this table; each SetData call replaces its
+        /// Held by each instance of this table; each SetData call replaces its
         /// Options and OptionLabels arrays.
         /// </summary>
-        private static readonly OptionSpec _specParamSpec = new OptionSpec()
+        private readonly OptionSpec _specParamSpec = new OptionSpec()
         {
             IsMultiSelect = false,
             Access = SpecAccess.ReadOnly
