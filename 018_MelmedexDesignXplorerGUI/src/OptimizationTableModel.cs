@@ -115,6 +115,7 @@ namespace Melmedex.DesignXplorer.GUI
                 if (_metaModelRef != null)
                 {
                     // The setting is observed so that changing the report image updates the table.
+                    _showReportImage = false;
                     DataReference settingRef = Queries.GetDesignPointReportSettingQuery.InvokeAndWait(CurrentContext.AsQueryContext, _metaModelRef);
                     if (settingRef != null)
                     {
@@ -948,7 +949,7 @@ namespace Melmedex.DesignXplorer.GUI
 
         private static readonly Image _imagePost = Singleton<ImageHelper>.Instance["Post_16x16"];
         private static readonly Image _imageApproved = Singleton<ImageHelper>.Instance["ApprovedStatusIcon"];
-        private static bool _showReportImage = false;
+        private bool _showReportImage = false;
         #endregion
     }
 }
