@@ -461,7 +461,7 @@ namespace Melmedex.DesignXplorer.GUI
             // with the undefined colour and a tooltip naming the bound. For example, 12 against a
             // maximum of 10 reads "Value 12 is greater than the maximum, 10."
             IntegerSpec<int> intSpec = spec as IntegerSpec<int>;
-            if (intSpec != null)
+            if (intSpec != null && propertyValue != null)
             {
                 int val = (int) propertyValue;
                 if (intSpec.Min != null && intSpec.Min > val)
