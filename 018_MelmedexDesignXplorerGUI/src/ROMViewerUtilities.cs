@@ -68,12 +68,14 @@ namespace Melmedex.DesignXplorer.GUI
                 startInfo.EnvironmentVariables["MONO_PATH"] = Path.Combine(config.WorkbenchInstallRootDirectoryPath, "Framework", "bin", config.Platform);
             }
 
-            Process process = new Process() { StartInfo = startInfo };
-            // Process.Start throws when the file is missing; a false return only reaches this
-            // message box.
-            if (!process.Start())
+            using (Process process = new Process() { StartInfo = startInfo })
             {
-                MessageBox.Show((UIManager.Instance.MainWindow as FrameWindow).Window, Message.Format("Failed to launch the ROMViewer process."));
+                // Process.Start throws when the file is missing; a false return only reaches this
+                // message box.
+                if (!process.Start())
+                {
+                    MessageBox.Show((UIManager.Instance.MainWindow as FrameWindow).Window, Message.Format("Failed to launch the ROMViewer process."));
+                }
             }
         }
     }
