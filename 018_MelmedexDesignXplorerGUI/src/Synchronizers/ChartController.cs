@@ -96,9 +96,9 @@ namespace Melmedex.DesignXplorer.GUI.Synchronizers
                 // Highlight the point when the controller provide a mouse-over feedback to it
                 if (ChartDataModelAccess.ProvidesMouseOverFeedback(p_current))
                 {
-                    // The highlight event uses the previously tracked entity, because this branch
+                    // The highlight event uses the hovered entity, because this branch
                     // never updates _currentMouseOverEntity.
-                    DXChartControllerEvent chartControllerEvent = new DXChartControllerEvent((ChartDataModelAccess as DataObject).GetDataReference(), _currentMouseOverEntity, p_qualifier, "OnContextChange.SetCurrentPoint");
+                    DXChartControllerEvent chartControllerEvent = new DXChartControllerEvent((ChartDataModelAccess as DataObject).GetDataReference(), p_current, p_qualifier, "OnContextChange.SetCurrentPoint");
                     _context.EventManager.PublishAndWait(chartControllerEvent);
                     
                 }
