@@ -365,9 +365,12 @@ namespace Melmedex.DesignXplorer.GUI.Synchronizers
 
 	    private void LockRepaint()
         {
-            // Only one locker is held. Calling this again replaces the field without disposing the
-            // previous locker.
-            _repaintLocker = _view.GetRepaintLocker();
+            // Only one locker is held. Calling this again while a locker is held keeps the
+            // existing locker.
+            if (_repaintLocker == null)
+            {
+                _repaintLocker = _view.GetRepaintLocker();
+            }
         }
 
         private void UnlockRepaint()
