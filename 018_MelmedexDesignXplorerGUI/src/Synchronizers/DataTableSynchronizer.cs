@@ -98,6 +98,8 @@ namespace Melmedex.DesignXplorer.GUI.Synchronizers
                 // The bound model's schema type, not the selected node, decides which family of
                 // tables is used, so the same outline node can open different tables under
                 // different model types.
+                if (_model == null)
+                    return;
                 if (_model.Type == Schema._OptimizationModel)
                 {
                     ActivateOptimizationModel(e);
@@ -124,6 +126,7 @@ namespace Melmedex.DesignXplorer.GUI.Synchronizers
                             if (selectedEntity.Type == Schema._GoodnessOfFit)
                             {
                                 ActivateGoodnessOfFitTableModel(selectedEntity);
+                                return;
                             }
 
                             if (_pModelTableModel != _dxTableModel)
@@ -692,7 +695,8 @@ namespace Melmedex.DesignXplorer.GUI.Synchronizers
                         InputParameterDataObject ip = CurrentContext.AsCommandContext.Project.TryBind<InputParameterDataObject>(selectedEntity);
                         if(ip.Nature == InputParameterDataObject.enumParameterNature.Default)
                         {
-                            // Hooked directly, without unhooking first, unlike the other branches.
+                            // Unhooked first, like the other branches.
+                            UnhookTableModel();
                             HookTableModel(_dxTableModel);
                             _dxTableModel.MetaModel = _model;
 
@@ -945,6 +949,10 @@ namespace Melmedex.DesignXplorer.GUI.Synchronizers
             if (_correlationFilteringTableModel != null)
             {
                 _correlationFilteringTableModel.Dispose();
+            }
+            if (_goodnessOfFitTableModel != null)
+            {
+                _goodnessOfFitTableModel.Dispose();
             }
             if (_rombuilderTableModel != null)
             {
