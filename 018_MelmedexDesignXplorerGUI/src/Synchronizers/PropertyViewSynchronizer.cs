@@ -329,7 +329,7 @@ namespace Melmedex.DesignXplorer.GUI.Synchronizers
                     }
                 }
 
-                // Kept only when something is shown; with nothing selected the old list stays.
+                // Replaced with the current selection each time.
                 _entitiesDisplayed = elements;
             }
             else
@@ -337,6 +337,7 @@ namespace Melmedex.DesignXplorer.GUI.Synchronizers
                 // With no selection the shared table shows just the schematic cell label.
                 propertiesModel.Label = Addin.BuildLabelForSchematicSelection(_modelCellCoordinates, _modelCellDisplayText);
                 propertiesModel.Reload();
+                _entitiesDisplayed = elements;
             }
         }
         #endregion
