@@ -75,9 +75,9 @@ namespace Melmedex.DesignXplorer.GUI
                 if (selection != null && !selection.IsSharingSlave())
                 {
                     DataContainerReference container = projectView.GetSingleUISelection<DataContainerReference>();
-                    // Throws if the single selection is not a container; a sharing-slave selection
+                    // A single selection that is not a container returns null; a sharing-slave selection
                     // returns null, as does a type mismatch.
-                    if (container.Type == containerType)
+                    if (container != null && container.Type == containerType)
                         return container;
                 }
             }
