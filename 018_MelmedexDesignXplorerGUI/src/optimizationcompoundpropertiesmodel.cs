@@ -81,7 +81,9 @@ namespace Melmedex.DesignXplorer.GUI
                     _customObjectiveDefinitionList = null;
                     _customConstraintDefinitionList = null;
                 }
-                else if (value != _criterion && value != _parameter && value != _parameterRelationship)
+                else if (!((_selectionType == SelectionType.Objective && value == _criterion)
+                    || (_selectionType == SelectionType.Domain && value == _parameter)
+                    || (_selectionType == SelectionType.ParameterRelationship && value == _parameterRelationship)))
                 {
                     // Old subscriptions are dropped before new ones are added, so events from the
                     // previous selection cannot reach this model.
@@ -652,6 +654,7 @@ namespace Melmedex.DesignXplorer.GUI
                     }
                     catch (Exception)
                     {
+                        return false;
                     }
                     finally
                     {
