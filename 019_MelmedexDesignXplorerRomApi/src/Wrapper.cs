@@ -259,10 +259,9 @@ namespace Melmedex.DesignXplorer.RomApi
         public static string GetFieldComponentCaption(IntPtr ifield, int id)
         {
             IntPtr p1;
-            // The returned exception pointer is not checked here, unlike the other getters. A
-            // native failure on this call raises no managed exception, and the out pointer is then
-            // read as it stands.
-            _GetFieldComponentCaption(ifield, id, out p1);
+            // The returned exception pointer is checked here, like the other getters. A native
+            // failure on this call raises a managed exception before the out pointer is read.
+            ThrowIfException(_GetFieldComponentCaption(ifield, id, out p1));
             return PtrToWideStringAuto(p1);
         }
 
