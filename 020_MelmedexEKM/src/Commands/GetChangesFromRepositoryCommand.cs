@@ -68,7 +68,7 @@ namespace Melmedex.EKM.Commands
 				string backupProject = string.Empty;
 				// With no ".wbpj" extension, or one at index 0, backupProject stays empty and that
 				// empty path is handed on to the lock check and the save.
-				int lastIndex = projFilePath.LastIndexOf(".wbpj");
+				int lastIndex = projFilePath.LastIndexOf(".wbpj", StringComparison.OrdinalIgnoreCase);
 				if (lastIndex > 0)
 				{
 					// For example, "C:\p\Plant.wbpj" becomes "C:\p\Plant_backup.wbpj".
@@ -85,8 +85,14 @@ namespace Melmedex.EKM.Commands
 				// Metadata generation is turned off only for the backup save, so the copy gets no
 				// repository metadata.
 				RepositoryModel.Instance.MetaDataGenerationSuppressed = true;
-				SaveCommand.InvokeAndWait(context, backupProject, true);
-				RepositoryModel.Instance.MetaDataGenerationSuppressed = false;
+				try
+				{
+					SaveCommand.InvokeAndWait(context, backupProject, true);
+				}
+				finally
+				{
+					RepositoryModel.Instance.MetaDataGenerationSuppressed = false;
+				}
 				// The copy is not a repository project, so its repository preference file is
 				// removed.
 				RepositorySetting.DeleteFile(backupProject);
@@ -134,8 +140,14 @@ namespace Melmedex.EKM.Commands
 			// open.
 			RepositoryModel.Instance.OpeningFromRepository = true;
 
-            OpenCommand.InvokeAndWait(context, projFilePath);
-			RepositoryModel.Instance.OpeningFromRepository = false;
+            try
+            {
+                OpenCommand.InvokeAndWait(context, projFilePath);
+            }
+            finally
+            {
+                RepositoryModel.Instance.OpeningFromRepository = false;
+            }
 
 			// The local write time is taken after the reopen, and both times are kept in UTC to
 			// match the ToUniversalTime check in ThrowIfInvalid.
