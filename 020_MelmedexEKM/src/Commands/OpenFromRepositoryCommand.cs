@@ -108,6 +108,8 @@ namespace Melmedex.EKM.Commands
             localProject = localProject.Replace(FileTypesContainer.ProjectArchive_FileType_Extension, FileTypesContainer.Project_FileType_Extension);
 
             RepositoryModel.Instance.OnOperationFromRepository = true;
+            try
+            {
             RepositoryModel.Instance.OpeningFromRepository = true;
             try
             {
@@ -123,9 +125,8 @@ namespace Melmedex.EKM.Commands
             }
             finally
             {
-                // OpeningFromRepository is cleared even when the open fails, but
-                // OnOperationFromRepository stays set if an exception escapes before the end of
-                // Execute.
+                // OpeningFromRepository is cleared even when the open fails;
+                // OnOperationFromRepository is cleared by the outer finally block.
                 RepositoryModel.Instance.OpeningFromRepository = false;
             }
 
@@ -146,7 +147,11 @@ namespace Melmedex.EKM.Commands
             // The project has just been synchronised, so it starts with no pending repository
             // changes.
             RepositoryModel.Instance.RepositoryProjectChanged = false;
-            RepositoryModel.Instance.OnOperationFromRepository = false;
+            }
+            finally
+            {
+                RepositoryModel.Instance.OnOperationFromRepository = false;
+            }
         }
 
         ModelObject ThrowIfInvalid(string remotePath)
