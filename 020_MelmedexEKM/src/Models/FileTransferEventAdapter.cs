@@ -130,6 +130,7 @@ namespace Melmedex.EKM.Models
         {
             // Signalled before any early return, so a waiting command is released even when no
             // progress monitor exists.
+            this.IsCacheTransferInProgress = false;
             this.Lock.Set();
 
             if (!UIManager.IsRunningInteractively || this.Type == FileTransferEventType.None) return;
@@ -153,7 +154,7 @@ namespace Melmedex.EKM.Models
         public override void TransferCached(TransferEvent eventObj)
         {
             // Marks caching as still running while the waiting command is released.
-            // TransferCompleted clears this flag later.
+            // TransferCompleted, TransferFailed or TransferCanceled clears this flag later.
             this.IsCacheTransferInProgress = true;
 
             this.Lock.Set();
@@ -221,6 +222,7 @@ namespace Melmedex.EKM.Models
         {
             // Signalled first so a waiting command never stays blocked, even when no monitor was
             // shown. Failures are only reported below, in interactive sessions with a monitor.
+            this.IsCacheTransferInProgress = false;
             this.Lock.Set();
 
             if (!UIManager.IsRunningInteractively || this.Type == FileTransferEventType.None) return;
