@@ -326,13 +326,15 @@ namespace Melmedex.EKM.Models
                         scriptingEngine.Execute("exporter.exportData(metadataFileName=" + ToPythonStringLiteral(metaData) + ", systemFilesMapName=" + ToPythonStringLiteral(fileMap) + ", reportPath=" + ToPythonStringLiteral(report) + ")", context);
                     }
                 }
-
-                RecentlyUsedFilesManager.SetAdditionsEnabled(true);
             }
             catch (Exception)
             {
                 // Supress meta-data generation failures because the list of actions that can
                 // trigger this call is so vast.
+            }
+            finally
+            {
+                RecentlyUsedFilesManager.SetAdditionsEnabled(true);
             }
         }
 
