@@ -1080,7 +1080,7 @@ namespace Melmedex.EKM.Models
 			int dateSearchType, DateTime earliestModifiedTime, DateTime latestModifiedTime,
 			int userSearchType, string userId, string analysisType)
 		{
-			parentPath = GetActualPath(parentPath);
+			parentPath = GetActualPath(parentPath ?? "");
 
 			List<string> results = new List<string>();
 			if (parentPath == null)
@@ -1330,7 +1330,8 @@ namespace Melmedex.EKM.Models
 			{
 				// An HTTP error status like 404 gives false. A failure with no response, such as a
 				// DNS error, throws here, and DoesEkmServerExist turns that into false.
-				int statusCode = (int)((HttpWebResponse)ex.Response).StatusCode;
+				response = (HttpWebResponse)ex.Response;
+				int statusCode = (int)response.StatusCode;
 				return (statusCode < 400);
 			}
 			finally
