@@ -378,10 +378,10 @@ namespace Melmedex.EKM.Models
             element = document.CreateElement("timeStamp");
             // An unset MinValue is written in the same format and parses back to MinValue, so the
             // round trip holds.
-            element.InnerText = this.RepositoryTime.ToString(DateTimeFormat);
+            element.InnerText = this.RepositoryTime.ToString(DateTimeFormat, CultureInfo.InvariantCulture);
             root.AppendChild(element);
             element = document.CreateElement("localTime");
-            element.InnerText = this.LocalTime.ToString(DateTimeFormat);
+            element.InnerText = this.LocalTime.ToString(DateTimeFormat, CultureInfo.InvariantCulture);
             root.AppendChild(element);
 
             // Replace turns line breaks inside text values into CRLF.
