@@ -28,11 +28,10 @@ namespace Melmedex.EKM.Dialogs
         Button _OkButton;
         TextBox _emailBox;
         /// <summary>
-        /// Case-insensitive pattern that needs a dot and a 2 to 4 letter ending after the @. With
-        /// \b and no anchors it matches anywhere in the text, so extra text around a valid address
-        /// still passes.
+        /// Case-insensitive pattern that needs a dot and a 2 to 4 letter ending after the @. It is
+        /// anchored to the whole text, so extra text around an address does not pass.
         /// </summary>
-        Regex _emailRegex = new Regex(@"\b[A-Z0-9._%-]+@[A-Z0-9._-]+\.[A-Z]{2,4}\b", RegexOptions.IgnoreCase);
+        Regex _emailRegex = new Regex(@"\A[A-Z0-9._%-]+@[A-Z0-9._-]+\.[A-Z]{2,4}\z", RegexOptions.IgnoreCase);
         internal AlertSettingDialog(ModelObject obj)
         {
             _underVersionControl = obj.IsUnderVersionControl();
