@@ -247,12 +247,18 @@ namespace Melmedex.EKM.Dialogs
                 // The URL passed here is the normalized form returned by GetServerUri, not the raw
                 // text, so the saved connection uses that form.
                 Connection connection = ConnectionFactory.Open(u.ToString(), user, pass, null, true);
-                // Saving happens before reopening by name, because OpenConnection looks the
-                // connection up by the name stored here.
-                connection.Save(name, _saveCredentialCheckbox.IsChecked);
-                // The temporary connection is closed once its settings are saved. The repository
-                // model then reopens it through the saved name.
-                connection.Close(false, true);
+                try
+                {
+                    // Saving happens before reopening by name, because OpenConnection looks the
+                    // connection up by the name stored here.
+                    connection.Save(name, _saveCredentialCheckbox.IsChecked);
+                }
+                finally
+                {
+                    // The temporary connection is closed whether or not the save succeeds. The
+                    // repository model then reopens it through the saved name.
+                    connection.Close(false, true);
+                }
                 Models.RepositoryModel.Instance.OpenConnection(name);
             }
             catch (InvalidCredentialsException ex)
@@ -271,7 +277,7 @@ namespace Melmedex.EKM.Dialogs
             }
             catch (Exception ex)
             {
-                _errorLabel.Text = Message.Format("Could not create connection: {0}", ex.ToString());
+                _errorLabel.Text = Message.Format("Could not create connection: {0}", ex.Message);
                 _infoBox.Text = Diagnostics.FullExceptionTrace(ex);
                 _showHideButton.Visible = true;
                 return false;
