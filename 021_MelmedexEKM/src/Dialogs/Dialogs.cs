@@ -158,10 +158,10 @@ namespace Melmedex.EKM.Dialogs
             // With no main window the dialog is shown without an owner.
             if (UIManager.Instance != null && UIManager.Instance.MainWindow != null && UIManager.Instance.MainWindow.Window != null)
             {
-                return base.ShowDialog(UIManager.Instance.MainWindow.Window);
+                return ResetOptionUnlessOk(base.ShowDialog(UIManager.Instance.MainWindow.Window));
             }
 
-            return base.ShowDialog();
+            return ResetOptionUnlessOk(base.ShowDialog());
         }
 
         public new DialogResult ShowDialog(Melmedex.UI.Toolkit.Window parent)
@@ -175,7 +175,7 @@ namespace Melmedex.EKM.Dialogs
 
             RefillDialog();
             Activated += SetDefaultFocusDelegate;
-            return base.ShowDialog(parent);
+            return ResetOptionUnlessOk(base.ShowDialog(parent));
         }
 
         public new DialogResult ShowDialog(Melmedex.UI.Toolkit.Dialog dialog)
@@ -187,7 +187,7 @@ namespace Melmedex.EKM.Dialogs
 
             RefillDialog();
             Activated += SetDefaultFocusDelegate;
-            return base.ShowDialog(dialog);
+            return ResetOptionUnlessOk(base.ShowDialog(dialog));
         }
 
         private void ToggledDelegate(object sender, EventArgs args)
@@ -202,7 +202,7 @@ namespace Melmedex.EKM.Dialogs
             // on no other control being wired to this handler.
             CheckinDialogType op = (CheckinDialogType)b.Tag;
             // The choice is written to the shared setting as soon as a button is checked, before
-            // OK or Cancel; Cancel resets it to None afterwards.
+            // OK or Cancel; Cancel or any other close without OK resets it to None afterwards.
             RepositoryModel.Instance.Setting.CheckInOption = (int)op;
 
             if (_basePanel == null)
@@ -223,6 +223,15 @@ namespace Melmedex.EKM.Dialogs
                 _basePanel.Controls.Add(_commentLab, _commentLabRow, _commentLabCol);
                 _basePanel.Controls.Add(_commentBox, _commentRow, _commentCol);
             }
+        }
+
+        private DialogResult ResetOptionUnlessOk(DialogResult result)
+        {
+            if (result != DialogResult.Ok)
+            {
+                RepositoryModel.Instance.Setting.CheckInOption = (int)CheckinDialogType.None;
+            }
+            return result;
         }
 
         private void SetDefaultFocusDelegate(object sender, EventArgs args)
