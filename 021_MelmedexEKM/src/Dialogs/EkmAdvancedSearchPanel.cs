@@ -58,9 +58,9 @@ namespace Melmedex.EKM.Dialogs
                 //Add the panel in the columns 0..1 (panel consists of 2 columns)
                 Rows.Add(TableLayoutSizeType.FIT, 10);
                 // Spans columns 0 and 1 only, leaving the right MARGIN column empty.
-                Controls.Add(titlePanel, Rows.Count - 1, 0, 1, 2);
+                Controls.Add(titlePanel, Rows.Count - 2, 0, 1, 2);
 
-                Controls.Add(new Melmedex.UI.Toolkit.Label("foo"), 0, 2);
+                Controls.Add(new Melmedex.UI.Toolkit.Label(""), 0, 2);
             }
 
             //Create a separator row
@@ -213,7 +213,7 @@ namespace Melmedex.EKM.Dialogs
 
                 // Button width is 1.5 times the measured text width. For example, a 48 px
                 // measurement gives a 72 px column.
-                SizeF size = Graphics.MeasureStringWithNonspecificGraphics("Searchh", this.Font);
+                SizeF size = Graphics.MeasureStringWithNonspecificGraphics(Message.Format("Search"), this.Font);
                 int buttonwidth = (int)(size.Width * 1.5);
                 buttonPanel.Columns.Add(TableLayoutSizeType.EXACT, buttonwidth);
                 Button button = new Button(Message.Format("Search"));
