@@ -68,8 +68,8 @@ namespace Melmedex.EKM.Dialogs
 
       // Controls are placed with Rows.Count - 1, so each row must be added just before the control
       // that goes into it.
-      Rows.Add(Melmedex.UI.Toolkit.TableLayoutSizeType.Absolute, 10);
       Controls.Add(titlePanel, Rows.Count - 1, 0, 1, 2);
+      Rows.Add(Melmedex.UI.Toolkit.TableLayoutSizeType.Absolute, 10);
 
       Rows.Add(Melmedex.UI.Toolkit.TableLayoutSizeType.AutoSize, SEPARATOR_UNRELATED);
 
@@ -231,7 +231,7 @@ namespace Melmedex.EKM.Dialogs
 
     internal string SavedSearchPath
     {
-      get { return _savedSearchesListView.SelectedItems[0].SubItems[1] + "/" + _savedSearchesListView.SelectedItems[0].SubItems[0]; }
+      get { return (_savedSearchTypeComboBox.SelectedIndex == 1 ? "/Administration/Shared Queries" : "/Home/My Queries") + "/" + _savedSearchesListView.SelectedItems[0].Text; }
     }
 
     private void RunSavedSearchButtonDelegate(object sender, Melmedex.UI.Toolkit.EventArgs args)
