@@ -72,12 +72,17 @@ namespace Melmedex.EKM.Dialogs
 
             _connectionComboBox = new ComboBox();
             var connectionNames = ConnectionFactory.GetConnectionNames();
+            int addedCount = 0;
             foreach (var connectionName in connectionNames)
             {
                 _connectionComboBox.AddItem(connectionName);
+                addedCount++;
             }
-            // Selecting index 0 presumes GetConnectionNames returned at least one name.
-            _connectionComboBox.SelectedIndex = 0;
+            // Index 0 is selected only when GetConnectionNames returned at least one name.
+            if (addedCount > 0)
+            {
+                _connectionComboBox.SelectedIndex = 0;
+            }
             tlp.SetCell(_connectionComboBox, tlp.RowCount - 1, 0);
             // subset the control panel with a new table with 3 columns
             tlp.AddRow(SizeType.Fixed, 8);
@@ -147,6 +152,7 @@ namespace Melmedex.EKM.Dialogs
         private void LaunchWebUiDelegate(object sender, EventArgs args)
         {
             // okay clicked
+            _connectionName = CurrentConnectionName;
             this.DialogResult = DialogResult.OK;
         }
 
