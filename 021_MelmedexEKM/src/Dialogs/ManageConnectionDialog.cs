@@ -169,17 +169,25 @@ namespace Melmedex.EKM.Dialogs
                 string connectionName = args.Cell.Tag as string;
                 string workspace = args.Value as string;
 
-                // The change is applied only to the connection currently open in RepositoryModel,
-                // and only when the workspace actually differs. This early return also skips the
-                // Refresh below, so the grid keeps the edited value.
-                if (!RepositoryModel.Instance.IsConnectionOpen() || RepositoryModel.Instance.ConnectionName != connectionName
-                    || RepositoryModel.Instance.Repository.Connection.GetWorkspace() == workspace)
+                // A connection that is not the one open in RepositoryModel is loaded and saved
+                // directly. For the model's connection the change is applied only when the
+                // workspace actually differs. This early return also skips the Refresh below, so
+                // the grid keeps the edited value.
+                if (!RepositoryModel.Instance.IsConnectionOpen() || RepositoryModel.Instance.ConnectionName != connectionName)
+                {
+                    Connection connection = ConnectionFactory.Load(connectionName);
+                    connection.SetWorkspace(workspace);
+                    connection.Save(false);
+                }
+                else if (RepositoryModel.Instance.Repository.Connection.GetWorkspace() == workspace)
                 {
                     return;
                 }
-
-                RepositoryModel.Instance.Repository.Connection.SetWorkspace(workspace);
-                RepositoryModel.Instance.Repository.Connection.Save(false);
+                else
+                {
+                    RepositoryModel.Instance.Repository.Connection.SetWorkspace(workspace);
+                    RepositoryModel.Instance.Repository.Connection.Save(false);
+                }
             }
             catch (Exception e)
             {
