@@ -145,8 +145,9 @@ namespace Melmedex.EKM.Dialogs
         public DialogResult ShowDialog()
         {
             RefillDialog();     // refill dialog each time .. same instance will be used ..
-            // Each call subscribes again, so after several showings the focus handler runs once
-            // per earlier call; setting focus repeatedly has no further effect.
+            // Each call removes the focus handler before adding it, so it stays subscribed once
+            // however often the dialog is shown.
+            Activated -= SetDefaultFocusDelegate;
             Activated += SetDefaultFocusDelegate;
             if (null != UIManager.Instance)
             {
@@ -176,6 +177,7 @@ namespace Melmedex.EKM.Dialogs
                 return ShowDialog();
             }
             RefillDialog();     // refill dialog each time .. same instance will be used ..
+            Activated -= SetDefaultFocusDelegate;
             Activated += SetDefaultFocusDelegate;
             return base.ShowDialog(parent);
         }
@@ -192,6 +194,7 @@ namespace Melmedex.EKM.Dialogs
                 return ShowDialog();
             }
             RefillDialog();     // refill dialog each time .. same instance will be used ..
+            Activated -= SetDefaultFocusDelegate;
             Activated += SetDefaultFocusDelegate;
             return base.ShowDialog(dialog);
         }
