@@ -243,6 +243,7 @@ namespace Melmedex.EKM.Dialogs
 
             _checkOutBox = new CheckBox(Message.Format("Check out"));
             _checkOutBox.ToolTipText = Message.Format("The project will be placed under version control. If you check it out, no other user can modify this project.");
+            _optionBox.Controls.Add(_checkOutBox, 2, 1);
             _checkModified = new CheckBox(RepositoryAlertSetting.Modified);
             _checkDownloaded = new CheckBox(RepositoryAlertSetting.Downloaded);
             _checkInOut = new CheckBox(RepositoryAlertSetting.Versioned);
@@ -482,9 +483,9 @@ namespace Melmedex.EKM.Dialogs
             {
                 current.Description = _descriptionBox.Text;
             }
-            if (_checkInOut != null)
+            if (_checkOutBox != null)
             {
-                current.CheckedOut = _checkInOut.IsChecked;
+                current.CheckedOut = _checkOutBox.IsChecked;
             }
             if ( _accessOptionBox != null )
             {
@@ -562,7 +563,7 @@ namespace Melmedex.EKM.Dialogs
 
         private void EnterKeyDownDelegagte(object sender, KeyEventArgs args)
         {
-            if (args.KeyCode == Keys.Return)
+            if (args.KeyCode == Keys.Return && _saveButton.Enabled)
             {
                 SaveButtonDelegate(null, null);
             }
