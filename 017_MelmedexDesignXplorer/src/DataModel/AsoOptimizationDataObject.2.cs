@@ -10,7 +10,7 @@ namespace Melmedex.DesignXplorer.DataModel
         { 
             if (entityReference.Type != TypeString)
             {
-                throw new System.ArgumentException("Expected entity of type AsoOptimizationDataObject, got " + entityReference.DataIdentifier, "entityReference");
+                throw new System.ArgumentException("Expected entity of type AsoOptimizationDataObject, got " + entityReference.Type, "entityReference");
             }
             _entity = entityReference;
             _project = project;

@@ -20,7 +20,7 @@ namespace Melmedex.DesignXplorer.DataModel
 		{
 			if (entityReference.Type != TypeString)
 				throw new ArgumentException("Expected entity of type " + TypeString + ", got " +
-					entityReference.DataIdentifier, "entityReference");
+					entityReference.Type, "entityReference");
 			_entity = entityReference;
 			_project = project;
 		}

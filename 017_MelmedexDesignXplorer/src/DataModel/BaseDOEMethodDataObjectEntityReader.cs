@@ -19,7 +19,7 @@ namespace Melmedex.DesignXplorer.DataModel
         public BaseDOEMethodDataObjectEntityReader (DataReference entityReference, IReadDataModel project)
         {
             if (entityReference.Type != TypeString)
-                throw new System.ArgumentException("Expected entity of type BaseDOEMethodDataObject, got " + entityReference.DataIdentifier, "entityReference");
+                throw new System.ArgumentException("Expected entity of type BaseDOEMethodDataObject, got " + entityReference.Type, "entityReference");
 
             _entity = entityReference;
             _project = project;

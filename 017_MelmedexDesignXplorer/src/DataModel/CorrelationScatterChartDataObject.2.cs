@@ -19,7 +19,7 @@ namespace Melmedex.DesignXplorer.DataModel
         public CorrelationScatterChartDataObjectEntityReader(DataReference entityReference, IReadDataModel project)
         {
             if (entityReference.Type != TypeString)
-                throw new ArgumentException("Expected entity of type CorrelationScatterChartDataObject, got " + entityReference.DataIdentifier, "entityReference");
+                throw new ArgumentException("Expected entity of type CorrelationScatterChartDataObject, got " + entityReference.Type, "entityReference");
             this._entity = entityReference;
             this._project = project;
         }

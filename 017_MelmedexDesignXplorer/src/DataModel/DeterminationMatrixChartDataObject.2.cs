@@ -18,7 +18,7 @@ namespace Melmedex.DesignXplorer.DataModel
             // Ordinal, case-sensitive comparison. Any other type throws ArgumentException.
             if (entityReference.Type != TypeString)
             {
-                throw new global::System.ArgumentException("Expected entity of type DeterminationMatrixChartDataObject, got " + entityReference.DataIdentifier, "entityReference");
+                throw new global::System.ArgumentException("Expected entity of type DeterminationMatrixChartDataObject, got " + entityReference.Type, "entityReference");
             }
 
             this._entity = entityReference;

@@ -32,7 +32,7 @@ namespace Melmedex.DesignXplorer.DataModel
         {
             if (entityReference.Type != TypeString)
             {
-                throw new global::System.ArgumentException("Expected entity of type DeveloperChartDataObject, got " + entityReference.DataIdentifier, "entityReference");
+                throw new global::System.ArgumentException("Expected entity of type DeveloperChartDataObject, got " + entityReference.Type, "entityReference");
             }
 
             this._entity = entityReference;

@@ -25,7 +25,7 @@ namespace Melmedex.DesignXplorer.DataModel
             {
                 // The throw comes before any field is assigned, so a rejected reference never
                 // yields a usable reader.
-                throw new global::System.ArgumentException("Expected entity of type ModelDataObject, got " + entityReference.DataIdentifier, "entityReference");
+                throw new global::System.ArgumentException("Expected entity of type ModelDataObject, got " + entityReference.Type, "entityReference");
             }
             this._entity = entityReference;
             this._project = project;

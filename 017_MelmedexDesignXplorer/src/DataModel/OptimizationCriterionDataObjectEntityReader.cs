@@ -22,7 +22,7 @@ namespace Melmedex.DesignXplorer.DataModel
         {
             if (entityReference.Type != TypeString)
             {
-                throw new System.ArgumentException("Expected entity of type OptimizationCriterionDataObject, got " + entityReference.DataIdentifier, "entityReference");
+                throw new System.ArgumentException("Expected entity of type OptimizationCriterionDataObject, got " + entityReference.Type, "entityReference");
             }
             
             _entity = entityReference;            

@@ -32,7 +32,7 @@ namespace Melmedex.DesignXplorer.DataModel
 			// is read.
 			if (entityReference.Type != TypeString)
 			{
-				throw new ArgumentException("Expected entity of type " + TypeString + ", got " + entityReference.DataIdentifier, "entityReference");
+				throw new ArgumentException("Expected entity of type " + TypeString + ", got " + entityReference.Type, "entityReference");
 			}
 			// Only stored once the type check has passed.
 			_entity = entityReference;

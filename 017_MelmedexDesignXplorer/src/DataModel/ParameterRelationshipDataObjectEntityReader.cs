@@ -17,7 +17,7 @@ namespace Melmedex.DesignXplorer.DataModel
         {
             if (entityReference.Type != TypeString)
             {
-                throw new ArgumentException("Expected entity of type ParameterRelationshipDataObject, got " + entityReference.DataIdentifier, "entityReference");
+                throw new ArgumentException("Expected entity of type ParameterRelationshipDataObject, got " + entityReference.Type, "entityReference");
             }
 
             _entity = entityReference;

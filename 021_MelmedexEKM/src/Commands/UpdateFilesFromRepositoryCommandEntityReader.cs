@@ -32,7 +32,7 @@ namespace Melmedex.EKM.Commands
         {
             if (entityReference.Type != TypeString)
             {
-                throw new System.ArgumentException("Expected entity of type UpdateFilesFromRepositoryCommand, got " + entityReference.DataIdentifier, "entityReference");
+                throw new System.ArgumentException("Expected entity of type UpdateFilesFromRepositoryCommand, got " + entityReference.Type, "entityReference");
             }
             _entity = entityReference;
             _project = project;
