@@ -37,7 +37,7 @@ namespace Melmedex.MELMEDEX.DataModel
         public MELMEDEXFileDataEntityReader(Melmedex.Core.DataModel.DataReference entityReference, Melmedex.Core.DataModel.ProjectSystem.IReadDataModel project)
         {
             if (entityReference.Type != TypeString)
-                throw new System.ArgumentException("Expected entity of type MELMEDEXFileData, got " + entityReference.DataIdentifier, "entityReference");
+                throw new System.ArgumentException("Expected entity of type MELMEDEXFileData, got " + entityReference.Type, "entityReference");
             _entity = entityReference;
             _project = project;
         }
@@ -121,7 +121,7 @@ namespace Melmedex.MELMEDEX.DataModel
         public APDLParameterDataObjectEntityReader(Melmedex.Core.DataModel.DataReference entityReference, Melmedex.Core.DataModel.ProjectSystem.IReadDataModel project)
         {
             if (entityReference.Type != TypeString)
-                throw new System.ArgumentException("Expected entity of type APDLParameterDataObject, got " + entityReference.DataIdentifier, "entityReference");
+                throw new System.ArgumentException("Expected entity of type APDLParameterDataObject, got " + entityReference.Type, "entityReference");
             _entity = entityReference;
             _project = project;
         }
@@ -194,7 +194,7 @@ namespace Melmedex.MELMEDEX.DataModel
         public CDBDataObjectEntityReader(Melmedex.Core.DataModel.DataReference entityReference, Melmedex.Core.DataModel.ProjectSystem.IReadDataModel project)
         {
             if (entityReference.Type != TypeString)
-                throw new System.ArgumentException("Expected entity of type CDBDataObject, got " + entityReference.DataIdentifier, "entityReference");
+                throw new System.ArgumentException("Expected entity of type CDBDataObject, got " + entityReference.Type, "entityReference");
             _entity = entityReference;
             _project = project;
         }
@@ -253,7 +253,7 @@ namespace Melmedex.MELMEDEX.DataModel
         public DatabaseDataObjectEntityReader(Melmedex.Core.DataModel.DataReference entityReference, Melmedex.Core.DataModel.ProjectSystem.IReadDataModel project)
         {
             if (entityReference.Type != TypeString)
-                throw new System.ArgumentException("Expected entity of type DatabaseDataObject, got " + entityReference.DataIdentifier, "entityReference");
+                throw new System.ArgumentException("Expected entity of type DatabaseDataObject, got " + entityReference.Type, "entityReference");
             _entity = entityReference;
             _project = project;
         }
@@ -361,7 +361,7 @@ namespace Melmedex.MELMEDEX.DataModel
         public InputFileDataObjectEntityReader(Melmedex.Core.DataModel.DataReference entityReference, Melmedex.Core.DataModel.ProjectSystem.IReadDataModel project)
         {
             if (entityReference.Type != TypeString)
-                throw new System.ArgumentException("Expected entity of type InputFileDataObject, got " + entityReference.DataIdentifier, "entityReference");
+                throw new System.ArgumentException("Expected entity of type InputFileDataObject, got " + entityReference.Type, "entityReference");
             _entity = entityReference;
             _project = project;
         }
@@ -473,7 +473,7 @@ namespace Melmedex.MELMEDEX.DataModel
         public ReferenceFileDataObjectEntityReader(Melmedex.Core.DataModel.DataReference entityReference, Melmedex.Core.DataModel.ProjectSystem.IReadDataModel project)
         {
             if (entityReference.Type != TypeString)
-                throw new System.ArgumentException("Expected entity of type ReferenceFileDataObject, got " + entityReference.DataIdentifier, "entityReference");
+                throw new System.ArgumentException("Expected entity of type ReferenceFileDataObject, got " + entityReference.Type, "entityReference");
             _entity = entityReference;
             _project = project;
         }
@@ -546,7 +546,7 @@ namespace Melmedex.MELMEDEX.DataModel
         public ResultsDataObjectEntityReader(Melmedex.Core.DataModel.DataReference entityReference, Melmedex.Core.DataModel.ProjectSystem.IReadDataModel project)
         {
             if (entityReference.Type != TypeString)
-                throw new System.ArgumentException("Expected entity of type ResultsDataObject, got " + entityReference.DataIdentifier, "entityReference");
+                throw new System.ArgumentException("Expected entity of type ResultsDataObject, got " + entityReference.Type, "entityReference");
             _entity = entityReference;
             _project = project;
         }

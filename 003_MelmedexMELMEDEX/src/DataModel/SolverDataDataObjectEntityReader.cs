@@ -21,7 +21,7 @@ namespace Melmedex.MELMEDEX.DataModel
         {
             if (entityReference.Type != TypeString)
             {
-                throw new ArgumentException("Expected entity of type SolverDataDataObject, got " + entityReference.DataIdentifier, "entityReference");
+                throw new ArgumentException("Expected entity of type SolverDataDataObject, got " + entityReference.Type, "entityReference");
             }
 
             _entity = entityReference;

@@ -21,7 +21,7 @@ namespace Melmedex.MELMEDEX.Core.DataTransfer
         {
             if (entityReference.Type != TypeString)
             {
-                throw new ArgumentException("Expected entity of type DataTransferDataObject, got " + entityReference.DataIdentifier, "entityReference");
+                throw new ArgumentException("Expected entity of type DataTransferDataObject, got " + entityReference.Type, "entityReference");
             }
 
             _entity = entityReference;

@@ -84,7 +84,7 @@ namespace Melmedex.MELMEDEX.Core.DataTransfer
         {
             if (entityReference.Type != TypeString)
             {
-                throw new ArgumentException("Expected entity of type FESetupDataTransferHandler, got " + entityReference.DataIdentifier, nameof(entityReference));
+                throw new ArgumentException("Expected entity of type FESetupDataTransferHandler, got " + entityReference.Type, nameof(entityReference));
             }
             _entity = entityReference;
             _project = project;
@@ -119,7 +119,7 @@ namespace Melmedex.MELMEDEX.Core.DataTransfer
         {
             if (entityReference.Type != TypeString)
             {
-                throw new ArgumentException("Expected entity of type GeometryDataTransferHandler, got " + entityReference.DataIdentifier, nameof(entityReference));
+                throw new ArgumentException("Expected entity of type GeometryDataTransferHandler, got " + entityReference.Type, nameof(entityReference));
             }
             _entity = entityReference;
             _project = project;
@@ -154,7 +154,7 @@ namespace Melmedex.MELMEDEX.Core.DataTransfer
         {
             if (entityReference.Type != TypeString)
             {
-                throw new ArgumentException("Expected entity of type InputDataTransferDataObject, got " + entityReference.DataIdentifier, nameof(entityReference));
+                throw new ArgumentException("Expected entity of type InputDataTransferDataObject, got " + entityReference.Type, nameof(entityReference));
             }
             _entity = entityReference;
             _project = project;
@@ -189,7 +189,7 @@ namespace Melmedex.MELMEDEX.Core.DataTransfer
         {
             if (entityReference.Type != TypeString)
             {
-                throw new ArgumentException("Expected entity of type ReferenceDataTransferDataObject, got " + entityReference.DataIdentifier, nameof(entityReference));
+                throw new ArgumentException("Expected entity of type ReferenceDataTransferDataObject, got " + entityReference.Type, nameof(entityReference));
             }
             _entity = entityReference;
             _project = project;
@@ -224,7 +224,7 @@ namespace Melmedex.MELMEDEX.Core.DataTransfer
         {
             if (entityReference.Type != TypeString)
             {
-                throw new ArgumentException("Expected entity of type SimulationGeneratedMeshTransferHandler, got " + entityReference.DataIdentifier, nameof(entityReference));
+                throw new ArgumentException("Expected entity of type SimulationGeneratedMeshTransferHandler, got " + entityReference.Type, nameof(entityReference));
             }
             _entity = entityReference;
             _project = project;
@@ -259,7 +259,7 @@ namespace Melmedex.MELMEDEX.Core.DataTransfer
         {
             if (entityReference.Type != TypeString)
             {
-                throw new ArgumentException("Expected entity of type SimulationSetupDataTransferHandler, got " + entityReference.DataIdentifier, nameof(entityReference));
+                throw new ArgumentException("Expected entity of type SimulationSetupDataTransferHandler, got " + entityReference.Type, nameof(entityReference));
             }
             _entity = entityReference;
             _project = project;
@@ -294,7 +294,7 @@ namespace Melmedex.MELMEDEX.Core.DataTransfer
         {
             if (entityReference.Type != TypeString)
             {
-                throw new ArgumentException("Expected entity of type SimulationSolutionDataTransferHandler, got " + entityReference.DataIdentifier, nameof(entityReference));
+                throw new ArgumentException("Expected entity of type SimulationSolutionDataTransferHandler, got " + entityReference.Type, nameof(entityReference));
             }
             _entity = entityReference;
             _project = project;
@@ -329,7 +329,7 @@ namespace Melmedex.MELMEDEX.Core.DataTransfer
         {
             if (entityReference.Type != TypeString)
             {
-                throw new ArgumentException("Expected entity of type SolidSectionDataTransferHandler, got " + entityReference.DataIdentifier, nameof(entityReference));
+                throw new ArgumentException("Expected entity of type SolidSectionDataTransferHandler, got " + entityReference.Type, nameof(entityReference));
             }
             _entity = entityReference;
             _project = project;
