@@ -19,7 +19,7 @@ namespace Melmedex.CFX.CFDPost.Data
         {
             if (entityReference.Type != TypeString)
             {
-                throw new ArgumentException("Expected entity of type CFDResultsSource, got " + entityReference.DataIdentifier, "entityReference");
+                throw new ArgumentException("Expected entity of type CFDResultsSource, got " + entityReference.Type, "entityReference");
             }
             _entity = entityReference;
             _project = project;
