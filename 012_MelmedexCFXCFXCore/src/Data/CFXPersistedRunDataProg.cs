@@ -38,7 +38,7 @@ namespace Melmedex.CFX.CFXCore.Data
             if (entityReference.Type != TypeString)
             {
                 // The message carries the entity's identifier, not the type that failed the check.
-                throw new ArgumentException("Expected entity of type CFXPersistedRunData, got " + entityReference.DataIdentifier, "entityReference");
+                throw new ArgumentException("Expected entity of type CFXPersistedRunData, got " + entityReference.Type, "entityReference");
             }
             _entity = entityReference;
             _project = project;

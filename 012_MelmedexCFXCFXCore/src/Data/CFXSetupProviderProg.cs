@@ -33,7 +33,7 @@ namespace Melmedex.CFX.CFXCore.Data
             if (entityReference.Type != TypeString)
             {
                 // The message shows the entity's identifier, not the type that was rejected.
-                throw new ArgumentException("Expected entity of type CFXSetupProvider, got " + entityReference.DataIdentifier, "entityReference");
+                throw new ArgumentException("Expected entity of type CFXSetupProvider, got " + entityReference.Type, "entityReference");
             }
             _entity = entityReference;
             _project = project;

@@ -33,7 +33,7 @@ namespace Melmedex.CFX.CFXCore.Data
             if (entityReference.Type != TypeString)
             {
                 // The message reports the identifier, not the rejected type.
-                throw new ArgumentException("Expected entity of type CFXSetupSource, got " + entityReference.DataIdentifier, "entityReference");
+                throw new ArgumentException("Expected entity of type CFXSetupSource, got " + entityReference.Type, "entityReference");
             }
             _entity = entityReference;
             _project = project;

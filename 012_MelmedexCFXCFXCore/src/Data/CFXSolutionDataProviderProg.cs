@@ -32,7 +32,7 @@ namespace Melmedex.CFX.CFXCore.Data
             // entity types, but this reader accepts only its own type.
             if (entityReference.Type != TypeString)
             {
-                throw new ArgumentException("Expected entity of type CFXSolutionDataProvider, got " + entityReference.DataIdentifier, "entityReference");
+                throw new ArgumentException("Expected entity of type CFXSolutionDataProvider, got " + entityReference.Type, "entityReference");
             }
             _entity = entityReference;
             _project = project;

@@ -33,7 +33,7 @@ namespace Melmedex.CFX.CFXCore.Data
             if (entityReference.Type != TypeString)
             {
                 // The message names the identifier, not the mismatched type.
-                throw new ArgumentException("Expected entity of type CFXSolutionProvider, got " + entityReference.DataIdentifier, "entityReference");
+                throw new ArgumentException("Expected entity of type CFXSolutionProvider, got " + entityReference.Type, "entityReference");
             }
             _entity = entityReference;
             _project = project;

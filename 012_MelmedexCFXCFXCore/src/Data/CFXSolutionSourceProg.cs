@@ -33,7 +33,7 @@ namespace Melmedex.CFX.CFXCore.Data
             if (entityReference.Type != TypeString)
             {
                 // The message reports the entity's identifier, not the type that failed the check.
-                throw new ArgumentException("Expected entity of type CFXSolutionSource, got " + entityReference.DataIdentifier, "entityReference");
+                throw new ArgumentException("Expected entity of type CFXSolutionSource, got " + entityReference.Type, "entityReference");
             }
             _entity = entityReference;
             _project = project;

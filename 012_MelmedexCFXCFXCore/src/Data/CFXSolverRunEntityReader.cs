@@ -36,7 +36,7 @@ namespace Melmedex.CFX.CFXCore.Data
             if (entityReference.Type != TypeString)
             {
                 // The message shows the identifier, not the type that was rejected.
-                throw new ArgumentException("Expected entity of type CFXSolverRun, got " + entityReference.DataIdentifier, "entityReference");
+                throw new ArgumentException("Expected entity of type CFXSolverRun, got " + entityReference.Type, "entityReference");
             }
             _entity = entityReference;
             _project = project;
