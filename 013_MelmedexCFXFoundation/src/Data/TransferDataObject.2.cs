@@ -28,7 +28,7 @@ namespace Melmedex.CFX.Foundation.Data
             if (entityReference.Type != TypeString)
             {
                 throw new ArgumentException("Expected entity of type TransferDataObject, got " +
-                                            entityReference.DataIdentifier,
+                                            entityReference.Type,
                                             "entityReference");
             }
             

@@ -20,7 +20,7 @@ namespace Melmedex.CFX.Foundation.DataTransfer
         {
             if (entityReference.Type != TypeString)
             {
-                throw new System.ArgumentException("Expected entity of type CFXMeshDataLink, got " + entityReference.DataIdentifier, "entityReference");
+                throw new System.ArgumentException("Expected entity of type CFXMeshDataLink, got " + entityReference.Type, "entityReference");
             }
             _entity = entityReference;
             _project = project;

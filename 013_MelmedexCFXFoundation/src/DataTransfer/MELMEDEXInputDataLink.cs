@@ -19,7 +19,7 @@ namespace Melmedex.CFX.Foundation.DataTransfer
         {
             if (entityReference.Type != TypeString)
             {
-                throw new System.ArgumentException("Expected entity of type MELMEDEXInputDataLink, got " + entityReference.DataIdentifier, "entityReference");
+                throw new System.ArgumentException("Expected entity of type MELMEDEXInputDataLink, got " + entityReference.Type, "entityReference");
             }
             _entity = entityReference;
             _project = project;

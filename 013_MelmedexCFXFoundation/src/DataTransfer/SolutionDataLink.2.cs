@@ -30,7 +30,7 @@ namespace Melmedex.CFX.Foundation.DataTransfer
             if (entityReference.Type != TypeString)
             {
                 throw new ArgumentException("Expected entity of type SolutionDataLink, got " +
-                                            entityReference.DataIdentifier,
+                                            entityReference.Type,
                                             "entityReference");
             }
             
