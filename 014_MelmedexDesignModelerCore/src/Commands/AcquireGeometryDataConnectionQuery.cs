@@ -209,7 +209,7 @@ namespace Melmedex.DesignModeler.Core.Commands
             if ( entityReference.Type != TypeString )
             {
                 #pragma warning disable
-                throw new ArgumentException( "Expected entity of type AcquireGeometryDataConnection, got " + entityReference.DataIdentifier, "entityReference" );
+                throw new ArgumentException( "Expected entity of type AcquireGeometryDataConnection, got " + entityReference.Type, "entityReference" );
                 #pragma warning restore
             }
             _entity = entityReference;
@@ -229,7 +229,7 @@ namespace Melmedex.DesignModeler.Core.Commands
             if ( entityReference.Type != TypeString )
             {
                 #pragma warning disable
-                throw new ArgumentException( "Expected entity of type ReleaseGeometryDataConnection, got " + entityReference.DataIdentifier, "entityReference" );
+                throw new ArgumentException( "Expected entity of type ReleaseGeometryDataConnection, got " + entityReference.Type, "entityReference" );
                 #pragma warning restore
             }
             _entity = entityReference;
@@ -249,7 +249,7 @@ namespace Melmedex.DesignModeler.Core.Commands
             if ( entityReference.Type != TypeString )
             {
                 #pragma warning disable
-                throw new ArgumentException( "Expected entity of type RetrieveGeometryData, got " + entityReference.DataIdentifier, "entityReference" );
+                throw new ArgumentException( "Expected entity of type RetrieveGeometryData, got " + entityReference.Type, "entityReference" );
                 #pragma warning restore
             }
             _entity = entityReference;

@@ -396,7 +396,7 @@ namespace Melmedex.DesignModeler.Core.Commands {
 
         public ParameterSetCommentEntityReader(DataReference entityReference, IReadDataModel project)
         {
-            if (entityReference.Type != TypeString) throw new ArgumentException("Expected entity of type ParameterSetComment, got " + entityReference.DataIdentifier, "entityReference");
+            if (entityReference.Type != TypeString) throw new ArgumentException("Expected entity of type ParameterSetComment, got " + entityReference.Type, "entityReference");
             _entity = entityReference;
             _project = project;
         }
@@ -537,7 +537,7 @@ namespace Melmedex.DesignModeler.Core.Commands {
 
         public RemoveAllParametersCommandEntityReader(DataReference entityReference, IReadDataModel project)
         {
-            if (entityReference.Type != TypeString) throw new ArgumentException("Expected entity of type RemoveAllParametersCommand, got " + entityReference.DataIdentifier, "entityReference");
+            if (entityReference.Type != TypeString) throw new ArgumentException("Expected entity of type RemoveAllParametersCommand, got " + entityReference.Type, "entityReference");
             _entity = entityReference;
             _project = project;
         }

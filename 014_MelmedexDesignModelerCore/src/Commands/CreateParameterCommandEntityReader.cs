@@ -23,7 +23,7 @@ public class CreateParameterCommandEntityReader
 	public CreateParameterCommandEntityReader(DataReference entityReference, IReadDataModel project)
     {
 		if (entityReference.Type != TypeString)
-			throw new ArgumentException("Expected entity of type CreateParameterCommand, got " + entityReference.DataIdentifier, "entityReference");
+			throw new ArgumentException("Expected entity of type CreateParameterCommand, got " + entityReference.Type, "entityReference");
 		_entity = entityReference;
 		_project = project;
     }

@@ -17,7 +17,7 @@ namespace Melmedex.DesignModeler.Core.DataModel
         {
             if (entityReference.Type != TypeString)
             {
-                throw new System.ArgumentException("Expected entity of type SpaceClaimCallBackData, got " + entityReference.DataIdentifier, "entityReference");
+                throw new System.ArgumentException("Expected entity of type SpaceClaimCallBackData, got " + entityReference.Type, "entityReference");
             }
             _entity = entityReference;
             _project = project;
@@ -75,7 +75,7 @@ namespace Melmedex.DesignModeler.Core.DataModel
         {
             if (entityReference.Type != TypeString)
             {
-                throw new System.ArgumentException("Expected entity of type TransferData, got " + entityReference.DataIdentifier, "entityReference");
+                throw new System.ArgumentException("Expected entity of type TransferData, got " + entityReference.Type, "entityReference");
             }
             _entity = entityReference;
             _project = project;

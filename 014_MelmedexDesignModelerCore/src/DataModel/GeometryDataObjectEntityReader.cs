@@ -27,7 +27,7 @@ namespace Melmedex.DesignModeler.Core.DataModel {
 
         public GeometryDataObjectEntityReader(DataReference entityReference, IReadDataModel project) {
            if (entityReference.Type != TypeString) {
-              throw new ArgumentException("Expected entity of type GeometryDataObject, got " + entityReference.DataIdentifier, "entityReference");
+              throw new ArgumentException("Expected entity of type GeometryDataObject, got " + entityReference.Type, "entityReference");
            }
            this._entity = entityReference;            
            this._project = project;

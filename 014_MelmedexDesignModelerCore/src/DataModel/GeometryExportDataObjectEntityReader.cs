@@ -26,7 +26,7 @@ namespace Melmedex.DesignModeler.Core.DataModel {
 
         public GeometryExportDataObjectEntityReader(DataReference entityReference, IReadDataModel project) {
            if (entityReference.Type != TypeString) {
-              throw new ArgumentException("Expected entity of type GeometryExportDataObject, got " + entityReference.DataIdentifier, "entityReference");
+              throw new ArgumentException("Expected entity of type GeometryExportDataObject, got " + entityReference.Type, "entityReference");
            }
            this._entity = entityReference;            
            this._project = project;

@@ -21,7 +21,7 @@ namespace Melmedex.DesignModeler.Core.DataModel
         {
             if (entityReference.Type != TypeString)
             {
-                throw new ArgumentException("Expected entity of type ModelerDataObject, got " + entityReference.DataIdentifier, "entityReference");
+                throw new ArgumentException("Expected entity of type ModelerDataObject, got " + entityReference.Type, "entityReference");
             }
             _entity = entityReference;
             _project = project;
