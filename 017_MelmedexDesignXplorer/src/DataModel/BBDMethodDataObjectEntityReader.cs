@@ -19,7 +19,7 @@ namespace Melmedex.DesignXplorer.DataModel
         public BBDMethodDataObjectEntityReader (DataReference entityReference, IReadDataModel project)
         {
             if (entityReference.Type != TypeString)
-                throw new System.ArgumentException("Expected entity of type BBDMethodDataObject, got " + entityReference.DataIdentifier, "entityReference");
+                throw new System.ArgumentException("Expected entity of type BBDMethodDataObject, got " + entityReference.Type, "entityReference");
 
             _entity = entityReference;
             _project = project;

@@ -15,7 +15,7 @@ namespace Melmedex.DesignXplorer.DataModel
         {
             if (entityReference.Type != TypeString)
             {
-                throw new ArgumentException("Expected entity of type BaseSamplesChartDataObject, got " + entityReference.DataIdentifier, "entityReference");
+                throw new ArgumentException("Expected entity of type BaseSamplesChartDataObject, got " + entityReference.Type, "entityReference");
             }
             _entity = entityReference;
             _project = project;

@@ -16,7 +16,7 @@ namespace Melmedex.DesignXplorer.DataModel
         public CandidatesChartDataObjectEntityReader(DataReference entityReference, IReadDataModel project)
         {
             if (entityReference.Type != TypeString)
-                throw new ArgumentException("Expected entity of type CandidatesChartDataObject, got " + entityReference.DataIdentifier, "entityReference");
+                throw new ArgumentException("Expected entity of type CandidatesChartDataObject, got " + entityReference.Type, "entityReference");
             _entity = entityReference;
             _project = project;
         }
@@ -209,7 +209,7 @@ namespace Melmedex.DesignXplorer.DataModel
         public ConvergenceCriteriaChartDataObjectEntityReader(DataReference entityReference, IReadDataModel project)
         {
             if (entityReference.Type != TypeString)
-                throw new ArgumentException("Expected entity of type ConvergenceCriteriaChartDataObject, got " + entityReference.DataIdentifier, "entityReference");
+                throw new ArgumentException("Expected entity of type ConvergenceCriteriaChartDataObject, got " + entityReference.Type, "entityReference");
             _entity = entityReference;
             _project = project;
         }
@@ -237,7 +237,7 @@ namespace Melmedex.DesignXplorer.DataModel
         public ConvergenceCurvesChartDataObjectEntityReader(DataReference entityReference, IReadDataModel project)
         {
             if (entityReference.Type != TypeString)
-                throw new ArgumentException("Expected entity of type ConvergenceCurvesChartDataObject, got " + entityReference.DataIdentifier, "entityReference");
+                throw new ArgumentException("Expected entity of type ConvergenceCurvesChartDataObject, got " + entityReference.Type, "entityReference");
             _entity = entityReference;
             _project = project;
         }
@@ -355,7 +355,7 @@ namespace Melmedex.DesignXplorer.DataModel
         public CorrelationChartDataObjectEntityReader(DataReference entityReference, IReadDataModel project)
         {
             if (entityReference.Type != TypeString)
-                throw new ArgumentException("Expected entity of type CorrelationChartDataObject, got " + entityReference.DataIdentifier, "entityReference");
+                throw new ArgumentException("Expected entity of type CorrelationChartDataObject, got " + entityReference.Type, "entityReference");
             _entity = entityReference;
             _project = project;
         }

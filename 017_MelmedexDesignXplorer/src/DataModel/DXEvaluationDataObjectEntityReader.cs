@@ -21,7 +21,7 @@ namespace Melmedex.DesignXplorer.DataModel
         {
             if ((entityReference.Type != TypeString))
             {
-                throw new System.ArgumentException(("Expected entity of type DXEvaluationDataObject, got " + entityReference.DataIdentifier.ToString()), "entityReference");
+                throw new System.ArgumentException(("Expected entity of type DXEvaluationDataObject, got " + entityReference.Type), "entityReference");
             }
             this._entity = entityReference;
             this._project = project;

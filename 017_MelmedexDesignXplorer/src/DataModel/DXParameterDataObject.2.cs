@@ -22,7 +22,7 @@ namespace Melmedex.DesignXplorer.DataModel
         {
             if ((entityReference.Type != TypeString))
             {
-                throw new System.ArgumentException(("Expected entity of type DXParameterDataObject, got " + entityReference.DataIdentifier.ToString()), "entityReference");
+                throw new System.ArgumentException(("Expected entity of type DXParameterDataObject, got " + entityReference.Type), "entityReference");
             }
             this._entity = entityReference;
             this._project = project;

@@ -16,7 +16,7 @@ namespace Melmedex.DesignXplorer.DataModel
             if (entityReference.Type != TypeString)
             {
                 throw new ArgumentException(
-                    "Expected entity of type DXVariableInfoDataObject, got " + entityReference.DataIdentifier, "entityReference");
+                    "Expected entity of type DXVariableInfoDataObject, got " + entityReference.Type, "entityReference");
             }
             _entity = entityReference;
             _project = project;

@@ -34,7 +34,7 @@ namespace Melmedex.DesignXplorer.DataModel
         {
             if (entityReference.Type != TypeString)
             {
-                throw new global::System.ArgumentException("Expected entity of type VariableDataObjectInt, got " + entityReference.DataIdentifier, "entityReference");
+                throw new global::System.ArgumentException("Expected entity of type VariableDataObjectInt, got " + entityReference.Type, "entityReference");
             }
 
             _entity = entityReference;
@@ -78,7 +78,7 @@ namespace Melmedex.DesignXplorer.DataModel
         {
             if (entityReference.Type != TypeString)
             {
-                throw new global::System.ArgumentException("Expected entity of type CustomConstraintPropertiesDataObject, got " + entityReference.DataIdentifier, "entityReference");
+                throw new global::System.ArgumentException("Expected entity of type CustomConstraintPropertiesDataObject, got " + entityReference.Type, "entityReference");
             }
 
             _entity = entityReference;
@@ -119,7 +119,7 @@ namespace Melmedex.DesignXplorer.DataModel
         {
             if (entityReference.Type != TypeString)
             {
-                throw new global::System.ArgumentException("Expected entity of type CustomObjectivePropertiesDataObject, got " + entityReference.DataIdentifier, "entityReference");
+                throw new global::System.ArgumentException("Expected entity of type CustomObjectivePropertiesDataObject, got " + entityReference.Type, "entityReference");
             }
 
             _entity = entityReference;
@@ -160,7 +160,7 @@ namespace Melmedex.DesignXplorer.DataModel
         {
             if (entityReference.Type != TypeString)
             {
-                throw new global::System.ArgumentException("Expected entity of type CustomParameterPropertiesDataObject, got " + entityReference.DataIdentifier, "entityReference");
+                throw new global::System.ArgumentException("Expected entity of type CustomParameterPropertiesDataObject, got " + entityReference.Type, "entityReference");
             }
 
             _entity = entityReference;
@@ -206,7 +206,7 @@ namespace Melmedex.DesignXplorer.DataModel
         {
             if (entityReference.Type != TypeString)
             {
-                throw new global::System.ArgumentException("Expected entity of type CustomPropertiesBaseDataObject, got " + entityReference.DataIdentifier, "entityReference");
+                throw new global::System.ArgumentException("Expected entity of type CustomPropertiesBaseDataObject, got " + entityReference.Type, "entityReference");
             }
 
             _entity = entityReference;
@@ -573,7 +573,7 @@ namespace Melmedex.DesignXplorer.DataModel
             {
                 // The message names the entity by its DataIdentifier, not by the Type that failed
                 // the check.
-                throw new global::System.ArgumentException("Expected entity of type BackgroundTaskDataObject, got " + entityReference.DataIdentifier, "entityReference");
+                throw new global::System.ArgumentException("Expected entity of type BackgroundTaskDataObject, got " + entityReference.Type, "entityReference");
             }
 
             _entity = entityReference;

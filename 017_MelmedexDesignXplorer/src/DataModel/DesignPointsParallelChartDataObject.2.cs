@@ -35,7 +35,7 @@ namespace Melmedex.DesignXplorer.DataModel
             if (entityReference.Type != TypeString)
             {
                 // The message reports the reference's DataIdentifier, not its Type.
-                throw new global::System.ArgumentException("Expected entity of type DesignPointsParallelChartDataObject, got " + entityReference.DataIdentifier, "entityReference");
+                throw new global::System.ArgumentException("Expected entity of type DesignPointsParallelChartDataObject, got " + entityReference.Type, "entityReference");
             }
 
             this._entity = entityReference;

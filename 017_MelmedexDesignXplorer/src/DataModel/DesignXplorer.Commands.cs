@@ -11,7 +11,7 @@ namespace Melmedex.DesignXplorer.DataModel
 
      public AmoOptimizationDataObjectEntityReader(Melmedex.Core.DataModel.DataReference entityReference, Melmedex.Core.DataModel.ProjectSystem.IReadDataModel project) {
        if (entityReference.Type != TypeString) {
-         throw new ArgumentException("Expected entity of type AmoOptimizationDataObject, got " + entityReference.DataIdentifier, "entityReference");
+         throw new ArgumentException("Expected entity of type AmoOptimizationDataObject, got " + entityReference.Type, "entityReference");
        }
        _entity = entityReference;
        _project = project;

@@ -12,7 +12,7 @@ namespace Melmedex.DesignXplorer.DataModel {
         
         public ParameterStatisticsDataObjectEntityReader(Melmedex.Core.DataModel.DataReference entityReference, Melmedex.Core.DataModel.ProjectSystem.IReadDataModel project) {
             if ((entityReference.Type != TypeString)) {
-                throw new System.ArgumentException(string.Format("Expected entity of type ParameterStatisticsDataObject, got {0}", entityReference.DataIdentifier), "entityReference");
+                throw new System.ArgumentException(string.Format("Expected entity of type ParameterStatisticsDataObject, got {0}", entityReference.Type), "entityReference");
             }
             _entity = entityReference;
             _project = project;

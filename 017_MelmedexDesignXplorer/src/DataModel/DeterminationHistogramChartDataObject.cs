@@ -31,7 +31,7 @@ namespace Melmedex.DesignXplorer.DataModel
         {
             if (entityReference.Type != TypeString)
             {
-                throw new global::System.ArgumentException("Expected entity of type DeterminationHistogramChartDataObject, got " + entityReference.DataIdentifier, "entityReference");
+                throw new global::System.ArgumentException("Expected entity of type DeterminationHistogramChartDataObject, got " + entityReference.Type, "entityReference");
             }
 
             this._entity = entityReference;

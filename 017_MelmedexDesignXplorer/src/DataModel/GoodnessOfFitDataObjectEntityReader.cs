@@ -18,7 +18,7 @@ namespace Melmedex.DesignXplorer.DataModel
         {
             if (entityReference.Type!=TypeString)
             {
-                throw new ArgumentException("Expected entity of type GoodnessOfFitDataObject, got "+entityReference.DataIdentifier,"entityReference");
+                throw new ArgumentException("Expected entity of type GoodnessOfFitDataObject, got "+entityReference.Type,"entityReference");
             }
             _entity = entityReference;
             _project = project;

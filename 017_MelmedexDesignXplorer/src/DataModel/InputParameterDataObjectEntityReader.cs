@@ -21,7 +21,7 @@ namespace Melmedex.DesignXplorer.DataModel
         {
             if (entityReference.Type != InputParameterDataObjectEntityReader.TypeString)
             {
-                throw new System.ArgumentException("Expected entity of type InputParameterDataObject, got " + entityReference.DataIdentifier.ToString(), "entityReference");
+                throw new System.ArgumentException("Expected entity of type InputParameterDataObject, got " + entityReference.Type, "entityReference");
             }
 
             _entity = entityReference;

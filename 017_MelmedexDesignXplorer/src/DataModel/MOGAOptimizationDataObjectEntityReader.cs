@@ -46,7 +46,7 @@ namespace Melmedex.DesignXplorer.DataModel
             if ((entityReference.Type != TypeString))
             {
                 throw new ArgumentException(("Expected entity of type MOGAOptimizationDataObject, got " 
-                                + entityReference.DataIdentifier), "entityReference");
+                                + entityReference.Type), "entityReference");
             }
             _entity = entityReference;
             _project = project;

@@ -17,7 +17,7 @@ namespace Melmedex.DesignXplorer.DataModel {
         
         public LocalSensitivityChartDataObjectEntityReader(DataReference entityReference, IReadDataModel project) {
             if ((entityReference.Type != LocalSensitivityChartDataObjectEntityReader.TypeString)) {
-                throw new System.ArgumentException(("Expected entity of type LocalSensitivityChartDataObject, got " + entityReference.DataIdentifier), "entityReference");
+                throw new System.ArgumentException(("Expected entity of type LocalSensitivityChartDataObject, got " + entityReference.Type), "entityReference");
             }
             this._entity = entityReference;
             _project = project;
@@ -106,7 +106,7 @@ namespace Melmedex.DesignXplorer.DataModel {
         
         public LocalSensitivityCurvesChartDataObjectEntityReader(DataReference entityReference, IReadDataModel project) {
             if ((entityReference.Type != LocalSensitivityCurvesChartDataObjectEntityReader.TypeString)) {
-                throw new System.ArgumentException(("Expected entity of type LocalSensitivityCurvesChartDataObject, got " + entityReference.DataIdentifier), "entityReference");
+                throw new System.ArgumentException(("Expected entity of type LocalSensitivityCurvesChartDataObject, got " + entityReference.Type), "entityReference");
             }
             this._entity = entityReference;
             _project = project;
@@ -460,7 +460,7 @@ namespace Melmedex.DesignXplorer.DataModel {
         
         public ParameterRelationshipChartDataObjectEntityReader(DataReference entityReference, IReadDataModel project) {
             if ((entityReference.Type != ParameterRelationshipChartDataObjectEntityReader.TypeString)) {
-                throw new System.ArgumentException(("Expected entity of type ParameterRelationshipChartDataObject, got " + entityReference.DataIdentifier), "entityReference");
+                throw new System.ArgumentException(("Expected entity of type ParameterRelationshipChartDataObject, got " + entityReference.Type), "entityReference");
             }
             this._entity = entityReference;
             _project = project;

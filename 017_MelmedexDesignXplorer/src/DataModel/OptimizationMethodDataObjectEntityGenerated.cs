@@ -15,7 +15,7 @@ namespace Melmedex.DesignXplorer.DataModel
         {
             if (entityReference.Type != TypeString)
             {
-                throw new System.ArgumentException("Expected entity of type " + TypeString + ", got " + entityReference.DataIdentifier, "entityReference");
+                throw new System.ArgumentException("Expected entity of type " + TypeString + ", got " + entityReference.Type, "entityReference");
             }
             _entity = entityReference;
             _project = project;

@@ -40,7 +40,7 @@ namespace Melmedex.DesignXplorer.DataModel
         {
             if (entityReference.Type != TypeString)
             {
-                throw new ArgumentException("Expected entity of type OptimizationModelDataObject, got " + entityReference.DataIdentifier, "entityReference");
+                throw new ArgumentException("Expected entity of type OptimizationModelDataObject, got " + entityReference.Type, "entityReference");
             }
 
             this._entity = entityReference;

@@ -15,7 +15,7 @@ namespace Melmedex.DesignXplorer.DataModel
             public ROMVariableDataObjectEntityReader(DataReference entityReference, IReadDataModel project)
             {
                 if (entityReference.Type != TypeString)
-                    throw new ArgumentException("Expected entity of type ROMVariableDataObject, got " + entityReference.DataIdentifier, "entityReference");
+                    throw new ArgumentException("Expected entity of type ROMVariableDataObject, got " + entityReference.Type, "entityReference");
                 _entity = entityReference;
                 _project = project;
             }

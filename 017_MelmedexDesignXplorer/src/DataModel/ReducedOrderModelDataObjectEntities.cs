@@ -19,7 +19,7 @@ namespace Melmedex.DesignXplorer.DataModel
         {
             if (entityReference.Type != TypeString)
             {
-                throw new ArgumentException("Expected entity of type ReducedOrderModelDataObject, got " + entityReference.DataIdentifier, "entityReference");
+                throw new ArgumentException("Expected entity of type ReducedOrderModelDataObject, got " + entityReference.Type, "entityReference");
             }
             _entity = entityReference;
             _project = project;

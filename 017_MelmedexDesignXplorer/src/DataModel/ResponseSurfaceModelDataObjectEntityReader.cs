@@ -21,7 +21,7 @@ namespace Melmedex.DesignXplorer.DataModel
             if (entityReference.Type != TypeString)
             {
                 throw new ArgumentException(
-                string.Format("Expected entity of type {0}, got {1}", TypeString, entityReference.DataIdentifier), "entityReference");
+                string.Format("Expected entity of type {0}, got {1}", TypeString, entityReference.Type), "entityReference");
             }
 
             _entity = entityReference;

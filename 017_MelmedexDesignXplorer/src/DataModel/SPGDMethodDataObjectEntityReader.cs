@@ -21,7 +21,7 @@ namespace Melmedex.DesignXplorer.DataModel
 		{
             if (entityReference.Type != TypeString)
             {
-				throw new ArgumentException("Expected entity of type " + TypeString + ", got " + entityReference.DataIdentifier, "entityReference");
+				throw new ArgumentException("Expected entity of type " + TypeString + ", got " + entityReference.Type, "entityReference");
 			}
 			
 			_entity = entityReference;

@@ -16,7 +16,7 @@ namespace Melmedex.DesignXplorer.DataModel
         {
             if (entityReference.Type != "SamplesChartDataObject")
             {
-                throw new ArgumentException("Expected entity of type SamplesChartDataObject, got " + entityReference.DataIdentifier, "entityReference");
+                throw new ArgumentException("Expected entity of type SamplesChartDataObject, got " + entityReference.Type, "entityReference");
             }
             this._entity = entityReference;
             this._project = project;

@@ -36,7 +36,7 @@ namespace Melmedex.DesignXplorer.DataModel
         {
             if (entityReference.Type != TypeString)
             {
-                throw new ArgumentException("Expected entity of type SelectableFieldDataObject, got " + entityReference.DataIdentifier.ToString(), "entityReference");
+                throw new ArgumentException("Expected entity of type SelectableFieldDataObject, got " + entityReference.Type, "entityReference");
             }
 
             _entity = entityReference;

@@ -16,7 +16,7 @@ namespace Melmedex.DesignXplorer.DataModel
         {
             if (entityReference.Type != "SensitivitiesChartDataObject")
             {
-                throw new ArgumentException("Expected entity of type SensitivitiesChartDataObject, got " + entityReference.DataIdentifier, "entityReference");
+                throw new ArgumentException("Expected entity of type SensitivitiesChartDataObject, got " + entityReference.Type, "entityReference");
             }
             this._entity = entityReference;
             this._project = project;

@@ -19,7 +19,7 @@ namespace Melmedex.DesignXplorer.DataModel
         public SixSigmaModelDataObjectEntityReader (DataReference entityReference, IReadDataModel project)
         {
             if (entityReference.Type != TypeString)
-                throw new System.ArgumentException("Expected entity of type SixSigmaModelDataObject, got " + entityReference.DataIdentifier, "entityReference");
+                throw new System.ArgumentException("Expected entity of type SixSigmaModelDataObject, got " + entityReference.Type, "entityReference");
 
             _entity = entityReference;
             _project = project;

@@ -17,7 +17,7 @@ namespace Melmedex.DesignXplorer.DataModel
         {
             if (entityReference.Type != "SpiderChartDataObject")
             {
-                throw new ArgumentException("Expected entity of type SpiderChartDataObject, got " + entityReference.DataIdentifier, "entityReference");
+                throw new ArgumentException("Expected entity of type SpiderChartDataObject, got " + entityReference.Type, "entityReference");
             }
             this._entity = entityReference;
             this._project = project;

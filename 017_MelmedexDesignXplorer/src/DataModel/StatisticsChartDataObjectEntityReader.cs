@@ -17,7 +17,7 @@ namespace Melmedex.DesignXplorer.DataModel {
 
         public StatisticsChartDataObjectEntityReader(DataReference entityReference, IReadDataModel project) {
             if ((entityReference.Type != TypeString)) {
-                throw new System.ArgumentException(("Expected entity of type StatisticsChartDataObject, got " + entityReference.DataIdentifier), "entityReference");
+                throw new System.ArgumentException(("Expected entity of type StatisticsChartDataObject, got " + entityReference.Type), "entityReference");
             }
             _entity = entityReference;
             _project = project;

@@ -17,7 +17,7 @@ namespace Melmedex.DesignXplorer.DataModel
         public DesignPointsDataTransferDataObjectEntityReader(DataReference entityReference, IReadDataModel project)
         {
             if (entityReference.Type != TypeString)
-                throw new ArgumentException("Expected entity of type DesignPointsDataTransferDataObject, got " + entityReference.DataIdentifier, "entityReference");
+                throw new ArgumentException("Expected entity of type DesignPointsDataTransferDataObject, got " + entityReference.Type, "entityReference");
 
             _entity = entityReference;
             _project = project;

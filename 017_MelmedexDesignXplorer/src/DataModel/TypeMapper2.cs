@@ -17,7 +17,7 @@ namespace Melmedex.DesignXplorer.DataModel
         public DiscreteLevelDataObjectEntityReader(DataReference entityReference, IReadDataModel project)
         {
             if (entityReference.Type != TypeString)
-                throw new ArgumentException("Expected entity of type DiscreteLevelDataObject, got " + entityReference.DataIdentifier, "entityReference");
+                throw new ArgumentException("Expected entity of type DiscreteLevelDataObject, got " + entityReference.Type, "entityReference");
 
             _entity = entityReference;
             _project = project;
