@@ -23,7 +23,7 @@ namespace Melmedex.ExternalConnectionAddin
 	    {
 	        if (entityReference.Type != TypeString)
 	        {
-	            throw new System.ArgumentException("Expected entity of type ExternalConnectionProperties, got " + entityReference.DataIdentifier, "entityReference");
+	            throw new System.ArgumentException("Expected entity of type ExternalConnectionProperties, got " + entityReference.Type, "entityReference");
 	        }
 	        _entity = entityReference;
 	        _project = project;
