@@ -41,7 +41,7 @@ namespace Melmedex.FEModeler.Core.DataModel {
             // Check entity type.
             if ((entityReference.Type != TypeString)) {
                 throw new System.ArgumentException(("Expected entity of type InputMeshObject, got " 
-                                + entityReference.DataIdentifier), "entityReference");
+                                + entityReference.Type), "entityReference");
                                 }
             
             // Initialize wrapper members.

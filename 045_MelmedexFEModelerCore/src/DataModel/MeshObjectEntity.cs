@@ -13,7 +13,7 @@ namespace Melmedex.FEModeler.Core.DataModel
 		{
 			if (entityReference.Type != MeshObjectEntityReader.TypeString)
 			{
-				throw new ArgumentException("Expected entity of type MeshObject, got " + entityReference.DataIdentifier.ToString(), "entityReference");
+				throw new ArgumentException("Expected entity of type MeshObject, got " + entityReference.Type, "entityReference");
 			}
 			this._entity = entityReference;
 			this._project = project;

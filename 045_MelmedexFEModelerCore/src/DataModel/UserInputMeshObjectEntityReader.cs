@@ -31,7 +31,7 @@ namespace Melmedex.FEModeler.Core.DataModel
         public UserInputMeshObjectEntityReader(DataReference entityReference, IReadDataModel project)
         {
             if(entityReference.Type != TypeString)
-                throw new ArgumentException("Expected entity of type UserInputMeshObject, got " + entityReference.DataIdentifier, "entityReference");
+                throw new ArgumentException("Expected entity of type UserInputMeshObject, got " + entityReference.Type, "entityReference");
             _entity = entityReference;
             _project = project;
         }
