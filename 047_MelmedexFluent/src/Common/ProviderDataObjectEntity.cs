@@ -29,7 +29,7 @@ namespace Melmedex.Fluent.Common
 		{
 			if (entityReference.Type != TypeString)
 			{
-				throw new ArgumentException("Expected entity of type ProviderDataObject, got " + entityReference.DataIdentifier, "entityReference");
+				throw new ArgumentException("Expected entity of type ProviderDataObject, got " + entityReference.Type, "entityReference");
 			}
 			_entity = entityReference;
 			_project = project;
@@ -122,7 +122,7 @@ namespace Melmedex.Fluent.Common
 		{
 			if (entityReference.Type != TypeString)
 			{
-				throw new ArgumentException("Expected entity of type UpstreamObject, got " + entityReference.DataIdentifier, "entityReference");
+				throw new ArgumentException("Expected entity of type UpstreamObject, got " + entityReference.Type, "entityReference");
 			}
 			_entity = entityReference;
 			_project = project;
@@ -395,7 +395,7 @@ namespace Melmedex.Fluent.Common
 		{
 			if (entityReference.Type != TypeString)
 			{
-				throw new ArgumentException("Expected entity of type SourceDataObject, got " + entityReference.DataIdentifier, "entityReference");
+				throw new ArgumentException("Expected entity of type SourceDataObject, got " + entityReference.Type, "entityReference");
 			}
 			_entity = entityReference;
 			_project = project;
