@@ -9,7 +9,7 @@ namespace Melmedex.ICEMCFD {
         public MeshingAssemblyDataObjectEntityReader(Melmedex.Core.DataModel.DataReference entityReference, Melmedex.Core.DataModel.ProjectSystem.IReadDataModel project)
         {
             if (entityReference.Type != TypeString)
-                throw new ArgumentException(String.Concat("Expected entity of type MeshingAssemblyDataObject, got ", entityReference.DataIdentifier), "entityReference");
+                throw new ArgumentException(String.Concat("Expected entity of type MeshingAssemblyDataObject, got ", entityReference.Type), "entityReference");
 
             _entity = entityReference;
             _project = project;

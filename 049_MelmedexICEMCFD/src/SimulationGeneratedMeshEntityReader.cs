@@ -12,7 +12,7 @@ namespace Melmedex.ICEMCFD {
         public SimulationGeneratedMeshEntityReader(Melmedex.Core.DataModel.DataReference entityReference, Melmedex.Core.DataModel.ProjectSystem.IReadDataModel project)
         {
             if (entityReference.Type != TypeString)
-                throw new ArgumentException(String.Concat("Expected entity of type SimulationGeneratedMesh, got ", entityReference.DataIdentifier), "entityReference");
+                throw new ArgumentException(String.Concat("Expected entity of type SimulationGeneratedMesh, got ", entityReference.Type), "entityReference");
 
             _entity = entityReference;
             _project = project;

@@ -35,7 +35,7 @@ namespace Melmedex.ICEMCFD
 		{
 			if (entityReference.Type != TypeString)
 			{
-				throw new ArgumentException("Expected entity of type TransferData, got " + entityReference.DataIdentifier, "entityReference");
+				throw new ArgumentException("Expected entity of type TransferData, got " + entityReference.Type, "entityReference");
 			}
 			_entity = entityReference;
 			_project = project;
