@@ -22,7 +22,7 @@ namespace Melmedex.ICEngine.Data
         {
             if (entityReference.Type != TypeString)
             {
-                throw new System.ArgumentException("Expected entity of type ICEData, got " + entityReference.DataIdentifier, "entityReference");
+                throw new System.ArgumentException("Expected entity of type ICEData, got " + entityReference.Type, "entityReference");
             }
             this._entity = entityReference;
             this._project = project;

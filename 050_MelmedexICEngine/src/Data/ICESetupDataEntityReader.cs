@@ -43,7 +43,7 @@ namespace Melmedex.ICEngine.Data
             // of the wrong kind. The exception message shows the DataIdentifier of the rejected
             // reference, not its type.
             if (entityReference.Type != TypeString)
-            { throw new ArgumentException("Expected entity of type ICESetupData, got " + entityReference.DataIdentifier, "entityReference"); }
+            { throw new ArgumentException("Expected entity of type ICESetupData, got " + entityReference.Type, "entityReference"); }
             // Assigned only after the check passes, so a reader object exists only for a matching
             // entity.
             _entity = entityReference;
