@@ -34,7 +34,7 @@ namespace Melmedex.IcePak.DataModel
 		{
 			if (entityReference.Type != TypeString)
 			{
-				throw new System.ArgumentException("Expected entity of type DMGeometryDataObject, got " + entityReference.DataIdentifier.ToString(), @"entityReference");
+				throw new System.ArgumentException("Expected entity of type DMGeometryDataObject, got " + entityReference.Type, @"entityReference");
 			}
 			
 			this._entity = entityReference;

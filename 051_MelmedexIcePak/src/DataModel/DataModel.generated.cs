@@ -20,7 +20,7 @@ namespace Melmedex.IcePak.DataModel
         {
             if (entityReference.Type != TypeString)
             {
-                throw new ArgumentException("Expected entity of type ResultSummaryDataObject, got " + entityReference.DataIdentifier, "entityReference");
+                throw new ArgumentException("Expected entity of type ResultSummaryDataObject, got " + entityReference.Type, "entityReference");
             }
 
             _entity = entityReference;
@@ -190,7 +190,7 @@ namespace Melmedex.IcePak.DataModel
         {
             if (entityReference.Type != TypeString)
             {
-                throw new ArgumentException("Expected entity of type SetupDataObject, got " + entityReference.DataIdentifier, "entityReference");
+                throw new ArgumentException("Expected entity of type SetupDataObject, got " + entityReference.Type, "entityReference");
             }
 
             _entity = entityReference;

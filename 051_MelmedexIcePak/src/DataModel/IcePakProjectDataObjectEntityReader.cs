@@ -18,7 +18,7 @@ namespace Melmedex.IcePak.DataModel
         {
             if (entityReference.Type != TypeString)
             {
-                throw new ArgumentException("Expected entity of type IcePakProjectDataObject, got " + entityReference.DataIdentifier, "entityReference");
+                throw new ArgumentException("Expected entity of type IcePakProjectDataObject, got " + entityReference.Type, "entityReference");
             }
             this._entity = entityReference;
             this._project = project;

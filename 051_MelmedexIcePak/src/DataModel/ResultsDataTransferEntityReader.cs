@@ -17,7 +17,7 @@ namespace Melmedex.IcePak.DataModel
         {
             if (entityReference.Type != TypeString)
             {
-                throw new ArgumentException("Expected entity of type ResultsDataTransfer, got " + entityReference.DataIdentifier, "entityReference");
+                throw new ArgumentException("Expected entity of type ResultsDataTransfer, got " + entityReference.Type, "entityReference");
             }
             this._entity = entityReference;
             this._project = project;
