@@ -14,7 +14,7 @@ namespace Melmedex.IceUtils {
         private readonly IReadDataModel _project;
         public DataTransferEntityReader(DataReference entityReference, IReadDataModel project) {
             if (entityReference.Type != TypeString) {
-                throw new ArgumentException("Expected entity of type DataTransfer, got " + entityReference.DataIdentifier, "entityReference");
+                throw new ArgumentException("Expected entity of type DataTransfer, got " + entityReference.Type, "entityReference");
             }
             _entity = entityReference;
             _project = project;
