@@ -26,7 +26,7 @@ namespace Melmedex.Meshing.Core.DataModel
         {
             if (entityReference.Type != TypeString)
             {
-                throw new ArgumentException("Expected entity of type SystemTypeObject, got " + entityReference.DataIdentifier, "entityReference");
+                throw new ArgumentException("Expected entity of type SystemTypeObject, got " + entityReference.Type, "entityReference");
             }
             _entity = entityReference;
             _project = project;

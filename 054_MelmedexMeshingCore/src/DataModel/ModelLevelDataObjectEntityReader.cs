@@ -20,7 +20,7 @@ namespace Melmedex.Meshing.Core.DataModel
         {
             if (entityReference.Type != TypeString)
             {
-                throw new System.ArgumentException("Expected entity of type ModelLevelDataObject, got " + entityReference.DataIdentifier, "entityReference");
+                throw new System.ArgumentException("Expected entity of type ModelLevelDataObject, got " + entityReference.Type, "entityReference");
             }
 
             _entity = entityReference;

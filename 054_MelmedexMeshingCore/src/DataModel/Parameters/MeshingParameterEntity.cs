@@ -20,7 +20,7 @@ namespace Melmedex.Meshing.Core.DataModel.Parameters
         {
             if (entityReference.Type != TypeString)
             {
-                throw new System.ArgumentException("Expected entity of type DynamicParameterObject, got " + entityReference.DataIdentifier, "entityReference");
+                throw new System.ArgumentException("Expected entity of type DynamicParameterObject, got " + entityReference.Type, "entityReference");
             }
 
             _entity = entityReference;
