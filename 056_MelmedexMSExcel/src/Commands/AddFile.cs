@@ -77,7 +77,7 @@ namespace Melmedex.MSExcel.Commands
         public AddFileCommandEntityReader(DataReference entityReference, Melmedex.Core.DataModel.ProjectSystem.IReadDataModel project)
         {
             if (entityReference.Type != TypeString)
-                throw new ArgumentException("Expected entity of type AddFileCommand, got " + entityReference.DataIdentifier, "entityReference");
+                throw new ArgumentException("Expected entity of type AddFileCommand, got " + entityReference.Type, "entityReference");
             _entity = entityReference;
             _project = project;
         }

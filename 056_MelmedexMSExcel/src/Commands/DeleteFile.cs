@@ -59,7 +59,7 @@ namespace Melmedex.MSExcel.Commands
         public DeleteFileCommandEntityReader(DataReference entityReference, Melmedex.Core.DataModel.ProjectSystem.IReadDataModel project)
         {
             if (entityReference.Type != TypeString)
-                throw new ArgumentException("Expected entity of type DeleteFileCommand, got " + entityReference.DataIdentifier, "entityReference");
+                throw new ArgumentException("Expected entity of type DeleteFileCommand, got " + entityReference.Type, "entityReference");
             _entity = entityReference;
             _project = project;
         }

@@ -12,7 +12,7 @@ namespace Melmedex.MSExcel.Commands
         private readonly IReadDataModel _project;
         public PublishParameterCommandEntityReader(DataReference entityReference, IReadDataModel project)
         {
-            if (entityReference.Type != TypeString) throw new System.ArgumentException(string.Format("Expected entity of type PublishParameterCommand, got {0}", entityReference.DataIdentifier), nameof(entityReference));
+            if (entityReference.Type != TypeString) throw new System.ArgumentException(string.Format("Expected entity of type PublishParameterCommand, got {0}", entityReference.Type), nameof(entityReference));
             _entity = entityReference;
             _project = project;
         }

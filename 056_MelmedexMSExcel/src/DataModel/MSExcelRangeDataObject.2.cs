@@ -34,7 +34,7 @@ namespace Melmedex.MSExcel.DataModel
         {
             if (entityReference.Type != "MSExcelRangeDataObject")
             {
-                throw new System.ArgumentException("Expected entity of type MSExcelRangeDataObject, got " + entityReference.DataIdentifier, "entityReference");
+                throw new System.ArgumentException("Expected entity of type MSExcelRangeDataObject, got " + entityReference.Type, "entityReference");
             }
 
             _entity = entityReference;

@@ -34,7 +34,7 @@ namespace Melmedex.MSExcel.DataModel
         {
             if (entityReference.Type != "MSExcelSetupDataObject")
             {
-                throw new System.ArgumentException("Expected entity of type MSExcelSetupDataObject, got " + entityReference.DataIdentifier, "entityReference");
+                throw new System.ArgumentException("Expected entity of type MSExcelSetupDataObject, got " + entityReference.Type, "entityReference");
             }
 
             _entity = entityReference;

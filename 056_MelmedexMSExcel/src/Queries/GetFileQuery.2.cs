@@ -34,7 +34,7 @@ namespace Melmedex.MSExcel.Queries
         {
             if (entityReference.Type != "GetFileQuery")
             {
-                throw new System.ArgumentException("Expected entity of type GetFileQuery, got " + entityReference.DataIdentifier, "entityReference");
+                throw new System.ArgumentException("Expected entity of type GetFileQuery, got " + entityReference.Type, "entityReference");
             }
 
             _entity = entityReference;

@@ -34,7 +34,7 @@ namespace Melmedex.MSExcel.Queries
         {
             if (entityReference.Type != "GetParameterQuery")
             {
-                throw new System.ArgumentException("Expected entity of type GetParameterQuery, got " + entityReference.DataIdentifier, "entityReference");
+                throw new System.ArgumentException("Expected entity of type GetParameterQuery, got " + entityReference.Type, "entityReference");
             }
 
             _entity = entityReference;

@@ -80,7 +80,7 @@ namespace Melmedex.MSExcel.Queries
         {
             if (entityReference.Type != TypeString)
             {
-                throw new System.ArgumentException("Expected entity of type GetRangeQuery, got " + entityReference.DataIdentifier, "entityReference");
+                throw new System.ArgumentException("Expected entity of type GetRangeQuery, got " + entityReference.Type, "entityReference");
             }
             
             _entity = entityReference;

@@ -72,7 +72,7 @@ namespace Melmedex.MSExcel.Queries
         {
             if (entityReference.Type != TypeString)
             {
-                throw new System.ArgumentException("Expected entity of type GetRangesQuery, got " + entityReference.DataIdentifier, "entityReference");
+                throw new System.ArgumentException("Expected entity of type GetRangesQuery, got " + entityReference.Type, "entityReference");
             }
             
             _entity = entityReference;
