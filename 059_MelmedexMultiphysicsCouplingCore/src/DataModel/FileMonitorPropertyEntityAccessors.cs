@@ -20,7 +20,7 @@ namespace Melmedex.MultiphysicsCoupling.Core.DataModel
 		public FileMonitorPropertyEntityReader(DataReference entityReference, IReadDataModel project)
 		{
 			if (entityReference.Type != TypeString)
-				throw new ArgumentException(String.Format("Expected entity of type FileMonitorProperty, got {0}", entityReference.DataIdentifier), "entityReference");
+				throw new ArgumentException(String.Format("Expected entity of type FileMonitorProperty, got {0}", entityReference.Type), "entityReference");
 			_entity = entityReference;
 			_project = project;
 		}

@@ -25,7 +25,7 @@ namespace Melmedex.MultiphysicsCoupling.Core.Chart.DataObjects
         {
             if (entityReference.Type != TypeString)
             {
-                throw new ArgumentException("Expected entity of type AxisContinuous, got " + entityReference.DataIdentifier.ToString(), "entityReference");
+                throw new ArgumentException("Expected entity of type AxisContinuous, got " + entityReference.Type, "entityReference");
             }
             _entity = entityReference;
             _project = project;

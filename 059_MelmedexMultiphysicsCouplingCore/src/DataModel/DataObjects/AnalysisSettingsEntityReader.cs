@@ -18,7 +18,7 @@ namespace Melmedex.MultiphysicsCoupling.Core.DataModel.DataObjects
 		{
 			if (entityReference.Type != AnalysisSettingsEntityReader.TypeString)
 			{
-				throw new System.ArgumentException("Expected entity of type AnalysisSettings, got " + entityReference.DataIdentifier, "entityReference");
+				throw new System.ArgumentException("Expected entity of type AnalysisSettings, got " + entityReference.Type, "entityReference");
 			}
 
 			_entity = entityReference;

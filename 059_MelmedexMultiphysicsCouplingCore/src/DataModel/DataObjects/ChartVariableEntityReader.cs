@@ -17,7 +17,7 @@ namespace Melmedex.MultiphysicsCoupling.Core.DataModel.DataObjects
 		{
 			if (entityReference.Type != ChartVariableEntityReader.TypeString)
 			{
-				throw new System.ArgumentException("Expected entity of type ChartVariable, got " + entityReference.DataIdentifier, "entityReference");
+				throw new System.ArgumentException("Expected entity of type ChartVariable, got " + entityReference.Type, "entityReference");
 			}
 
 			_entity = entityReference;

@@ -24,7 +24,7 @@ namespace Melmedex.MultiphysicsCoupling.Core.DataModel.DataObjects
         {
             if (entityReference.Type != TypeString)
             {
-                throw new System.ArgumentException("Expected entity of type ConvergenceChart, got " + entityReference.DataIdentifier, "entityReference");
+                throw new System.ArgumentException("Expected entity of type ConvergenceChart, got " + entityReference.Type, "entityReference");
             }
             this._entity = entityReference;
             this._project = project;

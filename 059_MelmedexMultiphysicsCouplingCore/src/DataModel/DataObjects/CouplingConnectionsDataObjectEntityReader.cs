@@ -19,7 +19,7 @@ namespace Melmedex.MultiphysicsCoupling.Core.DataModel.DataObjects
         {
             if (entityReference.Type != TypeString)
             {
-                throw new ArgumentException("Expected entity of type CouplingConnectionsDataObject, got " + entityReference.DataIdentifier, nameof(entityReference));
+                throw new ArgumentException("Expected entity of type CouplingConnectionsDataObject, got " + entityReference.Type, nameof(entityReference));
             }
 
             _entity = entityReference;

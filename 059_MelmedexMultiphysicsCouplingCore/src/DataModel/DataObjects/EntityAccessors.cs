@@ -19,7 +19,7 @@ namespace Melmedex.MultiphysicsCoupling.Core.DataModel.DataObjects
 		public DataTransferSettingsEntityReader(DataReference entityReference, IReadDataModel project)
 		{
 			if (entityReference.Type != TypeString)
-				throw new ArgumentException(String.Format("Expected entity of type DataTransferSettings, got {0}", entityReference.DataIdentifier), "entityReference");
+				throw new ArgumentException(String.Format("Expected entity of type DataTransferSettings, got {0}", entityReference.Type), "entityReference");
 			_entity = entityReference;
 			_project = project;
 		}
@@ -329,7 +329,7 @@ namespace Melmedex.MultiphysicsCoupling.Core.DataModel.DataObjects
 		public DebugOutputControlsEntityReader(DataReference entityReference, IReadDataModel project)
 		{
 			if (entityReference.Type != TypeString)
-				throw new ArgumentException(String.Format("Expected entity of type DebugOutputControls, got {0}", entityReference.DataIdentifier), "entityReference");
+				throw new ArgumentException(String.Format("Expected entity of type DebugOutputControls, got {0}", entityReference.Type), "entityReference");
 			_entity = entityReference;
 			_project = project;
 		}
@@ -894,7 +894,7 @@ namespace Melmedex.MultiphysicsCoupling.Core.DataModel.DataObjects
 		public ExpertSettingsEntityReader(DataReference entityReference, IReadDataModel project)
 		{
 			if (entityReference.Type != TypeString)
-				throw new ArgumentException(String.Format("Expected entity of type ExpertSettings, got {0}", entityReference.DataIdentifier), "entityReference");
+				throw new ArgumentException(String.Format("Expected entity of type ExpertSettings, got {0}", entityReference.Type), "entityReference");
 			_entity = entityReference;
 			_project = project;
 		}

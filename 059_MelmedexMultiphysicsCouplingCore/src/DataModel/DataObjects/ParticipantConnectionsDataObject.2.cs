@@ -19,7 +19,7 @@ namespace Melmedex.MultiphysicsCoupling.Core.DataModel.DataObjects
         {
             if (entityReference.Type != TypeString)
             {
-                throw new ArgumentException("Expected entity of type ParticipantConnectionsDataObject, got " + ((object)entityReference.DataIdentifier).ToString(), "entityReference");
+                throw new ArgumentException("Expected entity of type ParticipantConnectionsDataObject, got " + entityReference.Type, "entityReference");
             }
             _entity = entityReference;
             _project = project;

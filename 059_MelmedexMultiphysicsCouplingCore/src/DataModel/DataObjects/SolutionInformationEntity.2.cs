@@ -16,7 +16,7 @@ namespace Melmedex.MultiphysicsCoupling.Core.DataModel.DataObjects
         public SolutionInformationEntityReader(DataReference entityReference, IReadDataModel project)
         {
             if (entityReference.Type != TypeString)
-                throw new ArgumentException("Expected entity of type SolutionInformation, got " + entityReference.DataIdentifier, "entityReference");
+                throw new ArgumentException("Expected entity of type SolutionInformation, got " + entityReference.Type, "entityReference");
             _entity = entityReference;
             _project = project;
         }
