@@ -512,7 +512,7 @@ public class SimulationSetEntityPropertyCommandEntityReader
     private readonly IReadDataModel _project;
     public SimulationSetEntityPropertyCommandEntityReader(Melmedex.Core.DataModel.DataReference entityReference, Melmedex.Core.DataModel.ProjectSystem.IReadDataModel project) {
         if (entityReference.Type != TypeString) {
-            throw new ArgumentException("Expected entity of type SimulationSetEntityPropertyCommand, got " + entityReference.DataIdentifier, "entityReference");
+            throw new ArgumentException("Expected entity of type SimulationSetEntityPropertyCommand, got " + entityReference.Type, "entityReference");
         }
         _entity = entityReference;
         _project = project;

@@ -18,7 +18,7 @@ namespace Melmedex.Simulation.Core.Commands
         {
             if (entityReference.Type != TypeString)
             {
-                throw new ArgumentException("Expected entity of type SolutionRSMTask, got " + entityReference.DataIdentifier, "entityReference");
+                throw new ArgumentException("Expected entity of type SolutionRSMTask, got " + entityReference.Type, "entityReference");
             }
 
 

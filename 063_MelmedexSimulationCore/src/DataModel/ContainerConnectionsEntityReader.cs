@@ -18,7 +18,7 @@ namespace Melmedex.Simulation.Core.DataModel {
         // Case-sensitive ordinal match against TypeString; other types throw before anything is
         // stored, with the identifier in the message.
         if (entityReference.Type != ContainerConnectionsEntityReader.TypeString)
-            throw new System.ArgumentException("Expected entity of type ContainerConnections, got " + entityReference.DataIdentifier, "entityReference");
+            throw new System.ArgumentException("Expected entity of type ContainerConnections, got " + entityReference.Type, "entityReference");
         this._entity = entityReference;
         this._project = project;
     }

@@ -19,11 +19,11 @@ namespace Melmedex.Simulation.Core.DataModel
 		/// <summary>Initializes a new instance of the <see cref="EnhancedMechanicalModelEntityReader"/> class.</summary>
 		/// <param name="entityReference">A DataReference for the EnhancedMechanicalModel Entity.</param>
 		/// <param name="project">The project owning this entity.</param>
-		/// <exception cref="System.ArgumentException">Expected entity of type EnhancedMechanicalModel, got " + entityReference.DataIdentifier</exception>
+		/// <exception cref="System.ArgumentException">Expected entity of type EnhancedMechanicalModel, got " + entityReference.Type</exception>
 		public EnhancedMechanicalModelEntityReader(DataReference entityReference, IReadDataModel project)
 		{
 			if (entityReference.Type != TypeString)
-				throw new ArgumentException("Expected entity of type EnhancedMechanicalModel, got " + entityReference.DataIdentifier, "entityReference");
+				throw new ArgumentException("Expected entity of type EnhancedMechanicalModel, got " + entityReference.Type, "entityReference");
 			_entity = entityReference;
 			_project = project;
 		}

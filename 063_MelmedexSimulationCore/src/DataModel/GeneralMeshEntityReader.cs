@@ -20,11 +20,11 @@ namespace Melmedex.Simulation.Core.DataModel
 		/// <summary>Initializes a new instance of the <see cref="GeneralMeshEntityReader"/> class.</summary>
 		/// <param name="entityReference">A DataReference for the GeneralMesh Entity.</param>
 		/// <param name="project">The project owning this entity.</param>
-		/// <exception cref="System.ArgumentException">Expected entity of type GeneralMesh, got " + entityReference.DataIdentifier</exception>
+		/// <exception cref="System.ArgumentException">Expected entity of type GeneralMesh, got " + entityReference.Type</exception>
 		public GeneralMeshEntityReader(DataReference entityReference, IReadDataModel project)
 		{
 			if (entityReference.Type != TypeString)
-				throw new ArgumentException("Expected entity of type GeneralMesh, got " + entityReference.DataIdentifier, "entityReference");
+				throw new ArgumentException("Expected entity of type GeneralMesh, got " + entityReference.Type, "entityReference");
 			_entity = entityReference;
 			_project = project;
 		}

@@ -19,11 +19,11 @@ namespace Melmedex.Simulation.Core.DataModel
 		/// <summary>Initializes a new instance of the <see cref="GeneratedMeshDataObjectEntityReader"/> class.</summary>
 		/// <param name="entityReference">A DataReference for the GeneratedMeshDataObject Entity.</param>
 		/// <param name="project">The project owning this entity.</param>
-		/// <exception cref="System.ArgumentException">Expected entity of type GeneratedMeshDataObject, got " + entityReference.DataIdentifier</exception>
+		/// <exception cref="System.ArgumentException">Expected entity of type GeneratedMeshDataObject, got " + entityReference.Type</exception>
 		public GeneratedMeshDataObjectEntityReader(DataReference entityReference, IReadDataModel project)
 		{
 			if (entityReference.Type != TypeString)
-				throw new ArgumentException("Expected entity of type GeneratedMeshDataObject, got " + entityReference.DataIdentifier, "entityReference");
+				throw new ArgumentException("Expected entity of type GeneratedMeshDataObject, got " + entityReference.Type, "entityReference");
 			_entity = entityReference;
 			_project = project;
 		}

@@ -21,11 +21,11 @@ namespace Melmedex.Simulation.Core.DataModel
 		/// <summary>Initializes a new instance of the <see cref="LegacyDataBaseResumeDataEntityReader"/> class.</summary>
 		/// <param name="entityReference">A DataReference for the LegacyDataBaseResumeData Entity.</param>
 		/// <param name="project">The project owning this entity.</param>
-		/// <exception cref="System.ArgumentException">Expected entity of type LegacyDataBaseResumeData, got " + entityReference.DataIdentifier</exception>
+		/// <exception cref="System.ArgumentException">Expected entity of type LegacyDataBaseResumeData, got " + entityReference.Type</exception>
 		public LegacyDataBaseResumeDataEntityReader(DataReference entityReference, IReadDataModel project)
 		{
 			if (entityReference.Type != TypeString)
-				throw new ArgumentException("Expected entity of type LegacyDataBaseResumeData, got " + entityReference.DataIdentifier, "entityReference");
+				throw new ArgumentException("Expected entity of type LegacyDataBaseResumeData, got " + entityReference.Type, "entityReference");
 			_entity = entityReference;
 			_project = project;
 		}

@@ -20,7 +20,7 @@ namespace Melmedex.Simulation.Core.DataModel
       {
         throw new ArgumentException(nameof(entityReference),
                                     "Expected entity of type " + TypeString +
-                                    ", got " + entityReference.DataIdentifier);
+                                    ", got " + entityReference.Type);
       }
       _entity = entityReference;
       _project = project;

@@ -22,7 +22,7 @@ namespace Melmedex.Simulation.Core.DataModel
         {
             if (entityReference.Type != TypeString)
             {
-                throw new ArgumentException("Expected entity of type SimulationResultsStlZip, got " + entityReference.DataIdentifier.ToString(), "entityReference");
+                throw new ArgumentException("Expected entity of type SimulationResultsStlZip, got " + entityReference.Type, "entityReference");
             }
             _entity = entityReference;
             _project = project;

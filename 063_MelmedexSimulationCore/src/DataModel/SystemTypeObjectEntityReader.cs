@@ -18,7 +18,7 @@ namespace Melmedex.Simulation.Core.DataModel
         public SystemTypeObjectEntityReader(DataReference entityReference, IReadDataModel project)
         {
             if (entityReference.Type != TypeString)
-                throw new ArgumentException("Expected entity of type SystemTypeObject, got " + entityReference.DataIdentifier, nameof(entityReference));
+                throw new ArgumentException("Expected entity of type SystemTypeObject, got " + entityReference.Type, nameof(entityReference));
 
             _entity = entityReference;
             _project = project;

@@ -21,7 +21,7 @@ namespace Melmedex.Simulation.Core.DataModel.Parameters
         {
             if (entityReference.Type != TypeString)
             {
-                throw new ArgumentException("Expected entity of type DynamicParameterObject, got " + entityReference.DataIdentifier.ToString(), "entityReference");
+                throw new ArgumentException("Expected entity of type DynamicParameterObject, got " + entityReference.Type, "entityReference");
             }
             _entity = entityReference;
             _project = project;
