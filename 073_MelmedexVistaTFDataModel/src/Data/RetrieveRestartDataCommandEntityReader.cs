@@ -15,7 +15,7 @@ namespace Melmedex.VistaTF.DataModel.Data
         public RetrieveRestartDataCommandEntityReader(Melmedex.Core.DataModel.DataReference entityReference, Melmedex.Core.DataModel.ProjectSystem.IReadDataModel project)
         {
             if (entityReference.Type != TypeString) {
-                throw new System.ArgumentException("Expected entity of type RetrieveRestartDataCommand, got " + entityReference.DataIdentifier, "entityReference");
+                throw new System.ArgumentException("Expected entity of type RetrieveRestartDataCommand, got " + entityReference.Type, "entityReference");
             }
             _entity = entityReference;
             _project = project;

@@ -16,7 +16,7 @@ namespace Melmedex.VistaTF.DataModel.Data
         {
             if (entityReference.Type != TypeString)
             {
-                throw new ArgumentException(String.Format("Expected entity of type RetrieveSetupDataCommand, got {0}", entityReference.DataIdentifier), "entityReference");
+                throw new ArgumentException(String.Format("Expected entity of type RetrieveSetupDataCommand, got {0}", entityReference.Type), "entityReference");
             }
             _entity = entityReference;
             _project = project;

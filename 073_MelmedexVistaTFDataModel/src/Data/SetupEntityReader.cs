@@ -23,7 +23,7 @@ namespace Melmedex.VistaTF.DataModel.Data
         {
             if (entityReference.Type != TypeString)
             {
-                throw new ArgumentException("Expected entity of type Setup, got " + entityReference.DataIdentifier, "entityReference");
+                throw new ArgumentException("Expected entity of type Setup, got " + entityReference.Type, "entityReference");
             }
 
             _entity = entityReference;

@@ -15,7 +15,7 @@ namespace Melmedex.VistaTF.DataModel.Data
         public SolutionEntityReader(Melmedex.Core.DataModel.DataReference entityReference, Melmedex.Core.DataModel.ProjectSystem.IReadDataModel project)
         {
             if (entityReference.Type != TypeString) {
-                throw new System.ArgumentException("Expected entity of type Solution, got " + entityReference.DataIdentifier, "entityReference");
+                throw new System.ArgumentException("Expected entity of type Solution, got " + entityReference.Type, "entityReference");
             }
             _entity = entityReference;
             _project = project;
