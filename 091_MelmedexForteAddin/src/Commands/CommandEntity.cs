@@ -25,7 +25,7 @@ Type: RetrieveSolutionDataCommand
 		public RetrieveSolutionDataCommandEntityReader(DataReference entityReference, IReadDataModel project)
 		{
 			if(entityReference.Type != TypeString)
-				throw new System.ArgumentException("Expected entity of type RetrieveSolutionDataCommand, got " + entityReference.DataIdentifier, "entityReference");
+				throw new System.ArgumentException("Expected entity of type RetrieveSolutionDataCommand, got " + entityReference.Type, "entityReference");
 			_entity = entityReference;
 			_project = project;
 		}

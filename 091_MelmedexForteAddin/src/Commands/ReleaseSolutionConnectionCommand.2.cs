@@ -68,7 +68,7 @@ namespace Melmedex.ForteAddin.Commands
         public ReleaseSolutionConnectionCommandEntityReader(DataReference entityReference, IReadDataModel project)
         {
             if (entityReference.Type != TypeString)
-                throw new ArgumentException("Expected entity of type ReleaseSolutionConnectionCommand, got " + entityReference.DataIdentifier, "entityReference");
+                throw new ArgumentException("Expected entity of type ReleaseSolutionConnectionCommand, got " + entityReference.Type, "entityReference");
             _entity = entityReference;
             _project = project;
         }

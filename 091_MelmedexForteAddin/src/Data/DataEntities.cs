@@ -25,7 +25,7 @@ Type: ForteAddinResultsProvider
 		public ForteAddinResultsProviderEntityReader(DataReference entityReference, IReadDataModel project)
 		{
 			if(entityReference.Type != TypeString)
-				throw new System.ArgumentException("Expected entity of type ForteAddinResultsProvider, got " + entityReference.DataIdentifier, "entityReference");
+				throw new System.ArgumentException("Expected entity of type ForteAddinResultsProvider, got " + entityReference.Type, "entityReference");
 			_entity = entityReference;
 			_project = project;
 		}
@@ -84,7 +84,7 @@ Type: ProviderDataObject
 		public ProviderDataObjectEntityReader(DataReference entityReference, IReadDataModel project)
 		{
 			if(entityReference.Type != TypeString)
-				throw new System.ArgumentException("Expected entity of type ProviderDataObject, got " + entityReference.DataIdentifier, "entityReference");
+				throw new System.ArgumentException("Expected entity of type ProviderDataObject, got " + entityReference.Type, "entityReference");
 			_entity = entityReference;
 			_project = project;
 		}
@@ -143,7 +143,7 @@ Type: ForteSetupData
 		public ForteSetupDataEntityReader(DataReference entityReference, IReadDataModel project)
 		{
 			if(entityReference.Type != TypeString)
-				throw new System.ArgumentException("Expected entity of type ForteSetupData, got " + entityReference.DataIdentifier, "entityReference");
+				throw new System.ArgumentException("Expected entity of type ForteSetupData, got " + entityReference.Type, "entityReference");
 			_entity = entityReference;
 			_project = project;
 		}
@@ -322,7 +322,7 @@ Type: ForteSMGData
 		public ForteSMGDataEntityReader(DataReference entityReference, IReadDataModel project)
 		{
 			if(entityReference.Type != TypeString)
-				throw new System.ArgumentException("Expected entity of type ForteSMGData, got " + entityReference.DataIdentifier, "entityReference");
+				throw new System.ArgumentException("Expected entity of type ForteSMGData, got " + entityReference.Type, "entityReference");
 			_entity = entityReference;
 			_project = project;
 		}
