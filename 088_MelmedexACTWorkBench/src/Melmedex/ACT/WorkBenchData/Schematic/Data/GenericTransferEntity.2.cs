@@ -21,7 +21,7 @@ namespace Melmedex.ACT.WorkBenchData.Schematic.Data
         {
             if (entityReference.Type != TypeString)
             {
-                throw new ArgumentException(String.Format("Expected entity of type {0}, got {1}", TypeString, entityReference.DataIdentifier), "entityReference");
+                throw new ArgumentException(String.Format("Expected entity of type {0}, got {1}", TypeString, entityReference.Type), "entityReference");
             }
             
             this._entity = entityReference;
