@@ -229,6 +229,29 @@ namespace Melmedex.Tests.P017
         }
 
         [Fact]
+        public void ARowIndexGivenTwiceDeletesThatRowOnly()
+        {
+            Run(new[]
+            {
+                "Schematic.CreateSystemFromTemplate Template=\"Response Surface\" -> rs",
+                "Schematic.GetComponent System=$rs Name=\"Design of Experiments\" -> doe",
+                "Schematic.UpdateComponent Component=$doe",
+                "Schematic.GetContainer System=$rs ComponentName=\"Response Surface\" -> rscc",
+                "Parameters.GetModel Container=$rscc -> rsm",
+                "Parameters.GetParametricTable Model=$rsm Name=DesignPoints -> t",
+                "Parameters.CreateParametricTableRow ParametricTable=$t",
+                "Parameters.CreateParametricTableRow ParametricTable=$t",
+                "Parameters.DeleteParametricTableRow ParametricTable=$t Indices=[15, 15]",
+            }, (runner, text) =>
+            {
+                // Row 15 goes once; row 16, never asked for, stays.
+                var project = runner.Session.Project;
+                Assert.Equal(16, project.Bind<ParametricTableDataObject>(GetParametricTableQuery.InvokeAndWait(runner.Session.CommandManager.RootContext,
+                    project.GetDataReferencesByType(TemplateCells.Of(project, "DXResponseSurfaceCellTemplate").Single(), "ResponseSurfaceModel").Single(), "DesignPoints")).DimRow);
+            });
+        }
+
+        [Fact]
         public void TheMaximumMatrixIsTheTableOfMaximums()
         {
             Run(Surface.Concat(new[] { "Parameters.GetMaximumMatrix Model=$rsm" }),
