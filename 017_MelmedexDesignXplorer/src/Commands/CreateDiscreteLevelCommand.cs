@@ -112,8 +112,8 @@ namespace Melmedex.DesignXplorer.Commands
             // both give the int 3000 and the level stores that int, not the text.
             if (inputParameter.DiscreteType == InputParameterDataObject.enumDiscreteType.eInteger)
             {
-                // FormatException and OverflowException (an out-of-range value such as "5000000000")
-                // are both turned into an argument error.
+                // FormatException, OverflowException (an out-of-range value such as "5000000000") and
+                // InvalidCastException (a value with no integer form) are turned into an argument error.
                 try
                 {
                     Value = Convert.ToInt32(Value, System.Globalization.CultureInfo.InvariantCulture);
@@ -123,6 +123,10 @@ namespace Melmedex.DesignXplorer.Commands
                     throw new ArgumentException("The value is invalid for a discrete parameter level. This discrete parameter accepts only integer values.", "Value");
                 }
                 catch (OverflowException)
+                {
+                    throw new ArgumentException("The value is invalid for a discrete parameter level. This discrete parameter accepts only integer values.", "Value");
+                }
+                catch (InvalidCastException)
                 {
                     throw new ArgumentException("The value is invalid for a discrete parameter level. This discrete parameter accepts only integer values.", "Value");
                 }
