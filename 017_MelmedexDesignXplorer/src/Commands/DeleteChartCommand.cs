@@ -80,7 +80,7 @@ namespace Melmedex.DesignXplorer.Commands
                 result.AddRange(chart.Delete(context));
                 result.Add(chart);
 
-                using (context.ContainerReadLock(chartRef.Container))
+                using (context.ContainerWriteLock(chartRef.Container))
                 {
                     var chartData = context.Project.GetContainerObject(chartRef.Container, "DesignXplorer_MagicKey");
                     if (chartData is EvaluationContainer evaluationContainer)
