@@ -90,7 +90,7 @@ namespace Melmedex.DesignXplorer.Commands
         /// </summary>
         private void ApplyChange(IFullContext context, bool isUpToDate, Dictionary<DataReference, string> expressions)
         {
-            var responsePoint = context.Project.Bind<ResponsePointDataObject>(ResponsePoint);
+            var responsePoint = context.Project.TryBind<ResponsePointDataObject>(ResponsePoint);
 
             if (responsePoint == null)
                 return;
@@ -100,7 +100,7 @@ namespace Melmedex.DesignXplorer.Commands
             foreach (var rec in expressions)
             {
                 InputParameterDataObject inputParameter =
-                    context.Project.Bind<InputParameterDataObject>(rec.Key);
+                    context.Project.TryBind<InputParameterDataObject>(rec.Key);
 
                 if (inputParameter != null && inputParameter.Enabled)
                 {
