@@ -57,6 +57,10 @@ namespace Melmedex.DesignXplorer.Commands
 					return;
 				_wasUpToDate = (bool)rp.GetProperty("IsUpToDate");
 				_oldExpression = rp.Expressions[Parameter];
+				// Continuous values are stored in data units, so the unit is kept with the text.
+				var oldParam = context.Project.TryBind<InputParameterDataObject>(Parameter);
+				if (oldParam != null && !oldParam.IsDiscrete && !String.IsNullOrEmpty(oldParam.DataUnits))
+					_oldExpression = Convert.ToString(_oldExpression, CultureInfo.InvariantCulture) + " [" + oldParam.DataUnits + "]";
 			}
 
 			ApplyChange(context, false, Expression);
