@@ -352,6 +352,16 @@ namespace Melmedex.Tests.P017
         }
 
         [Fact]
+        public void ACustomCandidateUpdatedFromTheResponseSurfaceGivesItsOutputValues()
+        {
+            Run(Optimized.Concat(new[]
+            {
+                "Parameters.CreateCustomCandidatePoint Model=$om Expressions={$len: \"4.5\"} -> custom",
+                "Parameters.UpdatePoint Point=$custom Source=ResponseSurface",
+            }), (runner, text) => Assert.Contains("/P4: 27}", text.Substring(text.LastIndexOf("Parameters.UpdatePoint"))));
+        }
+
+        [Fact]
         public void ACustomCandidateIsVerifiedFromTheCandidatesTable()
         {
             Run(Optimized.Concat(new[]
