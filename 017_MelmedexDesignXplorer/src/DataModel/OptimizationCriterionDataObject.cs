@@ -599,7 +599,7 @@ namespace Melmedex.DesignXplorer.DataModel
                         {
                             //Ensure LowerBound is on the grid if AllowedValues is set to SnapToGrid.
                             double valueInUserUnits = (double)propertyValue;
-                            if (IsNotOnGrid(LowerBound))
+                            if (IsNotOnGrid(valueInUserUnits))
                                 SnapToGrid(ref valueInUserUnits);
                             // Grid snapping is done in user units because the grid is built from
                             // the bounds converted to user units. Only afterwards is the value
@@ -619,7 +619,7 @@ namespace Melmedex.DesignXplorer.DataModel
                         {
                             //Ensure UpperBound is on the grid if AllowedValues is set to SnapToGrid.
                             double valueInUserUnits = (double)propertyValue;
-                            if (IsNotOnGrid(UpperBound))
+                            if (IsNotOnGrid(valueInUserUnits))
                                 SnapToGrid(ref valueInUserUnits);
                             double valueInDataUnits = ConvertUserUnitAsDataUnit(valueInUserUnits);
                             AdaptedObject.UpperBound = FindClosestValueNoLock(valueInDataUnits,
