@@ -638,7 +638,7 @@ namespace Melmedex.DesignXplorer.DataModel
                     {
                         // A grid interval of zero or less is ignored, so the stored interval never
                         // becomes non-positive.
-                        if ((double)propertyValue > 0)
+                        if (propertyValue != null && (double)propertyValue > 0)
                         {
                             double valueInDataUnits = ConvertUserGridIntervalUnitAsDataGridIntervalUnit((double)propertyValue);
                             AdaptedObject.GridInterval = valueInDataUnits;
