@@ -48,6 +48,28 @@ namespace Melmedex.Tests.P017
         }
 
         [Fact]
+        public void AnOffGridStartingValueIsSnappedToTheCriterionsGrid()
+        {
+            Run(new[]
+            {
+                "Schematic.CreateSystemFromTemplate Template=\"Direct Optimization\" -> dop",
+                "Schematic.GetContainer System=$dop ComponentName=Optimization -> oc",
+                "Parameters.GetModel Container=$oc -> om",
+                "Parameters.GetDXParameter Model=$om Name=P1 -> length",
+                "Parameters.CreateOptimizationCriterion Parameter=$length -> c",
+                "SetEntityProperty Entity=$c PropertyName=AllowedValues Value=SnapToGrid",
+                "SetEntityProperty Entity=$c PropertyName=GridInterval Value=0.5",
+                "SetEntityProperty Entity=$c PropertyName=StartingValue Value=10.3",
+            }, runner =>
+            {
+                // LENGTH (P1, 9 to 11) on a grid of 0.5: the starting value 10.3 is stored snapped, as 10.5.
+                var project = runner.Session.Project;
+                DataReference criterion = project.GetDataReferencesByType(TemplateCells.Of(project, "DXDirectOptimizationCellTemplate").Single(), "OptimizationCriterion").Single(c => c.Name == "P1");
+                Assert.Equal(10.5, Convert.ToDouble(project.GetProperty(criterion, "StartingValue")), 9);
+            });
+        }
+
+        [Fact]
         public void TheProjectReportWritesTheDesignOfExperimentsAndCorrelationReports()
         {
             string folder = Path.Combine(Path.GetTempPath(), "dx-" + Guid.NewGuid());
