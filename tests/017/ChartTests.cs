@@ -113,6 +113,13 @@ namespace Melmedex.Tests.P017
         }
 
         [Fact]
+        public void ASpiderChartHasAnAxisForEachOutputOnly()
+        {
+            OnAFittedResponseSurface(new[] { "Parameters.CreateChart Model=$rsm ChartType=eChartSpider ResponsePoint=$rp -> spider" }, (runner, output) =>
+                Assert.Equal(new[] { "P3" }, runner.Session.Project.Bind<SpiderChartDataObject>(Charts(runner, "SpiderChart").Single()).DataVariables.Keys.Select(p => p.Name)));
+        }
+
+        [Fact]
         public void ASpiderChartsOutputDisabledLeavesItsAxes()
         {
             OnAFittedResponseSurface(new[]
