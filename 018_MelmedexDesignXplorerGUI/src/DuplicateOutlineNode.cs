@@ -154,6 +154,11 @@ namespace Melmedex.DesignXplorer.GUI
         public void GuiItemCallBack(GuiInformationContext context)
         {
             if (!context.Visible) return;
+            if (Addin.SelectedModel(context.Workspace) == null)
+            {
+                context.Visible = false;
+                return;
+            }
 
             var evalContainer = Commands.Addin.GetEvaluationContainerReference(context.QueryContext, Addin.SelectedModel(context.Workspace).Container.Name);
             using (context.QueryContext.MultiContainerReadLock(Addin.SelectedModel(context.Workspace).Container, evalContainer))
