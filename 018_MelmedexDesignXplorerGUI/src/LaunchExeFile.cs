@@ -16,7 +16,9 @@ namespace Melmedex.DesignXplorer.GUI.GUIOperations
                 || string.IsNullOrEmpty(fileName))
                 return;
 
-            Process.Start(new ProcessStartInfo(fileName) { UseShellExecute = false });
+            using (Process.Start(new ProcessStartInfo(fileName) { UseShellExecute = false }))
+            {
+            }
         }
     }
 }
