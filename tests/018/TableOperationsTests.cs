@@ -132,6 +132,31 @@ namespace Melmedex.Tests.P018
         }
 
         [Fact]
+        public void TheObjectivesTableShowsARangeConstraintsLowerBoundUnderLowerBound()
+        {
+            int failed;
+            string text = Run(new[]
+            {
+                "Schematic.CreateSystemFromTemplate Template=\"Direct Optimization\" -> dop",
+                "Schematic.GetContainer System=$dop ComponentName=Optimization -> oc",
+                "Parameters.GetModel Container=$oc -> om",
+                "Parameters.GetDXParameter Model=$om Name=P1 -> len",
+                "Parameters.CreateOptimizationCriterion Parameter=$len -> c",
+                "SetEntityProperty Entity=$c PropertyName=ConstraintType Value=InsideBounds",
+                "SetEntityProperty Entity=$c PropertyName=ConstraintFirstValue Value=9.5",
+                "SetEntityProperty Entity=$c PropertyName=ConstraintSecondValue Value=10.5",
+                "gui EditModelContainer select=$oc",
+                "select select=$oc",
+                "select view=Data select=\"Objectives and Constraints\"",
+            }, out failed);
+            var table = (Melmedex.UI.Views.TableModel)Workspace.Default.GetView("TabularDataView").Model;
+            var row = table.GetRows()[2];
+            Assert.True(failed == 0, text);
+            // The header's "Lower Bound" and "Upper Bound" columns.
+            Assert.Equal(new[] { "9.5", "10.5" }, new[] { 5, 6 }.Select(c => table.GetCellData(row, table.GetColumns()[c]).Value as string));
+        }
+
+        [Fact]
         public void TheUpdateOrderColumnIsShownOnRequestAndDeleteRemovesTheSelectedResponsePoint()
         {
             int failed;
