@@ -136,7 +136,7 @@ namespace Melmedex.EKM.Dialogs
 
       // The column is sized from the panel font's measured text, widened by half, so the button
       // fits its caption at any font size.
-      Melmedex.UI.Toolkit.Drawing.SizeF sizeTest = Melmedex.UI.Toolkit.Drawing.Graphics.MeasureStringWithNonspecificGraphics("Searchh", Font);
+      Melmedex.UI.Toolkit.Drawing.SizeF sizeTest = Melmedex.UI.Toolkit.Drawing.Graphics.MeasureStringWithNonspecificGraphics(Melmedex.Core.Locale.Message.Format("Search"), Font);
       int width = (int)(sizeTest.Width * 1.5);
       runPanel.Columns.Add(Melmedex.UI.Toolkit.TableLayoutSizeType.AutoSize, width);
 
