@@ -161,6 +161,18 @@ namespace Melmedex.Tests.P020
         }
 
         [Fact]
+        public void AnOpenedProjectKeepsItsRepositoryTimeUnderALocaleWithAnotherTimeSeparator()
+        {
+            SavedProject();
+            string opened = Path.Combine(root, "opened");
+            System.Globalization.CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("fi-FI");
+            try { Run("OpenFromRepository RepositoryPath=" + Archive + " ProjectPath=" + opened); }
+            finally { Thread.CurrentThread.CurrentCulture = culture; }
+            Assert.NotEqual(DateTime.MinValue, RepositorySetting.OpenXml(RepositorySetting.GetFileName(Path.Combine(opened, "Pump.wbpj"))).RepositoryTime);
+        }
+
+        [Fact]
         public void VersionControlChecksOutAndInAndKeepsOthersOutOfACheckedOutOrLockedFile()
         {
             SavedProject();
