@@ -364,6 +364,11 @@ namespace Melmedex.DesignXplorer.GUI
 		{
 			if (!context.Visible)
 				return;
+			if (Addin.SelectedModel(context.Workspace) == null)
+			{
+				context.Visible = false;
+				return;
+			}
 			using (context.QueryContext.MultiContainerReadLock(
 				Addin.SelectedModel(context.Workspace).Container, 
 				Melmedex.DesignXplorer.Commands.Addin.GetEvaluationContainerReference(context.QueryContext, Addin.SelectedModel(context.Workspace).Container.Name)))
@@ -446,6 +451,11 @@ namespace Melmedex.DesignXplorer.GUI
 		{
 			if (!context.Visible)
 				return;
+			if (Addin.SelectedModel(context.Workspace) == null)
+			{
+				context.Visible = false;
+				return;
+			}
 			using (context.QueryContext.MultiContainerReadLock(
 				Addin.SelectedModel(context.Workspace).Container, 
 				Melmedex.DesignXplorer.Commands.Addin.GetEvaluationContainerReference(context.QueryContext, Addin.SelectedModel(context.Workspace).Container.Name)))
