@@ -157,7 +157,10 @@ namespace Melmedex.DesignXplorer.DataModel
             // The list is rebuilt with advanced members included whenever the extension is live.
             // Otherwise the list loaded earlier is saved again.
             if (_simExtensionObject != null)
+            {
                 _applicableMembers = GetApplicableMembers(true);
+                _advancedUser = true;
+            }
             if (_applicableMembers != null) //just to be sure, always save
             {
                 foreach (string prop in _applicableMembers)
