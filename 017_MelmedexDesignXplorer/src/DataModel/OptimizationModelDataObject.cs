@@ -2760,7 +2760,7 @@ namespace Melmedex.DesignXplorer.DataModel
 			IFullContext context = CurrentContext.AsWriteContext;
 			// Only an external method depends on extensions. Its refresh runs in a callback
 			// context under the container write lock.
-			if (this.Method.Type == "OptimizationMethod")
+			if (this.Method != null && this.Method.Type == "OptimizationMethod")
 			{
 				// The callback context gives the refresh its own scope for taking the write lock.
 				using (IFullContext callbackContext = context.CreateCallbackContext())
