@@ -16,9 +16,7 @@ namespace Melmedex.DesignXplorer.GUI.GUIOperations
                 || string.IsNullOrEmpty(fileName))
                 return;
 
-            using (Process.Start(new ProcessStartInfo(fileName) { UseShellExecute = false }))
-            {
-            }
+            Process.Start(new ProcessStartInfo(fileName) { UseShellExecute = false })?.Dispose();
         }
     }
 }

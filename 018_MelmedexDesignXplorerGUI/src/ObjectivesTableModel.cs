@@ -297,17 +297,9 @@ namespace Melmedex.DesignXplorer.GUI
                         _cells[criteriaRow, 4] = Buildcell(critRef, critDO, "ConstraintType", false, critDO.ConstraintType, critDO.ConstraintType.ToString());
                         
                         // OptimizationCriterionDataObject only stores bounds as lower (ConstraintFirstValue) and upper (ConstraintSecondValue)
-                        // regardless of "constraint type", so use the order appropriate for the constraint type.
-                        if (critDO.ConstraintType == OptimizationCriterionConstraintType.Range)
-                        {
-                            _cells[criteriaRow, 5] = Buildcell(critRef, critDO, "ConstraintFirstValue", true, critDO.ConstraintFirstValue, null);
-                            _cells[criteriaRow, 6] = Buildcell(critRef, critDO, "ConstraintSecondValue", true, critDO.ConstraintSecondValue, null);
-                        }
-                        else
-                        {
-                            _cells[criteriaRow, 5] = Buildcell(critRef, critDO, "ConstraintFirstValue", true, critDO.ConstraintFirstValue, null);
-                            _cells[criteriaRow, 6] = Buildcell(critRef, critDO, "ConstraintSecondValue", true, critDO.ConstraintSecondValue, null);
-                        }
+                        // regardless of "constraint type", so the lower bound goes under column 5 and the upper under column 6.
+                        _cells[criteriaRow, 5] = Buildcell(critRef, critDO, "ConstraintFirstValue", true, critDO.ConstraintFirstValue, null);
+                        _cells[criteriaRow, 6] = Buildcell(critRef, critDO, "ConstraintSecondValue", true, critDO.ConstraintSecondValue, null);
                         criteriaRow++;
                     }
                 }

@@ -61,16 +61,8 @@ namespace Melmedex.DesignXplorer.Commands
                             // The 10% step uses the absolute value, so lowerBound stays below
                             // upperBound for negative values too; e.g. -50 gives lowerBound -55
                             // and upperBound -45, and each template limit is applied to its own end.
-                            if (curValue < 0)
-                            {
-                                icontinuous.UpperBound = upperBound;
-                                icontinuous.LowerBound = lowerBound;
-                            }
-                            else
-                            {
-                                icontinuous.UpperBound = upperBound;
-                                icontinuous.LowerBound = lowerBound;
-                            }
+                            icontinuous.UpperBound = upperBound;
+                            icontinuous.LowerBound = lowerBound;
 
                             // Set initial value
                             icontinuous.InitialValue = curValue;

@@ -52,8 +52,8 @@ namespace Melmedex.DesignXplorer.DataModel
                     RomBuilderUtilities.ConfParam confParm = new RomBuilderUtilities.ConfParam();
                     confParm.name = dxParam.Caption;
                     // The caption is cut after the first " - "; when the separator is absent
-                    // the caption is kept whole, so "P1 -
-                    // Length" becomes "Length" and "Length" stays "Length".
+                    // the caption is kept whole, so "P1 - Length" becomes "Length" and "Length"
+                    // stays "Length".
                     int separatorIndex = confParm.name.IndexOf(" - ");
                     if (separatorIndex >= 0)
                     {

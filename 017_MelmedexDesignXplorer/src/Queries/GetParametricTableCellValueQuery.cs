@@ -97,7 +97,6 @@ namespace Melmedex.DesignXplorer.Queries
             }
             catch (Exception ex)
             {
-                cellValue = String.Empty;
                 TraceWriter.WriteLine("GetParametricTableCellValueQuery: {0}", ex.ToString());
                 throw;
             }

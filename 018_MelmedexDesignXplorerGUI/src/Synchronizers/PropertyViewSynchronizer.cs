@@ -328,17 +328,16 @@ namespace Melmedex.DesignXplorer.GUI.Synchronizers
                         _view.Model = _propertiesModel;
                     }
                 }
-
-                // Replaced with the current selection each time.
-                _entitiesDisplayed = elements;
             }
             else
             {
                 // With no selection the shared table shows just the schematic cell label.
                 propertiesModel.Label = Addin.BuildLabelForSchematicSelection(_modelCellCoordinates, _modelCellDisplayText);
                 propertiesModel.Reload();
-                _entitiesDisplayed = elements;
             }
+
+            // Replaced with the current selection each time.
+            _entitiesDisplayed = elements;
         }
         #endregion
 

@@ -173,21 +173,15 @@ namespace Melmedex.EKM.Dialogs
                 // directly. For the model's connection the change is applied only when the
                 // workspace actually differs. This early return also skips the Refresh below, so
                 // the grid keeps the edited value.
-                if (!RepositoryModel.Instance.IsConnectionOpen() || RepositoryModel.Instance.ConnectionName != connectionName)
-                {
-                    Connection connection = ConnectionFactory.Load(connectionName);
-                    connection.SetWorkspace(workspace);
-                    connection.Save(false);
-                }
-                else if (RepositoryModel.Instance.Repository.Connection.GetWorkspace() == workspace)
+                bool isModelConnection = RepositoryModel.Instance.IsConnectionOpen() && RepositoryModel.Instance.ConnectionName == connectionName;
+                if (isModelConnection && RepositoryModel.Instance.Repository.Connection.GetWorkspace() == workspace)
                 {
                     return;
                 }
-                else
-                {
-                    RepositoryModel.Instance.Repository.Connection.SetWorkspace(workspace);
-                    RepositoryModel.Instance.Repository.Connection.Save(false);
-                }
+
+                Connection connection = isModelConnection ? RepositoryModel.Instance.Repository.Connection : ConnectionFactory.Load(connectionName);
+                connection.SetWorkspace(workspace);
+                connection.Save(false);
             }
             catch (Exception e)
             {
