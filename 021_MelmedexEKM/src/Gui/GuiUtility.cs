@@ -510,6 +510,12 @@ namespace Melmedex.EKM.Gui
                     {
                         return false;
                     }
+                    // The chooser closes with Cancel both after opening a connection and when
+                    // cancelled, so whether a connection is open is checked here.
+                    if (!RepositoryModel.Instance.IsConnectionOpen())
+                    {
+                        return false;
+                    }
                 }
             }
 
