@@ -313,7 +313,7 @@ namespace Melmedex.EngineeringData.AUTODYNGraphGenerator
                 StrainRateConstant = GetVariableValue(mpSourceData, "Strain Rate Constant C", 0, _unitSystem);
                 MaximumFractureStrengthRatio = GetVariableValue(mpSourceData, "Maximum Fracture Strength Ratio SFMAX", 0, _unitSystem);
                 GetVariableValue(mpSourceData, string.Format("Failed Strength Constant {0}", char_alpha), 0, _unitSystem);
-                GetVariableValue(mpSourceData, "Damage Constant EFMAX D1", 0, _unitSystem);
+                DamageConstantEFMAX = GetVariableValue(mpSourceData, "Damage Constant EFMAX D1", 0, _unitSystem);
                 DamageConstantP3 = GetVariableValue(mpSourceData, "Damage Constant P3 D2", 0, _unitSystem);
                 HydrodynamicTensileLimit = GetVariableValue(mpSourceData, "Hydrodynamic Tensile Limit T", 0, _unitSystem);
                 GetVariableValue(mpSourceData, string.Format("Bulking Constant {0}", char_beta), 0, _unitSystem);
