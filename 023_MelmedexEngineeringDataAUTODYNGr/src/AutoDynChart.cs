@@ -138,30 +138,36 @@ namespace Melmedex.EngineeringData.AUTODYNGraphGenerator
             }
             else // If the chart reference exists as a data reference, Bind the cached AUTODYN graph using that reference
             {
-                // If binding fails this is null and is passed on to the batch calls as is.
+                // If binding fails there is nothing to draw, so null is returned.
                 cachedAutoDynGraphData = context.Project.TryBind<IMaterialProperty>(chartDataRef);
+                if (cachedAutoDynGraphData == null)
+                    return null;
             }
 
             ////////////////////////////////////////////////////////
             // Ovveride the graph with our interpolated variables //
             ////////////////////////////////////////////////////////
             BeginBatchUpdate(cachedAutoDynGraphData);
+            try
+            {
+                // Basically remove everything that was in the charted material...
+                CleanChartedProperty(cachedAutoDynGraphData);
+                // fill the cached GraphData object with the new data
+                UpdateChartedProperty(context, sourceKey, cachedAutoDynGraphData);
 
-            // Basically remove everything that was in the charted material...
-            CleanChartedProperty(cachedAutoDynGraphData);
-            // fill the cached GraphData object with the new data
-            UpdateChartedProperty(context, sourceKey, cachedAutoDynGraphData);
-
-            // autodyn specific charting information that gets used by the chart generator
-            registry.xAxisLabel = _xAxisLabel;
-            // Labels and title are written on every update. AddVariablesToChart reads them and
-            // treats an empty string as no override.
-            registry.yAxisLabel = _yAxisLabel;
-            registry.Title = _title;
-
-            // Begin and end bracket both the row removal and the refill, so the property is not
-            // seen half-cleared.
-            EndBatchUpdate(cachedAutoDynGraphData);
+                // autodyn specific charting information that gets used by the chart generator
+                registry.xAxisLabel = _xAxisLabel;
+                // Labels and title are written on every update. AddVariablesToChart reads them and
+                // treats an empty string as no override.
+                registry.yAxisLabel = _yAxisLabel;
+                registry.Title = _title;
+            }
+            finally
+            {
+                // Begin and end bracket both the row removal and the refill, so the property is not
+                // seen half-cleared.
+                EndBatchUpdate(cachedAutoDynGraphData);
+            }
 
             return cachedAutoDynGraphData;
         }
