@@ -142,7 +142,7 @@ namespace Melmedex.EngineeringData.AUTODYNGraphGenerator
             // Rows are copied in pairs, so unequal counts leave the chart table empty instead of
             // pairing mismatched points. This also covers a missing source variable, which gives a
             // count of 0.
-            if (prmVarCount != depVarCount)
+            if (prmVarCount != depVarCount || depCompare == null || prmCompare == null)
                 return; // trying to set 5 density with 3 pressures (PD19 with avera/conti that has 3 pressures, 3 densities)
 
             // The chart variables take the unit of the first stored source datum, or the
