@@ -145,9 +145,9 @@ namespace Melmedex.EngineeringData.AUTODYNGraphGenerator
             factorK = Math.Max(YCompressive / YTensile, 1);
             yieldP = YTensile * factorK / (3 * (1 - factorK));
             GraphGeneratorRegistry graphRegistry = GraphingManager.Instance.GetRegistry(sourceKey);
-            double pressLow = yieldP;
-            // The pressure range is worked out here, but the loop below starts at 0 and steps by
-            // 10 whatever that range is.
+            // With k = 1 there is no tension cut-off, so the range starts at 0.
+            double pressLow = factorK > 1 ? yieldP : 0;
+            // The pressure range is worked out here, and the loop below steps evenly across it.
             if (!graphRegistry.UserRanges.HasDefaultXRanges)
             {
                 pressLow = graphRegistry.UserRanges.xMin;
@@ -155,7 +155,7 @@ namespace Melmedex.EngineeringData.AUTODYNGraphGenerator
             }
 
             double pressureInc = (pressureHigh - pressLow) / iterations;
-            pressure = 0;
+            pressure = pressLow;
 
             changedProp.AddRows(iterations);
 
@@ -165,7 +165,7 @@ namespace Melmedex.EngineeringData.AUTODYNGraphGenerator
                 // A negative value under the root gives NaN for that row.
                 stress = Math.Sqrt(YTensile * (factorK * YTensile + (factorK - 1) * 3 * pressure));
                 varStress.SetDatum(i, stress, _pressureSystemUnit, false);
-                pressure += 10;
+                pressure += pressureInc;
             }
         }
     }
@@ -217,11 +217,10 @@ namespace Melmedex.EngineeringData.AUTODYNGraphGenerator
             changedProp.AddRows(iterations);
             for (uint i = 0; i < iterations; ++i)
             {
-                // Values are read without conversion to the chart's unit system, yet stored as if
-                // in _pressureSystemUnit.
-                double pressure = pressureP.GetConvertedDatum(i, string.Empty, true).Value;
+                // Values are read converted to _pressureSystemUnit and stored in that unit.
+                double pressure = pressureP.GetConvertedDatum(i, _pressureSystemUnit, true).Value;
                 varPress.SetDatum(i, pressure, _pressureSystemUnit, false);
-                double stress = yieldY.GetConvertedDatum(i, string.Empty, true).Value;
+                double stress = yieldY.GetConvertedDatum(i, _pressureSystemUnit, true).Value;
                 varStress.SetDatum(i, stress, _pressureSystemUnit, false);
             }
         }
