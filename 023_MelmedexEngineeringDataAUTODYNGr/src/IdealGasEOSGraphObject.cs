@@ -193,10 +193,10 @@ namespace Melmedex.EngineeringData.AUTODYNGraphGenerator
             GraphGeneratorRegistry graphRegistry = GraphingManager.Instance.GetRegistry(sourceKey);
             if (!graphRegistry.UserRanges.HasDefaultXRanges)
             {
-                // The user's x range is read as density here, even though the axis is drawn as
-                // 1/Density.
-                density_min = graphRegistry.UserRanges.xMin;
-                density_max = graphRegistry.UserRanges.xMax;
+                // The user's x range is in specific volume, so its bounds are inverted to get the
+                // density range.
+                density_min = 1.0 / graphRegistry.UserRanges.xMax;
+                density_max = 1.0 / graphRegistry.UserRanges.xMin;
             }
 
             double density_inc = (density_max - density_min) / iterations;
