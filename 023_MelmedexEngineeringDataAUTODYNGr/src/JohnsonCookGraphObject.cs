@@ -95,9 +95,9 @@ namespace Melmedex.EngineeringData.AUTODYNGraphGenerator
             double plasticStrainInc = (plasticStrainMx - plasticStrain) / iterations;
             double baseStrength = 0;
 
-            vt.AddRows(iterations);
+            vt.AddRows(iterations + 1);
 
-            for (uint i = 0; i < iterations; ++i)
+            for (uint i = 0; i <= iterations; ++i)
             {
                 varPlasticStrain.SetDatum(i, plasticStrain, "", false);
                 baseStrength = initialYieldSts + hardeningConstantB * System.Math.Pow(plasticStrain, hardeningExponentN);
