@@ -127,7 +127,7 @@ namespace Melmedex.EngineeringData.AUTODYNGraphGenerator
             // 0.0514 per step.
             double compInterval = (compMax - compMin) / NumberPointsToCreate;
 
-            chartedVarTable.AddRows(NumberPointsToCreate);
+            chartedVarTable.AddRows(NumberPointsToCreate * 3);
 
             // compMin is used as the running compression value and grows by one interval on each
             // pass.
@@ -156,15 +156,15 @@ namespace Melmedex.EngineeringData.AUTODYNGraphGenerator
                 }
 
                 // Set the values
-                compressionVar.SetDatum(i, compMin, "", false);
-                // Each point writes three consecutive rows starting at i, one for each energy
-                // level, so rows i+1 and i+2 are overwritten by the next pass.
-                compressionVar.SetDatum(i + 1, compMin, "", false);
-                compressionVar.SetDatum(i + 2, compMin, "", false);
+                compressionVar.SetDatum(i * 3, compMin, "", false);
+                // Each point writes three consecutive rows starting at i * 3, one for each energy
+                // level.
+                compressionVar.SetDatum(i * 3 + 1, compMin, "", false);
+                compressionVar.SetDatum(i * 3 + 2, compMin, "", false);
 
-                pressureVar.SetDatum(i, enr, _pressureSystemUnit, false);
-                pressureVar.SetDatum(i + 1, ent, _pressureSystemUnit, false);
-                pressureVar.SetDatum(i + 2, ene, _pressureSystemUnit, false);
+                pressureVar.SetDatum(i * 3, enr, _pressureSystemUnit, false);
+                pressureVar.SetDatum(i * 3 + 1, ent, _pressureSystemUnit, false);
+                pressureVar.SetDatum(i * 3 + 2, ene, _pressureSystemUnit, false);
 
                 // Next point
                 compMin += compInterval;
