@@ -23,7 +23,7 @@ namespace Melmedex.EngineeringData.AUTODYNGraphGenerator
             _title = "Shock EOS";
             _xAxisLabel = "Particle Velocity";
             _yAxisLabel = "Shock Velocity";
-            _timeSystemUnit = UnitsManager.GetQuantityUnitForUnitSystem(_unitSystem, "Time");
+            _timeSystemUnit = UnitsManager.GetQuantityUnitForUnitSystem(_unitSystem, "Velocity");
         }
 
         /// <summary>
@@ -35,7 +35,7 @@ namespace Melmedex.EngineeringData.AUTODYNGraphGenerator
             IVariableTable vsdList = CreateAndCloneSrcPropData(context, sourceKey, newChartedProperty);
             IDataVariable var = vsdList.Variables.AddNew("Particle Velocity Up", false, "Velocity");
             var.DefaultUnits = _velocitySystemUnit;
-            var = vsdList.Variables.AddNew("Shock Velocity Us 1", true, "Time");
+            var = vsdList.Variables.AddNew("Shock Velocity Us 1", true, "Velocity");
             var.DefaultUnits = _timeSystemUnit;
         }
 
