@@ -43,7 +43,7 @@ namespace Melmedex.EngineeringData.AUTODYNGraphGenerator
             // temperature case.
             IVariableTable vsdList = CreateAndCloneSrcPropData(context, sourceKey, newChartedProperty);
             IDataVariable var = vsdList.Variables.AddNew("Plastic Strain", false, "");
-            var.DefaultUnits = _pressureSystemUnit;
+            var.DefaultUnits = "";
             var = vsdList.Variables.AddNew("Yield Stress 300K", true, "Pressure");
             var.DefaultUnits = _pressureSystemUnit;
             var = vsdList.Variables.AddNew("Yield Stress 25MT", true, "Pressure");
@@ -172,7 +172,7 @@ namespace Melmedex.EngineeringData.AUTODYNGraphGenerator
                 // Held at zero, so the pressure term does not change the curves.
                 double E_p = 0.0;
 
-                double T_1_300K = 0.0;
+                double T_1_300K = 300.0;
                 double T_2_NMT_1;      // MT - 1   25 % of Tmelt                  
                 double T_2_NMT_2;      // MT - 2   50 % of Tmelt
                 double T_2_NMT_3;      // MT - 3   75 % of Tmelt     
