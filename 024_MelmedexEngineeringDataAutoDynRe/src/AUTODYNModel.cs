@@ -114,6 +114,7 @@ namespace Melmedex.EngineeringData.AutoDynReader
                     catch (Exception e)
                     {
                         Console.WriteLine(e.Message);
+                        return false;
                     }
                 }
             }
@@ -183,7 +184,7 @@ namespace Melmedex.EngineeringData.AutoDynReader
 
             Utils.AutoDynProperty Property = Melmedex.EngineeringData.AUTODYNUtils.Utils.GetAutoDynPropertyData(xn);
             // A number that does not parse throws here. The calling FillData catches it, prints it
-            // and moves on to the next variable.
+            // and returns false.
             double xValue = double.Parse(Property.Data, System.Globalization.CultureInfo.InvariantCulture);
             //For Specific heat the default value is 0.0 
             //if its not set or it is set to zero, then use the EoS specific heat value
