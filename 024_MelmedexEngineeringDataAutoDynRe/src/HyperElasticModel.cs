@@ -75,6 +75,7 @@ namespace Melmedex.EngineeringData.AutoDynReader
                     {
                         // When no Order node is present the definition method keeps whatever the
                         // library property already had.
+                        string savedMethod = prop.DefinitionMethod;
                         if (!string.IsNullOrEmpty(order))
                         {
                             prop.DefinitionMethod = order;
@@ -82,6 +83,7 @@ namespace Melmedex.EngineeringData.AutoDynReader
                         // Cloning must come after DefinitionMethod is set so the copy carries the
                         // chosen order into the qualifier lookup below.
                         this.Property.Clone(prop);
+                        prop.DefinitionMethod = savedMethod;
                         // The qualifier is built from order, which may still be null here if the
                         // export had no Order node.
                         IMaterialPropertyData mpData = this.Property.MaterialPropertyDatas.GetByQualifier(model, QualifierCollHelper.CreateQualifierColl(order, string.Empty), true, true) as IMaterialPropertyData;
@@ -107,8 +109,12 @@ namespace Melmedex.EngineeringData.AutoDynReader
                     }
                     // The export's text is reshaped into the library's definition method name:
                     // lowercase 'p' becomes 'P' and the last character is dropped, e.g. "3
-                    // parameters" becomes "3 Parameter". This dereferences order, so a missing
-                    // "Number of Parameters" node throws here rather than returning false.
+                    // parameters" becomes "3 Parameter". A missing or empty "Number of Parameters"
+                    // value returns false.
+                    if (string.IsNullOrEmpty(order))
+                    {
+                        return false;
+                    }
                     string newOrder = order.Replace('p', 'P');
                     order = newOrder.Substring(0, newOrder.Length - 1);
                     // The exporter spells the model "Mooney-Rivilin", but the MasterMaterial120
@@ -121,11 +127,13 @@ namespace Melmedex.EngineeringData.AutoDynReader
                     }
                     if (prop != null)
                     {
+                        string savedMethod = prop.DefinitionMethod;
                         if (!string.IsNullOrEmpty(order))
                         {
                             prop.DefinitionMethod = order;
                         }
                         this.Property.Clone(prop);
+                        prop.DefinitionMethod = savedMethod;
                         IMaterialPropertyData mpData = this.Property.MaterialPropertyDatas.GetByQualifier("Mooney-Rivlin", QualifierCollHelper.CreateQualifierColl(order, string.Empty), true, true) as IMaterialPropertyData;
                         if (mpData != null)
                         {
