@@ -369,12 +369,12 @@ namespace Melmedex.EngineeringData.AUTODYNUtils
                                 // Each attribute of the Property is checked, so a "Yes" option is
                                 // recognised by whichever attribute value names it, not only by
                                 // the name attribute.
-                                datahint_type = att.InnerText.Trim();
-                                if (datahint_type.Equals("Crack Softening"))
+                                string attValue = att.InnerText.Trim();
+                                if (attValue.Equals("Crack Softening"))
                                 {
                                     retVal.Add("Crack Softening Failure");
                                 }
-                                else if (datahint_type.Equals("Stochastic failure"))
+                                else if (attValue.Equals("Stochastic failure"))
                                 {
                                     retVal.Add("Stochastic Failure");
                                 }
