@@ -34,10 +34,11 @@ namespace Melmedex.EngineeringData.Core
         /// </summary>
         protected bool isFileRead = true;
         /// <summary>
-        /// Static cache filled on the first named read and never cleared, so later named reads
-        /// reuse that first parse even when the source differs.
+        /// Static cache filled by a named read that found materials, so later named reads of the
+        /// same source reuse that parse.
         /// </summary>
         static private IMaterialColl _materialColl;
+        static private string _materialSource;
 
         #region IReaderWriterItf Members
 
@@ -205,26 +206,31 @@ namespace Melmedex.EngineeringData.Core
         #endregion
 
         /// <summary>
-        /// The name check runs only on the first call, while the cache is still empty. If the name
+        /// The name check runs only when the source is not cached yet. If the name
         /// is not found, target is left unchanged.
         /// </summary>
         private void ReadMaterial(string source, IMaterial target, string namedmaterial)
         {
-            if (_materialColl == null)
+            IMaterialColl materialColl = _materialColl;
+            if (materialColl == null || _materialSource != source)
             {
-                _materialColl = new MaterialCollClass();
-                // Throws after the empty collection is cached, so later calls skip loading and
-                // find nothing.
+                materialColl = new MaterialCollClass();
+                // Throws before anything is cached.
                 if (namedmaterial == null || namedmaterial.CompareTo("") == 0)
                     throw new System.Exception("No named Material name given...");
 
-                DoLoad(source, _materialColl, null, null, null);
+                DoLoad(source, materialColl, null, null, null);
+                if (materialColl.Count > 0)
+                {
+                    _materialColl = materialColl;
+                    _materialSource = source;
+                }
             }
 
-            int count = _materialColl.Count;
+            int count = materialColl.Count;
             if (count > 0)
             {
-                IMaterial srcMat = _materialColl.GetByName(namedmaterial);
+                IMaterial srcMat = materialColl.GetByName(namedmaterial);
                 if (srcMat != null)
                     UtilHelper.CloneMaterialWithDataTransferID(target, srcMat);   // need an id in un UI for data to show up.      
             }
