@@ -231,8 +231,8 @@ namespace Melmedex.EngineeringData.Core
 
         /// <summary>
         /// Returns a new datum and never changes this one. If the conversion throws, the error is
-        /// only written to the console and the result keeps the unconverted value with the
-        /// requested unit label, so callers cannot detect the failure.
+        /// only written to the console and the result keeps the unconverted value with this
+        /// datum's own unit.
         /// </summary>
         public override IDatum GetConvertedDatum(string requestedUnitOrSystem, string quantityType)
         {
@@ -283,6 +283,8 @@ namespace Melmedex.EngineeringData.Core
 
                 Console.WriteLine(builder.ToString());
                 Console.WriteLine(exp.StackTrace);
+                requestedUnit = _unit;
+                value = _value;
             }
 
             return new DatumClass(value, requestedUnit);
