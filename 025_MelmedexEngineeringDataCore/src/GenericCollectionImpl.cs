@@ -91,7 +91,7 @@ namespace Melmedex.EngineeringData.Core
         /// </returns>
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            return _items.Count;
         }
 
         public GenericCollectionImpl()
@@ -190,10 +190,13 @@ namespace Melmedex.EngineeringData.Core
                 {
                     if ((index >= 0) && (index < _items.Count))
                     {
+                        T oldItem = _items[index];
                         _items[index] = value;
 
-                        // The replaced item is not removed from the watch list; only the new item
+                        // The replaced item is removed from the watch list and the new item
                         // is added.
+                        if (WatchChildren && (oldItem is EDBaseClass))
+                            RemoveChildDataMemberFromWatchList(oldItem as EDBaseClass);
                         if (WatchChildren && (value is EDBaseClass))
                             AddChildDataMemberToWatch(value as EDBaseClass);
 
@@ -225,7 +228,12 @@ namespace Melmedex.EngineeringData.Core
                     int index = _items.IndexOf(GetByName(name));
                     if (index >= 0)
                     {
+                        T oldItem = _items[index];
                         _items[index] = value;
+                        if (WatchChildren && (oldItem is EDBaseClass))
+                            RemoveChildDataMemberFromWatchList(oldItem as EDBaseClass);
+                        if (WatchChildren && (value is EDBaseClass))
+                            AddChildDataMemberToWatch(value as EDBaseClass);
                         OnDataModified(new DataModifiedEventArgs(this.ToString(), null, false));
                     }
                 }
