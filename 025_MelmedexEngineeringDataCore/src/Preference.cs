@@ -53,10 +53,11 @@ namespace Melmedex.EngineeringData.Core
 			{
 				if(_instance == null)
 				{
-					_instance = new Preference();
+					Preference instance = new Preference();
 					// Load runs once, on first access; later edits to either file are not re-read
 					// unless Load is called again.
-					_instance.Load();
+					instance.Load();
+					_instance = instance;
 				}
 
 				return (_instance);
