@@ -109,7 +109,7 @@ namespace Melmedex.EngineeringData.Core
 
 					--_watchChildren;
 				}
-				if (_watchChildren == 1)
+				if (value && _watchChildren == 1)
 				{
 					AddChildDataMemberToWatch(this._options);
 				}
