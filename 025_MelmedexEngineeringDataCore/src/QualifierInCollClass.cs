@@ -248,7 +248,7 @@ namespace Melmedex.EngineeringData.Core
 
 		public override int GetHashCode()
 		{
-			return ToString().GetHashCode();
+			return this.Count;
 		}
 
 		public override string ToString()
@@ -258,7 +258,7 @@ namespace Melmedex.EngineeringData.Core
 			foreach (IQualifier qualifier in this)
 			{
 				// "$$" separates qualifiers, keeping collection order, so equal collections in
-				// different order have different text and hashes.
+				// different order have different text.
 				if (toString.Length > 0)
 					toString.Append("$$");
 
