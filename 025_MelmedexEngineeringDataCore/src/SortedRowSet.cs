@@ -158,6 +158,7 @@ namespace Melmedex.EngineeringData.Core
                 // Setting the same text returns early and keeps the current order. Any change
                 // forces a sort on the next access.
                 IsSorted = false;
+                _uniqueSet = null;
             }
         }
         protected bool IsSorted
@@ -196,7 +197,7 @@ namespace Melmedex.EngineeringData.Core
                 return;
             }
             List<Util.SortItem> sortedItems = new List<Util.SortItem>();
-            List<string> units = new List<string>();
+            List<string> units = new List<string>(new string[_orderBy.Count]);
             varCount = _orderBy.Count;
             for (int rowIndex = _iStart; rowIndex <= _iEnd; rowIndex++)
             {
@@ -216,7 +217,7 @@ namespace Melmedex.EngineeringData.Core
                             //first row so store unit in table
                             IDatum datum = var.GetDatum((uint)originalIndex, false);
                             currSort.values[varIndex] = datum.Value;
-                            units.Add(datum.Unit);
+                            units[varIndex] = datum.Unit;
                         }
                         else
                         {
