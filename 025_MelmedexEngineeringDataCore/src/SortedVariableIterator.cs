@@ -135,7 +135,7 @@ namespace Melmedex.EngineeringData.Core
         }
         public string GetUnit()
         {
-            return _variable.GetDatum((uint)_position, false).Unit;
+            return _variable.GetConvertedDatum((uint)_sortedItems[_position].originalIndex, null, true).Unit;
         }
         public bool MoveNext()
         {
