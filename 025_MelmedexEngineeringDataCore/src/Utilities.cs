@@ -590,8 +590,11 @@ namespace Melmedex.EngineeringData.Core
         static public void ResetUnitSystemCache()
         {
             // The next lookup reloads both lists from the managers.
-            _unitSystemNames = null;
-            _userUnitSystemNames = null;
+            lock (_unitSystemNameLock)
+            {
+                _unitSystemNames = null;
+                _userUnitSystemNames = null;
+            }
         }
 
         /// <summary>
@@ -605,13 +608,13 @@ namespace Melmedex.EngineeringData.Core
             List<string> result = new List<string>();
             int startIndex = 0;
             // The loop stops before the last separator-sized window, and a trailing separator is
-            // handled after it. "a::b" with "::" gives ["a","b"], and "a::" gives ["a",""]. str
-            // must be at least as long as flagStr.
+            // handled after it. "a::b" with "::" gives ["a","b"], and "a::" gives ["a",""]. A str
+            // shorter than flagStr is returned as a single part.
             for (int i = 0; i < str.Length - flagStr.Length; i++)
             {
                 if (str.Substring(i, flagStr.Length) == flagStr)
                 {
-                    if (i - flagStr.Length == startIndex)
+                    if (i == startIndex)
                     {
                         result.Add(string.Empty);
                     }
@@ -624,7 +627,7 @@ namespace Melmedex.EngineeringData.Core
                     i += flagStr.Length - 1;
                 }
             }
-            if (str.Substring(str.Length - flagStr.Length) == flagStr)
+            if (str.Length >= flagStr.Length && str.Substring(str.Length - flagStr.Length) == flagStr)
             {
                 result.Add(str.Substring(startIndex, str.Length - startIndex - flagStr.Length));
                 result.Add(string.Empty);
@@ -1093,9 +1096,8 @@ namespace Melmedex.EngineeringData.Core
                 {
                     if (File.Exists("EngDataDiagnostic.txt"))
                     {
-                        // OpenWrite on an existing file writes from its start without truncating
-                        // it.
-                        _diagnosticFile = File.OpenWrite("EngDataDiagnostic.txt");
+                        // Create truncates an existing file before writing.
+                        _diagnosticFile = File.Create("EngDataDiagnostic.txt");
                     }
                     else
                     {
@@ -1117,6 +1119,7 @@ namespace Melmedex.EngineeringData.Core
                 if (_diagnosticFile != null)
                 {
                     _diagnosticFile.Close();
+                    Trace.Unindent();
                 }
                 // Clearing the stream lets a later enable open the file again.
                 _diagnosticFile = null;
