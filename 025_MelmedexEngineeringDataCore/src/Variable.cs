@@ -142,7 +142,7 @@ namespace Melmedex.EngineeringData.Core
 					_watchChildren--;
 				}
 
-				if (_watchChildren == 1)
+				if (value && _watchChildren == 1)
 				{
 					AddChildDataMemberToWatch(_lowerBound);
 					AddChildDataMemberToWatch(_upperBound);
@@ -1717,6 +1717,7 @@ namespace Melmedex.EngineeringData.Core
                 _variable = variable;
                 _start = start;
                 _end = end;
+                position = (_start >= 0) ? _start - 1 : -1;
             }
             int position = -1;
 
