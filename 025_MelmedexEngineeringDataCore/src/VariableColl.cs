@@ -75,6 +75,8 @@ namespace Melmedex.EngineeringData.Core
                 EDChangedType = EnumEDChangedType.VariableCollItemCountIncreased;
                 flag = false;
             }
+            if (flag)
+                EDChangedType = EnumEDChangedType.VariableCollNoChange;
             int iCollItems = 0;
             // Items are compared by position, so the same variables in a different order count as
             // a change; the loop does not run when the counts differ.
