@@ -370,6 +370,7 @@ namespace Melmedex.EngineeringData.Core
 
         protected override void ChildDataMemberModified(object sender, DataModifiedEventArgs args)
         {
+            maxRows = Int32.MaxValue;
             
             //Detect the event is caused by variables or options variables modification
             if (ReferenceEquals(sender, _variables) || ReferenceEquals(sender, _optionsVariables))
@@ -612,7 +613,8 @@ namespace Melmedex.EngineeringData.Core
                     // Rows allowed = smallest MaxEntries among the secondary independents times
                     // the primary's MaxEntries. For example, 5 and 10 give 50. An unbounded
                     // primary keeps the table unbounded.
-                    maxRows = thisRow*primaryRow;
+                    long product = (long)thisRow*primaryRow;
+                    maxRows = product > Int32.MaxValue ? Int32.MaxValue : (int)product;
                 }
                 else
                 {
@@ -959,12 +961,12 @@ namespace Melmedex.EngineeringData.Core
             else
             {
                 bRestore = true;
-                // When the previous sort was already invalid, nothing is backed up; only the
-                // invalid flag and the column names are restored afterwards.
+                // When the previous sort was already invalid, only the column names are backed
+                // up; only the invalid flag and the column names are restored afterwards.
+                bakSortedName.AddRange(_SortedCols);
                 if (!bRestoreSortInvalid)
                 {
                     bakSortedIndex.AddRange(_sortedIndex);
-                    bakSortedName.AddRange(_SortedCols);
                     bakUniqueSet.AddRange(_uniqueSet);
                 }
                 // now find index by the independent table
@@ -1491,9 +1493,8 @@ namespace Melmedex.EngineeringData.Core
                 return;
             }
 
-            // The limit is based on index plus the number of columns, not on the current row
-            // count.
-            int maxIndex = index + datumColl.Count;
+            // The limit is based on the current row count, which grows by one with the insert.
+            int maxIndex = RowsCount;
             foreach (Variable v in _variables)
             {
                 if (v.MaxEntries <= maxIndex)
@@ -1738,7 +1739,9 @@ namespace Melmedex.EngineeringData.Core
                 {
                     // nProp lists the secondary independents first with the primary last, so
                     // independentValues must follow that order.
-                    found = (nProp.Get(j).GetDatum(i, false) != independentValues.Get(j));
+                    IDatum rowDatum = nProp.Get(j).GetDatum(i, false);
+                    found = Util.DBL_Equal(rowDatum.Value, independentValues.Get(j).Value) &&
+                            rowDatum.Unit == independentValues.Get(j).Unit;
 
                     if(!found)
                     {
@@ -1765,13 +1768,13 @@ namespace Melmedex.EngineeringData.Core
                 throw new ArgumentNullException();
             }
 
-            // An empty name clears the sort, but the code then continues and splits it into one
-            // empty column name.
+            // An empty name clears the sort and returns.
             if (name == String.Empty)
             {
                 _sortedIndex.Clear();
                 _SortedCols.Clear();
                 _sortInvalid = false;
+                return;
             }
 
             string[] vNames = name.Split(';');
@@ -1997,6 +2000,7 @@ namespace Melmedex.EngineeringData.Core
 
         private void DataChanged(DataChangedType type, string affectedVariable)
         {
+            maxRows = Int32.MaxValue;
             switch (type)
             {
                 case DataChangedType.ctVariableAdded:
