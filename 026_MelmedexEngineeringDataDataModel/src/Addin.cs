@@ -188,9 +188,8 @@ namespace Melmedex.EngineeringData.DataModel
                     }
                     if (dict.TryGetValue(fieldVariable.TypeName, out FieldVariableDataObject dataObject) && dataObject.AdaptedObject.RemoveData(fieldVariable))
                     {
-                        // The lookup uses TypeName but the removal uses Name, so the entry is only
-                        // removed when the two match.
-                        dict.Remove(fieldVariable.Name);
+                        // The lookup and the removal both use TypeName.
+                        dict.Remove(fieldVariable.TypeName);
                     }
                     // Empty per-container tables are dropped so dead containers do not linger as
                     // keys.
@@ -366,10 +365,8 @@ namespace Melmedex.EngineeringData.DataModel
         {
             lock(ClassLock)
             {
-                // The first parent registered for a child wins; later calls keep the old parent
-                // but still push field variables to the new one.
-                if (!parentDict.ContainsKey(child))
-                    parentDict.Add(child, parent);
+                // The latest parent registered for a child is the one recorded.
+                parentDict[child] = parent;
 
                 // Field variables already registered on the child are pushed up to the new parent,
                 // so linking after registration gives the same tables as linking first.
