@@ -369,7 +369,7 @@ namespace Melmedex.EngineeringData.DataModel
                     // example, "Foo" becomes "Foo1", then "Foo2".
                     if (index > 1)
                     {
-                        newCustomModel.ModelName = newCustomModel.ModelName.Remove(newCustomModel.ModelName.Length - index.ToString().Length);
+                        newCustomModel.ModelName = newCustomModel.ModelName.Remove(newCustomModel.ModelName.Length - (index - 1).ToString().Length);
                     }
 
                     newCustomModel.ModelName += index;
