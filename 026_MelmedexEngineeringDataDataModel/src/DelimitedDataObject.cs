@@ -185,7 +185,7 @@ namespace Melmedex.EngineeringData.DataModel
         {
             // Once the file is closed or fully read there is nothing more to add, so lines already
             // split are left untouched.
-            if (this._fileReader.EndOfStream)
+            if (this.EndOfStream)
             {
                 return;
             }
@@ -223,10 +223,6 @@ namespace Melmedex.EngineeringData.DataModel
         {
             this.CloseFile();
 
-            // open the file for access
-            this._file = System.IO.File.Open(this.FileName, FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
-            this._fileReader = new StreamReader(this._file);
-
             // remove old file lines
             this.Header = new List<string>();
             this.StringData = new List<List<string>>();
@@ -235,6 +231,10 @@ namespace Melmedex.EngineeringData.DataModel
             {
                 return;
             }
+
+            // open the file for access
+            this._file = System.IO.File.Open(this.FileName, FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
+            this._fileReader = new StreamReader(this._file);
 
             // One DelimiterInfo per candidate delimiter, each splitting every line, so the
             // candidates can be compared after reading. A repeated delimiter in the list makes
@@ -266,7 +266,7 @@ namespace Melmedex.EngineeringData.DataModel
             // the delimiters need to be updated
             if (overwrite)
             {
-                int max = 0;
+                int max = -1;
                 foreach (var delimInfo in this.DelimiterInfos)
                 {
                     if (delimInfo.Value.DataCount > max)
@@ -335,7 +335,7 @@ namespace Melmedex.EngineeringData.DataModel
             {
                 int matches = 0;
                 int ind = -1;
-                foreach (var word in line.Take(maxWords))
+                foreach (var word in line.Take(names.Length))
                 {
                     ind++;
                     KeyValuePair<string, List<string>> valUnitList;
