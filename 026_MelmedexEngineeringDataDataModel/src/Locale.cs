@@ -15,9 +15,9 @@ namespace Melmedex.EngineeringData.DataModel
 
         internal static string LocalizeString(string name)
         {
-            // The whole name is used as the message format, so braces in it are read as
-            // placeholders.
-            return Message.Format(name, EmptyArgArray);
+            // The whole name is used as the message format, with braces in it escaped so they
+            // are not read as placeholders.
+            return Message.Format(name.Replace("{", "{{").Replace("}", "}}"), EmptyArgArray);
         }
 
         internal static string MaterialAlreadyExists(string name)
