@@ -166,7 +166,9 @@ namespace Melmedex.EngineeringData.DataModel {
                     Melmedex.EngineeringData.Core.TraceWrapper.WriteLine("\nVariableDataObject::Dispose\tUnable to remove FieldVariableReference:\t" + this.AdaptedObject.ID);
                 }
 
-                (this.AdaptedObject as MaterialClass).DataModified -= MaterialDataObject_DataModified;
+                if (this.AdaptedObject is MaterialClass) {
+                    (this.AdaptedObject as MaterialClass).DataModified -= MaterialDataObject_DataModified;
+                }
             }
 
             // Set even when the object was not loaded, so a later Dispose does nothing even if the
@@ -379,7 +381,7 @@ namespace Melmedex.EngineeringData.DataModel {
                     _sourceFileReference = (propertyValue as DataReference);
                     break;
                 default:
-                    (this.AdaptedObject as EDBaseClass).SuspendUpdateSignal = oldValue;
+                    this.SignalAdaptedObjectModification = oldValue;
                     return base.DoPropertyChange(propertyName, propertyValue);
             }
             //returns back to original state
