@@ -63,10 +63,10 @@ namespace Melmedex.EngineeringData.DataModel {
 
         private static string GetUniqueSource(this IMaterial material, IQueryContext context, string materialSourceInfoFromResume = null) {
             DataReference drMaterial = Addin.GetMaterialDataReference(material);
-            // This assumes the material has a registered data object; unlike the setter, this path
-            // does not check the reference or the bound object for null.
-            MaterialDataObject mdo = context.Project.Bind<MaterialDataObject>(drMaterial);
-            DataReference drFile = (mdo).SourceFileReference;
+            // Like the setter, this path checks the reference and the bound object for null and
+            // falls back to the stored source when either is missing.
+            MaterialDataObject mdo = drMaterial != null ? context.Project.Bind<MaterialDataObject>(drMaterial) : null;
+            DataReference drFile = (mdo != null) ? mdo.SourceFileReference : null;
 
             // The source is rebuilt from the file's current Location, keeping company and provider
             // from the stored source, so a moved file still gives a valid source string.
