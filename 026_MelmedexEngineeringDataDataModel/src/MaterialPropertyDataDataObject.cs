@@ -53,7 +53,7 @@ namespace Melmedex.EngineeringData.DataModel
             DataObjectContainer owningContainer)
         {
             // Variables that are not material variables yield null, which the base constructor
-            // cannot register.
+            // skips.
             if (variable is IMaterialVariable)
             {
                 return new MaterialVariableDataObject(variable as IMaterialVariable, owningContainer);

@@ -135,11 +135,11 @@ namespace Melmedex.EngineeringData.DataModel
 
                 foreach(IDataVariable workbenchChildVariable in ((VariableTable)propertyData).AllVariables)
                 {
-                    // A subclass may return null here for a variable it does not adapt, and
-                    // GetDataReference would then throw, so every entry of AllVariables must map
-                    // to an object.
+                    // A subclass may return null here for a variable it does not adapt; such a
+                    // variable is skipped.
                     VariableDataObject Curr = CreateNewVariableDataObject(workbenchChildVariable, owningContainer);
-                    Addin.AddParentRelation(Curr.GetDataReference(), this.GetDataReference());
+                    if (Curr != null)
+                        Addin.AddParentRelation(Curr.GetDataReference(), this.GetDataReference());
                 }
                 
                 // Property values are refreshed only after every child variable is registered, so
