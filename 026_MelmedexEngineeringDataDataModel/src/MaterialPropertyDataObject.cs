@@ -486,8 +486,8 @@ namespace Melmedex.EngineeringData.DataModel
     protected override bool DoPropertyChange(string propertyName, object propertyValue)
     {
       // The flag is saved here and put back after the switch, so handling of DataModified returns
-      // to its earlier state once the change is applied. The default branch does not put it back;
-      // it hands the saved value to SuspendUpdateSignal and returns early.
+      // to its earlier state once the change is applied. The default branch also puts it back, then
+      // hands the saved value to SuspendUpdateSignal and returns early.
       bool oldModv = this.SignalAdaptedObjectModification;
 
       // SignalAdaptedObjectModification is used to block events from the C++ objects when making changes
@@ -593,6 +593,7 @@ namespace Melmedex.EngineeringData.DataModel
         // Any name other than those handled above is passed to the base, which reads and writes
         // the XML cache.
         default:
+          this.SignalAdaptedObjectModification = oldModv;
           (this.AdaptedObject as EDBaseClass).SuspendUpdateSignal = oldModv;
           return base.DoPropertyChange(propertyName, propertyValue);
       }
