@@ -118,8 +118,8 @@ namespace Melmedex.EngineeringData.DataModel
                 bool adaptedObjectAlive = false;
                 try
                 {
-                    // Cleanup is only done when the adapted object is a MaterialClass.
-                    adaptedObjectAlive = IsLoaded && AdaptedObject is MaterialClass;
+                    // Cleanup is only done when the adapted object is a MixtureClass.
+                    adaptedObjectAlive = IsLoaded && AdaptedObject is MixtureClass;
                 }
                 catch (System.Exception)
                 {
@@ -127,11 +127,8 @@ namespace Melmedex.EngineeringData.DataModel
                 }
                 if (adaptedObjectAlive)
                 {
-                    if (!Addin.RemoveMaterialDataReference(AdaptedObject.ID))
-                    {
-                        TraceWrapper.WriteLine("\n MixtureDataObject::Dispose\tUnable to remove Mixture:\t" + AdaptedObject.ID);
-                    }
-
+                    // Mixtures are not kept in the material table (AddDataReference passes them
+                    // over), and a mixture's ID can equal a material's, so none is removed there.
                     (AdaptedObject as MixtureClass as EDBaseClass).DataModified -= this.MixtureDataObject_DataModified;
                 }
             }
@@ -201,6 +198,9 @@ namespace Melmedex.EngineeringData.DataModel
                 return;
 
             RestoreAdaptedObject(mixture);
+
+            if (mixture is MixtureClass)
+                ((mixture as MixtureClass) as EDBaseClass).DataModified += MixtureDataObject_DataModified;
 
             Addin.AddDataReference(this);
             SignalPropertyChanges();
