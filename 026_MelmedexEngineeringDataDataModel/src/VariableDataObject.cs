@@ -156,7 +156,10 @@ namespace Melmedex.EngineeringData.DataModel
                 {
                     TraceWrapper.WriteLine("\nVariableDataObject::Dispose\tUnable to remove FieldVariableReference:\t" + AdaptedObject.ID);
                 }
-                ((AdaptedObject as Variable) as EDBaseClass).DataModified -= this.VariableDataObject_DataModified;
+                if (AdaptedObject is Variable)
+                {
+                    ((AdaptedObject as Variable) as EDBaseClass).DataModified -= this.VariableDataObject_DataModified;
+                }
             }
             _disposed = true;
         }
