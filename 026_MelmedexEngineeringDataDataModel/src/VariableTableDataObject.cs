@@ -226,7 +226,10 @@ namespace Melmedex.EngineeringData.DataModel
                     }
                 }
                 
-                (AdaptedObject as VariableTable).DataModified -= VariableTableDataObject_DataModified;
+                if (AdaptedObject is VariableTable)
+                {
+                    (AdaptedObject as VariableTable).DataModified -= VariableTableDataObject_DataModified;
+                }
             }
 
             _disposed = true;
@@ -445,6 +448,12 @@ namespace Melmedex.EngineeringData.DataModel
                 // Variables without a registered data reference are skipped, so the set can hold
                 // fewer entries than the table has variables.
                 case "VariableColl":
+                    if (beingDeleted)
+                    {
+                        propertyValue = null;
+                        break;
+                    }
+
                     List<DataReference> variableRefs = new List<DataReference>();
                     foreach (IDataVariable var in this.AdaptedObject.Variables)
                     {
