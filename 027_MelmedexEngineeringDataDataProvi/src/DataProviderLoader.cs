@@ -207,9 +207,10 @@ namespace Melmedex.EngineeringData.DataProvider
 
     internal static IDataProviderProxy GetActiveDataProvider(string companyName, string providerName)
     {
-      // Throws NullReferenceException when the provider is not active, because GetDPContainer
+      // Returns null when the provider is not active, because GetDPContainer
       // returns null in that case.
-      return GetDPContainer(companyName, providerName).Proxy;
+      DataProviderContainer container = GetDPContainer(companyName, providerName);
+      return (container == null) ? null : container.Proxy;
     }
 
     internal static Boolean ActivateDataProvider(string companyName, string providerName, string userName, string password, out IDataProviderProxy activatedProvider)
@@ -367,9 +368,8 @@ namespace Melmedex.EngineeringData.DataProvider
         }
         catch (TypeLoadException)
         {
-          // Providers registered before the TypeLoadException stay in _loadedProviderDict even
-          // though an empty list is returned.
-          return new List<DataProviderID>();
+          // Providers registered before the TypeLoadException stay in _loadedProviderDict and
+          // are returned below.
         }
 
         var returnList = new List<DataProviderID>();
