@@ -812,7 +812,7 @@ namespace Melmedex.EngineeringData.DataProvider
                     // first stored entry is kept and Add is never reached for a duplicate key.
                     if (!cache.DataSourceCache.ContainsKey(uniqueID))
                     {
-                        cache.DataSourceCache.Add(uniqueID, src);
+                        cache.DataSourceCache.Add(uniqueID, src.Clone());
                     }
                 }
                 finally
@@ -1009,9 +1009,11 @@ namespace Melmedex.EngineeringData.DataProvider
 
             DataProviderDataCache cache = GetDPDataCache(dSource);
 
+            bool gotClassLock = false;
             bool gotLock = false;
             try
             {
+                System.Threading.Monitor.Enter(DataProviderManager._classLock, ref gotClassLock);
                 System.Threading.Monitor.Enter(cache.CacheLock, ref gotLock);
 
                 // Results are cached per UniqueID only, not per engineeringDataType. Once an ID is
@@ -1050,6 +1052,10 @@ namespace Melmedex.EngineeringData.DataProvider
                 if (gotLock)
                 {
                     System.Threading.Monitor.Exit(cache.CacheLock);
+                }
+                if (gotClassLock)
+                {
+                    System.Threading.Monitor.Exit(DataProviderManager._classLock);
                 }
             }
         }
