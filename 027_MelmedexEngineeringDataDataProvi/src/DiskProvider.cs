@@ -454,7 +454,7 @@ namespace Melmedex.EngineeringData.DataProvider
             subCategory = null;
 
             //if no parent, we have got a prob
-            if (parentCategory.Parent == null)
+            if (parentCategory == null)
             {
                 return false;
             }
@@ -680,10 +680,14 @@ namespace Melmedex.EngineeringData.DataProvider
                     return false;
                 }
 
-                //update the updatequeue dict if not already
+                //add to or update the updatequeue dict
                 if (!_fileChangedDict.ContainsKey(fullPath))
                 {
                     _fileChangedDict.Add(fullPath, (DateTime)lastUpdateToken);
+                }
+                else
+                {
+                    _fileChangedDict[fullPath] = (DateTime)lastUpdateToken;
                 }
 
                 //for HDF5; only send the new file name through; cause no direct support for vb/vbjs/csharp/vbscript code to read it
@@ -695,9 +699,11 @@ namespace Melmedex.EngineeringData.DataProvider
                 else
                 {
                     //get the value from the file system
-                    StreamReader sr = new StreamReader(fullPath);
-                    dataItemValue = sr.ReadToEnd();
-                    sr.Close();
+                    using (StreamReader sr = new StreamReader(fullPath))
+                    {
+                        dataItemValue = sr.ReadToEnd();
+                        sr.Close();
+                    }
                 }
             }
             catch (Exception)
@@ -920,7 +926,7 @@ namespace Melmedex.EngineeringData.DataProvider
                 case "LocalFiles":
                     foreach (string uniqueID in _localFileDict.Keys)
                     {
-                        string fullPath = _localFileDict[uniqueID];
+                        string fullPath = uniqueID;
                         DateTime currentDate = GetLastChanged(fullPath);
 
                         if (_fileChangedDict.ContainsKey(uniqueID))
