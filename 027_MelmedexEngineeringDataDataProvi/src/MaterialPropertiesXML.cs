@@ -1565,9 +1565,9 @@ namespace Melmedex.EngineeringData.DataProvider
 
           "<!-- Crushable Foam -->" +
           "<PropertyData property=\"pr31\" minOccurances=\"1\"><Data format=\"string\">-</Data>" +
-          "<ParameterValue parameter=\"pa46\" format=\"float\" minOccurs=\"1\"><Data>0.0</Data>" +
+          "<ParameterValue parameter=\"pa46\" format=\"float\" minOccurances=\"1\"><Data>0.0</Data>" +
           "<Qualifier name=\"Variable Type\">Dependent</Qualifier></ParameterValue>" +
-          "<ParameterValue parameter=\"pa45\" format=\"float\" minOccurs=\"1\"><Data>0.0</Data>" +
+          "<ParameterValue parameter=\"pa45\" format=\"float\" minOccurances=\"1\"><Data>0.0</Data>" +
           "<Qualifier name=\"Variable Type\">Independent</Qualifier></ParameterValue>" +
           "<ParameterValue parameter=\"pa94\" format=\"string\"><Data>Crushable Foam</Data></ParameterValue>" +
           "</PropertyData>" +
