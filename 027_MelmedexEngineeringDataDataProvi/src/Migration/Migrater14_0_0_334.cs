@@ -95,8 +95,12 @@ namespace Melmedex.EngineeringData.DataProvider.Migration
                             default:
                                 //unknown set to SI
                                 reviseUnits = "Pa, K, s^-1";
+                                isConsistent = string.IsNullOrEmpty(unitsText);
                                 break;
                         }
+                    }
+                    if (isConsistent)
+                    {
                         // The reference qualifier is added in both branches, so Anand data always
                         // leaves with a reference unit system.
                         IQualifier newQual = anData.QualifierColl.AddNew();
