@@ -29,8 +29,8 @@ namespace Melmedex.EngineeringData.DataProvider.Migration
             List<string> materialsPropNames = new List<string>();
             materialsPropNames.Add("Stress Limits");
             materialsPropNames.Add("Strain Limits");
-            // Order matters here: a missing property ends the whole step, so later names in the
-            // list are skipped.
+            // Each name is handled on its own: a missing property is skipped and later names in the
+            // list are still processed.
             materialsPropNames.Add("Puck Constants");
 
 
@@ -38,10 +38,10 @@ namespace Melmedex.EngineeringData.DataProvider.Migration
             {
                 MaterialPropertyClass mp = material.GetPropertyByType(str) as MaterialPropertyClass;
 
-                // Returns rather than continues, so a material without Stress Limits gets no
-                // Strain Limits or Puck Constants changes.
+                // Continues rather than returns, so a material without Stress Limits still gets
+                // Strain Limits and Puck Constants changes.
                 if (mp == null)
-                    return;
+                    continue;
 
                 foreach (IMaterialPropertyData matPropData in mp.MaterialPropertyDatas)
                 {
