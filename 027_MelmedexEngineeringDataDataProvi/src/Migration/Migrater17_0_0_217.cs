@@ -50,8 +50,10 @@ namespace Melmedex.EngineeringData.DataProvider.Migration
                     // Active Table copies Method's active option and its options, so Method must
                     // still exist at this point.
                     qActTab.Qualification = matPropData.GetQualifierActiveOptionByName(Method);
-                    foreach (string str in matPropData.GetQualifierByName(Method).QualificationOptions)
-                        qActTab.QualificationOptions.Add(str);
+                    var qMethod = matPropData.GetQualifierByName(Method);
+                    if (qMethod != null)
+                        foreach (string str in qMethod.QualificationOptions)
+                            qActTab.QualificationOptions.Add(str);
                 }
                 // Method is removed after being copied; if no Table or Active Table was needed, it
                 // is still removed.
