@@ -85,9 +85,12 @@ namespace Melmedex.EngineeringData.DataProvider.Migration
         /// </summary>
         private static void CreateFieldVariables(IMaterialPropertyData matPropData)
         {
-            // Variables is changed inside this loop by Remove and AddVariable, which a standard
-            // enumerator may reject.
-            foreach (IDataVariable dataVar in matPropData.Variables)
+            // Variables is changed inside this loop by Remove and AddVariable, so the loop runs
+            // over a copy.
+            List<IDataVariable> dataVars = new List<IDataVariable>();
+            for (int i = 0; i < matPropData.Variables.Count; i++)
+                dataVars.Add(matPropData.Variables.Get(i));
+            foreach (IDataVariable dataVar in dataVars)
             {
                 IQualifier q = dataVar.GetQualifierByName(Constants.FieldVariable);
 
