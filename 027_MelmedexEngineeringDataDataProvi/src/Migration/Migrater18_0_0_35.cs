@@ -25,10 +25,9 @@ namespace Melmedex.EngineeringData.DataProvider.Migration
             {
                 MaterialPropertyClass mp = material.GetPropertyByType(str) as MaterialPropertyClass;
 
-                // Returns rather than continues: a material without Elasticity gets no changes to
-                // its limits or Puck data.
+                // Skips property types the material does not have and moves on to the next one.
                 if (mp == null)
-                    return;
+                    continue;
 
                 foreach (IMaterialPropertyData matPropData in mp.MaterialPropertyDatas)
                 {
