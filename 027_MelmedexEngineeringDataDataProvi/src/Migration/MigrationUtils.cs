@@ -211,9 +211,9 @@ namespace Melmedex.EngineeringData.DataProvider.Migration
                 // treated as the property's main data.
                 if (newQSuppressed.Qualification == "true" && (newMatProp.DefinitionMethod == newMatPropData.DefinitionMethod && newMatProp.Behavior == newMatPropData.Behavior))
                 {
-                    newMatProp.QualifierColl.AddNew();
-                    newQSuppressed.Name = oldSuppressQualifier.Name;
-                    newQSuppressed.Qualification = oldSuppressQualifier.Qualification;
+                    var newPropSuppressed = newMatProp.QualifierColl.AddNew() as QualifierClass;
+                    newPropSuppressed.Name = oldSuppressQualifier.Name;
+                    newPropSuppressed.Qualification = oldSuppressQualifier.Qualification;
                 }
             }
         }
