@@ -81,6 +81,8 @@ namespace  Melmedex.EngineeringData.DataProvider
 
                     foreach(var assemblyType in assemblyTypes)
                     {
+                        try
+                        {
                         // The interface check matches by full name, and the interface type itself
                         // is excluded.
                         if(assemblyType != null && assemblyType.GetInterface(typeof(IMigrate).ToString()) != null && assemblyType != typeof(IMigrate))
@@ -126,6 +128,10 @@ namespace  Melmedex.EngineeringData.DataProvider
                                     }
                                 }
                             }
+                        }
+                        }
+                        catch(TypeLoadException)
+                        {
                         }
                     }
                 }
