@@ -101,6 +101,7 @@ namespace Melmedex.EngineeringData.DataProvider
             List<MigrationMetaData> formatMetaDataList = MigrationLoader.GetMigraterList(format);
 
             int formatMigrationCount = 0;
+            bool generalMigraterInvoked = false;
 
             for(int i = 0; i < allMetaDataList.Count; ++i)
             {
@@ -113,6 +114,18 @@ namespace Melmedex.EngineeringData.DataProvider
                 if(toVersion != null && allMetaDataList[i].ToVersion > toVersion)
                 {
                     break;
+                }
+                if(!generalMigraterInvoked)
+                {
+                    // Format migraters between the data's version and the first general step run first.
+                    foreach(MigrationMetaData formatMetaData in formatMetaDataList)
+                    {
+                        if(formatMetaData.ToVersion.CompareTo(currentVersion) > 0 && formatMetaData.ToVersion < allMetaDataList[i].ToVersion)
+                        {
+                            InvokeMigrater(formatMetaData, edDataType, data, metaContainer);
+                        }
+                    }
+                    generalMigraterInvoked = true;
                 }
                 InvokeMigrater(allMetaDataList[i], edDataType, data, metaContainer);
                 //if there are more than on migrator to run then we need to check if there are any format migrator that needs to be ran.
@@ -154,6 +167,17 @@ namespace Melmedex.EngineeringData.DataProvider
                             break;
                         }
                         InvokeMigrater(formatMetaDataList[formatIndex], edDataType, data, metaContainer);
+                    }
+                }
+            }
+            // With no general step to apply, the format migraters still bring the data up to the target.
+            if(!generalMigraterInvoked)
+            {
+                foreach(MigrationMetaData formatMetaData in formatMetaDataList)
+                {
+                    if(formatMetaData.ToVersion.CompareTo(currentVersion) > 0 && (toVersion == null || formatMetaData.ToVersion <= toVersion))
+                    {
+                        InvokeMigrater(formatMetaData, edDataType, data, metaContainer);
                     }
                 }
             }
