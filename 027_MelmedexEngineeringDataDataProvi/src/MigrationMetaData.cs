@@ -61,8 +61,9 @@ namespace Melmedex.EngineeringData.DataProvider
                     BindingFlags.Public | BindingFlags.Instance |
                     BindingFlags.CreateInstance, null, null, null) as IMigrate;
             }
-            catch(Exception)
+            catch(Exception ex)
             {
+                System.Diagnostics.Trace.TraceError("Failed to create migrater {0}: {1}", MigraterType, ex);
                 return null;
             }
         }
