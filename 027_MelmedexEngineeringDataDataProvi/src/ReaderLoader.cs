@@ -94,11 +94,14 @@ namespace Melmedex.EngineeringData.DataProvider
         {
             get
             {
-                foreach (FormatInformation formatInfo in _supportedFormatDict.Values)
+                lock (_classLock)
                 {
-                    if (!formatInfo.IsInternal)
+                    foreach (FormatInformation formatInfo in _supportedFormatDict.Values)
                     {
-                        yield return formatInfo;
+                        if (!formatInfo.IsInternal)
+                        {
+                            yield return formatInfo;
+                        }
                     }
                 }
                 yield break;
@@ -489,16 +492,30 @@ namespace Melmedex.EngineeringData.DataProvider
 
         /// <summary>
         /// Callers must hold _classLock and must call CheckReaderMetadataIsValid first. A format
-        /// name repeated within one reader still makes Dictionary.Add throw, after the reader
-        /// itself has been added.
+        /// name repeated within one reader still makes Dictionary.Add throw; the reader and any
+        /// formats it had added are then removed again before the exception propagates.
         /// </summary>
         private static void AddNewReader(ReaderContainer readerContainer)
         {
             //this can be done with no checks because its been checked already
             _loadedReaderDict.Add(readerContainer.Metadata.ReaderType, readerContainer);
-            foreach (FormatInformation format in readerContainer.Metadata.SupportedFormats)
+            List<String> addedFormatNames = new List<String>();
+            try
             {
-                _supportedFormatDict.Add(format.FormatName, format);
+                foreach (FormatInformation format in readerContainer.Metadata.SupportedFormats)
+                {
+                    _supportedFormatDict.Add(format.FormatName, format);
+                    addedFormatNames.Add(format.FormatName);
+                }
+            }
+            catch
+            {
+                foreach (String addedName in addedFormatNames)
+                {
+                    _supportedFormatDict.Remove(addedName);
+                }
+                _loadedReaderDict.Remove(readerContainer.Metadata.ReaderType);
+                throw;
             }
         }
 
