@@ -234,7 +234,11 @@ namespace Melmedex.EngineeringData.DataResponder
                                 // The batch is closed in finally so a throwing responder still
                                 // ends the batch before the lock is released.
                                 Utility.BeginTabularDataBatchUpdate(cmdContext, drPropertyData);
-                                (dataResponderMetaData.CreateInstance()).Execute(cmdContext, drPropertyData, fromResume);
+                                var dataResponder = dataResponderMetaData.CreateInstance();
+                                if (dataResponder != null)
+                                {
+                                    dataResponder.Execute(cmdContext, drPropertyData, fromResume);
+                                }
                             }
                             finally
                             {
