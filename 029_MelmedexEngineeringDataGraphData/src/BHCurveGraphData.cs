@@ -108,18 +108,20 @@ namespace Melmedex.EngineeringData.GraphDataGenerator
       IVariableTable vt = graphData.MaterialPropertyDatas.Get(0);
 
       VariableTable t_vt = vt as VariableTable;
-      // Batch updates are opened on the table, property and both variables, and each is closed
-      // before returning.
-      t_vt.BeginBatchUpdate();
       MaterialPropertyClass mp = graphData as MaterialPropertyClass;
-      mp.BeginBatchUpdate();
-
       IDataVariable gr_var0 = vt.GetVariableByType("Magnetic Flux Density");
       IDataVariable gr_var1 = vt.GetVariableByType("Magnetic Field Intensity");
       var t_var0 = gr_var0 as Variable;
       var t_var1 = gr_var1 as Variable;
-      t_var0.BeginBatchUpdate();
-      t_var1.BeginBatchUpdate();
+      // Batch updates are opened on the table, property and both variables, and each is closed
+      // before returning.
+      t_vt.BeginBatchUpdate();
+      try
+      {
+      mp.BeginBatchUpdate();
+
+      t_var0?.BeginBatchUpdate();
+      t_var1?.BeginBatchUpdate();
       // Both graph variables are emptied first so the copied source values replace the previous
       // ones instead of piling up.
       t_var0.DatumColl.RemoveAll();
@@ -150,11 +152,15 @@ namespace Melmedex.EngineeringData.GraphDataGenerator
       {
         SetVariableValue(gr_var1, d.Value, d.Unit);
       }
-      t_var0.EndBatchUpdate();
-      t_var1.EndBatchUpdate();
-      t_vt.EndBatchUpdate();
-      mp.EndBatchUpdate();
       return graphData;
+      }
+      finally
+      {
+        t_var0?.EndBatchUpdate();
+        t_var1?.EndBatchUpdate();
+        t_vt.EndBatchUpdate();
+        mp?.EndBatchUpdate();
+      }
     }
   }
 }
