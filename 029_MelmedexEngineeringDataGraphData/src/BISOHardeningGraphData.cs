@@ -155,7 +155,7 @@ namespace Melmedex.EngineeringData.GraphDataGenerator
 
                         //5 times yield strain sets max axis for pStrain
                         double can = 5.0 * pleyield;
-                        if (can > pStrainRange[1])
+                        if (registry.UserRanges.HasDefaultXRanges && can > pStrainRange[1])
                         {
                             pStrainRange[1] = can;
                         }
@@ -179,6 +179,7 @@ namespace Melmedex.EngineeringData.GraphDataGenerator
             }
             catch (Exception)
             {
+                ((MaterialPropertyClass)pChartableData).EndBatchUpdate();
                 return null;
             }
 

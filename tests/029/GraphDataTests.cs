@@ -4,6 +4,7 @@ using Melmedex.EngineeringData.Core;
 using Melmedex.EngineeringData.Material;
 using Melmedex.Graphics.Data;
 using Xunit;
+using static Melmedex.EngineeringData.Commands.Addin.Graphing;
 using Charts = Melmedex.Tests.P030.GraphGenerationTests;
 
 namespace Melmedex.Tests.P029
@@ -38,6 +39,30 @@ namespace Melmedex.Tests.P029
             Assert.Equal(250e6, points[1][1], 3);
             Assert.Equal(6.25e-3, points[2][0], 12);
             Assert.Equal(260e6, points[2][1], 3);
+        }
+
+        [Fact]
+        public void BilinearHardeningEndsAtTheStrainTheUserSetsOnTheXAxis()
+        {
+            IMaterial material = Steel();
+            IVariableTable hardening = Charts.AddTable(material, "Isotropic Hardening", "Bilinear", "", new[] { "Temperature[C]", "Yield Strength[Pa]", "Tangent Modulus[Pa]" }, 1,
+                new[] { new[] { 20.0, 250e6, 2e9 } });
+            DataReference reference = Charts.Load(material, hardening);
+            GraphGeneratorRegistry registry;
+            ChartXY chart = Charts.Chart(reference, out registry);
+            var context = Melmedex.Core.Framework.Session.Current.CommandManager.RootContext;
+            AxisContinuous x = context.Project.Bind<AxisContinuous>(chart.XAxis);
+            x.AutoScale = false;
+            x.RangeMin = 0;
+            x.RangeMax = 2e-3;
+
+            registry.CheckAndSetUserRanges(context, chart);
+            CreateGraphCommand.DoCreateGraph(context, System.Linq.Enumerable.First(GraphingManager.Instance.GetSourceKeysForSourceData(context, reference, false)));
+
+            // The curve stops at the user's 2e-3 instead of five times the yield strain: 250e6 + 2e9 x (2e-3 - 1.25e-3).
+            var points = Charts.Points(chart, 0);
+            Assert.Equal(2e-3, points[points.Count - 1][0], 12);
+            Assert.Equal(251.5e6, points[points.Count - 1][1], 3);
         }
 
         [Fact]
