@@ -90,10 +90,10 @@ namespace Melmedex.EngineeringData.GraphDataGenerator
       table.AddRows(2);
 
       IDataVariable coerciveForceVar = materialPropertyData.GetVariableByType(this._varXName);
-      // With no source value the method returns early, after the batch updates above have begun
-      // and without ending them.
+      // With no source value the method returns early, ending the batch updates begun above.
       if (coerciveForceVar.Count() <= 0)
       {
+        EndBatchUpdates(cForceVar, rInductionVar, table, propertyResult);
         return null;
       }
 
@@ -112,6 +112,7 @@ namespace Melmedex.EngineeringData.GraphDataGenerator
       IDataVariable residualInductionVar = materialPropertyData.GetVariableByType(this._varYName);
       if (residualInductionVar.Count() <= 0)
       {
+        EndBatchUpdates(cForceVar, rInductionVar, table, propertyResult);
         return null;
       }
       Datum = residualInductionVar.GetDatum(0, false);
@@ -132,6 +133,7 @@ namespace Melmedex.EngineeringData.GraphDataGenerator
 
       if (objForceDatum == null || objRinductionDatum == null)
       {
+        EndBatchUpdates(cForceVar, rInductionVar, table, propertyResult);
         return null;
       }
 
@@ -148,6 +150,14 @@ namespace Melmedex.EngineeringData.GraphDataGenerator
       (propertyResult as Melmedex.EngineeringData.Material.MaterialPropertyClass).EndBatchUpdate();
       // The batch updates end just before returning, so all four objects are refreshed together.
       return propertyResult;
+    }
+
+    private static void EndBatchUpdates(IDataVariable cForceVar, IDataVariable rInductionVar, IVariableTable table, IMaterialProperty propertyResult)
+    {
+      (cForceVar as Melmedex.EngineeringData.Core.Variable).EndBatchUpdate();
+      (rInductionVar as Melmedex.EngineeringData.Core.Variable).EndBatchUpdate();
+      (table as Melmedex.EngineeringData.Core.VariableTable).EndBatchUpdate();
+      (propertyResult as Melmedex.EngineeringData.Material.MaterialPropertyClass).EndBatchUpdate();
     }
   }
 }
