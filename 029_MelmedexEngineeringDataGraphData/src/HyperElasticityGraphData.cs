@@ -106,15 +106,6 @@ namespace Melmedex.EngineeringData.GraphDataGenerator
 			// The ranges start at defaults but are always overwritten here. The starting values do
 			// not matter.
 			NormalizeDataRange(context, sourceKey, materialProperty, unitSystemname, pressureUnit, out minXRange, out maxXRange, out minYRange, out maxYRange);
-			((MaterialPropertyClass)materialProperty).BeginBatchUpdate();
-			foreach (MaterialPropertyDataClass coeff in ((IMaterialProperty)materialProperty).MaterialPropertyDatas)
-			{
-				((EDBaseClass)coeff).BeginBatchUpdate();
-				foreach (Variable dv in coeff.Variables)
-				{
-					dv.BeginBatchUpdate();
-				}
-			}
 			IMaterialPropertyData sourceData = ModifySourceDataForProny(context, materialPropertyData, sourceKey, unitSystemname);
 			if (sourceData == null)
 			{
@@ -124,6 +115,15 @@ namespace Melmedex.EngineeringData.GraphDataGenerator
 			if (uniq == null)
 			{
 				return null;
+			}
+			((MaterialPropertyClass)materialProperty).BeginBatchUpdate();
+			foreach (MaterialPropertyDataClass coeff in ((IMaterialProperty)materialProperty).MaterialPropertyDatas)
+			{
+				((EDBaseClass)coeff).BeginBatchUpdate();
+				foreach (Variable dv in coeff.Variables)
+				{
+					dv.BeginBatchUpdate();
+				}
 			}
 			hyperFit.GetChartableData(string.Empty, unitSystemname, sourceData, uniq, materialProperty, minXRange, maxXRange, minYRange, maxYRange);
 			foreach (MaterialPropertyDataClass coeff2 in ((IMaterialProperty)materialProperty).MaterialPropertyDatas)
@@ -166,12 +166,16 @@ namespace Melmedex.EngineeringData.GraphDataGenerator
 			// is.
 			MaterialPropertyDataClass materialPropertyData = new MaterialPropertyDataClass(sourceData as MaterialPropertyDataClass);
 			// The sorted row set is filtered down to the rows that match the unique set. Null here
-			// makes the loops below throw.
+			// returns null.
 			ISortedVariableTable uniq = GetUniqueInformation(context, sourceKey.UniqueSet, sourceData);
+			if (uniq == null)
+			{
+				return null;
+			}
 
 			Quantity temperature = System.Linq.Enumerable.FirstOrDefault(sourceKey.UniqueSet.Values);
 			// The shear modulus is interpolated at the first value in the unique set, taken as the
-			// temperature. This line throws if the unique set is empty.
+			// temperature. The unique set is not empty here.
 			double shearModulusAtDefaultTemperature = coeffDataEla.GetInterpolatedDatum(temperature.Value, "Pa", "Shear Modulus", unitSystem).Value;
 			double remainingGPlusG = 0.0;
 			for (int i = 0; i < uniq.Count; ++i)
@@ -306,9 +310,8 @@ namespace Melmedex.EngineeringData.GraphDataGenerator
 				hyperPropertyRefList.Add(dr);
 			}
 
-			// Dereferences curveFitSourceDataReference before the null check below, so a null
-			// reference throws here.
-			MaterialPropertyKey inputKey = new MaterialPropertyKey(curveFitSourceDataReference.Type, string.Empty, string.Empty, string.Empty);
+			// A null source reference gives a key with an empty type name.
+			MaterialPropertyKey inputKey = new MaterialPropertyKey(curveFitSourceDataReference != null ? curveFitSourceDataReference.Type : string.Empty, string.Empty, string.Empty, string.Empty);
 			if (curveFitSourceDataReference != null)
 			{
 				IMaterialPropertyData materialPropertyDataKey = context.Project.TryBind<IMaterialPropertyData>(curveFitSourceDataReference);
@@ -399,6 +402,15 @@ namespace Melmedex.EngineeringData.GraphDataGenerator
 						// which cycle user is using to curve fit.
 						if (!GetUniqueInformation(context, sourceKey.UniqueSet, out restrictIndep, out restrictIndepValue))
 						{
+							foreach (MaterialPropertyDataClass coeff in ((IMaterialProperty)materialProperty).MaterialPropertyDatas)
+							{
+								foreach (Variable dv in coeff.Variables)
+								{
+									dv.EndBatchUpdate();
+								}
+								coeff.EndBatchUpdate();
+							}
+							((MaterialPropertyClass)materialProperty).EndBatchUpdate();
 							return null;
 						}
 					}
