@@ -155,6 +155,7 @@ namespace Melmedex.EngineeringData.GraphDataGenerator
             }
             catch (Exception)
             {
+              d_primaryDatum = null;
             }
           }
           // The title key decides whether a curve is reused or created, so two tables with the
