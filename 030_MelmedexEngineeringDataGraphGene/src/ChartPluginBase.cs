@@ -317,18 +317,21 @@ namespace Melmedex.EngineeringData.GraphGeneration
             {
                 return null;
             }
-            else if (_generators.ContainsKey(propertyKey))
+            lock (_generators)
             {
-                // Generators are cached per key through MaterialPropertyKeyComparer, so equal keys
-                // share one generator instance.
-                return _generators[propertyKey];
-            }
-            else
-            {
-                // Create the generator if one is not found.
-                IGraphData2 gData = _factory.CreateGraphData(propertyKey);
-                _generators[propertyKey] = gData;
-                return gData;
+                if (_generators.ContainsKey(propertyKey))
+                {
+                    // Generators are cached per key through MaterialPropertyKeyComparer, so equal keys
+                    // share one generator instance.
+                    return _generators[propertyKey];
+                }
+                else
+                {
+                    // Create the generator if one is not found.
+                    IGraphData2 gData = _factory.CreateGraphData(propertyKey);
+                    _generators[propertyKey] = gData;
+                    return gData;
+                }
             }
         }
 
