@@ -477,9 +477,8 @@ namespace Melmedex.EngineeringData.GraphGeneration
 
             // get the chart (see if this is the first time we are charting this source key)
             DataReference chartDataRef          = registry.Chart;
-            // The chart is created only on the first charting of this key. The call sits inside
-            // the loop, so one chart is created for each table that has both a primary independent
-            // and a dependent, and the last one is kept. The axis quantity strings are empty at
+            // The chart is created only on the first charting of this key. It is created once, for
+            // the first table that has both a primary independent and a dependent. The axis quantity strings are empty at
             // creation; the axis labels are filled in further down.
             if (chartDataRef == null)
             {
@@ -502,6 +501,7 @@ namespace Melmedex.EngineeringData.GraphGeneration
                             // holds locks on the project.
                             chartDataRef    = Graphics.Commands.CreateXYChart.InvokeAndWait(context, "EngData Chart", title, xAxisQuantity, yAxisQuantity, null);
                         }
+                        break;
                     }
                 }
             }
@@ -689,10 +689,10 @@ namespace Melmedex.EngineeringData.GraphGeneration
             IMaterialProperty materialProp  = context.Project.TryBind<IMaterialProperty>(propRef);
             IQualifier qual                 = propertyData.GetQualifierByName("Data Set");
             int setIndex                    = 0;
-            // The qualifier must exist here, because qual.Qualification is read without a null
-            // check. A value that is not a number parses to 0 here, while elsewhere in this class
-            // it counts as 1.
-            int.TryParse(qual.Qualification, out setIndex);
+            // Without a qualifier the set number stays 0. A value that is not a number parses to 0
+            // here, while elsewhere in this class it counts as 1.
+            if (qual != null)
+                int.TryParse(qual.Qualification, out setIndex);
 
             // next get the compression property table for this data set (temp)
             IMaterialPropertyData compPropData  = null;
@@ -704,7 +704,8 @@ namespace Melmedex.EngineeringData.GraphGeneration
                 {
                     qual                = compPropVartable.GetQualifierByName("Data Set");
                     int compDataSetNmbr = 0;
-                    int.TryParse(qual.Qualification, out compDataSetNmbr);
+                    if (qual != null)
+                        int.TryParse(qual.Qualification, out compDataSetNmbr);
                     if (compDataSetNmbr == setIndex)
                     {
                         compPropData    = compPropVartable as IMaterialPropertyData;
