@@ -203,6 +203,7 @@ namespace Melmedex.EngineeringData.GraphGeneration
                                 curRegistry.SetCurveXYVariables(context, curve, cIndependent, cDependent);
                             }
 
+                            if (chartRef != null)
                             using (LockHelper.ContainerWriteLock(context, chartRef.Container))
                             {
                                 // After registering the chart for the entity data, re-save the chart as non-persistent property.
