@@ -116,7 +116,7 @@ namespace Melmedex.EngineeringData.GraphGeneration
                 foreach (ISortedVariableTable currentVariableTable in independentRow.UniqueSet)
                 {
                     // Order the data based on current first independant variable.
-                    currentVariableTable.OrderBy = secondIndependent.TypeName;
+                    currentVariableTable.OrderBy = primaryIndependent.TypeName;
 
                     IVariableTable subPropData = materialProperty_T_Synthetic.MaterialPropertyDatas.AddNew();
 

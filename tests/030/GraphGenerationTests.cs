@@ -109,6 +109,19 @@ namespace Melmedex.Tests.P030
         }
 
         [Fact]
+        public void GroupedCurvesRunAlongTheirPrimaryIndependent()
+        {
+            IMaterial material = new MaterialClass();
+            IVariableTable table = AddTable(material, "Isotropic Hardening", "Multilinear", "", new[] { "Plastic Strain[m m^-1]", "Temperature[C]", "Stress[Pa]" }, 2,
+                new[] { new[] { 0.02, 20, 300e6 }, new[] { 0.0, 20, 250e6 }, new[] { 0.01, 20, 280e6 } });
+
+            GraphGeneratorRegistry registry;
+            ChartXY chart = Chart(Load(material, table), out registry);
+
+            Assert.Equal(new[] { new[] { 0.0, 250e6 }, new[] { 0.01, 280e6 }, new[] { 0.02, 300e6 } }, Points(chart, 0));
+        }
+
+        [Fact]
         public void SelectingATableRowShowsItsChartAndSelectingEmptySpaceClearsIt()
         {
             IMaterial material = new MaterialClass();
