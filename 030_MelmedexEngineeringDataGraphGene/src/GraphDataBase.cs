@@ -88,8 +88,7 @@ namespace Melmedex.EngineeringData.GraphGeneration
             }
             
             // PPIndex counts dependents across all tables, so each curve gets the next palette
-            // colour; the palette must have at least as many entries as there are dependents in
-            // total.
+            // colour; the palette wraps around when there are more dependents than colours.
             int PPIndex = 0;
             List<VariableStyle> generatedStyles = new List<VariableStyle>();
             foreach (IVariableTable sortedDataObject in dataReference.MaterialPropertyDatas)
@@ -98,7 +97,7 @@ namespace Melmedex.EngineeringData.GraphGeneration
                 {
                     VariableStyle style = VariableStyle.DefaultStyle.Clone;
                     style.LineColors = style.FillColors = 
-                    new List<Melmedex.Utilities.Color>() { VariableStyle.ColorPallette[PPIndex++] };
+                    new List<Melmedex.Utilities.Color>() { VariableStyle.ColorPallette[PPIndex++ % VariableStyle.ColorPallette.Count()] };
 
                     generatedStyles.Add(style);
                 }
