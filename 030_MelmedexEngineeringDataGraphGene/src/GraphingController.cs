@@ -302,7 +302,7 @@ namespace Melmedex.EngineeringData.GraphGeneration
 										// variables stops handling here, so no chart link happens
 										// for this event; only the first selection tag is ever
 										// examined.
-										if(propertyData.Independents.Count >0){
+										if(propertyData != null && propertyData.Independents.Count >0){
 											return;
 										}
 									}
