@@ -276,6 +276,17 @@ namespace Melmedex.EngineeringData.Gui
         public override void Unload(AddinUnloadContext context)
         {
             Addin._frameworkEventHandler.Dispose();
+            if (Addin._eventWorker != null)
+            {
+                if (UIManager.IsRunningInteractively && UIManager.Instance != null && UIManager.Instance.EventManager != null)
+                {
+                    UIManager.Instance.EventManager.Unsubscribe(Addin._eventWorker);
+                }
+                else
+                {
+                    EventManager.FrameworkInstance.Unsubscribe(Addin._eventWorker);
+                }
+            }
             Addin._frameworkEventHandler = null;
             context.CommandManager.UnregisterAllFromAssembly(Assembly.GetAssembly(typeof(GraphingController)));
         }
