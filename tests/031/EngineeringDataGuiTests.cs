@@ -631,6 +631,25 @@ namespace Melmedex.Tests.P031
             Directory.Delete(folder, true);
         }
 
+        [Fact]
+        public void ACancelledBrowseInImportDelimitedDataKeepsTheTypedFile()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            File.WriteAllText(Path.Combine(folder, "density.csv"), "Temperature,Density\nC,kg m^-3\n20,8800\n");
+            Assert.True(0 == runner.Run(NewCell.Concat(new[]
+            {
+                "select view=Data select=$steel",
+                "gui \"Include Property\" view=Data select=$steel view=Toolbox select=\"Density\"",
+                "select view=Property select=\"Density\"",
+                "gui \"ImportDelimitedText\" view=TabularDataView answer=\"Import File=" + folder + "/density.csv; Browse; OK\" answer=Cancel",
+            }).ToArray()), output.ToString().Substring(System.Math.Max(0, output.ToString().Length - 3000)));
+            IMaterialProperty density = null;
+            foreach (IMaterialProperty property in Material("Structural Steel").MaterialProperties) density = property;
+            Assert.Equal(8800.0, density.ActiveMaterialPropertyData.DefaultVariable.GetDatum(0).Value);
+            Directory.Delete(folder, true);
+        }
+
         private IMaterial Material(string name)
         {
             return Melmedex.EngineeringData.Commands.GetMaterials.InvokeAndWait(runner.Session.CommandManager.RootContext, Cell, "")

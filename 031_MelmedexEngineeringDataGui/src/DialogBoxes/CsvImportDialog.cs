@@ -695,9 +695,9 @@ namespace Melmedex.EngineeringData.GUI.DialogBoxes
 						List<string> rowList = data[rowIndex];
 						GridViewRow gridViewRow = Table.Rows.Add(GridViewAutoSizeMode.NotSet);
 						gridViewRow.HeaderCell.Text = (Table.RowCount - 4).ToString();
-						// A data row longer than the column count would index past Table.Columns.
-						// The column count comes from the first data row only.
-						for (int colIndex = 0; colIndex < rowList.Count; colIndex++)
+						// The column count comes from the first data row only; a longer data row is
+						// cut at the last column.
+						for (int colIndex = 0; colIndex < rowList.Count && colIndex < Columns.Count; colIndex++)
 						{
 							string value = rowList[colIndex];
 							GridViewColumn column = Table.Columns[colIndex];
@@ -790,9 +790,14 @@ namespace Melmedex.EngineeringData.GUI.DialogBoxes
 
 			string defaultDir;
 
-			// After a cancelled selection the result ends up in the text box. If it differs from
-			// the stored name, ReadFile runs, finds no file and returns quietly.
-			_txtFileName.Text = Util.SelectFile(readerWriterDescriptions, false, out defaultDir);
+			// A cancelled selection names no file, so the text box and the stored name are left
+			// as they were.
+			string selectedFile = Util.SelectFile(readerWriterDescriptions, false, out defaultDir);
+			if (string.IsNullOrEmpty(selectedFile))
+			{
+				return;
+			}
+			_txtFileName.Text = selectedFile;
 
 			if (_txtFileName.Text != DelimitedData.FileName)
 			{
@@ -908,6 +913,10 @@ namespace Melmedex.EngineeringData.GUI.DialogBoxes
 			// Closing is blocked only for OK. Cancel and the window close button skip validation,
 			// because DialogResult starts as Cancel in the constructor.
 			args.InterruptClose = DialogResult == DialogResult.OK && !ValidateForm(true);
+			if (args.InterruptClose)
+			{
+				DialogResult = DialogResult.Cancel;
+			}
 		}
 
 		private bool ValidateForm(bool showMessage)
