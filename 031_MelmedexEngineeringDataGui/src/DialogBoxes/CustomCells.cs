@@ -434,6 +434,11 @@ namespace Melmedex.EngineeringData.GUI.DialogBoxes
                 if (!validation.IsValid && validation.StopChange)
                 {
                     args.Cell.Text = lastValue;
+                    if (uniqueCell != null)
+                    {
+                        uniqueCell.IsRowDuplicate = isRowDuplicate;
+                        uniqueCell.IsColumnDuplicate = isColumnDuplicate;
+                    }
                     valueCell.ValidateAndSetColor();
                     args.CancelEdit = true;
                     MessageBox.Show(validation.ErrorMessage);
