@@ -350,6 +350,10 @@ namespace Melmedex.EngineeringData.GUI.DialogBoxes
 			// Validation runs only when OK was pressed. Cancel or closing the window never blocks
 			// on invalid input.
 			args.InterruptClose = DialogResult == DialogResult.OK && !Validate();
+			if (args.InterruptClose)
+			{
+				DialogResult = DialogResult.Cancel;
+			}
 		}
 
 		private static void ShowErrorMessage(string message)
