@@ -69,8 +69,8 @@ namespace Melmedex.EngineeringData.GUI.DialogBoxes
 				{
 					return;
 				}
-				// The menu is shown as soon as any selected cell sits on a deletable row; Show may
-				// be called once per such cell.
+				// The menu is shown as soon as any selected cell sits on a deletable row; Show is
+				// called only once.
 				foreach (GridViewCell cell in args.SelectedCells)
 				{
 					GridViewRow row = Table.Rows[cell.StartRowIndex];
@@ -79,6 +79,7 @@ namespace Melmedex.EngineeringData.GUI.DialogBoxes
 					if (row.Index != 0 && (!hasEditRow || row.Index != Table.RowCount - 1))
 					{
 						deleteMenu.Show(args.GlobalLocation);
+						break;
 					}
 				}
 			};
