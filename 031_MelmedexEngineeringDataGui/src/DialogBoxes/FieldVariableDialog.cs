@@ -88,7 +88,7 @@ namespace Melmedex.EngineeringData.GUI.DialogBoxes
                 // that type.
                 if (fvQuantityType != null)
                 {
-                    _cmbQuantityType.Text = fvQuantityType;
+                    _cmbQuantityType.Text = Message.FormatWithContext("Melviren.Units.GUI", fvQuantityType);
                     _cmbQuantityType.Enabled = false;
                 }
                 else
