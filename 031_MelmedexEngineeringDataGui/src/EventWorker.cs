@@ -102,20 +102,22 @@ namespace Melmedex.EngineeringData.Gui
                     }
                     if ("SELECTION" == eventInfo.Topic)
                     {
-                        // Assumes SELECTION events are UISelectionEvent with a view and a
-                        // workspace that has a graphing controller; otherwise this throws.
+                        // Only a UISelectionEvent with a view is passed on.
                         UISelectionEvent uiEvent = eventInfo as UISelectionEvent;
                         // Propagate the selection change to the Charts model through GraphingController.
                         // This is done unconditionally as it's benign for models other than the Charts model.
-                        Addin.GraphingController(uiEvent.View.Workspace).InternalEvents(eventInfo);
+                        if (uiEvent != null && uiEvent.View != null)
+                        {
+                            Addin.GraphingController(uiEvent.View.Workspace).InternalEvents(eventInfo);
+                        }
                     }
                     else if (TableModelEvent.VIEWFILTERCHANGE == eventInfo.Name)
                     {
                         // when a resource filter has changed, tell all workspaces about it
                         foreach (var workspace in UIManager.Instance.AllWorkspaces)
                         {
-                            // Unlike the loop above, the controller is not null-checked here, so
-                            // every workspace must have one.
+                            // Unlike the loop above, the controller is not null-checked here:
+                            // Addin.GraphingController makes one for a workspace that has none.
                             Addin.GraphingController(workspace).InternalEvents(eventInfo);
                         }
                     }
