@@ -165,10 +165,11 @@ namespace Melmedex.EngineeringData.GUI.Models
                 }
             }
             else if (_IncompressParamDiColumn!=null && column.Index == _IncompressParamDiColumn.Index && 
+                _selectedSheet.TypeName == "Response Function" &&
                 IsVolumeTestDataAddedForResponseFunction())
             {
-                // Di stays locked whenever volumetric test data holds a positive first value,
-                // matching the read-only check used for editing.
+                // Di stays locked on the Response Function sheet whenever volumetric test data holds
+                // a positive first value, matching the read-only check used for editing.
                 data.Spec.Access = SpecAccess.Readonly;
             }
             return data;
@@ -206,7 +207,7 @@ namespace Melmedex.EngineeringData.GUI.Models
 
                         // Only the first datum is checked; the data counts as added only when that
                         // value is greater than zero.
-                        IDatum varDatum = volumetricVarData.GetDatum(0, false);
+                        IDatum varDatum = volumetricVarData != null ? volumetricVarData.GetDatum(0, false) : null;
 
                         // A missing or zero first datum counts as no volumetric data, so Di stays
                         // editable.
