@@ -683,17 +683,17 @@ namespace Melmedex.EngineeringData.Gui.Models
 						// The value is either "writer@path", as built by OnEditButtonClick when a
 						// writer was chosen, or just a path. For example, "MatML31@C:\lib.xml"
 						// splits into writer "MatML31" and path "C:\lib.xml".
-						string[] vals = value.Split('@');
+						string[] vals = value.Split(new char[] { '@' }, 2);
 						string outputWriter = string.Empty, outputPath = string.Empty;
 						string currentFileSourceString = string.Empty; // Source string associated with current library before changes are made
-						if (vals.Length == 2)
+						if (vals.Length == 2 && PersistenceUtil.GetInstalledWriters(EngineeringDataType.Material).Exists(rw => rw.Name == vals[0]))
 						{
 							outputWriter = vals[0];
 							outputPath = vals[1];
 						}
 						else // Path will never be empty, but may not point to a valid location
 						{
-							outputPath = vals[0];
+							outputPath = value;
 						}
 
 						// When no writer is given, the library's own source format is used, with
@@ -748,6 +748,10 @@ namespace Melmedex.EngineeringData.Gui.Models
                                 string dataSourceStr = record.DataSourceAsString;
                                 OpenLibrary.InvokeAndWait(Melmedex.Core.Commands.CurrentContext.AsCommandContext, displayName, DataProviderManager.GetUniqueIDFromDataSourceStr(dataSourceStr), DataProviderManager.GetCompanyFromSourceString(dataSourceStr), DataProviderManager.GetProviderNameFromSourceString(dataSourceStr));
                                 edContainer = record.Container;
+                                if (edContainer == null)
+                                {
+                                    return false;
+                                }
                                 if (currentFileSourceString == dataSourceStr)
                                 {
                                     SaveLibrary.InvokeAndWait(Melmedex.Core.Commands.CurrentContext.AsCommandContext, record.Container.ContainerReference);
