@@ -292,7 +292,15 @@ namespace Melmedex.EngineeringData.Gui.Models
                                 // The curve-fit fields are filled first, then the single selected
                                 // sheet is handed to SetTabularData, so the table always shows
                                 // just that one sheet.
-                                this.GetCurveFitDataFromSelection(selectionTag);
+                                if (!this.GetCurveFitDataFromSelection(selectionTag))
+                                {
+                                    this._selectedSheet = null;
+                                    this._selectedTabularData = null;
+                                    this._selectedTabularDataRef = null;
+                                    this.SetTabularData(null, null);
+                                    this.SetSelectedVariable(null);
+                                    return true;
+                                }
                                 this.SetSelectedSheet(this._selectedSheet);
                                 this.SetSelectedVariable(null);
                                 List<ISheetInfo> sheets = new List<ISheetInfo>();
