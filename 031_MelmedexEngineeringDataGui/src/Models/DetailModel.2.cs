@@ -201,9 +201,12 @@ namespace Melmedex.EngineeringData.Gui.Models
                                 {
                                     pdImage = Image.CreateMergedImage(pdImage, attentionImg);
                                 }
-                                // No icon is assigned when the data is valid, so the node keeps
-                                // whatever image it already had.
                                 node.Image = pdImage;
+                            }
+                            else
+                            {
+                                // When the data is valid, the plain icon is assigned instead.
+                                node.NodeImage = "MaterialPropertyData24x16";
                             }
                         }
                         break;
