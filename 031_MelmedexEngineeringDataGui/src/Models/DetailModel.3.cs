@@ -588,7 +588,7 @@ namespace Melmedex.EngineeringData.Gui.Models
           break;
 
         case SelectionTag.ESelectionType.ResponseFunction:
-          if (selectionTag.PropertyDataDataReference == null)
+          if (selectionTag.PropertyDataReference == null)
           {
             return true;
           }
@@ -664,8 +664,12 @@ namespace Melmedex.EngineeringData.Gui.Models
         }
       }
 
-      // A selected cell ("True") turns off parameterization through the negation. The tag is
-      // dereferenced here even when it is null.
+      if (selectionTag == null)
+      {
+        return false;
+      }
+
+      // A selected cell ("True") turns off parameterization through the negation.
       Util.ParameterizeVariable(context, dataVarType, defaultPropName, selectionTag.PropertyDataDataReference, !Boolean.Parse(value));
 
       using (LockHelper.SuspendLocks(Melmedex.Core.Commands.CurrentContext.AsQueryContext))
