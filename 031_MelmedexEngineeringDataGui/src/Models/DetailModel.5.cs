@@ -579,9 +579,12 @@ namespace Melmedex.EngineeringData.Gui.Models
                                                 adhocPropertyNode.BackColor = TableView.ReadWriteCellColor;
                                                 adhocPropertyNode.DisplayText = Locale.GetQualifierName(itr.Current.Name);
                                                 adhocPropertyNode.Cells = new List<TableCellInfo>(CreateAppendixCellsForQualifier(adhocPropertyNode, CurrentContext.AsCommandContext, adHocTag, itr.Current));
-                                                // The qualifier rows are yielded without suspending
-                                                // the lock, unlike the other rows in this property.
-                                                yield return adhocPropertyNode;
+                                                // The qualifier rows are yielded with the lock
+                                                // suspended, like the other rows in this property.
+                                                using (IDisposable lck = LockHelper.SuspendContainerLock(CurrentContext.AsQueryContext, _entityRef.Container))
+                                                {
+                                                    yield return adhocPropertyNode;
+                                                }
                                             }
 
                                             for (int i = 0; i < property.MaterialPropertyDatas.Count; i++)
