@@ -41,10 +41,10 @@ namespace Melmedex.EngineeringData.Gui.Models
                     if (cfdo != null && cfdo.CurveFitData != null)
                     {
                         FilterTabularData cfdata = Melmedex.Core.Commands.CurrentContext.AsQueryContext.Project.TryBind<FilterTabularData>(cfdo.CurveFitData);
-                        ISheetInfoIter sheetInfoIter = cfdata.GetSheetInfoIter();
+                        ISheetInfoIter sheetInfoIter = cfdata != null ? cfdata.GetSheetInfoIter() : null;
                         // Only the first sheet of the curve-fit tabular data is read. If there are
                         // no sheets, no qualifier rows are produced.
-                        if (sheetInfoIter.MoveNext())
+                        if (sheetInfoIter != null && sheetInfoIter.MoveNext())
                         {
                             ISheetInfo cfTabularData = sheetInfoIter.Current;
                             // This read lock is taken inside a lazy iterator, so it stays held
@@ -273,9 +273,9 @@ namespace Melmedex.EngineeringData.Gui.Models
             // A single empty read-only cell serves as every filler column in both branches.
             TableCellInfo appendix = Util.NewEmptyReadOnlyCell(tag);
 
-            // Only response-function rows get real cells. Every other row gets four empty
-            // read-only cells.
-            if (tag != null && tag is SelectionTag && (tag as SelectionTag).SelectionType == SelectionTag.ESelectionType.ResponseFunction)
+            // Only response-function rows with a property reference get real cells. Every other
+            // row gets four empty read-only cells.
+            if (tag != null && tag is SelectionTag && (tag as SelectionTag).SelectionType == SelectionTag.ESelectionType.ResponseFunction && (tag as SelectionTag).PropertyDataReference != null)
             {
                 //------------------------------------------
                 // Create First Column (idx 0)
