@@ -79,14 +79,13 @@ namespace Melmedex.EngineeringData.Gui.Models
                     {
                         if (Util.IsParameterized(CurrentContext.AsQueryContext, variable))
                         {
-                            yield return cell;
                             foundParametricVariable = true;
                             break;
                         }
-
-                        if (foundParametricVariable)
-                            break;
                     }
+
+                    if (foundParametricVariable)
+                        break;
                 }
 
                 if (!foundParametricVariable)
