@@ -646,7 +646,7 @@ namespace Melmedex.EngineeringData.Gui.Models
 					list2.Add(qualifierList.Current);
 				}
 			}
-			// Comparing counts first, and then containment one way, means two duplicates on one
+			// Comparing counts first, and then containment both ways, means two duplicates on one
 			// side do not match one entry plus a different entry on the other.
 			if (list.Count != list2.Count)
 			{
@@ -661,6 +661,13 @@ namespace Melmedex.EngineeringData.Gui.Models
 					{
 						return false;
 					}
+				}
+			}
+			foreach (IQualifier otherQual in list2)
+			{
+				if (!list.Exists((IQualifier sheet1Entry) => EDTableModel.QualifierEquals(sheet1Entry, otherQual)))
+				{
+					return false;
 				}
 			}
 			return true;
@@ -1107,6 +1114,8 @@ namespace Melmedex.EngineeringData.Gui.Models
 
 		internal void VariableParamerized(IDataVariable var)
 		{
+			this._varReadOnlyCache.Clear();
+			this._sheetReadOnlyCache.Clear();
 			base.ClearCacheData(true, true);
 			this.TriggerUpdate();
 			base.NotifyFilterTableToRefresh();
@@ -1143,7 +1152,7 @@ namespace Melmedex.EngineeringData.Gui.Models
 				return;
 			}
 			IDataVariable dataVariable = CurrentContext.AsQueryContext.Project.TryBind<IDataVariable>(selectionTag.VariableDataReference);
-			if (dataVariable.Dependent)
+			if (dataVariable != null && dataVariable.Dependent)
 			{
 				this.SelectedVariable = dataVariable;
 				return;
