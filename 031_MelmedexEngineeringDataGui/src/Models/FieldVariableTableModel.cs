@@ -762,7 +762,7 @@ namespace Melmedex.EngineeringData.GUI.Models
         {
             message = string.Empty;
             //pass when the other value is Program Controlled
-            if (FieldVariableDataObject.LowerLimitString == EDLocale.LocalizeString("Program Controlled") ||
+            if (FieldVariableDataObject.LowerLimitString == "Program Controlled" ||
                 input > FieldVariableDataObject.AdaptedObject.LowerLimit)
             {
                 return true;
