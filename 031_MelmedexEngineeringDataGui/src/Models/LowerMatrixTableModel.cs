@@ -174,12 +174,12 @@ namespace Melmedex.EngineeringData.Gui.Models
                 cellinfo.DisplayText = cellinfo.DisplayText.Substring(index);
             }
             // Label cells below the diagonal, and show the label when the cell has no text.
-            if((row.Index - column.Index) > 0)
+            if(cellinfo != null && (row.Index - column.Index) > 0)
             {
                 // Example: row 3, column 1 gives "D3" + "2", that is "D32". Row index is used as
                 // is while the column is shifted by one.
                 cellinfo.ToolTipText = "D" + row.Index + (column.Index + 1);
-                // When cellinfo is null and the cell is below the diagonal, the next lines throw.
+                // Cells with no cell info are left without a label.
                 if(string.IsNullOrEmpty(cellinfo.DisplayText))
                 {
                     cellinfo.DisplayText = "D" + row.Index + (column.Index + 1);
@@ -214,9 +214,11 @@ namespace Melmedex.EngineeringData.Gui.Models
         /// <returns>true if success, otherwise false</returns>
         protected override bool SetUnitForColumn(Column column, string value)
         {
-            // Bulk mode groups the unit and value writes for every column; EndSetBulkValue is
-            // skipped when the method returns early.
+            // Bulk mode groups the unit and value writes for every column; EndSetBulkValue still
+            // runs when the method returns early.
             BeginSetBulkValue(_selectedSheet);
+            try
+            {
 
             // Set the unit for every variable of the matrix.
             foreach (Column column_to_set in GetColumns())
@@ -271,8 +273,7 @@ namespace Melmedex.EngineeringData.Gui.Models
                                 rowEntries.Add(new Quantity(converted_value, value));
                                 break;
                             default:
-                                // Any non-double variable stops the whole operation early, without
-                                // EndSetBulkValue or an update notification.
+                                // Any non-double variable stops the whole operation early.
                                 return false;
                         }
 
@@ -304,9 +305,13 @@ namespace Melmedex.EngineeringData.Gui.Models
                 }
             }
 
-            EndSetBulkValue(_selectedSheet);
+            }
+            finally
+            {
+                EndSetBulkValue(_selectedSheet);
 
-            NotifyObservers(ViewModelEvent.UPDATE);
+                NotifyObservers(ViewModelEvent.UPDATE);
+            }
 
             return true;
         }
