@@ -63,6 +63,10 @@ namespace Melmedex.EngineeringData.GUI.Models
             {
                 // Setting the variable rebuilds the column list from its qualifiers; null clears
                 // both.
+                if (!Object.ReferenceEquals(_variable, value))
+                {
+                    _cellProviderCache.Clear();
+                }
                 _variable = value;
                 if (_variable == null)
                 {
@@ -252,8 +256,8 @@ namespace Melmedex.EngineeringData.GUI.Models
 
         private OptionDataProvider Provider(string property, int row)
         {
-            // The key holds the variable reference, so a new variable gets new providers while old
-            // entries remain in the cache.
+            // The key holds the variable reference, so a new variable gets new providers; the
+            // Variable setter drops the old entries.
             var key = new Tuple<IDataVariable, String, int>(_variable, property, row);
             DataProviderFactory factory;
             if (_cellProviderCache.TryGetValue(key, out factory))
