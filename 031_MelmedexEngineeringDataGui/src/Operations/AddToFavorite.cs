@@ -61,6 +61,10 @@ namespace Melmedex.EngineeringData.Gui.Operations
 					Melmedex.EngineeringData.Commands.AddToFavorite.InvokeAndWait(context, drItem);
 				}
 			}
+			else
+			{
+				Melmedex.EngineeringData.Commands.AddToFavorite.InvokeAndWait(context, drItem);
+			}
 		}
 
 		public virtual void GuiItemCallBack(GuiInformationContext context)
