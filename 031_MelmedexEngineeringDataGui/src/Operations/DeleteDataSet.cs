@@ -218,7 +218,7 @@ namespace Melmedex.EngineeringData.Gui.Operations
 										IMaterialProperty propertyToBeDeleted = pv.Project.Bind<IMaterialProperty>(propertyDRef);
 
 										int maxDataSetQ = 0;
-										int minOccurrences = 1;
+										int minOccurrences = int.MaxValue;
 										foreach (IMaterialPropertyData matPropData in propertyToBeDeleted.MaterialPropertyDatas)
 										{
 											IQualifier dataSetQualifier = matPropData.QualifierColl.GetByName("Data Set");
@@ -228,8 +228,8 @@ namespace Melmedex.EngineeringData.Gui.Operations
 													matPropData.QualifierColl.GetByName("Data Set Information");
 												if (dataSetInformationQualifier != null)
 												{
-													// Keeps the smallest minimum occurrence, starting
-													// from 1, over the qualifier information and each
+													// Keeps the smallest minimum occurrence over the
+													// qualifier information and each
 													// data.
 													minOccurrences = System.Math.Min(System.Math.Min(Core.Util.DataSetInformation.MinimumOccurrences(dataSetInformationQualifier), minOccurrences), matPropData.MinOccurrences);
 												}
@@ -241,6 +241,10 @@ namespace Melmedex.EngineeringData.Gui.Operations
 													maxDataSetQ = currentDataSetIndex;
 												}
 											}
+										}
+										if (minOccurrences == int.MaxValue)
+										{
+											minOccurrences = 1;
 										}
 										// The highest data set number less one is the count left
 										// after a deletion. For example, sets 1..3 leave 2, and
