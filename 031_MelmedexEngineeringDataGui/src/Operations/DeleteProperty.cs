@@ -350,8 +350,11 @@ namespace Melmedex.EngineeringData.Gui.Operations
                 if (tempPropData.MinOccurrences == tempPropData.MaxOccurrences)
                     return false;
                 string tempNumber;
-                // A data is accepted only if its trimmed name matches this sequence's base name;
-                // its qualifiers and owning property are not compared here.
+                // A data is accepted only if it lies on this sequence's material property and its
+                // trimmed name matches this sequence's base name; its qualifiers are not compared here.
+                var ownerProp = Melmedex.EngineeringData.Commands.Util.GetOwnerProperty(context, propertyDataDataReference.Container, tempPropData.ID);
+                if (!Equals(((Melmedex.Core.IExecutionContext)context).Project.Bind<IMaterialProperty>(ownerProp), MaterialProperty))
+                    return false;
                 if (Melmedex.EngineeringData.Core.Util.GetTrimmedString(tempPropData.TypeName, tempPropData.AppendFormat, out tempNumber) != _baseName)
                     return false;
                 if (string.IsNullOrEmpty(tempNumber))
