@@ -74,20 +74,23 @@ namespace Melmedex.EngineeringData.Gui.Operations
 
             if (!IsViewActive(engDataSourcesView))
             {
-                Pane window = UIManager.Instance.GetActiveWorkspace().GetPane(engDataSourcesView);
+                Pane window = workspace.GetPane(engDataSourcesView);
                 if (window == null)
                     return false;
                 window.WindowManager.Show(window);
 
                 var containerItemsTableModel = ContainersTableModel.Instance(workspace);
 
-                // add the view model to the table view
-                if (!object.ReferenceEquals(engDataSourcesTableView.TableModel, containerItemsTableModel))
+                if (containerItemsTableModel != null)
                 {
-                    engDataSourcesTableView.TableModel = containerItemsTableModel;
-                }
+                    // add the view model to the table view
+                    if (!object.ReferenceEquals(engDataSourcesTableView.TableModel, containerItemsTableModel))
+                    {
+                        engDataSourcesTableView.TableModel = containerItemsTableModel;
+                    }
 
-                containerItemsTableModel.NotifyObservers(ViewModelEvent.UPDATE);
+                    containerItemsTableModel.NotifyObservers(ViewModelEvent.UPDATE);
+                }
             }
             _bEngDataSourcesLoaded = true;
 
@@ -170,7 +173,7 @@ namespace Melmedex.EngineeringData.Gui.Operations
             }
 
             View engDataSourcesView = UIManager.Instance.GetActiveWorkspace().GetView("Resource Filter");
-            context.Checked = EngDataSourcesButton.IsViewActive(engDataSourcesView);
+            context.Checked = (engDataSourcesView != null) && EngDataSourcesButton.IsViewActive(engDataSourcesView);
         }
         #endregion
     }
