@@ -278,6 +278,7 @@ namespace Melmedex.EngineeringData.Gui.Operations
                 IMaterial material = context.QueryContext.Project.Bind<IMaterial>(drMat);
 
                 bool allProperties = false;
+                bool bDuplicateOnly = false;
                 // Loop through selected items.
                 foreach (Melmedex.UI.Views.IToolboxEntry tbe in context.View.GetSelection<Melmedex.UI.Views.IToolboxEntry>())
                 {
@@ -315,6 +316,7 @@ namespace Melmedex.EngineeringData.Gui.Operations
                         if (!bNewPropertyDataFound)
                         {
                             context.Enabled = false;
+                            bDuplicateOnly = true;
                             break;
                         }
                     }
@@ -323,7 +325,7 @@ namespace Melmedex.EngineeringData.Gui.Operations
                 context.Visible = allProperties;
                 // Even when every selected entry is a property, the entry stays disabled while the
                 // material is suppressed for editing.
-                context.Enabled = allProperties ? !Melmedex.EngineeringData.Commands.Util.IsEntitySuppressedForEditing(context.QueryContext, drMat) : false;
+                context.Enabled = (allProperties && !bDuplicateOnly) ? !Melmedex.EngineeringData.Commands.Util.IsEntitySuppressedForEditing(context.QueryContext, drMat) : false;
             }
         }
 
