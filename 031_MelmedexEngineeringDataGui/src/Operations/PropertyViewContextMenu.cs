@@ -265,7 +265,7 @@ namespace Melmedex.EngineeringData.GUI.Operations
             SelectionTag pvSelection = context.Workspace.GetView("Property").GetSingleUISelection<SelectionTag>();
             // This is the reference to the selected property data, not to the property, and it is
             // the target the field variables attach to.
-            DataReference dataReference = pvSelection.PropertyDataDataReference;
+            DataReference dataReference = pvSelection?.PropertyDataDataReference;
 
             using (Melmedex.EngineeringData.Utilities.Locking.LockHelper.ContainerReadLock(context.CommandContext, OutlineModel.Instance(context.Workspace).Container))
             {
