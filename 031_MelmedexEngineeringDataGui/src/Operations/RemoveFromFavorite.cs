@@ -82,8 +82,8 @@ namespace Melmedex.EngineeringData.Gui.Operations
 			// if the selected items are non-favorite items ItemRecord show if it is in favorites
 			foreach (ItemRecord irItem in context.View.GetSelection<ItemRecord>())
 			{
-				// Unlike Invoke, this check does not limit the item type to materials.
-				if (Melmedex.EngineeringData.Commands.Addin.Favorite.GetItem(irItem.Source, irItem.SourceFormat, irItem.Name, irItem.ItemType) != null)
+				// As in Invoke, this check limits the item type to materials.
+				if (irItem.ItemType == EngineeringDataType.Material && Melmedex.EngineeringData.Commands.Addin.Favorite.GetItem(irItem.Source, irItem.SourceFormat, irItem.Name, irItem.ItemType) != null)
 				{
 					context.Visible = context.Enabled = true;
 					return;
