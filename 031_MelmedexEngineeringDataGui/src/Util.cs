@@ -777,9 +777,8 @@ namespace Melmedex.EngineeringData.Gui
                 if (container == null)
                 {
                     LibraryRecord record = view.GetSingleUISelection<LibraryRecord>();
-                    // This assumes the selected record has an open container. A record without one
-                    // throws here.
-                    if (record != null)
+                    // A selected record without an open container is skipped.
+                    if (record != null && record.Container != null)
                         container = record.Container.ContainerReference;
                 }
             }
@@ -837,6 +836,8 @@ namespace Melmedex.EngineeringData.Gui
                 }
             }
 
+            DataReference selected = null;
+
             // In the detail view selected entities are represented through a SelectommTag object.
             foreach (SelectionTag selTag in context.View.GetSelection<SelectionTag>())
 		    {
@@ -860,13 +861,14 @@ namespace Melmedex.EngineeringData.Gui
 				    return null;
 				}
 
-			    // This is set for every valid tag, but the line after the loop always clears it
-			    // again. The method itself always returns null.
+			    // This is set for every valid tag, and the last valid tag's reference is returned.
 			    context.Enabled = context.Visible = true;
+			    selected = dr;
 			}
 
-            context.Enabled = context.Visible = false;   // by default disable mennu item...
-		    return null;
+            if (selected == null)
+                context.Enabled = context.Visible = false;   // by default disable mennu item...
+		    return selected;
 		}
 
 	    /// <summary>
@@ -1641,21 +1643,22 @@ namespace Melmedex.EngineeringData.Gui
                 RecentlyUsedFilesManager.AddFile(file, Addin.ApplicationName);
 
 		        // The dot is stripped so the extension can be compared with the stored ones. For
-		        // example, "a.xml" gives "xml". The comparison is case sensitive.
+		        // example, "a.xml" gives "xml". The comparison ignores case.
 		        String ext = Path.GetExtension(file);
 		        if( ext.Length > 0 && ext[0] == '.' )
 			        ext = ext.Substring(1);
+			    int shown = 0;
 			    for( int i = 0; i < formats.Count; ++i )
 			    {
-			        if (formats[i].Extension == ext)
+			        if (String.Equals(formats[i].Extension, ext, StringComparison.OrdinalIgnoreCase))
 			        {
-			            // The index counts entries in the full format list, hidden formats
-			            // included. When formats are filtered out, the next dialog may open on a
-			            // different filter.
-			            _lastExtIndex = i;
-                        format = formats[_lastExtIndex].Name;
+			            // The index counts only the formats shown in the filter list.
+			            _lastExtIndex = shown;
+                        format = formats[i].Name;
 			            break;
 			        }
+			        if (formats[i].ShowInUI && !(formats[i].Format == Locale.Hdf5MaterialFormat && !Melmedex.Utilities.Features.Current.GetFeatureState("EngineeringData.HDF5Import").IsEnabled))
+			            ++shown;
 			    }
 
 	        }
