@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
@@ -223,7 +224,7 @@ namespace Melmedex.EngineeringData.Core
             {
                 // A failed parse leaves val at 0, so unparseable text becomes a zero value instead
                 // of an error.
-                Double.TryParse(valueExpression, out val);
+                Double.TryParse(valueExpression, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out val);
                 return new DatumClass(val, String.Empty);
             }
 
@@ -234,9 +235,9 @@ namespace Melmedex.EngineeringData.Core
             // Replace removes every occurrence of the matched unit text, not only the first one.
             string temp = valueExpression.Replace(unitMatch, "").Trim();
 
-            // The TryParse overload without a culture uses the current culture, so the decimal
-            // separator read here depends on the machine's locale.
-            Double.TryParse(temp, out val);
+            // The invariant culture is used, so the decimal separator read here does not depend
+            // on the machine's locale.
+            Double.TryParse(temp, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out val);
             return new DatumClass(val, unitString);
         }
 
@@ -287,13 +288,12 @@ namespace Melmedex.EngineeringData.Core
         public static Dictionary<string, List<DatumClass>> ResolveVariables(Dictionary<string, List<DatumClass>> expressionVariables, string model)
         {
             // Alternating Stress needs Cycles and Mean Stress
-            if (model == "Alternating Stress" && !expressionVariables.ContainsKey("Mean Stress") && expressionVariables.ContainsKey("Cycles"))
+            if (model == "Alternating Stress" && !expressionVariables.ContainsKey(FixVariableName("Mean Stress")) && expressionVariables.ContainsKey("Cycles"))
             {
                 // Mean Stress with value 0 and unit Pa based on length of Cycles
                 List<DatumClass> datumList = expressionVariables["Cycles"].Select(datum => new DatumClass(0, "Pa" )).ToList();
                 // The key is normalised so it matches the names produced from the parameter table.
-                // The guard above checks the raw "Mean Stress", which differs from the normalised
-                // "MeanStress".
+                // The guard above checks the same normalised "MeanStress" key.
                 expressionVariables.Add(FixVariableName("Mean Stress"), datumList);
             }
 
@@ -382,12 +382,14 @@ namespace Melmedex.EngineeringData.Core
                     return;
 
                 var materialNames = new List<string>();
-                // Open handles are released only on the normal path. An exception outside the
-                // per-material try, such as from H5G.Open on a missing /Materials group, leaves
-                // the file and root group open.
+                // Open handles are released in the finally block below, also when an exception
+                // occurs outside the per-material try.
                 var materialsfileId = H5F.Open(source, H5F.OpenMode.ReadOnly);
-                var rootGroupId = H5G.Open(materialsfileId, Hdf5Helper.Materials);
-                H5L.GetLinkNamesByType(rootGroupId, materialNames, H5I.ObjectType.Group);
+                H5GroupId rootGroupId = null;
+                try
+                {
+                    rootGroupId = H5G.Open(materialsfileId, Hdf5Helper.Materials);
+                    H5L.GetLinkNamesByType(rootGroupId, materialNames, H5I.ObjectType.Group);
 
                 foreach (var materialName in materialNames)
                 {
@@ -406,6 +408,8 @@ namespace Melmedex.EngineeringData.Core
                         foreach (var matlName in propertyNames)
                         {
                             var propertyGroupId = H5G.Open(materialGroupId, "./" + matlName);
+                            try
+                            {
                             var matlModel = Hdf5Helper.ReadAttributeString(propertyGroupId, "Model");
                             var matlDefinition = Hdf5Helper.ReadAttributeString(propertyGroupId, "Definition");
                             var matlBehavior = Hdf5Helper.ReadAttributeString(propertyGroupId, "Behavior");
@@ -462,6 +466,12 @@ namespace Melmedex.EngineeringData.Core
                             {
                                 H5G.Close(propertyGroupId);
                             }
+                            }
+                            catch
+                            {
+                                H5G.Close(propertyGroupId);
+                                throw;
+                            }
                         }
 
                         // A material is added to the target only when at least one property was
@@ -478,9 +488,13 @@ namespace Melmedex.EngineeringData.Core
                         H5G.Close(materialGroupId);
                     }
                 }
-
-                H5G.Close(rootGroupId);
-                H5F.Close(materialsfileId);
+                }
+                finally
+                {
+                    if (rootGroupId != null)
+                        H5G.Close(rootGroupId);
+                    H5F.Close(materialsfileId);
+                }
             }
         }
 
@@ -539,17 +553,34 @@ namespace Melmedex.EngineeringData.Core
                 {
                     var materialNames = new List<string>();
                     var materialsfileId = H5F.Open(rawData, H5F.OpenMode.ReadOnly);
-                    var rootGroupId = H5G.Open(materialsfileId, Hdf5Helper.Materials);
-                    H5L.GetLinkNamesByType(rootGroupId, materialNames, H5I.ObjectType.Group);
-                    // The version is taken only from the first material group. An empty /Materials
-                    // group makes materialNames[0] throw.
-                    var materialGroupId = H5G.Open(rootGroupId, "./" + materialNames[0]);
+                    H5GroupId rootGroupId = null;
+                    try
+                    {
+                        rootGroupId = H5G.Open(materialsfileId, Hdf5Helper.Materials);
+                        H5L.GetLinkNamesByType(rootGroupId, materialNames, H5I.ObjectType.Group);
+                        // The version is taken only from the first material group. An empty /Materials
+                        // group means the file cannot be read.
+                        if (materialNames.Count == 0)
+                            result = false;
+                        else
+                        {
+                            var materialGroupId = H5G.Open(rootGroupId, "./" + materialNames[0]);
 
-                    version = Hdf5Helper.ReadAttributeString(materialGroupId, "Version");
+                            version = Hdf5Helper.ReadAttributeString(materialGroupId, "Version");
 
-                    H5G.Close(materialGroupId);
-                    H5G.Close(rootGroupId);
-                    H5F.Close(materialsfileId);
+                            H5G.Close(materialGroupId);
+                        }
+                    }
+                    catch (Exception)
+                    {
+                        result = false;
+                    }
+                    finally
+                    {
+                        if (rootGroupId != null)
+                            H5G.Close(rootGroupId);
+                        H5F.Close(materialsfileId);
+                    }
                 }
             }
             return result;
