@@ -88,7 +88,7 @@ namespace Melmedex.EngineeringData.Material
 					}
 				}
 				base.SetDatum(index, value, unit, sortedIndex);
-				if (AddPhi && !AddIndx)
+				if (AddPhi && AddIndx)
 				{
 					// With 3 terms, a new temperature gets 2 extra rows, with Index i set to 2 and
 					// 3. The other columns in those rows are filled with the undefined marker
@@ -103,9 +103,9 @@ namespace Melmedex.EngineeringData.Material
 							if (var.TypeName == TemperatureName)
 								base.SetDatum(iiIndex, value, unit, sortedIndex);
 							else if (var.TypeName == IndexIName)
-								base.SetDatum(iiIndex, count + 1, " ", sortedIndex);
+								((IDataVariable)var).SetDatum(iiIndex, count + 1, " ", sortedIndex);
 							else
-								base.SetDatum(iiIndex, UndefinedValue, var.DefaultUnits, sortedIndex);
+								((IDataVariable)var).SetDatum(iiIndex, UndefinedValue, var.DefaultUnits, sortedIndex);
 						}
 					}
 				}
