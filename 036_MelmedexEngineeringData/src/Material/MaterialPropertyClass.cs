@@ -98,10 +98,10 @@ namespace Melmedex.EngineeringData.Material
                     --_watchChildren;
                 }
 
-                // The counter is a nesting count. The collections are registered whenever it lands
-                // on 1 and unregistered when it reaches 0. Extra true calls only deepen the count,
+                // The counter is a nesting count. The collections are registered when it rises
+                // to 1 and unregistered when it reaches 0. Extra true calls only deepen the count,
                 // and false at 0 is ignored.
-                if (_watchChildren == 1)
+                if (value && _watchChildren == 1)
                 {
                     AddChildDataMemberToWatch(_propertyDataColl);
                     if (_qualifierColl != null)
@@ -438,6 +438,8 @@ namespace Melmedex.EngineeringData.Material
             if (anotherProperty == null)
             {
                 DisposeManagedObjects();
+                _qualifierColl = null;
+                _hiddenQualifierColl = null;
                 initialize();
                 WatchChildren = isWatchChildren;
             }
@@ -499,7 +501,7 @@ namespace Melmedex.EngineeringData.Material
                     HiddenQualifierColl.RemoveAll();
                     foreach (IQualifier hidden in temp.HiddenQualifierColl)
                     {
-                        (HiddenQualifierColl as QualifierCollClass).Add(hidden);
+                        (HiddenQualifierColl as QualifierCollClass).Add(new QualifierClass(hidden));
                     }
                 }
                 
