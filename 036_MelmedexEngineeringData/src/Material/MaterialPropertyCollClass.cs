@@ -144,7 +144,7 @@ namespace Melmedex.EngineeringData.Material
                         bool bEqual = true;
                         foreach (IQualifier x in qualifierColl)
                         {
-                            QualifierClass y = materialProperty.QualifierColl.GetByName(x.Name) as QualifierClass;
+                            QualifierClass y = materialProperty.QualifierColl == null ? null : materialProperty.QualifierColl.GetByName(x.Name) as QualifierClass;
                             // When options are ignored, a qualifier with options on either side is
                             // skipped and does not count against the match.
                             if (bIgnoreOptionQualifiers && (x.QualificationOptions.Count > 0 || (y != null && y.QualificationOptions.Count > 0)))
