@@ -200,7 +200,7 @@ namespace Melmedex.EngineeringData.Material
                 {
                     // The cast assumes the caller passed a QualifierCollClass. Any other
                     // IQualifierColl makes the cast null and throws here.
-                    if ((qualifierColl as QualifierCollClass).EqualsWithoutOptions(item.QualifierColl, true))
+                    if ((qualifierColl as QualifierCollClass).EqualsWithoutOptions(item.QualifierColl, bIgnoreOptionQualifiers))
                         return item;
 
                     // Sparse match: every qualifier that was asked for must equal the table's
