@@ -22,7 +22,7 @@ namespace Melmedex.EngineeringData.Material
             // The qualifier is looked up on the owning property, so a datum edit triggers
             // derivation only when a "Derive from" option is active; with no owner or no active
             // option the datum is stored as given.
-            String sDerive = this.Owner.GetQualifierActiveOptionByName("Derive from");
+            String sDerive = this.Owner == null ? null : this.Owner.GetQualifierActiveOptionByName("Derive from");
             if (!String.IsNullOrEmpty(sDerive))
             {
                 this.DeriveSNCurveDatum(index);
