@@ -341,8 +341,9 @@ namespace Melmedex.EngineeringData.Material
         public void SyncData(FieldVariableClass other)
         {
             // The existing qualifiers are replaced rather than merged, and each one is cloned. The
-            // cached fields are not reset, so any values already cached stay in effect.
+            // cached fields are reset, so values are read again from the new qualifiers.
             QualifierColl = new QualifierCollClass();
+            InitializeFieldVariable();
             foreach (Melviren.TabularData.IQualifier qualifier in other.QualifierColl)
             {
                 QualifierClass newQualifier = QualifierColl.AddNew() as QualifierClass;
@@ -441,7 +442,7 @@ namespace Melmedex.EngineeringData.Material
             {
                 string qualifierValue = GetQualifierActiveOptionByName(qualifierName);
                 // Error may be thrown from cast of qualifer if it's not a number
-                value = new DatumClass(double.Parse(qualifierValue, System.Globalization.CultureInfo.CurrentCulture), StandardUnit);
+                value = new DatumClass(double.Parse(qualifierValue, System.Globalization.CultureInfo.InvariantCulture), StandardUnit);
                 // An infinite value is replaced by the sentinel, just like text that cannot be
                 // parsed.
                 if (double.IsInfinity(value.Value))
