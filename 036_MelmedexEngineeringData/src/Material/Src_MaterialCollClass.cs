@@ -356,7 +356,10 @@ namespace Melmedex.EngineeringData.Material
 			}
 
 			if (_DefaultMaterials.Count != TestMatColl._DefaultMaterials.Count)
+			{
+				EDChangedType = (_DefaultMaterials.Count > TestMatColl._DefaultMaterials.Count) ? EnumEDChangedType.MaterialDeleteMaterial : EnumEDChangedType.MaterialAddMaterial;
 				return false;
+			}
 
 			foreach (String key in _DefaultMaterials.Keys)
 			{
@@ -368,7 +371,10 @@ namespace Melmedex.EngineeringData.Material
 				// is passed to EqualsTo.
 				TestMatColl._DefaultMaterials.TryGetValue(key, out TestMaterial);
 				if (!RefMaterial.EqualsTo(TestMaterial))
+				{
+					(RefMaterial as MaterialClass).GetLastState(out EDChangedType, out EDChangedTypeName);
 					return false;
+				}
 			}
 
 			List<IMaterial> RefMatList = new List<IMaterial>();
