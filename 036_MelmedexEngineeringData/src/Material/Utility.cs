@@ -176,7 +176,7 @@ namespace Melmedex.EngineeringData.Material
         {
             // if Debonding Interface Mode = "Mode I" then tangential-related fields need to be greyed out
             if (mode == "Mode I")
-                return variableName.Contains("Tangential");
+                return variableName.Contains("Tangential") && variableName != "Tangential Slip Under Normal Compression";
 
             // if Debonding Interface Mode = "Mode II" then mode-I-related fields needs to be greyed out 
             // (this logic does not cover Mode-I specific variables introduced by two-paramter (i.e. power law) in R20.1, VariableNames from a two 
