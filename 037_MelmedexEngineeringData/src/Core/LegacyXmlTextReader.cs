@@ -1269,7 +1269,7 @@ namespace Melmedex.EngineeringData.Core
                     {
                         IMaterialPropertyData miscCompMpData = (IMaterialPropertyData)comp.GetMaterialPropertyDataByQualifier("Temperature");
                         if (miscCompMpData == null)
-                            miscCompMpData = (IMaterialPropertyData)param.IncludePropertyData(materialLoadData.Data.MasterMaterial, param.TypeName, "Temperature", null, null);
+                            miscCompMpData = (IMaterialPropertyData)comp.IncludePropertyData(materialLoadData.Data.MasterMaterial, comp.TypeName, "Temperature", null, null);
                         
                         IDataVariable compVariable = null;
                         if (miscCompMpData != null)
@@ -1284,13 +1284,14 @@ namespace Melmedex.EngineeringData.Core
 
                         miscCompMpData = (IMaterialPropertyData)comp.GetMaterialPropertyDataByQualifier("Closure");
                         if (miscCompMpData == null)
-                            miscCompMpData = (IMaterialPropertyData)param.IncludePropertyData(materialLoadData.Data.MasterMaterial, param.TypeName, "Closure", null, null);
+                            miscCompMpData = (IMaterialPropertyData)comp.IncludePropertyData(materialLoadData.Data.MasterMaterial, comp.TypeName, "Closure", null, null);
                         
+                        compVariable = null;
                         if (miscCompMpData != null)
                             compVariable = (IDataVariable)miscCompMpData.GetVariableByType("Closure");
 
                         variable = (IMaterialVariable)mpData.GetMaterialVariableByType("Closure");
-                        for (int i = 0; i < compVariable.DatumColl.Count; i++)
+                        for (int i = 0; compVariable != null && i < compVariable.DatumColl.Count; i++)
                         {
                             IDatum datum = (IDatum)compVariable.DatumColl.Get(i);
                             (variable as MaterialVariableClass).SetDatum((uint)i, datum.Value);
@@ -1298,13 +1299,14 @@ namespace Melmedex.EngineeringData.Core
 
                         miscCompMpData = (IMaterialPropertyData)comp.GetMaterialPropertyDataByQualifier("Pressure");
                         if (miscCompMpData == null)
-                            miscCompMpData = (IMaterialPropertyData)param.IncludePropertyData(materialLoadData.Data.MasterMaterial, param.TypeName, "Pressure", null, null);
+                            miscCompMpData = (IMaterialPropertyData)comp.IncludePropertyData(materialLoadData.Data.MasterMaterial, comp.TypeName, "Pressure", null, null);
 
+                        compVariable = null;
                         if (miscCompMpData != null)
                             compVariable = (IDataVariable)miscCompMpData.GetVariableByType("Pressure");
                         
                         variable = (IMaterialVariable)mpData.GetMaterialVariableByType("Pressure");
-                        for (int i = 0; i < compVariable.DatumColl.Count; i++)
+                        for (int i = 0; compVariable != null && i < compVariable.DatumColl.Count; i++)
                         {
                             IDatum datum = (IDatum)compVariable.DatumColl.Get(i);
                             (variable as MaterialVariableClass).SetDatum((uint)i, datum.Value);
@@ -1318,7 +1320,7 @@ namespace Melmedex.EngineeringData.Core
                     {
                         IMaterialPropertyData miscLinearMpData = (IMaterialPropertyData)linear.GetMaterialPropertyDataByQualifier("Closure");
                         if (miscLinearMpData == null)
-                            miscLinearMpData = (IMaterialPropertyData)param.IncludePropertyData(materialLoadData.Data.MasterMaterial, param.TypeName, "Closure", null, null);
+                            miscLinearMpData = (IMaterialPropertyData)linear.IncludePropertyData(materialLoadData.Data.MasterMaterial, linear.TypeName, "Closure", null, null);
                         
                         IDataVariable linearVariable = null;
                         if (miscLinearMpData != null)
@@ -1333,13 +1335,14 @@ namespace Melmedex.EngineeringData.Core
 
                         miscLinearMpData = (IMaterialPropertyData)linear.GetMaterialPropertyDataByQualifier("Gasket Unload Slope");
                         if (miscLinearMpData == null)
-                            miscLinearMpData = (IMaterialPropertyData)param.IncludePropertyData(materialLoadData.Data.MasterMaterial, param.TypeName, "Gasket Unload Slope", null, null);
+                            miscLinearMpData = (IMaterialPropertyData)linear.IncludePropertyData(materialLoadData.Data.MasterMaterial, linear.TypeName, "Gasket Unload Slope", null, null);
                         
+                        linearVariable = null;
                         if (miscLinearMpData != null)
                             linearVariable = (IDataVariable)miscLinearMpData.GetVariableByType("Gasket Unload Slope");
 
                         variable = (IMaterialVariable)mpData.GetMaterialVariableByType("Unloading Slope");
-                        for (int i = 0; i < linearVariable.DatumColl.Count; i++)
+                        for (int i = 0; linearVariable != null && i < linearVariable.DatumColl.Count; i++)
                         {
                             IDatum datum = (IDatum)linearVariable.DatumColl.Get(i);
                             (variable as MaterialVariableClass).SetDatum((uint)i, datum.Value);
@@ -1353,7 +1356,7 @@ namespace Melmedex.EngineeringData.Core
                     {
                         IMaterialPropertyData miscNonLinearMpData = (IMaterialPropertyData)nolinear.GetMaterialPropertyDataByQualifier("Closure");
                         if (miscNonLinearMpData == null)
-                            miscNonLinearMpData = (IMaterialPropertyData)param.IncludePropertyData(materialLoadData.Data.MasterMaterial, param.TypeName, "Closure", null, null);
+                            miscNonLinearMpData = (IMaterialPropertyData)nolinear.IncludePropertyData(materialLoadData.Data.MasterMaterial, nolinear.TypeName, "Closure", null, null);
                         
                         IDataVariable nonlinearVariable = null;
                         if (miscNonLinearMpData != null)
@@ -1368,13 +1371,14 @@ namespace Melmedex.EngineeringData.Core
 
                         miscNonLinearMpData = (IMaterialPropertyData)nolinear.GetMaterialPropertyDataByQualifier("Pressure");
                         if (miscNonLinearMpData == null)
-                            miscNonLinearMpData = (IMaterialPropertyData)param.IncludePropertyData(materialLoadData.Data.MasterMaterial, param.TypeName, "Pressure", null, null);
+                            miscNonLinearMpData = (IMaterialPropertyData)nolinear.IncludePropertyData(materialLoadData.Data.MasterMaterial, nolinear.TypeName, "Pressure", null, null);
                         
+                        nonlinearVariable = null;
                         if (miscNonLinearMpData != null)
                             nonlinearVariable = (IDataVariable)miscNonLinearMpData.GetVariableByType("Pressure");
 
                         variable = (IMaterialVariable)mpData.GetMaterialVariableByType("Pressure");
-                        for (int i = 0; i < nonlinearVariable.DatumColl.Count; i++)
+                        for (int i = 0; nonlinearVariable != null && i < nonlinearVariable.DatumColl.Count; i++)
                         {
                             IDatum datum = (IDatum)nonlinearVariable.DatumColl.Get(i);
                             (variable as MaterialVariableClass).SetDatum((uint)i, datum.Value);
@@ -1382,13 +1386,14 @@ namespace Melmedex.EngineeringData.Core
 
                         miscNonLinearMpData = (IMaterialPropertyData)nolinear.GetMaterialPropertyDataByQualifier("Gasket Nonlinear Unload CurveID");
                         if (miscNonLinearMpData == null)
-                            miscNonLinearMpData = (IMaterialPropertyData)param.IncludePropertyData(materialLoadData.Data.MasterMaterial, param.TypeName, "Gasket Nonlinear Unload CurveID", null, null);
+                            miscNonLinearMpData = (IMaterialPropertyData)nolinear.IncludePropertyData(materialLoadData.Data.MasterMaterial, nolinear.TypeName, "Gasket Nonlinear Unload CurveID", null, null);
 
+                        nonlinearVariable = null;
                         if (miscNonLinearMpData != null)
                             nonlinearVariable = (IDataVariable)miscNonLinearMpData.GetVariableByType("Gasket Nonlinear Unload CurveID");
 
                         variable = (IMaterialVariable)mpData.GetMaterialVariableByType("Gasket Nonlinear Unload CurveID");
-                        for (int i = 0; i < nonlinearVariable.DatumColl.Count; i++)
+                        for (int i = 0; nonlinearVariable != null && i < nonlinearVariable.DatumColl.Count; i++)
                         {
                             IDatum datum = (IDatum)nonlinearVariable.DatumColl.Get(i);
                             (variable as MaterialVariableClass).SetDatum((uint)i, datum.Value);
@@ -1396,13 +1401,14 @@ namespace Melmedex.EngineeringData.Core
 
                         miscNonLinearMpData = (IMaterialPropertyData)nolinear.GetMaterialPropertyDataByQualifier("Temperature");
                         if (miscNonLinearMpData == null)
-                            miscNonLinearMpData = (IMaterialPropertyData)param.IncludePropertyData(materialLoadData.Data.MasterMaterial, param.TypeName, "Temperature", null, null);
+                            miscNonLinearMpData = (IMaterialPropertyData)nolinear.IncludePropertyData(materialLoadData.Data.MasterMaterial, nolinear.TypeName, "Temperature", null, null);
 
+                        nonlinearVariable = null;
                         if (miscNonLinearMpData != null)
                             nonlinearVariable = (IDataVariable)miscNonLinearMpData.GetVariableByType("Temperature");
 
                         variable = (IMaterialVariable)mpData.GetMaterialVariableByType("Temperature");
-                        for (int i = 0; i < nonlinearVariable.DatumColl.Count; i++)
+                        for (int i = 0; nonlinearVariable != null && i < nonlinearVariable.DatumColl.Count; i++)
                         {
                             IDatum datum = (IDatum)nonlinearVariable.DatumColl.Get(i);
                             (variable as MaterialVariableClass).SetDatum((uint)i, datum.Value);
@@ -1416,7 +1422,7 @@ namespace Melmedex.EngineeringData.Core
                     {
                         IMaterialPropertyData miscShearMpData = (IMaterialPropertyData)shears.GetMaterialPropertyDataByQualifier("Tansverse Shear XY");
                         if (miscShearMpData == null)
-                            miscShearMpData = (IMaterialPropertyData)param.IncludePropertyData(materialLoadData.Data.MasterMaterial, param.TypeName, "Tansverse Shear XY", null, null);
+                            miscShearMpData = (IMaterialPropertyData)shears.IncludePropertyData(materialLoadData.Data.MasterMaterial, shears.TypeName, "Tansverse Shear XY", null, null);
                         
                         IDataVariable shearVariable = null;
                         if (miscShearMpData != null)
@@ -1431,13 +1437,14 @@ namespace Melmedex.EngineeringData.Core
 
                         miscShearMpData = (IMaterialPropertyData)shears.GetMaterialPropertyDataByQualifier("Tansverse Shear XZ");
                         if(miscShearMpData == null)
-                            miscShearMpData = (IMaterialPropertyData)param.IncludePropertyData(materialLoadData.Data.MasterMaterial, param.TypeName, "Tansverse Shear XZ", null, null);
+                            miscShearMpData = (IMaterialPropertyData)shears.IncludePropertyData(materialLoadData.Data.MasterMaterial, shears.TypeName, "Tansverse Shear XZ", null, null);
                         
+                        shearVariable = null;
                         if(miscShearMpData != null)
                             shearVariable = (IDataVariable)miscShearMpData.GetVariableByType("Tansverse Shear XZ");
 
                         variable = (IMaterialVariable)mpData.GetMaterialVariableByType("Tansverse Shear XZ");
-                        for (int i = 0; i < shearVariable.DatumColl.Count; i++)
+                        for (int i = 0; shearVariable != null && i < shearVariable.DatumColl.Count; i++)
                         {
                             IDatum datum = (IDatum)shearVariable.DatumColl.Get(i);
                             (variable as MaterialVariableClass).SetDatum((uint)i, datum.Value);
@@ -1841,7 +1848,7 @@ namespace Melmedex.EngineeringData.Core
 
                         // If the first row cannot supply the modulus, the second row is used, and
                         // the plastic rows then start after it.
-                        if (oldStrain > double.MinValue && oldStress > double.MinValue)
+                        if (oldStrain > 0.0d && oldStress > 0.0d)
                         {
                             modulus = oldStress / oldStrain;
                             startPoint = 1;
@@ -1850,7 +1857,7 @@ namespace Melmedex.EngineeringData.Core
                         {
                             oldStress = currentSet.GetDatum(1, "Stress").Value;
                             oldStrain = currentSet.GetDatum(1, "Strain").Value;
-                            if (oldStrain > double.MinValue && oldStress > double.MinValue)
+                            if (oldStrain > 0.0d && oldStress > 0.0d)
                             {
                                 modulus = oldStress / oldStrain;
                                 startPoint = 2;
