@@ -37,6 +37,23 @@ namespace Melmedex.Tests.P037
             Assert.Equal("MELMEDEX::Disk::tin.xml", bronze.MaterialList.GetByName("Tin").Source);
         }
 
+        [Fact]
+        public void MixtureSavedAgainIntoItsLibraryReplacesItsEntry()
+        {
+            DataProviderManager.Initialize("en-us", true);
+            string source = DataProviderManager.DiskUtil.CreateSourceStringForLocalFile(MatMLLibraryTests.WriteTemp(Mixtures, "mix.xml"), true);
+            IMixtureColl mixtures = new MixtureCollClass();
+            DataProviderManager.GetDataSourceReader().Load(source, mixtures, null, false, null);
+
+            string library = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "engdata-tests-" + Guid.NewGuid().ToString("N") + ".xml");
+            new Melmedex.EngineeringData.Core.MatMLReaderWriterClass().Save(mixtures, library, true, false, false, null);
+            new Melmedex.EngineeringData.Core.MatMLReaderWriterClass().Save(mixtures, library, true, false, false, null);
+
+            var written = new System.Xml.XmlDocument();
+            written.Load(library);
+            Assert.Equal(1, written.SelectNodes("/EngineeringData/Mixtures/Mixture").Count);
+        }
+
         private const string Legacy = @"<?xml version=""1.0"" encoding=""UTF-8""?>
 <MELMEDEX_EnggData version=""12.0"">
   <MaterialData>

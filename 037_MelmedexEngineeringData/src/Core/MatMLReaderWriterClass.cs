@@ -310,6 +310,29 @@ namespace Melmedex.EngineeringData.Core
                     // children.
                     mixtureMLList[0].RemoveAll();
                 }
+                else if (mixtureCollection.Count > 0)
+                {
+                    XmlNodeList mixNameNodes = mixtureMLList[0].SelectNodes("./Mixture/Name");
+
+                    foreach (IMixture mix in mixtureCollection)
+                    {
+                        foreach (XmlNode nameNode in mixNameNodes)
+                        {
+                            if (nameNode.InnerText == mix.DisplayName &&
+                                nameNode.ParentNode.ParentNode == mixtureMLList[0])
+                            {
+                                if (replaceItems == true)
+                                {
+                                    mixtureMLList[0].RemoveChild(nameNode.ParentNode);
+                                }
+                                else
+                                {
+                                    throw new Exception("A mixture with the name " + mix.DisplayName + " is already in the library.");
+                                }
+                            }
+                        }
+                    }
+                }
             }
 
             DelegateWriteMixtures(writerDocument, engSchemaSchemaElem, mixtureCollection, unitSystem, scaleOffsetOfData, writeScaleOffset, writeLocalizedName, true);
@@ -978,8 +1001,9 @@ namespace Melmedex.EngineeringData.Core
         /// </summary>
         private void WriteVariableTable(XmlElement pParentElem, ThreadXmlWriteData threadData, IVariableTable pVariableTable,  IMaterialProperty pProperty, IMaterial parentMaterial, bool sort = true)
         {
-            // The sort key is every independent's TypeName followed by "::", then the primary
-            // independent's TypeName. For example, "Temperature::Strain::Temperature".
+            // The sort key is every independent's TypeName followed by "::", then, except for the
+            // three properties named below, the primary independent's TypeName. For example,
+            // "Temperature::Strain::Temperature".
             StringBuilder sortGlossary = new StringBuilder();
 
             foreach (IDataVariable independent in pVariableTable.Independents)
@@ -989,8 +1013,8 @@ namespace Melmedex.EngineeringData.Core
             }
             if (pVariableTable.PrimaryIndependent != null)
             {
-                if ((pProperty.Name != "Uniaxial Plastic Strain Test Data") ||
-                    (pProperty.Name != "Shear Data - Viscoelastic") ||
+                if ((pProperty.Name != "Uniaxial Plastic Strain Test Data") &&
+                    (pProperty.Name != "Shear Data - Viscoelastic") &&
                     (pProperty.Name != "Bulk Data - Viscoelastic"))
                 {
                     sortGlossary.Append(pVariableTable.PrimaryIndependent.TypeName);
