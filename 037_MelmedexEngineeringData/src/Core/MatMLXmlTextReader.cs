@@ -548,7 +548,7 @@ namespace Melmedex.EngineeringData.Core
                     // A ">" or "<" prefix moves the value by one part in 1e10. Example: ">100"
                     // gives 100.00000001. Zero moves by double.Epsilon instead, because a relative
                     // step of zero would not move it.
-                    var trivial = value.Equals(0.0) ? double.Epsilon : 1.0e-10 * value;
+                    var trivial = value.Equals(0.0) ? double.Epsilon : 1.0e-10 * Math.Abs(value);
                     return value + trivial;
                 }
             }
@@ -566,7 +566,7 @@ namespace Melmedex.EngineeringData.Core
                                     CultureInfo.InvariantCulture,
                                     out value))
                 {
-                    var trivial = value.Equals(0.0) ? double.Epsilon : 1.0e-10 * value;
+                    var trivial = value.Equals(0.0) ? double.Epsilon : 1.0e-10 * Math.Abs(value);
                     return value - trivial;
                 }
             }
@@ -915,6 +915,9 @@ namespace Melmedex.EngineeringData.Core
 
                 reader.Read();
             }
+            metaLoadData.SharedData.PADetailsLoadComplete = true;
+            metaLoadData.SharedData.PRDetailsLoadComplete = true;
+            metaLoadData.SharedData.DSDetailsLoadComplete = true;
             metaLoadData.XmlReader.Close();
         }
 
@@ -2171,6 +2174,10 @@ namespace Melmedex.EngineeringData.Core
             {
                 // Property details come from the metadata, which may still be loading on another
                 // thread. Spin until the shared store reports a lookup result for this id.
+                if (loadData.SharedData.LoadFailed)
+                {
+                    throw new Exception(ANOTHER_THREAD_FAILED_MESSAGE);
+                }
                 System.Threading.Thread.SpinWait(1);
                 detailsFound = loadData.SharedData.GetPRDetails(loadData.ID, out details);
             }
@@ -2191,6 +2198,10 @@ namespace Melmedex.EngineeringData.Core
                 // resolve before the property can be built.
                 while (!detailsFound)
                 {
+                    if (loadData.SharedData.LoadFailed)
+                    {
+                        throw new Exception(ANOTHER_THREAD_FAILED_MESSAGE);
+                    }
                     System.Threading.Thread.SpinWait(1);
                     detailsFound = loadData.SharedData.GetPADetails(paLoad.ID, out paDeets);
                 }
@@ -2236,10 +2247,9 @@ namespace Melmedex.EngineeringData.Core
                                                CultureInfo.InvariantCulture,
                                                out dblValue))
                 {
-                    // The value was already parsed with the wider NumberStyles. This second Parse
-                    // uses default styles, so inputs accepted only by the wider styles (such as a
-                    // trailing sign) make it throw.
-                    parsedValue = double.Parse(loadData.DataList[idx], CultureInfo.InvariantCulture);
+                    // The value was already parsed with the wider NumberStyles, so that result is
+                    // used directly.
+                    parsedValue = dblValue;
                 }
                 else
                 {
