@@ -100,13 +100,20 @@ namespace Melmedex.EngineeringData.Core
         {
             format = string.Empty;
             version = string.Empty;
-            // Load throws on text that is not well-formed XML instead of returning false.
+            // Text that is not well-formed XML is reported as not readable by returning false.
             if (String.IsNullOrEmpty(rawData))
                 return false;
 
             XmlDocument doc = new XmlDocument();
             doc.XmlResolver = null;
-            doc.Load(new StringReader(rawData));
+            try
+            {
+                doc.Load(new StringReader(rawData));
+            }
+            catch (XmlException)
+            {
+                return false;
+            }
             XmlNodeList materialNodes = doc.SelectNodes("//EngineeringData/Mixtures/Mixture/Materials/Material");
             // The source only counts as readable when at least one material sits inside a mixture.
             // An empty Mixtures element is rejected.
