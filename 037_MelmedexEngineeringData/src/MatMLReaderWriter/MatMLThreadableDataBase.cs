@@ -164,6 +164,10 @@ namespace Melmedex.EngineeringData.MatMLReaderWriter
         /// </summary>
         internal void Start()
         {
+            lock (_stateChangeLock)
+            {
+                _joined = false;
+            }
             _asyncResult = _threadStart.BeginInvoke(this, null, null);
         }
 
