@@ -188,11 +188,15 @@ namespace Melmedex.EngineeringData.MatMLReaderWriter
         {
             // The current count becomes the new entry's index, so indexes follow insertion order:
             // the first is 0, the third is 2.
-            PRLoadData prLoadData = new PRLoadData(this, readFunction, createFunction, reader, _prLoadDataList.Count);
+            PRLoadData prLoadData;
+            lock (this.PRLoadDataListLock)
+            {
+                prLoadData = new PRLoadData(this, readFunction, createFunction, reader, _prLoadDataList.Count);
 
-            // This Add takes no lock, though PRLoadDataList and the completion checks read the
-            // list under PRLoadDataListLock.
-            _prLoadDataList.Add(prLoadData);
+                // This Add takes PRLoadDataListLock, the same lock under which PRLoadDataList and
+                // the completion checks read the list.
+                _prLoadDataList.Add(prLoadData);
+            }
 
             return prLoadData;
         }
