@@ -355,11 +355,14 @@ namespace Melmedex.EngineeringData.MatMLReaderWriter
         }
 
         /// <summary>
-        /// Adds without taking the list lock, unlike the getters.
+        /// Adds under the list lock, like the getters.
         /// </summary>
         public void AddMaterialLoadDataToList(MaterialLoadData mData)
         {
-            _materialLoadDataList.Add(mData);
+            lock (MaterialLoadDataListLock)
+            {
+                _materialLoadDataList.Add(mData);
+            }
         }
 
         public void AddMaterialToTargetColl(IMaterial material)
