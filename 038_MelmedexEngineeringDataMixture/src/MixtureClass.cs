@@ -155,11 +155,11 @@ namespace Melmedex.EngineeringData.Mixture
            return true;
         }
         /// <summary>
-        /// Hash comes from the ID, not from the materials that Equals compares.
+        /// Hash comes from the material count, which Equals compares, so equal mixtures share a hash.
         /// </summary>
         public override int GetHashCode()
         {
-            return (int)ID;
+            return _materials.Count;
         }
 
         #endregion
