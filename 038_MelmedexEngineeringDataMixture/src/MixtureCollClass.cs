@@ -168,7 +168,7 @@ namespace Melmedex.EngineeringData.Mixture
         public void SetDefault(string Type, IMixture Mixture)
         {
             // A default mixture must be in the collection, so it is added there first if absent.
-            if (!this._items.Contains(Mixture))
+            if (Mixture != null && !this._items.Contains(Mixture))
             {
                 this._items.Add(Mixture);
             }
