@@ -115,9 +115,8 @@ namespace Melmedex.EngineeringData.State
                 {
                     foreach (KeyValuePair<object, Dictionary<FilterDataColl, IState>> pair in _cacheStateColl)
                     {
-                        // This cast assumes every key is an IMaterial. Any other key type would
-                        // give null and throw here.
-                        if ((pair.Key as IMaterial).ID == idUnknown)
+                        // Keys that are not an IMaterial are skipped.
+                        if (pair.Key is IMaterial && ((IMaterial)pair.Key).ID == idUnknown)
                         {
                             RemoveCachedState(pair.Key);
                             // RemoveCachedState changes the dictionary, so the loop stops at once.
