@@ -108,8 +108,12 @@ namespace Melmedex.EngineeringData.State
                 }
 
                 string fpath = Directory.GetParent(Assembly.GetExecutingAssembly().Location).FullName + Path.DirectorySeparatorChar + identifierNode.Attributes["assembly"].Value;
-                // The assembly path is relative to this assembly's folder. LoadFrom throws when
-                // the file is missing, and nothing here catches that.
+                // The assembly path is relative to this assembly's folder. A missing file is
+                // skipped, like an unknown class name.
+                if (!File.Exists(fpath))
+                {
+                    continue;
+                }
                 Assembly assembly = Assembly.LoadFrom(fpath);
                 if (assembly == null)
                 {
