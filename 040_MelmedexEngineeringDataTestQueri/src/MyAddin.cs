@@ -162,9 +162,13 @@ namespace Melmedex.EngineeringData.TestQueries
 
       public void Execute(IQueryContext context)
       {
-         // The bind is attempted and its result is used directly. The enumeration below needs a
-         // bound material.
+         // The bind is attempted, and a reference that cannot be bound leaves the output unset.
+         // The enumeration below needs a bound material.
          IMaterial material = context.Project.TryBind<IMaterial>(MaterialReference);
+         if (null == material)
+         {
+            return;
+         }
          IMaterialProperty materialProperty;
          using (IEnumeratorCpp e = material.MaterialProperties.GetEnumerator())
          {
