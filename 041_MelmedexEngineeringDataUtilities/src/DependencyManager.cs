@@ -168,19 +168,21 @@ namespace Melmedex.EngineeringData.Utilities {
         }
 
         /// <summary>
-        /// Unlike the other lookups, this one takes no lock and gives nothing at all when target is
+        /// Unlike the other lookups, this one gives nothing at all when target is
         /// null or empty; it does not search every target.
         /// </summary>
         public static IEnumerable<MaterialPropertyKey> GetMutualExclusions(MaterialPropertyKey materialPropertyKey, string target) {
-            if (_propertyMutualExclusions == null) {
-                Load();
-            }
+            lock (_classLock) {
+                if (_propertyMutualExclusions == null) {
+                    Load();
+                }
 
-            if (!string.IsNullOrEmpty(target) && _propertyMutualExclusions.ContainsKey(target)) {
-                foreach (MaterialPropertyKey localkey in IncludeGenericForms(materialPropertyKey)) {
-                    if (_propertyMutualExclusions[target].ContainsKey(localkey)) {
-                        foreach (MaterialPropertyKey key in _propertyMutualExclusions[target][localkey]) {
-                            yield return key;
+                if (!string.IsNullOrEmpty(target) && _propertyMutualExclusions.ContainsKey(target)) {
+                    foreach (MaterialPropertyKey localkey in IncludeGenericForms(materialPropertyKey)) {
+                        if (_propertyMutualExclusions[target].ContainsKey(localkey)) {
+                            foreach (MaterialPropertyKey key in _propertyMutualExclusions[target][localkey]) {
+                                yield return key;
+                            }
                         }
                     }
                 }
@@ -192,36 +194,38 @@ namespace Melmedex.EngineeringData.Utilities {
         }
 
         /// <summary>
-        /// Takes no lock. With no target it walks this cache's own keys, not
+        /// Holds the lock while enumerating. With no target it walks this cache's own keys, not
         /// FilterInformation.RelationshipTargets, so all loaded targets are covered.
         /// </summary>
         public static IEnumerable<MaterialPropertyKey> GetMutualExceptions(MaterialPropertyKey materialPropertyKey, string target) {
-            if (_propertyMutualExceptions == null) {
-                Load();
-            }
+            lock (_classLock) {
+                if (_propertyMutualExceptions == null) {
+                    Load();
+                }
 
-            if (string.IsNullOrEmpty(target)) {
-                // The count check and the ContainsKey check below are both always passed by the
-                // keys being enumerated; they only guard an empty loop.
-                if (_propertyMutualExceptions.Keys.Count > 0) {
-                    foreach (string tgt in _propertyMutualExceptions.Keys) {
-                        if (_propertyMutualExceptions.ContainsKey(tgt)) {
-                            foreach (MaterialPropertyKey localkey in IncludeGenericForms(materialPropertyKey)) {
-                                if (_propertyMutualExceptions[tgt].ContainsKey(localkey)) {
-                                    foreach (MaterialPropertyKey key in _propertyMutualExceptions[tgt][localkey]) {
-                                        yield return key;
+                if (string.IsNullOrEmpty(target)) {
+                    // The count check and the ContainsKey check below are both always passed by the
+                    // keys being enumerated; they only guard an empty loop.
+                    if (_propertyMutualExceptions.Keys.Count > 0) {
+                        foreach (string tgt in _propertyMutualExceptions.Keys) {
+                            if (_propertyMutualExceptions.ContainsKey(tgt)) {
+                                foreach (MaterialPropertyKey localkey in IncludeGenericForms(materialPropertyKey)) {
+                                    if (_propertyMutualExceptions[tgt].ContainsKey(localkey)) {
+                                        foreach (MaterialPropertyKey key in _propertyMutualExceptions[tgt][localkey]) {
+                                            yield return key;
+                                        }
                                     }
                                 }
                             }
                         }
                     }
-                }
-            } else {
-                if (_propertyMutualExceptions.ContainsKey(target)) {
-                    foreach (MaterialPropertyKey localkey in IncludeGenericForms(materialPropertyKey)) {
-                        if (_propertyMutualExceptions[target].ContainsKey(localkey)) {
-                            foreach (MaterialPropertyKey key in _propertyMutualExceptions[target][localkey]) {
-                                yield return key;
+                } else {
+                    if (_propertyMutualExceptions.ContainsKey(target)) {
+                        foreach (MaterialPropertyKey localkey in IncludeGenericForms(materialPropertyKey)) {
+                            if (_propertyMutualExceptions[target].ContainsKey(localkey)) {
+                                foreach (MaterialPropertyKey key in _propertyMutualExceptions[target][localkey]) {
+                                    yield return key;
+                                }
                             }
                         }
                     }
