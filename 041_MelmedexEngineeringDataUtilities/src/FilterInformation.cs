@@ -670,6 +670,7 @@ namespace Melmedex.EngineeringData.Utilities
                 {
                     // can't do much better at the place we are now.
                     listSupported.Clear();
+                    return;
                 }
 
                 // This guard keeps the add from throwing.
