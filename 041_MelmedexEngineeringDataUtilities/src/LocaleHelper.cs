@@ -68,7 +68,7 @@ namespace Melmedex.EngineeringData.Utilities
             // may carry any affix value.
             if (!String.IsNullOrEmpty(defMethod) && !UtilHelper.IsValidAffix(defAffix))
             {
-                throw new ArgumentNullException("Invalid definition affix of : " + defAffix + ", For : " + typeName + " " + defMethod + " " + behavior);
+                throw new ArgumentNullException("defAffix", "Invalid definition affix of : " + defAffix + ", For : " + typeName + " " + defMethod + " " + behavior);
             }
             if (!String.IsNullOrEmpty(behavior) && !UtilHelper.IsValidAffix(behaviorAffix))
             {
