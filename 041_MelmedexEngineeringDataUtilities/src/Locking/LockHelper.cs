@@ -593,14 +593,14 @@ namespace Melmedex.EngineeringData.Utilities.Locking
         }
 
         /// <summary>
-        /// Once a Suspend entry has been seen, any later Read or Write entry throws. A Read or
-        /// Write entry that comes before the first Suspend passes, so [Read, Suspend] is accepted
-        /// and [Suspend, Read] is rejected. The flag is set whenever any Suspend entry is present,
+        /// If any Suspend entry is present, every Read or Write entry throws, whatever its
+        /// position, so both [Read, Suspend] and [Suspend, Read] are rejected.
+        /// The flag is set whenever any Suspend entry is present,
         /// and that flag then picks the reverse sort order.
         /// </summary>
         private static void ValidateList(List<LockState> stateList, out bool isSuspendList)
 		{
-            isSuspendList = false;
+            isSuspendList = stateList.Any(s => s.LockType == LockType.Suspend);
 
             foreach(LockState state in stateList)
             {
@@ -667,7 +667,7 @@ namespace Melmedex.EngineeringData.Utilities.Locking
 				}
 			}
 
-			foreach (int index in indexOfDupsForRemoval)
+			foreach (int index in indexOfDupsForRemoval.Distinct().OrderByDescending(x => x))
 			{
 				stateList.RemoveAt(index);
 			}
@@ -1072,14 +1072,15 @@ namespace Melmedex.EngineeringData.Utilities.Locking
             }
 
             Stack<LockHolder> holderStack = GetThreadStack(threadId);
-            // The pop happens before the identity check, so a mismatched holder is already off the
+            // The top holder is checked before it is popped, so a mismatched holder stays on the
             // stack when the exception is thrown.
-            holderInStack = holderStack.Pop();
+            holderInStack = holderStack.Peek();
 
             if (holderInStack != holder)
             {
                 throw new System.Exception("Expected poped LockHolder to be the same LockHolder as the one that requested the pop");
             }
+            holderStack.Pop();
 
             if (holderStack.Count == 0)
             {
