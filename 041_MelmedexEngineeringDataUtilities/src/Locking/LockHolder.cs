@@ -32,8 +32,8 @@ namespace Melmedex.EngineeringData.Utilities.Locking
             _stackKey = stackKey;
             _popDelegate = popDelegate;
 
-            // If a lock fails part way through the list, the constructor throws and the locks
-            // already pushed are not released here.
+            // If a lock fails part way through the list, the locks already pushed are released in
+            // reverse order and the constructor throws.
             TakeLocks(context, lockStateList);
         }
 
@@ -56,11 +56,22 @@ namespace Melmedex.EngineeringData.Utilities.Locking
         {
             lock (_classLock)
             {
-                foreach (var lockInfo in lockStateList)
+                try
                 {
-                    var disposableObj = GetDisposableLockObject(context, lockInfo);
-                    DisposableLockInfo obj = new DisposableLockInfo(disposableObj, lockInfo);
-                    _lockStack.Push(obj);
+                    foreach (var lockInfo in lockStateList)
+                    {
+                        var disposableObj = GetDisposableLockObject(context, lockInfo);
+                        DisposableLockInfo obj = new DisposableLockInfo(disposableObj, lockInfo);
+                        _lockStack.Push(obj);
+                    }
+                }
+                catch
+                {
+                    while (_lockStack.Count > 0)
+                    {
+                        _lockStack.Pop().Dispose();
+                    }
+                    throw;
                 }
             }
         }
