@@ -79,7 +79,7 @@ namespace Melmedex.EngineeringData.Utilities
         }
 
         /// <summary>
-        /// Takes the fields as parsed without consolidation, and hasTypeNameOnly stays false.
+        /// Takes the fields as parsed without consolidation, and computes hasTypeNameOnly from them.
         /// </summary>
         public MaterialPropertyKey(string matPropertyKeyStringValue)
         {
@@ -88,6 +88,9 @@ namespace Melmedex.EngineeringData.Utilities
             {
                 throw new Exception("Invalid material property key string representation : " + matPropertyKeyStringValue);
             }
+            hasTypeNameOnly = (string.IsNullOrEmpty(DefinitionMethod) &&
+                               string.IsNullOrEmpty(Behavior) &&
+                               QualifierCollHelper.IsQualifierCollNullOrEmpty(QualifierColl));
         }
 
         public bool HasBehaviorDefined
@@ -273,12 +276,13 @@ namespace Melmedex.EngineeringData.Utilities
         }
 
         /// <summary>
-        /// Hashes the case-sensitive ToString while Equals ignores case, so keys differing only in
-        /// case are equal yet may hash differently in hash tables.
+        /// Hashes type name, method and behaviour ignoring case, as Equals does; qualifiers are
+        /// left out of the hash since Equals compares them as parsed collections.
         /// </summary>
         public override int GetHashCode()
         {
-            return (new string(this.ToString().ToCharArray())).GetHashCode();
+            StringComparer cmp = StringComparer.CurrentCultureIgnoreCase;
+            return unchecked((((cmp.GetHashCode(TypeName) * 397) ^ cmp.GetHashCode(DefinitionMethod)) * 397) ^ cmp.GetHashCode(Behavior));
         }
 
         public override string ToString()
