@@ -156,9 +156,9 @@ namespace Melmedex.EngineeringData.VersionPreProcess
         internal static ulong GetCurrentDateWithTimeAsUnsignedLong()
         {
             // Gives YYYYMMDDHHMM, for example 2016-03-21 14:05 becomes 201603211405. The date and
-            // time come from two separate DateTime.Now calls.
-            ulong tmpDate = (ulong)GetCurrentDateAsLong() * 10000;
+            // time come from a single DateTime.Now call.
             DateTime currentDate = DateTime.Now;
+            ulong tmpDate = (ulong)DateTimeToLong(currentDate) * 10000;
             ulong hours = (ulong)currentDate.Hour * 100;
             ulong minutes = (ulong)currentDate.Minute;
             return tmpDate + hours + minutes;
@@ -408,7 +408,7 @@ namespace Melmedex.EngineeringData.VersionPreProcess
         internal static long GetDateFromVersion(Version version)
         {
             string versionString = version.Major + "." + version.Minor + "." + version.Build;
-            // Only 12.1.0, 13.0.0 and 14.0.0 are handled here, and any later version throws.
+            // Each version with a zero date is handled here, and any other version throws.
             switch (versionString)
             {
                 case "12.1.0":
@@ -417,6 +417,28 @@ namespace Melmedex.EngineeringData.VersionPreProcess
                     return CalculateDateFromRevision(version.Revision, ZERO_DATE_130);
                 case "14.0.0":
                     return CalculateDateFromRevision(version.Revision, ZERO_DATE_140);
+                case "14.5.0":
+                    return CalculateDateFromRevision(version.Revision, ZERO_DATE_145);
+                case "15.0.0":
+                    return CalculateDateFromRevision(version.Revision, ZERO_DATE_150);
+                case "15.1.0":
+                    return CalculateDateFromRevision(version.Revision, ZERO_DATE_151);
+                case "16.0.0":
+                    return CalculateDateFromRevision(version.Revision, ZERO_DATE_160);
+                case "16.1.0":
+                    return CalculateDateFromRevision(version.Revision, ZERO_DATE_161);
+                case "17.0.0":
+                    return CalculateDateFromRevision(version.Revision, ZERO_DATE_170);
+                case "17.1.0":
+                    return CalculateDateFromRevision(version.Revision, ZERO_DATE_171);
+                case "17.2.0":
+                    return CalculateDateFromRevision(version.Revision, ZERO_DATE_172);
+                case "18.0.0":
+                    return CalculateDateFromRevision(version.Revision, ZERO_DATE_180);
+                case "18.1.0":
+                    return CalculateDateFromRevision(version.Revision, ZERO_DATE_181);
+                case "18.2.0":
+                    return CalculateDateFromRevision(version.Revision, ZERO_DATE_182);
                 default:
                     throw new Exception("Need to update VersionPreProcess.  There is no zero date for version : " + versionString);
 
