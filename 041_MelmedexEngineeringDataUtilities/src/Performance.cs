@@ -34,10 +34,9 @@ namespace Melmedex.EngineeringData.Utilities
             public void Dispose()
             {
                 swInstance.Stop();
-                // Dividing by 10000 turns ticks into ms only if ticks are 100 ns each.
-                // Stopwatch.ElapsedTicks uses Stopwatch.Frequency, so the real unit depends on the
+                // ElapsedMilliseconds accounts for Stopwatch.Frequency, so the unit is ms on any
                 // hardware.
-                long ticks = swInstance.ElapsedTicks / 10000; // convert to ms
+                long ticks = swInstance.ElapsedMilliseconds; // elapsed time in ms
                 // Only timings longer than Tolerance ms are logged, and each line is flushed at
                 // once so it survives a crash.
                 if (ticks > Performance.Tolerance)
