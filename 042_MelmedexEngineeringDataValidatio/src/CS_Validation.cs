@@ -242,7 +242,7 @@ namespace Melmedex.EngineeringData.Validation
                     double temperature = tempDatum.Value;
                     // The row just before in sorted order decides whether this row starts a new
                     // temperature curve or continues the current one.
-                    int sortedIndexPrevious = hostPropertyDataSorted.GetOriginalIndex((int)sortedIndex - 1);
+                    int sortedIndexPrevious = hostPropertyDataSorted != null ? hostPropertyDataSorted.GetOriginalIndex((int)sortedIndex - 1) : (int)sortedIndex - 1;
                     // The previous temperature is converted to this row's unit so both values are
                     // compared on the same scale.
                     double temperaturePrevious = currentTemp.GetConvertedDatum((UInt32)sortedIndexPrevious, tempDatum.Unit, true).Value;
@@ -632,16 +632,16 @@ namespace Melmedex.EngineeringData.Validation
 
                 int sweeper = i + 1;
 
-                for (int k = sweeper; k < matrixSquareSize; k++)
+                for (int j = sweeper; j < matrixSquareSize; j++)
                 {
-                    // Only the row directly below the pivot is eliminated on each pass, not every
-                    // lower row.
-                    double temp = -1.0 * fullMatrix[sweeper, i];
-                    fullMatrix[sweeper, k] += fullMatrix[i, k] * temp;
+                    // Every row below the pivot is eliminated on each pass.
+                    double temp = -1.0 * fullMatrix[j, i];
+                    for (int k = sweeper; k < matrixSquareSize; k++)
+                        fullMatrix[j, k] += fullMatrix[i, k] * temp;
                     // Diagonal entries within tolerance of zero are set to exactly zero, so the
                     // next pass reports them as a failing pivot.
-                    if (Util.DBL_LesserOrEqual(System.Math.Abs(fullMatrix[k, k]), 0.00000))
-                        fullMatrix[k, k] = 0.00000;
+                    if (Util.DBL_LesserOrEqual(System.Math.Abs(fullMatrix[j, j]), 0.00000))
+                        fullMatrix[j, j] = 0.00000;
                 }
 
             }
@@ -718,9 +718,8 @@ namespace Melmedex.EngineeringData.Validation
             //
             IsMatrixPositiveDefinite(hostTable, host, out localValidation);
             validationResult.Message = localValidation.Message;
-            // Starts as invalid; the loop below then sets the overall flag from the last row it
-            // visits, and an empty column leaves it invalid.
-            validationResult.IsValid = false;
+            // The overall flag follows the whole-matrix check, so an empty column stays valid.
+            validationResult.IsValid = localValidation.IsValid;
 
             for (UInt32 i = 0; i < variable.DatumColl.Count; ++i)
             {
@@ -728,7 +727,7 @@ namespace Melmedex.EngineeringData.Validation
                 // whole-matrix failure is reported on valid rows.
                 if (localValidation.IsValid || variable.IsDatumValid(i) == false)
                 {
-                    validationResult.IsValid = true;
+                    validationResult.IsValid = localValidation.IsValid;
                     dataValidationResult.DataValidation[i] = new ValidationResult(true, string.Empty, null);
                 }
                 else

@@ -133,6 +133,12 @@ namespace Melmedex.Tests.P042
             Assert.True(Validate(Anisotropic(2e11, out table), table, out message), message);
             Assert.False(Validate(Anisotropic(-1e9, out table), table, out message));
             Assert.Contains("D[2,2]", message);
+
+            // Positive pivots all along, but D[3,1] outweighs D[1,1] and D[3,3] together.
+            IMaterial crystal = Anisotropic(2e11, out table);
+            table.GetVariableByType("D[*,1]").SetDatum(2, 5e11, "Pa");
+            Assert.False(Validate(crystal, table, out message));
+            Assert.Contains("D[3,3]", message);
         }
     }
 }
