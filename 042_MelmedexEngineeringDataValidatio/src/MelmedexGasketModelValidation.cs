@@ -53,6 +53,9 @@ namespace Melmedex.EngineeringData.Validation
             if (!int.TryParse(currentDataSet.Qualification, out currentDataSetValue))
                 currentDataSetValue = 1;
 
+            if (materialPropertyData.PrimaryIndependent.DatumColl.Count == 0)
+                return;
+
             double currentPressureValue = materialPropertyData.PrimaryIndependent.GetDatum(0, false).Value; // this is checked in a prior validation that this has one data set
 
             foreach (IVariableTable propData in mp.MaterialPropertyDatas)
@@ -62,9 +65,8 @@ namespace Melmedex.EngineeringData.Validation
 
                 IQualifier dataSet = propData.GetQualifierByName("Data Set");
                 int dataSetValue = 0;
-                // The Data Set qualifier is dereferenced without a check, so each sibling table
-                // must have one.
-                if (!int.TryParse(dataSet.Qualification, out dataSetValue))
+                // A sibling table without a Data Set qualifier is treated as set 1.
+                if (dataSet == null || !int.TryParse(dataSet.Qualification, out dataSetValue))
                     dataSetValue = 1;
 
                 // The table's own data set is skipped so that it is not compared with itself.
