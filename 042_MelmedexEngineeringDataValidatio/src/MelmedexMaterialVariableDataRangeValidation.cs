@@ -149,8 +149,7 @@ namespace Melmedex.EngineeringData.Validation
             }
             else
             {                
-                // lastIdx is never incremented, so every value is checked as position 1 for the
-                // minimum-entries test.
+                // lastIdx counts sorted positions for the minimum-entries test.
                 int lastIdx = 0;
                 int originalIndex = 0;
                 Melviren.TabularData.IVariableDataIter iter = hostPropertyDataSorted.GetIterator(materialVariable.TypeName);
@@ -176,7 +175,7 @@ namespace Melmedex.EngineeringData.Validation
                     // table.
                     int index = hostPropertyDataSorted.GetOriginalIndex(originalIndex++);
                     bool undefinedValue = false;
-                    bool result = ValidateWithinRange(materialVariable, lastIdx, dValue, dLowerBound, dUpperBound, materialVariable.Name, out undefinedValue, out message);
+                    bool result = ValidateWithinRange(materialVariable, lastIdx++, dValue, dLowerBound, dUpperBound, materialVariable.Name, out undefinedValue, out message);
                     if (undefinedValue)
                         indexWithUndefinedValue++;
                     dataValidationResult.DataValidation[(uint)index] = new ValidationResult(result, message);                   
@@ -479,7 +478,8 @@ namespace Melmedex.EngineeringData.Validation
             }
 
             // Range Checking
-            if (var >= dLowerBound && var <= dUpperBound)
+            double dValue = materialVariable.GetConvertedDatum(index, defaultUnits, true).Value;
+            if (dValue >= dLowerBound && dValue <= dUpperBound)
                 return true;
 
             message = Locale.VariableRange(materialVariable.Name, dLowerBound, dUpperBound);
