@@ -111,9 +111,8 @@ namespace Melmedex.EngineeringData.Validation
                     validationResult.IsValid = false;
                     for (uint irow = 0; irow < rowsize; irow++)
                     {
-                        // The comparison is <=, so the row at index MaxEntries is also marked
-                        // valid.
-                        if ((long)irow <= materialVariable.MaxEntries)
+                        // Only rows with index below MaxEntries are marked valid.
+                        if ((long)irow < materialVariable.MaxEntries)
                         {
                             dataValidationResult.DataValidation[irow] = new ValidationResult(true, string.Empty);
                         }
@@ -151,7 +150,7 @@ namespace Melmedex.EngineeringData.Validation
                     {
                         // Results are keyed by original row index, not sorted position.
                         uint index = (uint)hostPropertyDataSorted.GetOriginalIndex((int)irow);
-                        if ((long)irow <= materialVariable.MaxEntries)
+                        if ((long)irow < materialVariable.MaxEntries)
                         {
                             dataValidationResult.DataValidation[index] = new ValidationResult(true, string.Empty);
                         }
