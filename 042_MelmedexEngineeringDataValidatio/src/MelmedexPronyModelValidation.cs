@@ -23,10 +23,10 @@ namespace Melmedex.EngineeringData.Validation
         {
             Melmedex.EngineeringData.Material.IMaterialProperty property = null;
 
-            // Applies to every table of a material that holds a Prony property, not only to the
-            // Prony table itself; throws if the host is not a material.
+            // Applies only to the Prony table of a material that holds a Prony property; throws
+            // if the host is not a material.
             property = (hostMaterial as Melmedex.EngineeringData.Material.IMaterial).GetPropertyByType("Prony") as Melmedex.EngineeringData.Material.IMaterialProperty;
-            if (property == null)
+            if (property == null || materialPropertyData.TypeName != "Prony")
                 return false;
 
             return true;
