@@ -67,6 +67,9 @@ namespace Melmedex.EngineeringData.Validation
                 // invalid.
                 if (rootObject is IMaterial)
                 {
+                    if (sheet == null)
+                        return false;
+
                     // A suppressed sheet counts as valid without being validated or cached.
                     if (sheet.Suppressed)
                         return true;
@@ -307,6 +310,7 @@ namespace Melmedex.EngineeringData.Validation
                 if (material != null)
                 {
                     _materialValidationColl.Remove(material);
+                    if (material.MaterialProperties != null)
                     foreach (IMaterialProperty materialProperty in material.MaterialProperties)
                     {
                         materialProp = materialProperty;
