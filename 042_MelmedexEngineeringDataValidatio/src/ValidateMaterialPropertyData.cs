@@ -20,12 +20,13 @@ namespace Melmedex.EngineeringData.Validation
             // out parameter.
             ValidationResult res = new ValidationResult(true, String.Empty, null);
 
-            // The plug-ins are loaded once, on first use; after a failed load validations stays
-            // non-null, so a later call runs with whatever list was built.
+            // The plug-ins are loaded once, on first use; after a failed load validations is reset
+            // to null, so a later call tries the load again.
             if (validations == null && !InitializePropertyDataValidationComponents())
             {
                 // IsValid stays true, so a load failure is reported only as a message and is not
                 // cached.
+                validations = null;
                 res.Message = "Cannot load validation components";
                 return res;
             }
@@ -55,6 +56,7 @@ namespace Melmedex.EngineeringData.Validation
                     {
                         res.IsValid = false;
                         res.Message = strMaterialVariableMessage;
+                        res.Fix = fixValidation;
                     }
                 }
             }
@@ -109,9 +111,17 @@ namespace Melmedex.EngineeringData.Validation
                 {
                     // Load library in the same directory.
                     String assemblyPath = Directory.GetParent(Assembly.GetExecutingAssembly().Location).FullName + Path.DirectorySeparatorChar + node.Attributes["assembly"].Value;
-                    // LoadFrom throws on a missing or bad file; this call sits outside the try, so
-                    // such an exception leaves this method.
-                    Assembly assembly = Assembly.LoadFrom(assemblyPath);
+                    // LoadFrom throws on a missing or bad file; such a file is reported as a load
+                    // failure.
+                    Assembly assembly;
+                    try
+                    {
+                        assembly = Assembly.LoadFrom(assemblyPath);
+                    }
+                    catch (Exception)
+                    {
+                        return false;
+                    }
                     if (assembly == null)
                         continue;
                     // Create validation & add en enabled validation...            
