@@ -179,9 +179,14 @@ namespace Melmedex.EngineeringData.Validation
             if (validationComp.Attributes["assembly"] != null && validationComp.Attributes["class"] != null)
             {
                 string location = Directory.GetParent(Assembly.GetExecutingAssembly().Location).FullName + Path.DirectorySeparatorChar + validationComp.Attributes["assembly"].Value;
-                // LoadFrom is outside the try, so a missing or bad assembly file throws out of
-                // this method instead of being skipped.
-                asm = Assembly.LoadFrom(location);
+                // A missing or bad assembly file leaves asm null, so the entry is skipped.
+                try
+                {
+                   asm = Assembly.LoadFrom(location);
+                }
+                catch (Exception)
+                {
+                }
                if (asm != null)
                {
                   try
