@@ -478,10 +478,10 @@ namespace Melmedex.EngineeringData.Validation
             {
                 return _dataValidation[index].Message;
             }
-            // A missing row yields this fixed text rather than null, so callers cannot tell an
+            // A missing row yields this text with the index rather than null, so callers cannot tell an
             // absent row from a stored message by a null check; use isValid or
             // DataValidation.ContainsKey instead.
-            return "No information available at variableIndex: ";
+            return "No information available at variableIndex: " + index;
         }
 
         /// <summary>
