@@ -92,8 +92,8 @@ namespace Melmedex.ExternalConnectionAddin
         }
 
         /// <summary>
-        /// Parsed with the current culture, so "1.5" can fail or misread under a locale that uses a
-        /// comma decimal separator. A missing attribute yields 0.
+        /// Parsed with the invariant culture, so "1.5" reads the same under every locale. A missing
+        /// attribute yields 0.
         /// </summary>
         public float Version
         {
@@ -103,7 +103,7 @@ namespace Melmedex.ExternalConnectionAddin
                 string str = GetAttributeValue("/Configuration", "Version");
                 if (!String.IsNullOrEmpty(str))
                 {
-                    retVal = float.Parse(str);
+                    retVal = float.Parse(str, CultureInfo.InvariantCulture);
                 }
 
                 return retVal;
@@ -274,6 +274,10 @@ namespace Melmedex.ExternalConnectionAddin
                 List<string> requiredProps = new List<string>(new string[] { "file", "prestring" });
                 foreach (XmlNode ruleNode in paramProperty.ChildNodes)
                 {
+                    if (ruleNode.NodeType == XmlNodeType.Comment)
+                    {
+                        continue;
+                    }
                     // Every rule element needs a Type attribute, even one the switch below
                     // ignores.
                     XmlNode typeNode = GetRequiredAttribute(ruleNode, "Type");
@@ -439,7 +443,7 @@ namespace Melmedex.ExternalConnectionAddin
                     switch (attr.Name.ToLower())
                     {
                         case "priority":
-                            priority = float.Parse(attr.Value);
+                            priority = float.Parse(attr.Value, CultureInfo.InvariantCulture);
                             break;
                         case "type":
                             menuEntryType = attr.Value;
@@ -943,9 +947,9 @@ namespace Melmedex.ExternalConnectionAddin
             settings.Indent = true;
             settings.NewLineOnAttributes = false;
 
-            // The writer is not in a using block, so an exception before Close leaves the file
-            // open and partly written.
-            XmlWriter writer = XmlWriter.Create(file, settings);
+            // The writer is disposed on leaving, so an exception before Close still releases the
+            // file, though it may be left partly written.
+            using XmlWriter writer = XmlWriter.Create(file, settings);
             writer.WriteStartDocument();
             writer.WriteStartElement("Configuration");
             writer.WriteStartElement("Instructions");
@@ -984,6 +988,11 @@ namespace Melmedex.ExternalConnectionAddin
                 writer.WriteStartElement("Rule");
                 writer.WriteAttributeString("Type", "PreString");
                 writer.WriteValue(myParam.PreString);
+                writer.WriteEndElement();
+
+                writer.WriteStartElement("Rule");
+                writer.WriteAttributeString("Type", "DataType");
+                writer.WriteString(myParam.ValueType.ToString());
                 writer.WriteEndElement();
 
                 writer.WriteStartElement("Rule");
