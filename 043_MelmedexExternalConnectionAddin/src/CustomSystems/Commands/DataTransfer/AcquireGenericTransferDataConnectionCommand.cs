@@ -33,16 +33,12 @@ namespace Melmedex.ExternalConnectionAddin.CustomSystems.Commands.DataTransfer
 		{
 			List<Guid> Guids;
 
-			using (context.ContainerReadLock(Entity.Container))
-			{
-				Guids = (List<Guid>) context.Project.GetProperty(Entity, "Guids");
-			}
-
 			var key = Guid.NewGuid();
-			Guids.Add(key);
 
 			using (context.ContainerWriteLock(Entity.Container))
 			{
+				Guids = (List<Guid>) context.Project.GetProperty(Entity, "Guids");
+				Guids.Add(key);
 				context.Project.SetProperty(Entity, "Guids", Guids);
 			}
 
