@@ -212,9 +212,7 @@ namespace Melmedex.ExternalConnectionAddin.CustomSystems.Commands
                     UpToDateCompleteOrError = false;
                 }
 
-                if (inputState == ProjectSchematic.State.UpToDate ||
-                    inputState == ProjectSchematic.State.Complete ||
-                    inputState == ProjectSchematic.State.Pending)
+                if (inputState == ProjectSchematic.State.Pending)
                 {
                     UpToDateCompleteErrorAttention = false;
                 }
@@ -223,7 +221,7 @@ namespace Melmedex.ExternalConnectionAddin.CustomSystems.Commands
             using (context.ContainerWriteLock(targetContainer))
             {
                 // Outputs are signalled as generated only when no source component is Dirty and
-                // none is UpToDate, Complete or Pending. A mix such as one Dirty and one Error
+                // none is Pending. A mix such as one Dirty and one Error
                 // component fails the first test and leaves the copy unsignalled.
                 if (UpToDateCompleteOrError)
                 {
