@@ -281,8 +281,8 @@ namespace Melmedex.ExternalConnectionAddin.CustomSystems.Commands
 
 				// The leftover containers, those recorded but no longer listed as sources, are
 				// marked for removal. For example, recorded {A, B} with sources {B, C} keeps B,
-				// adds C and removes A. Removal for a type is computed only inside this branch,
-				// that is, when at least one of its containers is kept.
+				// adds C and removes A. Removal for a type is computed whether or not any of its
+				// containers is kept.
 				if (differences.connectionsToKeep.ContainsKey(dataType))
 				{
 					// For each of those connections to keep, remove them from the list of current connections, those remaining are those which will be removed. 
@@ -291,12 +291,25 @@ namespace Melmedex.ExternalConnectionAddin.CustomSystems.Commands
 					{
 						currentDataTypeContainer.Remove(c);
 					}
-					// Any remaining in here are ones which should be removed.
-					if (currentDataTypeContainer.Count > 0)
-					{
-						// A copy is stored, so the removal list does not share the working list.
-						differences.connectionsToRemove[dataType] = new List<DataContainerReference>(currentDataTypeContainer);
-					}
+				}
+				// Any remaining in here are ones which should be removed.
+				if (currentDataTypeContainer.Count > 0)
+				{
+					// A copy is stored, so the removal list does not share the working list.
+					differences.connectionsToRemove[dataType] = new List<DataContainerReference>(currentDataTypeContainer);
+				}
+			}
+
+			// Recorded data types that no longer appear among the sources are removed entirely.
+			foreach (KeyValuePair<string, List<DataReference>> kvp in currentConnections)
+			{
+				if (sourceContainers.ContainsKey(kvp.Key))
+					continue;
+				differences.connectionsToRemove[kvp.Key] = new List<DataContainerReference>();
+				foreach (DataReference dataRef in kvp.Value)
+				{
+					if (!differences.connectionsToRemove[kvp.Key].Contains(dataRef.Container))
+						differences.connectionsToRemove[kvp.Key].Add(dataRef.Container);
 				}
 			}
 
