@@ -58,7 +58,7 @@ namespace Melmedex.ExternalConnectionAddin.CustomSystems.Queries
             if (requiresEdit)
                 temp = ProjectSchematic.State.Edit;
 
-            Output.SetIfNotNull(State, new ComponentState(temp, GetQuickHelpText(this.DefaultState)));
+            Output.SetIfNotNull(State, new ComponentState(temp, GetQuickHelpText(new ComponentState(temp, ""))));
         }
 
         internal static string GetQuickHelpText(ComponentState state)
