@@ -64,9 +64,22 @@ namespace Melmedex.ExternalConnectionAddin.CustomSystems.Utilities
                 // fetched while loading.
                 configDocument.XmlResolver = null;
 
-                // A malformed file throws here and is not caught, so it stops processing of every
-                // file after it and template creation too.
-                configDocument.Load(file);
+                // A malformed file is reported and skipped, so the remaining files are still read.
+                try
+                {
+                    configDocument.Load(file);
+                }
+                catch (XmlException)
+                {
+                    Melmedex.Core.Framework.Session.PublishError(
+                        null,
+                        "External Connection System Registration",
+                        "External Connection",
+                        Message.Format("{0} could not be read as a system configuration file.", file),
+                        "",
+                        null);
+                    continue;
+                }
                 // Only a System element that is the document root matches this path, so each file
                 // yields at most one system.
                 foreach (XmlNode systemNode in configDocument.SelectNodes("/System"))
