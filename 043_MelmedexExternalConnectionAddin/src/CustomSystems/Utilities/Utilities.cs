@@ -40,7 +40,10 @@ namespace Melmedex.ExternalConnectionAddin.CustomSystems.Utilities
             // No resolver is set, so the embedded list cannot pull in external entities or DTDs
             // while loading.
             xmlDoc.XmlResolver = null;
-            xmlDoc.Load(xmlStream);
+            using (xmlStream)
+            {
+                xmlDoc.Load(xmlStream);
+            }
 
             foreach (XmlNode transferType in xmlDoc.SelectNodes("/TransferTypes/TransferType"))
             {
@@ -103,7 +106,10 @@ namespace Melmedex.ExternalConnectionAddin.CustomSystems.Utilities
             Stream xmlStream = Assembly.GetExecutingAssembly().GetManifestResourceStream("Melmedex.ExternalConnectionAddin.ExternalConnectionAddin.ExternalConnectionAddin.CustomSystems.TransferTypeDirectPropertyAccessList.xml");
             XmlDocument xmlDoc = new XmlDocument();
             xmlDoc.XmlResolver = null;
-            xmlDoc.Load(xmlStream);
+            using (xmlStream)
+            {
+                xmlDoc.Load(xmlStream);
+            }
 
             foreach (XmlNode transferType in xmlDoc.SelectNodes("/TransferTypes/TransferType"))
             {
