@@ -114,7 +114,7 @@ namespace Melmedex.ExternalConnectionAddin
 
 		/// <summary>
 		/// Solution status is kept as a one-element array; OnInterrupt writes "Interrupted" or
-		/// "Stopped", and "Stopped" is not in this option list.
+		/// "Aborted".
 		/// </summary>
 		[Spec(Label = "Solution Status", Options = new string[] {
 		"NotStarted", "Started", "Interrupted", "Aborted", "Solved" },
@@ -318,8 +318,9 @@ namespace Melmedex.ExternalConnectionAddin
             }
             else if (!string.IsNullOrEmpty(Script))
             {
-                // The interrupt handler is added on every script run and never removed in this
-                // method.
+                // Any earlier subscription of the interrupt handler is removed before it is added
+                // again, so it runs once per cancellation.
+                context.CommandCancellationStatusChanged -= new EventHandler<CommandCancellationStatusChangedEventArgs>(OnInterrupt);
                 context.CommandCancellationStatusChanged += new EventHandler<CommandCancellationStatusChangedEventArgs>(OnInterrupt);
                 Core.Scripting.IScriptingEngine eng = Core.Scripting.ScriptingEngineFactory.GetScriptingEngine();
                 eng.DefineGlobal("ExternalConnectionSystemContainer", container);
@@ -376,7 +377,8 @@ namespace Melmedex.ExternalConnectionAddin
                 interrupt = "action ='Interrupt'";
                 scriptEngine.Execute(interrupt);
                 System.Console.WriteLine("interrupt caught");
-                scriptEngine.ExecuteFile(_interruptScript);
+                if (!string.IsNullOrEmpty(_interruptScript))
+                    scriptEngine.ExecuteFile(_interruptScript);
                 // The cast to object forces a reference comparison with null, bypassing any
                 // overloaded equality on DataReference.
                 if (_dref != (object)null )
@@ -395,7 +397,7 @@ namespace Melmedex.ExternalConnectionAddin
                 {
                     using (context.ContainerWriteLock(_container))
                     {
-                        context.Project.SetProperty(_dref, "SolutionStatus", new string[] { "Stopped" });
+                        context.Project.SetProperty(_dref, "SolutionStatus", new string[] { "Aborted" });
                     }
                 }
                 System.Console.WriteLine("abort caught");
@@ -449,7 +451,7 @@ namespace Melmedex.ExternalConnectionAddin
                     if (!string.IsNullOrEmpty(checkIgnore))
                     // error file exists, content should be checked for errors
                     {
-                        System.IO.StreamReader reader = new System.IO.StreamReader(path);
+                        using System.IO.StreamReader reader = new System.IO.StreamReader(path);
 						string line;
 						string errorMsg = "";
 						// A CheckOnError value of "file" makes any existing error file an error,
@@ -474,12 +476,16 @@ namespace Melmedex.ExternalConnectionAddin
 							{
 								if (line.Contains(checkIgnore))
 								{
-									// When IncludeErrorString is set, no lines are collected, so a
-									// marker-based check never fails.
+									// When IncludeErrorString is set, the whole line is collected
+									// with the marker kept.
 									if (!includeError)
 									{
 										int temp = line.IndexOf(checkIgnore);
 										errorMsg += line.Remove(temp, checkIgnore.Length) + "\n";
+									}
+									else
+									{
+										errorMsg += line + "\n";
 									}
 								}
 							}

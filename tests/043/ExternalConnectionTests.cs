@@ -195,6 +195,12 @@ namespace Melmedex.Tests.P043
 
             Assert.Contains("UserReadableFailureException:  mesh failed", output.ToString());
             Assert.DoesNotContain("solver started", output.ToString());
+
+            // With IncludeErrorString the lines are given whole, marker and all.
+            update = update.Replace("</CheckOnError>", "</CheckOnError><IncludeErrorString>true</IncludeErrorString>");
+            Assert.Equal(0, runner.Run(new[] { "ResetExternalConnectionContainer Container=$ec", "ReadConfiguration Container=$ec FilePath=" + Configuration("<Rule Type=\"PreString\">area =</Rule>", update) }));
+            Assert.Equal(1, runner.Run(new[] { "UpdateExternalConnection Container=$ec" }));
+            Assert.Contains("UserReadableFailureException: ERROR: mesh failed", output.ToString());
         }
 
         [Fact]
