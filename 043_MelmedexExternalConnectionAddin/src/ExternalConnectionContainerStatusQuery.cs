@@ -52,6 +52,8 @@ namespace Melmedex.ExternalConnectionAddin
                 State.Set(new ComponentState(Melmedex.ProjectSchematic.State.Stale, "Edit Required"));
             else if (subStateName == "Interrupted")
                 State.Set(new ComponentState(Melmedex.ProjectSchematic.State.StaleDueToUpdate, "Solution Interrupted"));
+            else if (subStateName == "Not Started")
+                State.Set(new ComponentState(Melmedex.ProjectSchematic.State.Stale, "Update Required"));
             else
                 State.Set(new ComponentState(Melmedex.ProjectSchematic.State.UpToDate, "Result up to date"));
         }
