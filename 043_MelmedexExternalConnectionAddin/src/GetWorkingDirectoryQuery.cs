@@ -26,7 +26,7 @@ namespace Melmedex.ExternalConnectionAddin
             string result = "";
             // The toolbar container has no connection peer to read settings from, so it returns an
             // empty path.
-            if (Container.Type == "Melmedex.ExternalConnectionAddin.Addin:ExternalConnectionContainerForToolbar")
+            if (Container == null || Container.Type == "Melmedex.ExternalConnectionAddin.Addin:ExternalConnectionContainerForToolbar")
             {
                 Path.Set(result);
                 return;
