@@ -91,15 +91,15 @@ namespace Melmedex.ExternalConnectionAddin
                 // cellRef may be null when the container has no component. The system lookup and
                 // both renames depend on it.
                 DataReference cellRef = GetComponentsForContainerQuery.InvokeAndWait(context, Container, false).TryFirst();
-                DataReference systemRef = GetSystemForComponentQuery.InvokeAndWait(context, cellRef);
-                if (!String.IsNullOrEmpty(configFile.CellName))
+                DataReference systemRef = cellRef == null ? null : GetSystemForComponentQuery.InvokeAndWait(context, cellRef);
+                if (cellRef != null && !String.IsNullOrEmpty(configFile.CellName))
                 {
                     using (context.ContainerWriteLock(cellRef.Container))
                     {
                         context.Project.SetProperty(cellRef, "DisplayText", configFile.CellName);
                     }
                 }
-                if (!String.IsNullOrEmpty(configFile.SystemName))
+                if (systemRef != null && !String.IsNullOrEmpty(configFile.SystemName))
                 {
                     using (context.ContainerWriteLock(systemRef.Container))
                     {
