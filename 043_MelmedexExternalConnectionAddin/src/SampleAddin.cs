@@ -51,8 +51,8 @@ namespace Melmedex.ExternalConnectionAddin
                     DataReference configurationRef = ListOperations.First<DataReference>(context.Project.GetDataReferencesByType(Container, Constants.ExternalConnectionRefType));
                     configuration = context.Project.Bind<ExternalConnectionDataObject>(configurationRef);
                 }
-                // If the configuration has no Update instruction, _updateInstruct keeps its
-                // earlier value, which is null on a new command.
+                // If the configuration has no Update instruction, _updateInstruct stays null and
+                // only the operation's own properties are used.
                 useUpdateConfiguration = (bool)properties["useUpdateConfiguration"];
                 foreach (Instruction instruction in configuration.InstructionList)
                 {
@@ -62,6 +62,7 @@ namespace Melmedex.ExternalConnectionAddin
                         break;
                     }
                 }
+                useUpdateConfiguration = useUpdateConfiguration && _updateInstruct != null;
             }
 
             IProgressMonitor monitor = context.ProgressMonitor;
