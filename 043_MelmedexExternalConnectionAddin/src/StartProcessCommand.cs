@@ -52,7 +52,7 @@ namespace Melmedex.ExternalConnectionAddin
         /// </summary>
         public void Execute(IFullContext context)
         {
-            var process = new Process();
+            using var process = new Process();
             process.StartInfo.FileName = FileName;
             process.StartInfo.Arguments = Arguments;
             process.StartInfo.CreateNoWindow = true;
@@ -93,8 +93,7 @@ namespace Melmedex.ExternalConnectionAddin
             }
 
             // Without WaitForExit nothing is read or checked, so ProcessOutput stays unset and the
-            // process keeps running after Close.
-            process.Close();
+            // process keeps running after Dispose.
         }
     }
 }
