@@ -38,6 +38,7 @@ namespace Melmedex.ExternalConnectionAddin
                     // remove the associations
                     foreach (KeyValuePair<DataReference, DataReference> item in _associations)
                     {
+                            if (item.Value == null) continue;
                             // Disassociation must come before deletion of the parameter it links.
                             ParameterManager.Commands.DisassociateParameterCommand.InvokeAndWait(context, item.Value, item.Key, "Value");
                             ParameterManager.Commands.DeleteParameterCommand.InvokeAndWait(context, item.Value);
