@@ -77,6 +77,7 @@ namespace Melmedex.ExternalConnectionAddin
             ReadParameterValuesCommand.InvokeAndWait(context, Container, "output");
             using (context.ContainerWriteLock(Container))
             {
+                context.Project.SetProperty(allExternalData, "SolutionStatus", new[]{"Solved"});
                 ExternalData.SignalUpdated();
             }
         }
