@@ -389,9 +389,8 @@ namespace Melmedex.ExternalLoad.Core
 
         private static void AddTransferSpecificData(AddinLoadContext context)
         {
-            // Each branch stops the loop once it matches. Whichever setup template comes first is
-            // the only one given a transfer, so the other template is not processed in the same
-            // pass.
+            // Each branch moves on to the next template once it matches, so both setup templates
+            // are given a transfer in the same pass.
             foreach (var template in context.TemplateRepository.ComponentTemplates)
             {
                 if (template.Name == "ExternalLoadSetupCellTemplate")
@@ -405,7 +404,7 @@ namespace Melmedex.ExternalLoad.Core
                         }, null);
                     template.SetDefaultTransferName(Melmedex.Core.Locale.Message.Format("Data Mapping Data"));
 
-                    break;
+                    continue;
                 }
                     
                 if (template.Name == "ExternalModelSetupCellTemplate")
@@ -414,7 +413,7 @@ namespace Melmedex.ExternalLoad.Core
                         Melmedex.Core.Locale.Message.Format("Model Creation Data"), new[] { "ExternalModelOutputProvider" }, 
                         null);
                     template.SetDefaultTransferName(Melmedex.Core.Locale.Message.Format("Model Creation Data"));
-                    break;
+                    continue;
                 }
             }
         }
