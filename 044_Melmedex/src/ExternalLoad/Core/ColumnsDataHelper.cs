@@ -21,14 +21,13 @@ namespace Melmedex.ExternalLoad.Core
         /// <returns></returns>
         public static List<DataReference> GetColumnsData(this List<DataReference> listExternalLoadColumnData, string section)
         {
-            // Uses exact string equality, so unlike the other methods a null and an empty section
-            // name do not match here.
+            // Like the other methods, a null and an empty section name match here.
             List<DataReference> columnsData = new List<DataReference>();
             IQueryContext context = CurrentContext.AsQueryContext;
             foreach (DataReference columnData in listExternalLoadColumnData)
             {
                 string columnSectionName = DataModelHelper.GetProperty<string>(context, columnData, "SectionName");
-                if (columnSectionName == section)
+                if (AreSectionNamesEqual(columnSectionName, section))
                 {
                     columnsData.Add(columnData);
                 }
