@@ -78,7 +78,7 @@ namespace Melmedex.ExternalLoad.Core
                             break;
                         }
 
-                        index = data.IndexOf(char.ToUpper(validTypes[i], CultureInfo.CurrentCulture));
+                        index = data.IndexOf(char.ToUpper(validTypes[i], CultureInfo.InvariantCulture));
                         if (index != -1)
                         {
                             break;
@@ -118,7 +118,7 @@ namespace Melmedex.ExternalLoad.Core
 
                     data = data.Substring(index, 1);
                     // The type letter is stored in lower case whatever case the string used.
-                    format.DataType = char.IsUpper(data[0]) ? char.ToLower(data[0], CultureInfo.CurrentCulture) : data[0];
+                    format.DataType = char.IsUpper(data[0]) ? char.ToLower(data[0], CultureInfo.InvariantCulture) : data[0];
 
                     dataFormats.Add(format);
                 }
