@@ -34,12 +34,13 @@ namespace Melmedex.EngineeringData.Validation
       public static ValidationResult Validate(IDataVariable variable, IVariableTable hostPropertyData, object material)
       {
           ValidationResult result = new ValidationResult(true, string.Empty, null);
-          // Checkers are loaded once, on first use; after a failed load the list stays empty and
-          // non-null, so later calls run no checkers and pass.
+          // Checkers are loaded once, on first use; after a failed load the list is reset to null,
+          // so a later call tries the load again.
           if (validations == null)
           {
              if (InitializeMaterialVariableValidationComponents() == false)
              {
+                validations = null;
                 // The result is still valid, so a missing configuration does not block the caller;
                 // only the message records the problem.
                 result.Message = "Cannot load validation components";
