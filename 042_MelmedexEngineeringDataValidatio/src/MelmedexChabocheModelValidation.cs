@@ -19,9 +19,9 @@ namespace Melmedex.EngineeringData.Validation
             // result is used directly.
             hardeningProp = (hostMaterial as IMaterial).GetPropertyByType("Kinematic Hardening");
 
-            // Tables are checked only while the material's kinematic hardening is defined by the
-            // Chaboche method.
-            if (hardeningProp == null || hardeningProp.DefinitionMethod != "Chaboche")
+            // Only the kinematic hardening table is checked, and only while the material's kinematic
+            // hardening is defined by the Chaboche method.
+            if (hardeningProp == null || hardeningProp.DefinitionMethod != "Chaboche" || materialPropertyData.TypeName != "Kinematic Hardening")
                 return false;
 
             return true;
