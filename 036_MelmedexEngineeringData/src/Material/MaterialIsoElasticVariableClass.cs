@@ -72,7 +72,7 @@ namespace Melmedex.EngineeringData.Material
 			// derived when no "Derive from" option is active, or when the column being set is
 			// temperature.
 			this.SetDatumByPass(index, value, unit, sortedIndex);
-			var deriveFrom = Owner.GetQualifierActiveOptionByName("Derive from");
+			var deriveFrom = Owner == null ? null : Owner.GetQualifierActiveOptionByName("Derive from");
 			if (string.IsNullOrEmpty(deriveFrom))
 			{
 				return;
