@@ -132,7 +132,7 @@ namespace Melmedex.EngineeringData.Material
                 if (qualifierColl != null)
                 {
                     // Lookup property in material business logic.
-                    if ((qualifierColl as QualifierCollClass).EqualsWithoutOptions(materialProperty.QualifierColl, true))
+                    if ((qualifierColl as QualifierCollClass).EqualsWithoutOptions(materialProperty.QualifierColl, bIgnoreOptionQualifiers))
                         return materialProperty;
 
                     // Look for x sparse match and Find only all x qualifiers and not s qualifiers
