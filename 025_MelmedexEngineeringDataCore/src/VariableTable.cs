@@ -848,7 +848,7 @@ namespace Melmedex.EngineeringData.Core
                 {
                     #region Omit variables not used by the debonding mode
 
-                    if (debondingMode != null && debondingMode == "Mode I"    &&  var.TypeName.Contains("Tangential")) continue;
+                    if (debondingMode != null && debondingMode == "Mode I"    &&  var.TypeName.Contains("Tangential") && var.TypeName != "Tangential Slip Under Normal Compression") continue;
                     if (debondingMode != null && debondingMode == "Mode II" &&  (var.TypeName == "Tangential Slip Under Normal Compression" ||
                                                                                          var.TypeName == "Maximum Normal Contact Stress" ||
                                                                                          var.TypeName == "Critical Fracture Energy for Normal Separation" ||
