@@ -72,7 +72,7 @@ namespace Melmedex.EngineeringData.Utilities
             }
             if (!String.IsNullOrEmpty(behavior) && !UtilHelper.IsValidAffix(behaviorAffix))
             {
-                throw new ArgumentNullException("Invalid behavior affix of : " + behaviorAffix + ", For : " + typeName + " " + defMethod + " " + behavior);
+                throw new ArgumentNullException("behaviorAffix", "Invalid behavior affix of : " + behaviorAffix + ", For : " + typeName + " " + defMethod + " " + behavior);
             }
 
             // An affix without its word is dropped, so a stray affix cannot change the word order.
