@@ -56,5 +56,12 @@ namespace Melmedex.Tests.P036
             Assert.Equal(2e11, steel.GetPropertyByType("Elasticity").MaterialPropertyDatas.Get(0)
                 .GetVariableByType("Young's Modulus").GetDatum(0).Value);
         }
+
+        [Fact]
+        public void TangentialSlipUnderNormalCompressionIsEditableInModeI()
+        {
+            Assert.False(Utility.IsCZMDebondingModeVariableRO("Tangential Slip Under Normal Compression", "Mode I"));
+            Assert.True(Utility.IsCZMDebondingModeVariableRO("Tangential Slip Under Normal Compression", "Mode II"));
+        }
     }
 }

@@ -17,5 +17,12 @@ namespace Melmedex.Tests.P041
             Assert.True(plain.HasTypeNameOnly);
             Assert.Throws<Exception>(() => new MaterialPropertyKey("not a key"));
         }
+
+        [Fact]
+        public void KeysEqualButForCaseAreFoundInAHashSet()
+        {
+            var keys = new System.Collections.Generic.HashSet<MaterialPropertyKey> { new MaterialPropertyKey("Density", "", "", null) };
+            Assert.Contains(new MaterialPropertyKey("DENSITY", "", "", null), keys);
+        }
     }
 }
