@@ -339,6 +339,8 @@ namespace Melmedex.EngineeringData.DataProvider
 
           foreach (Type type in types)
           {
+            try
+            {
             //Weed out the non-DataProviders (note - looking for the interface as an explicit type doesnt work here...)
             if ((type != null)
               && (type.GetInterface(typeof(IDataProvider).ToString()) != null)
@@ -363,6 +365,10 @@ namespace Melmedex.EngineeringData.DataProvider
                 // activate-on-load only leaves the provider loaded and inactive.
                 HandleActivateOnLoad(metaData);
               }
+            }
+            }
+            catch (TypeLoadException)
+            {
             }
           }
         }

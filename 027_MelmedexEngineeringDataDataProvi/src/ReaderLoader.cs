@@ -266,6 +266,8 @@ namespace Melmedex.EngineeringData.DataProvider
 
                     foreach (Type curType in typeArr)
                     {
+                        try
+                        {
                         //GetInterface returns null if not implementing
                         if (curType != null && curType.GetInterface(typeof(IReaderWriterItf).ToString()) != null)
                         {
@@ -295,6 +297,10 @@ namespace Melmedex.EngineeringData.DataProvider
                             // leaves the loop, so later types in the same assembly are not loaded.
                             CheckReaderMetadataIsValid(newReaderContainer);
                             AddNewReader(newReaderContainer);
+                        }
+                        }
+                        catch (TypeLoadException)
+                        {
                         }
                     }
                 }
