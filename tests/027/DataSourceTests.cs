@@ -25,5 +25,16 @@ namespace Melmedex.Tests.P027
             Assert.False(DataProviderManager.DataSourceExists("MELMEDEX::Disk::/no/such/library.xml"));
             Assert.False(DataProviderManager.DataSourceExists("NOBODY::Nothing::x"));
         }
+
+        [Fact]
+        public void DiskRootCategoryOpensItsSubCategories()
+        {
+            DataProviderManager.Initialize("en-us", true);
+            var disk = DataProviderManager.GetActiveDataProvider("MELMEDEX", "Disk");
+            Melmedex.EngineeringData.DataProvider.Interfaces.ICategory root, userFiles;
+            Assert.True(disk.GetRootCategory(out root));
+            Assert.True(disk.GetCategory(root, "UserFiles", out userFiles));
+            Assert.Equal("UserFiles", userFiles.DisplayName);
+        }
     }
 }
