@@ -85,6 +85,14 @@ namespace Melmedex.Tests.P044
         private string Location(DataReference file) { return (string)Project.GetProperty(file, "Location"); }
 
         [Fact]
+        public void BothSetupTemplatesGetTheirTransfer()
+        {
+            var templates = runner.Session.TemplateRepository.ComponentTemplates;
+            Assert.Equal("Data Mapping Data", templates["ExternalLoadSetupCellTemplate"].DefaultTransferName);
+            Assert.Equal("Model Creation Data", templates["ExternalModelSetupCellTemplate"].DefaultTransferName);
+        }
+
+        [Fact]
         public void DescribedDataFileIsWrittenToExternalLoadDataOnUpdate()
         {
             AddDelimitedFile("x,y,z,pressure\n0,0,0,101.3\n0.5,0,0,102.1\n");
