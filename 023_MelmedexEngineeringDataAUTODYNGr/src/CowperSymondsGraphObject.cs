@@ -45,7 +45,7 @@ namespace Melmedex.EngineeringData.AUTODYNGraphGenerator
         }
 
         /// <summary>
-        /// Fills 400 rows of strain and yield stress. Returns without adding rows when any constant
+        /// Fills 401 rows of strain and yield stress. Returns without adding rows when any constant
         /// can't be read from the source data.
         /// </summary>
         protected override void UpdateChartedProperty(IFullContext context, SourceKey sourceKey, IMaterialProperty chartedProperty)
@@ -92,8 +92,8 @@ namespace Melmedex.EngineeringData.AUTODYNGraphGenerator
             GraphGeneratorRegistry graphRegistry = GraphingManager.Instance.GetRegistry(sourceKey);
             double plasticStrain = 0;
             double plasticStrainMx = iterations * .001;
-            // User ranges replace both ends of the strain axis. The step is still range / 400, so
-            // the last row stops one step short of xMax.
+            // User ranges replace both ends of the strain axis. The step is still range / 400, and
+            // the last row is at xMax.
             if (!graphRegistry.UserRanges.HasDefaultXRanges)
             {
                 plasticStrain = graphRegistry.UserRanges.xMin;
@@ -109,10 +109,10 @@ namespace Melmedex.EngineeringData.AUTODYNGraphGenerator
             double strRate1000000sec = 1000000;
             double baseStrength = 0;
 
-            vt.AddRows(iterations);
+            vt.AddRows(iterations + 1);
 
             // fill in the row data
-            for (uint i = 0; i < iterations; ++i)
+            for (uint i = 0; i <= iterations; ++i)
             {
                 varPlasticStrain.SetDatum(i, plasticStrain, "", false);
                 // Strength before the rate term is A + B * strain^n. With strain 0 this gives A

@@ -162,9 +162,9 @@ namespace Melmedex.EngineeringData.AUTODYNGraphGenerator
 
             double interval = (plastEndRange - plastStartRange) / vIndex; 
 
-            chartedVarTable.AddRows(vIndex);
+            chartedVarTable.AddRows(vIndex + 1);
 
-            for (uint i = 0; i < vIndex; ++i)
+            for (uint i = 0; i <= vIndex; ++i)
             {
                 plasticStrain.SetDatum(i, plastStartRange, "", false);
                 // Work-hardened yield, Y * (1 + B * strain)^n, capped at Ymax.

@@ -150,17 +150,16 @@ namespace Melmedex.EngineeringData.AUTODYNGraphGenerator
 				plaStrainMin = reg.UserRanges.xMin;
 				plaStrainMax = reg.UserRanges.xMax;
 			}
-			// The step is range/100, and the loop writes exactly 100 points starting at the
-			// minimum. The last x value is max - incr, not max: with the default range the points
-			// are 0.00 to 0.99.
+			// The step is range/100, and the loop writes 101 points starting at the minimum. The
+			// last x value is max: with the default range the points are 0.00 to 1.00.
 			double incr = (plaStrainMax - plaStrainMin) / dataV;
 			double chartPoint;
 
-			// Rows are appended before any datum is written, so indices 0 to 99 must exist. The
+			// Rows are appended before any datum is written, so indices 0 to 100 must exist. The
 			// call does not clear rows left from an earlier update.
-			chartedVariableTable.AddRows(dataV);
+			chartedVariableTable.AddRows(dataV + 1);
 
-			for (uint idxData = 0; idxData < dataV; idxData++)
+			for (uint idxData = 0; idxData <= dataV; idxData++)
 			{
 				// plaStrainMin is used as the running x value and is advanced at the end of each
 				// pass.
