@@ -49,6 +49,36 @@ namespace Melmedex.Tests.P023
         }
 
         [Fact]
+        public void JohnsonCookCurvesReachTheEndOfTheStrainRange()
+        {
+            ChartXY chart = Chart("Johnson Cook Strength", "", new[] { "Initial Yield Stress[Pa]", "Hardening Constant[Pa]", "Hardening Exponent",
+                "Strain Rate Constant", "Melting Temperature[K]", "Reference Strain Rate (/sec)[s^-1]", "Thermal Softening Exponent" },
+                new[] { 350e6, 275e6, 0.36, 0.022, 1793, 1, 1 }, "Strain Rate Correction", "First-Order");
+
+            // The default strain range is 0 to 0.1: its last point is 0.1.
+            Assert.Equal(0.1, Charts.Points(chart, 0).Last()[0], 9);
+        }
+
+        [Fact]
+        public void SegmentedJohnsonHolmquistFractureStrengthGrowsWithPressureByEFMAX()
+        {
+            IMaterial material = new MaterialClass();
+            Charts.AddTable(material, "Bulk Modulus", "", "", new[] { "Bulk Modulus[Pa]" }, 0, new[] { new[] { 2.2e11 } });
+            Charts.AddTable(material, "Shear Modulus", "", "", new[] { "Shear Modulus[Pa]" }, 0, new[] { new[] { 1.5e11 } });
+            IVariableTable jh = Charts.AddTable(material, "Johnson-Holmquist Strength", "Segmented", "", new[] { "Hugoniot Elastic Limit HEL[Pa]",
+                "Intact Strength Constant S1[Pa]", "Intact Strength Constant P1[Pa]", "Intact Strength Constant S2[Pa]", "Intact Stregnth Constant P2[Pa]",
+                "Strain Rate Constant C", "Maximum Fracture Strength Ratio SFMAX", "Failed Strength Constant \u03B1", "Damage Constant EFMAX D1",
+                "Damage Constant P3 D2", "Hydrodynamic Tensile Limit T[Pa]", "Bulking Constant \u03B2" },
+                0, new[] { new[] { 5.9e9, 1e9, 1e9, 2e9, 2e9, 0.007, 0.2, 0.4, 0.5, 1, 1e8, 1 } });
+            GraphGeneratorRegistry registry;
+            ChartXY chart = Charts.Chart(Charts.Load(material, jh), out registry);
+
+            // Fracture strength is EFMAX p, at least 0 and at most SFMAX HEL: 0.5 * 400 at the last pressure, 400.
+            var fracture = Charts.Points(chart, 0);
+            Assert.Equal(new[] { 400.0, 200 }, fracture.Last());
+        }
+
+        [Fact]
         public void JWLPressureTermsAndTheirTotalFollowTheRelativeVolume()
         {
             IMaterial material = new MaterialClass();
