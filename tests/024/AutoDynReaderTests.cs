@@ -64,6 +64,20 @@ namespace Melmedex.Tests.P024
         }
 
         [Fact]
+        public void ANamedMaterialIsReadFromTheFileItIsAskedFrom()
+        {
+            DataProviderManager.Initialize("en-us", true);
+            string first = P037.MatMLLibraryTests.WriteTemp(MaterialFile, "first.xml");
+            string second = P037.MatMLLibraryTests.WriteTemp(MaterialFile.Replace(">4569<", ">5328<"), "second.xml");
+            IMaterial fromFirst = new MaterialClass(), fromSecond = new MaterialClass();
+            new AutoDynReaderClass().Load(first, fromFirst, "TEST_STEEL", false, new MaterialClass());
+            new AutoDynReaderClass().Load(second, fromSecond, "TEST_STEEL", false, new MaterialClass());
+
+            Assert.Equal(4569, Value(fromFirst.GetPropertyByType("Shock EOS"), "Parameter C1"));
+            Assert.Equal(5328, Value(fromSecond.GetPropertyByType("Shock EOS"), "Parameter C1"));
+        }
+
+        [Fact]
         public void RecognisesOnlyMaterialFilesAndRejectsOtherDocuments()
         {
             AutoDynReaderClass reader = new AutoDynReaderClass();
