@@ -144,7 +144,7 @@ namespace Melmedex.EngineeringData.Core
                         --_watchChildren;
                     }
 
-                    if (_watchChildren == 1)
+                    if (value && _watchChildren == 1)
                     {
                         foreach (T data in _items)
                         {

@@ -498,7 +498,7 @@ namespace Melmedex.EngineeringData.Core
 
                 // The qualifier and options collections may be null, so each is registered only
                 // when it exists.
-                if (_watchChildren == 1)
+                if (value && _watchChildren == 1)
                 {
                     AddChildDataMemberToWatch(_variables);
 
