@@ -178,7 +178,7 @@ namespace Melmedex.EngineeringData.Material
 				}
                 // The child is attached only on the move from 0 to 1 and detached only on the move
                 // from 1 to 0. Further nesting levels do not register it again.
-                if (_watchChildren == 1)
+                if (value && _watchChildren == 1)
                 {
                     this.AddChildDataMemberToWatch(this._properties);
                 }
