@@ -86,7 +86,7 @@ namespace Melmedex.EngineeringData.Mixture
                         return;
                     _watchChildren--;
                 }
-                if (1 == _watchChildren)
+                if (value && 1 == _watchChildren)
                    AddChildDataMemberToWatch(_materials);
                 if (0 == _watchChildren)
                    RemoveChildDataMemberFromWatchList(_materials);
