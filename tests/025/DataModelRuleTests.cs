@@ -24,6 +24,15 @@ namespace Melmedex.Tests.P025
         }
 
         [Fact]
+        public void DatumThatCannotBeConvertedKeepsItsOwnUnit()
+        {
+            // A pressure is no temperature: the value stays as it is, and so does its unit.
+            IDatum datum = new DatumClass(5, "Pa").GetConvertedDatum("K", null);
+            Assert.Equal(5, datum.Value);
+            Assert.Equal("Pa", datum.Unit);
+        }
+
+        [Fact]
         public void DatumInACompoundUnitOfANonSIUnitSystemConvertsToSI()
         {
             // A Steinberg Guinan dG/dT as DS_SOLV_NMM writes it, and a CTE as DS_SOLV_BIN does (per degree F: no offset).
@@ -56,6 +65,17 @@ namespace Melmedex.Tests.P025
             Assert.Equal(190, middle.Value, 6);
             // The primary value is converted first: 343.15 K is 70 C.
             Assert.Equal(190, table.GetInterpolatedDatum(343.15, "K", "Young's Modulus", "GPa").Value, 6);
+        }
+
+        [Fact]
+        public void RemoveRowRemovesTheRowOfTheGivenPrimaryValue()
+        {
+            IVariableTable table = ModulusOverTemperature();
+            IDatumColl at120 = new DatumCollClass();
+            at120.AddNew().SetValue(120, "C");
+            table.RemoveRow(at120);
+            Assert.Equal(1, table.RowsCount);
+            Assert.Equal(20, table.GetVariableByType("Temperature").GetDatum(0, false).Value);
         }
 
         [Fact]
