@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using Melmedex.EngineeringData.Core;
 using Xunit;
 
@@ -28,6 +29,22 @@ namespace Melmedex.Tests.P032
             Assert.Equal(new[] { 20.0, 100.0 }, result["Temperature"].ConvertAll(d => d.Value));
             Assert.Equal("C", result["Temperature"][1].Unit);
             Assert.Equal(new[] { 0.3, 0.31 }, result["PoissonsRatio"].ConvertAll(d => d.Value));
+        }
+
+        [Fact]
+        public void PointDecimalIsReadTheSameOnACommaDecimalLocale()
+        {
+            CultureInfo culture = CultureInfo.CurrentCulture;
+            try
+            {
+                CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+                Assert.Equal(7.85, Hdf5Helper.ParseValueExpression("7.85 [g cm^-3]").Value);
+                Assert.Equal(0.3, Hdf5Helper.ParseValueExpression("0.3").Value);
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = culture;
+            }
         }
 
         [Fact]
