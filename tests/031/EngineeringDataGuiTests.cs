@@ -676,6 +676,22 @@ namespace Melmedex.Tests.P031
             Assert.True(select.Result == 0, output.ToString());
         }
 
+        [Fact]
+        public void APropertyRowWithAParameterKeepsOneCellAColumn()
+        {
+            Assert.True(0 == runner.Run(NewCell.Concat(new[]
+            {
+                "CreateMaterialProperty Material=$steel TypeName=\"Density\" -> density",
+                "GetEntityProperty Entity=$density PropertyName=PropertyDataColl -> data",
+                "GetEntityProperty Entity=$data[0] PropertyName=DependentColl -> var",
+                "Parameters.ClientCreateParameter Entity=$var[0] Property=ParameterValue IsOutput=false",
+                "select view=Data select=$steel",
+            }).ToArray()), output.ToString().Substring(System.Math.Max(0, output.ToString().Length - 3000)));
+            // Value, unit, suppression and parameter: a parameterized property gives a blank suppression cell, not two.
+            DetailModel detail = (DetailModel)((TableView)Workspace.Default.GetView("Property")).TableModel;
+            Assert.Equal(4, detail.GetChildren(null).Single(node => node.DisplayText == "Density").Cells.Count());
+        }
+
         /// <summary>The workspace leaves the Engineering Data workpage and forgets the GUI's models of it.</summary>
         public void Dispose()
         {
