@@ -107,6 +107,28 @@ namespace Melmedex.EngineeringData.Utilities
                     return false;
                 }
             }
+
+            // The other way too, so left {a,a} and right {a,b} do not count as equal.
+            qualifierIterRight.Reset();
+            while (qualifierIterRight.MoveNext())
+            {
+                qualifierIterLeft.Reset();
+                bool bQualMatch = false;
+                while (qualifierIterLeft.MoveNext())
+                {
+                    if ((qualifierIterLeft.Current.Name == qualifierIterRight.Current.Name) &&
+                        (qualifierIterLeft.Current.Qualification == qualifierIterRight.Current.Qualification))
+                    {
+                        bQualMatch = true;
+                        break;
+                    }
+                }
+
+                if (!bQualMatch)
+                {
+                    return false;
+                }
+            }
             qualifierIterLeft.Reset();
             qualifierIterRight.Reset();
 
