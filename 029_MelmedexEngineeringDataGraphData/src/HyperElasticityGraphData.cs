@@ -515,7 +515,7 @@ namespace Melmedex.EngineeringData.GraphDataGenerator
 						vs.DotStyle = DotStyles.None;
 						break;
 					case "cplas":
-						vs.LineColors = vs.FillColors = new List<Color>() { VariableStyle.ColorPallette[colorIndex++] };
+						vs.LineColors = vs.FillColors = new List<Color>() { VariableStyle.ColorPallette[colorIndex++ % VariableStyle.ColorPallette.Count] };
 						vs.LineStyle = LineStyles.Solid;
 						vs.DotStyle = DotStyles.None;
 						vs.ComponentSortAxis = Axis.X;
@@ -541,10 +541,10 @@ namespace Melmedex.EngineeringData.GraphDataGenerator
 					case "Uniaxial Plastic Strain Test Data":
 						// The fill reads the colour without advancing. The outline on the next
 						// line then advances, so each table uses one palette entry.
-						vs.LineColors = vs.FillColors = new List<Color>() { VariableStyle.ColorPallette[colorIndex] };
+						vs.LineColors = vs.FillColors = new List<Color>() { VariableStyle.ColorPallette[colorIndex % VariableStyle.ColorPallette.Count] };
 						vs.LineStyle = LineStyles.None;
 						vs.DotStyle = DotStyles.Circle;
-						vs.OutlineColors = new List<Color>() { VariableStyle.ColorPallette[colorIndex++] };
+						vs.OutlineColors = new List<Color>() { VariableStyle.ColorPallette[colorIndex++ % VariableStyle.ColorPallette.Count] };
 						vs.ComponentSortAxis = Axis.X;
 						break;
 					// Any other table gets red solid lines. This covers the "sdec"/"bdec"

@@ -82,9 +82,9 @@ namespace Melmedex.EngineeringData.GraphDataGenerator
                     case "sdec":
                     case "bdec":
                         // Each relaxation curve takes the next palette colour, so colours follow
-                        // the table order; the palette index is not bounds-checked here and must
-                        // cover every shear or bulk table.
-                        style.LineColors = style.FillColors = new List<Color> { VariableStyle.ColorPallette[colorIndex++] };
+                        // the table order; the palette wraps around when there are more shear or
+                        // bulk tables than colours.
+                        style.LineColors = style.FillColors = new List<Color> { VariableStyle.ColorPallette[colorIndex++ % VariableStyle.ColorPallette.Count] };
                         style.LineStyle = VariableStyle.LineStyles.SOLID;
                         style.DotStyle = VariableStyle.DotStyles.NONE;
                         style.ComponentSortAxis = VariableStyle.Axis.X;
@@ -94,10 +94,10 @@ namespace Melmedex.EngineeringData.GraphDataGenerator
                         // Measured points take the current palette colour and advance the index,
                         // so each data series and the curve after it get distinct colours in table
                         // order.
-                        style.LineColors = style.FillColors = new List<Color> { VariableStyle.ColorPallette[colorIndex] };
+                        style.LineColors = style.FillColors = new List<Color> { VariableStyle.ColorPallette[colorIndex % VariableStyle.ColorPallette.Count] };
                         style.LineStyle = VariableStyle.LineStyles.NONE;
                         style.DotStyle = VariableStyle.DotStyles.CIRCLE;
-                        style.OutlineColors = new List<Color> { VariableStyle.ColorPallette[colorIndex++] };
+                        style.OutlineColors = new List<Color> { VariableStyle.ColorPallette[colorIndex++ % VariableStyle.ColorPallette.Count] };
                         style.ComponentSortAxis = VariableStyle.Axis.X;
                         break;
                     default:
