@@ -25,9 +25,13 @@ namespace Melmedex.EngineeringData.MatMLReaderWriter
         {
             // Creates the legacy entry type, so parsed entries of this material are
             // LegacyPRLoadData; the index follows insertion order, as in the base class.
-            LegacyPRLoadData prLoadData = new LegacyPRLoadData(this, readFunction, createFunction, reader, _prLoadDataList.Count);
+            LegacyPRLoadData prLoadData;
+            lock (this.PRLoadDataListLock)
+            {
+                prLoadData = new LegacyPRLoadData(this, readFunction, createFunction, reader, _prLoadDataList.Count);
 
-            _prLoadDataList.Add((PRLoadData)prLoadData);
+                _prLoadDataList.Add((PRLoadData)prLoadData);
+            }
 
             return prLoadData;
         }
