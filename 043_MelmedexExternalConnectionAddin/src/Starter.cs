@@ -37,6 +37,8 @@ namespace Melmedex.ExternalConnectionAddin
 
         internal static List<string> GuiOperations = new List<string>();
 
+		private SystemDeleteObserver systemDeleteObserver;
+
 		#endregion
 
 		#region Implementation of the IAddin interface
@@ -89,6 +91,10 @@ namespace Melmedex.ExternalConnectionAddin
 		/// <param name="context">The context for addin unregistration.</param>
 		public override void Unload(AddinUnloadContext context)
 		{
+			if (systemDeleteObserver != null)
+			{
+				EventManager.FrameworkInstance.Unsubscribe(systemDeleteObserver);
+			}
 			context.CommandManager.UnregisterAllFromAssembly(Assembly.GetExecutingAssembly());
 		}
 		#endregion
@@ -342,7 +348,7 @@ namespace Melmedex.ExternalConnectionAddin
 		private void SubscribeToEvents()
 		{
 			EventManager eventManager = EventManager.FrameworkInstance;
-			SystemDeleteObserver systemDeleteObserver = new SystemDeleteObserver();
+			systemDeleteObserver = new SystemDeleteObserver();
 
 			// The observer instance is passed twice, once as the subscriber and once as its own
 			// event filter.
