@@ -68,6 +68,8 @@ namespace Melmedex.FEModeler.GUI
             try
             {
                 System.Console.WriteLine("FEM: Melmedex.FEModeler.GUI: Unload Started");
+                if (m_UIEventHandler != null)
+                    m_UIEventHandler.Detach();
                 if (UIManager.IsRunningInteractively && UIManager.Instance != null && UIManager.Instance.EventManager != null)
                     m_UIEventHandler = null;
                 System.Console.WriteLine("FEM: Melmedex.FEModeler.GUI: Unload Finished");

@@ -17,10 +17,17 @@ namespace Melmedex.FEModeler.GUI
         internal UIEventHandler()
         {
             FrameworkEvents events = FrameworkEvents.Instance;
-            // The handlers are attached to the framework's event singleton. Nothing here detaches
-            // them.
+            // The handlers are attached to the framework's event singleton. Detach removes them
+            // when the add-in unloads.
             events.UIEvents.ViewCoordinateMapChanged += new EventHandler<FrameworkEventArgs>(frameworkEvents_ViewCoordinateMapChanged);
             events.UIEvents.ApplicationAboutToExit += new EventHandler<FrameworkEventArgs>(this.frameworkEvents_ApplicationAboutToExit);
+        }
+
+        internal void Detach()
+        {
+            FrameworkEvents events = FrameworkEvents.Instance;
+            events.UIEvents.ViewCoordinateMapChanged -= new EventHandler<FrameworkEventArgs>(frameworkEvents_ViewCoordinateMapChanged);
+            events.UIEvents.ApplicationAboutToExit -= new EventHandler<FrameworkEventArgs>(this.frameworkEvents_ApplicationAboutToExit);
         }
 
         private void frameworkEvents_ViewCoordinateMapChanged(object sender, FrameworkEventArgs e)
