@@ -486,8 +486,8 @@ namespace Melmedex.EngineeringData.DataModel
     protected override bool DoPropertyChange(string propertyName, object propertyValue)
     {
       // The flag is saved here and put back after the switch, so handling of DataModified returns
-      // to its earlier state once the change is applied. The default branch also puts it back, then
-      // hands the saved value to SuspendUpdateSignal and returns early.
+      // to its earlier state once the change is applied. The default branch also puts it back and
+      // returns early.
       bool oldModv = this.SignalAdaptedObjectModification;
 
       // SignalAdaptedObjectModification is used to block events from the C++ objects when making changes
@@ -594,7 +594,6 @@ namespace Melmedex.EngineeringData.DataModel
         // the XML cache.
         default:
           this.SignalAdaptedObjectModification = oldModv;
-          (this.AdaptedObject as EDBaseClass).SuspendUpdateSignal = oldModv;
           return base.DoPropertyChange(propertyName, propertyValue);
       }
 
