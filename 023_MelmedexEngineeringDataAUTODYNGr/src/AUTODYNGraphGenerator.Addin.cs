@@ -579,9 +579,8 @@ namespace Melmedex.EngineeringData.AUTODYNGraphGenerator
 
         internal static string LocalizeString(string name)
         {
-            // Every lookup passes one empty-string argument, so names with a placeholder get "" in
-            // its place.
-            return Message.Format(name, EmptyArgArray);
+            // Braces in the name are escaped so they are not read as placeholders.
+            return Message.Format(name.Replace("{", "{{").Replace("}", "}}"), EmptyArgArray);
         }
 
         internal static string AUTODYNChart
