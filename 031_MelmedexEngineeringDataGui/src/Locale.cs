@@ -72,10 +72,10 @@ namespace Melmedex.EngineeringData.Gui
         [System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static string LocalizeString(string name)
         {
-            // The caller's text itself is used as the key. If it contains "{0}", that slot is
-            // filled from EmptyArgArray's single empty string.
+            // The caller's text itself is used as the key, with braces in it escaped so they are
+            // not read as placeholders.
             return Melmedex.Core.Locale.Message.Format(
-                name,
+                name.Replace("{", "{{").Replace("}", "}}"),
                 EmptyArgArray);
         }
 
