@@ -27,9 +27,9 @@ namespace Melmedex.EngineeringData.Utilities
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static string LocalizeString(string name)
         {
-            // The argument array holds one empty string rather than no elements. Names that
-            // contain format placeholders like "{0}" get an empty string substituted.
-            return Message.Format(name, EmptyArgArray);
+            // The argument array holds one empty string rather than no elements, so braces in the
+            // name are escaped to keep them from being read as placeholders.
+            return Message.Format(name.Replace("{", "{{").Replace("}", "}}"), EmptyArgArray);
         }
 
         /// <summary>
