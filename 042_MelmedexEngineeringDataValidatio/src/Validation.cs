@@ -21,7 +21,8 @@ namespace Melmedex.EngineeringData.Validation
         {
             // The name is used as the message key itself, so the text passed in must match a
             // translatable entry for it to be localized.
-            return Melmedex.Core.Locale.Message.Format(name, Locale.EmptyArgArray);
+            // Braces in the name are escaped so they are not read as placeholders.
+            return Melmedex.Core.Locale.Message.Format(name.Replace("{", "{{").Replace("}", "}}"), Locale.EmptyArgArray);
         }
 
         internal static string DuplicateIndependentValues
