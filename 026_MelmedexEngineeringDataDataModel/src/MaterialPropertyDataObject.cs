@@ -194,7 +194,10 @@ namespace Melmedex.EngineeringData.DataModel
           {
             TraceWrapper.WriteLine("\nVariableDataObject::Dispose\tUnable to remove FieldVariableReference:\t" + this.AdaptedObject.ID);
           }
-          (this.AdaptedObject as MaterialPropertyClass).DataModified -= this.MaterialPropertyDataObject_DataModified;
+          if (this.AdaptedObject is MaterialPropertyClass)
+          {
+            (this.AdaptedObject as MaterialPropertyClass).DataModified -= this.MaterialPropertyDataObject_DataModified;
+          }
         }
 
       }
