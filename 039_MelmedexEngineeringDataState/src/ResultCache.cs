@@ -80,9 +80,9 @@ namespace Melmedex.EngineeringData.State
                 List<Object> keyObjToRemove = new List<Object>();
                 foreach (KeyValuePair<object, Dictionary<FilterDataColl, IState>> pair in _cacheStateColl)
                 {
-                    // Keys that are not materials give a null cast here, and their entries are
+                    // Keys that are not materials have no data reference, and their entries are
                     // left in the cache.
-                    DataReference materialDataReference = Addin.GetMaterialDataReference(pair.Key as IMaterial);
+                    DataReference materialDataReference = pair.Key is IMaterial ? Addin.GetMaterialDataReference(pair.Key as IMaterial) : null;
                     // Only materials whose data reference is alive and whose container is in the
                     // project are removed, further limited to the given container when one is
                     // passed.
