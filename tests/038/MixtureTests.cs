@@ -25,5 +25,16 @@ namespace Melmedex.Tests.P038
             copy.Add(new MaterialClass { DisplayName = "Tin" });
             Assert.False(copy.Equals(mixture));
         }
+
+        [Fact]
+        public void ANullDefaultLeavesTheCollectionAsItIs()
+        {
+            var mixtures = new MixtureCollClass();
+            mixtures.Add(new MixtureClass { DisplayName = "Bronze" });
+            mixtures.SetDefault("Alloy", null);
+
+            Assert.Null(mixtures.GetDefault("Alloy"));
+            Assert.Null(mixtures.GetByName("Brass"));
+        }
     }
 }
