@@ -10,12 +10,6 @@ namespace Melmedex.EngineeringData.AUTODYNGraphGenerator
     /// <summary> Creates a graph object for shock EOS material property.</summary>
     public class ShockEOSGraphObject : AUTODYNGraphObject2
     {
-        /// <summary>
-        /// Filled in the constructor from the base unit system; used as the unit of both shock
-        /// velocity columns.
-        /// </summary>
-        protected readonly string _timeSystemUnit = string.Empty;
-
         /// <summary> Create an instance of the ShockEOSGraphObject class. </summary>
         public ShockEOSGraphObject()
         {
@@ -23,7 +17,6 @@ namespace Melmedex.EngineeringData.AUTODYNGraphGenerator
             _title = "Shock EOS";
             _xAxisLabel = "Particle Velocity";
             _yAxisLabel = "Shock Velocity";
-            _timeSystemUnit = UnitsManager.GetQuantityUnitForUnitSystem(_unitSystem, "Velocity");
         }
 
         /// <summary>
@@ -36,7 +29,7 @@ namespace Melmedex.EngineeringData.AUTODYNGraphGenerator
             IDataVariable var = vsdList.Variables.AddNew("Particle Velocity Up", false, "Velocity");
             var.DefaultUnits = _velocitySystemUnit;
             var = vsdList.Variables.AddNew("Shock Velocity Us 1", true, "Velocity");
-            var.DefaultUnits = _timeSystemUnit;
+            var.DefaultUnits = _velocitySystemUnit;
         }
 
         /// <summary>
@@ -105,11 +98,11 @@ namespace Melmedex.EngineeringData.AUTODYNGraphGenerator
                 if (useGammaZero)
                 {
                     gamma = s2 * viMin + c2;
-                    shockVelocity2Var.SetDatum(i, gamma, _timeSystemUnit, false);
+                    shockVelocity2Var.SetDatum(i, gamma, _velocitySystemUnit, false);
                 }
 
                 us1 = s1 * viMin + quadraticS2 * viMin * viMin + c1;
-                shockVelocity1Var.SetDatum(i, us1, _timeSystemUnit, false);
+                shockVelocity1Var.SetDatum(i, us1, _velocitySystemUnit, false);
                 viMin += interval;
             }
         }

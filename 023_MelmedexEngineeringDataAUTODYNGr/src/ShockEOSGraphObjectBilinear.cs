@@ -27,7 +27,7 @@ namespace Melmedex.EngineeringData.AUTODYNGraphGenerator
             base.FillChartedMaterialProperty(context, sourceKey, newChartedProperty);
             IVariableTable vsdList = newChartedProperty.MaterialPropertyDatas.Get(0);
             IDataVariable var = vsdList.Variables.AddNew("Shock Velocity Us 2", true, "Velocity");
-            var.DefaultUnits = _timeSystemUnit;
+            var.DefaultUnits = _velocitySystemUnit;
         }
 
         /// <summary>
