@@ -1615,14 +1615,15 @@ namespace Melmedex.EngineeringData.Gui
         /// </returns>
         public static String SelectFile(List<ReaderWriterDescription> formats, bool forSave, out String format)
         {
+            // HDF5 is left out of the filter unless its feature flag is on, and formats marked
+            // as hidden are always left out.
+            bool shownInFilter(ReaderWriterDescription fi) =>
+                fi.ShowInUI && !(fi.Format == Locale.Hdf5MaterialFormat && !Melmedex.Utilities.Features.Current.GetFeatureState("EngineeringData.HDF5Import").IsEnabled);
+
             StringBuilder extensions = new StringBuilder();
             foreach (ReaderWriterDescription fi in formats)
             {
-                // HDF5 is left out of the filter unless its feature flag is on, and formats marked
-                // as hidden are always left out.
-                if (fi.Format == Locale.Hdf5MaterialFormat && !Melmedex.Utilities.Features.Current.GetFeatureState("EngineeringData.HDF5Import").IsEnabled)
-                    continue;
-				if( fi.ShowInUI )
+				if( shownInFilter(fi) )
                 	extensions.AppendFormat("{0} (*.{1})|*.{2}|", fi.Format, fi.Extension, fi.Extension);
             }
             if( extensions.Length > 0 )
@@ -1657,7 +1658,7 @@ namespace Melmedex.EngineeringData.Gui
                         format = formats[i].Name;
 			            break;
 			        }
-			        if (formats[i].ShowInUI && !(formats[i].Format == Locale.Hdf5MaterialFormat && !Melmedex.Utilities.Features.Current.GetFeatureState("EngineeringData.HDF5Import").IsEnabled))
+			        if (shownInFilter(formats[i]))
 			            ++shown;
 			    }
 
