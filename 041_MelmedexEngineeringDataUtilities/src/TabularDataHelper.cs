@@ -83,7 +83,24 @@ namespace Melmedex.EngineeringData.Utilities
                 return false;
             }
 
-            // Compare item by item
+            // Compare item by item, both ways, so left {a,a} and right {a,b} do not count as
+            // equal.
+            if (!EachFoundIn(qualifierIterLeft, qualifierIterRight) || !EachFoundIn(qualifierIterRight, qualifierIterLeft))
+            {
+                return false;
+            }
+            qualifierIterLeft.Reset();
+            qualifierIterRight.Reset();
+
+            return true;
+        }
+
+        /// <summary>
+        /// True when every qualifier of the first iterator has a qualifier of the same name and
+        /// qualification in the second.
+        /// </summary>
+        private static bool EachFoundIn(IQualifierIter qualifierIterLeft, IQualifierIter qualifierIterRight)
+        {
             qualifierIterLeft.Reset();
             while (qualifierIterLeft.MoveNext())
             {
@@ -107,31 +124,6 @@ namespace Melmedex.EngineeringData.Utilities
                     return false;
                 }
             }
-
-            // The other way too, so left {a,a} and right {a,b} do not count as equal.
-            qualifierIterRight.Reset();
-            while (qualifierIterRight.MoveNext())
-            {
-                qualifierIterLeft.Reset();
-                bool bQualMatch = false;
-                while (qualifierIterLeft.MoveNext())
-                {
-                    if ((qualifierIterLeft.Current.Name == qualifierIterRight.Current.Name) &&
-                        (qualifierIterLeft.Current.Qualification == qualifierIterRight.Current.Qualification))
-                    {
-                        bQualMatch = true;
-                        break;
-                    }
-                }
-
-                if (!bQualMatch)
-                {
-                    return false;
-                }
-            }
-            qualifierIterLeft.Reset();
-            qualifierIterRight.Reset();
-
             return true;
         }
 
