@@ -727,12 +727,10 @@ namespace Melmedex.EngineeringData.Validation
                 // whole-matrix failure is reported on valid rows.
                 if (localValidation.IsValid || variable.IsDatumValid(i) == false)
                 {
-                    validationResult.IsValid = localValidation.IsValid;
                     dataValidationResult.DataValidation[i] = new ValidationResult(true, string.Empty, null);
                 }
                 else
                 {
-                    validationResult.IsValid = false;
                     dataValidationResult.DataValidation[i] = new ValidationResult(false, localValidation.Message, null);
                 }
             }
