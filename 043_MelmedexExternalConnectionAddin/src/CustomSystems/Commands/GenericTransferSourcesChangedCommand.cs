@@ -207,26 +207,6 @@ namespace Melmedex.ExternalConnectionAddin.CustomSystems.Commands
 		{
 			SourceDifferences differences = new SourceDifferences();
 
-			// If no new sources are specified, remove all the references
-			if (sourceContainers.Count == 0)
-			{
-				foreach (KeyValuePair<string, List<DataReference>> kvp in currentConnections)
-				{
-					if (!differences.connectionsToRemove.ContainsKey(kvp.Key))
-					{
-						differences.connectionsToRemove[kvp.Key] = new List<DataContainerReference>();
-					}
-					foreach (DataReference dataRef in kvp.Value)
-					{
-						if (!differences.connectionsToRemove[kvp.Key].Contains(dataRef.Container))
-						{
-							differences.connectionsToRemove[kvp.Key].Add(dataRef.Container);
-						}
-					}
-				}
-				return differences;
-			}
-
 			foreach (KeyValuePair<string, List<DataContainerReference>> kvp in sourceContainers)
 			{
 				string dataType = kvp.Key;
@@ -300,16 +280,22 @@ namespace Melmedex.ExternalConnectionAddin.CustomSystems.Commands
 				}
 			}
 
-			// Recorded data types that no longer appear among the sources are removed entirely.
+			// Recorded data types that no longer appear among the sources are removed entirely;
+			// with no sources at all, that is every reference.
 			foreach (KeyValuePair<string, List<DataReference>> kvp in currentConnections)
 			{
 				if (sourceContainers.ContainsKey(kvp.Key))
 					continue;
-				differences.connectionsToRemove[kvp.Key] = new List<DataContainerReference>();
+				if (!differences.connectionsToRemove.ContainsKey(kvp.Key))
+				{
+					differences.connectionsToRemove[kvp.Key] = new List<DataContainerReference>();
+				}
 				foreach (DataReference dataRef in kvp.Value)
 				{
 					if (!differences.connectionsToRemove[kvp.Key].Contains(dataRef.Container))
+					{
 						differences.connectionsToRemove[kvp.Key].Add(dataRef.Container);
+					}
 				}
 			}
 
