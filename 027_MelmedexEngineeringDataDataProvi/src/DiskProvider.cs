@@ -702,7 +702,6 @@ namespace Melmedex.EngineeringData.DataProvider
                     using (StreamReader sr = new StreamReader(fullPath))
                     {
                         dataItemValue = sr.ReadToEnd();
-                        sr.Close();
                     }
                 }
             }
