@@ -604,11 +604,6 @@ namespace Melmedex.EngineeringData.Utilities.Locking
 
             foreach(LockState state in stateList)
             {
-                if(state.LockType == LockType.Suspend)
-                {
-                    isSuspendList = true;
-                }
-
                 if(isSuspendList)
                 {
                     if(state.LockType == LockType.Read || state.LockType == LockType.Write)
