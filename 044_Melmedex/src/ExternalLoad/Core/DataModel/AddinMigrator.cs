@@ -49,9 +49,8 @@ namespace Melmedex.ExternalLoad.Core.DataModel
             // manager runs.
             context.MigrationManager.RegisterMigrationHandler(handler);
 
-            // This adds the first handler to MigrationHandlers a second time; the rename handler
-            // itself is only registered with the manager.
-            MigrationHandlers.Add(migrationHandler);
+            // This adds the rename handler to MigrationHandlers as well.
+            MigrationHandlers.Add(handler);
         }
     }
 }
