@@ -132,9 +132,10 @@ namespace Melmedex.ExternalLoad.Core.DataModel.DataObjects
 
       // Duplicate the file data properties
       var dataProperties = args.Context.Project.Bind<ExternalLoadFileDataProperty>(this.FileDataProperty);
-      // FileDataProperty must bind to an object here, because its result is cast and called
-      // without a null check.
-      var dataPropertiesDup = (dataProperties as IDuplicate).DuplicateObject(args) as ExternalLoadFileDataProperty;
+      // When FileDataProperty binds to no object, the copy's FileDataProperty stays unset.
+      var dataPropertiesDup = dataProperties != null
+        ? (dataProperties as IDuplicate).DuplicateObject(args) as ExternalLoadFileDataProperty
+        : null;
       if (dataPropertiesDup != null)
       {
         dataObject.FileDataProperty = dataPropertiesDup.GetDataReference();
