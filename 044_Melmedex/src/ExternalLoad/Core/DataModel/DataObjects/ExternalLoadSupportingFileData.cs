@@ -109,6 +109,7 @@ namespace Melmedex.ExternalLoad.Core.DataModel.DataObjects
             Description = null;
             FileIdentifier = null;
             FileCommandHelper.UnregisterFile(File, GetDataReference().Container);
+            File = null;
         }
 
         /// <summary>
