@@ -142,6 +142,8 @@ namespace Melmedex.ExternalLoad.Core.DataModel
                 // Each file entry is duplicated along with its files, property and output, and the
                 // copy references the new entries rather than sharing the originals.
                 var fileData = args.Context.Project.Bind<ExternalLoadFileData>(fileDataReference);
+                if (fileData == null)
+                    continue;
                 IDuplicate duplicate = fileData;
                 var newFileData = duplicate.DuplicateObject(args) as ExternalLoadFileData;
                 if (newFileData != null)
@@ -184,6 +186,8 @@ namespace Melmedex.ExternalLoad.Core.DataModel
             foreach (DataReference externalFileDataReference in this.FilesData)
             {
                 ExternalLoadFileData externalLoadFileData = context.Project.Bind<ExternalLoadFileData>(externalFileDataReference);
+                if (externalLoadFileData == null)
+                    continue;
 
                 ExternalLoadFileDataProperty externalLoadFileDataProperty =
                     context.Project.Bind<ExternalLoadFileDataProperty>(externalLoadFileData.FileDataProperty);
