@@ -238,6 +238,9 @@ namespace Melmedex.ExternalLoad.Core.DataModel
 			DelimiterType = DelimiterType.Comma;
 			DelimiterCharacter = ",";
 			SectionName = string.Empty;
+			AxdtDataSection = -1;
+			AxdtFaceDataSection = -1;
+			AxdtFileSize = -1;
 			LengthUnit = string.Empty;
 			CoordinateSystemType = CoordinateSystemType.Cartesian;
 			OriginX = 0;
@@ -325,8 +328,11 @@ namespace Melmedex.ExternalLoad.Core.DataModel
 			foreach (DataReference columnDataReference in ColumnsData)
 			{
 				ExternalLoadColumnData columnData = args.Context.Project.Bind<ExternalLoadColumnData>(columnDataReference);
-				// No null check is made on the bound column before it is duplicated, unlike Reset
-				// and Delete.
+				// References that no longer bind to an object are skipped, as in Reset and Delete.
+				if (columnData == null)
+				{
+					continue;
+				}
 				IDuplicate iDuplicate = columnData;
 				ExternalLoadColumnData duplicatedColumnData = iDuplicate.DuplicateObject(args) as ExternalLoadColumnData;
 				// A child whose duplicate is not of the expected type is left out of the copy.
@@ -339,6 +345,10 @@ namespace Melmedex.ExternalLoad.Core.DataModel
 			foreach (DataReference supportFileDataReference in SupportingFiles)
 			{
 				ExternalLoadSupportingFileData supportFileData = args.Context.Project.Bind<ExternalLoadSupportingFileData>(supportFileDataReference);
+				if (supportFileData == null)
+				{
+					continue;
+				}
 				IDuplicate iDuplicate = supportFileData;
 				ExternalLoadSupportingFileData duplicatedSupportFileData = iDuplicate.DuplicateObject(args) as ExternalLoadSupportingFileData;
 				if (duplicatedSupportFileData != null)
@@ -500,6 +510,10 @@ namespace Melmedex.ExternalLoad.Core.DataModel
 						XmlElement columnData = document.CreateElement("ColumnData");
 						columnsData.AppendChild(columnData);
 						ExternalLoadColumnData dataObject = context.Project.Bind<ExternalLoadColumnData>(dataReference);
+						if (dataObject == null)
+						{
+							continue;
+						}
 						// Each column writes itself into its own ColumnData element, so the order
 						// of the children follows the order of the references within each section
 						// list.
@@ -528,6 +542,10 @@ namespace Melmedex.ExternalLoad.Core.DataModel
 					    XmlElement supportFile = document.CreateElement("SupportFile");
 					    supportFiles.AppendChild(supportFile);
 					    ExternalLoadSupportingFileData dataObject = context.Project.Bind<ExternalLoadSupportingFileData>(dataReference);
+					    if (dataObject == null)
+					    {
+						    continue;
+					    }
 					    WriteDataArgs writeDataArgs = new WriteDataArgs(supportFile, context, null, false);
 					    write = dataObject;
 					    write.WriteData(writeDataArgs);
