@@ -115,13 +115,9 @@ namespace Melmedex.ExternalLoad.Core.DataModel
             }
 
             DataReference externalDataTraceOutputDataReference = Addin.GetExternalLoadDataReferenceFromContainerByType(ExternalLoadConstants.ExternalDataTraceOutput, context, setupContainerReference);
-            if (externalDataTraceOutputDataReference == null)
-            {
-                return;
-            }
 
             ExternalDataTraceOutput dataTraceOutput = null;
-            DataReference externalDataTraceOutputDefaultDataReference = Addin.GetExternalLoadDataReferenceFromContainerByType(ExternalLoadConstants.ExternalDataTraceOutput, context, setupContainerReference);
+            DataReference externalDataTraceOutputDefaultDataReference = externalDataTraceOutputDataReference;
             if (externalDataTraceOutputDefaultDataReference == null)
             {
                 using (context.ContainerWriteLock(setupContainerReference))
