@@ -190,11 +190,12 @@ namespace Melmedex.ExternalLoad.Core
             var extension = Path.GetExtension(filePath);
             if (extension == null)
                 return null;
+            extension = extension.ToLowerInvariant();
 
             DataReference fileType;
 
             // The extension is lowercased, so ".CSV" and ".csv" map to the same type. The
-            // comparison uses the current culture.
+            // lowercasing uses the invariant culture.
             if (extension.ToLower(CultureInfo.CurrentCulture) == ".txt")
                 fileType = GetFileTypeQuery.InvokeAndWait(context, "TextFileType");
             else if (extension.ToLower(CultureInfo.CurrentCulture) == ".csv")
@@ -411,11 +412,11 @@ namespace Melmedex.ExternalLoad.Core
                 string customFormatString = DataModelHelper.GetProperty<string>(CurrentContext.AsQueryContext, fileDataProperty, "FormatString");
                 if (String.IsNullOrEmpty(customFormatString))
                 {
-                    title = string.Format(CultureInfo.CurrentCulture, Message.Format("File - {0} : Format - {1}", fileLocation, Message.Format("Empty")));
+                    title = string.Format(CultureInfo.CurrentCulture, "{0}", Message.Format("File - {0} : Format - {1}", fileLocation, Message.Format("Empty")));
                 }
                 else
                 {
-                    title = string.Format(CultureInfo.CurrentCulture, Message.Format("File - {0} : Format - {1}", fileLocation, customFormatString));
+                    title = string.Format(CultureInfo.CurrentCulture, "{0}", Message.Format("File - {0} : Format - {1}", fileLocation, customFormatString));
                 }
             }
 
