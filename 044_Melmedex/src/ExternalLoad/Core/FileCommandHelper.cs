@@ -329,13 +329,14 @@ namespace Melmedex.ExternalLoad.Core
                 {
                     try
                     {
-                        // A failed copy of the main file is ignored, and the file is still
-                        // re-registered at the new path. For example, File.Copy throws if the
+                        // A failed copy of the main file aborts with a user-readable error before
+                        // the file is re-registered. For example, File.Copy throws if the
                         // target already exists, because overwrite is not requested.
                         System.IO.File.Copy(oldFilePath, newFilePath);
                     }
-                    catch (Exception)
+                    catch (Exception ex)
                     {
+                        throw new UserReadableFailureException("Could not copy output file. More information" + ex.Message);
                     }
                 }
                 UnregisterFile(externalLoadFileDataOutput.File, externalLoadFileDataOutput.Container.ContainerReference);
