@@ -172,7 +172,7 @@ namespace Melmedex.ExternalLoad.Core
         //check whether "File" property received the event
         var properties = e.EventInformation.GetData("Properties") as ReadOnlyCollection<string>;
         // Only a change of the "File" reference gives the file data property a new Id.
-        if (properties.Contains("File"))
+        if (properties != null && properties.Contains("File"))
         {
           //Get reference to ExternalModelFileData 
           var fileData = e.Context.Project.TryBind<ExternalModelFileData>(entity);
