@@ -102,10 +102,10 @@ namespace Melmedex.ExternalModel.Core.Commands
             {
                 // If the source setup is fresh, signal that outputs were generated for the new container.
                 var sourceCellState = Melmedex.ExternalLoad.Core.Addin.GetCellState(context, dataContainerReferenceSource);
-                // Outputs are marked as generated only when the source cell state is Refresh; in
+                // Outputs are marked as generated only when the source cell state is UpToDate; in
                 // any other state the new container keeps its default state and is left for the
                 // workbench to update.
-                if (sourceCellState == State.Refresh)
+                if (sourceCellState == State.UpToDate)
                 {
                     // Signalling outputs changes the destination container state, so it is done
                     // under its write lock.
