@@ -45,8 +45,7 @@ namespace Melmedex.ExternalModel.Core.Commands
         public override void ExecuteCommand(IFullContext context)
         {
             List<DataReference> files = DataModelHelper.GetProperty<List<DataReference>>(context, FileDataProperty, "SupportingFiles");
-            DataReference dataRef = null;
-            foreach (DataReference file in files)
+            foreach (DataReference file in files.ToArray())
             {
                 DataReference fileRef = DataModelHelper.GetProperty<DataReference>(context, file, "File");
                 string fileIdentifier = DataModelHelper.GetProperty<String>(context, file, "FileIdentifier");
@@ -69,14 +68,10 @@ namespace Melmedex.ExternalModel.Core.Commands
                     // no longer points at the file.
                     DataModelHelper.SetProperty<DataReference>(context, file, "File", null);
                     // The loop does not stop at the first match. If several entries share the
-                    // identifier, each one is unregistered and cleared, but only the last is kept
-                    // here for removal.
-                    dataRef = file;
+                    // identifier, each one is unregistered, cleared and removed from the list.
+                    files.Remove(file);
                 }
             }
-            // If no identifier matched, dataRef is null and List.Remove simply returns false, so
-            // the list is written back unchanged.
-            files.Remove(dataRef);
             // The property is set again with the changed list so the data model records the
             // removal.
             DataModelHelper.SetProperty<List<DataReference>>(context, FileDataProperty, "SupportingFiles", files);
