@@ -200,9 +200,9 @@ namespace Melmedex.ExternalModel.Core.DataModel
             // Duplicate outputFiles
             var dupOutputFiles = args.Context.Project.Bind<ExternalModelFileDataOutput>(this.Output);
             // The same variable is reused for the output's IDuplicate; an output that does not
-            // bind fails at this call.
+            // bind is not duplicated.
             duplicateCapabilityFileDataProp = (IDuplicate)dupOutputFiles;
-            var duplicateOutputFiles = duplicateCapabilityFileDataProp.DuplicateObject(args) as ExternalModelFileDataOutput;
+            var duplicateOutputFiles = duplicateCapabilityFileDataProp != null ? duplicateCapabilityFileDataProp.DuplicateObject(args) as ExternalModelFileDataOutput : null;
             if (duplicateOutputFiles != null)
             {
                 duplicateExternalModelData.Output = duplicateOutputFiles.GetDataReference();
