@@ -188,7 +188,7 @@ namespace Melmedex.ExternalModel.Core.DataModel
 
             IDuplicate duplicateObj = (IDuplicate)dataProperty;
 
-            ExternalModelFileDataProperty clonedDataProperty = duplicateObj.DuplicateObject(args) as ExternalModelFileDataProperty;
+            ExternalModelFileDataProperty clonedDataProperty = duplicateObj != null ? duplicateObj.DuplicateObject(args) as ExternalModelFileDataProperty : null;
 
             if (clonedDataProperty != null)
             {
