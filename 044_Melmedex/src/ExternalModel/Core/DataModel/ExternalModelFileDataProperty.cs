@@ -407,6 +407,10 @@ namespace Melmedex.ExternalModel.Core.DataModel
             foreach (DataReference dataRef in this.SupportingFiles)
             {
                 ExternalModelSupportingFileData supportingFileDataObject = args.Context.Project.Bind<ExternalModelSupportingFileData>(dataRef);
+                if (supportingFileDataObject == null)
+                {
+                    continue;
+                }
                 IDuplicate duplicateObj = (IDuplicate)supportingFileDataObject;
                 ExternalModelSupportingFileData clonedsupportingFileDataObject = duplicateObj.DuplicateObject(args) as ExternalModelSupportingFileData;
                 if (clonedsupportingFileDataObject != null)
