@@ -50,14 +50,15 @@ namespace Melmedex.ExternalModel.Core
         public static bool HasRepositoryFilesChanged(ReadOnlyCollection<DataReference> repoFiles, List<DataReference> existingList)
         {
             // Any null or empty input returns false without marking anything dirty.
+            bool changed = false;
             if (repoFiles != null && repoFiles.Count > 0 && existingList != null && existingList.Count > 0)
             {
                 DataReference fileDataloc = null;
                 foreach (var extModelFile in existingList)
                 {
                     fileDataloc = DataModelHelper.GetProperty<DataReference>(CurrentContext.AsQueryContext, extModelFile, "File");
-                    // Only a change to a main file marks its output dirty. A match on a supporting
-                    // file returns true but leaves the output flag unchanged.
+                    // A change to a main file or to one of its supporting files marks that entry's
+                    // output dirty.
                     if (repoFiles.Contains(fileDataloc))
                     {
                         DataReference output = DataModelHelper.GetProperty<DataReference>(CurrentContext.AsQueryContext, extModelFile, "Output");
@@ -65,9 +66,9 @@ namespace Melmedex.ExternalModel.Core
                         {
                             DataModelHelper.SetProperty<bool>(CurrentContext.AsWriteContext, output, "Dirty", true);
                         }
-                        // Returns on the first match, so at most one output is marked dirty per
-                        // call even when several files changed.
-                        return true;
+                        // Every entry is visited, so each changed entry's output is marked dirty.
+                        changed = true;
+                        continue;
                     }
 
                     // Supporting files are checked only after the main file of the same entry
@@ -81,14 +82,20 @@ namespace Melmedex.ExternalModel.Core
                             fileDataloc = DataModelHelper.GetProperty<DataReference>(CurrentContext.AsQueryContext, supportFile, "File");
                             if (repoFiles.Contains(fileDataloc))
                             {
-                                return true;
+                                DataReference suppOutput = DataModelHelper.GetProperty<DataReference>(CurrentContext.AsQueryContext, extModelFile, "Output");
+                                if (suppOutput != null)
+                                {
+                                    DataModelHelper.SetProperty<bool>(CurrentContext.AsWriteContext, suppOutput, "Dirty", true);
+                                }
+                                changed = true;
+                                break;
                             }
                         }
                     }
                 }
             }
 
-            return false;
+            return changed;
         }
 
         public static DataReference CreateSupportFileData(IFullContext context, DataContainerReference container, DataReference supportFile, string identifier)
@@ -357,12 +364,13 @@ namespace Melmedex.ExternalModel.Core
                     {
                         try
                         {
-                            // A copy failure for the main file is ignored, and the file is still
-                            // re-registered at destFile.
+                            // A copy failure for the main file stops the remap before anything
+                            // is unregistered.
                             File.Copy(modelFilePath, destFile);
                         }
-                        catch (Exception)
+                        catch (Exception ex)
                         {
+                            throw new UserReadableFailureException("Could not copy output files. More information" + ex.Message);
                         }
                         }
                     
@@ -391,19 +399,8 @@ namespace Melmedex.ExternalModel.Core
                     // Create a version of the file with the correct location
                     string destSuppFile = Path.Combine(outputDirectory, Path.GetFileName(supportExtFilePath));
 
-                    // Remove the file from the system
-                    UnregisterFile(file, externalLoadFileDataOutput.Container.ContainerReference);
-
-                    // Register the new file
-                    DataReference supportFileType = GetFileTypeOfFileQuery.InvokeAndWait(context, destSuppFile);
-                    file = RegisterFileCommand.InvokeAndWait(context, destSuppFile, null, supportFileType);
-
-                    // Point the support file data at the new file
-                    DataModelHelper.SetProperty<DataReference>(context, supportFile, "File", file);
-                    AssociateFileWithContainerCommand.InvokeAndWait(context, file, externalLoadFileDataOutput.Container.ContainerReference);
-
-                    // The copy happens after re-registration, so a failed copy throws while the
-                    // data already points at destSuppFile.
+                    // The copy happens before re-registration, so a failed copy throws while the
+                    // data still points at the original file.
                     if (copy)
                     {
                         try
@@ -417,6 +414,17 @@ namespace Melmedex.ExternalModel.Core
                             throw new UserReadableFailureException("Could not copy supporting output files. More information" + ex.Message);
                         }
                     }
+
+                    // Remove the file from the system
+                    UnregisterFile(file, externalLoadFileDataOutput.Container.ContainerReference);
+
+                    // Register the new file
+                    DataReference supportFileType = GetFileTypeOfFileQuery.InvokeAndWait(context, destSuppFile);
+                    file = RegisterFileCommand.InvokeAndWait(context, destSuppFile, null, supportFileType);
+
+                    // Point the support file data at the new file
+                    DataModelHelper.SetProperty<DataReference>(context, supportFile, "File", file);
+                    AssociateFileWithContainerCommand.InvokeAndWait(context, file, externalLoadFileDataOutput.Container.ContainerReference);
                 }
             }
         }
