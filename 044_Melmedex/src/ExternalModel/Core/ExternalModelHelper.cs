@@ -149,9 +149,13 @@ namespace Melmedex.ExternalModel.Core
         /// <param name="container">Container reference to search through and set file data dirty.</param>
         public static void SetAllFileDataDirtyFlag(IFullContext context, DataContainerReference container)
         {
-            // GetFilesData returns null for a null or non-matching container, and the foreach
-            // would then throw.
+            // GetFilesData returns null for a null or non-matching container, in which case
+            // there is nothing to mark.
             List<DataReference> filesData = GetFilesData(context, container);
+            if (filesData == null)
+            {
+                return;
+            }
             foreach (DataReference fileData in filesData)
             {
                 DataReference emfdOutput = DataModelHelper.GetProperty<DataReference>(context, fileData, "Output");
