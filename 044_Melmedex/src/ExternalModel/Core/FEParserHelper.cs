@@ -63,11 +63,19 @@ namespace Melmedex.ExternalModel.Core
             get
             {
                 // The cache is only filled while empty, so a config with no usable plugins is
-                // re-read on every access, and a failed load can leave a partial dictionary that
-                // is never retried.
+                // re-read on every access, and a failed load empties the dictionary so the next
+                // access reads the config again.
                 if (_parserNodes.Count == 0)
                 {
-                    FEParserHelper.ParseXML(FEParserHelper.GetConfigFilePath());
+                    try
+                    {
+                        FEParserHelper.ParseXML(FEParserHelper.GetConfigFilePath());
+                    }
+                    catch
+                    {
+                        _parserNodes.Clear();
+                        throw;
+                    }
                 }
                 return _parserNodes;
             }
