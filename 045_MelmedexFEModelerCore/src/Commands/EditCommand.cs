@@ -115,6 +115,7 @@ namespace Melmedex.FEModeler.Core.Commands
 								// Without the status reset below, the loop would keep taking this
 								// branch; with it, the next pass falls through to the input-mesh
 								// check.
+								existingFemFileName = string.Empty;
 								retry = true;
 								ErrorHelper.PublishErrorMessage(Melmedex.Core.Locale.Message.Format("The Editor's database couldn't be found. The Editor may not have been closed properly. The input meshes will be re-imported."));
 								DataModelHelper.SetProperty<ImportationStatus>(context, intModel, "UserFileImported", ImportationStatus.NotYetImported);
