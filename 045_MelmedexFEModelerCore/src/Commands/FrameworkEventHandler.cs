@@ -80,9 +80,10 @@ namespace Melmedex.FEModeler.Core.Commands
             if(modifiedEntity.Type == "System")
             {
                 bool modified = false;
-                // Unlike the FEMModel branch below, this result is not checked for null, so a
-                // System event without a "Properties" entry throws here.
+                // As in the FEMModel branch below, a System event without a "Properties" entry
+                // is ignored.
                 ReadOnlyCollection<string> modifiedPropertyNames = e.EventInformation.GetData("Properties") as ReadOnlyCollection<string>;
+                if (modifiedPropertyNames == null) { return; }
                 foreach (string property in modifiedPropertyNames)
                 {
                     if (property == "DisplayText")
