@@ -252,9 +252,8 @@ namespace Melmedex.FEModeler.Core.Commands
                         AddMeshFileInvoker.InvokeAndWait(context, Container, legacyFEDBData.InputFileName, ModelType.Nastran, true);
                         break;
                     case "Simulation":
-                        // The extension match is case-sensitive, so ".CMDB" is loaded as
-                        // SimulationSetup.
-                        if (System.IO.Path.GetExtension(legacyFEDBData.InputFileName) == ".cmdb")
+                        // The extension match ignores case, so ".CMDB" is loaded as CMDB too.
+                        if (String.Equals(System.IO.Path.GetExtension(legacyFEDBData.InputFileName), ".cmdb", StringComparison.OrdinalIgnoreCase))
                         {
                             AddMeshFileInvoker.InvokeAndWait(context, Container, legacyFEDBData.InputFileName, ModelType.CMDB, true);
                         }
