@@ -123,10 +123,10 @@ namespace Melmedex.FEModeler.Core.Commands
         // untouched here.
         if(IsValidInput(item.AssociatedApplet))
         {
-          DataReference newSystem = CreateSystem(commandContext);
+          WBFileList listFiles = Melmedex.WBDBMigrate.Addin.Manager.GetFiles(ref wbdb, item);
+          DataReference newSystem = listFiles.Count == 1 ? CreateSystem(commandContext) : null;
           if(newSystem != null)
           {
-            WBFileList listFiles = Melmedex.WBDBMigrate.Addin.Manager.GetFiles(ref wbdb, item);
             // The setup container is filled, and the item marked, only when exactly one file
             // belongs to the item.
             if(listFiles.Count == 1)
@@ -428,6 +428,7 @@ namespace Melmedex.FEModeler.Core.Commands
     {
       // The counter restarts for each database, so generated names begin again at Mesh.Morpher.1.
       m_ParaMeshNameCount = 1;
+      m_Parameters = new List<ParameshParameter>();
 
       IEnumerable<ParameterR11> parameters = wbdb.ParameterMigration.GetParametersByAttributeName(m_ParaMeshAttributeName);
       foreach (ParameterR11 parameter in parameters)
@@ -443,7 +444,7 @@ namespace Melmedex.FEModeler.Core.Commands
           // </CurrentValue>
           string strCurrentValue = parameter.XmlNode.SelectNodes("ValueContainer/CurrentValue").Item(0).InnerText;
           // A missing node or an unparsable text falls back to 0.0.
-          currentValue = double.Parse(strCurrentValue);          
+          currentValue = double.Parse(strCurrentValue.Trim().Split(' ')[0]);
         }
         catch(Exception e)
         {
@@ -460,7 +461,7 @@ namespace Melmedex.FEModeler.Core.Commands
           // </InitialValue>
           string strReferenceValue = parameter.XmlNode.SelectNodes("ValueContainer/InitialValue").Item(0).InnerText;
           // A missing node or an unparsable text falls back to 0.0.
-          referenceValue = double.Parse(strReferenceValue);
+          referenceValue = double.Parse(strReferenceValue.Trim().Split(' ')[0]);
         }
         catch(Exception e)
         {
@@ -493,7 +494,7 @@ namespace Melmedex.FEModeler.Core.Commands
         }
         pmParameter.ParaMeshName = paramesh;
 
-        // The list is static and is only appended to here.
+        // The list is static and is refilled for each database.
         m_Parameters.Add(pmParameter);  
       }
     }
