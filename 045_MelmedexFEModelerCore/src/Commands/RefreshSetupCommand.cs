@@ -402,7 +402,7 @@ namespace Melmedex.FEModeler.Core.Commands
                     {
                         if (file != null && file.IsAlive)
                         {
-                            DisassociateFileWithContainerCommand.InvokeAndWait(context, file, container);
+                            DisassociateFileWithContainerCommand.InvokeAndWait(context, file, Container);
                         }
                     }
                     toRemove.Add(container);
