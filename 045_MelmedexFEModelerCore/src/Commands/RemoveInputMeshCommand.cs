@@ -59,16 +59,19 @@ namespace Melmedex.FEModeler.Core.Commands
 				throw new InvalidOperationException(Message.Format("The input mesh should exist in the InputMesh collection."));
 			}
 			DataModelHelper.TryBind<ModelObject>(context, femModel).InputMeshes.Remove(InputMesh);
-			DataModelHelper.TryBind<InputMeshObject>(context, InputMesh).UpdateFile(context, ModelType.Unknown, null, false);
+			DataModelHelper.TryBind<InputMeshObject>(context, InputMesh)?.UpdateFile(context, ModelType.Unknown, null, false);
 			// This must run after the reference leaves InputMeshes but before the data object is
 			// deleted, because it binds the object to read its ConnectionKey.
 			RemoveUpstreamConnectionIfNecessary(context);
 			DataObjectContainer dataObjectContainer = context.Project.GetContainerObject(InputMesh.Container, Internal.szMagicKey) as DataObjectContainer;
 			InputMeshObject inputMeshObject = DataModelHelper.TryBind<InputMeshObject>(context, InputMesh);
 			// Only the deletion itself runs under the container write lock.
-			using (context.ContainerWriteLock(InputMesh.Container))
+			if (inputMeshObject != null)
 			{
-				dataObjectContainer.DeleteDataObject(inputMeshObject);
+				using (context.ContainerWriteLock(InputMesh.Container))
+				{
+					dataObjectContainer.DeleteDataObject(inputMeshObject);
+				}
 			}
 			DataReference femInternalModel = Addin.GetFEMInternalModel(context, InputMesh.Container);
 			// Marking the user file as not yet imported means it has to be imported again before
