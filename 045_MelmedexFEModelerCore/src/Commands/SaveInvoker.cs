@@ -111,6 +111,6 @@ namespace Melmedex.FEModeler.Core.Commands
       return ((IQueryContext)context).InvokeAsync(Name, _args);
     }
     private ArgumentDictionary _args = new ArgumentDictionary();
-    public static String Name = "Save";
+    public static String Name = "FEModeler.Save";
   }
 }
