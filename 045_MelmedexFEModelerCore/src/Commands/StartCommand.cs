@@ -56,6 +56,7 @@ namespace Melmedex.FEModeler.Core.Commands
             // second Start returns without launching another process.
             if(currentCon != null && currentCon.IsInitialized && currentCon.IsRunning)
             {
+                Output.SetIfNotNull(ConnectionObject, currentCon);
                 return;
             }
 
@@ -134,6 +135,7 @@ namespace Melmedex.FEModeler.Core.Commands
             Singleton<ProcessMonitor>.Instance.RegisterExternalProcess(serverCon.ClientProcess);
 
             BusySwitcher.PublishEditorConnection(currentCon, Container);
+            Output.SetIfNotNull(ConnectionObject, currentCon);
             // The busy counter is cleared only after the connection is published to BusySwitcher.
             currentCon.CallEditorMember("RemoveOverallBusyCounter");
             // The read-only check runs only after the editor is connected and initialized, so in
