@@ -535,7 +535,7 @@ namespace Melmedex.FEModeler.Core.Commands
                 }
                 catch
                 {
-                    ; // Workaround
+                    throw;
                 }
                 m_Operations["FiniteElementModelMaterials"].Processed = true;
             }
