@@ -358,27 +358,24 @@ namespace Melmedex.FEModeler.Core.DataModel
                                 }
                             }
                         }
-                        if (dataDataContainer == null)
+                        // The data is only a cache: an unresolved container leaves it null so that it
+                        // is rebuilt from the entity later.
+                        if (dataDataContainer != null)
                         {
-                            ErrorHelper.PublishErrorMessage(Melmedex.Core.Locale.Message.Format("Some errors were detected when processing the connections of the FE System. Please unlink and re-link all connections from and to a FE System."));
-                            continue;
-                         }
-
-
-
-                        // retrieve the DataReference
-                        IEnumerable<DataReference> datas = null;
-                        using (context.ContainerReadLock(dataDataContainer))
-                        {
-                            datas = context.Project.GetAllDataReferences(dataDataContainer);
-                        }
-                        string dataString = (string)request["Data"];
-                        foreach (DataReference data in datas)
-                        {
-                            if (dataString == data.ToString())
+                            // retrieve the DataReference
+                            IEnumerable<DataReference> datas = null;
+                            using (context.ContainerReadLock(dataDataContainer))
                             {
-                                datasData = data;
-                                break;
+                                datas = context.Project.GetAllDataReferences(dataDataContainer);
+                            }
+                            string dataString = (string)request["Data"];
+                            foreach (DataReference data in datas)
+                            {
+                                if (dataString == data.ToString())
+                                {
+                                    datasData = data;
+                                    break;
+                                }
                             }
                         }
                     }
