@@ -86,13 +86,13 @@ namespace Melmedex.FEModeler.Core.DataModel
         }
         public bool IsRunning
         {
-            get { return m_bInitialized && m_Connection.IsClientRunningAndConnected(); }
+            get { lock (m_Lock) { return m_bInitialized && m_Connection.IsClientRunningAndConnected(); } }
         }
         public bool IsValid
         {
             // Checks only whether the process has exited, whereas IsRunning also requires the
             // remote connection to be up.
-            get { return m_bInitialized && !m_Connection.ClientProcess.HasExited; }
+            get { lock (m_Lock) { return m_bInitialized && !m_Connection.ClientProcess.HasExited; } }
         }
         #endregion
 
@@ -245,9 +245,16 @@ namespace Melmedex.FEModeler.Core.DataModel
                 // disposed.
                 CallEditorMember("Exit", new object[] { save }, Message.Format("An error occurred while closing the FE Modeler Editor"));
             }
-            if (m_Connection != null)
+            // Only the read is locked: the dispose raises the disconnect event, whose handlers
+            // must run outside m_Lock.
+            IServerToClientConnection connection;
+            lock (m_Lock)
             {
-                m_Connection.Dispose();
+                connection = m_Connection;
+            }
+            if (connection != null)
+            {
+                connection.Dispose();
             }
         }
 
