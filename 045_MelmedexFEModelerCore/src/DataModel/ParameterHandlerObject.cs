@@ -40,7 +40,7 @@ namespace Melmedex.FEModeler.Core.DataModel
 
             /// <summary>
             /// The last value copied in by SynchronizeParameterValues, used to detect changes. It
-            /// starts at 0.0.
+            /// starts at the reference value given to AddParameter.
             /// </summary>
             [Spec]
             public double CurrentStoredValue;
@@ -155,17 +155,17 @@ namespace Melmedex.FEModeler.Core.DataModel
             DataModelHelper.SetProperty<string>(context, parameterDO.GetDataReference(), "ParameterName", parameterName);
 
             // Set the Value
-            Quantity refValue = new Quantity ( 0.0, string.Empty );
+            Quantity refValue = new Quantity ( referenceValue, string.Empty );
             DataModelHelper.SetProperty<Quantity> ( context, parameterDO.GetDataReference (), "Value", refValue );
 
             // Create the Parameter through the Value property
             DataReference createdParameterRef = CreateParameterCommand.InvokeAndWait (context, parameterDO.GetDataReference(),
                "Value",
-                     null, false, "0.0",
+                     null, false, referenceValue.ToString ( System.Globalization.CultureInfo.InvariantCulture ),
                 parameterName );
 
             // Keep track of newly created parameters
-            Parameters.Add ( parameterName, new ParameterDefinition(createdParameterRef, parameterDO.GetDataReference(), 0.0 ) );
+            Parameters.Add ( parameterName, new ParameterDefinition(createdParameterRef, parameterDO.GetDataReference(), referenceValue ) );
         }
 
         public bool AreParameterValuesSynchronized(IProtectedContext context, DataContainerReference container)
@@ -187,8 +187,7 @@ namespace Melmedex.FEModeler.Core.DataModel
         {
             foreach ( KeyValuePair<string, ParameterDefinition> pair in otherParameterHandler.Parameters )
             {
-                // Copies the names only. Because AddParameter ignores the value, each copy starts
-                // at 0.0 rather than at the other handler's stored value.
+                // Copies the names, and each copy starts at the other handler's stored value.
                 this.AddParameter ( context, container, pair.Key, pair.Value.CurrentStoredValue );
             }
         }
