@@ -261,6 +261,8 @@ namespace Melmedex.FEModeler.Core.DataModel
 				int iIndex = 0;
 				foreach (KeyValuePair<DataContainerReference, DataConnection> dataForAContainer in entityTypeData.Value)
 				{
+					if (dataForAContainer.Value.Entity == null)
+						continue;
 					Dictionary<string, object> dictConnection = new Dictionary<string, object>();
 					// Entries are keyed "No0", "No1", and so on in enumeration order. The loader
 					// reads them back by these exact keys, so numbering must stay contiguous from
