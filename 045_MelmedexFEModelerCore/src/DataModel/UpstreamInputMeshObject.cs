@@ -36,9 +36,11 @@ namespace Melmedex.FEModeler.Core.DataModel
 			// BodyGrouping (Generic Assembly)
 			visibleMembers.Add("BodyGrouping");
 
-			// TryBind's result is used without a null check, and any call below throws when the
+			// TryBind returns null when obj cannot be bound, and any call below throws when the
 			// connection key is not registered.
 			UpstreamInputMeshObject upstreamInput = DataModelHelper.TryBind<UpstreamInputMeshObject>(context, obj as DataReference);
+			if (upstreamInput == null)
+				return visibleMembers.ToArray();
 			// IDHandling stays visible when manual is allowed, or when the value is already
 			// something other than Manual.
 			if (upstreamInput.IsIDHandlingAllowed() || upstreamInput.IDHandling != IDHandling.Manual)
