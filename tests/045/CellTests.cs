@@ -12,10 +12,12 @@ namespace Melmedex.Tests.P045
             var output = new StringWriter();
             JournalRunner runner = FEModelerHost.Start(output);
             int failed = runner.Run(FEModelerHost.WithMesh(FEModelerHost.PlateMesh()));
-            failed += runner.Run(new[] { "GetFEMInputMesh Container=$setup Name=UserInputMesh", "FEModeler.SetupCellStatus Container=$setup DefaultState=UpToDate" });
+            failed += runner.Run(new[] { "GetFEMInputMesh Container=$setup Name=UserInputMesh", "FEModeler.SetupCellStatus Container=$setup DefaultState=UpToDate", "FEModeler.HasGeometryQuery Container=$setup" });
             Assert.True(failed == 0, output.ToString());
             Assert.Contains("InputMesh = FEMUserInputMesh:", output.ToString());
             Assert.Contains("State = Unavailable", output.ToString());
+            // Nothing is imported yet: no geometry.
+            Assert.Contains("HasAGeometry = False", output.ToString());
         }
 
         [Fact]

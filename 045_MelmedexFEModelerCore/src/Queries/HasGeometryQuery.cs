@@ -40,9 +40,14 @@ namespace Melmedex.FEModeler.Core.Queries
                 throw new Exception("The FEM Model should not be null here");
             }
 
-            // When the list is empty the loop never runs, and neither output is set by this query.
+            // When the list is empty the loop never runs, so both outputs are set to false here.
             List<Dictionary<string, object>> geometries = DataModelHelper.GetProperty<List<Dictionary<string, object>>>(context, fem, "AvailableGeometries");
             bool hasAnAnalyticGeometry = false;
+            if (geometries.Count == 0)
+            {
+                HasAGeometry.Set(false);
+                IsARealGeometry.Set(false);
+            }
             foreach (Dictionary<string, object> aGeometry in geometries)
             {
                 // Any single entry is enough to report that a geometry exists.
