@@ -122,6 +122,8 @@ namespace Melmedex.FEModeler.GUI
                         // container changes.
                         if (m_SelectedContainer != selectedContainer)
                         {
+                            RemoveSelectedEntityFromProperties();
+                            UnregisterPropertyTranslator();
                             m_SelectedEntity = null;
                             m_SelectedContainer = selectedContainer;
                         }
@@ -132,6 +134,7 @@ namespace Melmedex.FEModeler.GUI
                         // picked there.
                         if ((m_SelectedEntity == null) || (!IsOutlineDisplayed(selectionEvent)))
                         {
+                            RemoveSelectedEntityFromProperties();
                             m_SelectedEntity = Addin.GetFEMModel(CurrentContext.AsCommandContext, m_SelectedContainer);
                         }
 

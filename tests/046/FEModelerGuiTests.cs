@@ -167,6 +167,23 @@ namespace Melmedex.Tests.P046
         }
 
         [Fact]
+        public void SelectingAnotherModelCellTakesTheFirstModelOutOfTheProperties()
+        {
+            Assert.Equal(0, runner.Run(FEModelerHost.System));
+            var context = runner.Session.CommandManager.RootContext;
+            var setups = runner.Session.Project.GetContainersByType("Melmedex.FEModeler.Core.Addin:FEMSetup").ToList();
+            var schematic = UIManager.Instance.View;
+            foreach (var setup in setups)
+            {
+                schematic.Selected.Clear();
+                schematic.Selected.Add(setup);
+                UIManager.Instance.EventManager.Publish(new UISelectionEvent(schematic, UISelectionChange.Replace));
+            }
+            Assert.DoesNotContain(Melmedex.FEModeler.Core.Addin.GetFEMModel(context, setups[0]), DataReferenceTableModel.Instance.ShownEntities);
+            Assert.Contains(Melmedex.FEModeler.Core.Addin.GetFEMModel(context, setups[1]), DataReferenceTableModel.Instance.ShownEntities);
+        }
+
+        [Fact]
         public void ExitingTheApplicationClosesTheRunningEditor()
         {
             // The add-in guards the exit only where a user sits at the window.
