@@ -24,7 +24,7 @@ namespace Melmedex.Fluent.Common
         /// DataContainer specifying the DataModel, Container, and data type of this DataObject
         /// </param>
         public ProviderDataObject(DataReference sourceRef, DataObjectContainer container) :
-            this(adjustName(sourceRef.Name), sourceRef, container)
+            this(sourceRef.Name, sourceRef, container)
         {
         }
 
