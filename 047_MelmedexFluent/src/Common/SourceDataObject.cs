@@ -464,7 +464,7 @@ namespace Melmedex.Fluent.Common
                     var releaseDataConnectionArgs = new ArgumentDictionary();
                     releaseDataConnectionArgs.Add(/*key*/ "ConnectionKey", item.guid);
                     // Dead upstream objects are skipped and are not queued for removal.
-                    if (item.UpstreamObjectReference.IsAlive)
+                    if (item.UpstreamObjectReference != null && item.UpstreamObjectReference.IsAlive)
                     {
                         context.InvokeMethodAndWait(item.UpstreamObjectReference /*upstream connection*/,
                       "ReleaseDataConnection",
