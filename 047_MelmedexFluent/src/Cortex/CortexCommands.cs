@@ -20,7 +20,7 @@ namespace Melmedex.Fluent.Cortex
         /// <summary>
         /// Constructs CortexCommandFailedException with a Fluent command.
         /// </summary>
-        public CortexCommandFailedException(string fluentCommand) : base(fluentCommand)
+        public CortexCommandFailedException(string fluentCommand) : base(baseMessage + " " + fluentCommand)
         {
 
         }
@@ -28,7 +28,7 @@ namespace Melmedex.Fluent.Cortex
         /// <summary>
         /// Constructs CortexCommandFailedException with a Fluent command and inner exception.
         /// </summary>
-        public CortexCommandFailedException(string fluentCommand, Exception inner) : base(fluentCommand, inner)
+        public CortexCommandFailedException(string fluentCommand, Exception inner) : base(baseMessage + " " + fluentCommand, inner)
         {
 
         }
