@@ -578,18 +578,34 @@ namespace Melmedex.Fluent.Cortex
 						// attached.
 						handshakeWait = 9999;
 					}
-					if (!acceptEvent.WaitOne(TimeSpan.FromMinutes(startupWait),false))
+					if (!acceptEvent.WaitOne(startupWait < 0 ? TimeSpan.FromMilliseconds(-1) : TimeSpan.FromMinutes(startupWait),false))
 					{
 						this.abortAllChildThreads();
+						try
+						{
+							if (process != null && !process.HasExited)
+							{
+								process.Kill();
+							}
+						}
+						catch { }
 						throw new CortexUserReadableException(Message.Format("The FLUENT application failed to start."));
 					}
 					if (!pendingMode)
 					{
 						// The ready message sets _connectionValid. The event is also set on
 						// process exit, and in that case the flag stays false and startup fails.
-						if (!this._fluentReadyEvent.WaitOne(TimeSpan.FromMinutes(handshakeWait),false) || !this._connectionValid)
+						if (!this._fluentReadyEvent.WaitOne(handshakeWait < 0 ? TimeSpan.FromMilliseconds(-1) : TimeSpan.FromMinutes(handshakeWait),false) || !this._connectionValid)
 						{
 							this.abortAllChildThreads();
+							try
+							{
+								if (process != null && !process.HasExited)
+								{
+									process.Kill();
+								}
+							}
+							catch { }
 							throw new CortexUserReadableException(Message.Format("The FLUENT application failed to validate the connection."));
 						}
 					}
@@ -787,9 +803,9 @@ namespace Melmedex.Fluent.Cortex
 						}
 					}
 
-					// If a scheduler job ID is set, process stays null and this line throws. The
-					// outer catch then reports the kill as failed.
-					if(System.Environment.OSVersion.Platform == PlatformID.Win32NT && !process.HasExited)
+					// If a scheduler job ID is set, process stays null and the scheduler branch
+					// below is used.
+					if(System.Environment.OSVersion.Platform == PlatformID.Win32NT && process != null && !process.HasExited)
 					{
 						try
 						{
@@ -1158,6 +1174,7 @@ namespace Melmedex.Fluent.Cortex
 			}
 			// Appends, so commands already at the target path are kept.
 			this._pendingJournalWriter = new StreamWriter(journalPath, true);
+			this._pendingJournalPath = journalPath;
 		}
 #endregion
 		#region Exiting
