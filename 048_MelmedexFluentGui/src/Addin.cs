@@ -114,18 +114,11 @@ namespace Melmedex.Fluent.Gui
                     {
                         images.AddImagesFromDirectory(imagePath);
                     }
-                    // The three-levels-up folder is loaded again whatever happened above, so when
-                    // it is the fallback its images are added twice.
-                    var imagesPath = pathname + "/../../../Images";
-                    if (System.IO.Directory.Exists(imagesPath))
-                    {
-                        images.AddImagesFromDirectory(imagesPath);
-                    }
                     else
                     {
-                        // When the three-levels-up folder is missing, the exception is thrown
-                        // before images is returned, but the field stays non-null, so later
-                        // accesses return the partly filled library without throwing.
+                        // When neither folder exists, the exception is thrown and the library is
+                        // built again on the next access.
+                        images = null;
                         throw new System.Exception();
                     }
                 }
@@ -570,24 +563,23 @@ namespace Melmedex.Fluent.Gui
 
             if (view != null)
             {
-                // The model is set when empty, then replaced when it is a different adapter, so
-                // the branch below that notifies observers is never reached.
+                // The model is set when empty, replaced when it is a different adapter, and
+                // otherwise observers are notified.
                 if (view.Model == null)
                 {
                     view.Model = treeAdapter;
                 }
-
-                if (view.Model != null)
+                else
                 {
                     Melmedex.UI.Views.TreeTableAdapter tableAdapter = view.Model as Melmedex.UI.Views.TreeTableAdapter;
                     if (treeAdapter != tableAdapter)
                     {
                         view.Model = treeAdapter;
                     }
-                }
-                else
-                {
-                    treemod.NotifyObservers(ViewModelEvent.UPDATE);
+                    else
+                    {
+                        treemod.NotifyObservers(ViewModelEvent.UPDATE);
+                    }
                 }
             }
 
