@@ -27,16 +27,17 @@ namespace Melmedex.Fluent.Gui.Charts
         public SolutionImageView(String viewName)
 			: base(viewName)
 		{
-			// Each new view adds another handler to the shared browser's ContextMenu event, and
-			// the handlers are never removed.
-			SolutionImageView.obj.ContextMenu += new ContextMenuEventDelegate(this.ContextMenuDel);
+			// A single static handler stays on the shared browser's ContextMenu event, so views
+			// are not kept alive by it.
+			SolutionImageView.obj.ContextMenu -= new ContextMenuEventDelegate(ContextMenuDel);
+			SolutionImageView.obj.ContextMenu += new ContextMenuEventDelegate(ContextMenuDel);
 
 			base.Control = SolutionImageView.obj;
         }
 
         #region Context
 
-        void ContextMenuDel(object sender, ContextMenuEventArgs args)
+        static void ContextMenuDel(object sender, ContextMenuEventArgs args)
         {
             // Cancelling suppresses the browser's own context menu.
             args.Cancel = true;
@@ -125,10 +126,9 @@ namespace Melmedex.Fluent.Gui.Charts
                 string imageTag = null;
                 foreach (FileInfo fi in files)
                 {
-                    // The extension match is case-sensitive, so ".PNG" or ".JPG" files are
-                    // skipped.
-                    if (fi.Extension.Equals(".jpeg") || fi.Extension.Equals(".jpg") || fi.Extension.Equals(".gif") ||
-                        fi.Extension.Equals(".png"))
+                    // The extension match ignores case, so ".PNG" or ".JPG" files are shown too.
+                    if (fi.Extension.Equals(".jpeg", StringComparison.OrdinalIgnoreCase) || fi.Extension.Equals(".jpg", StringComparison.OrdinalIgnoreCase) || fi.Extension.Equals(".gif", StringComparison.OrdinalIgnoreCase) ||
+                        fi.Extension.Equals(".png", StringComparison.OrdinalIgnoreCase))
                     {
                         String filename = fi.FullName;
                         string str = null;
@@ -209,12 +209,12 @@ namespace Melmedex.Fluent.Gui
 
             if (originatingView != null)
 			{
-				// Reads the selection from context.View, not originatingView; a missing selection
-				// throws on FInfo.container.
-				FluentTagInfo FInfo = context.View.GetSingleUISelection<FluentTagInfo>();
+				// Reads the selection from originatingView; nothing is created without a selection.
+				FluentTagInfo FInfo = originatingView.GetSingleUISelection<FluentTagInfo>();
 
                 // Fire-and-forget: the residual chart is created with a base-10 logarithmic axis.
-                CreateMonitorChart.InvokeAsync(context.CommandContext, FInfo.container, LogBase.TEN, string.Empty, MonitorChartType.Residual);
+                if (FInfo != null)
+                    CreateMonitorChart.InvokeAsync(context.CommandContext, FInfo.container, LogBase.TEN, string.Empty, MonitorChartType.Residual);
             }
 		}
 
@@ -236,9 +236,10 @@ namespace Melmedex.Fluent.Gui
 
 			if (originatingView != null)
 			{
-				FluentTagInfo FInfo = context.View.GetSingleUISelection<FluentTagInfo>();
+				FluentTagInfo FInfo = originatingView.GetSingleUISelection<FluentTagInfo>();
                 // User-defined charts use a linear axis, since LogBase.NONE is passed.
-                CreateMonitorChart.InvokeAsync(context.CommandContext, FInfo.container, LogBase.NONE, string.Empty, MonitorChartType.UserDefined);
+                if (FInfo != null)
+                    CreateMonitorChart.InvokeAsync(context.CommandContext, FInfo.container, LogBase.NONE, string.Empty, MonitorChartType.UserDefined);
             }
         }
     }
@@ -263,8 +264,9 @@ namespace Melmedex.Fluent.Gui
 				foreach (DataContainerReference DataContRef in context.Project.GetContainersByType("Melmedex.Fluent.Addin:SolutionContainer"))
                 { 
 				// Sends the currently attached chart's name to every solution container; if no
-				// chart is attached, model.Chart is null and this throws.
-				Melmedex.Fluent.Commands.UpdateMonitorChart.InvokeAsync(context.CommandContext, DataContRef, model.Chart.Name);
+				// chart is attached, nothing is sent.
+				if (model.Chart != null)
+					Melmedex.Fluent.Commands.UpdateMonitorChart.InvokeAsync(context.CommandContext, DataContRef, model.Chart.Name);
                 }
 			}
 		}
