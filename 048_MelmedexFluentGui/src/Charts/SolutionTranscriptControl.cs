@@ -343,7 +343,7 @@ namespace Melmedex.Fluent.Gui.Charts
         {
             lock (this)
             {
-                this.cachedUnwrittenText.Append(data);
+                this.cachedUnwrittenText = new StringBuilder(data);
                 this.BeginInvoke(this.resetLog, new object[] { this.cachedUnwrittenText.ToString() });
                 cachedUnwrittenText.Remove(0, cachedUnwrittenText.Length);
             }
@@ -372,12 +372,14 @@ namespace Melmedex.Fluent.Gui.Charts
 
                 if (fileToOpen != null)
                 {
+                    FileStream file = null;
+                    StreamReader reader = null;
                     try
                     {
                         // The file is opened with ReadWrite and Delete sharing, so it can be read
                         // while another process still writes, renames or deletes it.
-                        FileStream file = new FileStream(fileToOpen, FileMode.Open, FileAccess.Read, FileShare.ReadWrite | FileShare.Delete);
-                        StreamReader reader = new StreamReader(file);
+                        file = new FileStream(fileToOpen, FileMode.Open, FileAccess.Read, FileShare.ReadWrite | FileShare.Delete);
+                        reader = new StreamReader(file);
 
                         // Files of 512,000,000 bytes or more are not loaded. A one-line notice
                         // replaces the contents instead.
@@ -388,13 +390,14 @@ namespace Melmedex.Fluent.Gui.Charts
                                 this.Clear();
                             }
 
-                            // The seek offset is the length of the text held so far, so a refresh
-                            // after a non-clearing subscribe reads and appends only what lies past
-                            // it. When clearData was set, Clear has just emptied the buffer and
-                            // the file is read from the start.
-                            reader.BaseStream.Seek(this.cachedUnwrittenText.Length, SeekOrigin.Begin);
+                            // The offset skipped, in characters, is the length of the text held so
+                            // far, so a refresh after a non-clearing subscribe reads and appends only
+                            // what lies past it. When clearData was set, Clear has just emptied the
+                            // buffer and the file is read from the start.
+                            int offset = this.cachedUnwrittenText.Length;
 
                             String str = reader.ReadToEnd();
+                            str = str.Length > offset ? str.Substring(offset) : string.Empty;
                             this.AppendText(str);
                         }
                         else
@@ -407,6 +410,17 @@ namespace Melmedex.Fluent.Gui.Charts
                     }
                     catch (Exception)
                     {
+                    }
+                    finally
+                    {
+                        if (reader != null)
+                        {
+                            reader.Close();
+                        }
+                        else if (file != null)
+                        {
+                            file.Close();
+                        }
                     }
                 }
                 else
