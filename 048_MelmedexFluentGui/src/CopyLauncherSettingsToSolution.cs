@@ -86,8 +86,8 @@ namespace Melmedex.Fluent.Gui
     }
 
     /// <summary>
-    /// Unlike the other callbacks, Visible is not cleared up front, so when the container is not a
-    /// solution cell its value is left unchanged.
+    /// Visible is cleared before the solution check, so it stays hidden unless the container is a
+    /// solution cell that does not already use the setup settings.
     /// </summary>
     public void GuiItemCallBack(GuiInformationContext context)
     {
@@ -103,6 +103,7 @@ namespace Melmedex.Fluent.Gui
         return;
       }
 
+      context.Visible = false;
       bool isSolutionContainer = Utilities.IsFluentSolutionContainer(container, context.QueryContext);
 
       if (isSolutionContainer)
