@@ -185,6 +185,7 @@ namespace Melmedex.Fluent.Gui
 
                 // Display texts of the variables already on the chart are collected so they are
                 // not offered again.
+                if (data.Variables != null)
                 foreach (DataReference variable in data.Variables)
                 {
                     Data.ChartVariableEntity item = null;
