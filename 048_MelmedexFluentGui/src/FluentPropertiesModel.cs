@@ -104,15 +104,15 @@ namespace Melmedex.Fluent.Gui
                             case "ConvergenceChart":
                                 {
                                     // TryBind may give back null for a reference that can no
-                                    // longer be bound, and DisplayText is read here with no check.
+                                    // longer be bound, and then no display text is added.
                                     var chart = CommandContext.CurrentContext.AsQueryContext.Project.TryBind<ConvergenceChartEntity>(entityRef);
-                                    label += Message.Format("Convergence Chart") + " : " + chart.DisplayText;
+                                    label += Message.Format("Convergence Chart") + " : " + (chart != null ? chart.DisplayText : "");
                                     break;
                                 }
                             case "ChartVariable":
                                 {
                                     var variable = CommandContext.CurrentContext.AsQueryContext.Project.TryBind<ChartVariableEntity>(entityRef);
-                                    label += Message.Format("Chart Variable") + " : " + variable.DisplayText;
+                                    label += Message.Format("Chart Variable") + " : " + (variable != null ? variable.DisplayText : "");
                                     break;
 
                                 }
