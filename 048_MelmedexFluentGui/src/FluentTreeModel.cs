@@ -130,11 +130,13 @@ namespace Melmedex.Fluent.Gui
             {
               foreach (DataReference chartRef in chartRefs)
               {
-                // TryBind may return null, and the next line reads DisplayText on the result
-                // without a check.
+                // TryBind may return null for a reference that no longer binds; such references
+                // are skipped.
                 ConvergenceChartEntity entity =
                   CurrentContext.AsQueryContext.
                   Project.TryBind<ConvergenceChartEntity>(chartRef);
+                if (entity == null)
+                  continue;
 
                 // Chart nodes are editable, since readOnly is false, which lets SetCellData rename
                 // them.
@@ -155,11 +157,15 @@ namespace Melmedex.Fluent.Gui
           case FluentTreeNodeType.ChartMonitor:
             ConvergenceChartEntity entityself = CurrentContext.AsQueryContext.
               Project.TryBind<ConvergenceChartEntity>(tag.DataReference);
+            if (entityself == null)
+              yield break;
             foreach (DataReference varRef in entityself.Variables)
             {
               ChartVariableEntity varEntity =
               CurrentContext.AsQueryContext.Project.
               TryBind<ChartVariableEntity>(varRef);
+              if (varEntity == null)
+                continue;
               TreeNodeInfo child  = AddNode(tag,
                            FluentTreeNodeType.ChartVariable, varRef,
                            varEntity.DisplayText, "ConvergenceChartVariable", false, tag.container);
