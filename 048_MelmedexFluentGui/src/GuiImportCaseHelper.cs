@@ -35,8 +35,7 @@ namespace Melmedex.Fluent.Gui
     public static bool OkToImport(IComponentSelection cellSel, IProtectedContext context)
     {
       DataReference entity = cellSel.Entity;
-      // A shared cell is unshared only if the user agrees; answering No does not stop the checks
-      // that follow.
+      // A shared cell is unshared only if the user agrees; answering No stops the import.
       if (entity != null && IsComponentSharedQuery.InvokeAndWait(context, entity))
       {
         DialogResult result = CommonUtilities.ShowMessageBox(null, Message.Format("The selected cell shares its data with another cell. To edit this cell, this \n {0} {1}",
@@ -49,6 +48,10 @@ namespace Melmedex.Fluent.Gui
           // Breaking the share connection happens at once, even if a later prompt rejects the
           // import.
           DeleteSharesConnectionCommand.InvokeAndWait(context, entity, null);
+        }
+        else
+        {
+          return false;
         }
       }
 
