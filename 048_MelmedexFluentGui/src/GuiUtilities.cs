@@ -50,7 +50,11 @@ namespace Melmedex.Fluent.Gui
       progressMonitor.CanInterrupt = false;
 
       TGridData tgridData = Commands.Utilities.GetFluentTGridObject(cref, operationContext.CommandContext);
-      // tgridData is dereferenced here, so the null checks further down never protect this line.
+      // Without a meshing object there is no setup data to reach, so the edit stops here.
+      if (tgridData == null)
+      {
+        return;
+      }
       var setupDatarRef = tgridData.GetSetupDataObject(operationContext.CommandContext).Container.ContainerReference;
       
       Core.DataModel.DataReference launcherSettingsRef = Commands.Utilities.GetReferenceByType(operationContext.CommandContext, setupDatarRef, "FluentLauncherSettings");
