@@ -16,7 +16,7 @@ using DataContainerReference = Melmedex.Core.DataModel.ProjectSystem.DataContain
 namespace Melmedex.Fluent.Gui
 {
   /// <summary>
-  /// The entry stays hidden: every path of the callback sets Visible to false.
+  /// The entry is shown only when a single Fluent solution cell is selected in the project schematic.
   /// </summary>
   [Visibility(AttributeOptions.PcsCell | AttributeOptions.SingleSelection)]
   [ContextMenuEntry(Priority = 2.2f)]
@@ -63,7 +63,7 @@ namespace Melmedex.Fluent.Gui
       var container = context.View.GetSingleUISelection<DataContainerReference>();
       if (container == null) return;
 
-      context.Visible = false;
+      context.Visible = Utilities.IsFluentSolutionContainer(container, qc);
     }
   }
 }
