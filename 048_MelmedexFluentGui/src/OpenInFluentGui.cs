@@ -131,8 +131,10 @@ namespace Melmedex.Fluent.Gui
       {
         if (!Commands.Utilities.IsFluentInBatchMode(operationContext, container))
         {
-          var process = Process.GetProcessById(processID);
-          Application.ActivateWindow(process);
+          using (var process = Process.GetProcessById(processID))
+          {
+            Application.ActivateWindow(process);
+          }
         }
         return;
       }
