@@ -85,11 +85,10 @@ namespace Melmedex.Fluent.Gui
                 filePath += ".cas.gz";
             }
 
-            // Only the data path is checked here; when a data file was selected, the derived case
-            // path is not checked before import.
-            if (!File.Exists(dataFilePath))
+            // Both the case and data paths are checked here before import.
+            if (!File.Exists(dataFilePath) || !File.Exists(filePath))
             {
-                CommonUtilities.PublishStandardError(typeof(Addin).ToString(), dataFilePath + "  file does not exist", "The assigned file does not exist anymore in the specified location." +
+                CommonUtilities.PublishStandardError(typeof(Addin).ToString(), (File.Exists(filePath) ? dataFilePath : filePath) + "  file does not exist", "The assigned file does not exist anymore in the specified location." +
                     "The file might have been renamed, moved or deleted.");
                 RecentlyUsedFilesManager.DeleteFile(filePath, GuiImportCaseHelper.ImportableCaseAndDataFileType);
                 return;
