@@ -31,12 +31,17 @@ namespace Melmedex.Fluent.Gui
         return;
       }
 
+      base.Invoke(context);
       var selectedItem = GetRepositoryFile();
       // A selected list item supplies its stored local location; otherwise the path comes from the
       // browse dialog.
       var filePath = selectedItem == null
           ? GetPath()
           : DataModelHelper.GetProperty<string>(CurrentContext.AsQueryContext, selectedItem, "LocalLocation");
+      if (filePath == null)
+      {
+        return;
+      }
       if (!File.Exists(filePath))
       {
         var message = "The specified file does not exist";
