@@ -121,10 +121,10 @@ namespace Melmedex.Fluent.Gui
                             }
                         }
                     }
-                    else if (entity.Name == TGridData.TypeName)
+                    else if (entity.Type == TGridData.TypeName)
                     {
-                        // The comparison above uses entity.Name, not entity.Type, so this branch
-                        // runs only when the name equals the TGridData type name.
+                        // The comparison above uses entity.Type, so this branch runs for every
+                        // entity of the TGridData type.
                         foreach (TGridData tGridDataObj in doc.GetDataObjectsByType(TGridData.TypeName))
                         {                
                             SetupData setUpData = tGridDataObj.GetSetupDataObject(context);
