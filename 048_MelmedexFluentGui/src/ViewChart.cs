@@ -85,14 +85,16 @@ namespace Melmedex.Fluent.Gui
 				CommonUtilities.ShowMessageBox(null, "Live Solution Monitoring is not supported for " +
                     "parametric study via RSM.", MessageBoxType.OK, MessageBoxButtons.Ok);
 
-			// Creates the default residual chart for every solution container. If one matches the
-			// container shown last, it opens the workpage and returns, skipping polling and title
-			// updates.
+			DataContainerReference dataContRef = context.View.GetSingleUISelection<DataContainerReference>();
+
+			// Creates the default residual chart for every solution container. If the selected
+			// container is the one shown last, it opens the workpage and returns, skipping polling
+			// and title updates.
 			foreach (DataContainerReference DataContRef in context.Project.GetContainersByType("Melmedex.Fluent.Addin:SolutionContainer"))
 			{
 				FluentSolutionObject = FluentSolutionObject = Utilities.GetFluentSolutionObject(DataContRef, context.CommandContext);
 				FluentSolutionObject.CreateDefaultResidualMonitorChartifNeeded(context.CommandContext);
-				if (FluentSolutionObject.Container.ContainerReference == SolContRef)
+				if (FluentSolutionObject.Container.ContainerReference == SolContRef && SolContRef == dataContRef)
 				{
 					if (!Workspace.WorkpageExists("FluentWorkpage"))
 						Workspace.CreateWorkpage(context.Workspace, "FluentWorkpage", new List<string>{
@@ -107,17 +109,14 @@ namespace Melmedex.Fluent.Gui
 				}
 			}
 
-			// Uses the last container from the loop, so at least one solution container must exist
-			// or this dereferences null.
-			var chartEntity = Utilities.GetChartEntityOfAttachedSceneChart(CurrentContext.AsQueryContext, FluentSolutionObject.Container.ContainerReference);
+			// Uses the selected solution container.
+			var chartEntity = Utilities.GetChartEntityOfAttachedSceneChart(CurrentContext.AsQueryContext, dataContRef);
 			string workingdirPath = context.Project.FileManager.DesignPointWorkDirectoryName;
 			// Title format is "<WORKDIR UPPERCASE> : <system name with coordinate> : <chart
 			// text>".
-			string triggerchartID = workingdirPath.ToUpper() + " : " + Addin.SystemNameWithCoordinate(FluentSolutionObject.Container.ContainerReference) + " : " + chartEntity.DisplayText;
+			string triggerchartID = workingdirPath.ToUpper() + " : " + Addin.SystemNameWithCoordinate(dataContRef) + " : " + chartEntity.DisplayText;
 
 			SceneGraphChartGenerator.Instance.UpdateChartTitle(chartEntity.SceneGraphChart, triggerchartID);
-
-			DataContainerReference dataContRef = context.View.GetSingleUISelection<DataContainerReference>();
 
 			using (context.CommandContext.DisableRecording()) // prevent propagation of StartPolling commands
 			{
