@@ -119,17 +119,21 @@ namespace Melmedex.ICEMCFD
                     // Waits with no timeout, so the call blocks until a reply arrives or the
                     // reader thread ends.
                     reply.WaitOne();
+                    reply.Dispose();
 
                 }
                 else
                 {
                     _client.Client.Send(data);
-
+                    return "";
                 }
-                // With wait false this pops whatever reply is on the stack, or throws on an empty
-                // stack and returns "" from the catch; it does not wait for the answer to this
-                // command.
-                string result = _response.Pop().TrimEnd(CharsToTrim);
+                // This pops the reply released for this waiter, or throws on an empty
+                // stack and returns "" from the catch.
+                string result;
+                lock (_replyEvents)
+                {
+                    result = _response.Pop().TrimEnd(CharsToTrim);
+                }
                 return result;
             }
             catch (Exception  e)
@@ -156,11 +160,11 @@ namespace Melmedex.ICEMCFD
                     // The stored reply is the whole 256-byte buffer decoded untrimmed, so it can
                     // carry NUL padding and leftovers from a longer earlier read; SendCommand
                     // trims only the tail.
-                    _response.Push(_encoding.GetString(rep));
                     lock (_replyEvents)
                     {
                         if (_replyEvents.Count > 0)
                         {
+                            _response.Push(_encoding.GetString(rep));
                             // Wakes the most recently pushed waiter, since both stacks are
                             // last-in-first-out; with several commands waiting at once, a reply
                             // can reach the wrong caller.

@@ -128,6 +128,16 @@ namespace Melmedex.Tests.P049
         }
 
         [Fact]
+        public void ACommandSentWithoutWaitingIsNotGivenAnEarlierAnswer()
+        {
+            DataContainerReference mesh = Import();
+            // The area comes back to no one; the waited command after it makes sure it has come.
+            Run("ICEMCFD.Open Container=$mesh", "ICEMCFD.SendCommand Container=$mesh Command=ic_geo_srf_area Wait=false",
+                "ICEMCFD.SendCommand Container=$mesh Command=ic_wb2_cur_dir");
+            Assert.Equal("", InvokeCommand.InvokeAndWait(Context, mesh, "ic_mess done", false));
+        }
+
+        [Fact]
         public void TheCellsMenuOpensTheMesher()
         {
             DataContainerReference mesh = Import();
