@@ -59,7 +59,7 @@ namespace Melmedex.ICEMCFD
                 {
                     using (context.ContainerWriteLock(Container))
                     {
-                        context.Project.SetProperty(reference, "Value", Value);
+                        context.Project.SetProperty(reference, "Value", new Quantity(Value, string.Empty));
                     }
                     ParameterAdapterReference.Set(null);
                     return;
