@@ -56,7 +56,7 @@ namespace Melmedex.ICEMCFD {
             }
             else
             {
-                if (Command.Trim() == "ic_exit_icemcfd" || Command.StartsWith("ic_wb2_set_parameter") || Command.StartsWith("ic_wb2_delete_parameter"))
+                if (Command.Trim() == "ic_exit_icemcfd" || Command.Trim() == "ic_wb2_exit_icemcfd" || Command.StartsWith("ic_wb2_set_parameter") || Command.StartsWith("ic_wb2_delete_parameter"))
                 {
                     Command = Command.Trim() + " 1";
                 }
