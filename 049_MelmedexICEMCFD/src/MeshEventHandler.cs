@@ -82,14 +82,14 @@ namespace Melmedex.ICEMCFD
             {
                 if (length == 3)
                 {
-                    CreateParameterCommand.InvokeAndWait(context, container, arguments[1], Convert.ToDouble(arguments[2]), false);
+                    CreateParameterCommand.InvokeAndWait(context, container, arguments[1], Convert.ToDouble(arguments[2], System.Globalization.CultureInfo.InvariantCulture), false);
                 }
             }
             else if (arguments[0] == "wb_parameter_output")
             {
                 if (length == 3)
                 {
-                    CreateParameterCommand.InvokeAndWait(context, container, arguments[1], Convert.ToDouble(arguments[2]), true);
+                    CreateParameterCommand.InvokeAndWait(context, container, arguments[1], Convert.ToDouble(arguments[2], System.Globalization.CultureInfo.InvariantCulture), true);
                 }
             }
             else if (arguments[0] == "wb_parameter_delete")
