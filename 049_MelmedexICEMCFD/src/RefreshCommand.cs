@@ -256,8 +256,11 @@ namespace Melmedex.ICEMCFD
           // decides the project state signal.
           using (context.ContainerReadLock(meshData.Container))
             proc = ic.Run(context, Container, 0, script, commands, parameters, update, guids);
-          ic.OutputParameters(context, Container);
-          ic.Signal(context, Container, proc.ExitCode);
+          using (proc)
+          {
+            ic.OutputParameters(context, Container);
+            ic.Signal(context, Container, proc.ExitCode);
+          }
         }
         else
           throw new Melmedex.Addins.Infrastructure.Exceptions.AddinUserException(Message.Format(
