@@ -129,7 +129,10 @@ namespace Melmedex.ICEMCFD
                             using (context.ContainerReadLock(Container))
                             {
                                 var hello = context.Project.GetProperty(parameter, "Value") as Quantity;
-                                parametersString = parametersString + hello.Value;
+                                if (hello != null)
+                                {
+                                    parametersString = parametersString + hello.Value;
+                                }
                             }
                             break;
                         }
