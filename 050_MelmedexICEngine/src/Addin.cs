@@ -532,6 +532,8 @@ namespace Melmedex.ICEngine
             }
 
             DesignPointEventSource designPointEventSource = DesignPointEventSource.GetEventSource();
+            designPointEventSource.DesignPointChanged -= this.ICE_DesignPointChangedHandler;
+            designPointEventSource.DesignPointChanged += this.ICE_DesignPointChangedHandler;
         }
 
         internal void SetICEngineSystemDefaults(List<DataReference> components, IFullContext context)
@@ -964,8 +966,9 @@ namespace Melmedex.ICEngine
                     }
                 }
             }
-            catch
+            catch (System.Exception excep)
             {
+                System.Console.WriteLine(excep.ToString());
             }
         }
         /// <summary>
