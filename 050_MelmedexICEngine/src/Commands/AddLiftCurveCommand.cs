@@ -27,7 +27,7 @@ namespace Melmedex.ICEngine.Commands {
         /// </summary>
         public void Execute(IFullContext context) {
             // Get the ICEngine container
-            DataContainerReference icecontainer = context.Project.GetContainersByType(Addin.ContainerName)[0];
+            DataContainerReference icecontainer = context.Project.GetContainersByType(Addin.ContainerName).FirstOrDefault();
             // Return if the file doesn't exist or if the ICEngine container doesn't exist
             if (!System.IO.File.Exists(LiftCurvePath) || icecontainer == null)
                 return;
@@ -35,7 +35,7 @@ namespace Melmedex.ICEngine.Commands {
             DataReference icedata;
             using (context.ContainerReadLock(icecontainer))
             {
-                icedata = context.Project.GetDataReferencesByType(icecontainer, "ICEData")[0];
+                icedata = context.Project.GetDataReferencesByType(icecontainer, "ICEData").FirstOrDefault();
             }
             
             if (icedata != null)
