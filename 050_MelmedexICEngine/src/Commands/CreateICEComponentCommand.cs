@@ -49,6 +49,7 @@ namespace Melmedex.ICEngine.Commands
 					container.SignalUpdated();
 				}
 			}
+			ice.PropertiesModified -= new PropertiesModifiedHandler(iceObj_PropertiesModified);
 			Output.SetIfNotNull(CreatedContainer, containerRef);
 		}
 
