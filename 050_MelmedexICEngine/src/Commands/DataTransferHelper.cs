@@ -19,6 +19,7 @@ namespace Melmedex.ICEngine.Commands
         {
             DataReference inputDR, dr;
             Dictionary<DataReference, System.Guid> linkDictionary;
+            Output<System.Guid> key = null;
 
             using(context.ContainerReadLock(sources[0]))
                 inputDR = context.Project.GetDataReferencesByType(sources[0], entityStrings.Key)[0];
@@ -35,17 +36,19 @@ namespace Melmedex.ICEngine.Commands
                 ArgumentDictionary args = new ArgumentDictionary();
                 args.Add("Entity", inputDR);
                 args.Add("DataType", entityStrings.Value);
-                var key = new Output<System.Guid>();
+                key = new Output<System.Guid>();
                 args.Add("ConnectionKey", key);
                 // This runs outside both locks and blocks until the source fills the key output
                 // read on the next line.
                 context.InvokeMethodAndWait(inputDR, "AcquireDataConnection", args);
-                linkDictionary.Add(inputDR, key.Get());
             }
 
             using (context.ContainerWriteLock(container))
             {
-                // The updated dictionary is written back under a new write lock.
+                // The dictionary is read again, updated and written back under a new write lock.
+                linkDictionary = (Dictionary<DataReference, System.Guid>)context.Project.GetProperty(dr, "Connections");
+                if (key != null && !linkDictionary.ContainsKey(inputDR))
+                    linkDictionary.Add(inputDR, key.Get());
                 context.Project.SetProperty(dr, "Connections", linkDictionary);
             }
         }
