@@ -114,7 +114,7 @@ namespace Melmedex.ICEngine.Commands
             {
                 if (option == 0)
                 {
-                    ICUtility.ErrorMessage = filepath;
+                    ICUtility.ErrorMessage = "Unable to read profile names";
                 }
                 else if (option == 1)
                 {
