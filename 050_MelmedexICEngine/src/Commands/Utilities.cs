@@ -127,11 +127,13 @@ namespace Melmedex.ICEngine.Commands
             }
             catch
             {
-                // Only a failure with resetOption 0 is recovered below; any other value swallows
-                // the exception and returns early, so the closing restore of the saved property
-                // string is skipped on that path.
+                // Only a failure with resetOption 0 is recovered below; with any other value the
+                // saved property string is restored and the exception is passed on to the caller.
                 if (resetOption != 0)
-                    return;
+                {
+                    ICUtility.SetAMPropertyString(ampSetting, context);
+                    throw;
+                }
 
                 // The retry exits the mesh, publishes a message naming the crank angle to two
                 // decimals (for example 360.00), then does a full reset, refresh, setup and update
