@@ -369,9 +369,10 @@ namespace Melmedex.ICEngine.Data
             }
             catch (Exception e)
             {
+                filepath = iFilePath;
+                System.Diagnostics.Trace.TraceError("Could not copy file '" + iFilePath + "' into the project: " + e.Message);
             }
-            // If an exception comes after line 419, the returned value may be a half-built
-            // relative path.
+            // If any step throws, the original input path is returned.
             return filepath;
 
         }
