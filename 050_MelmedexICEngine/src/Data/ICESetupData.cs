@@ -341,6 +341,7 @@ namespace Melmedex.ICEngine.Data
             }
             catch (Exception)
             {
+                fileRelPath = iFilePath;
             }
             // On success this is the relative path. Otherwise it is the original argument.
             return fileRelPath;
