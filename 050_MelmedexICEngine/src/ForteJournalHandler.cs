@@ -158,7 +158,7 @@ namespace Melmedex.ICEngine
                 // The reference plane is moved along global z by piston depth plus stroke, written
                 // with three decimals (cm, as the mesh is loaded in cm). Sprays and sparks below
                 // are placed relative to this frame.
-                file.WriteLine(@"set_point csys=""Cartesian"" parameter=""translate"" path=""/project/geometry/reference_frames/reference_frame:ice_reference_plane"" ref=""Global Origin""  value=""0.0 cm,0.0 cm,{0} cm""", depth.ToString("F3"));
+                file.WriteLine(@"set_point csys=""Cartesian"" parameter=""translate"" path=""/project/geometry/reference_frames/reference_frame:ice_reference_plane"" ref=""Global Origin""  value=""0.0 cm,0.0 cm,{0} cm""", depth.ToString("F3", System.Globalization.CultureInfo.InvariantCulture));
                 WriteSparyJournal(file, iceSetutupRef, "ICE Reference Plane");
                 WriteSparkJournal(file, iceSetutupRef, "ICE Reference Plane");
                 BasicSettings(file);
@@ -529,10 +529,10 @@ namespace Melmedex.ICEngine
             // provide.
             file.WriteLine(@"add parameter=""location"" path=""/project/boundaries/periodic:periodic"" selection=""{0}""", "ice-periodic-faces1-piston" + "," + "ice-periodic-faces2-piston");
 
-            // The sector angle is parsed with the current culture and then rounded to a whole
+            // The sector angle is parsed with the invariant culture and then rounded to a whole
             // degree by Convert.ToInt32, which rounds halves to even. 22.5 is written as 22, 23.5
             // as 24 and 30.4 as 30.
-            double sectAngle = Convert.ToDouble(sectorangle);
+            double sectAngle = Convert.ToDouble(sectorangle, System.Globalization.CultureInfo.InvariantCulture);
             // Only the integer angle reaches the solver, so a fractional sector angle is never
             // passed through.
             int sectAngleint = Convert.ToInt32(sectAngle);
