@@ -266,6 +266,7 @@ namespace Melmedex.ICEngine
                 case "init_pressure":
                     return "(Pa)";
                 case "init_temperature":
+                case "bc_temperature":
                     return "(K)";
                 case "inlet_velocity":
                     return "(m/s)";                
