@@ -80,7 +80,7 @@ namespace Melmedex.ICEngine
             double RefSize = ICUtility.GetRefsizeValue() / _meterTomm;
             for (int i = 0; i < 3; i++)
             {
-                cylAxis[i] = cylAxis[i] + (-1 * cylOrigin[i] * (RefSize / 2));
+                cylAxis[i] = cylOrigin[i] + (-1 * cylAxis[i] * (RefSize / 2));
             }
 
             XElement item3 = new XElement("point");
@@ -140,7 +140,7 @@ namespace Melmedex.ICEngine
             item6.Add(item9);
 
             XElement item10 = new XElement("integer");
-            item10.Add(new XAttribute("value", "1/2"));
+            item10.Add(new XAttribute("value", "1"));
             item10.Add(new XAttribute("parameter", "nlayers"));
             item6.Add(item10);
 
