@@ -252,7 +252,8 @@ namespace Melmedex.ICEngine.GUI
             _dialog.getSelectedAnglesAndStatus(ref selctedAngleAndSataus );
 
             // Only angles still marked Not generated get new topology and mesh settings; generated
-            // ones keep their settings and only take the new description.
+            // ones keep their settings and take the new description only when a single angle is
+            // selected.
             foreach (double angle in selctedAngleAndSataus.Keys)
             {
                 if (selctedAngleAndSataus[angle] == "Not generated")
@@ -266,7 +267,7 @@ namespace Melmedex.ICEngine.GUI
                         return;
                     }
                 }
-                else
+                else if (selctedAngleAndSataus.Count == 1)
                 {
                     _dialog.EditDescriptionForCA(angle, _idToText["Description"].Text);
                 }
@@ -372,6 +373,7 @@ namespace Melmedex.ICEngine.GUI
             _uc.MinimumSize = new Size(initWidth - 40, pHeight - 5);
            _propertyPanel.Rows.Clear();           
             _propertyPanel.Columns.Clear();
+            _propertyPanel.Controls.Clear();
             // Integer division, so 7 rows get 14% each and the remainder is left unused.
             int rowHeightPercent = 100 / nRows;
             int i;
