@@ -50,6 +50,7 @@ namespace Melmedex.ICEngine.GUI
         /// </summary>
         int _operation = 1;
         UtilityClass _utility = new UtilityClass();
+        private bool _addRejected = false;
 
         /// <summary>
         /// constructor method
@@ -132,12 +133,14 @@ namespace Melmedex.ICEngine.GUI
         /// </summary>
         private void ok_Click(object sender, Melmedex.UI.Toolkit.EventArgs args)
         {
-            // The calling dialog's list is repopulated after either branch, including when
-            // AddSurface rejected a duplicate name.
+            // The calling dialog's list is repopulated after either branch, except when
+            // AddSurface rejected a duplicate name, which keeps the dialog open.
             if(_operation == 1)
             {
                 // adds the surface to the dictionary
                 AddSurface();
+                if (_addRejected)
+                    return;
             }
             else
             {
@@ -168,7 +171,8 @@ namespace Melmedex.ICEngine.GUI
             GetSavingString(ref surfaceKey , ref inputString);
 
             // checks if the surface is already present in the dictionary
-            if (surfaceList.Contains(surfaceKey))
+            _addRejected = surfaceList.Contains(surfaceKey);
+            if (_addRejected)
             {
                 MessageBox.Show("Surface with this name already exists");
                 return;
@@ -410,6 +414,7 @@ namespace Melmedex.ICEngine.GUI
         /// </summary>
         private void PopulatePropertyPanel()
         {
+            _propPanel.Controls.Clear();
             _propPanel.Rows.Clear();
             _propPanel.Columns.Clear();
 
