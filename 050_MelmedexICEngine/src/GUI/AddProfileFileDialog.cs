@@ -163,6 +163,7 @@ namespace Melmedex.ICEngine.GUI
 
             List<string> iControltoCreate = this.getColumnPanelStringList();
 
+            _columnPanel.Controls.Clear();
             _columnPanel.Rows.Clear();
             _columnPanel.Columns.Clear();
 
@@ -224,6 +225,7 @@ namespace Melmedex.ICEngine.GUI
 
             int numRows = 3;
             int rowSize = 100 / numRows;
+            _csvPanel.Controls.Clear();
             _csvPanel.Rows.Clear();
             _csvPanel.Columns.Clear();
 
@@ -303,9 +305,8 @@ namespace Melmedex.ICEngine.GUI
 
         private void add_Click(object sender, Melmedex.UI.Toolkit.EventArgs args)
         {
-            // Empty names are rejected before the duplicate check, but a name that is only spaces
-            // passes this test.
-            if (String.IsNullOrEmpty(_idToText["Profile Name"].Text))
+            // Empty names and names that are only spaces are rejected before the duplicate check.
+            if (String.IsNullOrWhiteSpace(_idToText["Profile Name"].Text))
             {
                 MessageBox.Show("Enter profile name");
                 return;
