@@ -96,9 +96,9 @@ namespace Melmedex.ICEngine.GUI
 
     private void ok_Click(object sender, EventArgs args)
     {
-      // The subtype combo is checked even when "User Defined" is chosen, so an empty custom name
-      // can still pass this test.
-      if (string.IsNullOrEmpty(_idToCombo["Quantity Subtype"].Text))
+      // The custom-name box is checked when "User Defined" is chosen, otherwise the subtype combo.
+      if (string.IsNullOrEmpty("User Defined" == _idToCombo["Quantity"].Text
+        ? _idToText["User Defined"].Text : _idToCombo["Quantity Subtype"].Text))
       {
         MessageBox.Show("Please enter variable");
         return;
@@ -236,6 +236,7 @@ namespace Melmedex.ICEngine.GUI
     {
       // The rows and columns are rebuilt on every quantity change, so the panel always holds
       // exactly the label and input pair for the current choice.
+      _propPanel.Controls.Clear();
       _propPanel.Rows.Clear();
       _propPanel.Columns.Clear();
 
