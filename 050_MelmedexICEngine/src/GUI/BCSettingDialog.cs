@@ -201,9 +201,9 @@ namespace Melmedex.ICEngine.GUI
             {
                 int lType = 0;
                 identifyProfileFileType(filePath, ref lType);
-                // File type 3 from the browser accepts any detected kind; otherwise the detected
+                // File type 3 from the browser accepts any recognised kind; otherwise the detected
                 // kind must match what the user picked in the browse filter.
-                if (lType != fileType && fileType!=3)
+                if (lType < 0 || (lType != fileType && fileType!=3))
                 {
                     MessageBox.Show("Please check the file type");
                     return;
@@ -237,7 +237,7 @@ namespace Melmedex.ICEngine.GUI
         /// <summary>
         /// Only the first line decides the type: a line starting with "(" gives 0, one containing a
         /// comma or semicolon gives 2, anything else gives 1. lFileType stays -1 for an empty file,
-        /// and any read error is swallowed, leaving the previous value or -1.
+        /// and a read error sets it to -1.
         /// </summary>
         public void identifyProfileFileType(string lFilePath, ref int lFileType)
         {
@@ -277,6 +277,7 @@ namespace Melmedex.ICEngine.GUI
             }
             catch
             {
+                lFileType = -1;
             }
         }
 
@@ -666,9 +667,14 @@ namespace Melmedex.ICEngine.GUI
                 MessageBox.Show("No item is selected");
                 return;
             }
+            List<string> lSelectedNames = new List<string>();
             foreach (ListBoxItem item in _injectionpList.SelectedItems)
             {
-                removefromInjectionList(item.Text);
+                lSelectedNames.Add(item.Text);
+            }
+            foreach (string lName in lSelectedNames)
+            {
+                removefromInjectionList(lName);
                 
 
             }
@@ -970,11 +976,18 @@ namespace Melmedex.ICEngine.GUI
                             }
                             int lEndPos = 0;
                             lEndPos = line.IndexOf(")", lBeginPos);
-                            // Assumes a ')' follows the tag; if none does, lEndPos is -1 and
-                            // Substring throws, aborting the whole import.
+                            // A tag with no ')' after it is skipped like a missing tag.
+                            if (lEndPos < 0)
+                            {
+                                continue;
+                            }
                             string lCurrSubString = line.Substring(lBeginPos, lEndPos - lBeginPos);
                             string[] lValueString = lCurrSubString.Split('.');
-                            // Assumes the slice contains a '.'; without one the [1] index throws.
+                            // A slice without a '.' is skipped as well.
+                            if (lValueString.Length < 2)
+                            {
+                                continue;
+                            }
                             lValue = lValueString[1].Trim();
                             if (lProp == "Diameter Distribution")
                             {
@@ -1234,9 +1247,14 @@ namespace Melmedex.ICEngine.GUI
                 MessageBox.Show("No item is selected");
                 return;
             }
+            List<string> lSelectedNames = new List<string>();
             foreach (ListViewItem item in _bcNSList.SelectedItems)
             {
-                removefromBCList(item.SubItems[0].Text);
+                lSelectedNames.Add(item.SubItems[0].Text);
+            }
+            foreach (string lName in lSelectedNames)
+            {
+                removefromBCList(lName);
 
 
             }
@@ -1843,9 +1861,14 @@ namespace Melmedex.ICEngine.GUI
                 MessageBox.Show("No item is selected");
                 return;
             }
+            List<string> lSelectedNames = new List<string>();
             foreach (ListBoxItem item in _sparkList.SelectedItems)
             {
-                removefromsparkList(item.Text);
+                lSelectedNames.Add(item.Text);
+            }
+            foreach (string lName in lSelectedNames)
+            {
+                removefromsparkList(lName);
 
 
             }
@@ -2123,7 +2146,7 @@ namespace Melmedex.ICEngine.GUI
                 if(!_idToText.ContainsKey(lInitPropertyList[i]))
                     _idToText[lInitPropertyList[i]] = this.GetTextBox("0",true);
 
-                _idToInputControl[lInitPropertyList[1]] = _idToText[lInitPropertyList[i]];
+                _idToInputControl[lInitPropertyList[i]] = _idToText[lInitPropertyList[i]];
                 _initilizationPropertyPanel.Controls.Add(_idToText[lInitPropertyList[i]], i, 1);
              
 
@@ -2989,9 +3012,16 @@ namespace Melmedex.ICEngine.GUI
                 string begAngle = "";
                 _utility.GetPropertyValueFromPropertyDictionary(_nameToInjectionDescpt[inj], "Start CA", ref begAngle);
              
-                // Unlike the summary code this conversion is not guarded, so a non-numeric start
-                // angle throws out of the injection update.
-                double lstartAngle = ICUtility.ConvertToDblICE(begAngle);
+                // As in the summary code, an injection with a non-numeric start angle is skipped.
+                double lstartAngle = 0;
+                try
+                {
+                    lstartAngle = ICUtility.ConvertToDblICE(begAngle);
+                }
+                catch (Exception argEx)
+                {
+                    continue;
+                }
                               
                 if (!lFlameletParam.Contains(lstartAngle))
                 {
@@ -3344,7 +3374,7 @@ namespace Melmedex.ICEngine.GUI
                 {
                     // The Premix event starts one degree before the earliest spark; 720 is the
                     // starting bound for that minimum. An earliest spark below 1 degree is wrapped
-                    // as 720 − angle before the 1 is subtracted, e.g. 0.5 gives 718.5.
+                    // as 720 + angle before the 1 is subtracted, e.g. 0.5 gives 719.5.
                     double lCurrAngle = 720;
                     foreach (string inj in _nameToSparkDescpt.Keys)
                     {
@@ -3366,7 +3396,7 @@ namespace Melmedex.ICEngine.GUI
                      }
                     if (lCurrAngle - 1 < 0)
                     {
-                        lCurrAngle = 720 - lCurrAngle;
+                        lCurrAngle = 720 + lCurrAngle;
                     }
                     
                     _nameToSolutionControl["EQN|Premix"] = (lCurrAngle - 1).ToString() + ",#f";
