@@ -552,6 +552,7 @@ namespace Melmedex.ICEngine.GUI
             // An empty list means an unknown type; the existing layout is then left unchanged.
             if (PrpertystringList.Count <= 0)
                 return;
+            _attributePanel.Controls.Clear();
             _attributePanel.Rows.Clear();
             _attributePanel.Columns.Clear();
             _attributePanel.Columns.Add(TableLayoutSizeType.Percent, 34);
@@ -803,12 +804,12 @@ namespace Melmedex.ICEngine.GUI
             string oName = "";
             string oDiscription = "";
             _dialog.getSelectedBCKey(ref oName, ref oDiscription);
-            // Close does not return here, so parsing still runs on the empty description, which
-            // yields no tokens.
+            // With an empty description the dialog is closed and nothing is parsed.
             if (oDiscription == "")
             {
                 MessageBox.Show("No item is selected");
                 Close();
+                return;
             }
 
 
