@@ -109,10 +109,11 @@ namespace Melmedex.ICEngine.GUI
             _boundarySpeciesPanel.MinimumSize = new Size(initWidth - 40, 25 * (_numOfSpecies + 2) - 10);
             _boundarySpeciesUC.MaximumSize = new Size(initWidth - 32, 25 * (_numOfSpecies + 2) );
             _boundarySpeciesUC.MinimumSize = new Size(initWidth - 40, 25 * (_numOfSpecies + 2) - 10);
-            // Rows and columns are cleared so the panel can be rebuilt when the species list
-            // changes.
+            // Rows, columns and controls are cleared so the panel can be rebuilt when the species
+            // list changes.
             _boundarySpeciesPanel.Rows.Clear();
             _boundarySpeciesPanel.Columns.Clear();
+            _boundarySpeciesPanel.Controls.Clear();
 
             _boundarySpeciesPanel.Columns.Add(TableLayoutSizeType.Percent, 30);
             _boundarySpeciesPanel.Columns.Add(TableLayoutSizeType.Percent, 30);
@@ -135,8 +136,9 @@ namespace Melmedex.ICEngine.GUI
 
             UtilityClass Uclass = new UtilityClass();
 
-            // Header labels fill column 0 and each species fills column i + 1, so the table is
-            // laid out with species across and Species, Fuel and Oxid as rows.
+            // Controls.Add takes the row, then the column: header labels fill row 0 and each
+            // species fills row i + 1, so the table is laid out with species down and Species,
+            // Fuel and Oxid as columns.
             _boundarySpeciesPanel.Controls.Add(Uclass.GetLabel("Species"), 0, 0);
             _boundarySpeciesPanel.Controls.Add(Uclass.GetLabel("Fuel"), 0, 1);
             _boundarySpeciesPanel.Controls.Add(Uclass.GetLabel("Oxid"), 0, 2);
