@@ -770,14 +770,16 @@ namespace Melmedex.ICEngine.GUI
         }
         /// <summary>
         /// The parameter button is enabled only for more than one flamelet. For example, "1"
-        /// disables it and "3" enables it. Empty or non-numeric text leaves the current state
-        /// unchanged.
+        /// disables it and "3" enables it. Empty or non-numeric text disables it.
         /// </summary>
         private void SetFlametParamButtonStatus()
         {
             string flsNumber = _idToText["Number of Unsteady Flamelet"].Text;
             if (string.IsNullOrEmpty(flsNumber))
+            {
+                _idToButton["Set Flamelet Parameter"].Enabled = false;
                 return;
+            }
             try
             {
                 int lflame = Convert.ToInt32(flsNumber);
@@ -791,7 +793,7 @@ namespace Melmedex.ICEngine.GUI
             }
             catch (Exception)
             {
-
+                _idToButton["Set Flamelet Parameter"].Enabled = false;
             }
         }
         private void PopulateFlameSpeedPanel()
