@@ -127,7 +127,7 @@ namespace Melmedex.ICEngine.GUI
             // The default name comes from the owner's current injection count, e.g. a count of 3
             // gives "Injection-3"; nothing here checks that this name is free, which ok_Click
             // leaves to addInjectionList.
-            string injectionName = "Injection-" + _dialog.getInjectionCount().ToString();
+            string injectionName = _dialog != null ? "Injection-" + _dialog.getInjectionCount().ToString() : "Injection";
 
             for(int i=0;i<controlsLabels.Count;i++)
             {
