@@ -124,7 +124,7 @@ namespace Melmedex.ICEngine.GUI
             controlsLabels.Add("Spark Name");
             // The default name comes from the owner's current spark count, e.g. a count of 2 gives
             // "Spark-2"; uniqueness is checked only when OK is pressed.
-            string sparkName = "Spark-" + _dialog.getSparkCount().ToString();
+            string sparkName = _dialog == null ? "" : "Spark-" + _dialog.getSparkCount().ToString();
 
             for(int i=0;i<controlsLabels.Count;i++)
             {
