@@ -170,7 +170,8 @@ namespace Melmedex.ICEngine.GUI
         private void PopulatePramPanel()
         {
             string val = "";
-            _dialog.GetFlameletParam(ref val);
+            if (_dialog != null)
+                _dialog.GetFlameletParam(ref val);
             string[] vals = val.Split(',');
             for (int i = 0; i < _pramNum; i++)
             {
