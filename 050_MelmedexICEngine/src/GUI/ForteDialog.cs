@@ -204,8 +204,8 @@ namespace Melmedex.ICEngine.GUI
             int placeVariable = 1;
             for (int index = 0; index < lPropertyList.Count; index++)
             {
-                // Each property goes in its own column, label above input; index + 1 skips the
-                // 5-wide margin column.
+                // Controls.Add takes the row, then the column: each property goes in its own
+                // row index + 1, label beside input; column 1 skips the 5-wide margin column.
                 this._propertyPanel.Controls.Add(this._idToLabel[lPropertyList[index]], index + 1, placeVariable);
                 this._propertyPanel.Controls.Add(_idToInputControl[lPropertyList[index]], index + 1, placeVariable + 1);
             }
@@ -316,9 +316,9 @@ namespace Melmedex.ICEngine.GUI
         {
             string lNewObjectName = "";
             string lOldObjectName = "";
-            // Only injection edits take the new name from the name box; other kinds get the name
-            // from the dialog's selected init key.
-            if (this._variable == (int)KeyGridSelectionEnum.BUILD_PROFILE_INJECTOR)
+            // Injection and spark edits take the new name from the name box; other kinds get the
+            // name from the dialog's selected init key.
+            if (this._variable == (int)KeyGridSelectionEnum.BUILD_PROFILE_INJECTOR || this._variable == (int)KeyGridSelectionEnum.BUILD_PROFILE_SHM)
             {
                 lNewObjectName = this._idToText["name"].Text;
             }
