@@ -29,27 +29,24 @@ namespace Melmedex.ICEngine.GUI
     public void UpdateApplicability(IApplicabilityEvaluatorSandbox sandbox, IQueryContext context)
     {
       int iSystemtype = 0;
-      // The system is found from the current schematic selection, not from the sandbox. Without a
-      // single selected container, the lookup has nothing to start from.
-      ProjectSchematicView view = (ProjectSchematicView)UIManager.Instance.GetActiveWorkspace().GetView("ProjectSchematic");
-
-      DataContainerReference containerref = view.Workspace.GetView("ProjectSchematic").GetSingleUISelection<DataContainerReference>();     
-      DataReference compref = Addin.GetSystemReferenceFromContainerReference(context, containerref);
-      DataContainerReference conref = GetContainerForSystemComponentQuery.InvokeAndWait(compref, "ICE Solver Setup");
-      
-      DataReference solversetupref;
-      using (context.ContainerReadLock(conref))      
-      {
-        // This assumes the solver setup container holds an ICESetupData entity. If there is none,
-        // the [0] throws.
-        solversetupref = context.Project.GetDataReferencesByType(conref, "ICESetupData")[0];
-      }
-      // The type is read once and applied to every ICEData entity in the sandbox.
-      iSystemtype = (int)GetEntityPropertyQuery.InvokeAndWait(context, solversetupref, "KeyGridSytemType");      
+      // The system is found from the container of each ICEData entity in the sandbox.
       foreach(var dataReference in sandbox.GetEntities())
       {
         if(dataReference.Type == "ICEData")
         {
+          DataContainerReference containerref = dataReference.Container;
+          DataReference compref = Addin.GetSystemReferenceFromContainerReference(context, containerref);
+          DataContainerReference conref = GetContainerForSystemComponentQuery.InvokeAndWait(compref, "ICE Solver Setup");
+
+          DataReference solversetupref;
+          using (context.ContainerReadLock(conref))
+          {
+            // This assumes the solver setup container holds an ICESetupData entity. If there is none,
+            // the [0] throws.
+            solversetupref = context.Project.GetDataReferencesByType(conref, "ICESetupData")[0];
+          }
+          // The type is read for the system that owns this ICEData entity.
+          iSystemtype = (int)GetEntityPropertyQuery.InvokeAndWait(context, solversetupref, "KeyGridSytemType");
           var baseSpec =ApplicabilityEvalutatorHelper.GetBaseApplicableEntitySpec(sandbox, dataReference, context);
           if (!sandbox.HasEntityState(dataReference))
             sandbox.InitializeEntityState(dataReference, context);
