@@ -147,8 +147,9 @@ namespace Melmedex.ICEngine.GUI
                 int lFileType = 0;
                 identifyProfileFileType(filePath, ref lFileType);
                 // For a transient-profile operation the detected file type may differ from the
-                // requested one. For every other operation they must match.
-                if (lFileType != lOperation && lOperation != (int)ICUtility.ProfileType.TransientProfile)
+                // requested one. For every other operation they must match. A file that could not
+                // be read or classified (-1) is refused either way.
+                if (lFileType < 0 || (lFileType != lOperation && lOperation != (int)ICUtility.ProfileType.TransientProfile))
                 {
                     MessageBox.Show("Please check the file type");
                     return;
@@ -178,8 +179,8 @@ namespace Melmedex.ICEngine.GUI
             {
                 using (StreamReader file = new StreamReader(lFilePath))
                 {
-                    // The type is reset to -1 only once the file opens. If opening throws, the
-                    // empty catch leaves the caller's value unchanged.
+                    // The type is reset to -1 once the file opens. If opening throws, the catch
+                    // sets the type to -1 as well.
                     lFileType = -1;
                     string line;
                     while ((line = file.ReadLine()) != null)
@@ -212,7 +213,10 @@ namespace Melmedex.ICEngine.GUI
                     }
                 }
             }
-            catch { }
+            catch
+            {
+                lFileType = -1;
+            }
         }
         public void readProfile()
         {
@@ -324,10 +328,12 @@ namespace Melmedex.ICEngine.GUI
             Tab boundaryConditionTab = new Tab("Boundary Conditions");
             boundaryConditionTab.Name = bcSettingsTabName;
             boundaryConditionTab.SetControl(InitializeBoundaryConditionSettingPanel());
+            _settingsTabControl.Tabs.Add(boundaryConditionTab);
 
             Tab initializationTab = new Tab("Initialization");
             initializationTab.Name =initializationTabName;
             initializationTab.SetControl(InitializeInitPanel());
+            _settingsTabControl.Tabs.Add(initializationTab);
 
             Tab reportTab = new Tab("Report");
             reportTab.Name = postProcessTabName;
@@ -710,8 +716,16 @@ namespace Melmedex.ICEngine.GUI
                             // The value is the text from the marker to the next ")". Its second
                             // '.'-separated token is used, so "marker . #t)" gives "#t".
                             int ip = line.IndexOf(")", ipCount);
+                            if (ip < 0)
+                            {
+                                continue;
+                            }
                             string subString = line.Substring(ipCount, (ip - ipCount));
                             string[] tokensString = subString.Split('.');
+                            if (tokensString.Length < 2)
+                            {
+                                continue;
+                            }
                             value = tokensString[1].Trim();
                             if (key == "Diameter Distribution")
                             {
@@ -974,9 +988,14 @@ namespace Melmedex.ICEngine.GUI
                 MessageBox.Show("No item is selected");
                 return;
             }
+            List<string> selectedNames = new List<string>();
             foreach (ListBoxItem item in _sparkList.SelectedItems)
             {
-                removefromsparkList(item.Text);
+                selectedNames.Add(item.Text);
+            }
+            foreach (string name in selectedNames)
+            {
+                removefromsparkList(name);
             }
             return;
         }
