@@ -206,5 +206,23 @@ namespace Melmedex.Tests.P050
             Assert.True(failed == 0, output.ToString());
             Assert.Contains("Value = eICFullEngineFullCycle", output.ToString());
         }
+
+        [Fact]
+        public void TheSolverSettingsDialogKeepsTheUnitOfTheConnectingRodLength()
+        {
+            var output = new StringWriter();
+            JournalRunner runner = HostRun.Start(output);
+            int failed = runner.Run(new[]
+            {
+                "Schematic.CreateSystemFromTemplate Template=\"ICEComponentSystemTemplateForte\" -> sys",
+                "Schematic.GetContainer System=$sys ComponentName=\"ICE\" -> ice",
+                "GetICEComponentProperties Container=$ice -> data",
+                "SetEntityProperty Entity=$data PropertyName=CRLength Value=\"0.2 [m]\"",
+                "gui \"Set ICE Solver\" select=$ice answer=\"OK\"",
+                "GetEntityProperty Entity=$data PropertyName=CRLength",
+            });
+            Assert.True(failed == 0, output.ToString());
+            Assert.Contains("Value = 0.2 [m]", output.ToString());
+        }
     }
 }

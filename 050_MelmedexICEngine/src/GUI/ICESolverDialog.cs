@@ -42,6 +42,7 @@ namespace Melmedex.ICEngine.GUI
         private Dictionary<string, TextBox> _idToText = new Dictionary<string, TextBox>();
         private Dictionary<string, Button> _idToButton = new Dictionary<string, Button>();
         private Dictionary<string, CheckBox> _idToCheckBox = new Dictionary<string, CheckBox>();
+        private Dictionary<string, string> _idToUnit = new Dictionary<string, string>();
         private UtilityClass _utility = new UtilityClass();
         private UserControl _uc = new UserControl();
 
@@ -131,6 +132,7 @@ namespace Melmedex.ICEngine.GUI
         {
             List<string> selectionList = GetPrpertystringList();
 
+            _propertyPanel.Controls.Clear();
             _propertyPanel.Columns.Clear();
             _propertyPanel.Rows.Clear();
 
@@ -451,6 +453,8 @@ namespace Melmedex.ICEngine.GUI
         private void addUnitToLabel(string id, Quantity quant)
         {
             _idToText[id].Text = quant.Value.ToString();
+            if (quant.HasUnit)
+                _idToUnit[id] = "" + quant.Unit;
             if (quant.HasUnit && !_idToLabel[id].Text.Contains("["))
                 _idToLabel[id].Text = _idToLabel[id].Text + " [" + quant.Unit + "]";
         }
@@ -526,10 +530,10 @@ namespace Melmedex.ICEngine.GUI
             // parameter is bound, because a bound property takes its value from the parameter.
             if (getParameter("CRLength") == null)
             {
-                // The unit is always written as mm, whatever unit the label showed when the value
-                // was loaded.
+                // The unit written is the one the label showed when the value was loaded, or mm
+                // when there was none.
                 SetEntityPropertyCommand.InvokeAndWait(CurrentContext.AsCommandContext, eice,
-                    "CRLength", new Quantity(_idToText["Connecting Rod Length"].Text + " [mm]"));
+                    "CRLength", new Quantity(_idToText["Connecting Rod Length"].Text + " [" + unitOf("Connecting Rod Length") + "]"));
             }
 
             status = _idToCheckBox["Crank Radius"].IsChecked;
@@ -543,7 +547,7 @@ namespace Melmedex.ICEngine.GUI
             if (getParameter("CrankRadius") == null)
             {
                 SetEntityPropertyCommand.InvokeAndWait(CurrentContext.AsCommandContext, eice,
-                    "CrankRadius", new Quantity(_idToText["Crank Radius"].Text + " [mm]"));
+                    "CrankRadius", new Quantity(_idToText["Crank Radius"].Text + " [" + unitOf("Crank Radius") + "]"));
             }
 
             status = _idToCheckBox["Piston Offset/Wrench"].IsChecked;
@@ -557,7 +561,7 @@ namespace Melmedex.ICEngine.GUI
             if (getParameter("PistonOffset") == null)
             {
                 SetEntityPropertyCommand.InvokeAndWait(CurrentContext.AsCommandContext, eice,
-                    "PistonOffset", new Quantity(_idToText["Piston Offset/Wrench"].Text + " [mm]"));
+                    "PistonOffset", new Quantity(_idToText["Piston Offset/Wrench"].Text + " [" + unitOf("Piston Offset/Wrench") + "]"));
             }
 
             status = _idToCheckBox["Minimum Lift"].IsChecked;
@@ -571,7 +575,7 @@ namespace Melmedex.ICEngine.GUI
             if (getParameter("MinLift") == null)
             {
                 SetEntityPropertyCommand.InvokeAndWait(CurrentContext.AsCommandContext, eice,
-                    "MinLift", new Quantity(_idToText["Minimum Lift"].Text + " [mm]"));
+                    "MinLift", new Quantity(_idToText["Minimum Lift"].Text + " [" + unitOf("Minimum Lift") + "]"));
             }
 
             SetEntityPropertyCommand.InvokeAndWait(CurrentContext.AsCommandContext, eice,
@@ -600,6 +604,11 @@ namespace Melmedex.ICEngine.GUI
                 ActivateICESolverCommand.InvokeAndWait(icedata, type, iceFrt);
             }
             Close();
+        }
+        private string unitOf(string id)
+        {
+            string unit;
+            return _idToUnit.TryGetValue(id, out unit) ? unit : "mm";
         }
         private void CancelButton_Click(object sender, EventArgs args)
         {
