@@ -16,6 +16,7 @@ namespace Melmedex.ICEngine.GUI
         int initWidth=450,initHeight=770;
         private BCSettingDialog _dialog=null;
         int _operation = 0;
+        int _propertyPanelHeight = -1;
         Melmedex.UI.Toolkit.TableLayoutPanel _mainPanel;
         Melmedex.UI.Toolkit.TableLayoutPanel _propertyPanel = new Melmedex.UI.Toolkit.TableLayoutPanel();
         Dictionary<string, Melmedex.UI.Toolkit.Label> _idToLabel = new Dictionary<string, Melmedex.UI.Toolkit.Label>();
@@ -117,7 +118,7 @@ namespace Melmedex.ICEngine.GUI
                 mainPanel.Controls.Add(_idToInputControl[firstPropertyOnlyList[i]], i + 1, row + 1);
 
             }
-            // The property panel spans five rows from row 0, with the button panel beside it.
+            // The property panel spans all five columns of row 4, with the button panel in the row below it.
             mainPanel.Controls.Add(_propertyPanel, 4, 0, 1, 5);
             mainPanel.Controls.Add(InitializeOkButtonPanel(), 5, 0, 1, 5);
             PopulatePropertyPanel();
@@ -172,7 +173,7 @@ namespace Melmedex.ICEngine.GUI
         }
         /// <summary>
         /// Rebuilds the property panel for the current diameter distribution; it runs once at
-        /// startup and again on every distribution change, so rows and columns are cleared first.
+        /// startup and again on every distribution change, so controls, rows and columns are cleared first.
         /// </summary>
         private void PopulatePropertyPanel()
         {
@@ -181,7 +182,7 @@ namespace Melmedex.ICEngine.GUI
             if (properties.Count <= 0)
                 return;
             #region remove profile from panel
-            // Profile combos are not placed as properties of their own; each one is placed under
+            // Profile combos are not placed as properties of their own; each one is placed beside
             // the value it controls.
             properties.Remove("Velocity Profile");
             properties.Remove("Cone Angle Profile");
@@ -193,8 +194,12 @@ namespace Melmedex.ICEngine.GUI
 
             int colwidth5 = 100 / ncol5blank;
 
+            _propertyPanel.Controls.Clear();
             _propertyPanel.Rows.Clear();
             _propertyPanel.Columns.Clear();
+            if (_propertyPanelHeight < 0)
+                _propertyPanelHeight = _propertyPanel.Height;
+            _propertyPanel.Height = _propertyPanelHeight;
 
             if (_idToCombo["Diameter Distribution"].Text == "uniform")
             { }
@@ -222,8 +227,8 @@ namespace Melmedex.ICEngine.GUI
             for (int i = 0; i < properties.Count; i++)
             {
 
-                // Each property uses its own column index i + 1, with the label at row 1, the
-                // input at row 2, the parameter checkbox at row 3 and any profile combo at row 4.
+                // Each property uses its own row index i + 1, with the label in column 1, the
+                // input in column 2, the parameter checkbox in column 3 and any profile combo in column 4.
                 _propertyPanel.Controls.Add(_idToLabel[properties[i]],
                                         i + 1,
                                         row);
