@@ -505,6 +505,7 @@ void typechanged_Changed( object sender, ComboBoxSelectionChangedEventArgs args 
     else
     {
         _idToLabel["zones"].Text = "Probe Definition";
+        PopulateZoneList();
         _monitorNSList.Visible = false;
         _pointMonitorPanel.Visible = true;
         _zonePanel.Controls.Add(_pointMonitorPanel);
@@ -913,6 +914,11 @@ List<string> GetPrpertystringList()
             MessageBox.Show(" The name cannot begin with a digit.");
             return;
         }
+        if (name.Contains("<") || name.Contains(">"))
+        {
+            MessageBox.Show("Name can not contain characters '<' or '>'.");
+            return;
+        }
         // The edited record replaces the selected one under the possibly changed name; -1 again
         // reports a name clash.
         int succ = _dialog.editMonitorList(name, yString);
@@ -992,13 +998,13 @@ List<string> GetPrpertystringList()
         string selectedString = "";
 
         _dialog.getSelectedMonitorKey(ref selectedName, ref selectedString);
-        // An empty description means no monitor is selected; the dialog is closed but the rest of
-        // this method still runs on empty values.
+        // An empty description means no monitor is selected; the dialog is closed and nothing is
+        // loaded.
         if (selectedString == "")
         {
             MessageBox.Show("No item is selected");
             this.Close();
-
+            return;
         }
 
 
