@@ -85,14 +85,13 @@ namespace Melmedex.ICEngine.GUI
       }
 
       /// <summary>
-      /// decimal.Parse with default styles rejects exponent text such as "1e3" although the box
-      /// allows typing 'e'.
+      /// decimal.Parse also accepts exponent text such as "1e3", since the box allows typing 'e'.
       /// </summary>
       public decimal DecimalValue
       {
          get
          {
-            return decimal.Parse(this.Text);
+            return decimal.Parse(this.Text, System.Globalization.NumberStyles.Number | System.Globalization.NumberStyles.AllowExponent);
          }
       }
 
