@@ -285,10 +285,12 @@ namespace Melmedex.ICEngine.GUI
         }
 
         /// <summary>
-        /// Requires a selected variable, because item 0 of the variable selection is read directly.
+        /// Does nothing when no variable is selected, because item 0 of the variable selection is read.
         /// </summary>
         private void CheckAndEditPrevousPatchZone(string iZoneName)
         {
+            if (_variableList.SelectedItems.Count <= 0)
+                return;
             var variableName = _variableList.SelectedItems[0].Text;
             for (int i = 0; i < _patchList.Count; i++)
             {
@@ -312,11 +314,31 @@ namespace Melmedex.ICEngine.GUI
                 // patch built with several quantities would keep them joined, for example "AB".
                 quntry = quntry.Replace(",", "");
                 // IndexOf is a plain substring test, so the zone name may match inside another
-                // zone name or the value. The Replace step then removes only the exact "name,"
-                // text from the entry.
+                // zone name or the value. The zones field is then rebuilt without entries that
+                // equal the name exactly.
                 if (_patchList[i].IndexOf(iZoneName) >= 0 && quntry == variableName)
-                    _patchList[i] = _patchList[i].Replace(iZoneName + ",", "");
+                    _patchList[i] = RemoveZoneFromPatch(_patchList[i], iZoneName);
             }
+        }
+
+        private static string RemoveZoneFromPatch(string iPatch, string iZoneName)
+        {
+            var parts = iPatch.Split(';');
+            for (int j = 0; j < parts.Length; j++)
+            {
+                if (parts[j].StartsWith("zones="))
+                {
+                    var zones = parts[j].Substring(6).Split(',');
+                    var kept = "";
+                    foreach (var zone in zones)
+                    {
+                        if (zone != "" && zone != iZoneName)
+                            kept += zone + ",";
+                    }
+                    parts[j] = "zones=" + kept;
+                }
+            }
+            return string.Join(";", parts);
         }
 
         /// <summary>
