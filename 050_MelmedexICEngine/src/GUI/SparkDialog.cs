@@ -136,6 +136,7 @@ namespace Melmedex.ICEngine.GUI
             List<string> prop = GetPrpertystringList();
 
             int ncol = 12;
+            _propertyPanel.Controls.Clear();
             _propertyPanel.Columns.Clear();
             _propertyPanel.Rows.Clear();
             _propertyPanel.Columns.Add(TableLayoutSizeType.Percent,5);
