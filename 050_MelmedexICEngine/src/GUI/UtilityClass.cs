@@ -94,13 +94,17 @@ namespace Melmedex.ICEngine.GUI
             createPropertyDictionaryFromString(iPropertyList, ref oPropertyList, delimiter, namvalsplit);
             if (!oPropertyList.ContainsKey(lProperty))
                 return lList;
-            // Replace acts on every occurrence of "name=oldvalue", including text inside a longer
-            // key or value; e.g. changing "a" in "xa=1;a=1" rewrites both.
+            // Only entries whose own name and value are "name=oldvalue" are rewritten; text inside
+            // a longer key or value is left alone.
             string val = lProperty + namvalsplit + oPropertyList[lProperty];
             string newval = lProperty + namvalsplit + lNewVal;
             // Works on the original text rather than rebuilding it, so order, spacing and entries
             // the parser dropped are kept.
-            lList = lList.Replace(val, newval);
+            string[] lParts = lList.Split(delimiter);
+            for (int i = 0; i < lParts.Length; i++)
+                if (lParts[i] == val || lParts[i].StartsWith(val + namvalsplit, StringComparison.Ordinal))
+                    lParts[i] = newval + lParts[i].Substring(val.Length);
+            lList = string.Join(delimiter.ToString(), lParts);
             return lList;
         }
 
@@ -111,19 +115,16 @@ namespace Melmedex.ICEngine.GUI
             createPropertyDictionaryFromString(iPropertyList, ref oPropertyList, delimiter, namvalsplit);
             if (!oPropertyList.ContainsKey(lProperty))
                 return lList;
-            // The match is the whole "name=value" pair, so a key that ends another key (e.g. "a"
-            // inside "xa=1") or a pair repeated elsewhere is also removed; Replace acts on every
-            // occurrence.
+            // The match is a whole entry whose own name and value form the "name=value" pair; a
+            // pair repeated as its own entry is also removed.
             string val = lProperty + namvalsplit + oPropertyList[lProperty];
-            // The delimiter-prefixed form is removed first so the separator goes with the pair;
-            // e.g. ";a=1;b=2" minus a gives ";b=2".
-            lList = lList.Replace(delimiter + val, "");
-            lList = lList.Replace(val + delimiter, "");
-            // Catches a pair with no delimiter on either side, as when it is the only entry.
-            lList = lList.Replace(val, "");
+            // The separator goes with the pair; e.g. ";a=1;b=2" minus a gives ";b=2".
+            List<string> lParts = new List<string>(lList.Split(delimiter));
+            lParts.RemoveAll(p => p == val || p.StartsWith(val + namvalsplit, StringComparison.Ordinal));
+            lList = string.Join(delimiter.ToString(), lParts.ToArray());
             string ldelimdelim = delimiter + "" + delimiter;
             string  ldelim = delimiter + "";
-            // Collapses a doubled delimiter left by the removals above into one.
+            // Collapses a doubled delimiter into one.
             lList = lList.Replace(ldelimdelim, ldelim);
             return lList;
         }
