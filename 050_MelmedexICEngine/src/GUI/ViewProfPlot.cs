@@ -222,6 +222,12 @@ namespace Melmedex.ICEngine.GUI
             // The list is rebuilt so the removed profile disappears and the first remaining one is
             // selected.
             PopulateProfileNames();
+            if (ICUtility.IsLinux)
+            {
+                PopulateQntyNames();
+                _plotGraphOption = 1;
+                AxesChanged();
+            }
         }
         void read_Click(object sender, EventArgs args)
         {
