@@ -298,9 +298,9 @@ return false;
             for (int i = 0; i < lList.Count; i++)
             {
                 // Every value is followed by a comma, so [1.5, 2] gives "1.5,2,". ToString uses
-                // the current culture, and a comma decimal separator would split values apart when
-                // they are read back.
-                valueString += lList[i].ToString() + ",";
+                // the invariant culture, so the decimal separator never clashes with the comma
+                // delimiter when values are read back.
+                valueString += lList[i].ToString(System.Globalization.CultureInfo.InvariantCulture) + ",";
             }
             XElement value = new XElement("values", valueString);
             profile.Add(value);
@@ -422,9 +422,7 @@ return false;
             {
                 root = XElement.Load(lXmlReader);
             }
-            // Sections are matched by local name. Unknown sections, and the "boundary_species"
-            // section that writeXML emits, are skipped, so species data is written but never read
-            // back.
+            // Sections are matched by local name, and unknown sections are skipped.
             foreach (XElement lRoot in root.Elements())
             {
                 if (lRoot.Name.LocalName == "basic_settings")
@@ -463,8 +461,13 @@ return false;
                 {
                     LoadDictionaryFromXml(lRoot, ref lNameValueMapSolutionControl);
                 }
+                else if (lRoot.Name.LocalName == "boundary_species")
+                {
+                    LoadDictionaryFromXml(lRoot, ref propertyNameValueMapSpeciesData);
+                }
                 else if (lRoot.Name.LocalName == "patches")
                 {
+                    SetListNameValueStringPatch = new List<string>();
                     LoadNameValueStringListFromXml(lRoot, ref SetListNameValueStringPatch);
                 }
                 else if (lRoot.Name.LocalName == "profiles")
@@ -489,6 +492,7 @@ return false;
             SetEntityPropertyCommand.InvokeAndWait(iDataref, "SolutionControl", lNameValueMapSolutionControl);
             SetEntityPropertyCommand.InvokeAndWait(iDataref, "SpeciesModelSettings", propertyNameValueMapCombustion);
             SetEntityPropertyCommand.InvokeAndWait(iDataref, "InitSettings", propertyNameValueMapInit);
+            SetEntityPropertyCommand.InvokeAndWait(iDataref, "SpciesData", propertyNameValueMapSpeciesData);
 
             SetEntityPropertyCommand.InvokeAndWait(iDataref, "PatchSettings", SetListNameValueStringPatch);
             // Zone checks run only after everything is stored, so a missing zone is reported but
