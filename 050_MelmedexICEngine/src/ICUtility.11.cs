@@ -125,12 +125,12 @@ namespace Melmedex.ICEngine
             }
             try
             {
-                // A failing command is swallowed, so the caller gets no signal that the id was not
-                // stored.
+                // A failing command is passed on, so the caller knows that the id was not stored.
                 SetEntityPropertyCommand.InvokeAndWait(context, mesh, "ModelId", Id);
             }
             catch (Exception)
             {
+                throw;
             }
         }
 
