@@ -629,11 +629,11 @@ namespace Melmedex.ICEngine
 
             string[] tokens;
 
-            // Entries are split on ';' first, falling back to ',' when that yields nothing; each
+            // Entries are split on ';' first, falling back to ',' when there is no ';'; each
             // entry's crank angle is the part before the first '|'.
             tokens = saveAng.Split(new char[] { ';', '\t' }, StringSplitOptions.RemoveEmptyEntries);
 
-            if(tokens.Length == 0)
+            if(tokens.Length == 0 || saveAng.IndexOf(';') < 0)
             {
                 tokens = saveAng.Split(new char[] { ',', '\t' }, StringSplitOptions.RemoveEmptyEntries);
             }
