@@ -272,7 +272,7 @@ namespace Melmedex.ICEngine
                     {
                         if (s.Contains("InertSpecies"))
                         {
-                            var ss = s.Split(new char[] { '-' });
+                            var ss = s.Split(new char[] { '-' }, 2);
 
                             // Keys are expected in the form "InertSpecies-<name>". The part after
                             // the first dash becomes the quoted species and the value becomes its
