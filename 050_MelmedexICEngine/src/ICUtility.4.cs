@@ -603,6 +603,7 @@ namespace Melmedex.ICEngine
             for (int j = 0; j < patchSettings.Count; j++)
             {
                 string strpatchsettings = patchSettings[j];
+                zoneString = ""; qaunity = ""; valueString = "";
                 // Each setting is a list of "key=value" pairs separated by ';'. Pairs without '='
                 // are ignored.
                 string[] lineswithData = strpatchsettings.Split(new char[] { ';' });
@@ -945,11 +946,10 @@ namespace Melmedex.ICEngine
             DataReference designPointsReference = null;
             GetICESetupDataRefAndDataContainerRef(out icEngineSolverSettings, out designPointsReference, context);
 
-            // The system lookup and the updater use the current command context, even when a
-            // different context was passed in.
-            DataReference system_ref = Addin.GetSystemReferenceFromContainerReference(Melmedex.Core.Commands.CurrentContext.AsCommandContext, icEngineSolverSettings);
+            // The system lookup and the updater use the same context as the lookup above.
+            DataReference system_ref = Addin.GetSystemReferenceFromContainerReference(context, icEngineSolverSettings);
 
-            KeyGridUpdater bcs = new KeyGridUpdater(system_ref, system_ref, Melmedex.Core.Commands.CurrentContext.AsCommandContext);
+            KeyGridUpdater bcs = new KeyGridUpdater(system_ref, system_ref, context);
             bcs.getDataSavingLocationPath(ref path);
             // The updater is only needed for this single lookup, so it is cleared right
             // afterwards.
