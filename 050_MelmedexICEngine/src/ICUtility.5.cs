@@ -851,9 +851,9 @@ namespace Melmedex.ICEngine
                             string[] stringparts;
                             stringparts = line.Split(new char[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
 
-                            // A line with fewer than two tokens ends the valve list. Lines with
-                            // two to five tokens throw, because fields 2, 4 and 5 are read.
-                            if (stringparts.Length < 2)
+                            // A line with fewer than six tokens ends the valve list, because
+                            // fields 2, 4 and 5 are read.
+                            if (stringparts.Length < 6)
                             {
                                 break;
                             }
