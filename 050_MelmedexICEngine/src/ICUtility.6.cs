@@ -57,9 +57,9 @@ namespace Melmedex.ICEngine
 
 				List<double> lTimeStepData = new List<double>();
 				lTimeStepData.Add(lIVC);
-				// The span is taken as an absolute value, so the order of EVO and IVC does not
-				// matter. With IVC 580 and EVO 130 the span is 450, starting at 580.
-				lTimeStepData.Add(Math.Abs(lEvo-lIVC));
+				// The span is the distance from IVC forward to EVO, wrapped within the 720 degree
+				// cycle. With IVC 580 and EVO 130 the span is 270, starting at 580.
+				lTimeStepData.Add(((lEvo-lIVC)%720+720)%720);
 				lTimeStepData.Add(0.25);//fraction of period
 				iTimeStepEvents["bound"] = lTimeStepData;
 			}
@@ -539,7 +539,7 @@ namespace Melmedex.ICEngine
 					}
 					else
 					{
-						lCAMeshSettings[lDefaultAngle] += string.Format("Spark SOI=Yes",lSparkRadius.ToString());
+						lCAMeshSettings[lDefaultAngle] += string.Format("Spark SOI=No",lSparkRadius.ToString());
 					}
 				}
 
