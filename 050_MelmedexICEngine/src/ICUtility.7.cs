@@ -310,6 +310,7 @@ namespace Melmedex.ICEngine
                         if (!string.IsNullOrEmpty(lText.Trim()))
                             break;
                     }
+                    if (lText == null) break;
                     lData = lText.Split(new[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
                     for (int lIndex = 0; lIndex < lData.Length; lIndex++)
                     {
@@ -516,8 +517,8 @@ namespace Melmedex.ICEngine
 
         /// <summary>
         /// Collects column lProfileName from every line after the first header line that contains
-        /// it. The column position comes from the whitespace-split header. If the name appears only
-        /// as a substring and not as a separate token, the position stays 0. Tokens that fail
+        /// it as a separate token. The column position comes from the whitespace-split header.
+        /// Tokens that fail
         /// numeric conversion are skipped. An index beyond a short row throws, and the outer catch
         /// ends the read with the values collected so far.
         /// </summary>
@@ -536,7 +537,7 @@ namespace Melmedex.ICEngine
                 string lText = "";
                 while ((lText = lReadFile.ReadLine()) != null)
                 {
-                    if (lText.Contains(lProfileName))
+                    if (lText.Split(new[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries).Contains(lProfileName))
                     {
                         int lIndex = 0;
                         lData = lText.Split(new[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
