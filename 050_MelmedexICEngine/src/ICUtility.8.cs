@@ -512,7 +512,8 @@ using System.Linq;
             List<string> retlist = new List<string>();
             try
             {
-                StreamReader reader = new StreamReader(iPath);
+                using (StreamReader reader = new StreamReader(iPath))
+                {
                 string content;
 
                 content = reader.ReadLine();
@@ -549,6 +550,7 @@ using System.Linq;
                     }
                     ++lcount;
                 }
+                }
             }
             catch
             {
@@ -569,7 +571,8 @@ using System.Linq;
 
             try
             {
-                StreamReader reader = new StreamReader(iPath);
+                using (StreamReader reader = new StreamReader(iPath))
+                {
                 string content;
                 while ((content = reader.ReadLine()) != null)
                 {
@@ -604,6 +607,7 @@ using System.Linq;
                 if (retlist.Count > 1)
                 {
                     retlist.RemoveAt(retlist.Count - 1);
+                }
                 }
             }
             catch
@@ -699,7 +703,8 @@ using System.Linq;
 
             path = GetFluentDatabaseFilePath();
 
-            StreamReader reader = new StreamReader(path);
+            using (StreamReader reader = new StreamReader(path))
+            {
             string line;
             bool lbool = false;
             while ((line = reader.ReadLine()) != null)
@@ -742,6 +747,7 @@ using System.Linq;
                         break;
                     }
                 }
+            }
             }
 
             // As in GetSpceiesListFromChemKin, the last collected token is dropped when there is
