@@ -36,7 +36,7 @@ namespace Melmedex.ICEngine
             oDictionary["Velocity magnitude"] = "velocity-magnitude";
             oDictionary["Velocity-Magnitude"] = "velocity-magnitude";
             oDictionary["Mach number"] = "mach-number";
-            oDictionary["Cell Reynold’s number"] = "cell-reynolds-numbe";
+            oDictionary["Cell Reynold’s number"] = "cell-reynolds-number";
             oDictionary["Temperature"] = "temperature";
             oDictionary["Static temperature"] = "temperature";
             oDictionary["Total temperature"] = "total-temperature";
@@ -158,6 +158,7 @@ namespace Melmedex.ICEngine
             }
             catch (Exception lExp)
             {
+                lReturn = iFilePath;
             }
 
             return lReturn;
