@@ -176,6 +176,7 @@ namespace Melmedex.ICEngine
             }
             else
             {
+                lReader.Close();
                 return;
             }
             //clean up
@@ -355,12 +356,14 @@ namespace Melmedex.ICEngine
             //To read file
             StreamReader lReader = new StreamReader(lString);
             String lLine = lReader.ReadLine();
-            if (lLine == "")
+            if (string.IsNullOrEmpty(lLine))
             {
+                lReader.Close();
                 return;
             }
             if (lLine.Trim() != "Inlet-Outlet Hyd Dia")
             {
+                lReader.Close();
                 return;
             }
 
@@ -417,10 +420,12 @@ namespace Melmedex.ICEngine
             string lLine = lReader.ReadLine();
             if (lLine == "")
             {
+                lReader.Close();
                 return;
             }
             if (lLine.Trim() != "Hydraulic Diameter")
             {
+                lReader.Close();
                 return;
             }
 
@@ -468,10 +473,12 @@ namespace Melmedex.ICEngine
             String lLine = lReader.ReadLine();
             if (lLine == "")
             {
+                lReader.Close();
                 return;
             }
             if (lLine.Trim() != "Hydraulic Diameter")
             {
+                lReader.Close();
                 return;
             }
             if ((lLine = lReader.ReadLine()) != null)
@@ -927,9 +934,9 @@ namespace Melmedex.ICEngine
 
 
             GetICESetupDataRefAndDataContainerRef(out ICESetupDataContainerRef, out ICESetupDataRef, context);
-            DataReference eICESetupRef = Addin.GetSystemReferenceFromContainerReference(CurrentContext.AsCommandContext, ICESetupDataContainerRef);
+            DataReference eICESetupRef = Addin.GetSystemReferenceFromContainerReference(context, ICESetupDataContainerRef);
             //Have to do this to copy genericupdater functions into this addin
-            KeyGridUpdater lGeneric = new KeyGridUpdater(eICESetupRef, eICESetupRef, CurrentContext.AsCommandContext);
+            KeyGridUpdater lGeneric = new KeyGridUpdater(eICESetupRef, eICESetupRef, context);
             lNSList = lGeneric.GetNSList(Option);
             KeyGridUpdater.clearUpdaters(lGeneric.GetUpdaterId());
             return lNSList;
@@ -1003,6 +1010,7 @@ namespace Melmedex.ICEngine
             string lLine = lReader.ReadLine();
             if (lLine == "")
             {
+                lReader.Close();
                 return lNSList;
             }
             while ((lLine = lReader.ReadLine()) != null)
