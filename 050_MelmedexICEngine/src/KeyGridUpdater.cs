@@ -755,7 +755,7 @@ namespace Melmedex.ICEngine
             using (StreamReader sr = new StreamReader(filePath))
             {
                 string line = sr.ReadLine();
-                if (line == "")
+                if (string.IsNullOrEmpty(line))
                 {
                     return false;
                 }
@@ -764,7 +764,7 @@ namespace Melmedex.ICEngine
                     return false;
                 }
                 // A reply holding only the header line makes ReadLine return null here.
-                string status = sr.ReadLine().Trim();
+                string status = (sr.ReadLine() ?? "").Trim();
                 sr.Close();
                 if (status == "Updated")
                 {
@@ -1151,9 +1151,9 @@ namespace Melmedex.ICEngine
             for (int _crankIterator = 0; _crankIterator < _crankAngleList.Count; _crankIterator++)
             {
                 int geomMeshState = 0;
-                // Angles already generated or marked Mesh Failed are skipped. Angles whose status
+                // Angles already generated, imported or marked Mesh Failed are skipped. Angles whose status
                 // starts with Geometry Failed are retried on each run.
-                if (_CAToMeshStatus[_crankAngleList[_crankIterator]] == "Mesh Generated" || _CAToMeshStatus[_crankAngleList[_crankIterator]].Contains("Mesh Failed") == true)
+                if (_CAToMeshStatus[_crankAngleList[_crankIterator]] == "Mesh Generated" || _CAToMeshStatus[_crankAngleList[_crankIterator]] == "Imported" || _CAToMeshStatus[_crankAngleList[_crankIterator]].Contains("Mesh Failed") == true)
                 {
                     continue;
                 }
