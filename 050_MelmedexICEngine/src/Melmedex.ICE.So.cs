@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Globalization;
 using Melmedex.ICEngine;
 using Melmedex.ICEngine.GUI;
 using Melmedex.Core;
@@ -43,42 +44,42 @@ namespace Melmedex.ICEngine
                 {
                     writer.WriteLine("rpm \t\t\t\t{0}", CylData["rpm"]);
                 }
-                // N6 writes six decimals with the current culture's separators. For example, 0.25
-                // becomes 0.250000, and under en-US 1234.5 becomes 1,234.500000. The "\n" adds a
-                // blank line after the entry.
-                writer.WriteLine("crank_angle_step_size \t\t{0:N6}\n", time_step);
+                // F6 with the invariant culture writes six decimals with a dot and no group
+                // separators. For example, 0.25 becomes 0.250000 and 1234.5 becomes 1234.500000.
+                // The "\n" adds a blank line after the entry.
+                writer.WriteLine(String.Format(CultureInfo.InvariantCulture, "crank_angle_step_size \t\t{0:F6}\n", time_step));
                 if (CylData.ContainsKey("CrankRadius"))
                 {
-                    writer.WriteLine("crank_radius \t\t\t{0:N6}\n", CylData["CrankRadius"]);
+                    writer.WriteLine(String.Format(CultureInfo.InvariantCulture, "crank_radius \t\t\t{0:F6}\n", CylData["CrankRadius"]));
                 }
                 if (CylData.ContainsKey("PistonPinOffset"))
                 {
-                    writer.WriteLine("piston_pin_offset \t\t{0:N6}\n", CylData["PistonPinOffset"]);
+                    writer.WriteLine(String.Format(CultureInfo.InvariantCulture, "piston_pin_offset \t\t{0:F6}\n", CylData["PistonPinOffset"]));
                 }
                 if (CylData.ContainsKey("ConnRodLenght"))
                 {
-                    writer.WriteLine("connecting_rod_length \t\t{0:N6}\n", CylData["ConnRodLenght"]);
+                    writer.WriteLine(String.Format(CultureInfo.InvariantCulture, "connecting_rod_length \t\t{0:F6}\n", CylData["ConnRodLenght"]));
                 }
                 if (CylData.ContainsKey("SectorAngle"))
                 {
-                    writer.WriteLine("sector_angle \t\t\t{0:N6}\n", CylData["SectorAngle"]);
+                    writer.WriteLine(String.Format(CultureInfo.InvariantCulture, "sector_angle \t\t\t{0:F6}\n", CylData["SectorAngle"]));
                 }
                 if (CylData.ContainsKey("DecompAngle"))
                 {
-                    writer.WriteLine("start_crank_angle \t\t\t{0:N6}\n", CylData["DecompAngle"]);
+                    writer.WriteLine(String.Format(CultureInfo.InvariantCulture, "start_crank_angle \t\t\t{0:F6}\n", CylData["DecompAngle"]));
                 }
-                writer.WriteLine("cylinder_axis \t\t\t ( {0:N6}\t{1:N6}\t{2:N6} )\n", axis[0], axis[1], axis[2]);
-                writer.WriteLine("cylinder_axis_origin \t\t ( {0:N6}\t{1:N6}\t{2:N6} )\n", origin[0], origin[1], origin[2]);
+                writer.WriteLine(String.Format(CultureInfo.InvariantCulture, "cylinder_axis \t\t\t ( {0:F6}\t{1:F6}\t{2:F6} )\n", axis[0], axis[1], axis[2]));
+                writer.WriteLine(String.Format(CultureInfo.InvariantCulture, "cylinder_axis_origin \t\t ( {0:F6}\t{1:F6}\t{2:F6} )\n", origin[0], origin[1], origin[2]));
                 if (CylData.ContainsKey("CylRadius"))
                 {
-                    writer.WriteLine("cylinder_radius \t\t   {0:N6} \n", CylData["CylRadius"]);
+                    writer.WriteLine(String.Format(CultureInfo.InvariantCulture, "cylinder_radius \t\t   {0:F6} \n", CylData["CylRadius"]));
                 }
                 if (CylData.ContainsKey("MeshSize"))
                 {
                     meshSize = CylData["MeshSize"];
                     //Since the input is in mm we need to devide it by 1000
                     meshSize = meshSize / 1000.0;
-                    writer.WriteLine("reference_mesh_size \t\t{0:N6}\n", meshSize);
+                    writer.WriteLine(String.Format(CultureInfo.InvariantCulture, "reference_mesh_size \t\t{0:F6}\n", meshSize));
                 }
             }
         }
