@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 
 using Melmedex.Core;
 using Locale = Melmedex.Core.Locale;
@@ -39,9 +40,9 @@ namespace Melmedex.ICEngine.Queries
 
             using (context.ContainerReadLock(Container))
             {
-                // Only the first ICEData reference is checked; an empty result list throws here
-                // rather than reaching the null check below.
-                iceData = project.GetDataReferencesByType(Container, "ICEData")[0];
+                // Only the first ICEData reference is checked; an empty result list yields null,
+                // which the check below handles.
+                iceData = project.GetDataReferencesByType(Container, "ICEData").FirstOrDefault();
             }
 
             if (iceData != null)
