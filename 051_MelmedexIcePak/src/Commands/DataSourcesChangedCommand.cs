@@ -33,7 +33,7 @@ namespace Melmedex.IcePak.Commands
             if (context.Project.GetContainerType(Container) != Addin.ContainerInfo.SetupContainerType)
                 return;
 
-            // Any exception from the steps below is caught and discarded, so a failure partway
+            // Any exception from the steps below is passed on to the caller; a failure partway
             // leaves earlier links and deletions in place.
             try
             {
@@ -43,7 +43,7 @@ namespace Melmedex.IcePak.Commands
                 string type = string.Empty;
 
                 // When a geometry source is listed, only its first container is linked; an empty
-                // list throws here and the catch ends the whole command.
+                // list throws here and ends the whole command.
                 if (SourceContainers.TryGetValue("Geometry", out containers))
                 {
                     type = "Geometry";
@@ -121,6 +121,7 @@ namespace Melmedex.IcePak.Commands
             }
             catch (Exception)
             {
+                throw;
             }
 
         }
