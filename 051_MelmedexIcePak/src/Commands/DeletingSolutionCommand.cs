@@ -42,7 +42,7 @@ namespace Melmedex.IcePak.Commands
             // Use a copy of data objects, because the data objects' deleting process will delete sub data objects,
             // the iterator will have some problems if the collection is modified during iterating
             List<DataObject> dataObjeList = new List<DataObject>(dataObjects);
-            // Exceptions are swallowed, so a partial deletion is not reported to the caller.
+            // Exceptions are passed on, so a partial deletion is reported to the caller.
             try
             {
                 // One write lock covers the whole loop, so no reader sees the container between
@@ -57,6 +57,7 @@ namespace Melmedex.IcePak.Commands
             }
             catch (Exception)
             {
+                throw;
             }
         }
     }
