@@ -29,8 +29,8 @@ namespace Melmedex.IcePak.Commands {
 
         /// <summary>
         /// Creates a sibling container and copies the source's data objects, parameters and
-        /// refreshed state into it. The new container reference is still returned when a later step
-        /// throws, because those failures are swallowed.
+        /// refreshed state into it. When a later step throws, the exception propagates and no
+        /// container reference is returned.
         /// </summary>
         public void Execute (IFullContext context) {
             if (Container == null) {
@@ -121,6 +121,7 @@ namespace Melmedex.IcePak.Commands {
                     IceUtils.Utilities.SignalRefreshed (context, ContainerRef, Addin.IcepakContainerKey);
                 }
             } catch (Exception) {
+                throw;
             }
 
             Melmedex.Core.Commands.Output.SetIfNotNull (CreatedContainer, ContainerRef);
