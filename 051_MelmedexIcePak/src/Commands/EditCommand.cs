@@ -438,17 +438,17 @@ namespace Melmedex.IcePak.Commands
                 if (color1 == null)
                     return param;
                 
-                // Each channel is written without padding, so red 69, green 101 and blue 155 give
-                // "#45659B", but a channel below 16 gives a single digit, for example 5 gives "5".
+                // Each channel is written as two digits, so red 69, green 101 and blue 155 give
+                // "#45659B", and a channel below 16 is zero-padded, for example 5 gives "05".
                 String rgb1 = String.Format(CultureInfo.InvariantCulture, // since '#' is used
-                                                 "#{0:X}{1:X}{2:X}", // hexa decimal format
+                                                 "#{0:X2}{1:X2}{2:X2}", // hexa decimal format
                                                  color1.Red, color1.Green, color1.Blue);
                 
                 Color color2 = (Color)GetPreferenceValueQuery.InvokeAndWait(context, "GraphicsBackgroundColor2");
                 if (color2 == null)
                     return param;
                 String rgb2 = String.Format(CultureInfo.InvariantCulture, // since '#' is used
-                                                 "#{0:X}{1:X}{2:X}", // hexa decimal format
+                                                 "#{0:X2}{1:X2}{2:X2}", // hexa decimal format
                                                  color2.Red, color2.Green, color2.Blue);
                 
                 //All the preferences are retrieved successfully. Now pass it to Icepak 
