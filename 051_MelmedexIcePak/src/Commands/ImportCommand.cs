@@ -150,12 +150,12 @@ namespace Melmedex.IcePak.Commands
                     {
                         if (dir == workDir)
                             continue;                        
-                        // If a project folder already exists, the extracted files are moved into
-                        // it one by one and the emptied folder is removed; otherwise the whole
-                        // extracted folder is renamed to the project folder.
+                        // If a project folder already exists, the extracted files and subfolders
+                        // are moved into it one by one and the emptied folder is removed; otherwise
+                        // the whole extracted folder is renamed to the project folder.
                         if (Directory.Exists(workDir))
                         {
-                            string[] files = Directory.GetFiles(dir);
+                            string[] files = Directory.GetFileSystemEntries(dir);
                             foreach (string f in files)
                             {
                                 string fName = Path.GetFileName(f);
