@@ -226,9 +226,8 @@ namespace Melmedex.IcePak.Commands
                         }
 
                         IceLauncher.SendMessage(context, setupdo.GetDataReference(), "REFRESH_INPUT", "");
-                        // The refresh state for a project input is not stored, so success keeps
-                        // whatever value earlier containers gave it.
-                        IceLauncher.GetRefreshInputState(connectionguid);                        
+                        // For a project input, the outcome comes from the solver's refresh state.
+                        success = IceLauncher.GetRefreshInputState(connectionguid);
                         Utilities.SetIceCellState(context, setupdo.GetDataReference(), State.Solved);
                         // A project input ends the loop, so any containers after it are not
                         // processed.
@@ -237,6 +236,7 @@ namespace Melmedex.IcePak.Commands
                 }
                 catch (Exception)
                 {
+                    throw;
 
                 }
             }
