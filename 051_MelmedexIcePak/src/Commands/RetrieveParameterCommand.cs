@@ -1,5 +1,6 @@
 using System;
 using System.Collections.ObjectModel;
+using System.Linq;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.ProjectSystem;
@@ -92,9 +93,9 @@ namespace Melmedex.IcePak.Commands
                 {
                     if (Task == 4 || drname == Name)
                     {
-                        // Takes the first entry without a count check, so an empty query result
-                        // throws here rather than reaching the null check below.
-                        DataReference parameterReference = GetParametersForEntityPropertyQuery.InvokeAndWait(context, dr, "Value")[0];
+                        // Takes the first entry, or null when the query result is empty, so the
+                        // null check below handles an adapter without a parameter.
+                        DataReference parameterReference = GetParametersForEntityPropertyQuery.InvokeAndWait(context, dr, "Value").FirstOrDefault();
 
                         if (Task == 2 || Task == 4)
                         {
