@@ -118,7 +118,10 @@ namespace Melmedex.IcePak.Commands
                 fileRef = Melmedex.IceUtils.Utilities.SetFile(context, latestXml, typeRef, reference);
                 // The setup object keeps the new file reference, and the file is then tied to this
                 // container.
-                setupDataObject.XmlFile = fileRef;
+                using (context.ContainerWriteLock(Container))
+                {
+                    setupDataObject.XmlFile = fileRef;
+                }
 
                 // Associate file with container
                 AssociateFileWithContainerCommand.InvokeAndWait(context, fileRef, Container);
