@@ -231,7 +231,8 @@ namespace Melmedex.IcePak.Commands
 
         /// <summary>
         /// Rebuilds the ResultSummary records from the newest "*.report" file under projectPath.
-        /// Errors while reading are written to the console and not rethrown.
+        /// Errors while reading are written to the console, the summary records are cleared,
+        /// and the error is rethrown.
         /// </summary>
         void PopulateResultSummary(IFullContext context, DataObjectContainer containerObj, ResultsDataObject resultDataObj, string projectPath)
         {
@@ -364,7 +365,7 @@ namespace Melmedex.IcePak.Commands
                 }
 
                 // ResultSummary is replaced only after the whole file has been read; any exception
-                // earlier leaves the new records created but not referenced by the results object.
+                // earlier is handled below, which removes the records created so far.
                 using (context.ContainerWriteLock(Container))
                 {
                     resultDataObj.ResultSummary = new DataReferenceSet(newRSlist);
@@ -373,6 +374,12 @@ namespace Melmedex.IcePak.Commands
             catch (Exception e)
             {
                 Console.WriteLine(e.Message);
+                containerObj.DeleteDataObjectsByType("ResultSummaryDataObject");
+                using (context.ContainerWriteLock(Container))
+                {
+                    resultDataObj.ResultSummary = new DataReferenceSet(new List<DataReference>());
+                }
+                throw;
             }
         }
         #endregion
