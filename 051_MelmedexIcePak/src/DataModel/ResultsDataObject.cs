@@ -365,7 +365,7 @@ namespace Melmedex.IcePak.DataModel
             }
             catch (Exception except)
             {
-                throw new Exception(except.Message);
+                throw new Exception(except.Message, except);
             }
         }
 
