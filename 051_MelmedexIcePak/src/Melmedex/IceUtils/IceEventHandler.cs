@@ -53,17 +53,17 @@ namespace Melmedex.IceUtils
             }
             else if (state == "UNPUBLISH_VAR")
             {
-                if (vals.Length > 2)
+                if (vals.Length > 1)
                 {
                     for (int i = 1; i < vals.Length; i = i + 1)
                     {
+                        string name = vals[i];
                         _context.InvokeOperation("RetrieveParameter", delegate()
                         {
                             try
                             {
                             Melmedex.IcePak.Commands.RetrieveParameterCommand
-                                .InvokeAndWait(_context, _setupDataRef.Container, vals[i], Melmedex.Core.ProjectSchematic.Parameters.ParameterType.NoType);
-                            i++;
+                                .InvokeAndWait(_context, _setupDataRef.Container, name, Melmedex.Core.ProjectSchematic.Parameters.ParameterType.NoType);
                             }
                             catch (FrameworkBusyException)
                             {
