@@ -68,7 +68,8 @@ namespace Melmedex.IcePak.Queries
             HelpIdHelper helpIdHelper = HelpIdHelper.Instance(Melmedex.IcePak.Core.Addin.ContainerInfo.SystemName);
             // A new state object is built so the reported state and its help id always come from
             // the same value.
-            State.Set(new ComponentState(icePakCellState.State, helpIdHelper.GetQuickHelpId(Container, icePakCellState.State)));
+            if (State != null)
+                State.Set(new ComponentState(icePakCellState.State, helpIdHelper.GetQuickHelpId(Container, icePakCellState.State)));
         }
 
         #endregion
