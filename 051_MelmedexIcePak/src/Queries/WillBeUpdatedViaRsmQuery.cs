@@ -54,9 +54,9 @@ namespace Melmedex.Icepak.Queries
             Output.SetIfNotNull<string>(RsmQueue, su.ConfiguredQueue);
           }
 
-          // Any run mode except UpdateNone counts as using RSM, so remote and other modes both
-          // return true while only remote reports a queue.
-          if (su.UpdateOption != JobRunMode.UpdateNone)
+          // Only the remote run mode counts as using RSM; local foreground and background
+          // runs return false.
+          if (su.UpdateOption == JobRunMode.UpdateRemote)
           {
             WillBeUpdatedViaRsm.Set(true);
           }
