@@ -236,6 +236,10 @@ namespace Melmedex.IceUtils
                 // key. RemoveGuid is expected to return the remaining count even when the key was
                 // absent.
                 var dataTransfer = context.Project.TryBind<T>(item);
+                if (dataTransfer == null)
+                {
+                    continue;
+                }
 
                 //Find all GUID's for this data tansfer object
                 var guids = dataTransfer.RemoveGuid(key);
