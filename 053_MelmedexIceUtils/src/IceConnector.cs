@@ -502,8 +502,8 @@ namespace Melmedex.IceUtils
         }
 
         /// <summary>
-        /// Every failure message is stored in result and then dropped. The project is simply not
-        /// saved and nothing is reported back.
+        /// Every failure message is stored in result and written to the console. The project is
+        /// simply not saved and nothing is reported back over the link.
         /// </summary>
         private void SaveProject()
         {
@@ -528,6 +528,8 @@ namespace Melmedex.IceUtils
             {
                 result = e.Message;
             }
+            if (result != "")
+                Console.WriteLine("Save project failed: {0}", result);
         }
 
         public void DisconnectEvent()
@@ -607,8 +609,9 @@ namespace Melmedex.IceUtils
                     _waiting.Reset();
                 }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                Console.WriteLine("Exception in SendMessage {0}: {1}", tag, ex.Message);
             }
         }
 
@@ -708,12 +711,12 @@ namespace Melmedex.IceUtils
                 _systemCoordinate = systemCoordinate;
             }
 
-            if (!String.IsNullOrEmpty(systemName) && _systemName != systemName)
+            if (!String.IsNullOrEmpty(systemName) && _systemName != systemName.Trim("[]".ToCharArray()))
             {
                 bChanged = true;
                 String trim = "[]";
-                // Brackets are stripped only for storage. The next comparison is against the
-                // trimmed value, so "[X]" counts as changed every time it is passed.
+                // Brackets are stripped for storage, and the comparison above also uses the
+                // trimmed value.
                 _systemName = systemName.Trim(trim.ToCharArray());
             }
 
@@ -810,10 +813,10 @@ namespace Melmedex.IceUtils
     class IceGUIConnector : IceConnector
     {
         /// <summary>
-        /// The listener is static, so it is shared by every GUI connector. Each accept is tied to
-        /// the connector that asked for it through the async state.
+        /// Each GUI connector has its own listener. Each accept is tied to the connector that
+        /// asked for it through the async state.
         /// </summary>
-        static TcpListener listener;
+        TcpListener listener;
         ManualResetEvent icepakConnected = new ManualResetEvent(false);
 
         public IceGUIConnector(Guid guid, DataReference setupDataRef, DataReference resultDataRef, IFullContext context)
@@ -824,11 +827,12 @@ namespace Melmedex.IceUtils
 
         static void HandleConnection(IAsyncResult asyncResult)
         {
+            TcpClient client = null;
             try
             {
                 IceGUIConnector connector = (IceGUIConnector)asyncResult.AsyncState;
 
-                TcpClient client = listener.EndAcceptTcpClient(asyncResult);
+                client = connector.listener.EndAcceptTcpClient(asyncResult);
                 StreamReader reader = new StreamReader(client.GetStream());
 
                 // Polls until the first bytes arrive, so ReadLine does not block the callback. The
@@ -850,6 +854,11 @@ namespace Melmedex.IceUtils
             {
                 Console.Error.WriteLine("Caught error in connection thread: {0}", e.Message);
                 Console.Error.WriteLine("Stack trace: {0}", e.StackTrace);
+            }
+            finally
+            {
+                if (client != null)
+                    client.Close();
             }
         }
 
