@@ -85,9 +85,8 @@ namespace Melmedex.Meshing.Core
                     _DuplicateType = dt;
                     //Invoking query asynchronously to avoid timeOut exceptions.
                     ArgumentDictionary Arguments = new ArgumentDictionary();
-                    // The argument sent is always 0, whatever dt holds; only the local field takes
-                    // dt.
-                    Arguments.Add("DuplicateType", 0);
+                    // The argument sent carries dt as an integer, matching the local field.
+                    Arguments.Add("DuplicateType", (int)dt);
                     CommandAsyncResult resultQuery = context.InvokeAsync("Simulation.SetNewDuplicateType", Arguments);
                     // Waits on the asynchronous result, so the caller still blocks until the
                     // command completes.
@@ -377,12 +376,16 @@ namespace Melmedex.Meshing.Core
             foreach (var system in meshingProjectSystems)
             {
                 IEnumerable<DataReference> connectionList = ProjectSchematicHelper.GetDataReferencesByType(args.Context, system, "SimulationConnection");
-                // First throws when a system has no connection.
-                DataReference connection = ListOperations.First(connectionList);
-                // The returned connection is not null-checked before IsRunning is called.
+                // Systems with no connection are skipped.
+                DataReference connection = ListOperations.TryFirst(connectionList);
+                if (connection == null)
+                {
+                    continue;
+                }
+                // Connections that cannot be bound are skipped as well.
                 SimulationConnection connectionObject = GetSimulationConnectionObject(args.Context, connection);
 
-                if (connectionObject.IsRunning())
+                if (connectionObject != null && connectionObject.IsRunning())
                 {
                     PreferenceHelper.UpdatePreferences(args.Context, connection, args.WB1Preferences);
                 }
@@ -701,13 +704,16 @@ namespace Melmedex.Meshing.Core
         {
             ResultsDownloadSynchronizerKey synchronizerKey = GetResultsDownloadSynchronizerKey(context, container);
 
-            if (StaticHelper._downloadResultsSynchronizers.ContainsKey(synchronizerKey))
+            lock (StaticHelper._downloadResultsSynchronizers)
             {
-                StaticHelper._downloadResultsSynchronizers[synchronizerKey].Reset();
-            }
-            else
-            {
-                StaticHelper._downloadResultsSynchronizers.Add(synchronizerKey, new AutoResetEvent(false));
+                if (StaticHelper._downloadResultsSynchronizers.ContainsKey(synchronizerKey))
+                {
+                    StaticHelper._downloadResultsSynchronizers[synchronizerKey].Reset();
+                }
+                else
+                {
+                    StaticHelper._downloadResultsSynchronizers.Add(synchronizerKey, new AutoResetEvent(false));
+                }
             }
         }
 
@@ -716,9 +722,12 @@ namespace Melmedex.Meshing.Core
             ResultsDownloadSynchronizerKey synchronizerKey = GetResultsDownloadSynchronizerKey(context, container);
 
             // Signals only when a synchronizer was prepared; otherwise it does nothing.
-            if (container != null && StaticHelper._downloadResultsSynchronizers.ContainsKey(synchronizerKey))
+            lock (StaticHelper._downloadResultsSynchronizers)
             {
-                StaticHelper._downloadResultsSynchronizers[synchronizerKey].Set();
+                if (container != null && StaticHelper._downloadResultsSynchronizers.ContainsKey(synchronizerKey))
+                {
+                    StaticHelper._downloadResultsSynchronizers[synchronizerKey].Set();
+                }
             }
         }
 
@@ -726,12 +735,23 @@ namespace Melmedex.Meshing.Core
         {
             ResultsDownloadSynchronizerKey synchronizerKey = GetResultsDownloadSynchronizerKey(context, container);
 
-            if (container != null && StaticHelper._downloadResultsSynchronizers.ContainsKey(synchronizerKey))
+            AutoResetEvent synchronizer = null;
+            lock (StaticHelper._downloadResultsSynchronizers)
+            {
+                if (container != null && StaticHelper._downloadResultsSynchronizers.ContainsKey(synchronizerKey))
+                {
+                    synchronizer = StaticHelper._downloadResultsSynchronizers[synchronizerKey];
+                }
+            }
+            if (synchronizer != null)
             {
                 // Blocks until SignalDownloadResultsComplete for the same key; the entry is then
                 // removed, so a second wait returns at once.
-                StaticHelper._downloadResultsSynchronizers[synchronizerKey].WaitOne();
-                StaticHelper._downloadResultsSynchronizers.Remove(synchronizerKey);
+                synchronizer.WaitOne();
+                lock (StaticHelper._downloadResultsSynchronizers)
+                {
+                    StaticHelper._downloadResultsSynchronizers.Remove(synchronizerKey);
+                }
             }
         }
 
@@ -979,7 +999,7 @@ namespace Melmedex.Meshing.Core
                     SimulationConnection connection = GetSimulationConnectionObject(context, connectionRef);
                     // Reports whether the running editor connection is inside a design point
                     // update; it is false when no meshing model or connection is found.
-                    return connection.IsInDesignPointUpdate;
+                    return connection != null && connection.IsInDesignPointUpdate;
                 }
             }
             return false;
@@ -1068,7 +1088,11 @@ namespace Melmedex.Meshing.Core
 
         internal static void ClearModelAssemblyFiles(IFullContext context, DataObjectContainer containerObject, DataObject outputProvider)
         {
-            // outputProvider is used here before the null check below.
+            // Nothing is done without an output provider.
+            if (outputProvider == null)
+            {
+                return;
+            }
             DataReference acmoFileRef = DataModelHelper.GetProperty<DataReference>(context, outputProvider.GetDataReference(), "ACMOFile");
             DataReference pmdbFileRef = DataModelHelper.GetProperty<DataReference>(context, outputProvider.GetDataReference(), "PMDBFile");
             if (outputProvider == null ||
@@ -1650,7 +1674,7 @@ namespace Melmedex.Meshing.Core
                 List<string> filesToSkip = new List<string>();
 
                 //First get all the systems of type Mechanical
-                IEnumerable<DataContainerReference> meshingProjectSystems = StaticHelper._context.CommandManager.RootContext.Project.GetContainersByType("Melmedex.Meshing.Core.Addin");
+                IEnumerable<DataContainerReference> meshingProjectSystems = StaticHelper._context.CommandManager.RootContext.Project.GetContainersByType("Melmedex.Meshing.Core.Addin:SimulationModel");
                 foreach (var system in meshingProjectSystems)
                 {
                     string systemID = (ProjectHierarchyHelpers.GetSystemIDForContainer(StaticHelper._context.CommandManager.RootContext, system));
@@ -2183,9 +2207,9 @@ namespace Melmedex.Meshing.Core
                     }
                 }
 
-                // conObj is used here without a null check. A UI editor is never terminable; in a
-                // design point update without reset, the result is isPreRsmForegroundUpdate.
-                if (!conObj.IsRunningUI())
+                // An unbound or UI editor is never terminable; in a design point update without
+                // reset, the result is isPreRsmForegroundUpdate.
+                if (conObj != null && !conObj.IsRunningUI())
                 {
                     if (conObj.IsInDesignPointUpdate && !StaticHelper._designPointEvtHandler.Reset)
                     {
@@ -2257,8 +2281,8 @@ namespace Melmedex.Meshing.Core
             {
                 SimulationConnection conObj = GetSimulationConnectionObject(context, connectionRef);
 
-                // conObj is not null-checked before IsRunning.
-                if (conObj.IsRunning())
+                // Only a bound, running editor is asked for its busy state.
+                if (conObj != null && conObj.IsRunning())
                 {
                     conObj.MeshingApplicationApi.ThrowBusyExceptionIfMechanicalEditorBusy();
                 }
