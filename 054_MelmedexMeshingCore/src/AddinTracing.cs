@@ -35,6 +35,7 @@ namespace Melmedex.Meshing.Core
       private static MessageTracingSwitch _messageTracing = new MessageTracingSwitch("Message tracing switch set from the app.config file");
 
       private static string _traceFilePath = "";
+      private static TextWriterTraceListener _fileListener = null;
 
       /// <summary>
       /// Writes a line to the debugger (Adds a carriage return at the end)
@@ -116,9 +117,16 @@ namespace Melmedex.Meshing.Core
          else if (_traceOutputListenerSwitch.TraceListenerSwitch == TraceOutputListenerSwitchSetting.FileStream)
          {
             // AutoFlush keeps the file current if the process ends without closing the listener.
-            // Unlike the console branch, this branch adds a new file listener on every call.
+            // Like the console branch, only one file listener is registered across calls.
             Trace.AutoFlush = true;
-            Trace.Listeners.Add(new TextWriterTraceListener(AddinTracing.TraceFilePath));
+            if (_fileListener == null)
+            {
+               _fileListener = new TextWriterTraceListener(AddinTracing.TraceFilePath);
+            }
+            if (!Trace.Listeners.Contains(_fileListener))
+            {
+               Trace.Listeners.Add(_fileListener);
+            }
          }
       }
 
