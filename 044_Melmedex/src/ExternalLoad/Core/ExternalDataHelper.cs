@@ -439,14 +439,14 @@ namespace Melmedex.ExternalLoad.Core
                 // a set delimiter is shown inside quotes.
                 if (String.IsNullOrEmpty(delimiter))
                 {
-                    title = string.Format(CultureInfo.CurrentCulture, Message.Format("File - {0} : Delimiter - {1}",
+                    title = string.Format(CultureInfo.CurrentCulture, "{0}", Message.Format("File - {0} : Delimiter - {1}",
                                                                         fileLocation,
                                                                         (Message.Format("Empty"))
                                                                         ));
                 }
                 else
                 {
-                    title = string.Format(CultureInfo.CurrentCulture, Message.Format("File - {0} : Delimiter - '{1}'",
+                    title = string.Format(CultureInfo.CurrentCulture, "{0}", Message.Format("File - {0} : Delimiter - '{1}'",
                                                                         fileLocation,
                                                                         delimiter
                                                                         ));
@@ -454,58 +454,58 @@ namespace Melmedex.ExternalLoad.Core
             }
             else if (formatType == FormatType.Cdb)
             {
-                title = string.Format(CultureInfo.CurrentCulture, Message.Format("File - {0} : FormatType - 'CDB' - No Columns Data",
+                title = string.Format(CultureInfo.CurrentCulture, "{0}", Message.Format("File - {0} : FormatType - 'CDB' - No Columns Data",
                                                                         fileLocation
                                                                         ));
             }
             else if (formatType == FormatType.Tgz)
             {
-                title = string.Format(CultureInfo.CurrentCulture, Message.Format("File - {0} : FormatType - 'TGZ' - No Columns Data",
+                title = string.Format(CultureInfo.CurrentCulture, "{0}", Message.Format("File - {0} : FormatType - 'TGZ' - No Columns Data",
                                                                         fileLocation
                                                                         ));
             }
             else if (formatType == FormatType.Brd)
             {
-                title = string.Format(CultureInfo.CurrentCulture, Message.Format("File - {0} : FormatType - 'BRD' - No Columns Data",
+                title = string.Format(CultureInfo.CurrentCulture, "{0}", Message.Format("File - {0} : FormatType - 'BRD' - No Columns Data",
                                                                         fileLocation
                                                                         ));
             }
             else if (formatType == FormatType.Mcm)
             {
-                title = string.Format(CultureInfo.CurrentCulture, Message.Format("File - {0} : FormatType - 'MCM' - No Columns Data",
+                title = string.Format(CultureInfo.CurrentCulture, "{0}", Message.Format("File - {0} : FormatType - 'MCM' - No Columns Data",
                                                                         fileLocation
                                                                         ));
             }
             else if (formatType == FormatType.Sip)
             {
-                title = string.Format(CultureInfo.CurrentCulture, Message.Format("File - {0} : FormatType - 'SIP' - No Columns Data",
+                title = string.Format(CultureInfo.CurrentCulture, "{0}", Message.Format("File - {0} : FormatType - 'SIP' - No Columns Data",
                                                                         fileLocation
                                                                         ));
             }
             else if (formatType == FormatType.Anf)
             {
-                title = string.Format(CultureInfo.CurrentCulture, Message.Format("File - {0} : FormatType - 'ANF' - No Columns Data",
+                title = string.Format(CultureInfo.CurrentCulture, "{0}", Message.Format("File - {0} : FormatType - 'ANF' - No Columns Data",
                                                                         fileLocation
                                                                         ));
             }
             else if (formatType == FormatType.Axdt)
             {
                 // For AXDT, BOOL and COND files the section name is appended to the title.
-                title = string.Format(CultureInfo.CurrentCulture, Message.Format("File - {0} : FormatType - 'AXDT'",
+                title = string.Format(CultureInfo.CurrentCulture, "{0}", Message.Format("File - {0} : FormatType - 'AXDT'",
                                                                         fileLocation
                                                                         ));
                 title = AXDTFormatHelper.AppendSectionName(title, fileDataProperty);
             }
             else if (formatType == FormatType.Bool)
             {
-                title = string.Format(CultureInfo.CurrentCulture, Message.Format("File - {0} : FormatType - 'BOOL' - No Columns Data",
+                title = string.Format(CultureInfo.CurrentCulture, "{0}", Message.Format("File - {0} : FormatType - 'BOOL' - No Columns Data",
                                                                         fileLocation
                                                                         ));
                 title = AXDTFormatHelper.AppendSectionName(title, fileDataProperty);
             }
             else if (formatType == FormatType.Cond)
             {
-                title = string.Format(CultureInfo.CurrentCulture, Message.Format("File - {0} : FormatType - 'COND' - No Columns Data",
+                title = string.Format(CultureInfo.CurrentCulture, "{0}", Message.Format("File - {0} : FormatType - 'COND' - No Columns Data",
                                                                         fileLocation
                                                                         ));
                 title = AXDTFormatHelper.AppendSectionName(title, fileDataProperty);
