@@ -428,6 +428,7 @@ namespace Melmedex.ExternalLoad.Core
             // files fall through to Delimited. Only a null extension skips setting the format.
             if (fileExtension != null)
             {
+                fileExtension = fileExtension.ToLowerInvariant();
                 // Comparisons use lower-cased extensions, so .CDB and .cdb give the same format.
                 // Any extension not listed becomes Delimited.
                 if (fileExtension.ToLower(CultureInfo.CurrentCulture) == ".cdb")
@@ -585,7 +586,7 @@ namespace Melmedex.ExternalLoad.Core
         private static bool IsFileUsingExtension(string filePath, string targetFileExtension)
         {
             string ext = Path.GetExtension(filePath);
-            if (ext != null && ext.ToLower(CultureInfo.CurrentCulture) == targetFileExtension)
+            if (ext != null && ext.ToLowerInvariant() == targetFileExtension)
             {
                 return true;
             }
