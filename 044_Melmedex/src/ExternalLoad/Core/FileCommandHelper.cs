@@ -28,8 +28,9 @@ namespace Melmedex.ExternalLoad.Core
     public static class FileCommandHelper
     {
         /// <summary>
-        /// Returns true as soon as any main or supporting file of the existing entries is found in
-        /// repoFiles. Null or empty input on either side gives false.
+        /// Returns true when any main or supporting file of the existing entries is found in
+        /// repoFiles, and marks the output of each such entry Dirty. Null or empty input on either
+        /// side gives false.
         /// </summary>
         public static bool HasRepositoryFilesChanged(ReadOnlyCollection<DataReference> repoFiles, List<DataReference> existingList)
         {
@@ -37,22 +38,23 @@ namespace Melmedex.ExternalLoad.Core
             {
                 return false;
             }
+            bool changed = false;
             DataReference referenceFile = null;
             foreach (DataReference fileData in existingList)
             {
-                // The main file is checked before that entry's supporting files, and the loop
-                // stops at the first match, so later entries are not visited.
+                // The main file is checked before that entry's supporting files, and every entry
+                // is visited.
                 referenceFile = DataModelHelper.GetProperty<DataReference>(CurrentContext.AsQueryContext, fileData, "File");
                 if (repoFiles.Contains(referenceFile))
                 {
-                    // Only a changed main file marks its output Dirty. A changed supporting file
-                    // returns true without touching the output.
+                    // A changed main file or supporting file marks that entry's output Dirty.
                     DataReference output = DataModelHelper.GetProperty<DataReference>(CurrentContext.AsQueryContext, fileData, "Output");
                     if (output != null)
                     {
                         DataModelHelper.SetProperty<bool>(CurrentContext.AsWriteContext, output, "Dirty", true);
                     }
-                    return true;
+                    changed = true;
+                    continue;
                 }
                 DataReference fileDataProperty = CommonHelper.GetFileDataProperty(fileData);
                 List<DataReference> supportingFiles = CommonHelper.GetSupportingFiles(fileDataProperty);
@@ -63,14 +65,20 @@ namespace Melmedex.ExternalLoad.Core
                         referenceFile = DataModelHelper.GetProperty<DataReference>(CurrentContext.AsQueryContext, supportingFile, "File");
                         if (repoFiles.Contains(referenceFile))
                         {
-                            return true;
+                            DataReference output = DataModelHelper.GetProperty<DataReference>(CurrentContext.AsQueryContext, fileData, "Output");
+                            if (output != null)
+                            {
+                                DataModelHelper.SetProperty<bool>(CurrentContext.AsWriteContext, output, "Dirty", true);
+                            }
+                            changed = true;
+                            break;
                         }
                     }
                 }
 
             }
 
-            return false;
+            return changed;
         }
 
         /// <summary>
