@@ -369,15 +369,9 @@ namespace Melmedex.ExternalLoad.Core
                 // example C:\out\abc + data.inf gives C:\out\abc\data.inf.
                 string newFilePath = Path.Combine(outputDirectory, Path.GetFileName(originalPath));
                 
-                UnregisterFile(originalSupportingFile, externalLoadFileDataOutput.Container.ContainerReference);
-                // The file type is detected from the new path before any copy has been made.
-                var filetype = GetFileTypeOfFileQuery.InvokeAndWait(context, newFilePath);
-                originalSupportingFile = RegisterFileCommand.InvokeAndWait(context, newFilePath, null, filetype);
-                DataModelHelper.SetProperty<DataReference>(context, supportingFileRef, "File", originalSupportingFile);
-                AssociateFileWithContainerCommand.InvokeAndWait(context, originalSupportingFile, externalLoadFileDataOutput.Container.ContainerReference);
-                // Here the copy runs after re-registration. Unlike the main file, a copy failure
-                // aborts with a user-readable error, and the supporting files that follow are not
-                // processed.
+                // The copy runs before re-registration, so a copy failure aborts with a
+                // user-readable error while the data still points at the original file, and the
+                // supporting files that follow are not processed.
                 if (copy)
                 {
                     try
@@ -389,6 +383,11 @@ namespace Melmedex.ExternalLoad.Core
                         throw new UserReadableFailureException("Could not copy supporting output files. More information" + ex.Message);
                     }
                 }
+                UnregisterFile(originalSupportingFile, externalLoadFileDataOutput.Container.ContainerReference);
+                var filetype = GetFileTypeOfFileQuery.InvokeAndWait(context, newFilePath);
+                originalSupportingFile = RegisterFileCommand.InvokeAndWait(context, newFilePath, null, filetype);
+                DataModelHelper.SetProperty<DataReference>(context, supportingFileRef, "File", originalSupportingFile);
+                AssociateFileWithContainerCommand.InvokeAndWait(context, originalSupportingFile, externalLoadFileDataOutput.Container.ContainerReference);
             }
         }
 
