@@ -70,8 +70,8 @@ namespace Melmedex.ExternalModel.Core.DataModel.DataObjects
         #region IResettable Members
 
         /// <summary>
-        /// Clears the descriptive fields back to their spec defaults and unregisters the file from
-        /// this object's container; the File reference itself is left as it is.
+        /// Clears the descriptive fields back to their spec defaults, unregisters the file from
+        /// this object's container and clears the File reference.
         /// </summary>
         void IResettable.Reset()
         {
@@ -79,6 +79,7 @@ namespace Melmedex.ExternalModel.Core.DataModel.DataObjects
             Description = null;
             FileIdentifier = null;
             ExternalModelFileCommandHelper.UnregisterFile(File, GetDataReference().Container);
+            File = null;
         }
 
         #endregion IResettable Members
