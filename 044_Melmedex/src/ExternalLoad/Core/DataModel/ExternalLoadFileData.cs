@@ -237,7 +237,7 @@ namespace Melmedex.ExternalLoad.Core.DataModel
             IDuplicate replaceDataProperty = oldDataProperty;
             // The property and output are duplicated themselves, so the copy does not share them
             // with the source.
-            var newDataProperty = replaceDataProperty.DuplicateObject(args) as ExternalLoadFileDataProperty;
+            var newDataProperty = replaceDataProperty != null ? replaceDataProperty.DuplicateObject(args) as ExternalLoadFileDataProperty : null;
             if (newDataProperty != null)
             {
                 externalLoadFileData.FileDataProperty = newDataProperty.GetDataReference();
@@ -245,7 +245,7 @@ namespace Melmedex.ExternalLoad.Core.DataModel
 
             var oldFileDataOutput = args.Context.Project.Bind<ExternalLoadFileDataOutput>(Output);
             replaceDataProperty = oldFileDataOutput;
-            var newFileDataOutput = replaceDataProperty.DuplicateObject(args) as ExternalLoadFileDataOutput;
+            var newFileDataOutput = replaceDataProperty != null ? replaceDataProperty.DuplicateObject(args) as ExternalLoadFileDataOutput : null;
             if (newFileDataOutput != null)
             {
                 externalLoadFileData.Output = newFileDataOutput.GetDataReference();

@@ -147,9 +147,12 @@ namespace Melmedex.ExternalModel.Core.DataModel
             // File data
             foreach (var fileDataRef in this.FilesData)
             {
-                // A reference that does not bind gives null, and the cast and call below then
-                // throw.
+                // A reference that does not bind gives null and is skipped.
                 var fileData = args.Context.Project.Bind<ExternalModelFileData>(fileDataRef);
+                if (fileData == null)
+                {
+                    continue;
+                }
                 var duplicateCapability = (IDuplicate)fileData;
                 var duplicateFileData = duplicateCapability.DuplicateObject(args) as ExternalModelFileData;
 

@@ -191,7 +191,7 @@ namespace Melmedex.ExternalModel.Core.DataModel
             // Duplicate fileDataProperty
             var dupFileDataPropertyData = args.Context.Project.Bind<ExternalModelFileDataProperty>(this.FileDataProperty);
             var duplicateCapabilityFileDataProp = (IDuplicate)dupFileDataPropertyData;
-            var duplicateFileDataPropertyData = duplicateCapabilityFileDataProp.DuplicateObject(args) as ExternalModelFileDataProperty;
+            var duplicateFileDataPropertyData = duplicateCapabilityFileDataProp != null ? duplicateCapabilityFileDataProp.DuplicateObject(args) as ExternalModelFileDataProperty : null;
             if (duplicateFileDataPropertyData != null)
             {
                 duplicateExternalModelData.FileDataProperty = duplicateFileDataPropertyData.GetDataReference();
