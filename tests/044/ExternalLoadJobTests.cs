@@ -1,5 +1,7 @@
 using System;
 using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Xml.Linq;
@@ -21,6 +23,7 @@ namespace Melmedex.Tests.P044
     public class ExternalLoadJobTests : IDisposable
     {
         private const string LoadSetup = "Melmedex.ExternalLoad.Core.Addin:ExternalLoadSetup";
+        private const string ModelSetup = "Melmedex.ExternalLoad.Core.Addin:ExternalModelSetup";
         private readonly string input = Path.Combine(Path.GetTempPath(), "extload-input-" + Guid.NewGuid().ToString("N"));
         private readonly StringWriter output = new StringWriter();
         private readonly JournalRunner runner;
@@ -83,6 +86,16 @@ namespace Melmedex.Tests.P044
         }
 
         private string Location(DataReference file) { return (string)Project.GetProperty(file, "Location"); }
+
+        private DataReference Get(DataReference data, string property) { return DataModelHelper.GetProperty<DataReference>(Context, data, property); }
+
+        /// <summary>Refreshes the setup with the main files of all its entries and gives their outputs' Dirty flags.</summary>
+        private IEnumerable<bool> RefreshAll(string setupType, string entryType, Action<DataContainerReference, ReadOnlyCollection<DataReference>> refresh)
+        {
+            List<DataReference> entries = Project.GetDataReferencesByType(Setup(setupType), entryType).ToList();
+            refresh(Setup(setupType), entries.Select(e => Get(e, "File")).ToList().AsReadOnly());
+            return entries.Select(e => DataModelHelper.GetProperty<bool>(Context, Get(e, "Output"), "Dirty"));
+        }
 
         [Fact]
         public void BothSetupTemplatesGetTheirTransfer()
@@ -202,6 +215,36 @@ namespace Melmedex.Tests.P044
             Assert.True(DataModelHelper.GetProperty<bool>(Context, prop, "ScaleYValid"));
             Run("ExternalLoad.SetDimensionType FileDataProperty=$prop Dimensions=Dimension3D");
             Assert.True(DataModelHelper.GetProperty<bool>(Context, prop, "ScaleXValid"));
+        }
+
+        [Fact]
+        public void RefreshMarksEveryChangedFileDirty()
+        {
+            Run("ExternalLoad.CreateSetupContainer Name=ELD -> setup",
+                "ExternalLoad.AddDataFile Container=$setup.CreatedContainer FilePath=" + Write("a.anf", "net VCC 0 0 10 0\n"),
+                "ExternalLoad.AddDataFile Container=$setup.CreatedContainer FilePath=" + Write("b.anf", "net GND 0 1 10 1\n"),
+                "ExternalLoad.UpdateSetup Container=$setup.CreatedContainer",
+                "ExternalModel.CreateSetupContainer Name=EM -> model",
+                "ExternalModel.AddDataFile Container=$model.CreatedContainer FilePath=" + Write("a.inp", "*NODE\n1, 0, 0, 0\n"),
+                "ExternalModel.AddDataFile Container=$model.CreatedContainer FilePath=" + Write("b.inp", "*NODE\n1, 0, 0, 0\n"));
+            Assert.Equal(new[] { true, true }, RefreshAll(LoadSetup, "ExternalLoadFileData", (c, files) => RefreshSetup.InvokeAndWait(Context, c, null, files)));
+            foreach (DataReference entry in Project.GetDataReferencesByType(Setup(ModelSetup), "ExternalModelFileData"))
+                DataModelHelper.SetProperty(Context, Get(entry, "Output"), "Dirty", false);
+            Assert.Equal(new[] { true, true }, RefreshAll(ModelSetup, "ExternalModelFileData", (c, files) => Melmedex.ExternalModel.Core.Commands.RefreshSetup.InvokeAndWait(Context, c, null, files)));
+        }
+
+        [Fact]
+        public void UpperCaseExtensionGivesItsFormatInATurkishCulture()
+        {
+            CultureInfo culture = CultureInfo.CurrentCulture;
+            try
+            {
+                CultureInfo.CurrentCulture = new CultureInfo("tr-TR");
+                Run("ExternalLoad.CreateSetupContainer Name=ELD -> setup",
+                    "ExternalLoad.AddDataFile Container=$setup.CreatedContainer FilePath=" + Write("BOARD.SIP", "net VCC 0 0 10 0\n"));
+            }
+            finally { CultureInfo.CurrentCulture = culture; }
+            Assert.Equal(FormatType.Sip, DataModelHelper.GetProperty<FormatType>(Context, Property(), "FormatType"));
         }
     }
 }
