@@ -265,11 +265,16 @@ namespace Melmedex.FEModeler.Core.DataModel
         public void KillEditor()
         {
             DisconnectFEModelerEvents(false);
-            if (IsRunning)
+            IServerToClientConnection connection;
+            lock (m_Lock)
             {
-                m_Connection.CloseClientAndDisconnect(new TimeSpan(0, 0, 20));
-                m_Connection.Close();
-                m_Connection.Dispose();
+                connection = IsRunning ? m_Connection : null;
+            }
+            if (connection != null)
+            {
+                connection.CloseClientAndDisconnect(new TimeSpan(0, 0, 20));
+                connection.Close();
+                connection.Dispose();
             }
         }
 
