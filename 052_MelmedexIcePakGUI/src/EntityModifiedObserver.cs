@@ -124,9 +124,10 @@ namespace Melmedex.IcePak.GUI
 
             // Only react when the DisplayText property of the system has been modified.
             ReadOnlyCollection<string> properties = sde.GetData("Properties") as ReadOnlyCollection<string>;
+            // An event without a "Properties" collection is not relevant.
+            if (properties == null)
+                return;
             bool propertyContainingContainerMoved = false;
-            // Assumes the event always carries a "Properties" collection; a null value would throw
-            // here.
             foreach (string property in properties)
             {
                 if (property == "DisplayText")
