@@ -78,6 +78,6 @@ namespace Melmedex.FEModeler.Core.Commands
       return ((IQueryContext)context).InvokeAsync(Name, _args);
     }
     private ArgumentDictionary _args = new ArgumentDictionary();
-    public static String Name = "SendCommand";
+    public static String Name = "FEModeler.SendCommand";
   }
 }

@@ -89,6 +89,6 @@ namespace Melmedex.FEModeler.Core.Commands
       return ((IQueryContext)context).InvokeAsync(Name, _args);
     }
     private ArgumentDictionary _args = new ArgumentDictionary();
-    public static String Name = "Start";
+    public static String Name = "FEModeler.Start";
   }
 }
