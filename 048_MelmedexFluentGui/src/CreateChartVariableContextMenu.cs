@@ -196,6 +196,8 @@ namespace Melmedex.Fluent.Gui
                         item =
                             CurrentContext.AsQueryContext.Project.TryBind<Data.ChartVariableEntity>(variable);
                     }
+                    if (item == null)
+                        continue;
 
                     location.Add(item.DisplayText);
                 }
@@ -271,6 +273,8 @@ namespace Melmedex.Fluent.Gui
                         item =
                             CurrentContext.AsQueryContext.Project.TryBind<Data.ChartVariableEntity>(variable);
                     }
+                    if (item == null)
+                        continue;
 
                     IGuiOperation op = new DeleteChartVariable(variable, item.DisplayText);
                     UIManager.Instance.ContextMenuManager.AddDynamicEntity(
