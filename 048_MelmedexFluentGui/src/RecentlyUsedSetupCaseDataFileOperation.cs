@@ -45,6 +45,8 @@ namespace Melmedex.Fluent.Gui
             var repositoryReference = GetRepositoryFile();
             string filePath = repositoryReference == null ? this.GetPath() 
                 : DataModelHelper.GetProperty<string>(CurrentContext.AsQueryContext, repositoryReference, "LocalLocation");
+            if (filePath == null)
+                return;
 
             var dataFilePath = string.Empty;
             // A stale entry is removed from the recent list so it is not offered again.
