@@ -45,7 +45,7 @@ namespace Melmedex.ForteAddin.Data
 		/// <summary>
 		/// Takes its name from the source, for example "MeshSource" becomes "MeshProvider".
 		/// </summary>
-		public ProviderDataObject(DataReference sourceRef, DataObjectContainer container) : this(adjustName(sourceRef.Name), sourceRef, container) { }
+		public ProviderDataObject(DataReference sourceRef, DataObjectContainer container) : this(sourceRef.Name, sourceRef, container) { }
 
 		/// <summary>
 		/// Initializes a new instance of the ProviderDataObject class.
