@@ -354,7 +354,7 @@ namespace Melmedex.ForteAddin.Data
                     parameters.Add("ConnectionKey", uobj.guid);
                     // Connections whose upstream object is no longer alive are not queued for
                     // removal, so the file cleanup never runs for them.
-                    if (uobj.UpstreamObjectReference.IsAlive)
+                    if (uobj.UpstreamObjectReference != null && uobj.UpstreamObjectReference.IsAlive)
                     {
                         context.InvokeMethodAndWait(uobj.UpstreamObjectReference, "ReleaseDataConnection", parameters);
                         // Released entries go into a persisted list, so the file cleanup can run
