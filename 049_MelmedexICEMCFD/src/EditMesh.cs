@@ -33,7 +33,10 @@ namespace Melmedex.ICEMCFD
             // Both checks are needed: a stored connection can remain after its process has exited.
             if (Addin.ConnectionList.TryGetValue(port, out mesh) && ic.ProcessIsRunning(pid, port))
             {
-                Melmedex.UI.Application.ActivateWindow(System.Diagnostics.Process.GetProcessById(pid));
+                using (System.Diagnostics.Process process = System.Diagnostics.Process.GetProcessById(pid))
+                {
+                    Melmedex.UI.Application.ActivateWindow(process);
+                }
 
                 return;
             }
