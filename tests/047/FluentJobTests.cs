@@ -79,5 +79,28 @@ namespace Melmedex.Tests.P047
 
             Assert.True(failed == 0, output.ToString());
         }
+
+        [Fact]
+        public void ANegativeStartupWaitWaitsForTheSolverWithoutLimit()
+        {
+            StringWriter output = new StringWriter();
+            Environment.SetEnvironmentVariable("FLUENT_WB_MAX_STARTUP_WAIT", "-1");
+            try
+            {
+                JournalRunner runner = Start(output);
+                int failed = runner.Run(new[]
+                {
+                    "Fluent.CreateSetup Name=Setup -> setup",
+                    "Fluent.Edit Container=$setup Interactive=false",
+                    "Fluent.Stop Container=$setup",
+                });
+
+                Assert.True(failed == 0, output.ToString());
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("FLUENT_WB_MAX_STARTUP_WAIT", null);
+            }
+        }
     }
 }
