@@ -73,7 +73,7 @@ namespace Melmedex.ICEMCFD {
                     string[] p = ICdata.GetArgumentsTCL(Command);
                     if (p.Length > 4)
                     {
-                        CreateParameterCommand.InvokeAndWait(context, Container,p[2], Convert.ToDouble(result), p[1] == "output");
+                        CreateParameterCommand.InvokeAndWait(context, Container,p[2], Convert.ToDouble(result, System.Globalization.CultureInfo.InvariantCulture), p[1] == "output");
                     }
                 }
                 if (Command.StartsWith("ic_wb2_delete_parameter"))
