@@ -46,7 +46,7 @@ namespace Melmedex.IceUtils
                     for (int i = 2; i < vals.Length; i = i + 2)
                     {
                         Melmedex.IcePak.Commands.CreateParameterCommand
-                            .InvokeAndWait(_context, _setupDataRef.Container, vals[i], Convert.ToDouble(vals[i+1]), vals[1] == "output");
+                            .InvokeAndWait(_context, _setupDataRef.Container, vals[i], Convert.ToDouble(vals[i+1], System.Globalization.CultureInfo.InvariantCulture), vals[1] == "output");
                     }
                     return;
                 }
