@@ -132,7 +132,10 @@ namespace Melmedex.IcePak.Commands
                     DataReference fileType = GetFileTypeQuery.InvokeAndWait(context, "IcePakXmlType");
                     DataReference newFileRef = null;
                     newFileRef = Melmedex.IceUtils.Utilities.SetFile(context, xmlFile, fileType, oldFileRef);
-                    setupObj.XmlFile = newFileRef;
+                    using (context.ContainerWriteLock(setupObj.GetDataReference().Container))
+                    {
+                        setupObj.XmlFile = newFileRef;
+                    }
 
                     Melmedex.Core.FileManagement.Commands.AssociateFileWithContainerCommand.InvokeAndWait(context, newFileRef, setupObj.GetDataReference().Container);
                 }
