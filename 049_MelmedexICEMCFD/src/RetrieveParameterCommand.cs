@@ -11,6 +11,7 @@ using Melmedex.ParameterManager.Commands;
 using Melmedex.ParameterManager.Queries;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
+using System.Linq;
 
 namespace Melmedex.ICEMCFD
 {
@@ -100,7 +101,7 @@ namespace Melmedex.ICEMCFD
                 {
                     if (Task == 4 || parameterName == Name)
                     {
-                        DataReference valueReference = GetParametersForEntityPropertyQuery.InvokeAndWait(context, parameter, "Value")[0];
+                        DataReference valueReference = GetParametersForEntityPropertyQuery.InvokeAndWait(context, parameter, "Value").FirstOrDefault();
 
                         if (Task == 2 || Task == 4)
                         {
