@@ -60,8 +60,8 @@ namespace Melmedex.IcePak.Commands
             // Use a copy of data objects, because the data objects' deleting process will delete sub data objects,
             // the iterator will have some problems if the collection is modified during iterating
             List<DataObject> dataObjeList = new List<DataObject>(dataObjects);
-            // Any exception during deletion is swallowed, so a failure part way leaves the
-            // remaining objects in place without notice.
+            // Any exception during deletion is passed on, so a failure part way is reported to the
+            // caller.
             try
             {
                 using (context.ContainerWriteLock(this.Container))
@@ -74,6 +74,7 @@ namespace Melmedex.IcePak.Commands
             }
             catch (Exception)
             {
+                throw;
             }
         }
 
