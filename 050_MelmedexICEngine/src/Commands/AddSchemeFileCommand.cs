@@ -4,6 +4,7 @@ using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.ICEngine;
 using System.IO;
 using System.Collections.Generic;
+using System.Linq;
 using System.CodeDom.Compiler;
 using Melmedex.Core.ProgressMonitoring;
 namespace Melmedex.ICEngine.Commands
@@ -23,14 +24,14 @@ namespace Melmedex.ICEngine.Commands
         public void Execute(IFullContext context)
         {
             DataContainerReference containerReference =
-            context.Project.GetContainersByType(Addin.ContainerName)[0];
+            context.Project.GetContainersByType(Addin.ContainerName).FirstOrDefault();
             bool status = File.Exists(SchemeFilePath);
             if ((status == true) && (containerReference != null))
             {
                 DataReference dataReference;
                 using (var containerLock = context.ContainerReadLock(containerReference))
                 {
-                    dataReference = context.Project.GetDataReferencesByType(containerReference, "ICEData")[0];
+                    dataReference = context.Project.GetDataReferencesByType(containerReference, "ICEData").FirstOrDefault();
                 }
                 if (dataReference != null)
                 {
