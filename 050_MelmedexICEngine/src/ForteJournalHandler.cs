@@ -229,9 +229,9 @@ namespace Melmedex.ICEngine
             file.WriteLine(@"set parameter=""pstoffset"" path=""/project/boundaries/wall:piston"" units=""cm"" value=""{0}""", (pistPinOff * _ForteUnitConverter).ToString());
 
 
-            string axisx = axis[0].ToString("F3");
-            string axisy = axis[1].ToString("F3");
-            string axisz = axis[2].ToString("F3");
+            string axisx = axis[0].ToString("F3", System.Globalization.CultureInfo.InvariantCulture);
+            string axisy = axis[1].ToString("F3", System.Globalization.CultureInfo.InvariantCulture);
+            string axisz = axis[2].ToString("F3", System.Globalization.CultureInfo.InvariantCulture);
 
             file.WriteLine(@"set_vector csys=""Cartesian"" parameter=""direction"" path=""/project/boundaries/wall:piston"" ref=""Global Origin"" value=""{0} cm,{1} cm,{2} cm""", axisx, axisy, axisz);
             propertyDictionary.Clear();
@@ -265,7 +265,7 @@ namespace Melmedex.ICEngine
                 file.WriteLine(@"set parameter=""wall_motion"" path=""/project/boundaries/wall:{0}"" value=""true""", forteValveName);
                 file.WriteLine(@"set parameter=""motion_type"" path=""/project/boundaries/wall:{0}"" value=""Offset Table""", forteValveName);
                 file.WriteLine(@"set parameter=""motion_type"" path=""/project/boundaries/wall:{0}"" value=""Offset Table""", forteValveName);
-                file.WriteLine(@"set_vector csys=""Cartesian"" parameter=""direction"" path=""/project/boundaries/wall:{0}"" ref=""Global Origin"" value=""{1} cm,{2} cm,{3} cm""", forteValveName, invertedValveAxis[0].ToString(), invertedValveAxis[1].ToString(), invertedValveAxis[2].ToString());
+                file.WriteLine(@"set_vector csys=""Cartesian"" parameter=""direction"" path=""/project/boundaries/wall:{0}"" ref=""Global Origin"" value=""{1} cm,{2} cm,{3} cm""", forteValveName, invertedValveAxis[0].ToString(System.Globalization.CultureInfo.InvariantCulture), invertedValveAxis[1].ToString(System.Globalization.CultureInfo.InvariantCulture), invertedValveAxis[2].ToString(System.Globalization.CultureInfo.InvariantCulture));
                 file.WriteLine(@"set parameter=""movement_type"" path=""/project/boundaries/wall:{0}"" value=""Valve""", forteValveName);
                 string locationSeatList = string.Format("{0}-seat,{0}-port,{0}-ib", forteValveName);
                 file.WriteLine(@"add parameter=""valve_seat_location"" path=""/project/boundaries/wall:{0}"" selection=""{1}""", forteValveName, locationSeatList);
@@ -478,9 +478,9 @@ namespace Melmedex.ICEngine
             file.WriteLine(@"set parameter=""pstoffset"" path=""/project/boundaries/wall:piston"" units=""cm"" value=""{0}""", (pistPinOff * _ForteUnitConverter).ToString());
 
 
-            string axisx = axis[0].ToString("F3");
-            string axisy = axis[1].ToString("F3");
-            string axisz = axis[2].ToString("F3");
+            string axisx = axis[0].ToString("F3", System.Globalization.CultureInfo.InvariantCulture);
+            string axisy = axis[1].ToString("F3", System.Globalization.CultureInfo.InvariantCulture);
+            string axisz = axis[2].ToString("F3", System.Globalization.CultureInfo.InvariantCulture);
 
             file.WriteLine(@"set_vector csys=""Cartesian"" parameter=""direction"" path=""/project/boundaries/wall:piston"" ref=""Global Origin"" value=""{0} cm,{1} cm,{2} cm""", axisx, axisy, axisz);
 
@@ -597,9 +597,9 @@ namespace Melmedex.ICEngine
             file.WriteLine(@"set parameter=""pstoffset"" path=""/project/boundaries/wall:piston"" units=""cm"" value=""{0}""", (pistPinOff * _ForteUnitConverter).ToString());
 
 
-            string axisx = axis[0].ToString("F3");
-            string axisy = axis[1].ToString("F3");
-            string axisz = axis[2].ToString("F3");
+            string axisx = axis[0].ToString("F3", System.Globalization.CultureInfo.InvariantCulture);
+            string axisy = axis[1].ToString("F3", System.Globalization.CultureInfo.InvariantCulture);
+            string axisz = axis[2].ToString("F3", System.Globalization.CultureInfo.InvariantCulture);
 
             file.WriteLine(@"set_vector csys=""Cartesian"" parameter=""direction"" path=""/project/boundaries/wall:piston"" ref=""Global Origin"" value=""{0} cm,{1} cm,{2} cm""", axisx, axisy, axisz);
             propertyDictionary.Clear();
@@ -704,9 +704,9 @@ namespace Melmedex.ICEngine
             file.WriteLine(@"set parameter=""pstoffset"" path=""/project/boundaries/piston:piston"" units=""cm"" unitsclass=""RDUnitsDistance"" value=""{0}""", (pistPinOff * _ForteUnitConverter).ToString());
 
 
-            string axisx = axis[0].ToString("F3");
-            string axisy = axis[1].ToString("F3");
-            string axisz = axis[2].ToString("F3");
+            string axisx = axis[0].ToString("F3", System.Globalization.CultureInfo.InvariantCulture);
+            string axisy = axis[1].ToString("F3", System.Globalization.CultureInfo.InvariantCulture);
+            string axisz = axis[2].ToString("F3", System.Globalization.CultureInfo.InvariantCulture);
 
             file.WriteLine(@"set_vector csys=""Cartesian"" parameter=""direction"" path=""/project/boundaries/piston:piston"" ref=""Global Origin"" value=""{0} cm,{1} cm,{2} cm""", axisx, axisy, axisz);
 
@@ -741,8 +741,8 @@ namespace Melmedex.ICEngine
             if (!forteMatPointsDict.ContainsKey("chamber"))
                 return;
 
-            string coordinatestring = (forteMatPointsDict["chamber"][0] * _ForteUnitConverter).ToString("F6");
-            string setPointcommand = string.Format(@"set_point csys=""Cartesian"" parameter=""fluid_point"" path=""/project/mesh_controls/material_point:material_point"" ref=""Global Origin"" value=""{0} cm,{1} cm,{2} cm""", coordinatestring, (forteMatPointsDict["chamber"][1] * _ForteUnitConverter).ToString("F6"), (forteMatPointsDict["chamber"][2] * _ForteUnitConverter).ToString("F6"));
+            string coordinatestring = (forteMatPointsDict["chamber"][0] * _ForteUnitConverter).ToString("F6", System.Globalization.CultureInfo.InvariantCulture);
+            string setPointcommand = string.Format(@"set_point csys=""Cartesian"" parameter=""fluid_point"" path=""/project/mesh_controls/material_point:material_point"" ref=""Global Origin"" value=""{0} cm,{1} cm,{2} cm""", coordinatestring, (forteMatPointsDict["chamber"][1] * _ForteUnitConverter).ToString("F6", System.Globalization.CultureInfo.InvariantCulture), (forteMatPointsDict["chamber"][2] * _ForteUnitConverter).ToString("F6", System.Globalization.CultureInfo.InvariantCulture));
             file.WriteLine(setPointcommand);
 
             // mm / 1000 * 100 gives cm, so a 2 mm global size is written as 0.200000.
@@ -976,7 +976,7 @@ namespace Melmedex.ICEngine
                         file.WriteLine(@"add_pointdepth id=""{0}"" path=""/project/mesh_controls""", sparkName);
                         // Spark coordinates are metres scaled by 100 to cm. Each spark gets a 0.6
                         // cm refinement sphere, named spark1, spark2 and so on.
-                        file.WriteLine(@"set_point csys=""Cartesian"" parameter=""point"" path=""/project/mesh_controls/pointdepth:{0}"" ref=""Global Origin"" value=""{1} cm,{2} cm,{3} cm""", sparkName, sparkLocation[i][0] * 100.0, sparkLocation[i][1] * 100.0, sparkLocation[i][2] * 100.0);
+                        file.WriteLine(@"set_point csys=""Cartesian"" parameter=""point"" path=""/project/mesh_controls/pointdepth:{0}"" ref=""Global Origin"" value=""{1} cm,{2} cm,{3} cm""", sparkName, (sparkLocation[i][0] * 100.0).ToString(System.Globalization.CultureInfo.InvariantCulture), (sparkLocation[i][1] * 100.0).ToString(System.Globalization.CultureInfo.InvariantCulture), (sparkLocation[i][2] * 100.0).ToString(System.Globalization.CultureInfo.InvariantCulture));
                         file.WriteLine(@"set parameter=""radius"" path=""/project/mesh_controls/pointdepth:{0}"" units=""cm"" unitsclass=""RDUnitsDistance"" value=""0.6""", sparkName);
                         file.WriteLine(@"set parameter=""size_fraction"" path=""/project/mesh_controls/pointdepth:{0}"" value=""1/4""", sparkName);
 
@@ -1007,9 +1007,9 @@ namespace Melmedex.ICEngine
 
                 string fluidPointName = curr.ToLower() + "-port";
 
-                string set_point_x = (forteMatPointsDict[curr][0] * _ForteUnitConverter).ToString("F6");
-                string set_point_y = (forteMatPointsDict[curr][1] * _ForteUnitConverter).ToString("F6");
-                string set_point_z = (forteMatPointsDict[curr][2] * _ForteUnitConverter).ToString("F6");
+                string set_point_x = (forteMatPointsDict[curr][0] * _ForteUnitConverter).ToString("F6", System.Globalization.CultureInfo.InvariantCulture);
+                string set_point_y = (forteMatPointsDict[curr][1] * _ForteUnitConverter).ToString("F6", System.Globalization.CultureInfo.InvariantCulture);
+                string set_point_z = (forteMatPointsDict[curr][2] * _ForteUnitConverter).ToString("F6", System.Globalization.CultureInfo.InvariantCulture);
 
                 file.WriteLine(@"add_material_point id=""{0}"" path=""/project/initialization""", fluidPointName.ToLower());
                 file.WriteLine(@"set_point csys=""Cartesian"" parameter=""fluid_point"" path=""/project/initialization/material_point:{3}"" ref=""Global Origin"" value=""{0} cm,{1} cm,{2} cm""", set_point_x, set_point_y, set_point_z, fluidPointName.ToLower());
@@ -1094,7 +1094,7 @@ namespace Melmedex.ICEngine
                 double ypos = ICUtility.ConvertToDblICE(injectionsPropDict["y_position"]) * _ForteUnitConverter;
                 double zpos = ICUtility.ConvertToDblICE(injectionsPropDict["z_position"]) * _ForteUnitConverter;
 
-                file.WriteLine(@"set_point csys=""Cartesian"" parameter=""xyz"" path=""/project/models/spray/solid_injector:solid_injector/nozzle:nozzle{0}"" ref=""{1}"" value=""{2} cm,{3} cm,{4} cm""", injCountid, refFrame, xpos, ypos, zpos);
+                file.WriteLine(@"set_point csys=""Cartesian"" parameter=""xyz"" path=""/project/models/spray/solid_injector:solid_injector/nozzle:nozzle{0}"" ref=""{1}"" value=""{2} cm,{3} cm,{4} cm""", injCountid, refFrame, xpos.ToString(System.Globalization.CultureInfo.InvariantCulture), ypos.ToString(System.Globalization.CultureInfo.InvariantCulture), zpos.ToString(System.Globalization.CultureInfo.InvariantCulture));
 
                 double xdir = ICUtility.ConvertToDblICE(injectionsPropDict["x_axis"]) * _ForteUnitConverter;
                 double ydir = ICUtility.ConvertToDblICE(injectionsPropDict["y_axis"]) * _ForteUnitConverter;
@@ -1144,7 +1144,7 @@ namespace Melmedex.ICEngine
                 double ypos = ICUtility.ConvertToDblICE(currSparkPropDict["y_position"]) * _ForteUnitConverter;
                 double zpos = ICUtility.ConvertToDblICE(currSparkPropDict["z_position"]) * _ForteUnitConverter;
 
-                file.WriteLine(@"set_point csys=""Cartesian"" parameter=""xyz"" path=""/project/models/spark_ignition/spark:spark{0}""  ref=""{1}"" value=""{2} cm,{3} cm,{4} cm""", sparkCountid, refFrame, xpos, ypos, zpos);
+                file.WriteLine(@"set_point csys=""Cartesian"" parameter=""xyz"" path=""/project/models/spark_ignition/spark:spark{0}""  ref=""{1}"" value=""{2} cm,{3} cm,{4} cm""", sparkCountid, refFrame, xpos.ToString(System.Globalization.CultureInfo.InvariantCulture), ypos.ToString(System.Globalization.CultureInfo.InvariantCulture), zpos.ToString(System.Globalization.CultureInfo.InvariantCulture));
 
                 sparkCountid++;
             }

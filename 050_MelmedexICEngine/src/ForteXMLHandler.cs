@@ -267,7 +267,7 @@ namespace Melmedex.ICEngine
             motionFrame.vector.x = cylAxis[0].ToString("F3");
             motionFrame.vector.y = cylAxis[1].ToString("F3");
             motionFrame.vector.z = cylAxis[2].ToString("F3");
-            motionFrame.vector.value = string.Format("({0}, {1}, {2})", cylAxis[0].ToString("F3"), cylAxis[1].ToString("F3"), cylAxis[2].ToString("F3"));
+            motionFrame.vector.value = string.Format("({0}, {1}, {2})", cylAxis[0].ToString("F3", System.Globalization.CultureInfo.InvariantCulture), cylAxis[1].ToString("F3", System.Globalization.CultureInfo.InvariantCulture), cylAxis[2].ToString("F3", System.Globalization.CultureInfo.InvariantCulture));
 
             Dictionary<String, List<double>> valveList = new Dictionary<String, List<double>>();
             Dictionary<String, String> valveProfiles = new Dictionary<string, string>();
@@ -393,7 +393,7 @@ namespace Melmedex.ICEngine
             motionFrame.vector.x = cylAxis[0].ToString("F3");
             motionFrame.vector.y = cylAxis[1].ToString("F3");
             motionFrame.vector.z = cylAxis[2].ToString("F3");
-            motionFrame.vector.value = String.Format("({0}, {1}, {2})", cylAxis[0].ToString("F3"), cylAxis[1].ToString("F3"), cylAxis[2].ToString("F3"));
+            motionFrame.vector.value = String.Format("({0}, {1}, {2})", cylAxis[0].ToString("F3", System.Globalization.CultureInfo.InvariantCulture), cylAxis[1].ToString("F3", System.Globalization.CultureInfo.InvariantCulture), cylAxis[2].ToString("F3", System.Globalization.CultureInfo.InvariantCulture));
 
 
 
@@ -491,7 +491,7 @@ namespace Melmedex.ICEngine
             motionframe.vector.x = iAxis[0].ToString("F3");
             motionframe.vector.y = iAxis[1].ToString("F3");
             motionframe.vector.z = iAxis[2].ToString("F3");
-            motionframe.vector.value = String.Format("({0}, {1}, {2})", iAxis[0].ToString("F3"), iAxis[1].ToString("F3"), iAxis[2].ToString("F3"));
+            motionframe.vector.value = String.Format("({0}, {1}, {2})", iAxis[0].ToString("F3", System.Globalization.CultureInfo.InvariantCulture), iAxis[1].ToString("F3", System.Globalization.CultureInfo.InvariantCulture), iAxis[2].ToString("F3", System.Globalization.CultureInfo.InvariantCulture));
 
             XmlForteProfileSelector lift = new XmlForteProfileSelector();
             motionType.enumElements.Add(lift);
