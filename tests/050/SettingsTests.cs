@@ -192,7 +192,12 @@ namespace Melmedex.Tests.P050
         [Fact]
         public void SavingTheBcSettingsOfAForteSystemWritesTheForteJournalOfItsSurfaceMeshAndSettings()
         {
-            JournalRunner runner = StartWithModeler(new StringWriter(), "ICEngine.ICEInitializeSettings contRef=$setup", "ICEngine.ICESaveBCSettingFile contRef=$setup");
+            // Saved under a decimal-comma culture, the journal's numbers still have decimal points.
+            System.Globalization.CultureInfo culture = System.Globalization.CultureInfo.CurrentCulture;
+            System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+            JournalRunner runner;
+            try { runner = StartWithModeler(new StringWriter(), "ICEngine.ICEInitializeSettings contRef=$setup", "ICEngine.ICESaveBCSettingFile contRef=$setup"); }
+            finally { System.Globalization.CultureInfo.CurrentCulture = culture; }
 
             Project project = runner.Session.Project;
             string ice = project.FileManager.GetAddinDirectoryPath(project.FileManager.DesignPointWorkDirectoryName, "SYS", "ICE", true);
@@ -200,6 +205,7 @@ namespace Melmedex.Tests.P050
             Assert.StartsWith("load_fluent file=\"" + Path.Combine(ice, "ice-surface-mesh.msh") + "\"", journal[0]);
             Assert.Contains(journal, l => l.Contains("parameter=\"cafin\"") && l.Contains("value=\"720\""));
             Assert.True(File.Exists(Path.Combine(ice, "ice-setup-settings.txt")));
+            Assert.Contains(journal, l => l.Contains("wall:piston\" ref=\"Global Origin\" value=\"0.000 cm,0.000 cm,1.000 cm\""));
         }
 
         [Fact]
