@@ -2108,6 +2108,7 @@ namespace Melmedex.ICEngine.GUI
             // rowCount is never zero. With 10 fields each row gets 10%.
             int rowHeight = 100 / rowCount;
 
+            _initilizationPropertyPanel.Controls.Clear();
             _initilizationPropertyPanel.Rows.Clear();
             _initilizationPropertyPanel.Columns.Clear();
 
@@ -2573,6 +2574,7 @@ namespace Melmedex.ICEngine.GUI
 
         void PopulateBasicsettingPanel()
         {
+            _basicSettingPanel.Controls.Clear();
             _basicSettingPanel.Rows.Clear();
             _basicSettingPanel.Columns.Clear();
             int rowCount = 16;
@@ -3249,6 +3251,7 @@ namespace Melmedex.ICEngine.GUI
         private void PopulateAdaptioveTSPanel()
         {
             List<String> basicsettingPropertystring = GetAdaptiveTS(0);
+            _adaptiveTSPanel.Controls.Clear();
             _adaptiveTSPanel.Rows.Clear();
             _adaptiveTSPanel.Columns.Clear();
             _adaptiveTSPanel.Columns.Add(TableLayoutSizeType.Percent, 65);

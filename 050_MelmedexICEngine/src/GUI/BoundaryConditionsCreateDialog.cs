@@ -380,6 +380,7 @@ namespace Melmedex.ICEngine.GUI
         {
             // The panel is cleared before the wall check, so switching to a wall leaves the
             // species tab empty.
+            _speciesPanel.Controls.Clear();
             _speciesPanel.Rows.Clear();
             _speciesPanel.Columns.Clear();
             if (_idToCombo["Type"].Text == "wall")

@@ -669,6 +669,7 @@ namespace Melmedex.ICEngine.GUI
             // The loop adds noCols + 1 rows, so 10 rows at 10% each fill 100%.
             int noCols = 9;
 
+            _cngMixturePanel.Controls.Clear();
             _cngMixturePanel.Rows.Clear();
             _cngMixturePanel.Columns.Clear();
 
@@ -805,6 +806,7 @@ namespace Melmedex.ICEngine.GUI
             // The loop adds noCols + 1 rows, so 7 rows at 10% each.
             int noCols = 6;
 
+            _flameSpeedPanel.Controls.Clear();
             _flameSpeedPanel.Rows.Clear();
             _flameSpeedPanel.Columns.Clear();
 
@@ -1008,6 +1010,7 @@ namespace Melmedex.ICEngine.GUI
 
             int noCols = 6;
 
+            _noxPanel.Controls.Clear();
             _noxPanel.Rows.Clear();
             _noxPanel.Columns.Clear();
 
@@ -1052,6 +1055,7 @@ namespace Melmedex.ICEngine.GUI
 
             int noCols = 6;
 
+            _sootPanel.Controls.Clear();
             _sootPanel.Rows.Clear();
             _sootPanel.Columns.Clear();
 

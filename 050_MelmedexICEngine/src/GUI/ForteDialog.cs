@@ -180,14 +180,15 @@ namespace Melmedex.ICEngine.GUI
         }
 
         /// <summary>
-        /// Called again on every combo change, so it clears rows and columns before rebuilding the
-        /// grid.
+        /// Called again on every combo change, so it clears controls, rows and columns before
+        /// rebuilding the grid.
         /// </summary>
         private void PopulatePropertyPanel()
         {
             List<string> lPropertyList = this.GetPropertyList();
 
             this._propertyPanel.Columns.Clear();
+            this._propertyPanel.Controls.Clear();
             this._propertyPanel.Rows.Clear();
             int lRows = 12;
             int lRowHeight = 100 / lRows;
