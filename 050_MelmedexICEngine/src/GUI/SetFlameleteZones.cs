@@ -24,8 +24,7 @@ namespace Melmedex.ICEngine.GUI
         }
 
         /// <summary>
-        /// With no owning dialog, building the UI fails at MarkSelectedZones, which reads the
-        /// current list from _dialog.
+        /// With no owning dialog there is no stored list, so every zone starts selected.
         /// </summary>
         public SetFlameleteZones()
             : this(null)
@@ -134,7 +133,8 @@ namespace Melmedex.ICEngine.GUI
             bool selectAll = false;
             // An empty or null stored list means no choice has been made yet, and every zone is
             // selected.
-            _dialog.GetFlameletZoneList(ref stringzoneList);
+            if (_dialog != null)
+                _dialog.GetFlameletZoneList(ref stringzoneList);
             if (string.IsNullOrEmpty(stringzoneList))
             {
                 selectAll = true;
