@@ -1120,10 +1120,15 @@ namespace Melmedex.ICEngine.GUI
                 MessageBox.Show("No item is selected");
                 return;
             }
+            List<string> lSelectedNames = new List<string>();
             foreach (ListViewItem item in _monitorList.SelectedItems)
             {
                 // SubItems[0] holds the name column; descriptions live in SubItems[1].
-                removefromMonitorList(item.SubItems[0].Text);
+                lSelectedNames.Add(item.SubItems[0].Text);
+            }
+            foreach (string lName in lSelectedNames)
+            {
+                removefromMonitorList(lName);
 
 
             }
@@ -1469,9 +1474,14 @@ namespace Melmedex.ICEngine.GUI
                 MessageBox.Show("No item is selected");
                 return;
             }
+            List<string> lSelectedNames = new List<string>();
             foreach (ListViewItem item in _postPlaneImageList.SelectedItems)
             {
-                removefromPostPlaneImageList(item.SubItems[0].Text);
+                lSelectedNames.Add(item.SubItems[0].Text);
+            }
+            foreach (string lName in lSelectedNames)
+            {
+                removefromPostPlaneImageList(lName);
 
 
             }
