@@ -796,9 +796,14 @@ namespace Melmedex.ICEngine.GUI
                 MessageBox.Show("No item is selected");
                 return;
             }
+            List<string> selectedNames = new List<string>();
             foreach (ListBoxItem item in _bcNSList.SelectedItems)
             {
-                removefromBCList(item.Text);
+                selectedNames.Add(item.Text);
+            }
+            foreach (string name in selectedNames)
+            {
+                removefromBCList(name);
             }
             return;
         }
