@@ -33,10 +33,8 @@ namespace Melmedex.ICEngine.Data
             string[] forteOnlyProps = { "SolverSettingEditor", "PreIterationJournalForte"};
             List<string> lstProps = new List<string>();
 
-            // Finds the system through the schematic's current UI selection rather than through
-            // obj. The result depends on what is selected when the query runs.
-            ProjectSchematicView activeView = (ProjectSchematicView)UIManager.Instance.GetActiveWorkspace().GetView("ProjectSchematic");
-            DataContainerReference containerReference = (DataContainerReference)activeView.Workspace.GetView("ProjectSchematic").GetSingleUISelection<DataContainerReference>();
+            // Finds the system through the container of obj, the ICESetupData entity.
+            DataContainerReference containerReference = ((Melmedex.Core.DataModel.DataReference)obj).Container;
             Melmedex.Core.DataModel.DataReference systemReference = Addin.GetSystemReferenceFromContainerReference(context,containerReference);
             //get ICDataContainer
             DataContainerReference iceContainer = GetContainerForSystemComponentQuery.InvokeAndWait(systemReference, "ICE");
