@@ -19,7 +19,7 @@ namespace Melmedex.Meshing.Core.DataModel
     {
         /// <summary>
         /// Always returns the three display-string members; the two engine settings are added only
-        /// when the selected cell belongs to an "ICE" system and that cell is not up to date.
+        /// when the entity's cell belongs to an "ICE" system and that cell is not up to date.
         /// </summary>
         public static string[] GetApplicableMembers(TypeSpec typeSpec, object obj, Dictionary<string, object> data, IQueryContext context)
         {
@@ -28,7 +28,8 @@ namespace Melmedex.Meshing.Core.DataModel
             memberList.AddRange(members);
             // The system check runs first, so the state query is skipped for cells outside such a
             // system.
-            if (IsPartOfICEngineSystem(context) && IsTheCellInFufilledState(context))
+            DataContainerReference ddCell = ((DataReference)obj).Container;
+            if (IsPartOfICEngineSystem(context, ddCell) && IsTheCellInFufilledState(context, ddCell))
             {
                 memberList.Add("ICEngineAutoSetup");
                 memberList.Add("ICEngineMeshSettings");
@@ -37,18 +38,15 @@ namespace Melmedex.Meshing.Core.DataModel
         }
 
         /// <summary>
-        /// Resolves the cell selected in the project schematic view to its master component and
-        /// then its system; either lookup returning null yields false.
+        /// Resolves the entity's cell to its master component and then its system; either lookup
+        /// returning null yields false.
         /// </summary>
-        private static bool IsPartOfICEngineSystem(IQueryContext context)
+        private static bool IsPartOfICEngineSystem(IQueryContext context, DataContainerReference ddCell)
         {
             DataReference masterComponent = null;
             DataReference systemReference = null;
             bool isICEngineSystem = false;
 
-            ProjectSchematicView view = (ProjectSchematicView)UIManager.Instance.GetActiveWorkspace().GetView("ProjectSchematic");
-
-            DataContainerReference ddCell = ((View)view).Workspace.GetView("ProjectSchematic").GetSingleUISelection<DataContainerReference>();
             masterComponent = GetMasterComponentForContainerQuery.InvokeAndWait(context, ddCell);
             if (masterComponent != null)
             {
@@ -65,12 +63,9 @@ namespace Melmedex.Meshing.Core.DataModel
         /// <summary>
         /// True for any state other than UpToDate, not just one specific state.
         /// </summary>
-        private static bool IsTheCellInFufilledState(IQueryContext context)
+        private static bool IsTheCellInFufilledState(IQueryContext context, DataContainerReference ddCell)
         {
             bool isCellInfillestate = false;
-            ProjectSchematicView view = (ProjectSchematicView)UIManager.Instance.GetActiveWorkspace().GetView("ProjectSchematic");
-
-            DataContainerReference ddCell = ((View)view).Workspace.GetView("ProjectSchematic").GetSingleUISelection<DataContainerReference>();
             ReadOnlyCollection<DataReference> selectedContainers = GetComponentsForContainerQuery.InvokeAndWait(CurrentContext.AsCommandContext, ddCell, false);
 
             // Takes only the first component of the selected cell, so an empty component
