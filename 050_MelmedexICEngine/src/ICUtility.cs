@@ -418,7 +418,7 @@ namespace Melmedex.ICEngine
             //To read file
             StreamReader lReader = new StreamReader(lString);
             string lLine = lReader.ReadLine();
-            if (lLine == "")
+            if (string.IsNullOrEmpty(lLine))
             {
                 lReader.Close();
                 return;
@@ -471,7 +471,7 @@ namespace Melmedex.ICEngine
             //To read file
             StreamReader lReader = new StreamReader(lString);
             String lLine = lReader.ReadLine();
-            if (lLine == "")
+            if (string.IsNullOrEmpty(lLine))
             {
                 lReader.Close();
                 return;

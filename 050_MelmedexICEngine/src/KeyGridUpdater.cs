@@ -827,7 +827,7 @@ namespace Melmedex.ICEngine
             using (StreamReader sr = new StreamReader(filePath))
             {
                 string line = sr.ReadLine();
-                if (line == "")
+                if (string.IsNullOrEmpty(line))
                 {
                     return;
                 }
