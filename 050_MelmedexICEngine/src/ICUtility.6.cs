@@ -216,14 +216,14 @@ namespace Melmedex.ICEngine
 					while(( lLine = lReader.ReadLine() ) != null)
 					{
 						// Valve rows follow the marker line. Reading stops at the first row that
-						// splits into fewer than two tokens.
+						// splits into fewer than six tokens.
 						if(lLine.IndexOf("setup_valve_list")>=0)
 						{
 							while((lLine = lReader.ReadLine()) != null)
 							{
 								string[] array = lLine.Split(new char[] {' ','\t'},StringSplitOptions.RemoveEmptyEntries);
 
-								if(array.Length < 2)
+								if(array.Length < 6)
 									break;
 								// The third token marks the valve kind. Any row without "invalve"
 								// there is treated as an exhaust valve.
@@ -294,7 +294,7 @@ namespace Melmedex.ICEngine
 							{
 								string[] array = lLine.Split(new char[] {' ','\t'},StringSplitOptions.RemoveEmptyEntries);
 
-								if(array.Length < 2)
+								if(array.Length < 6)
 									break;
 								if(array[2].Contains("invalve"))
 								{

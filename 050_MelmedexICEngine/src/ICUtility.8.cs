@@ -360,13 +360,11 @@ using System.Linq;
                         while ((line = reader.ReadLine()) != null)
                         {
                             string[] lsplit = line.Split(new char[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
-                            if (lsplit.Length < 2)
+                            if (lsplit.Length < 6)
                             {
                                 break;
                             }
 
-                            // A row with two or three tokens reaches here too. Indexing column 3
-                            // then throws, and the exception is not caught in this method.
                             lProfileNames.Add(lsplit[3]);
                         }
                     }
@@ -397,7 +395,7 @@ using System.Linq;
                         while ((line = reader.ReadLine()) != null)
                         {
                             string[] lsplit = line.Split(new char[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
-                            if (lsplit.Length < 2)
+                            if (lsplit.Length < 6)
                             {
                                 break;
                             }
@@ -437,7 +435,7 @@ using System.Linq;
                         while ((line = reader.ReadLine()) != null)
                         {
                             string[] lsplit = line.Split(new char[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
-                            if (lsplit.Length < 2)
+                            if (lsplit.Length < 6)
                             {
                                 break;
                             }
