@@ -36,9 +36,7 @@ namespace Melmedex.ICEngine
             DataReference lICESetupComponentRef;
             ICUtility.GetICESetupDataRefAndDataContainerRef(out lContainer, out lICESetupComponentRef, context);
             KeyGridUpdater lGridUpdater;
-            // The updater is always created on the current command context, even when a different
-            // context is passed in; that context only locates the container.
-            KeyGridUpdater.CreateUpdaterAsync(lContainer, CurrentContext.AsCommandContext, out lGridUpdater, false);
+            KeyGridUpdater.CreateUpdaterAsync(lContainer, context, out lGridUpdater, false);
             lGridUpdater.SetAMPropertyString(lMeshString);
             // Clears the updater registered under this id after use.
             KeyGridUpdater.clearUpdaters(lGridUpdater.GetUpdaterId());

@@ -732,9 +732,9 @@ namespace Melmedex.ICEngine
 			GetICESetupDataRefAndDataContainerRef(out lSetupComponentDataRef,out lSetupComponentSystemSetupRef,context);
 
 
-			DataReference lReferenceInfo = Addin.GetSystemReferenceFromContainerReference(CurrentContext.AsCommandContext,lSetupComponentDataRef);
+			DataReference lReferenceInfo = Addin.GetSystemReferenceFromContainerReference(context,lSetupComponentDataRef);
 
-			KeyGridUpdater lKGUpdater = new KeyGridUpdater(lReferenceInfo,lReferenceInfo, CurrentContext.AsCommandContext);
+			KeyGridUpdater lKGUpdater = new KeyGridUpdater(lReferenceInfo,lReferenceInfo, context);
 			lKGUpdater.GetMeshDetails(ref iSkewness, ref iNelements ,ref iZoneList);
 			KeyGridUpdater.clearUpdaters(lKGUpdater.GetUpdaterId());
 
@@ -754,7 +754,7 @@ namespace Melmedex.ICEngine
 			GetICESetupDataRefAndDataContainerRef(out lSetupCSysContainerRef,out lSetupCSysRef,context);
 
 			KeyGridUpdater lKGUpdater;
-			KeyGridUpdater.CreateUpdaterAsync(lSetupCSysContainerRef,CurrentContext.AsCommandContext,out lKGUpdater);
+			KeyGridUpdater.CreateUpdaterAsync(lSetupCSysContainerRef,context,out lKGUpdater);
 			lKGUpdater.getDataSavingLocationPath(ref WorkingDirectory);
 			KeyGridUpdater.clearUpdaters(lKGUpdater.GetUpdaterId());
 
@@ -800,7 +800,7 @@ namespace Melmedex.ICEngine
 			GetICESetupDataRefAndDataContainerRef(out lSetupCSysContainerRef,out lSetupCSysRef,context);
 
 			KeyGridUpdater lKGUpdater ;
-			KeyGridUpdater.CreateUpdaterAsync(lSetupCSysContainerRef,CurrentContext.AsCommandContext,out lKGUpdater);
+			KeyGridUpdater.CreateUpdaterAsync(lSetupCSysContainerRef,context,out lKGUpdater);
 			lKGUpdater.getDataSavingLocationPath(ref WorkingDirectory);
 			KeyGridUpdater.clearUpdaters(lKGUpdater.GetUpdaterId());
 
@@ -879,9 +879,9 @@ namespace Melmedex.ICEngine
 			DataReference lSetupCSysRef;
 			GetICESetupDataRefAndDataContainerRef(out lSetupCSysContainerRef,out lSetupCSysRef,context);
 
-			DataReference lReferenceInfo = Addin.GetSystemReferenceFromContainerReference(CurrentContext.AsCommandContext,lSetupCSysContainerRef);
+			DataReference lReferenceInfo = Addin.GetSystemReferenceFromContainerReference(context,lSetupCSysContainerRef);
 
-			KeyGridUpdater lKGUpdater = new KeyGridUpdater(lReferenceInfo,lReferenceInfo, CurrentContext.AsCommandContext);
+			KeyGridUpdater lKGUpdater = new KeyGridUpdater(lReferenceInfo,lReferenceInfo, context);
 			bool oState = lKGUpdater.GetGeomState();
 			KeyGridUpdater.clearUpdaters(lKGUpdater.GetUpdaterId());
 			return oState;
@@ -900,9 +900,9 @@ namespace Melmedex.ICEngine
 			DataReference lSetupCSysRef;
 			GetICESetupDataRefAndDataContainerRef(out lSetupCSysContainerRef,out lSetupCSysRef,context);
 
-			DataReference lReferenceInfo = Addin.GetSystemReferenceFromContainerReference(CurrentContext.AsCommandContext,lSetupCSysContainerRef);
+			DataReference lReferenceInfo = Addin.GetSystemReferenceFromContainerReference(context,lSetupCSysContainerRef);
 
-			KeyGridUpdater lKGUpdater = new KeyGridUpdater(lReferenceInfo,lReferenceInfo, CurrentContext.AsCommandContext);
+			KeyGridUpdater lKGUpdater = new KeyGridUpdater(lReferenceInfo,lReferenceInfo, context);
 			bool oState = lKGUpdater.GetMeshState();
 			KeyGridUpdater.clearUpdaters(lKGUpdater.GetUpdaterId());
 			return oState;
@@ -921,9 +921,9 @@ namespace Melmedex.ICEngine
 			DataReference lSetupCSysRef;
 			GetICESetupDataRefAndDataContainerRef(out lSetupCSysContainerRef,out lSetupCSysRef,context);
 
-			DataReference lReferenceInfo = Addin.GetSystemReferenceFromContainerReference(CurrentContext.AsCommandContext,lSetupCSysContainerRef);
+			DataReference lReferenceInfo = Addin.GetSystemReferenceFromContainerReference(context,lSetupCSysContainerRef);
 
-			KeyGridUpdater lKGUpdater = new KeyGridUpdater(lReferenceInfo,lReferenceInfo, CurrentContext.AsCommandContext);
+			KeyGridUpdater lKGUpdater = new KeyGridUpdater(lReferenceInfo,lReferenceInfo, context);
 			lKGUpdater.SaveMeshDatfile(iCrankAngle);
 			KeyGridUpdater.clearUpdaters(lKGUpdater.GetUpdaterId());
 		}
@@ -939,9 +939,9 @@ namespace Melmedex.ICEngine
 			DataReference lSetupCSysRef;
 			GetICESetupDataRefAndDataContainerRef(out lSetupCSysContainerRef,out lSetupCSysRef,context);
 
-			DataReference lReferenceInfo = Addin.GetSystemReferenceFromContainerReference(CurrentContext.AsCommandContext,lSetupCSysContainerRef);
+			DataReference lReferenceInfo = Addin.GetSystemReferenceFromContainerReference(context,lSetupCSysContainerRef);
 
-			KeyGridUpdater lKGUpdater = new KeyGridUpdater(lReferenceInfo,lReferenceInfo, CurrentContext.AsCommandContext);
+			KeyGridUpdater lKGUpdater = new KeyGridUpdater(lReferenceInfo,lReferenceInfo, context);
 			lKGUpdater.SaveGeomfile(iCrankAngle);
 			KeyGridUpdater.clearUpdaters(lKGUpdater.GetUpdaterId());
 		}

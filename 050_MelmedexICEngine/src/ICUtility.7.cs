@@ -43,7 +43,7 @@ namespace Melmedex.ICEngine
 
             string lProjectDir;
 
-            lProjectDir = Melmedex.ProjectSchematic.Queries.GetUniqueSystemDirectoryNameForContainerQuery.InvokeAndWait(Melmedex.Core.Commands.CurrentContext.AsCommandContext, lSetupDataContainerRef);
+            lProjectDir = Melmedex.ProjectSchematic.Queries.GetUniqueSystemDirectoryNameForContainerQuery.InvokeAndWait(context, lSetupDataContainerRef);
             string lsampleSTARprojDir = Path.Combine(lProjectDir, lSetupDataContainerRef.BaseName);
             //Get design point directory name
             string lDesignPointWorkDirectoryName = context.Project.FileManager.DesignPointWorkDirectoryName;
@@ -82,11 +82,11 @@ namespace Melmedex.ICEngine
             DataReference lICEDataRef;
             GetICEDataRefAndDataContainerRef(out lICEDataContainerRef, out lICEDataRef, context);
 
-            DataReference lSysRef = Addin.GetSystemReferenceFromContainerReference(Melmedex.Core.Commands.CurrentContext.AsCommandContext, lSetupDataContainerRef);
+            DataReference lSysRef = Addin.GetSystemReferenceFromContainerReference(context, lSetupDataContainerRef);
 
             // The same system reference is passed as both arguments. The updater is cleared
             // afterwards by its id so that it does not outlive this call.
-            KeyGridUpdater lKeyGridObj = new KeyGridUpdater(lSysRef, lSysRef, Melmedex.Core.Commands.CurrentContext.AsCommandContext);
+            KeyGridUpdater lKeyGridObj = new KeyGridUpdater(lSysRef, lSysRef, context);
             lKeyGridObj.RestorGeomMeshFiles(iCrankAngle);
             // The updater is cleared right after use. If RestorGeomMeshFiles throws, this line is
             // skipped.
@@ -133,9 +133,9 @@ namespace Melmedex.ICEngine
             DataContainerReference lSetupDataContainerRef;
             DataReference lSetupDataRef;
             GetICESetupDataRefAndDataContainerRef(out lSetupDataContainerRef, out lSetupDataRef, context);
-            DataReference lSysRef = Addin.GetSystemReferenceFromContainerReference(Melmedex.Core.Commands.CurrentContext.AsCommandContext, lSetupDataContainerRef);
+            DataReference lSysRef = Addin.GetSystemReferenceFromContainerReference(context, lSetupDataContainerRef);
 
-            KeyGridUpdater lKeyGridObj = new KeyGridUpdater(lSysRef, lSysRef, Melmedex.Core.Commands.CurrentContext.AsCommandContext);
+            KeyGridUpdater lKeyGridObj = new KeyGridUpdater(lSysRef, lSysRef, context);
             lKeyGridObj.SaveMSHfile(iCrankAngle);
             KeyGridUpdater.clearUpdaters(lKeyGridObj.GetUpdaterId());
         }
@@ -148,7 +148,7 @@ namespace Melmedex.ICEngine
             DataContainerReference lSetupDataContainerRef;
             DataReference lSetupDataRef;
             GetICESetupDataRefAndDataContainerRef(out lSetupDataContainerRef, out lSetupDataRef, context);
-            DataReference lSysRef = Addin.GetSystemReferenceFromContainerReference(Melmedex.Core.Commands.CurrentContext.AsCommandContext, lSetupDataContainerRef);
+            DataReference lSysRef = Addin.GetSystemReferenceFromContainerReference(context, lSetupDataContainerRef);
             // The updater comes back through the out parameter. The final argument false is passed
             // through as given.
             KeyGridUpdater.CreateUpdaterAsync(lSetupDataContainerRef, context, out KeyGridUpdater lKeyGridObj, false);
@@ -166,7 +166,7 @@ namespace Melmedex.ICEngine
             DataContainerReference lSetupDataContainerRef;
             DataReference lSetupDataRef;
             GetICESetupDataRefAndDataContainerRef(out lSetupDataContainerRef, out lSetupDataRef, context);
-            DataReference lSysRef = Addin.GetSystemReferenceFromContainerReference(Melmedex.Core.Commands.CurrentContext.AsCommandContext, lSetupDataContainerRef);
+            DataReference lSysRef = Addin.GetSystemReferenceFromContainerReference(context, lSetupDataContainerRef);
 
             KeyGridUpdater.CreateUpdaterAsync(lSetupDataContainerRef, context, out KeyGridUpdater lKeyGridObj, false);
             lKeyGridObj.WriteMeshInfoFile();
@@ -209,9 +209,9 @@ namespace Melmedex.ICEngine
             DataContainerReference lSetupDataContainerRef;
             DataReference lSetupDataRef;
             GetICESetupDataRefAndDataContainerRef(out lSetupDataContainerRef, out lSetupDataRef, context);
-            DataReference lSysRef = Addin.GetSystemReferenceFromContainerReference(Melmedex.Core.Commands.CurrentContext.AsCommandContext, lSetupDataContainerRef);
+            DataReference lSysRef = Addin.GetSystemReferenceFromContainerReference(context, lSetupDataContainerRef);
 
-            KeyGridUpdater lKeyGridObj = new KeyGridUpdater(lSysRef, lSysRef, Melmedex.Core.Commands.CurrentContext.AsCommandContext);
+            KeyGridUpdater lKeyGridObj = new KeyGridUpdater(lSysRef, lSysRef, context);
             lKeyGridObj.GetCurrentMSHFileName(ref oCurrentMSHFileName, true);
             KeyGridUpdater.clearUpdaters(lKeyGridObj.GetUpdaterId());
         }
