@@ -31,7 +31,9 @@ namespace Melmedex.Tests.P050
         public void SettingsReadFromAnXmlFileAreMergedIntoTheIceSolverSetupsSettings()
         {
             string xml = Path.Combine(Path.GetDirectoryName(SolverSettingsFile()), "settings.xml");
-            File.WriteAllText(xml, "<root><basic_settings><property id=\"Number_of_Cycles\" value=\"2\" /></basic_settings></root>");
+            File.WriteAllText(xml, "<root><basic_settings><property id=\"Number_of_Cycles\" value=\"2\" /></basic_settings>"
+                + "<boundary_species><property id=\"o2\" value=\"0,0.233,0\" /></boundary_species>"
+                + "<patches><patch><property id=\"zones\" value=\"fluid\" /></patch></patches></root>");
             var output = new StringWriter();
             JournalRunner runner = HostRun.Start(output);
             Assert.True(runner.Run(new[]
@@ -40,11 +42,15 @@ namespace Melmedex.Tests.P050
                 "Schematic.GetContainer System=$sys ComponentName=\"ICE Solver Setup\" -> setup",
                 "ICEngine.ICECopyFile contRef=$setup iFilePath=\"" + SolverSettingsFile() + "\"",
                 "ICEngine.ICEReadSetupSetting contRef=$setup filePath=\"" + xml + "\"",
+                "ICEngine.ICEReadSetupSetting contRef=$setup filePath=\"" + xml + "\"",
             }) == 0, output.ToString());
 
             Project project = runner.Session.Project;
             DataReference setup = project.GetContainers().SelectMany(c => project.GetDataReferencesByType(c, "ICESetupData")).First();
             Assert.Equal("2", ((Dictionary<string, string>)project.GetProperty(setup, "BasicSettings"))["Number of Cycles"]);
+            // Read twice, the boundary species and the patches are held once.
+            Assert.Equal("0,0.233,0", ((Dictionary<string, string>)project.GetProperty(setup, "SpciesData"))["o2"]);
+            Assert.Equal(new[] { "zones=fluid;" }, (List<string>)project.GetProperty(setup, "PatchSettings"));
         }
 
         [Fact]
@@ -225,6 +231,26 @@ namespace Melmedex.Tests.P050
             }) == 0, output.ToString());
 
             Assert.Contains("<property id=\"Number_of_Cycles\" value=\"2\"", File.ReadAllText(written));
+        }
+
+        [Fact]
+        public void AValveListFollowedDirectlyByASettingLineGivesTheValveEvents()
+        {
+            string file = SolverSettingsFile();
+            File.WriteAllLines(file, File.ReadAllLines(file).Where(l => l != "").Concat(new[] { "start_crank_angle 570" }));
+            var output = new StringWriter();
+            JournalRunner runner = HostRun.Start(output);
+            Assert.True(runner.Run(new[]
+            {
+                "Schematic.CreateSystemFromTemplate Template=\"ICEComponentSystemTemplateForte\" -> sys",
+                "Schematic.GetContainer System=$sys ComponentName=\"ICE Solver Setup\" -> setup",
+                "ICEngine.ICECopyFile contRef=$setup iFilePath=\"" + file + "\"",
+                "ICEngine.ICESetDefaultTimeSteps contRef=$setup nameToInjectionDescpt={}",
+            }) == 0, output.ToString());
+
+            Project project = runner.Session.Project;
+            DataReference setup = project.GetContainers().SelectMany(c => project.GetDataReferencesByType(c, "ICESetupData")).First();
+            Assert.Contains("exvalve-1-open", ((Dictionary<string, List<double>>)project.GetProperty(setup, "TimeStepEvents")).Keys);
         }
     }
 }
