@@ -3571,7 +3571,7 @@ namespace Melmedex.ICEngine.GUI
              // Rows are split on ';' (or tab) with a ',' fallback; each row is "angle|comment" and
              // a missing comment shows empty.
              String[] lRowString = lSolDeck.Split(new char[] {';', '\t'},StringSplitOptions.RemoveEmptyEntries);
-                if (lRowString.Length == 0)
+                if (lRowString.Length == 0 || lSolDeck.IndexOf(';') < 0)
                 {
                     lRowString = lSolDeck.Split(new char[] { ',', '\t' }, StringSplitOptions.RemoveEmptyEntries);
                 }
