@@ -45,35 +45,33 @@ namespace Melmedex.ExternalLoad.Core
                 // The main file is checked before that entry's supporting files, and every entry
                 // is visited.
                 referenceFile = DataModelHelper.GetProperty<DataReference>(CurrentContext.AsQueryContext, fileData, "File");
-                if (repoFiles.Contains(referenceFile))
+                bool entryChanged = repoFiles.Contains(referenceFile);
+                if (!entryChanged)
                 {
-                    // A changed main file or supporting file marks that entry's output Dirty.
+                    DataReference fileDataProperty = CommonHelper.GetFileDataProperty(fileData);
+                    List<DataReference> supportingFiles = CommonHelper.GetSupportingFiles(fileDataProperty);
+                    if (supportingFiles != null && supportingFiles.Count > 0)
+                    {
+                        foreach (DataReference supportingFile in supportingFiles)
+                        {
+                            referenceFile = DataModelHelper.GetProperty<DataReference>(CurrentContext.AsQueryContext, supportingFile, "File");
+                            if (repoFiles.Contains(referenceFile))
+                            {
+                                entryChanged = true;
+                                break;
+                            }
+                        }
+                    }
+                }
+                // A changed main file or supporting file marks that entry's output Dirty.
+                if (entryChanged)
+                {
                     DataReference output = DataModelHelper.GetProperty<DataReference>(CurrentContext.AsQueryContext, fileData, "Output");
                     if (output != null)
                     {
                         DataModelHelper.SetProperty<bool>(CurrentContext.AsWriteContext, output, "Dirty", true);
                     }
                     changed = true;
-                    continue;
-                }
-                DataReference fileDataProperty = CommonHelper.GetFileDataProperty(fileData);
-                List<DataReference> supportingFiles = CommonHelper.GetSupportingFiles(fileDataProperty);
-                if (supportingFiles != null && supportingFiles.Count > 0)
-                {
-                    foreach (DataReference supportingFile in supportingFiles)
-                    {
-                        referenceFile = DataModelHelper.GetProperty<DataReference>(CurrentContext.AsQueryContext, supportingFile, "File");
-                        if (repoFiles.Contains(referenceFile))
-                        {
-                            DataReference output = DataModelHelper.GetProperty<DataReference>(CurrentContext.AsQueryContext, fileData, "Output");
-                            if (output != null)
-                            {
-                                DataModelHelper.SetProperty<bool>(CurrentContext.AsWriteContext, output, "Dirty", true);
-                            }
-                            changed = true;
-                            break;
-                        }
-                    }
                 }
 
             }

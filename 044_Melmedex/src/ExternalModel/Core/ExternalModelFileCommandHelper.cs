@@ -57,40 +57,38 @@ namespace Melmedex.ExternalModel.Core
                 foreach (var extModelFile in existingList)
                 {
                     fileDataloc = DataModelHelper.GetProperty<DataReference>(CurrentContext.AsQueryContext, extModelFile, "File");
+                    bool entryChanged = repoFiles.Contains(fileDataloc);
+
+                    // Supporting files are checked only after the main file of the same entry
+                    // failed to match. Entries are visited in list order.
+                    if (!entryChanged)
+                    {
+                        DataReference extFileData = CommonHelper.GetFileDataProperty(extModelFile);
+                        List<DataReference> suppDataFiles = CommonHelper.GetSupportingFiles(extFileData);
+                        if (suppDataFiles != null && suppDataFiles.Count > 0)
+                        {
+                            foreach (DataReference supportFile in suppDataFiles)
+                            {
+                                fileDataloc = DataModelHelper.GetProperty<DataReference>(CurrentContext.AsQueryContext, supportFile, "File");
+                                if (repoFiles.Contains(fileDataloc))
+                                {
+                                    entryChanged = true;
+                                    break;
+                                }
+                            }
+                        }
+                    }
+
                     // A change to a main file or to one of its supporting files marks that entry's
-                    // output dirty.
-                    if (repoFiles.Contains(fileDataloc))
+                    // output dirty; every entry is visited.
+                    if (entryChanged)
                     {
                         DataReference output = DataModelHelper.GetProperty<DataReference>(CurrentContext.AsQueryContext, extModelFile, "Output");
                         if (output != null)
                         {
                             DataModelHelper.SetProperty<bool>(CurrentContext.AsWriteContext, output, "Dirty", true);
                         }
-                        // Every entry is visited, so each changed entry's output is marked dirty.
                         changed = true;
-                        continue;
-                    }
-
-                    // Supporting files are checked only after the main file of the same entry
-                    // failed to match. Entries are visited in list order.
-                    DataReference extFileData = CommonHelper.GetFileDataProperty(extModelFile);
-                    List<DataReference> suppDataFiles = CommonHelper.GetSupportingFiles(extFileData);
-                    if (suppDataFiles != null && suppDataFiles.Count > 0)
-                    {
-                        foreach (DataReference supportFile in suppDataFiles)
-                        {
-                            fileDataloc = DataModelHelper.GetProperty<DataReference>(CurrentContext.AsQueryContext, supportFile, "File");
-                            if (repoFiles.Contains(fileDataloc))
-                            {
-                                DataReference suppOutput = DataModelHelper.GetProperty<DataReference>(CurrentContext.AsQueryContext, extModelFile, "Output");
-                                if (suppOutput != null)
-                                {
-                                    DataModelHelper.SetProperty<bool>(CurrentContext.AsWriteContext, suppOutput, "Dirty", true);
-                                }
-                                changed = true;
-                                break;
-                            }
-                        }
                     }
                 }
             }
