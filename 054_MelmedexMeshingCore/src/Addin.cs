@@ -1095,8 +1095,7 @@ namespace Melmedex.Meshing.Core
             }
             DataReference acmoFileRef = DataModelHelper.GetProperty<DataReference>(context, outputProvider.GetDataReference(), "ACMOFile");
             DataReference pmdbFileRef = DataModelHelper.GetProperty<DataReference>(context, outputProvider.GetDataReference(), "PMDBFile");
-            if (outputProvider == null ||
-                acmoFileRef == null ||
+            if (acmoFileRef == null ||
                 pmdbFileRef == null)
             {
                 return;
