@@ -107,21 +107,26 @@ namespace Melmedex.Meshing.Core.Commands
             // The file was just written and closed above, so this check only guards against it
             // having been removed in between; if it is missing, no script runs and no error is
             // raised.
-            if (File.Exists(wbJournalPath))
-            {
-                simConnection.MeshingApplicationApi.RunScript(wbJournalPath);
-            }
-
-            // Attempt to clean up the temporary script file
             try
             {
-                // Deletion runs after RunScript returns; if RunScript throws, this line is never
-                // reached and the temporary file stays in the work folder.
-                File.Delete(wbJournalPath);
+                if (File.Exists(wbJournalPath))
+                {
+                    simConnection.MeshingApplicationApi.RunScript(wbJournalPath);
+                }
             }
-            catch (Exception)
+            finally
             {
-                // Ignoring exceptions thrown trying to clean up unused data files
+                // Attempt to clean up the temporary script file
+                try
+                {
+                    // Deletion runs after RunScript returns or throws, so the temporary file does
+                    // not stay in the work folder.
+                    File.Delete(wbJournalPath);
+                }
+                catch (Exception)
+                {
+                    // Ignoring exceptions thrown trying to clean up unused data files
+                }
             }
         }
         #endregion [ExecuteCommand()]
