@@ -46,9 +46,9 @@ namespace Melmedex.Meshing.Core.Commands
             // block, so CleanModel must be called inside it.
             using (new ExternalProcessHandlers.StartAndInitializeSimulationBatchModeHelper(context, simulationModel, true))
             {
-                // Only the exact SimulationModel type is cleaned. Other types that passed
-                // validation still start the application but skip the clean.
-                if(context.Project.GetContainerType(Container) == "Melmedex.Meshing.Core.Addin:SimulationModel")
+                // The resolved source SimulationModel is cleaned, whichever meshing container
+                // type was passed in and accepted by validation.
+                if(context.Project.GetContainerType(simulationModel) == "Melmedex.Meshing.Core.Addin:SimulationModel")
                 {
                     simulationConnection.MeshingApplicationApi.CleanModel(modelId);
                 }
