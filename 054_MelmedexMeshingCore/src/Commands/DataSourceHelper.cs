@@ -416,7 +416,7 @@ namespace Melmedex.Meshing.Core.Commands
                     {
                         // check if a specific model entity(sim model or mechanical model) is requested. If the case, make sure that the provided source is
                         // a Meshing Simulation container. Specific model entities should never be provided by anything else. 
-                        if (IsModelContainerType(containerType) && !IsSimulationContainer(_context, startingContainer))
+                        if (IsModelContainerType(containerType) && !IsSimulationContainer(_context, sourceContainer))
                         {
                             continue;
                         }
