@@ -83,7 +83,7 @@ namespace Melmedex.Meshing.Core.Commands
 
         private void frameworkEvents_DesignPointAboutToChange(object sender, FrameworkEventArgs e)
         {
-            DataReference toDesignPoint = (DataReference)e.EventInformation.GetData("FromDesignPoint");
+            DataReference toDesignPoint = (DataReference)e.EventInformation.GetData("ToDesignPoint");
             AddinTracing.WriteLineIf(AddinTracing.MessageTracing.Info, string.Format("Processing to DesignPointChangedEvent changing to {0}.", toDesignPoint));
 
             var helper = new DataSourceHelper(e.Context);
