@@ -906,9 +906,9 @@ namespace Melmedex.Meshing.Core.Commands
                         DataReference newUpstreamDataRef = null;
                         IEnumerable<DataReference> upstreamMatchingDataRefs = null;
                         string originalDataConnectionDataType = originalDataConnection.dataType;
-                        // The by-type lookup runs on the original upstream container, not on the
-                        // mapped one. The first match is taken as the data reference.
-                        upstreamMatchingDataRefs = this._Context.GetDataReferencesByType(originalDataConnection.container, originalDataConnectionDataType);
+                        // The by-type lookup runs on the mapped upstream container. The first
+                        // match is taken as the data reference.
+                        upstreamMatchingDataRefs = this._Context.GetDataReferencesByType(this._DuplicateModel.UpstreamContainerMap[originalDataConnection.container], originalDataConnectionDataType);
 
                         // If no upstream data of the matching type is found, the connection is
                         // dropped from the copy.
