@@ -186,9 +186,9 @@ namespace Melmedex.Meshing.Core.Commands
                                 object oldValue = dref.GetProperty<object>(e.Context, kvp.Key);
                                 object newValue = kvp.Value;
 
-                                // A null new value never counts as a change. The loop stops at the
-                                // first entry whose new value differs from the value currently
-                                // read from the entity, so at most one entry is acted on.
+                                // A null new value never counts as a change. Every entry whose new
+                                // value differs from the value currently read from the entity is
+                                // acted on.
                                 if (newValue != null && !(newValue.Equals(oldValue)))
                                 {
                                     if (kvp.Key == "NumberOfCopies")
@@ -204,7 +204,6 @@ namespace Melmedex.Meshing.Core.Commands
                                     }
 
                                     shouldSetReset = true;
-                                    break;
                                 }
                             }
 
