@@ -37,6 +37,15 @@ namespace Melmedex.Tests.P054
         }
 
         [Fact]
+        public void ACellTheEditorNeverOpenedIsExitedWithoutAnError()
+        {
+            var output = new StringWriter();
+            JournalRunner runner = MeshingHost.Start(output);
+            int failed = runner.Run(MeshingHost.System.Concat(new[] { "Meshing.ExitMeshingEditor Container=$mesh SaveDatabase=false" }));
+            Assert.True(failed == 0, output.ToString());
+        }
+
+        [Fact]
         public void AnOpenedProjectsCellIsEditedAndTheProjectSavedAgain()
         {
             var output = new StringWriter();

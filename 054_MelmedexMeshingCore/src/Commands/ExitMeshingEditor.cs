@@ -38,6 +38,8 @@ namespace Melmedex.Meshing.Core.Commands
         {
             var dataCon = new DataSourceHelper(context);
             var mcRef = dataCon.GetEntity(Container, "MechanicalModel");
+            if (mcRef == null)
+                return;
             // The result is discarded; only the lookup of the connection entity is performed here.
             dataCon.GetEntity(Container, "SimulationConnection");
             // The close acts on the container of the MechanicalModel entity, not on Container
