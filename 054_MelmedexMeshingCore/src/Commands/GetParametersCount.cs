@@ -43,6 +43,11 @@ namespace Melmedex.Meshing.Core.Commands
             DataSourceHelper dataSource = new DataSourceHelper(context);
 
             DataReference conDataRef = dataSource.GetEntity(Container, "SimulationConnection");
+            if (conDataRef == null)
+            {
+                Output.SetIfNotNull(ParametersCount, 0);
+                return;
+            }
 
             SimulationConnection simCon = Addin.GetSimulationConnectionObject(context, conDataRef);
 
