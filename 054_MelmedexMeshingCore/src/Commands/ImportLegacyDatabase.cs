@@ -254,7 +254,7 @@ namespace Melmedex.Meshing.Core.Commands
               {
                 var importcompleted = false;
                 importcompleted = RefreshCellStateAndConn(legacyItem, modelsMap, /*bProcessedModelLevelParam*/false);
-                if (importcompleted) { bModelLevelParamsProcessed = true; break; }
+                if (importcompleted) { bModelLevelParamsProcessed = true; }
                 continue;
               }
               RefreshCellStateAndConn(legacyItem, modelsMap, true);
@@ -311,9 +311,12 @@ namespace Melmedex.Meshing.Core.Commands
             {
               legacyItem.commandContext.InvokeAsync(szPopulateDesignModelerParameter, domain).Wait();
             }
-            catch (Exception)
+            catch (Exception ex)
             {
               string message = string.Format("Error publishing legacy parameter during import of legacy data.");
+              AddinTracing.WriteLineIf(AddinTracing.ExceptionTracing.TraceExceptions, ex.ToString());
+              EventManager.FrameworkInstance.PublishAndWait(new StandardMessageEvent(MessageType.Error, Message.Format("ID_MeshingError"),
+                "Mechanical", message));
             }
           }
         }
