@@ -58,6 +58,11 @@ namespace Melmedex.Meshing.Core.Commands
                 if (simCon.isMeshingSystemIndependent() && !(simCon.IsRunning()))
                 {
                     DataReference resultRef = dataSource.GetEntity(Container, "MechanicalModel");
+                    if (resultRef == null)
+                    {
+                        Output.SetIfNotNull(IsAssemblyMeshingUsedInMeshing, false);
+                        return;
+                    }
                     // The two true flags are passed unchanged in both branches, so starting
                     // behaves the same whichever path needs it.
                     ExternalProcessHandlers.StartAndInitializeSimulation(context, resultRef.Container, true, true);
