@@ -32,8 +32,9 @@ namespace Melmedex.Meshing.Core.Commands
             DataSourceHelper dataSourceHelper = new DataSourceHelper(context);
             var helper = new ContainerSourceHelper(context, Container, SourceContainers);
 
-            // Multiple-link validation runs only when the container reports a system type name.
-            if (dataSourceHelper.GetSystemTypeName(Container) != null)
+            // Multiple-link validation runs only when sources are given and the container reports a
+            // system type name.
+            if (SourceContainers != null && dataSourceHelper.GetSystemTypeName(Container) != null)
             {
                 helper.ValidateMultipleLinks();
             }
@@ -83,6 +84,7 @@ namespace Melmedex.Meshing.Core.Commands
 
             // Generate Set of 3-Tuples of Connections, i.e. (OtherContainerRef, OtherTransferSourceRef, DataType)
             Set<Connection> newConnections = new Set<Connection>();
+            if (SourceContainers != null)
             foreach (var sourceContainerKind in SourceContainers)
             {
                 foreach (var sourceContainer in sourceContainerKind.Value)
