@@ -747,6 +747,7 @@ namespace Melmedex.Meshing.Core.Commands
                             {
                                 ExternalProcessHandlers.CloseSimulationEditor(context, modelRef.Container);
                             }
+                            throw;
                         }
                         catch (Exception)
                         {
