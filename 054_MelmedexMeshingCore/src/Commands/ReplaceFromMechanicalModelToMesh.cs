@@ -420,14 +420,14 @@ namespace Melmedex.Meshing.Core.Commands
                     {
                         connection.connectionGuid = connectionKey.Get();
                         // An upstream container that was duplicated as well is swapped for its
-                        // mapped counterpart. If the original container has no entity of the data
+                        // mapped counterpart. If the mapped container has no entity of the data
                         // type, the connection is dropped without notice.
                         if (_DuplicateModel.UpstreamContainerMap.ContainsKey(connection.container))
                         {
                             DataReference downStreamEntity = null;
                             IEnumerable<DataReference> downstreamCollection = null;
                             String dataType = connection.dataType;
-                            downstreamCollection = ProjectSchematicHelper.GetDataReferencesByType(_Context, connection.container, dataType);
+                            downstreamCollection = ProjectSchematicHelper.GetDataReferencesByType(_Context, _DuplicateModel.UpstreamContainerMap[connection.container], dataType);
                             if (downstreamCollection != null && !ListOperations.IsEmpty(downstreamCollection))
                             {
                                 downStreamEntity = ListOperations.First(downstreamCollection);
