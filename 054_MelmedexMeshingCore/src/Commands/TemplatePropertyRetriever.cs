@@ -103,10 +103,11 @@ namespace Melmedex.Meshing.Core.Commands
             else
             {
                 // Under "Solver" the first non-empty name wins. If every entry is null or empty,
-                // no SolverType key is set at all, and this is the only path that leaves it unset.
+                // SolverType stays "Any".
                 allSystemProperties.TryGetValue("Solver", out solverType);
                 if (solverType != null && solverType.Count > 0)
                 {
+                    allProperties["SolverType"] = "Any";
                     foreach (string solverName in solverType)
                     {
                         if(!string.IsNullOrEmpty(solverName)) 
@@ -199,9 +200,9 @@ namespace Melmedex.Meshing.Core.Commands
 
                 foreach (KeyValuePair<string, object> tempProperty in tempProperties)
                 {
-                    // Add throws ArgumentException if two references share a key. Non-string
+                    // A later reference overrides an earlier one that shares a key. Non-string
                     // values are stored as null because of the "as" cast.
-                    allProperties.Add(tempProperty.Key, tempProperty.Value as string);
+                    allProperties[tempProperty.Key] = tempProperty.Value as string;
                 }
             }
             systemClass = new SystemClass(null, null, null, null, null, null, null, false, null, allProperties);
