@@ -130,8 +130,8 @@ namespace Melmedex.Meshing.Core.DataModel
                 }
             }
 
-            // If this is neither engineering data nor geometry but other is engineering data, this is second
-            if (other.container.Name.Contains("Engineering Data"))
+            // If this is neither engineering data nor geometry but other is engineering data or geometry, this is second
+            if (other.container.Name.Contains("Engineering Data") || other.container.Name.Contains("Geometry"))
                 return 1;
             else
                 return 0;
