@@ -76,9 +76,8 @@ namespace Melmedex.Meshing.Core.DataModel
             {
                 if (Connections[container][upstreamEntity].ContainsKey(dataType))
                 {
-                    // When the list holds one entry, the whole data type is dropped even if that
-                    // entry is not connectionGuid.
-                    if (Connections[container][upstreamEntity][dataType].Count == 1)
+                    // When the list holds only connectionGuid, the whole data type is dropped.
+                    if (Connections[container][upstreamEntity][dataType].Count == 1 && Connections[container][upstreamEntity][dataType][0] == connectionGuid)
                     {
                         Connections[container][upstreamEntity].Remove(dataType);
                     }
