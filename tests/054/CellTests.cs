@@ -1,7 +1,9 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using Melmedex.Core.DataModel;
+using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Host;
 using Xunit;
 
@@ -74,6 +76,26 @@ namespace Melmedex.Tests.P054
             Assert.Equal(1, runner.Run(MeshingHost.System.Concat(new[] { "Meshing.ImportMesh Model=$mesh FilePath=\"" + file + "\" MeshType=Unknown" })));
             Assert.Contains("Unknown MeshType", output.ToString());
             Assert.Null(runner.Session.Project.GetProperty(MeshingHost.Entity(runner, "MeshingMesh"), "ImportedMeshFile"));
+        }
+
+        [Fact]
+        public void ResettingAMeshAssembledFromAnUpstreamMeshGroupsObjectsBySourceAgain()
+        {
+            var output = new StringWriter();
+            JournalRunner runner = MeshingHost.Start(output);
+            // The cell is reset only once the editor has opened it (it makes the cell's model then).
+            Assert.True(runner.Run(MeshingHost.System.Concat(MeshingHost.System).Concat(new[] { "Meshing.EditModel Container=$mesh Interactive=true", "Meshing.ExitMeshingEditor Container=$mesh SaveDatabase=false" })) == 0, output.ToString());
+            var project = runner.Session.Project;
+            var cells = Melmedex.Tests.Host.TemplateCells.Of(project, "SimulationMeshingModelCellTemplate");
+            var sources = new Melmedex.ProjectSchematic.SourceContainerDictionary { { "MeshingGeneratedMeshOutputProvider", new List<DataContainerReference> { cells.First() } } };
+            runner.Session.CommandManager.RootContext.InvokeAsync(new Melmedex.Meshing.Core.Commands.ModelSourcesChanged { Container = cells.Last(), SourceContainers = sources }).Wait();
+            DataReference assembly = MeshingHost.Entity(runner, "GeneralMeshAssemblyProperties");
+            project.SetProperty(assembly, "GroupObjectsBySource", false);
+            // The editor's stand-in leaves the model unsaved (ModelId -1), and such a cell has nothing to reset: as if saved.
+            project.SetProperty(MeshingHost.Entity(runner, "MechanicalModel"), "ModelId", 1);
+
+            Assert.True(runner.Run(new[] { "Meshing.ResetModel Container=$mesh" }) == 0, output.ToString());
+            Assert.Equal(true, project.GetProperty(assembly, "GroupObjectsBySource"));
         }
     }
 }

@@ -102,6 +102,8 @@ namespace Melmedex.Meshing.Core.DataModel
             SetProperty("ObjectRenaming", ObjectRenamingTypeInMeshing.BasedOnSystemName);
             // Restores the Spec Default of true for ObjectRenamingEnabled.
             SetProperty("ObjectRenamingEnabled", true);
+            // Restores the Spec Default of true for GroupObjectsBySource.
+            SetProperty("GroupObjectsBySource", true);
         }
         #endregion
 
