@@ -205,6 +205,7 @@ namespace Melmedex.Meshing.Core.DataModel
                     processConnection.AddinToApplicationConnection.OnDisconnectingConnection -= new DisconnectingEventHandler(OnDisconnectingConnection);
                 }
                 processConnection.Dispose();
+                processConnection = null;
             }
 
             ClearMechanicalProcessConnectionData();
@@ -222,6 +223,10 @@ namespace Melmedex.Meshing.Core.DataModel
 
             if (processConnection != null)
             {
+                if (processConnection.AddinToApplicationConnection != null)
+                {
+                    processConnection.AddinToApplicationConnection.OnDisconnectingConnection -= new DisconnectingEventHandler(OnDisconnectingConnection);
+                }
                 processConnection.Dispose();
             }
 
