@@ -89,11 +89,17 @@ namespace Melmedex.Meshing.Core
                     return;
                 }
 
-                // The flag is raised only for the duration of the call. An exception thrown by
-                // FilterAnalysis leaves it set to true.
+                // The flag is raised only for the duration of the call. It is cleared even when
+                // FilterAnalysis throws.
                 Addin.StaticHelper._filteringUI = true;
-                analysisFilterArgsByMeshProcessor.Key.MeshingApplicationApi.FilterAnalysis(analysisFilterArgsByMeshProcessor.Value);
-                Addin.StaticHelper._filteringUI = false;
+                try
+                {
+                    analysisFilterArgsByMeshProcessor.Key.MeshingApplicationApi.FilterAnalysis(analysisFilterArgsByMeshProcessor.Value);
+                }
+                finally
+                {
+                    Addin.StaticHelper._filteringUI = false;
+                }
             }
         }
     }
