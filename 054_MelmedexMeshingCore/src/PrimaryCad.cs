@@ -713,7 +713,7 @@ namespace Melmedex.Meshing.Core
 
     #region Configuration file for DLLS
     /// <summary>
-    /// Holds grouped settings read from "&lt;this assembly's file&gt;.config". The first node of
+    /// Holds grouped settings read from "&lt;this assembly's file&gt;.config". The document element of
     /// that file is taken as the root, each child element of the root is a group, and each child of
     /// a group supplies its name and value attributes.
     /// </summary>
@@ -735,9 +735,9 @@ namespace Melmedex.Meshing.Core
                 // A null resolver stops the loader from fetching external DTDs or entities.
                 doc.XmlResolver = null;
                 doc.Load(exeConfigPath);
-                // FirstChild is the root only when the file has no XML declaration or leading
-                // comment. Otherwise the groups are read from the wrong node.
-                System.Xml.XmlNode _configNode = doc.FirstChild;
+                // DocumentElement is the root element, so any XML declaration or leading
+                // comment is skipped.
+                System.Xml.XmlNode _configNode = doc.DocumentElement;
 
                 foreach (System.Xml.XmlNode node in _configNode.ChildNodes)
                 {
