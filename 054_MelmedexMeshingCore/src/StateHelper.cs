@@ -479,7 +479,7 @@ namespace Melmedex.Meshing.Core
                     // The copy is marked generated only when the source component is up to date;
                     // in any other state the copy keeps just the refresh.
                     var dataComponentState = GetComponentStateQuery.InvokeAndWait(context, componentDataObjectReference);
-                    if (dataComponentState.State == State.UpToDate)
+                    if (dataComponentState != null && dataComponentState.State == State.UpToDate)
                     {
                         StateSignaling.SignalOutputsGenerated(context, dstContainer);
                     }
@@ -644,9 +644,9 @@ namespace Melmedex.Meshing.Core
                 case "Melmedex.Meshing.Core.Addin:SimulationModel":
                 {
                     var generatedMeshDataObject = DataTransferHelper.FindGeneratedMeshDataObject(context, container);
-                    // The generated mesh object is used here without a null check, unlike in
+                    // A missing generated mesh object leaves the map null, as in
                     // ContainerHasTransferData.
-                    transferDataMap = generatedMeshDataObject.transferDataMap;
+                    transferDataMap = generatedMeshDataObject != null ? generatedMeshDataObject.transferDataMap : null;
                     break;
                 }
                 default:
@@ -785,7 +785,7 @@ namespace Melmedex.Meshing.Core
                     SimulationConnection simConnObject = Addin.GetSimulationConnectionObject(Melmedex.Core.Commands.CurrentContext.AsQueryContext, simConnDataReference);
                     // The flag is changed only while the application is running; otherwise
                     // creation and disposal do nothing remotely.
-                    if (simConnObject.IsRunning())
+                    if (simConnObject != null && simConnObject.IsRunning())
                     {
                         simConnObject.MeshingApplicationApi.SetAllStateEventsSynchronous(eventsSynchronous);
                     }
