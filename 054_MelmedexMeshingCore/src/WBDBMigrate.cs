@@ -20,8 +20,8 @@ namespace Melmedex.Meshing.Core
     internal class WBDBMigrate
     {
         /// <summary>
-        /// These lists keep the result of the most recent successful cmdb import, and every later
-        /// mark step copies them onto the items and files it touches.
+        /// These lists keep the result of the most recent cmdb import, emptied when it fails, and
+        /// every later mark step copies them onto the items and files it touches.
         /// </summary>
         private List<DataContainerReference> legacyResumeCreatedContainers;
         private List<DataReference> legacyResumeCreatedMasterSystems;
@@ -57,9 +57,8 @@ namespace Melmedex.Meshing.Core
                 WBFileList wbFiles = Manager.GetFiles(ref wbdb, item);
                 foreach (WBFile file in wbFiles)
                 {
-                    // The extension test is case-sensitive, so a file ending in ".CMDB" is skipped
-                    // entirely and never marked.
-                    if (file.Path.EndsWith(".cmdb"))
+                    // The extension test ignores case, so a file ending in ".CMDB" is handled too.
+                    if (file.Path.EndsWith(".cmdb", StringComparison.OrdinalIgnoreCase))
                     {
                         if (!file.MigrationInformation.IsMigrated)
                         {
@@ -68,8 +67,7 @@ namespace Melmedex.Meshing.Core
                                 try
                                 {
                                     // The import blocks until it finishes; if it throws, the item
-                                    // is flagged as Error and the previous result lists stay in
-                                    // place.
+                                    // is flagged as Error and the result lists are emptied.
                                     result = ImportLegacyDatabase.InvokeAndWait(context, file.Path);
                                     legacyResumeCreatedMasterSystems = DataModelHelper.GetProperty<List<DataReference>>(context, result, "createdMasterSystems");
                                     legacyResumeCreatedContainers = DataModelHelper.GetProperty<List<DataContainerReference>>(context, result, "processedContainers");
@@ -77,6 +75,8 @@ namespace Melmedex.Meshing.Core
                                 catch (System.Exception)
                                 {
                                     item.MigrationInformation.Status = MigrationStatus.Error;
+                                    legacyResumeCreatedMasterSystems = new List<DataReference>();
+                                    legacyResumeCreatedContainers = new List<DataContainerReference>();
                                 }
                             }
                             else
@@ -195,14 +195,16 @@ namespace Melmedex.Meshing.Core
            
             foreach (WBProjectItem upstreamItem in items)
             {
-                // The upstream item is marked only if the last geometry container compared matched
-                // its file; a mismatch after an earlier match still clears the flag.
+                // The upstream item is marked only if every file compared matched one of the
+                // geometry containers.
                 bool createNewStatus = true;
                 if (upstreamItem.AssociatedApplet == "CADFILELINK" || upstreamItem.AssociatedApplet=="AGApplet")
                 {
                     WBFileList wbFiles = Manager.GetFiles(ref wbdb, upstreamItem, true);
                     foreach (WBFile file in wbFiles)
                     {
+                        bool fileMatched = false;
+                        bool fileMismatched = false;
                         foreach (var container in legacyResumeCreatedContainers)
                         {
                             // Only geometry containers created by the import are compared, using
@@ -223,17 +225,21 @@ namespace Melmedex.Meshing.Core
                                     file.MigrationInformation.AddinWhoMigrated = "Meshing";
                                     file.MigrationInformation.Status = item.MigrationInformation.Status;
                                     file.MigrationInformation.SystemsCreatedByAddin = legacyResumeCreatedMasterSystems;
-                                    createNewStatus = true;
+                                    fileMatched = true;
                                     // The break leaves only the container loop, and the next file
                                     // starts again from the first container.
                                     break;
                                 }
                                 else
                                 {
-                                    createNewStatus = false;
-                                    ErrorHelper.PublishInfoMessage(Message.Format("The geometry source in the WBDB did not match the geometry source in the legacy database.\n An additional geometry cell was created to hold the additional source."));
+                                    fileMismatched = true;
                                 }
                             }
+                        }
+                        if (fileMismatched && !fileMatched)
+                        {
+                            createNewStatus = false;
+                            ErrorHelper.PublishInfoMessage(Message.Format("The geometry source in the WBDB did not match the geometry source in the legacy database.\n An additional geometry cell was created to hold the additional source."));
                         }
                     }
                     // When no geometry container was created, the flag stays true and the upstream
