@@ -50,17 +50,22 @@ namespace Melmedex.Meshing.GUI
         /// </summary>
         internal static int GetLastExtensionIndex(string type)
         {
+            RegistryKey mechanicalKey = null;
+            RegistryKey valuesKey = null;
             try
             {
-                RegistryKey mechanicalKey = Registry.OpenKey("Mechanical");
-                RegistryKey valuesKey = mechanicalKey.OpenSubKey("LastExtensionIndex");
+                mechanicalKey = Registry.OpenKey("Mechanical");
+                valuesKey = mechanicalKey.OpenSubKey("LastExtensionIndex");
                 string index = valuesKey.GetStringValue(type);
-                valuesKey.Close();
-                mechanicalKey.Close();
                 return int.Parse(index);
             }
             catch (Exception)
             {
+            }
+            finally
+            {
+                if (valuesKey != null) valuesKey.Close();
+                if (mechanicalKey != null) mechanicalKey.Close();
             }
             return 0;
         }
@@ -644,6 +649,7 @@ namespace Melmedex.Meshing.GUI
             {
                 AddinTracing.WriteLineIf(AddinTracing.MessageTracing.Info, "Melmedex.Meshing.GUI: Unload Started");
                 EventManager.FrameworkInstance.Unsubscribe((IEventObserver)_coreAddinEvtHandler);
+                FrameworkEvents.Instance.UIEvents.ViewCoordinateMapChanged -= new EventHandler<FrameworkEventArgs>(UIEvents_ViewCoordinateMapChanged);
                 AddinTracing.WriteLineIf(AddinTracing.MessageTracing.Info, "Melmedex.Meshing.GUI: Unload Finished");
             }
             catch (Exception ex)
