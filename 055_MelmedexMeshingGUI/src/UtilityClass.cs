@@ -165,8 +165,8 @@ namespace Melmedex.Meshing.GUI
 
         public TextBox GetTextBox(string lMsg, bool iNumeric = false)
         {
-            // A NumericTextBox is always created, whatever iNumeric says.
-            TextBox textBox = new NumericTextBox();
+            // A NumericTextBox is created only when iNumeric is set.
+            TextBox textBox = iNumeric ? new NumericTextBox() : new TextBox();
             textBox.Text = lMsg;
 
             Drawing.Size maxSize = new Drawing.Size();
