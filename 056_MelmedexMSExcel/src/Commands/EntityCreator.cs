@@ -130,6 +130,7 @@ namespace Melmedex.MSExcel.Commands
 					//In that case we set the tree view unit to be the same unit as what the user used in the spreadsheet.
 					properties.Add("Unit", quantity.Unit);
 					properties.Add("ValueQuantityName", null);
+					valueQuantityName = null;
 				}
 				// A unit that is already set (dimensionless or unknown) skips the reduction to the
 				// unit system. When the reduction fails, the spreadsheet unit is kept unchanged.
@@ -215,8 +216,8 @@ namespace Melmedex.MSExcel.Commands
 						Singleton<ExcelUserControlLockerDuringUADPCommand>.Instance.PushInputRangeCurrentValue(range.GetDataReference(), quantity);
 					}
 
-					range.SetProperties(properties);
 				}
+				range.SetProperties(properties);
 			}
 
 			StringBuilder sb = new StringBuilder();
