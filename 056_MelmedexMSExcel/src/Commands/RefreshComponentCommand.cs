@@ -52,7 +52,7 @@ namespace Melmedex.MSExcel.Commands
             foreach (DataReference fileRef in fileRefs)
             {
                 MSExcelFileDataObject file = context.Project.TryBind<MSExcelFileDataObject>(fileRef);
-                if (file.State == MSExcelFileDataObject.Status.OutOfDate)
+                if (file != null && file.State == MSExcelFileDataObject.Status.OutOfDate)
                 {
                     //Force to reload the Excel file
                     ReloadFileCommand.InvokeAndWait(context, fileRef, null);
