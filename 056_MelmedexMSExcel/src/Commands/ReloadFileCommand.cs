@@ -76,7 +76,7 @@ namespace Melmedex.MSExcel.Commands
             foreach (DataReference rangeRef in rangeRefs)
             {
                 string rangeName = rangeRef.Name;
-                if (!rangeName.StartsWith(rangeKey) || !namedRanges.Exists(delegate (ExcelNamedRange namedRange) { return namedRange.Name == rangeName && namedRange.State == FilterState.Hidden; }))
+                if (!rangeName.StartsWith(rangeKey) || !namedRanges.Exists(delegate (ExcelNamedRange namedRange) { return namedRange.Name == rangeName && namedRange.State != FilterState.Hidden; }))
                 {
                     temporaryRanges.Add(rangeRef);
                 }
