@@ -114,14 +114,17 @@ namespace Melmedex.MSExcel.Core
             {
                 if (_helper == null)
                 {
-                    // The null check happens outside the lock and is not repeated inside it. Two
-                    // threads racing here could each build a helper.
+                    // The null check is repeated inside the lock, so two threads racing here
+                    // build only one helper.
                     lock (Synchro)
                     {
-                        _helper = new ExcelHelper();
-                        _helper.ExcelHasExited += HelperExcelHasExited;
-                        _helper.WorkbookHasChanged += HelperWorkbookHasChanged;
-                        _helper.ConnectionStateHasChanged += HelperConnectionStateHasChanged;
+                        if (_helper == null)
+                        {
+                            _helper = new ExcelHelper();
+                            _helper.ExcelHasExited += HelperExcelHasExited;
+                            _helper.WorkbookHasChanged += HelperWorkbookHasChanged;
+                            _helper.ConnectionStateHasChanged += HelperConnectionStateHasChanged;
+                        }
                     }
                     // Passes on any path set before the helper existed. SetTemporaryDirectoryPath
                     // handles the case where the helper already exists.
@@ -559,8 +562,8 @@ namespace Melmedex.MSExcel.Core
             if (!Helper.TryGetWorkbookById(id, out var wkb))
                 return false;
 
-            // The value returned is Excel's Saved flag for the workbook.
-            return wkb.Saved;
+            // The value returned is the inverse of Excel's Saved flag for the workbook.
+            return !wkb.Saved;
         }
 
         public void Save(DataReference fileRef)
@@ -681,7 +684,7 @@ namespace Melmedex.MSExcel.Core
                         using (_callbackContext.ContainerWriteLock(pair.Key.Container))
                         {
                             var dataObject = _callbackContext.Project.TryBind<MSExcelFileDataObject>(pair.Key);
-                            dataObject.SetProperty("State", MSExcelFileDataObject.Status.OutOfDate);
+                            dataObject?.SetProperty("State", MSExcelFileDataObject.Status.OutOfDate);
                             break;
                         }
                     }
