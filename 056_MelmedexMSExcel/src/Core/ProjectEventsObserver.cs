@@ -101,14 +101,17 @@ namespace Melmedex.MSExcel.Core
                         {
                             DataObjectContainer analysisContainer = (DataObjectContainer)context.Project.GetContainerObject(container, Constants.szMagicKey);
 
+                            foreach (MSExcelFileDataObject msExcelFile in analysisContainer.GetDataObjectsByType<MSExcelFileDataObject>())
+                            {
+                                msExcelFile.DisconnectFromExcel();
+                            }
+
                             foreach (MSExcelSetupDataObject msExcelSetup in analysisContainer.GetDataObjectsByType<MSExcelSetupDataObject>())
                             {
                                 // Every file is unhooked once per setup object in the container.
-                                // With no setup objects, files are neither disconnected here nor
-                                // unhooked.
+                                // With no setup objects, files are not unhooked.
                                 foreach (MSExcelFileDataObject msExcelFile in analysisContainer.GetDataObjectsByType<MSExcelFileDataObject>())
                                 {
-                                    msExcelFile.DisconnectFromExcel();
                                     msExcelFile.DisconnectFromSetupEvents(msExcelSetup);
                                 }
                             }
