@@ -76,6 +76,7 @@ namespace Melmedex.MSExcel.Queries
                             //check if Excel file has errors
                             if (excelFileStatus == MSExcelFileDataObject.Status.ErrorsWhenCalculating)
                             {
+                                st = Melmedex.ProjectSchematic.State.ActionRequired;
                                 componentQuickHelpId = @"wb2qh_ExcelED";
                                 break;
                             }
