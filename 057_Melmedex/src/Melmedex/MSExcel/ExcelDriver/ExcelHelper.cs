@@ -1137,8 +1137,8 @@ namespace Melmedex.MSExcel.ExcelDriver
                             }
                             catch (COMException ex)
                             {
-                                // 8001010A ends the polling attempt without recording an error, so
-                                // a busy Excel leaves proper null and the process is killed below.
+                                // 8001010A ends this polling attempt without recording an error, so
+                                // a busy Excel is polled again after the usual wait.
                                 // 80028018 is turned into the language pack exception, and any
                                 // other code is rethrown after the temporary file is removed.
                                 switch (ExcelModifierHelper.ConvertComExceptionCode(ex.ErrorCode))
@@ -1153,9 +1153,12 @@ namespace Melmedex.MSExcel.ExcelDriver
                                         toThrow = ex;
                                         break;
                                 }
-                                // Any COM failure stops the retry loop at once instead of sleeping
-                                // and trying again.
-                                break;
+                                // Any other COM failure stops the retry loop at once instead of
+                                // sleeping and trying again.
+                                if (toThrow != null)
+                                {
+                                    break;
+                                }
                             }
 
                             if (proper == null)
@@ -1201,8 +1204,9 @@ namespace Melmedex.MSExcel.ExcelDriver
                         _process = null;
                     }
                 }
-                catch (Exception)
+                catch (Exception ex)
                 {
+                    toThrow = ex;
                     // Reading HasExited on a null process throws inside the try, and the finally
                     // still clears _process.
                     try
@@ -1212,6 +1216,10 @@ namespace Melmedex.MSExcel.ExcelDriver
                         {
                             // ReSharper disable once PolymorphicFieldLikeAccessInInstanceConstructor
                             var errorCode = _process.ExitCode;
+                        }
+                        else
+                        {
+                            _process.Kill();
                         }
                     }
                     finally
@@ -1249,7 +1257,7 @@ namespace Melmedex.MSExcel.ExcelDriver
 
         private bool TryGetWorkbookByFilename(String filename, out ExcelWorkbook wkbk)
         {
-            if (ActiveWorkbook != null && ActiveWorkbook.Filename == filename)
+            if (ActiveWorkbook != null && string.Equals(ActiveWorkbook.Filename, filename, StringComparison.OrdinalIgnoreCase))
             {
                 wkbk = ActiveWorkbook;
                 return true;
@@ -1257,7 +1265,7 @@ namespace Melmedex.MSExcel.ExcelDriver
 
             foreach (ExcelWorkbook wb in _workbooks)
             {
-                if (wb.Filename == filename)
+                if (string.Equals(wb.Filename, filename, StringComparison.OrdinalIgnoreCase))
                 {
                     wkbk = wb;
                     return true;
@@ -1378,6 +1386,7 @@ namespace Melmedex.MSExcel.ExcelDriver
                 {
                     // Marked as disposed even if cleanup throws, so Dispose never runs twice. Open
                     // resets this flag to false so that the helper can be used again.
+                    _process = null;
                     _disposed = true;
                     base.Dispose(disposing);
                 }
@@ -1571,6 +1580,18 @@ namespace Melmedex.MSExcel.ExcelDriver
                 catch (COMException o)
                 {
                     Console.WriteLine(o.ToString());
+                    if (_workbookActivateHandler != null)
+                    {
+                        _workbookActivateHandler.WorkbookActivate += workbookActivateHandler_WorkbookActivate;
+                    }
+                    throw;
+                }
+                catch (Exception)
+                {
+                    if (_workbookActivateHandler != null)
+                    {
+                        _workbookActivateHandler.WorkbookActivate += workbookActivateHandler_WorkbookActivate;
+                    }
                     throw;
                 }
                 _disposed = false;
