@@ -31,6 +31,9 @@ namespace Microsoft.Office.Interop.Excel
         public Range Rows => Whole(CellRange.Kind.Rows);
         public Range Columns => Whole(CellRange.Kind.Columns);
 
+        /// <summary>Range[cell1, cell2] on this sheet: an address, a defined name, or two cells.</summary>
+        public RangeIndexer Range => new RangeIndexer(GetRange);
+
         /// <summary>The smallest block holding every filled cell; A1 on an empty sheet.</summary>
         public Range UsedRange
         {

@@ -55,6 +55,24 @@ namespace Melmedex.Tests.P057
         }
 
         [Fact]
+        public void AFilledRangeOfSeveralAreasStaysOnItsOwnSheet()
+        {
+            ExcelWorkbook workbook = Open("sheet Sheet1", "A1 5", "sheet Sheet2", "A1 1", "C1 3",
+                "name P_Pair Sheet2!$A$1:$A$4,Sheet2!$C$1:$C$4");
+
+            Assert.Equal("Sheet2!A1,C1", workbook.GetNamedRanges("P_", true, null, true).Single().Address);
+        }
+
+        [Fact]
+        public void RendersASingleCellAndATransposedRowAsHtml()
+        {
+            ExcelWorkbook workbook = Open("sheet Sheet1", "A1 1", "B1 2");
+
+            Assert.Contains(">1</td>", Range(workbook, "A1").RenderAsHTML("r", false));
+            Assert.Contains("id=\"B1\">2</td>", Range(workbook, "A1:B1").RenderAsHTML("r", true));
+        }
+
+        [Fact]
         public void WritesAnInputAndReadsTheRecalculatedOutput()
         {
             ExcelWorkbook workbook = Open("sheet Sheet1", "B1 2", "B2 =B1*3", "name Length Sheet1!$B$1", "name Triple Sheet1!$B$2");

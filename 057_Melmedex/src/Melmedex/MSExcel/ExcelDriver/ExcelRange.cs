@@ -391,7 +391,7 @@ namespace Melmedex.MSExcel.ExcelDriver
             }
 
             // get the new range
-            var multiRange = excelApplication.Cells.Range[newRangeAddress];
+            var multiRange = _excelRange.Worksheet.Range[newRangeAddress, Type.Missing];
 
             // initialize
             Initialize(multiRange);
@@ -535,7 +535,13 @@ namespace Melmedex.MSExcel.ExcelDriver
             writer.WriteLine();
 
             // get the values
-            var allData = (object[,])Values;
+            var values = Values;
+            var allData = values as object[,];
+            if (allData == null && _excelRange != null)
+            {
+                allData = (object[,])Array.CreateInstance(typeof(object), new[] { 1, 1 }, new[] { 1, 1 });
+                allData[1, 1] = values;
+            }
             if (allData != null)
             {
                 if (transpose)
@@ -560,7 +566,7 @@ namespace Melmedex.MSExcel.ExcelDriver
                         for (jndex = 1; jndex <= NumberOfRows; jndex++)
                         {
                             // the current div id
-                            string currentCellId = CellAddress(index, jndex);
+                            string currentCellId = CellAddress(jndex, index);
 
                             writer.WriteBeginTag("td");
                             writer.WriteAttribute("class", iRowprefix + "_data_cell");
