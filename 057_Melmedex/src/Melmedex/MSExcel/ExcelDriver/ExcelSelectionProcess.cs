@@ -89,6 +89,7 @@ namespace Melmedex.MSExcel.ExcelDriver
                         _excelObject.Visible = false;
                     }
 
+                    var excel = _excelObject;
                     Blocking = true;
                     // Pumps messages until Terminate, called by the watcher, ends the wait; the
                     // loop never times out.
@@ -97,9 +98,9 @@ namespace Melmedex.MSExcel.ExcelDriver
                         ExcelHelper.DoEvents();
                     }
 
-                    if (null != _excelObject)
+                    if (null != excel)
                     {
-                        _excelObject.Visible = true;
+                        excel.Visible = true;
                     }
 
                     seleRange = watcher.Range;
@@ -166,7 +167,8 @@ namespace Melmedex.MSExcel.ExcelDriver
         /// </summary>
         public void Terminate()
         {
-            // Disposing lets go of the helper; Blocking itself is left as it was.
+            // Disposing lets go of the helper; clearing Blocking ends the wait in Select.
+            Blocking = false;
             Dispose();
         }
 
