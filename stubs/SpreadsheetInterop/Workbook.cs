@@ -285,6 +285,16 @@ namespace Microsoft.Office.Interop.Excel
             return sheet;
         }
 
+        internal void Remove(_Worksheet sheet)
+        {
+            _sheets.Remove(sheet);
+            _workbook.Saved = false;
+            if (_workbook.ActiveSheet == sheet)
+            {
+                _workbook.ActiveSheet = _sheets.FirstOrDefault();
+            }
+        }
+
         internal _Worksheet Find(object index)
         {
             _Worksheet sheet = index is string name

@@ -57,6 +57,12 @@ namespace Microsoft.Office.Interop.Excel
             Workbook.SheetActivated(this);
         }
 
+        /// <summary>Removes the sheet from its workbook.</summary>
+        public void Delete()
+        {
+            Workbook.Worksheets.Remove(this);
+        }
+
         /// <summary>Formulas are evaluated whenever a value is read, so values are always current.</summary>
         public void Calculate()
         {

@@ -173,8 +173,8 @@ namespace Melmedex.MSExcel.ExcelDriver
         {
             get { return _lockedWhileCalculating; }
             // Locking detaches both change handlers so calculation edits raise no SheetHasChanged;
-            // unlocking always creates fresh handlers without checking for existing ones, so
-            // unlocking twice in a row replaces them without detaching the old ones.
+            // unlocking creates fresh handlers only where none are attached, so unlocking twice
+            // in a row keeps a single subscription.
             internal set
             {
                 if (value)
@@ -192,11 +192,17 @@ namespace Melmedex.MSExcel.ExcelDriver
                     _lockedWhileCalculating = true;
                     return;
                 }
-                this._workbookSheetChangedHandler = new WorkbookSheetChanged(this);
-                this._workbookSheetChangedHandler.SheetHasChanged += this.WorkbookSheetChangedHandler_WorkbookSheetHasChanged;
+                if (this._workbookSheetChangedHandler == null)
+                {
+                    this._workbookSheetChangedHandler = new WorkbookSheetChanged(this);
+                    this._workbookSheetChangedHandler.SheetHasChanged += this.WorkbookSheetChangedHandler_WorkbookSheetHasChanged;
+                }
 
-                this._workbookNamedRangesChangedHandler = new WorkbookNamedRangesChanged(this);
-                this._workbookNamedRangesChangedHandler.NamedRangesHaveChanged += this.WorkbookNamedRangesChangedHandler_NamedRangesHaveChanged;
+                if (this._workbookNamedRangesChangedHandler == null)
+                {
+                    this._workbookNamedRangesChangedHandler = new WorkbookNamedRangesChanged(this);
+                    this._workbookNamedRangesChangedHandler.NamedRangesHaveChanged += this.WorkbookNamedRangesChangedHandler_NamedRangesHaveChanged;
+                }
                 _lockedWhileCalculating = false;
             }
         }
@@ -236,11 +242,17 @@ namespace Melmedex.MSExcel.ExcelDriver
                     {
                         // Alerts are suppressed and macro security lowered only for the save, then
                         // both are restored to the values read before the call.
-                        excelApp.DisplayAlerts = false;
-                        excelApp.AutomationSecurity = Core.MsoAutomationSecurity.msoAutomationSecurityLow;
-                        _wbook.Save();
-                        excelApp.AutomationSecurity = currentSecurityLevel;
-                        excelApp.DisplayAlerts = currentDisplayAlerts;
+                        try
+                        {
+                            excelApp.DisplayAlerts = false;
+                            excelApp.AutomationSecurity = Core.MsoAutomationSecurity.msoAutomationSecurityLow;
+                            _wbook.Save();
+                        }
+                        finally
+                        {
+                            excelApp.AutomationSecurity = currentSecurityLevel;
+                            excelApp.DisplayAlerts = currentDisplayAlerts;
+                        }
                     });
             }
         }
@@ -316,8 +328,17 @@ namespace Melmedex.MSExcel.ExcelDriver
                     {
                         // A missing name makes the lookup throw, and that is treated as a request
                         // to create the sheet with that name.
-                        _sheet = (Ex._Worksheet) _wbook.Worksheets.Add();
-                        _sheet.Name = sheetname;
+                        var added = (Ex._Worksheet) _wbook.Worksheets.Add();
+                        try
+                        {
+                            added.Name = sheetname;
+                        }
+                        catch (Exception)
+                        {
+                            added.Delete();
+                            throw;
+                        }
+                        _sheet = added;
                     }
                 }
                 if (_sheet != null) _sheet.Activate();
