@@ -41,8 +41,11 @@ namespace Melviren.MSExcel.ExcelDriver
                         {
                             if (classesRootKey != null)
                             {
-                                RegistryKey currentVersionKey = classesRootKey.OpenSubKey("CurVer");
-                                string version = (string)(currentVersionKey.GetValue(string.Empty));
+                                string version;
+                                using (RegistryKey currentVersionKey = classesRootKey.OpenSubKey("CurVer"))
+                                {
+                                    version = (string)(currentVersionKey.GetValue(string.Empty));
+                                }
                                 // CurVer holds a ProgID like "Excel.Application.16"; the third
                                 // dot-separated part is cast straight to the enum, so the enum
                                 // values must equal the major version numbers.
@@ -175,8 +178,7 @@ namespace Melviren.MSExcel.ExcelDriver
 
                 if (Installed)
                 {
-                    RegistryKey extensionKey = Registry.ClassesRoot.OpenSubKey(".xlsx");
-
+                    using (RegistryKey extensionKey = Registry.ClassesRoot.OpenSubKey(".xlsx"))
                     if (extensionKey != null)
                     {
                         string[] extensionSubkeys = extensionKey.GetSubKeyNames();
@@ -202,12 +204,13 @@ namespace Melviren.MSExcel.ExcelDriver
                                     string excelCommand = (string)openCommandKey.GetValue(string.Empty);
                                     // The open command quotes the executable path, so the text
                                     // between the first pair of quotes is taken; a command without
-                                    // quotes throws here.
-                                    excelProgramPath = excelCommand.Split('"')[1];
+                                    // quotes gives an empty path and the later fallbacks are used.
+                                    string[] commandParts = (excelCommand ?? string.Empty).Split('"');
+                                    excelProgramPath = commandParts.Length > 1 ? commandParts[1] : string.Empty;
                                 }
 
-                                FileInfo fileInfo = new FileInfo(excelProgramPath);
-                                isValidPath = fileInfo.Exists;
+                                FileInfo fileInfo = excelProgramPath.Length > 0 ? new FileInfo(excelProgramPath) : null;
+                                isValidPath = fileInfo != null && fileInfo.Exists;
 
                                 break;
                             }
@@ -237,8 +240,12 @@ namespace Melviren.MSExcel.ExcelDriver
                         }
                         catch (Exception)
                         {
-                            // The class-ID lookup runs only when the App Paths lookup threw, not
-                            // when it merely found nothing.
+                            excelProgramPath = string.Empty;
+                        }
+
+                        if (!File.Exists(excelProgramPath))
+                        {
+                            // The class-ID lookup runs when the App Paths lookup found no existing file.
                             try
                             {
                                 using (RegistryKey classesRootKey = Registry.ClassesRoot.OpenSubKey("Excel.Application"))
@@ -270,10 +277,12 @@ namespace Melviren.MSExcel.ExcelDriver
                                                     {
                                                         string localServer = (string)localServerKey.GetValue(string.Empty);
                                                         // The server command may carry switches after the
-                                                        // executable, so only the first space-separated
-                                                        // token is kept; a path containing spaces is cut
-                                                        // short here.
-                                                        excelProgramPath = localServer.Trim().Split(' ')[0];
+                                                        // executable, so the text up to the ".exe" extension
+                                                        // is kept, or the first space-separated token when
+                                                        // there is none.
+                                                        string serverCommand = localServer.Trim();
+                                                        int exeEnd = serverCommand.IndexOf(".exe", StringComparison.OrdinalIgnoreCase);
+                                                        excelProgramPath = (exeEnd >= 0 ? serverCommand.Substring(0, exeEnd + 4) : serverCommand.Split(' ')[0]).Trim('"');
                                                     }
                                                 }
                                             }
@@ -383,7 +392,7 @@ namespace Melviren.MSExcel.ExcelDriver
         /// <returns>True if excel is running.</returns>
         public static bool ExcelIsRunning(string workbookFullName, out ExcelApplication excel)
         {
-            // The full path is compared against each open workbook's FullName exactly, so case or
+            // The full path is compared against each open workbook's FullName ignoring case, so
             // format differences give no match.
             string excelWorkbookFullPath = string.IsNullOrEmpty(workbookFullName) ? string.Empty : Path.GetFullPath(workbookFullName);
 
@@ -398,10 +407,17 @@ namespace Melviren.MSExcel.ExcelDriver
 
                 foreach (Workbook runnigWorkbook in GetRunningExcelObjects<Workbook>())
                 {
-                    if (excelWorkbookFullPath == runnigWorkbook.FullName)
+                    try
                     {
-                        excel = runnigWorkbook.Application;
-                        return true;
+                        if (string.Equals(excelWorkbookFullPath, runnigWorkbook.FullName, StringComparison.OrdinalIgnoreCase))
+                        {
+                            excel = runnigWorkbook.Application;
+                            return true;
+                        }
+                    }
+                    finally
+                    {
+                        Marshal.ReleaseComObject(runnigWorkbook);
                     }
                 }
             }
