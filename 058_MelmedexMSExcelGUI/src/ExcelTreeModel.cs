@@ -109,36 +109,39 @@ namespace Melmedex.MSExcel.GUI
             {
                 // Ranges of every file in the container are fetched and sorted, then filtered to
                 // this file below, so each file's ranges keep the sorted order.
-                List<DataReference> children = new List<DataReference>(CurrentContext.AsQueryContext.Project.GetDataReferencesByType(nodeTag.Container, "MSExcelRange"));
-
-                // Sort to the ordering of the node in excel file sheet and store in new list.
-                children.Sort(Core.Addin.CompareDataReferencesByTheirNames);
-
-                // Iterate through the list and find ranges contained by Excel File and 
-                // Create tree node accordingly, set property and return it as TreeNodeInfo.
-                foreach (var rangeRef in children)
+                using (CurrentContext.AsQueryContext.ContainerReadLock(nodeTag.Container))
                 {
-                    var fileRef = (DataReference)CurrentContext.AsQueryContext.Project.GetProperty(rangeRef, "ExcelFile");
-                    if (fileRef != nodeTag)
-                        continue;
-                    // IsPublished decides whether either checkbox is ticked; IsOutput picks which
-                    // one. The initial values are always overwritten.
-                    bool isOut = true; isOut = (bool)CurrentContext.AsQueryContext.Project.GetProperty(rangeRef, "IsPublished");
-                    bool isOpt = false; isOpt = (bool)CurrentContext.AsQueryContext.Project.GetProperty(rangeRef, "IsOutput");
-                    var rangeNode = new TreeNodeInfo(rangeRef, null) { ReadOnly = true };
-                    rangeNode.BackColor = Theme.DataCellEditableBackColor;
-                    rangeNode.DisplayText = (string)CurrentContext.AsQueryContext.Project.GetProperty(rangeRef, "DisplayText");
-                    rangeNode.Cells = new List<TableCellInfo>(2);
-                    // At most one box is ticked: an unpublished range shows both clear, a
-                    // published one ticks input or output but never both.
-                    rangeNode.Cells.Add(new TableCellInfo(isOut && !isOpt, false));
-                    rangeNode.Cells.Add(new TableCellInfo(isOut && isOpt, false));
+                    List<DataReference> children = new List<DataReference>(CurrentContext.AsQueryContext.Project.GetDataReferencesByType(nodeTag.Container, "MSExcelRange"));
 
-                    if (isOut)
-                        rangeNode.Image = isOpt ? _imageLibrary["outputparameter"] : _imageLibrary["inputparameter"];
+                    // Sort to the ordering of the node in excel file sheet and store in new list.
+                    children.Sort(Core.Addin.CompareDataReferencesByTheirNames);
 
-                    yield return rangeNode;
+                    // Iterate through the list and find ranges contained by Excel File and 
+                    // Create tree node accordingly, set property and return it as TreeNodeInfo.
+                    foreach (var rangeRef in children)
+                    {
+                        var fileRef = (DataReference)CurrentContext.AsQueryContext.Project.GetProperty(rangeRef, "ExcelFile");
+                        if (fileRef != nodeTag)
+                            continue;
+                        // IsPublished decides whether either checkbox is ticked; IsOutput picks which
+                        // one. The initial values are always overwritten.
+                        bool isOut = true; isOut = (bool)CurrentContext.AsQueryContext.Project.GetProperty(rangeRef, "IsPublished");
+                        bool isOpt = false; isOpt = (bool)CurrentContext.AsQueryContext.Project.GetProperty(rangeRef, "IsOutput");
+                        var rangeNode = new TreeNodeInfo(rangeRef, null) { ReadOnly = true };
+                        rangeNode.BackColor = Theme.DataCellEditableBackColor;
+                        rangeNode.DisplayText = (string)CurrentContext.AsQueryContext.Project.GetProperty(rangeRef, "DisplayText");
+                        rangeNode.Cells = new List<TableCellInfo>(2);
+                        // At most one box is ticked: an unpublished range shows both clear, a
+                        // published one ticks input or output but never both.
+                        rangeNode.Cells.Add(new TableCellInfo(isOut && !isOpt, false));
+                        rangeNode.Cells.Add(new TableCellInfo(isOut && isOpt, false));
 
+                        if (isOut)
+                            rangeNode.Image = isOpt ? _imageLibrary["outputparameter"] : _imageLibrary["inputparameter"];
+
+                        yield return rangeNode;
+
+                    }
                 }
             }
         }
