@@ -71,6 +71,10 @@ namespace Melmedex.MSExcel.GUI
             }
             // Must be set before the adapter gets the new context, since a later deselection uses
             // it to unregister the translator.
+            if (treeModel.Container != null && treeModel.Container != selectedCell && !NeedTranslator(treeModel.Container))
+            {
+                DataReferenceTableModel.UnregisterPropertyTranslator(treeModel.Container);
+            }
             treeModel.Container = selectedCell;
 
             DataReferenceTableModel.RegisterPropertyTranslator(selectedCell, _dataRefPropertyHandler);
