@@ -152,7 +152,7 @@ namespace Melmedex.MultiphysicsCoupling.Core
                                     }
                                     else
                                     {
-                                        runtimeChartsDisabled = false;
+                                        runtimeChartsDisabled = true;
                                     }
                                 }
                             }
