@@ -63,21 +63,28 @@ namespace Melmedex.MultiphysicsCoupling.Core.Chart
                return;
             }
 
-            // Clearing detaches the legend viewport too; only a later legend attach puts it back.
+            // Clearing detaches the legend viewport too, so it is put back while a legend is set.
             Viewport.Clear();
 
-            // Passing null leaves the viewport empty but keeps the previous chart in the field.
+            if (chartLegend != null)
+            {
+                Viewport.Attach(legendViewPort);
+            }
+
+            // Passing null leaves the viewport empty and clears the chart field.
             if (chart != null)
             {
                 Viewport.Attach(chart);
-                this.chart = chart;
             }
+            this.chart = chart;
         }
 
         public void AttachChartLegend(Node chartLegend)
         {
-            // Unlike the other attach methods this does not initialise first, so legendViewPort is
-            // null until Viewport or another attach has run.
+            // Like the other attach methods this initialises first, so legendViewPort exists before
+            // it is used.
+            InitSceneGraphChartModel();
+
             if (this.chartLegend == chartLegend)
             {
                 return;
@@ -142,6 +149,11 @@ namespace Melmedex.MultiphysicsCoupling.Core.Chart
                 chart = (listOfCharts.Count > 0 ? listOfCharts[0] : null);
 
                 Viewport.Clear();
+
+                if (chartLegend != null)
+                {
+                    Viewport.Attach(legendViewPort);
+                }
 
                 if (chart != null)
                 {
