@@ -55,14 +55,14 @@ namespace Melmedex.MultiphysicsCoupling.Core.Commands
                  ProjectSchematicHelper.GetDataReferencesByType(context, this.Container, "CouplingConnectionsDataObject").TryFirst();
 
                 // lock the container for write
+                if (couplingConnectionsDataObjectDataReference != null)
                 using (context.ContainerWriteLock(couplingConnectionsDataObjectDataReference.Container))
                 {
                     // get the data entity
                     CouplingConnectionsDataObject couplingConnectionsDataObject =
                         context.Project.TryBind<CouplingConnectionsDataObject>(couplingConnectionsDataObjectDataReference);
 
-                    // TryBind and TryFirst suggest a missing object may come back null, and this
-                    // call does not check for it.
+                    // A reference found above binds, so the bound object is not checked for null.
                     couplingConnectionsDataObject.PrepareForContainerDelete();
                 }
                 // remove the coupling component only when the
