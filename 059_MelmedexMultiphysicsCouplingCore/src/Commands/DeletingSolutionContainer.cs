@@ -44,10 +44,11 @@ namespace Melmedex.MultiphysicsCoupling.Core.Commands
             else
             {
                 // TryFirst takes the first connections object when several exist; the lock and
-                // bind below use its reference directly, with no check for none being found.
+                // bind below are skipped when none is found.
                 DataReference dataReference = context.GetDataReferencesByType(Container, "CouplingConnectionsDataObject").TryFirst();
                 // The write lock covers the connections object's own container, which may differ
                 // from the container being deleted.
+                if (dataReference != null)
                 using(context.ContainerWriteLock(dataReference.Container))
                 {               
                     CouplingConnectionsDataObject connections = context.Project.TryBind<CouplingConnectionsDataObject>(dataReference);
