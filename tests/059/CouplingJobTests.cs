@@ -224,9 +224,9 @@ namespace Melmedex.Tests.P059
             CreateTransfer(runner, fluid, solid);
             string file = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName() + ".sci");
 
-            // The input file is written once the setup is up to date: updated, as the schematic then marks it.
+            // The input file is written once the setup is up to date: updated, as the schematic then marks it; before, the export fails.
             Assert.True(runner.Run(new[] { "MultiphysicsCoupling.UpdateSetup Container=$setup" }) == 0, output.ToString());
-            Assert.True(runner.Run(new[] { "MultiphysicsCoupling.ExportSCIFile Container=$setup Path=\"" + file + "\"" }) == 0 && !File.Exists(file), output.ToString());
+            Assert.True(runner.Run(new[] { "MultiphysicsCoupling.ExportSCIFile Container=$setup Path=\"" + file + "\"" }) != 0 && !File.Exists(file), output.ToString());
             Melmedex.ProjectSchematic.Schematic.ComponentsOf(runner.Session.Project, Cell(runner, "Setup")).Single().State =
                 new Melmedex.ProjectSchematic.Queries.ComponentState(Melmedex.ProjectSchematic.State.UpToDate, "");
             Assert.True(runner.Run(new[] { "MultiphysicsCoupling.ExportSCIFile Container=$setup Path=\"" + file + "\"" }) == 0 && File.Exists(file), output.ToString());

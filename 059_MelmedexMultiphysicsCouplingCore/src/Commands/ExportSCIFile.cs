@@ -31,10 +31,10 @@ namespace Melmedex.MultiphysicsCoupling.Core.Commands
         public override void ExecuteCommand(IFullContext context)
         {
             State state = Addin.GetComponentState(Container);
-            // Only the default component state runs the export; any other state returns without
-            // writing a file and without signalling failure.
+            // Only the default component state runs the export; any other state fails without
+            // writing a file.
             if (state != default(State))
-                return;
+                throw new InvalidOperationException($"The setup component is in state '{state}' and cannot export the file.");
             DataObjectContainer setupContainer = context.Project.GetContainerObject(Container, SCConstants.MagicKey) as DataObjectContainer;
             SCIWriter writer = new SCIWriter(setupContainer);
 
