@@ -83,8 +83,8 @@ namespace Melmedex.MultiphysicsCoupling.Core.Commands
                         foreach (string variableName in regionInputVariableNames)
                         {
                             // A name listed twice in the region, or targeted by several transfers,
-                            // is added more than once, so usedInputVariables can hold duplicates.
-                            if (targetVariable.InternalName == variableName )
+                            // is added only once, so usedInputVariables holds no duplicates.
+                            if (targetVariable.InternalName == variableName && !usedInputVariables.Contains(variableName))
                             {
                                 usedInputVariables.Add(variableName);
                             }
