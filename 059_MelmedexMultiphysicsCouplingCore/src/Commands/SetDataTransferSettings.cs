@@ -62,6 +62,10 @@ namespace Melmedex.MultiphysicsCoupling.Core.Commands
 			{
 				// Get the data transfer entity
 				DataTransferEntity dtEntity = context.Project.TryBind<DataTransferEntity>(DataTransfer);
+				if (dtEntity == null)
+				{
+					throw new ArgumentException("DataTransfer does not refer to an existing data transfer");
+				}
 				
 				// Get the transfer settings entity
 				
