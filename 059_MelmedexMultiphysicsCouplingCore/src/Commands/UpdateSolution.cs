@@ -63,6 +63,7 @@ namespace Melmedex.MultiphysicsCoupling.Core.Commands
             else
             {
                 UpdateSolutionAsync.InvokeAndWait(context, ((IQueryContext)context).ProgressMonitor, Container, UpdateOptions);
+                Output.SetIfNotNull(this.UpdateState, new UpdateState{State=Melmedex.ProjectSchematic.UpdateState.StateCode.Succeeded});
             }
         }
         
