@@ -364,6 +364,10 @@ public override void ExecuteCommand(IFullContext context)
 			using (context.ContainerWriteLock(this.ChartVariable.Container))
 			{
 				convergenceMonitorEntity = context.Project.TryBind<Melmedex.MultiphysicsCoupling.Core.DataModel.DataObjects.ChartVariableEntity>(this.ChartVariable);
+				if (convergenceMonitorEntity == null)
+				{
+					throw new ArgumentException("The supplied ChartVariable reference does not refer to an existing chart variable");
+				}
 				containingChart = convergenceMonitorEntity.ContainingChartEntity;
 			}
 			containingChart.RemoveVariable(context, this.ChartVariable);
