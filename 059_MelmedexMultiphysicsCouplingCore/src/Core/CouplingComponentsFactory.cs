@@ -114,10 +114,13 @@ namespace Melmedex.MultiphysicsCoupling.Core.Core
         internal void RemoveComponent(DataContainerReference container)
         {
             // GetComponent returns null for an unknown container, so removing a container that has
-            // no entry throws on Dispose after the no-op Remove.
+            // no entry skips Dispose after the no-op Remove.
             CouplingComponent couplingComponent = GetComponent(container);
             CouplingContainerComponents.Remove(container);
-            couplingComponent.Dispose();
+            if (couplingComponent != null)
+            {
+                couplingComponent.Dispose();
+            }
         }
 
         /// <summary>
