@@ -497,7 +497,7 @@ namespace Melmedex.MultiphysicsCoupling.Core.Core
            // The result and log paths are rebuilt after a save because the project directory may
            // have moved; this runs only while the information file's data reference is still
            // alive.
-           if (this.InformationFile.GetDataReference().IsAlive)
+           if (this.InformationFile != null && this.InformationFile.GetDataReference().IsAlive)
            {
                this.ResultFile.CloseResultFile();
                this.ResultFile.Path = this.SCRFilePath;
