@@ -126,12 +126,18 @@ namespace Melmedex.MultiphysicsCoupling.Core.Core
         {
             // The method is already synchronized on this handler; this lock also serializes with
             // the model's own locks, which lock on the model itself. A callback arriving after
-            // disposal finds the model null and throws.
-            lock (this.informationModel)
+            // disposal finds the model null and is ignored.
+            SolutionInformationModel model = this.informationModel;
+            if (model == null)
+            {
+                return;
+            }
+
+            lock (model)
             {
                 // The default argument lets the entity decide whether the file has changed before
                 // rereading it.
-                this.informationModel.Refresh();
+                model.Refresh();
             }
         }
 
@@ -372,22 +378,18 @@ namespace Melmedex.MultiphysicsCoupling.Core.Core
             {
                 if (this.LogModified != null)
                 {
-                    // Each subscriber is invoked separately so one failing handler does not stop
-                    // the rest.
+                    // Each subscriber is invoked separately, in registration order.
                     foreach (Delegate modifiedEvent in this.LogModified.GetInvocationList())
                     {
                         EventHandler<SolutionInformationEventArgs> f
                             = modifiedEvent as EventHandler<SolutionInformationEventArgs>;
                         if (f != null)
                         {
-                            // BeginInvoke returns at once, so handlers run on pool threads and
-                            // their order across calls is not guaranteed. It is supported only on
-                            // .NET Framework, not on .NET Core.
-                            f.BeginInvoke(
+                            // Handlers are invoked synchronously, so appended chunks and resets
+                            // reach subscribers in the order they were raised.
+                            f(
                                 this,
-                                new SolutionInformationEventArgs() { Data = data, Reset = false },
-                                null,
-                                null);
+                                new SolutionInformationEventArgs() { Data = data, Reset = false });
                         }
                     }
                 }
@@ -410,13 +412,11 @@ namespace Melmedex.MultiphysicsCoupling.Core.Core
                             = modifiedEvent as EventHandler<SolutionInformationEventArgs>;
                         if (f != null)
                         {
-                            // Same asynchronous dispatch as Append, with Reset set so receivers
+                            // Same synchronous dispatch as Append, with Reset set so receivers
                             // discard earlier text.
-                            f.BeginInvoke(
+                            f(
                                 this,
-                                new SolutionInformationEventArgs() { Data = data, Reset = true },
-                                null,
-                                null);
+                                new SolutionInformationEventArgs() { Data = data, Reset = true });
                         }
                     }
                 }
