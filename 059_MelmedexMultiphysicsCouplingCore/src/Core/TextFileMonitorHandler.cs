@@ -18,7 +18,7 @@ namespace Melmedex.MultiphysicsCoupling.Core.Core
         {
             if (!String.IsNullOrEmpty(monitoredFile))
             {
-                // With no directory part the watcher keeps its default path, and only the file
+                // With no directory part the watcher uses the current directory, and only the file
                 // name is used as the filter.
                 var mContainer = Path.GetDirectoryName(monitoredFile);
                 var file = Path.GetFileName(monitoredFile);
@@ -26,6 +26,10 @@ namespace Melmedex.MultiphysicsCoupling.Core.Core
                 if (!String.IsNullOrEmpty(mContainer))
                 {
                     monitoredFileWatcher.Path = mContainer; //windows does not take well to nulls
+                }
+                else
+                {
+                    monitoredFileWatcher.Path = ".";
                 }
                 monitoredFileWatcher.NotifyFilter = NotifyFilters.FileName
                                                     | NotifyFilters.LastWrite;
@@ -42,21 +46,25 @@ namespace Melmedex.MultiphysicsCoupling.Core.Core
 
         public void Dispose()
         {
+            // The base joins the monitor threads, whose handlers lock this object: it runs outside the lock.
             base.Dispose();
-            if (monitoredFileWatcher != null)
+            lock (this)
             {
-                monitoredFileWatcher.Dispose();
-                monitoredFileWatcher = null;
-            }
-            if (monitoredFileReader != null)
-            {
-                monitoredFileReader.Close();
-                monitoredFileReader = null;
-            }
-            if (monitoredFile != null)
-            {
-                monitoredFile.Close();
-                monitoredFile = null;
+                if (monitoredFileWatcher != null)
+                {
+                    monitoredFileWatcher.Dispose();
+                    monitoredFileWatcher = null;
+                }
+                if (monitoredFileReader != null)
+                {
+                    monitoredFileReader.Close();
+                    monitoredFileReader = null;
+                }
+                if (monitoredFile != null)
+                {
+                    monitoredFile.Close();
+                    monitoredFile = null;
+                }
             }
             GC.SuppressFinalize(this);
         }
@@ -75,12 +83,19 @@ namespace Melmedex.MultiphysicsCoupling.Core.Core
         [MethodImpl(MethodImplOptions.Synchronized)]
         protected override void MonitoredFileCreationHandler(object sender, FileSystemEventArgs fileSystemEventArgs)
         {
-            if (this.monitoredFile == null)
+            if (this.monitoredFile == null && this.monitoredFileWatcher != null)
             {
                 // FileShare.ReadWrite lets the writing process keep the file open while it is read
                 // here.
-                this.monitoredFile = new FileStream(this.MonitoredFilePath, FileMode.Open,
-                    FileAccess.Read, FileShare.ReadWrite);
+                try
+                {
+                    this.monitoredFile = new FileStream(this.MonitoredFilePath, FileMode.Open,
+                        FileAccess.Read, FileShare.ReadWrite);
+                }
+                catch (IOException)
+                {
+                    return;
+                }
                 this.monitoredFileReader = new StreamReader(this.monitoredFile);
                 // The base handler runs only once the reader exists, so it can rely on the stream
                 // being open.
