@@ -655,7 +655,7 @@ namespace Melmedex.MultiphysicsCoupling.Core.DataModel.DataObjects
             {
                 // If the result file does not exist yet, the name check is skipped and the level
                 // lookups below return null, so nothing is plotted.
-                if ((this.ResultFile.Path != null) && File.Exists(this.ResultFile.Path))
+                if ((this.ResultFile != null) && (this.ResultFile.Path != null) && File.Exists(this.ResultFile.Path))
                 {
                     try
                     {
