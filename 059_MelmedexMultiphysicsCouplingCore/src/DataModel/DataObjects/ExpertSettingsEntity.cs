@@ -203,29 +203,40 @@ namespace Melmedex.MultiphysicsCoupling.Core.DataModel.DataObjects
 			if (File.Exists(configFile))
 			{
 				StreamReader infile = new StreamReader(configFile);
-				string line;
-				while ((line = infile.ReadLine()) != null)
+				try
 				{
-					// Each line reads "key:opt1,opt2" and text after a second colon is ignored.
-					// Only the key is trimmed: "Mode: a,b" gives key "Mode" and options " a" and
-					// "b". Blank lines are skipped.
-					string[] vals = line.Split(new char[] { ':' }, StringSplitOptions.RemoveEmptyEntries);
-					if (vals.Length > 0)
+					string line;
+					while ((line = infile.ReadLine()) != null)
 					{
-						string key = vals[0].Trim(new char[] { ' ', '\n' });
-						allParameters.Add(key);
-
-						Set<string> options = new Set<string>();
-						// A key repeated in the file makes Dictionary.Add throw here.
-						valueOptions.Add(key, options);
-						if (vals.Length > 1)
+						// Each line reads "key:opt1,opt2" and text after a second colon is ignored.
+						// Only the key is trimmed: "Mode: a,b" gives key "Mode" and options " a" and
+						// "b". Blank lines are skipped.
+						string[] vals = line.Split(new char[] { ':' }, StringSplitOptions.RemoveEmptyEntries);
+						if (vals.Length > 0)
 						{
-							options.AddMany(vals[1].Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries));
+							string key = vals[0].Trim(new char[] { ' ', '\n' });
+							allParameters.Add(key);
+
+							Set<string> options = new Set<string>();
+							// A key repeated in the file makes Dictionary.Add throw here.
+							valueOptions.Add(key, options);
+							if (vals.Length > 1)
+							{
+								options.AddMany(vals[1].Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries));
+							}
 						}
 					}
 				}
-
-				infile.Close();
+				catch
+				{
+					allParameters = null;
+					valueOptions = null;
+					throw;
+				}
+				finally
+				{
+					infile.Close();
+				}
 			}
 		}
 
