@@ -321,9 +321,9 @@ namespace Melmedex.MultiphysicsCoupling.Core.DataModel.DataObjects
                 bool connectionExists = false;
                 foreach (var inputConnection in connectionsToKeep)
                 {
-                    // Compares reference identity. Only the same container reference object held
-                    // by a kept connection counts as still connected.
-                    connectionExists = object.ReferenceEquals(container, inputConnection.UpstreamProviderDataContainer);
+                    // Compares by value, so an equal container reference held by a kept connection
+                    // counts as still connected.
+                    connectionExists = object.Equals(container, inputConnection.UpstreamProviderDataContainer);
                     if (connectionExists)
                     {
                         break;
@@ -849,10 +849,10 @@ namespace Melmedex.MultiphysicsCoupling.Core.DataModel.DataObjects
             }
 
             // Restrict the number of connections to two.
-            if (connectionsToKeep.Count >= 2 && connectionsToAdd.Count > 0)
+            if (connectionsToAdd.Count > 0 && connectionsToKeep.Count + connectionsToAdd.Count > 2)
             {
-                // Reached when two or more connections are kept and any connection is added. With
-                // one kept, adding one more passes this check.
+                // Reached when any connection is added and the kept and added connections together
+                // exceed two.
                 var exception = new UserReadableFailureException(Message.Format("System coupling with more than two systems is currently not supported."));
                 exception.SetMessageType(MessageType.Userfacing);
                 exception.SetIncludeCallStack(false);
