@@ -295,9 +295,9 @@ namespace Melmedex.MultiphysicsCoupling.Core.DataModel.DataObjects
 
                 foreach (SolutionInformationEntity candidate in solutionInformationEntities)
                 {
-                    // Entities are matched to participants by reference identity, so each live
+                    // Entities are matched to participants by reference equality, so each live
                     // participant maps to at most one entity.
-                    if (candidate.Participant != null && candidate.Participant.IsAlive && ReferenceEquals(candidate.Participant, dataRef))
+                    if (candidate.Participant != null && candidate.Participant.IsAlive && candidate.Participant == dataRef)
                     {
                         solutionInformation = candidate;
                         break;
@@ -1571,9 +1571,9 @@ namespace Melmedex.MultiphysicsCoupling.Core.DataModel.DataObjects
                                 }
                                 else if (!string.IsNullOrEmpty(solutionInformationEntity.Text))
                                 {
-                                    // CreateNew throws if the file exists, but that cannot happen
-                                    // here because File.Exists was just false.
-                                    using (var writer = new StreamWriter(new FileStream(newFilePath, FileMode.CreateNew)))
+                                    // Create overwrites any file of the same name left in the
+                                    // component directory.
+                                    using (var writer = new StreamWriter(new FileStream(newFilePath, FileMode.Create)))
                                     {
                                         writer.Write(solutionInformationEntity.Text);
                                     }
