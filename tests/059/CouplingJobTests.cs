@@ -255,6 +255,26 @@ namespace Melmedex.Tests.P059
         }
 
         [Fact]
+        public void SolutionInformationReadsOnlyWhatALogOfMultiByteCharactersGainedSinceItsLastRead()
+        {
+            var output = new StringWriter();
+            JournalRunner runner = StartWithSystem(output);
+            string log = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName() + ".scl");
+            File.WriteAllText(log, "Temperature 300 \u00b0C\n");
+
+            Assert.True(runner.Run(new[]
+            {
+                "MultiphysicsCoupling.CreateSolutionInformation Container=$solution Name=Log SolutionInformationFilePath=\"" + log + "\" -> info",
+            }) == 0, output.ToString());
+            File.AppendAllText(log, "Coupling iteration 2 converged\n");
+            var info = (Melmedex.MultiphysicsCoupling.Core.DataModel.DataObjects.SolutionInformationEntity)runner.Session.Project.GetDataObject(
+                runner.Session.Project.GetDataReferencesByType(Cell(runner, "Solution"), "SolutionInformation").Single(r => r.BaseName == "Log"));
+            // The view refreshes it as the log grows.
+            info.Refresh(false);
+            Assert.Equal("Temperature 300 \u00b0C\nCoupling iteration 2 converged\n", info.Text);
+        }
+
+        [Fact]
         public void ACopiedCouplingSystemHasASetupWithTheOriginalsSettingsAndASolutionOfItsOwn()
         {
             var output = new StringWriter();

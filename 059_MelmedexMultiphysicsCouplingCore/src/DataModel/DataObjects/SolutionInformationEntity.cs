@@ -208,10 +208,9 @@ namespace Melmedex.MultiphysicsCoupling.Core.DataModel.DataObjects
             // When the prefix itself is still unused, it is returned unchanged.
             if (displayNames.IndexOf(prefix) != -1)
             {
-                // The prefix goes into the pattern as raw regex text, and the match is not
-                // anchored. Names such as "Log 2" and "Log3" both count, and so does any name that
-                // merely contains the prefix followed by digits.
-                string pattern = prefix + @"\s*(?<index>\d+)\s*";
+                // The prefix is matched literally, and the match must cover the whole name.
+                // Names such as "Log 2" and "Log3" both count.
+                string pattern = "^" + Regex.Escape(prefix) + @"\s*(?<index>\d+)\s*$";
                 Regex regex = new Regex(pattern);
                 List<int> indices = new List<int>();
 
@@ -284,6 +283,16 @@ namespace Melmedex.MultiphysicsCoupling.Core.DataModel.DataObjects
                 }
 
                 var file = new FileInfo(FilePath);
+                // A file shorter than what was read, or a newly set file, is read again from the start.
+                if (file.Length < fileSize)
+                {
+                    fileSize = 0;
+                }
+
+                if (fileSize == 0 && logData.Length > 0)
+                {
+                    this.Reset();
+                }
                 // Growth is detected only by a change in length. A rewrite that keeps the same
                 // size is not picked up.
                 if (file.Length == fileSize)
@@ -305,11 +314,10 @@ namespace Melmedex.MultiphysicsCoupling.Core.DataModel.DataObjects
                         reader = new StreamReader(stream);
 
                         // Only the tail after the text already held is read. The seek offset is
-                        // the character count of logData, so it matches the byte position only
-                        // while the file holds single-byte characters.
+                        // the number of bytes already read from the file.
                         if (logData.Length > 0)
                         {
-                            reader.BaseStream.Seek(logData.Length, SeekOrigin.Begin);
+                            reader.BaseStream.Seek(fileSize, SeekOrigin.Begin);
                         }
 
                         string data = reader.ReadToEnd();
@@ -318,10 +326,9 @@ namespace Melmedex.MultiphysicsCoupling.Core.DataModel.DataObjects
                             this.Append(data);
                         }
 
-                        // The length is taken from the FileInfo created before the read. Bytes
-                        // written during the read are still picked up next time, because the
-                        // length will then differ.
-                        fileSize = file.Length;
+                        // The size is the position reached by the read, so bytes written during
+                        // the read are not read twice next time.
+                        fileSize = stream.Position;
                         return true;
                     }
                     catch (Exception ex)
@@ -482,8 +489,11 @@ namespace Melmedex.MultiphysicsCoupling.Core.DataModel.DataObjects
         {
             // Follows the log through a rename. Setting FilePath resets the read position,
             // re-targets the watcher and starts reading the renamed file from the start.
-            this.FilePath = e.FullPath;
-            this.fileSize = 0;
+            lock (this)
+            {
+                this.FilePath = e.FullPath;
+                this.fileSize = 0;
+            }
         }
 
         #endregion
