@@ -53,8 +53,8 @@ namespace Melmedex.MultiphysicsCoupling.Core.DataModel
             
             // Specifying the -R option to send the WB log file to a file in AFD
             processStartInfo.Arguments = string.Empty;
-            // Windows launches the batch script and other platforms the plain script; the
-            // arguments are identical.
+            // Windows launches the batch script and other platforms the plain script, through
+            // /bin/sh so that the shell sends its output to the scratch file.
             if (System.Environment.OSVersion.Platform == System.PlatformID.Win32NT)
             {
                 afdLocation = Path.Combine(afdLocation, "afd.bat");
@@ -70,10 +70,12 @@ namespace Melmedex.MultiphysicsCoupling.Core.DataModel
             else
             {
                 afdLocation = Path.Combine(afdLocation, "afd");
-                processStartInfo.FileName = afdLocation;
+                processStartInfo.FileName = "/bin/sh";
                 processStartInfo.Arguments = string.Format(
                 CultureInfo.InvariantCulture,
-                "3ddp -m mapping -t" + nprocs + " -R wb2cosim.py > " + 
+                "-c \"'{0}' 3ddp -m mapping -t{1} -R wb2cosim.py > '{2}'\"",
+                afdLocation,
+                nprocs,
                 FilesHandler.ScratchSCLFileName);
             }
                            
@@ -111,9 +113,8 @@ namespace Melmedex.MultiphysicsCoupling.Core.DataModel
                     Path.Combine("MultiphysicsCoupling",
                     Path.Combine("Metadata", "wb2cosim.py")));
                 string destinationScriptFilePath = Path.Combine(workingDirectory, "wb2cosim.py");
-                // File.Copy without overwrite throws if the script already exists, which is
-                // reported as a copy failure.
-                File.Copy(sourceScriptFilePath, destinationScriptFilePath); 
+                // File.Copy overwrites a script left by an earlier run.
+                File.Copy(sourceScriptFilePath, destinationScriptFilePath, true); 
             }
             catch (System.SystemException ex)
             {
@@ -182,6 +183,7 @@ namespace Melmedex.MultiphysicsCoupling.Core.DataModel
                         // The cleanup script is waited on before waiting for the service, which it
                         // is expected to stop.
                         process.WaitForExit();
+                        process.Dispose();
                     }
                 }
 
