@@ -316,22 +316,22 @@ namespace Melmedex.MultiphysicsCoupling.Core
         public static DataReference GetParticipantReferenceForVariable(DataReference variableReference)
         {
             System.Collections.Generic.IEnumerable<DataReference> parts = null;
-            // The read lock covers only the call that creates the participant iterator. Binding
-            // and membership checks below run after it is released.
+            // The read lock covers the participant query as well as the binding and membership
+            // checks below.
             using (CurrentContext.AsQueryContext.ContainerReadLock(variableReference.Container))
             {
                 parts = GetAllAvailableParticipants(variableReference.Container);
-            }
 
-            foreach (DataReference partRef in parts)
-            {
-                var part = CurrentContext.AsQueryContext.Project.TryBind<SystemCouplingParticipant>(partRef);
-                // Ownership is decided by the participant's VariableReferences list, not by
-                // walking its regions.
-                if (part.VariableReferences.Contains(variableReference))
+                foreach (DataReference partRef in parts)
                 {
-                    return partRef;
+                    var part = CurrentContext.AsQueryContext.Project.TryBind<SystemCouplingParticipant>(partRef);
+                    // Ownership is decided by the participant's VariableReferences list, not by
+                    // walking its regions.
+                    if (part.VariableReferences.Contains(variableReference))
+                    {
+                        return partRef;
 
+                    }
                 }
             }
             return null;
@@ -377,9 +377,9 @@ namespace Melmedex.MultiphysicsCoupling.Core
             {
                 foreach (SystemCouplingVariable scSrc in srcVariables)
                 {
-                    // Physical types are lowered with the current UI culture here, whereas the
-                    // other matchers in this class use invariant lowering.
-                    if (scSrc.PhysicalType.ToLower(CultureInfo.CurrentUICulture) == scTar.PhysicalType.ToLower(CultureInfo.CurrentUICulture))
+                    // Physical types are lowered invariantly here, as in the other matchers in
+                    // this class.
+                    if (scSrc.PhysicalType.ToLowerInvariant() == scTar.PhysicalType.ToLowerInvariant())
                     {
                         // The break adds each target name at most once, even when several source
                         // variables share its type. Output order follows the target variables, and
