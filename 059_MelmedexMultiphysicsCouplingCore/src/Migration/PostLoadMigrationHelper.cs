@@ -68,9 +68,9 @@ namespace Melmedex.MultiphysicsCoupling.Core.Migration
 
         private void Migrate140()
         {
-            // This check compares each component separately, not the whole version. For example,
-            // 2.0.3 fails it and runs the migration, while 1.1.9 passes it and skips.
-            if (addinPersistedVersion.Major >= 1 && addinPersistedVersion.Minor >= 0 && addinPersistedVersion.Build >= 9)
+            // This check compares the whole version, not each component separately. For example,
+            // 2.0.3 and 1.1.9 both pass it and skip the migration.
+            if (addinPersistedVersion >= new Version(1, 0, 9))
             {
                 return;
             }
@@ -197,9 +197,9 @@ namespace Melmedex.MultiphysicsCoupling.Core.Migration
 
         private void Migrate145()
         {
-            // The same per-component comparison applies here, so a version such as 15.0.0 fails it
-            // because its Minor is below 5, and the migration runs.
-            if (addinPersistedVersion.Major >= 14 && addinPersistedVersion.Minor >= 5 && addinPersistedVersion.Build >= 3)
+            // The same whole-version comparison applies here, so a version such as 15.0.0 passes it
+            // and the migration is skipped.
+            if (addinPersistedVersion >= new Version(14, 5, 3))
             {
                 return;
             }
