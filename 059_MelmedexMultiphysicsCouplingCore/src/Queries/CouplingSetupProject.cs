@@ -326,6 +326,8 @@ namespace Melmedex.MultiphysicsCoupling.Core.Queries
             var dataTransferEntity =
               ((Melmedex.Core.IExecutionContext)context).Project.TryBind<DataTransferEntity>(
              this.DataTransfer);
+            if (dataTransferEntity == null)
+                throw new ArgumentException("The specified reference is not a valid data transfer.", "DataTransfer");
             DataTransferSettings.SetIfNotNull(dataTransferEntity.TransferSettings);
         }
 
