@@ -208,9 +208,14 @@ namespace Melmedex.MultiphysicsCoupling.Core.Rules
                 }
                 restartStartTime = analysisSettings.RestartTime.Value;
 
-                // RestartStepTime is read here without a null or empty check, so a restart-time
-                // initialization assumes at least one stored step and an entry under the largest
-                // key.
+                // A restart-time initialization needs at least one stored step; a missing or empty
+                // RestartStepTime is reported as an error.
+                if (analysisSettings.RestartStepTime == null || analysisSettings.RestartStepTime.Count == 0)
+                {
+                    analysisSettings.Errors.Add("RestartTime", Message.Format("No restart steps are available."));
+                    return false;
+                }
+
                 int largest = 0;
                 foreach (var item in analysisSettings.RestartStepTime)
                 {
