@@ -21,9 +21,9 @@ namespace Melmedex.MultiphysicsCoupling.Core.Rules
 
         public static bool ValidateUnderRelaxationFactor(DataTransferSettingsEntity settings)
         {
-            // A factor of exactly 0 passes this check although the message says it must be greater
+            // A factor of exactly 0 fails this check, as the message says it must be greater
             // than 0.
-            if (settings.UnderRelaxationFactor < 0.0 || settings.UnderRelaxationFactor > 1.0)
+            if (settings.UnderRelaxationFactor <= 0.0 || settings.UnderRelaxationFactor > 1.0)
             {
                 settings.Errors.Add("UnderRelaxationFactor", Message.Format("Under relaxation factor must be greater than 0 and less than or equal to 1."));
                 return false;
