@@ -67,6 +67,7 @@ namespace Melmedex.MultiphysicsCoupling.Core.Rules
                     {
                         dataTransfer.Errors.Add("DisplayText", Message.Format("Data transfer named {0} already exists.", dataTransfer.DisplayText));
                         result = false;
+                        break;
                     }
                 }
             }
@@ -647,12 +648,15 @@ namespace Melmedex.MultiphysicsCoupling.Core.Rules
                                 }
                                 // A heat transfer coefficient on the same region pair means this
                                 // transfer should target the bulk temperature instead. The error
-                                // is added under "TargetVariable", once for each such transfer
-                                // found.
+                                // is added under "TargetVariable" unless that key is already
+                                // set.
                                 if (otherTargetVariable.PhysicalType == SCConstants.PhysTypeDict[SCConstants.PhysTypeEnum.HeatTransferCoefficient])
                                 {
                                     var message = Message.Format("Please select Convection Reference Temperature (TBULK) as target, not Temperature (TEMP). Alternatively, suppress this data transfer: {0}.", otherTransfer.DisplayText);
-                                    dataTransfer.Errors.Add("TargetVariable", message);
+                                    if (!dataTransfer.Errors.ContainsKey("TargetVariable"))
+                                    {
+                                        dataTransfer.Errors.Add("TargetVariable", message);
+                                    }
                                     result = false;
                                 }
                             }
