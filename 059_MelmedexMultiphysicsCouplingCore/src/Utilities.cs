@@ -856,9 +856,9 @@ namespace Melmedex.MultiphysicsCoupling.Core
             relativeTo = System.IO.Path.GetFullPath(relativeTo);
             string relativePath = string.Empty;
             // Climbs one directory per step, adding "..", until relativeTo is a prefix of path.
-            // The test compares characters only, so "C:\ab" counts as inside "C:\a". Example: path
+            // The prefix must end at a separator, so "C:\ab" does not count as inside "C:\a". Example: path
             // C:\a\x\f, relativeTo C:\a\y gives "..\x\f".
-            while (path.StartsWith(relativeTo, StringComparison.CurrentCulture) == false)
+            while (IsPathUnder(path, relativeTo) == false)
             {
                 relativePath = System.IO.Path.Combine(relativePath, "..");
                 relativeTo = System.IO.Path.GetDirectoryName(relativeTo);
@@ -878,6 +878,18 @@ namespace Melmedex.MultiphysicsCoupling.Core
             }
 
             return relativePath;
+        }
+
+        private static bool IsPathUnder(string path, string baseDir)
+        {
+            if (path.StartsWith(baseDir, StringComparison.CurrentCulture) == false)
+            {
+                return false;
+            }
+
+            return path.Length == baseDir.Length ||
+                baseDir.EndsWith(System.IO.Path.DirectorySeparatorChar.ToString(), StringComparison.CurrentCulture) ||
+                path[baseDir.Length] == System.IO.Path.DirectorySeparatorChar;
         }
 
         internal static ConvergenceChartEntity GetChartFromAxis(IQueryContext context, DataReference axis)
