@@ -124,7 +124,7 @@ namespace Melmedex.MultiphysicsCoupling.GUI
 
                 // remove entity modified and design point listeners
                 FrameworkEvents.Instance.EntityModified -= InstanceEntityModified;
-                // The handler added to the design-point update source in Load is not removed here.
+                DesignPointEventSource.GetEventSource().Update -= HandleDesingPointUpdateEvent;
                 FrameworkEvents.Instance.DesignPointChanged -= HandleDesignPointChangedEvent;
                 
                 System.Console.WriteLine("Melviren.MultiphysicsCoupling.GUI: Unload Finished");
@@ -434,15 +434,14 @@ namespace Melmedex.MultiphysicsCoupling.GUI
                         images.AddImagesFromDirectory(imagePath);
                     }
 
-                    // If the three-level folder is missing, this throws even when the two-level
-                    // folder was found and loaded. Images is left as a non-null library, so later
-                    // reads return it without trying again.
+                    // This throws only when neither folder exists. Images is left as a non-null
+                    // library, so later reads return it without trying again.
                     String imagePath2 = entried + "/../../../Images";
                     if (Directory.Exists(imagePath2))
                     {
                         images.AddImagesFromDirectory(imagePath2);
                     }
-                    else
+                    else if (!Directory.Exists(imagePath))
                     {
                         throw new Exception();
                     }
@@ -691,9 +690,8 @@ namespace Melmedex.MultiphysicsCoupling.GUI
 
         /// <summary>
         /// Used after design-point changes. For every workspace showing the coupling workpage, it
-        /// tears down editing and rebuilds the tab and views from the tab's source. Any exception
-        /// is swallowed, so one failing workspace stops the rest of the loop without any error
-        /// being reported.
+        /// tears down editing and rebuilds the tab and views from the tab's source. An exception
+        /// in one workspace is logged and the loop goes on with the remaining workspaces.
         /// </summary>
         internal static void RefreshSCWorkSpace()
         {
@@ -702,9 +700,9 @@ namespace Melmedex.MultiphysicsCoupling.GUI
 
             if (UIManager.Instance.AllWorkspaces != null)
             {
-                try
+                foreach (Workspace workspace in UIManager.Instance.AllWorkspaces)
                 {
-                    foreach (Workspace workspace in UIManager.Instance.AllWorkspaces)
+                    try
                     {
                         // The check is made against the current tab only. Other coupling tabs in
                         // the same workspace are left as they are.
@@ -720,16 +718,17 @@ namespace Melmedex.MultiphysicsCoupling.GUI
                             }
                         }
                     }
-                }
-                catch
-                {
+                    catch (Exception e)
+                    {
+                        System.Console.WriteLine("Melviren.MultiphysicsCoupling.GUI: RefreshSCWorkSpace threw an exception \n" + e);
+                    }
                 }
             }
         }
 
         /// <summary>
         /// Lighter than RefreshSCWorkSpace: it only reconnects the solution log, after an update
-        /// completes or fails. Exceptions are swallowed here too.
+        /// completes or fails. Exceptions are logged per workspace here too.
         /// </summary>
         internal static void RefreshSolutionInformationView()
         {
@@ -738,10 +737,10 @@ namespace Melmedex.MultiphysicsCoupling.GUI
 
             if (UIManager.Instance.AllWorkspaces != null)
             {
-                try
+                DataContainerReference setupContainerRef;
+                foreach (Workspace workspace in UIManager.Instance.AllWorkspaces)
                 {
-                    DataContainerReference setupContainerRef;
-                    foreach (Workspace workspace in UIManager.Instance.AllWorkspaces)
+                    try
                     {
                         if (workspace.CurrentTab.AssociatedLayout == SystemCouplingWorkpage)
                         {
@@ -762,9 +761,10 @@ namespace Melmedex.MultiphysicsCoupling.GUI
                             }
                         }
                     }
-                }
-                catch
-                {
+                    catch (Exception e)
+                    {
+                        System.Console.WriteLine("Melviren.MultiphysicsCoupling.GUI: RefreshSolutionInformationView threw an exception \n" + e);
+                    }
                 }
             }
         }
