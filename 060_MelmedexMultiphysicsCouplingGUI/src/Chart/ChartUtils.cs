@@ -44,7 +44,8 @@ namespace Melmedex.MultiphysicsCoupling.GUI.Chart
 
                             // Selecting a chart variable shows the chart that contains it rather
                             // than the variable alone.
-                            chartReference = variableEntity.ContainingChart;
+                            if (variableEntity != null)
+                                chartReference = variableEntity.ContainingChart;
                         }
                         break;
                 }
