@@ -32,11 +32,11 @@ namespace Melmedex.MultiphysicsCoupling.GUI.GUIOperations
             var sceneGraphModel = SCTreeModel.GetSCTreeModel(context.Workspace);
 
             var dataContainerReference = sceneGraphModel.ContainerReference;
-            using (context.CommandContext.ContainerReadLock(dataContainerReference))
+            using (context.CommandContext.ContainerWriteLock(dataContainerReference))
             {
                 var dataObjectContainer = (DataObjectContainer)Melmedex.Core.Commands.CurrentContext.AsQueryContext.Project.GetContainerObject(dataContainerReference, SCConstants.MagicKey);
                 var participantConnections = dataObjectContainer.GetDataObjectsByType<ParticipantConnectionsDataObject>().First();
-                // The flag is flipped while only a read lock is held on the container.
+                // The flag is flipped while a write lock is held on the container.
                 participantConnections.HighlightLinkedNodes = !participantConnections.HighlightLinkedNodes;
             }
         }
