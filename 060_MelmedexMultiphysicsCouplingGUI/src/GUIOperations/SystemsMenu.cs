@@ -732,7 +732,8 @@ namespace Melmedex.MultiphysicsCoupling.GUI.GUIOperations
         {
             context.Visible = context.Enabled = false;
             // Only offered when beta options are enabled, so the text is marked as beta
-            if ((bool)GetPreferenceValueQuery.InvokeAndWait(context.QueryContext, "ShowBetaOptions"))
+            if (DoesPreferenceExistQuery.InvokeAndWait(context.QueryContext, "ShowBetaOptions")
+                && (bool)GetPreferenceValueQuery.InvokeAndWait(context.QueryContext, "ShowBetaOptions"))
             {
                 context.Text = Message.Format("Create Solution Information (Beta)");
                 if ((context.View != null) && (context.View.Name == "Data"))
