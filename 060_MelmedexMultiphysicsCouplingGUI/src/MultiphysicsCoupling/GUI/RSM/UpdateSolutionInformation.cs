@@ -33,10 +33,9 @@ internal static class UpdateSolutionInformation
             var informationModel = Core.Core.SolutionInformationModel.GetInstance(scContainer);
             if (scContainerObject == null || informationModel == null)
             {
-                // A missing container object or model ends the whole handler rather than skipping
-                // to the next container, so later containers are not updated and no refresh
-                // happens.
-                return;
+                // A missing container object or model skips this container; the remaining
+                // containers are still processed and refreshed.
+                continue;
             }
 
             var solutionInformationEntities = scContainerObject.GetDataObjectsByType<Core.DataModel.DataObjects.SolutionInformationEntity>();
@@ -46,10 +45,10 @@ internal static class UpdateSolutionInformation
                         return solutionInformationEntity.IsDefault;
                     });
             // Only the entity flagged as default is bound to the coupling log; without one the
-            // handler stops for all remaining containers.
+            // container is skipped and the remaining containers are still processed.
             if (scSolutionInformationEntity == null)
             {
-                return;
+                continue;
             }
 
             // The log path is relative: system directory, then "SC", then the scratch file name.
