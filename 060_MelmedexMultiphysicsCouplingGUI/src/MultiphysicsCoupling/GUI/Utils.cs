@@ -232,7 +232,7 @@ namespace Melmedex.MultiphysicsCoupling.GUI.MultiphysicsCoupling.GUI
                 var originalValue = restartStepTime.Value.Value;
                 // Number of digits before the decimal point minus one. For 1234.5 this is 3, so 6
                 // - 3 = 3 decimals are kept.
-                var wholeNumberPortionLength = Convert.ToInt32(
+                var wholeNumberPortionLength = originalValue == 0.0 ? 0 : Convert.ToInt32(
                   Math.Floor(Math.Log10(originalValue)));
 
                 var sigFigToUse = 6 - wholeNumberPortionLength;
