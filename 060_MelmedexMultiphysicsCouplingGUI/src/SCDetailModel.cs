@@ -652,7 +652,7 @@ namespace Melmedex.MultiphysicsCoupling.GUI
                             if (!participantslist.Contains(curParticipant.DisplayText))
                             {
                                 participantslist.Add(curParticipant.DisplayText);
-                                participantOptionSpec = SCDetailModelUtils.CreateBasicOptionSpec(
+                                optionSpec = SCDetailModelUtils.CreateBasicOptionSpec(
                                     participantslist.ToArray(), participantslist.ToArray());
                             }
 
@@ -723,7 +723,7 @@ namespace Melmedex.MultiphysicsCoupling.GUI
                             if (!available.Contains(curRegion.DisplayText))
                             {
                                 available.Add(curRegion.DisplayText);
-                                participantOptionSpec = SCDetailModelUtils.CreateBasicOptionSpec(
+                                optionSpec = SCDetailModelUtils.CreateBasicOptionSpec(
                                     available.ToArray(), available.ToArray());
                             }
 
@@ -802,7 +802,7 @@ namespace Melmedex.MultiphysicsCoupling.GUI
                             if (!available.Contains(curVar.DisplayText))
                             {
                                 available.Add(curVar.DisplayText);
-                                participantOptionSpec = SCDetailModelUtils.CreateBasicOptionSpec(available.ToArray(), available.ToArray());
+                                optionSpec = SCDetailModelUtils.CreateBasicOptionSpec(available.ToArray(), available.ToArray());
                             }
 
                             value = curVar.DisplayText;
