@@ -151,9 +151,10 @@ namespace Melmedex.MultiphysicsCoupling.GUI
             }
             else if ("Data" == eventInformation.Topic)
             {
-                // EntityRenamed is not accepted here, so the rename branch in HandleDataModelEvent
-                // never sees those events through this filter.
+                // EntityRenamed is accepted here so the rename branch in HandleDataModelEvent
+                // sees those events through this filter.
                 if ("EntitiesDeleted" == eventInformation.Name ||
+                    "EntityRenamed" == eventInformation.Name ||
                     "EntityModified" == eventInformation.Name ||
                     "EntitiesCreated" == eventInformation.Name)
                 {
