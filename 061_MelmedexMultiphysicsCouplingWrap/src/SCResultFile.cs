@@ -460,10 +460,9 @@ namespace Melmedex.MultiphysicsCoupling.Wrappers
         /// </summary>
         public void CloseResultFile()
         {
-            // Returns without calling the native close when no path is set, when the file no
-            // longer exists on disk, or when nothing is open. In the middle case fileIsOpen stays
-            // true.
-            if (path == null || !File.Exists(path) || !fileIsOpen)
+            // Returns without calling the native close when no path is set or when nothing is
+            // open.
+            if (path == null || !fileIsOpen)
             {
                 return;
             }
@@ -473,7 +472,7 @@ namespace Melmedex.MultiphysicsCoupling.Wrappers
             lock (this)
             {
                 CloseResultFile(id, out iError);
-                if (iError != 0)
+                if (iError != 0 && File.Exists(path))
                 {
                     throw new IOException(GetLastErrorDescription());
                 }
@@ -532,7 +531,14 @@ namespace Melmedex.MultiphysicsCoupling.Wrappers
         {
             // If the mode check below skips the native read, namesOfLevels keeps its default and
             // null is returned. Nothing is cached in that case.
-            if (!levels.TryGetValue(chartableDataName, out string[] namesOfLevels))
+            string[] namesOfLevels;
+            bool isCached;
+            lock (this)
+            {
+                isCached = levels.TryGetValue(chartableDataName, out namesOfLevels);
+            }
+
+            if (!isCached)
             {
                 if (!fileIsOpen)
                 {
@@ -565,7 +571,7 @@ namespace Melmedex.MultiphysicsCoupling.Wrappers
                     // Another thread may have stored this key since TryGetValue above, so the
                     // entry is overwritten instead of calling Add, which would throw on a
                     // duplicate.
-                    lock (levels)
+                    lock (this)
                     {
                         if (levels.ContainsKey(chartableDataName))
                         {
@@ -967,7 +973,7 @@ namespace Melmedex.MultiphysicsCoupling.Wrappers
         public string GetLastErrorDescription()
         {
             string description = string.Empty;
-            // The buffer holds MAXLEN + 1 = 101 characters, and each call asks for up to Capacity
+            // The buffer holds MAXLEN + 1 = 101 characters, and each call asks for up to MAXLEN
             // characters.
             var buffer = new StringBuilder(MAXLEN + 1);
             int offset = 0;
@@ -977,11 +983,11 @@ namespace Melmedex.MultiphysicsCoupling.Wrappers
             {
                 // Runs even when no file is open. In that case the id is -1, as it is after a
                 // failed open.
-                retVal = GetLastErrorDescription(id, buffer, offset, buffer.Capacity);
+                retVal = GetLastErrorDescription(id, buffer, offset, MAXLEN);
                 // The offset moves forward by a full chunk each time. For a 250-character message,
-                // the reads start at 0, 101 and 202, and the loop stops once the return value is
+                // the reads start at 0, 100 and 200, and the loop stops once the return value is
                 // not positive.
-                offset += buffer.Capacity;
+                offset += MAXLEN;
 
                 description += buffer.ToString();
             }
@@ -1139,9 +1145,9 @@ namespace Melmedex.MultiphysicsCoupling.Wrappers
             // call the method - make sure the first 4 parameters are set correctly
             errorCode = 0;
             var agg = string.Empty;
-            // Same chunk size as GetLastErrorDescription: MAXLEN + 1 = 101.
+            // Same buffer size as GetLastErrorDescription: MAXLEN + 1 = 101, with MAXLEN chars per chunk.
             var sb = new StringBuilder(101);
-            List<object> parameters = new List<object> { id, sb, 0, sb.Capacity };
+            List<object> parameters = new List<object> { id, sb, 0, MAXLEN };
 
             if (additionalParameters != null)
             {
@@ -1160,7 +1166,7 @@ namespace Melmedex.MultiphysicsCoupling.Wrappers
                 returnValue = (int)mi.Invoke(null, objArray);
                 errorCode = (int)objArray[objArray.Length - 1];
 
-                // The offset moves forward by maxChars (101) after each chunk: 0, 101, 202 and so
+                // The offset moves forward by maxChars (100) after each chunk: 0, 100, 200 and so
                 // on. The same buffer is reused and read again every pass.
                 objArray[2] = ((int)objArray[2]) + ((int)objArray[3]);
                 agg += sb.ToString();
@@ -1182,7 +1188,7 @@ namespace Melmedex.MultiphysicsCoupling.Wrappers
             lock (this)
             {
                 // This closes through the public method, so its early return also applies here,
-                // for example when the file has been deleted from disk.
+                // for example when nothing is open.
                 CloseResultFile();
                 variables = null;
                 levels.Clear();

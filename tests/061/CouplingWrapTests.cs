@@ -60,6 +60,11 @@ namespace Melmedex.Tests.P061
                 resultFile.GetChartableData(values);
                 Assert.Equal(new[] { 0.8, 0.1 }, values);
                 Assert.Equal((2, 1.0), (resultFile.GetResultStep(), resultFile.GetResultTime()));
+
+                // A file deleted from disk is still closed, so the next file opened is read, not the deleted one.
+                File.Delete(resultFile.Path);
+                resultFile.OpenResultFile(Write("next.scr", "mode\ttransient\nlevel\tStep\tNULL\tTime\nchart\tForce\tStep"));
+                Assert.Equal(new[] { "Force" }, resultFile.GetChartableDataNames());
             }
         }
 
