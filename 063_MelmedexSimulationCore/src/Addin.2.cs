@@ -120,17 +120,20 @@ namespace Melmedex.Simulation.Core
             {
                 allSimulationModelConnection = ProjectSchematicHelper.GetDataReferencesByType(args.Context, dataContainerRef, "SimulationConnection");
 
-                // This takes the first connection reference without a null check. A container with
-                // no SimulationConnection relies on what First does on an empty sequence.
-                mechModelConnection = ListOperations.First<DataReference>(allSimulationModelConnection);
+                // This takes the first connection reference, or null when the container has no
+                // SimulationConnection.
+                mechModelConnection = allSimulationModelConnection.TryFirst();
 
                 // The two-argument overload throws InvalidOperationException when the reference is
-                // null. A missing connection therefore aborts the whole handler before
-                // ShowBetaOptions is refreshed.
+                // null, so a container without a connection is skipped.
+                if (mechModelConnection == null)
+                {
+                    continue;
+                }
                 simConnection = GetSimulationConnectionObject(args.Context, mechModelConnection);
 
-                // TryBind may return null, and IsRunning is called here without a guard.
-                if (simConnection.IsRunning())
+                // TryBind may return null, so IsRunning is called only on a bound connection.
+                if (simConnection != null && simConnection.IsRunning())
                 {
                     // The cast assumes WB1Preferences is a Dictionary<string, object>. Any other
                     // type throws InvalidCastException.
