@@ -348,8 +348,8 @@ namespace Melmedex.Simulation.Core
                 {
                     ContainerConnections containerConnections =
                         DataModelHelper.TryBind<ContainerConnections>(context, dataRef);
-                    // TryBind may return null, and BuildConnectionSet is then called on it without
-                    // a check.
+                    // TryBind may return null; such a reference is skipped.
+                    if (containerConnections == null) continue;
                     foreach (Connection conn in containerConnections.BuildConnectionSet())
                     {
                         if (conn.dataType == "SimulationModelGeneratedMesh"     || 
