@@ -70,5 +70,23 @@ namespace Melmedex.Tests.P063
             Assert.Contains("Setup#", listed[1].Split('>')[0]);
             Assert.DoesNotContain("Setup#", listed[2]);
         }
+
+        [Fact]
+        public void AModelCoupledToAClientRefusesASecondClient()
+        {
+            var output = new StringWriter();
+            JournalRunner runner = SimulationHost.Start(output);
+            int failed = runner.Run(SimulationHost.System.Concat(new[]
+            {
+                "Schematic.CreateSystemFromTemplate Template=\"Static Structural\" -> other",
+                "Schematic.GetContainer System=$other ComponentName=Setup -> client",
+                "Schematic.CreateSystemFromTemplate Template=\"Static Structural\" -> third",
+                "Schematic.GetContainer System=$third ComponentName=Setup -> secondClient",
+                "Mechanical.AcquireModelCouplingConnection Container=$model CouplingClientContainer=$client",
+                "Mechanical.AcquireModelCouplingConnection Container=$model CouplingClientContainer=$secondClient",
+            }));
+            Assert.True(failed == 1, output.ToString());
+            Assert.Contains("may only be linked to one client", output.ToString());
+        }
     }
 }

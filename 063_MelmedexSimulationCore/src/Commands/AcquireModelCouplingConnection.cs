@@ -39,7 +39,7 @@ public override void ExecuteCommand ( IFullContext context )
       DataContainerReference modelContainerRef = ProjectHierarchyHelpers.GetDataContainerReferenceByContainerType(
        "Melmedex.Simulation.Core.Addin:SimulationModel", context, ownerRef);
       var coupledClientContainers = GetCoupledClientContainersQuery.InvokeAndWait(context, modelContainerRef);
-      if (coupledClientContainers.Count > 1)
+      if (coupledClientContainers.Count > 0)
            throw new InvalidOperationException(Message.Format("The {0} may only be linked to one client.",
                                                                FormatUtilities.FormatComponentDisplayName(Container)));
       CreateContainerCouplingCommand.InvokeAndWait(context,
