@@ -541,7 +541,10 @@ namespace Melmedex.Simulation.Core.Commands
                         ModelSourceHelper.GetSlaveConnectionFromAIMPhysics(context, CurrentModelReference.Container, containerFileListKeyValue.Key);
 
                     // get delta file option of model
-                    var parentAssemblyFileOption = tempParentChildAssemblyOptions[slaveConnection.dataType][slaveConnection.upstreamEntity.Container];
+                    Dictionary<DataContainerReference, BaseModelAssemblyFile> parentOptionMap;
+                    BaseModelAssemblyFile parentAssemblyFileOption = null;
+                    if (tempParentChildAssemblyOptions.TryGetValue(slaveConnection.dataType, out parentOptionMap))
+                        parentOptionMap.TryGetValue(slaveConnection.upstreamEntity.Container, out parentAssemblyFileOption);
 
                     if (parentAssemblyFileOption == null)
                         continue;
@@ -1178,9 +1181,9 @@ namespace Melmedex.Simulation.Core.Commands
                 unitSystem = "MKS_STANDARD";
             var simImportOptions =
                     ProjectHierarchyHelpers.GetSimulationImportOptionsBySource(context, CurrentContainer, upStreamContainer);
-            var renumberMeshElements = DataModelHelper.GetProperty<bool>(context, simImportOptions, "RenumberMeshElementsAutomatically");
-            // In the ACP case simImportOptions is not null-checked, unlike the model and ICEM CFD
-            // cases, which default to renumbering when the options are missing.
+            var renumberMeshElements = simImportOptions == null || DataModelHelper.GetProperty<bool>(context, simImportOptions, "RenumberMeshElementsAutomatically");
+            // As in the model and ICEM CFD cases, renumbering is the default when the options
+            // are missing.
             var meshRenumberingType = renumberMeshElements ? AddinMeshRenumberingType.Tet : AddinMeshRenumberingType.None;
             MeshFileOption meshFileOption =
                 new MeshFileOption()
