@@ -246,6 +246,8 @@ namespace Melmedex.Simulation.Core.Commands
                 {
                     //Do not create new if it already exists
                     var gmDest = Addin.GetDataObject<GeneralMesh>(_containerDestination, gm.Name);
+                    if (gmDest == null)
+                        gmDest = SimDataModelHelper.CreateDataObject<GeneralMesh>(_Context, gm.Name, _containerDestination);
 
                     var tf = gm.TransferFile;
                     DataReference tfNew = null;
@@ -852,7 +854,7 @@ namespace Melmedex.Simulation.Core.Commands
                         var dt = conn.dataType;
                         if (dt == "material")
                             dt = "EngineeringData";
-                        dataReferences = ProjectSchematicHelper.GetDataReferencesByType(_Context, conn.container, dt);
+                        dataReferences = ProjectSchematicHelper.GetDataReferencesByType(_Context, _DuplicateModel.UpstreamContainerMap[conn.container], dt);
 
                         if (dataReferences != null && !ListOperations.IsEmpty(dataReferences))
                         {
