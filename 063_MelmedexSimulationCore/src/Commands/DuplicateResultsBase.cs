@@ -154,6 +154,10 @@ namespace Melmedex.Simulation.Core.Commands
 				{
 
 				}
+				else if (dataObject is ContainerConnections)
+				{
+					//nothing
+				}
 				else if (dataObject is ExternalDataDataTransfer.ExternalModelOutputProvider)
 				{
 					if (ExternalModelOutputProviderHelper.IsExternalModelOutputProvidingSystem(_Context, _containerRefDestination))
