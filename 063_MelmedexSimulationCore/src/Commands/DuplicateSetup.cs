@@ -233,7 +233,7 @@ namespace Melmedex.Simulation.Core.Commands
 
             if (CanDestroySourceData)
             {
-                if (UpstreamContainerMap.Count > 0)
+                if (UpstreamContainerMap != null && UpstreamContainerMap.Count > 0)
                 {
                     operation = new DuplicateSetupForReplaceFromModel(this, context);
                 }
