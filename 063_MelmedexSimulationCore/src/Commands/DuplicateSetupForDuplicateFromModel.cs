@@ -117,7 +117,7 @@ namespace Melmedex.Simulation.Core.Commands
 
                 // TryFirst yields null when no mesh properties exist, and then the separate mesh
                 // file step is skipped.
-                DataReference simulationMeshProperties = ListOperations.TryFirst(ProjectSchematicHelper.GetDataReferencesByType(_Context, systemReference.Container, "SimulationMeshProperties"));
+                DataReference simulationMeshProperties = systemReference == null ? null : ListOperations.TryFirst(ProjectSchematicHelper.GetDataReferencesByType(_Context, systemReference.Container, "SimulationMeshProperties"));
 
                 if (simulationMeshProperties != null)
                 {
@@ -148,7 +148,7 @@ namespace Melmedex.Simulation.Core.Commands
                 if (Addin.StaticHelper._DuplicateType == DuplicateType.DuplicateModel)
                 {
                     // for the duplicate model workflow only, update existing mesh in the duplicate model when a new setup is created
-                    SimulationModelGeneratedMeshDataObject meshData = DataTransferHelper.FindSimulationModelGeneratedMeshDataObject(CurrentContext.AsQueryContext, systemReference.Container);
+                    SimulationModelGeneratedMeshDataObject meshData = systemReference == null ? null : DataTransferHelper.FindSimulationModelGeneratedMeshDataObject(CurrentContext.AsQueryContext, systemReference.Container);
                     // Transfer files are reset only when a generated mesh exists and is up to
                     // date.
                     if (meshData != null && meshData.UptoDate)
