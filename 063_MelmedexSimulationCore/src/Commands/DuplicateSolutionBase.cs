@@ -157,6 +157,10 @@ namespace Melmedex.Simulation.Core.Commands
                     CreateSolutionContainer.CreateDataObjects(_Context, _containerDestination, systemTypeObject);
                     continue;
                 }
+                if (dataObject is ContainerConnections)
+                {
+                    continue;
+                }
                 if (dataObject is DynamicParameterObject)
                 {
                     // Not copied in this base class.
