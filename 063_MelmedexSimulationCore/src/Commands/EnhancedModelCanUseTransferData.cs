@@ -90,9 +90,9 @@ namespace Melmedex.Simulation.Core.Commands
                 {
                 }
 
-                // Casting to object forces reference equality, so both systems must resolve to the
-                // same master component instance, bypassing any == defined on DataReference.
-                if ((object)sourceMasterComponent != (object)targetMasterComponent)
+                // Value equality is used, so both systems must resolve to the same master
+                // component, even when the lookups return distinct reference objects.
+                if (!object.Equals(sourceMasterComponent, targetMasterComponent))
                 {
                     CanUseDataTypes.SetIfNotNull(new List<string>());
                     return;
