@@ -97,6 +97,7 @@ namespace Melmedex.Simulation.Core.Commands
                 containerConnections = SimDataModelHelper.CreateDataObject<ContainerConnections>(context, "EnhancedModelContainerConnections", containerConnectionsDataObject);
             }
             Set<Connection> connectionsToAdd = new Set<Connection>();
+            if (SourceContainers != null)
             foreach (var sourceCont in SourceContainers)
             {
                 // MechanicalModel sources are skipped here. That entity is looked up separately in
@@ -172,10 +173,9 @@ namespace Melmedex.Simulation.Core.Commands
                         // invariant culture. A stored value that is not an integer throws
                         // FormatException here.
                         var numDownstreamMechanicalSystems = Int32.Parse(attributes[numDownStreamMechanicalSystemsKey]);
-                        // An existing count is raised only from 0 to 1. Any other value is written
-                        // back unchanged, so the stored value never goes above 1 through this
-                        // path.
-                        if (numDownstreamMechanicalSystems == 0)
+                        // An existing count is raised by one for each newly connected downstream
+                        // mechanical system.
+                        if (numDownstreamMechanicalSystems >= 0)
                         {
                             attributes[numDownStreamMechanicalSystemsKey] = (numDownstreamMechanicalSystems + 1).ToString(CultureInfo.InvariantCulture);
                         }
