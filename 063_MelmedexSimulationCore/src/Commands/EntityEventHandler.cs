@@ -738,10 +738,7 @@ namespace Melmedex.Simulation.Core.Commands
                 {
                     DataReference enhancedModelComponent = null;
                     enhancedModelComponent = GetMasterEnhancedModelComponent(modelComponents);
-                    if (enhancedModelComponent != null)
-                    {
-                        enhancedModelComponent = CreateEnhancedModelComponentsIfNecessary(firstModelComponent, sortedComponents, enhancedModelComponent);
-                    }
+                    enhancedModelComponent = CreateEnhancedModelComponentsIfNecessary(firstModelComponent, sortedComponents, enhancedModelComponent);
                     return enhancedModelComponent;
                 }
             }
