@@ -529,11 +529,11 @@ namespace Melmedex.Simulation.Core.Commands
             string dirNameForOutput = GetDirNameForOutput(context, resultContainerReference);
          
             string outputFilePath = Path.Combine(dirNameForOutput, systemId + ".cdb");
-            // Only the cdb and "<systemId>.cdb.xml" are listed here. The "<systemId>.xml" path
-            // from the update list is not among them.
+            // The cdb, "<systemId>.cdb.xml" and the XML written beside the cdb ("<systemId>.xml")
+            // are listed here.
             string outputXmlFilePath = Path.Combine(dirNameForOutput, systemId + ".cdb.xml");
 
-            return new List<string> { outputFilePath, outputXmlFilePath };
+            return new List<string> { outputFilePath, outputXmlFilePath, GetOutputXmlFilePath(outputFilePath) };
         }
     }
 
