@@ -299,7 +299,7 @@ namespace Melmedex.Simulation.Core.Commands
                             if (File.Exists(legacyItem.EngineeringDataPath))
                             {
                                 File.Delete(legacyItem.EngineeringDataPath);
-                                return;
+                                continue;
                             }
                         }
                         catch (Exception)
@@ -359,8 +359,8 @@ namespace Melmedex.Simulation.Core.Commands
                     {
                         if (legacyItem.connectionRef != null)
                         {
-                            // Once the model-level item has been handled, the rest of that
-                            // detail's items are skipped by the break, and the next detail starts.
+                            // Once the model-level item has been handled, the loop moves on to
+                            // the rest of that detail's items.
                             if (!bProcessedModelLevelParam && legacyItem.bIsRootSystem)
                             {
                                 // Passing the current flag (false) allows model-level parameters
@@ -369,7 +369,7 @@ namespace Melmedex.Simulation.Core.Commands
                                 if (result)
                                 {
                                     bProcessedModelLevelParam = true;
-                                    break;
+                                    continue;
                                 }
                                 else
                                 {
