@@ -268,7 +268,7 @@ namespace Melmedex.Simulation.Core.Commands
                         // pmdb.
                         if (Path.GetExtension(location) == ".pmdb")
                         {
-                            string agfFile = Path.ChangeExtension(location, "xml");
+                            string agfFile = location + ".xml";
                             if (System.IO.File.Exists(agfFile) && (!System.IO.File.Exists(location)))
                                 context.Project.FileManager.MoveFileToBackup(agfFile);
                         }
