@@ -143,7 +143,7 @@ namespace Melmedex.Simulation.Core.Commands
                         {
                             var sourceComponent = GetComponentsForContainerQuery.InvokeAndWait(context, c.container, true).FirstOrDefault();
                             if (sourceComponent == null)
-                                break;
+                                continue;
                             var sourceSystem = GetSystemForComponentQuery.InvokeAndWait(context, sourceComponent);
                             if (c.dataType == "ExternalModelOutputProvider" && c.container.Type == "Melmedex.Simulation.Core.Addin:SimulationResults")
                             {
@@ -216,7 +216,7 @@ namespace Melmedex.Simulation.Core.Commands
                     var system = GetSystemForComponentQuery.InvokeAndWait(CurrentContext.AsQueryContext, c);
 
                     if (system == null)
-                        return false;
+                        continue;
 
                     var systemComponents = DataModelHelper.GetProperty<List<DataReference>>(CurrentContext.AsQueryContext, system, "Components");
 
