@@ -1502,10 +1502,10 @@ namespace Melmedex.Simulation.Core.Commands
 
             foreach (var importOption in importOptions)
             {
-                if (importOption != null)
+                if (importOption != null && context.GetProperty<string>(importOption, "UserSpecifiedTag") == null)
                 {
                     DataReference sourceRef = context.GetProperty<DataReference>(importOption, "Source");
-                    // This writes every non-null option, whether or not it already has a tag. A
+                    // This writes only non-null options whose tag is still null. A
                     // null Source property would throw here.
                     context.SetProperty(importOption, "UserSpecifiedTag", ProjectHierarchyHelpers.GetSystemDisplayNameForContainer(context, sourceRef.Container));
                 }
