@@ -76,9 +76,9 @@ namespace Melmedex.Simulation.Core.Commands.Parameters
                     {
                         var dataRef = paramObj.GetDataReference();
                         var expressionType = context.GetProperty<ExpressionType>(paramObj.ParamDataRef, "ExpressionType");
-                        // A double is pushed only when its expression is not Simple; Simple
+                        // A double is pushed only when its expression is Simple; derived
                         // expressions are left untouched.
-                        if (expressionType != ExpressionType.Simple)
+                        if (expressionType == ExpressionType.Simple)
                         {
                             var parameterValue = context.GetProperty<Melmedex.Core.Units.Quantity>(dataRef, "Value");
                             // Keeps the parameter's current unit, so a Value of 25.0 over a
