@@ -47,6 +47,10 @@ namespace Melmedex.Tests.P063
             published.Value = 2.5;
             events.OnOutputParameterChanged(null, published);
             Assert.Equal(2.5, ((Quantity)context.Project.GetProperty(created, "Value")).Value);
+            // The same number in another unit is a new value, kept in the parameter's unit.
+            published.Unit = "mm";
+            events.OnOutputParameterChanged(null, published);
+            Assert.Equal(0.0025, ((Quantity)context.Project.GetProperty(created, "Value")).Value, 12);
 
             events.OnRemoveParameter(null, published);
             Assert.Empty(context.Project.GetDataReferencesByType(model.Container, "ParameterAdapter"));

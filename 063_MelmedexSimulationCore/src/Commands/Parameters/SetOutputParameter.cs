@@ -82,7 +82,7 @@ namespace Melmedex.Simulation.Core.Commands.Parameters
                 DataModelHelper.SetProperty<Object>(context, dpo.GetDataReference(), "Value", Value);
                 return;
             }
-            if (type == ParameterType.eSimulationParameterFloat && !Melmedex.Math.Compare.EqualRelative(((Quantity)oldValue).Value, (double)Value))
+            if (type == ParameterType.eSimulationParameterFloat)
             {
                 var objRef = dpo.GetDataReference();
                 //If no units, that means to set it in the current unit system of the parameter
@@ -92,7 +92,10 @@ namespace Melmedex.Simulation.Core.Commands.Parameters
                 {
                     q = q.ConvertUnit(oldValueQuantity.Unit);
                 }
-                DataModelHelper.SetProperty<Quantity>(context, objRef, "Value", q);
+                if (!Melmedex.Math.Compare.EqualRelative(oldValueQuantity.Value, q.Value))
+                {
+                    DataModelHelper.SetProperty<Quantity>(context, objRef, "Value", q);
+                }
             }
         }
 
