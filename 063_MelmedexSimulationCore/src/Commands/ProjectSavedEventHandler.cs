@@ -172,12 +172,11 @@ namespace Melmedex.Simulation.Core.Commands
         {
             // Only the first key that matches is renamed, and the loop is left at once, since
             // editing the dictionary while enumerating its keys would throw on the next step. A
-            // key already renamed, such as "VOLATILE:NumUpstreamTransientThermal", still contains
-            // the base name, so it is renamed to the same key again on every open and still
-            // reports true.
+            // key already renamed, such as "VOLATILE:NumUpstreamTransientThermal", is skipped, so
+            // an already converted key is left as it is and does not report true.
             foreach (string attributeName in systemAttributes.Keys)
             {
-                if (attributeName.Contains(baseAttributeName))
+                if (attributeName.Contains(baseAttributeName) && attributeName != "VOLATILE:" + baseAttributeName)
                 {
                     string newAttributeName = string.Format("{0}{1}", "VOLATILE:", baseAttributeName);
                     string attributeValue = systemAttributes[attributeName];
