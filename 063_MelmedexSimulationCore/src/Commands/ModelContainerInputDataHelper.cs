@@ -74,6 +74,8 @@ namespace Melmedex.Simulation.Core.Commands
         {
             // move the upstream file into the Model container work directory
             String destinationDataTransferFilePath = Path.Combine(dataTransferFilesDirectory, Path.GetFileName(sourceDataTransferFilePath));
+            // Types whose files are kept skip PrepareForNewDataTransfer, which otherwise creates the directory.
+            Directory.CreateDirectory(dataTransferFilesDirectory);
             // Skips the copy when the file already sits at its destination, since copying a file
             // onto itself would fail.
             if (sourceDataTransferFilePath != destinationDataTransferFilePath)

@@ -971,7 +971,7 @@ namespace Melmedex.Simulation.Core.Commands
 
         private static int AssemblyVersionFromSourceVersion(int sourceVersion)
         {
-            if (sourceVersion > 2)
+            if (sourceVersion > 1)
             {
                 return 1;
             }
@@ -1275,9 +1275,9 @@ namespace Melmedex.Simulation.Core.Commands
                 // For ExternalDataSetup, ExternalDataTraceOutput and ExternalDataMaterialFieldDataOutput
                 // we never want to overwrite because we want to modify existing files.
                 // For ExternalDataOutput, we do want to overwrite just as we always have historically.
-                if (previousContainer != connection.container ||
-                        inputContainerTransferFile.Type == "ExternalDataTraceOutput" ||
-                        inputContainerTransferFile.Type == "ExternalDataMaterialFieldDataOutput" ||
+                if ((previousContainer != connection.container &&
+                        inputContainerTransferFile.Type != "ExternalDataTraceOutput" &&
+                        inputContainerTransferFile.Type != "ExternalDataMaterialFieldDataOutput") ||
                         inputContainerTransferFile.Type == "ExternalDataOutput")
                 {
                     helper.PrepareForNewDataTransfer();
@@ -2653,11 +2653,7 @@ namespace Melmedex.Simulation.Core.Commands
 
                 case "SimulationSolutionOutputProvider":
                     {
-                        if (dataReference.Type.Equals("RBDSimulationSolutionOutput"))
-                        {
-                            validForMeshing = true;
-                        }
-                        else
+                        if (!dataReference.Type.Equals("RBDSimulationSolutionOutput"))
                         {
                             validForMeshing = false;
                         }
