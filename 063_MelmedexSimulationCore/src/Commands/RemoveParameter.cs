@@ -324,6 +324,10 @@ namespace Melmedex.Simulation.Core.Commands
             {
                 return "A reference to the addin collections manager object for the model";
             }
+            if (paramName == "Container")
+            {
+                return "An optional parameter specifying the container that holds the parameter";
+            }
             return null;
         }
 
