@@ -349,7 +349,7 @@ namespace Melmedex.Simulation.Core.Commands
                         {
                             dataType = "EngineeringData";
                         }
-                        newData = ProjectSchematicHelper.GetDataReferencesByType(_Context, connection.container, dataType);
+                        newData = ProjectSchematicHelper.GetDataReferencesByType(_Context, _DuplicateModel.UpstreamContainerMap[connection.container], dataType);
                         if (newData != null && !ListOperations.IsEmpty(newData))
                         {
                             upstreamData = ListOperations.First(newData);
