@@ -104,8 +104,10 @@ namespace Melmedex.Simulation.Core.Commands
 
                     // The flag is raised while dependent result and solution steps are reset, so a
                     // reset triggered from those steps returns early instead of re-entering this
-                    // command, and it is cleared again at line 114.
+                    // command, and it is cleared again in the finally block below.
                     DataModelHelper.SetProperty(context, mechanicalModel, "IsResetNotRequired", true);
+                    try
+                    {
 
                     // Result steps are reset before solution steps. Only containers that reference
                     // this setup upstream are reset; a null lookup means no dependency and is
@@ -124,10 +126,13 @@ namespace Melmedex.Simulation.Core.Commands
                             ResetComponentCommand.InvokeAndWait(context, downstreamContainers);
                     }
 
-                    // Cleared only after both downstream loops finish; an exception thrown inside
-                    // them leaves the flag set, and later runs then return early at the check near
-                    // line 59.
-                    DataModelHelper.SetProperty(context, mechanicalModel, "IsResetNotRequired", false);
+                    }
+                    finally
+                    {
+                        // Cleared once both downstream loops finish, also when an exception is thrown
+                        // inside them, so later runs do not return early at the check near line 59.
+                        DataModelHelper.SetProperty(context, mechanicalModel, "IsResetNotRequired", false);
+                    }
                 }
             }
 
