@@ -80,8 +80,14 @@ namespace Melmedex.Simulation.Core.Commands
 				// The editor is started only for this save and closed straight after, so the save
 				// and the mesh file changes happen while a session is open.
 				StartSimulationEditorInvoker.InvokeAndWait( context, modelRef.Container, true, true, false );
-				createdFile = SaveHelper(context, ref filePath, modelRef, connectionObject, simFileContainerPropertyRef, simMeshFileContainerPropertyRef, Force);
-				ExternalProcessHandlers.CloseSimulationEditor( context, modelContainerRef, connectionObject );
+				try
+				{
+					createdFile = SaveHelper(context, ref filePath, modelRef, connectionObject, simFileContainerPropertyRef, simMeshFileContainerPropertyRef, Force);
+				}
+				finally
+				{
+					ExternalProcessHandlers.CloseSimulationEditor( context, modelContainerRef, connectionObject );
+				}
 			}
 
             if (CreatedFile == null)
