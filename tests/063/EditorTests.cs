@@ -20,8 +20,9 @@ namespace Melmedex.Tests.P063
                 "Mechanical.Save Model=$model",
                 "Mechanical.ExitSimulationEditor Container=$model SaveDatabase=false",
             }));
-            // Only the save fails: the editor has no licence to write the database with.
-            Assert.True(failed == 1, output.ToString());
+            // The command's script does not run, and the command says so; the save fails: the editor has no licence to
+            // write the database with.
+            Assert.True(failed == 2, output.ToString());
             Assert.Contains("Saving the database needs a Mechanical licence", output.ToString());
         }
 

@@ -99,6 +99,8 @@ namespace Melmedex.Simulation.Core.Commands
                 catch (Exception e)
                 {
                     AddinTracing.WriteLineIf(AddinTracing.ExceptionTracing.TraceExceptions, e.ToString());
+                    RemoveScriptFile(scriptFile);
+                    throw;
                 }
             }
 
