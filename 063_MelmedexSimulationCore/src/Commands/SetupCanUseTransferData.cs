@@ -147,10 +147,9 @@ namespace Melmedex.Simulation.Core.Commands
 					var sourceAnalysisTypes = new List<string>();
 					SourceSystemProperties.TryGetValue("AnalysisType", out sourceAnalysisTypes);
 
-					// Only the first AnalysisType entry is read, and the list is indexed without a
-					// null or count check, so a beta-enabled source with no AnalysisType property
-					// throws here instead of returning an empty list.
-					if (sourceAnalysisTypes[0] != "Hydrodynamic Diffraction")
+					// Only the first AnalysisType entry is read; a beta-enabled source with no
+					// AnalysisType property returns an empty list.
+					if (sourceAnalysisTypes == null || sourceAnalysisTypes.Count == 0 || sourceAnalysisTypes[0] != "Hydrodynamic Diffraction")
 					{
 						Output.SetIfNotNull(CanUseDataTypes, new List<string>());
 						return;
@@ -226,7 +225,7 @@ namespace Melmedex.Simulation.Core.Commands
 			// Ensure that the current transient solution does not have an upstream modal solution
 			if((sourceSystemType == "StructuralModalMELMEDEX") &&
 				(targetSystemType == "StructuralTransientMELMEDEX") &&
-				(null != trgSys))
+				(null != trgSys) && (trgSys.Count > 0))
 			{
 				DataReference drSystem = null;
 				// A modal source is refused when the transient target already has any modal
