@@ -1265,7 +1265,7 @@ namespace Melmedex.Simulation.Core.Commands
                         }
                         else
                         {
-                            Addin.StaticHelper.SetDuplicateType(connectionObject.CallbackContext, DuplicateType.DuplicateWithoutResults);
+                            Addin.StaticHelper.SetDuplicateType(connectionObject.CallbackContext, DuplicateType.DuplicateWithResults);
                         }
 
                         DataReference parentMaster = systemToCopy;
