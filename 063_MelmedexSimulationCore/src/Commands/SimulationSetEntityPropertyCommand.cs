@@ -37,7 +37,7 @@ namespace Melmedex.Simulation.Core.Commands
         public override void ExecuteCommand(IFullContext context)
         {
             // Using string to handle Attribute conversions
-            DataModelHelper.SetProperty<string>(context, Entity, Property, (string)Value);
+            DataModelHelper.SetProperty<string>(context, Entity, Property, Value?.ToString());
         }
 
         /// <summary>
