@@ -881,8 +881,8 @@ namespace Melmedex.Simulation.Core.Commands
         }
 
         /// <summary>
-        /// Lists the .cdb and .xml paths for every link whatever the option type, so RBD links are
-        /// listed under their .cdb name. There is no environment-id check here.
+        /// Lists the transfer file and .xml paths for every link, using the .mechdb name for links
+        /// that are updated as RBD and the .cdb name otherwise. There is no environment-id check here.
         /// </summary>
         public static IEnumerable<string> ReturnFilesThatAreGoingToBeDeleted(IProtectedContext context, DataContainerReference solutionContainerReference)
         {
@@ -904,8 +904,14 @@ namespace Melmedex.Simulation.Core.Commands
             foreach (var downstreamToSolutionObj in downstreamToSolutionObjectsList)
             {
 
-                var path = SimulationSolutionOutputProviderHelper.GetCdbFilePathCalculated(context,
-                    solutionContainerReference, downstreamToSolutionObj.DownstreamContainer);
+                var isRBDLink = downstreamToSolutionObj.ModalOptionsForCdb == null &&
+                    downstreamToSolutionObj.StaticOptionsForCdb == null &&
+                    downstreamToSolutionObj.RBDOptionsForMechdb != null;
+                var path = isRBDLink
+                    ? SimulationSolutionOutputProviderHelper.GetMechdbFilePathCalculated(context,
+                        solutionContainerReference, downstreamToSolutionObj.DownstreamContainer)
+                    : SimulationSolutionOutputProviderHelper.GetCdbFilePathCalculated(context,
+                        solutionContainerReference, downstreamToSolutionObj.DownstreamContainer);
                 fileNames.Add(path);
                 var pathXml = path + ".xml";
                 fileNames.Add(pathXml);
