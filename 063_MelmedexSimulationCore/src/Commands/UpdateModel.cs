@@ -121,7 +121,7 @@ namespace Melmedex.Simulation.Core.Commands
           }
 
           // connectionObject may be null here. The null check above only guards creation of the
-          // generated data, and the MechanicalApplicationApi access below would then throw.
+          // generated data, and the guard below reports a missing connection as a user error.
           progress.InitializeConnection(connectionObject);
 
           // THROWS
@@ -131,7 +131,7 @@ namespace Melmedex.Simulation.Core.Commands
 
           // This is a guard in case the editor failed to start, so callers get a user-facing error
           // instead of a null dereference in UpdateModel.
-          if (connectionObject.MechanicalApplicationApi == null)
+          if (connectionObject == null || connectionObject.MechanicalApplicationApi == null)
             throw new AddinUserException(Message.Format("No connection to Mechanical established!"));
 
           PreferenceHelper.UpdateGeometryImportPreferences(context,
