@@ -63,9 +63,9 @@ public class UpdateResults : CommandHelper
 					}
 
 				State containerState = StateHelper.GetCellState(context, Container);
-				// A results cell that still needs update after the refresh ends the command
-				// quietly: the editor is not started and no outputs are signalled.
-				if (containerState.Equals(State.NeedsUpdate))
+				// A results cell that the refresh left up to date ends the command quietly: the
+				// editor is not started and no outputs are signalled.
+				if (containerState.Equals(State.UpToDate))
 					return;
 
 				// Grab references to the Simulation Connection
