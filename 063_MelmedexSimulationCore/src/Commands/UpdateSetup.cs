@@ -112,7 +112,14 @@ namespace Melmedex.Simulation.Core.Commands
                             simulationSetupDataObject, "EnvironmentId");
                         // An id of -1 means there is no editor environment to update, so the
                         // command stops here, before transfer data and state changes.
-                        if (mechanicalEnvironmentId == -1) { return; }
+                        if (mechanicalEnvironmentId == -1)
+                        {
+                            if (Mechanical.Addin.CanShutdownBatchModeMechanicalEditor(context, Container, RemainingDownstreamContainers))
+                            {
+                                ExternalProcessHandlers.SaveDSDBAndCloseSimulationEditor(context, simulationModelContainer);
+                            }
+                            return;
+                        }
 
                         //Tell Mechanical for UpdateSetup operation.
                         simConnectionObject.MechanicalApplicationApi.ClearProjectScratchDirectory(mechanicalEnvironmentId);
