@@ -121,9 +121,18 @@ namespace Melmedex.Simulation.Core.Commands
                 var mpcData = this.GetMpcDataFromMechanical(context);
 
                 // CreateCouplingParticipant returns null when the analysis and physics pair
-                // matches none of its branches. In that case the call to GetDataReference below
-                // throws.
-                var participant = CreateCouplingParticipant(context, container, mpcData);
+                // matches none of its branches. In that case an error is thrown below.
+                SystemCouplingParticipant participant;
+                using (var remoteHelperDisposable = new ExternalProcessHandlers.StartAndInitializeSimulationBatchModeHelper(context, this.Setup, true))
+                {
+                    participant = CreateCouplingParticipant(context, container, mpcData);
+                }
+
+                if (participant == null)
+                {
+                    throw new InvalidOperationException(Melmedex.Core.Locale.Message.Format("Unable to create system coupling participant."));
+                }
+
                 SetupData.SetIfNotNull(participant.GetDataReference());
             }
             else
@@ -1079,13 +1088,14 @@ namespace Melmedex.Simulation.Core.Commands
                 foreach (FluidSolidInterface region in mpcData.Regions)
                 {
                     // A region that transfers during the solve gets the full variable lists.
-                    // Because the parameters are reassigned, every later region in the loop gets
-                    // them too.
+                    // Other regions keep the default lists.
+                    var regionInputNames = inputVariableNames;
+                    var regionOutputNames = outputVariableNames;
                     if (this.GetFSIDataTransferType(context, region.SolverName))
                     {
                         // Variables are Exchanged @ the end of each MAPDL time step
-                        inputVariableNames = this.allInputVariables;
-                        outputVariableNames = this.allOutputVariables;
+                        regionInputNames = this.allInputVariables;
+                        regionOutputNames = this.allOutputVariables;
                     }
 
                     using (context.ContainerWriteLock(container.ContainerReference))
@@ -1096,8 +1106,8 @@ namespace Melmedex.Simulation.Core.Commands
                                         region.SolverName,
                                         region.DisplayName,
                                         TopologyType.Surface,
-                                        outputVariableNames,
-                                        inputVariableNames,
+                                        regionOutputNames,
+                                        regionInputNames,
                                         container);
 
                         regions.Add(reg);
