@@ -417,7 +417,7 @@ namespace Melmedex.Simulation.Core.Commands
                 // The trailing separator is trimmed so that GetParent returns the folder that
                 // contains the solver files directory. For example, "C:\a\b\" would otherwise
                 // yield "C:\a\b" instead of "C:\a".
-                string solverFilesLoc = SolverFilesDir.TrimEnd(Path.DirectorySeparatorChar); //Sometimes the path comes in with a / at the end and DirectoryInfo doesnt handle that very Well
+                string solverFilesLoc = SolverFilesDir.TrimEnd(Path.DirectorySeparatorChar, Path.AltDirectorySeparatorChar); //Sometimes the path comes in with a / at the end and DirectoryInfo doesnt handle that very Well
                 string legacyDSDir = Directory.GetParent(solverFilesLoc).ToString();
                 string figs_n_images_wb1 = "Figures and Images";
                 string figs_n_images_wb2 = Path.Combine(addinModelWorkDir, figs_n_images_wb1);
