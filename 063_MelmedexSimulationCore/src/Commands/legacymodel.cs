@@ -413,6 +413,10 @@ namespace Melmedex.Simulation.Core.Commands
                 if (!alreadyLinked.Contains(linkedEnv))
                 {
                     linkedDbHelper = GetDSDBHelperForID(linkedEnv, out linkedIndex, out indexOfWorkList);
+                    if (linkedDbHelper == null)
+                    {
+                        continue;
+                    }
                     // Solution data of the linked system is the source, and this system's setup is
                     // the target.
                     DataReference linkedCell = ProjectSchematicHelper.GetProjectSchematicCell(this.commandContext, linkedDbHelper.solutionRef.Container);
@@ -693,7 +697,7 @@ namespace Melmedex.Simulation.Core.Commands
             {
                 // referenceSystem is never assigned here, so the new system is always placed
                 // Beneath the parent system, with manual connections.
-                legacyHlpr.system = CreateSystemCommand.InvokeAndWait(this.commandContext, legacyHlpr.template, legacyHlpr.systemTemplateName, legacyHlpr.system, infoData, dataTransToList, null,
+                legacyHlpr.system = CreateSystemCommand.InvokeAndWait(this.commandContext, legacyHlpr.template, legacyHlpr.systemTemplateName, parentSystem, infoData, dataTransToList, null,
                     (referenceSystem == null) ? PositionType.Beneath : PositionType.ReplaceComponent, referenceSystem ?? parentSystem, ComponentConnectionMode.Manual);
                 // This is recorded in the slave list, while roots are recorded in the master list.
                 LegacyDatabaseSlaveReferenceList.Add(legacyHlpr.system);
