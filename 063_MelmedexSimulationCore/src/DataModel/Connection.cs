@@ -88,7 +88,7 @@ namespace Melmedex.Simulation.Core.DataModel
             }
             else
             {
-                if (other.container.Name.Contains("Engineering Data"))
+                if (other.container.Name.Contains("Engineering Data") || other.container.Name.Contains("Geometry") || other.container.Name.Contains("Setup"))
                 {
                     return 1;
                 }
