@@ -185,11 +185,10 @@ namespace Melmedex.Simulation.Core.DataModel
         {
             try
             {
-                // EnvironmentState and AttentionRequired are read without defaults, so data saved
-                // without them throws and the outer catch skips every later step, including the
-                // base resume.
-                this.EnvironmentState = (State)dataPairs["EnvironmentState"];
-                this.AttentionRequired = (bool)dataPairs["AttentionRequired"];
+                // EnvironmentState and AttentionRequired fall back to the constructor defaults when
+                // data was saved without them.
+                this.EnvironmentState = (State)DataModelHelper.ResumeProperty<int>(dataPairs, "EnvironmentState", (int)State.NoResults);
+                this.AttentionRequired = DataModelHelper.ResumeProperty<bool>(dataPairs, "AttentionRequired", false);
                 this.ParameterValueModified = DataModelHelper.ResumeProperty<bool>(dataPairs, "ParameterValueModified", false);
                 this.FutureIntent = DataModelHelper.ResumeProperty<bool>(dataPairs, "FutureIntent", false);
                 this.IsUsingDP0BasedWorkingDirectory = DataModelHelper.ResumeProperty<bool>(dataPairs, "IsUsingDP0BasedWorkingDirectory", false);
@@ -197,7 +196,7 @@ namespace Melmedex.Simulation.Core.DataModel
                 this.ModelContainerInputParameterValueWhichReallyAffectsTheSetupContainerHasBeenModified =
                     DataModelHelper.ResumeProperty<bool>(dataPairs, "ModelContainerInputParameterValueWhichReallyAffectsTheSetupContainerHasBeenModified", false);
                 this.ResumeExternalLoads(dataPairs, context);
-                string designAssessmentFileRefFromDataPairs = (string)dataPairs["DesignAssessmentFileRef"];
+                string designAssessmentFileRefFromDataPairs = DataModelHelper.ResumeProperty<string>(dataPairs, "DesignAssessmentFileRef", "null");
                 // Only a stored id other than "null" replaces the reference; otherwise the
                 // constructor's null stays.
                 if (designAssessmentFileRefFromDataPairs != "null")
@@ -216,9 +215,8 @@ namespace Melmedex.Simulation.Core.DataModel
                     entitySpec.Methods["RetrieveData"] = defaultReference;
                 }
 
-                // entitySpec is not null-checked here, so a TypeSpec that is not a DataEntitySpec
-                // throws, and the outer catch then skips the base resume.
-                if (!entitySpec.HasMember("Attributes"))
+                // A TypeSpec that is not a DataEntitySpec is left as it is.
+                if (entitySpec != null && !entitySpec.HasMember("Attributes"))
                 {
                     var attributes = new DictionarySpec<string, List<string>>();
                     attributes.Default = new Dictionary<string, List<string>>();
