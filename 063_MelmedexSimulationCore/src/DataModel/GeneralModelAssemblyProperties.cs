@@ -82,7 +82,7 @@ namespace Melmedex.Simulation.Core.DataModel
             this.SetProperty("LastAssemblyWasPreview", false);
             this.SetProperty("ObjectRenaming", ObjectRenamingTypeInMechanical.BasedOnSystemName);
             this.SetProperty("ObjectRenamingEnabled", true);
-            GroupObjectsBySource = true;
+            this.SetProperty("GroupObjectsBySource", true);
         }
 
 
