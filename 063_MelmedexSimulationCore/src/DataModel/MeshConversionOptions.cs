@@ -137,6 +137,8 @@ namespace Melmedex.Simulation.Core.DataModel
             // Takes the first "ContainerConnections" reference in the owning container, if there
             // is one.
             var reference1 = ListOperations.TryFirst(ProjectSchematicHelper.GetDataReferencesByType(context, container.Container, "ContainerConnections"));
+            if (reference1 == null)
+                return list.ToArray();
             var isWB = false;
             var connectionInfo = DataModelHelper.TryBind<ContainerConnections>(context, reference1);
             var connections = connectionInfo.BuildConnectionSet();
