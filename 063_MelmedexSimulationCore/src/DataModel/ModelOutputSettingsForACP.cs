@@ -53,8 +53,8 @@ namespace Melmedex.Simulation.Core.DataModel
 					generatedMesh = DataTransferHelper.FindGeneratedMeshDataObject(CurrentContext.AsQueryContext, this.Container.ContainerReference);
 				}
 
-				// With no map or no such entry, nothing is marked.
-				if (generatedMesh.transferDataMap != null)
+				// With no generated mesh, no map or no such entry, nothing is marked.
+				if (generatedMesh != null && generatedMesh.transferDataMap != null)
 				{
 					TransferData transferData = null;
 					generatedMesh.transferDataMap.TryGetValue("ANSYSHDF5Model", out transferData);
