@@ -101,8 +101,7 @@ namespace Melmedex.Simulation.Core.DataModel
             : base(other.Name, container)
         {
             // Both files are copied only when the source has a transfer file. The metadata file is
-            // copied inside the same check, so the source is expected to have one whenever it has
-            // a transfer file.
+            // copied inside the same check, and only when the source also has a metadata file.
             if (other.TransferFile != null)
             {
                 // The registered file's "Location" property gives the source path on disk.
@@ -117,12 +116,15 @@ namespace Melmedex.Simulation.Core.DataModel
                 TransferFile = RegisterFileCommand.InvokeAndWait(CurrentContext.AsCommandContext, destFilePath, owner: null, fileTypeRef: fileType);
                 AssociateFileWithContainerCommand.InvokeAndWait(CurrentContext.AsCommandContext, TransferFile, container.ContainerReference);
 
-                sourceFilePath = DataModelHelper.GetProperty<string>(CurrentContext.AsQueryContext, other.TransferMetadataFile, "Location");
-                destFilePath = Path.Combine(destinationAddinWorkingDirectory, Path.GetFileName(sourceFilePath));
-                File.Copy(sourceFilePath, destFilePath, true);
-                fileType = GetFileTypeOfFileQuery.InvokeAndWait(CurrentContext.AsQueryContext, destFilePath);
-                TransferMetadataFile = RegisterFileCommand.InvokeAndWait(CurrentContext.AsCommandContext, destFilePath, owner: null, fileTypeRef: fileType);
-                AssociateFileWithContainerCommand.InvokeAndWait(CurrentContext.AsCommandContext, TransferMetadataFile, container.ContainerReference);
+                if (other.TransferMetadataFile != null)
+                {
+                    sourceFilePath = DataModelHelper.GetProperty<string>(CurrentContext.AsQueryContext, other.TransferMetadataFile, "Location");
+                    destFilePath = Path.Combine(destinationAddinWorkingDirectory, Path.GetFileName(sourceFilePath));
+                    File.Copy(sourceFilePath, destFilePath, true);
+                    fileType = GetFileTypeOfFileQuery.InvokeAndWait(CurrentContext.AsQueryContext, destFilePath);
+                    TransferMetadataFile = RegisterFileCommand.InvokeAndWait(CurrentContext.AsCommandContext, destFilePath, owner: null, fileTypeRef: fileType);
+                    AssociateFileWithContainerCommand.InvokeAndWait(CurrentContext.AsCommandContext, TransferMetadataFile, container.ContainerReference);
+                }
 
                 // The downstream link is carried over only when a transfer file exists. Otherwise
                 // the copy keeps its default value.
