@@ -13,7 +13,7 @@ namespace Melmedex.Simulation.Core.DataModel
     [GeneratedCode("Melmedex.Core.CodeGeneration", "0.0")]
     public class ResultFileObjEntityReader
     {
-        public const string TypeString = "ResultFileObj";
+        public const string TypeString = "SimulationResultFile";
 
         protected readonly DataReference _entity;
         private readonly IReadDataModel _project;
@@ -22,7 +22,7 @@ namespace Melmedex.Simulation.Core.DataModel
         {
             if (entityReference.Type != TypeString)
             {
-                throw new ArgumentException("Expected entity of type ResultFileObj, got " + entityReference.Type, "entityReference");
+                throw new ArgumentException("Expected entity of type SimulationResultFile, got " + entityReference.Type, "entityReference");
             }
             _entity = entityReference;
             _project = project;
