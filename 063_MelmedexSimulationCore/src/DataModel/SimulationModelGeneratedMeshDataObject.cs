@@ -38,7 +38,7 @@ namespace Melmedex.Simulation.Core.DataModel
             // The provider hands itself downstream as the transfer object.
             this.TransferDataObject = this.GetDataReference();
             this.AllowMeshing = true;
-            // Starts out of date so modified signals are allowed until a first update cycle sets
+            // Starts out of date so modified signals are held back until a first update cycle sets
             // UptoDate.
             this.UptoDate = false;
         }
@@ -98,9 +98,9 @@ namespace Melmedex.Simulation.Core.DataModel
         /// <returns>whether we can signal modified now</returns>
         protected override bool CanSignalModifiedAfterFirstConnection()
         {
-            // Signals are allowed only while the mesh is not up to date; once UptoDate is true,
+            // Signals are allowed only once the mesh is up to date; while UptoDate is false,
             // modified signals are held back.
-            return !UptoDate;
+            return UptoDate;
         }
         #region Hide from Script protocol
         /// <summary>
