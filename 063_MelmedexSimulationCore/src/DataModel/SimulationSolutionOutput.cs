@@ -96,12 +96,15 @@ namespace Melmedex.Simulation.Core.DataModel
                 // copy rather than to the source.
                 AssociateFileWithContainerCommand.InvokeAndWait(CurrentContext.AsCommandContext, TransferFile, container.ContainerReference);
 
-                dirPath = DataModelHelper.GetProperty<string>(CurrentContext.AsQueryContext, other.TransferMetadataFile, "Location");
-                dirPath1 = Path.Combine(destinationAddinWorkingDirectory, Path.GetFileName(dirPath));
-                File.Copy(dirPath, dirPath1, true);
-                fileType = GetFileTypeOfFileQuery.InvokeAndWait(CurrentContext.AsQueryContext, dirPath1);
-                TransferMetadataFile = RegisterFileCommand.InvokeAndWait(CurrentContext.AsCommandContext, dirPath1, null, fileType);
-                AssociateFileWithContainerCommand.InvokeAndWait(CurrentContext.AsCommandContext, TransferMetadataFile, container.ContainerReference);
+                if (other.TransferMetadataFile != null)
+                {
+                    dirPath = DataModelHelper.GetProperty<string>(CurrentContext.AsQueryContext, other.TransferMetadataFile, "Location");
+                    dirPath1 = Path.Combine(destinationAddinWorkingDirectory, Path.GetFileName(dirPath));
+                    File.Copy(dirPath, dirPath1, true);
+                    fileType = GetFileTypeOfFileQuery.InvokeAndWait(CurrentContext.AsQueryContext, dirPath1);
+                    TransferMetadataFile = RegisterFileCommand.InvokeAndWait(CurrentContext.AsCommandContext, dirPath1, null, fileType);
+                    AssociateFileWithContainerCommand.InvokeAndWait(CurrentContext.AsCommandContext, TransferMetadataFile, container.ContainerReference);
+                }
 
                 this.DownstreamContainer = other.DownstreamContainer;
             }
