@@ -359,7 +359,8 @@ namespace Melmedex.Simulation.Core.DataModel
                             // dispid == 0 flags a reset all
                             if (dispid == 0)
                             {
-                                // Leaving the new list empty records the whole object as reset.
+                                // Emptying the list records the whole object as reset.
+                                objProps.Clear();
                                 continue;
                             }
 
