@@ -126,14 +126,14 @@ namespace Melmedex.Simulation.Core
                 // A null resolver stops the loader from fetching external resources while parsing.
                 doc.XmlResolver = null;
 
-                // FirstChild must be the settings root. An XML declaration placed first would make
-                // the walk see the wrong node.
+                // The walk starts at the document element, so an XML declaration placed first is
+                // skipped.
                 doc.Load(config);
 
 
                 //get the top level nodes of the file
 
-                XmlNode configList = doc.FirstChild;
+                XmlNode configList = doc.DocumentElement;
 
 
                 //walk each node at the first level (identifying the group)
@@ -178,7 +178,7 @@ namespace Melmedex.Simulation.Core
 
                     //add the group to the groups dictionary
 
-                    _config.Add(node.Name, group);
+                    _config[node.Name] = group;
 
                 }
 
