@@ -33,15 +33,19 @@ namespace Melmedex.Simulation.Core
         /// <param name="systemRef">The system reference.</param>
 		private void AddAnalysisFilter(IProtectedContext context, DataContainerReference SetupDataContainerRef, DataReference systemRef)
 		{
-            // A null system reference is allowed by the constructor's loop, so this early return
-            // skips every container when the constructor has no system reference.
-            if (SetupDataContainerRef == null || systemRef == null)
+            // A null system reference is allowed by the constructor's loop, so only a missing
+            // setup container ends here.
+            if (SetupDataContainerRef == null)
             {
                 return;
             }
 
             DataSourceHelper helper = new DataSourceHelper(context); //Mech Model container
             DataReference mechanicalModel = helper.GetEntity(SetupDataContainerRef, "MechanicalModel");
+            if (mechanicalModel == null)
+            {
+                return;
+            }
             // Kept in a field as well, so the last connection looked up is the one remembered
             // after construction.
             this.connectionRef = helper.GetEntity(mechanicalModel.Container, "SimulationConnection");
@@ -104,8 +108,8 @@ namespace Melmedex.Simulation.Core
 			{
                 foreach (DataContainerReference setupContainer in context.Project.GetContainersByType("Melmedex.Simulation.Core.Addin:SimulationSetup"))
                 {
-                    // systemRef is null here, so AddAnalysisFilter returns at its null check and
-                    // nothing is added in this branch.
+                    // systemRef is null here, so AddAnalysisFilter creates entries without adding
+                    // filters in this branch.
                     AddAnalysisFilter(context, setupContainer, systemRef);
                 }
 			}
@@ -127,15 +131,21 @@ namespace Melmedex.Simulation.Core
 		{
 			foreach (KeyValuePair<SimulationConnection, AnalysisFilteringEventArgs> item in addinCollectionMgrAndFilterArgs)
 			{
-                // The first connection without an application link ends the whole loop, so
-                // connections after it are not filtered.
-                if (item.Key.AddinToApplicationConnection == null) return;
+                // A connection without an application link is skipped, and the loop goes on
+                // with the remaining connections.
+                if (item.Key.AddinToApplicationConnection == null) continue;
 
-                // The static flag is raised only around the application call; an exception there
-                // leaves it set to true.
+                // The static flag is raised only around the application call and is cleared
+                // even if that call throws.
                 Addin.StaticHelper._filteringUI = true;
-                item.Key.MechanicalApplicationApi.FilterAnalysis(item.Value);
-                Addin.StaticHelper._filteringUI = false;
+                try
+                {
+                    item.Key.MechanicalApplicationApi.FilterAnalysis(item.Value);
+                }
+                finally
+                {
+                    Addin.StaticHelper._filteringUI = false;
+                }
 
 			}
 		}
