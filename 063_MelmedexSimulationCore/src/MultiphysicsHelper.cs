@@ -132,7 +132,7 @@ namespace Melmedex.Simulation.Core
                     var physicsTypeObject = context.Project.TryBind<DynamicPhysicsTypeObject>(physicsTypeReference);
                     if (physicsTypeObject == null)
                     {
-                        return;
+                        continue;
                     }
                     var dataSourceHelper = new DataSourceHelper(context);
                     var environmentRef = dataSourceHelper.GetEntity(physicsTypeObject.Container.ContainerReference,
@@ -140,7 +140,7 @@ namespace Melmedex.Simulation.Core
                         null);
                     if (environmentRef == null)
                     {
-                        return;
+                        continue;
                     }
 
                     var environmentId = DataModelHelper.GetProperty<int>(context, environmentRef, "EnvironmentId");
