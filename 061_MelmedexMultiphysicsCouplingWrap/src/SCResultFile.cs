@@ -597,7 +597,14 @@ namespace Melmedex.MultiphysicsCoupling.Wrappers
         public string[] GetLevelDataNamesByLevel(string level)
         {
             // Same pattern as the level lookup. In mode 1 this returns null and caches nothing.
-            if (!levelDataNames.TryGetValue(level, out string[] namesOfLevelDatas))
+            string[] namesOfLevelDatas;
+            bool isCached;
+            lock (this)
+            {
+                isCached = levelDataNames.TryGetValue(level, out namesOfLevelDatas);
+            }
+
+            if (!isCached)
             {
                 if (!fileIsOpen)
                 {
@@ -625,7 +632,7 @@ namespace Melmedex.MultiphysicsCoupling.Wrappers
 
                     namesOfLevelDatas = namesOfLevelDataList.ToArray();
 
-                    lock (levelDataNames)
+                    lock (this)
                     {
                         if (levelDataNames.ContainsKey(level))
                         {
@@ -681,7 +688,14 @@ namespace Melmedex.MultiphysicsCoupling.Wrappers
             // The raw native string is cached, including the "NULL" placeholder for a root level.
             // Parents relies on that placeholder. Unlike the name lists, there is no mode check
             // here.
-            if (!parentLevels.TryGetValue(level, out string parentLevelName))
+            string parentLevelName;
+            bool isCached;
+            lock (this)
+            {
+                isCached = parentLevels.TryGetValue(level, out parentLevelName);
+            }
+
+            if (!isCached)
             {
                 if (!fileIsOpen)
                 {
@@ -702,7 +716,7 @@ namespace Melmedex.MultiphysicsCoupling.Wrappers
                     throw new IOException(GetLastErrorDescription());
                 }
 
-                lock (parentLevels)
+                lock (this)
                 {
                     if (parentLevels.ContainsKey(level))
                     {
@@ -730,7 +744,14 @@ namespace Melmedex.MultiphysicsCoupling.Wrappers
         {
             // No mode check here. The lookup always reaches the native reader, and a level with no
             // children yields an empty array, not null.
-            if (!childLevels.TryGetValue(level, out string[] childrenNames))
+            string[] childrenNames;
+            bool isCached;
+            lock (this)
+            {
+                isCached = childLevels.TryGetValue(level, out childrenNames);
+            }
+
+            if (!isCached)
             {
                 if (!fileIsOpen)
                 {
@@ -756,7 +777,7 @@ namespace Melmedex.MultiphysicsCoupling.Wrappers
 
                 childrenNames = childLevelList.ToArray();
 
-                lock (childLevels)
+                lock (this)
                 {
                     if (childLevels.ContainsKey(level))
                     {
