@@ -18,7 +18,7 @@ namespace Melmedex.Meshing.Core.DataModel
       public MeshingGeneratedMeshOutputProviderEntityReader(Melmedex.Core.DataModel.DataReference entityReference, Melmedex.Core.DataModel.ProjectSystem.IReadDataModel project)
       {
         if (entityReference.Type != TypeString)
-          throw new System.ArgumentException(@"entityReference", "Expected entity of type MeshingGeneratedMeshOutputProvider, got " + entityReference.Type);
+          throw new System.ArgumentException("Expected entity of type MeshingGeneratedMeshOutputProvider, got " + entityReference.Type, @"entityReference");
         _entity = entityReference;
         _project = project;
       }

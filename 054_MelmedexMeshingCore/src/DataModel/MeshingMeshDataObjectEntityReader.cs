@@ -14,7 +14,7 @@ namespace Melmedex.Meshing.Core.DataModel
       public MeshingMeshDataObjectEntityReader(Melmedex.Core.DataModel.DataReference entityReference, Melmedex.Core.DataModel.ProjectSystem.IReadDataModel project)
       {
         if (entityReference.Type != TypeString)
-          throw new System.ArgumentException(@"entityReference", "Expected entity of type MeshingMeshDataObject, got " + entityReference.Type);
+          throw new System.ArgumentException("Expected entity of type MeshingMeshDataObject, got " + entityReference.Type, @"entityReference");
         _entity = entityReference;
         _project = project;
       }
