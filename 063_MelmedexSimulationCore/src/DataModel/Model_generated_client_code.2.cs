@@ -18,9 +18,9 @@ namespace Melmedex.Simulation.Core.DataModel
     {
       if (entityReference.Type != TypeString)
       {
-        throw new ArgumentException(nameof(entityReference),
-                                    "Expected entity of type " + TypeString +
-                                    ", got " + entityReference.Type);
+        throw new ArgumentException("Expected entity of type " + TypeString +
+                                    ", got " + entityReference.Type,
+                                    nameof(entityReference));
       }
       _entity = entityReference;
       _project = project;
@@ -241,9 +241,9 @@ namespace Melmedex.Simulation.Core.DataModel
     {
       if (entityReference.Type != TypeString)
       {
-        throw new ArgumentException(nameof(entityReference),
-                                    "Expected entity of type " + TypeString +
-                                    ", got " + entityReference.Type);
+        throw new ArgumentException("Expected entity of type " + TypeString +
+                                    ", got " + entityReference.Type,
+                                    nameof(entityReference));
       }
       _entity = entityReference;
       _project = project;
