@@ -712,7 +712,7 @@ namespace Melmedex.Meshing.Core
                 SimulationConnection connectionObject = Addin.GetSimulationConnectionObject(context, connectionRef);
                 // Only editors running with UI are asked to check. Hidden editors are left as they
                 // are.
-                if (connectionObject.IsRunningUI())
+                if (connectionObject != null && connectionObject.IsRunningUI())
                 {
                     connectionObject.MeshingApplicationApi.CheckIfAcleIsAvailable();
                 }
