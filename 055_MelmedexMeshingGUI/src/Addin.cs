@@ -119,17 +119,22 @@ namespace Melmedex.Meshing.GUI
         /// </summary>
         internal static string GetLastOpenedFolder(string type)
         {
+            RegistryKey mechanicalKey = null;
+            RegistryKey valuesKey = null;
             try
             {
-                RegistryKey mechanicalKey = Registry.OpenKey("Mechanical");
-                RegistryKey valuesKey = mechanicalKey.OpenSubKey("LastOpenedFolders");
+                mechanicalKey = Registry.OpenKey("Mechanical");
+                valuesKey = mechanicalKey.OpenSubKey("LastOpenedFolders");
                 string folder = valuesKey.GetStringValue(type);
-                valuesKey.Close();
-                mechanicalKey.Close();
                 return folder;
             }
             catch (Exception)
             {
+            }
+            finally
+            {
+                if (valuesKey != null) valuesKey.Close();
+                if (mechanicalKey != null) mechanicalKey.Close();
             }
             return "";
         }
