@@ -804,7 +804,7 @@ namespace Melmedex.MSExcel.ExcelDriver
             {
                 // The comparison uses the short workbook name, not the full path, so a file with
                 // the same name in another folder also counts as open.
-                if (wb.Name == name)
+                if (string.Equals(wb.Name, name, StringComparison.OrdinalIgnoreCase))
                 {
                     return true;
                 }
