@@ -1133,6 +1133,7 @@ namespace Melmedex.MSExcel.ExcelDriver
                                         proper = newWb;
                                         break;
                                     }
+                                    Marshal.ReleaseComObject(newWb);
                                 }
                             }
                             catch (COMException ex)
