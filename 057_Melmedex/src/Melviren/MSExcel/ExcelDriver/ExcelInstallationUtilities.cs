@@ -250,7 +250,11 @@ namespace Melviren.MSExcel.ExcelDriver
                             {
                                 using (RegistryKey classesRootKey = Registry.ClassesRoot.OpenSubKey("Excel.Application"))
                                 {
-                                    string clsid = (string)(classesRootKey.OpenSubKey("CLSID").GetValue(string.Empty));
+                                    string clsid;
+                                    using (RegistryKey clsidKey = classesRootKey.OpenSubKey("CLSID"))
+                                    {
+                                        clsid = (string)(clsidKey.GetValue(string.Empty));
+                                    }
 
                                     if (!string.IsNullOrEmpty(clsid))
                                     {
