@@ -58,9 +58,8 @@ namespace Melmedex.Simulation.Core
                 WBFileList files = Manager.GetFiles(ref wbdb, itemData);
                 foreach (WBFile file in files)
                 {
-                    // The extension match is case-sensitive, so a file ending in ".DSDB" is not
-                    // imported.
-                    if (file.Path.EndsWith(".dsdb"))
+                    // The extension match ignores case, so a file ending in ".DSDB" is imported too.
+                    if (file.Path.EndsWith(".dsdb", StringComparison.OrdinalIgnoreCase))
                     {
                         //If the file status has not already been identified as Migrated, perform the actual migration. This is necessary because multiple systems persist XML data, and only one addin will own that data
                         DataReference output = null;
@@ -74,8 +73,7 @@ namespace Melmedex.Simulation.Core
                                 //Call the legacy import meta file command. Catch the exceptions and processed containers to get transfer to the migration file info class later.
                                 try
                                 {
-                                    // On an exception the two lists keep their previous values,
-                                    // because the assignments after this call are skipped.
+                                    // On an exception the two lists are emptied.
                                     output = ImportLegacyDatabaseInvoker.InvokeAndWait(context , file.Path, false, null /* custom filter */);
                                     legacyResumeCreatedMasterSystems = DataModelHelper.GetProperty<List<DataReference>>(context, output, "createdMasterSystems");
                                     legacyResumeCreatedContainers = DataModelHelper.GetProperty<List<DataContainerReference>>(context, output, "processedContainers");
@@ -83,6 +81,8 @@ namespace Melmedex.Simulation.Core
                                 catch (Exception)
                                 {
                                     itemData.MigrationInformation.Status = MigrationStatus.ItemException;
+                                    legacyResumeCreatedMasterSystems = new List<DataReference>();
+                                    legacyResumeCreatedContainers = new List<DataContainerReference>();
                                 }
                             }
                             else
@@ -200,7 +200,7 @@ namespace Melmedex.Simulation.Core
             foreach (WBProjectItem itemData in upstreamItems)
             {
                 // Starts as true, so an item with no files, or no geometry containers, counts as
-                // matched. Only the last comparison made decides the result.
+                // matched. It turns false when a file matches none of the geometry containers.
                 bool matchedGeometrySource = true;
                 if (itemData.AssociatedApplet == "CADFILELINK" || itemData.AssociatedApplet == "AGApplet")
                 {
@@ -208,6 +208,8 @@ namespace Melmedex.Simulation.Core
                     WBFileList files = Manager.GetFiles(ref wbdb, itemData, true);
                     foreach (WBFile file in files)
                     {
+                        bool fileMatched = false;
+                        bool fileMismatched = false;
                         foreach (DataContainerReference Container in legacyResumeCreatedContainers)
                         {
                             if (context.Project.GetContainerType(Container) == "Melmedex.DesignModeler.Core.Addin:Geometry")
@@ -233,16 +235,20 @@ namespace Melmedex.Simulation.Core
                                     file.MigrationInformation.Status = item.MigrationInformation.Status;
                                     file.MigrationInformation.SystemsCreatedByAddin = legacyResumeCreatedMasterSystems;
 
-                                    matchedGeometrySource = true;
+                                    fileMatched = true;
                                     // Leaves only the container loop; the remaining files are
                                     // still compared.
                                     break;
                                 }
                                 else
                                 {
-                                    matchedGeometrySource = false;
+                                    fileMismatched = true;
                                 }
                             }
+                        }
+                        if (fileMismatched && !fileMatched)
+                        {
+                            matchedGeometrySource = false;
                         }
                     }
 
