@@ -66,21 +66,26 @@ namespace Melmedex.Simulation.GUI
         /// </summary>
         internal static int GetLastExtensionIndex(string type)
         {
+            RegistryKey rkMechanical = null;
+            RegistryKey rkIndices = null;
             try
             {
                 string sExtensionIndex = String.Empty;
-                RegistryKey rkMechanical = Registry.OpenKey("Mechanical");
-                RegistryKey rkIndices = rkMechanical.OpenSubKey("LastExtensionIndex");
+                rkMechanical = Registry.OpenKey("Mechanical");
+                rkIndices = rkMechanical.OpenSubKey("LastExtensionIndex");
 
                 sExtensionIndex = rkIndices.GetStringValue(type);
-                rkIndices.Close();
-                rkMechanical.Close();
 
                 // Int32.Parse throws on a missing or non-numeric value, and the catch below then
                 // turns that into 0.
                 return Int32.Parse(sExtensionIndex);
             }
             catch (Exception) { }
+            finally
+            {
+                if (rkIndices != null) rkIndices.Close();
+                if (rkMechanical != null) rkMechanical.Close();
+            }
             return 0;
         }
 
@@ -129,18 +134,23 @@ namespace Melmedex.Simulation.GUI
         /// </summary>
         internal static string GetLastOpenedFolder(string type)
         {
+            RegistryKey rkMechanical = null;
+            RegistryKey rkLastOpenedFolders = null;
             try
             {
                 string sFolder = String.Empty;
-                RegistryKey rkMechanical = Registry.OpenKey("Mechanical");
-                RegistryKey rkLastOpenedFolders = rkMechanical.OpenSubKey("LastOpenedFolders");
+                rkMechanical = Registry.OpenKey("Mechanical");
+                rkLastOpenedFolders = rkMechanical.OpenSubKey("LastOpenedFolders");
 
                 sFolder = rkLastOpenedFolders.GetStringValue(type);
-                rkLastOpenedFolders.Close();
-                rkMechanical.Close();
                 return sFolder;
             }
             catch (Exception) { }
+            finally
+            {
+                if (rkLastOpenedFolders != null) rkLastOpenedFolders.Close();
+                if (rkMechanical != null) rkMechanical.Close();
+            }
             return "";
         }
 
@@ -828,7 +838,7 @@ namespace Melmedex.Simulation.GUI
                 //Subscribe to framework events that affect the UI
                 FrameworkEvents events = FrameworkEvents.Instance;
                 // The handlers are attached to instance methods of this add-in. Unload removes
-                // only the core event handler, not these UI handlers.
+                // them with the core event handler.
                 events.UIEvents.ViewCoordinateMapChanged += new EventHandler<FrameworkEventArgs>(UIEvents_ViewCoordinateMapChanged);
                 events.UIEvents.SelectionChanged += new EventHandler<FrameworkEventArgs>(UIEvents_SelectionChanged);
                 events.UIEvents.ContextMenuShown += new EventHandler<FrameworkEventArgs>(UIEvents_ContextMenuShown);
@@ -864,6 +874,10 @@ namespace Melmedex.Simulation.GUI
                 // unregister event handler
                 IEventRegistry registry = EventManager.FrameworkInstance;
                 registry.Unsubscribe(_coreAddinEvtHandler);
+                FrameworkEvents events = FrameworkEvents.Instance;
+                events.UIEvents.ViewCoordinateMapChanged -= new EventHandler<FrameworkEventArgs>(UIEvents_ViewCoordinateMapChanged);
+                events.UIEvents.SelectionChanged -= new EventHandler<FrameworkEventArgs>(UIEvents_SelectionChanged);
+                events.UIEvents.ContextMenuShown -= new EventHandler<FrameworkEventArgs>(UIEvents_ContextMenuShown);
 
                 AddinTracing.WriteLineIf(AddinTracing.MessageTracing.Info, "Melmedex.Simulation.GUI: Unload Finished");
 
