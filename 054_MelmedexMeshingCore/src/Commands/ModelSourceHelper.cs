@@ -347,11 +347,10 @@ namespace Melmedex.Meshing.Core.Commands
 
 			foreach (var importOption in importOptions)
 			{
-				if (importOption != null)
+				if (importOption != null && DataModelHelper.GetProperty<string>(context, importOption, "UserSpecifiedTag") == null)
 				{
 					var source = DataModelHelper.GetProperty<DataReference>(context, importOption, "Source");
-					// This overwrites any existing tag, unlike the overload below, which only
-					// fills a null tag.
+					// Like the overload below, this only fills a null tag.
 					DataModelHelper.SetProperty<string>(context, importOption, "UserSpecifiedTag", ProjectHierarchyHelpers.GetSystemDisplayNameForContainer(context, source.Container));
 				}
 			}
