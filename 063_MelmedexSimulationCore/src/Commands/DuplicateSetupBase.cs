@@ -533,7 +533,7 @@ namespace Melmedex.Simulation.Core.Commands
             DataReference modelRefSource = null;
             // The source model is looked up only when there are no upstream replacements;
             // otherwise this returns null and GetModelRefCurrent should be used.
-            if (_DuplicateSetup.UpstreamContainerMap.Count == 0)
+            if (_DuplicateSetup.UpstreamContainerMap == null || _DuplicateSetup.UpstreamContainerMap.Count == 0)
                 modelRefSource = _DataSourceHelper.GetEntity(_containerRefSource, "MechanicalModel");
 
             return modelRefSource;
