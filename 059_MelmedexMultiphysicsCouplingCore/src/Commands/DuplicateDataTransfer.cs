@@ -42,6 +42,10 @@ namespace Melmedex.MultiphysicsCoupling.Core.Commands
             using (context.ContainerWriteLock(DataTransfer.Container))
             {
                 var dataTransfer = context.Project.TryBind<DataTransferEntity>(DataTransfer);
+                if (dataTransfer == null)
+                {
+                    throw new ArgumentException("DataTransfer does not refer to an existing data transfer");
+                }
 
                 // The copy goes into the source transfer's own container, so the duplicate sits in
                 // the same setup as the original.
