@@ -56,10 +56,8 @@ namespace Melmedex.MultiphysicsCoupling.Core.Chart
             // text; only then is a numbered suffix worked out.
             if (displayNames.IndexOf(prefix) != -1)
             {
-                // The prefix goes into the pattern without escaping, so regex metacharacters in it
-                // change what matches. The match is not anchored, so it may be found anywhere in
-                // the name.
-                string strPattern = prefix + "\\s*(?<index>\\d+)\\s*";
+                // The prefix is matched literally, and the match must cover the whole name.
+                string strPattern = "^" + Regex.Escape(prefix) + "\\s*(?<index>\\d+)\\s*$";
                 var regexpObj = new Regex(strPattern);
                 List<int> usedIndex = new List<int>();
                 foreach (string name in displayNames)
