@@ -161,7 +161,7 @@ namespace Melmedex.MultiphysicsCoupling.Core.DataModel.DataObjects
 			// Matches the prefix followed by digits, with optional whitespace around them. For
 			// example, with the prefix "Force", the names "Force 2" and "Force3" yield indices 2
 			// and 3.
-			string regularExpression = Regex.Escape(prefix) + "\\s*(?<index>\\d+)\\s*";
+			string regularExpression = "^" + Regex.Escape(prefix) + "\\s*(?<index>\\d+)\\s*$";
 			Regex findIndexRegex = new Regex(regularExpression);
 
 			List<Int32> indices = new List<Int32>();
