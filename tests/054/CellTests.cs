@@ -42,6 +42,15 @@ namespace Melmedex.Tests.P054
         }
 
         [Fact]
+        public void ACellTheEditorNeverOpenedIsCleaned()
+        {
+            var output = new StringWriter();
+            JournalRunner runner = MeshingHost.Start(output);
+            int failed = runner.Run(MeshingHost.System.Concat(new[] { "Meshing.CleanContainer Container=$mesh" }));
+            Assert.True(failed == 0, output.ToString());
+        }
+
+        [Fact]
         public void TheCellsSourcesChangeWithNoSourcesGiven()
         {
             var output = new StringWriter();

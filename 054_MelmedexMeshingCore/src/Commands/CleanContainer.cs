@@ -25,6 +25,10 @@ namespace Melmedex.Meshing.Core.Commands
             }
 
             var mechanicalModelRef = dataSourceHelper.GetEntity(simulationModel, "MechanicalModel");
+            if (mechanicalModelRef == null)
+            {
+                return;
+            }
             var modelId = DataModelHelper.GetProperty<int>(context, mechanicalModelRef, "ModelId");
             // A ModelId of -1 means no model exists yet, so the command returns before any
             // connection lookup or application start.
