@@ -75,7 +75,7 @@ namespace Melmedex.Simulation.Core.Commands
 
             DataSourceHelper dsHelper = new DataSourceHelper(context);
             ContainerSourceHelper slaveHelper = new ContainerSourceHelper(context, Container, SourceContainers);
-            if(dsHelper.GetSystemTypeName(Container) != null)
+            if(SourceContainers != null && dsHelper.GetSystemTypeName(Container) != null)
             {
                 //Non Simulation components will not have this entity
                 slaveHelper.ValidateMultipleLinks(context, Container);
@@ -87,6 +87,7 @@ namespace Melmedex.Simulation.Core.Commands
 
         private void PreventInvalidConnections(IFullContext context)
         {
+            if (SourceContainers == null) return;
             PreventInvalidMeshConnections(context);
             PreventInvalidPhysicsDefinitionConnections(context);
         }
@@ -227,6 +228,7 @@ namespace Melmedex.Simulation.Core.Commands
             Set<Connection> srcSet;
             {
                 var temp = new Set<Connection>();
+                if (SourceContainers != null)
                 foreach (var kvp in SourceContainers)
                 {
                     foreach (var value in kvp.Value)
