@@ -83,10 +83,14 @@ public class UpdateResults : CommandHelper
 				var simulationSetupDataContainer = dataSourceHelper.GetEntity(Container, dataSourceHelper.GetSimulationSetupEntityType(Container));
 				int environmentId = DataModelHelper.GetProperty<int>(context, simulationSetupDataContainer, "EnvironmentId");
 				// An EnvironmentId of -1 means there is no environment to update, so the command
-				// returns after the editor has started but before any outputs are written or
-				// signalled.
+				// returns before any outputs are written or signalled, closing the editor it started
+				// as a finished update does.
 				if (environmentId == -1)
 					{
+					if (Addin.CanShutdownBatchModeMechanicalEditor(context, Container, RemainingDownstreamContainers))
+						{
+						ExternalProcessHandlers.SaveDSDBAndCloseSimulationEditor(context, simulation);
+						}
 					return;
 					}
 
