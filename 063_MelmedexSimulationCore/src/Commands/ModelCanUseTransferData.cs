@@ -127,7 +127,7 @@ namespace Melmedex.Simulation.Core.Commands
 
             if (TransferDataTypes.Count() == 1 &&
                TransferDataTypes.First() == "SimulationSolutionOutputProvider" &&
-               targetSystemValues != null && sourceSystemValues != null)
+               targetSystemValues != null && targetSystemValues.Count > 0 && sourceSystemValues != null)
             {
                 var targetSystem = GetSystemQuery.InvokeAndWait(context, targetSystemValues[0]);
                 var modelComponent = GetComponentQuery.InvokeAndWait(context, targetSystem, "Model");
