@@ -119,6 +119,8 @@ namespace Melmedex.Simulation.Core.Commands
           simulationConnection.MechanicalApplicationApi.ResetSolution(resultFileId);
 
           DataModelHelper.SetProperty<bool>(context, mechanicalModelEntity, "IsResetNotRequired", true);
+          try
+          {
 
           //now update the downstream sim results
           var results = context.Project.GetContainersByType("Melmedex.Simulation.Core.Addin:SimulationResults");
@@ -128,8 +130,12 @@ namespace Melmedex.Simulation.Core.Commands
             if (de != null)
               ResetComponentCommand.InvokeAndWait((IProtectedContext)context, de);
           }
+          }
+          finally
+          {
           //do not disable Edit because the component is being reset it should be enabled
           DataModelHelper.SetProperty<bool>(context, mechanicalModelEntity, "IsResetNotRequired", false);
+          }
         }
       }
       Addin.CleanSecFiles(context, Container, true);
