@@ -82,11 +82,11 @@ namespace Melmedex.Meshing.Core
         {
             foreach (KeyValuePair<SimulationConnection, AnalysisFilteringEventArgs> analysisFilterArgsByMeshProcessor in addinCollectionMgrAndFilterArgs)
             {
-                // The method returns on the first connection that has no application link, so
-                // later connections are not filtered.
+                // A connection that has no application link is skipped, and later connections are
+                // still filtered.
                 if (analysisFilterArgsByMeshProcessor.Key.AddinToApplicationConnection == null)
                 {
-                    return;
+                    continue;
                 }
 
                 // The flag is raised only for the duration of the call. It is cleared even when
