@@ -753,9 +753,8 @@ namespace Melmedex.Meshing.Core
                         System.Xml.XmlNode valueAttribute = setting.Attributes.GetNamedItem("value");
                         settingsGroup.AddSetting(nameAttribute.Value, valueAttribute.Value);
                     }
-                    // A duplicate group name throws from Add. Because the whole loop is inside one
-                    // try, groups read before the failure are kept and later groups are lost.
-                    _config.Add(node.Name, settingsGroup);
+                    // A duplicate group name replaces the earlier group.
+                    _config[node.Name] = settingsGroup;
                 }
 
             }
