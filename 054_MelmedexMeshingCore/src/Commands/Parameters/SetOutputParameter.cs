@@ -74,18 +74,18 @@ namespace Melmedex.Meshing.Core.Commands.Parameters
 			}
 			else if (type == ParameterType.eSimulationParameterDouble)
 			{
-				// This compares only the numeric part, with a relative tolerance, so tiny
-				// floating-point differences do not cause a rewrite.
-				if (Melmedex.Math.Compare.EqualRelative(((Melmedex.Core.Units.Quantity)currentValue).Value, (double)Value))
-				{
-					return;
-				}
 				var dataRef = parameter.GetDataReference();
 				var currentQuantity = DataModelHelper.GetProperty<Melmedex.Core.Units.Quantity>(context, dataRef, "Value");
 				var newQuantity = new Melmedex.Core.Units.Quantity((double)Value, Units);
 				// The stored unit is kept. For example, 2.5 given in "m" against a stored "mm"
 				// value is written as 2500 mm.
 				newQuantity = newQuantity.ConvertUnit(currentQuantity.Unit);
+				// The converted value is compared, with a relative tolerance, so tiny
+				// floating-point differences do not cause a rewrite.
+				if (Melmedex.Math.Compare.EqualRelative(currentQuantity.Value, newQuantity.Value))
+				{
+					return;
+				}
 				DataModelHelper.SetProperty<Melmedex.Core.Units.Quantity>(context, dataRef, "Value", newQuantity);
 			}
 		}
