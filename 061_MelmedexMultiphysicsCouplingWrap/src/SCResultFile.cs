@@ -523,6 +523,17 @@ namespace Melmedex.MultiphysicsCoupling.Wrappers
         }
 
         /// <summary>
+        /// Looks a key up in one of the caches under the lock that their writes take.
+        /// </summary>
+        private bool TryGetCached<T>(Dictionary<string, T> cache, string key, out T value)
+        {
+            lock (this)
+            {
+                return cache.TryGetValue(key, out value);
+            }
+        }
+
+        /// <summary>
         /// Gets the level names where a chartabled data existed
         /// </summary>
         /// <param name="chartableDataName">Name of chartable data</param>
@@ -531,14 +542,7 @@ namespace Melmedex.MultiphysicsCoupling.Wrappers
         {
             // If the mode check below skips the native read, namesOfLevels keeps its default and
             // null is returned. Nothing is cached in that case.
-            string[] namesOfLevels;
-            bool isCached;
-            lock (this)
-            {
-                isCached = levels.TryGetValue(chartableDataName, out namesOfLevels);
-            }
-
-            if (!isCached)
+            if (!TryGetCached(levels, chartableDataName, out string[] namesOfLevels))
             {
                 if (!fileIsOpen)
                 {
@@ -597,14 +601,7 @@ namespace Melmedex.MultiphysicsCoupling.Wrappers
         public string[] GetLevelDataNamesByLevel(string level)
         {
             // Same pattern as the level lookup. In mode 1 this returns null and caches nothing.
-            string[] namesOfLevelDatas;
-            bool isCached;
-            lock (this)
-            {
-                isCached = levelDataNames.TryGetValue(level, out namesOfLevelDatas);
-            }
-
-            if (!isCached)
+            if (!TryGetCached(levelDataNames, level, out string[] namesOfLevelDatas))
             {
                 if (!fileIsOpen)
                 {
@@ -688,14 +685,7 @@ namespace Melmedex.MultiphysicsCoupling.Wrappers
             // The raw native string is cached, including the "NULL" placeholder for a root level.
             // Parents relies on that placeholder. Unlike the name lists, there is no mode check
             // here.
-            string parentLevelName;
-            bool isCached;
-            lock (this)
-            {
-                isCached = parentLevels.TryGetValue(level, out parentLevelName);
-            }
-
-            if (!isCached)
+            if (!TryGetCached(parentLevels, level, out string parentLevelName))
             {
                 if (!fileIsOpen)
                 {
@@ -744,14 +734,7 @@ namespace Melmedex.MultiphysicsCoupling.Wrappers
         {
             // No mode check here. The lookup always reaches the native reader, and a level with no
             // children yields an empty array, not null.
-            string[] childrenNames;
-            bool isCached;
-            lock (this)
-            {
-                isCached = childLevels.TryGetValue(level, out childrenNames);
-            }
-
-            if (!isCached)
+            if (!TryGetCached(childLevels, level, out string[] childrenNames))
             {
                 if (!fileIsOpen)
                 {
