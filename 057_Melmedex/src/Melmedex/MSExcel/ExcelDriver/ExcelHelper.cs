@@ -1578,17 +1578,12 @@ namespace Melmedex.MSExcel.ExcelDriver
                         }
                     }
                 }
-                catch (COMException o)
+                catch (Exception o)
                 {
-                    Console.WriteLine(o.ToString());
-                    if (_workbookActivateHandler != null)
+                    if (o is COMException)
                     {
-                        _workbookActivateHandler.WorkbookActivate += workbookActivateHandler_WorkbookActivate;
+                        Console.WriteLine(o.ToString());
                     }
-                    throw;
-                }
-                catch (Exception)
-                {
                     if (_workbookActivateHandler != null)
                     {
                         _workbookActivateHandler.WorkbookActivate += workbookActivateHandler_WorkbookActivate;
