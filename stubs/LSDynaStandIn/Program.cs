@@ -70,7 +70,13 @@ namespace LSDynaStandIn
                 // run in its folder that holds it; half a minute at most): on a loaded machine the editor's threads that
                 // follow it may start late.
                 for (int waited = 0; waited < 30000 && !Followed(start); waited += 100)
+                {
                     System.Threading.Thread.Sleep(100);
+                    // As a running solver's message file changes, its write time is renewed each second: an editor that
+                    // began to watch it after it was created sees it change.
+                    if (waited % 1000 == 900)
+                        File.SetLastWriteTimeUtc(messagName, DateTime.UtcNow);
+                }
                 int done = times.Count;
                 times.AddRange(model.StateTimes(done > 0 ? times.Last() : 0.0).Skip(done > 0 ? 1 : 0));
                 double step = times.Count > 1 ? times[1] - times[0] : model.EndTime;
