@@ -25,7 +25,7 @@ namespace Melmedex.Simulation.Core
 		/// <param name="monitor"></param>
 		/// <param name="createSubTskStopped"></param>
 		public ProgressHelper(IProgressMonitor monitor, bool createSubTskStopped, DataContainerReference container)
-			: this(monitor, true, container, false)
+			: this(monitor, createSubTskStopped, container, false)
 		{
 		}
 
