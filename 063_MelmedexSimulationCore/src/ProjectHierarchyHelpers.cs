@@ -49,17 +49,20 @@ namespace Melmedex.Simulation.Core
         }
 
         /// <summary>
-        /// modelRef is never read. The method returns the results entity of the first
-        /// SimulationResults container in the project, whichever model that container belongs to.
+        /// Returns the results entity of the first SimulationResults container in the project whose
+        /// source SimulationModel container is the one holding modelRef.
         /// </summary>
         internal static DataReference GetModelResultsEntity(IFullContext context, DataReference modelRef)
         {
             DataSourceHelper helper = new DataSourceHelper(context);
+            DataContainerReference modelContainer = GetDataContainerReferenceFromSimulationDataReference("Melmedex.Simulation.Core.Addin:SimulationModel", context, modelRef);
             foreach (DataContainerReference container in context.Project.GetContainersByType("Melmedex.Simulation.Core.Addin:SimulationResults"))
             {
+                if (!object.Equals(helper.GetSourceContainer(container, "Melmedex.Simulation.Core.Addin:SimulationModel", false), modelContainer))
+                    continue;
                 string sResType = helper.GetSimulationResultsEntityType(container);
-                // The loop body returns on its first pass, so only the first results container is
-                // examined. ListOperations.First is used here rather than TryFirst, so an empty
+                // The loop body returns on the first results container of that model.
+                // ListOperations.First is used here rather than TryFirst, so an empty
                 // match is not turned into null by this method.
                 DataReference ret = ListOperations.First(ProjectSchematicHelper.GetDataReferencesByType(context, container, sResType));
                 return ret;
@@ -69,8 +72,8 @@ namespace Melmedex.Simulation.Core
         }
 
         /// <summary>
-        /// Returns the first Engineering Data container found in any system of the schematic. The
-        /// system argument is never read, so the result does not depend on which system is passed.
+        /// Returns the first Engineering Data container found among the components of the given
+        /// system in the schematic.
         /// </summary>
         internal static DataContainerReference GetEDContainerFromSystem(DataReference system, IFullContext context)
         {
@@ -78,6 +81,8 @@ namespace Melmedex.Simulation.Core
             IEnumerable<DataReference> systemReferences = ProjectSchematicHelper.GetDataReferencesByType(context, schematic, "System");
             foreach (DataReference sysRef in systemReferences)
             {
+                if (sysRef.DataIdentifier != system.DataIdentifier)
+                    continue;
                 List<DataReference> refs = DataModelHelper.GetProperty<List<DataReference>>(context, sysRef, "Components");
                 foreach (DataReference compRef in refs)
                 {
@@ -1035,11 +1040,11 @@ namespace Melmedex.Simulation.Core
             else
             {
                 // Reached when no sourceRef was found: ACP setup, solution, or nothing at all.
-                // Tries the solution, then the model, then the ACP provider. A null reference
-                // matches an import with a null Source.
-                return GetSimulationImportOptionsBySource(context, container, solutionRef)
-                    ?? GetSimulationImportOptionsBySource(context, container, modelRef)
-                    ?? GetSimulationImportOptionsBySource(context, container, acpRef);
+                // Tries the solution, then the model, then the ACP provider. Null references
+                // are skipped.
+                return (null != solutionRef ? GetSimulationImportOptionsBySource(context, container, solutionRef) : null)
+                    ?? (null != modelRef ? GetSimulationImportOptionsBySource(context, container, modelRef) : null)
+                    ?? (null != acpRef ? GetSimulationImportOptionsBySource(context, container, acpRef) : null);
             }
         }
 
