@@ -8,6 +8,7 @@ using Melmedex.Core.DataModel.DataObjects;
 using Melmedex.Core.DataModel.ProjectSystem;
 using Melmedex.Host;
 using Melmedex.Simulation.Core.Commands;
+using Melmedex.Simulation.Core.Queries;
 using Xunit;
 
 namespace Melmedex.Tests.P063
@@ -76,6 +77,22 @@ namespace Melmedex.Tests.P063
             Exception failure = Assert.ThrowsAny<Exception>(() => runner.Session.CommandManager.RootContext.InvokeMethodAndWait(task.GetDataReference(), "GetStatus",
                 new ArgumentDictionary { { "AddinTaskInfoKey", "solve" } }));
             Assert.Contains("No add-in task information is kept under the key solve", failure.ToString());
+        }
+
+        [Fact]
+        public void ARemoteUpdateOfARigidDynamicsSolutionIsRefusedWithItsReason()
+        {
+            var output = new StringWriter();
+            JournalRunner runner = SimulationHost.Start(output);
+            Assert.True(runner.Run(SimulationHost.System) == 0, output.ToString());
+            DataContainerReference solution = SimulationHost.Cell(runner, "SimulationSolutionCellTemplate");
+            // The start offers no Rigid Dynamics template: the system gets the properties that template gives.
+            var properties = Melmedex.ProjectSchematic.Schematic.SystemOf(runner.Session.Project, solution).Properties;
+            properties["AnalysisType"] = new List<string> { "Transient" };
+            properties["SolverType"] = new List<string> { "RBD" };
+            var infoMessage = new Output<string>();
+            Assert.False(RemoteSolvePermissionsQuery.InvokeAndWait(runner.Session.CommandManager.RootContext, solution, true, false, infoMessage));
+            Assert.Contains("not supported for the RBD solver", infoMessage.Get());
         }
     }
 }

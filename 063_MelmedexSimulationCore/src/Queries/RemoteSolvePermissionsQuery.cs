@@ -67,10 +67,12 @@ namespace Melmedex.Simulation.Core.Queries
 				string solverType = GetPropertyForSystem (Container, "SolverType");
 				string physics = GetPropertyForSystem (Container, "PhysicsType");
 				if (analysisType == "Transient" && physics == "Structural" && solverType == "RBD") {
+					InfoMessage.Set ("Remote update is not supported for the RBD solver in Transient Structural analyses.");
 					AllowUpdate.SetIfNotNull (false);
 					return;
 				}
 				if (analysisType == "Explicit" && physics == "Structural" && solverType == "AUTODYN") {
+					InfoMessage.Set ("Remote update is not supported for the AUTODYN solver in Explicit Structural analyses.");
 					AllowUpdate.SetIfNotNull (false);
 					return;
 				}
