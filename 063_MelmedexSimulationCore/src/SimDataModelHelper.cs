@@ -75,6 +75,8 @@ namespace Melmedex.Simulation.Core
             // The match is exact, so ObjectType needs a public constructor with exactly those
             // runtime types, or this returns null.
             var constructors = t.GetConstructor(Type.GetTypeArray(obParams));
+            if (constructors == null)
+                throw new MissingMethodException(t.FullName, ".ctor");
             ObjectType newObject;
             // The constructor runs under the container's write lock, because constructing the
             // object places it in the container.
