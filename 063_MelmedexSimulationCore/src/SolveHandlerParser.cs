@@ -312,6 +312,7 @@ namespace Melmedex.Simulation.Core
                 catch (AbandonedMutexException)
                 {
                     flag2 = true;
+                    text2 = File.ReadAllText(filePath);
                 }
                 finally
                 {
