@@ -758,18 +758,20 @@ namespace Melmedex.Simulation.Core
             {
                 foreach (var src2 in src.Value)
                 {
-                    // The check uses container, not src2, so it gives the same result on every
-                    // pass. If container is not in the list, no upstream walk happens and the
-                    // result is false.
-                    if (mechanicalContainers.Contains(container))
+                    // Only sources that are in the Mechanical container list are checked and
+                    // walked upstream; other sources are skipped.
+                    if (mechanicalContainers.Contains(src2))
                     {
                         if (GetCellState(context, src2) == Melmedex.ProjectSchematic.State.Refreshed)
                         {
                             return true;
                         }
-                        // Returns from inside the loops, so only the first source is followed
-                        // upstream and any other sources are never checked.
-                        return IsAnyUpstreamContainerRefreshRequired(context, mechanicalContainers, src2);
+                        // Returns only when this source's upstream needs a refresh, so the
+                        // remaining sources are still checked otherwise.
+                        if (IsAnyUpstreamContainerRefreshRequired(context, mechanicalContainers, src2))
+                        {
+                            return true;
+                        }
                     }
                 }
             }
