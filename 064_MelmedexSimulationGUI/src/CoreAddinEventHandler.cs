@@ -308,7 +308,10 @@ namespace Melmedex.Simulation.GUI
         {
             if (eventInfo.Name.Equals("FileSaveProjectSelected") ||
                 eventInfo.Name.Equals("Solve") ||
-                eventInfo.Name.Equals("ForceTableModelUpdate")
+                eventInfo.Name.Equals("ForceTableModelUpdate") ||
+                eventInfo.Name.Equals("AfterAcquire") ||
+                eventInfo.Name.Equals("DownstreamContainerAdded") ||
+                eventInfo.Name.Equals("DownstreamContainerRemoved")
                 )
             {
                 return true;
