@@ -136,7 +136,7 @@ namespace Melmedex.Simulation.GUI
                                 {
                                     using (context.CommandContext.DisableRecording())
                                     {
-                                        ExitSimulationEditor.InvokeAndWait(context.CommandContext, simulationContainer, false);
+                                        ExitSimulationEditor.InvokeAndWait(context.CommandContext, solutionContainer, false);
                                         break;
                                     }
                                 }
