@@ -379,6 +379,8 @@ namespace Melmedex.TurboSystem.AFDCore
         {
             FileStream aorFile = new FileStream(filename, FileMode.Open, FileAccess.Read);
             StreamReader aorStream = new StreamReader(aorFile);
+            try
+            {
             IFormatProvider aorFormatter = new CultureInfo("en-US");
             string aorLine;
             string[] aorValues;
@@ -477,9 +479,8 @@ namespace Melmedex.TurboSystem.AFDCore
                 airTcbySp[p] = float.Parse((string)aorArrlist[1], aorFormatter);
 
                 aorLine = aorStream.ReadLine();														// Skip useless line between values
-                // The section count comes from NLOSS in the file, not a fixed 5. The section
-                // arrays hold 5 entries, so a larger NLOSS overruns them.
-                for (int l = 0; l < (airNloss[p]); l++)
+                // Always reads 5 sections, matching the writer and the 5-entry section arrays.
+                for (int l = 0; l < 5; l++)
                 {
                     aorLine = aorStream.ReadLine();
                     aorValues = aorLine.Split(null);
@@ -527,8 +528,12 @@ namespace Melmedex.TurboSystem.AFDCore
             {
                 airCH[k] = 1;
             }
-            aorStream.Close();
-            aorFile.Close();
+            }
+            finally
+            {
+                aorStream.Close();
+                aorFile.Close();
+            }
         }
 
         /// <summary>
@@ -580,8 +585,7 @@ namespace Melmedex.TurboSystem.AFDCore
                     airStreamA.WriteLine("C NBLDES TCBYSP");
                     airStreamA.WriteLine(String.Format(airFormatter, "{0:0}", airNbldes[p]) + "\t" + String.Format(airFormatter, "{0:0.###}", airTcbySp[p]));
                     airStreamA.WriteLine("C RATLE   RATTE   BET1B   BET2B   CHORD    TOVERC    XFCHRD    RLE     BINCSS");
-                    // Always writes 5 sections, whatever NLOSS says. Sections beyond the count
-                    // that was read stay at zero.
+                    // Always writes 5 sections, whatever NLOSS says, as ReadAorFile reads them.
                     for (int l = 0; l < 5; l++)
                     {
                         airStreamA.WriteLine(
@@ -899,6 +903,8 @@ namespace Melmedex.TurboSystem.AFDCore
 
             FileStream pltFile = new FileStream(filename, FileMode.Open, FileAccess.Read);
             StreamReader pltStream = new StreamReader(pltFile);
+            try
+            {
             IFormatProvider pltFormatter = new CultureInfo("en-US");
             // Read away infomation at top of output file
 
@@ -1027,8 +1033,12 @@ namespace Melmedex.TurboSystem.AFDCore
                 pltForceOGV = float.Parse((string)FileStr[3], pltFormatter);
                 pltTorqueOGV = float.Parse((string)FileStr[4], pltFormatter);
             }
-            pltStream.Close();
-            pltFile.Close();
+            }
+            finally
+            {
+                pltStream.Close();
+                pltFile.Close();
+            }
 
             // work out pressure ratios, efficiency, power, torque etc
 
