@@ -113,6 +113,7 @@ namespace Melmedex.TurboSystem.CCDGUI
                     datum = transformedData[i];
                     // Colour i belongs to curve i; fewer colours than curves throws
                     // ArgumentOutOfRangeException.
+                    curvepen.Dispose();
                     curvepen = new Pen(penColors[i]);
                     g.DrawCurve(curvepen, datum.ToArray());
                 }
@@ -227,6 +228,7 @@ namespace Melmedex.TurboSystem.CCDGUI
                 {
                     keyLine[0] = new PointF(panelWidth - xs + 20, ys + 20 + (i + 1) * 15);
                     keyLine[1] = new PointF(panelWidth - xs + 30, ys + 20 + (i + 1) * 15);
+                    curvepen.Dispose();
                     curvepen = new Pen(penColors[i]);
                     g.DrawLine(curvepen, keyLine[0], keyLine[1]);
                     PointF keyPoint = new PointF(keyLine[1].X + 5, keyLine[1].Y - 5);
@@ -236,7 +238,24 @@ namespace Melmedex.TurboSystem.CCDGUI
                 // spacing above.
                 float keybgheight = 40 + transformedData.Count * 15;
                 g.DrawRectangle(blackpen, panelWidth - xs + 10, ys, legend_width, keybgheight);
+                keyfont.Dispose();
+                keybrush.Dispose();
+                keyformat.Dispose();
             }
+            blackpen.Dispose();
+            blackbrush.Dispose();
+            curvepen.Dispose();
+            ticklabelfont.Dispose();
+            tickbrush.Dispose();
+            ticklabelformat.Dispose();
+            yticklabelformat.Dispose();
+            titlefont.Dispose();
+            titlebrush.Dispose();
+            titleformat.Dispose();
+            xaxisfont.Dispose();
+            xaxisbrush.Dispose();
+            xaxisformat.Dispose();
+            yaxisformat.Dispose();
         }
     }
 }
