@@ -1061,15 +1061,17 @@ namespace Melmedex.TurboSystem.RTDCore
         {
             // FileMode.Create truncates an existing file. Each line is written as X, Y and a zero
             // Z.
-            FileStream fstream = new FileStream(filename, FileMode.Create, FileAccess.Write);
-            StreamWriter stream = new StreamWriter(fstream);
-            stream.BaseStream.Seek(0, System.IO.SeekOrigin.Begin); // overwrite existing file
+            using (FileStream fstream = new FileStream(filename, FileMode.Create, FileAccess.Write))
+            {
+                StreamWriter stream = new StreamWriter(fstream);
+                stream.BaseStream.Seek(0, System.IO.SeekOrigin.Begin); // overwrite existing file
 
-            for (int i = 0; i < points.Length; i++)
-                stream.WriteLine(points[i].X.ToString() + "   " + points[i].Y.ToString() + "   0.0");
+                for (int i = 0; i < points.Length; i++)
+                    stream.WriteLine(points[i].X.ToString() + "   " + points[i].Y.ToString() + "   0.0");
 
-            stream.Flush();
-            fstream.Close();
+                stream.Flush();
+                fstream.Close();
+            }
         }
 
         internal aerodynamics Aero { get { return this.aero; } }
