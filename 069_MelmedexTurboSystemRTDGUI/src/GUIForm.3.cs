@@ -421,14 +421,14 @@ namespace Melmedex.TurboSystem.RTDGUI
 						throw new FormatException("Invalid input for axial tip clearance ratio" +
 						                          "\n\nPlease check the value and try again.");
 					}
-					// Zero clearance is allowed, and a ratio of exactly 1.0 passes the upper
+					// Zero clearance is allowed, and a ratio of exactly 1.0 fails the upper
 					// check.
 					if (userClearRatio < 0.0)
 					{
 						throw new Exception("Axial tip clearance ratio must be >= 0" +
 						                    "\n\nPlease check the value and try again.");
 					}
-					if (userClearRatio > 1.0)
+					if (userClearRatio >= 1.0)
 					{
 						throw new Exception("Axial tip clearance must be < 1" +
 						                    "\n\nPlease check the value and try again.");
