@@ -694,8 +694,8 @@ namespace Melmedex.TurboSystem.RTDGUI
                 float[] yout = new float[5];
                 float x1, x2, f;
                 Graphics g = e.Graphics;
-                Pen pn1 = new Pen(System.Drawing.Color.Black, 1);
-                Pen pn2 = new Pen(System.Drawing.Color.Red, 1);
+                using (Pen pn1 = new Pen(System.Drawing.Color.Black, 1), pn2 = new Pen(System.Drawing.Color.Red, 1))
+                {
                 PointF[] p1 = new PointF[5];
                 PointF[] p2 = new PointF[5];
                 PointF[] p3 = new PointF[2];
@@ -781,6 +781,7 @@ namespace Melmedex.TurboSystem.RTDGUI
                 // the sketch whenever the panel is resized.
                 lblStation2.Location = new System.Drawing.Point((int)p2[0].X + 40, (int)p2[0].Y - 5);
                 lblStation3.Location = new System.Drawing.Point((int)p2[4].X - 5, (int)p2[4].Y - 50);
+                }
             }
             catch
             {
