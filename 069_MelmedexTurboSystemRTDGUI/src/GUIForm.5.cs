@@ -32,7 +32,7 @@ namespace Melmedex.TurboSystem.RTDGUI
                 float a, b, sf;
 
                 Graphics g = e.Graphics;
-                Pen p1 = new Pen(Color.Red, 1), p2 = new Pen(Color.Black, 1);
+                Pen p1 = Pens.Red, p2 = Pens.Black;
                 float W1, H1, border;
 
                 W1 = VelTriIn.Size.Width;
@@ -139,12 +139,12 @@ namespace Melmedex.TurboSystem.RTDGUI
                 float a, b, sf;
 
                 Graphics g = e.Graphics;
-                Pen p1 = new Pen(Color.Red, 1), p2 = new Pen(Color.Black, 1);
+                Pen p1 = Pens.Red, p2 = Pens.Black;
                 float W1, H1, border;
 
                 W1 = VelTriExit.Size.Width;
                 border = 30;
-                H1 = VelTriIn.Size.Height - 60;
+                H1 = VelTriExit.Size.Height - 60;
 
                 // calc pixels per m/s
                 if (vw3rms < 0)
@@ -643,7 +643,7 @@ namespace Melmedex.TurboSystem.RTDGUI
         {
             try
             {
-                openCaseFileDialog.InitialDirectory = Environment.SpecialFolder.Personal.ToString();
+                openCaseFileDialog.InitialDirectory = Environment.GetFolderPath(Environment.SpecialFolder.Personal);
                 DialogResult result = openCaseFileDialog.ShowDialog();
                 if (result.Equals(DialogResult.OK))
                 {
@@ -674,7 +674,7 @@ namespace Melmedex.TurboSystem.RTDGUI
                 // Moving focus to the tab control first makes the focused input fire its Leave
                 // handler. Its value is then committed before the dialog opens.
                 tabControl1.Focus();
-                saveCaseFileDialog.InitialDirectory = Environment.SpecialFolder.Personal.ToString();
+                saveCaseFileDialog.InitialDirectory = Environment.GetFolderPath(Environment.SpecialFolder.Personal);
                 DialogResult result = saveCaseFileDialog.ShowDialog();
             }
             catch (FormatException err)
