@@ -557,6 +557,8 @@ namespace Melmedex.TurboSystem.TurboSetupGUI
         {
             FileStream myStream = new FileStream(filename, FileMode.Create, FileAccess.Write);
             StreamWriter csvWriter = new StreamWriter(myStream);
+            try
+            {
             // en-US formatting forces a period as the decimal separator, so numbers don't add
             // extra commas to the comma-separated columns.
             CultureInfo provider = new CultureInfo("en-US");
@@ -625,8 +627,12 @@ namespace Melmedex.TurboSystem.TurboSetupGUI
             // Flush before close so buffered rows reach the file. Closing the writer also closes
             // the stream.
             csvWriter.Flush();
-            csvWriter.Close();
-            myStream.Close();
+            }
+            finally
+            {
+                csvWriter.Close();
+                myStream.Close();
+            }
         }
 
         private Dictionary<string, DataReference> PlottingParameters(DataReference tffSys)
