@@ -928,7 +928,7 @@ namespace Melmedex.TurboSystem.TurboSetupGUI
                     if (_speedlineActive[i])
                     {
                         // get number of massflows and conver to string
-                        int num = massflowsCount[i];
+                        int num = getMassFlowList(i).Length;
                         nums = new string[1];
                         // The count is converted with the current culture. An integer has no
                         // decimal separator, so the stored text is plain digits.
@@ -950,7 +950,7 @@ namespace Melmedex.TurboSystem.TurboSetupGUI
                             nums[j] = massFlows[j].ToString();
                         }
                         Analysis_Setups.FlareControl.InputParameters.Parameters["Massflows " + i].Value = nums;
-                        // This logs the number of strings written, which can differ from the count
+                        // This logs the number of strings written, which matches the count
                         // stored under "Number of Massflows i".
                         Core.Utilities.Logger.Msg(nums.Length + " massflows written.");
                     }
@@ -959,11 +959,12 @@ namespace Melmedex.TurboSystem.TurboSetupGUI
             catch (Exception btnEx)
             {
                 // A failure while writing mass flows is logged with the full exception text,
-                // reported to the user and closes the form. Close does not leave this method, so
-                // the unit, count and result steps below still run.
+                // reported to the user and closes the form. The method then returns, so the unit,
+                // count and result steps below do not run.
                 Core.Utilities.Logger.Msg("Writing GUI Massflows Failed!" + btnEx.ToString());
                 MessageBox.Show("Writing of GUI inputs failed!");
                 Close();
+                return;
             }
 
             // write max speedlines value (String)
@@ -1006,8 +1007,8 @@ namespace Melmedex.TurboSystem.TurboSetupGUI
             }
             foreach (List<Control> speedline in _speedlines)
             {
-                speedline[9].BackColor = Color.White;    // min flow range
-                speedline[10].BackColor = Color.White;   // max flow range
+                speedline[8].BackColor = Color.White;    // min flow range
+                speedline[9].BackColor = Color.White;    // max flow range
             }
 
             // Results are added only after all inputs have been written above, so they are built
