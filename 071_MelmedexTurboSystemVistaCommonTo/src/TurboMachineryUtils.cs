@@ -18,15 +18,15 @@ namespace Melmedex.TurboSystem.VistaCommonTools
 
             if (bounded)
             {
-                // Clamping assumes upper.Y >= lower.Y; with a decreasing line, the two checks clip
-                // in the wrong sense.
-                if (y > upper.Y)
+                // Clamp to the range spanned by the two points' Y values, whichever order they
+                // are in.
+                if (y > Math.Max(lower.Y, upper.Y))
                 {
-                    y = upper.Y;
+                    y = Math.Max(lower.Y, upper.Y);
                 }
-                if (y < lower.Y)
+                if (y < Math.Min(lower.Y, upper.Y))
                 {
-                    y = lower.Y;
+                    y = Math.Min(lower.Y, upper.Y);
                 }
             }
             return y;
