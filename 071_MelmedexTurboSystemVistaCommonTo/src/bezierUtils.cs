@@ -160,9 +160,8 @@ namespace Melmedex.TurboSystem.VistaCommonTools
             {
                 PointF pt = BezierPt(ctrlPts, t);
                 y_test = pt.Y;
-                // The relative error divides by y, so y = 0 gives infinity or NaN and the loop
-                // never converges there.
-                if (Math.Abs(y - y_test) / y < eps)
+                // The relative error divides by y; at y = 0 the absolute error is used instead.
+                if ((y == 0.0 ? Math.Abs(y - y_test) : Math.Abs(y - y_test) / y) < eps)
                 {
                     return BezierPt(ctrlPts, t).X;
                 }
