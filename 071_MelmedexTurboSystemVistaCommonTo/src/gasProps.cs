@@ -102,9 +102,16 @@ namespace Melmedex.TurboSystem.VistaCommonTools
                 //Read xml file
                 FileStream fxml = new FileStream(filename, FileMode.Open, FileAccess.Read);
                 StreamReader reader = new StreamReader(fxml);
-                XDocument doc = XDocument.Load(reader);
-                reader.Close();
-                fxml.Close();
+                XDocument doc;
+                try
+                {
+                    doc = XDocument.Load(reader);
+                }
+                finally
+                {
+                    reader.Close();
+                    fxml.Close();
+                }
                 //Materials container
                 XElement containerXML = doc.Element("fluids");
                 //Read individual materials
