@@ -278,7 +278,7 @@ namespace Melmedex.TurboSystem.VistaCommonTools
         {
             float[] arclength = new float[numSplinePoints];
             float dist;
-            PointF p = new PointF(0.0f,0.0f);
+            PointF p = mspline.SplPts[numSplinePoints - 1];
 
             arclength[0] = 0.0f;
 
@@ -295,8 +295,8 @@ namespace Melmedex.TurboSystem.VistaCommonTools
                 arclength[index] = arclength[index] / arclength[numSplinePoints - 1];
             }
 
-            // When Sreq is 1 or more no station exceeds it, so the method returns (0, 0) rather
-            // than the end point; negative Sreq extrapolates off the first segment.
+            // When Sreq is 1 or more no station exceeds it, so the method returns the end point;
+            // negative Sreq extrapolates off the first segment.
             for (int i = 1; i < numSplinePoints; i++)
             {
                 if (arclength[i] > Sreq)
