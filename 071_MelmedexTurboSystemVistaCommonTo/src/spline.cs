@@ -128,11 +128,12 @@ namespace Melmedex.TurboSystem.VistaCommonTools
             // second time round we know the length, and hence know what the parameterisation
             // ought to be at the spline points. The defining point parameterisation will 
             // therefore shift slightly on the second iteration through the loop.
+            s = CalcS(splPts);
             for (int i = 0; i < defPts.Length; i++)
             {
-                // Replaces the chord-length parameter of each defining point with the parameter
-                // its spline point received in the first pass, so the second pass uses those
-                // values as the knots.
+                // Replaces the chord-length parameter of each defining point with the normalised
+                // arc length at its spline point on the first-pass spline, so the second pass uses
+                // those values as the knots.
                 defS[i] = s[defPtsIndex[i]];
             }
 
