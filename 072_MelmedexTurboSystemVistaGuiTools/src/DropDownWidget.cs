@@ -113,8 +113,9 @@ namespace Melmedex.TurboSystem.VistaGuiTools
         /// </summary>
         public void PopulateDataModel(bool SIunits)
         {
-            // With nothing selected the index is -1, which is still converted into an enum value
-            // of -1 and saved.
+            // With nothing selected the index is -1, and nothing is saved.
+            if (_editor.SelectedIndex < 0)
+                return;
             Enum value = (Enum)Enum.ToObject(_enumType, _editor.SelectedIndex);
             using (_context.ContainerWriteLock(_wbOperations.GetDataReference().Container))
             {
