@@ -380,8 +380,8 @@ namespace Melmedex.TurboSystem.VistaGuiTools
                             // pattern by dataset index i. A line therefore keeps its colour across
                             // datasets while the dash tells datasets apart. There are 20 colours
                             // and 6 dash patterns.
-                            pen = new Pen(_penColors[j], PenScale);
-                            pen.DashPattern = _dashPatterns[i];
+                            pen = new Pen(_penColors[j % _penColors.Count], PenScale);
+                            pen.DashPattern = _dashPatterns[i % _dashPatterns.Count];
                             pen.DashStyle = DashStyle.Custom;
                             // DrawCurve draws a smoothed spline through the points, not straight
                             // segments.
@@ -578,17 +578,17 @@ namespace Melmedex.TurboSystem.VistaGuiTools
                 PointF[] p = new PointF[2];
                 // One legend entry is drawn per line in the first dataset. The colour and the
                 // LegendKey text are taken at the same index as the line colours.
-                for (int i = 0; i < pointDatablock[0].Count; i++)
+                for (int i = 0; pointDatablock.Count > 0 && i < pointDatablock[0].Count; i++)
                 {
                     // Entries are stacked at twice the legend font size apart.
                     p[0] = new PointF(clientHeight - GraphSpacingX + 20, GraphSpacingY + 20 + (i + 1) * (2.0f * FontScaleLegend));
                     p[1] = new PointF(clientHeight - GraphSpacingX + 30, GraphSpacingY + 20 + (i + 1) * (2.0f * FontScaleLegend));
-                    pen = new Pen(_penColors[i], PenScale);
+                    pen = new Pen(_penColors[i % _penColors.Count], PenScale);
                     g.DrawLine(pen, p[0], p[1]);
 
                     // add series title
                     PointF ptitle = new PointF(p[1].X + 5, p[1].Y - 5);
-                    g.DrawString(_legendKey[i], legend_font, legend_brush, ptitle);
+                    g.DrawString(i < _legendKey.Count ? _legendKey[i] : "", legend_font, legend_brush, ptitle);
                 }
 
                 // second series
@@ -608,7 +608,7 @@ namespace Melmedex.TurboSystem.VistaGuiTools
                         pen = new Pen(Color.Black, PenScale);
                         // The legend uses shorter dash patterns so the dashes are visible on a
                         // short sample line. Each index matches the same index in _dashPatterns.
-                        pen.DashPattern = _legendDashPatterns[i];
+                        pen.DashPattern = _legendDashPatterns[i % _legendDashPatterns.Count];
                         g.DrawLine(pen, p[0], p[1]);
 
                         // add series title
@@ -635,6 +635,7 @@ namespace Melmedex.TurboSystem.VistaGuiTools
 
             // cleanup memory
             g.Dispose();
+            bmp.Dispose();
         }
 
         /// <summary>A helper method to create a formatted string for a tick label.</summary>
