@@ -65,13 +65,15 @@ namespace Melmedex.VistaTF.DataModel.Commands
             
             if (vtfProductDataRef != null)
             {                
+                FileStream fstream = null;
+                StreamReader sr = null;
                 try
                 {
                     // Open the file
-                    FileStream fstream = new FileStream(FilePath, FileMode.Open, FileAccess.Read);
+                    fstream = new FileStream(FilePath, FileMode.Open, FileAccess.Read);
                     
                     // Read the data
-                    StreamReader sr = new StreamReader(fstream);
+                    sr = new StreamReader(fstream);
                     IFormatProvider ic_en_US = new System.Globalization.CultureInfo("en-US");
                     String s = "";
                     var data_read = new List<string>();
@@ -256,8 +258,8 @@ namespace Melmedex.VistaTF.DataModel.Commands
 
                     }
 
-                    // Reached only on success. When an exception is thrown, the reader and stream
-                    // are left open until they are collected.
+                    // Reached only on success. When an exception is thrown, the finally block below
+                    // closes the reader and stream.
                     sr.Close();
                     fstream.Close();
 
@@ -267,6 +269,11 @@ namespace Melmedex.VistaTF.DataModel.Commands
                     // Rewraps every failure, including the messages thrown above, so the user sees
                     // the inner message text.
                     throw new UserReadableFailureException(ex.Message.ToString(), ex);
+                }
+                finally
+                {
+                    if (sr != null) sr.Close();
+                    if (fstream != null) fstream.Close();
                 }
 
                 
