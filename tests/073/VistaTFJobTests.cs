@@ -122,6 +122,17 @@ namespace Melmedex.Tests.P073
         }
 
         [Fact]
+        public void ASolutionUpdatedBeforeItsSetupFailsAndRunsOnceTheSetupIsUpdated()
+        {
+            CreateSystem(Geometry);
+            Fail("Turbo.UpdateThroughflowSolution Container=$solution");
+            Assert.False(Data<Solution>("Solution").Solving);
+
+            Run("Turbo.UpdateThroughflowSetup Container=$setup", "Turbo.UpdateThroughflowSolution Container=$solution");
+            Assert.Contains("Solution converged", File.ReadAllText(SolverFile("SYS.scn")));
+        }
+
+        [Fact]
         public void ASetupWithoutGeometryIsRefused()
         {
             CreateSystem(null);

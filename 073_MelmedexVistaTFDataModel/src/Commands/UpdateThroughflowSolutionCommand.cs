@@ -65,6 +65,10 @@ namespace Melmedex.VistaTF.DataModel.Commands
                         context.Project.SignalRefreshed(Container);
                     }                    
 
+                    Process solverProcess = null;
+                    string outputPath;
+                    try
+                    {
                     // Write solution file
                     string sourceFileName = solution.WriteVistaTFFile(context);
                     sourceFileName = Path.GetFileName(sourceFileName);
@@ -77,7 +81,7 @@ namespace Melmedex.VistaTF.DataModel.Commands
                     // is built from the same directory and the .scn name, so this is where the log
                     // is read afterwards.
                     string testDir = context.Project.FileManager.GetActiveAddinDirectoryPath(solution.GetSystemID(context), "VTF");
-                    string outputPath = Path.Combine(testDir, scnFile);
+                    outputPath = Path.Combine(testDir, scnFile);
 
                     try
                     {
@@ -91,12 +95,9 @@ namespace Melmedex.VistaTF.DataModel.Commands
                         throw new UserReadableFailureException(Message.Format("Failed to remove the solver output file {0}", outputPath)).SetDataContainerReference(Container);
                     }
                     // Prepare the ACLE to released the ACLE thread while the solve is running
-                    Process solverProcess = null;
                     // The release request is published and awaited before the solver starts, not
                     // fire-and-forget.
                     Melmedex.Core.Events.EventManager.FrameworkInstance.PublishAndWait(new Melmedex.Core.Events.RequestAcleReleaseEvent("VistaTF")); 
-                    try
-                    {
                         ProcessStartInfo info = new ProcessStartInfo();
                         info.FileName = DataModelAddin.SolverPath;
                         // Both names are quoted so that paths with spaces survive. They are
@@ -119,6 +120,7 @@ namespace Melmedex.VistaTF.DataModel.Commands
                         {
                             // Attempt to kill the process
                             solverProcess.Kill();
+                            solverProcess.Dispose();
                             throw (new UserReadableFailureException(Message.Format("Update aborted: The Vista TF solver has timed out."))).SetDataContainerReference(Container);
                         }
                     }
@@ -133,6 +135,7 @@ namespace Melmedex.VistaTF.DataModel.Commands
                         }
                     }
 
+                    using (solverProcess)
                     if (solverProcess != null)
                     {                        
                         // Scan through the log file and report only the warnings and errors
