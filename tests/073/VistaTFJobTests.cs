@@ -122,6 +122,16 @@ namespace Melmedex.Tests.P073
         }
 
         [Fact]
+        public void AGeometryWhoseLastQOEndsTheRotatingRowGivesTheReferenceDiameter()
+        {
+            // Five QOs: the first diffuser QO, which ends the impeller, is the last one.
+            CreateSystem(Geometry.Replace("8  0.001", "5  0.001"));
+            Run("Turbo.UpdateThroughflowSetup Container=$setup");
+
+            Assert.Contains("90000  0.6  0.089", File.ReadAllText(SolverFile("SYS.aer")));
+        }
+
+        [Fact]
         public void ASolutionUpdatedBeforeItsSetupFailsAndRunsOnceTheSetupIsUpdated()
         {
             CreateSystem(Geometry);

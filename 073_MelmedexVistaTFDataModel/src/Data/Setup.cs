@@ -277,9 +277,9 @@ namespace Melmedex.VistaTF.DataModel.Data
             }
             set
             {
-                // The check warns but still stores the value. It accepts 1 even though the spec
-                // minimum is 3, and it rejects even numbers.
-                if (value < 1 || value > 19 || value % 2 == 0)
+                // The check warns but still stores the value. It rejects values below the spec
+                // minimum of 3, and it rejects even numbers.
+                if (value < 3 || value > 19 || value % 2 == 0)
                 {
                     ErrorMessage.showMessage(
                         MessageType.Error, null,
@@ -1099,14 +1099,19 @@ namespace Melmedex.VistaTF.DataModel.Data
 
             ComponentState myState = GetCellState(context);
             // With no geometry connection and the cell awaiting refresh, the cell is marked
-            // refreshed and the conditions are never read in this call.
+            // refreshed, and the conditions are read only if a conditions connection exists.
             if ((geometryDataConnections.Count == 0) && (myState.State == State.ToBeRefreshed))
             {
+                bool noConditions;
                 using (context.ContainerWriteLock(this.Container.ContainerReference))
                 {
                     this.Container.SignalRefreshed();
+                    noConditions = (this.ConditionsDataConnections.Count == 0);
                 }
-                return;
+                if (noConditions)
+                {
+                    return;
+                }
             }
 
             // iterate over the geometry connections, fetch data
@@ -1284,7 +1289,8 @@ namespace Melmedex.VistaTF.DataModel.Data
                             {
                                 // Rotation direction, flow option and fluid option are reset to
                                 // fixed defaults rather than taken from the transfer data, unless
-                                // they are parameterized.
+                                // they are parameterized. Pumps and hydraulic turbines keep their
+                                // fluid option.
                                 RotationalDirection = RotationType.RightHanded;
                             }
                             if (!excludedProperties.ContainsKey("RotationalSpeed"))
@@ -1298,7 +1304,9 @@ namespace Melmedex.VistaTF.DataModel.Data
                             {
                                 FlowOption = FlowType.MassFlow;
                             }
-                            if (!excludedProperties.ContainsKey("FluidOption"))
+                            if (!excludedProperties.ContainsKey("FluidOption") &&
+                                MachineTypeOption != MachineType.Pump &&
+                                MachineTypeOption != MachineType.HydraulicTurbine)
                             {
                                 FluidOption = FluidType.IdealGas;
                             }
@@ -1943,10 +1951,12 @@ namespace Melmedex.VistaTF.DataModel.Data
                 // Upstream geometry text is written with WriteLine, so the file gains a trailing
                 // newline. An imported file is instead copied byte for byte, overwriting any
                 // existing file.
-                StreamWriter geoStream = new StreamWriter(geoFilename);
-                geoStream.WriteLine(tfFile);
-                geoStream.Flush();
-                geoStream.Close();
+                using (StreamWriter geoStream = new StreamWriter(geoFilename))
+                {
+                    geoStream.WriteLine(tfFile);
+                    geoStream.Flush();
+                    geoStream.Close();
+                }
             }
             else if (importLocation != null)
             {
@@ -2007,23 +2017,25 @@ namespace Melmedex.VistaTF.DataModel.Data
                 }
                 string setupFileHandle = ReadTemplate(templateFile, templateType.Control);
 
-                StreamWriter controlFileStream = new StreamWriter(controlFilename);
-                // The template text is the format pattern. Placeholder {0} is the geometry file
-                // name without its directory, and {1} to {9} follow the argument order here.
-                // Reordering the arguments changes which value lands in which template slot.
-                controlFileStream.Write(setupFileHandle,
-                    Path.GetFileName(geoFilename),
-                    numStreamlines.ToString(CultureInfo.InvariantCulture),
-                    maxIterations.ToString(CultureInfo.InvariantCulture),
-                    domainSplits.ToString(CultureInfo.InvariantCulture),
-                    streamsplitPerm.ToString(CultureInfo.InvariantCulture),
-                    type.ToString(CultureInfo.InvariantCulture),
-                    density.ToString(CultureInfo.InvariantCulture),
-                    wallBC.ToString(CultureInfo.InvariantCulture),
-                    cmInit.ToString(CultureInfo.InvariantCulture),
-                    underRelaxL.ToString(CultureInfo.InvariantCulture));
-                controlFileStream.Flush();
-                controlFileStream.Close();
+                using (StreamWriter controlFileStream = new StreamWriter(controlFilename))
+                {
+                    // The template text is the format pattern. Placeholder {0} is the geometry file
+                    // name without its directory, and {1} to {9} follow the argument order here.
+                    // Reordering the arguments changes which value lands in which template slot.
+                    controlFileStream.Write(setupFileHandle,
+                        Path.GetFileName(geoFilename),
+                        numStreamlines.ToString(CultureInfo.InvariantCulture),
+                        maxIterations.ToString(CultureInfo.InvariantCulture),
+                        domainSplits.ToString(CultureInfo.InvariantCulture),
+                        streamsplitPerm.ToString(CultureInfo.InvariantCulture),
+                        type.ToString(CultureInfo.InvariantCulture),
+                        density.ToString(CultureInfo.InvariantCulture),
+                        wallBC.ToString(CultureInfo.InvariantCulture),
+                        cmInit.ToString(CultureInfo.InvariantCulture),
+                        underRelaxL.ToString(CultureInfo.InvariantCulture));
+                    controlFileStream.Flush();
+                    controlFileStream.Close();
+                }
 
                 string aeroFile;
                 if (aeroTemp != null)
@@ -2089,24 +2101,26 @@ namespace Melmedex.VistaTF.DataModel.Data
                         }
                 }
 
-                StreamWriter aeroFileStream = new StreamWriter(aeroFilename);
-                // Aero template slots in order: speed in rev/min, mass flow in kg/s, reference
-                // diameter in m, the flow-option value, viscosity, the two fluid values, inlet Pt
-                // in Pa, inlet Tt in K, swirl in degrees, and blockage.
-                aeroFileStream.Write(aeroFileHandle,
-                    omega.ToString(CultureInfo.InvariantCulture),
-                    massFlow.ToString(CultureInfo.InvariantCulture),
-                    refDiameter.ToString(CultureInfo.InvariantCulture),
-                    tmpString,
-                    refMue.ToString(CultureInfo.InvariantCulture),
-                    tmpString1,
-                    tmpString2,
-                    inletPt.ToString(CultureInfo.InvariantCulture),
-                    inletTt.ToString(CultureInfo.InvariantCulture),
-                    swirlAngle.ToString(CultureInfo.InvariantCulture),
-                    blockageVelocity.ToString(CultureInfo.InvariantCulture));
-                aeroFileStream.Flush();
-                aeroFileStream.Close();
+                using (StreamWriter aeroFileStream = new StreamWriter(aeroFilename))
+                {
+                    // Aero template slots in order: speed in rev/min, mass flow in kg/s, reference
+                    // diameter in m, the flow-option value, viscosity, the two fluid values, inlet Pt
+                    // in Pa, inlet Tt in K, swirl in degrees, and blockage.
+                    aeroFileStream.Write(aeroFileHandle,
+                        omega.ToString(CultureInfo.InvariantCulture),
+                        massFlow.ToString(CultureInfo.InvariantCulture),
+                        refDiameter.ToString(CultureInfo.InvariantCulture),
+                        tmpString,
+                        refMue.ToString(CultureInfo.InvariantCulture),
+                        tmpString1,
+                        tmpString2,
+                        inletPt.ToString(CultureInfo.InvariantCulture),
+                        inletTt.ToString(CultureInfo.InvariantCulture),
+                        swirlAngle.ToString(CultureInfo.InvariantCulture),
+                        blockageVelocity.ToString(CultureInfo.InvariantCulture));
+                    aeroFileStream.Flush();
+                    aeroFileStream.Close();
+                }
 
                 string corFile;
                 if (corrTemp != null)
@@ -2122,12 +2136,14 @@ namespace Melmedex.VistaTF.DataModel.Data
                 }
                 string corFileHandle = ReadTemplate(corFile, templateType.Correlation);
 
-                StreamWriter correlationsFileStream = new StreamWriter(correlationFilename);
-                // The correlation template's single slot {0} receives meridionalVelocity, which is
-                // filled from PolytropicEfficiency above.
-                correlationsFileStream.Write(corFileHandle, meridionalVelocity.ToString(CultureInfo.InvariantCulture));
-                correlationsFileStream.Flush();
-                correlationsFileStream.Close();
+                using (StreamWriter correlationsFileStream = new StreamWriter(correlationFilename))
+                {
+                    // The correlation template's single slot {0} receives meridionalVelocity, which is
+                    // filled from PolytropicEfficiency above.
+                    correlationsFileStream.Write(corFileHandle, meridionalVelocity.ToString(CultureInfo.InvariantCulture));
+                    correlationsFileStream.Flush();
+                    correlationsFileStream.Close();
+                }
 
                 // Restart data on every downstream connection is removed once after a reference
                 // diameter change. The flag is cleared even when there are no downstream keys.
@@ -2159,10 +2175,12 @@ namespace Melmedex.VistaTF.DataModel.Data
             bool rotatingRowFound = false;
             bool finished = false;
 
-            // The file is opened read-only. Both streams are closed only on the normal path, and
-            // the parse failures above throw before the close calls.
+            // The file is opened read-only. Both streams are closed in the finally block, also
+            // when a parse failure throws.
             FileStream file = new FileStream(geoFilename, FileMode.Open, FileAccess.Read);
             StreamReader reader = new StreamReader(file);
+            try
+            {
             // Parsing uses en-US so that a decimal point in the file is read the same way on
             // machines with a comma decimal separator.
             IFormatProvider provider = new CultureInfo("en-US"); // use to ignore local culture
@@ -2314,9 +2332,9 @@ namespace Melmedex.VistaTF.DataModel.Data
                 loopCount += 1;
                 // This stops the scan once nqos rows have been read without reaching a type 1 row
                 // after a type 3 row. For example, with nqos = 5 the fifth row without the stop
-                // condition raises the error. That includes the row on which finished would
-                // otherwise have been set, if it is the nqos-th row.
-                if (loopCount == nqos)
+                // condition raises the error. A row that sets finished does not raise it, even
+                // if it is the nqos-th row.
+                if ((loopCount == nqos) && !finished)
                 {
                     throw new UserReadableFailureException(Message.Format(
                         "Reference Diameter Calculation: Can't find a rotating blade row.\n\n" +
@@ -2324,8 +2342,12 @@ namespace Melmedex.VistaTF.DataModel.Data
                 }
             }
 
-            reader.Close();
-            file.Close();
+            }
+            finally
+            {
+                reader.Close();
+                file.Close();
+            }
 
             // Calculate the reference diameter from the hub and shroud geometry
             double refDiam = new double();
@@ -2414,6 +2436,8 @@ namespace Melmedex.VistaTF.DataModel.Data
         private string ReadTemplate(string filename, templateType tt)
         {
             StreamReader templateReader = new StreamReader(filename);
+            try
+            {
 
             string version = templateReader.ReadLine();
             float fileVersion;
@@ -2467,6 +2491,11 @@ namespace Melmedex.VistaTF.DataModel.Data
             // both are closed.
             templateReader.Close();
             return results;
+            }
+            finally
+            {
+                templateReader.Close();
+            }
         }
 
         /// <summary>
@@ -2552,6 +2581,8 @@ namespace Melmedex.VistaTF.DataModel.Data
             // replaces its previous contents.
             FileStream file = new FileStream(filename, FileMode.Create, FileAccess.Write);
             StreamWriter writer = new StreamWriter(file);
+            try
+            {
             IFormatProvider provider = new CultureInfo("en-US"); // use to ignore local culture
             writer.BaseStream.Seek(0, SeekOrigin.Begin);
 
@@ -2610,7 +2641,11 @@ namespace Melmedex.VistaTF.DataModel.Data
                 string.Format(provider, "{0:e6}", _cpCoeff[7]));
             writer.WriteLine();
             writer.Flush();
-            file.Close();
+            }
+            finally
+            {
+                file.Close();
+            }
         }
         #region Data Transfer Overrides and Methods
 
