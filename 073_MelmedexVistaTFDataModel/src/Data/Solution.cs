@@ -210,18 +210,39 @@ namespace Melmedex.VistaTF.DataModel.Data
         }
 
         /// <summary>
-        /// Only the restart connection is released here; the setup connection reference and key are
-        /// left as they are.
+        /// Both the setup connection and the restart connection are released here, and their
+        /// references and keys are cleared.
         /// </summary>
         private void ReleaseUpstreamConnections(IFullContext context)
         {
             DataReference entity;
             Guid connectionKey;
+            DataReference setupEntity;
+            Guid setupKey;
 
             using (context.ContainerReadLock(Container.ContainerReference))
             {
                 entity = RestartDataConnectionRef;
                 connectionKey = RestartDataConnectionKey;
+                setupEntity = SetupDataConnectionRef;
+                setupKey = SetupDataConnectionKey;
+            }
+
+            if (setupEntity != null)
+            {
+                if (context.Project.HasContainer(setupEntity.Container))
+                {
+                    ArgumentDictionary setupArgList = new ArgumentDictionary();
+                    setupArgList.Add("Entity", setupEntity);
+                    setupArgList.Add("ConnectionKey", setupKey);
+                    context.InvokeMethodAndWait(setupEntity, "ReleaseDataConnection", setupArgList);
+                }
+
+                using (context.ContainerWriteLock(Container.ContainerReference))
+                {
+                    SetupDataConnectionRef = null;
+                    SetupDataConnectionKey = Guid.Empty;
+                }
             }
 
             if (entity == null)
@@ -249,6 +270,14 @@ namespace Melmedex.VistaTF.DataModel.Data
         public override void CopyRetainedData(IFullContext context, SourceDataObject src)
         {
             base.CopyRetainedData(context, src);
+
+            using (context.ContainerWriteLock(Container.ContainerReference))
+            {
+                SetupDataConnectionRef = null;
+                SetupDataConnectionKey = Guid.Empty;
+                RestartDataConnectionRef = null;
+                RestartDataConnectionKey = Guid.Empty;
+            }
 
             FindUpstreamSetup(context);
             FindUpstreamSolution(context);
