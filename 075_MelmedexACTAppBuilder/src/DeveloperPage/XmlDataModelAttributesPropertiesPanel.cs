@@ -81,15 +81,15 @@ namespace Melmedex.ACT.AppBuilder.DeveloperPage
 			{
 				return;
 			}
-			// Only the first property marked XmlDefault is synced, even if SetActiveTag built
-			// tables for several. If none is marked, propertyInfo is null and the next line
-			// throws.
-			PropertyInfo propertyInfo = _activeTag.GetType().GetProperties().FirstOrDefault((PropertyInfo p) => p.GetAttributes<XmlDefaultAttribute>().Any());
+			// The property marked XmlDefault whose name matches the table shown in the dialog is
+			// synced. If none matches, propertyInfo is null and the next line throws.
+			ISimPropertyTable propertyTable = ((TabularDataComponentRenderer)_tabularDataDialog.GetFirstOrDefaultComponent()).GetPropertyTable();
+			string tableName = ((LightProperty)(object)propertyTable).Name;
+			PropertyInfo propertyInfo = _activeTag.GetType().GetProperties().FirstOrDefault((PropertyInfo p) => p.Name == tableName && p.GetAttributes<XmlDefaultAttribute>().Any());
 			Dictionary<string, string> dictionary = (Dictionary<string, string>)propertyInfo.GetValue(_activeTag, null);
 			// The dictionary is rebuilt from the table on every edit, row add or row delete. Rows
 			// removed in the dialog are dropped only because of this Clear.
 			dictionary.Clear();
-			ISimPropertyTable propertyTable = ((TabularDataComponentRenderer)_tabularDataDialog.GetFirstOrDefaultComponent()).GetPropertyTable();
 			for (int i = 0; i < propertyTable.RowCount; i++)
 			{
 				// Moving ActiveRow changes what Properties[0] and Properties[1] return, so the row
@@ -260,9 +260,9 @@ namespace Melmedex.ACT.AppBuilder.DeveloperPage
 								// The stored value is mapped back to its display string at the
 								// same index. For example, with AllowedValues {"Low","High"} and
 								// MappedValues {0,1}, a stored 1 shows as "High". If the value is
-								// not among MappedValues, FindIndex gives no valid index and the
-								// lookup fails.
-								value2 = allowedValues[Microsoft.Scripting.Utils.CollectionUtils.FindIndex(mappedValues, (object v) => v.Equals(val))];
+								// not among MappedValues, its own string is shown.
+								int mappedIndex = Microsoft.Scripting.Utils.CollectionUtils.FindIndex(mappedValues, (object v) => v.Equals(val));
+								value2 = (mappedIndex >= 0 && mappedIndex < allowedValues.Length) ? allowedValues[mappedIndex] : val.ToString();
 							}
 							else
 							{
@@ -485,7 +485,8 @@ namespace Melmedex.ACT.AppBuilder.DeveloperPage
                 else if (sender.Control != "custom")
                 {
                     string value3 = (string)propertyChangedEventArgs.NewValue;
-                    property.SetValue(_activeTag, value3, null);
+                    object value4 = property.PropertyType.IsEnum ? Enum.Parse(property.PropertyType, value3) : (property.PropertyType == typeof(bool) ? (object)bool.Parse(value3) : value3);
+                    property.SetValue(_activeTag, value4, null);
                 }
             }
             if (this.AttributeChanged != null)
