@@ -234,6 +234,8 @@ namespace Melmedex.ACT.AppBuilder.DeveloperPage
                     tag.RemoveFromDataModel();
                     node.Delete();
                     _treeComponent.Refresh();
+                    foreach (ITreeNode stale in _contextMenus.Keys.Except(_treeComponent.GetAllNodes()).ToList())
+                        _contextMenus.Remove(stale);
                     if (TagDeleted != null)
                         TagDeleted(this, tag);
                 };
@@ -318,6 +320,7 @@ namespace Melmedex.ACT.AppBuilder.DeveloperPage
         {
             // Node ids restart on each rebuild.
             _treeComponent.ResetId();
+            _contextMenus.Clear();
             var rootNode = _treeComponent.CreateTreeNode(tag.ToString(), tag.GetDescription()) as TreeNode;
             rootNode.Tag = tag;
 
@@ -326,7 +329,7 @@ namespace Melmedex.ACT.AppBuilder.DeveloperPage
             TagInfo tagInfo = TagsInfos.GetTagWithNameAndParent(tag.TagName, parentsTagInfo);
             parentsTagInfo.Add(tagInfo);
 
-            FillContextMenu(rootNode, parentsTagInfo, tag);
+            FillContextMenu(rootNode, new List<TagInfo>(), tag);
 
             _treeComponent.SetTreeRoot(rootNode);
 
