@@ -106,6 +106,27 @@ namespace Melmedex.Tests.P075
             Assert.Contains(project, preferences);
         }
 
+        [Fact]
+        public void ARenamedProjectIsKeptInTheRecentProjectsUnderItsNewPath()
+        {
+            var pump = new Melmedex.ACT.AppBuilder.IDEProjectFile(_folder, "Pump");
+            pump.Save();
+
+            // The project's Name property, as its properties pane applies it.
+            RunScript(
+                "clr.AddReference('Melmedex.ACT.AppBuilder')\n" +
+                "from Melmedex.ACT.AppBuilder.Components import CProperties\n" +
+                "component = IDEApp.Panel.ExtensionEntity.GetComponent[CProperties]()\n" +
+                "properties = component.GetProperties()\n" +
+                "properties.Get('Name').Value = 'Pump2'\n" +
+                "component.ReadProperties(properties)\n",
+                "-ide -project \"" + pump.FilePath + "\"");
+
+            string preferences = File.ReadAllText(Path.Combine(_folder, "userdata", "ACT", "preferences", "appbuilder"));
+            Assert.Contains(Path.Combine(_folder, "Pump2.actpj"), preferences);
+            Assert.DoesNotContain(pump.FilePath, preferences);
+        }
+
         /// <summary>
         /// The App Builder's editing, as its pages drive it: each page's tools create the entities,
         /// the XML builder's attribute list and the toolbar's buttons are acted on as the page's

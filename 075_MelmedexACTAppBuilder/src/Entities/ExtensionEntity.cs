@@ -127,8 +127,9 @@ namespace Melmedex.ACT.AppBuilder.Entities
             // ProjectFile is created if null (to avoid useless unzip), and tag is changed
             ProjectFile.SetName(newName, filePath);
             ProjectInfo.Path = filePath;
-            // Name still holds the old name at this point, and is only updated on the last line.
-            IDEApp.Preferences.AddProject(Name);
+            // ProjectInfo is the preferences' own entry, so the new path is already in the list:
+            // it is saved here, as a use of the project.
+            IDEApp.Preferences.UseProject(ProjectInfo.Path);
             IDEApp.Preferences.RemoveNoLongerExistingProjects(false);
             Name = newName;
         }
