@@ -181,7 +181,7 @@ namespace Melmedex.ACT.AppBuilder.Entities
             ((PropertyBase) Tag).Control = "select";
             AddAttribute("presentation", "radio");
          }
-         if (((PropertyBase) Tag).Control == "slider")
+         if (((PropertyBase) Tag).Control == "slider" || GetAttribute("presentation") == "slider")
          {
             ((PropertyBase) Tag).Control = "float";
             AddAttribute("presentation", "slider");
