@@ -96,12 +96,13 @@ namespace Melmedex.ACT.AppBuilder.Entities
                 return;
 
             var name = (string)args.Value;
-            // An unchanged name must not be reported as a clash with itself.
-            if (name == this.Name)
+            // An unchanged name, or one changed only in letter case, must not be reported as a
+            // clash with itself.
+            if (string.Compare(name, this.Name, StringComparison.OrdinalIgnoreCase) == 0)
                 return;
 
             var parent = (ResourceEntity)this.GetComponent<CNode>().Parent;
-            if (parent.HaveAChildrenWithName(name))
+            if (parent != null && parent.HaveAChildrenWithName(name))
                 args.StateMessage.AddMessage(StateMessageTypes.Error, "Name already use by an other resource.");
         }
 
@@ -139,7 +140,7 @@ namespace Melmedex.ACT.AppBuilder.Entities
             var parent = (ResourceEntity)this.GetComponent<CNode>().Parent;
             // A root resource has no parent, so its name is used as typed without a uniqueness
             // pass.
-            if (parent != null)
+            if (parent != null && string.Compare(name, this.Name, StringComparison.OrdinalIgnoreCase) != 0)
                 name = parent.GetUniqName(name);
 
             this.MemoryEntity.Name = name;
