@@ -67,9 +67,10 @@ namespace Melmedex.ACT.AppBuilder
         /// <param name="rootEntity"></param>
         public void SetRootEntity(IDERootEntity rootEntity)
         {
-            // Only the components are cleared here, not _pathEntities, so the new root is appended
-            // after any existing entries.
+            // Both the components and _pathEntities are cleared here, so the new root starts a
+            // fresh path.
             _pathButtons.ClearComponents();
+            _pathEntities.Clear();
             AddEntity(rootEntity);
         }
 
