@@ -186,7 +186,9 @@ namespace Melmedex.ACT.AppBuilder
         private void ClientsCleanUp()
         {
             // Iterates over a copy so RemoveClient can change _clients during the loop.
-            var tempClients = _clients.ToList();
+            List<AppBuilderClientServiceProxy> tempClients;
+            lock (_clientsLocker)
+                tempClients = _clients.ToList();
             foreach (var client in tempClients)
                 if (!client.IsValid())
                     RemoveClient(client);
@@ -200,7 +202,9 @@ namespace Melmedex.ACT.AppBuilder
         {
             // Copied so callers can enumerate while clients are added or removed; IsValid is
             // checked lazily on each enumeration.
-            var tempClients = _clients.ToArray().ToList();
+            List<AppBuilderClientServiceProxy> tempClients;
+            lock (_clientsLocker)
+                tempClients = _clients.ToArray().ToList();
             return tempClients.Where(client => client.IsValid());
         }
 
