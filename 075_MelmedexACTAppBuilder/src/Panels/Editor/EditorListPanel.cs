@@ -155,8 +155,11 @@ namespace Melmedex.ACT.AppBuilder.Panels.Editor
 
 
             SearchBarBarComponentRenderer search = layout.Search;
-            // Unlike Initialize, this assumes the layout has a search bar.
-            search.HintText = "Search " + editor.EditorInfo.Name;
+            // As in Initialize, the layout may have no search bar.
+            if (search != null)
+            {
+                search.HintText = "Search " + editor.EditorInfo.Name;
+            }
         }
 
     }
