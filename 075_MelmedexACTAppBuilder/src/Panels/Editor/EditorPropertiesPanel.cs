@@ -187,7 +187,7 @@ namespace Melmedex.ACT.AppBuilder.Panels.Editor
 			for (int i = 0; i < listNewIndex.Count(); i++)
 			{
 				int newIndex = listNewIndex[i];
-				if (newIndex == -1) // -1 indicate drop at end
+				if (newIndex == -1 && i < (listNewIndex.Count() - 1)) // -1 indicate drop at end
 					newIndex = listProperties.Count - 1;
 				if (i < (listNewIndex.Count() - 1))
 				{
