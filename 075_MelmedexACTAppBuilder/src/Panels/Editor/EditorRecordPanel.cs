@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using Melmedex.ACT.AppBuilder.Editors;
 using Melmedex.ACT.AppBuilder.Panels.Layouts;
@@ -31,6 +32,14 @@ namespace Melmedex.ACT.AppBuilder.Panels.Editor
 		ComponentListComponentRenderer _buttons;
 		HtmlComponentRenderer _startButton;
 		int _buttonIndex;
+		List<JournalParameterEntity> _parameterEntities = new List<JournalParameterEntity>();
+
+		void ReleaseParameterEntities()
+		{
+			foreach (var entity in _parameterEntities)
+				entity.Modified -= OnParameterModified;
+			_parameterEntities.Clear();
+		}
 
 		public EditorRecordPanel(UIContainer container,
 			PanelComponentRenderer parent,
@@ -110,10 +119,10 @@ namespace Melmedex.ACT.AppBuilder.Panels.Editor
 
 		public override void SetEditor(IIDEEditor editor)
 		{
+			ReleaseParameterEntities();
+			// The counter restarts with each editor (base.SetEditor's InitEntities calls
+			// ClearEntities), so names line up with entity positions, starting at journalButton_0.
 			base.SetEditor(editor);
-			// The counter restarts with each editor so names line up with entity positions,
-			// starting at journalButton_0.
-			_buttonIndex = 0;
 			UpdateStartButton();
 			// Handlers leave the previous record editor before the new one is attached, so one
 			// editor's events never update another's state.
@@ -202,6 +211,7 @@ namespace Melmedex.ACT.AppBuilder.Panels.Editor
 				// Parameter changes are sent to OnParameterModified, which finds the button by
 				// name rather than through this closure.
 				parameterEntity.Modified += OnParameterModified;
+				_parameterEntities.Add(parameterEntity);
 				var comp = AddButton(buttonNamePrefix + (_buttonIndex++), parameterEntity.Name, init);
 				UpdateParameterButton(comp, parameterEntity.IsModified());
 				comp.AddClassName("parameterEntity");
@@ -242,12 +252,19 @@ namespace Melmedex.ACT.AppBuilder.Panels.Editor
 		/// Removing an entity leaves its button in place; buttons go away only when ClearEntities
 		/// clears the whole list.
 		/// </summary>
-		protected override void RemoveEntityComponent(IDEEntity entity) { }
+		protected override void RemoveEntityComponent(IDEEntity entity)
+		{
+			var parameterEntity = entity as JournalParameterEntity;
+			if (parameterEntity != null && _parameterEntities.Remove(parameterEntity))
+				parameterEntity.Modified -= OnParameterModified;
+		}
 
 		protected override void ClearEntities()
 		{
-			// After clearing, the next buttons start again from the counter's current value, which
-			// only SetEditor resets.
+			// After clearing, the counter restarts so the next buttons line up with entity
+			// positions again.
+			ReleaseParameterEntities();
+			_buttonIndex = 0;
 			_buttons.ClearComponents(true);
 			_buttons.Refresh();
 		}
