@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Runtime.CompilerServices;
 using Melmedex.ACT.AppBuilder.Components;
 using Melmedex.ACT.AppBuilder.Editors;
 using Melmedex.ACT.AppBuilder.Entities;
@@ -25,6 +26,8 @@ namespace Melmedex.ACT.AppBuilder.Panels.Editor
         public static String ClassName = "IDEEditorResources";
 
         private readonly Dictionary<IDEEntity, TreeNode> _entityToNode;
+        private readonly ConditionalWeakTable<IDEEntity, Object> _nameChangedSubscribed =
+            new ConditionalWeakTable<IDEEntity, Object>();
 
         private TreeComponentRenderer _treeComp;
         private TabsComponent _tabsComponent;
@@ -427,12 +430,18 @@ namespace Melmedex.ACT.AppBuilder.Panels.Editor
             {
                 CreateNode(node, child);
             }
-            // This handler captures this node and is not detached when the node is removed.
+            // One handler per entity looks up the entity's current node, so removed nodes are
+            // neither updated nor kept alive.
+            Object subscribed;
+            if (_nameChangedSubscribed.TryGetValue(entity, out subscribed)) return node;
+            _nameChangedSubscribed.Add(entity, new Object());
             entity.NameChanged += (sender, args) =>
             {
+                TreeNode current;
+                if (!_entityToNode.TryGetValue(entity, out current)) return;
                 var newName = args.Entity.Name;
-                node.Caption = newName;
-                _treeComp.RefreshNode(node);
+                current.Caption = newName;
+                _treeComp.RefreshNode(current);
                 var entityComponent =
                     _listComp.GetComponents().FirstOrDefault(c => c.Tag == args.Entity);
                 // Renames the folder-view button only while that view is shown. A hidden list is
