@@ -286,6 +286,7 @@ namespace Melmedex.ACT.AppBuilder.Panels.Editor
 
             // Remove comp
             _stepsButtons.RemoveComponent(_entityToComp[entity]);
+            _entityToComp.Remove(entity);
         }
 
         /// <summary>
@@ -314,9 +315,15 @@ namespace Melmedex.ACT.AppBuilder.Panels.Editor
                 // Cleared first so SelectStep does not treat the stale entity as already selected
                 // or look it up in the map.
                 _selectedStep = null;
+                step = step ?? (StepEntity)IDEEditor.Entities.FirstOrDefault();
                 if (step != null)
                 {
                     SelectStep(step);
+                }
+                else
+                {
+                    _propertiesEditor.Reset();
+                    _callbacksEditor.Reset();
                 }
             }
         }
