@@ -242,8 +242,8 @@ namespace Melmedex.ACT.AppBuilder.Panels
                     }
                 case "save":
                     {
-                        if (ExtensionEntity != null && ExtensionEntity.IsModified)
-                            SaveCurrentExtension();
+                        if (ExtensionEntity != null && ExtensionEntity.IsModified && !SaveCurrentExtension())
+                            break;
                         // After saving, the code continues exactly like "nosave": quit if closing,
                         // otherwise finish the pending navigation.
                         goto default; // Fall down. We just refresh the editor
@@ -353,7 +353,7 @@ namespace Melmedex.ACT.AppBuilder.Panels
             var xtensionEntity = entity?.GetParentOfType<ExtensionEntity>();
             if (xtensionEntity != null)
             {
-                _notSavedDialog.SetMessage($"Save changes to {entity.Name}?");
+                _notSavedDialog.SetMessage($"Save changes to {xtensionEntity.Name}?");
             }
 
             if (xtensionEntity != null)
