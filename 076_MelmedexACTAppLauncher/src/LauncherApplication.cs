@@ -265,7 +265,7 @@ namespace Melmedex.ACT.AppLauncher
     {
       // Geometry is saved only when no application was named, the same cases in which it is
       // restored.
-      if (string.IsNullOrWhiteSpace(Program.ApplicationName))
+      if (string.IsNullOrWhiteSpace(Program.ApplicationName) && _mainContainer != null)
       {
         _manager.PreferenceHelper.SetGenericPreference("WindowState", _mainContainer.WindowState);
         int locx, locy;
@@ -361,6 +361,10 @@ namespace Melmedex.ACT.AppLauncher
         _context.WizardsManager.WizardExited += (sender, args) => exitFct();
         _context.WizardsManager.StartWizard(wiz);
         // Opens the newly started wizard on its current step.
+        if (_wizardLauncher == null)
+        {
+          _wizardLauncher = new RemoteWizardLauncher(this, _context.WizardsManager, _mainContainer);
+        }
         _wizardLauncher.ActivateStep(_context.WizardsManager.CurrentWizard.CurrentStep, false, true);
       }
     }
@@ -629,8 +633,8 @@ namespace Melmedex.ACT.AppLauncher
       {
         Environment.SetEnvironmentVariable("MELMEDEX_UI_LIB", Path.Combine(new string[] { installDir, "Framework", "bin", dir, "Melviren.UI.Toolkit.QT.dll" }), EnvironmentVariableTarget.Process);
         var path = Environment.GetEnvironmentVariable("PATH");
-        path += ";" + Path.Combine(installDir, "Framework", "bin", dir) + ";" +
-                Path.Combine(new string[] { installDir, "Addins", "SceneGraph", "bin", dir }) + ";" +
+        path += Path.PathSeparator + Path.Combine(installDir, "Framework", "bin", dir) + Path.PathSeparator +
+                Path.Combine(new string[] { installDir, "Addins", "SceneGraph", "bin", dir }) + Path.PathSeparator +
                 Path.Combine(new string[] { installDir, "Addins", "AdvancedAddinPackage", "bin", dir });
         Environment.SetEnvironmentVariable("PATH", path, EnvironmentVariableTarget.Process);
       }
@@ -642,7 +646,7 @@ namespace Melmedex.ACT.AppLauncher
         installDir = fileInfoACTPath.Directory.FullName;
         Environment.SetEnvironmentVariable("MELMEDEX_UI_LIB", Path.Combine(installDir, "Melviren.UI.Toolkit.QT.dll"), EnvironmentVariableTarget.Process);
         var path = Environment.GetEnvironmentVariable("PATH");
-        path += ";" + installDir;
+        path += Path.PathSeparator + installDir;
         Environment.SetEnvironmentVariable("PATH", path, EnvironmentVariableTarget.Process);
       }
     }
@@ -773,7 +777,7 @@ namespace Melmedex.ACT.AppLauncher
           // "-D key=value" sets key to "value". "-D key" sets key to an empty string.
           if (definedVariable.Contains('='))
           {
-            var tab = definedVariable.Split('=');
+            var tab = definedVariable.Split(new[] { '=' }, 2);
             UserDefineVariables.Set(tab[0], tab[1]);
           }
           else

@@ -33,6 +33,9 @@ namespace Melmedex.Tests.P076
                 "  <interface context=\"AppLauncher\" />\n" +
                 "  <application name=\"Greeter\" version=\"1\" context=\"AppLauncher\" class=\"Greeter\" />\n" +
                 "  <application name=\"Waiter\" version=\"1\" context=\"AppLauncher\" class=\"Waiter\" />\n" +
+                "  <wizard name=\"Sizing\" caption=\"Sizing\" version=\"1\" context=\"AppLauncher\">\n" +
+                "    <step name=\"Inputs\" caption=\"Inputs\" version=\"1\"><callbacks><onrefresh>inputs_shown</onrefresh></callbacks></step>\n" +
+                "  </wizard>\n" +
                 "</extension>\n");
             File.WriteAllText(Path.Combine(extensions, "Launch", "main.py"),
                 "import clr\n" +
@@ -52,7 +55,9 @@ namespace Melmedex.Tests.P076
                 "    def onapplicationstarted(self, app):\n" +
                 "        File.AppendAllText(log, 'Waiter started\\n')\n" +
                 "    def onapplicationfinished(self, app):\n" +
-                "        File.AppendAllText(log, 'Waiter finished\\n')\n");
+                "        File.AppendAllText(log, 'Waiter finished\\n')\n" +
+                "def inputs_shown(step):\n" +
+                "    File.AppendAllText(log, 'Sizing shows ' + step.Name + '\\n')\n");
         }
 
         private string Log
@@ -127,6 +132,17 @@ namespace Melmedex.Tests.P076
             string output = Run("-batch -application Greeter -D who=world");
 
             Assert.Equal("Greeter started for world\n", Log);
+        }
+
+        [Fact]
+        public void AWizardNamedOnTheCommandLineOpensOnItsFirstStep()
+        {
+            string script = Path.Combine(_folder, "quit.py");
+            File.WriteAllText(script, "answer = 42\n");
+
+            Run("-nosg -application Sizing -script_test \"" + script + "\" -stop_after_script");
+
+            Assert.Equal("Sizing shows Inputs\n", Log);
         }
 
         private static int FreePort()
