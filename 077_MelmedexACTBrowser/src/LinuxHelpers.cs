@@ -29,11 +29,15 @@ namespace Melmedex.ACT.Browser
     [DllImport("libX11")]
     static extern IntPtr XOpenDisplay(IntPtr name);
 
+    [DllImport("libX11")]
+    static extern int XCloseDisplay(IntPtr display);
+
     public void SetParentWindow(long child, long parent)
     {
       IntPtr display = XOpenDisplay(IntPtr.Zero);
       XReparentWindow(display, (IntPtr)child, (IntPtr)parent, 0, 0);
       XMapRaised(display, (IntPtr)parent);
+      XCloseDisplay(display);
     }
 
     public void GetWindowRect(IntPtr win, out int x, out int y, out int w, out int h)
