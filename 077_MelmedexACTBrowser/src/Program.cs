@@ -67,7 +67,7 @@ namespace Melmedex.ACT.Browser
     private static void WaitForExitProcess()
     {
       Process parent = GetParentProcess(Process.GetCurrentProcess());
-      while (!parent.WaitForExit(1000))
+      while (parent != null && !parent.WaitForExit(1000))
       {
         if (parent.HasExited)
           break;
@@ -119,6 +119,9 @@ namespace Melmedex.ACT.Browser
       [DllImport("kernel32", SetLastError = true, CharSet = CharSet.Auto)]
       static extern Boolean Process32Next(IntPtr hSnapshot, ref PROCESSENTRY32 lppe);
 
+      [DllImport("kernel32", SetLastError = true)]
+      static extern Boolean CloseHandle(IntPtr hObject);
+
       internal static Process GetParentProcess(Process proc)
       {
         Process parentProcess = null;
@@ -161,6 +164,7 @@ namespace Melmedex.ACT.Browser
             }
           } while (Process32Next(hSnapshot, ref pe32));
         }
+        CloseHandle(hSnapshot);
         return parentProcess;
       }
     }
@@ -173,7 +177,8 @@ namespace Melmedex.ACT.Browser
     private static Process GetParentProcessLinux(Process process)
     {
       Process parentProcess = null;
-      StreamReader fileReader = new StreamReader(string.Format("/proc/{0}/status", process.Id));
+      using (StreamReader fileReader = new StreamReader(string.Format("/proc/{0}/status", process.Id)))
+      {
       String line = "";
       while ((line = fileReader.ReadLine()) != null)
       {
@@ -183,7 +188,7 @@ namespace Melmedex.ACT.Browser
           break;
         }
       }
-      fileReader.Close();
+      }
       return parentProcess;
     }
 
