@@ -195,7 +195,7 @@ namespace Melmedex.ACT.Console.Intellisense.SymbolDescriptors
 
         public virtual bool IsDeclaredInMelmedexNamespace
         {
-            get { return Type.Namespace.StartsWith("Melmedex"); }
+            get { return Type.Namespace != null && Type.Namespace.StartsWith("Melmedex"); }
         }
 
         public virtual bool Equals(SymbolDescriptor other)
