@@ -119,7 +119,7 @@ namespace Melmedex.ACT.Console.Intellisense.SymbolDescriptors
           {
               // IronPython types are always listed; other types declared in the product's
               // namespaces must be published to be shown.
-              if (Type.Namespace.StartsWith("IronPython"))
+              if (Type.Namespace != null && Type.Namespace.StartsWith("IronPython"))
                   return true;
               return !IsDeclaredInMelmedexNamespace || Type.IsPublished();
           }
