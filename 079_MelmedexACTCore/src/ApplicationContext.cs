@@ -229,7 +229,7 @@ namespace Melmedex.ACT.Core
                     ApplicationAPI.InitUIForExtension(ext);
                 if (ext.Interface.OnInitCallback != null)
                     ext.Interface.OnInitCallback.Invoke(ApplicationAPI.ContextName);
-                int indexOfUnloadedExtension = _bufferNotLoaded.FindIndex(obj => obj.Identifier.IsEqualOrNewer(identifier, false));
+                int indexOfUnloadedExtension = _bufferNotLoaded.FindIndex(obj => identifier.IsEqualOrNewer(obj.Identifier, false));
                 if (indexOfUnloadedExtension >= 0)
                 {
                     byte[] buffexToLoad = _bufferNotLoaded[indexOfUnloadedExtension].Buffer;
@@ -851,6 +851,8 @@ namespace Melmedex.ACT.Core
             if (ApplicationAPI != null)
             {
                 ApplicationAPI.ActiveObjectChanged -= ApplicationApiOnActiveObjectChanged;
+                ApplicationAPI.BeforeCBCalled -= OnBeforeCBCalled;
+                ApplicationAPI.AfterCBCalled -= OnAfterCBCalled;
             }
         }
         #endregion /*Init/CleanUp*/
@@ -912,7 +914,10 @@ namespace Melmedex.ACT.Core
         public void DisconnectFromServer()
         {
             if (Client != null)
+            {
                 Client.Dispose();
+                Client = null;
+            }
         }
 
         private string GetProcessName(System.Diagnostics.Process p)
@@ -954,7 +959,9 @@ namespace Melmedex.ACT.Core
             {
                 if (curLine.StartsWith("PPid:"))
                 {
-                    parent = System.Diagnostics.Process.GetProcessById(Convert.ToInt32(curLine.Split()[1].Trim()));
+                    int parentId = Convert.ToInt32(curLine.Split()[1].Trim());
+                    if (parentId > 0)
+                        parent = System.Diagnostics.Process.GetProcessById(parentId);
                     break;
                 }
             }
@@ -1042,6 +1049,8 @@ namespace Melmedex.ACT.Core
             var mainThreadExecutor = Manager.CreatePythonScriptExecutor(true, "");
             IList<SourceFile> sourceFiles = GetSourceFiles();
             _debugger = new DebuggerEngine(scriptExecutor, sourceFiles, mainThreadExecutor);
+            ApplicationAPI.BeforeCBCalled -= OnBeforeCBCalled;
+            ApplicationAPI.AfterCBCalled -= OnAfterCBCalled;
             ApplicationAPI.BeforeCBCalled += OnBeforeCBCalled;
             ApplicationAPI.AfterCBCalled += OnAfterCBCalled;
         }
