@@ -41,13 +41,13 @@ namespace Melmedex.ACT.Core
 
         public static ApplicationAPI GetApplication(string contextName)
         {
-            // Check then index is not atomic; a concurrent unregister between the two can make the
-            // indexer throw KeyNotFoundException.
-            if (!Applications.ContainsKey(contextName))
+            // A single TryGetValue lookup, so a concurrent unregister yields null rather than an exception.
+            ApplicationAPI application;
+            if (!Applications.TryGetValue(contextName, out application))
             {
                 return null;
             }
-            return Applications[contextName];
+            return application;
         }
 
         IApplicationInterop IApplicationRepository.GetApplication(string contextName)
@@ -73,11 +73,12 @@ namespace Melmedex.ACT.Core
         public static ExtensionAPI GetRemoteApplication(string id)
         {
             // Null is checked because ConcurrentDictionary throws on a null key.
-            if (id == null || !RemoteApplications.ContainsKey(id))
+            ExtensionAPI api;
+            if (id == null || !RemoteApplications.TryGetValue(id, out api))
             {
                 return null;
             }
-            return RemoteApplications[id];
+            return api;
         }
 
         /// <summary>
