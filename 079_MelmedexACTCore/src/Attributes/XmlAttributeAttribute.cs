@@ -151,15 +151,15 @@ namespace Melmedex.ACT.Core.Attributes
                 string[] trimedValues = stringValues.Select(s => s.Trim()).ToArray();
 
                 Type typeElement = property.PropertyType.GetElementType();
-                // The cast to object[] fails for value-type elements such as int[]. Only
-                // reference-type element arrays work.
-                object[] convertedValues = (object[])Array.CreateInstance(typeElement, trimedValues.Count());
+                // The array is filled through Array.SetValue, so value-type elements such as
+                // int[] work as well as reference-type elements.
+                Array convertedValues = Array.CreateInstance(typeElement, trimedValues.Count());
                 // Each element is checked and cast on its own, so one bad element rejects the
                 // whole list.
                 for (int i = 0; i < trimedValues.Count(); i++)
                 {
                     object convertedValue = CheckAndCastValue(trimedValues[i], typeElement);
-                    convertedValues[i] = convertedValue;
+                    convertedValues.SetValue(convertedValue, i);
                 }
 
                 property.SetValue(obj, convertedValues, null);
