@@ -29,8 +29,8 @@ namespace Melmedex.ACT.Core.Attributes
         {
             // Mandatory means MinOccurence is above zero.
             get { return (MinOccurence > 0); }
-            // The value is ignored. Assigning even false sets MinOccurence to 1.
-            set { MinOccurence = 1; }
+            // Assigning true sets MinOccurence to 1; assigning false sets it to 0.
+            set { MinOccurence = value ? 1 : 0; }
         }
 
         /// <summary>
