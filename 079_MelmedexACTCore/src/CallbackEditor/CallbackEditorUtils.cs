@@ -112,8 +112,10 @@ namespace Melmedex.ACT.Core.CallbackEditor
             // Breadth-first over XmlParent and IndirectParent, so the nearest named ancestor
             // supplies the suffix.
             Queue<Tag> parents = new Queue<Tag>();
-            parents.Enqueue(callback.XmlParent);
-            parents.Enqueue(callback.IndirectParent);
+            if (callback.XmlParent != null)
+                parents.Enqueue(callback.XmlParent);
+            if (callback.IndirectParent != null)
+                parents.Enqueue(callback.IndirectParent);
 
             while (parents.Count != 0)
             {
