@@ -310,14 +310,13 @@ namespace Melmedex.ACT.Core.CallbackEditor
 			}
 			var CodeIndex = _code.Length;
 			_code += complete;
-			// Setting File here sees GetFunction(Name) throw unless the function is already
-			// registered in this file, so a function not yet in this file's dictionary fails at
-			// this line before it reaches AddFunctionToDictionary.
-			function.File = this;
+			// The function is registered in this file before File is set, so the File setter
+			// finds it here and does not append it a second time.
 			function.CodeStart = CodeIndex;
 			function.CodeLength = complete.Length;
 
 			AddFunctionToDictionary(function.Name, function);
+			function.File = this;
 			return function;
 		}
 
@@ -379,14 +378,13 @@ namespace Melmedex.ACT.Core.CallbackEditor
 
 				var functionStart = func.Body.StartIndex;
 				// Steps back from the body start to the preceding newline so the extracted body
-				// keeps its first line's indentation; this assumes the body starts after a
-				// newline, since a body on the same line as the def would scan back past the
-				// declaration.
-				while (_code.ElementAt(functionStart) != '\n')
+				// keeps its first line's indentation; a body on the same line as the def has no
+				// newline after the declaration start and is taken from its own start.
+				while (functionStart > func.StartIndex && _code.ElementAt(functionStart) != '\n')
 				{
 					functionStart--;
 				}
-				functionStart++;
+				functionStart = functionStart > func.StartIndex ? functionStart + 1 : func.Body.StartIndex;
 				var functionEnd = func.Body.EndIndex;
 
 				var functionLength = functionEnd - functionStart;
@@ -438,7 +436,7 @@ namespace Melmedex.ACT.Core.CallbackEditor
 				_file = value;
 				// Compares the registered entry with this instance so that a function already in
 				// the file is not appended a second time.
-				if (_file != null && _file.GetFunction(Name) != this)
+				if (_file != null && (!_file.GotFunction(Name) || _file.GetFunction(Name) != this))
 				{
 					_file.AddFunction(this);
 				}
@@ -635,8 +633,8 @@ namespace Melmedex.ACT.Core.CallbackEditor
 		public MyPythonWalker()
 		{
 			Functions = new List<IronPython.Compiler.Ast.FunctionDefinition>();
-			// Functions defined inside a class are skipped through this flag; it is a single bool,
-			// so leaving a nested class clears it while the outer class is still open.
+			// Functions defined inside a class are skipped through this flag; it stays set until
+			// the outermost open class is left.
 			_inClass = false;
 			Classes = new List<IronPython.Compiler.Ast.ClassDefinition>();
 		}
@@ -644,12 +642,21 @@ namespace Melmedex.ACT.Core.CallbackEditor
 
 		#region Methods
 		private bool _inClass;
+		private int _classDepth;
+		private int _functionDepth;
+
+		public override bool Walk(IronPython.Compiler.Ast.FunctionDefinition node)
+		{
+			_functionDepth++;
+			return base.Walk(node);
+		}
 
 		public override void PostWalk(IronPython.Compiler.Ast.FunctionDefinition node)
 		{
+			_functionDepth--;
 			// Lambdas and generator functions are not collected, so they are never editable as
 			// functions.
-			if (node.IsLambda || node.IsGenerator || _inClass)
+			if (node.IsLambda || node.IsGenerator || _inClass || _functionDepth > 0)
 			{
 				return;
 			}
@@ -658,6 +665,7 @@ namespace Melmedex.ACT.Core.CallbackEditor
 
 		public override bool Walk(IronPython.Compiler.Ast.ClassDefinition classDefinition)
 		{
+			_classDepth++;
 			_inClass = true;
 			Classes.Add(classDefinition);
 			return base.Walk(classDefinition);
@@ -666,7 +674,8 @@ namespace Melmedex.ACT.Core.CallbackEditor
 		public override void PostWalk(IronPython.Compiler.Ast.ClassDefinition node)
 		{
 			base.PostWalk(node);
-			_inClass = false;
+			_classDepth--;
+			_inClass = _classDepth > 0;
 		}
 		#endregion
 	}
