@@ -66,6 +66,7 @@ namespace Melmedex.ACT.Core.ConnectionServices
         private Manager Manager { get { return _context.Manager; } }
         private ApplicationAPI ApplicationApi { get { return _context.ApplicationAPI; } }
         private Services _services;
+        private Log.NewMessageEventHandler _newMessage;
 
         public string Name { get; private set; }
         public IAppBuilderService AppBuilderService { get; private set; }
@@ -102,7 +103,7 @@ namespace Melmedex.ACT.Core.ConnectionServices
                 }
             };
 
-            Log.NewMessagePosted += newMessage;
+            _newMessage = newMessage;
         }
 
         private ApplicationContext GetRealApplicationContext()
@@ -149,6 +150,8 @@ namespace Melmedex.ACT.Core.ConnectionServices
             }
 
             AppBuilderService = appBuilderService;
+            Log.NewMessagePosted -= _newMessage;
+            Log.NewMessagePosted += _newMessage;
             IExtensionDefinition ext = GetIDEExtension();
             if (!ext.Loaded)
             {
@@ -183,6 +186,7 @@ namespace Melmedex.ACT.Core.ConnectionServices
                 AppBuilderService.Disconect(this);
                 AppBuilderService = null;
             }
+            Log.NewMessagePosted -= _newMessage;
             IExtensionDefinition ext = GetIDEExtension();
 
             Manager.GetLoadServices().UnloadExtension(ext);
