@@ -447,6 +447,7 @@ namespace Melmedex.ACT.Core.CustomApplication
             catch (SerializationException exc)
             {
                 Log.WriteError(exc, LogMessageVisibility.Always);
+                throw;
             }
         }
 
@@ -487,6 +488,7 @@ namespace Melmedex.ACT.Core.CustomApplication
             catch (Exception exc)
             {
                 Log.WriteError(exc, LogMessageVisibility.Always);
+                throw;
             }
         }
 
@@ -555,7 +557,7 @@ namespace Melmedex.ACT.Core.CustomApplication
             if (File.Exists(filename))
             {
 
-                using (FileStream fileStream = new FileStream(filename, FileMode.Open))
+                using (FileStream fileStream = new FileStream(filename, FileMode.Open, FileAccess.Read, FileShare.Read))
                 {
                     using (BinaryReader binaryReader = new System.IO.BinaryReader(fileStream))
                     {
