@@ -31,6 +31,7 @@ namespace Melmedex.ACT.Core.CustomApplication
         {
             // Only tasks with no inputs are seeded; a workflow where every task has an input never
             // starts.
+            _stopped = false;
             var firstTask = _workflow.Tasks.Where(t => !t.GetInputs().Any());
             foreach (var task in firstTask)
                 _pendingTasks.Enqueue(task);
@@ -46,7 +47,7 @@ namespace Melmedex.ACT.Core.CustomApplication
         {
             // Ends when nothing is pending or running; a blocking task stays in the running set
             // until BlockingTaskCompleted, which keeps the loop alive.
-            while (_pendingTasks.Any() || _runningTasks.Any())
+            while (!_stopped && (_pendingTasks.Any() || _runningTasks.Any()))
             {
                 Task nextTask;
                 if (_pendingTasks.TryDequeue(out nextTask))
@@ -71,6 +72,7 @@ namespace Melmedex.ACT.Core.CustomApplication
         /// </summary>
         public void Stop()
         {
+            _stopped = true;
             // Drains the queue item by item because ConcurrentQueue has no Clear on this platform.
             while (_pendingTasks.Any())
             {
@@ -81,7 +83,10 @@ namespace Melmedex.ACT.Core.CustomApplication
             foreach (var task in _runningTasks.Values)
             {
                 UserInputTaskExecutor executor;
-                if (_taskExecutors.TryGetValue(task, out executor))
+                bool found;
+                lock (_taskExecutors)
+                    found = _taskExecutors.TryGetValue(task, out executor);
+                if (found)
                 {
                     executor.CleanUp();
                 }
@@ -106,10 +111,13 @@ namespace Melmedex.ACT.Core.CustomApplication
                 UserInputTaskExecutor ctx = null;
                 // User-input executors are reused, so a task reached again keeps its existing
                 // executor state.
-                if (!_taskExecutors.TryGetValue(task, out ctx))
+                lock (_taskExecutors)
                 {
-                    ctx = new UserInputTaskExecutor(task, _application);
-                    _taskExecutors.Add(task, ctx);
+                    if (!_taskExecutors.TryGetValue(task, out ctx))
+                    {
+                        ctx = new UserInputTaskExecutor(task, _application);
+                        _taskExecutors.Add(task, ctx);
+                    }
                 }
 
                 // Remembered so a failed product task can send the workflow back to this input
@@ -135,14 +143,14 @@ namespace Melmedex.ACT.Core.CustomApplication
                 _runningTasks.TryRemove(task.Name, out taskRemoved);
                 // Only a completed product task moves on; on failure the last user-input task is
                 // queued again, or the branch ends if there was none.
-                if (task.State == GraphNodeState.Completed)
+                if (task.State == GraphNodeState.Completed && !_stopped)
                 {
                     foreach (var nextTask in task.GetOutputs().Select(obj => obj.Node).Where(obj => obj is Task))
                         _pendingTasks.Enqueue(nextTask as Task);
                 }
                 else
                 {
-                    if (_lastUITask != null)
+                    if (_lastUITask != null && !_stopped)
                     {
                         _pendingTasks.Enqueue(_lastUITask);
                     }
@@ -197,5 +205,6 @@ namespace Melmedex.ACT.Core.CustomApplication
 
         Task _blockingTaskRunning = null;
         Task _lastUITask = null;
+        volatile bool _stopped = false;
     }
 }
