@@ -37,8 +37,8 @@ namespace Melmedex.ACT.Core.CustomApplication
         /// <returns>The full file path.</returns>
         public override string GetAPIFilePath(bool testMode = false)
         {
-            // Always passes false, so the testMode argument is ignored.
-            return BaseContext.GetAPIFilePath(false);
+            // Passes the testMode argument through to the base context.
+            return BaseContext.GetAPIFilePath(testMode);
         }
 
         /// <summary>
