@@ -144,6 +144,7 @@ namespace Melmedex.ACT.Core.CustomApplication
                 }
                 else
                 {
+                    userObject.DataModel = this;
                     AddExistingObject(userObject);
                     _application.ApplicationContext.RegisterEntity(userObject);
                 }
