@@ -799,7 +799,10 @@ namespace Melmedex.ACT.Core
             else
             {
                 string scriptBlocks = Definition.ScriptBlocks;
-                ExecuteCommand(scriptBlocks);
+                if (!string.IsNullOrEmpty(scriptBlocks) && Reader.Definition.Format != "wbex")
+                {
+                    ExecuteCommand(scriptBlocks);
+                }
             }
 
         }
