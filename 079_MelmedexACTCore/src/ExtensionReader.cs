@@ -136,7 +136,7 @@ namespace Melmedex.ACT.Core
                 templateToAdd.Add(template.Key, template.Value);
 
             foreach (var templateToAddKey in templateToAdd)
-                templates.Add(templateToAddKey.Key, templateToAddKey.Value);
+                templates[templateToAddKey.Key] = templateToAddKey.Value;
 
             if (_dataModels.ContainsKey(context))
             {
