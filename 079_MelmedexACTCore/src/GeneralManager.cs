@@ -447,11 +447,12 @@ namespace Melmedex.ACT.Core
                         throw new Exception();
                     }
                 }
-                catch
+                catch (Exception exception)
                 {
                     SendProgressInfoE(Message.Format("\nBuild Failed.\n"), 100);
                     SendProgressFinish();
-                    return;
+                    Log.WriteError(Message.Format("Build Failed."), exception, LogMessageVisibility.Always);
+                    throw;
                 }
 
                 SendProgressInfo(Message.Format("\nBuild Completed.\n"), 100);
@@ -619,8 +620,9 @@ namespace Melmedex.ACT.Core
                     }
                 }
             }
-            catch (System.Runtime.Serialization.SerializationException)
+            catch (System.Runtime.Serialization.SerializationException exception)
             {
+                Log.WriteError(Message.Format("Unable to restore the extensions state."), exception, LogMessageVisibility.Always);
             }
 
             stream.Close();
@@ -833,9 +835,9 @@ namespace Melmedex.ACT.Core
                     return false;
                 }
 
-                result = ext.Loaded || ext.Locked;
             }
 
+            result = ext != null && (ext.Loaded || ext.Locked);
             return result;
         }
 
