@@ -288,15 +288,14 @@ namespace Melmedex.ACT.Core
                 XElement preferences = XElement.Load(stream);
 
                 {
-                    // Descendants searches the whole tree, so any "folder" element counts, not
-                    // only those under additionalFolders.
-                    var folders = preferences.Descendants("folder");
+                    // Only "folder" elements directly under additionalFolders count.
+                    var folders = preferences.Elements("additionalFolders").Elements("folder");
                     foreach (var folder in folders)
                         _additionalExtensionFolders.Add(folder.Value);
                 }
 
                 {
-                    var extensions = preferences.Descendants("extension");
+                    var extensions = preferences.Elements("loadByDefaultExtensions").Elements("extension");
                     foreach (var e in extensions)
                     {
                         var identifierr = e.Value;
@@ -307,7 +306,7 @@ namespace Melmedex.ACT.Core
                 }
 
                 {
-                    XElement debug = preferences.Descendants("debugMode").FirstOrDefault();
+                    XElement debug = preferences.Elements("debugMode").FirstOrDefault();
                     if (debug != null)
                         _debugModeStatus = Convert.ToBoolean(debug.Value);
                 }
