@@ -73,16 +73,19 @@ namespace Melmedex.ACT.Core.Graphics.PrimitiveShape
         public double Length
         {
             get { return _head.Length + _body.Length; }
-            // Writes the cones directly without TryChangeValue. The arrow's own cache and its
-            // Changed event are not touched, and there is no negative check. Only the head's
-            // bottom radius changes, so the tip stays 0.
+            // Goes through TryChangeValue, so a negative length throws, and moves the head to the
+            // new end of the body. Only the head's bottom radius changes, so the tip stays 0.
             set
             {
-                _head.Length = CalculateHeadLength(value);
-                _body.Length = CalculateBodyLength(value);
-                _body.BottomRadius = CalculateBodyRadius(value);
-                _body.TopRadius = _body.BottomRadius;
-                _head.BottomRadius = CalculateHeadRadius(value);
+                TryChangeValue(Length, value, () =>
+                                              {
+                                                  _head.Length = CalculateHeadLength(value);
+                                                  _body.Length = CalculateBodyLength(value);
+                                                  _body.BottomRadius = CalculateBodyRadius(value);
+                                                  _body.TopRadius = _body.BottomRadius;
+                                                  _head.BottomRadius = CalculateHeadRadius(value);
+                                                  _head.Origin = _origin + new Vector3D(0.0, 0.0, _body.Length);
+                                              });
             }
         }
 
