@@ -144,8 +144,9 @@ namespace Melmedex.ACT.Core.Graphics.PrimitiveShape
             var connectivities = new List<int>(nsamples*4);
 
             double angle = 0;
-            while (angle < 2*Math.PI)
+            for (var i = 0; i < nsamples; i++)
             {
+                angle = i*angular_step;
                 var connindex = verts.Count/3;
 
                 var v1 = new Vector3D(_bottomRadius, angle, 0);
@@ -191,9 +192,6 @@ namespace Melmedex.ACT.Core.Graphics.PrimitiveShape
                     normals.AddRange(n);
                     normals.AddRange(n);
                 }
-
-
-                angle += angular_step;
             }
             var tessellation = new Tessellation(verts, normals, connectivities);
             return tessellation;
