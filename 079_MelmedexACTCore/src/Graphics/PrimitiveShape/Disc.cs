@@ -88,14 +88,14 @@ namespace Melmedex.ACT.Core.Graphics.PrimitiveShape
             var normals = new List<double>(_samples * 3 * 3);
             var connectivities = new List<int>(_samples * 3);
 
-            double n1_3d_x = 0, n1_3d_y = 0, n1_3d_z = 1;
+            double n1_3d_x = 0, n1_3d_y = 0, n1_3d_z = _reverseConnectivities ? -1 : 1;
             var normals1_3d = new[] { n1_3d_x, n1_3d_y, n1_3d_z };
 
             verts.AddRange(new[]{Origin.X, Origin.Y, Origin.Z});
             normals.AddRange(normals1_3d);
 
             double theta = 0;
-            while (theta < 2 * Math.PI)
+            for (var i = 0; i < nsamples; i++)
             {
                 var connindex = verts.Count / 3;
 
