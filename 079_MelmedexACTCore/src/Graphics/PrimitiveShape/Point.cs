@@ -10,6 +10,7 @@ namespace Melmedex.ACT.Core.Graphics.PrimitiveShape
     public class Point : Primitive
     {
         private readonly ObservableCollection<IWorldPoint> _points;
+        private readonly List<IWorldPoint> _subscribedPoints = new List<IWorldPoint>();
 
         /// <summary>
         /// Constructor
@@ -22,6 +23,7 @@ namespace Melmedex.ACT.Core.Graphics.PrimitiveShape
             {
                 _points.Add(p);
                 p.Changed += PointChanged;
+                _subscribedPoints.Add(p);
             }
             _points.CollectionChanged += PointsListChanged;
         }
@@ -36,11 +38,26 @@ namespace Melmedex.ACT.Core.Graphics.PrimitiveShape
 
         private void PointsListChanged(object sender, System.Collections.Specialized.NotifyCollectionChangedEventArgs eventArgs)
         {
+            var isReset = eventArgs.Action == System.Collections.Specialized.NotifyCollectionChangedAction.Reset;
+            if (isReset)
+            {
+                foreach (var point in _subscribedPoints)
+                {
+                    point.Changed -= PointChanged;
+                }
+                _subscribedPoints.Clear();
+                foreach (var point in _points)
+                {
+                    point.Changed += PointChanged;
+                    _subscribedPoints.Add(point);
+                }
+            }
             if (eventArgs.NewItems != null)
             {
                 foreach (var point in eventArgs.NewItems)
                 {
                     ((IPoint)point).Changed += PointChanged;
+                    _subscribedPoints.Add((IWorldPoint)point);
                 }
             }
             if (eventArgs.OldItems != null)
@@ -48,9 +65,10 @@ namespace Melmedex.ACT.Core.Graphics.PrimitiveShape
                 foreach (var point in eventArgs.OldItems)
                 {
                     ((IPoint)point).Changed -= PointChanged;
+                    _subscribedPoints.Remove((IWorldPoint)point);
                 }
             }
-            if (eventArgs.NewItems != null || eventArgs.OldItems != null)
+            if (eventArgs.NewItems != null || eventArgs.OldItems != null || isReset)
             {
                 OnChanged();
             }
