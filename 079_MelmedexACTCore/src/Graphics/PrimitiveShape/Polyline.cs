@@ -15,6 +15,7 @@ namespace Melmedex.ACT.Core.Graphics.PrimitiveShape
     {
         private bool _closed;
         private readonly ObservableCollection<T> _points;
+        private readonly List<T> _subscribedPoints = new List<T>();
 
         /// <summary>
         /// Constructor
@@ -25,6 +26,7 @@ namespace Melmedex.ACT.Core.Graphics.PrimitiveShape
             foreach (var p in points)
                 {
                     p.Changed += PointChanged;
+                    _subscribedPoints.Add(p);
                     _points.Add(p);
                 }
             _points.CollectionChanged += PointsListChanged;
@@ -136,11 +138,27 @@ namespace Melmedex.ACT.Core.Graphics.PrimitiveShape
 
         private void PointsListChanged(object sender, System.Collections.Specialized.NotifyCollectionChangedEventArgs eventArgs)
         {
+            if (eventArgs.Action == System.Collections.Specialized.NotifyCollectionChangedAction.Reset)
+            {
+                foreach (var point in _subscribedPoints)
+                {
+                    point.Changed -= PointChanged;
+                }
+                _subscribedPoints.Clear();
+                foreach (var point in _points)
+                {
+                    point.Changed += PointChanged;
+                    _subscribedPoints.Add(point);
+                }
+                OnChanged();
+                return;
+            }
             if (eventArgs.NewItems != null)
             {
                 foreach (var point in eventArgs.NewItems)
                 {
                     ((IPoint)point).Changed += PointChanged;
+                    _subscribedPoints.Add((T)point);
                 }
             }
             if (eventArgs.OldItems != null)
@@ -148,6 +166,7 @@ namespace Melmedex.ACT.Core.Graphics.PrimitiveShape
                 foreach (var point in eventArgs.OldItems)
                 {
                     ((IPoint)point).Changed -= PointChanged;
+                    _subscribedPoints.Remove((T)point);
                 }
             }
             if (eventArgs.NewItems != null || eventArgs.OldItems != null)
