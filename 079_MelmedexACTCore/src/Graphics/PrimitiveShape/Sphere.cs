@@ -91,23 +91,27 @@ namespace Melmedex.ACT.Core.Graphics.PrimitiveShape
                     var connindex = verts.Count / 3;
                     connectivities.AddRange(new[] { 4, connindex, connindex + 2, connindex + 3, connindex + 1 });
 
-                    var sph1 = (new Vector3D(Radius, theta, phi).SphericalToCartesian() + Origin);
-                    var sph2 = (new Vector3D(Radius, theta + angular_step1, phi).SphericalToCartesian() + Origin);
-                    var sph3 = (new Vector3D(Radius, theta, phi + angular_step2).SphericalToCartesian() + Origin);
-                    var sph4 = (new Vector3D(Radius, theta + angular_step1, phi + angular_step2).SphericalToCartesian() + Origin);
+                    var n1 = new Vector3D(Radius, theta, phi).SphericalToCartesian();
+                    var n2 = new Vector3D(Radius, theta + angular_step1, phi).SphericalToCartesian();
+                    var n3 = new Vector3D(Radius, theta, phi + angular_step2).SphericalToCartesian();
+                    var n4 = new Vector3D(Radius, theta + angular_step1, phi + angular_step2).SphericalToCartesian();
+                    var sph1 = (n1 + Origin);
+                    var sph2 = (n2 + Origin);
+                    var sph3 = (n3 + Origin);
+                    var sph4 = (n4 + Origin);
                     verts.AddRange(sph1.ToArray());
                     verts.AddRange(sph2.ToArray());
                     verts.AddRange(sph3.ToArray());
                     verts.AddRange(sph4.ToArray());
 
-                    sph1.Normalize();
-                    sph2.Normalize();
-                    sph3.Normalize();
-                    sph4.Normalize();
-                    normals.AddRange(sph1.ToArray());
-                    normals.AddRange(sph2.ToArray());
-                    normals.AddRange(sph3.ToArray());
-                    normals.AddRange(sph4.ToArray());
+                    n1.Normalize();
+                    n2.Normalize();
+                    n3.Normalize();
+                    n4.Normalize();
+                    normals.AddRange(n1.ToArray());
+                    normals.AddRange(n2.ToArray());
+                    normals.AddRange(n3.ToArray());
+                    normals.AddRange(n4.ToArray());
 
                     phi += angular_step2;
                 }
