@@ -9,8 +9,7 @@ namespace Melmedex.ACT.Core.Language
     public class PythonConditionAction : ActionInstance
     {
         /// <summary>
-        /// This is cached once for the whole process: later calls return the first definition and
-        /// ignore their scope argument.
+        /// This is cached for the whole process and rebuilt when a call passes a different scope.
         /// </summary>
         private static PythonActionDefinition _definition;
 
@@ -21,7 +20,7 @@ namespace Melmedex.ACT.Core.Language
         /// <returns>The action definition, can been registered in Language Repository.</returns>
         public static ActionDefinition GetCustomDefinition(ScriptScope scope)
         {
-            if(_definition == null)
+            if(_definition == null || _definition.Scope != scope)
             {
                 // Create a new action definition
                 var def = new PythonActionDefinition(Repository.GetOrCreate().FindCategory("Statements"), typeof(PythonConditionAction), "PythonCondition", "Python condition.");
