@@ -73,13 +73,13 @@ namespace Melmedex.ACT.Core.Language
                 }
                 else
                 {
-                    // The value is stored as text; ReadFromXml converts it back with
-                    // Convert.ChangeType to the input's declared type, so a type whose ToString
+                    // The value is stored as culture-invariant text; ReadFromXml converts it back
+                    // to the input's declared type, so a type whose text form
                     // cannot be parsed back will not round-trip.
                     var input = new InputValue
                     {
                         Name = inputName,
-                        Content = inputExpression.ToString()
+                        Content = System.Convert.ToString(inputExpression, System.Globalization.CultureInfo.InvariantCulture)
                     };
                     actionModel.Inputs.Add(input);
                 }
@@ -136,7 +136,7 @@ namespace Melmedex.ACT.Core.Language
                     var input = new InputValue
                     {
                         Name = inputName,
-                        Content = inputExpression.ToString()
+                        Content = System.Convert.ToString(inputExpression, System.Globalization.CultureInfo.InvariantCulture)
                     };
                     actionModel.Inputs.Add(input);
                 }
@@ -248,7 +248,7 @@ namespace Melmedex.ACT.Core.Language
                         // Converts the stored text to the type declared for that input, e.g. "2.5"
                         // becomes a double when the input is typed as double; text that does not
                         // fit the type throws.
-                        actionInstance.SetInputValue(inputName, System.Convert.ChangeType((input as InputValue).Content, actionInstance.Definition.GetInputDefinition(inputName).Type));
+                        actionInstance.SetInputValue(inputName, ConvertInputValue((input as InputValue).Content, actionInstance.Definition.GetInputDefinition(inputName).Type));
                     }
                     else if (input is InputFromActionOutput)
                     {
@@ -277,7 +277,7 @@ namespace Melmedex.ACT.Core.Language
                     if (input is InputValue)
                     {
                         var inputName = input.Name;
-                        operatorInstance.SetInputValue(inputName, System.Convert.ChangeType((input as InputValue).Content, operatorInstance.Definition.GetInputDefinition(inputName).Type));
+                        operatorInstance.SetInputValue(inputName, ConvertInputValue((input as InputValue).Content, operatorInstance.Definition.GetInputDefinition(inputName).Type));
                     }
                     else if (input is InputFromActionOutput)
                     {
@@ -295,6 +295,12 @@ namespace Melmedex.ACT.Core.Language
             }
             // Throws if MainAction is not one of the action names in the file.
             return actions[model.MainAction];
+        }
+
+        private static object ConvertInputValue(string content, System.Type type)
+        {
+            if (type.IsEnum) return System.Enum.Parse(type, content);
+            return System.Convert.ChangeType(content, type, System.Globalization.CultureInfo.InvariantCulture);
         }
     }
 }
