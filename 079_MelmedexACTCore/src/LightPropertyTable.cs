@@ -171,11 +171,15 @@ namespace Melmedex.ACT.Core
                 entries.RemoveAt(index);
             }
             --RowCount;
-            // Only deleting the active row clears the selection; other indices are left as they
-            // are.
+            // Deleting the active row clears the selection; an active row after it shifts down by
+            // one.
             if (_activeRow == index)
             {
                 _activeRow = -1;
+            }
+            else if (_activeRow > index)
+            {
+                --_activeRow;
             }
 
             // empty overall -> Value = null
