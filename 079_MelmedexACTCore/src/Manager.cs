@@ -435,9 +435,9 @@ namespace Melmedex.ACT.Core
         /// <returns>True or false wether it's compatible or not</returns>
         public bool IsExtensionValidForContext(string context, IExtensionDefinition def)
         {
-            // An unknown definition makes GetExtensionReader return null, so this call throws
-            // instead of returning false.
-            return GetExtensionReader(def).GetOriginalDataModel().GetContexts().Contains(context);
+            // An unknown definition makes GetExtensionReader return null, so this returns false.
+            ExtensionReader reader = GetExtensionReader(def);
+            return reader != null && reader.GetOriginalDataModel().GetContexts().Contains(context);
         }
 
         public virtual IJournalRecorder GetJournalRecorder()
