@@ -31,13 +31,13 @@ namespace Melmedex.ACT.Core.Messages
 
     public override string ToString()
     {
-      return Console.Out.ToString();
+      return string.Empty;
     }
 
     public string GetLastContent(int previousId, out bool cleared)
     {
-      // The console keeps no positions, so every call reports a cleared log and returns the whole
-      // text.
+      // The console keeps no positions or history, so every call reports a cleared log and returns
+      // empty text.
       cleared = true;
       return this.ToString();
     }
