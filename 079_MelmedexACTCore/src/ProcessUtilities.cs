@@ -36,11 +36,13 @@ namespace Melmedex.ACT.Core
             
             // On Unix the target is run through Mono.
             runner.UseMono = Melmedex.Utilities.ApplicationConfiguration.DefaultConfiguration.IsUnix;
-            var process = runner.Run(target, (IEnumerable<string>)args);
-            // ExitCode can be read only after the process has exited, so this call blocks until
-            // the program finishes.
-            process.WaitForExit();
-            return process.ExitCode;
+            using (var process = runner.Run(target, (IEnumerable<string>)args))
+            {
+                // ExitCode can be read only after the process has exited, so this call blocks until
+                // the program finishes.
+                process.WaitForExit();
+                return process.ExitCode;
+            }
         }
     }
 }
