@@ -51,7 +51,10 @@ namespace Melmedex.ACT.Core.Products
             // offering IExtAPI is accepted, so several Fluent products can share one service host.
             if(clientConnectedEventArgs.Name == Id.ToString()+"_Fluent" && clientConnectedEventArgs.ServiceType == typeof(IExtAPI) )
             {
-                ExtAPI = clientConnectedEventArgs.Service as IExtAPI;
+                lock (_lockKey)
+                {
+                    ExtAPI = clientConnectedEventArgs.Service as IExtAPI;
+                }
             }
         }
 
@@ -60,10 +63,19 @@ namespace Melmedex.ACT.Core.Products
         /// </summary>
         public override void Start()
         {
-            // Polls every 100 ms until the client connects; there is no timeout, so if Fluent
-            // never connects this call never returns.
+            // Polls every 100 ms until the client connects, and throws once the process has exited
+            // without connecting; there is no timeout while it runs.
             base.Start();
-            while(ExtAPI == null) System.Threading.Thread.Sleep(100);
+            while(true)
+            {
+                lock (_lockKey)
+                {
+                    if (ExtAPI != null) break;
+                }
+                if (State == ApplicationState.Stopped)
+                    throw new Exception("Can't start Fluent.");
+                System.Threading.Thread.Sleep(100);
+            }
         }
 
         /// <summary>
