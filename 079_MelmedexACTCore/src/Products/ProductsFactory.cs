@@ -55,9 +55,10 @@ namespace Melmedex.ACT.Core.Products
             foreach(var app in _createdApplications)
             {
                 // Only live targets are disposed; collected products are skipped.
-                if(app.IsAlive)
+                var product = app.Target as Product;
+                if(product != null)
                 {
-                    (app.Target as Product).Dispose();
+                    product.Dispose();
                 }
             }
             _createdApplications.Clear();
