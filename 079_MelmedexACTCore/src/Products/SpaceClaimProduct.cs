@@ -69,6 +69,7 @@ namespace Melmedex.ACT.Core.Products
                 Thread.Sleep(100);
                 if(sw.ElapsedMilliseconds > 60000)
                 {
+                    Stop();
                     throw new Exception("Can't start SpaceClaim.");
                 }
             }
