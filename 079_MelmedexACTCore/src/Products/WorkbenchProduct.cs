@@ -115,7 +115,11 @@ namespace Melmedex.ACT.Core.Products
             {
                 // Reset runs before the exit message so the session is cleared even if the socket
                 // step fails.
-                ExtAPI.ExecuteCommand("Reset()");
+                try
+                {
+                    ExtAPI.ExecuteCommand("Reset()");
+                }
+                catch(Exception) { }
                 //Try to send exit command to wb2, if this fails we just dispose.
                 try
                 {
@@ -132,10 +136,11 @@ namespace Melmedex.ACT.Core.Products
                         // accepts the message.
                         if(ipaddress.AddressFamily == System.Net.Sockets.AddressFamily.InterNetwork)
                         {
+                            System.Net.Sockets.Socket sender = null;
                             try
                             {
                                 System.Net.IPEndPoint ipEnd = new System.Net.IPEndPoint(ipaddress, _socketPort);
-                                System.Net.Sockets.Socket sender = new System.Net.Sockets.Socket(ipaddress.AddressFamily, System.Net.Sockets.SocketType.Stream, System.Net.Sockets.ProtocolType.Tcp);
+                                sender = new System.Net.Sockets.Socket(ipaddress.AddressFamily, System.Net.Sockets.SocketType.Stream, System.Net.Sockets.ProtocolType.Tcp);
                                 sender.Connect(ipEnd);
                                 // The "<EOF>" suffix marks the end of the message for the
                                 // receiver.
@@ -146,6 +151,13 @@ namespace Melmedex.ACT.Core.Products
                                 break;
                             }
                             catch { }
+                            finally
+                            {
+                                if(sender != null)
+                                {
+                                    sender.Close();
+                                }
+                            }
                         }
                     }
                 }
