@@ -74,7 +74,7 @@ namespace Melmedex.ACT.Core
             }
 
             // need to synchronize the whole thing, as we are pointing to a common output stream (SetOutput)
-            lock (scope)
+            lock (scope.Engine.Runtime)
             {
                 result.Input = expression;
                 if (_historyCommands!=null)
