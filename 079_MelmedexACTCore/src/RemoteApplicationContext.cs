@@ -25,7 +25,7 @@ namespace Melmedex.ACT.Core
 
             int processId = Process.GetCurrentProcess().Id;
             _refExtAPI = ApplicationAPI.GetExtensionApi(null);
-            if (_refExtAPI != null)
+            if (_refExtAPI != null && Services != null)
             {
                 Services.RegisterRemoteApplication(this.Name + "_" + processId.ToString(), _refExtAPI);
             }
@@ -49,7 +49,13 @@ namespace Melmedex.ACT.Core
         {
             if (!this._disposed)
             {
-                this.DoDispose();
+                try
+                {
+                    this.DoDispose();
+                }
+                catch (Exception)
+                {
+                }
             }
         }
 
@@ -95,6 +101,7 @@ namespace Melmedex.ACT.Core
                     int parentPid = Convert.ToInt32(currentLine.Split()[1].Trim());
                     if (parentPid == 0)
                     {
+                        file.Close();
                         return null;
                     }
                     parentProcess = Process.GetProcessById(parentPid);
