@@ -148,12 +148,7 @@ namespace Melmedex.ACT.Core.Remoting
         /// <param name="data">Data to share</param>
         public void ShareDataForApplication(string appId, object data)
         {
-            if (_appData.ContainsKey(appId))
-            {
-                _appData[appId] = data;
-                return;
-            }
-            _appData.TryAdd(appId, data);
+            _appData[appId] = data;
         }
         /// <summary>
         /// Retrieves the data shared for an application
@@ -228,6 +223,10 @@ namespace Melmedex.ACT.Core.Remoting
         public void Dispose()
         {
             ChannelServices.UnregisterChannel(_channel);
+            if (_serverFile != null)
+            {
+                _serverFile.Dispose();
+            }
             Instance = null;
         }
     }
