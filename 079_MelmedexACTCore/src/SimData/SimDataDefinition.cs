@@ -118,7 +118,7 @@ namespace Melmedex.ACT.Core.SimData
                     // place.
                     if (!isValid)
                     {
-                        string message = Melmedex.Core.Locale.Message.Format("Invalid target for entity '{1}'.", Name);
+                        string message = Melmedex.Core.Locale.Message.Format("Invalid target for entity '{0}'.", Name);
                         Log.WriteError(message);
                         return;
                     }
