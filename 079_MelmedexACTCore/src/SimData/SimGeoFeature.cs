@@ -102,6 +102,7 @@ namespace Melmedex.ACT.Core.SimData
 
 
 					bool result = true;
+					try
 					{
 						// With no OnGenerate hook, generation counts as successful.
 						if (_onGenerateCallback != null)
@@ -110,9 +111,11 @@ namespace Melmedex.ACT.Core.SimData
 						}
 					}
 
-					// If the hook throws, this line is not reached and OnGenerateProcessing stays
-					// true.
-					OnGenerateProcessing = false;
+					finally
+					{
+						// OnGenerateProcessing is cleared even if the hook throws.
+						OnGenerateProcessing = false;
+					}
 					return result;
 				}
 
@@ -159,6 +162,7 @@ namespace Melmedex.ACT.Core.SimData
             // Version 1 forces EditMode off, version 2 reads EditMode, and version 3 also reads
             // Bodies.
             int version = info.GetInt32("GeoFeatureVersion");
+            RelatedFeatureIds = new List<int>();
             if (version < 1)
                 return;
 
