@@ -409,8 +409,8 @@ namespace Melmedex.ACT.Core.SimData
 
         /// <summary>
         /// Out-of-range indices are ignored without an error. Rows after the deleted one shift down
-        /// by one. For example, with 3 rows and row 2 active, deleting row 0 leaves ActiveRow at 2,
-        /// which now equals RowCount.
+        /// by one. For example, with 3 rows and row 2 active, deleting row 0 moves ActiveRow to 1,
+        /// so it still points at the same row.
         /// </summary>
         public void DeleteRow(int index)
         {
@@ -428,6 +428,8 @@ namespace Melmedex.ACT.Core.SimData
             _rowCount--;
             if (_activeRow == index)
                 _activeRow = -1;
+            else if (_activeRow > index)
+                _activeRow--;
 
             // An empty table goes back to a null store, which is the state AddRow expects before
             // it builds a new one.
