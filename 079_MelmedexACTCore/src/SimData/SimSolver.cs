@@ -185,7 +185,7 @@ namespace Melmedex.ACT.Core.SimData
 					ResultsFileName = "file.actres";
 
 				// write the result file
-				using(StreamWriter strmWriter = new StreamWriter("file.actres", false))
+				using(StreamWriter strmWriter = new StreamWriter(ResultsFileName, false))
 				{
 					// With a reader, the header is VERSION, EXTENSION, then READER with the first
 					// item and one READERINFO line per remaining item. Step lines follow in every
