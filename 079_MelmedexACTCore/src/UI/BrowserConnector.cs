@@ -31,6 +31,7 @@ namespace Melmedex.ACT.Core.UI
             IDictionary props = new Hashtable();
             props["port"] = 0;
             props["name"] = "ACTBrowserContainer";
+            props["rejectRemoteRequests"] = true;
 
             BinaryServerFormatterSinkProvider serverProvider =
                 new BinaryServerFormatterSinkProvider();
@@ -75,9 +76,15 @@ namespace Melmedex.ACT.Core.UI
                 WindowStyle = ProcessWindowStyle.Hidden
             });
 
-            while (!_browserHost.Registered)
+            while (!_browserHost.Registered && !_process.HasExited)
             {
                 Thread.Sleep(10);
+            }
+
+            if (!_browserHost.Registered)
+            {
+                StopBrowserExecutable();
+                throw new InvalidOperationException("Browser process exited before registering.");
             }
         }
 
@@ -101,6 +108,7 @@ namespace Melmedex.ACT.Core.UI
                 _serverChannel = null;
             }
             _remoteRef = null;
+            _browserHost = new BrowserHost();
         }
 
         #region Fields
@@ -135,10 +143,13 @@ namespace Melmedex.ACT.Core.UI
 
             _browserHost.Controller.CreateBrowser(this, name, target);
 
-            while (!Associated)
+            while (!Associated && !_process.HasExited)
             {
                 Thread.Sleep(10);
             }
+
+            if (!Associated)
+                throw new InvalidOperationException("Browser process exited before associating.");
 
             if (_application.GetUIType() == ApplicationUIType.LinuxMainWin)
             {
