@@ -145,7 +145,7 @@ namespace Melmedex.ACT.Core.UI.HTMLRenderer
                 var y = Convert.ToInt32(e.WebObject.Args[1]);
                 this.MainClicked(this, new ButtonClickedEventArgs()
                 {
-                    ButtonName = sender.Name,
+                    ButtonName = ((ButtonWithMenuWebObject)_data).Name,
                     MouseX = x,
                     MouseY = y
                 });
