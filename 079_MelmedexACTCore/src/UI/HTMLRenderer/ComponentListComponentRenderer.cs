@@ -436,7 +436,7 @@ namespace Melmedex.ACT.Core.UI.HTMLRenderer
             var count = _sortCount;
             // Count -1, or a count outside the available range, sorts from the start index to the
             // end. Example: 10 entries, start 2, count 9 gives 2 + 9 >= 10, so count becomes 8.
-            if (count == -1 || count - _sortStartIndex < 0 || count + _sortStartIndex >= datas.Count)
+            if (count == -1 || count < 0 || count + _sortStartIndex >= datas.Count)
                 count = datas.Count - _sortStartIndex;
 
             // A start index past Datas.Count still makes Sort throw.
