@@ -284,9 +284,8 @@ namespace Melmedex.ACT.Core.UI.HTMLRenderer
 
         private static void AddDataToStore(string id, object obj)
         {
-            // TryAdd keeps the first entry for an id, so a later SetDragDropData with the same id
-            // does not replace data that is still stored.
-            _dragDropDataStore.TryAdd(id, new WeakReference(obj));
+            // A later SetDragDropData with the same id replaces the stored entry.
+            _dragDropDataStore[id] = new WeakReference(obj);
         }
 
         private static object GetDataFromStore(string id)
@@ -746,7 +745,7 @@ namespace Melmedex.ACT.Core.UI.HTMLRenderer
             doc.LoadXml(xml);
             var fragment = doc.CreateDocumentFragment();
             // remove templateform root
-            fragment.InnerXml = doc.ChildNodes[0].InnerXml; // templateform root is the first childnode,second is xmldeclaration node
+            fragment.InnerXml = doc.DocumentElement.InnerXml; // templateform root is the document element, an xmldeclaration node may come before it
             string jsonText = JsonConvert.SerializeXmlNode(fragment);
             InitDataFromJson(jsonText);
         }
@@ -1136,7 +1135,7 @@ namespace Melmedex.ACT.Core.UI.HTMLRenderer
                 Thread.Sleep(100);
                 elapsed += 100;
             }
-            if (timeout < elapsed)
+            if (!_pingGetBack && timeout <= elapsed)
             {
                 return -1;
             }
