@@ -24,6 +24,7 @@ namespace Melmedex.ACT.Core.UI.HTMLRenderer
         private Commands _historyCommands;
         private bool _showUnpublishedProposals;
         private IntellisenseEngine _intellisense;
+        private readonly List<IBreakpoint> _attachedBreakpoints = new List<IBreakpoint>();
 
         #endregion
 
@@ -198,25 +199,35 @@ namespace Melmedex.ACT.Core.UI.HTMLRenderer
 
         public void SetBreakpoints(IList<IBreakpoint> breakpoints)
         {
+            foreach (var attached in _attachedBreakpoints)
+            {
+                attached.EnabledChanged -= OnBreakpointEnabledChanged;
+            }
+            _attachedBreakpoints.Clear();
             _editorWebObject.Breakpoints = breakpoints;
             foreach (var breakpoint in _editorWebObject.Breakpoints)
             {
                 // Each breakpoint reports its own enable or disable to the client. The full list
                 // is sent once after the handlers are attached.
-                breakpoint.EnabledChanged +=
-                    (sender, args) =>
-                    {
-                        if (breakpoint.IsEnabled)
-                        {
-                            SendMessage(EditorWebObject.MessageType.EnableBreakpoint, breakpoint);
-                        }
-                        else
-                        {
-                            SendMessage(EditorWebObject.MessageType.DisableBreakpoint, breakpoint);
-                        }
-                    };
+                breakpoint.EnabledChanged -= OnBreakpointEnabledChanged;
+                breakpoint.EnabledChanged += OnBreakpointEnabledChanged;
+                _attachedBreakpoints.Add(breakpoint);
             }
             SendMessage(EditorWebObject.MessageType.SetBreakpoints, _editorWebObject.Breakpoints);
+        }
+
+        private void OnBreakpointEnabledChanged(object sender, EventArgs args)
+        {
+            var breakpoint = sender as IBreakpoint;
+            if (breakpoint == null) return;
+            if (breakpoint.IsEnabled)
+            {
+                SendMessage(EditorWebObject.MessageType.EnableBreakpoint, breakpoint);
+            }
+            else
+            {
+                SendMessage(EditorWebObject.MessageType.DisableBreakpoint, breakpoint);
+            }
         }
 
         public bool ShowLineNumbers
