@@ -12,7 +12,7 @@ namespace Melmedex.ACT.Core.UI.HTMLRenderer
     public class LogComponentRenderer : ComponentRenderer
     {
         /// <summary>
-        /// Position in the log stream already sent; reset to zero when the page signals Started.
+        /// Id of the log stream's read already sent; reset to zero when the page signals Started.
         /// </summary>
         private int _logId;
         /// <summary>
@@ -78,6 +78,7 @@ namespace Melmedex.ACT.Core.UI.HTMLRenderer
                 SendMessage("Content", lastContent, true);
                 ((LogWebObject)_data).Content += lastContent;
             }
+            _logId = Log.Stream.Id;
         }
 
 
