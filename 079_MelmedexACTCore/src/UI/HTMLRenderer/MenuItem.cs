@@ -89,7 +89,7 @@ namespace Melmedex.ACT.Core.UI.HTMLRenderer
         /// <summary>
         /// Specifies the width for sub menus
         /// </summary>
-        [JsonProperty("subMenuWidth ")]
+        [JsonProperty("subMenuWidth")]
         public int SubMenuWidth { get { return _subMenuWidth; } set { _subMenuWidth = value; } }
 
         /// <summary>
