@@ -97,9 +97,10 @@ namespace Melmedex.ACT.Core.UI.HTMLRenderer
             Layout layout = layoutDefinition.Layout as Layout;
 
             // Properties marked with UILayoutComponentAttribute become extra components appended
-            // to the layout's own list, and each created renderer is written back into its
+            // to a local copy of the layout's list, and each created renderer is written back into its
             // property below. If two properties share an attribute name, the later one wins in
             // this map.
+            List<XmlDataModel.UI.Component> allComponents = new List<XmlDataModel.UI.Component>(layout.Components);
             Dictionary<string, PropertyInfo> layoutComponents = new Dictionary<string, PropertyInfo>();
             IEnumerable<PropertyInfo> propertyComponents = layout.GetType().GetProperties();
             foreach (PropertyInfo propInfo in propertyComponents)
@@ -107,7 +108,7 @@ namespace Melmedex.ACT.Core.UI.HTMLRenderer
                 UILayoutComponentAttribute attribute = propInfo.GetSingleAttribute<UILayoutComponentAttribute>();
                 if (attribute != null)
                 {
-                    layout.Components.Add(
+                    allComponents.Add(
                         new XmlDataModel.UI.Component()
                         {
                             Name = attribute.Name,
@@ -136,9 +137,9 @@ namespace Melmedex.ACT.Core.UI.HTMLRenderer
             }
 
             
-            // Iterates the layout's component list, which now includes the attribute-built entries
+            // Iterates the local component list, which includes the attribute-built entries
             // added above.
-            foreach (XmlDataModel.UI.Component comp in layoutDefinition.Layout.Components)
+            foreach (XmlDataModel.UI.Component comp in allComponents)
             {
                 ComponentRenderer compRend = (_container.Renderer as UIRenderer).CreateComponentRenderer(_container, this,
                     layoutDefinition, comp);
