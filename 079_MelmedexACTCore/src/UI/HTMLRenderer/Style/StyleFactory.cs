@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using Melmedex.ACT.Core.UI.Style;
 
@@ -405,7 +406,7 @@ namespace Melmedex.ACT.Core.UI.HTMLRenderer.Style
 
         public StyleFactory Opacity(double opacity = 1d)
         {
-            return CSS("opacity", opacity + "");
+            return CSS("opacity", opacity.ToString(CultureInfo.InvariantCulture));
         }
 
         public StyleFactory Width(int value, CSSLengthUnit unit = CSSLengthUnit.Pixels)
@@ -491,7 +492,7 @@ namespace Melmedex.ACT.Core.UI.HTMLRenderer.Style
 
         public StyleFactory Opacity(float o)
         {
-            return CSS("opacity", o + "");
+            return CSS("opacity", o.ToString(CultureInfo.InvariantCulture));
         }
 
         public StyleFactory TextAlign(TextAlignType textAlign)
