@@ -388,11 +388,11 @@ namespace Melmedex.ACT.Core.UI.HTMLRenderer
 			{
 				var idInt = Convert.ToInt32(id);
 				_propertyTable.DeleteRow(idInt);
-				// Only selected ids at or beyond the new row count are dropped; lower ids keep
-				// their old numbers even when rows before them were removed.
-				for (int i = 0; i < _selectedRows.Count; i++)
+				// The deleted id and selected ids at or beyond the new row count are dropped; lower
+				// ids keep their old numbers even when rows before them were removed.
+				for (int i = _selectedRows.Count - 1; i >= 0; i--)
 				{
-					if (_selectedRows[i] >= _propertyTable.RowCount)
+					if (_selectedRows[i] == idInt || _selectedRows[i] >= _propertyTable.RowCount)
 						_selectedRows.RemoveAt(i);
 
 				}
@@ -466,9 +466,9 @@ namespace Melmedex.ACT.Core.UI.HTMLRenderer
 			foreach (JToken id in arr)
 			{
 				int idInt = Convert.ToInt32(id);
-				// Ids are appended without checking for duplicates, so selecting a row twice
-				// stores it twice.
-				_selectedRows.Add(idInt);
+				// Ids already selected are not stored a second time.
+				if (!_selectedRows.Contains(idInt))
+					_selectedRows.Add(idInt);
 				if (_rowSelected != null)
 				{
 					_rowSelected(_propertyTable, new TabularDataRowOperationEventArgs { Index = idInt });
@@ -625,8 +625,8 @@ namespace Melmedex.ACT.Core.UI.HTMLRenderer
 			var simProp = prop as SimData.SimProperty;
 			if (prop.Control == "applycancel" || prop.Control == "custom")
 			{
-				// Args[1] holds the verb; for edit with more than two arguments, Args[1] to
-				// Args[4] are read as page x, page y, a skipped value and height.
+				// Args[1] holds the verb; for edit with more than two arguments, Args[2] to
+				// Args[5] are read as page x, page y, a skipped value and height.
 				string verb = (string)callbackEventArgs.WebObject.Args[1];
 
 				if (verb == "edit")
@@ -636,10 +636,10 @@ namespace Melmedex.ACT.Core.UI.HTMLRenderer
 					int height = 0;
 					if (callbackEventArgs.WebObject.Args.Count > 2)
 					{
-						pageX = Convert.ToInt32(callbackEventArgs.WebObject.Args[1]);
-						pageY = Convert.ToInt32(callbackEventArgs.WebObject.Args[2]);
-						Convert.ToInt32(callbackEventArgs.WebObject.Args[3]);
-						height = Convert.ToInt32(callbackEventArgs.WebObject.Args[4]);
+						pageX = Convert.ToInt32(callbackEventArgs.WebObject.Args[2]);
+						pageY = Convert.ToInt32(callbackEventArgs.WebObject.Args[3]);
+						Convert.ToInt32(callbackEventArgs.WebObject.Args[4]);
+						height = Convert.ToInt32(callbackEventArgs.WebObject.Args[5]);
 						// Page coordinates are turned into global ones so the property's editor
 						// opens beside the clicked cell.
 						this._container.LocalToGlobal(pageX, pageY, out pageX, out pageY);
