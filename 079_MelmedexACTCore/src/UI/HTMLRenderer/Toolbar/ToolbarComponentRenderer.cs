@@ -110,12 +110,18 @@ namespace Melmedex.ACT.Core.UI.HTMLRenderer.Toolbar
 		public void RemoveTool(ITool tool)
 		{
 			_tools.Remove(tool);
+			_toolbarWebObject.ToolTypes = "";
+			foreach (ITool remaining in _tools)
+			{
+				_toolbarWebObject.ToolTypes += " " + ((Tool)remaining).Type;
+			}
 		}
 
 		// ----------------------------------------
 		public void Clear()
 		{
 			_tools = new List<ITool>();
+			_toolbarWebObject.Tools = _tools;
 			// Ids restart at 1 for tools added after Clear.
 			_idMax = 0;
 			_toolbarWebObject.ToolTypes = "";
