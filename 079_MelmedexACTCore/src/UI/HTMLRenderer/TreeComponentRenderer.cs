@@ -175,8 +175,8 @@ namespace Melmedex.ACT.Core.UI.HTMLRenderer
 			var oldSelection = SelectedNode;
 			Select(node);
 
-			// Item Selected
-			if (ItemSelected != null)
+			// Item Selected, unless Select already raised it through CallItemSelected
+			if (ItemSelected != null && node == oldSelection && ((TreeWebObject)_data).AllowSelection)
 				ItemSelected(this, new TreeItemSelectedEventArgs { Node = node, OldSelectedNode = oldSelection });
 		}
 
