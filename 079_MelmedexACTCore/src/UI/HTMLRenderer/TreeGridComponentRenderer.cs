@@ -94,7 +94,8 @@ namespace Melmedex.ACT.Core.UI.HTMLRenderer
             }
 
             Interfaces.UserInterface.ITreeGridRow row = _webObject.TreeGridModel.ItemById(rid);
-            if (row == null || row.Columns == null)
+            // A column index past the end of the row is dropped.
+            if (row == null || row.Columns == null || cid >= System.Linq.Enumerable.Count(row.Columns))
             {
                 return;
             }
