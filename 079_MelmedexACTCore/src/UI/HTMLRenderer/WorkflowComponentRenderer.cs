@@ -211,6 +211,7 @@ namespace Melmedex.ACT.Core.UI.HTMLRenderer
 
         public void UpdateData()
         {
+            this.Clear();
             this.SetWorkflow(this.Workflow);
         }
         public IWCTask AddTask(string name, string caption, int x, int y, object tag, string style = "Default")
