@@ -140,7 +140,7 @@ namespace Melmedex.ACT.Core.UI.Panels
             extensionsListComponent.AddComponent(CreateInstallComponent());
 
             {
-                ButtonsComponentRenderer storeButton = GetComponent<ButtonsComponentRenderer>(Message.Format("StoreButton"));
+                ButtonsComponentRenderer storeButton = GetComponent<ButtonsComponentRenderer>("StoreButton");
                 storeButton.AddButton("Store", "MELMEDEX App Store", ButtonPositionType.Right, true, true);
 
                 storeButton.ButtonClicked += (sender, args) =>
