@@ -177,9 +177,9 @@ namespace Melmedex.ACT.Core.UI
         protected override string UIShowFileOpenDialog(string filter = "", string folder = "")
         {
             string qtFilter = "";
-            // The filter alternates description and pattern separated by '|'; only the even
-            // entries are kept and joined with ";;". For example, "Text|*.txt|All|*.*" becomes
-            // "Text;;All".
+            // The filter alternates description and pattern separated by '|'; each pair becomes
+            // "description (pattern)" and the pairs are joined with ";;". For example,
+            // "Text|*.txt|All|*.*" becomes "Text (*.txt);;All (*.*)".
             List<string> filters = filter.Split('|').ToList();
             // An empty filter yields one empty entry, so qtFilter stays empty.
             for (int i = 0; i < filters.Count(); i += 2)
@@ -189,6 +189,10 @@ namespace Melmedex.ACT.Core.UI
                     qtFilter += ";;";
                 }
                 qtFilter += filters[i];
+                if (i + 1 < filters.Count())
+                {
+                    qtFilter += " (" + filters[i + 1].Replace(';', ' ') + ")";
+                }
             }
 
             string filename = "";
@@ -235,6 +239,10 @@ namespace Melmedex.ACT.Core.UI
                     qtFilter += ";;";
                 }
                 qtFilter += filters[i];
+                if (i + 1 < filters.Count())
+                {
+                    qtFilter += " (" + filters[i + 1].Replace(';', ' ') + ")";
+                }
             }
 
             string filename = "";
