@@ -106,9 +106,9 @@ namespace Melmedex.ACT.Core.UI
             {
                 Log.WriteMessage("<li>" + definition.Definition.Name + "</li>");
                 if(definition.Definition.Class != null)
-                    Log.WriteMessage("<div style='padding-left:25px'>Class: " + definition.Definition.Class.Substring(0, definition.Definition.Class.IndexOf(',')) + "</div>");
+                    Log.WriteMessage("<div style='padding-left:25px'>Class: " + definition.Definition.Class.Split(',')[0] + "</div>");
                 if (definition.Definition.DataModelClass != null)
-                    Log.WriteMessage("<div style='padding-left:25px'>DataModelClass: " + definition.Definition.DataModelClass.Substring(0, definition.Definition.DataModelClass.IndexOf(',')) + "</div>");
+                    Log.WriteMessage("<div style='padding-left:25px'>DataModelClass: " + definition.Definition.DataModelClass.Split(',')[0] + "</div>");
             }
 
             Log.WriteMessage("<b>List of Layouts:</b>");
