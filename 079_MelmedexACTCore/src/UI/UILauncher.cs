@@ -124,7 +124,7 @@ namespace Melmedex.ACT.Core.UI
             // On Unix the executable runs through mono, with its path as the first argument.
             if (Environment.OSVersion.Platform == PlatformID.Unix)
             {
-                argument = exeName + " " + argument;
+                argument = "\"" + exeName + "\" " + argument;
                 exeName = "mono";
             }
 
