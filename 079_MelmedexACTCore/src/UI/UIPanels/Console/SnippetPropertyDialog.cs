@@ -150,8 +150,8 @@ namespace Melmedex.ACT.Core.UI.UIPanels.Console
 		/// </summary>
 		public void ApplyProperties()
 		{
-			// An empty caption is not null and passes this check; only a null value is rejected.
-			if (_captionProperty.Value == null)
+			// A null or empty caption is rejected.
+			if (_captionProperty.Value == null || string.IsNullOrEmpty(_captionProperty.Value.ToString()))
 				throw new Exception("Missing caption. Please fill out every fields.");
 
 			_caption = _captionProperty.Value.ToString();
