@@ -83,8 +83,9 @@ namespace Melmedex.ACT.Core.UI.UIPanels.Console
                     _snippetModel = CreateDefaultSnippetModel();
                     _snippetModel.AppendXml(actPreferencePath);
                 }
-                catch(Exception)
+                catch(Exception exception)
                 {
+                    Log.WriteError(String.Format("Invalid snippet model. Please make sure it has not been corrupted, {0}", exception));
                     _snippetModel = CreateDefaultSnippetModel();
                 }
             }
@@ -308,8 +309,8 @@ print(""${1} = {0} and ${2} = {1}"".format(${1}, ${2}))";
             SnippetNode snippetNode = _snippetPropertyDialog.SnippetNode;
             Snippet snippet = snippetNode as Snippet;
 
-            // A null value makes the apply step throw before any model change or save takes place.
-            if (_snippetPropertyDialog.Value == null)
+            // A missing caption makes the apply step throw before any model change or save takes place.
+            if (String.IsNullOrEmpty(_snippetPropertyDialog.Caption))
             {
                 throw new Exception("Missing caption. Please fill out every fields.");
             }
@@ -386,7 +387,7 @@ print(""${1} = {0} and ${2} = {1}"".format(${1}, ${2}))";
             args.DisableDefaultDragBehavior();
 
             _snippetModel.WriteXml(_snippetPath);
-            ResetTree();
+            RefreshSnippets();
         }
 
         private void OnSnippetChanged()
