@@ -288,9 +288,15 @@ namespace Melmedex.ACT.Core.UI.UIPanels
 		{
 			maxY = node.Y;
 			bool first = true;
+			_positionPath.Add(node);
 
 			foreach (Link output in node.OutLinks)
 			{
+				if (_positionPath.Contains(output.NodeB))
+				{
+					continue;
+				}
+
 				if (!first)
 				{
 					maxY++;
@@ -305,6 +311,8 @@ namespace Melmedex.ACT.Core.UI.UIPanels
 				nextNode.Y = maxY;
 				PositionNodeAndChildren(nextNode, out maxY);
 			}
+
+			_positionPath.Remove(node);
 		}
 
 		private void LoadAllWorkflows_ButtonClicked(IComponentRenderer sender, ButtonClickedEventArgs e)
@@ -440,15 +448,16 @@ namespace Melmedex.ACT.Core.UI.UIPanels
 				GraphNode firstOuterrNode = graph.Nodes.FirstOrDefault();
 
 				GraphNode gNode = firstOuterrNode;
+				HashSet<GraphNode> walkedNodes = new HashSet<GraphNode>() { gNode };
 				// Walks up through the first input of each node to find a root to lay out from. It
-				// stops at a node with no inputs, or when the walk comes back to the starting
-				// node.
+				// stops at a node with no inputs, or when the walk comes back to a node it has
+				// already visited.
 				while (gNode.InLinks.Any())
 				{
 					// Find the final parent
 					gNode = gNode.InLinks.First().NodeA;
 
-					if(gNode == firstOuterrNode)
+					if(!walkedNodes.Add(gNode))
 					{
 						// loop !
 						break;
@@ -755,6 +764,7 @@ namespace Melmedex.ACT.Core.UI.UIPanels
 		private ChartComponentRenderer _packetSizeVariation;
 
 		private System.Timers.Timer _refreshTimer;
+		private HashSet<GraphNode> _positionPath = new HashSet<GraphNode>();
 		private int _sendCount = 0;
 		private bool _ourLogMessage = false;
 	}
