@@ -95,7 +95,7 @@ namespace Melmedex.ACT.Core.UI.UIPanels.Debugger
                 listItem.Width = 100f;
                 listItem.Tag = frame;
                 listItem.Clicked += OnStackFrameClicked;
-                listItem.Content = @"<div>" + frame.SourceFile + ", " + frame.CodeName + " line " + frame.Line + "</div>";
+                listItem.Content = @"<div>" + System.Net.WebUtility.HtmlEncode(Convert.ToString(frame.SourceFile)) + ", " + System.Net.WebUtility.HtmlEncode(Convert.ToString(frame.CodeName)) + " line " + frame.Line + "</div>";
                 listItem.AddClassName("listComponent");
 
                 // Only the first frame, the top of the stack, starts highlighted; clicks later
