@@ -277,7 +277,7 @@ namespace Melmedex.ACT.Core.UI.UIPanels.Debugger
             var breakpoints = _debugger.BreakpointCollection.GetBreakpoints(_currentFile);
             _editorComponent.SetBreakpoints(breakpoints);
 
-            if (_debugger.CurrentFrame != null && _debugger.CurrentFrame.SourceFile.Equals(sourceFile))
+            if (_debugger.CurrentFrame != null && _debugger.CurrentFrame.SourceFile != null && _debugger.CurrentFrame.SourceFile.Equals(sourceFile))
             {
                 _editorComponent.HighlightLine(_debugger.CurrentFrame.Line);
             }
