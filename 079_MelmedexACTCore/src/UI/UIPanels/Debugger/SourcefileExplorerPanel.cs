@@ -52,11 +52,12 @@ namespace Melmedex.ACT.Core.UI.UIPanels.Debugger
         }
 
         /// <summary>
-        /// A new hidden root is built on every call, but _fileTreeNodes is never cleared, so a file
-        /// already added makes Add throw on a later call.
+        /// A new hidden root is built on every call, and _fileTreeNodes is cleared so it maps only
+        /// the files of the current list.
         /// </summary>
         private void PopulateTree()
         {
+            _fileTreeNodes.Clear();
             _rootNode = _treeComponent.CreateTreeNode("Source Files", "");
             _treeComponent.SetTreeRoot(_rootNode);
 
