@@ -38,6 +38,7 @@ namespace Melmedex.ACT.Core.UI.UIPanels.Debugger
         private TreeGridRow _root;
         private Watches _watches;
         private Dictionary<int, Evaluation> _watchByRowID;
+        private int _updateVersion;
 
         public WatchPanel(UIContainer container, PanelComponentRenderer parent, LayoutDefinition layoutDefinition,
             XmlDataModel.UI.ComponentDefinition definition, Component component)
@@ -106,14 +107,16 @@ namespace Melmedex.ACT.Core.UI.UIPanels.Debugger
 
         /// <summary>
         /// Clears the rows, waits until every watch has finished evaluating, then rebuilds them and
-        /// ends with a blank row for new input. Calls to it are not awaited, so two refreshes can
-        /// overlap.
+        /// ends with a blank row for new input. Two refreshes can overlap; the older one then stops
+        /// after its wait, so only the newer one rebuilds the rows.
         /// </summary>
         public async Task UpdateWatches()
         {
+            int version = ++_updateVersion;
             _root.Children.Clear();
             _watchByRowID.Clear();
             await WaitWatchesEvaluation();
+            if (version != _updateVersion) return;
             foreach (Evaluation watch in _watches)
             {
                 string watchName = watch.Expression;
@@ -143,9 +146,9 @@ namespace Melmedex.ACT.Core.UI.UIPanels.Debugger
             _treeGridComponent.Refresh();
         }
 
-        private void OnWatchesChanged(object sender, EventArgs e)
+        private async void OnWatchesChanged(object sender, EventArgs e)
         {
-            UpdateWatches();
+            await UpdateWatches();
         }
 
         private async Task WaitWatchesEvaluation()
@@ -185,7 +188,7 @@ namespace Melmedex.ACT.Core.UI.UIPanels.Debugger
                     }
                     else
                     {
-                        _watches.Add(value);
+                        // A blank name on a row without a watch is ignored.
                     }
                 }
             }
