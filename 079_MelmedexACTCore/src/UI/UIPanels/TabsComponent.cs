@@ -332,6 +332,7 @@ namespace Melmedex.ACT.Core.UI.UIPanels
             {
                 // The tab is hidden here and _currentTabName cleared, so the ShowTab call below
                 // does not hide it again.
+                tab.Button.Used = false;
                 _tabs[_currentTabName].Component.Hide();
                 _currentTabName = null;
                 // With only this tab left nothing is shown. Otherwise the first other tab is
