@@ -102,17 +102,16 @@ namespace Melmedex.ACT.Core.UI.UIPanels
             if (_propsPerNode.ContainsKey(node))
             {
                 _propsPerNode[node] = props;
-                if (_tree.SelectedNode == node)
-                {
-                    // Only an existing entry updates the panel when its node is selected; a node
-                    // added for the first time while selected shows its properties only after it
-                    // is selected again. The panel is not refreshed here.
-                    _properties.SetProperties(props);
-                }
             }
             else
             {
                 _propsPerNode.Add(node, props);
+            }
+            if (_tree.SelectedNode == node)
+            {
+                // A new or existing entry updates and refreshes the panel when its node is selected.
+                _properties.SetProperties(props);
+                _properties.Refresh();
             }
         }
 
