@@ -133,9 +133,8 @@ namespace Melmedex.ACT.Core.UI
             var t = obj.GetType();
             if (t == typeof(string))
             {
-                // The string is wrapped in quotes as it is; embedded quotes or backslashes are not
-                // escaped.
-                return "\"" + obj.ToString() + "\"";
+                // The string is wrapped in quotes; embedded backslashes and quotes are escaped.
+                return "\"" + obj.ToString().Replace("\\", "\\\\").Replace("\"", "\\\"") + "\"";
             }
             else if (obj is System.Collections.IEnumerable)
             {
@@ -197,7 +196,7 @@ namespace Melmedex.ACT.Core.UI
                     string str;
                     if (!string.IsNullOrEmpty(entry.DialogResult))
                     {
-                        str = "\"" + entry.DialogResult + "\"";
+                        str = ConvertObjectToPythonStr(entry.DialogResult);
                     }
                     else
                     {
