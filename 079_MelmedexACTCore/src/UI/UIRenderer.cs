@@ -145,9 +145,9 @@ namespace Melmedex.ACT.Core.UI
 
             if (componentDefinition == null)
             {
-                // When ComponentType is null, ComponentFullType is non-null at this point because
-                // the previous branch required it to resolve.
-                errorMessage = Message.Format("Can't find component type [{0}].", component.ComponentType ?? component.ComponentFullType.AssemblyQualifiedName);
+                // When ComponentType is null, ComponentFullType may also be null at this point, as
+                // when the component gives neither type.
+                errorMessage = Message.Format("Can't find component type [{0}].", component.ComponentType ?? (component.ComponentFullType != null ? component.ComponentFullType.AssemblyQualifiedName : null));
                 Log.WriteError(errorMessage);
                 return null;
             }
