@@ -139,8 +139,11 @@ namespace Melmedex.ACT.Core.UI.Views
         
         // Optional Context menu (popup menu attached to the tree)
         _treePopUpMenu = _panel.GetComponent("GenericContextMenu") as IPopupMenuComponent;
-        _treePopUpMenu.Width = 150;
-        tree.ContextMenuClicked += TreeContextMenuClicked;
+        if (_treePopUpMenu != null)
+        {
+          _treePopUpMenu.Width = 150;
+          tree.ContextMenuClicked += TreeContextMenuClicked;
+        }
         tree.AllowSelection(true);
 
         // Set the root node to the tree with its name.
