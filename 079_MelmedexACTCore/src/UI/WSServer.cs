@@ -46,6 +46,7 @@ namespace Melmedex.ACT.Core.UI
         WebSocketServer _server  = null;
         public WSServer(int port = 0)
         {
+            bool started = false;
             try
             {
                 _server = new WebSocketServer(port, "ws://0.0.0.0:" + port);
@@ -102,6 +103,7 @@ namespace Melmedex.ACT.Core.UI
                                                             };
                                   }
                               );
+                started = true;
                 var theListener = _server.ListenerSocket;
                 // Fleck does not expose the bound port, so the private socket field of
                 // SocketWrapper is read by reflection; a Fleck build without that field makes this
@@ -116,6 +118,10 @@ namespace Melmedex.ACT.Core.UI
             catch (Exception ex)
             {
                 Log.WriteError(ex, LogMessageVisibility.Always);
+                if (!started)
+                {
+                    throw;
+                }
             }
         }
 
@@ -150,6 +156,13 @@ namespace Melmedex.ACT.Core.UI
 
         public void Dispose()
         {
+            foreach (var key in new List<string>(_servers.Keys))
+            {
+                if (_servers[key] == this)
+                {
+                    _servers.Remove(key);
+                }
+            }
             _server.Dispose();
         }
     }
