@@ -170,7 +170,13 @@ namespace Melmedex.ACT.Core.UI
 				Int32 sendId = sObj.SendId;
 				Boolean restantMsg = false;
 
-				foreach (var pair in _sendedIdMessages.ToList())
+				List<Pair<Int32, String>> history;
+				lock (_lockConnections)
+				{
+					history = _sendedIdMessages.ToList();
+				}
+
+				foreach (var pair in history)
 				{
 					Int32 num = pair.First;
 					if (restantMsg)
