@@ -11,8 +11,8 @@ namespace Melmedex.ACT.Core.Utilities.Converters
 
         public override string ConvertToPythonJournalString(string variableName, object value)
         {
-            // Relies on value.ToString(), which follows the current culture for numbers.
-            return variableName + " = " + value;
+            // Formats with the invariant culture so numbers use a period as decimal separator.
+            return variableName + " = " + Convert.ToString(value, System.Globalization.CultureInfo.InvariantCulture);
         }
     }
 }
