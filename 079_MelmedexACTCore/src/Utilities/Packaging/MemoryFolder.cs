@@ -305,9 +305,9 @@ namespace Melmedex.ACT.Core.Utilities.Packaging
         /// <returns>Path of the saved folder.</returns>
         public override string SaveInFolder(string parentFolderPath)
         {
-            // This combines the path only; no directory is created here, so a child's SaveInFolder
-            // has to create whatever folders it needs.
+            // Create the directory first, so that even an empty folder exists in the saved output.
             string newFolderPath = Path.Combine(parentFolderPath, Name);
+            Directory.CreateDirectory(newFolderPath);
 
             // And then, fill its content.
             foreach (MemoryEntity entity in _children)
