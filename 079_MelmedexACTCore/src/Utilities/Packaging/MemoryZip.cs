@@ -118,7 +118,7 @@ namespace Melmedex.ACT.Core.Utilities.Packaging
             string folder = Path.GetDirectoryName(filename);
             // GetDirectoryName returns an empty string for a bare file name, and CreateDirectory
             // throws on an empty string.
-            if (folder != null) Directory.CreateDirectory(folder);
+            if (!string.IsNullOrEmpty(folder)) Directory.CreateDirectory(folder);
 
             // Create the zip file stream
             using (var underlyingFileStream = new FileStream(filename, FileMode.Create, FileAccess.Write))
