@@ -86,9 +86,11 @@ namespace Melmedex.ACT.Core.Utilities.Packaging
         {
             using (var zf = new ZipFile(zipfilepath))
             {
-                // GetEntry returns null when no entry has this name, and that null is passed
-                // straight to GetInputStream.
+                // GetEntry returns null when no entry has this name, which is reported as a
+                // missing file.
                 var ze = zf.GetEntry(ZipEntry.CleanName(path));
+                if (ze == null)
+                    throw new FileNotFoundException("Entry not found in zip file.", path);
                 using (Stream zs = zf.GetInputStream(ze))
                 {
                     using (var ms = new MemoryStream())
