@@ -73,9 +73,12 @@ namespace Melmedex.ACT.Core.Utilities
                 {
                     sb.Append("'");
                     var escaped = value.ToString();
+                    escaped = escaped.Replace("\\", "\\\\");
+                    escaped = escaped.Replace("'", "\\'");
                     // "\r\n" is replaced before "\n" so the pair becomes one escaped sequence
                     // rather than leaving a raw carriage return.
                     escaped = escaped.Replace("\r\n", "\\r\\n");
+                    escaped = escaped.Replace("\r", "\\r");
                     escaped = escaped.Replace("\n", "\\n");
                     escaped = escaped.Replace("\t", "\\t");
                     escaped = escaped.Replace("\b", "\\b");
