@@ -27,7 +27,7 @@ namespace Melmedex.ACT.Core.Utilities
         private readonly Regex _inlineRegex = new Regex(@"{{(.*?)}}");
         private readonly Regex _onelineRegex = new Regex(@"^\s*%(.*)");
         private readonly Regex _incLevelRegex = new Regex(@":\s*$");
-        private readonly Regex _decLevelRegex = new Regex(@"^\s*%(end|else\s*:)\s*$");
+        private readonly Regex _decLevelRegex = new Regex(@"^\s*%(end|else\s*:|elif\b.*:)\s*$");
 
         private bool IsPython
         {
@@ -126,6 +126,10 @@ namespace Melmedex.ACT.Core.Utilities
                             }
                             else
                             {
+                                if(_currentLevel == 0)
+                                {
+                                    throw new PythonTemplateCompilerException("Unexpected end statement '%end'.", lineNumber, line);
+                                }
                                 DecLevel();
                                 continue;
                             }
