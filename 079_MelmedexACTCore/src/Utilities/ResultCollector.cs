@@ -190,14 +190,14 @@ namespace Melmedex.ACT.Core.Utilities
         [Published]
         public void SetAllValues(double[] values)
         {
-            // Replaces the whole array and redistributes it evenly across ids; integer division
+            // Replaces the whole array and redistributes its real part evenly across ids; integer division
             // drops any remainder, for example 10 values over 3 ids give lengths of 3 with one
             // trailing value unused.
             Values = new double[values.Length];
             Array.Copy(values, 0, Values, 0, Values.Length);
 
             var numberOfItems = Ids.Length;
-            var length = values.Length;
+            var length = values.Length / (HasImaginary ? 2 : 1);
             var numberOfComponents = length / numberOfItems;
             var counter = 0;
             for (var i = 0; i < Ids.Length; i++)
