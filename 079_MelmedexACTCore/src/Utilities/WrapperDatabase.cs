@@ -51,9 +51,9 @@ namespace Melmedex.ACT.Core.Utilities
       object wrapper = null;
       // A dead reference leaves wrapper null, which falls through to building a new wrapper and
       // replacing the entry.
-      if(_wrappers.ContainsKey(identifier))
+      WeakReference reference;
+      if(_wrappers.TryGetValue(identifier, out reference))
       {
-        WeakReference reference = _wrappers[identifier];
         wrapper = reference.Target;
       }
       if(wrapper == null)
