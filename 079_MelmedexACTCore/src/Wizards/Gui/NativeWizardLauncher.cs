@@ -41,7 +41,7 @@ namespace Melmedex.ACT.Core.Wizards.Gui
             catch (Exception)
             {
                 // Wizard has not even been successfully initialized, need to force the exit
-                if (_wizard.Started)
+                if (_wizard != null && _wizard.Started)
                     OnExitWizard();
             }
         }
