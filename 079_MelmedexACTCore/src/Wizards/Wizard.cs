@@ -219,7 +219,7 @@ namespace Melmedex.ACT.Core.Wizards
 
             foreach (Step oldStep in oldSteps)
             {
-                Step newStep = new Step(this, order, _extension.SimulationDataManager);
+                Step newStep = new Step(this, order, _extension != null ? _extension.SimulationDataManager : null);
                 if (dataModel != null)
                 {
                     Melmedex.ACT.Core.XmlDataModel.Step stepDataModel = dataModel.Steps.FirstOrDefault(s => s.Name == oldStep.Name);
@@ -240,6 +240,12 @@ namespace Melmedex.ACT.Core.Wizards
                 newStep.OnInit();
 
                 order++;
+            }
+
+            if (this.CurrentStep != null)
+            {
+                string currentStepName = this.CurrentStep.Name;
+                this.CurrentStep = _steps.FirstOrDefault(s => s.Name == currentStepName);
             }
         }
 
@@ -409,7 +415,7 @@ namespace Melmedex.ACT.Core.Wizards
         {
             get
             {
-                return _wizardDefinition.DataModel.Steps.Count > 0;
+                return _wizardDefinition != null && _wizardDefinition.DataModel.Steps.Count > 0;
             }
         }
 
@@ -431,7 +437,7 @@ namespace Melmedex.ACT.Core.Wizards
         {
             get
             {
-                bool projectContextFirst = Steps.First().ContextName == "Project";
+                bool projectContextFirst = Steps.Count > 0 && Steps.First().ContextName == "Project";
                 if(projectContextFirst)
                 {
                     return Steps.Any(s => s.ContextName != null && s.ContextName != "Project");
@@ -455,7 +461,7 @@ namespace Melmedex.ACT.Core.Wizards
         /// File of the wizard.
         /// </summary>
         private FileInfo _fileInfo;
-        private List<string> _contextNames;
+        private List<string> _contextNames = new List<string>();
     }
 
 }
