@@ -300,8 +300,11 @@ namespace Melmedex.ACT.Core.Wizards
                 {
                     int objVersion = (int)bin.Deserialize(memStream);
                     Wizard oldWizard = bin.Deserialize(memStream) as Wizard;
-                    this._currentWizard = oldWizard;
-                    oldWizard.InitAfterLoad(this);
+                    if (oldWizard != null)
+                    {
+                        oldWizard.InitAfterLoad(this);
+                        this._currentWizard = oldWizard;
+                    }
                 }
                 catch (Exception e)
                 {
