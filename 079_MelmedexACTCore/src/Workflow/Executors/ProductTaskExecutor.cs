@@ -88,6 +88,7 @@ namespace Melmedex.ACT.Core.Workflow.Executors
 
                 int currentTask = 0;
                 product.Start();
+                try
                 {
                     bool cancel = false;
                     // Starting counts as the first step. With no converters this reports 100% at
@@ -114,7 +115,7 @@ namespace Melmedex.ACT.Core.Workflow.Executors
                             Log.WriteMessage(string.Format("Convert data model {0}.", dataModel.Name));
                             if (productDataModelConverter.OnSendData != null && productDataModelConverter.OnSendData.IsValid)
                             {
-                                productDataModelConverter.OnSendData.Invoke(null, (product as Products.IProvideExtAPI).ExtAPI);
+                                productDataModelConverter.OnSendData.Invoke(null, product is Products.IProvideExtAPI ? (product as Products.IProvideExtAPI).ExtAPI : null);
                                 currentTask++;
                                 cancel = _task.OnTaskProgressUpdated(null, (currentTask * 100) / nbTasks);
                                 if (cancel)
@@ -212,7 +213,7 @@ namespace Melmedex.ACT.Core.Workflow.Executors
                             Log.WriteMessage(string.Format("Retrieve data model {0}.", dataModel.Name));
                             if (productDataModelConverter.OnSendBackData != null && productDataModelConverter.OnSendBackData.IsValid)
                             {
-                                productDataModelConverter.OnSendBackData.Invoke(dataModel, (product as IProvideExtAPI).ExtAPI);
+                                productDataModelConverter.OnSendBackData.Invoke(dataModel, product is IProvideExtAPI ? (product as IProvideExtAPI).ExtAPI : null);
                                 currentTask++;
                                 cancel = _task.OnTaskProgressUpdated(null, (currentTask * 100) / nbTasks);
                                 if (cancel)
@@ -235,6 +236,13 @@ namespace Melmedex.ACT.Core.Workflow.Executors
                     _task.State = GraphNodeState.Completed;
                     OnTaskEnded();
                     product.Stop();
+                }
+                catch
+                {
+                    _task.State = GraphNodeState.Interrupted;
+                    OnTaskEnded();
+                    product.Stop();
+                    throw;
                 }
             }
         }
