@@ -22,7 +22,7 @@ namespace Melmedex.ACT.Core.Workflow.Executors
   {
     /// <summary>
     /// Static, so every UserInputAction shares one definition, bound to the application passed on
-    /// the first call to GetCustomDefinition; later applications get that same definition.
+    /// the latest call to GetCustomDefinition; a call with another application creates a new one.
     /// </summary>
     private static UserInputActionDefinition _definition;
 
@@ -49,7 +49,7 @@ namespace Melmedex.ACT.Core.Workflow.Executors
 
     static public ActionDefinition GetCustomDefinition(Melmedex.ACT.Core.CustomApplication.Application application)
     {
-      if (_definition == null)
+      if (_definition == null || _definition.Application != application)
       {
         _definition = new UserInputActionDefinition(Repository.GetOrCreate().FindCategory("UI"), typeof(UserInputAction),
           "UserInput", "UserInput.");
@@ -277,7 +277,8 @@ namespace Melmedex.ACT.Core.Workflow.Executors
             (renderer, args) =>
             {
               // Needs a non-null extension; the console setup above allows a null extension, in
-              // which case this click fails.
+              // which case this click does nothing.
+              if (this._application.Extension == null) return;
               _application.ApplicationContext.Manager.GetReloadServices().ReloadExtension(this._application.Extension.Definition, true);
             };
         }
