@@ -243,9 +243,10 @@ namespace Melmedex.ACT.Core.Workflow.Executors
 
                     buttonReload.ButtonClicked += (IComponentRenderer renderer, PositionDimensionButtonClickedEventArgs args) =>
                     {
-                        // Reload reads _application.Extension.Definition with no null check,
-                        // unlike the console setup above, so this button needs an extension.
-                        _application.ApplicationContext.Manager.GetReloadServices().ReloadExtension(_application.Extension.Definition, true);
+                        // Reload reads _application.Extension.Definition, so this button does
+                        // nothing when the application has no extension.
+                        if (_application.Extension != null)
+                            _application.ApplicationContext.Manager.GetReloadServices().ReloadExtension(_application.Extension.Definition, true);
                     };
                 }
 
