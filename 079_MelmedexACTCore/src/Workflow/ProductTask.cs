@@ -8,6 +8,7 @@ namespace Melmedex.ACT.Core.Workflow
     /// Step that runs a named product. It has one flow port each way plus a data model port each
     /// way.
     /// </summary>
+    [System.Serializable]
     public class ProductTask : Task
     {
         public string ProductName { get; set; }
