@@ -227,6 +227,7 @@ namespace Melmedex.ACT.Core.Xml
                 // Tags reached from the static constructor have no parent. Later visits add their
                 // parents through the already-initialised check.
                 if (parent != null) tagInfo.Parents.Add(parent);
+                if (dataModelParent != null) tagInfo.DataModelParents = new List<TagInfo> { dataModelParent };
 
                 AddTagInfo(newKey, tagInfo);
 
@@ -346,16 +347,16 @@ namespace Melmedex.ACT.Core.Xml
                                     // parent. This check keeps the list free of duplicates.
                                     if (!childrenInfoToAdd.TagInfos.Contains(cti)) childrenInfoToAdd.TagInfos.Add(cti);
                                 }
+                            }
 
 
-                                XmlTagCallbackAttribute callbackAttr = childrenPropAttr as XmlTagCallbackAttribute;
-                                if (callbackAttr != null)
-                                {
-                                    // Callback tags are renamed to the callback name and re-keyed
-                                    // under it. Their parents become the real parent tags and
-                                    // their data-model parent becomes the current tag.
-                                    foreach (var ci2 in ctis) EndInitialisationOfCallbackTagInfo(ci2, callbackAttr, realParentTagsInfo, new List<TagInfo> { tagInfo });
-                                }
+                            XmlTagCallbackAttribute callbackAttr = childrenPropAttr as XmlTagCallbackAttribute;
+                            if (callbackAttr != null)
+                            {
+                                // Callback tags are renamed to the callback name and re-keyed
+                                // under it. Their parents become the real parent tags and
+                                // their data-model parent becomes the current tag.
+                                foreach (var ci2 in childrenInfoToAdd.TagInfos) EndInitialisationOfCallbackTagInfo(ci2, callbackAttr, realParentTagsInfo, new List<TagInfo> { tagInfo });
                             }
 
                         }
