@@ -102,7 +102,7 @@ namespace Melmedex.ACT.Core.Xml
 
                 prop.Found = true;
                 //We change the type of the xml attribute string, with the propertyInfo type (enum/string/boolean/...),
-                object value = prop.PropertyInfo.PropertyType.IsEnum ? Enum.Parse(prop.PropertyInfo.PropertyType, attributeXml.Value, true) : System.Convert.ChangeType(attributeXml.Value, prop.PropertyInfo.PropertyType);
+                object value = prop.PropertyInfo.PropertyType.IsEnum ? Enum.Parse(prop.PropertyInfo.PropertyType, attributeXml.Value, true) : System.Convert.ChangeType(attributeXml.Value, prop.PropertyInfo.PropertyType, CultureInfo.InvariantCulture);
                 //We set the value
                 prop.PropertyInfo.SetValue(obj, value, null);
             }
