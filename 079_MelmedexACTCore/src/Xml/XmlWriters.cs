@@ -251,7 +251,7 @@ namespace Melmedex.ACT.Core.Xml
                                 var childrenChildrenInfo1 = childrenChildrenInfo;
                                 // Real parents are those already emitted at this level whose type
                                 // matches the attribute's RealParent.
-                                var enumerable = realParents.Where(tn => tn.Tag.GetType() == childrenChildrenInfo1.Attribute.RealParent);
+                                var enumerable = realParents.Where(tn => tn.Tag != null && tn.Tag.GetType() == childrenChildrenInfo1.Attribute.RealParent);
                                 foreach (TreeNode t in enumerable)
                                 {
                                     var realParentTag = t.Tag;
