@@ -342,9 +342,9 @@ namespace Melmedex.ACT.Core.XmlDataModel
                 ciObj = ci.Prop.GetValue(directParent, null);
             }
 
-            // The indirect parent's slot check overrides the direct one, so ciObj reflects the
-            // indirect slot whenever both are single-valued.
-            if (realCI != null && !realCI.PropertyIsACollection)
+            // The indirect parent's slot is checked only when the direct slot is empty, so a
+            // filled slot on either parent leaves ciObj set.
+            if (ciObj == null && realCI != null && !realCI.PropertyIsACollection)
             {
                 ciObj = realCI.Prop.GetValue(indirectParent, null);
             }
