@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Runtime.Serialization;
 using System.Text.RegularExpressions;
 using Melmedex.ACT.Core.Messages;
@@ -81,6 +82,7 @@ internal sealed class InternalStringComparer : EqualityComparer<string>
         // Null is turned into an empty string so the later Contains and StartsWith calls do not
         // throw.
         if (string.IsNullOrEmpty(assemblyName)) assemblyName = "";
+        string original_type_name = typeName;
         Dictionary<int,string> matches = new Dictionary<int,string>();
         // Matches only innermost bracket groups, those containing no '[' or ']'. For
         // "List`1[[System.String, mscorlib]]" the one match is "[System.String, mscorlib]" at
@@ -91,7 +93,7 @@ internal sealed class InternalStringComparer : EqualityComparer<string>
           if (match.Length>2) matches.Add( match.Index, match.Value );
         }
         // Keys are positions in typeName as it was before any replacement.
-        foreach(KeyValuePair< int,string > pair in matches) {
+        foreach(KeyValuePair< int,string > pair in matches.OrderByDescending(p => p.Key)) {
           string nested_type_name = pair.Value.Substring(1,pair.Value.Length - 2);
           string[] nested_type_token = nested_type_name.Split(',');
           // Each bracket group must hold "type, assembly". Without a comma, index 1 throws, and
@@ -112,7 +114,7 @@ internal sealed class InternalStringComparer : EqualityComparer<string>
         }
         // ACT FIX(GH-463): AA R1 Full qualified type name has to be for serializable Dictionary
         // This class has been moved from OBRITEC.Core to ACT.Ui
-        if (assemblyName.Contains("Melmedex.OBRITEC.PublicAPIs") && typeName == @"SerializableDictionary`2[[System.String, mscorlib, Version=2.0.0.0, Culture=neutral, PublicKeyToken=b77a5c561934e089],[System.Collections.Generic.List`1[[System.Object, mscorlib, Version=2.0.0.0, Culture=neutral, PublicKeyToken=b77a5c561934e089]], mscorlib, Version=2.0.0.0, Culture=neutral, PublicKeyToken=b77a5c561934e089]]"
+        if (assemblyName.Contains("Melmedex.OBRITEC.PublicAPIs") && original_type_name == @"SerializableDictionary`2[[System.String, mscorlib, Version=2.0.0.0, Culture=neutral, PublicKeyToken=b77a5c561934e089],[System.Collections.Generic.List`1[[System.Object, mscorlib, Version=2.0.0.0, Culture=neutral, PublicKeyToken=b77a5c561934e089]], mscorlib, Version=2.0.0.0, Culture=neutral, PublicKeyToken=b77a5c561934e089]]"
           )
         {
           type = typeof(Melmedex.ACT.Core.Utilities.SerializableDictionary<string, List<object>>);
@@ -301,7 +303,7 @@ internal sealed class InternalStringComparer : EqualityComparer<string>
 
             Type parentType = Type.GetType(String.Format("{0}, {1}","Melmedex.ACT.Automation.Mechanical.DataModelObject", assemblyName));
               // This mapping applies only to types deriving from DataModelObject in that assembly.
-              if(parentType.IsAssignableFrom(TestType))
+              if(parentType != null && parentType.IsAssignableFrom(TestType))
               {
                 // if this is a derived type from DataModelObject, we make now the appropriate mapping when necessary
                 new_asm_name = "Melmedex.ACT.WB1.MainThreadAutomation";
@@ -335,8 +337,7 @@ internal sealed class InternalStringComparer : EqualityComparer<string>
           dotNetTypeName = typeName;
         }
         // A Stack enumerates last-pushed first, so the most recently registered binder runs first.
-        // Each binder replaces the result, so a later binder returning null discards an earlier
-        // match.
+        // A binder returning null leaves the earlier result in place.
         foreach(SerializationBinder resolver in _registeredBinders) {
           // Once a type is resolved, later binders get its current .NET full names rather than the
           // names from the saved data.
@@ -345,7 +346,8 @@ internal sealed class InternalStringComparer : EqualityComparer<string>
             dotNetAsmName = type.Assembly.FullName;
             dotNetTypeName = type.FullName;
           }
-            type = resolver.BindToType( dotNetAsmName, dotNetTypeName );
+            Type resolved = resolver.BindToType( dotNetAsmName, dotNetTypeName );
+            if (resolved != null) type = resolved;
         }
 
         if (type == null) {
