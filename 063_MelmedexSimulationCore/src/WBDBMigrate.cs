@@ -38,8 +38,8 @@ namespace Melmedex.Simulation.Core
             //Setup a few lists that will be populated with values that will be transferred to in the migration info classes when we migrate the migatrion information.
             //This will allow us to transfer the tree nodes that existed in the old database into the new tree.
             legacyResumeCreatedContainers = new List<DataContainerReference>();
-            // Both lists are reset on each call; they are overwritten only by a successful import,
-            // so a file that fails or is skipped uses the results of the last successful import.
+            // Both lists are also reset for each file; they are filled only by a successful import,
+            // so a file that fails or is skipped has empty lists.
             legacyResumeCreatedMasterSystems = new List<DataReference>();
 
             //Get a list of the objectsthis addin owns. If there are multiple items of the same type, then multiple nodes in the tree will need to be updated.
@@ -63,8 +63,10 @@ namespace Melmedex.Simulation.Core
                     {
                         //If the file status has not already been identified as Migrated, perform the actual migration. This is necessary because multiple systems persist XML data, and only one addin will own that data
                         DataReference output = null;
-                        // A file already marked as migrated is not imported again, but it is still
-                        // re-marked below with this item's status and systems.
+                        legacyResumeCreatedMasterSystems = new List<DataReference>();
+                        legacyResumeCreatedContainers = new List<DataContainerReference>();
+                        // A file already marked as migrated is not imported again, and its
+                        // migration information is left as it is.
                         if (!file.MigrationInformation.IsMigrated)
                         {
                             //If the file does not exist, mark it as a file not found migration case.
@@ -91,15 +93,15 @@ namespace Melmedex.Simulation.Core
                                 // FileNotFound.
                                 itemData.MigrationInformation.Status = MigrationStatus.FileNotFound;
                             }
-                        }
 
-                        //Assign the migration information. This requires a little bit of logic to find and specific systems that this command created.
-                        file.MigrationInformation.IsMigrated = true;
-                        file.MigrationInformation.AddinWhoMigrated = "Simulation";
-                        file.MigrationInformation.Status = itemData.MigrationInformation.Status;
-                        // The same list instance is shared with every item marked during this
-                        // import, so adding to one adds to all of them.
-                        file.MigrationInformation.SystemsCreatedByAddin = legacyResumeCreatedMasterSystems;
+                            //Assign the migration information. This requires a little bit of logic to find and specific systems that this command created.
+                            file.MigrationInformation.IsMigrated = true;
+                            file.MigrationInformation.AddinWhoMigrated = "Simulation";
+                            file.MigrationInformation.Status = itemData.MigrationInformation.Status;
+                            // The same list instance is shared with the children and external data
+                            // marked during this import, so adding to one adds to all of them.
+                            file.MigrationInformation.SystemsCreatedByAddin = legacyResumeCreatedMasterSystems;
+                        }
 
                         //Some addins find it helpful to mark all the children of the top level data source object as migrated, if they were migrated.
                         MarkChildrenAsMigrated(wbdb, itemData);
@@ -109,6 +111,7 @@ namespace Melmedex.Simulation.Core
                         // status records whether it succeeded.
                         itemData.MigrationInformation.IsMigrated = true;
                         itemData.MigrationInformation.AddinWhoMigrated = "Simulation";
+                        itemData.MigrationInformation.SystemsCreatedByAddin = new List<DataReference>();
 
                         foreach (DataReference processedSys in legacyResumeCreatedMasterSystems)
                         {
@@ -120,9 +123,8 @@ namespace Melmedex.Simulation.Core
                                 // non-empty but not an integer.
                                 if ((itemData.TagString != "") && modelId==int.Parse(itemData.TagString))
                                 {
-                                    // This adds to the list shared with the file and every other
-                                    // marked item, and the loop also iterates that same list,
-                                    // which can make the enumeration fail once an entry is added.
+                                    // This adds to the item's own list, separate from the list
+                                    // that the loop iterates.
                                     itemData.MigrationInformation.SystemsCreatedByAddin.Add(processedSys);
                                 }
                             }
