@@ -20,8 +20,8 @@ namespace Melmedex.Meshing.Core
     internal class WBDBMigrate
     {
         /// <summary>
-        /// These lists keep the result of the most recent cmdb import, emptied when it fails, and
-        /// every later mark step copies them onto the items and files it touches.
+        /// These lists keep the result of the current file's cmdb import, empty when it fails or is
+        /// skipped, and every later mark step copies them onto the items and files it touches.
         /// </summary>
         private List<DataContainerReference> legacyResumeCreatedContainers;
         private List<DataReference> legacyResumeCreatedMasterSystems;
@@ -60,6 +60,10 @@ namespace Melmedex.Meshing.Core
                     // The extension test ignores case, so a file ending in ".CMDB" is handled too.
                     if (file.Path.EndsWith(".cmdb", StringComparison.OrdinalIgnoreCase))
                     {
+                        legacyResumeCreatedMasterSystems = new List<DataReference>();
+                        legacyResumeCreatedContainers = new List<DataContainerReference>();
+                        // A file that was already migrated is not imported again, and its
+                        // migration information is left as it is.
                         if (!file.MigrationInformation.IsMigrated)
                         {
                             if (File.Exists(file.Path))
@@ -83,21 +87,19 @@ namespace Melmedex.Meshing.Core
                             {
                                 item.MigrationInformation.Status = MigrationStatus.CannotMigrateFile;
                             }
-                        }
 
-                        // Files that were already migrated are marked again as well, with the
-                        // item's status and the latest created systems.
-                        file.MigrationInformation.IsMigrated = true;
-                        file.MigrationInformation.AddinWhoMigrated = "Meshing";
-                        file.MigrationInformation.Status = item.MigrationInformation.Status;
-                        // The list is shared by reference rather than copied, so the Add further
-                        // down also shows up in this file's list and in every other holder of the
-                        // same list.
-                        file.MigrationInformation.SystemsCreatedByAddin = legacyResumeCreatedMasterSystems;
+                            file.MigrationInformation.IsMigrated = true;
+                            file.MigrationInformation.AddinWhoMigrated = "Meshing";
+                            file.MigrationInformation.Status = item.MigrationInformation.Status;
+                            // The list is shared by reference with the children and external data
+                            // marked below.
+                            file.MigrationInformation.SystemsCreatedByAddin = legacyResumeCreatedMasterSystems;
+                        }
                         MarkChildrenAsMigrated(wbdb, item);
                         MarkExternalDataAsMigrated(wbdb, item);
                         item.MigrationInformation.IsMigrated = true;
                         item.MigrationInformation.AddinWhoMigrated = "Meshing";
+                        item.MigrationInformation.SystemsCreatedByAddin = new List<DataReference>();
 
                         // save only the mechanical model representing the mesh.
                         foreach (var simModel in legacyResumeCreatedMasterSystems)
