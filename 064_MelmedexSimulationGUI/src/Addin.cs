@@ -874,6 +874,7 @@ namespace Melmedex.Simulation.GUI
                 // unregister event handler
                 IEventRegistry registry = EventManager.FrameworkInstance;
                 registry.Unsubscribe(_coreAddinEvtHandler);
+                _coreAddinEvtHandler.Detach();
                 FrameworkEvents events = FrameworkEvents.Instance;
                 events.UIEvents.ViewCoordinateMapChanged -= new EventHandler<FrameworkEventArgs>(UIEvents_ViewCoordinateMapChanged);
                 events.UIEvents.SelectionChanged -= new EventHandler<FrameworkEventArgs>(UIEvents_SelectionChanged);

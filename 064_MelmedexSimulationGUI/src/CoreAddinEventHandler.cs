@@ -26,10 +26,16 @@ namespace Melmedex.Simulation.GUI
         public CoreAddinEventHandler()
         {
             FrameworkEvents frameworkEvents = FrameworkEvents.Instance;
-            // The handlers are never detached, so every instance keeps receiving these events for
-            // the life of the framework events singleton.
+            // The handlers stay attached until the add-in's Unload calls Detach.
             frameworkEvents.ContainerDeleted += frameworkEvents_ContainerDeleted;
             frameworkEvents.EntitiesCreated += frameworkEvents_EntitiesCreated;
+        }
+
+        internal void Detach()
+        {
+            FrameworkEvents frameworkEvents = FrameworkEvents.Instance;
+            frameworkEvents.ContainerDeleted -= frameworkEvents_ContainerDeleted;
+            frameworkEvents.EntitiesCreated -= frameworkEvents_EntitiesCreated;
         }
 
         private void frameworkEvents_EntitiesCreated(object sender, FrameworkEventArgs e)
