@@ -7,6 +7,18 @@ using Melmedex.Utilities.Sdk;
 using Microsoft.Scripting.Hosting;
 using Xunit;
 
+/// <summary>
+/// A user's type declared outside any namespace (its Namespace is null), and its enum.
+/// </summary>
+public class P078Gauge
+{
+    public double Reading { get; set; }
+
+    public void Reset() { }
+}
+
+public enum P078Scale { Low, High }
+
 namespace Melmedex.Tests.P078
 {
     /// <summary>
@@ -88,6 +100,19 @@ namespace Melmedex.Tests.P078
             Assert.Contains("StringBuilder Insert(Int32 index, String value)", call.Signatures.Select(symbol => symbol.GetPrototype(true)));
             Assert.Equal("", assignment.Bracket);
             Assert.Equal(typeof(int), ((PropertyDescriptor)assignment.AssignedSymbols.Single()).Type);
+        }
+
+        [Fact]
+        public void ProposesTypesDeclaredOutsideAnyNamespaceAndTheirMembers()
+        {
+            ScriptScope scope = Scope("");
+            scope.SetVariable("gauge", new P078Gauge());
+            scope.SetVariable("Scale", IronPython.Runtime.Types.DynamicHelpers.GetPythonTypeFromType(typeof(P078Scale)));
+            var engine = new IntellisenseEngine(scope, false);
+
+            Assert.Contains(typeof(P078Scale), engine.Info("").Proposals.Select(symbol => symbol.Type));
+            Assert.Contains("Reading", Names(engine.Info("gauge.").Proposals));
+            Assert.Contains("Reset", Names(engine.Info("gauge.").Proposals));
         }
 
         [Fact]

@@ -93,7 +93,7 @@ namespace Melmedex.ACT.Console.Intellisense.SymbolDescriptors
         {
             // Uses the base definition so an override declared outside Melmedex namespaces still
             // counts as Melmedex when the original declaration is there.
-            get { return _methodInfo.GetBaseDefinition().DeclaringType.Namespace.StartsWith("Melmedex"); }
+            get { string ns = _methodInfo.GetBaseDefinition().DeclaringType.Namespace; return ns != null && ns.StartsWith("Melmedex"); }
         }
 
         private static MethodInfo ConstructGenericMethodInfo(MethodInfo methodInfo, List<Type> genericArguments)

@@ -54,7 +54,7 @@ namespace Melmedex.ACT.Console.Intellisense.SymbolDescriptors
         {
             // GetBaseDefinition here is the ReflectionExtension helper for properties; an override
             // counts as Melmedex when its base declaration is in a Melmedex namespace.
-            get { return _propertyInfo.GetBaseDefinition().DeclaringType.Namespace.StartsWith("Melmedex"); }
+            get { string ns = _propertyInfo.GetBaseDefinition().DeclaringType.Namespace; return ns != null && ns.StartsWith("Melmedex"); }
         }
     }
 }
