@@ -106,7 +106,7 @@ namespace Melmedex.ACT.WorkBench.Commands
       {
         manager.SendProgressInfoE(Message.Format("\nBuild Failed.\n"), 100);
         manager.SendProgressFinish();
-        return ;
+        throw;
       }
 
       manager.SendProgressInfo(Message.Format("\nBuild Completed.\n"), 100);
