@@ -518,9 +518,9 @@ namespace Melmedex.ACT.Fluent
 
 
         /// <summary>
-        /// Turns a filter such as "Text|*.txt|All|*.*" into "Text;;All". Only the even-indexed
-        /// entries (the descriptions) are joined with ";;", and the patterns are dropped. An empty
-        /// filter gives an empty Qt filter.
+        /// Turns a filter such as "Text|*.txt|All|*.*" into "Text (*.txt);;All (*.*)": each
+        /// description is followed by its pattern in brackets, and the pairs are joined with ";;".
+        /// An empty filter gives an empty Qt filter.
         /// </summary>
         protected override string UIShowFileOpenDialog(string filter = "", string defaultFolder = "")
         {
@@ -531,6 +531,7 @@ namespace Melmedex.ACT.Fluent
                 if (!string.IsNullOrEmpty(qtFilter)) qtFilter = qtFilter + ";;";
 
                 qtFilter = qtFilter + items[i];
+                if (i + 1 < items.Count()) qtFilter = qtFilter + " (" + items[i + 1].Replace(';', ' ') + ")";
 
             }
 
@@ -566,6 +567,7 @@ namespace Melmedex.ACT.Fluent
                 if (!string.IsNullOrEmpty(qtFilter)) qtFilter = qtFilter + ";;";
 
                 qtFilter = qtFilter + items[i];
+                if (i + 1 < items.Count()) qtFilter = qtFilter + " (" + items[i + 1].Replace(';', ' ') + ")";
 
             }
             string filename = "";
