@@ -455,7 +455,7 @@ namespace Melmedex.ACT.WorkBench.Schematic.Commands
             string exeArguments = GetArgumentString(job.Programs[0].Arguments, fileIDMap.InputFileIDMap, fileIDMap.OutputFileIDMap);
 
             string monoCommand = "mono";
-            string arguments = string.Format("{0} {1}", command, exeArguments);
+            string arguments = string.Format("\"{0}\" {1}", command, exeArguments);
 
             ProcessStartInfo startInfo;
             // Under a mono runtime, the platform path is passed as mono's first argument, followed
