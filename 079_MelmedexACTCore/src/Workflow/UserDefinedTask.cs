@@ -8,6 +8,7 @@ namespace Melmedex.ACT.Core.Workflow
     /// <summary>
     /// Script-driven step with flow ports only and no data model ports, starting in NeedUpdate.
     /// </summary>
+    [System.Serializable]
     public class UserDefinedTask : Task
     {
         public UserDefinedTask(Workflow workflow, string name) : base(workflow, name)

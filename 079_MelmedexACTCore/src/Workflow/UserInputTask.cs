@@ -8,6 +8,7 @@ namespace Melmedex.ACT.Core.Workflow
     /// <summary>
     /// Step that waits on a panel for user input. It is the only task type here that blocks.
     /// </summary>
+    [System.Serializable]
     public class UserInputTask : Task
     {
         public string PanelName { get; set; }
