@@ -199,7 +199,7 @@ namespace Melmedex.ACT.Core.Xml
                     stringValue = MappedValueToValue(value, attrInfo);
                     if (stringValue == null)
                     {
-                        stringValue = value.ToString();
+                        stringValue = Convert.ToString(value, CultureInfo.InvariantCulture);
                     }
                 }
                 xElement.Add(new XAttribute(attrInfo.Name, stringValue));
