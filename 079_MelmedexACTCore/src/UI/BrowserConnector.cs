@@ -62,7 +62,7 @@ namespace Melmedex.ACT.Core.UI
             if (Environment.OSVersion.Platform == PlatformID.Unix)
             {
                 launchExecutableFileName = "mono";
-                fileName = String.Format("{0} {1}", executableFilename, arguments);
+                fileName = String.Format("\"{0}\" {1}", executableFilename, arguments);
             }
             else
             {
