@@ -990,11 +990,11 @@ namespace Melmedex.TurboSystem.CCDGUI
 					if (!double.TryParse(txtClearRatioUser.Text, NumberStyles.Float, Thread.CurrentThread.CurrentCulture, out clearRatio)) {
 						throw new FormatException("Invalid input for axial tip clearance ratio\n\nPlease check the value and try again.");
 					}
-					// The clearance ratio accepts the closed range [0, 1].
+					// The clearance ratio accepts the range [0, 1).
 					if (clearRatio < 0) {
 						throw new Exception("Axial tip clearance ratio must be >= 0\n\nPlease check the value and try again.");
 					}
-					if (clearRatio > 1) {
+					if (clearRatio >= 1) {
 						throw new Exception("Axial tip clearance must be < 1\n\nPlease check the value and try again.");
 					}
                     context.Project.SetProperty(wbOperations.GetDataReference(), "ClearRatioUser", clearRatio);
