@@ -380,6 +380,7 @@ namespace Melmedex.TurboSystem.VistaGuiTools
                             // pattern by dataset index i. A line therefore keeps its colour across
                             // datasets while the dash tells datasets apart. There are 20 colours
                             // and 6 dash patterns.
+                            pen.Dispose();
                             pen = new Pen(_penColors[j % _penColors.Count], PenScale);
                             pen.DashPattern = _dashPatterns[i % _dashPatterns.Count];
                             pen.DashStyle = DashStyle.Custom;
@@ -409,6 +410,7 @@ namespace Melmedex.TurboSystem.VistaGuiTools
                     {
                         SolidBrush hlBrush = new SolidBrush(_dataPoints[i].Highlight);
                         g.FillPie(hlBrush, point.X - PointScale, point.Y - PointScale, 2.0f * PointScale, 2.0f * PointScale, 0.0f, 360.0f);
+                        hlBrush.Dispose();
                     }
 
                     switch (_dataPoints[i].Style)
@@ -583,6 +585,7 @@ namespace Melmedex.TurboSystem.VistaGuiTools
                     // Entries are stacked at twice the legend font size apart.
                     p[0] = new PointF(clientHeight - GraphSpacingX + 20, GraphSpacingY + 20 + (i + 1) * (2.0f * FontScaleLegend));
                     p[1] = new PointF(clientHeight - GraphSpacingX + 30, GraphSpacingY + 20 + (i + 1) * (2.0f * FontScaleLegend));
+                    pen.Dispose();
                     pen = new Pen(_penColors[i % _penColors.Count], PenScale);
                     g.DrawLine(pen, p[0], p[1]);
 
@@ -605,6 +608,7 @@ namespace Melmedex.TurboSystem.VistaGuiTools
                     {
                         p[0] = new PointF(GraphSpacingX + 20, GraphSpacingY + 20 + (i + 1) * (1.5f * FontScaleLegend));
                         p[1] = new PointF(GraphSpacingX + 50, GraphSpacingY + 20 + (i + 1) * (1.5f * FontScaleLegend));
+                        pen.Dispose();
                         pen = new Pen(Color.Black, PenScale);
                         // The legend uses shorter dash patterns so the dashes are visible on a
                         // short sample line. Each index matches the same index in _dashPatterns.
@@ -616,6 +620,9 @@ namespace Melmedex.TurboSystem.VistaGuiTools
                         g.DrawString(_legendKey2[i], legend_font, legend_brush, ptitle);
                     }
                 }
+                legend_font.Dispose();
+                legend_brush.Dispose();
+                legendtitle_format.Dispose();
             }
 
             // This reverses the data-to-pixel mapping so the readout shows data coordinates under
@@ -636,6 +643,20 @@ namespace Melmedex.TurboSystem.VistaGuiTools
             // cleanup memory
             g.Dispose();
             bmp.Dispose();
+            blackPen.Dispose();
+            blackBrush.Dispose();
+            pen.Dispose();
+            axes_font.Dispose();
+            axes_brush.Dispose();
+            axes_format.Dispose();
+            axesV_format.Dispose();
+            graphtitle_font.Dispose();
+            graphtitle_brush.Dispose();
+            graphtitle_format.Dispose();
+            xtitle_font.Dispose();
+            xtitle_brush.Dispose();
+            xtitle_format.Dispose();
+            ytitle_format.Dispose();
         }
 
         /// <summary>A helper method to create a formatted string for a tick label.</summary>
