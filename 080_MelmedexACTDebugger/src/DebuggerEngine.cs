@@ -299,10 +299,8 @@ namespace Melmedex.ACT.Debugger
             _currentFrame = null;
             _steppedOverCodes = new List<string>();
             _state = DebugState.Stopped;
-            // Restores the original output stream before disposing the writer so the script never
-            // writes to a disposed writer.
+            // Restores the original output stream; the writer is kept so a later Attach can reuse it.
             _scriptExecutor.Engine.Runtime.IO.SetOutput(_defaultOutputStream, Encoding.Default);
-            _pythonStreamWriter.Dispose();
             if (_blockingEvaluationQueue != null)
             {
                 _blockingEvaluationQueue.StopEvaluationQueue();
@@ -430,8 +428,8 @@ namespace Melmedex.ACT.Debugger
                     {
                         break;
                     }
-                    // In a context where the method is called from the current file
-                    if (_targetedFrame.SourceFile.Equals(_currentFrame.SourceFile))
+                    // Once execution is back in the caller's own frame
+                    if (ReferenceEquals(_targetedFrame, _currentFrame))
                     {
                         Break();
                         _targetedFrame = null;
@@ -465,9 +463,9 @@ namespace Melmedex.ACT.Debugger
             _state = DebugState.Paused;
             var stackFrame = _callStack.Peek();
             var eventArgs = new StackFrameChangedEventArgs(stackFrame);
-            OnPaused(eventArgs);
             // A fresh queue is needed each pause because the previous one was cancelled on resume.
             _blockingEvaluationQueue = new BlockingEvaluationQueue();
+            OnPaused(eventArgs);
 
             // Watches are re-evaluated before the loop starts; their evaluations are queued and
             // run by the loop below on this thread.
@@ -500,6 +498,7 @@ namespace Melmedex.ACT.Debugger
         public void Dispose()
         {
             Detach();
+            _pythonStreamWriter.Dispose();
         }
     }
 }

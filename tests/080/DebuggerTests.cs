@@ -214,6 +214,24 @@ namespace Melmedex.Tests.P080
         }
 
         [Fact]
+        public void StepOutPausesInTheCallerOfTheSameFile()
+        {
+            using (var session = new DebugSession())
+            {
+                session.Debugger.BreakpointCollection.ToggleBreakPoint(new Breakpoint(2, session.File_));
+                session.Start();
+                Assert.Equal(2, session.NextPause().Line);
+
+                session.Debugger.StepOut();
+                StackFrame caller = session.NextPause();
+                Assert.Equal(5, caller.Line);
+                Assert.Equal("<module>", caller.CodeName);
+                session.Debugger.Continue();
+                session.Finish();
+            }
+        }
+
+        [Fact]
         public void DisabledToggledOffOrUnopenedBreakpointsDoNotStop()
         {
             using (var session = new DebugSession())
@@ -282,5 +300,6 @@ namespace Melmedex.Tests.P080
                 session.Finish();
             }
         }
+
     }
 }
