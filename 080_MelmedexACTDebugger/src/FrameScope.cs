@@ -136,20 +136,17 @@ namespace Melmedex.ACT.Debugger
         private void UpdateImmutableLocals()
         {
             object variableContent;
-            foreach (var localVariable in _locals)
+            foreach (var localVariable in _locals.ToList())
             {
-                // Only value-type entries are re-read; reference values are shared objects whose
-                // mutations already show through.
-                if(localVariable.Value != null && localVariable.Value.GetType().IsValueType)
+                // Every entry is re-read so that reassignments, including strings, other
+                // reference values and None, are written back.
+                _internalScope.TryGetVariable(localVariable.Key.ToString(), out variableContent);
+                if (!Equals(localVariable.Value, variableContent))
                 {
-                    _internalScope.TryGetVariable(localVariable.Key.ToString(), out variableContent);
-                    if (!localVariable.Value.Equals(variableContent))
-                    {
-                        // The local is removed and re-added during enumeration of the same
-                        // dictionary.
-                        _locals.pop(localVariable.Key);
-                        _locals.Add(localVariable.Key, variableContent);
-                    }
+                    // The local is removed and re-added while a snapshot of the dictionary
+                    // is enumerated.
+                    _locals.pop(localVariable.Key);
+                    _locals.Add(localVariable.Key, variableContent);
                 }
             }
         }

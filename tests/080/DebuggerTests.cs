@@ -301,5 +301,24 @@ namespace Melmedex.Tests.P080
             }
         }
 
+        [Fact]
+        public void AssigningAStringOrNoneLocalUpdatesTheStoppedFrame()
+        {
+            using (var session = new DebugSession("def greet():\n    s = 'a'\n    n = None\n    return s\nr = greet()\n"))
+            {
+                session.Debugger.BreakpointCollection.ToggleBreakPoint(new Breakpoint(4, session.File_));
+                session.Start();
+                session.NextPause();
+
+                Evaluate(session, "s = 'b'");
+                Evaluate(session, "n = 5");
+
+                FrameScope scope = session.Debugger.CurrentFrame.Scope;
+                Assert.Equal("b", scope.Locals["s"]);
+                Assert.Equal(5, scope.Locals["n"]);
+                session.Debugger.Continue();
+                session.Finish();
+            }
+        }
     }
 }
