@@ -57,7 +57,8 @@ namespace Melmedex.ACT.Debugger
         {
             // Uri accepts both file URIs and plain paths; trailing separators are trimmed so that
             // "a\b\" and "a\b" compare equal.
-            return Path.GetFullPath(new Uri(path).LocalPath)
+            var uri = new Uri(path, UriKind.RelativeOrAbsolute);
+            return Path.GetFullPath(uri.IsAbsoluteUri ? uri.LocalPath : path)
                 .TrimEnd(Path.DirectorySeparatorChar, Path.AltDirectorySeparatorChar);
         }
 
