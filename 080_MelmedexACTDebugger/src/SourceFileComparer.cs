@@ -1,10 +1,10 @@
+using System;
 using System.Collections.Generic;
 
 namespace Melmedex.ACT.Debugger
 {
     /// <summary>
-    /// Hashes the full path case-sensitively while Equals ignores case, so paths differing only in
-    /// case can hash to different buckets.
+    /// Hashes the full path ignoring case, consistent with Equals, which also ignores case.
     /// </summary>
     public class SourceFileComparer : IEqualityComparer<SourceFile>
     {
@@ -16,7 +16,7 @@ namespace Melmedex.ACT.Debugger
 
         public int GetHashCode(SourceFile obj)
         {
-            return obj.FilePath.GetHashCode();
+            return StringComparer.InvariantCultureIgnoreCase.GetHashCode(obj.FilePath);
         }
     }
 }
