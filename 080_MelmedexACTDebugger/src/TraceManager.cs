@@ -13,7 +13,7 @@ namespace Melmedex.ACT.Debugger
     internal class TraceManager
     {
         /// <summary>
-        /// Plain Dictionary with no locking; calls from several threads at once are not guarded.
+        /// Plain Dictionary; every access is made while holding a lock on it.
         /// </summary>
         private Dictionary<Thread, int> _traceOccurrence;
         private readonly ScriptEngine _engine;
@@ -33,6 +33,7 @@ namespace Melmedex.ACT.Debugger
         public void SetTrace()
         {
             var currentThread = Thread.CurrentThread;
+            lock (_traceOccurrence)
             if (_traceOccurrence.ContainsKey(currentThread))
             {
                 _traceOccurrence[currentThread] += 1;
@@ -55,6 +56,7 @@ namespace Melmedex.ACT.Debugger
             var currentThread = Thread.CurrentThread;
             // A count of 2 becomes 1; a count of 1 or a thread never set removes the entry and
             // clears the trace.
+            lock (_traceOccurrence)
             if (_traceOccurrence.ContainsKey(currentThread) && _traceOccurrence[currentThread] > 1)
             {
                 _traceOccurrence[currentThread] -= 1;
