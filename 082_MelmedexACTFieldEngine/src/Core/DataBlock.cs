@@ -20,9 +20,9 @@ namespace Melmedex.ACT.FieldEngine.Core
 
         public bool IsReadOnly { get { return true; } }
 
-        public bool IsSynchronized { get { return true; } }
+        public bool IsSynchronized { get { return false; } }
 
-        public object SyncRoot { get { return null; } }
+        public object SyncRoot { get { return this; } }
 
         /// <summary>
         /// Mutators are no-ops rather than throwing, since IsReadOnly reports true.
