@@ -12,6 +12,8 @@ namespace Melmedex.ACT.FieldEngine.Core
     {
         public static FieldEngine Instance { get; private set; }
 
+        private static readonly object _createLock = new object();
+
         /// <summary>
         /// Get the current FieldEngine instance or create a new one.
         /// </summary>
@@ -19,6 +21,7 @@ namespace Melmedex.ACT.FieldEngine.Core
         {
             // Registration happens only on the first call; later calls return the existing
             // instance unchanged.
+            lock (_createLock)
             if (Instance == null)
             {
                 FieldEngine engine = new FieldEngine();
