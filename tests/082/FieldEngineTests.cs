@@ -14,11 +14,12 @@ namespace Melmedex.Tests.P082
     public enum Material { Steel, Copper }
 
     /// <summary>
-    /// Four mesh nodes, ids 1 to 4, with a temperature (property 1) and a material (property 2).
+    /// Four mesh nodes, ids 1 to 4, with a temperature (property 1), a material (property 2) and
+    /// a layer stored as an integer (property 3).
     /// </summary>
     public class NodeModel : Model
     {
-        public const ulong Temperature = 1, MaterialId = 2;
+        public const ulong Temperature = 1, MaterialId = 2, Layer = 3;
         private static readonly double[] Temperatures = { 10, 25, 30, 15 };
 
         public NodeModel(string name) : base(name) { }
@@ -27,11 +28,14 @@ namespace Melmedex.Tests.P082
         {
             yield return new PropertyInfo(Temperature, "Temperature", "Temperature.", typeof(double), selType);
             yield return new PropertyInfo(MaterialId, "Material", "Material.", typeof(Material), selType);
+            yield return new PropertyInfo(Layer, "Layer", "Layer.", typeof(int), selType);
         }
 
         public override object GetPropertyValueForSelectableEntity(SelectableEntityType selType, object id, ulong propId)
         {
             long node = (long)id;
+            if (propId == Layer)
+                return (int)node % 3;
             return propId == Temperature ? (object)Temperatures[node - 1] : (node % 2 == 0 ? Material.Copper : Material.Steel);
         }
     }
@@ -167,6 +171,16 @@ namespace Melmedex.Tests.P082
 
             var temperatures = Create("Property", "Location", hot, "Property", NodeModel.Temperature);
             Assert.Equal(new object[] { 25.0, 30.0 }, Items(temperatures.GetValue()));
+        }
+
+        [Fact]
+        public void SelectionsAreFilteredByIntegerPropertiesAndNoneByAPropertyTheyLack()
+        {
+            var first = Create("Filter", "SelectionSet", _nodes, "Property", NodeModel.Layer, "Comparator", Comparator.Equal, "Value", 1.0);
+            Assert.Equal(new object[] { 1L, 4L }, Items(first.GetValue()));
+
+            var unknown = Create("Filter", "SelectionSet", _nodes, "Property", 9UL, "Comparator", Comparator.Equal, "Value", 1.0);
+            Assert.Empty(Items(unknown.GetValue()));
         }
 
         [Fact]

@@ -92,8 +92,12 @@ namespace Melmedex.ACT.FieldEngine.SelectionSets
             var extractedIds = new List<long>();
 
             // FirstOrDefault returns null when no property of the entity type has this id, and
-            // reading PropertyType on it then throws.
+            // the filter then yields an empty block.
             var propInfo = selSet.Model.GetPropertiesForSelectableEntityType(selSet.ReturnType).FirstOrDefault(p => p.Id == propId);
+            if (propInfo == null)
+            {
+                return new ArrayDataBlock<long>(new long[0]);
+            }
 
             if (propInfo.PropertyType.IsEnum)
             {
@@ -117,9 +121,8 @@ namespace Melmedex.ACT.FieldEngine.SelectionSets
             {
                 foreach (var id in selSetIds)
                 {
-                    // This unbox succeeds only when the boxed property value is exactly a double;
-                    // any other numeric type throws InvalidCastException.
-                    var propValue = (double)selSet.Model.GetPropertyValueForSelectableEntity(selSet.ReturnType, id, propId);
+                    // Any boxed numeric property value is converted to double before comparing.
+                    var propValue = (double)Convert.ChangeType(selSet.Model.GetPropertyValueForSelectableEntity(selSet.ReturnType, id, propId), typeof(double));
 
                     if (condition(propValue, value))
                     {
