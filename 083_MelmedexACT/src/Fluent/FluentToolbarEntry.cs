@@ -22,6 +22,7 @@ namespace Melmedex.ACT.Fluent
 
             this.Name = name;
             this.Caption = caption;
+            this.Icon = icon;
             this.Tooltip = tooltip;
 
             _function = new DelegateFunc(InternalClick);
