@@ -155,6 +155,12 @@ namespace Melmedex.Tests.P085
             inner.SetInputValue("Arg1", 2);
             Assert.Equal(1, changes);
             Assert.Equal(30, func.GetValue());
+
+            // A replaced input no longer notifies.
+            func.SetInputValue("Arg1", 4);
+            changes = 0;
+            inner.SetInputValue("Arg1", 3);
+            Assert.Equal(0, changes);
         }
 
         [Fact]

@@ -13,6 +13,7 @@ namespace Melmedex.ACT.Language.Core
 
         protected IDictionary<string,object> Inputs = new Dictionary<string,object>();
         protected IDictionary<string, object> Outputs = new Dictionary<string, object>();
+        private readonly Dictionary<string, EventHandler> inputHandlers = new Dictionary<string, EventHandler>();
 
         public OperatorInstance(OperatorDefinition definition, int id,string workflowName)
         {
@@ -72,6 +73,15 @@ namespace Melmedex.ACT.Language.Core
             if (!Inputs.ContainsKey(inputName))
                 return;
 
+            EventHandler oldHandler;
+            if (inputHandlers.TryGetValue(inputName, out oldHandler))
+            {
+                var oldArgument = Inputs[inputName] as IExpressionArgument;
+                if (oldArgument != null)
+                    oldArgument.Changed -= oldHandler;
+                inputHandlers.Remove(inputName);
+            }
+
             Inputs[inputName] = value;
             OnPropertyChanged(inputName);
 
@@ -79,7 +89,9 @@ namespace Melmedex.ACT.Language.Core
 
             if(value is IExpressionArgument)
             {
-                (value as IExpressionArgument).Changed += (sender, arg) => { OnPropertyChanged(inputName); };
+                EventHandler handler = (sender, arg) => { OnPropertyChanged(inputName); };
+                (value as IExpressionArgument).Changed += handler;
+                inputHandlers[inputName] = handler;
             }
         }
 
