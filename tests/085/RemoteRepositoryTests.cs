@@ -96,6 +96,12 @@ namespace Melmedex.Tests.P085
 
             Assert.Equal(new object[] { "a", "b" }, calculator.Received);
             Assert.Same(receive, Assert.Single(loop.GetActionsForEvent("Iterator")));
+
+            // An input of the peer's operator bound to a local action's output reads back as that output.
+            add.SetInputValue("b", new ActionInstanceArgument(receive) { OutputName = "Return" });
+            var bound = Assert.IsType<ActionInstanceArgument>(add.GetInputExpression("b"));
+            Assert.Same(receive, bound.ActionInstance);
+            Assert.Equal("Return", bound.OutputName);
         }
     }
 }

@@ -57,7 +57,14 @@ namespace Melmedex.ACT.Language.Core
 
         public override object GetInputExpression(string inputName)
         {
-            return _remoteRepository.GetInputExpressionFromOperator(Reference, inputName);
+            var expr = _remoteRepository.GetInputExpressionFromOperator(Reference, inputName);
+            if (expr is RemoteActionInstanceArgument)
+            {
+                var v = (expr as RemoteActionInstanceArgument).ActionInstance;
+                var action = v.Uri == Repository.GetOrCreate().CurrentUri ? Repository.GetOrCreate().GetActionById(v.Reference) : v as ActionInstance;
+                return new ActionInstanceArgument(action) { OutputName = (expr as RemoteActionInstanceArgument).OutputName };
+            }
+            return expr;
         }
 
         public override object GetValue()

@@ -244,6 +244,19 @@ namespace Melmedex.ACT.Language.Core
                 var v = (val as OperatorInstance).CreateRemoteInstance();
                 return v;
             }
+            else if (val is ActionInstanceArgument)
+            {
+                var v = val as ActionInstanceArgument;
+                var ra = new RemoteActionInstanceArgument();
+                ra.OutputName = v.OutputName;
+                if (!(v.ActionInstance is IRemoteInstance))
+                {
+                    ra.ActionInstance = v.ActionInstance.CreateRemoteInstance() as IRemoteInstance;
+                }
+                else
+                    ra.ActionInstance = v.ActionInstance as IRemoteInstance;
+                return ra;
+            }
             return val;
         }
 
