@@ -67,6 +67,7 @@ namespace Melmedex.Tests.P085
 
             _repository.UnRegisterAction("P085Registry.Nothing");
             Assert.Null(_repository.FindAction("P085Registry.Nothing"));
+            Assert.Empty(_repository.GetActionDefinitionsByCategory("P085Registry"));
         }
 
         [Fact]
@@ -121,6 +122,7 @@ namespace Melmedex.Tests.P085
         {
             var dataBase = _repository.CreateDataBase("P085Records");
             Assert.Same(dataBase, _repository.GetDataBase("P085Records"));
+            Assert.Same(dataBase, _repository.CreateDataBase("P085Records"));
 
             var set = _repository.CreateActionInstance("Generic.SetRecord");
             set.SetInputValue("DataBase", dataBase);

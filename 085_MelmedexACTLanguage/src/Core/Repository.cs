@@ -2,6 +2,7 @@ using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Linq;
+using System.Threading;
 
 namespace Melmedex.ACT.Language.Core
 {
@@ -38,20 +39,24 @@ namespace Melmedex.ACT.Language.Core
         }
 
         static public Repository Instance { get; private set; } = null;
+        private static readonly object _instanceLock = new object();
         static public Repository GetOrCreate()
         {
-            // The null check and assignment are not synchronized, so two threads calling this at
-            // once can each create and initialize a repository.
-            if (Instance == null)
+            // The null check and assignment run under a lock, so only one repository is created
+            // and other threads wait until it is initialized.
+            lock (_instanceLock)
             {
-                // Instance is assigned before Initialize runs, so definitions built during
-                // initialization that call GetOrCreate receive this same object instead of
-                // recursing.
-                Instance = new Repository();
-                Instance.Initialize();
-            }
+                if (Instance == null)
+                {
+                    // Instance is assigned before Initialize runs, so definitions built during
+                    // initialization that call GetOrCreate receive this same object instead of
+                    // recursing.
+                    Instance = new Repository();
+                    Instance.Initialize();
+                }
 
-            return Instance;
+                return Instance;
+            }
         }
 
         #region Actions
@@ -124,7 +129,9 @@ namespace Melmedex.ACT.Language.Core
             {
                 // Throws KeyNotFoundException if the definition's category was never registered
                 // through RegisterCategory.
-                _actionsByCategory[def.Category.Identifier].Add(def);
+                var list = _actionsByCategory[def.Category.Identifier];
+                lock (list)
+                    list.Add(def);
             }
         }
 
@@ -135,15 +142,20 @@ namespace Melmedex.ACT.Language.Core
         public void UnRegisterAction(string name)
         {
             ActionDefinition def;
-            // Only the name map is updated; the definition stays in its category list and is still
-            // returned by GetActionDefinitionsByCategory.
-            _actions.TryRemove(name, out def);
+            // The definition is removed from the name map and from its category list.
+            if (_actions.TryRemove(name, out def))
+            {
+                List<ActionDefinition> list;
+                if (_actionsByCategory.TryGetValue(def.Category.Identifier, out list))
+                    lock (list)
+                        list.Remove(def);
+            }
         }
 
         public void UnRegisterOperator(string name)
         {
             OperatorDefinition def;
-            // As with actions, the operator stays in its category list after removal.
+            // The operator stays in its category list after removal.
             _operators.TryRemove(name, out def);
         }
 
@@ -151,7 +163,11 @@ namespace Melmedex.ACT.Language.Core
         {
             // Throws KeyNotFoundException for an unknown category; because this is an iterator,
             // the exception surfaces on first enumeration, not at the call.
-            foreach (var def in _actionsByCategory[catId])
+            var list = _actionsByCategory[catId];
+            ActionDefinition[] snapshot;
+            lock (list)
+                snapshot = list.ToArray();
+            foreach (var def in snapshot)
                 yield return def;
         }
         
@@ -231,7 +247,7 @@ namespace Melmedex.ACT.Language.Core
         public ActionInstance CreateActionInstance(ActionDefinition definition, string workflowName = "Main")
         {
             // instanciate the action
-            int ID = ++_maxId;
+            int ID = Interlocked.Increment(ref _maxId);
             // InstanceType must have a public constructor taking (definition, int id, string
             // workflowName) in that order, or Activator throws.
             ActionInstance action = (ActionInstance)Activator.CreateInstance(definition.InstanceType, new object[] { definition, ID, workflowName });
@@ -264,9 +280,9 @@ namespace Melmedex.ACT.Language.Core
         public OperatorInstance CreateOperatorInstance(OperatorDefinition definition, string workflowName = "Main")
         {
             // instanciate the operator
-            int ID = ++_maxId;
-            // The increment of _maxId in these factories is not atomic, so concurrent creation can
-            // yield duplicate ids and TryAdd then drops the second instance.
+            int ID = Interlocked.Increment(ref _maxId);
+            // The increment of _maxId in these factories is atomic, so concurrent creation yields
+            // distinct ids.
             OperatorInstance op = (OperatorInstance)Activator.CreateInstance(definition.InstanceType, new object[] { definition, ID, workflowName });
             _operatorInstances.TryAdd(ID, op);
             return op;
@@ -409,10 +425,8 @@ namespace Melmedex.ACT.Language.Core
         public DataBase CreateDataBase(string name)
         {
             var db = new DataBase(name);
-            // If the name already exists, the stored database is kept, yet the newly created,
-            // unstored one is returned to the caller.
-            _databases.TryAdd(name, db);
-            return db;
+            // If the name already exists, the stored database is kept and returned to the caller.
+            return _databases.GetOrAdd(name, db);
         }
 
         public DataBase GetDataBase(string name)
