@@ -73,12 +73,14 @@ namespace Melmedex.ACT.SGRenderer.Consumers
                 _values.Add(Convert.ToInt32(enumerator.Current), Convert.ToDouble(enum2.Current));
             }
 
-            // The new contour is created before Clear, and Clear nulls the values GetNodalValue
-            // reads.
+            // The new contour is created before Clear, and the values GetNodalValue reads are
+            // kept across Clear.
             var entity = (_component.Scene.Factory3D as GraphicsAPI.Factory3D).CreateNodalContour(_meshData, GetNodalValue, "Length", "m");
             if (_contourEntity != null)
             {
+                var values = _values;
                 Clear();
+                _values = values;
             }
             _contourEntity = entity;
             _wasEvaluated = true;
