@@ -158,7 +158,8 @@ namespace Melmedex.ACT.SGRenderer.GraphicsAPI
                     ResultRange range = resultRange;
                     ColorMap colors = colormap;
                     OutOfRangeResultsCullingMode culling = OutOfRangeResultsCullingMode.RenderMinColor;
-                    PolygonMode polyMode = PolygonMode.Fill;
+                    PolygonMode polyMode = _polygonDisplayMode == PolygonDisplayMode.Edge ? PolygonMode.Edge
+                        : _polygonDisplayMode == PolygonDisplayMode.FillAndEdge ? PolygonMode.Both : PolygonMode.Fill;
                     switch (_location)
                     {
                         case ResultLocationEnum.Node:
@@ -447,8 +448,8 @@ namespace Melmedex.ACT.SGRenderer.GraphicsAPI
 
 			set
 			{
-				// Applies only to plots that already exist. Plots built later by MakeContour3D
-				// start in Fill mode whatever value is stored here.
+				// Applies to plots that already exist. Plots built later by MakeContour3D
+				// take the value stored here.
 				_polygonDisplayMode = value;
 				foreach (SurfacePlot mesh in _meshes)
 				{
