@@ -53,7 +53,11 @@ namespace Melmedex.Tests.P086
                 "box.Transformation3D.Translate(1.0, 2.0, 3.0)\n" +
                 "Console.WriteLine('placed at %g %g %g' % (box.Transformation3D[0, 3], box.Transformation3D[1, 3], box.Transformation3D[2, 3]))\n" +
                 "collection.Factory3D.CreateSphere(2.0)\n" +
-                "Console.WriteLine('entities %d' % collection.Entities.Count)\n");
+                "Console.WriteLine('entities %d' % collection.Entities.Count)\n" +
+                "collection.Visible = False\n" +
+                "collection.SuspendRefresh()\n" +
+                "collection.ResumeRefresh()\n" +
+                "Console.WriteLine('visible after a batch %s' % collection.Visible)\n");
             string launcher = Path.Combine(Path.GetDirectoryName(typeof(PrimitivesTests).Assembly.Location), "Melmedex.ACT.AppLauncher.exe");
             var start = new ProcessStartInfo("mono", "\"" + launcher + "\" -batch -script_test \"" + script + "\" -stop_after_script")
             {
@@ -76,6 +80,8 @@ namespace Melmedex.Tests.P086
             Assert.Contains("box vertices 24 triangles 12 selectable 1", output);
             Assert.Contains("placed at 1 2 3", output);
             Assert.Contains("entities 2", output);
+            // A hidden collection stays hidden through a batch update.
+            Assert.Contains("visible after a batch False", output);
         }
     }
 }

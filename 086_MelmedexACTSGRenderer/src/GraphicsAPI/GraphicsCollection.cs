@@ -187,7 +187,7 @@ namespace Melmedex.ACT.SGRenderer.GraphicsAPI
             _parentNode.Detach(_rs);
         }
 
-        public virtual bool Visible { get { return _rs.Enabled; } set { _rs.Enabled = value; } }
+        public virtual bool Visible { get { return _suspended ? _enabledBeforeSuspend : _rs.Enabled; } set { if (_suspended) _enabledBeforeSuspend = value; else _rs.Enabled = value; } }
 
         public int LineWeight {
             get { throw new NotImplementedException(); }
@@ -236,18 +236,25 @@ namespace Melmedex.ACT.SGRenderer.GraphicsAPI
         protected List<IGraphicsEntity> _entities = new List<IGraphicsEntity>();
         protected int _color = 7829350;
         protected int _translucency = 255;
+        private bool _enabledBeforeSuspend = true;
+        private bool _suspended;
         
         /// <summary>
         /// Disabling the root node turns off rendering of every entity until ResumeRefresh.
         /// </summary>
         public void SuspendRefresh()
         {
+            if (!_suspended)
+                _enabledBeforeSuspend = EntitiesRootNode.Enabled;
+            _suspended = true;
             EntitiesRootNode.Enabled = false;
         }
 
         public void ResumeRefresh()
         {
-            EntitiesRootNode.Enabled = true;
+            if (_suspended)
+                EntitiesRootNode.Enabled = _enabledBeforeSuspend;
+            _suspended = false;
         }
 
 
