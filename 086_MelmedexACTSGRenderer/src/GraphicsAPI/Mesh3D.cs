@@ -85,10 +85,10 @@ namespace Melmedex.ACT.SGRenderer.GraphicsAPI
             sdb.AddAttributes(xyz, indexArray);
             var surfPlot = sdb.GetSurfacePlot();
 
-            // Every new plot starts as filled with edges, which matches the default of the display
-            // mode field; a mode set before attach is stored in the field but not applied to plots
-            // built later.
-            surfPlot.PolygonMode = PolygonMode.FillEdges;
+            // Every new plot starts in the stored display mode, so a mode set before attach is
+            // applied to plots built later.
+            surfPlot.PolygonMode = _polygonDisplayMode == PolygonDisplayMode.Edge ? PolygonMode.Wireframe
+                : _polygonDisplayMode == PolygonDisplayMode.Fill ? PolygonMode.Fill : PolygonMode.FillEdges;
             surfPlot.PolygonType = polygonType;
             _surfacePlots.Add(surfPlot);
         }
