@@ -20,14 +20,15 @@ namespace Melmedex.ACT.SGRenderer
   {
     protected Window _win;
     protected SceneBrowser _scene;
+    private readonly bool _ownsEngine;
 
     public event System.EventHandler<CloseEventArgs> Closing;
 
     public PanelContainer( string name, UIRenderer renderer, bool createEngine = true )
       : base( name, renderer )
     {
-      // createEngine false skips SceneWindow.Initialize, while Dispose still calls Uninitialize
-      // once _scene is set.
+      // createEngine false skips SceneWindow.Initialize, and Dispose then skips Uninitialize too.
+      _ownsEngine = createEngine;
       if (createEngine)
         SceneWindow.Initialize();
 
@@ -179,7 +180,8 @@ namespace Melmedex.ACT.SGRenderer
       {
         _scene.Dispose();
         _scene = null;
-        SceneWindow.Uninitialize();
+        if (_ownsEngine)
+          SceneWindow.Uninitialize();
       }
 
       if (_browser != null)
