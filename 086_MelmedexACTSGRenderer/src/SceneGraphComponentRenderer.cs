@@ -279,11 +279,23 @@ namespace Melmedex.ACT.SGRenderer
                 // The dragged node's tree parent must also carry a Node tag; under the top-level
                 // "Nodes:" entry the tag is the root Viewport, which is itself a Node.
                 var parent = args.DragNode.Parent.Tag as Node;
+                // A node cannot be moved onto itself or into its own subtree.
+                if (IsSelfOrDescendant(dragNode, dropNode)) return;
                 // Detach comes before Attach so the node is never a child of two parents at once.
                 parent.Detach(dragNode);
                 dropNode.Attach(dragNode);
 
             }
+        }
+
+        private static bool IsSelfOrDescendant(Node node, Node target)
+        {
+            if (node == target)
+                return true;
+            foreach (var child in node)
+                if (IsSelfOrDescendant(child, target))
+                    return true;
+            return false;
         }
 
         static void CreateEntityNodes(IGraphicsCollection coll, ITreeNode parent)
