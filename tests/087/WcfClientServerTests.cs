@@ -93,10 +93,10 @@ namespace Melmedex.Tests.P087
             {
                 int used = ((IPEndPoint)listener.LocalEndpoint).Port;
                 int port = new AvailableTcpPortScanner().GetAvailablePort(used, used + 5);
-                Assert.InRange(port, used + 1, used + 4);
+                Assert.InRange(port, used + 1, used + 5);
 
                 var manager = new ServiceManager();
-                var full = new WcfServiceOptions { MakeServicesPublic = true, UsePortRange = new PortRange { LowPort = used, HighPort = used + 1 } };
+                var full = new WcfServiceOptions { MakeServicesPublic = true, UsePortRange = new PortRange { LowPort = used, HighPort = used } };
                 Assert.Throws<NoAvailablePortsException>(() => manager.Start(full));
                 var reversed = new WcfServiceOptions { MakeServicesPublic = true, UsePortRange = new PortRange { LowPort = 60000, HighPort = 50000 } };
                 Assert.Throws<ArgumentException>(() => manager.Start(reversed));
@@ -105,6 +105,13 @@ namespace Melmedex.Tests.P087
             {
                 listener.Stop();
             }
+
+            // The range's last port is offered too: here a range of one free port.
+            var probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            int free = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            Assert.Equal(free, new AvailableTcpPortScanner().GetAvailablePort(free, free));
         }
 
         [Fact]

@@ -26,7 +26,7 @@ namespace Melmedex.ACT.Wcf.ClientServer.Core.Network
 
             occupiedPorts.Sort();
 
-            for (var i = startingPort; i < endPort; i++)
+            for (var i = startingPort; i <= endPort; i++)
             {
                 if (!occupiedPorts.Contains(i))
                 {
