@@ -83,11 +83,13 @@ namespace Melmedex.ACT.Wcf.ClientServer.Core
                 {
                     if (options.UsePort != null)
                     {
-                        retries = 0;
+                        throw;
                     }
                     else
                     {
                         --retries;
+                        if (retries <= 0)
+                            throw;
                     }
                 }
             }
