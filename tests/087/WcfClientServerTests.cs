@@ -39,6 +39,18 @@ namespace Melmedex.Tests.P087
         public ListString Names(ListString prefixes) => new ListString { Values = prefixes.Values.Select(p => p + "1").ToList() };
     }
 
+    [ServiceContract]
+    public interface ICountService : IServiceContract
+    {
+        [OperationContract]
+        int Count(ListString names);
+    }
+
+    public class MeshAndCountService : MeshQueryService, ICountService
+    {
+        public int Count(ListString names) => names.Values.Count;
+    }
+
     public class WcfClientServerTests
     {
         [Fact]
@@ -71,6 +83,18 @@ namespace Melmedex.Tests.P087
                 server.Stop();
             }
             Assert.False(client.IsActive());
+        }
+
+        [Fact]
+        public void AServiceOfTwoContractsIsHosted()
+        {
+            // Its two endpoints share one address. (Under Mono a call to either endpoint does not
+            // come back, so none is made here.)
+            var server = new WcfServer();
+            server.Init(new List<IServiceContract> { new MeshAndCountService() });
+            server.Start(true);
+            server.Stop();
+            Assert.StartsWith($"net.tcp://{Environment.MachineName}:", server.BaseAddress);
         }
 
         [Fact]

@@ -14,6 +14,7 @@ namespace Melmedex.ACT.Wcf.ClientServer.Core
         protected ServiceHost _serviceHost;
         private readonly IServiceContract _serviceObject;
         private readonly ServiceManager _manager;
+        private Binding _binding;
 
         public WcfServiceHoster(ServiceManager manager, IServiceContract serviceObject)
         {
@@ -23,6 +24,11 @@ namespace Melmedex.ACT.Wcf.ClientServer.Core
 
         public void Start(WcfServiceOptions wcfServiceOptions)
         {
+            if (_serviceHost != null)
+            {
+                _serviceHost.Abort();
+            }
+            _binding = null;
             _serviceHost = new ServiceHost(_serviceObject);
             SetupServiceMetadata();
             SetupServiceDebug();
@@ -84,6 +90,12 @@ namespace Melmedex.ACT.Wcf.ClientServer.Core
             {
                 throw new UnsupportedBindingException();
             }
+
+            if (_binding == null)
+            {
+                _binding = binding;
+            }
+            binding = _binding;
 
             ApplyStandardConfiguration(binding);
 
