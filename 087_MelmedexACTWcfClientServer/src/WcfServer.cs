@@ -7,7 +7,7 @@ namespace Melmedex.ACT.Wcf.ClientServer
 {
     public class WcfServer
     {
-        private static ServiceManager _serviceManager;
+        private ServiceManager _serviceManager;
         public string BaseAddress { get; set; }
 
         public void Init(List<IServiceContract> serviceList)

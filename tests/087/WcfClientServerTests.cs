@@ -86,6 +86,28 @@ namespace Melmedex.Tests.P087
         }
 
         [Fact]
+        public void TwoServersRunAndStopApart()
+        {
+            var first = new WcfServer();
+            var second = new WcfServer();
+            first.Init(new List<IServiceContract> { new MeshQueryService() });
+            second.Init(new List<IServiceContract> { new MeshQueryService() });
+            first.Start(true);
+            second.Start(true);
+            first.Stop();
+            try
+            {
+                var client = new WcfClient<IMeshQueryService>();
+                client.ConnectToService(second.BaseAddress, nameof(MeshQueryService));
+                Assert.Equal(new[] { "a1" }, client.Service.Names(new ListString { Values = new List<string> { "a" } }).Values);
+            }
+            finally
+            {
+                second.Stop();
+            }
+        }
+
+        [Fact]
         public void AServiceOfTwoContractsIsHosted()
         {
             // Its two endpoints share one address. (Under Mono a call to either endpoint does not
