@@ -85,7 +85,7 @@ namespace Melmedex.ACT.WorkBench.Automation.Workflows
                 {
                     var activeDP = Melmedex.ParameterManager.Queries.GetActiveDesignPointQuery.InvokeAndWait();
 
-                    Melmedex.ParameterManager.Commands.SetParameterInDesignPointCommand.InvokeAndWait(activeDP, parameter, value.ToString());
+                    Melmedex.ParameterManager.Commands.SetParameterInDesignPointCommand.InvokeAndWait(activeDP, parameter, Convert.ToString(value));
                 }
             }
         }
