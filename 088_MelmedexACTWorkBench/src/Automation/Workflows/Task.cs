@@ -718,11 +718,15 @@ namespace Melmedex.ACT.WorkBench.Automation.Workflows
                     if (TryGetComponent(out component))
                     {
                          // GetPropertyNames also refills _propertyToEntityMap. Every name it
-                         // returns is therefore a key there, which makes the [0] lookup below
-                         // valid.
+                         // returns is therefore a key there, with one entity per occurrence in
+                         // the same order, which makes the indexed lookup below valid.
+                         Dictionary<string, int> occurrences = new Dictionary<string, int>();
                          foreach (string name in GetPropertyNames())
                          {
-                              DataReference propEntity = _propertyToEntityMap[name][0];
+                              int index;
+                              occurrences.TryGetValue(name, out index);
+                              occurrences[name] = index + 1;
+                              DataReference propEntity = _propertyToEntityMap[name][index];
                               Property prop = new Property(propEntity.DataIdentifier, name);
                               // property name could contain duplicates. Solve by renaming properties.
                               string newName = name;
