@@ -216,7 +216,11 @@ namespace Melmedex.ACT.WorkBench.Automation.Workflows
                 {
                     DataReference template = GetEntityPropertyQuery.InvokeAndWait(system, "CreatedFromTemplate") as DataReference;
                     // If CreatedFromTemplate does not come back as a DataReference, template is
-                    // null here and this line throws a NullReferenceException.
+                    // null here and no template wrapper is returned.
+                    if (template == null)
+                    {
+                        return null;
+                    }
                     return Addin.SchematicManager._wrappers.GetWrapper<TaskGroupTemplate>(template.DataIdentifier, template.DataIdentifier);
                 }
                 return null;
