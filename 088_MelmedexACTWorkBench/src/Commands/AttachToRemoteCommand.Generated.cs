@@ -34,7 +34,7 @@ namespace Melmedex.ACT.WorkBench.Commands
                     }
                 }, true);
 
-            Addin.WizardContainer.SetClient(Url);
+            Addin.WizardContainer?.SetClient(Url);
         }
 
 
