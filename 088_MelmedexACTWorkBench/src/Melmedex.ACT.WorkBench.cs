@@ -280,6 +280,23 @@ namespace Melmedex.ACT.WorkBench
 			Addin.AddinUnloading = true;
 			try
 			{
+				if (Addin._context != null)
+				{
+					Addin._context.PreferenceManager.GetPreferenceEventSource("ACT_AdditionalExtensionsFolders").PreferenceValueChanged -= this.AdditionalExtensionsFoldersChanged;
+					try
+					{
+						Addin._context.PreferenceManager.GetPreferenceEventSource("ACT_WizardJournaling").PreferenceValueChanged -= this.wizardJournalingEvtSrc_PreferenceValueChanged;
+					}
+					catch (InvalidOperationException)
+					{
+					}
+					Addin._context.PreferenceManager.GetPreferenceEventSource("ShowBetaOptions").PreferenceValueChanged -= this.BetaPreferenceChange;
+				}
+				DesignPointEventSource.GetEventSource().DesignPointChanged -= this.Addin_DesignPointChanged;
+				if (Addin.GuiContext != null)
+				{
+					UIManager.Instance.UIEventSource.ViewRefreshed -= this.UIEventSource_ViewRefreshed;
+				}
 				if (this.Manager != null)
 				{
 					this.Manager.CleanUp();
@@ -702,10 +719,16 @@ namespace Melmedex.ACT.WorkBench
 					}
 				}
 				// Loading is true only while the extension list is read and InitNewProject runs.
-				// It is reset without a finally, so an exception here leaves it set.
+				// It is reset in a finally, so an exception here does not leave it set.
 				Addin.Loading = true;
-				this.DetermineExtensionsToLoad(storage, context);
-				Addin.Loading = false;
+				try
+				{
+					this.DetermineExtensionsToLoad(storage, context);
+				}
+				finally
+				{
+					Addin.Loading = false;
+				}
 			}
 		}
 
