@@ -587,17 +587,29 @@ namespace Melmedex.ACT.WorkBench
 			{
 				formatter.Serialize(memoryStream, -1);
 				formatter.Serialize(memoryStream, 2);
-				int cnt = appCtx.Extensions.Count;
-				formatter.Serialize(memoryStream, cnt);
+				var entries = new List<KeyValuePair<string, byte[]>>();
 				foreach (Extension extension in appCtx.Extensions)
 				{
-					formatter.Serialize(memoryStream, extension.Identifier.Serialize());
-					byte[] serialBuffer = extension.SaveToBuffer();
-					formatter.Serialize(memoryStream, serialBuffer);
+					try
+					{
+						entries.Add(new KeyValuePair<string, byte[]>(extension.Identifier.Serialize(), extension.SaveToBuffer()));
+					}
+					catch (SerializationException ex)
+					{
+						Log.WriteError(Message.Format("Unable to save extension data."), ex);
+					}
+				}
+				int cnt = entries.Count;
+				formatter.Serialize(memoryStream, cnt);
+				foreach (var entry in entries)
+				{
+					formatter.Serialize(memoryStream, entry.Key);
+					formatter.Serialize(memoryStream, entry.Value);
 				}
 			}
-			catch (SerializationException)
+			catch (SerializationException ex)
 			{
+				Log.WriteError(Message.Format("Unable to save extension data."), ex);
 			}
 
 			buffer = memoryStream.ToArray();
@@ -677,8 +689,9 @@ namespace Melmedex.ACT.WorkBench
 					}
 				}
 			}
-			catch (SerializationException)
+			catch (SerializationException ex)
 			{
+				Log.WriteError(Message.Format("Unable to load extension data."), ex);
 			}
 
 			memoryStream.Close();
@@ -1133,16 +1146,15 @@ namespace Melmedex.ACT.WorkBench
 		{
 			var tempDir = Path.Combine(ApplicationConfiguration.DefaultConfiguration.GetTempPath(), Guid.NewGuid().ToString());
 			Directory.CreateDirectory(tempDir);
-
-			var extractor = new ZipUnarchiver();
-			extractor.ArchiveFile = new FileInfo(filename);
-			extractor.DestinationDirectory = new DirectoryInfo(tempDir);
-
-			IEnumerable<string> contents =
-				extractor.ListArchiveContents().Where(name => !name.Contains(@"/")).Where(name => name.EndsWith(@".xml"));
-			extractor.Extract();
 			try
 			{
+				var extractor = new ZipUnarchiver();
+				extractor.ArchiveFile = new FileInfo(filename);
+				extractor.DestinationDirectory = new DirectoryInfo(tempDir);
+
+				IEnumerable<string> contents =
+					extractor.ListArchiveContents().Where(name => !name.Contains(@"/")).Where(name => name.EndsWith(@".xml"));
+				extractor.Extract();
 				foreach (string file in contents)
 				{
 					string jsonFile = Path.Combine(tempDir, file);
