@@ -47,12 +47,18 @@ namespace Melmedex.ACT.WorkBench.Project
         public override Dictionary<string, object> ExecuteCommand(string cmd, Dictionary<string,object> args = null, string vars = null)
         {
             // The old value is restored so that callbacks raised during the command go through
-            // ExecuteCallbackCommand. It is not restored if base.ExecuteCommand throws.
+            // ExecuteCallbackCommand. It is restored even if base.ExecuteCommand throws.
             bool oldValue = ProjectApplicationAPI.UseExecuteCallbackCommand;
             ProjectApplicationAPI.UseExecuteCallbackCommand = true;
-            Dictionary<string, object> retValue = base.ExecuteCommand(cmd, args, vars);
-            ProjectApplicationAPI.UseExecuteCallbackCommand = oldValue;
-            return retValue;
+            try
+            {
+                Dictionary<string, object> retValue = base.ExecuteCommand(cmd, args, vars);
+                return retValue;
+            }
+            finally
+            {
+                ProjectApplicationAPI.UseExecuteCallbackCommand = oldValue;
+            }
         }
 
         /// <summary>
