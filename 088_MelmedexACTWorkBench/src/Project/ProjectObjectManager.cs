@@ -107,17 +107,17 @@ namespace Melmedex.ACT.WorkBench.Project
                     StreamWriter writer = new StreamWriter(systemtemplate, false);
                     writer.WriteLine("<AddinTemplates>");
                     writer.WriteLine("    <Systems>");
-                    writer.WriteLine("        <System Caption=\"" + definition.Caption +
-                            "\" Id=\"" + definition.Name +
-                                "\" Image=\"" + icon + "\" SystemTemplateId =\"Mechanical System\" Beta=\"false\" Abbreviation=\"SYS\" ValidationCode=\"ANSYSLI_CAP_MECH\" ToolboxGroup=\"" + solverdef.ToolBox + "\" LastComponent=\"SimulationResultsCellTemplate_$(AttributeCombination)\">");
-                    writer.WriteLine("            <Property Name=\"AnalysisType\">" + solverdef.Analysis + "</Property>");
-                    writer.WriteLine("            <Property Name=\"PhysicsType\">" + solverdef.Physics + "</Property>");
+                    writer.WriteLine("        <System Caption=\"" + System.Security.SecurityElement.Escape(definition.Caption) +
+                            "\" Id=\"" + System.Security.SecurityElement.Escape(definition.Name) +
+                                "\" Image=\"" + System.Security.SecurityElement.Escape(icon) + "\" SystemTemplateId =\"Mechanical System\" Beta=\"false\" Abbreviation=\"SYS\" ValidationCode=\"ANSYSLI_CAP_MECH\" ToolboxGroup=\"" + System.Security.SecurityElement.Escape(Convert.ToString(solverdef.ToolBox)) + "\" LastComponent=\"SimulationResultsCellTemplate_$(AttributeCombination)\">");
+                    writer.WriteLine("            <Property Name=\"AnalysisType\">" + System.Security.SecurityElement.Escape(Convert.ToString(solverdef.Analysis)) + "</Property>");
+                    writer.WriteLine("            <Property Name=\"PhysicsType\">" + System.Security.SecurityElement.Escape(Convert.ToString(solverdef.Physics)) + "</Property>");
                     // The solver type is written as name@extension, for example "mysolver@myext",
                     // so solvers from different extensions stay distinct.
-                    writer.WriteLine("            <Property Name=\"SolverType\">" + definition.Name + "@" + definition.Extension.Name + "</Property>");
-                    writer.WriteLine("            <Property Name=\"PhysicsTypeDisplayString\">" + solverdef.Physics + "</Property>");
-                    writer.WriteLine("            <Property Name=\"AnalysisTypeDisplayString\">" + solverdef.Analysis + "</Property>");
-                    writer.WriteLine("            <Property Name=\"SolverTypeDisplayString\">" + definition.Name + "@" + definition.Extension.Name + "</Property>");
+                    writer.WriteLine("            <Property Name=\"SolverType\">" + System.Security.SecurityElement.Escape(definition.Name + "@" + definition.Extension.Name) + "</Property>");
+                    writer.WriteLine("            <Property Name=\"PhysicsTypeDisplayString\">" + System.Security.SecurityElement.Escape(Convert.ToString(solverdef.Physics)) + "</Property>");
+                    writer.WriteLine("            <Property Name=\"AnalysisTypeDisplayString\">" + System.Security.SecurityElement.Escape(Convert.ToString(solverdef.Analysis)) + "</Property>");
+                    writer.WriteLine("            <Property Name=\"SolverTypeDisplayString\">" + System.Security.SecurityElement.Escape(definition.Name + "@" + definition.Extension.Name) + "</Property>");
                     writer.WriteLine("            <Property Name=\"AddinRegistryName\">AAPWBAddin</Property>");
                     writer.WriteLine("            <AdditionalInputs ComponentTemplateId=\"SimulationModelCellTemplate\">");
                     writer.WriteLine("              <OptionalInput MaxNumberOfInputs=\"-1\" CommonSources=\"\">GeneralTransfer</OptionalInput>");
@@ -197,7 +197,7 @@ namespace Melmedex.ACT.WorkBench.Project
             if (!_systemToRegister.Any())
                 return;
 
-            foreach (var item in _systemToRegister)
+            foreach (var item in _systemToRegister.ToList())
             {
                 TemplatesProcessor.RegisterTemplate(Addin._context, Melmedex.Simulation.Core.Addin.SystemHandler, item.Key);
                 if (item.Value)
@@ -206,11 +206,12 @@ namespace Melmedex.ACT.WorkBench.Project
                     // place.
                     File.Delete(item.Key);
                 }
+                _systemToRegister.Remove(item.Key);
             }
             UpdateTemplatesFromRepositoryCommand.InvokeAndWait(
                 Melmedex.Core.Commands.CurrentContext.AsCommandContext, ((IExecutionContext)Melmedex.Core.Commands.CurrentContext.AsCommandContext).Project.GetStaticContainer(CreateSchematicCommand.StaticID));
-            // Clearing the list makes a second call a no-op. If a registration throws, the list is
-            // kept and the next call retries every entry.
+            // Clearing the list makes a second call a no-op. If a registration throws, the entries
+            // not yet registered are kept and the next call retries them.
             _systemToRegister.Clear();
         }
 
@@ -220,8 +221,13 @@ namespace Melmedex.ACT.WorkBench.Project
 
         internal void RegisterIds(int actId, string appId)
         {
-            // The indexer overwrites earlier entries. Rebinding an act id to a new app id leaves
-            // the old app id's reverse entry behind.
+            // Earlier partner entries of either id are removed first, so the maps stay mirrors.
+            string oldAppId;
+            if (_actIdToAppId.TryGetValue(actId, out oldAppId))
+                _appIdToActId.Remove(oldAppId);
+            int oldActId;
+            if (_appIdToActId.TryGetValue(appId, out oldActId))
+                _actIdToAppId.Remove(oldActId);
             _actIdToAppId[actId] = appId;
             _appIdToActId[appId] = actId;
         }
@@ -342,8 +348,8 @@ namespace Melmedex.ACT.WorkBench.Project
             }
             _actIdToAppId.Remove(actId);
             // If the act id is unknown, appID stays empty and no reverse entry is removed unless
-            // "" was itself bound.
-            if (_appIdToActId.ContainsKey(appID))
+            // "" was itself bound to this act id.
+            if (_appIdToActId.ContainsKey(appID) && _appIdToActId[appID] == actId)
             {
                 _appIdToActId.Remove(appID);
             }
