@@ -38,6 +38,11 @@ namespace Melmedex.ACT.WorkBench.Reporting
         private List<List<ProjectReportTableValue>> _values;
 
         /// <summary>
+        /// The blank values RemoveValue put in the mirror in place of removed ones.
+        /// </summary>
+        private readonly HashSet<ProjectReportTableValue> _removedValues = new HashSet<ProjectReportTableValue>();
+
+        /// <summary>
         /// Creates a 0 x 0 <see cref="P:Melmedex.ACT.WorkBench.Reporting.ProjectReportTable.Name"/> report table.
         /// </summary>
         /// <param name="name"><see cref="P:Melmedex.ACT.WorkBench.Reporting.ProjectReportTable.Name"/>.</param>
@@ -65,8 +70,8 @@ namespace Melmedex.ACT.WorkBench.Reporting
                 _values.Add(new List<ProjectReportTableValue>());
             }
             // One blank value per row, so each column added below gets a value count equal to
-            // numRows. For example, a 3 x 2 table gets two columns, each built from this same list
-            // of three blank values.
+            // numRows. For example, a 3 x 2 table gets two columns, each built from its own copy
+            // of these three blank values.
             List<ProjectReportTableValue> rows = new List<ProjectReportTableValue>();
             for (int i = 0; i < numRows; i++)
             {
@@ -75,7 +80,7 @@ namespace Melmedex.ACT.WorkBench.Reporting
             // Each column is inserted at index i, so the columns end up in order 0..numColumns-1.
             for (int i = 0; i < numColumns; i++)
             {
-                this.AddColumn("", i, rows);
+                this.AddColumn("", i, rows.Select(row => new ProjectReportTableValue(row.Content)).ToList());
             }
         }
 
@@ -281,6 +286,7 @@ namespace Melmedex.ACT.WorkBench.Reporting
             // text only through this method.
             ProjectReportTableValue value = this.GetValue(rowIndex, columnIndex);
             value.Content = content;
+            _removedValues.Remove(value);
             // The engine cell is set again with the same, now edited, engine object.
             _table.SetValue(rowIndex, columnIndex, value.InternalObject as ReportTableValue);
             // Same replace-in-place step as above. Here the replaced entry is the same object
@@ -302,19 +308,22 @@ namespace Melmedex.ACT.WorkBench.Reporting
         /// </exception>
         public void RemoveValue(int rowIndex, int columnIndex)
         {
-            // The entry leaves the mirror row, so later entries in that row move one column left.
-            _values[rowIndex].RemoveAt(columnIndex);
+            // A blank entry takes the removed one's place in the mirror row, so later entries keep
+            // their columns.
+            ProjectReportTableValue blank = new ProjectReportTableValue("", "", "");
+            _values[rowIndex][columnIndex] = blank;
+            _removedValues.Add(blank);
             // When the last value in a row is removed, the whole row is removed from both the
             // engine and the mirror.
-            if (_values[rowIndex].Count == 0)
+            if (_values[rowIndex].All(_removedValues.Contains))
             {
                 this.RemoveRow(rowIndex);
             }
             else
             {
                 // Otherwise the engine keeps the cell but blanks it, with empty content, icon
-                // source and alternate text.
-                _table.SetValue(rowIndex, columnIndex, new ReportTableValue("", "", ""));
+                // source and alternate text, as the mirror's blank entry.
+                _table.SetValue(rowIndex, columnIndex, blank.InternalObject as ReportTableValue);
             }
         }
 
