@@ -30,14 +30,11 @@ namespace Melmedex.ACT.WorkBench.Schematic.Commands
         public void Execute(IFullContext context)
         {
             List<Guid> guids;
-            using (context.ContainerReadLock(Entity.Container))
-            {
-                guids = (List<Guid>)context.Project.GetProperty(Entity, "Guids");
-            }
             Guid newGuid = Guid.NewGuid();
-            guids.Add(newGuid);
             using (context.ContainerWriteLock(Entity.Container))
             {
+                guids = (List<Guid>)context.Project.GetProperty(Entity, "Guids");
+                guids.Add(newGuid);
                 context.Project.SetProperty(Entity, "Guids", (object)guids);
             }
             ConnectionKey.Set(newGuid);
