@@ -188,7 +188,7 @@ namespace Melmedex.ACT.WorkBench.Schematic.Commands
 
 							if (spec == null)
 							{
-								Log.WriteError(String.Format("Could not add property {0} to task {1}.  Unrecognized control type.", property.Name, task.Name));
+								Log.WriteError(String.Format("Could not add property {0} to task {1}.  Unrecognized control type.", propertyInGroup.Name, task.Name));
 							}
 							else
 							{
