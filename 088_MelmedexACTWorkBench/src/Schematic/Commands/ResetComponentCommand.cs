@@ -351,7 +351,7 @@ List<string> _arguments_ { get { if (_argumentsList_ == null) { _argumentsList_ 
 [GeneratedCode("Melmedex.Core.CodeGeneration", "0.0")]
 public static string _GetDocumentation_(string paramName)
 {
-    if (paramName.Length == 0)
+    if (string.IsNullOrEmpty(paramName))
     {
         return "<summary>\r\n This command handles the \"resetting\" of the component.\r\n </summary>";
     }
