@@ -331,7 +331,7 @@ List<string> _arguments_ { get { if (_argumentsList_ == null) { _argumentsList_ 
 [GeneratedCode("Melmedex.Core.CodeGeneration", "0.0")]
 public static string _GetDocumentation_(string paramName)
 {
-    if (paramName.Length == 0)
+    if (string.IsNullOrEmpty(paramName))
     {
         return "<summary>\r\n This command handles the setting of a custom entity's property value\r\n </summary>";
     }
