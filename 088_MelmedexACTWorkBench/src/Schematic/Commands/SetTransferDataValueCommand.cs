@@ -146,18 +146,15 @@ namespace Melmedex.ACT.WorkBench.Schematic.Commands
         public void Execute(IFullContext context)
         {
             Dictionary<string, object> dict;
-            using (context.ContainerReadLock(Entity.Container))
-            {
-                dict = (Dictionary<string, object>)context.Project.GetProperty(Entity, "TransferData");
-            }
-
-            if (dict.ContainsKey(PropertyName))
-                dict[PropertyName] = Value;
-            else
-                dict.Add(PropertyName, Value);
-
             using (context.ContainerWriteLock(Entity.Container))
             {
+                dict = (Dictionary<string, object>)context.Project.GetProperty(Entity, "TransferData");
+
+                if (dict.ContainsKey(PropertyName))
+                    dict[PropertyName] = Value;
+                else
+                    dict.Add(PropertyName, Value);
+
                 context.Project.SetProperty(Entity, "TransferData", dict);
             }
         }
