@@ -473,7 +473,9 @@ namespace Melmedex.ACT.WorkBench.Schematic.Commands
 
             // The process is started without waiting for it. Its exit code and its output are not
             // observed here.
-            Process.Start(startInfo);
+            using (Process.Start(startInfo))
+            {
+            }
         }
 
         private string GetArgumentString(Argument argument,
