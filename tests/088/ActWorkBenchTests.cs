@@ -881,6 +881,9 @@ namespace Melmedex.Tests.P088
         /// <summary>The extension Chain's id once published (unloaded with the test).</summary>
         private Guid? chain;
 
+        /// <summary>The names of the two tasks of the builder's workflow that RunOnChain publishes.</summary>
+        private string[] chainTasks = { "Link", "Ring" };
+
         /// <summary>The builder's workflow published as the extension Chain into a new user folder (it stays loaded), its
         /// system made (cells $link and $ring, the first's container $linkContainer), then the lines run; the tasks'
         /// program notes each run, its arguments a line, in the folder's tools/runs.txt.</summary>
@@ -897,7 +900,7 @@ namespace Melmedex.Tests.P088
             group.GetProperties()["Name"].SetValue("Chain");
             group.GetProperties()["Abbreviation"].SetValue("CHN");
             var blocks = new System.Collections.Generic.List<object> { group };
-            foreach (string name in new[] { "Link", "Ring" })
+            foreach (string name in chainTasks)
             {
                 var task = new Melmedex.ACT.WorkBench.Schematic.UI.TaskBuilderBlock();
                 task.GetProperties()["Name"].SetValue(name);
@@ -913,8 +916,8 @@ namespace Melmedex.Tests.P088
                 Assert.True(File.Exists(Path.Combine(folder, "ACT", "extensions", "Chain.xml")));
                 // The published script references the host's core assembly (the framework stand-in) and loads.
                 int failed = runner.Run(new[] { "Schematic.CreateSystemFromTemplate Template=\"ChainTemplate\" -> chain",
-                    "Schematic.GetComponent System=$chain Name=LinkTemplate -> link", "Schematic.GetComponent System=$chain Name=RingTemplate -> ring",
-                    "Schematic.GetContainer System=$chain ComponentName=LinkTemplate -> linkContainer" }.Concat(lines).ToArray());
+                    "Schematic.GetComponent System=$chain Name=\"" + chainTasks[0] + "Template\" -> link", "Schematic.GetComponent System=$chain Name=\"" + chainTasks[1] + "Template\" -> ring",
+                    "Schematic.GetContainer System=$chain ComponentName=\"" + chainTasks[0] + "Template\" -> linkContainer" }.Concat(lines).ToArray());
                 chain = guid.Get();
                 Assert.True(failed == 0, output.ToString());
             }
@@ -931,6 +934,15 @@ namespace Melmedex.Tests.P088
             // Each task's update runs the program.
             string folder = RunOnChain("Schematic.UpdateComponent Component=$link", "Schematic.UpdateComponent Component=$ring");
             Assert.Equal(2, File.ReadAllLines(Path.Combine(folder, "tools", "runs.txt")).Length);
+        }
+
+        [Fact]
+        public void ATaskNamedWithAHyphenAndADotIsPublishedWithAScriptThatUpdatesIt()
+        {
+            // The task's update callback is named after the task, less what a Python name cannot hold.
+            chainTasks = new[] { "Link-1.2", "Ring" };
+            string folder = RunOnChain("Schematic.UpdateComponent Component=$link");
+            Assert.Single(File.ReadAllLines(Path.Combine(folder, "tools", "runs.txt")));
         }
 
         [Fact]

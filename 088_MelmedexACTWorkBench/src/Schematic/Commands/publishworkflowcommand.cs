@@ -289,7 +289,7 @@ namespace Melmedex.ACT.WorkBench.Schematic.Commands
 
                 task.OnUpdate = new Callback()
                 {
-                    FunctionName = string.Format("update{0}", task.Name.Replace(" ", "")),
+                    FunctionName = string.Format("update{0}", System.Text.RegularExpressions.Regex.Replace(task.Name, "[^A-Za-z0-9_]", "")),
                 };
 
                 //Append python script to main.py
@@ -359,7 +359,7 @@ import Melmedex.ACT.WorkBench");
     #lines = System.Collections.Generic.List[System.String]()
     for file in outputFiles:
         outputFilePath = System.IO.Path.Combine(activeDir, file)
-        reader = System.IO.StreamReader(outputFilePath)
+        reader = System.IO.StringReader(System.IO.File.ReadAllText(outputFilePath))
         line = reader.ReadLine()
         while line != None:
             for parameter in paramRefs:
