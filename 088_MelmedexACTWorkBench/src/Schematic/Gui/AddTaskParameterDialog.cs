@@ -115,11 +115,17 @@ namespace Melmedex.ACT.WorkBench.Schematic.Gui
         /// </summary>
         private void AddButton_Click(object sender, EventArgs args)
         {
+            // No type picked yet: keep the dialog open with DialogResult still Cancel.
+            if (string.IsNullOrEmpty(_typeBox.Text))
+            {
+                return;
+            }
+
             ParameterName = _nameBox.Text;
             ParameterPreString = _preStringBox.Text;
             ParameterToken = _tokenBox.Text;
-            // Enum.Parse throws if no type was picked (empty text) or the text is not a member
-            // name. The exception escapes the handler and the dialog stays open with DialogResult
+            // Enum.Parse throws if the text is not a member name. The exception escapes the
+            // handler and the dialog stays open with DialogResult
             // still Cancel.
             ParameterType = (TaskParameterType)System.Enum.Parse(typeof(TaskParameterType), _typeBox.Text);
             ParameterValue = _valueBox.Text;
