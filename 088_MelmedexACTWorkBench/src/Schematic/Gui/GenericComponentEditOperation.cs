@@ -77,10 +77,10 @@ namespace Melmedex.ACT.WorkBench.Schematic.Gui
             {
                 if (container.Type.Equals("Melmedex.ACT.WorkBench.Addin:ACTCustomComponentContainerType"))
                 {
-                    ACT.WorkBench.Schematic.Task task = ((UserTask)Melmedex.ACT.WorkBench.Schematic.Queries.GetACTTaskForContainerQuery.InvokeAndWait(container)).Entity;
-                    // Unlike Invoke, there is no try and no null check on task. A null task or
-                    // query result throws from the menu-state callback.
-                    if (task.OnEdit != null)
+                    ACT.WorkBench.Schematic.Task task = ((UserTask)Melmedex.ACT.WorkBench.Schematic.Queries.GetACTTaskForContainerQuery.InvokeAndWait(container))?.Entity;
+                    // Unlike Invoke, there is no try. A null query result or task leaves the
+                    // entry hidden.
+                    if (task != null && task.OnEdit != null)
                     {
                         context.Visible = true;
                         context.Enabled = true;
