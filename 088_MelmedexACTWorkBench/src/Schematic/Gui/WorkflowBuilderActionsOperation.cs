@@ -60,14 +60,18 @@ namespace Melmedex.ACT.WorkBench.Schematic.Gui
             Melmedex.UI.Toolkit.Drawing.Rectangle mwr = mainWindow.Bounds;
             Melmedex.UI.Toolkit.Drawing.Rectangle pdr = publishDialog.Bounds;
             publishDialog.StartLocation = Dialog.DialogStartLocation.Manual;
-            // Centres the dialog using the main window's width and height only, not its Left/Top.
-            // For example, a 1000x800 window and a 320x200 dialog give (340, 300), which is
-            // screen-relative and ignores the window's position.
-            publishDialog.Location = new Melmedex.UI.Toolkit.Drawing.Point((mwr.Right - mwr.Left) / 2 - (pdr.Right - pdr.Left) / 2,
-                                                                  (mwr.Bottom - mwr.Top) / 2 - (pdr.Bottom - pdr.Top) / 2);
-            // Publishing runs however the dialog was closed. WorkflowName is null unless the
-            // Publish button was pressed.
+            // Centres the dialog over the main window, offset by the window's Left/Top.
+            // For example, a 1000x800 window at (0, 0) and a 320x200 dialog give (340, 300);
+            // the location is screen-relative and includes the window's position.
+            publishDialog.Location = new Melmedex.UI.Toolkit.Drawing.Point(mwr.Left + (mwr.Right - mwr.Left) / 2 - (pdr.Right - pdr.Left) / 2,
+                                                                  mwr.Top + (mwr.Bottom - mwr.Top) / 2 - (pdr.Bottom - pdr.Top) / 2);
+            // Publishing runs only if the Publish button was pressed. WorkflowName is null
+            // otherwise.
             publishDialog.ShowDialog(mainWindow);
+            if (publishDialog.WorkflowName == null)
+            {
+                return;
+            }
 
             string name = publishDialog.WorkflowName;
 
