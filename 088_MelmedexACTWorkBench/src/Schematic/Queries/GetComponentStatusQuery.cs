@@ -37,7 +37,7 @@ namespace Melmedex.ACT.WorkBench.Schematic.Queries
 
         public void Execute(IQueryContext context)
         {
-            SchematicState actDefaultState = DefaultState.State;
+            SchematicState actDefaultState = DefaultState != null ? DefaultState.State : default(SchematicState);
             ComponentState state = null;
             UserTask task = GetACTTaskForContainerQuery.InvokeAndWait(Container) as UserTask;
             if (task != null)
