@@ -579,59 +579,65 @@ namespace Melmedex.ACT.WorkBench.Schematic
                     SettingPropertyFromACT = false;
                     return;             // not interested in these changed, just the properties that belong to the group instead
                 }
-                prop.Apply();
-                prop.Validate();
-
-                object val = prop.Value;    // this one is required since SimProperty has the quantity value to reflect the selected unit
-
-                // special handling in case the value is a quantity type - it is native to operations in schematic and other more modern apps
-                if (val is SimQuantity)
+                try
                 {
-                    // Quantities are sent as their stored value; a bare double with a unit is
-                    // wrapped, so the diagram always gets a unit-aware value. For example 2.5 with
-                    // unit string "m" becomes a Quantity of 2.5 m.
-                    val = ((SimQuantity)val).Value;
-                }
-                else if (prop.HasUnit && val is double)
-                {
-                    val = new Quantity((double)val, prop.UnitString);
-                }
+                    prop.Apply();
+                    prop.Validate();
 
-                string propName = prop.Name;
-                IQueryContext ctx = CurrentContext.AsQueryContext;
-                DataContainerReference internalObjectContainer = (DataContainerReference)this.InternalObject;
+                    object val = prop.Value;    // this one is required since SimProperty has the quantity value to reflect the selected unit
 
-                IEnumerable<DataReference> drefs = GetSchematicPropertyObjects();
-
-                foreach (DataReference dref in drefs)
-                {
-                    // Only objects whose type defines a member of this name get the value, and
-                    // only the first one that accepts it.
-                    if (dref != null && ((StructSpec)dref.GetTypeSpec(ctx)).GetMemberNames().Contains(propName))
+                    // special handling in case the value is a quantity type - it is native to operations in schematic and other more modern apps
+                    if (val is SimQuantity)
                     {
-                        try
-                        {
-                            SetCustomEntityPropertyValueCommand.InvokeAndWait(dref, propName, val);
-                            break;
-                        }
-                        catch(Exception ex)
-                        {
-                            Log.WriteError(ex);
-
-                            // On failure the old value is restored with the diagram flag set, so
-                            // the restore does not trigger this handler again, and both flags are
-                            // cleared before rethrowing.
-                            this.SettingPropertyFromSchematic = true;
-                            prop.Value = args.OldValue;
-                            this.SettingPropertyFromSchematic = false;
-                            this.SettingPropertyFromACT = false;
-                            throw ex;
-                        }                        
+                        // Quantities are sent as their stored value; a bare double with a unit is
+                        // wrapped, so the diagram always gets a unit-aware value. For example 2.5 with
+                        // unit string "m" becomes a Quantity of 2.5 m.
+                        val = ((SimQuantity)val).Value;
                     }
-                }
+                    else if (prop.HasUnit && val is double)
+                    {
+                        val = new Quantity((double)val, prop.UnitString);
+                    }
+
+                    string propName = prop.Name;
+                    IQueryContext ctx = CurrentContext.AsQueryContext;
+                    DataContainerReference internalObjectContainer = (DataContainerReference)this.InternalObject;
+
+                    IEnumerable<DataReference> drefs = GetSchematicPropertyObjects();
+
+                    foreach (DataReference dref in drefs)
+                    {
+                        // Only objects whose type defines a member of this name get the value, and
+                        // only the first one that accepts it.
+                        if (dref != null && ((StructSpec)dref.GetTypeSpec(ctx)).GetMemberNames().Contains(propName))
+                        {
+                            try
+                            {
+                                SetCustomEntityPropertyValueCommand.InvokeAndWait(dref, propName, val);
+                                break;
+                            }
+                            catch(Exception ex)
+                            {
+                                Log.WriteError(ex);
+
+                                // On failure the old value is restored with the diagram flag set, so
+                                // the restore does not trigger this handler again, and both flags are
+                                // cleared before rethrowing.
+                                this.SettingPropertyFromSchematic = true;
+                                prop.Value = args.OldValue;
+                                this.SettingPropertyFromSchematic = false;
+                                this.SettingPropertyFromACT = false;
+                                throw ex;
+                            }                        
+                        }
+                    }
 
                 
-                SettingPropertyFromACT = false;
+                }
+                finally
+                {
+                    SettingPropertyFromACT = false;
+                }
             }
         }
 
