@@ -132,6 +132,9 @@ namespace Melmedex.ACT.WorkBench.Schematic
         public TaskGroup(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context)
           : base(info, context)
         {
+            Tasks = Tasks ?? new List<IncludeInfo>();
+            ChildTasks = ChildTasks ?? new List<SimEntity>();
+            Groups = Groups ?? new List<IncludeInfo>();
         }
 
         #endregion
@@ -149,7 +152,7 @@ namespace Melmedex.ACT.WorkBench.Schematic
 
             if (item is SystemTemplateRecord)
             {
-                var nameQualifier = taskGroupRef.DataIdentifier.NameQualifier;
+                var nameQualifier = (taskGroupRef != null) ? taskGroupRef.DataIdentifier.NameQualifier : string.Empty;
                 _record = item as SystemTemplateRecord;
                 // The qualifier is joined with a single space only when it is non-empty. For
                 // example, SystemType "Static" with qualifier "A" gives "Static A", and with no
