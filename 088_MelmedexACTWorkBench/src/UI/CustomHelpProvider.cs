@@ -38,7 +38,7 @@ namespace Melmedex.ACT.WorkBench.UI
             HtmlAgilityPack.HtmlDocument doc = new HtmlAgilityPack.HtmlDocument();
             doc.LoadHtml(curHtml);
 
-            HtmlNode body = doc.DocumentNode.SelectSingleNode("//body");
+            HtmlNode body = doc.DocumentNode.SelectSingleNode("//body") ?? doc.DocumentNode;
 
             // The absolute XPath matches img nodes anywhere in the document, not only under body.
             HtmlNodeCollection imageNodes = body.SelectNodes("//img");
@@ -58,7 +58,7 @@ namespace Melmedex.ACT.WorkBench.UI
                 {
                     if (imageNode.Attributes["src"].Value.StartsWith(@"\\"))
                     {
-                        imageNode.Attributes["src"].Value = "file://" + Path.GetDirectoryName(imageNode.Attributes["src"].Value);
+                        imageNode.Attributes["src"].Value = "file://" + imageNode.Attributes["src"].Value;
                     }
                     else
                     {
