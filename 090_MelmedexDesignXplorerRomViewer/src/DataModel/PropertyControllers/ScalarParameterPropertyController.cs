@@ -69,7 +69,7 @@ namespace Melmedex.DesignXplorer.RomViewer.DataModel.PropertyControllers
             var maxDbl = Parameter.Max;
             // conversion
             var propertyUnit = prop.UnitString;
-            if (!string.Equals(Parameter.Unit, propertyUnit, System.StringComparison.InvariantCultureIgnoreCase))
+            if (!CheckUnit(propertyUnit))
             {
                 minDbl = UnitsManager.ConvertUnit(minDbl, Parameter.Unit, propertyUnit, Property.QuantityName);
                 maxDbl = UnitsManager.ConvertUnit(maxDbl, Parameter.Unit, propertyUnit, Property.QuantityName);
