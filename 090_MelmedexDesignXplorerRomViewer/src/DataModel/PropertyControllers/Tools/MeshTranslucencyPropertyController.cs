@@ -25,7 +25,8 @@ namespace Melmedex.DesignXplorer.RomViewer.DataModel.PropertyControllers.Tools
             Property.Attributes.SetValue("max", 1);
             Property.Attributes.SetValue("maxDigitsNumber", 2);
             // Starts fully opaque at 1, the top of the 0 to 1 slider range.
-            Property.Value = 1;
+            if (Property.Value == null)
+                Property.Value = 1;
 
             Property.ValueChanged += Property_ValueChanged;
         }
