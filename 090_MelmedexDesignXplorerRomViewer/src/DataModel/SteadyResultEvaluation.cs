@@ -91,7 +91,7 @@ namespace Melmedex.DesignXplorer.RomViewer.DataModel
         }
 
         /// <summary>
-        /// Lists only parameters whose key matches a project parameter's short id. Any other key is
+        /// Lists only parameters whose key matches a project parameter's Id or short id. Any other key is
         /// left out of the text.
         /// </summary>
         private string GenerateSummary()
@@ -105,7 +105,7 @@ namespace Melmedex.DesignXplorer.RomViewer.DataModel
             Project activeProject = Result.Project;
             foreach (var kvp in Result.ParametersValues)
             {
-                Parameter parameter = activeProject.Parameters.FirstOrDefault(param => param.GetShortId() == kvp.Key);
+                Parameter parameter = activeProject.Parameters.FirstOrDefault(param => param.Id == kvp.Key || param.GetShortId() == kvp.Key);
                 if (parameter != null)
                 {
                     sb.AppendFormat("\t- {0} = {1} {2}", parameter.Caption, kvp.Value, parameter.Unit);
