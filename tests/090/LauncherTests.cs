@@ -105,5 +105,18 @@ try:
             Assert.Contains("history: Result_1 (Temperature: 1: 0); Result_2 (Temperature: 0: 100)", output);
             Assert.Contains("shown Result_1 (Temperature: 1: 0): ROM values 20; on the mesh faces 20 20 20 20 20 20", output);
         }
+
+        [Fact]
+        public void TheEntryShownPickedAgainFromTheHistoryIsShownInItsNewViewAlone()
+        {
+            // The entry is drawn anew when picked: its new view is shown and the one it had is hidden.
+            string output = RunViewer("    enter('length', '1')\n    enter('load', '0')\n    enter('FieldList', 'temp')\n" +
+                                      "    before = panel.SceneGraphController.DisplayedResult.View\n" +
+                                      "    call(panel.MainToolbarController.HistoryList.Selected, 0)\n    shown()\n" +
+                                      "    Console.WriteLine('views: new %s, before %s' % (panel.SceneGraphController.DisplayedResult.View.Visible, before.Visible))\n");
+
+            Assert.Contains("shown Result_1 (Temperature: 1: 0): ROM values 20; on the mesh faces 20 20 20 20 20 20", output);
+            Assert.Contains("views: new True, before False", output);
+        }
     }
 }

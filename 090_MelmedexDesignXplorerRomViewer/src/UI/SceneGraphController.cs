@@ -12,6 +12,7 @@ namespace Melmedex.DesignXplorer.RomViewer.UI
     public class SceneGraphController : ComponentController<ISceneGraphComponent>
     {
         private ResultHistoryEntry _displayedResult;
+        private IMesh3D _displayedView;
         private IMesh3D _displayedMesh;
 
         public SceneGraphController(ICustomAppExtAPI api, ISceneGraphComponent controlledObj) : base(api, controlledObj)
@@ -112,14 +113,17 @@ namespace Melmedex.DesignXplorer.RomViewer.UI
         /// </summary>
         public void ReplaceCurrentResult(ResultHistoryEntry entry)
         {
-            var previousResult = DisplayedResult;
+            // The view shown so far: an entry shown again has a new view by now.
+            var previousView = _displayedView;
             DisplayedResult = entry;
+            _displayedView = entry == null ? null : entry.View;
 
             // Display new eval:
             if (entry != null) ShowCurrentResult(true);
 
-            // Hide old one:
-            if (previousResult != null) ShowMesh3D(previousResult.View, false);
+            // Hide old one, unless it is the view just shown:
+            if (previousView != null && !ReferenceEquals(previousView, _displayedView))
+                ShowMesh3D(previousView, false);
         }
 
         /// <summary>
