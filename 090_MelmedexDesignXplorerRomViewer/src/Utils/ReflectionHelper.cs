@@ -39,8 +39,8 @@ namespace Melmedex.DesignXplorer.RomViewer.Utils
         }
 
         /// <summary>
-        /// Searches public and non-public instance methods from the type up its base chain. Returns
-        /// null when no match is found.
+        /// Searches public and non-public instance methods, plus any methods the given flags select,
+        /// from the type up its base chain. Returns null when no match is found.
         /// </summary>
         public static MethodInfo GetMethodInfoFromType(Type type, string methodName, BindingFlags flags)
         {
@@ -48,7 +48,7 @@ namespace Melmedex.DesignXplorer.RomViewer.Utils
             do
             {
                 methodInfo = type.GetMethod(methodName,
-                    BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance);
+                    flags | BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance);
                 type = type.BaseType;
             } while (methodInfo == null && type != null);
 
