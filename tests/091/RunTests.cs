@@ -185,6 +185,37 @@ namespace Melmedex.Tests.P091
         }
 
         [Fact]
+        public void AFreshLaunchWhoseIceSolverSetupHasNoSolverSettingsReportsWhyNoSessionStarted()
+        {
+            string testDirectory = Path.GetDirectoryName(new Uri(typeof(RunTests).Assembly.CodeBase).LocalPath);
+            Environment.SetEnvironmentVariable("AWP_ROOT182", Path.GetFullPath(Path.Combine(testDirectory, "..", "..", "..", "stubs", "ForteStandIn", "bin", "Debug")));
+            try
+            {
+                var output = new StringWriter();
+                var messages = new System.Collections.Generic.List<string>();
+                JournalRunner runner = HostRun.Start(output);
+                Melmedex.Core.Events.EventManager.FrameworkInstance.Published += (sender, e) =>
+                {
+                    var message = e.Event as Melmedex.Core.Events.StandardMessageEvent;
+                    if (message != null) messages.Add(message.Summary);
+                };
+                Assert.True(runner.Run(new[]
+                {
+                    "Schematic.CreateSystemFromTemplate Template=\"ICEComponentSystemTemplateForte\" -> sys",
+                    "Schematic.GetContainer System=$sys ComponentName=\"Forte\" -> forte",
+                    "LaunchForteSessionFresh Container=$forte Component=11",
+                }) == 0, output.ToString());
+
+                // The Forte input is saved from the ICE Solver Setup's icSolverSettings.txt, which no one gave it.
+                Assert.Contains(messages, m => m.StartsWith("Forte: Could not find file", StringComparison.Ordinal) && m.Contains("icSolverSettings.txt"));
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("AWP_ROOT182", null);
+            }
+        }
+
+        [Fact]
         public void AFreshLaunchSavesTheIceSolverSetupsForteInputAndRunsTheProjectTheSessionBuildsFromIt()
         {
             string testDirectory = Path.GetDirectoryName(new Uri(typeof(RunTests).Assembly.CodeBase).LocalPath);

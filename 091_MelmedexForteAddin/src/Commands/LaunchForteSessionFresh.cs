@@ -267,23 +267,24 @@ namespace Melmedex.ForteAddin.Commands
                     if (MeshComponent)
                         prefix = "AMG ";
 
-                    // Without a project, the replay journal must be written before the tool
-                    // starts, because the tool reads it through -DLoadReplay at startup.
-                    if (startWithProject == false)
-                    {
-                        if (MeshComponent)
-                        {
-                            SendSaveCommandToICE.InvokeAndWait(context, RequiredContainer);
-                        }
-                        else
-                        WriteSMGJournal(context);
-                    }
-
-                    // The "AMG " or "SMG " prefix comes first, then the project or replay
-                    // argument, then the port definition.
-                    startInfo.Arguments = prefix + projectloadArgument + " " + portArguments;
                     try
                     {
+                        // Without a project, the replay journal must be written before the tool
+                        // starts, because the tool reads it through -DLoadReplay at startup.
+                        if (startWithProject == false)
+                        {
+                            if (MeshComponent)
+                            {
+                                SendSaveCommandToICE.InvokeAndWait(context, RequiredContainer);
+                            }
+                            else
+                            WriteSMGJournal(context);
+                        }
+
+                        // The "AMG " or "SMG " prefix comes first, then the project or replay
+                        // argument, then the port definition.
+                        startInfo.Arguments = prefix + projectloadArgument + " " + portArguments;
+
                         // The port is stored before the process starts, so a later run can find
                         // this session through IsPortActive.
                         using (context.ContainerWriteLock(RequiredContainer))
@@ -338,6 +339,8 @@ namespace Melmedex.ForteAddin.Commands
                     }
                     catch (Exception e)
                     {
+                        File.Delete(tempPath);
+                        throw;
 
                     }
                 }
@@ -417,8 +420,9 @@ namespace Melmedex.ForteAddin.Commands
                     }
                 }               
             }
-            catch
+            catch (Exception e)
             {
+                showMessage(context, "Forte: " + e.Message);
             }
 
         }
@@ -515,9 +519,10 @@ namespace Melmedex.ForteAddin.Commands
             smgInputFilePath = Path.Combine(xmlFolderPath, "smg.txt");
 
             StreamWriter writer = new StreamWriter(newJournalFilePath);
-            StreamReader reader = new StreamReader(smgInputFilePath);
+            StreamReader reader = null;
             try
             {
+                reader = new StreamReader(smgInputFilePath);
                 string bowlprofile = "bowl_profile";
                 writer.WriteLine("add_profile id=\"{0}\" path=\"/project/profiles\"", bowlprofile);
                 writer.WriteLine("set_attribute attribute=\"type\" parameter=\"profile_xunits\" path=\"/project/profiles/profile:{0}\" value=\"Distance\"", bowlprofile);
@@ -659,7 +664,8 @@ namespace Melmedex.ForteAddin.Commands
                 // Both streams are closed even when reading the XML or smg.txt fails, so the
                 // partly written journal is flushed.
                 writer.Dispose();
-                reader.Dispose();
+                if (reader != null)
+                    reader.Dispose();
             }
         }
     } // partial class LaunchForteSessionFresh : ICommand
