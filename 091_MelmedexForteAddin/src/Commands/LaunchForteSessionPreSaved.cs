@@ -56,9 +56,9 @@ namespace Melmedex.ForteAddin.Commands
             //gives path of ftsim file contained in Setup dir
             ResFilePath = Addin.GetForteSetupDirPath("ForteProject.ftsim", context,Container);
             
-            // If this variable is unset the value is null, and Path.Combine then throws; the
-            // surrounding code does not catch that.
-            string ForteRundir = System.Environment.GetEnvironmentVariable("REACTION_DIR");
+            // If this variable is unset an empty base directory is used, so the launcher is not
+            // found and the warning below is reported.
+            string ForteRundir = System.Environment.GetEnvironmentVariable("REACTION_DIR") ?? "";
 
             string ForteVersionNumber; 
                         
@@ -121,9 +121,11 @@ namespace Melmedex.ForteAddin.Commands
                         context.Project.SetProperty(setupDataEntity, "Portid", temp); //write port id in the project file
                     }
     
-                    // Process.Start can return null when no new process is started; the using
-                    // block accepts null, but WaitForExit would then throw and be swallowed below.
+                    // Process.Start can return null when no new process is started; that case is
+                    // reported as a failure of the command.
                     Process process = Process.Start(ps);
+                    if (process == null)
+                        throw new InvalidOperationException("Process " + ForteRundir + " was not started.");
                    
                     using (process)
                     {
@@ -133,9 +135,9 @@ namespace Melmedex.ForteAddin.Commands
                     }
                 }                
       
-                catch {}
+                catch { throw; }
             }
-            catch {}
+            catch { throw; }
 
       }          
 
