@@ -85,6 +85,7 @@ namespace Melmedex.ForteAddin.Commands
                     }
                     catch
                     {
+                        throw;
                     }
                 }
 
