@@ -254,9 +254,12 @@ namespace Melmedex.ForteAddin
                 }
                 else
                 {
-                    // A later sibling subtree overwrites an earlier result, and so can erase an
-                    // earlier match with an empty string.
+                    // The search stops at the first subtree that yields a value.
                     name = GetParameterValueFromName(lName, el);
+                    if (name != "")
+                    {
+                        break;
+                    }
                 }
             }
             return name;
