@@ -951,9 +951,9 @@ namespace LSDYNAReader
                 }
             }
 
-            // Strains detected from the shell count are kept only when there are also at least six
-            // extra solid values; otherwise the flag is cleared.
-            if (_istrn && _neiph >= 6)
+            // Strains detected from the shell count are kept, and at least six extra solid values
+            // also mean strains; otherwise the flag is cleared.
+            if (_istrn || _neiph >= 6)
             { // there are strain data.
                 _istrn = true;
             }
@@ -964,8 +964,8 @@ namespace LSDYNAReader
             if (_nelt > 0)
             {
                 // Thick shells are tested after the clearing step above, so a surplus here sets
-                // strains regardless of the solid count; this subtraction is also unsigned.
-                var result = _nv3D - _derivedMaxint * (6 * _ioshell1 / 1000 + _ioshell2 / 1000 + NumberOfAdditionalValuesForShellResultPerIntegrationPoint);
+                // strains regardless of the solid count; this subtraction is signed.
+                var result = (long)_nv3Dt - _derivedMaxint * (6 * _ioshell1 / 1000 + _ioshell2 / 1000 + NumberOfAdditionalValuesForShellResultPerIntegrationPoint);
                 if (result > 1) // strainsfor 
                     _istrn = true;
             }

@@ -1743,7 +1743,9 @@ namespace LSDYNAReader
             if (elementType == ElementType.ESolid)
             {
                 var strain = new double[6];
-                if (_strainsAreOutputted)
+                // Strains of shells alone do not put six strain values at the end of a solid
+                // record that has fewer extra values.
+                if (_strainsAreOutputted && _numberOfAdditionalValuesForSolidResult >= 6)
                 {
                     // the six strain components are the last values of the solid record
                     long start = (long)_numberOfResultForSolid * index + 7 + _numberOfAdditionalValuesForSolidResult - 6;
