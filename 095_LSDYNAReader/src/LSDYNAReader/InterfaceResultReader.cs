@@ -127,7 +127,8 @@ namespace LSDYNAReader
             String binaryPath = new Uri(SolverFilesDirectory + @"\input.intfor").LocalPath;
             storeFiles(binaryPath);
             _intbinaryFile = new FileStream(binaryPath, FileMode.Open, FileAccess.Read);
-
+            try
+            {
             _reader = new BinaryReader(_intbinaryFile);
             SetWordSize(_reader);
 
@@ -173,9 +174,13 @@ namespace LSDYNAReader
                 _binaryFile = _intbinaryFile;
                 GatherInformation();
             }
+            }
+            finally
+            {
             // The stream is closed once the layout is known; later state reads reopen the file by
             // position.
             _intbinaryFile.Close();
+            }
             SetSolverUnits();
         }
 
@@ -289,7 +294,9 @@ namespace LSDYNAReader
                 var udc = _initialGeometry.UserContactIdsToIndex;
                 // When the opposite sign was seen first, this side is derived from it so both
                 // sides stay adjacent in numbering.
-                if (udc.ContainsKey(UserContactSurfaceSlaveId) || udc.ContainsKey(-UserContactSurfaceSlaveId))
+                if (udc.ContainsKey(UserContactSurfaceSlaveId))
+                    continue;
+                if (udc.ContainsKey(-UserContactSurfaceSlaveId))
                     udc[UserContactSurfaceSlaveId] = UserContactSurfaceSlaveId < 0 ? udc[-UserContactSurfaceSlaveId] - 1 : udc[-UserContactSurfaceSlaveId] + 1;
                 else
                 {
