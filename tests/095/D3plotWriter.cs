@@ -95,10 +95,11 @@ namespace Melmedex.Tests.P095
 
         /// <summary>
         /// input.intfor with nodes 201..208, segment 0 (nodes 1-4) on the slave side of contact 5
-        /// and segment 1 (nodes 5-8) on its master side. In state k the segments carry normal
-        /// pressure 10t + s, shear 1 + s and, for their node j, the force (t + j, 2, 3).
+        /// (or the id given) and segment 1 (nodes 5-8) on its master side. In state k the segments
+        /// carry normal pressure 10t + s, shear 1 + s and, for their node j, the force (t + j, 2, 3).
+        /// Other slave ids may follow in the contact list, an entry each.
         /// </summary>
-        public static string WriteIntfor(string dir, int wordSize, string units = null)
+        public static string WriteIntfor(string dir, int wordSize, string units = null, long contactId = 5, params long[] moreSlaveIds)
         {
             Directory.CreateDirectory(dir);
             var w = new D3plotWriter(Path.Combine(dir, "input.intfor"), wordSize);
@@ -111,9 +112,11 @@ namespace Melmedex.Tests.P095
             w.Coordinates(0);
             w.Words(1, 2, 3, 4, 1, 5, 6, 7, 8, 2);  // segments: 4 nodes, interface index
             w.Words(-1, 0, 0, 0, 0, 8, 0, 0, 0, 0); // id section, arbitrary numbering
-            w.Words(0, 0, 0, 0, 0, 2);               // 2 contact entries
+            w.Words(0, 0, 0, 0, 0, 2 + moreSlaveIds.Length); // contact entries
             for (int n = 0; n < 8; n++) w.I(201 + n);
-            w.Words(-5, 5, 0, 0, 0, 0);              // slave ids, master ids, FEM flags
+            w.Words(-contactId, contactId);          // slave ids, master ids, FEM flags
+            w.Words(moreSlaveIds);
+            w.Zeros(2 * (2 + moreSlaveIds.Length));
             foreach (var t in Times)
             {
                 w.F(t);

@@ -137,6 +137,20 @@ namespace Melmedex.Tests.P095
             Assert.Equal(1e6, collector.ById[201][0], 3);
         }
         [Fact]
+        public void ReadsAContactOfAnIdAbove32767InAListThatNamesAnotherSlaveSideTwice()
+        {
+            // The segments' contact 70000, then contact 7's slave side listed twice.
+            var dir = D3plotWriter.WriteIntfor(NewDir(), 4, null, 70000, 7, 7);
+            ICustomContactResultReader reader = new InterfaceResultReader(dir);
+            reader.SetContact(70000);
+            reader.SetContactSide(ContactSideEnum.Master);
+            reader.SetCurrentStep(Step.BySet(3));
+            var collector = new Collector(206);
+            reader.GetValues("Normal Pressure", collector);
+            Assert.Equal(21, collector.ById[206][0], 3);
+        }
+
+        [Fact]
         public void HandsOtherResultsToTheDisplacementReaderOfTheExtension()
         {
             // The solver and its extension as the host hands them over: script objects whose

@@ -911,7 +911,7 @@ namespace LSDYNAReader
                 _shellthicknessoutput = 1;
             }
 
-            // The stored value comes from a 16-bit signed read, so it never falls below -32768.
+            // The stored value comes from a 32-bit signed read.
             if (_maxint >= 0)
             {
                 _mdlopt = 0;

@@ -140,8 +140,7 @@ namespace LSDYNAReader
             _title = breader.ReadNewWordAsString();
             _runtime = breader.ReadNewWordAsUnsignedInt();
 
-            // These three header words are decoded through the 16-bit read, so only values from
-            // -32768 to 32767 come back intact.
+            // These three header words are decoded as signed 32-bit values.
             _filtyp = breader.ReadNewWordAsInt(); //file type: 2D/3D shells, solids + thick shells - read from file
             _svn = breader.ReadNewWordAsInt(); //Interface file version - read from file 
             _releasenumber = breader.ReadNewWordAsInt(); //Release number - read from file 

@@ -100,12 +100,12 @@ namespace OnDemandReader
         /// <returns>int decoded from word</returns>
         public static int ReadNewWordAsInt(this BinaryReader reader)
         {
-            // The word is read in full, but only its first two bytes are decoded as a signed
-            // 16-bit value, so the result always lies between -32768 and 32767.
+            // The word is read in full and its first four bytes are decoded as a signed 32-bit
+            // value; with 8-byte words the rest keep the stream aligned to the next word.
             var values = reader.ReadBytes(WordSize);
             // Sign matters here: the header's integration point count uses negative values to
             // encode the deletion option.
-            var word = BitConverter.ToInt16(values, 0);
+            var word = BitConverter.ToInt32(values, 0);
             return word;
         }
 
