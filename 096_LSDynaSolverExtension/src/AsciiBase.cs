@@ -24,7 +24,7 @@ namespace LSDynaSolverExtension
         /// True until a parse finds data; Clear sets it back to true, and an MPP run only sets it
         /// false when the binary file exists.
         /// </summary>
-        protected bool _isNullOrEmpty;
+        protected bool _isNullOrEmpty = true;
         protected bool _isBinout;
         protected bool _isBinoutAscii;
 
@@ -214,13 +214,18 @@ namespace LSDynaSolverExtension
 
             // If neither the load nor the solver can create a reader, the factory returns null and
             // this line throws.
-            reader.SetBranch(BranchName);
+            try
+            {
+                reader.SetBranch(BranchName);
 
-            var values = reader.GetXArray().ToList();
+                var values = reader.GetXArray().ToList();
 
-            reader.Close();
-
-            return values;
+                return values;
+            }
+            finally
+            {
+                reader.Close();
+            }
         }
 
         /// <summary>
