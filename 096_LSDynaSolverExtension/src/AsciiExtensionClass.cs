@@ -70,6 +70,10 @@ namespace LSDynaSolverExtension
             {
                 Console.WriteLine(e.Message);
             }
+            catch (DirectoryNotFoundException e)
+            {
+                Console.WriteLine(e.Message);
+            }
 
             return satispDSId;
         }
