@@ -230,7 +230,7 @@ namespace LSDynaSolverExtension
 		        var unitSystem = Melmedex.Core.Units.UnitsManager.GetUserUnitSystem();
 		        var nodes = beamIntegration.GetNodes(unitSystem);
 		        // Extents are taken over all nodes, so a section symmetric about the origin gives
-		        // s and t in -0.5..0.5; a zero extent makes those coordinates NaN or infinite.
+		        // s and t in -1..1; a zero extent makes those coordinates NaN or infinite.
 		        var xLength = getXLength(nodes);
                 var yLength = getYLength(nodes);
 
@@ -277,8 +277,8 @@ namespace LSDynaSolverExtension
                         var nodeIds = new List<int> { node1, node2, node3, node4 };
 
                         var centroid = get_Centroid(nodeIds, nodes);
-                        integrationPoint.s = centroid[0] /xLength;
-                        integrationPoint.tf = centroid[1] / yLength;
+                        integrationPoint.s = 2 * centroid[0] /xLength;
+                        integrationPoint.tf = 2 * centroid[1] / yLength;
                         integrationPoint.wf = weights[cellId] / totalWeight;
 
                         // The last node id of each cell is collected but not written to the
