@@ -233,9 +233,9 @@ namespace LSDynaSolverExtension
                                 if(_access!=null)
                                 {
                                     var stiff = _access.ModelIdealizationByBody(body).StiffnessBehavior;
-                                    // Both rigid stiffness kinds set the flag; only flagged bodies
-                                    // get a computed step, and all other bodies' elements are
-                                    // stored as 0.
+                                    // Both rigid stiffness kinds set the flag; flagged bodies'
+                                    // elements are stored as 0, and all other bodies get a
+                                    // computed step.
                                     if(stiff== StiffnessTypeEnum.Rigid ||stiff == StiffnessTypeEnum.RigidBody)
                                     {
                                         rigidbody = true;
@@ -258,7 +258,7 @@ namespace LSDynaSolverExtension
 
                                 foreach (var eid in eids)
                                 {
-                                    if (rigidbody)
+                                    if (!rigidbody)
                                     {
                                         var element = mesh.ElementById(eid); 
                                         var tsElement = TimeStepsFunctions.GetTimeStep(mesh, nodeCoordinates, element, lambda,G,density, viscosity,sfFactor);
