@@ -253,7 +253,6 @@ namespace LSDynaSolverExtension
 					DialogResult r = FileDialog.ShowSaveDialog(null, dir, filter, FileDialogInteractionMode.None, out strName, "", "snippet.k", true);
 					if (r == DialogResult.OK)
 					{
-						fileP.Value = strName;
 						StreamWriter sw = null;
 						try
 						{
@@ -261,6 +260,7 @@ namespace LSDynaSolverExtension
 							sw = new StreamWriter(strName, false);
 							sw.Write(textbox.Text);
 							sw.Close();
+							fileP.Value = strName;
 							// Status is set to current only after a successful write; on failure
 							// the writer is closed and the status left as it was.
 							ISimPropertyGroup fileProps2 = _load.Properties.GetByName("File Controls") as ISimPropertyGroup;
@@ -273,6 +273,7 @@ namespace LSDynaSolverExtension
 						{
 							if (sw != null)
 								sw.Close();
+							throw;
 						}
 					}
 				}
