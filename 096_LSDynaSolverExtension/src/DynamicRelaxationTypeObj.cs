@@ -88,42 +88,37 @@ namespace LSDynaSolverExtension
         {
             SimulationDataAccess SDA = new SimulationDataAccess(ExtApi, (entity as IMechanicalUserObject).Analysis);
             IAnalysis LinkedAnalysis = SDA.GetLinkedAnalysis();
-            if (LinkedAnalysis != null)
-            {
-                if (LinkedAnalysis.SolverName == "MELMEDEX")
-                {
-                    // Only works when the property is itself a group; otherwise nothing is
-                    // toggled.
-                    ISimPropertyGroup mainpropertyGroup = prop as ISimPropertyGroup;
+            bool melmedexLinked = LinkedAnalysis != null && LinkedAnalysis.SolverName == "MELMEDEX";
+            // Only works when the property is itself a group; otherwise nothing is
+            // toggled.
+            ISimPropertyGroup mainpropertyGroup = prop as ISimPropertyGroup;
 
-                    if (mainpropertyGroup != null)
+            if (mainpropertyGroup != null)
+            {
+                // Path: Explicit Controls, then Convergence Scope, then Time Step Scale
+                // Factor; any missing group along the way skips the toggle.
+                ISimProperty explicitPropertiesProperty = mainpropertyGroup.Properties.GetByName("Explicit Controls");
+                ISimPropertyGroup explicitPropertiesPropertyGroup = explicitPropertiesProperty as ISimPropertyGroup;
+                if (explicitPropertiesPropertyGroup != null)
+                {
+                    ISimProperty convergenceScopeProperty = explicitPropertiesPropertyGroup.Properties.GetByName("Convergence Scope");
+                    ISimPropertyGroup convergenceScopePropertyGroup = convergenceScopeProperty as ISimPropertyGroup;
+                    if (convergenceScopePropertyGroup != null)
                     {
-                        // Path: Explicit Controls, then Convergence Scope, then Time Step Scale
-                        // Factor; any missing group along the way skips the toggle.
-                        ISimProperty explicitPropertiesProperty = mainpropertyGroup.Properties.GetByName("Explicit Controls");
-                        ISimPropertyGroup explicitPropertiesPropertyGroup = explicitPropertiesProperty as ISimPropertyGroup;
-                        if (explicitPropertiesPropertyGroup != null)
+                        ISimProperty timeStepScaleFactorProperty = convergenceScopePropertyGroup.Properties.GetByName("Time Step Scale Factor");
+                        // The scale factor is locked for explicit after Melmedex while an
+                        // Melmedex analysis is linked, and unlocked in every other case.
+                        if (melmedexLinked && prop.ValueString == LSDynaSolverExtension.ID_Explicit_After_Melmedex)
                         {
-                            ISimProperty convergenceScopeProperty = explicitPropertiesPropertyGroup.Properties.GetByName("Convergence Scope");
-                            ISimPropertyGroup convergenceScopePropertyGroup = convergenceScopeProperty as ISimPropertyGroup;
-                            if (convergenceScopePropertyGroup != null)
-                            {
-                                ISimProperty timeStepScaleFactorProperty = convergenceScopePropertyGroup.Properties.GetByName("Time Step Scale Factor");
-                                // The scale factor is locked for explicit after Melmedex and unlocked
-                                // for every other type, but only when an Melmedex analysis is linked.
-                                if (prop.ValueString == LSDynaSolverExtension.ID_Explicit_After_Melmedex)
-                                {
-                                    timeStepScaleFactorProperty.ReadOnly = true;
-                                }
-                                else
-                                {
-                                    timeStepScaleFactorProperty.ReadOnly = false;
-                                }
-                            }
+                            timeStepScaleFactorProperty.ReadOnly = true;
                         }
-                                                
+                        else
+                        {
+                            timeStepScaleFactorProperty.ReadOnly = false;
+                        }
                     }
                 }
+                                        
             }
 
             
