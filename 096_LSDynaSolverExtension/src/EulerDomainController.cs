@@ -22,6 +22,7 @@ namespace LSDynaSolverExtension
 
         private IMechanicalExtAPI _extApi;
         private readonly IMechanicalUserObject _entity;
+        private readonly List<System.Action> _markerRemovals = new List<System.Action>();
 
         #endregion
 
@@ -259,6 +260,7 @@ namespace LSDynaSolverExtension
                                     var wp3 = graph.CreateWorldPoint(pt3Node.X, pt3Node.Y, pt3Node.Z);
                                     var ge3 = graph.Scene.Factory3D.CreatePoint(wp3, 10);
                                     ge3.Color = 0X00FF0000;
+                                    _markerRemovals.Add(() => { scene.Remove(ge1); scene.Remove(ge2); scene.Remove(ge3); });
 
                                 }
                             }
@@ -269,13 +271,15 @@ namespace LSDynaSolverExtension
         }
 
         /// <summary>
-        /// Clears the scene when the object is hidden, so markers from onshow do not stay behind.
+        /// Removes the markers drawn by onshow when the object is hidden, so they do not stay behind.
         /// </summary>
         public void onhide(IUserObject load)
         {
             var graph = _extApi.Graphics;
             var scene = graph.Scene;
-            scene.Remove(_extApi.Graphics.Scene);
+            foreach (var removeMarkers in _markerRemovals)
+                removeMarkers();
+            _markerRemovals.Clear();
         }
         #endregion
     }
