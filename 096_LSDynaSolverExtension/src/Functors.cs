@@ -70,9 +70,8 @@ namespace LSDynaSolverExtension
             }
             catch (Exception)
             {
-                // Any exception from the delegate is swallowed, so failures look like a run that
-                // returned DefaultValue.
-                ;
+                // Any exception from the delegate is passed on to the caller.
+                throw;
             }
 
             return result;
