@@ -84,6 +84,8 @@ namespace LSDynaSolverExtension
                         }
                     }
                 }
+                else
+                    prop.ValueString = "";
             }
             else
                 prop.ValueString = "";
