@@ -147,10 +147,10 @@ namespace LSDynaSolverExtension
             if (si == null) return "";
 
             if (si.SelectionType == SelectionTypeEnum.MeshNodes)
-                val = checkSuppressedBodies ? prop.Value : prop.InternalValue;
+                si = (checkSuppressedBodies ? prop.Value : prop.InternalValue) as ISelectionInfo ?? si;
 
             if (si.SelectionType == SelectionTypeEnum.MeshElements)
-                val = checkSuppressedBodies ? prop.Value : prop.InternalValue;
+                si = (checkSuppressedBodies ? prop.Value : prop.InternalValue) as ISelectionInfo ?? si;
 
             // An empty selection shows as an empty string instead of "0".
             if (!si.Ids.Any()) return "";
@@ -200,7 +200,7 @@ namespace LSDynaSolverExtension
             if (needUpdate)
             {
                 update(null, false);
-                needUpdate = true;
+                needUpdate = false;
             }
 
             // A hidden property is always reported valid, so it cannot block the object.
