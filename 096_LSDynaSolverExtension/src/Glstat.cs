@@ -229,6 +229,8 @@ namespace LSDynaSolverExtension
                     // The reader is null if the script lookup or construction failed, in which
                     // case the calls below throw.
                     var binoutReader = GetBinoutReader(binSrc_path);
+                    try
+                    {
 
                     // All series come from the "glstat" branch. Times come from its X array, and
                     // each matched component contributes its Y array.
@@ -427,7 +429,11 @@ namespace LSDynaSolverExtension
                             }
                         }
                     }
-                    binoutReader.Close();
+                    }
+                    finally
+                    {
+                        binoutReader.Close();
+                    }
 
                 }
             }
@@ -438,7 +444,9 @@ namespace LSDynaSolverExtension
                 string src_path = new System.Uri(filename).LocalPath;
                 if (File.Exists(src_path))
                 {
-                    FileStream fs = new FileStream(src_path, FileMode.Open);
+                    FileStream fs = new FileStream(src_path, FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
+                    try
+                    {
                     StreamReader reader = new StreamReader(fs);
                     while (!reader.EndOfStream)
                     {
@@ -548,7 +556,11 @@ namespace LSDynaSolverExtension
                         }
 
                     }
-                    fs.Close();
+                    }
+                    finally
+                    {
+                        fs.Close();
+                    }
                 }
             }
         }
@@ -1089,6 +1101,8 @@ namespace LSDynaSolverExtension
             {
                 string ResultPath = analysis.WorkingDir;
                 StreamWriter file = new StreamWriter(System.IO.Path.Combine(ResultPath, "file.gst"));
+                try
+                {
                 Load(ResultPath, processingType, analysis.Solver);
                 List<double> steps = GetTimeValues();
 
@@ -1117,7 +1131,11 @@ namespace LSDynaSolverExtension
                     myList.Add(new MyData("Timestep", dsteps));
                 }
                 WriteGst(file, steps, myList, unitSystem);
-                file.Close();
+                }
+                finally
+                {
+                    file.Close();
+                }
             }
 
 
