@@ -33,6 +33,8 @@ namespace LSDynaSolverExtension
         /// RIMPORT, so both must stay equal.
         /// </summary>
         string _componentName = "RImport";
+
+        private List<Action> _shownRemovals = new List<Action>();
         protected ImportedStressController(IMechanicalExtAPI api, IMechanicalUserObject entity)
         {
             _extApi = api;
@@ -162,8 +164,8 @@ namespace LSDynaSolverExtension
             }
             //
 
-            string FlagInput = "input";
-            string FlagRst = "rst";
+            string FlagInput = Path.GetFileNameWithoutExtension(resultFile);
+            string FlagRst = Path.GetExtension(resultFile).TrimStart('.');
             
             // Stabilization
             var stab = load.Properties["Stabilization"] as ISimPropertyGroup;
@@ -308,6 +310,7 @@ namespace LSDynaSolverExtension
                     foreach (var bodyId in bodyIds)
                     {
                         var geometry3DFactory = this._extApi.Graphics.Scene.Factory3D.CreateGeometry(this._extApi.DataModel.GeoData.GeoEntityById((int)bodyId));
+                        _shownRemovals.Add(() => this._extApi.Graphics.Scene.Remove(geometry3DFactory));
                         if (entity is IUserLoad userLoad)
                         {
                             int userloadColor = userLoad.Color;
@@ -322,7 +325,11 @@ namespace LSDynaSolverExtension
         {
             IGraphics graphics = this._extApi.Graphics;
             IGraphicsCollection scene = graphics.Scene;
-            scene.Remove(this._extApi.Graphics.Scene);
+            foreach (var remove in _shownRemovals)
+            {
+                remove();
+            }
+            _shownRemovals.Clear();
         }
     }
 
