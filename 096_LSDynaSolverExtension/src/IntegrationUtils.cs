@@ -153,7 +153,7 @@ namespace LSDynaSolverExtension
                 // D1 is the sum of both flange widths, added before conversion, e.g. Width 40 and
                 // 30 give D1 from 70.
                 Beamcssttable.D1 = UnitConverter.ConvertToUserUnitSystem(zsection.Width[0]+zsection.Width[1]);
-                Beamcssttable.D2 = UnitConverter.ConvertToUserUnitSystem(zsection.Thickness[1]);
+                Beamcssttable.D2 = UnitConverter.ConvertToUserUnitSystem(zsection.Thickness[0]);
                 Beamcssttable.D3 = UnitConverter.ConvertToUserUnitSystem(zsection.Height);
                 Beamcssttable.D4 = UnitConverter.ConvertToUserUnitSystem(zsection.Thickness[1]);
                
