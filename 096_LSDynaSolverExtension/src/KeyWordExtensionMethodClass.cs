@@ -113,8 +113,8 @@ namespace LSDynaSolverExtension
             }
 
             total_column_size += define.Item3;
-            // Text is moved to block only when the line reaches a multiple of 80; fields after the
-            // last full line are never returned.
+            // Text is moved to block when the line reaches a multiple of 80; fields after the
+            // last full line are added once the loop ends.
             if ((total_column_size % 80) == 0)
             {
                 block = block + nomsCol +"\n" + keywordText+"\n";
@@ -125,6 +125,7 @@ namespace LSDynaSolverExtension
 
         }
 	
+	if (col_count > 1) block = block + nomsCol +"\n" + keywordText+"\n";
 	return block;
         
     }
@@ -190,6 +191,7 @@ namespace LSDynaSolverExtension
    	
    }
 	
+	if (col_count > 1) block = block + nomsCol +"\n" + keywordText+"\n";
 	return block;
     }
     
