@@ -17,7 +17,7 @@ namespace LSDynaSolverExtension.KeyWords.Airbag
         /// <summary>
         /// Options are:
         /// WANG_NEFSKE
-        /// WANK_NEFSKE_JETTING
+        /// WANG_NEFSKE_JETTING
         /// WANG_NEFSKE_MULTIPLE_JETTING
         /// LOAD_CURVE
         /// LINEAR_FLUID
@@ -42,7 +42,7 @@ namespace LSDynaSolverExtension.KeyWords.Airbag
         private readonly List<string> _names = new List<string>()
             {
                 "WANG_NEFSKE",
-                "WANK_NEFSKE_JETTING",
+                "WANG_NEFSKE_JETTING",
                 "WANG_NEFSKE_MULTIPLE_JETTING",
                 "LOAD_CURVE",
                 "LINEAR_FLUID",
