@@ -30,7 +30,7 @@ namespace LSDynaSolverExtension.KeyWords.Contact
         private static readonly List<Tuple<Type, string, int>> Mydef = new List<Tuple<Type, string, int>>()
         {
         Tuple.Create(typeof(long),"ID",10),
-        Tuple.Create(typeof(long),"heading",70),
+        Tuple.Create(typeof(string),"heading",70),
         Tuple.Create(typeof(long),"ssid",10),
         Tuple.Create(typeof(long),"msid",10),
         Tuple.Create(typeof(long),"sstyp",10),
@@ -246,11 +246,15 @@ namespace LSDynaSolverExtension.KeyWords.Contact
         {
 
             string Line1 = "*CONTACT_" + Mainoption;
-            // The Contains check keeps repeated writes from adding THERMAL twice. The option stays
-            // in the list after IsThermal is cleared, so a later write still names it.
+            // The Contains check keeps repeated writes from adding THERMAL twice. The option is
+            // removed from the list once IsThermal is cleared, so a later write does not name it.
             if (IsThermal && !_options.Contains("THERMAL"))
             {
                 _options.Add("THERMAL");
+            }
+            else if (!IsThermal)
+            {
+                _options.Remove("THERMAL");
             }
             // This null test comes after the list has already been used above, so a null Options
             // list would throw before reaching it.
