@@ -207,7 +207,7 @@ namespace LSDynaSolverExtension.KeyWords.Contact
         {
             // Example: Mainoption "AUTOMATIC_TIED" with options ["ONE_WAY"] gives
             // "*CONTACT_2D_AUTOMATIC_TIED_ONE_WAY_ID".
-            string t = "*CONTACT_2D_" + Mainoption;
+            string t = "*CONTACT_" + (Mainoption != null && Mainoption.StartsWith("2D_", StringComparison.Ordinal) ? "" : "2D_") + Mainoption;
 
             // A null or empty option list leaves the keyword as the main option only.
             if ( _options != null && _options.Count > 0 )
