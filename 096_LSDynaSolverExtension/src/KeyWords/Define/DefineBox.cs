@@ -37,12 +37,12 @@ namespace LSDynaSolverExtension.KeyWords.Define
 
         private List<string> _options = new List<string>();
         /// <summary>
-        /// The getter always returns a new empty list, so options set here never come back out and
-        /// adding to the returned list has no effect.
+        /// The getter returns the stored list, so options set here come back out and additions to
+        /// the returned list are kept.
         /// </summary>
         public List<string> Options
         {
-            get { return new List<string> ();}
+            get { return _options;}
             set { _options = value; }
         }
 
