@@ -46,7 +46,7 @@ namespace LSDynaSolverExtension.KeyWords.Delete
         /// The default writes the solid variant; a value set from outside is pasted into the header
         /// unchecked.
         /// </summary>
-        protected string _mainoption = "ELEMENT_SOLID";
+        protected string _mainoption = "SOLID";
 
         public string MainOption { get { return _mainoption; } set { _mainoption = value; } }
 
