@@ -17,13 +17,13 @@ namespace LSDynaSolverExtension.KeyWords.Eos
         static readonly List<Tuple<Type, string, int>> Mydef = new List<Tuple<Type, string, int>>
         {
             Tuple.Create(typeof (long), nameof(ID), 10),
-            Tuple.Create(typeof (long), nameof(A), 10),
-            Tuple.Create(typeof (long), nameof(B), 10),
-            Tuple.Create(typeof (long), nameof(R1), 10),
-            Tuple.Create(typeof (long), nameof(R2), 10),
-            Tuple.Create(typeof (long), nameof(omeg), 10),
-            Tuple.Create(typeof (long), nameof(Eo), 10),
-            Tuple.Create(typeof (long), nameof(Vo), 10),
+            Tuple.Create(typeof (double), nameof(A), 10),
+            Tuple.Create(typeof (double), nameof(B), 10),
+            Tuple.Create(typeof (double), nameof(R1), 10),
+            Tuple.Create(typeof (double), nameof(R2), 10),
+            Tuple.Create(typeof (double), nameof(omeg), 10),
+            Tuple.Create(typeof (double), nameof(Eo), 10),
+            Tuple.Create(typeof (double), nameof(Vo), 10),
         };
 
         #region Implementation of IKeyWordDefinition
