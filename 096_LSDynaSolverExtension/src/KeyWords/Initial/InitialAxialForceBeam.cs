@@ -25,7 +25,7 @@ namespace LSDynaSolverExtension.KeyWords.Initial
             Mydef = new List<Tuple<Type, string, int>>
                         {
                             Tuple.Create(typeof(long), "bsid", 10),   Tuple.Create(typeof(long), "lcid", 10),
-                 Tuple.Create(typeof(long), "scale", 10),   Tuple.Create(typeof(string), "unused1", 50)
+                 Tuple.Create(typeof(double), "scale", 10),   Tuple.Create(typeof(string), "unused1", 50)
                         };
         }
         /// <summary>
