@@ -65,9 +65,9 @@ namespace LSDynaSolverExtension.KeyWords.Load
 
         public override string ToString()
         {
-            // This keyword string starts with two asterisks, while Names holds
-            // "*LOAD_BEAM_ELEMENT" with one.
-            return "**LOAD_BEAM_ELEMENT\n" + this.writeDyna();
+            // This keyword string starts with one asterisk, matching Names, which holds
+            // "*LOAD_BEAM_ELEMENT".
+            return "*LOAD_BEAM_ELEMENT\n" + this.writeDyna();
         }
     }
 }
