@@ -109,11 +109,11 @@ namespace LSDynaSolverExtension.KeyWords.Load
         public override String ToString()
         {
             String options = "";
-            // Only the first option is used; with no options the header is "*LOAD_NODE_" with
-            // nothing after it.
+            // Only the first option is used; with no options the header is "*LOAD_NODE" with
+            // no suffix.
             if (_options != null && _options.Count > 0)
                 options = _options[0];
-            String options2 = "*LOAD_NODE_" + options;
+            String options2 = "*LOAD_NODE" + (String.IsNullOrEmpty(options) ? "" : "_" + options);
 
             // The header and its option suffix come first, followed by the field card.
             return options2 + "\n" + KeyWordExtensionMethodClass.writeDyna(this);
