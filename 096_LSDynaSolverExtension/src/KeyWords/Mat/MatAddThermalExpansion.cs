@@ -61,7 +61,7 @@ namespace LSDynaSolverExtension.KeyWords.Mat
         
 
         public bool IsCompletelyDefinedBy(IMaterial material, IMechanicalExtAPI api)
-            => M.HasDensity(material);
+            => M.HasDensity(material) && M.HasThermalCoefficient(material);
         public bool MaterialIsAppropriateForBodyType(GeoBodyTypeEnum bodytype, IMaterial edaMat, IMechanicalExtAPI main)
         {
             // Thermal expansion is added on top of another material, so every body type is
