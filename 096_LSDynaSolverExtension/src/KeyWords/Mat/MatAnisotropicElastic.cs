@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using Melmedex.ACT.Automation.Mechanical;
 using Melmedex.ACT.Interfaces.Geometry;
 using Melmedex.ACT.Interfaces.Mechanical;
@@ -191,13 +192,33 @@ namespace LSDynaSolverExtension.KeyWords.Mat
 		
 
 		/// <summary>
-		/// Returns true if the density is defined in the material.
+		/// Returns true if the density and the stiffness terms are defined in the material.
 		/// </summary>
 		public bool IsCompletelyDefinedBy(IMaterial material , IMechanicalExtAPI api)
 		{
-			// Only density is checked, although Create also reads all 21 stiffness terms, so a
-			// material that passes this check may still lack elasticity data.
-			return material.HasDensity();
+			// Density and all 21 stiffness terms read by Create are checked.
+			return material.HasDensity() && HasStiffnessData(material);
+		}
+
+		private static bool HasStiffnessData(IMaterial material)
+		{
+			ElasticityProperties[] props =
+			{
+				ElasticityProperties.D11, ElasticityProperties.D21, ElasticityProperties.D31, ElasticityProperties.D41,
+				ElasticityProperties.D51, ElasticityProperties.D61, ElasticityProperties.D22, ElasticityProperties.D32,
+				ElasticityProperties.D42, ElasticityProperties.D52, ElasticityProperties.D62, ElasticityProperties.D33,
+				ElasticityProperties.D43, ElasticityProperties.D53, ElasticityProperties.D63, ElasticityProperties.D44,
+				ElasticityProperties.D54, ElasticityProperties.D64, ElasticityProperties.D55, ElasticityProperties.D65,
+				ElasticityProperties.D66
+			};
+			int[] indices = { 0, 1, 2, 3, 4, 5, 1, 2, 3, 4, 5, 2, 3, 4, 5, 3, 4, 5, 4, 5, 5 };
+			for (int i = 0; i < props.Length; i++)
+			{
+				var values = material.GetPropertyForElasticity(props[i]);
+				if (values == null || values.Count() <= indices[i])
+					return false;
+			}
+			return true;
 		}
 
 		/// <summary>
