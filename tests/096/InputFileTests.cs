@@ -34,7 +34,7 @@ namespace Melmedex.Tests.P096
         }
 
         /// <summary>One property of the material, with one row of the named values (value and unit pairs).</summary>
-        private static void AddProperty(IMaterial material, string type, string behavior, string method, params object[] values)
+        internal static void AddProperty(IMaterial material, string type, string behavior, string method, params object[] values)
         {
             IMaterialProperty property = material.MaterialProperties.AddNew();
             property.TypeName = type;

@@ -42,6 +42,29 @@ namespace Melmedex.Tests.P096
         }
 
         [Fact]
+        public void AMaterialWithoutTheValuesItsCardIsWrittenFromMakesTheModelInvalid()
+        {
+            using (var model = new LSDynaModel())
+            {
+                // A density alone is taken as a thermal expansion card, which needs its coefficient.
+                IMaterial clay = new MaterialClass { NameInSource = "Clay" };
+                InputFileTests.AddProperty(clay, "Density", "", "", "Density", 1800.0, "kg m^-3");
+                model.Model.Materials.Add(clay);
+                // A Blatz-Ko rubber without its initial shear modulus.
+                IMaterial rubber = new MaterialClass { NameInSource = "Rubber" };
+                InputFileTests.AddProperty(rubber, "Density", "", "", "Density", 1100.0, "kg m^-3");
+                InputFileTests.AddProperty(rubber, "Blatz-Ko", "", "");
+                model.Model.Materials.Add(rubber);
+
+                Assert.Equal(0, model.Solver.IsAnalysisValid(true));
+                var application = (MechanicalApplication)((MechanicalExtensionAPI)model.Extension.ExtensionAPI).Application;
+                var errors = application.Messages.Where(m => m.Key == "Error").Select(m => m.Value).ToList();
+                Assert.Contains(errors, e => e.EndsWith("Clay"));
+                Assert.Contains(errors, e => e.EndsWith("Rubber"));
+            }
+        }
+
+        [Fact]
         public void ASolveOnARemoteSiteWritesTheJobsCommandsAndItsSolverInputWithoutTheLocalArguments()
         {
             using (var model = new LSDynaModel())

@@ -97,13 +97,23 @@ namespace LSDynaSolverExtension.KeyWords.Mat
 		}
 
 		/// <summary>
-		/// Returns true if the density is defined in the material.
+		/// Returns true if the density and the initial shear modulus are defined in the material.
 		/// </summary>
 		public bool IsCompletelyDefinedBy(IMaterial material , IMechanicalExtAPI api)
 		{
-			// Only density is checked; Create also needs an initial shear modulus and reads its
-			// element [0].
-			return material.HasDensity();
+			// Density is checked, and the initial shear modulus must have an element [0], which Create
+			// reads.
+			if (!material.HasDensity())
+				return false;
+			try
+			{
+				double g = material.GetpropertyForHyperElasticity(HyperElasticityProperties.InitialShearModulus)[0];
+				return true;
+			}
+			catch (Exception)
+			{
+				return false;
+			}
 		}
 
 		/// <summary>
