@@ -335,7 +335,7 @@ namespace LSDynaSolverExtension.KeyWords.Mat
                 Tuple.Create<Func<object>, string, int>(()=>A1, "A1", 10),
                 Tuple.Create<Func<object>, string, int>(()=>A2, "A2", 10),
                 Tuple.Create<Func<object>, string, int>(()=>A3, "A3", 10),
-                Tuple.Create<Func<object>, string, int>(()=>unused2, "unused3", 20),
+                Tuple.Create<Func<object>, string, int>(()=>unused2, "unused2", 20),
                 Tuple.Create<Func<object>, string, int>(()=>V1, "V1", 10),
                 Tuple.Create<Func<object>, string, int>(()=>V2, "V2", 10),
                 Tuple.Create<Func<object>, string, int>(()=>V3, "V3", 10),
