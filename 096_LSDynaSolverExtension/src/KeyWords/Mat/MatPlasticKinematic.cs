@@ -194,9 +194,9 @@ namespace LSDynaSolverExtension.KeyWords.Mat
 		/// </summary>
 		public override IMaterialKeyWord Create(IMaterial material)
 		{
-			// Builds the base type, so ToString still writes "*MAT_PLASTIC_KINEMATIC" even though
+			// ToString is inherited, so it still writes "*MAT_PLASTIC_KINEMATIC" even though
 			// Names reports the other keyword.
-			MatPlasticKinematic mat = new MatPlasticKinematic()
+			MatPlasticKinematic mat = new MatPlasticKinematic2()
 			{
 				ro = material.GetDensity(),
 				E = material.E(),
