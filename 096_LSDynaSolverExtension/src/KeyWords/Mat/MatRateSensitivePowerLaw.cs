@@ -55,7 +55,7 @@ namespace LSDynaSolverExtension.KeyWords.Mat
                 Tuple.Create(typeof (string), "unused1", 60)
             };
         }
-        private readonly List<string> _names = new List<string> { "*MAT_RATE_SENSITIVE_POWER_LAW_PLASTICITY" };
+        private readonly List<string> _names = new List<string> { "*MAT_RATE_SENSITIVE_POWERLAW_PLASTICITY" };
         public List<string> Names
         {
             get { return _names; }
