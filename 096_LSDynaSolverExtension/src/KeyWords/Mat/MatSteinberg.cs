@@ -366,9 +366,28 @@ namespace LSDynaSolverExtension.KeyWords.Mat
 
         public bool IsCompletelyDefinedBy(IMaterial material, IMechanicalExtAPI api)
         {
-            // Only density is checked, while Create also reads shear modulus and six plasticity
-            // properties.
-            return material.HasDensity();
+            // Density and the six plasticity properties read by Create are checked; shear modulus
+            // is not.
+            return material.HasDensity()
+                && HasPlasticityValue(material, PlasticityProperties.SteinbergGuinanDerivativedGbydP)
+                && HasPlasticityValue(material, PlasticityProperties.SteinbergGuinanHardeningConst)
+                && HasPlasticityValue(material, PlasticityProperties.SteinbergGuinanHardeningExponent)
+                && HasPlasticityValue(material, PlasticityProperties.SteinbergGuinanMaxYieldStress)
+                && HasPlasticityValue(material, PlasticityProperties.SteinbergGuinanMeltingTemperature)
+                && HasPlasticityValue(material, PlasticityProperties.SteinbergGuinanYieldStress);
+        }
+
+        private static bool HasPlasticityValue(IMaterial material, PlasticityProperties property)
+        {
+            try
+            {
+                var value = material.GetpropertyForPlasticity(property)[0];
+                return true;
+            }
+            catch (Exception)
+            {
+                return false;
+            }
         }
 
         public IMaterialKeyWord Create(IMaterial material)
