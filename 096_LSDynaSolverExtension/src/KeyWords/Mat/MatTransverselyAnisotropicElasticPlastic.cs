@@ -3,6 +3,7 @@ using Melmedex.ACT.Interfaces.Mechanical;
 using Melmedex.EngineeringData.Material;
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace LSDynaSolverExtension.KeyWords.Mat
 {
@@ -113,12 +114,15 @@ namespace LSDynaSolverExtension.KeyWords.Mat
         }
 
         /// <summary>
-        /// Only density and elasticity are checked, not the yield, tangent or anisotropy values
+        /// Density and elasticity are checked, along with the yield, tangent and anisotropy values
         /// that Create reads.
         /// </summary>
         public bool IsCompletelyDefinedBy(IMaterial material, Melmedex.ACT.Interfaces.Mechanical.IMechanicalExtAPI api)
         {
-            return material.HasDensityAndElasticity();
+            return material.HasDensityAndElasticity()
+                && material.GetpropertyForPlasticity(PlasticityProperties.YieldStrength).Any()
+                && material.GetpropertyForPlasticity(PlasticityProperties.TangentModulus).Any()
+                && material.GetpropertyForPlasticity(PlasticityProperties.AnisotropicHardeningParameter).Any();
         }
 
         public bool MaterialIsAppropriateForBodyType(GeoBodyTypeEnum bodytype, IMaterial edaMat, Melmedex.ACT.Interfaces.Mechanical.IMechanicalExtAPI main)
