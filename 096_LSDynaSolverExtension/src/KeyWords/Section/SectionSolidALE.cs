@@ -52,11 +52,11 @@ namespace LSDynaSolverExtension.KeyWords.Section
         public string unused2 { get; set; }
 
         /// <summary>
-        /// The header written here differs from the name held in _names.
+        /// The header written here matches the name held in _names.
         /// </summary>
         public override string ToString()
         {
-            return "*SECTION_SOLID\n" + this.writeDyna();
+            return "*SECTION_SOLID_ALE\n" + this.writeDyna();
         }
 
         private readonly List<string> _names = new List<string>
