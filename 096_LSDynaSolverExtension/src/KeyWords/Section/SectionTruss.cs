@@ -47,8 +47,8 @@ namespace LSDynaSolverExtension.KeyWords.Section
             // the list is built.
             return new List<Tuple<Func<object>, string, int>> { 
                 Tuple.Create<Func<object>, string, int>(() => A, "A", 10), 
-                Tuple.Create<Func<object>, string, int>(() => rampt, "Iss", 10), 
-                Tuple.Create<Func<object>, string, int>(() => stress, "Itt", 10), 
+                Tuple.Create<Func<object>, string, int>(() => rampt, "rampt", 10), 
+                Tuple.Create<Func<object>, string, int>(() => stress, "stress", 10), 
                 Tuple.Create<Func<object>, string, int>(() => unused2, "unused2", 50)
           };
         }
