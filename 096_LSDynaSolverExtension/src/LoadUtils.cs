@@ -66,6 +66,8 @@ namespace LSDynaSolverExtension
                     // file is not opened.
                     if (sw != null)
                         sw.Close();
+                    // The error is passed on so that the failure is reported.
+                    throw;
                 }
 
 
