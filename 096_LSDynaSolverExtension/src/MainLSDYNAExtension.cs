@@ -547,12 +547,12 @@ namespace LSDynaSolverExtension
                 if (loads != null)
                 {
                     List<IUserObject> allLoads = loads.ToList();
-                    // The 'as' cast yields null for non-IMechanicalUserLoad objects with a
-                    // matching name, and reading Suppressed then throws outside the try below.
+                    // Only Mechanical user loads with a matching name are counted; other user
+                    // objects with that name are skipped.
                     List<IUserObject> sameUserLoads = allLoads.FindAll(
                         // 1. same load name
                         // 2. not suppressed one
-                        o => o.Name == loadName && !(o as IMechanicalUserLoad).Suppressed);
+                        o => o.Name == loadName && o is IMechanicalUserLoad userLoad && !userLoad.Suppressed);
 
                     // Blocking only happens when the solver resolves to a Mechanical extension. A
                     // null reference anywhere in that chain is written to the console, and the add
