@@ -2085,9 +2085,9 @@ namespace LSDynaSolverExtension
             var shearmod = material.ShearModulus();
             var rho = material.GetDensity();
 
-            // Returns K/rho + 4G/(3 rho) without taking a square root, unlike the three-argument
-            // overload. With K = 160e9, G = 80e9 and rho = 8000, this gives about 3.333e7.
-            var k = bulkMod / rho + 4 * (shearmod / 3) / rho;
+            // Returns sqrt(K/rho + 4G/(3 rho)), like the three-argument
+            // overload. With K = 160e9, G = 80e9 and rho = 8000, this gives about 5774.
+            var k = Math.Sqrt(bulkMod / rho + 4 * (shearmod / 3) / rho);
             return k;
         }
 
