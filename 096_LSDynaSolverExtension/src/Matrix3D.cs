@@ -72,7 +72,7 @@ namespace LSDynaSolverExtension
         public Matrix3D(Melmedex.ACT.Interfaces.Analysis.ICoordinateSystem value)
         {
             data = new double[4, 4];
-            // Axes fill the columns of the upper-left 3×3 block; the origin is written to row 3.
+            // Axes fill the columns of the upper-left 3×3 block; the origin is written to column 3.
             data[0, 0] = value.XAxis.ToArray()[0];
             data[1, 0] = value.XAxis.ToArray()[1];
             data[2, 0] = value.XAxis.ToArray()[2];
@@ -82,9 +82,10 @@ namespace LSDynaSolverExtension
             data[0, 2] = value.ZAxis.ToArray()[0];
             data[1, 2] = value.ZAxis.ToArray()[1];
             data[2, 2] = value.ZAxis.ToArray()[2];
-            data[3, 0] = value.Origin.ToArray()[0];
-            data[3, 1] = value.Origin.ToArray()[1];
-            data[3, 2] = value.Origin.ToArray()[2];
+            data[0, 3] = value.Origin.ToArray()[0];
+            data[1, 3] = value.Origin.ToArray()[1];
+            data[2, 3] = value.Origin.ToArray()[2];
+            data[3, 3] = 1.0;
         }
 
 
@@ -125,7 +126,8 @@ namespace LSDynaSolverExtension
 
         public override int GetHashCode()
         {
-            return data.GetHashCode();
+            // Equals compares within a tolerance, so only a constant hash stays consistent with it.
+            return 0;
         }
 
         /// <summary>
