@@ -74,7 +74,7 @@ namespace LSDynaSolverExtension
             {
                 Console.WriteLine(e);
             }
-            catch (IndexOutOfRangeException)
+            catch (ArgumentOutOfRangeException)
             {
             }
 
