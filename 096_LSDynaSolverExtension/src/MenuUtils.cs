@@ -35,8 +35,9 @@ namespace LSDynaSolverExtension
                 {
                     analysis.WriteInputFile(FileName);
                 }
-                catch (Exception)
+                catch (Exception ex)
                 {
+                    MessageBox.Show("Could not write the input file: " + ex.Message);
                 }
 
             }
