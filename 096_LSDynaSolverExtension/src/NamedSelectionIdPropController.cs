@@ -61,8 +61,15 @@ namespace LSDynaSolverExtension
                                     continue; // it's the same user load
                                 }
                                 // Sibling values go through Convert.ToInt32, so a null becomes 0
-                                // and non-numeric text throws.
-                                listExistingIdsperItsNameSel.Add(Convert.ToInt32(otherload.Properties.GetByName(prop.Name).Value));
+                                // and non-numeric text is skipped.
+                                try
+                                {
+                                    listExistingIdsperItsNameSel.Add(Convert.ToInt32(otherload.Properties.GetByName(prop.Name).Value));
+                                }
+                                catch (FormatException)
+                                {
+                                    continue; // non-numeric id cannot conflict with a numeric one
+                                }
                             }
                         }
                     }
