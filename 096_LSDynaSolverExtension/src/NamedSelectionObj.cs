@@ -195,6 +195,7 @@ namespace LSDynaSolverExtension
                     var e = value as NamedSelection;
                     if (e != null)
                     {
+                        e.Changed -= new EventHandler(onchange);
                         e.Changed += new EventHandler(onchange);
                     }
 
