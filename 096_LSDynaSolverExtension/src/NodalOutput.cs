@@ -188,52 +188,57 @@ namespace LSDynaSolverExtension
             double time = 0;
             CultureInfo ci = CultureInfo.InvariantCulture;
 
-            while (!sr.EndOfStream)
+            try
             {
-                var strLine = sr.ReadLine();
-
-                if (strLine != null)
+                while (!sr.EndOfStream)
                 {
-                    if (strLine.Contains(timetag))
+                    var strLine = sr.ReadLine();
+
+                    if (strLine != null)
                     {
-                        var strValue = strLine.Replace(timetag, "").Trim();
-
-                        var currentTime = Convert.ToDouble(strValue, ci);
-
-                        // Values read before the first time line are stored under time 0, because
-                        // time only changes here. A time line before any values keeps time at 0,
-                        // so the first block is then filed under 0 rather than its own time.
-                        if (data.Count > 0)
+                        if (strLine.Contains(timetag))
                         {
-                            dict[time] = data;
+                            var strValue = strLine.Replace(timetag, "").Trim();
 
-                            time = currentTime;
+                            var currentTime = Convert.ToDouble(strValue, ci);
 
-                            // When a time repeats, data is not replaced and later values are
-                            // appended to the list already stored for that time.
-                            if (!dict.ContainsKey(time))
+                            // Values read before the first time line are stored under time 0, because
+                            // time only changes here. A time line before any values keeps time at 0,
+                            // so the first block is then filed under 0 rather than its own time.
+                            if (data.Count > 0)
                             {
-                                data = new List<T>();
+                                dict[time] = data;
+
+                                time = currentTime;
+
+                                // When a time repeats, later values are appended to the list
+                                // already stored for that time.
+                                if (!dict.TryGetValue(time, out data))
+                                {
+                                    data = new List<T>();
+                                }
                             }
                         }
-                    }
 
-                    if (strLine.Contains(nodaltag))
-                    {
-                        var strLine2 = strLine.Replace(nodaltag, "").Trim();
+                        if (strLine.Contains(nodaltag))
+                        {
+                            var strLine2 = strLine.Replace(nodaltag, "").Trim();
 
-                        var strings = strLine2.Split(' ').ToList();
-                        strings.RemoveAll(o => o == "");
+                            var strings = strLine2.Split(' ').ToList();
+                            strings.RemoveAll(o => o == "");
 
-                        var value = new T();
-                        value.Init(strings);
+                            var value = new T();
+                            value.Init(strings);
 
-                        data.Add(value);
+                            data.Add(value);
+                        }
                     }
                 }
             }
-
-            fs.Close();
+            finally
+            {
+                fs.Close();
+            }
 
             // The last block is stored after the loop; an empty file still yields one entry, time
             // 0 with no values.
@@ -261,60 +266,66 @@ namespace LSDynaSolverExtension
             int counter = 0;
             CultureInfo ci = CultureInfo.InvariantCulture;
 
-            while (!sr.EndOfStream)
+            try
             {
-                var strLine = sr.ReadLine();
-
-                if (strLine != null)
+                while (!sr.EndOfStream)
                 {
-                    if (strLine.Contains(timetag))
+                    var strLine = sr.ReadLine();
+
+                    if (strLine != null)
                     {
-                        var strValue = strLine.Replace(timetag, "").Trim();
-
-                        var currentTime = Convert.ToDouble(strValue, ci);
-
-                        counter++;
-
-                        // Only the first time line seeds prevTime; later ones take effect when the
-                        // previous block is stored.
-                        if (counter == 1)
+                        if (strLine.Contains(timetag))
                         {
-                            prevTime = currentTime;
-                        }
+                            var strValue = strLine.Replace(timetag, "").Trim();
 
-                        if (data.Count > 0)
-                        {
-                            dict[prevTime] = data;
+                            var currentTime = Convert.ToDouble(strValue, ci);
 
-                            time = currentTime;
-                            prevTime = time;
+                            counter++;
 
-                            if (!dict.ContainsKey(time))
+                            // Only the first time line seeds prevTime; later ones take effect when the
+                            // previous block is stored.
+                            if (counter == 1)
                             {
-                                data = new List<T>();
+                                prevTime = currentTime;
+                            }
+
+                            if (data.Count > 0)
+                            {
+                                dict[prevTime] = data;
+
+                                time = currentTime;
+                                prevTime = time;
+
+                                if (!dict.TryGetValue(time, out data))
+                                {
+                                    data = new List<T>();
+                                }
                             }
                         }
-                    }
 
-                    if (strLine.Contains(nodaltag))
-                    {
-                        var strLine2 = strLine.Replace(nodaltag, "").Trim();
+                        if (strLine.Contains(nodaltag))
+                        {
+                            var strLine2 = strLine.Replace(nodaltag, "").Trim();
 
-                        var strings = strLine2.Split(' ').ToList();
-                        strings.RemoveAll(o => o == "");
+                            var strings = strLine2.Split(' ').ToList();
+                            strings.RemoveAll(o => o == "");
 
-                        var value = new T();
-                        value.Init(strings);
+                            var value = new T();
+                            value.Init(strings);
 
-                        data.Add(value);
+                            data.Add(value);
+                        }
                     }
                 }
             }
+            finally
+            {
+                fs.Close();
+            }
 
-            fs.Close();
-
-            // Keyed by time, which equals prevTime once any block has been stored.
-            dict[time] = data;
+            // Keyed by prevTime, which holds the first time tag until a block has been stored and
+            // equals time afterwards.
+            dict[prevTime] = data;
 
             return dict;
         }
