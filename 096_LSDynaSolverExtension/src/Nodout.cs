@@ -43,9 +43,8 @@ namespace LSDynaSolverExtension
             int l = 0;
             int lp = 0;
             int len = line.Length;
-            // l starts at 0, so the first pass always runs. Each later pass runs only while at
-            // least the previous field's width is left.
-            while (len >= l)
+            // Each pass runs only while at least the next field's width is left.
+            while (len >= (ic == 0 ? idwidth : doublewidth))
             {
                 l = ic == 0 ? idwidth : doublewidth;
                 string sb = line.Substring(lp, l);
@@ -60,7 +59,7 @@ namespace LSDynaSolverExtension
 
         /// <summary>
         /// Returns the rows of each block keyed by time. A block is stored only when the next time
-        /// header arrives, and line 105 stores the last one.
+        /// header arrives, and the final assignment stores the last one.
         /// </summary>
         private Dictionary<double, List<NodoutValue>> GetValue(string fileName)
         {
@@ -70,6 +69,8 @@ namespace LSDynaSolverExtension
             List<NodoutValue> curList = new List<NodoutValue>();
             double curTime = 0;
             CultureInfo invC = CultureInfo.InvariantCulture;
+            try
+            {
             while (!streamReader.EndOfStream)
             {
                 var line = streamReader.ReadLine();
@@ -92,7 +93,7 @@ namespace LSDynaSolverExtension
                             // Invariant culture, so a '.' decimal separator is read the same on
                             // any machine locale.
                             double val = Convert.ToDouble(tmpSubtime, invC);
-                            // While curList is empty, a header leaves curTime unchanged.
+                            // While curList is empty, a header only sets curTime.
                             if (curList.Count > 0)
                             {
                                 value[curTime] = curList;
@@ -102,6 +103,8 @@ namespace LSDynaSolverExtension
                                 if (!value.ContainsKey(curTime))
                                     curList = new List<NodoutValue>();
                             }
+                            else
+                                curTime = val;
                         }
                     }
                     else
@@ -124,7 +127,11 @@ namespace LSDynaSolverExtension
                 }
             }
 
-            fileStream.Close();
+            }
+            finally
+            {
+                fileStream.Close();
+            }
             value[curTime] = curList;
             return value;
         }
@@ -241,6 +248,8 @@ namespace LSDynaSolverExtension
             {
                 var binout = GetBinoutFilename(_solverFilesDirectory);
                 var result = GetBinoutReader(binout);
+                try
+                {
                 result.SetBranch(BranchName);
                 result.SetId((uint)id);
                 // A valueString outside these twelve ids sets no component before GetYArray is
@@ -271,7 +280,11 @@ namespace LSDynaSolverExtension
                     result.SetComponent("z_coordinate");
                 double[] arr = result.GetYArray();
                 ret.AddRange(arr);
-                result.Close();
+                }
+                finally
+                {
+                    result.Close();
+                }
             }
             else
             {
