@@ -96,7 +96,7 @@ namespace LSDynaSolverExtension
             {
                 Console.WriteLine(e);
             }
-            catch (IndexOutOfRangeException)
+            catch (ArgumentOutOfRangeException)
             {
             }
         }
