@@ -39,6 +39,10 @@ namespace LSDynaSolverExtension
                 }
                 else if (obj is int || obj is long)
                 {
+                    // An integer that fills the field exactly, such as a ten-digit id in ten
+                    // columns, is written as it is.
+                    if (obj.ToString().Length == width)
+                        return obj.ToString();
                     // Integers too wide for the field fall back to exponent form with three
                     // decimals, so 12345678901 becomes "1.235E+010", which is 10 characters.
                     return System.Convert.ToInt64(obj).ToString("E3", System.Globalization.CultureInfo.InvariantCulture).PadLeft(width);
@@ -67,7 +71,7 @@ namespace LSDynaSolverExtension
                     }
 
                     // obj greater or equal to 1
-                    if (System.Math.Abs(intpart) >= 1)
+                    if (intpart != 0)
                     {
                         // Handle string length of 16 and more (with width greater than 16)
                         if ((width - (intpart.ToString("E4", System.Globalization.CultureInfo.InvariantCulture).Length) - sign) >= 0)
@@ -103,7 +107,7 @@ namespace LSDynaSolverExtension
                     }
 
                     // obj is smaller than 1
-                    if (System.Math.Abs(intpart) < 1)
+                    if (intpart == 0)
                     {
                         // Handle string length of 16 and more (with width greater than 16)
                         if ((width - ((double)obj).ToString("G8", System.Globalization.CultureInfo.InvariantCulture).Length) > 0)
