@@ -159,7 +159,7 @@ namespace LSDynaSolverExtension
             {
 
                 // append terms expected to remain unchanged
-                _buffer.Add(_currentKeyword);
+                _buffer.Add(_nextKeyword);
                 // Cards that are not rewritten go to _buffer under their own header.
                 _buffer.AddRange(_stack);
             }
