@@ -34,14 +34,16 @@ namespace LSDynaSolverExtension
         private static Dictionary<double, List<RbdoutValue>> GetValue(string fileName)
         {
             var values = new Dictionary<double, List<RbdoutValue>>();
-            // The stream is opened with the default sharing mode and is closed only on the normal
-            // path, so a parse exception leaves the file handle open.
-            var fileStream = new FileStream(fileName, FileMode.Open);
+            // The stream is opened read-only with shared access and the reader is disposed on every
+            // path.
+            var fileStream = new FileStream(fileName, FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
             var file = new StreamReader(fileStream);
+            try
+            {
             var numberFormatInfo = CultureInfo.InvariantCulture;
             List<RbdoutValue> results = new List<RbdoutValue>();
-            // Records are keyed one time step late: a block is stored under the previous header's
-            // time when the next header arrives, and the last block under the last time read.
+            // Each block is stored under its own header's time when the next header arrives, and
+            // the last block under the last time read.
             double time = 0;
             double prevtime = 0;
             int times = 0;
@@ -79,7 +81,7 @@ namespace LSDynaSolverExtension
                         if (results.Count > 0)
                         {
                             values[prevtime] = results;
-                            prevtime = time;
+                            prevtime = t;
                             time = t;
                             results = new List<RbdoutValue>();
                         }
@@ -87,9 +89,8 @@ namespace LSDynaSolverExtension
                     if (line.Contains(RigidBodyString))
                     {
                         string part = line.Replace(RigidBodyString, "").Trim();
-                        // Convert.ToInt16 limits rigid body ids to 32767; a larger id throws
-                        // OverflowException even though currid is a long.
-                        currid = Convert.ToInt16(part);
+                        // Rigid body ids are read into the long currid.
+                        currid = Convert.ToInt64(part);
                     }
                     // The frame flag stays set until the other heading appears, so every block
                     // after a "global" line is tagged as global.
@@ -128,6 +129,11 @@ namespace LSDynaSolverExtension
             // The final block is stored under the last time read, which may overwrite an entry
             // already keyed by the same time.
             values[time] = results;
+            }
+            finally
+            {
+                file.Dispose();
+            }
             return values;
         }
 
