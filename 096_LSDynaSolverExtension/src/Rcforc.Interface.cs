@@ -55,7 +55,7 @@ namespace LSDynaSolverExtension
             {
                 Console.WriteLine(e);
             }
-            catch (IndexOutOfRangeException)
+            catch (ArgumentOutOfRangeException)
             {
             }
         }
