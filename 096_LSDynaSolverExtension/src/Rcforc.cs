@@ -44,6 +44,8 @@ namespace LSDynaSolverExtension
      static Dictionary<double, List<RcForcValue>> GetValue(string timetag, string fileName)
      {
             FileStream filestrm = new FileStream(fileName, FileMode.Open, FileAccess.Read, FileShare.Read);
+            try
+            {
             StreamReader reader = new StreamReader(filestrm);
             Dictionary <double, List<RcForcValue>> result = new Dictionary<double, List<RcForcValue>>();
             List<RcForcValue> rcforces = new List<RcForcValue>();
@@ -60,13 +62,14 @@ namespace LSDynaSolverExtension
                     rcforcvalue.Init(split);
                     double newTime = rcforcvalue.Time;
                     // The first group change stores the rows gathered so far under the initial
-                    // time 0. If the file starts at a nonzero time, that stores an empty list
-                    // under key 0, which still shows up as a time step.
+                    // time 0. If the file starts at a nonzero time, no rows were gathered and
+                    // nothing is stored.
                     if (Math.Abs(time - newTime) > 1e-300)
                     {
 	                    // Assigning by key overwrites: a time that reappears later, after a
 	                    // different time, replaces the earlier group.
-	                    result[time] = rcforces;
+	                    if (rcforces.Count > 0)
+	                        result[time] = rcforces;
                         rcforces = new List<RcForcValue>();
                         time = newTime;
                     }
@@ -80,8 +83,12 @@ namespace LSDynaSolverExtension
             {
                 result[time] = rcforces;
             }
-         filestrm.Close();   
           return result;
+            }
+            finally
+            {
+                filestrm.Close();
+            }
      }
      /// <summary>
      /// Each line in contact.definition ends in either "wbid cid", or "wbid cid pid" for Transducer
@@ -91,6 +98,8 @@ namespace LSDynaSolverExtension
      static List<ContactDefinition> GetContactIds(string fileName)
      {
          FileStream filestrm = new FileStream(fileName, FileMode.Open, FileAccess.Read, FileShare.Read);
+         try
+         {
          StreamReader reader = new StreamReader(filestrm);
          List<ContactDefinition> result = new List<ContactDefinition>();
          while(reader.EndOfStream==false)
@@ -133,8 +142,12 @@ namespace LSDynaSolverExtension
 
             }
         }
-         filestrm.Close(); 
          return result;
+         }
+         finally
+         {
+             filestrm.Close();
+         }
      }
      protected override List<double> GetAsciiTimeValues()
      {
@@ -156,8 +169,8 @@ namespace LSDynaSolverExtension
         {
             if (((IUserObject)load).Properties.GetByName("Location Method").ValueString == "Contact")
             {
-                // FirstOrDefault returns null when no definition matches this Workbench id, and
-                // reading Cid then throws.
+                // When no definition matches this Workbench id, FirstOrDefault gives the default
+                // (struct) definition, so cid stays 0.
                 cid = (int) contacts.FirstOrDefault().Cid;
             }
             if (((IUserObject)load).Properties.GetByName("Location Method").ValueString == "Body Interaction")
@@ -339,6 +352,8 @@ namespace LSDynaSolverExtension
 	        {
 		        reader = GetBinoutReader(binoutFilename);
 	        }
+            try
+            {
             reader.SetBranch(BranchName);
             // The side flag selects master or slave rows within the same contact id.
             reader.SetId((uint)id, master);
@@ -376,7 +391,11 @@ namespace LSDynaSolverExtension
                     result.Add(Math.Sqrt(xvalues[i] * xvalues[i] + yvalues[i] * yvalues[i] + zvalues[i] * zvalues[i]));
                 }
             }
-            reader.Close();
+            }
+            finally
+            {
+                reader.Close();
+            }
         }
         else
         {
