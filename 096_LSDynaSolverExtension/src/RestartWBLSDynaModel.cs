@@ -251,10 +251,12 @@ namespace LSDynaSolverExtension
                 // before the dump name is chosen.
                 CopyPreviousFiles();
                 SetDumpAndMessageFile();
-                // The writer is closed only inside the overload, so an exception raised while
-                // writing leaves it open.
-                var file = new StreamWriter(Path.Combine(SolverFilesDirectory, RestartInputFileName));
-                WriteRestartInputFile(file);
+                // The writer is also disposed here, so an exception raised while writing does not
+                // leave it open.
+                using (var file = new StreamWriter(Path.Combine(SolverFilesDirectory, RestartInputFileName)))
+                {
+                    WriteRestartInputFile(file);
+                }
             }
             catch (IOException ex)
             {
@@ -282,8 +284,10 @@ namespace LSDynaSolverExtension
         public void WriteRestartInputFile(StreamWriter file)
         {
             // The culture is set before writing and reset at the end so numbers are formatted the
-            // same way whatever the host locale; an exception skips the reset.
+            // same way whatever the host locale; an exception still resets it.
             SetCulture();
+            try
+            {
 
             SolveProcessSiteType spst = Access.GetSolveProcessSiteType();
             if (spst != SolveProcessSiteType.LocalMachine)
@@ -330,7 +334,11 @@ namespace LSDynaSolverExtension
                 WriteEnd(file);
             }
             file.Close();
-            ResetCulture();
+            }
+            finally
+            {
+                ResetCulture();
+            }
         }
 
         /// <summary>
@@ -360,8 +368,9 @@ namespace LSDynaSolverExtension
                  WriteControlShell(file);
                  WriteControlOutput(file);
                  WriteControlParallel(file);
-                 // This throws when no original analysis exists.
-                 WriteControlSolution(file, _firstAnalysis.Solver);
+                 // Without an original analysis no solver settings are read, and the solution
+                 // type follows the model alone.
+                 WriteControlSolution(file, _firstAnalysis != null ? _firstAnalysis.Solver : null);
             }
             WriteControlDamping(file);
          
@@ -464,9 +473,11 @@ namespace LSDynaSolverExtension
 
         private void WriteChangeRigidBodyVelocities(StreamWriter file)
         {
-            // Suppressed objects are not skipped here, unlike the other loops that write changes.
+            // Suppressed objects are skipped, as in the other loops that write changes.
             foreach (IUserLoad changevel in ChangeRigidBodiesVelocities)
             {
+                if (changevel.Suppressed)
+                    continue;
                 SelectionType selectionType;
                 var targets = GetComponentIds(changevel, out selectionType);
                 // One keyword is written for each selected body, each with its own part id.
