@@ -89,6 +89,7 @@ namespace LSDynaSolverExtension
             catch (Exception e)
             {
                 Console.WriteLine(e);
+                throw;
             }
         }
         /// <summary>
