@@ -533,9 +533,9 @@ namespace LSDynaSolverExtension
                     S = g.Properties["Geo"].Value as ISelectionInfo;
                 }
 
-                // When a geometry value is already present, it is replaced by a new empty
-                // geometry-entities selection rather than kept.
-                if (S != null)
+                // When a geometry value is already present it is kept; otherwise a new empty
+                // geometry-entities selection is used.
+                if (S == null)
                 {
                     
                     S = api.SelectionManager.CreateSelectionInfo(SelectionTypeEnum.GeometryEntities);
