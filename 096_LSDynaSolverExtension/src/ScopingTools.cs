@@ -298,11 +298,11 @@ namespace LSDynaSolverExtension
                     // It's a face or edge or vertex. We need to determine what is seleccted and whether
                     // or not the body is suppressed.
                     IGeoData iGeoData = api.DataModel.GeoData;
-                    // Only the first assembly is searched, so faces, edges or vertices in other
-                    // assemblies never appear in either list.
-                    IGeoAssembly assembly1 = iGeoData.Assemblies[0];
-
-                    foreach (IGeoPart part in assembly1.Parts)
+                    // Every assembly is searched, so faces, edges or vertices in any assembly can
+                    // appear in the lists.
+                    foreach (IGeoAssembly assembly in iGeoData.Assemblies)
+                    {
+                    foreach (IGeoPart part in assembly.Parts)
                     {
                         foreach (IBaseGeoBody body in part.Bodies)
                         {
@@ -335,6 +335,7 @@ namespace LSDynaSolverExtension
                                 allIds.AddRange(cellIdsToMatch);
                             }
                         }
+                    }
                     }
 
                     var suppressedIdsInGeoSet = new HashSet<int>(suppressedIdsInGeo);
