@@ -240,8 +240,8 @@ namespace LSDynaSolverExtension
             }
         }
         /// <summary>
-        /// Both branches hide the ALE factor and time control groups, so they stay hidden whatever
-        /// ALE holds.
+        /// The ALE factor and time control groups are hidden when ALE holds the no value and
+        /// shown otherwise.
         /// </summary>
         private static void ShowHideALEOptions(IUserLoad loadObj,
                                                ISimProperty loadProperty)
@@ -254,8 +254,8 @@ namespace LSDynaSolverExtension
             }
             else
             {
-    			loadObj.Properties.GetByName("ALE Factors").Visible = false;
-	            loadObj.Properties.GetByName("ALE Time Controls").Visible = false;
+    			loadObj.Properties.GetByName("ALE Factors").Visible = true;
+	            loadObj.Properties.GetByName("ALE Time Controls").Visible = true;
             }
         }
 
