@@ -85,7 +85,7 @@ namespace LSDynaSolverExtension
 			IEnumerable<ICoordinateSystem> list = new List<ICoordinateSystem>();
 			//If its a component with no analysis associate, still want to allow
 			//selection of coordinate systems
-			IMechanicalUserLoad extLoad = load as IMechanicalUserLoad;
+			IMechanicalUserObject extLoad = load as IMechanicalUserObject;
 			// A component with no associated analysis is offered the data model's coordinate
 			// systems.
 			if (extLoad != null && extLoad.Analysis == null)
