@@ -229,7 +229,10 @@ namespace LSDynaSolverExtension
                         List<Idmapping> idmaps = CreateIdMapping();
 
                         //Check mapping
-                        CheckMapping(idmaps);
+                        if (!CheckMapping(idmaps))
+                        {
+                            WriteErrorMessage("Element numbering of the selected source differs from the current mesh :" + _entity.Caption);
+                        }
                     }
                 }
             }
@@ -371,6 +374,11 @@ namespace LSDynaSolverExtension
             if (val != null)
             {
                 string value = val.ToString();
+                Geometry geometry = _extApi.DataModel.Project.Model.Geometry;
+                if (geometry != null && geometry.Type != "Model Assembly" && value == getSourceName(geometry))
+                {
+                    return value;
+                }
                 return getName(value);
             }
             return "";
