@@ -77,11 +77,11 @@ namespace LSDynaSolverExtension
             {
                 var simAccess = new SimulationDataAccess(main, ((IMechanicalUserObject)solver).Analysis);
                 var strVal = endTimeProp.ValueString;
-                double dblVal = Convert.ToDouble(strVal);
-                simAccess.SetEndTime(dblVal);
+                double dblVal;
                 var convSuccess = Double.TryParse(strVal, out dblVal);
                 if (convSuccess)
                 {
+                    simAccess.SetEndTime(dblVal);
                     var target = dblVal;
                     var solveObj = solver as UserSolver;
                     if (solveObj != null)
