@@ -14,6 +14,7 @@ using System.Threading;
 using ASCII;
 using Melmedex.Utilities;
 using System.Globalization;
+using System.Text;
 
 namespace LSDynaSolverExtension
     {
@@ -94,8 +95,8 @@ namespace LSDynaSolverExtension
                 : this(analysis, model)
             {
                 _progressFunc = progressFunc;
-                // Without this subscription _complete is null, and RunSolver and
-                // ExecuteCommandSync() would throw when they call it.
+                // Without this subscription _complete is null: RunSolver skips it, and
+                // ExecuteCommandSync() would throw when it calls it.
                 Completed += OnSolutionCompleted;
             }
 
@@ -541,6 +542,8 @@ namespace LSDynaSolverExtension
                     File.Copy(_messageFileName, "solution.check", true);
 
                     FileStream fileStream = new FileStream("solution.check", FileMode.Open, FileAccess.Read);
+                    try
+                    {
                     StreamReader reader = new StreamReader(fileStream);
                     while (!reader.EndOfStream)
                     {
@@ -564,7 +567,11 @@ namespace LSDynaSolverExtension
                             break;
                         }
                     }
-                    fileStream.Close();
+                    }
+                    finally
+                    {
+                        fileStream.Close();
+                    }
                 }
                 return ExitCode;
             }
@@ -583,7 +590,10 @@ namespace LSDynaSolverExtension
                 // Completed fires before the message check, so the progress bar reaches 100 even
                 // on a failed run. Removing the handler afterwards means a second Run finds
                 // _complete null.
-                _complete(this);
+                if (_complete != null)
+                {
+                    _complete(this);
+                }
                 Completed -= OnSolutionCompleted;
                 if (success && RunWasSucessFull())
                 {
@@ -621,10 +631,9 @@ namespace LSDynaSolverExtension
                 try
                 {
                     ISimulationDataAccess access = _model.Access;
-                    // The interval is truncated to whole seconds before converting to
-                    // milliseconds. For example, 2.7 s becomes 2000 ms, and anything under 1 s
-                    // gives 0 and a busy loop. If reading it fails, 2500 ms is kept.
-                    millisecondsTimeout = ((int)((double)access.SolutionUpdateInterval.GetConvertedValue("s")) * 1000);
+                    // The interval in seconds is converted to milliseconds. For example, 2.7 s
+                    // becomes 2700 ms. If reading it fails, 2500 ms is kept.
+                    millisecondsTimeout = (int)((double)access.SolutionUpdateInterval.GetConvertedValue("s") * 1000);
                 }
                 catch (Exception)
                 {
@@ -656,10 +665,12 @@ namespace LSDynaSolverExtension
                 if (_solveOutWriter != null)
                 {
                     _solveOutWriter.Close();
-                    if (_messagReader != null)
-                    {
-                        _messagReader.Close();
-                    }
+                    _solveOutWriter = null;
+                }
+                if (_messagReader != null)
+                {
+                    _messagReader.Close();
+                    _messagReader = null;
                 }
             }
 
@@ -739,9 +750,9 @@ namespace LSDynaSolverExtension
             /// <param name="command">The command.</param>
             private bool ExecuteCommandSync(object command)
             {
-                // The stack size is replaced only when KMP_STACKSIZE is already set. If it is
-                // unset, it stays unset.
-                if (!String.IsNullOrEmpty(Environment.GetEnvironmentVariable("KMP_STACKSIZE", EnvironmentVariableTarget.Process)))
+                // The stack size is set only when KMP_STACKSIZE is unset, so a value already
+                // present is kept.
+                if (String.IsNullOrEmpty(Environment.GetEnvironmentVariable("KMP_STACKSIZE", EnvironmentVariableTarget.Process)))
                 {
                     Environment.SetEnvironmentVariable("KMP_STACKSIZE", 4000000.ToString(CultureInfo.InvariantCulture), EnvironmentVariableTarget.Process);
                 }
@@ -780,10 +791,12 @@ namespace LSDynaSolverExtension
 
                     // Add this: wait until process does its work
                     lsdynaProcess.StartInfo.CreateNoWindow = true;
-                    // Stdout is redirected but only read by the polling thread. If the polling
-                    // thread does not drain it, a full pipe can stall the solver before
-                    // WaitForExit returns.
+                    // Stdout is read by the polling thread, which copies it into solve.out; stderr
+                    // is read as it comes, so neither pipe fills before WaitForExit returns.
+                    var errorOutput = new StringBuilder();
+                    lsdynaProcess.ErrorDataReceived += (sender, e) => { if (e.Data != null) errorOutput.AppendLine(e.Data); };
                     lsdynaProcess.Start();
+                    lsdynaProcess.BeginErrorReadLine();
                     _messagReader = lsdynaProcess.StandardOutput;
 
                     lsdynaProcess.WaitForExit();
@@ -793,9 +806,9 @@ namespace LSDynaSolverExtension
                     }
                     else
                     {
-                        // Stderr is read only after exit, so its content is logged only for a
-                        // non-zero exit code.
-                        string errorLine = lsdynaProcess.StandardError.ReadToEnd();
+                        // Stderr is collected while the solver runs, and its content is logged
+                        // only for a non-zero exit code.
+                        string errorLine = errorOutput.ToString();
                         var exten = _analysis.Solver.Extension as Extension;
                         if (exten != null)
                         {
@@ -821,10 +834,14 @@ namespace LSDynaSolverExtension
 
             private void StartPolling()
             {
-                // Output is copied only once the message file watcher has created solve.out.
-                // Before that the stream stays unread.
+                // solve.out is opened here if the message file watcher has not created it yet,
+                // so the stream is always drained.
                 if (_messagReader != null)
                 {
+                    if (_solveOutWriter == null)
+                    {
+                        OnMessageFileChanged(this, null);
+                    }
                     if (_solveOutWriter != null)
                     {
                         CopyStream(_messagReader, _solveOutWriter);
@@ -1009,10 +1026,12 @@ namespace LSDynaSolverExtension
 
                 string filenlh = Path.Combine(WorkingDir, "file.nlh");
                 // Both history files are created up front, and each branch below closes its own
-                // writer. Any new path added here must also close them.
+                // writer; the finally closes both on any path, a throwing one too.
                 StreamWriter files = new StreamWriter(filenlh);
                 string filenlh2 = Path.Combine(WorkingDir, "file2.nlh");
                 StreamWriter files2 = new StreamWriter(filenlh2);
+                try
+                {
                 //*.nlh extraction
 
                 List<IResulChartDataObject> NlhTrackers = model.ResultCharts.FindAll(o =>
@@ -1185,6 +1204,12 @@ namespace LSDynaSolverExtension
                 else
                 {
                     files.Close();
+                }
+                }
+                finally
+                {
+                    files.Close();
+                    files2.Close();
                 }
             }
 
