@@ -151,7 +151,7 @@ namespace LSDynaSolverExtension
             if (analysis != null)
             {
                 var listOfDeformableSwitch =
-                    analysis.LoadObjects.ToList().FindAll(o => o.Name == "DeformableSwitch" && !o.Suppressed);
+                    analysis.LoadObjects.ToList().FindAll(o => o.Name == "DeformableSwitch" && !o.Suppressed && !o.Attributes.Contains("Deleted"));
                 if (listOfDeformableSwitch.Any())
                 {
                     var listOfBodyDeformable = listOfDeformableSwitch.FindAll(o => LoadContains(o, body));
