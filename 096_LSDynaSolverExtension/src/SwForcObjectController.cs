@@ -98,9 +98,10 @@ namespace LSDynaSolverExtension
                 var exists = load.Extension.ScriptScope.Engine.Operations.GetMemberNames(controller).Any(name => name.ToLower() == onshow);
                 if (exists)
                 {
-                    // GetMethod uses the exact lowercase name, so a controller whose member
-                    // matched only by ignoring case yields null here and Invoke would throw.
-                    var method = controller.GetType().GetMethod(onshow);
+                    // GetMethod ignores case as well, so a member that matched above only by
+                    // ignoring case is found here too.
+                    var method = controller.GetType().GetMethod(onshow,
+                        System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.IgnoreCase);
                     method.Invoke(controller, new object[] { spotweld });
                 }
             }
@@ -345,7 +346,7 @@ namespace LSDynaSolverExtension
                 var propSpotweld = entity.Properties.GetByName("Spotweld");
                 var rr = propSpotweld.Value as IUserLoad;
                 if (rr != null && rr.Attributes.Contains("ElementIds") 
-                    && (rr.Attributes["ElementIds"] as List<long>).Any())
+                    && (rr.Attributes["ElementIds"] as List<long>)?.Any() == true)
                 {
                     return true;
                 }
