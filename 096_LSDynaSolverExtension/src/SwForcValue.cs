@@ -40,17 +40,17 @@ namespace LSDynaSolverExtension
             var str = strings[4];
             // The failure column can carry an exponent without its E, so "1.5-03" becomes
             // "1.5E-03" before parsing.
-            int index = str.IndexOf('+');
-            if (index != -1)
+            int index = str.LastIndexOf('+');
+            if (index > 0 && char.ToUpperInvariant(str[index - 1]) != 'E')
             {
-                str = str.Replace("+", "E+");
+                str = str.Insert(index, "E");
             }
-            // Every '-' is rewritten, so a leading minus sign would also become "E-" and fail to
-            // parse.
-            int index2 = str.IndexOf('-');
-            if (index2 != -1)
+            // Only a sign after the mantissa is rewritten; a leading minus sign or an existing E
+            // is left as it is.
+            int index2 = str.LastIndexOf('-');
+            if (index2 > 0 && char.ToUpperInvariant(str[index2 - 1]) != 'E')
             {
-                str = str.Replace("-", "E-");
+                str = str.Insert(index2, "E");
             }
             // The literal word "failure" marks a failed weld and is stored as 1.0.
             if (str == "failure")
