@@ -45,7 +45,10 @@ namespace LSDynaSolverExtension
         private SortedDictionary<double, List<SwForcValue>> GetValue(string nameFile)
         {
             SortedDictionary<double, List<SwForcValue>> result = new SortedDictionary<double, List<SwForcValue>>();
+            currTime = 0;
             var fileStream = new FileStream(nameFile, FileMode.Open);
+            try
+            {
             var file = new StreamReader(fileStream);
 
             var numberFormatInfo = CultureInfo.InvariantCulture;
@@ -83,7 +86,11 @@ namespace LSDynaSolverExtension
                 }
             }
             result[currTime] = currTimeValues;
-            fileStream.Close();
+            }
+            finally
+            {
+                fileStream.Close();
+            }
             return result;
         }
 
@@ -139,6 +146,8 @@ namespace LSDynaSolverExtension
                             if (idlist != null && idlist.Any())
                                 loadProp.ValueString = idlist.First().ToString(CultureInfo.InvariantCulture);
                         }
+                        if (string.IsNullOrEmpty(loadProp.ValueString))
+                            return new List<double>();
                     }
                     int spotweldId = Convert.ToInt32(load.Properties.GetByName("ElementId").ValueString);
                     var result = new List<double>();
