@@ -513,7 +513,7 @@ namespace LSDynaSolverExtension
                 var height = Distance(node4, node6);
                 var length1 = Distance(node3, node5);
                 var plane = new Plane3f(new Vector3f(node1), new Vector3f(node2), new Vector3f(node4));
-                var dist = plane.GetDistanceTo(new Vector3f(node3));
+                var dist = Math.Abs(plane.GetDistanceTo(new Vector3f(node3)));
                 return height * dist * (wdith / 3 + length1 / 6);
             }
             return 0;
@@ -532,7 +532,7 @@ namespace LSDynaSolverExtension
             var height = Distance(node4, node6);
             var length1 = Distance(node3, node5);
             var plane = new Plane3f(new Vector3f(node1), new Vector3f(node2), new Vector3f(node4));
-            var dist = plane.GetDistanceTo(new Vector3f(node3));
+            var dist = Math.Abs(plane.GetDistanceTo(new Vector3f(node3)));
             return height * dist * (wdith / 3 + length1 / 6);
         }
 
