@@ -150,20 +150,13 @@ namespace LSDynaSolverExtension
 
         /// <summary>
         /// Some comparisons go through int casts, so enum members are matched by numeric value.
-        /// Note that the nodal value charts are routed to the Matsum reader here.
+        /// Note that the nodal value charts are routed to the Nodout reader here.
         /// </summary>
         private static TrackerType GetTrackerType(IResulChartDataObject o)
         {
             if (o.ResultChartType == ResultChartTypeEnum.MatSumKineticEnergy || o.ResultChartType == ResultChartTypeEnum.MatSumHourglassEnergy ||
                 o.ResultChartType == ResultChartTypeEnum.MatSumInternalEnergy || o.ResultChartType == ResultChartTypeEnum.MatSumTotalEnergy ||
-                o.ResultChartType == ResultChartTypeEnum.MatSumMass || o.ResultChartType == ResultChartTypeEnum.MatSumSpecificIntenalEnergy ||
-                (int)o.ResultChartType == (int)ResultChartTypeEnum.NodalValueResultX ||
-                (int)o.ResultChartType == (int)ResultChartTypeEnum.NodalValueResultY ||
-                (int)o.ResultChartType == (int)ResultChartTypeEnum.NodalValueResultZ ||
-                (int)o.ResultChartType == (int)ResultChartTypeEnum.NodalValueResultRX ||
-                (int)o.ResultChartType == (int)ResultChartTypeEnum.NodalValueResultRY ||
-                (int)o.ResultChartType == (int)ResultChartTypeEnum.NodalValueResultRZ ||
-                (int)o.ResultChartType == (int)ResultChartTypeEnum.NodalValueResultRXTransient)
+                o.ResultChartType == ResultChartTypeEnum.MatSumMass || o.ResultChartType == ResultChartTypeEnum.MatSumSpecificIntenalEnergy)
             {
                 return TrackerType.MatSumTracker;
             }
@@ -190,7 +183,14 @@ namespace LSDynaSolverExtension
                 o.ResultChartType == ResultChartTypeEnum.Velocity_3 || o.ResultChartType == ResultChartTypeEnum.Acceleration_1 ||
                 o.ResultChartType == ResultChartTypeEnum.Acceleration_2 || o.ResultChartType == ResultChartTypeEnum.Acceleration_3 ||
                 o.ResultChartType == ResultChartTypeEnum.AccumAccel_1 || o.ResultChartType == ResultChartTypeEnum.AccumAccel_2 ||
-                o.ResultChartType == ResultChartTypeEnum.AccumAccel_3 || (int)o.ResultChartType == (int)ResultChartTypeEnum.VelocityMagnitude)
+                o.ResultChartType == ResultChartTypeEnum.AccumAccel_3 || (int)o.ResultChartType == (int)ResultChartTypeEnum.VelocityMagnitude ||
+                (int)o.ResultChartType == (int)ResultChartTypeEnum.NodalValueResultX ||
+                (int)o.ResultChartType == (int)ResultChartTypeEnum.NodalValueResultY ||
+                (int)o.ResultChartType == (int)ResultChartTypeEnum.NodalValueResultZ ||
+                (int)o.ResultChartType == (int)ResultChartTypeEnum.NodalValueResultRX ||
+                (int)o.ResultChartType == (int)ResultChartTypeEnum.NodalValueResultRY ||
+                (int)o.ResultChartType == (int)ResultChartTypeEnum.NodalValueResultRZ ||
+                (int)o.ResultChartType == (int)ResultChartTypeEnum.NodalValueResultRXTransient)
             {
                 return TrackerType.NodoutTracker;
             }
