@@ -416,9 +416,12 @@ namespace LSDynaSolverExtension
                         if (masterbody != null)
                         {
                             globalmasterbody = masterbody;
-                            // First throws if no LsDynaPart refers to the body, so the null check
-                            // after it is never reached with null.
-                            lDynaPart = (from LsDynaPart dynaPart in this._parts where masterbody != null && dynaPart.RefId == masterbody.Id select dynaPart).First();
+                        }
+                        if (globalmasterbody != null)
+                        {
+                            // The null check below covers a master body that no LsDynaPart
+                            // refers to.
+                            lDynaPart = (from LsDynaPart dynaPart in this._parts where dynaPart.RefId == globalmasterbody.Id select dynaPart).FirstOrDefault();
 
                             if (lDynaPart != null)
                             {

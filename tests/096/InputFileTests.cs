@@ -264,5 +264,38 @@ namespace Melmedex.Tests.P096
                 Assert.Equal(new[] { "1", "1", "1", "0", "1" }, Fields(deck[part + 4]).Take(5));
             }
         }
+
+        [Fact]
+        public void TheRigidBodiesOfAMultibodyPartAreTiedToTheRigidPartOfItsFirstBody()
+        {
+            using (var model = new LSDynaModel())
+            {
+                // A second body of the same geometry part (a multibody part), meshed with its own tetrahedron beside the first.
+                var part = (Melmedex.ACT.Common.Geometry.GeoPartWrapper)model.Geometry.Assemblies[0].Parts[0];
+                var second = part.AddBody(3, "Lid", Melmedex.ACT.Interfaces.Geometry.GeoBodyTypeEnum.GeoBodySolid, null);
+                double[][] nodes =
+                {
+                    new[] { 2.0, 0, 0 }, new[] { 3.0, 0, 0 }, new[] { 2.0, 1, 0 }, new[] { 2.0, 0, 1 },
+                    new[] { 2.5, 0, 0 }, new[] { 2.5, 0.5, 0 }, new[] { 2.0, 0.5, 0 },
+                    new[] { 2.0, 0, 0.5 }, new[] { 2.5, 0, 0.5 }, new[] { 2.0, 0.5, 0.5 },
+                };
+                for (int i = 0; i < nodes.Length; i++)
+                    model.Mesh.AddNode(i + 11, nodes[i][0], nodes[i][1], nodes[i][2]);
+                model.Mesh.AddElement(2, Melmedex.ACT.Interfaces.Mesh.ElementTypeEnum.kTet10, new[] { 11, 12, 13, 14, 15, 16, 17, 18, 19, 20 }, 3, second);
+                model.Model.Prototypes.Add(new Melmedex.Common.Interop.DSObjects.DSPrototype(second.Id));
+                // Both bodies rigid.
+                foreach (Melmedex.Common.Interop.DSObjects.DSPrototype prototype in model.Model.Prototypes)
+                    prototype.StiffnessBehavior = Melmedex.Common.Interop.DSObjectTypes.DSStiffnessBehavior.DSSTIFFBEH_RIGID;
+
+                model.Solver.OnBeforeSolve();
+
+                string[] deck = File.ReadAllLines(Path.Combine(model.WorkingDir, "input.k"));
+                // The second body's part is tied to the first body's (the part's master), once.
+                int card = System.Array.IndexOf(deck, "*CONSTRAINED_RIGID_BODIES");
+                Assert.True(card > 0, string.Join("\n", deck));
+                Assert.Equal(new[] { "1", "2" }, Fields(deck.Skip(card + 1).First(l => !l.StartsWith("$"))).Take(2));
+                Assert.Single(deck, "*CONSTRAINED_RIGID_BODIES");
+            }
+        }
     }
 }
