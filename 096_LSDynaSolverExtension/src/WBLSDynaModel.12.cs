@@ -57,11 +57,12 @@ namespace LSDynaSolverExtension
             {
                 // The axis vector is stored as magnitude plus unit direction. Example: values (0,
                 // 3, 4) give omega 5 and direction (0, 0.6, 0.8). A zero vector makes omega 0 and
-                // the divisions yield NaN.
+                // the direction stays zero.
                 velocity.omega = Math.Sqrt(values[0] * values[0] + values[1] * values[1] + values[2] * values[2]);
-                velocity.nx = values[0] / velocity.omega;
-                velocity.ny = values[1] / velocity.omega;
-                velocity.nz = values[2] / velocity.omega;
+                double norm = velocity.omega > 0 ? velocity.omega : 1.0;
+                velocity.nx = values[0] / norm;
+                velocity.ny = values[1] / norm;
+                velocity.nz = values[2] / norm;
 
                 // Rotation output is always written with icid 0, so a non-global axis is rotated
                 // into global components below instead of being left to the solver.
@@ -79,9 +80,9 @@ namespace LSDynaSolverExtension
 
                         // The magnitude is unchanged by the rotation, so dividing by the earlier
                         // omega still gives a unit vector.
-                        velocity.nx = nx / velocity.omega;
-                        velocity.ny = ny / velocity.omega;
-                        velocity.nz = nz / velocity.omega;
+                        velocity.nx = nx / norm;
+                        velocity.ny = ny / norm;
+                        velocity.nz = nz / norm;
                     }
 
                 }
@@ -275,8 +276,8 @@ namespace LSDynaSolverExtension
                     {
                         var velocity = BodyVelocities.First();
                         BodyVelocities.Remove(velocity);
-                        // Same merge rule as for flexible bodies, but no coordinate conversion is
-                        // done here; the merged record keeps the first entry's icid.
+                        // Same merge rule as for flexible bodies; the rotation part is global with
+                        // icid 0, so a local translation is rotated into global components.
                         if (Math.Abs(velocity.vx) > Epsilon || Math.Abs(velocity.vy) > Epsilon || Math.Abs(velocity.vz) > Epsilon)
                         {
                             var velocityWithRotation = BodyVelocities.FirstOrDefault(o => Math.Abs(o.vxr) > Epsilon || Math.Abs(o.vyr) > Epsilon || Math.Abs(o.vzr) > Epsilon);
@@ -285,6 +286,23 @@ namespace LSDynaSolverExtension
                                 velocity.vxr = velocityWithRotation.vxr;
                                 velocity.vyr = velocityWithRotation.vyr;
                                 velocity.vzr = velocityWithRotation.vzr;
+                                if (velocity.icid != 0)
+                                {
+                                    var coordDef = _analysis.CoordinateSystemById((int)velocity.icid);
+                                    var nx = velocity.vx * coordDef.XAxis.ToArray()[0] +
+                                        velocity.vy * coordDef.YAxis.ToArray()[0] +
+                                        velocity.vz * coordDef.ZAxis.ToArray()[0];
+                                    var ny = velocity.vx * coordDef.XAxis.ToArray()[1] +
+                                        velocity.vy * coordDef.YAxis.ToArray()[1] +
+                                        velocity.vz * coordDef.ZAxis.ToArray()[1];
+                                    var nz = velocity.vx * coordDef.XAxis.ToArray()[2] +
+                                        velocity.vy * coordDef.YAxis.ToArray()[2] +
+                                        velocity.vz * coordDef.ZAxis.ToArray()[2];
+                                    velocity.vx = nx;
+                                    velocity.vy = ny;
+                                    velocity.vz = nz;
+                                    velocity.icid = 0;
+                                }
                             }
                         }
                         else
@@ -295,6 +313,20 @@ namespace LSDynaSolverExtension
                                 velocity.vx = velocityWithTranslation.vx;
                                 velocity.vy = velocityWithTranslation.vy;
                                 velocity.vz = velocityWithTranslation.vz;
+                                if (velocityWithTranslation.icid != 0)
+                                {
+                                    var coordDef = _analysis.CoordinateSystemById((int)velocityWithTranslation.icid);
+                                    velocity.vx = velocityWithTranslation.vx * coordDef.XAxis.ToArray()[0] +
+                                        velocityWithTranslation.vy * coordDef.YAxis.ToArray()[0] +
+                                        velocityWithTranslation.vz * coordDef.ZAxis.ToArray()[0];
+                                    velocity.vy = velocityWithTranslation.vx * coordDef.XAxis.ToArray()[1] +
+                                        velocityWithTranslation.vy * coordDef.YAxis.ToArray()[1] +
+                                        velocityWithTranslation.vz * coordDef.ZAxis.ToArray()[1];
+                                    velocity.vz = velocityWithTranslation.vx * coordDef.XAxis.ToArray()[2] +
+                                        velocityWithTranslation.vy * coordDef.YAxis.ToArray()[2] +
+                                        velocityWithTranslation.vz * coordDef.ZAxis.ToArray()[2];
+                                    velocity.icid = 0;
+                                }
                             }
                         }
                         bodiesVelocities.Add(velocity);
