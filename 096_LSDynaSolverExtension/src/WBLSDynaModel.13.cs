@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using Melmedex.ACT.Common;
@@ -39,6 +40,7 @@ namespace LSDynaSolverExtension
                 var nRot = remoteIds.Count;
                 var componentNames = new List<string> { "ComponentX", "ComponentY", "ComponentZ" };
 
+                var firstBody = true;
                 foreach (var wbRot in remoteIds)
                 {
                     var rotPartId = GetLsdynaPartByWbId((int)wbRot).ID;
@@ -53,10 +55,12 @@ namespace LSDynaSolverExtension
                         var sf = 1.0 / nRot;
                         var load = new LoadRigidBody
                             {lcid = keyValueLoadVariation[component].ID, sf = sf, dof = icomp, pid = rotPartId, cid = lCoorId};
-                        // The curve is written again for every body, always with the same ID.
-                        file.Write(keyValueLoadVariation[component]);
+                        // The curve is written once, with the first body, and shared by all bodies.
+                        if (firstBody)
+                            file.Write(keyValueLoadVariation[component]);
                         file.Write(load);
                     }
+                    firstBody = false;
                 }
             }
         }
@@ -200,9 +204,8 @@ namespace LSDynaSolverExtension
                 if (coordxyz != null)
                 { 
                     var wbCoordSys = coordxyz.Value as ICoordinateSystem;
-                    // wbCoordSys is used here before its null check below, so a
-                    // non-coordinate-system value fails at this line.
-                    if (!wbCoordSys.IsGlobal())
+                    // A value that is not a coordinate system writes no vector.
+                    if (wbCoordSys != null && !wbCoordSys.IsGlobal())
                     {
                         vectorId = GetNewVectorId();
                         if (wbCoordSys != null)
@@ -263,9 +266,9 @@ namespace LSDynaSolverExtension
                     load.sf = 1.0;
                     load.dof = dof;
                     load.vad = loadVAD;
-                    // Zero vid leaves the motion on the DOF axis even when a vector card was
-                    // written above.
-                    load.vid = 0;
+                    // vid refers to the vector card written above, or stays zero when none was
+                    // written.
+                    load.vid = vectorId;
                     load.birth = dBirth;
                     load.death = dDeath;
                     load.lcid = defineCurve.ID;
@@ -622,14 +625,14 @@ namespace LSDynaSolverExtension
             text.AppendLine("float z0)");
             text.AppendLine("{");
             text.AppendLine("  float  fac, trise, refx, refy, refz, rho, accelx, accely, accelz;");
-            var ltrise = "  trise=" + trise + "; ";
-            var lrefx = "refx=" + refx + "; ";
-            var lrefy = "refy=" + refy + "; ";
-            var lrefz = "refz=" + refz + "; ";
-            var lrho = "rho=" + rho + "; ";
-            var laccelx = "accelx=" + accelx + "; ";
-            var laccely = "accely=" + accelY + "; ";
-            var laccelz = "accelz=" + accelZ + "; ";
+            var ltrise = "  trise=" + trise.ToString(CultureInfo.InvariantCulture) + "; ";
+            var lrefx = "refx=" + refx.ToString(CultureInfo.InvariantCulture) + "; ";
+            var lrefy = "refy=" + refy.ToString(CultureInfo.InvariantCulture) + "; ";
+            var lrefz = "refz=" + refz.ToString(CultureInfo.InvariantCulture) + "; ";
+            var lrho = "rho=" + rho.ToString(CultureInfo.InvariantCulture) + "; ";
+            var laccelx = "accelx=" + accelx.ToString(CultureInfo.InvariantCulture) + "; ";
+            var laccely = "accely=" + accelY.ToString(CultureInfo.InvariantCulture) + "; ";
+            var laccelz = "accelz=" + accelZ.ToString(CultureInfo.InvariantCulture) + "; ";
             text.AppendLine(ltrise);
             text.AppendLine(lrefx);
             text.AppendLine(lrefy);
