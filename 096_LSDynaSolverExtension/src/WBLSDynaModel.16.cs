@@ -308,6 +308,7 @@ namespace LSDynaSolverExtension
                             // From here on prid is the switch record's id, not the node record's
                             // id. The group record written at the end of the method then refers to
                             // the switch.
+                            long nodeRefId = prid;
                             prid = aleswitch.id;
 
                             // An empty switch curve still writes a switch record, but only its id
@@ -342,12 +343,12 @@ namespace LSDynaSolverExtension
 
                                 int numPoints = curve.Count;
 
-                                // The node reference id is copied into id1 before prid is
-                                // overwritten on the next line, so type 5 entries can still refer
+                                // The node reference id saved before prid was overwritten is
+                                // copied into id1, so type 5 entries can still refer
                                 // to the node record written above.
                                 if (type1Value == 5)
                                 {
-                                    aleswitch.id1 = prid;
+                                    aleswitch.id1 = nodeRefId;
                                 }
 
                                 for (int i = 0; i < numPoints; i++)
@@ -365,7 +366,7 @@ namespace LSDynaSolverExtension
                                     long id = (long)0;
                                     // Only type 5 (motion defined by three nodes) refers to the
                                     // node reference record; every other type gets id 0.
-                                    if (type == 5) id = prid;
+                                    if (type == 5) id = nodeRefId;
 
                                     // Curve point i fills time slot i+1 and type slot i+2, since
                                     // type1 and id1 hold the initial reference system. For
