@@ -167,6 +167,7 @@ namespace LSDynaSolverExtension
                     KeyWords.Load.LoadThermalConstantNode temperatureDefinition =
                         new KeyWords.Load.LoadThermalConstantNode
                         {
+                            nid = mapLevel1.Key,
                             ts = info[0].Value
                         };
                     file.Write(temperatureDefinition);
