@@ -345,9 +345,11 @@ namespace LSDynaSolverExtension
                   
                     {
                         var cmdText = userObject.Text;
-                        // Write rather than WriteLine, so each text must end with its own line
-                        // break or it runs into the next card.
+                        // Write rather than WriteLine; a line break is added only when the text
+                        // does not already end with one, so it cannot run into the next card.
                         file.Write(cmdText);
+                        if (!string.IsNullOrEmpty(cmdText) && !cmdText.EndsWith("\n"))
+                            file.WriteLine();
                         
                     }
 
