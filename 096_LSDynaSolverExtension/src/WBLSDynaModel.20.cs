@@ -376,8 +376,8 @@ namespace LSDynaSolverExtension
             return listOfsegments;
         }
         /// <summary>
-        /// Keys are element ids, so an element with two matching faces makes Dictionary.Add throw
-        /// on the second one. Each element can keep at most one face here.
+        /// Keys are element ids, so an element with two matching faces keeps only the first one.
+        /// Each element can keep at most one face here.
         /// </summary>
         private Dictionary<long, List<int>> GetElegmentSegmentsDictionary(ISingleScopedDataObject obj)
         {
@@ -418,7 +418,7 @@ namespace LSDynaSolverExtension
                                 queryResult = uniqueNodeids.Contains(seg);
                                 if (!queryResult) break;
                             }
-                            if (queryResult)
+                            if (queryResult && !listOfsegments.ContainsKey(elementUniqueId))
                             {
                                 listOfsegments.Add(elementUniqueId, segment);
                             }
@@ -586,9 +586,8 @@ namespace LSDynaSolverExtension
                     Console.WriteLine(e);
                 }
 
-                // OpenOrCreate does not truncate. A shorter write over an existing longer file
-                // leaves the old trailing bytes in place.
-                FileStream fs = new FileStream(solverPath + @"file.actunits", FileMode.OpenOrCreate);
+                // Create truncates an existing file, so no old trailing bytes remain.
+                FileStream fs = new FileStream(solverPath + @"file.actunits", FileMode.Create);
                 StreamWriter file = new StreamWriter(fs);
                 //switch case DS_SOLV_NMM, DS_SOLV_UMKS, DS_SOLV_BFT, DS_SOLV_BIN, DS_SOLV_MKS, DS_SOLV_CGS
                 switch (this.UnitSystem)
