@@ -253,6 +253,7 @@ namespace LSDynaSolverExtension
                 {
                     case "*SECTION_SOLID":
                         return new SectionSolid() { ID = secId, elform = elform };
+                    case "*SECTION_SOLID_ALE":
                     case "*SECTION_SECTION_ALE":
                         return new SectionSolidALE() { ID = secId, elform = elform };
                     case "*SECTION_SHELL":
