@@ -66,9 +66,11 @@ namespace LSDynaSolverExtension
 
                     foreach (int element in meshElementIds)
                     {
-                        // The lookup uses the indexer, so an element of the selection that is not
-                        // a shell element throws KeyNotFoundException here rather than being
-                        // skipped.
+                        // Elements in the selection that are not shell elements are skipped.
+                        if (!partByElementId.ContainsKey(element))
+                        {
+                            continue;
+                        }
                         PartElement pe = partByElementId[element];
                         if (pe != null)
                         {
@@ -142,10 +144,13 @@ namespace LSDynaSolverExtension
                                 if (obj.SectionType == ShellSectionTypeEnum.Uniform)
                                 {
                                     ShellPartElement el = new ShellPartElement(pe, obj);
-                                    // Add throws if the element already has a thickness, e.g. from
-                                    // an external thickness stored earlier or from a second
-                                    // uniform section on the same element.
-                                    _elementsThicknessShell.Add(element, el);
+                                    // Only the first thickness assigned to an element is kept, e.g.
+                                    // an external thickness stored earlier or an earlier uniform
+                                    // section on the same element.
+                                    if (!_elementsThicknessShell.ContainsKey(element))
+                                    {
+                                        _elementsThicknessShell.Add(element, el);
+                                    }
                                 }
 
                                 if (obj.SectionType == ShellSectionTypeEnum.Composite)
