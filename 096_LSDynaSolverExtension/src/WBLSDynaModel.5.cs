@@ -659,6 +659,7 @@ namespace LSDynaSolverExtension
                     _partFile.Close();
                 }
                 Console.WriteLine(e);
+                WriteMechanicalErrorMessage(e.Message);
             }
             catch (KeyWordFormatException k)
             {
@@ -709,6 +710,10 @@ namespace LSDynaSolverExtension
             // The file is created empty and closed first, so that GenerateCommandFile2 writes to
             // an existing, truncated file.
             string filePath = System.IO.Path.Combine(SolverFilesDirectory, "commands.xml");
+            if (System.IO.File.Exists(filePath))
+            {
+                new FileInfo(filePath).IsReadOnly = false;
+            }
             StreamWriter cmdsfile = new StreamWriter(filePath, false);
             cmdsfile.Close();
 
@@ -783,8 +788,8 @@ namespace LSDynaSolverExtension
 
             //write read only 
             FileInfo fileInfo = new FileInfo(filePath);
-            // The file is left read-only. A second call fails at the StreamWriter above, which
-            // truncates the file, unless the flag is cleared first.
+            // The file is left read-only. A second call clears the flag before the StreamWriter
+            // above truncates the file.
             fileInfo.IsReadOnly = true;
 
             #endregion
@@ -812,8 +817,8 @@ namespace LSDynaSolverExtension
                         env_path);
 
                     // Before major version 16 the commands file is marked read-only once written.
-                    // A later call for those versions then fails when GenerateSecCommandsXml
-                    // reopens the file for writing.
+                    // GenerateSecCommandsXml clears the flag before it reopens the file for
+                    // writing.
                     if (GetVersion() < 16)
                     {
                         //write read only 
@@ -831,6 +836,10 @@ namespace LSDynaSolverExtension
         void GenerateSecCommandsXml(string xmlName, long numberOfProcesses, string rsmCommandName, string installEnvVar)
         {
             string xmlFile = System.IO.Path.Combine(SolverFilesDirectory, xmlName);
+            if (System.IO.File.Exists(xmlFile))
+            {
+                new FileInfo(xmlFile).IsReadOnly = false;
+            }
             StreamWriter cmdsfile = new StreamWriter(xmlFile);
 
             // WriteLine already ends each line, so the extra "\n" leaves a blank line after every
