@@ -110,6 +110,8 @@ namespace LSDynaSolverExtension
 
                         var original = Path.Combine(SolverFilesDirectory, StressInitializationFileName);
                         var itemsFile = new StreamWriter(original);
+                        try
+                        {
                         var normDisp = resultReader.GetResult("U");
                         var normRot = resultReader.GetResult("R");
                         var bfe = resultReader.GetResult("BFE");
@@ -155,8 +157,16 @@ namespace LSDynaSolverExtension
 
                             itemsFile.WriteLine(text);
                         }
-
-                        itemsFile.Close();
+                        }
+                        catch
+                        {
+                            ResetCulture();
+                            throw;
+                        }
+                        finally
+                        {
+                            itemsFile.Close();
+                        }
                     }
                 }
             }
@@ -353,7 +363,8 @@ namespace LSDynaSolverExtension
                 var mappingFilePath = "parts" + (userSystemId) + ".mapping";
 
                 var file = new StreamWriter(Path.Combine(SolverFilesDirectory, mappingFilePath));
-
+                try
+                {
                 foreach (var part in _parts)
                 {
                     var geoBody = (IGeoBody)part.Body;
@@ -376,8 +387,11 @@ namespace LSDynaSolverExtension
 
                     file.WriteLine(text);
                 }
-
-                file.Close();
+                }
+                finally
+                {
+                    file.Close();
+                }
             }
         }
 
