@@ -116,13 +116,12 @@ namespace LSDynaSolverExtension
                 double t3v = UnitConverter.ConvertToUserUnitSystem(keyValuePair.Value.Thickness3);
                 double t4v = UnitConverter.ConvertToUserUnitSystem(keyValuePair.Value.Thickness4);
 
-                // The thicknesses use "F8" with the current culture, while the offset uses
-                // invariant culture. Under a culture with a comma decimal separator the two lines
-                // therefore use different separators.
-                var t1 = t1v.ToString("F8").PadLeft(16) +
-                    t2v.ToString("F8").PadLeft(16) +
-                    t3v.ToString("F8").PadLeft(16) +
-                    t4v.ToString("F8").PadLeft(16);
+                // The thicknesses use "F8" and the offset uses the default format, both with
+                // invariant culture, so the two lines always use the same decimal separator.
+                var t1 = t1v.ToString("F8", CultureInfo.InvariantCulture).PadLeft(16) +
+                    t2v.ToString("F8", CultureInfo.InvariantCulture).PadLeft(16) +
+                    t3v.ToString("F8", CultureInfo.InvariantCulture).PadLeft(16) +
+                    t4v.ToString("F8", CultureInfo.InvariantCulture).PadLeft(16);
 
                 var offset = offsetv.ToString(CultureInfo.InvariantCulture).PadLeft(16);
 
