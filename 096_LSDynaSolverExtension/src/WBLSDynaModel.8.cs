@@ -355,7 +355,9 @@ namespace LSDynaSolverExtension
                                 if (thispart != null)
                                 {
                                     // get density of this part
-                                    var partDensity = densityPerPartId[partid];
+                                    double partDensity;
+                                    if (!densityPerPartId.TryGetValue(partid, out partDensity))
+                                        continue;
                                     var elementmass = GetElementmass(partDensity,
                                                                      thispart,
                                                                      element);
@@ -565,7 +567,9 @@ namespace LSDynaSolverExtension
 
                                    
                                     // get density of this part
-                                    var partDensity = densityperpartid[partid];
+                                    double partDensity;
+                                    if (!densityperpartid.TryGetValue(partid, out partDensity))
+                                        continue;
                                     var elementoft1 = partDensity * elementmass;
 
                                     int count = element.CornerNodeIds.Count;
