@@ -58,12 +58,12 @@ namespace LSDynaSolverExtension
                 if (key == "ComponentY") dof = 2;
                 if (key == "ComponentZ") dof = 3;
                 long vad = 0;
-                // Here vad is 0 for displacement, 2 for velocity and 1 for acceleration. A load
+                // Here vad is 2 for displacement, 0 for velocity and 1 for acceleration. A load
                 // type that is none of these keeps vad 0.
-                if (obj.BoundaryLoadType == BoundaryLoadTypeEnum.PrescribedDisplacement) vad = 0;
+                if (obj.BoundaryLoadType == BoundaryLoadTypeEnum.PrescribedDisplacement) vad = 2;
                 if (obj.BoundaryLoadType == BoundaryLoadTypeEnum.Velocity)
                 {
-                  vad = 2;
+                  vad = 0;
                   BoundaryLoadDataType prescribedVelocityLoadType = obj.GetVariationDataType(key);
                   // With dynamic relaxation present, a velocity that is constant, or tabular with
                   // all values null or zero, gets sidr = 2 on its curve. Because && binds tighter
@@ -586,11 +586,11 @@ namespace LSDynaSolverExtension
           });
           if (partContainingBody != null)
           {
-            // The first unsuppressed body of the part overrides the master-body choice whenever
-            // one exists. The master body is used only when every body in the part is suppressed.
+            // The master body of the part is used when one exists. Otherwise the first
+            // unsuppressed body of the part is used.
             IBaseGeoBody objectBody = partContainingBody.Bodies.FirstOrDefault(o => _masterBodies.Contains(o.Id));
             IBaseGeoBody objectBodyOtherOption = partContainingBody.Bodies.FirstOrDefault(o => o.Suppressed == false);
-            if (objectBodyOtherOption != null)
+            if (objectBody == null && objectBodyOtherOption != null)
             {
               objectBody = objectBodyOtherOption;
             }
