@@ -163,10 +163,13 @@ namespace LSDynaSolverExtension
                         // otherwise 0 is returned.
                         if (allocationMode != LSDynaSolverExtension.ID_ProgramControlled)
                         {
-                            // The "--- Value" sibling is not null-checked, and Convert.ToInt64
-                            // throws on non-numeric text.
+                            // The "--- Value" sibling is not null-checked; an empty value yields 0,
+                            // and Convert.ToInt64 throws on other non-numeric text.
                             var value = memoryGroup.Properties.GetByName("--- Value").Value;
-                            return Convert.ToInt64(value);
+                            if (!string.IsNullOrEmpty(Convert.ToString(value)))
+                            {
+                                return Convert.ToInt64(value);
+                            }
                         }
                     }
                 }

@@ -210,6 +210,27 @@ namespace Melmedex.Tests.P096
         }
 
         [Fact]
+        public void AManualMemoryLeftEmptySolvesWithTheProgramsOwnMemory()
+        {
+            using (var model = new LSDynaModel())
+            {
+                var memory = (Melmedex.ACT.Interfaces.UserObject.ISimPropertyGroup)model.Solver.Properties.GetByName("Memory Management");
+                var allocation = (Melmedex.ACT.Core.SimData.SimProperty)memory.Properties.GetByName("Memory Allocation");
+
+                allocation.OnActivateProperty(true, 0, 0, 0, 0);
+                allocation.Value = "Manual";
+                allocation.Validate();
+                // The user empties the value's field.
+                memory.Properties.GetByName("--- Value").ValueString = "";
+                WithSolverPrograms(() => Assert.True(model.Application.Solve(model.Solver, model.Analysis)));
+
+                string arguments = File.ReadAllLines(Path.Combine(model.WorkingDir, "solve.out"))[0];
+                Assert.Contains("I=input.k", arguments);
+                Assert.DoesNotContain("MEMORY=", arguments);
+            }
+        }
+
+        [Fact]
         public void TheMemoryOfEachProcessOfAnMppSolveAllocatedByHandIsGivenToTheMppProgram()
         {
             using (var model = new LSDynaModel())
