@@ -203,9 +203,9 @@ namespace MechanicalTools
                if (BoundaryLoadDefinitionType != BoundaryLoadDefinitionTypeEnum.Vector) {
                    foreach (var kvp in loadVariations) {
                        if (kvp.Value is double) {
-                           // The conversion uses the length unit category for every component,
+                           // The conversion uses the acceleration unit category for every component,
                            // including Magnitude.
-                           var unitCategory = Melmedex.Common.Interop.WBUnitTypes.WBUnitCategoryType.wbUCTLength;
+                           var unitCategory = Melmedex.Common.Interop.WBUnitTypes.WBUnitCategoryType.W_Acceleration_UCT;
                            var val = UnitsLayer.ConvertToConsistentUnitSystem((double) kvp.Value, _main, unitCategory);
                            var mstring = UnitsLayer.CurrentConsistentUnitString(_main, unitCategory);
                            var mqty = new Quantity(val, mstring);
@@ -257,7 +257,7 @@ namespace MechanicalTools
                        mag = 1.0;
                    }
                    if (mag is double) {
-                       var unitCategory = Melmedex.Common.Interop.WBUnitTypes.WBUnitCategoryType.wbUCTLength;
+                       var unitCategory = Melmedex.Common.Interop.WBUnitTypes.WBUnitCategoryType.W_Acceleration_UCT;
                        var val = UnitsLayer.ConvertToConsistentUnitSystem((double) mag, _main, unitCategory);
                        var mstring = UnitsLayer.CurrentConsistentUnitString(_main, unitCategory);
                        var mqty = new Quantity(val, mstring);
