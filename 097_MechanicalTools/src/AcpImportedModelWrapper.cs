@@ -74,17 +74,17 @@ namespace MechanicalTools
 
         public string AngleUnit
         {
-            get { return _model.AngleUnit; }
+            get { return _model != null ? _model.AngleUnit : string.Empty; }
         }
 
         public List<AcpCoordinateSystem> CoordinateSystems
         {
-            get { return _model.CoordinateSystems; }
+            get { return _model != null ? _model.CoordinateSystems : new List<AcpCoordinateSystem>(); }
         }
 
         public string LengthUnit
         {
-            get { return _model.LengthUnit; }
+            get { return _model != null ? _model.LengthUnit : string.Empty; }
         }
 
         public List<string> Materials
