@@ -71,11 +71,13 @@ namespace MechanicalTools
         static List<AcpCoordinateSystem> GetCoordinateSystems(H5FileId fileId, H5GroupId compositeId)
         {
             List<AcpCoordinateSystem> ret = new List<AcpCoordinateSystem>();
+            H5GroupId coorGroup = null;
+            H5DatasetId baseDataSetId = null;
             try
             {
                 // -- Open Acp group CoordSystems of the file
-                H5GroupId coorGroup = H5G.Open(compositeId, "Coordinate_Systems");
-                H5DatasetId baseDataSetId = H5D.Open(coorGroup, "Coordinate_Systems");
+                coorGroup = H5G.Open(compositeId, "Coordinate_Systems");
+                baseDataSetId = H5D.Open(coorGroup, "Coordinate_Systems");
                 H5DataTypeId TypeRdID;
                 // Read the data using the default properties.
                 long[] ddims = GetSizeAndType(baseDataSetId, out TypeRdID);
@@ -94,16 +96,20 @@ namespace MechanicalTools
                     AcpCoordinateSystem acsys = new AcpCoordinateSystem(x, y, z,i);
                     ret.Add(acsys);
                 }
-
-                // Close datasets and groups.
-                H5D.Close(baseDataSetId);
-                H5G.Close(coorGroup);
             }
             catch (HDF5Exception e)
             {
                 // HDF5 errors are only written to the console, and the list collected so far,
                 // possibly empty, is returned.
                 Console.WriteLine(e);
+            }
+            finally
+            {
+                // Close datasets and groups.
+                if (baseDataSetId != null)
+                    H5D.Close(baseDataSetId);
+                if (coorGroup != null)
+                    H5G.Close(coorGroup);
             }
             return ret;
         }
@@ -222,48 +228,64 @@ namespace MechanicalTools
         /// </summary>
         public static AcpModel ImportAcpCompositeDefinitionFile(string acpFile)
         {
-            H5FileId fileId = H5F.Open(acpFile, H5F.OpenMode.READ_ONLY);
-            H5GroupId compositeId = H5G.Open(fileId, "/composite_cae");
-            H5GroupId coordSystypesGroup = H5G.Open(compositeId, "Coordinate_System_Types");
+            H5FileId fileId = null;
+            H5GroupId compositeId = null;
+            H5GroupId coordSystypesGroup = null;
+            H5AttributeId attr4 = null;
+            H5AttributeId attr5 = null;
+            H5GroupId groupMesh = null;
+            try
+            {
+                fileId = H5F.Open(acpFile, H5F.OpenMode.READ_ONLY);
+                compositeId = H5G.Open(fileId, "/composite_cae");
+                coordSystypesGroup = H5G.Open(compositeId, "Coordinate_System_Types");
 
-            AcpModel acpModel = new AcpModel();
+                AcpModel acpModel = new AcpModel();
 
-            H5AttributeId attr4 = H5A.Open(compositeId, "Length_Unit");
-            string units = GetAttributeStringValue(attr4);
-            H5A.Close(attr4);
+                attr4 = H5A.Open(compositeId, "Length_Unit");
+                string units = GetAttributeStringValue(attr4);
 
-            // The angle unit is stored in an attribute named "Angles".
-            H5AttributeId attr5 = H5A.Open(compositeId, "Angles");
-            string angles = GetAttributeStringValue(attr5);
-            H5A.Close(attr5);
+                // The angle unit is stored in an attribute named "Angles".
+                attr5 = H5A.Open(compositeId, "Angles");
+                string angles = GetAttributeStringValue(attr5);
 
-            acpModel.LengthUnit = units;
-            acpModel.AngleUnit = angles;
+                acpModel.LengthUnit = units;
+                acpModel.AngleUnit = angles;
 
-            H5GroupId groupMesh = H5G.Open(compositeId, "Meshes");
+                groupMesh = H5G.Open(compositeId, "Meshes");
 
-            GetElements(fileId,compositeId,acpModel);
+                GetElements(fileId,compositeId,acpModel);
 
-            H5G.Close(groupMesh);
-            
-            List<Layer> layersInModel = GetLayers(fileId,compositeId, units, angles);
-            acpModel.Layers = layersInModel;
-            
-            List<AcpCoordinateSystem> coords = GetCoordinateSystems(fileId, compositeId);
-            acpModel.CoordinateSystems = coords;
-            
-            CreateSections(fileId, compositeId, acpModel);
+                List<Layer> layersInModel = GetLayers(fileId,compositeId, units, angles);
+                acpModel.Layers = layersInModel;
 
-            List<string> materials = GetMaterials(fileId, compositeId);
-            acpModel.Materials = materials;
+                List<AcpCoordinateSystem> coords = GetCoordinateSystems(fileId, compositeId);
+                acpModel.CoordinateSystems = coords;
 
-            H5G.Close(coordSystypesGroup);
-            H5G.Close(compositeId);
-            H5F.Close(fileId);
-            // Closed after all handles are released, once the whole import has finished.
-            H5Ext.Close();
+                CreateSections(fileId, compositeId, acpModel);
 
-            return acpModel;
+                List<string> materials = GetMaterials(fileId, compositeId);
+                acpModel.Materials = materials;
+
+                return acpModel;
+            }
+            finally
+            {
+                if (attr4 != null)
+                    H5A.Close(attr4);
+                if (attr5 != null)
+                    H5A.Close(attr5);
+                if (groupMesh != null)
+                    H5G.Close(groupMesh);
+                if (coordSystypesGroup != null)
+                    H5G.Close(coordSystypesGroup);
+                if (compositeId != null)
+                    H5G.Close(compositeId);
+                if (fileId != null)
+                    H5F.Close(fileId);
+                // Closed after all handles are released, once the whole import has finished.
+                H5Ext.Close();
+            }
         }
 
 
@@ -298,10 +320,12 @@ namespace MechanicalTools
             AcpSection section = new AcpSection();
 
             H5GroupId sec = H5G.Open(id, objectName);
+            H5AttributeId attr2 = null;
+            H5DatasetId materialsString = null;
 
             try
             {
-                H5AttributeId attr2 = H5A.Open(sec, "Type");
+                attr2 = H5A.Open(sec, "Type");
                 var atVal = GetAttributeStringValue(attr2);
                 if (atVal == "layered")
                     section.SectionType = ShellSectionTypeEnum.Composite;
@@ -312,7 +336,7 @@ namespace MechanicalTools
                     // discarded.
                     section = new HomegenousAcpSection();
 
-                    H5DatasetId materialsString = H5D.Open(sec, "Material");
+                    materialsString = H5D.Open(sec, "Material");
 
                     section.SectionType = ShellSectionTypeEnum.Homogenous;
 
@@ -333,14 +357,19 @@ namespace MechanicalTools
                     }
 
                     ((section as HomegenousAcpSection)).MaterialDataTransferID = materialTransferId;
-                    // Close datasets and groups.
-                    H5D.Close(materialsString);
                 }
-                H5A.Close(attr2);
             }
             catch (Exception ex)
             {
                 section.SectionType = ShellSectionTypeEnum.Composite;
+            }
+            finally
+            {
+                // Close datasets and groups.
+                if (materialsString != null)
+                    H5D.Close(materialsString);
+                if (attr2 != null)
+                    H5A.Close(attr2);
             }
 
             // Entries in Elements are indices into model.ElementLabels. For example, indices {0,2}
