@@ -73,9 +73,9 @@ namespace MechanicalTools
             get
             {
                 MechanicalDataModel dataModel = _main.DataModel as MechanicalDataModel;
-                // Here dataModel is dereferenced before its null check, so a missing
-                // MechanicalDataModel throws instead of returning null.
-                if (_beamObj.MobileCoordinateSystemSelection == 0)
+                // Here dataModel is checked for null before it is used, so a missing
+                // MechanicalDataModel returns null.
+                if (dataModel != null && _beamObj.MobileCoordinateSystemSelection == 0)
                 {
                     var coordinateSystem = dataModel.CoordinateSystems.ToList().Find(o => o.IsGlobal());
                     if (coordinateSystem != null)
