@@ -46,14 +46,14 @@ namespace MechanicalTools
 			AddMenuListenerImpl();
 		}
 		/// <summary>
-		/// Removes only slot 0. The restart state registers at slot 2.
+		/// Removes the listener slot this state registered in (slot 2 for the restart state, else slot 0).
 		/// </summary>
 		public void Dispose()
 		{
 			if (_guidriver != null)
 			{
 				_guidriver.MenuListener.RemoveListenerExternal(
-					0);
+					this is RestartCustomGuiState ? 2 : 0);
 			}
 		}
 
