@@ -92,8 +92,8 @@ namespace MechanicalTools
 
 					var filter = "";
 
-					// The filter keeps the parent value if the current segment has no stringid.
-					// The ID regex then needs a ] that the parent piece may lack.
+					// The filter is cleared before the current segment is searched for a stringid, so
+					// a current segment without one leaves ID unset.
 					foreach (var parentObject in parentObjects)
 					{
 						if (parentObject.StartsWith("stringid"))
@@ -115,6 +115,7 @@ namespace MechanicalTools
 
 					}
 
+					filter = "";
 					foreach (var currentObject in currentObjects)
 					{
 						if (currentObject.StartsWith("stringid"))
