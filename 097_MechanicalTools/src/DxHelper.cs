@@ -59,12 +59,13 @@ namespace MechanicalTools
                         Directory.GetFiles(_projectFileDirectory, possiblePojectDirs).ToList();
                     foreach (var wbpjfile in candidateProjects)
                     {
-                        // Uses the last "dp" in the full path, so the number is read from the file
+                        // Uses the last "dp" in the file name, so the number is read from the file
                         // name, e.g. "Proj_dp3.wbpj" gives 3.
-                        var strstart = wbpjfile.LastIndexOf("dp", StringComparison.InvariantCulture);
+                        var wbpjname = Path.GetFileName(wbpjfile);
+                        var strstart = wbpjname.LastIndexOf("dp", StringComparison.InvariantCulture);
                         if (strstart != -1)
                         {
-                            var extractfilename = wbpjfile.Substring(strstart, wbpjfile.Length - strstart)
+                            var extractfilename = wbpjname.Substring(strstart, wbpjname.Length - strstart)
                                 .Replace(".wbpj", "");
                             var pointnumberstr = extractfilename.Replace("dp", "");
                             // Throws FormatException if the text after "dp" is not a whole number.
@@ -91,8 +92,8 @@ namespace MechanicalTools
                 foreach (var point in dps)
                 {
                     // Builds the folder of design point N by turning "Proj_files" into
-                    // "Proj_dpN_files"; every occurrence of the name in the path is replaced.
-                    var otherpoint = msgLogPth.Replace(_projectFileName, _projectFileName + "_dp" + point);
+                    // "Proj_dpN_files"; only the last folder of the path is changed.
+                    var otherpoint = Path.Combine(_projectFileDirectory, _projectFileName + "_dp" + point + "_files");
                     var targetPth = Path.Combine(otherpoint, logLocation);
                     // An existing log is never overwritten, and nothing is copied when the source
                     // log is missing.
