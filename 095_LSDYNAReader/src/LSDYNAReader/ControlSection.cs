@@ -938,9 +938,8 @@ namespace LSDYNAReader
             {
                 // number of variables that comes before shell strains
                 var svars = _derivedMaxint * (6 * _ioshell1 / 1000 + _ioshell2 / 1000 + NumberOfAdditionalValuesForShellResultPerIntegrationPoint) + 8 * _ioshell3 / 1000 + 4 * _ioshell4 / 1000;
-                // This subtraction is unsigned, so if svars exceeds _nv2D it wraps to a huge value
-                // and the test below sees strains.
-                var result = _nv2D - svars;
+                // This subtraction is signed, so svars above _nv2D means no strains.
+                var result = (long)_nv2D - svars;
 
                 // Example: 3 integration points, all six stresses, plastic strain, no extra
                 // values, forces and thickness give 3*7+8+4 = 33; with 45 values per shell, 12
