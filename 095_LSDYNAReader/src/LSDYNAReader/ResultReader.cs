@@ -388,6 +388,8 @@ namespace LSDYNAReader
                 storeFiles(path);
 
                 _binaryFile = new FileStream(path, FileMode.Open, FileAccess.Read);
+                try
+                {
                 _reader = new BinaryReader(_binaryFile);
                 // Must run before any other read, because every ReadNewWord call uses the word
                 // size fixed here.
@@ -467,10 +469,13 @@ namespace LSDYNAReader
                 /* now we try to get the number of states using the filesize */
 
                 GatherInformation();
-
+                }
+                finally
+                {
                 // States are read later by re-opening through GotoFilePosition, so the header
                 // stream is not kept open.
                 _binaryFile.Close();
+                }
 
                 // Runs last and reads a separate text file, so a missing units file cannot stop
                 // the binary index from being built.
