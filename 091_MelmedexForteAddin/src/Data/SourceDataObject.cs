@@ -237,6 +237,7 @@ namespace Melmedex.ForteAddin.Data
         {
             List<UpstreamObject> currentInputEntities = new List<UpstreamObject>();
             List<UpstreamObject> newInputEntities = new List<UpstreamObject>();
+            List<UpstreamObject> acquiredInThisCall = new List<UpstreamObject>();
 
             String key = null;
 
@@ -303,6 +304,15 @@ namespace Melmedex.ForteAddin.Data
                                     // storing an unusable entry.
                                     if (outputGuid.Get() == Guid.Empty)
                                     {
+                                        // The connections acquired earlier in this call are released
+                                        // first, as they are stored nowhere.
+                                        foreach (UpstreamObject acquired in acquiredInThisCall)
+                                        {
+                                            ArgumentDictionary releaseParameters = new ArgumentDictionary();
+                                            releaseParameters.Add("ConnectionKey", acquired.guid);
+                                            context.InvokeMethodAndWait(acquired.UpstreamObjectReference, "ReleaseDataConnection", releaseParameters);
+                                            acquired.guid = Guid.Empty;
+                                        }
                                         throw new InvalidOperationException("Data connection to upstream failed: no key returned");
                                     }
 
@@ -316,6 +326,7 @@ namespace Melmedex.ForteAddin.Data
                                     }
                                     
                                     newObj.guid = outputGuid.Get();
+                                    acquiredInThisCall.Add(newObj);
                                     newInputEntities.Add(newObj);
                                 }
                                 else
@@ -352,17 +363,17 @@ namespace Melmedex.ForteAddin.Data
                 {
                     ArgumentDictionary parameters = new ArgumentDictionary();
                     parameters.Add("ConnectionKey", uobj.guid);
-                    // Connections whose upstream object is no longer alive are not queued for
-                    // removal, so the file cleanup never runs for them.
+                    // Connections whose upstream object is no longer alive are not released, but
+                    // they are still queued for removal so the file cleanup runs for them.
                     if (uobj.UpstreamObjectReference != null && uobj.UpstreamObjectReference.IsAlive)
                     {
                         context.InvokeMethodAndWait(uobj.UpstreamObjectReference, "ReleaseDataConnection", parameters);
-                        // Released entries go into a persisted list, so the file cleanup can run
-                        // later under its own lock, separate from the release calls.
-                        using (context.ContainerWriteLock(this.Container.ContainerReference))
-                        {
-                            this.InputRefsToBeRemoved.Add(uobj);
-                        }
+                    }
+                    // Released entries go into a persisted list, so the file cleanup can run
+                    // later under its own lock, separate from the release calls.
+                    using (context.ContainerWriteLock(this.Container.ContainerReference))
+                    {
+                        this.InputRefsToBeRemoved.Add(uobj);
                     }
                 }
             }
@@ -373,7 +384,7 @@ namespace Melmedex.ForteAddin.Data
             List<UpstreamObject> inputToBeRemoved = new List<UpstreamObject>();
             using (context.ContainerReadLock(this.Container.ContainerReference))
             {
-                inputToBeRemoved = this.InputRefsToBeRemoved;
+                inputToBeRemoved = new List<UpstreamObject>(this.InputRefsToBeRemoved);
             }
 
             foreach (UpstreamObject yo in inputToBeRemoved)
@@ -399,12 +410,12 @@ namespace Melmedex.ForteAddin.Data
                 }
             }
 
-            // The cleared list is written back under a write lock, so the same entries are not
+            // The processed entries are removed under a write lock, so the same entries are not
             // processed again on the next call.
-            inputToBeRemoved.Clear();
             using (context.ContainerWriteLock(this.Container.ContainerReference))
             {
-                this.InputRefsToBeRemoved = inputToBeRemoved;
+                foreach (UpstreamObject processed in inputToBeRemoved)
+                    this.InputRefsToBeRemoved.Remove(processed);
             }
         }
         public DataReference RetrieveDataFromUpstream(IFullContext context, DataReference UpstreamConnectionObj, Guid guid)
