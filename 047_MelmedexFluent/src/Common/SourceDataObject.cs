@@ -348,6 +348,7 @@ namespace Melmedex.Fluent.Common
             // Returns only entries for types that currently have a source; nothing is written back
             // into UpstreamConnectionObjects here.
             List<UpstreamObject> upstreamObjList = new List<UpstreamObject>();
+            List<UpstreamObject> acquiredInThisCall = new List<UpstreamObject>();
             String key = null;
             DataReference curConnectionRef = null;
             using (context.ContainerReadLock(Container.ContainerReference))
@@ -413,7 +414,18 @@ namespace Melmedex.Fluent.Common
                                         // An empty key is treated as failure, because Guid.Empty
                                         // means "not connected".
                                         if (outputUpstreamObjKey.Get() == Guid.Empty)
+                                        {
+                                            // The connections acquired earlier in this call are
+                                            // released first, as they are stored nowhere.
+                                            foreach (UpstreamObject acquired in acquiredInThisCall)
+                                            {
+                                                var releaseDataConnectionArgs = new ArgumentDictionary();
+                                                releaseDataConnectionArgs.Add(/*key*/ "ConnectionKey", acquired.guid);
+                                                context.InvokeMethodAndWait(acquired.UpstreamObjectReference, "ReleaseDataConnection", releaseDataConnectionArgs);
+                                                acquired.guid = Guid.Empty;
+                                            }
                                             throw new InvalidOperationException("Data connection to upstream failed: no key returned");
+                                        }
 
                                         // Reference and type are set only on new entries, so a
                                         // reused entry keeps its original ConnectionType.
@@ -423,6 +435,7 @@ namespace Melmedex.Fluent.Common
                                             toBeAddedUpstreamObj.ConnectionType = key;
                                         }
                                         toBeAddedUpstreamObj.guid = outputUpstreamObjKey.Get();
+                                        acquiredInThisCall.Add(toBeAddedUpstreamObj);
                                         upstreamObjList.Add(toBeAddedUpstreamObj);
                                     }
                                     else
@@ -463,18 +476,18 @@ namespace Melmedex.Fluent.Common
                 {
                     var releaseDataConnectionArgs = new ArgumentDictionary();
                     releaseDataConnectionArgs.Add(/*key*/ "ConnectionKey", item.guid);
-                    // Dead upstream objects are skipped and are not queued for removal.
+                    // Dead upstream objects are not released, but they are still queued for removal.
                     if (item.UpstreamObjectReference != null && item.UpstreamObjectReference.IsAlive)
                     {
                         context.InvokeMethodAndWait(item.UpstreamObjectReference /*upstream connection*/,
                       "ReleaseDataConnection",
                       releaseDataConnectionArgs);
-                        using (context.ContainerWriteLock(Container.ContainerReference))
-                        {
-                            // Queued, not removed at once; RemoveBrokenUpstreamObjectRefs later
-                            // unregisters their files.
-                            this.InputRefsToBeRemoved.Add(item);
-                        }
+                    }
+                    using (context.ContainerWriteLock(Container.ContainerReference))
+                    {
+                        // Queued, not removed at once; RemoveBrokenUpstreamObjectRefs later
+                        // unregisters their files.
+                        this.InputRefsToBeRemoved.Add(item);
                     }
                 }
             }
@@ -491,7 +504,7 @@ namespace Melmedex.Fluent.Common
             List<UpstreamObject> upstreamObjList = new List<UpstreamObject>();
             using (context.ContainerReadLock(Container.ContainerReference))
             {
-                upstreamObjList = this.InputRefsToBeRemoved;
+                upstreamObjList = new List<UpstreamObject>(this.InputRefsToBeRemoved);
             }
             foreach (var item in upstreamObjList)
             {
@@ -514,12 +527,11 @@ namespace Melmedex.Fluent.Common
                     }
                 }
             }
-            // Clears the same list instance that InputRefsToBeRemoved holds, then stores it back
-            // under the write lock.
-            upstreamObjList.Clear();
+            // Removes the processed entries under the write lock, so entries queued meanwhile stay.
             using (context.ContainerWriteLock(Container.ContainerReference))
             {
-                this.InputRefsToBeRemoved = upstreamObjList;
+                foreach (var item in upstreamObjList)
+                    this.InputRefsToBeRemoved.Remove(item);
             }
         }
 
