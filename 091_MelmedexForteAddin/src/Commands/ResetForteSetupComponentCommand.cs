@@ -103,6 +103,7 @@ namespace Melmedex.ForteAddin.Commands
                     }
                     catch
                     {
+                        throw;
                     }
                 }
 
@@ -115,6 +116,7 @@ namespace Melmedex.ForteAddin.Commands
                     }
                     catch
                     {
+                        throw;
                     }
                 }
             }
