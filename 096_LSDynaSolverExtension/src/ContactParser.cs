@@ -97,7 +97,7 @@ namespace LSDynaSolverExtension
             {
 
                 // append terms expected to remain unchanged
-                _buffer.Add(_currentKeyword);
+                _buffer.Add(_nextKeyword);
                 _buffer.AddRange(_stack);
             }
         }
