@@ -48,6 +48,8 @@ namespace LSDynaSolverExtension
                 string binoutFilePath = GetBinoutFilename(_solverFilesDirectory);
                 Melmedex.ACTLSDYNA.Interfaces.IBinoutReader reader;
                 reader = GetBinoutReader(binoutFilePath);
+                try
+                {
                 reader.SetBranch(BranchName);
                 // A value string that matches no branch leaves the reader's component unchanged,
                 // so the read uses whatever component was last set.
@@ -93,8 +95,12 @@ namespace LSDynaSolverExtension
                     double val = value;
                     result.Add(val);
                 }
-                reader.Close();
                 return result;
+                }
+                finally
+                {
+                    reader.Close();
+                }
             }
             else
             {

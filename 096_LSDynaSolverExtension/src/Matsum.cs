@@ -327,6 +327,8 @@ namespace LSDynaSolverExtension
             {
                 var binoutfile = GetBinoutFilename(_solverFilesDirectory);
                 var reader = GetBinoutReader(binoutfile);
+                try
+                {
                 reader.SetBranch(branchName);
                 // The reader takes an unsigned 32-bit id, so the long value from the map is cast
                 // down.
@@ -383,7 +385,11 @@ namespace LSDynaSolverExtension
 
                 var vals = reader.GetYArray();
                 values.AddRange(vals);
-                reader.Close();
+                }
+                finally
+                {
+                    reader.Close();
+                }
             }
             else
             {

@@ -35,6 +35,8 @@ namespace LSDynaSolverExtension
                 string binoutFilePath = GetBinoutFilename(_solverFilesDirectory);
                 Melmedex.ACTLSDYNA.Interfaces.IBinoutReader reader;
                 reader = GetBinoutReader(binoutFilePath);
+                try
+                {
                 reader.SetBranch(BranchName);
                 if (valueString == ID_XAxis)
                 {
@@ -72,8 +74,12 @@ namespace LSDynaSolverExtension
                     double val = value;
                     result.Add(val);
                 }
-                reader.Close();
                 return result;
+                }
+                finally
+                {
+                    reader.Close();
+                }
             }
             else
             {
