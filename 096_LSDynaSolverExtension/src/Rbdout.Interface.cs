@@ -170,6 +170,8 @@ namespace LSDynaSolverExtension
 
             Dictionary<long, long> res = new Dictionary<long, long>();
 
+            try
+            {
             while (!file.EndOfStream)
 
             {
@@ -204,8 +206,11 @@ namespace LSDynaSolverExtension
                 }
 
             }
-
-            fileStream.Close();
+            }
+            finally
+            {
+                fileStream.Close();
+            }
 
             return res;
 

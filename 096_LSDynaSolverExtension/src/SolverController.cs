@@ -660,6 +660,8 @@ namespace LSDynaSolverExtension
             List<double> steps = new List<double>();
             bool readertable = false;
             CultureInfo culture = CultureInfo.InvariantCulture;
+            try
+            {
             while (!reader.EndOfStream)
             {
                 string line = reader.ReadLine();
@@ -687,8 +689,12 @@ namespace LSDynaSolverExtension
                     }
                 }
             }
-            fs.Close();
-            reader.Close();
+            }
+            finally
+            {
+                fs.Close();
+                reader.Close();
+            }
             if (readertable == true)
             {
                 // The rewrite replaces the original READERINFO lines with the file's own folder
