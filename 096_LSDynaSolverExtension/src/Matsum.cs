@@ -120,7 +120,7 @@ namespace LSDynaSolverExtension
             CultureInfo myCI = CultureInfo.InvariantCulture;
 
             var reader = new Dictionary<double, List<MatsumValue>>();
-            var f = new FileStream(fileName, FileMode.Open);
+            var f = new FileStream(fileName, FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
             var stream = new StreamReader(f);
             var o = new List<MatsumValue>();
             var alllines = new List<string>();

@@ -180,7 +180,7 @@ namespace LSDynaSolverExtension
         {
             var dict = new Dictionary<double, List<T>>();
 
-            var fs = new System.IO.FileStream(fileName, System.IO.FileMode.Open);
+            var fs = new System.IO.FileStream(fileName, System.IO.FileMode.Open, System.IO.FileAccess.Read, System.IO.FileShare.ReadWrite);
             var sr = new System.IO.StreamReader(fs);
 
             List<T> data = new List<T>();
@@ -256,7 +256,7 @@ namespace LSDynaSolverExtension
         {
             var dict = new Dictionary<double, List<T>>();
 
-            var fs = new System.IO.FileStream(fileName, System.IO.FileMode.Open);
+            var fs = new System.IO.FileStream(fileName, System.IO.FileMode.Open, System.IO.FileAccess.Read, System.IO.FileShare.ReadWrite);
             var sr = new System.IO.StreamReader(fs);
 
             List<T> data = new List<T>();

@@ -64,7 +64,7 @@ namespace LSDynaSolverExtension
         private Dictionary<double, List<NodoutValue>> GetValue(string fileName)
         {
             Dictionary<double, List<NodoutValue>> value = new Dictionary<double, List<NodoutValue>>();
-            FileStream fileStream = new FileStream(fileName, FileMode.Open);
+            FileStream fileStream = new FileStream(fileName, FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
             StreamReader streamReader = new StreamReader(fileStream);
             List<NodoutValue> curList = new List<NodoutValue>();
             double curTime = 0;

@@ -43,7 +43,7 @@ namespace LSDynaSolverExtension
      /// </summary>
      static Dictionary<double, List<RcForcValue>> GetValue(string timetag, string fileName)
      {
-            FileStream filestrm = new FileStream(fileName, FileMode.Open, FileAccess.Read, FileShare.Read);
+            FileStream filestrm = new FileStream(fileName, FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
             try
             {
             StreamReader reader = new StreamReader(filestrm);

@@ -46,7 +46,7 @@ namespace LSDynaSolverExtension
         {
             SortedDictionary<double, List<SwForcValue>> result = new SortedDictionary<double, List<SwForcValue>>();
             currTime = 0;
-            var fileStream = new FileStream(nameFile, FileMode.Open);
+            var fileStream = new FileStream(nameFile, FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
             try
             {
             var file = new StreamReader(fileStream);
