@@ -152,10 +152,9 @@ namespace LSDynaSolverExtension
                             // whatever the machine locale is.
                             var timevalue = Convert.ToDouble(timestring, myCI);
                             // A time marker with no record before it (none filed, none gathered: a
-                            // block of one material is still gathered) leaves currenttime unchanged,
-                            // so a file whose first block has no records gets its first real time
-                            // stored as 0.0, and a later block keyed by a repeated time overwrites
-                            // the earlier one.
+                            // block of one material is still gathered) only sets currenttime, so
+                            // the first block is stored under its own time; a later block keyed by
+                            // a repeated time overwrites the earlier one.
                             if (o.Count > 0 || alllines.Any())
                             {
                                 if (alllines.Any())
@@ -169,11 +168,14 @@ namespace LSDynaSolverExtension
                                 }
                                 // The list gathered so far is filed under the previous time, then
                                 // the new time becomes current. The first time marker finds the
-                                // list empty and only skips, so currenttime keeps its initial 0.0
-                                // until data exists.
+                                // list empty and only sets currenttime.
                                 reader[currenttime] = o;
                                 currenttime = timevalue;
                                 o = new List<MatsumValue>();
+                            }
+                            else
+                            {
+                                currenttime = timevalue;
                             }
                         }
                         else if (line.Contains(Mattag))

@@ -202,9 +202,9 @@ namespace LSDynaSolverExtension
 
                             var currentTime = Convert.ToDouble(strValue, ci);
 
-                            // Values read before the first time line are stored under time 0, because
-                            // time only changes here. A time line before any values keeps time at 0,
-                            // so the first block is then filed under 0 rather than its own time.
+                            // Values read before the first time line are stored under time 0. A time
+                            // line before any values of its block only sets the time, so the block
+                            // is filed under its own time.
                             if (data.Count > 0)
                             {
                                 dict[time] = data;
@@ -217,6 +217,10 @@ namespace LSDynaSolverExtension
                                 {
                                     data = new List<T>();
                                 }
+                            }
+                            else
+                            {
+                                time = currentTime;
                             }
                         }
 
@@ -248,9 +252,8 @@ namespace LSDynaSolverExtension
         }
 
         /// <summary>
-        /// Same as GetValue, but the first time line sets the key for the first block, so values
-        /// that follow it are stored under their own time instead of 0. For tags at 0.0 and 0.1,
-        /// the first block goes under 0.0.
+        /// Same as GetValue, but values read before the first time line are stored under that
+        /// first time instead of 0. For tags at 0.0 and 0.1, the first block goes under 0.0.
         /// </summary>
         protected static Dictionary<double, List<T>> GetValue2<T>(string timetag, string nodaltag, string fileName) where T : INodalValue, new()
         {
@@ -301,6 +304,10 @@ namespace LSDynaSolverExtension
                                     data = new List<T>();
                                 }
                             }
+                            else
+                            {
+                                prevTime = currentTime;
+                            }
                         }
 
                         if (strLine.Contains(nodaltag))
@@ -323,8 +330,7 @@ namespace LSDynaSolverExtension
                 fs.Close();
             }
 
-            // Keyed by prevTime, which holds the first time tag until a block has been stored and
-            // equals time afterwards.
+            // Keyed by prevTime, the time of the last time tag read before the block.
             dict[prevTime] = data;
 
             return dict;

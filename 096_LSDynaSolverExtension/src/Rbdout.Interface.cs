@@ -76,14 +76,18 @@ namespace LSDynaSolverExtension
                                 prevtime = t;
                             }
                         }
-                        // The time variables only advance when some records were gathered, so a
-                        // header followed by no complete block keeps the earlier times.
+                        // A header with no records gathered before it only sets the time of the
+                        // block that follows.
                         if (results.Count > 0)
                         {
                             values[prevtime] = results;
                             prevtime = t;
                             time = t;
                             results = new List<RbdoutValue>();
+                        }
+                        else
+                        {
+                            prevtime = t;
                         }
                     }
                     if (line.Contains(RigidBodyString))
@@ -128,7 +132,7 @@ namespace LSDynaSolverExtension
             fileStream.Close();
             // The final block is stored under the last time read, which may overwrite an entry
             // already keyed by the same time.
-            values[time] = results;
+            values[prevtime] = results;
             }
             finally
             {
