@@ -98,9 +98,9 @@ namespace LSDynaSolverExtension
                             {
                                 value[curTime] = curList;
                                 curTime = val;
-                                // When the new time is already a key, curList is not replaced, so
-                                // the following rows are added to the list just stored.
-                                if (!value.ContainsKey(curTime))
+                                // When the new time is already a key, the following rows are
+                                // added to the list stored under that time.
+                                if (!value.TryGetValue(curTime, out curList))
                                     curList = new List<NodoutValue>();
                             }
                             else
