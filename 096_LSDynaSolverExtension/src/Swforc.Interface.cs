@@ -78,9 +78,10 @@ namespace LSDynaSolverExtension
                 }
                 else
                 {
-                    // The first row always differs from the initial time of 0 unless it is exactly
-                    // 0, so an empty list is stored under 0 before the real data.
-                    result[currTime] = currTimeValues;
+                    // The first row differs from the initial time of 0 unless it is exactly 0; no
+                    // rows were gathered then, and nothing is stored.
+                    if (currTimeValues.Count > 0)
+                        result[currTime] = currTimeValues;
                     currTimeValues = new List<SwForcValue> {swfValue};
                     currTime = swfValue._time;
                 }
