@@ -1946,6 +1946,15 @@ namespace LSDynaSolverExtension
         }
 
         /// <summary>
+        /// return true if each of the plasticity properties has a value, the first of which the
+        /// material cards read
+        /// </summary>
+        public static bool HasPlasticityValues(this IMaterial material, params PlasticityProperties[] props)
+        {
+            return props.All(prop => material.GetpropertyForPlasticity(prop).Any());
+        }
+
+        /// <summary>
         /// Return bulk modulus value
         /// </summary>
         public static double BulkModulus(this IMaterial material)

@@ -148,12 +148,17 @@ namespace LSDynaSolverExtension.KeyWords.Mat
         public bool HasOwnFailureModel => false;
 
         /// <summary>
-        /// Only density and elasticity are checked. The yield, Lankford and strain-rate values read
-        /// in Create are not part of this test.
+        /// Density and elasticity are checked, and so are the yield, Lankford and strain-rate values
+        /// read in Create.
         /// </summary>
         public bool IsCompletelyDefinedBy(Melmedex.EngineeringData.Material.IMaterial material, IMechanicalExtAPI api)
         {
-            return material.HasDensityAndElasticity();
+            return material.HasDensityAndElasticity()
+                && material.HasPlasticityValues(PlasticityProperties.YieldStrength,
+                    PlasticityProperties.TangentModulus, PlasticityProperties.BarlatExponent,
+                    PlasticityProperties.LankfordParameter0, PlasticityProperties.LankfordParameter45,
+                    PlasticityProperties.LankfordParameter90, PlasticityProperties.StrainRateConstantC,
+                    PlasticityProperties.StrainRateConstantP);
         }
 
         /// <summary>

@@ -173,12 +173,16 @@ namespace LSDynaSolverExtension.KeyWords.Mat
         }
 
         /// <summary>
-        /// Only density and elasticity are checked; the plasticity values read in Create are not,
-        /// so a material can pass here and still lack them.
+        /// Density and elasticity are checked, and so are the plasticity values read in Create.
         /// </summary>
         public bool IsCompletelyDefinedBy(IMaterial material, Melmedex.ACT.Interfaces.Mechanical.IMechanicalExtAPI api)
         {
-            return material.HasDensityAndElasticity();
+            return material.HasDensityAndElasticity()
+                && material.HasPlasticityValues(PlasticityProperties.HardeningConstantK,
+                    PlasticityProperties.HardeningExponentn, PlasticityProperties.BarlatExponent,
+                    PlasticityProperties.LankfordParameter0, PlasticityProperties.LankfordParameter45,
+                    PlasticityProperties.LankfordParameter90, PlasticityProperties.StrainRateConstantC,
+                    PlasticityProperties.StrainRateConstantP, PlasticityProperties.InitialYieldStrain);
         }
 
         public bool MaterialIsAppropriateForBodyType(GeoBodyTypeEnum bodytype, IMaterial edaMat, Melmedex.ACT.Interfaces.Mechanical.IMechanicalExtAPI main)

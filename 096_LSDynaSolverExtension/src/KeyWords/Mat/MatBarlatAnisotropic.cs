@@ -138,12 +138,20 @@ namespace LSDynaSolverExtension.KeyWords.Mat
         public bool HasOwnFailureModel => false;
 
         /// <summary>
-        /// Only density and elasticity are checked, so a material that lacks the Barlat or
-        /// hardening properties still counts as completely defined here.
+        /// Density and elasticity are checked, and so are the Barlat and hardening values read in
+        /// Create.
         /// </summary>
         public bool IsCompletelyDefinedBy(Melmedex.EngineeringData.Material.IMaterial material, IMechanicalExtAPI api)
         {
-            return material.HasDensityAndElasticity();
+            return material.HasDensityAndElasticity()
+                && material.HasPlasticityValues(PlasticityProperties.BarlatExponent,
+                    PlasticityProperties.HardeningConstantK, PlasticityProperties.HardeningExponentn,
+                    PlasticityProperties.BarlatAnisotropyCoefficientA,
+                    PlasticityProperties.BarlatAnisotropyCoefficientB,
+                    PlasticityProperties.BarlatAnisotropyCoefficientC,
+                    PlasticityProperties.BarlatAnisotropyCoefficientF,
+                    PlasticityProperties.BarlatAnisotropyCoefficientG,
+                    PlasticityProperties.BarlatAnisotropyCoefficientH, PlasticityProperties.InitialYieldStrain);
         }
 
         /// <summary>

@@ -131,13 +131,15 @@ namespace LSDynaSolverExtension.KeyWords.Mat
 		public bool HasOwnFailureModel => true;
 
 		/// <summary>
-		/// Returns true if the elastic modulus, Poisson's ratio and density are defined in the material.
+		/// Returns true if the elastic modulus, Poisson's ratio, density, yield strength and tangent
+		/// modulus are defined in the material.
 		/// </summary>
 		public bool IsCompletelyDefinedBy(IMaterial material, IMechanicalExtAPI api)
 		{
-			// Yield strength and tangent modulus are not checked here, yet Create reads element
-			// [0] of both.
-			return material.HasDensityAndElasticity();
+			// Yield strength and tangent modulus are checked too, since Create reads element [0]
+			// of both.
+			return material.HasDensityAndElasticity()
+				&& material.HasPlasticityValues(PlasticityProperties.YieldStrength, PlasticityProperties.TangentModulus);
 		}
 
 		/// <summary>

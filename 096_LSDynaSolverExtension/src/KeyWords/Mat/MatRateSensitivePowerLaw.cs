@@ -107,9 +107,11 @@ namespace LSDynaSolverExtension.KeyWords.Mat
 
         public bool IsCompletelyDefinedBy(IMaterial material, Melmedex.ACT.Interfaces.Mechanical.IMechanicalExtAPI api)
         {
-            // Only density and elasticity are checked here, although Create also reads four
-            // plasticity properties.
-            return material.HasDensityAndElasticity();
+            // The four plasticity properties that Create reads are checked too.
+            return material.HasDensityAndElasticity()
+                && material.HasPlasticityValues(PlasticityProperties.HardeningConstantK,
+                    PlasticityProperties.ReferenceStrainRate, PlasticityProperties.StrainRateConstantN,
+                    PlasticityProperties.HardeningExponentM);
         }
 
         public bool MaterialIsAppropriateForBodyType(GeoBodyTypeEnum bodytype, IMaterial edaMat, IMechanicalExtAPI main)

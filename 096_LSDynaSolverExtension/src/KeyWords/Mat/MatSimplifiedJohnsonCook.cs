@@ -97,12 +97,15 @@ new Tuple<Type, string, int>(typeof(Double) , "epso" , 10)
         }
 
         /// <summary>
-        /// Only density and elasticity are checked here; the plasticity constants are read
-        /// unconditionally in Create.
+        /// Density, elasticity and the plasticity constants that Create reads unconditionally are
+        /// checked.
         /// </summary>
         public bool IsCompletelyDefinedBy(IMaterial material, IMechanicalExtAPI api)
         {
-            return material.HasDensityAndElasticity();
+            return material.HasDensityAndElasticity()
+                && material.HasPlasticityValues(PlasticityProperties.InitialYieldStress,
+                    PlasticityProperties.HardeningConstant, PlasticityProperties.HardeningExponent,
+                    PlasticityProperties.StrainRateConstant, PlasticityProperties.ReferenceStrainRate);
         }
 
         public IMaterialKeyWord Create(IMaterial material)
