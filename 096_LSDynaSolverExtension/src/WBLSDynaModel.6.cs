@@ -28,8 +28,11 @@ namespace LSDynaSolverExtension
         public bool WriteInputFile(StreamWriter file)
         {
             // The culture is switched for writing so that number formatting is consistent. It is
-            // reset after the main file is closed and before the side files are closed.
+            // reset after the main file is closed and before the side files are closed, or when
+            // writing throws.
             SetCulture();
+            try
+            {
 
             WriteSolverUnits();
 
@@ -46,8 +49,11 @@ namespace LSDynaSolverExtension
             // The keyword file is closed here even though the caller passed it in. The caller must
             // not write to it after this call.
             file.Close();
-
-            ResetCulture();
+            }
+            finally
+            {
+                ResetCulture();
+            }
 
             // The contact and part side files are closed only after the whole model has been
             // written, because writers in WriteModel may append to them.
