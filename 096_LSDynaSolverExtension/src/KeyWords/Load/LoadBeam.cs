@@ -43,13 +43,11 @@ namespace LSDynaSolverExtension.KeyWords.Load
 
         public List<Tuple<Func<object>, string, int>> GetDefinition2()
         {
-            // The lcid entry is labelled "lci" here, while Mydef labels it "lcid", so a lookup by
-            // name gives different results depending on which list is used.
             return new List<Tuple<Func<object>, string, int>>()
             {
             Tuple.Create(new Func<object>(() => eid), "eid",10),
             Tuple.Create(new Func<object>(() => dal), "dal",10),
-            Tuple.Create(new Func<object>(() => lcid), "lci",10),
+            Tuple.Create(new Func<object>(() => lcid), "lcid",10),
             Tuple.Create(new Func<object>(() => sf), "sf",10),
             Tuple.Create(new Func<object>(() => unused1), "unused1",40),
             };

@@ -115,7 +115,7 @@ namespace LSDynaSolverExtension.KeyWords.Mat
                 Tuple.Create<Func<Object>, string, int>(() => taumxf, "taumxf", 10),
                 Tuple.Create<Func<Object>, string, int>(() => taumxc, "taumxc", 10),
                 Tuple.Create<Func<Object>, string, int>(() => ecragg, "ecragg", 10),
-                Tuple.Create<Func<Object>, string, int>(() => aggsz, "aggz", 10),
+                Tuple.Create<Func<Object>, string, int>(() => aggsz, "aggsz", 10),
                 Tuple.Create<Func<Object>, string, int>(() => unitl, "unitl", 10),
                 Tuple.Create<Func<Object>, string, int>(() => ymreinf, "ymreinf", 10),
                 Tuple.Create<Func<Object>, string, int>(() => prreinf, "prreinf", 10),
@@ -130,7 +130,7 @@ namespace LSDynaSolverExtension.KeyWords.Mat
                 Tuple.Create<Func<Object>, string, int>(() => prt36, "prt36", 10),
                 Tuple.Create<Func<Object>, string, int>(() => ecut36, "ecut36", 10),
                 Tuple.Create<Func<Object>, string, int>(() => lcalpc, "lcalpc", 10),
-                Tuple.Create<Func<Object>, string, int>(() => degrad, "degras", 10),
+                Tuple.Create<Func<Object>, string, int>(() => degrad, "degrad", 10),
                 Tuple.Create<Func<Object>, string, int>(() => ishchk, "ishchk", 10),
                 Tuple.Create<Func<Object>, string, int>(() => unlfac, "unlfac", 10),
             };
