@@ -417,7 +417,7 @@ namespace LSDynaSolverExtension
                 if (entities != null)
                 {
                     // There is an object parent (ie CylindricalSupport is parent of InstabilityControl
-                    var restrictedList = entities.ToList().FindAll(o => o.Name == loadName && !(o as IMechanicalUserLoad).Suppressed);
+                    var restrictedList = entities.ToList().FindAll(o => o.Name == loadName && o is IMechanicalUserLoad userLoad && !userLoad.Suppressed);
 
                     try
                     {
@@ -495,7 +495,7 @@ namespace LSDynaSolverExtension
                 {
                     // Duplicates are counted by name among the model's user objects; suppressed
                     // ones are ignored.
-                    var restrictedList = entities.ToList().FindAll(o => o.Name == loadName && !(o as IMechanicalUserLoad).Suppressed);
+                    var restrictedList = entities.ToList().FindAll(o => o.Name == loadName && o is IMechanicalUserLoad userLoad && !userLoad.Suppressed);
 
                     try
                     {
