@@ -76,6 +76,25 @@ namespace Melmedex.Tests.P096
             }
         }
 
+        [Fact]
+        public void AMaterialWithoutAValueItsCardReadsMakesTheModelInvalid()
+        {
+            using (var model = new LSDynaModel())
+            {
+                // A bilinear hardening with its yield strength and no tangent modulus.
+                IMaterial steel = new MaterialClass { NameInSource = "Steel" };
+                AddProperty(steel, "Density", "", "", "Density", 7850.0, "kg m^-3");
+                AddProperty(steel, "Elasticity", "Isotropic", "", "Young's Modulus", 2e11, "Pa", "Poisson's Ratio", 0.3, "");
+                AddProperty(steel, "Isotropic Hardening", "", "Bilinear", "Yield Strength", 2.5e8, "Pa");
+                model.Model.Materials.Add(steel);
+                model.Body.Material = steel;
+
+                Assert.Equal(0, model.Solver.IsAnalysisValid(true));
+                var application = (Melmedex.ACT.Mechanical.MechanicalApplication)((Melmedex.ACT.Mechanical.MechanicalExtensionAPI)model.Extension.ExtensionAPI).Application;
+                Assert.Contains(application.Messages, m => m.Key == "Error" && m.Value.Contains("Tangent Modulus") && m.Value.EndsWith("Steel"));
+            }
+        }
+
         [Theory]
         [InlineData("nmm", 2.7e-09, 1000.0)]
         [InlineData("cgs", 2.7, 100.0)]
