@@ -95,8 +95,8 @@ namespace LSDynaSolverExtension
                 : this(analysis, model)
             {
                 _progressFunc = progressFunc;
-                // Without this subscription _complete is null: RunSolver skips it, and
-                // ExecuteCommandSync() would throw when it calls it.
+                // Without this subscription _complete is null, and RunSolver and
+                // ExecuteCommandSync() skip it.
                 Completed += OnSolutionCompleted;
             }
 
@@ -740,7 +740,10 @@ namespace LSDynaSolverExtension
             {
                 string command = _dyna;
                 var success = ExecuteCommandSync(command);
-                _complete(this);
+                if (_complete != null)
+                {
+                    _complete(this);
+                }
                 return success;
             }
 
