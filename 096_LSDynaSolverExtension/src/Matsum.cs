@@ -94,6 +94,8 @@ namespace LSDynaSolverExtension
             var f = new FileStream(fileName, FileMode.Open, FileAccess.Read, FileShare.Read);
             var reader = new StreamReader(f);
             var partIds = new Dictionary<long, long>();
+            try
+            {
             while (!reader.EndOfStream)
             {
                 var line = reader.ReadLine();
@@ -111,7 +113,11 @@ namespace LSDynaSolverExtension
                     }
                 }
             }
-            f.Close();
+            }
+            finally
+            {
+                f.Close();
+            }
             return partIds;
                       
         }
@@ -128,6 +134,8 @@ namespace LSDynaSolverExtension
             var partcount = 0;
             var isvalues = false;
 
+            try
+            {
             // Text parse: records start after the legend end or the first "time =" line; each
             // "mat.#=" line opens a new material record whose following lines are gathered until
             // the next record or time marker.
@@ -204,7 +212,11 @@ namespace LSDynaSolverExtension
                     }
                 }
             }
-            f.Close();
+            }
+            finally
+            {
+                f.Close();
+            }
 
             // The last record of the file has no following marker, so it is flushed here and the
             // final time block stored under the current time.
