@@ -260,9 +260,10 @@ namespace LSDynaSolverExtension
             }
             catch (IOException ex)
             {
-                // I/O failures are only logged to the console and do not reach the Mechanical
-                // error messages.
+                // I/O failures are logged to the console and reported in the Mechanical error
+                // messages.
                 Console.WriteLine(ex);
+                WriteMechanicalErrorMessage(ex.Message);
             }
             catch (KeyWordFormatException ex)
             {
