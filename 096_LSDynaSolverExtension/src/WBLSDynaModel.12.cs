@@ -430,14 +430,14 @@ namespace LSDynaSolverExtension
                                 directionId = 3;
 
                             
-                            // VAD selects what the curve means: 0 for displacement, 2 for velocity
+                            // VAD selects what the curve means: 2 for displacement, 0 for velocity
                             // and 1 for acceleration.
                             long vadScheme = 0;
                             if (boundaryLoad.BoundaryLoadType == BoundaryLoadTypeEnum.PrescribedDisplacement)
-                                vadScheme = 0;
+                                vadScheme = 2;
                             if (boundaryLoad.BoundaryLoadType == BoundaryLoadTypeEnum.PrescribedVelocity)
                             {
-                                vadScheme = 2;
+                                vadScheme = 0;
                                 var dataType = boundaryLoad.GetVariationDataType(component);
                                 if (_containsDynamicRelaxation)
                                 {
