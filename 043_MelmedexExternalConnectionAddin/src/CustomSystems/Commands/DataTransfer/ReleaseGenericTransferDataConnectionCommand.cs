@@ -25,14 +25,15 @@ namespace Melmedex.ExternalConnectionAddin.CustomSystems.Commands.DataTransfer
         public void Execute(IFullContext context)
         {
             List<Guid> guidInfo;
-            using (context.ContainerReadLock(Entity.Container))
-                guidInfo = (List<Guid>)context.Project.GetProperty(Entity, "Guids");
-            // Only the first occurrence is removed, so a duplicated key stays registered.
-            if (guidInfo.Contains(ConnectionKey))
-                guidInfo.Remove(ConnectionKey);
-
             using (context.ContainerWriteLock(Entity.Container))
+            {
+                guidInfo = (List<Guid>)context.Project.GetProperty(Entity, "Guids");
+                // Only the first occurrence is removed, so a duplicated key stays registered.
+                if (guidInfo.Contains(ConnectionKey))
+                    guidInfo.Remove(ConnectionKey);
+
                 context.Project.SetProperty(Entity, "Guids", guidInfo);
+            }
         }
         #endregion
     }
