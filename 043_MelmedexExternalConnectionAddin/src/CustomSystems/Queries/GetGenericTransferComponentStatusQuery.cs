@@ -42,7 +42,7 @@ namespace Melmedex.ExternalConnectionAddin.CustomSystems.Queries
         public void Execute(IQueryContext context)
         {
             bool requiresEdit = true;
-            ProjectSchematic.State temp = this.DefaultState.State;
+            ProjectSchematic.State temp = this.DefaultState != null ? this.DefaultState.State : default(ProjectSchematic.State);
 
             using (((IReadLockContainer)context).ContainerReadLock(this.Container))
             {
