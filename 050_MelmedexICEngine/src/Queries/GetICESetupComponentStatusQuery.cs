@@ -25,7 +25,7 @@ namespace Melmedex.ICEngine.Queries
 		{
 
 			// DefaultState supplies the fallback state for the final return.
-			Melmedex.ProjectSchematic.State state = DefaultState.State;
+			Melmedex.ProjectSchematic.State state = DefaultState != null ? DefaultState.State : default(Melmedex.ProjectSchematic.State);
 			DataReference matSystem = null;
 			DataContainerReference materialContainer = null;
 
