@@ -19,6 +19,7 @@ namespace LSDynaSolverExtension
 	{
 		private IMechanicalExtAPI _extApi;
 		private readonly IMechanicalUserObject _entity;
+		private readonly List<IGraphicsEntity> _shown = new List<IGraphicsEntity>();
 
 		public RigidAddController(IMechanicalExtAPI api, IMechanicalUserObject entity)
 		{
@@ -63,13 +64,16 @@ namespace LSDynaSolverExtension
 					// Each node is drawn as a point of size 4.
 					IPoint3D ip3d = _extApi.Graphics.Scene.Factory3D.CreatePoint(wp, 4);
 					ip3d.Color = 255;
+					_shown.Add(ip3d);
 				}
 			}
 		}
 
 		public void onhide(IUserObject entity)
 		{
-			_extApi.Graphics.Scene.Remove(_extApi.Graphics.Scene);
+			foreach (var shown in _shown)
+				_extApi.Graphics.Scene.Remove(shown);
+			_shown.Clear();
 		}
 	}
 }

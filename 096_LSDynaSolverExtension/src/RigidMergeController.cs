@@ -17,6 +17,7 @@ namespace LSDynaSolverExtension
 	{
 		private IMechanicalExtAPI _extApi;
 		private readonly IMechanicalUserObject _entity;
+		private readonly List<IGraphicsEntity> _shown = new List<IGraphicsEntity>();
 
 		public RigidMergeController(IMechanicalExtAPI api, IMechanicalUserObject entity)
 		{
@@ -51,13 +52,16 @@ namespace LSDynaSolverExtension
 					geoGraphics.FaceColor = 255;
 					geoGraphics.EdgeColor = 255;
 					geoGraphics.VertexColor = 255;
+					_shown.Add(geoGraphics);
 				}
 			}
 		}
 
 		public void onhide(IUserObject entity)
 		{
-			_extApi.Graphics.Scene.Remove(_extApi.Graphics.Scene);
+			foreach (var shown in _shown)
+				_extApi.Graphics.Scene.Remove(shown);
+			_shown.Clear();
 		}
 	}
 }

@@ -61,6 +61,7 @@ namespace LSDynaSolverExtension
         }
 
         IGraphicsEntity _graphicsentity;
+        readonly List<IGraphicsEntity> _shown = new List<IGraphicsEntity>();
 
         /// <summary>
         /// Draws the plane as two triangles spanning the X and Y axes of the chosen coordinate
@@ -160,6 +161,8 @@ namespace LSDynaSolverExtension
                         // With 0.8 translucency the model stays visible through the plane.
                         leftentity.Translucency = 0.8;
                         rightentity.Translucency = 0.8;
+                        _shown.Add(leftentity);
+                        _shown.Add(rightentity);
                     }
                 }
             }
@@ -167,9 +170,10 @@ namespace LSDynaSolverExtension
 
         void HideRigidWall(IMechanicalExtAPI main)
         {
-            // The scene is passed to its own Remove call, so hiding acts on the whole scene, not
-            // only the two plane shells.
-            _extApi.Graphics.Scene.Remove(_extApi.Graphics.Scene);
+            // Only the two plane shells drawn by ShowRigidWall are removed.
+            foreach (var shown in _shown)
+                _extApi.Graphics.Scene.Remove(shown);
+            _shown.Clear();
         }
 
         /// <summary>
