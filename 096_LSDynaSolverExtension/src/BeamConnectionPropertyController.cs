@@ -74,6 +74,8 @@ namespace LSDynaSolverExtension
                         }
                     }
                 }
+                else
+                    prop.ValueString = "";
             }
             else
                 prop.ValueString = "";
