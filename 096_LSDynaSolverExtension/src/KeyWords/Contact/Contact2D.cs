@@ -20,12 +20,12 @@ namespace LSDynaSolverExtension.KeyWords.Contact
     public class Contact2D : FemContact, IComplexKeyWord, IKeyWord, IKeyWordSubset, ICloneable
     {
         /// <summary>
-        /// heading is declared long here but the property is a string. The fields split into cards
-        /// by width: ID plus heading fill 80, then rows of eight 10-column fields.
+        /// The fields split into cards by width: ID plus heading fill 80, then rows of eight
+        /// 10-column fields.
         /// </summary>
         private static readonly List<Tuple<Type, string, int>> Mydef = new List<Tuple<Type, string, int>> {
         	Tuple.Create(typeof(long), "ID", 10),  
-        	Tuple.Create(typeof(long), "heading", 70),  
+        	Tuple.Create(typeof(string), "heading", 70),  
         	Tuple.Create(typeof(long), "sids", 10),  
         	Tuple.Create(typeof(long), "sidm", 10),  
         	Tuple.Create(typeof(double), "sfact", 10),  
