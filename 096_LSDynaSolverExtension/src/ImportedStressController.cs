@@ -273,8 +273,8 @@ namespace LSDynaSolverExtension
             writer.WriteLine("/COM, Import Stresses from Explicit Calculation");
             string Lstep = "LSTEP";
             string Sbstep = "SBSTEP";
-            string FlagInput = "input";
-            string FlagRst = "rst";
+            string FlagInput = Path.GetFileNameWithoutExtension(this.ResultFile);
+            string FlagRst = Path.GetExtension(this.ResultFile).TrimStart('.');
 
             // Stabilization
             var stab = load.Properties["Stabilization"] as ISimPropertyGroup;
