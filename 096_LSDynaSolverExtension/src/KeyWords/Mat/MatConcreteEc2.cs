@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using Melmedex.ACT.Interfaces.Geometry;
 using Melmedex.ACT.Interfaces.Mechanical;
 using Melmedex.Core.Units;
@@ -186,11 +187,21 @@ namespace LSDynaSolverExtension.KeyWords.Mat
        
 
         /// <summary>
-        /// Only density is checked here; every other concrete property is read in Create without a
-        /// prior existence check.
+        /// Density is checked, and so is every concrete property whose first entry Create reads.
         /// </summary>
         public bool IsCompletelyDefinedBy(IMaterial material, IMechanicalExtAPI api)
-            => M.HasDensity(material);
+            => M.HasDensity(material)
+               && new[]
+               {
+                   ConcretePropertiesEnum.CompressiveStrength, ConcretePropertiesEnum.TensileStressToCauseCracking,
+                   ConcretePropertiesEnum.FractionOfReinforcmentInXAxis, ConcretePropertiesEnum.FractionOfReinforcmentInYAxis,
+                   ConcretePropertiesEnum.YoungsModulusOfReinforcement, ConcretePropertiesEnum.PoissonRatioOfReinforcement,
+                   ConcretePropertiesEnum.UltimateStressOfReinforcement, ConcretePropertiesEnum.StrainToFullyOpenAcrack,
+                   ConcretePropertiesEnum.MaximumFrictionShearStressOnCrackPlanes,
+                   ConcretePropertiesEnum.MaximumThroughThicknessShearStressAfterCracking,
+                   ConcretePropertiesEnum.StrainParameterForAggregateInterlock, ConcretePropertiesEnum.YoungModulusOfConcrete,
+                   ConcretePropertiesEnum.PoissonRatioOfConcrete
+               }.All(prop => M.GetPropertyForConcrete(material, prop).Any());
 
         /// <summary>
         /// Only solid and sheet bodies accept this material; line bodies and any other body type

@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using Melmedex.ACT.Interfaces.Geometry;
 using Melmedex.ACT.Interfaces.Mechanical;
 using Melmedex.EngineeringData;
@@ -405,12 +406,18 @@ namespace LSDynaSolverExtension.KeyWords.Mat
         }
 
         /// <summary>
-        /// Density is the only property checked here, yet Create also reads moduli and Poisson
-        /// ratios through GetPropertyForElasticity.
+        /// Density is checked, and so are the moduli and Poisson ratios that Create reads through
+        /// GetPropertyForElasticity.
         /// </summary>
         public bool IsCompletelyDefinedBy(IMaterial material, IMechanicalExtAPI api)
         {
-            return material.HasDensity();
+            return material.HasDensity()
+                && new[]
+                {
+                    ElasticityProperties.YoungModulusX, ElasticityProperties.YoungModulusY, ElasticityProperties.YoungModulusZ,
+                    ElasticityProperties.ShearModulusXy, ElasticityProperties.ShearModulusXz, ElasticityProperties.ShearModulusYz,
+                    ElasticityProperties.PoissonRatioXy, ElasticityProperties.PoissonRatioXz, ElasticityProperties.PoissonRatioYz
+                }.All(prop => material.GetPropertyForElasticity(prop).Any());
         }
 
         /// <summary>

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using Melmedex.ACT.Interfaces.Geometry;
 using Melmedex.ACT.Interfaces.Mechanical;
 using Melmedex.EngineeringData.Material;
@@ -193,11 +194,14 @@ namespace LSDynaSolverExtension.KeyWords.Mat
         }
 
         /// <summary>
-        /// Only density is checked, although Create also reads three JWL properties.
+        /// Density is checked, and so are the three JWL properties that Create reads.
         /// </summary>
         public bool IsCompletelyDefinedBy(IMaterial material, IMechanicalExtAPI api)
         {
-            return material.HasDensity();
+            return material.HasDensity()
+                && material.GetPropertyForJWL(JWLPropertiesEnum.DetonationVelocity).Any()
+                && material.GetPropertyForJWL(JWLPropertiesEnum.ChapmanJougetPressure).Any()
+                && material.GetPropertyForJWL(JWLPropertiesEnum.DetonationBulkModulus).Any();
         }
 
         /// <summary>

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using Melmedex.ACT.Interfaces.Geometry;
 using Melmedex.ACT.Interfaces.Mechanical;
 using Melmedex.EngineeringData.Material;
@@ -74,11 +75,13 @@ namespace LSDynaSolverExtension.KeyWords.Mat
         {
             // N.A.
         }
-        public bool IsCompletelyDefinedBy(IMaterial material, IMechanicalExtAPI api)
+        public virtual bool IsCompletelyDefinedBy(IMaterial material, IMechanicalExtAPI api)
         {
-            // Only density is required here, although Create also reads C01, C10 and D1.
-            return material.HasDensity();
-           
+            // Density is required, and so are C01, C10 and D1, which Create reads.
+            return material.HasDensity()
+                && material.GetpropertyForHyperElasticity(HyperElasticityProperties.MaterialConstantC01).Any()
+                && material.GetpropertyForHyperElasticity(HyperElasticityProperties.MaterialConstantC10).Any()
+                && material.GetpropertyForHyperElasticity(HyperElasticityProperties.IncompressibilityParameterD1).Any();
         }
 
         public virtual IMaterialKeyWord Create(IMaterial material)

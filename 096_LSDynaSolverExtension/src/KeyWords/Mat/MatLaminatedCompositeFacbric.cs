@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using LSDynaSolverExtension;
 using LSDynaSolverExtension.FEM;
 using LSDynaSolverExtension.KeyWords.Define;
@@ -195,12 +196,18 @@ namespace LSDynaSolverExtension.KeyWords.Mat
         #endregion
 
         /// <summary>
-        /// Only density is checked here. Create still reads all three Young's moduli, all three
-        /// shear moduli and the Poisson ratios unconditionally.
+        /// Density is checked, and so are all three Young's moduli, all three shear moduli and the
+        /// Poisson ratios, which Create reads unconditionally.
         /// </summary>
         public bool IsCompletelyDefinedBy(IMaterial material, IMechanicalExtAPI api)
         {
-            return material.HasDensity();
+            return material.HasDensity()
+                && new[]
+                {
+                    ElasticityProperties.YoungModulusX, ElasticityProperties.YoungModulusY, ElasticityProperties.YoungModulusZ,
+                    ElasticityProperties.ShearModulusXy, ElasticityProperties.ShearModulusXz, ElasticityProperties.ShearModulusYz,
+                    ElasticityProperties.PoissonRatioXy, ElasticityProperties.PoissonRatioXz, ElasticityProperties.PoissonRatioYz
+                }.All(prop => material.GetPropertyForElasticity(prop).Any());
         }
 
         public bool MaterialIsAppropriateForBodyType(GeoBodyTypeEnum bodytype, IMaterial edaMat, IMechanicalExtAPI main)

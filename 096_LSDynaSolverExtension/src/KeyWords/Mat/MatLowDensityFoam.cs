@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using LSDynaSolverExtension;
 using LSDynaSolverExtension.FEM;
 using Melmedex.EngineeringData.Material;
@@ -123,12 +124,16 @@ namespace LSDynaSolverExtension.KeyWords.Mat
         #region IMaterialDefinitionChecker
 
         /// <summary>
-        /// Both density and elasticity are required. Create also reads several foam properties, and
-        /// those are not checked here.
+        /// Density, elasticity and the five foam properties that Create reads are required.
         /// </summary>
         public bool IsCompletelyDefinedBy(IMaterial material, IMechanicalExtAPI api)
         {
-            return material.HasDensityAndElasticity();
+            return material.HasDensityAndElasticity()
+                && material.GetpropertyForFoam(FoamPropertiesEnum.MaximumTensileStress).Any()
+                && material.GetpropertyForFoam(FoamPropertiesEnum.CreepDecayConstant).Any()
+                && material.GetpropertyForFoam(FoamPropertiesEnum.HystereticUnloadingFactor).Any()
+                && material.GetpropertyForFoam(FoamPropertiesEnum.ShapeFactor).Any()
+                && material.GetpropertyForFoam(FoamPropertiesEnum.StiffnessCoefficient).Any();
         }
 
         public bool MaterialIsAppropriateForBodyType(GeoBodyTypeEnum bodytype, IMaterial edaMat, IMechanicalExtAPI main)

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using LSDynaSolverExtension.FEM;
 using Melmedex.ACT.Interfaces.Geometry;
 using Melmedex.ACT.Interfaces.Mechanical;
@@ -127,12 +128,15 @@ namespace LSDynaSolverExtension.KeyWords.Mat
         public bool HasOwnFailureModel { get { return false; } }
 
         /// <summary>
-        /// Only density is required here; the Ogden constants are read in Create whatever this
-        /// returns.
+        /// Density is required, and so are MU1, ALPHA1 and D1, which Create reads whatever the
+        /// definition method.
         /// </summary>
         public bool IsCompletelyDefinedBy(IMaterial material, IMechanicalExtAPI api)
         {
-            return material.HasDensity();
+            return material.HasDensity()
+                && material.GetpropertyForHyperElasticity(HyperElasticityProperties.MaterialConstantMu1).Any()
+                && material.GetpropertyForHyperElasticity(HyperElasticityProperties.MaterialConstantAlpha1).Any()
+                && material.GetpropertyForHyperElasticity(HyperElasticityProperties.IncompressibilityParameterD1).Any();
         }
 
         /// <summary>
@@ -228,6 +232,16 @@ namespace LSDynaSolverExtension.KeyWords.Mat
     public class MatHyperElasticRubber2 : MatHyperElasticRubber
     {
         public override string DeviatoriqueBehavior { get { return "Yeoh"; } }
+
+        /// <summary>
+        /// Yeoh has no C01, so density, C10 and D1, which Create reads, are required.
+        /// </summary>
+        public override bool IsCompletelyDefinedBy(IMaterial material, IMechanicalExtAPI api)
+        {
+            return material.HasDensity()
+                && material.GetpropertyForHyperElasticity(HyperElasticityProperties.MaterialConstantC10).Any()
+                && material.GetpropertyForHyperElasticity(HyperElasticityProperties.IncompressibilityParameterD1).Any();
+        }
 
         /// <summary>
         /// Yeoh model: C10 is always read, C20 from 2nd order on, and C30 only for 3rd order.
