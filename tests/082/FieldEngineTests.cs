@@ -174,10 +174,12 @@ namespace Melmedex.Tests.P082
         }
 
         [Fact]
-        public void SelectionsAreFilteredByIntegerPropertiesAndNoneByAPropertyTheyLack()
+        public void IntegerPropertiesAreFilteredAndReadAsNumbersAndAPropertyTheyLackFiltersNone()
         {
             var first = Create("Filter", "SelectionSet", _nodes, "Property", NodeModel.Layer, "Comparator", Comparator.Equal, "Value", 1.0);
             Assert.Equal(new object[] { 1L, 4L }, Items(first.GetValue()));
+            var layers = Create("Property", "Location", _nodes, "Property", NodeModel.Layer);
+            Assert.Equal(new object[] { 1.0, 2.0, 0.0, 1.0 }, Items(layers.GetValue()));
 
             var unknown = Create("Filter", "SelectionSet", _nodes, "Property", 9UL, "Comparator", Comparator.Equal, "Value", 1.0);
             Assert.Empty(Items(unknown.GetValue()));

@@ -1,3 +1,4 @@
+using System;
 using System.Collections;
 using System.Collections.Generic;
 using Melmedex.ACT.FieldEngine.Core;
@@ -69,8 +70,8 @@ namespace Melmedex.ACT.FieldEngine.Fields
             var data = new List<object>();
             foreach (var o in locationValue)
             {
-                // Each property value must unbox as a double, or the cast throws.
-                var value = (double)location.Model.GetPropertyValueForSelectableEntity(location.ReturnType, o, prop);
+                // Any boxed numeric property value is converted to double.
+                var value = (double)Convert.ChangeType(location.Model.GetPropertyValueForSelectableEntity(location.ReturnType, o, prop), typeof(double));
                 data.Add(value);
             }
 
