@@ -19,6 +19,7 @@ namespace Melmedex.ACT.Language.Core
 
         protected IDictionary<string, object> Inputs = new Dictionary<string, object>();
         protected IDictionary<string, object> Outputs = new Dictionary<string, object>();
+        private readonly Dictionary<string, EventHandler> inputHandlers = new Dictionary<string, EventHandler>();
 
         public ActionInstance(ActionDefinition definition, int id, string workflowName)
         {
@@ -75,12 +76,23 @@ namespace Melmedex.ACT.Language.Core
             if (!Inputs.ContainsKey(inputName))
                 return;
 
+            EventHandler oldHandler;
+            if (inputHandlers.TryGetValue(inputName, out oldHandler))
+            {
+                var oldArgument = Inputs[inputName] as IExpressionArgument;
+                if (oldArgument != null)
+                    oldArgument.Changed -= oldHandler;
+                inputHandlers.Remove(inputName);
+            }
+
             Inputs[inputName] = value;
             OnPropertyChanged(inputName);
 
             if (value is IExpressionArgument)
             {
-                (value as IExpressionArgument).Changed += (sender, arg) => { OnPropertyChanged(inputName); };
+                EventHandler handler = (sender, arg) => { OnPropertyChanged(inputName); };
+                (value as IExpressionArgument).Changed += handler;
+                inputHandlers[inputName] = handler;
             }
         }
 
