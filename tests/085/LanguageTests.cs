@@ -190,6 +190,7 @@ namespace Melmedex.Tests.P085
             Helpers.UnRegisterMethods("P085Calc", calculator);
             Assert.Null(_repository.FindAction("P085Calc.Receive"));
             Assert.Null(_repository.FindOperator("P085Calc.Add"));
+            Assert.Empty(_repository.GetOperatorDefinitionsByCategory("P085Calc"));
         }
     }
 }

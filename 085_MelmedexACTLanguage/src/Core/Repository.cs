@@ -155,8 +155,14 @@ namespace Melmedex.ACT.Language.Core
         public void UnRegisterOperator(string name)
         {
             OperatorDefinition def;
-            // The operator stays in its category list after removal.
-            _operators.TryRemove(name, out def);
+            // The operator is removed from the name map and from its category list.
+            if (_operators.TryRemove(name, out def))
+            {
+                List<OperatorDefinition> list;
+                if (_operatorsByCategory.TryGetValue(def.Category.Identifier, out list))
+                    lock (list)
+                        list.Remove(def);
+            }
         }
 
         public IEnumerable<ActionDefinition> GetActionDefinitionsByCategory(string catId)
@@ -202,14 +208,20 @@ namespace Melmedex.ACT.Language.Core
             // Same "Category.Name" key rule as actions; duplicates are ignored.
             if (_operators.TryAdd(def.Category.Identifier + "." + def.Name, def))
             {
-                _operatorsByCategory[def.Category.Identifier].Add(def);
+                var list = _operatorsByCategory[def.Category.Identifier];
+                lock (list)
+                    list.Add(def);
             }
         }
         
         public IEnumerable<OperatorDefinition> GetOperatorDefinitionsByCategory(string catId)
         {
             // Unknown category throws on first enumeration, not at the call.
-            foreach (var def in _operatorsByCategory[catId])
+            var list = _operatorsByCategory[catId];
+            OperatorDefinition[] snapshot;
+            lock (list)
+                snapshot = list.ToArray();
+            foreach (var def in snapshot)
                 yield return def;
         }
 
@@ -376,7 +388,9 @@ namespace Melmedex.ACT.Language.Core
             if (_events.TryAdd(def.Category.Identifier + "." + def.Name, def)) 
             {
                 // The category must already be registered, otherwise this indexer throws.
-                _eventsByCategory[def.Category.Identifier].Add(def);
+                var list = _eventsByCategory[def.Category.Identifier];
+                lock (list)
+                    list.Add(def);
             }
         }
         
@@ -387,14 +401,24 @@ namespace Melmedex.ACT.Language.Core
         public void UnEventAction(string name)
         {
             EventDefinition def;
-            // Removal leaves the event in its category list.
-            _events.TryRemove(name, out def);
+            // The event is removed from the name map and from its category list.
+            if (_events.TryRemove(name, out def))
+            {
+                List<EventDefinition> list;
+                if (_eventsByCategory.TryGetValue(def.Category.Identifier, out list))
+                    lock (list)
+                        list.Remove(def);
+            }
         }
 
         public IEnumerable<EventDefinition> GetEventDefinitionsByCategory(string catId)
         {
             // Unknown category throws on first enumeration.
-            foreach (var def in _eventsByCategory[catId])
+            var list = _eventsByCategory[catId];
+            EventDefinition[] snapshot;
+            lock (list)
+                snapshot = list.ToArray();
+            foreach (var def in snapshot)
                 yield return def;
         }
         
