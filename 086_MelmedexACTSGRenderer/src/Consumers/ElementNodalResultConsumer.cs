@@ -79,12 +79,14 @@ namespace Melmedex.ACT.SGRenderer.Consumers
                 _values.Add(new Tuple<int, int>(elementNodeId, nodeId), Convert.ToDouble(enum2.Current));
             }
 
-            // The new contour is created before Clear, and Clear nulls the values that
-            // GetElemNodeValue reads.
+            // The new contour is created before Clear, and the values that GetElemNodeValue
+            // reads are kept across Clear.
             var entity = (_component.Scene.Factory3D as GraphicsAPI.Factory3D).CreateElementNodalContour(_meshData, GetElemNodeValue, "Length", "m");
             if (_contourEntity != null)
             {
+                var values = _values;
                 Clear();
+                _values = values;
             }
             _contourEntity = entity;
             _wasEvaluated = true;

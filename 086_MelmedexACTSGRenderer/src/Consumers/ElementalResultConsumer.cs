@@ -73,12 +73,14 @@ namespace Melmedex.ACT.SGRenderer.Consumers
                 _values.Add(Convert.ToInt32(enumerator.Current), Convert.ToDouble(enum2.Current));
             }
 
-            // The contour is created before the old one is cleared, and Clear nulls the values the
-            // new contour reads through GetElementValue.
+            // The contour is created before the old one is cleared, and the values the new
+            // contour reads through GetElementValue are kept across Clear.
             var entity = (_component.Scene.Factory3D as GraphicsAPI.Factory3D).CreateElementalContour(_meshData, GetElementValue, "Length", "m");
             if (_contourEntity != null)
             {
+                var values = _values;
                 Clear();
+                _values = values;
             }
             _contourEntity = entity;
             _wasEvaluated = true;
