@@ -16,7 +16,7 @@ namespace Melmedex.Stubs.DesignXplorerEngine
     [Serializable]
     public class DXDataTable : IDXDataTable, IExportableObject, Melmedex.DesignXplorer.ObjectManager.IPersistentObject
     {
-        public DXDataTable() { SessionMgr.Last?.Tables.Add(this); }
+        public DXDataTable() { SessionMgr.InUse?.Tables.Add(this); }
         /// <summary>The table's ID in its session (017 saves it and finds the table again by it).</summary>
         public string PersistentID { get; } = "DataTable." + Guid.NewGuid();
         private readonly List<string> _rows = new List<string>();

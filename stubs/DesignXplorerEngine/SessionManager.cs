@@ -36,9 +36,12 @@ namespace Melmedex.Stubs.DesignXplorerEngine
             }
         }
         internal IEnumerable<DXContext> Contexts => _contexts;
-        /// <summary>The data tables made while the session is the last made (see DXDataTable), written and read with it.</summary>
+        /// <summary>The data tables made while the session is in use (see DXDataTable), written and read with it.</summary>
         internal List<DXDataTable> Tables = new List<DXDataTable>();
-        internal static SessionMgr Last { get { lock (Sessions) return Sessions.Select(s => s.Target as SessionMgr).LastOrDefault(s => s != null); } }
+        /// <summary>The session in use: the last that a context joined and that is not cleared since, else the last made (a
+        /// session that another caller made later and dropped is not it).</summary>
+        internal static SessionMgr InUse { get { lock (Sessions) return joined.Target as SessionMgr ?? Sessions.Select(s => s.Target as SessionMgr).LastOrDefault(s => s != null); } }
+        private static readonly WeakReference joined = new WeakReference(null);
         /// <summary>The last numbers given to a design set and a model of the session's contexts.</summary>
         internal int NextDesignSet, NextMetaModel;
 
@@ -68,6 +71,7 @@ namespace Melmedex.Stubs.DesignXplorerEngine
         {
             _contexts.Clear();
             Tables.Clear();
+            lock (Sessions) if (joined.Target == this) joined.Target = null;
         }
         /// <summary>Writes the contexts (their models, settings, fits and design sets), the data tables and the design-set cache in the
         /// runtime's binary form; a parameter set is written as its ID in the parameter manager (saved on its own, see
@@ -102,6 +106,7 @@ namespace Melmedex.Stubs.DesignXplorerEngine
         /// <summary>The context's design sets and models are numbered in the session.</summary>
         private void Join(DXContext context)
         {
+            lock (Sessions) joined.Target = this;
             context.Session = this;
             ((DesignSetMgr)context.DesignSetManager).Session = this;
             ((MetaModelMgr)context.MetaModelManager).Session = this;
