@@ -44,7 +44,6 @@ namespace LSDynaSolverExtension
             List<RbdoutValue> results = new List<RbdoutValue>();
             // Each block is stored under its own header's time when the next header arrives, and
             // the last block under the last time read.
-            double time = 0;
             double prevtime = 0;
             int times = 0;
             long currid = 0;
@@ -82,7 +81,6 @@ namespace LSDynaSolverExtension
                         {
                             values[prevtime] = results;
                             prevtime = t;
-                            time = t;
                             results = new List<RbdoutValue>();
                         }
                         else
@@ -129,7 +127,6 @@ namespace LSDynaSolverExtension
                     }
                 }
             }
-            fileStream.Close();
             // The final block is stored under the last time read, which may overwrite an entry
             // already keyed by the same time.
             values[prevtime] = results;
