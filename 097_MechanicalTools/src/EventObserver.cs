@@ -63,7 +63,7 @@ namespace MechanicalTools
 				{
 					if (IntPtr.Size == 4) // 32-bit pointer; 32-bit application
 					{
-						return "Win64";
+						return "Win32";
 					}
 					else if (IntPtr.Size == 8) // 64-bit pointer; 64-bit application
 					{
