@@ -182,7 +182,7 @@ namespace MechanicalTools
         {
             var numseq = _externalloadObj.NumSequenceEntries;
          
-            // Empty when there is no magnitude load variation or no Time and Real Value columns.
+            // Empty when there is no magnitude load variation or no Time, Real Value and Entity Id columns.
             var all = new Dictionary<double, Dictionary<long, Quantity>>();
             var loadvar = GetLoadVariation();
             // Filled but never returned.
@@ -210,7 +210,7 @@ namespace MechanicalTools
                         break;
                 }
             }
-            if (timeindex != -1 && valueindex != -1)
+            if (timeindex != -1 && valueindex != -1 && idindex != -1)
             {
                 var cdata = loadvar.NumData;
                 var loadnums = (int)numseq;
@@ -221,8 +221,7 @@ namespace MechanicalTools
                 {
                     object sync = new object();
                     var result = new Dictionary<long, Quantity>();
-                    // Assumes an "Entity Id" column; without it the index is -1 and the cast wraps
-                    // to a huge unsigned index.
+                    // The "Entity Id" column is known to be present here.
                     var idvariable = loadvar.Variables[(uint)idindex];
                     var valuevariable = loadvar.Variables[(uint)valueindex];
                     var timevariable = loadvar.Variables[(uint)timeindex];
