@@ -180,7 +180,7 @@ namespace MechanicalTools
         public Dictionary<double, Dictionary<int, Quantity>> GetVariableData()
         {
             var numseq = _externalloadObj.NumSequenceEntries;
-            // Empty when there is no magnitude load variation or no step and Real Value columns.
+            // Empty when there is no magnitude load variation or no step, Real Value or Entity Id column.
             var all = new Dictionary<double, Dictionary<int, Quantity>>();
             var loadvar = GetLoadVariation();
             if (loadvar == null) return all;
@@ -209,7 +209,7 @@ namespace MechanicalTools
                         break;
                 }
             }
-            if (timeindex != -1 && valueindex != -1)
+            if (timeindex != -1 && valueindex != -1 && idindex != -1)
             {
                 var cdata = loadvar.NumData;
                 var loadnums = (int)numseq;
@@ -219,8 +219,7 @@ namespace MechanicalTools
                 {
                     object sync = new object();
                     var result = new Dictionary<int, Quantity>();
-                    // Assumes an "Entity Id" column; without it the index is -1 and the cast wraps
-                    // to a huge unsigned index.
+                    // The "Entity Id" column is known to be present here.
                     var idvariable = loadvar.Variables[(uint)idindex];
                     var valuevariable = loadvar.Variables[(uint)valueindex];
                     var timevariable = loadvar.Variables[(uint)timeindex];
