@@ -23,10 +23,10 @@ namespace MechanicalTools
             GCHandle h = GCHandle.Alloc(buffer, GCHandleType.Pinned);
             IntPtr ptr = h.AddrOfPinnedObject();
             int ierr = H5Aread(attributeId.Id, dataTypeId.Id, ptr);
-            // When the read fails, the exception is thrown before Free, so the pinned handle is
-            // never released on that path.
+            // When the read fails, the pinned handle is released before the exception is thrown.
             if (ierr < 0)
             {
+                h.Free();
                 throw new HDF5Exception("H5Aread failed in HDF5.");
             }
             h.Free();
