@@ -33,9 +33,15 @@ namespace MechanicalTools
         public static void Read<T>(H5DatasetId dataSetId, H5DataTypeId memTypeId, T[] buffer)
         {
             GCHandle h = GCHandle.Alloc(buffer, GCHandleType.Pinned);
-            IntPtr ptr = h.AddrOfPinnedObject();
-            ReadInIntPr(dataSetId, memTypeId, ptr);
-            h.Free();
+            try
+            {
+                IntPtr ptr = h.AddrOfPinnedObject();
+                ReadInIntPr(dataSetId, memTypeId, ptr);
+            }
+            finally
+            {
+                h.Free();
+            }
         }
 
         /// <summary>
@@ -45,17 +51,29 @@ namespace MechanicalTools
         public static void Read<T>(H5DatasetId dataSetId, H5DataTypeId memTypeId, T[,] buffer)
         {
             GCHandle h = GCHandle.Alloc(buffer, GCHandleType.Pinned);
-            IntPtr ptr = h.AddrOfPinnedObject();
-            ReadInIntPr(dataSetId, memTypeId, ptr);
-            h.Free();
+            try
+            {
+                IntPtr ptr = h.AddrOfPinnedObject();
+                ReadInIntPr(dataSetId, memTypeId, ptr);
+            }
+            finally
+            {
+                h.Free();
+            }
         }
 
         public static void Read<T>(H5DatasetId dataSetId, H5DataTypeId memTypeId, T[, ,] buffer)
         {
             GCHandle h = GCHandle.Alloc(buffer, GCHandleType.Pinned);
-            IntPtr ptr = h.AddrOfPinnedObject(); ;
-            ReadInIntPr(dataSetId, memTypeId, ptr);
-            h.Free();
+            try
+            {
+                IntPtr ptr = h.AddrOfPinnedObject(); ;
+                ReadInIntPr(dataSetId, memTypeId, ptr);
+            }
+            finally
+            {
+                h.Free();
+            }
         }
 
         /// <summary>
