@@ -57,21 +57,28 @@ namespace MechanicalTools
         {
             H5GroupId groupId = H5G.Open(Id, groupName);
 
-            Int64 numObjects = H5GExt.GetNumObjects(groupId);
-
             int ierr = 0;
-            while (startIndex < numObjects)
+            try
             {
-                string objectName = H5GExt.GetObjectNameByIndex(groupId, (UInt64)startIndex);
-                ierr = func(groupId, objectName, parameters);
-                // A negative callback result throws, and the opened group is then left unclosed. A
-                // positive result does not stop the loop; only the last result is returned.
-                if (ierr < 0)
-                    throw new  HDF5Exception("H5Giterate failed in HDF5.");
-                ++startIndex;
-            }
+                Int64 numObjects = H5GExt.GetNumObjects(groupId);
 
-            H5G.Close(groupId);
+                while (startIndex < numObjects)
+                {
+                    string objectName = H5GExt.GetObjectNameByIndex(groupId, (UInt64)startIndex);
+                    ierr = func(groupId, objectName, parameters);
+                    // A negative callback result throws, and the opened group is still closed. A
+                    // positive result stops the loop and is returned.
+                    if (ierr < 0)
+                        throw new  HDF5Exception("H5Giterate failed in HDF5.");
+                    ++startIndex;
+                    if (ierr > 0)
+                        break;
+                }
+            }
+            finally
+            {
+                H5G.Close(groupId);
+            }
 
             return ierr;
         }
