@@ -118,11 +118,12 @@ public class RemoteMechanicalUserSolver : IDisposable
                     var cb = "onremotesolve";
                     
                     // Script member names are compared in lower case, so a controller method
-                    // spelled OnRemoteSolve is found by the check. The reflection lookup on the
-                    // next line then uses the exact lower-case name.
-                    if (_scope.Engine.Operations.GetMemberNames(obj).Any(name => name.ToLower() == cb))
+                    // spelled OnRemoteSolve is found by the check. The reflection lookup then uses
+                    // the name as the controller spells it.
+                    var mname = _scope.Engine.Operations.GetMemberNames(obj).FirstOrDefault(name => name.ToLower() == cb);
+                    if (mname != null)
                     {
-                        var md = obj.GetType().GetMethod(cb);
+                        var md = obj.GetType().GetMethod(mname);
                         md.Invoke(obj, new object[] { _solver});
                     }
                 }
@@ -224,12 +225,12 @@ public class RemoteMechanicalUserSolver : IDisposable
     }
 
     /// <summary>
-    /// Detaching relies on the constructor having created both attachers.
+    /// Detaches only the attachers that the constructor created.
     /// </summary>
     public void Dispose()
     {
-        _processingStateStarted.Dettach(OnProcessingStateStarted);
-        _processingStateFinished.Dettach(OnProcessingStateFinished);
+        _processingStateStarted?.Dettach(OnProcessingStateStarted);
+        _processingStateFinished?.Dettach(OnProcessingStateFinished);
 
     }
 
