@@ -641,13 +641,13 @@ namespace MechanicalTools
                         Lengthunitcategory);
                     if (ThicknessObj.ShellOffset == DSShellOffsetType.Top)
                     {
-                        // Top gives the negative full thickness and Bottom the positive one. For
-                        // example, a thickness of 2 gives -2 for Top and 2 for Bottom.
-                        return new Quantity(-totalThickness, theUnitString);
+                        // Top gives the negative half thickness and Bottom the positive one. For
+                        // example, a thickness of 2 gives -1 for Top and 1 for Bottom.
+                        return new Quantity(-totalThickness / 2, theUnitString);
                     }
                     if (ThicknessObj.ShellOffset == DSShellOffsetType.Bottom)
                     {
-                        return new Quantity(totalThickness, theUnitString);
+                        return new Quantity(totalThickness / 2, theUnitString);
                     }
                 }
                 return new Quantity(0, theUnitString);
@@ -718,15 +718,14 @@ namespace MechanicalTools
                 var quantityoffset = new Quantity(offsetValue, offsetString);
                 if (thicknessObject.ShellOffset == DSShellOffsetType.Top)
                 {
-                    // Top and Bottom use half of TotalThickness, which is not passed through the
-                    // unit conversion used for the membrane offset, unlike the simple wrapper's
-                    // Offset, which uses the full converted thickness. For example, a total of 4
-                    // gives -2 for Top and 2 for Bottom.
-                    _quantityoffset = new Quantity(-thicknessObject.TotalThickness / 2, offsetString);
+                    // Top and Bottom use half of TotalThickness, passed through the same unit
+                    // conversion as the membrane offset, like the simple wrapper's Offset. For
+                    // example, a total of 4 gives -2 for Top and 2 for Bottom.
+                    _quantityoffset = new Quantity(-UnitsLayer.ConvertToConsistentUnitSystem(thicknessObject.TotalThickness, _main, Lengthunitcategory) / 2, offsetString);
                 }
                 else if (thicknessObject.ShellOffset == DSShellOffsetType.Bottom)
                 {
-                    _quantityoffset = new Quantity(thicknessObject.TotalThickness / 2, offsetString);
+                    _quantityoffset = new Quantity(UnitsLayer.ConvertToConsistentUnitSystem(thicknessObject.TotalThickness, _main, Lengthunitcategory) / 2, offsetString);
                 }
                 else if (thicknessObject.ShellOffset == DSShellOffsetType.User)
                 {

@@ -1,6 +1,8 @@
 using System.Collections.Generic;
 using MechanicalTools;
 using Melmedex.ACT.Mechanical;
+using Melmedex.Common.Interop.DSObjectsAuto;
+using Melmedex.Common.Interop.DSObjectTypes;
 using Melmedex.Common.Interop.DSWBApplet;
 using Melmedex.Common.Interop.WBUnitTypes;
 using Melmedex.Common.Interop.WBUtils;
@@ -36,6 +38,24 @@ namespace Melmedex.Tests.P097
             public dynamic UnitSystem { get; set; }
         }
 
+        /// <summary>A shell thickness of the editor, uniform or layered, with no layers listed.</summary>
+        private class Section : IDSThicknessAuto
+        {
+            public dynamic ComponentSelection { get; set; }
+            public dynamic CoordinateSystemSelection { get; set; }
+            public dynamic GeometryDefineBy { get; set; }
+            public dynamic GetThicknessType() { return null; }
+            public dynamic MembraneOffset { get; set; } = 0.0;
+            public dynamic ShellOffset { get; set; }
+            public dynamic Suppressed { get; set; }
+            public dynamic Thickness { get; set; }
+            public dynamic ThicknessNumberLayers { get; set; } = 0;
+            public dynamic TotalThickness { get; set; }
+            public dynamic get_ThicknessLayerInfoAngleByIndex(object a0) { return null; }
+            public dynamic get_ThicknessLayerInfoMaterialByIndex(object a0) { return null; }
+            public dynamic get_ThicknessLayerInfoThicknessByIndex(object a0) { return null; }
+        }
+
         private static MechanicalExtensionAPI Api(UnitSystem units)
         {
             var model = new MechanicalDataModel();
@@ -53,6 +73,17 @@ namespace Melmedex.Tests.P097
             Assert.Equal(2000.0, value);
             Assert.Single(units.Conversions);
             Assert.Equal(WBUnitSystemType.W_SI_MM_TON_MJ_s_UST, units.Conversions[0][2]);
+        }
+
+        [Fact]
+        public void AShellOffsetToItsTopOrBottomLiesHalfItsConvertedThicknessFromTheMidPlane()
+        {
+            var api = Api(new UnitSystem { Type = WBUnitSystemType.W_SI_MM_TON_C_MJ_S_UST });
+
+            var uniform = new SimpleThicknessWrapper(api, new Section { ShellOffset = DSShellOffsetType.Top, Thickness = 2.0 });
+            Assert.Equal(-1000.0, uniform.Offset.Value);
+            var layered = new CompositeThicknessWrapper(api, new Section { ShellOffset = DSShellOffsetType.Bottom, TotalThickness = 4.0 });
+            Assert.Equal(2000.0, layered.Offset.Value);
         }
 
         [Fact]
