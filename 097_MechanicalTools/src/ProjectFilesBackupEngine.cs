@@ -122,7 +122,7 @@ namespace MechanicalTools
 
                 //Special Case: While the file structure is .wbpj and systemdata file, we will be backing up the 
                 //wbpj file with a special name as described in the BackupWBProjectFile method.
-                if (fileInfo.Name == _projectFileName)
+                if (fileInfo.Name == _projectFileName + ".wbpj")
                     return BackupWBProjectFile();
 
                 // The file must lie inside the project files directory. Otherwise the prefix strip
