@@ -140,9 +140,10 @@ public class RemoteMechanicalUserSolver : IDisposable
             var controller = _solver.Controller;
             // The getreader callback is optional; without it no index file is written and no post
             // provider is set up.
-            if (_scope.Engine.Operations.GetMemberNames(controller).Any(name => name.ToLower() == "getreader"))
+            var getreader = _scope.Engine.Operations.GetMemberNames(controller).FirstOrDefault(name => name.ToLower() == "getreader");
+            if (getreader != null)
             {
-                var md = controller.GetType().GetMethod("getreader");
+                var md = controller.GetType().GetMethod(getreader);
                 var o = md.Invoke(controller, new object[] { _solver });
                 var readers = o as IEnumerable<string>;
 
