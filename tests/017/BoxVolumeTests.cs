@@ -181,7 +181,7 @@ namespace Melmedex.Tests.P017
                 "Parameters.SetParametricTableRowValues ParametricTable=$t RowIndex=15 RowValues=[\"4.2\", \"3.1\", \"2.1\", \"27.342\"]",
             }, (runner, text) =>
             {
-                // The table's cells are read through COM (issue 73): the deleted row goes with its design point, and its
+                // The table's cells are read through COM: the deleted row goes with its design point, and its
                 // undo adds it again at the end with its values.
                 var context = runner.Session.CommandManager.RootContext;
                 var project = runner.Session.Project;

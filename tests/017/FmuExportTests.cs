@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Melmedex.Tests.P017
 {
-    /// <summary>A fitted response surface exported as an FMU (issue 15, job h): 017 packs the engine's files and the
+    /// <summary>A fitted response surface exported as an FMU: 017 packs the engine's files and the
     /// installation's FMU runtime libraries into one archive.</summary>
     public class FmuExportTests
     {

@@ -11,7 +11,7 @@ using Xunit;
 
 namespace Melmedex.Tests.P017
 {
-    /// <summary>Reports (issue 15, job h) on a Response Surface system whose DOE is updated (AREA = LENGTH*WIDTH).</summary>
+    /// <summary>Reports on a Response Surface system whose DOE is updated (AREA = LENGTH*WIDTH).</summary>
     public class ReportTests
     {
         [Fact]

@@ -14,7 +14,7 @@ using Xunit;
 
 namespace Melmedex.Tests.P017
 {
-    /// <summary>The ROM Builder (issue 15, job g): its system, its properties on the other systems, RomBuilder.exe.</summary>
+    /// <summary>The ROM Builder: its system, its properties on the other systems, RomBuilder.exe.</summary>
     public class RomBuilderTests
     {
         private static void Restore(Dictionary<string, object> defaults, string features)

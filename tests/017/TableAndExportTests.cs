@@ -12,7 +12,7 @@ using Xunit;
 
 namespace Melmedex.Tests.P017
 {
-    /// <summary>Parametric tables, CSV export and import, response surface export (issue 15, jobs b and h): on a Response
+    /// <summary>Parametric tables, CSV export and import, response surface export: on a Response
     /// Surface system whose DOE and response surface are updated, AREA = LENGTH*WIDTH.</summary>
     public class TableAndExportTests
     {
