@@ -11,7 +11,7 @@ using Xunit;
 
 namespace Melmedex.Tests.P018
 {
-    /// <summary>The goodness of fit table's "Generate Advanced Goodness of Fit Report" (issue 16, job 2f).</summary>
+    /// <summary>The goodness of fit table's "Generate Advanced Goodness of Fit Report".</summary>
     public class AdvancedGoodnessOfFitReportTests
     {
         [Fact]

@@ -12,7 +12,7 @@ using Xunit;
 
 namespace Melmedex.Tests.P018
 {
-    /// <summary>A NonRegressive response surface's goodness of fit and response point updated with the cell (issue 16, job 2f).</summary>
+    /// <summary>A NonRegressive response surface's goodness of fit and response point updated with the cell.</summary>
     public class AdvancedGoodnessOfFitTests
     {
         [Fact]

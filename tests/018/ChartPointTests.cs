@@ -13,7 +13,7 @@ using Xunit;
 
 namespace Melmedex.Tests.P018
 {
-    /// <summary>A point picked on a chart in the Charts view, and an operation of the chart run on it (issue 81).</summary>
+    /// <summary>A point picked on a chart in the Charts view, and an operation of the chart run on it.</summary>
     public class ChartPointTests
     {
         [Fact]

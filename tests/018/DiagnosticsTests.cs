@@ -12,7 +12,7 @@ using Xunit;
 
 namespace Melmedex.Tests.P018
 {
-    /// <summary>The workpage's reports and diagnostics on a response surface (issue 16, job 2f).</summary>
+    /// <summary>The workpage's reports and diagnostics on a response surface.</summary>
     public class DiagnosticsTests
     {
         /// <summary>Runs a Response Surface system over an input file's LENGTH and WIDTH (AREA an output), its DOE and

@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Melmedex.Tests.P018
 {
-    /// <summary>A chart dragged from the workpage's toolbox onto the outline (issue 48).</summary>
+    /// <summary>A chart dragged from the workpage's toolbox onto the outline.</summary>
     public class DragDropTests
     {
         [Fact]

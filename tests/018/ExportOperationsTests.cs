@@ -13,7 +13,7 @@ using Xunit;
 namespace Melmedex.Tests.P018
 {
     /// <summary>The workpage's exports of a response surface and of a chart, and the outline's use or ignore of an output for
-    /// refinement and filtering (issue 16, job 2e).</summary>
+    /// refinement and filtering.</summary>
     public class ExportOperationsTests
     {
         /// <summary>A Response Surface system over an input file's LENGTH and WIDTH (AREA an output), its fitting set to

@@ -13,7 +13,7 @@ using Xunit;
 namespace Melmedex.Tests.P018
 {
     /// <summary>The schematic's "Export as ROM database" of a response surface and "Import a ROM database" of a Reduced
-    /// Order Model system (issue 16, job 2e).</summary>
+    /// Order Model system.</summary>
     public class RomDatabaseTests
     {
         [Fact]

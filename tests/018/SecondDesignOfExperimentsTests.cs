@@ -11,7 +11,7 @@ using Xunit;
 
 namespace Melmedex.Tests.P018
 {
-    /// <summary>A second Response Surface system's goodness of fit (issue 16, the designxplorer journal's goodness of fit block).</summary>
+    /// <summary>A second Response Surface system's goodness of fit (the designxplorer journal's goodness of fit block).</summary>
     public class SecondDesignOfExperimentsTests
     {
         [Fact]

@@ -12,7 +12,7 @@ using Xunit;
 
 namespace Melmedex.Tests.P018
 {
-    /// <summary>The workpage's operations on a response surface's table rows (issue 16, jobs 2d and 2e).</summary>
+    /// <summary>The workpage's operations on a response surface's table rows.</summary>
     public class TableOperationsTests
     {
         /// <summary>A Response Surface system over an input file's LENGTH and WIDTH (AREA an output), its DOE and
