@@ -68,22 +68,22 @@ namespace Melmedex.DesignXplorer.DataModel
         // Saving the fitting type on a memory is just for code simplicity.
         private Utils.enumFittingType _fittingType = Utils.enumFittingType.NonLinear;
 
-        [Spec(Exposure = (ExposureLevel)3)]
+        [Spec(Exposure = ExposureLevel.Advanced)]
         public DataReference XAxis;
 
-        [Spec(Exposure = (ExposureLevel)3)]
+        [Spec(Exposure = ExposureLevel.Advanced)]
         public DataReference YLeftAxis;
 
-        [Spec(Exposure = (ExposureLevel)3)]
+        [Spec(Exposure = ExposureLevel.Advanced)]
         public List<DataReference> DataVariables;
 
-        [Spec(Exposure = (ExposureLevel)3)]
+        [Spec(Exposure = ExposureLevel.Advanced)]
         public Dictionary<DataReference, DataReference> CurveVariables;
 
-        [Spec(Exposure = (ExposureLevel)3)]
+        [Spec(Exposure = ExposureLevel.Advanced)]
         public Dictionary<DataReference, DataReference> ThresholdVariables;
 
-        [Spec(Exposure = (ExposureLevel)3)]
+        [Spec(Exposure = ExposureLevel.Advanced)]
         public List<DataReference> AddCurveVariables; // For special chart types, e.g. max relative Error
 
         #endregion

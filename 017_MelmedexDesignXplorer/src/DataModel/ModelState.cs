@@ -1429,7 +1429,7 @@ namespace Melmedex.DesignXplorer.DataModel
             _quickHelpId = String.Empty;
 
             // When there is no model, nature 0 is used, so only the generic ids can match.
-            MetaModelManager.enumMetaModelNature tempNature = _model == null ? (MetaModelManager.enumMetaModelNature)0 : _model.Nature;
+            MetaModelManager.enumMetaModelNature tempNature = _model == null ? MetaModelManager.enumMetaModelNature.eNatureUnknown : _model.Nature;
 
             switch (State)
             {
