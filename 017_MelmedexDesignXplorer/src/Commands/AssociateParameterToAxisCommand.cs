@@ -42,96 +42,96 @@ namespace Melmedex.DesignXplorer.Commands
             Dictionary<string, object> arguments = new Dictionary<string, object>(2);
             if (type == enumChartType.ResponseChart)
             {
-                ResponseChartDataObject obj2 = context.Project.TryBind<ResponseChartDataObject>(this.Chart);
-                if (obj2 == null)
+                ResponseChartDataObject chart = context.Project.TryBind<ResponseChartDataObject>(this.Chart);
+                if (chart == null)
                 {
                     throw new InvalidCastException();
                 }
-                Dictionary<ChartAxes, DataReference> dictionary2 = new Dictionary<ChartAxes, DataReference>(obj2.Axes);
-                dictionary2[this.Axis] = this.Parameter;
-                if (obj2.Mode == enumResponseChartModes.Surface3D)
+                Dictionary<ChartAxes, DataReference> axes = new Dictionary<ChartAxes, DataReference>(chart.Axes);
+                axes[this.Axis] = this.Parameter;
+                if (chart.Mode == enumResponseChartModes.Surface3D)
                 {
-                    if ((this.Axis == ChartAxes.XAxis) && (this.Parameter == dictionary2[ChartAxes.YAxis]))
+                    if ((this.Axis == ChartAxes.XAxis) && (this.Parameter == axes[ChartAxes.YAxis]))
                     {
-                        dictionary2[ChartAxes.YAxis] = obj2.Axes[this.Axis];
+                        axes[ChartAxes.YAxis] = chart.Axes[this.Axis];
                     }
-                    else if ((this.Axis == ChartAxes.YAxis) && (this.Parameter == dictionary2[ChartAxes.XAxis]))
+                    else if ((this.Axis == ChartAxes.YAxis) && (this.Parameter == axes[ChartAxes.XAxis]))
                     {
-                        dictionary2[ChartAxes.XAxis] = obj2.Axes[this.Axis];
+                        axes[ChartAxes.XAxis] = chart.Axes[this.Axis];
                     }
                 }
-                else if (obj2.Mode == enumResponseChartModes.Slices2D)
+                else if (chart.Mode == enumResponseChartModes.Slices2D)
                 {
-                    if ((this.Axis == ChartAxes.XAxis) && (this.Parameter == dictionary2[ChartAxes.SweepAxis]))
+                    if ((this.Axis == ChartAxes.XAxis) && (this.Parameter == axes[ChartAxes.SweepAxis]))
                     {
-                        dictionary2[ChartAxes.SweepAxis] = obj2.Axes[this.Axis];
+                        axes[ChartAxes.SweepAxis] = chart.Axes[this.Axis];
                     }
-                    else if ((this.Axis == ChartAxes.SweepAxis) && (this.Parameter == dictionary2[ChartAxes.XAxis]))
+                    else if ((this.Axis == ChartAxes.SweepAxis) && (this.Parameter == axes[ChartAxes.XAxis]))
                     {
-                        dictionary2[ChartAxes.XAxis] = obj2.Axes[this.Axis];
+                        axes[ChartAxes.XAxis] = chart.Axes[this.Axis];
                     }
                 }
-                arguments.Add("Axes", dictionary2);
+                arguments.Add("Axes", axes);
             }
             else if (type == enumChartType.DesignPointsCurvesChart)
             {
-                DesignPointsCurvesDataObject obj3 = context.Project.TryBind<DesignPointsCurvesDataObject>(this.Chart);
-                if (obj3 == null)
+                DesignPointsCurvesDataObject chart = context.Project.TryBind<DesignPointsCurvesDataObject>(this.Chart);
+                if (chart == null)
                 {
                     throw new InvalidCastException();
                 }
-                Dictionary<ChartAxes, DataReference> dictionary3 = new Dictionary<ChartAxes, DataReference>(obj3.Axes);
-                dictionary3[this.Axis] = this.Parameter;
-                arguments.Add("Axes", dictionary3);
+                Dictionary<ChartAxes, DataReference> axes = new Dictionary<ChartAxes, DataReference>(chart.Axes);
+                axes[this.Axis] = this.Parameter;
+                arguments.Add("Axes", axes);
             }
             else if (type == enumChartType.TradeoffChart)
             {
-                TradeoffChartDataObject obj4 = context.Project.TryBind<TradeoffChartDataObject>(this.Chart);
-                if (obj4 == null)
+                TradeoffChartDataObject chart = context.Project.TryBind<TradeoffChartDataObject>(this.Chart);
+                if (chart == null)
                 {
                     throw new InvalidCastException();
                 }
-                Dictionary<ChartAxes, DataReference> dictionary4 = new Dictionary<ChartAxes, DataReference>(obj4.Axes);
-                dictionary4[this.Axis] = this.Parameter;
+                Dictionary<ChartAxes, DataReference> axes = new Dictionary<ChartAxes, DataReference>(chart.Axes);
+                axes[this.Axis] = this.Parameter;
                 if (this.Axis == ChartAxes.XAxis)
                 {
-                    if (this.Parameter == dictionary4[ChartAxes.YAxis])
+                    if (this.Parameter == axes[ChartAxes.YAxis])
                     {
-                        dictionary4[ChartAxes.YAxis] = obj4.Axes[this.Axis];
+                        axes[ChartAxes.YAxis] = chart.Axes[this.Axis];
                     }
-                    else if (this.Parameter == dictionary4[ChartAxes.ZAxis])
+                    else if (this.Parameter == axes[ChartAxes.ZAxis])
                     {
-                        dictionary4[ChartAxes.ZAxis] = obj4.Axes[this.Axis];
+                        axes[ChartAxes.ZAxis] = chart.Axes[this.Axis];
                     }
                 }
                 else if (this.Axis == ChartAxes.YAxis)
                 {
-                    if (this.Parameter == dictionary4[ChartAxes.XAxis])
+                    if (this.Parameter == axes[ChartAxes.XAxis])
                     {
-                        dictionary4[ChartAxes.XAxis] = obj4.Axes[this.Axis];
+                        axes[ChartAxes.XAxis] = chart.Axes[this.Axis];
                     }
-                    else if (this.Parameter == dictionary4[ChartAxes.ZAxis])
+                    else if (this.Parameter == axes[ChartAxes.ZAxis])
                     {
-                        dictionary4[ChartAxes.ZAxis] = obj4.Axes[this.Axis];
+                        axes[ChartAxes.ZAxis] = chart.Axes[this.Axis];
                     }
                 }
                 else if (this.Axis == ChartAxes.ZAxis)
                 {
-                    if (this.Parameter == dictionary4[ChartAxes.XAxis])
+                    if (this.Parameter == axes[ChartAxes.XAxis])
                     {
-                        dictionary4[ChartAxes.XAxis] = obj4.Axes[this.Axis];
+                        axes[ChartAxes.XAxis] = chart.Axes[this.Axis];
                     }
-                    else if (this.Parameter == dictionary4[ChartAxes.YAxis])
+                    else if (this.Parameter == axes[ChartAxes.YAxis])
                     {
-                        dictionary4[ChartAxes.YAxis] = obj4.Axes[this.Axis];
+                        axes[ChartAxes.YAxis] = chart.Axes[this.Axis];
                     }
                 }
-                arguments.Add("Axes", dictionary4);
+                arguments.Add("Axes", axes);
             }
             else if (type == enumChartType.CorrelationScatterChart)
             {
-                CorrelationScatterChartDataObject obj5 = context.Project.TryBind<CorrelationScatterChartDataObject>(this.Chart);
-                if (obj5 == null)
+                CorrelationScatterChartDataObject chart = context.Project.TryBind<CorrelationScatterChartDataObject>(this.Chart);
+                if (chart == null)
                 {
                     return;
                 }
@@ -139,14 +139,14 @@ namespace Melmedex.DesignXplorer.Commands
                 {
                     throw new ArgumentException("Axis");
                 }
-                Dictionary<ChartAxes, DataReference> dictionary5 = new Dictionary<ChartAxes, DataReference>(obj5.Axes);
-                dictionary5[this.Axis] = this.Parameter;
-                arguments.Add("Axes", dictionary5);
+                Dictionary<ChartAxes, DataReference> axes = new Dictionary<ChartAxes, DataReference>(chart.Axes);
+                axes[this.Axis] = this.Parameter;
+                arguments.Add("Axes", axes);
             }
             else if (type == enumChartType.DeterminationHistogramChart)
             {
-                DeterminationHistogramChartDataObject obj6 = context.Project.TryBind<DeterminationHistogramChartDataObject>(this.Chart);
-                if (obj6 == null)
+                DeterminationHistogramChartDataObject chart = context.Project.TryBind<DeterminationHistogramChartDataObject>(this.Chart);
+                if (chart == null)
                 {
                     return;
                 }
@@ -154,14 +154,14 @@ namespace Melmedex.DesignXplorer.Commands
                 {
                     throw new ArgumentException("Axis");
                 }
-                Dictionary<ChartAxes, DataReference> dictionary6 = new Dictionary<ChartAxes, DataReference>(obj6.Axes);
-                dictionary6[this.Axis] = this.Parameter;
-                arguments.Add("Axes", dictionary6);
+                Dictionary<ChartAxes, DataReference> axes = new Dictionary<ChartAxes, DataReference>(chart.Axes);
+                axes[this.Axis] = this.Parameter;
+                arguments.Add("Axes", axes);
             }
             else if (type == enumChartType.LocalSensitivityChart)
             {
-                LocalSensitivityCurvesChartDataObject obj7 = context.Project.TryBind<LocalSensitivityCurvesChartDataObject>(this.Chart);
-                if (obj7 == null)
+                LocalSensitivityCurvesChartDataObject chart = context.Project.TryBind<LocalSensitivityCurvesChartDataObject>(this.Chart);
+                if (chart == null)
                 {
                     throw new InvalidCastException();
                 }
@@ -169,9 +169,9 @@ namespace Melmedex.DesignXplorer.Commands
                 {
                     throw new ArgumentException("Axis");
                 }
-                Dictionary<ChartAxes, DataReference> dictionary7 = new Dictionary<ChartAxes, DataReference>(obj7.Axes);
-                dictionary7[this.Axis] = this.Parameter;
-                arguments.Add("Axes", dictionary7);
+                Dictionary<ChartAxes, DataReference> axes = new Dictionary<ChartAxes, DataReference>(chart.Axes);
+                axes[this.Axis] = this.Parameter;
+                arguments.Add("Axes", axes);
             }
             if (arguments.Count > 0)
             {

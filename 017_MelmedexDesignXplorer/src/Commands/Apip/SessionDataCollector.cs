@@ -26,13 +26,13 @@ namespace Melmedex.DesignXplorer.Commands.Apip
             }
             Melmedex.Core.DataModel.DataReferenceSet result = GetAllParametersByUsageQuery.InvokeAndWait(context, ParameterUsage.Input);
             int count = result.Count;
-            int num2 = 0;
-            foreach (Melmedex.Core.DataModel.DataReference reference2 in result)
+            int derivedInputCount = 0;
+            foreach (Melmedex.Core.DataModel.DataReference parameter in result)
             {
                 ExpressionType type;
-                using (context.ContainerReadLock(reference2.Container))
+                using (context.ContainerReadLock(parameter.Container))
                 {
-                    type = (ExpressionType) context.Project.GetProperty(reference2, "ExpressionType");
+                    type = (ExpressionType) context.Project.GetProperty(parameter, "ExpressionType");
                 }
                 if (type == ExpressionType.Expression)
                 {
@@ -40,29 +40,29 @@ namespace Melmedex.DesignXplorer.Commands.Apip
                     // count to the derived count, so InputCount plus DerivedInputCount always
                     // equals the number of input parameters returned by the query.
                     count--;
-                    num2++;
+                    derivedInputCount++;
                 }
             }
             dictionary.Add("Workbench.Parameters.InputCount", count);
             dictionary.Add("Workbench.Parameters.OutputCount", GetAllParametersByUsageQuery.InvokeAndWait(context, ParameterUsage.Output).Count);
-            dictionary.Add("Workbench.Parameters.DerivedInputCount", num2);
+            dictionary.Add("Workbench.Parameters.DerivedInputCount", derivedInputCount);
             // DerivedOutputCount is the number of parameters with DesignPoint usage.
             dictionary.Add("Workbench.Parameters.DerivedOutputCount", GetAllParametersByUsageQuery.InvokeAndWait(context, ParameterUsage.DesignPoint).Count);
             DesignPointState state;
             Melmedex.Core.DataModel.DataReferenceSet set = GetAllDesignPointsQuery.InvokeAndWait(context);
             dictionary.Add("Workbench.Parameters.DesignPointCount", set.Count);
-            int num3 = 0;
-            foreach (Melmedex.Core.DataModel.DataReference reference3 in set)
+            int failedDesignPointCount = 0;
+            foreach (Melmedex.Core.DataModel.DataReference designPoint in set)
             {
-                state = (DesignPointState) Melmedex.Core.Commands.Standard.GetEntityPropertyQuery.InvokeAndWait(context, reference3, "StateOfParameters");
+                state = (DesignPointState) Melmedex.Core.Commands.Standard.GetEntityPropertyQuery.InvokeAndWait(context, designPoint, "StateOfParameters");
                 // Both Failed and HasNaN count as failed, so a point with NaN outputs raises
                 // FailedDesignPointCount too.
                 if ((state == DesignPointState.Failed) || (state == DesignPointState.HasNaN))
                 {
-                    num3++;
+                    failedDesignPointCount++;
                 }
             }
-            dictionary.Add("Workbench.Parameters.FailedDesignPointCount", num3);
+            dictionary.Add("Workbench.Parameters.FailedDesignPointCount", failedDesignPointCount);
             // The advanced-options key is added only when the preference is true; when it is false
             // the key is absent rather than set to false.
             if ((bool) Singleton<PreferencesHelper>.Instance.GetDXPreference("DX_ShowAdvancedOptions"))

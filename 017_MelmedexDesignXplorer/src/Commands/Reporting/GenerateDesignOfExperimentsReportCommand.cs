@@ -160,14 +160,14 @@ namespace Melmedex.DesignXplorer.Commands.Reporting
             summaryContent += " ";
 
             //format the text - BEGIN
-            var text1 = new ReportText(String.Empty, summaryContent);
+            var summaryText = new ReportText(String.Empty, summaryContent);
 
 
             var appendixItem = AddParametricTableToAppendix(context, doeModel.GetDataReference(), "DesignPoints", Message.Format("Matrix of Experiments"), true);
             var linkItem = BuildLinkToItem(Message.Format("The full Matrix of Experiments is provided in the Appendices."), appendixItem);
 
             var mySection = new ReportSection(Message.Format("Matrix of Experiments"));
-            mySection.AddChild(text1);
+            mySection.AddChild(summaryText);
             mySection.AddChild(linkItem);
             return mySection;
         }

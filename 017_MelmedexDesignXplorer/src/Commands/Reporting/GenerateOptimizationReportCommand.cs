@@ -824,38 +824,38 @@ namespace Melmedex.DesignXplorer.Commands.Reporting
 
             if (constraint != enumConstraintType.CT_UNDEFINED_CONSTRAINT)
             {
-                string str1;
+                string valueText;
                 // For levelled continuous inputs the first value is converted from display units
                 // to data units and snapped to the nearest manufacturable value before display.
                 if (input != null && input.IsContinuousUsingLevels)
                 {
                     double coveredval = UnitsManager.ConvertUnit(firstValue, unit, dataUnits, quantityName);
                     double manufacturableval = input.FindClosestManufacturableValue(coveredval, out _);
-                    str1 = Addin.GetDisplayString(manufacturableval);
+                    valueText = Addin.GetDisplayString(manufacturableval);
                 }
                 else if (input != null && input.Nature == InputParameterDataObject.enumParameterNature.eNatureDiscrete)
                 {
-                    str1 = Addin.GetDisplayString(firstValue);
+                    valueText = Addin.GetDisplayString(firstValue);
                 }
                 else
                 {
-                    str1 = Addin.GetDisplayString(firstValue);
+                    valueText = Addin.GetDisplayString(firstValue);
                 }
 
                 if (constraint == enumConstraintType.CT_UPPER_BOUND ||
                     constraint == enumConstraintType.CT_LOWER_BOUND ||
                     constraint == enumConstraintType.CT_EQUALITY)
                 {
-                    dataToAdd2 = dataToAdd2 + " " + str1;
+                    dataToAdd2 = dataToAdd2 + " " + valueText;
                 }
 
                 if (constraint == enumConstraintType.CT_BOUNDED)
                 {
                     // Bounded constraints show both values, e.g. "Inside Bounds [1;5]"; the second
                     // value is not snapped to a level.
-                    dataToAdd2 = dataToAdd2 + " [" + str1 + ";";
-                    str1 = Addin.GetDisplayString(secondValue);
-                    dataToAdd2 = dataToAdd2 + str1 + "]";
+                    dataToAdd2 = dataToAdd2 + " [" + valueText + ";";
+                    valueText = Addin.GetDisplayString(secondValue);
+                    dataToAdd2 = dataToAdd2 + valueText + "]";
                 }
             }
 

@@ -460,11 +460,11 @@ namespace Melmedex.DesignXplorer.Commands.Reporting
                     string str = rsModel.Converged != null ? (rsModel.Converged.Value ? Message.Format("Yes") : Message.Format("No")) : Message.Format("Not Available");
                     cols.Add(new ReportTableValue(str, string.Empty, string.Empty));
 
-                    string str1 = Addin.GetDisplayString(isAdaptive ? rsModel.MaxPredictedRelativeError : rsModel.MaximumRelativeErrorSparseGrid);
-                    cols.Add(new ReportTableValue(str1, string.Empty, string.Empty));
+                    string maxErrorText = Addin.GetDisplayString(isAdaptive ? rsModel.MaxPredictedRelativeError : rsModel.MaximumRelativeErrorSparseGrid);
+                    cols.Add(new ReportTableValue(maxErrorText, string.Empty, string.Empty));
 
-                    string str2 = Addin.GetDisplayString(isAdaptive ? rsModel.PredictedRelativeError : rsModel.CurrentRelativeError);
-                    cols.Add(new ReportTableValue(str2, string.Empty, string.Empty));
+                    string errorText = Addin.GetDisplayString(isAdaptive ? rsModel.PredictedRelativeError : rsModel.CurrentRelativeError);
+                    cols.Add(new ReportTableValue(errorText, string.Empty, string.Empty));
 
                     table.AddRow(rowIndex++, cols);
                     cols.Clear();
