@@ -1,6 +1,6 @@
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
-using AC = Melmedex.Core.DataSpecs;
+using DataSpecs = Melmedex.Core.DataSpecs;
 using Melmedex.Core.ProgressMonitoring;
 using Melmedex.DesignXplorer.DataModel;
 using System.CodeDom.Compiler;
@@ -22,7 +22,7 @@ namespace Melmedex.DesignXplorer.Commands
     ///     DOEMatrix.AddRow()
     /// </code>
     /// </example>
-    [Command("CreateParametricTableRow", Namespace = "Parameters", Exposure = AC.ExposureLevel.Supported)]
+    [Command("CreateParametricTableRow", Namespace = "Parameters", Exposure = DataSpecs.ExposureLevel.Supported)]
     [DataEntityMethodForJournaling("Melmedex.DesignXplorer.Commands.Addin:Evaluate", "ParametricTable", "AddRow")]
     public class CreateParametricTableRowCommand : ICommand, ICommandBase
     {

@@ -3,7 +3,7 @@ using Melmedex.Core.DataModel;
 using System.Collections.Generic;
 using MelvirenTju = Melmedex.Core.Units;
 using MelvirenI = Melmedex.ACT.Interfaces;
-using AC = Melmedex.Core.DataSpecs;
+using DataSpecs = Melmedex.Core.DataSpecs;
 using Melmedex.Core.DataModel.DataObjects;
 using System.CodeDom.Compiler;
 using Melmedex.Core.ProgressMonitoring;
@@ -24,7 +24,7 @@ namespace Melmedex.DesignXplorer.Commands
     ///     model.DeleteParametricTables(ParametricTables=[table1, table2])
     /// </code>
     /// </example>
-    [Command("DeleteParametricTable", Namespace = "Parameters", Exposure = AC.ExposureLevel.Internal)]
+    [Command("DeleteParametricTable", Namespace = "Parameters", Exposure = DataSpecs.ExposureLevel.Internal)]
     [DataEntityMethodForJournaling("Melmedex.DesignXplorer.Commands.Addin:DOE", "DOEModel", "DeleteParametricTables")]
     [DataEntityMethodForJournaling("Melmedex.DesignXplorer.Commands.Addin:Optimization", "OptimizationModel", "DeleteParametricTables")]
     [DataEntityMethodForJournaling("Melmedex.DesignXplorer.Commands.Addin:ResponseSurface", "ResponseSurfaceModel", "DeleteParametricTables")]
