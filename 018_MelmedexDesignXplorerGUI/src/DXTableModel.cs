@@ -1831,10 +1831,10 @@ namespace Melmedex.DesignXplorer.GUI
                             {
                                 TypeNamePair nodeRef = new TypeNamePair("ResponsePoint", designSet.Name);
                                 EvaluationContainer container = Melmedex.DesignXplorer.Commands.Addin.GetEvaluationContainerObject(Core.Commands.CurrentContext.AsQueryContext, _model);
-                                DataObject value1;
-                                if (container.TryGetDataObject(nodeRef, out value1))
+                                DataObject responsePoint;
+                                if (container.TryGetDataObject(nodeRef, out responsePoint))
                                 {
-                                    targetEntity = value1.GetDataReference();
+                                    targetEntity = responsePoint.GetDataReference();
                                 }
                             }
                         }

@@ -863,13 +863,13 @@ namespace Melmedex.DesignXplorer.GUI
             }
             else if (propertyName == "RefinementType")
             {
-                ResponseSurfaceModelDataObject obj2 = obj as ResponseSurfaceModelDataObject;
+                ResponseSurfaceModelDataObject responseSurfaceModel = obj as ResponseSurfaceModelDataObject;
 
                 DataSpec orgSpec = ((PropertyObject)obj).TypeSpec.GetMember(propertyName);
                 OptionSpec result = new OptionSpec() { Group = orgSpec.Group, Label = orgSpec.Label, Exposure = ExposureLevel.Locked };
                 // Kriging allows manual or automatic refinement. Sparse grid is fixed to
                 // automatic, and every other fitting type is fixed to manual.
-                if (obj2.FittingType == enumFittingType.KERNEL)
+                if (responseSurfaceModel.FittingType == enumFittingType.KERNEL)
                 {
                     result.Options = new string[]{ ResponseSurfaceModelDataObject.enumResponseSurfaceRefinementType.MANUAL.ToString(),
                         ResponseSurfaceModelDataObject.enumResponseSurfaceRefinementType.AUTO.ToString()};
@@ -880,7 +880,7 @@ namespace Melmedex.DesignXplorer.GUI
                     };
                     result.Access = SpecAccess.Full;
                 }
-                else if (obj2.FittingType == enumFittingType.SPARSE_GRID)
+                else if (responseSurfaceModel.FittingType == enumFittingType.SPARSE_GRID)
                 {
                     result.Options = new string[]
                     {ResponseSurfaceModelDataObject.enumResponseSurfaceRefinementType.AUTO.ToString()};
