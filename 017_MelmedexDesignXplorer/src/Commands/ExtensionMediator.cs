@@ -34,7 +34,7 @@ namespace Melmedex.DesignXplorer.Commands
             // RegisterApplication is called as a static method (null target) with the object
             // manager as its only argument. The 'as' cast gives null if the result is not an
             // ApplicationContext, and the next two lines would then throw.
-            ApplicationContext applicationContext = type.GetMethod("RegisterApplication").Invoke((object)null, new object[] {
+            ApplicationContext applicationContext = type.GetMethod("RegisterApplication").Invoke(null, new object[] {
                 this._objectManager }) as ApplicationContext;
 
             // The manager must hold the context before StartApplication runs, since

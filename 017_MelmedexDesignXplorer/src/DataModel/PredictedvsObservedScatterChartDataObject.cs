@@ -373,7 +373,7 @@ namespace Melmedex.DesignXplorer.DataModel
                     enumEvaluatorReturnType.MATRIX) as Utils.IDXMatrix2D;
                 if (designPointsMatrix == null) throw new InvalidOperationException("Invalid Observed vs Predicted samples matrix");
 
-                int outputGroupsCount = (int)this.Outputs.Count;
+                int outputGroupsCount = this.Outputs.Count;
                 // Column count must be 2 per output, observed and predicted. Example: 3 outputs
                 // need 6 columns, and anything else is treated as a corrupt matrix.
                 int colsCount = designPointsMatrix.get_UBound(1);

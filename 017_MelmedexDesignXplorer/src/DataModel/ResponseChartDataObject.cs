@@ -1151,7 +1151,7 @@ namespace Melmedex.DesignXplorer.DataModel
 			}
 
 			IParameterSetItf paramSet = mm.ParameterSet;
-			List<Pair<string, double>> pointValues = new List<Pair<string, double>>((int)responseExpr.Count);
+			List<Pair<string, double>> pointValues = new List<Pair<string, double>>(responseExpr.Count);
 			foreach (IParameterItf param in paramSet.GetParamVec())
 				pointValues.Add(new Pair<string, double>(param.ID, responseExpr[param.ID]));
 
