@@ -9,7 +9,7 @@ using Melmedex.Utilities;
 
 namespace Melmedex.Core.Persistence
 {
-    public static class StorageObjectP017Extensions
+    public static class StorageObjectTypedValueExtensions
     {
         extension(IStorageObjectWriter storage)
         {
