@@ -1,5 +1,5 @@
 // Missing from the first commit (the EngineeringData command assembly): written from the calls of the chart generators (030, 029, 023).
-// It stands in the namespace Melmedex.EngineeringData: 031 names it from there (DetailModel.6.cs and .8.cs import no other).
+// It stands in the namespace Melmedex.EngineeringData: 031 names it from there (DetailModel.RootChildren.cs and DetailModel.PropertyCells.cs import no other).
 using Melmedex.Core.DataModel;
 using Melmedex.EngineeringData.Commands;
 

@@ -1,5 +1,5 @@
 // Missing from the first commit: members of the detail model its other pieces call. The cell and node builders stand
-// in the detail model under other names (DetailModel.8.cs, DetailModel.9.cs, DetailModel.cs), which these hand on to.
+// in the detail model under other names (DetailModel.PropertyCells.cs, DetailModel.VariableAndQualifierCells.cs, DetailModel.cs), which these hand on to.
 using System.Collections.Generic;
 using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
