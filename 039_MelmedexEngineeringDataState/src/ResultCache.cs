@@ -8,9 +8,9 @@ using Melmedex.EngineeringData.DataModel;
 using Melmedex.EngineeringData.Material;
 using Melmedex.EngineeringData.Validation;
 using Melmedex.Core.DataModel;
-using Aa = Melmedex.Core;
-using Ab = Melmedex.Core.Commands;
-using Ac = Melmedex.Core.DataModel.ProjectSystem;
+using MelmedexCore = Melmedex.Core;
+using CoreCommands = Melmedex.Core.Commands;
+using ProjectSystem = Melmedex.Core.DataModel.ProjectSystem;
 using Melviren.ComponentSystem;
 
 namespace Melmedex.EngineeringData.State
@@ -73,7 +73,7 @@ namespace Melmedex.EngineeringData.State
         /// </summary>
         /// <param name="queryContext">from the callback</param>
         /// <param name="container">the relevant container or null for all</param>
-        static public void RemoveCachedState(Ab.IQueryContext queryContext, Ac.DataContainerReference container)
+        static public void RemoveCachedState(CoreCommands.IQueryContext queryContext, ProjectSystem.DataContainerReference container)
         {
             lock (ClassLock)
             {

@@ -7,9 +7,9 @@ using Melmedex.EngineeringData.Core;
 using Melmedex.EngineeringData.DataModel;
 using Melmedex.EngineeringData.Material;
 using Melmedex.EngineeringData.Utilities;
-using Ac = Melmedex.Core;
-using Ah = Melmedex.Core.Commands;
-using Aa = Melmedex.Core.DataModel.ProjectSystem;
+using MelmedexCore = Melmedex.Core;
+using CoreCommands = Melmedex.Core.Commands;
+using ProjectSystem = Melmedex.Core.DataModel.ProjectSystem;
 using Melviren.ComponentSystem;
 
 
