@@ -325,9 +325,9 @@ namespace Melmedex.EKM.Gui
                 // operation before the file options are shown.
                 if (projectObj.IsCheckedOut(RepositoryModel.Instance.User) == false)
                 {
-                    var result1 = new MessageDialog(MessageType.Warning, Message.Format("Warning"), Message.Format("You do not have the current project checked out. Do you want to check it out now?"),
+                    var checkOutAnswer = new MessageDialog(MessageType.Warning, Message.Format("Warning"), Message.Format("You do not have the current project checked out. Do you want to check it out now?"),
                         MessageDialogButtons.YesNo).ShowDialog();
-                    if (result1 == DialogResult.Yes)
+                    if (checkOutAnswer == DialogResult.Yes)
                         UIManager.Instance.InvokeOperation(typeof(CheckOutOperation));
                     else
                         return;
