@@ -708,14 +708,14 @@ namespace Melmedex.EngineeringData.Gui.Models
                                                     entry.Qualifier.IsVisible = false;
                                                 }
                                             }
-                                            string str2 = entry.Value() == null ? string.Empty : entry.Value().ToString();
+                                            string valueText = entry.Value() == null ? string.Empty : entry.Value().ToString();
                                             string toolTip = string.Empty;
                                             // Short option lists (fewer than five) show their
                                             // value as the tooltip; longer ones leave the tooltip
                                             // empty.
                                             if (entry.Qualifier.Options.Count < 5)
                                             {
-                                                toolTip = str2;
+                                                toolTip = valueText;
                                             }
                                             if (variable.TypeName == "CurveVariable")
                                             {

@@ -627,45 +627,45 @@ namespace Melmedex.EngineeringData.Gui.Models
 			{
 				return false;
 			}
-			List<IQualifier> list = new List<IQualifier>();
+			List<IQualifier> sheet1Qualifiers = new List<IQualifier>();
 			IQualifierIter qualifierList = sheet1.QualifierList;
 			while (qualifierList.MoveNext())
 			{
 				if (!string.IsNullOrEmpty(qualifierList.Current.Qualification))
 				{
-					list.Add(qualifierList.Current);
+					sheet1Qualifiers.Add(qualifierList.Current);
 				}
 			}
 			qualifierList.Reset();
-			List<IQualifier> list2 = new List<IQualifier>();
+			List<IQualifier> sheet2Qualifiers = new List<IQualifier>();
 			qualifierList = sheet2.QualifierList;
 			while (qualifierList.MoveNext())
 			{
 				if (!string.IsNullOrEmpty(qualifierList.Current.Qualification))
 				{
-					list2.Add(qualifierList.Current);
+					sheet2Qualifiers.Add(qualifierList.Current);
 				}
 			}
 			// Comparing counts first, and then containment both ways, means two duplicates on one
 			// side do not match one entry plus a different entry on the other.
-			if (list.Count != list2.Count)
+			if (sheet1Qualifiers.Count != sheet2Qualifiers.Count)
 			{
 				return false;
 			}
-			using (List<IQualifier>.Enumerator enumerator = list.GetEnumerator())
+			using (List<IQualifier>.Enumerator enumerator = sheet1Qualifiers.GetEnumerator())
 			{
 				while (enumerator.MoveNext())
 				{
 					IQualifier curQual = enumerator.Current;
-					if (!list2.Exists((IQualifier sheet2Entry) => EDTableModel.QualifierEquals(sheet2Entry, curQual)))
+					if (!sheet2Qualifiers.Exists((IQualifier sheet2Entry) => EDTableModel.QualifierEquals(sheet2Entry, curQual)))
 					{
 						return false;
 					}
 				}
 			}
-			foreach (IQualifier otherQual in list2)
+			foreach (IQualifier otherQual in sheet2Qualifiers)
 			{
-				if (!list.Exists((IQualifier sheet1Entry) => EDTableModel.QualifierEquals(sheet1Entry, otherQual)))
+				if (!sheet1Qualifiers.Exists((IQualifier sheet1Entry) => EDTableModel.QualifierEquals(sheet1Entry, otherQual)))
 				{
 					return false;
 				}

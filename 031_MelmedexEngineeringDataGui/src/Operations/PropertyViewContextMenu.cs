@@ -420,15 +420,15 @@ namespace Melmedex.EngineeringData.GUI.Operations
                         else
                         {
                             IMaterial material = context.QueryContext.Project.Bind<IMaterial>(contained);
-                            bool flag = false;
+                            bool fieldVariableSelected = false;
                             foreach (IToolboxEntry iToolboxEntry in context.View.GetSelection<IToolboxEntry>())
                             {
                                 if (iToolboxEntry.Tag is FieldVariableDataTag)
-                                    flag = true;
+                                    fieldVariableSelected = true;
                             }
-                            bool flag2 = flag && material != null;
-                            context.Visible = flag2;
-                            context.Enabled = (flag2 && !Commands.Util.IsEntitySuppressedForEditing(context.QueryContext, contained));
+                            bool showOperation = fieldVariableSelected && material != null;
+                            context.Visible = showOperation;
+                            context.Enabled = (showOperation && !Commands.Util.IsEntitySuppressedForEditing(context.QueryContext, contained));
                         }
                     }
                 }
