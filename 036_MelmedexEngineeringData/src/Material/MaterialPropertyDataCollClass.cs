@@ -395,8 +395,8 @@ namespace Melmedex.EngineeringData.Material
                 return true;
             }
 
-            MaterialPropertyDataCollClass item1 = PropertyDataCollObj as MaterialPropertyDataCollClass;
-            if (item1 == null)
+            MaterialPropertyDataCollClass otherColl = PropertyDataCollObj as MaterialPropertyDataCollClass;
+            if (otherColl == null)
             {
                 EDChangedType = EnumEDChangedType.ParameterChanged;
                 EDChangedTypeName = string.Empty;
@@ -408,13 +408,13 @@ namespace Melmedex.EngineeringData.Material
             #region Quantity comparison
             // The count check only sets the reason. The loop below is skipped because bTheSame is
             // already false.
-            if (this.Count > item1.Count)
+            if (this.Count > otherColl.Count)
             {
                 EDChangedType = EnumEDChangedType.PropertyRemoved;
                 bTheSame = false;
             }
 
-            if (this.Count < item1.Count)
+            if (this.Count < otherColl.Count)
             {
                 EDChangedType = EnumEDChangedType.PropertyAdded;
                 bTheSame = false;
@@ -425,7 +425,7 @@ namespace Melmedex.EngineeringData.Material
             // The tables are copied and sorted so that the comparison does not depend on insertion
             // order. The sort depends on the tables' own comparison.
             List<IVariableTable> m_collDataSet1 = new List<IVariableTable>(this);
-            List<IVariableTable> m_collDataSet2 = new List<IVariableTable>(item1);
+            List<IVariableTable> m_collDataSet2 = new List<IVariableTable>(otherColl);
             m_collDataSet1.Sort();
             m_collDataSet2.Sort();
 
