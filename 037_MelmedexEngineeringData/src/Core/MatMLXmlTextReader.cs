@@ -2678,12 +2678,12 @@ namespace Melmedex.EngineeringData.Core
                         hiddenq.CreatedQualifier = hiddenColl;
                         (hiddenColl as QualifierClass).Qualification = hiddenq.ParsedValues[0];
                         (hiddenColl as QualifierClass).Name = hiddenq.QualifierName;
-                        var list2 = hiddenColl.QualificationOptions;
+                        var qualificationOptions = hiddenColl.QualificationOptions;
                         if (hiddenq.ParsedValues.Count > 1)
                         {
                             foreach (var strValue in hiddenq.ParsedValues)
                             {
-                                list2.Add(strValue);
+                                qualificationOptions.Add(strValue);
                             }
                         }
                     }
