@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Melmedex.Tests.P032
 {
-    /// <summary>The HDF5 reader's turning of parameter and variable tables into datums (job 3 of 032).</summary>
+    /// <summary>The HDF5 reader's turning of parameter and variable tables into datums.</summary>
     public class Hdf5ExpressionTests
     {
         [Fact]
