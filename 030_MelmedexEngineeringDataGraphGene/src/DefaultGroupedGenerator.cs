@@ -445,7 +445,7 @@ namespace Melmedex.EngineeringData.GraphGeneration
                 }
 
                 using (LockHelper.SuspendLocks(context))
-                    DefaultGenerator.UpdateInterpolation(context, (IMaterialPropertyData)currentMaterialPropertyData, chart);
+                    DefaultGenerator.UpdateInterpolation(context, currentMaterialPropertyData, chart);
 
                 // The chart must be set in the registry before curve labels are updated, since
                 // that update works from the registered chart.
