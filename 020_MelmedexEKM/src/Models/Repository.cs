@@ -234,8 +234,7 @@ namespace Melmedex.EKM.Models
 		/// <returns>An EKM server Uri</returns>
 		public static Uri GetServerUri(string url)
 		{
-			Uri uri = new Uri((url.StartsWith("http://") || url.StartsWith("https://") ? "" : "http://") + url);
-			return uri;
+			return new Uri((url.StartsWith("http://") || url.StartsWith("https://") ? "" : "http://") + url);
 		}
 
 		/// <summary>
@@ -569,8 +568,7 @@ namespace Melmedex.EKM.Models
 		{
 			// The two properties are joined with a dot, e.g. "2" and "5" give "2.5". A missing
 			// property throws.
-			String version = obj.Properties["__vm-bn__"].GetString() + "." + obj.Properties["__vm-vn__"].GetString();
-			return version;
+			return obj.Properties["__vm-bn__"].GetString() + "." + obj.Properties["__vm-vn__"].GetString();
 		}
 
 		/// <summary>
