@@ -290,8 +290,7 @@ namespace Melmedex.EngineeringData.AUTODYNGraphGenerator
                             IMaterialProperty refProp = material.GetPropertyByType(propName);
                             if (refProp != null)
                             {
-                                IVariableTable refPropData = refProp.GetMaterialPropertyDataByQualifier(propDataName, Core.QualifierCollHelper.CreateQualifierColl(definition, behavior));
-                                return refPropData;
+                                return refProp.GetMaterialPropertyDataByQualifier(propDataName, Core.QualifierCollHelper.CreateQualifierColl(definition, behavior));
                             }
                         }
                     }
