@@ -40,8 +40,7 @@ namespace Melmedex.EngineeringData.AutoDynReader
         {
             if (elements.ContainsKey(key))
             {
-                T item = (T)elements[key].New();
-                return item;
+                return (T)elements[key].New();
             }
             else
             {
