@@ -347,8 +347,7 @@ namespace Melmedex.EngineeringData.Core
         #region IDatum Members
         public IDatum Clone()
         {
-             IDatum Datumobj=  new DatumClass(this);
-             return Datumobj; 
+             return new DatumClass(this);
         }
         public override double Value
         {

@@ -1026,8 +1026,7 @@ namespace Melmedex.EngineeringData.Core
         public Melviren.ComponentSystem.IEnumeratorCpp GetEnumerator()
         {
             // Enumerates the live list, so changes to the list are seen by the enumerator.
-            GenericEnumerator<SortedRowSet> enumerator = new GenericEnumerator<SortedRowSet>(_uniqueSets);
-            return enumerator;
+            return new GenericEnumerator<SortedRowSet>(_uniqueSets);
         }
 
         List<SortedRowSet> _uniqueSets = new List<SortedRowSet>();
@@ -1071,8 +1070,7 @@ namespace Melmedex.EngineeringData.Core
         {
             // Wraps around, cycling through all 16 entries in order.
             _index = ((_index + 1) % _colorMap.Length);
-            Melmedex.Utilities.Color color = _colorMap[_index];
-            return color;
+            return _colorMap[_index];
         }
     }
 
