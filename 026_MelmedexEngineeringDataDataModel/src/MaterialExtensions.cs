@@ -17,8 +17,7 @@ namespace Melmedex.EngineeringData.DataModel {
     static class MaterialExtensions {
 
         public static string UniqueSource(this IMaterial material, IQueryContext context) {
-            string result = GetUniqueSource(material, context, null);
-            return result;
+            return GetUniqueSource(material, context, null);
         }
 
         public static void UniqueSource(this IMaterial material, IProtectedContext context, string dataSource) {
@@ -97,8 +96,7 @@ namespace Melmedex.EngineeringData.DataModel {
         }
 
         public static string UniqueSourceForResume(this IMaterial material, IQueryContext context, string materialSourceInfo) {
-            string result = GetUniqueSource(material, context, materialSourceInfo);
-            return result;
+            return GetUniqueSource(material, context, materialSourceInfo);
         }
 
 
