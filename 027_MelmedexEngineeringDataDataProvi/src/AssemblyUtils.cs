@@ -28,8 +28,7 @@ namespace Melmedex.EngineeringData.DataProvider
 			}
 
 			// Reloads by full name so the current domain resolves the assembly by identity.
-			var appDomainAssembly = AppDomain.CurrentDomain.Load(assembly.FullName);
-			return appDomainAssembly;
+			return AppDomain.CurrentDomain.Load(assembly.FullName);
 		}
 
 

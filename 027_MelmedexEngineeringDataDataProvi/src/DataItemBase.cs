@@ -72,8 +72,7 @@ namespace Melmedex.EngineeringData.DataProvider
 			var dataProviderContext = this.GetDataProviderContext();
 			// Casts the context to IDataProvider. This throws if the context does not implement
 			// it.
-			var retVal = ((IDataProvider)dataProviderContext).GetDataItemValue((IDataItem)this, out value, out this._lastUpdateToken);
-			return retVal;
+			return ((IDataProvider)dataProviderContext).GetDataItemValue((IDataItem)this, out value, out this._lastUpdateToken);
 		}
 
 		/// <summary>

@@ -50,8 +50,7 @@ namespace Melmedex.EngineeringData.DataProvider
     public IDataSource Clone()
     {
       // Shallow copy: the proxy and data item are shared with the original, not duplicated.
-      IDataSource retVal = new DataSource(this._context, this._dataItem);
-      return retVal;
+      return new DataSource(this._context, this._dataItem);
     }
   }
 }
