@@ -117,8 +117,7 @@ namespace Melmedex.EngineeringData.GraphGeneration
 
         protected IDataVariable AddVariable(IVariableTable generatedTable, string variableName, string quantityType, bool IsDependent)
         {
-            IDataVariable datavar = generatedTable.Variables.AddNew(variableName, IsDependent, quantityType);
-            return datavar;
+            return generatedTable.Variables.AddNew(variableName, IsDependent, quantityType);
         }
 
         protected double GetVariableValue(IVariableTable currentTable, string variableName, uint index, string unit)
