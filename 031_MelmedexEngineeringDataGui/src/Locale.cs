@@ -987,8 +987,7 @@ namespace Melmedex.EngineeringData.Gui
 
             // For example, a fitType of "Linear" produces the translated "Fit Type" followed by ":
             // " and the translated "Linear".
-            string text = fitTypeLabel + ": " + fitType;
-            return text;
+            return fitTypeLabel + ": " + fitType;
         }
 
         /// <summary>

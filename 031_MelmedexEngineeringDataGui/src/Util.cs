@@ -1425,8 +1425,7 @@ namespace Melmedex.EngineeringData.Gui
             if (ValidationUtil.GetValidation(context, propDataRef, out msg))
                 return true;
 
-            bool valid = ValidationUtil.GetDatumValidation(context, DataModel.Addin.GetVariableDataReference(var), rowIndex, out msg, null);
-            return valid;
+            return ValidationUtil.GetDatumValidation(context, DataModel.Addin.GetVariableDataReference(var), rowIndex, out msg, null);
         }
 
         #region Event Handlers

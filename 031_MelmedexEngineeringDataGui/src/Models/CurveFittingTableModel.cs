@@ -375,8 +375,7 @@ namespace Melmedex.EngineeringData.Gui.Models
         /// <returns>cell info</returns>
         public override TableCellInfo GetCellData(Row row, Column column)
         {
-            TableCellInfo cellInfo = base.GetCellData(row, column);
-            return cellInfo;
+            return base.GetCellData(row, column);
         }
 
         public override bool SetCellValue(Row row, Column column, string value)

@@ -34,8 +34,7 @@ namespace Melmedex.EngineeringData.Gui.Models
         {
             // Returns whatever was attached by CreateInstance for this workspace, or the default
             // of GetCustomData when nothing was attached.
-            LowerMatrixTableModel model = workspace.GetCustomData<LowerMatrixTableModel>();
-            return model;
+            return workspace.GetCustomData<LowerMatrixTableModel>();
         }
 
         /// <summary>
