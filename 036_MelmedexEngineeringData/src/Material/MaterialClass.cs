@@ -1279,8 +1279,7 @@ namespace Melmedex.EngineeringData.Material
                 return 0;
 
             MaterialClass materialObj = obj as MaterialClass;
-            int result = _name.CompareTo(materialObj._name);
-            return result;
+            return _name.CompareTo(materialObj._name);
         }
 	}
 }

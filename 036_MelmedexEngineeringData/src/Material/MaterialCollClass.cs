@@ -175,8 +175,7 @@ namespace Melmedex.EngineeringData.Material
 
 			if (lookupIds.Count() == 3)
 			{
-				IMaterial mat = GetByLookUp(lookupIds[0], lookupIds[1], lookupIds[2]);
-				return mat;
+				return GetByLookUp(lookupIds[0], lookupIds[1], lookupIds[2]);
 			}
 
 			// Material with the specified name does not exist in the collection.

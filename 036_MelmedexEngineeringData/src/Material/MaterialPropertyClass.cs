@@ -1193,8 +1193,7 @@ namespace Melmedex.EngineeringData.Material
             MaterialPropertyClass other = obj as MaterialPropertyClass;
             // Ordering uses only the name, with the culture-sensitive string comparison. A result
             // of 0 does not imply Equals, which also compares tables.
-            int result = _name.CompareTo(other._name);
-            return result;
+            return _name.CompareTo(other._name);
         }
 
         #endregion
