@@ -55,8 +55,7 @@ namespace Melmedex.EngineeringData.Core
 
             // ReadOuterXml moves this reader past the element's end, so the caller continues from
             // the next sibling; the copy still needs a Read before use.
-            CustomXmlTextReader readerClone = new CustomXmlTextReader(new StringReader(this.ReadOuterXml()));
-            return readerClone;
+            return new CustomXmlTextReader(new StringReader(this.ReadOuterXml()));
         }
 
 
