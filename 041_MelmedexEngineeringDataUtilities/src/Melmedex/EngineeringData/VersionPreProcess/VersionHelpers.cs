@@ -171,8 +171,7 @@ namespace Melmedex.EngineeringData.VersionPreProcess
             Int64 month = dateTime.Month * 100;
             Int64 day = dateTime.Day;
 
-            Int64 tmpDate = year + month + day;
-            return tmpDate;
+            return year + month + day;
         }
 
         // convert the current date into the long format YYYYMMDD
