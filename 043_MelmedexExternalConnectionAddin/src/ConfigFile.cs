@@ -37,8 +37,7 @@ namespace Melmedex.ExternalConnectionAddin
         {
             get
             {
-                string retVal = GetAttributeValue("/Configuration", "CellName");
-                return retVal;
+                return GetAttributeValue("/Configuration", "CellName");
             }
         }
 
@@ -80,8 +79,7 @@ namespace Melmedex.ExternalConnectionAddin
         {
             get
             {
-                string retVal = GetAttributeValue("/Configuration", "SystemName");
-                return retVal;
+                return GetAttributeValue("/Configuration", "SystemName");
             }
         }
 
@@ -936,8 +934,7 @@ namespace Melmedex.ExternalConnectionAddin
         {
             ArrayList list = new ArrayList();
             list.AddRange(value.Split(new char[] { ',' }));
-            string[] retVal = list.ToArray(typeof(string)) as string[];
-            return retVal;
+            return list.ToArray(typeof(string)) as string[];
         }
 
         // creates an addin configuration xml file in the specified location
