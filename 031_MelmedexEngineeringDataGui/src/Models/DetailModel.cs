@@ -835,19 +835,19 @@ namespace Melmedex.EngineeringData.Gui.Models
                                                             tabularDeriveFromToolTipText = Locale.ThermResistTabularDeriveFromTooltipText;
                                                         }
 
-                                                        TreeNodeInfo node2 = new TreeNodeInfo(null, selectionTag.Clone("Tabular", SelectionTag.ESelectionType.DefinitionMethod), "Property", Locale.Tabular, tabularDeriveFromToolTipText);
-                                                        node2.Cells = CreateAppendixCells(node2, context, node2.Tag);
-                                                        node2.Children = GetPropertyDataChildren(context, node2.Tag as SelectionTag);
+                                                        TreeNodeInfo tabularNode = new TreeNodeInfo(null, selectionTag.Clone("Tabular", SelectionTag.ESelectionType.DefinitionMethod), "Property", Locale.Tabular, tabularDeriveFromToolTipText);
+                                                        tabularNode.Cells = CreateAppendixCells(tabularNode, context, tabularNode.Tag);
+                                                        tabularNode.Children = GetPropertyDataChildren(context, tabularNode.Tag as SelectionTag);
 
                                                         // Make this node read-only because the equivalent qualifier that Tabular data is derived from is already read-only.
-                                                        node2.ReadOnly = true;
-                                                        foreach (TableCellInfo cellInfo in node2.Cells)
+                                                        tabularNode.ReadOnly = true;
+                                                        foreach (TableCellInfo cellInfo in tabularNode.Cells)
                                                         {
                                                             cellInfo.BackColor = TableView.ReadOnlyCellColor;
                                                         }
 
-                                                        SetCellReadOnly(propData, variable.TypeName, contextNode, node2, true);
-                                                        yield return node2;
+                                                        SetCellReadOnly(propData, variable.TypeName, contextNode, tabularNode, true);
+                                                        yield return tabularNode;
                                                     }
                                                 }
                                             }
