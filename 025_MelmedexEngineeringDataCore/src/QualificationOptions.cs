@@ -90,7 +90,7 @@ namespace Melmedex.EngineeringData.Core
 
 			// Equal counts plus two-way containment still accept differing multiplicities, e.g.
 			// {a,a,b} equals {a,b,b}.
-			if ((this as QualificationOptions)._options.Count != (obj as QualificationOptions)._options.Count)
+			if (this._options.Count != (obj as QualificationOptions)._options.Count)
 				return false;
 
             foreach (string str in (obj as QualificationOptions)._options)
@@ -98,7 +98,7 @@ namespace Melmedex.EngineeringData.Core
 				if (!this._options.Contains(str))
 					return false;
             }
-            foreach (string str in (this as QualificationOptions)._options)
+            foreach (string str in this._options)
             {
                 if (!(obj as QualificationOptions)._options.Contains(str))
                     return false;
