@@ -95,19 +95,19 @@ namespace Melmedex.ACT.AppBuilder.DeveloperPage
 				// Moving ActiveRow changes what Properties[0] and Properties[1] return, so the row
 				// must be selected before its cells are read.
 				propertyTable.ActiveRow = i;
-				string text = (string)((ISimPropertyGroup)(object)propertyTable).Properties[0].Value;
-				string text2 = (string)((ISimPropertyGroup)(object)propertyTable).Properties[1].Value;
+				string key = (string)((ISimPropertyGroup)(object)propertyTable).Properties[0].Value;
+				string value = (string)((ISimPropertyGroup)(object)propertyTable).Properties[1].Value;
 				// A row with a null key or value is skipped. A repeated key keeps the value of the
 				// last such row.
-				if (text != null && text2 != null)
+				if (key != null && value != null)
 				{
-					if (!dictionary.ContainsKey(text))
+					if (!dictionary.ContainsKey(key))
 					{
-						dictionary.Add(text, text2);
+						dictionary.Add(key, value);
 					}
 					else
 					{
-						dictionary[text] = text2;
+						dictionary[key] = value;
 					}
 					// AttributeChanged fires once per stored row, not once per sync. An empty
 					// table clears the dictionary without raising it.
@@ -157,21 +157,21 @@ namespace Melmedex.ACT.AppBuilder.DeveloperPage
 						lightProperty.Caption = "Content";
 					}
 				}
-				LightPropertyGroup lightPropertyGroup2 = new LightPropertyGroup("Mandatory", PropertyDisplayEnum.Hidden)
+				LightPropertyGroup mandatoryGroup = new LightPropertyGroup("Mandatory", PropertyDisplayEnum.Hidden)
 				{
 					Caption = "Mandatory Attributes"
 				};
-				list.Add(lightPropertyGroup2);
-				LightPropertyGroup lightPropertyGroup3 = new LightPropertyGroup("Optional", PropertyDisplayEnum.Hidden)
+				list.Add(mandatoryGroup);
+				LightPropertyGroup optionalGroup = new LightPropertyGroup("Optional", PropertyDisplayEnum.Hidden)
 				{
 					Caption = "Optional Attributes"
 				};
-				list.Add(lightPropertyGroup3);
-				LightPropertyGroup lightPropertyGroup4 = new LightPropertyGroup("Advanced", PropertyDisplayEnum.Hidden)
+				list.Add(optionalGroup);
+				LightPropertyGroup advancedGroup = new LightPropertyGroup("Advanced", PropertyDisplayEnum.Hidden)
 				{
 					Caption = "Advanced Attributes"
 				};
-				list.Add(lightPropertyGroup4);
+				list.Add(advancedGroup);
 				foreach (AttributeInfo attributeInfo in tag.TagInfo.Attributes.Values)
 				{
                     XmlAttributeAttribute attribute = attributeInfo.Attribute;
@@ -189,17 +189,17 @@ namespace Melmedex.ACT.AppBuilder.DeveloperPage
                         Caption = attributeInfo.Name,
                         Help = attributeInfo.Description
                     };
-					List<string> list2 = new List<string>();
+					List<string> options = new List<string>();
 					Type propertyType = prop.PropertyType;
                     // An explicit AllowedValues list takes precedence over enum names for the
                     // select options.
                     if (attribute.AllowedValues != null)
                     {
-                        list2.AddRange(attribute.AllowedValues);
+                        options.AddRange(attribute.AllowedValues);
                     }
                     else if (propertyType.IsEnum)
 					{
-						list2.AddRange(propertyType.GetEnumNames());
+						options.AddRange(propertyType.GetEnumNames());
                     }
 
                     XmlResourceAttribute singleAttribute = prop.GetSingleAttribute<XmlResourceAttribute>();
@@ -208,19 +208,19 @@ namespace Melmedex.ACT.AppBuilder.DeveloperPage
 						IEnumerable<string> collection = _resourceFilenames.Where(singleAttribute.IsFileOk);
 						// The leading empty option lets a resource attribute be cleared. Only
 						// files accepted by IsFileOk are offered.
-						list2.Add("");
-						list2.AddRange(collection);
+						options.Add("");
+						options.AddRange(collection);
 						property.Attributes["presentation"] = "selectedit";
 					}
 					// Any option list turns the control into a select. This check runs before the
 					// bool test, so an enum or resource property never gets a boolean control.
-					if (list2.Any())
+					if (options.Any())
 					{
 						property.Control = "select";
 						property.Options.Clear();
-						foreach (string item2 in list2)
+						foreach (string option in options)
 						{
-							property.Options.Add(item2);
+							property.Options.Add(option);
 						}
 					}
 					else if (propertyType.Name == typeof(bool).Name)
@@ -252,7 +252,7 @@ namespace Melmedex.ACT.AppBuilder.DeveloperPage
 						}
 						else
 						{
-							string value2;
+							string shownValue;
                             if (attribute.AllowedValues != null && attribute.MappedValues != null)
 							{
                                 string[] allowedValues = attribute.AllowedValues;
@@ -262,13 +262,13 @@ namespace Melmedex.ACT.AppBuilder.DeveloperPage
 								// MappedValues {0,1}, a stored 1 shows as "High". If the value is
 								// not among MappedValues, its own string is shown.
 								int mappedIndex = Microsoft.Scripting.Utils.CollectionUtils.FindIndex(mappedValues, (object v) => v.Equals(val));
-								value2 = (mappedIndex >= 0 && mappedIndex < allowedValues.Length) ? allowedValues[mappedIndex] : val.ToString();
+								shownValue = (mappedIndex >= 0 && mappedIndex < allowedValues.Length) ? allowedValues[mappedIndex] : val.ToString();
 							}
 							else
 							{
-								value2 = val.ToString();
+								shownValue = val.ToString();
 							}
-							property.Value = value2;
+							property.Value = shownValue;
 						}
 					}
                     // Non-public attributes go to Advanced and are never mandatory, even if they
@@ -276,7 +276,7 @@ namespace Melmedex.ACT.AppBuilder.DeveloperPage
                     if (!attribute.Public)
                     {
                         property.Mandatory = false;
-                        lightPropertyGroup4.Properties.Add(property);
+                        advancedGroup.Properties.Add(property);
                     }
                     else if (attribute.Mandatory)
                     {
@@ -289,88 +289,88 @@ namespace Melmedex.ACT.AppBuilder.DeveloperPage
                                 a.IsValid = a.Value != null;
                             };
                         }
-                        lightPropertyGroup2.Properties.Add(property);
+                        mandatoryGroup.Properties.Add(property);
                     }
                     else
                     {
                         property.Mandatory = false;
-                        lightPropertyGroup3.Properties.Add(property);
+                        optionalGroup.Properties.Add(property);
                     }
 				}
-				IEnumerable<PropertyInfo> source2 = from p in tag.GetType().GetProperties()
+				IEnumerable<PropertyInfo> childTagProperties = from p in tag.GetType().GetProperties()
 					where p.GetCustomAttributes<XmlTagAttribute>().Any()
 					select p;
-				foreach (PropertyInfo item3 in source2)
+				foreach (PropertyInfo childTagProperty in childTagProperties)
 				{
-					object value3 = item3.GetValue(tag, null);
-					XmlTagAttribute xmlTagAttribute = item3.GetCustomAttributes<XmlTagAttribute>().FirstOrDefault();
+					object childValue = childTagProperty.GetValue(tag, null);
+					XmlTagAttribute xmlTagAttribute = childTagProperty.GetCustomAttributes<XmlTagAttribute>().FirstOrDefault();
 					// Same visibility rule as for attributes: hidden child tags are skipped,
 					// otherwise they go to Advanced.
 					if (IgnoreNonPublic && !xmlTagAttribute.Public)
 					{
 						continue;
 					}
-					LightProperty lightProperty2 = new LightProperty(null)
+					LightProperty childProperty = new LightProperty(null)
 					{
-						Name = item3.Name,
+						Name = childTagProperty.Name,
 						Caption = xmlTagAttribute.Name,
 						Help = xmlTagAttribute.Description
 					};
-					List<string> list3 = new List<string>();
-					Type propertyType2 = item3.PropertyType;
-					if (propertyType2.IsEnum)
+					List<string> childOptions = new List<string>();
+					Type childType = childTagProperty.PropertyType;
+					if (childType.IsEnum)
 					{
-						list3.AddRange(propertyType2.GetEnumNames());
+						childOptions.AddRange(childType.GetEnumNames());
 					}
-					if (list3.Any())
+					if (childOptions.Any())
 					{
-						lightProperty2.Control = "select";
-						lightProperty2.Options.Clear();
-						foreach (string item4 in list3)
+						childProperty.Control = "select";
+						childProperty.Options.Clear();
+						foreach (string option in childOptions)
 						{
-							lightProperty2.Options.Add(item4);
+							childProperty.Options.Add(option);
 						}
 					}
-					else if (propertyType2.Name == typeof(bool).Name)
+					else if (childType.Name == typeof(bool).Name)
 					{
-						lightProperty2.Control = "boolean";
+						childProperty.Control = "boolean";
 					}
 					else
 					{
-						lightProperty2.Control = "text";
+						childProperty.Control = "text";
 					}
-					if (value3 != null)
+					if (childValue != null)
 					{
-						lightProperty2.Value = value3.ToString();
+						childProperty.Value = childValue.ToString();
 					}
 					// Child-tag properties are never mandatory.
-					lightProperty2.Mandatory = false;
+					childProperty.Mandatory = false;
 					if (xmlTagAttribute.Public)
 					{
-						lightPropertyGroup3.Properties.Add(lightProperty2);
+						optionalGroup.Properties.Add(childProperty);
 					}
 					else
 					{
-						lightPropertyGroup4.Properties.Add(lightProperty2);
+						advancedGroup.Properties.Add(childProperty);
 					}
 				}
-				IEnumerable<PropertyInfo> source3 = from p in tag.GetType().GetProperties()
+				IEnumerable<PropertyInfo> defaultProperties = from p in tag.GetType().GetProperties()
 					where p.GetCustomAttributes<XmlDefaultAttribute>().Any()
 					select p;
-				foreach (PropertyInfo item5 in source3)
+				foreach (PropertyInfo defaultProperty in defaultProperties)
 				{
 					// Each default dictionary becomes a two-column Key/Value table that opens in
 					// the shared dialog instead of being edited inline.
-					LightPropertyTable lightPropertyTable = new LightPropertyTable(item5.Name);
+					LightPropertyTable lightPropertyTable = new LightPropertyTable(defaultProperty.Name);
 					lightPropertyTable.Control = "custom";
 					lightPropertyTable.Display = PropertyDisplayEnum.Property;
 					lightPropertyTable.Activated += delegate(LightProperty s, ActivateEventArgs a)
 					{
-                        LightPropertyTable lightPropertyTable2 = (LightPropertyTable)s;
+                        LightPropertyTable table = (LightPropertyTable)s;
                         TabularDataComponentRenderer tabularDataComponentRenderer = (TabularDataComponentRenderer)_tabularDataDialog.GetFirstOrDefaultComponent();
 						// The one dialog is reused for every table, so the table must be swapped
 						// in before the dialog is shown.
-						tabularDataComponentRenderer.SetPropertyTable(lightPropertyTable2);
+						tabularDataComponentRenderer.SetPropertyTable(table);
 						tabularDataComponentRenderer.Refresh();
 						_tabularDataDialog.Show(true);
 					};
@@ -383,21 +383,21 @@ namespace Melmedex.ACT.AppBuilder.DeveloperPage
                     {
                         return "Tabular Data";
                     };
-					LightPropertyText property2 = new LightPropertyText("Key");
-					lightPropertyTable.Properties.Add(property2);
-					LightPropertyText lightPropertyText = new LightPropertyText("Value");
-					lightPropertyTable.Properties.Add(lightPropertyText);
-					lightPropertyGroup3.Properties.Add(lightPropertyTable);
+					LightPropertyText keyColumn = new LightPropertyText("Key");
+					lightPropertyTable.Properties.Add(keyColumn);
+					LightPropertyText valueColumn = new LightPropertyText("Value");
+					lightPropertyTable.Properties.Add(valueColumn);
+					optionalGroup.Properties.Add(lightPropertyTable);
 					// Rows are seeded from the current dictionary. A null or non-dictionary value
 					// leaves the table empty.
-					Dictionary<string, string> obj = item5.GetValue(tag, null) as Dictionary<string, string>;
-					if (obj != null)
+					Dictionary<string, string> dictionary = defaultProperty.GetValue(tag, null) as Dictionary<string, string>;
+					if (dictionary != null)
 					{
-						foreach (KeyValuePair<string, string> item6 in obj)
+						foreach (KeyValuePair<string, string> entry in dictionary)
 						{
 							lightPropertyTable.AddRow();
-							lightPropertyTable.Properties[0].Value = item6.Key;
-							lightPropertyTable.Properties[1].Value = item6.Value;
+							lightPropertyTable.Properties[0].Value = entry.Key;
+							lightPropertyTable.Properties[1].Value = entry.Value;
 							lightPropertyTable.SaveActiveRow();
 						}
 					}
@@ -406,7 +406,7 @@ namespace Melmedex.ACT.AppBuilder.DeveloperPage
 				{
 					// Added after the attribute loops, so the function selector is the last entry
 					// in the Mandatory group.
-					CreateCallbackProperties(lightPropertyGroup2);
+					CreateCallbackProperties(mandatoryGroup);
 				}
 				_propertiesComponent.SetProperties(list);
 				_propertiesComponent.Refresh();
@@ -484,9 +484,9 @@ namespace Melmedex.ACT.AppBuilder.DeveloperPage
                 }
                 else if (sender.Control != "custom")
                 {
-                    string value3 = (string)propertyChangedEventArgs.NewValue;
-                    object value4 = property.PropertyType.IsEnum ? Enum.Parse(property.PropertyType, value3) : (property.PropertyType == typeof(bool) ? (object)bool.Parse(value3) : value3);
-                    property.SetValue(_activeTag, value4, null);
+                    string newValue = (string)propertyChangedEventArgs.NewValue;
+                    object convertedValue = property.PropertyType.IsEnum ? Enum.Parse(property.PropertyType, newValue) : (property.PropertyType == typeof(bool) ? (object)bool.Parse(newValue) : newValue);
+                    property.SetValue(_activeTag, convertedValue, null);
                 }
             }
             if (this.AttributeChanged != null)
