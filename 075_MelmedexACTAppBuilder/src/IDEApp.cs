@@ -584,13 +584,13 @@ namespace Melmedex.ACT.AppBuilder
                         // the root entity.
                         if (!string.IsNullOrEmpty(projectName))
                         {
-                            var entity = ((Editors.ExtensionsEditor)(object)Panel.CurrentEditor).OpenExtension(projectName);
+                            var entity = ((Editors.ExtensionsEditor)Panel.CurrentEditor).OpenExtension(projectName);
                             Panel.GoToNewEntity(entity);
                         }
                         // The app is registered under the script scope name "IDEApp" only at the
                         // very end. Scripts therefore see an instance whose panel and project are
                         // already set up.
-                        Melmedex.ACT.Core.Application.ApplicationAPI appAPI = ((UIRenderer)(object)container.Renderer).ApplicationContext.ApplicationAPI;
+                        Melmedex.ACT.Core.Application.ApplicationAPI appAPI = container.Renderer.ApplicationContext.ApplicationAPI;
                         appAPI.AddScopeVariable("IDEApp", this);
                     }
                 }

@@ -84,7 +84,7 @@ namespace Melmedex.ACT.AppBuilder.DeveloperPage
 			// The property marked XmlDefault whose name matches the table shown in the dialog is
 			// synced. If none matches, propertyInfo is null and the next line throws.
 			ISimPropertyTable propertyTable = ((TabularDataComponentRenderer)_tabularDataDialog.GetFirstOrDefaultComponent()).GetPropertyTable();
-			string tableName = ((LightProperty)(object)propertyTable).Name;
+			string tableName = ((LightProperty)propertyTable).Name;
 			PropertyInfo propertyInfo = _activeTag.GetType().GetProperties().FirstOrDefault((PropertyInfo p) => p.Name == tableName && p.GetAttributes<XmlDefaultAttribute>().Any());
 			Dictionary<string, string> dictionary = (Dictionary<string, string>)propertyInfo.GetValue(_activeTag, null);
 			// The dictionary is rebuilt from the table on every edit, row add or row delete. Rows
@@ -95,8 +95,8 @@ namespace Melmedex.ACT.AppBuilder.DeveloperPage
 				// Moving ActiveRow changes what Properties[0] and Properties[1] return, so the row
 				// must be selected before its cells are read.
 				propertyTable.ActiveRow = i;
-				string key = (string)((ISimPropertyGroup)(object)propertyTable).Properties[0].Value;
-				string value = (string)((ISimPropertyGroup)(object)propertyTable).Properties[1].Value;
+				string key = (string)propertyTable.Properties[0].Value;
+				string value = (string)propertyTable.Properties[1].Value;
 				// A row with a null key or value is skipped. A repeated key keeps the value of the
 				// last such row.
 				if (key != null && value != null)
