@@ -419,9 +419,9 @@ namespace Melmedex.ACT.AppBuilder.DeveloperPage
 
         private void CorrectNumberOfParameter(ValidatingEventArgs args, CallbackBase callbackBase, ExtensionCodeModifier functionModifier)
 		{
-			string text = (string)args.Value;
+			string functionName = (string)args.Value;
 			// An unknown function name is rejected before the parameter count is checked.
-			FunctionCodeModifier function = functionModifier.GetFunction(text);
+			FunctionCodeModifier function = functionModifier.GetFunction(functionName);
 			if (function == null)
 			{
 				args.Property.StateMessage = Message.Format("Function doesn't exist");
@@ -432,11 +432,11 @@ namespace Melmedex.ACT.AppBuilder.DeveloperPage
 				// The expected count comes from the callback's data-model parameter types. For
 				// example, a function taking 2 parameters where 3 are expected fails with "(2
 				// instead of 3)".
-				int num = CallbackEditorUtils.GetParameterTypesWithDataModel(callbackBase).Count();
+				int expectedCount = CallbackEditorUtils.GetParameterTypesWithDataModel(callbackBase).Count();
 				int parameterCount = function.GetParameterCount();
-				if (parameterCount != num)
+				if (parameterCount != expectedCount)
 				{
-					args.StateMessage.Message = Message.Format("Callback has wrong number of parameters ({0} instead of {1})", parameterCount, num);
+					args.StateMessage.Message = Message.Format("Callback has wrong number of parameters ({0} instead of {1})", parameterCount, expectedCount);
 					args.IsValid = false;
 				}
 			}
