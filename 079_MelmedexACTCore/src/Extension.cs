@@ -876,8 +876,8 @@ namespace Melmedex.ACT.Core
                                    select p;
                         if (!attr.Any())
                         {
-                            object obj2 = xmlAttr.GetValue(propertyDataModel, null);
-                            xmlAttr.SetValue(newControl, obj2, null);
+                            object value = xmlAttr.GetValue(propertyDataModel, null);
+                            xmlAttr.SetValue(newControl, value, null);
                         }
                     }
 
