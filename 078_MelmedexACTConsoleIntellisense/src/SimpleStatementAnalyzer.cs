@@ -35,7 +35,7 @@ namespace Melmedex.ACT.Console.Intellisense
             {
                 // The tokenizer's grouping level after each token is kept; it counts currently
                 // open parentheses, brackets and braces.
-                var intelliSenseToken = new Token(((object)token.Value).ToString(), token.Kind, tokenizer.GroupingLevel, tokenizer.TokenSpan);
+                var intelliSenseToken = new Token(token.Value.ToString(), token.Kind, tokenizer.GroupingLevel, tokenizer.TokenSpan);
                 _tokens.Add(intelliSenseToken);
                 token = tokenizer.GetNextToken();
             }
