@@ -48,15 +48,13 @@ namespace Melmedex.ACT.Language.Core
         public int CreateActionInstance(ActionDefinition definition, string workflowName)
         {
             var action = _repository.CreateActionInstance(definition.Category.Identifier + "." + definition.Name, workflowName);
-            var v = action.Id;
-            return v;
+            return action.Id;
         }
 
         public int CreateOperatorInstance(OperatorDefinition definition, string workflowName)
         {
             var op = _repository.CreateOperatorInstance(definition.Category.Identifier + "." + definition.Name, workflowName);
-            var v = op.Id;
-            return v;
+            return op.Id;
         }
 
         public void ExecuteAction(int reference)
@@ -139,8 +137,7 @@ namespace Melmedex.ACT.Language.Core
             var val = act.GetInputValue(inputName);
             if (val is OperatorInstance && !(val is IRemoteInstance))
             {
-                var v = (val as OperatorInstance).CreateRemoteInstance();
-                return v;
+                return (val as OperatorInstance).CreateRemoteInstance();
             }
             return val;
         }
@@ -168,8 +165,7 @@ namespace Melmedex.ACT.Language.Core
             var val = act.GetOutputValue(outputName);
             if (val is OperatorInstance && !(val is IRemoteInstance))
             {
-                var v = (val as OperatorInstance).CreateRemoteInstance();
-                return v;
+                return (val as OperatorInstance).CreateRemoteInstance();
             }
             return val;
         }
@@ -180,8 +176,7 @@ namespace Melmedex.ACT.Language.Core
             var val = op.GetInputValue(inputName);
             if (val is OperatorInstance && !(val is IRemoteInstance))
             {
-                var v = (val as OperatorInstance).CreateRemoteInstance();
-                return v;
+                return (val as OperatorInstance).CreateRemoteInstance();
             }
             else
             {
@@ -202,8 +197,7 @@ namespace Melmedex.ACT.Language.Core
             {
                 if (!(result is IRemoteInstance))
                 {
-                    var v = (result as OperatorInstance).CreateRemoteInstance();
-                    return v;
+                    return (result as OperatorInstance).CreateRemoteInstance();
                 }
             }
 
@@ -216,8 +210,7 @@ namespace Melmedex.ACT.Language.Core
             var val = act.GetInputExpression(inputName);
             if (val is OperatorInstance && !(val is IRemoteInstance))
             {
-                var v = (val as OperatorInstance).CreateRemoteInstance();
-                return v;
+                return (val as OperatorInstance).CreateRemoteInstance();
             }
             else if (val is ActionInstanceArgument)
             {
@@ -241,8 +234,7 @@ namespace Melmedex.ACT.Language.Core
             var val = op.GetInputExpression(inputName);
             if (val is OperatorInstance && !(val is IRemoteInstance))
             {
-                var v = (val as OperatorInstance).CreateRemoteInstance();
-                return v;
+                return (val as OperatorInstance).CreateRemoteInstance();
             }
             else if (val is ActionInstanceArgument)
             {
