@@ -216,8 +216,7 @@ namespace Melmedex.ACT.Core
         protected ScriptScope CreateScriptScope(ScriptEngine engine, string name)
         {
             ACTModule module = CreateOrUseModule(engine, name);
-            var ss = module.Scope;
-            return ss;
+            return module.Scope;
         }
 
         string GetApplicationModuleDirectory(ApplicationContext context)
