@@ -736,10 +736,10 @@ namespace Melmedex.ACT.WorkBench
 
 		private void DetermineExtensionsToLoad(IStorageObjectReader storage, PersistenceContext context)
 		{
-			List<IDefinitionIdentifier> list = new List<IDefinitionIdentifier>();
+			List<IDefinitionIdentifier> identifiers = new List<IDefinitionIdentifier>();
 			MethodResult<ReadOnlyCollection<string>> methodResult = storage.TryReadStringCollection("ExtensionsLoaded");
-			List<string> list2 = methodResult.Success ? methodResult.ResultObject.ToList<string>() : new List<string>();
-			foreach (string text in list2)
+			List<string> storedIdentifiers = methodResult.Success ? methodResult.ResultObject.ToList<string>() : new List<string>();
+			foreach (string text in storedIdentifiers)
 			{
 				DefinitionIdentifier definitionIdentifier = new DefinitionIdentifier();
 				// Identifiers stored before version 2.1 are plain names; later versions store the
@@ -752,7 +752,7 @@ namespace Melmedex.ACT.WorkBench
 				{
 					definitionIdentifier.Deserialize(text);
 				}
-				list.Add(definitionIdentifier);
+				identifiers.Add(definitionIdentifier);
 			}
 			// Before version 2.0 the extension database lived in the global add-in folder. It is
 			// copied into the active design point directory and registered as an "ACTDatabase"
@@ -786,7 +786,7 @@ namespace Melmedex.ACT.WorkBench
 			// loaded are queued. An unreadable or absent "ExtensionsLoaded" entry yields an empty
 			// list.
 			this.ExtensionsToLoad.Clear();
-			this.ExtensionsToLoad.AddRange(list);
+			this.ExtensionsToLoad.AddRange(identifiers);
 			this.InitNewProject(CurrentContext.AsWriteContext);
 		}
 
