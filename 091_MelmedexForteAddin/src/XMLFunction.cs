@@ -71,10 +71,10 @@ namespace Melmedex.ForteAddin
 			string forteSetupDirPath = "";
 			forteSetupDirPath = Addin.GetForteSetupDirPath(_replayXML);
 			string directoryName = Path.GetDirectoryName(forteSetupDirPath);
-			string text2;
+			string workableDirectory;
 			// Makes sure the target directory exists before the writer opens the file, which it
 			// overwrites.
-			Melmedex.Core.FileManagement.FileManager.CheckOrCreateWorkableDirectory(directoryName, out text2);
+			Melmedex.Core.FileManagement.FileManager.CheckOrCreateWorkableDirectory(directoryName, out workableDirectory);
 			using (StreamWriter streamWriter = new StreamWriter(forteSetupDirPath))
 			{
 				streamWriter.WriteLine(xElement);
