@@ -452,10 +452,10 @@ public class EulerLagrangeReferenceFrameController : SelectPropertyControllerBas
                 var boundaryconditions = simulationaccess.BoundaryConditions;
 
                 // Convert the boundary conditions to a list.
-                var list2 = boundaryconditions.ToList();
+                var allBoundaryConditions = boundaryconditions.ToList();
 
                 // Find all boundary conditions whose type is in the specified list.
-                var boundaryConditions =  list2.FindAll(o => list.Contains(o.BoundaryLoadType));
+                var boundaryConditions =  allBoundaryConditions.FindAll(o => list.Contains(o.BoundaryLoadType));
 
                 
                 foreach (var bc in boundaryConditions)

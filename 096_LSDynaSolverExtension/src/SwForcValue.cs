@@ -62,17 +62,17 @@ namespace LSDynaSolverExtension
             {
                 _failure = Convert.ToDouble(str, info);
             }
-            var str1 = strings[5];
+            var typeWord = strings[5];
 
             // The id sits at index 7 for "constraint/weld" and at index 8 for "spotweld"; any
             // other type word leaves Id at its previous value.
-            if (str1 == "constraint/weld")
+            if (typeWord == "constraint/weld")
             {
                 Id = Convert.ToInt32(strings[7], info);
                 return;
             }
             
-            if(str1 == "spotweld")
+            if(typeWord == "spotweld")
             {
                 Id = Convert.ToInt32(strings[8], info);
                 return;

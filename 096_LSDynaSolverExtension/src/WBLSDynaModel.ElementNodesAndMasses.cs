@@ -633,8 +633,8 @@ namespace LSDynaSolverExtension
             // are always written.
             foreach (ICoordinateSystem local in _analysis.CoordinateSystems)
             {
-                var local1 = local as Melmedex.ACT.Common.Geometry.CoordinateSystem;
-                if (local1 != null && local1.InternalObject.Suppressed)
+                var commonCoordinateSystem = local as Melmedex.ACT.Common.Geometry.CoordinateSystem;
+                if (commonCoordinateSystem != null && commonCoordinateSystem.InternalObject.Suppressed)
                     continue;
 
                 DefineCoordinateSystem defineCoordinateSystem1;
