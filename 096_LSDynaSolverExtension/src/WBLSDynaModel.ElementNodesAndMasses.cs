@@ -637,8 +637,8 @@ namespace LSDynaSolverExtension
                 if (commonCoordinateSystem != null && commonCoordinateSystem.InternalObject.Suppressed)
                     continue;
 
-                DefineCoordinateSystem defineCoordinateSystem1;
-                defineCoordinateSystem1 = new DefineCoordinateSystem(){ID = local.Id};
+                DefineCoordinateSystem defineCoordinateSystem;
+                defineCoordinateSystem = new DefineCoordinateSystem(){ID = local.Id};
                 var aa = local.Origin.ToArray();
                 // The origin is converted from the current display length unit to the solver
                 // length unit.
@@ -658,16 +658,16 @@ namespace LSDynaSolverExtension
                     // are always distinct from it. Origin (3,4,0) gives num = 6 and L = origin +
                     // 6·XAxis.
                     var num = 1 + Math.Sqrt(bb[0] * bb[0] + bb[1] * bb[1] + bb[2] * bb[2]);
-                    defineCoordinateSystem1.xO = (bb[0]);
-                    defineCoordinateSystem1.yO = (bb[1]);
-                    defineCoordinateSystem1.zO = (bb[2]);
-                    defineCoordinateSystem1.xL = (bb[0] + num * (local.XAxis.ToArray()[0]));
-                    defineCoordinateSystem1.yL = (bb[1] + num * (local.XAxis.ToArray()[1]));
-                    defineCoordinateSystem1.zL = (bb[2] + num * (local.XAxis.ToArray()[2]));
-                    defineCoordinateSystem1.xP = (bb[0] + num * (local.YAxis.ToArray()[0]));
-                    defineCoordinateSystem1.yP = (bb[1] + num * (local.YAxis.ToArray()[1]));
-                    defineCoordinateSystem1.zP = (bb[2] + num * (local.YAxis.ToArray()[2]));
-                    file.Write(defineCoordinateSystem1);
+                    defineCoordinateSystem.xO = (bb[0]);
+                    defineCoordinateSystem.yO = (bb[1]);
+                    defineCoordinateSystem.zO = (bb[2]);
+                    defineCoordinateSystem.xL = (bb[0] + num * (local.XAxis.ToArray()[0]));
+                    defineCoordinateSystem.yL = (bb[1] + num * (local.XAxis.ToArray()[1]));
+                    defineCoordinateSystem.zL = (bb[2] + num * (local.XAxis.ToArray()[2]));
+                    defineCoordinateSystem.xP = (bb[0] + num * (local.YAxis.ToArray()[0]));
+                    defineCoordinateSystem.yP = (bb[1] + num * (local.YAxis.ToArray()[1]));
+                    defineCoordinateSystem.zP = (bb[2] + num * (local.YAxis.ToArray()[2]));
+                    file.Write(defineCoordinateSystem);
                 }
             }
         }
