@@ -98,36 +98,36 @@ namespace Melmedex.AQWA.Commands
 		public void DuplicateParameters(IFullContext context, DataContainerReference sourceContainer, DataContainerReference newContainer)
 		{
 			DataReferenceSet parametersForContainer = GetParametersForContainerQuery.InvokeAndWait(context, sourceContainer);
-			foreach (DataReference item in parametersForContainer)
+			foreach (DataReference parameter in parametersForContainer)
 			{
-				ParameterizedEntityPropertiesCollection parameterizedEntityPropertiesCollection = GetParameterizedEntityPropertiesQuery.InvokeAndWait(context, item, sourceContainer);
-				bool property = DataModelHelper.GetProperty<bool>(context, item, "IsOutput");
-				foreach (KeyValuePair<DataReference, List<string>> current2 in parameterizedEntityPropertiesCollection)
+				ParameterizedEntityPropertiesCollection parameterizedEntityPropertiesCollection = GetParameterizedEntityPropertiesQuery.InvokeAndWait(context, parameter, sourceContainer);
+				bool isOutput = DataModelHelper.GetProperty<bool>(context, parameter, "IsOutput");
+				foreach (KeyValuePair<DataReference, List<string>> parameterizedEntity in parameterizedEntityPropertiesCollection)
 				{
 					// Only the first property name listed for each parameterized entity is used.
-					string text = current2.Value[0];
+					string propertyName = parameterizedEntity.Value[0];
 					DataReference newProperty = null;
 					// The match is by BaseName among the new cell's APDLParameterData entities,
 					// searched under a read lock; if none matches, newProperty stays null.
 					using (((IReadLockContainer)context).ContainerReadLock(newContainer))
 					{
-						foreach (DataReference item2 in context.Project.GetDataReferencesByType(newContainer, "APDLParameterData"))
+						foreach (DataReference candidate in context.Project.GetDataReferencesByType(newContainer, "APDLParameterData"))
 						{
-							if (item2.BaseName == current2.Key.BaseName)
+							if (candidate.BaseName == parameterizedEntity.Key.BaseName)
 							{
-								newProperty = item2;
+								newProperty = candidate;
 								break;
 							}
 						}
 					}
-					string value = item.Name;
-					if (property)
+					string parameterName = parameter.Name;
+					if (isOutput)
 					{
-						CreateOutputParameterCommand.InvokeAndWait(context, value, newProperty, text);
+						CreateOutputParameterCommand.InvokeAndWait(context, parameterName, newProperty, propertyName);
 					}
 					else
 					{
-						CreateInputParameterCommand.InvokeAndWait(context, value, newProperty, text);
+						CreateInputParameterCommand.InvokeAndWait(context, parameterName, newProperty, propertyName);
 					}
 				}
 			}

@@ -30,15 +30,15 @@ namespace Melmedex.AQWA.Core.Migration
 			GetFrameworkBuildVersionQuery.InvokeAndWait(context.CommandManager.RootContext);
 			// The handler name gets the "Melmedex.AQWA.CoreAddin:" prefix from its constructor, so
 			// the registered name differs from the string passed here.
-			MigrationHandler1300 item = new MigrationHandler1300("13.0.0.0", "Move AQWA database files to the global directory")
+			MigrationHandler1300 databaseMoveHandler = new MigrationHandler1300("13.0.0.0", "Move AQWA database files to the global directory")
 			{
 				TargetFrameworkVersion = new Version(13, 0, 112, 0),
 				TargetPersistableModelVersion = new Version(13, 0)
 			};
-			context.MigrationManager.RegisterMigrationHandler(item);
+			context.MigrationManager.RegisterMigrationHandler(databaseMoveHandler);
 			// Only this handler is also added to the local list; the others are registered with
 			// the migration manager alone.
-			MigrationHandlers.Add(item);
+			MigrationHandlers.Add(databaseMoveHandler);
 			// Rewrites stored parameter type names in the four listed container types only;
 			// containers of any other type keep their stored names.
 			context.MigrationManager.RegisterMigrationHandler(new ParameterAccessAndTypeMigrationHandler(Owned.By<CoreAddin>("ParameterAccessAndTypeMigration"), PersistenceScope.Project, ListOperations.Create(new string[]
@@ -54,7 +54,7 @@ namespace Melmedex.AQWA.Core.Migration
 			context.MigrationManager.RegisterMigrationHandler(hydrodynamicResponseMigrator);
 			// Replaces the stored "ResultType" value "Hydrodynamic Time Response" of the setup
 			// entity with "Hydrodynamic Response".
-			EntityPropertyValueMigrationHandler item2 = new EntityPropertyValueMigrationHandler(Owned.By<CoreAddin>("ChangeAnalysisTypeToHydrodynamicResponse"), PersistenceScope.Project, ListOperations.Create(new string[]
+			EntityPropertyValueMigrationHandler analysisTypeHandler = new EntityPropertyValueMigrationHandler(Owned.By<CoreAddin>("ChangeAnalysisTypeToHydrodynamicResponse"), PersistenceScope.Project, ListOperations.Create(new string[]
 			{
 				"Melmedex.AQWA.CoreAddin:AqwaSetup"
 			}), "AqwaSetup", null, "ResultType", "Hydrodynamic Time Response", "Hydrodynamic Response")
@@ -62,10 +62,10 @@ namespace Melmedex.AQWA.Core.Migration
 				TargetFrameworkVersion = new Version(16, 0, 211, 0),
 				TargetPersistableModelVersion = new Version(16, 0, 0, 0)
 			};
-			context.MigrationManager.RegisterMigrationHandler(item2);
+			context.MigrationManager.RegisterMigrationHandler(analysisTypeHandler);
 			// Same rename as the setup handler, applied to the "ProjectName" property of model
 			// containers; both share one target version pair.
-			EntityPropertyValueMigrationHandler item3 = new EntityPropertyValueMigrationHandler(Owned.By<CoreAddin>("ChangeProjectNameToHydrodynamicResponse"), PersistenceScope.Project, ListOperations.Create(new string[]
+			EntityPropertyValueMigrationHandler projectNameHandler = new EntityPropertyValueMigrationHandler(Owned.By<CoreAddin>("ChangeProjectNameToHydrodynamicResponse"), PersistenceScope.Project, ListOperations.Create(new string[]
 			{
 				"Melmedex.AQWA.CoreAddin:AqwaModel"
 			}), "AqwaModel", null, "ProjectName", "Hydrodynamic Time Response", "Hydrodynamic Response")
@@ -73,7 +73,7 @@ namespace Melmedex.AQWA.Core.Migration
 				TargetFrameworkVersion = new Version(16, 0, 211, 0),
 				TargetPersistableModelVersion = new Version(16, 0, 0, 0)
 			};
-			context.MigrationManager.RegisterMigrationHandler(item3);
+			context.MigrationManager.RegisterMigrationHandler(projectNameHandler);
 		}
 	}
 }

@@ -30,10 +30,10 @@ namespace Melmedex.AQWA.Core.Migration
 		private static void CreateExternalDataSolutionOutput(PersistenceContext context)
 		{
 			// ToArray takes a snapshot, so containers added during the loop are not visited.
-			DataContainerReference[] array = context.CommandContext.Project.GetContainersByType("Melmedex.AQWA.CoreAddin:AqwaSolution").ToArray<DataContainerReference>();
-			for (int num = 0; num < array.Length; num++)
+			DataContainerReference[] solutionContainers = context.CommandContext.Project.GetContainersByType("Melmedex.AQWA.CoreAddin:AqwaSolution").ToArray<DataContainerReference>();
+			for (int i = 0; i < solutionContainers.Length; i++)
 			{
-				DataContainerReference reference = array[num];
+				DataContainerReference reference = solutionContainers[i];
 				DataObjectContainer container = (DataObjectContainer)context.Project.GetContainerObject(reference, AQWACommandsStringConstants.MagicKey);
 				using (context.CommandContext.ContainerWriteLock(reference))
 				{

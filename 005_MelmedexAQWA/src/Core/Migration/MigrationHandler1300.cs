@@ -31,13 +31,13 @@ namespace Melmedex.AQWA.Core.Migration
 		{
 			// Projects with no project file on disk have no folders to search, so the whole step
 			// is skipped for them.
-			bool flag = context.Project.FileManager.GetProjectFile() != null;
-			if (flag && persistableAddin.PersistedVersion < base.TargetPersistableModelVersion)
+			bool hasProjectFile = context.Project.FileManager.GetProjectFile() != null;
+			if (hasProjectFile && persistableAddin.PersistedVersion < base.TargetPersistableModelVersion)
 			{
-				DataContainerReference[] array = context.Project.GetContainersByType("Melmedex.AQWA.CoreAddin:AqwaModel").ToArray<DataContainerReference>();
-				for (int num = 0; num < array.Length; num++)
+				DataContainerReference[] modelContainers = context.Project.GetContainersByType("Melmedex.AQWA.CoreAddin:AqwaModel").ToArray<DataContainerReference>();
+				for (int i = 0; i < modelContainers.Length; i++)
 				{
-					DataContainerReference reference = array[num];
+					DataContainerReference reference = modelContainers[i];
 					// Dead references are skipped; locking or reading them is not attempted.
 					if (reference.IsAlive)
 					{
@@ -60,13 +60,13 @@ namespace Melmedex.AQWA.Core.Migration
 									// and never matches here.
 									if (string.Equals(fileInfo.Extension, ".aqdb", StringComparison.OrdinalIgnoreCase) && modelDataObject.FileReference == null)
 									{
-										DataReference dataReference = RegisterFileCommand.InvokeAndWait(context.CommandContext, fileInfo.FullName, null, null);
-										modelDataObject.FileReference = dataReference;
+										DataReference databaseFileReference = RegisterFileCommand.InvokeAndWait(context.CommandContext, fileInfo.FullName, null, null);
+										modelDataObject.FileReference = databaseFileReference;
 									}
 									if (fileInfo.Name.EndsWith(".aqdb.mesh", StringComparison.OrdinalIgnoreCase) && modelDataObject.FileReferenceMesh == null)
 									{
-										DataReference dataReference2 = RegisterFileCommand.InvokeAndWait(context.CommandContext, fileInfo.FullName, null, null);
-										modelDataObject.FileReferenceMesh = dataReference2;
+										DataReference meshFileReference = RegisterFileCommand.InvokeAndWait(context.CommandContext, fileInfo.FullName, null, null);
+										modelDataObject.FileReferenceMesh = meshFileReference;
 									}
 								}
 							}

@@ -39,13 +39,13 @@ namespace Melmedex.AQWA.Core.Migration
 			{
 				if (xmlStorage.Name == "Container")
 				{
-					MethodResult<string> methodResult = xmlStorage.TryReadString("container-type");
-					if (methodResult.Success)
+					MethodResult<string> containerTypeResult = xmlStorage.TryReadString("container-type");
+					if (containerTypeResult.Success)
 					{
-						string item = methodResult.ResultObject;
+						string containerType = containerTypeResult.ResultObject;
 						// Containers of any other type, or without a readable "container-type",
 						// fall through and get default processing.
-						if (targetContainerTypes.Contains(item))
+						if (targetContainerTypes.Contains(containerType))
 						{
 							return true;
 						}
@@ -57,41 +57,41 @@ namespace Melmedex.AQWA.Core.Migration
 					// "ParameterAdapter" qualifies.
 					if (xmlStorage.SubName.Contains("ParameterAdapter"))
 					{
-						MethodResult<string> methodResult2 = xmlStorage.TryReadString("type-spec");
-						if (methodResult2.Success)
+						MethodResult<string> typeSpecResult = xmlStorage.TryReadString("type-spec");
+						if (typeSpecResult.Success)
 						{
-							string text = methodResult2.ResultObject;
+							string typeSpec = typeSpecResult.ResultObject;
 							// Order matters: the specific type names are replaced before the bare
 							// namespace, or the namespace rule would rewrite them to the wrong
 							// target first.
-							if (text.Contains("Melviren.AQWA.RemoteItf.AQWAParameterAccess"))
+							if (typeSpec.Contains("Melviren.AQWA.RemoteItf.AQWAParameterAccess"))
 							{
-								text = text.Replace("Melviren.AQWA.RemoteItf.AQWAParameterAccess", "Melmedex.AQWA.DataModel.Parameters.ParameterAccess");
+								typeSpec = typeSpec.Replace("Melviren.AQWA.RemoteItf.AQWAParameterAccess", "Melmedex.AQWA.DataModel.Parameters.ParameterAccess");
 							}
-							if (text.Contains("Melviren.AQWA.RemoteItf.AQWAParameterType"))
+							if (typeSpec.Contains("Melviren.AQWA.RemoteItf.AQWAParameterType"))
 							{
-								text = text.Replace("Melviren.AQWA.RemoteItf.AQWAParameterType", "Melmedex.AQWA.DataModel.Parameters.ParameterType");
+								typeSpec = typeSpec.Replace("Melviren.AQWA.RemoteItf.AQWAParameterType", "Melmedex.AQWA.DataModel.Parameters.ParameterType");
 							}
-							if (text.Contains("Melmedex.AQWA.RemoteItf.AQWAParameterAccess"))
+							if (typeSpec.Contains("Melmedex.AQWA.RemoteItf.AQWAParameterAccess"))
 							{
-								text = text.Replace("Melmedex.AQWA.RemoteItf.AQWAParameterAccess", "Melmedex.AQWA.DataModel.Parameters.ParameterAccess");
+								typeSpec = typeSpec.Replace("Melmedex.AQWA.RemoteItf.AQWAParameterAccess", "Melmedex.AQWA.DataModel.Parameters.ParameterAccess");
 							}
-							if (text.Contains("Melmedex.AQWA.RemoteItf.AQWAParameterType"))
+							if (typeSpec.Contains("Melmedex.AQWA.RemoteItf.AQWAParameterType"))
 							{
-								text = text.Replace("Melmedex.AQWA.RemoteItf.AQWAParameterType", "Melmedex.AQWA.DataModel.Parameters.ParameterType");
+								typeSpec = typeSpec.Replace("Melmedex.AQWA.RemoteItf.AQWAParameterType", "Melmedex.AQWA.DataModel.Parameters.ParameterType");
 							}
 							// Any other type left in the old namespace is moved to
 							// "Melviren.AQWA.Core", for both prefixes.
-							if (text.Contains("Melviren.AQWA.RemoteItf"))
+							if (typeSpec.Contains("Melviren.AQWA.RemoteItf"))
 							{
-								text = text.Replace("Melviren.AQWA.RemoteItf", "Melviren.AQWA.Core");
+								typeSpec = typeSpec.Replace("Melviren.AQWA.RemoteItf", "Melviren.AQWA.Core");
 							}
-							if (text.Contains("Melmedex.AQWA.RemoteItf"))
+							if (typeSpec.Contains("Melmedex.AQWA.RemoteItf"))
 							{
-								text = text.Replace("Melmedex.AQWA.RemoteItf", "Melviren.AQWA.Core");
+								typeSpec = typeSpec.Replace("Melmedex.AQWA.RemoteItf", "Melviren.AQWA.Core");
 							}
 							// Written back even when no replacement was made.
-							xmlStorage.WriteString("type-spec", text);
+							xmlStorage.WriteString("type-spec", typeSpec);
 						}
 					}
 					// Object children are never visited, whether or not the type-spec changed.
