@@ -61,9 +61,7 @@ namespace Melmedex.AUTODYN.Commands
 
             bool hasSolutionReference = (!string.IsNullOrEmpty(refdata.FileName) || (refdata.CAERepReference != null));
 
-            var state1 = state;
-
-            if (state1 == ProjectSchematic.State.UpToDate && !hasSolutionReference)
+            if (state == ProjectSchematic.State.UpToDate && !hasSolutionReference)
             {
                 // the solution file is no longer available
                 status.State = ProjectSchematic.State.NoData; 
