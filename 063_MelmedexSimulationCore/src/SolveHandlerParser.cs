@@ -55,27 +55,27 @@ namespace Melmedex.Simulation.Core
             this.jobHandlers.Clear();
             // The per-user file takes precedence; the installed language-specific file is read
             // only when no per-user file exists.
-            string text = this.GetMechanicalUserDataDirectoryPath();
-            string text2 = Path.Combine(text, "SolveHandlers.xml");
-            if (!File.Exists(text2))
+            string userDataDirectory = this.GetMechanicalUserDataDirectoryPath();
+            string handlersFilePath = Path.Combine(userDataDirectory, "SolveHandlers.xml");
+            if (!File.Exists(handlersFilePath))
             {
                 string preferredLanguageQuery = Melmedex.Core.Preference.Queries.GetPreferredLanguageQuery.InvokeAndWait((IQueryContext)Addin.StaticHelper._context.CommandManager.RootContext);
-                text2 = Path.Combine(ApplicationConfiguration.DefaultConfiguration.WorkbenchInstallRootDirectoryPath, string.Format("aisol/DesignSpace/DSPages/Language/{0}/xml/SolveHandlers.xml", preferredLanguageQuery));
-                if (!File.Exists(text2))
+                handlersFilePath = Path.Combine(ApplicationConfiguration.DefaultConfiguration.WorkbenchInstallRootDirectoryPath, string.Format("aisol/DesignSpace/DSPages/Language/{0}/xml/SolveHandlers.xml", preferredLanguageQuery));
+                if (!File.Exists(handlersFilePath))
                 {
                     // With neither file present the handler table stays empty and no error is
                     // raised.
                     return;
                 }
             }
-            XmlDocument xmlDocument = SolveHandlerParser.ReadFile(text2);
+            XmlDocument xmlDocument = SolveHandlerParser.ReadFile(handlersFilePath);
             foreach (XmlNode current in xmlDocument.SelectNodes("/JobHandlerManager/JobHandler"))
             {
-                bool flag = false;
-                bool flag2 = false;
-                bool flag3 = false;
-                bool flag4 = false;
-                bool flag5 = false;
+                bool isDefault = false;
+                bool usesRemoteSolveManager = false;
+                bool isPortal = false;
+                bool isNewArchitecture = false;
+                bool isStandard = false;
                 var attributes = current.Attributes;
                 foreach (XmlAttribute xmlAttribute in attributes)
                 {
@@ -84,59 +84,59 @@ namespace Melmedex.Simulation.Core
                         // The InProcess attribute is inverted: "0" marks a handler that runs out
                         // of process, which is stored as UseRemoteSolveManager; absent or any
                         // other value means in-process.
-                        flag2 = (xmlAttribute.Value == "0");
+                        usesRemoteSolveManager = (xmlAttribute.Value == "0");
                     }
                     else if (xmlAttribute.Name == "Default" && xmlAttribute.Value == "1")
                     {
-                        flag = true;
+                        isDefault = true;
                     }
                     if (xmlAttribute.Name == "Portal" && xmlAttribute.Value == "1")
                     {
-                        flag3 = true;
+                        isPortal = true;
                     }
                     if (xmlAttribute.Name == "Arch" && xmlAttribute.Value == "new")
                     {
-                        flag4 = true;
+                        isNewArchitecture = true;
                     }
                     if (xmlAttribute.Name == "Standard" && xmlAttribute.Value == "1")
                     {
-                        flag5 = true;
+                        isStandard = true;
                     }
                 }
                 string name = string.Empty;
-                XmlNode xmlNode = current.SelectSingleNode("Name");
-                if (xmlNode != null)
+                XmlNode nameNode = current.SelectSingleNode("Name");
+                if (nameNode != null)
                 {
-                    name = xmlNode.InnerText;
+                    name = nameNode.InnerText;
                 }
-                string text3 = string.Empty;
+                string solveManager = string.Empty;
                 string queue = string.Empty;
                 // Solve manager and queue are read only for out-of-process handlers; in-process
                 // handlers keep both as empty strings.
-                if (flag2)
+                if (usesRemoteSolveManager)
                 {
                     // Portal handlers take their solve manager text from PortalSelection instead
                     // of SolveManager.
-                    if (flag3)
+                    if (isPortal)
                     {
-                        XmlNode xmlNode2 = current.SelectSingleNode("PortalSelection");
-                        if (xmlNode2 != null)
+                        XmlNode portalSelectionNode = current.SelectSingleNode("PortalSelection");
+                        if (portalSelectionNode != null)
                         {
-                            text3 = xmlNode2.InnerText;
+                            solveManager = portalSelectionNode.InnerText;
                         }
                     }
                     else
                     {
-                        XmlNode xmlNode3 = current.SelectSingleNode("SolveManager");
-                        if (xmlNode3 != null)
+                        XmlNode solveManagerNode = current.SelectSingleNode("SolveManager");
+                        if (solveManagerNode != null)
                         {
-                            text3 = xmlNode3.InnerText;
+                            solveManager = solveManagerNode.InnerText;
                         }
                     }
-                    XmlNode xmlNode4 = current.SelectSingleNode("Queue");
-                    if (xmlNode4 != null)
+                    XmlNode queueNode = current.SelectSingleNode("Queue");
+                    if (queueNode != null)
                     {
-                        queue = xmlNode4.InnerText;
+                        queue = queueNode.InnerText;
                     }
                 }
                 // The first handler with a given name wins; later duplicates are skipped entirely,
@@ -144,15 +144,15 @@ namespace Melmedex.Simulation.Core
                 // empty string.
                 if (!this.jobHandlers.ContainsKey(name))
                 {
-                    var item = new SolveHandlerParser.JobHandler(name, text3, queue, flag2, flag3, flag4, flag5);
+                    var item = new SolveHandlerParser.JobHandler(name, solveManager, queue, usesRemoteSolveManager, isPortal, isNewArchitecture, isStandard);
                     this.jobHandlers.Add(name, item);
-                    if (flag)
+                    if (isDefault)
                     {
                         this.defaultJobHandler = item;
                     }
                     // Each in-process handler overwrites the previous one, so the last in-process
                     // entry in file order becomes the in-process handler.
-                    if (!flag2)
+                    if (!usesRemoteSolveManager)
                     {
                         this.inprocessJobHandler = item;
                     }
@@ -281,23 +281,23 @@ namespace Melmedex.Simulation.Core
             string dottedFullFrameworkVersionString = ApplicationConfiguration.DefaultConfiguration.VersionInfo.DottedFullFrameworkVersionString;
             // The lock name is global and derived from the full framework version, so every
             // process of the same version on the machine shares one lock while reading the file.
-            string text = string.Format("Global\\{{{0}}}", dottedFullFrameworkVersionString);
-            string text2 = string.Empty;
-            bool flag;
+            string mutexName = string.Format("Global\\{{{0}}}", dottedFullFrameworkVersionString);
+            string fileText = string.Empty;
+            bool createdNew;
             // Granting Everyone full control lets processes of other users open the same global
             // mutex instead of failing with access denied.
             var mutexAccessRule = new MutexAccessRule(new SecurityIdentifier(WellKnownSidType.WorldSid, null), MutexRights.FullControl, AccessControlType.Allow);
             var mutexSecurity = new MutexSecurity();
             mutexSecurity.AddAccessRule(mutexAccessRule);
-            using (var mutex = new Mutex(false, text, out flag, mutexSecurity))
+            using (var mutex = new Mutex(false, mutexName, out createdNew, mutexSecurity))
             {
-                bool flag2 = false;
+                bool lockTaken = false;
                 try
                 {
                     // Waits at most 10 seconds (10000 ms) for another process to finish with the
                     // file before reporting a timeout.
-                    flag2 = mutex.WaitOne(10000, false);
-                    if (!flag2)
+                    lockTaken = mutex.WaitOne(10000, false);
+                    if (!lockTaken)
                     {
                         throw new UserReadableFailureException(Message.Format("Timeout attempting to load Mechanical Solver Handlers at {0}", filePath));
                     }
@@ -305,33 +305,33 @@ namespace Melmedex.Simulation.Core
                     {
                         using (var streamReader = new StreamReader(fileStream))
                         {
-                            text2 = streamReader.ReadToEnd();
+                            fileText = streamReader.ReadToEnd();
                         }
                     }
                 }
                 catch (AbandonedMutexException)
                 {
-                    flag2 = true;
-                    text2 = File.ReadAllText(filePath);
+                    lockTaken = true;
+                    fileText = File.ReadAllText(filePath);
                 }
                 finally
                 {
                     // Release only when the wait succeeded, since releasing an unowned mutex
                     // throws.
-                    if (flag2)
+                    if (lockTaken)
                     {
                         mutex.ReleaseMutex();
                     }
                 }
             }
             // An empty file is reported as a load failure, the same as unparsable XML.
-            if (string.IsNullOrEmpty(text2))
+            if (string.IsNullOrEmpty(fileText))
             {
                 throw new UserReadableFailureException(Message.Format("Failed to load Mechanical Solver Handlers at {0}", filePath));
             }
             try
             {
-                xmlDocument.LoadXml(text2);
+                xmlDocument.LoadXml(fileText);
             }
             catch (System.Exception)
             {
