@@ -74,7 +74,7 @@ public enum TraceOutputListenerSwitchSetting
     Console,
     Debug,
     FileStream,
-    // The product's own trace stream, which Addin.8.cs switches to.
+    // The product's own trace stream, which Addin.StaticHelperAndTracing.cs switches to.
     PrirezaStream,
 }
 }
