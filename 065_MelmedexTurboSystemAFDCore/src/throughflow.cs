@@ -785,9 +785,9 @@ namespace Melmedex.TurboSystem.AFDCore
             runSC90.Start(dirname);
             // Join returns true when the thread finished, so this flag is true on success, not on
             // timeout.
-            bool timeOut = runSC90.Join(30000);
+            bool finished = runSC90.Join(30000);
             Directory.SetCurrentDirectory(previousDirectory);
-            if (!timeOut)
+            if (!finished)
             {
                 throw new Exception("The throughflow process timed out");
             }
