@@ -15,7 +15,7 @@ namespace Melmedex.AQWA.Commands
     /// Also adds analyses to the editor for each new sharing system in the schematic or creates shared 
     /// systems for aditional analyses in file if imported.
     /// </summary>
-    [Command("OpenFile", Namespace = "AQWA", Exposure = ExposureLevel.Advanced)]
+    [Command("OpenFile", Namespace = "AQWA", Exposure = (ExposureLevel)3)]
     [DataContainerMethodForJournaling("Melmedex.AQWA.CoreAddin:AqwaModel", "OpenFile")]
     public class OpenFile : ICommand
     {

@@ -9,7 +9,7 @@ using Melmedex.Core.DataModel.ProjectSystem;
 
 namespace Melmedex.CFX.CFXCore.Queries
 {
-	[QueryAttribute("GetComponentSettingsForRsmDpUpdate", Namespace = "CFXCoreAddin", Exposure = ExposureLevel.User), DataContainerMethodForJournaling("Melmedex.CFX.CFXCore.CFXCoreAddin:CFXSolutionContainer", "GetComponentSettingsForRsmDpUpdate")]
+	[QueryAttribute("GetComponentSettingsForRsmDpUpdate", Namespace = "CFXCoreAddin", Exposure = (ExposureLevel)1), DataContainerMethodForJournaling("Melmedex.CFX.CFXCore.CFXCoreAddin:CFXSolutionContainer", "GetComponentSettingsForRsmDpUpdate")]
 
 	public class GetComponentSettingsForRsmDpUpdateQuery : Melmedex.Addins.Infrastructure.Solving.Queries.BaseGetComponentSettingsForRsmDpUpdateQuery
 	{
@@ -143,7 +143,7 @@ namespace Melmedex.CFX.CFXCore.Queries
 	}
 
 
-	[QueryAttribute("GetSolutionSettings", Namespace = "CFXCoreAddin", Exposure = ExposureLevel.Normal), DataContainerMethodForJournaling("Melmedex.CFX.CFXCore.CFXCoreAddin:CFXSolutionContainer", "GetSolutionSettings")]
+	[QueryAttribute("GetSolutionSettings", Namespace = "CFXCoreAddin", Exposure = (ExposureLevel)0), DataContainerMethodForJournaling("Melmedex.CFX.CFXCore.CFXCoreAddin:CFXSolutionContainer", "GetSolutionSettings")]
 
 	public class GetSolutionSettingsQuery : Melmedex.Addins.Infrastructure.Solving.Queries.BaseGetComponentSolveSettingsQuery
 	{

@@ -37,7 +37,7 @@ namespace Melmedex.DesignModeler.Core.Commands
     /// </list>
     /// </summary>
     /// 
-    [Command("EditGeometry", Exposure = ExposureLevel.Normal, Namespace = "DesignModeler"), DataContainerMethodForJournaling("Melmedex.DesignModeler.Core.Addin:Geometry", "Edit")]
+    [Command("EditGeometry", Exposure = (ExposureLevel)0, Namespace = "DesignModeler"), DataContainerMethodForJournaling("Melmedex.DesignModeler.Core.Addin:Geometry", "Edit")]
     public class EditGeometry : ICommand, ICommandBase
     {
         [Parameter]

@@ -68,22 +68,22 @@ namespace Melmedex.DesignXplorer.DataModel
         // Saving the fitting type on a memory is just for code simplicity.
         private Utils.enumFittingType _fittingType = Utils.enumFittingType.NonLinear;
 
-        [Spec(Exposure = ExposureLevel.Advanced)]
+        [Spec(Exposure = (ExposureLevel)3)]
         public DataReference XAxis;
 
-        [Spec(Exposure = ExposureLevel.Advanced)]
+        [Spec(Exposure = (ExposureLevel)3)]
         public DataReference YLeftAxis;
 
-        [Spec(Exposure = ExposureLevel.Advanced)]
+        [Spec(Exposure = (ExposureLevel)3)]
         public List<DataReference> DataVariables;
 
-        [Spec(Exposure = ExposureLevel.Advanced)]
+        [Spec(Exposure = (ExposureLevel)3)]
         public Dictionary<DataReference, DataReference> CurveVariables;
 
-        [Spec(Exposure = ExposureLevel.Advanced)]
+        [Spec(Exposure = (ExposureLevel)3)]
         public Dictionary<DataReference, DataReference> ThresholdVariables;
 
-        [Spec(Exposure = ExposureLevel.Advanced)]
+        [Spec(Exposure = (ExposureLevel)3)]
         public List<DataReference> AddCurveVariables; // For special chart types, e.g. max relative Error
 
         #endregion

@@ -26,7 +26,7 @@ namespace Melmedex.DesignXplorer.Queries
 	///     inputVariable1.Value = "12 [mm]"
 	/// </code>
 	/// </example>
-	[Melmedex.Core.Commands.QueryAttribute("GetDXVariable", Namespace = "Parameters", Exposure = Melmedex.Core.DataSpecs.ExposureLevel.Public)]
+	[Melmedex.Core.Commands.QueryAttribute("GetDXVariable", Namespace = "Parameters", Exposure = (Melmedex.Core.DataSpecs.ExposureLevel)2)]
 	[Melmedex.Core.Commands.DataEntityMethodForJournalingAttribute("Melmedex.DesignXplorer.Commands.Addin:ReducedOrderModel", "ROModel", "GetVariable")]
 	public class GetDXVariableQuery : IQuery
 	{
