@@ -1,3 +1,0 @@
-namespace Melmedex.FEModeler.Core.DataModel
-{
-}
