@@ -78,6 +78,7 @@ internal sealed class InternalStringComparer : EqualityComparer<string>
     public override Type BindToType(string assemblyName, string typeName)
     {
       Type type = null;
+      bool resolvedByRegisteredBinder = false;
       try {
         // Null is turned into an empty string so the later Contains and StartsWith calls do not
         // throw.
@@ -326,7 +327,7 @@ internal sealed class InternalStringComparer : EqualityComparer<string>
 
           // Only this fallback branch returns early and skips the registered binders. Every
           // explicit mapping above still passes its result through them.
-          if (type != null) return type;
+          if (type != null) return Allowed(type, typeName, assemblyName);
         }
 
         // Try registerred resolvers
@@ -348,6 +349,7 @@ internal sealed class InternalStringComparer : EqualityComparer<string>
           }
             Type resolved = resolver.BindToType( dotNetAsmName, dotNetTypeName );
             if (resolved != null) type = resolved;
+            resolvedByRegisteredBinder |= resolved != null;
         }
 
         if (type == null) {
@@ -355,13 +357,46 @@ internal sealed class InternalStringComparer : EqualityComparer<string>
           Log.WriteError(Message.Format("Deserialization error: type [{0}], assembly [{1}] can not be found.", typeName,assemblyName));
         }
 
-      } catch (Exception ex) {
+      } catch (Exception ex) when (!(ex is SerializationException)) {
         // The exception path logs the same message plus the exception, and the method then returns
-        // whatever type held before the throw.
+        // whatever type held before the throw, if it is allowed.
         Log.WriteError(Message.Format("Deserialization error: type [{0}], assembly [{1}] can not be found.", typeName,assemblyName), ex, LogMessageVisibility.Always);
       }
 
+      return resolvedByRegisteredBinder ? type : Allowed(type, typeName, assemblyName);
+    }
+
+    /// <summary>
+    /// Saved state is made of this program's types, plain values, the standard collections and
+    /// IronPython's lists, tuples and dictionaries. Any other type, or a name that nothing resolves,
+    /// stops the load: a null would let the formatter bind the name itself.
+    /// </summary>
+    private static Type Allowed(Type type, string typeName, string assemblyName)
+    {
+      if (type == null || !IsAllowed(type)) {
+        throw new SerializationException(Message.Format("Deserialization error: type [{0}], assembly [{1}] is not allowed.", typeName, assemblyName));
+      }
       return type;
+    }
+
+    private static bool IsAllowed(Type type)
+    {
+      if (type.IsArray)
+        return IsAllowed(type.GetElementType());
+      if (type.IsGenericType) {
+        Type def = type.GetGenericTypeDefinition();
+        return (def.Namespace == "System.Collections.Generic" || IsOwn(def)) && type.GetGenericArguments().All(IsAllowed);
+      }
+      return type.IsPrimitive || type.IsEnum || type == typeof(string) || type == typeof(object) || type == typeof(decimal)
+        || type == typeof(DateTime) || type == typeof(TimeSpan) || type == typeof(Guid)
+        || type == typeof(System.Numerics.BigInteger) || type == typeof(System.Numerics.Complex)
+        || type.Namespace == "System.Collections" || IsOwn(type)
+        || type.Namespace == "IronPython.Runtime" && type.Assembly == typeof(IronPython.Runtime.PythonList).Assembly;
+    }
+
+    private static bool IsOwn(Type type)
+    {
+      return type.Assembly.GetName().Name.StartsWith("Melmedex.");
     }
   }
 }

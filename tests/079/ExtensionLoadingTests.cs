@@ -126,6 +126,11 @@ namespace Melmedex.Tests.P079
                 extension.LoadFromBuffer(buffer);
 
                 Assert.Equal("fine", extension.Attributes.GetStringValue("mesh"));
+
+                // A callable is no part of saved state: a buffer holding one is refused, not brought back to life.
+                extension.Attributes.SetValue("parse", new Func<string, int>(int.Parse));
+                extension.LoadFromBuffer(extension.SaveToBuffer());
+                Assert.Null(extension.Attributes.GetValue("parse"));
             }
             finally
             {

@@ -295,6 +295,7 @@ namespace Melmedex.ACT.Core.Wizards
                 BinaryFormatter bin = new BinaryFormatter();
                 bin.AssemblyFormat =
                     System.Runtime.Serialization.Formatters.FormatterAssemblyStyle.Simple;
+                bin.Binder = new ActSerializationBinder();
 
                 try
                 {
