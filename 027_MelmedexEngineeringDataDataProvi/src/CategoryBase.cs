@@ -44,7 +44,7 @@ namespace Melmedex.EngineeringData.DataProvider
 		/// </param>
 		/// <param name="categoryType">What type of category. Used for type safety during subclassing</param>
 		public CategoryBase(ICategory parent, string displayName, string relativeID, IEnumerable<string> subItemRelativeIDColl, CategoryType categoryType)
-			: base(parent, relativeID, displayName)
+			: base(parent, displayName, relativeID)
 		{
 			this._categoryType = categoryType;
 			// Copies the ids so that later changes to the caller's sequence do not change Count. A

@@ -32,6 +32,7 @@ namespace Melmedex.EngineeringData.State
             // so later calls skip loading and fall through to a cached OK state.
             if (identifiers == null && !InitializeIdentifier())
             {
+                ResultCache.LogValidation(edObject, NullState);
                 return NullState;
             }
 

@@ -53,6 +53,14 @@ namespace Melmedex.Tests.P031
         }
 
         [Fact]
+        public void ThePropertyViewShowsNoRowsBeforeAMaterialIsSelected()
+        {
+            Assert.Equal(0, runner.Run(NewCell));
+            DetailModel detail = (DetailModel)((TableView)Workspace.Default.GetView("Property")).TableModel;
+            Assert.Empty(detail.GetChildren(null));
+        }
+
+        [Fact]
         public void ImportReadsALibraryFileAndAMaterialIsDuplicatedAndDeleted()
         {
             string library = Path.Combine(repository, "examples/EngineeringData/data/Validation_Library.xml");

@@ -1,3 +1,5 @@
+using System.IO;
+using System.Reflection;
 using Melmedex.Core.DataModel.DataObjects;
 using Melmedex.EngineeringData.Core;
 using Melmedex.EngineeringData.DataModel;
@@ -39,6 +41,26 @@ namespace Melmedex.Tests.P039
             IMaterial empty = new MaterialClass();
             empty.DisplayName = "Empty";
             Assert.Equal(EnumState.Warning, ResultCache.GetState(empty).State);
+        }
+
+        [Fact]
+        public void WithoutTheConfigAMaterialIsOK()
+        {
+            FieldInfo identifiers = typeof(ResultCache).Assembly.GetType("Melmedex.EngineeringData.State.StateCheck").GetField("identifiers", BindingFlags.NonPublic | BindingFlags.Static);
+            string config = Path.Combine(Path.GetDirectoryName(typeof(ResultCache).Assembly.Location), "EngineeringData.config");
+            File.Move(config, config + ".away");
+            identifiers.SetValue(null, null);
+            try
+            {
+                IMaterial empty = new MaterialClass();
+                empty.DisplayName = "Empty";
+                Assert.Equal(EnumState.OK, ResultCache.GetState(empty).State);
+            }
+            finally
+            {
+                File.Move(config + ".away", config);
+                identifiers.SetValue(null, null);
+            }
         }
     }
 }

@@ -322,6 +322,10 @@ namespace Melmedex.EngineeringData.Gui.Models
         /// <returns>The list.</returns>
         public override IEnumerable<TreeNodeInfo> GetChildren(TreeNodeInfo parent)
         {
+            if (_entityRef == null)
+            {
+                yield break;
+            }
             // Get the material from the library
             using (LockHelper.ContainerReadLock(CurrentContext.AsQueryContext, _entityRef.Container))
             {
