@@ -148,10 +148,6 @@ namespace Melmedex.FEModeler.Core
 				}
 
 				dataMembers.Remove("InputFileName");
-
-				string newFormattedStringUpdate = ProjectPersistDataHelper.ConvertDictionaryToString(dataMembers);
-				// member-data is rewritten here, right after InputFileName is removed.
-				objectStorage.WriteString("member-data", newFormattedStringUpdate);
 			}
 			else
 			{
@@ -219,6 +215,10 @@ namespace Melmedex.FEModeler.Core
 				// This member is removed silently when present, and its absence is not an error.
 				dataMembers.Remove("LastInputFileName");
 			}
+
+			// member-data is rewritten once every obsolete member has been removed.
+			string newFormattedStringUpdate = ProjectPersistDataHelper.ConvertDictionaryToString(dataMembers);
+			objectStorage.WriteString("member-data", newFormattedStringUpdate);
 		}
 
 		/// <summary>

@@ -128,13 +128,13 @@ namespace Melmedex.Fluent.Gui
       // only the fields belonging to the other mode.
       if (componentSolveSettingsEntity.UpdateOption == JobRunMode.Portal)
       {
-        ModifySpecProperties(modifiedEntitySpec, "PortalConnection", true);
-        ModifySpecProperties(modifiedEntitySpec, "PortalQueue", true);
+        ModifySpecProperties(modifiedEntitySpec, "ConfiguredQueue", true);
       }
 
       if (componentSolveSettingsEntity.UpdateOption == JobRunMode.Configured)
       {
-        ModifySpecProperties(modifiedEntitySpec, "ConfiguredQueue", true);
+        ModifySpecProperties(modifiedEntitySpec, "PortalConnection", true);
+        ModifySpecProperties(modifiedEntitySpec, "PortalQueue", true);
       }
 
       // The spec is registered even when nothing was modified. Callers then mutate this same

@@ -22,6 +22,7 @@ namespace Melviren.FEModeler.RemoteItf
     {
         public string Id;
         public double CurrentValue;
+        public double ReferenceValue;
         public string ParaMeshName;
     }
 }

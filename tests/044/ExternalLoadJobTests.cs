@@ -164,6 +164,18 @@ namespace Melmedex.Tests.P044
         }
 
         [Fact]
+        public void InsertedModelFileTakesTheRequestedPlace()
+        {
+            Run("ExternalModel.CreateSetupContainer Name=EM -> model",
+                "ExternalModel.AddDataFile Container=$model.CreatedContainer FilePath=" + Write("a.inp", "*NODE\n1, 0, 0, 0\n"),
+                "ExternalModel.InsertDataFile Container=$model.CreatedContainer Index=0 FilePath=" + Write("b.bdf", "GRID,1,,0,0,0\n"));
+            var sources = DataModelHelper.GetProperty<List<DataReference>>(Context, Single(Setup(ModelSetup), "ExternalModelData"), "FilesData")
+                .Select(f => DataModelHelper.GetProperty<DataReference>(Context, f, "FileDataProperty"))
+                .Select(p => DataModelHelper.GetProperty<string>(Context, p, "ApplicationSource"));
+            Assert.Equal(new[] { "Nastran", "Abaqus" }, sources);
+        }
+
+        [Fact]
         public void DataTypesMapToQuantities()
         {
             AddDelimitedFile("r,theta,z\n1,0,0\n");

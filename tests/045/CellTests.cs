@@ -1,4 +1,6 @@
 using System.IO;
+using System.Xml;
+using Melmedex.Core.Persistence.Migration;
 using Melmedex.Host;
 using Xunit;
 
@@ -29,6 +31,18 @@ namespace Melmedex.Tests.P045
             failed += runner.Run(new[] { "FEModeler.RemoveInputMesh InputMesh=$mesh", "FEModeler.SetupCellStatus Container=$setup DefaultState=UpToDate" });
             Assert.True(failed == 0, output.ToString());
             Assert.Contains("State = Refresh", output.ToString());
+        }
+
+        [Fact]
+        public void MigrationTo1210KeepsOnlyTheModelsMembersThatStay()
+        {
+            JournalRunner runner = FEModelerHost.Start(new StringWriter());
+            var handler = (MigrationHandlerBase)runner.Session.MigrationManager.Handlers["Melmedex.FEModeler.Core.Addin:FE1201to1210"];
+            var document = new XmlDocument();
+            document.LoadXml("<Container sub-name=\"FEM\" container-type=\"Melmedex.FEModeler.Core.Addin:FEMSetup\"><Object class-type=\"FEMModel\" /></Container>");
+            ((XmlElement)document.DocumentElement.FirstChild).SetAttribute("member-data", "InputFileName=\"a.inp\" InputFileType=\"Abaqus\" UnitSystem=\"SI\" BodyGrouping=\"BodyName\" UsedBodyGrouping=\"BodyName\" LastInputFileName=\"a.inp\"");
+            handler.Visit(new XmlStorageObject(document.DocumentElement), new XmlStorageVisitorContext(null));
+            Assert.Equal("UnitSystem=\"SI\"", ((XmlElement)document.DocumentElement.FirstChild).GetAttribute("member-data"));
         }
     }
 }

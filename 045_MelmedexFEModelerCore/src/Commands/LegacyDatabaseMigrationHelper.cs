@@ -468,7 +468,7 @@ namespace Melmedex.FEModeler.Core.Commands
           Console.WriteLine("FEM: the Reference Value of a R11 parameter could not be retrieved or parsed.\n" + e.ToString());
           referenceValue = 0.0;
         }
-        pmParameter.CurrentValue = referenceValue;
+        pmParameter.ReferenceValue = referenceValue;
 
         string paramesh = String.Empty;
         try

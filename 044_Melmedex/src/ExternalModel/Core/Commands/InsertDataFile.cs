@@ -3,6 +3,7 @@ using Melmedex.Core.Commands;
 using Melmedex.Core.DataModel;
 using Melmedex.Core.DataModel.ProjectSystem;
 using System;
+using System.Collections.Generic;
 using Melmedex.Addins.Infrastructure.CommandUtilities;
 using Melmedex.Core.DataSpecs;
 using Melmedex.Core.ProgressMonitoring;
@@ -63,6 +64,11 @@ namespace Melmedex.ExternalModel.Core.Commands
                 // The file is inserted before the design-point warning is published, so the
                 // warning never blocks insertion.
                 DataReference result = ExternalModelFileCommandHelper.InsertFile(context, Container, modelData, FilePath);
+                // The helper appends the file; it is moved to the requested 0-based Index.
+                List<DataReference> files = DataModelHelper.GetProperty<List<DataReference>>(context, modelData, "FilesData");
+                files.Remove(result);
+                files.Insert(Index, result);
+                DataModelHelper.SetProperty<List<DataReference>>(context, modelData, "FilesData", files);
                 // The return slot may arrive unset, so it is created here to make the Set call
                 // below always possible.
                 if (this.FileData == null)
