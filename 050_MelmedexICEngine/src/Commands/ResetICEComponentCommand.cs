@@ -45,16 +45,16 @@ namespace Melmedex.ICEngine.Commands
                     defaultEngine.Depth = new Core.Units.Quantity(1.25, "m");
                     defaultEngine.Name = "Default Engine";
                     Dictionary<DataReference, List<Guid>> connections;
-                    // The connections dictionary is read under a read lock, cleared outside any
-                    // lock, and written back under a write lock, so another writer between the two
-                    // locks could be overwritten.
-                    using (context.ContainerReadLock(Container))
-                        connections = (Dictionary<DataReference, List<Guid>>)context.Project.GetProperty(component, "Connections");
-                    // Clearing the dictionary empties every data reference together with its list
-                    // of GUIDs.
-                    connections.Clear();
+                    // The connections dictionary is read, cleared and written back under one
+                    // write lock.
                     using (context.ContainerWriteLock(Container))
-                       context.Project.SetProperty(component, "Connections", connections);
+                    {
+                        connections = (Dictionary<DataReference, List<Guid>>)context.Project.GetProperty(component, "Connections");
+                        // Clearing the dictionary empties every data reference together with its list
+                        // of GUIDs.
+                        connections.Clear();
+                        context.Project.SetProperty(component, "Connections", connections);
+                    }
 
                     // Update the GUI 
                     DataObjectContainer dObject;

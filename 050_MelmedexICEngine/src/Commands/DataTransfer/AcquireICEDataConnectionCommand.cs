@@ -30,26 +30,23 @@ namespace Melmedex.ICEngine.Commands.DataTransfer
                 // This empty map is replaced by the property value, so a null property fails at
                 // ContainsKey.
                 Dictionary<DataReference, List<Guid>> Connections = new Dictionary<DataReference, List<Guid>>();
-                using (context.ContainerReadLock(Entity.Container))
+                // The map is read, extended and stored under one write lock, so concurrent calls
+                // keep each other's keys.
+                using (context.ContainerWriteLock(Entity.Container))
                 {
                     Connections = (Dictionary<DataReference, List<Guid>>)(context.Project.GetProperty(Entity, "Connections"));
-                }
-                // The map is keyed by the entity itself, so only its own entry is extended.
-                if (Connections.ContainsKey(Entity)) // If we have the Key, ie Entity Connected
-                {
-                    List<Guid> ConnectionList = Connections[Entity];
-                    Guid newGuid = System.Guid.NewGuid();
-                    ConnectionList.Add(newGuid);
-                    // The list was changed in place; this reassignment keeps the same list.
-                    Connections[Entity] = ConnectionList;
-                    // The read lock is released before this write lock, so the read-modify-write
-                    // is not atomic.
-                    using (context.ContainerWriteLock(Entity.Container))
+                    // The map is keyed by the entity itself, so only its own entry is extended.
+                    if (Connections.ContainsKey(Entity)) // If we have the Key, ie Entity Connected
                     {
+                        List<Guid> ConnectionList = Connections[Entity];
+                        Guid newGuid = System.Guid.NewGuid();
+                        ConnectionList.Add(newGuid);
+                        // The list was changed in place; this reassignment keeps the same list.
+                        Connections[Entity] = ConnectionList;
                         context.Project.SetProperty(Entity, "Connections", Connections);
-                    }
-                    ConnectionKey.Set(newGuid);
+                        ConnectionKey.Set(newGuid);
 
+                    }
                 }
             }
         }

@@ -25,17 +25,13 @@ namespace Melmedex.ICEngine.Commands.DataTransfer
         public void Execute(IFullContext context)
         {
             List<System.Guid> guids = new List<Guid>();
-            // A null "Guids" property makes the Add below throw.
-            using (context.ContainerReadLock(Entity.Container))
-            {
-                guids = (List<Guid>)(context.Project.GetProperty(Entity, "Guids"));
-            }
             System.Guid newGuid = Guid.NewGuid();
-            guids.Add(newGuid);
-            // Read and write use separate locks, so concurrent calls could overwrite each other's
-            // keys.
+            // A null "Guids" property makes the Add below throw. The list is read, extended and
+            // stored under one write lock, so concurrent calls keep each other's keys.
             using (context.ContainerWriteLock(Entity.Container))
             {
+                guids = (List<Guid>)(context.Project.GetProperty(Entity, "Guids"));
+                guids.Add(newGuid);
                 context.Project.SetProperty(Entity, "Guids", guids);
 
             }

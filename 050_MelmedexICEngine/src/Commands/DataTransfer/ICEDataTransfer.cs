@@ -18,22 +18,22 @@ namespace Melmedex.ICEngine.Commands.DataTransfer
             if (Entity.Type == "ICEData")
             {
                 Dictionary<DataReference, List<Guid>> tempItems;
-                // The dictionary is read under the read lock only; the list it holds is then
-                // edited outside any lock before the write lock stores it back.
-                using (context.ContainerReadLock(Entity.Container))
-                    tempItems = (Dictionary<DataReference, List<Guid>>)context.Project.GetProperty(Entity, "Connections");
-                // An item with no entry of its own in its Connections map is left untouched and
-                // nothing is written.
-                if (tempItems.ContainsKey(Entity))
+                // The dictionary is read, its list edited and stored back under one write lock.
+                using (context.ContainerWriteLock(Entity.Container))
                 {
-                    List<Guid> guids = tempItems[Entity];
-                    // Removing a key that is absent leaves the list unchanged; the property is
-                    // still written back.
-                    if (guids.Contains(ConnectionKey))
-                        guids.Remove(ConnectionKey);
-                    tempItems[Entity] = guids;
-                    using (context.ContainerWriteLock(Entity.Container))
+                    tempItems = (Dictionary<DataReference, List<Guid>>)context.Project.GetProperty(Entity, "Connections");
+                    // An item with no entry of its own in its Connections map is left untouched and
+                    // nothing is written.
+                    if (tempItems.ContainsKey(Entity))
+                    {
+                        List<Guid> guids = tempItems[Entity];
+                        // Removing a key that is absent leaves the list unchanged; the property is
+                        // still written back.
+                        if (guids.Contains(ConnectionKey))
+                            guids.Remove(ConnectionKey);
+                        tempItems[Entity] = guids;
                         context.Project.SetProperty(Entity, "Connections", tempItems);
+                    }
                 }
             }
         }
@@ -52,12 +52,13 @@ namespace Melmedex.ICEngine.Commands.DataTransfer
         public void Execute(IFullContext context)
         {
             List<Guid> guids;
-            using (context.ContainerReadLock(Entity.Container))
-                guids = (List<Guid>)context.Project.GetProperty(Entity, "Guids");
-            if (guids.Contains(ConnectionKey))
-                guids.Remove(ConnectionKey);
             using (context.ContainerWriteLock(Entity.Container))
+            {
+                guids = (List<Guid>)context.Project.GetProperty(Entity, "Guids");
+                if (guids.Contains(ConnectionKey))
+                    guids.Remove(ConnectionKey);
                 context.Project.SetProperty(Entity, "Guids", guids);
+            }
         }
     }
 }
