@@ -75,12 +75,12 @@ namespace Melmedex.Meshing.Core
 
                 connectionObject.DisposeProcessConnection();
 
+                JournalExit(modelContainer);
+
                 if (Addin.StaticHelper._modelToParentContext.ContainsKey(modelContainer))
                 {
                     Addin.StaticHelper._modelToParentContext.Remove(modelContainer);
                 }
-
-                JournalExit(modelContainer);
             }
         }
 

@@ -44,7 +44,7 @@ namespace Melmedex.Meshing.Core
                     if (upstreamContainersToRefresh == null || upstreamContainersToRefresh.Contains(cont))
                     {
                         // Get the state
-                        if (StateHelper.GetCellState(context, cont) == Melmedex.ProjectSchematic.State.ProcessingCompletedWithWarnings)
+                        if (StateHelper.GetCellState(context, cont) == Melmedex.ProjectSchematic.State.Failed)
                         {
                             // Each name goes on its own indented line under the heading message.
                             m += "\n\t" + cont.Name;

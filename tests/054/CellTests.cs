@@ -51,6 +51,31 @@ namespace Melmedex.Tests.P054
         }
 
         [Fact]
+        public void ARefreshIsRefusedForAFailedUpstreamCellButNotForOneWithWarnings()
+        {
+            var output = new StringWriter();
+            JournalRunner runner = MeshingHost.Start(output);
+            Assert.True(runner.Run(MeshingHost.System.Concat(new[]
+            {
+                "Schematic.CreateSystemFromTemplate Template=Geometry -> gsys",
+                "Schematic.GetContainer System=$gsys ComponentName=GeometryCellTemplate -> geom",
+                "Schematic.GetComponent System=$gsys Name=GeometryCellTemplate -> geomCell",
+                "Schematic.GetComponent System=$sys Name=Mesh -> meshCell",
+                "Schematic.CreateTransferConnection Source=$geomCell TransferName=Geometry Target=$meshCell",
+                "DesignModeler.UpdateGeometry Container=$geom",
+            })) == 0, output.ToString());
+            var geometry = Melmedex.ProjectSchematic.Schematic.ComponentsOf(runner.Session.Project,
+                Melmedex.Tests.Host.TemplateCells.Of(runner.Session.Project, "GeometryCellTemplate").Single()).Single();
+            // With warnings the geometry is valid: the refresh goes on (and stops later, at the editor's licence).
+            geometry.State = new Melmedex.ProjectSchematic.Queries.ComponentState(Melmedex.ProjectSchematic.State.ProcessingCompletedWithWarnings, "");
+            runner.Run(new[] { "Meshing.RefreshModel Container=$mesh" });
+            Assert.DoesNotContain("need attention", output.ToString());
+            geometry.State = new Melmedex.ProjectSchematic.Queries.ComponentState(Melmedex.ProjectSchematic.State.Failed, "");
+            Assert.Equal(1, runner.Run(new[] { "Meshing.RefreshModel Container=$mesh" }));
+            Assert.Contains("The following components need attention before proceeding:", output.ToString());
+        }
+
+        [Fact]
         public void TheCellsSourcesChangeWithNoSourcesGiven()
         {
             var output = new StringWriter();

@@ -21,14 +21,14 @@ namespace Melmedex.Meshing.Core.Commands
 			{
 				return;
 			}
+			// This check runs before the property writes, so a refused reset keeps the configuration.
+			Addin.ThrowBusyExceptionIfMechanicalEditorBusy(context, Container);
 			var dataSourceHelper = new DataSourceHelper(context);
 			DataReference mechanical_system = dataSourceHelper.GetEntity(Container, "MechanicalSystemType");
 			// Clearing the panel values and turning off auto setup leaves the mechanical system
 			// with no mesh panel configuration before the reset.
 			SetEntityPropertyCommand.InvokeAndWait(context, mechanical_system, "ICEngineMeshPanelValues", (object)"");
 			SetEntityPropertyCommand.InvokeAndWait(context, mechanical_system, "ICEngineAutoSetup", (object)false);
-			// This check runs after both property writes have completed.
-			Addin.ThrowBusyExceptionIfMechanicalEditorBusy(context, Container);
 		}
 
 		/// <inheritdoc/>

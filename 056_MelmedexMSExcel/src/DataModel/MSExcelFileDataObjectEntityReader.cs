@@ -7,12 +7,12 @@ namespace Melmedex.MSExcel.DataModel
     [GeneratedCode("Melmedex.Core.CodeGeneration", "0.0")]
     public class MSExcelFileDataObjectEntityReader
     {
-        public const string TypeString = "MSExcelFileDataObject";
+        public const string TypeString = "MSExcelFile";
         protected readonly DataReference _entity;
         private readonly IReadDataModel _project;
         public MSExcelFileDataObjectEntityReader(DataReference entityReference, IReadDataModel project)
         {
-            if (entityReference.Type != TypeString) throw new System.ArgumentException(string.Format("Expected entity of type MSExcelFileDataObject, got {0}", entityReference.Type), nameof(entityReference));
+            if (entityReference.Type != TypeString) throw new System.ArgumentException(string.Format("Expected entity of type MSExcelFile, got {0}", entityReference.Type), nameof(entityReference));
             _entity = entityReference;
             _project = project;
         }

@@ -21,19 +21,17 @@ namespace Melmedex.MSExcel.ExcelDriver
             {
                 try
                 {
+                    // The handler is unsubscribed while the sheet is still held, on both paths.
+                    if (!_disposed && _selectionChangeHandler != null)
+                    {
+                        _sheet.SelectionChange -= _selectionChangeHandler;
+                        DisposeObject(ref _selectionChangeHandler);
+                    }
                     if (disposing)
                     {
                         _selectionCaller = null;
                         _sheet = null;
                         _rng = null;
-                    }
-                    // On the finalizer path the sheet is still held for unsubscribing, but on the
-                    // explicit path it was already cleared above, so that path would hit a null
-                    // sheet.
-                    if (!_disposed && _selectionChangeHandler != null)
-                    {
-                        _sheet.SelectionChange -= _selectionChangeHandler;
-                        DisposeObject(ref _selectionChangeHandler);
                     }
                 }
                 finally
