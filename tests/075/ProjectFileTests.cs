@@ -127,6 +127,28 @@ namespace Melmedex.Tests.P075
             Assert.DoesNotContain(pump.FilePath, preferences);
         }
 
+        [Fact]
+        public void TheToolsOfAProductAreShownAgainAfterThePageOfTheProductsWhichHasNone()
+        {
+            var pump = new Melmedex.ACT.AppBuilder.IDEProjectFile(_folder, "Pump");
+            pump.Save();
+
+            // Workbench's features (two tools), back to the products (none) by the breadcrumb, then Workbench again.
+            string output = RunScript(
+                "from System.Reflection import BindingFlags\n" +
+                "field = lambda obj, name: obj.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(obj)\n" +
+                "panel = IDEApp.Panel\n" +
+                "panel.GoToNewEntity([e for e in panel.CurrentEditor.Entities if e.Name == 'Workbench'][0])\n" +
+                "crumb = field(panel, '_breadCrumb')\n" +
+                "crumb.GetType().GetMethod('GoToIndex').Invoke(crumb, (1,))\n" +
+                "panel.GoToNewEntity([e for e in panel.CurrentEditor.Entities if e.Name == 'Workbench'][0])\n" +
+                "tools = field(field(field(panel, '_editorManagerPanel'), '_editorPanel'), 'ToolsComponent')\n" +
+                "Console.WriteLine('%s tools shown %s' % (panel.CurrentEditor.GetType().Name, tools.IsVisible))\n",
+                "-nosg -ide -feature_UICreation -project \"" + pump.FilePath + "\"");
+
+            Assert.Contains("FeaturesEditor tools shown True", output);
+        }
+
         /// <summary>
         /// The App Builder's editing, as its pages drive it: each page's tools create the entities,
         /// the XML builder's attribute list and the toolbar's buttons are acted on as the page's

@@ -38,12 +38,13 @@ namespace Melmedex.VistaTF.DataModel.Migration
 
             // Check if the migration step needs to be performed
             int fileVersionNumber = Int32.Parse(fileVersion);
-            // Joins Major and Revision as text. Revision is the fourth field, not Minor. For
-            // Version(16, 1, 0, 0) this gives "160", so the value is 160.
+            // Joins Major and Minor as text. For Version(16, 1, 0, 0) this gives "161", so the
+            // value is 161.
             int minVersion = int.Parse(string.Format("{0}{1}",
                 this.TargetPersistableModelVersion.Major,
-                this.TargetPersistableModelVersion.Revision));
-            // A file version below 160 needs migration. A file at 160 or above is left unchanged.
+                this.TargetPersistableModelVersion.Minor));
+            // A file version below 161 (v16.0 and earlier) needs migration. A file at 161 or above
+            // is left unchanged.
             bool needsMigration = fileVersionNumber < minVersion;
 
             if (needsMigration)

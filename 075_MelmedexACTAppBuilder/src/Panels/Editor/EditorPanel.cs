@@ -289,6 +289,7 @@ namespace Melmedex.ACT.AppBuilder.Panels.Editor
                 // so button i is retargeted to tool i without rebuilding the list.
                 if (buttonList.Count == toolInfoList.Count)
                 {
+                    ToolsComponent.Show(false);
                     for (int i = 0; i < buttonList.Count(); i++)
                     {
                         ButtonComponentRenderer button = buttonList[i];
