@@ -524,6 +524,15 @@ namespace Melmedex.Tests.P088
         }
 
         [Fact]
+        public void TheTransferEntitysReaderReadsItsData()
+        {
+            RunOnPipeline("ACT.SetTransferDataValue Entity=$transfer PropertyName=Numbers Value=\"4,5\"");
+            var project = runner.Session.Project;
+            DataReference transfer = project.GetDataReferencesByType(TemplateCells.Of(project, "ProducerTemplate").Single(), "GeneralTransfer").Single();
+            Assert.Equal("4,5", Melmedex.ACT.WorkBenchData.Schematic.Data.GenericTransferEntityReader.GetTransferData(transfer, project)["Numbers"]);
+        }
+
+        [Fact]
         public void TheReportOfATaskIsWhatItsCallbackWrites()
         {
             RunOnPipeline("Schematic.UpdateComponent Component=$producerCell");
@@ -946,6 +955,18 @@ namespace Melmedex.Tests.P088
         }
 
         [Fact]
+        public void APublishedTasksScriptReadsAnOutputNumberWithoutTheWordsAfterIt()
+        {
+            string folder = RunOnChain();
+            var engine = IronPython.Hosting.Python.CreateEngine();
+            engine.Runtime.LoadAssembly(typeof(Melmedex.ACT.WorkBench.Schematic.Gui.TaskParameterType).Assembly);
+            var scope = engine.CreateScope();
+            engine.Execute(File.ReadAllText(Path.Combine(folder, "ACT", "extensions", "Chain", "main.py")), scope);
+            var find = scope.GetVariable<Func<string, object, string>>("findValueFromString");
+            Assert.Equal("2.5", find(" 2.5 seconds", Melmedex.ACT.WorkBench.Schematic.Gui.TaskParameterType.Float));
+        }
+
+        [Fact]
         public void AnArgumentAddedToAPublishedTaskFromItsCellIsInItsArguments()
         {
             // The cell's "Add command line argument..." dialog: the value typed is added to the task's list of arguments.
@@ -1036,6 +1057,13 @@ namespace Melmedex.Tests.P088
             int failed = runner.Run(new[] { "gui \"View ACT Console\"" });
             Assert.True(failed == 0, output.ToString());
             ((UIContainer)renderer.GetContainer("ACTConsole")).Hide();
+        }
+
+        [Fact]
+        public void ADirtyTaskIsShownNeedingAttentionAndAConsistentOneUpToDate()
+        {
+            Assert.Equal(Melmedex.ProjectSchematic.State.NeedsAttention, Melmedex.ACT.WorkBench.State.ProjectStateHelper.GetSchematicStateForACTState(Melmedex.ACT.Interfaces.Common.State.Dirty));
+            Assert.Equal(Melmedex.ProjectSchematic.State.UpToDate, Melmedex.ACT.WorkBench.State.ProjectStateHelper.GetSchematicStateForACTState(Melmedex.ACT.Interfaces.Common.State.Consistent));
         }
 
         [Fact]

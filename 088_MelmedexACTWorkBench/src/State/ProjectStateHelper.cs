@@ -63,11 +63,11 @@ namespace Melmedex.ACT.WorkBench.State
                     break;
 
                 case ACTState.Consistent:
-                    displayState = Melmedex.ProjectSchematic.State.NeedsAttention;
+                    displayState = Melmedex.ProjectSchematic.State.UpToDate;
                     break;
 
                 case ACTState.Dirty:
-                    displayState = Melmedex.ProjectSchematic.State.UpToDate;
+                    displayState = Melmedex.ProjectSchematic.State.NeedsAttention;
                     break;
 
                 default:

@@ -403,7 +403,7 @@ def findValueFromString(valueString, parameterType):
             else:
                 if valueString[i-1].Equals(']'):
                     foundQuantity = True
-                if parameterType == Melmedex.ACT.WorkBench.Schematic.Gui.TaskParameterType or foundQuantity:
+                if parameterType != Melmedex.ACT.WorkBench.Schematic.Gui.TaskParameterType.Quantity or foundQuantity:
                     break
                 else:
                     builder.Append(valueString[i])

@@ -9,7 +9,7 @@ namespace Melmedex.ACT.WorkBenchData.Schematic.Data
     [GeneratedCode("Melmedex.Core.CodeGeneration", "0.0")]
     public class GenericTransferEntityReader
     {
-        public const string TypeString = "GenericTransfer";
+        public const string TypeString = "GeneralTransfer";
 
         #region Reader
 
