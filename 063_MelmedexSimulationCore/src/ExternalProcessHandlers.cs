@@ -86,12 +86,12 @@ namespace Melmedex.Simulation.Core
                 // The process connection is disposed after the client was asked to close, so the
                 // kill flag only forces what did not end on its own.
                 connectionObject.DisposeProcessConnection(shouldKillProcess);
+                JournalExit(modelContainer);
+
                 if (Addin.StaticHelper._modelToParentContext.ContainsKey(modelContainer))
                 {
                     Addin.StaticHelper._modelToParentContext.Remove(modelContainer);
                 }
-
-                JournalExit(modelContainer);
             }
         }
 

@@ -124,5 +124,15 @@ namespace Melmedex.Tests.P063
             var connection = (SimulationConnection)runner.Session.Project.GetDataObject(runner.Session.Project.GetDataReferencesByType(SimulationHost.Cell(runner, "SimulationModelCellTemplate"), "SimulationConnection").Single());
             Assert.False(connection.IsRunning());
         }
+
+        [Fact]
+        public void ClosingAnEditorOpenedByEditJournalsItsExit()
+        {
+            var output = new StringWriter();
+            JournalRunner runner = SimulationHost.Start(output);
+            int failed = runner.Run(SimulationHost.System.Concat(SimulationHost.GeometryAttached()).Concat(new[] { "Mechanical.EditModel Container=$model", "Mechanical.CloseSimulationEditor Container=$model" }));
+            Assert.True(failed == 0, output.ToString());
+            Assert.Contains("Melmedex.Simulation.Core.Commands.ExitSimulationEditor", runner.Session.Journal);
+        }
     }
 }

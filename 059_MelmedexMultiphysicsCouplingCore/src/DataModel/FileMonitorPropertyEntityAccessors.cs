@@ -13,14 +13,14 @@ namespace Melmedex.MultiphysicsCoupling.Core.DataModel
 	[GeneratedCode("Melmedex.Core.CodeGeneration", "0.0")]
 	public class FileMonitorPropertyEntityReader
 	{
-		public const string TypeString = "FileMonitorProperty";
+		public const string TypeString = "FileMonitorType";
 		protected readonly DataReference _entity;
 		private readonly IReadDataModel _project;
 		
 		public FileMonitorPropertyEntityReader(DataReference entityReference, IReadDataModel project)
 		{
 			if (entityReference.Type != TypeString)
-				throw new ArgumentException(String.Format("Expected entity of type FileMonitorProperty, got {0}", entityReference.Type), "entityReference");
+				throw new ArgumentException(String.Format("Expected entity of type FileMonitorType, got {0}", entityReference.Type), "entityReference");
 			_entity = entityReference;
 			_project = project;
 		}

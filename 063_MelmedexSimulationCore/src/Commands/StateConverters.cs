@@ -298,13 +298,12 @@ namespace Melmedex.Simulation.Core.Commands
             case Melviren.Simulation.RemoteItf.WB2CellState.WB2_CLEAN:
                 state = State.Up2Date;
                 break;
-            // The mapping is taken as written: a dirty cell gives Failed and a failed update gives
-            // Dirty.
+            // A dirty cell gives Dirty and a failed update gives Failed.
             case Melviren.Simulation.RemoteItf.WB2CellState.WB2_DIRTY:
-                state = State.Failed;
+                state = State.Dirty;
                 break;
             case Melviren.Simulation.RemoteItf.WB2CellState.WB2_UPDATE_FAILED:
-                state = State.Dirty;
+                state = State.Failed;
                 break;
             case Melviren.Simulation.RemoteItf.WB2CellState.WB2_SHRUNKEN_CLEAN:
                 state = State.Dirty;

@@ -12,7 +12,7 @@ namespace Melmedex.Simulation.Core.DataModel
 	[System.CodeDom.Compiler.GeneratedCode("Melmedex.Core.CodeGeneration", "0.0")]
 	public class GeometryAttachTypeDataObjectEntityReader
 	{
-		public const string TypeString = "GeometryAttachTypeDataObject";
+		public const string TypeString = "SimulationModelGeometryAttachType";
 
 		protected readonly DataReference _entity;
 		private readonly IReadDataModel _project;
@@ -20,11 +20,11 @@ namespace Melmedex.Simulation.Core.DataModel
 		/// <summary>Initializes a new instance of the <see cref="GeometryAttachTypeDataObjectEntityReader"/> class.</summary>
 		/// <param name="entityReference">A DataReference for the GeometryAttachTypeDataObject Entity.</param>
 		/// <param name="project">The project owning this entity.</param>
-		/// <exception cref="System.ArgumentException">Expected entity of type GeometryAttachTypeDataObject, got " + entityReference.Type</exception>
+		/// <exception cref="System.ArgumentException">Expected entity of type SimulationModelGeometryAttachType, got " + entityReference.Type</exception>
 		public GeometryAttachTypeDataObjectEntityReader(DataReference entityReference, IReadDataModel project)
 		{
 			if (entityReference.Type != TypeString)
-				throw new ArgumentException("Expected entity of type GeometryAttachTypeDataObject, got " + entityReference.Type, "entityReference");
+				throw new ArgumentException("Expected entity of type SimulationModelGeometryAttachType, got " + entityReference.Type, "entityReference");
 			_entity = entityReference;
 			_project = project;
 		}

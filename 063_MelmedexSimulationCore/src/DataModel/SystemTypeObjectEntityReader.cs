@@ -11,14 +11,14 @@ namespace Melmedex.Simulation.Core.DataModel
     [GeneratedCode("Melmedex.Core.CodeGeneration", "0.0")]
     public class SystemTypeObjectEntityReader
     {
-        public const string TypeString = "SystemTypeObject";
+        public const string TypeString = "MechanicalSystemType";
         protected readonly DataReference _entity;
         private readonly IReadDataModel _project;
 
         public SystemTypeObjectEntityReader(DataReference entityReference, IReadDataModel project)
         {
             if (entityReference.Type != TypeString)
-                throw new ArgumentException("Expected entity of type SystemTypeObject, got " + entityReference.Type, nameof(entityReference));
+                throw new ArgumentException("Expected entity of type MechanicalSystemType, got " + entityReference.Type, nameof(entityReference));
 
             _entity = entityReference;
             _project = project;
