@@ -274,11 +274,10 @@ namespace Melmedex.ACT.Core
                     {
                         file = Path.Combine(_extension.InstallDir, file);
                     }
-
-                    // File and content are taken only when Src is given. A filter without Src
-                    // keeps both as null.
-                    fileContent = filter.Content;
                 }
+
+                // The file is taken only when Src is given; the inline content is always taken.
+                fileContent = filter.Content;
 
                 FilterDefinition filterDefinition = new FilterDefinition
                 {

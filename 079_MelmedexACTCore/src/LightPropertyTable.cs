@@ -237,7 +237,7 @@ namespace Melmedex.ACT.Core
                                         // Groups count only when they show just the active option.
                                         // For other groups, the children are already reached
                                         // directly through AllDescendants.
-                                        if (((SimPropertyGroup)property).Display == PropertyDisplayEnum.OnlyActive)
+                                        if (((ISimPropertyGroup)property).Display == PropertyDisplayEnum.OnlyActive)
                                         {
                                             valid &= property.IsValid;
                                         }

@@ -23,7 +23,8 @@ from System.Reflection import BindingFlags
 from Melmedex.ACT.Core.UI import LayoutDefinition, UIFactories
 from Melmedex.ACT.Core.XmlDataModel.UI import Layout, Component
 from Melmedex.ACT.Core.Workflow import Workflow, UserInputTask, ProductTask
-from Melmedex.ACT.Interfaces.UserInterface import ComponentLengthType
+from Melmedex.ACT.Core.UI.HTMLRenderer import CallbackWebObject, CallWebObject
+from Melmedex.ACT.Interfaces.UserInterface import ComponentLengthType, DropPosition
 
 def data(component):
     t = component.GetType()
@@ -67,6 +68,25 @@ class Components:
         flow.UpdateData()
         shown = data(flow)
         Console.WriteLine('diagram tasks %s links %s' % (' '.join(t.Name for t in shown.Tasks), ' '.join(l.Name for l in shown.Links)))
+
+        # A node dragged in front of a later sibling.
+        nodes = [tree.CreateTreeNode(caption) for caption in 'ABC']
+        for node in nodes:
+            root.AddChild(node)
+        nodes[0].MoveTo(nodes[2], DropPosition.Before)
+        Console.WriteLine('moved ' + ' '.join(node.Caption for node in root.Children))
+
+        # A dialog's OK clicked on the page, which then reports the dialog hidden.
+        dialog = panel.AddIndependantComponent('propertiesOkCancelDialog', 'Dialog', False)
+        dialog.SetLayout(UIFactories.GetLayoutDefinitionByName('DefautlPropertiesOkCancelLayout'))
+        dialog.Initialize()
+        closed = []
+        dialog.OnOk += lambda sender, args: closed.append('ok')
+        dialog.OnCancel += lambda sender, args: closed.append('cancel')
+        ok = [button for button in data(dialog.ButtonsComponent).Buttons if button.Name == 'ok'][0]
+        CallbackWebObject.OnCallbackCalled(ok.Clicked.Id, CallWebObject())
+        CallbackWebObject.OnCallbackCalled(data(dialog).OnHide.Id, CallWebObject())
+        Console.WriteLine('closed ' + ' '.join(closed))
         app.Exit()
 ";
 
@@ -89,8 +109,7 @@ class Components:
             Directory.Delete(_folder, true);
         }
 
-        [Fact]
-        public void ATreeSelectionRunsItsHandlersOnceAndAnUpdatedWorkflowDiagramShowsEachTaskOnce()
+        private string Run()
         {
             string launcher = Path.Combine(Path.GetDirectoryName(typeof(ComponentTests).Assembly.Location), "Melmedex.ACT.AppLauncher.exe");
             var start = new ProcessStartInfo("mono", "\"" + launcher + "\" -batch -application Components")
@@ -107,10 +126,28 @@ class Components:
                 output = process.StandardOutput.ReadToEnd() + error.Result;
                 Assert.True(process.WaitForExit(60000), "the launcher did not end");
             }
+            return output;
+        }
 
+        [Fact]
+        public void ATreeSelectionRunsItsHandlersOnceAndAnUpdatedWorkflowDiagramShowsEachTaskOnce()
+        {
+            string output = Run();
             // Selecting the selected node again tells the handlers again, once each time.
             Assert.Contains("selected Root Root\n", output);
             Assert.Contains("diagram tasks Ask Run links AskRun\n", output);
+        }
+
+        [Fact]
+        public void ANodeMovedBeforeALaterSiblingLandsJustBeforeIt()
+        {
+            Assert.Contains("moved B A C\n", Run());
+        }
+
+        [Fact]
+        public void ADialogConfirmedWithOkIsNotAlsoCancelledWhenItHides()
+        {
+            Assert.Contains("closed ok\n", Run());
         }
     }
 }

@@ -69,7 +69,7 @@ namespace Melmedex.Tests.P079
                 "<extension version=\"2\" minorversion=\"1\" name=\"Demo\">\n" +
                 "  <author>Tests</author>\n" +
                 "  <script src=\"main.py\" />\n" +
-                "  <interface context=\"Project\" />\n" +
+                "  <interface context=\"Project\"><filter name=\"scripts\">*.py</filter></interface>\n" +
                 "</extension>\n");
             File.WriteAllText(Path.Combine(folder, "Demo", "main.py"), "answer = 6 * 7\n");
             return folder;
@@ -103,6 +103,23 @@ namespace Melmedex.Tests.P079
                 Extension extension = manager.MainContext.Extensions.Single();
                 Assert.True(definition.Loaded);
                 Assert.Equal(42, extension.ScriptScope.GetVariable<int>("answer"));
+            }
+            finally
+            {
+                Directory.Delete(folder, true);
+            }
+        }
+
+        [Fact]
+        public void AFilterGivenAsContentKeepsItsContent()
+        {
+            string folder = WriteDemoExtension();
+            try
+            {
+                GeneralManager manager = StartManager(folder);
+                manager.LoadExtension(ExtensionHelper.ExtensionDefinitions(manager.ExtensionManager).Single());
+
+                Assert.Equal("*.py", manager.MainContext.Extensions.Single().Interface.Filters["scripts"].FilterContent);
             }
             finally
             {

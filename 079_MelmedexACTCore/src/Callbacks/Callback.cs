@@ -575,9 +575,9 @@ namespace Melmedex.ACT.Core.Callbacks
   {
         public OnActivateItem(Core.Application.ApplicationAPI application) : base(application) { }
 
-        public void Invoke(IUserObject entity, ISimProperty prop)
+        public void Invoke(IUserObject entity, ISimProperty prop, int index)
         {
-            base.Invoke(entity, prop);
+            base.Invoke(entity, prop, index);
         }
     }
 

@@ -152,8 +152,8 @@ namespace Melmedex.ACT.Core.Language
         /// <returns>                   XML string representation of the current workflow</returns>
         public static string WriteToXml(this Melmedex.ACT.Language.Core.Repository repository, string name)
         {
-            // Only the name is set; MainAction is not filled in here, while ReadFromXml looks it
-            // up at the end.
+            // MainAction, which ReadFromXml looks up at the end, is set below to the first action
+            // that no event connection leads to.
             var workflow = new XmlDataModel.Language.Workflow{Name = name};
             workflow.Actions = new System.Collections.Generic.List<Action>();
             workflow.Operators = new System.Collections.Generic.List<Operator>();
@@ -162,6 +162,7 @@ namespace Melmedex.ACT.Core.Language
             {
                 workflow.Actions.Add(action.CreateXmlDataModel());
             }
+            workflow.MainAction = workflow.Actions.Select(a => a.Name).FirstOrDefault(n => !workflow.Actions.Any(a => a.ConnectTo.Any(c => c.Action == n)));
 
             // Operators are written after actions, but reading creates every instance before
             // linking any, so the order in the file does not matter for references.

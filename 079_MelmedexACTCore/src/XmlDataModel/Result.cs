@@ -23,7 +23,7 @@ namespace Melmedex.ACT.Core.XmlDataModel
         /// <value>
         /// The location.
         /// </value>
-        [XmlAttribute("location", Mandatory = true, AllowedValues = new[] { "node", "element", "elemnode" }, MappedValues = new object[] { ResultLocationEnum.Node, ResultLocationEnum.ElementNode, ResultLocationEnum.Element })]
+        [XmlAttribute("location", Mandatory = true, AllowedValues = new[] { "node", "element", "elemnode" }, MappedValues = new object[] { ResultLocationEnum.Node, ResultLocationEnum.Element, ResultLocationEnum.ElementNode })]
         public ResultLocationEnum Location { get; set; }
 
         /// <summary>

@@ -202,6 +202,10 @@ namespace Melmedex.ACT.Core.UI.HTMLRenderer
             {
                 case DropPosition.Before:
                     nP = dropNode.Parent;
+                    // Moving down within the same parent, removing this node shifts the drop node
+                    // back by one. Example: node at 1, drop node at 3, target 3 becomes 2.
+                    if (Parent == nP && dropIndex > pos)
+                        dropIndex--;
                     break;
 
                 case DropPosition.After:

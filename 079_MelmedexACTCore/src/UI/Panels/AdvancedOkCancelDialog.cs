@@ -16,6 +16,7 @@ namespace Melmedex.ACT.Core.UI.Panels
         public ButtonsComponentRenderer ButtonsComponent;
         private EventHandler _onOkDelegate;
         private EventHandler _onCancelDelegate;
+        private bool _hiddenByOk;
         public AdvancedOkCancelDialog(UIContainer container, PanelComponentRenderer parent, LayoutDefinition layoutDefinition,
             XmlDataModel.UI.ComponentDefinition definition, Component component) : base(container, parent, layoutDefinition, definition, component)
         {
@@ -34,18 +35,19 @@ namespace Melmedex.ACT.Core.UI.Panels
             ButtonsComponent.AddButton("ok", Message.Format("OK"), ButtonPositionType.Left, true, true);
             ButtonsComponent.AddButton("cancel", Message.Format("Cancel"), ButtonPositionType.Left, true, false);
             ButtonsComponent.ButtonClicked += ButtonClicked;
-            // Hiding by any route, including Cancel, closing the dialog, and OK when AutomaticHide
-            // is on, raises OnCancel.
+            // Hiding by Cancel or by closing the dialog raises OnCancel; the hide that follows OK
+            // when AutomaticHide is on does not.
             OnHide += OnHideCalled;
         }
 
         private void OnHideCalled(object sender, EventArgs e)
         {
-            if (_onCancelDelegate != null)
+            if (_onCancelDelegate != null && !_hiddenByOk)
             {
                 // Handlers receive null event args, not EventArgs.Empty.
                 _onCancelDelegate(this, null);
             }
+            _hiddenByOk = false;
         }
 
         public event EventHandler OnOk
@@ -65,13 +67,15 @@ namespace Melmedex.ACT.Core.UI.Panels
         }
 
         /// <summary>
-        /// With AutomaticHide on, Hide runs first, so OnCancel subscribers fire before OnOk on an
-        /// OK click.
+        /// With AutomaticHide on, Hide runs first; the hide it causes does not raise OnCancel.
         /// </summary>
         private void OnOkCalled()
         {
             if(AutomaticHide)
+            {
+                _hiddenByOk = true;
                 Hide();
+            }
             if (_onOkDelegate != null)
             {
                 _onOkDelegate(this, null);
