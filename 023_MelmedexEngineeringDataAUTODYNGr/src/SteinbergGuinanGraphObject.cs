@@ -182,16 +182,16 @@ namespace Melmedex.EngineeringData.AUTODYNGraphGenerator
                 double Y = yieldStress * (1 + E_p + G_2 / IM * (T_1_300K - 300));
                 temp1Strain.SetDatum(i, Y, _pressureSystemUnit, false);
 
-                // Example: with Tmelt = 1800, the temperature here is 0.25 * 1500 = 375.
-                T_2_NMT_1 = 0.25 * (tMelt - 300);
+                // Example: with Tmelt = 1800, the temperature here is 0.25 * 1800 = 450.
+                T_2_NMT_1 = 0.25 * tMelt;
                 Y = yieldStress * (1 + E_p + G_2 / IM * (T_2_NMT_1 - 300));
                 temp2Strain.SetDatum(i, Y, _pressureSystemUnit, false);
 
-                T_2_NMT_2 = 0.50 * (tMelt - 300);
+                T_2_NMT_2 = 0.50 * tMelt;
                 Y = yieldStress * (1 + E_p + G_2 / IM * (T_2_NMT_2 - 300));
                 temp3Strain.SetDatum(i, Y, _pressureSystemUnit, false);
 
-                T_2_NMT_3 = 0.75 * (tMelt - 300);
+                T_2_NMT_3 = 0.75 * tMelt;
                 Y = yieldStress * (1 + E_p + G_2 / IM * (T_2_NMT_3 - 300));
                 temp4Strain.SetDatum(i, Y, _pressureSystemUnit,false);
 

@@ -79,6 +79,24 @@ namespace Melmedex.Tests.P023
         }
 
         [Fact]
+        public void SteinbergGuinanMeltCurvesAreAtAQuarterHalfAndThreeQuartersOfTheMeltingTemperature()
+        {
+            IMaterial material = new MaterialClass();
+            Charts.AddTable(material, "Shear Modulus", "", "", new[] { "Shear Modulus[Pa]" }, 0, new[] { new[] { 8e10 } });
+            IVariableTable sg = Charts.AddTable(material, "Steinberg Guinan Strength", "", "", new[] { "Initial Yield Stress Y[Pa]",
+                "Maximum Yield Stress Ymax[Pa]", "Hardening Constant B", "Hardening Exponent n", "Derivative dG/dP G'P",
+                "Derivative dG/dT G'T[Pa K^-1]", "Derivative dY/dP Y'P", "Melting Temperature Tmelt[K]" },
+                0, new[] { new[] { 4e8, 6.4e8, 36, 0.45, 1.8, -2.4e7, 0, 1800 } });
+            GraphGeneratorRegistry registry;
+            ChartXY chart = Charts.Chart(Charts.Load(material, sg), out registry);
+
+            // At zero strain Y = Y0 (1 + G'T / G (T - 300)), T = 0.25, 0.5, 0.75 Tmelt = 450, 900, 1350 K.
+            Assert.Equal(4e8 * (1 - 3e-4 * 150), Charts.Points(chart, 1)[0][1], 0);
+            Assert.Equal(4e8 * (1 - 3e-4 * 600), Charts.Points(chart, 2)[0][1], 0);
+            Assert.Equal(4e8 * (1 - 3e-4 * 1050), Charts.Points(chart, 3)[0][1], 0);
+        }
+
+        [Fact]
         public void JWLPressureTermsAndTheirTotalFollowTheRelativeVolume()
         {
             IMaterial material = new MaterialClass();
