@@ -103,10 +103,9 @@ namespace MechanicalTools
                     return "Magnetic Permeability";
                 case WBUnitCategoryType.W_Permittivity_UCT:
                     return "Electrical Permittivity";
-                // Potential is reported as "Dimensionless" here, not as its own quantity, so unit
-                // lookups for it resolve to the dimensionless unit.
+                // Electric potential is measured in volts, so it is reported as "Voltage".
                 case WBUnitCategoryType.W_Potential_UCT:
-                    return "Dimensionless";
+                    return "Voltage";
                 case WBUnitCategoryType.W_Power_UCT:
                     return "Power";
                 case WBUnitCategoryType.W_Pressure_UCT:

@@ -65,6 +65,14 @@ namespace Melmedex.Tests.P019
         }
 
         [Fact]
+        public void FieldWithoutCaptionKeepsItsComponentCaptions()
+        {
+            File.AppendAllText(Path.Combine(_folder, "fields.txt"), "f:plain\t\tpressure\tPa\t2\ttemp.txt\tPressure\n");
+            using (var project = new Project(_folder))
+                Assert.Equal(new[] { "Pressure" }, project.GetFieldById("f:plain").ComponentCaptions);
+        }
+
+        [Fact]
         public void RejectsBadPathsValuesAndComponents()
         {
             Assert.Throws<ArgumentException>(() => new Project(" "));

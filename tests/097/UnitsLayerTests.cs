@@ -97,5 +97,19 @@ namespace Melmedex.Tests.P097
             var feet = new UnitSystem { Type = WBUnitSystemType.W_BST_lb_ft_F_sec_UST };
             Assert.Equal(WBUnitSystemType.W_US_IN_lb_s_UST, UnitsLayer.ConsistentUnitSystemTypeFromCurrentUnitSystem(Api(feet)));
         }
+
+        [Fact]
+        public void ElectricPotentialIsAVoltage()
+        {
+            Assert.Equal("Voltage", UnitsLayer.GetQuantityName(WBUnitCategoryType.W_Potential_UCT));
+        }
+
+        [Fact]
+        public void AChartOfTheGlobalMaximumIsScopedToTheGlobalMaximum()
+        {
+            var chart = new Melmedex.Common.Interop.DSObjects.DSResultChart { GeometryDefineBy = DSGeometryDefineByType.GlobalMaximum };
+            var wrapper = new Melmedex.OBRITEC.Mechanical.ResultChartWrapper(Api(new UnitSystem()), chart);
+            Assert.Equal(ChartSelectionTypeEnum.ChartGlobalMaximum, wrapper.ChartSelection);
+        }
     }
 }

@@ -28,9 +28,9 @@ namespace Melmedex.DesignXplorer.RomApi.DataModel
             {
                 var text = Wrapper.GetFieldComponentCaption(InternalPtr, i);
                 // The field caption is removed from each component caption. For example,
-                // "Deformation" and "Deformation X" give "X". If Caption is still null or empty
-                // here, Replace throws.
-                text = text.Replace(Caption, "").Trim();
+                // "Deformation" and "Deformation X" give "X". A field without a caption keeps its
+                // component captions whole.
+                text = (string.IsNullOrEmpty(Caption) ? text : text.Replace(Caption, "")).Trim();
                 _componentCaptions.Add(text);
             }
             _meshSupportSize = Wrapper.GetFieldMeshSupportSize(InternalPtr);

@@ -197,9 +197,10 @@ namespace Melmedex.OBRITEC.Mechanical
                     return ChartSelectionTypeEnum.ChartContactRegionSelection;
                 }
 
-                // Both global maximum and global minimum scoping map to ChartGlobalMinimum.
-                if (_chartObj.GeometryDefineBy == DSGeometryDefineByType.GlobalMaximum ||
-                    _chartObj.GeometryDefineBy == DSGeometryDefineByType.GlobalMinimum)
+                // Global maximum and global minimum scoping map to ChartGlobalMaximum and ChartGlobalMinimum.
+                if (_chartObj.GeometryDefineBy == DSGeometryDefineByType.GlobalMaximum)
+                    return ChartSelectionTypeEnum.ChartGlobalMaximum;
+                if (_chartObj.GeometryDefineBy == DSGeometryDefineByType.GlobalMinimum)
                     return ChartSelectionTypeEnum.ChartGlobalMinimum;
 
                 switch (_chartObj.LocationMethod)
