@@ -108,8 +108,9 @@ namespace Melmedex.AUTODYN.Commands
                 string _ZERO_PERCENTAGE_COMPLETE_TEXT_ = Message.Format("0.00% Complete");
                 string _ONE_THOUND_PERCENTAGE_COMPLETE_TEXT_ = Message.Format("100% Complete");
                 solnDO.bIsRunning = true;
-                // Reset to 0 before each run so a value from a previous run does not carry over.
+                // Reset before each run so a value from a previous run does not carry over.
                 ipc.dLastDip = 0;
+                ipc._bRunFailed = false;
                 ipc._progMon = context.ProgressMonitor;
                 ipc._progMon.CanInterrupt = false;
                 // A total of 100 units, so the work done can follow the percentage shown in
@@ -126,12 +127,13 @@ namespace Melmedex.AUTODYN.Commands
                 // The solver is asked to run from the start rather than continue an earlier run.
                 string strActionUpdate = "RUNFROMZERO";
 
+                // A fresh event for this run, so a signal left over from an earlier run is not
+                // reused. It is made before the run request is sent, so a solver that completes
+                // at once signals this event.
+                ipc._mreRunComplete = new ManualResetEvent(false);
+
                 ipc.SendMessageToAd(strRequestHeaderUpdate, strActionUpdate);
 
-
-                // A fresh event for this run, so a signal left over from an earlier run is not
-                // reused.
-                ipc._mreRunComplete = new ManualResetEvent(false);
 
                 // The MonitorRunCompleteEvent will be signaled when WriteCollectionThread function determines 
                 // that the data collection has completed

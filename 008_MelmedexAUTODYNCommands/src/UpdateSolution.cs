@@ -135,18 +135,14 @@ namespace Melmedex.AUTODYN.Commands
                 }
                 else
                 {
-                    // Not sure how UpdateSolution works. call stack appears to cause some kind of loop
-                    // where update gets called before we are done updating.
-                    // Just ignore the error, future calls will work.
-                    //Ignore the error (B-12870)                    
+                    // The update failed: passed on so the cell does not show as updated.
+                    throw;
                 }
             }
             catch (Exception)
             {
-                // Not sure how UpdateSolution works. call stack appears to cause some kind of loop
-                // where update gets called before we are done updating.
-                // Just ignore the error, future calls will work.
-                //Ignore the error (B-12870)
+                // The update failed: passed on so the cell does not show as updated.
+                throw;
             }
         }
 

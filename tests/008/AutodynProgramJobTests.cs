@@ -278,6 +278,29 @@ namespace Melmedex.Tests.P008
         }
 
         [Fact]
+        public void ARunAfterAFailedRunIsUpToDate()
+        {
+            Import(Write("post_1.ad", "cycles=0"));
+            Run("Autodyn.UpdateSolution Container=$setup");
+            // As a run the program refused (its licence in use) leaves the link.
+            Link._bRunFailed = true;
+
+            Run("Autodyn.UpdateAnalysis Container=$analysis", "Autodyn.Exit SolutionDataContainer=$setup");
+
+            Assert.Equal(State.UpToDate, CommandUtilities.GetResultsDataObjectFromContainerRef(Project, Cell("AUTODYN_Results"))._resultsState.State);
+        }
+
+        [Fact]
+        public void AnUpdateWhoseProgramCannotStartFails()
+        {
+            Import(Write("beam_1.ad", "cycles=0"));
+
+            Run("Autodyn.SetUserExecutable Container=$setup ExecutablePath=" + Path.Combine(input, "missing", "autodyn.exe"));
+
+            Assert.Equal(1, runner.Run(new[] { "Autodyn.UpdateSolution Container=$setup" }));
+        }
+
+        [Fact]
         public void AUserExecutableIsStartedInsteadOfTheInstalledProgram()
         {
             string installed = Environment.GetEnvironmentVariable("AUTODYN_DEBUG_LOCATION");
