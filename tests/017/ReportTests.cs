@@ -98,6 +98,40 @@ namespace Melmedex.Tests.P017
             }
         }
 
+        [Fact]
+        public void TheOptimizationReportShowsALowerBoundConstraintAsGreaterThan()
+        {
+            string folder = NewFolder();
+            try
+            {
+                string report = Path.Combine(folder, "report", "Report.html");
+                StringWriter output = new StringWriter();
+                int failed = Run(output, folder,
+                    "Schematic.CreateSystemFromTemplate Template=\"Goal-Driven Optimization\" -> gdo",
+                    "Schematic.GetComponent System=$gdo Name=\"Design of Experiments\" -> gdodoe",
+                    "Schematic.UpdateComponent Component=$gdodoe",
+                    "Schematic.GetComponent System=$gdo Name=\"Response Surface\" -> gdors",
+                    "Schematic.UpdateComponent Component=$gdors",
+                    "Schematic.GetContainer System=$gdo ComponentName=Optimization -> oc",
+                    "Parameters.GetModel Container=$oc -> om",
+                    "Parameters.GetDXParameter Model=$om Name=P1 -> length",
+                    "Parameters.CreateOptimizationCriterion Parameter=$length -> constraint",
+                    "SetEntityProperty Entity=$constraint PropertyName=ConstraintType Value=GreaterThan",
+                    "SetEntityProperty Entity=$constraint PropertyName=ConstraintFirstValue Value=10.5",
+                    "Schematic.GetComponent System=$gdo Name=Optimization -> o",
+                    "Schematic.UpdateComponent Component=$o",
+                    "Reporting.GenerateReport FilePath=\"" + report + "\"");
+
+                // LENGTH kept at 10.5 or more (a lower bound): the optimization's criteria table says so.
+                Assert.True(failed == 0, output.ToString());
+                Assert.Contains("Greater than 10.5", File.ReadAllText(report));
+            }
+            finally
+            {
+                Directory.Delete(folder, true);
+            }
+        }
+
         /// <summary>Runs the lines after an updated DOE of a Response Surface system ($rs) on LENGTH and WIDTH, AREA =
         /// LENGTH*WIDTH, its files in the folder; gives the number of failed lines.</summary>
         private static int Run(StringWriter output, string folder, params string[] lines)

@@ -324,10 +324,11 @@ namespace Melmedex.DesignXplorer.Commands
         public void Load(CalculateDesignSetHelperReader reader)
         {
             _mapDP2DS = new Dictionary<DataReference, IDesignSet>(reader.MapDesignPointToDesignSet.Count);
+            _designPoints.Clear();
             foreach (KeyValuePair<string, string> kvp in reader.MapDesignPointToDesignSet)
             {
                 // The maps are replaced rather than merged, so state existing before Load is
-                // dropped. _designPoints is not restored and will be rebuilt by the next lookup.
+                // dropped. _designPoints is emptied, not restored, and the next lookup rebuilds it.
                 _mapDP2DS.Add(Context.Project.GetPersistedDataReference(new PersistentDataId(kvp.Key)), Addin.GetObject<IDesignSet>(kvp.Value));
             }
             _mapDS2Duplicate = new Dictionary<IDesignSet, List<IDesignSet>>(reader.MapDesignSetToDuplicate.Count);

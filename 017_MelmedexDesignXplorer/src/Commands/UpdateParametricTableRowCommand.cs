@@ -159,9 +159,9 @@ namespace Melmedex.DesignXplorer.Commands
                     // dependents; the recount compares against the count taken before launch.
                     int count_SolvedAfter = desingSets.Count(designSet => { return designSet.IsSolved; });
 
-                    // Refresh only when the number of solved rows grew; a run that solved nothing,
-                    // or one that failed outright, leaves the model state and results untouched.
-                    if (count_SolvedAfter > count_SolvedBefore)
+                    // Refresh only when the number of solved rows changed; a run that left it as it
+                    // was leaves the model state and results untouched.
+                    if (count_SolvedAfter != count_SolvedBefore)
                     {
                         // DRDMVP-1454: Reset any Updated climc modifications
                         ParametricTableCommandsHelper.RefreshModelState(context, ParametricTable.Container);

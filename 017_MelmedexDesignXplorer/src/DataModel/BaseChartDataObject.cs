@@ -392,10 +392,11 @@ namespace Melmedex.DesignXplorer.DataModel
 			}
 			else
 			{
-				// A parameter not yet in the dictionary is added even when disabled, and then the
-				// count still changes by -1 for false. Adding a new parameter as disabled
-				// therefore lowers its count.
+				// A parameter not yet in the dictionary is added even when disabled; a disabled
+				// one was not counted, so the counts stay as they are.
 				ParameterIsEnabled.Add(parameter, isEnabled);
+				if (!isEnabled)
+					return true;
 			}
 
 			// Only the types "InputParameter" and "OutputParameter" are counted; a parameter of
@@ -514,10 +515,12 @@ namespace Melmedex.DesignXplorer.DataModel
 			else
 			{
 				VariableIsEnabled.Add(variable, isEnabled);
+				if (!isEnabled)
+					return true;
 			}
 			
 			// Unlike parameters, every variable counts, whatever its type; a new variable added as
-			// disabled lowers the count by one.
+			// disabled leaves the count as it is.
 			_enabledVariablesCount += isEnabled ? 1 : -1;
 
 			return true;

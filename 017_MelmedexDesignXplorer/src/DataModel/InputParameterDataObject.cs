@@ -3054,9 +3054,9 @@ namespace Melmedex.DesignXplorer.DataModel
                                                         EntityType);
 
                 var critList = context.Project.GetDataReferencesByType(this.Container.ContainerReference, "OptimizationCriterion");
-                // The matching criterion is found by parameter name; the lookup fails when
-                // criteria exist but none has this name.
-                var critRef = (critList == null || critList.Count == 0) ? null : critList.First(dr => dr.Name == this.Name);
+                // The matching criterion is found by parameter name; it is null when none has
+                // this name.
+                var critRef = (critList == null || critList.Count == 0) ? null : critList.FirstOrDefault(dr => dr.Name == this.Name);
                 var crit = critRef != null ? context.Project.TryBind<OptimizationCriterionDataObject>(critRef) : null;
 
                 var defs = Addin.ExtensionMediator.ObjectManager.GetApplicableExtensionObjectDefinitions(appObject);

@@ -247,11 +247,10 @@ namespace Melmedex.DesignXplorer.Commands.Reporting
                 _goalId2DisplayText.Add(enumGoalType.GT_SEEK_TARGET_VALUE, string.Empty);
 
                 _constrId2DisplayText.Add(enumConstraintType.CT_UNDEFINED_CONSTRAINT, string.Empty);
-                // Labels are mapped as the code pairs them: lower bound shows "Less than" and
-                // upper bound shows "Greater than".
-                _constrId2DisplayText.Add(enumConstraintType.CT_LOWER_BOUND, Locale.Message.Format("Less than"));
+                // A lower bound shows "Greater than" and an upper bound shows "Less than".
+                _constrId2DisplayText.Add(enumConstraintType.CT_LOWER_BOUND, Locale.Message.Format("Greater than"));
                 _constrId2DisplayText.Add(enumConstraintType.CT_EQUALITY, Locale.Message.Format("Near"));
-                _constrId2DisplayText.Add(enumConstraintType.CT_UPPER_BOUND, Locale.Message.Format("Greater than"));
+                _constrId2DisplayText.Add(enumConstraintType.CT_UPPER_BOUND, Locale.Message.Format("Less than"));
                 _constrId2DisplayText.Add(enumConstraintType.CT_BOUNDED, Locale.Message.Format("Inside Bounds"));
 
                 // Medium importance is the default and is left blank so only deviations from it
