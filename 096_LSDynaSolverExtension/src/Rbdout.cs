@@ -152,6 +152,11 @@ namespace LSDynaSolverExtension
             {
                 _rbdouts = GetValue(file);
             }
+            var partFile = new Uri(Path.Combine(solverFilesDirectory, "part.definition")).LocalPath;
+            if (File.Exists(partFile))
+            {
+                _partIds = GetPartIds(partFile);
+            }
         }
 
         private Dictionary<long, long> _partIds = new Dictionary<long, long>();

@@ -1521,7 +1521,7 @@ namespace LSDynaSolverExtension
                     }
                 }
 
-                if (joint.ScopingType == DualConnectionScopingType.Body)
+                if (joint.ScopingType == DualConnectionScopingType.BodyToGround)
                 {
                     var message = LSDynaSolverExtension.ID_BodyToGroundConnectionsError + " : " + joint.Name;
 
@@ -1640,8 +1640,7 @@ namespace LSDynaSolverExtension
         /// Returns the unsuppressed remote points of this analysis, minus those used by non-global
         /// remote displacement, velocity or acceleration conditions in other analyses. It also
         /// fills a map from scoping id to the name of the spring, beam, joint, remote condition or
-        /// point mass that uses it. Dictionary.Add throws ArgumentException when two of these share
-        /// an id.
+        /// point mass that uses it; when two of these share an id, the last one read names it.
         /// </summary>
         static List<RemotePoint> GetAnalysisRemotePoints(SimulationDataAccess access, IMechanicalExtAPI main, IAnalysis myAnalysis, out Dictionary<int, List<RemotePoint>> geomdict, out Dictionary<int, string> names)
         {
@@ -1696,30 +1695,30 @@ namespace LSDynaSolverExtension
             names = new Dictionary<int, string>();
             foreach (ISpringDataObject spring in springs)
             {
-                names.Add(spring.MobileGeometry.Id, spring.Name);
-                names.Add(spring.ReferenceGeometry.Id, spring.Name);
+                names[spring.MobileGeometry.Id] = spring.Name;
+                names[spring.ReferenceGeometry.Id] = spring.Name;
             }
 
             foreach (IDualScopedDataObject connection in beamconnections)
             {
-                names.Add(connection.MobileGeometry.Id, connection.Name);
-                names.Add(connection.ReferenceGeometry.Id, connection.Name);
+                names[connection.MobileGeometry.Id] = connection.Name;
+                names[connection.ReferenceGeometry.Id] = connection.Name;
             }
 
             foreach (IJointDataObject joint in joints)
             {
-                names.Add(joint.MobileGeometry.Id, joint.Name);
-                names.Add(joint.ReferenceGeometry.Id, joint.Name);
+                names[joint.MobileGeometry.Id] = joint.Name;
+                names[joint.ReferenceGeometry.Id] = joint.Name;
             }
 
             foreach (IBoundaryLoadDataObject displacement in boundaryRemoteScoping)
             {
-                names.Add(displacement.GeometrySelection.Id, displacement.Name);
+                names[displacement.GeometrySelection.Id] = displacement.Name;
             }
 
             foreach (var pointmass in pointmasses)
             {
-                names.Add(pointmass.GeometrySelection.Id, pointmass.Name);
+                names[pointmass.GeometrySelection.Id] = pointmass.Name;
             }
 
             return remotepoints;
@@ -1733,7 +1732,7 @@ namespace LSDynaSolverExtension
             List<ISpringDataObject> springs = access.Springs.ToList().FindAll(o => o.Suppressed == false);
             foreach (ISpringDataObject spring in springs)
             {
-                if (spring.ScopingType == DualConnectionScopingType.Body)
+                if (spring.ScopingType == DualConnectionScopingType.BodyToGround)
                 {
                     var message = LSDynaSolverExtension.ID_BodyToGroundConnectionsError + " : " + spring.Name;
                     WriteMechanicalErrorMessage(message, main);
@@ -1751,7 +1750,7 @@ namespace LSDynaSolverExtension
                 // Only objects that are real beam connections are checked for body-to-ground
                 // scoping; other dual-scoped objects pass.
                 var beamconnection = beam as IBeamConnectionDataObject;
-                if (beamconnection != null && beamconnection.ScopingType == DualConnectionScopingType.Body)
+                if (beamconnection != null && beamconnection.ScopingType == DualConnectionScopingType.BodyToGround)
                 {
                     var message = LSDynaSolverExtension.ID_BodyToGroundConnectionsError + " : " + beam.Name;
 

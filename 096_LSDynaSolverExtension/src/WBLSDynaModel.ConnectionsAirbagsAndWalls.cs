@@ -76,10 +76,10 @@ namespace LSDynaSolverExtension
 				section.ID = id;
 
 				SpringTypeEnum st = obj.SpringType;
-				// Only Axial and TensionOnly set dro; any other spring type keeps the section's
+				// Only Axial and Torsional set dro; any other spring type keeps the section's
 				// default value.
 				if (st == SpringTypeEnum.Axial) section.dro = 0;
-				if (st == SpringTypeEnum.TensionOnly) section.dro = 1;
+				if (st == SpringTypeEnum.Torsional) section.dro = 1;
 				
 				// check if there was a material for the spring in the input
 				// if yes this will be case else: not

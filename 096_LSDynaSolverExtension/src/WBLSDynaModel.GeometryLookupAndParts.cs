@@ -473,7 +473,7 @@ namespace LSDynaSolverExtension
 
 
         /// <summary>
-        /// Element kinds that are not listed here, including Hex8, are not put into any list.
+        /// Element kinds that are not listed here are not put into any list.
         /// </summary>
         private void StorePartElement(PartElement partelement)
         {
@@ -482,32 +482,34 @@ namespace LSDynaSolverExtension
                 case ElementTypeEnum.kTet10:
                     _elementsSolid.Add(partelement);
                     break;
-                case ElementTypeEnum.Tet10Large:
+                case ElementTypeEnum.kTet4:
                     _elementsSolid.Add(partelement);
                     break;
                 case ElementTypeEnum.kWedge15:
                     _elementsSolid.Add(partelement);
                     break;
-                case ElementTypeEnum.Wedge15Large:
+                case ElementTypeEnum.kWedge6:
                     _elementsSolid.Add(partelement);
                     break;
                 case ElementTypeEnum.QuadTri6:
                     _elementsShell.Add(partelement);
                     break;
-                case ElementTypeEnum.QuadTri6Large:
+                case ElementTypeEnum.kTri3:
                     _elementsShell.Add(partelement);
                     break;
                 case ElementTypeEnum.kBeam3:
                     StoreBeamElement(partelement);
                     break;
-                case ElementTypeEnum.Tet10Lme:
+                case ElementTypeEnum.kQuad4:
                     _elementsShell.Add(partelement);
                     break;
-                case ElementTypeEnum.Tet10LmeLarge:
+                case ElementTypeEnum.kQuad8:
                     _elementsShell.Add(partelement);
                     break;
                 case ElementTypeEnum.kHex20:
                     _elementsSolid.Add(partelement);
+                    // Only kHex20 is added to both the solid list and the H20 list.
+                    _elementsSolidH20.Add(partelement);
                     break;
                 case ElementTypeEnum.Hex20Large:
                     _elementsSolid.Add(partelement);
@@ -515,12 +517,11 @@ namespace LSDynaSolverExtension
                 case ElementTypeEnum.kPyramid13:
                     _elementsSolid.Add(partelement);
                     break;
-                case ElementTypeEnum.Pyra13Large:
+                case ElementTypeEnum.kPyramid5:
                     _elementsSolid.Add(partelement);
-                    // Only Pyra13Large is added to both the solid list and the H20 list.
-                    _elementsSolidH20.Add(partelement);
                     break;
                 case ElementTypeEnum.kHex8:
+                    _elementsSolid.Add(partelement);
                     break;
 
             }

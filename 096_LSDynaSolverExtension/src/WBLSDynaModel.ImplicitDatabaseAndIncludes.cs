@@ -294,9 +294,10 @@ namespace LSDynaSolverExtension
                     }
                     catch (Exception e)
                     {
-                      // A missing or unreadable include file is reported to the console only; the
-                      // deck is still written without its contents.
+                      // A missing or unreadable include file is reported to the user; the deck is
+                      // still written without its contents.
                       Console.WriteLine(e);
+                      WriteMechanicalErrorMessage(e.Message);
                     }
                   }
                 }

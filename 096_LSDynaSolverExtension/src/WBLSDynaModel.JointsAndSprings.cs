@@ -598,14 +598,14 @@ namespace LSDynaSolverExtension
                         SpringTypeEnum springtype = spring.SpringType;
                         SpringBehaviorEnum springbehavior2 = spring.SpringBehavior;
 
-                        // Torsional springs use dro 0 and bushings dro 1; any other type keeps the
-                        // section's default.
-                        if (springtype == SpringTypeEnum.Torsional)
+                        // Axial springs use dro 0 and torsional springs dro 1; any other type keeps
+                        // the section's default.
+                        if (springtype == SpringTypeEnum.Axial)
                         {
                             sdsec.dro = 0;
                         }
 
-                        if (springtype == SpringTypeEnum.Bushing)
+                        if (springtype == SpringTypeEnum.Torsional)
                         {
                             sdsec.dro = 1;
                         }
@@ -683,15 +683,15 @@ namespace LSDynaSolverExtension
                                 }
                                 matinelastic.lcfd = forcefunctionid;
 
-                                // ctf is 1.0 for tension-only and -1.0 for compression-only
+                                // ctf is -1.0 for tension-only and 1.0 for compression-only
                                 // behaviour.
                                 if (springbehavior2 == SpringBehaviorEnum.NonlinearTensionOnly)
                                 {
-                                    matinelastic.ctf = 1.0;
+                                    matinelastic.ctf = -1.0;
                                 }
                                 else if (springbehavior2 == SpringBehaviorEnum.NonlinearCompressionOnly)
                                 {
-                                    matinelastic.ctf = -1.0;
+                                    matinelastic.ctf = 1.0;
                                 }
 
                                 file.Write(configurationpoints);
@@ -809,12 +809,12 @@ namespace LSDynaSolverExtension
 			            SpringTypeEnum springtype = spring.SpringType;
 			            SpringBehaviorEnum springbehavior2 = spring.SpringBehavior;
 
-			            if (springtype == SpringTypeEnum.Torsional)
+			            if (springtype == SpringTypeEnum.Axial)
 			            {
 				            sdsec.dro = 0;
 			            }
 
-			            if (springtype == SpringTypeEnum.Bushing)
+			            if (springtype == SpringTypeEnum.Torsional)
 			            {
 				            sdsec.dro = 1;
 			            }
@@ -892,11 +892,11 @@ namespace LSDynaSolverExtension
 
 					            if (springbehavior2 == SpringBehaviorEnum.NonlinearTensionOnly)
 					            {
-						            matinelastic.ctf = 1.0;
+						            matinelastic.ctf = -1.0;
 					            }
 					            else if (springbehavior2 == SpringBehaviorEnum.NonlinearCompressionOnly)
 					            {
-						            matinelastic.ctf = -1.0;
+						            matinelastic.ctf = 1.0;
 					            }
 
 					            file.Write(configurationpoints);

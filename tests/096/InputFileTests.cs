@@ -33,6 +33,39 @@ namespace Melmedex.Tests.P096
             }
         }
 
+        [Fact]
+        public void ALinearTetrahedronOfTheBodyIsWrittenAsASolidElement()
+        {
+            using (var model = new LSDynaModel())
+            {
+                // A second element of the body: a 4-node tetrahedron on the corners of the first.
+                model.Mesh.AddElement(2, Melmedex.ACT.Interfaces.Mesh.ElementTypeEnum.kTet4, new[] { 1, 2, 3, 4 }, 1, model.Body);
+
+                model.Solver.OnBeforeSolve();
+
+                string[] deck = File.ReadAllLines(Path.Combine(model.WorkingDir, "input.k"));
+                int element = System.Array.IndexOf(deck, "       2       1", System.Array.IndexOf(deck, "*ELEMENT_SOLID"));
+                Assert.True(element > 0, string.Join("\n", deck));
+                Assert.Equal("       1       2       3       4       4       4       4       4", deck[element + 1]);
+            }
+        }
+
+        [Fact]
+        public void AnIncludeWhoseFileCannotBeReadIsReportedAsAnError()
+        {
+            using (var model = new LSDynaModel())
+            {
+                SimLoad include = model.Application.AddLoad(model.Extension, "Include", model.Analysis);
+                string missing = Path.Combine(model.WorkingDir, "missing.k");
+                ((ISimPropertyGroup)include.Properties.GetByName("File Controls")).Properties.GetByName("FileName").Value = missing;
+
+                model.Solver.OnBeforeSolve();
+
+                var application = (Melmedex.ACT.Mechanical.MechanicalApplication)((Melmedex.ACT.Mechanical.MechanicalExtensionAPI)model.Extension.ExtensionAPI).Application;
+                Assert.Contains(application.Messages, m => m.Key == "Error" && m.Value.Contains("missing.k"));
+            }
+        }
+
         /// <summary>One property of the material, with one row of the named values (value and unit pairs).</summary>
         internal static void AddProperty(IMaterial material, string type, string behavior, string method, params object[] values)
         {

@@ -7,6 +7,9 @@ namespace LSDynaSolverExtension.KeyWords.Database
     /// </summary>
     class DatabaseBinaryD3Dump:DatabaseBinary
     {
-        
+        public DatabaseBinaryD3Dump()
+        {
+            MainOption = "D3DUMP";
+        }
     }
 }

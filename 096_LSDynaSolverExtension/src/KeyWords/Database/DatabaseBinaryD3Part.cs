@@ -7,6 +7,9 @@ namespace LSDynaSolverExtension.KeyWords.Database
     /// </summary>
     class DatabaseBinaryD3Part:DatabaseBinary
     {
- 
+        public DatabaseBinaryD3Part()
+        {
+            MainOption = "D3PART";
+        }
     }
 }

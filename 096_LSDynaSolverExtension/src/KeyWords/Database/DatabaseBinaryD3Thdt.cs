@@ -7,6 +7,9 @@ namespace LSDynaSolverExtension.KeyWords.Database
     /// </summary>
     class DatabaseBinaryD3Thdt:DatabaseBinary
     {
-
+        public DatabaseBinaryD3Thdt()
+        {
+            MainOption = "D3THDT";
+        }
     }
 }

@@ -7,6 +7,9 @@ namespace LSDynaSolverExtension.KeyWords.Database
     /// </summary>
     class DatabaseBinaryFsifor : DatabaseBinary
     {
-       
+        public DatabaseBinaryFsifor()
+        {
+            MainOption = "FSIFOR";
+        }
     }
 }

@@ -7,6 +7,9 @@ namespace LSDynaSolverExtension.KeyWords.Database
     /// </summary>
     class DatabaseBinaryRunrsf : DatabaseBinary
     {
-      
+        public DatabaseBinaryRunrsf()
+        {
+            MainOption = "RUNRSF";
+        }
     }
 }

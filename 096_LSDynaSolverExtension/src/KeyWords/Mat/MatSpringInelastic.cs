@@ -5,7 +5,7 @@ using LSDynaSolverExtension.FEM;
 namespace LSDynaSolverExtension.KeyWords.Mat
 {
     /// <summary>
-    /// Inelastic spring card (*MAT_SPRING_INELASTIC): MID, the load curve LCFD of force against displacement, the unloading stiffness KU and CTF, 1.0 for a tension-only and -1.0 for a compression-only spring.
+    /// Inelastic spring card (*MAT_SPRING_INELASTIC): MID, the load curve LCFD of force against displacement, the unloading stiffness KU and CTF, -1.0 for a tension-only and 1.0 for a compression-only spring.
     /// </summary>
     public class MatSpringInelastic : Material, IKeyWord
     {
